@@ -1,0 +1,20 @@
+#pragma warning disable 1591
+
+namespace C1.Win.FlexReport.Chart
+{
+	using System.Drawing.Design;
+	using System.Drawing.Imaging;
+	using System.Resources;
+	using System.Windows.Forms;
+	using System.Data.OleDb;
+	using System.Data.Odbc;
+	using System.Data.SqlClient;
+	using System.Xml.Serialization;
+	using C1.Win;
+	using C1.Win.FlexReport;
+	using C1.Win.FlexReport.Chart;
+	using C1.Win.FlexReport.ScriptEngine;
+
+}
+
+#pragma warning restore 1591

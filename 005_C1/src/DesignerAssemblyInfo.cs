@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+[Browsable(false)]
+[EditorBrowsable(EditorBrowsableState.Never)]
+internal static class DesignerAssemblyInfo
+{
+    public const string DesignerAssemblyQualifiedName = "C1.Win.BeldaTor.4.Design, Version=4.6.20242.688";
+}

@@ -1,0 +1,4 @@
+namespace VELVATEC.Roadsoft.PavementMark.Linear
+{
+    public delegate void PrintRequestedEventHandler(int markID);
+}

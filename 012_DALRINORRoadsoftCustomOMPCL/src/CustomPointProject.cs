@@ -1,0 +1,17 @@
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Entity.Storage;
+using DALRINOR.Roadsoft.Stormwater.OM.PCL;
+
+namespace DALRINOR.Roadsoft.Custom.OM.PCL
+{
+    [TableAttribute("PointProject", "CustomModule")]
+    [System.ComponentModel.DisplayName("Project")]
+    public partial class CustomPointProject : UtilityProjectBase<CustomPointProject>
+    {
+        /// <summary>
+        /// A point project depends on the point module settings, so constructing one creates the
+        /// point context.
+        /// </summary>
+        public CustomPointProject() : base(PlaceHolder(), App.CustomPoint.DBContext.CustomPoint.ModuleSettings) { }
+    }
+}

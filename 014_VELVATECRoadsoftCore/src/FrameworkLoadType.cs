@@ -1,0 +1,15 @@
+namespace VELVATEC.Roadsoft.Core
+{
+    //Concatenation of LoadFramework() (AllFWData) and LoadBasemap() (Basemap) into one interface
+    public enum FrameworkLoadType
+    {
+        /// <summary>
+        /// Selects which load path runs. AllFWData and Basemap merge two former load calls.
+        /// </summary>
+        AllFWData,
+        Basemap,
+        Bridge,
+        Crash,
+        CrashReload
+    }
+}

@@ -1,0 +1,13 @@
+namespace VELVATEC.Roadsoft.Core
+{
+    /// <summary>
+    /// Explicit numbers keep stored values stable.
+    /// </summary>
+    public enum FrameworkMigrationStatus
+    {
+        Unknown = 0,
+        Success = 1,
+        RolledBack = 2,
+        Failed = 3
+    }
+}

@@ -1,0 +1,30 @@
+using DALRINOR.Common.WinForms;
+using System.Windows.Forms;
+using DALRINOR.Common;
+using DALRINOR.Common.Utils;
+using DALRINOR.Entity;
+using DALRINOR.Entity.Query;
+using DALRINOR.Entity.Storage;
+using DALRINOR.Entity.View.WinForms;
+using DALRINOR.Entity.View.WinForms.Layout;
+using DALRINOR.Roadsoft.Shared.PCL;
+using DALRINOR.Roadsoft.Custom.OM.PCL;
+using VELVATEC.Roadsoft.Core.Properties;
+using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Tatuk;
+using LorlaRel.RENNORIX;
+using VELVATEC.Roadsoft.Sign.OM;
+using DALRINOR.SmartPropertyGrid;
+using DALRINOR.Common.Extensions.System.Collections;
+using DALRINOR.Common.Extensions;
+
+namespace VELVATEC.Roadsoft.Core
+{
+    public partial class MapFWEdit : RSLDCBaseForm
+    {
+        /// <summary>
+        /// Explicit start at 1 so the default value 0 never maps to a real edit mode.
+        /// </summary>
+        private enum MapEditMode { AddNewSegment = 1, EditExisting, SplitSegment, MergeSegments }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.InteropServices;
+using System.ComponentModel;
+
+namespace VELVATEC.Roadsoft.Core
+{
+    /// <summary>
+    /// COM-visible, so the member order sets the values seen outside .NET; add new modes only at
+    /// the end.
+    /// </summary>
+    [Guid("4371EE68-AD3A-4699-A559-96218F08380B"), ComVisible(true)]
+    public enum MapMode
+    {
+        [Description("Select by Point / Rectangle")] SelectPointRectangle,
+        [Description("Select by Circle")] SelectCircle,
+        [Description("Select by Lasso")] SelectLasso,
+        [Description("Select by Polygon")] SelectPolygon,
+        [Description("Pan")] Pan,
+        [Description("Zoom by Rectangle")] Zoom,
+        [Description("Zoom 'Ex' - Visual In/Out")] ZoomEx,
+        [Description("Edit")] Edit,
+        [Description("Measure Tool")] MeasureTool,
+        [Description("Select by Attribute")] SelectByAttribute,
+        [Description("Single Select for Info")] SingleSelect
+    }
+}

@@ -1,0 +1,28 @@
+using System.ComponentModel;
+using DALRINOR.Common.Extensions.PCL;
+using VELVATEC.Common.DB;
+
+namespace VELVATEC.Roadsoft.Core
+{
+    /// <summary>
+    /// The Sort index sets the list order. An empty SQL means selecting segments directly with no
+    /// lookup.
+    /// </summary>
+    public enum SelectLMarkByAttributeType
+    {
+        [Description( "Linear Segment" )]
+        [Sort( ListSortDirection.Ascending, 0 )]
+        [AssociatedSQL( "" )]
+        LinearSegment,
+
+        [Description( "Framework Segment" )]
+        [Sort( ListSortDirection.Ascending, 1 )]
+        [AssociatedSQL( "LMARK_GetSegsByFWSegment" )]
+        FrameworkSegment,
+
+        [Description( "PR" )]
+        [Sort( ListSortDirection.Ascending, 2 )]
+        [AssociatedSQL( "LMARK_GetSegsByPR" )]
+        PR
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.ComponentModel;
+using DALRINOR.Common.Extensions.PCL;
+using VELVATEC.Common.DB;
+
+namespace VELVATEC.Roadsoft.Core
+{
+    /// <summary>
+    /// Sort indexes 0 to 6 set the display order, independent of declaration order. An empty SQL on
+    /// RoadSegment means no lookup query runs; every other member names the lookup query its
+    /// attribute uses. Keep the indexes unique when adding members.
+    /// </summary>
+    public enum SelectRoadByAttributeType
+    {
+        [Description( "Road Segment" )]
+        [Sort( ListSortDirection.Ascending, 0 )]
+        [AssociatedSQL( "" )]
+        RoadSegment,
+
+        [Description( "Framework Segment" )]
+        [Sort( ListSortDirection.Ascending, 1 )]
+        [AssociatedSQL( "ROAD_GetSegsByFWSegment" )]
+        FrameworkSegment,
+
+        [Description( "PR" )]
+        [Sort( ListSortDirection.Ascending, 2 )]
+        [AssociatedSQL( "ROAD_GetSegsByPR" )]
+        PR,
+
+        [Description( "NFC" )]
+        [Sort( ListSortDirection.Ascending, 3 )]
+        [AssociatedSQL( "ROAD_GetSegsByNFC" )]
+        NFC,
+
+        [Description( "Act51" )]
+        [Sort( ListSortDirection.Ascending, 4 )]
+        [AssociatedSQL( "ROAD_GetSegsByAct51" )]
+        Act51,
+
+        [Description( "Surface Type" )]
+        [Sort( ListSortDirection.Ascending, 5 )]
+        [AssociatedSQL( "ROAD_GetSegsBySurfaceType" )]
+        SurfaceType,
+
+        [Description( "Lanes" )]
+        [Sort( ListSortDirection.Ascending, 6 )]
+        [AssociatedSQL( "ROAD_GetSegsByLanes" )]
+        Lanes
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using VELVATEC.Roadsoft.Road.OM.Strategy;
+
+namespace VELVATEC.Roadsoft.Road
+{
+    /// <summary>
+    /// Only fixes the chart to ChartData.CbYC; the strategies and data manager pass straight to the
+    /// base form.
+    /// </summary>
+    public class CbYCCompareForm : StrategyChartCompareForm
+    {
+        public CbYCCompareForm(List<Strategy> comparisonStrategies, StrategyDataManager sdm) : base(comparisonStrategies, sdm, ChartData.CbYC) { }
+    }
+}

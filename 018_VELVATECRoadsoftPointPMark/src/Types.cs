@@ -1,0 +1,11 @@
+using DALRINOR.Entity.Core.Providers;
+
+namespace VELVATEC.Roadsoft.PointPMark
+{
+	public enum ActivityFormLoad
+	{ RatingAdd, RatingEdit, MaintenanceAdd, MaintenanceEdit, WorkOrderAdd, WorkOrderEdit, ScheduledMaintenanceEdit }
+	/// <summary>
+	/// Carries the ID of the single marking to print, as GeneratePrintPMarkData expects.
+	/// </summary>
+	public delegate void PrintPointMarkRequestedEventHandler(int PMarkID);
+}

@@ -1,0 +1,18 @@
+namespace C1.Win.C1Chart
+{
+    /// <summary>
+    /// Type used in the <see cref="C1.Win.C1Chart.PlotSelection.PlotElement"/> property to define what is hit. 
+    /// </summary>
+    public enum PlotElementEnum
+    {
+        /// <summary>
+        /// Indicates the element of a single data point.
+        /// </summary>
+        Points,
+
+        /// <summary>
+        /// Indicates the element of multiple data points, most often the entire series.
+        /// </summary>
+        Series,
+    }
+}

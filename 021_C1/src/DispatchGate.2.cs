@@ -1,0 +1,7 @@
+internal partial class DispatchGate {
+  /// <summary>
+  /// Holds no state; construction has no side effects.
+  /// </summary>
+  public DispatchGate() {
+  }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Has no members; instances carry no state or behaviour.
+/// </summary>
+internal class EmptyHelper
+{
+	public EmptyHelper()
+	{
+	}
+}

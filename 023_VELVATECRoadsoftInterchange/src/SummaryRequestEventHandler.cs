@@ -1,0 +1,5 @@
+namespace VELVATEC.Roadsoft.Interchange
+{
+	// Delegate declaration.  
+	internal delegate void SummaryRequestEventHandler( object sender, SummaryRequestEventArgs e );
+}

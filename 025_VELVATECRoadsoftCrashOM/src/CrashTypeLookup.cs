@@ -1,0 +1,14 @@
+using System.Linq;
+using VELVATEC.Roadsoft.Crash.DAL;
+using DALRINOR.Common.DB.PCL;
+namespace VELVATEC.Roadsoft.Crash.OM {
+	public class CrashTypeLookup : Lookup<CrashTypeLookupValue>
+	{
+		/// <summary>
+		/// Sorted by description; the editor list shows this order.
+		/// </summary>
+		public CrashTypeLookup() : base("SELECT Code, Description FROM dbo.zlkCRASH_CrashType ORDER BY Description", OMDAL.ConnectionProvider)
+		{
+		}
+	}
+}

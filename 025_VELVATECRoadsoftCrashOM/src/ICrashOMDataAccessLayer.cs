@@ -1,0 +1,13 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace VELVATEC.Roadsoft.Crash.OM {
+  /// <summary>
+  /// Groups the crash, crash-location and weight data-access contracts so callers reach all three
+  /// through one object.
+  /// </summary>
+  public interface ICrashOMDataAccessLayer : IDAL {
+    ICrashDAL Crash { get; }
+    ICrashLocationDAL CrashLocation { get; }
+    IWeightDAL Weight { get; }
+  }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.ComponentModel;
+
+using DALRINOR.Roadsoft.Shared.PCL;
+
+using VELVATEC.Roadsoft.Core;
+using VELVATEC.Roadsoft.Crash.OM;
+
+namespace VELVATEC.Roadsoft.Crash
+{
+    public partial class CrashDataManager : IModuleDataManager, INotifyPropertyChanged
+    {
+        public static readonly string UNCODED = "Uncoded";
+        public static readonly string UNCODEDANDERR = "Uncoded & Errors";
+
+        internal const string NO_CRASH_SELECTED = "No Crash Selected";
+
+        /// <summary>
+        /// Goes through the property setter. No handlers can be attached yet, so the events it may
+        /// raise reach nobody.
+        /// </summary>
+        public CrashDataManager(Crash.OM.Crash crash)
+        {
+            CurrentCrashData = crash;
+        }
+
+        public bool AllowManySelections {
+            get { return true; }
+        }
+
+        private Crash.OM.Crash _CurrentCrashData = null;
+        public Crash.OM.Crash CurrentCrashData {
+            [System.Diagnostics.DebuggerStepThrough]
+            get { return _CurrentCrashData; }
+            set
+            {
+                // Only a different value raises events. Assigning the current crash again, or null
+                // when already null, does nothing.
+                if (_CurrentCrashData != value) {
+                    _CurrentCrashData = value;
+                    // The selection events fire before PropertyChanged.
+                    OnCrashSelectionChanged();
+                    OnPropertyChanged("CurrentCrashData");
+                }
+            }
+        }
+
+        #region IModuleDataManager Members
+
+        public event EventHandler CrashSelectionChanged;
+        public event EventHandler CurrentFeatureIDChanged;
+        private void OnCrashSelectionChanged()
+        {
+            // CurrentFeatureIDChanged is raised before CrashSelectionChanged. Each delegate is
+            // copied to a local so a handler removed between the check and the call cannot cause a
+            // null call.
+            EventHandler eventHandler = CurrentFeatureIDChanged;
+            if (eventHandler != null)
+                eventHandler(this, EventArgs.Empty);
+            eventHandler = CrashSelectionChanged;
+            if (eventHandler != null)
+                eventHandler(this, EventArgs.Empty);
+        }
+
+        public RoadsoftModuleType ModuleType {
+            get { return RoadsoftModuleType.Crash; }
+        }
+
+        #endregion
+
+        #region INotifyPropertyChanged Members
+
+        /// <summary>
+        /// Keeps the subscribers out of serialization of this object.
+        /// </summary>
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
+{
+    /// <summary>
+    /// All is 0 and serves as the no-filter value.
+    /// </summary>
+    public enum WorkOrderStatuses
+    {
+        [Display(Name = "All")]
+        All = 0,
+        [Display(Name = "Open")]
+        Open,
+        [Display(Name = "On Hold")]
+        OnHold,
+        [Display(Name = "Completed")]
+        Completed
+    }
+}

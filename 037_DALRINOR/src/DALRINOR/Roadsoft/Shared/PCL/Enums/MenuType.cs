@@ -1,0 +1,59 @@
+using System.ComponentModel;
+
+namespace DALRINOR.Roadsoft.Shared.PCL.Enums
+{
+    /// <summary>
+    /// Values are implicit from 0, so keep the member order fixed.
+    /// </summary>
+    public enum MenuType
+    {
+        [Description("Undefined")]
+        Undefined = 0,
+        [Description("File")]
+        File,
+        [Description("Tools")]
+        Tools,
+        [Description("Settings")]
+        Settings,
+        [Description("Help")]
+        Help,
+        [Description("Root")]
+        Root,
+        [Description("Foo")]
+        Foo,
+        [Description("Reporting")]
+        Reporting,
+        [Description("Map Context")]
+        MapContext,
+        [Description("Map Context : Add Feature")]
+        MapContextAddFeature,
+        [Description("Network Drop Down")]
+        NetworkDropDown,
+        [Description("Import")]
+        Import,
+        [Description("Add Feature")]
+        AddFeature,
+        [Description("Export")]
+        Export,
+        [Description("LDC")]
+        LDC,
+        [Description("Asset Management")]
+        AssetManagement,
+        [Description("Safety Analysis")]
+        SafetyAnalysis,
+        [Description("Help : Support Utilities")]
+        HelpSupportUtils,
+        [Description("Labs")]
+        Labs,
+        [Description("Project Drop Down")]
+        ProjectDropDown,
+        [Description("Routine Maintenance Drop Down")]
+        RMaintDropDown,
+        [Description("SettingsReset")]
+        SettingsReset,
+        [Description("Reset Module Settings")]
+        ModuleSettingsReset,
+        [Description("Pavement Management")]
+        PavementManagement
+    }
+}

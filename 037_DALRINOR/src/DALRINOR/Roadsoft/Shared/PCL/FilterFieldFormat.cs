@@ -1,0 +1,13 @@
+using System;
+
+namespace DALRINOR.Roadsoft.Shared.PCL {
+	/// <summary>
+	/// Like FilterFieldType, this starts at 1, so 0 is not a valid format.
+	/// </summary>
+	public enum FilterFieldFormat : int {
+		Date = 1,
+		Decimal = 2,
+		Integer = 3,
+		String = 4
+	}
+}

@@ -1,0 +1,15 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace DALRINOR.Roadsoft.Shared.PCL
+{
+    /// <summary>
+    /// Data access for framework segment aliases.
+    /// </summary>
+    public interface IFWSegmentAliasDAL : IDAL
+    {
+        /// <summary>
+        /// Loads one alias by its integer id.
+        /// </summary>
+        FWSegmentAlias Retrive(int id);
+    }
+}

@@ -1,0 +1,17 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace DALRINOR.Roadsoft.Shared.PCL
+{
+    /// <summary>
+    /// Write access for inactive lookup values.
+    /// </summary>
+    public interface IInactiveLookupDAL : IDAL
+    {
+        /// <summary>
+        /// Returns the int produced by storing the new value.
+        /// </summary>
+        int Create(InactiveLookupValue val);
+        void Delete(InactiveLookupValue val);
+        void Update(InactiveLookupValue val);
+    }
+}

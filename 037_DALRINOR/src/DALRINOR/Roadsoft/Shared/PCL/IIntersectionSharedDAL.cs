@@ -1,0 +1,15 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace DALRINOR.Roadsoft.Shared.PCL
+{
+    /// <summary>
+    /// Intersection access shared across modules.
+    /// </summary>
+    public interface IIntersectionSharedDAL : IDAL
+    {
+        /// <summary>
+        /// Intersections are keyed by a string id, unlike the int ids used by the other DALs here.
+        /// </summary>
+        Intersection Retrieve(string id);
+    }
+}

@@ -1,0 +1,22 @@
+namespace DALRINOR.Roadsoft.Shared.PCL
+{
+    /// <summary>
+    /// How an asset is tied to the linear network.
+    /// </summary>
+    public enum LinearReferenceType
+    {
+        None = 0,
+        /// <summary>
+        /// PointAsPoint and PointAsPerpendicularLine both reference a single point; they differ in
+        /// how it is drawn.
+        /// </summary>
+        PointAsPoint = 1,
+        PointAsPerpendicularLine = 2,
+        /// <summary>
+        /// SegmentWithinLink stays on one link, while SegmentSpanningLinks crosses several.
+        /// </summary>
+        SegmentWithinLink = 3,
+        SegmentSpanningLinks = 4,
+        Polygon = 5
+    }
+}

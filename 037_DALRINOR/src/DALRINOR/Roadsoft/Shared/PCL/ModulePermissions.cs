@@ -1,0 +1,25 @@
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using DALRINOR.Common.PCL;
+using System.Runtime.InteropServices;
+
+namespace DALRINOR.Roadsoft.Shared.PCL
+{
+    /// <summary>
+    /// Exposed to COM, so keep the numeric values stable.
+    /// </summary>
+    [ComVisible(true)]
+    [TypeConverter(typeof(EnumDescriptionTypeConverter<ModulePermissions>))]
+    public enum ModulePermissions
+    {
+        /// <summary>
+        /// Levels rise from 0 to 2, so a higher value grants more access.
+        /// </summary>
+        [Description("No access")]
+        None = 0,
+        [Description("Read-only access")]
+        Read = 1,
+        [Description("Read/Write access")]
+        ReadWrite = 2
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace DALRINOR.Roadsoft.Shared.PCL
+{
+	/// <summary>
+	/// Marker attribute with no data; it carries meaning only for code that reflects on it.
+	/// </summary>
+	public class PointOnSpanAttribute : Attribute
+	{
+		public PointOnSpanAttribute()
+		{
+		}
+	}
+}

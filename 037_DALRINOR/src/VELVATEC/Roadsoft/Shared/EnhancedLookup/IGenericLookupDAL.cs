@@ -1,0 +1,14 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace VELVATEC.Roadsoft.Shared.EnhancedLookup
+{
+    /// <summary>
+    /// Create returns an int; Delete and Update take the same value type.
+    /// </summary>
+    public interface IGenericLookupDAL : IDAL
+    {
+        int Create(GenericLookupValue val);
+        void Delete(GenericLookupValue val);
+        void Update(GenericLookupValue val);
+    }
+}

@@ -1,0 +1,9 @@
+namespace DALRINOR.Entity.Storage
+{
+	/// <summary>
+	/// Class DBSetQueryable.
+	/// </summary>
+	public abstract class DBSetQueryable
+	{
+	}
+}

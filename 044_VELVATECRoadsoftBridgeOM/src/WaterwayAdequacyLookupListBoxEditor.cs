@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.ComponentModel;
+
+using DALRINOR.SmartPropertyGrid;
+using DALRINOR.WinForms.Controls;
+
+
+namespace VELVATEC.Roadsoft.Bridge.OM
+{
+	/// <summary>
+	/// Drop-down editor for waterway adequacy; the static flag is shared by every instance of this
+	/// editor.
+	/// </summary>
+	public class WaterwayAdequacyLookupListBoxEditor : ListBoxEditor
+	{
+		private static bool _ItemsUpdated = false;
+		public static bool ItemsUpdated
+		{
+			get { return WaterwayAdequacyLookupListBoxEditor._ItemsUpdated; }
+			set { if (WaterwayAdequacyLookupListBoxEditor._ItemsUpdated != value) { WaterwayAdequacyLookupListBoxEditor._ItemsUpdated = value; } }
+		}
+
+		public WaterwayAdequacyLookupListBoxEditor()
+			: base()
+		{
+			SetupListBoxItems();
+		}
+
+		private void SetupListBoxItems()
+		{
+			// Reload only when flagged, so an unchanged list costs no query.
+			if (WaterwayAdequacyLookupListBoxEditor._ItemsUpdated)
+			{
+				Lookups.WaterwayAdequacyLookup.Refresh();
+			}
+
+			// Height shows at most 10 rows; for example, 9 items and a 13 pixel font give 117
+			// pixels, and 0 items give 0.
+			int rowCount = Math.Min(10, Lookups.WaterwayAdequacyLookup.Count);
+
+			this.ListBoxControl.SetFontForAllControls();
+			this.ListBoxControl.Size = new System.Drawing.Size(0, this.ListBoxControl.Font.Height * rowCount);
+			// Clear before adding so a rebuild does not show items twice.
+			this.ListBoxControl.Items.Clear();
+			this.ListBoxControl.Items.AddRange(Lookups.WaterwayAdequacyLookup.ToArray());
+			this.ListBoxControl.DisplayMember = "Description";
+			this.ListBoxControl.ValueMember = "ID";
+
+			// Reset so later drop-downs reuse the loaded items.
+			WaterwayAdequacyLookupListBoxEditor._ItemsUpdated = false;
+		}
+
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+		{
+			this.Service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+
+			if (this.Service == null)
+			{
+				return value;
+			}
+
+			// A null value skips selection and keeps the previous one.
+			if (value != null)
+			{
+				if (ItemsUpdated)
+				{
+					SetupListBoxItems();
+				}
+
+				// Guards the programmatic selection so it is not taken as a user pick.
+				this.IgnoredSelectedIndexChanged = true;
+				// A missing value gives index -1, which clears the selection.
+				this.ListBoxControl.SelectedIndex = Lookups.WaterwayAdequacyLookup.IndexOf((WaterwayAdequacyLookupValue)value);
+				this.IgnoredSelectedIndexChanged = false;
+			}
+
+			this.Service.DropDownControl(this.ListBoxControl);
+
+			// No pick or a wrong item type returns the original value.
+			if (this.ListBoxControl.SelectedItem != null)
+			{
+				WaterwayAdequacyLookupValue returnValue = this.ListBoxControl.SelectedItem as WaterwayAdequacyLookupValue;
+				if (returnValue != null)
+				{
+					return returnValue;
+				}
+			}
+
+			return value;
+		}
+	}
+}

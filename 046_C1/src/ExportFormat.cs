@@ -1,0 +1,15 @@
+/// <summary>
+/// Export formats. Html is 0, the default.
+/// </summary>
+enum ExportFormat
+{
+	Html,
+	
+	Pdf,
+	
+	Rtf,
+	
+	Xls,
+	
+	Csv
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// The sort state. Custom is separate from Ascending and Descending.
+/// </summary>
+enum SortState
+{
+	None,
+	
+	Ascending,
+	
+	Descending,
+	
+	Custom
+}

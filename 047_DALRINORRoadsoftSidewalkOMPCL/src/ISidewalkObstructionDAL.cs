@@ -1,0 +1,14 @@
+namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
+{
+    using DALRINOR.Common.DB.PCL;
+
+    /// <summary>
+    /// Retrieves obstructions per sidewalk model or per obstruction lookup value.
+    /// </summary>
+    public interface ISidewalkObstructionDAL : IEntityDAL<SidewalkObstruction>, IDAL
+    {
+        System.Collections.Generic.IEnumerable<SidewalkObstruction> Retrieve(SidewalkModel sidewalk);
+
+        System.Collections.Generic.IEnumerable<SidewalkObstruction> Retrieve(ObstructionLookupValue sidewalk);
+    }
+}

@@ -1,0 +1,140 @@
+namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL {
+    using System.ComponentModel;
+    using System.ComponentModel.DataAnnotations;
+    using System.Data;
+    using DALRINOR.Common.DB.PCL;
+    using DALRINOR.Entity;
+    using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+
+    /// <summary>
+    /// Sealed lookup value stored in table zlkSidewalk_WorkAuthorization, keyed by Code;
+    /// descriptions up to 50 characters and abbreviations up to 25.
+    /// </summary>
+    [Table("zlkSidewalk_WorkAuthorization")]
+    [DisplayName(NAME)]
+    public sealed class WorkAuthorization : BaseLookupValue<WorkAuthorization>, IDisplayModel {
+        #region Member
+
+        private const string NAME = "Work Authorization";
+
+        private const int DESC_LEN = 50;
+
+        private const int ABBV_LEN = 25;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Every other constructor chains here, so each instance is bound to the WorkAuth dbset and
+        /// carries the display name.
+        /// </summary>
+        public WorkAuthorization() : base(dbset: App.OM.WorkAuth) {
+            this.Name = NAME;
+        }
+
+        /// <summary>
+        /// The long ID is cast to int without a check, so a value outside the int range wraps
+        /// around instead of failing.
+        /// </summary>
+        public WorkAuthorization(string description, string abbreviation, long id) : this((int)id, description, abbreviation) {
+        }
+
+        /// <summary>
+        /// Same as the (id, description, abbreviation) overload, with the arguments in a different
+        /// order.
+        /// </summary>
+        public WorkAuthorization(string description, string abbreviation, int id) : this(id, description, abbreviation) {
+        }
+
+        /// <summary>
+        /// this() runs first, so the dbset and Name are set before the fields are assigned.
+        /// </summary>
+        public WorkAuthorization(int id, string description, string abbreviation) : this() {
+            this.ID = id;
+            this.Description = description;
+            this.Abbreviation = abbreviation;
+        }
+
+        #endregion
+
+        #region Properties
+
+        [Browsable(false)]
+        public static WorkAuthorization Undefined { get { return Lookups.WorkAuthorizationLookup.GetByID(0); } }
+
+        [Browsable(false)]
+        public override IEnhancedLookup<EnhancedLookupValue> Values {
+            get {
+                // Reading Values also sets LookupHookup, so this getter changes state as a side
+                // effect.
+                LookupHookup = Lookups.WorkAuthorizationLookup;
+
+                return Lookups.WorkAuthorizationLookup;
+            }
+        }
+
+        [Browsable(false)]
+        public override string Name { get; set; } = NAME;
+
+        /// <summary>
+        /// DESC_LEN and the Column size are both 50; change them together.
+        /// </summary>
+        [Browsable(true)]
+        [DisplayName("Description")]
+        [Description("A long description of lookup value, purpose or reason for being, max 100 characters.")]
+        [Display(Order = 10)]
+        [Column("Description", SqlDbType.VarChar, 50)]
+        [StringLength(DESC_LEN)]
+        public override string Description {
+            get { return base.Description; }
+            set { base.Description = value; }
+        }
+
+        /// <summary>
+        /// ABBV_LEN and the Column size are both 25; change them together.
+        /// </summary>
+        [Browsable(true)]
+        [DisplayName("Abbreviation")]
+        [Description("Short abbreviation for reports, max {ABBV_LEN} characters.  Abbreviation will be applied to empty name and description.")]
+        [Display(Order = 30)]
+        [Column("Abbreviation", SqlDbType.VarChar, 25)]
+        [StringLength(ABBV_LEN)]
+        public override string Abbreviation {
+            get { return base.Abbreviation; }
+            set { base.Abbreviation = value; }
+        }
+
+        [Browsable(false)]
+        public override int AbbreviationMaxLength { get { return ABBV_LEN; } }
+
+        [Browsable(false)]
+        public override int DescriptionMaxLength { get { return DESC_LEN; } }
+
+        /// <summary>
+        /// Identity(false) means the Code is never generated, so the caller supplies the ID.
+        /// </summary>
+        [Browsable(false)]
+        [Key]
+        [Column("Code", SqlDbType.Int)]
+        [Identity(false)]
+        [Display(Order = 0)]
+        public override int ID {
+            get {
+                return base.ID;
+            }
+            set {
+                base.ID = value;
+                OnPropertyChanged(nameof(this.ID));
+            }
+        }
+
+        [Browsable(false)]
+        public override IEnhancedLookup Lookup { get { return Lookups.WorkAuthorizationLookup; } }
+
+        [Browsable(false)]
+        public string DisplayValue { get { return base.DisplayValue; } }
+
+        #endregion
+    }
+}

@@ -1,0 +1,226 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+using C1.Win.CybeLor.Util;
+using C1.Win.CybeLor.Design;
+using C1.Util.Win;
+using System.Runtime.Serialization.Formatters;
+using System.Security;
+using C1.Win.CybeLor;
+
+namespace C1.Win.CybeLor
+{
+	/// <summary>
+	/// Producs the popup drop down box
+	/// associated with the combo box and</summary>
+	/// <remarks> is never visible itself</remarks>. 
+	[ToolboxItem(false)]
+	public class DropDownList : CybeLor
+	{
+		// internal event handling for OnChange
+		internal EventHandler changeHandler = null;
+        /// <summary>
+        /// Lets other code tell a click from the base mouse-down handling from other calls.
+        /// </summary>
+        internal bool inMouseDown; // set while the base mouse-down handling runs
+
+		private C1Combo _combo;
+
+		// c'tor
+		public DropDownList(C1Combo owner) : base(owner)
+		{
+			_combo = owner;
+			// default value for C1Combo - don't receive it from BaseList
+			this.Font = _combo.Font;
+			// Marks this list as a combo drop-down for the base list code.
+			this._combolist = true;
+		}
+
+		internal override bool IsDesignTime()
+		{
+			if (_combo != null)
+				return _combo.InDesignMode;
+			
+			return base.IsDesignTime ();
+		}
+		
+		internal override System.Windows.Forms.Control OwnerControl
+		{
+			get
+			{
+				return _combo;
+			}
+		}
+
+		protected override object GetService(Type service)
+		{
+			if (_combo != null)
+				return _combo.GetServiceInternal(service);
+
+			return base.GetService(service);
+		}
+
+		internal override void CheckBalance()
+		{
+			if (_combo != null)
+			{
+				_combo.CheckBalance();
+				return;
+			}
+
+			base.CheckBalance();
+		}
+
+		internal int GetDisplayedItemCount()
+		{
+			return _view.GetDisplayedRowCount();
+		}
+
+		internal void ForwardMouseWheel(MouseEventArgs e)
+		{
+			OnMouseWheel(e);
+		}
+		
+		internal void ForwardKeyDownToList(KeyEventArgs e)
+		{
+			OnKeyDown(e);
+		}
+		
+		internal void ForwardKeyPress(KeyPressEventArgs e)
+		{
+			OnKeyPress(e);
+		}
+
+		// notice changes to num rows, adjust drop down height
+		protected override void OnListCountChanged()
+		{
+			base.OnListCountChanged();
+			// Drop-down height is owned by the combo and reapplied whenever the row count changes.
+			Height = _combo.DropDownHeight;
+		}
+
+		// fire OnChange envents to let combo boxes know
+		// value changed.
+		protected override void OnChange(EventArgs e)
+		{
+			// Only the combo's internal handler sees changes; the base OnChange is not called.
+			if (changeHandler != null)
+				changeHandler(this, e);
+		}
+		
+		// capture mouse if clicked within one of the bars
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+			{
+				Point pt = new Point(e.X, e.Y);
+				pt = PointToScreen(pt);
+
+				// A click over a scroll bar is sent to that bar as WM_LBUTTONDOWN and the list
+				// takes capture, so the click scrolls instead of selecting a row.
+				foreach (Split split in _view.Sides)
+				{
+					if (split == null)
+						continue;
+
+					if (split.VerticalScrollBar.Visible)
+					{
+						Point leftPt = split.VerticalScrollBar.Bar.PointToClient(pt);
+						if (split.VerticalScrollBar.Bar.ClientRectangle.Contains(leftPt))
+						{
+							IntPtr lParam = Win32.IntPtrFromPoint(leftPt);
+							Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_LBUTTONDOWN, IntPtr.Zero, lParam);
+							Capture = true;
+							return;
+						}
+					}
+
+					if (split.HorizontalScrollBar.Visible)
+					{
+						Point rightPt = split.HorizontalScrollBar.Bar.PointToClient(pt);
+						if (split.HorizontalScrollBar.Bar.ClientRectangle.Contains(rightPt))
+						{
+							IntPtr lParam = Win32.IntPtrFromPoint(rightPt);
+							Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_LBUTTONDOWN, IntPtr.Zero, lParam);
+							Capture = true;
+							return;
+						}
+					}
+				}
+			}
+
+			// Flag is set only around the base call; a click that the scroll bar code took returns
+			// before this.
+			inMouseDown = true;
+			base.OnMouseDown(e);
+			inMouseDown = false;
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			Point pt = new Point(e.X, e.Y);
+			pt = PointToScreen(pt);
+
+			foreach (Split split in _view.Sides)
+			{
+				if (split == null)
+					continue;
+
+				if (split.VerticalScrollBar.Visible)
+				{
+					// _mouseIn is reset each move so a bar the pointer has left gets a
+					// WM_MOUSELEAVE and stops showing hover.
+					bool wasMouseIn = split.VerticalScrollBar.Bar._mouseIn;
+					split.VerticalScrollBar.Bar._mouseIn = false;
+
+					Point leftPt = split.VerticalScrollBar.Bar.PointToClient(pt);
+
+					if (split.VerticalScrollBar.Bar.ClientRectangle.Contains(leftPt))
+					{
+						IntPtr lParam = Win32.IntPtrFromPoint(leftPt);
+						split.VerticalScrollBar.Bar._mouseIn = true;
+						Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
+						Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
+						// Capture keeps moves flowing to the list so the forwarded hover follows
+						// the pointer.
+						Capture = true;
+						return;
+					}
+					else if(wasMouseIn)
+						Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+				}
+				if (split.HorizontalScrollBar.Visible)
+				{
+					bool wasMouseIn = split.HorizontalScrollBar.Bar._mouseIn;
+					split.HorizontalScrollBar.Bar._mouseIn = false;
+					
+					Point rightPt = split.HorizontalScrollBar.Bar.PointToClient(pt);
+
+					if (split.HorizontalScrollBar.Bar.ClientRectangle.Contains(rightPt))
+					{
+						IntPtr lParam = Win32.IntPtrFromPoint(rightPt);
+						split.HorizontalScrollBar.Bar._mouseIn = true;
+						Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
+						Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
+						Capture = true;
+						return;
+					}
+					else if(wasMouseIn)
+						Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+				}
+			}
+			base.OnMouseMove(e);
+		}
+
+		// notice combo boxes height changes to keep the three in synch
+		public override void EndInit()
+		{
+			base.EndInit();
+			// Reapplied after initialization so designer-set height does not override the combo's
+			// drop-down height.
+			Height = _combo.DropDownHeight;
+		}
+	}
+}

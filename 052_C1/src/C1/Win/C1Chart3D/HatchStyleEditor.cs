@@ -1,0 +1,14 @@
+using C1.Win.C1Chart3D;
+
+namespace C1.Win.C1Chart3D
+{
+	/// <summary>
+	/// Exposes the base hatch editor under this namespace without changing its behavior.
+	/// </summary>
+	internal class HatchStyleEditor : C1Chart3DBase.HatchStyleEditor
+	{
+		public HatchStyleEditor() : base()
+		{
+		}
+	}
+}

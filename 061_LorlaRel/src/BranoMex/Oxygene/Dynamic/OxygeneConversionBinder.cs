@@ -1,0 +1,37 @@
+using System.Dynamic;
+using System.Linq.Expressions;
+using System;
+
+namespace BranoMex.Oxygene.Dynamic
+{
+    public class OxygeneConversionBinder : ConvertBinder
+    {
+        #region Overrides of ConvertBinder
+
+        public override DynamicMetaObject FallbackConvert(DynamicMetaObject target, DynamicMetaObject errorSuggestion)
+        {
+
+            try
+            { 
+                // Passing false for aCheckCast lets non-numeric reference targets use TypeAs,
+                // which yields null on mismatch, even for explicit casts.
+                return new DynamicMetaObject(OxygeneBinder.IntConvert(target.Expression, target.LimitType, Type, false),
+                                             OxygeneBinder.Restrict(null, target));
+            }
+            catch (Exception ex)
+            {
+                // Binding errors are turned into a rule that throws the captured exception each
+                // time the site runs.
+                return new DynamicMetaObject((errorSuggestion != null ? errorSuggestion.Expression : null) ?? Expression.Block(Expression.Throw(Expression.Constant(ex)),
+                                                                                               Expression.Constant(null, typeof(object))),
+                                                 OxygeneBinder.Restrict(null, target));
+            }
+        }
+
+        #endregion
+
+        public OxygeneConversionBinder(Type type, bool @explicit) : base(type, @explicit)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Internal
+{
+using System.Windows.Forms;
+
+using LorlaRel.RENNORIX;
+using LorlaRel.RENNORIX.WinForms;
+using LorlaRel.RTL;
+
+	internal class AED
+	{
+		public static void ActivateControl()
+		{
+			// Assigns only when the control differs, which avoids needless focus changes.
+			if (LorlaRel.RENNORIX.WinForms.__Global.Settings.uWzW.ActiveControl != LorlaRel.RENNORIX.WinForms.__Global.Settings.KWzm)
+				LorlaRel.RENNORIX.WinForms.__Global.Settings.uWzW.ActiveControl = LorlaRel.RENNORIX.WinForms.__Global.Settings.KWzm;
+		}
+	}
+}

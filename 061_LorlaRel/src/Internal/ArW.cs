@@ -1,0 +1,208 @@
+namespace Internal
+{
+using System;
+
+    /// <summary>
+    /// One feature class of a coverage: the tables reached from its "fcs" rows, the key relations
+    /// between them, and the geometry reader chosen from the first primitive table found.
+    /// </summary>
+    internal class ArW : LorlaRel.RENNORIX.DRAROVEL_Object {
+        private Wre coverage;
+        private string path;
+        private LorlaRel.RTL.TObjectList<object> featureClasses;
+        private LorlaRel.RTL.TObjectList<object> relations;
+        private string featureClassName;
+        private Trf geometryReader;
+        private KrB tableCache;
+
+        /// <summary>
+        /// Adds one fcs row. Table1 is registered only if its file exists, and table2 likewise. The
+        /// relation is stored with table1's key as the primary side, and any geometry reader is
+        /// chosen from table2's name.
+        /// </summary>
+        internal void WVtb(
+            vrc row
+        ) {
+            ArW self = this;
+            string table1_name = row.MVXh("table1").BVXL();
+            string table1_key = row.MVXh("table1_key").BVXL();
+            string table2_name = row.MVXh("table2").BVXL();
+            string table2_key = row.MVXh("table2_key").BVXL();
+
+            string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table1_name;
+            if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
+                orM TABLE1 = self.GVto().eVRx(table);
+                self.GVt5(TABLE1);
+                CrF TABLE1KEY = TABLE1.kVRA(table1_key);
+
+                string table_2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table2_name;
+                if (LorlaRel.RENNORIX.__Global.SafeFileExists(table_2)) {
+                    orM TABLE2 = self.GVto().eVRx(table_2);
+                    self.GVt5(TABLE2);
+                    CrF TABLE2KEY = TABLE2.kVRA(table2_key);
+
+                    // check if relation already exists in relations catalog
+                    bool lcontains = false;
+                    int loopTo = self.gVtS().Count - 1;
+                    for (
+                        int i = 0;
+                        i <= loopTo;
+                        i++
+                    ) {
+                        // The duplicate check compares against the reversed key pair, so a
+                        // relation already stored the other way round is not added again.
+                        if ((self.gVtS()[i] as hrC).nVty.Name == TABLE2KEY.Name && (self.gVtS()[i] as hrC).sVtG.Name == TABLE1KEY.Name) {
+                            lcontains = true;
+                            break;
+                        }
+                    }
+                    if (!lcontains) // add relation to relations catalog
+                    self.gVtS().Add(new hrC(TABLE1KEY, TABLE2KEY));
+                }
+                // This runs even when table2's file is missing, so the reader can still be chosen
+                // from the name alone.
+                self.rVtp(LorlaRel.RTL.__Global.LowerCase(LorlaRel.RTL.__Global.Trim(table2_name)));
+            }
+        }
+
+        /// <summary>
+        /// Keeps each table only once, compared by reference. The cache returns the same object for
+        /// the same path.
+        /// </summary>
+        internal void GVt5(
+            orM featureClass
+        ) {
+            ArW self = this;
+            if (self.BVtc().IndexOf(featureClass) < 0) {
+                self.BVtc().Add(featureClass);
+            }
+        }
+
+        /// <summary>
+        /// Only the first recognised primitive table sets the reader. Other names leave it null.
+        /// </summary>
+        internal void rVtp(
+            string tableName
+        ) {
+            ArW self = this;
+            if (self.vVtP() != null)
+                return;
+            if ((tableName == "edg")) {
+                self.geometryReader = new Pr3();
+            } else if ((tableName == "fac")) {
+                self.geometryReader = new Yrt();
+            } else if ((tableName == "cnd")) {
+                self.geometryReader = new GrT();
+            } else if ((tableName == "end")) {
+                self.geometryReader = new Urx();
+            } else if ((tableName == "txt")) {
+                self.geometryReader = new YrG();
+            }
+        }
+
+        protected internal override void doDestroy() {
+            object obj = featureClasses;
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
+            featureClasses = (LorlaRel.RTL.TObjectList<object>)obj;
+            obj = relations;
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
+            relations = (LorlaRel.RTL.TObjectList<object>)obj;
+            obj = geometryReader;
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
+            geometryReader = (Trf)obj;
+            obj = tableCache;
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
+            tableCache = (KrB)obj;
+            base.doDestroy();
+        }
+
+        public ArW(
+            Wre coverage,
+            string databasePath,
+            string path
+        ) {
+            cc6.VTki();
+            this.coverage = coverage;
+            this.path = path;
+            featureClassName = databasePath;
+            // Created with false, which differs from the other lists and from the table cache that
+            // also gets freed below.
+            featureClasses = new LorlaRel.RTL.TObjectList<object>(false);
+            relations = new LorlaRel.RTL.TObjectList<object>();
+            tableCache = new KrB();
+
+            string fcsPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(kVtN()) + "fcs";
+            if (LorlaRel.RTL.__Global.FileExists(fcsPath)) {
+                orM RefTbl = new orM(fcsPath);
+                try // find all FEATURE names
+                {
+                    LorlaRel.RTL.TObjectList<object> rows = RefTbl.bVRt();
+                    try {
+                        int loopTo = rows.Count - 1;
+                        for (
+                            int i = 0;
+                            i <= loopTo;
+                            i++
+                        ) {
+                            vrc row = rows[i] as vrc;
+                            string feature_class = LorlaRel.RTL.__Global.Trim(row.MVXh("feature_class").BVXL());
+                            // Only rows whose trimmed feature_class equals this class name are
+                            // used.
+                            if (OVtX() == feature_class) {
+                                WVtb(row);
+                            }
+                        }
+                    } finally {
+                        object obj = rows;
+                        LorlaRel.RTL.__Global.FreeObject(ref obj);
+                    }
+                } finally {
+                    object obj = RefTbl;
+                    LorlaRel.RTL.__Global.FreeObject(ref obj);
+                }
+            }
+        }
+
+        public string eVtV() {
+            ArW self = this;
+            string Result = self.OVtX();
+            return Result;
+        }
+
+        public Wre Coverage {
+            get {
+                return coverage;
+            }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public string kVtN() {
+            return path;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public LorlaRel.RTL.TObjectList<object> BVtc() {
+            return featureClasses;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public LorlaRel.RTL.TObjectList<object> gVtS() {
+            return relations;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public string OVtX() {
+            return featureClassName;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public Trf vVtP() {
+            return geometryReader;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public KrB GVto() {
+            return tableCache;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using LorlaRel.RENNORIX;
+
+namespace Internal
+{
+	/// <summary>
+	/// Shared global holder for one object reference.
+	/// </summary>
+	internal static class BPI
+	{
+		public static LorlaRel.RENNORIX.DRAROVEL_Object N3MB;
+	}
+} // namespace

@@ -1,0 +1,190 @@
+using System ;
+using System .Xml ;
+using System .Data ;
+using System .Drawing ;
+using System .IO ;
+using System .Collections .Generic ;
+using System .Runtime .CompilerServices ;
+using System .ComponentModel ;
+using System .Reflection ;
+using System .Windows .Forms ;
+using System .Windows .Media ;
+using System .Runtime .ExceptionServices ;
+using System .Threading .Tasks ;
+using System .Runtime .InteropServices ;
+using System .Linq ;
+using System .Security .Permissions ;
+using Microsoft .Win32 ;
+using LorlaRel .RTL ;
+using LorlaRel .RENNORIX ;
+
+namespace Internal
+{
+    using System;
+
+    using LorlaRel.RENNORIX;
+    using LorlaRel.RTL;
+
+    /// <summary>
+    /// Writer for a multi-point shape. The label point is the first vertex, cached after the first
+    /// lookup.
+    /// </summary>
+    internal class Db1 : Jbt
+    {
+        private bool labelPointCached = default (Boolean);
+        private DRAROVEL_Point labelPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
+        public Db1()
+            : base()
+        {
+            unchecked
+            {
+                labelPointCached = false;
+                NVNN = 10;
+            }
+        }
+
+        /// <summary>
+        /// Assumes BVNS is a DRAROVEL_ShapeMultiPoint and item is an ard record. The point data starts
+        /// with the centre TVN1, so Validate (through VVq3) must run first to set it.
+        /// </summary>
+        public override void Write(mbI context,RbW item)
+        {
+            unchecked
+            {
+                Db1 self =this ;
+                Point pt ,
+                      labelPt = new Point();
+                ard rec ;
+                DRAROVEL_ShapeMultiPoint shape ;
+                pbx buffer ;
+                bool compressed ;
+                DRAROVEL_Point point ,
+                           firstPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
+                rec = (object)item as ard;
+                shape = (object)BVNS as DRAROVEL_ShapeMultiPoint;
+                rec.qV1Z = shape.GetNumPoints();
+                compressed = item.KVV2 ();
+                buffer = context.KVVn;
+                buffer.aVqr ();
+                rec.RV11 = buffer.XVqb ();
+                buffer.SVqH(TVN1);
+                for (int stop1 = rec .qV1Z -1,
+                         index = 0; index <=stop1 ; index ++)
+                {
+                            point = shape.GetPoint (0,index);
+                            pt = context.mVVO (point ,false);
+                            // The first point is stored here as a provisional label point. It is
+                            // overwritten after the loop.
+                            if (index == 0)
+                            {
+                                rec.uV1n = pt.X;
+                                rec.LV14 = pt.Y;
+                            }
+                            buffer.GVqA (pt ,compressed );
+                        }
+                rec.UV1h = TVN1;
+                // The recorded size is the whole buffer length, including the centre written
+                // before the points.
+                rec.PV1S = (uint)(buffer.sVqd);
+                rec.KVV7(EVNc);
+                // With no points, the label point stays at (0,0).
+                if (self.KVNC(ref firstPoint) !=-1  )
+                {
+                    labelPt  = context.mVVO(firstPoint,false );
+                }
+                rec.uV1n = labelPt.X;
+                rec.LV14 = labelPt.Y;
+                HVNt = context.YVVo(zVNo);
+                rec.KV1w = (byte)(HVNt);
+            }
+        }
+
+        /// <summary>
+        /// Only MultiPoint shapes are writable, with type 53. Calling VVq3 may change this to 54
+        /// when the box is too large.
+        /// </summary>
+        public override int Validate(mbI context)
+        {
+            unchecked
+            {
+                Db1 self =this ;
+                if (BVNS .ShapeType ==DRAROVEL_ShapeType .MultiPoint )
+                {
+                    tVNq = 53;
+                }
+                else
+                {
+                    tVNq = 0;
+                }
+                self.VVq3(context);
+                return tVNq;
+            }
+        }
+
+        /// <summary>
+        /// Returns 0 and the cached first vertex when the shape has any points, otherwise -1. The
+        /// cache never resets, so reusing the object for a different shape keeps the old point.
+        /// </summary>
+        public int KVNC(ref DRAROVEL_Point point)
+        {
+            unchecked
+            {
+                DRAROVEL_Point first;
+                int count;
+                first = default (LorlaRel.RENNORIX.DRAROVEL_Point);
+                if (BVNS !=null )
+                {
+                    count = BVNS .GetNumPoints ();
+                    first = BVNS.GetPoint(0,0);
+                }
+                else
+                {
+                    count = 0;
+                }
+                if (!labelPointCached &&count >0 )
+                {
+                    labelPoint = first;
+                    labelPointCached = true;
+                }
+                if (!labelPointCached )
+                {
+                    return -1;
+                }
+                point = labelPoint;
+                return 0;
+            }
+        }
+        public override Jbt.MetaClass GetMetaClass()
+        {
+            return MetaClass.Instance;
+        }
+
+        public new class MetaClass : Jbt.MetaClass
+        {
+            public static readonly MetaClass Instance;
+
+            protected internal MetaClass() : base()
+            {
+                unchecked { }
+            }
+
+            static MetaClass()
+            {
+                unchecked
+                {
+                    Instance = new Db1.MetaClass();
+                }
+            }
+
+            public override Type ActualType()
+            {
+                return typeof(Db1);
+            }
+
+            public override object @new()
+            {
+                return new Db1();
+            }
+        }
+    }
+}

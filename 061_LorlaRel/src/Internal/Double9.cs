@@ -1,0 +1,16 @@
+namespace Internal {
+    /// <summary>
+    /// Nine doubles stored in order.
+    /// </summary>
+    internal struct Double9 {
+            public double Value1 ;
+            public double Value2 ;
+            public double Value3 ;
+            public double Value4 ;
+            public double Value5 ;
+            public double Value6 ;
+            public double Value7 ;
+            public double Value8 ;
+            public double Value9 ;
+        }
+} // namespace

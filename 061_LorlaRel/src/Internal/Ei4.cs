@@ -1,0 +1,62 @@
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+
+namespace Internal {
+	/// <summary>
+	/// Message with a nested extent and an unsigned 64-bit count.
+	/// </summary>
+	internal class Ei4 : MiN {
+
+
+	#region private variables
+		internal const int nWcW = 1;
+		internal const int BWcN = 2;
+		private xik fExtent;
+		private ulong fCount;
+	#endregion
+
+		protected internal override bool smso(DRAROVEL_GPBReader reader, int field, int wireType) {
+			var result = base.smso(reader, field, wireType);
+			if(result) return result;
+			result = true;
+			switch(field) {
+				// The extent arrives length-delimited, so it is read through its own sub-reader,
+				// which is always freed even if reading fails.
+				case nWcW:
+					{
+						var subReader = reader.CreateSubReader();
+						try {
+							fExtent.Read(subReader);
+						}
+						finally {
+							var obj = (object)(subReader);
+							LorlaRel.RTL.__Global.FreeObject(ref obj); subReader = (DRAROVEL_GPBReader)(obj);
+						}
+						break;
+					}
+
+				case BWcN:
+					fCount = reader.readVarUInt64();
+					break;
+				default:
+					result = false;
+					break;
+			}
+			return result;
+		}
+
+		public Ei4() {
+			mbd.rbKt();
+			fExtent = new xik();
+		}
+
+		public virtual void Destroy() {
+			var obj = (object)(fExtent);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fExtent = (xik)(obj);
+		}
+
+		public xik Extent { get { return fExtent; } }
+		public ulong Count { get { return fCount; } }
+
+	}
+}

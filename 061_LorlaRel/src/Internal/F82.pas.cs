@@ -1,0 +1,39 @@
+namespace Internal {
+using System.Runtime.CompilerServices ;
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+using p = LorlaRel.RENNORIX;
+using Res = LorlaRel.RTL.Res;
+/// <summary>
+///  WMTS Service Provider section content class.
+/// </summary>
+internal class WmtsServiceProvider : Internal.r8x {
+
+private string providerName ;
+
+private string providerSite ;
+
+private string individualName   ;
+
+/// <summary>
+/// Reads the provider name, the site's xlink:href attribute, and the contact person. A null node
+/// leaves every field unset.
+/// </summary>
+public void Parse(
+      LorlaRel.RTL.XML.IXMLNode node
+    )
+{
+    if ( node == null ) {
+        return;
+    }
+    providerName = bNMR(node, "ows:ProviderName");
+    providerSite = LorlaRel.RTL.__Global.VarToString( mNMn(node, "ows:ProviderSite", "xlink:href") );
+    individualName = bNMR(node.ChildNodes.FindNode("ows:ServiceContact"), "ows:IndividualName");
+}
+
+public WmtsServiceProvider(
+    ) : base()  {
+}
+
+}
+}

@@ -1,0 +1,12 @@
+#pragma warning disable 1591
+namespace Internal
+{
+  [System.CLSCompliant(false)]
+  internal struct FloatQuad
+  {
+    internal float  Value0;
+    internal float  Value1;
+    internal float  Value2;
+    internal float  Value3;
+  }
+}

@@ -1,0 +1,17 @@
+namespace Internal
+{
+    using LorlaRel.RTL;
+    using LorlaRel.RENNORIX;
+	internal static class IntArray
+	{
+        public static int[] Values;
+
+        /// <summary>
+        /// Runs cc6.VTki once, before Values is first touched.
+        /// </summary>
+        static IntArray()
+        {
+			cc6.VTki();
+        }
+	}
+}

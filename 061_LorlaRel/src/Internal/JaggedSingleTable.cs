@@ -1,0 +1,17 @@
+namespace Internal
+{
+    using LorlaRel.RTL;
+    using LorlaRel.RENNORIX;
+	internal static class JaggedSingleTable
+	{
+        public static float[][] Values;
+
+        /// <summary>
+        /// Runs cc6.VTki once, before Values is first touched.
+        /// </summary>
+        static JaggedSingleTable()
+        {
+			cc6.VTki();
+        }
+	}
+}

@@ -1,0 +1,103 @@
+namespace Internal {
+  using LorlaRel.RTL;
+
+  using LorlaRel.RENNORIX;
+  using LorlaRel.DK.CS;
+
+  /// <summary>
+  /// Runs a stream-order pass over a direction grid and an accumulation grid, writing into an
+  /// output layer; the order method picks which processor routine runs.
+  /// </summary>
+  internal class LFJ : OFk {
+    private DRAROVEL_HydrologyStreamOrderMethod orderMethod;
+    public LFJ()
+    : base ()
+    {
+      DK_CS.__Global.__InitUnit();
+      __Global.__InitUnit();
+      orderMethod = DRAROVEL_HydrologyStreamOrderMethod.Strahler;
+    }
+
+    public void BDZ(LorlaRel.RENNORIX.DRAROVEL_LayerPixel directionLayer, LorlaRel.RENNORIX.DRAROVEL_LayerPixel accumulationLayer, LorlaRel.RENNORIX.DRAROVEL_Extent extent, LorlaRel.RENNORIX.DRAROVEL_LayerPixel outputLayer)
+    {
+      LFJ self = this;
+      // Both the accumulation and the output layer are checked against the direction layer before
+      // any pixels are locked.
+      self.YDN(directionLayer, accumulationLayer);
+      self.YDN(directionLayer, outputLayer);
+      directionLayer.Open();
+      accumulationLayer.Open();
+      outputLayer.Open();
+      // Min and max start inverted so the first written value sets both bounds.
+      outputLayer.MinHeight = 3.4e+38f;
+      outputLayer.MaxHeight = -3.4e+38f;
+      DRAROVEL_LayerPixelLock directionLock = directionLayer.LockPixels(extent, directionLayer.CS, false);
+      DRAROVEL_LayerPixelLock accumulationLock = accumulationLayer.LockPixels(extent, directionLayer.CS, false);
+      // All three locks use the direction layer's coordinate system, so cells line up by row and
+      // column; only the output lock is writable.
+      DRAROVEL_LayerPixelLock outputLock = outputLayer.LockPixels(extent, directionLayer.CS, true);
+      KFx directionGrid = new KFx(directionLock);
+      KFx accumulationGrid = new KFx(accumulationLock);
+      KFx outputGrid = new KFx(outputLock);
+      pFO processor = lFn.eFa(yDA, orderMethod);
+      try {
+        // Method values 0 and 3 go to an HFp processor and 1 and 2 to an oFo processor; any other
+        // value runs nothing and leaves the output untouched.
+        switch ((int)orderMethod) {
+          case 0:
+            (processor as HFp).KFC(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            break;
+
+          case 1:
+            (processor as oFo).aF6(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            break;
+
+          case 2:
+            (processor as oFo).KFl(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            break;
+
+          case 3:
+            (processor as HFp).MFh(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            break;
+        }
+      }
+      finally {
+        // Cleanup runs even when processing throws or is aborted, freeing the processor and grid
+        // wrappers before the pixel locks are released.
+        object obj = processor;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        processor = (pFO)obj;
+        obj = directionGrid;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        directionGrid = (KFx)obj;
+        obj = accumulationGrid;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        accumulationGrid = (KFx)obj;
+        obj = outputGrid;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        outputGrid = (KFx)obj;
+        directionLayer.UnlockPixels(ref directionLock);
+        accumulationLayer.UnlockPixels(ref accumulationLock);
+        outputLayer.UnlockPixels(ref outputLock);
+      }
+    }
+
+    public LorlaRel.RENNORIX.DRAROVEL_HydrologyStreamOrderMethod Method {
+      get {
+        return orderMethod;
+      }
+      set {
+        orderMethod = value;
+      }
+    }
+
+    public int Threshold {
+      get {
+        return NDg;
+      }
+      set {
+        NDg = value;
+      }
+    }
+  }
+}

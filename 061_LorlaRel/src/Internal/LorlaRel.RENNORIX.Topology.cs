@@ -1,0 +1,2998 @@
+using System;
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+
+using GisRtl = LorlaRel.RTL;
+using GisRennorix = LorlaRel.RENNORIX;
+
+
+namespace Internal
+{
+#pragma warning disable 1591
+    /// <summary>
+    /// Topology structure of a shape built as linked rings of vertices.
+    /// </summary>
+    internal class HdZ : DRAROVEL_ObjectDisposable
+    {
+        internal bool upoL;
+        internal int tpo6;
+        internal int Opou;
+        internal DRAROVEL_Extent dpoJ;
+        internal FdE ppod;
+        internal bool Npoy;
+        internal bool IpoG;
+        internal bool VpoW;
+        internal int hpoE;
+        internal int IpoY;
+        internal int upoI;
+        internal int BpoC;
+        internal DRAROVEL_Point fpof;
+        internal bool Upox;
+        internal bool upol;
+        internal bool Hpok;
+        internal bool RpoZ;
+        internal double jpoh;
+        internal double jpow;
+        internal TList<FdE> wpon;
+        internal int[] epo4;
+        internal double kpo9;
+        internal System.Drawing.Point vpoj;
+
+        /// <summary>
+        /// Remove empty parts and count all vertices.
+        /// </summary>
+        /// <returns>Number of vertices in all parts</returns>
+        internal int eptd()
+        {
+            // Walks backwards so that RemoveAt does not shift parts that have not been visited
+            // yet.
+            var result = 0;
+
+            // The Count property calls this method, so reading Count also drops parts that have no
+            // vertex list.
+            for ( var i = tpo6 - 1; i >= 0; i-- )
+            {
+                if ( wpon[ i ].mpoB == null )
+                {
+                    wpon.RemoveAt( i );
+                    tpo6 = tpo6 - 1;
+                }
+                else
+                {
+                    result += wpon[ i ].mpoB.Count;
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Set current part
+        /// </summary>
+        /// <param name="_value">part number</param>
+        internal void Jpty( int _value )
+        {
+            // Indexes at or above the part count are ignored, leaving the active part unchanged.
+            // Negative indexes are not checked.
+            if ( _value < tpo6 )
+            {
+                ppod = wpon[ _value ];
+                Opou = _value;
+            }
+        }
+
+        /// Make outer and inner separations
+        internal void TptG()
+        {
+            // Reorders wpon so each negative part is directly followed by the positive parts whose
+            // Hpo8 is that part. Positive parts without such a parent are appended after them,
+            // until the list is full.
+            int i, j, k, l, copyNum, outerCount;
+            object no;
+            object[] first = null, temp0 = null;
+
+            // With one part or none there is nothing to group.
+            if ( wpon.Count <= 1 )
+            {
+                return;
+            }
+
+            System.Array.Resize(ref first, wpon.Count);
+            System.Array.Resize(ref temp0, wpon.Count);
+
+            j = 0;
+            k = 0;
+            for ( i = 0; i <= wpon.Count - 1; i++ )
+            {
+                if (wpon[i].tpom < 0)
+                {
+                    first[j] = wpon[i];
+                    j = j + 1;
+                }
+                else
+                {
+                    temp0[k] = wpon[i];
+                    k = k + 1;
+                }
+            }
+            outerCount = j;
+            copyNum = 0;
+            j = 0;
+            l = 0;
+
+            do
+            {
+                wpon[l] = first[copyNum] as FdE;
+                l++;
+                if (j < k)
+                {
+                    no = first[copyNum];
+                    for ( i = 0; i <= k - 1; i++ )
+                    {
+                        // Parents are matched by reference, so a child is placed only right after
+                        // the exact part object it points to.
+                        if (
+                          (temp0[i] != null) &&
+                          (no == (object)((FdE) temp0[i]).Hpo8)
+                        )
+                        {
+                            wpon[l] = temp0[i] as FdE;
+                            l = l + 1;
+                            j = j + 1;
+                        }
+                    }
+                }
+
+                copyNum = copyNum + 1;
+            }
+            while (copyNum < outerCount);
+
+            for ( i = 0; i <= k - 1; i++ )
+            {
+                // A child already placed above is appended again here if the list still has room.
+                // Writing stops once l reaches the list size.
+                if (l == wpon.Count)
+                    break;
+                if (temp0[ i ] != null) {
+                    wpon[ l ] = temp0[ i ] as FdE;
+                    l = l + 1;
+                }
+            }
+
+            temp0 = null;
+            first = null;
+        }
+
+        /// <summary>
+        ///   Change shape orientation.
+        /// </summary>
+        /// <param name="_part">the polygon part</param>
+        internal void yptW( FdE _part )
+        {
+            // Reverses a ring in place. It swaps list positions from both ends and swaps each
+            // vertex's Bprd and ypry links, so walking forward follows the new order.
+            adp  current, target, temp;
+
+            if ( _part.Kpoi != null )
+            {
+                // Kpoi caches segment extents by position, so reversing the ring invalidates it.
+                _part.Kpoi = null;
+            }
+            // The sign of tpom records orientation. Negating it keeps the area consistent with the
+            // reversed ring.
+            _part.tpom = - _part.tpom;
+
+            var cur2 = 0;
+            var target2 = _part.mpoB.Count - 1;
+            do
+            {
+                current = _part.mpoB[ cur2 ];
+                temp = current.Bprd;
+                current.Bprd = current.ypry;
+                current.ypry = temp;
+
+                target = _part.mpoB[ target2 ];
+                temp = target.Bprd;
+                target.Bprd = target.ypry;
+                target.ypry = temp;
+
+                _part.mpoB[ cur2 ] = target;
+                _part.mpoB[ target2 ] = current;
+
+                cur2++;
+                target2--;
+            }
+            while ( cur2 < target2 );
+
+            // With an odd count the middle vertex keeps its slot but still needs its links
+            // swapped. Example: with 5 vertices the pairs (0,4) and (1,3) are swapped, then index
+            // 2 is handled here.
+            if ( cur2 == target2 )
+            {
+                current = _part.mpoB[ cur2 ];
+                temp = current.Bprd;
+                current.Bprd = current.ypry;
+                current.ypry = temp;
+            }
+        }
+
+        /// <summary>
+        /// Calculate intersection between polygon parts.
+        /// </summary>
+        /// <param name="_layer">topology</param>
+        /// <param name="_inner">inner flag</param>
+        internal void EptE( DRAROVEL_Topology _layer, bool _inner )
+        {
+            // Resolves overlaps between parts. Each overlapping pair is replaced by pieces from
+            // intersection and difference, then every ring is oriented by its nesting depth. The
+            // temporary HdZ objects hold parts only while they are being combined.
+            FdE b, second2, curOuter, secondOuter;
+            int current, second, i, lowest;
+            DRAROVEL_Extent ext, ext2;
+            int z;
+            bool[] temp4 = null;
+            DRAROVEL_Topology layer;
+            HdZ w, f, g, h, E3;
+            bool processed;
+            bool check2;
+
+
+            if ( wpon.Count == 0 )
+            {
+                return;
+            }
+            // Xd sets the processing order. The scan depends on it, since a later part is compared
+            // only against earlier ones.
+            wpon.Sort( new Comparison<FdE>( GisRennorix.__Global.Xd ) );
+
+            // temp4 keeps each part's orientation before processing. At the end, parts whose sign
+            // changed get DpoQ set, but only if the part count is unchanged.
+            System.Array.Resize(ref temp4, wpon.Count);
+
+            for ( current = 0; current <= wpon.Count - 1; current++ )
+            {
+                wpon[ current ].Hpo8 = null;
+                if ( wpon[ current ].tpom > 0 )
+                {
+                    temp4[current] = true;
+                }
+                else
+                {
+                    temp4[current] = false;
+                }
+            }
+
+            z = 0;
+            check2 = false;
+            layer = new DRAROVEL_Topology();
+            layer.Tolerance = _layer.LptX;
+            do
+            {
+                // check2 means the list was changed. Indices and parent links are no longer valid,
+                // so the list is re-sorted, parents are cleared and the scan starts again from the
+                // top.
+                if ( check2 )
+                {
+                    wpon.Sort( new Comparison<FdE>( GisRennorix.__Global.Xd ) );
+
+                    for ( current = 0; current <= wpon.Count - 1; current++ )
+                    {
+                      wpon[ current ].Hpo8 = null;
+                    }
+                    check2 = false;
+
+                    z = 0;
+                }
+
+                ppod = wpon[ 0 ];
+                // The first part is expected to be negative. If it is positive it is reversed, and
+                // upol records that the structure now differs from the source shape.
+                if ( ppod.tpom > 0 )
+                {
+                    yptW(ppod);
+                    processed = true;
+                    upol = true;
+                }
+                else
+                {
+                    processed = false;
+                }
+
+                if ( wpon.Count <= 1 )
+                {
+                    freeObject( ref layer );
+                    return;
+                }
+
+                // Without fixing, no overlap work is done. If the first part had to be flipped,
+                // every other part is flipped as well so the relative orientation between parts is
+                // kept.
+                if ( !( _layer.ForceShapeFixing || _inner || _layer.OptJ ) )
+                {
+                    if ( processed )
+                    {
+                        for ( current = 1; current <= wpon.Count - 1; current++ )
+                        {
+                            yptW(wpon[current]);
+                        }
+                    }
+
+                    freeObject( ref layer );
+
+                    return;
+                }
+
+                // z holds the last inner index reached. Starting above it skips outer parts whose
+                // pairs have already been checked since the last restart.
+                lowest = z + 1;
+                for ( current = wpon.Count - 1; current >= lowest; current-- )
+                {
+                    if ( current >= wpon.Count )
+                    {
+                        break;
+                    }
+
+                    b = wpon[current];
+                    ext2 = b.apo3;
+
+                    for ( second = 0; second <= current - 1; second++ )
+                    {
+                        if ( second >= wpon.Count )
+                            break;
+                        z = second;
+
+                        second2 = wpon[second];
+                        ext = second2.apo3;
+
+                        // Pairs whose extents do not touch cannot overlap, so they are skipped
+                        // before any combination work.
+                        if ((ext2.XMin > ext.XMax) || (ext2.YMin > ext.YMax) ||
+                            (ext2.XMax < ext.XMin) || (ext2.YMax < ext.YMin))
+                            continue;
+
+                        // Parent links are cleared while the two parts sit inside temporary
+                        // structures, and restored when the parts turn out not to overlap.
+                        curOuter = b.Hpo8;
+                        b.Hpo8 = null;
+                        secondOuter = second2.Hpo8;
+                        second2.Hpo8 = null;
+
+                        w = new HdZ();
+                        // Tolerance for the combination is LptX / (2·√2). Example: LptX = 1 gives
+                        // jpoh ≈ 0.3536 and jpow ≈ 0.0177.
+                        w.jpoh = _layer.LptX/2 * 0.7071067811865476;
+                        w.jpow = w.jpoh * 0.05;
+
+                        f = new HdZ();
+
+                        w.Upox = true;
+                        f.Upox = true;
+                        f.jpoh = w.jpoh;
+                        f.jpow = w.jpow;
+
+                        // Both inputs are made negative before combining, so the intersection and
+                        // difference see rings with the same orientation.
+                        if ( second2.tpom > 0 )
+                        {
+                            yptW( second2 );
+                        }
+
+                        w.Eptw( second2 );
+                        second2.vpo7( w );
+                        w.dpoJ = second2.apo3;
+
+                        if ( b.tpom > 0 )
+                        {
+                            yptW( b );
+                        }
+
+                        f.Eptw( b );
+                        b.vpo7( f );
+                        f.dpoJ = b.apo3;
+
+                        g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as HdZ;
+
+
+                        w.tpth();
+                        f.tpth();
+
+                        if ( g == null )
+                        {
+                            b.vpo7( this );
+                            b.Hpo8 = curOuter;
+                            if ( curOuter != null )
+                            {
+                                b.Hpo8.vpo7( this );
+                            }
+
+                            second2.vpo7( this );
+                            second2.Hpo8 = secondOuter;
+                            if ( secondOuter != null )
+                            {
+                                second2.Hpo8.vpo7( this );
+                            }
+
+                            w.qptn( 0 );
+                            freeObject( ref w );
+
+                            f.qptn( 0 );
+                            freeObject( ref f );
+
+                            continue;
+                        }
+
+                        // A single-piece intersection with about b's area means b lies inside
+                        // second2. If it also has about second2's area, the two are duplicates and
+                        // b is dropped. Otherwise b becomes a child of second2 and stays
+                        // unchanged.
+                        if ( g.tpo6 == 1 )
+                        {
+                            b.Npov();
+
+                            if ( GisRtl.__Global.Abs(b.tpom - g.ppod.tpom) < jpow )
+                            {
+                                if ( GisRtl.__Global.Abs(second2.tpom - g.ppod.tpom) < jpow )
+                                {
+                                    wpon.RemoveAt( current );
+
+                                    w.wpon.RemoveAt( 0 );
+                                    freeObject( ref g );
+                                    freeObject( ref b );
+
+                                    z--;
+                                    this.tpo6--;
+
+                                    freeObject( ref w.wpon );
+                                    freeObject( ref w );
+
+                                    freeObject( ref f.wpon );
+                                    freeObject( ref f );
+
+                                    check2 = true;
+
+                                    break;
+                                }
+
+                                freeObject( ref g );
+                                if ( b != null )
+                                {
+                                  b.vpo7( this );
+                                  b.Hpo8 = second2;
+                                  b.Hpo8.vpo7( this );
+                                }
+
+                                freeObject( ref w.wpon );
+                                freeObject( ref w );
+
+                                freeObject( ref f.wpon );
+                                freeObject( ref f );
+
+                                continue;
+                            }
+                        }
+
+                        // Otherwise b minus the intersection and second2 minus the intersection
+                        // replace the two source parts. The intersection pieces are added
+                        // reversed, as children of second2.
+                        h = layer.wpRf( f, g, DRAROVEL_TopologyCombineType.Difference ) as HdZ;
+                        if ( h == null )
+                        {
+                            f.tpth();
+                            b.vpo7( this );
+
+                            freeObject( ref g );
+
+                            freeObject( ref w.wpon );
+                            freeObject( ref w );
+
+                            freeObject( ref f.wpon );
+                            freeObject( ref f );
+
+                            continue;
+                        }
+
+                        // Processing marks left on g by the first difference are cleared before g
+                        // is used again, and cleared again afterwards.
+                        g.tpth();
+                        E3 = layer.wpRf( w, g,
+                                    DRAROVEL_TopologyCombineType.Difference
+                                 ) as HdZ;
+                        g.tpth();
+
+                        freeObject( ref b );
+                        freeObject( ref second2 );
+                        // current is always greater than second, so removing current first keeps
+                        // the index of second valid.
+                        wpon.RemoveAt( current );
+                        wpon.RemoveAt( second );
+
+                        // tpo6 tracks wpon.Count by hand. The two removals and the additions from
+                        // h, E3 and g are each counted here.
+                        this.tpo6--;
+
+                        for ( i = 0; i <= h.wpon.Count - 1; i++ )
+                        {
+                            h.wpon[ i ].vpo7( this );
+                            wpon.Add( h.wpon[ i ] );
+                        }
+
+                        this.tpo6 = this.tpo6 + h.wpon.Count;
+
+                        freeObject( ref h.wpon );
+                        freeObject( ref h );
+
+                        this.tpo6 = this.tpo6 - 1;
+                        if ( E3 != null )
+                        {
+
+                            for ( i = 0; i <= E3.wpon.Count - 1; i++ )
+                            {
+                                E3.wpon[ i ].vpo7( this );
+                                wpon.Add( E3.wpon[ i ] );
+                            }
+
+                            this.tpo6 = this.tpo6 + E3.wpon.Count;
+
+                            freeObject( ref E3.wpon );
+                            freeObject( ref E3 );
+                        }
+
+                        for ( i = 0; i <= g.wpon.Count - 1; i++ )
+                        {
+                            g.wpon[ i ].vpo7( this );
+                            yptW( g.wpon[ i ] );
+                            wpon.Add( g.wpon[ i ] );
+                            g.wpon[ i ].Hpo8 = second2;
+                        }
+
+                        this.tpo6 = this.tpo6 + g.wpon.Count;
+
+                        freeObject( ref g.wpon );
+                        freeObject( ref g );
+
+                        freeObject( ref w.wpon );
+                        freeObject( ref w );
+
+                        freeObject( ref f.wpon );
+                        freeObject( ref f );
+
+                        check2 = true;
+
+                        break;
+                    }
+
+                    if ( check2 )
+                        break;
+                }
+            }
+            while ( check2 );
+
+            freeObject( ref layer );
+
+            // Final orientation from nesting depth: a part at odd depth, as counted by DptF, ends
+            // positive, and a part at even depth ends negative.
+            for ( var k = 0; k <= wpon.Count - 1; k++ )
+            {
+                if ( wpon[ k ].tpom < 0 )
+                {
+                    if ( DptF( wpon[ k ] ) )
+                    {
+                        yptW( wpon[ k ] );
+                    }
+                }
+                else if ( !DptF( wpon[ k ] ) )
+                {
+                    yptW( wpon[ k ] );
+                }
+            }
+
+            if ( ( wpon.Count == temp4.Length ) )
+            {
+                for ( var k = 0; k <= wpon.Count - 1; k++ )
+                {
+                    if( ((wpon[ k ].tpom > 0) != temp4[ k ]) )
+                    {
+
+                        upol=true;
+                        wpon[ k ].DpoQ =true;
+                    }
+                }
+            }
+            else
+            {
+                upol=true;
+            }
+
+            return;
+        }
+
+        /// <summary>
+        /// Check if the segment starting at _pt1 and the segment starting at
+        /// _pt2 intersect with each other and generate result in a new point
+        /// _pt and return true. Otherwise return false.
+        /// </summary>
+        /// <param name="_pt1">first vertex of the first segment</param>
+        /// <param name="_pt2">first vertex of the second segment</param>
+        /// <param name="_pt">result point</param>
+        /// <returns>True or False</returns>
+        internal bool vptY( adp _pt1, adp _pt2, ref DRAROVEL_Point _pt)
+        {
+            bool result = false;
+
+            var ptNext = _pt1.ypry;
+            var secondNext = _pt2.ypry;
+
+            var pt1 = _pt1.iprt;
+            var pt2 = ptNext.iprt;
+
+            // A segment shorter than jpoh on both axes is treated as a point and never reported as
+            // intersecting. This keeps near-duplicate vertices from producing crossings.
+            if (
+                 GisRtl.__Global.Abs(pt1.X - pt2.X) < jpoh &&
+                 GisRtl.__Global.Abs(pt1.Y - pt2.Y) < jpoh
+               )
+            {
+              return result;
+            }
+
+            var p3 = _pt2.iprt;
+            var p4 = secondNext.iprt;
+
+            if (
+                 ( GisRtl.__Global.Abs(p3.X - p4.X) < jpoh ) &&
+                 ( GisRtl.__Global.Abs( p3.Y - p4.Y ) < jpoh )
+               )
+            {
+              return result;
+            }
+
+            // pointB is the cross product of the two direction vectors. Zero means the segments
+            // are parallel or collinear, so the parametric solve is skipped and only the collinear
+            // test below can report a hit.
+            var pointB = (pt2.X - pt1.X) * (p4.Y - p3.Y) -
+                   (pt2.Y - pt1.Y) * (p4.X - p3.X);
+
+            if ( pointB != 0 )
+            {
+                // pointA is the position of the crossing along the first segment (0 at _pt1, 1 at
+                // its next vertex), and pointC is its position along the second. Example: first
+                // segment (0,0)-(2,0), second (1,-1)-(1,1): pointB = 4, pointA = 2/4 = 0.5, pointC
+                // = 0.5, so _pt = (1,0).
+                var pointA = ((pt1.Y - p3.Y) * (p4.X - p3.X) -
+                           (pt1.X - p3.X) * (p4.Y - p3.Y)) / pointB;
+                // The bounds are inclusive, so segments that only touch at an endpoint also count
+                // as intersecting.
+                if ( ( pointA >= 0 ) && ( pointA <= 1d ) )
+                {
+                    var pointC = ((pt1.Y - p3.Y) * (pt2.X - pt1.X) -
+                                (pt1.X - p3.X) * (pt2.Y - pt1.Y)) / pointB;
+                    if ( ( pointC >= 0 ) && ( pointC <= 1d ) )
+                    {
+                        _pt.X = pt1.X + pointA * (pt2.X - pt1.X);
+                        _pt.Y = pt1.Y + pointA * (pt2.Y - pt1.Y);
+
+                        result = true;
+
+                        return result;
+                    }
+                }
+            }
+
+            // The collinear test runs only for polygon rings. Both ends of the second segment must
+            // lie within a small distance of the first segment's line: twice the triangle area,
+            // times 4, must be below jpoh.
+            if ( Upox )
+            {
+                double temp1 = GisRtl.__Global.Abs(((pt2.X - pt1.X) * (p3.Y - pt1.Y) -
+                          (pt2.Y - pt1.Y) * (p3.X - pt1.X)) ) * 4 ;
+
+                if ( temp1 < jpoh)
+                {
+                    temp1 = GisRtl.__Global.Abs(((pt2.X - pt1.X) * (p4.Y - pt1.Y) -
+                              (pt2.Y - pt1.Y) * (p4.X - pt1.X)) ) * 4  ;
+                    if ( temp1 < jpoh)
+                    {
+                        double xUpper, yLevel, yUpper ;
+
+                        // The second segment's X and Y ranges are shrunk by jpoh at both ends. An
+                        // endpoint of the first segment counts only when it lies strictly inside
+                        // one shrunk range, so endpoints that merely touch are not treated as
+                        // overlaps.
+                        if ( p3.X <=  p4.X)
+                        {
+                          xUpper = p3.X + jpoh;
+                          temp1 = p4.X - jpoh;
+                        }
+                        else
+                        {
+                          xUpper = p4.X + jpoh;
+                          temp1 = p3.X - jpoh;
+                        }
+
+                        if ( p3.Y <= p4.Y )
+                        {
+                          yLevel    = p3.Y + jpoh;
+                          yUpper    =   p4.Y - jpoh;
+                        }
+                        else
+                        {
+                          yLevel    = p4.Y + jpoh;
+                          yUpper    = p3.Y - jpoh;
+                        }
+
+                        if ( ( pt1.X > xUpper ) && ( pt1.X < temp1 )
+                           )
+                        {
+                            // For a collinear overlap the reported point is an existing endpoint
+                            // of the first segment, so no new coordinate is introduced.
+                            _pt = pt1;
+                            result = true;
+                            return result;
+                        }
+
+                        if ((pt1.Y > yLevel ) && ( pt1.Y < yUpper )
+                           )
+                        {
+                            _pt = pt1;
+                            result = true;
+                            return result;
+                        }
+
+                        if ( ( pt2.X > xUpper ) && ( pt2.X < temp1 )
+                           )
+                        {
+                            _pt = pt2;
+                            result = true;
+                            return result;
+                        }
+
+                        if ( ( pt2.Y>yLevel ) && ( pt2.Y<yUpper )
+                           )
+                        {
+                            _pt = pt2;
+                            result = true;
+                            return result;
+                        }
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Split self-intersecting parts into separate parts.
+        /// </summary>
+        /// <returns>True if any part was split</returns>
+        internal bool iptI()
+        {
+
+            ddu kq;
+            int currentpart;
+            FdE kupa;
+            ddu temp0;
+
+            temp0 = new ddu();
+
+            kq = temp0;
+            kq.kq = this;
+
+            var result = false;
+
+            currentpart = 0;
+            do
+            {
+                if ( wpon[ currentpart ].mpoB.Count > 3 )
+                {
+                    while ( Wpts( ref kq, currentpart ) )
+                    {
+                        kupa = Aptv( ref kq, currentpart);
+                        if ( Upox )
+                        {
+                            // For polygons the shortened ring is cleaned with jpoh and its area
+                            // recomputed. If what remains has about zero area it is removed, so
+                            // currentpart now indexes the next part.
+                            wpon[ currentpart ].Epos( jpoh );
+                            wpon[ currentpart ].Npov();
+
+                            if ( GisRtl.__Global.Abs( wpon[ currentpart ].tpom ) <= jpoh )
+                            {
+                                GisRtl.__Global.FreeObjectNotNil( wpon[currentpart] );
+
+                                wpon.RemoveAt( currentpart );
+                                this.tpo6--;
+                            }
+                            else
+                            {
+                                wpon[ currentpart ].MpoD( jpoh );
+                            }
+                        }
+
+                        if ( Upox )
+                        {
+                            kupa.Epos( jpoh );
+                            kupa.Npov();
+                        }
+
+                        // A polygon loop with about zero area is discarded instead of added. Line
+                        // pieces are always kept.
+                        if ( !Upox || (Upox && GisRtl.__Global.Abs( kupa.tpom ) > jpoh) )
+                        {
+                            wpon.Add( kupa );
+                            this.tpo6 = this.tpo6 + 1;
+                        }
+                        else
+                        {
+                            freeObject( ref kupa );
+                        }
+
+                        result = true;
+                        // After a removal currentpart may equal the part count, so the inner loop
+                        // must stop before Wpts indexes past the end.
+                        if ( currentpart >= tpo6 )
+                            break;
+                    }
+                }
+
+                currentpart = currentpart + 1;
+                if ( currentpart >= tpo6 )
+                    break;
+            }
+            while ( true );
+
+            return result;
+        }
+
+        /// Destroy an object or a class
+        protected internal override void doDestroy()
+        {
+            if ( wpon != null )
+            {
+                for ( var w = tpo6 - 1; w >= 0; w-- )
+                {
+                    if ( wpon[ w ] != null )
+                    {
+                        GisRtl.__Global.FreeObjectNotNil( wpon[ w ] );
+                    }
+                }
+
+                freeObject( ref wpon );
+            }
+
+            base.doDestroy();
+        }
+
+        #region .ctor
+        /// Create a new instance
+        public HdZ() : base()
+        {
+            wpon       = new TList<FdE>();
+            ppod       = null;
+            tpo6       = 0;
+            Opou       = 0;
+        }
+
+        /// <summary>
+        /// Create a new instance
+        /// </summary>
+        /// <param name="_layer">true to build from a line shape</param>
+        /// <param name="_shape">outer shape</param>
+        /// <param name="_topology">parent topology</param>
+        public HdZ(
+            bool _layer,
+            DRAROVEL_Shape _shape,
+            DRAROVEL_Topology _topology
+        ) : this( _layer, _shape, _topology, false, false)
+        {
+        }
+
+        /// <summary>
+        /// Create a new instance
+        /// </summary>
+        /// <param name="_layer">true to build from a line shape</param>
+        /// <param name="_shape">outer shape</param>
+        /// <param name="_topology">parent topology</param>
+        /// <param name="_inner">prepare contour raster</param>
+        public HdZ(
+            bool _layer,
+            DRAROVEL_Shape _shape,
+            DRAROVEL_Topology _topology,
+            bool _inner
+        ) : this( _layer, _shape, _topology, _inner, false)
+        {
+        }
+
+        /// <summary>
+        /// Create a new instance
+        /// </summary>
+        /// <param name="_layer">true to build from a line shape</param>
+        /// <param name="_shape">outer shape</param>
+        /// <param name="_topology">parent topology</param>
+        /// <param name="_inner">prepare contour raster</param>
+        /// <param name="_calculateCnt">fix the shape</param>
+        public HdZ(
+            bool _layer,
+            DRAROVEL_Shape _shape,
+            DRAROVEL_Topology _topology,
+            bool _inner,
+            bool _calculateCnt
+        ) : this()
+        {
+            if ( !_layer )
+            {
+                nptC(_shape, _topology, _inner, _calculateCnt);
+            }
+            else
+            {
+                sptf(_shape, _topology, _inner, _calculateCnt);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Build the structure from a polygon shape.
+        /// </summary>
+        /// <param name="_shape">outer shape</param>
+        /// <param name="_topology">parent topology</param>
+        /// <param name="_inner">prepare contour raster</param>
+        /// <param name="_calculateCnt">fix the shape</param>
+        public void nptC(
+           DRAROVEL_Shape   _shape,
+           DRAROVEL_Topology _topology,
+           Boolean     _inner,
+           Boolean     _calculateCnt
+       )
+       {
+            HdZ.xda temp0;
+            DRAROVEL_Shape shape;
+
+            temp0 = new HdZ.xda();
+
+            var esq = temp0;
+            esq.kr = this;
+            esq._topology = _topology;
+
+            // Extents are read from unprojected or projected coordinates depending on the lock
+            // level. fpof is the top-left corner that the contour raster mapping in kpt3 and Tptm
+            // measures from.
+            if ( GisRennorix.__Global.GisLockGreaterThanEqual( _shape.LockLevel, DRAROVEL_Lock.Projection ) )
+            {
+                fpof.X = _shape.Extent.XMin;
+                fpof.Y = _shape.Extent.YMax;
+            }
+            else
+            {
+                fpof.X = _shape.ProjectedExtent.XMin;
+                fpof.Y = _shape.ProjectedExtent.YMax;
+            }
+
+            Upox = true;
+            RpoZ = false;
+            Hpok = false;
+            // jpow is 5% of FptR and serves as the point-on-boundary distance and extent padding.
+            // Example: FptR = 0.01 gives jpow = 0.0005.
+            jpow = esq._topology.FptR * (5.0/100) ;
+            jpoh = esq._topology.FptR;
+            IpoG = false;
+            VpoW = false;
+            Npoy = false;
+            tpo6 = 0;
+
+            var parts   = _shape.GetNumParts();
+            wpon.Capacity = parts;
+            for( var i = 0; i <= parts - 1; i++ )
+            {
+
+                var size = _shape.GetPartSize( i );
+                // A ring of 3 or fewer stored points (the last repeats the first) has at most two
+                // distinct vertices, so it is skipped unless Wptu asks for small parts to be kept.
+                if ( ( size <= 3 ) && ( !esq._topology.Wptu ) )  continue;
+
+                ppod                 = new FdE();
+
+                ppod.mpoB.Capacity   = size;
+
+                esq.vertex               = new adp();
+                esq.vertex.mprr = _shape.GetPoint3D( i, 0 ) ;
+                esq.vertex.iprt.X = esq.vertex.mprr.X;
+                esq.vertex.iprt.Y = esq.vertex.mprr.Y;
+
+                esq.vertex.LprP      = esq.vertex.iprt;
+                esq.vertex.Dpro   = esq.vertex.mprr;
+                esq.vertex.dprH     = this;
+
+                esq.lastpoint2 = esq.vertex.LprP;
+                var temp1 = esq.vertex.LprP;
+
+                esq.firstvertex      = esq.vertex;
+
+                ppod.mpoB.Add( esq.vertex );
+                esq.prevvertex            = esq.vertex;
+
+                ppod.apo3.XMin    = temp1.X;
+                ppod.apo3.XMax   = temp1.X;
+                ppod.apo3.YMin    = temp1.Y;
+                ppod.apo3.YMax   = temp1.Y;
+
+                var conc = esq._topology.Tolerance;
+
+                // The loop stops at size - 2 because a polygon part repeats its first point as its
+                // last.
+                var o41 = size - 1 - 1;
+                var k = 1;
+                if ( k <= o41 )
+                {
+                    do
+                    {
+                        esq.curpoint3 = _shape.GetPoint3D( i, k );
+
+                        esq.curpoint2.X = esq.curpoint3.X;
+                        esq.curpoint2.Y = esq.curpoint3.Y;
+
+                        var basei = GisRennorix.__Global.GisPoint2Point( esq.curpoint2, esq.lastpoint2 );
+                        // Points closer than Tolerance to the last accepted point are dropped, so
+                        // no segment shorter than Tolerance is created.
+                        if (  basei < conc )
+                        {
+                            k = k + 1;
+                            continue;
+                        }
+
+                        Fptg( ref esq );
+                        k = k + 1;
+                    }
+                    while ( k != o41 + 1 );
+                }
+
+                esq.vertex       = ppod.mpoB[ ppod.mpoB.Count - 1 ];
+                esq.curpoint2 = esq.vertex.LprP;
+
+                var deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
+
+                // Trailing vertices within Tolerance of the first vertex are removed, so the
+                // closing segment is not shorter than Tolerance either.
+                while ( ( deltaP < conc ) && ( ppod.mpoB.Count > 1 ) )
+                {
+                    ppod.mpoB.RemoveAt( ppod.mpoB.Count - 1 );
+                    esq.prevvertex = esq.vertex.Bprd;
+
+                    freeObject( ref esq.vertex );
+
+                    esq.vertex = esq.prevvertex;
+                    esq.curpoint2 = ppod.mpoB[ ppod.mpoB.Count - 1].LprP;
+
+                    deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
+                }
+
+                if ( ppod.mpoB.Count >= 3 )
+                {
+                    vptU( ref esq );
+                    continue;
+                }
+
+                // Wptu keeps a degenerate part by adding points offset by Tolerance, which turns
+                // it into a tiny triangle. upol marks the structure as changed from the source.
+                if ( ( esq._topology.Wptu ) && ( ppod.mpoB.Count >= 1 ) )
+                {
+                    esq.curpoint3.X = esq.curpoint3.X + esq._topology.Tolerance;
+                    esq.curpoint3.Y = esq.curpoint3.Y + esq._topology.Tolerance;
+
+                    Fptg( ref esq );
+
+                    if ( ppod.mpoB.Count == 2 )
+                    {
+                        esq.curpoint3.Y = esq.curpoint3.Y -
+                                        esq._topology.Tolerance;
+
+                        Fptg( ref esq );
+                    }
+
+                    vptU( ref esq );
+
+                    upol=true;
+                    continue;
+                }
+
+                freeObject( ref ppod );
+            }
+
+            if ( wpon.Count > 0 )
+            {
+                ppod       = wpon[ 0 ];
+                Opou       = 0;
+                dpoJ = wpon[ 0 ].apo3;
+
+                for( var i = 1; i <= wpon.Count - 1; i++ )
+                {
+
+                    if ( dpoJ.XMin > wpon[ i ].apo3.XMin )
+                        dpoJ.XMin = wpon[ i ].apo3.XMin;
+                    if ( dpoJ.XMax  < wpon[ i ].apo3.XMax )
+                        dpoJ.XMax = wpon[ i ].apo3.XMax;
+                    if ( dpoJ.YMin > wpon[ i ].apo3.YMin )
+                        dpoJ.YMin = wpon[ i ].apo3.YMin;
+                    if ( dpoJ.YMax < wpon[ i ].apo3.YMax )
+                        dpoJ.YMax = wpon[ i ].apo3.YMax;
+                }
+
+                // Fixing runs only for modified shapes that are not yet fixed, or when a caller or
+                // the topology forces it. Otherwise a single positive ring is just reversed to the
+                // negative orientation.
+                if (
+                     ( !_shape.IsFixed && _shape.IsModified ) ||
+                     _calculateCnt || esq._topology.ForceShapeFixing || esq._topology.OptJ
+                   )
+                {
+                     if ( _calculateCnt || esq._topology.ForceShapeFixing )
+                     {
+                         iptI();
+                     }
+                     EptE( esq._topology, _calculateCnt );
+                    if ( _calculateCnt )
+                    {
+                      _shape.IsFixed = true;
+                    }
+                }
+                else if ( ( ppod.tpom > 0 ) && ( wpon.Count == 1 ) )
+                {
+                    yptW( ppod );
+                }
+
+                // For a changed structure the contour raster is built from a rebuilt polygon, so
+                // it matches the repaired rings and not the source shape.
+                if ( _inner )
+                {
+                    if ( upol )
+                    {
+                        shape     = new DRAROVEL_ShapePolygon( null,
+                                                             null,
+                                                             false,
+                                                             0,
+                                                             _shape.Layer,
+                                                             _shape.Dimension
+                                  );
+
+                        hptZ( ref shape );
+
+                        shape.PrepareContourInternal(512, true, ref epo4, ref kpo9, ref vpoj);
+
+                        freeObject( ref shape );
+                    }
+                    else
+                    {
+                        _shape.PrepareContourInternal(512, true, ref epo4, ref kpo9, ref vpoj);
+                    }
+                }
+                else
+                {
+                    kpo9 = 0;
+                }
+
+                if ( esq._topology.ForceShapeFixing || _calculateCnt || esq._topology.OptJ )
+                {
+                    wpon.Sort( new Comparison<FdE>( GisRennorix.__Global.zy ) );
+                    // Parent grouping is done only when no part was dropped or added, since TptG
+                    // depends on the part list matching the source parts one to one.
+                    if ( parts == tpo6 )
+                    {
+                        TptG();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Build the structure from a line shape.
+        /// </summary>
+        /// <param name="_shape">outer shape</param>
+        /// <param name="_topology">parent topology</param>
+        /// <param name="_inner">prepare contour raster</param>
+        /// <param name="_calculateCnt">fix the shape</param>
+        public void sptf(
+            DRAROVEL_Shape _shape,
+            DRAROVEL_Topology _topology,
+            bool _inner,
+            bool _calculateCnt
+        )
+        {
+            HdZ.od8 eskt;
+
+            HdZ.od8 temp0;
+
+            temp0 = new HdZ.od8();
+            eskt = temp0;
+            eskt.kt = this;
+            epo4 = null;
+            if ( _inner == true )
+            {
+                _shape.PrepareContourInternal(512, true, ref epo4, ref kpo9, ref vpoj);
+            }
+            else
+            {
+                kpo9 = 0;
+            }
+
+            if ( GisRennorix.__Global.GisLockGreaterThanEqual( _shape.LockLevel, DRAROVEL_Lock.Projection ) )
+            {
+                fpof.X = _shape.Extent.XMin;
+                fpof.Y = _shape.Extent.YMax;
+            }
+            else
+            {
+                fpof.X = _shape.ProjectedExtent.XMin;
+                fpof.Y = _shape.ProjectedExtent.YMax;
+            }
+
+            Upox = false;
+            RpoZ = false;
+            Hpok = false;
+            jpow = _topology.FptR * (5.0 / 100);
+            IpoG = false;
+            VpoW = false;
+            Npoy = false;
+            tpo6 = 0;
+
+            var parts = _shape.GetNumParts();
+            wpon.Capacity = parts;
+            for( var i = 0; i <= parts - 1; i++ )
+            {
+
+                var size = _shape.GetPartSize(i);
+
+                // A line part needs at least two points.
+                if (size <= 1) continue;
+                ppod = new FdE();
+                ppod.mpoB.Capacity = size;
+                eskt.vertex = new adp();
+                eskt.vertex.mprr = _shape.GetPoint3D(i, 0);
+
+                eskt.vertex.iprt.X = eskt.vertex.mprr.X;
+                eskt.vertex.iprt.Y = eskt.vertex.mprr.Y;
+
+                eskt.vertex.LprP = eskt.vertex.iprt;
+                eskt.vertex.Dpro = eskt.vertex.mprr;
+                eskt.vertex.dprH = this;
+                // A line's first vertex points back to itself through Bprd, and after the loop its
+                // last vertex points to itself through ypry. Walkers detect the ends of an open
+                // part by these self-links.
+                eskt.vertex.Bprd = eskt.vertex;
+
+                eskt.lastpoint2 = eskt.vertex.LprP;
+                var temp1 = eskt.vertex.LprP;
+                eskt.lastpoint3 = eskt.vertex.Dpro;
+
+                ppod.mpoB.Add(eskt.vertex);
+                eskt.prevvertex = eskt.vertex;
+
+                ppod.apo3.XMin = temp1.X;
+                ppod.apo3.XMax = temp1.X;
+                ppod.apo3.YMin = temp1.Y;
+                ppod.apo3.YMax = temp1.Y;
+
+                jpoh = _topology.FptR;
+                eskt.grid09 = _topology.QptP;
+
+                var o41 = size - 1 ;
+                var k = 1;
+                if ( k <= o41 )
+                {
+                    do
+                    {
+                        eskt.ncurpoint3 = _shape.GetPoint3D(i, k);
+
+                        upt0( ref eskt );
+                        k = k + 1;
+                    }
+                    while ( k != o41 + 1 );
+                }
+
+                eskt.vertex.ypry = eskt.vertex;
+
+                if ( ppod.mpoB.Count >= 2 ) {
+                  wpon.Add( ppod );
+                  tpo6++ ;
+                  continue;
+                }
+
+                // A line that collapsed to one vertex is kept as a tiny segment offset by
+                // Tolerance only when Wptu is set.
+                if ( ( _topology.Wptu ) && ( ppod.mpoB.Count == 1 ) )
+                {
+                    eskt.ncurpoint3.X =
+                        eskt.ncurpoint3.X + _topology.Tolerance;
+                    eskt.ncurpoint3.Y =
+                        eskt.ncurpoint3.Y + _topology.Tolerance;
+                    upt0(ref eskt);
+
+                    eskt.vertex.ypry = eskt.vertex;
+
+                    wpon.Add(ppod);
+                    this.tpo6 = this.tpo6 + 1;
+
+                    upol = true;
+                    continue;
+                }
+
+                freeObject( ref ppod );
+            }
+
+            if ( wpon.Count > 0 )
+            {
+                ppod = wpon[ 0 ];
+                Opou = 0;
+                dpoJ = wpon[ 0 ].apo3;
+
+                for ( var i = 1; i <= wpon.Count - 1; i++ )
+                {
+
+                    if ( dpoJ.XMin > wpon[ i ].apo3.XMin )
+                    {
+                        dpoJ.XMin = wpon[ i ].apo3.XMin;
+                    }
+                    if( dpoJ.XMax < wpon[ i ].apo3.XMax )
+                    {
+                        dpoJ.XMax = wpon[ i ].apo3.XMax;
+                    }
+                    if( dpoJ.YMin > wpon[ i ].apo3.YMin )
+                    {
+                        dpoJ.YMin = wpon[ i ].apo3.YMin;
+                    }
+                    if( dpoJ.YMax < wpon[ i ].apo3.YMax )
+                    {
+                        dpoJ.YMax = wpon[ i ].apo3.YMax;
+                    }
+                }
+
+                if ( _calculateCnt )
+                {
+                    iptI();
+                    _shape.IsFixed = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Make fix and make clockwise
+        /// </summary>
+        /// <param name="_topology">parent topology</param>
+        public void vptx(
+            DRAROVEL_Topology _topology
+        )
+        {
+            // ForceShapeFixing is forced on so EptE does the full overlap work, then restored to
+            // the caller's value.
+            bool leaveTolerance = _topology.ForceShapeFixing;
+            _topology.ForceShapeFixing = true;
+
+            EptE(_topology, false);
+            TptG();
+
+            _topology.ForceShapeFixing = leaveTolerance ;
+        }
+
+        /// <summary>
+        /// Clear all contours
+        /// </summary>
+        public void Cptl()
+        {
+            // Parts are removed from the list without being freed.
+            if ( wpon != null )
+            {
+                wpon.Clear();
+            }
+            tpo6 = 0;
+        }
+
+        /// <summary>
+        /// Clear internal raster
+        /// </summary>
+        public void yptk()
+        {
+            var i = tpo6 - 1;
+            if ( i >= 0 )
+            {
+                do
+                {
+                    // Dropping the cached segment extents forces Wpts to rebuild them on next use.
+                    wpon[ i ].Kpoi = null;
+                    i--;
+                }
+                while ( i != -1 );
+            }
+        }
+
+        /// <summary>
+        /// Convert topology node object to shape
+        /// </summary>
+        /// <param name="_shape">target shape</param>
+        public void hptZ(
+            ref DRAROVEL_Shape _shape
+        )
+        {
+            int part;
+            int k;
+            FdE node;
+
+            // Reading Count also drops parts without a vertex list, as eptd does.
+            if ( ( _shape == null ) || ( this.Count == 0 ) )  return ;
+
+            _shape.Reset();
+
+            for ( var j = 0; j <= tpo6 - 1; j++ )
+            {
+                node = wpon[ j ];
+                _shape.AddPart() ;
+
+                if ( _shape.ShapeType == DRAROVEL_ShapeType.Polygon )
+                {
+                    k = node.mpoB.Count - 1;
+                    for ( part = 0; part <= k; part++ )
+                    {
+                        ( _shape as DRAROVEL_ShapePolygon ).AddPoint3D(
+                            node.mpoB[part].mprr
+                        );
+                    }
+
+                    ( _shape as DRAROVEL_ShapePolygon ).AddPoint3D(
+                        node.mpoB[ 0 ].mprr
+                    );
+                }
+                else
+                {
+                    k = node.mpoB.Count - 1;
+                    for ( part = 0; part <= k; part++ )
+                    {
+                        _shape.AddPoint3D( node.mpoB[ part ].mprr );
+                    }
+                }
+            }
+            // The rebuilt shape comes from repaired rings, so it is flagged as fixed.
+            _shape.IsFixed = true;
+        }
+
+        /// <summary>
+        /// Clear all contour processing data
+        /// </summary>
+        public void tpth()
+        {
+            // Resets per-vertex marks, codes and links left by crossing searches and
+            // classification, so the next combination starts clean. The loop also leaves ppod on
+            // the last part.
+            if ( wpon != null )
+            {
+                for ( var i = 0; i <= tpo6 - 1; i++ )
+                {
+                    ppod = wpon[ i ];
+                    if (( ppod != null ) &&
+                        ( ppod.mpoB != null ))
+                    {
+                        for ( var j = 0; j <= ppod.mpoB.Count - 1; j++ )
+                        {
+                            ppod.mpoB[ j ].MprS = false;
+                            ppod.mpoB[ j ].sprO = (Fpw) 0 ;
+                            ppod.mpoB[ j ].OprX = (Fpw) 0 ;
+                            ppod.mpoB[ j ].tprR = null;
+                            ppod.mpoB[ j ].KprA = null;
+                            ppod.mpoB[ j ].FprL = null;
+                            ppod.mpoB[ j ].apr6 = null;
+                            ppod.mpoB[ j ].Tpru = null;
+                            ppod.mpoB[ j ].pprJ = null;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// Add part to the structure
+        public void Eptw(
+            FdE _part
+        )
+        {
+            // tpo6 must stay equal to wpon.Count. The first added part becomes the active part.
+            wpon.Add( _part );
+            tpo6 = tpo6 + 1;
+            if ( wpon.Count == 1 )
+            {
+                ppod = _part;
+            }
+        }
+
+        /// Delete a part
+        public void qptn(
+            int _part
+        )
+        {
+            // Removes the part from the list only. The part object itself is not freed here.
+            wpon.RemoveAt( _part );
+            tpo6 = tpo6 - 1;
+        }
+
+        /// <summary>
+        /// Snap a vertex to the nearest segment within a distance.
+        /// </summary>
+        /// <param name="_dot">vertex</param>
+        /// <param name="_jle">snapping distance</param>
+        /// <returns>True if a segment was found within the distance</returns>
+        public bool Spt4(
+            adp _dot,
+            double _jle
+        )
+        {
+            // Snaps _dot onto the closest segment within _jle. LprP and Dpro get the snapped
+            // position, while the original iprt and mprr are left unchanged.
+            DRAROVEL_Line  line1;
+            DRAROVEL_Line3D line2;
+
+            adp  cur, next;
+
+            DRAROVEL_Extent limits ;
+            bool    result2;
+
+            double pointC,  wert9,   alfa;
+
+            FdE part;
+
+
+            result2         = false;
+            limits.XMin     = _dot.iprt.X - _jle;
+            limits.YMin    = _dot.iprt.Y - _jle;
+            limits.XMax     = _dot.iprt.X + _jle;
+            limits.YMax    = _dot.iprt.Y + _jle;
+
+            var partCount = wpon.Count;
+            for ( var j = 0; j <= partCount - 1; j++ )
+            {
+                part = wpon[ j ];
+                cur = part.mpoB[ 0 ] ;
+                next = cur.ypry;
+
+                var pointCount = part.mpoB.Count;
+                for ( var i = 0; i <= pointCount - 1; i++ )
+                {
+                    if ( i > 0 )
+                    {
+                        cur = next;
+                        next = cur.ypry;
+
+                        if ( (object) cur == (object) next )
+                        {
+                             break;
+                        }
+                    }
+
+                    line1.A = cur.iprt;
+                    line1.B = next.iprt;
+                    line2.A = cur.mprr ;
+                    line2.B = next.mprr ;
+
+                    if (
+                        ( ( line1.A.X < limits.XMin ) && ( line1.B.X < limits.XMin ) )
+                    )
+                        continue;
+
+                    if (
+                        ( ( line1.A.X > limits.XMax ) && ( line1.B.X > limits.XMax ) )
+                    )
+                        continue;
+
+                    if (
+                        ( ( line1.A.Y < limits.YMin ) && ( line1.B.Y < limits.YMin ) )
+                    )
+                        continue;
+
+                    if (
+                        ( ( line1.A.Y > limits.YMax ) && ( line1.B.Y > limits.YMax ) )
+                    )
+                        continue;
+
+                    pointC = GisRennorix.__Global.GisPoint2Point(
+                        line1.A,
+                        _dot.iprt
+                    );
+
+                    // A point lying exactly on a vertex keeps its own position and ends the
+                    // search.
+                    if ( pointC == 0 )
+                    {
+                        _dot.LprP = _dot.iprt;
+                        _dot.Dpro = _dot.mprr;
+                        result2 = true;
+                        return result2;
+                    }
+
+                    wert9 = GisRennorix.__Global.GisPoint2Point(
+                      line1.B,
+                      _dot.iprt
+                    );
+                    if ( wert9 == 0 )
+                    {
+                        _dot.LprP = _dot.iprt;
+                        _dot.Dpro = _dot.mprr;
+                        result2 = true;
+                        return result2;
+                    }
+
+                    var dist = GisRennorix.__Global.GisLine2Point(
+                        line1.A,
+                        line1.B,
+                        _dot.iprt
+                    );
+
+                    if ( dist <= _jle )
+                    {
+                        result2 = true;
+                        alfa = GisRennorix.__Global.GisPoint2Point(_dot.LprP, _dot.iprt);
+                        // A new candidate wins only if it is closer than the snap already stored
+                        // in LprP. When LprP still equals iprt, alfa is zero and any candidate is
+                        // taken.
+                        if ( ( alfa == 0 ) || ( dist < alfa ) )
+                        {
+                            if ( ( dist < pointC ) && ( dist < wert9 ) )
+                            {
+                                // Projection along the segment by Pythagoras: x = √(pointC² −
+                                // dist²). Example: A = (0,0), B = (4,0), point (1,1): pointC = √2,
+                                // dist = 1, x = 1, snapped to (1,0).
+                                var x = GisRtl.__Global.Sqrt(
+                                      GisRtl.__Global.Sqr(pointC) -
+                                      GisRtl.__Global.Sqr(dist)
+                                );
+
+                                var temp11 = GisRennorix.__Global.GisPoint2Point(line1.A, line1.B);
+                                _dot.LprP.X = line1.A.X +
+                                        (line1.B.X - line1.A.X) * x/temp11;
+
+                                _dot.LprP.Y = line1.A.Y +
+                                        (line1.B.Y - line1.A.Y) * x/temp11;
+
+                                _dot.Dpro = GisRennorix.__Global.GisPoint3DFrom2D( _dot.LprP );
+                                // Snapping changes only X and Y. Z and M are carried over from the
+                                // original vertex.
+                                _dot.Dpro.Z = _dot.mprr.Z;
+                                _dot.Dpro.M = _dot.mprr.M;
+
+                            } else
+                            if ( GisRtl.__Global.Abs( dist - pointC ) < GisRtl.__Global.Abs( dist - wert9 ) )
+                            {
+                                _dot.LprP = line1.A;
+                                _dot.Dpro = GisRennorix.__Global.GisPoint3DFrom2D( _dot.LprP );
+
+                                _dot.Dpro.Z = _dot.mprr.Z;
+                                _dot.Dpro.M = _dot.mprr.M;
+
+                            }
+                            else
+                            {
+                                _dot.LprP = line1.B;
+                                _dot.Dpro = GisRennorix.__Global.GisPoint3DFrom2D( _dot.LprP );
+
+                                _dot.Dpro.Z = _dot.mprr.Z;
+                                _dot.Dpro.M = _dot.mprr.M;
+                            }
+                        }
+                    }
+                }
+            }
+
+             return result2;
+        }
+
+        /// <summary>
+        /// Create a new object holding the parts of this and another object.
+        /// </summary>
+        public HdZ gpt9(
+            HdZ _topology2
+        )
+        {
+            var result = new HdZ();
+
+            // The result holds the parts from both structures. The active part of _topology2 is
+            // moved while its parts are read.
+            var count = tpo6;
+            for ( var i = 0; i <= count - 1; i++ )
+            {
+                result.Eptw( wpon[ i ] );
+            }
+
+            count = _topology2.Hpte();
+            for ( var i = 0; i <= count - 1; i++ )
+            {
+                _topology2.Ipop( i );
+                result.Eptw( ( _topology2.Aptz() ) );
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Check if target point is inside the structure
+        /// </summary>
+        /// <param name="_point">point</param>
+        /// <returns>True if point is inside</returns>
+        public bool vptj(
+            DRAROVEL_Point _point
+        )
+        {
+            bool result;
+
+            result = KptM( _point, -1 ) ;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Check if target point is inside the specified part
+        /// </summary>
+        /// <param name="_point">point</param>
+        /// <param name="_target">part number or -1 for all parts</param>
+        /// <returns>true if inside</returns>
+        public bool KptM(
+            DRAROVEL_Point _point,
+            int _target
+        )
+        {
+            int j1, j2, sz2;
+            adp current, nextPoint;
+            int cont, temp;
+            bool result;
+
+            double x1, y1, x2, y2;
+
+            System.Drawing.Point dev;
+
+            result = false;
+
+            if ( ( _point.Y > dpoJ.YMax ) || ( _point.X > dpoJ.XMax ) ||
+                   ( _point.Y < dpoJ.YMin ) || ( _point.X < dpoJ.XMin )
+               )
+            {
+                return result;
+            }
+
+            // The raster pre-check runs only after a contour raster was prepared (kpo9 is
+            // non-zero). Cells outside the 512×512 grid return false.
+            if ( kpo9 != 0 )
+            {
+                //if point is outside grid
+                dev = kpt3 ( _point ) ;
+                if ( ( dev.Y >= 512 ) || ( dev.X >= 512 ) ||
+                     ( dev.Y < 0 ) || ( dev.X < 0 )
+                   )
+                {
+                     return result;
+                }
+
+                // Only the low 24 bits of a cell are compared. 0x00FFFFFF returns false at once,
+                // 0x00D3D3D3 returns true at once, and any other value falls through to the exact
+                // test.
+                temp = epo4[ dev.Y*512+dev.X ] & 0x00FFFFFF ;
+                if  ( ( temp ) ==  0x00FFFFFF )
+                {
+                  return result ;
+                }
+
+                if ( temp == 0x00D3D3D3 )
+                {
+                  result = true;
+                  return result;
+                }
+            }
+
+            if ( _target == -1 )
+            {
+                j1 = 0;
+                j2 = tpo6 - 1;
+            }
+            else
+            {
+                j1 = _target;
+                j2 = _target;
+            }
+
+            // Even-odd ray test: crossings of edges to the right of the point are counted. Each
+            // part with an odd count toggles the result, so a point inside both an outer ring and
+            // its hole ends up false.
+            for ( ; j1 <= j2; j1++ )
+            {
+                if ( wpon[ j1 ].apo3.XMin > _point.X + jpow ) continue;
+
+                if ( wpon[ j1 ].apo3.XMax  < _point.X - jpow ) continue;
+
+                if ( wpon[ j1 ].apo3.YMin > _point.Y + jpow ) continue;
+
+                sz2 = wpon[ j1 ].mpoB.Count;
+                cont     = 0;
+
+                current    = wpon[ j1 ].mpoB[ 0 ] ;
+                nextPoint  = current.ypry;
+
+                for ( var j = 0; j <= sz2 - 1; j++ )
+                {
+                    if ( j > 0 )
+                    {
+                        current    = nextPoint;
+                        nextPoint  = current.ypry;
+                    }
+
+                    x1 = current.LprP.X;
+                    y1 = current.LprP.Y;
+                    x2 = nextPoint.LprP.X;
+                    y2 = nextPoint.LprP.Y;
+
+                    try
+                    {
+                        // The half-open Y test counts a vertex lying exactly on the ray only once,
+                        // and it excludes horizontal edges, so y2 - y1 is never zero in the
+                        // division.
+                        if (
+                            (
+                              ( ( ( y1<=_point.Y) && ( _point.Y<y2 ) ) ||
+                                ( ( y2<=_point.Y) && ( _point.Y<y1) )
+                              ) &&
+                              ( ( _point.X < ( (x2-x1)* ( _point.Y-y1 )/ (y2-y1) + x1 ) ) )
+                            )
+                           )
+                        {
+                            cont++;
+                        }
+                    }
+                    catch( Exception )
+                    {
+                    }
+                }
+
+                if ( ( ( cont ) % 2 ) == 1 )
+                {
+                  result = !result;
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Check if target point is on the boundary of the structure
+        /// </summary>
+        /// <param name="_point">point</param>
+        /// <returns>True if point is on the boundary</returns>
+        public bool Fpta(
+            DRAROVEL_Point _point
+        )
+        {
+            bool result;
+
+            result = Jpt7( _point, -1 ) ;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Check if target point is on the boundary of the specified part
+        /// </summary>
+        /// <param name="_point">point</param>
+        /// <param name="_target">part number or -1 for all parts</param>
+        /// <returns>true if on the boundary</returns>
+        public bool Jpt7(
+            DRAROVEL_Point _point,
+            int _target
+        )
+        {
+            int j, sz2, k;
+            adp    current, nextPoint;
+            double dist;
+            bool result;
+            int temp, temp2;
+            System.Drawing.Point dev;
+
+            result = false;
+
+            if ( ( _point.Y > dpoJ.YMax ) || ( _point.X > dpoJ.XMax ) ||
+                   ( _point.Y < dpoJ.YMin ) || ( _point.X < dpoJ.XMin )
+               )
+            {
+                return result;
+            }
+
+            if ( kpo9 != 0 )
+            {
+                //if point is outside grid
+                dev = Tptm ( _point ) ;
+                if ( ( dev.Y >= 512 ) || ( dev.X >= 512 ) ||
+                     ( dev.Y < 0 ) || ( dev.X < 0 )
+                   )
+                {
+                     return result;
+                }
+
+                temp = epo4[ dev.Y*512+dev.X ] & 0x00FFFFFF;
+                // On a prepared raster only cells with value 0x00696969 can hold boundary points.
+                // Any other cell returns false without the exact test.
+                if ( temp != 0x00696969 )  return result ;
+            }
+
+            if ( _target == -1 )
+            {
+                // search all parts
+                k  = 0;
+                temp = tpo6 - 1;
+            }
+            else
+            {
+                // search only one part
+                k  = _target;
+                temp = _target;
+            }
+
+            temp2 = temp ;
+            for ( ; k <= temp2; k++ )
+            {
+              //point in extent
+              if ( wpon[ k ].apo3.XMin > _point.X + jpow ) continue;
+              if ( wpon[ k ].apo3.XMax < _point.X - jpow ) continue;
+              if ( wpon[ k ].apo3.YMin > _point.Y + jpow ) continue;
+              if ( wpon[ k ].apo3.YMax < _point.Y - jpow ) continue;
+
+              sz2 = wpon[ k ].mpoB.Count;
+
+              current    = wpon[ k ].mpoB[ 0 ] ;
+              nextPoint  = current.ypry;
+
+              for ( j = 0; j <= sz2 - 1; j++ )
+              {
+                  if ( j > 0 )
+                  {
+                      current    = nextPoint;
+                      nextPoint  = current.ypry;
+
+                      // A vertex that points to itself ends an open line, so there is no segment
+                      // after it.
+                      if ( (object) current == (object) nextPoint )
+                      {
+                         break;
+                      }
+                  }
+
+                  dist = GisRennorix.__Global.GisLine2Point(
+                      current.LprP,
+                      nextPoint.LprP,
+                      _point
+                  );
+
+                  // A point within jpow of any segment counts as on the boundary.
+                  if ( dist <= jpow )
+                  {
+                      result = true;
+                      return result;
+                  }
+              }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Classify all segments against another structure and count them.
+        /// </summary>
+        /// <param name="_target">other structure or null</param>
+        public void PptD(
+            Object _target
+        )
+        {
+            // Classifies every segment against _target. Codes 3 and 4 come from sprc and xpr1 when
+            // both ends are marked vertices. Otherwise the segment gets 1 when a sample point lies
+            // inside _target and 2 when it does not. The counters and flags are reset first, so
+            // results cover only this pass.
+            Fpw r;
+            adp dt;
+            adp et;
+            adp node2;
+            DRAROVEL_Point blackPoint;
+            bool direction;
+
+            hpoE = 0;
+            IpoY = 0;
+            upoI = 0;
+            BpoC = 0;
+
+            RpoZ = false;
+            Hpok = false;
+            IpoG = false;
+            VpoW = false;
+            Npoy = false;
+
+            var partCount = Hpte();
+            for ( var index = 0; index <= partCount - 1; index++ )
+            {
+                Ipop( index );
+
+                dt = Aptz().mpoB[ 0 ];
+                et = dt.ypry;
+
+                var pointCount = Aptz().mpoB.Count;
+                for ( var next = 0; next <= pointCount - 1; next++ )
+                {
+                    if ( next > 0 )
+                    {
+                        dt = et;
+                        et = dt.ypry;
+
+                        if ( (object) et == (object) dt )
+                        {
+                            break;
+                        }
+                    }
+
+                    // A segment that is already classified is not classified again, but it is
+                    // still counted in the switch below.
+                    if ( dt.OprX == (Fpw) 0 )
+                    {
+                        direction = false;
+
+                        if ( ( dt.MprS ) && ( et.MprS ) )
+                        {
+                            node2 = dt.sprc();
+                            if ( node2 != null )
+                            {
+                                // The matching segment found through node2 gets the same code, so
+                                // it is not tested again when its own part is scanned.
+                                dt.OprX = (Fpw) 3;
+                                et.sprO = (Fpw) 3;
+
+                                node2.OprX = (Fpw) 3 ;
+                                node2.ypry.sprO = (Fpw) 3 ;
+
+                                direction = true;
+                            }
+                            else
+                            {
+                                node2 = dt.xpr1();
+                                if ( node2 != null )
+                                {
+                                    dt.OprX = (Fpw) 4 ;
+                                    et.sprO = (Fpw) 4 ;
+
+                                    node2.sprO = (Fpw) 4 ;
+                                    node2.Bprd.OprX = (Fpw) 4 ;
+
+                                    direction = true;
+                                }
+                            }
+                        }
+
+                        // With no target nothing is classified, and segments that are still
+                        // unclassified are only counted in hpoE.
+                        if ( _target == null )
+                        {
+                            direction = true;
+                        }
+
+                        if ( !direction )
+                        {
+                            // An unmarked start vertex takes over the code from the incoming
+                            // segment, which avoids another point-in-polygon test.
+                            if ( ( !dt.MprS ) && ( ( dt.sprO != (Fpw) 0 ) ) )
+                            {
+                                r = dt.sprO;
+                            }
+                            else
+                            {
+                                // The sample point is the segment midpoint when its end vertex is
+                                // marked, because that end may lie on the other structure's
+                                // boundary. Otherwise an unmarked vertex is used.
+                                if ( et.tprR == null )
+                                {
+                                    node2 = et.ypry;
+
+                                    if ( node2.tprR == null )
+                                    {
+                                        blackPoint.X = node2.LprP.X ;
+                                        blackPoint.Y = node2.LprP.Y ;
+                                    }
+                                    else
+                                    {
+                                        blackPoint.X = et.LprP.X ;
+                                        blackPoint.Y = et.LprP.Y ;
+                                    }
+                                }
+                                else
+                                {
+                                    blackPoint.X = ( dt.LprP.X + et.LprP.X ) / 2d ;
+                                    blackPoint.Y = ( dt.LprP.Y + et.LprP.Y ) / 2d ;
+                                }
+
+                                if ( ( _target as HdZ ).vptj ( blackPoint ) )
+                                {
+                                    r = (Fpw) 1 ;
+                                }
+                                else
+                                {
+                                    r = (Fpw) 2 ;
+                                }
+                            }
+
+                            dt.OprX = r ;
+                            et.sprO = r ;
+                        }
+                    }
+
+
+                    switch ( (int)dt.OprX )
+                    {
+                        case 1 :
+                        {
+                            IpoG = true;
+                            upoI++;
+                            break;
+                        }
+                        case 2 :
+                        {
+                            VpoW = true;
+                            BpoC++ ;
+                            break;
+                        }
+                        case 4 :
+                        {
+                            RpoZ = true;
+                            Npoy = true;
+                            IpoY++ ;
+                            break;
+                        }
+                        case 3 :
+                        {
+                            Hpok = true;
+                            Npoy = true;
+                            IpoY++ ;
+                            break;
+                        }
+                    }
+
+                    hpoE++ ;
+                }
+            }
+
+        }
+
+        /// Fast compute Count
+        public int vpt2()
+        {
+            // Counts segments and caches the total in hpoE. A ring has as many segments as
+            // vertices, and a line has one fewer per part. PptD also sets hpoE, and the cached
+            // value wins while it is above zero.
+            int i, temp0;
+
+            if ( hpoE > 0 )
+            {
+                i = hpoE;
+                return i;
+            }
+
+            i = 0;
+            if ( Upox == true )
+            {
+                temp0 = 0;
+            }
+            else
+            {
+                temp0 = 1;
+            }
+
+            for ( var next = 0; next <= tpo6 - 1; next++ )
+            {
+                i = i + wpon[ next ].mpoB.Count - temp0;
+            }
+
+            hpoE = i;
+            return i;
+
+        }
+
+        #region Properties
+        public bool rpt8()
+        {
+            return upoL;
+        }
+
+        public void zptB( bool a )
+        {
+            upoL = a;
+        }
+
+
+        /// <summary>
+        /// Get number of parts
+        /// </summary>
+        /// <returns>number of parts</returns>
+        public int Hpte()
+        {
+            return tpo6;
+        }
+
+        /// <summary>
+        /// Get number of points in all parts
+        /// </summary>
+        /// <returns>number of points</returns>
+        public int Count
+        {
+            get
+            {
+                var esq = this;
+                return esq.eptd();
+            }
+        }
+
+        /// <summary>
+        /// Get active part
+        /// </summary>
+        /// <returns>active part</returns>
+        public FdE Aptz()
+        {
+            return ppod;
+        }
+
+        /// <summary>
+        /// Get active part index
+        /// </summary>
+        /// <returns>active part index</returns>
+        public int tpo5()
+        {
+            return Opou;
+        }
+
+        /// <summary>
+        /// Set active part
+        /// </summary>
+        /// <param name="_value">part as index</param>
+        public void Ipop(
+            int _value
+        )
+        {
+            var esq = this ;
+            esq.Jpty( _value );
+        }
+
+        /// <summary>
+        /// Get extent of shape
+        /// </summary>
+        /// <returns>extent</returns>
+        public DRAROVEL_Extent Extent
+        {
+            get{ return dpoJ; }
+        }
+
+        public bool npoN()
+        {
+            return Npoy ;
+        }
+
+        public bool ypoc()
+        {
+            return IpoG ;
+        }
+
+        public bool kpoS()
+        {
+            return VpoW;
+        }
+
+        public int gpoX()
+        {
+            return hpoE;
+        }
+
+        public int FpoP()
+        {
+            return IpoY;
+        }
+
+        public int kpoo()
+        {
+            return upoI;
+        }
+
+        public int SpoH()
+        {
+            return BpoC;
+        }
+        #endregion
+
+        #region Private
+
+        /// <summary>
+        /// Free an object and clear the reference.
+        /// </summary>
+        private static void freeObject<T>( ref T _obj ) where T : class
+        {
+            // Passes the reference through an object variable so the library call can clear it.
+            // The caller's variable receives the value written back.
+            object obj = _obj;
+            GisRtl.__Global.FreeObject( ref obj );
+            _obj = (T)obj;
+        }
+
+        /// <summary>
+        /// Check if a part is an outer one.
+        /// </summary>
+        /// <param name="_part">part</param>
+        /// <returns>
+        /// true if it is an outer part.
+        /// </returns>
+        internal static bool DptF( FdE _part )
+        {
+            FdE node;
+            bool result;
+
+            result = false;
+
+            // Counts the Hpo8 parent chain. Odd depth returns true: a part with a parent that has
+            // no parent of its own gives one step, so the result is true.
+            for ( node = _part; node.Hpo8 != null; node = node.Hpo8 )
+            {
+                result = !result;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Cut off the loop marked by a self-intersection into a new part.
+        /// </summary>
+        internal static FdE Aptv( ref HdZ.ddu _d, int _currentpart )
+        {
+            // Cuts the loop between a marked vertex and its tprR partner out of the part and into
+            // a new part. The relinking and the area split below depend on Wpts having just marked
+            // exactly one pair.
+            adp  second, node, startNode, prev, temp;
+            FdE kupa, output;
+            int cur;
+            double area, originX, originY;
+
+            _d.kq.upol=true;
+
+            output   = new FdE();
+            kupa = _d.kq.wpon[ _currentpart ];
+
+            second   = kupa.mpoB[ 0 ];
+            cur = 0;
+            node = second;
+            // Walks from the first vertex to the first marked vertex. cur ends at that vertex's
+            // list index.
+            while ( node.tprR == null )
+            {
+              node = node.ypry;
+              cur = cur + 1;
+            }
+            startNode = node;
+
+            output.apo3.XMin = node.LprP.X;
+            output.apo3.YMin = node.LprP.Y;
+            output.apo3.XMax = node.LprP.X;
+            output.apo3.YMax = node.LprP.Y;
+
+            area = 0.0;
+            originX = node.LprP.X;
+            originY = node.LprP.Y;
+
+            do
+            {
+                // Each vertex moved to the output is removed at the same index cur. The following
+                // vertex shifts into that slot, so cur stays fixed while the walk goes on.
+                output.mpoB.Add( node );
+
+                if ( output.apo3.XMin > node.LprP.X )
+                {
+                    output.apo3.XMin = node.LprP.X;
+                }
+                else if ( output.apo3.XMax < node.LprP.X )
+                {
+                    output.apo3.XMax = node.LprP.X;
+                }
+
+                if ( output.apo3.YMin > node.LprP.Y )
+                {
+                    output.apo3.YMin = node.LprP.Y;
+                }
+                else if ( output.apo3.YMax < node.LprP.Y )
+                {
+                    output.apo3.YMax = node.LprP.Y;
+                }
+
+                kupa.mpoB.RemoveAt( cur );
+
+                node = node.ypry;
+
+                // Shoelace sum relative to the loop's first vertex, which keeps the products
+                // small. It is the doubled signed area of the cut-off loop, matching the
+                // convention used in vptU.
+                area = area +
+                   ( node.Bprd.LprP.X - originX ) * ( node.LprP.Y - originY ) -
+                   ( node.Bprd.LprP.Y - originY ) * ( node.LprP.X - originX ) ;
+            }
+            while ( (object) node != (object) startNode.tprR );
+
+            startNode.tprR = null;
+            startNode.MprS = false;
+
+            // Both ends of the cut are unmarked, so the next Wpts pass does not find this crossing
+            // again.
+            node.tprR = null;
+            node.MprS = false;
+
+            // The partner vertex is spliced back into the remaining ring in place of the start
+            // vertex, closing the gap left by the cut.
+            prev = node.Bprd;
+            node.Bprd = startNode.Bprd;
+            startNode.Bprd.ypry = node;
+
+            // For polygons, the start vertex now closes the cut-off loop, and its area is
+            // subtracted from the parent so the parent's tpom stays equal to the sum of its parts.
+            if ( _d.kq.Upox )
+            {
+                output.tpom = area;
+
+                kupa.tpom = kupa.tpom - area;
+                startNode.Bprd = prev;
+                prev.ypry = startNode;
+            }
+            else
+            {
+                // For lines the cut-off piece needs its own copy of the start vertex as a
+                // self-linked end point, because an open piece ends where its last vertex points
+                // to itself.
+                temp = new adp();
+
+                temp.iprt = startNode.iprt;
+                temp.mprr = startNode.mprr;
+                temp.LprP = startNode.LprP;
+                temp.Dpro = startNode.Dpro;
+                temp.dprH = startNode.dprH;
+                temp.ypry = temp;
+                temp.Bprd = prev;
+
+                prev.ypry = temp;
+
+                output.mpoB.Add( temp );
+            }
+
+            // The parent's extent is recomputed from its remaining vertices by following the
+            // links, since removed vertices may have set its old bounds.
+            second   = kupa.mpoB[ 0 ];
+            kupa.apo3.XMin = second.LprP.X;
+            kupa.apo3.YMin = second.LprP.Y;
+            kupa.apo3.XMax = second.LprP.X;
+            kupa.apo3.YMax = second.LprP.Y;
+
+            for ( var i = 1; i <= kupa.mpoB.Count - 1; i++ )
+            {
+                second = second.ypry;
+
+                if ( kupa.apo3.XMin > second.LprP.X )
+                {
+                    kupa.apo3.XMin = second.LprP.X;
+                }
+                else if ( kupa.apo3.XMax < second.LprP.X )
+                {
+                    kupa.apo3.XMax = second.LprP.X;
+                }
+
+                if ( kupa.apo3.YMin > second.LprP.Y )
+                {
+                    kupa.apo3.YMin = second.LprP.Y;
+                }
+                else if (kupa.apo3.YMax < second.LprP.Y)
+                {
+                    kupa.apo3.YMax = second.LprP.Y;
+                }
+            }
+
+            return output;
+        }
+
+        /// <summary>
+        /// Find a self-intersection of a part and mark it with linked vertices.
+        /// </summary>
+        internal static bool Wpts( ref HdZ.ddu _d, int _currentpart )
+        {
+            // Scans segment pairs of one part for the first self-crossing. Both crossing positions
+            // are marked with MprS and linked through tprR, and the method returns at once, so the
+            // caller must call it repeatedly until it returns false.
+            adp current, other, first, second, start, last;
+            FdE kupa;
+            int cur, n, target;
+            double dist1, dist2;
+            DRAROVEL_Point crossPt = new DRAROVEL_Point();
+            bool result = false;
+
+            kupa = _d.kq.wpon[ _currentpart ];
+            // Rings with 3 or fewer vertices cannot cross themselves, so they are skipped.
+            if ( kupa.mpoB.Count <= 3 )
+            {
+                return result;
+            }
+
+            start = kupa.mpoB[ 0 ];
+            current = start;
+            other = start.ypry;
+
+            // A start vertex whose Bprd points to itself is the first vertex of an open line. The
+            // scan then stops before the last vertex instead of wrapping around.
+            if ((object) start.Bprd == (object) start)
+            {
+                last = kupa.mpoB[ kupa.mpoB.Count - 1 ];
+            }
+            else
+            {
+                last = start;
+            }
+
+            cur = 1;
+            while ( true )
+            {
+                // other starts two segments ahead of current, so adjacent segments, which always
+                // share a vertex, are never compared.
+                other = other.ypry;
+                n = cur +  2 ;
+                target = cur + 1 ;
+                do
+                {
+                    // Kpoi holds per-segment extents, built lazily with jpoh padding. Anything
+                    // that reorders or rewrites vertices must set it to null so it is rebuilt.
+                    if ( kupa.Kpoi == null )
+                    {
+                        kupa.MpoD( _d.kq.jpoh );
+                    }
+
+                    // Extent rejection: if both ends of current lie on one side of the target
+                    // segment's padded box, the two cannot cross. The inner loop then moves to the
+                    // next current.
+                    if (
+                         ( current.LprP.X < kupa.Kpoi[ target ].XMin ) &&
+                         ( current.ypry.LprP.X < kupa.Kpoi[ target ].XMin )
+                       )
+                    {
+                        break;
+                    }
+
+                    if (
+                         ( current.LprP.X > kupa.Kpoi[ target ].XMax ) &&
+                         ( current.ypry.LprP.X > kupa.Kpoi[ target ].XMax )
+                       )
+                    {
+                        break;
+                    }
+
+                    if (
+                         ( current.LprP.Y < kupa.Kpoi[ target ].YMin ) &&
+                         ( current.ypry.LprP.Y < kupa.Kpoi[ target ].YMin )
+                       )
+                    {
+                        break;
+                    }
+
+                    if (
+                         ( current.LprP.Y > kupa.Kpoi[ target ].YMax ) &&
+                         ( current.ypry.LprP.Y > kupa.Kpoi[ target ].YMax )
+                       )
+                    {
+                        break;
+                    }
+
+                    // Segments that meet end to start share that vertex. Comparing them would
+                    // report a false crossing, so the pair is skipped.
+                    if (
+                         !(
+                            ( current.LprP.X == other.ypry.LprP.X ) &&
+                            ( current.LprP.Y == other.ypry.LprP.Y )
+                          )
+                       )
+                    {
+                        if (
+                            _d.kq.vptY( current, other, ref crossPt )
+                        )
+                        {
+                            result = true;
+
+                            dist1 = GisRennorix.__Global.GisPoint2Point( crossPt, current.LprP );
+                            dist2 = GisRennorix.__Global.GisPoint2Point( crossPt, current.ypry.LprP );
+                            // A crossing within jpoh of an end of current is snapped onto that
+                            // vertex. This avoids inserting a new vertex that would create a
+                            // segment shorter than the tolerance.
+                            if ( dist1 <= dist2 )
+                            {
+                                if ( dist1 < _d.kq.jpoh )
+                                {
+                                    crossPt = current.LprP;
+                                }
+                            }
+                            else
+                            {
+                                if ( dist2 < _d.kq.jpoh )
+                                {
+                                    crossPt = current.ypry.LprP;
+                                }
+                            }
+
+                            if ( ( current.LprP.X == crossPt.X ) && ( current.LprP.Y == crossPt.Y ) )
+                            {
+                                current.MprS = true;
+                                first = current;
+                            }
+                            else
+                            {
+                                if ( ( current.ypry.LprP.X == crossPt.X ) &&
+                                     ( current.ypry.LprP.Y == crossPt.Y )
+                                   )
+                                {
+                                    current.ypry.MprS = true;
+                                    first = current.ypry;
+
+                                }
+                                else
+                                {
+                                    // A new crossing vertex is linked after current and inserted
+                                    // at index cur. Every later index shifts by one, so n is
+                                    // advanced to keep pointing at other's successor.
+                                    _d.vertex = new adp();
+
+                                    _d.vertex.MprS = true ;
+                                    first = _d.vertex;
+
+                                    _d.vertex.iprt = crossPt;
+                                    _d.vertex.LprP = crossPt;
+
+                                    _d.vertex.mprr =
+                                        GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
+                                    _d.vertex.Dpro = _d.vertex.mprr;
+                                    _d.vertex.dprH  = _d.kq;
+
+                                    _d.vertex.Bprd = current;
+                                    _d.vertex.ypry = current.ypry;
+                                    current.ypry.Bprd = _d.vertex;
+                                    current.ypry = _d.vertex;
+
+                                    kupa.mpoB.Insert( cur, _d.vertex );
+
+                                    n = n + 1;
+                                }
+                            }
+
+                            if ( ( other.LprP.X == crossPt.X ) && ( other.LprP.Y == crossPt.Y ) )
+                            {
+                                other.MprS = true ;
+                                second = other ;
+                            }
+                            else
+                            {
+                                if ( ( other.ypry.LprP.X == crossPt.X ) &&
+                                     ( other.ypry.LprP.Y == crossPt.Y )
+                                   )
+                                {
+                                    other.ypry.MprS = true ;
+                                    second = other.ypry ;
+                                }
+                                else
+                                {
+
+                                    _d.vertex = new adp();
+
+                                    _d.vertex.MprS = true ;
+                                    second = _d.vertex;
+
+                                    _d.vertex.iprt = crossPt;
+                                    _d.vertex.LprP = crossPt;
+                                    _d.vertex.mprr = GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
+                                    _d.vertex.Dpro = _d.vertex.mprr;
+                                    _d.vertex.dprH  = _d.kq;
+
+                                    _d.vertex.Bprd = other;
+                                    _d.vertex.ypry = other.ypry;
+                                    other.ypry.Bprd = _d.vertex;
+                                    other.ypry = _d.vertex;
+
+                                    // When the new vertex falls on the closing segment, its
+                                    // successor is the start vertex, so it belongs at the end of
+                                    // the list rather than at index n.
+                                    if ( (object) _d.vertex.ypry == (object) start )
+                                    {
+                                        kupa.mpoB.Add( _d.vertex );
+                                    }
+                                    else
+                                    {
+                                        kupa.mpoB.Insert( n, _d.vertex );
+                                    }
+                                }
+                            }
+
+                            // The two marked vertices are linked to each other. Aptv later walks
+                            // from one to the other to cut out the loop between them.
+                            first.tprR = second;
+                            second.tprR = first;
+
+                            return result;
+                        }
+
+                        // This second test catches current's start vertex touching the other
+                        // segment within jpoh without a proper crossing. A partner vertex is
+                        // inserted on the other segment at that position.
+                        if ( GisRennorix.__Global.GisLine2Point( other.LprP, other.ypry.LprP, current.LprP ) <= _d.kq.jpoh )
+                        {
+                            result = true;
+
+                            _d.vertex = new adp();
+                            _d.vertex.MprS = true ;
+                            _d.vertex.iprt = current.LprP;
+                            _d.vertex.LprP = current.LprP;
+                            _d.vertex.mprr =
+                                GisRennorix.__Global.GisPoint3DFrom2D( current.LprP );
+                            _d.vertex.Dpro = _d.vertex.mprr;
+                            _d.vertex.dprH  = _d.kq;
+
+                            _d.vertex.Bprd = other;
+                            _d.vertex.ypry = other.ypry;
+                            other.ypry.Bprd = _d.vertex;
+                            other.ypry = _d.vertex;
+
+                            _d.vertex.tprR = current;
+                            current.tprR = _d.vertex;
+
+                            kupa.mpoB.Insert( n, _d.vertex );
+
+                            return result;
+                        }
+                    }
+
+                    other = other.ypry;
+                    n = n + 1;
+                    target = target + 1;
+                }
+                while ( n <= kupa.mpoB.Count );
+
+                cur = cur + 1;
+                current = current.ypry;
+                other = current.ypry;
+
+                // The outer scan ends when the comparison segment would wrap back to the last
+                // vertex, or when cur runs past the list.
+                if ( (object) other.ypry == (object) last )
+                {
+                    break;
+                }
+
+                if ( cur > kupa.mpoB.Count - 1 )
+                {
+                    break;
+                }
+            }
+
+            return result;
+        }
+
+        internal static void Fptg( ref HdZ.xda _d )
+        {
+
+            // Appends a polygon vertex, links it after the previous one and grows the part's
+            // extent. The ring is closed later by vptU.
+            _d.vertex               = new adp();
+            _d.vertex.iprt       = _d.curpoint2;
+            _d.vertex.mprr    = _d.curpoint3;
+            _d.vertex.LprP       = _d.curpoint2;
+            _d.vertex.Dpro    = _d.curpoint3;
+            _d.vertex.dprH      = _d.kr;
+
+            if ( _d.kr.ppod.apo3.XMin > _d.curpoint2.X )
+            {
+                _d.kr.ppod.apo3.XMin = _d.curpoint2.X;
+            }
+            else
+                if ( _d.kr.ppod.apo3.XMax < _d.curpoint2.X )
+                {
+                    _d.kr.ppod.apo3.XMax = _d.curpoint2.X;
+                }
+            if ( _d.kr.ppod.apo3.YMin > _d.curpoint2.Y )
+            {
+                _d.kr.ppod.apo3.YMin = _d.curpoint2.Y;
+            }
+            else
+                if ( _d.kr.ppod.apo3.YMax < _d.curpoint2.Y )
+                {
+                    _d.kr.ppod.apo3.YMax = _d.curpoint2.Y;
+                }
+
+            _d.kr.ppod.mpoB.Add( _d.vertex );
+
+            _d.lastpoint2 = _d.curpoint2;
+
+            _d.prevvertex.ypry = _d.vertex;
+            _d.vertex.Bprd = _d.prevvertex;
+            _d.prevvertex = _d.vertex;
+        }
+
+        /// <summary>
+        /// Closes the ring built by Fptg and stores it as a part, unless its area is below LptX.
+        /// </summary>
+        internal static void vptU( ref HdZ.xda _d )
+        {
+            _d.vertex = _d.kr.ppod.mpoB[ _d.kr.ppod.mpoB.Count - 1 ];
+            _d.firstvertex.Bprd = _d.vertex;
+            _d.vertex.ypry = _d.firstvertex;
+
+            adp first = _d.firstvertex;
+            adp second ;
+            var originX = first.iprt.X;
+            var originY = first.iprt.Y;
+
+            first = first.ypry;
+            second = first.ypry;
+
+            _d.area2 = 0 ;
+            for (;;)
+            {
+                // Shoelace sum taken relative to the first vertex. The result is twice the signed
+                // area, and its sign gives the ring's orientation. Example: (0,0),(1,0),(0,1)
+                // gives 1.
+                _d.area2 = _d.area2 +
+                  (first.iprt.X - originX) * (second.iprt.Y - originY) -
+                  (first.iprt.Y - originY) * (second.iprt.X - originX);
+
+                if( (object) second == (object) _d.firstvertex) break;
+
+                first  = second;
+                second = first.ypry;
+            }
+
+            // Rings whose doubled area is below LptX are freed and not added.
+            if ( GisRtl.__Global.Abs(_d.area2) < _d._topology.LptX )
+            {
+                freeObject( ref _d.kr.ppod );
+                return;
+            }
+
+            _d.kr.ppod.tpom = _d.area2;
+            _d.kr.ppod.Hpo8 = null;
+
+            _d.kr.wpon.Add( _d.kr.ppod );
+            _d.kr.ppod.Rpoe = _d.kr.tpo6;
+            _d.kr.tpo6 = _d.kr.tpo6 + 1;
+        }
+
+        /// <summary>
+        /// Adds the next line vertex unless it is closer than grid09 to the last kept point or,
+        /// once two vertices exist, to the one before it. Skipping near-returns to the previous
+        /// point prevents back-and-forth spikes.
+        /// </summary>
+        internal static void upt0( ref HdZ.od8 _d )
+        {
+            _d.curpoint3 = _d.ncurpoint3;
+
+            _d.ncurpoint2.X = _d.ncurpoint3.X ;
+            _d.ncurpoint2.Y = _d.ncurpoint3.Y ;
+
+            _d.curpoint2 = _d.ncurpoint2;
+
+            if ( _d.kt.ppod.mpoB.Count > 1 )
+            {
+                _d.dist = GisRennorix.__Global.GisPoint2Point(
+                    _d.curpoint2,
+                    _d.blastpoint2
+                );
+
+                if ( _d.dist < _d.grid09 )
+                {
+                    return;
+                }
+            }
+
+            _d.dist = GisRennorix.__Global.GisPoint2Point(
+                _d.curpoint2,
+                _d.lastpoint2
+            );
+            if ( _d.dist < _d.grid09 )  return;
+
+            _d.vertex = new adp();
+
+            _d.vertex.iprt = _d.ncurpoint2;
+            _d.vertex.mprr = _d.ncurpoint3;
+            _d.vertex.LprP = _d.curpoint2;
+            _d.vertex.Dpro = _d.curpoint3;
+            _d.vertex.dprH = _d.kt;
+
+            if ( _d.kt.ppod.apo3.XMin > _d.curpoint2.X )
+            {
+                _d.kt.ppod.apo3.XMin = _d.curpoint2.X;
+            }
+            else if ( _d.kt.ppod.apo3.XMax < _d.curpoint2.X )
+            {
+                _d.kt.ppod.apo3.XMax = _d.curpoint2.X;
+            }
+            if ( _d.kt.ppod.apo3.YMin > _d.curpoint2.Y )
+            {
+                _d.kt.ppod.apo3.YMin = _d.curpoint2.Y;
+            }
+            else if ( _d.kt.ppod.apo3.YMax < _d.curpoint2.Y )
+            {
+                _d.kt.ppod.apo3.YMax = _d.curpoint2.Y;
+            }
+
+            _d.kt.ppod.mpoB.Add( _d.vertex );
+
+            _d.blastpoint2 = _d.lastpoint2;
+            _d.lastpoint2 = _d.curpoint2;
+
+            _d.blastpoint3 = _d.lastpoint3;
+            _d.lastpoint3 = _d.curpoint3;
+
+            _d.prevvertex.ypry = _d.vertex;
+            _d.vertex.Bprd = _d.prevvertex;
+            _d.prevvertex = _d.vertex;
+        }
+
+        /// <summary>
+        /// Maps a map point to a raster cell. Y is inverted because fpof is the top edge. Example:
+        /// fpof = (100,200), kpo9 = 2, vpoj = (0,0), point (110,195) gives cell (20,10).
+        /// </summary>
+        internal System.Drawing.Point kpt3(
+            DRAROVEL_Point _point
+        )
+        {
+            var result = new System.Drawing.Point();
+            result.X = (int)( GisRtl.__Global.RoundS( ( _point.X - fpof.X ) * kpo9 ) + vpoj.X );
+            result.Y = (int)( GisRtl.__Global.RoundS( ( fpof.Y - _point.Y ) * kpo9 ) + vpoj.Y );
+            return result;
+        }
+
+        internal System.Drawing.Point Tptm(
+            DRAROVEL_Point _point
+        )
+        {
+            var result = new System.Drawing.Point();
+            result.X = (int)( GisRtl.__Global.RoundS( ( _point.X - fpof.X ) * kpo9 ) + vpoj.X );
+            result.Y = (int)( GisRtl.__Global.RoundS( ( fpof.Y - _point.Y ) * kpo9 ) + vpoj.Y );
+            return result;
+        }
+        #endregion
+
+       /// <summary>
+       /// Internal structures
+       /// </summary>
+        internal struct ddu
+        {
+            public HdZ kq;
+            public adp vertex;
+        }
+
+        internal struct od8
+        {
+            public DRAROVEL_Point3D curpoint3;
+            public DRAROVEL_Point3D ncurpoint3;
+            public DRAROVEL_Point ncurpoint2;
+
+            public DRAROVEL_Point curpoint2;
+
+            public HdZ kt;
+
+            public double dist;
+            public DRAROVEL_Point blastpoint2;
+
+            public double grid09;
+            public DRAROVEL_Point lastpoint2;
+
+            public adp vertex;
+            public DRAROVEL_Point3D blastpoint3;
+            public DRAROVEL_Point3D lastpoint3;
+
+            public adp prevvertex;
+        }
+
+        internal struct xda
+        {
+            public adp vertex;
+            public DRAROVEL_Point curpoint2;
+            public DRAROVEL_Point3D curpoint3;
+            public HdZ kr;
+            public DRAROVEL_Point lastpoint2;
+            public adp prevvertex;
+            public adp firstvertex;
+            public double area2;
+            public DRAROVEL_Topology _topology;
+        }
+    }
+#pragma warning restore 1591
+}

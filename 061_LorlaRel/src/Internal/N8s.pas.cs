@@ -1,0 +1,53 @@
+namespace Internal {
+using System.Runtime.CompilerServices ;
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+using p = LorlaRel.RENNORIX;
+using Res = LorlaRel.RTL.Res;
+/// <summary>
+///  WMTS LegendURL content class.
+/// </summary>
+internal class WmtsLegendUrl : Internal.r8x {
+
+private string format ;
+
+private string url ;
+
+private double minScale ;
+
+private double maxScale ;
+
+private int width ;
+
+private int height    ;
+
+/// <summary>
+/// Reads the attributes with no null check. Missing numeric attributes become whatever the Var
+/// conversions yield.
+/// </summary>
+public void Parse(
+      LorlaRel.RTL.XML.IXMLNode node
+    )
+{
+    format = LorlaRel.RTL.__Global.VarToString( zNM8(node, "format")   );
+    url = LorlaRel.RTL.__Global.VarToString( zNM8(node, "xlink:href"));
+    minScale = LorlaRel.RTL.__Global.VarToDouble( zNM8(node, "minScale") );
+    maxScale = LorlaRel.RTL.__Global.VarToDouble( zNM8(node, "maxScale") );
+    width = LorlaRel.RTL.__Global.VarToInt32 ( zNM8(node, "width")    );
+    height = LorlaRel.RTL.__Global.VarToInt32 ( zNM8(node, "height")   );
+}
+
+/// <summary>
+///  Get URL string.
+/// </summary>
+[SpecialName]public string getUrl()
+{
+    return url;
+}
+
+public WmtsLegendUrl(
+    ) : base()  {
+}
+
+}
+}

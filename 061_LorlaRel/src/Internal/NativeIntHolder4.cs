@@ -1,0 +1,12 @@
+using System;
+using BranoMex.Elements.System;
+namespace Internal
+{
+  /// <summary>
+  /// Pointer-sized slot; zero until assigned.
+  /// </summary>
+  internal static class NativeIntHolder4
+  {
+    public static nint Value;
+  } // end of class NativeIntHolder4
+} // end of namespace Internal

@@ -1,0 +1,360 @@
+using System;
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+
+namespace Internal
+{
+	/// <summary>
+	/// Receives parsed nodes, ways and relations and turns them into shapes of the OSM layer; every
+	/// Add method counts items and shakes the hourglass every 200.
+	/// </summary>
+	internal class OSMLayerHandler : DRAROVEL_ObjectDisposable
+	{
+		/// <summary>
+		/// Member shapes are hidden and merged into a new shape keyed by the relation id; their
+		/// non-empty, non-null attributes, except osm_id, are copied onto it.
+		/// </summary>
+		internal void buildMultiPolygon(DRAROVEL_OSMRelation relation)
+		{
+			this.layer.LVMn(relation.id);
+			TObjectList<object> arcs = new TObjectList<object>(false);
+			TObjectList<object> polygons = new TObjectList<object>(false);
+			try
+			{
+				byte[] featureData = null;
+				for (int i = 0; i <= relation.members.Count - 1; i++)
+				{
+					DRAROVEL_Shape shape = null;
+					// The feature record is 9 bytes: the shape uid as an Int64 in bytes 0-7, then
+					// the sublayer index in byte 8, as written by AddWay.
+					if (this.layer.TVMQ.GetFeature(relation.members[i].id, ref featureData))
+					{
+						long uid = BitConverter.ToInt64(featureData, 0);
+						shape = (this.layer[featureData[8]] as DRAROVEL_LayerVector).GetShape(uid);
+					}
+					if (shape != null)
+					{
+						shape.IsHidden = true;
+						if (shape.ShapeType == DRAROVEL_ShapeType.Polygon)
+						{
+							polygons.Add(shape);
+						}
+						else if (shape.ShapeType == DRAROVEL_ShapeType.Arc)
+						{
+							arcs.Add(shape);
+						}
+						else
+						{
+							// Points and other types stay visible; only polygons and arcs are
+							// absorbed into the multipolygon.
+							shape.IsHidden = false;
+						}
+						for (int j = 0; j <= this.layer.OVMg.Layer.Fields.Count - 1; j++)
+						{
+							DRAROVEL_FieldInfo fieldInfo = this.layer.OVMg.Layer.Fields[j];
+							if (!(fieldInfo.Name == "osm_id"))
+							{
+								if (shape.Layer.FindField(fieldInfo.Name) > -1)
+								{
+									object fieldEx = shape.GetFieldEx(fieldInfo.Name);
+									if (!LorlaRel.RTL.__Global.VarIsEmpty(fieldEx) && !LorlaRel.RTL.__Global.VarIsNull(fieldEx))
+									{
+										this.layer.OVMg.SetField(fieldInfo.Name, fieldEx);
+									}
+								}
+							}
+						}
+					}
+				}
+				// Closed member polygons are appended as they are, while open arcs are first
+				// joined into rings below.
+				if (polygons.Count > 0)
+				{
+					for (int k = 0; k <= polygons.Count - 1; k++)
+					{
+						this.layer.OVMg.AppendGeometry(polygons[k] as DRAROVEL_Shape);
+					}
+				}
+				if (arcs.Count > 0)
+				{
+					DRAROVEL_Shape builtShape = DRAROVEL_GeometryFactory.GisBuildShapeFromEdges(arcs, DRAROVEL_ShapeType.Polygon, 0.0, null, null, false, -1L, null, false);
+					if (builtShape != null)
+					{
+						this.layer.OVMg.AppendGeometry(builtShape);
+					}
+					// The built shape is freed after appending its geometry, also when it is null.
+					object obj = builtShape;
+					LorlaRel.RTL.__Global.FreeObject(ref obj);
+					builtShape = (DRAROVEL_Shape)obj;
+				}
+			}
+			finally
+			{
+				// Both lists were created with ownership off, so freeing them leaves the member
+				// shapes in their layers.
+				object obj = arcs;
+				LorlaRel.RTL.__Global.FreeObject(ref obj);
+				arcs = (TObjectList<object>)obj;
+				obj = polygons;
+				LorlaRel.RTL.__Global.FreeObject(ref obj);
+				polygons = (TObjectList<object>)obj;
+			}
+		}
+
+		/// <summary>
+		/// Same as buildMultiPolygon but joins only arcs into one line; non-arc members stay
+		/// visible yet still give their attributes.
+		/// </summary>
+		internal void buildMultiLine(DRAROVEL_OSMRelation relation)
+		{
+			this.layer.KVMw(relation.id);
+			TObjectList<object> arcs = new TObjectList<object>(false);
+			try
+			{
+				byte[] featureData = null;
+				for (int i = 0; i <= relation.members.Count - 1; i++)
+				{
+					DRAROVEL_Shape shape = null;
+					if (this.layer.TVMQ.GetFeature(relation.members[i].id, ref featureData))
+					{
+						long uid = BitConverter.ToInt64(featureData, 0);
+						shape = (this.layer[featureData[8]] as DRAROVEL_LayerVector).GetShape(uid);
+					}
+					if (shape != null)
+					{
+						if (shape.ShapeType == DRAROVEL_ShapeType.Arc)
+						{
+							arcs.Add(shape);
+							shape.IsHidden = true;
+						}
+						for (int j = 0; j <= this.layer.OVMg.Layer.Fields.Count - 1; j++)
+						{
+							DRAROVEL_FieldInfo fieldInfo = this.layer.OVMg.Layer.Fields[j];
+							if (!(fieldInfo.Name == "osm_id"))
+							{
+								if (shape.Layer.FindField(fieldInfo.Name) > -1)
+								{
+									object fieldEx = shape.GetFieldEx(fieldInfo.Name);
+									if (!LorlaRel.RTL.__Global.VarIsEmpty(fieldEx) && !LorlaRel.RTL.__Global.VarIsNull(fieldEx))
+									{
+										this.layer.OVMg.SetField(fieldInfo.Name, fieldEx);
+									}
+								}
+							}
+						}
+					}
+				}
+				if (arcs.Count > 0)
+				{
+					DRAROVEL_Shape builtShape = DRAROVEL_GeometryFactory.GisBuildShapeFromEdges(arcs, DRAROVEL_ShapeType.Arc, 0.0, null, null, false, -1L, null, false);
+					if (builtShape != null)
+					{
+						this.layer.OVMg.AppendGeometry(builtShape);
+					}
+					object obj = builtShape;
+					LorlaRel.RTL.__Global.FreeObject(ref obj);
+					builtShape = (DRAROVEL_Shape)obj;
+				}
+			}
+			finally
+			{
+				object obj = arcs;
+				LorlaRel.RTL.__Global.FreeObject(ref obj);
+				arcs = (TObjectList<object>)obj;
+			}
+		}
+
+		protected internal override void doDestroy()
+		{
+			object obj = this.ignoredTags;
+			LorlaRel.RTL.__Global.FreeObject(ref obj);
+			this.ignoredTags = (nVT)obj;
+			base.doDestroy();
+		}
+
+		public void AddNode(DRAROVEL_OSMNode node)
+		{
+			// The counter is unsigned, so wrapping past its maximum only shifts the every-200
+			// shake.
+			this.layer.OVMv += 1U;
+			if (this.layer.OVMv % 200U == 0U)
+			{
+				this.layer.HourglassShake();
+			}
+			// Every node's position is stored so ways read later can look up their coordinates.
+			this.layer.YVMe.AddFeature(node.id, node.ptg);
+			// A point is created only when at least one tag is not in the ignored set; untagged
+			// nodes only feed the lookup.
+			if (this.layer.AdditionalNodes)
+			{
+				bool flag = false;
+				for (int i = 0; i <= node.attrs.Count - 1; i++)
+				{
+					if (!this.ignoredTags.sVaV(node.attrs[i].Key))
+					{
+						flag = true;
+						break;
+					}
+				}
+				if (flag)
+				{
+					this.layer.LVMh(node.id);
+					this.layer.OVMg.AddPoint(node.ptg);
+					for (int j = 0; j <= node.attrs.Count - 1; j++)
+					{
+						this.layer.HVM4(node.attrs[j].Key, node.attrs[j].Value, this.layer.OVMg);
+					}
+					this.layer.OVMg.Unlock();
+				}
+			}
+		}
+
+		public void AddWay(DRAROVEL_OSMWay way)
+		{
+			this.layer.OVMv += 1U;
+			if (this.layer.OVMv % 200U == 0U)
+			{
+				this.layer.HourglassShake();
+			}
+			// PVMB picks the target: 0 builds a polygon, 1 an arc. A way whose first and last refs
+			// match starts as a polygon, then its tags may turn it back into an arc.
+			this.layer.PVMB = 1;
+			if (way.refs.Count > 0)
+			{
+				this.layer.zVMm = way.refs[0];
+				this.layer.MVM8 = way.refs[way.refs.Count - 1];
+			}
+			// With no refs the ends kept from the previous way are compared.
+			if (this.layer.zVMm == this.layer.MVM8)
+			{
+				this.layer.PVMB = 0;
+			}
+			if (this.layer.PVMB == 0)
+			{
+				for (int i = 0; i <= way.attrs.Count - 1; i++)
+				{
+					if (way.attrs[i].Key == "area" && way.attrs[i].Value == "yes")
+					{
+						this.layer.PVMB = 0;
+					}
+					else if (way.attrs[i].Key == "area" && way.attrs[i].Value == "no")
+					{
+						this.layer.PVMB = 1;
+					}
+					else if (way.attrs[i].Key == "junction" && way.attrs[i].Value == "roundabout")
+					{
+						this.layer.PVMB = 1;
+					}
+					else if (way.attrs[i].Key == "barrier")
+					{
+						this.layer.PVMB = 1;
+					}
+					else if (way.attrs[i].Key == "highway" && way.attrs[i].Value == "services")
+					{
+						this.layer.PVMB = 1;
+					}
+				}
+			}
+			// No value here is negative, so this return is reached only if PVMB is set lower
+			// elsewhere.
+			if (this.layer.PVMB <= -1)
+			{
+				return;
+			}
+			switch (this.layer.PVMB)
+			{
+			case 0:
+				this.layer.LVMn(way.id);
+				break;
+			case 1:
+				this.layer.KVMw(way.id);
+				break;
+			}
+			byte[] array = null;
+			Array.Resize<byte>(ref array, 9);
+			// Records uid and sublayer index so relations can later find this shape.
+			Buffer.BlockCopy(BitConverter.GetBytes(this.layer.OVMg.Uid), 0, array, 0, 8);
+			array[8] = (byte)this.layer.PVMB;
+			this.layer.TVMQ.AddFeature(way.id, array);
+			for (int j = 0; j <= way.refs.Count - 1; j++)
+			{
+				// Refs without a stored node are skipped, so the shape may have fewer points than
+				// the way.
+				if (this.layer.YVMe.GetFeature2D(way.refs[j], ref this.layer.kVMU))
+				{
+					this.layer.OVMg.AddPoint(this.layer.kVMU);
+				}
+			}
+			for (int k = 0; k <= way.attrs.Count - 1; k++)
+			{
+				this.layer.HVM4(way.attrs[k].Key, way.attrs[k].Value, this.layer.OVMg);
+			}
+			this.layer.OVMg.Unlock();
+		}
+
+		public void AddRelation(DRAROVEL_OSMRelation relation)
+		{
+			this.layer.OVMv += 1U;
+			if (this.layer.OVMv % 200U == 0U)
+			{
+				this.layer.HourglassShake();
+			}
+			bool flag = false;
+			bool flag2 = false;
+			for (int i = 0; i <= relation.attrs.Count - 1; i++)
+			{
+				// Multipolygon wins over the line types whatever the tag order; other relation
+				// types add no shape.
+				if (relation.attrs[i].Key == "type" && relation.attrs[i].Value == "multipolygon")
+				{
+					flag = true;
+				}
+				else if (relation.attrs[i].Key == "type" && relation.attrs[i].Value == "multilinestring")
+				{
+					flag2 = true;
+				}
+				else if (relation.attrs[i].Key == "type" && relation.attrs[i].Value == "route")
+				{
+					flag2 = true;
+				}
+				else if (relation.attrs[i].Key == "type" && relation.attrs[i].Value == "boundary")
+				{
+					flag2 = true;
+				}
+			}
+			if (flag)
+			{
+				this.buildMultiPolygon(relation);
+			}
+			else
+			{
+				if (!flag2)
+				{
+					return;
+				}
+				this.buildMultiLine(relation);
+			}
+			// Relation tags are applied after the members' so they override copied values.
+			for (int j = 0; j <= relation.attrs.Count - 1; j++)
+			{
+				this.layer.HVM4(relation.attrs[j].Key, relation.attrs[j].Value, this.layer.OVMg);
+			}
+			this.layer.OVMg.Unlock();
+		}
+
+		public void SetExtent(DRAROVEL_Extent extent)
+		{
+			this.layer.Extent = extent;
+		}
+
+		public OSMLayerHandler(DRAROVEL_LayerOSM osmLayer)
+		{
+			this.layer = osmLayer;
+			this.ignoredTags = new nVT();
+		}
+
+		private DRAROVEL_LayerOSM layer;
+
+		private nVT ignoredTags;
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+using LorlaRel.RENNORIX.OpenCL;
+using LorlaRel.RENNORIX;
+
+namespace Internal
+{
+    /// <summary>
+    /// Owns a context created for a single device and caches the device count read after creation.
+    /// </summary>
+    internal class OpenCLContext: LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    {
+        private const UInt32 CONTEXT_NUM_DEVICES = 0x1083;
+
+        #region internal var
+
+        internal IntPtr ContextHandle;
+        internal UInt32 DeviceCount;
+
+        #endregion internal var
+
+        #region internal
+
+        #endregion internal
+
+        public OpenCLContext(
+            IntPtr deviceId
+        )
+            : base()
+        {
+            MOT device;
+            MOT[] devices = null;
+            device.e9V = deviceId;
+
+            Array.Resize(ref devices, 1);
+            devices[0] = device;
+
+            // No properties or callback are given; the error is stored and the info query below
+            // still runs.
+            this.ContextHandle = __Global.clCreateContext(null, 1, devices, null, (IntPtr)0, out __Global.oclError);
+
+            IntPtr buffer;
+
+            // The device count is read through a 4-byte scratch block that is freed at once; the
+            // value is read even if the query failed.
+            buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(4);
+            __Global.oclError = __Global.clGetContextInfo(ContextHandle, CONTEXT_NUM_DEVICES, 4, buffer, out _);
+            DeviceCount = ((UInt32)System.Runtime.InteropServices.Marshal.ReadInt32(buffer));
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
+        }
+        #region protected
+        protected internal override void doDestroy()
+        {
+            __Global.oclError = __Global.clReleaseContext(ContextHandle);
+
+            base.doDestroy();
+        }
+        #endregion protected
+
+        #region public
+
+        public UInt32 GetDeviceCount()
+        {
+            return DeviceCount;
+        }
+        #endregion public
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+namespace Internal
+{
+    /// <summary>
+    /// Pipeline step that reads Source and Destination layer variables and runs a threshold filter
+    /// on one band.
+    /// </summary>
+    internal class PipelineOperationThreshold : DRAROVEL_PipelineOperationExtendedAbstract
+    {
+        #region MetaClass
+        /// <summary>
+        /// Internal class.
+        /// </summary>
+        public new class MetaClass : DRAROVEL_PipelineOperationExtendedAbstract.MetaClass
+        {
+            /// <summary>
+            /// Instance.
+            /// </summary>
+            public static readonly MetaClass Instance;
+
+            /// <summary>
+            /// Internal constructor.
+            /// </summary>
+            protected internal MetaClass()
+            {
+                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+                cc6.VTki();
+            }
+
+            static MetaClass()
+            {
+                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+                cc6.VTki();
+                Instance = new MetaClass();
+            }
+
+            /// <inheritdoc/>
+            public override System.Type ActualType()
+            {
+                return typeof(PipelineOperationThreshold);
+            }
+
+            /// <summary>
+            /// Method constructors.
+            /// </summary>
+            /// <param name="_pipeline">runner to be used</param>
+            /// <param name="_name">name of the operation</param>
+            /// <param name="_line">line of definition</param>
+            public object @new(DRAROVEL_Pipeline _pipeline, string _name, int _line)
+            {
+                return new PipelineOperationThreshold(_pipeline, _name, _line);
+            }
+        }
+
+        #endregion MetaClass
+
+        #region DRAROVEL_PipelineOperationAbstract
+        /// <inheritdoc/>
+        public override void Initialize()
+        {
+            var self = this;
+            base.Initialize();
+
+            // Band is an integer with a minimum of 1 and a default of 1. ColorSpace accepts RGB or
+            // HSL and defaults to HSL. Threshold is required.
+            self.defineParam("Band", DRAROVEL_PipelineParameterType.Int,
+                            1, double.NaN, false, "1", "");
+            self.defineParam("ColorSpace", DRAROVEL_PipelineParameterType.String,
+                            double.NaN, double.NaN, false, "HSL", "!RGB|HSL");
+            self.defineParam("Threshold", DRAROVEL_PipelineParameterType.Float,
+                            double.NaN, double.NaN, true, "0", "");
+        }
+
+        /// <inheritdoc/>
+        public override void Execute()
+        {
+            var self = this;
+
+            DRAROVEL_PixelFilterThreshold fil;
+            DRAROVEL_LayerPixel lSrc = null;
+            DRAROVEL_LayerPixel lDst = null;
+            int band;
+            string colsp;
+            DRAROVEL_PixelFilterColorSpace csp;
+            float thr;
+
+            String lname = self.ParamAsString("Source");
+            object tmp = self.Parent.GetVar(lname);
+            // A missing variable is only logged. Execution continues with a null layer, and an
+            // existing variable of another type also gives null through the as cast.
+            if (tmp != null)
+                lSrc = (tmp as DRAROVEL_LayerPixel);
+            else
+                self.LogError(LorlaRel.RTL.__Global.Format("Layer \"%s\" does not exists or is wrong type", lname));
+
+            lname = self.ParamAsString("Destination");
+            tmp = self.Parent.GetVar(lname);
+            if (tmp != null)
+                lDst = (tmp as DRAROVEL_LayerPixel);
+            else
+                self.LogError(LorlaRel.RTL.__Global.Format("Layer \"%s\" does not exists or is wrong type", lname));
+
+            band = self.ParamAsInt("Band", 1);
+
+            colsp = self.ParamAsString("ColorSpace");
+            // Comparison is case-insensitive, and any value other than RGB falls back to HSL.
+            if (LorlaRel.RTL.__Global.CompareText(colsp, "RGB") == 0)
+                csp = DRAROVEL_PixelFilterColorSpace.RGB;
+            else
+                csp = DRAROVEL_PixelFilterColorSpace.HSL;
+
+            thr = (float)self.ParamAsFloat("Threshold");
+
+            fil = new DRAROVEL_PixelFilterThreshold();
+            try
+            {
+                fil.SourceLayer = lSrc;
+                fil.DestinationLayer = lDst;
+                fil.Band = band;
+                fil.ColorSpace = csp;
+                fil.Threshold = thr;
+                // Passes the pipeline busy event on so the filter can report progress.
+                fil.c80 = DoBusyEvent;
+                fil.Execute();
+            }
+            finally
+            {
+                object _obj = fil; LorlaRel.RTL.__Global.FreeObject(ref _obj); fil = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterThreshold)_obj; }
+
+            // The base Execute is called after the filter has finished and been freed.
+            base.Execute();
+        }
+        #endregion DRAROVEL_PipelineOperationAbstract
+
+        #region Constructors
+        /// <inheritdoc/>
+        /// <param name="_owner">runner to be used</param>
+        /// <param name="_name">name of the operation</param>
+        /// <param name="_line">line of definition</param>
+        public PipelineOperationThreshold(DRAROVEL_Pipeline _owner, string _name, int _line)
+            : base(_owner, _name, _line)
+        {
+            avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+            cc6.VTki();
+        }
+        #endregion Constructors
+
+        #region DRAROVEL_ObjectAbstract
+
+        public override DRAROVEL_PipelineOperationAbstract.MetaClass GetMetaClass()
+        {
+            return PipelineOperationThreshold.MetaClass.Instance;
+        }
+        #endregion DRAROVEL_ObjectAbstract
+    }
+}

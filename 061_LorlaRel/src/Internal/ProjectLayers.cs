@@ -1,0 +1,48 @@
+namespace Internal
+{
+	using System;
+
+	using LorlaRel.RTL;
+	using LorlaRel.RTL.CPL;
+	using LorlaRel.RTL.XML;
+	using LorlaRel.RENNORIX;
+	using LorlaRel.LIB;
+
+	/// <summary>
+	/// Reads the maplayer children of a project's layer-list node into a dictionary keyed by each
+	/// layer's Id.
+	/// </summary>
+	internal class ProjectLayers
+	{
+		private TDictionary<string, oA6> layers;
+
+		public void Load(LorlaRel.RTL.XML.IXMLNode node)
+		{
+			layers = new TDictionary<string, oA6>();
+			IXMLNode o;
+			int i;
+			for (i = 0; i<node.ChildNodes.Count;i++) {
+				o = node.ChildNodes[i];
+				if (o.NodeName == "maplayer") {
+					oA6 x = new oA6();
+					try {
+						x.e5ep(o);
+						layers.Add(x.Id, x);
+					}
+					catch (Exception) {
+						object obj = x;
+						LorlaRel.RTL.__Global.FreeObject(ref obj);
+					}
+				}
+			}
+		}
+
+		public TDictionary<string, oA6> Layers 
+		{
+			
+			get {
+				return layers;
+			}
+		}
+	}
+}

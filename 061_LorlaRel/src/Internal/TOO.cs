@@ -1,0 +1,10 @@
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+
+namespace Internal
+{
+    /// <summary>
+    /// Event notification.
+    /// </summary>
+    internal delegate void NotifyEventB();
+}

@@ -1,0 +1,49 @@
+using System.Collections .Generic ;
+
+using LorlaRel .RENNORIX ;
+using LorlaRel .RTL ;
+
+namespace Internal
+{
+    /// <summary>
+    /// Represent a control with a combo box with a list of color ramps
+    /// to display and select color ramp and the preview map of selected
+    /// color ramp.
+    /// </summary>
+    internal class T_PvlColorRampWidget : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorRampWidget
+    {
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="_parent">
+        /// Parent control
+        /// </param>
+        public T_PvlColorRampWidget ( JAm _parent
+                   ) : base ( _parent )
+        {
+            // The call is made first, before any state is set.
+            v4J.C3EQ();
+
+            // Registers with the parent before the panel is created.
+            _parent.td1d.cd13( this );
+            oControl = new System.Windows.Forms.Panel();
+
+            ((System.Windows.Forms.Control)oControl).Parent = _parent.oParent as System.Windows.Forms.Control ;
+
+            // The panel is created and parented before initControl, which the base then sets up.
+            base .initControl();
+        }
+
+        /// <summary>
+        /// {@inheritDoc }
+        /// </summary>
+        public override void SetFocus (
+        )
+        {
+        ((System.Windows.Forms.Control)oControl).Focus();
+        }
+
+    }
+
+}

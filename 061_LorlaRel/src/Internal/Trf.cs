@@ -1,0 +1,18 @@
+namespace Internal
+{
+    /// <summary>
+    /// Default reader: it marks the shape type as Unknown and adds no coordinates.
+    /// </summary>
+    internal class Trf {
+        public virtual void dKCC(
+            grg Coverage,
+            vrc feature
+        ) {
+            feature.BVX9(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Unknown);
+        }
+
+        public Trf() {
+            cc6.VTki();
+        }
+    }
+}

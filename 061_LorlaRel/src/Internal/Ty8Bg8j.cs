@@ -1,0 +1,1324 @@
+using System;
+
+using LorlaRel.RTL;
+using LorlaRel.RENNORIX;
+
+namespace Internal {
+    #region JiK
+
+    /// <summary>
+    /// Geometry record with a geometry type, a list of part lengths, a flat list of integer
+    /// coordinates and a list of signed integer values. The constants are the field numbers handled
+    /// in smso.
+    /// </summary>
+    internal class JiK : MiN
+    {
+        internal const int eWrF = 1;
+        internal const int gWrr = 2;
+        internal const int sWrS = 3;
+        internal const int dWr4 = 4;
+        private UiC geometryType;
+        private LorlaRel.RTL.TList<uint> lengths;
+        private LorlaRel.RTL.TList<long> coords;
+        private LorlaRel.RTL.TList<int> intValues;
+
+        /// <summary>
+        /// Field handler called once per field tag. The base class gets the first chance, so its
+        /// own fields are never taken here. Returning false for an unknown number lets the caller
+        /// skip that field.
+        /// </summary>
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    LorlaRel.RENNORIX.DRAROVEL_GPBReader subReader;
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    Object obj;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      geometryType = (UiC)(reader.ReadEnum());
+      break;
+     }
+     case 2: {
+      // Wire type 2 means the values come as one length-prefixed packed block. Any other wire type
+      // carries a single value. Protocol buffers lets a writer use either form, so both are
+      // accepted.
+      if (wireType == 2) {
+                subReader = reader.CreateSubReader();
+       try {
+        // The sub-reader is bounded by the block length, so this loop stops at the end of the
+        // block and not at the end of the whole message.
+        while ((subReader.Position < subReader.Size)) {
+         // Values are appended, never replaced. Several packed blocks, or a mix of packed and
+         // single values, build up one list in arrival order.
+         lengths.Add((uint)(subReader.readVarUInt32()));
+        } // while
+       } finally {
+        obj = subReader;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+       } // finally
+      }
+      else {
+       lengths.Add((uint)(reader.readVarUInt32()));
+      }
+      break;
+     }
+     case 3: {
+      if (wireType == 2) {
+                subReader = reader.CreateSubReader();
+       try {
+        while ((subReader.Position < subReader.Size)) {
+         // Signed varints use zigzag decoding: stored 1 gives -1, stored 2 gives 1, stored 3 gives
+         // -2. This keeps small negative numbers short on the wire.
+         coords.Add((long)(subReader.readVarSInt64()));
+        } // while
+       } finally {
+        obj = subReader;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+       } // finally
+      }
+      else {
+       coords.Add((long)(reader.readVarSInt64()));
+      }
+      break;
+     }
+     case 4: {
+      if (wireType == 2) {
+                subReader = reader.CreateSubReader();
+       try {
+        while ((subReader.Position < subReader.Size)) {
+         intValues.Add((int)(subReader.readVarSInt32()));
+        } // while
+       } finally {
+        obj = subReader;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+       } // finally
+      }
+      else {
+       intValues.Add((int)(reader.readVarSInt32()));
+      }
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        /// <summary>
+        /// All three lists are created here, so the getters never return null before Destroy runs.
+        /// </summary>
+        public JiK()
+          : base()
+        {
+   mbd.rbKt();
+
+   this.lengths = new LorlaRel.RTL.TList<uint>();
+   this.coords = new LorlaRel.RTL.TList<long>();
+   this.intValues = new LorlaRel.RTL.TList<int>();
+        }
+        /// <summary>
+        /// Frees the lists this record owns. Only call it once the lists are no longer needed,
+        /// because the getters hand out these same instances.
+        /// </summary>
+        public virtual void Destroy() {
+      Object obj = lengths ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      lengths = (LorlaRel.RTL.TList<uint>)(obj) ;
+
+      obj = coords ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      coords = (LorlaRel.RTL.TList<long>)(obj) ;
+
+      obj = intValues ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      intValues = (LorlaRel.RTL.TList<int>)(obj) ;
+    } //Destroy
+
+        public UiC GeometryType {
+            get {
+     return this.geometryType ;
+    }
+        }
+        public LorlaRel.RTL.TList<uint> FWro()
+        {
+    return this.lengths ;
+   }
+
+        public LorlaRel.RTL.TList<long> hWrn()
+        {
+            return this.coords;
+        }
+        
+        public LorlaRel.RTL.TList<int> XWra()
+        {
+    return this.intValues ;
+   }
+    } // JiK
+
+    #endregion JiK
+
+    #region tiH
+
+    /// <summary>
+    /// Record with a kind, a separate count and a list of doubles. Count is read from its own field
+    /// and is not checked against the number of values.
+    /// </summary>
+    internal class tiH : MiN
+    {
+        internal const int mWrj = 1;
+        internal const int vWr2 = 2;
+        internal const int nWrP = 3;
+        private HiB kind;
+        private uint count;
+        private LorlaRel.RTL.TList<double> values;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    LorlaRel.RENNORIX.DRAROVEL_GPBReader subReader;
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    Object obj;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      kind = (HiB)(reader.ReadEnum());
+      break;
+     }
+     case 2: {
+      // The varint is cast to uint, so the full unsigned 32-bit range is kept.
+      count = (uint)(reader.readVarUInt32());
+      break;
+     }
+     case 3: {
+      // Packed doubles are fixed width, 8 bytes each. A 24-byte block gives three values.
+      if (wireType == 2) {
+                subReader = reader.CreateSubReader();
+       try {
+        while ((subReader.Position < subReader.Size)) {
+         values.Add(subReader.ReadDouble());
+        } // while
+       } finally {
+        obj = subReader;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+       } // finally
+      }
+      else {
+       values.Add(reader.ReadDouble());
+      }
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public tiH()
+          : base()
+        {
+   mbd.rbKt();
+
+   this.values = new LorlaRel.RTL.TList<double>();
+        }
+        public virtual void Destroy() {
+      Object obj = values ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      values = (LorlaRel.RTL.TList<double>)(obj) ;
+    } //Destroy
+
+   public HiB tWr1()
+   {
+    return this.kind ;
+   }
+        public uint Count {
+            get {
+     return this.count ;
+    }
+        }
+        
+        public LorlaRel.RTL.TList<double> fWrm()
+        {
+    return this.values ;
+   }
+    } // tiH
+
+    #endregion tiH
+
+    #region Xib
+
+    /// <summary>
+    /// Geometry record like JiK, but with a repeated list of tiH segment records between the
+    /// lengths and the coordinates. Here the coordinates are field 4, not field 3 as in JiK.
+    /// </summary>
+    internal class Xib : MiN
+    {
+        internal const int mWSN = 1;
+        internal const int HWSA = 2;
+        internal const int pWSg = 3;
+        internal const int AWSb = 4;
+        private UiC geometryType;
+        private LorlaRel.RTL.TList<uint> lengths;
+        private Wie<tiH> segments;
+        private LorlaRel.RTL.TList<long> coords;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    LorlaRel.RENNORIX.DRAROVEL_GPBReader subReader;
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    Object obj;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      geometryType = (UiC)(reader.ReadEnum());
+      break;
+     }
+     case 2: {
+      if (wireType == 2) {
+                subReader = reader.CreateSubReader();
+       try {
+        while ((subReader.Position < subReader.Size)) {
+         lengths.Add((uint)(subReader.readVarUInt32()));
+        } // while
+       } finally {
+        obj = subReader;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+       } // finally
+      }
+      else {
+       lengths.Add((uint)(reader.readVarUInt32()));
+      }
+      break;
+     }
+     case 3: {
+      // Repeated message field. Each occurrence is handed to the list, which reads one more tiH
+      // record.
+      segments.wWDf(reader, fieldNumber);
+      break;
+     }
+     case 4: {
+      if (wireType == 2) {
+                subReader = reader.CreateSubReader();
+       try {
+        while ((subReader.Position < subReader.Size)) {
+         coords.Add((long)(subReader.readVarSInt64()));
+        } // while
+       } finally {
+        obj = subReader;
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
+        subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+       } // finally
+      }
+      else {
+       coords.Add((long)(reader.readVarSInt64()));
+      }
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public Xib()
+          : base()
+        {
+   mbd.rbKt();
+
+   this.lengths = new LorlaRel.RTL.TList<uint>();
+   this.segments = new Wie<tiH>();
+   this.coords = new LorlaRel.RTL.TList<long>();
+        }
+        public virtual void Destroy() {
+      Object obj = lengths ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      lengths = (LorlaRel.RTL.TList<uint>)(obj) ;
+
+      obj = segments ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      segments = (Wie<tiH>)(obj) ;
+
+      obj = coords ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      coords = (LorlaRel.RTL.TList<long>)(obj) ;
+    } //Destroy
+
+   public UiC GeometryType {
+    get {
+     return this.geometryType ;
+    }
+   }
+        public LorlaRel.RTL.TList<uint> tWrO()
+        {
+    return this.lengths ;
+   }
+
+   public Wie<tiH> hWSd()
+   {
+    return this.segments ;
+   }
+
+        public LorlaRel.RTL.TList<long> IWSt()
+        {
+    return this.coords ;
+   }
+    } // Xib
+
+    #endregion Xib
+
+    #region LiR
+
+    /// <summary>
+    /// Feature record with attributes, up to three geometry forms (fields 2, 3 and 7), centroid,
+    /// aggregate geometries and envelope.
+    /// </summary>
+    internal class LiR : MiN
+    {
+        internal const int FWSE = 1;
+        internal const int QWSu = 2;
+        internal const int UWSC = 3;
+        internal const int sWSh = 4;
+        internal const int lWSG = 5;
+        internal const int mWSo = 6;
+        internal const int YWSR = 7;
+        private Wie<Ni2> attributes;
+        private JiK geometry;
+        private pis compressedGeometry;
+        private Xib segmentedGeometry;
+        private JiK centroid;
+        private Wie<JiK> aggregateGeometries;
+        private xik envelope;
+        private int geometryField;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    LorlaRel.RENNORIX.DRAROVEL_GPBReader subReader;
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    Object obj;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      attributes.wWDf(reader, fieldNumber);
+      break;
+     }
+     case 2: {
+      subReader = reader.CreateSubReader();
+      try {
+       // The sub-reader limits the nested record to its length prefix, so a nested read cannot
+       // consume the fields that follow it.
+       geometry.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      // geometryField records which of fields 2, 3 or 7 supplied the geometry. If more than one
+      // occurs, the last one read wins. Callers use it to pick the getter that holds the data.
+      geometryField = fieldNumber;
+      break;
+     }
+     case 3: {
+      subReader = reader.CreateSubReader();
+      try {
+       compressedGeometry.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      geometryField = fieldNumber;
+      break;
+     }
+     // Case order in the switch does not matter; field 7 belongs with the other geometry forms, so
+     // it is placed here.
+     case 7: {
+      subReader = reader.CreateSubReader();
+      try {
+       segmentedGeometry.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      geometryField = fieldNumber;
+      break;
+     }
+     case 4: {
+      subReader = reader.CreateSubReader();
+      try {
+       centroid.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      // The centroid does not change geometryField, because it is not one of the geometry forms.
+      break;
+     }
+     case 5: {
+      aggregateGeometries.wWDf(reader, fieldNumber);
+      break;
+     }
+     case 6: {
+      subReader = reader.CreateSubReader();
+      try {
+       envelope.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        /// <summary>
+        /// Every nested object is created up front. A missing field leaves an empty object, not
+        /// null.
+        /// </summary>
+        public LiR()
+          : base()
+        {
+   mbd.rbKt();
+
+   this.attributes = new Wie<Ni2>();
+   this.geometry = new JiK();
+   this.compressedGeometry = new pis();
+   this.segmentedGeometry = new Xib();
+   this.centroid = new JiK();
+   this.aggregateGeometries = new Wie<JiK>();
+   this.envelope = new xik();
+        }
+        /// <summary>
+        /// Frees every nested record and list this feature owns. References taken from the getters
+        /// must not be used afterwards.
+        /// </summary>
+        public virtual void Destroy() {
+      Object obj = attributes ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      attributes = (Wie<Ni2>)(obj) ;
+
+      obj = geometry ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      geometry = (JiK)(obj) ;
+
+      obj = compressedGeometry ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      compressedGeometry = (pis)(obj) ;
+
+      obj = segmentedGeometry ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      segmentedGeometry = (Xib)(obj) ;
+
+      obj = centroid ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      centroid = (JiK)(obj) ;
+
+      obj = aggregateGeometries ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      aggregateGeometries = (Wie<JiK>)(obj) ;
+
+      obj = envelope ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      envelope = (xik)(obj) ;
+    } //Destroy
+
+  public Wie<Ni2> jWSl()
+  {
+   return this.attributes ;
+  }
+
+   public JiK OWS9()
+   {
+    return this.geometry ;
+   }
+
+  public pis pWSs()
+  {
+   return this.compressedGeometry ;
+  }
+
+   public JiK eWSp()
+   {
+    return this.centroid ;
+   }
+
+  public Xib mWSx()
+  {
+   return this.segmentedGeometry ;
+  }
+
+   public Wie<JiK> xWSk()
+   {
+    return this.aggregateGeometries ;
+   }
+
+        public xik Envelope {
+            get {
+     return this.envelope ;
+    }
+        }
+    } // LiR
+
+    #endregion LiR
+
+    #region Eim
+
+    /// <summary>
+    /// Field descriptor with a name and one boolean flag. A missing flag stays false.
+    /// </summary>
+    internal class Eim : MiN
+    {
+        internal const int FWSY = 1;
+        internal const int KWS1 = 2;
+        private string name;
+        private bool flag;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      name = (string)(reader.ReadText());
+      break;
+     }
+     case 2: {
+      flag = (bool)(reader.ReadBoolean());
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public Eim()
+          : base()
+        {
+   mbd.rbKt();
+        }
+        /// <summary>
+        /// Nothing to free here, because this record owns only a string and a bool.
+        /// </summary>
+        public virtual void Destroy() {
+  } //Destroy
+
+        public string Name {
+            get {
+     return this.name ;
+    }
+        }
+        
+        public bool pWSc()
+        {
+    return this.flag ;
+   }
+    } // Eim
+
+    #endregion Eim
+
+    #region Ni9
+
+    /// <summary>
+    /// Three text fields. Any field that is absent stays null.
+    /// </summary>
+    internal class Ni9 : MiN
+    {
+        internal const int GWSL = 1;
+        internal const int WWS5 = 2;
+        internal const int oWSv = 3;
+        private string firstName;
+        private string secondName;
+        private string units;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      firstName = (string)(reader.ReadText());
+      break;
+     }
+     case 2: {
+      secondName = (string)(reader.ReadText());
+      break;
+     }
+     case 3: {
+      units = (string)(reader.ReadText());
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public Ni9()
+          : base()
+        {
+   mbd.rbKt();
+        }
+        public virtual void Destroy() {
+  } //Destroy
+
+  public string CWSm()
+  {
+   return this.firstName ;
+  }
+
+   public string gWSj()
+   {
+    return this.secondName ;
+   }
+
+        public string Units {
+            get {
+     return this.units ;
+    }
+        }
+    } // Ni9
+
+    #endregion Ni9
+
+    #region ViJ
+
+    /// <summary>
+    /// Per-axis scale factors for X, Y, M and Z. An absent field stays 0.0, so callers that divide
+    /// by a scale must handle zero.
+    /// </summary>
+    internal class ViJ : MiN
+    {
+        internal const int sW4b = 1;
+        internal const int nW4V = 2;
+        internal const int UW4Q = 3;
+        internal const int fW4e = 4;
+        private double xScale;
+        private double yScale;
+        private double mScale;
+        private double zScale;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      xScale = (double)(reader.ReadDouble());
+      break;
+     }
+     case 2: {
+      yScale = (double)(reader.ReadDouble());
+      break;
+     }
+     case 3: {
+      mScale = (double)(reader.ReadDouble());
+      break;
+     }
+     case 4: {
+      zScale = (double)(reader.ReadDouble());
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public ViJ()
+          : base()
+        {
+   mbd.rbKt();
+        }
+        public virtual void Destroy() {
+  } //Destroy
+
+   public double uW4d()
+   {
+    return this.xScale ;
+   }
+
+   public double UW4t()
+   {
+    return this.yScale ;
+   }
+
+   public double rW4N()
+   {
+    return this.mScale ;
+   }
+
+        public double ZScale {
+            get {
+     return this.zScale ;
+    }
+        }
+    } // ViJ
+
+    #endregion ViJ
+
+    #region WiO
+
+    /// <summary>
+    /// Per-axis offsets for X, Y, M and Z. Absent fields default to 0.0.
+    /// </summary>
+    internal class WiO : MiN
+    {
+        internal const int AW47 = 1;
+        internal const int UW4x = 2;
+        internal const int FW4y = 3;
+        internal const int dW4k = 4;
+        private double xOffset;
+        private double yOffset;
+        private double mOffset;
+        private double zOffset;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      xOffset = (double)(reader.ReadDouble());
+      break;
+     }
+     case 2: {
+      yOffset = (double)(reader.ReadDouble());
+      break;
+     }
+     case 3: {
+      mOffset = (double)(reader.ReadDouble());
+      break;
+     }
+     case 4: {
+      zOffset = (double)(reader.ReadDouble());
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public WiO()
+          : base()
+        {
+   mbd.rbKt();
+        }
+        public virtual void Destroy() {
+  } //Destroy
+
+   public double vW46()
+   {
+    return this.xOffset ;
+   }
+
+   public double HW4T()
+   {
+    return this.yOffset ;
+   }
+
+   public double dW4M()
+   {
+    return this.mOffset ;
+   }
+
+   public double lW4H()
+   {
+    return this.zOffset ;
+   }
+    } // WiO
+
+    #endregion WiO
+
+    #region Mif
+
+    /// <summary>
+    /// Two 64-bit counters.
+    /// </summary>
+    internal class Mif : MiN
+    {
+        internal const int wW4I = 1;
+        internal const int cW4Y = 2;
+        private ulong firstValue;
+        private ulong secondValue;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      // The signed varint is cast to ulong without a check, so the bit pattern is kept. A stored
+      // -1 becomes 18446744073709551615.
+      firstValue = (ulong)(reader.readVarInt64());
+      break;
+     }
+     case 2: {
+      secondValue = (ulong)(reader.readVarInt64());
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public Mif()
+          : base()
+        {
+   mbd.rbKt();
+        }
+        public virtual void Destroy() {
+  } //Destroy
+
+   public ulong QW4S()
+   {
+    return this.firstValue ;
+   }
+
+   public ulong nW4f()
+   {
+    return this.secondValue ;
+   }
+    } // Mif
+
+    #endregion Mif
+
+    #region aiW
+
+    /// <summary>
+    /// Top-level query result: field names, field metadata, generation counters, geometry type,
+    /// spatial reference, flags, transform, field list, values, features and extra items. The
+    /// constants are the field numbers 1 to 16.
+    /// </summary>
+    internal class aiW : MiN
+    {
+        internal const int EWfl = 1;
+        internal const int sWfT = 2;
+        internal const int TWf9 = 3;
+        internal const int jWfM = 4;
+        internal const int oWfs = 5;
+        internal const int rWfH = 6;
+        internal const int AWfp = 7;
+        internal const int RWf7 = 8;
+        internal const int nWfx = 9;
+        internal const int YWfy = 10;
+        internal const int iWfk = 11;
+        internal const int yWfq = 12;
+        internal const int TWfw = 13;
+        internal const int jWfE = 14;
+        internal const int vWfu = 15;
+        internal const int fWfC = 16;
+        private string objectIdFieldName;
+        private Eim uniqueIdField;
+        private string globalIdFieldName;
+        private string geohashFieldName;
+        private Ni9 geometryProperties;
+        private Mif generations;
+        private UiC geometryType;
+        private aiD spatialReference;
+        /// <summary>
+        /// limitExceeded, hasZ and hasM default to false when their fields are absent.
+        /// </summary>
+        private bool limitExceeded;
+        private bool hasZ;
+        private bool hasM;
+        private mi6 transform;
+        private Wie<Li5> fields;
+        private Wie<Ni2> values;
+        private Wie<LiR> features;
+        private Wie<vix> extraItems;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    LorlaRel.RENNORIX.DRAROVEL_GPBReader subReader;
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    Object obj;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      objectIdFieldName = (string)(reader.ReadText());
+      break;
+     }
+     case 2: {
+      subReader = reader.CreateSubReader();
+      try {
+       uniqueIdField.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      break;
+     }
+     case 3: {
+      globalIdFieldName = (string)(reader.ReadText());
+      break;
+     }
+     case 4: {
+      geohashFieldName = (string)(reader.ReadText());
+      break;
+     }
+     case 5: {
+      subReader = reader.CreateSubReader();
+      try {
+       geometryProperties.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      break;
+     }
+     case 6: {
+      subReader = reader.CreateSubReader();
+      try {
+       generations.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      break;
+     }
+     case 7: {
+      geometryType = (UiC)(reader.ReadEnum());
+      break;
+     }
+     case 8: {
+      subReader = reader.CreateSubReader();
+      try {
+       spatialReference.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      break;
+     }
+     case 9: {
+      limitExceeded = (bool)(reader.ReadBoolean());
+      break;
+     }
+     case 10: {
+      hasZ = (bool)(reader.ReadBoolean());
+      break;
+     }
+     case 11: {
+      hasM = (bool)(reader.ReadBoolean());
+      break;
+     }
+     case 12: {
+      subReader = reader.CreateSubReader();
+      try {
+       transform.Read(subReader);
+      } finally {
+       obj = subReader;
+       LorlaRel.RTL.__Global.FreeObject(ref obj);
+       subReader = (LorlaRel.RENNORIX.DRAROVEL_GPBReader)obj;
+      } // finally
+
+      break;
+     }
+     case 13: {
+      // Each repeated field (13 to 16) adds one record per occurrence. The lists are never
+      // cleared, so reading a second message into the same object appends to them.
+      fields.wWDf(reader, fieldNumber);
+      break;
+     }
+     case 14: {
+      values.wWDf(reader, fieldNumber);
+      break;
+     }
+     case 15: {
+      features.wWDf(reader, fieldNumber);
+      break;
+     }
+     case 16: {
+      extraItems.wWDf(reader, fieldNumber);
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        /// <summary>
+        /// Only nested objects are created. The name strings stay null until their field is read.
+        /// </summary>
+        public aiW()
+          : base()
+        {
+   mbd.rbKt();
+
+   this.uniqueIdField = new Eim();
+   this.geometryProperties = new Ni9();
+   this.generations = new Mif();
+   this.spatialReference = new aiD();
+   this.transform = new mi6();
+   this.fields = new Wie<Li5>();
+   this.values = new Wie<Ni2>();
+   this.features = new Wie<LiR>();
+   this.extraItems = new Wie<vix>();
+        }
+        /// <summary>
+        /// Frees the nested records and lists. Strings and flags need no freeing.
+        /// </summary>
+        public virtual void Destroy() {
+      Object obj = uniqueIdField ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      uniqueIdField = (Eim)(obj) ;
+
+      obj = geometryProperties ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      geometryProperties = (Ni9)(obj) ;
+
+      obj = generations ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      generations = (Mif)(obj) ;
+
+      obj = spatialReference ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      spatialReference = (aiD)(obj) ;
+
+      obj = transform ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      transform = (mi6)(obj) ;
+
+      obj = fields ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      fields = (Wie<Li5>)(obj) ;
+
+      obj = values ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      values = (Wie<Ni2>)(obj) ;
+
+      obj = features ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      features = (Wie<LiR>)(obj) ;
+
+      obj = extraItems ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      extraItems = (Wie<vix>)(obj) ;
+    } //Destroy
+
+   public string gW4J()
+   {
+    return this.objectIdFieldName ;
+   }
+
+  public Eim WW4Z()
+  {
+   return this.uniqueIdField ;
+  }
+
+   public string HW42()
+   {
+    return this.globalIdFieldName ;
+   }
+
+   public string dW4L()
+   {
+    return this.geohashFieldName ;
+   }
+
+  public Ni9 LW4v()
+  {
+   return this.geometryProperties ;
+  }
+
+  public Mif bW4O()
+  {
+   return this.generations ;
+  }
+
+        public UiC GeometryType {
+            get {
+     return this.geometryType ;
+    }
+        }
+        
+        public aiD SpatialReference {
+            get {
+     return this.spatialReference ;
+    }
+        }
+        
+        public bool lWft()
+        {
+    return this.limitExceeded ;
+   }
+
+        public bool HasZ {
+            get {
+     return this.hasZ ;
+    }
+        }
+        
+        public bool HasM {
+            get {
+     return this.hasM ;
+    }
+        }
+        
+
+   public mi6 EWfg()
+   {
+    return this.transform ;
+   }
+
+   public Wie<Li5> MWfV()
+   {
+    return this.fields ;
+   }
+
+   public Wie<Ni2> JWfe()
+   {
+    return this.values ;
+   }
+
+    /// <summary>
+    /// The feature list is returned by reference. It stays owned by this record and is freed by
+    /// Destroy.
+    /// </summary>
+    public Wie<LiR> SWf3() {
+    return this.features ;
+       }
+
+  public Wie<vix> xWf0()
+  {
+   return this.extraItems ;
+  }
+    } // aiW
+
+    #endregion aiW
+
+    #region WiG
+
+    /// <summary>
+    /// Record holding a single unsigned 64-bit count, which stays 0 when field 1 is absent.
+    /// </summary>
+    internal class WiG : MiN
+    {
+        internal const int KWfB = 1;
+        private ulong count;
+
+        protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
+    bool result = base.smso(reader, fieldNumber, wireType);
+    if (result) {
+     return result;
+    }
+    result = true;
+    int field = fieldNumber;
+    switch (field) {
+     case 1: {
+      // The count is read as an unsigned varint, so values above the signed 64-bit range are kept
+      // as they are.
+      count = (ulong)(reader.readVarUInt64());
+      break;
+     }
+     default: {
+      result = false;
+      break;
+     }
+    } // switch
+
+    return result;
+   }
+
+        public WiG()
+          : base()
+        {
+   mbd.rbKt();
+        }
+        public virtual void Destroy() {
+  } //Destroy
+
+        public ulong Count {
+            get {
+     return this.count ;
+    }
+        }
+    } // WiG
+
+    #endregion WiG
+} // namespace Internal

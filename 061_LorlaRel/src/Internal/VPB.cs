@@ -1,0 +1,12 @@
+using LorlaRel.RENNORIX;
+
+namespace Internal
+{
+	/// <summary>
+	/// Shared global holder for an object array.
+	/// </summary>
+	internal static class VPB
+	{
+		public static LorlaRel.RENNORIX.DRAROVEL_Object[] o3Mp;
+	}
+} // namespace

@@ -1,0 +1,17 @@
+namespace Internal
+{
+    using LorlaRel.RTL;
+    using LorlaRel.RENNORIX;
+	internal static class VectorEditor3DLines
+	{
+        public static LorlaRel.RENNORIX.DRAROVEL_Renderer3DVertex[] Vertices;
+
+        /// <summary>
+        /// Runs cc6.VTki once, before Vertices is first touched.
+        /// </summary>
+        static VectorEditor3DLines()
+        {
+			cc6.VTki();
+        }
+	}
+}

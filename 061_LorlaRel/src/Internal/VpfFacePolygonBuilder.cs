@@ -1,0 +1,215 @@
+using System;
+using Microsoft.CSharp;
+using LorlaRel.RENNORIX;
+
+namespace Internal {
+	/// <summary>
+	/// Builds a polygon shape for a face feature by walking the face's ring edge by edge, starting
+	/// from the ring's start edge and following left or right edge links until the walk returns to
+	/// the start edge or reaches an id of zero or less.
+	/// </summary>
+	internal class VpfFacePolygonBuilder : Trf {
+		private static void freeRecord(ref vrc _record) {
+			object obj = _record;
+			LorlaRel.RTL.__Global.FreeObject(ref obj);
+			_record = obj as vrc;
+		}
+
+		public override void dKCC(grg owner, vrc feature) {
+			int faceId, nextEdge;
+			bool reversed = false;
+			string basePath, dirPath, tileId, edgePath;
+			orM edgeTable;
+			string facePath;
+			orM faceTable;
+			string ringPath;
+			orM ringTable;
+			vrc faceRecord;
+			DRAROVEL_Point3DList points;
+			int ringId, startEdge, edgeId, lastNode;
+			vrc edgeRecord, neighbourRecord, ringRecord;
+			int leftFace, rightFace, startNode, endNode, leftEdge, rightEdge;
+			bool addPoints;
+			int leftStartNode, rightStartNode;
+			DRAROVEL_Point3DList coords;
+			int idx, partIndex;
+			DRAROVEL_Point3DList[] parts;
+			DRAROVEL_Point3D point = new DRAROVEL_Point3D();
+			DRAROVEL_Point3D lastPoint = __Global.GisPoint3D(0, 0, 0, 0);
+			parts = null;
+			faceId = feature.MVXh("fac_id").EVXu();
+			basePath = owner.FVP1().kVtN();
+			dirPath = basePath;
+			// When the base directory has no "fac" table, the tables are assumed to be under a
+			// tile subdirectory resolved from the feature's "tile_id".
+			if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac")) {
+				tileId = feature.MVXh("tile_id").BVXL();
+				dirPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + LorlaRel.RTL.__Global.Trim(owner.FVP1().Coverage.DVR3().AVPj(tileId));
+			}
+			edgePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "edg";
+			edgeTable = owner.FVP1().GVto().eVRx(edgePath);
+			facePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac";
+			faceTable = owner.FVP1().GVto().eVRx(facePath);
+			faceTable.HVRr();
+			ringPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "rng";
+			ringTable = owner.FVP1().GVto().eVRx(ringPath);
+			ringTable.HVRr();
+			// A face record is used only if its "id" matches the requested face id; otherwise
+			// parts stays null and the feature gets no geometry.
+			faceTable.BVR6(faceId);
+			faceRecord = faceTable.wVRP();
+			if (faceRecord != null) {
+				if (faceRecord.MVXh("id").EVXu() == faceId) {
+					points = new DRAROVEL_Point3DList();
+					ringId = faceRecord.MVXh("ring_ptr").EVXu();
+					ringRecord = ringTable.VVRo("id", ringId);
+					try {
+						startEdge = ringRecord.MVXh("start_edge").EVXu();
+					}
+					finally {
+						freeRecord(ref ringRecord);
+					}
+					edgeId = startEdge;
+					lastNode = -1;
+					int limit;
+					// The loop ends when the next edge id is the start edge (set to 0 below) or is
+					// zero or negative.
+					while (edgeId > 0) {
+						edgeRecord = edgeTable.VVRo("id", edgeId);
+						try {
+							leftFace = edgeRecord.MVXh("left_face").AVXd().nVOe();
+							rightFace = edgeRecord.MVXh("right_face").AVXd().nVOe();
+							startNode = edgeRecord.MVXh("start_node").EVXu();
+							endNode = edgeRecord.MVXh("end_node").EVXu();
+							leftEdge = edgeRecord.MVXh("left_edge").AVXd().nVOe();
+							rightEdge = edgeRecord.MVXh("right_edge").AVXd().nVOe();
+							addPoints = true;
+							// An edge with this face on both sides contributes no points; only the
+							// travel direction and last node are updated so the walk can continue
+							// through it.
+							if (faceId == leftFace && faceId == rightFace) {
+								addPoints = false;
+								if (lastNode == startNode) {
+									reversed = false;
+									lastNode = endNode;
+								}
+								else if (lastNode == endNode) {
+									reversed = true;
+									lastNode = startNode;
+								}
+								else if (lastNode == -1) {
+									neighbourRecord = edgeTable.VVRo("id", leftEdge);
+									leftStartNode = neighbourRecord.MVXh("start_node").EVXu();
+									freeRecord(ref neighbourRecord);
+									neighbourRecord = edgeTable.VVRo("id", rightEdge);
+									rightStartNode = neighbourRecord.MVXh("start_node").EVXu();
+									freeRecord(ref neighbourRecord);
+									if (leftStartNode == endNode) {
+										reversed = true;
+										lastNode = startNode;
+									}
+									else if (rightStartNode == endNode) {
+										reversed = false;
+										lastNode = endNode;
+									}
+								}
+							}
+							else if (faceId == rightFace) {
+								reversed = false;
+								lastNode = endNode;
+							}
+							else if (faceId == leftFace) {
+								reversed = true;
+								lastNode = startNode;
+							}
+							coords = edgeRecord.MVXh("coordinates").bVXG();
+							if (addPoints) {
+								// The do-while loops use an exclusive limit: reversed runs from
+								// Count-1 down to 0, forward from 0 up to Count-1. An empty
+								// coordinate list adds nothing.
+								if (reversed) {
+									limit = 0;
+									idx = coords.Count - 1;
+									if (idx >= limit) {
+										limit--;
+										do {
+											point = coords[idx];
+											// Consecutive duplicate points are skipped, except
+											// while lastPoint is still the all-zero start value,
+											// so the first point is always added.
+											if (!__Global.GisIsSamePoint3D(lastPoint, __Global.GisPoint3D(0, 0, 0, 0)) || !__Global.GisIsSamePoint3D(point, lastPoint)) {
+												points.Add(point);
+												lastPoint = point;
+											}
+											idx--;
+										} while (!(idx == limit));
+									}
+								}
+								else {
+									limit = coords.Count - 1;
+									idx = 0;
+									if (idx <= limit) {
+										limit++;
+										do {
+											point = coords[idx];
+											if (!__Global.GisIsSamePoint3D(lastPoint, __Global.GisPoint3D(0, 0, 0, 0)) || !__Global.GisIsSamePoint3D(point, lastPoint)) {
+												points.Add(point);
+												lastPoint = point;
+											}
+											idx++;
+										} while (!(idx == limit));
+									}
+								}
+							}
+							else if (reversed) {
+								point = coords[0];
+							}
+							else {
+								point = coords[coords.Count - 1];
+							}
+							// Reversed traversal continues through the left edge link, forward
+							// traversal through the right edge link.
+							if (reversed) {
+								nextEdge = leftEdge;
+							}
+							else {
+								nextEdge = rightEdge;
+							}
+							if (nextEdge == startEdge) {
+								edgeId = 0;
+							}
+							else {
+								edgeId = nextEdge;
+							}
+						}
+						finally {
+							freeRecord(ref edgeRecord);
+						}
+					}
+					// Closes the ring by repeating its first point unless the last visited point
+					// already equals it.
+					if (points.Count > 0 && !__Global.GisIsSamePoint3D(point, points[0])) {
+						points.Add(points[0]);
+					}
+					DRAROVEL_Point3DList[] current = parts;
+					int count;
+					if (current != null) {
+						count = current.Length;
+					}
+					else {
+						count = 0;
+					}
+					partIndex = count;
+					limit = partIndex + 1;
+					// Appends the ring as a new part; with parts starting as null this always
+					// yields exactly one part.
+					Array.Resize<LorlaRel.RENNORIX.DRAROVEL_Point3DList>(ref parts, limit);
+					parts[partIndex] = points;
+				}
+				freeRecord(ref faceRecord);
+			}
+			feature.dVX4(parts);
+			feature.BVX9(DRAROVEL_ShapeType.Polygon);
+		}
+	}
+}

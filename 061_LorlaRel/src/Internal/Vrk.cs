@@ -1,0 +1,926 @@
+using System;
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+
+namespace Internal
+{
+	// <summary>
+	// This class is a generic index record
+	// </summary>
+	internal class rrU
+	{
+
+	}
+
+	// <summary>
+	// This class is a generic metadata class
+	// </summary>
+	internal class VrP
+	{
+        /// <summary>
+        /// Returns -1 in the base; subclasses override it with their header size in bytes.
+        /// </summary>
+        public virtual int GetLength ( )
+		{
+			int result = -1   ; 
+			return result;
+		}
+		/// <summary>
+		/// Returns the fixed record size in bytes, or -1 when records vary in length and must be
+		/// found through a companion index file.
+		/// </summary>
+		public virtual int rKCQ()
+		{
+			int result = -1   ; 
+			return result;
+		}
+	}
+	// <summary>
+	// This class is a index metadata class
+	// </summary>
+	internal class irH : VrP
+	{
+		private int recordCount      ; 
+		private int dataLength      ; 
+
+		public irH(int _recordCount, int _dataLength )
+		{
+			this.recordCount = _recordCount;
+			this.dataLength = _dataLength;
+		}
+		public override int GetLength ( )
+		{
+			// The header holds two 4-byte integers (record count and data length), so records
+			// start at byte 8.
+			int result = 8   ;
+			return result;
+		}
+
+		public override int rKCQ()
+		{
+			// Each index record is two 4-byte integers (offset and length), so records are a fixed
+			// 8 bytes.
+			int result = 8   ;
+			return result;
+		}
+	}
+    // <summary>
+    // This class is a primitive metadata class
+    // </summary>
+    internal class dr7 : VrP
+	{
+		private int primitiveCount      ; 
+		private double xMin      ; 
+		private double yMin      ; 
+		private double xMax      ; 
+		private double yMax      ; 
+		private int nodeCount      ; 
+
+		public dr7(int _primitiveCount, double _xMin, double _yMin, double _xMax, double _yMax, int _nodeCount)
+		{
+			this.primitiveCount = _primitiveCount;
+			this.xMin = _xMin;
+			this.yMin = _yMin;
+			this.xMax = _xMax;
+			this.yMax = _yMax;
+			this.nodeCount = _nodeCount;
+		}
+
+		public override int GetLength ( )
+		{
+			// Returns 24 as the header size, although the fields read in Drm.AKCf take 4 + 4*8 + 4
+			// = 40 bytes.
+			int result = 24   ;
+			return result;
+		}
+
+		public override int rKCQ()
+		{
+			// Records have variable length, so seeking goes through a companion index.
+			int result = -1   ;
+			return result;
+		}
+	}
+
+	// <summary>
+	// This class holds data and methods to read a VPF index file
+	// </summary>
+	internal class vrY : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	{
+		public class MetaClass
+		{
+			public static readonly MetaClass Instance = new MetaClass();
+			protected internal MetaClass()
+			{
+			}
+			public virtual Type ActualType()
+			{
+				return typeof(vrY);
+			}
+			public static implicit operator Type(MetaClass aInst)
+			{
+				return aInst.ActualType();
+			}
+			public virtual object @new( string _file, char _byteOrder)
+			{
+				return new vrY(_file, _byteOrder);
+			}
+		}
+		protected LorlaRel.RENNORIX.DRAROVEL_Stream gVOZ ;
+		protected VrP fVOh ;
+		protected string BVOw ;
+		protected vrY GVOn ;
+		protected char YVO4 ;
+
+		/// <summary>
+		/// Reads and returns the header at the start of the stream; the base reads nothing and
+		/// returns null.
+		/// </summary>
+		protected internal virtual VrP AKCf()
+		{
+			VrP result = null   ; 
+			return result;
+		}
+		/// <summary>
+		/// Derives the companion index file name by replacing the last character with "x", for
+		/// example "edg" becomes "edx". The name "fcs" is the one exception and maps to "fcz".
+		/// </summary>
+		protected internal string RVOf()
+		{
+			string result = ""   ; 
+			if (__Global.StringEqual(BVOw, ("fcs"))) { result = ("fcz"); }
+			else { result = __Global.Copy(BVOw, (0), (BVOw).Length-(1))+"x"; }
+			return result;
+		}
+		/// <summary>
+		/// Reads a 4-byte integer in the file's byte order.
+		/// </summary>
+		protected internal int DVOx()
+		{
+			vrY self = this;
+			int result = nr4.eVX0(self.VVOk(4))   ; 
+			return result;
+		}
+		/// <summary>
+		/// Reads a 4-byte value as a double in the file's byte order.
+		/// </summary>
+		protected internal double jVOl()
+		{
+			vrY self = this;
+			double result = nr4.IVXm(self.VVOk(4))   ; 
+			return result;
+		}
+		protected internal byte[] VVOk(
+			int _count
+		)
+		{
+			vrY self = this;
+			byte[] result = null   ; 
+			// Resizing a null array allocates a new array of _count bytes.
+			System.Array.Resize<byte> (ref result, _count);
+			self.gVOZ.ReadBytesCnt(result, _count);
+			// Bytes are reordered through nr4.kVXg only when the byte order is 'L'; any other
+			// value leaves them as read.
+			if (self.YVO4 == ('L')) { result = nr4.kVXg(result); }
+			return result;
+		}
+		protected internal override void doDestroy()
+		{
+			object obj = gVOZ;
+			LorlaRel.RTL.__Global.FreeObject( ref obj  );
+			gVOZ = (LorlaRel.RENNORIX.DRAROVEL_Stream)obj;
+			obj = fVOh;
+			LorlaRel.RTL.__Global.FreeObject( ref obj  );
+			fVOh = (VrP)obj;
+			obj = GVOn;
+			LorlaRel.RTL.__Global.FreeObject( ref obj  );
+			GVOn = (vrY)obj;
+			base.doDestroy ( );
+		}
+		/// <summary>
+		/// Opens the stream and reads the header right away, so the stream must be positioned at 0
+		/// when AKCf runs. A variable-length header also opens the companion index here.
+		/// </summary>
+		public vrY(
+			string _file,
+			char _byteOrder
+		)
+		{
+			BVOw = _file;
+			YVO4 = _byteOrder;
+			gVOZ = new DRAROVEL_BufferedFileStream(BVOw, LorlaRel.RENNORIX.DRAROVEL_StreamMode.Read);
+			fVOh = AKCf();
+			// A null header (the base class) skips the companion index, so hKCL would fail on it.
+			if ((fVOh != null) && (fVOh.rKCQ()<0)) { GVOn = new KrQ(RVOf(), YVO4); }
+		}
+		public virtual rrU FKC2(
+			int _index
+		)
+		{
+			rrU result = null   ; 
+			// Seeks first, because the parameterless overload reads from the current stream
+			// position.
+			hKCL(_index);
+			result = FKC2();
+			return result;
+		}
+		public virtual rrU FKC2()
+		{
+			rrU result = null   ; 
+			return result;
+		}
+		/// <summary>
+		/// Positions the stream at the start of record _index. Indexes are 1-based in both
+		/// branches.
+		/// </summary>
+		public virtual void hKCL(
+			long _index
+		)
+		{
+			vrY self = this;
+			pr0 record;
+			// Variable-length records: the 8-byte index entry gives the absolute byte offset of
+			// the record.
+			if (self.fVOh.rKCQ() < 0)
+			{
+				// Casts to pr0 without checking; a null result fails at the next line.
+				record = self.GVOn.FKC2((int)(_index)) as pr0;
+				self.gVOZ.Position = (long)record.NVtW();
+				// Frees the index record once its offset has been copied into Position.
+				object obj = record;
+				LorlaRel.RTL.__Global.FreeObject(ref obj);
+				record = (pr0)(obj);
+			}
+			else { self.gVOZ.Position = (self.fVOh).GetLength()+(_index-1)*(self.fVOh).rKCQ(); }
+		}
+		public virtual MetaClass GetMetaClass()
+		{
+			return MetaClass.Instance;
+		}
+	}
+
+	internal class KrQ : vrY
+	{
+		public new class MetaClass : vrY.MetaClass
+		{
+			public new static readonly MetaClass Instance = new MetaClass();
+			protected internal MetaClass()
+			{
+			}
+			public override Type ActualType()
+			{
+				return typeof(KrQ);
+			}
+			public override object @new(string _file, char _byteOrder)
+			{
+				return new KrQ(_file, _byteOrder);
+			}
+		}
+
+		/// <summary>
+		/// The field order must match the file layout: record count, then data length.
+		/// </summary>
+		protected internal override VrP AKCf()
+		{
+			VrP result = null   ; 
+			int recordCount, dataLength;
+			KrQ self;
+			self = this;
+			recordCount = self.DVOx();
+			dataLength = self.DVOx();
+
+			result = new irH(recordCount, dataLength);
+			return result;
+		}
+
+		public KrQ(
+			string _file,
+			char _byteOrder
+		) : base(_file, _byteOrder)
+		{
+		}
+
+		/// <summary>
+		/// Reads one index entry at the current position: the data offset, then the length.
+		/// </summary>
+		public override rrU FKC2()
+		{
+			rrU result = null   ; 
+			int offset, length;
+			KrQ self;
+			self = this;
+			offset = self.DVOx();
+			length = self.DVOx();
+
+			result = new pr0(offset, length);
+			return result;
+		}
+
+		public override vrY.MetaClass GetMetaClass()
+		{
+			return MetaClass.Instance;
+		}
+	}
+
+	internal class Drm : vrY
+	{
+		public new class MetaClass : vrY.MetaClass
+		{
+			public new static readonly MetaClass Instance = new MetaClass();
+			protected internal MetaClass()
+			{
+			}
+			public override Type ActualType()
+			{
+				return typeof(Drm);
+			}
+			public override object @new(string _file, char _byteOrder)
+			{
+				return new Drm(_file, _byteOrder);
+			}
+		}
+
+		/// <summary>
+		/// The field order must match the file layout: count, bounding box as xmin, ymin, xmax,
+		/// ymax, then node count.
+		/// </summary>
+		protected internal override VrP AKCf()
+		{
+			VrP result = null;
+			int primitiveCount, nodeCount;
+			double xMin, yMin, xMax, yMax;
+			Drm self;
+			self = this;
+			primitiveCount = self.DVOx();
+			xMin = self.jVOl();
+			yMin = self.jVOl();
+			xMax = self.jVOl();
+			yMax = self.jVOl();
+			nodeCount = self.DVOx();
+
+			result = new dr7(primitiveCount, xMin, yMin, xMax, yMax, nodeCount);
+			return result;
+		}
+		public Drm(
+			string _file,
+			char _byteOrder
+		) : base(_file, _byteOrder)
+		{
+		}
+		public override rrU FKC2 ( )
+		{
+			rrU result = null   ; 
+			return result;
+		}
+
+		/// <summary>
+		/// Entries are a fixed 8 bytes counted from the start of the file, with no header skip and
+		/// 0-based indexing, unlike the base hKCL.
+		/// </summary>
+		public override void hKCL(
+			long _index
+		)
+		{
+			Drm self;
+			self = this;
+			self.gVOZ.Position = 8 * _index;
+		}
+		public override vrY.MetaClass GetMetaClass()
+		{
+			return MetaClass.Instance;
+		}
+	}
+
+	//! <exclude/>
+	internal class  ar2
+	{
+       public DRAROVEL_FileTIFF_Tag[] LVOO;
+		internal void HVOS()
+		{
+			// Fills a fixed 29-entry TIFF tag template; Value fields left at 0 are expected to be
+			// set later.
+			LVOO[0].Tag = 254;
+			LVOO[0].VarType = 4;
+			LVOO[0].Count = (uint)1;
+			LVOO[0].Value = (uint)(0);
+			LVOO[1].Tag = 256;
+			LVOO[1].VarType = 4;
+			LVOO[1].Count = (uint)1;
+			LVOO[1].Value = (uint)(0);
+			LVOO[2].Tag = 257;
+			LVOO[2].VarType = 4;
+			LVOO[2].Count = (uint)1;
+			LVOO[2].Value = (uint)(0);
+			LVOO[3].Tag = 258;
+			LVOO[3].VarType = 3;
+			LVOO[3].Count = (uint)3;
+			LVOO[3].Value = (uint)(0);
+			LVOO[4].Tag = 259;
+			LVOO[4].VarType = 3;
+			LVOO[4].Count = (uint)1;
+			LVOO[4].Value = (uint)1;
+			LVOO[5].Tag = 262;
+			LVOO[5].VarType = 3;
+			LVOO[5].Count = (uint)1;
+			LVOO[5].Value = (uint)2;
+			LVOO[6].Tag = 277;
+			LVOO[6].VarType = 3;
+			LVOO[6].Count = (uint)1;
+			LVOO[6].Value = (uint)3;
+			LVOO[7].Tag = 282;
+			LVOO[7].VarType = 5;
+			LVOO[7].Count = (uint)1;
+			LVOO[7].Value = (uint)(0);
+			LVOO[8].Tag = 283;
+			LVOO[8].VarType = 5;
+			LVOO[8].Count = (uint)1;
+			LVOO[8].Value = (uint)(0);
+			LVOO[9].Tag = 284;
+			LVOO[9].VarType = 3;
+			LVOO[9].Count = (uint)1;
+			LVOO[9].Value = (uint)1;
+			LVOO[10].Tag = 296;
+			LVOO[10].VarType = 3;
+			LVOO[10].Count = (uint)1;
+			LVOO[10].Value = (uint)2;
+			LVOO[11].Tag = 305;
+			LVOO[11].VarType = 2;
+			LVOO[11].Count = (uint)1;
+			LVOO[11].Value = (uint)2;
+			LVOO[12].Tag = 34735;
+			LVOO[12].VarType = 3;
+			LVOO[12].Count = (uint)4;
+			LVOO[12].Value = (uint)(0);
+			LVOO[13].Tag = 33922;
+			LVOO[13].VarType = 12;
+			LVOO[13].Count = (uint)6;
+			LVOO[13].Value = (uint)(0);
+			LVOO[14].Tag = 33550;
+			LVOO[14].VarType = 12;
+			LVOO[14].Count = (uint)3;
+			LVOO[14].Value = (uint)(0);
+			LVOO[15].Tag = 278;
+			LVOO[15].VarType = 4;
+			LVOO[15].Count = (uint)1;
+			LVOO[15].Value = (uint)(0);
+			LVOO[16].Tag = 279;
+			LVOO[16].VarType = 4;
+			LVOO[16].Count = (uint)1;
+			LVOO[16].Value = (uint)(0);
+			LVOO[17].Tag = 273;
+			LVOO[17].VarType = 4;
+			LVOO[17].Count = (uint)1;
+			LVOO[17].Value = (uint)(0);
+			LVOO[18].Tag = 322;
+			LVOO[18].VarType = 3;
+			LVOO[18].Count = (uint)1;
+			LVOO[18].Value = (uint)(0);
+			LVOO[19].Tag = 323;
+			LVOO[19].VarType = 3;
+			LVOO[19].Count = (uint)1;
+			LVOO[19].Value = (uint)3;
+			LVOO[20].Tag = 324;
+			LVOO[20].VarType = 4;
+			LVOO[20].Count = (uint)1;
+			LVOO[20].Value = (uint)(0);
+			LVOO[21].Tag = 325;
+			LVOO[21].VarType = 4;
+			LVOO[21].Count = (uint)1;
+			LVOO[21].Value = (uint)(0);
+			LVOO[22].Tag = 317;
+			LVOO[22].VarType = 3;
+			LVOO[22].Count = (uint)1;
+			LVOO[22].Value = (uint)2;
+			LVOO[23].Tag = 320;
+			LVOO[23].VarType = 3;
+			LVOO[23].Count = (uint)0;
+			LVOO[23].Value = (uint)(0);
+			LVOO[24].Tag = 34736;
+			LVOO[24].VarType = 12;
+			// Writes Count into entry 23, not entry 24; entry 24's Count keeps its default value.
+			LVOO[23].Count = (uint)0;
+			LVOO[24].Value = (uint)(0);
+			LVOO[25].Tag = 34737;
+			LVOO[25].VarType = 2;
+			LVOO[25].Count = (uint)0;
+			LVOO[25].Value = (uint)(0);
+			LVOO[26].Tag = 338;
+			LVOO[26].VarType = 3;
+			LVOO[26].Count = (uint)1;
+			LVOO[26].Value = (uint)(0);
+			LVOO[27].Tag = 339;
+			LVOO[27].VarType = 3;
+			LVOO[27].Count = (uint)1;
+			LVOO[27].Value = (uint)2;
+			LVOO[28].Tag = 42113;
+			LVOO[28].VarType = 2;
+			LVOO[28].Count = (uint)7;
+			LVOO[28].Value = (uint)2;
+		}
+		public ar2()
+		{
+			// The array must hold 29 entries, because HVOS writes indexes 0 through 28.
+			LVOO = new DRAROVEL_FileTIFF_Tag[29];
+			HVOS();
+		}
+	}
+
+	// <summary>
+	// This class holds the definition of a VPF table column
+	// </summary>
+	internal class CrF
+	{
+		private string columnName ; 
+		private bool isSet ; 
+		private int elementCount ; 
+		private string narrativeTable ; 
+		private char keyType ; 
+		private string description ; 
+		private string thematicIndex ; 
+		private char fieldType ; 
+		private string valueDescriptionTable ; 
+
+		/// <summary>
+		/// Returns the byte width as the element size times the element count, or -1 when the count
+		/// is negative, meaning variable length.
+		/// </summary>
+		internal int vVO9()
+		{
+			CrF self = this;
+			int result = 0   ; 
+			if ((self.rVOD()) > -1) { result = (nr4.YVXi((self).CVOa()) * (self).rVOD()); }
+			else { result = -1; }
+			return result;
+		}
+		public CrF(
+			string _name,
+			char _fieldType,
+			int _elementCount,
+			char _keyType,
+			string _description,
+			string _valueDescriptionTable,
+			string _thematicIndex,
+			string _narrativeTable
+		)
+		{
+			isSet = false;
+			elementCount = _elementCount;
+			narrativeTable = _narrativeTable;
+			keyType = _keyType;
+			description = _description;
+			thematicIndex = _thematicIndex;
+			fieldType = _fieldType;
+			valueDescriptionTable = _valueDescriptionTable;
+			columnName = _name;
+		}
+		public string AVOj ( )
+		{
+			CrF self = this;
+			string result = ""   ; 
+			result = (((((self.Name)+("("))+(__Global.CharToStr((self).CVOa()))))+(")"));
+			return result;
+		}
+		public string Name
+		{
+			get { return columnName; }
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public char CVOa (  ) 
+		{
+			return fieldType; 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public int rVOD (  ) 
+		{
+			return elementCount; 
+		}
+		public int ColumnSize
+		{
+			get {
+				CrF self = this;
+				return self.vVO9(); }
+		}
+	}
+
+	// <summary>
+	// This class holds data and methods to read a VPF triplet identifier
+	// </summary>
+	internal class NrO
+	{
+		private byte[] bytes ;
+		/// <summary>
+		/// Returns the byte length of a triplet-id's three variable parts. Bit pairs 2-3, 4-5 and
+		/// 6-7 of _type each code a size of 0, 1, 2 or 4 bytes. For example, 0xE4 (pairs 1, 2, 3)
+		/// gives 1 + 2 + 4 = 7.
+		/// </summary>
+		public static int bVOi(
+			byte _type
+		)
+		{
+			int size = 0   ; 
+			byte[] parts = null   ; 
+			int i;
+			System.Array.Resize<byte>(ref parts, 3);
+			parts[0] = (byte)((_type >> 2)&(3));
+			parts[1] = (byte)((_type >> 4)&(3));
+			parts[2] = (byte)((_type >> 6)&(3));
+
+			int lastPart = 2;
+			i = 0;
+			if (i  <= lastPart) { 
+				lastPart++;
+				do 
+				{
+					switch (parts[i]) { case 0:
+						break;
+					case 1:
+						size = size+1;
+						break;
+					case 2:
+						size = size+2;
+						break;
+					case 3:
+						size = size+4;
+						break;
+					default :
+						break;
+					}
+					i++;
+				} while (i  != lastPart);
+			}
+			return size;
+		}
+		public NrO(
+			byte[] _bytes
+		)
+		{
+			bytes = _bytes;
+		}
+		/// <summary>
+		/// Decodes only the first id part. Its size code is in the top two bits of bytes[0]. The
+		/// value is read little-endian from bytes[1..count], with code 3 read as 3 bytes.
+		/// </summary>
+		public int nVOe()
+		{
+			int count, i, result;
+			result = 0;
+			count = bytes[0] >> 6 &  3;
+			if (count > 0)
+			{
+                int lastByte = count - 1;
+				i = 0;
+				if (i <= lastByte)
+				{
+                    lastByte++;
+					do
+					{
+						byte b = bytes[i + 1];
+						int val;
+						// byte is unsigned in C#, so this branch is always taken.
+						if (b >= 0) val = b;
+						else val = (int)(b + ((int)__Global.RoundS(40000000.0f))); 
+						result += val << (8 * i);
+						i++;
+					} while (i != lastByte);
+				}
+			}
+			return result;
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public int lVOQ (  ) 
+		{
+			NrO self = this;
+			return self. nVOe (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public byte[] AVOz (  ) 
+		{
+			return bytes; 
+		}
+	}
+
+	// <summary>
+	// This class holds data and methods to read a VPF column value
+	// </summary>
+	internal class Mrs : LorlaRel.RENNORIX.DRAROVEL_Object
+	{
+		private object fieldValue      ; 
+		private object fieldData      ; 
+		private string fieldName      ; 
+		private LorlaRel.RENNORIX.DRAROVEL_FieldType fieldType      ; 
+
+		protected internal double pVXp()
+		{
+			double result = 0   ; 
+			result = LorlaRel.RTL.__Global.VarToDouble(fieldValue);
+			return result;
+		}
+		protected internal string QVXV()
+		{
+			string result = ""   ; 
+			result = LorlaRel.RTL.__Global.VarToString(fieldValue);
+			return result;
+		}
+		protected internal int iVXq()
+		{
+			int result = 0   ; 
+			result = LorlaRel.RTL.__Global.VarToInt32(fieldValue);
+			return result;
+		}
+		protected internal bool LVXN()
+		{
+			bool result = false   ; 
+			result = (null != fieldData)&&(fieldData is LorlaRel.RENNORIX.DRAROVEL_Point3DList);
+			return result;
+		}
+		protected internal NrO uVXT()
+		{
+			Mrs self = this;
+			NrO result = null   ; 
+			result = ((NrO)(self.fieldData));
+			return result;
+		}
+		protected internal LorlaRel.RENNORIX.DRAROVEL_Point3DList MVXc()
+		{
+			Mrs self = this;
+			LorlaRel.RENNORIX.DRAROVEL_Point3DList result = null   ; 
+			result = ((LorlaRel.RENNORIX.DRAROVEL_Point3DList)(self.fieldData));
+			return result;
+		}
+		protected internal bool mVX1()
+		{
+			bool result = false   ; 
+			result = (null != fieldData)&&(fieldData is NrO);
+			return result;
+		}
+		/// <summary>
+		/// Frees the payload held in fieldData, so a caller must not keep a reference to it after
+		/// disposal.
+		/// </summary>
+		protected internal override void doDestroy()
+		{
+			object obj = fieldData;
+			LorlaRel.RTL.__Global.FreeObject( ref obj  );
+			fieldData = (object)obj;
+			base.doDestroy ( );
+		}
+		public Mrs(
+			string _name,
+			string _value,
+			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
+		)
+		{
+			fieldName = _name;
+			fieldValue = _value;
+			fieldType  =_type;
+		}
+
+		public Mrs(
+			string _name,
+			double _value,
+			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
+		)
+		{
+			fieldName = _name;
+			fieldValue = _value;
+			fieldType  =_type;
+		}
+
+		public Mrs(
+			string _name,
+			int _value,
+			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
+		)
+		{
+			fieldName = _name;
+			fieldValue = _value;
+			fieldType  =_type;
+		}
+
+		public Mrs(
+			string _name,
+			object _data,
+			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
+		)
+		{
+			fieldName = _name;
+			fieldData = _data;
+			fieldType  =_type;
+		}
+
+		public Mrs(
+			string _name,
+			object _data
+		)
+		{
+			fieldName = _name;
+			fieldData = _data;
+		}
+
+		public Mrs(
+			string _name,
+			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
+		)
+		{
+			fieldName = _name;
+			fieldValue = LorlaRel.RTL.__Global.Unassigned()  ;
+			fieldType  =_type;
+		}
+		/// <summary>
+		/// Copies the name, type and value. Id data is rewrapped in a new NrO over the same byte
+		/// array. Coordinate lists are not carried over.
+		/// </summary>
+		public Mrs uVXS ( )
+		{
+			Mrs self = this;
+			Mrs result = null   ; 
+			result = new Mrs(self.fieldName, self.fieldType);
+			result.wVXR((self).fieldValue);
+			if (((self).fieldData != null) && ((self).aVXI()))
+			{
+				result.PVXX(new NrO(((NrO)(self.fieldData)).AVOz()));
+			}
+			return result;
+		}
+		/// <summary>
+		/// Coordinate and id columns yield an empty string, so only scalar values produce
+		/// "name=value".
+		/// </summary>
+		public string lVXO ( )
+		{
+			Mrs self = this;
+			string result = ""   ; 
+			if ((self).DVXE()) { result = ""; }
+			else if ((self).aVXI()) { result = ""; }
+			else { result = LorlaRel.RTL.__Global.Format("%s=%s", new object[]{ (self.fieldName), ((self).BVXL()) }); }
+			return result;
+		}
+		public void PVXX(
+			object _data
+		)
+		{
+			fieldData = _data;
+		}
+		public void wVXR(
+			object _value
+		)
+		{
+			fieldValue = _value;
+		}
+		public string Name
+		{
+			get { return fieldName; }
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public LorlaRel.RENNORIX.DRAROVEL_FieldType BVXt (  ) 
+		{
+			return fieldType; 
+		}
+		public object Value
+		{
+			get { return fieldValue; }
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public double zVXH (   ) 
+		{
+			Mrs self = this;
+			return self.pVXp (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public string BVXL (   ) 
+		{
+			Mrs self = this;
+			return self.QVXV (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public int EVXu (   ) 
+		{
+			Mrs self = this;
+			return self.iVXq (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public NrO AVXd (   ) 
+		{
+			Mrs self = this;
+			return self.uVXT (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public LorlaRel.RENNORIX.DRAROVEL_Point3DList bVXG (   ) 
+		{
+			Mrs self = this;
+			return self.MVXc (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public bool DVXE (   ) 
+		{
+			Mrs self = this;
+			return self.LVXN (  ); 
+		}
+		[System.Runtime.CompilerServices.SpecialName]
+		public bool aVXI (   ) 
+		{
+			Mrs self = this;
+			return self.mVX1 (  ); 
+		}
+	}
+} // end namespace Internal

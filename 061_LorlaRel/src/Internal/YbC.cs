@@ -1,0 +1,121 @@
+using System ;
+using System .Xml ;
+using System .Data ;
+using System .Drawing ;
+using System .IO ;
+using System .Collections .Generic ;
+using System .Runtime .CompilerServices ;
+using System .ComponentModel ;
+using System .Reflection ;
+using System .Windows .Forms ;
+using System .Windows .Media ;
+using System .Runtime .ExceptionServices ;
+using System .Threading .Tasks ;
+using System .Runtime .InteropServices ;
+using System .Linq ;
+using System .Security .Permissions ;
+using Microsoft .Win32 ;
+using LorlaRel .RTL ;
+using LorlaRel .RENNORIX ;
+
+namespace Internal
+{
+    using System;
+
+    using LorlaRel.RENNORIX;
+    using LorlaRel.RTL;
+
+    /// <summary>
+    /// Writer for a single point drawn with the symbol style.
+    /// </summary>
+    internal class YbC : Jbt
+    {
+
+        public YbC()
+            : base()
+        {
+             NVNN = 1;
+        }
+
+        /// <summary>
+        /// An empty point shape, or one of another type, writes the default point (0,0). The
+        /// record's bounds shrink to that single integer point.
+        /// </summary>
+        public override void Write(mbI context,RbW item)
+        {
+            unchecked
+            {
+                Point pt ;
+                DRAROVEL_ShapePoint shape ;
+                DRAROVEL_Point point ;
+                sra rec ;
+                point = default (LorlaRel.RENNORIX.DRAROVEL_Point);
+                shape = (object)BVNS as DRAROVEL_ShapePoint;
+                if (shape !=null )
+                {
+                    point = shape.GetPoint(0,0);
+                }
+                pt = context.mVVO(point,false );
+                rec = (object)item as sra;
+                rec.tV1O = pt;
+                rec.KVV7(LorlaRel .RENNORIX .__Global .gVy (pt.X ,pt.Y ,pt.X ,pt.Y ));
+                // Registers the symbol style with the context. The returned index has to fit in a
+                // byte.
+                HVNt = context.YVVo(zVNo);
+                rec.FV1X = (byte)(HVNt);
+            }
+        }
+
+        /// <summary>
+        /// A Point shape gets record type 2. Anything else gets 0, meaning it is not writable.
+        /// </summary>
+        public override int Validate(mbI context)
+        {
+            unchecked
+            {
+                if (BVNS .ShapeType ==DRAROVEL_ShapeType .Point )
+                {
+                    tVNq = 2;
+                }
+                else
+                {
+                    tVNq = 0;
+                }
+                mKCD(context );
+                return tVNq;
+            }
+        }
+        public override Jbt.MetaClass GetMetaClass()
+        {
+            return MetaClass.Instance;
+        }
+
+        public new class MetaClass : Jbt.MetaClass
+        {
+            public static readonly MetaClass Instance;
+
+            protected internal MetaClass() : base()
+            {
+                unchecked { }
+            }
+
+            static MetaClass()
+            {
+                unchecked
+                {
+                    Instance = new YbC.MetaClass();
+                }
+            }
+
+            public override Type ActualType()
+            {
+                return typeof(YbC);
+            }
+
+            public override object @new()
+            {
+                return new YbC();
+            }
+        }
+    }
+}

@@ -1,0 +1,517 @@
+using System;
+using System.IO;
+using System.Resources;
+using System.Drawing;
+using System.Drawing.Imaging;
+using LorlaRel.RTL;
+using LorlaRel.RTL.JSON;
+
+#pragma warning disable 1591
+
+namespace Internal {
+   internal class SKC
+   {
+       internal string[] iVfo;
+   }
+
+	internal class gK0 {
+		internal int fVfr;
+		internal int UVfH;
+		internal string QVfA;
+		internal string[] RVfL;
+	}
+
+	internal class XKj {
+		internal string xVfx;
+		internal int KVfl;
+		internal string VVfk;
+		internal int WVfZ;
+		internal string[] LVfh;
+		internal int EVfw;
+		internal string[] VVfn;
+	}
+
+	internal class YKS {
+		internal string tVf4;
+		internal int RVf9;
+		internal string zVfj;
+		internal int mVfM;
+		internal int DVfa;
+		internal OKX[] cVf7;
+		internal int kVfD;
+		internal string[] YVf2;
+	}
+
+	internal class fKq {
+		internal uint MVfs;
+		internal int fVfg;
+		internal string IVfU;
+		internal int pVf0;
+		internal int jVf3;
+		internal vKv[] MVfm;
+		internal int UVf8;
+		internal string[] SVfB;
+	}
+
+	internal class LKi {
+		internal int WVfK;
+		internal uint pVfz;
+		internal int pVxb;
+		internal int hVx5;
+		internal string lVxp;
+		internal string aVxV;
+		internal int YVxq;
+		internal BKR[] RVxN;
+	}
+}
+
+namespace  LorlaRel.RENNORIX
+{
+	public class Unit_GisLayerGIF {
+		public static void SelfRegisterLayer() {
+			__Global.RegisterLayer("DK-GIF", "Graphic Interchange Format", DRAROVEL_LayerGIF.MetaClass.Instance, ".gif", DRAROVEL_RegisteredLayerType.Pixel, DRAROVEL_RegisteredFormatType.Local, 1, false);
+		}
+	}
+
+	public partial class DRAROVEL_LayerGIF : DRAROVEL_LayerPixel {
+		public class MetaClass : DRAROVEL_LayerPixel.MetaClass {
+			public static readonly DRAROVEL_LayerGIF.MetaClass Instance ;
+			protected internal MetaClass ( ) { }
+			static MetaClass ( ) {
+				Instance = new DRAROVEL_LayerGIF.MetaClass(  );
+			}
+			public override Type ActualType() { return typeof(LorlaRel.RENNORIX.DRAROVEL_LayerGIF); }
+			public override Object @new() { return new DRAROVEL_LayerGIF(); }
+		}
+
+		internal byte[] CVxR;
+		internal bool isInterlaced;
+		internal long dataPosition;
+
+		internal struct lKy {
+			public Internal.WKo dec_state;
+			public LorlaRel.RENNORIX.DRAROVEL_LayerGIF nh;
+			public Byte[] data;
+			public Byte[] decode_dat;
+			public int sp;
+			public int[] suffix;
+			public int[] prefix;
+			public int px;
+			public UInt16 in_buf;
+			public Boolean _interlaced;
+		}
+
+		protected internal override  void setUp ( )
+		{
+			DRAROVEL_LayerGIF _gis = this ;
+			Internal.vK5 _header = new Internal.vK5();
+			Internal.GifScreenDescriptor _screen = new Internal.GifScreenDescriptor();
+			Internal.GifImageDescriptor _image = new Internal.GifImageDescriptor();
+			int _size ;
+			byte _r = (byte)0 ;
+			byte _g = (byte)0 ;
+			byte _b = (byte)0 ;
+			byte _chr = (byte)0 ;
+			UInt16 _func = (ushort)0 ;
+			String _doc ;
+			String _ver ;
+			int    _i ;
+			Internal.GifGraphicControl _gce = new Internal.GifGraphicControl();
+
+			try {
+				if( _gis.Stream != null ) {
+					_gis.Stream.Position = 0 ;
+					fileStream = new DRAROVEL_BaseStream( _gis.Stream );
+				}
+				else {
+					fileStream = new DRAROVEL_FileStream( _gis.Path, 32u ) ;
+				}
+				try {
+					Array.Resize<byte>(ref _header.rVxE, 3) ;
+					Array.Resize<byte>(ref _header.vVxY, 3) ;
+					fileStream.Read( _header.rVxE, 3 ) ;
+					fileStream.Read( _header.vVxY, 3 ) ;
+					_doc = __Global.ConvertAnsiString( _header.rVxE, 3 ) ;
+					_ver = __Global.ConvertAnsiString( _header.vVxY, 3 ) ;
+					if( ( _doc != "GIF" ) || ( ( _ver != "87a" ) && ( _ver != "89a" ) ) ) {
+						throw new EGIS_Exception( "This is not valid Graphics Interchange Format", _gis.Path, 0 ) ;
+					}
+					_screen.Read( fileStream ) ;
+					if( ( _screen.Flags & 0x80 ) != 0 ) {
+						_size = ( 2 << ( _screen.Flags & 0x07 ) ) ;
+						for( _i = 0; _i <= _size - 1; _i++ ) {
+							fileStream.ReadByte( ref  _r, 1 ) ;
+							fileStream.ReadByte( ref _g, 1 ) ;
+							fileStream.ReadByte( ref _b, 1 ) ;
+							bitPalette[_i] = DRAROVEL_Color.FromRGB( _r, _g, _b ) ;
+						}
+					}
+
+					do {
+						fileStream.ReadByte( ref  _chr ) ;
+						if( _chr == 0x21 ) {
+							fileStream.ReadWord( ref  _func ) ;
+							if( _func == 0x04F9 ) {
+								_gce.Read( fileStream ) ;
+								if( ( _gce.Flags & 1 ) != 0 ) {
+									internalTransparentColor = DRAROVEL_Color.FromARGB( 0, bitPalette[(int)_gce.TransparentIndex].R, bitPalette[(int)_gce.TransparentIndex].G, bitPalette[(int)_gce.TransparentIndex].B  ) ;
+								}
+							}
+						}
+					}
+					while( _chr != 0x2C ) ;
+
+					_image.Read( fileStream ) ;
+					if( ( _image.Flags & 0x80 ) != 0 ) {
+						_size = ( 2 << ( _image.Flags & 0x07 ) ) ;
+						for( _i = 0; _i <= _size - 1; _i++ ) {
+						fileStream.ReadByte( ref _r, 1 ) ;
+						fileStream.ReadByte( ref _g, 1 ) ;
+						fileStream.ReadByte( ref _b, 1 ) ;
+						bitPalette[_i] = DRAROVEL_Color.FromRGB( _r, _g, _b ) ;
+						}
+					}
+					FBitWidth  = _image.Width ;
+					FBitHeight = _image.Height ;
+					realBitCount = 8 ;
+					realLineWidth = FBitWidth ;
+					if( ( _image.Flags & 0x40 ) != 0 ) {
+						isInterlaced   = true ;
+					}
+					else {
+						isInterlaced = false ;
+					}
+					if( realBitCount == 8 ) {
+						intLineWidth = FBitWidth * 3 ;
+						while( intLineWidth % 4 != 0 ) {
+							intLineWidth += 1 ;
+						}
+						colorsNo = 0 ;
+					}
+					else {
+						intLineWidth = realLineWidth ;
+					}
+
+					_gis.setWorldFile( ".gfw" );
+					if( __Global.GisIsSameExtent( _gis.Extent, __Global.GisExtent( 0, 0, 0, 0 ) ) ) {
+						_gis.setWorldFile( ".gifw" );
+					}
+
+					_size = FBitHeight * FBitWidth ;
+					Array.Resize<byte>(ref CVxR, _size);
+
+					_gis.decompress( isInterlaced ) ;
+
+				}
+				finally {
+					{
+						Object tmpObject = fileStream;
+						LorlaRel.RTL.__Global.FreeObject( ref tmpObject );
+						fileStream = ( LorlaRel.RTL.DRAROVEL_BaseStream )tmpObject;
+					};
+				}
+				base.setUp() ;
+
+				if( __Global.SafeFileExists( _gis.Path ) ) {
+					FAge = __Global.GisFileAge( _gis.Path ) ;
+				}
+
+				FFileInfo = LorlaRel.RTL.__Global.Format( "Graphics Interchange Format (GIF)\r\n%d x %d; %d bit",
+														   new System.Object[] { FBitWidth, FBitHeight, realBitCount } ) ;
+
+			}
+			catch(Exception)
+			{
+				throw new EGIS_Exception ( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ), _gis.Path, 0 ) ;
+			}
+		}
+
+
+		internal static int QVxc(ref DRAROVEL_LayerGIF.lKy a, int b, ref int c, ref int d)
+		{
+			int Result = b ;
+			Result += c ;
+			if( Result >= a.nh.BitHeight ) {
+				do {
+					if( d > 0 ) {
+						c = c / 2 ;
+					}
+					d += 1 ;
+					Result = c / 2 ;
+				}
+				while( Result >= a.nh.BitHeight ) ;
+			}
+			return Result ;
+		}
+
+		internal static void outputString(ref DRAROVEL_LayerGIF.lKy a, ref ushort b)
+		{
+			while( (uint)b > (uint)a.dec_state.GVxW ) {
+				a.decode_dat[ a.sp ] = (byte) a.suffix[ (int)b ] ;
+				b = (ushort) a.prefix[ (int)b ] ;
+				a.sp += 1 ;
+			}
+
+			a.decode_dat[ a.sp ] = (byte) b ;
+			a.sp += 1 ;
+		}
+
+		protected internal  void decompress ( bool _interlaced )
+		{
+			Boolean Result = true ;
+			DRAROVEL_LayerGIF.lKy  _rec = new DRAROVEL_LayerGIF.lKy() ;
+			_rec.nh   = this ;
+			_rec._interlaced = _interlaced ;
+			_rec.decode_dat = new byte[0x1000] ;
+			_rec.prefix = new int[0x1000] ;
+			_rec.suffix = new int[0x1000] ;
+
+			byte _start = (byte)0 ;
+			UInt16 _old           = (ushort)0 ;
+			UInt16 _nextAvailable = (ushort)0 ;
+			byte _dataLength   = (byte)0 ;
+			UInt16 _code          = (ushort)0 ;
+			UInt16 _first         = (ushort)0 ;
+			int    _base        = 0 ;
+
+			_base = (int)fileStream.Position;
+			dataPosition = _base;
+
+			fileStream.ReadByte( ref _start, 1 ) ;
+			if( ! EVxT( ref _rec, _start ) ) {
+					fileStream.Position = _base ;
+					return ;
+				}
+
+			_rec.px = _rec.dec_state.bVxH * FBitWidth ;
+
+			Int32 _toRead = (int)(fileStream.Size() - _base);
+			Array.Resize<byte>(ref _rec.data, _toRead);
+			while( true ) {
+				if( fileStream.ReadByte( ref _dataLength, 1 ) == 0 ) {
+					break ;
+				}
+				if( _dataLength == 0 ) {
+					break ;
+				}
+				byte _dataRead = (byte)fileStream.Read(_rec.data, _rec.dec_state.bVxo, _dataLength);
+				_rec.dec_state.bVxo += ( _dataRead & 0xFF ) ;
+			}
+
+			_rec.dec_state.QVxr = 0 ;
+			_first = (ushort)0 ;
+			_rec.sp = 0 ;
+			_rec.in_buf = 1;
+			bool _codeResetedBegin = false;
+			if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
+				_rec.data = null ;
+				return ;
+			}
+
+			_code = SVx1( ref _rec ) ;
+			while( _code != _rec.dec_state.wVxG ) {
+				if( _code == _rec.dec_state.sVxy ) {
+					_rec.dec_state.yVxd = _rec.dec_state.yVxJ + 1 ;
+					_nextAvailable = (ushort)( _rec.dec_state.wVxG + 1 ) ;
+					_old           = (ushort)( 1 << _rec.dec_state.yVxd ) ;
+					while( _code == _rec.dec_state.sVxy ) {
+						if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
+							_rec.data = null ;
+							return ;
+						}
+						_code = SVx1( ref _rec ) ;
+					}
+					if( _code == _rec.dec_state.wVxG ) {
+						_rec.data = null ;
+						fileStream.Position = _base ;
+						return ;
+					}
+					if( (uint)_code >= (uint)_nextAvailable ) {
+						_code = (ushort)0 ;
+					}
+
+					_first = _code ;
+					_rec.decode_dat[ _rec.sp ] = (byte)_code ;
+					_rec.sp += 1 ;
+				}
+				else {
+					UInt16 _c = _code ;
+					if( (uint)_c < (uint)_nextAvailable ) {
+						outputString( ref _rec, ref _c ) ;
+						if( (uint)_nextAvailable <= (uint)_old ) {
+							_rec.suffix[(int)_nextAvailable] = _c ;
+							_rec.prefix[(int)_nextAvailable] = _first ;
+							_nextAvailable += 1 ;
+							tVxX( ref _rec, ref _nextAvailable, ref _old, ref _codeResetedBegin ) ;
+							_first = _code ;
+						}
+					}
+					else {
+						if( _c != _nextAvailable ) {
+							_rec.data = null ;
+							fileStream.Position = _base ;
+							return ;
+						}
+						UInt16 _temp = _first ;
+						while( (uint)_first > (uint)_rec.dec_state.GVxW ) {
+							_rec.decode_dat[ _rec.sp ] = (byte)_rec.suffix[(int)_first] ;
+							_first = (ushort)_rec.prefix[(int)_first] ;
+						}
+						_rec.decode_dat[ _rec.sp ] = (byte)_first ;
+						if( (uint)_nextAvailable <= (uint)_old ) {
+							_rec.suffix[(int)_nextAvailable] = _first ;
+							_rec.prefix[(int)_nextAvailable] = _temp ;
+							_nextAvailable += 1 ;
+							tVxX( ref _rec, ref _nextAvailable, ref _old, ref _codeResetedBegin ) ;
+						}
+						outputString( ref _rec, ref _c ) ;
+						_first = _code ;
+					}
+				}
+
+				hVxO( ref _rec ) ;
+
+				if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
+					_rec.data = null ;
+					return ;
+				}
+
+				_code = SVx1( ref _rec ) ;
+				if( ( _codeResetedBegin == ( Result ) ) && ( _code != _rec.dec_state.sVxy ) ) {
+					_rec.data = null ;
+					fileStream.Position = _base ;
+					return ;
+				}
+
+				_codeResetedBegin = false;
+			}
+
+			_rec.data = null ;
+		}
+
+		public override void Alive()
+		{
+			DRAROVEL_LayerGIF _lgif = this ;
+
+			if (CVxR != null)
+				return ;
+
+			int _size = FBitHeight * _lgif.BitWidth;
+			Array.Resize<byte>(ref CVxR, _size);
+
+			if( _lgif.Stream != null ) {
+					_lgif.Stream.Position = 0 ;
+					fileStream = new DRAROVEL_BaseStream( _lgif.Stream );
+				}
+			else {
+					fileStream = new DRAROVEL_FileStream( _lgif.Path, 32u ) ;
+				}
+				try {
+					fileStream.Position = dataPosition;
+					_lgif.decompress( isInterlaced ) ;
+				}
+				finally {
+					{
+						Object tmpObject = fileStream;
+						LorlaRel.RTL.__Global.FreeObject( ref tmpObject );
+						fileStream = ( LorlaRel.RTL.DRAROVEL_BaseStream )tmpObject;
+					};
+				}
+		}
+
+		// DOC in base method
+		public override int DormantGain()
+		{
+			DRAROVEL_LayerGIF _lgif = this ;
+
+			return _lgif.DormantMode == DRAROVEL_LayerDormantMode.Off ? 0 : 1;
+
+		}
+
+		// DOC in base method
+		public override void Dormant()
+		{
+			DRAROVEL_LayerGIF _lgif = this ;
+
+			if( _lgif.DormantMode == DRAROVEL_LayerDormantMode.Off )
+				return ;
+			base.Dormant();
+			CVxR = null ;
+		}
+
+
+
+		protected internal override  void doDestroy ( )
+		{
+			CVxR = null ;
+			base.doDestroy();
+		}
+
+
+
+		public DRAROVEL_LayerGIF(  )
+		{
+			FSubType |= 1;
+		}
+
+		public override DRAROVEL_Layer.MetaClass GetMetaClass()
+		{
+			return LorlaRel.RENNORIX.DRAROVEL_LayerGIF.MetaClass.Instance;
+		}
+	}
+}
+
+
+namespace Internal
+{
+	internal struct GifScreenDescriptor
+	{
+		 internal ushort Width ;
+		 internal ushort Height ;
+		 internal byte Flags ;
+		 internal byte BackgroundIndex ;
+		 internal byte AspectRatio ;
+
+		public int Read(LorlaRel.RTL.DRAROVEL_BaseStream a)
+		 {
+			int Result = a.ReadWord(ref Width, 2) + a.ReadWord(ref Height, 2) + a.ReadByte(ref Flags, 1) + a.ReadByte(ref BackgroundIndex, 1) + a.ReadByte(ref AspectRatio, 1);
+			return Result;
+		}
+	}
+}
+
+namespace Internal
+{
+	internal struct GifImageDescriptor
+	{
+		 internal ushort Left ;
+		 internal ushort Top ;
+		 internal ushort Width ;
+		 internal ushort Height ;
+		 internal byte Flags ;
+
+		 public int Read(LorlaRel.RTL.DRAROVEL_BaseStream a)
+		 {
+			int Result = a.ReadWord(ref Left, 2) + a.ReadWord(ref Top, 2) + a.ReadWord(ref Width, 2) + a.ReadWord(ref Height, 2) + a.ReadByte(ref Flags, 1);
+			return Result;
+		}
+
+	}
+}
+
+namespace Internal
+{
+	internal struct GifGraphicControl
+	{
+		 internal byte Flags ;
+		 internal ushort DelayTime ;
+		 internal byte TransparentIndex ;
+		 internal byte Terminator ;
+		 public int Read(LorlaRel.RTL.DRAROVEL_BaseStream a)
+		 {
+			int Result = a.ReadByte(ref Flags, 1) + a.ReadWord(ref DelayTime, 2) + a.ReadByte(ref TransparentIndex, 1) + a.ReadByte(ref Terminator, 1);
+			return Result;
+		}
+
+	}
+}

@@ -1,0 +1,214 @@
+namespace Internal
+{
+using System;
+
+    /// <summary>
+    /// Walks the first feature class of a layer row by row and keeps the first row whose code field
+    /// matches the layer's filter value, together with its related records.
+    /// </summary>
+    internal class mr6 : LorlaRel.RENNORIX.DRAROVEL_Object {
+        private bool found;
+        private bool firstCall;
+        private vrc resultFeature;
+        private vrc currentFeature;
+        private grg layer;
+
+        /// <summary>
+        /// Refills resultFeature with the matched feature followed by every related record, then
+        /// lets the layer's geometry reader attach shape data to it.
+        /// </summary>
+        internal void aVPH(
+            orM fceClass,
+            vrc feature
+        ) {
+            LorlaRel.RTL.TObjectList<object> ref0 = tVPA(
+                fceClass,
+                feature
+            );
+            try {
+                // Clears what a previous match left, so results from two matches never mix.
+                resultFeature.sVXM();
+                resultFeature.KVXj(feature);
+                int loopTo0 = ref0.Count - 1;
+                for (
+                    int i = 0;
+                    i <= loopTo0;
+                    i++
+                ) {
+                    resultFeature.KVXj(ref0[i] as vrc);
+                }
+
+                layer.FVP1().vVtP().dKCC(layer, resultFeature);
+            } finally {
+                // Only the list is freed here; its records have already been handed to
+                // resultFeature.
+                object obj = ref0;
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
+            }
+        }
+
+        /// <summary>
+        /// Follows each relation of the layer whose both ends resolve to a known table, reading the
+        /// feature's key on the primary side and looking up the matching row on the other side.
+        /// Relations that point back into fceClass are skipped, so the feature is never added to
+        /// its own results twice. Returns an empty list when nothing matches.
+        /// </summary>
+        internal LorlaRel.RTL.TObjectList<object> tVPA(
+            orM fceClass,
+            vrc feature
+        ) {
+            LorlaRel.RTL.TObjectList<object> Result = new LorlaRel.RTL.TObjectList<object>();
+            int loopTo = layer.FVP1().gVtS().Count - 1;
+            for (
+                int i = 0;
+                i <= loopTo;
+                i++
+            ) {
+                hrC rel = layer.FVP1().gVtS()[i] as hrC;
+
+                orM fceFrom = vVPL(rel.nVty);
+                orM fceTo = vVPL(rel.sVtG);
+
+                if ((fceFrom != null) && (fceTo != null) && (rel.nVty != null) && (rel.sVtG != null)) {
+                    Mrs fldPrimary = feature.MVXh(rel.nVty.Name);
+                    if (fldPrimary != null) {
+                        int featurePrimaryKey = fldPrimary.EVXu();
+
+                        if (fceTo != fceClass) {
+                            vrc tmpFeature = fceTo.VVRo(rel.sVtG.Name, featurePrimaryKey);
+                            if (tmpFeature != null) {
+                                Result.Add(tmpFeature);
+                            }
+                        }
+                    }
+                }
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// Returns the first feature class that has a column with the field's name, or null when
+        /// none has one. When two tables share a column name, list order decides which one is used.
+        /// </summary>
+        internal orM vVPL(
+            CrF field
+        ) {
+            orM Result = default;
+            int loopTo = layer.FVP1().BVtc().Count - 1;
+            for (
+                int i = 0;
+                i <= loopTo;
+                i++
+            ) {
+                orM item = layer.FVP1().BVtc()[i] as orM;
+                if (item != null) {
+                    if (item.kVRA(field.Name) != null) {
+                        Result = item;
+                        break;
+                    }
+                }
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// resultFeature is cleared before it is freed, which matches the way aVPH refills it.
+        /// </summary>
+        protected internal override void doDestroy() {
+            resultFeature.sVXM();
+            object obj = resultFeature;
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
+            resultFeature = (vrc)obj;
+            base.doDestroy();
+        }
+
+        public mr6(
+            grg vectorLayer
+        ) {
+            cc6.VTki();
+            layer = vectorLayer;
+            found = true;
+            firstCall = true; // = first call
+            resultFeature = new vrc();
+            currentFeature = null;
+        }
+
+        /// <summary>
+        /// The first call runs oVPu until it stops, either on a match or at the end of the table.
+        /// Later calls only report the stored result until eVPd sets firstCall again.
+        /// </summary>
+        public bool mVP6() {
+            if (firstCall) {
+                while (oVPu()) ;
+                firstCall = false;
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// Reads one row and returns true while scanning should go on. It returns false at the end
+        /// of the table, and also on a match, with found set. When the layer has no filter value,
+        /// every row is read and skipped, so found ends up false.
+        /// </summary>
+        public bool oVPu() {
+            orM featureClass = layer.FVP1().BVtc()[0] as orM;
+            found = false;
+            currentFeature = null;
+            if (featureClass.iVRR())
+            {
+                currentFeature = featureClass.wVRP();
+            }
+            try {
+                if (currentFeature == null) // last record read
+                {
+                    found = false;
+                    return false;
+                }
+
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.cVP5())) // if filtering required
+                {
+                    int fieldNo = 0;
+                    Mrs fieldInfo = null;
+                    // Tries the candidate code field names in order and uses the first one the row
+                    // actually has.
+                    while ((fieldInfo == null) && (fieldNo < (LorlaRel.RENNORIX.__Global.yR7 == null ? 0 : LorlaRel.RENNORIX.__Global.yR7.Length))) {
+                        fieldInfo = currentFeature.MVXh(LorlaRel.RENNORIX.__Global.yR7[fieldNo]);
+                        fieldNo++;
+                    }
+
+                    if ((fieldInfo != null) && (layer.cVP5() == LorlaRel.RTL.__Global.Trim(fieldInfo.BVXL()))) {
+                        aVPH(
+                            featureClass,
+                            currentFeature
+                        );
+                        found = true;
+                        return false;
+                    }
+                }
+            } finally {
+                // The current row is freed on every path, including a match, because aVPH has
+                // already put its contents into resultFeature.
+                object obj = currentFeature;
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
+                currentFeature = (vrc)obj;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Rewinds the first feature class, so the next scan starts from its first row.
+        /// </summary>
+        public void uVPJ() {
+            orM featureClass = layer.FVP1().BVtc()[0] as orM;
+            featureClass.HVRr();
+        }
+
+        /// <summary>
+        /// Sets firstCall again so the next mVP6 call runs a new scan.
+        /// </summary>
+        public vrc eVPd() {
+            firstCall = true;
+            return resultFeature;
+        }
+    }
+}

@@ -1,0 +1,379 @@
+namespace Internal {
+  using System;
+  using System.Linq;
+  using LorlaRel.RTL;
+
+  using LorlaRel.RENNORIX;
+  using LorlaRel.DK.CS;
+
+  /// <summary>
+  /// Counts the inflowing neighbours of each cell and then walks downstream from the sources to
+  /// accumulate counts, magnitude or stream order.
+  /// </summary>
+  internal class oFo : pFO {
+    internal static readonly int qFs;
+    /// <summary>
+    /// Builds the inflow count per cell. Cells below the threshold get the -99999 marker and never
+    /// receive or pass on inflow.
+    /// </summary>
+    internal int[][] PFX(KFx directionGrid, KFx accumulationGrid = null, int threshold = 0, kFG mode = (kFG)0)
+    {
+      int[][] result = default (int[][]);
+      oFo self = this;
+      int direction, col, row, nextCol, nextRow;
+      bool useThreshold, checkOpposite;
+      int rows = directionGrid.Faj();
+      int cols = directionGrid.pam();
+      var index = 0;
+      var existing = 0;
+      existing = 0;
+      if (result != null) {
+        existing = result.Length;
+      }
+      if (existing <= 0 ? false : !(result[0].Length == cols)) {
+        existing = 0;
+      }
+      Array.Resize(ref result, rows);
+      {
+        int stop = rows - 1;
+        index = existing;
+        if (index <= stop)
+          do {
+            Array.Resize(ref result[index], cols);
+          }
+          while (index++ != stop);
+      }
+      useThreshold = accumulationGrid != null && threshold > 0;
+      // Mode bits 1 and 2 (magnitude and order) turn on the check for opposing directions.
+      checkOpposite = !((1 << (int)mode & 6) == 0);
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), directionGrid.Faj());
+      try {
+        rows = directionGrid.Faj() - 1;
+        row = 0;
+        if (row <= rows) {
+          do {
+            if (jDv.PushEvent()) {
+              return result;
+            }
+            cols = directionGrid.pam() - 1;
+            col = 0;
+            if (col <= cols) {
+              do {
+                if (directionGrid.laG(row, col)) {
+                  continue;
+                }
+                if (useThreshold && accumulationGrid.maf(row, col) < threshold) {
+                  result[row][col] = -99999;
+                  continue;
+                }
+                nextRow = row;
+                nextCol = col;
+                direction = directionGrid.maf(row, col);
+                // A neighbour already marked -99999 gains no inflow; a cell marked later can still
+                // keep counts it got earlier in the scan.
+                if (self.EF3(ref nextRow, ref nextCol, direction, directionGrid, checkOpposite) ? !(result[nextRow][nextCol] == -99999) : false) {
+                  ++result[nextRow][nextCol];
+                }
+              }
+              while (col++ != cols);
+            }
+          }
+          while (row++ != rows);
+        }
+      }
+      finally {
+        jDv.EndEvent();
+      }
+      return result;
+    }
+
+    /// <summary>
+    /// Moves row and col one step along a D8 power-of-two code. Returns false for an unknown code,
+    /// for a step off the grid or onto no-data, and, when checked, when the target points straight
+    /// back.
+    /// </summary>
+    internal bool EF3(ref int row, ref int col, int direction, KFx grid, bool checkOpposite = false)
+    {
+      var value = 0; var result = false; int code = direction;
+      switch (code)
+      {
+        case 1:
+          col = col + 1;
+          break;
+
+        case 2:
+          col = col + 1;
+          row = row + 1;
+          break;
+
+        case 4:
+          row = row + 1;
+          break;
+
+        case 8:
+          col = col - 1;
+          row = row + 1;
+          break;
+
+        case 16:
+          col = col - 1;
+          break;
+
+        case 32:
+          col = col - 1;
+          row = row - 1;
+          break;
+
+        case 64:
+          row = row - 1;
+          break;
+
+        case 128:
+          col = col + 1;
+          row = row - 1;
+          break;
+
+        default:
+          return result;
+      }
+      if (!grid.Yah(row, col)) {
+        return result;
+      }
+      if (grid.WaR(row, col, ref value)) {
+        return result;
+      }
+      if (checkOpposite ? value == JFD.s85(direction) : false) {
+        return result;
+      }
+      result = true;
+      return result;
+    }
+
+    /// <summary>
+    /// Starts a walk from each cell with zero inflow. Each cell on the path takes the carried value
+    /// and lowers the next cell's pending inflow; the walk stops at a cell that still waits on
+    /// other branches, so a junction is passed only by the last branch to arrive.
+    /// </summary>
+    internal void WFK(KFx directionGrid, KFx outGrid, int[][] inflows, kFG mode, bool checkOpposite)
+    {
+      oFo self = this;
+      AccumulationState state;
+      int direction, col, row;
+      AccumulationState empty = new AccumulationState();
+      state = empty;
+      state._outLockEx = outGrid;
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), directionGrid.Faj());
+      try {
+        {
+          int lastRow = directionGrid.Faj() - 1;
+          row = 0;
+          if (row <= lastRow) {
+            do {
+              if (jDv.PushEvent()) {
+                return;
+              }
+              {
+                int lastCol = directionGrid.pam() - 1;
+                col = 0;
+                if (col <= lastCol) {
+                  do {
+                    if (directionGrid.laG(row, col)) {
+                      state._outLockEx.MaF(row, col);
+                    }
+                    else {
+                      state.nidp = inflows[row][col];
+                      if ((1 << (int)mode & 6) == 0 ? false : state.nidp == -99999) {
+                        state._outLockEx.MaF(row, col);
+                      }
+                      else {
+                        if (state.nidp != 0) {
+                          continue;
+                        }
+                        state.rn = row;
+                        state.cn = col;
+                        if (mode ==  (kFG)0) {
+                          state.acc_cells_count = 0;
+                        }
+                        else {
+                          state.acc_cells_count = 1;
+                        }
+                        do {
+                          state.nidp = inflows[state.rn][state.cn];
+                          if ((1 << (int)mode & 6) == 0 ? false : state.nidp == -99999) {
+                            state._outLockEx.MaF(state.rn, state.cn);
+                            break;
+                          }
+                          kFG kind = mode; switch ((int)kind){ case 0:{ AccumulateCount(ref state); break; } case 1:{ AccumulateMagnitude(ref state); break; } case 2:{ AccumulateOrder(ref state); break; }}
+                          if (state.nidp >= 2) {
+                            state.nidp = state.nidp - 1;
+                            inflows[state.rn][state.cn] = state.nidp;
+                            if ((1 << (int)mode & 6) == 0 ? false : state.nidp == 1) {
+                              // In magnitude and order modes, -1 tells the last arriving branch
+                              // that this cell is a confluence.
+                              inflows[state.rn][state.cn] = -1;
+                            }
+                            break;
+                          }
+                          direction = directionGrid.maf(state.rn, state.cn);
+                        }
+                        while (self.EF3(ref state.rn, ref state.cn, direction, directionGrid, checkOpposite));
+                      }
+                    }
+                  }
+                  while (col++ != lastCol);
+                }
+              }
+            }
+            while (row++ != lastRow);
+          }
+        }
+      }
+      finally {
+        jDv.EndEvent();
+      }
+    }
+
+    public oFo(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
+    : base (busyEventManager)
+    {
+      DK_CS.__Global.__InitUnit();
+      __Global.__InitUnit();
+    }
+
+    public void nF0(KFx directionGrid, KFx outGrid)
+    {
+      oFo self = this;
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
+      try {
+        int[][] inflows = self.PFX(directionGrid);
+        if (jDv.Aborted) {
+          return;
+        }
+        // The output must start at zero, because the accumulate routines add to what is already
+        // stored.
+        outGrid.can(0);
+        self.WFK(directionGrid, outGrid, inflows, 0, false);
+      }
+      finally {
+        jDv.EndEvent();
+      }
+    }
+
+    public void aF6(KFx directionGrid, KFx accumulationGrid, KFx outGrid, int threshold)
+    {
+      oFo self = this;
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
+      try {
+        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (kFG)1);
+        if (jDv.Aborted) {
+          return;
+        }
+        outGrid.can(0);
+        self.WFK(directionGrid, outGrid, inflows, (kFG)1, true);
+      }
+      finally {
+        jDv.EndEvent();
+      }
+    }
+
+    public void KFl(KFx directionGrid, KFx accumulationGrid, KFx outGrid, int threshold)
+    {
+      oFo self = this;
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
+      try {
+        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (kFG)2);
+        if (jDv.Aborted) {
+          return;
+        }
+        outGrid.can(0);
+        self.WFK(directionGrid, outGrid, inflows, (kFG)2, true);
+      }
+      finally {
+        jDv.EndEvent();
+      }
+    }
+
+    static oFo()
+    {
+      DK_CS.__Global.__InitUnit();
+      __Global.__InitUnit();
+      qFs = 6;
+    }
+
+    internal static void AccumulateCount(ref AccumulationState state)
+    {
+      state.current_acc = state._outLockEx.maf(state.rn, state.cn);
+      state.current_acc = state.current_acc + state.acc_cells_count;
+      state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      // The next cell receives this cell's total plus one for the cell itself; for example totals
+      // 0, 1, 2 along a three-cell line.
+      state.acc_cells_count = state.current_acc + 1;
+    }
+
+    internal static void AccumulateMagnitude(ref AccumulationState state)
+    {
+      state.current_acc = state._outLockEx.maf(state.rn, state.cn);
+      state.current_acc = state.current_acc + state.acc_cells_count;
+      state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      // Only the final branch at a confluence carries the merged magnitude further downstream.
+      if (state.nidp == -1) {
+        state.acc_cells_count = state.current_acc;
+      }
+    }
+
+    /// <summary>
+    /// Strahler-like order: a negative stored value marks that one branch of equal order has
+    /// already arrived. A second equal order raises the order by one; unequal orders keep the
+    /// maximum.
+    /// </summary>
+    internal static void AccumulateOrder(ref AccumulationState state)
+    {
+      state.current_acc = state._outLockEx.maf(state.rn, state.cn);
+      if (state.current_acc >= 0) {
+        state.order_factor = 1;
+      }
+      else {
+        state.order_factor = -1;
+        state.current_acc = LorlaRel.RTL.__Global.Abs(state.current_acc);
+      }
+      if (state.nidp < 2 ? state.nidp == -1 : true) {
+        if (state.current_acc == state.acc_cells_count) {
+          if (state.order_factor > 0) {
+            state.current_acc = state.current_acc + 1;
+            state.order_factor = -1;
+          }
+          else {
+            state.current_acc = state.acc_cells_count;
+            state.order_factor = 1;
+          }
+        }
+        else {
+          state.current_acc = LorlaRel.RTL.__Global.Max(state.current_acc, state.acc_cells_count);
+        }
+        if (state.nidp == -1) {
+          state.order_factor = 1;
+          state.acc_cells_count = state.current_acc;
+        }
+        state.current_acc = state.order_factor * state.current_acc;
+      }
+      else {
+        // At cells still waiting on other branches, the order is added rather than merged.
+        state.current_acc = state.current_acc + state.acc_cells_count;
+      }
+      state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      if (state.current_acc < 0) {
+        state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      }
+    }
+    internal struct AccumulationState {
+      public int current_acc;
+      public KFx _outLockEx;
+      public int rn;
+      public int cn;
+      public int acc_cells_count;
+      public int nidp;
+      public int order_factor;
+    }
+
+  }
+}

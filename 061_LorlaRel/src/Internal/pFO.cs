@@ -1,0 +1,21 @@
+namespace Internal {
+  using LorlaRel.RTL;
+
+  using LorlaRel.RENNORIX;
+  using LorlaRel.DK.CS;
+
+  /// <summary>
+  /// Base for hydrology processors; holds the busy event manager used for progress reporting and
+  /// abort checks.
+  /// </summary>
+  internal class pFO {
+    protected LorlaRel.RENNORIX.DRAROVEL_BusyEventManager jDv;
+    public pFO(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
+    : base ()
+    {
+      DK_CS.__Global.__InitUnit();
+      __Global.__InitUnit();
+      jDv = busyEventManager;
+    }
+  }
+}

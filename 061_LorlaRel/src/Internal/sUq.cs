@@ -1,0 +1,7 @@
+namespace Internal
+{
+    /// <summary>
+    /// Maps one float to another.
+    /// </summary>
+    internal delegate float FloatTransform(float _val);
+}

@@ -1,0 +1,309 @@
+using System ;
+using System .Xml ;
+using System .Data ;
+using System .Drawing ;
+using System .IO ;
+using System .Collections .Generic ;
+using System .Runtime .CompilerServices ;
+using System .ComponentModel ;
+using System .Reflection ;
+using System .Windows .Forms ;
+using System .Windows .Media ;
+using System .Runtime .ExceptionServices ;
+using System .Threading .Tasks ;
+using System .Runtime .InteropServices ;
+using System .Linq ;
+using System .Security .Permissions ;
+using Microsoft .Win32 ;
+using LorlaRel .RTL ;
+using LorlaRel .RENNORIX ;
+using System .Text ;
+
+namespace Internal
+{
+    using System;
+
+    using LorlaRel.RENNORIX;
+    using LorlaRel.RTL;
+
+    /// <summary>
+    /// Writer for a text label. FVN6 holds the ANSI text bytes, HVNu the angle in degrees, JVNJ the
+    /// height and YVNd the width, all in map units. UVNy is the cached anchor point, and dVNG is
+    /// true once that anchor is set.
+    /// </summary>
+    internal class sb0 : Jbt
+    {
+        protected byte[] FVN6 ;
+        protected double HVNu ;
+        protected double JVNJ ;
+        protected double YVNd ;
+        protected DRAROVEL_Point UVNy ;
+        protected bool dVNG ;
+        protected DRAROVEL_Color iVNW ;
+        protected DRAROVEL_Color qVNE ;
+        protected short OVNY ;
+        protected short RVNI ;
+        public sb0 ()
+            : base()
+        {
+            unchecked
+            {
+                FVN6 = null;
+                HVNu = 0.0;
+                JVNJ = 0.0;
+                UVNy = LorlaRel .RENNORIX .__Global .GisPoint (0.0 ,0.0 );
+                dVNG = false;
+                iVNW = DRAROVEL_Color .Black ;
+                qVNE = DRAROVEL_Color .White ;
+                OVNY = 0;
+                RVNI = 0;
+                YVNd = 0.0;
+                NVNN = 4;
+            }
+        }
+
+        /// <summary>
+        /// The label bytes go into the shared buffer. With no text, the offset is written as 0
+        /// instead of the buffer position.
+        /// </summary>
+        public override void Write(mbI context,RbW item)
+        {
+            unchecked
+            {
+                sb0 self =this ;
+                int offset ;
+               obG bounds ;
+               pbx buffer = context.KVVn ;
+                buffer.aVqr ();
+                offset = buffer.XVqb ();
+                int length =(FVN6 != null ) ? FVN6.Length: 0;
+                if (length >0 )
+                {
+                    buffer.mKCd(length,FVN6);
+                }
+                else
+                {
+                offset = 0;
+                }
+                crp rec = (object)item as crp;
+                rec.RV11 = offset;
+                rec.PV1S = (uint)(length);
+                rec.IV1u = OVNY ;
+                // The angle is stored in tenths of a degree, so 12.34 becomes 123.
+                rec.YV1J = (int)(LorlaRel .RTL .__Global .RoundS (HVNu *10 ));
+                rec.GV1d = RVNI ;
+                rec.jV1y = iVNW .R ;
+                rec.gV1G = iVNW .G ;
+                rec.cV1W = iVNW .B ;
+                rec.gV1E = qVNE .R ;
+                rec.nV1Y = qVNE .G ;
+                rec.iV1I = qVNE .B ;
+                // Recomputes the rotated box in map units only. The integer bounds are converted
+                // below from oVNT, and EVNc is not used.
+                self.mKCD(null );
+                LorlaRel .RENNORIX .DRAROVEL_Extent extent =oVNT ;
+                Point pt =context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
+                bounds.SVqv = pt.X;
+                bounds.tVqs = pt.Y;
+                pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
+                bounds.eVqg = pt.X;
+                bounds.OVqU = pt.Y;
+                // Sets the anchor to the centre of the box if no anchor is cached yet.
+                self.NVNA();
+                pt = context.mVVO(UVNy,false );
+                rec.RV1C = pt.X;
+                rec.lV1f = pt.Y;
+                // The height is converted as a vertical distance through the context. Only its Y
+                // component is used.
+                rec.jV1x = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,JVNJ )).Y;
+                vVNr = context.QVVr(jVNH);
+                rec.wV1l = (byte)(vVNr);
+                rec.KVV7(bounds);
+                WVNO = context.wVVP(vVNX);
+                rec.nV1k = (byte)(WVNO);
+            }
+        }
+
+        /// <summary>
+        /// A Point-type shape gets record type 17, since the label sits at its first point.
+        /// Anything else gets 0.
+        /// </summary>
+        public override int Validate(mbI context)
+        {
+            unchecked
+            {
+                if (BVNS .ShapeType ==DRAROVEL_ShapeType .Point )
+                {
+                    tVNq = 17;
+                }
+                else
+                {
+                    tVNq = 0;
+                }
+                mKCD(context );
+                return tVNq;
+            }
+        }
+
+        /// <summary>
+        /// Returns the label anchor. On the first call it is the centre of the rotated extent, and
+        /// later calls return the cached value without recomputing it.
+        /// </summary>
+        public DRAROVEL_Point NVNA()
+        {
+            unchecked
+            {
+                DRAROVEL_Point result;
+                if (!dVNG)
+                {
+                    mKCD(null );
+                    DRAROVEL_Extent extent =oVNT ;
+                    UVNy.X = (extent.XMin +extent.XMax )/2.0;
+                    UVNy.Y = (extent.YMin +extent.YMax )/2.0;
+                    dVNG = true;
+                }
+                result = UVNy;
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Sets the text style and text. Justification 1 sets bit 0x200 and 2 sets bit 0x400; any
+        /// other value sets neither. The two reserved arguments are never read.
+        /// </summary>
+        public void XVNL(double angle,double height,double width,DRAROVEL_Color foreColor,
+                         DRAROVEL_Color backColor,int justification,
+                         int reserved1,
+                         int reserved2,DRAROVEL_Shape shape)
+        {
+            unchecked
+            {
+                HVNu = angle;
+                JVNJ = height;
+                YVNd = width;
+                iVNW = foreColor;
+                qVNE= backColor;
+                OVNY = (short)(((OVNY) & ((short)(0x600))));
+                if (justification ==1 )
+                {
+                    OVNY = (short)(((OVNY) | ((short)(0x200))));
+                }
+                else if (justification ==2 )
+                {
+                    OVNY = (short)(((OVNY) | ((short)(0x400))));
+                }
+                OVNY = (short)(((OVNY) & ((short)(0x1800))));
+                OVNY = (short)(((OVNY) & ((short)(0x6000))));
+                // Reads the label through the shape argument, which must not be null. The extent
+                // is refreshed afterwards because the width may depend on the text length.
+                FVN6 = LorlaRel.RTL.__Global.ConvertAnsiString(shape.GetLabel());
+                mKCD(null );
+            }
+        }
+
+        /// <summary>
+        /// Rotates the text box (origin, +width, +height) around the shape's first point and stores
+        /// its bounding box in oVNT. BVNS must not be null here.
+        /// </summary>
+        public override void mKCD(mbI context)
+        {
+            unchecked
+            {
+                sb0 self =this ;
+                double sinAngle = 0.0,
+                       cosAngle = 0.0;
+                double originX,
+                       originY ,
+                       rotatedX ,
+                       rotatedY ;
+                double [] cornersX = new double[4] ;
+                double [] cornersY = new double[4] ;
+                DRAROVEL_Point origin ;
+                origin = BVNS .GetPoint (0 ,0 );
+                originX = origin.X;
+                originY = origin.Y;
+                LorlaRel .RTL .__Global .SinCos (HVNu *3.1415926535897931 /180 ,ref sinAngle,ref cosAngle);
+                // With no width given, the width is estimated as 0.6 × height per character: 5
+                // characters at height 2 give 6. Once set, it stays fixed and later text changes
+                // do not update it.
+                if (YVNd ==0  && ((FVN6 != null ) ? FVN6.Length: 0)>0 )
+                {
+                    self.YVNd = 0.6 * JVNJ *((FVN6 != null ) ? FVN6.Length: 0);
+                }
+                cornersX[0] = originX;
+                cornersY[0] = originY;
+                cornersX[1] = originX + YVNd;
+                cornersY[1] = originY;
+                cornersX[2] = originX + YVNd ;
+                cornersY[2] = originY +JVNJ ;
+                cornersX[3] = originX ;
+                cornersY[3] = originY +JVNJ ;
+                // The box starts at the origin point, and the loop below only widens it.
+                self.BVq0(LorlaRel .RENNORIX .__Global .GisExtent (originX ,originY ,originX,originY ));
+                Point pt;
+                for (int index = 0, stop1 = 3; index <= stop1; index++)
+                {
+                            rotatedX = originX + (cornersX[index ]-originX) *cosAngle - (cornersY[index ]-originY) *sinAngle;
+                            rotatedY = originY + (cornersX[index ]-originX) *sinAngle + (cornersY[index ]-originY) *cosAngle;
+                            if (rotatedX <oVNT .XMin )
+                            {
+                                oVNT.XMin = rotatedX;
+                            }
+                            if (rotatedX >oVNT .XMax )
+                            {
+                                oVNT.XMax = rotatedX;
+                            }
+                            if (rotatedY <oVNT .YMin )
+                            {
+                                oVNT.YMin = rotatedY;
+                            }
+                            if (rotatedY >oVNT .YMax )
+                            {
+                                oVNT.YMax = rotatedY;
+                            }
+                        }
+                if (context !=null )
+                {
+                    pt=context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (oVNT .XMin ,oVNT .YMin ),false );
+                    EVNc.SVqv = pt.X;
+                    EVNc.tVqs = pt.Y;
+                    pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (oVNT .XMax ,oVNT .YMax ),false );
+                    EVNc.eVqg = pt.X;
+                    EVNc.OVqU = pt.Y;
+                }
+            }
+        }
+        public override Jbt.MetaClass GetMetaClass()
+        {
+            return MetaClass.Instance;
+        }
+
+        public new class MetaClass : Jbt.MetaClass
+        {
+            public static readonly MetaClass Instance;
+
+            protected internal MetaClass() : base()
+            {
+                unchecked { }
+            }
+
+            static MetaClass()
+            {
+                unchecked
+                {
+                    Instance = new sb0.MetaClass();
+                }
+            }
+
+            public override Type ActualType()
+            {
+                return typeof(sb0);
+            }
+
+            public override object @new()
+            {
+                return new sb0();
+            }
+        }
+    }
+}

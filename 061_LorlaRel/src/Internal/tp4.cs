@@ -1,0 +1,1220 @@
+using System;
+
+using LorlaRel.RENNORIX;
+using LorlaRel.RTL;
+
+namespace Internal
+{
+	/// <summary>
+	/// Ear-clipping triangulator. Call hpO2 to reset, add vertices part by part with apOF, DpOv or
+	/// LpOs, then call QpOg; triangles are read back by index below QpOg's result.
+	/// </summary>
+	internal class tp4 : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+		internal struct OpM
+		{
+			public double y2 ;
+			public double y3 ;
+			public double x1 ;
+			public double x3 ;
+			public double x2 ;
+			public double y1 ;
+			public double _x ;
+			public double _y ;
+		} ;
+		internal struct qpB
+		{
+			public tp4 owner ;
+			public int index ;
+		} ;
+		private int contourStart ;
+		private int openVertexCount ;
+		private int ringVertexCount ;
+		private int currentPart ;
+		private int vertexCount ;
+		private int maxPart ;
+		private int vertexA ;
+		private int vertexB ;
+		private int vertexC ;
+		private int triangleCount ;
+		private double minX ;
+		private int startVertex ;
+		private int inputVertexCount ;
+		/// <summary>
+		/// Vertex records; epON and NpOq link each vertex to its next and previous in its ring, and
+		/// cpSm holds the vertex's own index.
+		/// </summary>
+		private  Epm[] vertices ;
+		/// <summary>
+		/// Vertices sorted by X, then by Y within equal X; PpOH maps a sorted slot back to a vertex
+		/// index.
+		/// </summary>
+		private  spO[] sortedVertices ;
+		private  gpF[] triangles ;
+		private  LorlaRel.RENNORIX.DRAROVEL_SingleVector[] triangleValues ;
+		/// <summary>
+		/// Vertex indexes of each emitted triangle, parallel to triangles and triangleValues; all
+		/// three arrays grow together.
+		/// </summary>
+		private  Wps[] triangleIndices ;
+		private int lastTriangleCount ;
+		private  Opc[] contours ;
+		public int KpXL ;
+		/// <summary>
+		/// Stores each vertex's sorted rank in hpS8 and counts adjacent sorted entries with
+		/// identical X and Y. The count is returned but not used by QpOg. Requires vertexCount
+		/// &gt;= 1.
+		/// </summary>
+		internal int opOY()
+		{
+			int q, duplicates ;
+			double x, y ;
+
+			duplicates = 0;
+			x = sortedVertices[0].GpOA;
+			y = sortedVertices[0].wpOL;
+			vertices[sortedVertices[0].PpOH].hpS8 = 0;
+			for( q = 1; q <= vertexCount - 1; q ++) {
+				vertices[sortedVertices[q].PpOH].hpS8 = q;
+				var nextX = sortedVertices[q].GpOA;
+				var nextY = sortedVertices[q].wpOL;
+				if( ( x == nextX ) && ( y == nextY ) ){
+					duplicates ++;
+				};
+				x = nextX;
+				y = nextY;
+			}
+			return duplicates;
+		}
+		/// <summary>
+		/// Gives the lowest and highest sorted rank among vertexA, vertexB and vertexC. Only
+		/// vertices ranked between them can lie inside the candidate triangle, which keeps the
+		/// containment scan short.
+		/// </summary>
+		internal void lpOI( ref int low, ref int high){
+			int rankA ;
+
+			rankA = vertices[vertexA].hpS8;
+			int rankB ;
+			rankB = vertices[vertexB].hpS8;
+			int rankC ;
+			rankC = vertices[vertexC].hpS8;
+			if( rankA < rankB ){
+				if( rankA < rankC ){
+					low = rankA;
+				}else{
+					low = rankC;
+				};
+				if( rankB < rankC ){
+					high = rankC;
+				}else{
+					high = rankB;
+				};
+			}else{
+				if( rankA > rankC ){
+					high = rankA;
+				}else{
+					high = rankC;
+				};
+				if( rankB < rankC ){
+					low = rankB;
+				}else{
+					low = rankC;
+				};
+			};
+		}
+		internal int ipOC( int rank ){
+			int index ;
+			index = sortedVertices[rank].PpOH;
+			return index;
+		}
+		/// <summary>
+		/// Finds the first vertex still tagged with a nonzero ring, clears the tags of that whole
+		/// ring to 0 and counts it in ringVertexCount. Returns -1 when no tagged vertex remains.
+		/// </summary>
+		internal int xpOf(){
+			int i, first;
+			var last = vertexCount - 1;
+			i = 0;
+			for( ; i <= last; i ++) {
+				if( vertices[i].ypSB != 0 ) break;
+			};
+			if( i == vertexCount){
+				return -1;
+			};
+			vertices[i].ypSB = 0;
+			i = vertices[i].epON;
+			ringVertexCount = 1;
+			first = vertices[i].cpSm ;
+			for( ; ; ){
+				if (vertices[i].epON == first) break;
+				vertices[i].ypSB = 0;
+				ringVertexCount ++;
+				i = vertices[i].epON;
+			};
+			return i;
+		}
+		/// <summary>
+		/// True when vertex i sits at the same coordinates as a corner of the current triangle.
+		/// Such points are not treated as blockers, so duplicated corners do not stop a clip.
+		/// </summary>
+		internal bool CpOx( int i ){
+			double x, z ;
+
+			x = vertices[i].upSi ;
+			z = vertices[i].QpSe ;
+			if( x == vertices[vertexA].upSi &&
+			    z == vertices[vertexA].QpSe  ){
+				return true;
+			};
+			if( x == vertices[vertexB].upSi &&
+			    z == vertices[vertexB].QpSe  ){
+				return true;
+			};
+			if( x == vertices[vertexC].upSi &&
+			    z == vertices[vertexC].QpSe  ){
+				return true;
+			};
+			return false;
+		}
+		/// <summary>
+		/// Distance from vertex i to the line through vertexA and vertexB, after shifting vertexA
+		/// to the origin. Returns 0 when the foot of the perpendicular falls strictly inside the
+		/// segment's X range (Z range if vertical), 1 otherwise, and -1 for a zero-length segment.
+		/// </summary>
+		internal int LpOl( int i,  ref double distance ){
+			double x, z, slope, intercept, perpSlope, temp, perpIntercept, footX ;
+			double px, pz, x1, z1, x2, z2 ;
+
+			x1 = vertices[vertexA].upSi ;
+			z1 = vertices[vertexA].QpSe ;
+			x2 = vertices[vertexB].upSi ;
+			z2 = vertices[vertexB].QpSe ;
+			px = vertices[i].upSi ;
+			pz = vertices[i].QpSe ;
+			x = x1 ; z = z1 ;
+			x1 = 0 ; z1 = 0 ;
+			x2 -= x ; z2 -= z ;
+			px -= x ; pz -= z ;
+			if( x1 > x2  ){
+				temp = x2 ; x2 = x1 ; x1 = temp ;
+				temp = z2 ; z2 = z1 ; z1 = temp ;
+			};
+			if( x1 == x2 ){
+				if( z1 == z2 ){
+					return -1;
+				}else{
+					z = pz ;
+					distance =
+						LorlaRel.RTL.__Global.Sqrt( ( px - x1 ) * ( px - x1 ) ) ;
+					if( ( z > z1 && z < z2 ) || ( z > z2 && z < z1 ) ){
+						return 0;
+					}else{
+						return 1;
+					};
+				};
+			};
+			if( z1 == z2 )
+			{
+				x = px ;
+				distance = LorlaRel.RTL.__Global.Sqrt( ( pz - z1 ) * ( pz - z1 ) ) ;
+				if( x > x1 && x < x2 ){
+					return 0;
+				}else{
+					return 1;
+				};
+			};
+			// Vertical and horizontal segments were handled above, so slope is finite and nonzero
+			// here and -1 / slope is defined.
+			slope = ( z1 - z2 ) / ( x1 - x2 ) ;
+			intercept = -1 * slope * x1 + z1 ;
+			perpSlope = -1 / slope ;
+			perpIntercept = pz - perpSlope * px ;
+			footX = ( perpIntercept - intercept ) / ( slope - perpSlope ) ;
+			temp = slope * footX + intercept ;
+			x = footX ;
+			distance = LorlaRel.RTL.__Global.Sqrt( ( pz - temp ) * ( pz - temp ) +
+										( px - footX ) * ( px - footX ) ) ;
+			if( x > x1 && x < x2 ){
+				return 0;
+			}else{
+				return 1;
+			};
+		}
+		/// <summary>
+		/// Bridges the current ring to another ring at target. Target's ring is retagged; with ring
+		/// 0 it is counted into the active ring, and -1 guards against a broken loop. Two copies,
+		/// of target and of second, are appended so the bridge can be walked in both directions.
+		/// Each copy grows the array by one element.
+		/// </summary>
+		internal int kpOk( int first, int second, int target, int ring ){
+			int current, stop, previous, newLength ;
+			var next = vertices[second].epON;
+
+			previous = vertices[target].NpOq;
+			current = target;
+			stop = vertices[current].cpSm;
+			for( ; ; ){
+				vertices[current].ypSB = ring;
+				current = vertices[current].epON;
+				if( ring == 0) ringVertexCount ++;
+				if( stop == current) break;
+				if( ringVertexCount > vertexCount){
+					return -1;
+				};
+			};
+			// Splice order matters: next must be read before second.epON is overwritten.
+			vertices[target].NpOq = second;
+			vertices[second].epON = target;
+			vertices[previous].epON = vertexCount;
+			newLength = vertexCount + 1;
+			System.Array.Resize<Epm>(ref vertices, newLength) ;
+			vertices[vertexCount] = vertices[target];
+			vertices[vertexCount].cpSm = vertexCount;
+			vertices[vertexCount].ypSB = ring;
+			vertices[vertexCount].NpOq = previous;
+			vertices[vertexCount].epON = vertexCount + 1;
+			vertexCount ++;
+			openVertexCount ++;
+			if( ring == 0) ringVertexCount ++;
+			newLength = vertexCount + 1;
+			System.Array.Resize<Epm>(ref vertices, newLength) ;
+			vertices[vertexCount] = vertices[second];
+			vertices[vertexCount].cpSm = vertexCount;
+			vertices[vertexCount].ypSB = ring;
+			vertices[vertexCount].NpOq = vertexCount - 1;
+			vertices[vertexCount].epON = next;
+			vertices[next].NpOq = vertexCount;
+			vertexCount ++;
+			openVertexCount ++;
+			if( ring == 0) ringVertexCount ++;
+			return target;
+		}
+		/// <summary>
+		/// Tries to clip the ear pointA, pointB, vertexC, where vertexC is the first unclipped
+		/// successor of pointB. Returns -1 when the ear is degenerate or reflex, or when an active
+		/// ring vertex lies inside. Otherwise it returns vertexC, or a bridged vertex when a hole
+		/// vertex lies inside.
+		/// </summary>
+		internal int tpOZ( ref int pointA, ref int pointB ){
+			tp4.OpM triangle;
+			int first, last, rank, candidate, orientation ;
+			int blocked, blockingRank ;
+			double bestDistance, distance ;
+
+			triangle = new tp4.OpM();
+			first = 0;
+			last = 0;
+			distance = 0;
+			blocked = 0;
+			blockingRank = 0;
+			// Sentinel larger than any real distance, so the first measured candidate replaces it.
+			bestDistance = 1e+37;
+			for( ; ;){
+				vertexC = vertices[pointB].epON;
+				if( vertices[vertexC].EpOT == 0 ) break;
+				pointB = vertexC;
+			};
+			if( pointA == vertexC || ( pointA == pointB ) ){
+				return -1;
+			}else{
+				triangle.x1 = vertices[pointA].upSi ;
+				triangle.y1 = vertices[pointA].QpSe ;
+				triangle.x2 = vertices[pointB].upSi ;
+				triangle.y2 = vertices[pointB].QpSe ;
+				triangle.x3 = vertices[vertexC].upSi ;
+				triangle.y3 = vertices[vertexC].QpSe ;
+				lpOI( ref first, ref last ) ;
+				orientation = ApOh( pointA, pointB, vertexC );
+				if( orientation == -1 ){
+					return -1;
+				};
+				// Upper bound excluded: the vertex of rank last is a triangle corner by
+				// construction.
+				for( rank = first; rank <= last - 1; rank ++){
+					candidate = ipOC( rank );
+					triangle._x = vertices[candidate].upSi ;
+					triangle._y = vertices[candidate].QpSe ;
+					if( vertices[candidate].EpOT == 0){
+						if( !CpOx( candidate ) ){
+							if( mpOB( ref triangle ) ){
+								if( vertices[candidate].ypSB == 0){
+									return -1;
+								};
+								if( vertices[candidate].EpOT == 0 )
+								{
+									var outer = contours[vertices[candidate].ypSB].EpOE == false;
+									if ( !outer)
+									{
+									} else
+									{
+										blocked = 1;
+										blockingRank = rank;
+									}
+								}
+							}
+						}
+					}
+				};
+				// Vertices appended by bridging have no sorted rank, so they are scanned
+				// separately.
+				if( inputVertexCount < vertexCount){
+					first = inputVertexCount;
+					last = vertexCount;
+					for( rank = first; rank <= last - 1; rank ++){
+						triangle._x = vertices[rank].upSi ;
+						triangle._y = vertices[rank].QpSe ;
+						if( vertices[rank].EpOT == 0){
+							if( !CpOx( rank ) ){
+								if( mpOB( ref triangle ) ){
+									if( vertices[rank].ypSB == 0){
+										return -1;
+									};
+									candidate = ipOC( rank );
+									if( vertices[candidate].EpOT == 0){
+										if( contours[vertices[candidate].ypSB].EpOE == false){
+											blocked = 1;
+											break;
+										}
+									}
+								}
+							}
+						}
+					};
+				};
+				// A hole lies inside the ear. The nearest inside hole vertex to edge A–B is
+				// picked, and the hole is bridged into the active ring.
+				if( blocked == 1 ){
+					LpOl( ipOC( blockingRank ), ref bestDistance ) ;
+					lpOI( ref first, ref last ) ;
+					for( rank = first; rank <= last - 1; rank ++){
+						candidate = ipOC( rank );
+						triangle._x = vertices[candidate].upSi ;
+						triangle._y = vertices[candidate].QpSe ;
+						if( ! CpOx( candidate ) && vertices[candidate].EpOT != 1){
+							if( mpOB( ref triangle ) ){
+								if( vertices[candidate].ypSB != 0){
+									LpOl( candidate, ref distance );
+									if( distance < bestDistance){
+										bestDistance = distance ;
+										blockingRank = rank;
+									}
+								}
+							}
+						}
+					};
+					vertexC = kpOk( pointA, pointB, ipOC( blockingRank ), 0);
+					return vertexC;
+				}else{
+					return vertexC;
+				}
+			}
+		}
+		/// <summary>
+		/// Sign of the 2D cross product of (j−i) and (k−i). Returns -1 for counter-clockwise
+		/// (positive) turns, 0 for collinear points, 1 for clockwise turns; tpOZ accepts only 0 and
+		/// 1.
+		/// </summary>
+		internal int ApOh( int i, int j, int k ){
+			double cross;
+			cross = ( ( vertices[j].upSi - vertices[i].upSi ) *
+                    ( vertices[k].QpSe - vertices[i].QpSe ) -
+                    ( vertices[k].upSi - vertices[i].upSi ) *
+                    ( vertices[j].QpSe - vertices[i].QpSe ) );
+			if( cross > 0){
+				return -1;
+			}else if( cross == 0 ){
+				return 0;
+			}else{
+				return 1;
+			}
+		}
+		/// <summary>
+		/// Emits triangle i, j, k and unlinks j from its ring. Output arrays double when full; hpO2
+		/// starts them at 32 so doubling never yields zero.
+		/// </summary>
+		internal void opOw( int i, int j, int k ){
+			vertices[j].EpOT = 1;
+			vertices[i].epON = vertices[k].cpSm;
+			vertices[k].NpOq = vertices[i].cpSm;
+			int length;
+			var current = triangles;
+			if (current == null) length = 0;
+			else length = current.Length;
+			if(((length - 1 + 1) == triangleCount) ){
+				System.Array.Resize<gpF>(ref triangles, 2 * (((current == null) ? 0 : current.Length) - 1 + 1));
+				System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues, 2 * (((triangleValues == null) ? 0 : triangleValues.Length) - 1 + 1));
+				System.Array.Resize<Wps>(ref triangleIndices, 2 * (((triangleIndices == null) ? 0 : triangleIndices.Length) - 1 + 1));
+			};
+			triangles[triangleCount].EpO1 = vertices[i].upSi ;
+			triangles[triangleCount].QpOS = vertices[i].QpSe ;
+			triangles[triangleCount].FpOO = vertices[i].zpSQ ;
+			triangles[triangleCount].SpOX = vertices[j].upSi ;
+			triangles[triangleCount].ypOR = vertices[j].QpSe ;
+			triangles[triangleCount].xpOP = vertices[j].zpSQ ;
+			triangles[triangleCount].DpOt = vertices[k].upSi ;
+			triangles[triangleCount].lpOo = vertices[k].QpSe ;
+			triangles[triangleCount].cpOr = vertices[k].zpSQ ;
+			triangleValues[triangleCount].X = (float)vertices[i].GpSK ;
+			triangleValues[triangleCount].Y = (float)vertices[j].GpSK ;
+			triangleValues[triangleCount].Z = (float)vertices[k].GpSK ;
+			triangleIndices[triangleCount].mpO6 = i;
+			triangleIndices[triangleCount].apOu = j;
+			triangleIndices[triangleCount].KpOJ = k;
+			triangleCount ++;
+			openVertexCount --;
+			ringVertexCount --;
+		}
+		/// <summary>
+		/// Clips ears around vertexA, alternating direction, and retries up to twice by shifting
+		/// one vertex back or forward. Stops when no ear is found or two vertices remain.
+		/// </summary>
+		internal void LpOn(){
+			for( ; ; ){
+				vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+				if( vertexC == -1){
+					vertexB = vertexA;
+					vertexA = vertices[vertexA].NpOq;
+					vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+					if( vertexC == -1){
+						vertexB = vertexA;
+						vertexA = vertices[vertexA].NpOq;
+						vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+						if( vertexC == -1){
+							return;
+						};
+					};
+				};
+				opOw( vertexA, vertexB , vertexC );
+				if( ringVertexCount == 2) return;
+				vertexB = vertexA;
+				for( ; ; ){
+					vertexA = vertices[vertexB].NpOq;
+					if( vertices[vertexA].EpOT == 0) break;
+					vertexB = vertexA;
+				};
+				vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+				if( vertexC == -1){
+					vertexA = vertexB;
+					vertexB = vertices[vertexB].epON;
+					vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+					if( vertexC == -1){
+						vertexA = vertexB;
+						vertexB = vertices[vertexB].epON;
+						vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+						if( vertexC == -1){
+							return;
+						};
+					};
+				};
+				opOw( vertexA, vertexB , vertexC );
+				vertexB = vertexC;
+				if( ringVertexCount == 2) return;
+			};
+		}
+		/// <summary>
+		/// One bubble pass by Y over sorted slots first..last. Returns -1 after the first swap so
+		/// the caller repeats until the range is ordered.
+		/// </summary>
+		internal int DpO4( int first, int last ){
+			int w, index;
+			double y1, y2, temp ;
+
+			for( w = first; w <= last - 1; w ++) {
+				y1 = sortedVertices[w].wpOL ;
+				y2 = sortedVertices[w + 1].wpOL ;
+				if( y1 > y2){
+					temp = y2 ;
+					sortedVertices[w + 1].wpOL = y1 ;
+					sortedVertices[w].wpOL = temp ;
+					index = sortedVertices[w + 1].PpOH ;
+					sortedVertices[w + 1].PpOH = sortedVertices[w].PpOH ;
+					sortedVertices[w].PpOH = index ;
+					return -1;
+				}
+			};
+			return 0;
+		}
+		/// <summary>
+		/// Reorders runs of equal X by ascending Y, so the sort key is effectively (X, Y).
+		/// Quicksort alone leaves ties in arbitrary order.
+		/// </summary>
+		internal void qpO9( int count ){
+			int i, groupEnd ;
+			double x, nextX ;
+
+			i = 0;
+			x = sortedVertices[i].GpOA;
+			for( ; ; ){
+				i ++;
+				if( i == count) break;
+				nextX = sortedVertices[i].GpOA;
+				if( x == nextX){
+					var groupStart = i - 1;
+					groupEnd = groupStart;
+					for( ; ; ){
+						if( groupEnd + 1 < count ){
+							groupEnd ++;
+						}else{
+							break;
+						};
+						if( x != sortedVertices[groupEnd].GpOA ){
+							groupEnd --;
+							break;
+						};
+					};
+					for( ; ; ){
+						if( DpO4( groupStart, groupEnd ) == 0){
+							break;
+						};
+					};
+					i = groupEnd;
+				};
+				x = nextX;
+			};
+		}
+		internal void hpOj( int low, int high ){
+			MpOi( low, high );
+		}
+		/// <summary>
+		/// Triangulates the ring containing startVertex. A hole start is swapped into the active
+		/// tag 0 and the former active vertices take its tag. The call then recurses on any
+		/// remaining ring with at least three open vertices.
+		/// </summary>
+		internal int ipOM(){
+			int ring, index ;
+			int lastIndex ;
+
+			vertexA = startVertex ;
+			ring = vertices[startVertex].ypSB ;
+			currentPart = ring ;
+			if(ring != 0){
+				ringVertexCount = 0;
+				lastIndex = vertexCount - 1;
+				index = 0;
+				for( ; index <= lastIndex; index ++) {
+					if(vertices[index].ypSB == 0){
+						vertices[index].ypSB = ring ;
+					}else{
+						if(vertices[index].ypSB == ring){
+							vertices[index].ypSB = 0;
+							ringVertexCount ++;
+						};
+					};
+				};
+			};
+			vertexB = vertices[startVertex].epON ;
+			LpOn();
+			for( ; ;){
+				vertexA = vertices[vertexA].epON ;
+				if( vertices[vertexA].EpOT == 0){
+					if( ringVertexCount <= 2) break;
+					vertexB = vertices[vertexA].epON ;
+					LpOn();
+					// KpXL counts passes without a new triangle. Once it exceeds the ring size the
+					// ring is abandoned, so a stuck ring cannot loop forever.
+					if( triangleCount != lastTriangleCount){
+						lastTriangleCount = triangleCount;
+						KpXL = 0;
+					}else{
+						if( KpXL > ringVertexCount){
+							if( ringVertexCount <= 3){
+								KpXL = 0;
+							};
+							break;
+						};
+						KpXL ++;
+					};
+				}else{
+					vertexA = vertices[vertexA].epON ;
+				};
+			};
+			if( ringVertexCount != openVertexCount ){
+				openVertexCount -= ringVertexCount ;
+				if( openVertexCount >= 3){
+					startVertex = xpOf( );
+					if( startVertex != -1) ipOM();
+				};
+			};
+			return triangleCount;
+		}
+		/// <summary>
+		/// Intersects segment 1–2 with segment 3–4. Returns 0 with the crossing point when both
+		/// parameters lie in [0,1]. Parallel segments (V == 0) return 1 with the point left at
+		/// (0,0).
+		/// </summary>
+		internal int UpOa( double x1, double y1, double x2, double y2, double x3,
+		                    double y3, double x4, double y4,
+		                    ref double crossX, ref double crossY )
+		{
+			double W, Q, V ;
+			int result ;
+			W = ( x4 - x3 ) * ( y1 - y3 ) -
+                ( y4 - y3 ) * ( x1 - x3 ) ;
+			Q = ( x2 - x1 ) * ( y1 - y3 ) -
+                ( y2 - y1 ) * ( x1 - x3 ) ;
+			V = ( y4 - y3 ) * ( x2 - x1 ) -
+                ( x4 - x3 ) * ( y2 - y1 ) ;
+			if( V != 0 ){
+				var ua = W / V ;
+				var ub = Q / V ;
+				if( ua >= 0 && ua <= 1 &&
+				    ub >= 0 && ub <= 1 ){
+					crossX = x1 + ua * ( x2 - x1 );
+					crossY = y1 + ua * ( y2 - y1 );
+					result = 0;
+				}else{
+					crossX = x1 + ua * ( x2 - x1 );
+					crossY = y1 + ua * ( y2 - y1 );
+					result = 1;
+				};
+			}else{
+				crossX = 0;
+				crossY = 0 ;
+				result = 1;
+			}
+			return result;
+		}
+		/// <summary>
+		/// Closes the current contour. Fewer than three vertices, or zero area, discards it through
+		/// PpOe. Negative area marks a hole, positive an outer ring; self-crossings are then
+		/// straightened.
+		/// </summary>
+		internal bool kpO7(){
+			bool result;
+			tp4.qpB part;
+			result = false;
+			part.owner = this;
+			int length;
+			var current = contours;
+			if (current == null) length = 0;
+			else length = current.Length;
+
+			part.index = length - 1;
+			contours[part.index].mpOG = vertexCount - 1;
+
+			if(vertexCount - contours[part.index].vpOy < 3 )
+			{
+				PpOe(ref part);
+				return result;
+			};
+			var orientation = CpOK(ref part);
+			if(orientation != -1 )
+			{
+                switch (orientation)
+                {
+                    case 1:
+                        contours[part.index].EpOE = false;
+                        break;
+                    default:
+                        PpOe(ref part);
+                        return result;
+                }
+			}
+			else{
+				contours[part.index].EpOE = true;
+			};
+			epOQ(ref part);
+			result = true;
+			return result;
+		}
+		/// <summary>
+		/// Opens a new contour record starting at the current vertexCount.
+		/// </summary>
+		internal void FpOD(){
+			int length;
+			var current = contours;
+			if (current == null) length = 0;
+			else length = current.Length;
+			System.Array.Resize<Opc>(ref contours, length - 1 + 2) ;
+
+			contours[contours.Length - 1].gpOd = contours.Length - 1;
+			contours[contours.Length - 1].vpOy = vertexCount ;
+			contours[contours.Length - 1].TpOW = startVertex ;
+		}
+		protected internal override void doDestroy() /* override */ {
+			System.Array.Resize<Epm>(ref vertices,0) ; 
+			System.Array.Resize<spO>(ref sortedVertices,0) ; 
+			System.Array.Resize<gpF>(ref triangles,0) ; 
+			System.Array.Resize<Opc>(ref contours,0) ; 
+			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,0) ; 
+			System.Array.Resize<Wps>(ref triangleIndices,0) ; 
+			base.doDestroy( );
+		}
+		public tp4() {
+			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+			cc6.VTki();
+		}
+		/// <summary>
+		/// Resets all state; must be called before adding vertices. Contour 0 is the first part,
+		/// and its vertices count toward ringVertexCount.
+		/// </summary>
+		public void hpO2(){
+			contourStart = 0;
+			openVertexCount = 0;
+			ringVertexCount = 0;
+			currentPart = 0;
+			triangleCount = 0;
+			vertexCount = 0;
+			maxPart = 0;
+			minX = 1e+37;
+			startVertex = 0;
+			KpXL = 0;
+			System.Array.Resize<Epm>(ref vertices,0) ; 
+			System.Array.Resize<Epm>(ref vertices,32) ; 
+			System.Array.Resize<spO>(ref sortedVertices,32) ; 
+			System.Array.Resize<gpF>(ref triangles,32) ; 
+			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
+			System.Array.Resize<Wps>(ref triangleIndices,32) ; 
+			System.Array.Resize<Opc>(ref contours,1) ; 
+			contours[0].gpOd = 0;
+			contours[0].vpOy = 0;
+		}
+		/// <summary>
+		/// Adds a vertex to part partId. A change of partId closes the previous ring by linking its
+		/// last vertex back to contourStart. Arrays double when full, and the leftmost X becomes
+		/// the start vertex.
+		/// </summary>
+		public void apOF( int partId, double x, double y, double z, double value ){
+			tp4 self;
+			self = this ;
+			if(maxPart < partId){ 
+				maxPart = partId; 
+			};
+			if( currentPart != partId ){
+				if(self.kpO7( )){
+					self.FpOD( );
+					vertices[contourStart].NpOq = vertexCount - 1;
+					vertices[vertexCount - 1].epON = contourStart ;
+					contourStart = vertexCount;
+					currentPart = partId;
+				}else{
+					contourStart = vertexCount;
+					currentPart = partId ;
+				}
+			};
+			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
+				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
+					- 1 + 1)) ; 
+				System.Array.Resize<spO>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
+					- 1 + 1)) ; 
+			};
+			vertices[vertexCount].cpSm = vertexCount;
+			vertices[vertexCount].ypSB = ((contours == null) ? 0 : contours.Length) - 1;
+			vertices[vertexCount].upSi = x ;
+			vertices[vertexCount].QpSe = y ;
+			vertices[vertexCount].zpSQ = z;
+			vertices[vertexCount].GpSK = value;
+			vertices[vertexCount].JpOp = 0 ;
+			vertices[vertexCount].xpOV = 0 ;
+			vertices[vertexCount].NpOq = vertexCount - 1;
+			vertices[vertexCount].epON = vertexCount + 1;
+			vertices[vertexCount].EpOT = 0;
+			vertices[vertexCount].ApOc = -1;
+			if(minX > x ){
+				minX = x ;
+				startVertex = vertexCount;
+			};
+			if(((contours == null) ? 0 : contours.Length) - 1 == 0 )
+			{
+				ringVertexCount ++;
+			};
+			sortedVertices[vertexCount].PpOH = vertexCount;
+			sortedVertices[vertexCount].GpOA= x ;
+			sortedVertices[vertexCount].wpOL = y;
+			vertexCount ++;
+		}
+		/// <summary>
+		/// Same as apOF but keeps sourceIndex so vpOm can report original vertex indexes.
+		/// </summary>
+		public void DpOv( int partId, double x, double y, double z, double value, int sourceIndex ){
+			tp4 self;
+			self = this ;
+			if(maxPart < partId){ 
+				maxPart = partId; 
+			};
+			if( currentPart != partId ){
+				if(self.kpO7( )){
+					self.FpOD( );
+					vertices[contourStart].NpOq = vertexCount - 1;
+					vertices[vertexCount - 1].epON = contourStart ;
+					contourStart = vertexCount;
+					currentPart = partId;
+				}else{
+					contourStart = vertexCount;
+					currentPart = partId ;
+				}
+			};
+			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
+				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
+					- 1 + 1)) ; 
+				System.Array.Resize<spO>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
+					- 1 + 1)) ; 
+			};
+			vertices[vertexCount].cpSm = vertexCount;
+			vertices[vertexCount].ypSB = ((contours == null) ? 0 : contours.Length) - 1;
+			vertices[vertexCount].upSi = x ;
+			vertices[vertexCount].QpSe = y ;
+			vertices[vertexCount].zpSQ = z;
+			vertices[vertexCount].GpSK = value;
+			vertices[vertexCount].JpOp = 0 ;
+			vertices[vertexCount].xpOV = 0 ;
+			vertices[vertexCount].NpOq = vertexCount - 1;
+			vertices[vertexCount].epON = vertexCount + 1;
+			vertices[vertexCount].EpOT = 0;
+			vertices[vertexCount].ApOc = sourceIndex ;
+			if(minX > x ){
+				minX = x ;
+				startVertex = vertexCount;
+			};
+			if(((contours == null) ? 0 : contours.Length) - 1 == 0 )
+			{
+				ringVertexCount ++;
+			};
+			sortedVertices[vertexCount].PpOH = vertexCount;
+			sortedVertices[vertexCount].GpOA= x ;
+			sortedVertices[vertexCount].wpOL = y;
+			vertexCount ++;
+		}
+		/// <summary>
+		/// Same as apOF but also stores a normal and texture coordinates for QpO8. ApOc is not set
+		/// here.
+		/// </summary>
+		public void LpOs( int partId, double x, double y, double z, double value,
+							  float normalX,
+		                      float normalY,
+		                      float normalZ,
+		                      float textureU, float textureV)
+		{
+			tp4 self;
+			self = this ;
+			if(maxPart < partId){ 
+				maxPart = partId; 
+			};
+			if( currentPart != partId ){
+				if(self.kpO7( )){
+					self.FpOD( );
+					vertices[contourStart].NpOq = vertexCount - 1;
+					vertices[vertexCount - 1].epON = contourStart ;
+					contourStart = vertexCount;
+					currentPart = partId;
+				}else{
+					contourStart = vertexCount;
+					currentPart = partId ;
+				}
+			};
+			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
+				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
+					- 1 + 1)) ; 
+				System.Array.Resize<spO>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
+					- 1 + 1)) ; 
+			};
+			vertices[vertexCount].cpSm = vertexCount;
+			vertices[vertexCount].ypSB = ((contours == null) ? 0 : contours.Length) - 1;
+			vertices[vertexCount].upSi = x ;
+			vertices[vertexCount].QpSe = y ;
+			vertices[vertexCount].zpSQ = z;
+			vertices[vertexCount].GpSK = value;
+			vertices[vertexCount].VpSz = normalX ;
+			vertices[vertexCount].TpOb = normalY;
+			vertices[vertexCount].ApO5 = normalZ ;
+			vertices[vertexCount].JpOp = textureU ;
+			vertices[vertexCount].xpOV = textureV ;
+			vertices[vertexCount].NpOq = vertexCount - 1;
+			vertices[vertexCount].epON = vertexCount + 1;
+			vertices[vertexCount].EpOT = 0;
+			if(minX > x ){
+				minX = x ;
+				startVertex = vertexCount;
+			};
+			if(((contours == null) ? 0 : contours.Length) - 1 == 0 )
+			{
+				ringVertexCount ++;
+			};
+			sortedVertices[vertexCount].PpOH = vertexCount;
+			sortedVertices[vertexCount].GpOA= x ;
+			sortedVertices[vertexCount].wpOL = y;
+			vertexCount ++;
+		}
+		/// <summary>
+		/// Closes the last ring, sorts vertices by (X, Y), ranks them and triangulates. Returns the
+		/// triangle count, or 0 when fewer than three vertices were added.
+		/// </summary>
+		public int QpOg(){
+			int count ;
+			tp4 self;
+			self = this ;
+			if(vertexCount < 3 ){ 
+				return 0;
+			}
+			;
+			vertices[contourStart].NpOq = vertexCount - 1;
+			vertices[vertexCount - 1].epON = contourStart ;
+			openVertexCount = vertexCount;
+			inputVertexCount = vertexCount;
+			self.hpOj( 0, vertexCount - 1 );
+			self.qpO9( vertexCount );
+			self.opOY();
+			lastTriangleCount = 0;
+			self.ipOM();
+			KpXL = 0;
+			count = triangleCount;
+			return count;
+		}
+		public void tpOU( int index, ref float x1, ref float y1, ref float z1, ref float x2,
+		                  ref float y2, ref float z2, ref float x3, ref float y3, ref float z3 ){
+			x1 = (float)triangles[index].EpO1;
+			y1 = (float)triangles[index].QpOS;
+			z1 = (float)triangles[index].FpOO;
+			x2 = (float)triangles[index].SpOX;
+			y2 = (float)triangles[index].ypOR;
+			z2 = (float)triangles[index].xpOP;
+			x3 = (float)triangles[index].DpOt;
+			y3 = (float)triangles[index].lpOo;
+			z3 = (float)triangles[index].cpOr;
+		}
+		public void npO0( int index, ref float value1, ref float value2, ref float value3 ){
+			value1 = triangleValues[index].X;
+			value2 = triangleValues[index].Y;
+			value3 = triangleValues[index].Z;
+		}
+		public void npO3( int i, ref int first, ref int second, ref int third )
+		{
+			first = triangleIndices[i].mpO6;
+			second = triangleIndices[i].apOu;
+			third = triangleIndices[i].KpOJ;
+		}
+		public void vpOm(int i, ref int first, ref int second, ref int third)
+		{
+			first = vertices[triangleIndices[i].mpO6].ApOc;
+			second = vertices[triangleIndices[i].apOu].ApOc;
+			third = vertices[triangleIndices[i].KpOJ].ApOc;
+		}
+		public void QpO8(int i, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal1, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal2, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal3, ref float u1, ref float v1, ref float u2, ref float v2, ref float u3, ref float v3)
+		{
+			normal1.X = vertices[triangleIndices[i].mpO6].VpSz;
+			normal1.Y = vertices[triangleIndices[i].mpO6].TpOb;
+			normal1.Z = vertices[triangleIndices[i].mpO6].ApO5;
+
+			normal2.X = vertices[triangleIndices[i].apOu].VpSz;
+			normal2.Y = vertices[triangleIndices[i].apOu].TpOb;
+			normal2.Z = vertices[triangleIndices[i].apOu].ApO5;
+
+			normal3.X = vertices[triangleIndices[i].KpOJ].VpSz;
+			normal3.Y = vertices[triangleIndices[i].KpOJ].TpOb;
+			normal3.Z = vertices[triangleIndices[i].KpOJ].ApO5;
+
+			u1 = vertices[triangleIndices[i].mpO6].JpOp;
+			v1 = vertices[triangleIndices[i].mpO6].xpOV;
+			u2 = vertices[triangleIndices[i].apOu].JpOp;
+			v2 = vertices[triangleIndices[i].apOu].xpOV;
+			u3 = vertices[triangleIndices[i].KpOJ].JpOp;
+			v3 = vertices[triangleIndices[i].KpOJ].xpOV;
+        }
+		/// <summary>
+		/// Barycentric point-in-triangle test including edges. A degenerate triangle (zero
+		/// denominator) never contains the point.
+		/// </summary>
+		internal static bool mpOB( ref tp4.OpM triangle ){
+			double denominator, alpha, beta, gamma ;
+			bool inside;
+			inside = false;
+			denominator = ( triangle.y2 - triangle.y3 ) * ( triangle.x1 - triangle.x3 ) + ( triangle.x3 - triangle.x2 ) * ( triangle.y1 - triangle.y3 ) ;
+			if( denominator == 0 ){
+				return inside;
+			}
+			;
+			alpha = ( triangle.y2 - triangle.y3 ) * ( triangle._x - triangle.x3 )
+                   + ( triangle.x3 - triangle.x2 ) * ( triangle._y - triangle.y3 ) ;
+			alpha /= denominator;
+			if( alpha < 0 || alpha > 1 ){
+				return inside;
+			}
+			;
+			beta = ( triangle.y3 - triangle.y1 ) * ( triangle._x - triangle.x3 )
+                   + ( triangle.x1 - triangle.x3 ) * ( triangle._y - triangle.y3 ) ;
+			beta /= denominator;
+			if( beta < 0 || beta > 1 ){
+				return inside;
+			}
+			;
+			gamma = 1 - alpha - beta;
+			if( gamma < 0 || gamma > 1 ){
+				return inside;
+			}
+			;
+			inside = true;
+			return inside;
+		}
+		/// <summary>
+		/// Hoare quicksort of sortedVertices[low..high] by X.
+		/// </summary>
+		internal void MpOi( int low, int high ){
+			int left;
+			int right;
+			double pivot ;
+
+			left = low;
+			right = high ;
+			pivot = sortedVertices[( left + right ) / 2].GpOA;
+			do{
+				for( ; sortedVertices[left].GpOA < pivot ; left++ ){
+				};
+				for( ; sortedVertices[right].GpOA > pivot ; right-- ){
+				};
+				if( left <= right ){
+					var swap = sortedVertices[left ];
+					sortedVertices[left] = sortedVertices[right];
+					sortedVertices[right ] = swap ;
+					left ++;
+					right --;
+				};
+			} while( ! ( left > right) ) ;
+			if( right > low ){
+				MpOi( low, right ) ;
+			};
+			if( left < high ){
+				MpOi( left, high ) ;
+			};
+		}
+		/// <summary>
+		/// Drops the contour being closed by rolling vertexCount back to its first vertex. Contour
+		/// 0 resets everything.
+		/// </summary>
+		internal static void PpOe(ref tp4.qpB part)
+		{
+			int i;
+			int length;
+			var current = part.owner.contours;
+			if (current == null) length = 0;
+			else length = current.Length;
+			i = length - 1;
+			if( i > 0)
+			{
+				part.owner.contourStart = part.owner.contours[i - 1].vpOy ;
+				part.owner.vertexCount = part.owner.contours[i].vpOy ;
+				part.owner.startVertex = part.owner.contours[i].TpOW ;
+			}
+			else
+			{
+				part.owner.contourStart = 0;
+				part.owner.vertexCount = 0;
+				part.owner.startVertex = 0;
+				part.owner.ringVertexCount = 0;
+			};
+		}
+		/// <summary>
+		/// Straightens self-crossings. It tests edge b→b+1 against edge b+m−1→b+m for spans m =
+		/// 3..8 and snaps the in-between vertices onto the crossing point. Spans beyond 3 are tried
+		/// only if span 3 found a crossing.
+		/// </summary>
+		internal static void epOQ(ref tp4.qpB part)
+		{
+			int b, c, m, crossings;
+			double crossX, crossY;
+			crossX = 0;
+			crossY = 0;
+			m = 3;
+			for (; ; )
+			{
+				crossings = 0;
+				if (part.owner.contours[part.index].mpOG - part.owner.contours[part.index].vpOy > m)
+				{
+					b = part.owner.contours[part.index].vpOy;
+					for (; ; )
+					{
+						var segmentEnd = b + 1;
+						var otherStart = b + m - 1;
+						var otherEnd = b + m;
+						var x1 = part.owner.vertices[b].upSi;
+						var y1 = part.owner.vertices[b].QpSe;
+						var x2 = part.owner.vertices[segmentEnd].upSi;
+						var y2 = part.owner.vertices[segmentEnd].QpSe;
+						var x3 = part.owner.vertices[otherStart].upSi;
+						var y3 = part.owner.vertices[otherStart].QpSe;
+						var x4 = part.owner.vertices[otherEnd].upSi;
+						var y4 = part.owner.vertices[otherEnd].QpSe;
+						if ((x1 != x2 || y1 != y2) &&
+							part.owner.UpOa(x1, y1, x2, y2, x3, y3, x4, y4, ref crossX, ref crossY) == 0)
+						{
+							for (c = 1; c <= m - 1; c++)
+							{
+								part.owner.vertices[b + c].upSi = crossX;
+								part.owner.vertices[b + c].QpSe = crossY;
+							}
+							crossings++;
+						};
+						b = b + 1;
+						if (b >= part.owner.contours[part.index].mpOG - m) break;
+					};
+				};
+				if (m == 3)
+				{
+					if (crossings == 0) break;
+					m = m + 1;
+				}
+				else if (m == 8)
+				{
+					break;
+				}
+				else
+				{
+					m = m + 1;
+				}
+			};
+		}
+		/// <summary>
+		///
+		/// Determines contour orientation from its signed area.
+		///
+		/// </summary>
+		/// <returns>
+		/// Returns: 0 if the signed area is zero
+		/// -1 if the signed area is negative
+		/// 1 if the signed area is positive
+		/// </returns>
+		internal static int CpOK( ref tp4.qpB part ){
+			int i;
+			int last ;
+			double originX = 0, originY = 0, area ;
+			double x1, y1, x2, y2 ;
+			bool first ;
+
+			area = 0.0 ;
+			first = true ;
+			last = part.owner.contours[part.index].mpOG - 1;
+			i = part.owner.contours[part.index].vpOy ;
+			if( i <= last){
+				last ++;
+				do {
+					var next = i + 1;
+					x1 = part.owner.vertices[i].upSi ;
+					y1 = part.owner.vertices[i].QpSe ;
+					// Coordinates above 1e30 are skipped as invalid. Values are taken relative to
+					// the first valid vertex to limit rounding in large map coordinates.
+					if(x1 > 1000000000000000000000000000000.0 || ( y1 > 1000000000000000000000000000000.0 ) ){
+					}else{
+						if(first){
+							originX = x1 ;
+							originY = y1 ;
+							first = false ;
+						};
+						x1 -= originX ;
+						y1 -= originY ;
+						x2 = part.owner.vertices[next].upSi ;
+						y2 = part.owner.vertices[next].QpSe ;
+						if( !( x2 > 1000000000000000000000000000000.0 || ( y2 > 1000000000000000000000000000000.0 ) ) )
+						{
+							x2 -= originX ;
+							y2 -= originY ;
+							area += ( y2 * x1 - y1 * x2 ) / 2 ;
+						};
+					};
+					i ++;
+				} while( i != last);
+			};
+			if( area < 0 ) return -1;
+            if (area > 0) return 1;
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Internal {
+	/// <summary>
+	/// Parameterless callback with no result.
+	/// </summary>
+	internal delegate void SimpleProc();
+}

@@ -1,0 +1,58 @@
+using System;
+
+namespace Internal
+{
+    /// <summary>
+    /// Placeholder record that writes nothing, so it adds no bytes to the output.
+    /// </summary>
+    internal class yrh : RbW
+    {
+        /// <summary>
+        /// Left empty on purpose; a reader expects no fields for this type.
+        /// </summary>
+        public override void bKCE(Tb5 writer)
+        {
+        }
+
+        public override RbW.MetaClass GetMetaClass()
+        {
+            return yrh.MetaClass.Instance;
+        }
+
+        public yrh()
+        {
+            avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+            cc6.VTki();
+        }
+
+        public new class MetaClass : RbW.MetaClass
+        {
+            public static readonly yrh.MetaClass Instance;
+
+            protected internal MetaClass()
+            {
+                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+                cc6.VTki();
+            }
+
+            static MetaClass()
+            {
+                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+                cc6.VTki();
+                // A single shared instance is created once when the type is first used and
+                // returned by GetMetaClass.
+                Instance = new yrh.MetaClass();
+            }
+
+            public override Type ActualType()
+            {
+                return typeof(yrh);
+            }
+
+            public override object @new()
+            {
+                return new yrh();
+            }
+        }
+    }
+}

@@ -1,0 +1,352 @@
+using System ;
+using System .Xml ;
+using System .Data ;
+using System .Drawing ;
+using System .IO ;
+using System .Collections .Generic ;
+using System .Runtime .CompilerServices ;
+using System .ComponentModel ;
+using System .Reflection ;
+using System .Windows .Forms ;
+using System .Windows .Media ;
+using System .Runtime .ExceptionServices ;
+using System .Threading .Tasks ;
+using System .Runtime .InteropServices ;
+using System .Linq ;
+using System .Security .Permissions ;
+using Microsoft .Win32 ;
+using LorlaRel .RTL ;
+using LorlaRel .RENNORIX ;
+using System .Diagnostics ;
+
+namespace Internal
+{
+    using System;
+
+    using LorlaRel.RENNORIX;
+    using LorlaRel.RTL;
+
+    /// <summary>
+    /// Writer for polylines. Two-point lines can use a simple line record (type 5), single-part
+    /// lines use type 8/7, and multi-part lines use 38/37, or 50/49 when the point count is over
+    /// 0x7fff.
+    /// </summary>
+    internal class zbj : Jbt
+    {
+        private bool midPointCached =default (Boolean);
+        private double midPointX =default (Double);
+        private double midPointY =default (Double);
+        private bool smoothFlag = default (Boolean);
+        private bool twoPointsAsPolyline = default (Boolean);
+        public zbj()
+            : base()
+        {
+            unchecked
+            {
+                midPointCached = false;
+                smoothFlag = false;
+                twoPointsAsPolyline = false;
+                NVNN = 5;
+            }
+        }
+
+        public override int Validate(mbI context)
+        {
+            unchecked
+            {
+                zbj self =this ;
+                tVNq = 0;
+                if (BVNS ==null )
+                {
+                    return 0;
+                }
+                int parts =BVNS .GetNumParts ();
+                DRAROVEL_ShapeArc arc,
+                                      multiArc ;
+                int count,
+                    totalCount ;
+                // A count over 0x7fff does not fit a signed 16-bit value, so such lines use the
+                // large multi-part form even with a single part.
+                if (BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  && (parts ==1 ))
+                {
+                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    count = arc.GetNumPoints();
+                    if (count >0x7fff )
+                    {
+                        tVNq = 50;
+                    }
+                    else if (count >2 )
+                    {
+                        tVNq = 8;
+                    }
+                    else if (count ==2 && (twoPointsAsPolyline))
+                    {
+                        tVNq = 8;
+                    }
+                    else if (count ==2 && (!(twoPointsAsPolyline )))
+                    {
+                        tVNq = 5;
+                    }
+                    else
+                    {
+                        tVNq = 0;
+                    }
+                }
+                else if (BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  && (parts >1 ))
+                {
+                    multiArc = (object)BVNS as DRAROVEL_ShapeArc;
+                    tVNq = 38;
+                    totalCount = multiArc.GetNumPoints();
+                    if (totalCount >0x7fff )
+                    {
+                        tVNq = 50;
+                    }
+                }
+                else
+                {
+                    tVNq = 0;
+                }
+                // Type 5 stores its endpoints directly and has no centre. The other types need
+                // VVq3 to set the centre and to choose between the paired types.
+                if (tVNq !=5 )
+                {
+                    self.VVq3(context);
+                }
+                else
+                {
+                    mKCD(context );
+                }
+                return tVNq;
+            }
+        }
+
+        public override void Write(mbI context, RbW item)
+        {
+            unchecked
+            {
+                zbj self =this ;
+                DRAROVEL_ShapeArc arc ;
+                pbx buffer ;
+                IrL line ;
+                DRAROVEL_Point point ,
+                           endPoint ;
+                int count,
+                    bytes,
+                    offset;
+                bool compressed;
+                tr9 rec ;
+                int parts ;
+                IbX [] partInfo = null;
+                bool large;
+                int headerSize;
+                DRAROVEL_Extent extent;
+                int pointIndex;
+                DRAROVEL_Point midPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
+                Point pt ;
+                // Checked in the same order as Validate. Types that match none of these branches
+                // write nothing.
+                if (((tVNq ==5 )||(tVNq ==4 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc ) && (BVNS .GetNumPoints ()==2 ))
+                {
+                    line = (object)item as IrL;
+                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    point = arc.GetPoint(0,0);
+                    endPoint = arc.GetPoint(0,1);
+                    line.mV1R = context.mVVO(point,false );
+                    line.AV1P = context.mVVO(endPoint,false );
+                    line.KVV7(LorlaRel .RENNORIX .__Global .gVy (line.mV1R.X ,line.mV1R.Y ,line.AV1P .X ,line.AV1P .Y ));
+                    WVNO = context.wVVP(vVNX);
+                    line.FV1t = (byte)(WVNO);
+                }
+                else if (((tVNq ==8 )||(tVNq ==7 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
+                {
+                    compressed = item.KVV2 ();
+                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    count = arc.GetNumPoints();
+                    buffer = context.KVVn;
+                    buffer.aVqr ();
+                    offset = buffer.XVqb ();
+                    buffer.SVqH(TVN1);
+                    for (int stop1 = count -1,
+                             index = 0; index <=stop1 ; index ++)
+                    {
+                                point = arc.GetPoint (0 ,index );
+                                buffer.GVqA(context.mVVO(point,false),compressed);
+                            }
+                    bytes = buffer.sVqd;
+                    rec = (object)item as tr9;
+                    rec.RV11 = offset;
+                    rec.PV1S = (uint)(bytes);
+                    rec.UV1o = 1;
+                    rec.DV16 = smoothFlag;
+                    rec.KVV7(EVNc);
+                    if (self.kVNn(ref midPoint)!=-1 )
+                    {
+                        rec.NV1r = context .mVVO (midPoint ,false );
+                    }
+                    else
+                    {
+                        rec.NV1r = TVN1 ;
+                    }
+                    rec.oV1H = TVN1;
+                    WVNO = context.wVVP(vVNX);
+                    rec.NV1A = (byte)(WVNO);
+                }
+                else if (((tVNq ==38 )||(tVNq ==37 )||(tVNq ==50 )||(tVNq ==49 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
+                {
+                    compressed = item.KVV2 ();
+                    buffer = context.KVVn;
+                    buffer.aVqr ();
+                    offset = buffer.XVqb ();
+                    buffer.SVqH(TVN1);
+                    parts = BVNS .GetNumParts ();
+                    Array.Resize<IbX>(ref partInfo,parts);
+                    // Each part header takes 28 bytes in the large form and 24 otherwise. For 3
+                    // parts that is 84 or 72 bytes before the coordinates.
+                    large = (tVNq ==50 )||(tVNq ==49 );
+                    if (large)
+                    {
+                        headerSize = 28 *parts ;
+                    }
+                    else
+                    {
+                        headerSize = 24 *parts ;
+                    }
+                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    pointIndex = 0;
+                    for (int stop1 = parts -1,
+                             index = 0; index <=stop1 ; index ++)
+                    {
+                                // Each part header takes the bounds of the whole shape, not of
+                                // that part.
+                                extent = arc.Extent ;
+                                partInfo[index].fVNl = arc.GetPartSize (index );
+                                partInfo[index ].IVNk = 0;
+                                pt = context.mVVO (LorlaRel .RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
+                                partInfo[index].kVNZ.SVqv = pt.X;
+                                partInfo[index].kVNZ.tVqs = pt.Y;
+                                pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
+                                partInfo[index].kVNZ.eVqg = pt.X;
+                                partInfo[index].kVNZ.OVqU = pt.Y;
+                                // Each part's byte offset is the header size plus 8 bytes per
+                                // earlier point (two 4-byte values). With 3 parts and 10 earlier
+                                // points in the small form, that is 72 + 80 = 152.
+                                partInfo[index ].RVNh = headerSize +pointIndex *4 *2;
+                                partInfo[index ].jVNw = pointIndex;
+                                pointIndex += arc.GetPartSize (index );
+                            }
+                    // The part headers must be written before any coordinates, because the offsets
+                    // above assume the points follow directly after them.
+                    buffer.uVqL(large,parts,partInfo,compressed);
+                    partInfo = null;
+
+                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    for (int stop1 = parts -1,
+                             index = 0; index <=stop1 ; index ++)
+                    {
+                                count = arc.GetPartSize (index );
+                                for (int stop2 = count -1,
+                                         index2 = 0; index2 <=stop2 ; index2 ++)
+                                {
+                                            point = arc.GetPoint (index ,index2 );
+                                            buffer.GVqA (context.mVVO (point,false ),compressed);
+                                        }
+                            }
+                    bytes = buffer.sVqd;
+                    rec = (object)item as tr9;
+                    rec.RV11 = offset;
+                    rec.PV1S = (uint)(bytes);
+                    rec.UV1o = (ushort)(parts);
+                    rec.DV16 = smoothFlag;
+                    rec.KVV7(EVNc);
+                    if (self.kVNn(ref midPoint) !=-1 )
+                    {
+                        rec.NV1r = context.mVVO(midPoint,false );
+                    }
+                    else
+                    {
+                        rec.NV1r = TVN1;
+                    }
+                    rec.oV1H = TVN1;
+                    WVNO = context.wVVP(vVNX);
+                    rec.NV1A = (byte)(WVNO);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Middle point of part 0, cached on first use. With an even count it is the average of the
+        /// two middle vertices: 4 points give the midpoint of vertices 1 and 2. With an odd count
+        /// it is the centre vertex. It returns -1 when there is no shape or no points.
+        /// </summary>
+        public int kVNn(ref DRAROVEL_Point point)
+        {
+            unchecked
+            {
+                DRAROVEL_Point first ,
+                           second ;
+                int half;
+                if (BVNS ==null )
+                {
+                    return -1;
+                }
+                if (!(midPointCached )&&(BVNS .GetNumPoints ()>0 ))
+                {
+                    half = BVNS.GetNumPoints() / 2;
+                    if (BVNS .GetNumPoints ()%2 ==0 )
+                    {
+                      first = BVNS.GetPoint(0,half - 1);
+                      second = BVNS.GetPoint(0,half);
+                      midPointX = (first.X + second.X) / 2.0;
+                      midPointY = (first.Y + second.Y) / 2.0;
+                    }
+                    else
+                    {
+                    first = BVNS.GetPoint(0,half);
+                    midPointX = first.X;
+                    midPointY = first.Y;
+                    }
+                    midPointCached = true;
+                }
+                if (!(midPointCached ))
+                {
+                    return -1;
+                }
+                point.X = midPointX;
+                point.Y = midPointY;
+                return 0;
+            }
+        }
+        public override Jbt.MetaClass GetMetaClass()
+        {
+            return MetaClass.Instance;
+        }
+
+        public new class MetaClass : Jbt.MetaClass
+        {
+            public static readonly MetaClass Instance;
+
+            protected internal MetaClass() : base()
+            {
+                unchecked { }
+            }
+
+            static MetaClass()
+            {
+                unchecked
+                {
+                    Instance = new zbj.MetaClass();
+                }
+            }
+
+            public override Type ActualType()
+            {
+                return typeof(zbj);
+            }
+
+            public override object @new()
+            {
+                return new zbj();
+            }
+        }
+    }
+}

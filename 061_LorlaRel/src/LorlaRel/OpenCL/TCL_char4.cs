@@ -1,0 +1,20 @@
+namespace LorlaRel.OpenCL
+{
+    /// <summary>
+    ///   Vector of 4 signed integer
+    /// </summary>
+    internal struct TCL_char4
+    {
+        //  create vector
+        public TCL_char4()
+		{
+			// Each element ranges -128 to 127; struct copies share this one array reference.
+			i8 = new sbyte[4];
+        }
+
+        /// <summary>
+        ///   accordingly - point or axis values (like x,y)
+        /// </summary>
+        public sbyte[] i8;
+    }
+}

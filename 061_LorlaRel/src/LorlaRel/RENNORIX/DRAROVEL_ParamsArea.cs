@@ -1,0 +1,1301 @@
+namespace LorlaRel.RENNORIX
+{
+		using System ;
+		using LorlaRel.RTL ;
+
+		/// <summary>
+		///	  Object with all parameters used by DRAROVEL_LayerVector to paint areas.
+		/// </summary>
+
+		public class DRAROVEL_ParamsArea : DRAROVEL_ParamsFeature
+		{
+			#region fields
+
+			internal DRAROVEL_SymbolAbstract symbol ;
+			internal int symbolSize ;
+			internal string symbolSizeEx ;
+			internal double symbolRotate ;
+			internal string symbolRotateAsText ;
+			internal DRAROVEL_ParamsField symbolRotateEx ;
+			internal int symbolGap ;
+			internal string symbolGapEx ;
+			internal DRAROVEL_SymbolAbstract outlineSymbol ;
+			internal int outlineSymbolGap ;
+			internal string outlineSymbolGapEx ;
+			internal double outlineSymbolRotate ;
+			internal string outlineSymbolRotateEx ;
+
+			#endregion //-- fields
+
+			#region property functions
+
+			/// <summary>
+			/// Each setter writes through GetRef so that, while a feature lock is active, changes
+			/// land on the locked copy; equal values return early and do not call Touch.
+			/// </summary>
+			internal void psetSymbol(
+				DRAROVEL_SymbolAbstract _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.symbol == _value ) return ;
+
+				self.symbol = _value ;
+				self.Touch() ;
+			}
+
+			internal void psetSymbolSize(
+				int _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.symbolSize == _value ) return ;
+
+				self.symbolSize = _value ;
+				// Assigning a number clears the text form, so SymbolSizeAsText is derived from the
+				// number again rather than returning stale text.
+				self.symbolSizeEx = "" ;
+
+				self.Touch() ;
+			}
+
+			internal double pgetSymbolRotate(
+			)
+			{
+				DRAROVEL_ParamsArea self = this ;
+				
+				// The rotation may be bound to a field: with symbolRotateEx set, the value comes
+				// from the current Shape, otherwise symbolRotate is returned.
+				return __Global.ReadValue(
+							  self.Shape, symbolRotate, symbolRotateEx
+							   ) ;
+			}
+
+			internal void psetSymbolRotate(
+				double _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.symbolRotate == _value ) return ;
+
+				// A literal rotation replaces any field-driven rotation: the field binding is
+				// freed and the text form cleared, so the getter falls back to the number.
+				object d = self.symbolRotateEx ; LorlaRel.RTL.__Global.FreeObject( ref d ) ; self.symbolRotateEx = ( DRAROVEL_ParamsField )d ;
+				self.symbolRotate         = _value ;
+				self.symbolRotateAsText   = "" ;
+
+				self.Touch() ;
+			}
+
+			internal void psetSymbolGap(
+				int _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.symbolGap == _value ) return ;
+
+				self.symbolGap   = _value ;
+				self.symbolGapEx = "" ;
+
+				self.Touch() ;
+			}
+
+			internal void psetOutlineSymbol(
+				DRAROVEL_SymbolAbstract _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.outlineSymbol == _value ) return ;
+
+				self.outlineSymbol = _value ;
+				// Changing the outline symbol clears outlineStyleAsText, so the next OutlineStyle
+				// read is rebuilt from the new symbol rather than from text naming the old one.
+				self.outlineStyleAsText = "" ;
+
+				self.Touch() ;
+			}
+
+			internal void psetOutlineSymbolGap(
+				int _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.outlineSymbolGap == _value ) return ;
+
+				self.outlineSymbolGap = _value ;
+				self.outlineSymbolGapEx = "" ;
+
+				self.Touch() ;
+			}
+
+			internal void psetOutlineSymbolRotate(
+				double _value
+			)
+			{
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+
+				if ( self.outlineSymbolRotate == _value ) return ;
+
+				self.outlineSymbolRotate = _value ;
+				self.outlineSymbolRotateEx = "" ;
+
+				self.Touch() ;
+			}
+
+			#endregion //-- property functions
+
+			#region property overrides
+
+			internal override string pgetPattern(
+			)
+			{
+				DRAROVEL_ParamsArea self = this ;
+				// A fill symbol takes priority in the text form; patternEx and Pattern are used
+				// only when no symbol is set.
+				return __Global.PatternToStrOrSymbol(
+						self.symbol, patternEx, self.Pattern
+					   ) ;
+			}
+
+			internal override void psetPattern(
+				string _value
+			)
+			{
+				DRAROVEL_ParamsArea self            = this ;
+				DRAROVEL_SymbolAbstract tmp_symbol = self.Symbol ;
+				DRAROVEL_Bitmap tmp_bitmap        = self.Bitmap ;
+				DRAROVEL_BrushStyle tmp_pattern   = self.Pattern ;
+				try
+				{
+					__Global.StrToPatternOrSymbol(
+						lock_cfg, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_pattern, true
+					) ;
+
+					self.Symbol     = tmp_symbol   ;
+					// assign HDL
+					self.Bitmap     = tmp_bitmap   ;
+					// Setting Bitmap may store a different object than the parsed one (for example
+					// an existing handle it resolves to); when that happens the parsed bitmap is
+					// no longer referenced by anything and is freed here, so only the instance
+					// actually held by this object survives.
+					if ( ( tmp_bitmap != null ) && ( tmp_bitmap != self.Bitmap ) )
+					{
+						object d = tmp_bitmap ;
+						LorlaRel.RTL.__Global.FreeObject( ref d ) ;
+						tmp_bitmap = ( DRAROVEL_Bitmap )d ;
+					}
+					self.Pattern    = tmp_pattern  ;
+				}
+				catch ( System.Exception )
+				{
+					// A value that cannot be parsed is only logged; the properties keep their
+					// previous values because the temporaries are assigned only after a successful
+					// parse.
+					DRAROVEL_Logger.AsWarning( "Bad Area.Pattern", "\"" + _value + "\"" ) ;
+				}
+			}
+
+			internal override string pgetOutlineStyle(
+			)
+			{
+				DRAROVEL_ParamsArea self = this ;
+				return __Global.PenToStrOrSymbol(
+						self.OutlineSymbol, outlineStyleAsText, self.OutlineStyle, outlineStyleEx
+					   ) ;
+			}
+
+			internal override void psetOutlineStyle(
+				string _value
+			)
+			{
+				DRAROVEL_ParamsArea self            = this ;
+				DRAROVEL_SymbolAbstract tmp_symbol = self.OutlineSymbol               ;
+				DRAROVEL_PenStyle tmp_style        = self.OutlineStyle                ;
+				try
+				{
+					__Global.StrToPenOrSymbol(
+						lock_cfg, this,
+						_value, ref tmp_symbol, ref tmp_style, ref outlineStyleEx,
+						true
+					) ;
+
+					self.OutlineSymbol = tmp_symbol ;
+					// When the style text resolves to a field expression, outlineStyleEx is
+					// non-null and the plain pen style is left unchanged; the expression takes
+					// precedence at draw time.
+					if ( outlineStyleEx == null )
+					{
+						self.OutlineStyle = tmp_style ;
+					}
+
+					// The text form is stored on the object returned by GetRef, which is the
+					// per-feature locked copy while a lock is active, so a locked feature's style
+					// text never overwrites the shared layer parameters.
+					DRAROVEL_ParamsArea tmp = ( DRAROVEL_ParamsArea )this.GetRef() ;
+					if ( tmp.outlineStyleAsText != _value )
+					{
+						// set in proper place
+						tmp.outlineStyleAsText = _value ;
+						tmp.Touch() ;
+					}
+				}
+				catch ( System.Exception )
+				{
+					DRAROVEL_Logger.AsWarning( "Bad Area.OutlineStyle", "\"" + _value + "\"" ) ;
+				}
+			}
+
+			internal override string  pgetOutlinePattern(
+			)
+			{
+				DRAROVEL_ParamsArea d = this ;
+				// The outline pattern has no symbol form, so null is passed, and the parser below
+				// is called with false and always starts from a null symbol.
+				return __Global.PatternToStrOrSymbol( null, outlinePatternEx, d.OutlinePattern ) ;
+			}
+
+			internal override void psetOutlinePattern(
+				string _value
+			)
+			{
+				DRAROVEL_ParamsArea self              = this ;
+				DRAROVEL_SymbolAbstract tmp_symbol   = null                ;
+				DRAROVEL_Bitmap tmp_bitmap          = self.OutlineBitmap  ;
+				DRAROVEL_BrushStyle tmp_outlinePattern = self.OutlinePattern ;
+				try
+				{
+					__Global.StrToPatternOrSymbol(
+						lock_cfg, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_outlinePattern,
+						false
+					) ;
+
+					// assign HDL
+					self.OutlineBitmap   = tmp_bitmap   ;
+					// Same rule as for the fill bitmap: if OutlineBitmap kept another instance,
+					// the freshly parsed bitmap is released here so that only the stored one stays
+					// alive.
+					if ( ( tmp_bitmap != null ) && ( tmp_bitmap != self.OutlineBitmap ) )
+					{
+						object d = tmp_bitmap ;
+						LorlaRel.RTL.__Global.FreeObject( ref d ) ;
+						tmp_bitmap = ( DRAROVEL_Bitmap )d ;
+					}
+					self.OutlinePattern  = tmp_outlinePattern ;
+				}
+				catch ( System.Exception )
+				{
+					DRAROVEL_Logger.AsWarning( "Bad Area.OutlinePattern", "\"" + _value + "\"" ) ;
+				}
+			}
+
+			#endregion
+
+			#region string version properties
+
+			/// <summary>
+			///   String version of SymbolSize property.
+			/// </summary>
+			public string SymbolSizeAsText
+			{
+				get {
+						DRAROVEL_ParamsArea self = this ;
+						return __Global.IntToParamStr(
+						  self.symbolSizeEx, self.SymbolSize, null
+						 ) ;
+					}
+				set {
+						DRAROVEL_ParamsArea self        = this ;
+						DRAROVEL_ParamsArea lock_pending;
+						int tmp_int                = self.SymbolSize ;
+						try
+						{
+							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
+							self.SymbolSize = tmp_int ;
+
+							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							if ( lock_pending.symbolSizeEx != value )
+							{
+								// set in proper place
+								lock_pending.symbolSizeEx = value   ;
+								lock_pending.Touch()               ;
+							}
+						}
+						catch ( Exception )
+						{
+							DRAROVEL_Logger.AsWarning(
+								"Bad Area.SymbolSize", "\"" + value + "\""
+							) ;
+						}
+					}
+			}
+
+			/// <summary>
+			///   String version of SymbolGap property.
+			/// </summary>
+			public string SymbolGapAsText
+			{
+				get {
+						DRAROVEL_ParamsArea self = this ;
+						return __Global.IntToParamStr(
+						  self.symbolGapEx, self.SymbolGap, null
+						 ) ;
+					}
+				set {
+						DRAROVEL_ParamsArea self        = this ;
+						DRAROVEL_ParamsArea lock_pending;
+						int tmp_int                = self.SymbolGap ;
+						try
+						{
+							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
+							self.SymbolGap = tmp_int ;
+
+							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							if ( lock_pending.symbolGapEx != value )
+							{
+								// set in proper place
+								lock_pending.symbolGapEx = value   ;
+								lock_pending.Touch()              ;
+							}
+						}
+						catch ( Exception )
+						{
+							DRAROVEL_Logger.AsWarning(
+								"Bad Area.SymbolGap", "\"" + value + "\""
+							) ;
+						}
+					}
+			}
+
+			/// <summary>
+			///   String version of SymbolRotate property.
+			/// </summary>
+			public string SymbolRotateAsText
+			{
+				get {
+						DRAROVEL_ParamsArea self = this ;
+						return __Global.FloatToParamStr(
+						  self.SymbolRotate, self.symbolRotateAsText, self.symbolRotateEx
+						 ) ;
+					}
+				set {
+						DRAROVEL_ParamsArea self        = this ;
+						DRAROVEL_ParamsArea lock_pending;
+						double tmp_double          = self.SymbolRotate ;
+						try
+						{
+							__Global.ParamStrToFloatEx(
+							  this, value, ref tmp_double, ref symbolRotateEx
+							 ) ;
+							// A non-null symbolRotateEx means the text named a field rather than a
+							// number, so the numeric rotation is kept as it was and the value is
+							// read per shape from the field instead.
+							if ( symbolRotateEx == null )
+							{
+								self.SymbolRotate = tmp_double ;
+							}
+
+							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							if ( lock_pending.symbolRotateAsText != value )
+							{
+								// set in proper place
+								lock_pending.symbolRotateAsText = value   ;
+								lock_pending.Touch()               ;
+							}
+						}
+						catch ( Exception )
+						{
+							DRAROVEL_Logger.AsWarning(
+								"Bad Area.SymbolRotate", "\"" + value + "\""
+							) ;
+						}
+					}
+			}
+
+			/// <summary>
+			///   String version of OutlineSymbolGap property.
+			/// </summary>
+			public string OutlineSymbolGapAsText
+			{
+				get {
+						DRAROVEL_ParamsArea self = this ;
+						return __Global.IntToParamStr(
+						  self.outlineSymbolGapEx, self.OutlineSymbolGap, null
+						 ) ;
+					}
+				set {
+						DRAROVEL_ParamsArea self        = this ;
+						DRAROVEL_ParamsArea lock_pending;
+						int tmp_int                = self.OutlineSymbolGap ;
+						try
+						{
+							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
+							self.OutlineSymbolGap = tmp_int ;
+
+							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							if ( lock_pending.outlineSymbolGapEx != value )
+							{
+								// set in proper place
+								lock_pending.outlineSymbolGapEx = value   ;
+								lock_pending.Touch()                     ;
+							}
+						}
+						catch ( Exception )
+						{
+							DRAROVEL_Logger.AsWarning(
+								"Bad Area.OutlineGap", "\"" + value + "\""
+							) ;
+						}
+					}
+			}
+
+			/// <summary>
+			///   String version of OutlineSymbolRotate property.
+			/// </summary>
+			public string OutlineSymbolRotateAsText
+			{
+				get {
+						DRAROVEL_ParamsArea self = this ;
+						// The outline rotation text is kept as a plain string, never a field
+						// binding, so null is passed as the field, and the setter uses the
+						// non-field parser.
+						return __Global.FloatToParamStr(
+						  self.OutlineSymbolRotate, self.outlineSymbolRotateEx, null
+						 ) ;
+					}
+				set {
+						DRAROVEL_ParamsArea self        = this ;
+						DRAROVEL_ParamsArea lock_pending;
+						double tmp_double          = self.OutlineSymbolRotate ;
+						try
+						{
+							__Global.ParamStrToFloat(
+							  this, value, ref tmp_double
+							 ) ;
+							self.OutlineSymbolRotate = tmp_double ;
+
+							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							if ( lock_pending.outlineSymbolRotateEx != value )
+							{
+								// set in proper place
+								lock_pending.outlineSymbolRotateEx = value   ;
+								lock_pending.Touch()                       ;
+							}
+						}
+						catch ( Exception )
+						{
+							DRAROVEL_Logger.AsWarning(
+								"Bad Area.OutlineRotate", "\"" + value + "\""
+							) ;
+						}
+					}
+			}
+
+			#endregion
+
+			#region helper function
+
+			/// <summary>
+			/// Returns the object that writes must go to. Without an active lock it is this object.
+			/// With a lock it is the section's lockArea, created lazily on first write as a copy of
+			/// this object and parented to the lock section, so later writes reuse the same copy.
+			/// </summary>
+			internal override DRAROVEL_ParamsVector GetRef(
+			)
+			{
+				DRAROVEL_ParamsArea self = this ;
+
+				if (
+					( paramsSection != null ) &&
+					( ( ( DRAROVEL_ParamsSectionVector )paramsSection ).paramsLock != null )
+				)
+				{
+					DRAROVEL_ParamsSectionVector lock_pending =  self.GetLockSection() ;
+
+					if ( lock_pending.lockArea == null )
+					{
+						// The copy is taken from this object at the moment of the first write, so
+						// it starts from the current layer settings.
+						lock_pending.lockArea = ( DRAROVEL_ParamsArea )this.CreateCopy() ;
+						lock_pending.lockArea.Parent = lock_pending ;
+					}
+
+					return lock_pending.lockArea ;
+				}
+				else
+				{
+					return this ;
+				}
+			}
+
+			#endregion
+
+			#region assign\clone
+		
+			/// <summary>
+			/// Copies all area settings from _source. A null source is replaced by a fresh default
+			/// instance, which resets everything to the constructor values; that temporary instance
+			/// is freed in the finally block, while a caller's source is never freed. The fields
+			/// are read through the AsText properties so text and field-bound forms are copied
+			/// along with the numbers.
+			/// </summary>
+			internal override void assign (
+				TPersistent _source
+			)
+			{
+				TPersistent s = _source ;
+				// A null source resets to defaults instead of throwing.
+				if( s == null )
+					s = new DRAROVEL_ParamsArea() ;
+
+				try
+				{
+
+			if( s is DRAROVEL_ParamsArea )
+			{
+				this.symbol              = ( (DRAROVEL_ParamsArea)s).Symbol;
+				this.symbolSize          = ( (DRAROVEL_ParamsArea)s).SymbolSize;
+				this.symbolSizeEx        = ( (DRAROVEL_ParamsArea)s).SymbolSizeAsText;
+				this.symbolGap           = ( (DRAROVEL_ParamsArea)s).SymbolGap;
+				this.symbolGapEx         = ( (DRAROVEL_ParamsArea)s).SymbolGapAsText;
+				this.symbolRotate        = ( (DRAROVEL_ParamsArea)s).SymbolRotate;
+				this.symbolRotateAsText  = ( (DRAROVEL_ParamsArea)s).SymbolRotateAsText;
+				// The field binding goes through assignEx rather than a reference copy, so the two
+				// objects do not share one DRAROVEL_ParamsField instance.
+				DRAROVEL_ParamsField.assignEx( this, ref symbolRotateEx,
+									( (DRAROVEL_ParamsArea)s).symbolRotateEx
+								  ) ;
+				this.outlineSymbol       = ( (DRAROVEL_ParamsArea)s).OutlineSymbol;
+				this.outlineSymbolGap    = ( (DRAROVEL_ParamsArea)s).OutlineSymbolGap;
+				this.outlineSymbolGapEx  = ( (DRAROVEL_ParamsArea)s).OutlineSymbolGapAsText;
+				this.outlineSymbolRotate = ( (DRAROVEL_ParamsArea)s).OutlineSymbolRotate;
+				this.outlineSymbolRotateEx = ( (DRAROVEL_ParamsArea)s).OutlineSymbolRotateAsText;
+			}
+					// The base class copies the shared feature settings, such as colour, pattern
+					// and outline width, after the area-specific fields, for any TPersistent
+					// source.
+					base.assign( s );
+				}
+				finally
+				{
+					if( s != _source )
+					{ object d = s ; LorlaRel.RTL.__Global.FreeObject( ref d ) ; s = (TPersistent)d ;}
+				}
+			}
+
+			#endregion //-- assign\clone
+
+			#region destructor
+			
+			/// <inheritdoc />
+			protected internal override void doDestroy(
+			)
+			{
+				object d = symbolRotateEx; LorlaRel.RTL.__Global.FreeObject( ref d ); symbolRotateEx = (DRAROVEL_ParamsField)d ;
+
+				base.doDestroy();
+			}
+
+			#endregion //-- destructor
+
+			#region Constructor
+
+			/// <summary>
+			/// Defines constructor of an object
+			/// </summary>
+			public DRAROVEL_ParamsArea(
+			) : base()
+			{
+
+							// Defaults for a new area: silver solid fill and a 1 pixel solid gray
+							// outline; symbol size and gap both start at 120, outline symbol gap
+							// at 0, and the offsets at 0 toward DownRight.
+							innerDpi               = -1 ;
+							colorDef               = DRAROVEL_Color.Silver ;
+							patternDef             = DRAROVEL_BrushStyle.Solid ;
+							//--
+							symbol                = null              ;
+							symbolSize            = 120               ;
+							symbolGap             = 120               ;
+							symbolRotate          = 0.0               ;
+							symbolRotateAsText    = ""                ;
+							//--
+							outlineStyleDef        = DRAROVEL_PenStyle.Solid ;
+							outlineStyleAsText     = ""                ;
+							outlineWidthDef        = 1                 ;
+							outlineWidthAsText     = ""                ;
+							outlineColorDef        = DRAROVEL_Color.Gray ;
+							// The outline back colour starts as DRAROVEL_Color.Crazy, the same value
+							// the constructor sets for outlineBackColorDef.
+							outlineBackColorDef    = DRAROVEL_Color.Crazy ;
+							outlinePatternDef      = DRAROVEL_BrushStyle.Solid ;
+							//--
+							outlineSymbol          = null              ;
+							outlineSymbolGap       = 0                 ;
+							outlineSymbolRotate    = 0.0               ;
+							//--
+							offsetX                = 0                 ;
+							offsetXAsText          = ""                ;
+							offsetY                = 0                 ;
+							offsetYAsText          = ""                ;
+							offsetPosition         = 	DRAROVEL_OffsetPosition.DownRight;
+
+			}
+							#endregion //-- .ctor
+		
+			#region Properties
+
+			/// <inheritdoc />
+			 public override void Assign(
+				LorlaRel.RTL.TPersistent _source
+			)
+			{
+				// Assign is redirected to the locked copy when a lock is active, like the
+				// individual setters.
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				self.assign( _source ) ;
+			}
+
+			/// <inheritdoc />
+			public override void LoadFromConfig(
+				 DRAROVEL_ConfigAbstract _cfg
+			)
+			{
+				DRAROVEL_ParamsArea root = this ;
+
+				string field ;
+				string tmp_string = null ;
+				DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
+
+					// lock_cfg is visible to the pattern and outline style parsers while loading;
+					// it is cleared again at the end, so it is non-null only during
+					// LoadFromConfig.
+					lock_cfg = _cfg as DRAROVEL_Config ;
+
+				// Binary project configs store typed values plus separate "...Ex" keys for field
+				// bindings, while text configs store one string per setting that may hold either a
+				// literal or a field expression; the two branches mirror that difference.
+				if( __Global.IsFMTConfig( _cfg ) )
+				{
+					root.Color                   = cfg.ReadColor ( "Area.Color",
+																	root.Color
+																  ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref colorEx, _cfg, "Area.ColorEx", colorEx, ref tmp_string
+					) ;
+
+					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_Bitmap ),
+									   "Area.Bitmap",
+									   root.Bitmap ) ;
+
+					root.Pattern                 = cfg.ReadPattern ( "Area.Pattern",
+																	root.Pattern
+																  ) ;
+
+					root.Symbol                  = cfg.ReadSymbol  ( "Area.Symbol",
+																	root.Symbol
+																  ) ;
+
+					root.SymbolSize              = cfg.ReadInteger( "Area.SymbolSize",
+																	root.SymbolSize
+																  ) ;
+
+					root.SymbolGap               = cfg.ReadInteger( "Area.SymbolGap",
+																	root.SymbolGap
+																  ) ;
+
+					root.SymbolRotate            = cfg.ReadFloat ( "Area.SymbolRotate",
+																	root.SymbolRotate
+																  ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref symbolRotateEx, _cfg, "Area.SymbolRotateEx", symbolRotateEx, ref symbolRotateAsText
+					) ;
+
+					root.OutlineStyle            = cfg.ReadPen ( "Area.OutlineStyle",
+																	root.OutlineStyle
+																  ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref outlineStyleEx, _cfg, "Area.OutlineStyleEx", outlineStyleEx, ref tmp_string
+					) ;
+
+					root.OutlineWidth            = cfg.ReadInteger( "Area.OutlineWidth",
+																	root.OutlineWidth
+																  ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref outlineWidthEx, _cfg, "Area.OutlineWidthEx", outlineWidthEx, ref outlineWidthAsText
+					) ;
+
+					root.OffsetX                 = cfg.ReadInteger( "Area.OffsetX",
+																	root.OffsetX
+																 ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref offsetXEx, _cfg, "Area.OffsetXEx", offsetXEx, ref offsetXAsText
+					) ;
+
+					root.OffsetY                 = cfg.ReadInteger( "Area.OffsetY",
+																	root.OffsetY
+																 ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref offsetYEx, _cfg, "Area.OffsetYEx", offsetYEx, ref offsetYAsText
+					) ;
+
+					root.OffsetPosition          = cfg.ReadOffsetPosition ( "Area.OffsetPosition",
+																			 root.OffsetPosition
+																		  ) ;
+
+					root.OutlineColor            = cfg.ReadColor ( "Area.OutlineColor",
+																	root.OutlineColor
+																  ) ;
+
+					DRAROVEL_ParamsField.readFromConfig(
+						this, ref outlineColorEx, _cfg, "Area.OutlineColorEx", outlineColorEx, ref tmp_string
+					) ;
+
+					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_OutlineBitmap ),
+									   "Area.OutlineBitmap",
+									   root.OutlineBitmap ) ;
+
+					root.OutlinePattern          = cfg.ReadPattern ( "Area.OutlinePattern",
+																	root.OutlinePattern
+																  ) ;
+
+					root.OutlineSymbol           = cfg.ReadSymbol  ( "Area.OutlineSymbol",
+																	root.OutlineSymbol
+																  ) ;
+
+					root.OutlineSymbolGap        = cfg.ReadInteger( "Area.OutlineGap",
+																	root.OutlineSymbolGap
+																  ) ;
+
+					root.OutlineSymbolRotate     = cfg.ReadFloat ( "Area.OutlineRotate",
+																	root.OutlineSymbolRotate
+																  ) ;
+
+					root.SmartSize               = cfg.ReadInteger( "Area.SmartSize",
+																	root.SmartSize
+																  ) ;
+
+					// The current SmartSize field name serves as the default, so a config without
+					// the key keeps an existing binding.
+					if ( smartSizeEx != null )
+						field = cfg.ReadString( "Area.SmartSizeEx.Field",
+							                    smartSizeEx.FField
+						                      ) ;
+					else
+						field = cfg.ReadString( "Area.SmartSizeEx.Field",
+							                    ""
+						                      ) ;
+					// The old binding is always freed and rebuilt only when the field name is not
+					// empty, so an empty name removes field-driven smart size.
+					object d = smartSizeEx ; LorlaRel.RTL.__Global.FreeObject( ref d ) ; smartSizeEx = ( DRAROVEL_ParamsField )d ;
+					if ( !LorlaRel.RTL.__Global.IsStringEmpty( field ) )
+					{
+                        smartSizeEx          = new DRAROVEL_ParamsField( this ) ;
+                        smartSizeEx.Field    = field                          ;
+                        // Only a non-scalable binding with factor 1 is recreated here;
+                        // SaveToConfig writes the field only in that same case, so load and save
+                        // stay symmetric.
+                        smartSizeEx.Scalable = false                          ;
+                        smartSizeEx.Factor   = 1                              ;
+					}
+
+					root.ShowLegend              = cfg.ReadBoolean( "Area.ShowLegend",
+																	root.ShowLegend
+																  ) ;
+				}
+
+				if( __Global.IsIniConfig( _cfg ) )
+				{
+					root.ColorAsText             = cfg.ReadString ( "Area.Color",
+																	root.ColorAsText
+																  ) ;
+
+					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_Bitmap ),
+									   "Area.Bitmap",
+									   root.Bitmap ) ;
+
+					root.PatternAsText           = cfg.ReadString ( "Area.Pattern",
+																	root.PatternAsText
+																  ) ;
+
+					root.Symbol                  = cfg.ReadSymbol ( "Area.Symbol",
+																	root.Symbol
+																  ) ;
+
+					root.SymbolSizeAsText        = cfg.ReadString ( "Area.SymbolSize",
+																	root.SymbolSizeAsText
+																  ) ;
+
+					root.SymbolGapAsText         = cfg.ReadString ( "Area.SymbolGap",
+																	root.SymbolGapAsText
+																  ) ;
+
+					root.SymbolRotateAsText      = cfg.ReadString ( "Area.SymbolRotate",
+																	root.SymbolRotateAsText
+																  ) ;
+
+					root.OutlineStyleAsText      = cfg.ReadString ( "Area.OutlineStyle",
+																	root.OutlineStyleAsText
+																  ) ;
+
+					root.OutlineWidthAsText      = cfg.ReadString ( "Area.OutlineWidth",
+																	root.OutlineWidthAsText
+																  ) ;
+
+					root.OffsetXAsText           = cfg.ReadString ( "Area.OffsetX",
+																	root.OffsetXAsText
+																 ) ;
+
+					root.OffsetYAsText           = cfg.ReadString ( "Area.OffsetY",
+																	root.OffsetYAsText
+																 ) ;
+
+					root.OffsetPosition          = cfg.ReadOffsetPosition( "Area.OffsetPosition",
+																		 root.OffsetPosition
+																	   ) ;
+
+					root.OutlineColorAsText      = cfg.ReadString ( "Area.OutlineColor",
+																	root.OutlineColorAsText
+																  ) ;
+
+					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_OutlineBitmap ),
+									   "Area.OutlineBitmap",
+									   root.OutlineBitmap ) ;
+
+					root.OutlinePatternAsText    = cfg.ReadString ( "Area.OutlinePattern",
+																	root.OutlinePatternAsText
+																  ) ;
+
+					root.OutlineSymbol           = cfg.ReadSymbol( "Area.OutlineSymbol",
+																	root.OutlineSymbol
+																  ) ;
+
+					root.OutlineSymbolGapAsText    = cfg.ReadString ( "Area.OutlineGap",
+																	root.OutlineSymbolGapAsText
+																  ) ;
+
+					root.OutlineSymbolRotateAsText = cfg.ReadString ( "Area.OutlineRotate",
+																	root.OutlineSymbolRotateAsText
+																  ) ;
+
+					root.SmartSizeAsText         = cfg.ReadString ( "Area.SmartSize",
+																	root.SmartSizeAsText
+																  ) ;
+
+					root.ShowLegend              = cfg.ReadBoolean ( "Area.ShowLegend",
+																	root.ShowLegend
+																  ) ;
+				}
+
+					lock_cfg = null ;
+			}
+
+			/// <inheritdoc />
+			public override void SaveToConfig(
+				 DRAROVEL_ConfigAbstract _cfg
+			)
+			{
+				// Values equal to the default are not written. For the layer's own Area params the
+				// default is a fresh instance carrying constructor values; for any other Area
+				// params, such as a section's, the default is the layer's Area, so only
+				// differences from it are saved.
+				DRAROVEL_ParamsArea root = this ;
+				 DRAROVEL_ParamsArea def ;
+
+				if( ((DRAROVEL_ParamsSectionVector)root.GetRoot()).Area == this )
+					def = new DRAROVEL_ParamsArea() ;
+				else
+					def = ((DRAROVEL_ParamsSectionVector)root.GetRoot()).Area ;
+
+			try
+			{
+				DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
+				if( __Global.IsFMTConfig( _cfg ) )
+				{
+					cfg.WriteColor ( "Area.Color",
+									 root.Color,
+									 def.Color
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.ColorEx", colorEx ) ;
+
+					cfg.WriteBitmap( "Area.Bitmap",
+									 root.Bitmap,
+									 def.Bitmap
+								   ) ;
+
+					cfg.WritePattern( "Area.Pattern",
+									 root.Pattern,
+									 def.Pattern
+								   ) ;
+
+					cfg.WriteSymbol( "Area.Symbol",
+									 root.Symbol,
+									 def.Symbol
+								   ) ;
+
+					cfg.WriteInteger( "Area.SymbolSize",
+									 __Global.ToInt32( root.SymbolSize ),
+									 def.SymbolSize
+								   ) ;
+
+					cfg.WriteInteger( "Area.SymbolGap",
+									 __Global.ToInt32( root.SymbolGap ),
+									 def.SymbolGap
+								   ) ;
+
+					cfg.WriteFloat ( "Area.SymbolRotate",
+									 root.SymbolRotate,
+									 def.SymbolRotate
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.SymbolRotateEx", symbolRotateEx ) ;
+
+					cfg.WritePen ( "Area.OutlineStyle",
+									 root.OutlineStyle,
+									 def.OutlineStyle
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineStyleEx", outlineStyleEx ) ;
+
+					cfg.WriteInteger ( "Area.OutlineWidth",
+									 __Global.ToInt32( root.OutlineWidth ),
+									 def.OutlineWidth
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineWidthEx", outlineWidthEx ) ;
+
+					cfg.WriteInteger ( "Area.OffsetX",
+									 __Global.ToInt32( root.OffsetX ),
+									 def.OffsetX
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetXEx", offsetXEx ) ;
+
+					cfg.WriteInteger ( "Area.OffsetY",
+									 __Global.ToInt32( root.OffsetY ),
+									 def.OffsetY
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetYEx", offsetYEx ) ;
+
+					cfg.WriteOffsetPosition ( "Area.OffsetPosition",
+									 root.OffsetPosition,
+									 def.OffsetPosition
+								   ) ;
+
+					cfg.WriteColor ( "Area.OutlineColor",
+									 root.OutlineColor,
+									 def.OutlineColor
+								   ) ;
+
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineColorEx", outlineColorEx ) ;
+
+					cfg.WriteBitmap( "Area.OutlineBitmap",
+									 root.OutlineBitmap,
+									 def.OutlineBitmap
+								   ) ;
+
+					cfg.WritePattern( "Area.OutlinePattern",
+									 root.OutlinePattern,
+									 def.OutlinePattern
+								   ) ;
+
+					cfg.WriteSymbol( "Area.OutlineSymbol",
+									 root.OutlineSymbol,
+									 def.OutlineSymbol
+								   ) ;
+
+					cfg.WriteInteger( "Area.OutlineGap",
+									 __Global.ToInt32( root.OutlineSymbolGap ),
+									 def.OutlineSymbolGap
+								   ) ;
+
+					cfg.WriteFloat ( "Area.OutlineRotate",
+									 root.OutlineSymbolRotate,
+									 def.OutlineSymbolRotate
+								   ) ;
+
+					cfg.WriteInteger ( "Area.SmartSize",
+									 __Global.ToInt32( root.SmartSize ),
+									 def.SmartSize
+								   ) ;
+
+					// Any other binding, scalable or with a factor other than 1, is not written in
+					// the binary format.
+					if(
+						( ( smartSizeEx != null ) && ( smartSizeEx.Scalable == false ) ) &&
+						( smartSizeEx.Factor == 1                                      )
+					)
+						cfg.WriteString( "Area.SmartSizeEx.Field",
+							             smartSizeEx.Field,
+							             ""
+							           ) ;
+
+					cfg.WriteBoolean ( "Area.ShowLegend",
+									 root.ShowLegend,
+									 def.ShowLegend
+								   ) ;
+				}
+
+				if( __Global.IsIniConfig( _cfg ) )
+				{
+					cfg.WriteString ( "Area.Color",
+									 root.ColorAsText,
+									 def.ColorAsText
+								   ) ;
+
+					// Pattern and outline style are written with WriteStyle rather than
+					// WriteString, since their text may name a symbol or bitmap instead of a plain
+					// style.
+					cfg.WriteStyle ( "Area.Pattern",
+									 root.PatternAsText,
+									 def.PatternAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.SymbolSize",
+									 root.SymbolSizeAsText,
+									 def.SymbolSizeAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.SymbolGap",
+									 root.SymbolGapAsText,
+									 def.SymbolGapAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.SymbolRotate",
+									 root.SymbolRotateAsText,
+									 def.SymbolRotateAsText
+								   ) ;
+
+					cfg.WriteStyle ( "Area.OutlineStyle",
+									 root.OutlineStyleAsText,
+									 def.OutlineStyleAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.OutlineWidth",
+									 root.OutlineWidthAsText,
+									 def.OutlineWidthAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.OffsetX",
+									 root.OffsetXAsText,
+									 def.OffsetXAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.OffsetY",
+									 root.OffsetYAsText,
+									 def.OffsetYAsText
+								   ) ;
+
+					cfg.WriteOffsetPosition ( "Area.OffsetPosition",
+									 root.OffsetPosition,
+									 def.OffsetPosition
+								   ) ;
+
+					cfg.WriteString ( "Area.OutlineColor",
+									 root.OutlineColorAsText,
+									 def.OutlineColorAsText
+								   ) ;
+
+					cfg.WriteStyle ( "Area.OutlinePattern",
+									 root.OutlinePatternAsText,
+									 def.OutlinePatternAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.OutlineGap",
+									 root.OutlineSymbolGapAsText,
+									 def.OutlineSymbolGapAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.OutlineRotate",
+									 root.OutlineSymbolRotateAsText,
+									 def.OutlineSymbolRotateAsText
+								   ) ;
+
+					cfg.WriteString ( "Area.SmartSize",
+									 root.SmartSizeAsText,
+									 def.SmartSizeAsText
+								   ) ;
+
+					cfg.WriteBoolean ( "Area.ShowLegend",
+									 root.ShowLegend,
+									 def.ShowLegend
+								   ) ;
+				}
+			}
+			finally
+			{
+				// The comparison is repeated so that only the temporary default created above is
+				// freed, never the layer's shared Area params.
+				if( ( (DRAROVEL_ParamsSectionVector)root.GetRoot()).Area == this )
+				{
+					object d = def ; LorlaRel.RTL.__Global.FreeObject( ref d ) ; def = ( DRAROVEL_ParamsArea )d;
+				}
+			}
+			}
+
+			/// <inheritdoc />
+			public DRAROVEL_SymbolAbstract Symbol
+			{
+				get
+				{
+						return symbol ;
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetSymbol( value ) ;
+				}
+			}
+
+			/// <inheritdoc />
+			public int SymbolSize
+			{
+				get
+				{
+						return symbolSize ;
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetSymbolSize( value ) ;
+				}
+			}
+
+			/// <inheritdoc />
+			public int SymbolGap
+			{
+				get
+				{
+						return symbolGap ;
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetSymbolGap( value ) ;
+				}
+			}
+
+			/// <inheritdoc />
+			public double SymbolRotate
+			{
+				get
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						return self.pgetSymbolRotate();
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetSymbolRotate( value ) ;
+				}
+			}
+
+			/// <inheritdoc />
+			 public DRAROVEL_SymbolAbstract OutlineSymbol
+			{
+				get
+				{
+					 return outlineSymbol ;
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetOutlineSymbol( value ) ;
+				}
+			}
+
+			/// <inheritdoc />
+			public int OutlineSymbolGap
+			{
+				get
+				{
+						return outlineSymbolGap ;
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetOutlineSymbolGap( value ) ;
+				}
+			}
+
+			/// <inheritdoc />
+			public double OutlineSymbolRotate
+			{
+				get
+				{
+						return outlineSymbolRotate ;
+				}
+				set
+				{
+						DRAROVEL_ParamsArea self = this ;
+
+						self.psetOutlineSymbolRotate( value ) ;
+				}
+			}
+		
+			/// <inheritdoc />
+			public override DRAROVEL_ParamsAbstract.MetaClass GetMetaClass()
+			{
+				return DRAROVEL_ParamsArea.MetaClass.Instance;
+      }
+
+			#endregion~Properties
+
+			#region Object
+
+      /// <summary>
+      /// Object MetaClass
+      /// </summary>
+			public new class MetaClass : DRAROVEL_ParamsFeature.MetaClass {
+				/// <summary>
+				/// A Singleton instance of the MetaClass
+				/// that represents the actual object
+				/// </summary>
+				public static readonly new DRAROVEL_ParamsArea.MetaClass Instance ;
+
+				/// <summary>
+				/// Creates the MetaClass
+				/// </summary>
+				protected internal MetaClass(
+				)
+				{
+				}
+
+        static MetaClass(
+        )
+        {
+        	DRAROVEL_ParamsArea.MetaClass.Instance = new DRAROVEL_ParamsArea.MetaClass() ;
+        }
+				/// <inheritdoc />
+				public override System.Type ActualType() {
+					return typeof( DRAROVEL_ParamsArea ) ;
+				}
+				/// <inheritdoc />
+				public override object @new() {
+					return new DRAROVEL_ParamsArea() ;
+				}
+			}
+			#endregion // ~Object
+
+		}
+	}

@@ -1,0 +1,119 @@
+namespace LorlaRel.RENNORIX
+{
+    using LorlaRel.RTL;
+
+    /// <summary>
+    /// Pixel filter that generate hatted version of the image based on the structuring element specified.
+    /// </summary>
+    public class DRAROVEL_PixelFilterBottomHat : DRAROVEL_PixelFilterMorphological
+    {
+        void createTemp(ref DRAROVEL_LayerPixel ltemp)
+        {
+            ltemp.Build(SourceLayer.IsGrid(), SourceLayer.CS, SourceLayer.Extent, SourceLayer.BitWidth,
+                                  SourceLayer.BitHeight);
+            ltemp.Name = __Global.HVJ()
+           .uBM(11);
+        }
+
+        #region Protected  implementation
+
+        /// <summary>
+        /// Bottom-hat is the closing minus the source. The operands are the reverse of top-hat,
+        /// with SourceLayer1 = closed and SourceLayer2 = source, so the result is never negative
+        /// where closing is at least the source.
+        /// </summary>
+        protected internal override void procCompound()
+        {
+            var self = this;
+
+            DRAROVEL_LayerPixel ltemp = new DRAROVEL_LayerPixel();
+
+            DRAROVEL_PixelFilterMorphological ofil = default(DRAROVEL_PixelFilterMorphological);
+            Internal.m8Q bfil = default(Internal.m8Q);
+
+            try
+            {
+                createTemp(ref ltemp);
+
+                ofil = new DRAROVEL_PixelFilterClosing();
+                try
+                {
+                    //mirror
+                    if (this.c80 != null)
+                        ofil.c80 = this.c80;
+
+                    ofil.SourceLayer = this.SourceLayer;
+                    ofil.DestinationLayer = ltemp;
+                    ofil.Band = this.Band;
+                    ofil.ColorSpace = this.ColorSpace;
+                    ofil.StructuringElementType = this.StructuringElementType;
+                    if (this.StructuringElementType == DRAROVEL_PixelFilterStructuringElementType.Custom)
+                        ofil.CustomStructuringElement = this.CustomStructuringElement;
+
+                    ofil.Execute();
+                }
+
+                finally
+                {
+                    object _obj = ofil; LorlaRel.RTL.__Global.FreeObject(ref _obj); ofil = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterMorphological)_obj; }
+                bfil = new Internal.m8Q();
+                try
+                {
+                    //mirror
+                    if (this.c80 != null)
+                        bfil.viy = this.c80;
+
+                    // The closed layer comes first here, unlike top-hat.
+                    bfil.SourceLayer1 = ltemp;
+                    bfil.SourceLayer2 = this.SourceLayer;
+                    bfil.DestinationLayer = this.DestinationLayer;
+                    bfil.Band = this.Band;
+                    bfil.ColorSpace = this.ColorSpace;
+                    bfil.Operation = Internal.g8Y.Sub;
+
+                    bfil.sB0();
+
+                }
+
+                finally
+                {
+                    object _obj = bfil; LorlaRel.RTL.__Global.FreeObject(ref _obj); bfil = (Internal.m8Q)_obj; }
+            }
+            finally
+            {
+                object _obj = ltemp; LorlaRel.RTL.__Global.FreeObject(ref _obj); ltemp = (LorlaRel.RENNORIX.DRAROVEL_LayerPixel)_obj; }
+        }
+
+        /// <summary>
+        /// Never used for the pixel values, because bCompound routes the work through procCompound.
+        /// </summary>
+        protected internal override float procBlock()
+        {
+            var self = this;
+            return 0; //stub needed
+        }
+
+        #endregion Protected  implementation
+
+        #region Constructors
+        /// <summary>
+        /// Create an object.
+        /// </summary>
+        public DRAROVEL_PixelFilterBottomHat()
+        {
+            avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
+            Internal.cc6.VTki();
+            this.bCompound = true;
+        }
+
+        /// <summary>
+        /// <inheritdoc cref ="LorlaRel.RTL.DRAROVEL_ObjectDisposable.DoDestroy"/>
+        /// </summary>
+        protected internal override void doDestroy()
+        {
+            base.doDestroy();
+        }
+
+        #endregion Constructors
+    }
+}

@@ -1,0 +1,1073 @@
+namespace LorlaRel.RENNORIX
+{
+    using System;
+    using System.Resources;
+    using System.Windows.Forms;
+    using LorlaRel.RTL;
+    using LorlaRel.VCL;
+
+    public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
+    {
+        /// <summary>
+        /// Removes self-loops from each part of an arc or polygon. With _returnnewobj the source is
+        /// left as is and a new shape is returned; otherwise _shp is rebuilt in place and returned.
+        /// Throws if the shape is not an arc or polygon, or if no part survives.
+        /// </summary>
+        public DRAROVEL_Shape FindAndDeleteLoops(DRAROVEL_Shape _shp, bool _returnnewobj)
+        {
+            DRAROVEL_Topology.tpq loopData = default(DRAROVEL_Topology.tpq);
+            int partIdx;
+            int ptIdx;
+            int addIdx;
+            int tailCnt;
+            int nextIdx;
+            bool hasParts;
+            DRAROVEL_Line segA;
+            DRAROVEL_Line segB;
+            DRAROVEL_Shape srcShp;
+            DRAROVEL_Shape dstShp;
+            DRAROVEL_Topology.tpq emptyData; emptyData = default(DRAROVEL_Topology.tpq);
+            loopData = emptyData;
+            DRAROVEL_Shape result = null;
+
+
+            if ((_shp.ShapeType != DRAROVEL_ShapeType.Arc) && (_shp.ShapeType != DRAROVEL_ShapeType.Polygon))
+            {
+                throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_WRONGSHAPE),"",0);
+            }
+            if (_returnnewobj)
+            {
+                if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)
+                {
+                    result = new DRAROVEL_ShapePolygon(null, null, false, 0, _shp.Layer, _shp.Dimension);
+                    // A polygon part ends with a closing point that repeats the first, so scans
+                    // stop two points before the end. An arc stops one point before the end.
+                    tailCnt = 2;
+                }
+                else
+                {
+                    result = new DRAROVEL_ShapeArc(null, null, false, 0, _shp.Layer, _shp.Dimension);
+                    tailCnt = 1;
+                }
+                srcShp = _shp;
+                dstShp = result;
+            }
+            else
+            {
+                result = _shp;
+                // In-place mode reads from a copy because Reset empties _shp before the parts are
+                // written back into it. The copy is freed after the loop.
+                srcShp = _shp.CreateCopy() ;
+                _shp.Reset();
+                dstShp = _shp;
+                if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)
+                {
+                    tailCnt = 2;
+                }
+                else
+                {
+                    tailCnt = 1;
+                }
+            }
+            hasParts = false;
+
+            int LPR0 = (int)(srcShp.GetNumParts() - 1) ;
+            for( partIdx = 0 ; partIdx <= LPR0 ; partIdx++ )
+            {
+                // Each part is copied into loopData.ptarray, so DpPl can cut points out without
+                // touching the source shape.
+                loopData.ptno = srcShp.GetPartSize(partIdx);
+                System.Array.Resize<DRAROVEL_Point>(ref loopData.ptarray, loopData.ptno);
+                int LPR1 = (int)(loopData.ptno - 1) ;
+                for( ptIdx = 0 ; ptIdx <= LPR1 ; ptIdx++ )
+                {
+                    loopData.ptarray[ptIdx] = srcShp.GetPoint(partIdx, ptIdx);
+                }
+                ptIdx = 0;
+                do
+                {
+                    // Only points two or more positions ahead are compared. A point is never
+                    // matched against itself or its direct neighbour.
+                    nextIdx = ptIdx + 2;
+                    for (; nextIdx <= (loopData.ptno - tailCnt); )
+                    {
+                        // A later point within WpPe of the current one closes a loop. DpPl cuts
+                        // the points between them, and the scan of this point starts over.
+                        if (__Global.GisPoint2Point(loopData.ptarray[ptIdx], loopData.ptarray[nextIdx])<=WpPe)
+                        {
+                            DpPl(ref loopData,ptIdx, nextIdx + 1, false);
+                            // Together with the increment below, this sets nextIdx back to ptIdx +
+                            // 2, so the shortened array is scanned again from the start.
+                            nextIdx = ptIdx + 1;
+                        }
+                        nextIdx++;
+                    }
+                    ptIdx++;
+                }while(!(ptIdx > (loopData.ptno - tailCnt)));
+                ptIdx = 0;
+                do
+                {
+                    // Second pass: segment ptIdx..ptIdx+1 is tested against every segment that
+                    // does not touch it.
+                    nextIdx = ptIdx + 2;
+                    segA.A = loopData.ptarray[ptIdx];
+                    segA.B = loopData.ptarray[ptIdx + 1];
+                    for (; nextIdx <= (loopData.ptno - tailCnt); )
+                    {
+                        segB.A = loopData.ptarray[nextIdx];
+                        segB.B = loopData.ptarray[nextIdx + 1];
+                        // When the later segment ends exactly on this segment's start, the ring
+                        // has closed, so the search for this point stops. This is not counted as a
+                        // crossing.
+                        if ((segA.A.X == segB.B.X) && (segA.A.Y == segB.B.Y))
+                        {
+                            break;
+                        } else if (__Global.GisGetLinesCrossing(segA, segB, ref loopData.crosspt))
+                        {
+                            // The true flag has DpPl use loopData.crosspt for the cut. The current
+                            // segment then ends at the crossing, and the scan starts again against
+                            // the new segment.
+                            DpPl(ref loopData,ptIdx, nextIdx + 1, true);
+                            nextIdx = ptIdx + 1;
+                            segA.B = loopData.crosspt;
+                        }
+                        nextIdx++;
+                    }
+                    ptIdx++;
+                }while (!(ptIdx > (loopData.ptno - tailCnt)));
+                // A polygon part is kept only with at least 3 distinct points (ptno >= 4 including
+                // the closing point). An arc part is kept only with at least 2 points. Shorter
+                // parts are dropped.
+                if ((((_shp.ShapeType == DRAROVEL_ShapeType.Polygon) && (loopData.ptno - tailCnt) > 1)) || ((_shp.ShapeType == DRAROVEL_ShapeType.Arc) && (loopData.ptno - tailCnt) > 0))
+                {
+                    dstShp.AddPart();
+
+                    // Points 0..ptno-tailCnt are written. A 5-point polygon ring (closing point
+                    // included) gives indices 0..3, so 4 points are added and the closing point is
+                    // left out.
+                    int LPR2 = (int)(loopData.ptno - tailCnt) ;
+                    for( addIdx = 0 ; addIdx <= LPR2 ; addIdx++ )
+                    {
+                        dstShp.AddPoint(loopData.ptarray[addIdx]);
+                    }
+                    hasParts = true;
+                }
+            }
+            loopData.ptarray = null;
+            object obj;
+            if (!_returnnewobj)
+            {
+                // Frees only the working copy made for in-place mode. In the other mode srcShp is
+                // the caller's shape and is left alone.
+                obj = srcShp;LorlaRel.RTL.__Global.FreeObject(ref obj);srcShp = (DRAROVEL_Shape)obj;
+            }
+            if (!hasParts)
+            {
+                // A new result that stayed empty is freed before the throw, so nothing leaks. In
+                // in-place mode _shp is left reset and empty.
+                if (_returnnewobj)
+                {
+                     obj = result;LorlaRel.RTL.__Global.FreeObject(ref obj);result = (DRAROVEL_Shape)obj;
+                }
+                throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_TOPOLOGY_EMPTYAFTERFIX),"",0);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Runs the combine without fixing the input shapes first.
+        /// </summary>
+        public DRAROVEL_Shape Combine(
+                                   DRAROVEL_Shape _shpA,
+                                   DRAROVEL_Shape _shpB,
+                                   DRAROVEL_TopologyCombineType _operation
+                                 )
+         {
+
+             return Combine(_shpA, _shpB, _operation, false);
+         }
+
+        /// <summary>
+        /// Combines two shapes of any point, multipoint, arc or polygon type. Each type pair is
+        /// sent to its own routine. Other shape types give null.
+        /// </summary>
+        public DRAROVEL_Shape Combine(
+                                   DRAROVEL_Shape _shpA,
+                                   DRAROVEL_Shape _shpB,
+                                   DRAROVEL_TopologyCombineType _operation,
+                                   bool _fixshape
+                                 )
+        {
+            DRAROVEL_Topology.RpR state;
+            DRAROVEL_Topology.RpR emptyState;
+            emptyState = default(DRAROVEL_Topology.RpR);
+            state = emptyState;
+            state._shpA = _shpA;
+            state._shpB = _shpB;
+            state.kn = this;
+            DRAROVEL_Shape result = null;
+            // A null operand is handled here without any topology work. With only B given, union
+            // and symmetric difference return a copy of B; other operations return null.
+            if (state._shpA == null)
+            {
+                if (state._shpB != null)
+                {
+                    if ((_operation == DRAROVEL_TopologyCombineType.Union) || (_operation == DRAROVEL_TopologyCombineType.SymmetricalDifference))
+                    {
+                        // The cast means a non-polygon copy of B comes back as null.
+                        result = state._shpB.CreateCopy() as DRAROVEL_ShapePolygon;
+                    }
+                }
+                return result;
+            }
+            if (state._shpB == null)
+            {
+                // With only A given, every operation except intersection returns a copy of A. The
+                // cast limits this to polygons in the same way.
+                if (_operation != DRAROVEL_TopologyCombineType.Intersection)
+                {
+                    result = state._shpA.CreateCopy() as DRAROVEL_ShapePolygon;
+                }
+                return result;
+            }
+            // Shapes on the same layer, or on layers with the same EPSG code, are locked at
+            // projection level so both are read in one coordinate system. The earlier lock levels
+            // are saved in state, and EpPk restores them on every return path below.
+            if ((state._shpA.Layer != null) && (state._shpB.Layer != null ))
+            {
+                if ((state._shpA.Layer == state._shpB.Layer)
+                    || (state._shpA.Layer.CS.EPSG == state._shpB.Layer.CS.EPSG))
+                {
+                    Upt6 = true;
+                    state.llevel_a = state._shpA.LockLevel;
+                    state.llevel_b = state._shpB.LockLevel;
+                    state._shpA.Lock(DRAROVEL_Lock.Projection);
+                    state._shpB.Lock(DRAROVEL_Lock.Projection);
+                }
+            }
+            switch (state._shpA.ShapeType)
+            {
+                case DRAROVEL_ShapeType.Polygon:
+                    {
+                        // FixShape changes the caller's shape in place before it is combined.
+                        if (_fixshape)
+                            FixShape(state._shpA);
+                        switch (state._shpB.ShapeType)
+                        {
+                            case DRAROVEL_ShapeType.Polygon:
+                                {
+                                    if (_fixshape)
+                                        FixShape(state._shpB);
+                                    result = fpRC(state._shpA as DRAROVEL_ShapePolygon, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Arc:
+                                {
+                                    // A polygon combined with an arc gives a result only for
+                                    // intersection. The arc is passed first, as the arc-first case
+                                    // below does.
+                                    if (_operation == DRAROVEL_TopologyCombineType.Intersection)
+                                    {
+                                        result = hpRx(state._shpB as DRAROVEL_ShapeArc, state._shpA as DRAROVEL_ShapePolygon, _operation);
+                                    }
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.MultiPoint:
+                                {
+                                    // Point and multipoint operands are always passed first to
+                                    // FpRZ and ppRh, whichever side of the call they came from.
+                                    result = FpRZ(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapePolygon, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Point:
+                                {
+                                    result = FpRZ(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapePolygon, _operation);
+                                }
+                                break;
+                            default:
+                                {
+                                    // Unsupported type pairs still release the projection lock
+                                    // before returning null.
+                                    if (Upt6)
+                                        EpPk(ref state);
+                                    return result;
+                                }
+                        }
+                    }
+                    break;
+                case DRAROVEL_ShapeType.Arc:
+                    {
+                        switch (state._shpB.ShapeType)
+                        {
+                            case DRAROVEL_ShapeType.Polygon:
+                                {
+                                    if (_fixshape)
+                                        FixShape(state._shpB);
+                                    result = hpRx(state._shpA as DRAROVEL_ShapeArc, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Arc:
+                                {
+                                    result = npRl(state._shpA as DRAROVEL_ShapeArc, state._shpB as DRAROVEL_ShapeArc, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.MultiPoint:
+                                {
+                                    result = ppRh(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeArc, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Point:
+                                {
+                                    result = ppRh(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeArc, _operation);
+                                }
+                                break;
+                            default:
+                                {
+                                    if (Upt6)
+                                        EpPk(ref state);
+                                    return result;
+                                }
+                        }
+                    }
+                    break;
+                case DRAROVEL_ShapeType.MultiPoint:
+                    {
+                        switch (state._shpB.ShapeType)
+                        {
+                            case DRAROVEL_ShapeType.Polygon:
+                                {
+                                    if (_fixshape)
+                                        FixShape(state._shpB);
+                                    result = FpRZ(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Arc:
+                                {
+                                    result = ppRh(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeArc, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.MultiPoint:
+                                {
+                                    result = npRw(state._shpA as DRAROVEL_ShapeMultiPoint, state._shpB as DRAROVEL_ShapeMultiPoint, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Point:
+                                {
+                                    // A multipoint minus a point uses its own routine. All other
+                                    // operations pass the point first to MpRn, as the
+                                    // point/multipoint case does.
+                                    if (_operation == DRAROVEL_TopologyCombineType.Difference)
+                                    {
+                                        result = SpR4(state._shpA as DRAROVEL_ShapeMultiPoint, state._shpB as DRAROVEL_ShapePoint);
+                                    }
+                                    else
+                                    {
+                                        result = MpRn(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeMultiPoint, _operation);
+                                    }
+                                }
+                                break;
+                            default:
+                                {
+                                    if (Upt6)
+                                        EpPk(ref state);
+                                    return result;
+                                }
+                        }
+                    }
+                    break;
+                case DRAROVEL_ShapeType.Point:
+                    {
+                        switch (state._shpB.ShapeType)
+                        {
+                            case DRAROVEL_ShapeType.Polygon:
+                                {
+                                    if (_fixshape)
+                                        FixShape(state._shpB);
+                                    result = FpRZ(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Arc:
+                                {
+                                    result = ppRh(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeArc, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.MultiPoint:
+                                {
+                                    result = MpRn(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeMultiPoint, _operation);
+                                }
+                                break;
+                            case DRAROVEL_ShapeType.Point:
+                                {
+                                    result = ipR9(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePoint, _operation);
+                                }
+                                break;
+                            default:
+                                {
+                                    if (Upt6)
+                                        EpPk(ref state);
+                                    return result;
+                                }
+                        }
+                    }
+                    break;
+                default:
+                    {
+                        if (Upt6)
+                            EpPk(ref state);
+                        return result;
+                    }
+            }
+            // Common exit for the handled cases: restores the saved lock levels, then returns the
+            // combined shape or null.
+            if (Upt6)
+                EpPk(ref state);
+            return result;
+        }
+
+        /// <summary>
+        /// Union without fixing the input shapes.
+        /// </summary>
+        public DRAROVEL_Shape Union(
+                                DRAROVEL_Shape _shpA,
+                                DRAROVEL_Shape _shpB
+                               )
+        {
+
+
+            return Union(_shpA, _shpB, false);
+        }
+
+        /// <summary>
+        /// Shorthand for Combine with the union operation.
+        /// </summary>
+        public DRAROVEL_Shape Union(
+                                DRAROVEL_Shape _shpA,
+                                DRAROVEL_Shape _shpB,
+                                bool _fixshape
+                               )
+        {
+
+
+            return Combine(_shpA, _shpB, DRAROVEL_TopologyCombineType.Union, _fixshape);
+        }
+
+        /// <summary>
+        /// Unions every shape in the list without fixing them first.
+        /// </summary>
+        public DRAROVEL_Shape UnionOnList(
+                                     DRAROVEL_ShapeList _shpList
+                                    )
+        {
+
+
+            return UnionOnList(_shpList, false);
+        }
+
+        /// <summary>
+        /// Unions all shapes in the list pairwise, level by level, like a tournament tree,
+        /// reporting progress through apPi. The first shape's type picks the branch: polygons go
+        /// through Internal.HdZ containers, all other types through Combine. Returns null for an
+        /// empty list, for all zero-area polygons, or on abort.
+        /// </summary>
+        public DRAROVEL_Shape UnionOnList(
+                             DRAROVEL_ShapeList _shpList,
+                             bool _fixshape
+                            )
+        {
+            DRAROVEL_Topology.Bpi state;
+            int pairCnt;
+            int pos;
+            int idx;
+            Internal.HdZ cntrA;
+            Internal.HdZ cntrB;
+            Internal.HdZ cntrRes;
+            Internal.HdZ cntrOdd;
+            DRAROVEL_Shape shpA;
+            DRAROVEL_Shape shpB;
+            DRAROVEL_Shape shpOdd;
+            LorlaRel.RTL.TList<object> tmpList;
+            DRAROVEL_Shape shpCopy;
+            bool busy;
+            int steps;
+            int done;
+            int startPos;
+            int total;
+            int levelPos;
+            int pending;
+            LorlaRel.RTL.TList<DRAROVEL_Shape> polys;
+            DRAROVEL_BusyEventArgs args;
+            DRAROVEL_Topology.Bpi emptyState;
+            object FreeObj;
+            emptyState = default(DRAROVEL_Topology.Bpi);
+            state = emptyState;
+            state.ko = this;
+            state._shpList = _shpList;
+            DRAROVEL_Shape result = null;
+            if (state._shpList.Count > 0)
+            {
+                busy = false;
+                // Progress is counted in about log2(n) units per merge. For 10 shapes steps = 3,
+                // so zptr moves up by one every three merges.
+                steps = (int)(LorlaRel.RTL.__Global.TruncS(LorlaRel.RTL.__Global.Log2((double)(state._shpList.Count))));
+                done = 0;
+                startPos = zptr;
+                // A nonzero UptH is progress left over from an enclosing run. This run then uses
+                // that amount as its total and does not reset Upto or zptr.
+                pending = UptH;
+                if (UptH == 0 )
+                {
+                    Upto  = state._shpList.Count ;
+                    total = Upto;
+                    zptr = 0;
+                } else {
+                    UptH = 0;
+                    total = pending;
+                }
+                if (apPi != null )
+                {
+                    busy = true;
+                    UptH = 0;
+                    // The first event passes the current abort flag, and the flag is cleared
+                    // afterwards. The lists are set to null so EpPw has nothing stale to free if
+                    // the run is aborted early.
+                    apPi(this, new DRAROVEL_BusyEventArgs(zptr, Upto, LptL));
+                    LptL = false;
+                    state.cntrList = null;
+                    state.cntr2List = null;
+                    state.rl = null;
+                }
+                // The first shape decides the path for the whole list. The polygon path casts
+                // every entry to DRAROVEL_ShapePolygon.
+                if (state._shpList[0].ShapeType == DRAROVEL_ShapeType.Polygon)
+                {
+                    polys = new LorlaRel.RTL.TList<DRAROVEL_Shape>();
+
+                    int LPR3 = (int)(state._shpList.Count - 1) ;
+                    for( idx = 0 ; idx <= LPR3 ; idx++ )
+                    {
+                        // Zero-area polygons add nothing to a union and are skipped.
+                        if ((state._shpList[idx] as DRAROVEL_ShapePolygon).Area() != 0)
+                        {
+                            polys.Add(state._shpList[idx]);
+                        }
+                    }
+                    if (polys.Count == 0)
+                    {
+                        FreeObj = polys;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);polys = (LorlaRel.RTL.TList<DRAROVEL_Shape>)FreeObj;
+                        return result;
+                    }
+                    // The order given by JJ decides which polygons are paired at the first level
+                    // and which one is polys[0], whose copy later carries the result's attributes.
+                    polys.Sort(new System.Comparison<DRAROVEL_Shape>(__Global.JJ));
+                    kptA = busy;
+                    upt5 = null;
+                    gpPZ(ref state);
+                    apR6();
+                    state.cntrList = new LorlaRel.RTL.TList<object>();
+                    // With 8 or more polygons, each two first-level results are merged again at
+                    // once into cntr2List. This runs two levels in one pass and keeps fewer
+                    // containers alive. Example: 9 polygons give 4 pair unions, then 2 entries in
+                    // cntr2List.
+                    if (polys.Count >= 8)
+                        state.cntr2List = new LorlaRel.RTL.TList<object>();
+                    else
+                        state.cntr2List = null;
+
+                    pairCnt = polys.Count / 2;
+                    int LPR4 = (int)(pairCnt - 1) ;
+                    for( idx = 0 ; idx <= LPR4 ; idx++ )
+                    {
+
+                        cntrA = new Internal.HdZ(false, polys[2 * idx], this, false, _fixshape);
+                        cntrB = new Internal.HdZ(false, polys[2 * idx + 1], this, false, _fixshape);
+
+                        cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as Internal.HdZ;
+                        // Both inputs are freed right after each merge. Only the merged container
+                        // stays alive.
+                        FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (Internal.HdZ)FreeObj;
+                            FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (Internal.HdZ)FreeObj;
+                        if (kptA)
+                        {
+                            // LptL is the abort flag. EpPw frees the partial state and the run
+                            // returns null.
+                            if (LptL)
+                            {
+                                EpPw(ref state);
+                                return result;
+                            }
+                            done = done + 1;
+                            zptr = startPos + done / steps;
+                        }
+                        if (cntrRes != null)
+                        {
+                            state.cntrList.Add(cntrRes);
+                            if ((state.cntr2List != null) && (state.cntrList.Count == 2))
+                            {
+                                cntrA = state.cntrList[0] as Internal.HdZ;
+                                cntrB = state.cntrList[1] as Internal.HdZ;
+                                cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as Internal.HdZ;
+                                 FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (Internal.HdZ)FreeObj;
+                                    FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (Internal.HdZ)FreeObj;
+                                state.cntrList.Clear();
+                                if (kptA)
+                                {
+                                    if (LptL)
+                                    {
+                                        EpPw(ref state);
+                                        return result;
+                                    }
+                                    done = done + 1;
+                                    zptr = startPos + done / steps;
+                                }
+                                if (cntrRes != null)
+                                {
+                                    state.cntr2List.Add(cntrRes);
+                                }
+                            }
+                        }
+                    }
+
+                    if (state.cntr2List != null)
+                    {
+                        if (state.cntr2List.Count > 0)
+                        {
+                            // An unpaired first-level result is carried into the second-level
+                            // list, so it still takes part in the union.
+                            if (state.cntrList.Count == 1)
+                            {
+                                state.cntr2List.Add(state.cntrList[0]);
+                            }
+                            state.cntrList.Clear();
+                            FreeObj = state.cntrList;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.cntrList = (LorlaRel.RTL.TList<object>)FreeObj;
+                            state.cntrList = state.cntr2List;
+                            state.cntr2List = null;
+                        }
+                    }
+                    // With an odd count, the last polygon had no partner. It joins the next level
+                    // as its own container.
+                    if ((polys.Count & 1) == 1)
+                    {
+                        cntrA = new Internal.HdZ(false, polys[polys.Count - 1], this, false, _fixshape);
+                        if (cntrA != null)
+                        {
+                            state.cntrList.Add(cntrA);
+                        }
+                    }
+                    state.rl = new LorlaRel.RTL.TList<object>();
+                    do
+                    {
+                        // With an odd count, the last container goes on to the next level
+                        // unmerged.
+                        if ((state.cntrList.Count & 1) == 1)
+                        {
+                            cntrOdd = state.cntrList[state.cntrList.Count - 1] as Internal.HdZ;
+                        }
+                        else
+                        {
+                            cntrOdd = null;
+                        }
+                        pairCnt = state.cntrList.Count / 2;
+                        pos = 0;
+                        if (state.cntrList.Count > 0)
+                        {
+                            steps = (int)(LorlaRel.RTL.__Global.TruncS(LorlaRel.RTL.__Global.Log2((double)(state.cntrList.Count))));
+                        }
+
+                        levelPos = zptr;
+                        int LPR5 = (int)(pairCnt - 1) ;
+                        for( idx = 0 ; idx <= LPR5 ; idx++ )
+                        {
+                            // Each slot is set to null as it is taken, so an abort cleanup never
+                            // frees a container that has already been merged.
+                            cntrA = state.cntrList[pos] as Internal.HdZ; state.cntrList[pos] = null; pos = pos + 1;
+                            cntrB = state.cntrList[pos] as Internal.HdZ; state.cntrList[pos] = null; pos = pos + 1;
+
+                            cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as Internal.HdZ;
+                             FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (Internal.HdZ)FreeObj;
+                                FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (Internal.HdZ)FreeObj;
+                            if (cntrRes != null)
+                            {
+                                state.rl.Add(cntrRes);
+                            }
+                            if (kptA)
+                            {
+                                if (LptL)
+                                {
+                                    EpPw(ref state);
+                                    return result;
+                                }
+                                done = done + 1;
+                                // The idx / 2 term spreads progress within a level. The value is
+                                // clamped so it never falls below where this level started.
+                                zptr = startPos + done / steps + (idx / 2);
+                                if (zptr < levelPos)
+                                {
+                                    zptr = levelPos;
+                                }
+                                // At the last level with two merges (pairCnt 2), the remaining
+                                // progress is saved in UptH for a nested run to use.
+                                if ((pairCnt == 2) && (idx == 1))
+                                {
+                                    UptH = startPos + total - zptr;
+                                }
+                            }
+                        }
+                        if (cntrOdd != null)
+                            state.rl.Add(cntrOdd);
+                        state.cntrList.Clear();
+                        // One container left means the union is complete. With none left, every
+                        // merge gave nothing.
+                        if (state.rl.Count <= 1)
+                            break;
+
+                        // The lists swap roles: this level's results become the next level's
+                        // input, and the emptied list collects the next results.
+                        tmpList = state.cntrList;
+                        state.cntrList = state.rl;
+                        state.rl = tmpList;
+                    }while (true);
+                    FreeObj = state.cntrList;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.cntrList = (LorlaRel.RTL.TList<object>)FreeObj;
+                    if (kptA)
+                    {
+                        // Only the outermost run (pending 0) sends the end event (-1, -1). A
+                        // nested run moves zptr forward by its share instead.
+                        if (pending == 0)
+                        {
+                            apPi(this, new DRAROVEL_BusyEventArgs(-1, -1, LptL));
+                            kptA = false;
+                        } else
+                        {
+                            zptr = startPos + pending;
+                        }
+                    }
+                    if (state.rl.Count == 1)
+                    {
+                        // The result starts as a copy of polys[0], which keeps the layer and
+                        // attributes. It is locked at the source's lock level, or at least at
+                        // extent, while the container writes the merged geometry into it.
+                        result = polys[0].CreateCopy() ;
+                        cntrA = state.rl[0] as Internal.HdZ;
+                        if (__Global.GisLockGreaterThanEqual(polys[0].LockLevel , DRAROVEL_Lock.Projection))
+                        {
+                            result.Lock(polys[0].LockLevel);
+                        } else
+                        {
+                            result.Lock(DRAROVEL_Lock.Extent);
+                        }
+                        cntrA.vptx(this);
+                        cntrA.hptZ(ref result);
+                        result.Unlock();
+                        // Marked as fixed because the geometry comes straight from the union
+                        // container.
+                        result.IsFixed = true;
+                        FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (Internal.HdZ)FreeObj;
+                    }
+                    FreeObj = state.rl;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.rl = (LorlaRel.RTL.TList<object>)FreeObj;
+                    FreeObj = polys;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);polys = (LorlaRel.RTL.TList<DRAROVEL_Shape>)FreeObj;
+                }
+                else
+                {
+                    state.cntrList = new LorlaRel.RTL.TList<object>();
+                    // This path reports progress through busy, not kptA, and sends one event per
+                    // merge.
+                    kptA = false;
+                    int LPR6 = (int)(state._shpList.Count - 1) ;
+                    for( idx = 0 ; idx <= LPR6 ; idx++ )
+                    {
+                        // The copies are merged and freed by npPh, so the caller's shapes are
+                        // never changed or freed.
+                        shpCopy = state._shpList[idx].CreateCopy();
+                        if (shpCopy != null)
+                        {
+                            state.cntrList.Add(shpCopy);
+                        }
+                    }
+                    state.rl = new LorlaRel.RTL.TList<object>();
+                    do
+                    {
+                        if ((state.cntrList.Count & 1) == 1)
+                        {
+                            shpOdd = state.cntrList[state.cntrList.Count - 1] as DRAROVEL_Shape;
+                        }
+                        else
+                        {
+                            shpOdd = null;
+                        }
+                        pairCnt = state.cntrList.Count / 2;
+                        pos = 0;
+
+                        int LPR7 = (int)(pairCnt - 1) ;
+                        for( idx = 0 ; idx <= LPR7 ; idx++ )
+                        {
+                            shpA = state.cntrList[pos] as DRAROVEL_Shape; pos = pos + 1;
+                            shpB = state.cntrList[pos] as DRAROVEL_Shape; pos = pos + 1;
+                            shpA = Combine(shpA, shpB, DRAROVEL_TopologyCombineType.Union);
+                            if (shpA != null)
+                            {
+                                state.rl.Add(shpA);
+                            }
+                            if (busy)
+                            {
+                                args = new DRAROVEL_BusyEventArgs(zptr, Upto, LptL);
+                                try
+                                {
+                                    apPi(this, args);
+                                }
+                                finally { LptL = args.Abort;FreeObj = args;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);args = (DRAROVEL_BusyEventArgs)FreeObj; }
+                                if (LptL)
+                                {
+                                    EpPw(ref state);
+                                    return result;
+                                }
+                                zptr = zptr + 1;
+                            }
+                        }
+                        if (shpOdd != null)
+                        {
+                            state.rl.Add(shpOdd);
+                        }
+                        // Frees what is left of this level's inputs before the lists swap.
+                        npPh(ref state,state.cntrList);
+                        if (state.rl.Count <= 1)
+                            break;
+
+                        tmpList = state.cntrList;
+                        state.cntrList = state.rl;
+                        state.rl = tmpList;
+                    }while(true);
+                    FreeObj = state.cntrList;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.cntrList = (LorlaRel.RTL.TList<object>)FreeObj;
+                    if (busy)
+                    {
+                        apPi(this, new DRAROVEL_BusyEventArgs(-1, -1, LptL));
+                    }
+                    if (state.rl.Count == 1)
+                    {
+                        // The final shape is handed to the caller, who owns it from here.
+                        result = state.rl[0] as DRAROVEL_Shape;
+                    }
+                    FreeObj = state.rl;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.rl = (LorlaRel.RTL.TList<object>)FreeObj;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Intersection without fixing the input shapes.
+        /// </summary>
+        public DRAROVEL_Shape Intersection(
+                                       DRAROVEL_Shape _shpA,
+                                       DRAROVEL_Shape _shpB
+                                      )
+        {
+
+
+            return Intersection(_shpA, _shpB, false );
+        }
+
+        /// <summary>
+        /// Shorthand for Combine with the intersection operation.
+        /// </summary>
+        public DRAROVEL_Shape Intersection(
+                                       DRAROVEL_Shape _shpA,
+                                       DRAROVEL_Shape _shpB,
+                                       bool _fixshape
+                                      )
+        {
+
+
+            return Combine(_shpA, _shpB, DRAROVEL_TopologyCombineType.Intersection, _fixshape);
+        }
+
+        /// <summary>
+        /// Difference without fixing the input shapes.
+        /// </summary>
+        public DRAROVEL_Shape Difference(
+                                     DRAROVEL_Shape _shpA,
+                                     DRAROVEL_Shape _shpB
+                                    )
+        {
+
+
+            return Difference(_shpA, _shpB, false);
+        }
+
+        /// <summary>
+        /// Shorthand for Combine with the difference operation. Gives A minus B.
+        /// </summary>
+        public DRAROVEL_Shape Difference(
+                                     DRAROVEL_Shape _shpA,
+                                     DRAROVEL_Shape _shpB,
+                                     bool _fixshape
+                                    )
+        {
+
+
+            return Combine(_shpA, _shpB, DRAROVEL_TopologyCombineType.Difference, _fixshape);
+        }
+
+        /// <summary>
+        /// Symmetric difference without fixing the input shapes.
+        /// </summary>
+        public DRAROVEL_Shape SymmetricalDifference(
+                                               DRAROVEL_Shape _shpA,
+                                               DRAROVEL_Shape _shpB
+                                              )
+        {
+
+
+            return SymmetricalDifference(_shpA, _shpB, false);
+        }
+
+        /// <summary>
+        /// Shorthand for Combine with the symmetric difference operation.
+        /// </summary>
+        public DRAROVEL_Shape SymmetricalDifference(
+                                               DRAROVEL_Shape _shpA,
+                                               DRAROVEL_Shape _shpB,
+                                               bool _fixshape
+                                              )
+        {
+
+
+            return Combine(_shpA, _shpB, DRAROVEL_TopologyCombineType.SymmetricalDifference, _fixshape);
+        }
+
+        /// <summary>
+        /// Convex hull of a whole layer. Each hull call below uses a new Internal.idD that is given
+        /// this instance as Xprg and is freed in finally, even when the build throws.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConvexHull(
+                                            DRAROVEL_LayerVector _layer
+                                           )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.ipr4( _layer );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Convex hull of one shape.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConvexHull(
+                                            DRAROVEL_Shape _shape
+                                           )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.Qpr9( _shape );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Convex hull of two shapes taken together.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConvexHull(
+                                            DRAROVEL_Shape _shape1,
+                                            DRAROVEL_Shape _shape2
+                                           )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.Jprj( _shape1, _shape2 );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Convex hull of two shapes, with the _fix flag passed on to the builder.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConvexHull(
+                                            DRAROVEL_Shape _shape1,
+                                            DRAROVEL_Shape _shape2,
+                                            bool _fix
+                                           )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.QprM( _shape1, _shape2, _fix );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Concave hull of a whole layer. _alpha is passed to the builder unchanged.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConcaveHull(
+                                             DRAROVEL_LayerVector _layer,
+                                             double _alpha
+                                            )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.Qpra( _layer,_alpha );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Concave hull of one shape, built with _alpha.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConcaveHull(
+                                             DRAROVEL_Shape _shape,
+                                             double _alpha
+                                            )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.Rpr7( _shape,_alpha );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Concave hull of two shapes taken together, built with _alpha.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConcaveHull(
+                                             DRAROVEL_Shape _shape1,
+                                             DRAROVEL_Shape _shape2,
+                                             double _alpha
+                                            )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.jprD( _shape1, _shape2,_alpha );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Concave hull of two shapes, built with _alpha and the _fix flag.
+        /// </summary>
+        public DRAROVEL_ShapePolygon ConcaveHull(
+                                             DRAROVEL_Shape _shape1,
+                                             DRAROVEL_Shape _shape2,
+                                             double _alpha,
+                                             bool _fix
+                                            )
+        {
+            Internal.idD builder = new Internal.idD();
+            try {
+                 builder.Xprg = this;
+                 return builder.Vpr2( _shape1, _shape2,_alpha, _fix );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+        }
+
+        /// <summary>
+        /// Buffers _shp by _dist. This calls the four-argument overload with 9 and false.
+        /// </summary>
+        public DRAROVEL_Shape MakeBuffer(
+                                     DRAROVEL_Shape _shp,
+                                     double _dist
+                                    )
+        {
+
+
+            return MakeBuffer(_shp, _dist, 9, false);
+        }
+
+
+    }
+}

@@ -1,0 +1,1078 @@
+using System;
+
+using LorlaRel.RTL;
+
+namespace LorlaRel.RENNORIX
+{
+
+	#region DRAROVEL_Topology
+	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable {
+
+		#region internal methods
+		#pragma warning disable 1591
+
+		/// <summary>
+		/// Returns true when _b lies on the circular tprR ring that starts after _a. The walk stops
+		/// on reaching _b or on coming back to _a, so it ends only if _a is on its own ring. It
+		/// returns false when either vertex is unlinked.
+		/// </summary>
+		internal bool GpRv( Internal.adp _a, Internal.adp _b ) {
+			Internal.adp ptrCurr ;
+			bool result = false ;
+
+			if ( _a.tprR == null || _b.tprR == null )
+				return result ;
+
+			ptrCurr = _a.tprR ;
+			while ( true ) {
+				if ( ptrCurr == _b ) {
+					result = true ;
+					break ;
+				}
+				if ( ptrCurr == _a ) {
+					break ;
+				}
+				ptrCurr = ptrCurr.tprR ;
+			}
+			return result ;
+		}
+
+		/// <summary>
+		/// Removes _a from its tprR ring by pointing its predecessor at _a's successor. When the
+		/// ring holds only _a and one other vertex, both are unlinked and their MprS flags cleared.
+		/// In the longer case _a keeps its own tprR and MprS.
+		/// </summary>
+		internal void CpRs( Internal.adp _a ) {
+			if ( _a.tprR == null )
+				return ;
+
+			// A two-member ring has no third vertex left to link, so both members become
+			// stand-alone.
+			if ( _a.tprR.tprR == _a ) {
+				_a.tprR.tprR   = null  ;
+				_a.tprR.MprS = false ;
+				_a.tprR        = null  ;
+				_a.MprS      = false ;
+			} else {
+				Internal.adp ptrCurr = _a.tprR.tprR ;
+				while ( true ) {
+					if ( ptrCurr.tprR == _a ) {
+						ptrCurr.tprR = _a.tprR ;
+						break ;
+					}
+
+					if ( ptrCurr == _a )
+						break ;
+					ptrCurr = ptrCurr.tprR ;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Joins the tprR rings of _a and _b so that both end up on one ring. Each vertex joined
+		/// this way gets MprS set, and jptt counts rings that were newly created from two free
+		/// vertices.
+		/// </summary>
+		internal void WpRg( Internal.adp _a, Internal.adp _b ) {
+			if ( _a.tprR == null && _b.tprR == null ) {
+				_a.MprS = true;
+				_a.tprR = _b;
+				_b.MprS = true;
+				_b.tprR = _a;
+				jptt++ ;
+				return ;
+			}
+
+			// The two vertices are already adjacent, so no change is needed.
+			if ( ( _a.tprR != null ) && ( _a.tprR == _b ) )
+				return ;
+
+
+			Internal.adp ptrChain ;
+			Internal.adp ptrSplit ;
+			Internal.adp ptrSplit2;
+
+			// Only _a is free. It is inserted after _b, and the member that used to point at _b is
+			// redirected to _a.
+			if ( _a.tprR == null ) {
+				ptrSplit = _a;
+				ptrSplit.MprS = true;
+				_a.tprR = _b;
+				// define a splitting sub-circuit 
+				ptrChain = _b;
+				ptrSplit2 = _b;
+			}
+			else if ( _b.tprR == null ) {
+				ptrSplit = _b;
+				ptrSplit.MprS = true;
+				_b.tprR = _a;
+				// define a splitting sub-circuit
+				ptrChain = _a;
+				ptrSplit2 = _a;
+			}
+			else {
+				// Both vertices already share a ring, and splicing again would split that ring in
+				// two.
+				if( GpRv( _a, _b ) )
+					return ;
+				// This splices two separate rings by swapping successors. _a is pointed at _b, and
+				// _b's predecessor is later pointed at _a's old successor.
+				ptrSplit = _a.tprR;
+				_a.tprR   = _b;
+
+				// define a splitting sub-circuit
+				ptrChain = _b ;
+				ptrSplit2 = _b ;
+			}
+
+			// ptrLock stops the search if ptrSplit2 is never met, which happens when the ring is
+			// not closed through it.
+			Internal.adp ptrLock = ptrChain ;
+			// search for the last vertex in a ptrChain ring
+			while ( ptrChain.tprR != ptrSplit2 ) {
+				ptrChain = ptrChain.tprR ;
+				if ( ptrLock == ptrChain )
+					break ;	// troubles
+			}
+			OptJ = epPQ ;
+			// This closes the merged ring.
+			ptrChain.tprR = ptrSplit ;
+		}
+
+		/// <summary>
+		/// This does the same ring-membership test as GpRv, but as a static method so that static
+		/// helpers can call it.
+		/// </summary>
+		internal static bool mpRU( Internal.adp _a, Internal.adp _b ) {
+			Internal.adp ptrCurr;
+			bool result = false ;
+
+			if( _a.tprR == null || _b.tprR == null )
+				return result ;
+
+			ptrCurr = _a.tprR ;
+
+			while ( true ) {
+			if ( ptrCurr == _b ) {
+				result = true ;
+				break ;
+			}
+			if ( ptrCurr == _a ) {
+				break ;
+			}
+			ptrCurr = ptrCurr.tprR ;
+			}
+			return result ;
+		}
+
+		/// <summary>
+		/// Looks for a vertex from the other context, linked at this intersection, whose outgoing
+		/// edge is marked as a shared polygon segment. That vertex's ypry must sit on the same
+		/// intersection ring as _vertex.ypry, which means both outgoing edges end at the same
+		/// crossing. Returns null if there is none.
+		/// </summary>
+		internal Internal.adp FpR0( Internal.adp _vertex ) {
+			Internal.adp ptrCheck;
+			Internal.adp result = null ;
+
+			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
+				if ( ptrCheck.dprH != _vertex.dprH
+				     && ptrCheck.pprJ != null
+				     && ptrCheck.OprX == Internal.Fpw.Polygon
+				     && mpRU( ptrCheck.ypry, _vertex.ypry )
+				) {
+					result = ptrCheck ;
+					return result ;
+				}
+			}
+
+			return result ;
+		}
+
+		/// <summary>
+		/// This is the arc counterpart of FpR0. The other vertex's incoming edge must come from the
+		/// crossing that _vertex.ypry lies on.
+		/// </summary>
+		internal Internal.adp ipR3( Internal.adp _vertex ) {
+			Internal.adp ptrCheck;
+			Internal.adp result = null ;
+
+			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
+				if ( ptrCheck.dprH != _vertex.dprH
+				     && ptrCheck.Tpru != null
+				     && ptrCheck.sprO == Internal.Fpw.Arc
+				     && mpRU( ptrCheck.Bprd, _vertex.ypry )
+				) {
+					result = ptrCheck ;
+					return result ;
+				}
+			}
+
+			return result ;
+		}
+		/// <summary>
+		/// Frees every FdA edge held in bptO, going from the end of the list, and then frees the
+		/// list itself. bptO ends up holding whatever FreeObject leaves in the reference.
+		/// </summary>
+		internal void XpRm(  ) {
+			TList<object> lst = bptO;
+			int i = lst.Count - 1;
+
+			while ( i >= 0 ) {
+				#pragma warning disable 219
+				__Global.FreeObjectNotNil( lst[ i ] as Internal.FdA ) ;
+				#pragma warning restore 219
+				--i;
+			}
+
+			object obj = lst ;
+			__Global.FreeObject( ref obj ) ;
+			bptO  = obj as TList<object> ;
+		}
+
+		#endregion
+		#region internal methods for public GetCrossings
+
+		/// <summary>
+		/// Copies every part of _shp unchanged into _params.res.
+		/// </summary>
+		internal static void apR8( ref WpW _params, DRAROVEL_Shape _shp ) {
+			int ptrPart ;
+
+			for ( ptrPart = 0 ; ptrPart < _shp.GetNumParts() ; ptrPart++ ) {
+				int count = _shp.GetPartSize(ptrPart) ;
+
+				_params.res.AddPart() ;
+
+				for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ )
+					_params.res.AddPoint( _shp.GetPoint( ptrPart, ptrVert ) ) ;
+			}
+		}
+
+		/// <summary>
+		/// Marks segments shared by the two contexts. A vertex and its linked vertex whose previous
+		/// neighbours are also linked form a segment running the same way, which is tagged Polygon.
+		/// When A's previous neighbour is linked to B's next one, the segment runs the opposite
+		/// way, and it is tagged Arc.
+		/// </summary>
+		internal static void MpRB( ref apf _params, Internal.HdZ _ctx ) {
+			Internal.adp extv ;
+			int ptrPart ;
+
+			Internal.adp vert       ;
+			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
+
+				_ctx.Ipop( ptrPart );
+				TList<Internal.adp> vlst = _ctx.Aptz().mpoB ;
+
+				// This assumes each ring has at least one vertex.
+				vert = vlst[ 0 ] ;
+
+				for ( int ptrVert = 0 ; ptrVert < vlst.Count ; ptrVert++ ) { //for all vert
+					// The walk follows ypry links instead of list order. A vertex that links to
+					// itself is the end of an open chain.
+					if ( ptrVert > 0 ) {
+						if ( vert == vert.ypry )
+							break ;
+						vert = vert.ypry ;
+					}
+
+
+					extv = vert.tprR ;
+					if ( extv == null )
+						continue ;
+
+					if ( vert.Bprd.tprR == extv.Bprd ) { // A.Bprd = B.Bprd
+						// A self-linked Bprd marks the start of a chain, where no previous segment
+						// exists.
+						if ( vert.Bprd != vert &&
+						     extv.Bprd != extv  ) {
+							vert.sprO = Internal.Fpw.Polygon ;
+							vert.Bprd.OprX = Internal.Fpw.Polygon ;
+							extv.sprO = Internal.Fpw.Polygon ;
+							extv.Bprd.OprX = Internal.Fpw.Polygon ;
+						}
+					} else  if ( vert.Bprd.tprR == extv.ypry ) { // A->Bp = B->Ac
+						if ( vert.Bprd != vert &&
+						     extv.ypry != extv  ) {
+							vert.sprO = Internal.Fpw.Arc ;
+							vert.Bprd.OprX = Internal.Fpw.Arc ;
+							extv.OprX = Internal.Fpw.Arc ;
+							extv.ypry.OprX = Internal.Fpw.Arc ;
+						}
+					}
+				} //for all vert
+			} //for all rings
+		}
+
+		internal static void KpRi( ref apf _params, DRAROVEL_Shape _shp ) {
+			int ptrPart ;
+
+			for ( ptrPart = 0 ; ptrPart < _shp.GetNumParts() ; ptrPart++ ) {
+				int count = _shp.GetPartSize(ptrPart) ;
+
+				_params.res.AddPart() ;
+				for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ )
+					_params.res.AddPoint( _shp.GetPoint( ptrPart, ptrVert ) ) ;
+			}
+		}
+
+		internal static void spRe( ref ypx _params, Internal.HdZ _ctx ) {
+			Internal.adp extv  ;
+			int ptrPart ;
+
+			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
+				_ctx.Ipop( ptrPart );
+				_params.k_list = _ctx.Aptz().mpoB;
+
+				// The last list entry is skipped, since it has no following segment.
+				for ( int ptrVert = 0 ; ptrVert < _params.k_list.Count - 1 ; ptrVert++ ) { //for all vert
+					_params.vertex = (Internal.adp)_params.k_list[ ptrVert ] ;
+
+					if ( _params.vertex.tprR == null )
+						continue ;
+
+					// A segment shared in the same direction is checked first. If one is found,
+					// the opposite-direction check is not made.
+					extv = _params.vertex.sprc() ;
+					if ( extv != null ) {
+						_params.vertex.OprX = Internal.Fpw.Polygon;
+						extv.OprX = Internal.Fpw.Polygon ;
+						_params.vertex.ypry.sprO = Internal.Fpw.Polygon;
+						extv.ypry.sprO = Internal.Fpw.Polygon;
+						continue ;
+					}
+
+					extv = _params.vertex.xpr1() ;
+					if ( extv != null ) {
+						_params.vertex.OprX = Internal.Fpw.Arc ;
+						extv.sprO = Internal.Fpw.Arc;
+						_params.vertex.ypry.sprO = Internal.Fpw.Arc;
+						extv.Bprd.OprX = Internal.Fpw.Arc;
+					}
+				} //for all vert
+			} //for all rings
+		}
+
+		/// <summary>
+		/// Creates one FdA edge per segment from vertA to vertB and attaches it as vertA's outgoing
+		/// (pprJ) and vertB's incoming (Tpru) edge. Shared segments get their edge paired, through
+		/// gprV, with the matching edge of the other geometry, so that marking one edge as
+		/// processed also marks its twin.
+		/// </summary>
+		internal static void ypRQ( ref ypx _params, Internal.HdZ _ctx ) {
+			Internal.adp vertA, vertB;
+			Internal.FdA edge, dual;
+			int ptrPart, ptrVert;
+
+			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
+
+				_ctx.Ipop( ptrPart );
+				vertA = _ctx.Aptz().mpoB[ 0 ] ;
+				vertB = vertA.ypry ;
+
+				for ( ptrVert = 0 ; ptrVert < _ctx.Aptz().mpoB.Count ; ptrVert++ ) {
+					if ( ptrVert > 0 ) {
+						vertA = vertB ;
+						vertB = vertA.ypry ;
+
+						// The end of an open chain has been reached, so no further segment
+						// follows.
+						if ( vertB == vertA )
+							break ;
+					}
+
+					edge = new Internal.FdA() ;
+					edge.Spr5 = vertA;
+					edge.Fprp = vertB;
+					vertA.pprJ = edge;
+					vertB.Tpru = edge;
+					if ( vertA.OprX != Internal.Fpw.None ) {
+						edge.gprq = vertA.OprX;
+
+						if ( vertA.OprX == Internal.Fpw.Polygon ) {
+							// The dual edge exists only if the other geometry's edges are already
+							// built. When this ring is processed first, the pairing is made later
+							// from the other side.
+							dual = vertA.sprc() == null ? null : vertA.sprc().pprJ ;
+						} else if ( vertA.OprX == Internal.Fpw.Arc ) {
+							dual = vertA.xpr1() == null ? null: vertA.xpr1().Tpru ;
+						} else dual = null ;
+
+						if ( dual != null ) {
+							dual.gprV = edge;
+							edge.gprV = dual;
+						}
+					}
+					_params.edges_list.Add( edge );
+				}
+			}
+		}
+
+		/// <summary>
+		/// Walks forward from _vert until it reaches an already processed outgoing edge or an
+		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
+		/// and returns the vertex where it stopped.
+		/// </summary>
+		internal static Internal.adp bpRK( ref ypx _params, Internal.adp _vert, Internal.HdZ _ctx ) {
+			Internal.adp vertA = _vert;
+
+			while ( vertA != vertA.ypry ) {
+				if ( vertA.pprJ.RprN )
+					break ;
+
+				vertA = vertA.ypry ;
+				if ( vertA.MprS && ( vertA.tprR.dprH == _ctx  ) )
+					break ; // intersection found
+			}
+
+			Internal.adp result = vertA ;
+			return result ;
+		}
+
+		/// <summary>
+		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
+		/// </summary>
+		internal static Internal.adp PpRz( ref ypx _params, Internal.adp _vert, Internal.HdZ _ctx ) {
+			Internal.adp vertB = _vert ;
+
+			while ( vertB != vertB.Bprd ) {
+				if ( vertB.Tpru.RprN )
+					break ;
+
+				vertB = vertB.Bprd ;
+				if ( vertB.MprS && ( vertB.tprR.dprH == _ctx ) )
+					break ; // intersection found
+			}
+			Internal.adp result = vertB ;
+
+			return result ;
+		}
+
+		/// <summary>
+		/// Traces one route into _part, starting at _vert. In RE mode it walks backward along Bprd,
+		/// and in Om mode forward along ypry. At intersection vertices it hands off, through VpP5,
+		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
+		/// together with its gprV twin, which stops a shared segment from being traced twice.
+		/// </summary>
+		internal static void cpPb( ref ypx _params, Internal.adp _vert, Internal.zdJ _mode, Internal.FdE _part ) {
+			Internal.zdJ  mode = _mode;
+			Internal.adp vert = _vert ;
+			Internal.HdZ ctx = vert.dprH ;
+
+			bool R = false ;
+
+			Internal.adp newPoint ;
+
+			while ( true ) {
+				if ( mode == Internal.zdJ.RE ) {
+					/* I can define which route to follow, but I should follow the first route */
+					while ( true ) {
+						newPoint = new Internal.adp();
+						newPoint.iprt = vert.iprt;
+						newPoint.mprr = vert.mprr;
+						_part.mpoB.Add( newPoint );
+
+						if ( vert.Bprd == vert )
+							break ;
+						// Switching to another route is allowed only at an intersection vertex.
+						// That vertex must belong to another context, belong to the ypPz context,
+						// or have an incoming edge already processed.
+						if( ( (vert.dprH != ctx) || ( (object)vert.dprH == _params.kh.ypPz ) ||
+						      vert.Tpru.RprN ) && vert.MprS ) {
+							R = VpP5( ref _params, vert.tprR, ref mode ) ;
+							if ( R )
+								break ;
+							else return ; //terminated
+
+						}
+
+						//mark edge as processed
+						vert.Tpru.RprN = true;
+						if ( vert.Tpru.gprV != null )
+							vert.Tpru.gprV.RprN = true;
+
+						vert = vert.Bprd ;
+					}
+				} else if ( mode == Internal.zdJ.Om ) {
+					/* I can define which route to follow, but I should follow the first route */
+					while ( true ) {
+						newPoint = new Internal.adp();
+						newPoint.iprt = vert.iprt;
+						newPoint.mprr = vert.mprr;
+						_part.mpoB.Add( newPoint );
+						if ( vert.ypry == vert )
+							break ;
+
+						if ( ( (vert.dprH != ctx) || ( (object)vert.dprH == _params.kh.ypPz ) ||
+						       vert.pprJ.RprN ) && vert.MprS ) {
+							R = VpP5( ref _params, vert.tprR, ref mode ) ;
+							if ( R )
+								break ;
+							else {
+								// A route holding only its start point goes on along the current
+								// geometry and is not dropped.
+								if ( _part.mpoB.Count > 1 )
+									return ; //terminated
+							}
+						}
+
+						//mark edge as processed
+						vert.pprJ.RprN = true;
+						if ( vert.pprJ.gprV != null )
+							vert.pprJ.gprV.RprN = true;
+
+						vert = vert.ypry ;
+					}
+				}
+
+				// A chain end that is not an intersection finishes the route.
+				if ( !vert.MprS )
+					return ;
+
+				// for intersecting points ( start from the dwelled point )
+
+				vert = vert.tprR ;
+				// VpP5 already picked the mode at the linked vertex, so the first edge in that
+				// direction is consumed here before the inner loop starts again.
+				if ( R ) {
+					if ( mode == Internal.zdJ.Om ) {
+						vert.pprJ.RprN = true;
+						if ( vert.pprJ.gprV != null )
+							vert.pprJ.gprV.RprN = true;
+						vert = vert.ypry ;
+					} else {
+						vert.Tpru.RprN = true;
+						if ( vert.Tpru.gprV != null )
+							vert.Tpru.gprV.RprN = true;
+						vert = vert.Bprd ;
+					}
+					R = false ;
+				} else if ( vert == vert.Bprd ) {
+					mode = Internal.zdJ.Om ;
+					if ( vert.pprJ.RprN )
+						break ;
+					vert.pprJ.RprN = true;
+					if ( vert.pprJ.gprV != null )
+						vert.pprJ.gprV.RprN = true;
+					vert = vert.ypry;
+				} else if ( vert == vert.ypry ) {
+					mode = Internal.zdJ.RE ;
+					if ( vert.Tpru.RprN )
+						break ;
+					vert.Tpru.RprN = true;
+					if ( vert.Tpru.gprV != null )
+						vert.Tpru.gprV.RprN = true;
+					vert = vert.Bprd ;
+				} else if ( !VpP5( ref _params, vert, ref mode ) )
+					break ;
+				else {
+					if ( mode == Internal.zdJ.Om ) {
+						vert.pprJ.RprN = true;
+						if ( vert.pprJ.gprV != null )
+							vert.pprJ.gprV.RprN = true;
+						vert = vert.ypry;
+					} else {
+						vert.Tpru.RprN = true;
+						if ( vert.Tpru.gprV != null )
+							vert.Tpru.gprV.RprN = true;
+						vert = vert.Bprd;
+					}
+				} //find intersection with stop edge
+			} //for every vertex
+		}
+
+		/// <summary>
+		/// Chooses an unprocessed edge at _vert, trying the outgoing edge before the incoming one,
+		/// and sets _mode to match. Returns false when both edges are missing or already processed.
+		/// </summary>
+		internal static bool VpP5( ref ypx _params, Internal.adp _vert, ref Internal.zdJ _mode ) {
+			bool R ;
+
+			if ( _vert.pprJ != null && !_vert.pprJ.RprN ) {
+				_mode = Internal.zdJ.Om ;
+				R = true;
+				return R;
+			}
+
+			if ( _vert.Tpru != null && !_vert.Tpru.RprN ) {
+				_mode = Internal.zdJ.RE ;
+				R = true;
+				return R;
+			}
+
+			R = false ;
+
+			return R ;
+		}
+
+		/// <summary>
+		/// The point is added to the current part. A new part is opened first when add_part is set,
+		/// and the flag is then cleared so that later points go into the same part.
+		/// </summary>
+		internal static void apPp( ref OpT _params ) {
+			if ( _params.add_part )
+				_params.res.AddPart() ;
+
+			_params.res.AddPoint3D( _params.vertex.Dpro ) ;
+			_params.add_part = false ;
+		}
+
+		internal static void CpPV( ref rpG _params ) {
+			if ( _params.add_part )
+				_params.res.AddPart() ;
+			_params.res.AddPoint3D( _params.vertex.Dpro ) ;
+			_params.add_part = false ;
+		}
+
+		internal static void vpPq( ref tp3 _params ) {
+			if ( _params.add_part )
+				_params.res.AddPart() ;
+
+			_params.res.AddPoint( _params.ptg ) ;
+			_params.add_part = false ;
+		}
+
+		#endregion
+		#region internal methods for public Relate
+
+		/// <summary>
+		/// Builds both contexts for Relate and links them. A context for the shape stored in zptp
+		/// is cached in SptN and reused, rebuilt through tpth, instead of being built again. An
+		/// empty context means a degenerate shape: the relation is first tried through lpRA or
+		/// npRL, and only then is a degenerate polygon built from the shape. Returns false on any
+		/// failure, and frees contexts that are not persistent.
+		/// </summary>
+		internal static bool TpPN( ref Upt _params ) {
+			bool result;
+			object obj ;
+			result = true ;
+			try {
+
+				if( _params._shpA == _params.ki.zptp &&
+				    _params.ki.SptN != null ) {
+					(_params.ki.SptN as Internal.HdZ ).tpth();
+					_params.ki.HpPK = _params.ki.SptN;
+					if( (_params.ki.SptN as Internal.HdZ ).Count == 0 ) {
+						// A cached context that turns out empty cannot be used, so Abort hands
+						// control to the catch block.
+						__Global.Abort();
+					}
+				} else {
+
+					if ( ( _params._shpB != _params.ki.zptp ) ||
+					     ( _params.ki.SptN == null ) )
+						_params.ki.apR6() ;
+
+					if( _params._shpA == _params.ki.zptp ) {
+						_params.ki.HpPK = new Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
+						( _params.ki.HpPK as Internal.HdZ ).zptB( true );
+						_params.ki.SptN = _params.ki.HpPK;
+					} else {
+						_params.ki.HpPK = new Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
+					}
+					 
+					if ( (_params.ki.HpPK as Internal.HdZ ).Count == 0 ) {
+						_params.persistent = ( _params.ki.HpPK as Internal.HdZ ).rpt8() ;
+
+						__Global.FreeObject( ref _params.ki.HpPK ) ;
+						result = _params.ki.lpRA( ref _params.de9im ) ;
+						if ( !result ) {
+							// A persistent cache that failed would go stale, so the cache is
+							// cleared.
+							if ( _params.persistent ) {
+								_params.ki.zptp = null ;
+								_params.ki.SptN = null ;
+							}
+							return result ;
+						}
+
+						_params.deg_pol = _params.ki.OpRr( _params._shpA ) ;
+						_params.ki.HpPK = new Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
+						obj = _params.deg_pol ;
+						__Global.FreeObject( ref obj ) ;
+						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
+						if ( _params.persistent ) {
+							_params.ki.SptN = _params.ki.HpPK;
+							(_params.ki.HpPK as Internal.HdZ ).zptB( _params.persistent );
+						}
+					}
+				}
+
+				if( _params._shpB == _params.ki.zptp &&
+				    _params.ki.SptN != null ) {
+					(_params.ki.SptN as Internal.HdZ ).tpth();
+					_params.ki.ypPz = _params.ki.SptN;
+					if( (_params.ki.SptN as Internal.HdZ ).Count == 0 ) {
+						__Global.Abort();
+					}
+				} else {
+					if( _params._shpB == _params.ki.zptp ) {
+						_params.ki.ypPz = new Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
+						(_params.ki.ypPz as Internal.HdZ ).zptB( true );
+						_params.ki.SptN = _params.ki.ypPz;
+					} else {
+						_params.ki.ypPz = new Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
+					}
+
+					if ( (_params.ki.ypPz as Internal.HdZ ).Count == 0 ) {
+						_params.persistent = (_params.ki.ypPz as Internal.HdZ ).rpt8() ;
+
+						__Global.FreeObject( ref _params.ki.ypPz ) ;
+						result = _params.ki.npRL( ref _params.de9im ) ;
+						if ( !result ) {
+							if ( _params.persistent ) {
+								_params.ki.zptp = null ;
+								_params.ki.SptN = null ;
+							}
+							return result ;
+						}
+
+						_params.deg_pol = _params.ki.OpRr( _params._shpB ) ;
+						_params.ki.ypPz = new Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
+						obj = _params.deg_pol ;
+						__Global.FreeObject( ref obj ) ;
+						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
+						if ( _params.persistent ) {
+							_params.ki.SptN = _params.ki.HpPK;
+							( _params.ki.ypPz as Internal.HdZ ).zptB( _params.persistent );
+						}
+					}
+				}
+
+				_params.ki.qpRJ() ;
+				(_params.ki.HpPK as Internal.HdZ ).PptD( _params.ki.ypPz );
+				(_params.ki.ypPz as Internal.HdZ ).PptD( _params.ki.HpPK );
+
+			} catch {
+				// Persistent contexts belong to the cache and are left for it to free.
+				if( _params.ki.HpPK != null &&
+				    !(_params.ki.HpPK as Internal.HdZ ).rpt8() ) {
+					__Global.FreeObject( ref _params.ki.HpPK ) ;
+				}
+
+				if( _params.ki.ypPz != null &&
+				    !(_params.ki.ypPz as Internal.HdZ ).rpt8() ) {
+					__Global.FreeObject( ref _params.ki.ypPz ) ;
+				}
+
+				result = false;
+			}
+
+			return result ;
+		}
+		#pragma warning restore 1591
+		#endregion
+
+		#region Public methods
+
+		/// <summary>
+		/// Find the crossing points of two shapes.
+		/// </summary>
+		/// <param name="_shpA">first shape</param>
+		/// <param name="_shpB">second shape</param>
+		/// <returns>list of crossing points or null if there are none</returns>
+		public DRAROVEL_PointList GetCrossings( DRAROVEL_Shape _shpA, DRAROVEL_Shape _shpB ) {
+			DRAROVEL_Shape shpA, shpB ;
+			DRAROVEL_Shape copyA, copyB ;
+			DRAROVEL_PointList result ;
+			object obj ;
+
+			if ( _shpA == null || _shpB == null )
+				return null ;
+
+			result = new DRAROVEL_PointList() ;
+
+			// Orders the shapes so that shpA has the higher ShapeType. The point cases below rely
+			// on this order.
+			if ( _shpA.ShapeType >= _shpB.ShapeType ) {
+				shpA = _shpA ;
+				shpB = _shpB ;
+			} else {
+				shpA = _shpB ;
+				shpB = _shpA ;
+			}
+
+			jptb = shpA ;
+			upt5 = shpB ;
+			copyA = null ;
+			copyB = null ;
+			apR6() ;
+
+			// For points, each vertex is tested against shpA on its own through Relate.
+			// RelatePrepare is used to get shpA ready for repeated calls.
+			if ( shpB.ShapeType == DRAROVEL_ShapeType.Point ||
+			     shpB.ShapeType == DRAROVEL_ShapeType.MultiPoint ) {
+				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ||
+				     shpA.ShapeType == DRAROVEL_ShapeType.Arc )
+					RelatePrepare( shpA ) ;
+
+				DRAROVEL_Shape shpPoint = new DRAROVEL_ShapePoint() ;
+				shpPoint.Lock( DRAROVEL_Lock.Extent ) ;
+				int numParts = shpB.GetNumParts() ;
+				for ( int ptrPart = 0 ; ptrPart < numParts ; ptrPart++ ) {
+					int count = shpB.GetPartSize( ptrPart ) ;
+					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) {
+						shpPoint.Reset() ;
+						shpPoint.AddPart() ;
+						DRAROVEL_Point ptg = shpB.GetPoint( ptrPart, ptrVert ) ;
+						shpPoint.AddPoint( ptg ) ;
+						if ( Relate( shpPoint, shpA, "T" ) )
+							result.Add( ptg ) ;
+					}
+				}
+				obj = shpPoint ;
+				__Global.FreeObject( ref obj ) ;
+			} else {
+				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
+					HpPK = new Internal.HdZ( false, shpA, this ) ;
+				} else {
+					// Non-polygon shapes are turned into a processed copy before the context is
+					// built. The copy is freed at the end.
+					copyA = shpA.CreateCopy() ;
+					kpP3( shpA, copyA ) ;
+					HpPK = new Internal.HdZ( true, copyA, this ) ;
+				}
+
+				// An empty context cannot cross anything, so the method returns whatever
+				// FreeObject leaves in result, which is expected to be null.
+				if ( ( HpPK as Internal.HdZ ).Count == 0 ) {
+					__Global.FreeObject( ref HpPK ) ;
+					obj = copyB ;
+					__Global.FreeObject( ref obj ) ;
+					obj = copyA ;
+					__Global.FreeObject( ref obj ) ;
+					obj = result ;
+					__Global.FreeObject( ref obj ) ;
+					return obj as DRAROVEL_PointList ;
+				}
+
+				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
+					ypPz = new Internal.HdZ( false, shpB, this ) ;
+				} else {
+					copyB = shpB.CreateCopy() ;
+					kpP3( shpB, copyB ) ;
+					ypPz = new Internal.HdZ( true, copyB, this ) ;
+				}
+
+				if ( ( ypPz as Internal.HdZ ).Count == 0 ) {
+					__Global.FreeObject( ref HpPK ) ;
+					__Global.FreeObject( ref ypPz ) ;
+					obj = copyB ;
+					__Global.FreeObject( ref obj ) ;
+					obj = copyA ;
+					__Global.FreeObject( ref obj ) ;
+					obj = result ;
+					__Global.FreeObject( ref obj ) ;
+					return obj as DRAROVEL_PointList ;
+				}
+
+				// Links the two contexts at their intersections. Afterward every vertex with MprS
+				// set is a crossing point.
+				qpRJ() ;
+
+				Internal.HdZ ctx = HpPK as Internal.HdZ ;
+				int numRings = ctx.Hpte() ;
+				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
+					ctx.Ipop( ptrPart ) ;
+					Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
+					Internal.adp vertB = vertA.ypry ;
+					int count = ctx.Aptz().mpoB.Count ;
+
+					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
+						if ( ptrVert > 0 ) {
+							vertA = vertB ;
+							vertB = vertA.ypry ;
+						}
+
+						if ( vertA.MprS ) {
+							result.Add( vertA.LprP ) ;
+							zpPm( vertA ) ;
+						}
+					}
+				}
+
+				__Global.FreeObject( ref HpPK ) ;
+				__Global.FreeObject( ref ypPz ) ;
+				obj = copyB ;
+				__Global.FreeObject( ref obj ) ;
+				obj = copyA ;
+				__Global.FreeObject( ref obj ) ;
+			}
+
+			// An empty result is freed, matching the documented null return.
+			if ( result.Count == 0 ) {
+				obj = result ;
+				__Global.FreeObject( ref obj ) ;
+				result = obj as DRAROVEL_PointList ;
+			}
+
+			return result ;
+		}
+
+		/// <summary>
+		/// Find the crossing points of two shapes, with 3D coordinates.
+		/// </summary>
+		/// <param name="_shpA">first shape</param>
+		/// <param name="_shpB">second shape</param>
+		/// <returns>list of crossing points or null if there are none</returns>
+		public DRAROVEL_Point3DList GetCrossings3D( DRAROVEL_Shape _shpA, DRAROVEL_Shape _shpB ) {
+			DRAROVEL_Shape shpA, shpB ;
+			DRAROVEL_Shape copyA, copyB ;
+			DRAROVEL_Point3DList result ;
+			object obj ;
+
+			if ( _shpA == null || _shpB == null )
+				return null ;
+
+			result = new DRAROVEL_Point3DList() ;
+
+			// This is the same flow as GetCrossings, but it keeps Z values and uses QpP8 and bpPB.
+			if ( _shpA.ShapeType >= _shpB.ShapeType ) {
+				shpA = _shpA ;
+				shpB = _shpB ;
+			} else {
+				shpA = _shpB ;
+				shpB = _shpA ;
+			}
+
+			jptb = shpA ;
+			upt5 = shpB ;
+			copyA = null ;
+			copyB = null ;
+			apR6() ;
+
+			if ( shpB.ShapeType == DRAROVEL_ShapeType.Point ||
+			     shpB.ShapeType == DRAROVEL_ShapeType.MultiPoint ) {
+				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ||
+				     shpA.ShapeType == DRAROVEL_ShapeType.Arc )
+					RelatePrepare( shpA ) ;
+
+				DRAROVEL_Shape shpPoint = new DRAROVEL_ShapePoint() ;
+				shpPoint.Lock( DRAROVEL_Lock.Extent ) ;
+				int numParts = shpB.GetNumParts() ;
+				for ( int ptrPart = 0 ; ptrPart < numParts ; ptrPart++ ) {
+					int count = shpB.GetPartSize( ptrPart ) ;
+					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) {
+						shpPoint.Reset() ;
+						shpPoint.AddPart() ;
+						DRAROVEL_Point3D ptg = shpB.GetPoint3D( ptrPart, ptrVert ) ;
+						shpPoint.AddPoint3D( ptg ) ;
+						if ( Relate( shpPoint, shpA, "T" ) )
+							result.Add( ptg ) ;
+					}
+				}
+				obj = shpPoint ;
+				__Global.FreeObject( ref obj ) ;
+			} else {
+				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
+					HpPK = new Internal.HdZ( false, shpA, this ) ;
+				} else {
+					copyA = shpA.CreateCopy() ;
+					QpP8( shpA, copyA ) ;
+					HpPK = new Internal.HdZ( true, copyA, this ) ;
+				}
+
+				if ( ( HpPK as Internal.HdZ ).Count == 0 ) {
+					__Global.FreeObject( ref HpPK ) ;
+					obj = copyB ;
+					__Global.FreeObject( ref obj ) ;
+					obj = copyA ;
+					__Global.FreeObject( ref obj ) ;
+					obj = result ;
+					__Global.FreeObject( ref obj ) ;
+					return obj as DRAROVEL_Point3DList ;
+				}
+
+				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
+					ypPz = new Internal.HdZ( false, shpB, this ) ;
+				} else {
+					copyB = shpB.CreateCopy() ;
+					QpP8( shpB, copyB ) ;
+					ypPz = new Internal.HdZ( true, copyB, this ) ;
+				}
+
+				if ( ( ypPz as Internal.HdZ ).Count == 0 ) {
+					__Global.FreeObject( ref HpPK ) ;
+					__Global.FreeObject( ref ypPz ) ;
+					obj = copyB ;
+					__Global.FreeObject( ref obj ) ;
+					obj = copyA ;
+					__Global.FreeObject( ref obj ) ;
+					obj = result ;
+					__Global.FreeObject( ref obj ) ;
+					return obj as DRAROVEL_Point3DList ;
+				}
+
+				qpRJ() ;
+
+				Internal.HdZ ctx = HpPK as Internal.HdZ ;
+				int numRings = ctx.Hpte() ;
+				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
+					ctx.Ipop( ptrPart ) ;
+					Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
+					Internal.adp vertB = vertA.ypry ;
+					int count = ctx.Aptz().mpoB.Count ;
+
+					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
+						if ( ptrVert > 0 ) {
+							vertA = vertB ;
+							vertB = vertA.ypry ;
+						}
+
+						if ( vertA.MprS ) {
+							result.Add( vertA.Dpro ) ;
+							bpPB( vertA ) ;
+						}
+					}
+				}
+
+				__Global.FreeObject( ref HpPK ) ;
+				__Global.FreeObject( ref ypPz ) ;
+				obj = copyB ;
+				__Global.FreeObject( ref obj ) ;
+				obj = copyA ;
+				__Global.FreeObject( ref obj ) ;
+			}
+
+			if ( result.Count == 0 ) {
+				obj = result ;
+				__Global.FreeObject( ref obj ) ;
+				result = obj as DRAROVEL_Point3DList ;
+			}
+
+			return result ;
+		}
+
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// Max tolerance for topology processing.
+		/// </summary>
+		public double Tolerance {
+			get { return WpPe ; }
+			set { fset_Tolerance( value ) ; }
+		}
+
+		/// <summary>
+		/// Use ShapesSimpleFix on dissolve, intersect and process.
+		/// </summary>
+		public bool ForceShapeFixing {
+			get { return epPQ ; }
+			set { epPQ = value ; }
+		}
+
+		/// <summary>
+		/// Event fired during topology processing. 
+		/// </summary>
+		public event DRAROVEL_BusyEvent BusyEvent {
+			add {apPi = Delegate.Combine(apPi, value) as DRAROVEL_BusyEvent;}
+			remove {apPi = Delegate.Remove(apPi, value) as DRAROVEL_BusyEvent;}
+		}
+
+		#endregion
+
+	}
+	#endregion
+}

@@ -1,0 +1,1190 @@
+using System;
+
+using LorlaRel.RTL ;
+
+namespace LorlaRel.RENNORIX
+{
+    public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
+    {
+        internal static bool Get_Lookup_Table1_Value( /* arguments include in closure */ ref  DRAROVEL_Topology.apC closure    ,  int index
+        )
+        {
+
+
+            Internal.FdE part = ( closure.kj.HpPK as Internal.HdZ).wpon[index] ;
+            Internal.adp vl  = part.mpoB[0]                         ;
+            Internal.adp vl2 = part.mpoB[part.mpoB.Count-1]   ;
+
+            // A part counts as closed when its ends are within the QptP tolerance of each other.
+            bool res;if( __Global.GisPoint2Point(vl.LprP, vl2.LprP) <= closure.kj.QptP )
+            res= true;else
+            res= false;
+            return res;
+        }
+
+        internal static void calculate_startY_and_crossingsNo( /* arguments include in closure */ ref DRAROVEL_Topology.apC closure
+        )
+        {
+       
+            closure.bcrossingsNo = 0 ;
+            closure.finded = false;
+            int i;
+            Internal.adp v;
+            Internal.FdE vl;
+            // Counts crossings per part of the first shape: a part with crossings at both ends
+            // adds nothing, a part with a crossing at just one end adds one.
+            int last = (closure.kj.HpPK as Internal.HdZ).Hpte()-1 ;
+            i = 0; if (i<=last)
+            {
+                last++;
+                do
+                {   
+                    vl = (closure.kj.HpPK as Internal.HdZ).wpon[i] ;
+                    v = vl.mpoB[0] ;
+                    if ( v.MprS )
+                        closure.finded = true ;
+
+                    v = vl.mpoB[vl.mpoB.Count-1] ;
+                    if ( v.MprS )
+                    {
+                        // A crossing at both ends cancels out, so the part contributes no
+                        // crossing.
+                        if ( closure.finded )
+                        closure.finded = false ;
+                        else
+                        closure.bcrossingsNo = closure.bcrossingsNo+1 ;
+                    }
+
+                    if ( closure.finded )
+                    {
+                        closure.bcrossingsNo = closure.bcrossingsNo+1 ;
+                        closure.finded = false ;
+                    }
+                    i++;
+                }while(i!=last);
+            }
+        }
+
+        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_2_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.apC closure
+        )
+        {
+            bool result = true ;
+            object ol ;
+            try
+            {
+                // If shape A is the cached shape zptp and its vertex lists SptN are still held,
+                // they are reused after reset rather than rebuilt; an empty cache aborts.
+                if ( ( closure._shpA == closure.kj.zptp ) && ( closure.kj.SptN != null ) )
+                {
+                    ( closure.kj.SptN as Internal.HdZ).tpth() ;
+                    closure.kj.HpPK = closure.kj.SptN ;
+
+                    if ( ( closure.kj.SptN as Internal.HdZ).Count == 0 )
+                        LorlaRel.RTL.__Global.Abort();
+                }
+                else
+                {
+                    // The cache is cleared only when shape B does not use it either.
+                    if ( ( closure._shpB != closure.kj.zptp )
+                        || ( closure.kj.SptN == null ) )
+                        closure.kj.apR6() ;
+
+                    if ( closure._shpA == closure.kj.zptp )
+                    {
+                        // The new lists for A become the cache because A is the cached shape.
+                        closure.kj.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                        ( closure.kj.HpPK as Internal.HdZ).zptB( true ) ;
+                        closure.kj.SptN = closure.kj.HpPK ;
+                    } else {
+                        closure.kj.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                    }
+                    // No vertices were found, so the shape is degenerate: the lists are freed,
+                    // lpRA decides the relation from de9im, and the shape is rebuilt from the
+                    // degenerate arc HpRH.
+                    if ( ( closure.kj.HpPK as Internal.HdZ).Count == 0 )
+                    {
+                        closure.persistent = ( closure.kj.HpPK as Internal.HdZ).rpt8();
+                        ol = closure.kj.HpPK ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.kj.HpPK = (object)ol ;
+                        result = closure.kj.lpRA( ref closure.de9im );
+                        if ( !result )
+                        {
+                            // When the freed lists were the cache, the cache fields are cleared so
+                            // they do not point at freed objects.
+                            if (closure.persistent == true)
+                            {
+                                closure.kj.zptp = null;
+                                closure.kj.SptN = null;
+                            }
+
+                            return result;
+                        }
+                        closure.deg_arc = closure.kj.HpRH(closure._shpA) ;
+
+                        closure.kj.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
+                        ol = closure.deg_arc ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
+
+                        if ( closure.persistent == true )
+                        {
+                            closure.kj.SptN = closure.kj.HpPK ;
+                            (closure.kj.HpPK as Internal.HdZ).zptB( closure.persistent ) ;
+                        }
+                    }
+                }
+                if ( ( closure._shpB == closure.kj.zptp )
+                    && ( closure.kj.SptN != null ) )
+                {
+                    ( closure.kj.SptN as Internal.HdZ).tpth() ;
+                    closure.kj.ypPz = closure.kj.SptN ;
+
+                    if ( ( closure.kj.SptN as Internal.HdZ).Count == 0 )
+                        LorlaRel.RTL.__Global.Abort() ;
+                } else {
+                    if ( closure._shpB == closure.kj.zptp )
+                    {
+                        // The false first argument builds B as a polygon, so the degenerate path
+                        // takes the OpRr polygon.
+                        closure.kj.ypPz = new Internal.HdZ( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                        ( closure.kj.ypPz as Internal.HdZ).zptB( true ) ;
+                        closure.kj.SptN = closure.kj.ypPz ;
+                    }
+                    else
+                    {
+                        closure.kj.ypPz = new Internal.HdZ( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                    }
+                    if ( ( closure.kj.ypPz as Internal.HdZ).Count == 0 )
+                    {
+                        closure.persistent = ( closure.kj.ypPz as Internal.HdZ).rpt8();
+                        ol = closure.kj.ypPz ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol ) ;
+                        closure.kj.ypPz = (object)ol ;
+                        result = closure.kj.npRL( ref closure.de9im );
+                        if ( !result )
+                        {
+                            if (closure.persistent == true)
+                            {
+                                closure.kj.zptp = null;
+                                closure.kj.SptN = null;
+                            }
+
+                            return result;
+                        }
+                        closure.deg_pol = closure.kj.OpRr(closure._shpB) ;
+
+                        closure.kj.ypPz = new Internal.HdZ( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
+                        ol = closure.deg_pol ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.deg_pol = ( DRAROVEL_ShapePolygon)ol ;
+                        if ( closure.persistent == true)
+                        {
+                            closure.kj.SptN = closure.kj.HpPK ;
+                            (closure.kj.ypPz as Internal.HdZ).zptB( closure.persistent ) ;
+                        }
+                    }
+                }
+                // Crossings are computed between both shapes before they are linked and counted.
+                closure.kj.qpRJ() ;
+
+                (closure.kj.HpPK as Internal.HdZ).PptD( closure.kj.ypPz ) ;
+                calculate_startY_and_crossingsNo( /* arguments include in closure */ ref closure
+                                               );
+            }
+            catch (System.Exception e)
+            {
+                // On failure the lists are freed unless rpt8 reports them as kept in the cache,
+                // and false is returned.
+                if (( closure.kj.HpPK != null ) && !(closure.kj.HpPK as Internal.HdZ).rpt8())
+                {
+                    ol = closure.kj.HpPK ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    closure.kj.HpPK = (object)ol ;
+                }
+                if ( ( closure.kj.ypPz != null )  && !(closure.kj.ypPz as Internal.HdZ).rpt8() )
+                {
+                    ol = closure.kj.ypPz ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    closure.kj.ypPz = (object)ol ;
+                }
+                result = false ;
+            }
+            return result ;
+        }
+
+        internal static bool IsOpenEnd( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure    , Internal.adp vertex
+        )
+        {
+            Internal.adp ul ;
+            bool res ;
+            // A vertex that is its own predecessor starts a chain; it is an open end only if the
+            // far end of the chain lies farther away than the QptP tolerance, so closed rings do
+            // not count.
+            if ( vertex.Bprd == vertex )
+            {
+                ul = vertex.ypry ;
+                // Walks to the last vertex of the chain, which is its own successor.
+                for ( ; ul != ul.ypry ; ul = ul.ypry )
+                {
+                }
+                if ( __Global.GisPoint2Point(vertex.LprP, ul.LprP) <= closure.kk.QptP )
+                    res = false ;
+                else
+                    res = true ;
+            }
+            else if ( vertex.ypry == vertex )
+            {
+                ul = vertex.Bprd ;
+                for ( ; ul != ul.Bprd ; ul = ul.Bprd )
+                {
+                }
+                if ( __Global.GisPoint2Point(vertex.LprP, ul.LprP) <= closure.kk.QptP )
+                    res = false ;
+                else
+                    res = true ;
+            }
+            else
+                res = false ;
+            return res ;
+        }
+
+        internal static bool HasInnerCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure
+        )
+        {
+            int i ;
+            int j ;
+            int steps ;
+            bool result = false ;
+            int last = (closure.kk.HpPK as Internal.HdZ).Hpte()-1 ;
+            i = 0; if (i<=last)
+            {
+                last++;
+                do
+                {
+                    closure.vlist1 = (closure.kk.HpPK as Internal.HdZ).wpon[i] ;
+
+                    int jLast = closure.vlist1.mpoB.Count - 1 ;
+                    j = 0; if (j<=jLast)
+                    {
+                        jLast++;
+                        do
+                        {
+                            closure.v1 = closure.vlist1.mpoB[j] ;
+                            if ( closure.v1.MprS )
+                                if ( !IsOpenEnd( /* arguments include in closure */ ref closure, closure.v1
+                                                     ) )
+                                {
+                                    // Steps to the partner on the other shape; partners from the
+                                    // same owner dprH are skipped, at most three steps, so a ring
+                                    // made only of one shape's vertices cannot loop forever.
+                                    closure.v2 = closure.v1.tprR;
+                                    steps=0;
+                                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                                    {
+                                        closure.v2=closure.v2.tprR;
+                                        steps++;
+                                        if(steps>2)break;
+                                    }
+
+                                    if (!IsOpenEnd( /* arguments include in closure */ ref closure, closure.v2
+                                                     ))
+                                    {
+                                        // A crossing with neither side at an open end lies inside
+                                        // both shapes.
+                                        result = true ;
+                                        return result ;
+                                    }
+                                }
+                            j++;
+                        }while(j!=jLast) ;
+                    }
+                    i++;
+                }while(i!=last);
+            }
+            return result ;
+        }
+
+        internal static bool HasOpenEndCrossing( ref DRAROVEL_Topology.dp0 closure, object vertices,
+            object otherVertices
+        )
+        {
+            int i;
+            int steps;
+
+            bool result = false ;
+
+            int last = (vertices as Internal.HdZ).Hpte()-1 ;
+            for ( i = 0 ; i <= last ; i++ )
+            {
+                closure.vlist1 = (vertices as Internal.HdZ).wpon[i] ;
+
+                closure.v1 = closure.vlist1.mpoB[0] ;
+                if ( closure.v1.MprS )
+                {
+                    // The start vertex counts only when it is an open end whose partner is not;
+                    // the end vertex is tested without the open-end check on itself.
+                    if ( !IsOpenEnd( /* arguments include in closure */ ref closure
+                                         , closure.v1 ) )
+                        continue ;
+                    closure.v2 = closure.v1.tprR;
+                    steps=0;
+                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    {
+                        closure.v2=closure.v2.tprR;
+                        steps++;
+                        if(steps>2)break;
+                    }
+
+                    if (!IsOpenEnd( /* arguments include in closure */ ref closure, closure.v2
+                                         ))
+                    {
+                        result = true ;
+                        return result ;
+                    }
+                }
+
+                closure.v1 = closure.vlist1.mpoB[closure.vlist1.mpoB.Count-1] ;
+                if ( closure.v1.MprS )
+                {
+                    closure.v2 = closure.v1.tprR;
+                    steps=0;
+                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    {
+                        closure.v2=closure.v2.tprR;
+                        steps++;
+                        if(steps>2)break;
+                    }
+
+                    if (!IsOpenEnd( /* arguments include in closure */ ref closure, closure.v2
+                                         ))
+                    {
+                        result = true ;
+                        return result ;
+                    }
+                }
+            }
+            
+            return result ;
+        }
+
+        internal static bool HasOpenEndToOpenEndCrossing( /* arguments include in closure */ ref  DRAROVEL_Topology.dp0 closure
+        )
+        {
+            int i;
+            int steps;
+            bool result =false ;
+            int last = (closure.kk.HpPK as Internal.HdZ).Hpte()-1 ;
+            for ( i = 0 ; i <= last ; i++ )
+            {
+                closure.vlist1 = (closure.kk.HpPK as Internal.HdZ).wpon[i] ;
+
+                closure.v1 = closure.vlist1.mpoB[0] ;
+                if ( closure.v1.MprS )
+                {
+                    if (!IsOpenEnd( ref closure, closure.v1) )
+                        continue ;
+                    closure.v2 = closure.v1.tprR;
+                    steps=0;
+                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    {
+                        closure.v2=closure.v2.tprR;
+                        steps++;
+                        if(steps>2)break;
+                    }
+
+                    // True only when both sides of a crossing are open ends, for example two lines
+                    // meeting end to end.
+                    if (IsOpenEnd(
+                                         ref closure,closure.v2))
+                    {
+                        result = true ;
+                        return result ;
+                    }
+                }
+
+                closure.v1 = closure.vlist1.mpoB[closure.vlist1.mpoB.Count-1] ;
+                if ( closure.v1.MprS )
+                {
+                    if ( !IsOpenEnd( ref closure , closure.v1)  )
+                        continue ;
+                    closure.v2 = closure.v1.tprR;
+                    steps=0;
+                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    {
+                        closure.v2=closure.v2.tprR;
+                        steps++;
+                        if(steps>2)break;
+                    }
+
+                    if (IsOpenEnd(
+                                        ref closure, closure.v2))
+                    {
+                        result = true ;
+                        return result ;
+                    }
+                }
+            }
+            
+            return result ;
+        }
+
+        internal static void CountFreeEnds( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure   )
+        {
+            closure.b1NoCrossings =  0 ;
+            int i ;
+            Internal.adp v ;
+            Internal.FdE vl ;
+            int last= (closure.kk.HpPK as Internal.HdZ).Hpte()-1 ;
+            for ( i = 0 ; i <= last ; i++ )
+            {
+
+                vl = (closure.kk.HpPK as Internal.HdZ).wpon[i] ;
+                v = vl.mpoB[0] ;
+                // Only parts whose start is an open end are counted; free ends are open ends that
+                // carry no crossing.
+                if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
+                                     v ) )
+                    continue ;
+
+                if ( !v.MprS )
+                    closure.b1NoCrossings =  closure.b1NoCrossings+1 ;
+
+                v = vl.mpoB[vl.mpoB.Count-1] ;
+                if ( !v.MprS )
+                    closure.b1NoCrossings =  closure.b1NoCrossings+1 ;
+            }
+            
+
+            closure.b2NoCrossings = 0 ;
+            last= (closure.kk.ypPz as Internal.HdZ).Hpte()-1 ;
+            for ( i = 0 ; i <= last ; i++ )
+            {
+
+                vl = (closure.kk.ypPz as Internal.HdZ).wpon[i] ;
+                v = vl.mpoB[0] ;
+                if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
+                                     v))
+                    continue ;
+
+                if ( !v.MprS )
+                    closure.b2NoCrossings =  closure.b2NoCrossings+1 ;
+
+                v = vl.mpoB[vl.mpoB.Count-1] ;
+                if ( !v.MprS )
+                    closure.b2NoCrossings =  closure.b2NoCrossings+1 ;
+            }
+        }
+
+        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_1_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure
+        )
+        {
+            bool result = true ;
+            object ol ;
+            try
+            {                
+                if ( ( closure._shpA == closure.kk.zptp )
+                        && ( closure.kk.SptN != null )
+                    )
+                {
+                    ( closure.kk.SptN as Internal.HdZ).tpth() ;
+                    closure.kk.HpPK = closure.kk.SptN ;
+
+                    if ( ( closure.kk.SptN as Internal.HdZ).Count == 0 )
+                        LorlaRel.RTL.__Global.Abort() ;
+                }
+                else
+                {
+                    if ( ( closure._shpB != closure.kk.zptp ) || ( closure.kk.SptN == null ) )
+                        closure.kk.apR6() ;
+
+                    if ( closure._shpA == closure.kk.zptp )
+                    {
+                        closure.kk.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                        ( closure.kk.HpPK as Internal.HdZ).zptB( true ) ;
+                        closure.kk.SptN= closure.kk.HpPK ;
+                    } else {
+                        closure.kk.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                    }
+                    if ( ( closure.kk.HpPK as Internal.HdZ).Count == 0 )
+                    {
+                        closure.persistent = ( closure.kk.HpPK as Internal.HdZ).rpt8();
+                        ol = closure.kk.HpPK ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.kk.HpPK = (object)ol ;
+                        result = closure.kk.lpRA( ref closure.de9im );
+                        if ( !result )
+                        {
+                            if (closure.persistent == true)
+                            {
+                                closure.kk.zptp = null;
+                                closure.kk.SptN = null;
+                            }
+                            
+                            return result ;
+                        }
+                        closure.deg_arc = closure.kk.HpRH( closure._shpA ) ;
+
+                        closure.kk.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        ol = closure.deg_arc ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
+
+                        if ( closure.persistent == true)
+                        {
+                            closure.kk.SptN = closure.kk.HpPK ;
+                            (closure.kk.HpPK as Internal.HdZ).zptB( closure.persistent ) ;
+                        }
+                    }
+                }
+                if ( ( closure._shpB == closure.kk.zptp )
+                    && ( closure.kk.SptN != null ) )
+                {
+                    ( closure.kk.SptN as Internal.HdZ).tpth() ;
+                    closure.kk.ypPz = closure.kk.SptN ;
+
+                    if ( ( closure.kk.SptN as Internal.HdZ).Count == 0 )
+                        LorlaRel.RTL.__Global.Abort() ;
+                } else {
+                    if ( closure._shpB == closure.kk.zptp )
+                    {
+                        // Here both shapes are built with true, so shape B is also handled as an
+                        // arc.
+                        closure.kk.ypPz = new Internal.HdZ( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                        ( closure.kk.ypPz as Internal.HdZ).zptB( true ) ;
+                        closure.kk.SptN = closure.kk.ypPz ;
+                    } else {
+                        closure.kk.ypPz = new Internal.HdZ( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                    }
+                    if ( ( closure.kk.ypPz as Internal.HdZ).Count == 0 )
+                    {
+                        closure.persistent = ( closure.kk.ypPz as Internal.HdZ).rpt8();
+                        ol = closure.kk.ypPz ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.kk.ypPz = (object)ol ;
+                        result = closure.kk.npRL( ref closure.de9im );
+                        if ( !result )
+                        {
+                            if (closure.persistent == true)
+                            {
+                                closure.kk.zptp = null;
+                                closure.kk.SptN = null;
+                            }
+                            
+                            return result ;
+                        }
+                        closure.deg_arc = closure.kk.HpRH( closure._shpB ) ;
+
+                        closure.kk.ypPz = new Internal.HdZ( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        ol = closure.deg_arc ;
+                        LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                        closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
+                        if ( closure.persistent == true)
+                        {
+                            closure.kk.SptN = closure.kk.HpPK ;
+                            (closure.kk.ypPz as Internal.HdZ).zptB( closure.persistent ) ;
+                        }
+                    }
+                }
+                closure.kk.qpRJ() ;
+
+                (closure.kk.HpPK as Internal.HdZ).PptD( null ) ;
+                (closure.kk.ypPz as Internal.HdZ).PptD( null ) ;
+                CountFreeEnds( /* arguments include in closure */ ref closure
+                                          ) ;
+            }
+            catch (System.Exception e)
+            {
+                if ( ( closure.kk.HpPK != null ) && !(closure.kk.HpPK as Internal.HdZ).rpt8() )
+                {
+                    ol = closure.kk.HpPK ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    closure.kk.HpPK = (object)ol ;
+                }
+                if ( ( closure.kk.ypPz != null ) && !(closure.kk.ypPz as Internal.HdZ).rpt8() )
+                {
+                    ol = closure.kk.ypPz ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    closure.kk.ypPz = (object)ol ;
+                }
+                result = false ;
+            }
+            return result ;
+        }
+
+        internal static  void CountBoundaryPoints( /* arguments include in closure */ ref DRAROVEL_Topology.Mp1 closure   )
+        {
+            closure.bNumber = 0 ;
+            closure.boundary_checked = true ;
+            int i;
+
+            Internal.adp v1, v2 ;
+            int last = (closure.kl.HpPK as Internal.HdZ).Hpte()-1 ;
+            i = 0; if(i<=last)
+            {
+                last++;
+                do
+                {
+                    closure.vlist = (closure.kl.HpPK as Internal.HdZ).wpon[i] ;
+                    v1 = closure.vlist.mpoB[0] ;
+                    v2 = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
+
+                    // Each part whose ends are farther apart than QptP is open and adds two
+                    // boundary points, e.g. three open parts give 6.
+                    if ( __Global.GisPoint2Point(v1.LprP, v2.LprP) > closure.kl.QptP )
+                        closure.bNumber =  closure.bNumber+2 ;
+                    i++;
+                }while(i!=last);
+            }
+        }
+
+        internal static  bool IsPointOnBoundary( /* arguments include in closure */ ref DRAROVEL_Topology.Mp1 closure
+        )
+        {
+            bool result = false ;
+            int i;
+
+            int last = (closure.kl.HpPK as Internal.HdZ).Hpte()-1 ;
+            i = 0; if(i<=last)
+            {
+                last++;
+                do
+                {
+
+                    closure.vlist = (closure.kl.HpPK as Internal.HdZ).wpon[i] ;
+                    closure.v = closure.vlist.mpoB[0] ;
+                    // The point is on the boundary when it matches exactly one end of some part;
+                    // matching both ends of a closed part does not count.
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) <= closure.kl.QptP )
+                        result = true ;
+
+                    closure.v = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) <= closure.kl.QptP )
+                    {
+                        if ( result )
+                            result = false ;
+                        else
+                            return true ;
+                    } else if ( result )
+                        return true ;
+                    i++;
+                }while(i!=last);
+            }
+            
+            return false ;
+        }
+
+        internal static  bool IsPointAtAllEnds( /* arguments include in closure */ ref DRAROVEL_Topology.Mp1 closure
+        )
+        {
+            int i;
+
+            int last = (closure.kl.HpPK as Internal.HdZ).Hpte()-1 ;
+            i=0; if(i<=last)
+            {
+                last++;
+                do
+                {
+
+                    closure.vlist = (closure.kl.HpPK as Internal.HdZ).wpon[i] ;
+                    closure.v = closure.vlist.mpoB[0] ;
+                    // True only when the point lies within QptP of every end of every part; with
+                    // no parts it is true.
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) > closure.kl.QptP )
+                        return false ;
+
+                    closure.v = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) > closure.kl.QptP )
+                        return false ;
+                    i++;
+                }while(i!=last);
+            }
+            
+            return true ;
+        }
+        internal static bool FindAndCountPoint( LorlaRel.RTL.TList<Internal.FdK> list, DRAROVEL_Point point )
+        {
+            int i ;
+            bool result = false ;
+            Internal.FdK podany_punkt;
+            int last = list.Count - 1 ;
+            i = 0 ; if ( i<=last )
+            {
+                last++ ;
+                do
+                {
+                    podany_punkt = list[i] ;
+                    // Exact coordinate equality, with no tolerance; only the first match has its
+                    // counter uprU increased.
+                    if ( ( podany_punkt.Apr3.X == point.X )
+                        && ( podany_punkt.Apr3.Y == point.Y )
+                    )
+                    {
+                        podany_punkt.uprU = podany_punkt.uprU+1 ;
+                        result = true ;
+                        break ;
+                    }
+                    i++ ;
+                } while ( i != last ) ;
+            }
+            return result ;
+        }
+
+        internal static int FindBestPointIndex( LorlaRel.RTL.TList<Internal.FdK> list )
+        {
+            int i ;
+            Internal.FdK podany_punkt;
+            double temp ;
+            int noX, maxim ;
+            int result = -1 ;
+            // Starts near the largest double so any real Vpr0 is smaller.
+            temp = 1.7e308;
+            maxim = 0 ;
+            int last = list.Count - 1 ;
+            i = 0 ; if ( i<=last )
+            {
+                last++ ;
+                do
+                {
+                    podany_punkt = list[i] ;
+                    noX = podany_punkt.uprU ;
+                    // A point hit more than once with Vpr0 exactly zero wins at once; otherwise
+                    // the highest uprU is chosen, ties going to the smaller Vpr0. Returns -1 for
+                    // an empty list or when every count is zero.
+                    if ( noX > 1 && podany_punkt.Vpr0 == 0d )
+                    {
+                        result = i ;
+                        break ;
+                    }
+                    if ( noX > maxim )
+                    {
+                        result = i ;
+                        maxim = noX ;
+                        temp = podany_punkt.Vpr0 ;
+                    } else if ( ( noX == maxim ) && ( podany_punkt.Vpr0 < temp ) )
+                    {
+                        result = i ;
+                        maxim = noX ;
+                        temp = podany_punkt.Vpr0 ;
+                    }
+                    i++ ;
+                } while ( i != last ) ;
+            }
+            return result ;
+        }
+        internal static DRAROVEL_ShapeArc BuildArcFromPoints( /* arguments include in closure */ ref DRAROVEL_Topology.upX closure
+        )
+        {
+
+            // A copy of the shape is reset so it keeps the shape's settings but no geometry.
+            var int_list= (closure._shp.CreateCopy() as DRAROVEL_ShapeArc);
+            int_list.Reset() ;
+            int_list.AddPart() ;
+            int_list.AddPoint(closure.ptlist[0].dprG);
+            int i;
+
+            // The first and last points are added outside the loop, so they never start or end a
+            // part.
+            int last = closure.ptlist.Count - 2 ;
+            i = 1; if(i<=last)
+            {
+                last++;
+                do
+                {
+                    // IprE starts a new part before the point; bprW ends the part after it, and
+                    // the point is repeated as the start of the next part.
+                    if ( closure.ptlist[i].IprE )
+                        int_list.AddPart() ;
+
+                    int_list.AddPoint(closure.ptlist[i].dprG);
+
+                    if ( closure.ptlist[i].bprW )
+                         {
+                            int_list.AddPart() ;
+                            int_list.AddPoint(closure.ptlist[i].dprG) ;
+                        }
+                    i++;
+                }while(i!=last) ;
+            }
+            int_list.AddPoint(closure.ptlist[closure.ptlist.Count - 1].dprG);
+            return int_list ;
+        }
+
+        internal static void SplitShapeAtCrossings( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure )
+        {
+            closure.km.HpPK = new Internal.HdZ( true, closure._shape, closure.km );
+            DRAROVEL_ShapeArc v ;
+            int int_num, h, i;
+            Internal.adp vp ;
+            int partIdx ;
+            object ol ;
+
+            // With at most one part on either shape there is nothing to split, and the lists are
+            // freed.
+            if ( (closure.km.HpPK as Internal.HdZ).Count <= 1 )
+            {
+                ol = closure.km.HpPK ;
+                LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                closure.km.HpPK = (object)ol ;
+                return ;
+            }
+
+            closure.km.ypPz = new Internal.HdZ( true, (DRAROVEL_Shape)closure._arc, closure.km );
+
+            if ( (closure.km.ypPz as Internal.HdZ).Count <= 1 )
+            {
+                ol = closure.km.ypPz ;
+                LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                closure.km.ypPz = (object)ol ;
+
+                ol = closure.km.HpPK ;
+                LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                closure.km.HpPK = (object)ol ;
+    
+                return ;
+            }
+            // resultList owns the arcs it holds, and they are freed with it.
+            closure.resultList = new LorlaRel.RTL.TObjectList<object>(true);
+
+            closure.km.qpRJ() ;
+
+            i = 0 ;
+
+            v = (closure._shape.CreateCopy() as DRAROVEL_ShapeArc);
+            v.Reset();
+            v.AddPart();
+
+            int partLast = (closure.km.HpPK as Internal.HdZ).Hpte()-1 ;
+            partIdx = 0 ; if(partIdx<=partLast)
+            {
+                partLast++;
+                do
+                {
+                    (closure.km.HpPK as Internal.HdZ).Ipop( partIdx ) ;
+
+                    vp = (closure.km.HpPK as Internal.HdZ).Aptz().mpoB[0] ;
+                    h = (closure.km.HpPK as Internal.HdZ).Aptz().mpoB.Count - 1;
+
+                    int vertexLast = h;
+                    int_num = 0 ; if(int_num<=vertexLast)
+                    {
+                        vertexLast++;
+                        do
+                        {
+                            if ( int_num > 0 )
+                            {
+                                vp = vp.ypry ;
+                            }
+                            v.AddPoint3D( vp.mprr) ;
+                            i++ ;
+                            // Each crossing vertex closes the current piece and also starts the
+                            // next one, so neighbouring pieces share that point; i>1 stops a
+                            // one-point piece.
+                            if ( vp.MprS && ( i > 1 ) )
+                            {
+                                closure.resultList.Add( v ) ;
+
+                                v = (closure._shape.CreateCopy() as DRAROVEL_ShapeArc);
+                                v.Reset();
+                                v.AddPart();
+                                v.AddPoint3D( vp.mprr ) ;
+                                i = 1 ;
+                            }
+                            int_num++;
+                        }while(int_num!=vertexLast)  ;
+                    }
+                    // The remaining part of the chain is stored only when it has at least two
+                    // points.
+                    if (i > 1)
+                    {
+                        closure.resultList.Add( v ) ;
+
+                        v = (closure._shape.CreateCopy() as DRAROVEL_ShapeArc );
+                        v.Reset();
+                        v.AddPart();
+                        i = 0 ;
+                    }
+                    partIdx++;
+                }while(partIdx!=partLast);
+            }
+
+            ol = closure.km.ypPz ;
+            LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+            closure.km.ypPz = (object)ol ;
+
+            ol = closure.km.HpPK ;
+            LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+            closure.km.HpPK = (object)ol ;
+
+            // The last, unused arc is freed.
+            ol = v ;
+            LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+            v = ( DRAROVEL_ShapeArc)ol ;
+
+            // An empty result is freed so callers see null.
+            if ( closure.resultList.Count == 0 )
+            {
+                ol = closure.resultList ;
+                LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                closure.resultList= (LorlaRel.RTL.TObjectList<object>)ol ;
+            }
+        }
+
+        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure
+        )
+        {
+            Internal.adp vp ;
+            Internal.FdE Vpr ;
+            int int_num, l, t, tail ;
+            bool[] sprawdz = null ;
+            bool b, break_flag = false ;
+            object ol ;
+            // clean poly with one point
+            b = false ;
+            // One flag per part, all true at first; false means the part was reduced to nothing
+            // and must be taken out.
+            t = (closure.km.ypPz as Internal.HdZ).Hpte() ;
+            System.Array.Resize<bool>( ref sprawdz, t ) ;
+
+            int last = t - 1;
+            int_num = 0 ; if(int_num<=last)
+            {
+                last++;
+                do
+                {
+                    sprawdz[int_num] = true ;
+                    int_num++;
+                }while(int_num!=last);
+            }
+
+            for ( int_num = 0 ; int_num <= t - 1 ; int_num++ )
+            {
+                (closure.km.ypPz as Internal.HdZ).Ipop( int_num ) ;
+
+                Vpr = (closure.km.ypPz as Internal.HdZ).wpon[int_num] ;
+                while ( true )
+                {
+                    // A part with at most one vertex left is degenerate; its last vertex is freed
+                    // and the part is marked for removal.
+                    if ( Vpr.mpoB.Count <= 1 )
+                    {
+                        // If no earlier part kept at least two vertices and this is the last part,
+                        // the whole shape is degenerate and false is returned.
+                        if ( !break_flag && ( int_num == t-1 ) )
+                        {
+                            sprawdz = null ;
+                            return break_flag ;
+                        }
+
+                        LorlaRel.RTL.__Global.FreeObjectNotNil( Vpr.mpoB[0] ) ;
+                        Vpr.mpoB.RemoveAt( 0 ) ;
+
+                        sprawdz[int_num] = false ;
+                        b = true ;
+                        break ;
+                    }
+                    vp = Vpr.mpoB[0] ;
+                    // Makes the new first vertex its own predecessor, which is how IsOpenEnd
+                    // recognises the start of a chain.
+                    vp.Bprd = vp ;
+
+                    if ( vp.MprS )
+                    {
+                        // A leading crossing vertex is dropped only when it is a start node paired
+                        // with exactly one partner; any other crossing keeps this end of the part.
+                        if ( ( vp.OprX != Internal.Fpw.sNode ) || ( (object)vp.tprR.tprR != (object)vp ) )
+                            break ;
+                        // Unlinks the partner first so it is not left pointing at a vertex that is
+                        // about to be freed.
+                        vp.tprR.MprS = false ;
+                        vp.tprR.tprR = null ;
+                    }
+
+                    // The vertex's edge record is also in bptO and must leave that list before it
+                    // is freed.
+                    l = closure.km.bptO.IndexOf( vp.pprJ) ;
+                    ol = vp.pprJ ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    vp.pprJ = (Internal.FdA)ol;
+
+                    closure.km.bptO.RemoveAt( l ) ;
+                    ol = vp ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    vp = ( Internal.adp)ol ;
+                    Vpr.mpoB.RemoveAt(  0  ) ;
+                }
+                if ( Vpr.mpoB.Count == 0 )
+                    continue ;
+
+                while ( true )
+                {
+                    if ( Vpr.mpoB.Count <= 1 )
+                    {
+                        if ( !break_flag && ( int_num == t-1 ) )
+                        {
+                            sprawdz = null ;
+                            return break_flag ;
+                        }
+
+                        LorlaRel.RTL.__Global.FreeObjectNotNil( Vpr.mpoB[0] ) ;
+                        Vpr.mpoB.RemoveAt( 0 ) ;
+
+                        sprawdz[int_num] = false ;
+                        b = true ;
+                        break ;
+                    }
+                    // Once any part keeps two or more vertices the result is no longer degenerate;
+                    // the early return for the last part depends on this flag.
+                    break_flag = true ;
+                    tail = Vpr.mpoB.Count - 1 ;
+
+                    vp = Vpr.mpoB[tail] ;
+                    // Makes the tail vertex its own successor, marking the end of the chain.
+                    vp.ypry = vp ;
+
+                    if ( vp.MprS )
+                    {
+                        // Same rule as the head, for the end node.
+                        if ( ( vp.sprO != Internal.Fpw.fNode ) || ( (object)vp.tprR.tprR != (object)vp ) )
+                            break ;
+                        vp.tprR.MprS = false ;
+                        vp.tprR.tprR = null ;
+                    }
+
+                    l = closure.km.bptO.IndexOf( vp.Tpru ) ;
+                    ol = vp.Tpru ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    vp.Tpru = ( Internal.FdA)ol;
+
+                    closure.km.bptO.RemoveAt( l ) ;
+                    ol = vp ;
+                    LorlaRel.RTL.__Global.FreeObject( ref ol) ;
+                    vp = ( Internal.adp)ol ;
+                    Vpr.mpoB.RemoveAt( tail ) ;
+                }
+            }
+
+            if ( b )
+            {
+                int_num = 0 ;
+                // Removes parts from the back so the indexes of parts still to be checked do not
+                // shift; stops with false rather than remove the only remaining part.
+                for ( l = t-1 ; l >= int_num ; l-- )
+                {
+                    if ( !sprawdz[l] )
+                    {
+                        if ( (closure.km.ypPz as Internal.HdZ).tpo6 == 1 )
+                        {
+                            break_flag =  false ;
+                            return break_flag ;
+                        }
+                        (closure.km.ypPz as Internal.HdZ).wpon.RemoveAt( l ) ;
+
+                        (closure.km.ypPz as Internal.HdZ).tpo6 -- ;
+                    }
+                }
+            }
+            sprawdz = null ;
+            break_flag = true ;
+            return break_flag ;
+        }
+
+        internal static bool IsAlreadyLinked( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  Internal.adp vertex1,
+            Internal.adp vertex2
+        )
+        {
+            Internal.adp v ;
+            bool result = false;
+            // A vertex without a tprR link belongs to no ring, so it cannot be linked to anything.
+            if ( ( vertex1.tprR == null ) || ( vertex2.tprR == null ) )
+                return result ;
+
+            v = vertex1.tprR;
+            // Follows the tprR ring from vertex1 and stops either at vertex2 or after coming back
+            // to vertex1, so a closed ring always ends the loop.
+            for (;; )
+            {
+                if ( (object)v == (object)vertex2 )
+                {
+                    result = true ;
+                    break ;
+                }
+                if ( (object)v == (object)vertex1 )
+                    break ;
+                v = v.tprR;
+            }
+            return result ;
+        }
+
+        internal static void LinkCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  Internal.adp vertex1,
+            Internal.adp vertex2
+        )
+        {
+            // Two fresh vertices form a two-element ring and count as one new crossing in jptt;
+            // joining existing rings does not change that count.
+            if ( ( vertex1.tprR == null ) && ( vertex2.tprR == null ) )
+            {
+                vertex1.MprS = true ;
+                vertex1.tprR = vertex2 ;
+                vertex2.MprS = true ;
+                vertex2.tprR = vertex1 ;
+                closure.km.jptt = closure.km.jptt+1 ;
+            } else if ( ( vertex1.tprR != null ) && ( (object)vertex1.tprR == (object)vertex2 )
+                    )
+            {
+                return ;
+            }
+            else
+            {
+                Internal.adp vsi_head;
+
+                Internal.adp v1;
+                Internal.adp v2;
+                // Only one side is linked yet; the unlinked vertex is flagged as a crossing and
+                // spliced into the other's ring.
+                if ( vertex1.tprR == null )
+                {
+                    vsi_head = vertex1;
+                    vsi_head.MprS = true ;
+                    vertex1.tprR = vertex2;
+                    v1 = vertex2;
+                    v2 = vertex2;
+                } else if (vertex2.tprR == null )
+                {
+                    vsi_head = vertex2;
+                    vsi_head.MprS = true ;
+                    vertex2.tprR = vertex1;
+                    v1 = vertex1;
+                    v2 = vertex1;
+                } else {
+                    if ( IsAlreadyLinked( /* arguments include in closure */ ref closure
+                                   ,  vertex1, vertex2
+                                   ) )
+                        return ;
+
+                    // Both vertices already sit in rings: vertex1's old successor becomes the head
+                    // that the merged ring must lead back to.
+                    vsi_head = vertex1.tprR;
+                    vertex1.tprR = vertex2;
+                    v1 = vertex2;
+                    v2 = vertex2;
+                }
+
+                Internal.adp v_temp = v1;
+                // Walks the existing ring from v1 until it reaches the node whose successor is v2,
+                // so that node can be pointed at vsi_head and the two rings become one; stops
+                // after one full turn if v2 is never reached.
+                while ( (object)v1.tprR != (object)v2 )
+                {
+                    v1 = v1.tprR;
+                    if ( (object)v_temp == (object)v1 )
+                        break ;
+                }
+                // Closing the ring here keeps every crossing vertex reachable from its partners
+                // through tprR; skipping it would leave a dangling chain.
+                v1.tprR = vsi_head;
+            }
+        }
+
+    }
+}

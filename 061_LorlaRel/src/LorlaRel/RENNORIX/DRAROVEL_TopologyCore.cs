@@ -1,0 +1,1060 @@
+namespace LorlaRel.RENNORIX
+{
+
+	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
+	{
+
+		/// <summary>
+		/// Finds touches, crossings and shared end points between the outlines of HpPK and ypPz
+		/// within tolerance FptR/QptP, inserts linked nodes into both layers and honours an abort
+		/// request through LptL.
+		/// </summary>
+		internal void qpRJ()
+		{ // perform operation on two layers
+			DRAROVEL_Point3D p3 = default(DRAROVEL_Point3D), m3 = default(DRAROVEL_Point3D);
+			DRAROVEL_Extent rc = default(DRAROVEL_Extent);
+			DRAROVEL_Point p;
+			bool b, b1, b3;
+			DRAROVEL_Line s = default(DRAROVEL_Line), r = default(DRAROVEL_Line);
+			int i, i1, i2, i3;
+			double pd1, pd2, df2, df3, pdm, dss, des, dse, dee, dl1, dr1, dl2, dr2;
+			ushort ops;
+			Internal.adp itri, itrr, prtr, prtrr, pndt, pnd, pndr;
+			Internal.FdE itr, otr;
+
+			bool changedly;
+			object tmp;
+			bool brb;
+			int pos, ptr, prt, prn, itrn, itrin, nnext, nrnext, nshp, nprev, nrshp, prprev, prg;
+			long cno;
+			long noperations;
+			DRAROVEL_BusyEventArgs pme;
+
+			p = new DRAROVEL_Point();
+
+			changedly = false;
+			if (
+				(((Internal.HdZ)HpPK).Extent.YMin > ((Internal.HdZ)ypPz).Extent.YMin) &&
+				(((Internal.HdZ)HpPK).Extent.YMax < ((Internal.HdZ)ypPz).Extent.YMax) &&
+				(((Internal.HdZ)HpPK).Extent.XMin > ((Internal.HdZ)ypPz).Extent.XMin) &&
+				(((Internal.HdZ)HpPK).Extent.XMax < ((Internal.HdZ)ypPz).Extent.XMax) ||
+				(((Internal.HdZ)HpPK).Hpte() > ((Internal.HdZ)ypPz).Hpte()) ||
+				(((Internal.HdZ)HpPK).Count < ((Internal.HdZ)ypPz).Count)
+			   )
+			{
+
+				// Swap so the outer loop walks the layer that is not contained in the other and
+				// has no more shapes; the swap is undone at the end so callers still see the
+				// original assignment.
+				tmp = HpPK;  HpPK = ypPz;  ypPz = tmp;
+				changedly = true;
+			}
+
+			// main loop
+			jptt = 0;
+			OptJ = false;
+
+			cno = 0;
+			prg = 0;
+
+			// Progress is scaled against the shape count of the walked layer, while cno
+			// accumulates vertex counts, so the reported fraction is only approximate.
+			noperations = ((Internal.HdZ)HpPK).Count;
+
+			nshp = ((Internal.HdZ)HpPK).Hpte() - 1;
+			for (i = 0; i <= nshp; i++) // for each shape of this layer
+			{
+				((Internal.HdZ)HpPK).Ipop(i);
+				itr = ((Internal.HdZ)HpPK).wpon[i];
+
+				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
+				// the four tests are independent rejections on each side.
+				if (itr.apo3.YMin > ((Internal.HdZ)ypPz).Extent.YMax + FptR)
+					continue;
+				if (itr.apo3.YMax < ((Internal.HdZ)ypPz).Extent.YMin - FptR)
+					continue;
+				if (itr.apo3.XMin > ((Internal.HdZ)ypPz).Extent.XMax + FptR)
+					continue;
+				if (itr.apo3.XMax < ((Internal.HdZ)ypPz).Extent.XMin - FptR)
+					continue;
+
+				// The per-segment extents in Kpoi are built lazily and must exist before Kpoi is
+				// indexed below.
+				if (itr.Kpoi == null)
+					itr.MpoD(FptR);
+
+				pos = 0;
+				prt = 0;
+				itrin = 0;
+
+				// The part loop restarts from pos whenever the lists were edited (brb false),
+				// because inserting or removing nodes shifts the indices of mpoB.
+				do // for each part of shape
+				{
+					brb = true;
+					if (pos >= itr.mpoB.Count)
+						break;
+					ptr = pos;
+					itri = itr.mpoB[ptr];
+					itrr = itri.ypry;
+					// nnext wraps to 0 for the last vertex, so the closing segment from the last
+					// node back to the first is tested too.
+					nprev = itr.mpoB.Count - 1;
+					for (i1 = ptr; i1 <= nprev; i1++) // for each vertex of part
+					{
+						pos = i1;
+						if (i1 < itr.mpoB.Count - 1)
+							nnext = i1 + 1;
+						else
+							nnext = 0;
+						// On the first pass itri/itrr were set before the loop; after that, step
+						// along the ypry links instead of indexing mpoB again.
+						if (i1 > ptr)
+						{
+							itri = itrr;
+							itrr = itri.ypry;
+						}
+
+						if (itr.Kpoi[i1].YMin > ((Internal.HdZ)ypPz).Extent.YMax)
+							break;
+						if (itr.Kpoi[i1].YMax < ((Internal.HdZ)ypPz).Extent.YMin)
+							break;
+						if (itr.Kpoi[i1].XMin > ((Internal.HdZ)ypPz).Extent.XMax)
+							break;
+						if (itr.Kpoi[i1].XMax < ((Internal.HdZ)ypPz).Extent.XMin)
+							break;
+
+						// rc is the segment's bounding box grown by FptR; each side is tested as
+						// soon as it is computed so that a reject costs as little as possible.
+						rc.YMin = LorlaRel.RTL.__Global.Min(itri.LprP.Y, itrr.LprP.Y) - FptR;
+						if (((Internal.HdZ)ypPz).Extent.YMax < rc.YMin)
+							continue;
+						rc.YMax = LorlaRel.RTL.__Global.Max(itri.LprP.Y, itrr.LprP.Y) + FptR;
+						if (((Internal.HdZ)ypPz).Extent.YMin > rc.YMax)
+							continue;
+						rc.XMin = LorlaRel.RTL.__Global.Min(itri.LprP.X, itrr.LprP.X) - FptR;
+						if (((Internal.HdZ)ypPz).Extent.XMax < rc.XMin)
+							continue;
+						rc.XMax = LorlaRel.RTL.__Global.Max(itri.LprP.X, itrr.LprP.X) + FptR;
+						if (((Internal.HdZ)ypPz).Extent.XMin > rc.XMax)
+							continue;
+
+						// update progress
+						// avoid too frequent checking
+						if (kptA && ((i1 % 1000) == 0))
+						{
+							if (UptH != 0)
+							{
+								// Example: UptH 100, i1 + cno 2000, noperations 8000 gives prg 25.
+								prg = (int)(UptH * (i1 + cno) / noperations);
+							}
+							pme = new DRAROVEL_BusyEventArgs(zptr + prg, Upto, LptL);
+							try
+							{
+								apPi(this, pme);
+							}
+							finally
+							{
+								// The abort flag must be read before the event args are freed.
+								LptL = pme.Abort; tmp = pme; LorlaRel.RTL.__Global.FreeObject(ref tmp); pme = (DRAROVEL_BusyEventArgs)tmp;
+							}
+							if (LptL)
+								break;
+						}
+
+						// searches nodes for each cross-section
+						itrn = itrin;
+
+						nrshp = ((Internal.HdZ)ypPz).Hpte() - 1;
+						for (i2 = itrn; i2 <= nrshp; i2++) // for each shape in other layer
+						{
+							itrin = i2;
+							((Internal.HdZ)ypPz).Ipop(i2);
+							otr = ((Internal.HdZ)ypPz).wpon[i2];
+
+							// fast checking if above not coincide
+							if (((Internal.HdZ)ypPz).Hpte() > 1)
+							{
+								if (itr.apo3.YMin > otr.apo3.YMax + FptR)
+									continue;
+								if (itr.apo3.YMax < otr.apo3.YMin - FptR)
+									continue;
+								if (itr.apo3.XMin > otr.apo3.XMax + FptR)
+									continue;
+								if (itr.apo3.XMax < otr.apo3.XMin - FptR)
+									continue;
+							}
+
+							// prt is a cached start vertex in the other shape; when it is out of
+							// range for this shape it is reset, and this shape is not searched on
+							// that pass.
+							if (prt >= otr.mpoB.Count) // check if can be skipped by cache
+								prt = 0;
+							else
+							{
+								if (otr.Kpoi == null)
+									otr.MpoD(FptR);
+
+								prn = prt;
+								prtr = otr.mpoB[prn];
+								prtrr = prtr.ypry;
+								prprev = otr.mpoB.Count - 1;
+								for (i3 = prn; i3 <= prprev; i3++) // for each vertex of other shape
+								{
+									prt = i3;
+									if (i3 < otr.mpoB.Count - 1)
+										nrnext = i3 + 1;
+									else
+										nrnext = 0;
+									if (i3 > prn)
+									{
+										prtr = prtrr;
+										prtrr = prtr.ypry;
+									}
+
+									if (otr.Kpoi[i3].YMin > rc.YMax)
+										break;
+									if (otr.Kpoi[i3].YMax < rc.YMin)
+										break;
+									if (otr.Kpoi[i3].XMin > rc.XMax)
+										break;
+									if (otr.Kpoi[i3].XMax < rc.XMin)
+										break;
+
+									// A segment lying wholly to one side of rc, or with both ends
+									// already marked as topo nodes, is stepped over by moving the
+									// cache forward.
+									if ((prtr.LprP.X < rc.XMin) && (prtrr.LprP.X < rc.XMin))
+										prt++;
+									else if ((prtr.LprP.X > rc.XMax) && (prtrr.LprP.X > rc.XMax))
+										prt++;
+									else if ((prtr.LprP.Y < rc.YMin) && (prtrr.LprP.Y < rc.YMin))
+										prt++;
+									else if ((prtr.LprP.Y > rc.YMax) && (prtrr.LprP.Y > rc.YMax))
+										prt++;
+									else if ((prtr.OprX != Internal.Fpw.UnknownTopoNode) && (itri.OprX != Internal.Fpw.UnknownTopoNode))
+										prt++;
+									else
+									{
+										// check for intersection collisions
+										dse = __Global.GisPoint2Point(itri.LprP, prtrr.LprP);
+										des = __Global.GisPoint2Point(itrr.LprP, prtr.LprP);
+
+										// Reversed coincidence: each end of this segment lies
+										// within QptP of the opposite end of the other segment.
+										// Both ends are snapped onto the other layer and marked
+										// EE; the continue skips a pair already marked EE.
+										if ((dse < QptP) && (des < QptP))
+										{
+											if (itri.OprX == Internal.Fpw.CommonTopoNodeEE)
+												continue;
+											WpRg(itri, prtrr);
+											WpRg(itrr, prtr);
+
+											itri.LprP = prtrr.LprP;
+											itrr.LprP = prtr.LprP;
+
+											itri.Dpro = prtrr.Dpro;
+											itrr.Dpro = prtr.Dpro;
+
+											itri.OprX = Internal.Fpw.CommonTopoNodeEE;
+											itrr.sprO = Internal.Fpw.CommonTopoNodeEE;
+											prtr.OprX = Internal.Fpw.CommonTopoNodeEE;
+											prtrr.sprO = Internal.Fpw.CommonTopoNodeEE;
+
+											break;
+										}
+
+										dss = __Global.GisPoint2Point(itri.LprP, prtr.LprP);
+										dee = __Global.GisPoint2Point(itrr.LprP, prtrr.LprP);
+
+										// Same-direction coincidence: start meets start and end
+										// meets end; marked DD in the same way.
+										if ((dss < QptP) && (dee < QptP))
+										{
+											if (itri.OprX == Internal.Fpw.CommonTopoNodeDD)
+												continue;
+											WpRg(itri, prtr);
+											WpRg(itrr, prtrr);
+
+											itri.LprP = prtr.LprP;
+											itri.Dpro = prtr.Dpro;
+											itrr.LprP = prtrr.LprP;
+											itrr.Dpro = prtrr.Dpro;
+
+											itri.OprX = Internal.Fpw.CommonTopoNodeDD;
+											itrr.sprO = Internal.Fpw.CommonTopoNodeDD;
+											prtr.OprX = Internal.Fpw.CommonTopoNodeDD;
+											prtrr.sprO = Internal.Fpw.CommonTopoNodeDD;
+
+											break;
+										}
+
+										b = false;
+										pndt = null;
+										ops = 0;
+										b3 = true;
+
+										df3 = this.WpPe;
+										df2 = this.WpPe;
+
+										// check intersection
+										if (prtr.tprR == null)
+											b1 = true;
+										else if (
+												 !(this.GpRv(prtr, itri)) &&
+												 !(this.GpRv(prtr, itrr))
+												)
+											b1 = true;
+										else
+										{
+											b1 = false;
+											b3 = false;
+										}
+
+										if (b1)
+										{
+											// ops bit 1: prtr lies on segment itri-itrr. The
+											// projection must be no farther than prtr's distance
+											// to either end, or an end point match takes
+											// precedence.
+											pd1 = __Global.GisLine2Point(itri.LprP, itrr.LprP, prtr.LprP);
+											if (pd1 < QptP)
+											{
+												if ((pd1 == 0) || ((pd1 <= dss) && (pd1 <= des)))
+												{
+													ops += 1;
+												}
+											}
+										}
+										else
+											pd1 = this.WpPe;
+
+										if (itri.tprR == null)
+											b1 = true;
+										else if (
+												 !(this.GpRv(itri, prtr)) &&
+												 !(this.GpRv(itri, prtrr))
+												)
+											b1 = true;
+										else
+										{
+											b1 = false;
+											b3 = false;
+										}
+
+										if (b1)
+										{
+											// ops bit 4: itri lies on the other segment; bits 2
+											// and 8 are tried only when neither 1 nor 4 matched.
+											pd2 = __Global.GisLine2Point(prtr.LprP, prtrr.LprP, itri.LprP);
+											if (pd2 < QptP)
+											{
+												if ((pd2 == 0) || ((pd2 <= dss) && (pd2 <= dse)))
+												{
+													ops += 4;
+												}
+											}
+										}
+										else
+											pd2 = this.WpPe;
+
+										if (ops == 0)
+										{
+											if (prtrr.tprR == null)
+												b1 = true;
+											else if (
+													 !(this.GpRv(prtrr, itri)) &&
+													 !(this.GpRv(prtrr, itrr))
+													)
+												b1 = true;
+											else
+											{
+												b1 = false;
+												b3 = false;
+											}
+
+											if (b1)
+											{
+												df2 = __Global.GisLine2Point(itri.LprP, itrr.LprP, prtrr.LprP);
+												if (df2 < QptP)
+												{
+													if ((df2 == 0) || ((df2 <= dse) && (df2 <= dee)))
+													{
+														ops += 2;
+													}
+												}
+											}
+
+											// An itrr that links to itself has no following
+											// segment, so its end is not tested.
+											if (!(itrr.ypry == itrr))
+											{
+												if (itrr.tprR == null)
+													b1 = true;
+												else if (
+														 !(this.GpRv(itrr, prtr)) &&
+														 !(this.GpRv(itrr, prtrr))
+														)
+													b1 = true;
+												else
+												{
+													b1 = false;
+													b3 = false;
+												}
+
+												if (b1)
+												{
+													df3 = __Global.GisLine2Point(prtr.LprP, prtrr.LprP, itrr.LprP);
+													if (df3 < QptP)
+													{
+														if ((df3 == 0) || ((df3 <= des) && (df3 <= dee)))
+														{
+															ops += 8;
+														}
+													}
+												}
+											}
+										}
+
+										// Among the candidates the one at the smallest distance
+										// wins. pdm starts at WpPe, which serves as "no
+										// candidate"; the losing bits are cleared. p is the 2D
+										// point, m3 carries this layer's Z/M and p3 the other
+										// layer's Z/M.
+										if (ops != 0)
+										{
+
+											if ((ops & 1) != 0)
+											{
+												p = prtr.LprP;
+												p3 = prtr.Dpro;
+												m3 = p3;
+												m3.Z = itri.Dpro.Z;
+												m3.M = itri.Dpro.M;
+												pndt = prtr;
+												pdm = pd1;
+											}
+											else
+												pdm = this.WpPe;
+
+											if ((ops & 2) != 0)
+											{
+												if (df2 < pdm)
+												{
+													p = prtrr.LprP;
+													p3 = prtrr.Dpro;
+													m3 = p3;
+													m3.Z = itri.Dpro.Z;
+													m3.M = itri.Dpro.M;
+													pndt = prtrr;
+													ops = (ushort)(ops & (0xFFFF - 1));
+													pdm = df2;
+												}
+												else
+												{
+													ops = (ushort)(ops & (0xFFFF - 2));
+												}
+											}
+
+											if ((ops & 4) != 0)
+											{
+												if (pd2 <= pdm)
+												{
+													p = itri.LprP;
+													m3 = itri.Dpro;
+													p3 = m3;
+													p3.Z = prtr.Dpro.Z;
+													p3.M = prtr.Dpro.M;
+													pndt = itri;
+													ops = (ushort)(ops & (0xFFFF - 3));
+													pdm = pd2;
+												}
+												else
+												{
+													ops = (ushort)(ops & (0xFFFF - 4));
+												}
+											}
+
+											if (((ops & 8) != 0) && (df3 < pdm))
+											{
+												p = itrr.LprP;
+												m3 = itrr.Dpro;
+												p3 = m3;
+												p3.Z = prtr.Dpro.Z;
+												p3.M = prtr.Dpro.M;
+												pndt = itrr;
+											}
+
+											b = true;
+										}
+
+										// With no near vertex and no blocking link (b3), a true
+										// crossing of the two segments is computed; when it falls
+										// within QptP of itrr, itrr is moved onto it rather than a
+										// new node being added.
+										if (!(b) && (b3))
+										{
+											s.A = itri.LprP;
+											s.B = itrr.LprP;
+
+											r.A = prtr.LprP;
+											r.B = prtrr.LprP;
+
+											if (__Global.GisGetLinesCrossing(s, r, ref p))
+											{
+												if (!(itrr.ypry == itrr))
+												{
+													dr1 = __Global.GisPoint2Point(p, itrr.LprP);
+													if (dr1 < QptP)
+													{
+														pndt = itrr;
+														itrr.LprP = p;
+														itrr.Dpro.X = p.X;
+														itrr.Dpro.Y = p.Y;
+														itrr.Dpro.Z = prtr.Dpro.Z;
+														itrr.Dpro.M = prtr.Dpro.M;
+														m3 = itrr.Dpro;
+													}
+													else
+													{
+														m3 = __Global.GisPoint3DFrom2D(p);
+														m3.Z = itri.Dpro.Z;
+														m3.M = itri.Dpro.M;
+													}
+												}
+												else
+												{
+													m3 = __Global.GisPoint3DFrom2D(p);
+													m3.Z = itri.Dpro.Z;
+													m3.M = itri.Dpro.M;
+												}
+
+												p3 = m3;
+												p3.Z = prtr.Dpro.Z;
+												p3.M = prtr.Dpro.M;
+
+												b = true;
+											}
+										}
+
+										if (b)
+										{
+											// Insert or reuse the node in this layer only when the
+											// chosen point is not already one of this segment's
+											// ends.
+											if ((!(pndt == itri)) && (!(pndt == itrr)))
+											{
+
+												pnd = null;
+
+												if ((pndt != null) && (pndt.tprR != null))
+												{
+													if (this.GpRv(pndt, itri) || this.GpRv(pndt, itrr))
+														continue;
+
+													// When the node is already linked to the vertex
+													// before itri, the vertex between them is redundant:
+													// it is unlinked and removed from mpoB, and the Kpoi
+													// extents are refreshed by spoF. pos is moved back
+													// one step so the loop revisits the shortened run.
+													if (!(itri.Bprd == itri) && !(itrr == itrr.ypry) && this.GpRv(pndt, itri.Bprd))
+													{
+														if (itri.sprO == Internal.Fpw.UnknownTopoNode)
+														{
+															if (itri.tprR != null)
+																this.CpRs(itri);
+															itri = itri.Bprd;
+															tmp = itrr.Bprd;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (Internal.adp)tmp;
+															itrr.Bprd = itri;
+															itri.ypry = itrr;
+
+															brb = false;
+															itr.mpoB.RemoveAt(i1);
+															itr.spoF(FptR, i1, false);
+
+															if (__Global.GisPoint2Point(itrr.LprP, itri.LprP) < QptP)
+															{
+																if (itrr.tprR != null)
+																	this.CpRs(itrr);
+																itrr = itrr.ypry;
+																tmp = itrr.Bprd;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (Internal.adp)tmp;
+																itrr.Bprd = itri;
+																itri.ypry = itrr;
+
+																// When nnext is 0 the segment is the closing one, so
+																// the follower to remove sits at index 0 and not at
+																// i1.
+																if (nnext != 0)
+																{
+																	itr.mpoB.RemoveAt(i1);
+																	itr.spoF(FptR, i1, false);
+																}
+																else
+																{
+																	itr.mpoB.RemoveAt(nnext);
+																	itr.spoF(FptR, nnext, false);
+																}
+
+															}
+
+															pos -= 1;
+															if (pos < 0)
+																pos = 0;
+														}
+
+														break;
+													}
+
+													if (!(itrr.ypry == itrr) && !(itri == itri.Bprd) && this.GpRv(pndt, itrr.ypry))
+													{
+
+														if (itrr.tprR == null)
+														{
+															itrr = itrr.ypry;
+															tmp = itrr.Bprd;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (Internal.adp)tmp;
+															itrr.Bprd = itri;
+															itri.ypry = itrr;
+
+															brb = false;
+															itr.mpoB.RemoveAt(nnext);
+															itr.spoF(FptR, nnext, false);
+														}
+														else if (itri.tprR == null)
+														{
+															itri = itri.Bprd;
+															tmp = itri.ypry;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.ypry = (Internal.adp)tmp;
+															itri.ypry = itrr;
+															itrr.Bprd = itri;
+
+															brb = false;
+															itr.mpoB.RemoveAt(i1);
+															itr.spoF(FptR, i1, false);
+														}
+														else
+															brb = true;
+
+													}
+
+													if (!(brb))
+														break;
+												}
+
+												if (pndt == prtr)
+												{
+													dl1 = dss;
+													dr1 = des;
+												}
+												else if (pndt == prtrr)
+												{
+													dl1 = dse;
+													dr1 = dee;
+												}
+												else
+												{
+													dl1 = __Global.GisPoint2Point(p, itri.LprP);
+													dr1 = __Global.GisPoint2Point(p, itrr.LprP);
+												}
+
+												// Snap onto the nearer end of this segment when that
+												// end lies within QptP; otherwise a fresh node is
+												// created at p.
+												if (dl1 < dr1)
+												{
+													if (dl1 < QptP)
+													{
+														if (pndt != null)
+														{
+															pndt.LprP = itri.LprP;
+															pndt.Dpro = itri.Dpro;
+														}
+														else
+														{
+															p = itri.LprP;
+															m3 = itri.Dpro;
+															p3 = m3;
+															p3.Z = prtr.Dpro.Z;
+															p3.M = prtr.Dpro.M;
+															pndt = itri;
+														}
+														pnd = itri;
+													}
+												}
+												else if (dr1 < QptP)
+												{
+													if (pndt != null)
+													{
+														pndt.LprP = itrr.LprP;
+														pndt.Dpro = itrr.Dpro;
+													}
+													else
+													{
+														p = itrr.LprP;
+														m3 = itrr.Dpro;
+														p3 = m3;
+														p3.Z = prtr.Dpro.Z;
+														p3.M = prtr.Dpro.M;
+														pndt = itrr;
+													}
+													pnd = itrr;
+												}
+
+												if (pnd == null)
+												{
+													pnd = new Internal.adp();
+													pnd.iprt = p;
+													m3.Z = itri.mprr.Z;
+													m3.M = itri.mprr.M;
+													p3.Z = prtr.mprr.Z;
+													p3.M = prtr.mprr.M;
+													// The new node takes the Z/M of whichever layer's
+													// start vertex lies closer to p; a Z of 0 is treated
+													// as unset and filled from the other layer.
+													if (__Global.GisPoint2Point(p, itri.iprt) < __Global.GisPoint2Point(p, prtr.iprt))
+													{
+														pnd.mprr = m3;
+														if (pnd.mprr.Z == 0)
+															pnd.mprr.Z = p3.Z;
+													}
+													else
+													{
+														pnd.mprr = p3;
+														if (pnd.mprr.Z == 0)
+															pnd.mprr.Z = m3.Z;
+													}
+
+													pnd.LprP = pnd.iprt;
+													pnd.Dpro = pnd.mprr;
+													pnd.dprH = (Internal.HdZ)HpPK;
+													pnd.Bprd = itri;
+													pnd.ypry = itrr;
+													itri.ypry = pnd;
+													itrr.Bprd = pnd;
+													// An index of 0 means the segment closes the ring,
+													// so the node is appended at the end rather than
+													// inserted at the front.
+													if (nnext != 0)
+														((Internal.HdZ)HpPK).Aptz().mpoB.Insert(nnext, pnd);
+													else
+														((Internal.HdZ)HpPK).Aptz().mpoB.Add(pnd);
+													((Internal.HdZ)HpPK).Aptz().bpo2(FptR, nnext);
+													brb = false;
+												}
+											}
+											else
+											{
+												pnd = pndt;
+											}
+
+											// The same insert-or-reuse step is mirrored on the
+											// other layer's segment prtr-prtrr.
+											if ((!(pndt == prtr)) && (!(pndt == prtrr)))
+											{
+
+												pndr = null;
+
+												if ((pndt != null) && (pndt.tprR != null))
+												{
+													if (this.GpRv(pndt, prtr) || this.GpRv(pndt, prtrr))
+														continue;
+
+													if (!(prtr.Bprd == prtr) && !(prtrr == prtrr.ypry) && this.GpRv(pndt, prtr.Bprd))
+													{
+														if (prtr.sprO == Internal.Fpw.UnknownTopoNode)
+														{
+															if (prtr.tprR != null)
+																this.CpRs(prtr);
+															prtr = prtr.Bprd;
+															tmp = prtrr.Bprd;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (Internal.adp)tmp;
+															prtrr.Bprd = prtr;
+															prtr.ypry = prtrr;
+
+															brb = false;
+															otr.mpoB.RemoveAt(i3);
+															otr.spoF(FptR, i3, false);
+
+															if ((prtrr != prtrr.ypry) && __Global.GisPoint2Point(prtrr.LprP, prtr.LprP) < QptP)
+															{
+																if (prtrr.tprR != null)
+																	this.CpRs(prtrr);
+																prtrr = prtrr.ypry;
+																tmp = prtrr.Bprd;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (Internal.adp)tmp;
+																prtrr.Bprd = prtr;
+																prtr.ypry = prtrr;
+
+																if (nrnext != 0)
+																{
+																	otr.mpoB.RemoveAt(i3);
+																	otr.spoF(FptR, i3, false);
+																}
+																else
+																{
+																	otr.mpoB.RemoveAt(nrnext);
+																	otr.spoF(FptR, nrnext, false);
+																}
+
+															}
+
+															// The cache is moved back after a removal so that
+															// the merged segment is checked again.
+															prt--;
+															if (prt < 0)
+																prt = 0;
+														}
+
+														break;
+													}
+
+													if (!(prtrr.ypry == prtrr) && !(prtr == prtr.Bprd) && this.GpRv(pndt, prtrr.ypry))
+													{
+
+														if (prtrr.tprR == null)
+														{
+															prtrr = prtrr.ypry;
+															tmp = prtrr.Bprd;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (Internal.adp)tmp;
+															prtrr.Bprd = prtr;
+															prtr.ypry = prtrr;
+
+															brb = false;
+															otr.mpoB.RemoveAt(nrnext);
+															otr.spoF(FptR, nrnext, false);
+														}
+														else if (prtr.tprR == null)
+														{
+															prtr = prtr.Bprd;
+															tmp = prtr.ypry;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.ypry = (Internal.adp)tmp;
+															prtr.ypry = prtrr;
+															prtrr.Bprd = prtr;
+
+															brb = false;
+															otr.mpoB.RemoveAt(i3);
+															otr.spoF(FptR, i3, false);
+														}
+														else
+															brb = true;
+
+													}
+
+													if (!(brb))
+														break;
+												}
+
+												if (pndt == itri)
+												{
+													dl2 = dss;
+													dr2 = dse;
+												}
+												else if (pndt == itrr)
+												{
+													dl2 = des;
+													dr2 = dee;
+												}
+												else
+												{
+													dl2 = __Global.GisPoint2Point(p, prtr.LprP);
+													dr2 = __Global.GisPoint2Point(p, prtrr.LprP);
+												}
+
+												if (dl2 < dr2)
+												{
+													if (dl2 < QptP)
+													{
+														if (pndt != null)
+														{
+															prtr.LprP = pndt.LprP;
+															prtr.Dpro.X = pndt.Dpro.X;
+															prtr.Dpro.Y = pndt.Dpro.Y;
+														}
+														else
+														{
+															prtr.LprP = p;
+															p3.Z = prtr.mprr.Z;
+															p3.M = prtr.mprr.M;
+															m3.Z = itri.mprr.Z;
+															m3.M = itri.mprr.M;
+															prtr.Dpro.X = p3.X;
+															prtr.Dpro.Y = p3.Y;
+														}
+														pndr = prtr;
+													}
+												}
+												else if (dr2 < QptP)
+												{
+													if (pndt != null)
+													{
+														prtrr.LprP = pndt.LprP;
+														prtrr.Dpro = pndt.Dpro;
+													}
+													else
+													{
+														prtrr.LprP = p;
+														p3.Z = prtrr.mprr.Z;
+														p3.M = prtrr.mprr.M;
+														prtrr.Dpro = p3;
+													}
+													pndr = prtrr;
+												}
+
+												// A new other-layer node copies the position and Z/M
+												// of pnd so that both layers hold the same
+												// coordinates at the shared node.
+												if (pndr == null)
+												{
+													pndr = new Internal.adp();
+													pndr.iprt = pnd.iprt;
+													pndr.mprr = pnd.mprr;
+													pndr.mprr.Z = pnd.Dpro.Z;
+													pndr.mprr.M = pnd.Dpro.M;
+													pndr.LprP = pnd.LprP;
+													pndr.Dpro = pnd.Dpro;
+													pndr.dprH = (Internal.HdZ)ypPz;
+													pndr.Bprd = prtr;
+													pndr.ypry = prtrr;
+													prtr.ypry = pndr;
+													prtrr.Bprd = pndr;
+													if (nrnext != 0)
+														((Internal.HdZ)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
+													else
+														((Internal.HdZ)ypPz).Aptz().mpoB.Add(pndr);
+													otr.bpo2(FptR, nrnext);
+													brb = false;
+												}
+											}
+											else
+											{
+												pndr = pndt;
+											}
+
+
+											// The two nodes are linked so that later passes see
+											// the shared node in both layers.
+											this.WpRg(pndr, pnd);
+										}
+
+										if (!(brb))
+											break;
+									}
+								} // for  i3
+
+								// After a clean scan of one other-layer shape the cache is reset
+								// for the next shape; after an edit the search stops so the outer
+								// loops can restart.
+								if (brb)
+									prt = 0;
+								else
+									break;
+							}
+						} // for  i2
+
+						if (!(brb))
+							break;
+
+						// Each new segment of this layer starts the search again from the first
+						// other-layer shape.
+						itrin = 0;
+					} // for  i1
+
+					if (LptL)
+						break;
+				} while (!brb);
+
+				if (LptL)
+					break; // User abort
+
+				cno += itr.mpoB.Count;
+			} // for  i
+
+			// The progress share of this step is consumed so that a later step starts at the new
+			// base.
+			if (UptH != 0)
+			{
+				zptr += UptH;
+				UptH = 0;
+			}
+
+			((Internal.HdZ)ypPz).yptk();
+			((Internal.HdZ)HpPK).yptk();
+
+			if (changedly)
+			{
+				tmp = HpPK;  HpPK = ypPz;  ypPz = tmp;
+			}
+		}
+
+		/// <summary>
+		/// Decides, for the combination Lptc, whether the node _base is kept; n receives the index
+		/// of the layer it is taken from, 0 or 1, and is left unchanged when the result is false.
+		/// </summary>
+		internal bool ipRd(object _base, ref int n)
+		{
+			bool Result = false;
+
+			switch (Lptc)
+			{
+				case DRAROVEL_TopologyCombineType.ExtentOfOtherLayer:
+					if ((((Internal.FdA)_base).gprq == Internal.Fpw.Dangle) ||
+						(((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeDD)
+					   )
+					{
+						n = 0;
+						Result = true;
+					}
+					break;
+				case DRAROVEL_TopologyCombineType.ExtentOfThisLayer:
+					if ((((Internal.FdA)_base).gprq == Internal.Fpw.CellUl) ||
+						(((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeDD)
+					   )
+					{
+						n = 0;
+						Result = true;
+					}
+					break;
+				// For both layers, the node class is checked together with its owning layer, so
+				// that EE nodes are kept only on the layer whose branch matches.
+				case DRAROVEL_TopologyCombineType.ExtentOfBothLayers:
+					if (((((Internal.FdA)_base).gprq == Internal.Fpw.Dangle) ||
+						 (((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeEE)) &&
+						(((Internal.FdA)_base).Spr5.dprH == HpPK)
+					   )
+					{
+						n = 0;
+						Result = true;
+					}
+					else if (((((Internal.FdA)_base).gprq == Internal.Fpw.CellUl) ||
+							  (((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeEE)) &&
+						(((Internal.FdA)_base).Spr5.dprH == ypPz)
+						)
+					{
+						n = 1;
+						Result = true;
+					}
+					break;
+				// Any node class other than Dangle or CellUl is rejected for the common area.
+				case DRAROVEL_TopologyCombineType.CommonAreaOfBothLayers:
+					if (((Internal.FdA)_base).gprq == Internal.Fpw.Dangle)
+					{
+						n = 0;
+						Result = true;
+					}
+					else if (((Internal.FdA)_base).gprq == Internal.Fpw.CellUl)
+					{
+						n = 1;
+						Result = true;
+					}
+					else
+						return Result;
+					break;
+			} // switch Lptc
+
+			return Result;
+		}
+	}
+}

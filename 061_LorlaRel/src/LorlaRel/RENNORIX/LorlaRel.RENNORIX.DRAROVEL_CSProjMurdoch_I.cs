@@ -1,0 +1,78 @@
+using System ;
+using LorlaRel.RTL ;
+namespace LorlaRel.RENNORIX
+{
+	/// <summary>
+	///   Murdoch_I map projection.
+	/// </summary>
+	public class DRAROVEL_CSProjMurdoch_I : DRAROVEL_CSProjEuler
+	{
+		/// <inheritdoc/>
+		protected internal override void datumChanged() {
+			base.datumChanged();
+			// Validity is set again after the base call. Both branches pass the same ranges, so
+			// only the mean parallel changes with the parameters.
+			var parallel = ( FParameters.StandardParallel_1 + FParameters.StandardParallel_2 ) / 2 ;
+			if ( parallel >= 0 )
+					set_Validity( FParameters.CentralMeridian, 3.141418120664594 , parallel, 3.141418120664594 , -1.5706217938696970, 1.5706217938696970);
+				else
+					set_Validity( FParameters.CentralMeridian, 3.141418120664594 , parallel, 3.141418120664594 , -1.5706217938696970, 1.5706217938696970);
+		}
+#region Factory and constructors
+
+		/// <summary>
+		///   Constructor. For internal use only by meta class.
+		///   <param name="_epsg">EPSG code</param>
+		///   <param name="_wkt">WKT string</param>
+		/// </summary>
+		public DRAROVEL_CSProjMurdoch_I( int _epsg, string _wkt ) : base ( _epsg, _wkt )
+		{
+
+			FSubtype              = DRAROVEL_CSProjType.Conical      ;
+			FParametersSet        = 0x3F ;
+			FIsPureCylindrical    = false                     ;
+			FIsRevertible         = true                      ;
+			FIsEllipsoid          = false                     ;
+			FIsSpheroid           = true                      ;
+			FDescription          = ""     ;
+
+			// Same defaults as Tissot: a half-spread of 8° and a centre parallel of 37.5°.
+			FParameters.StandardParallel_1 = __Global.DegToRad(  29.5 ) ;
+			FParameters.StandardParallel_2 = __Global.DegToRad(  45.5 ) ;
+			// projCase must be set before the call below. The base constructor's run with case 0
+			// is overwritten by it.
+			projCase = 1 ;
+			datumChanged();
+		}
+
+		/// <inheritdoc/>
+		public override DRAROVEL_CSProjAbstract CreateCopy()
+		{
+			return new DRAROVEL_CSProjMurdoch_I( this.EPSG, this.WKT ) ;
+		}
+		/// <inheritdoc/>
+		public override DRAROVEL_CSProjAbstract.MetaClass GetMetaClass(){
+			return DRAROVEL_CSProjMurdoch_I.MetaClass.Instance ;
+		}
+		public new class MetaClass : DRAROVEL_CSProjEuler.MetaClass
+		{
+			public static readonly DRAROVEL_CSProjMurdoch_I.MetaClass
+			Instance = new DRAROVEL_CSProjMurdoch_I.MetaClass() ;
+
+			/// <inheritdoc/>
+			protected internal MetaClass(){
+			}
+			/// <inheritdoc/>
+			public override Type ActualType()
+			{
+				return typeof( DRAROVEL_CSProjMurdoch_I )              ;
+			}
+
+			/// <inheritdoc/>
+			public override object @new( int _epsg, string _wkt ){
+				return new DRAROVEL_CSProjMurdoch_I( _epsg, _wkt ) ;
+			}
+		}
+#endregion
+	}
+}

@@ -1,0 +1,1672 @@
+namespace LorlaRel.RENNORIX
+{
+    using System;
+    using LorlaRel.RTL;
+
+    /// <summary>
+    ///   Layer class enabling access to GDF vector files.
+    /// </summary>
+    public class DRAROVEL_LayerGDF : DRAROVEL_LayerVector
+    {
+        internal DRAROVEL_BufferedFileStream fileStream;
+        internal bool endOfFile;
+        internal int lineNo;
+        internal int maxLineNo;
+        internal long lastPosition;
+        internal string currentLine;
+        internal int lineBreakSize;
+        internal DRAROVEL_Shape currentShape;
+        internal string headerInfo;
+        internal LorlaRel.RTL.TDictionary<string, long> coordinateRecords;
+        internal LorlaRel.RTL.TDictionary<string, long> nodeRecords;
+        internal LorlaRel.RTL.TDictionary<string, long> pointFeatureRecords;
+        internal LorlaRel.RTL.TDictionary<string, long> edgeRecords;
+        internal LorlaRel.RTL.TDictionary<string, long> lineFeatureRecords;
+        internal LorlaRel.RTL.TStringList attributeNames;
+        internal LorlaRel.RTL.TDictionary<string, long> attributeRecords;
+        internal LorlaRel.RTL.TStringList attributeDefinitions;
+        internal LorlaRel.RTL.TStringList shapeAttributes;
+        internal LorlaRel.RTL.TStringList featureClasses;
+        internal LorlaRel.RTL.TStringList valueDescriptions;
+        internal LorlaRel.RTL.TStringList attributeValueDescriptions;
+        internal LorlaRel.RTL.TStringList recordDescriptions;
+        internal object pointFeatureData; // Internal.XKj
+        internal object lineFeatureData; // Internal.YKS
+        internal object areaFeatureData; // Internal.x_Ka
+        internal object complexFeatureData; // Internal.fKq
+        internal object attributeRecordData; // Internal.LKi
+        internal DRAROVEL_Point3D currentPoint;
+        internal DRAROVEL_Point3DList pointBuffer;
+        internal int xCoordWidth;
+        internal int yCoordWidth;
+        internal int zCoordWidth;
+        internal int numEdgeWidth;
+        internal int absRelWidth;
+        internal bool detectCoordWidths;
+        internal int codePage;
+        internal bool longValueRecords;
+
+        internal void readAttributeRecord()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            int i, l;
+            int ri = 0;
+            #endregion var
+            pos = 0;
+            i = 0;
+            l = 0;
+            Internal.LKi iEntityUnknown = (Internal.LKi)attributeRecordData;
+            {
+                if (recordDescriptions.Find("44", ref ri))
+                {
+                    Internal.gK0 a4Data = recordDescriptions.get_Objects(ri) as Internal.gK0;
+                    while (l < (a4Data.RVfL != null ? a4Data.RVfL.Length : 0))
+                    {
+                        if (a4Data.RVfL[l] == "REC_DESCR")
+                        {
+                            iEntityUnknown.WVfK = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
+                        }
+                        else if (a4Data.RVfL[l] == "SATT_ID")
+                        {
+                            iEntityUnknown.pVfz = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
+                        }
+                        else if (a4Data.RVfL[l] == "FROM")
+                        {
+                            iEntityUnknown.pVxb = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                        }
+                        else if (a4Data.RVfL[l] == "TO")
+                        {
+                            iEntityUnknown.hVx5 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                        }
+                        else if (a4Data.RVfL[l] == "ABS_REL")
+                        {
+                            iEntityUnknown.lVxp = lLayerGDF.readStrDef(ref pos, 0, 1);
+                        }
+                        else if (a4Data.RVfL[l] == "ATT_DIR")
+                        {
+                            iEntityUnknown.aVxV = lLayerGDF.readStrDef(ref pos, 0, 1);
+                        }
+                        else if (a4Data.RVfL[l] == "NUM_ATT")
+                        {
+                            iEntityUnknown.YVxq = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                            l++;
+                            int attStart = l;
+                            if (iEntityUnknown.YVxq > 0)
+                            {
+                                System.Array.Resize<Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
+                                {
+                                    int lastIdx = iEntityUnknown.YVxq - 1;
+                                    for (i = 0; i <= lastIdx; i++)
+                                    {
+                                        l = attStart;
+                                        if (l < a4Data.RVfL.Length && a4Data.RVfL[l] == "(ATT_TYPE)")
+                                        {
+                                            iEntityUnknown.RVxN[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
+                                            l++;
+                                        }
+
+                                        if (l < a4Data.RVfL.Length && a4Data.RVfL[l] == "(DESC_ID)")
+                                        {
+                                            iEntityUnknown.RVxN[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                                            l++;
+                                        }
+
+                                        if (l < a4Data.RVfL.Length && a4Data.RVfL[l] == "(ATT_VAL)")
+                                        {
+                                            iEntityUnknown.RVxN[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                        l++;
+                    }
+                }
+                else
+                {
+                    iEntityUnknown.WVfK = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
+                    iEntityUnknown.pVfz = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
+                    iEntityUnknown.pVxb = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                    iEntityUnknown.hVx5 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                    iEntityUnknown.lVxp = lLayerGDF.readStrDef(ref pos, 0, 1);
+                    iEntityUnknown.aVxV = lLayerGDF.readStrDef(ref pos, 0, 1);
+                    iEntityUnknown.YVxq = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                    if (iEntityUnknown.YVxq > 0)
+                    {
+                        System.Array.Resize<Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
+                        {
+                            int lastIdx = iEntityUnknown.YVxq - 1;
+                            for (i = 0; i <= lastIdx; i++)
+                            {
+                                iEntityUnknown.RVxN[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
+                                iEntityUnknown.RVxN[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                                iEntityUnknown.RVxN[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        internal void addCoordinateRecord()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            long position;
+            #endregion var
+            pos = 2;
+            position = fileStream.Position - 80 - lineBreakSize;
+            coordinateRecords.Add(lLayerGDF.readStrDef(ref pos, 0, 10), position);
+        }
+
+        internal void addEdgeRecord()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            long position;
+            #endregion var
+            pos = 2;
+            position = fileStream.Position - 80 - lineBreakSize;
+            edgeRecords.Add(lLayerGDF.readStrDef(ref pos, 0, 10), position);
+        }
+
+        internal void addNodeRecord()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sKey;
+            string sId;
+            long position;
+            #endregion var
+            pos = 2;
+            sKey = lLayerGDF.readStrDef(ref pos, 0, 10);
+            sId = lLayerGDF.readStrDef(ref pos, 0, 10);
+            if (coordinateRecords.TryGetValue(sId, out position))
+            {
+                nodeRecords.Add(sKey, position);
+            }
+        }
+
+        internal void addAttributeRecord()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sKey;
+            long position;
+            #endregion var
+            pos = 2;
+            sKey = lLayerGDF.readStrDef(ref pos, 0, 10);
+            position = fileStream.Position - 80 - lineBreakSize;
+            attributeRecords.Add(sKey, position);
+        }
+
+        internal void readAttributeName()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sName, sAlias;
+            #endregion var
+            pos = 2;
+            sName = lLayerGDF.readStr(ref pos, 2);
+            pos = 43;
+            sAlias = lLayerGDF.readStr(ref pos, 80);
+            attributeNames.set_Values(sName, sAlias);
+            AddFieldInternal(
+                sName, DRAROVEL_FieldType.String, 1, 0
+            );
+        }
+
+        internal void readValueDescription()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sKey, sValue;
+            #endregion var
+            pos = 2;
+            sKey = lLayerGDF.readStrDef(ref pos, 0, 2);
+            sValue = lLayerGDF.readStrDef(ref pos, 0, 10);
+            valueDescriptions.set_Values(sKey, sValue);
+        }
+
+        internal void readAttributeValueDescription()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sKey, sValue, sFullKey;
+            #endregion var
+            pos = 2;
+            sKey = lLayerGDF.readStrDef(ref pos, 0, 2);
+            sValue = lLayerGDF.readStrDef(ref pos, 0, 10);
+            sFullKey = sKey + sValue;
+            if (longValueRecords)
+            {
+                pos += 3;
+            }
+
+            sValue = lLayerGDF.readStrDef(ref pos, 0, 80);
+            attributeValueDescriptions.set_Values(sFullKey, sValue);
+        }
+
+        internal void readFeatureClass()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sKey, sValue;
+            #endregion var
+            pos = 2;
+            sKey = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sValue = lLayerGDF.readStrDef(ref pos, 0, 20);
+            featureClasses.set_Values(sKey, sValue);
+        }
+
+        internal void readFieldWidth()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string sEntry;
+            string sCount;
+            int iCount;
+            #endregion var
+            pos = 2;
+            sEntry = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStr(ref pos, 10));
+            sCount = lLayerGDF.readStr(ref pos, 2);
+            if (LorlaRel.RTL.__Global.Trim(sCount) != new string('*', 1))
+            {
+                iCount = LorlaRel.RTL.__Global.StrToInt(sCount);
+            }
+            else
+            {
+                iCount = 0;
+            }
+
+            switch (sEntry)
+            {
+                case "X_COORD":
+                    xCoordWidth = iCount;
+                    break;
+
+                case "Y_COORD":
+                    yCoordWidth = iCount;
+                    break;
+
+                case "Z_COORD":
+                    zCoordWidth = iCount;
+                    break;
+
+                case "NUM_EDGE":
+                    numEdgeWidth = iCount;
+                    break;
+
+                case "ABS_REL":
+                    absRelWidth = iCount;
+                    break;
+            }
+        }
+
+        internal void readPointFeature()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            long lPos;
+            long position;
+            Internal.XKj sdata;
+            Internal.SKC aContainer;
+            #endregion var
+            lPos = fileStream.Position;
+            sdata = (Internal.XKj)pointFeatureData;
+            try
+            {
+                lLayerGDF.parsePointFeature();
+                lLayerGDF.newShape(DRAROVEL_ShapeType.MultiPoint);
+                try
+                {
+                    {
+                        int lastIdx = sdata.WVfZ - 1;
+                        for (pos = 0; pos <= lastIdx; pos++)
+                        {
+                            if (nodeRecords.TryGetValue(sdata.LVfh[pos], out position))
+                            {
+                                lLayerGDF.addPoints(position);
+                                pointFeatureRecords.Add(sdata.xVfx, position);
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    lLayerGDF.unlockShape();
+                }
+
+                lLayerGDF.setFeatureClass(sdata.VVfk);
+                if (sdata.EVfw > 0)
+                {
+                    aContainer = new Internal.SKC();
+                    System.Array.Resize<string>(ref aContainer.iVfo, sdata.EVfw);
+                    {
+                        int lastIdx = sdata.EVfw - 1;
+                        for (pos = 0; pos <= lastIdx; pos++)
+                        {
+                            aContainer.iVfo[pos] = sdata.VVfn[pos];
+                        }
+                    }
+
+                    shapeAttributes.AddObject(
+                        LorlaRel.RTL.__Global.IntToStr(currentShape.Uid), aContainer
+                    );
+                }
+            }
+            finally
+            {
+                fileStream.Position = lPos;
+            }
+        }
+
+        internal void parsePointFeature()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos, i;
+            Internal.XKj sdata;
+            #endregion var
+            pos = 2;
+            sdata = (Internal.XKj)pointFeatureData;
+            sdata.xVfx = lLayerGDF.readStrDef(ref pos, 0, 10);
+            sdata.KVfl = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            sdata.VVfk = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sdata.WVfZ = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.WVfZ > 0)
+            {
+                System.Array.Resize<string>(ref sdata.LVfh, sdata.WVfZ);
+                {
+                    int lastIdx = sdata.WVfZ - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        sdata.LVfh[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    }
+                }
+            }
+
+            sdata.EVfw = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.EVfw > 0)
+            {
+                System.Array.Resize<string>(ref sdata.VVfn, sdata.EVfw);
+                {
+                    int lastIdx = sdata.EVfw - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        sdata.VVfn[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    }
+                }
+            }
+        }
+
+        internal void readLineFeature()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            long lX, lY, lZ;
+            long lPos;
+            long Pos;
+            Internal.YKS sdata;
+            Internal.SKC aContainer;
+            #endregion var
+            lX = 0;
+            lY = 0;
+            lZ = 0;
+            lPos = fileStream.Position;
+            sdata = (Internal.YKS)lineFeatureData;
+            try
+            {
+                lLayerGDF.parseLineFeature();
+                lLayerGDF.newShape(DRAROVEL_ShapeType.Arc);
+                try
+                {
+                    {
+                        int lastIdx = sdata.DVfa - 1;
+                        for (pos = 0; pos <= lastIdx; pos++)
+                        {
+                            if (lLayerGDF.findEdge(sdata.cVf7[pos].YVfC, ref lX, ref lY, ref lZ))
+                            {
+                                if (sdata.cVf7[pos].EVff == 0)
+                                {
+                                    lLayerGDF.addPoints(lY);
+                                    lLayerGDF.addPoints(lX);
+                                    lLayerGDF.addPoints(lZ);
+                                }
+                                else
+                                {
+                                    lLayerGDF.addPoints(lZ);
+                                    lLayerGDF.addPointsEx(lX, true);
+                                    lLayerGDF.addPoints(lY);
+                                }
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    lLayerGDF.unlockShape();
+                }
+
+                lLayerGDF.setFeatureClass(sdata.zVfj);
+                if (sdata.kVfD > 0)
+                {
+                    aContainer = new Internal.SKC();
+                    System.Array.Resize<string>(ref aContainer.iVfo, sdata.kVfD);
+                    {
+                        int lastIdx = sdata.kVfD - 1;
+                        for (pos = 0; pos <= lastIdx; pos++)
+                        {
+                            aContainer.iVfo[pos] = sdata.YVf2[pos];
+                        }
+                    }
+
+                    shapeAttributes.AddObject(
+                        LorlaRel.RTL.__Global.IntToStr(currentShape.Uid), aContainer
+                    );
+                }
+            }
+            finally
+            {
+                fileStream.Position = lPos;
+                Pos = fileStream.Position - 80 - lineBreakSize;
+                lineFeatureRecords.Add(sdata.tVf4, Pos);
+            }
+        }
+
+        internal void parseLineFeature()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos, i, lfC;
+            Internal.YKS sdata;
+            #endregion var
+            pos = 2;
+            sdata = (Internal.YKS)lineFeatureData;
+            sdata.tVf4 = lLayerGDF.readStrDef(ref pos, 0, 10);
+            sdata.RVf9 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            sdata.zVfj = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sdata.mVfM = (int)lLayerGDF.readIntDef(ref pos, 0, 1);
+            string fC = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStrDef(ref pos, numEdgeWidth, 5));
+            if (!LorlaRel.RTL.__Global.IsStringEmpty(fC))
+            {
+                lfC = LorlaRel.RTL.__Global.StrToInt(fC);
+            }
+            else
+            {
+                numEdgeWidth += 5;
+                lfC = (int)lLayerGDF.readIntDef(ref pos, 5, 5);
+            }
+
+            if (lfC > sdata.DVfa)
+            {
+                System.Array.Resize<Internal.OKX>(ref sdata.cVf7, lfC);
+            }
+
+            sdata.DVfa = lfC;
+            {
+                int lastIdx = sdata.DVfa - 1;
+                for (i = 0; i <= lastIdx; i++)
+                {
+                    sdata.cVf7[i].YVfC = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    sdata.cVf7[i].EVff = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
+                }
+            }
+
+            sdata.kVfD = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.kVfD > 0)
+            {
+                System.Array.Resize<string>(ref sdata.YVf2, sdata.kVfD);
+                {
+                    int lastIdx = sdata.kVfD - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        sdata.YVf2[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    }
+                }
+            }
+        }
+
+        internal void readComplexFeature()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            long lPos;
+            Internal.fKq sdata;
+            #endregion var
+            lPos = fileStream.Position;
+            try
+            {
+                sdata = (Internal.fKq)complexFeatureData;
+                lLayerGDF.parseComplexFeature();
+                {
+                    int lastIdx = sdata.jVf3 - 1;
+                    for (pos = 0; pos <= lastIdx; pos++)
+                    {
+                        switch (sdata.MVfm[pos].GVfF)
+                        {
+                            case 1:
+                                lLayerGDF.newShape(DRAROVEL_ShapeType.MultiPoint);
+                                try
+                                {
+                                    lLayerGDF.addPointFeature(sdata.MVfm[pos].fVfv);
+                                }
+                                finally
+                                {
+                                    lLayerGDF.unlockShape();
+                                }
+                                break;
+
+                            case 2:
+                                lLayerGDF.newShape(DRAROVEL_ShapeType.Arc);
+                                try
+                                {
+                                    lLayerGDF.addLineFeature(sdata.MVfm[pos].fVfv);
+                                }
+                                finally
+                                {
+                                    lLayerGDF.unlockShape();
+                                }
+                                break;
+
+                            case 3:
+                                lLayerGDF.newShape(DRAROVEL_ShapeType.Arc);
+                                try
+                                {
+                                    lLayerGDF.addLineFeature(sdata.MVfm[pos].fVfv);
+                                }
+                                finally
+                                {
+                                    lLayerGDF.unlockShape();
+                                }
+                                break;
+
+                            case 4:
+                                return;
+                        }
+
+                        lLayerGDF.setFeatureClass(sdata.IVfU);
+                    }
+                }
+            }
+            finally
+            {
+                fileStream.Position = lPos;
+            }
+        }
+
+        internal void parseComplexFeature()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos, i;
+            Internal.fKq sdata;
+            #endregion var
+            pos = 2;
+            sdata = (Internal.fKq)complexFeatureData;
+            sdata.MVfs = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
+            sdata.fVfg = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            sdata.IVfU = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sdata.pVf0 = (int)lLayerGDF.readIntDef(ref pos, 0, 1);
+            sdata.jVf3 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.jVf3 > 0)
+            {
+                System.Array.Resize<Internal.vKv>(ref sdata.MVfm, sdata.jVf3);
+                {
+                    int lastIdx = sdata.jVf3 - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        sdata.MVfm[i].GVfF = (int)lLayerGDF.readInt(ref pos, 2);
+                        sdata.MVfm[i].fVfv = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    }
+                }
+            }
+
+            sdata.UVf8 = (int)lLayerGDF.readInt(ref pos, 5);
+            if (sdata.UVf8 > 0)
+            {
+                System.Array.Resize<string>(ref sdata.SVfB, sdata.UVf8);
+                {
+                    int lastIdx = sdata.UVf8 - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        sdata.SVfB[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    }
+                }
+            }
+        }
+
+        internal void readVolumeHeader()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos = 0;
+            #endregion var
+            try
+            {
+                Internal.yK1 hData;
+                hData.EVf6 = (int)lLayerGDF.readInt(ref pos, 2);
+                hData.SVfu = lLayerGDF.readStr(ref pos, 20);
+                hData.kVfJ = lLayerGDF.readStr(ref pos, 10);
+                hData.JVfd = lLayerGDF.readStr(ref pos, 4);
+                hData.xVfy = lLayerGDF.readStr(ref pos, 6);
+                hData.PVfG = lLayerGDF.readStr(ref pos, 10);
+                hData.gVfW = (int)lLayerGDF.readInt(ref pos, 10);
+                hData.AVfE = (int)lLayerGDF.readInt(ref pos, 4);
+                hData.OVfY = (int)lLayerGDF.readInt(ref pos, 4);
+                hData.KVfI = lLayerGDF.readStr(ref pos, 10);
+                headerInfo = hData.kVfJ + " " + hData.JVfd + " ( " + hData.xVfy + " " + hData.SVfu + " )";
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        internal void readLine()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            if (!endOfFile)
+            {
+                if (fileStream.Position + 80 <= fileStream.Size)
+                {
+                    fileStream.ReadAsciiString(ref currentLine, 80);
+                }
+                else
+                {
+                    fileStream.ReadAsciiString(ref currentLine, (int)(fileStream.Size - fileStream.Position));
+                }
+
+                fileStream.Position = fileStream.Position + lineBreakSize;
+                lineNo++;
+                endOfFile = fileStream.Position >= fileStream.Size;
+            }
+
+            maxLineNo = LorlaRel.RTL.__Global.Max(maxLineNo, lineNo);
+            if (maxLineNo % 1000 == 0 && lLayerGDF.Viewer != null)
+            {
+                bool abort = false;
+                if (lLayerGDF.Viewer.Ref.BusyLevel > 0)
+                {
+                    abort = lLayerGDF.RaiseBusyShake(this, lastPosition, fileStream.Size);
+                }
+            }
+        }
+
+        internal void unlockShape()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            currentShape.Unlock();
+        }
+
+        internal void addFeatureField()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            AddFieldInternal(
+                "FEATURE", DRAROVEL_FieldType.String, 1, 0
+            );
+        }
+
+        internal void skipComments()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            if (lLayerGDF.isRecord("16", currentLine))
+            {
+                do
+                {
+                    lLayerGDF.readLine();
+                } while (lLayerGDF.isRecord("16", currentLine));
+            }
+        }
+
+        internal void prepareLists()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            featureClasses = new LorlaRel.RTL.TStringList();
+            valueDescriptions = new LorlaRel.RTL.TStringList();
+            attributeValueDescriptions = new LorlaRel.RTL.TStringList();
+            recordDescriptions = new LorlaRel.RTL.TStringList();
+            recordDescriptions.Sorted = true;
+            attributeNames = new LorlaRel.RTL.TStringList();
+            attributeDefinitions = new LorlaRel.RTL.TStringList();
+            attributeDefinitions.Sorted = true;
+            attributeRecords = new LorlaRel.RTL.TDictionary<string, long>();
+            shapeAttributes = new LorlaRel.RTL.TStringList();
+            shapeAttributes.Sorted = true;
+            coordinateRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
+            nodeRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
+            edgeRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
+            pointFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
+            lineFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
+            pointFeatureData = new Internal.XKj();
+            lineFeatureData = new Internal.YKS();
+            complexFeatureData = new Internal.fKq();
+            attributeRecordData = new Internal.LKi();
+            string lineBuffer = currentLine;
+            LorlaRel.RTL.__Global.SetLengthStr(ref lineBuffer, 80);
+            currentLine = lineBuffer;
+        }
+
+        internal void freeLists()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            object tmp_0;
+            #endregion var
+            tmp_0 = featureClasses;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            featureClasses = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = valueDescriptions;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            valueDescriptions = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = coordinateRecords;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            coordinateRecords = (LorlaRel.RTL.TDictionary<string, long>)tmp_0;
+            tmp_0 = nodeRecords;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            nodeRecords = (LorlaRel.RTL.TDictionary<string, long>)tmp_0;
+            tmp_0 = edgeRecords;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            edgeRecords = (LorlaRel.RTL.TDictionary<string, long>)tmp_0;
+            tmp_0 = pointFeatureRecords;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            pointFeatureRecords = (LorlaRel.RTL.TDictionary<string, long>)tmp_0;
+            tmp_0 = lineFeatureRecords;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            lineFeatureRecords = (LorlaRel.RTL.TDictionary<string, long>)tmp_0;
+            tmp_0 = pointFeatureData;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            pointFeatureData = (object)tmp_0;
+            tmp_0 = lineFeatureData;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            lineFeatureData = (object)tmp_0;
+            tmp_0 = areaFeatureData;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            areaFeatureData = (object)tmp_0;
+            tmp_0 = complexFeatureData;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            complexFeatureData = (object)tmp_0;
+        }
+
+        internal void readRecordDescription()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos, i, rc;
+            Internal.gK0 rec;
+            #endregion var
+            pos = 2;
+            rc = (int)lLayerGDF.readInt(ref pos, 2);
+            if (rc == 44)
+            {
+                rec = new Internal.gK0();
+                try
+                {
+                    rec.fVfr = rc;
+                    rec.UVfH = (int)lLayerGDF.readInt(ref pos, 2);
+                    rec.QVfA = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStr(ref pos, 10));
+                    int fieldCount = (int)lLayerGDF.readInt(ref pos, 2);
+                    System.Array.Resize<string>(ref rec.RVfL, fieldCount);
+                    {
+                        int lastIdx = rec.RVfL.Length - 1;
+                        for (i = 0; i <= lastIdx; i++)
+                        {
+                            rec.RVfL[i] = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStr(ref pos, 10));
+                        }
+                    }
+
+                    recordDescriptions.AddObject(LorlaRel.RTL.__Global.IntToStr(rec.fVfr), rec);
+                }
+                catch (Exception)
+                {
+                    object tmp_0 = rec;
+                    LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+                    rec = (Internal.gK0)tmp_0;
+                }
+            }
+            else if (rc == 18)
+            {
+                lLayerGDF.readInt(ref pos, 2);
+                lLayerGDF.readStr(ref pos, 10);
+                int record = (int)lLayerGDF.readInt(ref pos, 2);
+                if (record > 4)
+                {
+                    longValueRecords = true;
+                }
+            }
+        }
+
+        internal string getAttributeNameByType(string _name)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            string result;
+            #endregion var
+            result = attributeNames.get_Values(_name);
+            return result;
+        }
+
+        internal void addPointFeature(string _scicut)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            long lPosition;
+            #endregion var
+            if (pointFeatureRecords.TryGetValue(_scicut, out lPosition))
+            {
+                lLayerGDF.addPoints(lPosition);
+            }
+        }
+
+        internal void addLineFeature(string _oriref)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            long lPosition, vPosition;
+            int i;
+            Internal.YKS sdata;
+            long X, Y, Z;
+            #endregion var
+            X = 0;
+            Y = 0;
+            Z = 0;
+            if (lineFeatureRecords.TryGetValue(_oriref, out vPosition))
+            {
+                lPosition = vPosition;
+                fileStream.Position = lPosition;
+                sdata = (Internal.YKS)lineFeatureData;
+                lLayerGDF.readLine();
+                lLayerGDF.parseLineFeature();
+                {
+                    int lastIdx = sdata.DVfa - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        if (lLayerGDF.findEdge(sdata.cVf7[i].YVfC, ref X, ref Y, ref Z))
+                        {
+                            lLayerGDF.addPoints(Y);
+                            lLayerGDF.addPoints(X);
+                            lLayerGDF.addPoints(Z);
+                        }
+                    }
+                }
+            }
+        }
+
+        internal bool findEdge(string _objref, ref long X, ref long Y, ref long Z)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            long lPos;
+            int vr;
+            string xref, yref, zref;
+            bool result = false;
+
+            if (edgeRecords.TryGetValue(_objref, out lPos))
+            {
+                fileStream.Position = lPos;
+                lLayerGDF.readLine();
+                vr = 12;
+                zref = lLayerGDF.readStrDef(ref vr, 0, 10);
+                xref = lLayerGDF.readStrDef(ref vr, 0, 10);
+                yref = lLayerGDF.readStrDef(ref vr, 0, 10);
+                if (coordinateRecords.TryGetValue(zref, out lPos))
+                {
+                    X = lPos;
+                }
+                else
+                {
+                    X = 0;
+                }
+
+                if (nodeRecords.TryGetValue(xref, out lPos))
+                {
+                    Y = lPos;
+                }
+                else
+                {
+                    Y = 0;
+                }
+
+                if (nodeRecords.TryGetValue(yref, out lPos))
+                {
+                    Z = lPos;
+                }
+                else
+                {
+                    Z = 0;
+                }
+
+                result = true;
+            }
+
+            return result;
+        }
+
+        internal void setFeatureClass(string _pointClassCode)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            string sValue;
+            sValue = featureClasses.get_Values(_pointClassCode);
+            if (LorlaRel.RTL.__Global.IsStringEmpty(sValue))
+            {
+                sValue = _pointClassCode;
+            }
+
+            currentShape.SetField("FEATURE", sValue);
+        }
+
+        internal void addPoints(long _begin)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            lLayerGDF.addPointsEx(_begin, false);
+        }
+
+        internal void addPointsEx(long _begin, bool _reversed)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int vr, i;
+            int numOfPoints;
+            string xRef, yRef;
+            #endregion var
+            if (_begin == 0)
+            {
+                return;
+            }
+
+            fileStream.Position = _begin;
+            lLayerGDF.readLine();
+            vr = 20;
+            numOfPoints = (int)lLayerGDF.readIntDef(ref vr, 0, 5);
+            if (detectCoordWidths)
+            {
+                int startPos = vr;
+                for (; ; )
+                {
+                    xRef = lLayerGDF.readStrDef(ref vr, xCoordWidth, 10);
+                    yRef = lLayerGDF.readStrDef(ref vr, yCoordWidth, 10);
+                    bool valid = true;
+                    try
+                    {
+                        LorlaRel.RTL.__Global.StrToFloat(xRef);
+                        LorlaRel.RTL.__Global.StrToFloat(yRef);
+                    }
+                    catch (Exception)
+                    {
+                        valid = false;
+                    }
+
+                    if (valid)
+                    {
+                        break;
+                    }
+
+                    if (xCoordWidth > 20)
+                    {
+                        break;
+                    }
+
+                    vr = startPos;
+                    xCoordWidth += 1;
+                    yCoordWidth += 1;
+                    zCoordWidth += 1;
+                }
+
+                vr = startPos;
+                detectCoordWidths = false;
+            }
+
+            if (!_reversed)
+            {
+                {
+                    int lastIdx = numOfPoints - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        currentPoint.X = lLayerGDF.readIntDef(ref vr, xCoordWidth, 10);
+                        currentPoint.Y = lLayerGDF.readIntDef(ref vr, yCoordWidth, 10);
+                        currentPoint.Z = lLayerGDF.readIntDef(ref vr, zCoordWidth, 10);
+                        currentShape.AddPoint3D(currentPoint);
+                    }
+                }
+            }
+            else
+            {
+                pointBuffer.Clear();
+                {
+                    int lastIdx = numOfPoints - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        currentPoint.X = lLayerGDF.readIntDef(ref vr, xCoordWidth, 10);
+                        currentPoint.Y = lLayerGDF.readIntDef(ref vr, yCoordWidth, 10);
+                        currentPoint.Z = lLayerGDF.readIntDef(ref vr, zCoordWidth, 10);
+                        pointBuffer.Add(currentPoint);
+                    }
+                }
+
+                {
+                    int firstIdx = 0;
+                    for (i = pointBuffer.Count - 1; i >= firstIdx; i--)
+                    {
+                        currentShape.AddPoint3D(pointBuffer[i]);
+                    }
+                }
+            }
+        }
+
+        internal void newShape(DRAROVEL_ShapeType _shapeType)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+            #endregion var
+            currentShape = lLayerGDF.CreateShape(
+                _shapeType, DRAROVEL_DimensionType.XYZ
+            );
+            currentShape.Lock(DRAROVEL_Lock.Internal);
+            currentShape.AddPart();
+        }
+
+        internal bool isContinued(string _rec)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            bool result;
+            #endregion var
+            result = _rec[79] == '1';
+            return result;
+        }
+
+        internal bool isRecord(string _str, string _rec)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            bool result;
+            #endregion var
+            result =
+                (_str[0] == _rec[0]) &&
+                (_str[1] == _rec[1]);
+            return result;
+        }
+
+        internal string readValue(ref int _start, ref int _length)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            string lOut, lValue =
+            default(string);
+            #endregion var
+            LorlaRel.RTL.__Global.SetLengthStr(ref lValue, _length);
+            if (_start + _length > 79 && lLayerGDF.isContinued(currentLine))
+            {
+                lOut = LorlaRel.RTL.__Global.Trim(LorlaRel.RTL.__Global.Copy(currentLine, _start, 79 - _start));
+                lLayerGDF.readLine();
+                _start = 2;
+                if (LorlaRel.RTL.__Global.IsStringEmpty(lOut))
+                {
+                    lValue = LorlaRel.RTL.__Global.Trim(LorlaRel.RTL.__Global.Copy(currentLine, _start, _length));
+                }
+                else
+                {
+                    lValue = LorlaRel.RTL.__Global.Trim(lOut + LorlaRel.RTL.__Global.Copy(currentLine, _start, _length - (lOut != null ? lOut.Length : 0)));
+                }
+            }
+            else if (_start + _length == 79 || (_start + _length > 79 && !lLayerGDF.isContinued(currentLine)))
+            {
+                _length = 79 - _start;
+                lValue = LorlaRel.RTL.__Global.Trim(LorlaRel.RTL.__Global.Copy(currentLine, _start, _length));
+            }
+            else
+            {
+                lValue = LorlaRel.RTL.__Global.Trim(LorlaRel.RTL.__Global.Copy(currentLine, _start, _length));
+            }
+
+            return lValue;
+        }
+
+        internal string readStr(ref int _start, int _length)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            string result;
+            #endregion var
+            result = lLayerGDF.readStrDef(ref _start, _length, -1);
+            return result;
+        }
+
+        internal string readStrDef(ref int _start, int _length, int _def)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            string result;
+            int len;
+            #endregion var
+            if (_length == 0)
+            {
+                len = _def;
+            }
+            else
+            {
+                len = _length;
+            }
+
+            result = lLayerGDF.readValue(ref _start, ref len);
+            _start = _start + len;
+            return result;
+        }
+
+        internal long readInt(ref int _start, int _length)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            long result;
+            #endregion var
+            result = lLayerGDF.readIntDef(ref _start, _length, -1);
+            return result;
+        }
+
+        internal long readIntDef(ref int _start, int _length, int _def)
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            string lStr;
+            int len;
+            long result;
+            #endregion var
+            if (_length == 0)
+            {
+                len = _def;
+            }
+            else
+            {
+                len = _length;
+            }
+
+            lStr = lLayerGDF.readValue(ref _start, ref len);
+            if (!LorlaRel.RTL.__Global.IsStringEmpty(lStr))
+            {
+                result = LorlaRel.RTL.__Global.StrToInt64(lStr);
+            }
+            else
+            {
+                result = 0;
+            }
+
+            _start = _start + len;
+            return result;
+        }
+
+        internal string getAttributeValue(
+            string _entity_class,
+            string _att_code
+        )
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            string attrKey, result;
+            #endregion var
+            try
+            {
+                char firstChar = LorlaRel.RTL.__Global.UpCase(_att_code[0]);
+                if (!(firstChar >= 'A' && firstChar <= 'Z'))
+                {
+                    result = attributeDefinitions.get_Values(_att_code);
+                    if (LorlaRel.RTL.__Global.IsStringEmpty(result))
+                    {
+                        attrKey = _entity_class + _att_code;
+                        result = attributeValueDescriptions.get_Values(attrKey);
+                        if (LorlaRel.RTL.__Global.IsStringEmpty(result))
+                        {
+                            result = _att_code;
+                        }
+                    }
+                }
+                else
+                {
+                    result = _att_code;
+                }
+            }
+            catch (Exception)
+            {
+                result = _att_code;
+            }
+
+            return result;
+        }
+
+        internal int detectLineBreakSize()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            char cvar = '\0';
+            int startPos;
+            int i = 0;
+            #endregion var
+            startPos = (int)fileStream.Position;
+            try
+            {
+                if (fileStream.Position + 80 + 2 < fileStream.Size)
+                {
+                    fileStream.Position = fileStream.Position + 80;
+                }
+
+                for (; ; )
+                {
+                    fileStream.ReadChar(ref cvar, 2);
+                    if (cvar == '\r' || cvar == '\n')
+                    {
+                        i++;
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+            }
+            finally
+            {
+                fileStream.Position = startPos;
+            }
+
+            return i;
+        }
+
+        internal void addAttributeDefinition()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int pos;
+            string code;
+            string def;
+            #endregion var
+            pos = 2;
+            code = lLayerGDF.readStrDef(ref pos, 0, 10);
+            pos = 20;
+            def = lLayerGDF.readStrDef(ref pos, 0, 80);
+            attributeDefinitions.Add(code + "=" + def);
+        }
+
+        protected internal override void setUp()
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            #endregion var
+            base.setUp();
+            fileStream = new DRAROVEL_BufferedFileStream(lLayerGDF.Path, DRAROVEL_StreamMode.Read);
+            lLayerGDF.RaiseBusyPrepare(this, LorlaRel.RTL.__Global.Format(__Global._rsrc(__Global.GIS_RS_BUSY_READ), new object[] { lLayerGDF.Name }));
+            lLayerGDF.prepareLists();
+            Lock();
+            try
+            {
+                lineNo = 0;
+                maxLineNo = 0;
+                lastPosition = 0;
+                endOfFile = fileStream.Position >= fileStream.Size;
+                lineBreakSize = lLayerGDF.detectLineBreakSize();
+                xCoordWidth = 10;
+                yCoordWidth = 10;
+                zCoordWidth = 10;
+                numEdgeWidth = 5;
+                absRelWidth = 0;
+                detectCoordWidths = true;
+                codePage = lLayerGDF.CodePage;
+                longValueRecords = false;
+                lLayerGDF.readLine();
+                lLayerGDF.addFeatureField();
+                try
+                {
+                    while (!endOfFile)
+                    {
+                        while (!(lLayerGDF.isRecord("16", currentLine) || lLayerGDF.isRecord("23", currentLine)) && !endOfFile)
+                        {
+                            if (lLayerGDF.isRecord("01", currentLine))
+                            {
+                                lLayerGDF.readVolumeHeader();
+                            }
+                            else if (lLayerGDF.isRecord("03", currentLine))
+                            {
+                                lLayerGDF.readFieldWidth();
+                            }
+                            else if (lLayerGDF.isRecord("04", currentLine))
+                            {
+                                lLayerGDF.readRecordDescription();
+                            }
+                            else if (lLayerGDF.isRecord("05", currentLine))
+                            {
+                                lLayerGDF.readAttributeName();
+                            }
+                            else if (lLayerGDF.isRecord("07", currentLine))
+                            {
+                                lLayerGDF.readFeatureClass();
+                            }
+                            else if (lLayerGDF.isRecord("15", currentLine))
+                            {
+                                lLayerGDF.readValueDescription();
+                            }
+                            else if (lLayerGDF.isRecord("18", currentLine))
+                            {
+                                lLayerGDF.readAttributeValueDescription();
+                            }
+
+                            lastPosition = fileStream.Position;
+                            lLayerGDF.readLine();
+                        }
+
+                        lLayerGDF.skipComments();
+                        while (!endOfFile)
+                        {
+                            while (!(lLayerGDF.isRecord("51", currentLine) || lLayerGDF.isRecord("52", currentLine) || lLayerGDF.isRecord("53", currentLine)
+                                                              || lLayerGDF.isRecord("54", currentLine)) && !endOfFile)
+                            {
+                                if (lLayerGDF.isRecord("23", currentLine))
+                                {
+                                    lLayerGDF.addCoordinateRecord();
+                                }
+                                else if (lLayerGDF.isRecord("25", currentLine))
+                                {
+                                    lLayerGDF.addNodeRecord();
+                                }
+                                else if (lLayerGDF.isRecord("24", currentLine))
+                                {
+                                    lLayerGDF.addEdgeRecord();
+                                }
+
+                                lastPosition = fileStream.Position;
+                                lLayerGDF.readLine();
+                            }
+
+                            while (!endOfFile && !(lLayerGDF.isRecord("17", currentLine) || lLayerGDF.isRecord("16", currentLine)))
+                            {
+                                if (lLayerGDF.isRecord("51", currentLine))
+                                {
+                                    lLayerGDF.readPointFeature();
+                                }
+                                else if (lLayerGDF.isRecord("52", currentLine))
+                                {
+                                    lLayerGDF.readLineFeature();
+                                }
+                                else if (lLayerGDF.isRecord("54", currentLine))
+                                {
+                                    lLayerGDF.readComplexFeature();
+                                }
+                                else if (lLayerGDF.isRecord("41", currentLine))
+                                {
+                                    lLayerGDF.addAttributeDefinition();
+                                }
+                                else if (lLayerGDF.isRecord("44", currentLine))
+                                {
+                                    lLayerGDF.addAttributeRecord();
+                                }
+
+                                lastPosition = fileStream.Position;
+                                lLayerGDF.readLine();
+                            }
+
+                            coordinateRecords.Clear();
+                            nodeRecords.Clear();
+                            edgeRecords.Clear();
+                            pointFeatureRecords.Clear();
+                            lineFeatureRecords.Clear();
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_TXTFILESTRUCT), lLayerGDF.Path, lineNo);
+                }
+            }
+            finally
+            {
+                Unlock();
+                FIsModified = false;
+                endOfFile = false;
+                lLayerGDF.RaiseBusyRelease(this);
+                lLayerGDF.freeLists();
+            }
+
+            FFileInfo = "Geographic Data File " + headerInfo;
+        }
+
+        protected internal override object getFieldInternal(
+            long _uid,
+            string _name,
+            int _cursor
+        )
+        {
+            #region var
+            DRAROVEL_LayerGDF lLayerGDF = this;
+
+            int i, k;
+            int vInt = 0;
+            long lPosition;
+            Internal.LKi record;
+            Internal.SKC aContainer;
+            object result = LorlaRel.RTL.__Global.NullVar();
+            #endregion var
+            if (shapeAttributes.Find(LorlaRel.RTL.__Global.IntToStr(_uid), ref vInt))
+            {
+                aContainer = shapeAttributes.get_Objects(vInt) as Internal.SKC;
+                {
+                    int lastIdx = aContainer.iVfo.Length - 1;
+                    for (i = 0; i <= lastIdx; i++)
+                    {
+                        if (attributeRecords.TryGetValue(aContainer.iVfo[i], out lPosition))
+                        {
+                            fileStream.Position = lPosition;
+                            record = (Internal.LKi)attributeRecordData;
+                            lLayerGDF.readLine();
+                            lLayerGDF.readAttributeRecord();
+                            {
+                                int lastAttr = record.YVxq - 1;
+                                for (k = 0; k <= lastAttr; k++)
+                                {
+                                    if (_name == record.RVxN[k].NVfi)
+                                    {
+                                        result = lLayerGDF.getAttributeValue(record.RVxN[k].NVfi, record.RVxN[k].HVfQ);
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        protected internal override void doDestroy()
+        {
+            #region var
+            int i;
+            #endregion var
+            {
+                int lastIdx = shapeAttributes.Count - 1;
+                for (i = 0; i <= lastIdx; i++)
+                {
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(shapeAttributes.get_Objects(i));
+                }
+            }
+
+            {
+                int lastIdx = recordDescriptions.Count - 1;
+                for (i = 0; i <= lastIdx; i++)
+                {
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(recordDescriptions.get_Objects(i));
+                }
+            }
+
+            object tmp_0 = shapeAttributes;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            shapeAttributes = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = attributeRecords;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            attributeRecords = (LorlaRel.RTL.TDictionary<string, long>)tmp_0;
+            tmp_0 = fileStream;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            fileStream = (DRAROVEL_BufferedFileStream)tmp_0;
+            tmp_0 = attributeRecordData;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            attributeRecordData = (object)tmp_0;
+            tmp_0 = attributeValueDescriptions;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            attributeValueDescriptions = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = recordDescriptions;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            recordDescriptions = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = attributeNames;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            attributeNames = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = attributeDefinitions;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            attributeDefinitions = (LorlaRel.RTL.TStringList)tmp_0;
+            tmp_0 = pointBuffer;
+            LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
+            pointBuffer = (DRAROVEL_Point3DList)tmp_0;
+            base.doDestroy();
+        }
+
+        /// <summary>
+        ///   GDF vector layer constructor.
+        /// </summary>
+        public DRAROVEL_LayerGDF()
+        {
+            global::Internal.cc6.VTki();
+            FSubType |= 5;
+            pointBuffer = new DRAROVEL_Point3DList();
+        }
+
+        /// <summary>
+        ///   List of attribute names.
+        /// </summary>
+        public LorlaRel.RTL.TStringList AttributeNames
+        {
+            get
+            {
+                #region var
+                DRAROVEL_LayerGDF lLayerGDF = this;
+                #endregion var
+                return attributeNames;
+            }
+        }
+
+        /// <summary>
+        ///   Return alias name of attribute based on attribute type.
+        /// </summary>
+        /// <param name="_name">
+        ///   type name
+        /// </param>
+        /// <returns>
+        ///   alias attribute name
+        /// </returns>
+        [System.Runtime.CompilerServices.IndexerName("AttributeNameByType")]
+        public string this[string _name]
+        {
+            get
+            {
+                #region var
+                DRAROVEL_LayerGDF lLayerGDF = this;
+                #endregion var
+                return lLayerGDF.getAttributeNameByType(_name);
+            }
+        }
+
+        /// <inheritdoc/>
+        public override DRAROVEL_Layer.MetaClass GetMetaClass()
+        {
+            return DRAROVEL_LayerGDF.MetaClass.Instance;
+        }
+
+        #region MetaClass
+
+        public new class MetaClass : DRAROVEL_LayerVector.MetaClass
+        {
+            public static readonly DRAROVEL_LayerGDF.MetaClass Instance;
+
+            static MetaClass()
+            {
+                global::Internal.cc6.VTki();
+                Instance = new DRAROVEL_LayerGDF.MetaClass();
+            }
+
+            protected internal MetaClass() : base()
+            {
+                global::Internal.cc6.VTki();
+            }
+
+            /// <inheritdoc/>
+            public override Type ActualType()
+            {
+                return typeof(DRAROVEL_LayerGDF);
+            }
+
+            /// <inheritdoc/>
+            public override Object @new()
+            {
+                return new LorlaRel.RENNORIX.DRAROVEL_LayerGDF();
+            }
+        }
+        #endregion MetaClass
+    }
+}

@@ -1,0 +1,843 @@
+using System;
+using System.Runtime.Serialization.Json;
+using System.Windows.Forms;
+using System.Timers;
+
+using LorlaRel.Utils;
+using LorlaRel.RTL;
+
+using LorlaRel.RENNORIX;
+
+
+#pragma warning disable 1591
+
+namespace LorlaRel.RENNORIX
+{
+	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
+	{
+		 internal static void ppPG( ref kpj state ) {
+			  Internal.FdA edge;
+			  Internal.adp sym, lsym;
+			  int nonodes, li;
+			  int si;
+			  {
+					int stop = ((state.km.HpPK as Internal.HdZ)).Hpte() - 1;
+					si = 0;
+					if ((si <= stop)) {
+						 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( si );
+							  sym = (state.km.HpPK as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
+							  lsym = sym.ypry as Internal.adp;
+							  nonodes = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count - 1;
+							  {
+									int stop1 = nonodes;
+									li = 0;
+									if ((li <= stop1)) {
+										 do  {	if ((li > 0)) {
+												  sym = lsym;
+												  lsym = sym.ypry as Internal.adp;
+												  if ((sym == lsym)) {
+														break;
+												  }
+											  }
+											  edge = new Internal.FdA();
+											  edge.Spr5 = sym as Internal.adp;
+											  edge.Fprp = lsym as Internal.adp;
+											  sym.pprJ = edge;
+											  lsym.Tpru = edge;
+											  if ((sym.OprX == Internal.Fpw.TW)) {
+													edge.gprq = Internal.Fpw.TW;
+											  }
+											  else if ((sym.OprX == Internal.Fpw.TY)) {	 edge.gprq = Internal.Fpw.TW;
+													sym.OprX = Internal.Fpw.TW;
+													lsym.sprO = Internal.Fpw.TW;
+											  }
+											  else if ((sym.OprX == Internal.Fpw.TX)) {	 edge.gprq = Internal.Fpw.TTT;
+													sym.OprX = Internal.Fpw.TTT;
+													lsym.sprO = Internal.Fpw.TTT;
+											  }
+											  else {	 edge.gprq = Internal.Fpw.TTT;
+													sym.OprX = Internal.Fpw.TTT;
+													lsym.sprO = Internal.Fpw.TTT;
+											  }
+											  state.km.bptO.Add(edge);
+											  li++;
+										 } while (!( li > stop1)) ;
+									}
+							  }
+								si++;
+						 } while (!( si > stop)) ;
+					}
+			  }
+		 }
+		 internal static void rpPW( ref kpj state ) {
+			  SpS empty = default(SpS);
+			  SpS param = empty;
+			  Internal.adp sym, fsym, nsym, psym;
+			  int nonodes, li, lj, lpos, si;
+			  Internal.gp5 side;
+			  double llowdx,llowdy,lmargin,lhighdx;
+			  nonodes = (state.km.ypPz as Internal.HdZ).Hpte();
+			  // The offsets are the base value FptR scaled by 10000 and 9876. Because the factors
+			  // differ, the copy is shifted by different amounts in X and Y.
+			  lmargin = state.km.FptR * 10000 ;
+			  llowdx = lmargin ;
+			  lhighdx = state.km.FptR * 9876;
+			  llowdy = lhighdx ;
+			  {
+					int stop = nonodes - 1;
+					si = 0;
+					if ((si <= stop)) {
+						 // For each contour, make a reversed copy shifted by the offset and link
+						 // it into a closed ring. Shared vertices are split against the contours
+						 // in HpPK.
+						 do  {	 (( state.km.ypPz as Internal.HdZ )).Ipop( si );
+							  li = (state.km.ypPz as Internal.HdZ).Aptz().mpoB.Count;
+							  fsym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
+							  fsym.sprO = Internal.Fpw.TTT;
+							  nsym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[li - 1] as Internal.adp;
+							  nsym.OprX = Internal.Fpw.TTT;
+							  // The sign of each offset follows the direction from the last vertex
+							  // to its Bprd neighbour.
+							  if ((nsym.LprP.X < nsym.Bprd.LprP.X )) {
+									if ((nsym.LprP.Y < nsym.Bprd.LprP.Y )) {
+										 llowdx = -( lmargin );
+										 llowdy = lhighdx ;
+									}
+									else {
+										 llowdx = lmargin ;
+										 llowdy = lhighdx ;
+									}
+							  }
+							  else if ((nsym.LprP.Y < nsym.Bprd.LprP.Y )) {
+									llowdx = -( lmargin );
+									llowdy = -( lhighdx );
+							  }
+							  else {
+									llowdx = lmargin ;
+									llowdy = -( lhighdx );
+							  }
+							  state.edge = new Internal.FdA();
+							  state.km.bptO.Add( state.edge );
+							  state.edge.gprq = Internal.Fpw.TTT;
+							  state.edge.gprV = null   ;
+							  state.edge.Spr5 = nsym as Internal.adp;
+							  nsym.pprJ = state.edge;
+							  psym = nsym;
+							  {
+									// Walk the source vertices from last to first. Each step
+									// closes the current edge with the new copy and opens the next
+									// edge from it.
+									int stop2 = 0;
+									lj = li - 1;
+									if ((lj >= stop2))
+										 do  {	 sym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[lj] as Internal.adp;
+											  param.sym_v = new Internal.adp();
+											  param.sym_v.Tpru = state.edge ;
+											  param.sym_v.sprO = state.edge.gprq ;
+											  state.edge.Fprp = param.sym_v as Internal.adp;
+											  psym.ypry = param.sym_v as Internal.adp;
+											  state.edge = new Internal.FdA();
+											  state.km.bptO.Add( state.edge );
+											  if ((lj == 0)) {
+													state.edge.gprq = Internal.Fpw.TTT;
+											  }
+											  else {
+													state.edge.gprq = sym.sprO;
+											  }
+											  state.edge.gprV = null   ;
+											  state.edge.Spr5 = param.sym_v as Internal.adp;
+											  param.sym_v.pprJ = state.edge;
+											  param.sym_v.OprX = state.edge.gprq;
+											  (state.km.ypPz as Internal.HdZ).Aptz().mpoB.Add( param.sym_v );
+											  param.sym_v.dprH = sym.dprH;
+											  param.sym_v.Bprd = psym;
+											  param.sym_v.MprS = sym.MprS;
+											  param.sym_v.iprt = sym.iprt;
+											  param.sym_v.mprr = sym.mprr;
+											  param.sym_v.LprP = sym.LprP;
+											  param.sym_v.Dpro = sym.Dpro;
+											  param.sym_v.LprP.X = param.sym_v.LprP.X + llowdx;
+											  param.sym_v.LprP.Y = param.sym_v.LprP.Y + llowdy;
+											  param.sym_v.Dpro.X = param.sym_v.LprP.X;
+											  param.sym_v.Dpro.Y = param.sym_v.LprP.Y;
+											  if ((sym.MprS )) {
+													// A two-vertex ring of tprR links means there is
+													// exactly one partner vertex. Otherwise the loop
+													// below walks the whole ring of partners.
+													if ((sym == sym.tprR.tprR )) {
+														 lpos = 0;	param.comm_v = sym.tprR as Internal.adp;
+														 {
+															  int stop3 = (state.km.HpPK as Internal.HdZ).Hpte() - 1;
+															  li = 0;
+															  if ((li <= stop3))
+																	 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( li );
+																		  lpos = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+																		  if ((lpos >= 0 )) {
+																				break;
+																		  }
+																		  li++;
+																	 } while (!( li > stop3)) ;
+														 }
+														 if ((lpos >= 0 )) {
+															  if (( sym.OprX == Internal.Fpw.TW ) && ( (sym.sprO == Internal.Fpw.TTT ) || ( sym.sprO == Internal.Fpw.TX ) || ( sym.sprO == Internal.Fpw.TY ) )
+	){
+																	npPE(ref state,ref param);
+																	param.comm_v.Bprd.ypry = param.c1v;
+																	param.c1v.Bprd = param.comm_v.Bprd ;
+																	param.c1v.ypry = param.comm_v as Internal.adp ;
+																	param.comm_v.Bprd = param.c1v as Internal.adp ;
+																	param.comm_v.sprO = Internal.Fpw.TW ;
+																	param.c1v.OprX = Internal.Fpw.TW ;
+																	(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
+															  }
+															  else if ( ( sym.sprO == Internal.Fpw.TW ) && ( (sym.OprX == Internal.Fpw.TTT ) || ( sym.OprX == Internal.Fpw.TX ) || ( sym.OprX == Internal.Fpw.TY ) )
+	){
+																	npPE(ref state,ref param);
+																	param.c1v.Bprd = param.comm_v as Internal.adp ;
+																	param.c1v.ypry = param.comm_v.ypry;
+																	param.comm_v.ypry.Bprd = param.c1v as Internal.adp ;
+																	param.comm_v.ypry = param.c1v as Internal.adp ;
+																	param.comm_v.OprX = Internal.Fpw.TW ;
+																	param.c1v.sprO = Internal.Fpw.TW ;
+																	if (( lpos == (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count-1 )) {
+																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+																	}
+																	else {
+																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																	}
+															  }
+															  else if ((sym.sprO == Internal.Fpw.TW ) && (sym.OprX == Internal.Fpw.TW )) {
+																	param.sym_v.MprS = false;
+																	sym.MprS = false;
+																	sym.tprR.MprS = false    ;
+															  }
+															  else {
+																	param.sym_v.MprS = false   ;
+															  }
+														 }
+														 else {
+															  psym = param.sym_v as Internal.adp;
+															  sym.MprS = false   ;
+															  sym.tprR = null   ;
+														 }
+													}
+													else {
+														 nsym = sym;
+														 do  {
+															  lpos = 0;	param.comm_v = sym.tprR as Internal.adp;
+															  {
+																	int stop4 = (state.km.HpPK as Internal.HdZ).Hpte() - 1;
+																	li = 0;
+																	if ((li <= stop4))
+																		 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( li );
+																			  lpos = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+																			  if ((lpos >= 0 )) {
+																					break;
+																			  }
+																			  li++;
+																		 } while (!( li > stop4)) ;
+															  }
+															  if ((lpos < 0 )) {
+																	psym = param.sym_v as Internal.adp;
+																	sym.MprS = false   ;
+																	sym.tprR = null   ;
+																	break;
+															  }
+															  side = (state.km.HpPK as Internal.HdZ).Aptz().opoM( param.comm_v, nsym  ) ;
+															  if ((side == Internal.gp5.T3 )) {
+																	npPE(ref state,ref param);
+																	param.comm_v.Bprd.ypry = param.c1v;
+																	param.c1v.Bprd = param.comm_v.Bprd ;
+																	param.c1v.ypry = param.comm_v as Internal.adp ;
+																	param.comm_v.Bprd = param.c1v as Internal.adp ;
+																	param.comm_v.sprO = Internal.Fpw.TW ;
+																	param.c1v.OprX = Internal.Fpw.TW ;
+																	(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
+															  }
+															  else if ((side == Internal.gp5.T2 )) {
+																	npPE(ref state,ref param);
+																	param.c1v.Bprd = param.comm_v as Internal.adp ;
+																	param.c1v.ypry = param.comm_v.ypry;
+																	param.comm_v.ypry.Bprd = param.c1v as Internal.adp ;
+																	param.comm_v.ypry = param.c1v as Internal.adp ;
+																	param.comm_v.OprX = Internal.Fpw.TW ;
+																	param.c1v.sprO = Internal.Fpw.TW ;
+																	if (( lpos == (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count-1 )) {
+																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+																	}
+																	else {
+																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																	}
+															  }
+															  else {
+																	if ((nsym.sprO == Internal.Fpw.TW ) && (nsym.OprX == Internal.Fpw.TW )) {
+																		 param.sym_v.MprS = false;
+																		 sym.MprS = false;
+																		 sym.tprR.MprS = false    ;
+																		 break;
+																	}
+																	else {
+																		 param.sym_v.MprS = false    ;
+																		 break;
+																	}
+															  }
+															  if ((param.comm_v.tprR == nsym as Internal.adp )) {
+																	{ break; }
+															  }
+															  else {
+																	sym = sym.tprR;
+															  }
+														 } while (true) ;
+													}
+											  }
+											  psym = param.sym_v as Internal.adp;
+											  lj--;
+										 } while (!( lj < stop2)) ;
+							  }
+							  // Close the ring of copies back to the first vertex, so that every
+							  // edge has both ends set.
+							  state.edge.Fprp = fsym as Internal.adp;
+							  psym.ypry = fsym as Internal.adp;
+							  fsym.Bprd = psym as Internal.adp;
+							  fsym.Tpru = state.edge;
+								si++;
+						 } while (!( si > stop)) ;
+					}
+			  }
+		 }
+		 /// <summary>
+		 /// Make the split vertex c1v at the copy's position, keeping dprH from the partner vertex.
+		 /// </summary>
+		 internal static void npPE( ref kpj state,ref SpS param ) {
+			  param.c1v = new Internal.adp();
+			  param.c1v.dprH = param.comm_v.dprH;
+			  param.c1v.iprt = param.sym_v.iprt;
+			  param.c1v.mprr = param.sym_v.mprr;
+			  param.c1v.LprP = param.sym_v.LprP;
+			  param.c1v.Dpro = param.sym_v.Dpro;
+			  param.c1v.MprS = true;
+			  vpPy( ref state, param.sym_v, param.c1v ) ;
+		 }
+		 internal static void vpPY( ref kpj state,ref Rpv param ) {
+			  param.c1v = new Internal.adp();
+			  param.c1v.dprH = param.comm_v.dprH;
+			  param.c1v.iprt = param.sym_v.iprt;
+			  param.c1v.mprr = param.sym_v.mprr;
+			  param.c1v.LprP = param.sym_v.LprP;
+			  param.c1v.Dpro = param.sym_v.Dpro;
+			  param.c1v.MprS = true;
+			  vpPy( ref state, param.sym_v, param.c1v ) ;
+		 }
+		 internal static void NpPI( ref kpj state ) {
+			  Rpv empty = default(Rpv);
+			  Rpv param = empty;
+			  Internal.adp sym, userSym;
+			  Internal.adp lsym_first;
+			  Internal.adp lsym_prev;
+			  int nonodes, lpos;
+			  int li;
+			  Internal.FdE space;
+			  Internal.FdA rleft_edge;
+			 (state.km.ypPz as Internal.HdZ).Ipop( 0 );
+			  nonodes = (state.km.ypPz as Internal.HdZ).Aptz().mpoB.Count;
+			  space = new Internal.FdE();
+			  space.mpoB.Capacity = nonodes;
+			  userSym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
+			  sym = userSym as Internal.adp;
+			  lsym_prev = null;
+			  lsym_first = null;
+			  rleft_edge = null   ;
+			  do  {
+					state.edge = new Internal.FdA();
+					state.km.bptO.Add( state.edge );
+					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
+					// both the source and the edge.
+					if ((sym.sprO == Internal.Fpw.TX )) {
+						 state.edge.gprq = Internal.Fpw.TY;
+					}
+					else if ((sym.sprO == Internal.Fpw.TY )) {
+						 sym.sprO = Internal.Fpw.TTT;
+						 state.edge.gprq = Internal.Fpw.TTT;
+					}
+					else {
+						 state.edge.gprq = sym.sprO;
+					}
+					param.sym_v = new Internal.adp();
+					param.sym_v.pprJ = state.edge ;
+					param.sym_v.OprX = state.edge.gprq;
+					state.edge.Spr5 = param.sym_v as Internal.adp;
+					if ((lsym_prev != null )) {
+						 lsym_prev.ypry = param.sym_v as Internal.adp;
+						 rleft_edge.Fprp = param.sym_v as Internal.adp;
+						 param.sym_v.sprO = rleft_edge.gprq;
+						 param.sym_v.Bprd = lsym_prev as Internal.adp;
+						 param.sym_v.Tpru = rleft_edge;
+					}
+					else {
+						 lsym_first = param.sym_v;
+					}
+					state.edge.gprV = null   ;
+					space.mpoB.Add( param.sym_v );
+					param.sym_v.dprH = sym.dprH;
+					param.sym_v.MprS = sym.MprS;
+					param.sym_v.iprt = sym.iprt;
+					param.sym_v.mprr = sym.mprr;
+					param.sym_v.LprP = sym.LprP;
+					param.sym_v.Dpro = sym.Dpro;
+					param.sym_v.LprP.X = param.sym_v.LprP.X + (state.km.FptR * 10000);
+					param.sym_v.Dpro.X = param.sym_v.LprP.X;
+					if ((sym.MprS )) {
+						 li = 0;	param.comm_v = sym.tprR as Internal.adp;
+						 {
+							  int stop = (state.km.HpPK as Internal.HdZ).Hpte() - 1;
+							  lpos = 0;
+							  if ((lpos <= stop))
+									do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( lpos );
+										 li = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+										 if ((li >= 0 )) {
+											  break;
+										 }
+										 lpos++;
+									} while (!( lpos > stop)) ;
+						 }
+						 // When the partner vertex is in no contour of HpPK, the vertex stops
+						 // being shared. The continue jumps straight to the loop test and skips
+						 // the advance below, so sym is not moved on.
+						 if ((li < 0 )) {
+							  lsym_prev = param.sym_v as Internal.adp;
+							  sym.MprS = false   ;
+							  sym.tprR = null   ;
+							  continue;
+						 }
+						 if ((( ( sym.OprX == Internal.Fpw.TW ) && !( sym.sprO == Internal.Fpw.TW ) ) || ( ( sym.OprX == Internal.Fpw.TX ) &&
+(sym.sprO == Internal.Fpw.TTT ) ) )) {
+							  vpPY(ref state,ref param);
+							  param.comm_v.Bprd.ypry = param.c1v;
+							  param.c1v.Bprd = param.comm_v.Bprd ;
+							  param.c1v.ypry = param.comm_v as Internal.adp ;
+							  param.comm_v.Bprd = param.c1v as Internal.adp ;
+							  param.comm_v.sprO = Internal.Fpw.TW ;
+							  param.c1v.OprX = Internal.Fpw.TW ;
+							  param.c1v.Tpru = param.comm_v.Tpru;
+							  param.c1v.Tpru.Fprp = param.c1v as Internal.adp ;
+							  param.comm_v.Tpru = null   ;
+							  (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( li,param.c1v );
+						 }
+						 else if ((( ( sym.sprO == Internal.Fpw.TW ) && !( sym.OprX == Internal.Fpw.TW ) ) || ( ( sym.sprO == Internal.Fpw.TX ) &&
+(sym.OprX == Internal.Fpw.TTT ) ) )) {
+							  vpPY(ref state,ref param);
+							  param.c1v.Bprd = param.comm_v as Internal.adp ;
+							  param.c1v.ypry = param.comm_v.ypry;
+							  param.comm_v.ypry.Bprd = param.c1v as Internal.adp ;
+							  param.comm_v.ypry = param.c1v as Internal.adp ;
+							  param.c1v.pprJ = param.comm_v.pprJ;
+							  param.c1v.pprJ.Spr5 = param.c1v as Internal.adp ;
+							  param.comm_v.pprJ = null   ;
+							  param.comm_v.OprX = Internal.Fpw.TW ;
+							  param.c1v.sprO = Internal.Fpw.TW ;
+							  if ((li == (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count-1 )) {
+									(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+							  }
+							  else {
+									(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( li+1,param.c1v );
+							  }
+						 }
+						 else if ((sym.sprO == Internal.Fpw.TW ) && (sym.OprX == Internal.Fpw.TW )) {
+							  param.sym_v.MprS = false;
+							  sym.MprS = false;
+							  sym.tprR.MprS = false    ;
+						 }
+					}
+					lsym_prev = param.sym_v as Internal.adp;
+					rleft_edge = state.edge;
+					sym = sym.Bprd;
+					nonodes--;
+					if ((nonodes <= 1 )) {
+						 nonodes = 0;
+					}
+					if ((sym == (state.km.ypPz as Internal.HdZ).Aptz().mpoB[0] as Internal.adp )) {
+						 break;
+					}
+			  } while (!( sym == userSym )) ;
+			  // Close the copied ring, so that the last edge ends at the first copy.
+			  state.edge.Fprp = lsym_first;
+			  param.sym_v.ypry = lsym_first;
+			  lsym_first.Bprd = param.sym_v as Internal.adp;
+			  lsym_first.Tpru = state.edge;
+			  lsym_first.sprO = state.edge.gprq;
+			  KpPC(ref state,ref param);
+			 (state.km.ypPz as Internal.HdZ).Eptw( space   );
+			  space.tpom = -( (state.km.ypPz as Internal.HdZ).Aptz().tpom );
+			  space.Hpo8 = (state.km.ypPz as Internal.HdZ).Aptz() as Internal.gpk;
+		 }
+		 /// <summary>
+		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
+		 /// </summary>
+		 internal static void KpPC( ref kpj state,ref Rpv param ) {
+			  Internal.adp psym, sym;
+			  int li;
+			  {
+					int stop = (state.km.HpPK as Internal.HdZ).tpo6 - 1;
+					li = 0;
+					if ((li <= stop)) {
+						 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( li );
+							  sym = (state.km.HpPK as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
+							  psym = sym as Internal.adp;
+							  do  {	if (!( sym.sprO == Internal.Fpw.TX ) && ! ( sym.sprO == Internal.Fpw.TY ) ) {
+									  if ((sym.pprJ != null )) {
+											sym.OprX = Internal.Fpw.TTT;
+									  }
+									  if ((sym.Tpru != null )) {
+											sym.sprO = Internal.Fpw.TTT;
+											sym.Tpru.gprq = Internal.Fpw.TTT;
+									  }
+								 }
+								 sym = sym.Bprd;
+							  } while (!( sym == psym )) ;
+								li++;
+						 } while (!( li > stop)) ;
+					}
+			  }
+		 }
+		 /// <summary>
+		 /// Free the lists in the same order as they are stored, from last to first. The field is
+		 /// then set to whatever FreeObject leaves behind.
+		 /// </summary>
+		 internal static void YpPf( ref kpj state ) {
+			  int li;
+			  object obj;
+			  {
+					int stop = 0;
+					li = state.km.UptS.Count - 1;
+					if ((li >= stop))
+						 do  {	 state.km.ppt1 = state.km.UptS[li] as TList<Object>;
+							 state.km.FpRI(state.km.ppt1);
+							 li--;
+						 } while (!( li < stop)) ;
+			  }
+			  obj = state.km.UptS;
+			  LorlaRel.RTL.__Global.FreeObject( ref obj );
+			  state.km.UptS = obj as TList<Object>;
+		 }
+		 internal static void BpPx( ref kpj state ) {
+			  int li;
+			  object obj;
+			  {
+					int stop = 0;
+					li = state.km.bptO.Count - 1;
+					if ((li >= stop))
+						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.km.bptO[li] as Internal.FdA   );
+							  li--;
+						 } while (!( li < stop)) ;
+			  }
+			  obj = state.km.bptO;
+			  LorlaRel.RTL.__Global.FreeObject( ref obj );
+			  state.km.bptO = obj as TList<Object>;
+		 }
+		 /// <summary>
+		 /// Compact ptarray: keep everything up to index, optionally add crosspt, then move the
+		 /// points from spts_start onward into place. ptno becomes the new count.
+		 /// </summary>
+		 internal static void DpPl( ref tpq state, int index, int spts_start, bool add_cross_pt = false ) {
+			  int finish, scan;
+			  finish = index + 1;
+			  if ((add_cross_pt )) {
+					state.ptarray[finish] = state.crosspt;
+					finish++;
+			  }
+			  {
+					int stop = state.ptno - 1;
+					scan = spts_start;
+					if ((scan <= stop))
+						 do  {	state.ptarray[finish] = state.ptarray[scan];
+								finish++;
+								 scan++;
+						 } while (!( scan > stop)) ;
+			  }
+			  state.ptno = finish;
+		 }
+		 /// <summary>
+		 /// Drop any temporary lock, then restore the lock levels the two shapes had before. This
+		 /// only applies to shapes that belong to a layer.
+		 /// </summary>
+		 internal static void EpPk( ref RpR state ) {
+			  if ((state._shpA.Layer != null )) {
+					state._shpA.Unlock();
+					if ((state.llevel_a != DRAROVEL_Lock.None )) {
+						 state._shpA.Lock( state.llevel_a  );
+					}
+			  }
+			  if ((state._shpB.Layer != null )) {
+					state._shpB.Unlock();
+					if ((state.llevel_b != DRAROVEL_Lock.None )) {
+						 state._shpB.Lock( state.llevel_b  );
+					}
+			  }
+			 state.kn.Upt6 = false   ;
+		 }
+		 /// <summary>
+		 /// Pick as jptb the shape whose extent has the largest side. When two are equal, the
+		 /// earlier shape is kept.
+		 /// </summary>
+		 internal static void gpPZ( ref Bpi state ) {
+			  DRAROVEL_Extent param;
+			  double maxlen_rec, llen;
+			  DRAROVEL_Shape tmp_shape;
+			  int i;
+			 state.ko.jptb = state._shpList[0] as DRAROVEL_Shape   ;
+			 param = state.ko.jptb.Extent;
+			  maxlen_rec = LorlaRel.RTL.__Global.Max( (param.XMax - state.ko.jptb.Extent.XMin), (state.ko.jptb.Extent.YMax - state.ko.jptb.Extent.YMin) );
+			  {
+					int stop = state._shpList.Count - 1;
+					i = 1;
+					if ((i <= stop))
+						 do  {	 tmp_shape = state._shpList[i];
+							 param = tmp_shape.Extent;
+							  llen = LorlaRel.RTL.__Global.Max( (param.XMax - tmp_shape.Extent.XMin), (tmp_shape.Extent.YMax - tmp_shape.Extent.YMin) );
+							  if ((llen > maxlen_rec)) {
+									state.ko.jptb = tmp_shape;
+									maxlen_rec = llen;
+							  }
+							 i++;
+						 } while (!( i > stop)) ;
+			  }
+		 }
+		 internal static void npPh( ref Bpi state,TList<Object> lst ) {
+			  int li;
+			  {
+					int stop = 0;
+					// Free the items from the last even-numbered index downwards. For example, a
+					// count of 5 starts at index 3, so the last odd item is not freed.
+					li = lst.Count - ( lst.Count & 1 ) - 1;
+					if ((li >= stop))
+						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( lst[li]  );
+							  li--;
+						 } while (!( li < stop)) ;
+			  }
+			 lst.Clear();
+		 }
+		 /// <summary>
+		 /// Free each contour list and its items if the list exists, then clear the busy flag. The
+		 /// busy event is raised with -1, -1 to signal the end.
+		 /// </summary>
+		 internal static void EpPw( ref Bpi state ) {
+			  int li;
+			  object obj;
+			  if ((state.cntrList != null )) {
+					{
+						 int stop = 0;
+						 li = state.cntrList.Count - 1;
+						 if ((li >= stop))
+							  do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.cntrList[li]  );
+									li--;
+							  } while (!( li < stop)) ;
+					}
+					obj = state.cntrList;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					state.cntrList = obj as TList<Object>;
+			  }
+			  if ((state.cntr2List != null )) {
+					{
+						 int stop = 0;
+						 li = state.cntr2List.Count - 1;
+						 if ((li >= stop))
+							  do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.cntr2List[li]  );
+									li--;
+							  } while (!( li < stop)) ;
+					}
+					obj = state.cntr2List;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					state.cntr2List = obj as TList<Object>;
+			  }
+			  if ((state.rl != null )) {
+					{
+						 int stop = 0;
+						 // Build the circle from its first quarter: rotate the start point (0,
+						 // -dist) counterclockwise in pi2_points equal steps up to a quarter turn,
+						 // then mirror that arc twice. For example, with pi2_points = 4 each step
+						 // is 22.5 degrees.
+						 li = state.rl.Count - 1;
+						 if ((li >= stop))
+							  do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.rl[li]  );
+									li--;
+							  } while (!( li < stop)) ;
+					}
+					obj = state.rl;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					state.rl = obj as TList<Object>;
+			  }
+			 state.ko.kptA = false   ;
+			 state.ko.apPi( state.ko, new DRAROVEL_BusyEventArgs( -1, -1, state.ko.LptL ) ) ;
+		 }
+		 internal static void RpPn( ref npy state ) {
+			  DRAROVEL_Point pgi = new DRAROVEL_Point() ;
+			  int index;
+			  pgi.X = 0;
+			  pgi.Y = -state.dist;
+			 state.full_circle[0] = pgi;
+			 state.angle_pi2 = Math.PI / 2;
+			  {
+					// full_circle must hold at least 4 * pi2_points entries. pipoints is expected
+					// to be 2 * pi2_points, so that the mirrors below close up without gaps or
+					// overlaps.
+					int stop = state.pi2_points;
+					index = 1;
+					if ((index <= stop))
+						 do  {	 state.step_angle = (state.angle_pi2 * index) / state.pi2_points;
+							 LorlaRel.RTL.__Global.SinCos( state.step_angle    ,ref state.sin_angle,ref  state.cos_angle);
+							 state.full_circle[index].X = (pgi.X * state.cos_angle) - (pgi.Y * state.sin_angle);
+							 state.full_circle[index].Y = (pgi.X * state.sin_angle) + (pgi.Y * state.cos_angle);
+							 index++;
+						 } while (!( index > stop)) ;
+			  }
+			  {
+					// Mirror the first quarter across the X axis. Entry pi2_points + k copies
+					// entry pi2_points - k with Y negated, which gives the second quarter up to
+					// index pipoints.
+					int stop = state.pi2_points;
+					index = 1;
+					if ((index <= stop))
+						 do  {	 state.full_circle[state.pi2_points + index].X = state.full_circle[state.pi2_points - index].X;
+							 state.full_circle[state.pi2_points + index].Y = -state.full_circle[state.pi2_points - index].Y;
+							 index++;
+						 } while (!( index > stop)) ;
+			  }
+			  {
+					// Mirror the half circle across the Y axis. Entry pipoints + k copies entry
+					// pipoints - k with X negated, filling up to index 2 * pipoints - 1.
+					int stop = state.pipoints - 1;
+					index = 1;
+					if ((index <= stop))
+						 do  {	 state.full_circle[state.pipoints + index].X = -state.full_circle[state.pipoints - index].X;
+							 state.full_circle[state.pipoints + index].Y = state.full_circle[state.pipoints - index].Y;
+							 index++;
+						 } while (!( index > stop)) ;
+			  }
+		 }
+		 /// <summary>
+		 /// Append the circle around state.ptg to the polygon from the last index down to 0, so the
+		 /// points run in the opposite order to how full_circle was built.
+		 /// </summary>
+		 internal static void PpP4( ref npy state,DRAROVEL_ShapePolygon polygon ) {
+			  DRAROVEL_Point pgi = new DRAROVEL_Point() ;
+			  int index;
+			  {
+					int stop = 0;
+					index = 2 * state.pipoints - 1;
+					if ((index >= stop))
+						 do  {	 pgi.X = state.full_circle[index].X + state.ptg.X;
+							  pgi.Y = state.full_circle[index].Y + state.ptg.Y;
+							 polygon.AddPoint( pgi );
+							  index--;
+						 } while (!( index < stop)) ;
+			  }
+			 polygon.IsFixed = true    ;
+		 }
+		 internal static bool LpP9( ref npy state ) {
+			  bool result = default(bool) ;
+			  int index, lt2, lt3;
+			  double dx, dy, param;
+			  int lt2_0;
+			  int lt3_0;
+			  // Build the outline of a segment buffer from ptg to ptg_next with a rounded cap at
+			  // ptg_next, then add it to state.polygon. Returns false and adds nothing when both
+			  // points coincide.
+			  dx = state.ptg_next.X - state.ptg.X;
+			  dy = state.ptg_next.Y - state.ptg.Y;
+			  if ((dx == 0 )) {
+					if ((dy > 0 )) {
+						 state.step_angle = Math.PI / 2;
+					}
+					else if ((dy < 0 )) {
+						 state.step_angle = 3 * (Math.PI / 2);
+					}
+					else {
+						 result = false;
+						 return result;
+					}
+			  }
+			  else {	 state.step_angle = (Math.PI / 2) - LorlaRel.RTL.__Global.ArcTan2( dx,dy);
+			  }
+			  if ((state.step_angle < 0 )) {
+					state.step_angle = state.step_angle + 2 * Math.PI;
+			  }
+			  LorlaRel.RTL.__Global.SinCos( state.step_angle    ,ref state.sin_angle,ref  state.cos_angle);
+			  // Map the direction angle onto circle indices, where pipoints steps cover PI. For
+			  // example, with pipoints = 8 and an angle of PI/4, param is 2.
+			  param = state.step_angle * (state.pipoints / Math.PI);
+			  lt2 = (int)( LorlaRel.RTL.__Global.TruncS( param ) );
+			  // When the angle falls between two circle points, one more point is taken, so the
+			  // cap arc still covers the full half turn.
+			  if ((param != lt2 )) {
+					lt3 = state.pipoints + 1;
+			  }
+			  else {
+					lt3 = state.pipoints;
+			  }
+			  lt2_0 = lt2;
+			  // Wrap the indices into [0, 2 * pipoints), because full_circle holds only 2 *
+			  // pipoints entries.
+			  while (( lt2_0 >= (2 * state.pipoints) )) {
+					lt2_0 -= (int)( ( 2 * state.pipoints ) );
+			  }
+			  lt3_0 = lt2 + lt3;
+			  while (( lt3_0 >= (2 * state.pipoints) )) {
+					lt3_0 -= (int)( ( 2 * state.pipoints ) );
+			  }
+			  DRAROVEL_Point pt_start = new DRAROVEL_Point();
+			  DRAROVEL_Point pt_end = new DRAROVEL_Point();
+			  pt_start.X = state.full_circle[lt2_0].X + state.ptg.X;
+			  pt_start.Y = state.full_circle[lt2_0].Y + state.ptg.Y;
+			  pt_end.X = state.full_circle[lt3_0].X + state.ptg.X;
+			  pt_end.Y = state.full_circle[lt3_0].Y + state.ptg.Y;
+			  // shp_buf[1..lt3-1] hold the cap arc around ptg_next, taken from the circle entries
+			  // after lt2. The index lt2 wraps back to 0 past the end of the circle.
+			  lt2++;
+			  {
+					int stop = lt3 - 1;
+					index = 1;
+					if ((index <= stop))
+						 do  {	 if ((lt2 >= (2 * state.pipoints) )) {
+									lt2 = 0;
+							  }
+							  state.shp_buf[index] .X = state.full_circle[lt2].X + state.ptg_next.X;
+							  state.shp_buf[index] .Y = state.full_circle[lt2].Y + state.ptg_next.Y;
+							  lt2++;
+							 index++;
+						 } while (!( index > stop)) ;
+			  }
+			  // shp_buf[0] and shp_buf[lt3] are the two side offsets, at distance dist
+			  // perpendicular to the direction. They are first computed relative to the origin, so
+			  // they can also be shifted onto ptg for slots lt3+1 and lt3+4.
+			  state.shp_buf[0 ].X = state.dist * state.sin_angle;
+			  state.shp_buf[0 ].Y = -state.dist * state.cos_angle;
+			  state.shp_buf[lt3 +0 ].X = -state.dist * state.sin_angle;
+			  state.shp_buf[lt3 +0 ].Y = state.dist * state.cos_angle;
+			  state.shp_buf[lt3 +0 +1 ].X = state.shp_buf[lt3+0].X + state.ptg.X;
+			  state.shp_buf[lt3 +0 +1 ].Y = state.shp_buf[lt3+0].Y + state.ptg.Y;
+			 state.shp_buf[lt3 +0 +2 ] = pt_end;
+			 state.shp_buf[lt3 +0 +3 ] = pt_start;
+			  state.shp_buf[((lt3 +0 )+2)+2 ].X = state.shp_buf[0 ].X + state.ptg.X;
+			  state.shp_buf[((lt3 +0 )+2)+2 ].Y = state.shp_buf[0 ].Y + state.ptg.Y;
+			  // The side offsets are moved onto ptg_next only after they have been copied onto ptg
+			  // above. Doing this earlier would shift the ptg copies twice.
+			  state.shp_buf[0 ].X = state.shp_buf[0 ].X + state.ptg_next.X;
+			  state.shp_buf[0 ].Y = state.shp_buf[0 ].Y + state.ptg_next.Y;
+			  state.shp_buf[lt3 +0 ].X = state.shp_buf[lt3 +0 ].X + state.ptg_next.X;
+			  state.shp_buf[lt3 +0 ].Y = state.shp_buf[lt3 +0 ].Y + state.ptg_next.Y;
+			  {
+					int stop = 0;
+					// shp_buf must hold at least lt3 + 5 points. They are added in reverse, in the
+					// same way as the full circle.
+					index = ((lt3 +0 )+2)+2;
+					if ((index >= stop))
+						 do  {	 state.polygon.AddPoint( state.shp_buf[index] );
+							  index--;
+						 } while (!( index < stop)) ;
+			  }
+			 state.polygon.IsFixed = true    ;
+			  result = true;
+			  return result;
+		 }
+	}
+}

@@ -1,0 +1,1913 @@
+using System;
+namespace LorlaRel.RENNORIX
+{
+    public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
+    {
+        internal void YpRy(
+            object builder
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            Internal.zdn outNode, inNode;
+            int vertexIndex, partIndex;
+            Internal.adp vertex;
+
+            int partLast = (builder as Internal.HdZ).Hpte(
+            ) - 1;
+            partIndex = default;
+            if (partIndex <= partLast)
+            {
+                partLast++;
+                do
+                {
+                    (builder as Internal.HdZ).Ipop(
+                        partIndex
+                    );
+                    int vertexLast = (builder as Internal.HdZ).Aptz(
+                    ).mpoB.Count - 1;
+                    vertexIndex = default;
+                    if (vertexIndex <= vertexLast)
+                    {
+                        vertexLast++;
+                        do
+                        {
+                            vertex = (builder as Internal.HdZ).Aptz(
+                            ).mpoB[vertexIndex];
+                            if (vertex.MprS)
+                            {
+                                ppt1 = self.dpRu(
+                                    vertex
+                                );
+                                outNode = new Internal.zdn(
+                                );
+                                inNode = new Internal.zdn(
+                                );
+                                // The node kind decides which neighbour EpRE measures: kind 0 uses
+                                // Bprd, kind 1 uses ypry. LpRW also reads it: kind 1 leaves
+                                // forward through pprJ and kind 0 leaves backward through Tpru.
+                                outNode.apoK = (Internal.Ppz)0;
+                                inNode.apoK = (Internal.Ppz)1;
+                                outNode.Spoz = vertex;
+                                inNode.Spoz = vertex;
+                                // KprA, FprL and apr6 are set before the nodes go into the list,
+                                // so every listed node already has a vertex that points back to
+                                // it.
+                                vertex.KprA = ppt1;
+                                vertex.FprL = outNode;
+                                vertex.apr6 = inNode;
+                                ppt1.Add(
+                                    (object)outNode
+                                );
+                                ppt1.Add(
+                                    (object)inNode
+                                );
+                            }
+                            vertexIndex++;
+                        } while (vertexIndex != vertexLast);
+                    }
+                    partIndex++;
+                } while (partIndex != partLast);
+            }
+        }
+
+        /// <summary>
+        /// Walks one outline from startVertex and appends a copy of each visited vertex to contour.
+        /// Direction 0 follows ypry/pprJ and any other value follows Bprd/Tpru. At each MprS vertex
+        /// LpRW may switch to another edge and direction. The walk stops at a missing edge, at an
+        /// edge already marked RprN, or when LpRW finds no way on.
+        /// </summary>
+        internal void RpRG(
+            object startVertex,
+            int direction,
+            object contour
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            Internal.adp current = startVertex as Internal.adp;
+            Internal.adp added;
+            Internal.adp previous = null;
+            Internal.adp first = null;
+            object vertexRef;
+            bool found;
+            Internal.FdE ring;
+            int dir = direction;
+
+            // The box starts as the start vertex's LprP point and then grows with each later
+            // copy's iprt point.
+            ring = contour as Internal.FdE;
+            ring.apo3.XMin = (startVertex as Internal.adp).LprP.X;
+            ring.apo3.YMin = (startVertex as Internal.adp).LprP.Y;
+            ring.apo3.XMax = (startVertex as Internal.adp).LprP.X;
+            ring.apo3.YMax = (startVertex as Internal.adp).LprP.Y;
+            Internal.FdA edge;
+            int lastIndex;
+            // Area terms are measured from the start point and not from the origin. This keeps the
+            // numbers small and gives the same signed sum.
+            double originX = (startVertex as Internal.adp).LprP.X;
+            double originY = (startVertex as Internal.adp).LprP.Y;
+            for(;;)
+            {
+                // Each step adds a new vertex object, so the traced ring never shares vertices
+                // with the input graphs.
+                added = new Internal.adp(
+                );
+                added.LprP = current.LprP;
+                added.Dpro = current.Dpro;
+                added.iprt = current.iprt;
+                added.mprr = current.mprr;
+                added.mprr.Z = added.Dpro.Z;
+                added.mprr.M = added.Dpro.M;
+                (contour as Internal.FdE).mpoB.Add(
+                    added
+                );
+
+                if (first == null)
+                {
+                    first = added;
+                }
+
+                // Adds the cross product of the previous and new point, both relative to the start
+                // point, so tpom builds twice the signed area. For the triangle (0,0),(1,0),(0,1)
+                // the terms are 0, then 1*1-0*0 = 1, then 0 when the ring closes, so tpom = 1,
+                // twice the area 0.5.
+                if (previous != null)
+                {
+                    // An else-if is enough here. Once min <= max holds, a value cannot be below
+                    // the minimum and above the maximum at the same time.
+                    if (ring.apo3.XMin > added.iprt.X)
+                    {
+                        ring.apo3.XMin = added.iprt.X;
+                    }
+                    else if (ring.apo3.XMax < added.iprt.X)
+                    {
+                        ring.apo3.XMax = added.iprt.X;
+                    }
+
+                    if (ring.apo3.YMin > added.iprt.Y)
+                    {
+                        ring.apo3.YMin = added.iprt.Y;
+                    }
+                    else if (ring.apo3.YMax < added.iprt.Y)
+                    {
+                        ring.apo3.YMax = added.iprt.Y;
+                    }
+                    previous.ypry = added;
+                    added.Bprd = previous;
+                    (contour as Internal.FdE).tpom += (previous.iprt.X - originX) *
+                        (added.iprt.Y - originY) - (previous.iprt.Y - originY) * (added.iprt.X - originX);
+                }
+                previous = added;
+                if (dir == 0)
+                {
+                    edge = current.pprJ;
+                    current = current.ypry;
+                }
+                else
+                {
+                    edge = current.Tpru;
+                    current = current.Bprd;
+                }
+                if (edge == null)
+                {
+                    break;
+                }
+
+                // RprN marks an edge as used. Reaching a used edge means the walk is back at an
+                // edge already emitted, so tracing stops there.
+                if (edge.RprN)
+                {
+                    break;
+                }
+                // Edges of state 3 and 4 come in linked pairs, one on each input, that cover the
+                // same segment. Marking the partner as well keeps the shared segment from being
+                // traced a second time from the other input.
+                edge.RprN = true;
+                if (((edge.gprq == (Internal.Fpw)3) ||
+                   (edge.gprq == (Internal.Fpw)4)) &&
+                    (edge.gprV != null))
+                {
+                    edge.gprV.RprN = true;
+                }
+                // LpRW may replace current and change dir through its ref arguments. When it
+                // returns false the walk ends.
+                if (current.MprS)
+                {
+                    vertexRef = current;
+                    found = self.LpRW(
+                        ref vertexRef,
+                        ref dir
+                    );
+                    if ((object)current != (object)(vertexRef as Internal.adp))
+                    {
+                        current = vertexRef as Internal.adp;
+                    }
+                    if (!found)
+                    {
+                        break;
+                    }
+                }
+            }
+            // The copy of the closing vertex repeats the first point. It is unlinked from the list
+            // and freed, and its predecessor is joined to first. The area sum needs no extra term,
+            // because the term to this point was already added.
+            if ((added.iprt.X == first.iprt.X) && (added.iprt.Y == first.iprt.Y))
+            {
+                if (added.Bprd != null)
+                {
+                    added.Bprd.ypry = first;
+                    first.Bprd = added.Bprd;
+                    lastIndex = (contour as Internal.FdE).mpoB.Count - 1;
+                    (contour as Internal.FdE).mpoB.RemoveAt(
+                        lastIndex
+                    );
+                    object freed = added;
+                    LorlaRel.RTL.__Global.FreeObject(
+                        ref freed
+                    );
+                    added = (Internal.adp)freed;
+                }
+            }
+            else
+            {
+                added.ypry = first;
+                first.Bprd = added;
+                (contour as Internal.FdE).tpom += (added.iprt.X - originX) *
+                    (first.iprt.Y - originY) - (added.iprt.Y - originY) * (first.iprt.X - originX);
+            }
+        }
+
+        /// <summary>
+        /// Picks the next edge at a shared vertex. The search starts one slot before the vertex's
+        /// own node in the sorted node list and moves forward through the list, wrapping at both
+        /// ends. It accepts the first candidate whose edge is not yet used and that ipRd accepts
+        /// without changing the direction. On success, vertex and direction are replaced and the
+        /// method returns true.
+        /// </summary>
+        internal bool LpRW(
+            ref object vertex,
+            ref int direction
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            Internal.zdn node, candidate;
+            Internal.adp current = vertex as Internal.adp;
+            Internal.adp next;
+            int dir, startDir, index;
+            LorlaRel.RTL.TList<object> nodes = current.KprA;
+            int count = nodes.Count;
+            if (direction == 0)
+            {
+                node = current.FprL;
+                index = nodes.IndexOf(
+                    (object)node
+                );
+                // Starting one slot before the node makes the node itself the last candidate
+                // tried, after a full wrap.
+                index--;
+                if (index < 0)
+                {
+                    index = count - 1;
+                }
+                candidate = nodes[index] as Internal.zdn;
+            }
+            else
+            {
+                node = current.apr6;
+                index = nodes.IndexOf(
+                    (object)node
+                );
+                index--;
+                if (index < 0)
+                {
+                    index = count - 1;
+                }
+                candidate = nodes[index] as Internal.zdn;
+            }
+            int steps;
+            Internal.FdA edge;
+            bool found = false;
+            steps = 0;
+            do
+            {
+                next = candidate.Spoz;
+                // A kind 1 node leaves forward through pprJ with direction 0. A kind 0 node leaves
+                // backward through Tpru with direction 1.
+                if (candidate.apoK == (Internal.Ppz)1)
+                {
+                    dir = 0;
+                    edge = next.pprJ;
+                }
+                else
+                {
+                    dir = 1;
+                    edge = next.Tpru;
+                }
+                startDir = dir;
+                if (edge != null)
+                {
+                    if (!edge.RprN)
+                    {
+                        // ipRd may rewrite dir. A candidate counts only if the call succeeds and
+                        // dir stays as it was.
+                        if (self.ipRd(
+                                   edge,
+                                   ref dir
+                               ) && (startDir == dir))
+                        {
+                            direction = dir;
+                            vertex = next;
+                            found = true;
+                            return found;
+                        }
+                    }
+                }
+
+                index++;
+                if (index >= count)
+                {
+                    index = 0;
+                }
+                candidate = nodes[index] as Internal.zdn;
+                steps++;
+                // Stops after more than Count steps, so every node is tried at least once. The
+                // loop then ends with false, which also covers a list where nothing fits.
+                if (steps > nodes.Count)
+                { break; }
+            } while (!found);
+
+            return found;
+        }
+
+        /// <summary>
+        /// Stores on each node the angle of its edge, seen from the node's vertex towards the
+        /// neighbour chosen by the node kind. The angle lies in [0, 2π) and is used before the
+        /// nodes are sorted.
+        /// </summary>
+        internal void EpRE(
+            LorlaRel.RTL.TList<object> nodes
+        )
+        {
+
+            int index;
+            Internal.zdn node;
+            Internal.adp vertex, neighbour;
+            double dx, dy, angle;
+            int last = nodes.Count - 1;
+            index = default;
+            if (index <= last)
+            {
+                last++;
+                do
+                {
+                    node = nodes[index] as Internal.zdn;
+                    vertex = node.Spoz;
+                    if (node.apoK == (Internal.Ppz)0)
+                    {
+                        neighbour = vertex.Bprd;
+                    }
+                    else
+                    {
+                        neighbour = vertex.ypry;
+                    }
+                    // A vertical edge gets a fixed value instead of calling ArcTan2. If both
+                    // points coincide the angle is 0.
+                    if (neighbour.LprP.X == vertex.LprP.X)
+                    {
+                        if (vertex.LprP.Y > neighbour.LprP.Y)
+                        {
+                            angle = 1.5707963267948966;
+                        }
+                        else if (vertex.LprP.Y < neighbour.LprP.Y)
+                        {
+                            angle = 4.71238898038469;
+                        }
+                        else
+                        {
+                            angle = 0;
+                        }
+                    }
+                    else
+                    {
+                        dx = neighbour.LprP.X - vertex.LprP.X;
+                        dy = neighbour.LprP.Y - vertex.LprP.Y;
+                        angle = LorlaRel.RTL.__Global.ArcTan2(
+                            dy,
+                            dx
+                        );
+                        // ArcTan2 returns values in (-π, π]. Adding 2π moves negative results into
+                        // [0, 2π). For dx = -1 and dy = -1, -3π/4 becomes 5π/4.
+                        if (angle < 0)
+                        {
+                            angle += 6.283185307179586;
+                        }
+                    }
+                    (nodes[index] as Internal.zdn).vprb = angle;
+                    index++;
+                } while (index != last);
+            }
+        }
+
+        /// <summary>
+        /// Builds one edge per consecutive vertex pair of every part of subject and classifies it
+        /// against clip. State 3 and state 4 mark an edge that runs along a clip edge; which one is
+        /// set depends on which neighbour of the clip vertex the matched pair lines up with.
+        /// Otherwise state 1 means the test point is inside clip and state 2 that it is outside.
+        /// New edges go into the shared list bptO. That list is allocated once, on the first call
+        /// only, with room for both inputs.
+        /// </summary>
+        internal void TpRY(
+            object subject,
+            object clip
+        )
+        {
+            if (bptO == null)
+            {
+                bptO = new LorlaRel.RTL.TList<object>(
+                );
+                bptO.Capacity = (HpPK as Internal.HdZ).Count + (ypPz as Internal.HdZ).Count;
+            }
+
+            int vertexIndex, partIndex;
+            Internal.Fpw state;
+            Internal.adp current, next, other, after;
+            DRAROVEL_Point probe;
+            Internal.FdA edge;
+            bool matched;
+            DRAROVEL_BusyEventArgs args;
+            int partLast = (subject as Internal.HdZ).Hpte(
+            ) - 1;
+            partIndex = default;
+            if (partIndex <= partLast)
+            {
+                partLast++;
+                do
+                {
+                    (subject as Internal.HdZ).Ipop(
+                        partIndex
+                    );
+
+                    current = (subject as Internal.HdZ).Aptz(
+                    ).mpoB[0];
+                    next = current.ypry;
+                    state = (Internal.Fpw)0;
+                    int vertexLast = (subject as Internal.HdZ).Aptz(
+                    ).mpoB.Count - 1;
+                    vertexIndex = default;
+                    if (vertexIndex <= vertexLast)
+                    {
+                        vertexLast++;
+                        do
+                        {
+                            // The busy event fires on vertex 0 and every 1000th vertex after it.
+                            // LptL is read from the event arguments in the finally block, so an
+                            // abort request is kept even if the handler throws. The break leaves
+                            // the vertex loop, and the check after it also leaves the part loop.
+                            if (kptA && (vertexIndex % 1000 == 0))
+                            {
+                                args = new DRAROVEL_BusyEventArgs(
+                                    zptr,
+                                    Upto,
+                                    LptL
+                                );
+                                try
+                                {
+                                    apPi(
+                                        this,
+                                        args
+                                    );
+                                }
+                                finally
+                                {
+                                    LptL = args.Abort;
+                                    object freed = args;
+                                    LorlaRel.RTL.__Global.FreeObject(
+                                        ref freed
+                                    );
+                                    args = (DRAROVEL_BusyEventArgs)freed;
+                                }
+                                if (LptL)
+                                {
+                                    break;
+                                }
+                            }
+                            // Vertex 0 is the part's first vertex, set before the loop. Later
+                            // steps move to ypry. A vertex whose ypry is itself ends the part, so
+                            // an open line stops at its end.
+                            if (vertexIndex > 0)
+                            {
+                                current = next;
+                                next = current.ypry;
+                                if ((object)next == (object)current)
+                                {
+                                    break;
+                                }
+                            }
+                            edge = new Internal.FdA(
+                            );
+                            bptO.Add(
+                                (object)edge
+                            );
+                            edge.Spr5 = current;
+                            edge.Fprp = next;
+                            current.pprJ = edge;
+                            next.Tpru = edge;
+                            // OprX may already have been set while an earlier part was handled,
+                            // through the partner link below. Then it is kept as it is.
+                            if (current.OprX == (Internal.Fpw)0)
+                            {
+                                matched = false;
+                                // The overlap test needs both ends to be shared with the other
+                                // shape. The tprR ring is walked until it reaches a vertex whose
+                                // owner dprH differs, which gives the matching vertex on the other
+                                // input. That vertex's edge is then flagged with the same state,
+                                // so both copies of the overlap agree.
+                                if (current.MprS && next.MprS)
+                                {
+                                    if (mpRU(
+                                            next.tprR.Bprd,
+                                            current
+                                        ))
+                                    {
+                                        current.OprX = (Internal.Fpw)3;
+                                        next.sprO = (Internal.Fpw)3;
+                                        other = current.tprR;
+                                        for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
+                                        {
+                                        }
+                                        other.OprX = (Internal.Fpw)3;
+                                        other.ypry.sprO = (Internal.Fpw)3;
+                                        matched = true;
+                                    }
+                                    else if (mpRU(
+                                                 next.tprR.ypry,
+                                                 current
+                                             ))
+                                    {
+                                        current.OprX = (Internal.Fpw)4;
+                                        next.sprO = (Internal.Fpw)4;
+                                        other = current.tprR;
+                                        for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
+                                        {
+                                        }
+                                        other.sprO = (Internal.Fpw)4;
+                                        other.Bprd.OprX = (Internal.Fpw)4;
+                                        matched = true;
+                                    }
+                                    else if (mpRU(
+                                                 next,
+                                                 current.tprR.Bprd
+                                             ))
+                                    {
+                                        current.OprX = (Internal.Fpw)4;
+                                        next.sprO = (Internal.Fpw)4;
+                                        other = current.tprR;
+                                        for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
+                                        {
+                                        }
+                                        other.sprO = (Internal.Fpw)4;
+                                        other.Bprd.OprX = (Internal.Fpw)4;
+                                        matched = true;
+                                    }
+                                }
+                                if (!matched)
+                                {
+                                    // A state left by the previous edge at a non-shared vertex
+                                    // carries over unchanged. No new point test is needed until a
+                                    // shared vertex is reached.
+                                    if ((!current.MprS) &&
+                                        (current.sprO != (Internal.Fpw)0))
+                                    {
+                                        state = current.sprO;
+                                    }
+                                    else
+                                    {
+                                        // The test point avoids shared vertices, because they lie
+                                        // on the clip boundary and the inside test would be
+                                        // unclear there. When both ends are shared the midpoint is
+                                        // used. For ends (0,0) and (4,2) that is (2,1).
+                                        if (next.tprR == null)
+                                        {
+                                            after = next.ypry;
+                                            if (after.tprR == null)
+                                            {
+                                                probe = after.LprP;
+                                            }
+                                            else
+                                            {
+                                                probe = next.LprP;
+                                            }
+                                        }
+                                        else if (!current.MprS)
+                                        {
+                                            probe = current.LprP;
+                                        }
+                                        else if (!next.MprS)
+                                        {
+                                            probe = next.LprP;
+                                        }
+                                        else
+                                        {
+                                            probe.X = (current.LprP.X + next.LprP.X
+                                                   ) / 2;
+                                            probe.Y = (current.LprP.Y + next.LprP.Y
+                                                   ) / 2;
+                                        }
+
+                                        // Besides setting the state, the test records on subject
+                                        // whether any edge was found inside (IpoG) or outside
+                                        // (VpoW).
+                                        if ((clip as Internal.HdZ).vptj(
+                                                probe
+                                            ))
+                                        {
+                                            state = (Internal.Fpw)1;
+                                            (subject as Internal.HdZ).IpoG = true;
+                                        }
+                                        else
+                                        {
+                                            state = (Internal.Fpw)2;
+                                            (subject as Internal.HdZ).VpoW = true;
+                                        }
+                                    }
+
+                                    current.OprX = state;
+                                    next.sprO = state;
+                                }
+                            }
+
+                            edge.gprq = current.OprX;
+                            // Overlap edges are linked to their partner edge through gprV in both
+                            // directions. RpRG uses that link to mark both edges as used together,
+                            // and LpRk uses it to tell shared edges apart.
+                            if (current.tprR != null)
+                            {
+                                if (edge.gprq == (Internal.Fpw)3)
+                                {
+                                    other = FpR0(
+                                        current
+                                    );
+                                    if (other != null)
+                                    {
+                                        other.pprJ.gprV = edge;
+                                        edge.gprV = other.pprJ;
+                                    }
+                                }
+                                else if (edge.gprq == (Internal.Fpw)4)
+                                {
+                                    other = ipR3(
+                                        current
+                                    );
+                                    if (other != null)
+                                    {
+                                        other.Tpru.gprV = edge;
+                                        edge.gprV = other.Tpru;
+                                    }
+                                }
+                            }
+                            vertexIndex++;
+                        } while (vertexIndex != vertexLast);
+                    }
+                    if (LptL)
+                    {
+                        break;
+                    }
+                    partIndex++;
+                } while (partIndex != partLast);
+            }
+        }
+
+        /// <summary>
+        /// Frees each node, last to first, then frees the list itself. The list must not be used
+        /// after this call.
+        /// </summary>
+        internal void FpRI(
+            LorlaRel.RTL.TList<object> nodes
+        )
+        {
+
+            int index;
+
+            int stop = 0;
+            index = nodes.Count - 1;
+            if (index >= stop)
+            {
+                stop--;
+                do
+                {
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(
+                        nodes[index] as Internal.zdn
+                    );
+                    index--;
+                } while (index != stop);
+            }
+            LorlaRel.RTL.__Global.FreeObjectNotNil(
+                nodes
+            );
+        }
+
+        /// <summary>
+        /// Combines two polygons. When one input is degenerate the result follows from the combine
+        /// type alone: null, or a copy of the other polygon. Only part 0 is checked for the
+        /// three-point minimum. All work buffers are freed before returning.
+        /// </summary>
+        internal DRAROVEL_Shape fpRC(
+            DRAROVEL_ShapePolygon first,
+            DRAROVEL_ShapePolygon second,
+            DRAROVEL_TopologyCombineType combineType
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            Internal.HdZ output;
+            DRAROVEL_Shape result = null;
+            if (first.GetPartSize(
+                    0
+                ) < 3)
+            {
+                // An empty first shape gives nothing for intersection or difference. For union and
+                // symmetric difference the result is the second shape, if that one is usable.
+                if ((combineType == DRAROVEL_TopologyCombineType.Intersection) ||
+                    (combineType == DRAROVEL_TopologyCombineType.Difference))
+                {
+                    return result;
+                }
+                else
+                {
+                    if (second.GetPartSize(
+                            0
+                        ) >= 3)
+                    {
+                        result = (object)second.CreateCopy(
+                        ) as DRAROVEL_ShapePolygon;
+                    }
+
+                    return result;
+                }
+            }
+
+            if (second.GetPartSize(
+                    0
+                ) < 3)
+            {
+                if (combineType == DRAROVEL_TopologyCombineType.Intersection)
+                {
+                    return result;
+                }
+                else
+                {
+                    result = (object)first.CreateCopy(
+                    ) as DRAROVEL_ShapePolygon;
+                    return result;
+                }
+            }
+
+            jptb = first;
+            upt5 = second;
+            self.apR6(
+            );
+            HpPK = new Internal.HdZ(
+                false,
+                (DRAROVEL_Shape)first,
+                this
+            );
+            object temp;
+            // The builder may drop every part, for example degenerate ones, even when part 0
+            // passed the size check. This is handled like an empty first shape.
+            if ((HpPK as Internal.HdZ).Count == 0)
+            {
+                temp = HpPK;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                HpPK = (object)temp;
+                if ((combineType == DRAROVEL_TopologyCombineType.Intersection) ||
+                    (combineType == DRAROVEL_TopologyCombineType.Difference))
+                {
+                    return result;
+                }
+                else
+                {
+                    result = (object)second.CreateCopy(
+                    ) as DRAROVEL_ShapePolygon;
+                    return result;
+                }
+            }
+            ypPz = new Internal.HdZ(
+                false,
+                (DRAROVEL_Shape)second,
+                this
+            );
+            // Both builders are freed before returning the copy, so none of them outlive this
+            // call.
+            if ((ypPz as Internal.HdZ).Count == 0)
+            {
+                temp = HpPK;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                HpPK = (object)temp;
+                temp = ypPz;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                ypPz = (object)temp;
+                if (combineType != DRAROVEL_TopologyCombineType.Intersection)
+                {
+                    result = (object)first.CreateCopy(
+                    ) as DRAROVEL_ShapePolygon;
+                }
+                return result;
+            }
+
+            output = self.wpRf(
+                HpPK,
+                ypPz,
+                combineType
+            ) as Internal.HdZ;
+            temp = ypPz;
+            // The builders are freed right after wpRf, because the output holds only its own new
+            // vertex copies.
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            ypPz = (object)temp;
+            temp = HpPK;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            HpPK = (object)temp;
+            if (output != null)
+            {
+                if (output.Count > 0)
+                {
+                    output.vptx(
+                        this
+                    );
+                    result = new DRAROVEL_ShapePolygon(
+                        null,
+                        null,
+                        false,
+                        0,
+                        first.Layer,
+                        first.Dimension
+                    );
+                    // The new shape keeps the first shape's lock level when that level is at least
+                    // Projection. Otherwise it uses Extent. Unlock is called only after hptZ has
+                    // filled in the parts.
+                    if (__Global.GisLockGreaterThanEqual(
+                            first.LockLevel,
+                            DRAROVEL_Lock.Projection
+                        ))
+                    {
+                        result.Lock(
+                            first.LockLevel
+                        );
+                    }
+                    else
+                    {
+                        result.Lock(
+                            DRAROVEL_Lock.Extent
+                        );
+                    }
+                    output.hptZ(
+                        ref result
+                    );
+                    result.IsFixed = true;
+                    result.Unlock(
+                    );
+                }
+                temp = output;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                output = (Internal.HdZ)temp;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Core polygon overlay. It classifies the edges of each input against the other, builds
+        /// and sorts the node lists at shared vertices, then traces outlines from every unused
+        /// edge. HpPK and ypPz are swapped to the arguments for the run and restored on every
+        /// return path. Returns null when aborted or when no ring survives.
+        /// </summary>
+        internal object wpRf(
+            object subject,
+            object clip,
+            DRAROVEL_TopologyCombineType combineType
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            Internal.FdE contour;
+            int index, reverseIndex;
+            Internal.FdA edge;
+            int direction = 0;
+            object savedSubject = HpPK;
+            object savedClip = ypPz;
+            HpPK = subject;
+            ypPz = clip;
+            Internal.HdZ output;
+            object result = null;
+
+            self.qpRJ(
+            );
+            if (LptL)
+            {
+                HpPK = savedSubject;
+                ypPz = savedClip;
+                return result;
+            }
+
+
+            // Classification runs both ways, subject against clip and then clip against subject.
+            // An abort after either pass frees the partial graph through XpRm.
+            self.TpRY(
+                HpPK,
+                ypPz
+            );
+            if (LptL)
+            {
+                XpRm(
+                );
+                HpPK = savedSubject;
+                ypPz = savedClip;
+                return result;
+            }
+
+
+            self.TpRY(
+                ypPz,
+                HpPK
+            );
+            if (LptL)
+            {
+                XpRm(
+                );
+                HpPK = savedSubject;
+                ypPz = savedClip;
+                return result;
+            }
+
+            result = new Internal.HdZ(
+            );
+            Lptc = combineType;
+            UptS = new LorlaRel.RTL.TList<object>(
+            );
+            // Nodes are created only after both classification passes, because YpRy reads the MprS
+            // flags those passes depend on.
+            self.YpRy(
+                HpPK
+            );
+            self.YpRy(
+                ypPz
+            );
+            // Every angle is computed in its own pass before any list is sorted, so the sort sees
+            // final values.
+            int last = UptS.Count - 1;
+            index = default;
+            if (index <= last)
+            {
+                last++;
+                do
+                {
+                    self.EpRE(
+                        UptS[index] as LorlaRel.RTL.TList<object>
+                    );
+                    index++;
+                } while (index != last);
+            }
+            last = UptS.Count - 1;
+            index = default;
+            if (index <= last)
+            {
+                last++;
+                do
+                {
+                    (UptS[index] as LorlaRel.RTL.TList<object>).Sort(
+                        new System.Comparison<object>(
+                            __Global.Iu
+                        )
+                    );
+                    index++;
+                } while (index != last);
+            }
+            UptT = (HpPK as Internal.HdZ).gpt9(
+                ypPz as Internal.HdZ
+            );
+
+            contour = new Internal.FdE(
+            );
+            last = bptO.Count - 1;
+            index = default;
+            if (index <= last)
+            {
+                last++;
+                do
+                {
+                    edge = bptO[index] as Internal.FdA;
+                    if (edge.RprN)
+                    {
+                    }
+                    else
+                    {
+                        // ipRd decides whether this edge belongs to the result for the current
+                        // combine type, and in which direction. The walk starts at the edge's
+                        // start vertex for direction 0 and at its end vertex otherwise.
+                        if (self.ipRd(
+                                edge,
+                                ref direction
+                            ))
+                        {
+                            if (direction == 0)
+                            {
+                                self.RpRG(
+                                    edge.Spr5,
+                                    direction,
+                                    contour
+                                );
+                            }
+                            else
+                            {
+                                self.RpRG(
+                                    edge.Fprp,
+                                    direction,
+                                    contour
+                                );
+                            }
+                        }
+
+                        // A ring is kept only if it has at least 3 vertices and |tpom|, which is
+                        // twice its area, is greater than WpPe. Smaller rings are cleared with
+                        // Spoa and the contour object is reused for the next trace.
+                        if (contour.mpoB.Count >= 3)
+                        {
+                            if (LorlaRel.RTL.__Global.Abs(
+                                    contour.tpom
+                                ) > WpPe)
+                            {
+                                // The first kept ring sets the result's extent. Each later ring
+                                // only widens it.
+                                if ((result as Internal.HdZ).Hpte(
+                                    ) == 0)
+                                {
+                                    (result as Internal.HdZ).dpoJ = contour.apo3;
+                                }
+                                else
+                                {
+                                    output = result as Internal.HdZ;
+                                    if (output.dpoJ.XMin > contour.apo3.XMin)
+                                    {
+                                        output.dpoJ.XMin = contour.apo3.XMin;
+                                    }
+                                    if (output.dpoJ.XMax < contour.apo3.XMax)
+                                    {
+                                        output.dpoJ.XMax = contour.apo3.XMax;
+                                    }
+                                    if (output.dpoJ.YMin > contour.apo3.YMin)
+                                    {
+                                        output.dpoJ.YMin = contour.apo3.YMin;
+                                    }
+                                    if (output.dpoJ.YMax < contour.apo3.YMax)
+                                    {
+                                        output.dpoJ.YMax = contour.apo3.YMax;
+                                    }
+                                }
+
+                                contour.vpo7(
+                                    result as Internal.HdZ
+                                );
+                                (result as Internal.HdZ).Eptw(
+                                    contour
+                                );
+                                // A new contour is made only after one has been handed to the
+                                // result, so a kept ring is never cleared afterwards.
+                                contour = new Internal.FdE(
+                                );
+                            }
+                            else
+                            {
+                                contour.Spoa(
+                                );
+                            }
+                        }
+                        else
+                        {
+                            contour.Spoa(
+                            );
+                        }
+                    }
+                    index++;
+                } while (index != last);
+            }
+            // Node lists are freed in reverse order before the list that holds them.
+            last = 0;
+            reverseIndex = UptS.Count - 1;
+            if (reverseIndex >= last)
+            {
+                last--;
+                do
+                {
+                    ppt1 = UptS[reverseIndex] as LorlaRel.RTL.TList<object>;
+                    self.FpRI(
+                        ppt1
+                    );
+                    reverseIndex--;
+                } while (reverseIndex != last);
+            }
+            object temp = UptS;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            UptS = (LorlaRel.RTL.TList<object>)temp;
+
+            (UptT as Internal.HdZ).Cptl(
+            );
+            temp = UptT;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            UptT = (object)temp;
+            if (contour.mpoB.Count == 0)
+            {
+                temp = contour;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                contour = (Internal.FdE)temp;
+            }
+
+            XpRm(
+            );
+
+            // tpo6 equal to 0 means no ring was kept, so the result is freed and null is returned.
+            if ((result as Internal.HdZ).tpo6 == 0)
+            {
+                temp = result;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                result = (object)temp;
+            }
+            else
+            {
+                (result as Internal.HdZ).Upox = true;
+                (result as Internal.HdZ).jpoh = (HpPK as Internal.HdZ
+                                            ).jpoh;
+                (result as Internal.HdZ).jpow = (HpPK as Internal.HdZ).
+                    jpow;
+                (result as Internal.HdZ).wpon.Sort(
+                    new System.Comparison<Internal.FdE>(
+                        __Global.Xd
+                    )
+                );
+                if (OptJ)
+                {
+                    (result as Internal.HdZ).iptI(
+                    );
+                }
+            }
+
+            HpPK = savedSubject;
+            ypPz = savedClip;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Clips a polyline by a polygon. Only Intersection and Difference produce output. For any
+        /// other combine type every edge is skipped, the shape stays empty and is freed, so null is
+        /// returned.
+        /// </summary>
+        internal DRAROVEL_Shape hpRx(
+            DRAROVEL_ShapeArc arc,
+            DRAROVEL_ShapePolygon polygon,
+            DRAROVEL_TopologyCombineType combineType
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            DRAROVEL_Topology.WpW state;
+            int index, reverseIndex;
+            Internal.FdA edge;
+            bool include;
+            int inPart;
+
+            var initial = new DRAROVEL_Topology.WpW();
+            state = initial;
+            DRAROVEL_Shape result;
+            if (polygon.GetPartSize(
+                    0
+                ) < 3)
+            {
+                // With a degenerate polygon, difference returns the whole line (apR8 copies it
+                // into the new shape) and intersection returns null.
+                if (combineType == DRAROVEL_TopologyCombineType.Difference)
+                {
+                    state.res = new DRAROVEL_ShapeArc(
+                        null,
+                        null,
+                        false,
+                        0,
+                        null,
+                        arc.Dimension
+                    );
+                    state.res.Lock(
+                        DRAROVEL_Lock.Extent
+                    );
+                    apR8(
+                        ref state,
+                        arc
+                    );
+                    state.res.Unlock(
+                    );
+                }
+                else
+                {
+                    state.res = null;
+                }
+
+                result = state.res;
+                return result;
+            }
+
+            jptb = arc;
+            upt5 = polygon;
+            self.apR6(
+            );
+            HpPK = new Internal.HdZ(
+                true,
+                jptb,
+                this
+            );
+            object temp;
+            if ((HpPK as Internal.HdZ).Count == 0)
+            {
+                temp = HpPK;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                HpPK = (object)temp;
+                result = null;
+                return result;
+            }
+            ypPz = new Internal.HdZ(
+                false,
+                (DRAROVEL_Shape)polygon,
+                this
+            );
+            if ((ypPz as Internal.HdZ).Count == 0)
+            {
+                temp = HpPK;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                HpPK = (object)temp;
+                temp = ypPz;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                ypPz = (object)temp;
+                if (combineType == DRAROVEL_TopologyCombineType.Difference)
+                {
+                    result = (object)arc.CreateCopy(
+                    ) as DRAROVEL_ShapeArc;
+                }
+                else
+                {
+                    result = null;
+                }
+                return result;
+            }
+
+            result = new DRAROVEL_ShapeArc(
+                null,
+                null,
+                false,
+                0,
+                arc.Layer,
+                arc.Dimension
+            );
+            if (__Global.GisLockGreaterThanEqual(
+                    arc.LockLevel,
+                    DRAROVEL_Lock.Projection
+                ))
+            {
+                result.Lock(
+                    arc.LockLevel
+                );
+            }
+            else
+            {
+                result.Lock(
+                    DRAROVEL_Lock.Extent
+                );
+            }
+            Lptc = combineType;
+
+            self.qpRJ(
+            );
+            self.TpRY(
+                HpPK,
+                ypPz
+            );
+            inPart = 0;
+            int last = bptO.Count - 1;
+            index = default;
+            if (index <= last)
+            {
+                last++;
+                do
+                {
+                    edge = bptO[index] as Internal.FdA;
+                    DRAROVEL_TopologyCombineType mode = combineType;
+                    switch (mode)
+                    {
+                        // Intersection keeps every edge that is not outside (state 2). That
+                        // includes edges lying on the polygon boundary.
+                        case DRAROVEL_TopologyCombineType.Intersection:
+                            include = edge.gprq != (Internal.Fpw)2;
+                            break;
+                        case DRAROVEL_TopologyCombineType.Difference:
+                            include = edge.gprq == (Internal.Fpw)2;
+                            break;
+                        default:
+                            include = false;
+                            break;
+                    }
+
+                    // A new part starts after any skipped edge. It also starts after an edge whose
+                    // end vertex has ypry pointing to itself, which marks the end of a source
+                    // part, so separate input parts never merge.
+                    if (include)
+                    {
+                        if (inPart == 0)
+                        {
+                            result.AddPart(
+                            );
+                            result.AddPoint3D(
+                                edge.Spr5.mprr
+                            );
+                            inPart = 1;
+                        }
+                        result.AddPoint3D(
+                            edge.Fprp.mprr
+                        );
+                        if ((object)edge.Fprp.ypry == (object)edge.Fprp)
+                        {
+                            inPart = 0;
+                        }
+                    }
+                    else
+                    {
+                        inPart = 0;
+                    }
+
+                    index++;
+                } while (index != last);
+            }
+            temp = HpPK;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            HpPK = (object)temp;
+            temp = ypPz;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            ypPz = (object)temp;
+
+            // Edges are freed in reverse order, and then bptO itself.
+            last = 0;
+            reverseIndex = bptO.Count - 1;
+            if (reverseIndex >= last)
+            {
+                last--;
+                do
+                {
+                    edge = bptO[reverseIndex] as Internal.FdA;
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(
+                        bptO[reverseIndex] as Internal.FdA
+                    );
+                    reverseIndex--;
+                } while (reverseIndex != last);
+            }
+            temp = bptO;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            bptO = (LorlaRel.RTL.TList<object>)temp;
+            // An empty result is freed and null is returned. Only a shape with points is unlocked
+            // and handed back.
+            if (result.IsEmpty)
+            {
+                temp = result;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                result = (DRAROVEL_Shape)temp;
+            }
+            else
+            {
+                result.Unlock(
+                );
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Combines two polylines. If the second line has fewer than 2 points, every type except
+        /// intersection returns a copy of the first line made through KpRi. If the first builder is
+        /// empty, only union and symmetric difference return the second line.
+        /// </summary>
+        internal DRAROVEL_Shape npRl(
+            DRAROVEL_ShapeArc first,
+            DRAROVEL_ShapeArc second,
+            DRAROVEL_TopologyCombineType combineType
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            DRAROVEL_Topology.apf state;
+            Internal.HdZ output, firstBuilder, secondBuilder;
+
+            var initial = new DRAROVEL_Topology.apf();
+            state = initial;
+            state.res = null;
+
+            DRAROVEL_Shape result;
+            if (second.GetPartSize(
+                    0
+                ) < 2)
+            {
+                if (combineType != DRAROVEL_TopologyCombineType.Intersection)
+                {
+                    state.res = new DRAROVEL_ShapeArc(
+                        null,
+                        null,
+                        false,
+                        0,
+                        null,
+                        first.Dimension
+                    );
+                    state.res.Lock(
+                        DRAROVEL_Lock.Extent
+                    );
+                    KpRi(
+                        ref state,
+                        first
+                    );
+                    state.res.Unlock(
+                    );
+                }
+
+                result = state.res;
+                return result;
+            }
+
+            jptb = first;
+            upt5 = second;
+            self.apR6(
+            );
+            firstBuilder = new Internal.HdZ(
+                true,
+                (DRAROVEL_Shape)first,
+                this
+            );
+            object temp;
+            if (firstBuilder.Count == 0)
+            {
+                temp = firstBuilder;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                firstBuilder = (Internal.HdZ)temp;
+                if ((combineType ==
+                     DRAROVEL_TopologyCombineType.SymmetricalDifference) ||
+                    (combineType == DRAROVEL_TopologyCombineType.Union))
+                {
+                    state.res = new DRAROVEL_ShapeArc(
+                        null,
+                        null,
+                        false,
+                        0,
+                        null,
+                        second.Dimension
+                    );
+                    state.res.Lock(
+                        DRAROVEL_Lock.Extent
+                    );
+                    KpRi(
+                        ref state,
+                        second
+                    );
+                    state.res.Unlock(
+                    );
+                }
+
+                result = state.res;
+                return result;
+            }
+            secondBuilder = new Internal.HdZ(
+                true,
+                (DRAROVEL_Shape)second,
+                this
+            );
+            if (secondBuilder.Count == 0)
+            {
+                temp = firstBuilder;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                firstBuilder = (Internal.HdZ)temp;
+                temp = secondBuilder;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                secondBuilder = (Internal.HdZ)temp;
+                if (combineType != DRAROVEL_TopologyCombineType.Intersection)
+                {
+                    state.res = new DRAROVEL_ShapeArc(
+                        null,
+                        null,
+                        false,
+                        0,
+                        null,
+                        first.Dimension
+                    );
+                    state.res.Lock(
+                        DRAROVEL_Lock.Extent
+                    );
+                    KpRi(
+                        ref state,
+                        first
+                    );
+                    state.res.Unlock(
+                    );
+                }
+
+                result = state.res;
+                return result;
+            }
+
+            // LpRk frees both builders on every path. The HpPK and ypPz fields it sets are freed
+            // again below.
+            output = self.LpRk(
+                firstBuilder,
+                secondBuilder,
+                combineType
+            ) as Internal.HdZ;
+            if (output != null)
+            {
+                result = new DRAROVEL_ShapeArc(
+                    null,
+                    null,
+                    false,
+                    0,
+                    first.Layer,
+                    first.Dimension
+                );
+                if (__Global.GisLockGreaterThanEqual(
+                        first.LockLevel,
+                        DRAROVEL_Lock.Projection
+                    ))
+                {
+                    result.Lock(
+                        first.LockLevel
+                    );
+                }
+                else
+                {
+                    result.Lock(
+                        DRAROVEL_Lock.Extent
+                    );
+                }
+                output.hptZ(
+                    ref result
+                );
+                temp = output;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                output = (Internal.HdZ)temp;
+                result.Unlock(
+                );
+            }
+            else
+            {
+                result = null;
+            }
+
+            temp = HpPK;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            HpPK = (object)temp;
+            temp = ypPz;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            ypPz = (object)temp;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Traces the result of combining two polylines. First it marks as used every edge the
+        /// combine type excludes; union marks nothing. Then it traces each remaining edge into a
+        /// contour. Contours with more than one vertex go into the output. Returns null when none
+        /// do.
+        /// </summary>
+        internal object LpRk(
+            object subject,
+            object clip,
+            DRAROVEL_TopologyCombineType combineType
+        )
+        {
+
+            DRAROVEL_Topology self = this;
+            DRAROVEL_Topology.ypx state;
+            int index, reverseIndex;
+            Internal.adp start, link;
+            Internal.HdZ output;
+            Internal.FdE contour;
+            Internal.zdJ direction;
+            Internal.FdA edge;
+            Internal.HdZ owner;
+            int steps;
+
+            var initial = new DRAROVEL_Topology.ypx();
+            state = initial;
+            state.kh = this;
+
+            object result = null;
+            HpPK = subject;
+            ypPz = clip;
+            Lptc = combineType;
+            self.qpRJ(
+            );
+            state.edges_list = new LorlaRel.RTL.TList<Internal.FdA>(
+            );
+            state.edges_list.Capacity = (HpPK as Internal.HdZ).Count + (ypPz as Internal.HdZ).Count;
+            spRe(
+                ref state,
+                HpPK as Internal.HdZ
+            );
+            ypRQ(
+                ref state,
+                HpPK as Internal.HdZ
+            );
+            ypRQ(
+                ref state,
+                ypPz as Internal.HdZ
+            );
+
+            int last;
+            DRAROVEL_TopologyCombineType mode = combineType;
+            switch (mode)
+            {
+                // Intersection drops every edge of the second line and every edge of the first
+                // line that has no partner. Only segments shared by both lines remain.
+                case DRAROVEL_TopologyCombineType.Intersection:
+                    last = state.edges_list.Count - 1;
+                    index = default;
+                    if (index <= last)
+                    {
+                        last++;
+                        do
+                        {
+                            edge = state.edges_list[index];
+                            if ((object)edge.Spr5.dprH == ypPz)
+                            {
+                                edge.RprN = true;
+                            }
+                            else
+                            {
+                                if (edge.gprV == null)
+                                {
+                                    edge.RprN = true;
+                                }
+                            }
+                            index++;
+                        } while (index != last);
+                    }
+                    break;
+                // Difference drops every edge of the second line and the shared edges of the first
+                // line.
+                case DRAROVEL_TopologyCombineType.Difference:
+                    last = state.edges_list.Count - 1;
+                    index = default;
+                    if (index <= last)
+                    {
+                        last++;
+                        do
+                        {
+                            edge = state.edges_list[index];
+                            if ((object)edge.Spr5.dprH == ypPz)
+                            {
+                                edge.RprN = true;
+                            }
+                            else
+                            {
+                                if (edge.gprV != null)
+                                {
+                                    edge.RprN = true;
+                                }
+                            }
+                            index++;
+                        } while (index != last);
+                    }
+                    break;
+                // Symmetric difference drops every shared edge from both lines and keeps all the
+                // others.
+                case DRAROVEL_TopologyCombineType.SymmetricalDifference:
+                    last = state.edges_list.Count - 1;
+                    index = default;
+                    if (index <= last)
+                    {
+                        last++;
+                        do
+                        {
+                            edge = state.edges_list[index];
+                            if (edge.gprV != null)
+                            {
+                                edge.RprN = true;
+                            }
+                            index++;
+                        } while (index != last);
+                    }
+                    break;
+            }
+
+            output = new Internal.HdZ(
+            );
+            contour = null;
+            last = state.edges_list.Count - 1;
+            index = default;
+            if (index <= last)
+            {
+                last++;
+                do
+                {
+                    edge = state.edges_list[index];
+                    if (edge.RprN)
+                    {
+                    }
+                    else
+                    {
+                        direction = (Internal.zdJ)0;
+
+                        state.vertex = edge.Spr5;
+                        owner = state.vertex.dprH;
+                        if (contour == null)
+                        {
+                            contour = new Internal.FdE(
+                            );
+                        }
+
+                        // From a shared vertex the start point is moved back along an open,
+                        // unshared edge of the linked vertex. This happens at most twice, and the
+                        // move also stops on returning to the start, so a trace begins at the far
+                        // end of a line piece instead of in its middle.
+                        start = state.vertex;
+                        steps = 0;
+                        while (state.vertex.MprS)
+                        {
+                            link = state.vertex.tprR;
+                            steps++;
+                            if (steps > 2)
+                            {
+                                break;
+                            }
+                            if ((link.pprJ != null) &&
+                                (link.Tpru == null) &&
+                                (link.pprJ.gprV == null) &&
+                                (!link.pprJ.RprN))
+                            {
+                                state.vertex = bpRK(
+                                    ref state,
+                                    link,
+                                    owner
+                                );
+                                if ((object)state.vertex == (object)link.tprR)
+                                {
+                                    break;
+                                }
+                                if ((object)state.vertex == (object)start)
+                                {
+                                    break;
+                                }
+                                direction = (Internal.zdJ)1;
+                            }
+                            else if ((link.Tpru != null) &&
+                                     (link.pprJ == null) &&
+                                     (link.Tpru.gprV == null))
+                            {
+                                if (link.Tpru.RprN)
+                                {
+                                    break;
+                                }
+                                state.vertex = PpRz(
+                                    ref state,
+                                    link,
+                                    owner
+                                );
+                                if ((object)state.vertex == (object)link.tprR)
+                                {
+                                    break;
+                                }
+                                if ((object)state.vertex == (object)start)
+                                {
+                                    break;
+                                }
+                                direction = (Internal.zdJ)0;
+                            }
+                            else
+                            {
+                                break;
+                            }
+                        }
+
+                        cpPb(
+                            ref state,
+                            state.vertex,
+                            direction,
+                            contour
+                        );
+                        // A trace with one vertex or none is not added. The same contour object is
+                        // reused for the next trace and freed after the loop if it is still
+                        // unused.
+                        if (contour.mpoB.Count > 1)
+                        {
+                            output.Eptw(
+                                contour
+                            );
+                            contour = null;
+                        }
+                    }
+                    index++;
+                } while (index != last);
+            }
+            object temp;
+            if (contour != null)
+            {
+                temp = contour;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                contour = (Internal.FdE)temp;
+            }
+
+            last = 0;
+            reverseIndex = state.edges_list.Count - 1;
+            if (reverseIndex >= last)
+            {
+                last--;
+                do
+                {
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(
+                        state.edges_list[reverseIndex]
+                    );
+                    reverseIndex--;
+                } while (reverseIndex != last);
+            }
+            temp = state.edges_list;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            state.edges_list = (LorlaRel.RTL.TList<Internal.FdA>)temp;
+
+            if (output.tpo6 > 0)
+            {
+                result = output;
+            }
+            else
+            {
+                temp = output;
+                LorlaRel.RTL.__Global.FreeObject(
+                    ref temp
+                );
+                output = (Internal.HdZ)temp;
+            }
+
+            temp = HpPK;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            HpPK = (object)temp;
+            temp = ypPz;
+            LorlaRel.RTL.__Global.FreeObject(
+                ref temp
+            );
+            ypPz = (object)temp;
+
+            return result;
+        }
+
+    } //~class
+
+} // LorlaRel.RENNORIX

@@ -1,0 +1,28 @@
+using System.Runtime.CompilerServices;
+using System.Drawing.Imaging;
+using System.Windows;
+using System.Windows.Forms;
+using System.Data.Common;
+using LorlaRel.RTL;
+using LorlaRel.Controls;
+
+using SharpDX;
+using device9 = SharpDX.Direct3D9.Device;
+
+using LorlaRel.RENNORIX.ComWrapper;
+
+namespace LorlaRel.RENNORIX
+{
+    /// <summary>
+    /// Private data structure for material info
+    /// </summary>
+    public struct T_mtrlInfo 
+    {
+        /// <summary>
+        /// Pairs a material id and checksum with the Direct3D 9 texture used for it.
+        /// </summary>
+        public int MtrlId;
+        public int CheckSum;
+        public SharpDX.Direct3D9.Texture TexDX;
+    } // mtrl info
+}

@@ -1,0 +1,699 @@
+using System.Runtime.CompilerServices;
+using LorlaRel.RTL;
+
+namespace LorlaRel.RENNORIX {
+	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable {
+		internal DRAROVEL_Shape FpRZ ( DRAROVEL_Shape _shpA , DRAROVEL_ShapePolygon _shpB , DRAROVEL_TopologyCombineType _operator ) {
+			DRAROVEL_Topology.OpT state = default( DRAROVEL_Topology.OpT );
+			DRAROVEL_Shape result = null;
+			// Only Intersection and Difference are supported. For any other operator, null is
+			// returned before any helper is created.
+			if(_operator != DRAROVEL_TopologyCombineType.Intersection && _operator != DRAROVEL_TopologyCombineType.Difference) return result;
+			// The result keeps the type and dimension of the first shape, so a single point yields
+			// a point and a multipoint yields a multipoint.
+			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
+			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
+			state.res.Lock( DRAROVEL_Lock.Extent );
+			HpPK = new Internal.HdZ( false , _shpB , this );
+			state.vertex = new Internal.adp();
+			int lastPart = _shpA.GetNumParts() - 1;
+			for(int part = 0; part <= lastPart; part++) {
+				int partSize = _shpA.GetPartSize( part );
+				// add_part is set again for each source part, so apPp can start a new output part
+				// for it.
+				state.add_part = true;
+				int lastPoint = partSize - 1;
+				for(int point = 0; point <= lastPoint; point++) {
+					state.vertex.mprr = _shpA.GetPoint3D( part , point );
+					state.vertex.Dpro = state.vertex.mprr;
+					state.vertex.iprt = __Global.GisPoint2DFrom3D( state.vertex.mprr );
+					state.vertex.LprP = state.vertex.iprt;
+					// vptj is tried first. A hit counts as inside for Intersection and drops the
+					// vertex for Difference without calling Spt4. A miss falls back to Spt4 within
+					// tolerance WpPe.
+					bool hit = ( HpPK as Internal.HdZ ).vptj( state.vertex.iprt );
+					if(hit) {
+						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
+					}
+					else if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
+						if(( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
+					}
+					else if(!( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
+				}
+			}
+			// FreeObject takes the reference by ref and may replace it, so its result is written
+			// back to the field.
+			object obj = state.vertex;
+			LorlaRel.RTL.__Global.FreeObject( ref obj );
+			state.vertex = (Internal.adp) obj;
+			obj = HpPK;
+			LorlaRel.RTL.__Global.FreeObject( ref obj );
+			HpPK = obj;
+			result = state.res;
+			// An empty result is freed rather than returned, and the caller gets whatever
+			// FreeObject leaves. A non-empty result is unlocked only here, after all points have
+			// been added under the extent lock.
+			if(result.IsEmpty) {
+				obj = result;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				result = (DRAROVEL_Shape) obj;
+			}
+			else {
+				result.Unlock();
+			}
+			return result;
+		}
+		internal DRAROVEL_Shape ppRh ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeArc _shpB , DRAROVEL_TopologyCombineType _operator ) {
+			DRAROVEL_Topology.rpG state = default( DRAROVEL_Topology.rpG );
+			DRAROVEL_Shape result = null;
+			if(_operator != DRAROVEL_TopologyCombineType.Intersection && _operator != DRAROVEL_TopologyCombineType.Difference) return result;
+			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
+			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
+			state.res.Lock( DRAROVEL_Lock.Extent );
+			HpPK = new Internal.HdZ( true , _shpB , this );
+			state.vertex = new Internal.adp();
+			int lastPart = _shpA.GetNumParts() - 1;
+			for(int part = 0; part <= lastPart; part++) {
+				int partSize = _shpA.GetPartSize( part );
+				state.add_part = true;
+				int lastPoint = partSize - 1;
+				for(int point = 0; point <= lastPoint; point++) {
+					state.vertex.mprr = _shpA.GetPoint3D( part , point );
+					state.vertex.Dpro = state.vertex.mprr;
+					// The 2D point is read directly from the shape, not derived from the 3D one as
+					// in FpRZ.
+					state.vertex.iprt = _shpA.GetPoint( part , point );
+					state.vertex.LprP = state.vertex.iprt;
+					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
+						if(( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+					}
+					else if(!( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+				}
+			}
+			object obj = state.vertex;
+			LorlaRel.RTL.__Global.FreeObject( ref obj );
+			state.vertex = (Internal.adp) obj;
+			obj = HpPK;
+			LorlaRel.RTL.__Global.FreeObject( ref obj );
+			HpPK = obj;
+			result = state.res;
+			if(result.IsEmpty) {
+				obj = result;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				result = (DRAROVEL_Shape) obj;
+			}
+			else {
+				result.Unlock();
+			}
+			return result;
+		}
+		internal DRAROVEL_Shape npRw ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
+			DRAROVEL_Topology.tp3 state = default( DRAROVEL_Topology.tp3 );
+			DRAROVEL_Point nearest = default( DRAROVEL_Point );
+			state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
+			state.res.Lock( DRAROVEL_Lock.Extent );
+			int passes;
+			// Union and symmetric difference need a second pass with the roles swapped, to pick up
+			// points of B that have no partner in A.
+			if(_operator == DRAROVEL_TopologyCombineType.SymmetricalDifference || _operator == DRAROVEL_TopologyCombineType.Union) passes = 2;
+			else passes = 1;
+			DRAROVEL_Shape source = _shpA;
+			DRAROVEL_Shape other = _shpB;
+			for(int pass = 1; pass <= passes; pass++) {
+				int lastPart = source.GetNumParts() - 1;
+				for(int part = 0; part <= lastPart; part++) {
+					state.add_part = true;
+					int lastPoint = source.GetPartSize( part ) - 1;
+					for(int point = 0; point <= lastPoint; point++) {
+						state.ptg = source.GetPoint( part , point );
+						// A value of -1 means no point of the other shape lies within WpPe.
+						// Otherwise it holds the nearest distance found so far.
+						double minDistance = -1;
+						int lastOtherPart = other.GetNumParts() - 1;
+						for(int otherPart = 0; otherPart <= lastOtherPart; otherPart++) {
+							bool exact = false;
+							int lastOtherPoint = other.GetPartSize( otherPart ) - 1;
+							for(int otherPoint = 0; otherPoint <= lastOtherPoint; otherPoint++) {
+								DRAROVEL_Point candidate = other.GetPoint( otherPart , otherPoint );
+								double distance = __Global.GisPoint2Point( state.ptg , candidate );
+								if(distance <= WpPe && ( minDistance < 0 || distance < minDistance )) {
+									minDistance = distance;
+									nearest = candidate;
+									// An exact match cannot be improved on, so both loops stop
+									// early.
+									if(distance == 0) {
+										exact = true;
+										break;
+									}
+								}
+							}
+							if(exact) break;
+						}
+						switch(_operator) {
+							case DRAROVEL_TopologyCombineType.Union:
+								// Union keeps every point of A in pass 1. In pass 2 it adds only
+								// the points of B with no partner in A, so points matched within
+								// tolerance appear once, in A's position.
+								if(minDistance < 0 || pass == 1) vpPq( ref state );
+								break;
+							case DRAROVEL_TopologyCombineType.Intersection:
+								if(minDistance >= 0) {
+									// Intersection outputs the nearest point of B, not the point
+									// of A.
+									state.ptg = nearest;
+									vpPq( ref state );
+								}
+								break;
+							case DRAROVEL_TopologyCombineType.Difference:
+								if(minDistance < 0) vpPq( ref state );
+								break;
+							case DRAROVEL_TopologyCombineType.SymmetricalDifference:
+								if(minDistance < 0) vpPq( ref state );
+								break;
+						}
+					}
+				}
+				// After pass 1 the roles are swapped; for single-pass operators the swap has no
+				// effect.
+				source = _shpB;
+				other = _shpA;
+			}
+			DRAROVEL_Shape result = state.res;
+			if(result.IsEmpty) {
+				object obj = result;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				result = (DRAROVEL_Shape) obj;
+			}
+			else {
+				result.Unlock();
+			}
+			return result;
+		}
+		internal DRAROVEL_Shape MpRn ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
+			DRAROVEL_Point candidate;
+			double distance;
+			bool addBase;
+			bool found;
+			DRAROVEL_Shape result = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
+			result.Lock( DRAROVEL_Lock.Extent );
+			DRAROVEL_Point basePoint = _shpA.GetPoint( 0 , 0 );
+			switch(_operator) {
+				case DRAROVEL_TopologyCombineType.Union:
+					addBase = true;
+					result.AddPart();
+					for(int part = 0; part <= _shpB.GetNumParts() - 1; part++) {
+						int lastPoint = _shpB.GetPartSize( part ) - 1;
+						for(int point = 0; point <= lastPoint; point++) {
+							candidate = _shpB.GetPoint( part , point );
+							result.AddPoint( candidate );
+							distance = __Global.GisPoint2Point( basePoint , candidate );
+							// The base point is left out of the union when any point of B lies
+							// within WpPe; the points of B are always kept.
+							if(distance <= WpPe) addBase = false;
+						}
+					}
+					if(addBase) result.AddPoint( basePoint );
+					break;
+				case DRAROVEL_TopologyCombineType.Intersection:
+					found = false;
+					result.AddPart();
+					for(int part = 0; part <= _shpB.GetNumParts() - 1; part++) {
+						int lastPoint = _shpB.GetPartSize( part ) - 1;
+						for(int point = 0; point <= lastPoint; point++) {
+							candidate = _shpB.GetPoint( part , point );
+							distance = __Global.GisPoint2Point( basePoint , candidate );
+							// Only the first point of B within tolerance is taken, and it is taken
+							// in its own position, not the base point's.
+							if(distance <= WpPe) {
+								result.AddPoint( candidate );
+								found = true;
+								break;
+							}
+						}
+						if(found) break;
+					}
+					break;
+				case DRAROVEL_TopologyCombineType.Difference:
+					found = false;
+					for(int part = 0; part <= _shpB.GetNumParts() - 1; part++) {
+						int lastPoint = _shpB.GetPartSize( part ) - 1;
+						for(int point = 0; point <= lastPoint; point++) {
+							candidate = _shpB.GetPoint( part , point );
+							distance = __Global.GisPoint2Point( basePoint , candidate );
+							if(distance <= WpPe) {
+								found = true;
+								break;
+							}
+						}
+						if(found) break;
+					}
+					// A part is added only when the point survives, so a removed point leaves the
+					// result empty, and it is then freed.
+					if(!found) {
+						result.AddPart();
+						result.AddPoint( basePoint );
+					}
+					break;
+				default:
+					addBase = true;
+					result.AddPart();
+					for(int part = 0; part <= _shpB.GetNumParts() - 1; part++) {
+						int lastPoint = _shpB.GetPartSize( part ) - 1;
+						for(int point = 0; point <= lastPoint; point++) {
+							candidate = _shpB.GetPoint( part , point );
+							distance = __Global.GisPoint2Point( basePoint , candidate );
+							// For symmetric difference, points of B near the base point are
+							// dropped together with the base point itself.
+							if(distance > WpPe) result.AddPoint( candidate );
+							else addBase = false;
+						}
+					}
+					if(addBase) result.AddPoint( basePoint );
+					break;
+			}
+			object obj;
+			if(result.IsEmpty) {
+				obj = result;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				result = (DRAROVEL_Shape) obj;
+			}
+			else {
+				// A multipoint left with exactly one point is replaced by a plain point shape with
+				// the same layer.
+				if(result.ShapeType == DRAROVEL_ShapeType.MultiPoint && result.GetNumPoints() == 1) {
+					basePoint = result.GetPoint( 0 , 0 );
+					obj = result;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					result = (DRAROVEL_Shape) obj;
+					result = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer );
+					result.Lock( DRAROVEL_Lock.Extent );
+					result.AddPart();
+					result.AddPoint( basePoint );
+				}
+				result.Unlock();
+			}
+			return result;
+		}
+		internal DRAROVEL_Shape SpR4 ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapePoint _shpB ) {
+			DRAROVEL_Shape result = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
+			result.Lock( DRAROVEL_Lock.Extent );
+			DRAROVEL_Point removed = _shpB.GetPoint( 0 , 0 );
+			int lastPart = _shpA.GetNumParts() - 1;
+			for(int part = 0; part <= lastPart; part++) {
+				bool newPart = true;
+				int lastPoint = _shpA.GetPartSize( part ) - 1;
+				for(int point = 0; point <= lastPoint; point++) {
+					DRAROVEL_Point candidate = _shpA.GetPoint( part , point );
+					// Points of A within WpPe of the removed point are skipped. A part is opened
+					// only when its first surviving point is found, so parts that end up empty are
+					// not created.
+					if(__Global.GisPoint2Point( removed , candidate ) <= WpPe) continue;
+					if(newPart) {
+						result.AddPart();
+						newPart = false;
+					}
+					result.AddPoint( candidate );
+				}
+			}
+			object obj;
+			if(result.IsEmpty) {
+				obj = result;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				result = (DRAROVEL_Shape) obj;
+			}
+			else {
+				if(result.ShapeType == DRAROVEL_ShapeType.MultiPoint && result.GetNumPoints() == 1) {
+					removed = result.GetPoint( 0 , 0 );
+					obj = result;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					result = (DRAROVEL_Shape) obj;
+					result = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer );
+					result.Lock( DRAROVEL_Lock.Extent );
+					result.AddPart();
+					result.AddPoint( removed );
+				}
+				result.Unlock();
+			}
+			return result;
+		}
+		internal DRAROVEL_Shape ipR9 ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapePoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
+			DRAROVEL_Point pointA = _shpA.GetPoint( 0 , 0 );
+			DRAROVEL_Point pointB = _shpB.GetPoint( 0 , 0 );
+			bool close;
+			// The tolerance is inclusive; a distance equal to WpPe counts as close.
+			if(__Global.GisPoint2Point( pointA , pointB ) <= WpPe) close = true;
+			else close = false;
+			DRAROVEL_Shape result = null;
+			switch(_operator) {
+				case DRAROVEL_TopologyCombineType.Union:
+					if(close) {
+						// These results are never locked, so no Unlock call is made.
+						result = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer );
+						result.AddPart();
+						result.AddPoint( pointA );
+					}
+					else {
+						result = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
+						result.AddPart();
+						result.AddPoint( pointA );
+						result.AddPoint( pointB );
+					}
+					break;
+				case DRAROVEL_TopologyCombineType.Intersection:
+					if(!close) return result;
+					result = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer );
+					result.AddPart();
+					result.AddPoint( pointA );
+					break;
+				case DRAROVEL_TopologyCombineType.Difference:
+					if(close) return result;
+					result = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer );
+					result.AddPart();
+					result.AddPoint( pointA );
+					break;
+				// Every other operator is treated as symmetric difference; it returns null when
+				// the points are close.
+				default:
+					if(close) return result;
+					result = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
+					result.AddPart();
+					result.AddPoint( pointA );
+					result.AddPoint( pointB );
+					break;
+			}
+			return result;
+		}
+		internal bool NpRj ( DRAROVEL_ShapePolygon _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
+			DRAROVEL_Topology.Upt state = default( DRAROVEL_Topology.Upt );
+			state._shpA = _shpA;
+			state.ki = this;
+			state._shpB = _shpB;
+			state.de9im = _de9im;
+			// The cell checks run only when TpPN succeeds; if it fails, the pattern is rejected
+			// outright.
+			bool result = TpPN( ref state );
+			if(result) {
+				Internal.HdZ chopA = HpPK as Internal.HdZ;
+				Internal.HdZ chopB = ypPz as Internal.HdZ;
+				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
+				// The loop stops at the first cell that fails, so later cells are not evaluated.
+				for(int idx = 0; idx <= last && result; idx++) {
+					char code = state.de9im[idx];
+					// Cells are numbered 1 to 9, row by row, from the pattern index. Characters
+					// other than F, T, 0, 1 and 2, such as '*', match no branch and accept any
+					// value.
+					int cell = idx + 1;
+					if(code == 'F' || code == 'f') {
+						switch(cell) {
+							case 1:
+								if(chopA.ypoc() || chopB.ypoc() || chopB.Hpok) result = false;
+								break;
+							case 2:
+								if(chopB.ypoc()) result = false;
+								break;
+							case 4:
+								if(chopA.ypoc()) result = false;
+								break;
+							case 3:
+								if(chopA.kpoS() || chopB.ypoc() || chopA.RpoZ) result = false;
+								break;
+							case 6:
+								if(chopA.kpoS()) result = false;
+								break;
+							case 5:
+								// For a false interior-interior cell, a positive jptt or a true
+								// npoN on the first polygon rejects the pattern.
+								if(jptt > 0 || chopA.npoN()) result = false;
+								break;
+							case 7:
+								if(chopB.kpoS() || chopA.ypoc() || chopB.RpoZ) result = false;
+								break;
+							case 8:
+								if(chopB.kpoS()) result = false;
+								break;
+							// An 'F' in cell 9 always fails the pattern.
+							case 9:
+								result = false;
+								break;
+						}
+					}
+					else if(code == 'T' || code == 't' || code == '2') {
+						switch(cell) {
+							case 1:
+								result = chopA.ypoc() || chopB.ypoc() || chopB.Hpok;
+								break;
+							case 2:
+								// '2' shares this branch with 'T', but cells 2, 4, 5, 6 and 8 then
+								// fail on the '2' check, so '2' can pass only in cells 1, 3 and 7.
+								result = chopB.ypoc() && _de9im[idx] != '2';
+								break;
+							case 4:
+								result = chopA.ypoc() && _de9im[idx] != '2';
+								break;
+							case 3:
+								result = chopA.kpoS() || chopB.ypoc() || chopA.RpoZ;
+								break;
+							case 6:
+								result = chopA.kpoS() && _de9im[idx] != '2';
+								break;
+							case 5:
+								result = _de9im[idx] != '2' && ( jptt > 0 || chopA.npoN() );
+								break;
+							// Cell 9 has no case here, so 'T' or '2' there leaves the result
+							// unchanged.
+							case 7:
+								result = chopB.kpoS() || chopA.ypoc() || chopB.RpoZ;
+								break;
+							case 8:
+								result = _de9im[idx] != '2' && chopB.kpoS();
+								break;
+						}
+					}
+					else if(code == '0' || code == '1') {
+						switch(cell) {
+							// A '0' or '1' outside cell 5 always fails the pattern.
+							case 1:
+							case 2:
+							case 3:
+							case 4:
+							case 6:
+							case 7:
+							case 8:
+							case 9:
+								result = false;
+								break;
+							case 5:
+								// Cell 5 with '0' or '1' needs jptt above zero; then '0' rejects
+								// when npoN is true and '1' rejects when it is false. With jptt at
+								// zero, either digit fails.
+								if(jptt > 0) {
+									if(_de9im[idx] == '0' && chopA.npoN()) result = false;
+									else if(_de9im[idx] == '1' && !chopA.npoN()) result = false;
+								}
+								else result = false;
+								break;
+						}
+					}
+				}
+			}
+			object obj;
+			// Helpers for which rpt8 returns true are kept. All others are freed here, on success
+			// and failure alike.
+			if(HpPK != null && !( HpPK as Internal.HdZ ).rpt8()) {
+				obj = HpPK;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				HpPK = obj;
+			}
+			if(ypPz != null && !( ypPz as Internal.HdZ ).rpt8()) {
+				obj = ypPz;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				ypPz = obj;
+			}
+			return result;
+		}
+		internal bool bpRM ( DRAROVEL_ShapeArc _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
+			DRAROVEL_Topology.apC state = default( DRAROVEL_Topology.apC );
+			state.kj = this;
+			state._shpA = _shpA;
+			state._shpB = _shpB;
+			state.de9im = _de9im;
+			bool result = PpP1( ref state );
+			if(result) {
+				Internal.HdZ chopA = HpPK as Internal.HdZ;
+				Internal.HdZ chopB = ypPz as Internal.HdZ;
+				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
+				for(int idx = 0; idx <= last && result; idx++) {
+					char code = state.de9im[idx];
+					// A '2' anywhere in the pattern fails, because the zero-based index check
+					// below treats cell 0 as the arc interior.
+					if(code == '2') {
+						result = false;
+					}
+					else if(code == 'F' || code == 'f') {
+						// Here idx is zero-based (0 to 8), unlike the 1-based cells in NpRj.
+						switch(idx) {
+							case 0:
+								if(chopA.ypoc()) result = false;
+								break;
+							case 1:
+								// The arc touches the polygon boundary when npoN is true or when
+								// jptt exceeds bcrossingsNo. For example, with jptt 3 and
+								// bcrossingsNo 2, at least one contact is not counted among the
+								// crossings.
+								if(chopA.npoN() || jptt > state.bcrossingsNo) result = false;
+								break;
+							case 2:
+								if(chopA.kpoS()) result = false;
+								break;
+							// Edges for which LpPT returns true are skipped. For every other edge,
+							// only the first and last track vertices are read, and only if MprS is
+							// false, comparing OprX at the start and sprO at the end against the
+							// inside or outside state.
+							case 3: {
+								int lastEdge = chopA.Hpte() - 1;
+								for(int edge = 0; edge <= lastEdge; edge++) {
+									if(LpPT( ref state , edge )) continue;
+									Internal.FdE track = chopA.wpon[edge];
+									Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Inside) {
+										result = false;
+										break;
+									}
+									vertex = track.mpoB[track.mpoB.Count - 1];
+									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Inside) {
+										result = false;
+										break;
+									}
+								}
+								break;
+							}
+							case 4:
+								// Any counted crossing makes the interior-intersection cell
+								// non-empty.
+								if(state.bcrossingsNo > 0) result = false;
+								break;
+							case 5: {
+								int lastEdge = chopA.Hpte() - 1;
+								for(int edge = 0; edge <= lastEdge; edge++) {
+									if(LpPT( ref state , edge )) continue;
+									Internal.FdE track = chopA.wpon[edge];
+									Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Outside) {
+										result = false;
+										break;
+									}
+									vertex = track.mpoB[track.mpoB.Count - 1];
+									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Outside) {
+										result = false;
+										break;
+									}
+								}
+								break;
+							}
+							// Cells 6 and 8 with 'F' always fail.
+							case 6:
+								result = false;
+								break;
+							case 7:
+								// FpoP below gpoX on the second helper marks this cell as
+								// non-empty.
+								if(chopB.FpoP() < chopB.gpoX()) result = false;
+								break;
+							case 8:
+								result = false;
+								break;
+						}
+					}
+					else if(code == 'T' || code == 't' || code == '1') {
+						// 'T' and '1' are handled alike. Indices 6 and 8 have no case here, so
+						// they keep the current result.
+						switch(idx) {
+							case 0:
+								result = chopA.ypoc();
+								break;
+							case 1:
+								result = chopA.npoN() || jptt > state.bcrossingsNo;
+								break;
+							case 2:
+								result = chopA.kpoS();
+								break;
+							case 3: {
+								result = false;
+								int lastEdge = chopA.Hpte() - 1;
+								for(int edge = 0; edge <= lastEdge; edge++) {
+									if(LpPT( ref state , edge )) continue;
+									Internal.FdE track = chopA.wpon[edge];
+									Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Inside) {
+										result = true;
+										break;
+									}
+									vertex = track.mpoB[track.mpoB.Count - 1];
+									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Inside) {
+										result = true;
+										break;
+									}
+								}
+								break;
+							}
+							case 4:
+								result = state.bcrossingsNo > 0;
+								break;
+							case 5: {
+								result = false;
+								int lastEdge = chopA.Hpte() - 1;
+								for(int edge = 0; edge <= lastEdge; edge++) {
+									if(LpPT( ref state , edge )) continue;
+									Internal.FdE track = chopA.wpon[edge];
+									Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Outside) {
+										result = true;
+										break;
+									}
+									vertex = track.mpoB[track.mpoB.Count - 1];
+									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Outside) {
+										result = true;
+										break;
+									}
+								}
+								break;
+							}
+							case 7:
+								result = chopB.FpoP() < chopB.gpoX();
+								break;
+						}
+					}
+					else if(code == '0') {
+						switch(idx) {
+							case 0:
+							case 1:
+							case 2:
+							case 3:
+							case 5:
+							case 6:
+							case 7:
+							case 8:
+								result = false;
+								break;
+							case 4:
+								result = state.bcrossingsNo > 0;
+								break;
+						}
+					}
+				}
+			}
+			object obj;
+			if(HpPK != null && !( HpPK as Internal.HdZ ).rpt8()) {
+				obj = HpPK;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				HpPK = obj;
+			}
+			if(ypPz != null && !( ypPz as Internal.HdZ ).rpt8()) {
+				obj = ypPz;
+				LorlaRel.RTL.__Global.FreeObject( ref obj );
+				ypPz = obj;
+			}
+			return result;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace LorlaRel.RENNORIX {
+    using System;
+    /// <summary>
+    /// Formula function COTH; takes one operand, and NaN input or any exception gives NaN.
+    /// </summary>
+    internal class T_raFunctionCoth : LorlaRel.RENNORIX.T_raFunction
+    {
+        public T_raFunctionCoth() {
+            FSymbol = "COTH";
+        }
+
+        public override float Evaluate(LorlaRel.RENNORIX.T_raParser _parser) {
+            var _opr = _parser.Pop();
+            if( RTL.__Global.IsNan( _opr ) ) return Single.NaN ;
+            try {
+                return (Single)RTL.__Global.Coth( _opr );
+            }
+            catch ( Exception ) {
+                return Single.NaN;
+            }
+        }
+    }
+}

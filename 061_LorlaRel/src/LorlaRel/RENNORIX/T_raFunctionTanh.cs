@@ -1,0 +1,23 @@
+namespace LorlaRel.RENNORIX {
+    using System;
+    /// <summary>
+    /// Formula function TANH; takes one operand, and NaN input or any exception gives NaN.
+    /// </summary>
+    internal class T_raFunctionTanh : LorlaRel.RENNORIX.T_raFunction
+    {
+        public T_raFunctionTanh() {
+            FSymbol = "TANH";
+        }
+
+        public override float Evaluate(LorlaRel.RENNORIX.T_raParser _parser) {
+            var _opr = _parser.Pop();
+            if( RTL.__Global.IsNan( _opr ) ) return Single.NaN ;
+            try {
+                return (Single)RTL.__Global.Tanh( _opr );
+            }
+            catch ( Exception ) {
+                return Single.NaN;
+            }
+        }
+    }
+}

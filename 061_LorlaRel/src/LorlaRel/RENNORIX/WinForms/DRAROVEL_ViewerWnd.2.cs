@@ -1,0 +1,1571 @@
+namespace LorlaRel.RENNORIX.WinForms
+{
+	using System;
+	using System.ComponentModel;
+	using System.Drawing;
+	using System.Windows.Forms;
+	using System.Security.AccessControl;
+	using System.ComponentModel.Design;
+
+
+	public partial class DRAROVEL_ViewerWnd : System.Windows.Forms.Panel, IGIS_Viewer, IGIS_ViewerParent, IGIS_ViewerWnd
+	{
+		#region internal
+
+			internal bool fget_KeepScale(
+				)
+			{
+				return FKeepScale;
+			}
+
+			internal void fset_KeepScale(
+					bool _value
+				)
+			{
+				FKeepScale = _value;
+			}
+
+			internal int fget_MinZoomSize(
+				)
+			{
+				return FMinZoomSize;
+			}
+
+			internal void fset_MinZoomSize(
+					int _value
+				)
+			{
+				FMinZoomSize = _value;
+			}
+
+			internal DRAROVEL_ViewerMode fget_Mode(
+					)
+			{
+				return FMode;
+			}
+
+			internal void fset_Mode(
+					 DRAROVEL_ViewerMode _value
+				)
+			{
+				// Records whether the control was in Edit mode before the switch. The editor is
+				// repainted below if editing was left while no edit is open.
+				var changed = ( FMode == DRAROVEL_ViewerMode.Edit );
+				FMode = _value;
+				// The old mode's interaction state and mouse flags are reset before the new cursor
+				// is chosen. This stops a drag or zoom begun in the old mode from carrying into
+				// the new one.
+				this.ClearModeState();
+				FMouseDown = false;
+				FMouseDragging = false;
+				FMouseZooming = false;
+				this.UpdateModeCursor();
+				// The editor reacts to input only while the control is in Edit mode, so this must
+				// follow the mode change.
+				Editor.ViewerEnabled = ( FMode == DRAROVEL_ViewerMode.Edit );
+				// Subscribers are notified after the cursor and editor are updated, so a handler
+				// that reads Mode or Editor sees a consistent state.
+				if ( FOnModeChange != null )
+					FOnModeChange( this, new System.EventArgs() );
+
+				// A repaint is needed in two cases: Edit mode was left while the editor holds no
+				// open edit, or Edit mode is now active with snap tracking shown on a snap layer.
+				// Without the repaint, the old editor overlay or tracking markers stay on screen.
+				changed = !Editor.InEdit && changed ||
+						  ( FMode == DRAROVEL_ViewerMode.Edit ) && Editor.ShowTracking && Editor.SnapLayer != null;
+				if ( changed )
+					InvalidateEditor( true );
+			}
+
+			internal void fset_View3DMode(
+					 DRAROVEL_Viewer3DMode _value
+				)
+			{
+				// The 3D mode is stored first because Apply3DMode and Update3DView read it.
+				FView3DMode = _value;
+				Apply3DMode();
+				Update3DView();
+			}
+
+			internal MouseButtons fget_ModeMouseButton(
+				)
+			{
+				return FModeMouseButton;
+			}
+
+			internal void fset_ModeMouseButton(
+					MouseButtons _value
+				)
+			{
+				FModeMouseButton = _value;
+			}
+
+			internal DRAROVEL_RendererAbstract fget_Renderer(
+				)
+			{
+				return FRenderer;
+			}
+
+			internal void fset_Renderer(
+					DRAROVEL_RendererAbstract _renderer
+				)
+			{
+				// A null renderer is ignored, so the current renderer stays in place and keeps its
+				// buffers.
+				if ( _renderer is null ) return ;
+
+				// The old renderer is disposed before it is replaced, so this control owns the
+				// renderer passed in from here on.
+				FRenderer.DRAROVEL_InternalObjectDisposal();
+				FRenderer = _renderer ;
+
+				// A SharpDX renderer paints straight to the window only when hardware painting is
+				// on. WinForms double buffering is turned off in that case so it does not draw
+				// over the DirectX output.
+				if ( ( FRenderer is LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX ) && FHardwarePaint )
+				{
+					FDirectPaint = true;
+					FRendererPaint = false ;
+					this.DoubleBuffered = false ;
+				}
+				else
+				if ( FRenderer.OnPaintIsActive() )
+				{
+					FDirectPaint = false ;
+					FRendererPaint = true;
+					this.DoubleBuffered = false ;
+				}
+				else
+				{
+					FDirectPaint = false ;
+					FRendererPaint = false;
+					this.DoubleBuffered = true ;
+				}
+
+				// Cached paint data, bitmaps and the render context all belong to the old
+				// renderer. They are dropped and rebuilt by PrepareRenderer; otherwise the new
+				// renderer would draw into another renderer's surfaces.
+				FPaintCache.Clear();
+
+				FBackBitmap.DRAROVEL_InternalObjectDisposal();
+				FBackBitmap = null;
+
+				FOverlayBitmap.DRAROVEL_InternalObjectDisposal();
+				FOverlayBitmap = null;
+				FRendererContext = null ;
+				FRendererTarget = null;
+				FRendererGuid = Guid.Empty;
+				ResetPaintBuffers( false );
+				PrepareRenderer();
+				// A full repaint is required because all cached content has been discarded.
+				ControlUpdateWholeMap();
+			}
+
+			internal Color fget_SelectionColor()
+			{
+				// The engine colour is held as a uint ARGB value. It is cast to int for
+				// System.Drawing, and the bit pattern is kept, so alpha 0xFF gives a negative int.
+				return Color.FromArgb( (int)FViewer.SelectionGisColor.ARGB );
+			}
+
+			internal void fset_SelectionColor( Color _value )
+			{
+				// The cast back to uint keeps the ARGB bits unchanged.
+				FViewer.SelectionGisColor = DRAROVEL_Color.FromARGB( (uint)_value.ToArgb() );
+			}
+
+			internal Color fget_ColorWnd()
+			{
+				return LorlaRel.RTL.__Global.WinFormsColor( FViewer.Color );
+			}
+
+			internal void fset_ColorWnd( Color _value )
+			{
+				// The panel's own BackColor and the engine colour are set together, so the area
+				// around the map matches it.
+				base.BackColor = _value;
+				FViewer.Color = LorlaRel.RTL.__Global.GISColor( _value );
+				// Update is forced only when the colour actually changes, so repeated sets of the
+				// same colour cost nothing.
+				if ( _value != FLastBackColor )
+				{
+					FLastBackColor = _value;
+					Update();
+				}
+			}
+
+			internal void fadd_BusyEvent( DRAROVEL_BusyEvent _value )
+			{
+				FViewer.BusyEvent += _value;
+			}
+
+			internal void fremove_BusyEvent( DRAROVEL_BusyEvent _value )
+			{
+				FViewer.BusyEvent -= _value;
+			}
+
+			internal void fadd_HelpEvent( DRAROVEL_HelpEvent _value )
+			{
+				FViewer.HelpEvent += _value;
+			}
+
+			internal void fremove_HelpEvent( DRAROVEL_HelpEvent _value )
+			{
+				FViewer.HelpEvent -= _value;
+			}
+
+			internal void fadd_EditorSnapPointEvent( DRAROVEL_EditorSnapPointEvent _value )
+			{
+				FViewer.EditorSnapPointEvent += _value;
+			}
+
+			internal void fremove_EditorSnapPointEvent( DRAROVEL_EditorSnapPointEvent _value )
+			{
+				FViewer.EditorSnapPointEvent -= _value;
+			}
+
+			internal void fadd_EditorPointChangeEvent( DRAROVEL_EditorPointChangeEvent _value )
+			{
+				FViewer.EditorPointChangeEvent += _value;
+			}
+
+			internal void fremove_EditorPointChangeEvent( DRAROVEL_EditorPointChangeEvent _value )
+			{
+				FViewer.EditorPointChangeEvent -= _value;
+			}
+
+			internal void fadd_EditorPointMoveEvent( DRAROVEL_EditorPointMoveEvent _value )
+			{
+				FViewer.EditorPointMoveEvent += _value;
+			}
+
+			internal void fremove_EditorPointMoveEvent( DRAROVEL_EditorPointMoveEvent _value )
+			{
+				FViewer.EditorPointMoveEvent -= _value;
+			}
+
+			internal void fadd_ExtentChangeEvent( System.EventHandler _value )
+			{
+				FViewer.ExtentChangeEvent += _value;
+			}
+
+			internal void fremove_ExtentChangeEvent( System.EventHandler _value )
+			{
+				FViewer.ExtentChangeEvent -= _value;
+			}
+
+			internal void fadd_LayerAddEvent( DRAROVEL_LayerEvent _value )
+			{
+				FViewer.LayerAddEvent += _value;
+			}
+
+			internal void fremove_LayerAddEvent( DRAROVEL_LayerEvent _value )
+			{
+				FViewer.LayerAddEvent -= _value;
+			}
+
+			internal void fadd_LayerDeleteEvent( DRAROVEL_LayerEvent _value )
+			{
+				FViewer.LayerDeleteEvent += _value;
+			}
+
+			internal void fremove_LayerDeleteEvent( DRAROVEL_LayerEvent _value )
+			{
+				FViewer.LayerDeleteEvent -= _value;
+			}
+
+			internal void fadd_PaintExceptionEvent( DRAROVEL_PaintExceptionEvent _value )
+			{
+				FViewer.PaintExceptionEvent += _value;
+			}
+
+			internal void fremove_PaintExceptionEvent( DRAROVEL_PaintExceptionEvent _value )
+			{
+				FViewer.PaintExceptionEvent -= _value;
+			}
+
+			internal void fadd_PasswordEvent( DRAROVEL_TemplateProducerEvent _value )
+			{
+				FViewer.PasswordEvent += _value;
+			}
+
+			internal void fremove_PasswordEvent( DRAROVEL_TemplateProducerEvent _value )
+			{
+				FViewer.PasswordEvent -= _value;
+			}
+
+			internal void fadd_ProjectCloseEvent( System.EventHandler _value )
+			{
+				FViewer.ProjectCloseEvent += _value;
+			}
+
+			internal void fremove_ProjectCloseEvent( System.EventHandler _value )
+			{
+				FViewer.ProjectCloseEvent -= _value;
+			}
+
+			internal void fadd_ProjectOpenEvent( System.EventHandler _value )
+			{
+				FViewer.ProjectOpenEvent += _value;
+			}
+
+			internal void fremove_ProjectOpenEvent( System.EventHandler _value )
+			{
+				FViewer.ProjectOpenEvent -= _value;
+			}
+
+			internal void fadd_VisibleExtentChangeEvent( System.EventHandler _value )
+			{
+				FViewer.VisibleExtentChangeEvent += _value;
+			}
+
+			internal void fremove_VisibleExtentChangeEvent( System.EventHandler _value )
+			{
+				FViewer.VisibleExtentChangeEvent -= _value;
+			}
+
+			internal void fadd_ZoomChangeEvent( System.EventHandler _value )
+			{
+				FViewer.ZoomChangeEvent += _value;
+			}
+
+			internal void fremove_ZoomChangeEvent( System.EventHandler _value )
+			{
+				FViewer.ZoomChangeEvent -= _value;
+			}
+		#endregion //internal
+
+		#region public
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Color"/>
+		internal DRAROVEL_Color fget_Color()
+		{
+			return FViewer.Color;
+		}
+
+		DRAROVEL_Color
+			IGIS_Viewer.fget_Color()
+		{
+			return this.fget_Color() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Color"/>
+		internal void fset_Color( DRAROVEL_Color value )
+		{
+			FViewer.Color = value;
+		}
+
+		void
+			IGIS_Viewer.fset_Color( DRAROVEL_Color value )
+		{
+			this.fset_Color( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Copyright"/>
+		internal string fget_Copyright()
+		{
+			return FViewer.Copyright;
+		}
+
+		string
+			IGIS_Viewer.fget_Copyright()
+		{
+			return this.fget_Copyright() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CS"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem fget_CS()
+		{
+			return FViewer.CS;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem
+			IGIS_Viewer.fget_CS()
+		{
+			return this.fget_CS() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CS"/>
+		internal void fset_CS( LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem value )
+		{
+			FViewer.CS = value;
+		}
+
+		void
+			IGIS_Viewer.fset_CS( LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem value )
+		{
+			this.fset_CS( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CustomData"/>
+		internal LorlaRel.RTL.TStringList fget_CustomData()
+		{
+			return FViewer.CustomData;
+		}
+
+		LorlaRel.RTL.TStringList
+			IGIS_Viewer.fget_CustomData()
+		{
+			return this.fget_CustomData() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CustomPPI"/>
+		internal int fget_CustomPPI()
+		{
+			return FViewer.CustomPPI;
+		}
+
+		int
+			IGIS_Viewer.fget_CustomPPI()
+		{
+			return this.fget_CustomPPI() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CustomPPI"/>
+		internal void fset_CustomPPI( int value )
+		{
+			FViewer.CustomPPI = value;
+		}
+
+		void
+			IGIS_Viewer.fset_CustomPPI( int value )
+		{
+			this.fset_CustomPPI( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Editor"/>
+		internal LorlaRel.RENNORIX.IGIS_Editor fget_Editor()
+		{
+			return FViewer.Editor;
+		}
+
+		LorlaRel.RENNORIX.IGIS_Editor
+			IGIS_Viewer.fget_Editor()
+		{
+			return this.fget_Editor() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Editor"/>
+		internal void fset_Editor( LorlaRel.RENNORIX.IGIS_Editor value )
+		{
+			// Only DRAROVEL_Editor instances are accepted. Any other IGIS_Editor, or null, is ignored,
+			// and the current editor is kept.
+			if ( value is DRAROVEL_Editor )
+				FViewer.Editor = ( value as DRAROVEL_Editor ) as IGIS_Editor;
+		}
+
+		void
+			IGIS_Viewer.fset_Editor( LorlaRel.RENNORIX.IGIS_Editor value )
+		{
+			this.fset_Editor( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Extent"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_Extent()
+		{
+			return FViewer.Extent;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Extent
+			IGIS_Viewer.fget_Extent()
+		{
+			return this.fget_Extent() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FileCopyrights"/>
+		internal string fget_FileCopyrights()
+		{
+			return FViewer.FileCopyrights;
+		}
+
+		string
+			IGIS_Viewer.fget_FileCopyrights()
+		{
+			return this.fget_FileCopyrights() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FontScale"/>
+		internal int fget_FontScale()
+		{
+			return FViewer.FontScale;
+		}
+
+		int
+			IGIS_Viewer.fget_FontScale()
+		{
+			return this.fget_FontScale() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FontScale"/>
+		internal void fset_FontScale( int value )
+		{
+			FViewer.FontScale = value;
+		}
+
+		void
+			IGIS_Viewer.fset_FontScale( int value )
+		{
+			this.fset_FontScale( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FullDrawExtent"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_FullDrawExtent()
+		{
+			return FViewer.FullDrawExtent;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Extent
+			IGIS_Viewer.fget_FullDrawExtent()
+		{
+			return this.fget_FullDrawExtent() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Hierarchy"/>
+		internal LorlaRel.RENNORIX.IGIS_HierarchyManager fget_Hierarchy()
+		{
+			return FViewer.Hierarchy;
+		}
+
+		LorlaRel.RENNORIX.IGIS_HierarchyManager
+			IGIS_Viewer.fget_Hierarchy()
+		{
+			return this.fget_Hierarchy() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IncrementalPaint"/>
+		internal bool fget_IncrementalPaint()
+		{
+			return FViewer.IncrementalPaint;
+		}
+
+		bool
+			IGIS_Viewer.fget_IncrementalPaint()
+		{
+			return this.fget_IncrementalPaint() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IncrementalPaint"/>
+		internal void fset_IncrementalPaint( bool value )
+		{
+			FViewer.IncrementalPaint = value;
+		}
+
+		void
+			IGIS_Viewer.fset_IncrementalPaint( bool value )
+		{
+			this.fset_IncrementalPaint( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TiledPaint"/>
+		internal bool fget_TiledPaint()
+		{
+			return FViewer.TiledPaint;
+		}
+
+		bool
+			IGIS_Viewer.fget_TiledPaint()
+		{
+			return this.fget_TiledPaint() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TiledPaint"/>
+		internal virtual void fset_TiledPaint( bool value )
+		{
+			// Setting the current value does nothing. This also stops a second tiler being
+			// created, or a null tiler being disposed.
+			if ( value == FViewer.TiledPaint ) return;
+			if ( value )
+			{
+				var context = new Internal.DRAROVEL_TilerContext();
+				try
+				{
+					// The tiler is built with a factor of 4 over a fresh context. The context is
+					// disposed in the finally block whether or not construction succeeds.
+					FTiler = new DRAROVEL_TilerHelper( this as IGIS_Viewer, context, 4 );
+					// The tiler extent starts as "no world" and the state as Repaint, so the first
+					// paint after enabling tiles renders every tile.
+					FTilerExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
+					FTilerState = DRAROVEL_TilerState.Repaint;
+				}
+				finally
+				{
+					context.DRAROVEL_InternalObjectDisposal();
+					context = null;
+				}
+			}
+			else
+			{
+				FTiler.DRAROVEL_InternalObjectDisposal();
+				FTiler = null ;
+			}
+			// The engine flag is set only after the tiler exists or has been released, and then
+			// the whole map is repainted in the new painting style.
+			FViewer.TiledPaint = value;
+			InvalidateWholeMap();
+		}
+
+		void
+			IGIS_Viewer.fset_TiledPaint( bool value )
+		{
+			this.fset_TiledPaint( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.InPaint"/>
+		internal bool fget_InPaint()
+		{
+			return FViewer.InPaint;
+		}
+
+		bool
+			IGIS_Viewer.fget_InPaint()
+		{
+			return this.fget_InPaint() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsBusy"/>
+		internal bool fget_IsBusy()
+		{
+			return FViewer.IsBusy;
+		}
+
+		bool
+			IGIS_Viewer.fget_IsBusy()
+		{
+			return this.fget_IsBusy() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsEmpty"/>
+		internal bool fget_IsEmpty()
+		{
+			return FViewer.IsEmpty;
+		}
+
+		bool
+			IGIS_Viewer.fget_IsEmpty()
+		{
+			return this.fget_IsEmpty() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsLocked"/>
+		internal bool fget_IsLocked()
+		{
+			return FViewer.IsLocked;
+		}
+
+		bool
+			IGIS_Viewer.fget_IsLocked()
+		{
+			return this.fget_IsLocked() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsTopmost"/>
+		internal bool fget_IsTopmost()
+		{
+			return FViewer.IsTopmost;
+		}
+
+		bool
+			IGIS_Viewer.fget_IsTopmost()
+		{
+			return this.fget_IsTopmost() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Items"/>
+		internal LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> fget_Items()
+		{
+			return FViewer.Items;
+		}
+
+		LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_LayerAbstract>
+			IGIS_Viewer.fget_Items()
+		{
+			return this.fget_Items() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.LabelsReg"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract fget_LabelsReg()
+		{
+			return FViewer.LabelsReg;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract
+			IGIS_Viewer.fget_LabelsReg()
+		{
+			return this.fget_LabelsReg() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Level"/>
+		internal double fget_Level()
+		{
+			return FViewer.Level;
+		}
+
+		double
+			IGIS_Viewer.fget_Level()
+		{
+			return this.fget_Level() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Level"/>
+		internal void fset_Level( double value )
+		{
+			FViewer.Level = value;
+		}
+
+		void
+			IGIS_Viewer.fset_Level( double value )
+		{
+			this.fset_Level( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MultiUserMode"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_MultiUser fget_MultiUserMode()
+		{
+			return FViewer.MultiUserMode;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_MultiUser
+			IGIS_Viewer.fget_MultiUserMode()
+		{
+			return this.fget_MultiUserMode() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MultiUserMode"/>
+		internal void fset_MultiUserMode( LorlaRel.RENNORIX.DRAROVEL_MultiUser value )
+		{
+			FViewer.MultiUserMode = value;
+		}
+
+		void
+			IGIS_Viewer.fset_MultiUserMode( LorlaRel.RENNORIX.DRAROVEL_MultiUser value )
+		{
+			this.fset_MultiUserMode( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.OverlappedExtentMargin"/>
+		internal int fget_OverlappedExtentMargin()
+		{
+			return FViewer.OverlappedExtentMargin;
+		}
+
+		int
+			IGIS_Viewer.fget_OverlappedExtentMargin()
+		{
+			return this.fget_OverlappedExtentMargin() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.OverlappedExtentMargin"/>
+		internal void fset_OverlappedExtentMargin( int value )
+		{
+			FViewer.OverlappedExtentMargin = value;
+		}
+
+		void
+			IGIS_Viewer.fset_OverlappedExtentMargin( int value )
+		{
+			this.fset_OverlappedExtentMargin( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.PPI"/>
+		internal int fget_PPI()
+		{
+			return FViewer.PPI;
+		}
+
+		int
+			IGIS_Viewer.fget_PPI()
+		{
+			return this.fget_PPI() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.DelayedUpdate"/>
+		internal int fget_DelayedUpdate()
+		{
+			return FViewer.DelayedUpdate;
+		}
+
+		int
+			IGIS_Viewer.fget_DelayedUpdate()
+		{
+			return this.fget_DelayedUpdate() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.DelayedUpdate"/>
+		internal void fset_DelayedUpdate( int value )
+		{
+			FViewer.DelayedUpdate = value;
+			// The zoom controller takes its delay as a uint. It is read back from the engine, so
+			// it follows any adjustment the engine made to the value.
+			FZoomController.DelayedTime = (uint)FViewer.DelayedUpdate;
+		}
+
+		void
+			IGIS_Viewer.fset_DelayedUpdate( int value )
+		{
+			this.fset_DelayedUpdate( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProgressiveUpdate"/>
+		internal int fget_ProgressiveUpdate()
+		{
+			return FViewer.ProgressiveUpdate;
+		}
+
+		int
+			IGIS_Viewer.fget_ProgressiveUpdate()
+		{
+			return this.fget_ProgressiveUpdate() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProgressiveUpdate"/>
+		internal void fset_ProgressiveUpdate( int value )
+		{
+			FViewer.ProgressiveUpdate = value;
+		}
+
+		void
+			IGIS_Viewer.fset_ProgressiveUpdate( int value )
+		{
+			this.fset_ProgressiveUpdate( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProjectFile"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract fget_ProjectFile()
+		{
+			return FViewer.ProjectFile;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract
+			IGIS_Viewer.fget_ProjectFile()
+		{
+			return this.fget_ProjectFile() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProjectFile"/>
+		internal void fset_ProjectFile( LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract value )
+		{
+			FViewer.ProjectFile = value;
+		}
+
+		void
+			IGIS_Viewer.fset_ProjectFile( LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract value )
+		{
+			this.fset_ProjectFile( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProjectName"/>
+		internal string fget_ProjectName()
+		{
+			return FViewer.ProjectName;
+		}
+
+		string
+			IGIS_Viewer.fget_ProjectName()
+		{
+			return this.fget_ProjectName() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedDrag"/>
+		internal bool fget_RestrictedDrag()
+		{
+			return FViewer.RestrictedDrag;
+		}
+
+		bool
+			IGIS_Viewer.fget_RestrictedDrag()
+		{
+			return this.fget_RestrictedDrag() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedDrag"/>
+		internal void fset_RestrictedDrag( bool value )
+		{
+			FViewer.RestrictedDrag = value;
+		}
+
+		void
+			IGIS_Viewer.fset_RestrictedDrag( bool value )
+		{
+			this.fset_RestrictedDrag( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedExtent"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_RestrictedExtent()
+		{
+			return FViewer.RestrictedExtent;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Extent
+			IGIS_Viewer.fget_RestrictedExtent()
+		{
+			return this.fget_RestrictedExtent() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedExtent"/>
+		internal void fset_RestrictedExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
+		{
+			FViewer.RestrictedExtent = value;
+		}
+
+		void
+			IGIS_Viewer.fset_RestrictedExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
+		{
+			this.fset_RestrictedExtent( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationAngle"/>
+		internal double fget_RotationAngle()
+		{
+			return FViewer.RotationAngle;
+		}
+
+		double
+			IGIS_Viewer.fget_RotationAngle()
+		{
+			return this.fget_RotationAngle() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationAngle"/>
+		internal void fset_RotationAngle( double value )
+		{
+			FViewer.RotationAngle = value;
+		}
+
+		void
+			IGIS_Viewer.fset_RotationAngle( double value )
+		{
+			this.fset_RotationAngle( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationPoint"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Point fget_RotationPoint()
+		{
+			return FViewer.RotationPoint;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Point
+			IGIS_Viewer.fget_RotationPoint()
+		{
+			return this.fget_RotationPoint() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationPoint"/>
+		internal void fset_RotationPoint( LorlaRel.RENNORIX.DRAROVEL_Point value )
+		{
+			FViewer.RotationPoint = value;
+		}
+
+		void
+			IGIS_Viewer.fset_RotationPoint( LorlaRel.RENNORIX.DRAROVEL_Point value )
+		{
+			this.fset_RotationPoint( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsFloat"/>
+		internal double fget_ScaleAsFloat()
+		{
+			return FViewer.ScaleAsFloat;
+		}
+
+		double
+			IGIS_Viewer.fget_ScaleAsFloat()
+		{
+			return this.fget_ScaleAsFloat() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsFloat"/>
+		internal void fset_ScaleAsFloat( double value )
+		{
+			FViewer.ScaleAsFloat = value;
+		}
+
+		void
+			IGIS_Viewer.fset_ScaleAsFloat( double value )
+		{
+			this.fset_ScaleAsFloat( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsText"/>
+		internal string fget_ScaleAsText()
+		{
+			return FViewer.ScaleAsText;
+		}
+
+		string
+			IGIS_Viewer.fget_ScaleAsText()
+		{
+			return this.fget_ScaleAsText() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsText"/>
+		internal void fset_ScaleAsText( string value )
+		{
+			FViewer.ScaleAsText = value;
+		}
+
+		void
+			IGIS_Viewer.fset_ScaleAsText( string value )
+		{
+			this.fset_ScaleAsText( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionGisColor"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Color fget_SelectionGisColor()
+		{
+			return FViewer.SelectionGisColor;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Color
+			IGIS_Viewer.fget_SelectionGisColor()
+		{
+			return this.fget_SelectionGisColor() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionGisColor"/>
+		internal void fset_SelectionGisColor( LorlaRel.RENNORIX.DRAROVEL_Color value )
+		{
+			FViewer.SelectionGisColor = value;
+		}
+
+		void
+			IGIS_Viewer.fset_SelectionGisColor( LorlaRel.RENNORIX.DRAROVEL_Color value )
+		{
+			this.fset_SelectionGisColor( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionOutlineOnly"/>
+		internal bool fget_SelectionOutlineOnly()
+		{
+			return FViewer.SelectionOutlineOnly;
+		}
+
+		bool
+			IGIS_Viewer.fget_SelectionOutlineOnly()
+		{
+			return this.fget_SelectionOutlineOnly() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionOutlineOnly"/>
+		internal void fset_SelectionOutlineOnly( bool value )
+		{
+			FViewer.SelectionOutlineOnly = value;
+		}
+
+		void
+			IGIS_Viewer.fset_SelectionOutlineOnly( bool value )
+		{
+			this.fset_SelectionOutlineOnly( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionTransparency"/>
+		internal int fget_SelectionTransparency()
+		{
+			return FViewer.SelectionTransparency;
+		}
+
+		int
+			IGIS_Viewer.fget_SelectionTransparency()
+		{
+			return this.fget_SelectionTransparency() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionTransparency"/>
+		internal void fset_SelectionTransparency( int value )
+		{
+			FViewer.SelectionTransparency = value;
+		}
+
+		void
+			IGIS_Viewer.fset_SelectionTransparency( int value )
+		{
+			this.fset_SelectionTransparency( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionWidth"/>
+		internal int fget_SelectionWidth()
+		{
+			return FViewer.SelectionWidth;
+		}
+
+		int
+			IGIS_Viewer.fget_SelectionWidth()
+		{
+			return this.fget_SelectionWidth() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionWidth"/>
+		internal void fset_SelectionWidth( int value )
+		{
+			FViewer.SelectionWidth = value;
+		}
+
+		void
+			IGIS_Viewer.fset_SelectionWidth( int value )
+		{
+			this.fset_SelectionWidth( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SystemPPI"/>
+		internal int fget_SystemPPI()
+		{
+			return FViewer.SystemPPI;
+		}
+
+		int
+			IGIS_Viewer.fget_SystemPPI()
+		{
+			return this.fget_SystemPPI() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryScaleInternal"/>
+		internal double fget_TemporaryScaleInternal()
+		{
+			return FViewer.TemporaryScaleInternal;
+		}
+
+		double
+			IGIS_Viewer.fget_TemporaryScaleInternal()
+		{
+			return this.fget_TemporaryScaleInternal() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryScaleInternal"/>
+		internal void fset_TemporaryScaleInternal( double value )
+		{
+			FViewer.TemporaryScaleInternal = value;
+		}
+
+		void
+			IGIS_Viewer.fset_TemporaryScaleInternal( double value )
+		{
+			this.fset_TemporaryScaleInternal( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryVisibleExtent"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_TemporaryVisibleExtent()
+		{
+			return FViewer.TemporaryVisibleExtent;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Extent
+			IGIS_Viewer.fget_TemporaryVisibleExtent()
+		{
+			return this.fget_TemporaryVisibleExtent() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryVisibleExtent"/>
+		internal void fset_TemporaryVisibleExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
+		{
+			FViewer.TemporaryVisibleExtent = value;
+		}
+
+		void
+			IGIS_Viewer.fset_TemporaryVisibleExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
+		{
+			this.fset_TemporaryVisibleExtent( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ViewerParent"/>
+		internal LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParent()
+		{
+			return FViewer.ViewerParent;
+		}
+
+		LorlaRel.RENNORIX.IGIS_ViewerParent
+			IGIS_Viewer.fget_ViewerParent()
+		{
+			return this.fget_ViewerParent() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ViewerParentRoot"/>
+		internal LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParentRoot()
+		{
+			return FViewer.ViewerParentRoot;
+		}
+
+		LorlaRel.RENNORIX.IGIS_ViewerParent
+			IGIS_Viewer.fget_ViewerParentRoot()
+		{
+			return this.fget_ViewerParentRoot() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Viewport"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Point fget_Viewport()
+		{
+			return FViewer.Viewport;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Point
+			IGIS_Viewer.fget_Viewport()
+		{
+			return this.fget_Viewport() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Viewport"/>
+		internal void fset_Viewport( LorlaRel.RENNORIX.DRAROVEL_Point value )
+		{
+			FViewer.Viewport = value;
+		}
+
+		void
+			IGIS_Viewer.fset_Viewport( LorlaRel.RENNORIX.DRAROVEL_Point value )
+		{
+			this.fset_Viewport( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.VisibleExtent"/>
+		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_VisibleExtent()
+		{
+			return FViewer.VisibleExtent;
+		}
+
+		LorlaRel.RENNORIX.DRAROVEL_Extent
+			IGIS_Viewer.fget_VisibleExtent()
+		{
+			return this.fget_VisibleExtent() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.VisibleExtent"/>
+		internal void fset_VisibleExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
+		{
+			FViewer.VisibleExtent = value;
+		}
+
+		void
+			IGIS_Viewer.fset_VisibleExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
+		{
+			this.fset_VisibleExtent( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UponDestroy"/>
+		internal bool fget_UponDestroy()
+		{
+			return FViewer.UponDestroy;
+		}
+
+		bool
+			IGIS_Viewer.fget_UponDestroy()
+		{
+			return this.fget_UponDestroy() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseAnimations"/>
+		internal bool fget_UseAnimations()
+		{
+			return FViewer.UseAnimations;
+		}
+
+		bool
+			IGIS_Viewer.fget_UseAnimations()
+		{
+			return this.fget_UseAnimations() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseAnimations"/>
+		internal void fset_UseAnimations( bool value )
+		{
+			FViewer.UseAnimations = value;
+		}
+
+		void
+			IGIS_Viewer.fset_UseAnimations( bool value )
+		{
+			this.fset_UseAnimations( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseRTree"/>
+		internal bool fget_UseRTree()
+		{
+			return FViewer.UseRTree;
+		}
+
+		bool
+			IGIS_Viewer.fget_UseRTree()
+		{
+			return this.fget_UseRTree() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseRTree"/>
+		internal void fset_UseRTree( bool value )
+		{
+			FViewer.UseRTree = value;
+		}
+
+		void
+			IGIS_Viewer.fset_UseRTree( bool value )
+		{
+			this.fset_UseRTree( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Zoom"/>
+		internal double fget_Zoom()
+		{
+			return FViewer.Zoom;
+		}
+
+		double
+			IGIS_Viewer.fget_Zoom()
+		{
+			return this.fget_Zoom() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Zoom"/>
+		internal virtual void fset_Zoom( double value )
+		{
+			// Zooming an empty map, or while painting cannot be synchronized, is silently skipped.
+			if ( IsEmpty )
+				return ;
+			if ( !SynchronizePaint( true ) )
+				return ;
+
+			// The zoom controller takes a relative factor around the screen position of the map
+			// centre. For example, a current zoom of 2 and a requested 4 gives a factor of 2 about
+			// the centre pixel. The engine zoom is then set to the absolute value.
+			var zoom = FViewer.Zoom ;
+			var pt   = MapToScreen( CenterPtg );
+
+			FZoomController.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
+			FViewer.Zoom = value;
+		}
+
+		void
+			IGIS_Viewer.fset_Zoom( double value )
+		{
+			this.fset_Zoom( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ZoomEx"/>
+		internal double fget_ZoomEx()
+		{
+			return FViewer.ZoomEx;
+		}
+
+		double
+			IGIS_Viewer.fget_ZoomEx()
+		{
+			return this.fget_ZoomEx() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ZoomEx"/>
+		internal virtual void fset_ZoomEx( double value )
+		{
+			if ( IsEmpty )
+				return ;
+
+			if ( !SynchronizePaint( true ) )
+				return ;
+
+			// Same relative factor as for Zoom, but taken from ZoomEx. A current ZoomEx of 0.5 and
+			// a requested 1.5 gives a factor of 3.
+			var zoom = FViewer.ZoomEx ;
+			var pt   = MapToScreen( CenterPtg );
+
+			FZoomController.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
+			FViewer.ZoomEx = value;
+		}
+
+		void
+			IGIS_Viewer.fset_ZoomEx( double value )
+		{
+			this.fset_ZoomEx( value ) ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MasterViewer"/>
+		internal IGIS_Viewer fget_MasterViewer()
+		{
+			return FViewer.MasterViewer;
+		}
+
+		IGIS_Viewer
+			IGIS_Viewer.fget_MasterViewer()
+		{
+			return this.fget_MasterViewer() ;
+		}
+
+		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MasterViewer"/>
+		internal void fset_MasterViewer( IGIS_Viewer value )
+		{
+			FViewer.MasterViewer = value;
+		}
+
+		void
+			IGIS_Viewer.fset_MasterViewer( IGIS_Viewer value )
+		{
+			this.fset_MasterViewer( value ) ;
+		}
+
+		#region IGIS_ViewerWnd
+			/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_ViewerWnd.View3D"/>
+			internal bool fget_View3D()
+			{
+				return ( FViewer3D != null ) ;
+			}
+
+			bool
+				IGIS_ViewerWnd.fget_View3D()
+			{
+				return this.fget_View3D() ;
+			}
+
+			/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_ViewerWnd.View3D"/>
+			internal void fset_View3D( bool value )
+			{
+				// Enabling an active 3D view or disabling an inactive one does nothing, and an
+				// empty map cannot enter 3D.
+				if ( value && ( FViewer3D != null ) )
+					return ;
+				if ( !value && !( FViewer3D != null ) )
+					return ;
+				if ( IsEmpty )
+					return ;
+
+				if ( value )
+				{
+					if ( !SynchronizePaint( false ) ) return ;
+
+					// The 2D mode is saved so it can be restored when the 3D view closes.
+					FModeBefore3D = Mode ;
+					// The 3D view opens on the overlap of the visible extent and the full extent,
+					// and is editable only when the viewer is not locked.
+					FViewer3D = new DRAROVEL_Viewer3DDirectX( Handle, this, __Global.GisCommonExtent( VisibleExtent, Extent ),
+													 !IsLocked ) as IGIS_Viewer3D ;
+					// The DirectX view draws to the window handle, so WinForms double buffering
+					// must be off.
+					DoubleBuffered = false ;
+					Update3DView();
+					HourglassPrepare();
+					// If the first 3D draw fails, the hourglass is released and the 3D viewer is
+					// disposed and cleared before the exception is thrown. After the failure,
+					// View3D reads false again.
+					if ( !FViewer3D.InitialRedraw( __Global.GisCommonExtent( VisibleExtent, Extent ), !IsLocked ) )
+					{
+						HourglassRelease();
+						FViewer3D.DRAROVEL_InternalObjectDisposal() ;
+						FViewer3D = null;
+						throw new EGIS_Exception( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_3D_FAIL ),
+												  "InitD3D", 1 );
+					}
+
+					HourglassRelease();
+
+					// Subscribers are told the view switched to 3D only after the first draw
+					// succeeded.
+					NotifySubscribers( 5, null );
+				}
+				else
+				{
+					// The 3D view is not closed while it is busy. The call returns, and View3D
+					// stays true.
+					if ( ( FViewer3D as DRAROVEL_Viewer3DBase ).IsBusy )
+						return ;
+
+					// The 3D visible extent is copied before disposal, so the 2D map reopens on
+					// the area last seen in 3D.
+					var ext = __Global.GisExtent( FViewer3D.VisibleExtent3D.XMin, FViewer3D.VisibleExtent3D.YMin,
+												  FViewer3D.VisibleExtent3D.XMax, FViewer3D.VisibleExtent3D.YMax );
+					FViewer3D.DRAROVEL_InternalObjectDisposal();
+					FViewer3D = null;
+
+					// Double buffering comes back only when neither direct painting nor renderer
+					// painting is active, which matches the rule in fset_Renderer.
+					if ( !FDirectPaint && !FRendererPaint )
+						DoubleBuffered = true ;
+					// Lock groups the extent change and the invalidation into a single update.
+					// Unlock runs even if either step throws.
+					Lock();
+					try
+					{
+						VisibleExtent = ext;
+						InvalidateWholeMap();
+					}
+					finally
+					{
+						Unlock();
+					}
+
+					NotifySubscribers( 1, null );
+					// The saved mode is restored last, after the 2D view and its subscribers have
+					// been brought back.
+					Mode = FModeBefore3D;
+				}
+			}
+
+			void
+				IGIS_ViewerWnd.fset_View3D( bool value )
+			{
+				this.fset_View3D( value ) ;
+			}
+
+			/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_ViewerWnd.Viewer3D"/>
+			internal LorlaRel.RENNORIX.IGIS_Viewer3D fget_Viewer3D()
+			{
+				return FViewer3D;
+			}
+
+			LorlaRel.RENNORIX.IGIS_Viewer3D
+				IGIS_ViewerWnd.fget_Viewer3D()
+			{
+				return this.fget_Viewer3D() ;
+			}
+
+			/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_ViewerWnd.Viewer3D"/>
+			internal void fset_Viewer3D( LorlaRel.RENNORIX.IGIS_Viewer3D value )
+			{
+				// Assigns the 3D viewer directly, without the setup or cleanup done by
+				// fset_View3D.
+				FViewer3D = value;
+			}
+
+			void
+				IGIS_ViewerWnd.fset_Viewer3D( LorlaRel.RENNORIX.IGIS_Viewer3D value )
+			{
+				this.fset_Viewer3D( value ) ;
+			}
+		#endregion IGIS_ViewerWnd
+
+		#region DRAROVEL_ViewerWnd
+		#region OnClick
+		/// <summary>
+		/// Handles a Control.DoubleClicked event.
+		/// </summary>
+		/// <param name="_event">Event parameters.</param>
+		protected override void OnDoubleClick( EventArgs _event )
+		{
+			base.OnDoubleClick( _event ) ;
+		}
+		#endregion OnClick
+
+		#region OnKeyDown
+		/// <summary>
+		/// Handles a Control.KeyDown event.
+		/// </summary>
+		/// <param name="_event">Event parameters.</param>
+		protected override void OnKeyDown( KeyEventArgs _event ) {
+			// A KeyDown handler can mark the event handled to stop the base control's processing.
+			if ( FOnKeyDown != null )
+			{
+			 	FOnKeyDown( this, _event );
+			 	if ( _event.Handled ) return ;
+			}
+			base.OnKeyDown( _event );
+		}
+		#endregion OnKeyDown
+
+		#region OnKeyPress
+		/// <summary>
+		/// Handles a Control.KeyPress event.
+		/// </summary>
+		/// <param name="_event">Event parameters.</param>
+		protected override void OnKeyPress( KeyPressEventArgs _event ) {
+			// A KeyPress handler can mark the event handled to stop the base control's processing.
+			if ( FOnKeyPress != null )
+			{
+			 	FOnKeyPress( this, _event );
+			 	if ( _event.Handled ) return ;
+			}
+			base.OnKeyPress( _event );
+		}
+		#endregion OnKeyPress
+		#endregion DRAROVEL_ViewerWnd
+		#endregion public
+	}
+}

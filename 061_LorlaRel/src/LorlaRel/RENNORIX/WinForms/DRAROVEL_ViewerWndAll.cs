@@ -1,0 +1,752 @@
+namespace LorlaRel.RENNORIX.WinForms {
+	using System;
+	using System.Drawing;
+	using System.Windows.Forms;
+
+	/// <summary>
+	///   Window based map control.
+	/// </summary>
+	public partial class DRAROVEL_ViewerWnd : Panel, IGIS_Viewer, IGIS_ViewerParent, IGIS_ViewerWnd {
+
+			/// <summary>
+			///   On background painter stage
+			/// </summary>
+			/// <param name="_e">
+			///   event arguments
+			/// </param>
+			internal static void OnBackgroundPainter(ref KYe _e) {
+				TYg bck ;
+
+				bck = default(TYg) ;
+
+				if (_e.uk.zTXl.IsEmpty)
+					return ;
+
+				// Background work must finish before the bitmap is locked and the layer state is
+				// changed; otherwise it could draw with basemap flags or a context that are half
+				// switched.
+				_e.uk.WaitForBackgroundProcesses();
+
+				_e.uk.rTXh.LockBitmap();
+
+				bool tmp_ip = _e.uk.zTXl.IncrementalPaint;
+				// Incremental painting stays off for the whole off-screen render and is restored
+				// in the outer finally, even when drawing throws.
+				_e.uk.zTXl.IncrementalPaint = false;
+
+				DRAROVEL_RendererContext rdxbck = new DRAROVEL_RendererContext();
+				try {
+					// Only the base map slot is bound to the target bitmap. Selection, charts and
+					// labels get their own surfaces (the true flag), so they can be blended on top
+					// afterwards.
+					rdxbck.AssignBaseMap(_e.bmp, false);
+					rdxbck.AssignSelection(null, true);
+					rdxbck.AssignCharts(null, true);
+					rdxbck.AssignLabels(null, true);
+
+					// Basemap flags are cleared so every layer is drawn into this bitmap. The
+					// finally block restores them through restoreBackup.
+					prepareBackup(ref _e, ref bck);
+
+					// The renderer can hold only one context at a time, so any live context is
+					// released before each CreateContext below.
+					_e.uk.HTXk.ReleaseContext();
+
+					// The before/after hooks run only for a full paint; a partial paint draws just
+					// the map content.
+					if (_e._full && _e.uk.FOnBeforePaintRenderer != null) {
+						_e.uk.HTXk.CreateContext(
+						  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+						  _e.uk.PPI, _e.uk.FontScale
+						);
+						try {
+							_e.uk.HTXk.PrepareDraw();
+							_e.uk.zTXl.BeginPaintInternal();
+							_e.uk.HTXk.PaintExtra(_e.uk, null, _e.uk.FOnBeforePaintRenderer);
+						}
+						finally {
+							_e.uk.zTXl.EndPaintInternal();
+							_e.uk.HTXk.AfterDraw() ;
+						}
+						_e.uk.HTXk.ReleaseContext();
+					}
+
+					if (_e._full && _e.uk.FOnBeforePaint != null) {
+						_e.grph = Graphics.FromImage(_e.bmp);
+						try {
+							_e.uk.FOnBeforePaint(_e.uk, new DRAROVEL_PaintEventArgs(_e.grph));
+						}
+						finally {
+							_e.grph.Dispose();
+						}
+					}
+					_e.uk.HTXk.CreateContext(
+					  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+					  _e.uk.PPI, _e.uk.FontScale
+					);
+					// Label registration is reset before drawing so labels from an earlier pass do
+					// not block placement in this one.
+					try{
+						_e.uk.zTXl.LabelsReg.Reset();
+						_e.uk.HTXk.PrepareDraw() ;
+						_e.uk.zTXl.BeginPaintInternal();
+
+						_e.uk.Draw(_e.uk.HTXk, DRAROVEL_DrawMode.All);
+					}
+					finally{
+						_e.uk.zTXl.EndPaintInternal();
+						_e.uk.HTXk.AfterDraw() ;
+						_e.uk.HTXk.ReleaseContext() ;
+
+						// Overlays are blended in a fixed order: selection (with its own
+						// transparency), then charts, then labels. Labels therefore end up on top
+						// of everything else.
+						_e.grph = Graphics.FromImage(_e.bmp) ;
+						try{
+							if (rdxbck.Selection != null) {
+								if (rdxbck.Selection is DRAROVEL_Bitmap)
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, (rdxbck.Selection as DRAROVEL_Bitmap).NativeBitmap as Bitmap, _e.uk.zTXl.SelectionTransparency);
+								else
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, rdxbck.Selection as Bitmap, _e.uk.zTXl.SelectionTransparency);
+							}
+							if (rdxbck.Charts != null) {
+								if (rdxbck.Charts is DRAROVEL_Bitmap)
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, (rdxbck.Charts as DRAROVEL_Bitmap).NativeBitmap as Bitmap, 100);
+								else
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, rdxbck.Charts as Bitmap, 100);
+							}
+							if (rdxbck.Labels != null) {
+								if (rdxbck.Labels is DRAROVEL_Bitmap)
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, (rdxbck.Labels as DRAROVEL_Bitmap).NativeBitmap as Bitmap, 100);
+								else
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, rdxbck.Labels as Bitmap, 100);
+							}
+						}
+						finally{
+							_e.grph.Dispose() ;
+						}
+
+						// Extra painting uses a fresh context because the Draw context was
+						// released in the finally above.
+						if (_e._full && _e.uk.FOnPaintExtra != null) {
+							_e.uk.HTXk.CreateContext(
+							  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+							  _e.uk.PPI, _e.uk.FontScale
+							);
+							try {
+								_e.uk.HTXk.PrepareDraw();
+								_e.uk.zTXl.BeginPaintInternal();
+								_e.uk.HTXk.PaintExtra(_e.uk, null, _e.uk.FOnPaintExtra);
+							}
+							finally {
+								_e.uk.zTXl.EndPaintInternal();
+								_e.uk.HTXk.AfterDraw() ;
+							}
+							_e.uk.HTXk.ReleaseContext();
+						}
+
+						if (_e._full && _e.uk.FOnAfterPaint != null) {
+							_e.grph = Graphics.FromImage(_e.bmp);
+							try {
+								_e.uk.FOnAfterPaint(_e.uk, new DRAROVEL_PaintEventArgs(_e.grph));
+							}
+							finally {
+								_e.grph.Dispose();
+							}
+						}
+
+						if (_e._full && _e.uk.FOnAfterPaintRenderer != null) {
+							_e.uk.HTXk.CreateContext(
+							  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+							  _e.uk.PPI, _e.uk.FontScale
+							);
+							try {
+								_e.uk.HTXk.PrepareDraw();
+								_e.uk.zTXl.BeginPaintInternal();
+								_e.uk.HTXk.PaintExtra(_e.uk, null, _e.uk.FOnAfterPaintRenderer);
+							}
+							finally {
+								_e.uk.zTXl.EndPaintInternal();
+								_e.uk.HTXk.AfterDraw();
+							}
+							_e.uk.HTXk.ReleaseContext();
+						}
+					}
+				}
+				finally {
+					// Cleanup order matters: the context is freed first, then layer flags and
+					// incremental mode are restored, and only then is the bitmap unlocked for
+					// other users.
+					object rdxobj = rdxbck;
+					LorlaRel.RTL.__Global.FreeObject(ref rdxobj);
+
+					restoreBackup(ref _e, ref bck);
+
+					_e.uk.zTXl.IncrementalPaint = tmp_ip;
+
+					_e.uk.rTXh.UnlockBitmap();
+				}
+			}
+
+			/// <summary>
+			///   Make a copy of Layer Basemaps and clear them.
+			/// </summary>
+			/// <param name="_e">
+			///   event arguments
+			/// </param>
+			/// <param name="_bck">
+			///   temporary variable to keep the copy current state
+			/// </param>
+			internal static void prepareBackup(ref KYe _e, ref TYg _bck) {
+				int i ;
+
+				// The store is sized to the current layer count, with one flag per layer in the
+				// same order.
+				Array.Resize(ref _bck.basemap_store, _e.uk.zTXl.Items.Count);
+
+				for (i = 0; i < _e.uk.zTXl.Items.Count; i++)
+				{
+					_bck.basemap_store[i] = (_e.uk.zTXl.Items[i] as DRAROVEL_Layer).Basemap;
+					// Only layers that had Basemap set are touched. Other layers keep whatever
+					// value they have.
+					if (_bck.basemap_store[i])
+						(_e.uk.zTXl.Items[i] as DRAROVEL_Layer).Basemap = false;
+				}
+			}
+
+			/// <summary>
+			///   Restore original Layer Basemaps being modified.
+			/// </summary>
+			/// <param name="_e">
+			///   event arguments
+			/// </param>
+			/// <param name="_bck">
+			///   origial variable from which copy will be taken
+			/// </param>
+			internal static void restoreBackup(ref KYe _e, ref TYg _bck) {
+				int i ;
+
+				// A null store means the backup was never taken, for example when an exception
+				// came before prepareBackup. In that case there is nothing to restore.
+				if (_bck.basemap_store == null)
+					return ;
+
+				for (i = 0; i < _e.uk.zTXl.Items.Count; i++)
+				{
+					// Only flags that were true are written back. Flags that were false were never
+					// changed.
+					if (_bck.basemap_store[i])
+						(_e.uk.zTXl.Items[i] as DRAROVEL_Layer).Basemap = _bck.basemap_store[i];
+				}
+			}
+
+		#region WINDOWS_FULL
+
+			internal void invalidate(int x, int y, int w, int h) {
+				DRAROVEL_ViewerWnd _this = this;
+
+				if (_this.IsEmpty)
+					return;
+
+				// A negative width comes from a shift. The start is clamped to the right client
+				// edge before the rectangle is flipped.
+				if (w < 0) { // shift caused
+					if (x > _this.ClientRectangle.Right)
+						x = _this.ClientRectangle.Right;
+				} else {
+					// A zero origin is nudged to 1.
+					if (x == 0)
+						x = 1;
+				}
+
+				if (h < 0) {
+					if (y > _this.ClientRectangle.Bottom)
+						y = _this.ClientRectangle.Bottom;
+				}
+				else {
+					if (y == 0)
+						y = 1;
+				}
+
+				// Rectangles are normalised to a positive size. For example, x=100, w=-30 becomes
+				// x=70, w=30.
+				if (w < 0) {
+					x = x + w;
+					w = LorlaRel.RTL.__Global.Abs(w);
+				}
+
+				if (h < 0) {
+					y = y + h;
+					h = LorlaRel.RTL.__Global.Abs(h);
+				}
+
+				Internal.IYT.YTPu(this, x, y, w, h, kTPS);
+			}
+
+			internal void invalidate_ex(int x, int y, int w, int h) {
+				Internal.IYT.NTPJ(this, x, y, w, h, kTPS);
+			}
+
+			internal static bool prepare_paint(ref uYI _e){
+				bool result = true ;
+
+				// Paint options are reread from metadata on every paint, so changes take effect on
+				// the next repaint.
+				_e.uq.YTRh = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.NavigateFeedback.FullCache", true);
+				_e.uq.mTRw = LorlaRel.RENNORIX.__Global.GisMetadataAsInteger("DRAROVEL_ViewerWnd.Paint.Progressive.Transparency", 60);
+				// Transparency is clamped to 0..100. For example, 150 becomes 100 and -5 becomes
+				// 0.
+				_e.uq.mTRw = LorlaRel.RTL.__Global.Min(100, LorlaRel.RTL.__Global.Max(0, _e.uq.mTRw));
+				_e.uq.UTRn = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Progressive.FullCache", true);
+				_e.uq.FTR4 = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.LabelsOnTop", false);
+				_e.uq.VTR9 = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Topmost.LabelsOnTop", false);
+
+				// Three paint paths: the Direct2D target, the alternate native surface, or plain
+				// GDI through the WM_PAINT Graphics. Only the GDI path has no basemap cache.
+				if (_e.uq.DTX7) {
+					if (_e.uq.QTXU == null) {
+						// With no render target, paint is reported as not prepared and nothing
+						// starts drawing.
+						result = false;
+						return result;
+					}
+
+					_e.uq.QTXU.BeginDraw();
+					_e.wndCanvas = _e.uq.QTXU;
+					_e.paintCanvas = _e.uq.QTXU;
+					_e.nativeCanvas = _e.uq.wTXD;
+					_e.basemapCache = true;
+					// Ratio of DIP size to pixel size. For example, 500 DIPs over 1000 pixels
+					// gives 0.5.
+					_e.rct_scale = _e.uq.QTXU.Size.Width / _e.uq.QTXU.PixelSize.Width;
+				} else if (_e.uq.WTX2) {
+					_e.uq.uTOP();
+					if (!_e.uq.MTOo()) {
+						result = false;
+						return result;
+					}
+					_e.wndCanvas = _e.uq.aTX8;
+					_e.paintCanvas = null;
+					_e.nativeCanvas = _e.uq.zTXF;
+					_e.basemapCache = true;
+					_e.rct_scale = 1;
+				} else {
+					_e.wndCanvas = _e._e.Graphics;
+					_e.paintCanvas = null;
+					_e.nativeCanvas = false;
+					_e.basemapCache = false;
+					_e.rct_scale = 1;
+				}
+				return result;
+			}
+
+			internal static object get_paintCanvas(ref uYI _e)
+			{
+				object canvas ;
+
+				if (_e.uq.DTX7){
+					canvas = _e.uq.QTXU;
+				}
+				else{
+					canvas = _e.uq.zTXe;
+				}
+
+				return canvas;
+			}
+
+			internal static void finish_paint(ref uYI _e){
+				if (_e.uq.DTX7)
+					_e.uq.QTXU.EndDraw();
+				if (_e.uq.WTX2){
+					_e.uq.LTOr(_e._e.Graphics);
+					_e.uq.ATOt(false);
+				}
+			}
+			internal static bool __sameExtent(ref uYI _e, DRAROVEL_TilerContext _tile) {
+				bool result = (
+					 LorlaRel.RENNORIX.__Global.GisIsSameExtent(_e.uq.VisibleExtent, _tile.Extent)
+				);
+				return result;
+			}
+
+			internal static double __scaleFactor(ref uYI _e, DRAROVEL_TilerContext _tile) {
+				double width, height;
+				DRAROVEL_Extent _ve = _e.uq.VisibleExtent;
+				width = _e.uq.ControlCanvasWidth();
+				height = _e.uq.ControlCanvasHeight();
+
+				// Ratio of the tile's map units per pixel to the visible extent's. For example, a
+				// 2000-unit tile against a 1000-unit view on the same canvas gives 2.
+				double _sx = ( _tile.Extent.XMax - _tile.Extent.XMin ) / ( _e.uq.ControlCanvasWidth() ) ;
+				double _sy = ( _ve.XMax - _ve.XMin ) / ( width ) ;
+
+				double result =  (_sx / _sy ) ;
+				return result;
+			}
+
+			internal static System.Drawing.Rectangle __scaledRect(ref uYI _e, DRAROVEL_TilerContext _tile) {
+				double width, height;
+				PointF v_tl, v_br;
+				RectangleF r;
+				System.Drawing.Rectangle result;
+
+				v_tl = default(PointF);
+				v_br = default(PointF);
+
+				// Tile scale and Visible Extent scale, this helps to calculate the size of the tiles to fit visible extent
+				DRAROVEL_Extent __ve = _e.uq.VisibleExtent;
+				width = _e.uq.ControlCanvasWidth();
+				height = _e.uq.ControlCanvasHeight();
+
+				v_tl.X = (float)(( _tile.Extent.XMax - _tile.Extent.XMin ) / width);
+				v_tl.Y = (float)(( _tile.Extent.YMax - _tile.Extent.YMin ) / height);
+
+				v_br.X = (float)(( __ve.XMax - __ve.XMin) / width);
+				v_br.Y = (float)(( __ve.YMax - __ve.YMin) / height);
+
+				r = LorlaRel.RTL.__Global.RectF(
+					(float)((__ve.XMin - _tile.Extent.XMin) / v_tl.X),
+					(float)(-(__ve.YMax - _tile.Extent.YMax) / v_tl.X),
+					(float)(-(__ve.XMax - _tile.Extent.XMax) / v_tl.X),
+					(float)((__ve.YMin - _tile.Extent.YMin) / v_tl.X)
+				);
+
+				// When a tile pixel covers more than 1000 view pixels, an empty rectangle is
+				// returned rather than an enormous one.
+				if( LorlaRel.RTL.__Global.Abs((double)(v_tl.X / v_br.X)) > 1000) {
+					result = LorlaRel.RTL.__Global.Rect( 0, 0, 0, 0 );
+					return result;
+				}
+
+				// Edge offsets are scaled from tile pixels into view pixels. The right and bottom
+				// edges are measured from the canvas size.
+				result = LorlaRel.RTL.__Global.Rect(
+					(int)LorlaRel.RTL.__Global.RoundS(-r.Left * v_tl.X / v_br.X),
+					(int)LorlaRel.RTL.__Global.RoundS(-r.Top * v_tl.X / v_br.X),
+					(int)LorlaRel.RTL.__Global.RoundS(r.Right * v_tl.X / v_br.X + width),
+					(int)LorlaRel.RTL.__Global.RoundS(r.Bottom * v_tl.X / v_br.X + height)
+				) ;
+				return result;
+			}
+
+			/// <summary>
+			///   Bitmap valid?
+			/// </summary>
+			/// <param name="_e"></param>
+			/// <param name="_bmp">Bitmap</param>
+			/// <returns></returns>
+			internal static bool checkBitmapValid(ref uYI _e, Bitmap _bmp) {
+				bool result ;
+				result = ( _bmp != null ) && ( _bmp.Width > 0 ) && ( _bmp.Height > 0 ) ;
+				return result;
+			}
+
+			/// <summary>
+			///   DRAROVEL_Bitmap valid?
+			/// </summary>
+			/// <param name="_e"></param>
+			/// <param name="_bmp">DRAROVEL_Bitmap</param>
+			/// <returns></returns>
+			internal static bool __bmpValid(ref uYI _e, DRAROVEL_Bitmap _bmp) {
+				bool result;
+				result = ((_bmp != null) && !DRAROVEL_Bitmap.IsNilOrEmpty(_bmp) &&
+					 (_bmp.Width > 0) && (_bmp.Height > 0));
+				return result;
+			}
+
+			internal static bool pRT_valid(ref uYI _e, global::SharpDX.Direct2D1.Bitmap _pRt) {
+				bool result;
+				result = (_pRt != null) && (!_pRt.IsDisposed)
+						 && (_pRt.Size.Width > 0) && (_pRt.Size.Height > 0);
+				return result;
+			}
+
+			internal static System.Drawing.Rectangle __RectangleFromRectF(ref uYI _e, RectangleF rectangleF) {
+				System.Drawing.Rectangle result = LorlaRel.RTL.__Global.Rect(
+					(int)LorlaRel.RTL.__Global.RoundS(rectangleF.Left),
+					(int)LorlaRel.RTL.__Global.RoundS(rectangleF.Top),
+					(int)LorlaRel.RTL.__Global.RoundS(rectangleF.Right),
+					(int)LorlaRel.RTL.__Global.RoundS(rectangleF.Bottom)
+				);
+				return result;
+			}
+
+			/// <summary>
+			///   On WM_PAINT WndProc message
+			/// </summary>
+			/// <param name="_e">
+			///  event arguments
+			/// </param>
+			internal static bool stageWmPaint(ref uYI _e)
+			{
+				bool result = false;
+
+				// Reentrancy guard: a paint already in progress blocks this one unless FTRO is
+				// set. The flag is cleared in the outer finally.
+				if (_e.uq.zTRS && !_e.uq.FTRO)
+					return result;
+
+				_e.uq.zTRS = true;
+
+				if (_e.nativeCanvas)
+				{
+					if (_e.uq.TiledPaint)
+						_e.uq.XTRV.AssignDrawContext(_e.uq.tTXv, _e.uq.ITXi, null);
+					else
+						_e.uq.XTRV.AssignDrawContext(_e.uq.tTXv, _e.cnv, null);
+				}
+				else
+				{
+					if (_e.uq.XTRV.BaseMap != null)
+					{
+						// A base map that is not a DRAROVEL_Bitmap, or whose size differs from the
+						// control's, is discarded and recreated at the current size.
+						if (
+							!(_e.uq.XTRV.BaseMap is DRAROVEL_Bitmap) ||
+							(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap).Width != _e.uq.Width ||
+							(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap).Height != _e.uq.Height
+						)
+							_e.uq.XTRV.Clear();
+					}
+
+					if (_e.uq.XTRV.BaseMap == null)
+						_e.uq.XTRV.AssignBaseMap(null, true);
+					else
+						_e.uq.HTXk.ViewerClearBitmap(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap);
+				}
+
+				// When topmost labels are on top they get a separate surface; otherwise they are
+				// drawn into the base map.
+				if (_e.uq.VTR9)
+					_e.uq.XTRV.AssignLabels(null, true);
+				else
+					_e.uq.XTRV.AssignLabels(null, false);
+
+				try
+				{
+					_e.uq.HTXk.ReleaseContext();
+					_e.uq.HTXk.CreateContext(
+					  _e.uq as IGIS_ViewerParent, _e.uq.zTXl as IGIS_Viewer, _e.uq.XTRV, LorlaRel.RTL.__Global.Point(0, 0), _e.uq.Width, _e.uq.Height,
+					  _e.uq.PPI, _e.uq.FontScale
+					);
+
+					try
+					{
+						_e.uq.zTXl.LabelsReg.Reset();
+						_e.uq.HTXk.PrepareDraw();
+						_e.uq.zTXl.BeginPaintInternal();
+						if (_e.uq.FOnBeforeUpdate != null)
+							_e.uq.FOnBeforeUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.HTXk, DRAROVEL_DrawMode.Top));
+
+						if (_e.uq.FOnUpdate != null)
+							_e.uq.FOnUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.HTXk, DRAROVEL_DrawMode.Top));
+						else
+							_e.uq.Draw(_e.uq.HTXk, DRAROVEL_DrawMode.Top);
+					}
+					finally
+					{
+						// The after-update handler runs even if drawing throws, and so does the
+						// end of painting.
+						if (_e.uq.FOnAfterUpdate != null)
+							_e.uq.FOnAfterUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.HTXk, DRAROVEL_DrawMode.Top));
+						_e.uq.zTXl.EndPaintInternal();
+						_e.uq.HTXk.AfterDraw();
+						// True only on the GDI path, where the caller still has to copy the base
+						// map to the window.
+						result = !_e.nativeCanvas;
+					}
+				}
+				finally
+				{
+					_e.uq.XTRV.ClearDrawContext();
+
+					_e.uq.zTRS = false;
+				}
+
+				return result;
+			}
+
+		#endregion
+
+		#region NETFX_FULL
+
+			internal static void initSkiaOpenGL(ref lYk _ctx) {
+				try {
+					// This only probes that SkiaSharp loads. Any failure becomes a library
+					// exception with a load-error message.
+					global::SkiaSharp.SKImageInfo _inf = new global::SkiaSharp.SKImageInfo(_ctx.w, _ctx.h, global::SkiaSharp.SKColorType.Bgra8888, global::SkiaSharp.SKAlphaType.Premul);
+				} catch (Exception) {
+					throw new EGIS_Exception(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_SKIASHARP_LOAD), "", 0);
+				}
+				try
+				{
+					if (_ctx.uo.YTXB == null)
+						_ctx.uo.YTXB = new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_OpenGLConnection(_ctx.uo.Handle) ;
+				}
+				catch (System.Exception)
+				{
+					// A failed OpenGL connection is not fatal; the field is left null.
+					_ctx.uo.YTXB = null ;
+				}
+			}
+
+			internal static void GesturesPan(ref dY6 _gesture) {
+				Point pt;
+				int dx = 0, dy = 0;
+				double d_v;
+
+				pt = default(Point);
+
+				if (!_gesture.ul.QTXZ.GestureActive())
+					return;
+
+				dx = 0;
+				dy = 0;
+
+				pt.X = (int)_gesture.gi.ptsLocation.x;
+				pt.Y = (int)_gesture.gi.ptsLocation.y;
+				pt = _gesture.ul.PointToClient(pt);
+
+				if (_gesture.ul.FTR3.X != pt.X || _gesture.ul.FTR3.Y != pt.Y) {
+					// Touch points outside the canvas give zero movement. The canvas size is
+					// divided by the scale because points are in client units.
+					if (pt.X >= 0 && !(pt.Y < 0) && pt.X <= (double)_gesture.ul.ControlCanvasWidth() / _gesture.ul.ControlCanvasScale() && pt.Y <= (double)_gesture.ul.ControlCanvasHeight() / _gesture.ul.ControlCanvasScale()) {
+						dx = _gesture.ul.FTR3.X - pt.X;
+						dy = _gesture.ul.FTR3.Y - pt.Y;
+					}
+				}
+
+				_gesture.ul.QTXZ.GestureCancelLongTap();
+
+				// Int32.MinValue marks that there is no previous point yet, so the first event
+				// only records positions.
+				if (!(_gesture.ul.qTRm.X == Int32.MinValue || _gesture.ul.qTRm.Y == Int32.MinValue)) {
+					if (_gesture.ul.View3D) {
+						// In 3D the distance ratio to the last gesture argument is passed as is.
+						d_v = (double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8;
+						_gesture.ul.kTRl.DoGesture(
+							(short)dx, (short)dy, (short)pt.X, (short)pt.Y,
+							d_v,
+							0, 0, 0
+						);
+					} else {
+						if (dx != 0 || dy != 0) {
+							_gesture.ul.QTXZ.DoDrag(
+								LorlaRel.RTL.__Global.RoundS(dx * _gesture.ul.ControlCanvasScale()),
+								LorlaRel.RTL.__Global.RoundS(dy * _gesture.ul.ControlCanvasScale())
+							);
+						}
+
+						// In 2D the zoom factor is the square of the distance ratio. For example,
+						// 120 over 100 gives 1.44. A factor of exactly 1 skips the zoom.
+						d_v = LorlaRel.RTL.__Global.Power((double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8, 2);
+						if (d_v != 1) {
+							_gesture.ul.QTXZ.DoZoom(
+								LorlaRel.RTL.__Global.RoundS(pt.X * _gesture.ul.ControlCanvasScale()),
+								LorlaRel.RTL.__Global.RoundS(pt.Y * _gesture.ul.ControlCanvasScale()),
+								d_v,
+								false, true
+							);
+						}
+					}
+
+					// The current argument becomes the base for the next ratio.
+					_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
+				}
+
+				_gesture.ul.qTRm.X = _gesture.ul.FTR3.X;
+				_gesture.ul.qTRm.Y = _gesture.ul.FTR3.Y;
+
+				// The anchor moves by the applied delta, so the next event measures only new
+				// movement.
+				_gesture.ul.FTR3.X = _gesture.ul.FTR3.X - dx;
+				_gesture.ul.FTR3.Y = _gesture.ul.FTR3.Y - dy;
+			}
+
+			internal static void GesturesEnd(ref dY6 _gesture) {
+				Point pt;
+
+				pt = default(Point);
+
+				if (!_gesture.ul.QTXZ.GestureActive())
+					return;
+
+				pt.X = (int)_gesture.gi.ptsLocation.x;
+				pt.Y = (int)_gesture.gi.ptsLocation.y;
+				pt = _gesture.ul.PointToClient(pt);
+
+				// An end point outside the canvas is ignored and leaves the stored positions
+				// unchanged.
+				if (!(pt.X >= 0 && !(pt.Y < 0) && pt.X <= (double)_gesture.ul.ControlCanvasWidth() / _gesture.ul.ControlCanvasScale() && pt.Y <= (double)_gesture.ul.ControlCanvasHeight() / _gesture.ul.ControlCanvasScale()))
+					return;
+
+				if (!(_gesture.ul.qTRm.X == Int32.MinValue || _gesture.ul.qTRm.Y == Int32.MinValue)) {
+					if (_gesture.ul.View3D) {
+						// In 3D an argument of 0 means a pan delta; otherwise the delta is passed
+						// as a rotation.
+						if (_gesture.gi.ullArguments == 0) {
+							_gesture.ul.kTRl.DoGesture(
+								(short)(_gesture.ul.FTR3.X - pt.X), (short)(_gesture.ul.FTR3.Y - pt.Y),
+								0, 0,
+								1,
+								0, 0, 0);
+						} else {
+							_gesture.ul.kTRl.DoGesture(
+								0, 0, 0, 0,
+								1,
+								(short)(pt.X - _gesture.ul.FTR3.X), (short)(pt.Y - _gesture.ul.FTR3.Y), 1
+							);
+						}
+					}
+					else {
+						_gesture.ul.QTXZ.DoDrag(
+							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.X - pt.X) * _gesture.ul.ControlCanvasScale()),
+							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.Y - pt.Y) * _gesture.ul.ControlCanvasScale())
+						);
+					}
+				}
+
+				_gesture.ul.qTRm.X = _gesture.ul.FTR3.X;
+				_gesture.ul.qTRm.Y = _gesture.ul.FTR3.Y;
+
+				_gesture.ul.FTR3.X = pt.X;
+				_gesture.ul.FTR3.Y = pt.Y;
+			}
+
+			internal static void GesturesBegin(ref dY6 _gesture) {
+				Point pt;
+
+				pt = default(Point);
+
+				_gesture.ul.QTXZ.UpdateCancel();
+
+				pt.X = (int)_gesture.gi.ptsLocation.x;
+				pt.Y = (int)_gesture.gi.ptsLocation.y;
+				pt = _gesture.ul.PointToClient(pt);
+				_gesture.ul.UTS3(pt.X, pt.Y);
+				_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
+
+				_gesture.ul.QTXZ.GestureBegin();
+				if (_gesture.ul.View3D)
+					_gesture.ul.kTRl.GestureBegin();
+			}
+
+			internal static void PointerUp(ref dY6 _gesture) {
+				if (_gesture.ul.QTXZ.GestureActive()){
+					// The 3D gesture ends before the 2D one. Only 2D runs the fit animation and
+					// delayed update.
+					if (_gesture.ul.View3D) {
+						_gesture.ul.kTRl.GestureEnd();
+					}
+
+					_gesture.ul.QTXZ.GestureEnd( true ) ;
+					if (!_gesture.ul.View3D) {
+						_gesture.ul.QTXZ.FitScreenAnimation();
+						_gesture.ul.QTXZ.UpdateDelayed();
+					}
+				}
+			}
+
+		#endregion
+	}
+}

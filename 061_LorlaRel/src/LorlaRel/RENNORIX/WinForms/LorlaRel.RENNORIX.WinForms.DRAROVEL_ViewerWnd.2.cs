@@ -1,0 +1,1210 @@
+namespace LorlaRel.RENNORIX.WinForms
+{
+    using System ;
+    using System.Drawing ;
+    using System.Windows.Forms ;
+
+    using LorlaRel.RTL ;
+    using LorlaRel.RTL.Internal ;
+
+    using LorlaRel.RENNORIX ;
+
+    /// <summary>
+    ///   Viewer map panel manager.
+    /// </summary>
+    public partial class DRAROVEL_ViewerWnd : Panel, IGIS_Viewer, IGIS_ViewerParent, IGIS_ViewerWnd
+    {
+        #region Construction
+
+            #region CreateRenderer
+
+                /// <summary>
+                /// Builds a new SkiaSharp renderer on each call; callers own the returned instance.
+                /// </summary>
+                internal static DRAROVEL_RendererAbstract createRendererSkiaSharp()
+                {
+                    return
+                        new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_RendererSkiaSharp();
+                }
+
+                /// <summary>
+                /// Builds a new SharpDX renderer on each call; callers own the returned instance.
+                /// </summary>
+                internal static DRAROVEL_RendererAbstract createRendererSharpDX()
+                {
+                    return
+                        new LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX();
+                }
+
+            #endregion CreateRenderer
+
+        #endregion Construction
+
+        #region Internal methods
+
+            #region Tiled
+
+                /// <summary>
+                /// Repaints the whole window. Tiled drawing has no partial-invalidate path here.
+                /// </summary>
+                internal void invalidateTiled()
+                {
+                    var wnd = this ;
+
+                    wnd.Invalidate() ;
+                }
+
+            #endregion Tiled
+
+            #region PaintToCanvas
+
+                /// <summary>
+                /// Paints one frame without tiles. The full path composes every layer and sets nsid
+                /// to 7. The fallback path redraws the cached bitmap, with progress if any, and
+                /// sets nsid to 6. Subscribers are told only when nsid is not 0.
+                /// </summary>
+                internal static void paintToCanvas(
+                    ref uYI dbl
+                ) {
+                    // The background is drawn first, so an empty viewer still shows the viewer
+                    // color.
+                    dbl.uq.HTXk.ViewerDrawBackground(
+                        dbl.wndCanvas,
+                        dbl.uq.ControlCanvasWidth (),
+                        dbl.uq.ControlCanvasHeight(),
+                        dbl.uq.zTXl.Color
+                    ) ;
+
+                    // Starts at 0, so an early return or an exception before either path finishes
+                    // notifies no subscribers.
+                    dbl.nsid = 0 ;
+
+                    dbl.uq.HTXk.PaintExtra(
+                        dbl.uq as IGIS_ViewerWnd,
+                        dbl.wndCanvas,
+                        dbl.uq.FOnBeforePaintRenderer
+                    ) ;
+                    dbl.uq.HTXk.PaintExtra(
+                        dbl.uq as IGIS_ViewerWnd,
+                        dbl.wndCanvas,
+                        dbl.uq.FOnBeforePaint
+                    ) ;
+
+                    // The finally block runs the after-paint hooks and the graticule even when the
+                    // viewer is empty and returns early.
+                    try {
+                        if( dbl.uq.IsEmpty ) return ;
+
+                        // The full composition path runs only when not zoomed or scaled, the
+                        // bitmap check passes, the bitmap matches the canvas size exactly, and no
+                        // progress bitmap is pending. Any mismatch falls back to stretching the
+                        // last cached image.
+                        if(    !dbl.uq.QTXZ. IsScaled()
+                            &&  TTXu( ref dbl, dbl.uq.bTXz )
+                            &&  dbl.uq.bTXz.Width  == dbl.uq.ControlCanvasWidth ()
+                            &&  dbl.uq.bTXz.Height == dbl.uq.ControlCanvasHeight()
+                            &&  dbl.uq. TTXK  == null
+                        ) {
+                         {
+                                // When YTRh is set, drawing goes to a temporary paint that is
+                                // later flushed into zTXe and the window. Otherwise it draws
+                                // straight onto the window canvas.
+                                if( dbl.uq.YTRh ) {
+
+                                    // A cache bitmap of the wrong size is released so it can be
+                                    // recreated below at the current canvas size.
+                                    if( dbl.uq.zTXe != null) {
+                                        if(    dbl.uq.zTXe.Width  != dbl.uq.ControlCanvasWidth()
+                                            || dbl.uq.zTXe.Height != dbl.uq.ControlCanvasHeight()
+                                        ) {
+                                            // FreeObject takes an object by ref, so the field goes
+                                            // through a local and is written back with whatever
+                                            // FreeObject left in it.
+                                            object obj = dbl.uq.zTXe ;
+                                            LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                            dbl.uq.zTXe = ( DRAROVEL_Bitmap )obj ;
+                                        }
+                                    }
+
+                                    // Runs both on first use and right after a size change
+                                    // released the old bitmap.
+                                    if( dbl.uq.zTXe == null ) {
+                                        dbl.uq.zTXe = new DRAROVEL_Bitmap(
+                                            dbl.uq.ControlCanvasWidth (),
+                                            dbl.uq.ControlCanvasHeight(),
+                                            dbl.uq.HTXk.BitmapFactory
+                                        ) ;
+                                    }
+
+                                    dbl.cnv = dbl.uq.HTXk.ViewerCreateTemporaryPaint(
+                                        dbl.uq.ControlCanvasWidth (),
+                                        dbl.uq.ControlCanvasHeight(),
+                                        TTXt( ref dbl )
+                                    ) ;
+
+                                    dbl.uq.HTXk.ViewerBeginDrawOnTemporaryPaint(
+                                        dbl.cnv,
+                                        DRAROVEL_Color.None
+                                    ) ;
+                                } else {
+                                    dbl.cnv = dbl.wndCanvas ;
+                                }
+
+                                // The basemap bitmap stays locked while it is read and a new one
+                                // is requested. The finally block always unlocks it, even if
+                                // stretching throws.
+                                dbl.uq.rTXh.LockBitmap() ;
+                                try {
+
+
+                                    // The basemap is drawn only when it is active, its bitmap
+                                    // passes the check, and the visible extent is not empty.
+                                    if(    dbl.uq.rTXh.Active()
+                                        && TTXu( ref dbl, dbl.uq.rTXh.Bitmap )
+                                        && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
+                                    ) {
+                                        // With caching on, a private copy of the basemap is kept.
+                                        // It is rebuilt only when the basemap hash changes or the
+                                        // copy is missing. For example, if the hash is unchanged
+                                        // between two paints, the copy is reused.
+                                        if( dbl.basemapCache ) {
+
+                                            if(    ( dbl.uq.rTXh.Hash != dbl.uq.oTRc )
+                                                || ( dbl.uq.kTRT == null )
+                                            ) {
+                                                object obj = dbl.uq.kTRT ;
+                                                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                                dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                                // Copying the bitmap lets drawing go on after the
+                                                // lock is released.
+                                                dbl.uq.kTRT = new DRAROVEL_Bitmap( dbl.uq.rTXh.Bitmap ) ;
+                                                dbl.uq.oTRc = dbl.uq.rTXh.Hash ;
+                                            }
+
+                                            dbl.basemapBmp = dbl.uq.kTRT ;
+                                        } else {
+                                            // With caching off, any old copy is released and the
+                                            // live basemap bitmap is drawn directly.
+                                            object obj = dbl.uq.kTRT ;
+                                            LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                            dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
+                                        }
+
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.basemapBmp,
+                                            dbl.cnv,
+                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                dbl.uq.rTXh.Extent,
+                                                dbl.uq.rTXh.Bitmap.Width,
+                                                dbl.uq.rTXh.Bitmap.Height,
+                                                dbl.rct_scale
+                                            ) )
+                                        );
+                                    } else {
+                                        // Clearing the stored hash to Guid.Empty, together with
+                                        // the null copy, forces a rebuild the next time a basemap
+                                        // is available.
+                                        object obj = dbl.uq.kTRT ;
+                                        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                        dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                        dbl.uq.oTRc = System.Guid.Empty ;
+                                    }
+
+                                    // Asks for the basemap for the current view. Its result is
+                                    // drawn on a later paint.
+                                    dbl.uq.rTXh.Request(
+                                        dbl.uq.ControlCanvasWidth (),
+                                        dbl.uq.ControlCanvasHeight(),
+                                        dbl.uq.VisibleExtent,
+                                        dbl.uq.RotationPoint,
+                                        dbl.uq.RotationAngle
+                                    ) ;
+                                } finally {
+                                    dbl.uq.rTXh.UnlockBitmap() ;
+                                }
+
+                                // The main layer bitmap is blended over the basemap at full
+                                // opacity, so the basemap stays underneath.
+                                dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.bTXz,
+                                    dbl.cnv,
+                                    100,
+                                    true
+                                ) ;
+
+                                // Remembers which bitmap the fallback path should redraw.
+                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                            }
+
+                            // Overlays are skipped while InPaint is set.
+                            if(    !dbl.uq.InPaint
+                            ) {
+                                // Overlays are blended in a fixed order: selection, charts,
+                                // labels, topmost basemap, topmost labels, the RTRq basemap,
+                                // editor, then extra paint. Changing the order changes what covers
+                                // what.
+                                if(    dbl.uq.sTRp.Selection != null
+                                ) {
+                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                        dbl.uq.sTRp.Selection,
+                                        dbl.cnv,
+                                        dbl.uq.zTXl.SelectionTransparency,
+                                        true
+                                    ) ;
+                                }
+
+                                if(    dbl.uq.sTRp.Charts    != null
+                                ) {
+                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                        dbl.uq.sTRp.Charts,
+                                        dbl.cnv,
+                                        100,
+                                        true
+                                    ) ;
+                                }
+
+                                // When FTR4 is set, labels are drawn later, after the editor and
+                                // extra paint, so they sit on top of them.
+                                if(    !dbl.uq.FTR4
+                                    && dbl.uq.sTRp.Labels  != null
+                                ) {
+                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                        dbl.uq.sTRp.Labels,
+                                        dbl.cnv,
+                                        true
+                                    ) ;
+                                }
+
+                                if(    dbl.uq.zTXl.IsTopmost
+                                    && eTXd( ref dbl )
+                                ) {
+                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                        dbl.uq.XTRV.BaseMap,
+                                        dbl.cnv,
+                                        100,
+                                        true
+                                    ) ;
+                                }
+
+                                if(    dbl.uq.zTXl.IsTopmost
+                                    && !dbl.uq.FTR4
+                                    && dbl.uq.XTRV.Labels  != null
+                                ) {
+                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                        dbl.uq.XTRV.Labels,
+                                        dbl.cnv,
+                                        true
+                                    ) ;
+                                }
+
+                                if(    dbl.uq.RTRq . BaseMap != null
+                                ) {
+                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                        dbl.uq.RTRq . BaseMap,
+                                        dbl.cnv,
+                                        dbl.uq.WTRN ,
+                                        true
+                                    ) ;
+                                }
+
+                                dbl.uq.HTXk.RenderEditor( dbl.cnv ) ;
+
+                                dbl.uq.HTXk.PaintExtra(
+                                    dbl.uq as IGIS_ViewerWnd,
+                                    dbl.cnv,
+                                    dbl.uq.FOnPaintExtra
+                                ) ;
+
+                                // Places the labels last when FTR4 is set. This matches the labels
+                                // skipped above.
+                                if( dbl.uq.FTR4 ) {
+                                    if( dbl.uq.sTRp.Labels != null) {
+                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                            dbl.uq.sTRp.Labels,
+                                            dbl.cnv,
+                                            true
+                                        ) ;
+                                    }
+
+                                    if(    dbl.uq.zTXl.IsTopmost
+                                        && dbl.uq.XTRV.Labels  != null
+                                    ) {
+                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                            dbl.uq.XTRV.Labels,
+                                            dbl.cnv,
+                                            true
+                                        ) ;
+                                    }
+                                }
+                            }
+
+                            // The temporary paint must be ended before it is flushed into zTXe and
+                            // onto the window. It is then freed, and zTXe becomes the bitmap the
+                            // fallback path redraws.
+                            if( dbl.uq.YTRh ) {
+                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
+                                dbl.uq.HTXk.ViewerFlushToFullCache(
+                                    ref dbl.cnv,
+                                    dbl.uq.zTXe
+                                );
+                                dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                                    dbl.wndCanvas,
+                                    dbl.uq.ControlCanvasWidth(),
+                                    dbl.uq.ControlCanvasHeight(),
+                                    dbl.cnv,
+                                    dbl.uq.zTXe,
+                                    LorlaRel.RTL.__Global.Rect(
+                                        0,
+                                        0,
+                                        dbl.uq.ControlCanvasWidth(),
+                                        dbl.uq.ControlCanvasHeight()
+                                    )
+                                );
+                                dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
+                                dbl.uq.bTXQ = dbl.uq.zTXe ;
+                            }
+
+                            dbl.nsid = 7 ;
+                        } else {
+
+                            // When ATRb is set, the fallback redraws bTXz instead of the previous
+                            // cached bitmap. ATRb is cleared in the finally block, so this applies
+                            // to one paint only.
+                            if( dbl.uq.ATRb ) {
+                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                            }
+
+                            dbl.uq.rTXh.LockBitmap() ;
+                            try {
+                                // Same basemap handling as the full path, but the basemap is
+                                // stretched directly onto the window canvas.
+                                if(    dbl.uq.rTXh.Active()
+                                    && TTXu( ref dbl, dbl.uq.rTXh.Bitmap )
+                                    && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
+                                ) {
+                                    if( dbl.basemapCache ) {
+
+                                        if(    ( dbl.uq.rTXh.Hash != dbl.uq.oTRc)
+                                            || ( dbl.uq.kTRT == null )
+                                        ) {
+                                            object obj = dbl.uq.kTRT ;
+                                            LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                            dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.uq.kTRT = new DRAROVEL_Bitmap( dbl.uq.rTXh.Bitmap ) ;
+                                            dbl.uq.oTRc = dbl.uq.rTXh.Hash ;
+                                        }
+
+                                        dbl.basemapBmp = dbl.uq.kTRT ;
+                                    } else {
+                                        object obj = dbl.uq.kTRT ;
+                                        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                        dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                        dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
+                                    }
+
+                                    dbl.uq.HTXk.ViewerStretchBitmapFastEx(
+                                        dbl.basemapBmp,
+                                        dbl.wndCanvas,
+                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                            dbl.uq.rTXh.Extent,
+                                            dbl.uq.rTXh.Bitmap.Width,
+                                            dbl.uq.rTXh.Bitmap.Height,
+                                            dbl.rct_scale
+                                        ) )
+                                    );
+                                } else {
+                                    object obj = dbl.uq.kTRT ;
+                                    LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+                                    dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                    dbl.uq.oTRc = System.Guid.Empty ;
+                                }
+
+                                // The request here uses the actual (scaled) extent, not the
+                                // visible extent.
+                                dbl.uq.rTXh.Request(
+                                    dbl.uq.ControlCanvasWidth (),
+                                    dbl.uq.ControlCanvasHeight(),
+                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.RotationPoint,
+                                    dbl.uq.RotationAngle
+                                ) ;
+                            } finally {
+                                dbl.uq.rTXh.UnlockBitmap() ;
+                            }
+
+                            // While a progress bitmap exists, the cached frame is drawn first and
+                            // the progress bitmap is drawn over the whole canvas.
+                            if( TTXu( ref dbl, dbl.uq.TTXK ) ) {
+                                // UTRn chooses which cached bitmap sits under the progress bitmap.
+                                if( dbl.uq.UTRn ) {
+                                    dbl.uq.HTXk.ViewerDrawCacheEx(
+                                        dbl.uq.bTXQ,
+                                        dbl. wndCanvas,
+                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
+                                        dbl.uq.mTRw
+                                    ) ;
+                                }  else {
+                                    dbl.uq.HTXk.ViewerDrawCacheEx(
+                                        dbl.uq.bTXz,
+                                        dbl. wndCanvas,
+                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
+                                        dbl.uq.mTRw
+                                    ) ;
+                                }
+
+                                dbl.uq.HTXk.ViewerDrawProgressBitmapEx(
+                                    dbl.uq.TTXK,
+                                    dbl.wndCanvas,
+                                    LorlaRel.RTL.__Global.Rect( 0, 0,
+                                    dbl.uq.ControlCanvasWidth(),
+                                    dbl.uq.ControlCanvasHeight() )
+                                );
+                            } else {
+                                dbl.uq.HTXk.ViewerDrawCacheEx(
+                                    dbl.uq.bTXQ,
+                                    dbl. wndCanvas,
+                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                                );
+                            }
+
+                            dbl.nsid = 6 ;
+                        }
+                    } finally {
+                        // Reset on every exit path, so a forced bTXz redraw never carries over to
+                        // the next paint.
+                        dbl.uq.ATRb = false ;
+                        dbl.uq.HTXk.PaintExtra(
+                            dbl.uq as IGIS_ViewerWnd,
+                            dbl.wndCanvas,
+                            dbl.uq.FOnAfterPaint
+                        ) ;
+
+                        dbl.uq.HTXk.PaintExtra(
+                            dbl.uq as IGIS_ViewerWnd,
+                            dbl.wndCanvas,
+                            dbl.uq.FOnAfterPaintRenderer
+                        ) ;
+
+                        if( dbl.uq.Graticule.Enabled) {
+                            dbl.uq.HTXk.PaintExtra(
+                                dbl.uq as IGIS_ViewerWnd,
+                                dbl.wndCanvas,
+                                new DRAROVEL_RendererEvent( dbl.uq.fTOV )
+                            ) ;
+                        }
+
+                        // Sends 7 after a full composition and 6 after a cached redraw. An early
+                        // return leaves 0 and sends nothing.
+                        if( dbl.nsid != 0 ) {
+                            dbl.uq.NotifySubscribers( dbl.nsid, dbl.wndCanvas ) ;
+                        }
+                    }
+                } // paintToCanvas
+
+            #endregion PaintToCanvas
+
+            #region Paint
+
+                /// <summary>
+                /// Paints one frame from the tiler. When the view is unscaled and matches the
+                /// canvas size, it draws tiles from the previous extent (aTXn), then the current
+                /// ones, then overlays on a temporary paint. Otherwise it stretches cached tiles to
+                /// fit the scaled view.
+                /// </summary>
+                internal static void paintTiledToCanvas(
+                    ref uYI dbl
+                ) {
+                    int           forced_width    ;
+                    int           forced_height   ;
+                    bool          scaled          ;
+                    long          t, l            ;
+
+                    // Every tiled paint sets these, so they stay set for as long as tiled drawing
+                    // is used.
+                    dbl.uq.DelayedUpdate = 5 ;
+                    dbl.uq.UseAnimations = true ;
+
+                    // When TideUp returns true, the tiler state is reset so all tiles are
+                    // requested again.
+                    if( dbl.uq.oTXw.TideUp() ) {
+                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
+                    }
+
+                    dbl.uq.HTXk.ViewerDrawBackground(
+                        dbl.wndCanvas,
+                        dbl.uq.ControlCanvasWidth (),
+                        dbl.uq.ControlCanvasHeight(),
+                        dbl.uq.zTXl.Color
+                    ) ;
+
+                    // Returns after the background is drawn. No hooks run and nothing is notified
+                    // for an empty viewer.
+                    if( dbl.uq.IsEmpty ) return ;
+
+                    dbl.nsid = 0 ;
+
+                    dbl.uq.HTXk.Setup(
+                        dbl.uq as IGIS_ViewerParent,
+                        dbl.uq.zTXl as IGIS_Viewer,
+                        LorlaRel.RTL.__Global.Point( 0, 0 ),
+                        dbl.uq.ControlCanvasWidth (),
+                        dbl.uq.ControlCanvasHeight(),
+                        dbl.uq.PPI,
+                        dbl.uq.FontScale
+                    ) ;
+
+                    dbl.uq.HTXk.PrepareDraw() ;
+
+                    dbl.uq.HTXk.PaintExtra(
+                        dbl.uq as IGIS_ViewerWnd,
+                        dbl.wndCanvas,
+                        dbl.uq.FOnBeforePaintRenderer
+                    ) ;
+                    dbl.uq.HTXk.PaintExtra(
+                        dbl.uq as IGIS_ViewerWnd,
+                        dbl.wndCanvas,
+                        dbl.uq.FOnBeforePaint
+                    ) ;
+
+                    // The direct path requires no zoom or scale, no progress bitmap, and an
+                    // original rect exactly the size of the canvas.
+                    if(    !dbl.uq.QTXZ. IsScaled()
+                        && dbl.uq. TTXK    == null
+                        && dbl.uq.QTXZ.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
+                        && dbl.uq.QTXZ.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
+                    ) {
+                        // The context is released in the finally block whatever happens during
+                        // drawing.
+                        DRAROVEL_TilerContext ctx = dbl.uq.oTXw.GetContext() ;
+                        try {
+
+                            // A null context leaves lTR5 null, and every overlay below checks for
+                            // that.
+                            if( ctx == null ) {
+                                dbl.uq.lTR5 = null ;
+                            } else {
+                                dbl.uq.lTR5 = ctx.Context ;
+                            }
+
+                            // The previous frame's temporary paint is freed before a fresh one of
+                            // the current size is created.
+                            dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
+
+                            dbl.uq.ITXi = dbl.uq.HTXk . ViewerCreateTemporaryPaint(
+                                dbl.uq.ControlCanvasWidth(),
+                                dbl.uq.ControlCanvasHeight(),
+                                dbl.paintCanvas
+                            ) ;
+
+                            dbl.uq.HTXk . ViewerBeginDrawOnTemporaryPaint(
+                                dbl.uq.ITXi,
+                                dbl.uq.zTXl.Color
+                            ) ;
+
+                            try {
+                                // On the first paint there is no previous extent, so the visible
+                                // extent is used and zoom becomes 1.
+                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.aTXn )
+                                ) {
+                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
+                                }
+
+                                // zoom is the ratio of the previous width to the current width.
+                                // For example, 200 over 100 gives 2.0 after zooming in. Within
+                                // 0.001 of 1.0 counts as no zoom.
+                                double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                                                /
+                                                ( dbl.uq.VisibleExtent.XMax - dbl.uq.VisibleExtent.XMin ) ;
+                                double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                                /
+                                                ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+
+                                var tile = dbl.uq.oTXw . GetScope(
+                                    dbl.uq.aTXn,
+                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.ControlCanvasWidth (),
+                                    dbl.uq.ControlCanvasHeight()
+                                ) ;
+
+
+                                // After a zoom, tiles from the previous scale are stretched in
+                                // first, so gaps show old content instead of background.
+                                if( LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001 ) {
+                                    for( l=tile.Left; l<=tile.Right; l++ ) {
+                                        for( t=tile.Top; t<=tile.Bottom; t++ ) {
+                                            DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                                tile.Scale,
+                                                l,
+                                                t,
+                                                false
+                                            ) ;
+                                            if( tile_info == null ) continue ;
+
+                                            try {
+                                                for ( int i=0; i < tile_info.Count; i++ ) {
+                                                    tile_info.Subtiles[i].Lock() ;
+                                                    try {
+                                                        if( tile_info.Subtiles[i].Bitmap == null ) continue ;
+
+                                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                            tile_info.Subtiles[i].Bitmap,
+                                                            dbl.wndCanvas,
+                                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                                tile_info.Extent,
+                                                                dbl.uq.oTXw.TileSize,
+                                                                dbl.uq.oTXw.TileSize,
+                                                                1.0f
+                                                            ) )
+                                                        );
+                                                    } finally {
+                                                        tile_info.Subtiles[i].Unlock() ;
+                                                    }
+                                                }
+                                            } finally {
+                                                tile_info.Unlock( ) ;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                tile = dbl.uq.oTXw . GetScope(
+                                    dbl.uq.VisibleExtent,
+                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.ControlCanvasWidth (),
+                                    dbl.uq.ControlCanvasHeight()
+                                ) ;
+
+                                // scaled stays true only if every tile and subtile in the current
+                                // scope has a bitmap that is not obsolete.
+                                scaled = true ;
+
+                                for( l=tile.Left; l<=tile.Right; l++ ) {
+                                    for( t=tile.Top; t<=tile.Bottom; t++ ) {
+                                        DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                            tile.Scale,
+                                            l,
+                                            t,
+                                            false
+                                        ) ;
+                                        // A missing tile or bitmap means the scope is incomplete.
+                                        // A later request must fill it.
+                                        if( tile_info == null ) {
+                                            scaled = false ;
+                                            continue ;
+                                        }
+                                        try {
+                                            for ( int i=0; i < tile_info.Count; i++ ) {
+                                                tile_info.Subtiles[i].Lock() ;
+                                                try {
+                                                    if( tile_info.Subtiles[i].Bitmap == null ) {
+                                                        scaled = false ;
+                                                        continue ;
+                                                    }
+
+                                                    // An obsolete subtile is still drawn, but it marks
+                                                    // the frame incomplete.
+                                                    if( tile_info.Subtiles[i].Obsolate ) {
+                                                        scaled = false ;
+                                                    }
+
+                                                    dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                        tile_info.Subtiles[i].Bitmap,
+                                                        dbl.wndCanvas,
+                                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                            tile_info.Extent,
+                                                            dbl.uq.oTXw.TileSize,
+                                                            dbl.uq.oTXw.TileSize,
+                                                            1.0f
+                                                        ) )
+                                                    );
+                                                } finally {
+                                                    tile_info.Subtiles[i].Unlock() ;
+                                                }
+                                            }
+                                        } finally {
+                                            tile_info.Unlock( ) ;
+                                        }
+                                    }
+                                }
+
+                                // Tiler state steps: UpdateAll asks for tiles, or only labels if
+                                // all are present. UpdateLabels waits until all tiles are present
+                                // before asking for labels. Repaint and NotDone do nothing here.
+                                switch( dbl.uq.aTX4 ) {
+                                    case DRAROVEL_TilerState.NotDone     :
+                                                                    break ;
+                                    case DRAROVEL_TilerState.UpdateAll   :
+                                                                    if( !scaled ) {
+                                                                        dbl.uq.oTXw.Request(
+                                                                            dbl.uq.VisibleExtent,
+                                                                            dbl.uq.ControlCanvasWidth (),
+                                                                            dbl.uq.ControlCanvasHeight()
+                                                                        ) ;
+
+                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateLabels ;
+                                                                    } else {
+                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                            dbl.uq.VisibleExtent,
+                                                                            dbl.uq.ControlCanvasWidth (),
+                                                                            dbl.uq.ControlCanvasHeight()
+                                                                        ) ;
+
+                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.Repaint ;
+                                                                    }
+                                                                    break ;
+                                    case DRAROVEL_TilerState.UpdateLabels:
+                                                                    if( scaled ) {
+                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                            dbl.uq.VisibleExtent,
+                                                                            dbl.uq.ControlCanvasWidth (),
+                                                                            dbl.uq.ControlCanvasHeight()
+                                                                        ) ;
+
+                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.Repaint ;
+                                                                    }
+                                                                    break ;
+                                }
+
+
+                                // Once the new scale is complete after a zoom, the current extent
+                                // becomes the previous extent and a repaint follows, so the
+                                // stretched old tiles are no longer drawn.
+                                if(
+                                    scaled
+                                    && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
+                                ) {
+                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
+                                    dbl.uq.oTXw. RequestRepaint() ;
+                                } else if( dbl.uq.QTXZ.PendingUpdate ) {
+                                    dbl.uq.QTXZ.UpdateDelayed() ;
+                                }
+
+
+                                if( !dbl.uq.zTXl.IsEmpty ) {
+
+                                    if(    dbl.uq.lTR5                 != null
+                                        && dbl.uq.lTR5.Selection       != null
+                                    ) {
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.lTR5.Selection,
+                                            dbl.uq. ITXi,
+                                            xTXA(ref dbl, ctx),
+                                            dbl.uq.zTXl.SelectionTransparency
+                                        ) ;
+                                    }
+
+                                    if(    dbl.uq.lTR5                 != null
+                                        && dbl.uq.lTR5 .Charts         != null
+                                    ) {
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.lTR5.Charts,
+                                            dbl.uq.ITXi,
+                                            xTXA(ref dbl, ctx)
+                                        ) ;
+                                    }
+
+                                    // Labels are drawn here only while RTXH returns less than 4.
+                                    if(    !dbl.uq.FTR4
+                                        && dbl.uq.lTR5                 != null
+                                        && dbl.uq.lTR5 .Labels         != null
+                                        && RTXH(ref dbl, ctx) < 4L
+                                    ) {
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.lTR5.Labels,
+                                            dbl.uq.ITXi,
+                                            xTXA(ref dbl, ctx)
+                                        ) ;
+                                    }
+
+                                    if(    dbl.uq.zTXl.IsTopmost
+                                        && eTXd( ref dbl )
+                                        && ctx != null
+                                    ) {
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.XTRV.BaseMap,
+                                            dbl.uq.ITXi,
+                                            xTXA(ref dbl, ctx)
+                                        ) ;
+                                }
+
+                                    if(    dbl.uq.zTXl.IsTopmost
+                                        && dbl.uq.XTRV.Labels  != null
+                                        && !dbl.uq.FTR4
+                                    ) {
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.XTRV.Labels,
+                                            dbl.uq.ITXi,
+                                            xTXA(ref dbl, ctx)
+                                        ) ;
+                                    }
+
+                                    // The RTRq basemap goes onto the window canvas, not the
+                                    // temporary paint, so the flush of the temporary paint can
+                                    // cover it.
+                                    if(    dbl.uq.RTRq . BaseMap != null
+                                        && yTXr(ref dbl, ctx)
+                                    ) {
+                                        dbl.uq.HTXk.ViewerBlendBitmaps(
+                                            dbl.uq.RTRq . BaseMap,
+                                            dbl.wndCanvas,
+                                            dbl.uq.WTRN,
+                                            true
+                                        ) ;
+                                    }
+
+                                    // The editor and extra paint are drawn only on a complete
+                                    // frame. The tiler is suspended meanwhile, and Continue always
+                                    // runs if Suspend succeeded.
+                                    if( scaled ) {
+                                        if( dbl.uq.oTXw.Suspend( false ) ) {
+                                            try{
+                                                dbl.uq.HTXk.RenderEditor( dbl.uq.ITXi ) ;
+
+                                                dbl.uq.HTXk.PaintExtra(
+                                                    dbl.uq as IGIS_ViewerWnd,
+                                                    dbl.uq.ITXi,
+                                                    dbl.uq.FOnPaintExtra
+                                                ) ;
+                                            } finally {
+                                                dbl.uq.oTXw.Continue() ;
+                                            }
+                                        }
+                                    }
+
+                                    // With FTR4 set, labels go after the editor and extra paint,
+                                    // so they end up on top.
+                                    if(    !dbl.uq.zTXl.IsEmpty
+                                        && dbl.uq.FTR4
+                                    ) {
+                                        if(    dbl.uq.lTR5           != null
+                                            && dbl.uq.lTR5 .Labels   != null
+                                        ) {
+                                            dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.lTR5.Labels,
+                                                dbl.uq. ITXi,
+                                                xTXA(ref dbl, ctx)
+                                            ) ;
+                                        }
+                                    }
+
+                                    if(    dbl.uq.zTXl.IsTopmost
+                                        && dbl.uq.XTRV.Labels  != null
+                                    ) {
+                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.XTRV.Labels,
+                                            dbl.uq.ITXi,
+                                            xTXA(ref dbl, ctx)
+                                        ) ;
+                                    }
+                                }
+                            } finally {
+                                // The temporary paint is always ended, even if an overlay throws,
+                                // before it is flushed to the window.
+                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
+                            }
+
+                            dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                                dbl.wndCanvas,
+                                dbl.uq.ControlCanvasWidth (),
+                                dbl.uq.ControlCanvasHeight(),
+                                dbl.uq.ITXi,
+                                LorlaRel.RTL.__Global.Rect(
+                                    0,
+                                    0,
+                                    dbl.uq.ControlCanvasWidth (),
+                                    dbl.uq.ControlCanvasHeight()
+                                )
+                            ) ;
+
+                        } finally {
+                            dbl.uq.oTXw.ReleaseContext() ;
+                        }
+
+                        dbl.nsid = 7 ;
+                    } else {
+                        // Any scaled or mismatched paint resets the tiler to request all tiles on
+                        // the next direct paint.
+                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
+
+                        forced_width  = dbl.uq.ControlCanvasWidth () ;
+                        forced_height = dbl.uq.ControlCanvasHeight() ;
+
+                        scaled        = false ;
+
+                        // When the original rect differs from the canvas, tile scope is computed
+                        // for the original size, rounded. For example, a width of 799.6 becomes
+                        // 800.
+                        if( dbl.uq.QTXZ.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
+                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Width );
+                            scaled = true ;
+                        }
+
+                        if( dbl.uq.QTXZ.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
+                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Height );
+                            scaled = true ;
+                        }
+
+                        var tile = dbl.uq.oTXw . GetScope(
+                            dbl.uq.aTXn,
+                            dbl.uq.QTXZ.ActualExtent(),
+                            forced_width,
+                            forced_height
+                        );
+
+                        double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                                    /
+                                 ( dbl.uq.QTXZ.ActualExtent().XMax - dbl.uq.QTXZ.ActualExtent().XMin ) ;
+                        double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                    /
+                                 ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+
+                        // Cached tiles are stretched only while resizing or zooming.
+                        if(     scaled
+                            || (     LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
+                                && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
+                            )
+                        ) {
+                            for( l=tile.Left; l<=tile.Right; l++ ) {
+                                for( t=tile.Top; t<=tile.Bottom; t++ ) {
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                        tile.Scale,
+                                        l,
+                                        t,
+                                        false
+                                    ) ;
+                                    if( tile_info == null ) continue ;
+
+                                    try {
+                                        for ( int i=0; i < tile_info.Count; i++ ) {
+                                            tile_info.Subtiles[i].Lock() ;
+                                            try {
+                                                if( tile_info.Subtiles[i].Bitmap == null) continue ;
+
+                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                    tile_info.Subtiles[i].Bitmap,
+                                                    dbl.wndCanvas,
+                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                        tile_info.Extent,
+                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.oTXw.TileSize,
+                                                        1.0f
+                                                    ) )
+                                                );
+                                            } finally {
+                                                tile_info.Subtiles[i].Unlock() ;
+                                            }
+                                        }
+                                    } finally {
+                                        tile_info.Unlock() ;
+                                    }
+                                }
+                            }
+                        }
+
+                        // During a resize, only delayed updates are flushed. No tiles are
+                        // requested until the size settles.
+                        if( scaled ) { // handle resize
+                            if( dbl.uq.QTXZ.PendingUpdate ) {
+                                dbl.uq.QTXZ.UpdateDelayed() ;
+                            }
+                        } else {
+                            if(    dbl.uq.QTXZ.DesiredExtent.XMin != 0 ) {
+                                dbl.uq.oTXw.Request(
+                                    dbl.uq.QTXZ.DesiredExtent,
+                                    dbl.uq.ControlCanvasWidth (),
+                                    dbl.uq.ControlCanvasHeight()
+                                ) ;
+                            }
+                            // The scope uses the actual extent on both sides, so tiles are drawn
+                            // at the current scale.
+                            tile = dbl.uq.oTXw . GetScope(
+                                dbl.uq.QTXZ.ActualExtent () ,
+                                dbl.uq.QTXZ.ActualExtent (),
+                                dbl.uq.ControlCanvasWidth (),
+                                dbl.uq.ControlCanvasHeight()
+                            ) ;
+
+                            scaled = true ;
+
+                            for( l=tile.Left; l<=tile.Right; l++ ) {
+                                for( t=tile.Top; t<=tile.Bottom; t++ ) {
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                        tile.Scale,
+                                        l,
+                                        t,
+                                        false
+                                    ) ;
+                                    if( tile_info == null ) {
+                                        scaled = false ;
+                                        continue ;
+                                    }
+                                    try {
+                                        for ( int i=0; i < tile_info.Count; i++ ) {
+                                            tile_info.Subtiles[i].Lock() ;
+                                            try {
+                                                if( tile_info.Subtiles[i].Bitmap == null ) {
+                                                    scaled = false ;
+                                                    continue ;
+                                                }
+
+                                                if( tile_info.Subtiles[i].Obsolate ) {
+                                                    scaled = false ;
+                                                }
+
+                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                    tile_info.Subtiles[i].Bitmap,
+                                                    dbl.wndCanvas,
+                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                        tile_info.Extent,
+                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.oTXw.TileSize,
+                                                        1.0f
+                                                    ) )
+                                                );
+                                            } finally {
+                                                tile_info.Subtiles[i].Unlock() ;
+                                            }
+                                        }
+                                    } finally {
+                                        tile_info.Unlock() ;
+                                    }
+                                }
+                            }
+
+                            // A complete frame becomes the previous extent for the next zoom.
+                            if( scaled ) {
+                                dbl.uq.aTXn = dbl.uq.QTXZ.ActualExtent () ;
+                            } else if( dbl.uq.QTXZ.PendingUpdate ) {
+                                dbl.uq.QTXZ.UpdateDelayed() ;
+                            }
+
+                            // Tiles are requested for the scope only when they are missing and
+                            // there is no zoom on either axis.
+                            if(    !scaled
+                                && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) < 0.001
+                                && LorlaRel.RTL.__Global.Abs( zoom_y - 1.0 ) < 0.001
+                            ) {
+                                dbl.uq.oTXw. Request(
+                                    tile.Extent,
+                                    dbl.uq.ControlCanvasWidth (),
+                                    dbl.uq.ControlCanvasHeight()
+                                ) ;
+                            }
+                        }
+
+                        // The temporary paint from the last direct paint is reused here, stretched
+                        // to the scaled rect.
+                        dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                            dbl.wndCanvas,
+                            dbl.uq.ControlCanvasWidth (),
+                            dbl.uq.ControlCanvasHeight(),
+                            dbl.uq.ITXi,
+                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                        );
+
+                        dbl.nsid = 6 ;
+                    }
+
+                    dbl.uq.ATRb = false ;
+                    dbl.uq.HTXk.PaintExtra(
+                        dbl.uq as IGIS_ViewerWnd,
+                        dbl.wndCanvas,
+                        dbl.uq.FOnAfterPaint
+                    ) ;
+
+                    dbl.uq.HTXk.PaintExtra(
+                        dbl.uq as IGIS_ViewerWnd,
+                        dbl.wndCanvas,
+                        dbl.uq.FOnAfterPaintRenderer
+                    ) ;
+
+                    if( dbl.uq.Graticule.Enabled) {
+                        dbl.uq.HTXk.PaintExtra(
+                            dbl.uq as IGIS_ViewerWnd,
+                            dbl.wndCanvas,
+                            new DRAROVEL_RendererEvent( dbl.uq.fTOV )
+                        );
+                    }
+
+                    if( dbl.nsid != 0 ) {
+                        dbl.uq.NotifySubscribers( dbl.nsid, dbl.wndCanvas ) ;
+                    }
+                } // paintTiledToCanvas
+
+            #endregion Paint
+
+            #region Update
+
+                /// <summary>
+                /// Refreshes the map, unless JTRr, xTRo or lTRH is set or a gesture is active.
+                /// </summary>
+                internal void doUpdate()
+                {
+                    if(    JTRr
+                        || xTRo
+                        || lTRH
+                        || QTXZ.GestureActive()
+                    ) {
+                        return ;
+                    }
+
+                    if( oTXw != null ) {
+                        oTXw.ClearCache() ;
+                    }
+
+                    // If any layer cannot paint in tiles, tiled drawing is turned off and GTX9
+                    // remembers it. Once every layer supports tiles again, it is turned back on.
+                    // Each switch returns at once, before the map is updated.
+                    if( TiledPaint || GTX9 ) // layers detection
+                    {
+                        bool st = true ;
+                        var lyrs = Items;
+                        if( lyrs != null ) {
+                            // A single unsupported layer is enough to disable tiled drawing, so
+                            // the loop stops at the first one.
+                            foreach( DRAROVEL_LayerAbstract lyr in lyrs ) {
+                                if( !( lyr as DRAROVEL_Layer ). SupportsTiledPaint ) {
+                                    st = false ;
+                                    break ;
+                                }
+                            }
+                        }
+
+                        if( st ) {
+                            if( GTX9 ) {
+                                GTX9 = false ;
+                                TiledPaint = true ;
+                                return ;
+                            }
+                        } else if( TiledPaint ) {
+                            GTX9 = true ;
+                            TiledPaint = false ;
+                            return ;
+                        }
+                    }
+
+                    // In 3D, the whole map is rebuilt and subscribers are sent code 1. Otherwise
+                    // the 2D view updates immediately.
+                    if( View3D ) {
+                        Viewer3D.UpdateWholeMap();
+                        NotifySubscribers( 1, this ) ;
+                    } else {
+                        QTXZ.UpdateImmediate();
+                    }
+                }
+            #endregion Update
+
+            internal sealed partial class TDelayedUpdateState
+            {
+                public DRAROVEL_ViewerWnd viewer ;
+                public int _times ;
+                public int _delay ;
+            } // TDelayedUpdateState
+
+
+        #endregion Internal methods
+    }
+}

@@ -1,0 +1,1141 @@
+using System;
+using static LorlaRel.RTL.__Global;
+
+namespace LorlaRel.RENNORIX
+{
+    /// <summary>
+    /// Various utility methods.
+    /// </summary>
+    public static partial class __Global
+    {
+        #region GIS_PARAMTXT
+
+        public const string GIS_PARAMTXT_TYPE_RENDERER = "RENDERER";
+        public const string GIS_PARAMTXT_TYPE_FIELD = "FIELD";
+        public const string GIS_PARAMTXT_TYPE_SIZE = "SIZE";
+        public const string GIS_PARAMTXT_TYPE_ANGLE = "ANGLE";
+        public const string GIS_PARAM_NIL = "nil";
+
+        #endregion
+
+        #region GIS_INI
+
+        public const string GIS_INI_INTERPRETATION_PIXEL   = "Pixel"      ;
+        public const string GIS_INI_INTERPRETATION_GRID    = "Grid"       ;
+
+        public const string GIS_INI_PARAM_BOOLEAN_YES          = "YES"         ;
+        public const string GIS_INI_PARAM_BOOLEAN_NO           = "NO"          ;
+        public const string GIS_INI_PARAM_BOOLEAN_TRUE         = "TRUE"        ;
+        public const string GIS_INI_PARAM_BOOLEAN_FALSE        = "FALSE"       ;
+        public const string GIS_INI_PARAM_PATTERN_BDIAGONAL    = "BDIAGONAL"   ;
+        public const string GIS_INI_PARAM_PATTERN_FDIAGONAL    = "FDIAGONAL"   ;
+        public const string GIS_INI_PARAM_PATTERN_HORIZONTAL   = "HORIZONTAL"  ;
+        public const string GIS_INI_PARAM_PATTERN_VERTICAL     = "VERTICAL"    ;
+        public const string GIS_INI_PARAM_PATTERN_TRANSPARENT  = "TRANSPARENT" ;
+        public const string GIS_INI_PARAM_PEN_DASH             = "DASH"        ;
+        public const string GIS_INI_PARAM_PEN_DOT              = "DOT"         ;
+        public const string GIS_INI_PARAM_PEN_DASHDOT          = "DASHDOT"     ;
+        public const string GIS_INI_PARAM_PEN_DASHDOTDOT       = "DASHDOTDOT"  ;
+        public const string GIS_INI_PARAM_PEN_CLEAR            = "CLEAR"       ;
+
+        public const string GIS_INI_PARAM_POSITION_UPLEFT        = "UPLEFT"      ;
+        public const string GIS_INI_PARAM_POSITION_UPCENTER      = "UPCENTER"    ;
+        public const string GIS_INI_PARAM_POSITION_UPRIGHT       = "UPRIGHT"     ;
+        public const string GIS_INI_PARAM_POSITION_MIDDLELEFT    = "MIDDLELEFT"  ;
+        public const string GIS_INI_PARAM_POSITION_MIDDLECENTER  = "MIDDLECENTER";
+        public const string GIS_INI_PARAM_POSITION_MIDDLERIGHT   = "MIDDLERIGHT" ;
+        public const string GIS_INI_PARAM_POSITION_DOWNLEFT      = "DOWNLEFT"    ;
+        public const string GIS_INI_PARAM_POSITION_DOWNCENTER    = "DOWNCENTER"  ;
+        public const string GIS_INI_PARAM_POSITION_DOWNRIGHT     = "DOWNRIGHT"   ;
+        public const string GIS_INI_PARAM_POSITION_ANY           = "ANY"         ;
+        public const string GIS_INI_PARAM_POSITION_FLOW          = "FLOW"        ;
+
+        public const string GIS_INI_PARAM_GROUND_ONDEM           = "OnDem"       ;
+        public const string GIS_INI_PARAM_GROUND_ABOVEDEM        = "AboveDem"    ;
+        public const string GIS_INI_PARAM_GROUND_ABOVEZERO       = "AboveZero"   ;
+
+        public const string GIS_INI_PARAM_NORMALIZED_MAX         = "Max"         ;
+        public const string GIS_INI_PARAM_NORMALIZED_RANGE       = "Range"       ;
+        public const string GIS_INI_PARAM_BASEMENT_LOWEST        = "Lowest"      ;
+
+        public const string GIS_INI_PARAM_3DLAYER_DEM            = "Dem"         ;
+        public const string GIS_INI_PARAM_3DLAYER_SHAPES         = "Shapes"      ;
+
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_BrushStyle value</returns>
+        public static DRAROVEL_BrushStyle ParamPattern(string _value, DRAROVEL_BrushStyle _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            if ( ParamEquals( _value, "SOLID" ) )
+                return DRAROVEL_BrushStyle.Solid;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PATTERN_BDIAGONAL ) )
+                return DRAROVEL_BrushStyle.BDiagonal;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PATTERN_FDIAGONAL ) )
+                return DRAROVEL_BrushStyle.FDiagonal;
+            else
+            if ( ParamEquals( _value, "CROSS" ) )
+                return DRAROVEL_BrushStyle.Cross;
+            else
+            if ( ParamEquals( _value, "DIAGCROSS" ) )
+                return DRAROVEL_BrushStyle.DiagCross;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PATTERN_HORIZONTAL ) )
+                return DRAROVEL_BrushStyle.Horizontal;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PATTERN_VERTICAL ) )
+                return DRAROVEL_BrushStyle.Vertical;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PATTERN_TRANSPARENT ) )
+                return DRAROVEL_BrushStyle.Clear;
+            else
+                return _default;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamPattern(DRAROVEL_BrushStyle _value)
+        {
+            string result = default(string);
+
+            switch ( _value )
+            {
+                // Values not listed leave result null; "SOLID" is written as a literal because no
+                // constant exists for it.
+                case DRAROVEL_BrushStyle.Solid      : result = "SOLID"                   ;break ;
+                case DRAROVEL_BrushStyle.BDiagonal  : result = GIS_INI_PARAM_PATTERN_BDIAGONAL  ;break ;
+                case DRAROVEL_BrushStyle.FDiagonal  : result = GIS_INI_PARAM_PATTERN_FDIAGONAL  ;break ;
+                case DRAROVEL_BrushStyle.Cross      : result = "CROSS"                   ;break ;
+                case DRAROVEL_BrushStyle.DiagCross  : result = "DIAGCROSS"               ;break ;
+                case DRAROVEL_BrushStyle.Horizontal : result = GIS_INI_PARAM_PATTERN_HORIZONTAL ;break;
+                case DRAROVEL_BrushStyle.Vertical   : result = GIS_INI_PARAM_PATTERN_VERTICAL   ;break;
+                // Clear is stored as "TRANSPARENT", and ParamPattern maps "TRANSPARENT" back to
+                // Clear.
+                case DRAROVEL_BrushStyle.Clear      : result = GIS_INI_PARAM_PATTERN_TRANSPARENT;break;
+            }
+
+            return result;
+
+        }
+
+        /// <summary>
+        /// Name into symbols.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_SymbolAbstract value</returns>
+        public static DRAROVEL_SymbolAbstract ParamSymbol(string _value, DRAROVEL_SymbolAbstract _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+
+            // Any other non-empty text is handed to the symbol list, so _default is used only for
+            // empty or "nil", never for an unknown name.
+            return SymbolList().Prepare(_value);
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_PenStyle value</returns>
+        public static DRAROVEL_PenStyle ParamPen(string _value, DRAROVEL_PenStyle _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            if ( ParamEquals( _value, "SOLID" ) )
+                return DRAROVEL_PenStyle.Solid;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PEN_DASH ) )
+                return DRAROVEL_PenStyle.Dash;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PEN_DOT ) )
+                return DRAROVEL_PenStyle.Dot;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PEN_DASHDOT ) )
+                return DRAROVEL_PenStyle.DashDot;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PEN_DASHDOTDOT ) )
+                return DRAROVEL_PenStyle.DashDotDot;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_PEN_CLEAR ) )
+                return DRAROVEL_PenStyle.Clear;
+            else
+                return _default;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamPen(DRAROVEL_PenStyle _value)
+        {
+            string result = default(string);
+
+            switch ( _value )
+            {
+                // Values not listed leave result null.
+                case DRAROVEL_PenStyle.Solid    : result = "SOLID"                  ;break ;
+                case DRAROVEL_PenStyle.Dash     : result = GIS_INI_PARAM_PEN_DASH       ;break ;
+                case DRAROVEL_PenStyle.Dot      : result = GIS_INI_PARAM_PEN_DOT        ;break ;
+                case DRAROVEL_PenStyle.DashDot  : result = GIS_INI_PARAM_PEN_DASHDOT    ;break ;
+                case DRAROVEL_PenStyle.DashDotDot:result = GIS_INI_PARAM_PEN_DASHDOTDOT ;break ;
+                case DRAROVEL_PenStyle.Clear    : result = GIS_INI_PARAM_PEN_CLEAR      ;break ;
+            }
+
+            return result;
+
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>double value</returns>
+        public static double ParamFloat(string _value, double _default)
+        {
+            if ( _value == GIS_PARAM_NIL )
+                return _default;
+            else
+            if ( IsStringEmpty( _value ) )
+                return 0;
+            else
+            {
+                try
+                {
+                    // Parsing goes through DotStrToFloat, so the stored text uses a dot separator
+                    // regardless of the current culture; ConstructParamFloat writes with the
+                    // matching DotFloatToStr.
+                    return DotStrToFloat( _value );
+                }
+                catch ( System.Exception )
+                {
+                    return _default;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamFloat(double _value)
+        {
+            string result = DotFloatToStr( _value );
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>string value</returns>
+        public static string ParamString(string _value, string _default)
+        {
+            return ParamString( _value, _default, true );
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <param name="_emptyAsDefault">if true then empty is as default</param>
+        /// <returns>string value</returns>
+        public static string ParamString( string _value, string _default, bool _emptyAsDefault )
+        {
+            int i, len;
+            char c;
+            int state;
+            char[] sb = null;
+            int p;
+            bool changed;
+
+            // The "nil" marker is compared exactly, with no case folding, unlike the ParamEquals
+            // comparisons used elsewhere.
+            if ( _value == GIS_PARAM_NIL )
+            {
+                return _default;
+            }
+
+            // With _emptyAsDefault false, an empty value stays empty instead of falling back to
+            // _default, so callers can tell "set to empty" apart from "not set".
+            if ( IsStringEmpty( _value ) )
+            {
+                if ( _emptyAsDefault )
+                    return _default;
+                else
+                    return "";
+            }
+
+            // len is the index of the last character, so the buffer holds len + 1 chars;
+            // unescaping never lengthens the text, since "\n" yields exactly two chars from two
+            // and every other case yields at most what it consumed.
+            len = StringLast( _value );
+            Array.Resize<char>( ref sb, len + 1 );
+
+            p = 0;
+            state = 0;
+            changed = false;
+
+            // State 0 copies plain text, state 1 follows a backslash, and state 2 is entered only
+            // by a leading '@' and copies the rest verbatim with no escape handling, so "@a\nb"
+            // gives "a\nb" literally.
+            for ( i = 0; i <= len; i++ )
+            {
+                c = _value[i];
+                switch ( state )
+                {
+                    case 0 :
+                             {
+                                // The '@' marker counts only at index 0; an '@' elsewhere is
+                                // copied as an ordinary character.
+                                if ( ( i == 0 ) && ( c == '@' ) )
+                                {
+                                    state = 2;
+                                }
+                                else
+                                if ( c == '\\' )
+                                {
+                                    state = 1;
+                                }
+                                else
+                                {
+                                    sb[p] = c;
+                                    p++;
+                                }
+                                break;
+                             }
+                    case 1 :
+                             {
+                                // "\n" expands to the CR LF pair, which is why
+                                // ConstructParamString writes a single "\n" for a CR LF pair.
+                                if ( c == 'n' )
+                                {
+                                    sb[p] = '\r';
+                                    p++;
+                                    sb[p] = '\n';
+                                    p++;
+                                    state = 0;
+                                    changed = true;
+                                }
+                                else
+                                if ( c == '\\' )
+                                {
+                                    sb[p] = '\\';
+                                    p++;
+                                    state = 0;
+                                    changed = true;
+                                }
+                                else
+                                {
+                                    // An unknown escape such as "\t" is kept as both characters
+                                    // and does not set changed, so a value made only of such
+                                    // sequences is returned as the original string.
+                                    sb[p] = '\\';
+                                    p++;
+                                    sb[p] = c;
+                                    p++;
+                                    state = 0;
+                                }
+                                break;
+                             }
+                    case 2 :
+                             {
+                                sb[p] = c;
+                                p++;
+                                changed = true;
+                                break;
+                             }
+                }
+            }
+            // A trailing lone backslash is kept, so "abc\" round-trips as "abc\".
+            if ( state == 1 )
+            {
+                sb[p] = '\\';
+                p++;
+            }
+
+            // When nothing was rewritten, the original instance is returned instead of a copy of
+            // the buffer.
+            if ( changed )
+            {
+                Array.Resize<char>( ref sb, p );
+                return new string( sb );
+            }
+            else
+                return _value;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamString(string _value)
+        {
+            int i, len;
+            char c;
+            char[] sb = null;
+            int p;
+            bool changed;
+
+            // Worst case every character doubles, so a string of len + 1 characters needs 2 * (len
+            // + 1); for "a\b" (3 chars) up to 6 slots are reserved.
+            len = StringLast( _value );
+            Array.Resize<char>( ref sb, 2 * ( len + 1 - 0 ) );
+
+            p = 0;
+            changed = false;
+
+            for ( i = 0; i <= len; i++ )
+            {
+                c = _value[i];
+                // CR is written as "\n" and sets changed so that a directly following LF is
+                // swallowed; "x\r\ny" becomes "x\ny", which ParamString reads back as "x\r\ny".
+                if ( c == '\r' )
+                {
+                    sb[p] = '\\';
+                    p++;
+                    sb[p] = 'n';
+                    p++;
+                    changed = true;
+                }
+                else
+                if ( c == '\n' )
+                {
+                    // A lone LF, or an LF not preceded by CR, also becomes "\n"; after unescaping
+                    // it comes back as CR LF, not as a bare LF.
+                    if ( !changed )
+                    {
+                        sb[p] = '\\';
+                        p++;
+                        sb[p] = 'n';
+                        p++;
+                        // Here changed means "the previous character was CR" and is cleared after
+                        // every non-CR character, so only the LF directly after a CR is skipped.
+                        changed = false;
+                    }
+                }
+                else
+                if ( c == '\\' )
+                {
+                    // A backslash is doubled so ParamString reads "\\" back as a single backslash.
+                    sb[p] = c;
+                    p++;
+                    sb[p] = '\\';
+                    p++;
+                    changed = false;
+                }
+                else
+                {
+                    sb[p] = c;
+                    p++;
+                    changed = false;
+                }
+            }
+
+            Array.Resize<char>( ref sb, p );
+            string result = new string( sb );
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_LabelPosition value</returns>
+        public static DRAROVEL_LabelPosition ParamPosition(string _value, DRAROVEL_LabelPosition _default)
+        {
+
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            // Starts from no flags, so a value made only of unknown tokens returns an empty
+            // position set rather than _default.
+            DRAROVEL_LabelPosition pos  = 0 ;
+            DRAROVEL_LabelPosition res  = pos ;
+
+            DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer();
+            try
+            {
+                // The value is a colon-separated list of position names, e.g. "UPLEFT:DOWNRIGHT"
+                // sets both flags; duplicate names are harmless because the flags are OR-ed.
+                tkn.Execute( _value, new char[] { ':' } );
+
+                int i = 0;
+                while ( i < tkn.Result.Count )
+                {
+                    string item = tkn.Result[i];
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_UPLEFT ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.UpLeft;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_UPCENTER ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.UpCenter;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_UPRIGHT ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.UpRight;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_MIDDLELEFT ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.MiddleLeft;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_MIDDLECENTER ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.MiddleCenter;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_MIDDLERIGHT ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.MiddleRight;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_DOWNLEFT ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.DownLeft;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_DOWNCENTER ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.DownCenter;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_DOWNRIGHT ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.DownRight;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_ANY ) )
+                    {
+                        // ANY adds every fixed position except UpLeft and does not add Flow; list
+                        // UPLEFT or FLOW as well to include them.
+                        pos = DRAROVEL_LabelPosition.UpCenter;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.UpRight;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.MiddleLeft;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.MiddleCenter;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.MiddleRight;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.DownLeft;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.DownCenter;
+                        res |= pos;
+                        pos = DRAROVEL_LabelPosition.DownRight;
+                        res |= pos;
+                    }
+                    else
+                    if ( ParamEquals( item, GIS_INI_PARAM_POSITION_FLOW ) )
+                    {
+                        pos = DRAROVEL_LabelPosition.Flow;
+                        res |= pos;
+                    }
+
+                    i++;
+                }
+            }
+            finally
+            {
+                // The tokenizer is released through FreeObject in the finally block so it is freed
+                // even if tokenizing throws.
+                object obj = tkn;
+                FreeObject( ref obj );
+                tkn = obj as DRAROVEL_Tokenizer;
+            }
+
+            return res;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamPosition(DRAROVEL_LabelPosition _value)
+        {
+            // Flags are written in fixed order, joined by Separate; a value with no recognised
+            // flag produces an empty string, which ParamPosition reads as _default.
+            string result = "";
+
+            // ANY is never written back; a position set read from ANY is stored as its individual
+            // names.
+            if ( ( DRAROVEL_LabelPosition.UpLeft & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_UPLEFT );
+            }
+            if ( ( DRAROVEL_LabelPosition.UpCenter & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_UPCENTER );
+            }
+            if ( ( DRAROVEL_LabelPosition.UpRight & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_UPRIGHT );
+            }
+            if ( ( DRAROVEL_LabelPosition.MiddleLeft & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLELEFT );
+            }
+            if ( ( DRAROVEL_LabelPosition.MiddleCenter & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLECENTER );
+            }
+            if ( ( DRAROVEL_LabelPosition.MiddleRight & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLERIGHT );
+            }
+            if ( ( DRAROVEL_LabelPosition.DownLeft & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNLEFT );
+            }
+            if ( ( DRAROVEL_LabelPosition.DownCenter & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNCENTER );
+            }
+            if ( ( DRAROVEL_LabelPosition.DownRight & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNRIGHT );
+            }
+            if ( ( DRAROVEL_LabelPosition.Flow & _value ) != 0 )
+            {
+                Separate( ref result, GIS_INI_PARAM_POSITION_FLOW );
+            }
+
+            return result;
+
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_3DGroundType value</returns>
+        public static DRAROVEL_3DGroundType ParamGround(string _value, DRAROVEL_3DGroundType _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            if ( ParamEquals( _value, GIS_INI_PARAM_GROUND_ONDEM ) )
+                return DRAROVEL_3DGroundType.OnDem    ;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_GROUND_ABOVEDEM ) )
+                return DRAROVEL_3DGroundType.AboveDem ;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_GROUND_ABOVEZERO ) )
+                return DRAROVEL_3DGroundType.AboveZero;
+            else return _default;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamGround(DRAROVEL_3DGroundType _value)
+        {
+            string result;
+            // Any value other than OnDem or AboveDem, including unexpected ones, is written as
+            // AboveZero.
+            if ( _value == DRAROVEL_3DGroundType.OnDem )
+                result = GIS_INI_PARAM_GROUND_ONDEM;
+            else if ( _value == DRAROVEL_3DGroundType.AboveDem )
+                result = GIS_INI_PARAM_GROUND_ABOVEDEM;
+            else
+                result = GIS_INI_PARAM_GROUND_ABOVEZERO;
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_3DNormalizationType value</returns>
+        public static DRAROVEL_3DNormalizationType ParamNormalized(string _value, DRAROVEL_3DNormalizationType _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            // Boolean-style values are accepted for compatibility: YES, TRUE and "1" mean Max,
+            // while NO, FALSE and "0" mean Off.
+            if ( ParamEquals( _value, GIS_INI_PARAM_BOOLEAN_YES ) )
+                return DRAROVEL_3DNormalizationType.Max;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_BOOLEAN_NO ) )
+                return DRAROVEL_3DNormalizationType.Off;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_BOOLEAN_TRUE ) )
+                return DRAROVEL_3DNormalizationType.Max;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_BOOLEAN_FALSE ) )
+                return DRAROVEL_3DNormalizationType.Off;
+            else if ( ParamEquals( _value, new string( '1', 1 ) ) )
+                return DRAROVEL_3DNormalizationType.Max;
+            else if ( ParamEquals( _value, new string( '0', 1 ) ) )
+                return DRAROVEL_3DNormalizationType.Off;
+            else if ( ParamEquals( _value, "Off" ) )
+                return DRAROVEL_3DNormalizationType.Off;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_NORMALIZED_MAX ) )
+                return DRAROVEL_3DNormalizationType.Max;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_NORMALIZED_RANGE ) )
+                return DRAROVEL_3DNormalizationType.Range;
+            else return _default;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamNormalized(DRAROVEL_3DNormalizationType _value)
+        {
+            string result;
+            // Only Off, Max and Range are written, so the boolean spellings never appear in
+            // constructed text.
+            if ( _value == DRAROVEL_3DNormalizationType.Off )
+                result = "Off";
+            else if ( _value == DRAROVEL_3DNormalizationType.Max )
+                result = GIS_INI_PARAM_NORMALIZED_MAX;
+            else
+                result = GIS_INI_PARAM_NORMALIZED_RANGE;
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_3DBasementType value</returns>
+        public static DRAROVEL_3DBasementType ParamBasement(string _value, DRAROVEL_3DBasementType _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            if ( ParamEquals( _value, "Off" ) )
+                return DRAROVEL_3DBasementType.Off;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_BASEMENT_LOWEST ) )
+                return DRAROVEL_3DBasementType.Lowest;
+            else return _default;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamBasement(DRAROVEL_3DBasementType _value)
+        {
+            string result;
+            // Anything other than Lowest is written as "Off".
+            if ( _value == DRAROVEL_3DBasementType.Lowest )
+                result = GIS_INI_PARAM_BASEMENT_LOWEST;
+            else
+                result = "Off";
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_3DLayerType value</returns>
+        public static DRAROVEL_3DLayerType Param3DLayerType(string _value, DRAROVEL_3DLayerType _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            // Unlike most parsers here, unknown non-empty text yields Off rather than _default.
+            if ( ParamEquals( _value, GIS_INI_PARAM_3DLAYER_DEM ) )
+                return DRAROVEL_3DLayerType.Dem;
+            else if ( ParamEquals( _value, GIS_INI_PARAM_3DLAYER_SHAPES ) )
+                return DRAROVEL_3DLayerType.Shapes;
+            else
+                return DRAROVEL_3DLayerType.Off;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParam3DLayerType(DRAROVEL_3DLayerType _value)
+        {
+            string result;
+            switch ( _value )
+            {
+                case DRAROVEL_3DLayerType.Dem: result = GIS_INI_PARAM_3DLAYER_DEM; break;
+                case DRAROVEL_3DLayerType.Shapes: result = GIS_INI_PARAM_3DLAYER_SHAPES; break;
+                default: result = "Off"; break;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamInterpretation(DRAROVEL_LayerPixelInterpretation _value)
+        {
+            string result;
+            switch ( _value )
+            {
+                case DRAROVEL_LayerPixelInterpretation.Pixel: result = GIS_INI_INTERPRETATION_PIXEL; break;
+                case DRAROVEL_LayerPixelInterpretation.Grid : result = GIS_INI_INTERPRETATION_GRID; break;
+                // Default is written as the literal "Default", which ParamInterpretation does not
+                // match explicitly but still maps to Default through its fallback.
+                default: result = "Default"; break;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_LayerPixelInterpretation value</returns>
+        public static DRAROVEL_LayerPixelInterpretation ParamInterpretation(string _value, DRAROVEL_LayerPixelInterpretation _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            // Unknown non-empty text yields Default rather than _default.
+            if ( ParamEquals( _value, GIS_INI_INTERPRETATION_GRID ) )
+                return DRAROVEL_LayerPixelInterpretation.Grid;
+            else if ( ParamEquals( _value, GIS_INI_INTERPRETATION_PIXEL ) )
+                return DRAROVEL_LayerPixelInterpretation.Pixel;
+            else return DRAROVEL_LayerPixelInterpretation.Default;
+        }
+
+        /// <summary>
+        /// Split text parameter.
+        /// </summary>
+        /// <param name="_text">param text</param>
+        /// <param name="_type">param type</param>
+        /// <param name="_value1">param value1</param>
+        /// <param name="_value2">param value2</param>
+        /// <param name="_value3">param value3</param>
+        /// <param name="_value4">param value4</param>
+        /// <param name="_value5">param value5</param>
+        public static void SplitParamAsText(string _text, ref string _type, ref string _value1, ref string _value2, ref string _value3, ref string _value4, ref string _value5)
+        {
+            // Splits "TYPE:v1:...:v5"; missing parts become empty strings, parts beyond the sixth
+            // are ignored, and only the type is upper-cased.
+            DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer();
+            try
+            {
+                tkn.Execute( _text, new char[] { ':' } );
+
+                if (tkn.Result.Count > 0)
+                    _type = UpperCase(tkn.Result[0]);
+                else
+                    _type = "";
+                if (tkn.Result.Count > 1)
+                    _value1 = tkn.Result[1];
+                else
+                    _value1 = "";
+                if (tkn.Result.Count > 2)
+                    _value2 = tkn.Result[2];
+                else
+                    _value2 = "";
+                if (tkn.Result.Count > 3)
+                    _value3 = tkn.Result[3];
+                else
+                    _value3 = "";
+                if (tkn.Result.Count > 4)
+                    _value4 = tkn.Result[4];
+                else
+                    _value4 = "";
+                if (tkn.Result.Count > 5)
+                    _value5 = tkn.Result[5];
+                else
+                    _value5 = "";
+            }
+            finally
+            {
+                object obj = tkn;
+                FreeObject( ref obj );
+                tkn = obj as DRAROVEL_Tokenizer;
+            }
+        }
+
+        /// <summary>
+        /// Split text parameter
+        /// </summary>
+        /// <param name="_text">param text</param>
+        /// <param name="_type">param type</param>
+        /// <param name="_value1">param value1</param>
+        /// <param name="_value2">param value2</param>
+        public static void SplitParamAsText(string _text, ref string _type, ref string _value1, ref string _value2)
+        {
+            // Same as the six-part overload but keeps only type and two values; e.g.
+            // "field:Name:X:Y" gives type "FIELD", values "Name" and "X".
+            DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer();
+            try
+            {
+                tkn.Execute( _text, new char[] { ':' } );
+
+                if (tkn.Result.Count > 0)
+                    _type = UpperCase(tkn.Result[0]);
+                else
+                    _type = "";
+                if (tkn.Result.Count > 1)
+                    _value1 = tkn.Result[1];
+                else
+                    _value1 = "";
+                if (tkn.Result.Count > 2)
+                    _value2 = tkn.Result[2];
+                else
+                    _value2 = "";
+            }
+            finally
+            {
+                object obj = tkn;
+                FreeObject( ref obj );
+                tkn = obj as DRAROVEL_Tokenizer;
+
+            }
+
+        }
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_type">param type</param>
+        /// <param name="_value1">param value1</param>
+        /// <param name="_value2">param value2</param>
+        /// <param name="_value3">param value3</param>
+        /// <param name="_value4">param value4</param>
+        /// <param name="_value5">param value5</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamAsText(string _type, string _value1, string _value2, string _value3, string _value4, string _value5)
+        {
+            // Empty values are skipped rather than written as empty slots, so a gap shifts later
+            // values left: ("T", "", "b") gives "T:b", which splits back with "b" as value1.
+            string result;
+            result = _type;
+
+            if (!IsStringEmpty(_value1))
+                result += ":" + _value1;
+            if (!IsStringEmpty(_value2))
+                result += ":" + _value2;
+            if (!IsStringEmpty(_value3))
+                result += ":" + _value3;
+            if (!IsStringEmpty(_value4))
+                result += ":" + _value4;
+            if (!IsStringEmpty(_value5))
+                result += ":" + _value5;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_type">param type</param>
+        /// <param name="_value1">param value1</param>
+        /// <param name="_value2">param value2</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructParamAsText(string _type, string _value1, string _value2)
+        {
+            string result = _type;
+
+            if (!IsStringEmpty(_value1))
+                result += ":" + _value1;
+            if (!IsStringEmpty(_value2))
+                result += ":" + _value2;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Split text parameter
+        /// </summary>
+        /// <param name="_text">param text</param>
+        /// <param name="_type">param type</param>
+        /// <param name="_field">param field</param>
+        /// <param name="_value">param value</param>
+        /// <param name="_unit">param unit</param>
+        public static void SplitNumberAsText(string _text, ref string _type, ref string _field, ref string _value, ref string _unit)
+        {
+            DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer();
+            string text, lastVal;
+            try
+            {
+                // Expected forms are "FIELD:name:value unit" and "SIZE:value unit" or "ANGLE:value
+                // unit".
+                tkn.Execute( _text, new char[] { ':' } );
+
+                if (tkn.Result.Count > 0)
+                    _type = UpperCase(tkn.Result[0]);
+                else
+                    _type = "";
+                if (tkn.Result.Count > 1)
+                    text = tkn.Result[1];
+                else
+                    text = "";
+                if (tkn.Result.Count > 2)
+                    lastVal = tkn.Result[2];
+                else
+                    lastVal = "";
+            }
+            finally
+            {
+                object obj = tkn;
+                FreeObject( ref obj );
+                tkn = obj as DRAROVEL_Tokenizer;
+            }
+
+            // For any other type the out parameters _field, _value and _unit are left unchanged.
+            if (_type == GIS_PARAMTXT_TYPE_FIELD) {
+                _field = text;
+                SplitUnit(lastVal, ref _value, ref _unit);
+            }
+            else
+            if (_type == GIS_PARAMTXT_TYPE_SIZE || _type == GIS_PARAMTXT_TYPE_ANGLE) {
+                _field = "";
+                SplitUnit(text, ref _value, ref _unit);
+            }
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_field">param field</param>
+        /// <param name="_value">param value</param>
+        /// <param name="_unit">param unit</param>
+        /// <returns>param value as string</returns>
+        public static string ConstructNumberAsText(string _field, string _value, string _unit)
+        {
+            // An empty value returns null even when a field is given, so a field alone is never
+            // stored.
+            if (IsStringEmpty(_value))
+                return default(string);
+
+            string result = "";
+
+            if (!IsStringEmpty(_field)) {
+                // The field form is "FIELD:name:value unit", e.g. ("Height", "2", "m") gives
+                // "FIELD:Height:2 m"; without a field it is "SIZE:2 m". ANGLE is never produced
+                // here.
+                result += "FIELD:" + Trim(_field);
+            }
+            else
+                result += GIS_PARAMTXT_TYPE_SIZE;
+
+            if (!IsStringEmpty(_value)) {
+                result += ":" + Trim(_value);
+                if (!IsStringEmpty(_unit))
+                    result += " " + Trim(_unit);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Name into parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_default">default value (if parameter value not set)</param>
+        /// <returns>DRAROVEL_OffsetPosition value</returns>
+        public static DRAROVEL_OffsetPosition ParamOffsetPosition(string _value, DRAROVEL_OffsetPosition _default)
+        {
+            if ( ( IsStringEmpty( _value ) ) || ( _value == GIS_PARAM_NIL ) )
+            {
+                return _default;
+            }
+
+            // Only the four corner names are recognised; any other non-empty text yields
+            // DownRight, not _default.
+            if ( ParamEquals( _value, GIS_INI_PARAM_POSITION_UPLEFT ) )
+                return DRAROVEL_OffsetPosition.UpLeft;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_POSITION_UPRIGHT ) )
+                return DRAROVEL_OffsetPosition.UpRight;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_POSITION_DOWNLEFT ) )
+                return DRAROVEL_OffsetPosition.DownLeft;
+            else
+            if ( ParamEquals( _value, GIS_INI_PARAM_POSITION_DOWNRIGHT ) )
+                return DRAROVEL_OffsetPosition.DownRight;
+            else
+                return DRAROVEL_OffsetPosition.DownRight;
+        }
+
+        /// <summary>
+        /// Construct parameters.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <returns>DRAROVEL_OffsetPosition value as string</returns>
+        public static string ConstructParamOffsetPosition(DRAROVEL_OffsetPosition _value)
+        {
+            string result = default(string);
+
+            // Values not listed leave result null.
+            switch ( _value )
+            {
+                case DRAROVEL_OffsetPosition.UpLeft    : result = GIS_INI_PARAM_POSITION_UPLEFT ;break ;
+                case DRAROVEL_OffsetPosition.UpRight   : result = GIS_INI_PARAM_POSITION_UPRIGHT;break ;
+                case DRAROVEL_OffsetPosition.DownLeft  : result = GIS_INI_PARAM_POSITION_DOWNLEFT ;break ;
+                case DRAROVEL_OffsetPosition.DownRight : result = GIS_INI_PARAM_POSITION_DOWNRIGHT ;break ;
+            }
+
+            return result;
+
+        }
+        #endregion
+
+    }
+}

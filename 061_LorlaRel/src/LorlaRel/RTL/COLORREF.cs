@@ -1,0 +1,13 @@
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    /// <summary>
+    /// One shared unsigned value; starts at 0 and cannot go negative.
+    /// </summary>
+    internal static class COLORREF
+    {
+        public static uint Value;
+    }
+}

@@ -1,0 +1,13 @@
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    internal static class ConvertVar
+    {
+        /// <summary>
+        /// A third separate object store; starts as null until assigned.
+        /// </summary>
+        public static object Value;
+    }
+}

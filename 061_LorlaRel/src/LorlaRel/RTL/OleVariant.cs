@@ -1,0 +1,13 @@
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    internal static class OleVariant
+    {
+        /// <summary>
+        /// Independent of Variant.Value; assigning one leaves the other unchanged.
+        /// </summary>
+        public static object Value;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    internal static class TEnumerator<T>
+    {
+        /// <summary>
+        /// One field per T, null until set; callers share one enumerator position.
+        /// </summary>
+        public static IEnumerator<T> Value;
+    }
+}

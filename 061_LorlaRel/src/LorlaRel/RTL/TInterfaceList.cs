@@ -1,0 +1,13 @@
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    internal static class TInterfaceList
+    {
+        /// <summary>
+        /// One TListEx reference shared by every caller; holds the last one assigned.
+        /// </summary>
+        public static TListEx Value;
+    }
+}

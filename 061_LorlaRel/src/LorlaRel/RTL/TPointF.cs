@@ -1,0 +1,14 @@
+using System.Drawing;
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    /// <summary>
+    /// One PointF shared by all callers; starts at (0,0) until assigned.
+    /// </summary>
+    internal static class TPointF
+    {
+        public static PointF Value;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Drawing;
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    /// <summary>
+    /// One shared Rectangle; starts with location and size all zero.
+    /// </summary>
+    internal static class TRect
+    {
+        public static Rectangle Value;
+    }
+}

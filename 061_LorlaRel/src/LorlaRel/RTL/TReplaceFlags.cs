@@ -1,0 +1,13 @@
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    internal static class TReplaceFlags
+    {
+        /// <summary>
+        /// One shared int; starts at 0 until a caller assigns it.
+        /// </summary>
+        public static int Value;
+    }
+}

@@ -1,0 +1,13 @@
+using LorlaRel.DK;
+using LorlaRel.DK.Silverlight.CS;
+
+namespace LorlaRel.RTL
+{
+    internal static class TValueRelationship
+    {
+        /// <summary>
+        /// One shared short; starts at 0 until a caller assigns it.
+        /// </summary>
+        public static short Value;
+    }
+}
