@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Forms;
+
+namespace VELVATEC.Roadsoft.Map
+{
+  static class Program
+  {
+    /// <summary>
+    /// The main entry point for the application.
+    /// </summary>
+    [STAThread]
+    static void Main(string[] args)
+    {
+      Application.EnableVisualStyles();
+      Application.SetCompatibleTextRenderingDefault(false);
+
+      if (!Utils.InitializeCommandLineArgs(args))
+      {
+        return;
+      }
+
+      Application.Run(new StartupContext());
+    }
+  }
+}
