@@ -15,7 +15,7 @@ namespace MDrawProLib
     [ComSourceInterfaces("MDrawProLib._DMDrawProEvents\0\0")]
     [Guid("32308000-644D-A583-AD61-00403333EC93")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class MDrawProClass : _DMDrawPro, MDrawPro, _DMDrawProEvents_Event
+    public partial class MDrawProClass : _DMDrawPro, MDrawPro, _DMDrawProEvents_Event
     {
         // Properties
         [DispId(125), SpecialName, MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]

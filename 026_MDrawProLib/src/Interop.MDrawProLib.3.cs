@@ -7,7 +7,7 @@ namespace MDrawProLib
     [System.Runtime.InteropServices.InterfaceTypeAttribute((short)2)]
     [System.Runtime.InteropServices.TypeLibTypeAttribute((short)4112)]
     [System.Runtime.InteropServices.ComImport()]
-    public interface _DMDrawPro
+    public partial interface _DMDrawPro
     {
         /// <summary>
         /// Removes the whole drawing, not only a selection. Undo only restores it if the component

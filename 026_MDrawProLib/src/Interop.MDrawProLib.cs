@@ -1035,8 +1035,38 @@ namespace MDrawProLib {
 		/// </summary>
 		public void Dispose()
 		{
-			Finalize();
+			Disconnect();
 			System.GC.SuppressFinalize(this);
+		}
+
+		~_DMDrawProEvents_EventProvider()
+		{
+			Disconnect();
+		}
+
+		/// <summary>
+		/// Unadvises every sink still connected and releases the connection point.
+		/// </summary>
+		private void Disconnect()
+		{
+			System.Threading.Monitor.Enter(this);
+			try
+			{
+				if (m_ConnectionPoint == null)
+					return;
+				foreach (_DMDrawProEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
+					m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
+				m_aEventSinkHelpers = null;
+			}
+			catch (System.Exception)
+			{
+			}
+			finally
+			{
+				System.Threading.Monitor.Exit(this);
+			}
 		}
 	}
 	

@@ -33,12 +33,12 @@ namespace AxMDrawProLib {
 		/// The six fields that follow back the explicitly implemented events below, and the Raise*
 		/// methods invoke them. The remaining events use compiler-generated backing fields instead.
 		/// </summary>
-		private MDrawProLib._DMDrawProEvents_MouseWheelEventHandler MouseWheelEventHandler;
-		private MDrawProLib._DMDrawProEvents_DropFileEventHandler DropFileEventHandler;
-		private MDrawProLib._DMDrawProEvents_ExportEventHandler ExportEventHandler;
-		private MDrawProLib._DMDrawProEvents_OnHotSpotEventHandler OnHotSpotEventHandler;
-		private MDrawProLib._DMDrawProEvents_HitObjectEventHandler HitObjectEventHandler;
-		private MDrawProLib._DMDrawProEvents_ChangeEventHandler ChangeEventHandler;
+		private _DMDrawProEvents_MouseWheelEventHandler MouseWheelEventHandler;
+		private _DMDrawProEvents_DropFileEventHandler DropFileEventHandler;
+		private _DMDrawProEvents_ExportEventHandler ExportEventHandler;
+		private _DMDrawProEvents_OnHotSpotEventHandler OnHotSpotEventHandler;
+		private _DMDrawProEvents_HitObjectEventHandler HitObjectEventHandler;
+		private _DMDrawProEvents_ChangeEventHandler ChangeEventHandler;
 
 		/// <summary>
 		/// The about-box delegate lets the designer show the control's own about dialog through
@@ -1722,27 +1722,27 @@ namespace AxMDrawProLib {
 		/// Explicit add and remove are needed so the event and its backing delegate field can have
 		/// different names. The Raise method invokes the field, not the event.
 		/// </summary>
-		public event MDrawProLib._DMDrawProEvents_MouseWheelEventHandler MouseWheelEvent {
+		public event _DMDrawProEvents_MouseWheelEventHandler MouseWheelEvent {
 			add { MouseWheelEventHandler += value; }
 			remove { MouseWheelEventHandler -= value; }
 		}
-		public event MDrawProLib._DMDrawProEvents_DropFileEventHandler DropFile {
+		public event _DMDrawProEvents_DropFileEventHandler DropFile {
 			add { DropFileEventHandler += value; }
 			remove { DropFileEventHandler -= value; }
 		}
-		public event MDrawProLib._DMDrawProEvents_ExportEventHandler Export {
+		public event _DMDrawProEvents_ExportEventHandler Export {
 			add { ExportEventHandler += value; }
 			remove { ExportEventHandler -= value; }
 		}
-		public event MDrawProLib._DMDrawProEvents_OnHotSpotEventHandler OnHotSpot {
+		public event _DMDrawProEvents_OnHotSpotEventHandler OnHotSpot {
 			add { OnHotSpotEventHandler += value; }
 			remove { OnHotSpotEventHandler -= value; }
 		}
-		public event MDrawProLib._DMDrawProEvents_HitObjectEventHandler HitObject {
+		public event _DMDrawProEvents_HitObjectEventHandler HitObject {
 			add { HitObjectEventHandler += value; }
 			remove { HitObjectEventHandler -= value; }
 		}
-		public event MDrawProLib._DMDrawProEvents_ChangeEventHandler Change {
+		public event _DMDrawProEvents_ChangeEventHandler Change {
 			add { ChangeEventHandler += value; }
 			remove { ChangeEventHandler -= value; }
 		}
@@ -1751,34 +1751,34 @@ namespace AxMDrawProLib {
 		/// double click.
 		/// </summary>
 		public event EventHandler Scroll;
-		public event MDrawProLib._DMDrawProEvents_MouseUpEventHandler MouseUpEvent;
-		public event MDrawProLib._DMDrawProEvents_MouseMoveEventHandler MouseMoveEvent;
-		public event MDrawProLib._DMDrawProEvents_MouseDownEventHandler MouseDownEvent;
-		public event MDrawProLib._DMDrawProEvents_KeyUpEventHandler KeyUpEvent;
-		public event MDrawProLib._DMDrawProEvents_KeyPressEventHandler KeyPressEvent;
-		public event MDrawProLib._DMDrawProEvents_KeyDownEventHandler KeyDownEvent;
+		public event _DMDrawProEvents_MouseUpEventHandler MouseUpEvent;
+		public event _DMDrawProEvents_MouseMoveEventHandler MouseMoveEvent;
+		public event _DMDrawProEvents_MouseDownEventHandler MouseDownEvent;
+		public event _DMDrawProEvents_KeyUpEventHandler KeyUpEvent;
+		public event _DMDrawProEvents_KeyPressEventHandler KeyPressEvent;
+		public event _DMDrawProEvents_KeyDownEventHandler KeyDownEvent;
 		public event EventHandler DblClick;
 		public event EventHandler ClickEvent;
 		/// <summary>
 		/// Raise methods are internal so that only the multicaster in this assembly fires them. A
 		/// null check means events with no subscribers are dropped.
 		/// </summary>
-		internal void RaiseOnMouseWheelEvent(object sender, MDrawProLib._DMDrawProEvents_MouseWheelEvent e) {
+		internal void RaiseOnMouseWheelEvent(object sender, _DMDrawProEvents_MouseWheelEvent e) {
 			if (MouseWheelEventHandler != null) MouseWheelEventHandler(sender, e);
 		}
-		internal void RaiseOnDropFile(object sender, MDrawProLib._DMDrawProEvents_DropFileEvent e) {
+		internal void RaiseOnDropFile(object sender, _DMDrawProEvents_DropFileEvent e) {
 			if (DropFileEventHandler != null) DropFileEventHandler(sender, e);
 		}
-		internal void RaiseOnExport(object sender, MDrawProLib._DMDrawProEvents_ExportEvent e) {
+		internal void RaiseOnExport(object sender, _DMDrawProEvents_ExportEvent e) {
 			if (ExportEventHandler != null) ExportEventHandler(sender, e);
 		}
-		internal void RaiseOnOnHotSpot(object sender, MDrawProLib._DMDrawProEvents_OnHotSpotEvent e) {
+		internal void RaiseOnOnHotSpot(object sender, _DMDrawProEvents_OnHotSpotEvent e) {
 			if (OnHotSpotEventHandler != null) OnHotSpotEventHandler(sender, e);
 		}
-		internal void RaiseOnHitObject(object sender, MDrawProLib._DMDrawProEvents_HitObjectEvent e) {
+		internal void RaiseOnHitObject(object sender, _DMDrawProEvents_HitObjectEvent e) {
 			if (HitObjectEventHandler != null) HitObjectEventHandler(sender, e);
 		}
-		internal void RaiseOnChange(object sender, MDrawProLib._DMDrawProEvents_ChangeEvent e) {
+		internal void RaiseOnChange(object sender, _DMDrawProEvents_ChangeEvent e) {
 			if (ChangeEventHandler != null) ChangeEventHandler(sender, e);
 		}
 		/// <summary>
@@ -1788,22 +1788,22 @@ namespace AxMDrawProLib {
 		internal void RaiseOnScroll(object sender, EventArgs e) {
 			if (Scroll != null) Scroll(sender, e);
 		}
-		internal void RaiseOnMouseUpEvent(object sender, MDrawProLib._DMDrawProEvents_MouseUpEvent e) {
+		internal void RaiseOnMouseUpEvent(object sender, _DMDrawProEvents_MouseUpEvent e) {
 			if (MouseUpEvent != null) MouseUpEvent(sender, e);
 		}
-		internal void RaiseOnMouseMoveEvent(object sender, MDrawProLib._DMDrawProEvents_MouseMoveEvent e) {
+		internal void RaiseOnMouseMoveEvent(object sender, _DMDrawProEvents_MouseMoveEvent e) {
 			if (MouseMoveEvent != null) MouseMoveEvent(sender, e);
 		}
-		internal void RaiseOnMouseDownEvent(object sender, MDrawProLib._DMDrawProEvents_MouseDownEvent e) {
+		internal void RaiseOnMouseDownEvent(object sender, _DMDrawProEvents_MouseDownEvent e) {
 			if (MouseDownEvent != null) MouseDownEvent(sender, e);
 		}
-		internal void RaiseOnKeyUpEvent(object sender, MDrawProLib._DMDrawProEvents_KeyUpEvent e) {
+		internal void RaiseOnKeyUpEvent(object sender, _DMDrawProEvents_KeyUpEvent e) {
 			if (KeyUpEvent != null) KeyUpEvent(sender, e);
 		}
-		internal void RaiseOnKeyPressEvent(object sender, MDrawProLib._DMDrawProEvents_KeyPressEvent e) {
+		internal void RaiseOnKeyPressEvent(object sender, _DMDrawProEvents_KeyPressEvent e) {
 			if (KeyPressEvent != null) KeyPressEvent(sender, e);
 		}
-		internal void RaiseOnKeyDownEvent(object sender, MDrawProLib._DMDrawProEvents_KeyDownEvent e) {
+		internal void RaiseOnKeyDownEvent(object sender, _DMDrawProEvents_KeyDownEvent e) {
 			if (KeyDownEvent != null) KeyDownEvent(sender, e);
 		}
 		internal void RaiseOnDblClick(object sender, EventArgs e) {
