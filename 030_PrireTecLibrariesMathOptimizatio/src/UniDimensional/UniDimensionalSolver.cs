@@ -481,7 +481,7 @@ namespace PrireTec.Libraries.Math.Optimization.UniDimensional {
 					extreme.type = region.extremeType();
 					extreme.value_Renamed = loc_alg.locate(region, f, tol, maxiter);
 				} else {
-					extreme.type = ExtremumTypes.NO_EXTREMUM;
+					extreme.type = (int)ExtremumTypes.NO_EXTREMUM;
 					extreme.value_Renamed = INF;
 				}
 
