@@ -54,6 +54,7 @@ namespace DALRINOR.GPS {
 		private bool _LimitPositionalChange;
 		private double _PositionalChangeToleranceFeet;
         private int _NumOfSats;
+        private readonly DALRINOR.GPS.Sentences.GPGSV _GSV = new DALRINOR.GPS.Sentences.GPGSV();
 
         #region Constructor
 
@@ -432,8 +433,10 @@ namespace DALRINOR.GPS {
 				case GpsEventType.GPGSV:
                 case GpsEventType.GNGSV:
                     this._HasGSV = true;
-                    DALRINOR.GPS.Sentences.GPGSV gPGSV = new DALRINOR.GPS.Sentences.GPGSV();
-					if (gPGSV != null) {
+                    DALRINOR.GPS.Sentences.GPGSV gPGSV = this._GSV;
+					// A run of GSV sentences fills one collector; the count is taken when the run
+					// is complete.
+					if (gPGSV.AddSentence(e.RawSentence)) {
 						// GGA and GSV both write the satellite count, so NumOfSats reflects
 						// whichever of them arrived last.
 						this._NumOfSats = gPGSV.SatsInView;
