@@ -7,9 +7,9 @@ using C1.Util.Styles;
 internal class Chart3DStyleCollection : CollectionBase
 {
 	C1.Win.C1Chart3D.C1Chart3D _ownerChart;
-	ChartTheme _style;
+	StyleContext _style;
 
-	ChartTheme Style
+	StyleContext Style
 	{
 		get 
 		{ 
@@ -28,7 +28,7 @@ internal class Chart3DStyleCollection : CollectionBase
 	/// </summary>
 	public Chart3DStyleCollection()
 	{
-		this._style = new ChartTheme();
+		this._style = new StyleContext();
 
 		// Set defaults
 		Style2 cStyle = this._style.GetBaseStyle();
@@ -77,7 +77,7 @@ internal class Chart3DStyleCollection : CollectionBase
 	/// Two passes: every style must exist before parents are linked, since a parent can come later
 	/// in the list than its child.
 	/// </summary>
-	public ChartTheme BuildStyles()
+	public StyleContext BuildStyles()
 	{
 		foreach(Chart3DStyleV4 ii in this)
 		{

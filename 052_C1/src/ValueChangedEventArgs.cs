@@ -36,3 +36,8 @@ internal class ValueChangedEventArgs : System.EventArgs
         this.NewValue = null;
     }
 }
+
+/// <summary>
+/// Handles the change of a style attribute.
+/// </summary>
+internal delegate void StateChangedHandler(object sender, ValueChangedEventArgs e);

@@ -161,7 +161,7 @@ namespace C1.Win.C1Chart
 
 		#region Properties
 		/// <include file='Doc/Chart2DDoc.xml' path='Chart2DDoc/ChartLabel/ChartLabelName/*'/>
-		[C1Description("Gets or sets the label name")]
+		[LocalizedDescription("Gets or sets the label name")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public string Name
 		{
@@ -185,7 +185,7 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <include file='Doc/Chart2DDoc.xml' path='Chart2DDoc/ChartLabel/AttatchMethodData/*'/>
-		[C1Description("Gets or sets the attachment data for the label"), RefreshProperties(RefreshProperties.Repaint)]
+		[LocalizedDescription("Gets or sets the attachment data for the label"), RefreshProperties(RefreshProperties.Repaint)]
 		public AttachMethodData AttachMethodData
 		{
 			get { return _attachmethoddata; }
@@ -203,7 +203,7 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <include file='Doc/Chart2DDoc.xml' path='Chart2DDoc/ChartLabel/AttatchMethod/*'/>
-		[C1Description("Gets or sets the label attachment method"), RefreshProperties(RefreshProperties.Repaint)]
+		[LocalizedDescription("Gets or sets the label attachment method"), RefreshProperties(RefreshProperties.Repaint)]
 		public AttachMethodEnum AttachMethod
 		{
 			get { return _attachmethod; }
@@ -217,7 +217,7 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <include file='Doc/Chart2DDoc.xml' path='Chart2DDoc/ChartLabel/Connected/*'/>
-		[C1Description("Gets or sets whether a connecting line is drawn to an associated data point"), RefreshProperties(RefreshProperties.Repaint)]
+		[LocalizedDescription("Gets or sets whether a connecting line is drawn to an associated data point"), RefreshProperties(RefreshProperties.Repaint)]
 		public bool Connected
 		{
 			get { return _Connected; }
@@ -225,7 +225,7 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <include file='Doc/Chart2DDoc.xml' path='Chart2DDoc/ChartLabel/Offset/*'/>
-		[C1Description("Gets or sets the offset distance from an associated data point"), RefreshProperties(RefreshProperties.Repaint)]
+		[LocalizedDescription("Gets or sets the offset distance from an associated data point"), RefreshProperties(RefreshProperties.Repaint)]
 		public int Offset
 		{
 			get { return _Offset; }
@@ -233,7 +233,7 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <include file='Doc/Chart2DDoc.xml' path='Chart2DDoc/ChartLabel/Compass/*'/>
-		[C1Description("Gets or sets the position of the label relative it's specified location"), RefreshProperties(RefreshProperties.Repaint)]
+		[LocalizedDescription("Gets or sets the position of the label relative it's specified location"), RefreshProperties(RefreshProperties.Repaint)]
 		public LabelCompassEnum Compass
 		{
 			get { return _Compass; }

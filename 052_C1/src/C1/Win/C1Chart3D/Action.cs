@@ -36,19 +36,19 @@ namespace C1.Win.C1Chart3D
 
 		#region Public Properties
 
-		[Chart3DDescription("Gets the name of the action.")]
+		[LocalizedDescription("Gets the name of the action.")]
 		public string Name
 		{
 			get { return _name; }
 		}
 
-		[DefaultValue(true), Chart3DDescription("Gets or sets whether the action is enabled.")]
+		[DefaultValue(true), LocalizedDescription("Gets or sets whether the action is enabled.")]
 		public bool Enabled
 		{
 			get { return _enabled; }
 			set { if (_enabled != value) { _enabled = value; Update(); } }
 		}
-		[DefaultValue(MouseButtons.None), Chart3DDescription("Gets or sets the mouse button that starts this action.")]
+		[DefaultValue(MouseButtons.None), LocalizedDescription("Gets or sets the mouse button that starts this action.")]
 		public MouseButtons MouseButton
 		{
 			get { return _mouseButton; }
@@ -59,7 +59,7 @@ namespace C1.Win.C1Chart3D
 			}
 		}
 
-		[DefaultValue((char)0), Chart3DDescription("Gets or sets the key character.")]
+		[DefaultValue((char)0), LocalizedDescription("Gets or sets the key character.")]
 		public char Keychar
 		{
 			get { return _key; }
@@ -72,7 +72,7 @@ namespace C1.Win.C1Chart3D
 			}
 		}
 
-		[DefaultValue(Keys.None), Chart3DDescription("Gets or sets the key modifier."),
+		[DefaultValue(Keys.None), LocalizedDescription("Gets or sets the key modifier."),
 		TypeConverter(typeof(ModifierKeysConverter)), Editor(typeof(CheckedFlagsEditor), typeof(UITypeEditor))]
 		public Keys Modifier
 		{

@@ -34,7 +34,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the row number
 		/// </summary>
-		[Chart3DDescription("Row number. If -1 then color applied to all row")]
+		[LocalizedDescription("Row number. If -1 then color applied to all row")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[XmlAttribute]
 		[DefaultValue(0)]
@@ -47,7 +47,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the column number
 		/// </summary>
-		[Chart3DDescription("Column number. If -1 then color applied to all column")]
+		[LocalizedDescription("Column number. If -1 then color applied to all column")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[XmlAttribute]
 		[DefaultValue(0)]
@@ -60,7 +60,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the bar color
 		/// </summary>
-		[Chart3DDescription("Bar color")]
+		[LocalizedDescription("Bar color")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[XmlAttribute]
 		public Color Color

@@ -32,7 +32,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the style of border.  
 		/// </summary>
-		[Chart3DDescription("Gets or sets the border style")]
+		[LocalizedDescription("Gets or sets the border style")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(BorderStyleEnum.None)]
 		public BorderStyleEnum BorderStyle
@@ -44,7 +44,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the color of border.  
 		/// </summary>
-		[Chart3DDescription("Gets or sets the border color")]
+		[LocalizedDescription("Gets or sets the border color")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Color Color
 		{
@@ -66,7 +66,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the thickness of border.  
 		/// </summary>
-		[Chart3DDescription("Gets or sets the border thickness")]
+		[LocalizedDescription("Gets or sets the border thickness")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(1)]
 		public int Thickness
@@ -79,7 +79,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets the border rounding.
 		/// </summary>
 		[RefreshProperties(RefreshProperties.Repaint)]
-		[Chart3DDescription("Gets the border rounding.")]
+		[LocalizedDescription("Gets the border rounding.")]
 		public Rounding Rounding
 		{
 			get{return _rounding;}
@@ -118,7 +118,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the radius of rounding for all corners of rectangle.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the radius of rounding for all corners of rectangle.")]
+		[LocalizedDescription("Gets or sets the radius of rounding for all corners of rectangle.")]
 		[RefreshProperties(RefreshProperties.All)]
 		public int All 
 		{ 
@@ -128,7 +128,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the radius of rounding for left top corner of rectangle.
 		/// </summary> 
-		[Chart3DDescription("Gets or sets the radius of rounding for left top corner of rectangle.")]
+		[LocalizedDescription("Gets or sets the radius of rounding for left top corner of rectangle.")]
 		[RefreshProperties(RefreshProperties.All)]
 		public int LeftTop 
 		{ 
@@ -138,7 +138,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the radius of rounding for left bottom corner of rectangle.
 		/// </summary> 
-		[Chart3DDescription("Gets or sets the radius of rounding for left bottom corner of rectangle.")]
+		[LocalizedDescription("Gets or sets the radius of rounding for left bottom corner of rectangle.")]
 		[RefreshProperties(RefreshProperties.All)]
 		public int LeftBottom 
 		{ 
@@ -148,7 +148,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the radius of rounding for right top corner of rectangle.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the radius of rounding for right top corner of rectangle.")]
+		[LocalizedDescription("Gets or sets the radius of rounding for right top corner of rectangle.")]
 		[RefreshProperties(RefreshProperties.All)]
 		public int RightTop 
 		{ 
@@ -158,7 +158,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the radius of rounding for right bottom corner of rectangle.
 		/// </summary> 
-		[Chart3DDescription("Gets or sets the radius of rounding for right bottom corner of rectangle.")]
+		[LocalizedDescription("Gets or sets the radius of rounding for right bottom corner of rectangle.")]
 		[RefreshProperties(RefreshProperties.All)]
 		public int RightBottom 
 		{ 

@@ -90,7 +90,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Points drop lines.
 		/// </summary>
-		[Chart3DDescription("Points drop lines")]
+		[LocalizedDescription("Points drop lines")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(false)]
 		[XmlAttribute()]
@@ -110,7 +110,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Size of point symbols depends on distance.
 		/// </summary>
-		[Chart3DDescription("Size of point symbols depends on distance")]
+		[LocalizedDescription("Size of point symbols depends on distance")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(false)]
 		[XmlAttribute()]
@@ -150,7 +150,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets or sets transparency of data plotting.
 		/// </summary>
-		[Chart3DDescription("Gets or sets transparency of data plotting")]
+		[LocalizedDescription("Gets or sets transparency of data plotting")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue((byte)255)]
 		[XmlAttribute()]
@@ -171,7 +171,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Mesh top color.
 		/// </summary>
-		[Chart3DDescription("Mesh top color")]
+		[LocalizedDescription("Mesh top color")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(typeof(Color), "Black")]
 		[XmlAttribute()]
@@ -197,7 +197,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Mesh bottom color.
 		/// </summary>
-		[Chart3DDescription("Mesh bottom color")]
+		[LocalizedDescription("Mesh bottom color")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(typeof(Color), "Black")]
 		[XmlAttribute()]
@@ -239,7 +239,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Shaded top color.
 		/// </summary>
-		[Chart3DDescription("Shaded top color")]
+		[LocalizedDescription("Shaded top color")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(typeof(Color), "White")]
 		[XmlAttribute()]
@@ -283,7 +283,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Shaded bottom color.
 		/// </summary>
-		[Chart3DDescription("Shaded bottom color")]
+		[LocalizedDescription("Shaded bottom color")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(typeof(Color), "DarkGray")]
 		[XmlAttribute()]
@@ -307,7 +307,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Is plotting meshed.
 		/// </summary>
-		[Chart3DDescription("Is plotting meshed")]
+		[LocalizedDescription("Is plotting meshed")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(true)]
 		[XmlAttribute()]
@@ -327,7 +327,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Is plotting shaded.
 		/// </summary>
-		[Chart3DDescription("Is plotting shaded")]
+		[LocalizedDescription("Is plotting shaded")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(true)]
 		[XmlAttribute()]
@@ -447,7 +447,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets the surface object.
 		/// </summary>
-		[Chart3DDescription("Gets the surface object")]
+		[LocalizedDescription("Gets the surface object")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		public Chart3DSurface Surface
 		{
@@ -472,7 +472,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets the bar object.
 		/// </summary>
-		[Chart3DDescription("Gets the bar object")]
+		[LocalizedDescription("Gets the bar object")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		public Chart3DBar Bar
 		{
@@ -494,7 +494,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets the elevation object.
 		/// </summary>
-		[Chart3DDescription("Gets the elevation object")]
+		[LocalizedDescription("Gets the elevation object")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		public Chart3DElevation Elevation
 		{
@@ -516,7 +516,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets the contour object.
 		/// </summary>
-		[Chart3DDescription("Gets the contour object")]
+		[LocalizedDescription("Gets the contour object")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		public Chart3DContour Contour
 		{
@@ -538,7 +538,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets or sets type of chart.
 		/// </summary>
-		[Chart3DDescription("Gets or sets type of chart")]
+		[LocalizedDescription("Gets or sets type of chart")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DefaultValue(Chart3DTypeEnum.Surface)]
 		[XmlAttribute()]
@@ -597,7 +597,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets the chart data object.
 		/// </summary>
-		[Chart3DDescription("Gets the chart data object")]
+		[LocalizedDescription("Gets the chart data object")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		public Chart3DData ChartData
 		{
@@ -674,7 +674,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets or set label text.
 		/// </summary>
-		[Chart3DDescription("Gets or set label text")]
+		[LocalizedDescription("Gets or set label text")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[XmlAttribute()]
 		public string Text
@@ -695,7 +695,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets or set index for label.
 		/// </summary>
-		[Chart3DDescription("Gets or set index for label")]
+		[LocalizedDescription("Gets or set index for label")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[XmlAttribute()]
 		public int Index
@@ -866,7 +866,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the SymbolStyle which specifies the color, size, and shape of points in scatter plots.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the SymbolStyle which specifies the color, size, and shape of points in scatter plots.")]
+		[LocalizedDescription("Gets or sets the SymbolStyle which specifies the color, size, and shape of points in scatter plots.")]
 		public Chart3DSymbolStyle SymbolStyle
 		{
 			get
@@ -887,7 +887,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the LineStyle which specifies the color, pattern, and thickness of drop lines in scatter plots.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the LineStyle which specifies the color, pattern, and thickness of drop lines in scatter plots.")]
+		[LocalizedDescription("Gets or sets the LineStyle which specifies the color, pattern, and thickness of drop lines in scatter plots.")]
 		public Chart3DLineStyle LineStyle
 		{
 			get

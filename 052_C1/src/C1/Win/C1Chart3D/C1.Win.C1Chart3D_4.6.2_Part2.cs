@@ -8,6 +8,11 @@ internal class ChartGroupEventArgs : EventArgs
 	}
 }
 
+/// <summary>
+/// Handles a change of the chart groups.
+/// </summary>
+internal delegate void ValueChangedHandler(object sender, ChartGroupEventArgs e);
+
 namespace C1.Win.C1Chart3D {
 	[TypeConverter(typeof(ExpandableObjectConverter))] 
 	public class Chart3DGroups : INotifyChanges {
@@ -83,7 +88,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets chart groups collection.
 		/// </summary>
-		[Chart3DDescription("Gets chart groups collection")]
+		[LocalizedDescription("Gets chart groups collection")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public Chart3DGroupsCollection ChartGroupsCollection
@@ -100,7 +105,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets chart styles collection.
 		/// </summary>
-		[Chart3DDescription("Gets contour styles collection")]
+		[LocalizedDescription("Gets contour styles collection")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Chart3DStylesCollection ChartStyles
@@ -111,7 +116,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets contour styles collection.
 		/// </summary>
-		[Chart3DDescription("Gets contour styles collection")]
+		[LocalizedDescription("Gets contour styles collection")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Chart3DContourStyles ContourStyles
@@ -122,7 +127,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets row labels collection.
 		/// </summary>
-		[Chart3DDescription("Gets row labels collection")]
+		[LocalizedDescription("Gets row labels collection")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Chart3DDataLabelsCollection RowLabels
@@ -133,7 +138,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets column labels collection.
 		/// </summary>
-		[Chart3DDescription("Gets column labels collection")]
+		[LocalizedDescription("Gets column labels collection")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Chart3DDataLabelsCollection ColumnLabels
@@ -144,7 +149,7 @@ namespace C1.Win.C1Chart3D {
 		/// <summary>
 		/// Gets chart group.
 		/// </summary>
-		[Chart3DDescription("Gets chart group")]
+		[LocalizedDescription("Gets chart group")]
 		[RefreshPropertiesAttribute(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Chart3DGroup Group0

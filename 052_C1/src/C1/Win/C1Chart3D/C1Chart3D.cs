@@ -18,7 +18,7 @@ namespace C1.Win.C1Chart3D
 		ToolboxItem(true),
 		ToolboxBitmap(typeof(C1Chart3D), "C1Chart3D.png"),
 		LicenseProvider(),
-		Chart3DDescription("Represents a charting control that can render various types of 3D charts."),
+		LocalizedDescription("Represents a charting control that can render various types of 3D charts."),
 		Designer(typeof(Chart3DDesigner)),
 	]
 	public class C1Chart3D : C1.Win.C1Chart3DBase.baseChart, IThemeListener
@@ -49,7 +49,7 @@ namespace C1.Win.C1Chart3D
 		/// Setting the theme rebinds every style node to the matching entry of the new theme:
 		/// Control, Area, Footer, Header, Legend and LabelStyleDefault.
 		/// </summary>
-		internal ChartTheme CurrentTheme 
+		internal StyleContext CurrentTheme 
 		{
 			get 
 			{
@@ -59,12 +59,12 @@ namespace C1.Win.C1Chart3D
 			{
 				styles = value;
 				// refresh styles
-				m_ctrlStyle.ChartStyleChanged -= new ProgressHandler(this.HandleStyleChanged);
+				m_ctrlStyle.ChartStyleChanged -= new StyleChangedHandler(this.HandleStyleChanged);
 				m_ctrlStyle.SetStyleNode(styles.GetStyle("Control"));
 				// The public Style wrappers are repointed here as well. Without this they would
 				// keep editing the style objects of the previous theme.
 				this._ctrlStyle.ChartStyle = m_ctrlStyle;
-				m_ctrlStyle.ChartStyleChanged += new ProgressHandler(this.HandleStyleChanged);
+				m_ctrlStyle.ChartStyleChanged += new StyleChangedHandler(this.HandleStyleChanged);
 				m_areaStyle.SetStyleNode(styles.GetStyle("Area"));
 				this._areaStyle.ChartStyle = m_areaStyle;
 				ChartArea.AttachStyle(m_areaStyle);
@@ -264,7 +264,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[DefaultValue(false), EditorBrowsable(EditorBrowsableState.Never), Browsable(false), 
 		 DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), 
-		 Chart3DDescription("Gets or sets a value indicating whether to use anti-aliasing when rendering the chart.")]
+		 LocalizedDescription("Gets or sets a value indicating whether to use anti-aliasing when rendering the chart.")]
 		[Obsolete("Instead, use UseAntiAliasedText and UseAntiAliasedGraphics to manage text and graphics antialiasing independently.")]
 		public new bool UseAntiAlias 
 		{
@@ -281,7 +281,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets a value indicating whether to use anti-aliasing while rendering chart text (only).
 		/// </summary>
-		[Chart3DDescription("Gets or sets a value indicating whether to use anti-aliasing while rendering chart text (only).")]
+		[LocalizedDescription("Gets or sets a value indicating whether to use anti-aliasing while rendering chart text (only).")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public new bool UseAntiAliasedText 
 		{
@@ -298,7 +298,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets a value indicating whether to use anti-aliasing while rendering chart graphics (only).
 		/// </summary>
-		[Chart3DDescription("Gets or sets a value indicating whether to use anti-aliasing while rendering chart graphics (only).")]
+		[LocalizedDescription("Gets or sets a value indicating whether to use anti-aliasing while rendering chart graphics (only).")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public new bool UseAntiAliasedGraphics
 		{
@@ -326,7 +326,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[DefaultValue(false), 
 		 DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
-		 Chart3DDescription("Gets or sets a value indicating whether to render the chart with grayscale instead of color.")]
+		 LocalizedDescription("Gets or sets a value indicating whether to render the chart with grayscale instead of color.")]
 		public new bool UseGrayscale
 		{
 			get 
@@ -390,7 +390,7 @@ namespace C1.Win.C1Chart3D
 		#region Repaint property
 		/// <include file='CodeComments/Enums.xml' path='C1CodeComments/Behavior/Repaint/*'/>
 		[LocalizedCategory("Behavior"), DefaultValue(true)]
-		[Chart3DDescription("Gets or sets permission to allow the chart to redraw itself")]
+		[LocalizedDescription("Gets or sets permission to allow the chart to redraw itself")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[RefreshProperties( RefreshProperties.Repaint )]
 		public bool Repaint
@@ -416,7 +416,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Misc"),
-			Chart3DDescription("Gets the control chart area object"),
+			LocalizedDescription("Gets the control chart area object"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -430,7 +430,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Titles"),
-			Chart3DDescription("Gets the control legend object"),
+			LocalizedDescription("Gets the control legend object"),
 			RefreshProperties( RefreshProperties.Repaint ),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -444,7 +444,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Misc"),
-			Chart3DDescription("Gets the control chart labels object"),
+			LocalizedDescription("Gets the control chart labels object"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -458,7 +458,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Misc"),
-			Chart3DDescription("Gets the control chart groups object"),
+			LocalizedDescription("Gets the control chart groups object"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -478,7 +478,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Styles"),
-			Chart3DDescription("Gets the chart style"),
+			LocalizedDescription("Gets the chart style"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -493,7 +493,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Styles"),
-			Chart3DDescription("Gets the legend style"),
+			LocalizedDescription("Gets the legend style"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -507,7 +507,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Styles"),
-			Chart3DDescription("Gets the footer style"),
+			LocalizedDescription("Gets the footer style"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -521,7 +521,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Styles"),
-			Chart3DDescription("Gets the header style"),
+			LocalizedDescription("Gets the header style"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
 		]
@@ -535,7 +535,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Styles"),
-			Chart3DDescription("Gets the default label style"),
+			LocalizedDescription("Gets the default label style"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -549,7 +549,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Styles"),
-			Chart3DDescription("Gets the chart area style"),
+			LocalizedDescription("Gets the chart area style"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -565,7 +565,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Titles"),
-			Chart3DDescription("Gets the control header object"),
+			LocalizedDescription("Gets the control header object"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -579,7 +579,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[
 			LocalizedCategory("Titles"),
-			Chart3DDescription("Gets the control footer object"),
+			LocalizedDescription("Gets the control footer object"),
 			RefreshProperties(RefreshProperties.Repaint),
 			DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
@@ -1068,7 +1068,7 @@ namespace C1.Win.C1Chart3D
 		[
 		LocalizedCategory("Version Information"),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
-		Chart3DDescription("Gets the Assembly File Version of the Chart as a string")
+		LocalizedDescription("Gets the Assembly File Version of the Chart as a string")
 		]
 		public string AssemblyFileVersionString
 		{
@@ -1079,7 +1079,7 @@ namespace C1.Win.C1Chart3D
 		[
 		LocalizedCategory("Version Information"),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
-		Chart3DDescription("Gets the Assembly Version of the Chart as a string")
+		LocalizedDescription("Gets the Assembly Version of the Chart as a string")
 		]
 		public string AssemblyVersionString
 		{
@@ -1113,7 +1113,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets the Interaction object.
 		/// </summary>
-		[Chart3DDescription("Gets the Interaction object."), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		[LocalizedDescription("Gets the Interaction object."), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Interaction Interaction
 		{
 			get

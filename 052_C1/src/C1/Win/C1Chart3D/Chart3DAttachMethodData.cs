@@ -63,7 +63,7 @@ public class Chart3DAttachMethodData
     /// <summary>
     /// Gets or sets the X coordinate (data or client) when the label AttachMethod property specifies Coordinate or DataCoordinate attachment.
     /// </summary>
-    [Chart3DDescription("Gets or sets the X coordinate (data or client) when the label AttachMethod property specifies Coordinate or DataCoordinate attachment."),
+    [LocalizedDescription("Gets or sets the X coordinate (data or client) when the label AttachMethod property specifies Coordinate or DataCoordinate attachment."),
     RefreshProperties(RefreshProperties.Repaint),
     XmlAttribute, DefaultValue(-1.0f)]
     public float X
@@ -79,7 +79,7 @@ public class Chart3DAttachMethodData
     /// <summary>
     /// Gets or sets the Y coordinate (data or client) when the label AttachMethod property specifies Coordinate or DataCoordinate attachment.
     /// </summary>
-    [Chart3DDescription("Gets or sets the Y coordinate (data or client) when the label AttachMethod property specifies Coordinate or DataCoordinate attachment."),
+    [LocalizedDescription("Gets or sets the Y coordinate (data or client) when the label AttachMethod property specifies Coordinate or DataCoordinate attachment."),
     RefreshProperties(RefreshProperties.Repaint),
     XmlAttribute, DefaultValue(-1.0f)]
     public float Y
@@ -95,7 +95,7 @@ public class Chart3DAttachMethodData
     /// <summary>
     /// Gets or sets the Z data coordinate when the label AttachMethod property specifies DataCoordinate attachment.
     /// </summary>
-    [Chart3DDescription("Gets or sets the Z data coordinate when the label AttachMethod property specifies DataCoordinate attachment."),
+    [LocalizedDescription("Gets or sets the Z data coordinate when the label AttachMethod property specifies DataCoordinate attachment."),
     RefreshProperties(RefreshProperties.Repaint),
     XmlAttribute, DefaultValue(-1.0f)]
     public float Z
@@ -111,7 +111,7 @@ public class Chart3DAttachMethodData
     /// <summary>
     /// Gets or sets the series index of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout specified is point layout.
     /// </summary>
-    [Chart3DDescription("Gets or sets the series index of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout specified is point layout."),
+    [LocalizedDescription("Gets or sets the series index of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout specified is point layout."),
     RefreshProperties(RefreshProperties.Repaint),
     XmlAttribute, DefaultValue(-1)]
     public int SeriesIndex
@@ -127,7 +127,7 @@ public class Chart3DAttachMethodData
     /// <summary>
     /// Gets or sets the point index of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout specified is point layout.
     /// </summary>
-    [Chart3DDescription("Gets or sets the point index of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout specified is point layout."),
+    [LocalizedDescription("Gets or sets the point index of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout specified is point layout."),
     RefreshProperties(RefreshProperties.Repaint),
     XmlAttribute, DefaultValue(-1)]
     public int PointIndex
@@ -146,7 +146,7 @@ public class Chart3DAttachMethodData
     /// point-layout fields. They are hidden from designer serialization so the value is not written
     /// twice.
     /// </summary>
-    [Chart3DDescription("Gets or sets the Column of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout is regular or irregular grid."),
+    [LocalizedDescription("Gets or sets the Column of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout is regular or irregular grid."),
     RefreshProperties(RefreshProperties.Repaint),
     DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
     ]
@@ -160,7 +160,7 @@ public class Chart3DAttachMethodData
         }
     }
 
-    [Chart3DDescription("Gets or sets the Row of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout is regular or irregular grid."),
+    [LocalizedDescription("Gets or sets the Row of the data point to attach a label when the label AttachMethod property specifies DataIndex attachment and data layout is regular or irregular grid."),
     RefreshProperties(RefreshProperties.Repaint),
     DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
     ]
@@ -250,7 +250,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets the attachment data for the label
         /// </summary>
-        [Chart3DDescription("Gets or sets the attachment data for the label"),
+        [LocalizedDescription("Gets or sets the attachment data for the label"),
         RefreshProperties(RefreshProperties.Repaint)
         ]
         public Chart3DAttachMethodData AttachMethodData
@@ -268,7 +268,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets the label attachment method
         /// </summary>
-        [Chart3DDescription("Gets or sets the label attachment method")]
+        [LocalizedDescription("Gets or sets the label attachment method")]
         [RefreshProperties(RefreshProperties.All)]
         [XmlAttribute]
         [DefaultValue(AttachMethodEnum.Coordinate)]
@@ -286,7 +286,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets the label name
         /// </summary>
-        [Chart3DDescription("Gets or sets the label name")]
+        [LocalizedDescription("Gets or sets the label name")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [XmlAttribute]
         public string Name
@@ -322,7 +322,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets whether a connecting line is drawn to an associated data point
         /// </summary>
-        [Chart3DDescription("Gets or sets whether a connecting line is drawn to an associated data point")]
+        [LocalizedDescription("Gets or sets whether a connecting line is drawn to an associated data point")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [XmlAttribute]
         [DefaultValue(false)]
@@ -340,7 +340,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets the offset distance from an associated data point
         /// </summary>
-        [Chart3DDescription("Gets or sets the offset distance from an associated data point"),
+        [LocalizedDescription("Gets or sets the offset distance from an associated data point"),
         RefreshProperties(RefreshProperties.Repaint),
         XmlAttribute,
         DefaultValue(0)]
@@ -358,7 +358,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets the position of the label relative it's specified location
         /// </summary>
-        [Chart3DDescription("Gets or sets the position of the label relative it's specified location"),
+        [LocalizedDescription("Gets or sets the position of the label relative it's specified location"),
         RefreshProperties(RefreshProperties.Repaint),
         XmlAttribute,
         DefaultValue(LabelCompassEnum.East)]
@@ -376,7 +376,7 @@ public class Chart3DAttachMethodData
         /// <summary>
         /// Gets or sets the 3D-view plane of the label
         /// </summary>
-        [Chart3DDescription("Gets or sets the 3D-view plane of the label"),
+        [LocalizedDescription("Gets or sets the 3D-view plane of the label"),
         RefreshProperties(RefreshProperties.Repaint),
         XmlAttribute,
         DefaultValue(LabelView3DEnum.None)]
@@ -711,7 +711,7 @@ public class Chart3DAttachMethodData
         /// Gets the Style object of the label.
         /// </summary>
         [
-        Chart3DDescription("Gets the Style object of the label.")
+        LocalizedDescription("Gets the Style object of the label.")
         ]
         public Style Style
         {
@@ -750,7 +750,7 @@ public class Chart3DAttachMethodData
         /// Gets the location of the label.
         /// </summary>
 		[
-		Chart3DDescription("Gets the location of the label.")
+		LocalizedDescription("Gets the location of the label.")
 		]
 		public Point Location
 		{
@@ -775,7 +775,7 @@ public class Chart3DAttachMethodData
         /// Gets the size of the label.
         /// </summary>
 		[
-        Chart3DDescription("Gets the size of the label."),
+        LocalizedDescription("Gets the size of the label."),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
 		]
 		public Size Size

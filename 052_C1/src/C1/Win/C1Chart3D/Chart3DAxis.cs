@@ -952,7 +952,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the maximum value of the axis
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the maximum value of the axis"),
+        LocalizedDescription("Gets or sets the maximum value of the axis"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1004,7 +1004,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the minimum value of the axis
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the minimum value of the axis"),
+        LocalizedDescription("Gets or sets the minimum value of the axis"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1057,7 +1057,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [
         DefaultValue(true),
-        Chart3DDescription("Get or sets whether major tickmark values are calculated automatically"),
+        LocalizedDescription("Get or sets whether major tickmark values are calculated automatically"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1079,7 +1079,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [
         DefaultValue(true),
-        Chart3DDescription("Get or sets whether minor tickmark values are calculated automatically"),
+        LocalizedDescription("Get or sets whether minor tickmark values are calculated automatically"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1100,7 +1100,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the units between major tick marks
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the units between major tick marks"),
+        LocalizedDescription("Gets or sets the units between major tick marks"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1134,7 +1134,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the units between minor tick marks
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the units between minor tick marks"),
+        LocalizedDescription("Gets or sets the units between minor tick marks"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1169,7 +1169,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [
         DefaultValue(true),
-        Chart3DDescription("Gets or sets whether the axis minimum value is calculated automatically"),
+        LocalizedDescription("Gets or sets whether the axis minimum value is calculated automatically"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1195,7 +1195,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [
         DefaultValue(true),
-        Chart3DDescription("Gets or sets whether the axis minimum value is calculated automatically"),
+        LocalizedDescription("Gets or sets whether the axis minimum value is calculated automatically"),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1219,7 +1219,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the annotation format
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the annotation format"),
+        LocalizedDescription("Gets or sets the annotation format"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(FormatEnum.NumericGeneral),
         System.Xml.Serialization.XmlAttribute()
@@ -1240,7 +1240,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the annotation format string used with manual formats
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the annotation format string used with manual formats"),
+        LocalizedDescription("Gets or sets the annotation format string used with manual formats"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(""),
         System.Xml.Serialization.XmlAttribute()
@@ -1261,7 +1261,7 @@ namespace C1.Win.C1Chart3D
         /// Is axis visible
         /// </summary>
         [
-        Chart3DDescription("Is axis visible"),
+        LocalizedDescription("Is axis visible"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(true),
         System.Xml.Serialization.XmlAttribute()
@@ -1276,7 +1276,7 @@ namespace C1.Win.C1Chart3D
         /// Is axis annotation rotated
         /// </summary>
         [
-        Chart3DDescription("Is axis annotation rotated"),
+        LocalizedDescription("Is axis annotation rotated"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(false),
         System.Xml.Serialization.XmlAttribute()
@@ -1297,7 +1297,7 @@ namespace C1.Win.C1Chart3D
         /// Is axis annotation vertical
         /// </summary>
         [
-        Chart3DDescription("Is axis annotation vertical"),
+        LocalizedDescription("Is axis annotation vertical"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(false),
         System.Xml.Serialization.XmlAttribute(),
@@ -1315,7 +1315,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [
-        Chart3DDescription("Axis title."),
+        LocalizedDescription("Axis title."),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(""),
         System.Xml.Serialization.XmlAttribute()
@@ -1334,7 +1334,7 @@ namespace C1.Win.C1Chart3D
         /// Axis title.
         /// </summary>
         [
-        Chart3DDescription("Axis title."),
+        LocalizedDescription("Axis title."),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(""),
         DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
@@ -1357,7 +1357,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [
         DefaultValue(AnnoPositionEnum.Both),
-        Chart3DDescription("Determines position of axis annotation and text."),
+        LocalizedDescription("Determines position of axis annotation and text."),
         RefreshProperties(RefreshProperties.Repaint),
         System.Xml.Serialization.XmlAttribute()
         ]
@@ -1379,7 +1379,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [
-        Chart3DDescription("Axis grid across X."),
+        LocalizedDescription("Axis grid across X."),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(false),
         System.Xml.Serialization.XmlAttribute()
@@ -1404,7 +1404,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [
-        Chart3DDescription("Axis grid across Y"),
+        LocalizedDescription("Axis grid across Y"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(false),
         System.Xml.Serialization.XmlAttribute()
@@ -1427,7 +1427,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [
-        Chart3DDescription("Axis grid across Z"),
+        LocalizedDescription("Axis grid across Z"),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(false),
         System.Xml.Serialization.XmlAttribute()
@@ -1450,7 +1450,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [
-        Chart3DDescription("Axis grid style"),
+        LocalizedDescription("Axis grid style"),
         RefreshProperties(RefreshProperties.Repaint)
         ]
         public Chart3DLineStyle GridStyle
@@ -1498,7 +1498,7 @@ namespace C1.Win.C1Chart3D
         /// Gets axis value labels collection.
         /// </summary>
         [
-        Chart3DDescription("Gets axis value labels collection."),
+        LocalizedDescription("Gets axis value labels collection."),
         RefreshProperties(RefreshProperties.Repaint),
         DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
         ]
@@ -1514,7 +1514,7 @@ namespace C1.Win.C1Chart3D
         /// Method of axis annotation.
         /// </summary>
         [
-        Chart3DDescription("Method of axis annotation."),
+        LocalizedDescription("Method of axis annotation."),
         RefreshProperties(RefreshProperties.Repaint),
         DefaultValue(AnnotationMethodEnum.Values),
         System.Xml.Serialization.XmlAttribute(),
@@ -1536,7 +1536,7 @@ namespace C1.Win.C1Chart3D
         /// Gets the axis grid.
         /// </summary>
         [
-        Chart3DDescription("Gets the axis grid."),
+        LocalizedDescription("Gets the axis grid."),
         RefreshProperties(RefreshProperties.Repaint),
         DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
         ]

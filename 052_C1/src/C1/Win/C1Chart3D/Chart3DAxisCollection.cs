@@ -92,14 +92,14 @@ namespace C1.Win.C1Chart3D
 				
 			this.RefreshAxes();
 		}
-		[Chart3DDescription("Gets the axis title font")]
+		[LocalizedDescription("Gets the axis title font")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Font AxisTitleFont
 		{
 			get {return ParentArea.View.AxisTitleFont;}
 			set {ParentArea.View.AxisTitleFont = value; }
 		}
-		[Chart3DDescription("Gets the axis label font")]
+		[LocalizedDescription("Gets the axis label font")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Font AxisFont
 		{

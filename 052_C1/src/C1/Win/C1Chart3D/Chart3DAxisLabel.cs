@@ -41,7 +41,7 @@ namespace C1.Win.C1Chart3D
 
 		/// <include file='doc\Chart3DAxisLabel.uex' path='docs/Chart3DAxisLabel.Text/*' />
 		[XmlAttribute]
-		[Chart3DDescription("Label text")]
+		[LocalizedDescription("Label text")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public string Text
 		{
@@ -60,7 +60,7 @@ namespace C1.Win.C1Chart3D
 		[Browsable(false)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[XmlAttribute]
-		[Chart3DDescription("Value on axis for this label")]
+		[LocalizedDescription("Value on axis for this label")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public double AxisValue
 		{
@@ -82,7 +82,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the label's axis value.
         /// </summary>
         [XmlAttribute]
-        [Chart3DDescription("Value on axis for this label")]
+        [LocalizedDescription("Value on axis for this label")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public double Value

@@ -72,7 +72,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the bar column width
 		/// </summary>
-		[Chart3DDescription("Bar column width(%)")]
+		[LocalizedDescription("Bar column width(%)")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(80.0f)]
 		[XmlAttribute]
 		public float ColumnWidth{get {return columnWidth;} set {columnWidth = value;NotifyChanged();}}
@@ -80,7 +80,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the bar row width
 		/// </summary>
-		[Chart3DDescription("Bar row width(%)")]
+		[LocalizedDescription("Bar row width(%)")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(80.0f)]
 		[XmlAttribute]
 		public float RowWidth{get {return rowWidth;} set {rowWidth = value;NotifyChanged();}}
@@ -88,7 +88,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets whether the bar column width should be fixed
 		/// </summary>
-		[Chart3DDescription("Is column width fixed")]
+		[LocalizedDescription("Is column width fixed")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(true)]
 		[XmlAttribute]
 		internal bool IsColFixed{get {return colFixed;} set {colFixed = value;NotifyChanged();}}
@@ -96,7 +96,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets whether the bar row width should be fixed
 		/// </summary>
-		[Chart3DDescription("Is row width fixed")]
+		[LocalizedDescription("Is row width fixed")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(true)]
 		[XmlAttribute]
 		internal bool IsRowFixed{get {return rowFixed;} set {rowFixed = value;NotifyChanged();}}
@@ -104,7 +104,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets row format
 		/// </summary>
-		[Chart3DDescription("Gets or sets row format")]
+		[LocalizedDescription("Gets or sets row format")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(BarFormatEnum.Fixed)]
 		[XmlAttribute]
 		public BarFormatEnum RowFormat
@@ -129,7 +129,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets column format
 		/// </summary>
-		[Chart3DDescription("Gets or sets column format")]
+		[LocalizedDescription("Gets or sets column format")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(BarFormatEnum.Fixed)]
 		[XmlAttribute]
 		public BarFormatEnum ColumnFormat
@@ -152,7 +152,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the z-coordinate of the bar
 		/// </summary>
-		[Chart3DDescription("Bar origin(z-coordinate)")]
+		[LocalizedDescription("Bar origin(z-coordinate)")]
 		[RefreshProperties (RefreshProperties.Repaint), DefaultValue(0)]
 		[XmlAttribute]
 		public double Origin
@@ -163,7 +163,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Returns bar color collection.
 		/// </summary>
-		[Chart3DDescription("Gets bar color collection.")]
+		[LocalizedDescription("Gets bar color collection.")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[TypeReference(typeof(BarColor))]
 		public BarColorCollection Colors

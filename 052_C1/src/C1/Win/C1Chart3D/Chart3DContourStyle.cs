@@ -60,7 +60,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the fill color for the contour zone.
 		/// </summary>
-		[Chart3DDescription("Gets or set zone fill color")]
+		[LocalizedDescription("Gets or set zone fill color")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[XmlAttribute]
 		public Color FillColor{
@@ -81,7 +81,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the line color, pattern and width for drawing the contour lines.
 		/// </summary>
-		[Chart3DDescription("Gets or set line style for drawing contours")]
+		[LocalizedDescription("Gets or set line style for drawing contours")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		public Chart3DLineStyle LineStyle {get{return lineStyle;} set{lineStyle = value;NotifyChanged();}}
 

@@ -35,7 +35,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets the color collection for the contour from the color set
 		/// </summary>
-		[Chart3DDescription("Gets colors collection for contour")]
+		[LocalizedDescription("Gets colors collection for contour")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[TypeReference(typeof(System.Drawing.Color))]
 		public Chart3DColorsCollection Colors{get{return ColorCollection;}}
@@ -52,21 +52,21 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the first contour gradient color to build the color set
 		/// </summary>
-		[Chart3DDescription("Gets or set first color for contour")]
+		[LocalizedDescription("Gets or set first color for contour")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[XmlAttribute]
 		internal Color Color1 {get{return StyleItems.MinColor;} set {StyleItems.MinColor = value;}}
 		/// <summary>
 		/// Gets or sets the second contour gradient color to build the color set
 		/// </summary>
-		[Chart3DDescription("Gets or set second color for contour")]
+		[LocalizedDescription("Gets or set second color for contour")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[XmlAttribute]
 		internal Color Color2 {get{return StyleItems.MaxColor;} set {StyleItems.MaxColor = value;}}
 		/// <summary>
 		/// Gets the contour style collection
 		/// </summary>
-		[Chart3DDescription("Gets contour style collection")]
+		[LocalizedDescription("Gets contour style collection")]
 		[RefreshProperties (RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		[TypeReference(typeof(Chart3DContourStyle))]
@@ -87,7 +87,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the set of colors used by the contours 
 		/// </summary>
-		[Chart3DDescription("Gets or sets predefined colors for contour styles")]
+		[LocalizedDescription("Gets or sets predefined colors for contour styles")]
 		[XmlAttribute, RefreshProperties (RefreshProperties.Repaint), DefaultValue(ColorSetEnum.Custom)]
 		public ColorSetEnum ColorSet
 		{

@@ -18,7 +18,7 @@ namespace C1.Win.C1Chart3D
     /// This class represents a values that will be used for C1Chart3D chart.
     ///</summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class Chart3DData : INotifyChanges, ITypeNameConverter
+    public class Chart3DData : INotifyChanges, ITypeSerializer
     {
         /// <summary>
         /// Reads and writes the plain-text data format: a layout keyword followed by
@@ -454,7 +454,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or set data layout
         /// </summary>
-        [Chart3DDescription( "Gets or set data layout.")]
+        [LocalizedDescription( "Gets or set data layout.")]
         [RefreshProperties(RefreshProperties.All)]
         [DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden)]
         public DataLayoutEnum Layout
@@ -517,7 +517,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or set data array for contour(4D-chart).
         /// </summary>
-        [Chart3DDescription( "Gets or set data array for contour(4D-chart).")]
+        [LocalizedDescription( "Gets or set data array for contour(4D-chart).")]
         [RefreshProperties( RefreshProperties.Repaint)]
         [DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden)]
         [TypeConverter(typeof(System.ComponentModel.TypeConverter))]
@@ -780,7 +780,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or set dataset
         /// </summary>
-        [Chart3DDescription("Gets or set dataset")]
+        [LocalizedDescription("Gets or set dataset")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [TypeSerialization( TypeSerialization.Custom)]
         public Chart3DDataSet Set
@@ -817,7 +817,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or set regular grid dataset
         /// </summary>
-        [Chart3DDescription( "Gets or set regular grid dataset")]
+        [LocalizedDescription( "Gets or set regular grid dataset")]
         [RefreshProperties( RefreshProperties.Repaint)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable( false)]
@@ -841,7 +841,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or set irregular grid dataset
         /// </summary>
-        [Chart3DDescription( "Gets or set irregular grid dataset")]
+        [LocalizedDescription( "Gets or set irregular grid dataset")]
         [RefreshProperties( RefreshProperties.Repaint)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable( false)]
@@ -863,7 +863,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or set point dataset
         /// </summary>
-        [Chart3DDescription( "Gets or set point dataset")]
+        [LocalizedDescription( "Gets or set point dataset")]
         [RefreshProperties( RefreshProperties.Repaint)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable( false)]

@@ -103,37 +103,37 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets the minimum X value of the chart data.
 		/// </summary>
-        [Chart3DDescription("Gets the minimum X value of the chart data.")]
+        [LocalizedDescription("Gets the minimum X value of the chart data.")]
 		public virtual double MinX { get { return MinXValue; } }
 
 		/// <summary>
 		/// Gets the minimum Y value of the chart data.
 		/// </summary>
-        [Chart3DDescription("Gets the minimum Y value of the chart data.")]
+        [LocalizedDescription("Gets the minimum Y value of the chart data.")]
 		public virtual double MinY { get { return MinYValue; } }
 
 		/// <summary>
 		/// Gets the minimum Z value of the chart data.
 		/// </summary>
-        [Chart3DDescription("Gets the minimum Z value of the chart data.")]
+        [LocalizedDescription("Gets the minimum Z value of the chart data.")]
 		public virtual double MinZ { get { return MinZValue; } }
 
 		/// <summary>
 		/// Gets the maximum X value of the chart data.
 		/// </summary>
-        [Chart3DDescription("Gets the maximum X value of the chart data.")]
+        [LocalizedDescription("Gets the maximum X value of the chart data.")]
 		public virtual double MaxX { get { return MaxXValue; } }
 
 		/// <summary>
 		/// Gets the maximum Y value of the chart data.
 		/// </summary>
-        [Chart3DDescription("Gets the maximum Y value of the chart data.")]
+        [LocalizedDescription("Gets the maximum Y value of the chart data.")]
 		public virtual double MaxY { get { return MaxYValue; } }
 
 		/// <summary>
 		/// Gets the maximum Z value of the chart data.
 		/// </summary>
-        [Chart3DDescription("Gets the maximum Z value of the chart data.")]
+        [LocalizedDescription("Gets the maximum Z value of the chart data.")]
 		public virtual double MaxZ { get { return FromFlatArray; } }
 
 		/// <summary>
@@ -266,7 +266,7 @@ namespace C1.Win.C1Chart3D
 		/// The value representing a missing data value (a hole in the chart).
 		/// </summary>
 		[XmlAttribute]
-        [Chart3DDescription("The value representing a missing data value (a hole in the chart).")]
+        [LocalizedDescription("The value representing a missing data value (a hole in the chart).")]
         [RefreshProperties( RefreshProperties.Repaint )]
 		public virtual double Hole
 		{

@@ -213,7 +213,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the number of grid data rows.
         /// </summary>
         [XmlAttribute]
-		[Chart3DDescription("Number of data rows.")]
+		[LocalizedDescription("Number of data rows.")]
         [RefreshProperties(RefreshProperties.Repaint)]
         public int RowCount
         {
@@ -231,7 +231,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the number of grid data columns.
         /// </summary>
         [XmlAttribute]
-        [Chart3DDescription("Number of data columns.")]
+        [LocalizedDescription("Number of data columns.")]
         [RefreshProperties(RefreshProperties.Repaint)]
         public int ColumnCount
         {
@@ -326,7 +326,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the row delta.
 		/// </summary>
         [XmlAttribute]
-		[Chart3DDescription("Indicates space between neighbor rows")]
+		[LocalizedDescription("Indicates space between neighbor rows")]
         [RefreshProperties( RefreshProperties.Repaint )]
         public virtual double RowDelta
         {
@@ -349,7 +349,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the column delta.
 		/// </summary>
         [XmlAttribute]
-		[Chart3DDescription("Indicates space between neighbor columns.")]
+		[LocalizedDescription("Indicates space between neighbor columns.")]
         [RefreshProperties(RefreshProperties.Repaint)]
         public virtual double ColumnDelta
         {
@@ -373,7 +373,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the row origin.
 		/// </summary>
         [XmlAttribute]
-		[Chart3DDescription("The origin of grid data.")]
+		[LocalizedDescription("The origin of grid data.")]
         [RefreshProperties(RefreshProperties.Repaint)]
 		public double RowOrigin
 		{
@@ -391,7 +391,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the column origin.
 		/// </summary>
         [XmlAttribute]
-		[Chart3DDescription("The origin of grid data.")]
+		[LocalizedDescription("The origin of grid data.")]
         [RefreshProperties(RefreshProperties.Repaint)]
 		public double ColumnOrigin
 		{
@@ -409,7 +409,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets the data with the specifed indices, or sets the data with specified array.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		[Chart3DDescription("Array of z-value data.")]
+		[LocalizedDescription("Array of z-value data.")]
 		[RefreshProperties( RefreshProperties.Repaint )]
 		[TypeConverter( typeof( TypeConverter ) )]
 		[EditorAttribute(typeof(GridDataEditor), typeof(UITypeEditor))]

@@ -170,7 +170,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[TypeConverter(typeof(System.ComponentModel.TypeConverter))]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		[Chart3DDescription("Gets or set array of distances between data columns.")]
+		[LocalizedDescription("Gets or set array of distances between data columns.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public double[] ColumnDeltaArray
 		{
@@ -208,7 +208,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[TypeConverter(typeof(System.ComponentModel.TypeConverter))]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		[Chart3DDescription("Gets or set array of distances between data rows.")]
+		[LocalizedDescription("Gets or set array of distances between data rows.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public double[] RowDeltaArray
 		{

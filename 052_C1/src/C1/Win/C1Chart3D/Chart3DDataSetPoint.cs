@@ -18,7 +18,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets series of points.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		[Chart3DDescription("Gets point series collection")]
+		[LocalizedDescription("Gets point series collection")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[TypeReference(typeof(Chart3DPointSeries))]
 		public Chart3DPointSeriesCollection SeriesCollection

@@ -22,7 +22,7 @@ namespace C1.Win.C1Chart3D
 		{
 			this.axis = axis;
 		}
-		[Chart3DDescription("Grid line style")]
+		[LocalizedDescription("Grid line style")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Chart3DLineStyle Style
 		{
@@ -35,7 +35,7 @@ namespace C1.Win.C1Chart3D
 				axis.GridStyle = value;
 			}
 		}
-		[Chart3DDescription("Gets or sets whether grid lines are to appear on the XY-plane.")]
+		[LocalizedDescription("Gets or sets whether grid lines are to appear on the XY-plane.")]
 		public bool IsOnXYPlane
 		{
 			get
@@ -64,7 +64,7 @@ namespace C1.Win.C1Chart3D
 				}
 			}
 		}
-		[Chart3DDescription("Gets or sets whether grid lines are to appear on the XZ-plane.")]
+		[LocalizedDescription("Gets or sets whether grid lines are to appear on the XZ-plane.")]
 		public bool IsOnXZPlane
 		{
 			get
@@ -93,7 +93,7 @@ namespace C1.Win.C1Chart3D
 				}
 			}
 		}
-		[Chart3DDescription("Gets or sets whether grid lines are to appear on the YZ-plane.")]
+		[LocalizedDescription("Gets or sets whether grid lines are to appear on the YZ-plane.")]
 		public bool IsOnYZPlane
 		{
 			get

@@ -440,6 +440,11 @@ namespace C1.Win.C1Chart3D
 		#endregion Private Methods
 	}
 
+	/// <summary>
+	/// Handles the rotation of the chart view.
+	/// </summary>
+	public delegate void RotateEventHandler(object sender, RotateEventArgs e);
+
 	public class RotateEventArgs : EventArgs
 	{
 		private float rotationX;

@@ -31,14 +31,14 @@ namespace C1.Win.C1Chart3D
         {
             if (_defaultStyle != null)
             {
-                _defaultStyle.ChartStyleChanged -= new ProgressHandler(LabelsDefaultStyleChanged);
+                _defaultStyle.ChartStyleChanged -= new StyleChangedHandler(LabelsDefaultStyleChanged);
                 _defaultStyle.SetStyleNode(parent);
             }
             else
             {
                 _defaultStyle = new baseChartStyle(parent);
             }
-            _defaultStyle.ChartStyleChanged += new ProgressHandler(LabelsDefaultStyleChanged);
+            _defaultStyle.ChartStyleChanged += new StyleChangedHandler(LabelsDefaultStyleChanged);
         }
 
         internal Chart3DLabelsCollection labelItems = new Chart3DLabelsCollection();
@@ -62,7 +62,7 @@ namespace C1.Win.C1Chart3D
             // Labels get a transparent background by default, so the chart shows through behind
             // the text.
             _defaultStyle.BackColor = Color.Transparent;
-            _defaultStyle.ChartStyleChanged += new ProgressHandler(LabelsDefaultStyleChanged);
+            _defaultStyle.ChartStyleChanged += new StyleChangedHandler(LabelsDefaultStyleChanged);
             labelItems.owner = this;
         }
 
@@ -207,7 +207,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets the default label style.
         /// </summary>
-        [Chart3DDescription("Gets the default label style")]
+        [LocalizedDescription("Gets the default label style")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Style DefaultStyle
@@ -221,7 +221,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets label collection.
         /// </summary>
-        [Chart3DDescription("Gets label collection")]
+        [LocalizedDescription("Gets label collection")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Chart3DLabelsCollection LabelsCollection

@@ -317,7 +317,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [XmlAttribute]
         [DefaultValue(LegendTypeEnum.Continuous)]
-        [Chart3DDescription("Gets or sets the legend type of zoned chart.")]
+        [LocalizedDescription("Gets or sets the legend type of zoned chart.")]
         public LegendTypeEnum Type
         {
             get 
@@ -336,7 +336,7 @@ namespace C1.Win.C1Chart3D
         /// </summary>
         [XmlAttribute]
         [DefaultValue("")]
-        [Chart3DDescription("Gets or sets the legend format string for numerical values.")]
+        [LocalizedDescription("Gets or sets the legend format string for numerical values.")]
         public string FormatString
         {
             get 
@@ -357,7 +357,7 @@ namespace C1.Win.C1Chart3D
         [XmlAttribute]
         [DefaultValue(LegendSeparatorEnum.Ellipsis)]
         [RefreshProperties(RefreshProperties.Repaint)]
-        [Chart3DDescription("Gets or sets the separator between range values of a stepped legend.")]
+        [LocalizedDescription("Gets or sets the separator between range values of a stepped legend.")]
         public LegendSeparatorEnum Separator
         {
             get 
@@ -375,7 +375,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets legend visibility.
         /// </summary>
         [XmlAttribute]
-        [Chart3DDescription("Gets or sets legend visibility.")]
+        [LocalizedDescription("Gets or sets legend visibility.")]
         public bool Visible
         {
             get 
@@ -399,7 +399,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets the legend style.
         /// </summary>
-        [Chart3DDescription("Gets the legend style.")]
+        [LocalizedDescription("Gets the legend style.")]
         public Style Style
         {
             get
@@ -468,7 +468,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or sets the orientation of the Legend.
         /// </summary>
-		[Chart3DDescription("Gets or sets the legend orientation")]
+		[LocalizedDescription("Gets or sets the legend orientation")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [XmlAttribute]
         [DefaultValue(LegendOrientationEnum.Auto)]
@@ -487,7 +487,7 @@ namespace C1.Win.C1Chart3D
         /// <summary>
         /// Gets or sets the general positioning of the legend.
         /// </summary>
-        [Chart3DDescription("Gets or sets the general positioning of the legend")]
+        [LocalizedDescription("Gets or sets the general positioning of the legend")]
         [RefreshProperties(RefreshProperties.Repaint)]
         [Browsable(true)]
         [EditorBrowsable(EditorBrowsableState.Always)]

@@ -113,7 +113,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets the series point number.
 		/// </summary>
-		[Chart3DDescription("Gets the series point number.")]
+		[LocalizedDescription("Gets the series point number.")]
 		[XmlAttribute()]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public int Count
@@ -124,7 +124,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the series label.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the series label.")]
+		[LocalizedDescription("Gets or sets the series label.")]
 		[XmlAttribute()]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public string Label
@@ -144,7 +144,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets the series style.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		[Chart3DDescription("Gets the series style.")]
+		[LocalizedDescription("Gets the series style.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Chart3DStyle Style
 		{
@@ -168,7 +168,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the series visibility.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the series visibility.")]
+		[LocalizedDescription("Gets or sets the series visibility.")]
 		[DefaultValue(true)]
 		[XmlAttribute()]
 		[RefreshProperties(RefreshProperties.Repaint)]
@@ -188,7 +188,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets whether the series points are connected with lines.
 		/// </summary>
-		[Chart3DDescription("Gets or sets whether the series points are connected with lines.")]
+		[LocalizedDescription("Gets or sets whether the series points are connected with lines.")]
 		[DefaultValue(false)]
 		[XmlAttribute()]
 		[RefreshProperties(RefreshProperties.Repaint)]
@@ -208,7 +208,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets the series points.
 		/// </summary>
-		[Chart3DDescription("Gets the series points.")]
+		[LocalizedDescription("Gets the series points.")]
 		[RefreshProperties(RefreshProperties.All)]
 		public Chart3DPoint[] Points
 		{

@@ -27,7 +27,7 @@ namespace C1.Win.C1Chart3D
 		#region Properties
 
 		/// <include file='CodeComments/Chart3DProjection.xml' path='//Member[@name="IsContoured"]/*'/>
-		[DefaultValue(false), XmlAttribute(), Chart3DDescription("Gets or sets whether projected contours are to be drawn.")]
+		[DefaultValue(false), XmlAttribute(), LocalizedDescription("Gets or sets whether projected contours are to be drawn.")]
 		public bool IsContoured
 		{
 			get
@@ -44,7 +44,7 @@ namespace C1.Win.C1Chart3D
 		}
 
 		/// <include file='CodeComments/Chart3DProjection.xml' path='//Member[@name="IsZoned"]/*'/>
-		[DefaultValue(false), XmlAttribute(), Chart3DDescription("Gets or sets whether the chart is zoned.")]
+		[DefaultValue(false), XmlAttribute(), LocalizedDescription("Gets or sets whether the chart is zoned.")]
 		public bool IsZoned
 		{
 			get

@@ -58,7 +58,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the size of a data point symbol
 		/// </summary>
         [
-		Chart3DDescription("Gets or sets the size of a data point symbol"),
+		LocalizedDescription("Gets or sets the size of a data point symbol"),
         RefreshProperties( RefreshProperties.Repaint ), XmlAttribute
         ]
 		public int Size
@@ -77,7 +77,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the color of a data point symbol
 		/// </summary>
 		[
-		Chart3DDescription("Gets or sets the color of a data point symbol"),
+		LocalizedDescription("Gets or sets the color of a data point symbol"),
         RefreshProperties( RefreshProperties.Repaint ), XmlAttribute
         ]
 		public Color Color
@@ -96,7 +96,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the shape of a data point symbol
 		/// </summary>
         [
-		Chart3DDescription("Gets or sets the shape of a data point symbol"),
+		LocalizedDescription("Gets or sets the shape of a data point symbol"),
         RefreshProperties( RefreshProperties.Repaint ), XmlAttribute
 		]
 		public SymbolShapeEnum Shape
@@ -132,7 +132,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the outline color of the data point symbol
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the outline color of the data point symbol"),
+        LocalizedDescription("Gets or sets the outline color of the data point symbol"),
         RefreshProperties(RefreshProperties.Repaint), XmlAttribute
         ]
         public Color OutlineColor
@@ -152,7 +152,7 @@ namespace C1.Win.C1Chart3D
         /// Gets or sets the outline width of the data point symbol
         /// </summary>
         [
-        Chart3DDescription("Gets or sets the outline width of the data point symbol"),
+        LocalizedDescription("Gets or sets the outline width of the data point symbol"),
         RefreshProperties(RefreshProperties.Repaint), DefaultValue(1), XmlAttribute
         ]
         public int OutlineWidth
@@ -205,7 +205,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the thickness of a plotted line
 		/// </summary>
 		[
-		Chart3DDescription("Gets or sets the thickness of a plotted line"),
+		LocalizedDescription("Gets or sets the thickness of a plotted line"),
         RefreshProperties( RefreshProperties.Repaint ), XmlAttribute
         ]
 		public float Thickness
@@ -229,7 +229,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the color of a plotted line
 		/// </summary>
 		[
-		Chart3DDescription("Gets or sets the color of a plotted line"),
+		LocalizedDescription("Gets or sets the color of a plotted line"),
         RefreshProperties( RefreshProperties.Repaint ), XmlAttribute
 		]
 		public Color Color
@@ -248,7 +248,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the pattern of a plotted line
 		/// </summary>
 		[
-		Chart3DDescription("Gets or sets the pattern of a plotted line"),
+		LocalizedDescription("Gets or sets the pattern of a plotted line"),
         RefreshProperties( RefreshProperties.Repaint ), XmlAttribute
         ]
 		public LinePatternEnum Pattern

@@ -60,7 +60,7 @@ namespace C1.Win.C1Chart3D
 		[XmlAttribute()]
 		[DefaultValue(0)]
 		[RefreshProperties(RefreshProperties.Repaint)]
-		[Chart3DDescription("Gets or sets the frequency with which column mesh lines are drawn.")]
+		[LocalizedDescription("Gets or sets the frequency with which column mesh lines are drawn.")]
 		public int ColumnMeshFilter
 		{
 			get { return this.columnMeshFilterValue; }
@@ -88,7 +88,7 @@ namespace C1.Win.C1Chart3D
 		[XmlAttribute()]
 		[DefaultValue(0)]
 		[RefreshProperties(RefreshProperties.Repaint)]
-		[Chart3DDescription("Gets or sets the frequency with which row mesh lines are drawn.")]
+		[LocalizedDescription("Gets or sets the frequency with which row mesh lines are drawn.")]
 		public int RowMeshFilter
 		{
 			get { return this.rowMeshFilterValue; }
@@ -114,7 +114,7 @@ namespace C1.Win.C1Chart3D
 		[XmlAttribute()]
 		[DefaultValue(true)]
 		[RefreshProperties(RefreshProperties.Repaint)]
-		[Chart3DDescription("Gets or sets whether the row mesh lines are to appear.")]
+		[LocalizedDescription("Gets or sets whether the row mesh lines are to appear.")]
 		public bool IsRowMeshShowing
 		{
 			get { return this.rowMeshShowing; }
@@ -132,7 +132,7 @@ namespace C1.Win.C1Chart3D
 		[XmlAttribute()]
 		[DefaultValue(true)]
 		[RefreshProperties(RefreshProperties.Repaint)]
-		[Chart3DDescription("Gets or sets whether the column mesh lines are to appear.")]
+		[LocalizedDescription("Gets or sets whether the column mesh lines are to appear.")]
 		public bool IsColumnMeshShowing
 		{
 			get { return this.columnMeshShowing; }

@@ -177,7 +177,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the horizontal view port shift.
 		/// </summary>
 		[DefaultValue(0.0f), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Horizontal shift")]
+		[LocalizedDescription("Horizontal shift")]
 		public virtual float ViewportHorizontalShift
 		{
 			get {return (float)_shiftx;}
@@ -195,7 +195,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the vertical view port shift.
 		/// </summary>
 		[DefaultValue(0.0f), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Vertical shift")]
+		[LocalizedDescription("Vertical shift")]
 		public virtual float ViewportVerticalShift
 		{
 			get {return (float)_shifty;}
@@ -213,7 +213,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the chart view scale.
 		/// </summary>
 		[DefaultValue(1.0f), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Scale of chart view")]
+		[LocalizedDescription("Scale of chart view")]
 		public virtual float ViewportScale
 		{
 			get {return (float)_scale;}
@@ -232,7 +232,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the perspective of the 3D view.
 		/// </summary>
 		[DefaultValue(2.5f), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Perspective of 3-D view")]
+		[LocalizedDescription("Perspective of 3-D view")]
 		public float Perspective
 		{
 			get { return (float)PERSPECTIVE; }
@@ -245,7 +245,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the plot's rotation around the X-Axis in degrees.
 		/// </summary>
 		[DefaultValue(45), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Rotation around X-axis")]
+		[LocalizedDescription("Rotation around X-axis")]
 		public virtual int RotationX
 		{
             get { return (int)Math.Round(DEFAULT_ROTATIONX * radToDeg); }
@@ -267,7 +267,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the plot's rotation around the Y-Axis in degrees.
 		/// </summary>
 		[DefaultValue(0), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Rotation around Y-axis")]
+		[LocalizedDescription("Rotation around Y-axis")]
 		public virtual int RotationY
 		{
             get { return (int)Math.Round(DEFAULT_ROTATIONY * radToDeg); }
@@ -285,7 +285,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the plot's rotation around the Z-Axis in degrees.
 		/// </summary>
 		[DefaultValue(135), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Rotation around Z-axis")]
+		[LocalizedDescription("Rotation around Z-axis")]
 		public virtual int RotationZ
 		{
             get { return (int)Math.Round(DEFAULT_ROTATIONZ * radToDeg); }
@@ -303,7 +303,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the plot's background color.
 		/// </summary>
 		[RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Background color of 3-D cube")]
+		[LocalizedDescription("Background color of 3-D cube")]
 		public virtual Color BackColor
 		{
 			get
@@ -338,7 +338,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the plot's foreground color.
 		/// </summary>
 		[RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]
-		[Chart3DDescription("Foreground color of 3-D cube")]
+		[LocalizedDescription("Foreground color of 3-D cube")]
 		public virtual Color ForeColor
 		{
 			get
@@ -475,7 +475,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the text rotation preset. This includes flat, curved and three-dimensional text.
 		/// </summary>
 		[DefaultValue(TextRotationEnum.Rot3D), RefreshProperties(RefreshProperties.Repaint)]    
-		[Chart3DDescription("Text rotation in 3D cube.")]
+		[LocalizedDescription("Text rotation in 3D cube.")]
 		public TextRotationEnum TextRotation
 		{
 			get{return _textRotation; }
@@ -486,7 +486,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets the ceiling object for 2D projection.
 		/// </summary>
 		[RefreshProperties(RefreshProperties.Repaint)]    
-		[Chart3DDescription("Gets the ceiling object")]
+		[LocalizedDescription("Gets the ceiling object")]
 		public Chart3DProjection Ceiling
 		{
 			get{return _ceiling; }
@@ -505,7 +505,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets the floor object for 2D projection.
 		/// </summary>
 		[RefreshProperties(RefreshProperties.Repaint)]    
-		[Chart3DDescription("Gets the floor object")]
+		[LocalizedDescription("Gets the floor object")]
 		public Chart3DProjection Floor
 		{
 			get{return _floor; }
@@ -524,7 +524,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets whether the chart view is interactive
 		/// </summary>
 		[DefaultValue(false), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]    
-		[Chart3DDescription("Is chart view interactive")]
+		[LocalizedDescription("Is chart view interactive")]
 		public bool IsInteractive
 		{
 			get{ return (_interactive); }
@@ -551,7 +551,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the X-axis scale. 
 		/// </summary>
 		[DefaultValue(1.0f), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]    
-		[Chart3DDescription("Scale X-axis")]
+		[LocalizedDescription("Scale X-axis")]
 		public float XScale
 		{
 			get { return((float)_xscale); }
@@ -563,7 +563,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the Y-axis scale. 
 		/// </summary>
 		[DefaultValue(1.0f), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]    
-		[Chart3DDescription("Scale Y-axis")]
+		[LocalizedDescription("Scale Y-axis")]
 		public float YScale
 		{
 			get { return((float)_yscale); }
@@ -574,7 +574,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets the preview preset method.
 		/// </summary>
 		[DefaultValue(PreviewMethodEnum.PreviewAxes), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]    
-		[Chart3DDescription("Preview method")]
+		[LocalizedDescription("Preview method")]
 		public PreviewMethodEnum PreviewMethod
 		{
 			get{ return (_preview); }
@@ -585,7 +585,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets or sets whether the full plotting cube is shown.
 		/// </summary>
 		[DefaultValue(false), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]    
-		[Chart3DDescription("Gets or sets whether the full plotting cube is shown.")]
+		[LocalizedDescription("Gets or sets whether the full plotting cube is shown.")]
 		public bool Boxed
 		{
 			get{return _boxed;}
@@ -614,7 +614,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]    
 		[RefreshProperties(RefreshProperties.Repaint)]    
-		[Chart3DDescription("Gets or sets view parameters.")]
+		[LocalizedDescription("Gets or sets view parameters.")]
         internal Chart3DViewState ViewState
 		{
 			get 
@@ -648,7 +648,7 @@ namespace C1.Win.C1Chart3D
 		/// Gets and sets predefined view.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),RefreshProperties(RefreshProperties.Repaint)]    
-		[Chart3DDescription("Gets or sets predefined view.")]
+		[LocalizedDescription("Gets or sets predefined view.")]
 		public View3DEnum View3D
 		{
             get { return Chart3DViewState.GetPresetView(ViewState); }
@@ -671,7 +671,7 @@ namespace C1.Win.C1Chart3D
 		/// Determines if the x/y ratio for 2D-projections is calculated automatically.
 		/// </summary>
 		[DefaultValue(false), RefreshProperties(RefreshProperties.Repaint), XmlAttribute()]    
-		[Chart3DDescription("Gets or sets whether the x/y ratio for 2D projection is calculated automatically.")]
+		[LocalizedDescription("Gets or sets whether the x/y ratio for 2D projection is calculated automatically.")]
 		public bool AutoFit
 		{
 			get{ return ( _autofit ); }

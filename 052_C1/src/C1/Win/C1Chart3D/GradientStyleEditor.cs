@@ -5,7 +5,7 @@ namespace C1.Win.C1Chart3D
 	/// <summary>
 	/// Exposes the base gradient editor under this namespace without changing its behavior.
 	/// </summary>
-	internal class GradientStyleEditor : C1Chart3DBase.GradientStyleEditor
+	internal class GradientStyleEditor : GradientEditorBase
 	{
 		public GradientStyleEditor() : base()
 		{

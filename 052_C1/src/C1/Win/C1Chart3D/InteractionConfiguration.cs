@@ -233,7 +233,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets whether the chart interaction is enabled.
 		/// </summary>
-		[Chart3DDescription("Gets or sets whether the chart interaction is enabled.")]
+		[LocalizedDescription("Gets or sets whether the chart interaction is enabled.")]
 		[DefaultValue(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[RefreshProperties(RefreshProperties.Repaint)]
@@ -243,7 +243,7 @@ namespace C1.Win.C1Chart3D
 			set { if(m_view != null)  m_view.IsInteractive = value; } 
 		}
 
-		[Chart3DDescription("Gets the collection of actions.")]
+		[LocalizedDescription("Gets the collection of actions.")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ActionCollection Actions
 		{

@@ -54,7 +54,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the backcolor for this style.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the backcolor")]
+		[LocalizedDescription("Gets or sets the backcolor")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Color BackColor
 		{
@@ -84,7 +84,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the forecolor for this style.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the forecolor")]
+		[LocalizedDescription("Gets or sets the forecolor")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Color ForeColor
 		{
@@ -114,7 +114,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the font display for this style.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the font object")]
+		[LocalizedDescription("Gets or sets the font object")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Font Font
 		{
@@ -144,7 +144,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the opacity for the style backcolor.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the whether the background is opaque")]
+		[LocalizedDescription("Gets or sets the whether the background is opaque")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(true)]
 		public bool Opaque
@@ -156,7 +156,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the horizontal alignment of the style object.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the text horizontal alignment")]
+		[LocalizedDescription("Gets or sets the text horizontal alignment")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(AlignHorzEnum.Center)]
 		public AlignHorzEnum HorizontalAlignment
@@ -168,7 +168,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the vertical alignment of the style's text object.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the text vertical alignment")]
+		[LocalizedDescription("Gets or sets the text vertical alignment")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(AlignVertEnum.Center)]
 		public AlignVertEnum VerticalAlignment
@@ -181,7 +181,7 @@ namespace C1.Win.C1Chart3D
 		/// Determines the alignment of an image in respect to any associated text.  
 		/// Image can be drawn left, right, above or below text.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the image alignment")]
+		[LocalizedDescription("Gets or sets the image alignment")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(AlignImageEnum.Center)]
 		public AlignImageEnum ImageAlignment
@@ -194,7 +194,7 @@ namespace C1.Win.C1Chart3D
 		/// Determines the rotational orientation of the style's text.
 		/// All rendered slanted lines are stair stepped and there is no anti-aliasing.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the text rotational orientation")]
+		[LocalizedDescription("Gets or sets the text rotational orientation")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(RotationEnum.Rotate0)]
 		public RotationEnum Rotation
@@ -207,7 +207,7 @@ namespace C1.Win.C1Chart3D
 		/// Hidden from designer serialization; border values are restored through the owner style
 		/// rather than this wrapper.
 		/// </summary>
-		[Chart3DDescription("Gets the border object")]
+		[LocalizedDescription("Gets the border object")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Border Border
@@ -230,7 +230,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the second backcolor for the style.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the second backcolor.")]
+		[LocalizedDescription("Gets or sets the second backcolor.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Color BackColor2
 		{
@@ -261,7 +261,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// The type of gradient style filling to be drawn if backcolor2 is not transparent.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the type of gradient background filling.")]
+		[LocalizedDescription("Gets or sets the type of gradient background filling.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(GradientStyleEnum.None)]
 		[Editor(typeof(GradientStyleEditor), typeof(UITypeEditor))]
@@ -285,7 +285,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Gets or sets the type of hatch background filling.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the type of hatch background filling.")]
+		[LocalizedDescription("Gets or sets the type of hatch background filling.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		[DefaultValue(HatchStyleEnum.None)]
 		[Editor(typeof(HatchStyleEditor), typeof(UITypeEditor))]
@@ -298,7 +298,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines if text automatically wraps.  When set to false need to use \n in the text to cause line wrapping. 
 		/// </summary>
-		[Chart3DDescription("Gets or sets whether text automatically wraps")]
+		[LocalizedDescription("Gets or sets whether text automatically wraps")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public bool Autowrap
 		{
@@ -327,7 +327,7 @@ namespace C1.Win.C1Chart3D
 		/// Determines if text is printed vertically. VerticalText allows some double byte characters to be rendered from top to bottom 
 		/// instead of left to right. For single byte characters VerticalText appears as rotated text, 90 degrees in the clockwise direction.
 		/// </summary>
-		[Chart3DDescription("Gets or sets whether text is displayed vertically.  VerticalText allows some double byte characters to be rendered from top to bottom instead of left to right. For single byte characters VerticalText appears as rotated text, 90 degrees in the clockwise direction.")]
+		[LocalizedDescription("Gets or sets whether text is displayed vertically.  VerticalText allows some double byte characters to be rendered from top to bottom instead of left to right. For single byte characters VerticalText appears as rotated text, 90 degrees in the clockwise direction.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public bool VerticalText
 		{

@@ -24,7 +24,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the compass position of the title object.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the general positioning of the object")]
+		[LocalizedDescription("Gets or sets the general positioning of the object")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public CompassEnum Compass
 		{
@@ -35,7 +35,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the user position of the title.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the location of the object in chart control client coordinates.  Modifying this value will change LocationDefault")]
+		[LocalizedDescription("Gets or sets the location of the object in chart control client coordinates.  Modifying this value will change LocationDefault")]
 		[RefreshProperties(RefreshProperties.Repaint)]		
 		public Point Location
 		{
@@ -46,7 +46,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the user size of the title.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the size of the object in chart control client coordinates.  Modifying this value will change SizeDefault.")]
+		[LocalizedDescription("Gets or sets the size of the object in chart control client coordinates.  Modifying this value will change SizeDefault.")]
 		[RefreshProperties(RefreshProperties.Repaint)]		
 		public Size Size
 		{
@@ -57,7 +57,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the control user default position of the title.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the default location of the object.  Negative values will allow autopositioning.")]
+		[LocalizedDescription("Gets or sets the default location of the object.  Negative values will allow autopositioning.")]
 		[RefreshProperties(RefreshProperties.Repaint)]		
 		public Point LocationDefault
 		{
@@ -77,7 +77,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the control user default siz of the title.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the default size of the object.  Negative values will allow autopositioning.")]
+		[LocalizedDescription("Gets or sets the default size of the object.  Negative values will allow autopositioning.")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Size SizeDefault
 		{
@@ -97,7 +97,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines the text of the title.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the primary text of the object")]
+		[LocalizedDescription("Gets or sets the primary text of the object")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public string Text
 		{ 
@@ -108,7 +108,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Controls the visual style attributes of the title.
 		/// </summary>
-		[Chart3DDescription("Gets the object style.  A object's style usually inherits from its parent object ")]
+		[LocalizedDescription("Gets the object style.  A object's style usually inherits from its parent object ")]
 		[RefreshProperties(RefreshProperties.Repaint)]
 		public Style Style
 		{
@@ -138,7 +138,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Determines if the item is rendered.  Changing this value can cause a change in chart plot size if using automatic positioning of titles.
 		/// </summary>
-		[Chart3DDescription("Gets or sets the object visibility")]
+		[LocalizedDescription("Gets or sets the object visibility")]
 		[RefreshProperties(RefreshProperties.Repaint)]		
 		public bool Visible
 		{

@@ -30,4 +30,9 @@ namespace C1.Win.C1Chart3DBase
 			this.NewValue = args.NewValue;
 		}
 	}
+
+	/// <summary>
+	/// Handles the change of a chart style.
+	/// </summary>
+	internal delegate void StyleChangedHandler(object sender, StyleChangedEventArgs e);
 }

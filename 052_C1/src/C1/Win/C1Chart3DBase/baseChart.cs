@@ -266,7 +266,7 @@ namespace C1.Win.C1Chart3DBase
 
 		#endregion basic setup
 
-		internal ChartTheme styles = new ChartTheme();
+		internal StyleContext styles = new StyleContext();
 
 		internal bool allowRepaint = true;
 
@@ -358,17 +358,17 @@ namespace C1.Win.C1Chart3DBase
 			OnReset();
 		}
 
-		internal StyleNode GetStyleEntry(string name)
+		internal Style2 GetStyleEntry(string name)
 		{
 			return styles.CreateStyle(name);
 		}
 
-		internal StyleNode GetStyleEntryByParent(string name, string parentName)
+		internal Style2 GetStyleEntryByParent(string name, string parentName)
 		{
 			return styles.AddChildStyle(name, parentName);
 		}
 
-		internal StyleNode CreateStyleEntry(string name, baseChartStyle ownerStyle)
+		internal Style2 CreateStyleEntry(string name, baseChartStyle ownerStyle)
 		{
 			return styles.AddStyle(name, ownerStyle.GetStyleNode());
 		}
@@ -447,7 +447,7 @@ namespace C1.Win.C1Chart3DBase
 		#region style setup
 		private void setupLooks()
 		{
-			StyleNode su = styles.GetBaseStyle();
+			Style2 su = styles.GetBaseStyle();
 
 			// make centerized images the default
 			su.SetAttribute(StyleAttributesEnum.AlignVert, AlignVertEnum.Center);

@@ -12,7 +12,7 @@ using C1.Win.C1Chart3DBase;
 namespace C1.Win.C1Chart3DBase
 {
 	/// <summary>
-	/// Wraps one StyleNode and forwards drawing, measuring and attribute access to it; every
+	/// Wraps one Style2 and forwards drawing, measuring and attribute access to it; every
 	/// property reads or writes an attribute on that node.
 	/// </summary>
 	[
@@ -21,7 +21,7 @@ namespace C1.Win.C1Chart3DBase
 	public class baseChartStyle
 	{
 		private baseChartBorder _border;
-		private StyleNode _style, _default;
+		private Style2 _style, _default;
 		private const string _DEFAULT_STYLE = ".default";
 		private StyleChangedHandler StyleChanged;
 		private Image _img;
@@ -30,19 +30,19 @@ namespace C1.Win.C1Chart3DBase
 		/// Subscribes to the node's Changed event so node edits are re-raised as ChartStyleChanged
 		/// from this wrapper.
 		/// </summary>
-		internal baseChartStyle(StyleNode s)
+		internal baseChartStyle(Style2 s)
 		{
 			_style = s;
 			_border = new baseChartBorder(this);
 
-			_style.Changed += new StyleChangeHandler(this.s_StyleChanged);
+			_style.Changed += new StateChangedHandler(this.s_StyleChanged);
 		}
-		internal baseChartStyle(StyleNode s, bool visible)
+		internal baseChartStyle(Style2 s, bool visible)
 		{
 			_style = s;
 			_border = new baseChartBorder(this, visible);
 
-			_style.Changed += new StyleChangeHandler(this.s_StyleChanged);
+			_style.Changed += new StateChangedHandler(this.s_StyleChanged);
 		}
 		
 		/// <summary>
@@ -85,7 +85,7 @@ namespace C1.Win.C1Chart3DBase
 				StyleChanged(this, e);
 		}
 
-		private void s_StyleChanged(object sender, StyleChangeInfo a)
+		private void s_StyleChanged(object sender, ValueChangedEventArgs a)
 		{
 			StyleChangedEventArgs nevent = new StyleChangedEventArgs(this, a);
 			this.OnStyleChanged(nevent);
@@ -121,7 +121,7 @@ namespace C1.Win.C1Chart3DBase
 			_style.DrawBackground(g, r);
 		}
 
-		internal StyleNode GetStyleNode()
+		internal Style2 GetStyleNode()
 		{
 			return _style;
 		}
@@ -193,7 +193,7 @@ namespace C1.Win.C1Chart3DBase
 		/// </summary>
 		internal void Detach()
 		{
-			_style.Changed -= new StyleChangeHandler(this.s_StyleChanged);
+			_style.Changed -= new StateChangedHandler(this.s_StyleChanged);
 			_style.GetContext().RemoveStyle(_style);
 		}
 
@@ -520,16 +520,16 @@ namespace C1.Win.C1Chart3DBase
 		/// Unhooks the old node first so it no longer raises events here, and syncs the border to
 		/// the new node before hooking it.
 		/// </summary>
-		internal void SetStyleNode(StyleNode c)
+		internal void SetStyleNode(Style2 c)
 		{
 			if (_style != null)
 			{
-				_style.Changed -= new StyleChangeHandler(this.s_StyleChanged);
+				_style.Changed -= new StateChangedHandler(this.s_StyleChanged);
 			}
 			this._style = c;
 			this._border.SyncBorderColor(); // sync border
-			_style.Changed += new StyleChangeHandler(this.s_StyleChanged);
-			StyleNode obj = _style.GetParent();
+			_style.Changed += new StateChangedHandler(this.s_StyleChanged);
+			Style2 obj = _style.GetParent();
 			// Picks up an existing ".default" parent only once; a _default already set is kept.
 			if ((obj != null) && (!obj.Equals(_style)))
 			{
@@ -542,18 +542,18 @@ namespace C1.Win.C1Chart3DBase
 			}
 		}
 
-		internal void SetStyleNodeByName(string name, StyleNode s)
+		internal void SetStyleNodeByName(string name, Style2 s)
 		{
 			// The name is resolved in the repository of the node passed in, not the current one;
 			// nothing happens while no node is attached.
 			if (_style != null)
 			{
-				StyleNode basestyle = s.GetContext().GetStyle(name);
+				Style2 basestyle = s.GetContext().GetStyle(name);
 				this.SetStyleNode(basestyle);
 			}
 		}
 
-		internal void SetStyleNodeKeepName(StyleNode c)
+		internal void SetStyleNodeKeepName(Style2 c)
 		{
 			string name = _style.Name;
 			this.SetStyleNodeByName(name, c);
@@ -571,7 +571,7 @@ namespace C1.Win.C1Chart3DBase
 		internal baseChartStyle CreateChildStyle(string name, bool visible)
 		{
 			StyleRepository sg = _style.GetContext();
-			StyleNode style = null;
+			Style2 style = null;
 			if (name != null && sg.HasStyle(name))
 			{
 				style = sg.GetStyle(name);
@@ -583,7 +583,7 @@ namespace C1.Win.C1Chart3DBase
 			baseChartStyle cs = new baseChartStyle(style, visible);
 			// The constructor has already subscribed, so this second subscription makes the child
 			// raise each change twice.
-			cs._style.Changed += new StyleChangeHandler(cs.s_StyleChanged);
+			cs._style.Changed += new StateChangedHandler(cs.s_StyleChanged);
 
 			return cs;
 		}
