@@ -26,6 +26,11 @@ internal class LocalizationLoader
 	}
 	#endregion
 
+	/// <summary>
+	/// Set when a chart runs as a web chart.
+	/// </summary>
+	internal static bool IsWebMode;
+
 	// Column 0 holds the English key; columns 1, 2 and 3 hold the Japanese, Korean and Chinese text.
 	const int JapaneseColumn = 1;
 	const int KoreanColumn = 2;

@@ -28,7 +28,7 @@ namespace C1.Util.Styles
 	}
 
 	/// <summary>
-	/// Horizontal alignment of text.
+	/// Horizontal alignment of text; Default is resolved from the text itself.
 	/// </summary>
 	internal enum AlignHorzEnum
 	{
@@ -36,7 +36,8 @@ namespace C1.Util.Styles
 		Near,
 		Center,
 		Far,
-		Justify
+		Justify,
+		Default
 	}
 
 	/// <summary>

@@ -321,7 +321,7 @@ namespace C1.Win.C1Chart3DBase
 			{
 				// The font is passed through the size limiter before it is stored, so the stored
 				// font can differ from the one assigned.
-				value = FontHelper.LimitFontSize(value);
+				value = NumericHelpers.LimitFontSize(value);
 				_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.Font, value);
 			}
 		}
@@ -536,7 +536,7 @@ namespace C1.Win.C1Chart3DBase
 				string defaultStyleName = _style.GetName() + _DEFAULT_STYLE;
 				if ((obj.GetName() == defaultStyleName) && (_default == null))
 				{
-					StyleRepository sg = _style.GetContext();
+					StyleContext sg = _style.GetContext();
 					_default = sg.GetStyle(defaultStyleName);
 				}
 			}
@@ -570,7 +570,7 @@ namespace C1.Win.C1Chart3DBase
 		/// </summary>
 		internal baseChartStyle CreateChildStyle(string name, bool visible)
 		{
-			StyleRepository sg = _style.GetContext();
+			StyleContext sg = _style.GetContext();
 			Style2 style = null;
 			if (name != null && sg.HasStyle(name))
 			{
@@ -620,7 +620,7 @@ namespace C1.Win.C1Chart3DBase
 			}
 			if (_default == null)
 			{
-				StyleRepository sg = _style.GetContext();
+				StyleContext sg = _style.GetContext();
 				// The new default is inserted between this node and its former parent, so the
 				// inheritance chain keeps the old ancestors.
 				_default = sg.AddStyle(defaultStyleName, _style.GetParent());

@@ -1,0 +1,64 @@
+using System;
+
+namespace C1.Win.C1Chart3DBase
+{
+	/// <summary>
+	/// Specifies the border style of the chart.
+	/// <seealso cref="C1Chart.Border"/>
+	/// </summary>
+	public enum BorderStyleEnum
+	{
+		/// <summary>
+		/// Uninitialized value.
+		/// </summary>
+		NotSet,
+		/// <summary>
+		/// Display no border.
+		/// </summary>
+		None,
+		/// <summary>
+		/// Empty fixed border.
+		/// </summary>
+		Empty,
+		/// <summary>
+		/// Normal solid border.
+		/// </summary>
+		Solid,
+		/// <summary>
+		/// Raised border style.
+		/// </summary>
+		Raised,
+		/// <summary>
+		/// Inset border style.
+		/// </summary>
+		Inset,
+		/// <summary>
+		/// Raised border style with beveled corners.
+		/// </summary>
+		RaisedBevel,
+		/// <summary>
+		/// Inset border style with beveled corners.
+		/// </summary>
+		InsetBevel,
+		/// <summary>
+		/// Display a grouping line around the border of the control.
+		/// </summary>
+		Groove,
+		/// <summary>
+		/// Display a fillet around the border of the control.
+		/// </summary>
+		Fillet,
+		/// <summary>
+		/// Display a double border around the border of the control.
+		/// </summary>
+		Double,
+		/// <summary>
+		/// Displays a dashed border around the control.
+		/// </summary>
+		Dashed,
+		/// <summary>
+		/// Display an opaque border around the control.
+		/// </summary>
+		Opaque,
+	};
+}
