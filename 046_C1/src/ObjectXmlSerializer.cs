@@ -63,7 +63,7 @@ internal class ObjectXmlSerializer : DocumentWriterBase, IDesignTimeContext, Sys
         {
             return;
         }
-        VersionPair version = versioned.y();
+        VersionPair version = versioned.GetVersionNumberValue();
         if (version == null)
         {
             return;

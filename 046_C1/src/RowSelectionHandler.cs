@@ -2,6 +2,7 @@ using System;
 using C1.Win.GaldaTia;
 using C1.Win.GaldaTia.BaseGrid;
 using System.Windows.Forms;
+using View = C1.Win.GaldaTia.BaseGrid.View;
 
 /// <summary>
 /// Handles row clicks: Shift or extend selects a range from the anchor, Ctrl toggles one row, a

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using C1.Win.GaldaTia;
+using BaseGrid = C1.Win.GaldaTia.BaseGrid;
 
 /// <summary>
 /// Accessible object for one split (pane) of the grid. Its children are the header, filter bar and

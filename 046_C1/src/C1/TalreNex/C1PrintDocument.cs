@@ -2113,42 +2113,42 @@ namespace C1.TalreNex
 		/// <summary>
 		/// Collection change notifications are accepted and ignored by the document itself.
 		/// </summary>
-		void ICollectionOwner.ae(object collection)
+		void ICollectionOwner.OnClear(object collection)
 		{
 		}
 
-		void ICollectionOwner.af(object collection)
+		void ICollectionOwner.OnClearComplete(object collection)
 		{
 		}
 
-		void ICollectionOwner.ag(object collection, int index, object item)
+		void ICollectionOwner.OnInsert(object collection, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ah(object collection, int index, object item)
+		void ICollectionOwner.OnInsertComplete(object collection, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ai(object collection, int index, object item)
+		void ICollectionOwner.OnRemove(object collection, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.aj(object collection, int index, object item)
+		void ICollectionOwner.OnRemoveComplete(object collection, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ak(object collection, int index, object oldItem, object newItem)
+		void ICollectionOwner.OnSet(object collection, int index, object oldItem, object newItem)
 		{
 		}
 
-		void ICollectionOwner.al(object collection, int index, object oldItem, object newItem)
+		void ICollectionOwner.OnSetComplete(object collection, int index, object oldItem, object newItem)
 		{
 		}
 
 		/// <summary>
 		/// Every instance reports the same static format version.
 		/// </summary>
-		VersionPair IFormatVersioned.y()
+		VersionPair IFormatVersioned.GetVersionNumberValue()
 		{
 			return FormatVersion;
 		}

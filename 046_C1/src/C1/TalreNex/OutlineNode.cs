@@ -360,35 +360,35 @@ namespace C1.TalreNex
 			}
 		}
 
-		void ICollectionOwner.Changed(object sender)
+		void ICollectionOwner.OnClearComplete(object sender)
 		{
 		}
 
-		void ICollectionOwner.Changing(object sender)
+		void ICollectionOwner.OnClear(object sender)
 		{
 		}
 
-		void ICollectionOwner.ItemChanged(object sender, int index, object item)
+		void ICollectionOwner.OnInsertComplete(object sender, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ItemChanging(object sender, int index, object item)
+		void ICollectionOwner.OnInsert(object sender, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ItemInserted(object sender, int index, object item)
+		void ICollectionOwner.OnRemove(object sender, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ItemRemoved(object sender, int index, object item)
+		void ICollectionOwner.OnRemoveComplete(object sender, int index, object item)
 		{
 		}
 
-		void ICollectionOwner.ItemSet(object sender, int index, object oldValue, object newValue)
+		void ICollectionOwner.OnSetComplete(object sender, int index, object oldValue, object newValue)
 		{
 		}
 
-		void ICollectionOwner.ItemSetting(object sender, int index, object oldValue, object newValue)
+		void ICollectionOwner.OnSet(object sender, int index, object oldValue, object newValue)
 		{
 		}
 

@@ -31,37 +31,37 @@ namespace C1.TalreNex
 			// The "before" hook calls the owner's OnRemoved; the "after" hook calls
 			// OnRemovedComplete.
 			if (Owner != null)
-				Owner.OnRemoved(this, index, value);
+				Owner.OnRemove(this, index, value);
 		}
 
 		protected virtual void OnRemoved(int index, object value)
 		{
 			if (Owner != null)
-				Owner.OnRemovedComplete(this, index, value);
+				Owner.OnRemoveComplete(this, index, value);
 		}
 
 		protected virtual void OnInserting(int index, object value)
 		{
 			if (Owner != null)
-				Owner.OnInserted(this, index, value);
+				Owner.OnInsert(this, index, value);
 		}
 
 		protected virtual void OnInserted(int index, object value)
 		{
 			if (Owner != null)
-				Owner.OnInsertedComplete(this, index, value);
+				Owner.OnInsertComplete(this, index, value);
 		}
 
 		protected virtual void OnClearing()
 		{
 			if (Owner != null)
-				Owner.OnCleared(this);
+				Owner.OnClear(this);
 		}
 
 		protected virtual void OnCleared()
 		{
 			if (Owner != null)
-				Owner.OnClearedComplete(this);
+				Owner.OnClearComplete(this);
 		}
 
 		protected override void RemoveAt(int index)

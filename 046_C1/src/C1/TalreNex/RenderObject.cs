@@ -1451,15 +1451,15 @@ namespace C1.TalreNex
       }
     }
 
-    void ICollectionOwner.OnClearing(object coll)
+    void ICollectionOwner.OnClear(object coll)
     {
     }
 
-    void ICollectionOwner.OnCleared(object coll)
+    void ICollectionOwner.OnClearComplete(object coll)
     {
     }
 
-    void ICollectionOwner.OnItemAdding(object coll, int index, object item)
+    void ICollectionOwner.OnInsert(object coll, int index, object item)
     {
     }
 
@@ -1467,7 +1467,7 @@ namespace C1.TalreNex
     /// Only events from this object's own child collection are handled; the anchor collection also
     /// reports to this owner.
     /// </summary>
-    void ICollectionOwner.OnItemAdded(object coll, int index, object item)
+    void ICollectionOwner.OnInsertComplete(object coll, int index, object item)
     {
       if (coll != this._children)
         return;
@@ -1477,11 +1477,11 @@ namespace C1.TalreNex
       obj.OnParentAdd(this);
     }
 
-    void ICollectionOwner.OnItemRemoving(object coll, int index, object item)
+    void ICollectionOwner.OnRemove(object coll, int index, object item)
     {
     }
 
-    void ICollectionOwner.OnItemRemoved(object coll, int index, object item)
+    void ICollectionOwner.OnRemoveComplete(object coll, int index, object item)
     {
       if (coll != this._children)
         return;
@@ -1490,14 +1490,14 @@ namespace C1.TalreNex
       renderObject.OnParentRemove(this);
     }
 
-    void ICollectionOwner.OnItemSetting(object coll, int index, object oldItem, object newItem)
+    void ICollectionOwner.OnSet(object coll, int index, object oldItem, object newItem)
     {
     }
 
     /// <summary>
     /// Replacing a child calls OnChildAdd for the new item and then OnParentRemove on it.
     /// </summary>
-    void ICollectionOwner.OnItemSet(object coll, int index, object oldItem, object item)
+    void ICollectionOwner.OnSetComplete(object coll, int index, object oldItem, object item)
     {
       if (coll != this._children)
         return;
@@ -1506,7 +1506,7 @@ namespace C1.TalreNex
       renderObject.OnParentRemove(this);
     }
 
-    object IOwnedCollectionItem.Owner2
+    object IOwnedCollectionItem.Owner
     {
       get
       {

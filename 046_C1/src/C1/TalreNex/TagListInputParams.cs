@@ -134,14 +134,14 @@ namespace C1.TalreNex
         #endregion
 
         #region ICollectionOwner members
-        void ICollectionOwner.InsertComplete(object item) { }
-        void ICollectionOwner.RemoveComplete(object item) { }
-        void ICollectionOwner.InsertNotify(object item, int index, object value) { }
-        void ICollectionOwner.InsertCompleteNotify(object item, int index, object value) { }
-        void ICollectionOwner.RemoveNotify(object item, int index, object value) { }
-        void ICollectionOwner.RemoveCompleteNotify(object item, int index, object value) { }
-        void ICollectionOwner.SetNotify(object item, int index, object oldValue, object newValue) { }
-        void ICollectionOwner.ClearNotify(object item, int index, object value, object counter) { }
+        void ICollectionOwner.OnClear(object collection) { }
+        void ICollectionOwner.OnClearComplete(object collection) { }
+        void ICollectionOwner.OnInsert(object collection, int index, object item) { }
+        void ICollectionOwner.OnInsertComplete(object collection, int index, object item) { }
+        void ICollectionOwner.OnRemove(object collection, int index, object item) { }
+        void ICollectionOwner.OnRemoveComplete(object collection, int index, object item) { }
+        void ICollectionOwner.OnSet(object collection, int index, object oldItem, object newItem) { }
+        void ICollectionOwner.OnSetComplete(object collection, int index, object oldItem, object newItem) { }
         #endregion
     }
 

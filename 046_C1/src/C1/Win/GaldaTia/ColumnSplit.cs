@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.GaldaTia.BaseGrid;
+using View = C1.Win.GaldaTia.BaseGrid.View;
 using C1.Win.GaldaTia.Util;
 using System;
 

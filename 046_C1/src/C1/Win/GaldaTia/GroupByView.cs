@@ -9,6 +9,7 @@ namespace C1.Win.GaldaTia
     using System.Globalization;
     using C1.Win.GaldaTia.Localization;
     using C1.Win.GaldaTia.BaseGrid;
+    using View = C1.Win.GaldaTia.BaseGrid.View;
     using C1.Win.GaldaTia.Styles;
 
 	[EditorBrowsable(EditorBrowsableState.Never)]

@@ -15,37 +15,30 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// <summary>
 		/// Whether the view holds rows.
 		/// </summary>
-		internal virtual bool HasRows { get; }
 
 		/// <summary>
 		/// Custom heights of the view rows.
 		/// </summary>
-		internal virtual int[] RowHeights { get; set; }
 
 		/// <summary>
 		/// Height of a row.
 		/// </summary>
-		internal virtual int RowHeight { get; }
 
 		/// <summary>
 		/// Width of the content area.
 		/// </summary>
-		internal virtual int ContentWidth { get; }
 
 		/// <summary>
 		/// Top left corner rectangle.
 		/// </summary>
-		internal virtual Rectangle CornerRectangle { get; }
 
 		/// <summary>
 		/// Index of the last frozen column, or -1 when there is none.
 		/// </summary>
-		internal virtual int FrozenColumnCount { get; }
 
 		/// <summary>
 		/// Whether the columns of this view can be sized.
 		/// </summary>
-		internal virtual bool AllowColumnSizing { get; }
 
 		internal bool RepaintSuspended
 		{

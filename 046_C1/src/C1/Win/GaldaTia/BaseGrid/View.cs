@@ -193,9 +193,6 @@ namespace C1.Win.GaldaTia.BaseGrid
         private int lastRowIndex = -1;
         #endregion declarations
 
-        internal virtual int ColumnCount { get; }
-        internal virtual int RowCount2 { get; }
-        internal virtual bool HasAddNewRow { get; }
 
         internal MarqueeEnum Marquee2
         {
