@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.Viewer;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;

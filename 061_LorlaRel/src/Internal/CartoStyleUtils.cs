@@ -9,19 +9,8 @@ using System.IO.Compression;
 using System.Management;
 using System.Drawing.Drawing2D;
 using System.Device.Location;
-using LorlaRel.DBFProvider;
-using LorlaRel.DBFProvider.Dbf;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.JPEG;
-using LorlaRel.RENNORIX.LZW;
-using LorlaRel.RENNORIX.PNG;
 using LorlaRel.RTL;
-using LorlaRel.GeodeticLibrary;
-using LorlaRel.RTTI;
-using LorlaRel.DXF;
-using LorlaRel.DXFProvider;
-using LorlaRel.FMX;
-using LorlaRel.VCL;
 using EPSGTables;
 
 

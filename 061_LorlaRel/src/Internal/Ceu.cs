@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System;
 using LorlaRel.RENNORIX;
-using LorlaRel.RuntimeLogic;
 
 
 #pragma warning disable 1591

@@ -1,8 +1,6 @@
 using System;
 
 using LorlaRel.RTL;
-using LorlaRel.Types;
-using LorlaRel.UI;
 using ADODB;
 
 using LorlaRel.RENNORIX;

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using LorlaRel.RTL;
 using LorlaRel.RTL.XML;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.Custom;
 
 namespace Internal
 {

@@ -3,7 +3,6 @@ namespace Internal {
 	using System.Security.Cryptography;
 
 	using LorlaRel.RTL;
-	using LorlaRel.Formats;
 
 	using LorlaRel.RENNORIX;
 	using System.Reflection.Emit;

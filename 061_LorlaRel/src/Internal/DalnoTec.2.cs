@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RENNORIXBase;
 
 
 namespace Internal

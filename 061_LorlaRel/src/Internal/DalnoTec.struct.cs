@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.Unsafe;
 using LorlaRel.RENNORIX;
 
 namespace Internal

@@ -4,7 +4,6 @@ using System.Windows.Forms ;
 using System.IO ;
 
 using LorlaRel.RENNORIX ;
-using LorlaRel.Utils ;
 
     /// <summary>
     /// Static lookup tables of line-map attribute codes. Each array holds one group of features,

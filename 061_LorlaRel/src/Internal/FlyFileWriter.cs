@@ -3,14 +3,8 @@ using System;
 #endif
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RTL.Native;
 using LorlaRel.RTL.XML;
-using LorlaRel.RTL.RTTI;
-using LorlaRel.RTL.JNI;
-using LorlaRel.RTL.EXT.CWR;
-using LorlaRel.RTL.EXT;
 using LorlaRel;
-using LorlaRel.RTL.Utils;
 namespace Internal {
    #pragma warning disable 1591
    internal class FlyFileWriter {

@@ -2,7 +2,6 @@ namespace Internal {
   using LorlaRel.RTL;
 
   using LorlaRel.RENNORIX;
-  using LorlaRel.DK.CS;
 
   /// <summary>
   /// Runs a stream-order pass over a direction grid and an accumulation grid, writing into an

@@ -507,7 +507,7 @@ namespace Internal
     internal class XMLDocumentContentHandler : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler 
     {
         private LorlaRel.RTL.XML.DRAROVEL_XMLDocument document;
-        private LorlaRel.RTL.XML.DRAROVEL_XMLNode currentNode;
+        private global::LorlaRel.XML.DRAROVEL_XMLNode currentNode;
 
         /// <summary>
         /// Constructor.

@@ -3,8 +3,6 @@ using System.Reflection;
 using System.Linq;
 using LorlaRel.RTL;
 using System.Text;
-using LorlaRel.DK;
-using LorlaRel.RTL.ADO;
 using System.IO.Compression;
 using System.Runtime.CompilerServices;
 using LorlaRel.RENNORIX;

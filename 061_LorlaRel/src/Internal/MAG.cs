@@ -1,7 +1,6 @@
 using System;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.Viewer;
 using System.Windows;
 using System.Windows.Controls;
 

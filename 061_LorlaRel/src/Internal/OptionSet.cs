@@ -1,6 +1,5 @@
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RTL.JSX;
 
 namespace Internal
 {

@@ -8,9 +8,7 @@ using GisRunTime.GEOMETRY;
 using GisRunTime.GIS;
 using GisXDB;
 
-using LorlaRel.DK;
 using LorlaRel.RENNORIX;
-using LorlaRel.TTKDK.VCL;
 
 namespace Internal {
 	/// <summary>

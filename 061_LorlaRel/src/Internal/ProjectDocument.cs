@@ -3,7 +3,6 @@ namespace Internal
 	using LorlaRel.RTL;
 	using LorlaRel.RTL.XML;
 	using LorlaRel.RENNORIX;
-	using LorlaRel.LIB;
 
 	/// <summary>
 	/// Loads canvas, legend and layer list in that order from the child nodes of a project node.

@@ -3,10 +3,8 @@ namespace Internal
 	using System;
 
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.CPL;
 	using LorlaRel.RTL.XML;
 	using LorlaRel.RENNORIX;
-	using LorlaRel.LIB;
 
 	/// <summary>
 	/// Reads the maplayer children of a project's layer-list node into a dictionary keyed by each

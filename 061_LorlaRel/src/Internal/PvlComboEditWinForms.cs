@@ -4,13 +4,7 @@ using System.Windows.Forms;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.Formats;
-using LorlaRel.Utils;
-using LorlaRel.Preview;
-using LorlaRel.PreviewWinForms;
-using LorlaRel.View;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.Controls;
 using LorlaRel.RENNORIX.PVL;
 
 namespace Internal

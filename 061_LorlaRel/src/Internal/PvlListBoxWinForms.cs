@@ -4,8 +4,6 @@ using LorlaRel.RENNORIX;
 namespace Internal
 {
     using LorlaRel.RENNORIX.PVL;
-    using LorlaRel.RENNORIX.WinForms.PVL;
-    using LorlaRel.RENNORIX.VCL;
     /// <summary>
     /// Wraps a WinForms ListBox. Items are kept as strings, and selection is either single (One) or
     /// multiple (MultiSimple).

@@ -4,8 +4,6 @@ using LorlaRel.RENNORIX;
 namespace Internal
 {
     using LorlaRel.RENNORIX.PVL;
-    using LorlaRel.RENNORIX.WinForms.PVL;
-    using LorlaRel.RENNORIX.VCL;
     /// <summary>
     /// Wraps a WinForms TrackBar for the portable slider interface. Every native value change is
     /// forwarded to the OnChange handler held in FOnChange.

@@ -5,8 +5,6 @@ using LorlaRel.RENNORIX;
 namespace Internal
 {
     using LorlaRel.RENNORIX.PVL;
-    using LorlaRel.RENNORIX.WinForms.PVL;
-    using LorlaRel.RENNORIX.VCL;
     /// <summary>
     /// Wraps a WinForms TreeNode. oControl stays null until the native node is assigned through
     /// fset_NativeControl. A node without a native node stands for the tree's top level.

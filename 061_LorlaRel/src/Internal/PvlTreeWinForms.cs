@@ -4,8 +4,6 @@ using LorlaRel.RENNORIX;
 namespace Internal
 {
     using LorlaRel.RENNORIX.PVL;
-    using LorlaRel.RENNORIX.WinForms.PVL;
-    using LorlaRel.RENNORIX.VCL;
     /// <summary>
     /// Wraps a WinForms TreeView for the portable tree interface. The portable root node is owned
     /// here and freed in doDestroy.

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.DK.WinForms;
-using LorlaRel.DK;
 
 using LorlaRel.RENNORIX.PVL;
 

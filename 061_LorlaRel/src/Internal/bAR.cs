@@ -5,7 +5,6 @@ using System.Windows.Forms ;
 
 using LorlaRel.RENNORIX ;
 using LorlaRel.RTL ;
-using LorlaRel.DK ;
 using PointF = System.Drawing.PointF;
 using RectangleF = System.Drawing.RectangleF;
 

@@ -1,6 +1,5 @@
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.Viewer;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -3,7 +3,6 @@ namespace Internal
     using System;
     using LorlaRel.RTL;
     using LorlaRel.RTL.XML;
-    using LorlaRel.Utils.Serialization;
     using LorlaRel.RENNORIX;
     using static LorlaRel.RTL.__Global;
 

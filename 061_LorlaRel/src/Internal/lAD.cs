@@ -11,7 +11,6 @@ using System.Drawing.Imaging;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.DK;
 
 namespace Internal {
 	internal class lAD {

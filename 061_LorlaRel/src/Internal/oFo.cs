@@ -4,7 +4,6 @@ namespace Internal {
   using LorlaRel.RTL;
 
   using LorlaRel.RENNORIX;
-  using LorlaRel.DK.CS;
 
   /// <summary>
   /// Counts the inflowing neighbours of each cell and then walks downstream from the sources to

@@ -2,7 +2,6 @@ namespace Internal {
   using LorlaRel.RTL;
 
   using LorlaRel.RENNORIX;
-  using LorlaRel.DK.CS;
 
   /// <summary>
   /// Base for hydrology processors; holds the busy event manager used for progress reporting and

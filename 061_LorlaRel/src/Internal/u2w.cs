@@ -6,7 +6,6 @@ namespace Internal
 
     using LorlaRel.RENNORIX;
     using LorlaRel.RTL;
-    using LorlaRel.Utils;
     using static LorlaRel.RENNORIX.__Global;
     using static LorlaRel.RTL.__Global;
 

@@ -6,7 +6,6 @@ namespace Internal {
   using LorlaRel.RTL;
 
   using LorlaRel.RENNORIX;
-  using LorlaRel.DK.CS;
 
   /// <summary>
   /// Computes D8 flow directions tile by tile, or, when not in direction mode, sink identifiers,

@@ -6,7 +6,6 @@ namespace Internal {
 	using Compatibility;
 	using LorlaRel.RTL;
 	using LorlaRel.RENNORIX;
-	using LorlaRel.RTL.XMLSupport;
 	using System.Collections.Generic;
 
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using System.Runtime.InteropServices;
-using LorlaRel.RunTime;
 
 namespace LorlaRel.CUDA
 {

@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Runtime.InteropServices;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.JSON;
 using LorlaRel.RENNORIX;
 
 namespace LorlaRel.RENNORIX

@@ -11,7 +11,6 @@ namespace LorlaRel.RENNORIX
   // #Abstract imports
   using System.Drawing;
   using LorlaRel.RTL;
-  using LorlaRel.RENNORIX.Internal;
   using self = LorlaRel.RENNORIX.DRAROVEL_AggregatorAbstract;
 
     /// <summary>

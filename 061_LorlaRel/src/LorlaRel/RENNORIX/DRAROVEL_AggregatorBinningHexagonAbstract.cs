@@ -12,7 +12,6 @@ namespace LorlaRel.RENNORIX
   // #Abstract imports
   using System.Drawing;
   using LorlaRel.RTL;
-  using LorlaRel.RENNORIX.Internal;
   using self = LorlaRel.RENNORIX.DRAROVEL_AggregatorBinningHexagonAbstract;
 
     /// <summary>

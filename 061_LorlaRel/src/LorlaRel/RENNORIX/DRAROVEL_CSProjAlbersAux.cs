@@ -4,8 +4,6 @@ namespace LorlaRel.RENNORIX
     using System.Runtime.CompilerServices;
     using LorlaRel.RTL;
     using LorlaRel.Internal;
-    using LorlaRel.Runtime;
-    using LorlaRel.VPL;
 
     /// <summary>
     ///   Albers Conical Equal Area projection.

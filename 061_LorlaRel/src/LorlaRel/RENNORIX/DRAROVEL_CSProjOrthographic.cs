@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <inheritdoc/>
-        public override void Project3D_Ref(ref LorlaRel.RTL.DRAROVEL_Point3D _coords)
+        public override void Project3D_Ref(ref global::LorlaRel.RENNORIX.DRAROVEL_Point3D _coords)
         {
             double cosphi, vx, vy;
 
@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <inheritdoc/>
-        public override void Unproject3D_Ref(ref LorlaRel.RTL.DRAROVEL_Point3D _coords)
+        public override void Unproject3D_Ref(ref global::LorlaRel.RENNORIX.DRAROVEL_Point3D _coords)
         {
             double rh, z, sinz;
             double x = 0;

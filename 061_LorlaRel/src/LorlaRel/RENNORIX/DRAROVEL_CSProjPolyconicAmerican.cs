@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX
             return (DRAROVEL_CSProjAbstract)new DRAROVEL_CSProjPolyconicAmerican(EPSG, WKT);
         }
 
-        public override void Project3D_Ref(ref LorlaRel.RTL.DRAROVEL_Point3D _coords)
+        public override void Project3D_Ref(ref global::LorlaRel.RENNORIX.DRAROVEL_Point3D _coords)
         {
             double ml, sinph = 0, cosph = 0, vx, vy;
 
@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX
             projectPost(ref _coords, vx, vy);
         }
 
-        public override void Unproject3D_Ref(ref LorlaRel.RTL.DRAROVEL_Point3D _coords)
+        public override void Unproject3D_Ref(ref global::LorlaRel.RENNORIX.DRAROVEL_Point3D _coords)
         {
             double sc = 0, s2s = 0, C, Ba, dphi;
 

@@ -3,7 +3,6 @@ namespace LorlaRel.RENNORIX
 	using System;
 	using LorlaRel.RTL;
 	using LorlaRel.RTL.XML;
-	using LorlaRel.DK;
 
 	/// <summary>
 	///   General class for all nonprojected Coordinate System.

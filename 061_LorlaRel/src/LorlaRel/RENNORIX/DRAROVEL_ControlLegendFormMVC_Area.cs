@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using LorlaRel.RTL;
-using LorlaRel.DK;
-using LorlaRel.Controls;
 
 namespace LorlaRel.RENNORIX
 {

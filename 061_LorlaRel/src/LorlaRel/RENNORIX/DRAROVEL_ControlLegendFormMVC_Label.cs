@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using LorlaRel.RTL;
-using LorlaRel.DK;
-using LorlaRel.Controls;
 
 namespace LorlaRel.RENNORIX
 {

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using LorlaRel.RTL;
-using LorlaRel.DK;
-using LorlaRel.Controls;
 
 namespace LorlaRel.RENNORIX
 {

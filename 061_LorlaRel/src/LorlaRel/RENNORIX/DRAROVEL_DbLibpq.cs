@@ -1911,7 +1911,7 @@ namespace LorlaRel.RENNORIX
         /// Returns 0 when oVzt is 0 or above 64, or when the low 6 bits of yVzo exceed oVzt. These
         /// bounds keep pointPos and the tVzr index in range.
         /// </summary>
-        internal static double readNumeric(ref T_valueReader record, Internal.v2z _numeric_struct)
+        internal static double readNumeric(ref T_valueReader record, global::Internal.v2z _numeric_struct)
         {
             byte pointPos;
             string digits;

@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX
   using System.Drawing ;
 
   using LorlaRel.RTL ;
-  using LorlaRel.RENNORIX.Internal ;
 
   /// <summary>
   ///   Rectangle 90 degree editor tool.

@@ -4,7 +4,6 @@
  */
 using System;
 using System.Text;
-using LorlaRel.Runtime;
 using LorlaRel.RTL;
 
 namespace LorlaRel.RENNORIX

@@ -6,7 +6,6 @@ namespace LorlaRel.RENNORIX {
 
     using LorlaRel.RTL;
     using LorlaRel.RENNORIX;
-    using LorlaRel.IFC.Reader;
 
     /// <summary>
     ///   Driver for raw IFC files.
@@ -199,7 +198,6 @@ namespace Internal {
 
     using LorlaRel.RTL;
     using LorlaRel.RENNORIX;
-    using LorlaRel.IFC.Reader;
     
     /// <summary>
     /// Bridges native progress callbacks to the busy events of the layer that owns the file being

@@ -3,7 +3,6 @@
  * Support for JPEG file format.
  */
 using System;
-using LorlaRel.Runtime;
 using LorlaRel.RTL;
 
 namespace LorlaRel.RENNORIX

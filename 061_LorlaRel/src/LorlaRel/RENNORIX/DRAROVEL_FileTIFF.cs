@@ -1077,7 +1077,7 @@ namespace LorlaRel.RENNORIX {
     /// </summary>
     internal struct TagState
     {
-      public Internal.ar2 tiff_ta;
+      public global::Internal.ar2 tiff_ta;
       public ushort tagsarrIdx;
       public int[] tagsarr;
       public DRAROVEL_FileTIFF owner;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.Internal;
 
 namespace LorlaRel.RENNORIX
 {

@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX
     using System.Runtime.CompilerServices ;
     using LorlaRel.RTL ;
     using LorlaRel.RENNORIX ;
-    using LorlaRel.RENNORIX.ADO ;
 
     /// <summary>
     ///   Class used for generation of a Grid heatmap.

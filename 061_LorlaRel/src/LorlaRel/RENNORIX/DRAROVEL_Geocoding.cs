@@ -2,7 +2,6 @@ namespace LorlaRel.RENNORIX
 {
 	using System;
 	using LorlaRel.RTL;
-	using LorlaRel.RENNORIX.Internal;
 		
 	/// <summary>
 	///   <para>

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 
 using LorlaRel.RTL;
-using LorlaRel.ZObjects2;
 using LorlaRel.RENNORIX;
 
 namespace LorlaRel.RENNORIX {

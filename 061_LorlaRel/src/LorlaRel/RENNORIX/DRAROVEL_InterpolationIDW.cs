@@ -4,7 +4,6 @@ using System;
 using System.Drawing;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.Internal;
 
 /// <summary>
 /// Inverse distance weighted interpolation of vector point values into a grid layer.

@@ -5,7 +5,6 @@ using System.Drawing;
 
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.Internal;
 
 /// <summary>
 /// Kriging interpolation of vector point values into a grid layer.

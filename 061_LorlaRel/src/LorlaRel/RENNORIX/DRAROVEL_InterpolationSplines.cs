@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX
     using System.Drawing ;
     using LorlaRel.RTL ;
     using LorlaRel.RENNORIX ;
-    using LorlaRel.RENNORIX.ADO ;
 
     /// <summary>
     ///   Class used for interpolation of thin-plate splines.

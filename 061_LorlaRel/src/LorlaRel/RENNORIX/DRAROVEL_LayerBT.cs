@@ -50,7 +50,7 @@ namespace LorlaRel.RENNORIX {
 		#endregion MetaClass
 		internal struct  T_LoadContext {
 			public DRAROVEL_LayerBT Layer ;
-			public Internal.T_HeaderBT Header ;
+			public global::Internal.T_HeaderBT Header ;
 		}
 
 		internal ushort dataSize ;

@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX
     using System.Linq;
     using LorlaRel.RTL;
     using LorlaRel.RENNORIX;
-    using LorlaRel.RENNORIX.Internal;
 
     /// <summary>
     ///   Class for Delaunay Triangulation layer.

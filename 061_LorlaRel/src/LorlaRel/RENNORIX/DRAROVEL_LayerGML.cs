@@ -4,7 +4,6 @@ using System.Linq;
 
 using LorlaRel.RTL;
 using LorlaRel.RTL.XML;
-using LorlaRel.RTL.XPath;
 using LorlaRel.Internal;
 using rtl = LorlaRel.RTL;
 using ttk = LorlaRel.RENNORIX;

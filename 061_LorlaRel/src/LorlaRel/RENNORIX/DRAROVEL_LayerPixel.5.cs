@@ -15,7 +15,6 @@ namespace LorlaRel.RENNORIX
     using System.Windows.Forms;
     using System.Windows.Forms.Design;
     using System.Windows.Media;
-    using LorlaRel.Utils;
     using LorlaRel.RTL;
 
     using Activator = System.Activator;

@@ -6,8 +6,6 @@ using LorlaRel;
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
 using System.Drawing;
-using LorlaRel.Utils;
-using LorlaRel.ORM;
 using static LorlaRel.RTL.__Global;
 using static LorlaRel.RENNORIX.__Global;
 

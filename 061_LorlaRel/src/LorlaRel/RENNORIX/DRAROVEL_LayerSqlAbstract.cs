@@ -7,7 +7,6 @@ namespace LorlaRel.RENNORIX {
 
     using LorlaRel.RENNORIX;
     using LorlaRel.RTL;
-    using LorlaRel.DataSource;
     using System.IO;
     using static LorlaRel.RTL.__Global;
     using static LorlaRel.RENNORIX.__Global;

@@ -3,9 +3,6 @@ namespace LorlaRel.RENNORIX {
 	using System.Drawing;
 
 	using LorlaRel.RTL;
-	using LorlaRel.Formats;
-	using LorlaRel.Formats.Serialization;
-	using LorlaRel.DK;
 	using LorlaRel.RENNORIX;
 
 #if COMPACT_FRAMEWORK

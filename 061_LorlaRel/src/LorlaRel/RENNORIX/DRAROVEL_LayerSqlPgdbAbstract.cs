@@ -3,7 +3,6 @@ using System.Text;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.SQL;
 using System.ComponentModel;
 
 using static LorlaRel.RTL.__Global;

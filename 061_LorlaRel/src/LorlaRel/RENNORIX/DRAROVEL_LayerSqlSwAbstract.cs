@@ -5,7 +5,6 @@ using System.Windows.Media ;
 using System.Xml.Serialization ;
 
 using LorlaRel.RTL ;
-using LorlaRel.Utils ;
 using static LorlaRel.RTL.__Global ;
 using static LorlaRel.RENNORIX.__Global ;
 

@@ -2,7 +2,6 @@ namespace LorlaRel.RENNORIX {
     using System ;
 
     using LorlaRel.RTL;
-    using LorlaRel.Database;
 
     /// <summary>
     ///   Layer that reads spatial data from a database using ADO library.

@@ -7,7 +7,6 @@ using LorlaRel.RTL;
 namespace LorlaRel.RENNORIX
 {
 #if !GIS_NOREFNAMESPACES
-    using LorlaRel.Viewers ;
 #endif
 
     public class DRAROVEL_LayerSublayer : DRAROVEL_Layer

@@ -4,8 +4,6 @@ namespace LorlaRel.RENNORIX
     using Internal;
     using LorlaRel.RTL;
     using LorlaRel.RTL.XML;
-    using LorlaRel.RTL.JSON;
-    using LorlaRel.Utils.Serialization;
     using static LorlaRel.RTL.__Global;
 
     /// <summary>

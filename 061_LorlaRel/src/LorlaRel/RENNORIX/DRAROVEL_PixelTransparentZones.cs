@@ -6,8 +6,6 @@ namespace LorlaRel.RENNORIX
     using System.Runtime.CompilerServices;
     using LorlaRel.RTL;
     using LorlaRel.RTL.XML;
-    using LorlaRel.RTL.JSON;
-    using LorlaRel.Utils.Serialization;
     using static LorlaRel.RTL.__Global;
 
     /// <summary>

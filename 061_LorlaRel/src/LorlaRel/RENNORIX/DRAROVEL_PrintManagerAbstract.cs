@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Set printed/draw extent.
         /// </summary>
-        protected internal LorlaRel.RTL.DRAROVEL_Extent FTemporaryVisibleExtent;
+        protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent FTemporaryVisibleExtent;
         #endregion
 
         #region abstract protected routines
@@ -635,7 +635,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Sets printed/draw extent.
         /// </summary>
-        public LorlaRel.RTL.DRAROVEL_Extent TemporaryVisibleExtent
+        public global::LorlaRel.RENNORIX.DRAROVEL_Extent TemporaryVisibleExtent
         {
             get
             {

@@ -6,9 +6,7 @@ using System.Drawing;
 using System.Windows ;
 using System.Windows.Media ;
 using LorlaRel.RTL ;
-using LorlaRel.Utils ;
 using LorlaRel.RENNORIX ;
-using LorlaRel.Display ;
 
 
 namespace LorlaRel.RENNORIX

@@ -6,7 +6,6 @@ using SharpDX.Direct3D9;
 using SharpDX.Mathematics.Interop;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.TreeStructure;
 using Internal;
 
 namespace LorlaRel.RENNORIX

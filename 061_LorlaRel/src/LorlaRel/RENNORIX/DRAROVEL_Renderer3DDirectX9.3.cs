@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Windows.Media;
 
-using LorlaRel.Runtime;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using LorlaRel.RTL.SharpDX;

@@ -6,7 +6,6 @@ using SharpDX.Direct3D9;
 using SharpDX;
 using SharpDX.Mathematics.Interop;
 
-using LorlaRel.RENNORIX.Internal;
 
 namespace LorlaRel.RENNORIX
 {

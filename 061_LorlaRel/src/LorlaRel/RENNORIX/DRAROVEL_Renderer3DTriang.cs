@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX
     /// AddVertex or AddVertexTuv, Go builds the triangles, and the GetTriangle* accessors read
     /// result number 0 to Go()-1. Call InitVariables before the first vertex of each polygon.
     /// </summary>
-    internal class DRAROVEL_Renderer3DTriang : LorlaRel.RTL.DRAROVEL_BaseObjectDisposable
+    internal class DRAROVEL_Renderer3DTriang : global::LorlaRel.RENNORIX.DRAROVEL_BaseObjectDisposable
     {
         private int CNodes; // first node of the current part
         private int ActiveNodes; // nodes still to be triangulated

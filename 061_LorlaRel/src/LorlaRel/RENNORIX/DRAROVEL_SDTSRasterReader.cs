@@ -2,7 +2,6 @@
 using System;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.XRuntime;
 #endregion
 
 namespace LorlaRel.RENNORIX

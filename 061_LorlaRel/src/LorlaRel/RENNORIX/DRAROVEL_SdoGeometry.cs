@@ -5,7 +5,6 @@ using System.Runtime.Remoting;
 using System.Security.Cryptography;
 
 using LorlaRel.RTL;
-using LorlaRel.VTLDraw;
 using LorlaRel.Internal;
 
 namespace LorlaRel.RENNORIX

@@ -1,7 +1,6 @@
 namespace LorlaRel.RENNORIX;
 
 
-using LorlaRel.RTL.Internal;
 
 /// <summary>
 /// PowerLaw semivariance calculation.

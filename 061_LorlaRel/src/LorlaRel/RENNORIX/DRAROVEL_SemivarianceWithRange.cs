@@ -3,7 +3,6 @@ namespace LorlaRel.RENNORIX;
 using System;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.Internal;
 
 /// <summary>
 /// Abstract semivariance model with range.

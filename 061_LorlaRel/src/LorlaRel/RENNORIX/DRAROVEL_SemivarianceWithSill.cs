@@ -2,7 +2,6 @@ namespace LorlaRel.RENNORIX;
 
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.Internal;
 
 /// <summary>
 /// Abstract semivariance model with sill.

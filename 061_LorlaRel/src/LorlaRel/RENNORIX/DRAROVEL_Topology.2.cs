@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX
     using System.Resources;
     using System.Windows.Forms;
     using LorlaRel.RTL;
-    using LorlaRel.VCL;
 
     public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
     {

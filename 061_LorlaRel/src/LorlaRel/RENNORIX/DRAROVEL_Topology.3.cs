@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 		/// When A's previous neighbour is linked to B's next one, the segment runs the opposite
 		/// way, and it is tagged Arc.
 		/// </summary>
-		internal static void MpRB( ref apf _params, Internal.HdZ _ctx ) {
+		internal static void MpRB( ref apf _params, global::Internal.HdZ _ctx ) {
 			Internal.adp extv ;
 			int ptrPart ;
 
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		internal static void spRe( ref ypx _params, Internal.HdZ _ctx ) {
+		internal static void spRe( ref ypx _params, global::Internal.HdZ _ctx ) {
 			Internal.adp extv  ;
 			int ptrPart ;
 
@@ -360,7 +360,7 @@ namespace LorlaRel.RENNORIX
 		/// gprV, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
-		internal static void ypRQ( ref ypx _params, Internal.HdZ _ctx ) {
+		internal static void ypRQ( ref ypx _params, global::Internal.HdZ _ctx ) {
 			Internal.adp vertA, vertB;
 			Internal.FdA edge, dual;
 			int ptrPart, ptrVert;
@@ -414,7 +414,7 @@ namespace LorlaRel.RENNORIX
 		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
 		/// and returns the vertex where it stopped.
 		/// </summary>
-		internal static Internal.adp bpRK( ref ypx _params, Internal.adp _vert, Internal.HdZ _ctx ) {
+		internal static Internal.adp bpRK( ref ypx _params, Internal.adp _vert, global::Internal.HdZ _ctx ) {
 			Internal.adp vertA = _vert;
 
 			while ( vertA != vertA.ypry ) {
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
 		/// </summary>
-		internal static Internal.adp PpRz( ref ypx _params, Internal.adp _vert, Internal.HdZ _ctx ) {
+		internal static Internal.adp PpRz( ref ypx _params, Internal.adp _vert, global::Internal.HdZ _ctx ) {
 			Internal.adp vertB = _vert ;
 
 			while ( vertB != vertB.Bprd ) {

@@ -2,8 +2,6 @@ using System;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.Core;
-using LorlaRel.Viewer;
 
 #if WPF
  using System.Drawing.Imaging ;

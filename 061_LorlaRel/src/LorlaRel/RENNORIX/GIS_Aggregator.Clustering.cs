@@ -2,12 +2,9 @@ namespace LorlaRel.RENNORIX
 {
 	using System;
 	using LorlaRel.RTL;
-	using LorlaRel.Runtime;
-	using LorlaRel.DXL;
 	namespace Internal
 	{
 		using LorlaRel.RTL;
-		using LorlaRel.Runtime;
 	}
 
 	public abstract class DRAROVEL_AggregatorClusteringHexagonalGridAbstract : DRAROVEL_AggregatorClusteringAbstract

@@ -1228,7 +1228,7 @@ namespace LorlaRel.RENNORIX
         /// Adds one DRAROVEL_WMSLayer per style of each child, falling back to the parent's lat/lon
         /// box, CRS and bounding box where the child has none.
         /// </summary>
-        internal void CopySubLayers(Internal.WMSLayerInfo _src, LorlaRel.RTL.TObjectList<object> _dst)
+        internal void CopySubLayers(global::Internal.WMSLayerInfo _src, LorlaRel.RTL.TObjectList<object> _dst)
         {
             int i, j;
             Internal.WMSLayerInfo lay;

@@ -18,7 +18,6 @@ namespace LorlaRel.RENNORIX
     using LorlaRel.RTL;
     using Font = System.Drawing.Font;
     using System.Diagnostics.CodeAnalysis;
-    using LorlaRel.RTL.XE;
     using LorlaRel.RENNORIX.WPF;
     using Polyline = LorlaRel.RENNORIX.Polyline;
     using Polygon = LorlaRel.RENNORIX.Polygon;

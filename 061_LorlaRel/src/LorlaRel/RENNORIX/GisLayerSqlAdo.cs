@@ -3,7 +3,6 @@ using System.Data.OleDb;
 
 using LorlaRel.RTL ;
 using LorlaRel.RENNORIX ;
-using LorlaRel.RTL.UIAdapters ;
 
 namespace LorlaRel.RENNORIX
 {

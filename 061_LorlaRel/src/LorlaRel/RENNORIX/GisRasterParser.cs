@@ -1,8 +1,6 @@
 namespace LorlaRel.RENNORIX {
 	using System;
-		using LorlaRel.RENNORIX.Utils;
 	using LorlaRel.RTL;
-	using LorlaRel.RENNORIX.__Converters;
 	/// <summary>
 	///   Base class for functions used in raster formulas.
 	/// </summary>

@@ -2,10 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 
-using LorlaRel.Utils;
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.TGL;
 using System.Windows;
 using System.Windows.Controls;
 using ttkSys = LorlaRel.Utils;

@@ -3,19 +3,7 @@ namespace LorlaRel.RENNORIX {
 	using VB = LorlaRel.RTL.VB;
 	using System.Windows.Forms;
 	using LorlaRel.RTL;
-	using LorlaRel.DataSource;
-	using LorlaRel.Formats;
-	using LorlaRel.Formats.MRF;
-	using LorlaRel.RasterSDK;
-	using LorlaRel.RasterMRDSDK;
-	using LorlaRel.RasterSDK.JP2KakaduSDK;
-	using LorlaRel.RasterSDK.JP2ECWSDK;
-	using LorlaRel.RasterSDK.JP2KakaduXSDK;
 	using RasterSDK = LorlaRel.RasterSDK;
-	using LorlaRel.RasterSDK.MR;
-	using LorlaRel.RasterSDK.MA;
-	using LorlaRel.RasterSDK.NetCDF;
-	using LorlaRel.RasterMrMPKSDK;
 
 	using ADODB;
 

@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
             public LorlaRel.RENNORIX.DRAROVEL_LayerVector _layer;
             public bool collection;
             public LorlaRel.RENNORIX.DRAROVEL_Shape _source;
-            public LorlaRel.RTL.DRAROVEL_Bytes _ptr;
+            public global::LorlaRel.RENNORIX.DRAROVEL_Bytes _ptr;
             public bool _mapped;
             public long _uid;
         }
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
         {
             public int gdim;
             public LorlaRel.RENNORIX.DRAROVEL_Shape _source;
-            public LorlaRel.RTL.DRAROVEL_Bytes _ptr;
+            public global::LorlaRel.RENNORIX.DRAROVEL_Bytes _ptr;
             public bool _mapped;
             public long _uid;
             public LorlaRel.RENNORIX.DRAROVEL_LayerVector _layer;
@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
         internal struct ShapeCreationContext
         {
             public LorlaRel.RENNORIX.DRAROVEL_Shape _source;
-            public LorlaRel.RTL.DRAROVEL_Bytes _ptr;
+            public global::LorlaRel.RENNORIX.DRAROVEL_Bytes _ptr;
             public bool _mapped;
             public long _uid;
             public LorlaRel.RENNORIX.DRAROVEL_LayerVector _layer;
@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX
             public LorlaRel.RENNORIX.DRAROVEL_Point[] arpart;
             public LorlaRel.RENNORIX.DRAROVEL_Point3D[] arpart3D;
             public LorlaRel.RENNORIX.DRAROVEL_Shape _source;
-            public LorlaRel.RTL.DRAROVEL_Bytes _ptr;
+            public global::LorlaRel.RENNORIX.DRAROVEL_Bytes _ptr;
             public bool _mapped;
             public long _uid;
             public LorlaRel.RENNORIX.DRAROVEL_LayerVector _layer;
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
             public string sname;
             public bool ewkt;
             public LorlaRel.RENNORIX.DRAROVEL_Shape _source;
-            public LorlaRel.RTL.DRAROVEL_Bytes _ptr;
+            public global::LorlaRel.RENNORIX.DRAROVEL_Bytes _ptr;
             public bool _mapped;
             public long _uid;
             public DRAROVEL_LayerVector _layer;

@@ -10,7 +10,6 @@ using System.Runtime.InteropServices ;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RDL;
 
 #pragma warning disable 1591
 

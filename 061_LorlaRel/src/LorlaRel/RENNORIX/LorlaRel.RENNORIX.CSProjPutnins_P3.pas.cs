@@ -3,7 +3,6 @@ namespace LorlaRel.RENNORIX
     using System;
     using LorlaRel.RTL;
     using _Rtl = LorlaRel.RTL;
-    using LorlaRel.RENNORIX.CSSystems;
 
 	/// <summary>
 	///   Putnins P3 projection.

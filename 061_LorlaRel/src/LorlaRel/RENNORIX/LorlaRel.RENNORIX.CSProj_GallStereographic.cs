@@ -1,12 +1,11 @@
-extern alias lorlarel ;
 using System ;
 #if CLR2
 using Microsoft.Win32 ;
 #endif
 
-using lorlarel::LorlaRel.RTL ;
-using lorlarel::LorlaRel ;
-using static lorlarel::LorlaRel.RTL.__Global ;
+using global::LorlaRel.RTL ;
+using global::LorlaRel ;
+using static global::LorlaRel.RTL.__Global ;
 #pragma warning disable 1591
 
 namespace LorlaRel.RENNORIX

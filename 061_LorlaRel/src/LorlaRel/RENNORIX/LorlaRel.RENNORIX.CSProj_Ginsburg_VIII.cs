@@ -1,9 +1,8 @@
-extern alias lorlarel ;
 #pragma warning disable 1591
 
 using System ;
-using lorlarel::LorlaRel.RTL ;
-using lorlarel::LorlaRel ;
+using global::LorlaRel.RTL ;
+using global::LorlaRel ;
 
 namespace LorlaRel.RENNORIX
 {

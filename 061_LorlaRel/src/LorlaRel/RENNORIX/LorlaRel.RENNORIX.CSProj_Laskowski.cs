@@ -1,11 +1,10 @@
-extern alias lorlarel ;
 using System ;
 #if CLR2
 using Microsoft.Win32 ;
 #endif
 
-using lorlarel::LorlaRel.RTL ;
-using lorlarel::LorlaRel ;
+using global::LorlaRel.RTL ;
+using global::LorlaRel ;
 #pragma warning disable 1591
 
 namespace LorlaRel.RENNORIX

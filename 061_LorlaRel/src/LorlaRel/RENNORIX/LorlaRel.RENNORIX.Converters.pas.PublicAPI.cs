@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Security;
 
 using LorlaRel.RTL;
-using LorlaRel.EPSG;
 
 namespace LorlaRel.RENNORIX
 {

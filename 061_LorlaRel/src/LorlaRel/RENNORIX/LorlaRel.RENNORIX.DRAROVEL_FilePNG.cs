@@ -12,7 +12,6 @@ namespace LorlaRel.RENNORIX
 
     using LorlaRel.RENNORIX;
     using LorlaRel.RTL;
-    using LorlaRel.RTL.Interfaces;
 
 
     /// <summary>

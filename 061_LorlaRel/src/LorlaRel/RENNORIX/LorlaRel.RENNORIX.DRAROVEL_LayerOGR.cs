@@ -6,7 +6,6 @@ namespace LorlaRel.RENNORIX
   using System.Runtime.InteropServices ;
   using LorlaRel.RTL ;
   using LorlaRel.RENNORIX ;
-  using LorlaRel.RENNORIX.Internal ;
   /// <summary>
   ///   Layer for OGR drivers.
   /// </summary>

@@ -1,10 +1,8 @@
 using System;
 using LorlaRel.RTL;
-using LorlaRel.Base;
 
 using System.Drawing;
 using System.Runtime.InteropServices;
-using LorlaRel.DataSources;
 
 namespace LorlaRel.RENNORIX
 {

@@ -1,7 +1,6 @@
 using System 			;
 
 using LorlaRel.RTL		;
-using LorlaRel.RENNORIX.RTL ;
 
 namespace LorlaRel.RENNORIX
 {

@@ -2,7 +2,6 @@ namespace LorlaRel.RENNORIX
 {
     using System;
     using System.Drawing;
-    using LorlaRel.DK;
     using LorlaRel.RTL;
     
     /// <summary>

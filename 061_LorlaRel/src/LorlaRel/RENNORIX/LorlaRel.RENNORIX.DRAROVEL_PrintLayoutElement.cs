@@ -1,7 +1,6 @@
 namespace LorlaRel.RENNORIX
 {
     using System;
-    using LorlaRel.DK;
     using LorlaRel.RTL;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX
 	using System;
 
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.CPL;
 	using LorlaRel.RTL.XML;
 
 	/// <summary>

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX.WPF;
-using LorlaRel.DataSource;
 using static LorlaRel.RTL.__Global;
 
 namespace LorlaRel.RENNORIX

@@ -3,7 +3,6 @@ using System.Runtime.Serialization.Json;
 using System.Windows.Forms;
 using System.Timers;
 
-using LorlaRel.Utils;
 using LorlaRel.RTL;
 
 using LorlaRel.RENNORIX;

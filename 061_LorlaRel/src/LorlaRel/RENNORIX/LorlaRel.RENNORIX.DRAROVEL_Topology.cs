@@ -3,7 +3,6 @@ using System;
 using System.IO.Compression;
 
 using LorlaRel.RTL;
-using LorlaRel.OmniBridge;
 
 namespace LorlaRel.RENNORIX
 {

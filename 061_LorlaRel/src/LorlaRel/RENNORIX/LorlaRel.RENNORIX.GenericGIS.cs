@@ -6,13 +6,11 @@ using System.Security;
 using System.Security.Permissions;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using LorlaRel.RENNORIX.Internal;
 using LorlaRel.RTL;
 using static LorlaRel.RTL.__Global;
 using System.Text;
 using System.Linq;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.Utils;
 
 namespace LorlaRel.RENNORIX
 {
@@ -993,7 +991,7 @@ namespace LorlaRel.RENNORIX
         /// Return a thread proper storage.
         /// </summary>
         /// <returns>storage</returns>
-        public static LorlaRel.RTL.DRAROVEL_ThreadStorage
+        public static global::LorlaRel.RENNORIX.DRAROVEL_ThreadStorage
          ThreadStorage(
       )
         {

@@ -29,12 +29,12 @@ namespace LorlaRel.RENNORIX
 	using TBooleanList = System.Collections.Generic.List<System.Boolean>;
 	using TIntegerList = System.Collections.Generic.List<System.Int32>;
 	using TDoubleDynArray = System.Collections.Generic.List<System.Double>;
-	using TPointList = System.Collections.Generic.List<LorlaRel.RTL.DRAROVEL_Point>;
-	using TPoint3DList = System.Collections.Generic.List<LorlaRel.RTL.DRAROVEL_Point3D>;
-	using TPoint3DArray = System.Collections.Generic.List<LorlaRel.RTL.DRAROVEL_Point3D>;
+	using TPointList = System.Collections.Generic.List<global::LorlaRel.RENNORIX.DRAROVEL_Point>;
+	using TPoint3DList = System.Collections.Generic.List<global::LorlaRel.RENNORIX.DRAROVEL_Point3D>;
+	using TPoint3DArray = System.Collections.Generic.List<global::LorlaRel.RENNORIX.DRAROVEL_Point3D>;
 
-	using TPoint = LorlaRel.RTL.DRAROVEL_Point;
-	using TPoint3D = LorlaRel.RTL.DRAROVEL_Point3D;
+	using TPoint = global::LorlaRel.RENNORIX.DRAROVEL_Point;
+	using TPoint3D = global::LorlaRel.RENNORIX.DRAROVEL_Point3D;
 	using ArrayOfCardinal = System.UInt32[];
 	#endregion
 

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Data.Common;
 using LorlaRel.RTL;
-using LorlaRel.Controls;
 using LorlaRel.D3D;
 
 
@@ -15,7 +14,6 @@ using device9 = SharpDX.Direct3D9.Device;
 using device11 = SharpDX.Direct3D11.Device;
 using adapter11 = SharpDX.DXGI.Adapter;
 using SharpDX.Direct3D9;
-using LorlaRel.RENNORIX.ComWrapper;
 
 namespace LorlaRel.RENNORIX
 {

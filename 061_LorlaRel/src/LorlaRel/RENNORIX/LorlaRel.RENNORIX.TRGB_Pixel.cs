@@ -3,8 +3,6 @@ using System.Security.Permissions;
 using System.Windows;
 using System.Windows.Forms;
 using LorlaRel.RTL;
-using LorlaRel.Controls;
-using LorlaRel.RENNORIX.ComWrapper;
 
 namespace LorlaRel.RENNORIX
 {

@@ -7,8 +7,6 @@ namespace LorlaRel.RENNORIX
     using System.Windows.Threading;
     using System.Dynamic;
     using LorlaRel.RTL;
-    using LorlaRel.ControlMap;
-    using LorlaRel.OmniBridge;
 
     internal class T_AssimpRenderer
     {

@@ -12,7 +12,6 @@ using System.Timers;
 using System.Linq;
 using System.Linq.Expressions;
 #if !LEVEL_JAVA && !LEVEL_RTL 
-using LorlaRel.RTL2JPL;
 #endif
 using System.Linq;
 using System.Resources;

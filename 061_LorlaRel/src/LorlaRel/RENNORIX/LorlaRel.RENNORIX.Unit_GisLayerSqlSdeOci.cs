@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Timers;
 using System.Linq.Expressions;
 #if !LEVEL_JAVA && !LEVEL_RTL 
-using LorlaRel.RTL2JPL;
 #endif
 using System.Resources;
 using System.Windows;

@@ -3,7 +3,6 @@ namespace LorlaRel.RENNORIX
     using System;
 
     using LorlaRel.RTL;
-    using LorlaRel.RENNORIX.Internal;
     using LorlaRel.RTL.SharpDX;
 
     /// <summary>

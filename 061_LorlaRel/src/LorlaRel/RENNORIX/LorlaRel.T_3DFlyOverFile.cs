@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using LorlaRel.RTL;
-using LorlaRel.Controls;
-using LorlaRel.RENNORIX.ComWrapper;
 
 namespace LorlaRel.RENNORIX
 {

@@ -4,12 +4,10 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Data.Common;
 using LorlaRel.RTL;
-using LorlaRel.Controls;
 
 using SharpDX;
 using device9 = SharpDX.Direct3D9.Device;
 
-using LorlaRel.RENNORIX.ComWrapper;
 
 namespace LorlaRel.RENNORIX
 {

@@ -410,7 +410,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static Internal.GCPPoint getPoint(ref DRAROVEL_TransformPolynomial.TSolverData _data, int _idx)
+        internal static global::Internal.GCPPoint getPoint(ref DRAROVEL_TransformPolynomial.TSolverData _data, int _idx)
         {
             Internal.GCPPoint result;
 

@@ -3,10 +3,7 @@ namespace LorlaRel.RENNORIX
     using System;
     using System.IO.Compression;
     using LorlaRel.RTL ;
-    using LorlaRel.ZLib ;
     using LorlaRel.RENNORIX ;
-    using LorlaRel.DataSource ;
-    using LorlaRel.DbxDataSource ;
 
 	internal class T_sharedConnection
 		: LorlaRel.RTL.DRAROVEL_ObjectDisposable

@@ -2,9 +2,7 @@ namespace LorlaRel.RENNORIX {
     using System;
     using System.Text;
     using System.IO.Compression;
-    using LorlaRel.Utils;
     using LorlaRel.RTL;
-    using LorlaRel.SDK;
 
     /// <summary>
     ///   Factory class to export shapes to a variety of formats including Arc/Info

@@ -6,13 +6,10 @@ using System.Drawing;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.Internal;
 
 
 namespace LorlaRel.RENNORIX
 {
-    using LorlaRel.Formats.Transforms;
-    using LorlaRel.Formats.Tiles;
 
 
 

@@ -4,7 +4,6 @@ using System.Text;
 
 using LorlaRel.RTL;
 using LorlaRel.XML;
-using LorlaRel.ZIP;
 using LorlaRel.RENNORIX;
 using static LorlaRel.RTL.__Global;
 

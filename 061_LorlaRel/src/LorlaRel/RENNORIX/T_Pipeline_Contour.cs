@@ -1,28 +1,6 @@
 using System ;
 
 using LorlaRel.RTL  ;
-using LorlaRel.DK ;
-using LorlaRel.DK.Internal ;
-using LorlaRel.DK.Provider ;
-using LorlaRel.DK.Provider.File ;
-using LorlaRel.DK.Data ;
-using LorlaRel.DK.Provider.File.MapInfo ;
-using LorlaRel.DK.Provider.File.Terragate ;
-using LorlaRel.DK.Provider.File.Esri ;
-using LorlaRel.DK.Provider.File.KML ;
-using LorlaRel.DK.Provider.File.MrSID ;
-using LorlaRel.DK.Provider.File.GPX ;
-using LorlaRel.DK.Provider.File.KNT ;
-using LorlaRel.DK.Provider.File.Grass ;
-using LorlaRel.DK.Provider.File.Idrisi ;
-using LorlaRel.DK.Provider.File.GoogleEarth ;
-using LorlaRel.DK.Provider.File.Xplane ;
-using LorlaRel.DK.Graphics ;
-using LorlaRel.DK.Services ;
-using LorlaRel.DK.CS ;
-using LorlaRel.DK.Parsers ;
-using LorlaRel.DK.Projections ;
-using LorlaRel.DK.WPF ;
 
 namespace LorlaRel.RENNORIX
 {

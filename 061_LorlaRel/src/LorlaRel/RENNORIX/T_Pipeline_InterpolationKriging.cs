@@ -1,6 +1,5 @@
 using System;
 using LorlaRel.RTL;
-using LorlaRel.RunTime;
 
 namespace LorlaRel.RENNORIX
 {

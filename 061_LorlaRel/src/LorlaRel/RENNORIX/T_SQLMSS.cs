@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 #endif
 
 #if DOTNET_V11
-using LorlaRel.RunTime;
 #endif
 
 namespace LorlaRel.RENNORIX

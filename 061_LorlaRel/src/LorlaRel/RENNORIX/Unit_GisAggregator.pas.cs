@@ -3,8 +3,6 @@ namespace LorlaRel.RENNORIX
   using LorlaRel.RTL;
   using LorlaRel.RENNORIX;
 
-  using LorlaRel.DK.CS.Layers;
-  using LorlaRel.DK.CS.Aggregators ;
 
   public class Unit_GisAggregator
   {

@@ -2,7 +2,6 @@ namespace LorlaRel.RENNORIX
 {
  using LorlaRel.RENNORIX ;
  using LorlaRel.RTL ;
- using LorlaRel.RTL.ZLib ;
 
  /// <summary>
  /// <para>

@@ -3,8 +3,6 @@
 using System.Device.Location;
 
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.Internal;
-using LorlaRel.Runtime;
 
 namespace LorlaRel.RENNORIX {
    //--------------------------------------------------------------------------

@@ -1,7 +1,6 @@
 using System.Resources;
 using System.Drawing.Imaging;
 using LorlaRel.RTL;
-using LorlaRel.RTL.JSON;
 
 #pragma warning disable 1591
 

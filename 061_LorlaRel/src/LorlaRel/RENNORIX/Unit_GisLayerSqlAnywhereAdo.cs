@@ -1,8 +1,5 @@
 namespace LorlaRel.RENNORIX {
 	using LorlaRel.RTL;
-	using LorlaRel.Formats;
-	using LorlaRel.Formats.Serialization;
-	using LorlaRel.DK;
 	using LorlaRel.RENNORIX;
 
 #if COMPACT_FRAMEWORK

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 
 using LorlaRel.RENNORIX;
-using LorlaRel.OL;
 
 namespace LorlaRel.RENNORIX
 {

@@ -11,7 +11,6 @@ using System.IO ;
 using System.IO.Compression ;
 
 using LorlaRel.RTL ;
-using LorlaRel.RENNORIX.Internal ;
 
 namespace LorlaRel.RENNORIX
 {

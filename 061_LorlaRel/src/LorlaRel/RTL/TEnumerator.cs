@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using LorlaRel.DK;
-using LorlaRel.DK.Silverlight.CS;
 
 namespace LorlaRel.RTL
 {

@@ -1,5 +1,3 @@
-using LorlaRel.DK;
-using LorlaRel.DK.Silverlight.CS;
 using System.IO;
 
 namespace LorlaRel.RTL

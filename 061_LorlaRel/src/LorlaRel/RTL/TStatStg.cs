@@ -1,6 +1,4 @@
 using System.Runtime.InteropServices;
-using LorlaRel.DK;
-using LorlaRel.DK.Silverlight.CS;
 using System.Runtime.InteropServices.ComTypes;
 
 namespace LorlaRel.RTL

@@ -1,6 +1,4 @@
 using System.Drawing;
-using LorlaRel.DK;
-using LorlaRel.DK.Silverlight.CS;
 
 namespace LorlaRel.RTL
 {

@@ -1279,7 +1279,6 @@ namespace LorlaRel.D3D {
 
 namespace LorlaRel.RENNORIX {
 	using LorlaRel.RTL;
-	using LorlaRel.DataSource ;
 	using LorlaRel.D3D ;
   using System.Text              ;
   using System.Drawing           ;

@@ -3,8 +3,6 @@ namespace LorlaRel.RENNORIX.GdiPlus {
   using System.Drawing;
   using System.Drawing.Drawing2D;
   using LorlaRel.RTL;
-  using LorlaRel.RTL.Internal;
-  using LorlaRel.RENNORIX.Internal;
   /// <summary>
   ///   Renderer using GDI+.
   /// </summary>

@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 
 using LorlaRel.RENNORIX.GdiPlus;
-using DRAROVEL_Utils = LorlaRel.RTL.DRAROVEL_Utils;
+using DRAROVEL_Utils = global::LorlaRel.RENNORIX.DRAROVEL_Utils;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using System;

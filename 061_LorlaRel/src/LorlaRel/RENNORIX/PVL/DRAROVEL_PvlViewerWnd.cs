@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using LorlaRel.Formats;
 using LorlaRel.RENNORIX.PVL;
 using LorlaRel.RTL;
 
@@ -42,11 +41,11 @@ namespace LorlaRel.RENNORIX.PVL
     /// InvalidCastException if oPlatform does not implement the RTL IGIS_PvlViewerWnd. It returns
     /// null only if oPlatform is null.
     /// </summary>
-    internal LorlaRel.RTL.IGIS_PvlViewerWnd getPlatformPvlViewerWnd() {
+    internal global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd getPlatformPvlViewerWnd() {
       return (IGIS_PvlViewerWnd)oPlatform;
     }
 
-    internal LorlaRel.RTL.IGIS_PvlViewerWnd PlatformPvlViewerWnd {
+    internal global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd PlatformPvlViewerWnd {
       get {
         return getPlatformPvlViewerWnd();
       }
@@ -60,11 +59,11 @@ namespace LorlaRel.RENNORIX.PVL
     /// Same cast rule as getPlatformPvlViewerWnd. Print, PrintBmp and ZoomBy reach the platform
     /// through this interface, not through IGIS_Viewer.
     /// </summary>
-    internal LorlaRel.RTL.IGIS_ViewerWnd getPlatformViewerWnd() {
+    internal global::LorlaRel.RENNORIX.IGIS_ViewerWnd getPlatformViewerWnd() {
       return (IGIS_ViewerWnd)oPlatform;
     }
 
-    internal LorlaRel.RTL.IGIS_ViewerWnd PlatformViewerWnd {
+    internal global::LorlaRel.RENNORIX.IGIS_ViewerWnd PlatformViewerWnd {
       get {
         return getPlatformViewerWnd();
       }
@@ -78,11 +77,11 @@ namespace LorlaRel.RENNORIX.PVL
     /// Same cast rule as getPlatformPvlViewerWnd. Most settings and map operations go through this
     /// interface.
     /// </summary>
-    internal LorlaRel.RTL.IGIS_Viewer getPlatformViewer() {
+    internal global::LorlaRel.RENNORIX.IGIS_Viewer getPlatformViewer() {
       return (IGIS_Viewer)oPlatform;
     }
 
-    internal LorlaRel.RTL.IGIS_Viewer PlatformViewer {
+    internal global::LorlaRel.RENNORIX.IGIS_Viewer PlatformViewer {
       get {
         return getPlatformViewer();
       }
@@ -144,7 +143,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) => fset_View3D(
       _value
     );
-    internal LorlaRel.RTL.IGIS_Viewer3D fget_Viewer3D(
+    internal global::LorlaRel.RENNORIX.IGIS_Viewer3D fget_Viewer3D(
     ) {
       LorlaRel.RTL.IGIS_Viewer3D retValue;
 
@@ -153,11 +152,11 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.IGIS_Viewer3D IGIS_PvlViewerWnd.fget_Viewer3D(
+    global::LorlaRel.RENNORIX.IGIS_Viewer3D IGIS_PvlViewerWnd.fget_Viewer3D(
     ) => fget_Viewer3D(
     );
 
-    LorlaRel.RTL.IGIS_Viewer3D IGIS_ViewerWnd.fget_Viewer3D(
+    global::LorlaRel.RENNORIX.IGIS_Viewer3D IGIS_ViewerWnd.fget_Viewer3D(
     ) => fget_Viewer3D(
     );
 
@@ -166,17 +165,17 @@ namespace LorlaRel.RENNORIX.PVL
     /// the value straight through, including null.
     /// </summary>
     internal void fset_Viewer3D(
-      LorlaRel.RTL.IGIS_Viewer3D _viewer
+      global::LorlaRel.RENNORIX.IGIS_Viewer3D _viewer
     ) {
       PlatformPvlViewerWnd.fset_Viewer3D(_viewer);
     }
     void IGIS_PvlViewerWnd.fset_Viewer3D(
-      LorlaRel.RTL.IGIS_Viewer3D _viewer
+      global::LorlaRel.RENNORIX.IGIS_Viewer3D _viewer
     ) => fset_Viewer3D(
       _viewer
     );
     void IGIS_ViewerWnd.fset_Viewer3D(
-      LorlaRel.RTL.IGIS_Viewer3D _viewer
+      global::LorlaRel.RENNORIX.IGIS_Viewer3D _viewer
     ) => fset_Viewer3D(
       _viewer
     );
@@ -192,7 +191,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_AutoStyle(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_AutoStyle(
     ) => fget_AutoStyle(
     );
 
@@ -201,12 +200,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_AutoStyle(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_AutoStyle(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_AutoStyle(
       bool _value
     ) => fset_AutoStyle(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Extent fget_BigExtent(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_BigExtent(
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -215,7 +214,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Extent LorlaRel.RTL.IGIS_Viewer.fget_BigExtent(
+    global::LorlaRel.RENNORIX.DRAROVEL_Extent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_BigExtent(
     ) => fget_BigExtent(
     );
 
@@ -228,7 +227,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_BigExtentMargin(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_BigExtentMargin(
     ) => fget_BigExtentMargin(
     );
 
@@ -237,7 +236,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_BigExtentMargin(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_BigExtentMargin(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_BigExtentMargin(
       int _value
     ) => fset_BigExtentMargin(
       _value
@@ -251,7 +250,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_KeepScale(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_KeepScale(
     ) => fget_KeepScale(
     );
 
@@ -260,7 +259,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_KeepScale(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_KeepScale(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_KeepScale(
       bool _value
     ) => fset_KeepScale(
       _value
@@ -274,7 +273,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_BusyLevel(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_BusyLevel(
     ) => fget_BusyLevel(
     );
 
@@ -287,11 +286,11 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    string LorlaRel.RTL.IGIS_Viewer.fget_BusyText(
+    string global::LorlaRel.RENNORIX.IGIS_Viewer.fget_BusyText(
     ) => fget_BusyText(
     );
 
-    protected internal LorlaRel.RTL.DRAROVEL_Point fget_Center(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_Center(
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -300,21 +299,21 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Point LorlaRel.RTL.IGIS_Viewer.fget_Center(
+    global::LorlaRel.RENNORIX.DRAROVEL_Point global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Center(
     ) => fget_Center(
     );
 
     protected internal void fset_Center(
-      LorlaRel.RTL.DRAROVEL_Point _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) {
       PlatformViewer.fset_Center(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_Center(
-      LorlaRel.RTL.DRAROVEL_Point _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_Center(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) => fset_Center(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Point fget_CenterPtg(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_CenterPtg(
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -323,21 +322,21 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Point LorlaRel.RTL.IGIS_Viewer.fget_CenterPtg(
+    global::LorlaRel.RENNORIX.DRAROVEL_Point global::LorlaRel.RENNORIX.IGIS_Viewer.fget_CenterPtg(
     ) => fget_CenterPtg(
     );
 
     protected internal void fset_CenterPtg(
-      LorlaRel.RTL.DRAROVEL_Point _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) {
       PlatformViewer.fset_CenterPtg(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_CenterPtg(
-      LorlaRel.RTL.DRAROVEL_Point _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_CenterPtg(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) => fset_CenterPtg(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Color fget_Color(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Color fget_Color(
     ) {
       LorlaRel.RTL.DRAROVEL_Color retValue;
 
@@ -346,17 +345,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Color LorlaRel.RTL.IGIS_Viewer.fget_Color(
+    global::LorlaRel.RENNORIX.DRAROVEL_Color global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Color(
     ) => fget_Color(
     );
 
     protected internal void fset_Color(
-      LorlaRel.RTL.DRAROVEL_Color _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Color _value
     ) {
       PlatformViewer.fset_Color(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_Color(
-      LorlaRel.RTL.DRAROVEL_Color _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_Color(
+      global::LorlaRel.RENNORIX.DRAROVEL_Color _value
     ) => fset_Color(
       _value
     );
@@ -369,11 +368,11 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    string LorlaRel.RTL.IGIS_Viewer.fget_Copyright(
+    string global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Copyright(
     ) => fget_Copyright(
     );
 
-    protected internal LorlaRel.RTL.DRAROVEL_CSCoordinateSystem fget_CS(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem fget_CS(
     ) {
       LorlaRel.RTL.DRAROVEL_CSCoordinateSystem retValue;
 
@@ -382,17 +381,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_CSCoordinateSystem LorlaRel.RTL.IGIS_Viewer.fget_CS(
+    global::LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem global::LorlaRel.RENNORIX.IGIS_Viewer.fget_CS(
     ) => fget_CS(
     );
 
     protected internal void fset_CS(
-      LorlaRel.RTL.DRAROVEL_CSCoordinateSystem _value
+      global::LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem _value
     ) {
       PlatformViewer.fset_CS(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_CS(
-      LorlaRel.RTL.DRAROVEL_CSCoordinateSystem _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_CS(
+      global::LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem _value
     ) => fset_CS(
       _value
     );
@@ -405,7 +404,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_CustomPPI(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_CustomPPI(
     ) => fget_CustomPPI(
     );
 
@@ -414,7 +413,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_CustomPPI(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_CustomPPI(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_CustomPPI(
       int _value
     ) => fset_CustomPPI(
       _value
@@ -428,7 +427,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_DelayedUpdate(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_DelayedUpdate(
     ) => fget_DelayedUpdate(
     );
 
@@ -437,12 +436,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_DelayedUpdate(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_DelayedUpdate(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_DelayedUpdate(
       int _value
     ) => fset_DelayedUpdate(
       _value
     );
-    protected internal LorlaRel.RTL.IGIS_Editor fget_Editor(
+    protected internal global::LorlaRel.RENNORIX.IGIS_Editor fget_Editor(
     ) {
       LorlaRel.RTL.IGIS_Editor retValue;
 
@@ -451,21 +450,21 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.IGIS_Editor LorlaRel.RTL.IGIS_Viewer.fget_Editor(
+    global::LorlaRel.RENNORIX.IGIS_Editor global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Editor(
     ) => fget_Editor(
     );
 
     protected internal void fset_Editor(
-      LorlaRel.RTL.IGIS_Editor _value
+      global::LorlaRel.RENNORIX.IGIS_Editor _value
     ) {
       PlatformViewer.fset_Editor(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_Editor(
-      LorlaRel.RTL.IGIS_Editor _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_Editor(
+      global::LorlaRel.RENNORIX.IGIS_Editor _value
     ) => fset_Editor(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Extent fget_Extent(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_Extent(
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -474,7 +473,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Extent LorlaRel.RTL.IGIS_Viewer.fget_Extent(
+    global::LorlaRel.RENNORIX.DRAROVEL_Extent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Extent(
     ) => fget_Extent(
     );
 
@@ -487,7 +486,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    string LorlaRel.RTL.IGIS_Viewer.fget_FileCopyrights(
+    string global::LorlaRel.RENNORIX.IGIS_Viewer.fget_FileCopyrights(
     ) => fget_FileCopyrights(
     );
 
@@ -500,7 +499,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_FontScale(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_FontScale(
     ) => fget_FontScale(
     );
 
@@ -509,12 +508,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_FontScale(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_FontScale(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_FontScale(
       int _value
     ) => fset_FontScale(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Extent fget_FullDrawExtent(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_FullDrawExtent(
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -523,11 +522,11 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Extent LorlaRel.RTL.IGIS_Viewer.fget_FullDrawExtent(
+    global::LorlaRel.RENNORIX.DRAROVEL_Extent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_FullDrawExtent(
     ) => fget_FullDrawExtent(
     );
 
-    protected internal LorlaRel.RTL.IGIS_HierarchyManager fget_Hierarchy(
+    protected internal global::LorlaRel.RENNORIX.IGIS_HierarchyManager fget_Hierarchy(
     ) {
       LorlaRel.RTL.IGIS_HierarchyManager retValue;
 
@@ -536,7 +535,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.IGIS_HierarchyManager LorlaRel.RTL.IGIS_Viewer.fget_Hierarchy(
+    global::LorlaRel.RENNORIX.IGIS_HierarchyManager global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Hierarchy(
     ) => fget_Hierarchy(
     );
 
@@ -549,7 +548,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_IncrementalPaint(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_IncrementalPaint(
     ) => fget_IncrementalPaint(
     );
 
@@ -558,7 +557,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_IncrementalPaint(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_IncrementalPaint(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_IncrementalPaint(
       bool _value
     ) => fset_IncrementalPaint(
       _value
@@ -572,7 +571,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_TiledPaint(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_TiledPaint(
     ) => fget_TiledPaint(
     );
 
@@ -581,7 +580,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_TiledPaint(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_TiledPaint(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_TiledPaint(
       bool _value
     ) => fset_TiledPaint(
       _value
@@ -595,7 +594,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_InPaint(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_InPaint(
     ) => fget_InPaint(
     );
 
@@ -608,7 +607,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_IsBusy(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_IsBusy(
     ) => fget_IsBusy(
     );
 
@@ -621,7 +620,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_IsEmpty(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_IsEmpty(
     ) => fget_IsEmpty(
     );
 
@@ -634,7 +633,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_IsLocked(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_IsLocked(
     ) => fget_IsLocked(
     );
 
@@ -647,7 +646,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_IsTopmost(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_IsTopmost(
     ) => fget_IsTopmost(
     );
 
@@ -660,7 +659,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> LorlaRel.RTL.IGIS_Viewer.fget_Items(
+    LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Items(
     ) => fget_Items(
     );
 
@@ -673,7 +672,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_LabelsAreaAbstract LorlaRel.RTL.IGIS_Viewer.fget_LabelsReg(
+    LorlaRel.RTL.DRAROVEL_LabelsAreaAbstract global::LorlaRel.RENNORIX.IGIS_Viewer.fget_LabelsReg(
     ) => fget_LabelsReg(
     );
 
@@ -686,7 +685,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    double LorlaRel.RTL.IGIS_Viewer.fget_Level(
+    double global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Level(
     ) => fget_Level(
     );
 
@@ -695,7 +694,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_Level(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_Level(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_Level(
       double _value
     ) => fset_Level(
       _value
@@ -704,7 +703,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// Mode is read from IGIS_PvlViewerWnd, not IGIS_Viewer, so the explicit implementation below
     /// belongs to IGIS_PvlViewerWnd even though it sits in the Viewer region.
     /// </summary>
-    protected internal LorlaRel.RTL.DRAROVEL_ViewerMode fget_Mode(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_ViewerMode fget_Mode(
     ) {
       LorlaRel.RTL.DRAROVEL_ViewerMode retValue;
 
@@ -713,7 +712,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_ViewerMode LorlaRel.RTL.IGIS_PvlViewerWnd.fget_Mode(
+    global::LorlaRel.RENNORIX.DRAROVEL_ViewerMode global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_Mode(
     ) => fget_Mode(
     );
 
@@ -721,16 +720,16 @@ namespace LorlaRel.RENNORIX.PVL
     /// Written through IGIS_PvlViewerWnd, the same interface fget_Mode reads from.
     /// </summary>
     protected internal void fset_Mode(
-      LorlaRel.RTL.DRAROVEL_ViewerMode _value
+      global::LorlaRel.RENNORIX.DRAROVEL_ViewerMode _value
     ) {
       PlatformPvlViewerWnd.fset_Mode(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_Mode(
-      LorlaRel.RTL.DRAROVEL_ViewerMode _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_Mode(
+      global::LorlaRel.RENNORIX.DRAROVEL_ViewerMode _value
     ) => fset_Mode(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_MultiUser fget_MultiUserMode(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_MultiUser fget_MultiUserMode(
     ) {
       LorlaRel.RTL.DRAROVEL_MultiUser retValue;
 
@@ -739,17 +738,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_MultiUser LorlaRel.RTL.IGIS_Viewer.fget_MultiUserMode(
+    global::LorlaRel.RENNORIX.DRAROVEL_MultiUser global::LorlaRel.RENNORIX.IGIS_Viewer.fget_MultiUserMode(
     ) => fget_MultiUserMode(
     );
 
     protected internal void fset_MultiUserMode(
-      LorlaRel.RTL.DRAROVEL_MultiUser _value
+      global::LorlaRel.RENNORIX.DRAROVEL_MultiUser _value
     ) {
       PlatformViewer.fset_MultiUserMode(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_MultiUserMode(
-      LorlaRel.RTL.DRAROVEL_MultiUser _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_MultiUserMode(
+      global::LorlaRel.RENNORIX.DRAROVEL_MultiUser _value
     ) => fset_MultiUserMode(
       _value
     );
@@ -762,7 +761,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.TStringList LorlaRel.RTL.IGIS_Viewer.fget_CustomData(
+    LorlaRel.RTL.TStringList global::LorlaRel.RENNORIX.IGIS_Viewer.fget_CustomData(
     ) => fget_CustomData(
     );
 
@@ -775,7 +774,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_OverlappedExtentMargin(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_OverlappedExtentMargin(
     ) => fget_OverlappedExtentMargin(
     );
 
@@ -784,7 +783,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_OverlappedExtentMargin(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_OverlappedExtentMargin(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_OverlappedExtentMargin(
       int _value
     ) => fset_OverlappedExtentMargin(
       _value
@@ -798,7 +797,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_PPI(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_PPI(
     ) => fget_PPI(
     );
 
@@ -811,7 +810,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_ProgressiveUpdate(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ProgressiveUpdate(
     ) => fget_ProgressiveUpdate(
     );
 
@@ -820,7 +819,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_ProgressiveUpdate(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_ProgressiveUpdate(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_ProgressiveUpdate(
       int _value
     ) => fset_ProgressiveUpdate(
       _value
@@ -834,7 +833,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_ConfigAbstract LorlaRel.RTL.IGIS_Viewer.fget_ProjectFile(
+    LorlaRel.RTL.DRAROVEL_ConfigAbstract global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ProjectFile(
     ) => fget_ProjectFile(
     );
 
@@ -843,7 +842,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_ProjectFile(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_ProjectFile(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_ProjectFile(
       LorlaRel.RTL.DRAROVEL_ConfigAbstract _value
     ) => fset_ProjectFile(
       _value
@@ -857,7 +856,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    string LorlaRel.RTL.IGIS_Viewer.fget_ProjectName(
+    string global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ProjectName(
     ) => fget_ProjectName(
     );
 
@@ -870,7 +869,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_RestrictedDrag(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_RestrictedDrag(
     ) => fget_RestrictedDrag(
     );
 
@@ -879,12 +878,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_RestrictedDrag(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_RestrictedDrag(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_RestrictedDrag(
       bool _value
     ) => fset_RestrictedDrag(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Extent fget_RestrictedExtent(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_RestrictedExtent(
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -893,17 +892,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Extent LorlaRel.RTL.IGIS_Viewer.fget_RestrictedExtent(
+    global::LorlaRel.RENNORIX.DRAROVEL_Extent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_RestrictedExtent(
     ) => fget_RestrictedExtent(
     );
 
     protected internal void fset_RestrictedExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _value
     ) {
       PlatformViewer.fset_RestrictedExtent(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_RestrictedExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_RestrictedExtent(
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _value
     ) => fset_RestrictedExtent(
       _value
     );
@@ -916,7 +915,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    double LorlaRel.RTL.IGIS_Viewer.fget_RotationAngle(
+    double global::LorlaRel.RENNORIX.IGIS_Viewer.fget_RotationAngle(
     ) => fget_RotationAngle(
     );
 
@@ -925,12 +924,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_RotationAngle(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_RotationAngle(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_RotationAngle(
       double _value
     ) => fset_RotationAngle(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Point fget_RotationPoint(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_RotationPoint(
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -939,17 +938,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Point LorlaRel.RTL.IGIS_Viewer.fget_RotationPoint(
+    global::LorlaRel.RENNORIX.DRAROVEL_Point global::LorlaRel.RENNORIX.IGIS_Viewer.fget_RotationPoint(
     ) => fget_RotationPoint(
     );
 
     protected internal void fset_RotationPoint(
-      LorlaRel.RTL.DRAROVEL_Point _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) {
       PlatformViewer.fset_RotationPoint(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_RotationPoint(
-      LorlaRel.RTL.DRAROVEL_Point _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_RotationPoint(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) => fset_RotationPoint(
       _value
     );
@@ -962,7 +961,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    double LorlaRel.RTL.IGIS_Viewer.fget_ScaleAsFloat(
+    double global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ScaleAsFloat(
     ) => fget_ScaleAsFloat(
     );
 
@@ -971,7 +970,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_ScaleAsFloat(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_ScaleAsFloat(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_ScaleAsFloat(
       double _value
     ) => fset_ScaleAsFloat(
       _value
@@ -985,7 +984,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    string LorlaRel.RTL.IGIS_Viewer.fget_ScaleAsText(
+    string global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ScaleAsText(
     ) => fget_ScaleAsText(
     );
 
@@ -994,12 +993,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_ScaleAsText(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_ScaleAsText(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_ScaleAsText(
       string _value
     ) => fset_ScaleAsText(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Color fget_SelectionGisColor(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Color fget_SelectionGisColor(
     ) {
       LorlaRel.RTL.DRAROVEL_Color retValue;
 
@@ -1008,17 +1007,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Color LorlaRel.RTL.IGIS_Viewer.fget_SelectionGisColor(
+    global::LorlaRel.RENNORIX.DRAROVEL_Color global::LorlaRel.RENNORIX.IGIS_Viewer.fget_SelectionGisColor(
     ) => fget_SelectionGisColor(
     );
 
     protected internal void fset_SelectionGisColor(
-      LorlaRel.RTL.DRAROVEL_Color _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Color _value
     ) {
       PlatformViewer.fset_SelectionGisColor(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_SelectionGisColor(
-      LorlaRel.RTL.DRAROVEL_Color _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_SelectionGisColor(
+      global::LorlaRel.RENNORIX.DRAROVEL_Color _value
     ) => fset_SelectionGisColor(
       _value
     );
@@ -1031,7 +1030,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_SelectionOutlineOnly(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_SelectionOutlineOnly(
     ) => fget_SelectionOutlineOnly(
     );
 
@@ -1040,7 +1039,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_SelectionOutlineOnly(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_SelectionOutlineOnly(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_SelectionOutlineOnly(
       bool _value
     ) => fset_SelectionOutlineOnly(
       _value
@@ -1054,7 +1053,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_SelectionTransparency(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_SelectionTransparency(
     ) => fget_SelectionTransparency(
     );
 
@@ -1063,7 +1062,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_SelectionTransparency(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_SelectionTransparency(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_SelectionTransparency(
       int _value
     ) => fset_SelectionTransparency(
       _value
@@ -1077,7 +1076,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_SelectionWidth(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_SelectionWidth(
     ) => fget_SelectionWidth(
     );
 
@@ -1086,7 +1085,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_SelectionWidth(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_SelectionWidth(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_SelectionWidth(
       int _value
     ) => fset_SelectionWidth(
       _value
@@ -1100,7 +1099,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    int LorlaRel.RTL.IGIS_Viewer.fget_SystemPPI(
+    int global::LorlaRel.RENNORIX.IGIS_Viewer.fget_SystemPPI(
     ) => fget_SystemPPI(
     );
 
@@ -1113,7 +1112,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_UponDestroy(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_UponDestroy(
     ) => fget_UponDestroy(
     );
 
@@ -1126,7 +1125,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_UseAnimations(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_UseAnimations(
     ) => fget_UseAnimations(
     );
 
@@ -1135,7 +1134,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_UseAnimations(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_UseAnimations(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_UseAnimations(
       bool _value
     ) => fset_UseAnimations(
       _value
@@ -1149,7 +1148,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    bool LorlaRel.RTL.IGIS_Viewer.fget_UseRTree(
+    bool global::LorlaRel.RENNORIX.IGIS_Viewer.fget_UseRTree(
     ) => fget_UseRTree(
     );
 
@@ -1158,12 +1157,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_UseRTree(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_UseRTree(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_UseRTree(
       bool _value
     ) => fset_UseRTree(
       _value
     );
-    protected internal LorlaRel.RTL.IGIS_ViewerParent fget_ViewerParent(
+    protected internal global::LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParent(
     ) {
       LorlaRel.RTL.IGIS_ViewerParent retValue;
 
@@ -1172,11 +1171,11 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.IGIS_ViewerParent LorlaRel.RTL.IGIS_Viewer.fget_ViewerParent(
+    global::LorlaRel.RENNORIX.IGIS_ViewerParent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ViewerParent(
     ) => fget_ViewerParent(
     );
 
-    protected internal LorlaRel.RTL.IGIS_ViewerParent fget_ViewerParentRoot(
+    protected internal global::LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParentRoot(
     ) {
       LorlaRel.RTL.IGIS_ViewerParent retValue;
 
@@ -1185,11 +1184,11 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.IGIS_ViewerParent LorlaRel.RTL.IGIS_Viewer.fget_ViewerParentRoot(
+    global::LorlaRel.RENNORIX.IGIS_ViewerParent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ViewerParentRoot(
     ) => fget_ViewerParentRoot(
     );
 
-    protected internal LorlaRel.RTL.DRAROVEL_Point fget_Viewport(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_Viewport(
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -1198,21 +1197,21 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Point LorlaRel.RTL.IGIS_Viewer.fget_Viewport(
+    global::LorlaRel.RENNORIX.DRAROVEL_Point global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Viewport(
     ) => fget_Viewport(
     );
 
     protected internal void fset_Viewport(
-      LorlaRel.RTL.DRAROVEL_Point _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) {
       PlatformViewer.fset_Viewport(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_Viewport(
-      LorlaRel.RTL.DRAROVEL_Point _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_Viewport(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _value
     ) => fset_Viewport(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Extent fget_VisibleExtent(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_VisibleExtent(
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -1221,17 +1220,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Extent LorlaRel.RTL.IGIS_Viewer.fget_VisibleExtent(
+    global::LorlaRel.RENNORIX.DRAROVEL_Extent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_VisibleExtent(
     ) => fget_VisibleExtent(
     );
 
     protected internal void fset_VisibleExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _value
     ) {
       PlatformViewer.fset_VisibleExtent(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_VisibleExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_VisibleExtent(
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _value
     ) => fset_VisibleExtent(
       _value
     );
@@ -1244,7 +1243,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    double LorlaRel.RTL.IGIS_Viewer.fget_Zoom(
+    double global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Zoom(
     ) => fget_Zoom(
     );
 
@@ -1253,7 +1252,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_Zoom(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_Zoom(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_Zoom(
       double _value
     ) => fset_Zoom(
       _value
@@ -1267,7 +1266,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    double LorlaRel.RTL.IGIS_Viewer.fget_ZoomEx(
+    double global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ZoomEx(
     ) => fget_ZoomEx(
     );
 
@@ -1276,12 +1275,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_ZoomEx(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_ZoomEx(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_ZoomEx(
       double _value
     ) => fset_ZoomEx(
       _value
     );
-    protected internal LorlaRel.RTL.IGIS_Viewer fget_MasterViewer(
+    protected internal global::LorlaRel.RENNORIX.IGIS_Viewer fget_MasterViewer(
     ) {
       LorlaRel.RTL.IGIS_Viewer retValue;
 
@@ -1290,17 +1289,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.IGIS_Viewer LorlaRel.RTL.IGIS_Viewer.fget_MasterViewer(
+    global::LorlaRel.RENNORIX.IGIS_Viewer global::LorlaRel.RENNORIX.IGIS_Viewer.fget_MasterViewer(
     ) => fget_MasterViewer(
     );
 
     protected internal void fset_MasterViewer(
-      LorlaRel.RTL.IGIS_Viewer _value
+      global::LorlaRel.RENNORIX.IGIS_Viewer _value
     ) {
       PlatformViewer.fset_MasterViewer(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_MasterViewer(
-      LorlaRel.RTL.IGIS_Viewer _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_MasterViewer(
+      global::LorlaRel.RENNORIX.IGIS_Viewer _value
     ) => fset_MasterViewer(
       _value
     );
@@ -1313,7 +1312,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    double LorlaRel.RTL.IGIS_Viewer.fget_TemporaryScaleInternal(
+    double global::LorlaRel.RENNORIX.IGIS_Viewer.fget_TemporaryScaleInternal(
     ) => fget_TemporaryScaleInternal(
     );
 
@@ -1322,12 +1321,12 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       PlatformViewer.fset_TemporaryScaleInternal(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_TemporaryScaleInternal(
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_TemporaryScaleInternal(
       double _value
     ) => fset_TemporaryScaleInternal(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_Extent fget_TemporaryVisibleExtent(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_TemporaryVisibleExtent(
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -1336,24 +1335,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_Extent LorlaRel.RTL.IGIS_Viewer.fget_TemporaryVisibleExtent(
+    global::LorlaRel.RENNORIX.DRAROVEL_Extent global::LorlaRel.RENNORIX.IGIS_Viewer.fget_TemporaryVisibleExtent(
     ) => fget_TemporaryVisibleExtent(
     );
 
     protected internal void fset_TemporaryVisibleExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _value
     ) {
       PlatformViewer.fset_TemporaryVisibleExtent(_value);
     }
-    void LorlaRel.RTL.IGIS_Viewer.fset_TemporaryVisibleExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _value
+    void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_TemporaryVisibleExtent(
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _value
     ) => fset_TemporaryVisibleExtent(
       _value
     );
     #endregion
 
     #region A_BusyEvent
-    internal LorlaRel.RTL.DRAROVEL_BusyEvent fget_BusyEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent fget_BusyEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_BusyEvent retValue;
 
@@ -1362,24 +1361,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_BusyEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_BusyEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_BusyEvent(
     ) => fget_BusyEvent(
     );
 
     internal void fset_BusyEvent(
-      LorlaRel.RTL.DRAROVEL_BusyEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent _value
     ) {
       PlatformPvlViewerWnd.fset_BusyEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_BusyEvent(
-      LorlaRel.RTL.DRAROVEL_BusyEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_BusyEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent _value
     ) => fset_BusyEvent(
       _value
     );
     #endregion
 
     #region A_ExtentChangeEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlEvent fget_ExtentChangeEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_ExtentChangeEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
 
@@ -1388,24 +1387,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_ExtentChangeEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_ExtentChangeEvent(
     ) => fget_ExtentChangeEvent(
     );
 
     internal void fset_ExtentChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) {
       PlatformPvlViewerWnd.fset_ExtentChangeEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_ExtentChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_ExtentChangeEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) => fset_ExtentChangeEvent(
       _value
     );
     #endregion
 
     #region A_VisibleExtentChangeEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlEvent fget_VisibleExtentChangeEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_VisibleExtentChangeEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
 
@@ -1414,24 +1413,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_VisibleExtentChangeEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_VisibleExtentChangeEvent(
     ) => fget_VisibleExtentChangeEvent(
     );
 
     internal void fset_VisibleExtentChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) {
       PlatformPvlViewerWnd.fset_VisibleExtentChangeEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_VisibleExtentChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_VisibleExtentChangeEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) => fset_VisibleExtentChangeEvent(
       _value
     );
     #endregion
 
     #region A_ZoomChangeEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlEvent fget_ZoomChangeEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_ZoomChangeEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
 
@@ -1440,24 +1439,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_ZoomChangeEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_ZoomChangeEvent(
     ) => fget_ZoomChangeEvent(
     );
 
     internal void fset_ZoomChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) {
       PlatformPvlViewerWnd.fset_ZoomChangeEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_ZoomChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_ZoomChangeEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) => fset_ZoomChangeEvent(
       _value
     );
     #endregion
 
     #region A_BeforePaintEvent
-    internal LorlaRel.RTL.DRAROVEL_PaintEvent fget_BeforePaintEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent fget_BeforePaintEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PaintEvent retValue;
 
@@ -1466,24 +1465,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PaintEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_BeforePaintEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_BeforePaintEvent(
     ) => fget_BeforePaintEvent(
     );
 
     internal void fset_BeforePaintEvent(
-      LorlaRel.RTL.DRAROVEL_PaintEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent _value
     ) {
       PlatformPvlViewerWnd.fset_BeforePaintEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_BeforePaintEvent(
-      LorlaRel.RTL.DRAROVEL_PaintEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_BeforePaintEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent _value
     ) => fset_BeforePaintEvent(
       _value
     );
     #endregion
 
     #region A_AfterPaintEvent
-    internal LorlaRel.RTL.DRAROVEL_PaintEvent fget_AfterPaintEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent fget_AfterPaintEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PaintEvent retValue;
 
@@ -1492,24 +1491,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PaintEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_AfterPaintEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_AfterPaintEvent(
     ) => fget_AfterPaintEvent(
     );
 
     internal void fset_AfterPaintEvent(
-      LorlaRel.RTL.DRAROVEL_PaintEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent _value
     ) {
       PlatformPvlViewerWnd.fset_AfterPaintEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_AfterPaintEvent(
-      LorlaRel.RTL.DRAROVEL_PaintEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_AfterPaintEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent _value
     ) => fset_AfterPaintEvent(
       _value
     );
     #endregion
 
     #region A_BeforePaintRendererEvent
-    internal LorlaRel.RTL.DRAROVEL_RendererEvent fget_BeforePaintRendererEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_BeforePaintRendererEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
 
@@ -1518,24 +1517,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_RendererEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_BeforePaintRendererEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_BeforePaintRendererEvent(
     ) => fget_BeforePaintRendererEvent(
     );
 
     internal void fset_BeforePaintRendererEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) {
       PlatformPvlViewerWnd.fset_BeforePaintRendererEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_BeforePaintRendererEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_BeforePaintRendererEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) => fset_BeforePaintRendererEvent(
       _value
     );
     #endregion
 
     #region A_AfterPaintRendererEvent
-    internal LorlaRel.RTL.DRAROVEL_RendererEvent fget_AfterPaintRendererEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_AfterPaintRendererEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
 
@@ -1544,24 +1543,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_RendererEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_AfterPaintRendererEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_AfterPaintRendererEvent(
     ) => fget_AfterPaintRendererEvent(
     );
 
     internal void fset_AfterPaintRendererEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) {
       PlatformPvlViewerWnd.fset_AfterPaintRendererEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_AfterPaintRendererEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_AfterPaintRendererEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) => fset_AfterPaintRendererEvent(
       _value
     );
     #endregion
 
     #region A_PaintExtraEvent
-    internal LorlaRel.RTL.DRAROVEL_RendererEvent fget_PaintExtraEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_PaintExtraEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
 
@@ -1570,24 +1569,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_RendererEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_PaintExtraEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_PaintExtraEvent(
     ) => fget_PaintExtraEvent(
     );
 
     internal void fset_PaintExtraEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) {
       PlatformPvlViewerWnd.fset_PaintExtraEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_PaintExtraEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_PaintExtraEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) => fset_PaintExtraEvent(
       _value
     );
     #endregion
 
     #region A_BeforeUpdateEvent
-    internal LorlaRel.RTL.DRAROVEL_RendererEvent fget_BeforeUpdateEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_BeforeUpdateEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
 
@@ -1596,24 +1595,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_RendererEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_BeforeUpdateEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_BeforeUpdateEvent(
     ) => fget_BeforeUpdateEvent(
     );
 
     internal void fset_BeforeUpdateEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) {
       PlatformPvlViewerWnd.fset_BeforeUpdateEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_BeforeUpdateEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_BeforeUpdateEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) => fset_BeforeUpdateEvent(
       _value
     );
     #endregion
 
     #region A_AfterUpdateEvent
-    internal LorlaRel.RTL.DRAROVEL_RendererEvent fget_AfterUpdateEvent(
+    internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_AfterUpdateEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
 
@@ -1622,24 +1621,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_RendererEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_AfterUpdateEvent(
+    global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_AfterUpdateEvent(
     ) => fget_AfterUpdateEvent(
     );
 
     internal void fset_AfterUpdateEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) {
       PlatformPvlViewerWnd.fset_AfterUpdateEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_AfterUpdateEvent(
-      LorlaRel.RTL.DRAROVEL_RendererEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_AfterUpdateEvent(
+      global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent _value
     ) => fset_AfterUpdateEvent(
       _value
     );
     #endregion
 
     #region A_ModeChangeEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlEvent fget_ModeChangeEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_ModeChangeEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
 
@@ -1648,24 +1647,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_ModeChangeEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_ModeChangeEvent(
     ) => fget_ModeChangeEvent(
     );
 
     internal void fset_ModeChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) {
       PlatformPvlViewerWnd.fset_ModeChangeEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_ModeChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_ModeChangeEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) => fset_ModeChangeEvent(
       _value
     );
     #endregion
 
     #region A_EditorChangeEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlEvent fget_EditorChangeEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_EditorChangeEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
 
@@ -1674,24 +1673,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_EditorChangeEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_EditorChangeEvent(
     ) => fget_EditorChangeEvent(
     );
 
     internal void fset_EditorChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) {
       PlatformPvlViewerWnd.fset_EditorChangeEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_EditorChangeEvent(
-      LorlaRel.RTL.DRAROVEL_PvlEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_EditorChangeEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent _value
     ) => fset_EditorChangeEvent(
       _value
     );
     #endregion
 
     #region A_TapSimpleEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlMouseEvent fget_TapSimpleEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent fget_TapSimpleEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlMouseEvent retValue;
 
@@ -1700,24 +1699,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlMouseEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_TapSimpleEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_TapSimpleEvent(
     ) => fget_TapSimpleEvent(
     );
 
     internal void fset_TapSimpleEvent(
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent _value
     ) {
       PlatformPvlViewerWnd.fset_TapSimpleEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_TapSimpleEvent(
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_TapSimpleEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent _value
     ) => fset_TapSimpleEvent(
       _value
     );
     #endregion
 
     #region A_TapLongEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlMouseEvent fget_TapLongEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent fget_TapLongEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlMouseEvent retValue;
 
@@ -1726,24 +1725,24 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlMouseEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_TapLongEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_TapLongEvent(
     ) => fget_TapLongEvent(
     );
 
     internal void fset_TapLongEvent(
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent _value
     ) {
       PlatformPvlViewerWnd.fset_TapLongEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_TapLongEvent(
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_TapLongEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent _value
     ) => fset_TapLongEvent(
       _value
     );
     #endregion
 
     #region A_TapDoubleEvent
-    internal LorlaRel.RTL.DRAROVEL_PvlMouseEvent fget_TapDoubleEvent(
+    internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent fget_TapDoubleEvent(
     ) {
       LorlaRel.RTL.DRAROVEL_PvlMouseEvent retValue;
 
@@ -1752,17 +1751,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_PvlMouseEvent LorlaRel.RTL.IGIS_PvlViewerWnd.fget_TapDoubleEvent(
+    global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fget_TapDoubleEvent(
     ) => fget_TapDoubleEvent(
     );
 
     internal void fset_TapDoubleEvent(
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent _value
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent _value
     ) {
       PlatformPvlViewerWnd.fset_TapDoubleEvent(_value);
     }
-    void LorlaRel.RTL.IGIS_PvlViewerWnd.fset_TapDoubleEvent(
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent _value
+    void global::LorlaRel.RENNORIX.PVL.IGIS_PvlViewerWnd.fset_TapDoubleEvent(
+      global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent _value
     ) => fset_TapDoubleEvent(
       _value
     );
@@ -1782,14 +1781,14 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void Subscribe(
-      LorlaRel.RTL.IGIS_Subscribe _control
+      global::LorlaRel.RENNORIX.IGIS_Subscribe _control
     ) {
       PlatformViewer.Subscribe(_control);
     }
 
     /// <inheritdoc/>
     public void UnSubscribe(
-      LorlaRel.RTL.IGIS_Subscribe _control
+      global::LorlaRel.RENNORIX.IGIS_Subscribe _control
     ) {
       PlatformViewer.UnSubscribe(_control);
     }
@@ -1926,7 +1925,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <inheritdoc/>
     public void RaiseBusyEvent(
       object _sender,
-      LorlaRel.RTL.DRAROVEL_BusyEventArgs _e
+      global::LorlaRel.RENNORIX.DRAROVEL_BusyEventArgs _e
     ) {
       PlatformViewer.RaiseBusyEvent(_sender,_e);
     }
@@ -1934,13 +1933,13 @@ namespace LorlaRel.RENNORIX.PVL
     /// <inheritdoc/>
     public void RaiseHelpEvent(
       object _sender,
-      LorlaRel.RTL.DRAROVEL_HelpEventArgs _e
+      global::LorlaRel.RENNORIX.DRAROVEL_HelpEventArgs _e
     ) {
       PlatformViewer.RaiseHelpEvent(_sender,_e);
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_BusyEvent AssignedBusyEvent(
+    public global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent AssignedBusyEvent(
     ) {
       // Always returns null and never reads the platform viewer, so a caller cannot learn which
       // busy handler is assigned through this method. Use BusyEvent or fget_BusyEvent to read the
@@ -1953,7 +1952,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_HelpEvent AssignedHelpEvent(
+    public global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent AssignedHelpEvent(
     ) {
       // Always returns null without consulting the platform viewer, so nothing here reports an
       // assigned help handler.
@@ -2024,8 +2023,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.IGIS_ViewerParent ReParent(
-      LorlaRel.RTL.IGIS_ViewerParent _parent
+    public global::LorlaRel.RENNORIX.IGIS_ViewerParent ReParent(
+      global::LorlaRel.RENNORIX.IGIS_ViewerParent _parent
     ) {
       LorlaRel.RTL.IGIS_ViewerParent retValue;
 
@@ -2035,7 +2034,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.IGIS_Viewer AttachLayer(
+    public global::LorlaRel.RENNORIX.IGIS_Viewer AttachLayer(
       LorlaRel.RTL.DRAROVEL_LayerAbstract _layer
     ) {
       LorlaRel.RTL.IGIS_Viewer retValue;
@@ -2143,14 +2142,14 @@ namespace LorlaRel.RENNORIX.PVL
     /// <inheritdoc/>
     public void Draw(
       object _renderer,
-      LorlaRel.RTL.DRAROVEL_DrawMode _mode
+      global::LorlaRel.RENNORIX.DRAROVEL_DrawMode _mode
     ) {
       PlatformViewer.Draw(_renderer,_mode);
     }
 
     /// <inheritdoc/>
     public bool GetGrid(
-      LorlaRel.RTL.DRAROVEL_Extent _extent,
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent,
       float[][] _grid
     ) {
       bool retValue;
@@ -2262,7 +2261,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <inheritdoc/>
     [System.Obsolete]
     public void InvalidateExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _extent
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent
     ) {
       PlatformViewer.InvalidateExtent(_extent);
     }
@@ -2270,7 +2269,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <inheritdoc/>
     [System.Obsolete]
     public void InvalidateExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _extent,
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent,
       bool _deep
     ) {
       PlatformViewer.InvalidateExtent(_extent,_deep);
@@ -2331,7 +2330,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public LorlaRel.RTL.DRAROVEL_ShapeAbstract Locate(
-      LorlaRel.RTL.DRAROVEL_Point _ptg,
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec
     ) {
       LorlaRel.RTL.DRAROVEL_ShapeAbstract retValue;
@@ -2343,7 +2342,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public LorlaRel.RTL.DRAROVEL_ShapeAbstract Locate(
-      LorlaRel.RTL.DRAROVEL_Point _ptg,
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec,
       bool _visible
     ) {
@@ -2368,7 +2367,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_ShapeAbstract> LocateEx(
-      LorlaRel.RTL.DRAROVEL_Point _ptg,
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec,
       bool _visible
     ) {
@@ -2381,7 +2380,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public System.Drawing.Point MapToScreen(
-      LorlaRel.RTL.DRAROVEL_Point _ptg
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg
     ) {
       System.Drawing.Point retValue;
 
@@ -2392,7 +2391,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public System.Drawing.Point MapToScreen3D(
-      LorlaRel.RTL.DRAROVEL_Point3D _ptg
+      global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
       System.Drawing.Point retValue;
 
@@ -2402,7 +2401,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point ScreenToMap(
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point ScreenToMap(
       System.Drawing.Point _pt
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
@@ -2413,7 +2412,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point3D ScreenToMap3D(
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point3D ScreenToMap3D(
       System.Drawing.Point _pt
     ) {
       LorlaRel.RTL.DRAROVEL_Point3D retValue;
@@ -2424,8 +2423,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point MapToScreenEx(
-      LorlaRel.RTL.DRAROVEL_Point _pt
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point MapToScreenEx(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _pt
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -2435,8 +2434,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point ScreenToMapEx(
-      LorlaRel.RTL.DRAROVEL_Point _pt
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point ScreenToMapEx(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _pt
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -2447,7 +2446,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public System.Drawing.Rectangle MapToScreenRect(
-      LorlaRel.RTL.DRAROVEL_Extent _rct
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _rct
     ) {
       System.Drawing.Rectangle retValue;
 
@@ -2457,7 +2456,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Extent ScreenToMapRect(
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent ScreenToMapRect(
       System.Drawing.Rectangle _rct
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
@@ -2528,7 +2527,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void CenterViewport(
-      LorlaRel.RTL.DRAROVEL_Point _ptg
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg
     ) {
       PlatformViewer.CenterViewport(_ptg);
     }
@@ -2555,8 +2554,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point RotatedPoint(
-      LorlaRel.RTL.DRAROVEL_Point _ptg
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point RotatedPoint(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -2566,8 +2565,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point UnrotatedPoint(
-      LorlaRel.RTL.DRAROVEL_Point _ptg
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point UnrotatedPoint(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg
     ) {
       LorlaRel.RTL.DRAROVEL_Point retValue;
 
@@ -2577,8 +2576,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point3D RotatedPoint3D(
-      LorlaRel.RTL.DRAROVEL_Point3D _ptg
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point3D RotatedPoint3D(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
       LorlaRel.RTL.DRAROVEL_Point3D retValue;
 
@@ -2589,14 +2588,14 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void RotatedPoint3D_ref(
-      ref LorlaRel.RTL.DRAROVEL_Point3D _ptg
+      ref global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
       PlatformViewer.RotatedPoint3D_ref(ref _ptg);
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Point3D UnrotatedPoint3D(
-      LorlaRel.RTL.DRAROVEL_Point3D _ptg
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point3D UnrotatedPoint3D(
+      global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
       LorlaRel.RTL.DRAROVEL_Point3D retValue;
 
@@ -2607,14 +2606,14 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void UnrotatedPoint3D_ref(
-      ref LorlaRel.RTL.DRAROVEL_Point3D _ptg
+      ref global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
       PlatformViewer.UnrotatedPoint3D_ref(ref _ptg);
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Extent RotatedExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _extent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent RotatedExtent(
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -2624,8 +2623,8 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_Extent UnrotatedExtent(
-      LorlaRel.RTL.DRAROVEL_Extent _extent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent UnrotatedExtent(
+      global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent
     ) {
       LorlaRel.RTL.DRAROVEL_Extent retValue;
 
@@ -2655,7 +2654,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <inheritdoc/>
     public void WaitForNotBusy(
       object _sender,
-      LorlaRel.RTL.DRAROVEL_WaitForNotBusyProc _proc
+      global::LorlaRel.RENNORIX.DRAROVEL_WaitForNotBusyProc _proc
     ) {
       PlatformViewer.WaitForNotBusy(_sender,_proc);
     }
@@ -2667,7 +2666,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Set preferred 3D viewer mode.
     /// </summary>
-    public void ControlSet3DMode(LorlaRel.RTL.DRAROVEL_Viewer3DMode _mode) {
+    public void ControlSet3DMode(global::LorlaRel.RENNORIX.DRAROVEL_Viewer3DMode _mode) {
       // Goes through fset_3DMode, so the mode is stored on the platform object and not on this
       // control.
       fset_3DMode(_mode);
@@ -2721,7 +2720,7 @@ namespace LorlaRel.RENNORIX.PVL
     ///   Viewer3D needs to be set prior and independently to setting 
     ///   <see cref="fget_View3D"/> to True.
     /// </remarks>
-    public LorlaRel.RTL.IGIS_Viewer3D Viewer3D {
+    public global::LorlaRel.RENNORIX.IGIS_Viewer3D Viewer3D {
       get {
         return fget_Viewer3D();
       }
@@ -2790,7 +2789,7 @@ namespace LorlaRel.RENNORIX.PVL
     ///   For ZoomFactor=1.0 equal to Extent.
     ///   For ZoomFactor>1.0 equal to Extent extended by a ZoomFactor*100%.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Extent BigExtent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent BigExtent
     {
       get
       {
@@ -2840,7 +2839,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Map center in CS coordinates.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Point Center
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point Center
     {
       get
       {
@@ -2855,7 +2854,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Map center in WGS84 Web Mercator coordinates.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Point CenterPtg
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point CenterPtg
     {
       get
       {
@@ -2870,7 +2869,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Background color of the viewer.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Color Color
+    public global::LorlaRel.RENNORIX.DRAROVEL_Color Color
     {
       get
       {
@@ -2885,7 +2884,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Project coordinate system object.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_CSCoordinateSystem CS
+    public global::LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem CS
     {
       get
       {
@@ -2916,7 +2915,7 @@ namespace LorlaRel.RENNORIX.PVL
     ///   Current editor if any instance of DRAROVEL_Editor is available. If none
     ///   NULL will be returned
     /// </summary>
-    public LorlaRel.RTL.IGIS_Editor Editor
+    public global::LorlaRel.RENNORIX.IGIS_Editor Editor
     {
       get
       {
@@ -2931,7 +2930,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Extent resulting from addition of all layers in viewer.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Extent Extent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent Extent
     {
       get
       {
@@ -2968,7 +2967,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Extent covering all layers.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Extent FullDrawExtent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent FullDrawExtent
     {
       get
       {
@@ -2979,7 +2978,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Object holding DRAROVEL_Layers and DRAROVEL_LayerGroups structure.
     /// </summary>
-    public LorlaRel.RTL.IGIS_HierarchyManager Hierarchy
+    public global::LorlaRel.RENNORIX.IGIS_HierarchyManager Hierarchy
     {
       get
       {
@@ -3113,7 +3112,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   DRAROVEL_ViewerMode like View, Edit, Select, etc.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_ViewerMode Mode
+    public global::LorlaRel.RENNORIX.DRAROVEL_ViewerMode Mode
     {
       get
       {
@@ -3128,7 +3127,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Multiuser access mode.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_MultiUser MultiUserMode
+    public global::LorlaRel.RENNORIX.DRAROVEL_MultiUser MultiUserMode
     {
       get
       {
@@ -3220,7 +3219,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Maximum viewers extent that restricts panning.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Extent RestrictedExtent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent RestrictedExtent
     {
       get
       {
@@ -3250,7 +3249,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Rotation center in project coordinate system.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Point RotationPoint
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point RotationPoint
     {
       get
       {
@@ -3325,7 +3324,7 @@ namespace LorlaRel.RENNORIX.PVL
     ///   This method is deprecated. Layers selection color is defined in 
     ///   a layer style. Left as a reference to a persistent selection color.
     /// </remarks>
-    public LorlaRel.RTL.DRAROVEL_Color SelectionGisColor
+    public global::LorlaRel.RENNORIX.DRAROVEL_Color SelectionGisColor
     {
       get
       {
@@ -3410,7 +3409,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Interface to the parent control container.
     /// </summary>
-    public LorlaRel.RTL.IGIS_ViewerParent ViewerParent
+    public global::LorlaRel.RENNORIX.IGIS_ViewerParent ViewerParent
     {
       get
       {
@@ -3421,7 +3420,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Interface to the uppermost control container.
     /// </summary>
-    public LorlaRel.RTL.IGIS_ViewerParent ViewerParentRoot
+    public global::LorlaRel.RENNORIX.IGIS_ViewerParent ViewerParentRoot
     {
       get
       {
@@ -3433,7 +3432,7 @@ namespace LorlaRel.RENNORIX.PVL
     ///   Current viewport point under upper left corner of Viewer window in
     ///   pixels.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Point Viewport
+    public global::LorlaRel.RENNORIX.DRAROVEL_Point Viewport
     {
       get
       {
@@ -3448,7 +3447,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Visible extent.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Extent VisibleExtent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent VisibleExtent
     {
       get
       {
@@ -3512,7 +3511,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Master viewer if any.
     /// </summary>
-    public LorlaRel.RTL.IGIS_Viewer MasterViewer
+    public global::LorlaRel.RENNORIX.IGIS_Viewer MasterViewer
     {
       get
       {
@@ -3553,7 +3552,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Used to report current extent during a zoom operation.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_Extent TemporaryVisibleExtent
+    public global::LorlaRel.RENNORIX.DRAROVEL_Extent TemporaryVisibleExtent
     {
       get
       {
@@ -3568,7 +3567,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted every reports busy status.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_BusyEvent BusyEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent BusyEvent
     {
       get
       {
@@ -3583,7 +3582,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted after extents has been changed.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlEvent ExtentChangeEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent ExtentChangeEvent
     {
       get
       {
@@ -3598,7 +3597,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted when visible extent has been changed.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlEvent VisibleExtentChangeEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent VisibleExtentChangeEvent
     {
       get
       {
@@ -3613,7 +3612,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted when viewer changed its zoom.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlEvent ZoomChangeEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent ZoomChangeEvent
     {
       get
       {
@@ -3628,7 +3627,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted before paint.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PaintEvent BeforePaintEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent BeforePaintEvent
     {
       get
       {
@@ -3643,7 +3642,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted after paint.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PaintEvent AfterPaintEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent AfterPaintEvent
     {
       get
       {
@@ -3658,7 +3657,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted before paint (Renderer).
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_RendererEvent BeforePaintRendererEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent BeforePaintRendererEvent
     {
       get
       {
@@ -3673,7 +3672,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted after paint (Renderer).
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_RendererEvent AfterPaintRendererEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent AfterPaintRendererEvent
     {
       get
       {
@@ -3688,7 +3687,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted after paint of shapes (Renderer).
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_RendererEvent PaintExtraEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent PaintExtraEvent
     {
       get
       {
@@ -3703,7 +3702,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted before an update (Renderer).
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_RendererEvent BeforeUpdateEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent BeforeUpdateEvent
     {
       get
       {
@@ -3718,7 +3717,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted after an update; (Renderer)
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_RendererEvent AfterUpdateEvent
+    public global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent AfterUpdateEvent
     {
       get
       {
@@ -3733,7 +3732,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted when viewer changed its mode.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlEvent ModeChangeEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent ModeChangeEvent
     {
       get
       {
@@ -3748,7 +3747,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted when viewer changed its editor.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlEvent EditorChangeEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent EditorChangeEvent
     {
       get
       {
@@ -3763,7 +3762,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted on simple tap.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlMouseEvent TapSimpleEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent TapSimpleEvent
     {
       get
       {
@@ -3778,7 +3777,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted on long tap.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlMouseEvent TapLongEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent TapLongEvent
     {
       get
       {
@@ -3793,7 +3792,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Event emitted on double tap.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_PvlMouseEvent TapDoubleEvent
+    public global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent TapDoubleEvent
     {
       get
       {

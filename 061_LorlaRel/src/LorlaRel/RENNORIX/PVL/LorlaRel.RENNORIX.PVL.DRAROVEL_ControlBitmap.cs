@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX.PVL {
 	
 	using LorlaRel.RENNORIX;
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.VCLAdapter;
 	#region ControlBitmap class
 	/// <summary>
 	/// Bitmap selection dialog.

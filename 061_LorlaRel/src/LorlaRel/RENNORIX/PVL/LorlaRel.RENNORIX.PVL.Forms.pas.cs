@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// </returns>
     public virtual DRAROVEL_PvlModalResult Execute (
         string _path ,
-        LorlaRel.RTL.DRAROVEL_HelpEvent _onhelp ,
+        global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent _onhelp ,
         System.Action<DRAROVEL_PvlModalResult> _proc
     )
     {
@@ -779,7 +779,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// </param>
     public virtual DRAROVEL_PvlModalResult Execute (
         LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem _cs ,
-        LorlaRel.RTL.DRAROVEL_HelpEvent _onhelp ,
+        global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent _onhelp ,
         System.Action<DRAROVEL_PvlModalResult> _proc
     )
     {
@@ -810,8 +810,8 @@ namespace LorlaRel.RENNORIX.PVL
     public virtual DRAROVEL_PvlModalResult Execute (
         LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem _cs ,
         int _area_epsg ,
-        LorlaRel.RTL.DRAROVEL_Extent _area_extent ,
-        LorlaRel.RTL.DRAROVEL_HelpEvent _onhelp ,
+        global::LorlaRel.RENNORIX.DRAROVEL_Extent _area_extent ,
+        global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent _onhelp ,
         System.Action<DRAROVEL_PvlModalResult> _proc
     )
     {

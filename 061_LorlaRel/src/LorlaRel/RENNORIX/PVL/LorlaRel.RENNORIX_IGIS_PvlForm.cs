@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorlaRel.RTL;
-using LorlaRel.Utils;
 
 namespace LorlaRel.RENNORIX.PVL
 {

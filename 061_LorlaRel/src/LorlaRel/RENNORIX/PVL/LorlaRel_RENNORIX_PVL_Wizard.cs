@@ -9,8 +9,6 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 
 using LorlaRel.RENNORIX;
-using LorlaRel.Utils;
-using LorlaRel.Utils.RTL;
 using LorlaRel.RTL;
 
 namespace LorlaRel.RENNORIX.PVL

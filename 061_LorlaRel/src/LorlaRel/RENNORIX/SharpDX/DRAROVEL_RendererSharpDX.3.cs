@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using LorlaRel.Drawing;
 using LorlaRel.RTL;
 
 using SharpDX;
@@ -11,7 +10,6 @@ using SharpDX.Direct3D10;
 using SharpDX.Direct2D1;
 using SharpDX.Mathematics.Interop;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.Viewer;
 
 using RectangleF = SharpDX.RectangleF;
 using BitmapRenderTarget = SharpDX.Direct2D1.BitmapRenderTarget;

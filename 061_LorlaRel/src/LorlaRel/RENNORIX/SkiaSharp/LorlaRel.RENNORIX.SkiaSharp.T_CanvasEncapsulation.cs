@@ -15,12 +15,12 @@ namespace LorlaRel.RENNORIX.SkiaSharp
                        Surface ;
     public global::SkiaSharp.SKImage
                        Image ;
-    public RTL.DRAROVEL_Bitmap
+    public global::LorlaRel.RENNORIX.DRAROVEL_Bitmap
                        GISBitmap ;
     public global::SkiaSharp.SKCanvas  Canvas      ;
-    public LorlaRel.RTL.DRAROVEL_Pen       Pen         ;
-    public LorlaRel.RTL.DRAROVEL_Brush     Brush       ;
-    public LorlaRel.RTL.DRAROVEL_Font      Font        ;
+    public global::LorlaRel.RENNORIX.DRAROVEL_Pen       Pen         ;
+    public global::LorlaRel.RENNORIX.DRAROVEL_Brush     Brush       ;
+    public global::LorlaRel.RENNORIX.DRAROVEL_Font      Font        ;
 
     public object                      SkiaPen     ;
     public object                      SkiaBrush   ;
@@ -124,7 +124,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
       /// <param name="_openGL">OpenGL connection</param>
       /// </summary>
       public T_CanvasEncapsulation(
-          LorlaRel.RTL.DRAROVEL_Bitmap                   _bitmap ,
+          global::LorlaRel.RENNORIX.DRAROVEL_Bitmap                   _bitmap ,
           object                                     _openGL
         )
       {

@@ -1,5 +1,4 @@
 using LorlaRel.RTL;
-using LorlaRel.RTL.__Sys;
 using System;
 using System.Data.Odbc;
 using System.IO.Compression;
@@ -16,7 +15,6 @@ using Point = System.Windows.Point;
 using Point64 = LorlaRel.RENNORIX.WPF.Point64;
 using PointD = System.Windows.Point;
 using Rectangle = System.Drawing.Rectangle;
-using LorlaRel.RENNORIX.WPF.Widgets;
 using System.Windows.Threading;
 
 namespace LorlaRel.RENNORIX.WPF

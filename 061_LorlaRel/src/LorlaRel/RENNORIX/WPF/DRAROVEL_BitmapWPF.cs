@@ -1,5 +1,4 @@
 using LorlaRel.RTL;
-using LorlaRel.RTL.__Sys;
 using System;
 using System.Data.Odbc;
 using System.IO.Compression;
@@ -19,7 +18,6 @@ using Rectangle = System.Drawing.Rectangle;
 using System.Windows.Media.Imaging;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Threading;
-using LorlaRel.RENNORIX.WPF.Widgets;
 
 namespace LorlaRel.RENNORIX.WPF
 {

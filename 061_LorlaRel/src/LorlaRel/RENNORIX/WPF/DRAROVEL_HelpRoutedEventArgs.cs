@@ -8,7 +8,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Windows.Forms.Integration;
 using Point = System.Windows.Point;
-using LorlaRel.RTL.LorlaRel.RENNORIX;
 
 namespace LorlaRel.RENNORIX.WPF
 {

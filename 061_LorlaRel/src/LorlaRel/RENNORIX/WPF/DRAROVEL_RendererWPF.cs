@@ -1,6 +1,5 @@
 using System.Linq;
 using LorlaRel.RTL;
-using LorlaRel.RTL.__Sys;
 using System;
 using System.Data;
 using System.Data.Odbc;

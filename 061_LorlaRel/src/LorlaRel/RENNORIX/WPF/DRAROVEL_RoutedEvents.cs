@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows.Input;
 
 using LorlaRel.RENNORIX ;
-using LorlaRel.RENNORIX.WPF.Internal ;
 using Forms = System.Windows.Forms ;
 using Imaging = System.Drawing.Imaging ;
 using SD = System.Drawing ;

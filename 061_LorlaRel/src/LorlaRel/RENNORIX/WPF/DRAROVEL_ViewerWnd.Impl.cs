@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-using LorlaRel.RENNORIX.WPF.Internal;
 
 #pragma warning disable 1573
 

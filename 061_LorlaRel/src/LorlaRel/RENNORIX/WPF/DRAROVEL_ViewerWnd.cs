@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices ;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RTL.WPF ;
+using global::Internal.WPF ;
 using LorlaRel.RENNORIX.WPF ;
 
 #region DRAROVEL_ViewerWnd

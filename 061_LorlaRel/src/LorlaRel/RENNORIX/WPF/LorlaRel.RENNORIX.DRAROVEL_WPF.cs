@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using LorlaRel.RTL;
-using LorlaRel.Utils;
 
 namespace LorlaRel.RENNORIX.WPF
 {

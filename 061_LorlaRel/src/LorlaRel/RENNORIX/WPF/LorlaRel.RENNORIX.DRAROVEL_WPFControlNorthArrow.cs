@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using LorlaRel.RTL;
-using LorlaRel.Utils;
 using LorlaRel.RENNORIX.WPF;
 
 namespace LorlaRel.RENNORIX.WPF

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using LorlaRel.RENNORIX.Services;
 
 namespace LorlaRel.RENNORIX.WPF
 {

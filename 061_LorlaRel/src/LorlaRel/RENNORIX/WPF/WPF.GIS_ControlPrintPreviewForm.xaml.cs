@@ -16,12 +16,12 @@ namespace LorlaRel.RENNORIX.WPF
 
         internal Panel gridMain;
         internal Panel pnlButtons;
-        internal Internal.GIS_Button btnPrint;
-        internal Internal.GIS_Button btnPrinterSetup;
-        internal Internal.GIS_Button btnPrevPage;
+        internal global::Internal.GIS_Button btnPrint;
+        internal global::Internal.GIS_Button btnPrinterSetup;
+        internal global::Internal.GIS_Button btnPrevPage;
         internal Label lblPageNumber;
-        internal Internal.GIS_Button btnNextPage;
-        internal Internal.GIS_Button btnHelp;
+        internal global::Internal.GIS_Button btnNextPage;
+        internal global::Internal.GIS_Button btnHelp;
         internal Panel pnlStatusBar;
         internal Label lblStatusBar;
         internal System.Windows.Forms.PrintDialog dlgPrint;

@@ -6,7 +6,6 @@ namespace LorlaRel.RENNORIX.WPF{
   using System.Windows.Input;
   using System.Windows.Input.StylusPlugIns;
   using LorlaRel.RENNORIX;
-  using LorlaRel.RENNORIX.WPF.SVG;
   using LorlaRel.RTL;
 
   /// <summary>

@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.WinForms.Internal;
 
 #pragma warning disable SA1300
 #pragma warning disable SA1402

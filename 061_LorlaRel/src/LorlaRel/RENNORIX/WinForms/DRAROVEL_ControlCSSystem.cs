@@ -5,7 +5,6 @@ using System.Collections.Concurrent;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 using LorlaRel.RTL;
-using LorlaRel.RTL.Partial;
 namespace LorlaRel.RENNORIX.WinForms
 {
 	/// <summary>

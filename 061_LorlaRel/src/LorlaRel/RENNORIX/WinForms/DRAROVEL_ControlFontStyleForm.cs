@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX.WinForms {
 
   using LorlaRel.RENNORIX;
   using LorlaRel.RENNORIX.WinForms;
-  using LorlaRel.RENNORIX.Internal;
 
 
   /// <summary>

@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX.WinForms {
   using System.Windows.Forms;
 
   using LorlaRel.RENNORIX;
-  using LorlaRel.RENNORIX.Internal;
 
   /// <summary>
   ///  Panel drawing its caption text scaled to the screen resolution.

@@ -3,9 +3,6 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using LorlaRel.RTL;
-using LorlaRel.RENNORIX.Internal;
-using LorlaRel.RTL.Internal.Win;
-using LorlaRel.RENNORIX.WinForms.Helpers;
 
 namespace LorlaRel.RENNORIX.WinForms
 {

@@ -2,7 +2,6 @@ using System.Security.Permissions ;
 using System.Drawing ;
 
 using LorlaRel.RTL ;
-using LorlaRel.DAL ;
 using LorlaRel.RENNORIX.WinForms ;
 
 namespace LorlaRel.RENNORIX.WinForms

@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX.WinForms {
     ///   Control designed to display a map which can be added to any form.  
     /// </summary>
     public partial class DRAROVEL_ViewerWnd : System.Windows.Forms.Panel, LorlaRel.RENNORIX.IGIS_Viewer,
-        LorlaRel.RTL.IGIS_ViewerParent, LorlaRel.RENNORIX.IGIS_ViewerWnd {
+        global::LorlaRel.RENNORIX.IGIS_ViewerParent, LorlaRel.RENNORIX.IGIS_ViewerWnd {
         /// <summary>
         /// For internal use. 
         /// </summary>
@@ -1094,7 +1094,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// <param name="_control">
         ///   IGIS_Subscribe object.
         /// </param>
-        public void Subscribe( LorlaRel.RTL.IGIS_Subscribe _control ) {
+        public void Subscribe( global::LorlaRel.RENNORIX.IGIS_Subscribe _control ) {
             mergedControl.Subscribe( _control );
         }
 
@@ -1104,7 +1104,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// <param name="_control">
         ///   IGIS_Subscribe object.
         /// </param>
-        public void UnSubscribe( LorlaRel.RTL.IGIS_Subscribe _control ) {
+        public void UnSubscribe( global::LorlaRel.RENNORIX.IGIS_Subscribe _control ) {
             mergedControl.UnSubscribe( _control );
         }
 
@@ -1317,7 +1317,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// <returns>
         ///   BusyEvent procedure
         /// </returns>
-        public LorlaRel.RTL.DRAROVEL_BusyEvent AssignedBusyEvent() {
+        public global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent AssignedBusyEvent() {
             LorlaRel.RTL.DRAROVEL_BusyEvent ret = mergedControl.AssignedBusyEvent();
             return ret;
         }
@@ -1328,7 +1328,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// <returns>
         ///   HelpEvent procedure
         /// </returns>
-        public LorlaRel.RTL.DRAROVEL_HelpEvent AssignedHelpEvent() {
+        public global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent AssignedHelpEvent() {
             LorlaRel.RTL.DRAROVEL_HelpEvent ret = mergedControl.AssignedHelpEvent();
             return ret;
         }
@@ -1415,8 +1415,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// <returns>
         ///   Old parent.
         /// </returns>
-        public LorlaRel.RTL.IGIS_ViewerParent ReParent(
-            LorlaRel.RTL.IGIS_ViewerParent _parent
+        public global::LorlaRel.RENNORIX.IGIS_ViewerParent ReParent(
+            global::LorlaRel.RENNORIX.IGIS_ViewerParent _parent
         ) {
             LorlaRel.RTL.IGIS_ViewerParent ret = mergedControl.ReParent( _parent );
             return ret;

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RENNORIX.VCL;
 using LorlaRel.RENNORIX.WPF;
 using LorlaRel.RENNORIX.PVL;
 

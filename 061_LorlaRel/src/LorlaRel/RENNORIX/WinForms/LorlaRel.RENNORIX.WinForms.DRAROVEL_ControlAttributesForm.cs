@@ -4,7 +4,6 @@ using System.Drawing;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.VIEWER;
 
 namespace LorlaRel.RENNORIX.WinForms
 {

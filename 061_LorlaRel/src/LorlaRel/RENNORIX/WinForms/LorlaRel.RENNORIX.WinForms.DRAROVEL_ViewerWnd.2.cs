@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX.WinForms
     using System.Windows.Forms ;
 
     using LorlaRel.RTL ;
-    using LorlaRel.RTL.Internal ;
 
     using LorlaRel.RENNORIX ;
 

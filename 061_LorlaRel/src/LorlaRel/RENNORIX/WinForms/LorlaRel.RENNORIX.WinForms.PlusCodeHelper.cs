@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 using LorlaRel.RTL;
-using LorlaRel.Utils;
-using LorlaRel.ValidateAPI;
-using LorlaRel.VisualComponents;
 
 namespace LorlaRel.RENNORIX.WinForms
 {

@@ -4,7 +4,6 @@ namespace LorlaRel.RENNORIX.WinForms {
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
     using LorlaRel.RENNORIX;
-    using LorlaRel.RENNORIX.SVG;
 
     /// <summary>
     /// Defines how the bevel will appear.

@@ -8,7 +8,6 @@
 
     using LorlaRel.RTL;
     using LorlaRel.RENNORIX;
-    using LorlaRel.Foundation;
 
     namespace LorlaRel.RENNORIX.WinForms
     {
