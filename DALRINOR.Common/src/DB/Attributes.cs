@@ -1,0 +1,108 @@
+using System;
+using System.Data;
+
+namespace DALRINOR.Common.DB.PCL
+{
+	/// <summary>
+	/// Maps a property to a column of the entity's table.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
+	public class ColumnAttribute : Attribute, IEquatable<ColumnAttribute>
+	{
+		public ColumnAttribute() { }
+
+		public ColumnAttribute(string columnName, SqlDbType columnType)
+		{
+			ColumnName = columnName;
+			ColumnType = columnType;
+		}
+
+		public ColumnAttribute(string columnName, SqlDbType columnType, int length) : this(columnName, columnType)
+		{
+			Length = length;
+		}
+
+		public string ColumnName { get; set; }
+		public string Name { get => ColumnName; set => ColumnName = value; }
+		public SqlDbType ColumnType { get; set; }
+		/// <summary>Zero means the type's default length (MAX for the var types).</summary>
+		public int Length { get; set; }
+		public byte Precision { get; set; } = 18;
+		public byte Scale { get; set; }
+
+		public bool Equals(ColumnAttribute other) => other != null && string.Equals(ColumnName, other.ColumnName, StringComparison.OrdinalIgnoreCase) && ColumnType == other.ColumnType;
+		public override bool Equals(object obj) => Equals(obj as ColumnAttribute);
+		public override int GetHashCode() => (ColumnName ?? "").ToUpperInvariant().GetHashCode() ^ (int)ColumnType;
+		public override string ToString() => ColumnName;
+	}
+
+	/// <summary>
+	/// Names the table (and schema) an entity type is stored in.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = false, Inherited = true)]
+	public class TableAttribute : Attribute, IEquatable<TableAttribute>
+	{
+		public TableAttribute(string name, string schema = "dbo")
+		{
+			Name = name;
+			Schema = schema;
+		}
+
+		public string Name { get; set; }
+		public string Schema { get; set; }
+		public bool IsDataCollectEditable { get; set; }
+		public bool IncludeSettingsTable { get; set; }
+		public bool IncludeCustomFieldsTable { get; set; }
+		public bool InitializeDBContext { get; set; } = true;
+
+		public bool Equals(TableAttribute other) => other != null && string.Equals(Name, other.Name, StringComparison.OrdinalIgnoreCase) && string.Equals(Schema, other.Schema, StringComparison.OrdinalIgnoreCase);
+		public override bool Equals(object obj) => Equals(obj as TableAttribute);
+		public override int GetHashCode() => ((Schema ?? "") + "." + (Name ?? "")).ToUpperInvariant().GetHashCode();
+		public override string ToString() => Schema + "." + Name;
+	}
+
+	/// <summary>
+	/// Marks a property that holds a related entity (or a collection of them).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ForeignAttribute : Attribute
+	{
+		public enum TableAttributeSource { Default, Definition, CustomFields }
+
+		[Flags]
+		public enum RelationalAction
+		{
+			None = 0,
+			Read = 1,
+			Instantiate = 2,
+			Add = 4,
+			Create = 8,
+			Update = 16,
+			Delete = 32,
+			RevertToDefault = 64,
+			CreateOnSave = 128,
+			Compose = Read | Instantiate | Create | Update | Delete
+		}
+
+		public ForeignAttribute() { }
+
+		public ForeignAttribute(string relationshipTypeGuid, string relationshipName, TableAttributeSource source = TableAttributeSource.Default)
+		{
+			FGuid = relationshipTypeGuid;
+			RelationshipName = relationshipName;
+			Source = source;
+		}
+
+		/// <summary>Guid of the relationship type (the strategy that joins host and foreign).</summary>
+		public string FGuid { get; set; }
+		public string RelationshipName { get; set; }
+		public TableAttributeSource Source { get; set; }
+		public TableAttributeSource TableSource { get => Source; set => Source = value; }
+		public RelationalAction Actions { get; set; } = RelationalAction.Read | RelationalAction.Instantiate;
+		public string LeafKeyPropertyName { get; set; }
+		public string ForeignProperty { get; set; }
+		public string OneToOneForeignColumnName { get; set; }
+		public bool CreateForeignKey { get; set; } = true;
+		public int Features { get; set; }
+	}
+}

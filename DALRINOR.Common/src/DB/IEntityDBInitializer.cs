@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace DALRINOR.Common.DB.PCL
+{
+	/// <summary>
+	/// What storage knows about one entity type: its table, its columns and key, its
+	/// relationships and the scripts that create and drop its table.
+	/// </summary>
+	public interface IEntityDBInitializer
+	{
+		Type Type { get; }
+		TableAttribute Table { get; }
+		TableInitializationAttribute TableInitAttribute { get; }
+		string TableKey { get; }
+		string DataSetTableName { get; }
+		ISQLLanguageService LanguageService { get; }
+		KeyValuePair<PropertyInfo, ColumnAttribute> KeyPair { get; }
+		bool KeyIsIdentity { get; }
+		Dictionary<PropertyInfo, ColumnAttribute> ColumnAttributes { get; }
+		Dictionary<string, PropertyInfo> ColNamePropInfo { get; }
+		IEnumerable<IRelationshipResolver> RelationshipResolvers { get; }
+		IEntityDBInitializer BaseInitializer { get; }
+		IEntityDBInitializer CustomFieldsInitializer { get; }
+		IEntityDBInitializer SettingsInitializer { get; }
+		List<IEntityDBInitializer> ManyToManyPropertyInitializers { get; }
+		List<JunctionTableDefinition> DefinedJunctionTables { get; }
+		IReadOnlyDictionary<IEntityDBInitializer, ColumnAttribute> ForeignColumns { get; }
+		string CreateSqlScript { get; }
+		string DropSqlScript { get; }
+		bool IsInitializing { get; }
+		void EnsureInitialized();
+		bool TryGetColumn(PropertyInfo propInfo, out ColumnAttribute col);
+		bool TryGetRelationship(PropertyInfo propertyInfo, out IRelationshipResolver resolver);
+		void ForInheritanceChain(Action<IEntityDBInitializer> action);
+		T ForInheritanceChain<T>(Func<IEntityDBInitializer, T, T> action, T def);
+		void ForInheritanceChainAndForeignRelationships<T>(Func<IEntityDBInitializer, IRelationshipResolver, T, T> action, T def, IRelationshipResolver relationship = null);
+		List<IRelationshipResolver> RemoveJunctionTableForeignRelationships();
+		void AddHostRelationshipMembership(string relationshipName, ColumnAttribute foreignKeyCa, IEntityDBInitializer entityInitializer);
+		bool HasHostRelationshipMembership(IEntityDBInitializer entityMetaData);
+	}
+}

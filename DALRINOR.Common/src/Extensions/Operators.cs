@@ -1,0 +1,27 @@
+namespace DALRINOR.Common.Extensions.PCL
+{
+	/// <summary>
+	/// Comparison between two operands of a filter.
+	/// </summary>
+	public enum ComparisonOperator
+	{
+		EQUAL_TO,
+		NOT_EQUAL_TO,
+		GREATER_THAN,
+		GREATER_OR_EQUAL,
+		LESS_THAN,
+		LESS_OR_EQUAL
+	}
+
+	/// <summary>
+	/// Joins two operands of a filter: AND, OR, membership in a list (IN) or a substring match
+	/// (CONTAINS).
+	/// </summary>
+	public enum LogicalOperator
+	{
+		AND,
+		OR,
+		IN,
+		CONTAINS
+	}
+}
