@@ -106,3 +106,54 @@ namespace DALRINOR.Common.DB.PCL
 		public int Features { get; set; }
 	}
 }
+
+namespace DALRINOR.Common.DB.PCL
+{
+	/// <summary>
+	/// Says whether the key column is an identity column, numbered by the database on insert.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class IdentityAttribute : Attribute
+	{
+		public IdentityAttribute(bool isIdentity = true)
+		{
+			IsIdentity = isIdentity;
+		}
+
+		public bool IsIdentity { get; }
+	}
+
+	/// <summary>
+	/// Marks a lookup property whose values come from a lookup table. The table is TableName, or
+	/// the host's table name followed by BriefLookupName; with PursueProperty, BriefLookupName
+	/// names a property of the host that holds the TableAttribute to use.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ForeignLookupAttribute : Attribute
+	{
+		public ForeignLookupAttribute(string briefLookupName, bool pursueProperty = false)
+		{
+			BriefLookupName = briefLookupName;
+			PursueProperty = pursueProperty;
+		}
+
+		public ForeignLookupAttribute(string briefLookupName, string tableName) : this(briefLookupName)
+		{
+			TableName = tableName;
+		}
+
+		public string BriefLookupName { get; }
+		public bool PursueProperty { get; }
+		public string TableName { get; set; }
+		/// <summary>The column of the host that holds the lookup value's key.</summary>
+		public string ForeignColumnName { get; set; }
+	}
+
+	/// <summary>
+	/// A foreign key constraint a model asks for.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true, Inherited = true)]
+	public class ForeignKeyAttribute : Attribute
+	{
+	}
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DALUtils;
+
+namespace DALRINOR.Entity.Storage
+{
+	/// <summary>
+	/// The stored records of one entity type. Create, retrieve, update and delete each go through a
+	/// conductor that a derived set may replace; the statements come from the language service
+	/// and are built on first use.
+	/// </summary>
+	public class DBSetInternal<T> : DALBase, IDBSetInternal where T : IEntityModel, new()
+	{
+		protected QueryBag _Queries;
+		private readonly ISQLLanguageService _SetLanguageService;
+		private readonly List<CrudMechanic> _CrudBuilders = new List<CrudMechanic>();
+		private CustomFieldHelper<T> _CustomFields;
+
+		[Obsolete("")]
+		public DBSetInternal(IDBConnectionProvider connectionProvider)
+			: this(connectionProvider, (ISQLLanguageService)connectionProvider.LanguageService) { }
+
+		[Obsolete("")]
+		public DBSetInternal(IDBConnectionProvider connectionProvider, EntityDBInitializer entityInitializer)
+			: this(connectionProvider, (ISQLLanguageService)connectionProvider.LanguageService, entityInitializer) { }
+
+		public DBSetInternal(IDBConnectionProvider connectionProvider, IEntityDBInitializer entityInitializer)
+			: this(connectionProvider, entityInitializer.LanguageService, entityInitializer) { }
+
+		public DBSetInternal(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService)
+			: this(connectionProvider, languageService, EntityDBInitializer.GetOrCreate(typeof(T), languageService)) { }
+
+		public DBSetInternal(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService, IEntityDBInitializer entityInitializer)
+			: base(connectionProvider)
+		{
+			_SetLanguageService = languageService;
+			EntityInitializer = entityInitializer;
+		}
+
+		public IEntityDBInitializer EntityInitializer { get; }
+
+		public IStorageContext DBContext { get; set; }
+
+		public IEnumerable<CrudMechanic> CrudBuilders => _CrudBuilders;
+
+		/// <summary>Adds a customization that rewrites this set's statements.</summary>
+		public void AddBuilder(CrudMechanic builder) => _CrudBuilders.Add(builder);
+
+		public CustomFieldHelper<T> CustomFields => _CustomFields ?? (_CustomFields = CustomFieldHelper<T>.GetCustomFieldHelper(this, _SetLanguageService));
+
+		public CustomFieldHelper<T> CustomFieldHelper => CustomFields;
+
+		/// <summary>The statements of this set; built by Initialize on first use.</summary>
+		protected QueryBag Queries => _Queries ?? (_Queries = Initialize());
+
+		protected virtual QueryBag Initialize()
+		{
+			ISQLLanguageService ls = _SetLanguageService;
+			return new QueryBag(ls.CreateEntity(EntityInitializer, false, null), "", ls.RetrieveEntities(EntityInitializer, false, null),
+				ls.UpdateEntity(EntityInitializer, null), ls.DeleteEntity(EntityInitializer, null), ls.RetrieveByID(EntityInitializer, null),
+				ls.CreateEntity(EntityInitializer, true, null), ls.CreateEntity(EntityInitializer, true, null));
+		}
+
+		protected virtual DBSetCreate<T> CreateConductor => new DBSetCreate<T>(Queries, this, ConnectionProvider, _SetLanguageService, CrudBuilders, EntityInitializer, CustomFields, DBContext);
+
+		protected virtual DBSetRetrieve<T> RetrieveConductor => new DBSetRetrieve<T>(Queries, this, ConnectionProvider, _SetLanguageService, CrudBuilders, EntityInitializer, CustomFields, DBContext);
+
+		protected virtual DBSetUpdate<T> UpdateConductor => new DBSetUpdate<T>(Queries, this, ConnectionProvider, _SetLanguageService, CrudBuilders, EntityInitializer, CustomFields, DBContext);
+
+		protected virtual DBSetDelete<T> DeleteConductor => new DBSetDelete<T>(Queries, this, ConnectionProvider, _SetLanguageService, CrudBuilders, EntityInitializer, CustomFields, DBContext);
+
+		public virtual int Create(T item, DbTransaction transaction = null) => CreateConductor.Create(item, transaction);
+
+		public virtual void Create(IEnumerable<T> items, DbTransaction transaction) => CreateConductor.Create(items, transaction);
+
+		public virtual List<T> Retrieve() => RetrieveConductor.Retrieve();
+
+		public virtual List<T> Retrieve(DbTransaction transaction) => RetrieveConductor.Retrieve(transaction);
+
+		public virtual T Retrieve(int id, bool populateCollections = true, DbTransaction transaction = null, IRelationshipRecursionShield recursionShield = null) =>
+			RetrieveConductor.Retrieve(id, recursionShield ?? new RelationshipRecursionShield(), populateCollections, transaction);
+
+		internal List<T> Retrieve(string whereExpression, List<object> whereArgs, DbTransaction transaction = null) =>
+			RetrieveConductor.Retrieve(whereExpression, whereArgs, transaction);
+
+		internal List<T> RetrieveIfExists(QueryBuilder queryBuilder, DbTransaction transaction = null) =>
+			RetrieveConductor.RetrieveIfExists(queryBuilder, transaction);
+
+		/// <summary>The condition was built against TSub's members; the rows are still this set's.</summary>
+		internal List<T> RetrieveIfExists<TSub>(QueryBuilder queryBuilder, DbTransaction transaction = null) =>
+			RetrieveConductor.RetrieveIfExists(queryBuilder, transaction);
+
+		internal int CountInternal<TSub>(QueryBuilder queryBuilder, DbTransaction transaction = null)
+		{
+			using (DataTable dt = RetrieveConductor.RetrieveDataTable(queryBuilder, transaction))
+			{
+				return dt.Rows.Count;
+			}
+		}
+
+		public virtual void Update(T item, DbTransaction transaction = null) => UpdateConductor.Update(item, transaction);
+
+		public virtual void Delete(T item, DbTransaction transaction = null) => DeleteConductor.Delete(item, transaction);
+
+		internal void Delete(string whereExpression, List<object> whereArgs, DbTransaction transaction = null) =>
+			DeleteConductor.Delete(whereExpression, whereArgs, transaction);
+
+		public virtual T ToEntity(DataRow dr, bool enforceColumnPropertyPresence = true) => RetrieveConductor.ToEntity(dr, enforceColumnPropertyPresence);
+
+		/// <summary>A new record with the model's own defaults.</summary>
+		public virtual T Default() => new T();
+	}
+}
