@@ -17,7 +17,7 @@ namespace AssemblyLoading {
         internal static System.Resources.ResourceManager ResourceManager {
             get {
                 if ((object.ReferenceEquals(resourceMan, null))) {
-                    System.Resources.ResourceManager temp = new System.Resources.ResourceManager(P.L(1), typeof(LocalizedStrings).Assembly);
+                    System.Resources.ResourceManager temp = new System.Resources.ResourceManager(StringTable.ReadString(1), typeof(LocalizedStrings).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -34,202 +34,202 @@ namespace AssemblyLoading {
         }
         internal static string biso_feld_setzen_01_de {
             get {
-                return ResourceManager.GetString(P.L(8), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(8), resourceCulture);
             }
         }
         internal static string biso_feld_setzen_01_en {
             get {
-                return ResourceManager.GetString(P.L(53), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(53), resourceCulture);
             }
         }
         internal static string biso_feld_setzen_02_de {
             get {
-                return ResourceManager.GetString(P.L(98), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(98), resourceCulture);
             }
         }
         internal static string biso_feld_setzen_02_en {
             get {
-                return ResourceManager.GetString(P.L(143), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(143), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_01_de {
             get {
-                return ResourceManager.GetString(P.L(188), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(188), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_01_en {
             get {
-                return ResourceManager.GetString(P.L(271), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(271), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_02_de {
             get {
-                return ResourceManager.GetString(P.L(354), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(354), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_02_en {
             get {
-                return ResourceManager.GetString(P.L(437), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(437), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_03_de {
             get {
-                return ResourceManager.GetString(P.L(520), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(520), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_03_en {
             get {
-                return ResourceManager.GetString(P.L(603), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(603), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_04_de {
             get {
-                return ResourceManager.GetString(P.L(686), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(686), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_04_en {
             get {
-                return ResourceManager.GetString(P.L(769), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(769), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_05_de {
             get {
-                return ResourceManager.GetString(P.L(852), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(852), resourceCulture);
             }
         }
         internal static string datenspeicherung_ergebnisauswertung_05_en {
             get {
-                return ResourceManager.GetString(P.L(935), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(935), resourceCulture);
             }
         }
         internal static string email_senden_01_de {
             get {
-                return ResourceManager.GetString(P.L(1018), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1018), resourceCulture);
             }
         }
         internal static string email_senden_01_en {
             get {
-                return ResourceManager.GetString(P.L(1055), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1055), resourceCulture);
             }
         }
         internal static string email_senden_02_de {
             get {
-                return ResourceManager.GetString(P.L(1092), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1092), resourceCulture);
             }
         }
         internal static string email_senden_02_en {
             get {
-                return ResourceManager.GetString(P.L(1129), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1129), resourceCulture);
             }
         }
         internal static string email_senden_03_de {
             get {
-                return ResourceManager.GetString(P.L(1166), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1166), resourceCulture);
             }
         }
         internal static string email_senden_03_en {
             get {
-                return ResourceManager.GetString(P.L(1203), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1203), resourceCulture);
             }
         }
         internal static string email_senden_04_de {
             get {
-                return ResourceManager.GetString(P.L(1240), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1240), resourceCulture);
             }
         }
         internal static string email_senden_04_en {
             get {
-                return ResourceManager.GetString(P.L(1277), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1277), resourceCulture);
             }
         }
         internal static string email_senden_05_de {
             get {
-                return ResourceManager.GetString(P.L(1314), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1314), resourceCulture);
             }
         }
         internal static string email_senden_05_en {
             get {
-                return ResourceManager.GetString(P.L(1351), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1351), resourceCulture);
             }
         }
         internal static string email_senden_06_de {
             get {
-                return ResourceManager.GetString(P.L(1388), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1388), resourceCulture);
             }
         }
         internal static string email_senden_06_en {
             get {
-                return ResourceManager.GetString(P.L(1425), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1425), resourceCulture);
             }
         }
         internal static string ist_server_per_ping_erreichbar_01_de {
             get {
-                return ResourceManager.GetString(P.L(1462), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1462), resourceCulture);
             }
         }
         internal static string ist_server_per_ping_erreichbar_01_en {
             get {
-                return ResourceManager.GetString(P.L(1535), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1535), resourceCulture);
             }
         }
         internal static string ist_server_ueber_port_erreichbar_01_de {
             get {
-                return ResourceManager.GetString(P.L(1608), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1608), resourceCulture);
             }
         }
         internal static string ist_server_ueber_port_erreichbar_01_en {
             get {
-                return ResourceManager.GetString(P.L(1685), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1685), resourceCulture);
             }
         }
         internal static string link_oeffnen_01_de {
             get {
-                return ResourceManager.GetString(P.L(1762), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1762), resourceCulture);
             }
         }
         internal static string link_oeffnen_01_en {
             get {
-                return ResourceManager.GetString(P.L(1799), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1799), resourceCulture);
             }
         }
         internal static string pdf_oeffnen_01_de {
             get {
-                return ResourceManager.GetString(P.L(1836), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1836), resourceCulture);
             }
         }
         internal static string pdf_oeffnen_01_en {
             get {
-                return ResourceManager.GetString(P.L(1871), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1871), resourceCulture);
             }
         }
         internal static string pdf_oeffnen_02_de {
             get {
-                return ResourceManager.GetString(P.L(1906), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1906), resourceCulture);
             }
         }
         internal static string pdf_oeffnen_02_en {
             get {
-                return ResourceManager.GetString(P.L(1941), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1941), resourceCulture);
             }
         }
         internal static string pdf_oeffnen_03_de {
             get {
-                return ResourceManager.GetString(P.L(1976), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(1976), resourceCulture);
             }
         }
         internal static string pdf_oeffnen_03_en {
             get {
-                return ResourceManager.GetString(P.L(2011), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(2011), resourceCulture);
             }
         }
         internal static string proxy_einrichten_01_de {
             get {
-                return ResourceManager.GetString(P.L(2046), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(2046), resourceCulture);
             }
         }
         internal static string proxy_einrichten_01_en {
             get {
-                return ResourceManager.GetString(P.L(2091), resourceCulture);
+                return ResourceManager.GetString(StringTable.ReadString(2091), resourceCulture);
             }
         }
     }

@@ -231,7 +231,7 @@ namespace ClassLibGlobal
                         byte[] bData = (myStream.ToArray());
                         sXml =
                           (new UnicodeEncoding().
-                          GetString(bData)).Trim();
+                          GetString(bData)).Trim().TrimStart('\uFEFF'); // Encoding.Unicode schreibt eine BOM voran, an der LoadXml scheitert
                         txtWriter.Close();
                     }
                     myStream.Close();

@@ -1,0 +1,47 @@
+using System.IO;
+using ClassLibGlobal;
+using Xunit;
+
+namespace Tests.Parcoursplaner
+{
+    public class ClassLibGlobalTests
+    {
+        public class Person
+        {
+            public string vorname;
+            public int alter;
+        }
+
+        [Fact]
+        public void ObjectSerializationRoundTrips()
+        {
+            var serialisierer = new ClassObjektSerialisieren();
+            string xml = serialisierer.SerialisiereObjektInString(new Person { vorname = "Anna", alter = 31 }, typeof(Person));
+
+            var zurueck = (Person)serialisierer.DeserialisiereObjektAusString(xml, typeof(Person));
+
+            Assert.Equal("Anna", zurueck.vorname);
+            Assert.Equal(31, zurueck.alter);
+        }
+
+        [Fact]
+        public void ZipHelperPacksAndUnpacksAFile()
+        {
+            string quelle = Path.GetTempFileName(), ziel = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(quelle, "Parcours Steilsprung Oxer");
+                byte[] gepackt = ClassZip.komprimiere_filestream_zu_bytearray(File.OpenRead(quelle));
+
+                Assert.True(ClassZip.dekomprimiere_bytearray_zu_datei(ziel, gepackt, out bool ist_c1komprimiert));
+                Assert.False(ist_c1komprimiert);
+                Assert.Equal("Parcours Steilsprung Oxer", File.ReadAllText(ziel));
+            }
+            finally
+            {
+                File.Delete(quelle);
+                File.Delete(ziel);
+            }
+        }
+    }
+}
