@@ -20,7 +20,7 @@ namespace A
                 byte[] bytes1 = Convert.FromBase64String(resourceName);
                 resourceName = System.Text.Encoding.UTF8.GetString(bytes1, 0, bytes1.Length);
                 Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-                f = CP.Y(97L, manifestResourceStream);
+                f = ResourceStreamDecoder.Decode(97L, manifestResourceStream);
             }
         }
         public XP()
