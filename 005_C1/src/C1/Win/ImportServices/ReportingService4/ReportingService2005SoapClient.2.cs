@@ -1,7 +1,5 @@
 namespace C1.Win.ImportServices.ReportingService4 {
     /// <remarks/>
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class ReportingService2005SoapClient : System.ServiceModel.ClientBase<ReportingService2005Soap>, ReportingService2005Soap {
         /// <remarks/>
         public event System.EventHandler<SetReportHistoryLimitCompletedEventArgs> SetReportHistoryLimitCompleted;
