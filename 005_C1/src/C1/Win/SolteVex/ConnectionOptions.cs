@@ -174,7 +174,7 @@ namespace C1.Win.SolteVex
 		[Browsable(true)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[TypeConverter(typeof(NetworkCredentialTypeConverter))]
-		[System.Drawing.Design.Editor("C1.Win.BeldaTor.Design.NetworkCredentialEditor, C1.Win.BeldaTor.4.Design, Version=4.6.20242.688", typeof(System.Drawing.Design.UITypeEditor))]
+		[System.ComponentModel.Editor("C1.Win.BeldaTor.Design.NetworkCredentialEditor, C1.Win.BeldaTor.4.Design, Version=4.6.20242.688", typeof(System.Drawing.Design.UITypeEditor))]
 		public System.Net.NetworkCredential Credential
 		{
 			get

@@ -893,6 +893,14 @@ using System.Globalization;
 
             internal abstract string GetPageCountDeviceInfo(PageLayout pageLayout);
 
+            internal abstract string GetDeviceInfo(PageLayout pageLayout, int? dpiX, int? dpiY);
+
+            internal abstract string GetRangeDeviceInfo(int startPage, int endPage, PageLayout pageLayout, int? dpiX, int? dpiY);
+
+            internal abstract string FormatName { get; }
+
+            internal abstract bool SupportsPageCount { get; }
+
             internal ReportFormat() { }
 
             /// <summary>
@@ -990,6 +998,13 @@ using System.Globalization;
             internal override string FormatName => "IMAGE";
 
             internal override bool SupportsPageCount => false;
+
+            internal abstract string OutputFormat { get; }
+        }
+
+        internal class EmfFormat : ImageFormat
+        {
+            internal override string OutputFormat => "EMF";
         }
 
         internal class PdfFormat : ReportFormat
