@@ -305,7 +305,7 @@ namespace C1.Win.SolteVex.RplReader.Recs
         #endregion
     }
 
-    public class ValueRec : RplRec
+    public abstract class ValueRec : RplRec
     {
     }
 }
