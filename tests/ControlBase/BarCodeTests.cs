@@ -1,0 +1,69 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+using Size = C1.Win.Interop.Size;
+
+namespace Tests.ControlBase
+{
+    public class BarCodeTests
+    {
+        // Draws the symbol through the part's GDI device and reads it back as dark/light cells.
+        private static bool[,] Draw(BarCodeBase code, int width, int cell, out Size size)
+        {
+            size = code.CalculateSize(new Size(width, 0));
+            using (var bitmap = new Bitmap((int)size.Width + 1, (int)size.Height + 1))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                code.Draw(new GdiDrawingDevice(g, SystemFonts.DefaultFont, HorizontalAlignment.Left), Color.Black, new C1.Win.Interop.Point(0, 0));
+                var cells = new bool[(int)size.Width / cell, (int)size.Height / cell];
+                for (int x = 0; x < cells.GetLength(0); x++)
+                    for (int y = 0; y < cells.GetLength(1); y++)
+                        cells[x, y] = bitmap.GetPixel(x * cell + cell / 2, y * cell + cell / 2).R < 128;
+                return cells;
+            }
+        }
+
+        [Fact]
+        public void QrCodeEncodesTextIntoModules()
+        {
+            var qr = new QrCodeBarCode();
+            qr.SetData("HELLO", false);
+            bool[,] m = Draw(qr, 84, 4, out Size size);
+            Assert.Equal(21, m.GetLength(0));   // version 1
+            Assert.True(m[0, 0] && m[6, 6] && !m[1, 1] && m[3, 3] && m[20, 0] && m[0, 20] && !m[7, 7]);
+            // Format bits beside the top left finder: level L and the mask, then BCH-checked.
+            int format = 0;
+            for (int i = 0; i <= 5; i++) format |= (m[8, i] ? 1 : 0) << i;
+            format |= (m[8, 7] ? 1 : 0) << 6 | (m[8, 8] ? 1 : 0) << 7 | (m[7, 8] ? 1 : 0) << 8;
+            for (int i = 9; i < 15; i++) format |= (m[14 - i, 8] ? 1 : 0) << i;
+            format ^= 0x5412;
+            Assert.Equal(1, format >> 13);
+            int mask = (format >> 10) & 7, rem = format;
+            for (int i = 14; i >= 10; i--) if (((rem >> i) & 1) != 0) rem ^= 0x537 << (i - 10);
+            Assert.Equal(0, rem);
+            // First 12 data bits from the bottom right, unmasked: byte mode (0100), 5 bytes.
+            int bits = 0;
+            for (int k = 0; k < 12; k++)
+            {
+                int x = 20 - k % 2, y = 20 - k / 2;
+                bool invert = new[] { (x + y) % 2 == 0, y % 2 == 0, x % 3 == 0, (x + y) % 3 == 0, (x / 3 + y / 2) % 2 == 0,
+                    x * y % 2 + x * y % 3 == 0, (x * y % 2 + x * y % 3) % 2 == 0, ((x + y) % 2 + x * y % 3) % 2 == 0 }[mask];
+                bits = bits << 1 | ((m[x, y] ^ invert) ? 1 : 0);
+            }
+            Assert.Equal(0x405, bits);
+        }
+
+        [Fact]
+        public void Rss14EncodesDigitsIntoBars()
+        {
+            var code = new Gs1LinearBarCode();
+            code.SetData("0123456789012", true);
+            bool[,] m = Draw(code, 0, 1, out Size size);
+            int bars = 0;
+            for (int x = 0; x < m.GetLength(0); x++)
+                if (m[x, 1] && (x == 0 || !m[x - 1, 1])) bars++;
+            Assert.Equal(23, bars);
+        }
+    }
+}
