@@ -13,7 +13,10 @@ namespace A
     public sealed partial class P : Form
     {
         #region Konstruktor
-        public P()
+        /// <summary>
+        /// Second half of the constructor in P.cs, run there after InitializeComponent.
+        /// </summary>
+        private void P_einrichten()
         {
             #region globale Variablen und Konstanten
 

@@ -144,6 +144,8 @@ namespace A
             // Debug.WriteLine is compiled only into DEBUG builds. It logs the program folder so it
             // can be compared with the relative project path above.
             Debug.WriteLine(Application.StartupPath);
+
+            P_einrichten();
         }
         private System.Windows.Forms.Panel panel_neue_elemente;
         private C1.Win.C1Input.C1Button b_steilsprung_neu;
