@@ -6,7 +6,6 @@ namespace A
     using System.Data;
     using System.Drawing;
     using System.Windows.Forms;
-    using E = global::Parcoursplaner.Hindernisart; // E is the element type catalogue of src/Parcoursplaner
 
     public sealed partial class P : System.Windows.Forms.Form
     {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using LorlaRel.RENNORIX;
 using C1.Win.FlexReport;
 using LorlaRel.RENNORIX.WinForms;
-using E = global::Parcoursplaner.Hindernisart; // E is the element type catalogue of src/Parcoursplaner
 
 namespace A
 {

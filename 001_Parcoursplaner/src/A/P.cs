@@ -457,17 +457,17 @@ namespace A
         /// Typed dataset behind the binding sources declared below.
         /// </summary>
         private zalleren.dset_parcours dset_parcours1;
-        private IP tab_turnierTableAdapter;
+        private zalleren.dset_parcoursTableAdapters.tab_turnierTableAdapter tab_turnierTableAdapter;
         /// <summary>
         /// This binding source and the other internal ones are reachable from elsewhere in the
         /// assembly, so code outside this file can read and move their current record.
         /// </summary>
         internal System.Windows.Forms.BindingSource biso_tab_turnier;
-        private KP tab_pruefungTableAdapter;
+        private zalleren.dset_parcoursTableAdapters.tab_pruefungTableAdapter tab_pruefungTableAdapter;
         internal System.Windows.Forms.BindingSource biso_tab_pruefung;
-        private RP tab_parcoursTableAdapter;
+        private zalleren.dset_parcoursTableAdapters.tab_parcoursTableAdapter tab_parcoursTableAdapter;
         internal System.Windows.Forms.BindingSource biso_tab_parcours;
-        private GP tab_elementTableAdapter;
+        private zalleren.dset_parcoursTableAdapters.tab_elementTableAdapter tab_elementTableAdapter;
         /// <summary>
         /// A separate binding source from biso_tab_turnier, so moving the selection in the
         /// tournament picker does not move the main tournament record.

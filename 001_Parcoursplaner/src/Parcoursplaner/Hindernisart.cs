@@ -1,3 +1,6 @@
+// The main form A.P names this catalogue E.
+global using E = global::Parcoursplaner.Hindernisart;
+
 namespace Parcoursplaner
 {
     /// <summary>
