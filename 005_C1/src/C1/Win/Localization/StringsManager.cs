@@ -59,18 +59,15 @@ namespace C1.Win.Localization
     {
         private readonly Type _stringsClass;
 
-        public C1CategoryAttribute(Type stringsClass, string key, string category)
+        public C1CategoryAttribute(Type stringsClass, string key)
             : base(key)
         {
             _stringsClass = stringsClass;
-            DefaultCategory = category;
         }
-
-        private string DefaultCategory { get; }
 
         protected override string GetLocalizedString(string value)
         {
-            return StringsManager.GetString(_stringsClass, value, DefaultCategory);
+            return StringsManager.GetString(_stringsClass, value, value);
         }
     }
 
