@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Size = C1.Win.Interop.Size;
@@ -7,15 +9,26 @@ namespace Tests.ControlBase
 {
     public class BarCodeTests
     {
-        // Draws the symbol through the part's GDI device and reads it back as dark/light cells.
-        private static bool[,] Draw(BarCodeBase code, int width, int cell, out Size size)
+        private static readonly Assembly Part = typeof(C1.BarCode.QRCodeOptions).Assembly;
+
+        private static object Call(object target, string method, params object[] args)
         {
-            size = code.CalculateSize(new Size(width, 0));
+            return target.GetType().GetMethod(method).Invoke(target, args);
+        }
+
+        // Makes one of the part's (internal) bar code classes, sets its text, draws it through the
+        // part's GDI device and reads it back as dark/light cells.
+        private static bool[,] Draw(string codeClass, string text, bool checkDigit, int width, int cell, out Size size)
+        {
+            object code = Activator.CreateInstance(Part.GetType(codeClass), true);
+            Call(code, "SetData", text, checkDigit);
+            size = (Size)Call(code, "CalculateSize", new Size(width, 0));
             using (var bitmap = new Bitmap((int)size.Width + 1, (int)size.Height + 1))
             using (var g = Graphics.FromImage(bitmap))
             {
                 g.Clear(Color.White);
-                code.Draw(new GdiDrawingDevice(g, SystemFonts.DefaultFont, HorizontalAlignment.Left), Color.Black, new C1.Win.Interop.Point(0, 0));
+                object device = Activator.CreateInstance(Part.GetType("GdiDrawingDevice"), g, SystemFonts.DefaultFont, HorizontalAlignment.Left);
+                Call(code, "Draw", device, Color.Black, new C1.Win.Interop.Point(0, 0));
                 var cells = new bool[(int)size.Width / cell, (int)size.Height / cell];
                 for (int x = 0; x < cells.GetLength(0); x++)
                     for (int y = 0; y < cells.GetLength(1); y++)
@@ -27,9 +40,7 @@ namespace Tests.ControlBase
         [Fact]
         public void QrCodeEncodesTextIntoModules()
         {
-            var qr = new QrCodeBarCode();
-            qr.SetData("HELLO", false);
-            bool[,] m = Draw(qr, 84, 4, out Size size);
+            bool[,] m = Draw("QrCodeBarCode", "HELLO", false, 84, 4, out Size size);
             Assert.Equal(21, m.GetLength(0));   // version 1
             Assert.True(m[0, 0] && m[6, 6] && !m[1, 1] && m[3, 3] && m[20, 0] && m[0, 20] && !m[7, 7]);
             // Format bits beside the top left finder: level L and the mask, then BCH-checked.
@@ -57,9 +68,7 @@ namespace Tests.ControlBase
         [Fact]
         public void Rss14EncodesDigitsIntoBars()
         {
-            var code = new Gs1LinearBarCode();
-            code.SetData("0123456789012", true);
-            bool[,] m = Draw(code, 0, 1, out Size size);
+            bool[,] m = Draw("Gs1LinearBarCode", "0123456789012", true, 0, 1, out Size size);
             int bars = 0;
             for (int x = 0; x < m.GetLength(0); x++)
                 if (m[x, 1] && (x == 0 || !m[x - 1, 1])) bars++;
