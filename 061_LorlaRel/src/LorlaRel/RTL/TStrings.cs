@@ -696,10 +696,10 @@ namespace LorlaRel.RTL
         /// </summary>
         public virtual void Sort()
         {
-            CustomSort((_a, _b) => CompareStrings(_a.FString, _b.FString));
+            SortItems((_a, _b) => CompareStrings(_a.FString, _b.FString));
         }
 
-        internal void CustomSort(Comparison<T_stringsItem> _compare)
+        internal void SortItems(Comparison<T_stringsItem> _compare)
         {
             // a stable sort, so equal strings keep their order
             List<T_stringsItem> sorted = new List<T_stringsItem>(FList);
@@ -721,7 +721,7 @@ namespace LorlaRel.RTL
         /// </summary>
         public void CustomSort(TListSortCompare _compare)
         {
-            CustomSort((_a, _b) => _compare(_a, _b));
+            SortItems((_a, _b) => _compare(_a, _b));
         }
     }
 }

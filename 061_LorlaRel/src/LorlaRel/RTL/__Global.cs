@@ -72,11 +72,6 @@ namespace LorlaRel.RTL
         /// </summary>
         public static bool WPFPlatform = false;
 
-        /// <summary>
-        /// Factory of timers for the platform (set by the WinForms viewer).
-        /// </summary>
-        public static DRAROVEL_TimerFactory TimerHelper;
-
         #endregion
 
         #region objects
@@ -277,15 +272,6 @@ namespace LorlaRel.RTL
         {
             lock (FRandom)
                 return FRandom.Next(_range);
-        }
-
-        /// <summary>Complex number of two parts.</summary>
-        public static LorlaRel.RENNORIX.DRAROVEL_Complex mT8(double _r, double _i)
-        {
-            LorlaRel.RENNORIX.DRAROVEL_Complex c;
-            c.r = _r;
-            c.i = _i;
-            return c;
         }
 
         #endregion
@@ -1097,47 +1083,6 @@ namespace LorlaRel.RTL
         public static RectangleF RectF(double _left, double _top, double _right, double _bottom) => RectangleF.FromLTRB((float)_left, (float)_top, (float)_right, (float)_bottom);
         public static uint RGB(byte _r, byte _g, byte _b) => (uint)(_r | (_g << 8) | (_b << 16));
 #pragma warning restore 1591
-
-        /// <summary>Kernel colour of a WinForms colour.</summary>
-        public static LorlaRel.RENNORIX.DRAROVEL_Color GISColor(Color _color)
-        {
-            return LorlaRel.RENNORIX.DRAROVEL_Color.FromARGB((uint)_color.ToArgb());
-        }
-
-        /// <summary>WinForms colour of a kernel colour.</summary>
-        public static Color WinFormsColor(LorlaRel.RENNORIX.DRAROVEL_Color _color)
-        {
-            return Color.FromArgb(unchecked((int)_color.ARGB));
-        }
-
-        /// <summary>WPF colour of a kernel colour.</summary>
-        public static System.Windows.Media.Color WPFColor(LorlaRel.RENNORIX.DRAROVEL_Color _color)
-        {
-            uint argb = _color.ARGB;
-            return System.Windows.Media.Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
-        }
-
-        /// <summary>Kernel font style of a WinForms font style.</summary>
-        public static LorlaRel.RENNORIX.DRAROVEL_FontStyle GISFontStyle(FontStyle _style)
-        {
-            LorlaRel.RENNORIX.DRAROVEL_FontStyle res = 0;
-            if ((_style & FontStyle.Bold) != 0) res |= LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold;
-            if ((_style & FontStyle.Italic) != 0) res |= LorlaRel.RENNORIX.DRAROVEL_FontStyle.Italic;
-            if ((_style & FontStyle.Underline) != 0) res |= LorlaRel.RENNORIX.DRAROVEL_FontStyle.Underline;
-            if ((_style & FontStyle.Strikeout) != 0) res |= LorlaRel.RENNORIX.DRAROVEL_FontStyle.StrikeOut;
-            return res;
-        }
-
-        /// <summary>WinForms font style of a kernel font style.</summary>
-        public static FontStyle WinFormsFont(LorlaRel.RENNORIX.DRAROVEL_FontStyle _style)
-        {
-            FontStyle res = FontStyle.Regular;
-            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold) != 0) res |= FontStyle.Bold;
-            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Italic) != 0) res |= FontStyle.Italic;
-            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Underline) != 0) res |= FontStyle.Underline;
-            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.StrikeOut) != 0) res |= FontStyle.Strikeout;
-            return res;
-        }
 
         /// <summary>Private fonts loaded by the application (none unless one is set).</summary>
         public static System.Drawing.Text.PrivateFontCollection FontCollection;
