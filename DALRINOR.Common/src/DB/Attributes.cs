@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Data;
+using System.Linq;
+using System.Reflection;
 
 namespace DALRINOR.Common.DB.PCL
 {
@@ -27,8 +30,8 @@ namespace DALRINOR.Common.DB.PCL
 		public SqlDbType ColumnType { get; set; }
 		/// <summary>Zero means the type's default length (MAX for the var types).</summary>
 		public int Length { get; set; }
-		public byte Precision { get; set; } = 18;
-		public byte Scale { get; set; }
+		public int Precision { get; set; } = 18;
+		public int Scale { get; set; }
 
 		public bool Equals(ColumnAttribute other) => other != null && string.Equals(ColumnName, other.ColumnName, StringComparison.OrdinalIgnoreCase) && ColumnType == other.ColumnType;
 		public override bool Equals(object obj) => Equals(obj as ColumnAttribute);
@@ -84,8 +87,12 @@ namespace DALRINOR.Common.DB.PCL
 			Compose = Read | Instantiate | Create | Update | Delete
 		}
 
+		/// <summary>The built-in kinds of relationship, each served by a default strategy.</summary>
+		public enum Relationships { OneToOne, ZeroToOne, OneToMany, ManyToOne, ManyToMany }
+
 		public ForeignAttribute() { }
 
+		/// <summary>A relationship joined by the strategy whose Guid is given.</summary>
 		public ForeignAttribute(string relationshipTypeGuid, string relationshipName, TableAttributeSource source = TableAttributeSource.Default)
 		{
 			FGuid = relationshipTypeGuid;
@@ -93,8 +100,19 @@ namespace DALRINOR.Common.DB.PCL
 			Source = source;
 		}
 
+		/// <summary>A relationship of a built-in kind, joined by that kind's default strategy.</summary>
+		public ForeignAttribute(Relationships relationship, string relationshipName = null)
+		{
+			Relationship = relationship;
+			IsDefaultRelationship = true;
+			RelationshipName = relationshipName;
+		}
+
 		/// <summary>Guid of the relationship type (the strategy that joins host and foreign).</summary>
 		public string FGuid { get; set; }
+		public string RelationshipIdentifier => FGuid;
+		public Relationships Relationship { get; }
+		public bool IsDefaultRelationship { get; }
 		public string RelationshipName { get; set; }
 		public TableAttributeSource Source { get; set; }
 		public TableAttributeSource TableSource { get => Source; set => Source = value; }
@@ -104,6 +122,31 @@ namespace DALRINOR.Common.DB.PCL
 		public string OneToOneForeignColumnName { get; set; }
 		public bool CreateForeignKey { get; set; } = true;
 		public int Features { get; set; }
+
+		/// <summary>
+		/// The foreign table when it is not the default one: Definition gives the table declared
+		/// on the property's type (its element type for a collection), CustomFields the host's
+		/// custom-fields table.
+		/// </summary>
+		public TableAttribute GetCustomForeignTable(Type hostType, PropertyInfo foreignProperty)
+		{
+			switch (Source)
+			{
+				case TableAttributeSource.Definition:
+					Type type = foreignProperty.PropertyType;
+					if (type != typeof(string) && typeof(IEnumerable).IsAssignableFrom(type) && type.IsGenericType)
+					{
+						type = type.GetGenericArguments().Last();
+					}
+
+					return type.GetTypeInfo().GetCustomAttribute<TableAttribute>();
+				case TableAttributeSource.CustomFields:
+					TableAttribute host = hostType.GetTypeInfo().GetCustomAttribute<TableAttribute>();
+					return host == null ? null : new TableAttribute(host.Name + "CustomFields", host.Schema) { IncludeCustomFieldsTable = false, IncludeSettingsTable = false };
+				default:
+					return null;
+			}
+		}
 	}
 }
 

@@ -60,7 +60,7 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		string Guid { get; set; }
 		IDBSet DBSet { get; set; }
-		IStorageContext StorageContext { get; set; }
+		IStorageContext StorageContext { get; }
 		bool IsDirty { get; }
 		bool IsDatabaseStateInitialized { get; set; }
 		void DatabaseStateInitialized();

@@ -24,6 +24,19 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public interface IRelationshipResolver
 	{
+		IRelationshipInputData InputData { get; }
+		RelationshipTypeData RelData { get; }
+		IEntityDBInitializer HostInitializer { get; }
+		IEntityDBInitializer ForeignInitializer { get; }
+		ForeignAttribute ForeignAttribute { get; }
+		bool IsCollection { get; }
+		void EnsureInitialized();
+		object GetRelationshipValue(IEntityModel host);
+		void SetRelationshipValue(IEntityModel host, object rel);
+		bool DoesHostHaveRelationshipToForeignValue(IDBConnectionProvider connectionProvider, IEntityModel foreignEntity);
+		Dictionary<int, List<object>> InstanceForeignRelationships(IStorageContext dbContext, bool populateAdditionalCollections,
+			IRelationshipRecursionShield recursionShield, System.Data.Common.DbTransaction transaction, int id);
+
 		string BuildInnerJoin(string foreignAlias = "", string hostAlias = "", bool inverted = false, bool skipHostToJoinTable = false);
 	}
 

@@ -1,0 +1,129 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+
+namespace DALRINOR.Common.Extensions.PCL
+{
+	/// <summary>
+	/// Small helpers on strings, sequences, types and properties.
+	/// </summary>
+	public static class ObjectExtensions
+	{
+		public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
+		public static bool IsEmpty(this IEnumerable source)
+		{
+			if (source is ICollection collection)
+			{
+				return collection.Count == 0;
+			}
+
+			IEnumerator e = source.GetEnumerator();
+			return !e.MoveNext();
+		}
+
+		/// <summary>The largest value, or 0 for an empty sequence.</summary>
+		public static int MaxOrDefault(this IEnumerable<int> source) => source.DefaultIfEmpty(0).Max();
+
+		/// <summary>ToString that gives "" for null.</summary>
+		public static string ToSafeString(this object value) => value?.ToString() ?? string.Empty;
+
+		/// <summary>
+		/// A name usable as a column or table name: letters, digits and underscores only, not
+		/// starting with a digit.
+		/// </summary>
+		public static string ToDatabaseSafeName(this string value)
+		{
+			var sb = new StringBuilder();
+			foreach (char c in value ?? string.Empty)
+			{
+				if (char.IsLetterOrDigit(c) || c == '_')
+				{
+					sb.Append(c);
+				}
+			}
+
+			if (sb.Length > 0 && char.IsDigit(sb[0]))
+			{
+				sb.Insert(0, '_');
+			}
+
+			return sb.ToString();
+		}
+
+		public static bool IsNumeric(this Type type)
+		{
+			type = Nullable.GetUnderlyingType(type) ?? type;
+			switch (Type.GetTypeCode(type))
+			{
+				case TypeCode.Byte:
+				case TypeCode.SByte:
+				case TypeCode.Int16:
+				case TypeCode.UInt16:
+				case TypeCode.Int32:
+				case TypeCode.UInt32:
+				case TypeCode.Int64:
+				case TypeCode.UInt64:
+				case TypeCode.Single:
+				case TypeCode.Double:
+				case TypeCode.Decimal:
+					return !type.IsEnum;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>True when type derives from or implements baseOrInterface (an open generic matches any of its closings).</summary>
+		public static bool IsImplementationOf(this Type type, Type baseOrInterface)
+		{
+			if (baseOrInterface == null || type == null)
+			{
+				return false;
+			}
+
+			if (!baseOrInterface.IsGenericTypeDefinition)
+			{
+				return type != baseOrInterface && baseOrInterface.IsAssignableFrom(type);
+			}
+
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				if (t.IsGenericType && t.GetGenericTypeDefinition() == baseOrInterface)
+				{
+					return true;
+				}
+			}
+
+			return type.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == baseOrInterface);
+		}
+
+		/// <summary>Shown unless marked [Browsable(false)].</summary>
+		public static bool IsBrowsable(this PropertyInfo property) => property.GetCustomAttribute<BrowsableAttribute>()?.Browsable ?? true;
+
+		/// <summary>Read-only when it has no public setter or is marked read-only.</summary>
+		public static bool IsReadOnly(this PropertyInfo property)
+		{
+			if (property.SetMethod == null || !property.SetMethod.IsPublic)
+			{
+				return true;
+			}
+
+			return (property.GetCustomAttribute<ReadOnlyAttribute>()?.IsReadOnly ?? false)
+				|| (property.GetCustomAttribute<System.ComponentModel.ReadOnlyAttribute>()?.IsReadOnly ?? false);
+		}
+
+		/// <summary>The [DisplayName] or [Display(Name)] of the property, else its name.</summary>
+		public static string DisplayName(this PropertyInfo property) =>
+			property.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName
+			?? property.GetCustomAttribute<System.ComponentModel.DataAnnotations.DisplayAttribute>()?.GetName()
+			?? property.Name;
+
+		/// <summary>The [Description] of the property, else "".</summary>
+		public static string Description(this PropertyInfo property) =>
+			property.GetCustomAttribute<DescriptionAttribute>()?.Description ?? string.Empty;
+	}
+}
