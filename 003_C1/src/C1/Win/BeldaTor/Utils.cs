@@ -1,0 +1,42 @@
+namespace C1.Win.BeldaTor
+{
+    /// <summary>
+    /// Small helpers shared by the BeldaTor classes.
+    /// </summary>
+    internal static class Utils
+    {
+        /// <summary>
+        /// Equal when both are null, or when Equals says so.
+        /// </summary>
+        public static bool AreObjectsEqual(object a, object b)
+        {
+            if (a == null)
+                return b == null;
+            return a.Equals(b);
+        }
+
+        /// <summary>
+        /// Binary search of a sorted array. Returns true with the key's index when found, else false
+        /// with the index where the key belongs.
+        /// </summary>
+        public static bool FastFind(int[] keys, int key, out int index)
+        {
+            int lo = 0, hi = keys.Length - 1;
+            while (lo <= hi)
+            {
+                int mid = (lo + hi) >> 1;
+                if (keys[mid] == key)
+                {
+                    index = mid;
+                    return true;
+                }
+                if (keys[mid] < key)
+                    lo = mid + 1;
+                else
+                    hi = mid - 1;
+            }
+            index = lo;
+            return false;
+        }
+    }
+}
