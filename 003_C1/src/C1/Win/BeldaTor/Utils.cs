@@ -38,5 +38,21 @@ namespace C1.Win.BeldaTor
             index = lo;
             return false;
         }
+
+        public static void Swap<T>(ref T a, ref T b)
+        {
+            T t = a;
+            a = b;
+            b = t;
+        }
+
+        /// <summary>
+        /// Paper sizes in hundredths of an inch match when each side differs by at most one, so a size
+        /// given in millimetres matches its rounding (210 x 297 mm is 826.77 x 1169.29, A4 is 827 x 1169).
+        /// </summary>
+        public static bool SamePaperSizes(C1.Win.Interop.Size a, C1.Win.Interop.Size b)
+        {
+            return System.Math.Abs(a.Width - b.Width) <= 1 && System.Math.Abs(a.Height - b.Height) <= 1;
+        }
     }
 }
