@@ -1,0 +1,81 @@
+namespace C1.Win.C1SplitContainer
+{
+	/// <summary>
+	/// The side of the container that a panel docks to.
+	/// </summary>
+	public enum PanelDockStyle
+	{
+		Left = 0,
+		Top = 1,
+		Right = 2,
+		Bottom = 3,
+	}
+
+	/// <summary>
+	/// Alignment of a panel's header text.
+	/// </summary>
+	public enum PanelTextAlign
+	{
+		Left = 0,
+		Center = 1,
+		Right = 2,
+	}
+
+	/// <summary>
+	/// The colour sets of the split container; Custom keeps the colours that are set.
+	/// </summary>
+	public enum VisualStyle
+	{
+		Custom = 0,
+		System = 1,
+		Office2007Blue = 2,
+		Office2007Silver = 3,
+		Office2007Black = 4,
+		Office2010Blue = 5,
+		Office2010Silver = 6,
+		Office2010Black = 7,
+		Windows7 = 8,
+	}
+
+	/// <summary>
+	/// Which appearance property of a container changed, when nested containers are told of it.
+	/// </summary>
+	internal enum ChangeKind
+	{
+		Layout,
+		VisualStyle,
+		BackColor,
+		ForeColor,
+		Font,
+		BorderColor,
+		BoldHeaderFont,
+		CloseButtonToolTip,
+		CollapsedToolTip,
+		CollapsingToolTip,
+		CollapsingAreaColor,
+		CollapsingCueColor,
+		EnlargeCollapsingHandle,
+		FixedLineColor,
+		FixedLineWidth,
+		HeaderBackColor,
+		HeaderForeColor,
+		HeaderHeight,
+		HeaderLineWidth,
+		HeaderTextOffset,
+		LineBelowHeader,
+		SplitterColor,
+		SplitterMovingColor,
+		SplitterMovingOpacity,
+		SplitterWidth,
+		ToolTipBackColor,
+		ToolTipBorder,
+		ToolTipBorderColor,
+		ToolTipFont,
+		ToolTipForeColor,
+		ToolTipGradient,
+		ToolTipRoundedCorners,
+		ToolTipShadow,
+		ToolTipUseFading,
+		UseSizingCursor,
+	}
+}
