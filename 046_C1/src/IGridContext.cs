@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using C1.Win.GaldaTia;
 
 /// <summary>
 /// The grid surface as seen by the filter UI. It provides columns by name or index, cell geometry

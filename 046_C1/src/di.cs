@@ -13,7 +13,7 @@ using System.Drawing.Drawing2D;
 
 internal class LinearGradientBrushSerializer : ObjectSerializer
 {
-  public override void Write(NativeWriter writer, object obj, bool _)
+  public override void WriteValue(NativeWriter writer, object obj, bool _)
   {
     LinearGradientBrush linearGradientBrush = (LinearGradientBrush) obj;
     writer.WriteMatrix(linearGradientBrush.Transform);
@@ -28,7 +28,7 @@ internal class LinearGradientBrushSerializer : ObjectSerializer
     writer.WriteVarInt64((int) linearGradientBrush.WrapMode);
   }
 
-  public override void Read(NativeReader reader, Type type, int id, ref object obj)
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     float[] numArray = reader.ReadMatrixElements();
     double num = ImageTools.ComputeAngle((double) numArray[1], (double) numArray[2], (double) numArray[3], (double) numArray[4], (double) numArray[5]) * 180.0 / 3.1415926535897931;
@@ -49,7 +49,7 @@ internal class LinearGradientBrushSerializer : ObjectSerializer
 
 internal class PathGradientBrushSerializer : ObjectSerializer
 {
-  public override void Write(NativeWriter writer, object obj, bool _)
+  public override void WriteValue(NativeWriter writer, object obj, bool _)
   {
     System.Drawing.Drawing2D.PathGradientBrush pathGradientBrush = (System.Drawing.Drawing2D.PathGradientBrush) obj;
     writer.WriteObjectWithOptions((object) pathGradientBrush.Blend, (ObjectSerializer) BlendSerializer.Instance, false, false, false);
@@ -70,7 +70,7 @@ internal class PathGradientBrushSerializer : ObjectSerializer
     writer.WriteVarInt64((int) pathGradientBrush.WrapMode);
   }
 
-  public override void Read(NativeReader reader, Type type, int id, ref object obj)
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     System.Drawing.Drawing2D.PathGradientBrush pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(new PointF[0]);
     pathGradientBrush.Blend = (System.Drawing.Drawing2D.Blend) reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) ColorBlendSerializer.Instance, typeof (System.Drawing.Drawing2D.Blend));
@@ -91,7 +91,7 @@ internal class PathGradientBrushSerializer : ObjectSerializer
 
 internal class TextureBrushSerializer : ObjectSerializer
 {
-  public override void Write(NativeWriter writer, object obj, bool _)
+  public override void WriteValue(NativeWriter writer, object obj, bool _)
   {
     TextureBrush textureBrush = (TextureBrush) obj;
     writer.WriteImageData(textureBrush.Image);
@@ -99,7 +99,7 @@ internal class TextureBrushSerializer : ObjectSerializer
     writer.WriteVarInt64((int) textureBrush.WrapMode);
   }
 
-  public override void Read(NativeReader reader, Type type, int id, ref object obj)
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     TextureBrush textureBrush = new TextureBrush(reader.ReadImage());
     textureBrush.Transform = reader.ReadMatrix();
@@ -119,7 +119,7 @@ internal class CollectionSerializer : ObjectSerializer
 
   protected virtual bool ItemsAllowNull => true;
 
-  public override void Write(NativeWriter writer, object obj, bool includeType)
+  public override void WriteValue(NativeWriter writer, object obj, bool includeType)
   {
     IList ilist = (IList) obj;
     writer.WriteObject(obj, includeType);
@@ -136,7 +136,7 @@ internal class CollectionSerializer : ObjectSerializer
     }
   }
 
-  public override void Read(NativeReader reader, Type type, int id, ref object obj)
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     reader.ReadStringAndEncoding(out string name, out int code);
     ((NativeReaderContext) reader).bx.e(name, code, type, ref obj, out bool found);
@@ -183,7 +183,7 @@ internal class ObjectCollectionSerializer : CollectionSerializer
 
 internal class FastListSerializer : CollectionSerializer
 {
-  public override void Read(NativeReader reader, Type type, int id, ref object obj)
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     reader.ReadStringAndEncoding(out string name, out int code);
     ((NativeReaderContext) reader).bx.e(name, code, type, ref obj, out bool found);
@@ -212,7 +212,7 @@ internal class FastListSerializer : CollectionSerializer
 
 internal class OwnedCollectionSerializer : CollectionSerializer
 {
-  public override void Read(NativeReader reader, Type type, int id, ref object obj)
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     reader.ReadStringAndEncoding(out string name, out int code);
     ((NativeReaderContext) reader).bx.e(name, code, type, ref obj, out bool found);
@@ -260,14 +260,14 @@ internal class ObjectOwnedCollectionSerializer : OwnedCollectionSerializer
 
 internal class CodeRangeSerializer : ObjectSerializer
 {
-  public override void Write(NativeWriter writer, object obj, bool _)
+  public override void WriteValue(NativeWriter writer, object obj, bool _)
   {
     C1.Win.Util.CodeRange codeRange = (C1.Win.Util.CodeRange) obj;
     writer.WriteUInt16((ushort) codeRange.First);
     writer.WriteUInt16((ushort) codeRange.Last);
   }
 
-  public override void Read(NativeReader reader, Type type, int id, ref object obj) => obj = (object) new C1.Win.Util.CodeRange((char) reader.ReadUInt16(), (char) reader.ReadUInt16());
+  public override void ReadValue(NativeReader reader, Type type, int id, ref object obj) => obj = (object) new C1.Win.Util.CodeRange((char) reader.ReadUInt16(), (char) reader.ReadUInt16());
 
   public static readonly CodeRangeSerializer Instance = new CodeRangeSerializer();
 }

@@ -10,6 +10,7 @@ namespace C1.TalreNex
 		SplitNewPage,
 	}
 
+	// Same order as LengthBase.s_unitsNames ("def", "doc", "in", ...), which is indexed by these values.
 	public enum UnitTypeEnum
 	{
 		Default,
@@ -17,12 +18,12 @@ namespace C1.TalreNex
 		Inch,
 		Mm,
 		Pica,
+		Pixel,
 		Point,
 		Twip,
 		InHs,
 		Display,
 		Cm,
-		Pixel,
 		Em,
 		Ex,
 		LineSpacing,
@@ -41,12 +42,6 @@ namespace C1.TalreNex
 		BlockTopToBottom,
 	}
 
-	public enum CompressionLevelEnum
-	{
-		NoCompression,
-		DefaultCompression,
-		BestCompression,
-	}
 
 	public enum AlignHorzEnum
 	{

@@ -501,7 +501,7 @@ namespace C1.Win.GaldaTia
                 // The target split, row and column go to positionRecorder before the cancelable
                 // event is raised. DestinationSplit, DestinationRow and DestinationCol read from
                 // that same recorder.
-                positionRecorder.ColumnFromSplit(splitCollection.IndexOf(viewManager.FocusedView), viewManager.FocusedView.CurrentRow, value);
+                positionRecorder.Record(splitCollection.IndexOf(viewManager.FocusedView), viewManager.FocusedView.CurrentRow, value);
                 RowChangePending = false;
 
                 // The old column must be captured before SelectColumn moves the focus, because

@@ -274,7 +274,7 @@ namespace C1.Win.GaldaTia
 			}
 		}
 
-		internal override string ControlCaptionText
+		internal string ControlCaptionText
 		{
 			get
 			{

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using C1.Win.C1Themes.Shared;
+using C1.Win.GaldaTia.Localization;
 
 namespace C1.Win.GaldaTia
 {
@@ -247,6 +248,22 @@ namespace C1.Win.GaldaTia
 			ReadStyle(reader, RowSelectorStyle, "GaldaTia\\Styles\\RowSelector\\");
 			ReadStyle(reader, ColumnSelectorStyle, "GaldaTia\\Styles\\ColumnSelector\\");
 			ReadStyle(reader, HeadingHotStyle, "GaldaTia\\Styles\\HeadingHot\\");
+		}
+		/// <summary>
+		/// Event raised when the BorderColor property has changed.
+		/// </summary>
+		[C1Description("Common.BorderColorChanged", "Occurs when the BorderColor property has changed.")]
+		[C1Category("Property Changed")]
+		public event EventHandler BorderColorChanged;
+
+		/// <summary>
+		/// Raises the <see cref="BorderColorChanged"/> event.
+		/// </summary>
+		/// <param name="e">A <see cref="EventArgs"/> that contains the event data.</param>
+		protected override void OnBorderColorChanged(EventArgs e)
+		{
+			if (BorderColorChanged != null)
+				BorderColorChanged(this, e);
 		}
 	}
 }

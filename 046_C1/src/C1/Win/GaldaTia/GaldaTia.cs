@@ -12,7 +12,6 @@ namespace C1.Win.GaldaTia
 	using System.IO;
 	using C1.Util.Licensing;
 	using C1.Win.Util;
-	using C1.Win.Util.Localization;
 	using C1.Win.Util.Toolbox;
 	using C1.Win.C1Themes.Shared;
 

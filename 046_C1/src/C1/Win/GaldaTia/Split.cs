@@ -1772,7 +1772,7 @@ namespace C1.Win.GaldaTia
 			{
 				// When the recorded row differs from the current row, filter mode is left and the
 				// first visible row becomes current at its first focusable column.
-				if (wasActive && Grid.positionRecorder.Row != CurrentRow)
+				if (wasActive && Grid.positionRecorder.DestinationRow != CurrentRow)
 				{
 					OnLayoutChanged();
 					SetCurrentCell(GetFirstVisibleRow(), FindNextFocusableColumn(0));

@@ -3262,7 +3262,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						if (row != oldCurrentRowIndex || col != savedColumnIndex)
 						{
 							RowChangePending = false;
-							positionRecorder.a(0, row, col);
+							positionRecorder.Record(0, row, col);
 							this.RaiseBeforeRowColChange(new CancelEventArgs());
 							this.RaiseRowColChange(new RowColChangeEventArgs(oldCurrentRowIndex, savedColumnIndex));
 							failedProperties.Clear();

@@ -538,7 +538,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 	/// </summary>
 	internal virtual void MoveDown()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (MoveDown(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -563,7 +563,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		int targetRow = FindFirstVisibleRow(CurrentRow + 1);
 		if (refreshMoveFlag)
 		{
-			Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
+			Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
 		}
 		else
 		{
@@ -590,7 +590,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void MoveUp()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (MoveUp(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -614,7 +614,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshMoveFlag)
 			{
-				Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
+				Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
 			}
 			else
 			{
@@ -632,7 +632,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void MoveToPreviousColumn(char keyChar)
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (MoveToPreviousColumn(keyChar, refreshFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -661,7 +661,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshFlag)
 			{
-				Grid.positionRecorder.e = CurrentRow;
+				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
 			View view = Grid.viewManager.bo(this);
 			// When either split is on its add-new row, the other split's row is aligned before
@@ -691,7 +691,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				}
 				if (refreshFlag)
 				{
-					Grid.positionRecorder.e = CurrentRow - 1;
+					Grid.positionRecorder.DestinationRow = CurrentRow - 1;
 				}
 				else
 				{
@@ -702,8 +702,8 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				if (refreshFlag)
 				{
-					Grid.positionRecorder.d = Grid.splitCollection.IndexOf(view);
-					Grid.positionRecorder.f = view.FindPrevFocusableColumn(view.ColumnCount - 1);
+					Grid.positionRecorder.DestinationSplit = Grid.splitCollection.IndexOf(view);
+					Grid.positionRecorder.DestinationCol = view.FindPrevFocusableColumn(view.ColumnCount - 1);
 				}
 				else
 				{
@@ -734,7 +734,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshFlag)
 			{
-				Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), CurrentRow, column);
+				Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), CurrentRow, column);
 			}
 			else
 			{
@@ -751,7 +751,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void MoveToNextColumn()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (MoveToNextColumn(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -788,7 +788,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshMoveFlag)
 			{
-				Grid.positionRecorder.e = CurrentRow;
+				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
 			View view = Grid.viewManager.bn(this);
 			if (view == null && (!Grid.bfu || CurrentRow == RowCount2 - 1))
@@ -816,7 +816,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				}
 				if (refreshMoveFlag)
 				{
-					Grid.positionRecorder.e = CurrentRow + 1;
+					Grid.positionRecorder.DestinationRow = CurrentRow + 1;
 				}
 				else if (Grid != null && IsAddNewRow(CurrentRow + 1))
 				{
@@ -835,8 +835,8 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				if (refreshMoveFlag)
 				{
-					Grid.positionRecorder.d = Grid.splitCollection.IndexOf(view);
-					Grid.positionRecorder.f = view.FindNextFocusableColumn(0);
+					Grid.positionRecorder.DestinationSplit = Grid.splitCollection.IndexOf(view);
+					Grid.positionRecorder.DestinationCol = view.FindNextFocusableColumn(0);
 				}
 				else
 				{
@@ -884,7 +884,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshMoveFlag)
 			{
-				Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), CurrentRow, column);
+				Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), CurrentRow, column);
 			}
 			else
 			{
@@ -898,7 +898,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void PageDown()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (PageDown(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -940,7 +940,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		}
 		if (refreshMoveFlag)
 		{
-			Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
+			Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
 		}
 		else
 		{
@@ -952,7 +952,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void PageUp()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (PageUp(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -988,7 +988,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		}
 		if (refreshMoveFlag)
 		{
-			Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
+			Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), targetRow, CurrentColumn);
 		}
 		else
 		{
@@ -1000,7 +1000,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void MoveToFirstColumn()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (MoveToFirstColumn(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -1023,7 +1023,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshMoveFlag)
 			{
-				Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), CurrentRow, column);
+				Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), CurrentRow, column);
 			}
 			else
 			{
@@ -1036,7 +1036,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 
 	internal virtual void MoveToLastColumn()
 	{
-		Grid.positionRecorder.b();
+		Grid.positionRecorder.Reset();
 		if (MoveToLastColumn(refreshMoveFlag: true))
 		{
 			CancelEventArgs cancelEventArgs = new CancelEventArgs();
@@ -1055,7 +1055,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			if (refreshMoveFlag)
 			{
-				Grid.positionRecorder.a(Grid.splitCollection.IndexOf(this), CurrentRow, column);
+				Grid.positionRecorder.Record(Grid.splitCollection.IndexOf(this), CurrentRow, column);
 			}
 			else
 			{

@@ -67,7 +67,7 @@ namespace C1.Win.GaldaTia.Util
 		/// </summary>
 		[
 		System.ComponentModel.Localizable(true),
-		Localization.C1Description("GridLines.Color", "Sets or retrieves the color of the line.")
+		C1.Win.GaldaTia.Localization.C1Description("GridLines.Color", "Sets or retrieves the color of the line.")
 		]
 		public System.Drawing.Color Color
 		{
@@ -85,7 +85,7 @@ namespace C1.Win.GaldaTia.Util
 		/// </summary>
 		[
 		System.ComponentModel.Localizable(true),
-		Localization.C1Description("GridLines.Style", "Sets or retrieves the style of the line.")
+		C1.Win.GaldaTia.Localization.C1Description("GridLines.Style", "Sets or retrieves the style of the line.")
 		]
 		public LineStyleEnum Style
 		{
