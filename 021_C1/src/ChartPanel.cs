@@ -240,7 +240,7 @@ internal class ChartPanel : baseChartRect
 		p[3].X = p[0].X - offsetX;
 		p[3].Y = p[0].Y - offsetY;
 		Color	cl = brush.Color;
-		brush.Color = view3D.ShadeColor(cl, ColorRole.a);
+		brush.Color = view3D.ShadeColor(cl, ColorRole.Front);
 		graphics.FillPolygon(brush, p);
 		graphics.DrawPolygon(pen, p);
 
@@ -248,7 +248,7 @@ internal class ChartPanel : baseChartRect
 		p[1].Y = p[0].Y ;
 		p[2].X = p[1].X - offsetX;
 		p[2].Y = p[1].Y - offsetY;
-		brush.Color = view3D.ShadeColor(cl, ColorRole.b);
+		brush.Color = view3D.ShadeColor(cl, ColorRole.Top);
 		graphics.FillPolygon(brush, p);
 		graphics.DrawPolygon(pen, p);
 		brush.Color = cl;

@@ -36,3 +36,4 @@ internal class ChartStyleEventArgs : EventArgs
 	}
 }
 #endregion
+internal delegate void StyleChangedHandler2(object sender, ChartStyleEventArgs e);

@@ -40,3 +40,4 @@ internal class DataEventArgs : System.EventArgs
         this.Data = null;
     }
 }
+internal delegate void StyleChangedHandler(object sender, DataEventArgs e);

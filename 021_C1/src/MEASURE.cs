@@ -711,7 +711,7 @@ internal class PieChartRenderer : SeriesRenderer
 										Color[] alpAr = pieBorder.GetColors();
 										for (int i = 0; i < alpAr.Length; i++)
 										{
-											alpAr[i] = Canvas.view3D.o(alpAr[i], ColorRole.a);
+											alpAr[i] = Canvas.view3D.ShadeColor(alpAr[i], ColorRole.Front);
 										}
 										pieBorder.SetColors(alpAr);
 										if (!HasOwnOutline && pieBorder.OutlinePen != null)
@@ -721,7 +721,7 @@ internal class PieChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										Color tmpColor = Canvas.view3D.o(pieBorder.FillColor, ColorRole.a);
+										Color tmpColor = Canvas.view3D.ShadeColor(pieBorder.FillColor, ColorRole.Front);
 										pieBorder.SetColor(tmpColor);
 										if (!HasOwnOutline && pieBorder.OutlinePen != null)
 										{
@@ -858,7 +858,7 @@ internal class PieChartRenderer : SeriesRenderer
 
 			if (fills != null) {
 				if (is3d) {
-					Sizer.t(g, fills, Sizer.d_, ChartResources.b);
+					Sizer.t(g, fills, Sizer.d_, ChartResources.Default);
 				} else {
 					Sizer.s(g, fills);
 				}

@@ -803,7 +803,7 @@ internal class SeriesRenderer : IDisposable
 		{
 			if(solidBrush != null)
 			{
-				solidBrush.Color = Canvas.view3D.ShadeColor(baseColor, ColorRole.b);
+				solidBrush.Color = Canvas.view3D.ShadeColor(baseColor, ColorRole.Top);
 				if(!HasOwnOutline)
 					pen.Color = solidBrush.Color;
 			}
@@ -909,7 +909,7 @@ internal class SeriesRenderer : IDisposable
 		{
 			if(solidBrush != null)
 			{
-				solidBrush.Color = Canvas.view3D.ShadeColor(baseColor, ColorRole.b);
+				solidBrush.Color = Canvas.view3D.ShadeColor(baseColor, ColorRole.Top);
 				if(!HasOwnOutline)
 					pen.Color = solidBrush.Color;
 			}
@@ -1413,7 +1413,7 @@ internal class SeriesRenderer : IDisposable
 							num1 = -num1;
 					}
 					// A negative area marks a face seen from behind, which is drawn in the darker
-					// ColorRole.a shade. With shadeAll every face takes the ColorRole.b shade,
+					// ColorRole.Front shade. With shadeAll every face takes the ColorRole.Top shade,
 					// whatever its area.
 					if(num1 < 0.0f)
 						flag1 = true;
@@ -1421,9 +1421,9 @@ internal class SeriesRenderer : IDisposable
 				if(flag1 && solidBrush != null)
 				{
 					if(shadeAll)
-						solidBrush.Color = Canvas.view3D.ShadeColor(color, ColorRole.b);
+						solidBrush.Color = Canvas.view3D.ShadeColor(color, ColorRole.Top);
 					else
-						solidBrush.Color = Canvas.view3D.ShadeColor(color, ColorRole.a);
+						solidBrush.Color = Canvas.view3D.ShadeColor(color, ColorRole.Front);
 					if(!HasOwnOutline)
 						pen.Color = solidBrush.Color;
 				}

@@ -77,7 +77,7 @@ namespace C1.Win.C1ChartBase
 		/// </summary>
 		private void CopyBorderStyleIfNecessary()
         {
-			if (!ChartStyle.f())
+			if (!ChartStyle.HasOwnBorder())
 			{
                 Border2 cs = this.m_style;
                 Border2 copy = BorderFactory.CreateWithMargins(cs.LineStyle, cs.GradientEnd, cs.Scale, cs.TopLeftCorner, cs.TopRightCorner, cs.BottomRightCorner, cs.BottomLeftCorner);
@@ -100,7 +100,7 @@ namespace C1.Win.C1ChartBase
 
 		private Style2 _StyleInfoObj
 		{
-			get{ return ChartStyle.c(); }
+			get{ return ChartStyle.GetStyleNode(); }
 		}
 
 		/// <summary>

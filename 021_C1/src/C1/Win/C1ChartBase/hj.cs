@@ -321,7 +321,7 @@ namespace C1.Win.C1ChartBase
 			m_owner = owner;
 			m_ChartStyle = c1Style;
 			if (m_ChartStyle != null)
-				m_ChartStyle.a += new StyleChangedHandler2(OnChartStyleChanged);
+				m_ChartStyle.StyleChanged += new StyleChangedHandler2(OnChartStyleChanged);
 			// Must run after marginsData is replaced just above; without it the new margins would
 			// never notify.
 			marginsData.SetOwner(this);
@@ -335,11 +335,11 @@ namespace C1.Win.C1ChartBase
 		{
 			if(m_ChartStyle !=null)
 			{
-				m_ChartStyle.a -= new StyleChangedHandler2(OnChartStyleChanged);
+				m_ChartStyle.StyleChanged -= new StyleChangedHandler2(OnChartStyleChanged);
 				m_ChartStyle = null;
 			}
 			m_ChartStyle = c1Style;
-			m_ChartStyle.a += new StyleChangedHandler2(OnChartStyleChanged);
+			m_ChartStyle.StyleChanged += new StyleChangedHandler2(OnChartStyleChanged);
 		}
 		
 		/// <summary>
