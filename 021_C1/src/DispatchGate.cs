@@ -25,6 +25,15 @@ internal partial class DispatchGate
     /// </summary>
     internal static void Forward(Hashtable a, Hashtable b, Hashtable c, Hashtable d, string e)
     {
-        DispatchGate.b(a, b, c, d, e);
+        DispatchGate.Collect(a, b, c, d, e);
+    }
+
+    /// <summary>
+    /// Fills the description, category, string and form tables for the culture named by locale
+    /// ("saveLocalizations" asks for every key). This assembly carries no translated string tables:
+    /// the English texts are their own keys, so the tables stay empty and callers keep the English text.
+    /// </summary>
+    internal static void Collect(Hashtable descriptions, Hashtable categories, Hashtable strings, Hashtable forms, string locale)
+    {
     }
 }

@@ -21,7 +21,7 @@ internal class EmptyBorder : Border2
 	public EmptyBorder(int width)
 	{
 		this.Setup(System.Drawing.Color.Empty, width, width, width, width);
-		this.ScaleFactor = (double)width;
+		this.ScaleFactor = width;
 	}
 	public EmptyBorder(int left, int right, int top, int bottom)
 	{
@@ -30,7 +30,7 @@ internal class EmptyBorder : Border2
 	public EmptyBorder(System.Drawing.Color color, int width)
 	{
 		this.Setup(color, width, width, width, width);
-		this.ScaleFactor = (double)width;
+		this.ScaleFactor = width;
 	}
 	public override System.Drawing.Color GradientEnd
 	{

@@ -170,14 +170,13 @@ namespace C1.Util.Styles.Borders
 		Solid,
 		Raised,
 		Inset,
+		Sunken = Inset,
 		RaisedBevel,
 		InsetBevel,
 		Groove,
 		Fillet,
 		Double,
 		Dashed,
-		Opaque,
-		Dot,
-		Dash
+		Opaque
 	}
 }

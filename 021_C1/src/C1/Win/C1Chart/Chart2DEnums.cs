@@ -1,5 +1,14 @@
 using System;
 
+namespace C1.Win.C1ChartBase
+{
+	/// <summary>Layout of the legend entries.</summary>
+	public enum LegendLayout
+	{
+		Auto, Vertical, Horizontal, VerticalNonUniform, HorizontalNonUniform
+	}
+}
+
 namespace C1.Win.C1Chart
 {
 	/// <summary>Kind of plot drawn by a chart group.</summary>
@@ -171,12 +180,6 @@ namespace C1.Win.C1Chart
 	public enum BubbleMethodEnum
 	{
 		Diameter, Width = Diameter, Area
-	}
-
-	/// <summary>Layout of the legend entries.</summary>
-	public enum LegendLayout
-	{
-		Auto, Vertical, Horizontal, VerticalNonUniform, HorizontalNonUniform
 	}
 
 	/// <summary>Placements tried by the automatic label arrangement (flags; the values are those of ArrangementOptions).</summary>

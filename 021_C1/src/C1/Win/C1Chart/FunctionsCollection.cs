@@ -10,7 +10,7 @@ namespace C1.Win.C1Chart
 	[
 	Editor(typeof(FunctionsCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))
 	]
-	public class FunctionsCollection : System.Collections.CollectionBase, IStringTypeMapper
+	public class FunctionsCollection : System.Collections.CollectionBase, ITypeNameResolver
 	{
 		/// <summary>
 		/// Reference to the chart's data object (needed for notification).

@@ -554,8 +554,8 @@ namespace C1.Win.C1ChartBase
 
 			if (Host != null)
 			{
-				// Host.cw() is called once per value written or read.
-				Host.cw();
+				// Host.NotifyValueSerialized() is called once per value written or read.
+				Host.NotifyValueSerialized();
 			}
 
 			bool isattr = false;
@@ -744,7 +744,7 @@ namespace C1.Win.C1ChartBase
 
 			if (Host != null)
 			{
-				Host.cw();
+				Host.NotifyValueSerialized();
 			}
 
 			BindingFlags bf = BindingFlags.Instance | BindingFlags.Static | BindingFlags.

@@ -325,7 +325,7 @@ namespace C1.Win.C1ChartBase
 			{
 				// The font is passed through the size limiter before it is stored, so the stored
 				// font can differ from the one assigned.
-				value = NumericHelpers.LimitFontSize(value);
+				value = ChartMath.LimitFontSize(value);
 				_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.Font, value);
 			}
 		}

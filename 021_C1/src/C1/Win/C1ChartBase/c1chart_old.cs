@@ -16,6 +16,7 @@ using System.Security.Cryptography;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms.Design;
 using System.Globalization;
+using C1.Win.C1ChartBase;
 #endregion
 
 #region Marker
