@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Linq;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace DALRINOR.Entity.Storage
@@ -76,6 +78,10 @@ namespace DALRINOR.Entity.Storage
 
 		public virtual void Create(IEnumerable<T> items, DbTransaction transaction) => CreateConductor.Create(items, transaction);
 
+		public virtual int Create(T item, bool identityInsert) => CreateConductor.Create(item, identityInsert);
+
+		public virtual int Create(DbTransaction transaction, T item, bool useIdentityInsert) => CreateConductor.Create(transaction, item, useIdentityInsert);
+
 		public virtual List<T> Retrieve() => RetrieveConductor.Retrieve();
 
 		public virtual List<T> Retrieve(DbTransaction transaction) => RetrieveConductor.Retrieve(transaction);
@@ -112,5 +118,31 @@ namespace DALRINOR.Entity.Storage
 
 		/// <summary>A new record with the model's own defaults.</summary>
 		public virtual T Default() => new T();
+
+		/// <summary>Reloads the stored column values into the record, dropping unsaved changes.</summary>
+		public virtual void Revert(T item)
+		{
+			T stored = Retrieve(item.ID, false);
+			foreach (var column in EntityInitializer.ColumnAttributes.Keys.Where(pi => pi.CanWrite))
+			{
+				column.SetValue(item, column.GetValue(stored));
+			}
+		}
+
+		ICustomFieldHelper IDBSet.CustomFieldHelper => CustomFields;
+		int IDBSet.Create(object item, DbTransaction transaction) => Create((T)item, transaction);
+		int IDBSet.Create(object item, bool identityInsert) => Create((T)item, identityInsert);
+		int IDBSet.Create(DbTransaction transaction, object item) => Create((T)item, transaction);
+		void IDBSet.Update(object item, DbTransaction transaction) => Update((T)item, transaction);
+		void IDBSet.Update(DbTransaction transaction, object item) => Update((T)item, transaction);
+		void IDBSet.Revert(object item) => Revert((T)item);
+		IEnumerable<object> IDBSet.Retrieve() => Retrieve().Cast<object>();
+		object IDBSet.Retrieve(int id, bool populateCollections, DbTransaction transaction) => Retrieve(id, populateCollections, transaction);
+		List<object> IDBSet.Retrieve(string whereExpression, List<object> whereArgs, DbTransaction transaction) =>
+			Retrieve(whereExpression, whereArgs, transaction).Cast<object>().ToList();
+
+		Dictionary<int, List<object>> IDBSetInternal.InstantiateForeignCollectionEntities(JunctionTableDefinition junction,
+			IRelationshipRecursionShield recursionShield, bool digDeeper, DbTransaction transaction) =>
+			RetrieveConductor.InstantiateForeignCollectionEntities(junction, recursionShield, digDeeper, transaction);
 	}
 }

@@ -28,6 +28,7 @@ namespace DALRINOR.Common.DB.PCL
 		public string ColumnName { get; set; }
 		public string Name { get => ColumnName; set => ColumnName = value; }
 		public SqlDbType ColumnType { get; set; }
+		public SqlDbType Type { get => ColumnType; set => ColumnType = value; }
 		/// <summary>Zero means the type's default length (MAX for the var types).</summary>
 		public int Length { get; set; }
 		public int Precision { get; set; } = 18;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -30,6 +31,12 @@ namespace DALRINOR.Common.DB.PCL
 		string CreateSqlScript { get; }
 		string DropSqlScript { get; }
 		bool IsInitializing { get; }
+		bool IsInitialized { get; }
+		/// <summary>True when the key spans more than one column.</summary>
+		bool IsCompositeKey { get; }
+		/// <summary>The initializers of the types this one refers to, made on demand.</summary>
+		IEnumerable<Func<IEntityDBInitializer>> DecodedTypes { get; }
+		ConcurrentDictionary<string, ForeignKeyInitializer> FoundForeignKeys { get; }
 		void EnsureInitialized();
 		bool TryGetColumn(PropertyInfo propInfo, out ColumnAttribute col);
 		bool TryGetRelationship(PropertyInfo propertyInfo, out IRelationshipResolver resolver);

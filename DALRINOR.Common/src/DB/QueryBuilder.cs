@@ -16,7 +16,8 @@ namespace DALRINOR.Common.DB.PCL
 		INNER = InnerJoin,
 		Inner = InnerJoin,
 		LEFT = LeftOuterJoin,
-		Left = LeftOuterJoin
+		LEFT_OUTER = LeftOuterJoin,
+		LeftOuter = LeftOuterJoin
 	}
 
 	/// <summary>

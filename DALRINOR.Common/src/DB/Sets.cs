@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Threading.Tasks;
+using System.Reflection;
 using DALRINOR.Common.DB.PCL.CustomFields;
 
 namespace DALRINOR.Common.DB.PCL
@@ -21,7 +26,20 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		IEntityDBInitializer EntityInitializer { get; }
 		IDBConnectionProvider ConnectionProvider { get; }
-		IStorageContext DBContext { get; }
+		IStorageContext DBContext { get; set; }
+		ICustomFieldHelper CustomFieldHelper { get; }
+
+		/// <summary>Stores a new record and gives its key.</summary>
+		int Create(object item, DbTransaction transaction = null);
+		int Create(object item, bool identityInsert);
+		int Create(DbTransaction transaction, object item);
+		void Update(object item, DbTransaction transaction = null);
+		void Update(DbTransaction transaction, object item);
+		/// <summary>Reloads the stored values into the record, dropping unsaved changes.</summary>
+		void Revert(object item);
+		IEnumerable<object> Retrieve();
+		object Retrieve(int id, bool populateCollections = true, DbTransaction transaction = null);
+		List<object> Retrieve(string whereExpression, List<object> whereArgs, DbTransaction transaction = null);
 	}
 
 	/// <summary>
@@ -29,6 +47,9 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public interface IDBSetInternal : IDBSet
 	{
+		/// <summary>The foreign records of a junction table, by host key.</summary>
+		Dictionary<int, List<object>> InstantiateForeignCollectionEntities(JunctionTableDefinition junction, IRelationshipRecursionShield recursionShield,
+			bool digDeeper, DbTransaction transaction = null);
 	}
 }
 
@@ -49,5 +70,40 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		bool IsNew { get; set; }
 		bool IsUpdated { get; set; }
 		bool IsDeleted { get; set; }
+	}
+
+	/// <summary>
+	/// Reaches the custom fields of one entity set.
+	/// </summary>
+	public interface ICustomFieldHelper
+	{
+		bool HasCustomFields { get; }
+		ICustomFieldsDBSet CustomFieldsDBSet { get; set; }
+		bool HasCustomField(PropertyInfo property, out ICustomColumn column);
+		Task EditCustomFields();
+		Task<ICustomColumn> AddCustomField(string seedName, bool noInterface = false);
+		Task<ICustomColumn> AddCustomField(ICustomColumn newColumn, bool noInterface = false);
+	}
+
+	/// <summary>
+	/// The set holding the custom-field values of one entity table.
+	/// </summary>
+	public interface ICustomFieldsDBSet : IDBSetInternal
+	{
+		IDBSetInternal HostDBSet { get; set; }
+		IEnumerable<ICustomColumn> CustomColumns { get; set; }
+		bool DisableInitialize { get; set; }
+		void ReInitialize(IEnumerable<ICustomColumn> customColumns);
+		void ReInitialize(DbTransaction transaction = null);
+		bool DataRowContainsCustomFields(DataRow dr);
+		ICustomFieldTableInstance ToEntity(DataRow dr, bool enforceColumnPropertyPresence);
+		ICustomFieldTableInstance Default();
+	}
+
+	/// <summary>
+	/// The custom-field values of one record.
+	/// </summary>
+	public interface ICustomFieldTableInstance : IEntityModel
+	{
 	}
 }

@@ -1,0 +1,25 @@
+using System;
+
+namespace DALRINOR.Common.DB.PCL
+{
+	/// <summary>
+	/// An entity type whose attributes cannot be turned into a table.
+	/// </summary>
+	public class EntityConfigurationException : Exception
+	{
+		public EntityConfigurationException(string message) : base(message) { }
+	}
+
+	/// <summary>
+	/// Storage of an entity type failed; EntityType names the type.
+	/// </summary>
+	public class DALInitializationException : Exception
+	{
+		public DALInitializationException(string message, Type entityType, Exception innerException = null) : base(message, innerException)
+		{
+			EntityType = entityType;
+		}
+
+		public Type EntityType { get; }
+	}
+}
