@@ -43,6 +43,14 @@ namespace DALRINOR.Common.DB.PCL
 	}
 
 	/// <summary>
+	/// A record that carries custom-field values.
+	/// </summary>
+	public interface IInstanceDataEntity
+	{
+		ICustomFieldTableInstance CustomData { get; set; }
+	}
+
+	/// <summary>
 	/// A set as storage itself uses it.
 	/// </summary>
 	public interface IDBSetInternal : IDBSet
@@ -70,6 +78,28 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		bool IsNew { get; set; }
 		bool IsUpdated { get; set; }
 		bool IsDeleted { get; set; }
+		string Description { get; set; }
+		DateTime CreatedDate { get; set; }
+		ICustomType CustomType { get; set; }
+		/// <summary>The lookup table of a lookup column.</summary>
+		TableAttribute LookupTable { get; }
+	}
+
+	/// <summary>
+	/// The kind of a custom column: its SQL type, the .NET type it stands for and its default.
+	/// </summary>
+	public interface ICustomType
+	{
+		string DisplayName { get; set; }
+		SqlDbType DbType { get; }
+		string DefaultValue { get; }
+		/// <summary>The .NET type a value of this kind is given as.</summary>
+		Type ImitationType { get; }
+		/// <summary>True when the column refers to another entity (a lookup).</summary>
+		bool IsForeignEntity { get; }
+		IEnumerable<System.ComponentModel.DataAnnotations.ValidationAttribute> DefaultAttributes();
+		object ImitationTypeToDBColumnValue(object dataValue);
+		TableAttribute BuildForeignTableAttribute(TableAttribute customFieldsTa, ICustomColumn col);
 	}
 
 	/// <summary>
@@ -105,5 +135,9 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	/// </summary>
 	public interface ICustomFieldTableInstance : IEntityModel
 	{
+		string Guid { get; set; }
+		IEnumerable<ICustomColumn> CustomColumns { get; }
+		IEnumerable<DALRINOR.Common.PCL.PropertyInstanceBase> CustomFields { get; }
+		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);
 	}
 }
