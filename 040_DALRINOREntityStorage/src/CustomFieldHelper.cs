@@ -401,7 +401,7 @@ namespace DALRINOR.Entity.Storage
 					var alterTableScript = _LanguageService.CreateAlterTable(CustomFieldsDBSet.EntityInitializer, cols);
 					try
 					{
-						((DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(dbTransaction, alterTableScript);
+						DALUtils.Inline.ExecuteNonQuery(dbTransaction, alterTableScript);
 					}
 					catch (Exception ex)
 					{
@@ -456,7 +456,7 @@ namespace DALRINOR.Entity.Storage
             var lookupInitializer = EntityDBInitializer.GetOrCreate(typeof (CustomLookupValue), _LanguageService,
                 null, newLookupField.LookupTable);
 
-			((DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(dbTransaction, lookupInitializer.CreateSqlScript);
+			DALUtils.Inline.ExecuteNonQuery(dbTransaction, lookupInitializer.CreateSqlScript);
 			DBSet<CustomLookupValue> customLookupDBSet = new DBSet<CustomLookupValue>(((IDAL)CustomFieldsDBSet).ConnectionProvider, _LanguageService, lookupInitializer);
 			IDBSetInternal internalLookupDBSet = (IDBSetInternal)customLookupDBSet;
             internalLookupDBSet.Create(dbTransaction, CustomLookupValue.Undefined(), true);
@@ -467,7 +467,7 @@ namespace DALRINOR.Entity.Storage
             var customColumnsTA = CustomFieldsDBSet.EntityInitializer.Table;
             TableAttribute lookupTable = removedLookupField.LookupTable;
             var lookupInitializer = EntityDBInitializer.GetOrCreate(typeof(CustomLookupValue), _LanguageService, null, lookupTable);
-			((DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(dbTransaction, lookupInitializer.DropSqlScript);
+			DALUtils.Inline.ExecuteNonQuery(dbTransaction, lookupInitializer.DropSqlScript);
 		}
 
 		public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;

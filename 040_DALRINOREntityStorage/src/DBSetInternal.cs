@@ -14,7 +14,7 @@ namespace DALRINOR.Entity.Storage
 	/// conductor that a derived set may replace; the statements come from the language service
 	/// and are built on first use.
 	/// </summary>
-	public class DBSetInternal<T> : DALBase, IDBSetInternal where T : IEntityModel, new()
+	public class DBSetInternal<T> : GenericDAL<T>, IDBSetInternal where T : IEntityModel, new()
 	{
 		protected QueryBag _Queries;
 		private readonly ISQLLanguageService _SetLanguageService;
@@ -82,7 +82,7 @@ namespace DALRINOR.Entity.Storage
 
 		public virtual int Create(DbTransaction transaction, T item, bool useIdentityInsert) => CreateConductor.Create(transaction, item, useIdentityInsert);
 
-		public virtual List<T> Retrieve() => RetrieveConductor.Retrieve();
+		public override List<T> Retrieve() => RetrieveConductor.Retrieve();
 
 		public virtual List<T> Retrieve(DbTransaction transaction) => RetrieveConductor.Retrieve(transaction);
 
@@ -107,7 +107,7 @@ namespace DALRINOR.Entity.Storage
 			}
 		}
 
-		public virtual void Update(T item, DbTransaction transaction = null) => UpdateConductor.Update(item, transaction);
+		public override void Update(T item, DbTransaction transaction = null) => UpdateConductor.Update(item, transaction);
 
 		public virtual void Delete(T item, DbTransaction transaction = null) => DeleteConductor.Delete(item, transaction);
 

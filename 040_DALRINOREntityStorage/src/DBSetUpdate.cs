@@ -62,9 +62,9 @@ namespace DALRINOR.Entity.Storage
                // With a transaction supplied, the link rows commit or roll back together with the
                // host row; otherwise they run on a separate connection.
                if (transaction != null)
-                  (DAL.Inline).ExecuteNonQuery(transaction, linkCollectionSql, parms);
+                  DAL.Inline.ExecuteNonQuery(transaction, linkCollectionSql, parms);
                else
-                  (DAL.Inline).ExecuteNonQuery(ConnectionProvider, linkCollectionSql, parms);
+                  DAL.Inline.ExecuteNonQuery(ConnectionProvider, linkCollectionSql, parms);
             }
             catch (Exception e)
             {
@@ -255,9 +255,9 @@ namespace DALRINOR.Entity.Storage
             sql = fn(sql, parms);
 
          if (transaction != null)
-            (DAL.Inline).ExecuteNonQuery(transaction, sql, parms.ToArray());
+            DAL.Inline.ExecuteNonQuery(transaction, sql, parms.ToArray());
          else
-            (DAL.Inline).ExecuteNonQuery(ConnectionProvider, sql, parms.ToArray());
+            DAL.Inline.ExecuteNonQuery(ConnectionProvider, sql, parms.ToArray());
 
          if (CustomFields.HasCustomFields)
          {
@@ -382,8 +382,8 @@ namespace DALRINOR.Entity.Storage
             {
                try
                {
-                  (DAL.Inline).ExecuteNonQuery(trans, enableType);
-                  (DAL.Inline).ExecuteNonQuery(trans, enableDrop);
+                  DAL.Inline.ExecuteNonQuery(trans, enableType);
+                  DAL.Inline.ExecuteNonQuery(trans, enableDrop);
                   trans.Commit();
                }
                catch (Exception e)
@@ -401,7 +401,7 @@ namespace DALRINOR.Entity.Storage
             {
                try
                {
-                  (DAL.Inline).ExecuteNonQuery(trans, enable);
+                  DAL.Inline.ExecuteNonQuery(trans, enable);
 
                   using (var command = (SqlCommand) trans.CreateCommand())
                   {
@@ -413,7 +413,7 @@ namespace DALRINOR.Entity.Storage
                      command.Parameters.Add(parameter);
                      (DAL.Procs).ExecuteNonQuery(command, "dbo.EntityMirrorBatchUpdate", updateParams.ToArray());
                   }
-                  (DAL.Inline).ExecuteNonQuery(trans, disable);
+                  DAL.Inline.ExecuteNonQuery(trans, disable);
 
                   trans.Commit();
                }
@@ -436,7 +436,7 @@ namespace DALRINOR.Entity.Storage
          var table = EntityInitializer.Table;
          var sql = $"UPDATE {table.Schema}.{table.Name}" +
                    $" SET {column.Name}={column.Name}*@Scale";
-         (DAL.Inline).ExecuteNonQuery(ConnectionProvider, sql, new object[] {"@Scale", scalingFactor});
+         DAL.Inline.ExecuteNonQuery(ConnectionProvider, sql, new object[] {"@Scale", scalingFactor});
       }
    }
 }

@@ -1,3 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
 namespace DALRINOR.Common.DB.PCL
 {
 	/// <summary>
@@ -25,5 +29,55 @@ namespace DALRINOR.Common.DB.PCL
 		public ISQLLanguageService LanguageService { get; }
 		/// <summary>True when the table was generated for the relationship rather than declared by a model.</summary>
 		public bool IsDefaultJunctionTable { get; }
+
+		/// <summary>The junction table's own initializer.</summary>
+		public IEntityDBInitializer EntityDescriptor => Initializer;
+
+		public string TableKey() => LanguageService.TableKey(Table);
+
+		/// <summary>
+		/// The statement that replaces the junction rows of the host item by one row per record in
+		/// the relationship's collection: a delete of the host's rows followed by one insert per
+		/// record. sql is empty when the relationship holds no collection.
+		/// </summary>
+		public void BuildClearAndInsertForOneToMany(object item, IEntityDBInitializer hostInitializer, IRelationshipResolver relationship,
+			out string sql, out object[] parameters)
+		{
+			var args = new List<object>();
+			var entity = (IEntityModel)item;
+			if (!(relationship.GetRelationshipValue(entity) is IEnumerable foreignItems))
+			{
+				sql = string.Empty;
+				parameters = new object[0];
+				return;
+			}
+
+			var text = new StringBuilder();
+			args.Add("@HostID");
+			args.Add(entity.ID);
+			text.Append("DELETE FROM " + TableKey() + " WHERE [" + PrimaryColumn.ColumnName + "]=@HostID;");
+			foreach (object foreignItem in foreignItems)
+			{
+				string parm = "@Foreign" + (args.Count / 2);
+				args.Add(parm);
+				args.Add(((IEntityModel)foreignItem).ID);
+				text.Append(" INSERT INTO " + TableKey() + " ([" + PrimaryColumn.ColumnName + "], [" + ForeignColumn.ColumnName + "]) VALUES (@HostID, " + parm + ");");
+			}
+
+			sql = text.ToString();
+			parameters = args.ToArray();
+		}
+
+		/// <summary>
+		/// The statement that removes the junction rows of the host item; a symmetric table is
+		/// cleared on both of its columns.
+		/// </summary>
+		public void CreateDeleteForEntity(object item, IEntityDBInitializer hostInitializer, IRelationshipResolver relationship,
+			ref string query, ref object[] parameters)
+		{
+			query = "DELETE FROM " + TableKey() + " WHERE [" + PrimaryColumn.ColumnName + "]=@HostID"
+				+ (IsSymmetric ? " OR [" + ForeignColumn.ColumnName + "]=@HostID" : string.Empty) + ";";
+			parameters = new object[] { "@HostID", ((IEntityModel)item).ID };
+		}
 	}
 }
