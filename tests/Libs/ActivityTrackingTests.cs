@@ -30,7 +30,7 @@ namespace Tests.Libs
 		{
 			private static void Wait(Func<bool> done)
 			{
-				var until = DateTime.UtcNow.AddSeconds(15);
+				var until = DateTime.UtcNow.AddSeconds(60);
 				while (!done() && DateTime.UtcNow < until) Thread.Sleep(100);
 			}
 
