@@ -170,7 +170,7 @@ internal class NativeSerializationWriter : NativeWriter {
     /// </summary>
     private void WriteObjectId(object obj, bool writeId) {
         if (writeId && obj != null) {
-            this.binaryWriter.Write(this.bx.GetObjectId(obj));
+            this.binaryWriter.Write(this.Context.GetObjectId(obj));
             return;
         }
         this.binaryWriter.Write(0);
@@ -191,12 +191,12 @@ internal class NativeSerializationWriter : NativeWriter {
             // Precondition: obj must not be null when writeType is true, since GetType is called
             // on it directly.
             System.Type type = obj.GetType();
-            int typeId = this.bx.GetTypeId(type);
+            int typeId = this.Context.GetTypeId(type);
             if (typeId != 0) {
                 this.WriteUInt32((uint)(typeId | -2147483648));
                 return;
             }
-            this.binaryWriter.WriteUnicodeString(this.bx.GetTypeName(type));
+            this.binaryWriter.WriteUnicodeString(this.Context.GetTypeName(type));
             return;
         }
         this.WriteUInt32(0u);
@@ -264,7 +264,7 @@ internal class NativeSerializationWriter : NativeWriter {
             this.binaryWriter.WriteUnicodeString(string.Empty);
             return;
         }
-        this.binaryWriter.WriteUnicodeString(this.bx.GetTypeName(type));
+        this.binaryWriter.WriteUnicodeString(this.Context.GetTypeName(type));
     }
     public override void WriteChar(char value) {
         this.binaryWriter.Write(value);
@@ -309,7 +309,7 @@ internal class NativeSerializationWriter : NativeWriter {
         obj.Serialize(this);
         this.WriteInt32(0);
         // Called only after the whole object is written, including its end marker.
-        this.bx.f(obj);
+        this.Context.ReportProgress(obj);
     }
     /// <summary>
     /// Kind 2 writes the serializer's type rather than the object's, so the reader picks the
@@ -324,8 +324,8 @@ internal class NativeSerializationWriter : NativeWriter {
         this.binaryWriter.Write(2);
         this.WriteObject(serializer, writeType);
         this.WriteObjectId(obj, writeId);
-        serializer.t(this, obj, option);
-        this.bx.f(obj);
+        serializer.WriteValue(this, obj, option);
+        this.Context.ReportProgress(obj);
     }
     /// <summary>
     /// Resolution order matters: the object's own serializer, then a registered ObjectSerializer,
@@ -410,7 +410,7 @@ internal class NativeSerializationWriter : NativeWriter {
         // follows the type.
         this.binaryWriter.Write(false);
         this.binaryWriter.Write(3);
-        this.binaryWriter.WriteUnicodeString(this.bx.GetTypeName(type));
+        this.binaryWriter.WriteUnicodeString(this.Context.GetTypeName(type));
         this.binaryWriter.WriteUnicodeString(text);
         this.WriteObjectId(obj, writeId);
     }

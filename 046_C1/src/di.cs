@@ -41,7 +41,7 @@ internal class LinearGradientBrushSerializer : ObjectSerializer
       linearGradientBrush.InterpolationColors = interpolationColors;
     linearGradientBrush.WrapMode = (WrapMode) (int) reader.ReadVarInt64();
     obj = (object) linearGradientBrush;
-    ((NativeReaderContext) reader).bx.t(id, obj);
+    ((NativeReaderContext) reader).Context.ResolveReference(id, obj);
   }
 
   public static readonly LinearGradientBrushSerializer Instance = new LinearGradientBrushSerializer();
@@ -83,7 +83,7 @@ internal class PathGradientBrushSerializer : ObjectSerializer
     pathGradientBrush.Transform = reader.ReadMatrix();
     pathGradientBrush.WrapMode = (System.Drawing.Drawing2D.WrapMode) (int) reader.ReadVarInt64();
     obj = (object) pathGradientBrush;
-    ((NativeReaderContext) reader).bx.t(id, obj);
+    ((NativeReaderContext) reader).Context.ResolveReference(id, obj);
   }
 
   public static readonly PathGradientBrushSerializer Instance = new PathGradientBrushSerializer();
@@ -105,7 +105,7 @@ internal class TextureBrushSerializer : ObjectSerializer
     textureBrush.Transform = reader.ReadMatrix();
     textureBrush.WrapMode = (WrapMode) (int) reader.ReadVarInt64();
     obj = (object) textureBrush;
-    ((NativeReaderContext) reader).bx.t(id, obj);
+    ((NativeReaderContext) reader).Context.ResolveReference(id, obj);
   }
 
   public static readonly TextureBrushSerializer Instance = new TextureBrushSerializer();
@@ -139,12 +139,12 @@ internal class CollectionSerializer : ObjectSerializer
   public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     reader.ReadStringAndEncoding(out string name, out int code);
-    ((NativeReaderContext) reader).bx.e(name, code, type, ref obj, out bool found);
+    ((NativeReaderContext) reader).Context.ResolveInstance(name, code, type, ref obj, out bool found);
     if (!found)
-      ((NativeReaderContext) reader).bx.q(obj);
+      ((NativeReaderContext) reader).Context.PushObject(obj);
     IList ilist = (IList) obj;
     ilist.Clear();
-    ((NativeReaderContext) reader).bx.t(id, obj);
+    ((NativeReaderContext) reader).Context.ResolveReference(id, obj);
     int count = reader.ReadInt32();
     if (this.InlineItems)
     {
@@ -157,7 +157,7 @@ internal class CollectionSerializer : ObjectSerializer
         ilist.Add(reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) null, (Type) null));
     }
     if (!found)
-      ((NativeReaderContext) reader).bx.r();
+      ((NativeReaderContext) reader).Context.PopObject();
   }
 
   public static readonly CollectionSerializer Instance = new CollectionSerializer();
@@ -186,12 +186,12 @@ internal class FastListSerializer : CollectionSerializer
   public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     reader.ReadStringAndEncoding(out string name, out int code);
-    ((NativeReaderContext) reader).bx.e(name, code, type, ref obj, out bool found);
+    ((NativeReaderContext) reader).Context.ResolveInstance(name, code, type, ref obj, out bool found);
     if (!found)
-      ((NativeReaderContext) reader).bx.q(obj);
+      ((NativeReaderContext) reader).Context.PushObject(obj);
     C1.TalreNex.Util.FastList fastList = (C1.TalreNex.Util.FastList) obj;
     fastList.Clear();
-    ((NativeReaderContext) reader).bx.t(id, obj);
+    ((NativeReaderContext) reader).Context.ResolveReference(id, obj);
     int count = reader.ReadInt32();
     if (this.InlineItems)
     {
@@ -204,7 +204,7 @@ internal class FastListSerializer : CollectionSerializer
         fastList.Append(reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) null, (Type) null));
     }
     if (!found)
-      ((NativeReaderContext) reader).bx.r();
+      ((NativeReaderContext) reader).Context.PopObject();
   }
 
   public static readonly FastListSerializer Instance = new FastListSerializer();
@@ -215,13 +215,13 @@ internal class OwnedCollectionSerializer : CollectionSerializer
   public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     reader.ReadStringAndEncoding(out string name, out int code);
-    ((NativeReaderContext) reader).bx.e(name, code, type, ref obj, out bool found);
+    ((NativeReaderContext) reader).Context.ResolveInstance(name, code, type, ref obj, out bool found);
     if (!found)
-      ((NativeReaderContext) reader).bx.q(obj);
+      ((NativeReaderContext) reader).Context.PushObject(obj);
     OwnedCollectionBase ownedCollectionBase = (OwnedCollectionBase) obj;
-    ownedCollectionBase.Owner3 = ((NativeReaderContext) reader).bx.an_;
+    ownedCollectionBase.Owner3 = ((NativeReaderContext) reader).Context.ParentObject;
     ownedCollectionBase.Clear();
-    ((NativeReaderContext) reader).bx.t(id, obj);
+    ((NativeReaderContext) reader).Context.ResolveReference(id, obj);
     int count = reader.ReadInt32();
     if (this.InlineItems)
     {
@@ -234,7 +234,7 @@ internal class OwnedCollectionSerializer : CollectionSerializer
         ownedCollectionBase.AddRaw(reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) null, (Type) null));
     }
     if (!found)
-      ((NativeReaderContext) reader).bx.r();
+      ((NativeReaderContext) reader).Context.PopObject();
   }
 
   public static readonly OwnedCollectionSerializer Instance = new OwnedCollectionSerializer();

@@ -459,7 +459,7 @@ namespace C1.TalreNex
     {
       // The owner is taken from the reader's parent context, so the link must be read as a child
       // of an IDictionaryItemLinkOwner. Otherwise the owner is null and the name cannot resolve.
-      _owner = ((NativeReaderContext)nds).Parent.Owner as IDictionaryItemLinkOwner;
+      _owner = ((NativeReaderContext)nds).Context.ParentObject as IDictionaryItemLinkOwner;
       while (nds.ReadFlag())
       {
         NS_DeserializeProp(nds);
@@ -1047,7 +1047,7 @@ namespace C1.TalreNex
     internal virtual void NS_Deserialize(NativeReader nds)
     {
       // The document is taken from the reader's parent context and must be a C1PrintDocument.
-      _document = (C1PrintDocument)((NativeReaderContext)nds).Parent.Owner;
+      _document = (C1PrintDocument)((NativeReaderContext)nds).Context.ParentObject;
       while (nds.ReadFlag())
       {
         NS_DeserializeProp(nds);
@@ -1418,7 +1418,7 @@ namespace C1.TalreNex
         _dynamicProperties.Clear();
         if (value != null)
         {
-          value.FillDictionary(_dynamicProperties);
+          value.CopyToDictionary(_dynamicProperties);
         }
       }
     }

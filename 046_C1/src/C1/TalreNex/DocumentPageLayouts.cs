@@ -160,16 +160,16 @@ namespace C1.TalreNex
             if (val == null) {
                 return;
             }
-            if (val.Header != null && val.Header.bn != null && !object.ReferenceEquals(val.Header.bn, this.document)) {
+            if (val.Header != null && val.Header.Document != null && !object.ReferenceEquals(val.Header.Document, this.document)) {
                 throw new ArgumentException("Object already added to the document.");
             }
-            if (val.Footer != null && val.Footer.bn != null && !object.ReferenceEquals(val.Footer.bn, this.document)) {
+            if (val.Footer != null && val.Footer.Document != null && !object.ReferenceEquals(val.Footer.Document, this.document)) {
                 throw new ArgumentException("Object already added to the document.");
             }
-            if (val.FooterBackground != null && val.FooterBackground.bn != null && !object.ReferenceEquals(val.FooterBackground.bn, this.document)) {
+            if (val.FooterBackground != null && val.FooterBackground.Document != null && !object.ReferenceEquals(val.FooterBackground.Document, this.document)) {
                 throw new ArgumentException("Object already added to the document.");
             }
-            if (val.HeaderBackground != null && val.HeaderBackground.bn != null && !object.ReferenceEquals(val.HeaderBackground.bn, this.document)) {
+            if (val.HeaderBackground != null && val.HeaderBackground.Document != null && !object.ReferenceEquals(val.HeaderBackground.Document, this.document)) {
                 throw new ArgumentException("Object already added to the document.");
             }
             // Walks every kind, including values that the indexer maps to null. Such null slots

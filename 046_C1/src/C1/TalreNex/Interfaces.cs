@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace C1.TalreNex
 {
 	/// <summary>
@@ -64,15 +66,24 @@ namespace C1.TalreNex
 		void Register(RenderObject ro, string name);
 	}
 
-	/// <summary>An object that writes its format version ahead of its data.</summary>
-	internal interface IFormatVersioned
-	{
-		VersionPair GetVersionNumberValue();
-	}
-
 	/// <summary>Image alignment properties of a style; each can be unset (inherited) and reset.</summary>
-	public interface IImageAlign
+	internal interface IImageAlign
 	{
+		ImageAlignHorzEnum AlignHorz { get; set; }
+		string AlignHorzExpr { get; set; }
+		ImageAlignVertEnum AlignVert { get; set; }
+		string AlignVertExpr { get; set; }
+		bool BestFit { get; set; }
+		bool KeepAspectRatio { get; set; }
+		string KeepAspectRatioExpr { get; set; }
+		bool StretchHorz { get; set; }
+		string StretchHorzExpr { get; set; }
+		bool StretchVert { get; set; }
+		string StretchVertExpr { get; set; }
+		bool TileHorz { get; set; }
+		string TileHorzExpr { get; set; }
+		bool TileVert { get; set; }
+		string TileVertExpr { get; set; }
 		bool HasAlignHorz { get; }
 		bool HasAlignVert { get; }
 		bool HasKeepAspectRatio { get; }
@@ -91,8 +102,21 @@ namespace C1.TalreNex
 	}
 
 	/// <summary>Grid lines of a style; each can be unset (inherited) and reset.</summary>
-	public interface IGridLines
+	internal interface IGridLines
 	{
+		LineDef All { set; }
+		LineDef Bottom { get; set; }
+		string BottomExpr { get; set; }
+		LineDef Horz { get; set; }
+		string HorzExpr { get; set; }
+		LineDef Left { get; set; }
+		string LeftExpr { get; set; }
+		LineDef Right { get; set; }
+		string RightExpr { get; set; }
+		LineDef Top { get; set; }
+		string TopExpr { get; set; }
+		LineDef Vert { get; set; }
+		string VertExpr { get; set; }
 		bool HasLeft { get; }
 		bool HasTop { get; }
 		bool HasRight { get; }
@@ -109,8 +133,19 @@ namespace C1.TalreNex
 	}
 
 	/// <summary>Borders of a style; each can be unset (inherited) and reset.</summary>
-	public interface IBorders
+	internal interface IBorders
 	{
+		LineDef All { set; }
+		LineDef Bottom { get; set; }
+		string BottomExpr { get; set; }
+		LineDef Left { get; set; }
+		string LeftExpr { get; set; }
+		Unit RadiusX { get; set; }
+		Unit RadiusY { get; set; }
+		LineDef Right { get; set; }
+		string RightExpr { get; set; }
+		LineDef Top { get; set; }
+		string TopExpr { get; set; }
 		bool HasLeft { get; }
 		bool HasTop { get; }
 		bool HasRight { get; }
@@ -127,8 +162,18 @@ namespace C1.TalreNex
 	}
 
 	/// <summary>Shadow of a style; each property can be unset (inherited) and reset.</summary>
-	public interface IShadow
+	internal interface IShadow
 	{
+		float Angle { get; set; }
+		string AngleExpr { get; set; }
+		Color Color { get; set; }
+		string ColorExpr { get; set; }
+		Unit Distance { get; set; }
+		string DistanceExpr { get; set; }
+		float Size { get; set; }
+		string SizeExpr { get; set; }
+		float Transparency { get; set; }
+		string TransparencyExpr { get; set; }
 		bool HasAngle { get; }
 		bool HasColor { get; }
 		bool HasDistance { get; }
@@ -143,8 +188,17 @@ namespace C1.TalreNex
 	}
 
 	/// <summary>Offsets (padding, spacing) of a style; each side can be unset (inherited) and reset.</summary>
-	public interface IOffsets
+	internal interface IOffsets
 	{
+		Unit All { set; }
+		Unit Bottom { get; set; }
+		string BottomExpr { get; set; }
+		Unit Left { get; set; }
+		string LeftExpr { get; set; }
+		Unit Right { get; set; }
+		string RightExpr { get; set; }
+		Unit Top { get; set; }
+		string TopExpr { get; set; }
 		bool HasLeft { get; }
 		bool HasTop { get; }
 		bool HasRight { get; }
@@ -155,4 +209,10 @@ namespace C1.TalreNex
 		void ResetBottom();
 		void ResetAll();
 	}
+}
+
+/// <summary>An object that writes its format version ahead of its data.</summary>
+internal interface IFormatVersioned
+{
+	VersionPair GetVersionNumberValue();
 }

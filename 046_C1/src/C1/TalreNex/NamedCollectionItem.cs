@@ -96,7 +96,7 @@ namespace C1.TalreNex
 		{
 			// The owner is taken from the reader frame before properties are read, so setting Name
 			// during deserialization already checks for duplicates in that collection.
-			_owner = (NamedCollection)((NativeReaderContext)reader).Frame.Owner;
+			_owner = (NamedCollection)((NativeReaderContext)reader).Context.ParentObject;
 			while (reader.ReadFlag())
 			{
 				NS_DeserializeProp(reader);

@@ -149,7 +149,7 @@ namespace C1.TalreNex
 		{
 			// The owner comes from the reader frame so Parent and Document work while child nodes
 			// are still being read.
-			_owner = (OutlineNodeCollection)((NativeReaderContext)reader).Frame.Owner;
+			_owner = (OutlineNodeCollection)((NativeReaderContext)reader).Context.ParentObject;
 			while (reader.ReadFlag())
 			{
 				NS_DeserializeProp(reader);

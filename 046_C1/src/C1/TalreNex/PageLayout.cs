@@ -594,7 +594,7 @@ namespace C1.TalreNex
 				}
 				// The first matching slot wins; a layout assigned to several slots reports only
 				// the first of these checks.
-				if (_document.PageLayouts.Default == this)
+				if (_document.PageLayouts.DefaultPage == this)
 				{
 					return PageLayoutKindEnum.Default;
 				}

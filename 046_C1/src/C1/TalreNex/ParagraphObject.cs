@@ -61,7 +61,7 @@ namespace C1.TalreNex
         /// </summary>
         internal virtual void NS_Deserialize(NativeReader stream)
         {
-            _parent = (ParagraphObjectCollection)((NativeReaderContext)stream).CurrentContext.Owner;
+            _parent = (ParagraphObjectCollection)((NativeReaderContext)stream).Context.ParentObject;
             while (stream.ReadFlag())
             {
                 NS_DeserializeProp(stream);

@@ -297,7 +297,7 @@ namespace C1.TalreNex
             {
                 // Level is not stored anywhere. It is derived from the Left margin in the style,
                 // and no margin means level 1.
-                LengthAbs margin = (LengthAbs)Style.GetPropValue(StylePropId.Left, null);
+                LengthAbs margin = (LengthAbs)Style.GetPropValue(C1.TalreNex.Style.c_propSpacingLeft, null);
                 if (margin == null)
                 {
                     return 1;
@@ -326,7 +326,7 @@ namespace C1.TalreNex
                 {
                     // Level 1 clears Left rather than setting it to zero, so the getter takes its
                     // early "no margin" path.
-                    Style.SetPropValue(StylePropId.Left, null);
+                    Style.SetPropValue(C1.TalreNex.Style.c_propSpacingLeft, null);
                     return;
                 }
 
@@ -334,7 +334,7 @@ namespace C1.TalreNex
 
                 // Stored as spacing times (level - 1) in the spacing's own units. Level 3 with 10
                 // mm spacing gives Left = 20 mm.
-                Style.SetPropValue(StylePropId.Left, new LengthAbs(spacing.Value * (value - 1d), spacing.Units));
+                Style.SetPropValue(C1.TalreNex.Style.c_propSpacingLeft, new LengthAbs(spacing.Value * (value - 1d), spacing.Units));
 
             }
         }
@@ -504,7 +504,7 @@ namespace C1.TalreNex
             // RenderTocItem.Level setter.
             if (level > 1)
             {
-                item.Style.SetPropValue(StylePropId.Left,
+                item.Style.SetPropValue(C1.TalreNex.Style.c_propSpacingLeft,
                     new LengthAbs(_levelSpacing.Value * (level - 1), _levelSpacing.Units));
             }
             return item;

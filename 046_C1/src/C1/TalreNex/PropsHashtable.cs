@@ -77,7 +77,7 @@ namespace C1.TalreNex
         {
             this.keyArray = null;
             this.valueArray = null;
-            this.flagSet.a();
+            this.flagSet.RemoveAll();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace C1.TalreNex
                 return -1;
             // The flag check short-circuits missing keys, so an index is found only when the flag
             // and the key array agree.
-            if (false == this.flagSet.b(key))
+            if (false == this.flagSet.IsSet(key))
                 return -1;
             for (int i = 0; i < this.keyArray.Length; ++i) {
                 if (this.keyArray[i] == key)
@@ -115,7 +115,7 @@ namespace C1.TalreNex
             // The flag is set first. If the key already exists, its value is replaced rather than
             // added twice. Otherwise the new key and value are appended together, so both arrays
             // keep the same length and order.
-            this.flagSet.c(key, true);
+            this.flagSet.Set(key, true);
             if (this.keyArray == null) {
                 this.keyArray = new int[] { key };
                 this.valueArray = new T[] { value };
@@ -153,7 +153,7 @@ namespace C1.TalreNex
             // nothing to remove
             if (-1 == idx)
                 return;
-            this.flagSet.c(key, false);
+            this.flagSet.Set(key, false);
             // become empty
             if (1 == keyArray.Length)
             {
@@ -194,7 +194,7 @@ namespace C1.TalreNex
         /// </summary>
         public bool ContainsFlag(int key)
         {
-            return this.flagSet.b(key);
+            return this.flagSet.IsSet(key);
         }
 
         /// <summary>

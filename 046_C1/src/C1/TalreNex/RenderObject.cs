@@ -184,7 +184,7 @@ namespace C1.TalreNex
     {
       // The owner collection is taken from the reader context rather than from the stream, so
       // Parent works again after loading without serializing the back-link.
-      this._parentCollection = ((NativeReaderContext) reader).CurrentObject.Owner as IRenderObjectList;
+      this._parentCollection = ((NativeReaderContext) reader).Context.ParentObject as IRenderObjectList;
       // Reads tagged properties until the reader reports no more; unknown tags fall through the
       // switch and are ignored.
       while (reader.ReadFlag())
@@ -824,10 +824,10 @@ namespace C1.TalreNex
       int num = 0;
       LayoutChangeNewPage layoutChangeBefore = this._layoutChangeBefore as LayoutChangeNewPage;
       if (layoutChangeBefore != null && layoutChangeBefore.Layout != null)
-        num += layoutChangeBefore.Layout.CountPages();
+        num += layoutChangeBefore.Layout.GetObjectCount();
       LayoutChangeNewPage layoutChangeAfter = this._layoutChangeAfter as LayoutChangeNewPage;
       if (layoutChangeAfter != null && layoutChangeAfter.Layout != null)
-        num += layoutChangeAfter.Layout.CountPages();
+        num += layoutChangeAfter.Layout.GetObjectCount();
       if (this.HasChildren)
       {
         foreach (RenderObject child in this.Children)
@@ -967,7 +967,7 @@ namespace C1.TalreNex
       get
       {
         if (this._parentCollection != null)
-          return this._parentCollection.Parent;
+          return this._parentCollection.Owner;
         return (RenderObject) null;
       }
     }
@@ -988,7 +988,7 @@ namespace C1.TalreNex
           return;
         if (value != null && value.Length > 0 && this._parentCollection != null)
         {
-          this._parentCollection.RenameItem(this, value);
+          this._parentCollection.Register(this, value);
           this._name = value;
         }
         else if (value == null)

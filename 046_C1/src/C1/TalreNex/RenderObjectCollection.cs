@@ -112,6 +112,11 @@ namespace C1.TalreNex
 			RemoveItem(ro);
 		}
 
+		public int Add(RenderObject ro)
+		{
+			return AddItem(ro);
+		}
+
 		public void AddAt(int index, RenderObject ro)
 		{
 			InsertItem(index, ro);
@@ -145,7 +150,7 @@ namespace C1.TalreNex
 				//find in anchors
 				if (ro.HasAnchors)
 				{
-					anchor = ro.Anchors.GetItemByName(name);
+					anchor = ro.Anchors.FindByName(name);
 					if (anchor != null)
 						return ro;
 				}

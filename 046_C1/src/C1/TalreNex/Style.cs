@@ -268,9 +268,9 @@ namespace C1.TalreNex
                         // The owner is taken from the nearest enclosing object on the reader's
                         // stack that is an IStyleOwner, skipping the last entry (taken to be this
                         // style itself).
-                        for (int i = ((NativeReaderContext) reader).bx.ap_.Count - 2; i >= 0; i--)
+                        for (int i = ((NativeReaderContext) reader).Context.ObjectStack.Count - 2; i >= 0; i--)
                         {
-                                IStyleOwner styleOwner = ((NativeReaderContext) reader).bx.ap_[i] as IStyleOwner;
+                                IStyleOwner styleOwner = ((NativeReaderContext) reader).Context.ObjectStack[i] as IStyleOwner;
 
                                 if (styleOwner != null)
                                 {
@@ -360,7 +360,7 @@ namespace C1.TalreNex
                         {
                                 // Returns null when no flags are set, so the attribute is left out
                                 // of the XML.
-                                if (_calculatedValues.d() == decimal.Zero)
+                                if (_calculatedValues.GetInternalValue() == decimal.Zero)
                                         return null;
                                 
 								StringBuilder sb = new StringBuilder();
@@ -370,7 +370,7 @@ namespace C1.TalreNex
                                 // and the last comma is trimmed, e.g. "BackColor,FontSize".
                                 for (int i = 0; i < 128; i++)
                                 {
-                                        if (_calculatedValues.b(i))
+                                        if (_calculatedValues.IsSet(i))
                                         {
                                                 sb.Append(s_PropDescs[i].Name);
                                                 sb.Append(",");
@@ -385,7 +385,7 @@ namespace C1.TalreNex
                         // Unknown names are ignored because GetPropDescIndex returns -1 for them.
                         set
                         {
-                                _calculatedValues.a();
+                                _calculatedValues.RemoveAll();
 
                                 // Existing flags are cleared first, so the attribute replaces
                                 // rather than adds.
@@ -396,7 +396,7 @@ namespace C1.TalreNex
                                         int propDescIndex = GetPropDescIndex(propName);
 
                                         if (propDescIndex >= 0)
-                                                _calculatedValues.c(propDescIndex, true);
+                                                _calculatedValues.Set(propDescIndex, true);
                                 }
 							}
 							}
@@ -406,14 +406,14 @@ namespace C1.TalreNex
 					{
 						get
 						{
-							if (_dataDependentValues.d() == decimal.Zero)
+							if (_dataDependentValues.GetInternalValue() == decimal.Zero)
 								return null;
 
 							StringBuilder sb = new StringBuilder();
 
 							for (int i = 0; i < 128; i++)
 							{
-								if (_dataDependentValues.b(i))
+								if (_dataDependentValues.IsSet(i))
 								{
 									sb.Append(s_PropDescs[i].Name);
 									sb.Append(",");
@@ -427,7 +427,7 @@ namespace C1.TalreNex
 	}
 						set
 						{
-							_dataDependentValues.a();
+							_dataDependentValues.RemoveAll();
 
 							string[] propNameArray = value.Split(',');
 
@@ -436,7 +436,7 @@ namespace C1.TalreNex
 								int propDescIndex = GetPropDescIndex(propName);
 
 								if (propDescIndex >= 0)
-									_dataDependentValues.c(propDescIndex, true);
+									_dataDependentValues.Set(propDescIndex, true);
 							}
 						}
 						}
@@ -1835,7 +1835,7 @@ namespace C1.TalreNex
 
 			public StyleTempObject(Style style)
 			{
-				Debug.Assert(style != null);
+				System.Diagnostics.Debug.Assert(style != null);
 
 				m_Style = style;
 			}
@@ -2457,8 +2457,8 @@ namespace C1.TalreNex
 			// free all elements
 			_parent = null;
 			_ambientParent = null;
-			_calculatedValues.a();
-			_dataDependentValues.a();
+			_calculatedValues.RemoveAll();
+			_dataDependentValues.RemoveAll();
 			_values = null;
 			_exprs = null;
 			_childCount = 0;
@@ -3447,14 +3447,14 @@ namespace C1.TalreNex
 		{
 			for (int i = 0; i < 128; i++)
 			{
-				if (_calculatedValues.b(i))
+				if (_calculatedValues.IsSet(i))
 				{
-					if (!clearDataBindingDependent && _dataDependentValues.b(i))
+					if (!clearDataBindingDependent && _dataDependentValues.IsSet(i))
 						continue;
 
 					DeletePropValue(i);
-					_calculatedValues.c(i, false);
-					_dataDependentValues.c(i, false);
+					_calculatedValues.Set(i, false);
+					_dataDependentValues.Set(i, false);
 				}
 			}
 
@@ -3516,8 +3516,8 @@ namespace C1.TalreNex
 
 		internal void SetPropFlags(int propKey, bool calculated, bool dataDependent)
 		{
-			_calculatedValues.c(propKey, calculated);
-			_dataDependentValues.c(propKey, dataDependent);
+			_calculatedValues.Set(propKey, calculated);
+			_dataDependentValues.Set(propKey, dataDependent);
 		}
 
 		/// <summary>
@@ -3637,7 +3637,7 @@ namespace C1.TalreNex
 		/// </summary>
 		internal object GetDefaultPropValue(int propKey)
 		{
-			Debug.Assert(propKey >= 0 && propKey < s_PropDescs.Length);
+			System.Diagnostics.Debug.Assert(propKey >= 0 && propKey < s_PropDescs.Length);
 
 			return s_PropDescs[propKey].DefaultValue;
         }

@@ -96,7 +96,7 @@ namespace C1.TalreNex
 		}
 		internal virtual void NS_Deserialize(NativeReader reader)
 		{
-			_owner = (TableCellCollection)((NativeReaderContext)reader).Context.Parent;
+			_owner = (TableCellCollection)((NativeReaderContext)reader).Context.ParentObject;
 			while (reader.ReadFlag())
 			{
 				NS_DeserializeProp(reader);
@@ -457,7 +457,7 @@ namespace C1.TalreNex
 				_renderObject = value;
 				if (_renderObject != null)
 				{
-					Table.Children.Append(_renderObject);
+					Table.Children.Add(_renderObject);
 					_renderObject.TableCellRef = this;
 				}
 			}

@@ -104,7 +104,7 @@ namespace C1.TalreNex {
  
   internal virtual void NS_Deserialize( NativeReader reader ) {
    // The owner is not stored in the binary form; it is taken from the parent object being read.
-   _owner = (TableVectorCollection)((NativeReaderContext)reader).Reader.Parent;
+   _owner = (TableVectorCollection)((NativeReaderContext)reader).Context.ParentObject;
 
    while ( reader.ReadFlag() ) {
     NS_DeserializeProp( reader );

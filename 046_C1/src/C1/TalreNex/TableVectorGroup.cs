@@ -137,7 +137,7 @@ namespace C1.TalreNex
         {
             // The owner is taken from the collection being read, since the parameterless
             // constructor leaves it unset.
-            _owner = (TableVectorGroupCollection)((NativeReaderContext)reader).Deserializer.TopCollection;
+            _owner = (TableVectorGroupCollection)((NativeReaderContext)reader).Context.ParentObject;
             while (reader.ReadFlag())
                 NS_DeserializeProp(reader);
         }

@@ -68,7 +68,7 @@ namespace C1.TalreNex
         }
         internal virtual void NS_Deserialize(NativeReader reader)
         {
-            _owner = (UserCellGroupCollection)((NativeReaderContext)reader).Deserializer.TopCollection;
+            _owner = (UserCellGroupCollection)((NativeReaderContext)reader).Context.ParentObject;
             while (reader.ReadFlag())
                 NS_DeserializeProp(reader);
         }

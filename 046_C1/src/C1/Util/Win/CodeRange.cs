@@ -8,10 +8,10 @@ namespace C1.Win.Util
 		private readonly char _first;
 		private readonly char _last;
 
-		public CodeRange(char first, char last)
+		public CodeRange(int first, int last)
 		{
-			_first = first;
-			_last = last;
+			_first = (char)first;
+			_last = (char)last;
 		}
 
 		public char First
@@ -24,5 +24,12 @@ namespace C1.Win.Util
 			get { return _last; }
 		}
 
+	}
+
+	/// <summary>
+	/// A list of character code ranges.
+	/// </summary>
+	internal class CodeRanges : System.Collections.Generic.List<CodeRange>
+	{
 	}
 }

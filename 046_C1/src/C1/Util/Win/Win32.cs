@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Windows.Forms;
 
 namespace C1.Util.Win
@@ -426,7 +425,7 @@ namespace C1.Util.Win
 		public static extern int DeviceCapabilities(string device, string port, short capability, IntPtr output, IntPtr devMode);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-		public static extern int GetLocaleInfo(int locale, int type, StringBuilder data, int size);
+		public static extern int GetLocaleInfo(int locale, int type, string data, int size);
 		#endregion
 	}
 }
