@@ -66,13 +66,28 @@ namespace Tests.ControlBase
         }
 
         [Fact]
-        public void Rss14EncodesDigitsIntoBars()
+        public void BarCodeControlDrawsRss14Bars()
         {
-            bool[,] m = Draw("Gs1LinearBarCode", "0123456789012", true, 0, 1, out Size size);
-            int bars = 0;
-            for (int x = 0; x < m.GetLength(0); x++)
-                if (m[x, 1] && (x == 0 || !m[x - 1, 1])) bars++;
-            Assert.Equal(23, bars);
+            using (var form = new Form())
+            {
+                var control = new C1.Win.BarCode.C1BarCode();
+                form.Controls.Add(control);
+                control.CodeType = C1.BarCode.CodeType.RSS14Truncated;
+                control.Text = "0123456789012";
+                form.Show();
+                using (var image = (Bitmap)control.Image)
+                {
+                    int most = 0;
+                    for (int y = 0; y < image.Height; y++)
+                    {
+                        int bars = 0;
+                        for (int x = 0; x < image.Width; x++)
+                            if (image.GetPixel(x, y).R < 128 && (x == 0 || image.GetPixel(x - 1, y).R >= 128)) bars++;
+                        most = Math.Max(most, bars);
+                    }
+                    Assert.Equal(23, most);
+                }
+            }
         }
     }
 }

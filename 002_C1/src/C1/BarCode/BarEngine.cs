@@ -4,13 +4,12 @@ using System.Text;
 namespace C1.BarCode
 {
 	/// <summary>
-	/// The settings that the per-symbology options push into the engine (ApplyToEngine). The
-	/// engine's drawing half (DrawEx, the composite layout and its BarStyle symbologies) is not in
-	/// this tree, so C1BarCode, which draws through it, stays out of the build.
+	/// The settings that the control and the per-symbology options (ApplyToEngine) push into the
+	/// engine; BarEngine.Drawing.cs draws with them.
 	/// </summary>
 	internal partial class BarEngine
 	{
-		public CodeType CodeType;
+		public BarStyle CodeType;
 
 		public int Code128BarAdjust;
 		public int Code128Dpi;

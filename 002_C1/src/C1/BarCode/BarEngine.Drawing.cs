@@ -1,0 +1,207 @@
+using System;
+using C1.Win.Interop;
+
+namespace C1.BarCode
+{
+	/// <summary>
+	/// The engine's symbology codes: the CodeType values, then the EAN/UPC add-ons and the GS1
+	/// composite components.
+	/// </summary>
+	internal enum BarStyle
+	{
+		None = CodeType.None,
+		Code39x = CodeType.Code39x,
+		Code_93 = CodeType.Code_93,
+		Code93x = CodeType.Code93x,
+		Code_128_A = CodeType.Code_128_A,
+		Code_128_B = CodeType.Code_128_B,
+		Code_128_C = CodeType.Code_128_C,
+		Code_128auto = CodeType.Code_128auto,
+		Code25intlv = CodeType.Code25intlv,
+		Code49 = CodeType.Code49,
+		EAN_8 = CodeType.EAN_8,
+		EAN_8_ADDON_2E_UP = CodeType.EAN_8_ADDON_2E_UP,
+		EAN_8_ADDON_5E_UP = CodeType.EAN_8_ADDON_5E_UP,
+		EAN128FNC1 = CodeType.EAN128FNC1,
+		UCCEAN128 = CodeType.UCCEAN128,
+		UPC_A = CodeType.UPC_A,
+		UPC_A_ADDON_2E_UP = CodeType.UPC_A_ADDON_2E_UP,
+		UPC_A_ADDON_5E_UP = CodeType.UPC_A_ADDON_5E_UP,
+		UPC_E_ADDON_2E_UP = CodeType.UPC_E_ADDON_2E_UP,
+		UPC_E_ADDON_5E_UP = CodeType.UPC_E_ADDON_5E_UP,
+		MSI = CodeType.MSI,
+		PostNet = CodeType.PostNet,
+		RM4SCC = CodeType.RM4SCC,
+		RSS14 = CodeType.RSS14,
+		RSS14Truncated = CodeType.RSS14Truncated,
+		RSS14Stacked = CodeType.RSS14Stacked,
+		RSS14StackedOmnidirectional = CodeType.RSS14StackedOmnidirectional,
+		RSSLimited = CodeType.RSSLimited,
+		RSSExpanded = CodeType.RSSExpanded,
+		RSSExpandedStacked = CodeType.RSSExpandedStacked,
+		Pdf417 = CodeType.Pdf417,
+		MicroPDF417 = CodeType.MicroPDF417,
+		QRCode = CodeType.QRCode,
+		MicroQRCode = CodeType.MicroQRCode,
+		DataMatrix = CodeType.DataMatrix,
+		EAN128_UPCA_UPCE_2E_UP = 1000,
+		EAN128_UPCA_UPCE_5_UP = 1001,
+		cbsCCA = 1002,
+		cbsCCB = 1003,
+	}
+
+	internal enum TextAlignment
+	{
+		Left = 0,
+		Center = 1,
+		Right = 2,
+	}
+
+	/// <summary>
+	/// Builds the bar code object of the current symbology, sizes it into the area it is given and
+	/// draws it with its caption. Symbologies whose encoder this tree does not hold are reported
+	/// with a BarCodeException, which the control shows in place of the symbol.
+	/// </summary>
+	internal partial class BarEngine
+	{
+		private const double CaptionGap = 2;
+
+		public BarCodeCaptionPosition CaptionPos;
+		public TextAlignment TextAlign;
+		/// <summary>When IsAutoModuleSize is off, the symbol keeps its natural size.</summary>
+		public bool IsAutoModuleSize;
+		public double FixedModuleSize;
+		public double BarWidth;
+		public int BarHeight;
+		public float NWRatio;
+		public int FixLength;
+		public bool CheckSumEnabled;
+		public bool CaptionGrouping;
+		public QuietZone QuietZone;
+		/// <summary>A caption drawn in place of the symbol's own (the composite's linear text).</summary>
+		public string CompositeCaptionLabel;
+
+		private BarCodeBase code;
+
+		/// <summary>
+		/// The quiet zone the last built symbol asks for; null before the first build.
+		/// </summary>
+		public QuietZone bd
+		{
+			get { return code == null ? null : code.QuietZone; }
+		}
+
+		private BarCodeBase Build(string text)
+		{
+			BarCodeBase result;
+			switch (CodeType)
+			{
+				case BarStyle.QRCode:
+					var qr = new QrCodeBarCode();
+					var options = (QRCodeOptions)qr.Options;
+					options.Model = (QRCodeModel)QRCodeModel;
+					options.ErrorLevel = (QRCodeErrorLevel)QRErrorLevel;
+					options.Version = QRVersion;
+					options.Mask = (QRCodeMask)QRCodeMask;
+					options.Connection = QRConnection;
+					options.ConnectionNumber = QRConnectionNo;
+					if (QRCodeEncoding != null)
+					{
+						options.Encoding = QRCodeEncoding;
+					}
+					result = qr;
+					break;
+				case BarStyle.RSS14:
+					result = new Gs1CompositeBarCode();
+					break;
+				case BarStyle.RSS14Truncated:
+					result = new Gs1LinearBarCode();
+					break;
+				case BarStyle.RSS14Stacked:
+					result = new Gs1StackedBarCode();
+					break;
+				default:
+					throw new BarCodeException("The code type " + CodeType + " has no encoder in this build.");
+			}
+			result.SetData(text, CheckSumEnabled);
+			code = result;
+			return result;
+		}
+
+		/// <summary>
+		/// The caption of the text: the symbol's human-readable form.
+		/// </summary>
+		public string GetCaption(string text)
+		{
+			return Build(text).EncodedValue;
+		}
+
+		private Size MeasureSymbol(BarCodeBase symbol, Size available)
+		{
+			return symbol.CalculateSize(IsAutoModuleSize ? available : new Size(0, 0));
+		}
+
+		private double CaptionHeight(IDrawingDevice device, string caption)
+		{
+			if (CaptionPos == BarCodeCaptionPosition.None || string.IsNullOrEmpty(caption))
+			{
+				return 0;
+			}
+			return device.MeasureString(caption).Height + CaptionGap;
+		}
+
+		/// <summary>
+		/// The size of the symbol and its caption within the available size.
+		/// </summary>
+		public Size CalculateSize(IDrawingDevice device, string text, Size available)
+		{
+			BarCodeBase symbol = Build(text);
+			string caption = CompositeCaptionLabel ?? symbol.EncodedValue;
+			double captionHeight = CaptionHeight(device, caption);
+			Size size = MeasureSymbol(symbol, new Size(available.Width, Math.Max(0, available.Height - captionHeight)));
+			return new Size(size.Width, size.Height + captionHeight);
+		}
+
+		/// <summary>
+		/// Draws the symbol of the text into the rectangle, with the caption above or below it.
+		/// </summary>
+		public void DrawEx(IDrawingDevice device, Rect rect, string text)
+		{
+			BarCodeBase symbol = Build(text);
+			string caption = CompositeCaptionLabel ?? symbol.EncodedValue;
+			double captionHeight = CaptionHeight(device, caption);
+			Size size = MeasureSymbol(symbol, new Size(rect.Width, Math.Max(0, rect.Height - captionHeight)));
+			double top = rect.Y + (CaptionPos == BarCodeCaptionPosition.Above ? captionHeight : 0);
+			symbol.Draw(device, System.Drawing.Color.Black, new Point(rect.X, top));
+			if (captionHeight > 0)
+			{
+				double width = device.MeasureString(caption).Width;
+				double x = TextAlign == TextAlignment.Left ? rect.X
+					: TextAlign == TextAlignment.Right ? rect.X + size.Width - width
+					: rect.X + (size.Width - width) / 2;
+				double y = CaptionPos == BarCodeCaptionPosition.Above ? rect.Y : top + size.Height + CaptionGap;
+				device.DrawString(caption, new Point(x, y));
+			}
+		}
+
+		/// <summary>
+		/// Stacks the engines' symbols (the composite component over the linear one) in the
+		/// rectangle: each gets the full width and its own height; height is the stack's total.
+		/// </summary>
+		public static Size CalculateCompositeBarcodeSize(IDrawingDevice device, Rect rect, BarCodeCaptionPosition captionPosition, float textHeight, BarCodeDirection direction, BarEngine[] engines, string[] display, bool measureOnly, out Rect[] rects, out double height)
+		{
+			rects = new Rect[engines.Length];
+			double y = rect.Y, width = 0;
+			for (int i = 0; i < engines.Length; i++)
+			{
+				Size size = engines[i].MeasureSymbol(engines[i].Build(display[i]), rect.Size);
+				rects[i] = new Rect(rect.X, y, measureOnly ? size.Width : rect.Width, size.Height);
+				y += size.Height;
+				width = Math.Max(width, size.Width);
+			}
+			double caption = captionPosition == BarCodeCaptionPosition.None ? 0 : textHeight;
+			height = y - rect.Y;
+			return new Size(width, height + caption);
+		}
+	}
+}
