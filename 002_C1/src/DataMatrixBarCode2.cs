@@ -1534,7 +1534,7 @@ internal class DataMatrixBarCode2 : DataMatrixBarCode
 
       // Blocks are interleaved: block k takes codewords k, k+BlockCount, k+2*BlockCount and so on,
       // and its error correction codewords go back into the same positions after the data.
-      byte[] erasureCode = bp.a(tempData, 0, j, size); // encoding one stream
+      byte[] erasureCode = ReedSolomonCoder.EncodeDataMatrix(tempData, 0, j, size); // encoding one stream
       
       // write result back to data
 

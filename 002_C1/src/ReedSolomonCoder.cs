@@ -80,4 +80,23 @@ internal class ReedSolomonCoder
             Remainder[0] = (feedback != 0 && _generator[0] != 0) ? _antilog[(_log[feedback] + _log[_generator[0]]) % _modulus] : 0;
         }
     }
+
+    /// <summary>
+    /// Data Matrix error correction of one block: GF(256) over 0x12D, generator roots a^1 to
+    /// a^eccCount; the codewords come back in the order they are placed in the symbol.
+    /// </summary>
+    public static byte[] EncodeDataMatrix(byte[] data, int offset, int count, int eccCount)
+    {
+        var coder = new ReedSolomonCoder();
+        coder.InitializeGaloisField(0x12D);
+        coder.BuildGenerator(eccCount, 1);
+        var values = new int[count];
+        for (int i = 0; i < count; i++)
+            values[i] = data[offset + i];
+        coder.ComputeRemainder(count, values);
+        var result = new byte[eccCount];
+        for (int i = 0; i < eccCount; i++)
+            result[i] = (byte)coder.RemainderAt(eccCount - 1 - i);
+        return result;
+    }
 }
