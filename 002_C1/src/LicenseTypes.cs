@@ -1,17 +1,6 @@
 using System;
 
 /// <summary>
-/// State of a runtime license.
-/// </summary>
-internal enum LicenseStatus
-{
-	Invalid = 0,
-	Valid = 1,
-	Trial = 2,
-	Expired = 3,
-}
-
-/// <summary>
 /// State of a license result.
 /// </summary>
 internal enum LicenseStatus2

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 
 /// <summary>
-/// License record for one licensed type. Only the Auto state counts as valid. DaysLeft is computed
+/// License record for one licensed type. Only the Valid state counts as valid. DaysLeft is computed
 /// lazily from the state unless it was set explicitly.
 /// </summary>
 internal class LicenseInfo : License
@@ -16,7 +16,7 @@ internal class LicenseInfo : License
     private int daysEvaluationLeft = Int32.MinValue;
 
     private String licenseKey;
-    private SizeMode licenseState;
+    private LicenseStatus licenseState;
     private Type instanceType;
     private bool showNagDialog;
     private bool usedDesignTimeProvider;
@@ -51,13 +51,13 @@ internal class LicenseInfo : License
         }
     }
 
-    internal LicenseInfo(System.Type type, SizeMode state)
+    internal LicenseInfo(System.Type type, LicenseStatus state)
     {
         this.LicensedType = type;
         this.State = state;
     }
 
-    internal SizeMode State
+    internal LicenseStatus State
     {
         get
         {
@@ -81,14 +81,14 @@ internal class LicenseInfo : License
         }
     }
     /// <summary>
-    /// With MaxUsage at int.MaxValue, any non-Auto state gives a huge usage count, so DaysLeft goes
-    /// negative. Example: 30 - 2147483647 = -2147483617. Auto gives -1, so DaysLeft is 31.
+    /// With MaxUsage at int.MaxValue, any non-Valid state gives a huge usage count, so DaysLeft goes
+    /// negative. Example: 30 - 2147483647 = -2147483617. Valid gives -1, so DaysLeft is 31.
     /// </summary>
     internal int UsageDays
     {
         get
         {
-            if (State != SizeMode.Auto)
+            if (State != LicenseStatus.Valid)
                 return MaxUsage;
             return -1;
         }
@@ -109,14 +109,14 @@ internal class LicenseInfo : License
     {
         get
         {
-            return State == SizeMode.Auto;
+            return State == LicenseStatus.Valid;
         }
     }
     internal bool IsExpired
     {
         get
         {
-            return State == SizeMode.Expired;
+            return State == LicenseStatus.Expired;
         }
     }
     internal bool Locked
@@ -152,7 +152,7 @@ internal class LicenseInfo : License
                 {
                     daysEvaluationLeft = -1;
                 }
-                State = SizeMode.Expired;
+                State = LicenseStatus.Expired;
             }
         }
     }

@@ -11,7 +11,7 @@ namespace C1.Util.Licensing
     /// </summary>
     internal class ProviderInfo : LicenseProvider
     {
-        static RuntimeLicenseProvider gcLicProvider = new RuntimeLicenseProvider();
+        static C1LicenseProvider gcLicProvider = new C1LicenseProvider();
         static string _gcLicenseKey = null;
         internal static LicenseInfo _gcLicenseInfo = null;
 
@@ -58,7 +58,7 @@ namespace C1.Util.Licensing
             // Callers from allowed assemblies are treated as licensed without further checks.
             if (LicensedCallerAttribute.IsCallerAllowed())
             {
-                return new LicenseInfo(type, SizeMode.Auto);
+                return new LicenseInfo(type, LicenseStatus.Valid);
             }
             
             LicenseContext licContext = LicenseManager.CurrentContext;
@@ -90,21 +90,21 @@ namespace C1.Util.Licensing
                         {
                             throw new LicenseException(type);
                         }
-                        licInfo = new LicenseInfo(type, SizeMode.Auto);
+                        licInfo = new LicenseInfo(type, LicenseStatus.Valid);
                     }
                     else if (licenseKey.StartsWith("Trial License", StringComparison.Ordinal))
                     {
                         if (licenseKey.Contains("Expired"))
                         {
-                            licInfo = new LicenseInfo(type, SizeMode.Expired);
+                            licInfo = new LicenseInfo(type, LicenseStatus.Expired);
                         }
                         else
                         {
-                            licInfo = new LicenseInfo(type, SizeMode.Auto);
+                            licInfo = new LicenseInfo(type, LicenseStatus.Valid);
                         }
                         // Setting DaysLeft to zero or less also flips the state to Expired, even
                         // when the key text did not say "Expired".
-                        licInfo.DaysLeft = gcLicProvider.d();
+                        licInfo.DaysLeft = gcLicProvider.GetDaysLeft();
                     }
                 }
                 else
@@ -141,7 +141,7 @@ namespace C1.Util.Licensing
 
         /// <summary>
         /// Calls from a non-product assembly, or with a key lacking the "c1v01" prefix, get a
-        /// Fill-state LicenseInfo. That state is never valid and never expired. A null runtimeKey
+        /// Invalid-state LicenseInfo. That state is never valid and never expired. A null runtimeKey
         /// throws NullReferenceException unless the assembly test already failed.
         /// </summary>
         internal static LicenseInfo Validate(Type type, Object instance, System.Reflection.Assembly callingAsm, string runtimeKey)
@@ -149,7 +149,7 @@ namespace C1.Util.Licensing
             _doBreak();
             if (!IsC1Assembly(callingAsm) || !runtimeKey.StartsWith("c1v01"))
             {
-                return new LicenseInfo(type, SizeMode.Fill);
+                return new LicenseInfo(type, LicenseStatus.Invalid);
             }
             return Validate(type, instance);
         }
@@ -177,7 +177,7 @@ namespace C1.Util.Licensing
         /// </summary>
         internal static void ShowAboutBox(object instance)
         {
-            if (gcLicProvider.c() == null && LicenseManager.UsageMode == LicenseUsageMode.Designtime)
+            if (gcLicProvider.GetCachedLicense() == null && LicenseManager.UsageMode == LicenseUsageMode.Designtime)
             {
                 Assembly currentAssem = System.Reflection.Assembly.GetExecutingAssembly();
                 if (currentAssem != instance.GetType().Assembly)
@@ -200,14 +200,14 @@ namespace C1.Util.Licensing
                     return;
                 }
 
-                if (gcLicProvider.c() == null && LicenseManager.UsageMode == LicenseUsageMode.Designtime)
+                if (gcLicProvider.GetCachedLicense() == null && LicenseManager.UsageMode == LicenseUsageMode.Designtime)
                 {
                     // Loads a license so the provider has data before the box is shown.
                     // allowExceptions is false here.
                     gcLicProvider.GetLicense(LicenseManager.CurrentContext, instance.GetType(), instance, false);
                 }
             }
-            gcLicProvider.b(instance);
+            gcLicProvider.ShowAboutBox(instance);
         }
 
         private static void ShowAboutBox(Type type, LicenseInfo licInfo)
@@ -215,7 +215,7 @@ namespace C1.Util.Licensing
             // Requires a public parameterless constructor. Otherwise GetConstructor returns null
             // and Invoke throws.
             object instance = type.GetConstructor(Type.EmptyTypes).Invoke(new Object[] { });
-            gcLicProvider.b(instance);
+            gcLicProvider.ShowAboutBox(instance);
         }
 
         internal static void ShowAboutBox(Type type, LicenseInfo licInfo, bool designTime)
