@@ -7,6 +7,7 @@ using Size = C1.Win.Interop.Size;
 
 namespace Tests.ControlBase
 {
+    [Collection("ControlBase WinForms")]
     public class BarCodeTests
     {
         private static readonly Assembly Part = typeof(C1.BarCode.QRCodeOptions).Assembly;

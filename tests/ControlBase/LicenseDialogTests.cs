@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tests.ControlBase
 {
+    [Collection("ControlBase WinForms")]
     public class LicenseDialogTests
     {
         internal sealed class Product : ProductInfo
