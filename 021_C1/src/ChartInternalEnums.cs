@@ -39,13 +39,13 @@ internal enum ColorRole
 }
 
 /// <summary>Shape of the light of a visual effect.</summary>
-internal enum LightShape
+public enum LightShape
 {
 	Rectangle, Ellipse, Edge
 }
 
 /// <summary>Fall-off of the light of a visual effect.</summary>
-internal enum LightGradient
+public enum LightGradient
 {
 	Triangle, SigmeBell, Radial
 }
@@ -82,3 +82,12 @@ internal enum ShapeKind
 {
 	Solid, Gradient, SpreadGradient, Path, OutlinePath, Rectangle, Pie, Donut, String
 }
+
+/// <summary>Asks the listeners which properties of a visual effect the property grid leaves out.</summary>
+internal class GroupOptionsEventArgs : EventArgs
+{
+	/// <summary>Names of the properties to leave out; null leaves all in.</summary>
+	internal string[] RemovedProperties;
+}
+
+internal delegate void GroupOptionsHandler(object sender, GroupOptionsEventArgs e);

@@ -972,10 +972,10 @@ namespace C1.Util.VisualEffects
 						painter.RaisePropertyFilter(painter, args);
 						// A name in the filter list that matches no property gives a null
 						// descriptor, and Remove(null) removes nothing.
-						if (args.b != null)
+						if (args.RemovedProperties != null)
 						{
-							for (int n = 0; n < args.b.Length; n ++)
-								items.Remove(pdc[args.b[n]]);
+							for (int n = 0; n < args.RemovedProperties.Length; n ++)
+								items.Remove(pdc[args.RemovedProperties[n]]);
 						}
 
 						// The typed array is needed because the PropertyDescriptorCollection

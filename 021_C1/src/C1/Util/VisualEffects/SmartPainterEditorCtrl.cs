@@ -62,14 +62,14 @@ namespace C1.Util.VisualEffects
 		/// Backing delegate for SelectionChanged, which DrawCustomFlavor raises to ask the host for
 		/// the font and color of the selected element.
 		/// </summary>
-		private ElementSelectedHandler SampleInfo;
+		private C1.Util.Styles.StyleEventHandler SampleInfo;
 		/// <summary>
 		/// Backing delegate for SettingsChanged; the sender passed is the selected element name,
 		/// not this control.
 		/// </summary>
 		private EventHandler ElementInfo;
 
-		internal event ElementSelectedHandler SelectionChanged
+		internal event C1.Util.Styles.StyleEventHandler SelectionChanged
 		{
 			add
 			{

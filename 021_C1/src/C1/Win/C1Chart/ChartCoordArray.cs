@@ -178,7 +178,7 @@ namespace C1.Win.C1Chart
             if (i < 0 || i > chartHolder.Length)
                 throw new ArgumentOutOfRangeException();
             if (is_xy)
-                throw new ArgumentException(ResourceLocalizer.GetString("Point data does not return double"));
+                throw new ArgumentException(Localizer.GetString("Point data does not return double"));
             double x = 0;
             _Coords.TryGetValue(kind, i, ref x);
             return x;
@@ -213,12 +213,12 @@ namespace C1.Win.C1Chart
                     throw new ArgumentOutOfRangeException();
 
                 if (value is System.Array)
-                    throw new ArgumentException(ResourceLocalizer.GetString("Array types are not valid in this case"));
+                    throw new ArgumentException(Localizer.GetString("Array types are not valid in this case"));
 
                 if (is_xy)
                 {
                     if (!(value is System.Drawing.PointF))
-                        throw new ArgumentException(ResourceLocalizer.GetString("PointF required"));
+                        throw new ArgumentException(Localizer.GetString("PointF required"));
                     DataPoint cc = new DataPoint((System.Drawing.PointF)value);
                     _Coords.SetPoint(cc, index);
                 }
@@ -249,7 +249,7 @@ namespace C1.Win.C1Chart
 			if (!(o is System.Array) &&
 				o != null )
 			{
-				throw new ArgumentException(ResourceLocalizer.GetString("An array is required"));
+				throw new ArgumentException(Localizer.GetString("An array is required"));
 			}
 
 			if (is_xy)
@@ -258,7 +258,7 @@ namespace C1.Win.C1Chart
                 if (o != null)
                 {
                     if (!(o is PointF[]))
-						throw new ArgumentException(ResourceLocalizer.GetString("PointF array required"));
+						throw new ArgumentException(Localizer.GetString("PointF array required"));
                     a = (PointF[])o;
                 }
                 _Coords.SetPointFs(a);
@@ -319,7 +319,7 @@ namespace C1.Win.C1Chart
 				if (!t.Equals(typeof(PointF)) &&
 					!t.Equals(typeof(PointF[])))
                 {
-                    throw new ArgumentException(ResourceLocalizer.GetString("PointF or PointF array type required"));
+                    throw new ArgumentException(Localizer.GetString("PointF or PointF array type required"));
                 }
                 return _Coords.GetPointFs();
             }

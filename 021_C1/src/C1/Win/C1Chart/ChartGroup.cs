@@ -229,7 +229,7 @@ namespace C1.Win.C1Chart
 						{
 							if(string.Equals(((ChartGroup)group).Name, value))
 							{
-								throw new ArgumentException(ResourceLocalizer.GetString("Groups must have unique names."));
+								throw new ArgumentException(Localizer.GetString("Groups must have unique names."));
 							}
 						}
 

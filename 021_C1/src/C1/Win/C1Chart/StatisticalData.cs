@@ -190,10 +190,10 @@ namespace C1.Win.C1Chart
 			get
 			{
 				if (ReturnsDoubleArray != null && N > 0)
-					return ResourceLocalizer.GetString("Available");
+					return Localizer.GetString("Available");
 				else if (ReturnsDoubleArrayXY != null && N > 0)
-					return ResourceLocalizer.GetString("XY available");
-				return ResourceLocalizer.GetString("Not available");
+					return Localizer.GetString("XY available");
+				return Localizer.GetString("Not available");
 			}
 		}
 		/// <summary>

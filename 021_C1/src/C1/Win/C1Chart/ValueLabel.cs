@@ -797,7 +797,7 @@ namespace C1.Win.C1Chart
                 if (l.Owner == null)
                     l.Owner = owner;
                 else if (!object.ReferenceEquals(l.Owner, owner))
-                    throw new ArgumentException(ResourceLocalizer.GetString("The value label can not be inserted because it belongs to another axis."));
+                    throw new ArgumentException(Localizer.GetString("The value label can not be inserted because it belongs to another axis."));
                 base.OnInsert(index, value);
             }
         }

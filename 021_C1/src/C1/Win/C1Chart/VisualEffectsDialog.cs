@@ -189,7 +189,7 @@ internal class VisualEffectsDialog : Form, IDisposable
 			m_sp.ValueChanged += new System.EventHandler(this.OnPainterValueChanged);
 		}
 		// handle some notifications.
-		m_ctrl.SelectionChanged += new ElementSelectedHandler(this.OnElementSelected);
+		m_ctrl.SelectionChanged += new C1.Util.Styles.StyleEventHandler(this.OnElementSelected);
 		m_ctrl.SettingsChanged += new EventHandler(this.OnSettingsChanged);
 		// pass keydown messages to this form.
 		this.KeyPreview = true;
@@ -333,7 +333,7 @@ internal class VisualEffectsDialog : Form, IDisposable
 			}
 		}
 		// set the groups.
-		ej.b = (string[])ar.ToArray(typeof(string));
+		ej.RemovedProperties = (string[])ar.ToArray(typeof(string));
 	}
 
 	private Color[] DoTransferColors(C1Chart c)

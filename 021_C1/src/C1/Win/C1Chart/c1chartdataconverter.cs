@@ -190,7 +190,7 @@ namespace C1.Win.C1Chart
 					vector = DecimalValArray;
 				else if (t.Equals(typeof(short)))
 					vector = Int16ValArray;
-				else throw new System.ArgumentException(ResourceLocalizer.GetString("Invalid data array type"));
+				else throw new System.ArgumentException(Localizer.GetString("Invalid data array type"));
 			}
 			else
 			{
@@ -208,7 +208,7 @@ namespace C1.Win.C1Chart
 					vector = DecimalVal;
 				else if (t.Equals(typeof(short)))
 					vector = Int16Val;
-				else throw new System.ArgumentException(ResourceLocalizer.GetString("Invalid data type"));
+				else throw new System.ArgumentException(Localizer.GetString("Invalid data type"));
 			}
 			return vector;
 		}
@@ -254,7 +254,7 @@ namespace C1.Win.C1Chart
 				{
 					Int16ValArray = (short[])o;
 				}
-				else throw new System.ArgumentException(ResourceLocalizer.GetString("Invalid data array type"));
+				else throw new System.ArgumentException(Localizer.GetString("Invalid data array type"));
 			}
 			else
 			{
@@ -289,7 +289,7 @@ namespace C1.Win.C1Chart
 				{
 					Int16Val = ((short)o);
 				}
-				else throw new System.ArgumentException(ResourceLocalizer.GetString("Invalid data type"));
+				else throw new System.ArgumentException(Localizer.GetString("Invalid data type"));
 			}			
 		}
 
@@ -797,7 +797,7 @@ namespace C1.Win.C1Chart
 					if (throwIfOverflow)
 					{
 						throw new C1ChartDataConverterException
-							(ResourceLocalizer.GetString("Double value > Single.PositiveInfinity"),
+							(Localizer.GetString("Double value > Single.PositiveInfinity"),
 							d);
 					}
 					else ret = float.PositiveInfinity;
@@ -807,7 +807,7 @@ namespace C1.Win.C1Chart
 					if (throwIfOverflow)
 					{
 						throw new C1ChartDataConverterException
-							(ResourceLocalizer.GetString("Double value < Single.NegativeInfinity"),
+							(Localizer.GetString("Double value < Single.NegativeInfinity"),
 							d);
 					}
 					else ret = float.NegativeInfinity;
@@ -848,7 +848,7 @@ namespace C1.Win.C1Chart
 				{
 					if (throwIfOverflow)
 					{
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Infinite value encountered"),
+						throw new C1ChartDataConverterException(Localizer.GetString("Infinite value encountered"),
 							d);
 					}
 					else if (double.IsNegativeInfinity(d)) ret = int.MinValue;
@@ -858,7 +858,7 @@ namespace C1.Win.C1Chart
 				{
 					if (throwIfOverflow)
 					{
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Undefined value encountered"),
+						throw new C1ChartDataConverterException(Localizer.GetString("Undefined value encountered"),
 							d);
 					}
 					else ret = 0;
@@ -873,7 +873,7 @@ namespace C1.Win.C1Chart
 				{
 					if (throwIfOverflow)
 					{
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Largest Int32 value exceeded"),
+						throw new C1ChartDataConverterException(Localizer.GetString("Largest Int32 value exceeded"),
 							dRound);
 					}
 					else ret = int.MaxValue;
@@ -882,7 +882,7 @@ namespace C1.Win.C1Chart
 				{
 					if (throwIfOverflow)
 					{
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Smallest Int32 value exceeded"),
+						throw new C1ChartDataConverterException(Localizer.GetString("Smallest Int32 value exceeded"),
 							dRound);
 					}
 					else ret = int.MinValue;
@@ -941,14 +941,14 @@ namespace C1.Win.C1Chart
 				if (double.IsInfinity(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Infinite value encountered"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Infinite value encountered"), d);
 					else if (double.IsNegativeInfinity(d)) ret = long.MinValue;
 					else ret = long.MaxValue;
 				}
 				else if (double.IsNaN(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Undefined value encountered"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Undefined value encountered"), d);
 					else ret = 0;
 				}
 				double dRound = Math.Round(d);
@@ -957,13 +957,13 @@ namespace C1.Win.C1Chart
 				else if (dRound > long.MaxValue)
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Largest Int64 value exceeded"), dRound);
+						throw new C1ChartDataConverterException(Localizer.GetString("Largest Int64 value exceeded"), dRound);
 					else ret = long.MaxValue;
 				}
 				else if (dRound < long.MinValue)
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Smallest Int64 value exceeded"), dRound);
+						throw new C1ChartDataConverterException(Localizer.GetString("Smallest Int64 value exceeded"), dRound);
 					else ret = long.MinValue;
 				}
 				else if (dRound == long.MaxValue)
@@ -1027,7 +1027,7 @@ namespace C1.Win.C1Chart
 				if (double.IsInfinity(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Infinite value encountered"),
+						throw new C1ChartDataConverterException(Localizer.GetString("Infinite value encountered"),
 							d);
 					else if (double.IsNegativeInfinity(d)) ret = DateTime.MinValue;
 					else ret = DateTime.MaxValue;
@@ -1035,7 +1035,7 @@ namespace C1.Win.C1Chart
 				else if (double.IsNaN(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Undefined value encountered"),
+						throw new C1ChartDataConverterException(Localizer.GetString("Undefined value encountered"),
 							d);
 					else ret = DateTime.MinValue;
 				}
@@ -1044,7 +1044,7 @@ namespace C1.Win.C1Chart
 					if (throwIfOverflow)
 					{
 						throw new C1ChartDataConverterException(
-							ResourceLocalizer.GetString("Largest DateTime value exceeded"), d);
+							Localizer.GetString("Largest DateTime value exceeded"), d);
 					}
 					else ret = DateTime.MaxValue;
 				}
@@ -1052,7 +1052,7 @@ namespace C1.Win.C1Chart
 				{
 					if (throwIfOverflow)
 						throw new C1ChartDataConverterException(
-							ResourceLocalizer.GetString("Smallest DateTime value exceeded"), d);
+							Localizer.GetString("Smallest DateTime value exceeded"), d);
 					else ret = DateTime.MinValue;
 				}
 				else
@@ -1102,7 +1102,7 @@ namespace C1.Win.C1Chart
 				else d = 0.0;
 			}
 			else if (throwIfOverflow)
-				throw new System.ArgumentException(ResourceLocalizer.GetString("Invalid data type"));
+				throw new System.ArgumentException(Localizer.GetString("Invalid data type"));
 			return d;
 		}
 		#endregion Object Type
@@ -1124,7 +1124,7 @@ namespace C1.Win.C1Chart
 				if (double.IsInfinity(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Infinite value encountered"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Infinite value encountered"), d);
 					else if (double.IsNegativeInfinity(d))
 						ret = decimal.MinValue;
 					else
@@ -1133,19 +1133,19 @@ namespace C1.Win.C1Chart
 				else if (double.IsNaN(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Undefined value encountered"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Undefined value encountered"), d);
 					else ret = decimal.MinValue;
 				}
 				else if (d >= decimal.ToDouble(decimal.MaxValue))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Largest decimal value exceeded"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Largest decimal value exceeded"), d);
 					else ret = decimal.MaxValue;
 				}
 				else if (d <= decimal.ToDouble(decimal.MinValue))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Smallest decimal value exceeded"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Smallest decimal value exceeded"), d);
 					else ret = decimal.MinValue;
 				}
 				else
@@ -1189,14 +1189,14 @@ namespace C1.Win.C1Chart
 				if (double.IsInfinity(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Infinite value encountered"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Infinite value encountered"), d);
 					else if (double.IsNegativeInfinity(d)) ret = short.MinValue;
 					else ret = short.MaxValue;
 				}
 				else if (double.IsNaN(d))
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Undefined value encountered"), d);
+						throw new C1ChartDataConverterException(Localizer.GetString("Undefined value encountered"), d);
 					else ret = 0;
 
 				}
@@ -1206,13 +1206,13 @@ namespace C1.Win.C1Chart
 				if (dRound > short.MaxValue)
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Largest Int16 value exceeded"), dRound);
+						throw new C1ChartDataConverterException(Localizer.GetString("Largest Int16 value exceeded"), dRound);
 					else ret = short.MaxValue;
 				}
 				else if (dRound < short.MinValue)
 				{
 					if (throwIfOverflow)
-						throw new C1ChartDataConverterException(ResourceLocalizer.GetString("Smallest Int16 value exceeded"), dRound);
+						throw new C1ChartDataConverterException(Localizer.GetString("Smallest Int16 value exceeded"), dRound);
 					else ret = short.MinValue;
 				}
 				else

@@ -22,7 +22,7 @@ namespace C1.Win.C1ChartBase
 		internal baseChartArea(baseChartStyle a, iChartRect b) : base(a, b) {
 			if(this.StyleReference != null) {
 				// Areas align their content to the top by default.
-				this.StyleReference.iw_ = C1.Util.Styles.AlignVertEnum.Top;
+				this.StyleReference.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Top;
 			}
 			this.m_compass = CompassEnum.West;
 			this.m_visible = true;

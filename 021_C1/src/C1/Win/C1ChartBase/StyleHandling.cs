@@ -153,7 +153,7 @@ namespace C1.Win.C1ChartBase
         {
             if( c1Style != null )
             {
-                m_ChartStyle.GetInnerStyle().SetAttribute(C1.Util.Styles.StyleAttributesEnum.Wrap, false);
+                m_ChartStyle.GetStyleNode().SetAttribute(C1.Util.Styles.StyleAttributesEnum.Wrap, false);
             }
             m_compass = CompassEnum.East;
             // Set to the legend's hit-test value of 4.

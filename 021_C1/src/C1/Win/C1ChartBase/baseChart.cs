@@ -350,7 +350,7 @@ namespace C1.Win.C1ChartBase
 		}
 		internal Style2 CreateStyleFrom(string litm, baseChartStyle style)
 		{
-			return Styles.CreateStyle(litm,style.GetBaseStyle());
+			return Styles.CreateStyle(litm,style.GetStyleNode());
 		}
 		internal baseChartStyle CreateChartStyle(string litm)
 		{

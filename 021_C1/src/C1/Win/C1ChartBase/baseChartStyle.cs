@@ -613,7 +613,7 @@ namespace C1.Win.C1ChartBase
 					// With accumulate set, old default attributes stay and the copied ones are
 					// added over them.
 					if(!accumulate)
-						_default.Clear();
+						_default.ClearAttributes();
 					_style.CopyAttributesTo(_default);
 					_style.ResetAttributes();
 				}

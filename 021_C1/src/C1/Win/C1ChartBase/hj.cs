@@ -348,7 +348,7 @@ namespace C1.Win.C1ChartBase
 		/// </summary>
 		internal virtual void ApplyStyleSettings(baseChartStyle c1Style)
 		{
-			m_ChartStyle.af(c1Style.c());
+			m_ChartStyle.SetStyleNode(c1Style.GetStyleNode());
 		}
 
 		#endregion
@@ -819,7 +819,7 @@ namespace C1.Win.C1ChartBase
 			CompassEnum point = CompassEnum.North;
 			
 			C1.Util.Styles.AlignHorzEnum alignH = m_ChartStyle.iv_;
-			C1.Util.Styles.AlignVertEnum alignV = m_ChartStyle.iw_;
+			C1.Util.Styles.AlignVertEnum alignV = m_ChartStyle.TextVerticalAlignment;
 			C1.Util.Styles.RotationEnum rotation = m_ChartStyle.iy_;
 
 			// A None horizontal alignment is resolved by the style from the text.

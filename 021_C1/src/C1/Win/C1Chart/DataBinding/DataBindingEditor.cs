@@ -36,11 +36,11 @@ namespace C1.Win.C1Chart.DataBinding
 
 					if (!showUnboundFields)
 					{
-						llDataMembersFilter.Text = ResourceLocalizer.GetString("Show All");
+						llDataMembersFilter.Text = Localizer.GetString("Show All");
 					}
 					else
 					{
-						llDataMembersFilter.Text = ResourceLocalizer.GetString("Show Unbound");
+						llDataMembersFilter.Text = Localizer.GetString("Show Unbound");
 					}
 
 					DataMembersBeginUpdate();
@@ -187,7 +187,7 @@ namespace C1.Win.C1Chart.DataBinding
 				// The mode is read from the link text. While the link still offers "Show Extended
 				// Data", basic mode is on and the extra Y nodes are left out, so the flag has the
 				// opposite meaning to its name.
-				bool basicMode = ResourceLocalizer.GetString("Show Extended Data") != llDataSeriesFilter.Text;
+				bool basicMode = Localizer.GetString("Show Extended Data") != llDataSeriesFilter.Text;
 
 				foreach (ChartDataSeries cds in cg.ChartData.SeriesList)
 				{
@@ -267,7 +267,7 @@ namespace C1.Win.C1Chart.DataBinding
 
 			tvSeries.ImageList = this.imageList1;
 
-			ResourceLocalizer.ApplyFormLocalization(this, components);
+			Localizer.ApplyFormLocalization(this, components);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -585,11 +585,11 @@ namespace C1.Win.C1Chart.DataBinding
 		/// </summary>
 		private void llDataSeriesFilter_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			string extendedLLText = ResourceLocalizer.GetString("Show Extended Data");
+			string extendedLLText = Localizer.GetString("Show Extended Data");
 
 			if (llDataSeriesFilter.Text == extendedLLText)
 			{
-				llDataSeriesFilter.Text = ResourceLocalizer.GetString("Show Basic Data");
+				llDataSeriesFilter.Text = Localizer.GetString("Show Basic Data");
 
 				UpdateDataSeriesMode(true);
 			}

@@ -134,7 +134,7 @@ namespace C1.Win.C1Chart.DataBinding
 
 			dataBindingEditor1.Chart = this.chart;
 				
-			ResourceLocalizer.ApplyFormLocalization(this, components);
+			Localizer.ApplyFormLocalization(this, components);
 
 			// The snapshot is taken after the editor is set up, and the data source is kept
 			// separately so Cancel can restore both.

@@ -167,7 +167,7 @@ namespace C1.Win.C1Chart.Designer
 		{
 			// Must run before InitializeComponent and before any property setter, since every
 			// "(none)" comparison uses this localized text.
-			_noData = ResourceLocalizer.GetString("(none)");
+			_noData = Localizer.GetString("(none)");
 			InitializeComponent();
 			// Built after InitializeComponent because the controls are null until then.
 			labels = new Label[]{this.lblX, this.lblY, this.lblY1, this.lblY2, this.lblY3};

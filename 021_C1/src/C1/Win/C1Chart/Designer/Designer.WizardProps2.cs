@@ -604,106 +604,106 @@ namespace C1.Win.C1Chart.Designer
 			switch (_type)
 			{
 				case Chart2DTypeEnum.XYPlot:
-					res = ResourceLocalizer.GetString("X-Y chart");
+					res = Localizer.GetString("X-Y chart");
 					if (_lines)
 					{
 						if (_fit == FitTypeEnum.Spline)
-							res += ResourceLocalizer.GetString(", smooth lines");
+							res += Localizer.GetString(", smooth lines");
 						else
-							res += ResourceLocalizer.GetString(", lines");
+							res += Localizer.GetString(", lines");
 					}
 					if (_symbols)
-						res += ResourceLocalizer.GetString(", symbols");
+						res += Localizer.GetString(", symbols");
 					if (_stacked)
-						res += ResourceLocalizer.GetString(", stacked");
+						res += Localizer.GetString(", stacked");
 					if (_is3d)
-						res += ResourceLocalizer.GetString(", 3D");
+						res += Localizer.GetString(", 3D");
 					break;
 				case Chart2DTypeEnum.Area:
-					res = ResourceLocalizer.GetString("Area chart");
+					res = Localizer.GetString("Area chart");
 					if (_stacked)
-						res += ResourceLocalizer.GetString(", stacked");
+						res += Localizer.GetString(", stacked");
 					if (_is3d)
-						res += ResourceLocalizer.GetString(", 3D");
+						res += Localizer.GetString(", 3D");
 					if (_is100)
-						res += ResourceLocalizer.GetString(", 100 %");
+						res += Localizer.GetString(", 100 %");
 					break;
 				case Chart2DTypeEnum.Bar:
 					// Any other bar appearance leaves only the suffixes in the result.
 					if (_barAppearance == BarAppearanceEnum.None)
-						res = ResourceLocalizer.GetString("Bar chart");
+						res = Localizer.GetString("Bar chart");
 					else if (_barAppearance == BarAppearanceEnum.Cylinder)
-						res = ResourceLocalizer.GetString("Cylindric chart");
+						res = Localizer.GetString("Cylindric chart");
 					else if (_barAppearance == BarAppearanceEnum.Cone)
-						res = ResourceLocalizer.GetString("Cone chart");
+						res = Localizer.GetString("Cone chart");
 					else if (_barAppearance == BarAppearanceEnum.Pyramid)
-						res = ResourceLocalizer.GetString("Pyramidal chart");
+						res = Localizer.GetString("Pyramidal chart");
 					if (_stacked)
-						res += ResourceLocalizer.GetString(", stacked");
+						res += Localizer.GetString(", stacked");
 					if (_is3d)
-						res += ResourceLocalizer.GetString(", 3D");
+						res += Localizer.GetString(", 3D");
 					if (_is100)
-						res += ResourceLocalizer.GetString(", 100 %");
+						res += Localizer.GetString(", 100 %");
 					break;
 				case Chart2DTypeEnum.Bubble:
-					res = ResourceLocalizer.GetString("Bubble chart");
+					res = Localizer.GetString("Bubble chart");
 					if (_lines)
-						res += ResourceLocalizer.GetString(", lines");
+						res += Localizer.GetString(", lines");
 					break;
 				case Chart2DTypeEnum.Candle:
-					res = ResourceLocalizer.GetString("Candle chart");
+					res = Localizer.GetString("Candle chart");
 					break;
 				case Chart2DTypeEnum.HiLo:
-					res = ResourceLocalizer.GetString("Hi-low chart");
+					res = Localizer.GetString("Hi-low chart");
 					break;
 				case Chart2DTypeEnum.HiLoOpenClose:
-					res = ResourceLocalizer.GetString("Hi-low-open-close chart");
+					res = Localizer.GetString("Hi-low-open-close chart");
 					break;
 				case Chart2DTypeEnum.Pie:
-					res = ResourceLocalizer.GetString("Pie chart");
+					res = Localizer.GetString("Pie chart");
 					if (_sliced)
-						res += ResourceLocalizer.GetString(", sliced");
+						res += Localizer.GetString(", sliced");
 					if (_innerRadius > 0)
-						res += ResourceLocalizer.GetString(", with hole");
+						res += Localizer.GetString(", with hole");
 					if (_is3d)
-						res += ResourceLocalizer.GetString(", 3D");
+						res += Localizer.GetString(", 3D");
 					if (_stacked)
-						res += ResourceLocalizer.GetString(", stacked");
+						res += Localizer.GetString(", stacked");
 					break;
 				case Chart2DTypeEnum.Polar:
-					res = ResourceLocalizer.GetString("Polar chart");
+					res = Localizer.GetString("Polar chart");
 					if (_lines)
-						res += ResourceLocalizer.GetString(", lines");
+						res += Localizer.GetString(", lines");
 					if (_symbols)
-						res += ResourceLocalizer.GetString(", symbols");
+						res += Localizer.GetString(", symbols");
 					break;
 				case Chart2DTypeEnum.Radar:
-					res = ResourceLocalizer.GetString("Radar chart");
+					res = Localizer.GetString("Radar chart");
 					// Filled radar lists no line or symbol parts, matching how Test skips symbols
 					// for it.
 					if (_filled)
-						res += ResourceLocalizer.GetString(", filled");
+						res += Localizer.GetString(", filled");
 					else
 					{
 						if (_lines)
-							res += ResourceLocalizer.GetString(", lines");
+							res += Localizer.GetString(", lines");
 						if (_symbols)
-							res += ResourceLocalizer.GetString(", symbols");
+							res += Localizer.GetString(", symbols");
 					}
 					break;
 				case Chart2DTypeEnum.Gantt:
-					res = ResourceLocalizer.GetString("Gantt chart");
+					res = Localizer.GetString("Gantt chart");
 					if (_is3d)
-						res += ResourceLocalizer.GetString(", 3D");
+						res += Localizer.GetString(", 3D");
 					break;
 				case Chart2DTypeEnum.Step:
-					res = ResourceLocalizer.GetString("Step chart");
+					res = Localizer.GetString("Step chart");
 					if (_symbols)
-						res += ResourceLocalizer.GetString(", symbols");
+						res += Localizer.GetString(", symbols");
 					if (_stacked)
-						res += ResourceLocalizer.GetString(", stacked");
+						res += Localizer.GetString(", stacked");
 					if (_is3d)
-						res += ResourceLocalizer.GetString(", 3D");
+						res += Localizer.GetString(", 3D");
 					break;
 			}	// switch
 			return res;

@@ -918,20 +918,20 @@ namespace C1.Win.C1Chart.Designer
 		/// types.
 		/// </summary>
 		static string[] itemname = { 
-				ResourceLocalizer.GetString("Line"),
-				ResourceLocalizer.GetString("X-Y"),
-				ResourceLocalizer.GetString("Step"),
-				ResourceLocalizer.GetString("Column"),
-				ResourceLocalizer.GetString("Bar"),
-				ResourceLocalizer.GetString("Area"),
-				ResourceLocalizer.GetString("Pie"),
-				ResourceLocalizer.GetString("Doughnut"),
-				ResourceLocalizer.GetString("Financial"),
-				ResourceLocalizer.GetString("Polar/Radar"),
-				ResourceLocalizer.GetString("Gantt"),
-				ResourceLocalizer.GetString("Cylindric"),
-				ResourceLocalizer.GetString("Cone"),
-				ResourceLocalizer.GetString("Pyramid")
+				Localizer.GetString("Line"),
+				Localizer.GetString("X-Y"),
+				Localizer.GetString("Step"),
+				Localizer.GetString("Column"),
+				Localizer.GetString("Bar"),
+				Localizer.GetString("Area"),
+				Localizer.GetString("Pie"),
+				Localizer.GetString("Doughnut"),
+				Localizer.GetString("Financial"),
+				Localizer.GetString("Polar/Radar"),
+				Localizer.GetString("Gantt"),
+				Localizer.GetString("Cylindric"),
+				Localizer.GetString("Cone"),
+				Localizer.GetString("Pyramid")
 								 };
 
 		private ContextMenuStrip DataMenu
@@ -941,13 +941,13 @@ namespace C1.Win.C1Chart.Designer
 				if (dataMenu == null)
 				{
 					dataMenu = new ContextMenuStrip();
-					dataMenu.Items.Add(ResourceLocalizer.GetString("Edit data series..."), null, 
+					dataMenu.Items.Add(Localizer.GetString("Edit data series..."), null, 
 						new System.EventHandler(this.menu_item_Click));
-					dataMenu.Items.Add(ResourceLocalizer.GetString("Edit data table..."), null, 
+					dataMenu.Items.Add(Localizer.GetString("Edit data table..."), null, 
 						new System.EventHandler(this.menu_item_Click));
-					dataMenu.Items.Add(ResourceLocalizer.GetString("Edit data binding..."), null, 
+					dataMenu.Items.Add(Localizer.GetString("Edit data binding..."), null, 
 						new System.EventHandler(this.menu_item_Click));
-					dataMenu.Items.Add(ResourceLocalizer.GetString("Add ChartType sample data"), null, 
+					dataMenu.Items.Add(Localizer.GetString("Add ChartType sample data"), null, 
 						new System.EventHandler(this.menu_item_Click));
 					InitializeContextMenu(dataMenu);
 				}
@@ -1011,34 +1011,34 @@ namespace C1.Win.C1Chart.Designer
 
 			if (s != null && m_chart != null)
 			{
-				if (s == ResourceLocalizer.GetString("Header"))
+				if (s == Localizer.GetString("Header"))
 				{
 					// c is the checked state before this click, so the element's visibility is
 					// flipped. A header or footer made visible with no text gets the default word,
 					// so that it takes up space.
 					m_chart.Header.Visible					= !c;
 					if (m_chart.Header.Visible && m_chart.Header.Text.Length == 0)
-						m_chart.Header.Text = ResourceLocalizer.GetString("Header");
+						m_chart.Header.Text = Localizer.GetString("Header");
 				}
-				else if (s == ResourceLocalizer.GetString("Footer"))
+				else if (s == Localizer.GetString("Footer"))
 				{
 					m_chart.Footer.Visible					= !c;
 					if (m_chart.Footer.Visible && m_chart.Footer.Text.Length == 0)
-						m_chart.Footer.Text = ResourceLocalizer.GetString("Footer");
+						m_chart.Footer.Text = Localizer.GetString("Footer");
 				}
-				else if (s == ResourceLocalizer.GetString("Legend"))
+				else if (s == Localizer.GetString("Legend"))
 				{
 					m_chart.Legend.Visible					= !c;
 				}
-				else if (s == ResourceLocalizer.GetString("Edit data series..."))
+				else if (s == Localizer.GetString("Edit data series..."))
 				{
 					this.OnEditData(PropertyPageFlags.Group0Data);
 				}
-				else if (s == ResourceLocalizer.GetString("Edit data table..."))
+				else if (s == Localizer.GetString("Edit data table..."))
 				{
 					this.OnEditData(PropertyPageFlags.Group0DataTable);
 				}
-				else if (s == ResourceLocalizer.GetString("Edit data binding..."))
+				else if (s == Localizer.GetString("Edit data binding..."))
 				{
 					m_inUI = true;
 					if (m_designer != null)
@@ -1051,7 +1051,7 @@ namespace C1.Win.C1Chart.Designer
 					}
 					m_inUI = false;
 				}
-				else if (s == ResourceLocalizer.GetString("Add ChartType sample data"))
+				else if (s == Localizer.GetString("Add ChartType sample data"))
 				{
 					if (ChartWizard2Form.ConfirmDataLoss())
 					{
@@ -1062,7 +1062,7 @@ namespace C1.Win.C1Chart.Designer
 						this.NotifyChanges();
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("North"))
+				else if (s == Localizer.GetString("North"))
 				{
 					if (m_axis != null)
 					{
@@ -1073,7 +1073,7 @@ namespace C1.Win.C1Chart.Designer
 						m_rect.Compass = C1.Win.C1ChartBase.CompassEnum.North;
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("South"))
+				else if (s == Localizer.GetString("South"))
 				{
 					if (m_axis != null)
 					{
@@ -1084,7 +1084,7 @@ namespace C1.Win.C1Chart.Designer
 						m_rect.Compass = C1.Win.C1ChartBase.CompassEnum.South;
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("West"))
+				else if (s == Localizer.GetString("West"))
 				{
 					if (m_axis != null)
 					{
@@ -1095,7 +1095,7 @@ namespace C1.Win.C1Chart.Designer
 						m_rect.Compass = C1.Win.C1ChartBase.CompassEnum.West;
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("East"))
+				else if (s == Localizer.GetString("East"))
 				{
 					if (m_axis != null)
 					{
@@ -1106,11 +1106,11 @@ namespace C1.Win.C1Chart.Designer
 						m_rect.Compass = C1.Win.C1ChartBase.CompassEnum.East;
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("Inverted"))
+				else if (s == Localizer.GetString("Inverted"))
 				{
 					m_chart.ChartArea.Inverted = !item.Checked;
 				}
-				else if (s == ResourceLocalizer.GetString("Add/Edit labels..."))
+				else if (s == Localizer.GetString("Add/Edit labels..."))
 				{
 					ChartLabelsEditorForm le = new ChartLabelsEditorForm();
 					le.Source = m_chart.ChartLabels.LabelsCollection;
@@ -1120,21 +1120,21 @@ namespace C1.Win.C1Chart.Designer
 						this.GetHitTest(new Point(-1, -1));
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("Attached By Coordinate"))
+				else if (s == Localizer.GetString("Attached By Coordinate"))
 				{
 					if (m_LabelForSelection != null)
 					{
 						this.AttachLabelToTitle(m_LabelForSelection, AttachMethodEnum.Coordinate);
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("Attached By Data Coordinate"))
+				else if (s == Localizer.GetString("Attached By Data Coordinate"))
 				{
 					if (m_LabelForSelection != null)
 					{
 						this.AttachLabelToTitle(m_LabelForSelection, AttachMethodEnum.DataCoordinate);
 					}
 				}
-				else if (s == ResourceLocalizer.GetString("Attached By Data Index"))
+				else if (s == Localizer.GetString("Attached By Data Index"))
 				{
 					if (m_LabelForSelection != null)
 					{
@@ -1319,13 +1319,13 @@ namespace C1.Win.C1Chart.Designer
 				if (m_compassMenu == null)
 				{
 					m_compassMenu = new ContextMenuStrip();
-					m_compassMenu.Items.Add(ResourceLocalizer.GetString("North"),	null, 
+					m_compassMenu.Items.Add(Localizer.GetString("North"),	null, 
 						new System.EventHandler(this.menu_item_Click));
-					m_compassMenu.Items.Add(ResourceLocalizer.GetString("South"), null, 
+					m_compassMenu.Items.Add(Localizer.GetString("South"), null, 
 						new System.EventHandler(this.menu_item_Click));
-					m_compassMenu.Items.Add(ResourceLocalizer.GetString("West"), null, 
+					m_compassMenu.Items.Add(Localizer.GetString("West"), null, 
 						new System.EventHandler(this.menu_item_Click));
-					m_compassMenu.Items.Add(ResourceLocalizer.GetString("East"), null, 
+					m_compassMenu.Items.Add(Localizer.GetString("East"), null, 
 						new System.EventHandler(this.menu_item_Click));
 					foreach (ToolStripMenuItem item in m_compassMenu.Items)
 					{
@@ -1405,10 +1405,10 @@ namespace C1.Win.C1Chart.Designer
 				if (m_utility == null)
 				{
 					m_utility = new ContextMenuStrip();
-					m_utility.Items.Add(ResourceLocalizer.GetString("Inverted"), null, 
+					m_utility.Items.Add(Localizer.GetString("Inverted"), null, 
 						new System.EventHandler(this.menu_item_Click));
 					m_utility.Items.Add(new System.Windows.Forms.ToolStripSeparator());
-					m_utility.Items.Add(ResourceLocalizer.GetString("Add/Edit labels..."), null, 
+					m_utility.Items.Add(Localizer.GetString("Add/Edit labels..."), null, 
 						new System.EventHandler(this.menu_item_Click));
 
 					m_utility.Opening += new System.ComponentModel.CancelEventHandler(this.UtilityMenu_Opening);
@@ -1433,11 +1433,11 @@ namespace C1.Win.C1Chart.Designer
 				if (m_labelsEditorMenu == null)
 				{
 					m_labelsEditorMenu = new ContextMenuStrip();
-					m_labelsEditorMenu.Items.Add(ResourceLocalizer.GetString("Attached By Coordinate"), null, 
+					m_labelsEditorMenu.Items.Add(Localizer.GetString("Attached By Coordinate"), null, 
 						new System.EventHandler(this.menu_item_Click));
-					m_labelsEditorMenu.Items.Add(ResourceLocalizer.GetString("Attached By Data Coordinate"), null, 
+					m_labelsEditorMenu.Items.Add(Localizer.GetString("Attached By Data Coordinate"), null, 
 						new System.EventHandler(this.menu_item_Click));
-					m_labelsEditorMenu.Items.Add(ResourceLocalizer.GetString("Attached By Data Index"), null, 
+					m_labelsEditorMenu.Items.Add(Localizer.GetString("Attached By Data Index"), null, 
 						new System.EventHandler(this.menu_item_Click));
 					foreach (ToolStripMenuItem item in m_labelsEditorMenu.Items)
 					{
@@ -2160,72 +2160,72 @@ namespace C1.Win.C1Chart.Designer
 				switch (m_drag_area)
 				{
 					case ChartRegionEnum.XAxis:
-						nt = ResourceLocalizer.GetString("Axis") + "X";
+						nt = Localizer.GetString("Axis") + "X";
 						break;
 					case ChartRegionEnum.YAxis:
-						nt = ResourceLocalizer.GetString("Axis") + "Y";
+						nt = Localizer.GetString("Axis") + "Y";
 						break;
 					case ChartRegionEnum.Y2Axis:
-						nt = ResourceLocalizer.GetString("Axis") + "Y2";
+						nt = Localizer.GetString("Axis") + "Y2";
 						break;
 					case ChartRegionEnum.PlotArea:
-						nt = ResourceLocalizer.GetString("PlotArea");
+						nt = Localizer.GetString("PlotArea");
 						break;
 					case ChartRegionEnum.Header:
-						nt = ResourceLocalizer.GetString("Header");
+						nt = Localizer.GetString("Header");
 						break;
 					case ChartRegionEnum.Footer:
-						nt = ResourceLocalizer.GetString("Footer");
+						nt = Localizer.GetString("Footer");
 						break;
 					case ChartRegionEnum.Legend:
-						nt = ResourceLocalizer.GetString("Legend");
+						nt = Localizer.GetString("Legend");
 						break;
 					case ChartRegionEnum.ChartArea:
-						nt = ResourceLocalizer.GetString("ChartArea");
+						nt = Localizer.GetString("ChartArea");
 						break;
 					case ChartRegionEnum.ChartLabel:
-						nt = ResourceLocalizer.GetString("Label");
+						nt = Localizer.GetString("Label");
 						break;
 				}
 			}
 			else if (m_LabelsEditor.selectedLabel != null)
 			{
-				nt = ResourceLocalizer.GetString("LabelAnchor: Drag to move label");
+				nt = Localizer.GetString("LabelAnchor: Drag to move label");
 			}
 			else if (m_LegendsEditor.HasSeriesHighlight)
 			{
-				nt = ResourceLocalizer.GetString("Data") + ": " + ResourceLocalizer.GetString("Click to edit");
+				nt = Localizer.GetString("Data") + ": " + Localizer.GetString("Click to edit");
 			}
 			else
 			{
 				switch (m_drag_area)
 				{
 					case ChartRegionEnum.XAxis:
-						nt = ResourceLocalizer.GetString("Axis") + "X: " + ResourceLocalizer.GetString("Click to edit text");
+						nt = Localizer.GetString("Axis") + "X: " + Localizer.GetString("Click to edit text");
 						break;
 					case ChartRegionEnum.YAxis:
-						nt = ResourceLocalizer.GetString("Axis") + "Y: " + ResourceLocalizer.GetString("Click to edit text");
+						nt = Localizer.GetString("Axis") + "Y: " + Localizer.GetString("Click to edit text");
 						break;
 					case ChartRegionEnum.Y2Axis:
-						nt = ResourceLocalizer.GetString("Axis") + "Y2: " + ResourceLocalizer.GetString("Click to edit text");
+						nt = Localizer.GetString("Axis") + "Y2: " + Localizer.GetString("Click to edit text");
 						break;
 					case ChartRegionEnum.PlotArea:
-						nt = ResourceLocalizer.GetString("PlotArea");
+						nt = Localizer.GetString("PlotArea");
 						break;
 					case ChartRegionEnum.Header:
-						nt = ResourceLocalizer.GetString("Header") + ": " + ResourceLocalizer.GetString("Click to edit text");
+						nt = Localizer.GetString("Header") + ": " + Localizer.GetString("Click to edit text");
 						break;
 					case ChartRegionEnum.Footer:
-						nt = ResourceLocalizer.GetString("Footer") + ": " + ResourceLocalizer.GetString("Click to edit text");
+						nt = Localizer.GetString("Footer") + ": " + Localizer.GetString("Click to edit text");
 						break;
 					case ChartRegionEnum.Legend:
-						nt = ResourceLocalizer.GetString("Legend") + ": " + ResourceLocalizer.GetString("Click to edit text");
+						nt = Localizer.GetString("Legend") + ": " + Localizer.GetString("Click to edit text");
 						break;
 					case ChartRegionEnum.ChartArea:
-						nt = ResourceLocalizer.GetString("ChartArea");
+						nt = Localizer.GetString("ChartArea");
 						break;
 					case ChartRegionEnum.ChartLabel:
-						nt = ResourceLocalizer.GetString("Label: Drag to change compass and offset");
+						nt = Localizer.GetString("Label: Drag to change compass and offset");
 						break;
 				}
 			}
@@ -2629,21 +2629,21 @@ namespace C1.Win.C1Chart.Designer
 			mainToolbar = new Toolbar(m_chart);
 			mainToolbar.Location = new Point(8, 8);
 			ToolbarButton bt = new ToolbarButton(">");
-			bt.ToolTipText = ResourceLocalizer.GetString("Open toolbar");
+			bt.ToolTipText = Localizer.GetString("Open toolbar");
 			bt.Images = ChartImageResources.ToolbarButtonImages;
 			bt.ImageIndex = 0;
 			bt.Clicked += new System.EventHandler(this.OnToggleToolbar);
 			mainToolbar.Buttons.Add(bt);
 
 			ToolbarButton bt1 = new ToolbarButton(ChartImageResources.ChartTypeImages, true);
-			bt1.ToolTipText = ResourceLocalizer.GetString("Chart type");
+			bt1.ToolTipText = Localizer.GetString("Chart type");
 			bt1.ContextMenu = this.ChipTips;
 			bt1.ImageSize = new Size(24, 24);
 			bt1.Enabled = false;
 			mainToolbar.Buttons.Add(bt1);
 
 			ToolbarButton bt2 = new ToolbarButton(ChartImageResources.LineImages, true);
-			bt2.ToolTipText = ResourceLocalizer.GetString("Chart sub-type");
+			bt2.ToolTipText = Localizer.GetString("Chart sub-type");
 			bt2.ContextMenu = this.ChipTips1;
 			bt2.ImageSize = new Size(24, 24);
 			bt2.Enabled = false;
@@ -2651,14 +2651,14 @@ namespace C1.Win.C1Chart.Designer
 
 			ToolbarButton bt3 = new ToolbarButton(ChartImageResources.ToolbarImages, true);
 			bt3.ImageIndex = 5;
-			bt3.ToolTipText = ResourceLocalizer.GetString("Layout");
+			bt3.ToolTipText = Localizer.GetString("Layout");
 			bt3.Enabled = false;
 			bt3.ContextMenu = LegendMenu;
 			mainToolbar.Buttons.Add(bt3);
 
 			ToolbarButton bt4 = new ToolbarButton(ChartImageResources.ToolbarImages, true);
 			bt4.ImageIndex = 6;
-			bt4.ToolTipText = ResourceLocalizer.GetString("Data");
+			bt4.ToolTipText = Localizer.GetString("Data");
 			bt4.Enabled = false;
 			bt4.ContextMenu = DataMenu;
 			mainToolbar.Buttons.Add(bt4);
@@ -2667,31 +2667,31 @@ namespace C1.Win.C1Chart.Designer
 
 			secondaryToolbar = new Toolbar(m_chart);
 			ToolbarButton bt5 = new ToolbarButton(ChartImageResources.ToolbarImages, false);
-			bt5.ToolTipText = ResourceLocalizer.GetString("Properties");
+			bt5.ToolTipText = Localizer.GetString("Properties");
 			bt5.ImageIndex = 0;
 			bt5.Clicked += new System.EventHandler(this.OnToolButton);
 			secondaryToolbar.Buttons.Add(bt5);
 
 			bt5 = new ToolbarButton(ChartImageResources.ToolbarImages, false);
-			bt5.ToolTipText = ResourceLocalizer.GetString("Edit text");
+			bt5.ToolTipText = Localizer.GetString("Edit text");
 			bt5.ImageIndex = 1;
 			bt5.Clicked += new System.EventHandler(this.OnToolButton);
 			secondaryToolbar.Buttons.Add(bt5);
 
 			bt5 = new ToolbarButton(ChartImageResources.ToolbarImages, false);
-			bt5.ToolTipText = ResourceLocalizer.GetString("Font");
+			bt5.ToolTipText = Localizer.GetString("Font");
 			bt5.ImageIndex = 2;
 			bt5.Clicked += new System.EventHandler(this.OnToolButton);
 			secondaryToolbar.Buttons.Add(bt5);
 
 			bt5 = new ToolbarButton(ChartImageResources.ToolbarImages, false);
-			bt5.ToolTipText = ResourceLocalizer.GetString("Background");
+			bt5.ToolTipText = Localizer.GetString("Background");
 			bt5.ImageIndex = 3;
 			bt5.Clicked += new System.EventHandler(this.OnToolButton);
 			secondaryToolbar.Buttons.Add(bt5);
 
 			bt5 = new ToolbarButton(ChartImageResources.ToolbarImages, false);
-			bt5.ToolTipText = ResourceLocalizer.GetString("Border");
+			bt5.ToolTipText = Localizer.GetString("Border");
 			bt5.ImageIndex = 4;
 			bt5.Clicked += new System.EventHandler(this.OnToolButton);
 			secondaryToolbar.Buttons.Add(bt5);
@@ -2749,13 +2749,13 @@ namespace C1.Win.C1Chart.Designer
 					b.Text = ">";
 					b.ImageIndex = 0;
 					ShowToolbar(false);
-					b.ToolTipText = ResourceLocalizer.GetString("Open toolbar");
+					b.ToolTipText = Localizer.GetString("Open toolbar");
 				}
 				else if (b.Text == ">")
 				{
 					b.Text = "<";
 					b.ImageIndex = 1;
-					b.ToolTipText = ResourceLocalizer.GetString("Close toolbar");
+					b.ToolTipText = Localizer.GetString("Close toolbar");
 					ShowToolbar(true);
 				}
 			}

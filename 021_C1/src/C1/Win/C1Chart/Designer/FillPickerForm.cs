@@ -174,7 +174,7 @@ namespace C1.Win.C1Chart.Designer
 
             GetCaption();
 
-            C1.Util.Localization.Localizer.Apply(this, this.components);
+            Localizer.ApplyFormLocalization(this, this.components);
 
             this.btnSwap.FlatStyle = FlatStyle.System;
         }

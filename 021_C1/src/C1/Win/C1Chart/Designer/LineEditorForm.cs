@@ -61,7 +61,7 @@ namespace C1.Win.C1Chart.Designer
 
 			GetCaption();
 
-			C1.Util.Localization.Localizer.Apply(this, this.components);
+			Localizer.ApplyFormLocalization(this, this.components);
 		}
 
 		protected override void Dispose(bool disposing)
