@@ -91,7 +91,7 @@ internal class ColorPickerForm : CaptionedForm
 
 		// fill control 
 		if (control != null)
-			SetCaption(control.Text);
+			SetTitle(control.Text);
 
 		// dock tab control to whole form
 		tabControl1.Dock = DockStyle.None;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using C1.Win.C1ChartBase;
-using C1.Util.Localization;
 using System.Windows.Forms.VisualStyles;
 
 namespace C1.Win.C1Chart

@@ -7,7 +7,6 @@ using System.Drawing;
 using C1.Win.C1Chart;
 using C1.Util;
 using C1.Util.Licensing;
-using C1.Util.Base;
 using ns = System.Collections.Specialized;
 using System.Drawing.Design;
 using System.Drawing.Printing;

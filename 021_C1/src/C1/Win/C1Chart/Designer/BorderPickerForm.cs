@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using C1.Util.Styles.Borders;
-using C1.Util.Localization;
 
 namespace C1.Win.C1Chart.Designer
 {

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using C1.Util.Data;
 using System.Drawing;
-using C1.Util.Localization;
 using C1.Win.C1Chart.Util;
 
 namespace C1.Win.C1Chart.Designer

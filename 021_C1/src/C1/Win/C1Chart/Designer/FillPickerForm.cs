@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
-using C1.Util.Localization;
 using C1.Win.C1ChartBase;
 
 namespace C1.Win.C1Chart.Designer
