@@ -852,7 +852,7 @@ internal class SmartPainter2
 						if (rectInfo.Area.Width <= 0 || rectInfo.Area.Height <= 0)
 							continue;
 
-						GraphicsPath path = GraphicsPathHelper.CreatePath(rectInfo.Area, radius);
+						GraphicsPath path = GraphicsUtil.RoundRect(rectInfo.Area, radius);
 						DrawShadowAt(g, ShadowColor, path, shadowOffset);
 					}	break;
 					case ShapeKind.Pie:
@@ -1214,7 +1214,7 @@ internal class SmartPainter2
 		// cast shadow
 		if (drawShadow && !_shColor.IsEmpty)
 		{
-			using (GraphicsPath path = GraphicsPathHelper.CreatePath(rect, margin))
+			using (GraphicsPath path = GraphicsUtil.RoundRect(rect, margin))
 			{
 				DrawShadow(g, path);
 			}
@@ -1228,7 +1228,7 @@ internal class SmartPainter2
 		if (CurrentEdgeWidth > 0)
 			r.Inflate(-depth * 0.5f, -depth * 0.5f);
 
-		using (GraphicsPath path = GraphicsPathHelper.CreatePath(r, margin))
+		using (GraphicsPath path = GraphicsUtil.RoundRect(r, margin))
 		{
 			this.DrawPathFill(g, color, path, depth, false);
 		}

@@ -140,7 +140,7 @@ internal class VisualEffectsDialog : Form, IDisposable
 	{
 		base.OnPaint (e);
 		// draw a light-line above the buttons.
-		GraphicsPath gp = Utils.GetRoundRectangle(new Rectangle(1, this.ClientSize.Height-36, this.ClientSize.Width-4, 2), 2);
+		GraphicsPath gp = GraphicsUtil.RoundRect(new Rectangle(1, this.ClientSize.Height-36, this.ClientSize.Width-4, 2), 2);
 		e.Graphics.DrawPath(SystemPens.ControlDark, gp);
 		gp.Dispose();
 	}
