@@ -34,7 +34,7 @@ namespace C1.Win.C1ChartBase
 		}
 
 		internal Style2 GetEntry(string name) {
-			return this.m_ChartStyle.c().GetSheet().CreateStyle(name, this.m_ChartStyle.c());
+			return this.m_ChartStyle.GetStyleNode().GetSheet().CreateStyle(name, this.m_ChartStyle.GetStyleNode());
 		}
 
 		/// <summary>

@@ -664,10 +664,10 @@ namespace C1.Win.C1ChartBase
                         bool ignoreChanges = m_ignoreChanges;
                         m_ignoreChanges = true;
 
-                        var oldHorz = m_ChartStyle.AlignHorzValue;
-                        m_ChartStyle.AlignHorzValue = C1.Util.Styles.AlignHorzEnum.Near;
-                        var oldVert = m_ChartStyle.AlignVertValue;
-                        m_ChartStyle.AlignVertValue = C1.Util.Styles.AlignVertEnum.Center;
+                        var oldHorz = m_ChartStyle.HorizontalAlignment;
+                        m_ChartStyle.HorizontalAlignment = C1.Util.Styles.AlignHorzEnum.Near;
+                        var oldVert = m_ChartStyle.TextVerticalAlignment;
+                        m_ChartStyle.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Center;
 
                         string[] uniqueLabels = seriesInfo.GetLabelsUnique();
                         Rectangle start = outerRect;
@@ -728,8 +728,8 @@ namespace C1.Win.C1ChartBase
                             curRow++;
                         }
 
-                        m_ChartStyle.AlignHorzValue = oldHorz;
-                        m_ChartStyle.AlignVertValue = oldVert;
+                        m_ChartStyle.HorizontalAlignment = oldHorz;
+                        m_ChartStyle.TextVerticalAlignment = oldVert;
 
                         m_ignoreChanges = ignoreChanges;
                         m_seriesInfo = seriesInfo;
@@ -807,10 +807,10 @@ namespace C1.Win.C1ChartBase
                         bool ignoreChanges = m_ignoreChanges;
                         m_ignoreChanges = true;
 
-                        var oldHorz = m_ChartStyle.AlignHorzValue;
-                        m_ChartStyle.AlignHorzValue = C1.Util.Styles.AlignHorzEnum.Near;
-                        var oldVert = m_ChartStyle.AlignVertValue;
-                        m_ChartStyle.AlignVertValue = verticalAlign;
+                        var oldHorz = m_ChartStyle.HorizontalAlignment;
+                        m_ChartStyle.HorizontalAlignment = C1.Util.Styles.AlignHorzEnum.Near;
+                        var oldVert = m_ChartStyle.TextVerticalAlignment;
+                        m_ChartStyle.TextVerticalAlignment = verticalAlign;
 
                         string[] uniqueLabels = seriesInfo.GetLabelsUnique();
                         int currentX = 0;
@@ -865,8 +865,8 @@ namespace C1.Win.C1ChartBase
                             curRow++;
                         }
 
-                        m_ChartStyle.AlignHorzValue = oldHorz;
-                        m_ChartStyle.AlignVertValue = oldVert;
+                        m_ChartStyle.HorizontalAlignment = oldHorz;
+                        m_ChartStyle.TextVerticalAlignment = oldVert;
 
                         m_ignoreChanges = ignoreChanges;
                         m_seriesInfo = seriesInfo;

@@ -462,7 +462,7 @@ namespace C1.Win.C1ChartBase
 			m_legendStyle = CreateChartStyle("Legend");
 			// The legend overrides vertical alignment to Top and becomes the default style for its
 			// element group.
-			m_legendStyle.AlignVert = C1.Util.Styles.AlignVertEnum.Top;
+			m_legendStyle.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Top;
 			m_legendStyle.setAsDefaultStyle();
 
 			m_areaStyle = CreateChartStyle("Area");

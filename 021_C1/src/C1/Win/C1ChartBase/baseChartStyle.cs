@@ -106,6 +106,11 @@ namespace C1.Win.C1ChartBase
 			_style.DrawRotatedContent(g, r, s, img, orientationAngle, orientationPivot);
 		}
 
+		internal void DrawContent(Graphics g, Rectangle r, string s)
+		{
+			DrawContent(g, r, s, null);
+		}
+
 		public virtual void DrawContent(Graphics g, Rectangle r, string s, Image img)
 		{
 			_style.DrawContent(g, r, s, img);
@@ -149,6 +154,15 @@ namespace C1.Win.C1ChartBase
 			SizeF fsz = new SizeF(sz.Width, sz.Height);
 			fsz = GetSize(g, fsz, str, img);
 			return new Size((int)fsz.Width, (int)fsz.Height);
+		}
+
+		internal int GetContentWidth(Graphics g, int height, string str)
+		{
+			return GetContentWidth(g, height, str, null);
+		}
+		internal int GetContentHeight(Graphics g, int width, string str)
+		{
+			return GetContentHeight(g, width, str, null);
 		}
 
 		public int GetContentWidth(Graphics g, int height, string str, Image img)
@@ -368,7 +382,7 @@ namespace C1.Win.C1ChartBase
 			LocalizedCategory("Appearance"),
 			RefreshProperties(RefreshProperties.Repaint)
 		]
-		internal C1.Util.Styles.AlignHorzEnum TextHorizontalAlignment
+		internal C1.Util.Styles.AlignHorzEnum HorizontalAlignment
 		{
 			get
 			{
@@ -418,7 +432,7 @@ namespace C1.Win.C1ChartBase
 			LocalizedCategory("Appearance"),
 			RefreshProperties(RefreshProperties.Repaint)
 		]
-		internal C1.Util.Styles.AlignImageEnum ImageAlignment
+		internal C1.Util.Styles.AlignImageEnum AlignImage
 		{
 			get
 			{

@@ -818,13 +818,13 @@ namespace C1.Win.C1ChartBase
 		{
 			CompassEnum point = CompassEnum.North;
 			
-			C1.Util.Styles.AlignHorzEnum alignH = m_ChartStyle.iv_;
+			C1.Util.Styles.AlignHorzEnum alignH = m_ChartStyle.HorizontalAlignment;
 			C1.Util.Styles.AlignVertEnum alignV = m_ChartStyle.TextVerticalAlignment;
-			C1.Util.Styles.RotationEnum rotation = m_ChartStyle.iy_;
+			C1.Util.Styles.RotationEnum rotation = m_ChartStyle.TextRotation;
 
-			// A None horizontal alignment is resolved by the style from the text.
-			if (alignH == C1.Util.Styles.AlignHorzEnum.None)
-				alignH = m_ChartStyle.e(Text);
+			// A General horizontal alignment is resolved by the style from the text.
+			if (alignH == C1.Util.Styles.AlignHorzEnum.General)
+				alignH = m_ChartStyle.ParseHorzAlign(Text);
 
 			bool sameAsDefault = rotation == C1.Util.Styles.RotationEnum.Rotate90 || rotation == C1.Util.Styles.RotationEnum.Rotate270;
 			
