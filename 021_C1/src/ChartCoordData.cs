@@ -9,12 +9,12 @@ using C1.Win.C1Chart;
 [TypeConverter(typeof(C1.Win.C1ChartBase.c1ChartToStringTypeConverter))]
 internal class ChartCoordData
 {
-    private ChartCoordSeries series;
+    private ChartCoordHolder series;
     internal double[] xValues;
     internal double[] yValues;
     internal Type[] dataTypes = new Type[] { typeof(double), typeof(double), typeof(PointF) };
 
-    internal ChartCoordData(ChartCoordSeries series)
+    internal ChartCoordData(ChartCoordHolder series)
     {
         this.series = series;
     }

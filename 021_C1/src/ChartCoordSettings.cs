@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using C1.Win.C1Chart;
 
 /// <summary>
 /// Holds the data of a coordinate series as strings for serialization.
@@ -21,7 +22,7 @@ internal class ChartCoordSettings
     {
     }
 
-    public ChartCoordSettings(ChartCoordSeries series)
+    public ChartCoordSettings(ChartCoordHolder series)
     {
         if (series == null)
             return;
@@ -35,7 +36,7 @@ internal class ChartCoordSettings
         }
     }
 
-    public void ApplyTo(ChartCoordSeries series)
+    public void ApplyTo(ChartCoordHolder series)
     {
         if (series == null)
             return;

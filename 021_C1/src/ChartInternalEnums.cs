@@ -64,10 +64,10 @@ internal enum ArrangementOptions
 	Auto = 0, Left = 1, Right = 2, Top = 4, Bottom = 8, TopLeft = 16, TopRight = 32, BottomLeft = 64, Center = 256
 }
 
-/// <summary>Search used by the label arranger.</summary>
+/// <summary>Search used by the label arranger; the values match C1.Win.C1Chart.AutoLabelArrangementMethodEnum.</summary>
 internal enum ArrangeMode
 {
-	Greedy, Annealing
+	Decimation, Greedy, Annealing
 }
 
 /// <summary>Position of a label around its point.</summary>
@@ -91,3 +91,15 @@ internal class GroupOptionsEventArgs : EventArgs
 }
 
 internal delegate void GroupOptionsHandler(object sender, GroupOptionsEventArgs e);
+
+/// <summary>Interaction started by a mouse action; None when no action matches.</summary>
+internal enum ActionResult
+{
+	None, Translate, Scale, Zoom, Rotate
+}
+
+/// <summary>An element that the legend lists under its label (series, point style, trend line, function).</summary>
+internal interface ChartElement2
+{
+	string Label { get; }
+}

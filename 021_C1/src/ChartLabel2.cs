@@ -139,7 +139,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	/// Null when the group index is out of range, including the default -1. Needs Owner to be set,
 	/// or this throws.
 	/// </summary>
-	internal ChartRendererBase Group
+	internal ChartSeriesRenderer Group
 	{
 		get
 		{

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using C1.Win.C1Chart;
 
-internal abstract class ChartSeriesRenderer : ChartRendererBase
+internal abstract class ChartSeriesRenderer
 {
     protected SeriesPointList ExtraPoints;
     internal ChartGroup Group;

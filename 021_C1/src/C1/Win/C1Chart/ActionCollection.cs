@@ -64,7 +64,7 @@ namespace C1.Win.C1Chart
 		{
 			foreach (Action action in this.InnerList)
 			{
-				ActionResult result = action.b(e);
+				ActionResult result = action.MatchAction(e);
 				if (result != default(ActionResult))
 				{
 					return result;

@@ -254,12 +254,12 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <summary>
-		/// Written only when an arrangement exists and a() returns false.
+		/// Written only when an arrangement exists and IsDefault() returns false.
 		/// </summary>
 		public bool ShouldSerializeAutoLabelArrangement()
 		{
 			AutoLabelArrangement arrangement = this.AutoLabelArrangement;
-			if ( arrangement != null && !arrangement.a())
+			if ( arrangement != null && !arrangement.IsDefault())
 				return true;
 			return false;
 		}

@@ -15,7 +15,7 @@ namespace C1.Win.C1Chart
     public class ChartCoordArray : System.Collections.IList
     {
 
-        internal ChartCoordSeries chartHolder;
+        internal ChartCoordHolder chartHolder;
         internal bool dataTypeSet;
         internal ChartCoordData.CoordKind kind;
 
@@ -24,7 +24,7 @@ namespace C1.Win.C1Chart
             chartHolder = null;
         }
 
-        internal ChartCoordArray(ChartCoordSeries holder, ChartCoordData.CoordKind coordKind)
+        internal ChartCoordArray(ChartCoordHolder holder, ChartCoordData.CoordKind coordKind)
         {
             chartHolder = holder;
             kind = coordKind;

@@ -8,7 +8,7 @@ namespace C1.Win.C1Chart
 	/// A coordinate container class for containing zero or more coordinates.
 	/// </summary>
     [TypeConverterAttribute(typeof(C1ChartBase.c1ChartTypeConverter))]
-	public class ChartCoordHolder:ChartCoordSeries
+	public class ChartCoordHolder
 	{
         /// <summary>
         /// All three arrays share this one data object, so X, Y and PointF views always read and

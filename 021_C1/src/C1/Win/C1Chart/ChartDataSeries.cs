@@ -342,7 +342,7 @@ namespace C1.Win.C1Chart
 							if (label.Compass2 == LabelCompassEnum.Auto)
 							{
 								LabelCandidate candidate = new LabelCandidate(label.anchorPoints[1], label.Size, label.m_text);
-								candidate.m = label;
+								candidate.Tag = label;
 								candidates.Add(candidate);
 							}
 							else

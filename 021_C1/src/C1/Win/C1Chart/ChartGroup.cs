@@ -29,7 +29,7 @@ namespace C1.Win.C1Chart
 		private Histogram _histogram;
 		private bool _bLegendReversed;
 		private bool _boolIs100Percent;
-		internal ChartRendererBase plotEngine;
+		internal ChartSeriesRenderer plotEngine;
 		internal ChartSettings2 dataSerializer;
 		internal bool stacked;
 		protected Chart2DTypeEnum m_chartType;
@@ -694,7 +694,7 @@ namespace C1.Win.C1Chart
 				YDataCoord = double.MinValue;
 				return false;
 			}
-			ChartPoint pt = this.Plot.GetCoordAt(XCoord, YCoord);
+			DataPoint pt = this.Plot.GetCoordAt(XCoord, YCoord);
 			XDataCoord = pt.X;
 			YDataCoord = pt.Y;
 			return true;
@@ -937,7 +937,7 @@ namespace C1.Win.C1Chart
 			}
 		}
 
-        internal ChartRendererBase Plot
+        internal ChartSeriesRenderer Plot
         {
             get { return plotEngine; }
             set { plotEngine = value; }

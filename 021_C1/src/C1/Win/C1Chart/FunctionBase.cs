@@ -117,7 +117,7 @@ namespace C1.Win.C1Chart
         protected PlotLinesMethodEnum m_method;
 
         protected abstract PointF[] GetPoints(bool screen);
-        internal abstract ChartPoint[] GetDataPoints(bool screen);
+        internal abstract DataPoint[] GetDataPoints(bool screen);
 
         internal bool autoMax = true;
         internal bool autoMin = true;
@@ -904,7 +904,7 @@ namespace C1.Win.C1Chart
         // called to evaluate auto extends
         internal void ExpandRange(ref double xlow, ref double ylow, ref double xhi, ref double yhi)
         {
-            ChartPoint[] _pti = GetDataPoints(false);
+            DataPoint[] _pti = GetDataPoints(false);
             // For YFunction the x range comes only from the fixed Min/Max below, not from the
             // points.
             bool yfunc = this is YFunction;
@@ -953,7 +953,7 @@ namespace C1.Win.C1Chart
         // called to evaluate auto extends
         internal void ExpandRangeLog(ref double xlow, ref double ylow, ref double xhi, ref double yhi)
         {
-            ChartPoint[] _pti = GetDataPoints(false);
+            DataPoint[] _pti = GetDataPoints(false);
             bool yfunc = this is YFunction;
             if (_pti != null)
             {

@@ -979,7 +979,7 @@ namespace C1.Win.C1Chart
 							cslbl.anchorPoints[1],
 							cslbl.Size,
 							autoArrangement.m_ClippingMethod);
-						rc.m_obj = cslbl;
+						rc.Tag = cslbl;
 						// Only placeable labels take part. Auto-compass labels can be moved by the
 						// arranger, while the others are fixed obstacles given by their bounds.
 						if (cslbl.isPlaceable)
@@ -1048,7 +1048,7 @@ namespace C1.Win.C1Chart
 				{
 					// Entries that came from fixedItems may not be ChartLabel2 instances and are
 					// skipped here.
-					ChartLabel2 cslbl = vlbl.m_obj as ChartLabel2;
+					ChartLabel2 cslbl = vlbl.Tag as ChartLabel2;
 					if (cslbl != null)
 					{
 						// specify new location and label's relative position at the time.

@@ -373,7 +373,7 @@ namespace C1.Win.C1Chart
 		/// <summary>
 		/// This is the data-space counterpart of GetPoints. The screen argument is not used here.
 		/// </summary>
-		internal override ChartPoint[] GetDataPoints(bool screen)
+		internal override DataPoint[] GetDataPoints(bool screen)
 		{
 			if ((!CodeValid) && (m_functionX.Length > 0 || m_functionY.Length > 0)) return null;
 			if ((!CodeValid) && (simpleFunction == null) && (CalculateY == null)) return null;
@@ -383,7 +383,7 @@ namespace C1.Win.C1Chart
 			double step = (maxValue - minValue) / (numPoints - 1);
 			if (step <= 0) return null;
 
-			ChartPoint[] points = new ChartPoint[numPoints];
+			DataPoint[] points = new DataPoint[numPoints];
 			double[] tValues = new double[numPoints];
 			tValues[0] = minValue;
 			for (int i = 1; i < numPoints; i++)

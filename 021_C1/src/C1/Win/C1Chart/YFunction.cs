@@ -380,7 +380,7 @@ namespace C1.Win.C1Chart
 		/// This does the same sampling as GetPoints but returns data-space doubles. The screen
 		/// argument is not used here.
 		/// </summary>
-		internal override ChartPoint[] GetDataPoints(bool screen)
+		internal override DataPoint[] GetDataPoints(bool screen)
 		{
 			if ((!CodeValid) && (CodeText.Length > 0)) return null;
 			if ((!CodeValid) && (simpleFunction == null) && (CalculateY == null)) return null;
@@ -406,7 +406,7 @@ namespace C1.Win.C1Chart
 			double step = (xMax - xMin) / (numPoints - 1);
 			if (step <= 0) return null;
 
-			ChartPoint[] points = new ChartPoint[numPoints];
+			DataPoint[] points = new DataPoint[numPoints];
 			double[] xValues = new double[numPoints];
 			xValues[0] = xMin;
 			for (int i = 1; i < numPoints; i++)

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace C1.Win.C1Chart.DataEditor
 {
 	/// <summary>
-	/// Modal UITypeEditor that opens the grid dialog for a ChartCoordArray or ChartCoordSeries and
+	/// Modal UITypeEditor that opens the grid dialog for a ChartCoordArray or ChartCoordHolder and
 	/// writes the edited columns back when the dialog returns OK.
 	/// </summary>
 	public class ChartCoordTypeEditor : UITypeEditor
@@ -115,7 +115,7 @@ namespace C1.Win.C1Chart.DataEditor
 
 		static internal void LoadCoordSeriesData(object context, Chart2dDataEditor dataEditor)
 		{
-			ChartCoordSeries chs = (ChartCoordSeries)context;
+			ChartCoordHolder chs = (ChartCoordHolder)context;
 			EditorColumn[] el = new EditorColumn[2];
 
 			el[0] = CreateColumnData("X", chs.X);
@@ -128,7 +128,7 @@ namespace C1.Win.C1Chart.DataEditor
 		static internal void SaveCoordSeriesData(object context, Chart2dDataEditor dataEditor)
 		{
 			EditorColumn[] columns = (EditorColumn[])dataEditor.editorColumnData;
-			ChartCoordSeries chs = (ChartCoordSeries)context;
+			ChartCoordHolder chs = (ChartCoordHolder)context;
 			chs.X.CopyDataIn(columns[0].Data);
 			chs.Y.CopyDataIn(columns[1].Data);
 		}
@@ -145,7 +145,7 @@ namespace C1.Win.C1Chart.DataEditor
 				if (edSvc != null && value != null)
 				{
 					// The test admits any ChartCoordHolder, but loading and saving cast to
-					// ChartCoordSeries.
+					// ChartCoordHolder.
 					if (value is ChartCoordArray || value is ChartCoordHolder)
 					{
 						Chart2dDataEditor dataEditor = new Chart2dDataEditor();
@@ -155,7 +155,7 @@ namespace C1.Win.C1Chart.DataEditor
 							LoadCoordArrayData(value, dataEditor);
 							
 						}
-						else if (value is ChartCoordSeries)
+						else if (value is ChartCoordHolder)
 						{
 							LoadCoordSeriesData(value, dataEditor);
 						}
@@ -177,7 +177,7 @@ namespace C1.Win.C1Chart.DataEditor
 							else if (value is ChartCoordHolder)
 							{
 								SaveCoordSeriesData(value, dataEditor);
-								ChartCoordSeries chs = (ChartCoordSeries)value; 
+								ChartCoordHolder chs = (ChartCoordHolder)value; 
 								C1Chart c1Chart = ((chs.ChartGroup != null) ? (chs.ChartGroup.CoreObject) : null);
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
