@@ -1,7 +1,6 @@
 using System;
 using SharpDX;
 using SharpDX.Multimedia;
-using SharpDX.Windows;
 using SharpDX.Direct3D;
 using SharpDX.Direct3D9;
 

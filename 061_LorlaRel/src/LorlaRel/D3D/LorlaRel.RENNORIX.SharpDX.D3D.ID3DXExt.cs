@@ -15,7 +15,7 @@ namespace LorlaRel.D3D
         {
             // Any exception from the manager is not caught here, so the method returns 0 whenever
             // it returns at all.
-            _mode = __Global.Manager().GetAdapterDisplayMode(_adp);
+            _mode = global::LorlaRel.RTL.SharpDX.__Global.Manager().GetAdapterDisplayMode(_adp);
             Int32 result = 0;
             return result ;
         }
@@ -31,7 +31,7 @@ namespace LorlaRel.D3D
             // Only support or non-support is reported.
             Int32 sampleQuality = 0 ;
             Int32 result;
-            if ( __Global.Manager().CheckDeviceMultisampleType(_adp, _dvt, _fmt, _wnd, _mst, out sampleQuality) )
+            if ( global::LorlaRel.RTL.SharpDX.__Global.Manager().CheckDeviceMultisampleType(_adp, _dvt, _fmt, _wnd, _mst, out sampleQuality) )
                 result = 0;
             else
                 result =  -1 ;
@@ -51,7 +51,7 @@ namespace LorlaRel.D3D
             _dev = null;
             try
             {
-                _dev = new Device(__Global.Manager(), _adp, _dvt, _hwnd, _bhw, _ppar );
+                _dev = new Device(global::LorlaRel.RTL.SharpDX.__Global.Manager(), _adp, _dvt, _hwnd, _bhw, _ppar );
             }
             catch (Exception)
             {

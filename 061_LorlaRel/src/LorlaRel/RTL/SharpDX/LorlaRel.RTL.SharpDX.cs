@@ -206,7 +206,7 @@ namespace LorlaRel.RTL.SharpDX
 		)
 		{
 			// Any failure propagates as an exception; the code returned is always 0.
-			_mode = global::LorlaRel.RTL.__Global.Manager().GetAdapterDisplayMode(
+			_mode = LorlaRel.RTL.SharpDX.__Global.Manager().GetAdapterDisplayMode(
 				_adp
 			);
 			int result = default( int );
@@ -227,7 +227,7 @@ namespace LorlaRel.RTL.SharpDX
 			int _qual = 0;
 			int result;
 			// Maps the boolean result onto a code: 0 when supported, -1 otherwise.
-			if ( global::LorlaRel.RTL.__Global.Manager().CheckDeviceMultisampleType(
+			if ( LorlaRel.RTL.SharpDX.__Global.Manager().CheckDeviceMultisampleType(
 				_adp, _dvt, _fmt, _wnd, _mst, out _qual ) )
 				result = 0;
 			else
@@ -251,7 +251,7 @@ namespace LorlaRel.RTL.SharpDX
 			try
 			{
 				_dev = new global::SharpDX.Direct3D9.Device(
-					LorlaRel.RTL.__Global.Manager(),
+					LorlaRel.RTL.SharpDX.__Global.Manager(),
 					_adp,
 					_dvt,
 					_hwnd,
