@@ -25,6 +25,11 @@ namespace DALRINOR.Common.DB.PCL
 			Length = length;
 		}
 
+		/// <summary>The length of a (n)varchar column; the same as Length.</summary>
+		public int VarcharCount { get => Length; set => Length = value; }
+		/// <summary>False for a column that updates leave alone (it is written on insert only).</summary>
+		public bool Update { get; set; } = true;
+
 		public string ColumnName { get; set; }
 		public string Name { get => ColumnName; set => ColumnName = value; }
 		public SqlDbType ColumnType { get; set; }
@@ -46,6 +51,12 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = false, Inherited = true)]
 	public class TableAttribute : Attribute, IEquatable<TableAttribute>
 	{
+		/// <summary>
+		/// How a derived model is stored: in its own table keyed to the base table
+		/// (TablePerType), or in the base table together with the base columns (FlatForAll).
+		/// </summary>
+		public enum InheritanceRule { TablePerType, FlatForAll }
+
 		public TableAttribute(string name, string schema = "dbo")
 		{
 			Name = name;
@@ -58,6 +69,7 @@ namespace DALRINOR.Common.DB.PCL
 		public bool IncludeSettingsTable { get; set; }
 		public bool IncludeCustomFieldsTable { get; set; }
 		public bool InitializeDBContext { get; set; } = true;
+		public InheritanceRule Inheritance { get; set; }
 
 		public bool Equals(TableAttribute other) => other != null && string.Equals(Name, other.Name, StringComparison.OrdinalIgnoreCase) && string.Equals(Schema, other.Schema, StringComparison.OrdinalIgnoreCase);
 		public override bool Equals(object obj) => Equals(obj as TableAttribute);
@@ -199,5 +211,63 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true, Inherited = true)]
 	public class ForeignKeyAttribute : Attribute
 	{
+	}
+}
+
+namespace DALRINOR.Common.DB.PCL
+{
+	/// <summary>
+	/// A short name shown for a relationship in place of its display name.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class AbbreviationAttribute : Attribute
+	{
+		public AbbreviationAttribute(string abbreviation)
+		{
+			Abbreviation = abbreviation;
+		}
+
+		public string Abbreviation { get; }
+	}
+
+	/// <summary>
+	/// Places a lookup property under a parent relationship (Parent names it), at position Index.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ParentAttribute : Attribute
+	{
+		public ParentAttribute(string parent, int index = 0)
+		{
+			Parent = parent;
+			Index = index;
+		}
+
+		public string Parent { get; }
+		public int Index { get; }
+
+		public override bool Equals(object obj) => obj is ParentAttribute other && other.Parent == Parent && other.Index == Index;
+		public override int GetHashCode() => (Parent ?? "").GetHashCode() ^ Index;
+	}
+
+	/// <summary>
+	/// Marks the property of a junction model that refers to the other side; PrimaryColumn and
+	/// ForeignColumn name the junction model's properties for the host and foreign keys.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class JunctionTableAttribute : Attribute
+	{
+		public JunctionTableAttribute(string primaryColumn, string foreignColumn, string tableName = null, string schema = "dbo")
+		{
+			PrimaryColumn = primaryColumn;
+			ForeignColumn = foreignColumn;
+			TableName = tableName;
+			Schema = schema;
+		}
+
+		public string PrimaryColumn { get; }
+		public string ForeignColumn { get; }
+		/// <summary>The junction table's name; null lets the relationship name it.</summary>
+		public string TableName { get; }
+		public string Schema { get; }
 	}
 }

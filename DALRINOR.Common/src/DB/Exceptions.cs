@@ -7,7 +7,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EntityConfigurationException : Exception
 	{
-		public EntityConfigurationException(string message) : base(message) { }
+		public EntityConfigurationException(string message, Exception innerException = null) : base(message, innerException) { }
 	}
 
 	/// <summary>

@@ -70,5 +70,11 @@ namespace DALRINOR.Common.DB.PCL
 		string RetrieveForeignJunction(IEntityDBInitializer initializer, JunctionTableDefinition junction);
 
 		string CreateAlterTable(IEntityDBInitializer initializer, IEnumerable<ICustomColumn> customColumns);
+
+		/// <summary>The ALTER script of a column-level database update.</summary>
+		string CreateAlterTable(DBContextUpdate update);
+
+		/// <summary>The declaration of the column's parameter, for example "@Name varchar(50)".</summary>
+		string CreateParameterDefinition(ColumnAttribute column);
 	}
 }

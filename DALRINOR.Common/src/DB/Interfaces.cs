@@ -62,11 +62,16 @@ namespace DALRINOR.Common.DB.PCL
 		IDBSet DBSet { get; set; }
 		IStorageContext StorageContext { get; }
 		bool IsDirty { get; }
-		bool IsDatabaseStateInitialized { get; set; }
+		bool IsDatabaseStateInitialized { get; }
+		bool ShowNonEditWindowFeatures { get; set; }
+		string DisplayValue { get; }
+		event EventHandler Saved;
+		/// <summary>Marks the record as loaded from storage; its Guid is fixed from then on.</summary>
 		void DatabaseStateInitialized();
 		void InitializeStorageContext(IStorageContext storageContext, IDBSet dbSet);
 		void InitializeStorageContext(IDBSet dbSet);
 		void InitializeStorageContext(IStorageContext storageContext);
+		void InitializeStorageContext(IStorageContext storageContext, TableAttribute table);
 		void Save();
 		void Save(DbTransaction transaction);
 		void Delete();

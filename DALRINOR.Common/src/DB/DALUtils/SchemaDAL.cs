@@ -1,0 +1,22 @@
+namespace DALRINOR.Common.DB.PCL.DALUtils
+{
+	/// <summary>
+	/// Checks and changes the schema of a database.
+	/// </summary>
+	public interface ISchemaDAL
+	{
+		bool TableExists(IDBConnectionProvider connectionProvider, string schema, string table);
+		void ExecuteSchemaChange(IDBConnectionProvider connectionProvider, string sql);
+	}
+
+	/// <summary>
+	/// Settings stored per user in the database.
+	/// </summary>
+	public interface ICTTSettings
+	{
+		bool IsInitialized { get; }
+		void Initialize();
+		T GetCustomSetting<T>(string key, T def);
+		void SetCustomSetting<T>(string key, T value);
+	}
+}
