@@ -4,16 +4,13 @@ using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.PCL.Context;
-using DALRINOR.Common.PCL.Workspace;
-using DALRINOR.Common.PCL.FileHandling;
 using System.Data.Common;
 using System.Collections.Generic;
-using DALRINOR.Common.PCL.Messages;
 using System.Linq;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using DALRINOR.Common.DB.PCL.CustomFields;
+using DALRINOR.Common.DB.PCL.Beta;
 using System.Collections.ObjectModel;
 
 namespace DALRINOR.Entity.Storage
@@ -135,6 +132,12 @@ namespace DALRINOR.Entity.Storage
         [DisplayName("Is Updated")]
         [Column("IsUpdated", SqlDbType.Bit)]
         public bool IsUpdated { get; set; } = false;
+
+        /// <summary>
+        /// The category shared with custom entities (CustomEntity.Category redirects here).
+        /// </summary>
+        [ForeignLookup(CustomEntity.ENTITY_CATEGORY_LOOKUP_VALUE_TABLE, "CustomFields")]
+        public EntityStorageLookupValue<CustomEntity.CategoryProperty> Category { get; set; } = EntityStorageLookupValue<CustomEntity.CategoryProperty>.Undefined;
 
         [Column("IsActive", SqlDbType.Bit), Browsable(false)]
         public bool IsActive { get; set; } = true;

@@ -3,11 +3,7 @@ using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.PCL.Context;
-using DALRINOR.Common.PCL.Workspace;
-using DALRINOR.Common.PCL.FileHandling;
 using System.Data.Common;
-using DALRINOR.Common.PCL.Messages;
 using System.ComponentModel;
 
 namespace DALRINOR.Entity.Storage

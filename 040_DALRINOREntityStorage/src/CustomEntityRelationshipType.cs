@@ -3,12 +3,8 @@ using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.PCL.Context;
-using DALRINOR.Common.PCL.Workspace;
-using DALRINOR.Common.PCL.FileHandling;
 using System.Data.Common;
 using System.Collections.Generic;
-using DALRINOR.Common.PCL.Messages;
 using System.Linq;
 using System.ComponentModel;
 

@@ -152,7 +152,7 @@ namespace DALRINOR.Entity.Storage
             // The host table gets an initializer typed as CustomEntityInstance so the resolver has
             // a table to build the foreign key scripts against.
             var hostEntityInitializer = EntityDBInitializer.GetOrCreate(typeof(CustomEntityInstance),
-                tableScriptLanguageService, isAttributes: hostTable);
+                tableScriptLanguageService, customtableAttribute: hostTable);
             var relData = new RelationshipInputData(
                 hostEntityInitializer,
                 relationship
@@ -233,7 +233,7 @@ namespace DALRINOR.Entity.Storage
             }
 
             var entityInitializer = EntityDBInitializer.GetOrCreate(typeof(CustomEntityInstance),
-                tableScriptLanguageService, isAttributes: table);
+                tableScriptLanguageService, customtableAttribute: table);
 
             var relationships = dbc.EntityRelationship
                 .Where(rel => rel.IsActive

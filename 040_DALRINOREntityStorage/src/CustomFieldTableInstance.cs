@@ -31,6 +31,19 @@ namespace DALRINOR.Entity.Storage
       InstanceKey = System.Guid.NewGuid().ToString();
     }
 
+    /// <summary>
+    /// One field per custom column, made by the column's type; a lookup column gets the lookup
+    /// loaded for it.
+    /// </summary>
+    public CustomFieldTableInstance(IEnumerable<ICustomColumn> customColumns,
+      Dictionary<ICustomColumn, CustomFieldForeignEntityEditEventArgs> lookups, IDBConnectionProvider connectionProvider) : this()
+    {
+      CustomColumns = customColumns;
+      DataPairs = customColumns.Select(col => new CustomFieldsDBSet.DefDataPair(col,
+        ((CustomType)col.CustomType).CreatePropertyInstance(col, lookups.TryGetValue(col, out var lookup) ? lookup : null))).ToList();
+      CustomFields = DataPairs.Select(pair => pair.Data).ToList();
+    }
+
     public IEnumerable<ICustomColumn> CustomColumns { get; internal set; }
 
     public IEnumerable<PropertyInstanceBase> CustomFields

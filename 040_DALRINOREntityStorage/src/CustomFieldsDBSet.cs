@@ -357,6 +357,11 @@ namespace DALRINOR.Entity.Storage
       return this.ToEntity(dr, enforceColumnPropertyPresence);
     }
 
+    ICustomFieldTableInstance ICustomFieldsDBSet.Retrieve(int id, bool populateCollections, DbTransaction transaction)
+    {
+      return Retrieve(id, populateCollections, transaction);
+    }
+
     ICustomFieldTableInstance ICustomFieldsDBSet.Default()
     {
       return this.Default();

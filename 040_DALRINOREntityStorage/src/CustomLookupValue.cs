@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Entity.Core;
 
 namespace DALRINOR.Entity.Storage
 {

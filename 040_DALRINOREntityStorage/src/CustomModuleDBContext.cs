@@ -1,5 +1,4 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.ColumnMigration;
 
 namespace DALRINOR.Entity.Storage
 {

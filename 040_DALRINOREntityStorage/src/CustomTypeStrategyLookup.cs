@@ -90,7 +90,7 @@ namespace DALRINOR.Entity.Storage
             {
                 PickerOptions = "ValueOptions",
                 ValueOptions = args.Lookup,
-                Value = CustomLookupValue.Undefined(args.Lookup),
+                Value = CustomLookupValue.Undefined((EntityMirrorLookup<CustomLookupValue>)args.Lookup),
                 PickerEditable = true
             };
             // The "Edit Lookup" command child is only added when the connection is not Sqlite, so

@@ -11,7 +11,6 @@ using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using System.ComponentModel.DataAnnotations;
-using DALRINOR.Common.DB.PCL.Annotations;
 using DALRINOR.Entity.Storage;
 namespace DALRINOR.Entity.Storage
 {

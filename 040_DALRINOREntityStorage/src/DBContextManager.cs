@@ -4,11 +4,8 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
-using DALRINOR.Common.DataTypes.PCL;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.Reflection.PCL;
 using DBContextUpdate = DALRINOR.Common.DB.PCL.DBContextUpdate;
-using DALRINOR.Entity.Common;
 
 namespace DALRINOR.Entity.Storage
 {
@@ -49,7 +46,7 @@ namespace DALRINOR.Entity.Storage
             foreach (var nextTable in dbSets.Select(dbSet=>dbSet.EntityInitializer))
             {
                 EnsureSchemaInModel(nextTable.Table);
-                _Tables.Add(nextTable.TableKey, nextTable);
+                _Tables.Add(nextTable.TableKey, (EntityDBInitializer)nextTable);
             }
             //Just grab the connection from the first table...,
             _ConnectionProvider = dbSets.First().ConnectionProvider;
@@ -65,7 +62,7 @@ namespace DALRINOR.Entity.Storage
             foreach (var nextTable in dbSets.Select(dbSet => dbSet.EntityInitializer))
             {
                 EnsureSchemaInModel(nextTable.Table);
-                _Tables.Add(nextTable.TableKey, nextTable);
+                _Tables.Add(nextTable.TableKey, (EntityDBInitializer)nextTable);
             }
             //Just grab the connection from the first table...,
             _ConnectionProvider = dbSets.First().ConnectionProvider;
@@ -479,7 +476,7 @@ namespace DALRINOR.Entity.Storage
             // makes Dictionary.Add throw.
             foreach (var nextTable in tables)
             {
-                _Tables.Add(nextTable.TableKey, nextTable);
+                _Tables.Add(nextTable.TableKey, (EntityDBInitializer)nextTable);
             }
 
             // Related tables are gathered into a separate map first, because _Tables is being
@@ -504,7 +501,7 @@ namespace DALRINOR.Entity.Storage
                     //associated entity type has a Table attribute with DBContextEnsure = true.
                     if (nextTable.Table.InitializeDBContext && !nextTable.TableInitAttribute.SkipSchemaChanges)
                     {
-                        _Tables.Add(nextTable.TableKey, nextTable);
+                        _Tables.Add(nextTable.TableKey, (EntityDBInitializer)nextTable);
                     }
                 }
 

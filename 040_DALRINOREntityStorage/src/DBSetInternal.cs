@@ -20,6 +20,7 @@ namespace DALRINOR.Entity.Storage
 		private readonly ISQLLanguageService _SetLanguageService;
 		private readonly List<CrudMechanic> _CrudBuilders = new List<CrudMechanic>();
 		private CustomFieldHelper<T> _CustomFields;
+		private readonly RecordCache _Cache = new RecordCache();
 
 		[Obsolete("")]
 		public DBSetInternal(IDBConnectionProvider connectionProvider)
@@ -48,6 +49,11 @@ namespace DALRINOR.Entity.Storage
 
 		public IEnumerable<CrudMechanic> CrudBuilders => _CrudBuilders;
 
+		/// <summary>While true, Retrieve() gives the records read last instead of reading again.</summary>
+		public bool UseCachedValues { get; set; }
+
+		public IDBSetCache Cache => _Cache;
+
 		/// <summary>Adds a customization that rewrites this set's statements.</summary>
 		public void AddBuilder(CrudMechanic builder) => _CrudBuilders.Add(builder);
 
@@ -56,7 +62,23 @@ namespace DALRINOR.Entity.Storage
 		public CustomFieldHelper<T> CustomFieldHelper => CustomFields;
 
 		/// <summary>The statements of this set; built by Initialize on first use.</summary>
-		protected QueryBag Queries => _Queries ?? (_Queries = Initialize());
+		protected QueryBag Queries
+		{
+			get
+			{
+				EnsureInitialized();
+				return _Queries;
+			}
+		}
+
+		/// <summary>Builds the statements unless they are built already.</summary>
+		public void EnsureInitialized()
+		{
+			if (_Queries == null)
+			{
+				_Queries = Initialize();
+			}
+		}
 
 		protected virtual QueryBag Initialize()
 		{
@@ -74,7 +96,11 @@ namespace DALRINOR.Entity.Storage
 
 		protected virtual DBSetDelete<T> DeleteConductor => new DBSetDelete<T>(Queries, this, ConnectionProvider, _SetLanguageService, CrudBuilders, EntityInitializer, CustomFields, DBContext);
 
-		public virtual int Create(T item, DbTransaction transaction = null) => CreateConductor.Create(item, transaction);
+		public virtual int Create(T item, DbTransaction transaction = null)
+		{
+			_Cache.Reset();
+			return CreateConductor.Create(item, transaction);
+		}
 
 		public virtual void Create(IEnumerable<T> items, DbTransaction transaction) => CreateConductor.Create(items, transaction);
 
@@ -82,7 +108,21 @@ namespace DALRINOR.Entity.Storage
 
 		public virtual int Create(DbTransaction transaction, T item, bool useIdentityInsert) => CreateConductor.Create(transaction, item, useIdentityInsert);
 
-		public override List<T> Retrieve() => RetrieveConductor.Retrieve();
+		public override List<T> Retrieve()
+		{
+			if (UseCachedValues && _Cache.Records != null)
+			{
+				return _Cache.Records.Cast<T>().ToList();
+			}
+
+			List<T> records = RetrieveConductor.Retrieve();
+			if (UseCachedValues)
+			{
+				_Cache.Records = records.Cast<object>().ToList();
+			}
+
+			return records;
+		}
 
 		public virtual List<T> Retrieve(DbTransaction transaction) => RetrieveConductor.Retrieve(transaction);
 
@@ -107,9 +147,17 @@ namespace DALRINOR.Entity.Storage
 			}
 		}
 
-		public override void Update(T item, DbTransaction transaction = null) => UpdateConductor.Update(item, transaction);
+		public override void Update(T item, DbTransaction transaction = null)
+		{
+			_Cache.Reset();
+			UpdateConductor.Update(item, transaction);
+		}
 
-		public virtual void Delete(T item, DbTransaction transaction = null) => DeleteConductor.Delete(item, transaction);
+		public virtual void Delete(T item, DbTransaction transaction = null)
+		{
+			_Cache.Reset();
+			DeleteConductor.Delete(item, transaction);
+		}
 
 		internal void Delete(string whereExpression, List<object> whereArgs, DbTransaction transaction = null) =>
 			DeleteConductor.Delete(whereExpression, whereArgs, transaction);
@@ -133,6 +181,8 @@ namespace DALRINOR.Entity.Storage
 		int IDBSet.Create(object item, DbTransaction transaction) => Create((T)item, transaction);
 		int IDBSet.Create(object item, bool identityInsert) => Create((T)item, identityInsert);
 		int IDBSet.Create(DbTransaction transaction, object item) => Create((T)item, transaction);
+		int IDBSet.Create(DbTransaction transaction, object item, bool useIdentityInsert) => Create(transaction, (T)item, useIdentityInsert);
+		void IDBSet.Delete(object item, DbTransaction transaction) => Delete((T)item, transaction);
 		void IDBSet.Update(object item, DbTransaction transaction) => Update((T)item, transaction);
 		void IDBSet.Update(DbTransaction transaction, object item) => Update((T)item, transaction);
 		void IDBSet.Revert(object item) => Revert((T)item);
@@ -142,7 +192,21 @@ namespace DALRINOR.Entity.Storage
 			Retrieve(whereExpression, whereArgs, transaction).Cast<object>().ToList();
 
 		Dictionary<int, List<object>> IDBSetInternal.InstantiateForeignCollectionEntities(JunctionTableDefinition junction,
-			IRelationshipRecursionShield recursionShield, bool digDeeper, DbTransaction transaction) =>
-			RetrieveConductor.InstantiateForeignCollectionEntities(junction, recursionShield, digDeeper, transaction);
+			IRelationshipRecursionShield recursionShield, bool digDeeper, DbTransaction transaction, int id) =>
+			RetrieveConductor.InstantiateForeignCollectionEntities(junction, recursionShield, digDeeper, transaction, id);
+
+		Dictionary<int, List<object>> IDBSetInternal.InstantiateForeignCollectionEntities(JunctionTableDefinition junction, bool digDeeper,
+			DbTransaction transaction, int id) =>
+			RetrieveConductor.InstantiateForeignCollectionEntities(junction, new RelationshipRecursionShield(), digDeeper, transaction, id);
+
+		System.Collections.IEnumerable IDBSetInternal.Where(System.Linq.Expressions.Expression<Predicate<object>> selector, DbTransaction transaction) =>
+			DBSetWhereExtensions.Where(this, selector, transaction);
+
+		private sealed class RecordCache : IDBSetCache
+		{
+			public List<object> Records { get; set; }
+
+			public void Reset() => Records = null;
+		}
 	}
 }

@@ -5,6 +5,8 @@ namespace DALRINOR.Entity.Storage
 	using System.Collections;
 	using System.Collections.Generic;
 	using System.Collections.ObjectModel;
+	using System.Linq;
+	using DALRINOR.Common.Extensions.PCL;
 
 	/// <summary>
 	/// Class DBSetQueryableEntities.
@@ -53,6 +55,26 @@ namespace DALRINOR.Entity.Storage
 		/// </summary>
 		/// <param name="queryable">The queryable.</param>
 		/// <returns>The result of the conversion.</returns>
+		/// <summary>
+		/// Adds another builder's condition (joined with AND) and its joins to this queryable, so
+		/// chained Where calls narrow the same query.
+		/// </summary>
+		public void AddQuery(QueryBuilder queryBuilder)
+		{
+			if (ReferenceEquals(queryBuilder, _QueryBuilder))
+			{
+				return;
+			}
+
+			_QueryBuilder.Where = _QueryBuilder.Where == null
+				? queryBuilder.Where
+				: new WhereExpression(_QueryBuilder.Where, queryBuilder.Where, LogicalOperator.AND);
+			foreach (IRelationshipResolver join in queryBuilder.Joins.Where(j => !_QueryBuilder.Joins.Contains(j)))
+			{
+				_QueryBuilder.Joins.Add(join);
+			}
+		}
+
 		public static implicit operator ObservableCollection<TM>(DBSetQueryableEntities<TM> queryable)
 		{
 			return queryable.Execute();

@@ -411,7 +411,7 @@ namespace DALRINOR.Entity.Storage
                      parameter.Value = idTable;
                      parameter.SqlDbType = SqlDbType.Structured;
                      command.Parameters.Add(parameter);
-                     (DAL.Procs).ExecuteNonQuery(command, "dbo.EntityMirrorBatchUpdate", updateParams.ToArray());
+                     DAL.Procs.ExecuteNonQuery(command, "dbo.EntityMirrorBatchUpdate", updateParams.ToArray());
                   }
                   DAL.Inline.ExecuteNonQuery(trans, disable);
 

@@ -5,10 +5,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using DALRINOR.Common.Collections.OldModels;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Entity.Core;
 
 namespace DALRINOR.Entity.Storage {
     /// <summary>

@@ -4,6 +4,7 @@ namespace DALRINOR.Entity.Storage
 	using DALRINOR.Common.Extensions.PCL;
 	using System;
 	using System.Linq;
+	using System.Collections.Generic;
 
 	/// <summary>
 	/// Class EntityMirrorLookup.
@@ -21,6 +22,23 @@ namespace DALRINOR.Entity.Storage
 		{
 			get;
 		}
+
+		private readonly DBSet<T> _Set;
+
+		/// <summary>
+		/// Loads the values of the set's table, ordered by description with the undefined and
+		/// unknown values last.
+		/// </summary>
+		public EntityMirrorLookup(DBSet<T> dbSet)
+		{
+			_Set = dbSet;
+			DBSet = dbSet;
+			Table = dbSet.EntityInitializer.TableKey;
+			Refreshed += EntityMirrorLookup_Refreshed;
+			Refresh();
+		}
+
+		protected override IEnumerable<T> Load() => _Set.Retrieve("1=1" + Format(_Set), new List<object>());
 
 		/// <summary>
 		/// Gets the undefined.

@@ -201,5 +201,20 @@ namespace DALRINOR.Entity.Storage
         {
             // Many-to-Many Relationships are inserted via their Junction Tables, so this method is never called
         }
-    }
+            /// <summary>
+        /// The foreign record is related when a junction row refers to it.
+        /// </summary>
+        public override bool DoesHostHaveRelationshipToForeignValue(RelationshipResolver rel, IDBConnectionProvider connectionProvider, IEntityModel foreignEntity)
+        {
+            var junction = rel.RelData.JunctionTable;
+            var query = "SELECT COUNT(*) FROM " + junction.TableKey() + " WHERE [" + junction.ForeignColumn.Name + "]=@val";
+            var retVal = DAL.Inline.GetScalar(connectionProvider, query, "@val", foreignEntity.ID);
+            return int.Parse(retVal.ToString()) != 0;
+        }
+
+        public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host, CustomEntity foreign, CustomEntityRelationshipType relationshipType)
+        {
+            throw new NotImplementedException();
+        }
+}
 }

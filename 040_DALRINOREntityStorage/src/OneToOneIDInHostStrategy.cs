@@ -10,7 +10,6 @@ using DALRINOR.Common.Extensions.PCL;
 
 namespace DALRINOR.Entity.Storage
 {
-	using Entity.Core;
 
 	/// <summary>
 	/// Links a host record to one foreign record by an int column on the host table that holds the
@@ -340,5 +339,9 @@ namespace DALRINOR.Entity.Storage
 			var result = new Dictionary<int, List<object>>( );
 			return result;
 		}
-	}
+	        public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host, CustomEntity foreign, CustomEntityRelationshipType relationshipType)
+        {
+            throw new NotImplementedException();
+        }
+}
 }

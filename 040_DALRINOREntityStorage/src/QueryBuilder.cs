@@ -24,7 +24,7 @@ namespace DALRINOR.Entity.Storage
 		/// Initializes a new instance of the <see cref="QueryBuilder{T}"/> class.
 		/// </summary>
 		/// <param name="selector">The selector.</param>
-		public QueryBuilder(Expression<Func<T, bool>> selector)
+		public QueryBuilder(Expression<Func<T, bool>> selector = null)
 		{
 			// The predicate is kept as an expression tree, not compiled, so it can be examined
 			// when the query is built.

@@ -58,7 +58,9 @@ namespace DALRINOR.Entity.Storage
 		public string PropertyDisplayName { get; }
 		/// <summary>The host's property; null for a custom relationship.</summary>
 		public PropertyInfo PropertyOnHost { get; }
-		public bool IsPropertyHost => PropertyOnHost != null;
+		/// <summary>Whether the wrapped property is the host's property of this relationship.</summary>
+		public bool IsPropertyHost(PropertyDefinitionWrapper property) =>
+			PropertyOnHost != null && property.PropertyInfo != null && PropertyOnHost.Name == property.PropertyInfo.Name;
 		public CustomEntityRelationship CustomRelationship { get; }
 
 		/// <summary>An attribute of the host's property; null for a custom relationship.</summary>

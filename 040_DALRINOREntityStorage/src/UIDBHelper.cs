@@ -16,7 +16,7 @@ namespace DALRINOR.Entity.Storage
 
 		public static IUIDBHelper Helper { get; set; }
 
-		public static void EditPropertyInclusion(IEnumerable<PropertyDefinitionWrapper> props)
+		public static void EditPropertyInclusion(this IEnumerable<PropertyDefinitionWrapper> props)
 		{
 			Helper.EditPropertyInclusion(props);
 		}

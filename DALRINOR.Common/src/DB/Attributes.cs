@@ -193,14 +193,17 @@ namespace DALRINOR.Common.DB.PCL
 			PursueProperty = pursueProperty;
 		}
 
-		public ForeignLookupAttribute(string briefLookupName, string tableName) : this(briefLookupName)
+		/// <summary>Values from the named table (the schema names where it lives).</summary>
+		public ForeignLookupAttribute(string tableName, string schema)
 		{
 			TableName = tableName;
+			Schema = schema;
 		}
 
 		public string BriefLookupName { get; }
 		public bool PursueProperty { get; }
 		public string TableName { get; set; }
+		public string Schema { get; set; }
 		/// <summary>The column of the host that holds the lookup value's key.</summary>
 		public string ForeignColumnName { get; set; }
 	}
@@ -256,18 +259,28 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class JunctionTableAttribute : Attribute
 	{
-		public JunctionTableAttribute(string primaryColumn, string foreignColumn, string tableName = null, string schema = "dbo")
+		public JunctionTableAttribute(string primaryColumn, string foreignColumn, string appendName = null)
+		{
+			PrimaryColumn = primaryColumn;
+			ForeignColumn = foreignColumn;
+			AppendName = appendName;
+		}
+
+		public JunctionTableAttribute(string primaryColumn, string foreignColumn, string tableName, string schemaName)
 		{
 			PrimaryColumn = primaryColumn;
 			ForeignColumn = foreignColumn;
 			TableName = tableName;
-			Schema = schema;
+			SchemaName = schemaName;
 		}
 
 		public string PrimaryColumn { get; }
 		public string ForeignColumn { get; }
-		/// <summary>The junction table's name; null lets the relationship name it.</summary>
+		/// <summary>Appended to the foreign table's name to name the junction table; empty keeps the default name.</summary>
+		public string AppendName { get; }
+		/// <summary>The junction table's name; empty keeps the default or appended name.</summary>
 		public string TableName { get; }
-		public string Schema { get; }
+		/// <summary>The junction table's schema; empty keeps the default one.</summary>
+		public string SchemaName { get; }
 	}
 }

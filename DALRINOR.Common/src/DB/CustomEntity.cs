@@ -33,14 +33,14 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	/// </summary>
 	public class CustomFieldForeignEntityEditEventArgs : EventArgs
 	{
-		public CustomFieldForeignEntityEditEventArgs(IEnhancedLookup lookup, string displayName, IDBSet dbSet)
+		public CustomFieldForeignEntityEditEventArgs(IEnhancedLookup<EnhancedLookupValue> lookup, string displayName, IDBSet dbSet)
 		{
 			Lookup = lookup;
 			DisplayName = displayName;
 			DBSet = dbSet;
 		}
 
-		public IEnhancedLookup Lookup { get; }
+		public IEnhancedLookup<EnhancedLookupValue> Lookup { get; }
 		public string DisplayName { get; }
 		public IDBSet DBSet { get; }
 	}
@@ -76,5 +76,37 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		public IEnumerable<ICustomColumn> RemovedColumns { get; }
 		public DbTransaction Transaction { get; }
 		public ICustomFieldHelper Helper { get; }
+	}
+}
+
+namespace DALRINOR.Common.DB.PCL.CustomFields
+{
+	/// <summary>
+	/// Marks a set whose Where can filter on custom fields.
+	/// </summary>
+	public interface ICustomFieldCompatibleLinq
+	{
+	}
+
+	/// <summary>
+	/// A value of a lookup custom field.
+	/// </summary>
+	public interface ICustomLookupValue : ILookupValue
+	{
+		string Abbreviation { get; }
+	}
+
+	/// <summary>
+	/// The built-in custom-field types, by their ID.
+	/// </summary>
+	public enum CustomFieldTypes
+	{
+		Lookup = 1,
+		WholeNumber = 2,
+		Decimal = 3,
+		ShortString = 4,
+		LongNote = 6,
+		Date = 7,
+		YesNoFlag = 8
 	}
 }

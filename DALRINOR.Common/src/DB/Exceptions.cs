@@ -20,6 +20,8 @@ namespace DALRINOR.Common.DB.PCL
 			EntityType = entityType;
 		}
 
+		public DALInitializationException(Type entityType, Exception innerException) : this("Storage of " + entityType.FullName + " failed.", entityType, innerException) { }
+
 		public Type EntityType { get; }
 	}
 }

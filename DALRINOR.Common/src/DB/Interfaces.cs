@@ -38,8 +38,8 @@ namespace DALRINOR.Common.DB.PCL
 
 		SqlImplementation Implementation { get; }
 
-		/// <summary>The dialect's language service (an ISQLLanguageService for SQL databases).</summary>
-		object LanguageService { get; }
+		/// <summary>The dialect's language service.</summary>
+		ISQLLanguageService LanguageService { get; }
 
 		/// <summary>Creates a new, not yet opened, connection.</summary>
 		DbConnection CreateConnection();
@@ -51,6 +51,10 @@ namespace DALRINOR.Common.DB.PCL
 	public interface IEntityModel
 	{
 		int ID { get; set; }
+		/// <summary>True once the record was loaded from or written to storage.</summary>
+		bool IsDatabaseStateInitialized { get; }
+		/// <summary>Marks the record as loaded from storage.</summary>
+		void DatabaseStateInitialized();
 	}
 
 	/// <summary>
@@ -62,12 +66,9 @@ namespace DALRINOR.Common.DB.PCL
 		IDBSet DBSet { get; set; }
 		IStorageContext StorageContext { get; }
 		bool IsDirty { get; }
-		bool IsDatabaseStateInitialized { get; }
 		bool ShowNonEditWindowFeatures { get; set; }
 		string DisplayValue { get; }
 		event EventHandler Saved;
-		/// <summary>Marks the record as loaded from storage; its Guid is fixed from then on.</summary>
-		void DatabaseStateInitialized();
 		void InitializeStorageContext(IStorageContext storageContext, IDBSet dbSet);
 		void InitializeStorageContext(IDBSet dbSet);
 		void InitializeStorageContext(IStorageContext storageContext);

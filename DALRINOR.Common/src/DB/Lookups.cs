@@ -13,7 +13,6 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		int ID { get; }
 		string Description { get; }
-		string Abbreviation { get; }
 	}
 
 	/// <summary>
@@ -38,6 +37,9 @@ namespace DALRINOR.Common.DB.PCL
 		public virtual int ID { get; set; }
 		public virtual string Description { get; set; }
 		public virtual string Abbreviation { get; set; }
+		public bool IsDatabaseStateInitialized { get; protected set; }
+
+		public virtual void DatabaseStateInitialized() => IsDatabaseStateInitialized = true;
 
 		/// <summary>The values a new lookup table starts with; none unless a value type lists them.</summary>
 		public virtual IEnumerable<LookupValue> SeedValues() => Enumerable.Empty<LookupValue>();
@@ -67,8 +69,6 @@ namespace DALRINOR.Common.DB.PCL
 
 		/// <summary>The list the value belongs to; null when it stands alone.</summary>
 		public virtual IEnhancedLookup<EnhancedLookupValue> Values => null;
-
-		public virtual void DatabaseStateInitialized() { }
 
 		public virtual bool IsBlank() => string.IsNullOrWhiteSpace(Description);
 
@@ -155,11 +155,8 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 		public IDBSet DBSet { get; set; }
-		public bool IsDatabaseStateInitialized { get; protected set; }
 		/// <summary>The list the value was loaded into.</summary>
 		public IEnhancedLookup<T> LookupHookup { get; set; }
-
-		public override void DatabaseStateInitialized() => IsDatabaseStateInitialized = true;
 
 		/// <summary>Whether a record refers to the value; a value type whose uses are known overrides this.</summary>
 		public virtual bool IsInUse() => false;

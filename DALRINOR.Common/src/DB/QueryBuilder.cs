@@ -38,6 +38,9 @@ namespace DALRINOR.Common.DB.PCL
 		Dictionary<int, List<object>> InstanceForeignRelationships(IStorageContext dbContext, bool populateAdditionalCollections,
 			IRelationshipRecursionShield recursionShield, System.Data.Common.DbTransaction transaction, int id);
 
+		T GetCustomAttribute<T>() where T : Attribute;
+		Attribute GetCustomAttribute(Type attributeType);
+
 		string BuildInnerJoin(string foreignAlias = "", string hostAlias = "", bool inverted = false, bool skipHostToJoinTable = false);
 	}
 

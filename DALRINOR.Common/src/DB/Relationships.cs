@@ -76,3 +76,13 @@ namespace DALRINOR.Common.DB.PCL
 		bool WillCauseRecursiveAction(IRelationshipResolver resolver);
 	}
 }
+
+namespace DALRINOR.Common.DB.PCL
+{
+	/// <summary>
+	/// Marks a relationship that can create, read, update and delete the records across it.
+	/// </summary>
+	public interface IRelationshipCrudOps
+	{
+	}
+}

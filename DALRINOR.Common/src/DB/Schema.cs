@@ -122,4 +122,28 @@ namespace DALRINOR.Common.DB.PCL
 			}
 		}
 	}
+
+	/// <summary>
+	/// An argument of a database view's column.
+	/// </summary>
+	public class DBViewArgument
+	{
+		public DBViewArgument(string name, object value)
+		{
+			Name = name;
+			Value = value;
+		}
+
+		public string Name { get; }
+		public object Value { get; }
+	}
+
+	/// <summary>
+	/// An attribute that puts a property into a database view, under DisplayName.
+	/// </summary>
+	public interface IDBViewInitializerAttribute<T> where T : Attribute
+	{
+		string DisplayName { get; }
+		IEnumerable<DBViewArgument> Arguments { get; }
+	}
 }

@@ -28,11 +28,15 @@ namespace DALRINOR.Common.DB.PCL
 		IDBConnectionProvider ConnectionProvider { get; }
 		IStorageContext DBContext { get; set; }
 		ICustomFieldHelper CustomFieldHelper { get; }
+		/// <summary>Keeps the records read last while the set's UseCachedValues is on.</summary>
+		IDBSetCache Cache { get; }
 
 		/// <summary>Stores a new record and gives its key.</summary>
 		int Create(object item, DbTransaction transaction = null);
 		int Create(object item, bool identityInsert);
 		int Create(DbTransaction transaction, object item);
+		int Create(DbTransaction transaction, object item, bool useIdentityInsert);
+		void Delete(object item, DbTransaction transaction = null);
 		void Update(object item, DbTransaction transaction = null);
 		void Update(DbTransaction transaction, object item);
 		/// <summary>Reloads the stored values into the record, dropping unsaved changes.</summary>
@@ -51,13 +55,29 @@ namespace DALRINOR.Common.DB.PCL
 	}
 
 	/// <summary>
+	/// The records a set read last.
+	/// </summary>
+	public interface IDBSetCache
+	{
+		/// <summary>Forgets the records, so the next read goes to storage.</summary>
+		void Reset();
+	}
+
+	/// <summary>
 	/// A set as storage itself uses it.
 	/// </summary>
 	public interface IDBSetInternal : IDBSet
 	{
+
 		/// <summary>The foreign records of a junction table, by host key.</summary>
 		Dictionary<int, List<object>> InstantiateForeignCollectionEntities(JunctionTableDefinition junction, IRelationshipRecursionShield recursionShield,
-			bool digDeeper, DbTransaction transaction = null);
+			bool digDeeper, DbTransaction transaction = null, int id = -1);
+
+		/// <summary>As above with a new recursion shield.</summary>
+		Dictionary<int, List<object>> InstantiateForeignCollectionEntities(JunctionTableDefinition junction, bool digDeeper, DbTransaction transaction, int id = -1);
+
+		/// <summary>The records that match the condition.</summary>
+		System.Collections.IEnumerable Where(System.Linq.Expressions.Expression<Predicate<object>> selector, DbTransaction transaction = null);
 	}
 }
 
@@ -83,12 +103,38 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		ICustomType CustomType { get; set; }
 		/// <summary>The lookup table of a lookup column.</summary>
 		TableAttribute LookupTable { get; }
+		/// <summary>A value of the column's type for test data.</summary>
+		object RandomValue(ICustomEntityInstance entityInstance);
+	}
+
+	/// <summary>
+	/// A validation a custom column carries.
+	/// </summary>
+	public interface ICustomColumnValidation
+	{
+		ICustomValidationType ValidationType { get; set; }
+		System.ComponentModel.DataAnnotations.ValidationAttribute ValidationAttribute { get; }
+	}
+
+	/// <summary>
+	/// A kind of validation, with the strategy that builds it.
+	/// </summary>
+	public interface ICustomValidationType
+	{
+		IValidationTypeStrategy Strategy { get; }
+	}
+
+	/// <summary>
+	/// Builds the validation attribute of a kind of validation.
+	/// </summary>
+	public interface IValidationTypeStrategy
+	{
 	}
 
 	/// <summary>
 	/// The kind of a custom column: its SQL type, the .NET type it stands for and its default.
 	/// </summary>
-	public interface ICustomType
+	public interface ICustomType : ILookupValue
 	{
 		string DisplayName { get; set; }
 		SqlDbType DbType { get; }
@@ -100,6 +146,10 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		IEnumerable<System.ComponentModel.DataAnnotations.ValidationAttribute> DefaultAttributes();
 		object ImitationTypeToDBColumnValue(object dataValue);
 		TableAttribute BuildForeignTableAttribute(TableAttribute customFieldsTa, ICustomColumn col);
+		bool IsLookupValueProperty();
+		bool IsLookupValueProperty(object modelInstance, ICustomColumn customColumn,
+			out DALRINOR.Common.Extensions.PCL.LookupPropertyAttribute lookupValueAttribute, out IEnhancedLookup internalValues);
+		void LoadDefaultFromSettings(IDBSetSettings settings, ICustomColumn item, DALRINOR.Common.PCL.PropertyInstanceBase propInst, CustomFieldForeignEntityEditEventArgs lk = null);
 	}
 
 	/// <summary>
@@ -113,6 +163,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		Task EditCustomFields();
 		Task<ICustomColumn> AddCustomField(string seedName, bool noInterface = false);
 		Task<ICustomColumn> AddCustomField(ICustomColumn newColumn, bool noInterface = false);
+		/// <summary>The set whose custom fields these are.</summary>
+		IDBSet HostDBSet { get; }
 	}
 
 	/// <summary>
@@ -126,6 +178,7 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		void ReInitialize(IEnumerable<ICustomColumn> customColumns);
 		void ReInitialize(DbTransaction transaction = null);
 		bool DataRowContainsCustomFields(DataRow dr);
+		new ICustomFieldTableInstance Retrieve(int id, bool populateCollections = true, DbTransaction transaction = null);
 		ICustomFieldTableInstance ToEntity(DataRow dr, bool enforceColumnPropertyPresence);
 		ICustomFieldTableInstance Default();
 	}

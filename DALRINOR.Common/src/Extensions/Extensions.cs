@@ -29,6 +29,9 @@ namespace DALRINOR.Common.Extensions.PCL
 		/// <summary>The largest value, or 0 for an empty sequence.</summary>
 		public static int MaxOrDefault(this IEnumerable<int> source) => source.DefaultIfEmpty(0).Max();
 
+		/// <summary>The largest selected value, or 0 for an empty sequence.</summary>
+		public static int MaxOrDefault<T>(this IEnumerable<T> source, Func<T, int> selector) => source.Select(selector).MaxOrDefault();
+
 		/// <summary>ToString that gives "" for null.</summary>
 		public static string ToSafeString(this object value) => value?.ToString() ?? string.Empty;
 
@@ -121,6 +124,29 @@ namespace DALRINOR.Common.Extensions.PCL
 			property.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName
 			?? property.GetCustomAttribute<System.ComponentModel.DataAnnotations.DisplayAttribute>()?.GetName()
 			?? property.Name;
+
+		/// <summary>The [DisplayName] of the type, else its name.</summary>
+		public static string DisplayName(this Type type) => type.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? type.Name;
+
+		/// <summary>Whether the property takes part in the defaults of new records (not marked [ExcludeFromDefaults]).</summary>
+		public static bool IsDefaultIncluded(this PropertyInfo property) => property.GetCustomAttribute<ExcludeFromDefaultsAttribute>() == null;
+
+		/// <summary>Whether the property's values come from a list named by [LookupProperty].</summary>
+		public static bool IsLookupValueProperty(this PropertyInfo property, out LookupPropertyAttribute attribute)
+		{
+			attribute = property.GetCustomAttribute<LookupPropertyAttribute>();
+			return attribute != null;
+		}
+
+		/// <summary>
+		/// Whether configurationType has a property holding the units of this property, named as
+		/// the property followed by "Units".
+		/// </summary>
+		public static bool HasUnitsProperty(this PropertyInfo property, Type configurationType, out PropertyInfo unitsPropertyInfo)
+		{
+			unitsPropertyInfo = configurationType?.GetRuntimeProperty(property.Name + "Units");
+			return unitsPropertyInfo != null;
+		}
 
 		/// <summary>The [Description] of the property, else "".</summary>
 		public static string Description(this PropertyInfo property) =>

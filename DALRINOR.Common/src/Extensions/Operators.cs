@@ -25,3 +25,19 @@ namespace DALRINOR.Common.Extensions.PCL
 		CONTAINS
 	}
 }
+
+namespace DALRINOR.Common.Extensions.PCL
+{
+	using System;
+	using System.Collections.Generic;
+
+	/// <summary>
+	/// Filters entities by the criteria a user entered.
+	/// </summary>
+	public interface IEntityCriteriaApplicator<TProperty>
+	{
+		string SearchString { get; set; }
+		IEnumerable<T> FilterItems<T>(IEnumerable<T> entities);
+		event EventHandler CriteriaChanged;
+	}
+}

@@ -118,4 +118,12 @@ namespace DALRINOR.Common.Extensions.PCL
 		public string PropertyName { get; }
 		public bool IsEditable { get; }
 	}
+
+	/// <summary>
+	/// Keeps a property out of the values a new record takes from the defaults.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ExcludeFromDefaultsAttribute : Attribute
+	{
+	}
 }

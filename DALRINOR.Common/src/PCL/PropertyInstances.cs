@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using DALRINOR.Common.Extensions.PCL;
 
@@ -12,12 +14,13 @@ namespace DALRINOR.Common.PCL
 	/// A property that exists at run time only (a custom field, a strategy argument): its label,
 	/// name, description, editor kind, position, validation and value.
 	/// </summary>
-	public abstract class PropertyInstanceBase : INotifyPropertyChanged
+	public abstract class PropertyInstanceBase : PropertyMetaData, INotifyPropertyChanged
 	{
 		private object _Value;
 
 		protected PropertyInstanceBase(string label, string propertyName, string description, ViewType viewType, float position,
 			IEnumerable<ValidationAttribute> attributes, double columnSpan = 1)
+			: base(label, propertyName, viewType)
 		{
 			Label = label;
 			PropertyName = propertyName;
@@ -32,8 +35,6 @@ namespace DALRINOR.Common.PCL
 
 		public string Label { get; }
 		public string PropertyName { get; }
-		/// <summary>The property name.</summary>
-		public string Name => PropertyName;
 		public string Description { get; }
 		public ViewType ViewType { get; }
 		public float Position { get; }
@@ -77,9 +78,6 @@ namespace DALRINOR.Common.PCL
 		public object ValueOptions { get; set; }
 		/// <summary>The name of the property that lists the choices.</summary>
 		public string PickerOptions { get; set; }
-		/// <summary>Whether the user may edit the list of choices.</summary>
-		public bool PickerEditable { get; set; }
-		public ObservableCollection<PropertyInstanceBase> ChildNodes { get; } = new ObservableCollection<PropertyInstanceBase>();
 	}
 
 	/// <summary>
@@ -107,11 +105,36 @@ namespace DALRINOR.Common.PCL
 	}
 
 	/// <summary>
-	/// A named group of run-time properties.
+	/// One property of a view: the name it is shown under and the model property behind it.
 	/// </summary>
-	public class DynamicPropertyListBase
+	public class PropertyMetaData
 	{
-		public DynamicPropertyListBase(string name, string description, string displayName)
+		public PropertyMetaData(string name, string property, ViewType editor = ViewType.Default)
+		{
+			Name = name;
+			Property = property;
+			Editor = editor;
+		}
+
+		/// <summary>The name shown (a run-time property's label).</summary>
+		public string Name { get; }
+		/// <summary>The model property's name.</summary>
+		public string Property { get; }
+		/// <summary>The kind of editor the property is shown with.</summary>
+		public ViewType Editor { get; set; }
+		public bool IsRequired { get; set; }
+		/// <summary>Whether the user may edit the list of choices.</summary>
+		public bool PickerEditable { get; set; }
+		/// <summary>Properties shown under this one, such as commands.</summary>
+		public ObservableCollection<PropertyMetaData> ChildNodes { get; } = new ObservableCollection<PropertyMetaData>();
+	}
+
+	/// <summary>
+	/// The properties of a view: the model's own, then the run-time ones.
+	/// </summary>
+	public class PropertyListBase : IEnumerable<PropertyMetaData>
+	{
+		public PropertyListBase(string name, string description, string displayName)
 		{
 			Name = name;
 			Description = description;
@@ -121,6 +144,48 @@ namespace DALRINOR.Common.PCL
 		public string Name { get; }
 		public string Description { get; }
 		public string DisplayName { get; }
+		public List<PropertyMetaData> Properties { get; } = new List<PropertyMetaData>();
 		public IEnumerable<PropertyInstanceBase> InstanceProperties { get; set; } = new List<PropertyInstanceBase>();
+
+		public IEnumerator<PropertyMetaData> GetEnumerator() => Properties.Concat(InstanceProperties).GetEnumerator();
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+	}
+
+	/// <summary>
+	/// A named group of run-time properties.
+	/// </summary>
+	public class DynamicPropertyListBase : PropertyListBase
+	{
+		public DynamicPropertyListBase(string name, string description, string displayName) : base(name, description, displayName) { }
+	}
+
+	/// <summary>
+	/// Builds the property list of a model type.
+	/// </summary>
+	public static class CommonPCLTypeExtensions
+	{
+		/// <summary>
+		/// The browsable public properties of the type, by their [View] position; with
+		/// viewAttributedOnly only those marked [View]. Each is shown under its display name.
+		/// </summary>
+		public static PropertyListBase BuildModelForView(this Type type, bool viewAttributedOnly = false, string description = "", string displayName = "")
+		{
+			var list = new PropertyListBase(type.FullName, description, string.IsNullOrEmpty(displayName) ? type.DisplayName() : displayName);
+			var properties = type.GetRuntimeProperties()
+				.Where(pi => pi.GetMethod != null && pi.GetMethod.IsPublic && !pi.GetMethod.IsStatic && pi.GetIndexParameters().Length == 0 && pi.IsBrowsable())
+				.Select(pi => new { Info = pi, View = pi.GetCustomAttribute<ViewAttribute>() })
+				.Where(p => !viewAttributedOnly || p.View != null)
+				.OrderBy(p => p.View?.Position ?? float.MaxValue);
+			foreach (var p in properties)
+			{
+				list.Properties.Add(new PropertyMetaData(p.Info.DisplayName(), p.Info.Name, p.View?.Type ?? ViewType.Default)
+				{
+					IsRequired = p.Info.GetCustomAttribute<RequiredAttribute>() != null
+				});
+			}
+
+			return list;
+		}
 	}
 }

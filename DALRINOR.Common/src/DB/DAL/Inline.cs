@@ -26,6 +26,10 @@ namespace DALRINOR.Common.DB.PCL.DAL
 		public static DataRow GetDataRow(DbTransaction transaction, string sql, params object[] args) => Utils.GetDataRow(transaction, sql, args);
 	}
 
+}
+
+namespace DALRINOR.Common.DB.PCL
+{
 	/// <summary>
 	/// Something that works through a connection provider.
 	/// </summary>
@@ -33,11 +37,6 @@ namespace DALRINOR.Common.DB.PCL.DAL
 	{
 		IDBConnectionProvider ConnectionProvider { get; }
 	}
-}
-
-namespace DALRINOR.Common.DB.PCL
-{
-	using DALRINOR.Common.DB.PCL.DAL;
 
 	/// <summary>
 	/// Base of the data-access classes: holds the connection provider they work through.
