@@ -84,26 +84,16 @@ namespace VisualHint.SmartPropertyGrid
         public CommitChangesEventArgs(PropertyEnumerator propEnum) : base(propEnum) { }
     }
 
-    public enum ValueValidationResult
-    {
-        Validated,
-        PreviousValueRestored,
-        ErrorCode,
-        ValidatorFailed,
-        TypeConverterFailed,
-        ExceptionByClient
-    }
-
     public class ValueValidationEventArgs : PropertyEventArgs
     {
-        public ValueValidationEventArgs(PropertyEnumerator propEnum, object value, ValueValidationResult result) : base(propEnum)
+        public ValueValidationEventArgs(PropertyEnumerator propEnum, object value, PropertyValue.ValueValidationResult result) : base(propEnum)
         {
             Value = value;
             ValueValidationResult = result;
         }
 
         public object Value { get; }
-        public ValueValidationResult ValueValidationResult { get; }
+        public PropertyValue.ValueValidationResult ValueValidationResult { get; }
         public string Message { get; set; }
     }
 

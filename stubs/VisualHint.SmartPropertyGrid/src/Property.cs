@@ -94,8 +94,19 @@ namespace VisualHint.SmartPropertyGrid
     /// </summary>
     public class PropertyValue
     {
+        /// <summary>The outcome of validating a value: Validated, or a failure that carries the ErrorCode bit.</summary>
+        [Flags]
+        public enum ValueValidationResult
+        {
+            Validated = 0,
+            PreviousValueRestored = 0x1,
+            ErrorCode = 0x100,
+            ValidatorFailed = ErrorCode | 0x2,
+            TypeConverterFailed = ErrorCode | 0x4,
+            ExceptionByClient = ErrorCode | 0x8
+        }
+
         private readonly PropertyInfo _Member;
-        private object _Managed;
         private string[] _DisplayedValues;
 
         internal PropertyValue(object target, string memberName, Attribute[] attributes)
@@ -116,7 +127,7 @@ namespace VisualHint.SmartPropertyGrid
         internal PropertyValue(Type type, object initialValue, Attribute[] attributes)
         {
             UnderlyingType = type;
-            _Managed = initialValue;
+            TargetInstance = new PropertyValueManaged { Value = initialValue };
             Attributes = attributes ?? new Attribute[0];
             Init();
         }
@@ -145,7 +156,7 @@ namespace VisualHint.SmartPropertyGrid
         public Font Font { get; set; }
         public object PreviousValue { get; private set; }
 
-        public object GetValue() => _Member != null ? _Member.GetValue(TargetInstance) : _Managed;
+        public object GetValue() => _Member != null ? _Member.GetValue(TargetInstance) : ((PropertyValueManaged)TargetInstance).Value;
 
         /// <summary>Writes a value, converting it to the value's type; a validator that refuses it stops the write.</summary>
         public bool SetValue(object value)
@@ -163,13 +174,30 @@ namespace VisualHint.SmartPropertyGrid
             }
             else
             {
-                _Managed = converted;
+                ((PropertyValueManaged)TargetInstance).Value = converted;
             }
             OwnerProperty?.Grid?.OnValueSet(OwnerProperty, this);
             return true;
         }
 
-        public bool ValidateValue(object value) => Validator == null || Validator.Check(ConvertTo(value));
+        public bool ValidateValue(object value) => ValidateValue(value, out _);
+
+        public bool ValidateValue(object value, out ValueValidationResult result)
+        {
+            object converted;
+            try
+            {
+                converted = ConvertTo(value);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException || ex is NotSupportedException || ex is ArgumentException)
+            {
+                result = ValueValidationResult.TypeConverterFailed;
+                return false;
+            }
+
+            result = Validator == null || Validator.Check(converted) ? ValueValidationResult.Validated : ValueValidationResult.ValidatorFailed;
+            return result == ValueValidationResult.Validated;
+        }
 
         private object ConvertTo(object value)
         {
@@ -258,6 +286,12 @@ namespace VisualHint.SmartPropertyGrid
         public void ResetDisplayedValues(string[] values) => _DisplayedValues = values;
 
         public override string ToString() => DisplayString;
+    }
+
+    /// <summary>The holder of a managed property's value (the TargetInstance of a value the grid keeps itself).</summary>
+    public class PropertyValueManaged
+    {
+        public object Value { get; set; }
     }
 
     /// <summary>Gives the strings a value is shown as (the texts of an enum's or a bool's values, or a list to pick from).</summary>

@@ -35,7 +35,8 @@ namespace DALRINOR.Common.WinForms.EntityMirroring
         }
 
         /// <summary>
-        /// Marks the wrapper behind an enabled node for copy and paste.
+        /// Includes the wrapper behind a switched node in copy and paste while the node is enabled,
+        /// and excludes it while disabled.
         /// </summary>
         void _SmartPropertyGrid_PropertyEnabled(object sender, PropertyEnabledEventArgs e)
         {
@@ -45,7 +46,7 @@ namespace DALRINOR.Common.WinForms.EntityMirroring
 
                 _PropertyMap.TryGetValue(e.PropertyEnum.Property, out propertyDefinition);
 
-                propertyDefinition.IncludeInCopyPaste = true;
+                propertyDefinition.IncludeInCopyPaste = e.PropertyEnum.Property.Enabled;
             }
             catch (Exception ex)
             {
