@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Threading.Tasks;
+using System.Reflection;
 using DALRINOR.Common.DB.PCL.CustomFields;
 
 namespace DALRINOR.Common.DB.PCL
@@ -21,7 +26,28 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		IEntityDBInitializer EntityInitializer { get; }
 		IDBConnectionProvider ConnectionProvider { get; }
-		IStorageContext DBContext { get; }
+		IStorageContext DBContext { get; set; }
+		ICustomFieldHelper CustomFieldHelper { get; }
+
+		/// <summary>Stores a new record and gives its key.</summary>
+		int Create(object item, DbTransaction transaction = null);
+		int Create(object item, bool identityInsert);
+		int Create(DbTransaction transaction, object item);
+		void Update(object item, DbTransaction transaction = null);
+		void Update(DbTransaction transaction, object item);
+		/// <summary>Reloads the stored values into the record, dropping unsaved changes.</summary>
+		void Revert(object item);
+		IEnumerable<object> Retrieve();
+		object Retrieve(int id, bool populateCollections = true, DbTransaction transaction = null);
+		List<object> Retrieve(string whereExpression, List<object> whereArgs, DbTransaction transaction = null);
+	}
+
+	/// <summary>
+	/// A record that carries custom-field values.
+	/// </summary>
+	public interface IInstanceDataEntity
+	{
+		ICustomFieldTableInstance CustomData { get; set; }
 	}
 
 	/// <summary>
@@ -29,6 +55,9 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public interface IDBSetInternal : IDBSet
 	{
+		/// <summary>The foreign records of a junction table, by host key.</summary>
+		Dictionary<int, List<object>> InstantiateForeignCollectionEntities(JunctionTableDefinition junction, IRelationshipRecursionShield recursionShield,
+			bool digDeeper, DbTransaction transaction = null);
 	}
 }
 
@@ -49,5 +78,66 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		bool IsNew { get; set; }
 		bool IsUpdated { get; set; }
 		bool IsDeleted { get; set; }
+		string Description { get; set; }
+		DateTime CreatedDate { get; set; }
+		ICustomType CustomType { get; set; }
+		/// <summary>The lookup table of a lookup column.</summary>
+		TableAttribute LookupTable { get; }
+	}
+
+	/// <summary>
+	/// The kind of a custom column: its SQL type, the .NET type it stands for and its default.
+	/// </summary>
+	public interface ICustomType
+	{
+		string DisplayName { get; set; }
+		SqlDbType DbType { get; }
+		string DefaultValue { get; }
+		/// <summary>The .NET type a value of this kind is given as.</summary>
+		Type ImitationType { get; }
+		/// <summary>True when the column refers to another entity (a lookup).</summary>
+		bool IsForeignEntity { get; }
+		IEnumerable<System.ComponentModel.DataAnnotations.ValidationAttribute> DefaultAttributes();
+		object ImitationTypeToDBColumnValue(object dataValue);
+		TableAttribute BuildForeignTableAttribute(TableAttribute customFieldsTa, ICustomColumn col);
+	}
+
+	/// <summary>
+	/// Reaches the custom fields of one entity set.
+	/// </summary>
+	public interface ICustomFieldHelper
+	{
+		bool HasCustomFields { get; }
+		ICustomFieldsDBSet CustomFieldsDBSet { get; set; }
+		bool HasCustomField(PropertyInfo property, out ICustomColumn column);
+		Task EditCustomFields();
+		Task<ICustomColumn> AddCustomField(string seedName, bool noInterface = false);
+		Task<ICustomColumn> AddCustomField(ICustomColumn newColumn, bool noInterface = false);
+	}
+
+	/// <summary>
+	/// The set holding the custom-field values of one entity table.
+	/// </summary>
+	public interface ICustomFieldsDBSet : IDBSetInternal
+	{
+		IDBSetInternal HostDBSet { get; set; }
+		IEnumerable<ICustomColumn> CustomColumns { get; set; }
+		bool DisableInitialize { get; set; }
+		void ReInitialize(IEnumerable<ICustomColumn> customColumns);
+		void ReInitialize(DbTransaction transaction = null);
+		bool DataRowContainsCustomFields(DataRow dr);
+		ICustomFieldTableInstance ToEntity(DataRow dr, bool enforceColumnPropertyPresence);
+		ICustomFieldTableInstance Default();
+	}
+
+	/// <summary>
+	/// The custom-field values of one record.
+	/// </summary>
+	public interface ICustomFieldTableInstance : IEntityModel
+	{
+		string Guid { get; set; }
+		IEnumerable<ICustomColumn> CustomColumns { get; }
+		IEnumerable<DALRINOR.Common.PCL.PropertyInstanceBase> CustomFields { get; }
+		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);
 	}
 }
