@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.Formats.Adf.Internal;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace PreciseConverter

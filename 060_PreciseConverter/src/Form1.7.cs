@@ -451,14 +451,14 @@ namespace PreciseConverter
                                             // viewer as part of the cut. The first lines of this
                                             // handler clear those marks on the next drag.
                                             shp.IsSelected = true;
-                                            classify_types_of_trace(labelBool, shp, newfile_layer, (DRAROVEL_LayerVector)layer_noLabel, (DRAROVEL_LayerVector)layer);
+                                            classify_types_of_trace(labelBool, shp, newfile_layer, (DRAROVEL_LayerVector)layer_noLabel, layer);
                                             shp = ll.FindNext();
                                             break;
 
                                         case "Point":
 
                                             shp.IsSelected = true;
-                                            classify_types_of_point(shp, newfile_layer, (DRAROVEL_LayerVector)layer_noLabel, (DRAROVEL_LayerVector)layer);
+                                            classify_types_of_point(shp, newfile_layer, (DRAROVEL_LayerVector)layer_noLabel, layer);
                                             shp = ll.FindNext();
                                             break;
 

@@ -101,6 +101,7 @@ namespace PreciseConverter
             dicionario_obstaculo_linear.Clear();
             dicionario_obstaculo_pontual.Clear();
             dicionario_pocos.Clear();
+            dicionario_pocos_sinalizacao.Clear();
             dicionario_projetos.Clear();
         }
         //*********

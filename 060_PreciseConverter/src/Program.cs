@@ -11,6 +11,8 @@ namespace PreciseConverter
         [STAThread]
         static void Main()
         {
+            // LorlaRel asks for its licence before any of its features is used.
+            LorlaRel.RENNORIX.GisLicense.Initialize();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Form1());
