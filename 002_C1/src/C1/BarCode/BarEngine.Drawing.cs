@@ -111,6 +111,15 @@ namespace C1.BarCode
 					}
 					result = qr;
 					break;
+				case BarStyle.EAN128FNC1:
+				case BarStyle.UCCEAN128:
+					var ean128 = new Ean128BarCode();
+					var ean128Options = (Ean128Fnc1Options)ean128.Options;
+					ean128Options.Dpi = Code128Dpi;
+					ean128Options.ModuleSize = Code128ModuleSize;
+					ean128Options.BarAdjust = Code128BarAdjust;
+					result = ean128;
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
