@@ -23,7 +23,7 @@ namespace DALRINOR.Entity.Storage
 			ForeignAttribute = foreignAttribute;
 			RelationshipType = relationshipType;
 			CustomTableAttribute = customTableAttribute;
-			ForeignRelationshipPropertyType = propertyOnHost.PropertyType;
+			ForeignRelationshipPropertyType = RelationshipResolver.GetForeignType(hostInitializer.Type, propertyOnHost);
 			// A relationship without its own name takes the property's name.
 			RelationshipName = string.IsNullOrEmpty(foreignAttribute.RelationshipName) ? propertyOnHost.Name : foreignAttribute.RelationshipName;
 			PropertyDisplayName = propertyOnHost.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? propertyOnHost.Name;
@@ -43,7 +43,7 @@ namespace DALRINOR.Entity.Storage
 			IsCollection = relationship.IsCollection;
 			ShowCollectionForm = relationship.ShowCollectionForm;
 			IsCustomRelationship = true;
-			ForeignRelationshipPropertyType = IsCollection ? typeof(List<CustomEntityInstance>) : typeof(CustomEntityInstance);
+			ForeignRelationshipPropertyType = typeof(CustomEntityInstance);
 		}
 
 		public string RelationshipName { get; }

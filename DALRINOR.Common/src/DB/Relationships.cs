@@ -13,7 +13,7 @@ namespace DALRINOR.Common.DB.PCL
 		string RelationshipName { get; }
 		IEntityDBInitializer HostInitializer { get; }
 		ForeignAttribute ForeignAttribute { get; }
-		/// <summary>The type of the host's property (a collection type for a collection).</summary>
+		/// <summary>The foreign entity type (the element type of a collection property).</summary>
 		Type ForeignRelationshipPropertyType { get; }
 		/// <summary>The foreign table when it is not the one declared on the foreign type.</summary>
 		TableAttribute CustomTableAttribute { get; }
