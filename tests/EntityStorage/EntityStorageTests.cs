@@ -37,5 +37,22 @@ namespace Tests.EntityStorage
 			Assert.StartsWith("INNER JOIN  [dbo].[TestOrderLine]", lines.BuildInnerJoin());
 			Assert.Contains(".[TestOrderID]=[dbo].[TestOrder].[ID]", lines.BuildInnerJoin());
 		}
-	}
+	
+		[Fact]
+		public void FilterIsSentAsParameterizedSelect()
+		{
+			var provider = new RecordingProvider();
+			EntityStorageManager.Initialize(new CustomFieldDBContext(provider, TsqlLanguageService.Current));
+			var orders = new DBSet<TestOrder>(provider, TsqlLanguageService.Current);
+			provider.Commands.Clear();
+
+			List<TestOrder> found = orders.Where(o => o.Name == "Widget");
+
+			var select = provider.Commands.Single(c => c.CommandText.StartsWith("SELECT [dbo].[TestOrder].*"));
+			Assert.Contains("WHERE ([dbo].[TestOrder].[Name] = @w0)", select.CommandText);
+			Assert.DoesNotContain("Widget", select.CommandText);
+			Assert.Equal("Widget", select.Parameters["@w0"].Value);
+			Assert.Empty(found);
+		}
+}
 }

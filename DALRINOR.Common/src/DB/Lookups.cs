@@ -35,8 +35,8 @@ namespace DALRINOR.Common.DB.PCL
 		}
 
 		public virtual int ID { get; set; }
-		public virtual string Description { get; set; }
-		public virtual string Abbreviation { get; set; }
+		public virtual string Description { get; set; } = "";
+		public virtual string Abbreviation { get; set; } = "";
 		public bool IsDatabaseStateInitialized { get; protected set; }
 
 		public virtual void DatabaseStateInitialized() => IsDatabaseStateInitialized = true;
@@ -193,6 +193,17 @@ namespace DALRINOR.Common.DB.PCL.Beta
 		}
 
 		public static EntityStorageLookupValue<T> Undefined => new EntityStorageLookupValue<T> { ID = 0, Description = "Undefined" };
+
+		[Column("ID", System.Data.SqlDbType.Int)]
+		[System.ComponentModel.DataAnnotations.Key]
+		[Identity(true)]
+		public override int ID { get => base.ID; set => base.ID = value; }
+
+		[Column("Description", System.Data.SqlDbType.VarChar, 100)]
+		public override string Description { get => base.Description; set => base.Description = value; }
+
+		[Column("Abbreviation", System.Data.SqlDbType.VarChar, 15)]
+		public override string Abbreviation { get => base.Abbreviation; set => base.Abbreviation = value; }
 
 		public IPropertyNameRedirect Redirect { get; } = new T();
 	}
