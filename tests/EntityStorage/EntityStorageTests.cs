@@ -8,6 +8,8 @@ using Xunit;
 
 namespace Tests.EntityStorage
 {
+	/// <summary>Storage keeps its initializers in static caches, so these tests run one at a time.</summary>
+	[Collection("EntityStorage")]
 	public class EntityStorageTests
 	{
 		[Fact]
