@@ -201,7 +201,8 @@ namespace DALRINOR.Entity.Storage
         {
             // Many-to-Many Relationships are inserted via their Junction Tables, so this method is never called
         }
-            /// <summary>
+
+        /// <summary>
         /// The foreign record is related when a junction row refers to it.
         /// </summary>
         public override bool DoesHostHaveRelationshipToForeignValue(RelationshipResolver rel, IDBConnectionProvider connectionProvider, IEntityModel foreignEntity)
@@ -216,5 +217,5 @@ namespace DALRINOR.Entity.Storage
         {
             throw new NotImplementedException();
         }
-}
+    }
 }

@@ -396,7 +396,8 @@ namespace DALRINOR.Entity.Storage
             
         }
         #endregion
-            /// <summary>
+
+        /// <summary>
         /// The host key lives in the foreign table, so the foreign record belongs to a host when
         /// its relationship column is set.
         /// </summary>
@@ -414,5 +415,5 @@ namespace DALRINOR.Entity.Storage
         {
             throw new NotImplementedException();
         }
-}
+    }
 }

@@ -390,23 +390,24 @@ namespace DALRINOR.Entity.Storage
 			result.Add( id, foreignEntities );
 			return result;
 		}
-	        /// <summary>
-        /// The host key lives in the foreign table, so the foreign record belongs to a host when
-        /// its relationship column is set.
-        /// </summary>
-        public override bool DoesHostHaveRelationshipToForeignValue(RelationshipResolver rel, IDBConnectionProvider connectionProvider, IEntityModel foreignEntity)
-        {
-            var relationshipColumn = rel.RelData.RelationshipColumns.First();
-            var foreignTable = rel.ForeignInitializer.Table;
-            var foreignKey = rel.ForeignInitializer.KeyPair.Value;
-            var query = "SELECT COUNT(*) FROM [" + foreignTable.Schema + "].[" + foreignTable.Name + "] WHERE [" + foreignKey.Name + "]=@val AND [" + relationshipColumn.Name + "] IS NOT NULL";
-            var retVal = DAL.Inline.GetScalar(connectionProvider, query, "@val", foreignEntity.ID);
-            return int.Parse(retVal.ToString()) != 0;
-        }
 
-        public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host, CustomEntity foreign, CustomEntityRelationshipType relationshipType)
-        {
-            throw new NotImplementedException();
-        }
-}
+		/// <summary>
+		/// The host key lives in the foreign table, so the foreign record belongs to a host when
+		/// its relationship column is set.
+		/// </summary>
+		public override bool DoesHostHaveRelationshipToForeignValue(RelationshipResolver rel, IDBConnectionProvider connectionProvider, IEntityModel foreignEntity)
+		{
+		    var relationshipColumn = rel.RelData.RelationshipColumns.First();
+		    var foreignTable = rel.ForeignInitializer.Table;
+		    var foreignKey = rel.ForeignInitializer.KeyPair.Value;
+		    var query = "SELECT COUNT(*) FROM [" + foreignTable.Schema + "].[" + foreignTable.Name + "] WHERE [" + foreignKey.Name + "]=@val AND [" + relationshipColumn.Name + "] IS NOT NULL";
+		    var retVal = DAL.Inline.GetScalar(connectionProvider, query, "@val", foreignEntity.ID);
+		    return int.Parse(retVal.ToString()) != 0;
+		}
+
+		public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host, CustomEntity foreign, CustomEntityRelationshipType relationshipType)
+		{
+		    throw new NotImplementedException();
+		}
+	}
 }

@@ -339,9 +339,10 @@ namespace DALRINOR.Entity.Storage
 			var result = new Dictionary<int, List<object>>( );
 			return result;
 		}
-	        public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host, CustomEntity foreign, CustomEntityRelationshipType relationshipType)
-        {
-            throw new NotImplementedException();
-        }
-}
+
+		public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host, CustomEntity foreign, CustomEntityRelationshipType relationshipType)
+		{
+		    throw new NotImplementedException();
+		}
+	}
 }
