@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using C1.Util.Localization;
 using C1.Win.C1Chart;
 using C1.Win.C1ChartBase;
 
@@ -61,7 +60,7 @@ namespace C1.Win.C1Chart.Designer
 
 			GetCaption();
 
-			C1.Util.Localization.Localizer.Apply(this, this.components);
+			Localizer.ApplyFormLocalization(this, this.components);
 		}
 
 		protected override void Dispose(bool disposing)
