@@ -2,10 +2,7 @@
 // constructors and methods. Their bodies are not in the tree and cannot be had; here they do nothing.
 // They decode nothing and hold no licence logic (the kernel's licence check is its own code and stays).
 
-/// <summary>
-/// Stand-in for the obfuscator's runtime class.
-/// </summary>
-public static class avEuQsNX65nYF5N6Zc
+namespace avEuQsNX65nYF5N6Zc
 {
     /// <summary>
     /// Stand-in for the obfuscator's hook class: every hook returns at once.

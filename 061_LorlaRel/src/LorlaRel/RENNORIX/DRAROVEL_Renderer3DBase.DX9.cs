@@ -59,7 +59,7 @@ namespace LorlaRel.RENNORIX
         internal double sunHeight;
         internal DRAROVEL_Extent VLExtent;
         internal bool useShaders;
-        internal SharpDX.Direct3D9.Texture [] m_textures;
+        internal global::SharpDX.Direct3D9.Texture [] m_textures;
         internal DRAROVEL_Extent3D RendererExtent;
         internal double minHeight;
         internal double maxHeight;

@@ -15,13 +15,13 @@ namespace LorlaRel.RENNORIX
     using LorlaRel.RTL.SharpDX;
     using Microsoft.Win32;
     using SharpDX;
-    using SharpDX.Mathematics;
-    using SharpDX.Mathematics.Interop;
-    using SharpDX.Direct3D9;
-    using SharpDX.Direct3D;
-    using SharpDX.Direct3D11;
-    using SharpDX.DXGI;
-    using SharpDX.Collections;
+    using global::SharpDX.Mathematics;
+    using global::SharpDX.Mathematics.Interop;
+    using global::SharpDX.Direct3D9;
+    using global::SharpDX.Direct3D;
+    using global::SharpDX.Direct3D11;
+    using global::SharpDX.DXGI;
+    using global::SharpDX.Collections;
     
     /// <summary>
     /// Direct3D 9 renderer.

@@ -2,7 +2,7 @@ namespace LorlaRel.RENNORIX {
     using System;
     using atl=LorlaRel.RTL;
     using or=avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G;
-    using ban=Internal.cc6;
+    using ban=global::Internal.cc6;
     using kau=LorlaRel.RENNORIX;
 
     /// <summary>

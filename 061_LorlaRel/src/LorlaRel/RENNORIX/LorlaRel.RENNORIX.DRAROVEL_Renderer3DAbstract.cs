@@ -522,7 +522,7 @@ namespace LorlaRel.RENNORIX
 				rangeExtent.ZMax = zLevelMax ;
 		}
 
-		protected internal SharpDX.Vector3 vectorSubtract( ref SharpDX.Vector3 _out, SharpDX.Vector3 _in1, SharpDX.Vector3 _in2 )
+		protected internal global::SharpDX.Vector3 vectorSubtract( ref global::SharpDX.Vector3 _out, global::SharpDX.Vector3 _in1, global::SharpDX.Vector3 _in2 )
 		{
 			_out.X = _in1.X - _in2.X ;
 			_out.Y = _in1.Y - _in2.Y ;
@@ -532,13 +532,13 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		protected internal float vectorDot( SharpDX.Vector3 _in1, SharpDX.Vector3 _in2 )
+		protected internal float vectorDot( global::SharpDX.Vector3 _in1, global::SharpDX.Vector3 _in2 )
 		{
 			float result = _in1.X * _in2.X + _in1.Y * _in2.Y + _in1.Z * _in2.Z ;
 			return result ;
 		}
 
-		protected internal SharpDX.Vector3 vectorCross( ref SharpDX.Vector3 _out, SharpDX.Vector3 _in1, SharpDX.Vector3 _in2 )
+		protected internal global::SharpDX.Vector3 vectorCross( ref global::SharpDX.Vector3 _out, global::SharpDX.Vector3 _in1, global::SharpDX.Vector3 _in2 )
 		{
 			_out.X = _in1.Y * _in2.Z - _in1.Z * _in2.Y;
 			_out.Y = _in1.Z * _in2.X - _in1.X * _in2.Z;
@@ -552,7 +552,7 @@ namespace LorlaRel.RENNORIX
 		/// Ray–triangle test in the Möller–Trumbore form. _u and _v are the barycentric coordinates
 		/// of the hit, and _d is the distance along _dir in units of its length.
 		/// </summary>
-		protected internal bool intersectTriRay( SharpDX.Vector3 _v0, SharpDX.Vector3 _v1, SharpDX.Vector3 _v2, SharpDX.Vector3 _orig, SharpDX.Vector3 _dir, out float _u, out float _v, out float _d )
+		protected internal bool intersectTriRay( global::SharpDX.Vector3 _v0, global::SharpDX.Vector3 _v1, global::SharpDX.Vector3 _v2, global::SharpDX.Vector3 _orig, global::SharpDX.Vector3 _dir, out float _u, out float _v, out float _d )
 		{
 			SharpDX.Vector3 edge1;
 			SharpDX.Vector3 edge2;
@@ -608,8 +608,8 @@ namespace LorlaRel.RENNORIX
 		/// Intersects the infinite line through _p1 and _p2 with the plane through _pa, _pb and
 		/// _pc. _t is the Euclidean distance from _p1 to the hit, not the line parameter.
 		/// </summary>
-		protected internal bool intersectLinePlane( SharpDX.Vector3 _p1, SharpDX.Vector3 _p2, SharpDX.Vector3 _pa, SharpDX.Vector3 _pb, SharpDX.Vector3 _pc,
-			out SharpDX.Vector3 _p, out double _t )
+		protected internal bool intersectLinePlane( global::SharpDX.Vector3 _p1, global::SharpDX.Vector3 _p2, global::SharpDX.Vector3 _pa, global::SharpDX.Vector3 _pb, global::SharpDX.Vector3 _pc,
+			out global::SharpDX.Vector3 _p, out double _t )
 		{
 			SharpDX.Vector3 result = new SharpDX.Vector3();
 			SharpDX.Vector3 pn = new SharpDX.Vector3();
@@ -645,7 +645,7 @@ namespace LorlaRel.RENNORIX
 			return true ;
 		}
 
-		protected internal void normalizeVector( ref SharpDX.Vector3 _in, ref SharpDX.Vector3 _out )
+		protected internal void normalizeVector( ref global::SharpDX.Vector3 _in, ref global::SharpDX.Vector3 _out )
 		{
 
 			double tmp = Math.Sqrt( ( Math.Pow( _in.X, 2 ) ) + (Math.Pow(_in.Y, 2 ) ) + ( Math.Pow( _in.Z, 2 ))) ;
@@ -1026,7 +1026,7 @@ namespace LorlaRel.RENNORIX
 		  return result;
 		}
 
-		protected internal SharpDX.Vector3 getGrdP( int _col, int _row )
+		protected internal global::SharpDX.Vector3 getGrdP( int _col, int _row )
 		{
 			SharpDX.Vector3 result;
 

@@ -9,9 +9,9 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     internal class T_CanvasEncapsulation : DRAROVEL_ObjectDisposable
     {
-        internal SharpDX.Direct3D10.Texture2D Texture;
-        internal SharpDX.Direct2D1.RenderTarget Target;
-        internal SharpDX.DXGI.Surface Surface;
+        internal global::SharpDX.Direct3D10.Texture2D Texture;
+        internal global::SharpDX.Direct2D1.RenderTarget Target;
+        internal global::SharpDX.DXGI.Surface Surface;
         internal DRAROVEL_Pen Pen;
         internal DRAROVEL_Brush Brush;
         internal DRAROVEL_Font Font;
@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX
             base.doDestroy();
         }
 
-        public T_CanvasEncapsulation(SharpDX.Direct2D1.Factory _factory, SharpDX.Direct3D10.Texture2D _texture, SharpDX.Direct2D1.RenderTargetProperties _properties)
+        public T_CanvasEncapsulation(global::SharpDX.Direct2D1.Factory _factory, global::SharpDX.Direct3D10.Texture2D _texture, global::SharpDX.Direct2D1.RenderTargetProperties _properties)
         {
             Texture = _texture;
             Surface = Texture.AsSurface();

@@ -26,7 +26,6 @@ namespace LorlaRel.RENNORIX
 
         internal static  int  uniqueIdCounter                = 0 ;
 
-        public const   string   GIS_PARAM_NIL = "nil";
         public const   string   GIS_COLORSPACE_RGB = "RGB";
         public const   int    GIS_RENDER_SIZE             = -268435455                                        ;
 

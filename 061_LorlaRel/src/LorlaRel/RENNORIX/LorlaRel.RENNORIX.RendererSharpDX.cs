@@ -4,8 +4,8 @@ namespace LorlaRel.RENNORIX
     using LorlaRel.RENNORIX;
     using LorlaRel.RTL;
     using SharpDX;
-    using SharpDX.Direct2D1;
-    using SharpDX.DirectWrite;
+    using global::SharpDX.Direct2D1;
+    using global::SharpDX.DirectWrite;
 
     /// <summary>
     /// Implementation of generic renderer for SharpDX.
@@ -36,17 +36,17 @@ namespace LorlaRel.RENNORIX
 
         object currentSource;
 
-        SharpDX.Direct2D1.Factory d2dFactory;
+        global::SharpDX.Direct2D1.Factory d2dFactory;
 
-        SharpDX.Direct3D10.Device1 d3dDevice;
+        global::SharpDX.Direct3D10.Device1 d3dDevice;
 
-        SharpDX.Direct3D10.Texture2DDescription textureDescription;
+        global::SharpDX.Direct3D10.Texture2DDescription textureDescription;
 
         RenderTargetProperties targetProperties;
 
         object brushCache;
 
-        SharpDX.DirectWrite.Factory writeFactory;
+        global::SharpDX.DirectWrite.Factory writeFactory;
 
         protected override DRAROVEL_Pen fget_CanvasPen()
         {
@@ -2653,7 +2653,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        private void buildMarkerPath(Vector2[] _points, out SharpDX.Direct2D1.PathGeometry _path)
+        private void buildMarkerPath(Vector2[] _points, out global::SharpDX.Direct2D1.PathGeometry _path)
         {
             int count;
             Vector2[] points = null;
@@ -3296,7 +3296,7 @@ namespace LorlaRel.RENNORIX
             Array.Resize(ref _points, i);
         }
 
-        private void buildArcPath(int _tolerance, SharpDX.Direct2D1.PathGeometry _path, DRAROVEL_ShapeArc _shape, ref Vector2[] _points)
+        private void buildArcPath(int _tolerance, global::SharpDX.Direct2D1.PathGeometry _path, DRAROVEL_ShapeArc _shape, ref Vector2[] _points)
         {
             int part, i, count;
             Vector2 begin, next;
@@ -3343,7 +3343,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        private void buildOutlinePath(out SharpDX.Direct2D1.PathGeometry _path, DRAROVEL_Shape _shape)
+        private void buildOutlinePath(out global::SharpDX.Direct2D1.PathGeometry _path, DRAROVEL_Shape _shape)
         {
             int part, count;
             Vector2[] points = null;
@@ -3388,7 +3388,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        private void fillWithSymbol( DRAROVEL_ParamsArea Params , SharpDX.Direct2D1.PathGeometry _path )
+        private void fillWithSymbol( DRAROVEL_ParamsArea Params , global::SharpDX.Direct2D1.PathGeometry _path )
         {
             Params.Symbol.Prepare(Viewer, Params.SymbolSize, Params.Color,
                                      Params.Color, Params.SymbolRotate, 0,
@@ -3789,7 +3789,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        private void drawOutlinePath(SharpDX.Direct2D1.PathGeometry _path)
+        private void drawOutlinePath(global::SharpDX.Direct2D1.PathGeometry _path)
         {
             T_dxPen pen = new T_dxPen(fastcanvas.Target, brushCache as T_dxBrushCache,
                 this.CanvasPen);

@@ -24,7 +24,6 @@ namespace LorlaRel.RENNORIX
     public const int CADRG_RGBMBITMAP_DIMSIZE = 1536 ;
     public const int MAXMAXCODE = 4095 ;
     public const int LS8B = 255 ;
-    public const int GIS_DGNPF_PLANAR = 8192 ;
 
     internal static TextCodeEntry[] textCodes ;
 

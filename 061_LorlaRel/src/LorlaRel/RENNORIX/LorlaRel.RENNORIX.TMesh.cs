@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public TMesh(uint  _faces,
                      uint  _vertices,
-                     SharpDX.Direct3D9.VertexFormat _format,
+                     global::SharpDX.Direct3D9.VertexFormat _format,
                      device9 _device,
                      VertexBuffer _pvb,
                      VertexBuffer _cvb,

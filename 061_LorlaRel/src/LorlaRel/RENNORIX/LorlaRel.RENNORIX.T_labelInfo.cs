@@ -16,6 +16,6 @@ namespace LorlaRel.RENNORIX
         /// Copying this struct copies only the texture reference, so disposing it through one copy
         /// affects every copy.
         /// </summary>
-        public SharpDX.Direct3D9.Texture LabelTextureDX;
+        public global::SharpDX.Direct3D9.Texture LabelTextureDX;
     }
 }

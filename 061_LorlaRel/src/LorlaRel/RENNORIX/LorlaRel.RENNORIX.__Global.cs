@@ -33,7 +33,6 @@ namespace LorlaRel.RENNORIX {
         // Creation Options (CGM_BIN_COLRMODE)
         public const int CGM_BIN_COLRMODE = 202;
 
-        public const int GIS_DGNPF_PLANAR = 8192;
 
         #endregion
 

@@ -686,7 +686,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_data">
         ///   Array from which to get data.
         /// </param>
-        protected internal override int pdataVB_Unlock( ref SharpDX.DataStream _strm, ref DRAROVEL_Renderer3DVertex[] _data )
+        protected internal override int pdataVB_Unlock( ref global::SharpDX.DataStream _strm, ref DRAROVEL_Renderer3DVertex[] _data )
         {
             // Null or empty data unlocks without writing. Otherwise the data is written from the
             // start of the locked range.
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_data">
         ///   Array from which to get data.
         /// </param>
-        protected internal override int cdataVB_Unlock( ref SharpDX.DataStream _strm, ref DRAROVEL_Renderer3DVertex[] _data )
+        protected internal override int cdataVB_Unlock( ref global::SharpDX.DataStream _strm, ref DRAROVEL_Renderer3DVertex[] _data )
         {
             if( ( _data != null ) && ( _data.Length > 0 ) )
             {
@@ -742,7 +742,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_strm">
         ///   Data stream to store data.
         /// </param>
-        protected internal override int pdataVB_Lock( ref SharpDX.DataStream _strm )
+        protected internal override int pdataVB_Lock( ref global::SharpDX.DataStream _strm )
         {
             try
             {
@@ -762,7 +762,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_strm">
         ///   Data stream to store data.
         /// </param>
-        protected internal override int cdataVB_Lock( ref SharpDX.DataStream _strm )
+        protected internal override int cdataVB_Lock( ref global::SharpDX.DataStream _strm )
         {
             try
             {

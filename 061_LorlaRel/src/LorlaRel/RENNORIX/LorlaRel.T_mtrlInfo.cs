@@ -21,6 +21,6 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public int MtrlId;
         public int CheckSum;
-        public SharpDX.Direct3D9.Texture TexDX;
+        public global::SharpDX.Direct3D9.Texture TexDX;
     } // mtrl info
 }

@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
             return ret;
         }
 
-        public SharpDX.Direct3D9.Texture Get(String _hash)
+        public global::SharpDX.Direct3D9.Texture Get(String _hash)
         {
             int idx = 0;
             T_textureHelperItemDX item;

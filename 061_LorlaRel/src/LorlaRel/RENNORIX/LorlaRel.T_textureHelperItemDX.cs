@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
         /// Owned by the item and released when the item is destroyed, so it must not be released
         /// elsewhere.
         /// </summary>
-        internal SharpDX.Direct3D9.Texture oTexture;
+        internal global::SharpDX.Direct3D9.Texture oTexture;
 
         protected internal override void doDestroy()
         {

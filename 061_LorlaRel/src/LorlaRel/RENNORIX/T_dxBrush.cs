@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
 {
     internal struct T_dxBrushCacheBitmap
 	{
-        public SharpDX.Direct2D1.Bitmap DXBitmap;            
+        public global::SharpDX.Direct2D1.Bitmap DXBitmap;            
         public DRAROVEL_Color GISColor;
 	}
     /// <summary>
@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
         {
             System.Array.Resize<T_dxBrushCacheBitmap>(ref FBitmaps, 6);
         }
-		public SharpDX.Direct2D1.Bitmap GetBitmap( RenderTarget _tgt, T_dxColor _clr, DRAROVEL_BrushStyle _bst )
+		public global::SharpDX.Direct2D1.Bitmap GetBitmap( RenderTarget _tgt, T_dxColor _clr, DRAROVEL_BrushStyle _bst )
 		{
 			int _index = 0;
 			byte[] bits = null;
@@ -313,7 +313,7 @@ namespace LorlaRel.RENNORIX
 		/// The caller keeps ownership of _bmp; only the brush is disposed here.
 		/// </summary>
 		public T_dxBrush( RenderTarget _tgt,
-						   SharpDX.Direct2D1.Bitmap _bmp )
+						   global::SharpDX.Direct2D1.Bitmap _bmp )
 		{
             DXBrush = new SharpDX.Direct2D1.BitmapBrush(_tgt, _bmp);
 
@@ -321,7 +321,7 @@ namespace LorlaRel.RENNORIX
 			((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = SharpDX.Direct2D1.ExtendMode.Wrap;
 		}
 	
-        public SharpDX.Direct2D1.Brush DXBrush;
+        public global::SharpDX.Direct2D1.Brush DXBrush;
 	}
 
     /// <summary>
@@ -485,9 +485,9 @@ namespace LorlaRel.RENNORIX
             Initialize( _tgt, _bhc, _clr, _bst, _bmp, _cap, _join, _wdt, _pst );
 		}
 	
-        public SharpDX.Direct2D1.Brush DXBrush;
+        public global::SharpDX.Direct2D1.Brush DXBrush;
         public float Width;
-        public SharpDX.Direct2D1.StrokeStyle DXStrokeStyle;
+        public global::SharpDX.Direct2D1.StrokeStyle DXStrokeStyle;
 	}
 
     /// <summary>
@@ -547,10 +547,10 @@ namespace LorlaRel.RENNORIX
 						_bmp, _fnm, _siz, _fst);
 		}
 	
-        public SharpDX.Direct2D1.Brush DXBrush;
+        public global::SharpDX.Direct2D1.Brush DXBrush;
 		public String Name;
 		public Single Size;
 		public FontWeight DXFontWeight;
-		public SharpDX.DirectWrite.FontStyle DXFontStyle;
+		public global::SharpDX.DirectWrite.FontStyle DXFontStyle;
 	}
 }

@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX
         }
 
         public DRAROVEL_Color GISColor;
-        public SharpDX.Color4 DXColor4;
+        public global::SharpDX.Color4 DXColor4;
         public byte R;
         public byte G;
         public byte B;

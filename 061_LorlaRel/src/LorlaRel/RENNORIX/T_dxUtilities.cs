@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
         /// can be mapped. CopyResource needs the same size and a compatible format, so the source
         /// must be 32-bit BGRA.
         /// </summary>
-        private static SharpDX.Direct3D10.Texture2D CloneStagingTexture2D(SharpDX.Direct3D10.Texture2D source)
+        private static global::SharpDX.Direct3D10.Texture2D CloneStagingTexture2D(global::SharpDX.Direct3D10.Texture2D source)
 		{
 			using(var device = source.Device)
 			{
@@ -41,7 +41,7 @@ namespace LorlaRel.RENNORIX
 		/// the texture, since each row reads bmd.Stride bytes from a buffer of only Height * Pitch
 		/// bytes.
 		/// </summary>
-		public static void Texture2DAsBitmap(SharpDX.Direct3D10.Texture2D _texture, System.Drawing.Bitmap _bmp)
+		public static void Texture2DAsBitmap(global::SharpDX.Direct3D10.Texture2D _texture, System.Drawing.Bitmap _bmp)
 		{
 			SharpDX.Direct3D10.Texture2D lTexture = CloneStagingTexture2D(_texture);
 			SharpDX.DXGI.Surface lSurface = lTexture.AsSurface();
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
 		/// B,G,R,A bytes, matching the B8G8R8A8 premultiplied layout, so other formats are
 		/// converted first.
 		/// </summary>
-		public static SharpDX.Direct2D1.Bitmap BitmapToBitmap(SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Bitmap _bmp)
+		public static global::SharpDX.Direct2D1.Bitmap BitmapToBitmap(global::SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Bitmap _bmp)
         {
 			byte[] bits = null;
 			Bitmap bmp32;
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Creates an empty premultiplied BGRA bitmap of _size.X by _size.Y pixels.
 		/// </summary>
-		public static SharpDX.Direct2D1.Bitmap CreateBitmap( SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Point _size )
+		public static global::SharpDX.Direct2D1.Bitmap CreateBitmap( global::SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Point _size )
 		{
 			SharpDX.Direct2D1.BitmapProperties bmp_prop = new SharpDX.Direct2D1.BitmapProperties(new SharpDX.Direct2D1.PixelFormat( SharpDX.DXGI.Format.B8G8R8A8_UNorm,
                                                                                                                             SharpDX.Direct2D1.AlphaMode.Premultiplied));

@@ -50,7 +50,6 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public const double TWOPI = Math.PI * 2;
 
-        public const int LS8B = 255;
 
         /// <summary>
         /// API Error message format.

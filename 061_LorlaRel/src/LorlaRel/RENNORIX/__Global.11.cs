@@ -7,21 +7,8 @@ namespace LorlaRel.RENNORIX
   /// </summary>
   public static partial class __Global
   {
-    /// <summary>
-    /// Kilometer to meters unit conversion.
-    /// </summary>
-    public const double KM_TO_M = 1000;
 
-    /// <summary>
-    /// List of registred layer drivers.
-    /// </summary>
-    public static LorlaRel.RTL.TObjectList<DRAROVEL_RegistredLayer>
-      lstRegisteredLayers ;
 
-    /// <summary>
-    /// Maximum value of an 8-bit channel.
-    /// </summary>
-    public const int LS8B = 255 ;
 
     #region private
 

@@ -22,7 +22,6 @@ namespace LorlaRel.RENNORIX
 		public const string GIS_PARAMTXT_SIZE_NM = "nm";
 		public const string GIS_PARAMTXT_SIZE_MU = "mu";
 		public const string GIS_PARAMTXT_ROTATION_DEG = "deg";
-		public const string GIS_PARAMTXT_ROTATION_RAD = "rad";
 		public const Double MM_TO_TWIPS = 56.692913386;
 		public const Double IN_TO_MM = 25.4;
 		public const Double FT_TO_MM = 304.79999999999995;
@@ -33,14 +32,11 @@ namespace LorlaRel.RENNORIX
 		public const Double YD_TO_M = 0.9143999999999999;
 		public const Double MI_TO_M = 1609.3439999999998;
 		public const Double CM_TO_M = 0.01;
-		public const Double KM_TO_M = 1000;
 		public const Double NM_TO_M = 1852;
 		public const Int32 GIS_AUTOSIZE_SIZE = 1000000000;
 		public const Int32 GIS_AUTOSIZE_SIZE_MU = 2000000000;
 		internal static IntPtr libraryHandle;
 		public const Int32 CADRG_LOC_COLORMAP_SUBSECTION = 135;
-		public const Int32 LS8B = 255;
-		public const string GDF_RELDEFREC = "09";
 		public const string v0RvpzxCfWAue22dj7sMRU9z0 = "MPijgVLUV9Gl3b8etBk0IMwKa5HOI4wn2KeqCgq8h+NxKIgQMRBr7Q==";
 		
 		#region Nested Types

@@ -7,7 +7,7 @@ using LorlaRel.RENNORIX;
 
 namespace LorlaRel.RENNORIX
 {
-    public static class __Global
+    public static partial class __Global
     {
         /// <summary>
         /// GIS_MAX_DOUBLE is used by some constants. Setting it to high is not

@@ -23,10 +23,7 @@ namespace LorlaRel.RENNORIX
         public const string GIS_CONFIG_FILE_DATADIR = "DataDir" ;// name of default configuration attribute containing Sample Data directory
         public const string GIS_INI_AXIS_ORDER_NE = "NE" ;// axis order North, East
         public static string GIS_RS_ERR_COORDINATE_INVALID;
-        public const double HALFPI = 1.5707963267948966 ;
-        public const double TWOPI = 6.283185307179586 ;
         public const string GIS_PRODUCTID = "DK11.NET" ;
-        public const string GDF_RELDEFREC = "09" ;
 
         #pragma warning disable 1591
 

@@ -10,11 +10,6 @@ namespace LorlaRel.RENNORIX
     {
         #region GIS_PARAMTXT
 
-        public const string GIS_PARAMTXT_TYPE_RENDERER = "RENDERER";
-        public const string GIS_PARAMTXT_TYPE_FIELD = "FIELD";
-        public const string GIS_PARAMTXT_TYPE_SIZE = "SIZE";
-        public const string GIS_PARAMTXT_TYPE_ANGLE = "ANGLE";
-        public const string GIS_PARAM_NIL = "nil";
 
         #endregion
 
@@ -23,10 +18,6 @@ namespace LorlaRel.RENNORIX
         public const string GIS_INI_INTERPRETATION_PIXEL   = "Pixel"      ;
         public const string GIS_INI_INTERPRETATION_GRID    = "Grid"       ;
 
-        public const string GIS_INI_PARAM_BOOLEAN_YES          = "YES"         ;
-        public const string GIS_INI_PARAM_BOOLEAN_NO           = "NO"          ;
-        public const string GIS_INI_PARAM_BOOLEAN_TRUE         = "TRUE"        ;
-        public const string GIS_INI_PARAM_BOOLEAN_FALSE        = "FALSE"       ;
         public const string GIS_INI_PARAM_PATTERN_BDIAGONAL    = "BDIAGONAL"   ;
         public const string GIS_INI_PARAM_PATTERN_FDIAGONAL    = "FDIAGONAL"   ;
         public const string GIS_INI_PARAM_PATTERN_HORIZONTAL   = "HORIZONTAL"  ;

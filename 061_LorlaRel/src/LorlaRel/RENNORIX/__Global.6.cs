@@ -15,15 +15,7 @@ namespace LorlaRel.RENNORIX
         /// in GisSupportedFiles.
         /// </summary>
         public const string METADATA_CONFIGFACTORY_ALIASES_TTKPROJECT = "DRAROVEL_ConfigFactory.Aliases.ttkproject";
-        /// <summary>
-        /// List of create layers (not-common).
-        /// </summary>
-        public static LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_RegistredLayer> lstRegisteredLayers;
 
-        /// <summary>
-        /// List of create layers (common).
-        /// </summary>
-        public static LorlaRel.RTL.TDictionary<System.String, System.Int32> lstCommonLayers;
 
         // This variable is not used in a multithreaded environment.
         // (Not a problem!)

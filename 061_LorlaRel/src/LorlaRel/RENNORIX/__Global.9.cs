@@ -26,18 +26,10 @@ namespace LorlaRel.RENNORIX
 
         #region MAP_* specific constants
 
-        /// <summary>
-        /// Number of meters in kilometer.
-        /// </summary>
-        public const double KM_TO_M = 1000.0;
         #endregion
 
         #region GIS_* specific constants
 
-        /// <summary>
-        /// Greatest possible floating point value.
-        /// </summary>
-        public const double GIS_MAX_DOUBLE = 1.7e308;
 
         /// <summary>
         /// Minimal percentage progress treshold counted [0-1]. Shall be used to
@@ -45,15 +37,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public const double GIS_PROGRESS_PERCENTAGE_THRESHOLD = 0.1;
 
-        /// <summary>
-        /// Half of PI.
-        /// </summary>
-        public const double HALFPI = 1.5707963267948966;
 
-        /// <summary>
-        /// Double PI.
-        /// </summary>
-        public const double TWOPI = 6.283185307179586;
         #endregion
 
         #region UTILITY_FUNCTIONS (performance tuned)
@@ -66,10 +50,10 @@ namespace LorlaRel.RENNORIX
         /// equal to target, or an up vector parallel to the view direction, gives a zero axis that
         /// cannot be normalised.
         /// </summary>
-        internal static SharpDX.Matrix jqY(out SharpDX.Matrix _result,
-                                         SharpDX.Mathematics.Interop.RawVector3 inEye,
-                                         SharpDX.Mathematics.Interop.RawVector3 inTarget,
-                                         SharpDX.Mathematics.Interop.RawVector3 inUp )
+        internal static global::SharpDX.Matrix jqY(out global::SharpDX.Matrix _result,
+                                         global::SharpDX.Mathematics.Interop.RawVector3 inEye,
+                                         global::SharpDX.Mathematics.Interop.RawVector3 inTarget,
+                                         global::SharpDX.Mathematics.Interop.RawVector3 inUp )
         {
             SharpDX.Mathematics.Interop.RawVector3 leftDirection ;
             SharpDX.Mathematics.Interop.RawVector3 upVector      ;
@@ -115,9 +99,9 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Transforms a point by a full 4x4 matrix, with perspective divide.
         /// </summary>
-        internal static SharpDX.Mathematics.Interop.RawVector3 gqI(out SharpDX.Mathematics.Interop.RawVector3 _result,
-                                                                 SharpDX.Mathematics.Interop.RawVector3 inVector,
-                                                                 SharpDX.Matrix inMatrix                         )
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 gqI(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inVector,
+                                                                 global::SharpDX.Matrix inMatrix                         )
         {
             // Row-vector convention: the point is treated as (x, y, z, 1), multiplied on the left,
             // and the result is divided by w. When w is zero, the components become infinite or
@@ -136,9 +120,9 @@ namespace LorlaRel.RENNORIX
         /// Transforms a direction by the upper 3x3 of the matrix only, so translation is ignored.
         /// The result is not renormalised.
         /// </summary>
-        internal static SharpDX.Mathematics.Interop.RawVector3 GqC(out SharpDX.Mathematics.Interop.RawVector3 _result,
-                                                                 SharpDX.Mathematics.Interop.RawVector3 inNormal,
-                                                                 SharpDX.Matrix inMatrix                         )
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 GqC(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inNormal,
+                                                                 global::SharpDX.Matrix inMatrix                         )
         {
             _result.X = inMatrix.M11 * inNormal.X + inMatrix.M21 * inNormal.Y + inMatrix.M31 * inNormal.Z;
             _result.Y = inMatrix.M12 * inNormal.X + inMatrix.M22 * inNormal.Y + inMatrix.M32 * inNormal.Z;
@@ -152,12 +136,12 @@ namespace LorlaRel.RENNORIX
         /// matrices, in that multiplication order. Example: NDC x of 0 on a viewport with X 0 and
         /// Width 800 gives pixel 400. NDC y is flipped, because screen y grows downwards.
         /// </summary>
-        internal static SharpDX.Mathematics.Interop.RawVector3 Kqf(out SharpDX.Mathematics.Interop.RawVector3 _result,
-                                                                 SharpDX.Mathematics.Interop.RawVector3 inVector,
-                                                                 SharpDX.Viewport inViewport                     ,
-                                                                 SharpDX.Matrix inProjection                     ,
-                                                                 SharpDX.Matrix inView                           ,
-                                                                 SharpDX.Matrix inWorld                           )
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 Kqf(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inVector,
+                                                                 global::SharpDX.Viewport inViewport                     ,
+                                                                 global::SharpDX.Matrix inProjection                     ,
+                                                                 global::SharpDX.Matrix inView                           ,
+                                                                 global::SharpDX.Matrix inWorld                           )
         {
             SharpDX.Matrix _internalResult0;
             oqy(out _internalResult0, inWorld, inView);
@@ -179,12 +163,12 @@ namespace LorlaRel.RENNORIX
         /// through the inverted combined matrix. A singular combined matrix, or a zero viewport
         /// width, height or depth range, makes the result meaningless.
         /// </summary>
-        internal static SharpDX.Mathematics.Interop.RawVector3 xqx(out SharpDX.Mathematics.Interop.RawVector3 _result,
-                                                                 SharpDX.Mathematics.Interop.RawVector3 inSource ,
-                                                                 SharpDX.Viewport inViewport                     ,
-                                                                 SharpDX.Matrix inProjection                     ,
-                                                                 SharpDX.Matrix inView                           ,
-                                                                 SharpDX.Matrix inWorld                           )
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 xqx(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inSource ,
+                                                                 global::SharpDX.Viewport inViewport                     ,
+                                                                 global::SharpDX.Matrix inProjection                     ,
+                                                                 global::SharpDX.Matrix inView                           ,
+                                                                 global::SharpDX.Matrix inWorld                           )
         {
             SharpDX.Matrix _internalResult0;
             oqy(out _internalResult0, inWorld, inView);
@@ -209,9 +193,9 @@ namespace LorlaRel.RENNORIX
         /// and the normal, so the point itself satisfies ax+by+cz+D=0. The normal is used
         /// unnormalised.
         /// </summary>
-        internal static SharpDX.Plane nql(out SharpDX.Plane _result,
-                                        SharpDX.Mathematics.Interop.RawVector3 inPoint,
-                                        SharpDX.Mathematics.Interop.RawVector3 inNormal  )
+        internal static global::SharpDX.Plane nql(out global::SharpDX.Plane _result,
+                                        global::SharpDX.Mathematics.Interop.RawVector3 inPoint,
+                                        global::SharpDX.Mathematics.Interop.RawVector3 inNormal  )
         {
             _result = new SharpDX.Plane(inNormal.X, inNormal.Y, inNormal.Z, -eqA(inPoint, inNormal));
             return _result;
@@ -222,10 +206,10 @@ namespace LorlaRel.RENNORIX
         /// parallel to the plane, with a dot product below 0.0001, returns the zero vector rather
         /// than failing. Callers cannot tell that apart from a real hit at the origin.
         /// </summary>
-        internal static SharpDX.Mathematics.Interop.RawVector3 bqk(out SharpDX.Mathematics.Interop.RawVector3 _result,
-                                                                 SharpDX.Plane inPlane                          ,
-                                                                 SharpDX.Mathematics.Interop.RawVector3 inStart ,
-                                                                 SharpDX.Mathematics.Interop.RawVector3 inEnd   )
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 bqk(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Plane inPlane                          ,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inStart ,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inEnd   )
         {
             SharpDX.Mathematics.Interop.RawVector3 diff ;
             SharpDX.Mathematics.Interop.RawVector3 planeNormal;
@@ -263,9 +247,9 @@ namespace LorlaRel.RENNORIX
         /// row-vector use in the point transforms. A temporary is used so the result stays correct
         /// when output and input are the same variable.
         /// </summary>
-        internal static SharpDX.Vector4 cqZ(out SharpDX.Vector4 _result  ,
-                                          SharpDX.Vector4 inVector       ,
-                                          SharpDX.Matrix inMatrix         )
+        internal static global::SharpDX.Vector4 cqZ(out global::SharpDX.Vector4 _result  ,
+                                          global::SharpDX.Vector4 inVector       ,
+                                          global::SharpDX.Matrix inMatrix         )
         {
             SharpDX.Vector4 tmp;
             tmp.X = inVector.X * inMatrix.M11 + inVector.Y * inMatrix.M12 + inVector.Z * inMatrix.M13 + inVector.W * inMatrix.M14;
@@ -287,11 +271,11 @@ namespace LorlaRel.RENNORIX
         /// direction's length and may be negative, meaning the triangle lies behind the origin. All
         /// outputs are zero when there is no hit.
         /// </summary>
-        internal static bool rqh(SharpDX.Mathematics.Interop.RawVector3 inAT    ,
-                                SharpDX.Mathematics.Interop.RawVector3 inBT    ,
-                                SharpDX.Mathematics.Interop.RawVector3 inCT    ,
-                                SharpDX.Mathematics.Interop.RawVector3 inRayOrigin,
-                                SharpDX.Mathematics.Interop.RawVector3 inRayDir,
+        internal static bool rqh(global::SharpDX.Mathematics.Interop.RawVector3 inAT    ,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inBT    ,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inCT    ,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inRayOrigin,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inRayDir,
                                 out float out1                                      ,
                                 out float out2                                       ,
                                 out float outDistance                                )
@@ -349,11 +333,11 @@ namespace LorlaRel.RENNORIX
         /// itself and not its inverse, so its results differ from the test above except in special
         /// cases. Distance is returned as an absolute value.
         /// </summary>
-        internal static bool Rqw(SharpDX.Mathematics.Interop.RawVector3 inV0   ,
-                                SharpDX.Mathematics.Interop.RawVector3 inV1   ,
-                                SharpDX.Mathematics.Interop.RawVector3 inV2   ,
-                                SharpDX.Mathematics.Interop.RawVector3 inRayOrigin,
-                                SharpDX.Mathematics.Interop.RawVector3 inRayDir,
+        internal static bool Rqw(global::SharpDX.Mathematics.Interop.RawVector3 inV0   ,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inV1   ,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inV2   ,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inRayOrigin,
+                                global::SharpDX.Mathematics.Interop.RawVector3 inRayDir,
                                 out float out1                                   ,
                                 out float out2                                   ,
                                 out float outDistance                            )
@@ -401,7 +385,7 @@ namespace LorlaRel.RENNORIX
             return rv;
         }
 
-        internal static SharpDX.Vector3 cqn(float inX,
+        internal static global::SharpDX.Vector3 cqn(float inX,
                                             float inY,
                                             float inZ )
         {
@@ -409,7 +393,7 @@ namespace LorlaRel.RENNORIX
 
             return rv;
         }
-        internal static SharpDX.Mathematics.Interop.RawVector3 wq4(float inX,
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 wq4(float inX,
                                                                  float inY,
                                                                  float inZ )
         {
@@ -425,8 +409,8 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Create a texture to be used as a Direct3D9 texture. Must be manually Disposed!
         /// </summary>
-        internal static SharpDX.Direct3D9.Texture Dq9(
-                                             SharpDX.Direct3D9.Device inDevice,
+        internal static global::SharpDX.Direct3D9.Texture Dq9(
+                                             global::SharpDX.Direct3D9.Device inDevice,
                                              DRAROVEL_Bitmap inBitmap)
         {
             int[] input = null;
@@ -473,8 +457,8 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Create a texture to be used as a Direct3D9 texture. Must be manually Disposed!
         /// </summary>
-        internal static SharpDX.Direct3D9.Texture zqj(
-                                             SharpDX.Direct3D9.Device inDevice,
+        internal static global::SharpDX.Direct3D9.Texture zqj(
+                                             global::SharpDX.Direct3D9.Device inDevice,
                                              DRAROVEL_Material inMaterial)
         {
             // Decodes the material's encoded image buffer into a bitmap and builds a texture from
@@ -540,8 +524,8 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Create a texture to be used as a Direct3D9 texture. Must be manually Disposed!
         /// </summary>
-        internal static SharpDX.Direct3D9.Texture sqM(
-                                             SharpDX.Direct3D9.Device inDevice,
+        internal static global::SharpDX.Direct3D9.Texture sqM(
+                                             global::SharpDX.Direct3D9.Device inDevice,
                                              DRAROVEL_Material inMaterial)
         {
             SharpDX.DataRectangle lr;

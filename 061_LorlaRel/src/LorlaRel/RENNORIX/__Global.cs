@@ -39,11 +39,6 @@ namespace LorlaRel.RENNORIX
 		internal static DRAROVEL_CSProjectedCoordinateSystemList  csProjectedCoordinateSystemList   = null;
 		internal static DRAROVEL_CSUnknownCoordinateSystem        csUnknownCoordinateSystem         = null;
 
-		/// <summary>
-		/// Max holf value.
-		/// </summary>
-		public const double GIS_HALF_MAX_DOUBLE = 8.5e+307 ;
-		public const int LS8B = 255 ;
 
 		/// <summary>
 		/// Dot Product of two vector.
@@ -1613,14 +1608,6 @@ namespace LorlaRel.RENNORIX
 			return result ;
 		}
 
-		/// <summary>
-		/// DGN planar datum representing blocks.
-		/// </summary>
-		public const int     GIS_DGNPF_PLANAR           =   8192 ;
 
-		/// <summary>
-		/// GDF relative definition record.
-		/// </summary>
-		public const string  GDF_RELDEFREC              =   "09";
 	}
 }

@@ -1297,7 +1297,7 @@ namespace LorlaRel.RENNORIX {
   using System.ComponentModel    ;
   using System.Windows           ;
   using Microsoft.Win32          ;
-  using SharpDX.Direct3D9        ;
+  using global::SharpDX.Direct3D9        ;
 
 	/// <summary>
 	/// Holds one static field for the whole assembly. It stays null until something assigns it.

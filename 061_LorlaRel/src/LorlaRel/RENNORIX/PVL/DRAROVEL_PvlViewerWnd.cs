@@ -650,7 +650,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) => fget_IsTopmost(
     );
 
-    protected internal LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> fget_Items(
+    protected internal LorlaRel.RTL.TObjectList<global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> fget_Items(
     ) {
       LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> retValue;
 
@@ -659,7 +659,7 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Items(
+    LorlaRel.RTL.TObjectList<global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> global::LorlaRel.RENNORIX.IGIS_Viewer.fget_Items(
     ) => fget_Items(
     );
 
@@ -824,7 +824,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) => fset_ProgressiveUpdate(
       _value
     );
-    protected internal LorlaRel.RTL.DRAROVEL_ConfigAbstract fget_ProjectFile(
+    protected internal global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract fget_ProjectFile(
     ) {
       LorlaRel.RTL.DRAROVEL_ConfigAbstract retValue;
 
@@ -833,17 +833,17 @@ namespace LorlaRel.RENNORIX.PVL
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_ConfigAbstract global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ProjectFile(
+    global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract global::LorlaRel.RENNORIX.IGIS_Viewer.fget_ProjectFile(
     ) => fget_ProjectFile(
     );
 
     protected internal void fset_ProjectFile(
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract _value
+      global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _value
     ) {
       PlatformViewer.fset_ProjectFile(_value);
     }
     void global::LorlaRel.RENNORIX.IGIS_Viewer.fset_ProjectFile(
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract _value
+      global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _value
     ) => fset_ProjectFile(
       _value
     );
@@ -2035,7 +2035,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public global::LorlaRel.RENNORIX.IGIS_Viewer AttachLayer(
-      LorlaRel.RTL.DRAROVEL_LayerAbstract _layer
+      global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract _layer
     ) {
       LorlaRel.RTL.IGIS_Viewer retValue;
 
@@ -2064,7 +2064,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void OpenEx(
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract _configFile,
+      global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
       string _path
     ) {
       PlatformViewer.OpenEx(_configFile,_path);
@@ -2072,7 +2072,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void OpenEx(
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract _configFile,
+      global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
       string _path,
       bool _strict
     ) {
@@ -2109,13 +2109,13 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void Add(
-      LorlaRel.RTL.DRAROVEL_LayerAbstract _layer
+      global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract _layer
     ) {
       PlatformViewer.Add(_layer);
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_LayerAbstract Get(
+    public global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract Get(
       string _name
     ) {
       LorlaRel.RTL.DRAROVEL_LayerAbstract retValue;
@@ -2197,7 +2197,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void SaveProjectAsEx(
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract _configFile,
+      global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
       string _path
     ) {
       PlatformViewer.SaveProjectAsEx(_configFile,_path);
@@ -2205,7 +2205,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     /// <inheritdoc/>
     public void SaveProjectAsEx(
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract _configFile,
+      global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
       string _path,
       bool _relativepath
     ) {
@@ -2329,7 +2329,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_ShapeAbstract Locate(
+    public global::LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract Locate(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec
     ) {
@@ -2341,7 +2341,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_ShapeAbstract Locate(
+    public global::LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract Locate(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec,
       bool _visible
@@ -2354,7 +2354,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.DRAROVEL_ShapeAbstract Locate(
+    public global::LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract Locate(
       System.Drawing.Point _pt,
       int _prec
     ) {
@@ -2366,7 +2366,7 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <inheritdoc/>
-    public LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_ShapeAbstract> LocateEx(
+    public LorlaRel.RTL.TObjectList<global::LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract> LocateEx(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec,
       bool _visible
@@ -3074,7 +3074,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   List of layers attached to viewer.
     /// </summary>
-    public LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> Items
+    public LorlaRel.RTL.TObjectList<global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> Items
     {
       get
       {
@@ -3178,7 +3178,7 @@ namespace LorlaRel.RENNORIX.PVL
     ///   To save file use SaveProject,
     ///   To save as use SaveProjectAs
     /// </remarks>
-    public LorlaRel.RTL.DRAROVEL_ConfigAbstract ProjectFile
+    public global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract ProjectFile
     {
       get
       {

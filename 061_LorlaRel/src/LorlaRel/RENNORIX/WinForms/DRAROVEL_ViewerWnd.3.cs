@@ -1482,7 +1482,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// path to the first layer
         /// </param>
         public void OpenEx(
-            LorlaRel.RTL.DRAROVEL_ConfigAbstract _configFile,
+            global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
             string _path
         ) {
             mergedControl.OpenEx( _configFile, _path );
@@ -1502,7 +1502,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// additionally if path is empty omits opening a layer
         /// </param>
         public void OpenEx(
-            LorlaRel.RTL.DRAROVEL_ConfigAbstract _configFile,
+            global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
             string _path,
             bool _strict
         ) {
