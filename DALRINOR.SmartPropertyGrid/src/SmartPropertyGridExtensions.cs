@@ -6,7 +6,7 @@ namespace DALRINOR.SmartPropertyGrid
     /// <summary>
     /// The house style of property grids: editable or read-only, with or without the comments pane.
     /// </summary>
-    public static class SmartPropertyGridExtensions
+    public static partial class SmartPropertyGridExtensions
     {
         public enum DALRINORPropertyGridStyle
         {

@@ -14,7 +14,7 @@ namespace DALRINOR.WinForms.Controls
         /// <summary>The font every form and control uses.</summary>
         public static Font DefaultFormFont { get; set; } = SystemFonts.MessageBoxFont;
 
-        public static void SetFontForAllControls(Control control) => SetFontForAllControls(control, DefaultFormFont);
+        public static void SetFontForAllControls(this Control control) => SetFontForAllControls(control, DefaultFormFont);
 
         /// <summary>The default font made larger (or smaller, for a negative change) by the given points.</summary>
         public static void SetFontForAllControls(Control control, int sizeChange) =>

@@ -1,29 +1,42 @@
 // Stand-in for VisualHint's Smart PropertyGrid: a position in the grid's tree of rows.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace VisualHint.SmartPropertyGrid
 {
     /// <summary>
-    /// Points at a row of the grid. MoveNext walks all rows depth first; past the last row
-    /// Property is null (the grid's RightBound).
+    /// Points at a row of the grid. A deep enumerator's MoveNext walks all rows depth first, a sibling
+    /// enumerator's the rows of the same parent; a visible one skips hidden rows and the rows under collapsed
+    /// ones. Past the last row Property is null (RightBound).
     /// </summary>
     public class PropertyEnumerator
     {
-        internal PropertyEnumerator(PropertyGrid grid, Property property)
+        private readonly bool _Deep;
+        private readonly bool _VisibleOnly;
+
+        internal PropertyEnumerator(PropertyGrid grid, Property property, bool deep = true, bool visibleOnly = false)
         {
             Grid = grid;
             Property = property;
+            _Deep = deep;
+            _VisibleOnly = visibleOnly;
         }
 
         public PropertyGrid Grid { get; }
         public Property Property { get; private set; }
 
-        public PropertyEnumerator Parent => new PropertyEnumerator(Grid, Property?.ParentProperty);
+        public bool HasParent => Property?.ParentProperty != null;
 
+        public PropertyEnumerator Parent => new PropertyEnumerator(Grid, Property?.ParentProperty, _Deep, _VisibleOnly);
+
+        /// <summary>The first child row (Property null when there is none), walking the children.</summary>
         public PropertyEnumerator Children =>
-            new PropertyEnumerator(Grid, Property != null && Property.Children.Count > 0 ? Property.Children[0] : null);
+            new PropertyEnumerator(Grid, Property == null ? null : Shown(Property.Children).FirstOrDefault(), false, _VisibleOnly);
 
-        public bool HasChildren => Property != null && Property.Children.Count > 0;
+        public bool HasChildren => Property != null && Shown(Property.Children).Any();
+
+        /// <summary>The position past the last row of this enumerator's walk.</summary>
+        public PropertyEnumerator RightBound => new PropertyEnumerator(Grid, null, _Deep, _VisibleOnly);
 
         public int Depth
         {
@@ -35,22 +48,17 @@ namespace VisualHint.SmartPropertyGrid
             }
         }
 
-        /// <summary>Moves to the next row in depth-first order.</summary>
+        public PropertyEnumerator GetDeepEnumerator() => new PropertyEnumerator(Grid, Property, true, false);
+
+        public PropertyEnumerator GetVisibleDeepEnumerator() => new PropertyEnumerator(Grid, Property, true, true);
+
+        public PropertyEnumerator GetSiblingEnumerator() => new PropertyEnumerator(Grid, Property, false, false);
+
+        public PropertyEnumerator GetVisibleSiblingEnumerator() => new PropertyEnumerator(Grid, Property, false, true);
+
         public PropertyEnumerator MoveNext()
         {
-            Property = Next(Property);
-            return this;
-        }
-
-        /// <summary>Moves to the next row of the same parent.</summary>
-        public PropertyEnumerator MoveNextSibling()
-        {
-            if (Property != null)
-            {
-                var siblings = Siblings(Property);
-                int index = siblings.IndexOf(Property);
-                Property = index + 1 < siblings.Count ? siblings[index + 1] : null;
-            }
+            Property = _Deep ? NextDeep(Property) : NextSibling(Property);
             return this;
         }
 
@@ -60,22 +68,42 @@ namespace VisualHint.SmartPropertyGrid
             return this;
         }
 
-        public PropertyEnumerator GetDeepEnumerator() => new PropertyEnumerator(Grid, Property);
+        /// <summary>To the first row of the walk (of the siblings, or of the grid).</summary>
+        public PropertyEnumerator MoveFirst()
+        {
+            var list = _Deep || Property == null ? Grid.RootProperties : Siblings(Property);
+            Property = Shown(list).FirstOrDefault();
+            return this;
+        }
 
-        public PropertyEnumerator Clone() => new PropertyEnumerator(Grid, Property);
+        public PropertyEnumerator Clone() => new PropertyEnumerator(Grid, Property, _Deep, _VisibleOnly);
+
+        private IEnumerable<Property> Shown(IEnumerable<Property> rows) => _VisibleOnly ? rows.Where(p => p.Visible) : rows;
 
         private List<Property> Siblings(Property p) => p.ParentProperty?.Children ?? Grid.RootProperties;
 
-        private Property Next(Property p)
+        private Property NextSibling(Property p)
         {
             if (p == null) return null;
-            if (p.Children.Count > 0) return p.Children[0];
+            var siblings = Siblings(p);
+            return Shown(siblings.Skip(siblings.IndexOf(p) + 1)).FirstOrDefault();
+        }
+
+        private Property NextDeep(Property p)
+        {
+            if (p == null) return null;
+            if (!_VisibleOnly || p.Expanded)
+            {
+                var child = Shown(p.Children).FirstOrDefault();
+                if (child != null) return child;
+            }
+
             for (; p != null; p = p.ParentProperty)
             {
-                var siblings = Siblings(p);
-                int index = siblings.IndexOf(p);
-                if (index + 1 < siblings.Count) return siblings[index + 1];
+                var next = NextSibling(p);
+                if (next != null) return next;
             }
+
             return null;
         }
 

@@ -450,7 +450,7 @@ namespace DALRINOR.Entity.View.WinForms
             {
                 switch (e.LinkClicked)
                 {
-                    case PropertyLinkClickedState.Lookup:
+                    case SmartPropertyGridExtensions.PropertyTypeIDs.LookupEdit:
                         var pe = e.Args.PropertyEnum.Parent;                        
                         // The binding context must be an IDatabaseEntity or the cast throws. If
                         // the link names no property on that type, GetProperty yields null and
