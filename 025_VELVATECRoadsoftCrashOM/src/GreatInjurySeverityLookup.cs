@@ -1,5 +1,5 @@
 using System.Linq;
-using VELVATEC.Roadsoft.Crash.DAL;
+using static VELVATEC.Roadsoft.Crash.OM.DAL;
 using DALRINOR.Common.DB.PCL;
 namespace VELVATEC.Roadsoft.Crash.OM {
 	public class GreatInjurySeverityLookup : Lookup<GreatInjurySeverityLookupValue>

@@ -1,5 +1,6 @@
 using System.Data;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.Crash.OM {
   /// <summary>

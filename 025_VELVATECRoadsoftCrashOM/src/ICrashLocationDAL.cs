@@ -1,6 +1,7 @@
 using System.Data;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.Crash.OM {
   /// <summary>

@@ -1,4 +1,4 @@
-using VELVATEC.Roadsoft.Crash.DAL;
+using static VELVATEC.Roadsoft.Crash.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Crash.OM {
   /// <summary>

@@ -6,7 +6,7 @@ using System.Windows.Forms.Design;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Roadsoft.Crash.DAL;
+using static VELVATEC.Roadsoft.Crash.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Crash.OM {
   public class WorkZoneTypeLookupListBoxEditor : ListBoxEditor

@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 
 using DALRINOR.Common.DB.PCL;
 
-using VELVATEC.Roadsoft.Bridge.OM.DAL;
+using static VELVATEC.Roadsoft.Bridge.OM.DAL;
 
 
 namespace VELVATEC.Roadsoft.Bridge.OM

@@ -2,7 +2,7 @@ using System.Linq;
 
 using DALRINOR.Common.DB.PCL;
 
-using VELVATEC.Roadsoft.Bridge.OM.DAL;
+using static VELVATEC.Roadsoft.Bridge.OM.DAL;
 
 
 namespace VELVATEC.Roadsoft.Bridge.OM

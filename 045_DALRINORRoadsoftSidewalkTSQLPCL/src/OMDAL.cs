@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
-using DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
+using static DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
 
 namespace DALRINOR.Roadsoft.Sidewalk.TSQL.PCL
 {

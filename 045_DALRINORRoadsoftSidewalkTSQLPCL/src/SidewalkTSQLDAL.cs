@@ -10,7 +10,7 @@ using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
-using DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
+using static DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System.Data;
 

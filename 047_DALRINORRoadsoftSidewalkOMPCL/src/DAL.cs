@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL.Route;
 using System.Data;
 using DALRINOR.Entity.View.Core;

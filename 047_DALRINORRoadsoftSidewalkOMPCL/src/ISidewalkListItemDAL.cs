@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Data.Common;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 

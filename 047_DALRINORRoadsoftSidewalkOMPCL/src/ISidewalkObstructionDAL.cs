@@ -1,6 +1,7 @@
 namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 {
     using DALRINOR.Common.DB.PCL;
+    using DALRINOR.Common.DB.PCL.DAL;
 
     /// <summary>
     /// Retrieves obstructions per sidewalk model or per obstruction lookup value.

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Entity.Core;
 
 namespace VELVATEC.Roadsoft.TrafficCount.OM

@@ -1,4 +1,5 @@
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.TrafficCount.OM
 {

@@ -1,4 +1,5 @@
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Entity.View.CopyPaste;
 using System.Data.Common;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;

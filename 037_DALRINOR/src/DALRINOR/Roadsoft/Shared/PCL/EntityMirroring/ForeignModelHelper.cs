@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 {

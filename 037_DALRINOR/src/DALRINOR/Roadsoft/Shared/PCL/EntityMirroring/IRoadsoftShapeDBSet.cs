@@ -1,4 +1,5 @@
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System;

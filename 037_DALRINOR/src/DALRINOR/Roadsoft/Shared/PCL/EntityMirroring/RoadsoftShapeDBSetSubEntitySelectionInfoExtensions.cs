@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
