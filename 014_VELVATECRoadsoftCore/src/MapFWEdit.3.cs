@@ -13,14 +13,8 @@ using System.Data.SqlClient;
 
 namespace VELVATEC.Roadsoft.Core
 {
-	public class MapFWEdit : RSLDCBaseForm
+	public partial class MapFWEdit : RSLDCBaseForm
 	{
-		private RSMapLayer _FWSegLayer;
-		private ViewManager _ViewManager;
-		private FWSegment _FWSegment;
-		private bool _EditsOccured;
-		private DRAROVEL_ViewerWnd _Viewer;
-
 		/// <summary>
 		/// Updates the PR so that it has a new PR number with no existing PR attached.
 		/// Assets located on this PR will each have their PRNo set to the new number and thier MP set to
