@@ -17,11 +17,11 @@ namespace DALRINOR.WinForms.Controls
         public static void SetFontForAllControls(this Control control) => SetFontForAllControls(control, DefaultFormFont);
 
         /// <summary>The default font made larger (or smaller, for a negative change) by the given points.</summary>
-        public static void SetFontForAllControls(Control control, int sizeChange) =>
+        public static void SetFontForAllControls(this Control control, int sizeChange) =>
             SetFontForAllControls(control, new Font(DefaultFormFont.FontFamily, Math.Max(1f, DefaultFormFont.Size + sizeChange), DefaultFormFont.Style));
 
         /// <summary>Gives the control and each control within it the font (keeping each one's bold or italic style).</summary>
-        public static void SetFontForAllControls(Control control, Font font)
+        public static void SetFontForAllControls(this Control control, Font font)
         {
             if (control == null || font == null)
             {
