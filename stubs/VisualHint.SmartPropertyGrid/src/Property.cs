@@ -108,6 +108,7 @@ namespace VisualHint.SmartPropertyGrid
 
         private readonly PropertyInfo _Member;
         private string[] _DisplayedValues;
+        private object[] _DisplayedItems;
 
         internal PropertyValue(object target, string memberName, Attribute[] attributes)
         {
@@ -138,6 +139,7 @@ namespace VisualHint.SmartPropertyGrid
             if (displayed != null)
             {
                 _DisplayedValues = displayed.DisplayedValues;
+                _DisplayedItems = displayed.Items;
             }
             if (Attributes.OfType<ReadOnlyAttribute>().Any(a => a.IsReadOnly))
             {
@@ -214,13 +216,16 @@ namespace VisualHint.SmartPropertyGrid
                     return null;
                 }
 
-                if (_DisplayedValues != null && (type == typeof(bool) || type.IsEnum))
+                int index = _DisplayedValues == null ? -1 : Array.IndexOf(_DisplayedValues, text);
+                if (index >= 0 && _DisplayedItems != null && index < _DisplayedItems.Length && type.IsInstanceOfType(_DisplayedItems[index]))
                 {
-                    int index = Array.IndexOf(_DisplayedValues, text);
-                    if (index >= 0)
-                    {
-                        return type == typeof(bool) ? (object)(index == 0) : Enum.GetValues(type).GetValue(index);
-                    }
+                    // A list of the value's own objects: the object shown under the text.
+                    return _DisplayedItems[index];
+                }
+
+                if (index >= 0 && (type == typeof(bool) || type.IsEnum))
+                {
+                    return type == typeof(bool) ? (object)(index == 0) : Enum.GetValues(type).GetValue(index);
                 }
                 return TypeDescriptor.GetConverter(type).ConvertFromString(null, CultureInfo.CurrentCulture, text);
             }
@@ -268,6 +273,7 @@ namespace VisualHint.SmartPropertyGrid
         /// <summary>Replaces the strings shown for the value.</summary>
         public void ResetDisplayedValues(params object[] values)
         {
+            _DisplayedItems = null;
             // (bool, bool, "Yes", bool, "No") pairs a value with its text; otherwise the items are the texts.
             if (values.Length > 1 && values.Length % 2 == 1 && values[0] is bool && values.Skip(1).Where((v, i) => i % 2 == 0).All(v => v is bool))
             {
@@ -283,7 +289,11 @@ namespace VisualHint.SmartPropertyGrid
             }
         }
 
-        public void ResetDisplayedValues(string[] values) => _DisplayedValues = values;
+        public void ResetDisplayedValues(string[] values)
+        {
+            _DisplayedItems = null;
+            _DisplayedValues = values;
+        }
 
         public override string ToString() => DisplayString;
     }
@@ -308,6 +318,7 @@ namespace VisualHint.SmartPropertyGrid
             {
                 values = single.Cast<object>().ToArray();
             }
+            Items = values;
             DisplayedValues = values.Select(v => Convert.ToString(v)).ToArray();
         }
 
@@ -317,6 +328,9 @@ namespace VisualHint.SmartPropertyGrid
         }
 
         public string[] DisplayedValues { get; }
+
+        /// <summary>The objects offered, in the order of DisplayedValues.</summary>
+        public object[] Items { get; }
     }
 
     /// <summary>How a value is drawn.</summary>
