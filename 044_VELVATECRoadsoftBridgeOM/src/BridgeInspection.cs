@@ -5,12 +5,12 @@ using System.Data;
 using System.ComponentModel;
 using System.Drawing.Design;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Bridge.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Bridge.OM.DAL;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 using VisualHint.SmartPropertyGrid;
-using VELVATEC.Roadsoft.Bridge.OM.Lookups;
+using static VELVATEC.Roadsoft.Bridge.OM.Lookups;
 
 namespace VELVATEC.Roadsoft.Bridge.OM
 {

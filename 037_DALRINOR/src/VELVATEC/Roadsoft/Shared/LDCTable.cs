@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using SharedUtilsPCL;
+using static VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Shared

@@ -1,3 +1,4 @@
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.Reports
