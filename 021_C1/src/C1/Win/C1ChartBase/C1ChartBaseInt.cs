@@ -22,7 +22,7 @@ namespace C1.Win.C1ChartBase
 		internal baseChartArea(baseChartStyle a, iChartRect b) : base(a, b) {
 			if(this.StyleReference != null) {
 				// Areas align their content to the top by default.
-				this.StyleReference.iw_ = C1.Util.Styles.AlignVertEnum.Top;
+				this.StyleReference.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Top;
 			}
 			this.m_compass = CompassEnum.West;
 			this.m_visible = true;
@@ -34,7 +34,7 @@ namespace C1.Win.C1ChartBase
 		}
 
 		internal Style2 GetEntry(string name) {
-			return this.m_ChartStyle.c().GetSheet().CreateStyle(name, this.m_ChartStyle.c());
+			return this.m_ChartStyle.GetStyleNode().GetSheet().CreateStyle(name, this.m_ChartStyle.GetStyleNode());
 		}
 
 		/// <summary>
