@@ -95,7 +95,7 @@ namespace VELVATEC.Roadsoft.Driveway
 
             _ReadOnly = false;
             // Any permission level other than Full makes the form read-only.
-            if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] != ModulePermissions.Full)
+            if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] != ModulePermissions.ReadWrite)
             {
                 _ReadOnly = true;
             }

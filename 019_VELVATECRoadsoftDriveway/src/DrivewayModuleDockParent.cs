@@ -89,7 +89,7 @@ namespace VELVATEC.Roadsoft.Driveway
             ViewManager = viewManager;
             _ModuleInfo = moduleInfo;
 
-            if(CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] == ModulePermissions.ReadOnly)
+            if(CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] == ModulePermissions.Read)
             {
                 base.Text = "Driveway Module (Read Only)";
             }

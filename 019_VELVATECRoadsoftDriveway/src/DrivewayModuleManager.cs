@@ -142,7 +142,7 @@ namespace VELVATEC.Roadsoft.Driveway
 
                 // Write permission is checked again here, not only through the menu's Enabled
                 // state, because this handler can be reached through cloned menu items.
-                if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] != ModulePermissions.Write)
+                if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] != ModulePermissions.ReadWrite)
                 {
                     MessageBox.Show(HostingForm, "You do not have sufficient rights to add features to the Driveway Layer.", "Insufficient Permissions", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -457,7 +457,7 @@ namespace VELVATEC.Roadsoft.Driveway
             Dictionary<MenuType, List<ToolStripItem>> mappedMenus = new Dictionary<MenuType, List<ToolStripItem>>();
 
             // Computed once and used for every item that needs Write permission.
-            bool hasWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] == ModulePermissions.Write;
+            bool hasWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] == ModulePermissions.ReadWrite;
 
             Image iconImage = Resources.DrivewayIcon16.ToBitmap();
 
@@ -466,7 +466,7 @@ namespace VELVATEC.Roadsoft.Driveway
             List<ToolStripItem> toolsMenuItems = new List<ToolStripItem>();
 
             ClonableToolStripMenuItem addNewMenuItem = new ClonableToolStripMenuItem("Add Driveway...", iconImage, this.AddFeatureMenu_Click);
-            addNewMenuItem.Enabled = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] == ModulePermissions.Write;
+            addNewMenuItem.Enabled = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Driveway] == ModulePermissions.ReadWrite;
 
             toolsMenuItems.Add(addNewMenuItem);
 

@@ -400,9 +400,9 @@ namespace VELVATEC.Roadsoft.Bridge
             var reportMenu = new ClonableToolStripMenuItem
                 ("Bridge Reporting...", Resources.bridge_report, ReportsMenu_Click);
 
-            // Reporting is enabled for any access level except Deny.
+            // Reporting is enabled for any access level except None.
             reportMenu.Enabled =
-                CoreUtils.GlobalUserInfo[RoadsoftModuleType.Bridge] != AccessLevel.Deny;
+                CoreUtils.GlobalUserInfo[RoadsoftModuleType.Bridge] != ModulePermissions.None;
 
             report.Add(reportMenu);
 

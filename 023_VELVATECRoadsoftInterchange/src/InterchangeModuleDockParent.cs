@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.Interchange
 
 
             // A read-only user sees " (Read Only)" added to the window title.
-            if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Interchange] == ModulePermissions.ReadOnly)
+            if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Interchange] == ModulePermissions.Read)
             {
                 this.Text = this.Text + " (Read Only)";
             }

@@ -492,7 +492,7 @@ namespace VELVATEC.Roadsoft.Interchange
             var userModulePermissions = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Interchange];
             // Edit and export items are enabled only for Edit permission; view-only users still
             // see them disabled.
-            var hasEditRights = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Interchange] == ModulePermissions.Edit;
+            var hasEditRights = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Interchange] == ModulePermissions.ReadWrite;
 
             #region Data Menu
 
@@ -505,7 +505,7 @@ namespace VELVATEC.Roadsoft.Interchange
                 "Export Interchanges to CSV...", Interchange.Properties.Resources.table_go, _ExportInterchangeToCSVModuleMenuItem_Click) { Enabled = hasEditRights };
 
             // Attached documents also require the user not to be read-only.
-            var docsMenu = new ClonableToolStripMenuItem("Attached Documents", CoreResources.DocumentsImage, docsMenu_Click) { Enabled = CoreUtils.GlobalUserInfo[ImplementsModule()] == ModulePermissions.Edit && !CoreUtils.GlobalUserInfo.ReadOnly };
+            var docsMenu = new ClonableToolStripMenuItem("Attached Documents", CoreResources.DocumentsImage, docsMenu_Click) { Enabled = CoreUtils.GlobalUserInfo[ImplementsModule()] == ModulePermissions.ReadWrite && !CoreUtils.GlobalUserInfo.ReadOnly };
 
             var interchangeMgrMenu = new ClonableToolStripMenuItem(
                 "Interchange Management", Interchange.Properties.Resources.arrow_branch,

@@ -79,7 +79,7 @@ namespace VELVATEC.Roadsoft.Crash
 			this._colDeselect.Image = Resources.check;
 			this._PrintButton.Image = Shared.Properties.Resources.printer;
 			this._EditLocationButton.Image = Shared.Properties.Resources.edit;
-			bool readOnly = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash] == ModulePermissions.ReadOnly;
+			bool readOnly = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash] == ModulePermissions.Read;
 			_EditLocationButton.Visible = false;
 
 			_SelectedCrashDataGridView.AutoGenerateColumns = false;

@@ -1128,7 +1128,7 @@ namespace VELVATEC.Roadsoft.Crash {
 			var menus = new Dictionary<MenuType, List<ToolStripItem>>();
 
 			var modulePerms = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash];
-			var isCrashAdmin = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash] == ModulePermissions.Administrator;
+			var isCrashAdmin = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash] == ModulePermissions.ReadWrite;
 
 			if (JurisdictionIsRenteno) {
 				var m = new ClonableToolStripMenuItem("Import Crash Data...", null, ImportCrashMenu_Click)

@@ -38,7 +38,7 @@ namespace VELVATEC.Roadsoft.Crash
             _ViewManager = viewManager;
             _ReadOnly = false;
             //set Read only if user permission validated to Read Only or none
-            if ( CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash] != ModulePermissions.Enabled ) {
+            if ( CoreUtils.GlobalUserInfo[RoadsoftModuleType.Crash] != ModulePermissions.ReadWrite ) {
                 _ReadOnly = true;
             }
             PopulateDriverDtlsGrid();            

@@ -50,7 +50,7 @@ namespace VELVATEC.Roadsoft.Crash
 		
 			//setup read only
 			_ReadOnly = false;
-			if( CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Crash] != ModulePermissions.Modify )
+			if( CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Crash] != ModulePermissions.ReadWrite )
 				_ReadOnly = true;
 			PopulateVehicleDtlsGrid();
 		}
