@@ -21,7 +21,6 @@ using DALRINOR.Roadsoft.Shared.PCL.Enums;
 using DALRINOR.WinForms.Controls;
 using DALRINOR.WinForms.Controls.GridView;
 using LorlaRel.RENNORIX;
-using LorlaRel_DK10_NET;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.DBEntities;
