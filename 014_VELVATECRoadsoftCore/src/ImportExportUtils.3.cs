@@ -34,7 +34,6 @@ using VELVATEC.LocationReferencing.OM.Entities;
 using VELVATEC.LocationReferencing.OM.Entities.OpenLR;
 using VELVATEC.LocationReferencing.OM.Entities.Tpeg;
 using VELVATEC.LocationReferencing.OM.Entities.TpegXml;
-using VELVATEC.Roadsoft.Core.Utils;
 using VELVATEC.Roadsoft.Custom.OM.Entities;
 using VELVATEC.Roadsoft.Custom.OM.Entities.LayerFilter;
 using VELVATEC.Roadsoft.Custom.OM.Entities.OpenWork;

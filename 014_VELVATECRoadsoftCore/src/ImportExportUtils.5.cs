@@ -16,7 +16,6 @@ using DALRINOR.Entity.View.Export;
 using DALRINOR.Entity.View.WinForms.InfoPages.Controls;
 using VELVATEC.Roadsoft.Common;
 using VELVATEC.Roadsoft.Core.Classes.UserInterfaces_and_dialogs.Export_and_Import.Options;
-using VELVATEC.Roadsoft.Core.Database;
 using System.Data.SqlClient;
 using System.IO.Compression;
 using System.Runtime.InteropServices;

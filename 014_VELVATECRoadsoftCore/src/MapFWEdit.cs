@@ -33,7 +33,6 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Shared;
 using DALRINOR.Common;
 using DALRINOR.Tatuk;
-using VELVATEC.Roadsoft.CoreManager;
 using C1.Win.Pdf;
 using System.ServiceModel;
 using VELVATEC.Roadsoft.Pavement;

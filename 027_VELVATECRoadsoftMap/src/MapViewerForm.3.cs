@@ -32,7 +32,6 @@ using VELVATEC.Tatuk.DragDrop;
 using VELVATEC.Tatuk.Edit;
 
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Map.Dialogs;
 using VELVATEC.Roadsoft.Map.Translation;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Faults;

@@ -23,7 +23,6 @@ using DALRINOR.ExceptionHandling.WinForms;
 
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.DataAccess;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 

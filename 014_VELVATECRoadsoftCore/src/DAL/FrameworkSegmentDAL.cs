@@ -7,7 +7,6 @@ using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 using System.Data.SqlClient;
-using VELVATEC.Roadsoft.Core.BL;
 using DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core.DAL

@@ -5,7 +5,6 @@ using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
-using VELVATEC.Roadsoft.Core.BL;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using VELVATEC.Roadsoft.FileStore.DAL;
 using VELVATEC.Roadsoft.Shared.FileStore.DAL;

@@ -20,7 +20,6 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.Stormwater;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;

@@ -28,7 +28,6 @@ using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL.Models.Base;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.FileStore;
-using VELVATEC.Roadsoft.Core.EntityMirroring.Filtering;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL.Helpers;

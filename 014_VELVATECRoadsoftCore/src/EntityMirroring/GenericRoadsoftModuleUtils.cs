@@ -6,7 +6,6 @@ using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using VELVATEC.Roadsoft.Core.LocalRoadsoftSession;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring

@@ -16,7 +16,6 @@ using DALRINOR.Data;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Core.Reports;
 using DALRINOR.Roadsoft.Shared.Assets.Views;
-using VELVATEC.Roadsoft.Core.Utilities;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Roadsoft.Shared;
 using DALRINOR.Common.Extensions.PCL;

@@ -16,7 +16,6 @@ using DALRINOR.WinForms.Controls;
 using LorlaRel.RENNORIX;
 
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Core.BL;
 using VELVATEC.Tatuk;
 using RoadsoftModuleType = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType;
 
