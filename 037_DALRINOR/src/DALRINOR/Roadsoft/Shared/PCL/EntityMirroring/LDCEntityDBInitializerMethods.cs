@@ -1,6 +1,7 @@
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring.ReportCustomization;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
-using SharedDAL.OM.Network;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.Core;
-using DALRINOR.Entity.View.Core.MessageHelpers;
+using static DALRINOR.Entity.View.Core.MessageHelpers;
 using static DALRINOR.Entity.View.Core.UIHelper;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring

@@ -1,0 +1,10 @@
+namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
+{
+    /// <summary>
+    /// An asset a work order item can name: it shows by the description of its type or category.
+    /// </summary>
+    public interface ITypeCategoryEntity
+    {
+        string TypeCategoryName { get; }
+    }
+}
