@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     /// Object encapsulate a specific usage of a CSSystemEditor Form component.
     /// </summary>
-    [MetaAttribute.Serializable]
+    [System.Serializable]
     public class DRAROVEL_ControlCSSystem : DRAROVEL_PvlControlCSSystem
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     /// Object encapsulate a specific usage of a PrintPreviewSimple Form component.
     /// </summary>
-    [MetaAttribute.Serializable]
+    [System.Serializable]
     public class DRAROVEL_ControlPrintPreviewSimple : DRAROVEL_PvlControlPrintPreviewSimple
     {
 

@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     /// Object encapsulate a specific usage of a ErrorDialog Form component.
     /// </summary>
-    [MetaAttribute.Serializable]
+    [System.Serializable]
     public class DRAROVEL_ErrorDialog : DRAROVEL_PvlErrorDialog
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     /// Object encapsulate a specific usage of a InfoDialog Form component.
     /// </summary>
-    [MetaAttribute.Serializable]
+    [System.Serializable]
     public class DRAROVEL_InfoDialog : DRAROVEL_PvlInfoDialog
     {
         /// <summary>

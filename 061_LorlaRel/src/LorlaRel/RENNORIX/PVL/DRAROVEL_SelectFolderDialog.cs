@@ -6,7 +6,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     /// Object encapsulate a specific usage of a SelectFolderDialog Form component.
     /// </summary>
-    [MetaAttribute.Serializable]
+    [System.Serializable]
     public class DRAROVEL_SelectFolderDialog : DRAROVEL_PvlSelectFolderDialog
     {
         /// <summary>
