@@ -28,7 +28,7 @@ namespace VELVATEC.Roadsoft.Driveway
         private DrivewayDataManager _DrivewayDataManager;
         private ViewManager _ViewManager;
         private DrivewayModuleSettings _Settings;
-        private DrivewayDefaultsFormDockParent _DrivewayDefaultsFormDockParent = null;
+        private DrivewayDefaultsForm _DrivewayDefaultsFormDockParent = null;
         private Boolean _ReadOnly = false;
         private Boolean _CustomFieldsChanged = false;
         OM.Driveway _Driveway = null;
@@ -783,7 +783,7 @@ namespace VELVATEC.Roadsoft.Driveway
             {
                 // Defaults are offered only while a record is selected.
                 if (_DrivewayDataManager.CurrentDriveway == null) return;
-                _DrivewayDefaultsFormDockParent = new DrivewayDefaultsFormDockParent(_DrivewayDataManager, _Settings);
+                _DrivewayDefaultsFormDockParent = new DrivewayDefaultsForm(_DrivewayDataManager, _Settings.DrivewayDefaultSettings);
 
                 // The lambda detaches itself and clears the field, so each dialog's handler runs
                 // once and the next click starts fresh.

@@ -38,7 +38,7 @@ namespace VELVATEC.Roadsoft.Bridge
 
         private BridgeModuleDockParent _BridgeModuleDockParent;
 
-        private BridgeDashboardForm _DashboardForm;
+        private DashboardForm _DashboardForm;
 
         #endregion Private Instance Fields
 
@@ -208,8 +208,7 @@ namespace VELVATEC.Roadsoft.Bridge
                 // clears the field, so the next click builds a new one.
                 if (_DashboardForm == null)
                 {
-                    _DashboardForm = new BridgeDashboardForm(ViewManager, ModuleLayer,
-                        (BridgeReportEngine)ReportEngine);
+                    _DashboardForm = new DashboardForm(new BridgeModuleDashboardInfo(ViewManager, ReportEngine));
 
                     _DashboardForm.FormClosed += (FormClosedEventHandler)((s, fe) =>
                     {
