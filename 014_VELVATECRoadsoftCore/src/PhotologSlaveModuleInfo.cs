@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 

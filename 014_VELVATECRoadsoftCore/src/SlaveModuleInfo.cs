@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using DALRINOR.Common.Extensions.PCL;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 
 namespace VELVATEC.Roadsoft.Core;
 
