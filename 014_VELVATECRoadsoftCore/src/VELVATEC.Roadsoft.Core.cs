@@ -15,6 +15,8 @@ using VELVATEC.Roadsoft.Shared.Properties;
 using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.TatukUtils;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Core
 {

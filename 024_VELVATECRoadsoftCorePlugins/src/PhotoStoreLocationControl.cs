@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;

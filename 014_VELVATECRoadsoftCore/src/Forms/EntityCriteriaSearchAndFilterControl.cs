@@ -7,6 +7,7 @@ using DALRINOR.Entity.Storage;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.Core.Forms
 {
