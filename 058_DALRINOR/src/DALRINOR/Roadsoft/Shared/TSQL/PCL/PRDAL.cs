@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
