@@ -78,6 +78,61 @@ namespace LorlaRel.RTL
         /// </summary>
         public TStrings Strings => this;
 
+        /// <summary>
+        /// Objects attached to the strings, indexed.
+        /// </summary>
+        public ObjectsAccessor Objects => new ObjectsAccessor(this);
+
+        /// <summary>
+        /// Values of name=value lines, indexed by name.
+        /// </summary>
+        public ValuesAccessor Values => new ValuesAccessor(this);
+
+        /// <summary>
+        /// Names of name=value lines, indexed.
+        /// </summary>
+        public NamesAccessor Names => new NamesAccessor(this);
+
+        /// <summary>
+        /// Values of name=value lines, indexed by position.
+        /// </summary>
+        public ValueFromIndexAccessor ValueFromIndex => new ValueFromIndexAccessor(this);
+
+        /// <summary>
+        /// When true, lines are loaded as they are (this list never trims them).
+        /// </summary>
+        public bool ReadRaw;
+
+#pragma warning disable 1591
+        public struct ObjectsAccessor
+        {
+            private readonly TStrings FOwner;
+            internal ObjectsAccessor(TStrings _owner) { FOwner = _owner; }
+            public object this[int _index] { get { return FOwner.get_Objects(_index); } set { FOwner.set_Objects(_index, value); } }
+        }
+
+        public struct ValuesAccessor
+        {
+            private readonly TStrings FOwner;
+            internal ValuesAccessor(TStrings _owner) { FOwner = _owner; }
+            public string this[string _name] { get { return FOwner.get_Values(_name); } set { FOwner.set_Values(_name, value); } }
+        }
+
+        public struct NamesAccessor
+        {
+            private readonly TStrings FOwner;
+            internal NamesAccessor(TStrings _owner) { FOwner = _owner; }
+            public string this[int _index] => FOwner.get_Names(_index);
+        }
+
+        public struct ValueFromIndexAccessor
+        {
+            private readonly TStrings FOwner;
+            internal ValueFromIndexAccessor(TStrings _owner) { FOwner = _owner; }
+            public string this[int _index] => FOwner.get_ValueFromIndex(_index);
+        }
+#pragma warning restore 1591
+
         internal StringComparison Comparison =>
             CaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
 
