@@ -153,24 +153,24 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			// A null or DBNull column keeps the preset fallback ID. Only a non-empty value reaches
 			// TryParse.
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._AbutmentsRating = RatingLookup.GetByID(i);
+			this._AbutmentsRating = Lookups.RatingLookup.GetByID(i);
 			this._AbutmentsRatingComments = ObjectExtensions.ToSafeString(row["AbutmentsRatingComments"]);
 
 			i = 10;
 			lc_temp = row["ApproachAlignmentRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._ApproachAlignmentRating = WaterwayAdequacyLookup.GetByID(i);
+			this._ApproachAlignmentRating = Lookups.WaterwayAdequacyLookup.GetByID(i);
 
 			i = 10;
 			lc_temp = row["ApproachPavementRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._ApproachPavementRating = RatingLookup.GetByID(i);
+			this._ApproachPavementRating = Lookups.RatingLookup.GetByID(i);
 			this._ApproachPavementRatingComments = ObjectExtensions.ToSafeString(row["ApproachPavementRatingComments"]);
 
 			i = 10;
 			lc_temp = row["ApproachShldrSWRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._ApproachShldrSWRating = RatingLookup.GetByID(i);
+			this._ApproachShldrSWRating = Lookups.RatingLookup.GetByID(i);
 			this._ApproachShldrSWRatingComments = ObjectExtensions.ToSafeString(row["ApproachShldrSWRatingComments"]);
 
 			this._ApproachSlopesComments = ObjectExtensions.ToSafeString(row["ApproachSlopesComments"]);
@@ -178,13 +178,13 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			i = 10;
 			lc_temp = row["BearingsRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._BearingsRating = RatingLookup.GetByID(i);
+			this._BearingsRating = Lookups.RatingLookup.GetByID(i);
 			this._BearingsRatingComments = ObjectExtensions.ToSafeString(row["BearingsRatingComments"]);
 
 			i = 10;
 			lc_temp = row["ChannelRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._ChannelRating = ChannelRatingLookup.GetByID(i);
+			this._ChannelRating = Lookups.ChannelRatingLookup.GetByID(i);
 			this._ChannelRatingComments = ObjectExtensions.ToSafeString(row["ChannelRatingComments"]);
 
 			// This measure has no lookup. Its fallback is 0, and the parsed number is cast first
@@ -204,13 +204,13 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			i = 10;
 			lc_temp = row["DeckBottomSurfaceRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._DeckBottomSurfaceRating = RatingLookup.GetByID(i);
+			this._DeckBottomSurfaceRating = Lookups.RatingLookup.GetByID(i);
 			this._DeckBottomRatingComments = ObjectExtensions.ToSafeString(row["DeckBottomSurfaceRatingComments"]);
 
 			i = 10;
 			lc_temp = row["DeckRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._DeckRating = RatingLookup.GetByID(i);
+			this._DeckRating = Lookups.RatingLookup.GetByID(i);
 			this._DeckRatingComments = ObjectExtensions.ToSafeString(row["DeckRatingComments"]);
 
 			this._DrainageComments = ObjectExtensions.ToSafeString(row["DrainageComments"]);
@@ -219,7 +219,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			i = 10;
 			lc_temp = row["ExpansionJointsRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._ExpansionJointsRating = RatingLookup.GetByID(i);
+			this._ExpansionJointsRating = Lookups.RatingLookup.GetByID(i);
 			this._ExpansionJointsRatingComments = ObjectExtensions.ToSafeString(row["ExpansionJointsRatingComments"]);
 
 			// The guardrail ratings use a fallback ID of 2 instead of 10, so a NULL column
@@ -227,22 +227,22 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			i = 02;
 			lc_temp = row["GuardrailApproachRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._GuardrailApproachRating = RailRatingLookup.GetByID(i);
+			this._GuardrailApproachRating = Lookups.RailRatingLookup.GetByID(i);
 
 			i = 02;
 			lc_temp = row["GuardrailEndRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._GuardrailEndRating = RailRatingLookup.GetByID(i);
+			this._GuardrailEndRating = Lookups.RailRatingLookup.GetByID(i);
 
 			i = 02;
 			lc_temp = row["GuardrailRailingsRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._GuardrailRailingsRating = RailRatingLookup.GetByID(i);
+			this._GuardrailRailingsRating = Lookups.RailRatingLookup.GetByID(i);
 
 			i = 02;
 			lc_temp = row["GuardrailTransitionsRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._GuardrailTransitionsRating = RailRatingLookup.GetByID(i);
+			this._GuardrailTransitionsRating = Lookups.RailRatingLookup.GetByID(i);
 
 			this._InspectorAgency = ObjectExtensions.ToSafeString(row["InspectorAgency"]);
 
@@ -261,7 +261,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			i = 10;
 			lc_temp = row["OtherJointsRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._OtherJointsRating = RatingLookup.GetByID(i);
+			this._OtherJointsRating = Lookups.RatingLookup.GetByID(i);
 			this._OtherJointsRatingComments = ObjectExtensions.ToSafeString(row["OtherJointsRatingComments"]);
 
 			i = 10;
@@ -270,60 +270,60 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			// For paint, a stored 0 is treated the same as a missing value and is resolved as ID
 			// 10.
 			if (i == 00) { i = 10; }
-			this._PaintRating = PaintRatingLookup.GetByID(i);
+			this._PaintRating = Lookups.PaintRatingLookup.GetByID(i);
 			this._PaintRatingComments = ObjectExtensions.ToSafeString(row["PaintRatingComments"]);
 
 			i = 10;
 			lc_temp = row["PiersRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._PiersRating = RatingLookup.GetByID(i);
+			this._PiersRating = Lookups.RatingLookup.GetByID(i);
 			this._PiersRatingComments = ObjectExtensions.ToSafeString(row["PiersRatingComments"]);
 
 			i = 10;
 			lc_temp = row["RailingsRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._RailingsRating = RatingLookup.GetByID(i);
+			this._RailingsRating = Lookups.RatingLookup.GetByID(i);
 			this._RailingsRatingComments = ObjectExtensions.ToSafeString(row["RailingsRatingComments"]);
 
 			i = 10;
 			lc_temp = row["ScourRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._ScourRating = RatingLookup.GetByID(i);
+			this._ScourRating = Lookups.RatingLookup.GetByID(i);
 			this._ScourRatingComments = ObjectExtensions.ToSafeString(row["ScourRatingComments"]);
 
 			i = 10;
 			lc_temp = row["SectionLossRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._SectionLossRating = SectionLossRatingLookup.GetByID(i);
+			this._SectionLossRating = Lookups.SectionLossRatingLookup.GetByID(i);
 			this._SectionLossRatingComments = ObjectExtensions.ToSafeString(row["SectionLossRatingComments"]);
 
 			i = 10;
 			lc_temp = row["SidewalkCurbRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._SidewalkCurbRating = RatingLookup.GetByID(i);
+			this._SidewalkCurbRating = Lookups.RatingLookup.GetByID(i);
 			this._SidewalkCurbRatingComments = ObjectExtensions.ToSafeString(row["SidewalkCurbRatingComments"]);
 
 			i = 10;
 			lc_temp = row["SlopeProtectionRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._SlopeProtectionRating = ChannelRatingLookup.GetByID(i);
+			this._SlopeProtectionRating = Lookups.ChannelRatingLookup.GetByID(i);
 			this._SlopeProtectionRatingComments = ObjectExtensions.ToSafeString(row["SlopeProtectionRatingComments"]);
 
 			i = 10;
 			lc_temp = row["StringerRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._StringerRating = RatingLookup.GetByID(i);
+			this._StringerRating = Lookups.RatingLookup.GetByID(i);
 			this._StringerRatingComments = ObjectExtensions.ToSafeString(row["StringerRatingComments"]);
 
 			i = 10;
 			lc_temp = row["StructureCondition"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._StructureCondition = RatingLookup.GetByID(i);
+			this._StructureCondition = Lookups.RatingLookup.GetByID(i);
 
 			i = 10;
 			lc_temp = row["SurfaceRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._SurfaceRating = RatingLookup.GetByID(i);
+			this._SurfaceRating = Lookups.RatingLookup.GetByID(i);
 			this._SurfaceRatingComments = ObjectExtensions.ToSafeString(row["SurfaceRatingComments"]);
 
 			this._UtilitiesComments = ObjectExtensions.ToSafeString(row["UtilitiesComments"]);
@@ -331,23 +331,23 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			i = 10;
 			lc_temp = row["WaterAdequacyRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._WaterAdequacyRating = WaterwayAdequacyLookup.GetByID(i);
+			this._WaterAdequacyRating = Lookups.WaterwayAdequacyLookup.GetByID(i);
 
 			i = 10;
 			lc_temp = row["SuperstructureRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._SuperstructureRating = RatingLookup.GetByID(i);
+			this._SuperstructureRating = Lookups.RatingLookup.GetByID(i);
 
 			i = 10;
 			lc_temp = row["SubstructureRating"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._SubstructureRating = RatingLookup.GetByID(i);
+			this._SubstructureRating = Lookups.RatingLookup.GetByID(i);
 
 			// Open/Posted/Closed uses a fallback ID of 0.
 			i = 00;
 			lc_temp = row["OpenPostedClosed"];
 			if (lc_temp != null && lc_temp != DBNull.Value) { int.TryParse(lc_temp.ToSafeString(), out i); }
-			this._OpenPostedClosed = OpenPostedClosedLookup.GetByID(i);
+			this._OpenPostedClosed = Lookups.OpenPostedClosedLookup.GetByID(i);
 
 			// Pier protection uses a fallback ID of 1.
 			i = 01;
@@ -684,7 +684,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 		[Browsable(false)]
 		public string InspectionSummary
 		{
-			// This dereferences _StructureCondition, so it depends on RatingLookup.GetByID
+			// This dereferences _StructureCondition, so it depends on Lookups.RatingLookup.GetByID
 			// returning an object for the loaded ID. It is hidden from the grid and is used as a
 			// one-line label, for example "5/1/2020: " followed by the condition description.
 			get { return this._InspectionDate.ToShortDateString() + ": " + this._StructureCondition.Description; }

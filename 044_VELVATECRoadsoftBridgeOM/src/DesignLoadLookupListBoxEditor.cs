@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
     {
         public DesignLoadLookup()
             : base("SELECT Code, description FROM zlkBRIDGE_DesignLoad ORDER BY description",
-                VELVATEC.DAL.OMDAL.ConnectionProvider)
+                DAL.OMDAL.ConnectionProvider)
         {
         }
     }

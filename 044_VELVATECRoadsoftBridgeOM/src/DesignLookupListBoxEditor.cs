@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
     {
         public DesignLookup()
             : base("SELECT Code, description FROM zlkBRIDGE_Design ORDER BY description",
-                VELVATEC.DAL.OMDAL.ConnectionProvider)
+                DAL.OMDAL.ConnectionProvider)
         {
         }
     }

@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
     {
         public HistoricalSignificanceLookup()
             : base("SELECT DISTINCT Code, Description from zlkBRIDGE_HistSign",
-                VELVATEC.DAL.OMDAL.ConnectionProvider)
+                DAL.OMDAL.ConnectionProvider)
         {
         }
     }

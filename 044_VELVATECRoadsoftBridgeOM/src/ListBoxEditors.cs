@@ -9,7 +9,6 @@ using DALRINOR.Common;
 using DALRINOR.Common.Extensions;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Roadsoft.Bridge.OM.EditForms;
 
 namespace VELVATEC.Roadsoft.Bridge.OM
 {

@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
     {
         public LoadRatingTypeLookup()
             : base("SELECT Code, description FROM zlkBRIDGE_LoadRtgType ORDER BY description",
-                VELVATEC.DAL.OMDAL.ConnectionProvider)
+                DAL.OMDAL.ConnectionProvider)
         {
         }
     }

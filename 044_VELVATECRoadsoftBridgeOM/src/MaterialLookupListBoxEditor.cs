@@ -29,7 +29,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
     {
         public MaterialLookup()
             : base("SELECT Code, description FROM zlkBRIDGE_Material ORDER BY description",
-                VELVATEC.DAL.OMDAL.ConnectionProvider)
+                DAL.OMDAL.ConnectionProvider)
         {
         }
     }

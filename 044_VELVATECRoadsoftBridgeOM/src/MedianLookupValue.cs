@@ -23,7 +23,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
     {
         public MedianLookup()
             : base("SELECT Code, description FROM zlkBRIDGE_Median ORDER BY description",
-                VELVATEC.DAL.OMDAL.ConnectionProvider)
+                DAL.OMDAL.ConnectionProvider)
         {
         }
     }
