@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using DALRINOR.Common.Extensions.PCL;
-using static VELVATEC.Roadsoft.TrafficCount.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using static DALRINOR.Common.DB.PCL.DALUtils.DAL;
 using static DALRINOR.Common.Extensions.PCL.DbExtensions;
 

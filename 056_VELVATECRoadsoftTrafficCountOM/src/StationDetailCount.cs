@@ -7,7 +7,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 
 
 namespace VELVATEC.Roadsoft.TrafficCount.OM

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
-using VELVATEC.Roadsoft.TrafficCount.DAL.OMDAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using System.Linq;
 using DALRINOR.Roadsoft.Shared.PCL;
 

@@ -1,4 +1,4 @@
-using DAL.OMDAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 using System;
-using DAL.OMDAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
