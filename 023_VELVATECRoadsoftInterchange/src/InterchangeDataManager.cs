@@ -453,6 +453,15 @@ namespace VELVATEC.Roadsoft.Interchange
 			return (_CurrentInterchange != null);
 		}
 
+		/// <summary>
+		/// The interchange has no map layer of its own (its shapes are road segments), so map UIDs
+		/// do not name interchanges.
+		/// </summary>
+		DataTable IModuleDataManager.FeaturesIDfromUIDs(IEnumerable<int> UIDs)
+		{
+			throw new NotSupportedException();
+		}
+
 		#endregion
 
 		public static readonly string UNDEFINED_ICN = string.Empty;

@@ -11,6 +11,7 @@ using System.Media;
 using PropertyInfo = System.Reflection.PropertyInfo;
 using DALRINOR.Common.DB.PCL;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Interchange
 {

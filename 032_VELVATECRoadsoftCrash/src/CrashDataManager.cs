@@ -66,6 +66,33 @@ namespace VELVATEC.Roadsoft.Crash
             get { return RoadsoftModuleType.Crash; }
         }
 
+        /// <summary>
+        /// The ID of the selected crash; check HasSelection first.
+        /// </summary>
+        public int CurrentFeatureID {
+            get { return CurrentCrashData.ID; }
+        }
+
+        public bool HasSelection() {
+            return _CurrentCrashData != null;
+        }
+
+        /// <summary>
+        /// The crash IDs of the crash layer's map UIDs, in the column ID.
+        /// </summary>
+        public System.Data.DataTable FeaturesIDfromUIDs(System.Collections.Generic.IEnumerable<int> UIDs) {
+            var args = new System.Collections.Generic.List<object>();
+            var names = new System.Collections.Generic.List<string>();
+            foreach (int uid in UIDs) {
+                names.Add("@uid" + names.Count);
+                args.Add(names[names.Count - 1]);
+                args.Add(uid);
+            }
+            string sql = "SELECT fea.ID AS 'ID' FROM RSUser.TTK_Crash_FEA fea WHERE fea.UID IN (" +
+                (names.Count == 0 ? "NULL" : string.Join(",", names)) + ")";
+            return DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql, args.ToArray());
+        }
+
         #endregion
 
         #region INotifyPropertyChanged Members

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Crash.Properties;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.SmartPropertyGrid;

@@ -28,6 +28,7 @@ namespace VELVATEC.Roadsoft.Crash {
 	using VELVATEC.Roadsoft.Crash.OM;
 	using VELVATEC.Roadsoft.Shared;
 	using VELVATEC.Tatuk;
+	using View = VELVATEC.Roadsoft.Core.View;
 
 
 	/// <summary>

@@ -14,6 +14,7 @@ namespace VELVATEC.Roadsoft.Crash
     using VELVATEC.Roadsoft.Crash.OM;
     using VELVATEC.Roadsoft.OM;
     using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
     using DALRINOR.SmartPropertyGrid;
 
     /// <summary>The crash report engine.</summary>

@@ -10,7 +10,7 @@ using DALRINOR.WinForms.Controls;
 using DALRINOR.WinForms.DataEntry;
 using DALRINOR.WinForms.Extensions;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.CoreUtils;
+using static VELVATEC.Roadsoft.Core.CoreUtils;
 using VELVATEC.Roadsoft.Core.Extensions;
 using VELVATEC.Roadsoft.Core.Location;
 using VELVATEC.Roadsoft.Core.Reports;

@@ -1,7 +1,7 @@
 using System.Data.SqlTypes;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.Core.CoreUtils;
+using static VELVATEC.Roadsoft.Core.CoreUtils;
 using VELVATEC.Roadsoft.Crash.OM;
 
 namespace VELVATEC.Roadsoft.Crash

@@ -12,7 +12,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.Core;
 using DALRINOR.SmartPropertyGrid;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.Crash
 {

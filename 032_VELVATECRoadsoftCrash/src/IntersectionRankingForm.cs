@@ -26,6 +26,8 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Tatuk;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = VisualHint.SmartPropertyGrid.PropertyChangedEventArgs;
 using Utilities = VELVATEC.Roadsoft.Core.Utilities;
 
 namespace VELVATEC.Roadsoft.Crash
