@@ -13,7 +13,7 @@ namespace DALRINOR.Entity.Storage
     /// Base for stored records: Save, Delete and Undo go through DBSet and need both DBSet and
     /// StorageContext set first.
     /// </summary>
-    public abstract class DatabaseEntity : IDatabaseEntity
+    public abstract class DatabaseEntity : IDatabaseEntity, IDisplayModel
     {
         /// <summary>
         /// -1 marks a record not yet stored; Save inserts it while ID is -1 and updates it

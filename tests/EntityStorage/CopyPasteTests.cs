@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Entity.View.CopyPaste;
@@ -14,9 +16,13 @@ namespace Tests.EntityStorage
 		/// <summary>The user ticks every field for copying.</summary>
 		private class IncludeAllFields : UIDBHelper.IUIDBHelper
 		{
-			public IMessageBox MessageBox => null;
-			public Task<DialogResult> EditItem(object item) => Task.FromResult(DialogResult.Cancel);
-			public Task<DialogResult> EditModelList<T>(string title, ModelListViewModel<T> model) => Task.FromResult(DialogResult.Cancel);
+			private static readonly Task<DialogResult> Cancel = Task.FromResult(DialogResult.Cancel);
+			public Task<DialogResult> EditItem(object item) => Cancel;
+			public Task<DialogResult> EditItem(ICTTSettings settings, object item) => Cancel;
+			public Task<DialogResult> AddItem(ICTTSettings settings, object item) => Cancel;
+			public Task<DialogResult> EditPropertyInstances(ICTTSettings settings, IEnumerable<PropertyInstanceBase> instances) => Cancel;
+			public Task<DialogResult> EditModelList<T>(string title, ICTTSettings settings, IModelList<T> items) where T : IDisplayModel, IDatabaseEntity, new() => Cancel;
+			public Task<DialogResult> EditModelList<T>(string title, IModelList<T> items) where T : IDisplayModel, IDatabaseEntity, new() => Cancel;
 
 			public void EditPropertyInclusion(IEnumerable<PropertyDefinitionWrapper> props)
 			{

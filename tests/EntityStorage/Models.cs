@@ -16,6 +16,11 @@ namespace Tests.EntityStorage
 
 		[Foreign(CustomEntityRelationshipType.BuiltIn.ONE_TO_MANY_ID_IN_FOREIGN, nameof(Lines), LeafKeyPropertyName = nameof(TestOrderLine.TestOrderID))]
 		public List<TestOrderLine> Lines { get; set; } = new List<TestOrderLine>();
+
+		public IDefaultableType Defaults => this;
+		public bool UseDefaults { get; set; }
+		public void SaveDefaults() { }
+		public void ApplyDefaultsToModel() { }
 	}
 
 	[Table("TestOrderLine", "dbo")]

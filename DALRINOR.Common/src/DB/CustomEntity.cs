@@ -14,12 +14,7 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	{
 		bool HasCustomFields { get; }
 		bool DisplayCustomFields { get; }
-		bool AllowCustomization { get; set; }
 		bool CustomFieldDefinitionChangeInProgress { get; }
-		event EventHandler CustomFieldDataChanged;
-		event EventHandler<CustomFieldsDefinitionChangedEventArgs> CustomFieldsDefinitionChanged;
-		/// <summary>Called to edit the values of a lookup custom field.</summary>
-		Action<object, CustomFieldForeignEntityEditEventArgs> EditCustomFieldLookup { get; set; }
 		ICTTCommand EditCustomFields { get; }
 		void SetRelationshipValue(IRelationshipResolver rel, object entity);
 		object GetRelationshipValue(IRelationshipResolver rel);
@@ -50,12 +45,13 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	/// </summary>
 	public class CustomFieldsDefinitionChangedEventArgs : EventArgs
 	{
-		public CustomFieldsDefinitionChangedEventArgs(IEnumerable<ICustomColumn> columns)
+		public CustomFieldsDefinitionChangedEventArgs(IEnumerable<ICustomColumn> newColumns)
 		{
-			Columns = columns;
+			NewColumns = newColumns;
 		}
 
-		public IEnumerable<ICustomColumn> Columns { get; }
+		/// <summary>The columns added by the change.</summary>
+		public IEnumerable<ICustomColumn> NewColumns { get; }
 	}
 
 	/// <summary>

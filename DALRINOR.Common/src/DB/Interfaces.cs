@@ -46,6 +46,14 @@ namespace DALRINOR.Common.DB.PCL
 	}
 
 	/// <summary>
+	/// A model that a list shows by one text.
+	/// </summary>
+	public interface IDisplayModel
+	{
+		string DisplayValue { get; }
+	}
+
+	/// <summary>
 	/// A record with an integer key.
 	/// </summary>
 	public interface IEntityModel
@@ -60,7 +68,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// A record that knows the set and context it is stored through.
 	/// </summary>
-	public interface IDatabaseEntity : IEntityModel, IDisposable
+	public interface IDatabaseEntity : IEntityModel, IDisposable, System.ComponentModel.INotifyPropertyChanged
 	{
 		string Guid { get; set; }
 		IDBSet DBSet { get; set; }

@@ -151,8 +151,13 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// A lookup value stored in a table of its own and reached through its set.
 	/// </summary>
-	public class EntityMirrorLookupValue<T> : EnhancedLookupValue where T : EntityMirrorLookupValue<T>
+	public class EntityMirrorLookupValue<T> : EnhancedLookupValue, System.ComponentModel.INotifyPropertyChanged where T : EntityMirrorLookupValue<T>
 	{
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		protected virtual void OnPropertyChanged(string propertyName) =>
+			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
 		public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 		public IDBSet DBSet { get; set; }
 		/// <summary>The list the value was loaded into.</summary>
@@ -175,6 +180,14 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public interface IDefaultableType : IEntityModel
 	{
+		/// <summary>The shared instance that holds the type's default values.</summary>
+		IDefaultableType Defaults { get; }
+		/// <summary>Whether a new record takes the default values.</summary>
+		bool UseDefaults { get; set; }
+		/// <summary>Stores the default values in the settings.</summary>
+		void SaveDefaults();
+		/// <summary>Sets the record's values to the default values.</summary>
+		void ApplyDefaultsToModel();
 	}
 }
 

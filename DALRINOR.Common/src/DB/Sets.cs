@@ -52,6 +52,14 @@ namespace DALRINOR.Common.DB.PCL
 	public interface IInstanceDataEntity
 	{
 		ICustomFieldTableInstance CustomData { get; set; }
+		/// <summary>Whether the user may change the custom fields here.</summary>
+		bool AllowCustomization { get; set; }
+		/// <summary>Raised when a custom-field value changes.</summary>
+		event EventHandler CustomFieldDataChanged;
+		/// <summary>Raised when the custom fields of the type are added or removed.</summary>
+		event EventHandler<CustomFields.CustomFieldsDefinitionChangedEventArgs> CustomFieldsDefinitionChanged;
+		/// <summary>Called to edit the values of a lookup custom field.</summary>
+		Action<object, CustomFields.CustomFieldForeignEntityEditEventArgs> EditCustomFieldLookup { get; set; }
 	}
 
 	/// <summary>

@@ -18,7 +18,12 @@ namespace DALRINOR.Common.Extensions.PCL
 		DateTime,
 		Numeric,
 		LongNote,
-		Entry
+		Entry,
+		ListView,
+		GridView,
+		Button,
+		Custom,
+		File
 	}
 
 	/// <summary>

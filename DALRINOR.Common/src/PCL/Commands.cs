@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Threading.Tasks;
 
@@ -44,7 +45,37 @@ namespace DALRINOR.Common.PCL
 			}
 		}
 
-		public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+		public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+	}
+
+	/// <summary>
+	/// A list of models edited together, with the command that creates a new one.
+	/// </summary>
+	public interface IModelList<T>
+	{
+		ObservableCollection<T> Items { get; }
+		ICTTCommand CreateItem { get; }
+	}
+
+	/// <summary>
+	/// The platform's side of PortableUtils: the user interface hands it in with SetCreator.
+	/// </summary>
+	public interface IPortableUtilsCreator
+	{
+		/// <summary>Shows the exception over the owner window (null: the active one).</summary>
+		void DisplayException(Exception ex, object owner);
+	}
+
+	/// <summary>
+	/// An item of a list whose order and visibility the user sets (columns, report fields).
+	/// </summary>
+	public interface IRemodelable
+	{
+		string Name { get; }
+		int Index { get; set; }
+		bool Visible { get; set; }
+		bool IsSelected { get; set; }
+		IRemodelable Clone();
 	}
 
 	/// <summary>
@@ -52,14 +83,19 @@ namespace DALRINOR.Common.PCL
 	/// </summary>
 	public static class PortableUtils
 	{
-		/// <summary>Shows an exception to the user; the user interface sets it, until then exceptions are traced.</summary>
-		public static Action<Exception> ExceptionDisplay { get; set; }
+		private static IPortableUtilsCreator _Creator;
 
-		public static void DisplayException(Exception ex)
+		/// <summary>Sets the platform that shows exceptions; until then exceptions are traced.</summary>
+		public static void SetCreator(IPortableUtilsCreator creator)
 		{
-			if (ExceptionDisplay != null)
+			_Creator = creator;
+		}
+
+		public static void DisplayException(Exception ex, object owner = null)
+		{
+			if (_Creator != null)
 			{
-				ExceptionDisplay(ex);
+				_Creator.DisplayException(ex, owner);
 			}
 			else
 			{

@@ -123,6 +123,8 @@ namespace DALRINOR.Common.PCL
 		/// <summary>The kind of editor the property is shown with.</summary>
 		public ViewType Editor { get; set; }
 		public bool IsRequired { get; set; }
+		/// <summary>Whether the property takes no default value (it is read-only).</summary>
+		public bool ReadonlyDefault { get; set; }
 		/// <summary>Whether the user may edit the list of choices.</summary>
 		public bool PickerEditable { get; set; }
 		/// <summary>Properties shown under this one, such as commands.</summary>
@@ -149,6 +151,20 @@ namespace DALRINOR.Common.PCL
 
 		public IEnumerator<PropertyMetaData> GetEnumerator() => Properties.Concat(InstanceProperties).GetEnumerator();
 
+		/// <summary>Takes the property out of the list (the model's own or the run-time ones).</summary>
+		public bool Remove(PropertyMetaData property)
+		{
+			if (Properties.Remove(property))
+			{
+				return true;
+			}
+
+			var instances = InstanceProperties.ToList();
+			var removed = instances.Remove(property as PropertyInstanceBase);
+			InstanceProperties = instances;
+			return removed;
+		}
+
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 	}
 
@@ -167,11 +183,12 @@ namespace DALRINOR.Common.PCL
 	{
 		/// <summary>
 		/// The browsable public properties of the type, by their [View] position; with
-		/// viewAttributedOnly only those marked [View]. Each is shown under its display name.
+		/// viewAttributedOnly only those marked [View]. Each is shown under its display name. The
+		/// category string is the list's description, GridTitle (else the type's display name) its title.
 		/// </summary>
-		public static PropertyListBase BuildModelForView(this Type type, bool viewAttributedOnly = false, string description = "", string displayName = "")
+		public static DynamicPropertyListBase BuildModelForView(this Type type, bool viewAttributedOnly = false, string categoryString = "", string GridTitle = "")
 		{
-			var list = new PropertyListBase(type.FullName, description, string.IsNullOrEmpty(displayName) ? type.DisplayName() : displayName);
+			var list = new DynamicPropertyListBase(type.FullName, categoryString, string.IsNullOrEmpty(GridTitle) ? type.DisplayName() : GridTitle);
 			var properties = type.GetRuntimeProperties()
 				.Where(pi => pi.GetMethod != null && pi.GetMethod.IsPublic && !pi.GetMethod.IsStatic && pi.GetIndexParameters().Length == 0 && pi.IsBrowsable())
 				.Select(pi => new { Info = pi, View = pi.GetCustomAttribute<ViewAttribute>() })
@@ -181,11 +198,65 @@ namespace DALRINOR.Common.PCL
 			{
 				list.Properties.Add(new PropertyMetaData(p.Info.DisplayName(), p.Info.Name, p.View?.Type ?? ViewType.Default)
 				{
-					IsRequired = p.Info.GetCustomAttribute<RequiredAttribute>() != null
+					IsRequired = p.Info.GetCustomAttribute<RequiredAttribute>() != null,
+					ReadonlyDefault = p.Info.IsReadOnly()
 				});
 			}
 
 			return list;
+		}
+
+		/// <summary>The label of the type's information view: its display name and "Information".</summary>
+		public static string TypeInformationLabel(this Type type) => type.DisplayName() + " Information";
+
+		/// <summary>
+		/// Checks the listed properties of the object (run-time ones by their own value) against
+		/// their validation attributes and required marks; errorMessage lists each failure on a line.
+		/// </summary>
+		public static bool ValidateProperties(this object obj, IEnumerable<PropertyMetaData> properties, out string errorMessage)
+		{
+			var errors = new List<string>();
+			foreach (var property in properties)
+			{
+				object value;
+				IEnumerable<ValidationAttribute> attributes;
+				var instance = property as PropertyInstanceBase;
+				if (instance != null)
+				{
+					value = instance.ValueAsObject;
+					attributes = instance.Attributes;
+				}
+				else
+				{
+					var info = obj.GetType().GetRuntimeProperty(property.Property);
+					if (info == null || info.GetMethod == null)
+					{
+						continue;
+					}
+
+					value = info.GetValue(obj);
+					attributes = info.GetCustomAttributes<ValidationAttribute>();
+				}
+
+				if (property.IsRequired && (value == null || value as string == string.Empty))
+				{
+					errors.Add(property.Name + " is required.");
+					continue;
+				}
+
+				var context = new ValidationContext(obj) { DisplayName = property.Name, MemberName = property.Property };
+				foreach (var attribute in attributes)
+				{
+					var result = attribute.GetValidationResult(value, context);
+					if (result != ValidationResult.Success)
+					{
+						errors.Add(result.ErrorMessage);
+					}
+				}
+			}
+
+			errorMessage = string.Join(Environment.NewLine, errors);
+			return errors.Count == 0;
 		}
 	}
 }

@@ -8,7 +8,10 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		bool TableExists(IDBConnectionProvider connectionProvider, string schema, string table);
 		void ExecuteSchemaChange(IDBConnectionProvider connectionProvider, string sql);
 	}
+}
 
+namespace DALRINOR.Common.PCL
+{
 	/// <summary>
 	/// Settings stored per user in the database.
 	/// </summary>

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.PCL;
+using DALRINOR.SmartPropertyGrid;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace DALRINOR.Entity.View.WinForms
@@ -24,6 +27,58 @@ namespace DALRINOR.Entity.View.WinForms
         {
             Settings = settings;
             HasSettings = settings != null;
+        }
+
+        /// <summary>
+        /// Applies saved field view settings (Remodelable's settings text) to a property list: a
+        /// field set hidden is taken out, the others are put in the saved order; fields the
+        /// settings don't name keep their place after the named ones.
+        /// </summary>
+        public static void ApplySettingsToPropertyList(string settings, PropertyListBase properties)
+        {
+            if (string.IsNullOrEmpty(settings) || properties == null)
+            {
+                return;
+            }
+
+            var saved = new Dictionary<string, IRemodelable>();
+            foreach (var setting in settings.ParseSettingsString())
+            {
+                saved[setting.Name] = setting;
+            }
+
+            IRemodelable found;
+            Func<PropertyMetaData, IRemodelable> find = p => saved.TryGetValue(p.Property, out found) || saved.TryGetValue(p.Name, out found) ? found : null;
+            var ordered = properties.Properties.Where(p => find(p)?.Visible ?? true).OrderBy(p => find(p)?.Index ?? int.MaxValue).ToList();
+            properties.Properties.Clear();
+            properties.Properties.AddRange(ordered);
+        }
+
+        /// <summary>
+        /// Enables or disables every row the model built (a row whose Tag is its PropertyMetaData);
+        /// with an expansion state, each row named in it is expanded or collapsed as it says.
+        /// </summary>
+        public static void EnableAllProperties(VisualHint.SmartPropertyGrid.PropertyGrid grid, PropertyListBase properties, bool enable, Dictionary<string, bool> expansionState = null)
+        {
+            if (grid == null || properties == null)
+            {
+                return;
+            }
+
+            for (var row = grid.FirstProperty; row.Property != null; row.MoveNext())
+            {
+                if (!(row.Property.Tag is PropertyMetaData))
+                {
+                    continue;
+                }
+
+                grid.EnableProperty(row, enable);
+                bool expanded;
+                if (expansionState != null && expansionState.TryGetValue(row.Property.DisplayName, out expanded))
+                {
+                    grid.ExpandProperty(row, expanded);
+                }
+            }
         }
 
         /// <summary>Handles the exceptions of the windows' own housekeeping (the size kept in the settings); unset, they are traced.</summary>

@@ -212,6 +212,7 @@ namespace DALRINOR.Entity.View.WinForms
                     _SmartPropertyGrid = new PropertyGrid();
                     _SmartPropertyGrid.SetStyle(SmartPropertyGridExtensions.DALRINORPropertyGridStyle.EditableWithComments);
                     _SmartPropertyGrid.PropertyExpanded += SmartPropertyGrid_PropertyExpanded;
+                    _SmartPropertyGrid.PropertyChanged += (sender, args) => UnsavedChanges = true;
                 }
                 return _SmartPropertyGrid;
             }
@@ -262,6 +263,47 @@ namespace DALRINOR.Entity.View.WinForms
             Controls.Add(MainPanel);
             InitializeItems();
             _List.Items.CollectionChanged += OnItemsOnCollectionChanged;
+        }
+
+        /// <summary>
+        /// Rebuilds the grid: one category per item, titled with its DisplayValue and holding the
+        /// item's view properties bound to the item, so edits land on it. A category keeps the
+        /// expanded state it had; the values shown are kept for Undo.
+        /// </summary>
+        private void InitializeItems()
+        {
+            PropertyList = typeof(T).BuildModelForView(true);
+            SmartPropertyGrid.BeginUpdate();
+            try
+            {
+                SmartPropertyGrid.Clear();
+                _SavedProperties.Clear();
+                var id = 1;
+                foreach (var item in _List.Items)
+                {
+                    var category = SmartPropertyGrid.AppendRootCategory(id++, item.DisplayValue);
+                    foreach (var meta in PropertyList)
+                    {
+                        if (item.GetType().GetProperty(meta.Property) == null)
+                        {
+                            continue;
+                        }
+
+                        var row = SmartPropertyGrid.AppendProperty(category, id++, meta.Name, item, meta.Property, string.Empty);
+                        _SavedProperties[row.Property] = row.Property.Value.GetValue();
+                    }
+
+                    bool expanded;
+                    if (item.DisplayValue != null && _ExpandedCategories.TryGetValue(item.DisplayValue, out expanded))
+                    {
+                        SmartPropertyGrid.ExpandProperty(category, expanded);
+                    }
+                }
+            }
+            finally
+            {
+                SmartPropertyGrid.EndUpdate();
+            }
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using DALRINOR.Common.PCL;
-using DALRINOR.Entity.Storage.UIDBHelper;
+using static DALRINOR.Entity.Storage.UIDBHelper;
 using static DALRINOR.Entity.View.Core.UIHelper;
 using DALRINOR.WinForms.Controls;
 using System.Collections.Generic;
@@ -60,7 +60,7 @@ namespace DALRINOR.Entity.View.WinForms
                 // The container becomes the form's binding context before the form is shown.
                 form.BindingContext = container;
                 var res = form.ShowDialog(Form.ActiveForm);
-                return await Task.Run(() => res);
+                return await Task.Run(() => (DialogResult)res);
             }
         }
 
@@ -94,7 +94,7 @@ namespace DALRINOR.Entity.View.WinForms
                 // a binding context. This must happen before ShowDialog.
                 form.InitializeWithoutBindingContext();
                 var res = form.ShowDialog(Form.ActiveForm);
-                return await Task.Run(() => res);
+                return await Task.Run(() => (DialogResult)res);
             }
         }
 
@@ -108,7 +108,7 @@ namespace DALRINOR.Entity.View.WinForms
                 form.Text = formTitle;
                 form.SetFontForAllControls();
                 var res = form.ShowDialog(Form.ActiveForm);
-                return await Task.Run(() => res);
+                return await Task.Run(() => (DialogResult)res);
             }
         }
         /// <summary>
@@ -123,7 +123,7 @@ namespace DALRINOR.Entity.View.WinForms
                 form.Text = formTitle;
                 form.SetFontForAllControls();
                 var res = form.ShowDialog(Form.ActiveForm);
-                return await Task.Run(() => res);
+                return await Task.Run(() => (DialogResult)res);
             }
         }
         #endregion
