@@ -11,8 +11,11 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 	/// parameters: args lists name and value pairs ("@ID", 5, "@Name", "x", ...); a single list
 	/// argument holding such pairs is read the same way, and null means no parameters.
 	/// </summary>
-	public static class Inline
+	public abstract class Inline
 	{
+		/// <summary>Other names of the helpers (DAL.Inline) derive from it to share its members.</summary>
+		protected Inline() { }
+
 		/// <summary>Seconds a command may run when the caller gives no timeout.</summary>
 		public const int DefaultTimeout = 30;
 
@@ -80,11 +83,41 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 
 		public static DataRow GetDataRow(DbTransaction transaction, string sql, params object[] args) => FirstRow(GetDataTable(transaction, sql, args));
 
-		private static DataRow FirstRow(DataTable table) => table.Rows.Count > 0 ? table.Rows[0] : null;
+		/// <summary>Reads the first tableCount results into the tables of a data set (Table, Table1, ...).</summary>
+		public static DataSet GetDataSet(IDBConnectionProvider provider, string sql, int tableCount, params object[] args) =>
+			WithConnection(provider, conn => GetDataSet(conn, sql, tableCount, args));
 
-		private static DataTable Fill(DbConnection connection, DbTransaction transaction, string sql, object[] args)
+		public static DataSet GetDataSet(DbConnection connection, string sql, int tableCount, params object[] args) =>
+			FillSet(connection, null, sql, tableCount, args, CommandType.Text);
+
+		public static DataSet GetDataSet(DbTransaction transaction, string sql, int tableCount, params object[] args) =>
+			FillSet(transaction.Connection, transaction, sql, tableCount, args, CommandType.Text);
+
+		/// <summary>A reader over the result; the caller disposes it.</summary>
+		public static DbDataReader GetDataReader(DbConnection connection, string sql, params object[] args) => GetDataReader(connection, sql, DefaultTimeout, args);
+
+		public static DbDataReader GetDataReader(DbConnection connection, string sql, int timeout, params object[] args) =>
+			CreateCommand(connection, null, sql, timeout, args).ExecuteReader();
+
+		public static DbDataReader GetDataReader(DbTransaction transaction, string sql, params object[] args) => GetDataReader(transaction, sql, DefaultTimeout, args);
+
+		public static DbDataReader GetDataReader(DbTransaction transaction, string sql, int timeout, params object[] args) =>
+			CreateCommand(transaction.Connection, transaction, sql, timeout, args).ExecuteReader();
+
+		/// <summary>Runs the action on each row of the result.</summary>
+		public static void ForDataRows(IDBConnectionProvider provider, string sql, Action<DataRow> action, params object[] args)
 		{
-			using (DbCommand cmd = CreateCommand(connection, transaction, sql, DefaultTimeout, args))
+			foreach (DataRow row in GetDataTable(provider, sql, args).Rows)
+			{
+				action(row);
+			}
+		}
+
+		internal static DataRow FirstRow(DataTable table) => table.Rows.Count > 0 ? table.Rows[0] : null;
+
+		internal static DataTable Fill(DbConnection connection, DbTransaction transaction, string sql, object[] args, CommandType type = CommandType.Text)
+		{
+			using (DbCommand cmd = CreateCommand(connection, transaction, sql, DefaultTimeout, args, type))
 			using (DbDataReader reader = cmd.ExecuteReader())
 			{
 				var table = new DataTable();
@@ -93,7 +126,24 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 			}
 		}
 
-		private static T WithConnection<T>(IDBConnectionProvider provider, Func<DbConnection, T> action)
+		internal static DataSet FillSet(DbConnection connection, DbTransaction transaction, string sql, int tableCount, object[] args, CommandType type)
+		{
+			using (DbCommand cmd = CreateCommand(connection, transaction, sql, DefaultTimeout, args, type))
+			using (DbDataReader reader = cmd.ExecuteReader())
+			{
+				var set = new DataSet();
+				var names = new string[Math.Max(tableCount, 1)];
+				for (int i = 0; i < names.Length; i++)
+				{
+					names[i] = i == 0 ? "Table" : "Table" + i;
+				}
+
+				set.Load(reader, LoadOption.OverwriteChanges, names);
+				return set;
+			}
+		}
+
+		internal static T WithConnection<T>(IDBConnectionProvider provider, Func<DbConnection, T> action)
 		{
 			using (DbConnection conn = provider.CreateConnection())
 			{
@@ -102,7 +152,8 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 			}
 		}
 
-		private static DbCommand CreateCommand(DbConnection connection, DbTransaction transaction, string sql, int timeout, object[] args)
+		internal static DbCommand CreateCommand(DbConnection connection, DbTransaction transaction, string sql, int timeout, object[] args,
+			CommandType type = CommandType.Text)
 		{
 			if (connection.State != ConnectionState.Open)
 			{
@@ -111,6 +162,7 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 
 			DbCommand cmd = connection.CreateCommand();
 			cmd.CommandText = sql;
+			cmd.CommandType = type;
 			cmd.CommandTimeout = timeout;
 			cmd.Transaction = transaction;
 
