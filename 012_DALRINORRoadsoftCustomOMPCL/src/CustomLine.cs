@@ -2,7 +2,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.LookUps;
+using DALRINOR.Roadsoft.Shared.PCL.Lookups;
 using System.Collections.Generic;
 using VELVATEC.Roadsoft.Shared.PCL;
 using System.ComponentModel;

@@ -1,6 +1,6 @@
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.LookUps;
+using DALRINOR.Roadsoft.Shared.PCL.Lookups;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.BaseShapeLayer;
 using System;

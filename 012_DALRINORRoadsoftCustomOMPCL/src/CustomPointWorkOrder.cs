@@ -1,7 +1,7 @@
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Core;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.LookUps;
+using DALRINOR.Roadsoft.Shared.PCL.Lookups;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.BaseShapeLayer;
 using System;
