@@ -314,7 +314,7 @@ namespace C1.Win.C1Chart3D
                     sw.WriteLine( numOfPoints);
                     for( int j = 0; j < numOfPoints; j++)
                     {
-                        DataPoint point = dataSet.GetPoint( k , j);
+                        DepthPoint point = dataSet.GetPoint( k , j);
                         sw.WriteLine("{0} {1} {2}", point.X.ToString( System.Globalization.CultureInfo.InvariantCulture), point.Y.ToString( System.Globalization.CultureInfo.InvariantCulture), point.Z.ToString( System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
@@ -1228,7 +1228,7 @@ namespace C1.Win.C1Chart3D
         /// <returns>Returns true if point is in the chart area; false otherwise.</returns>
         public bool DataIndexToCoord( int columnIndex, int rowIndex, ref int sx, ref int sy)
         {
-            DataPoint pointInfo = _dataset.GetPoint( columnIndex , rowIndex);
+            DepthPoint pointInfo = _dataset.GetPoint( columnIndex , rowIndex);
             // Holes, and points with Rank -1, return false with both coordinates set to -1.
             if( pointInfo == null || pointInfo.Rank == -1 || IsHole( pointInfo))
             {
@@ -1244,7 +1244,7 @@ namespace C1.Win.C1Chart3D
             return _parent.DataCoordToShape(sx, sy) == Chart3DDataSetDrawShape.Plot;
         }
 
-        private bool IsHole( DataPoint pointInfo)
+        private bool IsHole( DepthPoint pointInfo)
         {
             // In grid layouts only Z can be a hole. Point data also checks X and Y.
             if( _dataset.IsHole( pointInfo.Z))
@@ -1304,7 +1304,7 @@ namespace C1.Win.C1Chart3D
             for( int i = 0; i < _dataset.Points.Length; i++)
             {
                 Point[] a = (Point[])Array.CreateInstance( typeof(Point) , 3);
-                DataPoint pointInfo = _dataset.Points[i];
+                DepthPoint pointInfo = _dataset.Points[i];
                 
                 bool isCulled = _dataset.IsHole( pointInfo.X) || _dataset.IsHole( pointInfo.Y) || _dataset.IsHole( pointInfo.Z);
                 bool isVisible = true;

@@ -34,7 +34,7 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Built lazily by SyncPoints; read it through Points so it is current.
 		/// </summary>
-		internal DataPoint[] PointArray;
+		internal DepthPoint[] PointArray;
 		internal DataLayoutEnum DataLayout; 
 		/// <summary>
 		/// False means the cached ranges are stale and SyncProps must recompute them.
@@ -55,7 +55,7 @@ namespace C1.Win.C1Chart3D
 		{
 		}
 
-		internal DataPoint[] Points
+		internal DepthPoint[] Points
 		{
 			get
 			{
@@ -243,11 +243,11 @@ namespace C1.Win.C1Chart3D
         }
 
 		// wrapper that looks up a point in internal points collection
-		internal DataPoint GetPoint( int i, int j )
+		internal DepthPoint GetPoint( int i, int j )
 		{
 			// Throws InvalidCastException if an override returns something that is not a
-			// DataPoint. A null result passes through.
-			return (DataPoint)GetPointInternal( i, j );
+			// DepthPoint. A null result passes through.
+			return (DepthPoint)GetPointInternal( i, j );
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace C1.Win.C1Chart3D
 			{
 				// Throws NullReferenceException when no point exists at the index, because p is
 				// used without a check.
-				DataPoint p = GetPoint( col, row );
+				DepthPoint p = GetPoint( col, row );
 				return new Chart3DPoint( p.X, p.Y, p.Z );
 			}
 			set

@@ -575,7 +575,7 @@ namespace C1.Win.C1Chart3D
 				// hole, MinZ and MaxZ stay NaN.
 				MinZValue = Double.NaN;
 				FromFlatArray = Double.NaN;
-				foreach ( DataPoint p in PointArray )
+				foreach ( DepthPoint p in PointArray )
 				{
 					base.ExpandRange( p.Z, ref MinZValue, ref FromFlatArray );
 				}
@@ -593,17 +593,17 @@ namespace C1.Win.C1Chart3D
 		{
 			if ( !PointsValid )
 			{
-				// Existing DataPoint objects are reused when the size is unchanged, to avoid
+				// Existing DepthPoint objects are reused when the size is unchanged, to avoid
 				// reallocating on every change.
 				if ( PointArray == null || PointArray.Length != Values.Length ) 
-                    PointArray = new DataPoint[ Values.Length ];
+                    PointArray = new DepthPoint[ Values.Length ];
 				int n = 0;
 				for( int i = 0; i < ColumnStorage; i ++ )
 					for ( int j = 0; j < RowStorage; j ++ )
 					{
 						if(PointArray[ n ] == null)
 						{
-							PointArray[ n ] = new DataPoint();
+							PointArray[ n ] = new DepthPoint();
 						}
 						PointArray[ n ].X = MinXValue + i * ColumnSpacing;
 						PointArray[ n ].Y = MinYValue + j * RowSpacing;
@@ -663,7 +663,7 @@ namespace C1.Win.C1Chart3D
 			{
 				return PointArray[num];
 			}
-			foreach (DataPoint point in PointArray)
+			foreach (DepthPoint point in PointArray)
 			{
 				if (point.Ordinal == num)
 				{

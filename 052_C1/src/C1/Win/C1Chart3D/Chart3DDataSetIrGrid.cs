@@ -437,7 +437,7 @@ namespace C1.Win.C1Chart3D
 			{
 				// Points are stored column-major: index = column * RowStorage + row.
 				if(PointArray == null || PointArray.Length != ColumnStorage * RowStorage)
-					PointArray = new DataPoint[ColumnStorage * RowStorage];
+					PointArray = new DepthPoint[ColumnStorage * RowStorage];
 
 				double xval = MinXValue;
 				for(int i = 0; i < ColumnStorage; i++)
@@ -450,17 +450,17 @@ namespace C1.Win.C1Chart3D
 					for(int j = 0; j < RowStorage; j++)
 					{
 						if(PointArray[i * RowStorage + j] == null)
-							PointArray[i * RowStorage + j] = new DataPoint();
+							PointArray[i * RowStorage + j] = new DepthPoint();
 
 						yval += _rowDeltaArray[j];
 
-						PointArray[i * RowStorage + j].v1 = xval;
-						PointArray[i * RowStorage + j].v2 = yval;
+						PointArray[i * RowStorage + j].X = xval;
+						PointArray[i * RowStorage + j].Y = yval;
 						
 						if(Values != null)
-							PointArray[i * RowStorage + j].v3 = Values[i, j];
+							PointArray[i * RowStorage + j].Z = Values[i, j];
 
-						PointArray[i * RowStorage + j].serieIndex = i * RowStorage + j;
+						PointArray[i * RowStorage + j].Ordinal = i * RowStorage + j;
 					}
 				}
 

@@ -43,7 +43,7 @@ namespace C1.Win.C1Chart3D
 
 			// Flattened array: series in list order, points in series order, each copy tagged with
 			// its series and position.
-			PointArray = new DataPoint[countp];
+			PointArray = new DepthPoint[countp];
 
 			int k = 0;
 			for(int i = 0; i < SeriesCollection.Count; i++)
@@ -55,8 +55,8 @@ namespace C1.Win.C1Chart3D
 				{
 					for(int j = 0; j < serie.PointArray.Length; j++)
 					{
-						PointArray[k] = new DataPoint(serie.PointArray[j]);
-						PointArray[k].serieIndex = i;
+						PointArray[k] = new DepthPoint(serie.PointArray[j]);
+						PointArray[k].Ordinal = i;
 						PointArray[k].pointInSerieIndex = j;
 
 						k++;
@@ -75,7 +75,7 @@ namespace C1.Win.C1Chart3D
 				if(serie.PointArray != null)
 					countp += serie.PointArray.Length;
 
-			PointArray = new DataPoint[countp];
+			PointArray = new DepthPoint[countp];
 			
 			int k = 0;
 			for(int i=0;i<SeriesCollection.Count;i++) 
@@ -87,8 +87,8 @@ namespace C1.Win.C1Chart3D
 				{
 					for(int j = 0; j < serie.PointArray.Length; j++)
 					{
-						PointArray[k] = new DataPoint(serie.PointArray[j]);
-						PointArray[k].serieIndex = i;
+						PointArray[k] = new DepthPoint(serie.PointArray[j]);
+						PointArray[k].Ordinal = i;
 						PointArray[k].pointInSerieIndex = j;
 						k++;
 					}
@@ -134,7 +134,7 @@ namespace C1.Win.C1Chart3D
 			// points are ignored.
 			int newlen = countp - ser.Count + points.Length;
 
-			DataPoint[] pts = new DataPoint[newlen];
+			DepthPoint[] pts = new DepthPoint[newlen];
 
 			if(PointArray != null)
 			{
@@ -142,7 +142,7 @@ namespace C1.Win.C1Chart3D
 				{
 					// Points of other series keep their order and come first; the replaced series'
 					// points are appended at the end.
-					if(PointArray[i].serieIndex != seriesNumber)
+					if(PointArray[i].Ordinal != seriesNumber)
 					{					
 						pts[k] = PointArray[i];
 						k++;
@@ -152,8 +152,8 @@ namespace C1.Win.C1Chart3D
 
 			for(int i = 0; i < ser.Count; i++)
 			{
-				pts[i + k] = new DataPoint(points[i]); 
-				pts[i + k].serieIndex = seriesNumber;
+				pts[i + k] = new DepthPoint(points[i]); 
+				pts[i + k].Ordinal = seriesNumber;
 				pts[i + k].pointInSerieIndex = i;
 			}					
 		
@@ -175,7 +175,7 @@ namespace C1.Win.C1Chart3D
 			if(PointArray != null)
 				ser.FirstPointIndex = PointArray.Length;
 		
-			DataPoint[] p = new DataPoint[ser.FirstPointIndex + ser.Count];
+			DepthPoint[] p = new DepthPoint[ser.FirstPointIndex + ser.Count];
 
 			if(PointArray != null)
 				for(i = 0; i < ser.FirstPointIndex; i++)  
@@ -192,14 +192,14 @@ namespace C1.Win.C1Chart3D
 			// Later series shift up one position, so tags at or after the insert position move
 			// with them.
 			for(i = 0; i < ser.FirstPointIndex; i++)
-				if(PointArray[i].serieIndex >= seriesNumber)
-					PointArray[i].serieIndex += 1;
+				if(PointArray[i].Ordinal >= seriesNumber)
+					PointArray[i].Ordinal += 1;
 
 			for(i = 0; i < ser.Count; i++)
 			{
-				PointArray[i + ser.FirstPointIndex] = new DataPoint(points[i]); 
+				PointArray[i + ser.FirstPointIndex] = new DepthPoint(points[i]); 
 
-				PointArray[i + ser.FirstPointIndex].serieIndex = seriesNumber;
+				PointArray[i + ser.FirstPointIndex].Ordinal = seriesNumber;
 				PointArray[i + ser.FirstPointIndex].pointInSerieIndex = i;
 			}
 
@@ -240,7 +240,7 @@ namespace C1.Win.C1Chart3D
 
 		protected internal override int GetRowByPointIndex(int pointIndex)
 		{
-			return Points[pointIndex].serieIndex;
+			return Points[pointIndex].Ordinal;
 		}
 
 		protected internal override void SyncProps()
@@ -257,13 +257,13 @@ namespace C1.Win.C1Chart3D
 				// FromFlatArray holds the maximum Z value, which is what MaxZ returns.
 				FromFlatArray = double.NaN;
 
-				foreach(DataPoint p in PointArray)
+				foreach(DepthPoint p in PointArray)
 				{
 					if(p != null)
 					{
-						ExpandRange(p.v1, ref MinXValue, ref MaxXValue);
-						ExpandRange(p.v2, ref MinYValue, ref MaxYValue);
-						ExpandRange(p.v3, ref MinZValue, ref FromFlatArray);
+						ExpandRange(p.X, ref MinXValue, ref MaxXValue);
+						ExpandRange(p.Y, ref MinYValue, ref MaxYValue);
+						ExpandRange(p.Z, ref MinZValue, ref FromFlatArray);
 					}
 				}
 				PropsValid = true;
@@ -359,21 +359,21 @@ namespace C1.Win.C1Chart3D
 		{
 			get
 			{
-				DataPoint p = GetPoint(ser, num);
+				DepthPoint p = GetPoint(ser, num);
 
 				// Returns a copy, so editing the returned point does not change the data; use the
 				// setter instead.
-				return new Chart3DPoint(p.v1, p.v2, p.v3);
+				return new Chart3DPoint(p.X, p.Y, p.Z);
 			}
 			set
 			{
 				// Writes only the flattened copy; the series' own Chart3DPoint array is not
 				// updated, so a rebuild brings back the old values.
-				DataPoint p = GetPoint(ser, num);
+				DepthPoint p = GetPoint(ser, num);
 
-				p.v1 = value.X;
-				p.v2 = value.Y;
-				p.v3 = value.Z;
+				p.X = value.X;
+				p.Y = value.Y;
+				p.Z = value.Z;
 
 				PropsValid = false;
 				NotifyChanges();
@@ -391,7 +391,7 @@ namespace C1.Win.C1Chart3D
 			int i, j= serIndex;
 			for(i=0;i<Points.Length;i++)
 			{
-				if(j == Points[i].serieIndex && Points[i].pointInSerieIndex == num)
+				if(j == Points[i].Ordinal && Points[i].pointInSerieIndex == num)
 				{
 					return Points[i];
 				}
