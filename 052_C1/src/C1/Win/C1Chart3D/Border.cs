@@ -122,8 +122,8 @@ namespace C1.Win.C1Chart3D
 		[RefreshProperties(RefreshProperties.All)]
 		public int All 
 		{ 
-			get{return _owner.Border.RoundingAll;}
-			set{_owner.Border.RoundingAll = value;}
+			get{return _owner.Border.CornerRadius;}
+			set{_owner.Border.CornerRadius = value;}
 		}
 		/// <summary>
 		/// Gets or sets the radius of rounding for left top corner of rectangle.
@@ -132,8 +132,8 @@ namespace C1.Win.C1Chart3D
 		[RefreshProperties(RefreshProperties.All)]
 		public int LeftTop 
 		{ 
-			get{return _owner.Border.RoundingLeftTop;}
-			set{_owner.Border.RoundingLeftTop = value;}
+			get{return _owner.Border.RadiusTopLeft;}
+			set{_owner.Border.RadiusTopLeft = value;}
 		}
 		/// <summary>
 		/// Gets or sets the radius of rounding for left bottom corner of rectangle.
@@ -142,8 +142,8 @@ namespace C1.Win.C1Chart3D
 		[RefreshProperties(RefreshProperties.All)]
 		public int LeftBottom 
 		{ 
-			get{return _owner.Border.RoundingLeftBottom;}
-			set{_owner.Border.RoundingLeftBottom = value;}
+			get{return _owner.Border.RadiusBottomLeft;}
+			set{_owner.Border.RadiusBottomLeft = value;}
 		}
 		/// <summary>
 		/// Gets or sets the radius of rounding for right top corner of rectangle.
@@ -152,8 +152,8 @@ namespace C1.Win.C1Chart3D
 		[RefreshProperties(RefreshProperties.All)]
 		public int RightTop 
 		{ 
-			get{return _owner.Border.RoundingRightTop;}
-			set{_owner.Border.RoundingRightTop = value;}
+			get{return _owner.Border.RadiusTopRight;}
+			set{_owner.Border.RadiusTopRight = value;}
 		}
 		/// <summary>
 		/// Gets or sets the radius of rounding for right bottom corner of rectangle.
@@ -162,8 +162,8 @@ namespace C1.Win.C1Chart3D
 		[RefreshProperties(RefreshProperties.All)]
 		public int RightBottom 
 		{ 
-			get{return _owner.Border.RoundingRightBottom;}
-			set{_owner.Border.RoundingRightBottom = value;}
+			get{return _owner.Border.RadiusBottomRight;}
+			set{_owner.Border.RadiusBottomRight = value;}
 		}
 	
 		/// <summary>

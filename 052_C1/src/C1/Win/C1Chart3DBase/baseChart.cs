@@ -492,7 +492,7 @@ namespace C1.Win.C1Chart3DBase
 				// While this flag is set, BackgroundImage returns null so that base painting does
 				// not draw the image; Draw draws it through the style instead.
 				m_inPaintBackground = true;
-				if ((m_ctrlStyle.Border.Width > 0) || !m_ctrlStyle.Opaque)
+				if ((m_ctrlStyle.Border.Thickness > 0) || !m_ctrlStyle.Opaque)
 				{
 					m_binchanging = true;
 					Color bc = BackColor;
@@ -592,7 +592,7 @@ namespace C1.Win.C1Chart3DBase
 							// A border or a non-opaque style needs the parent background painted
 							// with a transparent BackColor. m_binchanging stops the temporary
 							// BackColor swap from reaching the style.
-							if ((m_ctrlStyle.Border.Width > 0) || !m_ctrlStyle.Opaque)
+							if ((m_ctrlStyle.Border.Thickness > 0) || !m_ctrlStyle.Opaque)
 							{
 								m_binchanging = true;
 								Color bc = BackColor;

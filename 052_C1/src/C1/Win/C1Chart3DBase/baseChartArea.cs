@@ -15,7 +15,7 @@ namespace C1.Win.C1Chart3DBase
         {
             // Area text starts at the top, and the area's style is marked as the default style.
             if (this.Style2 != null)
-                this.Style2.TextVerticalAlignment = AlignVertEnum.Top;
+                this.Style2.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Top;
             
             m_compass = CompassEnum.West;
             m_visible = true;

@@ -1236,6 +1236,10 @@ namespace C1.Win.C1Chart3DBase
 			}
 		}
 
+		/// <summary>Horizontal and vertical shift of the border, kept for the Border wrapper.</summary>
+		internal int _leftShift;
+		internal int _topShift;
+
 		internal int ThicknessLimit
 		{
 			get {return thicknessLimit;}
