@@ -64,3 +64,7 @@ namespace C1.Util.Styles
 		}
 	}
 }
+namespace C1.Util.Styles
+{
+    internal delegate void StyleEventHandler(object sender, StyleEventArgs e);
+}

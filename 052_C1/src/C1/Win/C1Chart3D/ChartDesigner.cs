@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using C1.Win.C1Chart3D;
 using System.Drawing;
-using C1.Util.Localization;
+
 using C1.Util.Licensing;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
@@ -397,8 +397,4 @@ namespace C1.Win.C1Chart3D
 
         #endregion
     }
-}
-namespace C1.Util.Styles
-{
-    internal delegate void StyleEventHandler(object sender, StyleEventArgs e);
 }
