@@ -289,11 +289,11 @@ internal class BarFacePainter
 			// its origin.
 			if (center.Z > origin)
 			{
-				group.Contour.c(graphics, ChartView, contourPoints, origin, center.Z, contourOption);
+				group.Contour.DrawBarContour(graphics, ChartView, contourPoints, origin, center.Z, contourOption);
 			}
 			else
 			{
-				group.Contour.c(graphics, ChartView, contourPoints, center.Z, origin, contourOption);
+				group.Contour.DrawBarContour(graphics, ChartView, contourPoints, center.Z, origin, contourOption);
 			}
 		}
 		// Outlines are drawn after all fills and the contour so no fill covers an edge.

@@ -922,7 +922,7 @@ namespace C1.Win.C1Chart3D
 			_busy = true;
 			try 
 			{
-				return Chart3DWizard.ShowWizard (this);
+				return Chart3DDesigner.ShowWizard (this);
 			}
 			finally
 			{
@@ -940,7 +940,7 @@ namespace C1.Win.C1Chart3D
 		{
 			_busy = true;
 			try {
-				return Chart3DWizard.ShowWizard (this, designer);
+				return Chart3DDesigner.RunWizard (this, designer);
 			}
 			finally {
 				_busy = false;
@@ -993,7 +993,7 @@ namespace C1.Win.C1Chart3D
 		{
 			_busy = true;
 			try {
-				return Chart3DWizard.ShowProperties (this, designer);
+				return Chart3DDesigner.RunPropertiesDialog (this, designer);
 			}
 			finally {
 				_busy = false;

@@ -156,8 +156,8 @@ namespace C1.Win.C1Chart3D
           this.PlotData(g, cg, cg.ChartData.Set); break;
 
         case Chart3DTypeEnum.Surface:
-          // A surface with the Default layout draws nothing.
-          if (cg.ChartData.Layout != ChartLayoutEnum.Default)
+          // A surface is drawn only from grid data; point data draws nothing.
+          if (cg.ChartData.Layout != DataLayoutEnum.PointData)
             this.PlotGridData(g, cg, cg.ChartData.Set); break;
 
         default: break;
@@ -177,7 +177,7 @@ namespace C1.Win.C1Chart3D
     private void PlotGridData(Graphics g, Chart3DGroup cg, Chart3DDataSet ds)
     {
       // be sure there's grid data.
-      if (ds.LayoutKind == DataSetTypeEnum.Point)
+      if (ds.LayoutKind == DataLayoutEnum.PointData)
         return;
       Chart3DDataSetGrid grid = (Chart3DDataSetGrid)ds;
 
@@ -341,7 +341,7 @@ namespace C1.Win.C1Chart3D
     private void PlotData(Graphics g, Chart3DGroup cg, Chart3DDataSet ds)
     {
       // A bar chart needs a grid data set, so a point data set draws nothing in bar mode.
-      if (ds.LayoutKind == DataSetTypeEnum.Point && cg.ChartType == Chart3DTypeEnum.Bar)
+      if (ds.LayoutKind == DataLayoutEnum.PointData && cg.ChartType == Chart3DTypeEnum.Bar)
       {
         return;
       }
@@ -445,7 +445,7 @@ namespace C1.Win.C1Chart3D
           case Chart3DTypeEnum.Scatter:
             readyToDraw = true;
             DepthPoint pNext = null;
-            if (ds.LayoutKind == DataSetTypeEnum.Point)
+            if (ds.LayoutKind == DataLayoutEnum.PointData)
             {
               Chart3DDataSetPoint pds = (Chart3DDataSetPoint)ds;
               int series = myPoints[i].Rank, j = myPoints[i].DrawOrder;
@@ -589,7 +589,7 @@ namespace C1.Win.C1Chart3D
           actual.Size = (int)(size);
           if (DepthCueColors != null)
           {
-            if (c.ChartData.Set.LayoutKind == DataSetTypeEnum.Point)
+            if (c.ChartData.Set.LayoutKind == DataLayoutEnum.PointData)
               DepthCueColors.Add(c.ChartData.SetPoint.GetPointIndexOffset(myPoint.Rank, myPoint.DrawOrder), actual.Size);
             else
               DepthCueColors.Add(myPoint.Rank, actual.Size);
@@ -1056,7 +1056,7 @@ namespace C1.Win.C1Chart3D
         if (Groups[0].ChartData.Set == null)
           return false;
         // Point data sets always report surface data, whatever the contour settings are.
-        if (Groups[0].ChartData.Set.LayoutKind == DataSetTypeEnum.Point)
+        if (Groups[0].ChartData.Set.LayoutKind == DataLayoutEnum.PointData)
           return true;
         if (Groups[0].Contour == null || Groups[0].Elevation == null)
           return false;

@@ -172,7 +172,7 @@ namespace C1.Win.C1Chart3D
 		}
 		private bool HasBarType()
 		{
-			if(data == null || data.Set == null || data.Set.m == BarTypeEnum.Default)
+			if(data == null || !(data.Set is Chart3DDataSetGrid) || !((Chart3DDataSetGrid)data.Set).IsBarChart())
 				return false;
 			return true;
 		}

@@ -222,7 +222,7 @@ namespace C1.Win.C1Chart3D {
 				Chart3DColorsCollection collection=(Chart3DColorsCollection)obj;
 				// The chart is reached through the styles owner's contour and group chain; any
 				// missing link throws before the dialog opens.
-				m_chart=collection.StylesOwner.Contour.Group.Groups.Chart;
+				m_chart=collection.StylesOwner.Contour.Group.Owner.Chart;
 			}
 			object res=base.EditValue(context, provider, obj);
 
@@ -260,7 +260,7 @@ namespace C1.Win.C1Chart3D {
 				Chart3DContourStylesCollection collection=(Chart3DContourStylesCollection)obj;
 				// The chart comes from the contour's group and its group collection, which must
 				// all be present.
-				m_chart=collection.Contour.Group.Groups.Chart;
+				m_chart=collection.Contour.Group.Owner.Chart;
 			}
 			return base.EditValue(context,provider,obj);
 		}

@@ -388,7 +388,7 @@ namespace C1.Win.C1Chart3D
 			bool b = false;
 			try
 			{
-				b = this.StylesOwner.Contour != null && this.StylesOwner.Contour.k_.i.h.zv;
+				b = this.StylesOwner.Contour != null && this.StylesOwner.Contour.AutoDistribution;
 			}
 			catch { }
 			return b;

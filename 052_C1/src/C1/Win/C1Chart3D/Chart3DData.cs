@@ -521,7 +521,7 @@ namespace C1.Win.C1Chart3D
         [RefreshProperties( RefreshProperties.Repaint)]
         [DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden)]
         [TypeConverter(typeof(System.ComponentModel.TypeConverter))]
-        [Editor(typeof(GridDataEditor), typeof(UITypeEditor))]
+        [Editor(typeof(ChartDataEditor), typeof(UITypeEditor))]
         public double[,] ContourData
         {
             get
@@ -1157,7 +1157,7 @@ namespace C1.Win.C1Chart3D
                 // Bar indices are flattened with RowCount as the stride. With RowCount 4, index 9
                 // gives row 1.
                 int num1 = num % data.RowCount;
-                int num2 = DataIndexHelper.Divide( num, data.RowCount);
+                int num2 = NumericHelpers.Divide( num, data.RowCount);
                 x = data.GetColumnValueInternal( num2 );
                 y = data.GetRowValueInternal( num1 );
                 z = data.GetValue( num2 , num1);
@@ -1198,7 +1198,7 @@ namespace C1.Win.C1Chart3D
             {
                 Chart3DDataSetGrid data = (Chart3DDataSetGrid)_dataset;
                 rowIndex = num % data.RowCount;
-                columnIndex = DataIndexHelper.Divide( num, data.RowCount);
+                columnIndex = NumericHelpers.Divide( num, data.RowCount);
             }
             else
             {
@@ -1383,7 +1383,7 @@ namespace C1.Win.C1Chart3D
                 Chart3DDataSetGrid data = (Chart3DDataSetGrid)_dataset;
                 // Grid indices use CountY as the stride. With CountY 5, index 12 gives row 2.
                 // Non-grid data gives (-1,-1).
-                columnIndex = DataIndexHelper.Divide( pointIndex, data.CountY);
+                columnIndex = NumericHelpers.Divide( pointIndex, data.CountY);
                 rowIndex = pointIndex%data.CountY;
             }
             return new Point( columnIndex, rowIndex);
@@ -1564,21 +1564,21 @@ namespace C1.Win.C1Chart3D
 
         internal static string FloatArrayToString( float[] floatArray)
         {
-            return DataIndexHelper.JoinValues( floatArray, ' ', "r");
+            return NumericHelpers.JoinValues( floatArray, ' ', "r");
         }
         internal static string DoubleArrayToString( double[] floatArray)
         {
             // "r" requests the round-trip numeric format.
-            return DataIndexHelper.JoinValues( floatArray, ' ', "r");
+            return NumericHelpers.JoinValues( floatArray, ' ', "r");
         }
 
         internal static float[] StringToFloatArray( string txt)
         {
-            return DataIndexHelper.SplitFloats( txt, ' ');
+            return NumericHelpers.SplitFloats( txt, ' ');
         }
         internal static double[] StringToDoubleArray( string txt)
         {
-            return DataIndexHelper.SplitDoubles( txt, ' ');
+            return NumericHelpers.SplitDoubles( txt, ' ');
         }
 
         #endregion

@@ -97,7 +97,7 @@ namespace C1.Win.C1Chart3D
 		internal Chart3DSymbolStyle SymbolStyle
 		{
 			// Throws if the data set has no owner, because OwnerData is dereferenced directly.
-			get { return OwnerData._m.ChartGroups.ChartStyles[0].SymbolStyle; }
+			get { return OwnerData.Chart.ChartGroups.ChartStyles[0].SymbolStyle; }
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace C1.Win.C1Chart3D
             // exception. The hash value does not affect the result here.
             try
             {
-                return OwnerData._m.ChartGroups.ChartStyles[ 0 ].SymbolStyle;
+                return OwnerData.Chart.ChartGroups.ChartStyles[ 0 ].SymbolStyle;
             }
             catch
             {
@@ -214,7 +214,7 @@ namespace C1.Win.C1Chart3D
         {
             try
             {
-                return OwnerData._m.ChartGroups.ChartStyles[ 0 ].LineStyle;
+                return OwnerData.Chart.ChartGroups.ChartStyles[ 0 ].LineStyle;
             }
             catch
             {

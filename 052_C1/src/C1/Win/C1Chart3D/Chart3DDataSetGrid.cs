@@ -412,7 +412,7 @@ namespace C1.Win.C1Chart3D
 		[LocalizedDescription("Array of z-value data.")]
 		[RefreshProperties( RefreshProperties.Repaint )]
 		[TypeConverter( typeof( TypeConverter ) )]
-		[EditorAttribute(typeof(GridDataEditor), typeof(UITypeEditor))]
+		[EditorAttribute(typeof(ChartDataEditor), typeof(UITypeEditor))]
 		public virtual double[,] GridData
 		{
 			get
@@ -743,7 +743,7 @@ namespace C1.Win.C1Chart3D
 
         internal bool IsBarChart()
         {
-            return OwnerData != null && OwnerData._m != null && OwnerData._m.ChartGroups[ 0 ].ChartType == Chart3DTypeEnum.Bar;
+            return OwnerData != null && OwnerData.Chart != null && OwnerData.Chart.ChartGroups[ 0 ].ChartType == Chart3DTypeEnum.Bar;
         }
 
 		/// <summary>
@@ -849,7 +849,7 @@ namespace C1.Win.C1Chart3D
 
 		protected internal override int GetColumnByPointIndex( int pointIndex )
 		{
-            int atCol = DataIndexHelper.Divide( Points[ pointIndex ].Ordinal, RowStorage );
+            int atCol = NumericHelpers.Divide( Points[ pointIndex ].Ordinal, RowStorage );
 			if ( atCol < 0 || atCol >= this.CountX )
 				return -1;
             return atCol;

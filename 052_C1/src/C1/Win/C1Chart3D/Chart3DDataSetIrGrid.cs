@@ -471,7 +471,7 @@ namespace C1.Win.C1Chart3D
 
 		protected internal override System.Drawing.RectangleF GetRectById(int id)
 		{
-			int i = DataIndexHelper.Divide(id, RowStorage);
+			int i = NumericHelpers.Divide(id, RowStorage);
 			int j = id % RowStorage;
 
 			double width, height;

@@ -441,13 +441,13 @@ namespace C1.Win.C1Chart3D
 					{
 						if(serie.LocalStyle != null)
 						{
-							Chart3DStylesCollection tmpSt = this.OwnerData.renderer.ChartGroups.ChartStyles;
+							Chart3DStylesCollection tmpSt = this.OwnerData.Chart.ChartGroups.ChartStyles;
 
 							// On attach, the local style is matched to or added to the chart's
 							// list; series without one get a free slot.
 							serie.StyleSlot = tmpSt.IndexOf(serie.LocalStyle);
 							if(serie.StyleSlot == -1)
-								serie.StyleSlot = this.OwnerData.renderer.ChartGroups.ChartStyles.Add(serie.LocalStyle);
+								serie.StyleSlot = this.OwnerData.Chart.ChartGroups.ChartStyles.Add(serie.LocalStyle);
 
 							serie.LocalStyle = null;
 						}

@@ -435,14 +435,4 @@ namespace C1.Win.C1Chart3D
 		DateHours12,
 		DateHours24
 	}
-
-	/// <summary>
-	/// Layout of the rows of grid data.
-	/// </summary>
-	public enum ChartLayoutEnum
-	{
-		Default,
-		Vertical,
-		Horizontal
-	}
 }

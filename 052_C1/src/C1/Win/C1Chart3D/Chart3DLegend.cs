@@ -216,7 +216,7 @@ namespace C1.Win.C1Chart3D
             int width = base.GetContentWidthHor(g, height);
             int gap = 0;
             if (_legendType == LegendTypeEnum.Continuous &&
-                _area.Groups[0].ChartData.Layout != ChartLayoutEnum.Vertical)
+                _area.Groups[0].ChartData.Layout != DataLayoutEnum.PointData)
             {
                 if (m_row > 1)
                 {
@@ -243,7 +243,7 @@ namespace C1.Win.C1Chart3D
             // only if grid
             if (_legendType == LegendTypeEnum.Continuous &&
                 m_col > 1 &&
-                _area.Groups[0].ChartData.Layout != ChartLayoutEnum.Vertical &&
+                _area.Groups[0].ChartData.Layout != DataLayoutEnum.PointData &&
                 _area.ShowZones)
             {
                 return numHeight + m_rowh;
@@ -262,7 +262,7 @@ namespace C1.Win.C1Chart3D
             // made in DrawLegendImage.
             if (base.GetEffectiveOrientation() == LabelPosition.Left &&
                 _legendType == LegendTypeEnum.Continuous &&
-                _area.Groups[0].ChartData.Layout != ChartLayoutEnum.Vertical)
+                _area.Groups[0].ChartData.Layout != DataLayoutEnum.PointData)
             {
                 return 2 * rh;
             }
@@ -276,7 +276,7 @@ namespace C1.Win.C1Chart3D
             int width = base.GetImageWidth(g, height);
             if (base.GetEffectiveOrientation() == LabelPosition.Left &&
                 _legendType == LegendTypeEnum.Continuous &&
-                _area.Groups[0].ChartData.Layout != ChartLayoutEnum.Vertical)
+                _area.Groups[0].ChartData.Layout != DataLayoutEnum.PointData)
             {
                 return NumericHelpers.ShiftRightOne(width);
             }
@@ -298,7 +298,7 @@ namespace C1.Win.C1Chart3D
             verticalAlign = AlignVertEnum.Center;
             if (o == LabelPosition.Left &&
                 _legendType == LegendTypeEnum.Continuous &&
-                _area.Groups[0].ChartData.Layout != ChartLayoutEnum.Vertical)
+                _area.Groups[0].ChartData.Layout != DataLayoutEnum.PointData)
             {
                 verticalAlign = AlignVertEnum.Top;
             }

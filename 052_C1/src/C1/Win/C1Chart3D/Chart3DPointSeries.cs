@@ -69,7 +69,7 @@ namespace C1.Win.C1Chart3D
 			{
 				EnsureStyleIndex();
 				// Needs Owner and its chart data; a detached series throws here.
-				return Owner.OwnerData.renderer.ChartGroups.ChartStyles.GetStyleAt(this.StyleSlot).SymbolStyle;
+				return Owner.OwnerData.Chart.ChartGroups.ChartStyles.GetStyleAt(this.StyleSlot).SymbolStyle;
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace C1.Win.C1Chart3D
 			get 
 			{
 				EnsureStyleIndex();
-				return Owner.OwnerData.renderer.ChartGroups.ChartStyles.GetStyleAt(this.StyleSlot).LineStyle;
+				return Owner.OwnerData.Chart.ChartGroups.ChartStyles.GetStyleAt(this.StyleSlot).LineStyle;
 			}
 		}
 
@@ -155,7 +155,7 @@ namespace C1.Win.C1Chart3D
 				if(Owner != null && Owner.OwnerData != null)
 				{
 					EnsureStyleIndex();
-					return Owner.OwnerData.renderer.ChartGroups.ChartStyles.GetStyleAt(this.StyleIndex);
+					return Owner.OwnerData.Chart.ChartGroups.ChartStyles.GetStyleAt(this.StyleIndex);
 				}
 
 				if(LocalStyle == null)
@@ -268,8 +268,8 @@ namespace C1.Win.C1Chart3D
 			if (StyleSlot == -1)
 			{
 				Chart3DStylesCollection stylCol = null;
-				if (Owner != null && Owner.OwnerData != null && Owner.OwnerData.renderer != null)
-					stylCol = Owner.OwnerData.renderer.ChartGroups.ChartStyles;
+				if (Owner != null && Owner.OwnerData != null && Owner.OwnerData.Chart != null)
+					stylCol = Owner.OwnerData.Chart.ChartGroups.ChartStyles;
 
 				if(stylCol != null)
 				{
@@ -293,7 +293,7 @@ namespace C1.Win.C1Chart3D
 					}
 
                     if (StyleSlot == -1 && stylCol != null)
-						StyleSlot = Owner.OwnerData.renderer.ChartGroups.ChartStyles.Count;
+						StyleSlot = Owner.OwnerData.Chart.ChartGroups.ChartStyles.Count;
 			}
 		}
 	}

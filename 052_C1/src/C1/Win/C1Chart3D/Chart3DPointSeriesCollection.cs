@@ -114,7 +114,7 @@ namespace C1.Win.C1Chart3D
 
 					if(newSer.LocalStyle != null && Owner.OwnerData != null)
 					{
-						Chart3DStylesCollection tmpSt = Owner.OwnerData.renderer.ChartGroups.ChartStyles;
+						Chart3DStylesCollection tmpSt = Owner.OwnerData.Chart.ChartGroups.ChartStyles;
 
 						// Reuses the style if the chart already has it, so two series with the
 						// same style share one slot.
@@ -270,8 +270,8 @@ namespace C1.Win.C1Chart3D
 			base.OnClearComplete ();
 
 			// Series labels feed the legend, so clearing the collection resets it.
-			if(Owner != null && Owner.OwnerData != null && Owner.OwnerData.renderer != null && Owner.OwnerData.renderer.legend != null)
-				Owner.OwnerData.renderer.legend.Reset();
+			if(Owner != null && Owner.OwnerData != null && Owner.OwnerData.Chart != null && Owner.OwnerData.Chart.legend != null)
+				Owner.OwnerData.Chart.legend.Reset();
 		}
 	}
 }

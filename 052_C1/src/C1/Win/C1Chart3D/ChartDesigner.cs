@@ -45,13 +45,13 @@ namespace C1.Win.C1Chart3D
                 return;
 
             OpenFileDialog ofd = new OpenFileDialog();
-            ofd.Filter = StringsLoc.Get("Chart3D xml files(*.chart3dxml)|*.chart3dxml|All files (*.*)|*.*");
+            ofd.Filter = Localizer.GetString("Chart3D xml files(*.chart3dxml)|*.chart3dxml|All files (*.*)|*.*");
             ofd.FilterIndex = 1;
             ofd.RestoreDirectory = true;
-            ofd.Title = StringsLoc.Get(StringsLoc.Get("Load chart description from file"));
+            ofd.Title = Localizer.GetString(Localizer.GetString("Load chart description from file"));
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                string templateText = StringsLoc.Get("Load Chart Template... ");
+                string templateText = Localizer.GetString("Load Chart Template... ");
                 // Uses Contains on the localized caption, so the caption built here must match the
                 // one passed to the verb in Initialize, including the trailing space.
                 if(((DesignerVerb)sender).Text.Contains(templateText))
@@ -78,13 +78,13 @@ namespace C1.Win.C1Chart3D
                 return;
 
             SaveFileDialog ofd = new SaveFileDialog();
-            ofd.Filter = StringsLoc.Get("Chart3D xml files(*.chart3dxml)|*.chart3dxml|All files (*.*)|*.*");
+            ofd.Filter = Localizer.GetString("Chart3D xml files(*.chart3dxml)|*.chart3dxml|All files (*.*)|*.*");
             ofd.FilterIndex = 1;
             ofd.RestoreDirectory = true;
-            ofd.Title = StringsLoc.Get(StringsLoc.Get("Save chart description to file"));
+            ofd.Title = Localizer.GetString(Localizer.GetString("Save chart description to file"));
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                string templateText = StringsLoc.Get("Save Chart Template... ");
+                string templateText = Localizer.GetString("Save Chart Template... ");
                 if (((DesignerVerb)sender).Text.Contains(templateText))
                     chart.SaveChartTemplateToFile(ofd.FileName);
                 else
@@ -155,8 +155,8 @@ namespace C1.Win.C1Chart3D
 
         private bool QuestionResetChart()
         {
-            DialogResult result = MessageBox.Show(StringsLoc.Get("Current data will be lost. Continue?"),
-                                                  StringsLoc.Get("Warning"),
+            DialogResult result = MessageBox.Show(Localizer.GetString("Current data will be lost. Continue?"),
+                                                  Localizer.GetString("Warning"),
                                                   MessageBoxButtons.YesNo,
                                                   MessageBoxIcon.Warning);
             return result == DialogResult.Yes;
@@ -245,17 +245,17 @@ namespace C1.Win.C1Chart3D
             // Removes that word from the product name before it is shown in the About verb.
             product = product.Replace("VelteNor", "").Trim();
 
-            this.Verbs.Add(new DesignerVerb(string.Format(StringsLoc.Get("About {0}..."), product), new EventHandler(OnAboutVerb)));
+            this.Verbs.Add(new DesignerVerb(string.Format(Localizer.GetString("About {0}..."), product), new EventHandler(OnAboutVerb)));
             // Captions carry a trailing space; the load and save handlers match on these exact
             // strings.
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Chart3D Wizard... "), new EventHandler(OnChart3DWizardVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Load Chart... "), new EventHandler(OnChart3DLoadVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Load Chart Template... "), new EventHandler(OnChart3DLoadVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Save Chart... "), new EventHandler(OnChart3DSaveVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Save Chart Template... "), new EventHandler(OnChart3DSaveVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Chart Properties... "), new EventHandler(OnChartPropertiesVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Reset Chart..."), new EventHandler(OnResetChartVerb)));
-            this.Verbs.Add(new DesignerVerb(StringsLoc.Get("Reset To Default Chart..."), new EventHandler(OnResetToDefaultChartVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Chart3D Wizard... "), new EventHandler(OnChart3DWizardVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Load Chart... "), new EventHandler(OnChart3DLoadVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Load Chart Template... "), new EventHandler(OnChart3DLoadVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Save Chart... "), new EventHandler(OnChart3DSaveVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Save Chart Template... "), new EventHandler(OnChart3DSaveVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Chart Properties... "), new EventHandler(OnChartPropertiesVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Reset Chart..."), new EventHandler(OnResetChartVerb)));
+            this.Verbs.Add(new DesignerVerb(Localizer.GetString("Reset To Default Chart..."), new EventHandler(OnResetToDefaultChartVerb)));
 
             // Always true on .NET Framework 4.6.2, so the handler is always attached when the
             // component is a C1Chart3D.
@@ -357,7 +357,7 @@ namespace C1.Win.C1Chart3D
                     CategoryAttribute.Design,
                     DesignOnlyAttribute.Yes,
                     new DefaultValueAttribute(true),
-                    new DescriptionAttribute(StringsLoc.Get("Enables Smart Designer"))
+                    new DescriptionAttribute(Localizer.GetString("Enables Smart Designer"))
                 });
         }
 
