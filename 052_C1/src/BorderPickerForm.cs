@@ -32,12 +32,12 @@ internal class BorderPickerForm : DialogBase {
 		if (owner!=null)
 			NumericHelpers.PositionFormBelowControl(owner,this);
 
-		// Default is left out of the type list, so the user can only pick a concrete style.
+		// NotSet is left out of the type list, so the user can only pick a concrete style.
 		foreach(C1.Win.C1Chart3D.BorderStyleEnum style in System.Enum.GetValues(typeof(C1.Win.C1Chart3D.BorderStyleEnum)))
 		{
-			if (style != C1.Win.C1Chart3D.BorderStyleEnum.Default)
+			if (style != C1.Win.C1Chart3D.BorderStyleEnum.NotSet)
 			{
-				btnType._items.Add(style);
+				btnType.Items.Add(style);
 			}
 		}
 
@@ -115,7 +115,7 @@ internal class BorderPickerForm : DialogBase {
 		this.btnType.TabIndex = 5;
 		this.btnType.Text = "Type";
 		this.btnType.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-		this.btnType.Value = null;
+		this.btnType.SelectedItem = null;
 		this.btnType.Click += new EventHandler(this.typeChanged);
 		// 
 		// udThickness
@@ -285,13 +285,13 @@ internal class BorderPickerForm : DialogBase {
 	}
 	
 	public BorderStyleEnum SelectedBorderStyle {
-		get { return (BorderStyleEnum)this.btnType.Value; }
-		set { this.btnType.Value = value;}
+		get { return (BorderStyleEnum)this.btnType.SelectedItem; }
+		set { this.btnType.SelectedItem = value;}
 	}
 
 	public Color SelectedColor {
-		get { return this.btnColor.Color; }
-		set { this.btnColor.Color = value; }
+		get { return this.btnColor.SwatchColor; }
+		set { this.btnColor.SwatchColor = value; }
 	}
 
 	public int Thickness {
@@ -332,7 +332,7 @@ internal class BorderPickerForm : DialogBase {
 	}
 
 	private void BorderPickerForm_Load(object sender, System.EventArgs e) {
-		this.btnType.Text = this.btnType.Value.ToString();
+		this.btnType.Text = this.btnType.SelectedItem.ToString();
 		this.updateButtonText();
 		this.setControlState();
 	}
@@ -342,12 +342,12 @@ internal class BorderPickerForm : DialogBase {
 	/// </summary>
 	protected override bool IsInputValid {
 		get{
-			return !this.btnColor.IsBusy && !((BorderControlBase)this.btnType).IsBusy;
+			return !this.btnColor.IsPressed && !((BorderControlBase)this.btnType).IsPressed;
 		}
 	}		
 	
 	private void setControlState() {
-		BorderStyleEnum style = (BorderStyleEnum)this.btnType.Value;
+		BorderStyleEnum style = (BorderStyleEnum)this.btnType.SelectedItem;
 		// These styles draw without a user color, so the color picker is disabled for them.
 		if (style == BorderStyleEnum.Inset || style == BorderStyleEnum.Raised || style == BorderStyleEnum.None || style == BorderStyleEnum.Empty) {
 			this.btnColor.Enabled = false;
@@ -405,7 +405,7 @@ internal class BorderPickerForm : DialogBase {
 	}
 	
 	private void typeChanged(object sender, EventArgs e) {
-		this.btnType.Text = this.btnType.Value.ToString();
+		this.btnType.Text = this.btnType.SelectedItem.ToString();
 		this.setControlState();
 		this.updateButtonText();
 		this.btnSample.Invalidate();
@@ -427,9 +427,9 @@ internal class BorderPickerForm : DialogBase {
 	}
 
 	private void btnSample_Paint(object sender, PaintEventArgs e) {
-		// Nothing is drawn until a border style has been assigned; btnType.Value is null when the
+		// Nothing is drawn until a border style has been assigned; btnType.SelectedItem is null when the
 		// form is created.
-		if (this.btnType.Value is BorderStyleEnum) {
+		if (this.btnType.SelectedItem is BorderStyleEnum) {
 			Border2 border;
 			if (this.cbRounding.Checked) {
 				int r0, r1, r2, r3;
@@ -442,10 +442,10 @@ internal class BorderPickerForm : DialogBase {
 					r3 = (int)this.udR3.Value;
 				}
 
-				border = global::BorderFactory.CreateWithMargins((C1.Util.Styles.Borders.BorderStyleEnum)this.btnType.Value,this.btnColor.Color,(int)this.udThickness.Value,r0,r1,r2,r3);
+				border = global::BorderFactory.CreateWithMargins((C1.Util.Styles.Borders.BorderStyleEnum)this.btnType.SelectedItem,this.btnColor.SwatchColor,(int)this.udThickness.Value,r0,r1,r2,r3);
 			}
 			else {
-				border = global::BorderFactory.Create((C1.Util.Styles.Borders.BorderStyleEnum)this.btnType.Value,this.btnColor.Color,(int)this.udThickness.Value);
+				border = global::BorderFactory.Create((C1.Util.Styles.Borders.BorderStyleEnum)this.btnType.SelectedItem,this.btnColor.SwatchColor,(int)this.udThickness.Value);
 			}
 
 			Rectangle r = this.btnSample.ClientRectangle;

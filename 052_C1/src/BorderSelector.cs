@@ -30,8 +30,8 @@ internal class BorderSelector : BorderControlBase {
 			this._r1 = value.Border.Rounding.RightTop;
 			this._r2 = value.Border.Rounding.RightBottom;
 			this._r3 = value.Border.Rounding.LeftBottom;
-			this._hRoundMax = value.Border.HorizontalRoundMax;
-			this._vRoundMax = value.Border.VerticalRoundMax;
+			this._hRoundMax = value.Border.ChartStyle.Border.ThicknessLimit;
+			this._vRoundMax = value.Border.ChartStyle.Border.RadiusLimit;
 			this.Text = Localizer.GetString("Border: ") + this._borderStyle.ToString();
 		}		
 	}
@@ -64,7 +64,7 @@ internal class BorderSelector : BorderControlBase {
 	protected override void OnClick(EventArgs e) {
 		// The flag stays set while the dialog is open and while base.OnClick runs, and is cleared
 		// afterwards.
-		this._internalWorks = true;
+		this.isPressed = true;
 		BorderPickerForm BPForm = new BorderPickerForm(this);
 		BPForm.SetMaximums(_hRoundMax,_vRoundMax);
 		BPForm.SelectedColor = this._borderColor;
@@ -88,6 +88,6 @@ internal class BorderSelector : BorderControlBase {
 		this._thickness = BPForm.Thickness;
 		this.Text = Localizer.GetString("Border: ") + this._borderStyle.ToString();
 		base.OnClick(e);
-		this._internalWorks = false;
+		this.isPressed = false;
 	}
 }

@@ -39,9 +39,9 @@ internal class Chart3DAreaTypeConverter : C1.Win.C1Chart3DBase.c1ChartTypeConver
             if (context.Instance is C1.Win.C1Chart3D.Chart3DArea)
             {
                 area = (C1.Win.C1Chart3D.Chart3DArea)context.Instance;
-                // Filtering applies when licenseHelper.f is true or the chart's type is not
+                // Filtering applies when licenseHelper.IsRestricted is true or the chart's type is not
                 // exactly C1Chart3D (so derived types count).
-                if (area != null && (area.Chart2.licenseHelper.f || !area.Chart2.GetType().Equals(typeof(C1.Win.C1Chart3D.C1Chart3D))))
+                if (area != null && (area.Chart2.licenseHelper.IsRestricted || !area.Chart2.GetType().Equals(typeof(C1.Win.C1Chart3D.C1Chart3D))))
                 {
                     PropertyDescriptorCollection c = new PropertyDescriptorCollection(null);
                     foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(value, attributes))

@@ -383,7 +383,7 @@ internal class ChartPersister : XmlSettingsBase
 		{
 			if (this._c3D != null)
 			{
-				this._footerData.ReadFrom(this._c3D.Footer.Data);
+				this._footerData.ReadFrom(this._c3D.Footer.ChartTitle);
 			}
 			return this._footerData;
 		}
@@ -399,7 +399,7 @@ internal class ChartPersister : XmlSettingsBase
 		{
 			if (this._c3D != null)
 			{
-				this._headerData.ReadFrom(this._c3D.Header.Data);
+				this._headerData.ReadFrom(this._c3D.Header.ChartTitle);
 			}
 			return this._headerData;
 		}
@@ -508,43 +508,43 @@ internal class ChartPersister : XmlSettingsBase
 		this._c3D.UseAntiAliasedText = src._useTextAntiAlias;
 		this._c3D.UseAntiAliasedGraphics = src._useAntiAlias;
 		this._c3D.UseGrayscale = src._useGrayscale;
-		this._c3D.ChartGroups.ChartStyles = src._chartStyle;
+		this._c3D.ChartGroups.chartStyles = src._chartStyle;
 		this._c3D.ChartGroups.ChartStyles.Owner2 = this._c3D.ChartGroups;
-		this._c3D.ChartGroups.ContourStyles = src._contourStyle;
+		this._c3D.ChartGroups.contourStyles = src._contourStyle;
 		// The chart keeps at least one contour style and one group, since ChartGroups[0] is used
 		// right below.
 		if (this._c3D.ChartGroups.ContourStyles.Styles.Count == 0)
-			this._c3D.ChartGroups.ContourStyles.Styles.Add();
+			this._c3D.ChartGroups.ContourStyles.Styles.Add(new Chart3DContourStyle());
 		this._c3D.ChartGroups.ChartGroupsCollection.ClearGroups();
 		this._c3D.ChartGroups.ChartGroupsCollection.Owner = this._c3D.ChartGroups;
 		foreach (Chart3DGroup cgroup in src._chartGroupsCollection)
 		{
-			this._c3D.ChartGroups.collection.Add(cgroup);
+			this._c3D.ChartGroups.ChartGroupsCollection.Add(cgroup);
 		}
 		if (this._c3D.ChartGroups.ChartGroupsCollection.Count == 0)
-			this._c3D.ChartGroups.Add();
+			this._c3D.ChartGroups.ChartGroupsCollection.EnsureDefaultGroup();
 		this._c3D.ChartGroups[0].RefreshChart();
 		// Setting the view would overwrite the interaction data, so it is saved first and put back
 		// afterwards.
 		string viewPoint = this._c3D.InteractionData;
 		this._c3D.ChartArea.SetView(src._view);
 		this._c3D.InteractionData = viewPoint;
-		// Loaded axes do not know which axis they are; this is set before Assemble.
+		// Loaded axes do not know which axis they are; this is set before SetAxes.
 		src._axisX.AxisType = AxisTypeEnum.AxisX;
 		src._axisY.AxisType = AxisTypeEnum.AxisY;
 		src._axisZ.AxisType = AxisTypeEnum.AxisZ;
-		this._c3D.ChartArea.Axes.Assemble(src._axisX, src._axisY, src._axisZ);
-		this._c3D.ChartGroups.ColumnLabels = src._columnLabels;
+		this._c3D.ChartArea.Axes.SetAxes(src._axisX, src._axisY, src._axisZ);
+		this._c3D.ChartGroups.columnLabels = src._columnLabels;
 		this._c3D.ChartGroups.ColumnLabels.Owner = this._c3D.ChartGroups;
-		this._c3D.ChartGroups.RowLabels = src._rowLabels;
+		this._c3D.ChartGroups.rowLabels = src._rowLabels;
 		this._c3D.ChartGroups.RowLabels.Owner = this._c3D.ChartGroups;
-		this._c3D.ChartLabels.LabelsCollection = src._labelsCollection;
+		this._c3D.ChartLabels.labelItems = src._labelsCollection;
 		// The theme is built before labels update so they pick up the restored styles.
 		this._c3D.CurrentTheme = src._styleCollection.BuildStyles();
-		this._c3D.ChartLabels.Update(this._c3D);
+		this._c3D.ChartLabels.AttachChart(this._c3D);
 		this._c3D.ChartGroups[0].Contour.NotifyChanges();
-		src._footerData.WriteTo(this._c3D.Footer.Data);
-		src._headerData.WriteTo(this._c3D.Header.Data);
+		src._footerData.WriteTo(this._c3D.Footer.ChartTitle);
+		src._headerData.WriteTo(this._c3D.Header.ChartTitle);
 		src._legendData.WriteTo(this._c3D.Legend);
 		src._areaData.WriteTo(this._c3D.ChartArea);
 		if (src._legendData.Visible)

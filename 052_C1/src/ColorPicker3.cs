@@ -278,13 +278,13 @@ internal class DialogBase : CustomCaptionForm
     }
 
     /// <summary>
-    /// This hides the base ApplyCaptionLayout, so calls made through a base-type reference do not
+    /// This hides Form.Show, so calls made through a base-type reference do not
     /// reach it. It shows the form without modality and, when WaitForClose is set, pumps messages
     /// until the form is hidden.
     /// </summary>
-    protected new DialogResult ApplyCaptionLayout()
+    protected new DialogResult Show()
     {
-        this.Show();
+        base.Show();
         if (this.WaitForClose)
             while (this.Visible)
             {

@@ -254,22 +254,22 @@ internal class SurfaceContourBuilder
 		{
 			if (showShaded)
 			{
-				backBrush = group.Elevation.BottomBackColorBrush;
+				backBrush = group.Elevation.shadedBottomBrush;
 			}
 			if (showMesh)
 			{
-				meshPen = group.Elevation.BottomColorPen;
+				meshPen = group.Elevation.meshBottomPen;
 			}
 		}
 		else
 		{
 			if (showShaded)
 			{
-				backBrush = group.Elevation.TopBackColorBrush;
+				backBrush = group.Elevation.shadedTopBrush;
 			}
 			if (showMesh)
 			{
-				meshPen = group.Elevation.TopColorPen;
+				meshPen = group.Elevation.meshTopPen;
 			}
 		}
 
@@ -343,7 +343,7 @@ internal class SurfaceContourBuilder
 		m_backColor = view.BackColor;
 		// Created per call and disposed at the end; DrawGridNode reads it only during this call.
 		m_backColorBrush = new SolidBrush(m_backColor);
-		SolidBrush backBrush = group.Elevation.AttachedToSurfaceBrush;
+		SolidBrush backBrush = group.Elevation.grayBrush;
 		backBrush.Color = m_backColor;
 
 		drawContour = group.Contour.IsZoned || group.Contour.IsContoured;

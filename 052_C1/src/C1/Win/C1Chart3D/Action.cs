@@ -18,6 +18,11 @@ namespace C1.Win.C1Chart3D
 		private string _name = "";
 		private bool _enabled = true;
 
+		internal Action(ActionCollection coll, string name, ActionEnum act, MouseButtons mouseButton, Keys modifier)
+			: this(coll, name, act, mouseButton, modifier, '\0')
+		{
+		}
+
 		internal Action(ActionCollection coll, string name, ActionEnum act, MouseButtons mouseButton, Keys modifier, char key)
 		{
 			_coll = coll;

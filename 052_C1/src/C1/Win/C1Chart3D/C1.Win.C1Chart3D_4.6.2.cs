@@ -579,10 +579,10 @@ namespace C1.Win.C1Chart3D {
 				this.ChartData.Set.Refresh();
 			if (_List != null && !_List.Chart.savingTemplate)
 			{	
-				_List.Chart.ChartArea.AxisX.Reset();
-				_List.Chart.ChartArea.AxisY.Reset();
-				_List.Chart.ChartArea.AxisZ.Reset();
-				_List.Chart.ChartArea.View.RefreshPoints = true;
+				_List.Chart.ChartArea.AxisX.UpdateScale();
+				_List.Chart.ChartArea.AxisY.UpdateScale();
+				_List.Chart.ChartArea.AxisZ.UpdateScale();
+				_List.Chart.ChartArea.View.viewChanged = true;
 			}
 		}
 
@@ -590,7 +590,7 @@ namespace C1.Win.C1Chart3D {
 		{
 			if (_List != null && _List.Chart != null && _List.Chart.ChartArea != null && _List.Chart.ChartArea.View != null)
 			{
-				_List.Chart.ChartArea.View.RefreshPoints = true;
+				_List.Chart.ChartArea.View.viewChanged = true;
 			}
 		}
 		

@@ -82,7 +82,7 @@ namespace C1.Win.C1Chart3D {
 		/// </summary>
 		internal void RefreshChartData()
 		{
-			groupsCollection[0].ChartData.RefreshData();
+			groupsCollection[0].ChartData.ApplyPendingContourData();
 		}
 
 		/// <summary>

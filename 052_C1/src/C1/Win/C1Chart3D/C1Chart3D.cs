@@ -197,8 +197,8 @@ namespace C1.Win.C1Chart3D
 			base.EndInit();
 			if (this.DesignMode && _groups.ChartGroupsCollection.Count==0)
 			{
-				_groups.ChartGroupsCollection.AddDefaultGroup();
-				_groups[0].ChartData.SetDefaultData();
+				_groups.ChartGroupsCollection.EnsureDefaultGroup();
+				_groups[0].ChartData.CreateDefaultGrid();
 			}
 		}
 
@@ -207,8 +207,8 @@ namespace C1.Win.C1Chart3D
 			base.OnCreateControl();
 			if (this.DesignMode && _groups.ChartGroupsCollection.Count==0)
 			{
-				_groups.ChartGroupsCollection.AddDefaultGroup();
-				_groups[0].ChartData.SetDefaultData();
+				_groups.ChartGroupsCollection.EnsureDefaultGroup();
+				_groups[0].ChartData.CreateDefaultGrid();
 				// Passing false here avoids adding a second default group, since one was just
 				// added above.
 				SetDefaultChart(false);
@@ -226,8 +226,8 @@ namespace C1.Win.C1Chart3D
 			base.IncrementUpdateDepth();
 			if (initdata)
 			{
-				_groups.ChartGroupsCollection.AddDefaultGroup();
-				_groups[0].ChartData.SetDefaultData();
+				_groups.ChartGroupsCollection.EnsureDefaultGroup();
+				_groups[0].ChartData.CreateDefaultGrid();
 			}
 			// In web rendering the control background is set. Otherwise only the chart area
 			// background is set.
@@ -361,7 +361,7 @@ namespace C1.Win.C1Chart3D
 
 			// Labels are skipped while an interaction is running a legend gesture, unless the view
 			// is in full preview mode.
-			if (ChartArea.View.Interaction != null && (!ChartArea.View.Interaction._legendGesture || 
+			if (ChartArea.View.Interaction != null && (!ChartArea.View.Interaction.IsDragging || 
 				 ChartArea.View.PreviewMethod == PreviewMethodEnum.PreviewFull))
 			{
 				// Handlers may change label layout, so they run before the labels are drawn.
@@ -1096,7 +1096,7 @@ namespace C1.Win.C1Chart3D
 		protected override void OnResize(EventArgs e)
 		{
 			if (ChartArea != null && ChartArea.View != null)
-				ChartArea.View.resizing = true;
+				ChartArea.View.viewChanged = true;
 			base.OnResize(e);
 		}
 
@@ -1161,7 +1161,7 @@ namespace C1.Win.C1Chart3D
 			// In the designer, the sample data is reset so the preview reflects the new theme.
 			if (IsDesignTime)
 			{
-                ChartGroups.Group0.ChartData.SetDefaultData();
+                ChartGroups.Group0.ChartData.CreateDefaultGrid();
 			}
 
 			// The control's own style is reset here, before ApplyThemeStyle, because

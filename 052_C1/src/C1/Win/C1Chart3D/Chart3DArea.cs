@@ -94,7 +94,7 @@ namespace C1.Win.C1Chart3D
       bool axisOnTop = MainView.IsAxisAligned();
 
       // If interactive, don't draw the back faces, the preview drawing will take care of it
-      if (!MainView.Interaction.IsInteractive)
+      if (!MainView.Interaction.IsDragging)
       {
         // draw 3d view back faces
         MainView.FillBackFaces(g);
@@ -108,13 +108,13 @@ namespace C1.Win.C1Chart3D
 
       // Paint the chart itself, unless this is interactive and we are using dynamic previews only
       // Case for interactive previews full:
-      if (!MainView.Interaction.IsInteractive || MainView.PreviewMethod == PreviewMethodEnum.PreviewFull)
+      if (!MainView.Interaction.IsDragging || MainView.PreviewMethod == PreviewMethodEnum.PreviewFull)
       {
         PaintChart(g);
       }
 
       // If interactive, paint a preview
-      if (MainView.Interaction.IsInteractive)
+      if (MainView.Interaction.IsDragging)
       {
         this.DrawInteractionAxes(g);
         // and the axes
@@ -130,9 +130,9 @@ namespace C1.Win.C1Chart3D
         AxisCollection.DrawAxes(g, false);
 
       g.Restore(old);
-      if (MainView.Interaction.IsInteractive)
+      if (MainView.Interaction.IsDragging)
       {
-        MainView.Interaction.DrawInteractionStatus(g);
+        MainView.Interaction.DrawZoomRectangle(g);
       }
     }
 
@@ -796,7 +796,7 @@ namespace C1.Win.C1Chart3D
       oot.Transform(MainView.viewTransform);
       // The axis being rotated is drawn with a 0.02 pen and the others with width 0, the thinnest
       // line.
-      if (MainView.Interaction.RotationAxis == AxisTypeEnum.AxisX)
+      if (MainView.Interaction.CurrentAxis == AxisTypeEnum.AxisX)
         AxisPen.Width = 0.02f;
       else
         AxisPen.Width = 0;
@@ -808,7 +808,7 @@ namespace C1.Win.C1Chart3D
       AxisPen.Color = Color.Green;
       ooa.Transform(MainView.viewTransform);
       oot.Transform(MainView.viewTransform);
-      if (MainView.Interaction.RotationAxis == AxisTypeEnum.AxisY)
+      if (MainView.Interaction.CurrentAxis == AxisTypeEnum.AxisY)
         AxisPen.Width = 0.02f;
       else
         AxisPen.Width = 0;
@@ -820,7 +820,7 @@ namespace C1.Win.C1Chart3D
       AxisPen.Color = Color.Blue;
       ooa.Transform(MainView.viewTransform);
       oot.Transform(MainView.viewTransform);
-      if (MainView.Interaction.RotationAxis == AxisTypeEnum.AxisZ)
+      if (MainView.Interaction.CurrentAxis == AxisTypeEnum.AxisZ)
         AxisPen.Width = 0.02f;
       else
         AxisPen.Width = 0;
@@ -1077,7 +1077,7 @@ namespace C1.Win.C1Chart3D
             return false;
           if (Groups[0].ChartType == Chart3DTypeEnum.Surface)
           {
-            if (View.Ceiling.HasContours || View.Floor.HasContours)
+            if (View.Ceiling.IsProjected || View.Floor.IsProjected)
               return true;
           }
         }

@@ -523,7 +523,7 @@ public class Chart3DAttachMethodData
                     break;
                 case AttachMethodEnum.DataCoordinate:
                     Point pt = Point.Empty;
-                    if (!Chart.ChartArea.DataToChartCoordIsValidate(AttachMethodData.X, AttachMethodData.Y, AttachMethodData.Z))
+                    if (!Chart.ChartArea.IsCoordinateInside(AttachMethodData.X, AttachMethodData.Y, AttachMethodData.Z))
                     {
                         _drawable = false;
                     }
@@ -617,7 +617,7 @@ public class Chart3DAttachMethodData
                     break;
                 case AttachMethodEnum.DataIndex :
                     // Only the first chart group's data is used for index attachment.
-                    DepthPoint dataPoint = Chart.ChartGroups[0].ChartData.Set.GetDataObject(AttachMethodData.SeriesIndex, AttachMethodData.PointIndex);
+                    DepthPoint dataPoint = Chart.ChartGroups[0].ChartData.Set.GetPoint(AttachMethodData.SeriesIndex, AttachMethodData.PointIndex);
                     if (dataPoint == null)
                         return;
 
@@ -901,13 +901,13 @@ public class Chart3DAttachMethodData
                         cs.Border.BorderStyle = (C1.Win.C1Chart3DBase.BorderStyleEnum)mb.Style;
                         cs.Border.Color = mb.Color;
                         cs.Border.Thickness = mb.Width;
-                        cs.Border.TopLeftRadius = mb.TopLeftRadiusValue;
-                        cs.Border.TopRightRadius = mb.TopRightRadiusValue;
-                        cs.Border.BottomRightRadius = mb.BottomRightRadiusValue;
-                        cs.Border.BottomLeftRadius = mb.BottomLeftRadiusValue;
+                        cs.Border.RadiusTopLeft = mb.TopLeftRadiusValue;
+                        cs.Border.RadiusTopRight = mb.TopRightRadiusValue;
+                        cs.Border.RadiusBottomRight = mb.BottomRightRadiusValue;
+                        cs.Border.RadiusBottomLeft = mb.BottomLeftRadiusValue;
                     }
                     else
-                        cs.Border.SetDefault();
+                        cs.Border.ResetBorder();
                     
                     label.AttachStyle(cs);
                     label.Style.ChartStyle = label.BaseStyle;
@@ -925,7 +925,7 @@ public class Chart3DAttachMethodData
                 Style2 cs = this.ParentChart.CreateStyleEntry(null, owner.LabelStyleBase);
                 label.StyleName = cs.GetName();
                 baseChartStyle bcs = new baseChartStyle(cs);
-                bcs.Border.SetDefault();
+                bcs.Border.ResetBorder();
                 label.AttachStyle(bcs);                
                 label.Style.ChartStyle = label.BaseStyle;
             }

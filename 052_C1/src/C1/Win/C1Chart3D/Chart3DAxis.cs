@@ -106,7 +106,7 @@ namespace C1.Win.C1Chart3D
                     break;
             }
             // Any change to the chart groups reruns the scale calculation through NotifyChanges.
-            chart3D.ChartGroups.Changed += new ValueChangedHandler(ChartDataChangedHandler);
+            chart3D.ChartGroups.GroupsChanged += new ValueChangedHandler(ChartDataChangedHandler);
             if (gridMajor == null)
             {
                 gridMajor = new Chart3DLineStyle();

@@ -373,7 +373,7 @@ namespace C1.Win.C1Chart3D {
 			if (value is Chart3DAxisCollection) {
 				Chart3DAxisCollection collection = (Chart3DAxisCollection)value;
 				// The chart is reached through the axis collection's parent area.
-				m_chart = collection.ParentArea.BaseChart;
+				m_chart = collection.ParentArea.Chart;
 			}
 			return base.EditValue(context, provider, value);
 		}
@@ -551,7 +551,7 @@ namespace C1.Win.C1Chart3D {
 			if(value!=null && value is Chart3DPointSeriesCollection){
 				Chart3DPointSeriesCollection coll=(Chart3DPointSeriesCollection)value;
 				if(coll.Owner!=null) {
-					coll.Owner.UpdateSeries();
+					coll.Owner.RebuildPoints();
 					coll.Owner.NotifyChanges();
 				}
 			}
@@ -569,7 +569,7 @@ namespace C1.Win.C1Chart3D {
 				Chart3DPointSeriesCollection collection=(Chart3DPointSeriesCollection)value;
                 // The chart is found through the owner's parent groups; the collection must have
                 // an owner here, or this throws.
-                m_chart = collection.Owner.ParentGroups.ParentChart;
+                m_chart = collection.Owner.OwnerData.Chart;
 			}
 			return base.EditValue(context,provider,value);
 		}

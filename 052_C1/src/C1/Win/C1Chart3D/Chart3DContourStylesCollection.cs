@@ -214,7 +214,7 @@ namespace C1.Win.C1Chart3D
                 }
 
                 this[i].FillColor = this.ComputeColorLinear(countPerHue / fStep, (Color)this.Colors[hue], (Color)this.Colors[hue + 1]);
-				this[i].LineStyle.UpdateColors();
+				this[i].LineStyle.NotifyChanges();
             }
 
             this.NotificationsEnabled = true;

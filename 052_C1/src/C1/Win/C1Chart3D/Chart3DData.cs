@@ -893,7 +893,7 @@ namespace C1.Win.C1Chart3D
             if( _parent != null)
             {
                 ChartGroupEventArgs le = new ChartGroupEventArgs();
-                _parent.ChartGroups.OnListModified( le );
+                _parent.ChartGroups.OnGroupsChanged( le );
             }
         }
 
@@ -1049,13 +1049,13 @@ namespace C1.Win.C1Chart3D
         public bool DataCoordToCoord( double x, double y , double z, ref int sx, ref  int sy)
         {
             // A clipped point returns false and leaves sx and sy unchanged.
-            if ( !_parent.ChartArea.Clip(x,y,z) )
+            if ( !_parent.ChartArea.IsCoordinateInside(x,y,z) )
                 return false;		// the point is clipped out, there is no need to plot it
 
             Vector4 worldMatrix = new Vector4(x , y ,z);
-            worldMatrix.Transform( _parent.ChartArea.View.PCS);
+            worldMatrix.Transform( _parent.ChartArea.View.projectionTransform);
 
-            Matrix mn = _parent.ChartArea.View.WindowToPortMatrix;
+            Matrix mn = _parent.ChartArea.View.screenMatrix;
 
 
             // Only the scale elements (0 and 3) and the offsets (4 and 5) of the window-to-port
@@ -1064,24 +1064,24 @@ namespace C1.Win.C1Chart3D
             sy = (int) (mn.Elements[5] + worldMatrix.Y*mn.Elements[3]);
 
             // sx and sy are set even when this returns false for a position outside the plot area.
-            return _parent.DataCoordToShape(sx , sy) == Chart3DDataSetDrawShape.Plot;
+            return _parent.ChartArea.HitTest(sx, sy) != 0;
         }
 
         private int CoordToIndex(int sx, int sy)
         {
             // Maps the screen position back to window space, where the projected ScreenX and
             // ScreenY of the points live.
-            Matrix a = _parent.ChartArea.View.ViewPortToWindow;
+            Matrix a = _parent.ChartArea.View.inverseScreenMatrix;
             float vx = sx*a.Elements[0] + a.Elements[4];
             float vy = a.Elements[5] + sy*a.Elements[3];
 
             if(_parent.ChartGroups[0].ChartType == Chart3DTypeEnum.Surface)
             {
-                return _parent.ChartArea.RevisedSurface.CoordToIndex( vx , vy );
+                return _parent.ChartArea.Surfaces.HitTest( vx , vy );
             }
             else if(_parent.ChartGroups[0].ChartType == Chart3DTypeEnum.Bar)
             {
-                return _parent.ChartArea.RevisedBar.CoordToIndex( vx , vy );
+                return _parent.ChartArea.Bars.FaceAt( vx , vy );
             }
             // Other chart types scan all points for the smallest squared distance. On a tie the
             // lowest index is kept.
@@ -1139,7 +1139,7 @@ namespace C1.Win.C1Chart3D
         /// <returns>Returns true if point is in the chart area; false otherwise.</returns>
         public bool CoordToDataCoord( int sx, int sy , ref double x, ref double y , ref double z)
         {
-            if(_parent.DataCoordToShape(sx , sy) != Chart3DDataSetDrawShape.Plot)
+            if(_parent.ChartArea.HitTest(sx, sy) == 0)
             {
                 // Outside the plot area the outputs are zeroed. A -1 index below instead leaves
                 // them unchanged.
@@ -1184,7 +1184,7 @@ namespace C1.Win.C1Chart3D
         /// <returns>Returns true if point is in the chart area; false otherwise.</returns>
         public bool CoordToDataIndex( int sx , int sy , ref int columnIndex, ref int rowIndex)
         {
-            if(_parent.DataCoordToShape(sx, sy) != Chart3DDataSetDrawShape.Plot)
+            if(_parent.ChartArea.HitTest(sx, sy) == 0)
             {
                 // A -1 index below returns false and leaves both indices unchanged.
                 rowIndex = -1;
@@ -1236,12 +1236,12 @@ namespace C1.Win.C1Chart3D
                 sy = -1;
                 return false;
             }
-            Matrix mn = _parent.ChartArea.View.WindowToPortMatrix;
+            Matrix mn = _parent.ChartArea.View.screenMatrix;
             // ScreenX and ScreenY are already in window space, so only the window-to-port mapping
             // is applied.
             sx = (int) (pointInfo.ScreenX * mn.Elements[0] + mn.Elements[4]);
             sy = (int) (mn.Elements[5] + pointInfo.ScreenY * mn.Elements[3]);
-            return _parent.DataCoordToShape(sx, sy) == Chart3DDataSetDrawShape.Plot;
+            return _parent.ChartArea.HitTest(sx, sy) != 0;
         }
 
         private bool IsHole( DepthPoint pointInfo)
@@ -1300,7 +1300,7 @@ namespace C1.Win.C1Chart3D
 
             Hashtable hsIndexSize = null;
             if( _parent.ChartGroups[0].Elevation.DepthCue )
-                hsIndexSize = _parent.ChartArea._DepthCueHash;
+                hsIndexSize = _parent.ChartArea.DepthCueColors;
             for( int i = 0; i < _dataset.Points.Length; i++)
             {
                 Point[] a = (Point[])Array.CreateInstance( typeof(Point) , 3);
@@ -1316,7 +1316,7 @@ namespace C1.Win.C1Chart3D
                 }
                 if (!isCulled & isVisible)
                 {
-                    Matrix m2 = _parent.ChartArea.View.WindowToPortMatrix;
+                    Matrix m2 = _parent.ChartArea.View.screenMatrix;
 
                     int x = (int) (pointInfo.ScreenX*m2.Elements[0] + m2.Elements[4]);
                     int y = (int) (m2.Elements[5] + pointInfo.ScreenY*m2.Elements[3]);
@@ -1367,7 +1367,7 @@ namespace C1.Win.C1Chart3D
 
         private Point PFtoP( PointF pFrom)
         {
-            Matrix mn = _parent.ChartArea.View.WindowToPortMatrix;
+            Matrix mn = _parent.ChartArea.View.screenMatrix;
 
             int x = (int) (pFrom.X* mn.Elements[0] + mn.Elements[4]);
             int y = (int) (mn.Elements[5] + pFrom.Y* mn.Elements[3]);
@@ -1401,11 +1401,11 @@ namespace C1.Win.C1Chart3D
                 return null;
             }
 
-            PolygonFace[] ba = _parent.ChartArea.RevisedBar.BarInfoArray;
+            PolygonFace[] ba = _parent.ChartArea.Bars.Faces;
             int k;
             if(ba != null)
             {
-                k = _parent.ChartArea.RevisedBar.BarCount;
+                k = _parent.ChartArea.Bars.FaceCount;
                 tmp = Array.CreateInstance(typeof(Point[]), k );
 
                 for(int i = 0; i < k; i++)

@@ -685,11 +685,11 @@ namespace C1.Win.C1Chart3D
 
                 // Flattens the values row by row for the serialized string; SetData reads them
                 // back in the same order.
-                return Chart3DData.GetStringValue( ComputeMaxY() );
+                return Chart3DData.DoubleArrayToString( ComputeMaxY() );
             }
             set
             {
-                SetData( Chart3DData.GetDoubleValue( value ) );
+                SetData( Chart3DData.StringToDoubleArray( value ) );
             }
         }
 

@@ -115,7 +115,7 @@ namespace C1.Win.C1Chart3D
 								if((j < colscount) && !IsHole(vector[i][j]))
 									zval[i, j] = vector[i][j];
 								else
-									zval[i, j] = C1.Win.C1Chart3D.Chart3DDataSet.Hole;
+									zval[i, j] = Hole;
 							}
 						}
 					}

@@ -144,7 +144,7 @@ namespace C1.Win.C1Chart3D
 		private void PerformAction(ActionEnum action, EventArgs e)
 		{
 			// Every mapped action is ignored while this flag on the chart is set.
-			if (Area.Chart.s) return;
+			if (Area.Chart.IsInDesignOrWizard) return;
 
 			// Complete a pending zoom once another action arrives
 			if (this.CurrentAction == ActionEnum.ZoomUpdate && action != ActionEnum.ZoomUpdate) this.CompleteZoom();
@@ -225,7 +225,7 @@ namespace C1.Win.C1Chart3D
 				// requested.
 				if (Area.View.PreviewMethod == PreviewMethodEnum.None)
 				{
-					Area.Chart2.bw_ = true;
+					Area.Chart2.IsDirty = true;
 				}
 				Area.Chart2.Invalidate();
 			}

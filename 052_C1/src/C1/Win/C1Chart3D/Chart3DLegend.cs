@@ -73,7 +73,7 @@ namespace C1.Win.C1Chart3D
             // gets a swatch per contour level.
             Chart3DDataSet data = ((C1Chart3D)m_owner).ChartGroups[0].ChartData.Set;
 
-            if (data.LayoutKind == Chart3DTypeEnum.Point)
+            if (data.LayoutKind == DataLayoutEnum.PointData)
             {
                 Chart3DPointSeries ser = ((Chart3DDataSetPoint)data).SeriesCollection[i];
                 if (((C1Chart3D)m_owner).ChartGroups[0].Elevation.DropLines)
@@ -295,12 +295,12 @@ namespace C1.Win.C1Chart3D
             // Continuous vertical grid legends align to the top so the shifted swatches line up
             // with their labels; all others are centered.
             LabelPosition o = base.GetEffectiveOrientation();
-            verticalAlign = AlignVertEnum.Center;
+            verticalAlign = C1.Util.Styles.AlignVertEnum.Center;
             if (o == LabelPosition.Left &&
                 _legendType == LegendTypeEnum.Continuous &&
                 _area.Groups[0].ChartData.Layout != DataLayoutEnum.PointData)
             {
-                verticalAlign = AlignVertEnum.Top;
+                verticalAlign = C1.Util.Styles.AlignVertEnum.Top;
             }
 
             // Drawing is clipped to the legend bounds, and the caller's clip is put back
@@ -561,7 +561,7 @@ namespace C1.Win.C1Chart3D
                     int count = 0;
                     if (data.Set != null)
                     {
-                        if (data.Set.LayoutKind == Chart3DTypeEnum.Point)
+                        if (data.Set.LayoutKind == DataLayoutEnum.PointData)
                         {
                             count = (((Chart3DDataSetPoint)data.Set).SeriesCollection.Count);
                         }
@@ -587,7 +587,7 @@ namespace C1.Win.C1Chart3D
             {
                 int count = 0;
                 string[] names = null;
-                if (data.Set.LayoutKind == Chart3DTypeEnum.Point)
+                if (data.Set.LayoutKind == DataLayoutEnum.PointData)
                 {
                     Chart3DDataSetPoint point = (Chart3DDataSetPoint)data.Set;
                     count = point.SeriesCollection.Count;

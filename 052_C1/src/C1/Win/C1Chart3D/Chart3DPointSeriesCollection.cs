@@ -271,7 +271,7 @@ namespace C1.Win.C1Chart3D
 
 			// Series labels feed the legend, so clearing the collection resets it.
 			if(Owner != null && Owner.OwnerData != null && Owner.OwnerData.Chart != null && Owner.OwnerData.Chart.legend != null)
-				Owner.OwnerData.Chart.legend.Reset();
+				Owner.OwnerData.Chart.legend.ResetLegend();
 		}
 	}
 }

@@ -443,7 +443,7 @@ namespace C1.Win.C1Chart3D
                     _miscfont = value;
                 RefreshView();
                 // Label size affects the axis layout, so it is redone after the font changes.
-                if (area != null && area.AxisCollection != null) area.AxisCollection.UpdateLayout();
+                if (area != null && area.AxisCollection != null) area.AxisCollection.RefreshAxes();
             }
 		}
 		
@@ -946,9 +946,9 @@ namespace C1.Win.C1Chart3D
 			// rebuilt, because the element size may have changed.
 			if (_boundsValid && !_autofit) return;
 
-			SizeF sizeX = area.AxisX.GetLabelSize(g);
-			SizeF sizeY = area.AxisY.GetLabelSize(g);
-			SizeF sizeZ = area.AxisZ.GetLabelSize(g);
+			SizeF sizeX = area.AxisX.GetTotalSize(g);
+			SizeF sizeY = area.AxisY.GetTotalSize(g);
+			SizeF sizeZ = area.AxisZ.GetTotalSize(g);
 			bool aligned = IsAxisAligned();
 
 			// AutoFit only applies to an axis-aligned view looking straight down Z (the eye has no

@@ -41,15 +41,15 @@ namespace C1.Win.C1Chart3D  {
                     }
                     // The view must be attached to an area that has a chart control; otherwise the
                     // edit does nothing.
-                    if (view != null && view.area != null && view.area.ChartControl != null)
+                    if (view != null && view.area != null && view.area.Chart != null)
                     {
                         // Repaint is saved before the wizard and set back afterwards, so whatever
                         // the wizard does to it does not last.
-                        bool repaint = view.area.ChartControl.Repaint;
-                        this.edSvc.ShowDialog(Chart3DDesigner.CreateWizard(view.area.ChartControl, 2));
+                        bool repaint = view.area.Chart.Repaint;
+                        this.edSvc.ShowDialog(Chart3DDesigner.CreateWizard(view.area.Chart, 2));
                         // Collapses the expanded grid item so it shows the edited view again.
                         C1.Win.C1Chart3DBase.c1PreorderedReadOnlyCollectionEditor.CollapseItem(context);
-                        view.area.ChartControl.Repaint = repaint;
+                        view.area.Chart.Repaint = repaint;
                     }
                 }
             }

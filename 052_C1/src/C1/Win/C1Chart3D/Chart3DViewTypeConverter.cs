@@ -42,7 +42,7 @@ namespace C1.Win.C1Chart3D
                     v = (Chart3DArea)context.Instance;
                     if (v != null)
                     {						
-                        if (v.mChart.DesignInfo.IsDesignMode() || !v.mChart.GetType().Equals(typeof(C1Chart3D)))
+                        if (v.Chart.IsDesignTime || !v.Chart.GetType().Equals(typeof(C1Chart3D)))
                         {
                             PropertyDescriptorCollection pdcsBase = new PropertyDescriptorCollection(null);
                             PropertyDescriptorCollection pdcs = TypeDescriptor.GetProperties(value, attrs);

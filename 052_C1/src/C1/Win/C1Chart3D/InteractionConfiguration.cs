@@ -87,7 +87,7 @@ namespace C1.Win.C1Chart3D
 
 			if(m_view!=null)
 			{
-				EventMapCollection map = m_view.Interaction.EventsMap;
+				EventMapCollection map = m_view.Interaction.EventMaps;
 				// Matches are gathered first and removed afterwards, so the collection is never
 				// changed while it is being indexed.
 				EventMap[] maps = new EventMap[map.Count];

@@ -527,7 +527,7 @@ namespace C1.Win.C1Chart3D.Designer
                             Rectangle drawBound = w.HitRectangle;
                             drawBound = RectangleToScreen(drawBound);
                             bkWnd.Location = new Point(drawBound.Left, drawBound.Bottom);
-                            bkWnd.canonical = false;
+                            bkWnd.WaitForClose = false;
                             bkWnd.Closing += new CancelEventHandler(bkWnd_Closing);
                             PlaceDialog(bkWnd);
 
@@ -540,24 +540,24 @@ namespace C1.Win.C1Chart3D.Designer
                         {
                             IsInteracting = true; // pause updating
                             BorderPickerForm brWnd = new BorderPickerForm(null);
-                            brWnd.SetMaximums(br.Style2.Border.MaxThickness, br.Style2.Border.MaxRounding);
+                            brWnd.SetMaximums(br.Style2.Border.ThicknessLimit, br.Style2.Border.RadiusLimit);
                             // The picker height is raised by 8 pixels before it is shown.
                             brWnd.Height += 8;
                             brWnd.SelectedBorderStyle = (BorderStyleEnum)br.Style2.Border.BorderStyle;
                             brWnd.SelectedColor = br.Style2.Border.Color;
                             brWnd.Thickness = br.Style2.Border.Thickness;
-                            brWnd.RoundingLeftTop = br.Style2.Border.RoundingLeftTop;
-                            brWnd.RoundingRightTop = br.Style2.Border.RoundingRightTop;
-                            brWnd.RoundingRightBottom = br.Style2.Border.RoundingRightBottom;
+                            brWnd.RoundingLeftTop = br.Style2.Border.RadiusTopLeft;
+                            brWnd.RoundingRightTop = br.Style2.Border.RadiusTopRight;
+                            brWnd.RoundingRightBottom = br.Style2.Border.RadiusBottomRight;
                             // BorderFactory carries the bottom-left rounding. brWnd_Closing reads
                             // it back into RoundingLeftBottom.
-                            brWnd.BorderFactory = br.Style2.Border.RoundingLeftBottom;
+                            brWnd.BorderFactory = br.Style2.Border.RadiusBottomLeft;
 
                             m_crect = br;
                             Rectangle drawBound = w.HitRectangle;
                             drawBound = RectangleToScreen(drawBound);
                             brWnd.Location = new Point(drawBound.Left, drawBound.Bottom);
-                            brWnd.canonical = false;
+                            brWnd.WaitForClose = false;
                             brWnd.Closing += new CancelEventHandler(brWnd_Closing);
                             PlaceDialog(brWnd);
 
@@ -599,10 +599,10 @@ namespace C1.Win.C1Chart3D.Designer
                 m_crect.Style2.Border.BorderStyle = (C1.Win.C1Chart3DBase.BorderStyleEnum)brWnd.SelectedBorderStyle;
                 m_crect.Style2.Border.Color = brWnd.SelectedColor;
                 m_crect.Style2.Border.Thickness = brWnd.Thickness;
-                m_crect.Style2.Border.RoundingLeftTop = brWnd.RoundingLeftTop;
-                m_crect.Style2.Border.RoundingRightTop = brWnd.RoundingRightTop;
-                m_crect.Style2.Border.RoundingRightBottom = brWnd.RoundingRightBottom;
-                m_crect.Style2.Border.RoundingLeftBottom = brWnd.BorderFactory;
+                m_crect.Style2.Border.RadiusTopLeft = brWnd.RoundingLeftTop;
+                m_crect.Style2.Border.RadiusTopRight = brWnd.RoundingRightTop;
+                m_crect.Style2.Border.RadiusBottomRight = brWnd.RoundingRightBottom;
+                m_crect.Style2.Border.RadiusBottomLeft = brWnd.BorderFactory;
                 myChart.EndUpdateInvalidate();
                 IsInteracting = false;
                 __repaintDesigner();
@@ -1172,11 +1172,11 @@ namespace C1.Win.C1Chart3D.Designer
             switch (mRegion)
             {
                 case DesignerPart.Header:
-                    rectRegion = myChart.Header.ChartRect.Bounds;
+                    rectRegion = myChart.Header.ChartTitle.Bounds;
                     hitInChart = true;
                     break;
                 case DesignerPart.Footer:
-                    rectRegion = myChart.Footer.ChartRect.Bounds;
+                    rectRegion = myChart.Footer.ChartTitle.Bounds;
                     hitInChart = true;
                     break;
                 case DesignerPart.Legend:
@@ -1295,9 +1295,9 @@ namespace C1.Win.C1Chart3D.Designer
             C1Chart3D chart = myChart;
             // The test order sets priority where areas overlap: header, then footer, then legend,
             // then chart area. A hidden element is never hit.
-            if (chart.Header.ChartRect.Bounds.Contains(xpos, ypos) && chart.Header.Visible)
+            if (chart.Header.ChartTitle.Bounds.Contains(xpos, ypos) && chart.Header.Visible)
                 return DesignerPart.Header;
-            if (chart.Footer.ChartRect.Bounds.Contains(xpos, ypos) && chart.Footer.Visible)
+            if (chart.Footer.ChartTitle.Bounds.Contains(xpos, ypos) && chart.Footer.Visible)
                 return DesignerPart.Footer;
             if (chart.Legend.Bounds.Contains(xpos, ypos) && chart.Legend.Visible)
                 return DesignerPart.Legend;
