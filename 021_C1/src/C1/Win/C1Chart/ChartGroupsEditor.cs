@@ -13,7 +13,6 @@ using System.ComponentModel.Design.Serialization;
 using System.Drawing.Drawing2D;
 using C1.Win.C1ChartBase;
 using C1.Util.Licensing;
-using C1.Chart;
 
 namespace C1.Win.C1Chart
 {

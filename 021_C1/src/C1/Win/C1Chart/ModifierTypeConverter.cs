@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.ComponentModel.Design;
 using C1.Win.C1ChartBase;
 
-using C1.Chart;
 
 namespace C1.Win.C1Chart
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Security.Permissions;
 using System.Drawing.Imaging;
-using C1.Framework;
 using System.Security;
 using System.Reflection;
 
