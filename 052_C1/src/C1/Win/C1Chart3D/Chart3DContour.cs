@@ -368,7 +368,10 @@ namespace C1.Win.C1Chart3D
 			foreach (Chart3DContourLevel level in _levels)
 				level.style = null;
 			if (Group != null)
+			{
 				Group.InvalidateView();
+				Group.NotifyChanges();
+			}
 		}
 		#endregion
 
