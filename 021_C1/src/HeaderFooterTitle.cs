@@ -12,7 +12,7 @@ using C1.Util.Styles;
 // the chart's visual effects when these are enabled for the title.
 internal class HeaderFooterTitle : baseChartTitle
 {
-    public HeaderFooterTitle( baseChartStyle style, iChartRect obj, CompassEnum compass ) : base( style, obj, compass )
+    public HeaderFooterTitle( baseChartStyle style, iChartRect obj, C1.Win.C1ChartBase.CompassEnum compass ) : base( style, obj, compass )
     {
     }
 
