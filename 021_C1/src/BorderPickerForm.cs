@@ -14,7 +14,7 @@ internal class BorderPickerForm : PopupDialogForm
 	private ColorButton colorButton;
 	private ListDropDown borderStyleList;
 	private System.Windows.Forms.NumericUpDown udR2;
-	private Label label1;
+	private System.Windows.Forms.Label label1;
 	private System.Windows.Forms.NumericUpDown udThickness;
 	private System.Windows.Forms.NumericUpDown udR0;
 	private System.Windows.Forms.NumericUpDown udR1;

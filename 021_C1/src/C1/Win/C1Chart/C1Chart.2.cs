@@ -2149,7 +2149,7 @@ namespace C1.Win.C1Chart
 		/// <param name="style"></param>
 		/// <param name="compass"></param>
 		/// <returns></returns>
-		protected override baseChartTitle createTitle(baseChartStyle style, CompassEnum compass)
+		protected override baseChartTitle createTitle(baseChartStyle style, C1.Win.C1ChartBase.CompassEnum compass)
 		{
 			return new HeaderFooterTitle(style, this, compass);
 		}
