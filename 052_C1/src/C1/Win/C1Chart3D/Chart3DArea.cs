@@ -94,7 +94,7 @@ namespace C1.Win.C1Chart3D
       bool axisOnTop = MainView.IsAxisAligned();
 
       // If interactive, don't draw the back faces, the preview drawing will take care of it
-      if (!MainView.Interaction.IsInteractive)
+      if (!MainView.Interaction.IsDragging)
       {
         // draw 3d view back faces
         MainView.FillBackFaces(g);
@@ -108,13 +108,13 @@ namespace C1.Win.C1Chart3D
 
       // Paint the chart itself, unless this is interactive and we are using dynamic previews only
       // Case for interactive previews full:
-      if (!MainView.Interaction.IsInteractive || MainView.PreviewMethod == PreviewMethodEnum.PreviewFull)
+      if (!MainView.Interaction.IsDragging || MainView.PreviewMethod == PreviewMethodEnum.PreviewFull)
       {
         PaintChart(g);
       }
 
       // If interactive, paint a preview
-      if (MainView.Interaction.IsInteractive)
+      if (MainView.Interaction.IsDragging)
       {
         this.DrawInteractionAxes(g);
         // and the axes
@@ -130,9 +130,9 @@ namespace C1.Win.C1Chart3D
         AxisCollection.DrawAxes(g, false);
 
       g.Restore(old);
-      if (MainView.Interaction.IsInteractive)
+      if (MainView.Interaction.IsDragging)
       {
-        MainView.Interaction.DrawInteractionStatus(g);
+        MainView.Interaction.DrawZoomRectangle(g);
       }
     }
 
@@ -156,8 +156,8 @@ namespace C1.Win.C1Chart3D
           this.PlotData(g, cg, cg.ChartData.Set); break;
 
         case Chart3DTypeEnum.Surface:
-          // A surface with the Default layout draws nothing.
-          if (cg.ChartData.Layout != ChartLayoutEnum.Default)
+          // A surface is drawn only from grid data; point data draws nothing.
+          if (cg.ChartData.Layout != DataLayoutEnum.PointData)
             this.PlotGridData(g, cg, cg.ChartData.Set); break;
 
         default: break;
@@ -177,7 +177,7 @@ namespace C1.Win.C1Chart3D
     private void PlotGridData(Graphics g, Chart3DGroup cg, Chart3DDataSet ds)
     {
       // be sure there's grid data.
-      if (ds.LayoutKind == DataSetTypeEnum.Point)
+      if (ds.LayoutKind == DataLayoutEnum.PointData)
         return;
       Chart3DDataSetGrid grid = (Chart3DDataSetGrid)ds;
 
@@ -341,7 +341,7 @@ namespace C1.Win.C1Chart3D
     private void PlotData(Graphics g, Chart3DGroup cg, Chart3DDataSet ds)
     {
       // A bar chart needs a grid data set, so a point data set draws nothing in bar mode.
-      if (ds.LayoutKind == DataSetTypeEnum.Point && cg.ChartType == Chart3DTypeEnum.Bar)
+      if (ds.LayoutKind == DataLayoutEnum.PointData && cg.ChartType == Chart3DTypeEnum.Bar)
       {
         return;
       }
@@ -445,7 +445,7 @@ namespace C1.Win.C1Chart3D
           case Chart3DTypeEnum.Scatter:
             readyToDraw = true;
             DepthPoint pNext = null;
-            if (ds.LayoutKind == DataSetTypeEnum.Point)
+            if (ds.LayoutKind == DataLayoutEnum.PointData)
             {
               Chart3DDataSetPoint pds = (Chart3DDataSetPoint)ds;
               int series = myPoints[i].Rank, j = myPoints[i].DrawOrder;
@@ -589,7 +589,7 @@ namespace C1.Win.C1Chart3D
           actual.Size = (int)(size);
           if (DepthCueColors != null)
           {
-            if (c.ChartData.Set.LayoutKind == DataSetTypeEnum.Point)
+            if (c.ChartData.Set.LayoutKind == DataLayoutEnum.PointData)
               DepthCueColors.Add(c.ChartData.SetPoint.GetPointIndexOffset(myPoint.Rank, myPoint.DrawOrder), actual.Size);
             else
               DepthCueColors.Add(myPoint.Rank, actual.Size);
@@ -796,7 +796,7 @@ namespace C1.Win.C1Chart3D
       oot.Transform(MainView.viewTransform);
       // The axis being rotated is drawn with a 0.02 pen and the others with width 0, the thinnest
       // line.
-      if (MainView.Interaction.RotationAxis == AxisTypeEnum.AxisX)
+      if (MainView.Interaction.CurrentAxis == AxisTypeEnum.AxisX)
         AxisPen.Width = 0.02f;
       else
         AxisPen.Width = 0;
@@ -808,7 +808,7 @@ namespace C1.Win.C1Chart3D
       AxisPen.Color = Color.Green;
       ooa.Transform(MainView.viewTransform);
       oot.Transform(MainView.viewTransform);
-      if (MainView.Interaction.RotationAxis == AxisTypeEnum.AxisY)
+      if (MainView.Interaction.CurrentAxis == AxisTypeEnum.AxisY)
         AxisPen.Width = 0.02f;
       else
         AxisPen.Width = 0;
@@ -820,7 +820,7 @@ namespace C1.Win.C1Chart3D
       AxisPen.Color = Color.Blue;
       ooa.Transform(MainView.viewTransform);
       oot.Transform(MainView.viewTransform);
-      if (MainView.Interaction.RotationAxis == AxisTypeEnum.AxisZ)
+      if (MainView.Interaction.CurrentAxis == AxisTypeEnum.AxisZ)
         AxisPen.Width = 0.02f;
       else
         AxisPen.Width = 0;
@@ -1056,7 +1056,7 @@ namespace C1.Win.C1Chart3D
         if (Groups[0].ChartData.Set == null)
           return false;
         // Point data sets always report surface data, whatever the contour settings are.
-        if (Groups[0].ChartData.Set.LayoutKind == DataSetTypeEnum.Point)
+        if (Groups[0].ChartData.Set.LayoutKind == DataLayoutEnum.PointData)
           return true;
         if (Groups[0].Contour == null || Groups[0].Elevation == null)
           return false;
@@ -1077,7 +1077,7 @@ namespace C1.Win.C1Chart3D
             return false;
           if (Groups[0].ChartType == Chart3DTypeEnum.Surface)
           {
-            if (View.Ceiling.HasContours || View.Floor.HasContours)
+            if (View.Ceiling.IsProjected || View.Floor.IsProjected)
               return true;
           }
         }
