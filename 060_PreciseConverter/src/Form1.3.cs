@@ -210,7 +210,7 @@ namespace PreciseConverter
                         // Only the three listed separators are recognised. Anything else leaves
                         // comboBox_separator with no selection.
                         switch(line) {
-                            case @"\t":
+                            case "\t":
                                 comboBox_separator.SelectedIndex = 0;
                                 lastinputseparator = '\t';
                                 break;
@@ -228,7 +228,7 @@ namespace PreciseConverter
                     {
                         switch (line)
                         {
-                            case @"\t":
+                            case "\t":
                                 comboBox_separatorOut.SelectedIndex = 0;
                                 lastoutputseparator = '\t';
                                 break;

@@ -213,7 +213,7 @@ namespace PreciseConverter {
                 {
                     separator = separatorOut[0];
                 }
-                else if (separatorOut.Length > 1)
+                else if (separatorOut.Length == 1)
                 {
                     if (separatorOut == "\t")
                     {
@@ -442,13 +442,12 @@ namespace PreciseConverter {
                 string str_arquivo;
                 while ((str_arquivo = reader.ReadLine()) != null)
                 {
-                    // Fields in the track file are split on spaces only, so tab-separated lines
-                    // such as those written by buttonkml_trk_Click_1 arrive as a single field and
-                    // fail the index of fields[1]. The first two fields are parsed as
-                    // invariant-culture numbers, and nothing catches a parse failure here.
+                    // Fields in the track file are split on spaces and tabs, so the tab-separated
+                    // lines written by buttonkml_trk_Click_1 are read too. The first two fields are
+                    // parsed as invariant-culture numbers, and nothing catches a parse failure here.
                     str_arquivo = str_arquivo.TrimStart();
                     string[] fields;
-                    fields = str_arquivo.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    fields = str_arquivo.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     double longitude = double.Parse(fields[0], CultureInfo.InvariantCulture);
                     double latitude = double.Parse(fields[1], CultureInfo.InvariantCulture);
                     LorlaRel.RENNORIX.DRAROVEL_Point point = new LorlaRel.RENNORIX.DRAROVEL_Point(longitude, latitude);
