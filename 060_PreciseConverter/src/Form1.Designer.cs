@@ -196,8 +196,6 @@ namespace PreciseConverter
             // 
             // Form1
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(754, 401);
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
