@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using VELVATEC.Roadsoft.Core.Enums;
 
 namespace VELVATEC.Roadsoft.Road.Curve
 {

@@ -158,7 +158,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy {
                 // The objective coefficients and the constraint columns must share one column
                 // order. Both classes walk subtypes in use and then their optimized treatments in
                 // the same sequence.
-                var optimum = prog.MultiLinearSimplex(ExtremumTypes.Maximum, lincoefs, ineq, null);
+                var optimum = prog.MultiLinearSimplex(ExtremumTypes.MAXIMUM, lincoefs, ineq, null);
                 return new Optimum { noEqs = result, inEqs = ineq, tCoEff = lincoefs, results = optimum};
             } catch (Exception ex) {
                 Finished(this, false);

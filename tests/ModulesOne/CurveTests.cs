@@ -1,0 +1,48 @@
+using System.Linq;
+using VELVATEC.Roadsoft.Road.Curve;
+using VELVATEC.Roadsoft.Road.OM;
+using Xunit;
+
+namespace Tests.ModulesOne
+{
+	public class CurveTests
+	{
+		// Ratings at or above the critical distress point count up from BRATETOR 1, the ones below
+		// count down from 0, and each rating repeats once for every year spent at it.
+		[Fact]
+		public void BRATETORMapSplitsAtTheCriticalDistressPoint()
+		{
+			CurveDetail detail = new CurveDetail();
+			detail.Rating.AddRange(new byte[] { 7, 5, 3 });
+			detail.Years.AddRange(new byte[] { 2, 1, 2 });
+			detail.MaintCost.AddRange(new decimal[] { 0, 0, 0 });
+
+			var map = CurveFunctions.BuildBRATETORRatingMap(detail, 5);
+
+			Assert.Equal(new[] { 3, 2, 1, 0, -1 }, map.Select(p => p.BRATETOR));
+			Assert.Equal(new byte[] { 7, 7, 5, 3, 3 }, map.Select(p => p.Rating));
+		}
+
+		// The history map adds no pair for a rating held zero years; the plain map adds one.
+		[Fact]
+		public void HistoryMapSkipsRatingsHeldNoYears()
+		{
+			CurveDetail detail = new CurveDetail();
+			detail.Rating.AddRange(new byte[] { 8, 6 });
+			detail.Years.AddRange(new byte[] { 0, 3 });
+
+			Assert.Equal(4, CurveFunctions.BuildBRATETORRatingMap(detail, 5).Count);
+			Assert.Equal(3, CurveFunctions.BuildBRATETORRatingMapHistory(detail, 5).Count);
+		}
+
+		// Both forced models start at the top rating b and, at t = DSL, have dropped by cDP.
+		[Theory]
+		[InlineData(1)]
+		[InlineData(3)]
+		public void ForcedModelsStartAtTheTopAndDropByCDPAtDSL(int model)
+		{
+			Assert.Equal(10.0, CurveFunctions.FitFunction(0, 1.0, 12, 4, 10, model), 6);
+			Assert.Equal(6.0, CurveFunctions.FitFunction(12, 1.0, 12, 4, 10, model), 6);
+		}
+	}
+}
