@@ -142,7 +142,7 @@ namespace Internal {
         }
     }
 
-    internal class OsmTagFilter : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+    internal class OsmTagFilter : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
         internal LorlaRel.RTL.TDictionary<string, int> ignoredTags;
 
         /// <summary>

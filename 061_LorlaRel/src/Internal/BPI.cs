@@ -7,6 +7,6 @@ namespace Internal
 	/// </summary>
 	internal static class BPI
 	{
-		public static LorlaRel.RENNORIX.DRAROVEL_Object N3MB;
+		public static LorlaRel.RTL.DRAROVEL_Object N3MB;
 	}
 } // namespace

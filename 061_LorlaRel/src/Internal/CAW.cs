@@ -12,7 +12,7 @@ namespace Internal
 	/// Handler that turns parsed OSM elements into shapes on the layer; every callback bumps a
 	/// shared counter so the hourglass is shaken once per 200 elements.
 	/// </summary>
-	internal class CAW : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class CAW : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		private LorlaRel.RENNORIX.DRAROVEL_LayerOSM layer;
 		private bAR ignoredTags;

@@ -8,7 +8,7 @@ namespace Internal {
     /// One traced contour line at a single level, stored as parallel float arrays. Count is the
     /// number of used points; Capacity can be larger.
     /// </summary>
-    internal class ContourPolyline : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class ContourPolyline : LorlaRel.RTL.DRAROVEL_Object {
         
         internal bool Modified;
         

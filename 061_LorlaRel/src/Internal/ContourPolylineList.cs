@@ -8,7 +8,7 @@ namespace Internal {
     /// Holds open contour lines for one level, kept ordered by LastX so FindContour can
     /// binary-search by the x of each line's last point.
     /// </summary>
-    internal class ContourPolylineList : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class ContourPolylineList : LorlaRel.RTL.DRAROVEL_Object {
         
         protected double contourValue;
         

@@ -8,7 +8,7 @@ namespace Internal {
     /// buffer's memory and never frees it.
     /// </summary>
     internal class CudaBuffer
-        : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+        : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
         internal nuint devicePointer;
         internal int state;

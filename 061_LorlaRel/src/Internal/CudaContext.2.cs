@@ -7,7 +7,7 @@ namespace Internal
 	/// <summary>
 	/// CUDA Device Context handle.
 	/// </summary>
-	internal class CudaContext : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class CudaContext : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal nint ctx ;
 		private  uint version ;

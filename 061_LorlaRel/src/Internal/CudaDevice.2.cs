@@ -8,7 +8,7 @@ namespace Internal
 	/// <summary>
 	/// CUDA Device Instance handle.
 	/// </summary>
-	internal class CudaDevice : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class CudaDevice : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal nint                                      devicePtr ;
 		internal LorlaRel.RENNORIX.CUDA.DRAROVEL_CUDADeviceInfo     deviceInfo ;

@@ -7,7 +7,7 @@ namespace Internal
 	/// <summary>
 	/// CUDA GPU memory handle.
 	/// </summary>
-	internal class CudaGpuMemory : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class CudaGpuMemory : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal nuint  devPtr ;
 		internal int    handle ;

@@ -5,7 +5,7 @@ namespace Internal {
     using System.Runtime.InteropServices;
 
     internal class CudaKernel
-        : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+        : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
         /// <summary>
         /// Returns the buffer whose parameter index matches. If none matches, it returns the last

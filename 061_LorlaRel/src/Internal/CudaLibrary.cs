@@ -8,7 +8,7 @@ namespace Internal
 	/// <summary>
 	/// CUDA Library handle.
 	/// </summary>
-	internal class CudaLibrary : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class CudaLibrary : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal nint modulePtr ;
 		internal bool validLib ;

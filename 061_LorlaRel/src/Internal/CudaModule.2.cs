@@ -8,7 +8,7 @@ namespace Internal
 	/// <summary>
 	/// CUDA Module handle.
 	/// </summary>
-	internal class CudaModule : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class CudaModule : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal nint                    funcPtr ;
 		private  TList<CudaGpuMemory>    modules ;

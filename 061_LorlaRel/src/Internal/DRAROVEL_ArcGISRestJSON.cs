@@ -1,5 +1,5 @@
 namespace Internal {
-    internal class DRAROVEL_ArcGISRestJSON : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+    internal class DRAROVEL_ArcGISRestJSON : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
         private LorlaRel.RENNORIX.DRAROVEL_JSONTokenizer tokenizer;
         /// <summary>
         /// Returns whatever the tokenizer makes of null text when the status is not 200 or the

@@ -4,7 +4,7 @@ namespace Internal
 
     #region .Internal
 
-    internal partial class DRAROVEL_ColorMapGradient : LorlaRel.RENNORIX.DRAROVEL_Object
+    internal partial class DRAROVEL_ColorMapGradient : LorlaRel.RTL.DRAROVEL_Object
     {
         #region .Declarations
 

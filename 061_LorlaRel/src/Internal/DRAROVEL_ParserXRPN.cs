@@ -8,7 +8,7 @@ namespace Internal {
     /// Base of every built-in function of the expression calculator. A subclass sets FSymbol in its
     /// constructor and reads its own arguments from the stack in Evaluate.
     /// </summary>
-    internal abstract class TXRPNFunction : LorlaRel.RENNORIX.DRAROVEL_Object
+    internal abstract class TXRPNFunction : LorlaRel.RTL.DRAROVEL_Object
     {
         /// <summary>
         /// The name the function is looked up by. TXRPNFunctionList.Add and IndexOf compare it with
@@ -71,7 +71,7 @@ namespace Internal {
     /// Holds the built-in functions. Symbols are unique within the list, and a lookup returns the
     /// position of a match.
     /// </summary>
-    internal class TXRPNFunctionList : LorlaRel.RENNORIX.DRAROVEL_Object
+    internal class TXRPNFunctionList : LorlaRel.RTL.DRAROVEL_Object
     {
        /// <summary>
        /// Owned by this list. It is released in doDestroy.

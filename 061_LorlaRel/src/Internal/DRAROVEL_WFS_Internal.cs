@@ -22,7 +22,7 @@ namespace Internal
     /// <summary>
     /// Layer description read from WMS capabilities.
     /// </summary>
-    internal class WMSLayerInfo : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class WMSLayerInfo : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
 
         /// <summary>

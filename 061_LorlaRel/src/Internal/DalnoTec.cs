@@ -8,7 +8,7 @@ namespace Internal
 	/// <summary>
 	/// Performs shortest path computation.
 	/// </summary>
-	internal class ShortestPathRouter : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class ShortestPathRouter : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
         #region Fields
 

@@ -7,7 +7,7 @@ namespace Internal
 	///   Directory entry.
 	/// </summary>
 	internal class DirectoryEntry :  
-		LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+		LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 			/// <summary>
 			/// Prepare must be called before use, because the constructor leaves Files and Folders

@@ -12,7 +12,7 @@ namespace Internal
   /// Caches one dash effect per standard pen style, rebuilt only when the width asked for differs
   /// from the width used for the cached one.
   /// </summary>
-  internal class T_PenDashCache : LorlaRel.RENNORIX.DRAROVEL_Object {
+  internal class T_PenDashCache : LorlaRel.RTL.DRAROVEL_Object {
     private int                    dashWidth ;
     private float[]                dashArray ;
     private SkiaSharp.SKPathEffect dashEffect ;
@@ -192,7 +192,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
   /// Holds one small hatch image per brush style, rebuilt only when the requested color differs
   /// from the one it was drawn in.
   /// </summary>
-  internal class T_BrushPatternCache : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+  internal class T_BrushPatternCache : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
     private SkiaSharp.SKImage      horizontalImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color horizontalColor ;
     private SkiaSharp.SKImage      verticalImage ;
@@ -476,7 +476,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
   /// Holds the pen and brush settings and the paints built from them; each setter only marks the
   /// state changed, and the paints are rebuilt in Prepare.
   /// </summary>
-  internal class T_PenBrushSkia : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+  internal class T_PenBrushSkia : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
     public  SkiaSharp.SKPaint            StrokePaint ;
     public  SkiaSharp.SKPaint            FillPaint ;
     public  SkiaSharp.SKImage            PatternImage ;

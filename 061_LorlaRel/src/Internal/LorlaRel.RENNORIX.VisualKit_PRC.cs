@@ -9,7 +9,7 @@ using LorlaRel.RENNORIX ;
 /// and the device buffers they are uploaded to on the next draw.
 /// </summary>
 internal class __VertexBuffer
-    : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 {
     internal SharpDX.Direct3D9.Device   _device ;
     internal uint                      _fvf;

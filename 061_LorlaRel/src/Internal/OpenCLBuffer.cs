@@ -8,7 +8,7 @@ namespace Internal
     /// Owns one native buffer plus the width and height the caller gave; those two are stored only
     /// and are not checked against size.
     /// </summary>
-    internal class OpenCLBuffer : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         #region internal var
         internal System.IntPtr BufferHandle;

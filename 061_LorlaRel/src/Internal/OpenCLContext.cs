@@ -7,7 +7,7 @@ namespace Internal
     /// <summary>
     /// Owns a context created for a single device and caches the device count read after creation.
     /// </summary>
-    internal class OpenCLContext: LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLContext: LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         private const UInt32 CONTEXT_NUM_DEVICES = 0x1083;
 

@@ -7,7 +7,7 @@ namespace Internal
     /// <summary>
     /// Owns one native kernel and tracks its work sizes and which arguments were set.
     /// </summary>
-    internal class OpenCLKernel: LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLKernel: LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         private const UInt32 KERNEL_NUM_ARGS = 0x1191;
 

@@ -10,7 +10,7 @@ namespace Internal
   /// Wraps one OpenCL platform: reads its profile, version, name, vendor and extension list once at
   /// construction and owns a BM2 wrapper for each of its devices.
   /// </summary>
-  internal class OpenCLPlatform : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+  internal class OpenCLPlatform : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
     private const uint  CL_PLATFORM_PROFILE    = 0x0900 ;
     private const uint  CL_PLATFORM_VERSION    = 0x0901 ;

@@ -4,7 +4,7 @@ using LorlaRel.RENNORIX;
 
 namespace Internal
 {
-    internal class OpenCLProgram: LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLProgram: LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         #region internal var
         internal System.IntPtr ProgramHandle;

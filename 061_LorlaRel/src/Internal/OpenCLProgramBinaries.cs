@@ -8,7 +8,7 @@ namespace Internal
     /// Holds precompiled program binaries, one entry per device; all arrays must hold DeviceCount
     /// entries.
     /// </summary>
-    internal class OpenCLProgramBinaries: LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLProgramBinaries: LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         #region internal var
         internal UInt32 DeviceCount;

@@ -20,7 +20,7 @@ namespace Internal {
 		/// Holds one triangle list for each of groups.Length triangles. Vertices are kept in either
 		/// the textured or the coloured array, chosen by vertexFormat.
 		/// </summary>
-		internal class Renderer3DVertexBuffer : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+		internal class Renderer3DVertexBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
 		#region public
 
@@ -688,7 +688,7 @@ namespace Internal {
 		}
 	}
 
-		internal class DRAROVEL_Renderer3DLayer : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+		internal class DRAROVEL_Renderer3DLayer : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		#region public:
 
 		 public String name ;
@@ -762,7 +762,7 @@ namespace Internal {
 		#endregion
 	}
 
-		internal class DRAROVEL_Renderer3DAction : LorlaRel.RENNORIX.DRAROVEL_Object {
+		internal class DRAROVEL_Renderer3DAction : LorlaRel.RTL.DRAROVEL_Object {
 		public DRAROVEL_Renderer3DLayer oLay;
 		public String oTyp;
 
@@ -777,7 +777,7 @@ namespace Internal {
 		}
 	}
 
-		internal class DRAROVEL_Renderer3DActorGroup : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+		internal class DRAROVEL_Renderer3DActorGroup : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		   public String uid  ;
 
 		   public TList<DRAROVEL_Renderer3DAction> actLst  ;
@@ -819,7 +819,7 @@ namespace Internal {
 		}
 	}
 
-		internal class DRAROVEL_Object3DListEntry : LorlaRel.RENNORIX.DRAROVEL_Object {
+		internal class DRAROVEL_Object3DListEntry : LorlaRel.RTL.DRAROVEL_Object {
 		private DRAROVEL_Point position_;
 		private DRAROVEL_Point offset_;
 

@@ -7,7 +7,7 @@ namespace Internal
 	///   Directory entry associated with file.
 	/// </summary>
 	internal class FileEntry :  
-		LorlaRel.RENNORIX.DRAROVEL_Object
+		LorlaRel.RTL.DRAROVEL_Object
 	{
 			/// <summary>
 			/// Directory is only a reference: doDestroy here does not free it.
@@ -30,7 +30,7 @@ namespace Internal
 	///   Map entry.
 	/// </summary>
 	internal class MapEntry :  
-		LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+		LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 			public string Name;
 			public TList<FileEntry> Entries;

@@ -4,7 +4,7 @@ namespace Internal
     using LorlaRel.RENNORIX;
 	internal static class ShapeBackup
 	{
-        public static LorlaRel.RENNORIX.DRAROVEL_Object[] Shapes;
+        public static LorlaRel.RTL.DRAROVEL_Object[] Shapes;
 
         /// <summary>
         /// Runs cc6.VTki once, before Shapes is first touched.

@@ -4,7 +4,7 @@ namespace Internal
     using LorlaRel.RENNORIX;
 	internal static class SoftSelectedShape
 	{
-        public static LorlaRel.RENNORIX.DRAROVEL_Object Shape;
+        public static LorlaRel.RTL.DRAROVEL_Object Shape;
 
         /// <summary>
         /// Runs cc6.VTki once, before Shape is first touched.

@@ -12,7 +12,7 @@ namespace Internal
     /// <summary>
     /// Text element item
     /// </summary>
-    internal class TTextItem : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class TTextItem : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         /// <summary>
         /// Renderer.

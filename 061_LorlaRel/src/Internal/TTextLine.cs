@@ -14,7 +14,7 @@ namespace Internal
     /// <summary>
     /// Text line.
     /// </summary>
-    internal class TTextLine : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class TTextLine : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         /// <summary>
         /// Width of a line.

@@ -9,7 +9,7 @@ namespace Internal
   /// Holds a sorted, duplicate-free list of names and of groups; the objects attached to group
   /// entries are owned here and freed with the lists.
   /// </summary>
-  internal class TNameDictionary : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+  internal class TNameDictionary : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
     public string                                     Name ;
     public string                                     Caption ;

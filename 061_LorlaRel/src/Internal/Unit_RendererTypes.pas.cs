@@ -9,7 +9,7 @@ namespace Internal
   /// <summary>
   /// Holds a dictionary reference that is not freed on destroy.
   /// </summary>
-  internal class TShapeTypeEntry : LorlaRel.RENNORIX.DRAROVEL_Object
+  internal class TShapeTypeEntry : LorlaRel.RTL.DRAROVEL_Object
   {
     public TNameDictionary                            Dictionary;
     public string                                     Name;
@@ -23,7 +23,7 @@ namespace Internal
   /// <summary>
   /// Owns every entry in Items and frees each one along with the list.
   /// </summary>
-  internal class TClassBreakEntry : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+  internal class TClassBreakEntry : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
     public string                                     Name;
     public TList<TShapeTypeEntry>                     Items;

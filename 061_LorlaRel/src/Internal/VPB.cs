@@ -7,6 +7,6 @@ namespace Internal
 	/// </summary>
 	internal static class VPB
 	{
-		public static LorlaRel.RENNORIX.DRAROVEL_Object[] o3Mp;
+		public static LorlaRel.RTL.DRAROVEL_Object[] o3Mp;
 	}
 } // namespace

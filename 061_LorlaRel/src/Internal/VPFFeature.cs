@@ -3,7 +3,7 @@ namespace Internal
     /// <summary>
     ///   VPF feature.
     /// </summary>
-    internal class VPFFeature : LorlaRel.RENNORIX.DRAROVEL_Object
+    internal class VPFFeature : LorlaRel.RTL.DRAROVEL_Object
     {
         /// <summary>
         /// Attribute values keyed by name. The list is sorted, so Find does a binary search and

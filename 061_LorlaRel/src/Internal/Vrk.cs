@@ -105,7 +105,7 @@ namespace Internal
 	// <summary>
 	// This class holds data and methods to read a VPF index file
 	// </summary>
-	internal class vrY : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class vrY : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		public class MetaClass
 		{
@@ -702,7 +702,7 @@ namespace Internal
 	// <summary>
 	// This class holds data and methods to read a VPF column value
 	// </summary>
-	internal class Mrs : LorlaRel.RENNORIX.DRAROVEL_Object
+	internal class Mrs : LorlaRel.RTL.DRAROVEL_Object
 	{
 		private object fieldValue      ; 
 		private object fieldData      ; 

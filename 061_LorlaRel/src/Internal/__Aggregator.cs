@@ -16,7 +16,7 @@ namespace Internal
 	///   Basic common class for all implemented aggregators.
 	/// </summary>
 	internal class AggregatorCluster :  
-		LorlaRel.RENNORIX.DRAROVEL_Object
+		LorlaRel.RTL.DRAROVEL_Object
 	{
 			/// <summary>
 			/// position is the point reported for the cluster. center is kept separately, and Add

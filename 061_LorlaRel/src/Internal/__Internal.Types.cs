@@ -92,7 +92,7 @@ namespace Internal {
 	/// A single measured word with its own copy of the font, or a marker for a line break or an
 	/// underline.
 	/// </summary>
-	internal class TTextWord : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class TTextWord : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		#region internal
 			internal LorlaRel.RENNORIX.DRAROVEL_RendererAbstract parent;
 			internal LorlaRel.RENNORIX.DRAROVEL_Font fnt;
@@ -181,7 +181,7 @@ namespace Internal {
 	/// One laid-out line of words, together with its accumulated width, baseline and height used to
 	/// place each word.
 	/// </summary>
-	internal class TTextSegment : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class TTextSegment : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		#region internal
 			internal int CharWidth;
 			internal int LastSpaceSize;

@@ -9,7 +9,7 @@ namespace Internal
 	/// Named group of qAp entries. The group owns its entries and frees each of them when it is
 	/// destroyed.
 	/// </summary>
-	internal class bAU : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class bAU : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		public string ONQM;
 		public int tNQs;

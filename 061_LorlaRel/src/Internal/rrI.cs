@@ -6,7 +6,7 @@ using System;
     /// A whole database. With a "lat" table it holds one library per row; without one, the folder
     /// itself is treated as the only library.
     /// </summary>
-    internal class rrI : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class rrI : LorlaRel.RTL.DRAROVEL_Object {
         private LorlaRel.RTL.TObjectList<object> libraries;
 
         protected internal int bVPm() {

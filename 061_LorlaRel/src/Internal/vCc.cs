@@ -11,7 +11,7 @@ namespace Internal
 			/// MicroStation DGN file reader helper class.
 			/// </summary>
 			internal partial class
-					vCc : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+					vCc : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 			{
 				/// <summary>
 				/// HRESULT returned by StgOpenStorage that makes the open end quietly, leaving the

@@ -14,7 +14,7 @@ using LorlaRel.RTL;
 /// <summary>
 ///   Object encapsulating the whole kernel processing.
 /// </summary>
-public class DRAROVEL_CUDAProgram : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 
 
 {
@@ -653,7 +653,7 @@ internal class T_cuResult {
 /// Device memory bound to one kernel parameter index. It owns that memory unless it was built as a
 /// clone of another buffer.
 /// </summary>
-internal class T_cuBuffer : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+internal class T_cuBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 {
 #region private
    internal nuint   iBuffer ;
@@ -769,7 +769,7 @@ internal class T_cuBuffer : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
 /// <summary>
 ///   CUDA kernel object
 /// </summary>
-internal class T_cuKernel : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+internal class T_cuKernel : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 {
 #region private
    internal IntPtr pKernel              ;       // Internal handler to CUfunction object
@@ -1016,7 +1016,7 @@ internal class T_cuKernel : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
 /// <summary>
 /// One loaded module. Kernels are looked up in it by name through CreateKernel.
 /// </summary>
-internal class T_cuProgram : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+internal class T_cuProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 {
 #region private
    internal IntPtr pModule ;
@@ -1076,7 +1076,7 @@ internal class T_cuProgram : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
 
 
 
-internal class T_cuContext : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+internal class T_cuContext : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 {
 #region private
    internal IntPtr pContext ;

@@ -6,7 +6,7 @@ namespace LorlaRel.OpenCL
     /// <summary>
     ///   OpenCL platform object.
     /// </summary>
-    internal class T_clPlatform : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class T_clPlatform : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal IntPtr                 pPlatform ;
         internal DRAROVEL_OpenCLPlatformInfo oPlatformInfo ;
@@ -300,7 +300,7 @@ namespace LorlaRel.OpenCL
     /// <summary>
     ///   OpenCL platforms set.
     /// </summary>
-    internal class T_clPlatforms : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class T_clPlatforms : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal uint        FPlatformCount ;
         internal T_clPlatform [] FPlatforms ;

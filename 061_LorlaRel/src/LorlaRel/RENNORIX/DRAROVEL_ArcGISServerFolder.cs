@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX {
 namespace Internal {
   using LorlaRel.RENNORIX;
 
-  internal class ArcGISRestReader : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+  internal class ArcGISRestReader : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
     #region .private
 

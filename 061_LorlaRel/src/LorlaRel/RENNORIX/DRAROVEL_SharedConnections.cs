@@ -713,7 +713,7 @@ namespace Internal
     /// <summary>
     /// Class holding object reference and usage counter.
     /// </summary>
-    internal class SharedConnectionItem : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class SharedConnectionItem : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         /// <summary>
         /// ADO object.

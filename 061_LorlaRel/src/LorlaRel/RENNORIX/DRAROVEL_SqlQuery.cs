@@ -26,7 +26,7 @@ namespace LorlaRel.RENNORIX
     ///   </code>
     ///   NaN constant may be used and comparing it to other value always returns false.
     /// </summary>
-    public class DRAROVEL_SqlQuery : LorlaRel.RENNORIX.DRAROVEL_Object
+    public class DRAROVEL_SqlQuery : LorlaRel.RTL.DRAROVEL_Object
     {
     #region 562312937=0
         /// <summary>
