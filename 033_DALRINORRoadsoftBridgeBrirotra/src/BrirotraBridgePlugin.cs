@@ -28,7 +28,6 @@ using VELVATEC.DBEntities.FW_Enums;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using RoadsoftEventArgs = DALRINOR.Roadsoft.Shared.PCL.RoadsoftEventArgs;
 using RoadsoftLayerType = DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType;
 using RoadsoftModuleType = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType;
 
