@@ -1060,12 +1060,12 @@ namespace LorlaRel.RENNORIX
 		) {
 			DRAROVEL_Shape me = this;
 
-			SmoothContext inst ;
+			ReprojectContext inst ;
 			Int32 i ;
 			DRAROVEL_Shape o ;
 
 			o = null ;
-			inst = new SmoothContext() ;
+			inst = new ReprojectContext() ;
 			inst.owner = this ;
 			inst.f = _factor ;
 			// A negative factor is clamped to 0. f1 is the factor plus one, for example 3 gives 4.

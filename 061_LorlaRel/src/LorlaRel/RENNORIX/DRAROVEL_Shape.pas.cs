@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX
     /// part. Those offsets are 4-byte ints after a 40-byte header. Keeping the point count in sync
     /// is left to the caller.
     /// </summary>
-    internal static void deletePointShift( ref DeletePointFrame ctx ) 
+    internal static void deletePointShift( ref PartPointIteratorA ctx ) 
     {
       {
         ctx.numpoints = ctx.shape.GetNumPoints(  ) ;
@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
     /// Same as the 2D removal, but the Z and M arrays (8 bytes per value) are shifted too when the
     /// shape's dimension holds them. This keeps all coordinate arrays aligned by index.
     /// </summary>
-    internal static void deletePointShift3D( ref DeletePoint3DFrame ctx ) 
+    internal static void deletePointShift3D( ref PartPointIteratorB ctx ) 
     {
       {
         ctx.numpoints = ctx.shape.GetNumPoints(  ) ;
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// Orders values with empty or null before any real value; two empty values compare equal.
     /// </summary>
-    internal static int compareJoinValues( ref JoinFrame ctx , object _v1 , object  _v2 ) 
+    internal static int compareJoinValues( ref DataReaderContext ctx , object _v1 , object  _v2 ) 
     {
       int __Result = 0;
       if ( LorlaRel.RTL.__Global.VarIsEmpty(  _v1 ) || LorlaRel.RTL.__Global.VarIsNull(  _v1 ) )
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
     /// caller can retry a lookup exactly once. The first call keeps the current cursor position
     /// when the current foreign key is not past the shape's key. Otherwise it rewinds to the start.
     /// </summary>
-    internal static bool resetJoin( ref JoinFrame ctx , bool _first ) 
+    internal static bool resetJoin( ref DataReaderContext ctx , bool _first ) 
     {
       int _i ;
       bool __Result = false;
@@ -294,7 +294,7 @@ namespace LorlaRel.RENNORIX
     /// prepended and the value is formatted by its variant type. Any formatting exception is
     /// swallowed, so a bad format appends nothing.
     /// </summary>
-    internal static void appendFieldValue( ref FormatFieldFrame ctx ) 
+    internal static void appendFieldValue( ref FormatContext ctx ) 
     {
       object _value = ctx.shape.GetField (ctx.lname.ToString(  )  ) ;
       string _date;
@@ -367,7 +367,7 @@ namespace LorlaRel.RENNORIX
     /// lrgx selects which endpoint has the smaller X: 1 means p1, 2 means p2. Any other value
     /// yields the default point.
     /// </summary>
-    internal static DRAROVEL_Point minXPoint( ref SegmentOrderFrame ctx ) 
+    internal static DRAROVEL_Point minXPoint( ref SegmentContext ctx ) 
     {
       DRAROVEL_Point __Result = new DRAROVEL_Point();
       switch ( ctx.lrgx )
@@ -383,7 +383,7 @@ namespace LorlaRel.RENNORIX
       }
       return __Result;
     }
-    internal static DRAROVEL_Point maxXPoint( ref SegmentOrderFrame ctx ) 
+    internal static DRAROVEL_Point maxXPoint( ref SegmentContext ctx ) 
     {
       DRAROVEL_Point __Result = new DRAROVEL_Point();
       switch ( ctx.lrgx )
@@ -399,7 +399,7 @@ namespace LorlaRel.RENNORIX
       }
       return __Result;
     }
-    internal static DRAROVEL_Point minYPoint( ref SegmentOrderFrame ctx ) 
+    internal static DRAROVEL_Point minYPoint( ref SegmentContext ctx ) 
     {
       DRAROVEL_Point __Result = new DRAROVEL_Point();
       switch ( ctx.lrgy )
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX
       }
       return __Result;
     }
-    internal static DRAROVEL_Point maxYPoint( ref SegmentOrderFrame ctx ) 
+    internal static DRAROVEL_Point maxYPoint( ref SegmentContext ctx ) 
     {
       DRAROVEL_Point __Result = new DRAROVEL_Point();
       switch ( ctx.lrgy )
@@ -436,7 +436,7 @@ namespace LorlaRel.RENNORIX
     /// along with the Z and M ranges. The first point of part 0 seeds all the bounds. M values that
     /// are NaN are ignored, and an M range seeded from NaN starts at 0.
     /// </summary>
-    internal static void recalculateExtent3D( ref RecalcExtentFrame ctx ) 
+    internal static void recalculateExtent3D( ref ExtentContext ctx ) 
     {
       {
         int _j ;
@@ -622,12 +622,12 @@ namespace LorlaRel.RENNORIX
       };
       return __Result;
     }
-    internal static bool isSameName( ref FindNameFrame ctx , string _name ) 
+    internal static bool isSameName( ref FieldNameContext ctx , string _name ) 
     {
       bool __Result = 0 == LorlaRel.RTL.__Global.CompareText( ctx._name , _name );
       return __Result;
     }
-    internal static bool isSameName2( ref FindNameFrame2 ctx , string _name ) 
+    internal static bool isSameName2( ref ParamNameContext ctx , string _name ) 
     {
       bool __Result = 0 == LorlaRel.RTL.__Global.CompareText( ctx._name , _name );
       return __Result;
@@ -636,7 +636,7 @@ namespace LorlaRel.RENNORIX
     /// Builds a rectangle polygon from the extent and tests it against the shape with the "T"
     /// relate pattern. Both temporary objects are disposed even if the test throws.
     /// </summary>
-    internal static bool isExtentRelated( ref ExtentRelateFrame ctx ) 
+    internal static bool isExtentRelated( ref ShapeExtentContext ctx ) 
     {
       DRAROVEL_Topology top ;
       DRAROVEL_Shape shp = new DRAROVEL_ShapePolygon(  );
@@ -664,57 +664,57 @@ namespace LorlaRel.RENNORIX
       };
       return __Result;
     }
-    internal static double dot( ref SimplifyFrame ctx , DRAROVEL_Point  _p ,DRAROVEL_Point  _q) 
+    internal static double dot( ref SimplifyContext ctx , DRAROVEL_Point  _p ,DRAROVEL_Point  _q) 
     {
       double __Result = _p.X * _q.X + _p.Y * _q.Y;
       return __Result;
     }
-    internal static double dot3D( ref SimplifyFrame ctx , DRAROVEL_Point3D  _p ,DRAROVEL_Point3D  _q) 
+    internal static double dot3D( ref SimplifyContext ctx , DRAROVEL_Point3D  _p ,DRAROVEL_Point3D  _q) 
     {
       double __Result = _p.X * _q.X + _p.Y * _q.Y + _p.Z * _q.Z;
       return __Result;
     }
-    internal static double norm2( ref SimplifyFrame ctx , DRAROVEL_Point _p) 
+    internal static double norm2( ref SimplifyContext ctx , DRAROVEL_Point _p) 
     {
       double __Result = dot( ref ctx , _p , _p );
       return __Result;
     }
-    internal static double norm2_3D( ref SimplifyFrame ctx , DRAROVEL_Point3D _p) 
+    internal static double norm2_3D( ref SimplifyContext ctx , DRAROVEL_Point3D _p) 
     {
       double __Result = dot3D( ref ctx , _p , _p );
       return __Result;
     }
-    internal static double norm( ref SimplifyFrame ctx , DRAROVEL_Point _p) 
+    internal static double norm( ref SimplifyContext ctx , DRAROVEL_Point _p) 
     {
       double __Result = LorlaRel.RTL.__Global.Sqrt( norm2( ref ctx , _p ) );
       return __Result;
     }
-    internal static double norm3D( ref SimplifyFrame ctx , DRAROVEL_Point3D _p) 
+    internal static double norm3D( ref SimplifyContext ctx , DRAROVEL_Point3D _p) 
     {
       double __Result = LorlaRel.RTL.__Global.Sqrt( norm2_3D( ref ctx , _p ) );
       return __Result;
     }
-    internal static double distance2( ref SimplifyFrame ctx , DRAROVEL_Point  _p ,DRAROVEL_Point  _q) 
+    internal static double distance2( ref SimplifyContext ctx , DRAROVEL_Point  _p ,DRAROVEL_Point  _q) 
     {
       double __Result = norm2( ref ctx , __Global.GisPointsDelta( _p , _q ) );
       return __Result;
     }
-    internal static double distance2_3D( ref SimplifyFrame ctx , DRAROVEL_Point3D  _p ,DRAROVEL_Point3D  _q) 
+    internal static double distance2_3D( ref SimplifyContext ctx , DRAROVEL_Point3D  _p ,DRAROVEL_Point3D  _q) 
     {
       double __Result = norm2_3D( ref ctx , __Global.GisPointsDelta3D( _p , _q ) );
       return __Result;
     }
-    internal static double distance( ref SimplifyFrame ctx , DRAROVEL_Point  _p ,DRAROVEL_Point  _q) 
+    internal static double distance( ref SimplifyContext ctx , DRAROVEL_Point  _p ,DRAROVEL_Point  _q) 
     {
       double __Result = norm( ref ctx , __Global.GisPointsDelta( _p , _q ) );
       return __Result;
     }
-    internal static double distance3D( ref SimplifyFrame ctx , DRAROVEL_Point3D  _p ,DRAROVEL_Point3D  _q) 
+    internal static double distance3D( ref SimplifyContext ctx , DRAROVEL_Point3D  _p ,DRAROVEL_Point3D  _q) 
     {
       double __Result = norm3D( ref ctx , __Global.GisPointsDelta3D( _p , _q ) );
       return __Result;
     }
-    internal static DRAROVEL_Point scalePoint( ref SimplifyFrame ctx , DRAROVEL_Point _p ,double  _v) 
+    internal static DRAROVEL_Point scalePoint( ref SimplifyContext ctx , DRAROVEL_Point _p ,double  _v) 
     {
       DRAROVEL_Point __Result = new DRAROVEL_Point();
       {
@@ -723,7 +723,7 @@ namespace LorlaRel.RENNORIX
       };
       return __Result;
     }
-    internal static DRAROVEL_Point3D scalePoint3D( ref SimplifyFrame ctx , DRAROVEL_Point3D _p ,double  _v) 
+    internal static DRAROVEL_Point3D scalePoint3D( ref SimplifyContext ctx , DRAROVEL_Point3D _p ,double  _v) 
     {
       DRAROVEL_Point3D __Result = new DRAROVEL_Point3D();
       {
@@ -739,7 +739,7 @@ namespace LorlaRel.RENNORIX
     /// its squared distance exceeds tol2, and then recurses on both halves. Ranges with no interior
     /// point return at once.
     /// </summary>
-    internal static void simplifyDP( ref SimplifyFrame ctx , int _b ,int  _e) 
+    internal static void simplifyDP( ref SimplifyContext ctx , int _b ,int  _e) 
     {
       if ( _e <= _b + 1 )
       {
@@ -810,7 +810,7 @@ namespace LorlaRel.RENNORIX
         simplifyDP( ref ctx , _id , _e ) ;
       }
     }
-    internal static void simplifyDP3D( ref SimplifyFrame ctx , int _b ,int  _e) 
+    internal static void simplifyDP3D( ref SimplifyContext ctx , int _b ,int  _e) 
     {
       if ( _e <= _b + 1 )
       {
@@ -881,7 +881,7 @@ namespace LorlaRel.RENNORIX
     /// simplification on the survivors. The vt and mk buffers only grow, so they are reused across
     /// parts.
     /// </summary>
-    internal static void simplifyPart( ref SimplifyFrame ctx ,int  _part ) 
+    internal static void simplifyPart( ref SimplifyContext ctx ,int  _part ) 
     {
       int _j, _k, _q ;
       int _stop = ctx.shape.GetPartSize( _part ) ;
@@ -976,7 +976,7 @@ namespace LorlaRel.RENNORIX
         };
       };
     }
-    internal static void simplifyPart3D( ref SimplifyFrame ctx ,int  _part ) 
+    internal static void simplifyPart3D( ref SimplifyContext ctx ,int  _part ) 
     {
       int _j, _k, _q ;
       int _stop = ctx.shape.GetPartSize( _part ) ;
@@ -1068,7 +1068,7 @@ namespace LorlaRel.RENNORIX
         };
       };
     }
-    internal static void copyPart( ref SmoothFrame ctx ,int  _part ) 
+    internal static void copyPart( ref ReprojectContext ctx ,int  _part ) 
     {
       int _i ;
       int _max ;
@@ -1100,7 +1100,7 @@ namespace LorlaRel.RENNORIX
     /// Emits p1 followed by up to f interpolated points of the curve between p1 and p2. p2 itself
     /// is left for the next segment.
     /// </summary>
-    internal static void addSplineSegment( ref SmoothFrame ctx ) 
+    internal static void addSplineSegment( ref ReprojectContext ctx ) 
     {
       int _i;
       int _stop;
@@ -1141,7 +1141,7 @@ namespace LorlaRel.RENNORIX
     /// gets two coincident control points. On a closed part the index wraps to 0. On an open part,
     /// running past the end leaves pc unchanged.
     /// </summary>
-    internal static DRAROVEL_Point3D nextPoint( ref SmoothFrame ctx , int _part , ref int _i ) 
+    internal static DRAROVEL_Point3D nextPoint( ref ReprojectContext ctx , int _part , ref int _i ) 
     {
       DRAROVEL_Point3D __Result = new DRAROVEL_Point3D();
       DRAROVEL_Point3D _p = ctx.pc ;
@@ -1172,7 +1172,7 @@ namespace LorlaRel.RENNORIX
       __Result = ctx.pc;
       return __Result;
     }
-    internal static void smoothClosedPart( ref SmoothFrame ctx ,int  _part ) 
+    internal static void smoothClosedPart( ref ReprojectContext ctx ,int  _part ) 
     {
       ctx.cls = true;
       ctx.res.AddPart(  ) ;
@@ -1208,7 +1208,7 @@ namespace LorlaRel.RENNORIX
         ctx.res.AddPoint3D( ctx.p2 ) ;
       }
     }
-    internal static void smoothOpenPart( ref SmoothFrame ctx ,int  _part ) 
+    internal static void smoothOpenPart( ref ReprojectContext ctx ,int  _part ) 
     {
       ctx.cls = false;
       ctx.res.AddPart(  ) ;

@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX
             public DRAROVEL_Shape shape;
             public DRAROVEL_Shape res;
             public int siz;
-            public Internal.fnG crs;
+            public Internal.SmoothCurve crs;
             public DRAROVEL_Point3D p0;
             public DRAROVEL_Point3D p1;
             public DRAROVEL_Point3D p2;
