@@ -568,6 +568,8 @@ namespace LorlaRel.RENNORIX {
 
 namespace Internal
 {
+	using System;
+
 	internal struct T_HeaderBT {
 		internal Byte[]     Marker  ;
 		internal int        Columns ;

@@ -1,4 +1,5 @@
 namespace LorlaRel.RENNORIX.WinForms {
+    using System ;
     using System.Reflection ;
     using System.Windows.Forms ;
 
