@@ -222,7 +222,7 @@ namespace C1.Win.C1Chart3D {
 				Chart3DColorsCollection collection=(Chart3DColorsCollection)obj;
 				// The chart is reached through the styles owner's contour and group chain; any
 				// missing link throws before the dialog opens.
-				m_chart=collection.StylesOwner.Contour.Group.Groups.Chart;
+				m_chart=collection.StylesOwner.Contour.Group.Owner.Chart;
 			}
 			object res=base.EditValue(context, provider, obj);
 
@@ -260,7 +260,7 @@ namespace C1.Win.C1Chart3D {
 				Chart3DContourStylesCollection collection=(Chart3DContourStylesCollection)obj;
 				// The chart comes from the contour's group and its group collection, which must
 				// all be present.
-				m_chart=collection.Contour.Group.Groups.Chart;
+				m_chart=collection.Contour.Group.Owner.Chart;
 			}
 			return base.EditValue(context,provider,obj);
 		}
@@ -373,7 +373,7 @@ namespace C1.Win.C1Chart3D {
 			if (value is Chart3DAxisCollection) {
 				Chart3DAxisCollection collection = (Chart3DAxisCollection)value;
 				// The chart is reached through the axis collection's parent area.
-				m_chart = collection.ParentArea.BaseChart;
+				m_chart = collection.ParentArea.Chart;
 			}
 			return base.EditValue(context, provider, value);
 		}
@@ -551,7 +551,7 @@ namespace C1.Win.C1Chart3D {
 			if(value!=null && value is Chart3DPointSeriesCollection){
 				Chart3DPointSeriesCollection coll=(Chart3DPointSeriesCollection)value;
 				if(coll.Owner!=null) {
-					coll.Owner.UpdateSeries();
+					coll.Owner.RebuildPoints();
 					coll.Owner.NotifyChanges();
 				}
 			}
@@ -569,7 +569,7 @@ namespace C1.Win.C1Chart3D {
 				Chart3DPointSeriesCollection collection=(Chart3DPointSeriesCollection)value;
                 // The chart is found through the owner's parent groups; the collection must have
                 // an owner here, or this throws.
-                m_chart = collection.Owner.ParentGroups.ParentChart;
+                m_chart = collection.Owner.OwnerData.Chart;
 			}
 			return base.EditValue(context,provider,value);
 		}
