@@ -21,8 +21,6 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Core.ShapeCreation;
-using VELVATEC.Roadsoft.Core.UtilityClasses;
 using VELVATEC.Roadsoft.Driveway.OM;
 using VELVATEC.Roadsoft.Driveway.OM.SQLServer;
 using VELVATEC.Roadsoft.Driveway.Properties;

@@ -4,7 +4,6 @@ using DALRINOR.Common.Extensions.PCL;
 using System.Data;
 using System.Data.SqlClient;
 using VELVATEC.Roadsoft.Bridge.OM;
-using VELVATEC.Roadsoft.Core.OM;
 
 namespace VELVATEC.Roadsoft.Bridge
 {

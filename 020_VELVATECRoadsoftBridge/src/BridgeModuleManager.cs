@@ -20,11 +20,8 @@ using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Bridge.OM;
 using VELVATEC.Roadsoft.Bridge.Properties;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.Chart;
 using VELVATEC.Roadsoft.Core.Filter;
-using VELVATEC.Roadsoft.Core.RTPP;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Core.Shared;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 

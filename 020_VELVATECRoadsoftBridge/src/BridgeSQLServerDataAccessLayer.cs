@@ -3,7 +3,6 @@ using DALRINOR.Common.Extensions.PCL;
 using System.Diagnostics;
 using VELVATEC.Roadsoft.Bridge.OM;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.OM;
 
 namespace VELVATEC.Roadsoft.Bridge
 {

@@ -10,7 +10,6 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Interchange.Forms;
 using VELVATEC.Roadsoft.Interchange.Properties;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Lookups;

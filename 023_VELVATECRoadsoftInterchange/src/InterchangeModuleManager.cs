@@ -14,7 +14,6 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.MapUtilities;
 using VELVATEC.Roadsoft.Core.MapUtilities.Geometries;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL;

@@ -13,10 +13,7 @@ namespace VELVATEC.Roadsoft.Interchange
 	using DALRINOR.SmartPropertyGrid;
 
 	using VELVATEC.Roadsoft;
-	using VELVATEC.Roadsoft.Configuration;
 	using VELVATEC.Roadsoft.Forms;
-	using VELVATEC.Roadsoft.Lookups;
-	using VELVATEC.Roadsoft.Maps;
 
 
 	/// <summary>

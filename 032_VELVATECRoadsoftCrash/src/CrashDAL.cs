@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.SqlTypes;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.Core.Location;
 using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared.Utils;
 using VELVATEC.Roadsoft.Shared.PCL;

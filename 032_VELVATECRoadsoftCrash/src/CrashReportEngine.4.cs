@@ -7,7 +7,6 @@ using VELVATEC.Roadsoft.Shared.OM;
 using System.Windows.Forms;
 using VELVATEC.Roadsoft.Core.Reports;
 using static VELVATEC.Roadsoft.Core.CoreUtils;
-using VELVATEC.Roadsoft.Core.OM;
 using VisualHint.SmartPropertyGrid;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using DALRINOR.SmartPropertyGrid;

@@ -10,9 +10,7 @@ namespace VELVATEC.Roadsoft.Crash
     using DALRINOR.Roadsoft.Shared.PCL;
     using VELVATEC.Roadsoft.Core;
     using VELVATEC.Roadsoft.Core.Reports;
-    using VELVATEC.Roadsoft.Core.Utility;
     using VELVATEC.Roadsoft.Crash.OM;
-    using VELVATEC.Roadsoft.OM;
     using VisualHint.SmartPropertyGrid;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
     using DALRINOR.SmartPropertyGrid;

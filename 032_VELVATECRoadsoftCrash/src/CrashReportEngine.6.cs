@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Linq.Expressions;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Crash.Data;
 using VELVATEC.Roadsoft.Shared.OM;
 using VisualHint.SmartPropertyGrid;
 

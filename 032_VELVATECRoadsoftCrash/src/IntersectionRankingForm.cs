@@ -20,7 +20,6 @@ using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Crash.Extensions;
 using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
