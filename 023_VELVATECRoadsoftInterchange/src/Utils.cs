@@ -15,7 +15,7 @@ namespace VELVATEC.Roadsoft.Interchange
 		/// column name. It throws InterchangeException when the column holds another type,
 		/// including DBNull, or when the ID is not in the lookup.
 		/// </summary>
-		internal static ValueT ValidateLookupValue<ValueT>( DataRow row, string columnName, ILookup<ValueT> lookup ) where ValueT : LookupValue, new()
+		internal static ValueT ValidateLookupValue<ValueT>( DataRow row, string columnName, Lookup<ValueT> lookup ) where ValueT : LookupValue, new()
 		{
 			if( row == null )
 			{ throw new ArgumentNullException( "row", "Parameter 'row' can not be null." ); }
@@ -32,11 +32,11 @@ namespace VELVATEC.Roadsoft.Interchange
 			if( lookID == Int32.MinValue )
 			{ throw new InterchangeException( "Column '" + columnName + "' is not Int16/Int32." ); }
 
-			if( ! lookup.ContainsID( lookID ) )
+			if( lookup.GetByID( lookID ) == null )
 			{
 				throw new InterchangeException( string.Format(
 					"Lookup ID value '{0}' fetched from column '{1}' isn't a valid value found in the '{2}' lookup."
-					, lookID, columnName, lookup.GetLookupTableName() ) );
+					, lookID, columnName, lookup.Table ) );
 			}
 
 			return lookup.GetByID( lookID );
