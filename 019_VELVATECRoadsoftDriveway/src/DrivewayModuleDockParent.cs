@@ -18,7 +18,7 @@ using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.WinForms.Controls;
 using MiscExtensions = DALRINOR.Common.Extensions.PCL.MiscExtensions;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Driveway.OM;
 using VELVATEC.Roadsoft.Driveway.Properties;

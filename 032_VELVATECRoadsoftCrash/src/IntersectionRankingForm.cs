@@ -27,7 +27,6 @@ using VELVATEC.Tatuk;
 using VisualHint.SmartPropertyGrid;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using PropertyChangedEventArgs = VisualHint.SmartPropertyGrid.PropertyChangedEventArgs;
-using Utilities = VELVATEC.Roadsoft.Core.Utilities;
 
 namespace VELVATEC.Roadsoft.Crash
 {

@@ -1,7 +1,7 @@
 using DALRINOR.SmartPropertyGrid;
 using System;
 using System.Windows.Forms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
