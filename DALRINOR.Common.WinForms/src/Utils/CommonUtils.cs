@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using DALRINOR.Common.PCL;
+using DALRINOR.ExceptionHandling.WinForms;
 using Microsoft.SqlServer.MessageBox;
 
 namespace DALRINOR.Common.Utils
@@ -34,11 +35,7 @@ namespace DALRINOR.Common.Utils
         {
             try
             {
-                for (var inner = ex; inner != null; inner = inner.InnerException)
-                {
-                    Trace.WriteLine(string.Format("Exception Type: {0}{3}   Exception Text: {1}{3}   Stack: {2}{3}",
-                        inner.GetType().Name, inner.Message, inner.StackTrace, Environment.NewLine), typeof(CommonUtils).Name);
-                }
+                Trace.WriteLine(new ExceptionData(ex, ExceptionApplicationName, ExceptionApplicationVersion).ToString(), typeof(CommonUtils).Name);
 
                 var box = new ExceptionMessageBox(ex) { Caption = Caption };
                 var ownerControl = owner as Control;
