@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace VELVATEC.Roadsoft.Shared
+{
+    /// <summary>
+    /// Base of the Roadsoft and laptop data collector dialogs.
+    /// </summary>
+    public class RSLDCBaseForm : Form
+    {
+    }
+
+    /// <summary>
+    /// Base of the Roadsoft windows that dock in the map program's dock panel.
+    /// </summary>
+    public class RSLDCBaseDockableForm : DockContent
+    {
+    }
+}
