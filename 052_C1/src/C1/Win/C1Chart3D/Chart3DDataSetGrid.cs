@@ -412,7 +412,7 @@ namespace C1.Win.C1Chart3D
 		[LocalizedDescription("Array of z-value data.")]
 		[RefreshProperties( RefreshProperties.Repaint )]
 		[TypeConverter( typeof( TypeConverter ) )]
-		[EditorAttribute(typeof(GridDataEditor), typeof(UITypeEditor))]
+		[EditorAttribute(typeof(ChartDataEditor), typeof(UITypeEditor))]
 		public virtual double[,] GridData
 		{
 			get
@@ -575,7 +575,7 @@ namespace C1.Win.C1Chart3D
 				// hole, MinZ and MaxZ stay NaN.
 				MinZValue = Double.NaN;
 				FromFlatArray = Double.NaN;
-				foreach ( DataPoint p in PointArray )
+				foreach ( DepthPoint p in PointArray )
 				{
 					base.ExpandRange( p.Z, ref MinZValue, ref FromFlatArray );
 				}
@@ -593,17 +593,17 @@ namespace C1.Win.C1Chart3D
 		{
 			if ( !PointsValid )
 			{
-				// Existing DataPoint objects are reused when the size is unchanged, to avoid
+				// Existing DepthPoint objects are reused when the size is unchanged, to avoid
 				// reallocating on every change.
 				if ( PointArray == null || PointArray.Length != Values.Length ) 
-                    PointArray = new DataPoint[ Values.Length ];
+                    PointArray = new DepthPoint[ Values.Length ];
 				int n = 0;
 				for( int i = 0; i < ColumnStorage; i ++ )
 					for ( int j = 0; j < RowStorage; j ++ )
 					{
 						if(PointArray[ n ] == null)
 						{
-							PointArray[ n ] = new DataPoint();
+							PointArray[ n ] = new DepthPoint();
 						}
 						PointArray[ n ].X = MinXValue + i * ColumnSpacing;
 						PointArray[ n ].Y = MinYValue + j * RowSpacing;
@@ -663,7 +663,7 @@ namespace C1.Win.C1Chart3D
 			{
 				return PointArray[num];
 			}
-			foreach (DataPoint point in PointArray)
+			foreach (DepthPoint point in PointArray)
 			{
 				if (point.Ordinal == num)
 				{
@@ -685,11 +685,11 @@ namespace C1.Win.C1Chart3D
 
                 // Flattens the values row by row for the serialized string; SetData reads them
                 // back in the same order.
-                return Chart3DData.GetStringValue( ComputeMaxY() );
+                return Chart3DData.DoubleArrayToString( ComputeMaxY() );
             }
             set
             {
-                SetData( Chart3DData.GetDoubleValue( value ) );
+                SetData( Chart3DData.StringToDoubleArray( value ) );
             }
         }
 
@@ -743,7 +743,7 @@ namespace C1.Win.C1Chart3D
 
         internal bool IsBarChart()
         {
-            return OwnerData != null && OwnerData._m != null && OwnerData._m.ChartGroups[ 0 ].ChartType == Chart3DTypeEnum.Bar;
+            return OwnerData != null && OwnerData.Chart != null && OwnerData.Chart.ChartGroups[ 0 ].ChartType == Chart3DTypeEnum.Bar;
         }
 
 		/// <summary>
@@ -849,7 +849,7 @@ namespace C1.Win.C1Chart3D
 
 		protected internal override int GetColumnByPointIndex( int pointIndex )
 		{
-            int atCol = DataIndexHelper.Divide( Points[ pointIndex ].Ordinal, RowStorage );
+            int atCol = NumericHelpers.Divide( Points[ pointIndex ].Ordinal, RowStorage );
 			if ( atCol < 0 || atCol >= this.CountX )
 				return -1;
             return atCol;
