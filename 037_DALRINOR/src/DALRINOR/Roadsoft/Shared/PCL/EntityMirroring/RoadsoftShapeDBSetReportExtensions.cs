@@ -3,6 +3,8 @@ using System.Text;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
+using DALRINOR.Roadsoft.Shared.PCL.Reports;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
