@@ -782,7 +782,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns>Byte of object pointer+(beginbyte)</returns>
-        internal static byte GisWkbReadByte( ref WKB_READER _info )
+        internal static byte GisWkbReadByte( ref WkbReaderState _info )
         {
             byte b = new Byte() ;
             byte[] bufb = new byte[1] ;
@@ -798,7 +798,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns>uint 32bit</returns>
-        internal static UInt32 GisWkbReadUInt32( ref WKB_READER _info )
+        internal static UInt32 GisWkbReadUInt32( ref WkbReaderState _info )
         {
             UInt32 res;
             if (_info.le) res = GisWkbReadUInt32Le(ref _info); else res = GisWkbReadUInt32NotLe(ref _info);
@@ -809,7 +809,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns>Little endian double 64bit</returns>
-        internal static double GisWkbReadDoubleLe( ref WKB_READER _info )
+        internal static double GisWkbReadDoubleLe( ref WkbReaderState _info )
         {
             var buffer = new byte[8] ;
             __Global.GisWkbReadBytes(_info._wkb, ref _info.vr_off, ref buffer, (uint)buffer.Length) ;
@@ -824,7 +824,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static double GisWkbReadDoubleNotLe( ref WKB_READER _info )
+        internal static double GisWkbReadDoubleNotLe( ref WkbReaderState _info )
         {
             double res;
             int i;
@@ -851,7 +851,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static DRAROVEL_Point GisWkbRead2DLe( ref WKB_READER _info )
+        internal static DRAROVEL_Point GisWkbRead2DLe( ref WkbReaderState _info )
         {
             DRAROVEL_Point res;
             res.X = GisWkbReadDoubleLe(ref _info);
@@ -863,7 +863,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static DRAROVEL_Point GisWkbRead2DNotLe( ref WKB_READER _info )
+        internal static DRAROVEL_Point GisWkbRead2DNotLe( ref WkbReaderState _info )
         {
             DRAROVEL_Point res;
 
@@ -878,7 +878,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static DRAROVEL_Point GisWkbRead2D( ref WKB_READER _info )
+        internal static DRAROVEL_Point GisWkbRead2D( ref WkbReaderState _info )
         {
             DRAROVEL_Point res;
             if (_info.le) res = GisWkbRead2DLe(ref _info); else res = GisWkbRead2DNotLe(ref _info);
@@ -889,7 +889,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static DRAROVEL_Point3D GisWkbRead3DLe( ref WKB_READER _info )
+        internal static DRAROVEL_Point3D GisWkbRead3DLe( ref WkbReaderState _info )
         {
             DRAROVEL_Point3D res = new DRAROVEL_Point3D();
             res.X = GisWkbReadDoubleLe(ref _info);
@@ -907,7 +907,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static DRAROVEL_Point3D GisWkbRead3DNotLe( ref WKB_READER _info )
+        internal static DRAROVEL_Point3D GisWkbRead3DNotLe( ref WkbReaderState _info )
         {
             DRAROVEL_Point3D res = new DRAROVEL_Point3D();
 
@@ -928,7 +928,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <returns></returns>
-        internal static DRAROVEL_Point3D GisWkbRead3D( ref WKB_READER _info )
+        internal static DRAROVEL_Point3D GisWkbRead3D( ref WkbReaderState _info )
         {
             DRAROVEL_Point3D res;
             if (_info.le) res = GisWkbRead3DLe(ref _info); else res = GisWkbRead3DNotLe(ref _info);
@@ -941,7 +941,7 @@ namespace LorlaRel.RENNORIX
         /// get geometry detail
         /// </summary>
         /// <param name="_info"></param>
-        internal static void GisWkbReadDetailed( ref WKB_READER _info )
+        internal static void GisWkbReadDetailed( ref WkbReaderState _info )
         {
             _info.wkbtype = GisWkbReadUInt32(ref _info);
 
@@ -972,7 +972,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <param name="_stream"></param>
-        internal static void GisWkbRead2D( ref WKB_READER _info, DRAROVEL_Shape _stream )
+        internal static void GisWkbRead2D( ref WkbReaderState _info, DRAROVEL_Shape _stream )
         {
             // Each nested WKB geometry starts with its own byte-order byte; 1 means little endian,
             // and any other value selects the swapping readers.
@@ -995,7 +995,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_info"></param>
         /// <param name="_stream"></param>
         /// <param name="_doClose"></param>
-        internal static void GisWkbReadArray( ref WKB_READER _info, DRAROVEL_Shape _stream, bool _doClose )
+        internal static void GisWkbReadArray( ref WkbReaderState _info, DRAROVEL_Shape _stream, bool _doClose )
         {
             int i;
             int c;
@@ -1023,7 +1023,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <param name="_stream"></param>
-        internal static void GisWkbReadArrayOrientation( ref WKB_READER _info, DRAROVEL_Shape _stream )
+        internal static void GisWkbReadArrayOrientation( ref WkbReaderState _info, DRAROVEL_Shape _stream )
         {
             int i;
             int c;
@@ -1211,7 +1211,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <param name="_shp"></param>
-        internal static void GisWkbReadMultiPoint( ref WKB_READER _info, DRAROVEL_Shape _shp)
+        internal static void GisWkbReadMultiPoint( ref WkbReaderState _info, DRAROVEL_Shape _shp)
         {
             int i;
             int numgeometries;
@@ -1230,7 +1230,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <param name="_shp"></param>
-        internal static void GisWkbReadMultiLineString( ref WKB_READER _info, DRAROVEL_Shape _shp )
+        internal static void GisWkbReadMultiLineString( ref WkbReaderState _info, DRAROVEL_Shape _shp )
         {
             int i;
             int numgeometries;
@@ -1250,7 +1250,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_info"></param>
         /// <param name="_shp"></param>
-        internal static void GisWkbReadMultiPolygon( ref WKB_READER _info, DRAROVEL_Shape _shp )
+        internal static void GisWkbReadMultiPolygon( ref WkbReaderState _info, DRAROVEL_Shape _shp )
         {
             int i;
             int numgeometries;
@@ -1272,7 +1272,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_ptg2"></param>
         /// <param name="_ptg3"></param>
         /// <param name="_stream"></param>
-        internal static void GisWkbBuildCircularString( ref WKB_READER _info, DRAROVEL_Point _ptg1, DRAROVEL_Point _ptg2, DRAROVEL_Point _ptg3, DRAROVEL_Shape _stream )
+        internal static void GisWkbBuildCircularString( ref WkbReaderState _info, DRAROVEL_Point _ptg1, DRAROVEL_Point _ptg2, DRAROVEL_Point _ptg3, DRAROVEL_Shape _stream )
         {
             double _circleR = 0f;
             double _circleA1 = 0f;
@@ -1301,7 +1301,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_ptg2"></param>
         /// <param name="_ptg3"></param>
         /// <param name="_stream"></param>
-        internal static void GisWkbBuildCircularString3D( ref WKB_READER _info, DRAROVEL_Point3D _ptg1, DRAROVEL_Point3D _ptg2, DRAROVEL_Point3D _ptg3, DRAROVEL_Shape _stream )
+        internal static void GisWkbBuildCircularString3D( ref WkbReaderState _info, DRAROVEL_Point3D _ptg1, DRAROVEL_Point3D _ptg2, DRAROVEL_Point3D _ptg3, DRAROVEL_Shape _stream )
         {
             double _circleR = 0f;
             double _circleA1 = 0f ;

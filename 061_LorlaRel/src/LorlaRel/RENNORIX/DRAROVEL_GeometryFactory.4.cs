@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
       /// shape in XYZM, so no ordinate is lost while reading. The finally block then copies it into
       /// a shape of the dimension chosen from state.ldim.
       /// </summary>
-      internal static DRAROVEL_Shape ParseGmlGeometry( ref O92 state, IXMLNode node ) {
+      internal static DRAROVEL_Shape ParseGmlGeometry( ref DimensionReaderState state, IXMLNode node ) {
          int i;
          string name ;
          IXMLNode child ;
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX
       /// All bits of flag must be set in shapetype. For example, flag 0x3 against shapetype 0x1
       /// gives false.
       /// </summary>
-      internal static bool HasShapeTypeFlag(  ref D9U ctx , uint  flag ) {
+      internal static bool HasShapeTypeFlag(  ref ShapeTypeInfo ctx , uint  flag ) {
          bool result;
          result = ( ctx.shapetype & flag ) == flag ;
          return result;
@@ -648,7 +648,7 @@ namespace LorlaRel.RENNORIX
       /// Maps the hasZ and hasM pair onto a dimension type. Neither flag gives XY, and both give
       /// XYZM.
       /// </summary>
-      internal static DRAROVEL_DimensionType GetDimensionType(  ref D9U ctx  ) {
+      internal static DRAROVEL_DimensionType GetDimensionType(  ref ShapeTypeInfo ctx  ) {
          DRAROVEL_DimensionType result;
          
          if ( !ctx.hasZ && !ctx.hasM )
@@ -669,7 +669,7 @@ namespace LorlaRel.RENNORIX
       /// The result is kept in a double because int overflows past 12! (13! is 6227020800). 0 gives
       /// 1. A negative value skips the loop and is returned unchanged, so -1 gives -1.
       /// </summary>
-      internal static double Factorial( ref D9U ctx, int  value ) {
+      internal static double Factorial( ref ShapeTypeInfo ctx, int  value ) {
          int i ;
          double result ;
 
@@ -689,7 +689,7 @@ namespace LorlaRel.RENNORIX
       /// Evaluates a Bézier curve in Bernstein form at parameter m, which is expected to lie
       /// between 0 and 1. Only X and Y are used.
       /// </summary>
-      internal static DRAROVEL_Point BezierPoint( ref D9U ctx, double  m, DRAROVEL_Point[] controls ) {
+      internal static DRAROVEL_Point BezierPoint( ref ShapeTypeInfo ctx, double  m, DRAROVEL_Point[] controls ) {
          double x ;
          double y ;
          double poly ;
@@ -725,7 +725,7 @@ namespace LorlaRel.RENNORIX
       /// Strokes a circular arc around p0 from p1 to p2 into shp. Both angles are negated atan2
       /// values, so they grow clockwise. For example, p1 straight above p0 gives frst = -π/2.
       /// </summary>
-      internal static void StrokeArcSegment( ref D9U ctx, DRAROVEL_Shape  shp, DRAROVEL_Point  p1, DRAROVEL_Point  p2, DRAROVEL_Point  p0, bool  clockwise, double  radius ) {
+      internal static void StrokeArcSegment( ref ShapeTypeInfo ctx, DRAROVEL_Shape  shp, DRAROVEL_Point  p1, DRAROVEL_Point  p2, DRAROVEL_Point  p0, bool  clockwise, double  radius ) {
          double frst;
          double scnd;
 
@@ -763,7 +763,7 @@ namespace LorlaRel.RENNORIX
       /// Tests whether ring j lies inside ring i of ctx._shp, using the crossing number of each
       /// vertex of j against ring i. It stops at the first vertex found outside.
       /// </summary>
-      internal static bool IsRingInside( ref b9P ctx, int i, int j ) {
+      internal static bool IsRingInside( ref VersionedTextBuilderState ctx, int i, int j ) {
          int k;
          int l;
          int m;
@@ -834,7 +834,7 @@ namespace LorlaRel.RENNORIX
       /// Counts how many rings directly after ring i lie inside it. It stops at the first ring that
       /// does not. contain is reset only when i is within range. Otherwise it is left as passed in.
       /// </summary>
-      internal static void CountContainedRings( ref b9P ctx, uint i, ref uint contain ) {
+      internal static void CountContainedRings( ref VersionedTextBuilderState ctx, uint i, ref uint contain ) {
          uint j;
 
          if ( i > ctx.rings - 1 )
@@ -858,7 +858,7 @@ namespace LorlaRel.RENNORIX
       /// recent exterior. For example, with ring A, ring B inside A, and ring C outside A, the
       /// count is 2.
       /// </summary>
-      internal static void CountExteriorRings( ref b9P ctx, ref uint ext ) {
+      internal static void CountExteriorRings( ref VersionedTextBuilderState ctx, ref uint ext ) {
          uint i;
          uint e;
          bool setFirst;
@@ -884,7 +884,7 @@ namespace LorlaRel.RENNORIX
       /// polygon gives "POLYGONZ". Otherwise it gives "POLYGON Z". XY never gets a separator or
       /// suffix.
       /// </summary>
-      internal static string FormatWktTag( ref b9P ctx, string str ) {
+      internal static string FormatWktTag( ref VersionedTextBuilderState ctx, string str ) {
          string result;
 
          // The chosen separator is also stored in ctx.space, where it remains after this call.
@@ -917,7 +917,7 @@ namespace LorlaRel.RENNORIX
       /// Writes one vertex as space-separated numbers, in the order X Y, then Z, then M, as the
       /// shape's dimension requires. d is the precision handed to r5yx.
       /// </summary>
-      internal static void AppendWktPoint( ref b9P ctx, int  i, int  j ) {
+      internal static void AppendWktPoint( ref VersionedTextBuilderState ctx, int  i, int  j ) {
          DRAROVEL_Point pt;
          DRAROVEL_Point3D pt3;
          int d ;
@@ -950,7 +950,7 @@ namespace LorlaRel.RENNORIX
       /// Writes every part as a parenthesised ring, with no space after commas. For example:
       /// POLYGON((0 0,1 0,1 1,0 0),(…)). A shape with no parts gives POLYGON().
       /// </summary>
-      internal static void WritePolygonWkt( ref b9P ctx ) { 
+      internal static void WritePolygonWkt( ref VersionedTextBuilderState ctx ) { 
          int i;
          int j;
          int l;
@@ -977,10 +977,10 @@ namespace LorlaRel.RENNORIX
       }
 
       /// <summary>
-      /// Same crossing-number ring test as the overload above, but taking a B9H context. Ring j is
+      /// Same crossing-number ring test as the overload above, but taking a ShapeTextBuilderState context. Ring j is
       /// inside ring i only if every tested vertex of j is inside i.
       /// </summary>
-      internal static bool IsRingInside( ref B9H ctx, int i, int j ) {
+      internal static bool IsRingInside( ref ShapeTextBuilderState ctx, int i, int j ) {
          int k;
          int l;
          int m;

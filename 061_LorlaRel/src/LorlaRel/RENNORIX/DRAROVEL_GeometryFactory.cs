@@ -20,7 +20,7 @@ namespace LorlaRel.RENNORIX
         {
             LorlaRel.RTL.DRAROVEL_Material LMaterial = default(LorlaRel.RTL.DRAROVEL_Material);
 
-            D9U      lvar;
+            ShapeTypeInfo      lvar;
             double   lx;
             double   ly;
             double   lz;
@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Point[] cps;
             double   aquad;
             #region sizer
-            lvar = new D9U();
+            lvar = new ShapeTypeInfo();
             lx = 0;
             ly = 0;
             lz = 0;

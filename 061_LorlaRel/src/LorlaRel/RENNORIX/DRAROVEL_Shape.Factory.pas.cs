@@ -12,8 +12,8 @@ namespace LorlaRel.RENNORIX
             {
                 // All parser state sits in a struct passed by ref to the helpers. Starting from
                 // default() guarantees that every field not set here starts zeroed.
-                DRAROVEL_GeometryFactory.U9b state, empty;
-                empty = default(DRAROVEL_GeometryFactory.U9b);
+                DRAROVEL_GeometryFactory.WkbReaderState state, empty;
+                empty = default(DRAROVEL_GeometryFactory.WkbReaderState);
                 state = empty;
                 state._wkb = wkb;
                 state._source = source;
@@ -224,8 +224,8 @@ namespace LorlaRel.RENNORIX
             {
                 // WKT and EWKT share this entry. The flag starts false and is left to v5G6 to set
                 // when it meets EWKT content.
-                DRAROVEL_GeometryFactory.t9r state, empty;
-                empty = default(DRAROVEL_GeometryFactory.t9r);
+                DRAROVEL_GeometryFactory.WktReaderState state, empty;
+                empty = default(DRAROVEL_GeometryFactory.WktReaderState);
                 state = empty;
                 state._ewkt = _ewkt;
                 state._source = _source;
@@ -509,10 +509,10 @@ namespace LorlaRel.RENNORIX
             /// </exception>
             public static DRAROVEL_Shape GisCreateShapeFromGDO(object _gdo, DRAROVEL_Shape _source, DRAROVEL_Bytes _ptr, bool _mapped, long _uid, DRAROVEL_LayerVector _layer)
             {
-                DRAROVEL_GeometryFactory.D9K state;
+                DRAROVEL_GeometryFactory.GdoReaderState state;
                 int start;
-                DRAROVEL_GeometryFactory.D9K empty;
-                empty = default(DRAROVEL_GeometryFactory.D9K);
+                DRAROVEL_GeometryFactory.GdoReaderState empty;
+                empty = default(DRAROVEL_GeometryFactory.GdoReaderState);
                 state = empty;
                 state._layer = _layer;
                 state._source = _source;
@@ -723,11 +723,11 @@ namespace LorlaRel.RENNORIX
             /// </exception>
             public static DRAROVEL_Shape GisCreateShapeFromJSON(string _json, DRAROVEL_Shape _source, DRAROVEL_Bytes _ptr, bool _mapped, long _uid, DRAROVEL_LayerVector _layer)
             {
-                DRAROVEL_GeometryFactory.P9V state;
+                DRAROVEL_GeometryFactory.ShapeCreationContext state;
                 DRAROVEL_JSONTokenizer tokenizer;
                 DRAROVEL_JSONObject json;
-                DRAROVEL_GeometryFactory.P9V empty;
-                empty = default(DRAROVEL_GeometryFactory.P9V);
+                DRAROVEL_GeometryFactory.ShapeCreationContext empty;
+                empty = default(DRAROVEL_GeometryFactory.ShapeCreationContext);
                 state = empty;
                 state._source = _source;
                 state._ptr = _ptr;
@@ -816,10 +816,10 @@ namespace LorlaRel.RENNORIX
             /// </exception>
             public static DRAROVEL_Shape GisCreateShapeFromGML(string _gml, DRAROVEL_Shape _source, DRAROVEL_Bytes _ptr, bool _mapped, long _uid, DRAROVEL_LayerVector _layer)
             {
-                DRAROVEL_GeometryFactory.O92 state;
+                DRAROVEL_GeometryFactory.DimensionReaderState state;
                 LorlaRel.RTL.XML.IXMLDocument doc;
-                DRAROVEL_GeometryFactory.O92 empty;
-                empty = default(DRAROVEL_GeometryFactory.O92);
+                DRAROVEL_GeometryFactory.DimensionReaderState empty;
+                empty = default(DRAROVEL_GeometryFactory.DimensionReaderState);
                 state = empty;
                 state._source = _source;
                 state._ptr = _ptr;

@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX {
        /// outer ring followed by its holes, because counting stops at the first later ring that is
        /// not inside. When ring is out of range, holes keeps its previous value.
        /// </summary>
-       internal static void s5WA( ref DRAROVEL_GeometryFactory.B9H ctx, uint ring, ref uint holes ){
+       internal static void s5WA( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, uint ring, ref uint holes ){
             // rings is unsigned, so with rings 0 the subtraction wraps to its maximum and this
             // guard does not reject ring 0.
             if( ring > ctx.rings - 1  ) {
@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX {
        /// Counts polygons by grouping rings. Each ring that is not inside the current outer ring
        /// starts a new polygon. For example, rings [outer, hole, outer] give 2.
        /// </summary>
-       internal static void J5WL( ref DRAROVEL_GeometryFactory.B9H ctx, ref uint polygons ){
+       internal static void J5WL( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, ref uint polygons ){
             polygons = 0;
             uint outer = 0;
             bool isNew = true;
@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX {
        /// Appends one GML position as values separated by spaces. For XYM, the third value written
        /// is M.
        /// </summary>
-       internal static void T5W6( ref DRAROVEL_GeometryFactory.B9H ctx, int part, int point ){
+       internal static void T5W6( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, int part, int point ){
             DRAROVEL_Point pt2 ;
             DRAROVEL_Point3D pt3 ;
             int decimals = I5yf(  ) ;
@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX {
        /// Fills the single %s in fmt with the srsDimension attribute. Only Z and ZM add it, so XYM
        /// is written with three values per position but no attribute.
        /// </summary>
-       internal static string G5Wu( ref DRAROVEL_GeometryFactory.B9H ctx, string fmt ){
+       internal static string G5Wu( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, string fmt ){
             string result = "" ;
             switch( ctx._shp.Dimension ) {
                 case DRAROVEL_DimensionType.XYZ: {
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX {
        /// Writes the shape as one gml:Polygon. Part 0 is always the exterior and every later part
        /// is an interior, with no containment test. An empty shape appends nothing at all.
        /// </summary>
-       internal static void y5WJ( ref DRAROVEL_GeometryFactory.B9H ctx ){
+       internal static void y5WJ( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx ){
             int part ;
             int lastPart ;
             int lastPoint ;
@@ -177,7 +177,7 @@ namespace LorlaRel.RENNORIX {
        /// points is inside outerPart, and the first outside point ends the test. An inner ring with
        /// no points returns false.
        /// </summary>
-       internal static bool d5Wd( ref DRAROVEL_GeometryFactory.v97 ctx, int outerPart, int innerPart ){
+       internal static bool d5Wd( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int outerPart, int innerPart ){
             int i ;
             int count ;
             int prev ;
@@ -231,7 +231,7 @@ namespace LorlaRel.RENNORIX {
        /// <summary>
        /// Same hole count as s5WA, but it uses the EWKB context and its containment test.
        /// </summary>
-       internal static void y5Wy( ref DRAROVEL_GeometryFactory.v97 ctx, uint ring, ref uint holes ){
+       internal static void y5Wy( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, uint ring, ref uint holes ){
             if( ring > ctx.rings - 1  ) {
                 return ;
             }
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX {
        /// example, 5 XYZ points take 4 + 5 * 24 = 124. As side effects it stores the ring's point
        /// count in ctx.points and sets ctx.wkbtype.
        /// </summary>
-       internal static uint E5WG( ref DRAROVEL_GeometryFactory.v97 ctx, int part ){
+       internal static uint E5WG( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int part ){
             uint size ;
             ctx.points = ( uint )ctx._shp.GetPartSize( part ) ;
             switch( ctx._shp.Dimension ) {
@@ -304,7 +304,7 @@ namespace LorlaRel.RENNORIX {
        /// Sizes a multi-polygon. The 9-byte outer header is 1 byte order + 4 type + 4 count, and an
        /// SRID adds 4 bytes, giving 13. Each polygon then repeats its own header before its rings.
        /// </summary>
-       internal static void T5WW( ref DRAROVEL_GeometryFactory.v97 ctx, ref uint polygons, ref uint size ){
+       internal static void T5WW( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, ref uint polygons, ref uint size ){
             uint i ;
             uint outer ;
             uint last ;
@@ -349,7 +349,7 @@ namespace LorlaRel.RENNORIX {
        /// Writes one point with BitConverter, so its byte order is the machine's. Only the four
        /// plain type codes write anything; any other ctx.wkbtype value writes no bytes.
        /// </summary>
-       internal static void G5WE( ref DRAROVEL_GeometryFactory.v97 ctx, int part, int point ){
+       internal static void G5WE( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int part, int point ){
             DRAROVEL_Point pt2 ;
             DRAROVEL_Point3D pt3 ;
             if( ctx.wkbtype == 3 ){
@@ -388,7 +388,7 @@ namespace LorlaRel.RENNORIX {
        /// Builds a single-polygon EWKB into a byte array sized exactly from the rings. For example,
        /// two XY rings of 5 points with no SRID take 9 + 2 * (4 + 80) = 177 bytes.
        /// </summary>
-       internal static void B5WY( ref DRAROVEL_GeometryFactory.v97 ctx ){
+       internal static void B5WY( ref DRAROVEL_GeometryFactory.WkbWriterState ctx ){
             int last ;
             int point ;
             int lastPart ;
@@ -488,7 +488,7 @@ namespace LorlaRel.RENNORIX {
       #endregion EWKB
       #region Binary size and GeoJSON
 
-       internal static void m5WI( ref DRAROVEL_GeometryFactory.z9Y ctx, ref int offset, uint count ){
+       internal static void m5WI( ref DRAROVEL_GeometryFactory.PolygonRingState ctx, ref int offset, uint count ){
             offset += ( int )count ;
        }
 
@@ -496,7 +496,7 @@ namespace LorlaRel.RENNORIX {
        /// Repairs the polygon through a temporary topology object, which is freed in finally even
        /// if the repair throws. The as cast yields null when the repaired shape is not a polygon.
        /// </summary>
-       internal static DRAROVEL_ShapePolygon U5WC( ref DRAROVEL_GeometryFactory.z9Y ctx, ref bool changed ){
+       internal static DRAROVEL_ShapePolygon U5WC( ref DRAROVEL_GeometryFactory.PolygonRingState ctx, ref bool changed ){
             DRAROVEL_Topology topology ;
             topology = new DRAROVEL_Topology(  ) ;
             try {
@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX {
        /// Same ray-casting containment test as d5Wd, but it reads ctx.shp of this context rather
        /// than ctx._shp.
        /// </summary>
-       internal static bool y5Wf( ref DRAROVEL_GeometryFactory.z9Y ctx, int outerPart, int innerPart ){
+       internal static bool y5Wf( ref DRAROVEL_GeometryFactory.PolygonRingState ctx, int outerPart, int innerPart ){
             int i ;
             int count ;
             int prev ;
@@ -561,7 +561,7 @@ namespace LorlaRel.RENNORIX {
        /// costs 24 + 24 per point, and 20 more bytes are added once if there is any hole. For
        /// example, 5 outer points and one 4-point hole give 140, then 120 + 20.
        /// </summary>
-       internal static void X5Wx( ref DRAROVEL_GeometryFactory.z9Y ctx, uint ring, ref uint outerSize, ref uint holesSize, ref uint holes ){
+       internal static void X5Wx( ref DRAROVEL_GeometryFactory.PolygonRingState ctx, uint ring, ref uint outerSize, ref uint holesSize, ref uint holes ){
             uint i ;
             uint points ;
             if( ring > ctx.rings - 1  ) {
@@ -598,7 +598,7 @@ namespace LorlaRel.RENNORIX {
        /// point, and its first hole adds 44 before the hole's own 24 + 24 per point. For example, a
        /// 5-point outer ring with one 4-point hole gives 20 + 144 + 44 + 120 = 328.
        /// </summary>
-       internal static void B5Wl( ref DRAROVEL_GeometryFactory.z9Y ctx, ref uint size, ref uint polygons ){
+       internal static void B5Wl( ref DRAROVEL_GeometryFactory.PolygonRingState ctx, ref uint size, ref uint polygons ){
             uint i ;
             uint outer ;
             bool isNew ;
@@ -637,7 +637,7 @@ namespace LorlaRel.RENNORIX {
        /// <summary>
        /// Same ray-casting containment test, used here for the GeoJSON context.
        /// </summary>
-       internal static bool T5Wk( ref DRAROVEL_GeometryFactory.R9Q ctx, int outerPart, int innerPart ){
+       internal static bool T5Wk( ref DRAROVEL_GeometryFactory.PrecisionTextBuilderState ctx, int outerPart, int innerPart ){
             int i ;
             int count ;
             int prev ;
@@ -681,7 +681,7 @@ namespace LorlaRel.RENNORIX {
             return inside ;
        }
 
-       internal static void q5WZ( ref DRAROVEL_GeometryFactory.R9Q ctx, uint ring, ref uint holes ){
+       internal static void q5WZ( ref DRAROVEL_GeometryFactory.PrecisionTextBuilderState ctx, uint ring, ref uint holes ){
             if( ring > ctx.rings - 1  ) {
                 return ;
             }
@@ -703,7 +703,7 @@ namespace LorlaRel.RENNORIX {
        /// <summary>
        /// Counts polygon groups for GeoJSON in the same way as J5WL.
        /// </summary>
-       internal static void M5Wh( ref DRAROVEL_GeometryFactory.R9Q ctx, ref uint polygons ){
+       internal static void M5Wh( ref DRAROVEL_GeometryFactory.PrecisionTextBuilderState ctx, ref uint polygons ){
             polygons = 0;
             uint outer = 0;
             bool isNew = true;
@@ -726,7 +726,7 @@ namespace LorlaRel.RENNORIX {
        /// Appends one GeoJSON position as a bracketed list, rounded to ctx.prec. For XYM, the third
        /// value is M.
        /// </summary>
-       internal static void e5Ww( ref DRAROVEL_GeometryFactory.R9Q ctx, int part, int point ){
+       internal static void e5Ww( ref DRAROVEL_GeometryFactory.PrecisionTextBuilderState ctx, int part, int point ){
             DRAROVEL_Point pt2 ;
             DRAROVEL_Point3D pt3 ;
             switch( ctx._shp.Dimension ) {
@@ -769,7 +769,7 @@ namespace LorlaRel.RENNORIX {
        /// Writes every part as one ring of a single GeoJSON Polygon, in part order. There is no
        /// empty check, so a shape with no parts yields an empty coordinates array.
        /// </summary>
-       internal static void H5Wn( ref DRAROVEL_GeometryFactory.R9Q ctx ){
+       internal static void H5Wn( ref DRAROVEL_GeometryFactory.PrecisionTextBuilderState ctx ){
             int part ;
             int lastPart ;
             int lastPoint ;
@@ -803,7 +803,7 @@ namespace LorlaRel.RENNORIX {
        /// Tests whether two points coincide. With tolerance 0 only exact equality matches.
        /// Otherwise the per-axis check rejects far points cheaply before the square root is taken.
        /// </summary>
-       internal static bool C5W9( ref DRAROVEL_GeometryFactory.k9m ctx, DRAROVEL_Shape shapeA, int partA, int pointA, DRAROVEL_Shape shapeB, int partB, int pointB, ref double tolerance ){
+       internal static bool C5W9( ref DRAROVEL_GeometryFactory.ShapeResult ctx, DRAROVEL_Shape shapeA, int partA, int pointA, DRAROVEL_Shape shapeB, int partB, int pointB, ref double tolerance ){
             double dx ;
             double dy ;
             double dist ;
@@ -839,7 +839,7 @@ namespace LorlaRel.RENNORIX {
        /// Appends part 0 of the arc to ctx.res, in reverse order when reversed is set so that its
        /// end joins the previous piece. Only part 0 is used.
        /// </summary>
-       internal static void z5Wj( ref DRAROVEL_GeometryFactory.k9m ctx, DRAROVEL_ShapeArc arc, bool reversed ){
+       internal static void z5Wj( ref DRAROVEL_GeometryFactory.ShapeResult ctx, DRAROVEL_ShapeArc arc, bool reversed ){
             int i ;
             int count ;
             count = arc.GetPartSize( 0 ) ;
@@ -855,7 +855,7 @@ namespace LorlaRel.RENNORIX {
             }
        }
 
-       internal static void M5WM( ref DRAROVEL_GeometryFactory.C9F ctx, ref DRAROVEL_Point ptA, ref DRAROVEL_Point ptB ){
+       internal static void M5WM( ref DRAROVEL_GeometryFactory.TrianglePoints ctx, ref DRAROVEL_Point ptA, ref DRAROVEL_Point ptB ){
             DRAROVEL_Point tmp ;
             tmp = ptA ;
             ptA = ptB ;
@@ -867,7 +867,7 @@ namespace LorlaRel.RENNORIX {
        /// 3-4-5 triangle, s = 6, the area is 6 and R = 60 / 24 = 2.5. Collinear points give an area
        /// of 0 and an unbounded result.
        /// </summary>
-       internal static double q5Wa( ref DRAROVEL_GeometryFactory.C9F ctx ){
+       internal static double q5Wa( ref DRAROVEL_GeometryFactory.TrianglePoints ctx ){
             double s ;
             double ab ;
             double bc ;
@@ -881,7 +881,7 @@ namespace LorlaRel.RENNORIX {
             return radius ;
        }
 
-       internal static void h5W7( ref DRAROVEL_GeometryFactory.V9O ctx, ref DRAROVEL_Point3D ptA, ref DRAROVEL_Point3D ptB ){
+       internal static void h5W7( ref DRAROVEL_GeometryFactory.TrianglePoints3D ctx, ref DRAROVEL_Point3D ptA, ref DRAROVEL_Point3D ptB ){
             DRAROVEL_Point3D tmp ;
             tmp = ptA ;
             ptA = ptB ;
@@ -893,7 +893,7 @@ namespace LorlaRel.RENNORIX {
        /// give a finite value. For (0,0), (1,0), (2,0), s - ca becomes 1 and R = 2 / (4 * sqrt(2)),
        /// about 0.354.
        /// </summary>
-       internal static double I5WD( ref DRAROVEL_GeometryFactory.V9O ctx ){
+       internal static double I5WD( ref DRAROVEL_GeometryFactory.TrianglePoints3D ctx ){
             double s ;
             double ab ;
             double bc ;
@@ -938,7 +938,7 @@ namespace LorlaRel.RENNORIX {
        /// the point's Y equals either of its endpoints' Y, so points level with a vertex count
        /// fewer crossings than in d5Wd.
        /// </summary>
-       internal static bool i5W2( ref DRAROVEL_GeometryFactory.I9s ctx, int outerPart, int innerPart ){
+       internal static bool i5W2( ref DRAROVEL_GeometryFactory.ShapeRingState ctx, int outerPart, int innerPart ){
             int i ;
             int count ;
             int prev ;
@@ -982,7 +982,7 @@ namespace LorlaRel.RENNORIX {
             return inside ;
        }
 
-       internal static void a5WF( ref DRAROVEL_GeometryFactory.I9s ctx, int ring, ref int holes ){
+       internal static void a5WF( ref DRAROVEL_GeometryFactory.ShapeRingState ctx, int ring, ref int holes ){
             int i ;
             // Here ring and rings are signed, so with rings 0 any ring of 0 or more returns early.
             if( ring > ctx.rings - 1 ) {
@@ -1007,7 +1007,7 @@ namespace LorlaRel.RENNORIX {
        /// Counts polygon groups without a separate test of the current ring. Only the look-ahead
        /// decides whether the next ring starts a new polygon.
        /// </summary>
-       internal static void R5Wv( ref DRAROVEL_GeometryFactory.I9s ctx, ref int polygons ){
+       internal static void R5Wv( ref DRAROVEL_GeometryFactory.ShapeRingState ctx, ref int polygons ){
             polygons = 0;
             int outer = 0;
             bool isNew = true;

@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public static void GisExportPolygonToGDO( DRAROVEL_Shape _shp, ref object _gdo )
     {
-        z9Y ctx = new z9Y() ;
+        PolygonRingState ctx = new PolygonRingState() ;
         ctx._shp = _shp ;
         uint size = ( uint)( 0 ) ;
         uint polyCount = ( uint)( 0 ) ;
@@ -380,7 +380,7 @@ namespace LorlaRel.RENNORIX
     public static String GisExportPolygonToJSON( DRAROVEL_Shape _shp )
     {
         String result = default(String);
-        R9Q ctx = new R9Q() ;
+        PrecisionTextBuilderState ctx = new PrecisionTextBuilderState() ;
         ctx._shp = _shp ;
         uint polyCount = ( uint)( 0 ) ;
         uint pointNo = 0 ;

@@ -6,7 +6,7 @@ namespace LorlaRel.RENNORIX
         /// Parses a multipoint body into a single part. It accepts both bare coordinates "(1 2, 3
         /// 4)" and wrapped ones "((1 2), (3 4))". An empty body adds no part.
         /// </summary>
-        internal static void ParseMultiPoint( ref t9r parser, ref DRAROVEL_Shape shape )
+        internal static void ParseMultiPoint( ref WktReaderState parser, ref DRAROVEL_Shape shape )
         {
             if ( parser.bempty )
             return;
@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
         /// Parses each polygon into the same shape until the closing ')'. Any other character after
         /// a polygon is treated as a separator and skipped.
         /// </summary>
-        internal static void ParseMultiPolygon( ref t9r parser, ref DRAROVEL_Shape shape )
+        internal static void ParseMultiPolygon( ref WktReaderState parser, ref DRAROVEL_Shape shape )
         {
             if ( parser.bempty )
             return;
@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX
         /// parsed and unlocked afterwards. The Z, M and ZM suffixes choose the dimension given to
         /// the constructor.
         /// </summary>
-        internal static DRAROVEL_Shape ParseGeometry( ref t9r parser )
+        internal static DRAROVEL_Shape ParseGeometry( ref WktReaderState parser )
         {
             int header = 0;
             I5GT( ref parser, ref header );
@@ -425,13 +425,13 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Advances only the offset passed in; reader itself is not touched. count is added as int.
         /// </summary>
-        internal static void Skip( ref D9K reader, ref int offset, uint count )
+        internal static void Skip( ref GdoReaderState reader, ref int offset, uint count )
         {
             offset = (int)((int)(offset) + (int)(count));
             return;
         }
 
-        internal static byte ReadByte( ref D9K reader )
+        internal static byte ReadByte( ref GdoReaderState reader )
         {
             byte[] buffer = new byte[ 1 ];
             LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, (uint)(buffer.Length));
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static ushort ReadWord( ref D9K reader )
+        internal static ushort ReadWord( ref GdoReaderState reader )
         {
             ushort result;
             if ( reader.le )
@@ -449,7 +449,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static uint ReadDWord( ref D9K reader )
+        internal static uint ReadDWord( ref GdoReaderState reader )
         {
             uint result;
             if ( reader.le )
@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static double ReadDoubleLE( ref D9K reader )
+        internal static double ReadDoubleLE( ref GdoReaderState reader )
         {
             byte[] buffer = new byte[ 8 ];
             LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, (uint)(buffer.Length));
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
         /// by BitConverter in host order. The swap loop runs for i = 0..3 and exchanges i with 7 -
         /// i: bytes b0..b7 become b7..b0. This relies on the host being little-endian.
         /// </summary>
-        internal static double ReadDoubleBE( ref D9K reader )
+        internal static double ReadDoubleBE( ref GdoReaderState reader )
         {
             byte[] buffer = new byte[ 8 ];
             LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, 8 );
@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static double ReadDouble( ref D9K reader )
+        internal static double ReadDouble( ref GdoReaderState reader )
         {
             double result;
             if ( reader.le )
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX
         /// The header is a word holding the record type, then 14 more bytes that are skipped, so 16
         /// bytes in all.
         /// </summary>
-        internal static ushort ReadGdoHeader( ref D9K reader )
+        internal static ushort ReadGdoHeader( ref GdoReaderState reader )
         {
             ushort result = (ushort)(ReadWord( ref reader ));
             Skip( ref reader, ref reader.vr_off, (uint)(14) );
@@ -516,7 +516,7 @@ namespace LorlaRel.RENNORIX
         /// Reads the GUID fields in reader byte order: a DWord, two Words, then the remaining byte
         /// block.
         /// </summary>
-        internal static unsafe System.Guid ReadGuid( ref D9K reader )
+        internal static unsafe System.Guid ReadGuid( ref GdoReaderState reader )
         {
             int data1;
             short data2;
@@ -530,7 +530,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static DRAROVEL_Point ReadPointLE( ref D9K reader )
+        internal static DRAROVEL_Point ReadPointLE( ref GdoReaderState reader )
         {
             DRAROVEL_Point result;
             result.X = (double)(ReadDoubleLE( ref reader ));
@@ -538,7 +538,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static DRAROVEL_Point ReadPointBE( ref D9K reader )
+        internal static DRAROVEL_Point ReadPointBE( ref GdoReaderState reader )
         {
             DRAROVEL_Point result;
             result.X = (double)(ReadDoubleBE( ref reader ));
@@ -546,7 +546,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static DRAROVEL_Point ReadPoint( ref D9K reader )
+        internal static DRAROVEL_Point ReadPoint( ref GdoReaderState reader )
         {
             DRAROVEL_Point result;
             if ( reader.le )
@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Reads X, Y and Z; M is always set to 0 because these records carry no measure.
         /// </summary>
-        internal static DRAROVEL_Point3D ReadPoint3DLE( ref D9K reader )
+        internal static DRAROVEL_Point3D ReadPoint3DLE( ref GdoReaderState reader )
         {
             DRAROVEL_Point3D result;
             result.X = (double)(ReadDoubleLE( ref reader ));
@@ -569,7 +569,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static DRAROVEL_Point3D ReadPoint3DBE( ref D9K reader )
+        internal static DRAROVEL_Point3D ReadPoint3DBE( ref GdoReaderState reader )
         {
             DRAROVEL_Point3D result;
             result.X = (double)(ReadDoubleBE( ref reader ));
@@ -579,7 +579,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static DRAROVEL_Point3D ReadPoint3D( ref D9K reader )
+        internal static DRAROVEL_Point3D ReadPoint3D( ref GdoReaderState reader )
         {
             DRAROVEL_Point3D result;
             if ( reader.le )
@@ -593,7 +593,7 @@ namespace LorlaRel.RENNORIX
         /// Decodes size bytes taken at the current offset. It copies them without advancing vr_off.
         /// A size of 0 or less gives an empty string.
         /// </summary>
-        internal static string ReadText( ref D9K reader, int size )
+        internal static string ReadText( ref GdoReaderState reader, int size )
         {
             byte[] bytes = null;
             int flags;
@@ -624,7 +624,7 @@ namespace LorlaRel.RENNORIX
         /// label. The label goes into the shape's label parameters only when the layer has no label
         /// expression of its own and does not ignore shape parameters.
         /// </summary>
-        internal static void ParseGdoPoint( ref D9K reader )
+        internal static void ParseGdoPoint( ref GdoReaderState reader )
         {
             // Every record decoder forces little-endian, so all ReadWord, ReadDWord and ReadDouble
             // calls below take the LE path.
@@ -723,7 +723,7 @@ namespace LorlaRel.RENNORIX
         /// Decodes an arc given by its start and stop points, a normal and a radius. It rebuilds
         /// the center from the chord and strokes the arc into the result shape.
         /// </summary>
-        internal static void ParseGdoArc( ref D9K reader )
+        internal static void ParseGdoArc( ref GdoReaderState reader )
         {
             reader.le = (bool)(true);
             reader.gdoType = (ushort)(ReadGdoHeader( ref reader ));
@@ -785,7 +785,7 @@ namespace LorlaRel.RENNORIX
         /// A line record is exactly two 3D points, added to the current part or to a new one under
         /// the same rule as polylines.
         /// </summary>
-        internal static void ParseGdoLine( ref D9K reader )
+        internal static void ParseGdoLine( ref GdoReaderState reader )
         {
             reader.le = (bool)(true);
             reader.gdoType = (ushort)(ReadGdoHeader( ref reader ));
@@ -804,7 +804,7 @@ namespace LorlaRel.RENNORIX
         /// shape is empty or multiParts is set. The count is a DWord cast to int, so a count of 0
         /// reads no points, and a value above int.MaxValue turns negative and also reads nothing.
         /// </summary>
-        internal static void ParseGdoPolyline( ref D9K reader )
+        internal static void ParseGdoPolyline( ref GdoReaderState reader )
         {
             reader.le = (bool)(true);
             reader.gdoType = (ushort)(ReadGdoHeader( ref reader ));
@@ -825,7 +825,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Same layout as a polyline, but it always starts a new part, whatever multiParts says.
         /// </summary>
-        internal static void ParseGdoPolylineNewPart( ref D9K reader )
+        internal static void ParseGdoPolylineNewPart( ref GdoReaderState reader )
         {
             reader.le = (bool)(true);
             reader.gdoType = (ushort)(ReadGdoHeader( ref reader ));
@@ -847,7 +847,7 @@ namespace LorlaRel.RENNORIX
         /// origin, +width, +width+height, +height. Origin Z is dropped. A part is added only when
         /// the shape is empty; multiParts is not consulted.
         /// </summary>
-        internal static void ParseGdoRectangle( ref D9K reader )
+        internal static void ParseGdoRectangle( ref GdoReaderState reader )
         {
             reader.le = (bool)(true);
             reader.gdoType = (ushort)(ReadGdoHeader( ref reader ));

@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
 	{
         #region Import
 
-        internal static void ReadGdoGeometry(ref DRAROVEL_GeometryFactory.D9K ctx)
+        internal static void ReadGdoGeometry(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             // Geometries nest through collections, boundaries and composites, so each level
             // recurses back here. This check throws InsufficientExecutionStackException on very
@@ -158,7 +158,7 @@ namespace LorlaRel.RENNORIX
         /// A composite polyline holds a count of nested geometries, and each is read as a full
         /// record. A count of zero or less runs no iterations.
         /// </summary>
-        internal static void ReadGdoCompositePolyline(ref DRAROVEL_GeometryFactory.D9K ctx)
+        internal static void ReadGdoCompositePolyline(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
             ctx.gdoType = i5Gx(ref ctx);
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
         /// read, so ctx.res must already exist. That is the case when the collection switch above
         /// created it.
         /// </summary>
-        internal static void ReadGdoCompositePolygon(ref DRAROVEL_GeometryFactory.D9K ctx)
+        internal static void ReadGdoCompositePolygon(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
             ctx.gdoType = i5Gx(ref ctx);
@@ -195,7 +195,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// The count comes after the type. With zero or a negative count no member is read.
         /// </summary>
-        internal static void ReadGdoCollection(ref DRAROVEL_GeometryFactory.D9K ctx)
+        internal static void ReadGdoCollection(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
             ctx.gdoType = i5Gx(ref ctx);
@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// A boundary always holds exactly two nested geometries. No count is read from the stream.
         /// </summary>
-        internal static void ReadGdoBoundary(ref DRAROVEL_GeometryFactory.D9K ctx)
+        internal static void ReadGdoBoundary(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
             ctx.gdoType = i5Gx(ref ctx);
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX
         /// Dimension is taken only from the length of a coordinate array: 2 gives XY, 3 gives XYZ,
         /// 4 gives XYZM. Anything else, or a value that is not an array, gives Unknown.
         /// </summary>
-        internal static DRAROVEL_DimensionType GetJsonDimension(ref DRAROVEL_GeometryFactory.P9V ctx, DRAROVEL_JSONObject json)
+        internal static DRAROVEL_DimensionType GetJsonDimension(ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx, DRAROVEL_JSONObject json)
         {
             DRAROVEL_DimensionType dim = DRAROVEL_DimensionType.Unknown;
             if (__Global.JSONObjectGetType(json) == DRAROVEL_JSONType.Array)
@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
         /// adds a point whose fields are left as constructed. Elements past the fourth are ignored.
         /// </summary>
         internal static void AddJsonPoint(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json,
             DRAROVEL_Shape shape
         )
@@ -294,7 +294,7 @@ namespace LorlaRel.RENNORIX
         /// point.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonPoint(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -344,7 +344,7 @@ namespace LorlaRel.RENNORIX
         /// the first point only, and each point gets its own part.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonMultiPoint(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -399,7 +399,7 @@ namespace LorlaRel.RENNORIX
         /// one empty part is still returned, not null.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonLineString(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -457,7 +457,7 @@ namespace LorlaRel.RENNORIX
         /// every line. Each line becomes one part, and an empty later line gives an empty part.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonMultiLineString(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX
         /// first and holes follow. Dimension comes from the first point of the first ring.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonPolygon(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -584,7 +584,7 @@ namespace LorlaRel.RENNORIX
         /// Returns null when "coordinates" is missing or not an array.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonMultiPolygon(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -693,7 +693,7 @@ namespace LorlaRel.RENNORIX
         /// recursion through GeometryCollection.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonGeometry(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -757,7 +757,7 @@ namespace LorlaRel.RENNORIX
         /// member without "type" is passed to AddShape as null.
         /// </summary>
         internal static DRAROVEL_Shape ParseJsonGeometryCollection(
-            ref DRAROVEL_GeometryFactory.P9V ctx,
+            ref DRAROVEL_GeometryFactory.ShapeCreationContext ctx,
             DRAROVEL_JSONObject json
         )
         {
@@ -804,7 +804,7 @@ namespace LorlaRel.RENNORIX
         /// "coord" elements. The first form present wins.
         /// </summary>
         internal static int ReadXmlCoordinates(
-            ref DRAROVEL_GeometryFactory.O92 ctx,
+            ref DRAROVEL_GeometryFactory.DimensionReaderState ctx,
             IXMLNode node,
             DRAROVEL_Shape shape
         )
@@ -1142,7 +1142,7 @@ namespace LorlaRel.RENNORIX
         /// is left untouched. On success the three points are discarded by Reset and replaced by
         /// the stroked outline. Both radii are equal, so the outline is circular.
         /// </summary>
-        internal static void StrokeArcFrom3Points(ref DRAROVEL_GeometryFactory.O92 ctx, DRAROVEL_Shape shape)
+        internal static void StrokeArcFrom3Points(ref DRAROVEL_GeometryFactory.DimensionReaderState ctx, DRAROVEL_Shape shape)
         {
             double radius, startAngle, stopAngle;
             DRAROVEL_Point center;
@@ -1178,7 +1178,7 @@ namespace LorlaRel.RENNORIX
         /// closed five-point ring. The last point repeats the first. For lower (0,0) and upper
         /// (10,5) the ring is (0,0), (10,0), (10,5), (0,5), (0,0).
         /// </summary>
-        internal static void EnvelopeToPolygon(ref DRAROVEL_GeometryFactory.O92 ctx, DRAROVEL_Shape shape)
+        internal static void EnvelopeToPolygon(ref DRAROVEL_GeometryFactory.DimensionReaderState ctx, DRAROVEL_Shape shape)
         {
             DRAROVEL_Point3D lower, upper;
             lower = shape.GetPoint3D(0, 0);
@@ -1197,7 +1197,7 @@ namespace LorlaRel.RENNORIX
         /// Counts other than 2, 3 or 4 fall back to XY.
         /// </summary>
         internal static DRAROVEL_DimensionType DimensionFromCount(
-            ref DRAROVEL_GeometryFactory.O92 ctx,
+            ref DRAROVEL_GeometryFactory.DimensionReaderState ctx,
             int count
         )
         {
@@ -1220,7 +1220,7 @@ namespace LorlaRel.RENNORIX
         /// here.
         /// </summary>
         internal static void AppendShapeParts(
-            ref DRAROVEL_GeometryFactory.O92 ctx,
+            ref DRAROVEL_GeometryFactory.DimensionReaderState ctx,
             DRAROVEL_Shape target,
             DRAROVEL_Shape source
         )

@@ -12,14 +12,14 @@ namespace LorlaRel.RENNORIX
     {
 			#region .WKB
 
-				#region U9b
+				#region WkbReaderState
 
 				/// <summary>
 				/// Reads a circular string and adds its arcs to the current part of the shape. All
 				/// control points are buffered first, because each arc needs three points and
 				/// consecutive arcs share an end point.
 				/// </summary>
-				internal static void readCircularString( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape, bool addPart )
+				internal static void readCircularString( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape, bool addPart )
 				{
 					int  idx, count ;
 					DRAROVEL_Point
@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readCompoundCurve( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape, bool addPart )
+				internal static void readCompoundCurve( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape, bool addPart )
 				{
 					int  idx, count ;
 
@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readCurveCollection( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape, bool addPart )
+				internal static void readCurveCollection( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape, bool addPart )
 				{
 					int  idx, count ;
 
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readMultiSurface( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape )
+				internal static void readMultiSurface( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape )
 				{
 					int  idx, count ;
 
@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readPolyhedralSurface( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape )
+				internal static void readPolyhedralSurface( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape )
 				{
 					int  idx, count ;
 
@@ -234,7 +234,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readTriangle( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape, bool addPart )
+				internal static void readTriangle( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape, bool addPart )
 				{
 					int  pointIdx, ringIdx, ringCount, pointCount ;
 
@@ -268,7 +268,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readTin( ref DRAROVEL_GeometryFactory.U9b wkb, DRAROVEL_Shape shape )
+				internal static void readTin( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, DRAROVEL_Shape shape )
 				{
 					int  idx, count ;
 
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static DRAROVEL_DimensionType dimensionFromCode( ref DRAROVEL_GeometryFactory.U9b wkb, int code )
+				internal static DRAROVEL_DimensionType dimensionFromCode( ref DRAROVEL_GeometryFactory.WkbReaderState wkb, int code )
 				{
 					DRAROVEL_DimensionType res ;
 
@@ -310,7 +310,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static DRAROVEL_Shape readGeometry( ref DRAROVEL_GeometryFactory.U9b wkb )
+				internal static DRAROVEL_Shape readGeometry( ref DRAROVEL_GeometryFactory.WkbReaderState wkb )
 				{
 					DRAROVEL_Shape shp ;
 					int
@@ -456,14 +456,14 @@ namespace LorlaRel.RENNORIX
 					return shp;
 				}
 
-				#endregion U9b
+				#endregion WkbReaderState
 
 			#endregion .WKB
 			#region .WKT
 
-				#region t9r
+				#region WktReaderState
 
-				internal static void skipWhitespace( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static void skipWhitespace( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					char ch ;
 
@@ -484,7 +484,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static string readWord( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static string readWord( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					skipWhitespace( ref wkt );
 					char ch ;
@@ -515,7 +515,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readName( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static void readName( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					string word;
 
@@ -565,7 +565,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void openBracket( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static void openBracket( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					if ( wkt._ewkt[ wkt.ipos ] != '(' )
 					{
@@ -578,7 +578,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static double readNumber( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static double readNumber( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					string txt;
 					char
@@ -608,7 +608,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void readHeader( ref DRAROVEL_GeometryFactory.t9r wkt, ref int srid )
+				internal static void readHeader( ref DRAROVEL_GeometryFactory.WktReaderState wkt, ref int srid )
 				{
 					readName( ref wkt);
 					// Extended text form: an SRID=n prefix comes before the real geometry name,
@@ -625,7 +625,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static DRAROVEL_Point3DList readCoordinates( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static DRAROVEL_Point3DList readCoordinates( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					DRAROVEL_Point3DList res ;
 					double
@@ -678,7 +678,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static DRAROVEL_Point3DList arcToPoints( ref DRAROVEL_GeometryFactory.t9r wkt, DRAROVEL_Point3D ptStart, DRAROVEL_Point3D ptMid, DRAROVEL_Point3D ptEnd, DRAROVEL_Point3D center, double radius, int segments )
+				internal static DRAROVEL_Point3DList arcToPoints( ref DRAROVEL_GeometryFactory.WktReaderState wkt, DRAROVEL_Point3D ptStart, DRAROVEL_Point3D ptMid, DRAROVEL_Point3D ptEnd, DRAROVEL_Point3D center, double radius, int segments )
 				{
 					double
 					angStart, angMid, angEnd, sweep, step, ang ;
@@ -787,7 +787,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static DRAROVEL_Point3DList arcFrom3Points( ref DRAROVEL_GeometryFactory.t9r wkt, DRAROVEL_Point3D ptStart, DRAROVEL_Point3D ptMid, DRAROVEL_Point3D ptEnd )
+				internal static DRAROVEL_Point3DList arcFrom3Points( ref DRAROVEL_GeometryFactory.WktReaderState wkt, DRAROVEL_Point3D ptStart, DRAROVEL_Point3D ptMid, DRAROVEL_Point3D ptEnd )
 				{
 					DRAROVEL_Point3DList result;
 					DRAROVEL_Point3D
@@ -817,7 +817,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static DRAROVEL_Point3DList readCircularPoints( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static DRAROVEL_Point3DList readCircularPoints( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					DRAROVEL_Point3DList pts, arc ;
 					int  idx, arcIdx ;
@@ -858,7 +858,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void parseCircularString( ref DRAROVEL_GeometryFactory.t9r wkt, DRAROVEL_Shape shape )
+				internal static void parseCircularString( ref DRAROVEL_GeometryFactory.WktReaderState wkt, DRAROVEL_Shape shape )
 				{
 					DRAROVEL_Point3DList pts ;
 					int  idx ;
@@ -885,7 +885,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static LorlaRel.RTL.TObjectList<object> readCompoundParts( ref DRAROVEL_GeometryFactory.t9r wkt )
+				internal static LorlaRel.RTL.TObjectList<object> readCompoundParts( ref DRAROVEL_GeometryFactory.WktReaderState wkt )
 				{
 					DRAROVEL_Point3DList pts ;
 					LorlaRel.RTL.TObjectList<object> parts = new LorlaRel.RTL.TObjectList<object>();
@@ -929,7 +929,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void parseCompoundCurve( ref DRAROVEL_GeometryFactory.t9r wkt, DRAROVEL_Shape shape )
+				internal static void parseCompoundCurve( ref DRAROVEL_GeometryFactory.WktReaderState wkt, DRAROVEL_Shape shape )
 				{
 					LorlaRel.RTL.TObjectList<object> parts ;
 					int  partIdx, pointIdx ;
@@ -959,7 +959,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void parseCurvePolygon( ref DRAROVEL_GeometryFactory.t9r wkt, DRAROVEL_Shape shape )
+				internal static void parseCurvePolygon( ref DRAROVEL_GeometryFactory.WktReaderState wkt, DRAROVEL_Shape shape )
 				{
 					DRAROVEL_Point3DList pts ;
 					LorlaRel.RTL.TObjectList<object> parts ;
@@ -1059,7 +1059,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void parsePoint( ref DRAROVEL_GeometryFactory.t9r wkt, ref DRAROVEL_Shape shape )
+				internal static void parsePoint( ref DRAROVEL_GeometryFactory.WktReaderState wkt, ref DRAROVEL_Shape shape )
 				{
 					double
 					x, y, z, m ;
@@ -1130,7 +1130,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void parsePointList( ref DRAROVEL_GeometryFactory.t9r wkt, ref DRAROVEL_Shape shape )
+				internal static void parsePointList( ref DRAROVEL_GeometryFactory.WktReaderState wkt, ref DRAROVEL_Shape shape )
 				{
 					bool first ;
 
@@ -1171,7 +1171,7 @@ namespace LorlaRel.RENNORIX
 
 				///------------------------------------------------------------------------------
 
-				internal static void parsePartList( ref DRAROVEL_GeometryFactory.t9r wkt, ref DRAROVEL_Shape shape )
+				internal static void parsePartList( ref DRAROVEL_GeometryFactory.WktReaderState wkt, ref DRAROVEL_Shape shape )
 				{
 					if ( wkt.bempty )
 					{
@@ -1196,7 +1196,7 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				#endregion t9r
+				#endregion WktReaderState
 
 			#endregion .WKT
 	}
