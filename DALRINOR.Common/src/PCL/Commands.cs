@@ -1,4 +1,10 @@
 using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Threading.Tasks;
@@ -101,6 +107,118 @@ namespace DALRINOR.Common.PCL
 			{
 				Trace.WriteLine(ex.ToString());
 			}
+		}
+
+		/// <summary>The [Description] of the enum value, else its name.</summary>
+		public static string GetEnumDescription(Enum value)
+		{
+			var field = value.GetType().GetField(value.ToString());
+			var description = field?.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();
+			return description?.Description ?? value.ToString();
+		}
+
+		/// <summary>The value of the enum whose description (or name) is the text; ArgumentException when none is.</summary>
+		public static T GetEnumValueFromDescription<T>(string description)
+		{
+			foreach (Enum value in Enum.GetValues(typeof(T)))
+			{
+				if (GetEnumDescription(value) == description || value.ToString() == description)
+				{
+					return (T)(object)value;
+				}
+			}
+
+			throw new ArgumentException("No " + typeof(T).Name + " is described as \"" + description + "\".", nameof(description));
+		}
+
+		/// <summary>Writes the settings object to the file as XML (the folder is created when missing).</summary>
+		public static void SaveSettingsToXmlFile(object settings, string filePath)
+		{
+			var folder = Path.GetDirectoryName(filePath);
+			if (!string.IsNullOrEmpty(folder))
+			{
+				Directory.CreateDirectory(folder);
+			}
+
+			using (var stream = File.Create(filePath))
+			{
+				new XmlSerializer(settings.GetType()).Serialize(stream, settings);
+			}
+		}
+
+		/// <summary>The settings object of the type read from the XML file; null when the file does not exist.</summary>
+		public static dynamic LoadSavedXmlSettings(string filePath, Type type)
+		{
+			if (!File.Exists(filePath))
+			{
+				return null;
+			}
+
+			using (var stream = File.OpenRead(filePath))
+			{
+				return new XmlSerializer(type).Deserialize(stream);
+			}
+		}
+
+		/// <summary>The settings object kept in the file in the older binary form; null when the file does not exist.</summary>
+		public static dynamic LoadSavedSettings(string filePath)
+		{
+			if (!File.Exists(filePath))
+			{
+				return null;
+			}
+
+			using (var stream = File.OpenRead(filePath))
+			{
+				return new BinaryFormatter().Deserialize(stream);
+			}
+		}
+
+		/// <summary>The object in binary serialized form (for a database column).</summary>
+		public static byte[] SerializeToByteArray(object value)
+		{
+			using (var stream = new MemoryStream())
+			{
+				new BinaryFormatter().Serialize(stream, value);
+				return stream.ToArray();
+			}
+		}
+
+		public static object DeserializeByteArray(byte[] data)
+		{
+			using (var stream = new MemoryStream(data))
+			{
+				return new BinaryFormatter().Deserialize(stream);
+			}
+		}
+
+		/// <summary>The text without the characters a file name may not hold.</summary>
+		public static string RemoveInvalidFilePathCharacters(string path) =>
+			new string(path.Where(c => !Path.GetInvalidFileNameChars().Contains(c)).ToArray());
+	}
+
+	/// <summary>
+	/// Shows an enum's values by their [Description] (in a property grid or a list) and reads them
+	/// back from that text.
+	/// </summary>
+	public class EnumDescriptionTypeConverter<T> : EnumConverter
+	{
+		public EnumDescriptionTypeConverter() : base(typeof(T)) { }
+
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+		{
+			if (destinationType == typeof(string) && value is Enum)
+			{
+				return PortableUtils.GetEnumDescription((Enum)value);
+			}
+
+			return base.ConvertTo(context, culture, value, destinationType);
+		}
+
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			var text = value as string;
+			return text != null ? PortableUtils.GetEnumValueFromDescription<T>(text) : base.ConvertFrom(context, culture, value);
 		}
 	}
 }

@@ -10,12 +10,12 @@ namespace DALRINOR.Common.DB.PCL.DAL
 	}
 }
 
-namespace DALRINOR.Common.DB.PCL
+namespace DALRINOR.Common.Extensions.PCL
 {
 	/// <summary>
 	/// Helpers on connections and transactions.
 	/// </summary>
-	public static class DbTransactionExtensions
+	public static class DbExtensions
 	{
 		/// <summary>A command on the transaction's connection that runs inside the transaction.</summary>
 		public static DbCommand CreateCommand(this DbTransaction transaction)

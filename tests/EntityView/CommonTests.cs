@@ -1,0 +1,37 @@
+using System.ComponentModel;
+using DALRINOR.Common.PCL;
+using DALRINOR.Common.PCL.BindingLists;
+using Xunit;
+
+namespace Tests.EntityView
+{
+	public class CommonTests
+	{
+		[TypeConverter(typeof(EnumDescriptionTypeConverter<Lanes>))]
+		public enum Lanes
+		{
+			[Description("One Lane")] One,
+			Two
+		}
+
+		[Fact]
+		public void EnumConverterShowsAndReadsTheDescription()
+		{
+			var converter = TypeDescriptor.GetConverter(typeof(Lanes));
+
+			Assert.Equal("One Lane", converter.ConvertToString(Lanes.One));
+			Assert.Equal("Two", converter.ConvertToString(Lanes.Two));
+			Assert.Equal(Lanes.One, converter.ConvertFromString("One Lane"));
+		}
+
+		[Fact]
+		public void TrimableListDropsTheOldestAndPopsTheNewest()
+		{
+			var history = new TrimableBindingList<int>(2) { 1, 2, 3 };
+
+			Assert.Equal(new[] { 2, 3 }, history);
+			Assert.Equal(3, history.Pop());
+			Assert.Equal(new[] { 2 }, history);
+		}
+	}
+}
