@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using DALRINOR.Entity.View.Core.Attributes;
 using JetBrains.Annotations;
 
 #endregion
