@@ -1,10 +1,9 @@
-using DALRINOR.Common.DB.PCL.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using VELVATEC.Roadsoft.Shared.OM;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Crash.OM
 {
