@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.PCL.BindingLists;
 using Xunit;
@@ -22,6 +24,27 @@ namespace Tests.EntityView
 			Assert.Equal("One Lane", converter.ConvertToString(Lanes.One));
 			Assert.Equal("Two", converter.ConvertToString(Lanes.Two));
 			Assert.Equal(Lanes.One, converter.ConvertFromString("One Lane"));
+		}
+
+		public class Activity
+		{
+			[InvalidLookupSelection(nameof(Invalid), "Select an activity.")]
+			public string Kind { get; set; } = "None";
+
+			[Browsable(false)]
+			public List<string> Invalid { get; } = new List<string> { "None" };
+		}
+
+		[Fact]
+		public void ValidationRejectsALookupValueTheModelListsAsInvalid()
+		{
+			var activity = new Activity();
+			var model = typeof(Activity).BuildModelForView();
+
+			Assert.False(activity.ValidateProperties(model, out string message));
+			Assert.Equal("Select an activity.", message);
+			activity.Kind = "Sweep";
+			Assert.True(activity.ValidateProperties(model, out message));
 		}
 
 		[Fact]

@@ -283,4 +283,12 @@ namespace DALRINOR.Common.DB.PCL
 		/// <summary>The junction table's schema; empty keeps the default one.</summary>
 		public string SchemaName { get; }
 	}
+
+	/// <summary>
+	/// Marks a property whose value is worked out once and kept, rather than read again each time.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class CacheAttribute : Attribute
+	{
+	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.ComponentModel.DataAnnotations;
 
 namespace DALRINOR.Common.Extensions.PCL
 {
@@ -130,5 +132,53 @@ namespace DALRINOR.Common.Extensions.PCL
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class ExcludeFromDefaultsAttribute : Attribute
 	{
+	}
+
+	/// <summary>
+	/// The texts a yes/no property is shown with instead of true and false; with showCheckBox the
+	/// view keeps a checkbox.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class BooleanDisplayStringsAttribute : Attribute
+	{
+		public BooleanDisplayStringsAttribute(string trueString, string falseString, bool showCheckBox = true)
+		{
+			TrueString = trueString;
+			FalseString = falseString;
+			ShowCheckBox = showCheckBox;
+		}
+
+		public string TrueString { get; }
+		public string FalseString { get; }
+		public bool ShowCheckBox { get; }
+
+		public string DisplayString(bool value) => value ? TrueString : FalseString;
+	}
+
+	/// <summary>
+	/// Rejects a lookup value that the object lists as not selectable: the object's property
+	/// named InvalidValuesPropertyName gives the values (one value or a list of them).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class InvalidLookupSelectionAttribute : ValidationAttribute
+	{
+		public InvalidLookupSelectionAttribute(string invalidValuesPropertyName, string errorMessage = null)
+			: base(errorMessage ?? "Select another value for {0}.")
+		{
+			InvalidValuesPropertyName = invalidValuesPropertyName;
+		}
+
+		public string InvalidValuesPropertyName { get; }
+
+		protected override ValidationResult IsValid(object value, ValidationContext validationContext)
+		{
+			var host = validationContext?.ObjectInstance;
+			var invalid = host?.GetType().GetProperty(InvalidValuesPropertyName)?.GetValue(host);
+			var values = invalid as IEnumerable;
+			bool isInvalid = value != null && (values != null && !(invalid is string)
+				? System.Linq.Enumerable.Contains(System.Linq.Enumerable.Cast<object>(values), value)
+				: Equals(invalid, value));
+			return isInvalid ? new ValidationResult(FormatErrorMessage(validationContext.DisplayName)) : ValidationResult.Success;
+		}
 	}
 }
