@@ -12,10 +12,6 @@ internal class DepthPoint : IComparable
     private Single _zOrder;
     private Single _zAverage;
     internal int Rank;
-    /// <summary>Slot of the point in its data set: the flattened grid index, or the series index of a point set.</summary>
-    internal int Ordinal;
-    /// <summary>Index of the point within its series, for point data sets.</summary>
-    internal int pointInSerieIndex;
 
     /// <summary>
     /// Sorts by depth in descending order, so farther points come first for back-to-front drawing.

@@ -23,6 +23,28 @@ namespace Tests.Charts
         }
 
         [Fact]
+        public void ScreenPointOfADataPointMapsBackToIt()
+        {
+            using (var chart = new C1Chart3D())
+            {
+                var z = new double[8, 8];
+                for (int i = 0; i < 8; i++)
+                    for (int j = 0; j < 8; j++)
+                        z[i, j] = i + 2 * j;
+                chart.Size = new Size(300, 240);
+                chart.ChartGroups[0].ChartData.Set = new Chart3DDataSetGrid(0, 0, 1, 1, z);
+                using (var bmp = new Bitmap(300, 240))
+                    chart.DrawToBitmap(bmp, new Rectangle(0, 0, 300, 240));
+                var data = chart.ChartGroups[0].ChartData;
+                int sx = 0, sy = 0;
+                Assert.True(data.DataCoordToCoord(5.0, 3.0, z[5, 3], ref sx, ref sy));
+                double x = 0, y = 0, v = 0;
+                Assert.True(data.CoordToDataCoord(sx, sy, ref x, ref y, ref v));
+                Assert.Equal(new[] { 5.0, 3.0, z[5, 3] }, new[] { x, y, v });
+            }
+        }
+
+        [Fact]
         public void SurfaceRendersItsData()
         {
             using (Bitmap saddle = RenderSurface(1), mirrored = RenderSurface(-1))

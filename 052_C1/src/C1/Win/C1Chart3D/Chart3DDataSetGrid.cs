@@ -611,7 +611,7 @@ namespace C1.Win.C1Chart3D
 						// Ordinal encodes the position as column × RowStorage + row, matching the
 						// fill order here. GetPointInternal and the row and column lookups decode
 						// it.
-						PointArray[ n ].Ordinal = i * RowStorage + j;
+						PointArray[ n ].Rank = i * RowStorage + j;
 						n ++;
 					}
 				PointsValid = true;
@@ -659,13 +659,13 @@ namespace C1.Win.C1Chart3D
 			// Uses the same column-major ordinal as SyncPoints. The direct slot is tried first,
 			// with a linear scan as a fallback.
 			int num = i*RowStorage+j;
-			if (PointArray[num].Ordinal == num)
+			if (PointArray[num].Rank == num)
 			{
 				return PointArray[num];
 			}
 			foreach (DepthPoint point in PointArray)
 			{
-				if (point.Ordinal == num)
+				if (point.Rank == num)
 				{
 					return point;
 				}
@@ -841,7 +841,7 @@ namespace C1.Win.C1Chart3D
 		{
 			// Row is ordinal % RowStorage. For example, with 4 rows, ordinal 9 gives row 1 and
 			// column 2.
-			int atRow = Points[ pointIndex ].Ordinal % RowStorage;
+			int atRow = Points[ pointIndex ].Rank % RowStorage;
 			if ( atRow < 0 || atRow >= this.CountY )
 				return -1;
             return atRow;
@@ -849,7 +849,7 @@ namespace C1.Win.C1Chart3D
 
 		protected internal override int GetColumnByPointIndex( int pointIndex )
 		{
-            int atCol = NumericHelpers.Divide( Points[ pointIndex ].Ordinal, RowStorage );
+            int atCol = NumericHelpers.Divide( Points[ pointIndex ].Rank, RowStorage );
 			if ( atCol < 0 || atCol >= this.CountX )
 				return -1;
             return atCol;

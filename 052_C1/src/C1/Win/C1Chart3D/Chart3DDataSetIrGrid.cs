@@ -460,7 +460,7 @@ namespace C1.Win.C1Chart3D
 						if(Values != null)
 							PointArray[i * RowStorage + j].Z = Values[i, j];
 
-						PointArray[i * RowStorage + j].Ordinal = i * RowStorage + j;
+						PointArray[i * RowStorage + j].Rank = i * RowStorage + j;
 					}
 				}
 

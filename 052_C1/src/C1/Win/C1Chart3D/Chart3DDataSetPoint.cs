@@ -56,8 +56,8 @@ namespace C1.Win.C1Chart3D
 					for(int j = 0; j < serie.PointArray.Length; j++)
 					{
 						PointArray[k] = new DepthPoint(serie.PointArray[j]);
-						PointArray[k].Ordinal = i;
-						PointArray[k].pointInSerieIndex = j;
+						PointArray[k].Rank = i;
+						PointArray[k].DrawOrder = j;
 
 						k++;
 					}
@@ -88,8 +88,8 @@ namespace C1.Win.C1Chart3D
 					for(int j = 0; j < serie.PointArray.Length; j++)
 					{
 						PointArray[k] = new DepthPoint(serie.PointArray[j]);
-						PointArray[k].Ordinal = i;
-						PointArray[k].pointInSerieIndex = j;
+						PointArray[k].Rank = i;
+						PointArray[k].DrawOrder = j;
 						k++;
 					}
 				}
@@ -142,7 +142,7 @@ namespace C1.Win.C1Chart3D
 				{
 					// Points of other series keep their order and come first; the replaced series'
 					// points are appended at the end.
-					if(PointArray[i].Ordinal != seriesNumber)
+					if(PointArray[i].Rank != seriesNumber)
 					{					
 						pts[k] = PointArray[i];
 						k++;
@@ -153,8 +153,8 @@ namespace C1.Win.C1Chart3D
 			for(int i = 0; i < ser.Count; i++)
 			{
 				pts[i + k] = new DepthPoint(points[i]); 
-				pts[i + k].Ordinal = seriesNumber;
-				pts[i + k].pointInSerieIndex = i;
+				pts[i + k].Rank = seriesNumber;
+				pts[i + k].DrawOrder = i;
 			}					
 		
 			PointArray = pts;
@@ -192,15 +192,15 @@ namespace C1.Win.C1Chart3D
 			// Later series shift up one position, so tags at or after the insert position move
 			// with them.
 			for(i = 0; i < ser.FirstPointIndex; i++)
-				if(PointArray[i].Ordinal >= seriesNumber)
-					PointArray[i].Ordinal += 1;
+				if(PointArray[i].Rank >= seriesNumber)
+					PointArray[i].Rank += 1;
 
 			for(i = 0; i < ser.Count; i++)
 			{
 				PointArray[i + ser.FirstPointIndex] = new DepthPoint(points[i]); 
 
-				PointArray[i + ser.FirstPointIndex].Ordinal = seriesNumber;
-				PointArray[i + ser.FirstPointIndex].pointInSerieIndex = i;
+				PointArray[i + ser.FirstPointIndex].Rank = seriesNumber;
+				PointArray[i + ser.FirstPointIndex].DrawOrder = i;
 			}
 
 			PropsValid = false;
@@ -235,12 +235,12 @@ namespace C1.Win.C1Chart3D
 
 		protected internal override int GetColumnByPointIndex(int pointIndex)
 		{
-			return Points[pointIndex].pointInSerieIndex;
+			return Points[pointIndex].DrawOrder;
 		}
 
 		protected internal override int GetRowByPointIndex(int pointIndex)
 		{
-			return Points[pointIndex].Ordinal;
+			return Points[pointIndex].Rank;
 		}
 
 		protected internal override void SyncProps()
@@ -391,7 +391,7 @@ namespace C1.Win.C1Chart3D
 			int i, j= serIndex;
 			for(i=0;i<Points.Length;i++)
 			{
-				if(j == Points[i].Ordinal && Points[i].pointInSerieIndex == num)
+				if(j == Points[i].Rank && Points[i].DrawOrder == num)
 				{
 					return Points[i];
 				}
