@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using DALRINOR.Common.DB.PCL;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 using VELVATEC.Roadsoft.TrafficCount.OM;
 
 namespace VELVATEC.Roadsoft.TrafficCount

@@ -2,7 +2,7 @@ using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
-using static DALRINOR.Common.DB.PCL.DALUtils.DAL;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -4,7 +4,7 @@ using System.Data;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM;
 using System.Data.SqlClient;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
 
 public class RoutineMaintenanceDAL : DALBase, IRoutineMaintenanceDAL

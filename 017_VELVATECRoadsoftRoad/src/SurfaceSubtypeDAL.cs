@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Road.OM;
 using System.Data;

@@ -4,7 +4,7 @@ using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Road.OM;
-using static DALRINOR.Common.DB.PCL.DALUtils.DAL;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.Road
 {

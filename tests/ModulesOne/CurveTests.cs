@@ -44,5 +44,29 @@ namespace Tests.ModulesOne
 			Assert.Equal(10.0, CurveFunctions.FitFunction(0, 1.0, 12, 4, 10, model), 6);
 			Assert.Equal(6.0, CurveFunctions.FitFunction(12, 1.0, 12, 4, 10, model), 6);
 		}
+	
+		// Fitting tries every model on the user's curve, keeps each model's curve and suggests the
+		// one that fits the data best; the suggested curve falls with the data.
+		[Fact]
+		public void FittingSuggestsTheModelWithTheLeastSquaredError()
+		{
+			CurveDetail detail = new CurveDetail();
+			detail.Rating.AddRange(new byte[] { 10, 9, 8, 7, 6, 5, 4, 3, 2, 1 });
+			detail.Years.AddRange(new byte[] { 2, 2, 3, 3, 3, 2, 2, 2, 1, 1 });
+			Curve curve = new Curve { CriticalDistressPoint = 4, Alpha = 1, CriticalDistressPointPrime = 4 };
+			curve.BRATETORRatingMap = CurveFunctions.BuildBRATETORRatingMap(detail, 4);
+			curve.DSL = curve.BRATETORRatingMap[0].BRATETOR;
+
+			CurveFunctions.BuildFittedCurve(ref curve);
+
+			double[] data = curve.BRATETORRatingMap.Select(p => (double)p.Rating).ToArray();
+			double[] sse = curve.ModelCurves.Select(y => y.Zip(data, (f, d) => (f - d) * (f - d)).Sum()).ToArray();
+			double spread = data.Sum(d => (d - data.Average()) * (d - data.Average()));
+			Assert.Equal(5, curve.ModelCurves.Count);
+			Assert.Equal(System.Array.IndexOf(sse, sse.Min()) + 1, curve.SuggestedModel);
+			Assert.True(sse.Min() < spread / 10);
+			double[] best = curve.ModelCurves[curve.SuggestedModel - 1];
+			Assert.True(best.First() > best.Last() + 5);
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 
 using DALRINOR.Common.DB.PCL;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 

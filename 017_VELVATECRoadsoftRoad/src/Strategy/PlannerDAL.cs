@@ -8,7 +8,7 @@ using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using Segment = VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Segment;
 using VELVATEC.Roadsoft.Road.Curve;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 
 namespace VELVATEC.Roadsoft.Road.Strategy
 {

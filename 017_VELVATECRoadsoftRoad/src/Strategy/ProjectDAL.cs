@@ -4,7 +4,7 @@ using System.Linq;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DAL;
 
 
 namespace VELVATEC.Roadsoft.Road.Strategy
