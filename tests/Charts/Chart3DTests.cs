@@ -8,10 +8,11 @@ namespace Tests.Charts
     public class Chart3DTests
     {
         // A saddle z = (i - 3.5)^2 - (j - 3.5)^2 on an 8 x 8 grid, or its mirror image.
-        private static Bitmap RenderSurface(int sign)
+        private static Bitmap RenderSurface(int sign, bool zoned = false)
         {
             using (var chart = new C1Chart3D())
             {
+                chart.ChartGroups[0].Contour.IsZoned = zoned;
                 var z = new double[8, 8];
                 for (int i = 0; i < 8; i++)
                     for (int j = 0; j < 8; j++)
@@ -41,6 +42,26 @@ namespace Tests.Charts
                 double x = 0, y = 0, v = 0;
                 Assert.True(data.CoordToDataCoord(sx, sy, ref x, ref y, ref v));
                 Assert.Equal(new[] { 5.0, 3.0, z[5, 3] }, new[] { x, y, v });
+            }
+        }
+
+        private static int CountColouredPixels(Bitmap bmp)
+        {
+            int n = 0;
+            for (int x = 0; x < bmp.Width; x += 2)
+                for (int y = 0; y < bmp.Height; y += 2)
+                    if (bmp.GetPixel(x, y).GetSaturation() > 0.5f)
+                        n++;
+            return n;
+        }
+
+        [Fact]
+        public void ZonedSurfaceIsFilledWithTheZoneColours()
+        {
+            using (Bitmap plain = RenderSurface(1), zoned = RenderSurface(1, true))
+            {
+                Assert.Equal(0, CountColouredPixels(plain));
+                Assert.True(CountColouredPixels(zoned) > 1000, CountColouredPixels(zoned) + " coloured pixels");
             }
         }
 

@@ -254,6 +254,15 @@ namespace C1.Win.C1Chart3D
 					return null;
 				Chart3DContourStylesCollection styles = Group.Owner.ContourStyles.StyleItems;
 				styles.Contour = this;
+				// The style list is built from the palette when first needed; building it here
+				// raises no change notification, since it happens while drawing.
+				if (styles.Count == 0)
+				{
+					bool notify = styles.NotificationsEnabled;
+					styles.NotificationsEnabled = false;
+					styles.Rebuild();
+					styles.NotificationsEnabled = notify;
+				}
 				return styles;
 			}
 		}
