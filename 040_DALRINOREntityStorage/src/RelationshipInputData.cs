@@ -23,7 +23,7 @@ namespace DALRINOR.Entity.Storage
 			ForeignAttribute = foreignAttribute;
 			RelationshipType = relationshipType;
 			CustomTableAttribute = customTableAttribute;
-			ForeignRelationshipPropertyType = propertyOnHost.PropertyType;
+			ForeignRelationshipPropertyType = RelationshipResolver.GetForeignType(hostInitializer.Type, propertyOnHost);
 			// A relationship without its own name takes the property's name.
 			RelationshipName = string.IsNullOrEmpty(foreignAttribute.RelationshipName) ? propertyOnHost.Name : foreignAttribute.RelationshipName;
 			PropertyDisplayName = propertyOnHost.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? propertyOnHost.Name;
@@ -43,7 +43,7 @@ namespace DALRINOR.Entity.Storage
 			IsCollection = relationship.IsCollection;
 			ShowCollectionForm = relationship.ShowCollectionForm;
 			IsCustomRelationship = true;
-			ForeignRelationshipPropertyType = IsCollection ? typeof(List<CustomEntityInstance>) : typeof(CustomEntityInstance);
+			ForeignRelationshipPropertyType = typeof(CustomEntityInstance);
 		}
 
 		public string RelationshipName { get; }
@@ -58,7 +58,9 @@ namespace DALRINOR.Entity.Storage
 		public string PropertyDisplayName { get; }
 		/// <summary>The host's property; null for a custom relationship.</summary>
 		public PropertyInfo PropertyOnHost { get; }
-		public bool IsPropertyHost => PropertyOnHost != null;
+		/// <summary>Whether the wrapped property is the host's property of this relationship.</summary>
+		public bool IsPropertyHost(PropertyDefinitionWrapper property) =>
+			PropertyOnHost != null && property.PropertyInfo != null && PropertyOnHost.Name == property.PropertyInfo.Name;
 		public CustomEntityRelationship CustomRelationship { get; }
 
 		/// <summary>An attribute of the host's property; null for a custom relationship.</summary>

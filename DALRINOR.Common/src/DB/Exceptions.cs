@@ -7,7 +7,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EntityConfigurationException : Exception
 	{
-		public EntityConfigurationException(string message) : base(message) { }
+		public EntityConfigurationException(string message, Exception innerException = null) : base(message, innerException) { }
 	}
 
 	/// <summary>
@@ -19,6 +19,8 @@ namespace DALRINOR.Common.DB.PCL
 		{
 			EntityType = entityType;
 		}
+
+		public DALInitializationException(Type entityType, Exception innerException) : this("Storage of " + entityType.FullName + " failed.", entityType, innerException) { }
 
 		public Type EntityType { get; }
 	}

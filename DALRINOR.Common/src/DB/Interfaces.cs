@@ -38,8 +38,8 @@ namespace DALRINOR.Common.DB.PCL
 
 		SqlImplementation Implementation { get; }
 
-		/// <summary>The dialect's language service (an ISQLLanguageService for SQL databases).</summary>
-		object LanguageService { get; }
+		/// <summary>The dialect's language service.</summary>
+		ISQLLanguageService LanguageService { get; }
 
 		/// <summary>Creates a new, not yet opened, connection.</summary>
 		DbConnection CreateConnection();
@@ -51,6 +51,10 @@ namespace DALRINOR.Common.DB.PCL
 	public interface IEntityModel
 	{
 		int ID { get; set; }
+		/// <summary>True once the record was loaded from or written to storage.</summary>
+		bool IsDatabaseStateInitialized { get; }
+		/// <summary>Marks the record as loaded from storage.</summary>
+		void DatabaseStateInitialized();
 	}
 
 	/// <summary>
@@ -62,11 +66,13 @@ namespace DALRINOR.Common.DB.PCL
 		IDBSet DBSet { get; set; }
 		IStorageContext StorageContext { get; }
 		bool IsDirty { get; }
-		bool IsDatabaseStateInitialized { get; set; }
-		void DatabaseStateInitialized();
+		bool ShowNonEditWindowFeatures { get; set; }
+		string DisplayValue { get; }
+		event EventHandler Saved;
 		void InitializeStorageContext(IStorageContext storageContext, IDBSet dbSet);
 		void InitializeStorageContext(IDBSet dbSet);
 		void InitializeStorageContext(IStorageContext storageContext);
+		void InitializeStorageContext(IStorageContext storageContext, TableAttribute table);
 		void Save();
 		void Save(DbTransaction transaction);
 		void Delete();

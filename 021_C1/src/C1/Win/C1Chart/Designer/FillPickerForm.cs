@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
-using C1.Util.Localization;
 using C1.Win.C1ChartBase;
 
 namespace C1.Win.C1Chart.Designer
@@ -174,7 +173,7 @@ namespace C1.Win.C1Chart.Designer
 
             GetCaption();
 
-            C1.Util.Localization.Localizer.Apply(this, this.components);
+            Localizer.ApplyFormLocalization(this, this.components);
 
             this.btnSwap.FlatStyle = FlatStyle.System;
         }
