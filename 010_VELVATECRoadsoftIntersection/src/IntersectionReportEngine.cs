@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using LorlaRel.RENNORIX;
 using VELVATEC.Common.DB;
 using DALRINOR.Common.Extensions;

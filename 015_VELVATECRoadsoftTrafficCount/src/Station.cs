@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 using VELVATEC;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Roadsoft.Shared;

@@ -1,6 +1,6 @@
 using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.TrafficCount.OM;

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Data;
 
 using VELVATEC.Roadsoft.Core;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.TrafficCount
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using VELVATEC.Roadsoft.Road.OM;
 
 namespace VELVATEC.Roadsoft.Road

@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Collections.Generic;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.Curve;

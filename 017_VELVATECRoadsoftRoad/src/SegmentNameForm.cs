@@ -7,7 +7,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Common;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;

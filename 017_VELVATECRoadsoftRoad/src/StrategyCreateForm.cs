@@ -21,7 +21,7 @@ namespace VELVATEC.Roadsoft.Road
     using Properties;
     using Shared.Properties;
     using VisualHint.SmartPropertyGrid;
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
     using static VELVATEC.Roadsoft.Core.CoreUtils;
     using Shared;
     using Shared.PCL;

@@ -15,7 +15,7 @@ using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using System.ComponentModel;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using static VELVATEC.Roadsoft.Road.OM.DAL;
 using SurfaceSubtype = VELVATEC.Roadsoft.Road.OM.Strategy.SurfaceSubtype;
 

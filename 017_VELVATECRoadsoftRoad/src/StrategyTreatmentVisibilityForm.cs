@@ -6,7 +6,7 @@ using System.Linq;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.Controls;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Utils;
 using VELVATEC.Roadsoft.Forms;
 using VisualHint.SmartPropertyGrid;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.OM;
 using VisualHint.SmartPropertyGrid;

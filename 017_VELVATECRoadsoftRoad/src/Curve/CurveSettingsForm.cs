@@ -12,7 +12,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
     using VELVATEC.Roadsoft.Shared;
     using VELVATEC.Roadsoft.Shared.Properties;
     using VisualHint.SmartPropertyGrid;
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
 
     public class CurveSettingsForm : RSLDCBaseForm
     {

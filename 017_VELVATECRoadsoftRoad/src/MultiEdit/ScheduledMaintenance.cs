@@ -12,7 +12,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.DAL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using Enumerable = System.Linq.Enumerable;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit

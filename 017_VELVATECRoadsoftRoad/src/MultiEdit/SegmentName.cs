@@ -8,7 +8,7 @@ using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Road.OM;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 // ReSharper disable PossiblyImpureMethodCallOnReadonlyVariable
 // ReSharper disable ConvertIfStatementToReturnStatement
 

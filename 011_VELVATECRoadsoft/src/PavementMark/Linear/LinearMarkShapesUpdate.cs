@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using LorlaRel.RENNORIX;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;

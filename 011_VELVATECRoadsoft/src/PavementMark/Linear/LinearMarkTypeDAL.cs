@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.PavementMark.Shared.DALUtilsAsync;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;

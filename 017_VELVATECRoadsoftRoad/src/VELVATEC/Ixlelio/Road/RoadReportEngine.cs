@@ -8,7 +8,7 @@ using VELVATEC.Ixlelio.Core;
 using VELVATEC.Ixlelio.Core.Reports;
 using VELVATEC.Ixlelio.Road.OM;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VisualHint.SmartPropertyGrid;
 
 namespace VELVATEC.Ixlelio.Road
