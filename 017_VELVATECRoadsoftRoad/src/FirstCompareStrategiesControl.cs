@@ -6,6 +6,7 @@ using VisualHint.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using DALRINOR.WinForms.Controls;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -298,7 +298,7 @@ namespace VELVATEC.Roadsoft.Road
             }
         }
 
-        private void _Project_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void _Project_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             _SaveButton.Enabled = _RW_Enabled && !_SegsFilteredOut;
         }
@@ -392,7 +392,7 @@ namespace VELVATEC.Roadsoft.Road
             }
         }
 
-        private void _SmartPropertyGrid_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void _SmartPropertyGrid_PropertyChanged(object sender, VisualHint.SmartPropertyGrid.PropertyChangedEventArgs e)
         {
             try
             {

@@ -39,6 +39,7 @@ using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 using RSEx = VELVATEC.Roadsoft.Road.OM.RoadOMException;
 using VELVATEC.Roadsoft.Road.Properties;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -19,6 +19,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Shared.Forms;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.PointPMark
 {

@@ -7,6 +7,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
   using System.Windows.Forms;
   using DALRINOR.Roadsoft.Shared.PCL;
   using VisualHint.SmartPropertyGrid;
+  using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
   /// <summary>
   /// Multi-edit page for left and right curb-and-gutter fields across the selected segments. Each

@@ -15,6 +15,7 @@ using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VisualHint.SmartPropertyGrid;
 using Action = System.Action;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit
 {

@@ -7,6 +7,7 @@ using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.PCL;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit
 {

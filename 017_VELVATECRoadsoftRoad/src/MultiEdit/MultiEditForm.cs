@@ -26,6 +26,7 @@ using DALRINOR.Common.PCL;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Common.DB.CommonEntities.GenericDALManagers;
 using VELVATEC.Common.DB.DALUtils;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit

@@ -9,6 +9,7 @@ using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using Lookups = VELVATEC.Roadsoft.Road.OM.Lookups;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit
 {

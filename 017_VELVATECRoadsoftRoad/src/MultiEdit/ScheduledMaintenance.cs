@@ -14,6 +14,7 @@ using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Common.DB.DALUtils;
 using Enumerable = System.Linq.Enumerable;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit
 {

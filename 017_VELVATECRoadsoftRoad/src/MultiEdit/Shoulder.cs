@@ -13,6 +13,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit {
 	/// <summary>

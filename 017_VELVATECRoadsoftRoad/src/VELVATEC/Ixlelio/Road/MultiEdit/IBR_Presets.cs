@@ -11,6 +11,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using VELVATEC.Ixlelio.Core;
 using DALRINOR.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Ixlelio.Road.MultiEdit
 {
