@@ -16,13 +16,13 @@ using VELVATEC.Tatuk;
 using VELVATEC.Roadsoft.Configuration;
 using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
-using DAL = VELVATEC.Common.DB.DALUtils;
 
 
 
 
 namespace VELVATEC.Roadsoft.Intersection
 {
+    using DAL = VELVATEC.Common.DB.DALUtils;
     class IntersectionDAL : DALBase, IIntersectionDAL
     {
         public IntersectionDAL(IDBConnectionProvider connectionProvider) : base(connectionProvider)

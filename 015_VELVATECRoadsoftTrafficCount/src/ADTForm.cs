@@ -10,9 +10,9 @@ using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.TrafficCount.OM;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using VELVATEC.Roadsoft.TrafficCount.Properties;
-using VELVATEC.Roadsoft.TrafficCount.Utils;
+using static VELVATEC.Roadsoft.TrafficCount.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.WinForms.Controls;
 

@@ -26,7 +26,6 @@ using ROADLinq = VELVATEC.Tatuk.Linq;
 
 using ROADMapLayer = VELVATEC.Tatuk.MapLayer;
 using ROADVectorLayerParams = VELVATEC.Tatuk.VectorLayerParameters;
-using DALUtils = VELVATEC.Common.DB.DALUtils;
 using ROADCons = VELVATEC.Roadsoft.Shared.SharedUtils;
 using DALRINOR.Common.Extensions.CTDF;
 using DALRINOR.Common.Utils.CTVF.DataTable;
@@ -38,6 +37,7 @@ using DALRINOR.Common.DB.PCL.Enums;
 
 namespace VELVATEC.Roadsoft.TrafficCount
 {
+    using DALUtils = VELVATEC.Common.DB.DALUtils;
     internal partial class SegmentSelectionMapForm : RSLDCBaseDockableForm
     {
         #region Fields

@@ -13,7 +13,7 @@ using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Road.Curve;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.ExceptionHandling.WinForms;
-using VELVATEC.Roadsoft.Road.Curve.NLCurve;
+using static VELVATEC.Roadsoft.Road.Curve.NLCurve;
 using VELVATEC.Roadsoft.Core.Filter;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.PCL;

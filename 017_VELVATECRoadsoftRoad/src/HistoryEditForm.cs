@@ -13,7 +13,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using Microsoft.ExceptionMessageBox;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 

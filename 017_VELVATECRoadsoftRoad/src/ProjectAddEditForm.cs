@@ -24,7 +24,7 @@ using DALRINOR.MapComponent;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using VELVATEC.Tatuk;

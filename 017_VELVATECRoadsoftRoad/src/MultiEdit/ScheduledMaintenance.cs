@@ -11,7 +11,7 @@ using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Common.DB.DALUtils;
 using Enumerable = System.Linq.Enumerable;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;

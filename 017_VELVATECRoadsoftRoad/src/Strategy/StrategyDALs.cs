@@ -9,7 +9,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Core.Filter;
 using System.Data.SqlClient;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 

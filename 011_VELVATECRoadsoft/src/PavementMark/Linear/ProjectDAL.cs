@@ -12,12 +12,12 @@ using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
-using DAL = VELVATEC.PavementMark.Shared.DALUtilsAsync;
 
 #endregion
 
 namespace VELVATEC.Roadsoft.PavementMark.Linear
 {
+    using DAL = VELVATEC.PavementMark.Shared.DALUtilsAsync;
     public class ProjectDAL : DALBase, IProjectDAL
     {
         #region Constants
