@@ -24,7 +24,7 @@ using DALRINOR.MapComponent;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using VELVATEC.Tatuk;
@@ -298,7 +298,7 @@ namespace VELVATEC.Roadsoft.Road
             }
         }
 
-        private void _Project_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void _Project_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             _SaveButton.Enabled = _RW_Enabled && !_SegsFilteredOut;
         }
@@ -392,7 +392,7 @@ namespace VELVATEC.Roadsoft.Road
             }
         }
 
-        private void _SmartPropertyGrid_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void _SmartPropertyGrid_PropertyChanged(object sender, VisualHint.SmartPropertyGrid.PropertyChangedEventArgs e)
         {
             try
             {
