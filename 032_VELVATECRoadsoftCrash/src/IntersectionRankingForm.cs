@@ -20,7 +20,6 @@ using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Crash.Extensions;
 using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
@@ -28,7 +27,6 @@ using VELVATEC.Tatuk;
 using VisualHint.SmartPropertyGrid;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using PropertyChangedEventArgs = VisualHint.SmartPropertyGrid.PropertyChangedEventArgs;
-using Utilities = VELVATEC.Roadsoft.Core.Utilities;
 
 namespace VELVATEC.Roadsoft.Crash
 {
