@@ -8,10 +8,11 @@ namespace Tests.Charts
     public class Chart3DTests
     {
         // A saddle z = (i - 3.5)^2 - (j - 3.5)^2 on an 8 x 8 grid, or its mirror image.
-        private static Bitmap RenderSurface(int sign)
+        private static Bitmap RenderSurface(int sign, bool zoned = false)
         {
             using (var chart = new C1Chart3D())
             {
+                chart.ChartGroups[0].Contour.IsZoned = zoned;
                 var z = new double[8, 8];
                 for (int i = 0; i < 8; i++)
                     for (int j = 0; j < 8; j++)
@@ -19,6 +20,48 @@ namespace Tests.Charts
                 chart.ChartGroups[0].ChartType = Chart3DTypeEnum.Surface;
                 chart.ChartGroups[0].ChartData.Set = new Chart3DDataSetGrid(0, 0, 1, 1, z);
                 return (Bitmap)chart.GetImage(ImageFormat.Bmp, new Size(300, 240));
+            }
+        }
+
+        [Fact]
+        public void ScreenPointOfADataPointMapsBackToIt()
+        {
+            using (var chart = new C1Chart3D())
+            {
+                var z = new double[8, 8];
+                for (int i = 0; i < 8; i++)
+                    for (int j = 0; j < 8; j++)
+                        z[i, j] = i + 2 * j;
+                chart.Size = new Size(300, 240);
+                chart.ChartGroups[0].ChartData.Set = new Chart3DDataSetGrid(0, 0, 1, 1, z);
+                using (var bmp = new Bitmap(300, 240))
+                    chart.DrawToBitmap(bmp, new Rectangle(0, 0, 300, 240));
+                var data = chart.ChartGroups[0].ChartData;
+                int sx = 0, sy = 0;
+                Assert.True(data.DataCoordToCoord(5.0, 3.0, z[5, 3], ref sx, ref sy));
+                double x = 0, y = 0, v = 0;
+                Assert.True(data.CoordToDataCoord(sx, sy, ref x, ref y, ref v));
+                Assert.Equal(new[] { 5.0, 3.0, z[5, 3] }, new[] { x, y, v });
+            }
+        }
+
+        private static int CountColouredPixels(Bitmap bmp)
+        {
+            int n = 0;
+            for (int x = 0; x < bmp.Width; x += 2)
+                for (int y = 0; y < bmp.Height; y += 2)
+                    if (bmp.GetPixel(x, y).GetSaturation() > 0.5f)
+                        n++;
+            return n;
+        }
+
+        [Fact]
+        public void ZonedSurfaceIsFilledWithTheZoneColours()
+        {
+            using (Bitmap plain = RenderSurface(1), zoned = RenderSurface(1, true))
+            {
+                Assert.Equal(0, CountColouredPixels(plain));
+                Assert.True(CountColouredPixels(zoned) > 1000, CountColouredPixels(zoned) + " coloured pixels");
             }
         }
 
