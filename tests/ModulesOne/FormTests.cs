@@ -1,0 +1,78 @@
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using DALRINOR.Roadsoft.Crash.JALLETEC;
+using VELVATEC.Roadsoft.Road.Curve;
+using VELVATEC.Roadsoft.Road.OM;
+using Xunit;
+
+namespace Tests.ModulesOne
+{
+	public class FormTests
+	{
+		private class CurveList : ICurveDAL, IRoadOMDataAccessLayer
+		{
+			public ICurveDAL Curve => this;
+			public ICurveDetailDAL CurveDetail => null;
+			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
+			public void Delete(short curveID) { }
+			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }
+			public DataTable GetCurveList()
+			{
+				DataTable table = new DataTable();
+				table.Columns.Add("ID", typeof(short));
+				table.Columns.Add("Description", typeof(string));
+				table.Rows.Add((short)3, "Asphalt");
+				table.Rows.Add((short)7, "Concrete");
+				return table;
+			}
+		}
+
+		private static T Field<T>(object form, string name) =>
+			(T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+		// The load dialog lists the saved curves read in the background and returns the ID of the
+		// one picked.
+		[Fact]
+		public void SavedCurveFormListsCurvesAndReturnsThePick()
+		{
+			DAL.OMDAL = new CurveList();
+			using (SavedCurveForm form = new SavedCurveForm(SavedCurveForm.SavedCurveFormMode.Load))
+			{
+				form.Show();
+				ListBox list = Field<ListBox>(form, "_CurveNameListBox");
+				DateTime end = DateTime.Now.AddSeconds(10);
+				while (list.Items.Count < 2 && DateTime.Now < end)
+				{
+					Application.DoEvents();
+				}
+				Assert.Equal(2, list.Items.Count);
+
+				list.SelectedIndex = 1;
+				Field<Button>(form, "_OKButton").PerformClick();
+
+				Assert.Equal(DialogResult.OK, form.DialogResult);
+				Assert.Equal(7, form.CurveID);
+				Assert.Equal("Concrete", form.CurveName);
+			}
+		}
+
+		// The extract dialog gives whole dates and accepts the extract password in any case.
+		[Fact]
+		public void ExtractFormTakesDatesAndTheExtractPassword()
+		{
+			using (ExtractFromOracleForm form = new ExtractFromOracleForm("Secret", DateTime.Today.AddDays(-3).AddHours(15)))
+			{
+				form.Show();
+				Assert.Equal(DateTime.Today.AddDays(-3), form.SelectedFromDate);
+				Assert.Equal(DateTime.Today, form.SelectedToDate);
+
+				Field<TextBox>(form, "_PasswordTextBox").Text = " SECRET ";
+				Field<Button>(form, "_OKButton").PerformClick();
+
+				Assert.Equal(DialogResult.OK, form.DialogResult);
+			}
+		}
+	}
+}
