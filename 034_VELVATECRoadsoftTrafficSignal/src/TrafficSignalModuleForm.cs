@@ -19,7 +19,7 @@ using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.TrafficSignal.OM;
 using VELVATEC.Tatuk;
 using VisualHint.SmartPropertyGrid;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using Signal = VELVATEC.Roadsoft.TrafficSignal.OM.Signal;
 using SignalLocation = VELVATEC.Roadsoft.TrafficSignal.OM.SignalLocation;
 using View = VELVATEC.Roadsoft.Core.View;

@@ -7,7 +7,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Reports;
 using VisualHint.SmartPropertyGrid;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.TrafficSignal
 {

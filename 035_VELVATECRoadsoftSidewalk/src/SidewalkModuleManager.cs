@@ -49,7 +49,7 @@ using VELVATEC.Roadsoft.Shared.SharedDAL.TSQL.OM.Repository;
 using VELVATEC.Roadsoft.Shared.Statics;
 using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.Linq;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using LinqExtensionMethods = VELVATEC.Tatuk.Linq.LinqExtensionMethods;
 
 namespace VELVATEC.Roadsoft.Sidewalk

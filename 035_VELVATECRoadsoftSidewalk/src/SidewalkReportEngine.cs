@@ -21,7 +21,7 @@ using DALRINOR.Winforms.Drawing.DrawingModes;
 using DALRINOR.Winforms.Drawing;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 
 namespace VELVATEC.Roadsoft.Sidewalk

@@ -9,7 +9,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Properties;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.WinForms.Controls;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Sign {
 	/// <summary>

@@ -24,7 +24,7 @@ namespace VELVATEC.Roadsoft.Sign
 
     using Microsoft.SqlServer.MessageBox;
 
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
 
     using CoreUtils = VELVATEC.Roadsoft.Core.CoreUtils;
 

@@ -12,7 +12,6 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Common.XSD;
-using DALRINOR.GPS.NMEA;
 using DALRINOR.Roadsoft.Shared;
 using DALRINOR.Tatuk11;
 using DALRINOR.WinForms.Controls;

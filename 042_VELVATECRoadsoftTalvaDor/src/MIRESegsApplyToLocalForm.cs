@@ -13,7 +13,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Tatuk;
 
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using static DALRINOR.Common.Extensions.UIExtensions;
 using static DALRINOR.Common.PCL.HushHelper;
 using static DALRINOR.Common.PCL.PortableUtils;

@@ -8,7 +8,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using DALRINOR.Roadsoft.Shared.PCL.Migration;
 using DALRINOR.Common.Extensions.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 namespace VELVATEC.Roadsoft.TalvaDor
 {
 	partial class Migration

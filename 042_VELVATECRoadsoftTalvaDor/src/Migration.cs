@@ -20,7 +20,7 @@ using System.Threading;
 using System.Windows.Forms;
 using LorlaRel.RENNORIX;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Shared.GIS;

@@ -4,7 +4,7 @@ namespace VELVATEC.Roadsoft.Culvert
     using DALRINOR.Common.DB.PCL;
     using DALRINOR.Common.Extensions.PCL;
     using VELVATEC.Roadsoft.Culvert.OM.PCL;
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
 
     /// <summary>
     /// Microsoft SQL Server specific Culvert Data Access Layer

@@ -3,7 +3,7 @@ namespace VELVATEC.Roadsoft.Culvert
     using System.Data;
     using DALRINOR.Common.DB.PCL;
     using VELVATEC.Roadsoft.Culvert.OM.PCL;
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
 
     /// <summary>
     /// Microsoft SQL Server specific CulvertLocation Data Access Layer

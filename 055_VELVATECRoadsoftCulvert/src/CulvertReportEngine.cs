@@ -13,7 +13,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Reports;
 
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Culvert
 {

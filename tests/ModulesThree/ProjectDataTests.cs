@@ -1,0 +1,45 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using VELVATEC.Roadsoft.TalvaDor;
+using Xunit;
+
+namespace Tests.ModulesThree
+{
+	public class ProjectDataTests
+	{
+		// Adjoining treatments of one project on one PR chain into a single segment; a gap, or
+		// another activity, keeps its own row. The distances are taken from the merged ends.
+		[Fact]
+		public void AdjoiningSegmentsMergeAndDistancesFollow()
+		{
+			var table = new DataTable();
+			table.Columns.Add("PRNo", typeof(int));
+			table.Columns.Add("Bmp", typeof(decimal));
+			table.Columns.Add("Emp", typeof(decimal));
+			table.Columns.Add("ProjDate", typeof(DateTime));
+			table.Columns.Add("SubTypeID", typeof(short));
+			table.Columns.Add("ActivityID", typeof(short));
+			table.Columns.Add("NFC", typeof(string));
+			table.Columns.Add("CityTwp", typeof(int));
+			table.Columns.Add("RSInternalID", typeof(int));
+			table.Columns.Add("ToDesc", typeof(string));
+			table.Columns.Add("Distance", typeof(decimal));
+			var day = new DateTime(2020, 6, 1);
+			table.Rows.Add(7, 0.0m, 0.5m, day, (short)1, (short)2, "3", 11, 1, "A", 0m);
+			table.Rows.Add(7, 0.5m, 1.0m, day, (short)1, (short)2, "3", 11, 1, "B", 0m);
+			table.Rows.Add(7, 1.0m, 1.5m, day, (short)1, (short)2, "3", 11, 1, "C", 0m);
+			table.Rows.Add(7, 2.0m, 2.4m, day, (short)1, (short)2, "3", 11, 1, "D", 0m);
+			table.Rows.Add(7, 2.4m, 3.0m, day, (short)1, (short)9, "3", 11, 1, "E", 0m);
+
+			var aggregate = typeof(RALLANEXProjectDataAggregator).GetMethod("AggregateSequentialSegmentsOnPRNo",
+				BindingFlags.Static | BindingFlags.NonPublic);
+			var result = RALLANEXProjectDataAggregator.AddDistancesToTable((DataTable)aggregate.Invoke(null, new object[] { table }));
+
+			var rows = result.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).ToList();
+			Assert.Equal(new[] { "C", "D", "E" }, rows.Select(r => (string)r["ToDesc"]));
+			Assert.Equal(new[] { 1.5m, 0.4m, 0.6m }, rows.Select(r => (decimal)r["Distance"]));
+		}
+	}
+}
