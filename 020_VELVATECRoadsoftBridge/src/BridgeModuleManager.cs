@@ -20,11 +20,8 @@ using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Bridge.OM;
 using VELVATEC.Roadsoft.Bridge.Properties;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.Chart;
 using VELVATEC.Roadsoft.Core.Filter;
-using VELVATEC.Roadsoft.Core.RTPP;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Core.Shared;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 
@@ -38,7 +35,7 @@ namespace VELVATEC.Roadsoft.Bridge
 
         private BridgeModuleDockParent _BridgeModuleDockParent;
 
-        private BridgeDashboardForm _DashboardForm;
+        private DashboardForm _DashboardForm;
 
         #endregion Private Instance Fields
 
@@ -208,8 +205,7 @@ namespace VELVATEC.Roadsoft.Bridge
                 // clears the field, so the next click builds a new one.
                 if (_DashboardForm == null)
                 {
-                    _DashboardForm = new BridgeDashboardForm(ViewManager, ModuleLayer,
-                        (BridgeReportEngine)ReportEngine);
+                    _DashboardForm = new DashboardForm(new BridgeModuleDashboardInfo(ViewManager, ReportEngine));
 
                     _DashboardForm.FormClosed += (FormClosedEventHandler)((s, fe) =>
                     {

@@ -20,13 +20,13 @@ using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.Reports;
-using VELVATEC.Roadsoft.Crash.Extensions;
 using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Tatuk;
 using VisualHint.SmartPropertyGrid;
-using Utilities = VELVATEC.Roadsoft.Core.Utilities;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = VisualHint.SmartPropertyGrid.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Crash
 {

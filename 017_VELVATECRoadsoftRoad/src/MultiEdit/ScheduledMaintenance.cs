@@ -11,9 +11,10 @@ using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
-using static VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
+using VELVATEC.Common.DB.DALUtils;
 using Enumerable = System.Linq.Enumerable;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit
 {
