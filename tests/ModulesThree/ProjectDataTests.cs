@@ -41,5 +41,34 @@ namespace Tests.ModulesThree
 			Assert.Equal(new[] { "C", "D", "E" }, rows.Select(r => (string)r["ToDesc"]));
 			Assert.Equal(new[] { 1.5m, 0.4m, 0.6m }, rows.Select(r => (decimal)r["Distance"]));
 		}
+			// Before an export, a project ID is flagged once when included rows give it differing
+		// details; the same details twice, or a row left out of the export, flag nothing.
+		[Fact]
+		public void ExportFlagsProjectIDsSharedByDifferingProjects()
+		{
+			var table = new DataTable();
+			table.Columns.Add("Include", typeof(bool));
+			foreach (var name in new[] { "ProjectID", "RSTreatment", "RALLANEXClass", "RALLANEXTreatment" })
+				table.Columns.Add(name, typeof(string));
+			table.Columns.Add("ProjDate", typeof(DateTime));
+			table.Columns.Add("SubTypeID", typeof(short));
+			table.Columns.Add("LifeExpectancy", typeof(byte));
+			table.Columns.Add("Cost", typeof(decimal));
+			table.Columns.Add("Reactionary", typeof(bool));
+			table.Columns.Add("Warranty", typeof(bool));
+			var day = new DateTime(2021, 5, 3);
+			table.Rows.Add(true, "P1", "Mill", "C", "T", day, (short)1, (byte)10, 500m, false, false);
+			table.Rows.Add(true, "P1", "Mill", "C", "T", day, (short)1, (byte)10, 500m, false, false);
+			table.Rows.Add(true, "P2", "Mill", "C", "T", day, (short)1, (byte)10, 500m, false, false);
+			table.Rows.Add(true, "P2", "Mill", "C", "T", day, (short)1, (byte)10, 900m, false, false);
+			table.Rows.Add(true, "P2", "Seal", "C", "T", day, (short)1, (byte)10, 500m, false, false);
+			table.Rows.Add(true, "P3", "Mill", "C", "T", day, (short)1, (byte)10, 500m, false, false);
+			table.Rows.Add(false, "P3", "Seal", "C", "T", day, (short)1, (byte)10, 700m, false, false);
+
+			var checks = typeof(RALLANEXProjectDataAggregator).Assembly.GetType("VELVATEC.Roadsoft.TalvaDor.RALLANEXExportChecks");
+			var duplicates = (System.Collections.Generic.List<string>)checks.GetMethod("CheckProjectIDUnique").Invoke(null, new object[] { table });
+
+			Assert.Equal(new[] { "P2" }, duplicates);
+		}
 	}
 }
