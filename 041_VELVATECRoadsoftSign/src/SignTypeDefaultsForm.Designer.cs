@@ -1,4 +1,4 @@
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 
 namespace VELVATEC.Roadsoft.Sign
 {

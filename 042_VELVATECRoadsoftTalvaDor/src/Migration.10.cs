@@ -17,7 +17,7 @@ using DALRINOR.Common.Utilities.Syringe;
 using DALRINOR.Common.Utilities;
 using DALRINOR.Common.Utilities.Syringe.AttributeSyringes;
 using DALRINOR.WinForms.Controls;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Common.DB.CommonDBControls;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Common.WinForms.ToolBar;

@@ -1,6 +1,6 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -11,7 +11,7 @@ using System.Data.OleDb;
 
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;

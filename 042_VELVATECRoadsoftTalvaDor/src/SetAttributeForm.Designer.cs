@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using DALRINOR.Common.Utils;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.SmartPropertyGrid;
