@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Reports;
-using DALUtils = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared.OM;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VisualHint.SmartPropertyGrid;

@@ -10,7 +10,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
 
-using DAL = VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Sign
 {

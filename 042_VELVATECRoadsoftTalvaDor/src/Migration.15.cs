@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
-using DAL = VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {

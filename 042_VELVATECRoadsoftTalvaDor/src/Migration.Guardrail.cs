@@ -5,7 +5,6 @@ using DALRINOR.Common.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
-using DAL = VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.TalvaDor {
 	internal partial class Migration {

@@ -33,7 +33,6 @@ using VELVATEC.Roadsoft.TalvaDor.Forms;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using DALRINOR.Common.Utils;
-using DAL = VELVATEC.Common.DB.DALUtils;
 using View = VELVATEC.Roadsoft.Core.View;
 
 namespace VELVATEC.Roadsoft.TalvaDor

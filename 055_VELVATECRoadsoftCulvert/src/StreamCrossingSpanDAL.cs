@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Data;
-using DALUtils = VELVATEC.Common.DB.DALUtils;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 

@@ -1,6 +1,5 @@
 using System.Data;
 using DALRINOR.Common.DB.PCL;
-using DALUtils = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert
