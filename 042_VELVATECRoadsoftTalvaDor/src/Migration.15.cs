@@ -1,6 +1,6 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
-using DAL = VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {
