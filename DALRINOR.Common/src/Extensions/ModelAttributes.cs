@@ -12,44 +12,6 @@ namespace DALRINOR.Common.Extensions.PCL
 	}
 
 	/// <summary>
-	/// The texts shown for true and false of a boolean property; with <see cref="IncludeNull"/> an
-	/// empty value is offered too.
-	/// </summary>
-	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
-	public class BooleanDisplayStringsAttribute : Attribute
-	{
-		public BooleanDisplayStringsAttribute(string trueString, string falseString, bool includeNull = true)
-		{
-			TrueString = trueString;
-			FalseString = falseString;
-			IncludeNull = includeNull;
-		}
-
-		public string TrueString { get; }
-		public string FalseString { get; }
-		public bool IncludeNull { get; }
-
-		public string ToDisplayString(bool value) => value ? TrueString : FalseString;
-	}
-
-	/// <summary>
-	/// Names the member that holds the lookup value (or values) a lookup property may not take,
-	/// with the message shown when it does.
-	/// </summary>
-	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
-	public class InvalidLookupSelectionAttribute : Attribute
-	{
-		public InvalidLookupSelectionAttribute(string invalidValueMember, string message = null)
-		{
-			InvalidValueMember = invalidValueMember;
-			Message = message;
-		}
-
-		public string InvalidValueMember { get; }
-		public string Message { get; }
-	}
-
-	/// <summary>
 	/// Marks a property that is listed in the brief (one-line) listing of a model.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
