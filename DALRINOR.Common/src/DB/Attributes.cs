@@ -55,12 +55,17 @@ namespace DALRINOR.Common.DB.PCL
 		/// How a derived model is stored: in its own table keyed to the base table
 		/// (TablePerType), or in the base table together with the base columns (FlatForAll).
 		/// </summary>
-		public enum InheritanceRule { TablePerType, FlatForAll }
+		public enum InheritanceRule { TablePerType, FlatForAll, None = TablePerType, Default = TablePerType, Inherit = FlatForAll, Base }
 
 		public TableAttribute(string name, string schema = "dbo")
 		{
 			Name = name;
 			Schema = schema;
+		}
+
+		public TableAttribute(string name, string schema, InheritanceRule inheritance) : this(name, schema)
+		{
+			Inheritance = inheritance;
 		}
 
 		public string Name { get; set; }

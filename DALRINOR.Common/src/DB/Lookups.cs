@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data;
 using System.Linq;
 
 namespace DALRINOR.Common.DB.PCL
@@ -67,12 +68,27 @@ namespace DALRINOR.Common.DB.PCL
 		public virtual string Name { get; set; }
 		public bool IsActive { get; set; } = true;
 
+		/// <summary>The longest name, abbreviation and description the table holds.</summary>
+		public virtual int NameMaxLength => int.MaxValue;
+		public virtual int AbbreviationMaxLength => int.MaxValue;
+		public virtual int DescriptionMaxLength => int.MaxValue;
+
+		/// <summary>The table the value is stored in.</summary>
+		public virtual string Table => null;
+
+		/// <summary>The tables and columns that refer to the value.</summary>
+		public virtual List<KeyValuePair<string, string>> Dependencies => new List<KeyValuePair<string, string>>();
+
+		/// <summary>The list the value is read from.</summary>
+		public virtual IEnhancedLookup Lookup => null;
+
 		/// <summary>The list the value belongs to; null when it stands alone.</summary>
 		public virtual IEnhancedLookup<EnhancedLookupValue> Values => null;
 
 		public virtual bool IsBlank() => string.IsNullOrWhiteSpace(Description);
 
-		public virtual bool IsTooLong() => false;
+		public virtual bool IsTooLong() => (Name?.Length ?? 0) > NameMaxLength || (Abbreviation?.Length ?? 0) > AbbreviationMaxLength
+			|| (Description?.Length ?? 0) > DescriptionMaxLength;
 	}
 
 	/// <summary>
@@ -100,6 +116,21 @@ namespace DALRINOR.Common.DB.PCL
 
 		public Lookup(IEnumerable<T> values) : base(values) { }
 
+		/// <summary>A list read from the table named by T's Table attribute.</summary>
+		public Lookup(IDBConnectionProvider connectionProvider) : this(null, connectionProvider) { }
+
+		/// <summary>A list read by selectSql: Code (or ID), Description and, where selected, Abbreviation.</summary>
+		public Lookup(string selectSql, IDBConnectionProvider connectionProvider)
+		{
+			SelectSql = selectSql;
+			ConnectionProvider = connectionProvider;
+			Refresh();
+		}
+
+		public IDBConnectionProvider ConnectionProvider { get; }
+
+		protected string SelectSql { get; }
+
 		public event EventHandler Refreshed;
 
 		public virtual string Table { get; }
@@ -124,7 +155,46 @@ namespace DALRINOR.Common.DB.PCL
 		}
 
 		/// <summary>The values of the list; a list filled by hand keeps its values.</summary>
-		protected virtual IEnumerable<T> Load() => this.ToList();
+		protected virtual IEnumerable<T> Load()
+		{
+			if (ConnectionProvider == null)
+			{
+				return this.ToList();
+			}
+
+			string sql = SelectSql;
+			if (sql == null)
+			{
+				var table = (TableAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(TableAttribute));
+				if (table == null)
+				{
+					return this.ToList();
+				}
+
+				sql = "SELECT * FROM [" + table.Schema + "].[" + table.Name + "]";
+			}
+
+			var values = new List<T>();
+			using (DataTable dataTable = DALUtils.Inline.GetDataTable(ConnectionProvider, sql))
+			{
+				DataColumnCollection columns = dataTable.Columns;
+				string key = columns.Contains("Code") ? "Code" : "ID";
+				foreach (DataRow row in dataTable.Rows)
+				{
+					T value = Activator.CreateInstance<T>();
+					value.ID = Convert.ToInt32(row[key]);
+					value.Description = row["Description"] as string ?? "";
+					if (columns.Contains("Abbreviation"))
+					{
+						value.Abbreviation = row["Abbreviation"] as string ?? "";
+					}
+
+					values.Add(value);
+				}
+			}
+
+			return values;
+		}
 	}
 
 	/// <summary>
@@ -132,6 +202,14 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EnhancedLookup<T> : Lookup<T> where T : EnhancedLookupValue
 	{
+		public EnhancedLookup() { }
+
+		public EnhancedLookup(IEnumerable<T> values) : base(values) { }
+
+		/// <summary>A list read by select followed by its ordering clause.</summary>
+		public EnhancedLookup(string select, string ordering, IDBConnectionProvider connectionProvider)
+			: base(select + " " + ordering, connectionProvider) { }
+
 		public virtual T Create(ref T val)
 		{
 			Add(val);

@@ -14,6 +14,8 @@ namespace DALRINOR.Common.DB.PCL
 		InnerJoin,
 		LeftOuterJoin,
 		INNER = InnerJoin,
+		INNER_JOIN = InnerJoin,
+		LEFT_OUTER_JOIN = LeftOuterJoin,
 		Inner = InnerJoin,
 		LEFT = LeftOuterJoin,
 		LEFT_OUTER = LeftOuterJoin,

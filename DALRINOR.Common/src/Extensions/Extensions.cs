@@ -35,6 +35,23 @@ namespace DALRINOR.Common.Extensions.PCL
 		/// <summary>ToString that gives "" for null.</summary>
 		public static string ToSafeString(this object value) => value?.ToString() ?? string.Empty;
 
+		/// <summary>The value as T; null and DBNull give T's default.</summary>
+		public static T ToValueOrDefault<T>(this object value)
+		{
+			if (value == null || value is DBNull)
+			{
+				return default(T);
+			}
+
+			if (value is T typed)
+			{
+				return typed;
+			}
+
+			Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+			return (T)(type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
 		/// <summary>
 		/// A name usable as a column or table name: letters, digits and underscores only, not
 		/// starting with a digit.

@@ -7,6 +7,7 @@ namespace DALRINOR.Common.Extensions.PCL
 	/// <summary>
 	/// How a property is shown in a property view.
 	/// </summary>
+	[Flags]
 	public enum ViewType
 	{
 		Default,
@@ -25,7 +26,69 @@ namespace DALRINOR.Common.Extensions.PCL
 		GridView,
 		Button,
 		Custom,
-		File
+		File,
+		Detail,
+		LookupControl,
+		EntityKeyedLookup,
+		ListDetail,
+		Text,
+		ComboBox,
+		Edit,
+		Heading,
+		TextBox,
+		NoStructureTab,
+		MultilineText,
+		Enumerable,
+		Controls,
+		LabelEdit,
+		Decimal,
+		Combobox,
+		ToolStrip,
+		LabelOnly,
+		JustTitle,
+		Information,
+		Group,
+		DisplayOrEdit,
+		CategoryHeading,
+		Boolean,
+		TextArea,
+		Static,
+		GPSCoordinates,
+		DateTimePicker,
+		ReadOnlyBoolean,
+		ReadOnly,
+		PropertyGridOrGridViewColumn,
+		PropertyGridGroup,
+		PropertyGridButton,
+		PropertyGridAndCustomization,
+		OuterNow,
+		NumericUpDown,
+		Memo,
+		MauiCalendarTime,
+		LookupString,
+		LookupBoolean,
+		JustString,
+		Info,
+		Hidden,
+		Grid,
+		FullSize,
+		ForeignEditButton,
+		EntityGridList,
+		DisplayOnly,
+		DisplayLabel,
+		DatePicker,
+		CheckedTreeView,
+		CalendarDate,
+		AssetAssociation,
+		None = Default,
+
+		// The views a property is shown in; combined with | and with one editor kind above.
+		DataGrid = 1 << 20,
+		PropertyGrid = 1 << 21,
+		Details = 1 << 22,
+		Summary = 1 << 23,
+		Report = 1 << 24,
+		All = DataGrid | PropertyGrid | Details | Summary | Report
 	}
 
 	/// <summary>
@@ -34,7 +97,24 @@ namespace DALRINOR.Common.Extensions.PCL
 	public enum PropertyGridAppendRule
 	{
 		Default,
-		FollowsTarget
+		FollowsTarget,
+		Append,
+		None,
+		BottomAlways,
+		Never,
+		AppendNew,
+		AddOnInterval,
+		LeftSide,
+		AppendToNewLine,
+		NextColumnSpan,
+		AfterLast,
+		WithPrevious,
+		SortedAppend,
+		NewRow,
+		MergeToPreviousRow,
+		Last,
+		Combine,
+		AppendToPrior
 	}
 
 	/// <summary>
@@ -45,7 +125,20 @@ namespace DALRINOR.Common.Extensions.PCL
 		/// <summary>The property is shown only while the other property is true.</summary>
 		DefinitionVisible,
 		/// <summary>The other property switches the property (a command) on and off.</summary>
-		DefinitionSwitch
+		DefinitionSwitch,
+		/// <summary>The property takes the other property's value.</summary>
+		Value,
+		/// <summary>The property is shown while the other property is true.</summary>
+		Visible,
+		Visibility = Visible,
+		/// <summary>The property is read-only while the other property is true.</summary>
+		ReadOnly,
+		/// <summary>The property counts only while the other property is true.</summary>
+		MustEqualTrue,
+		/// <summary>The property is expanded while the other property is true.</summary>
+		Expanded,
+		/// <summary>The property does not depend on the other property.</summary>
+		DoesNotDependsOn
 	}
 
 	/// <summary>
@@ -67,16 +160,27 @@ namespace DALRINOR.Common.Extensions.PCL
 	{
 		public ViewAttribute() { }
 
-		public ViewAttribute(ViewType type, PropertyGridAppendRule appendRule = PropertyGridAppendRule.Default, float position = 0)
+		public ViewAttribute(ViewType type, PropertyGridAppendRule appendRule = PropertyGridAppendRule.Default, double position = 0,
+			int order = 0, double height = 0, double padding = 0)
 		{
 			Type = type;
 			AppendRule = appendRule;
-			Position = position;
+			Position = (float)position;
+			Order = order;
+			Height = height;
+			Padding = padding;
 		}
 
 		public ViewType Type { get; set; }
 		public PropertyGridAppendRule AppendRule { get; set; }
 		public float Position { get; set; }
+		/// <summary>The position among the properties of the same view.</summary>
+		public int Order { get; set; }
+		/// <summary>The index of the property grid the property is shown in.</summary>
+		public double PropertyGridIndex { get; set; }
+		/// <summary>The editor's height in rows and the space above it.</summary>
+		public double Height { get; set; }
+		public double Padding { get; set; }
 	}
 
 	/// <summary>
