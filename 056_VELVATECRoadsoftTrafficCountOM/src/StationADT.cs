@@ -6,7 +6,7 @@ using System.Diagnostics;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using static DALRINOR.Common.Extensions.PCL.DbExtensions;
 using VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 

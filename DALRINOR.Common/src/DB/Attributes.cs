@@ -88,7 +88,7 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class ForeignAttribute : Attribute
 	{
-		public enum TableAttributeSource { Default, Definition, CustomFields }
+		public enum TableAttributeSource { Default, Definition, CustomFields, Corresponding }
 
 		[Flags]
 		public enum RelationalAction
@@ -102,6 +102,8 @@ namespace DALRINOR.Common.DB.PCL
 			Delete = 32,
 			RevertToDefault = 64,
 			CreateOnSave = 128,
+			/// <summary>The related records are read into the property.</summary>
+			Fill = Read | Instantiate,
 			Compose = Read | Instantiate | Create | Update | Delete
 		}
 

@@ -45,6 +45,24 @@ namespace DALRINOR.Common.DB.PCL
 		/// <summary>The values a new lookup table starts with; none unless a value type lists them.</summary>
 		public virtual IEnumerable<LookupValue> SeedValues() => Enumerable.Empty<LookupValue>();
 
+		/// <summary>Whether the value belongs to the filter named filterKey; a value type with filters overrides this.</summary>
+		public virtual bool IsInFilter(string filterKey) => true;
+
+		/// <summary>The key a list sorts lv by in sortOrder: its description unless the type sorts otherwise.</summary>
+		public virtual string DefaultOrder(LookupValue lv, System.ComponentModel.ListSortDirection sortOrder) => OrderHelper.OrderByDescription(lv, sortOrder);
+
+		/// <summary>Sort keys: strings whose ordinal order is the order of the values.</summary>
+		public static class OrderHelper
+		{
+			public static string OrderByID(LookupValue lv, System.ComponentModel.ListSortDirection sortOrder) =>
+				(sortOrder == System.ComponentModel.ListSortDirection.Descending ? int.MaxValue - (long)lv.ID : lv.ID - (long)int.MinValue).ToString("D10");
+
+			public static string OrderByDescription(LookupValue lv, System.ComponentModel.ListSortDirection sortOrder) =>
+				sortOrder == System.ComponentModel.ListSortDirection.Descending
+					? new string((lv.Description ?? "").Select(c => (char)(char.MaxValue - c)).ToArray())
+					: lv.Description ?? "";
+		}
+
 		public override bool Equals(object obj) => obj is LookupValue other && other.GetType() == GetType() && other.ID == ID;
 		public override int GetHashCode() => ID;
 		public override string ToString() => Description;

@@ -173,6 +173,8 @@ namespace DALRINOR.Common.Extensions.PCL
 
 		public ViewType Type { get; set; }
 		public PropertyGridAppendRule AppendRule { get; set; }
+		/// <summary>How the editor is placed beside the one before it in the same row.</summary>
+		public PropertyGridAppendRule XAppend { get; set; }
 		public float Position { get; set; }
 		/// <summary>The position among the properties of the same view.</summary>
 		public int Order { get; set; }

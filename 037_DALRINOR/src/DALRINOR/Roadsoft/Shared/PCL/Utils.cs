@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Text.RegularExpressions;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.DB.PCL;
 
 namespace DALRINOR.Roadsoft.Shared.PCL

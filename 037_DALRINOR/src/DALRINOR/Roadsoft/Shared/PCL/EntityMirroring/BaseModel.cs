@@ -5,6 +5,7 @@ using System.Data;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using DependencyAttribute = DALRINOR.Common.Extensions.PCL.DependencyAttribute;
 using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;

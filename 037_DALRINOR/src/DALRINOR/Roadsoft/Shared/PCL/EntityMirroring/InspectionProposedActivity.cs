@@ -6,6 +6,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using DependencyAttribute = DALRINOR.Common.Extensions.PCL.DependencyAttribute;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
