@@ -12,7 +12,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// Settings an entity type gives its table: ReadDataOnly keeps storage from writing it and
 	/// SkipSchemaChanges keeps schema updates away from it.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class TableInitializationAttribute : Attribute
 	{
 		public bool ReadDataOnly { get; set; }

@@ -73,6 +73,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             return null;
         }
 
+        /// <summary>
+        /// The values of the lookup GetLookup finds for the type; none when no lookup matches.
+        /// </summary>
+        public object[] FindValuesByType(Type type) => GetLookup(type)?.Cast<object>().ToArray() ?? new object[0];
+
         void EnsureInitializeLookupDictionary()
         {
             if (this._Lookups == null)
