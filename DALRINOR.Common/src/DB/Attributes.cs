@@ -88,7 +88,24 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class ForeignAttribute : Attribute
 	{
-		public enum TableAttributeSource { Default, Definition, CustomFields, Corresponding }
+		/// <summary>Where the foreign table comes from; the names without a rule of their own keep the default table.</summary>
+		public enum TableAttributeSource { Default, Definition, CustomFields, Corresponding, Local, Self, Foreign, Source_Project, Attribute, TableAttribute, Table, TableProvider, Property, ForeignModel, Column }
+
+		/// <summary>What views and storage offer on a relationship.</summary>
+		[Flags]
+		public enum RelationshipFeature
+		{
+			None = 0,
+			AddNew = 1,
+			EditObject = 2,
+			GridDisplay = 4,
+			CopyEntity = 8,
+			UseForeignKey = 16,
+			RoadsoftNetworkForeignKey = 32,
+			NetworkGeographicNavigation = 64,
+			ForceJoin = 128,
+			ChildObject = 256
+		}
 
 		[Flags]
 		public enum RelationalAction
@@ -141,7 +158,7 @@ namespace DALRINOR.Common.DB.PCL
 		public string ForeignProperty { get; set; }
 		public string OneToOneForeignColumnName { get; set; }
 		public bool CreateForeignKey { get; set; } = true;
-		public int Features { get; set; }
+		public RelationshipFeature Features { get; set; }
 
 		/// <summary>
 		/// The foreign table when it is not the default one: Definition gives the table declared

@@ -35,6 +35,9 @@ namespace DALRINOR.Common.Extensions.PCL
 		/// <summary>ToString that gives "" for null.</summary>
 		public static string ToSafeString(this object value) => value?.ToString() ?? string.Empty;
 
+		/// <summary>The value read as a yes/no; null and DBNull read as false.</summary>
+		public static bool ToBool(this object value) => value != null && !(value is DBNull) && Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+
 		/// <summary>The value as T; null and DBNull give T's default.</summary>
 		public static T ToValueOrDefault<T>(this object value)
 		{

@@ -37,6 +37,10 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         /// Editing is always allowed in primary storage. In data collection, the callback decides.
         /// </summary>
         public bool AllowEdit => !IsLDCDataCollection || _AllowEdit.Invoke(this);
+        /// <summary>
+        /// Whether the record was added in data collection (its row's IsNew flag).
+        /// </summary>
+        public bool IsNew => _DBSet.IsNew(_BaseModel);
         #endregion
     }
 }
