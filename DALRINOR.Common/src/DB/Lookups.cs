@@ -71,8 +71,13 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// A lookup value that knows the list it belongs to and can be checked before it is stored.
 	/// </summary>
-	public class EnhancedLookupValue : LookupValue
+	public class EnhancedLookupValue : LookupValue, System.ComponentModel.INotifyPropertyChanged
 	{
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		protected virtual void OnPropertyChanged(string propertyName) =>
+			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
 		public EnhancedLookupValue() { }
 
 		public EnhancedLookupValue(int id, string description, string abbreviation) : base(id, description, abbreviation) { }
@@ -249,11 +254,6 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EntityMirrorLookupValue<T> : EnhancedLookupValue, System.ComponentModel.INotifyPropertyChanged where T : EntityMirrorLookupValue<T>
 	{
-		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-
-		protected virtual void OnPropertyChanged(string propertyName) =>
-			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
-
 		public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 		public IDBSet DBSet { get; set; }
 		/// <summary>The list the value was loaded into.</summary>
