@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Data;
 using System.Linq;
 
 namespace DALRINOR.Common.DB.PCL
@@ -44,6 +45,24 @@ namespace DALRINOR.Common.DB.PCL
 		/// <summary>The values a new lookup table starts with; none unless a value type lists them.</summary>
 		public virtual IEnumerable<LookupValue> SeedValues() => Enumerable.Empty<LookupValue>();
 
+		/// <summary>Whether the value belongs to the filter named filterKey; a value type with filters overrides this.</summary>
+		public virtual bool IsInFilter(string filterKey) => true;
+
+		/// <summary>The key a list sorts lv by in sortOrder: its description unless the type sorts otherwise.</summary>
+		public virtual string DefaultOrder(LookupValue lv, System.ComponentModel.ListSortDirection sortOrder) => OrderHelper.OrderByDescription(lv, sortOrder);
+
+		/// <summary>Sort keys: strings whose ordinal order is the order of the values.</summary>
+		public static class OrderHelper
+		{
+			public static string OrderByID(LookupValue lv, System.ComponentModel.ListSortDirection sortOrder) =>
+				(sortOrder == System.ComponentModel.ListSortDirection.Descending ? int.MaxValue - (long)lv.ID : lv.ID - (long)int.MinValue).ToString("D10");
+
+			public static string OrderByDescription(LookupValue lv, System.ComponentModel.ListSortDirection sortOrder) =>
+				sortOrder == System.ComponentModel.ListSortDirection.Descending
+					? new string((lv.Description ?? "").Select(c => (char)(char.MaxValue - c)).ToArray())
+					: lv.Description ?? "";
+		}
+
 		public override bool Equals(object obj) => obj is LookupValue other && other.GetType() == GetType() && other.ID == ID;
 		public override int GetHashCode() => ID;
 		public override string ToString() => Description;
@@ -52,8 +71,13 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// A lookup value that knows the list it belongs to and can be checked before it is stored.
 	/// </summary>
-	public class EnhancedLookupValue : LookupValue
+	public class EnhancedLookupValue : LookupValue, System.ComponentModel.INotifyPropertyChanged
 	{
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		protected virtual void OnPropertyChanged(string propertyName) =>
+			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
 		public EnhancedLookupValue() { }
 
 		public EnhancedLookupValue(int id, string description, string abbreviation) : base(id, description, abbreviation) { }
@@ -67,12 +91,27 @@ namespace DALRINOR.Common.DB.PCL
 		public virtual string Name { get; set; }
 		public bool IsActive { get; set; } = true;
 
+		/// <summary>The longest name, abbreviation and description the table holds.</summary>
+		public virtual int NameMaxLength => int.MaxValue;
+		public virtual int AbbreviationMaxLength => int.MaxValue;
+		public virtual int DescriptionMaxLength => int.MaxValue;
+
+		/// <summary>The table the value is stored in.</summary>
+		public virtual string Table => null;
+
+		/// <summary>The tables and columns that refer to the value.</summary>
+		public virtual List<KeyValuePair<string, string>> Dependencies => new List<KeyValuePair<string, string>>();
+
+		/// <summary>The list the value is read from.</summary>
+		public virtual IEnhancedLookup Lookup => null;
+
 		/// <summary>The list the value belongs to; null when it stands alone.</summary>
 		public virtual IEnhancedLookup<EnhancedLookupValue> Values => null;
 
 		public virtual bool IsBlank() => string.IsNullOrWhiteSpace(Description);
 
-		public virtual bool IsTooLong() => false;
+		public virtual bool IsTooLong() => (Name?.Length ?? 0) > NameMaxLength || (Abbreviation?.Length ?? 0) > AbbreviationMaxLength
+			|| (Description?.Length ?? 0) > DescriptionMaxLength;
 	}
 
 	/// <summary>
@@ -100,6 +139,21 @@ namespace DALRINOR.Common.DB.PCL
 
 		public Lookup(IEnumerable<T> values) : base(values) { }
 
+		/// <summary>A list read from the table named by T's Table attribute.</summary>
+		public Lookup(IDBConnectionProvider connectionProvider) : this(null, connectionProvider) { }
+
+		/// <summary>A list read by selectSql: Code (or ID), Description and, where selected, Abbreviation.</summary>
+		public Lookup(string selectSql, IDBConnectionProvider connectionProvider)
+		{
+			SelectSql = selectSql;
+			ConnectionProvider = connectionProvider;
+			Refresh();
+		}
+
+		public IDBConnectionProvider ConnectionProvider { get; }
+
+		protected string SelectSql { get; }
+
 		public event EventHandler Refreshed;
 
 		public virtual string Table { get; }
@@ -124,7 +178,46 @@ namespace DALRINOR.Common.DB.PCL
 		}
 
 		/// <summary>The values of the list; a list filled by hand keeps its values.</summary>
-		protected virtual IEnumerable<T> Load() => this.ToList();
+		protected virtual IEnumerable<T> Load()
+		{
+			if (ConnectionProvider == null)
+			{
+				return this.ToList();
+			}
+
+			string sql = SelectSql;
+			if (sql == null)
+			{
+				var table = (TableAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(TableAttribute));
+				if (table == null)
+				{
+					return this.ToList();
+				}
+
+				sql = "SELECT * FROM [" + table.Schema + "].[" + table.Name + "]";
+			}
+
+			var values = new List<T>();
+			using (DataTable dataTable = DALUtils.Inline.GetDataTable(ConnectionProvider, sql))
+			{
+				DataColumnCollection columns = dataTable.Columns;
+				string key = columns.Contains("Code") ? "Code" : "ID";
+				foreach (DataRow row in dataTable.Rows)
+				{
+					T value = Activator.CreateInstance<T>();
+					value.ID = Convert.ToInt32(row[key]);
+					value.Description = row["Description"] as string ?? "";
+					if (columns.Contains("Abbreviation"))
+					{
+						value.Abbreviation = row["Abbreviation"] as string ?? "";
+					}
+
+					values.Add(value);
+				}
+			}
+
+			return values;
+		}
 	}
 
 	/// <summary>
@@ -132,6 +225,14 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EnhancedLookup<T> : Lookup<T> where T : EnhancedLookupValue
 	{
+		public EnhancedLookup() { }
+
+		public EnhancedLookup(IEnumerable<T> values) : base(values) { }
+
+		/// <summary>A list read by select followed by its ordering clause.</summary>
+		public EnhancedLookup(string select, string ordering, IDBConnectionProvider connectionProvider)
+			: base(select + " " + ordering, connectionProvider) { }
+
 		public virtual T Create(ref T val)
 		{
 			Add(val);
@@ -153,11 +254,6 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EntityMirrorLookupValue<T> : EnhancedLookupValue, System.ComponentModel.INotifyPropertyChanged where T : EntityMirrorLookupValue<T>
 	{
-		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-
-		protected virtual void OnPropertyChanged(string propertyName) =>
-			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
-
 		public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 		public IDBSet DBSet { get; set; }
 		/// <summary>The list the value was loaded into.</summary>
