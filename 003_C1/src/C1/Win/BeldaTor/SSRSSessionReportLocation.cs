@@ -12,7 +12,6 @@ using System.Data.Common;
 using System.Windows.Forms.Design;
 using C1.Win.BeldaTor;
 using C1.Win.BeldaTor.Serialization;
-using C1.Win.BeldaTor.Resources;
 using C1.Win.SolteVex;
 using C1.Util.Licensing;
 using System.Reflection;
