@@ -63,5 +63,46 @@ namespace C1.Chart
 		{
 			get { return Y + Height; }
 		}
+
+		/// <summary>The empty rectangle: no position and no size.</summary>
+		public static readonly _Rect Empty = new _Rect();
+
+		/// <summary>True when the point lies inside or on the edge of the rectangle.</summary>
+		public bool Contains(double x, double y)
+		{
+			return x >= X && x <= X + Width && y >= Y && y <= Y + Height;
+		}
+
+		/// <summary>The overlap of two rectangles, or Empty when they do not overlap.</summary>
+		public static _Rect Intersect(_Rect a, _Rect b)
+		{
+			double left = Math.Max(a.Left, b.Left), top = Math.Max(a.Top, b.Top);
+			double right = Math.Min(a.Right, b.Right), bottom = Math.Min(a.Bottom, b.Bottom);
+			if (right < left || bottom < top)
+			{
+				return Empty;
+			}
+			return new _Rect(left, top, right - left, bottom - top);
+		}
+
+		public static bool operator ==(_Rect a, _Rect b)
+		{
+			return a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
+		}
+
+		public static bool operator !=(_Rect a, _Rect b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is _Rect && (_Rect)obj == this;
+		}
+
+		public override int GetHashCode()
+		{
+			return X.GetHashCode() ^ Y.GetHashCode() ^ Width.GetHashCode() ^ Height.GetHashCode();
+		}
 	}
 }

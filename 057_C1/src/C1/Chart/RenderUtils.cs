@@ -1,0 +1,44 @@
+using System;
+using System.Drawing;
+
+namespace C1.Chart
+{
+    /// <summary>
+    /// Helpers shared by the chart renderers for paint objects and text.
+    /// </summary>
+    internal static partial class RenderUtils
+    {
+        /// <summary>
+        /// Returns the paint with its alpha scaled by opacity (0..1). An ARGB int gives an int and a
+        /// SolidBrush a new SolidBrush; any other object is returned unchanged.
+        /// </summary>
+        public static object SetOpacity(object fill, double opacity)
+        {
+            if (fill is int)
+            {
+                return ScaleAlpha(Color.FromArgb((int)fill), opacity).ToArgb();
+            }
+            var sb = fill as SolidBrush;
+            if (sb != null)
+            {
+                return new SolidBrush(ScaleAlpha(sb.Color, opacity));
+            }
+            return fill;
+        }
+
+        static Color ScaleAlpha(Color c, double opacity)
+        {
+            int a = (int)Math.Round(c.A * Math.Max(0, Math.Min(1, opacity)));
+            return Color.FromArgb(a, c);
+        }
+
+        /// <summary>
+        /// Measures text as it will be drawn: vertical text takes the measured width as its height.
+        /// </summary>
+        public static _Size MeasureString(IRenderEngine engine, string text, bool vertical)
+        {
+            var sz = engine.MeasureString(text);
+            return vertical ? new _Size(sz.Height, sz.Width) : sz;
+        }
+    }
+}
