@@ -1,5 +1,6 @@
 using System.Drawing;
 using C1.Chart;
+using C1.Win.Chart.Interaction;
 using Xunit;
 
 namespace Tests.Grids
@@ -23,6 +24,33 @@ namespace Tests.Grids
                 Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(20, 20).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(10, 20).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(5, 5).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void LinearTrendLineFitsTheDataAndSamplesTheXRange()
+        {
+            var calc = new TrendLineCalculator { FitType = FitType.Linear, SampleCount = 3 };
+
+            Assert.True(calc.Calculate(new double[] { 0, 1, 2, 3 }, new double[] { 1, 3, 5, 7 }));
+
+            Assert.Equal(1.0, calc.Coeffs[0], 9);
+            Assert.Equal(2.0, calc.Coeffs[1], 9);
+            Assert.Equal(new double[] { 0, 3 }, calc.XVals);
+            Assert.Equal(7.0, calc.YVals[1], 9);
+        }
+
+        [Fact]
+        public void RangeSliderKeepsTheLowerValueBelowTheUpperValue()
+        {
+            using (var slider = new C1RangeSlider())
+            {
+                slider.UpperValue = 40;
+                slider.LowerValue = 60;
+                slider.Maximum = 30;
+
+                Assert.Equal(30.0, slider.UpperValue);
+                Assert.Equal(30.0, slider.LowerValue);
             }
         }
     }

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 using C1.Win.Chart;
 using System.Drawing.Drawing2D;
 using C1.Chart;
-using C1.Chart.Interaction;
-using C1.Win.Chart.Design;
 using C1.Win.Chart.Localization;
-using C1.Win.Chart.RenderEngine;
-using C1.Win.C1Chart;
 using C1.Win.C1Themes.Shared;
 
 namespace C1.Win.Chart.Interaction
@@ -21,7 +17,7 @@ namespace C1.Win.Chart.Interaction
 	[DefaultEvent("ValueChanged")]
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	[ToolboxItem(false)]
-	[Designer(typeof(C1RangeSliderDesigner))]
+	[Designer("C1.Win.Chart.Design.C1RangeSliderDesigner")]
 	[C1Description("Interaction.C1RangeSlider")]
 	public class C1RangeSlider : Control, IC1ThemeControl
 	{

@@ -12,6 +12,7 @@ namespace C1.Win.Chart.Localization
 	[AttributeUsage(AttributeTargets.All)]
 	internal class C1DescriptionAttribute : C1.Win.Localization.C1DescriptionAttribute
 	{
+		public C1DescriptionAttribute(string key) : base(typeof(DesignStrings), key, string.Empty) { }
 		public C1DescriptionAttribute(string key, string description) : base(typeof(DesignStrings), key, description) { }
 	}
 
