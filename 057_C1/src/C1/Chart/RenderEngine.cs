@@ -29,7 +29,7 @@ namespace C1.Chart
 		void DrawLine(double x1, double y1, double x2, double y2);
 		void DrawLines(double[] x, double[] y);
 		void DrawRect(double x, double y, double w, double h);
-		void DrawEllipse(double x, double y, double w, double h);
+		void DrawEllipse(double cx, double cy, double rx, double ry);
 		void DrawPolygon(double[] x, double[] y);
 		void DrawImage(object image, double x, double y, double w, double h);
 		void DrawPieSegment(double cx, double cy, double r, double startAngle, double sweepAngle);

@@ -9,26 +9,26 @@ namespace C1.Chart
     internal static partial class RenderUtils
     {
         /// <summary>
-        /// Returns the paint with its alpha scaled by opacity (0..1). An ARGB int gives an int and a
+        /// Returns the paint with its alpha set from opacity (0..1, 1 is opaque). An ARGB int gives an int and a
         /// SolidBrush a new SolidBrush; any other object is returned unchanged.
         /// </summary>
         public static object SetOpacity(object fill, double opacity)
         {
             if (fill is int)
             {
-                return ScaleAlpha(Color.FromArgb((int)fill), opacity).ToArgb();
+                return WithOpacity(Color.FromArgb((int)fill), opacity).ToArgb();
             }
             var sb = fill as SolidBrush;
             if (sb != null)
             {
-                return new SolidBrush(ScaleAlpha(sb.Color, opacity));
+                return new SolidBrush(WithOpacity(sb.Color, opacity));
             }
             return fill;
         }
 
-        static Color ScaleAlpha(Color c, double opacity)
+        static Color WithOpacity(Color c, double opacity)
         {
-            int a = (int)Math.Round(c.A * Math.Max(0, Math.Min(1, opacity)));
+            int a = (int)Math.Round(255 * Math.Max(0, Math.Min(1, opacity)));
             return Color.FromArgb(a, c);
         }
 

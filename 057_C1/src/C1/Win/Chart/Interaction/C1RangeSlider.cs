@@ -7,6 +7,7 @@ using System.Drawing.Drawing2D;
 using C1.Chart;
 using C1.Win.Chart.Localization;
 using C1.Win.C1Themes.Shared;
+using Orientation = System.Windows.Forms.Orientation;
 
 namespace C1.Win.Chart.Interaction
 {
