@@ -6,7 +6,7 @@ namespace C1.Chart
     /// <summary>
     /// Helpers shared by the chart renderers for paint objects and text.
     /// </summary>
-    internal static partial class RenderUtils
+    internal static class RenderUtils
     {
         /// <summary>
         /// Returns the paint with its alpha set from opacity (0..1, 1 is opaque). An ARGB int gives an int and a
