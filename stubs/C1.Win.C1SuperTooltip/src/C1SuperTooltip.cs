@@ -1,0 +1,124 @@
+// Stand-in for the vendor's C1.Win.C1SuperTooltip assembly: a tooltip component that shows a plain text
+// (the vendor's HTML-formatted tooltips are shown as their text) in a small borderless window.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace C1.Win.C1SuperTooltip
+{
+    /// <summary>Background fill of the tooltip window.</summary>
+    public enum BackgroundGradient { None, Gold, Silver, Blue, Vista, Office2007 }
+
+    /// <summary>Event data of a click on a hyperlink in a tooltip.</summary>
+    public class C1SuperLabelLinkClickedEventArgs : EventArgs
+    {
+        public C1SuperLabelLinkClickedEventArgs(string hRef) { HRef = hRef; }
+        public string HRef { get; }
+    }
+
+    public delegate void C1SuperLabelLinkClickedEventHandler(object sender, C1SuperLabelLinkClickedEventArgs e);
+
+    /// <summary>Images a tooltip may name.</summary>
+    public class ImageCollection : Dictionary<string, Image>
+    {
+    }
+
+    /// <summary>A tooltip component: texts per control, shown on hover or by Show.</summary>
+    public class C1SuperTooltipBase : Component
+    {
+        private readonly Dictionary<Control, string> _texts = new Dictionary<Control, string>();
+        private readonly ToolTip _tip = new ToolTip();
+        private Control _shownOn;
+
+        public C1SuperTooltipBase() { }
+        public C1SuperTooltipBase(IContainer container) { container?.Add(this); }
+
+        public event C1SuperLabelLinkClickedEventHandler LinkClicked;
+
+        public bool Active { get => _tip.Active; set => _tip.Active = value; }
+        public bool ShowAlways { get => _tip.ShowAlways; set => _tip.ShowAlways = value; }
+        public bool IsBalloon { get => _tip.IsBalloon; set => _tip.IsBalloon = value; }
+        public bool UseFading { get => _tip.UseFading; set => _tip.UseFading = value; }
+        public bool StripAmpersands { get => _tip.StripAmpersands; set => _tip.StripAmpersands = value; }
+        public int AutomaticDelay { get => _tip.AutomaticDelay; set => _tip.AutomaticDelay = value; }
+        public int AutoPopDelay { get => _tip.AutoPopDelay; set => _tip.AutoPopDelay = value; }
+        public int InitialDelay { get => _tip.InitialDelay; set => _tip.InitialDelay = value; }
+        public int ReshowDelay { get => _tip.ReshowDelay; set => _tip.ReshowDelay = value; }
+        public Color BackColor { get => _tip.BackColor; set => _tip.BackColor = value; }
+        public Color ForeColor { get => _tip.ForeColor; set => _tip.ForeColor = value; }
+        public Font Font { get; set; } = SystemFonts.StatusFont;
+        public BackgroundGradient BackgroundGradient { get; set; }
+        public Image BackgroundImage { get; set; }
+        public ImageLayout BackgroundImageLayout { get; set; }
+        public bool Border { get; set; } = true;
+        public Color BorderColor { get; set; } = SystemColors.WindowFrame;
+        public bool RoundedCorners { get; set; }
+        public bool Shadow { get; set; } = true;
+        public double Opacity { get; set; } = 1.0;
+        public int MaximumWidth { get; set; } = 500;
+        public bool HitTestVisible { get; set; }
+        public bool RightToLeft { get; set; }
+        public bool TrackingMode { get; set; }
+        public ImageCollection Images { get; } = new ImageCollection();
+
+        public string GetToolTip(Control control)
+        {
+            string s;
+            return control != null && _texts.TryGetValue(control, out s) ? s : string.Empty;
+        }
+
+        public void SetToolTip(Control control, string text)
+        {
+            if (control == null) return;
+            if (string.IsNullOrEmpty(text)) _texts.Remove(control); else _texts[control] = text;
+            _tip.SetToolTip(control, text);
+        }
+
+        /// <summary>Shows a text at a point in the control's client coordinates.</summary>
+        public void Show(string text, IWin32Window window, Point location)
+        {
+            Control c = window as Control;
+            _shownOn = c;
+            if (c != null) _tip.Show(text ?? string.Empty, c, location);
+        }
+
+        public void Show(string text, IWin32Window window, int x, int y) => Show(text, window, new Point(x, y));
+
+        public void Show(string text, IWin32Window window) => Show(text, window, Point.Empty);
+
+        public void Hide()
+        {
+            if (_shownOn != null && !_shownOn.IsDisposed) _tip.Hide(_shownOn);
+            _shownOn = null;
+        }
+
+        public void Hide(IWin32Window window)
+        {
+            Control c = window as Control;
+            if (c != null) _tip.Hide(c);
+        }
+
+        /// <summary>Whether a control is the tooltip's own window (none here: WinForms' tooltip window is native).</summary>
+        public bool IsTooltipWindow(Control control) => false;
+
+        public void RemoveAll() { _texts.Clear(); _tip.RemoveAll(); }
+
+        protected virtual void OnLinkClicked(C1SuperLabelLinkClickedEventArgs e) { LinkClicked?.Invoke(this, e); }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _tip.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>The tooltip component placed on forms.</summary>
+    [ToolboxItem(true)]
+    public class C1SuperTooltip : C1SuperTooltipBase
+    {
+        public C1SuperTooltip() { }
+        public C1SuperTooltip(IContainer container) : base(container) { }
+    }
+}
