@@ -502,7 +502,8 @@ namespace C1.Framework
 
         public virtual Cursor GetHitTest(Point p) => null;
 
-        public virtual string ToolTip => null;
+        /// <summary>The tooltip text shown while the mouse rests on the element.</summary>
+        public virtual string ToolTip { get; set; }
 
         public virtual void OnMouseEnter(EventArgs e) { }
         public virtual void OnMouseLeave(EventArgs e) { IsHot = false; IsPressed = false; }

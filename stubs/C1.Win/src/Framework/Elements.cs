@@ -43,13 +43,6 @@ namespace C1.Framework
         }
     }
 
-    /// <summary>Shows a text; the owner object is whatever the caller ties the label to.</summary>
-    public class LabelElement : TextElement
-    {
-        public LabelElement(object owner) { Owner = owner; }
-        public object Owner { get; }
-    }
-
     /// <summary>Shows an image in its style's image alignment and scaling.</summary>
     public class ImageElement : Element
     {

@@ -60,13 +60,33 @@ namespace C1.Framework
         public bool IsLayingOut => _layingOut;
         public bool ShowToolTips { get; set; } = true;
         public bool HandleElementFocus { get; set; }
-        public ScrollBars ScrollBars { get; set; }
+        private ScrollBars _scrollBars;
+        private Size _scrollSize;
 
-        public BorderStyle BorderStyle
+        public virtual ScrollBars ScrollBars { get => _scrollBars; set => _scrollBars = value; }
+
+        /// <summary>Whether the view scrolls while the scroll bar thumb is dragged.</summary>
+        public virtual bool ScrollTrack { get; set; } = true;
+
+        public virtual BorderStyle BorderStyle
         {
             get => _borderStyle;
             set { _borderStyle = value; PerformElementLayout(); }
         }
+
+        /// <summary>Colour of the single-line border.</summary>
+        public virtual Color BorderColor { get; set; } = SystemColors.ControlDark;
+
+        /// <summary>How the elements draw text.</summary>
+        public virtual System.Drawing.Text.TextRenderingHint TextRenderingHint { get; set; } = System.Drawing.Text.TextRenderingHint.SystemDefault;
+
+        /// <summary>Sets the tooltip text shown for a control (the view or a hosted control).</summary>
+        public virtual void SetToolTip(Control control, string text) => EffectiveTooltip.SetToolTip(control, text);
+
+        public virtual string GetToolTip(Control control) => EffectiveTooltip.GetToolTip(control);
+
+        /// <summary>Whether a key pressed in a hosted control goes to the elements rather than to the form.</summary>
+        public virtual bool IsInputKey(Control ctl, Keys keyData) => IsInputKey(keyData);
 
         /// <summary>How far the tree is scrolled in the client area.</summary>
         public virtual Point ScrollPosition
@@ -75,8 +95,12 @@ namespace C1.Framework
             set { _scroll = value; Invalidate(); }
         }
 
-        /// <summary>The size the tree asks for with the border.</summary>
-        public Size ScrollSize => _element == null ? Size.Empty : _element.Size;
+        /// <summary>The size of the scrolled area; by default the size of the laid out tree.</summary>
+        public virtual Size ScrollSize
+        {
+            get => _scrollSize.IsEmpty && _element != null ? _element.Size : _scrollSize;
+            set { _scrollSize = value; Invalidate(); }
+        }
 
         /// <summary>The tooltip the view owns.</summary>
         [Browsable(false)]
@@ -198,13 +222,14 @@ namespace C1.Framework
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            e.Graphics.TextRenderingHint = TextRenderingHint;
             if (_element != null)
             {
                 if (_element.IsDirty) PerformElementLayout();
                 _element.Render(e.Graphics, _element.Bounds);
             }
             if (_borderStyle != BorderStyle.None)
-                ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
+                ControlPaint.DrawBorder(e.Graphics, ClientRectangle, BorderColor, ButtonBorderStyle.Solid);
         }
 
         private static MouseEventArgs Local(MouseEventArgs e, Element el)
@@ -224,6 +249,7 @@ namespace C1.Framework
                 el.OnMouseEnter(EventArgs.Empty);
                 Cursor = el.Style.Cursor ?? Cursors.Default;
                 string tip = (el as IToolTipElement)?.ToolTipText ?? el.ToolTip;
+                if (string.IsNullOrEmpty(tip)) tip = GetToolTip(this);
                 if (ShowToolTips) EffectiveTooltip.SetToolTip(this, tip);
             }
         }
