@@ -332,6 +332,29 @@ namespace C1.Framework
             AlignChildren(g);
         }
 
+        /// <summary>Sizes an automatic element around its children as they are placed now.</summary>
+        protected virtual void SizeToContent(Graphics g, bool force)
+        {
+            Size s = Size.Empty;
+            Rectangle content = ContentBounds;
+            if (_children != null)
+                foreach (Element c in _children)
+                    if (c.Visible)
+                    {
+                        s.Width = Math.Max(s.Width, c.Bounds.Right - content.X);
+                        s.Height = Math.Max(s.Height, c.Bounds.Bottom - content.Y);
+                    }
+            SizeToContent(g, force, s);
+        }
+
+        /// <summary>Takes a content size (plus padding, border and margins) on each automatic axis, or on both when forced.</summary>
+        protected void SizeToContent(Graphics g, bool force, Size contentSize)
+        {
+            Size outer = Style.Inflate(contentSize);
+            if (force || AutoWidth) _size.Width = outer.Width;
+            if (force || AutoHeight) _size.Height = outer.Height;
+        }
+
         /// <summary>The size of what the element draws itself (text, image); none by default.</summary>
         protected virtual Size MeasureContent(Graphics g) => Size.Empty;
 
@@ -343,7 +366,7 @@ namespace C1.Framework
         }
 
         /// <summary>Places the children inside the content box by the style's alignment.</summary>
-        public virtual void AlignChildren(Graphics g)
+        protected internal virtual void AlignChildren(Graphics g)
         {
             if (_children == null) return;
             Rectangle content = ContentBounds;
@@ -527,6 +550,9 @@ namespace C1.Framework
         public virtual void OnKeyDown(KeyEventArgs e) { }
         public virtual void OnKeyUp(KeyEventArgs e) { }
         public virtual void OnKeyPress(KeyPressEventArgs e) { }
+        /// <summary>Called when the focus leaves the element; set Cancel to keep it.</summary>
+        public virtual void OnValidating(System.ComponentModel.CancelEventArgs e) { }
+        public virtual void OnValidated(EventArgs e) { }
         public virtual void OnGotFocus(EventArgs e) { SetFlags(ElementFlags.Focused, true); }
         public virtual void OnLostFocus(EventArgs e) { SetFlags(ElementFlags.Focused, false); }
 

@@ -71,11 +71,40 @@ namespace C1.Framework
         }
     }
 
-    /// <summary>An element whose content is its children (a box around another element).</summary>
+    /// <summary>Shows a value worked out when it paints (GetValue): an image, or any other value as text.</summary>
     public class ContentElement : Element
     {
         public ContentElement() { }
         public ContentElement(Style style) : base(style) { }
+
+        public object Value { get; set; }
+
+        /// <summary>The value to show now; by default <see cref="Value"/>.</summary>
+        public virtual object GetValue() => Value;
+
+        protected override Size MeasureContent(Graphics g)
+        {
+            object v = GetValue();
+            if (v is Image) return ((Image)v).Size;
+            return v == null ? Size.Empty : Measure(RenderStyle, g, v.ToString(), -1);
+        }
+
+        public override void RenderContent(Graphics g, Rectangle bounds)
+        {
+            object v = GetValue();
+            Style s = RenderStyle;
+            if (v is Image)
+            {
+                Image img = (Image)v;
+                g.DrawImage(img, LayoutUtil.PlaceImage(bounds, img.Size, s.BackImageAlignment, s.BackImageScaling));
+            }
+            else if (v != null)
+            {
+                using (StringFormat sf = s.CreateStringFormat())
+                using (Brush b = new SolidBrush(s.ForeColor))
+                    g.DrawString(v.ToString(), s.Font, b, bounds, sf);
+            }
+        }
     }
 
     /// <summary>A stack that can be clicked: it takes the mouse, shows the hot and pressed states and raises Click.</summary>
@@ -226,7 +255,7 @@ namespace C1.Framework
             _control.Visible = IsVisible;
         }
 
-        public override void AlignChildren(Graphics g)
+        protected internal override void AlignChildren(Graphics g)
         {
             base.AlignChildren(g);
             UpdateControlBounds();

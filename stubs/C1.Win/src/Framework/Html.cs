@@ -136,7 +136,7 @@ namespace C1.Framework.Html
             ApplyAutoSize(Style.Inflate(s));
         }
 
-        public override void AlignChildren(Graphics g) => Flow(AutoWidth || !_wordWrap ? int.MaxValue : Style.DeflateWidth(Width));
+        protected internal override void AlignChildren(Graphics g) => Flow(AutoWidth || !_wordWrap ? int.MaxValue : Style.DeflateWidth(Width));
 
         /// <summary>Places the runs left to right; a line break or a run past the width starts a new line.</summary>
         private Size Flow(int limit)

@@ -46,7 +46,7 @@ namespace C1.Framework
 
         /// <summary>Places the children one after the other; the alignment along the stack places the whole run,
         /// Spread shares the free space among automatic children.</summary>
-        public override void AlignChildren(Graphics g)
+        protected internal override void AlignChildren(Graphics g)
         {
             bool horz = _orientation == Orientation.Horizontal;
             Rectangle content = ContentBounds;
@@ -140,7 +140,7 @@ namespace C1.Framework
             AlignChildren(g);
         }
 
-        public override void AlignChildren(Graphics g)
+        protected internal override void AlignChildren(Graphics g)
         {
             Rectangle rest = ContentBounds;
             foreach (Element c in Children)
@@ -184,7 +184,7 @@ namespace C1.Framework
             Flow(Style.DeflateWidth(Width), true);
         }
 
-        public override void AlignChildren(Graphics g) => Flow(Style.DeflateWidth(Width), true);
+        protected internal override void AlignChildren(Graphics g) => Flow(Style.DeflateWidth(Width), true);
 
         private Size Flow(int limit, bool place)
         {
@@ -247,7 +247,7 @@ namespace C1.Framework
             }
         }
 
-        public override void AlignChildren(Graphics g)
+        protected internal override void AlignChildren(Graphics g)
         {
             int[] widths, heights;
             Measure(null, out widths, out heights);
@@ -305,7 +305,7 @@ namespace C1.Framework
             }
         }
 
-        public override void AlignChildren(Graphics g)
+        protected internal override void AlignChildren(Graphics g)
         {
             Rectangle content = ContentBounds;
             foreach (Element c in Children)
@@ -359,7 +359,7 @@ namespace C1.Framework
         public Element ScrollBar => _bar;
         public ElementList Items => _view.Children;
 
-        public override void AlignChildren(Graphics g)
+        protected internal override void AlignChildren(Graphics g)
         {
             base.AlignChildren(g);
             _bar.Visible = _view.ScrollSize.Height > 0;

@@ -50,6 +50,13 @@ namespace C1.Framework
             {
                 if (_focused == value) return;
                 Element old = _focused;
+                if (old != null)
+                {
+                    var args = new CancelEventArgs();
+                    old.OnValidating(args);
+                    if (args.Cancel) return;
+                    old.OnValidated(EventArgs.Empty);
+                }
                 _focused = value;
                 old?.OnLostFocus(EventArgs.Empty);
                 if (value != null && !Focused && CanFocus) Focus();
