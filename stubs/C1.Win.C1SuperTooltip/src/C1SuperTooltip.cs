@@ -59,7 +59,7 @@ namespace C1.Win.C1SuperTooltip
         public double Opacity { get; set; } = 1.0;
         public int MaximumWidth { get; set; } = 500;
         public bool HitTestVisible { get; set; }
-        public bool RightToLeft { get; set; }
+        public RightToLeft RightToLeft { get; set; } = RightToLeft.Inherit;
         public bool TrackingMode { get; set; }
         public ImageCollection Images { get; } = new ImageCollection();
 
@@ -76,17 +76,28 @@ namespace C1.Win.C1SuperTooltip
             _tip.SetToolTip(control, text);
         }
 
-        /// <summary>Shows a text at a point in the control's client coordinates.</summary>
-        public void Show(string text, IWin32Window window, Point location)
+        /// <summary>Shows a text at a point in the control's client coordinates; a duration below 1 keeps it shown.</summary>
+        public void Show(string text, IWin32Window window, Point location, int duration)
         {
             Control c = window as Control;
             _shownOn = c;
-            if (c != null) _tip.Show(text ?? string.Empty, c, location);
+            if (c == null) return;
+            if (duration > 0) _tip.Show(text ?? string.Empty, c, location, duration);
+            else _tip.Show(text ?? string.Empty, c, location);
         }
 
-        public void Show(string text, IWin32Window window, int x, int y) => Show(text, window, new Point(x, y));
+        public void Show(string text, IWin32Window window, Point location) => Show(text, window, location, -1);
+        public void Show(string text, IWin32Window window, int x, int y) => Show(text, window, new Point(x, y), -1);
+        public void Show(string text, IWin32Window window, int x, int y, int duration) => Show(text, window, new Point(x, y), duration);
 
-        public void Show(string text, IWin32Window window) => Show(text, window, Point.Empty);
+        /// <summary>Shows a text below the control for a number of milliseconds.</summary>
+        public void Show(string text, IWin32Window window, int duration)
+        {
+            Control c = window as Control;
+            Show(text, window, new Point(0, c == null ? 0 : c.Height), duration);
+        }
+
+        public void Show(string text, IWin32Window window) => Show(text, window, -1);
 
         public void Hide()
         {
