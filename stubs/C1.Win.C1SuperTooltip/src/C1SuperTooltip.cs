@@ -6,10 +6,34 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+namespace C1.Win
+{
+    /// <summary>Background fill of a tooltip window (the controls' tooltip settings and the tooltip component share it).</summary>
+    public enum ToolTipGradient
+    {
+        None = 0,
+        Automatic = 1,
+        Silver = 2,
+        Blue = 3,
+        Gold = 4,
+        Olive = 5,
+        Vista = 6,
+    }
+}
+
 namespace C1.Win.C1SuperTooltip
 {
-    /// <summary>Background fill of the tooltip window.</summary>
-    public enum BackgroundGradient { None, Gold, Silver, Blue, Vista, Office2007 }
+    /// <summary>The background fills under the tooltip component's own name.</summary>
+    public static class BackgroundGradient
+    {
+        public const ToolTipGradient None = ToolTipGradient.None;
+        public const ToolTipGradient Automatic = ToolTipGradient.Automatic;
+        public const ToolTipGradient Silver = ToolTipGradient.Silver;
+        public const ToolTipGradient Blue = ToolTipGradient.Blue;
+        public const ToolTipGradient Gold = ToolTipGradient.Gold;
+        public const ToolTipGradient Olive = ToolTipGradient.Olive;
+        public const ToolTipGradient Vista = ToolTipGradient.Vista;
+    }
 
     /// <summary>Event data of a click on a hyperlink in a tooltip.</summary>
     public class C1SuperLabelLinkClickedEventArgs : EventArgs
@@ -20,9 +44,35 @@ namespace C1.Win.C1SuperTooltip
 
     public delegate void C1SuperLabelLinkClickedEventHandler(object sender, C1SuperLabelLinkClickedEventArgs e);
 
-    /// <summary>Images a tooltip may name.</summary>
-    public class ImageCollection : Dictionary<string, Image>
+    /// <summary>An image a tooltip text names by its key.</summary>
+    public class ImageEntry
     {
+        public string Key { get; set; } = string.Empty;
+        public Image Image { get; set; }
+
+        /// <summary>Asks the user for an image file; the entry's key is the file name (null when cancelled).</summary>
+        public static ImageEntry NewEntry()
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog { Filter = "Images|*.png;*.bmp;*.gif;*.jpg;*.jpeg;*.ico" })
+            {
+                if (dlg.ShowDialog() != DialogResult.OK) return null;
+                using (Image img = Image.FromFile(dlg.FileName))
+                    return new ImageEntry { Key = System.IO.Path.GetFileName(dlg.FileName), Image = new Bitmap(img) };
+            }
+        }
+    }
+
+    /// <summary>The images a tooltip may name, found by key.</summary>
+    public class ImageCollection : System.Collections.ObjectModel.Collection<ImageEntry>
+    {
+        public int IndexOf(string key)
+        {
+            for (int i = 0; i < Count; i++)
+                if (string.Equals(this[i].Key, key, StringComparison.OrdinalIgnoreCase)) return i;
+            return -1;
+        }
+
+        public ImageEntry this[string key] { get { int i = IndexOf(key); return i < 0 ? null : this[i]; } }
     }
 
     /// <summary>A tooltip component: texts per control, shown on hover or by Show.</summary>
@@ -49,7 +99,7 @@ namespace C1.Win.C1SuperTooltip
         public Color BackColor { get => _tip.BackColor; set => _tip.BackColor = value; }
         public Color ForeColor { get => _tip.ForeColor; set => _tip.ForeColor = value; }
         public Font Font { get; set; } = SystemFonts.StatusFont;
-        public BackgroundGradient BackgroundGradient { get; set; }
+        public ToolTipGradient BackgroundGradient { get; set; }
         public Image BackgroundImage { get; set; }
         public ImageLayout BackgroundImageLayout { get; set; }
         public bool Border { get; set; } = true;

@@ -18,6 +18,9 @@ namespace C1.Win.BrataRel
     /// </summary>
     public delegate void LinkClickedEventHandler(object sender, LinkClickedEventArgs e);
 
+    /// <summary>Handles a click on a hyperlink in a tooltip.</summary>
+    public delegate void ToolTipLinkClickedEventHandler(object sender, ToolTipLinkClickedEventArgs e);
+
     public delegate void PrepareDateTimeFormatEventHandler(object sender, PrepareDateTimeFormatEventArgs e);
 
     public delegate void PrepareNumberFormatEventHandler(object sender, PrepareNumberFormatEventArgs e);
