@@ -176,6 +176,15 @@ namespace C1.Framework
 
         public bool IsDirty => GetFlags(ElementFlags.LayoutDirty);
 
+        private bool _rightToLeft;
+
+        /// <summary>Whether the element lays out and draws from right to left.</summary>
+        public bool RightToLeft
+        {
+            get => _rightToLeft;
+            set { if (_rightToLeft != value) { _rightToLeft = value; SetDirty(); } }
+        }
+
         /// <summary>Marks this element and its parents for layout again.</summary>
         public void SetDirty() => SetDirty(true, true);
         public void SetDirty(bool dirty) => SetDirty(dirty, dirty);
@@ -211,7 +220,7 @@ namespace C1.Framework
         {
             get
             {
-                DynamicStyle ds = new DynamicStyle(Style);
+                DynamicStyle ds = new DynamicStyle(Style, IsEnabled, IsHot, IsPressed);
                 for (Element e = this; e != null; e = e._parent)
                     if (e.UpdateStyle(ds, this)) break;
                 return ds;
@@ -256,6 +265,13 @@ namespace C1.Framework
         public void SetSize(Size size) { _size = size; }
         public void SetSize(int width, int height) { _size = new Size(width, height); }
         public void SetBounds(Rectangle r) { _location = r.Location; _size = r.Size; }
+
+        /// <summary>Places the element at <paramref name="r"/> and places its children again inside it.</summary>
+        public virtual void SetBounds(Graphics g, Rectangle r)
+        {
+            SetBounds(r);
+            AlignChildren(g);
+        }
         public void SetBounds(int x, int y, int w, int h) { SetBounds(new Rectangle(x, y, w, h)); }
 
         /// <summary>Position and size in the parent's coordinates.</summary>
@@ -395,6 +411,12 @@ namespace C1.Framework
         #region painting
         public void Invalidate() => Invalidate(false);
 
+        /// <summary>Repaints the parent (the whole area around this element), or this element at the root.</summary>
+        public void InvalidateParent()
+        {
+            if (_parent != null) _parent.Invalidate(); else Invalidate();
+        }
+
         public void Invalidate(bool children)
         {
             Control c = HostControl;
@@ -485,6 +507,15 @@ namespace C1.Framework
                 return;
             }
             p.AddArc(x, y, 2 * radius, 2 * radius, angle, 90);
+        }
+
+        /// <summary>Draws a text in a style's font, colour, alignment and wrapping inside a rectangle.</summary>
+        protected static void RenderContent(Style style, Graphics g, string text, Rectangle bounds)
+        {
+            if (string.IsNullOrEmpty(text)) return;
+            using (StringFormat sf = style.CreateStringFormat())
+            using (Brush b = new SolidBrush(style.ForeColor))
+                g.DrawString(text, style.Font, style.ForeBrush ?? b, bounds, sf);
         }
 
         /// <summary>Draws what the element shows itself inside its content box; nothing by default.</summary>

@@ -34,12 +34,7 @@ namespace C1.Framework
 
         public override void RenderContent(Graphics g, Rectangle bounds)
         {
-            string text = Text;
-            if (string.IsNullOrEmpty(text)) return;
-            Style s = RenderStyle;
-            using (StringFormat sf = s.CreateStringFormat())
-            using (Brush b = new SolidBrush(s.ForeColor))
-                g.DrawString(text, s.Font, s.ForeBrush ?? b, bounds, sf);
+            RenderContent(RenderStyle, g, Text, bounds);
         }
     }
 

@@ -31,7 +31,7 @@ namespace C1.Framework
         protected override void LayoutChildren(Graphics g)
         {
             bool horz = _orientation == Orientation.Horizontal;
-            int spacing = Style.ChildSpacing, main = 0, cross = 0, n = 0;
+            int spacing = horz ? Style.ChildSpacing.Width : Style.ChildSpacing.Height, main = 0, cross = 0, n = 0;
             foreach (Element c in Children)
             {
                 if (!c.Visible) continue;
@@ -53,17 +53,18 @@ namespace C1.Framework
             List<Element> visible = new List<Element>();
             foreach (Element c in Children) if (c.Visible) visible.Add(c);
             if (visible.Count == 0) return;
-            int spacing = Style.ChildSpacing, used = spacing * (visible.Count - 1), autos = 0;
+            int spacing = horz ? Style.ChildSpacing.Width : Style.ChildSpacing.Height, used = spacing * (visible.Count - 1), autos = 0;
             foreach (Element c in visible) { used += horz ? c.Width : c.Height; if (horz ? c.AutoWidth : c.AutoHeight) autos++; }
             int avail = horz ? content.Width : content.Height;
             Alignment along = horz ? Style.HorizontalAlignment : Style.VerticalAlignment;
             Alignment across = horz ? Style.VerticalAlignment : Style.HorizontalAlignment;
-            if (Style.RightToLeft && horz) along = along == Alignment.Near ? Alignment.Far : along == Alignment.Far ? Alignment.Near : along;
+            bool rtl = Style.RightToLeft || RightToLeft;
+            if (rtl && horz) along = along == Alignment.Near ? Alignment.Far : along == Alignment.Far ? Alignment.Near : along;
             int free = avail - used, extra = 0, pos = 0;
             if (along == Alignment.Spread && autos > 0 && free > 0) extra = free / autos;
             else if (along == Alignment.Center) pos = free / 2;
             else if (along == Alignment.Far) pos = free;
-            bool reverse = horz && Style.RightToLeft;
+            bool reverse = horz && rtl;
             for (int k = 0; k < visible.Count; k++)
             {
                 Element c = visible[reverse ? visible.Count - 1 - k : k];
@@ -103,6 +104,13 @@ namespace C1.Framework
         public DockPanel(Style style) : base(style) { }
 
         public void SetDock(Element e, DockStyle dock) { _docks[e] = dock; SetDirty(); }
+
+        /// <summary>Adds a child docked to a side (or filling the rest).</summary>
+        public void AddChild(Element e, DockStyle dock)
+        {
+            Children.Add(e);
+            SetDock(e, dock);
+        }
 
         public DockStyle GetDock(Element e)
         {
@@ -189,11 +197,11 @@ namespace C1.Framework
         private Size Flow(int limit, bool place)
         {
             Rectangle content = ContentBounds;
-            int spacing = Style.ChildSpacing, x = 0, y = 0, line = 0, maxW = 0;
+            int spacing = Style.ChildSpacing.Width, lineSpacing = Style.ChildSpacing.Height, x = 0, y = 0, line = 0, maxW = 0;
             foreach (Element c in Children)
             {
                 if (!c.Visible) continue;
-                if (x > 0 && x + c.Width > limit) { y += line + spacing; x = 0; line = 0; }
+                if (x > 0 && x + c.Width > limit) { y += line + lineSpacing; x = 0; line = 0; }
                 if (place) c.Location = new Point(content.X + x, content.Y + y);
                 x += c.Width + spacing;
                 line = Math.Max(line, c.Height);
@@ -224,10 +232,10 @@ namespace C1.Framework
         {
             int[] widths, heights;
             Measure(g, out widths, out heights);
-            int sp = Style.ChildSpacing, w = 0, h = 0;
-            foreach (int x in widths) w += x + sp;
-            foreach (int y in heights) h += y + sp;
-            ApplyAutoSize(Style.Inflate(new Size(Math.Max(0, w - sp), Math.Max(0, h - sp))));
+            int spW = Style.ChildSpacing.Width, spH = Style.ChildSpacing.Height, w = 0, h = 0;
+            foreach (int x in widths) w += x + spW;
+            foreach (int y in heights) h += y + spH;
+            ApplyAutoSize(Style.Inflate(new Size(Math.Max(0, w - spW), Math.Max(0, h - spH))));
             AlignChildren(g);
         }
 
@@ -252,13 +260,13 @@ namespace C1.Framework
             int[] widths, heights;
             Measure(null, out widths, out heights);
             Rectangle content = ContentBounds;
-            int sp = Style.ChildSpacing, i = 0;
+            int spW = Style.ChildSpacing.Width, spH = Style.ChildSpacing.Height, i = 0;
             foreach (Element c in Children)
             {
                 Point p = CellOf(c, i++);
                 int x = content.X, y = content.Y;
-                for (int k = 0; k < p.X; k++) x += widths[k] + sp;
-                for (int k = 0; k < p.Y; k++) y += heights[k] + sp;
+                for (int k = 0; k < p.X; k++) x += widths[k] + spW;
+                for (int k = 0; k < p.Y; k++) y += heights[k] + spH;
                 ArrangeChild(c, new Rectangle(x, y, widths[p.X], heights[p.Y]), Style.HorizontalAlignment, Style.VerticalAlignment);
             }
         }

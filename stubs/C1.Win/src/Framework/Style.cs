@@ -51,7 +51,7 @@ namespace C1.Framework
         private ImageScaling? _backImageScaling;
         private ImageAlignment? _backImageAlignment;
         private Cursor _cursor;
-        private int? _childSpacing;
+        private Size? _childSpacing;
 
         public Style() { }
 
@@ -64,6 +64,15 @@ namespace C1.Framework
         public event EventHandler StyleChanged;
 
         public string Name { get; set; }
+
+        /// <summary>Values that apply instead of this style's own while the element is disabled (null: none).</summary>
+        public Style Disabled { get; set; }
+        /// <summary>Values that apply while the mouse is over the element.</summary>
+        public Style Hot { get; set; }
+        /// <summary>Values that apply while the element is pressed.</summary>
+        public Style Pressed { get; set; }
+        /// <summary>Values that apply while the element is pressed with the mouse over it (else Pressed).</summary>
+        public Style HotPressed { get; set; }
         public object Owner { get => _owner ?? _parent?.Owner; set => _owner = value; }
         public Style Parent { get => _parent; set { _parent = value; Changed(); } }
         public bool Frozen => _frozen;
@@ -137,7 +146,8 @@ namespace C1.Framework
         public Size Deflate(Size outer) => Extra.Deflate(outer);
         public int DeflateWidth(int width) => Math.Max(0, width - Extra.Horizontal);
         public int DeflateHeight(int height) => Math.Max(0, height - Extra.Vertical);
-        public int ChildSpacing { get => _childSpacing ?? 0; set => Set(ref _childSpacing, value); }
+        /// <summary>Space between children: Width between columns, Height between rows.</summary>
+        public Size ChildSpacing { get => _childSpacing ?? Size.Empty; set => Set(ref _childSpacing, value); }
 
         public Alignment HorizontalAlignment { get => Resolve(_hAlign, s => s._hAlign); set => Set(ref _hAlign, value); }
         public Alignment VerticalAlignment { get => Resolve(_vAlign, s => s._vAlign); set => Set(ref _vAlign, value); }
@@ -243,6 +253,17 @@ namespace C1.Framework
             CopyFrom(style);
             Source = style;
             if (style.DefaultStyle != null && style.DefaultStyle != this) Overlay(style.DefaultStyle);
+        }
+
+        /// <summary>Starts from <paramref name="style"/> and lays the state style of the element's state on top.</summary>
+        public DynamicStyle(Style style, bool enabled, bool hot, bool pressed) : this(style)
+        {
+            if (style == null) return;
+            Style state = !enabled ? style.Disabled
+                : pressed && hot && style.HotPressed != null ? style.HotPressed
+                : pressed ? style.Pressed
+                : hot ? style.Hot : null;
+            if (state != null) Overlay(state);
         }
 
         /// <summary>The static style this one was made from.</summary>

@@ -9,6 +9,16 @@ using C1.Win.C1SuperTooltip;
 
 namespace C1.Framework
 {
+    /// <summary>Which sides of a view's root element follow the view's size.</summary>
+    [Flags]
+    public enum AutoSizeElement
+    {
+        None = 0,
+        Width = 1,
+        Height = 2,
+        Both = Width | Height,
+    }
+
     public class XView : Control
     {
         private Element _element;
@@ -65,6 +75,25 @@ namespace C1.Framework
         }
 
         public bool IsLayingOut => _layingOut;
+
+        private int _updating;
+
+        /// <summary>Stops layout and painting until the matching EndUpdate (calls nest).</summary>
+        public void BeginUpdate() { _updating++; }
+
+        /// <summary>Ends a BeginUpdate; the last one lays the tree out and repaints.</summary>
+        public void EndUpdate()
+        {
+            if (_updating > 0 && --_updating == 0) PerformElementLayout();
+        }
+
+        public bool IsUpdating => _updating > 0;
+
+        /// <summary>Which sides of the root element follow the control's client area; the others size to content.</summary>
+        public AutoSizeElement AutoSizeElement { get; set; } = AutoSizeElement.Both;
+
+        /// <summary>How the elements draw lines and shapes.</summary>
+        public virtual System.Drawing.Drawing2D.SmoothingMode SmoothingMode { get; set; } = System.Drawing.Drawing2D.SmoothingMode.Default;
         public bool ShowToolTips { get; set; } = true;
         public bool HandleElementFocus { get; set; }
         private ScrollBars _scrollBars;
@@ -152,7 +181,7 @@ namespace C1.Framework
         /// <summary>Lays the tree out: the root fills the element area on the axes it does not size itself.</summary>
         public void PerformElementLayout()
         {
-            if (_element == null || _layingOut || IsDisposed) return;
+            if (_element == null || _layingOut || IsDisposed || _updating > 0) return;
             _layingOut = true;
             try
             {
@@ -160,13 +189,15 @@ namespace C1.Framework
                 bool autoW = _element.AutoWidth, autoH = _element.AutoHeight;
                 using (Graphics g = CreateGraphics())
                 {
-                    if (!AutoSize)
-                    {
-                        if (autoW) _element.SetSize(area.Width, _element.Height);
-                        if (autoH) _element.SetSize(_element.Width, area.Height);
-                        _element.SetFlags(Element.ElementFlags.Size, false, false);
-                        _element.SetDirty(true, false);
-                    }
+                    g.SmoothingMode = SmoothingMode;
+                    g.TextRenderingHint = TextRenderingHint;
+                    bool fillW = !AutoSize && autoW && (AutoSizeElement & AutoSizeElement.Width) != 0;
+                    bool fillH = !AutoSize && autoH && (AutoSizeElement & AutoSizeElement.Height) != 0;
+                    if (fillW) _element.SetSize(area.Width, _element.Height);
+                    if (fillH) _element.SetSize(_element.Width, area.Height);
+                    if (fillW) _element.SetFlags(Element.ElementFlags.AutoWidth, false, false);
+                    if (fillH) _element.SetFlags(Element.ElementFlags.AutoHeight, false, false);
+                    _element.SetDirty(true, false);
                     _element.Layout(g);
                     _element.SetFlags(Element.ElementFlags.AutoWidth, autoW, false);
                     _element.SetFlags(Element.ElementFlags.AutoHeight, autoH, false);
@@ -230,6 +261,8 @@ namespace C1.Framework
         {
             base.OnPaint(e);
             e.Graphics.TextRenderingHint = TextRenderingHint;
+            e.Graphics.SmoothingMode = SmoothingMode;
+            if (_updating > 0) return;
             if (_element != null)
             {
                 if (_element.IsDirty) PerformElementLayout();
