@@ -1,5 +1,5 @@
 using C1.Framework;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

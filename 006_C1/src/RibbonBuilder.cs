@@ -11,7 +11,7 @@ using System.Xml.XPath;
 using C1.Framework;
 using C1.Util.Design.Floaties;
 using C1.Win.Ribbon;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 
 #region RibbonTabDesigner
 

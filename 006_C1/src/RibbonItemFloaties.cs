@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using C1.Win.Ribbon;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;

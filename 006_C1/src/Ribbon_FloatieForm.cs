@@ -1,5 +1,5 @@
 using C1.Win.Ribbon;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 using System;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 using C1.Win.Ribbon;
 
 internal class TrackBarFloatie : FloatieForm

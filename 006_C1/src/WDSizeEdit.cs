@@ -1,4 +1,4 @@
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

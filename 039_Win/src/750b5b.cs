@@ -181,13 +181,13 @@ internal class HeaderBar : RowPanel, EllipsisHostElement, IToolTipElement {
     this.panel = panel;
   }
 
-  bool EllipsisHostElement.IsHit {
+  bool EllipsisHostElement.Truncate {
     get {
       return true;
     }
   }
 
-  void EllipsisHostElement.SetHelpString(string helpString) {
+  void EllipsisHostElement.SetHtmlText(string helpString) {
     toolTipText = helpString;
   }
 

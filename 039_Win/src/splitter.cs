@@ -665,6 +665,16 @@ internal class WidthSplitterDragHandler : SplitterElement
 #region EllipsisTextElement
 
 /// <summary>
+/// The element that hosts an <see cref="EllipsisTextElement"/>: it says whether the text may be
+/// cut, and takes the whole text while a cut one is shown.
+/// </summary>
+internal interface EllipsisHostElement
+{
+	bool Truncate { get; }
+	void SetHtmlText(string text);
+}
+
+/// <summary>
 /// A text element which text could be truncated with 'ellipsis' at the end using given 'Truncate' property. 
 /// </summary>
 internal class EllipsisTextElement : TextElement

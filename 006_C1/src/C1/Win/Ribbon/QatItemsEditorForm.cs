@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using C1.Framework;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 
 namespace C1.Win.Ribbon
 {

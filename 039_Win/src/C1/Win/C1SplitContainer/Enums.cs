@@ -78,4 +78,36 @@ namespace C1.Win.C1SplitContainer
 		ToolTipUseFading,
 		UseSizingCursor,
 	}
+
+	/// <summary>
+	/// The default styles that SplitContainerTheme holds, one slot each, numbered from zero.
+	/// </summary>
+	internal enum ScStyles
+	{
+		CollapsingArea,
+		CollapsingHandle,
+		FixedLine,
+		OuterPanel,
+		PanelHeader,
+		PanelHeaderText,
+		PanelHost,
+		PanelTextCell,
+		CloseButtonCell,
+		CloseButton,
+		Splitter,
+		ViewPanel,
+	}
+
+	/// <summary>
+	/// The screen scaling step; its name is the suffix of the image resources built for it.
+	/// </summary>
+	internal enum DpiMode
+	{
+		Default,
+		Dpi120,
+		Dpi144,
+		Dpi192,
+		Dpi240,
+		HighDpi,
+	}
 }

@@ -203,4 +203,14 @@ namespace C1.Win.C1SplitContainer
 	#endregion ** DrawSplitterEventArgs
 
 	#endregion ** Arguments
+
+	/// <summary>
+	/// Represents the method that handles the <see cref="C1SplitterPanel.DrawHeader"/> event.
+	/// </summary>
+	public delegate void DrawHeaderEventHandler(object sender, DrawHeaderEventArgs e);
+
+	/// <summary>
+	/// Represents the method that handles the <see cref="C1SplitterPanel.DrawSplitter"/> event.
+	/// </summary>
+	public delegate void DrawSplitterEventHandler(object sender, DrawSplitterEventArgs e);
 }

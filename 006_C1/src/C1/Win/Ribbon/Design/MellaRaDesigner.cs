@@ -10,7 +10,7 @@ using System.Windows.Forms.Design;
 using System.Windows.Forms.Design.Behavior;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
-using C1.Win.Ribbon.Localization.DesignStrings;
+using static C1.Win.Ribbon.Localization.DesignStrings;
 using C1.Win.Localization.Design;
 using C1.Util.Licensing;
 using C1.Win.Ribbon.Localization;
