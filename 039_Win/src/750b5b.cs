@@ -64,7 +64,7 @@ internal class HeaderPanel : DockPanel {
     case PanelTextAlign.Right: style.HorizontalAlignment = Alignment.Far; break;
     case PanelTextAlign.Center: style.HorizontalAlignment = Alignment.Center; break;
     }
-    var color = panel.HeaderForeColor();
+    var color = panel.GetEffectiveHeaderForeColor();
     if (color.IsEmpty)
       color = splitContainer.ForeColor;
     style.ForeColor = color;
@@ -83,7 +83,7 @@ internal class HeaderPanel : DockPanel {
       case PanelTextAlign.Right: style.Padding = new Thickness(ScUtil.Scale(3), 0, ScUtil.Scale(splitContainer.HeaderTextOffset), 0); break;
       case PanelTextAlign.Center: style.Padding = new Thickness(ScUtil.Scale(3), 0, ScUtil.Scale(3), 0); break;
     }
-    color = panel.HeaderColor();
+    color = panel.GetEffectiveHeaderBackColor();
     if (color.IsEmpty)
       color = Color.Transparent;
     style.BackColor = color;
@@ -109,7 +109,7 @@ internal class HeaderPanel : DockPanel {
     else
       style.Corners = new Corners(0, splitContainer.Corners, 0, 0);
     style.Padding = new Thickness(ScUtil.Scale(2), 0, buttonCellPadding/2, 0);
-    style.BackColor = panel.CloseButtonCellColor();
+    style.BackColor = panel.GetEffectiveHeaderButtonBackColor();
     closeButtonContainer.Style = style;
     
     // Setup button style.
@@ -139,7 +139,7 @@ internal class HeaderPanel : DockPanel {
       // it from going negative.
       headerBar.Height = Math.Max(0, splitContainer.HeaderHeight - headerLineWidth); // Height without line below header.
       style = styleProvider[ScStyles.FixedLine].Clone();
-      style.BackColor = panel.LineBelowHeaderColor();
+      style.BackColor = panel.GetEffectiveHeaderLineColor();
       fixedLine.Height = headerLineWidth;
       fixedLine.Style = style;
       if (fixedLine.Parent == null)
@@ -154,9 +154,9 @@ internal class HeaderPanel : DockPanel {
   public override void OnClick(EventArgs e) {
     base.OnClick(e);
     // While loading, a click selects the panel in the designer instead of toggling it.
-    if (!panel.isLoading) {
+    if (!panel.IsInDesignMode) {
       if (panel.Enabled)
-        panel.Toggle();
+        panel.RaiseHeaderClick();
     } else if (panel.Site != null) {
       var selectionService = (System.ComponentModel.Design.ISelectionService)panel.Site.GetService(typeof(System.ComponentModel.Design.ISelectionService));
       if (selectionService != null)
@@ -166,8 +166,8 @@ internal class HeaderPanel : DockPanel {
 
   public override void OnDoubleClick(EventArgs e) {
     base.OnDoubleClick(e);
-    if (!panel.isLoading && panel.Enabled)
-      panel.Reset();
+    if (!panel.IsInDesignMode && panel.Enabled)
+      panel.RaiseHeaderDoubleClick();
   }
 }
 
@@ -203,7 +203,7 @@ internal class HeaderBar : RowPanel, EllipsisHostElement, IToolTipElement {
     Region savedClip = g.Clip;
     g.IntersectClip(rect);
     var args = new DrawHeaderEventArgs(g, rect);
-    panel.OnDrawHeader(args);
+    panel.RaiseDrawHeader(args);
     // When the handler reports it finished drawing, the default children such as the text are not
     // drawn over it.
     isDrawn = args.Finished;
@@ -217,13 +217,13 @@ internal class HeaderBar : RowPanel, EllipsisHostElement, IToolTipElement {
 
   public override void OnClick(EventArgs e) {
     if (panel.Enabled)
-      panel.Toggle();
+      panel.RaiseHeaderClick();
     base.OnClick(e);
   }
 
   public override void OnDoubleClick(EventArgs e) {
     if (panel.Enabled)
-      panel.Reset();
+      panel.RaiseHeaderDoubleClick();
     base.OnDoubleClick(e);
   }
 }

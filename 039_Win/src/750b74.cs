@@ -22,7 +22,7 @@ internal class CollapsingAreaPanel : RowPanel {
     var style = styleProvider[ScStyles.CollapsingArea].Clone();
     var splitContainer = panel.SplitContainer;
     style.BackColor = splitContainer.CollapsingAreaColor;
-    if (panel.IsHorizontal)
+    if (panel.IsSideDocked)
       Width = splitContainer.CollapsingHandleSize;
     else
       Height = splitContainer.CollapsingHandleSize;
@@ -125,7 +125,7 @@ internal class CloseButtonElement : ButtonElement, IToolTipElement {
 
   protected override void OnClick() {
     if (panel.Enabled)
-      panel.Close();
+      panel.RaiseCloseButtonClick();
   }
 
   /// <summary>
@@ -194,7 +194,7 @@ internal class PanelHost2 : DockPanel {
     Style = styleProvider[ScStyles.PanelHost];
 
     // Add the collapsing area if required.
-    if (panel.HasCollapsingArea()) {
+    if (panel.HasVisiblePanelAbove()) {
       collapsingArea.ApplyStyle(styleProvider);
       switch (panel.Dock) {
       case PanelDockStyle.Left:
@@ -219,14 +219,14 @@ internal class PanelHost2 : DockPanel {
       if (panel.BorderWidth > 0) {
         style = style.Clone();
         style.Border = new Thickness(panel.BorderWidth);
-        style.BorderColor = panel.BorderColor();
+        style.BorderColor = panel.GetEffectiveBorderColor();
         style.Corners = (Corners)panel.SplitContainer.Corners;
       }
       dockPanel.Style = style;
       AddChild(dockPanel, DockStyle.Fill);
       
       // Add header if shown.
-      if (panel.ShowHeader) {
+      if (panel.HasHeaderText) {
         headerPanel.ApplyStyle(styleProvider);
         dockPanel.AddChild(headerPanel, DockStyle.Top);
       } 
@@ -363,7 +363,7 @@ internal abstract class SplitterElement : RowPanel {
     var savedClip = g.Clip;
     g.IntersectClip(rect);
 
-    Panel.OnDrawSplitter(new DrawSplitterEventArgs(g, rect, Panel.IsHorizontal));
+    Panel.RaiseDrawSplitter(new DrawSplitterEventArgs(g, rect, Panel.IsSideDocked));
     g.Clip = savedClip;
   }
 }

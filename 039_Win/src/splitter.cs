@@ -48,7 +48,7 @@ internal class HeightSplitterDragHandler : SplitterElement
 	/// </summary>
 	protected override bool CanDrag()
 	{
-		int height = Panel._sizeTotal;
+		int height = Panel.AvailableSize;
 		if (height <= 0)
 			return false;
 
@@ -77,7 +77,7 @@ internal class HeightSplitterDragHandler : SplitterElement
 				// unless it is collapsed.
 				if (panel.Collapsible)
 				{
-					if (panel.IsHeightCollapsed)
+					if (panel.IsSideDocked)
 					{
 						maxHeight = Math.Min(maxHeight, height - panel.MinHeight);
 						hasRelative = true;
@@ -89,7 +89,7 @@ internal class HeightSplitterDragHandler : SplitterElement
 			}
 			// The last visible panel, or a collapsed one, takes the remaining space, so this panel
 			// may use everything left except that panel's minimum height.
-			if (i == n || panel.IsHeightCollapsed)
+			if (i == n || panel.IsSideDocked)
 			{
 				maxHeight = Math.Min(maxHeight, height - panel.MinHeight);
 				hasRelative = true;
@@ -252,7 +252,7 @@ internal class HeightSplitterDragHandler : SplitterElement
 		// gives 25.
 		if (Panel.KeepRelativeSize)
 		{
-			double rat = height * 100.0 / Panel._sizeTotal;
+			double rat = height * 100.0 / Panel.AvailableSize;
 			if (propSizeRatio != null)
 				propSizeRatio.SetValue(Panel, rat);
 			else
@@ -270,7 +270,7 @@ internal class HeightSplitterDragHandler : SplitterElement
 		// baseSize is how much this panel grew. The neighbour that absorbs the drag shrinks by the
 		// same amount.
 		int baseSize = height - _startHeight;
-		int avail = Panel._sizeTotal - height;
+		int avail = Panel.AvailableSize - height;
 		int splitterWidth = container.SplitterWidth;
 		int fixedLineWidth = container.FixedLineWidth;
 		int extraWidth = container.CollapsingHandleSize + fixedLineWidth;
@@ -291,13 +291,13 @@ internal class HeightSplitterDragHandler : SplitterElement
 			{
 				if (panel.Collapsible)
 				{
-					if (panel.IsHeightCollapsed)
+					if (panel.IsSideDocked)
 						break;
 					avail -= extraWidth;
 				}
 				continue;
 			}
-			if (panel.IsHeightCollapsed) break;
+			if (panel.IsSideDocked) break;
 
 			// Panels after the absorbing neighbour, panels with a different dock and fixed panels
 			// keep their captured height. Relative panels only have their ratio recomputed against
@@ -402,7 +402,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 	/// </summary>
 	protected override bool CanDrag()
 	{
-		int width = Panel._sizeTotal;
+		int width = Panel.AvailableSize;
 		if (width <= 0)
 			return false;
 
@@ -429,7 +429,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 			{
 				if (panel.Collapsible)
 				{
-					if (panel.IsWidthCollapsed)
+					if (panel.IsHorizontalDock)
 					{
 						maxWidth = Math.Min(maxWidth, width - panel.MinWidth);
 						hasRelative = true;
@@ -439,7 +439,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 				}
 				continue;
 			}
-			if (i == n || panel.IsWidthCollapsed)
+			if (i == n || panel.IsHorizontalDock)
 			{
 				maxWidth = Math.Min(maxWidth, width - panel.MinWidth);
 				hasRelative = true;
@@ -483,7 +483,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 
 		if (!Panel.ResizeWhileDragging)
 		{
-			if (Panel.ActualDock == PanelDockStyle.Left)
+			if (Panel.LayoutDockStyle == PanelDockStyle.Left)
 				_diff = Left - _startWidth;
 			else
 				_diff = Left + _startWidth;
@@ -516,7 +516,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 			DragOpaque(width);
 		else
 		{
-			if (Panel.ActualDock == PanelDockStyle.Left)
+			if (Panel.LayoutDockStyle == PanelDockStyle.Left)
 				Left = GetPanelWidth(loc) + _diff;
 			else
 				Left = _diff - GetPanelWidth(loc);
@@ -547,7 +547,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 		int width  = _startWidth;
 		int delta = loc.X - _startSplitterX;
 
-		if (Panel.ActualDock == PanelDockStyle.Left)
+		if (Panel.LayoutDockStyle == PanelDockStyle.Left)
 			width += delta;
 		else
 			width -= delta;
@@ -573,7 +573,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 
 		if (Panel.KeepRelativeSize)
 		{
-			double rat = width * 100.0 / Panel._sizeTotal;
+			double rat = width * 100.0 / Panel.AvailableSize;
 			if (propSizeRatio != null)
 				propSizeRatio.SetValue(Panel, rat);
 			else
@@ -588,7 +588,7 @@ internal class WidthSplitterDragHandler : SplitterElement
 		}
 
 		int baseSize = width - _startWidth;
-		int avail = Panel._sizeTotal - width;
+		int avail = Panel.AvailableSize - width;
 		int splitterWidth = container.SplitterWidth;
 		int fixedLineWidth = container.FixedLineWidth;
 		int extraWidth = container.CollapsingHandleSize + fixedLineWidth;
@@ -608,13 +608,13 @@ internal class WidthSplitterDragHandler : SplitterElement
 			{
 				if (panel.Collapsible)
 				{
-					if (panel.IsWidthCollapsed)
+					if (panel.IsHorizontalDock)
 						break;
 					avail -= extraWidth;
 				}
 				continue;
 			}
-			if (panel.IsWidthCollapsed) break;
+			if (panel.IsHorizontalDock) break;
 
 			if (hasRelative || panel.Dock != dockStyle || !panel.Resizable)
 			{

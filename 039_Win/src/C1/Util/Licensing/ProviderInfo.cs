@@ -24,5 +24,13 @@ namespace C1.Util.Licensing
 		{
 			return gcLicProvider.GetLicense(LicenseManager.CurrentContext, type, instance, true);
 		}
+
+		/// <summary>
+		/// Shows the licence report of the last validated licence for <paramref name="instance"/>.
+		/// </summary>
+		internal static void ShowAboutBox(object instance)
+		{
+			gcLicProvider.NotifyLicensed(instance);
+		}
 	}
 }

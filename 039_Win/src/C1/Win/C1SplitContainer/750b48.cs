@@ -138,6 +138,17 @@ namespace C1.Win.C1SplitContainer
     private C1SplitContainer splitContainer;
     private ButtonStyle parent;
     private Image image;
+
+    /// <summary>
+    /// The container the style is attached to; null until it is attached.
+    /// </summary>
+    internal C1SplitContainer Owner
+    {
+      get
+      {
+        return splitContainer;
+      }
+    }
     
     internal ButtonStyle Parent
     {
@@ -591,7 +602,7 @@ namespace C1.Win.C1SplitContainer
       // container and layout runs.
       base.InsertItem(index, panel);
 
-      panel.AttachSplitContainer(owner);
+      panel.AttachToContainer(owner);
       AddToContainer(panel);
 
       RefreshLayout();
@@ -606,12 +617,12 @@ namespace C1.Win.C1SplitContainer
       // The replaced panel is detached and removed from the owner's controls before the new one
       // takes its slot.
       var oldPanel = Items[index];
-      oldPanel.AttachSplitContainer(null);
+      oldPanel.AttachToContainer(null);
       owner.Controls.Remove(oldPanel);
 
       base.SetItem(index, panel);
 
-      panel.AttachSplitContainer(owner);
+      panel.AttachToContainer(owner);
       AddToContainer(panel);
 
       RefreshLayout();
@@ -625,7 +636,7 @@ namespace C1.Win.C1SplitContainer
 
       base.RemoveItem(index);
 
-      oldPanel.AttachSplitContainer(null);
+      oldPanel.AttachToContainer(null);
       owner.Controls.Remove(oldPanel);
 
       RefreshLayout();
@@ -641,7 +652,7 @@ namespace C1.Win.C1SplitContainer
       base.ClearItems();
 
       for (var i = 0; i < count; ++i)
-        panels[i].AttachSplitContainer(null);
+        panels[i].AttachToContainer(null);
     }
 
     internal void RefreshLayout()

@@ -304,12 +304,12 @@ namespace C1.Win.C1SplitContainer
 			}
 			set
 			{
-				// Clamped to the range 0 to Constants.MaxBorder. Relayout is deferred while
+				// Clamped to the range 0 to SplitterDefaults.ScaledHalfMaxSize. Relayout is deferred while
 				// initializing.
 				if (value < 0)
 					value = 0;
-				if (value > Constants.MaxBorder)
-					value = Constants.MaxBorder;
+				if (value > SplitterDefaults.ScaledHalfMaxSize)
+					value = SplitterDefaults.ScaledHalfMaxSize;
 				if (_borderWidth != value)
 				{
 					_borderWidth = value;
@@ -412,8 +412,8 @@ namespace C1.Win.C1SplitContainer
 			{
 				if (value < 0)
 					value = 0;
-				if (value > Constants.MaxHeaderHeight)
-					value = Constants.MaxHeaderHeight;
+				if (value > SplitterDefaults.ScaledMaxPanelSize)
+					value = SplitterDefaults.ScaledMaxPanelSize;
 
 				if (_headerHeight != value)
 				{
@@ -473,11 +473,11 @@ namespace C1.Win.C1SplitContainer
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected bool ShouldSerializeCloseButtonToolTip()
         {
-            return CloseButtonToolTip != Constants.CloseButtonToolTipDefault;
+            return CloseButtonToolTip != SplitterDefaults.CloseButtonToolTip;
         }
         public void ResetCloseButtonToolTip()
         {
-            CloseButtonToolTip = Constants.CloseButtonToolTipDefault;
+            CloseButtonToolTip = SplitterDefaults.CloseButtonToolTip;
         }
 
 		/// <summary>
@@ -620,11 +620,11 @@ namespace C1.Win.C1SplitContainer
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected bool ShouldSerializeCollapsedToolTip()
         {
-            return CollapsedToolTip != Constants.CollapsedToolTipDefault;
+            return CollapsedToolTip != SplitterDefaults.ExpandText;
         }
         public void ResetCollapsedToolTip()
         {
-            CollapsedToolTip = Constants.CollapsedToolTipDefault;
+            CollapsedToolTip = SplitterDefaults.ExpandText;
         }
 
 		/// <summary>
@@ -654,11 +654,11 @@ namespace C1.Win.C1SplitContainer
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected bool ShouldSerializeCollapsingToolTip()
         {
-            return CollapsingToolTip != Constants.CollapsingToolTipDefault;
+            return CollapsingToolTip != SplitterDefaults.MinimizeText;
         }
         public void ResetCollapsingToolTip()
         {
-            CollapsingToolTip = Constants.CollapsingToolTipDefault;
+            CollapsingToolTip = SplitterDefaults.MinimizeText;
         }
 
 		/// <summary>
@@ -801,8 +801,8 @@ namespace C1.Win.C1SplitContainer
 			{
 				if (value < 0)
 					value = 0;
-				if (value > Constants.MaxHeaderHeight)
-					value = Constants.MaxHeaderHeight;
+				if (value > SplitterDefaults.ScaledMaxPanelSize)
+					value = SplitterDefaults.ScaledMaxPanelSize;
 
 				if (_captionOffset != value)
 				{
@@ -889,8 +889,8 @@ namespace C1.Win.C1SplitContainer
 			{
 				if (value < 0)
 					value = 0;
-				if (value > Constants.MaxSplitterWidth)
-					value = Constants.MaxSplitterWidth;
+				if (value > SplitterDefaults.ScaledHalfMaxSize)
+					value = SplitterDefaults.ScaledHalfMaxSize;
 
 				if (_splitterWidth != value)
 				{
@@ -1032,11 +1032,11 @@ namespace C1.Win.C1SplitContainer
 						{
 							if (value)
 							{
-								p._NotifyNestedScs();
+								p.CopyAppearanceToNested();
 							}
 							else
 							{
-								p._ResetInheritedSchProperties();
+								p.SyncNestedAppearance();
 							}
 						}
 					}
@@ -1072,9 +1072,9 @@ namespace C1.Win.C1SplitContainer
 
 		private void _ResetToolTipDefaultProperties()
 		{
-			_closeButtonToolTip = Constants.CloseButtonToolTipDefault;
-			_collapsedToolTip = Constants.CollapsedToolTipDefault;
-			_collapsingToolTip = Constants.CollapsingToolTipDefault;
+			_closeButtonToolTip = SplitterDefaults.CloseButtonToolTip;
+			_collapsedToolTip = SplitterDefaults.ExpandText;
+			_collapsingToolTip = SplitterDefaults.MinimizeText;
 
 			ShowToolTips = true;
 			C1.Win.C1SuperTooltip.C1SuperTooltipBase t = InnerTooltip;
@@ -2054,7 +2054,7 @@ namespace C1.Win.C1SplitContainer
         {
             get
             {
-                return VisualStyleManager.GetVisualStyle(this);
+                return VisualStylePreset.DetectPreset(this);
             }
             set
             {
@@ -2066,7 +2066,7 @@ namespace C1.Win.C1SplitContainer
                     // refresh are skipped, leaving them to that caller.
                     var manageInit = _initializing;
                     _initializing = true;
-                    VisualStyleManager.SetVisualStyle(this, value);
+                    VisualStylePreset.ApplyPreset(this, value);
 
                     if (!manageInit)
                     {
@@ -2090,7 +2090,7 @@ namespace C1.Win.C1SplitContainer
             {
                 foreach (C1SplitterPanel p in _panels)
                 {
-                    p._NotifyNestedScs(kind);
+                    p.PropagateNestedAppearance(kind);
                 }
             }
         }

@@ -184,7 +184,7 @@ namespace C1.Win.C1SplitContainer
 		/// Returns the panel's own border colour, or the container's FixedLineColor when the
 		/// panel's colour is Color.Empty.
 		/// </summary>
-		internal Color InstallScrollBars()
+		internal Color GetEffectiveBorderColor()
 		{
 			Color result = BorderColor;
 			if (result.IsEmpty && _splitContainer != null)
@@ -880,7 +880,7 @@ namespace C1.Win.C1SplitContainer
 		/// Returns the effective header background: the panel's own colour, or the container's
 		/// HeaderBackColor when unset. Nested containers receive this value.
 		/// </summary>
-		internal Color UninstallScrollBars()
+		internal Color GetEffectiveHeaderBackColor()
 		{
 			Color result = _headerBackColor;
 			if (result.IsEmpty && _splitContainer != null)
@@ -938,7 +938,7 @@ namespace C1.Win.C1SplitContainer
 		/// Returns the effective header foreground: the panel's own colour, or the container's
 		/// HeaderForeColor when unset. Nested containers receive this value.
 		/// </summary>
-		internal Color UpdateScrollSize()
+		internal Color GetEffectiveHeaderForeColor()
 		{
 			Color result = _headerForeColor;
 			if (result.IsEmpty && _splitContainer != null)
@@ -1564,6 +1564,46 @@ namespace C1.Win.C1SplitContainer
 		}
 
 		/// <summary>
+		/// The area the container gives the panel: the bounds of its element.
+		/// </summary>
+		internal Rectangle ChildrenBounds
+		{
+			get { return _panelHost.Bounds; }
+		}
+
+		/// <summary>
+		/// The panel's current extent across, as laid out.
+		/// </summary>
+		internal int ContentWidth
+		{
+			get { return _panelHost.Width; }
+		}
+
+		/// <summary>
+		/// The panel's current extent down, as laid out.
+		/// </summary>
+		internal int ContentHeight
+		{
+			get { return _panelHost.Height; }
+		}
+
+		/// <summary>
+		/// The width last assigned, before the header, border and handle are added.
+		/// </summary>
+		internal int _OriginalWidth
+		{
+			get { return _width; }
+		}
+
+		/// <summary>
+		/// The height last assigned, before the header, border and handle are added.
+		/// </summary>
+		internal int _OriginalHeight
+		{
+			get { return _height; }
+		}
+
+		/// <summary>
 		/// Gets a value indicating whether the panel header is visible.
 		/// </summary>
 		internal bool  HasHeaderText
@@ -1929,23 +1969,23 @@ namespace C1.Win.C1SplitContainer
 					{
 						// The header colours pass on this panel's effective colour rather than the
 						// container's raw value.
-						c.HeaderBackColor = UninstallScrollBars();
+						c.HeaderBackColor = GetEffectiveHeaderBackColor();
 					}
 					else
 					{
 						prop = TypeDescriptor.GetProperties(c)["HeaderBackColor"];
-						prop.SetValue(c, UninstallScrollBars());
+						prop.SetValue(c, GetEffectiveHeaderBackColor());
 					}
 					break;
 				case ChangeKind.HeaderForeColor:
 					if (!c.IsInDesignMode)
 					{
-						c.HeaderForeColor = UpdateScrollSize();
+						c.HeaderForeColor = GetEffectiveHeaderForeColor();
 					}
 					else
 					{
 						prop = TypeDescriptor.GetProperties(c)["HeaderForeColor"];
-						prop.SetValue(c, UpdateScrollSize());
+						prop.SetValue(c, GetEffectiveHeaderForeColor());
 					}
 					break;
 				case ChangeKind.HeaderHeight:
@@ -2207,8 +2247,8 @@ namespace C1.Win.C1SplitContainer
 				child.FixedLineWidth = parent.FixedLineWidth;
 				// The header colours use this panel's effective values, so a colour set on the
 				// panel wins over the container's.
-				child.HeaderBackColor = UninstallScrollBars();
-				child.HeaderForeColor = UpdateScrollSize();
+				child.HeaderBackColor = GetEffectiveHeaderBackColor();
+				child.HeaderForeColor = GetEffectiveHeaderForeColor();
 				child.HeaderHeight = parent.HeaderHeight;
 				child.HeaderLineWidth = parent.HeaderLineWidth;
 				child.HeaderTextOffset = parent.HeaderTextOffset;
@@ -2282,10 +2322,10 @@ namespace C1.Win.C1SplitContainer
 				prop.SetValue(child, parent.FixedLineWidth);
 
 				prop = TypeDescriptor.GetProperties(child)["HeaderBackColor"];
-				prop.SetValue(child, UninstallScrollBars());
+				prop.SetValue(child, GetEffectiveHeaderBackColor());
 
 				prop = TypeDescriptor.GetProperties(child)["HeaderForeColor"];
-				prop.SetValue(child, UpdateScrollSize());
+				prop.SetValue(child, GetEffectiveHeaderForeColor());
 
 				prop = TypeDescriptor.GetProperties(child)["HeaderHeight"];
 				prop.SetValue(child, parent.HeaderHeight);
