@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
+using C1.Win;
 using C1.Win.C1SplitContainer;
 
 /// <summary>
