@@ -40,5 +40,43 @@ namespace Tests.ControlBase
                 Assert.Equal(VisualStyle.System, get());
             }
         }
+
+        // A panel's ratio of the remaining area is kept between 0 and 100, to three decimals.
+        [Fact]
+        public void SizeRatioIsClampedAndRounded()
+        {
+            using (var panel = new C1SplitterPanel())
+            {
+                panel.SizeRatio = 12.34567;
+                Assert.Equal(12.346, panel.SizeRatio);
+                panel.SizeRatio = -5;
+                Assert.Equal(0, panel.SizeRatio);
+                panel.SizeRatio = 150;
+                Assert.Equal(100, panel.SizeRatio);
+            }
+        }
+
+        // Without a licence key the container is not built: the licence manager shows its message
+        // (dismissed here as a user would) and the constructor throws.
+        [Fact]
+        public void ContainerIsNotBuiltWithoutALicence()
+        {
+            string shown = null;
+            using (var dismiss = new Timer { Interval = 100 })
+            {
+                dismiss.Tick += (o, e) =>
+                {
+                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                        if (f.Modal)
+                        {
+                            shown = f.Text;
+                            f.Close();
+                        }
+                };
+                dismiss.Start();
+                Assert.Throws<System.ComponentModel.LicenseException>(() => new C1SplitContainer());
+            }
+            Assert.Equal("License", shown);
+        }
     }
 }
