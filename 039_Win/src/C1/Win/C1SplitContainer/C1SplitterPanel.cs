@@ -344,10 +344,10 @@ namespace C1.Win.C1SplitContainer
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public bool Collapsed
 		{
-			// This reads the tracked visibility rather than querying Visible; the setter writes
-			// Visible directly.
-			get { return _visibleState; }
-			set { Visible = value; }
+			// A collapsed panel is a hidden one. This reads the tracked visibility rather than
+			// querying Visible; the setter writes Visible directly.
+			get { return !_visibleState; }
+			set { Visible = !value; }
 		}
 
 		/// <summary>
