@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using C1.Win.C1Chart;
+using C1.Win.C1ChartBase;
 
 /// <summary>
 /// Property item that keeps a copy of a border's settings, edits it in BorderPickerForm and writes

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 
 using C1.Win.C1Chart;
+using C1.Win.C1ChartBase;
 
 /// <summary>
 /// Popup for a border's style, color, thickness and four corner roundings, with a live preview in

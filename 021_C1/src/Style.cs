@@ -5,6 +5,6 @@ internal class GradientStyleEditor : GradientStyleEditorBase
 {
 }
 ///	<include file='docs/C1Chart.xml' path='doc/HatchEditor/*'/>	
-internal class HatchStyleEditor2 : HatchStyleEditorBase
+internal class HatchStyleEditor2 : HatchStyleEditor
 {
 }

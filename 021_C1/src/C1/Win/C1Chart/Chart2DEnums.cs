@@ -29,6 +29,24 @@ namespace C1.Win.C1Chart
 		Auto, North, NorthEast, East, SouthEast, South, SouthWest, West, NorthWest, Center, Radial, RadialText, Orthogonal
 	}
 
+	/// <summary>Horizontal alignment of text; General aligns numbers far and other text near.</summary>
+	public enum AlignHorzEnum
+	{
+		General, Near, Center, Far, Justify, Default
+	}
+
+	/// <summary>Vertical alignment of text.</summary>
+	public enum AlignVertEnum
+	{
+		Top, Center, Bottom
+	}
+
+	/// <summary>Placement of a background image.</summary>
+	public enum AlignImageEnum
+	{
+		Hide, Left, Right, Top, Bottom, Center, Scale, Stretch, Tile
+	}
+
 	/// <summary>How the points of a series are joined.</summary>
 	public enum FitTypeEnum
 	{

@@ -242,7 +242,7 @@ namespace C1.Win.C1Chart
 				| DataAppearanceEnum.FillColor1
 				| DataAppearanceEnum.Offset)]
 		[XmlAttribute]
-		[Editor(typeof(AppearanceEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof(C1.Win.C1ChartBase.FlagEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		public DataAppearanceEnum Appearance
 		{
 			get

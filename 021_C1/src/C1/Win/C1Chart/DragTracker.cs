@@ -242,14 +242,14 @@ namespace C1.Win.C1Chart
 	[Editor(typeof(AxesCollectionEditor), typeof(UITypeEditor))]
 	public class AxesCollection : System.Collections.ReadOnlyCollectionBase
 	{
-		internal ChartModel OwnerModel;
+		internal AxesChartArea OwnerModel;
 
 		internal AxisCollection ToAxisList()
 		{
 			return new AxisCollection(this);
 		}
 
-		internal AxesCollection(ChartModel model)
+		internal AxesCollection(AxesChartArea model)
 		{
 			OwnerModel = model;
 			Area area = Area.FromModel(OwnerModel);

@@ -7,11 +7,11 @@ using C1.Win.C1ChartBase;
 
 namespace C1.Win.C1Chart
 {
-	internal class GradientStyleEditor : gradientStyleEditorBase
+	internal class GradientStyleEditor : global::GradientStyleEditorBase
 	{
 	}
 
-	internal class HatchStyleEditor : hatchStyleEditorBase
+	internal class HatchStyleEditor : global::HatchStyleEditor
 	{
 	}
 

@@ -84,7 +84,7 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		[LocalizedDescription("Gets or sets the interaction appearance.")]
 		[DefaultValue(InteractionAppearance.Default)]
-		[Editor(typeof(AppearanceEditor), typeof(UITypeEditor))]
+		[Editor(typeof(C1.Win.C1ChartBase.FlagEditor), typeof(UITypeEditor))]
 		public InteractionAppearance Appearance
 		{
 			get { return _appearance; }
@@ -1058,7 +1058,7 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		[LocalizedDescription("Gets or sets the key modifier.")]
 		[TypeConverter(typeof(KeysStandardValuesConverter))]
-		[Editor(typeof(AppearanceEditor), typeof(UITypeEditor))]
+		[Editor(typeof(C1.Win.C1ChartBase.FlagEditor), typeof(UITypeEditor))]
 		public Keys Modifier { get { return m_modifier; } set { m_modifier = value; } }
 		/// <summary>
 		/// Gets or sets the axis or axes that will be used in transformation action.

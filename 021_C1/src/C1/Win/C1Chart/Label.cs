@@ -1195,7 +1195,7 @@ namespace C1.Win.C1Chart
 		[DefaultValue(AutoLabelArrangementOptions.Default)]
 		[System.Xml.Serialization.XmlAttributeAttribute]
 		[RefreshProperties(RefreshProperties.All)]
-		[Editor(typeof(AppearanceEditor), typeof(UITypeEditor))]
+		[Editor(typeof(FlagEditor), typeof(UITypeEditor))]
 		public AutoLabelArrangementOptions Options
 		{
 			get { return (AutoLabelArrangementOptions)m_flags; }

@@ -335,10 +335,10 @@ namespace C1.Win.C1Chart
             /// Gets or sets the type of light gradient.
             /// </summary>
             [LocalizedDescription("Gets or sets the type of light gradient.")]
-            public LightGradientEnum Gradient
+            public LightGradient Gradient
             {
                 // Stored as the enum's integer value and cast back on read.
-                get { return (LightGradientEnum)(int)_owner._painter.GetElementValue(_owner._styleName, "Gradient"); }
+                get { return (LightGradient)(int)_owner._painter.GetElementValue(_owner._styleName, "Gradient"); }
                 set { _owner._painter.SetElementValue(_owner._styleName, "Gradient", (int)value); }
             }
         }
