@@ -467,7 +467,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
         if (this.m_text.Length > 0)
         {
             if (this.m_ChartStyle.HorizontalAlignment != C1.Util.Styles.AlignHorzEnum.Center ||
-               m_ChartStyle.VerticalAlignment != C1.Util.Styles.AlignVertEnum.Center)
+               m_ChartStyle.TextVerticalAlignment != C1.Util.Styles.AlignVertEnum.Center)
             {
                 C1.Win.C1ChartBase.CompassEnum old = this.m_compass;
                 this.m_compass = this.GetTextCompass();

@@ -39,12 +39,12 @@ internal class BarChartRenderer : SeriesRenderer
 			r.Inflate(1, 1);
 			g.SetClip(r);
 			ChartData chartData = Group.ChartData;
-			ChartAxis xAxis = Layout.x;
+			ChartAxis xAxis = Layout.PrimaryXAxis;
 			ChartAxis yAxis;
 			if (Group.DrawingOrder == 0)
-				yAxis = Layout.y;
+				yAxis = Layout.PrimaryYAxis;
 			else
-				yAxis = Layout.z;
+				yAxis = Layout.PrimaryY2Axis;
 
 			BarHitTester hitTester = new BarHitTester(Canvas, Group);
 			Group.Plot = hitTester;
@@ -300,33 +300,33 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										bar.cm_ = entries[k].Value / total;
+										bar.Height = entries[k].Value / total;
 										if (reverseStack && k == 0)
 										{
-											bar.ck_ = 0d;
+											bar.Y = 0d;
 										}
 										else if (k > 0)
 										{
-											bar.cm_ -= entries[k - 1].Value / total;
-											bar.ck_ = entries[k - 1].Value / total;
+											bar.Height -= entries[k - 1].Value / total;
+											bar.Y = entries[k - 1].Value / total;
 										}
 									}
 								}
 								else
 								{
-									bar.cm_ = entries[k].Value;
+									bar.Height = entries[k].Value;
 									// A stack of one sign starts from 0 at the first entry and
 									// again at the first non-negative entry, lastNegative + 1.
 									// Every other entry spans from the previous cumulative value
 									// to its own.
 									if (reverseStack && (k == 0 || k == lastNegative + 1))
 									{
-										bar.ck_ = 0d;
+										bar.Y = 0d;
 									}
 									else if (k != 0 && k != lastNegative + 1)
 									{
-										bar.cm_ -= entries[k - 1].Value;
-										bar.ck_ = entries[k - 1].Value;
+										bar.Height -= entries[k - 1].Value;
+										bar.Y = entries[k - 1].Value;
 									}
 								}
 							}
@@ -335,31 +335,31 @@ internal class BarChartRenderer : SeriesRenderer
 								if (!multiRow)
 								{
 									if (reverseOrder)
-										bar.cj_ -= bar.cl_ * (1f - overlap);
+										bar.X -= bar.Width * (1f - overlap);
 									else
-										bar.cj_ += bar.cl_ * (1f - overlap);
+										bar.X += bar.Width * (1f - overlap);
 								}
-								bar.cm_ = entries[k].Value;
+								bar.Height = entries[k].Value;
 							}
 
 							if (visible)
 							{
 								DataPoint[] points = new DataPoint[]
 								{
-									new DataPoint(bar.cj_, bar.ck_),
-									new DataPoint(bar.cj_ + bar.cl_, bar.ck_ + bar.cm_)
+									new DataPoint(bar.X, bar.Y),
+									new DataPoint(bar.X + bar.Width, bar.Y + bar.Height)
 								};
 								// inRange is taken before clamping, so a bar lying fully outside
 								// the axes keeps zero size after clamping and is not widened
 								// below.
-								bool inRange = (xAxis.Minimum <= points[0].cf_ && points[0].cf_ <= xAxis.Maximum
-										|| xAxis.Minimum <= points[1].cf_ && points[1].cf_ <= xAxis.Maximum)
-									&& (yAxis.Minimum <= points[0].cg_ && points[0].cg_ <= yAxis.Maximum
-										|| yAxis.Minimum <= points[1].cg_ && points[1].cg_ <= yAxis.Maximum);
-								points[0].cf_ = ChartMath.Clamp(points[0].cf_, xAxis.Minimum, xAxis.Maximum);
-								points[0].cg_ = ChartMath.Clamp(points[0].cg_, yAxis.Minimum, yAxis.Maximum);
-								points[1].cf_ = ChartMath.Clamp(points[1].cf_, xAxis.Minimum, xAxis.Maximum);
-								points[1].cg_ = ChartMath.Clamp(points[1].cg_, yAxis.Minimum, yAxis.Maximum);
+								bool inRange = (xAxis.Minimum <= points[0].X && points[0].X <= xAxis.Maximum
+										|| xAxis.Minimum <= points[1].X && points[1].X <= xAxis.Maximum)
+									&& (yAxis.Minimum <= points[0].Y && points[0].Y <= yAxis.Maximum
+										|| yAxis.Minimum <= points[1].Y && points[1].Y <= yAxis.Maximum);
+								points[0].X = ChartMath.Clamp(points[0].X, xAxis.Minimum, xAxis.Maximum);
+								points[0].Y = ChartMath.Clamp(points[0].Y, yAxis.Minimum, yAxis.Maximum);
+								points[1].X = ChartMath.Clamp(points[1].X, xAxis.Minimum, xAxis.Maximum);
+								points[1].Y = ChartMath.Clamp(points[1].Y, yAxis.Minimum, yAxis.Maximum);
 								if (logX | logY)
 									points = ScalePoints(points, chartData.Hole, xAxis, yAxis);
 								points = transform.j(points);
@@ -368,21 +368,21 @@ internal class BarChartRenderer : SeriesRenderer
 								// inverted axes, so the corners are reordered to give a positive
 								// width and height.
 								double swap = 0d;
-								if (points[0].cf_ > points[1].cf_)
+								if (points[0].X > points[1].X)
 								{
-									swap = points[0].cf_;
-									points[0].cf_ = points[1].cf_;
-									points[1].cf_ = swap;
+									swap = points[0].X;
+									points[0].X = points[1].X;
+									points[1].X = swap;
 								}
-								if (points[0].cg_ > points[1].cg_)
+								if (points[0].Y > points[1].Y)
 								{
-									swap = points[0].cg_;
-									points[0].cg_ = points[1].cg_;
-									points[1].cg_ = swap;
+									swap = points[0].Y;
+									points[0].Y = points[1].Y;
+									points[1].Y = swap;
 								}
 
-								AxisRangePair pixelRange = new AxisRangePair(points[0].cf_, points[0].cg_,
-									points[1].cf_ - points[0].cf_, points[1].cg_ - points[0].cg_);
+								AxisRangePair pixelRange = new AxisRangePair(points[0].X, points[0].Y,
+									points[1].X - points[0].X, points[1].Y - points[0].Y);
 								RectangleF bounds = pixelRange.g();
 								if (inRange)
 								{

@@ -20,7 +20,7 @@ class BarHitTester : ChartPointMapper
 	//------------------------------------------------------------------
     private bool IsReversed
     {
-        get { return Host.Model.y.cn; }
+        get { return Host.Model.PrimaryYAxis.cn; }
     }
 
 	/// <summary>
@@ -62,7 +62,7 @@ class BarHitTester : ChartPointMapper
 			return r;
 		if (barLayout == null)
 			return r;
-		double x = point.cf_;
+		double x = point.X;
 		// Float X values are rounded the same way as for display so the group lookup matches the
 		// key the layout used.
 		if (this.GetSeries(index).X.DataType == typeof(float))
@@ -238,7 +238,7 @@ class BarHitTester : ChartPointMapper
 				for (int i = 0; i < count; i++)
 				{
 					DataPoint pcd = points[i];
-					if (!cds.IsHole(pcd.cf_) && !cds.IsHole(pcd.cg_))
+					if (!cds.IsHole(pcd.X) && !cds.IsHole(pcd.Y))
 					{
 						dist = this.GetDistanceToBounds(XPixel, YPixel, coordinateFocus, si, i);
 						if (dist < minDist)

@@ -34,8 +34,8 @@ internal class BorderPickerForm : PopupDialogForm
 
 	public Color BorderColor
 	{
-		get {return colorButton.Color;}
-		set {colorButton.Color = value;}
+		get {return colorButton.SelectedColor;}
+		set {colorButton.SelectedColor = value;}
 	}
 	
 	public int Thickness
@@ -485,10 +485,10 @@ internal class BorderPickerForm : PopupDialogForm
 				// The local style enum is cast to the library's border style enum, so the two must
 				// keep matching values.
 				axisBorder = BorderFactory.CreateWithMargins
-					((C1.Util.Styles.Borders.BorderStyleEnum)borderStyleList.Value,this.colorButton.Color,(int)udThickness.Value,r0,r1,r2,r3);
+					((C1.Util.Styles.Borders.BorderStyleEnum)borderStyleList.Value,this.colorButton.SelectedColor,(int)udThickness.Value,r0,r1,r2,r3);
 			}
 			else
-				axisBorder = BorderFactory.Create((C1.Util.Styles.Borders.BorderStyleEnum)borderStyleList.Value,this.colorButton.Color,(int)udThickness.Value);
+				axisBorder = BorderFactory.Create((C1.Util.Styles.Borders.BorderStyleEnum)borderStyleList.Value,this.colorButton.SelectedColor,(int)udThickness.Value);
 			Rectangle r=btnSample.ClientRectangle;
 			// An 8-pixel inset keeps the border sample clear of the button's own edge.
 			r.Inflate(-8,-8);

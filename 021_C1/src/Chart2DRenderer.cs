@@ -295,14 +295,14 @@ internal class Chart2DRenderer : SeriesRenderer
 		g.SetClip(gRect);
 		ChartData cData = Group.ChartData;
 		
-		ChartAxis xAxis = Layout.AxisX;
+		ChartAxis xAxis = Layout.PrimaryXAxis;
 		ChartAxis az;
 
 		// DrawingOrder 0 plots against the primary Y axis; any other value uses Y2.
 		if (Group.DrawingOrder == 0)
-			az = Layout.AxisY;
+			az = Layout.PrimaryYAxis;
 		else
-			az = Layout.AxisY2;
+			az = Layout.PrimaryY2Axis;
 		// Compare the sign of the axis limits to determine whether the
 		// base line should go through the origin.
 		double az_Min = 0;

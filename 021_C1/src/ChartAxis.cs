@@ -112,27 +112,27 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         switch (id)
         {
             case AxisIdEnum.X:
-                m_ChartStyle.RotationValue = Styles.RotationEnum.Rotate0;
-                m_ChartStyle.HorizontalAlignValue = Styles.AlignHorzEnum.Center;
-                m_ChartStyle.VerticalAlignValue = Styles.AlignVertEnum.Bottom;
+                m_ChartStyle.TextRotation = Styles.RotationEnum.Rotate0;
+                m_ChartStyle.HorizontalAlignment = Styles.AlignHorzEnum.Center;
+                m_ChartStyle.TextVerticalAlignment = Styles.AlignVertEnum.Bottom;
                 m_compass = RectCompassEnum.South;
                 hitIndex = 6;
                 axisName = "X";
                 break;
 
             case AxisIdEnum.Y:
-                m_ChartStyle.RotationValue = Styles.RotationEnum.Rotate270;
-                m_ChartStyle.HorizontalAlignValue = Styles.AlignHorzEnum.Near;
-                m_ChartStyle.VerticalAlignValue = Styles.AlignVertEnum.Center;
+                m_ChartStyle.TextRotation = Styles.RotationEnum.Rotate270;
+                m_ChartStyle.HorizontalAlignment = Styles.AlignHorzEnum.Near;
+                m_ChartStyle.TextVerticalAlignment = Styles.AlignVertEnum.Center;
                 m_compass = RectCompassEnum.West;
                 hitIndex = 7;
                 axisName = "Y";
                 break;
 
             case AxisIdEnum.Y2:
-                m_ChartStyle.RotationValue = Styles.RotationEnum.Rotate90;
-                m_ChartStyle.HorizontalAlignValue = Styles.AlignHorzEnum.Far;
-                m_ChartStyle.VerticalAlignValue = Styles.AlignVertEnum.Center;
+                m_ChartStyle.TextRotation = Styles.RotationEnum.Rotate90;
+                m_ChartStyle.HorizontalAlignment = Styles.AlignHorzEnum.Far;
+                m_ChartStyle.TextVerticalAlignment = Styles.AlignVertEnum.Center;
                 m_compass = RectCompassEnum.East;
                 hitIndex = 8;
                 axisName = "Y2";
@@ -370,8 +370,8 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
     internal Styles.RotationEnum Rotation
     {
-        get { return m_ChartStyle.RotationValue; }
-        set { m_ChartStyle.RotationValue = value; }
+        get { return m_ChartStyle.TextRotation; }
+        set { m_ChartStyle.TextRotation = value; }
     }
 
     internal override int HitTest(int x, int y)
@@ -1389,18 +1389,18 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
     internal StringAlignment GetVerticalAlignment()
     {
-        if (StyleReference.VerticalAlignValue == Styles.AlignVertEnum.Bottom)
+        if (StyleReference.TextVerticalAlignment == Styles.AlignVertEnum.Bottom)
             return StringAlignment.Near;
-        if (StyleReference.VerticalAlignValue == Styles.AlignVertEnum.Top)
+        if (StyleReference.TextVerticalAlignment == Styles.AlignVertEnum.Top)
             return StringAlignment.Far;
         return StringAlignment.Center;
     }
 
     internal StringAlignment GetHorizontalAlignment()
     {
-        if (StyleReference.HorizontalAlignValue == Styles.AlignHorzEnum.Near)
+        if (StyleReference.HorizontalAlignment == Styles.AlignHorzEnum.Near)
             return StringAlignment.Near;
-        if (StyleReference.HorizontalAlignValue == Styles.AlignHorzEnum.Far)
+        if (StyleReference.HorizontalAlignment == Styles.AlignHorzEnum.Far)
             return StringAlignment.Far;
         return StringAlignment.Center;
     }
@@ -1409,30 +1409,30 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
     {
         if (alignment == StringAlignment.Near)
         {
-            StyleReference.VerticalAlignValue = Styles.AlignVertEnum.Bottom;
+            StyleReference.TextVerticalAlignment = Styles.AlignVertEnum.Bottom;
             return;
         }
         if (alignment == StringAlignment.Far)
         {
-            StyleReference.VerticalAlignValue = Styles.AlignVertEnum.Top;
+            StyleReference.TextVerticalAlignment = Styles.AlignVertEnum.Top;
             return;
         }
-        StyleReference.VerticalAlignValue = Styles.AlignVertEnum.Center;
+        StyleReference.TextVerticalAlignment = Styles.AlignVertEnum.Center;
     }
 
     internal void SetHorizontalAlignment(StringAlignment alignment)
     {
         if (alignment == StringAlignment.Near)
         {
-            StyleReference.HorizontalAlignValue = Styles.AlignHorzEnum.Near;
+            StyleReference.HorizontalAlignment = Styles.AlignHorzEnum.Near;
             return;
         }
         if (alignment == StringAlignment.Far)
         {
-            StyleReference.HorizontalAlignValue = Styles.AlignHorzEnum.Far;
+            StyleReference.HorizontalAlignment = Styles.AlignHorzEnum.Far;
             return;
         }
-        StyleReference.HorizontalAlignValue = Styles.AlignHorzEnum.Center;
+        StyleReference.HorizontalAlignment = Styles.AlignHorzEnum.Center;
     }
 
     internal StringAlignment TextAlignment

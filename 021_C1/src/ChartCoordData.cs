@@ -166,12 +166,12 @@ internal class ChartCoordData
         double hole = HoleValue;
         if (xValues == null)
             xValues = CreateIndexArray(count);
-        if (index >= xValues.Length && !series.IsHole(point.cf_))
+        if (index >= xValues.Length && !series.IsHole(point.X))
             xValues = ExtendArrayOrNull(xValues, count, hole);
-        xValues[index] = point.cf_;
-        if (index >= yValues.Length && !series.IsHole(point.cg_))
+        xValues[index] = point.X;
+        if (index >= yValues.Length && !series.IsHole(point.Y))
             yValues = ExtendArrayOrNull(yValues, count, hole);
-        yValues[index] = point.cg_;
+        yValues[index] = point.Y;
     }
 
     internal Type GetDataType(CoordKind kind)
@@ -362,8 +362,8 @@ internal class ChartCoordData
         double[] y = new double[n];
         for (int i = 0; i < n; i++)
         {
-            x[i] = points[i].cf_;
-            y[i] = points[i].cg_;
+            x[i] = points[i].X;
+            y[i] = points[i].Y;
         }
         xValues = x;
         yValues = y;
@@ -413,14 +413,14 @@ internal class ChartCoordData
             // Values missing off the end of a shorter array and values equal to the per-axis hole
             // both become the common hole.
             if (i < xLength && x[i] != xHole)
-                points[i].cf_ = x[i];
+                points[i].X = x[i];
             else
-                points[i].cf_ = hole;
+                points[i].X = hole;
 
             if (i < yLength && y[i] != yHole)
-                points[i].cg_ = y[i];
+                points[i].Y = y[i];
             else
-                points[i].cg_ = hole;
+                points[i].Y = hole;
         }
         return points;
     }

@@ -436,7 +436,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				PointF relativePoint = ZeroPointF;
 				// In one axis mode, the Y anchor uses the X value of the indexed point; otherwise
 				// it is taken at X=0 on the axis.
-				if (Owner.ChartAreaCore.x.ay_)
+				if (Owner.ChartAreaCore.PrimaryXAxis.ay_)
 				{
 					DataPoint pointValue = Group.GetPointValue(attachData.SeriesIndex, attachData.PointIndex);
 					if (!DataPoint.c(pointValue))
@@ -445,7 +445,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 						isPlaceable = false;
 						return; 
 					}
-					relativePoint = ToPointF(Group.GetPixelAt(pointValue.cf_, attachData.Y));
+					relativePoint = ToPointF(Group.GetPixelAt(pointValue.X, attachData.Y));
 				}
 				else
 				{
@@ -470,7 +470,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				// Keeps the data point's coordinate along one axis, chosen by the flag on
 				// ChartAreaCore, so the label follows the point along that axis and the requested
 				// Y along the other.
-				if (Owner.ChartAreaCore.x.az_)
+				if (Owner.ChartAreaCore.PrimaryXAxis.az_)
 				{
 					if (Owner.ChartAreaCore.o)
 					{
@@ -543,7 +543,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 						direction = ChartSeriesRenderer.GetNormalizedDirection(attachData.X, attachData.Y, (panel.LeftEdge + panel.RightEdge) /2, (panel.TopEdge + panel.BottomEdge)/2);
 					}
 
-					if (!double.IsNaN(direction.cf_) && !double.IsNaN(direction.cg_))
+					if (!double.IsNaN(direction.X) && !double.IsNaN(direction.Y))
 					{
 						relative = direction.g();
 					}
@@ -563,7 +563,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 						direction = ChartSeriesRenderer.GetNormalizedDirection(attachData.X, attachData.Y, (panel.LeftEdge + panel.RightEdge) /2, (panel.TopEdge + panel.BottomEdge)/2);
 					}
 					
-					if (!double.IsNaN(direction.cf_) && !double.IsNaN(direction.cg_))
+					if (!double.IsNaN(direction.X) && !double.IsNaN(direction.Y))
 					{
 						relative = direction.g();
 
@@ -572,7 +572,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 							// Angle in degrees from the direction vector. A negative offset flips
 							// it by 180 so the text reads away from the other side, for example 30
 							// becomes 210.
-							double angle = System.Math.Atan2(direction.cg_, direction.cf_) * 180 / System.Math.PI;
+							double angle = System.Math.Atan2(direction.Y, direction.X) * 180 / System.Math.PI;
 							if (connectorOffset < 0)
 							{
 								angle = (angle + 180) % (360);

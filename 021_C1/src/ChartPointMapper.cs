@@ -72,22 +72,22 @@ internal class ChartPointMapper : ChartSeriesRenderer
 
 	internal void UpdateAxisRanges()
 	{
-		minX = Host.Model.x.cj;
-		maxX = Host.Model.x.ci;
-		LogScaleX = Host.Model.x.df;
+		minX = Host.Model.PrimaryXAxis.cj;
+		maxX = Host.Model.PrimaryXAxis.ci;
+		LogScaleX = Host.Model.PrimaryXAxis.df;
 		// Series in Group1 are checked against the z range and log flag, and other groups against
 		// y.
 		if (Data.dj_.Equals(Data.di_.ChartGroups.Group1))
 		{
-			minY = Host.Model.z.cj;
-			maxY = Host.Model.z.ci;
-			LogScaleY = Host.Model.z.df;
+			minY = Host.Model.PrimaryY2Axis.cj;
+			maxY = Host.Model.PrimaryY2Axis.ci;
+			LogScaleY = Host.Model.PrimaryY2Axis.df;
 		}
 		else
 		{
-			minY = Host.Model.y.cj;
-			maxY = Host.Model.y.ci;
-			LogScaleY = Host.Model.y.df;
+			minY = Host.Model.PrimaryYAxis.cj;
+			maxY = Host.Model.PrimaryYAxis.ci;
+			LogScaleY = Host.Model.PrimaryYAxis.df;
 		}
 	}
 
@@ -231,7 +231,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		}
 		// Stacked groups skip the range test, since their drawn value may differ from the raw
 		// value.
-		if (!Group.stacked && !IsInRange2(value.cf_, value.cg_))
+		if (!Group.stacked && !IsInRange2(value.X, value.Y))
 		{
 			return EmptyPoint;
 		}
@@ -244,9 +244,9 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			for (; i < count; i++)
 			{
 				SeriesPoint point = ExtraPoints[i];
-				if (point.Index == seriesIndex && point.X == value.cf_)
+				if (point.Index == seriesIndex && point.X == value.X)
 				{
-					value.cg_ = point.Y;
+					value.Y = point.Y;
 					break;
 				}
 			}
@@ -255,7 +255,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				return EmptyPoint;
 			}
 		}
-		Point result = GetPixelAt(value.cf_, value.cg_);
+		Point result = GetPixelAt(value.X, value.Y);
 		if (Host.view3D.ff_)
 		{
 			if (Group.Is3DActive)
@@ -414,7 +414,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		// The result is a direction from the plot centre to the point, normalised by
 		// GetNormalizedDirection.
 		DataPoint center = new DataPoint((host.LeftEdge + host.RightEdge) / 2, (host.TopEdge + host.BottomEdge) / 2);
-		center = GetNormalizedDirection(point.cf_, point.cg_, center.cf_, center.cg_);
+		center = GetNormalizedDirection(point.X, point.Y, center.X, center.Y);
 		return center;
 	}
 
@@ -458,12 +458,12 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			next = point;
 		}
-		next.cf_ -= previous.cf_;
-		next.cg_ -= previous.cg_;
-		double angle = Math.Atan2(next.cg_, next.cf_);
+		next.X -= previous.X;
+		next.Y -= previous.Y;
+		double angle = Math.Atan2(next.Y, next.X);
 		// Turns the neighbour direction by a right angle toward the side the point bends away
 		// from, giving an outward normal as unit cos and sin.
-		if (Math.Atan2(point.cg_ - previous.cg_, point.cf_ - previous.cf_) >= angle)
+		if (Math.Atan2(point.Y - previous.Y, point.X - previous.X) >= angle)
 		{
 			angle += Math.PI / 2.0;
 		}
@@ -471,8 +471,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			angle -= Math.PI / 2.0;
 		}
-		point.cf_ = Math.Cos(angle);
-		point.cg_ = Math.Sin(angle);
+		point.X = Math.Cos(angle);
+		point.Y = Math.Sin(angle);
 		return point;
 	}
 
@@ -531,8 +531,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 					while (i < end)
 					{
 						SeriesPoint item = ExtraPoints[i];
-						points[pos].cf_ = item.X;
-						points[pos].cg_ = item.Y;
+						points[pos].X = item.X;
+						points[pos].Y = item.Y;
 						pos++;
 						i++;
 					}
@@ -572,63 +572,63 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				{
 					if (LogScaleX)
 					{
-						delta.cf_ = (point.Y - ToAxisX(coord.cg_)) * ScaleX;
+						delta.X = (point.Y - ToAxisX(coord.Y)) * ScaleX;
 					}
 					else
 					{
-						delta.cf_ = (point.Y - coord.cg_) * ScaleX;
+						delta.X = (point.Y - coord.Y) * ScaleX;
 					}
 					if (LogScaleY)
 					{
-						delta.cg_ = (point.X - ToAxisY(coord.cf_)) * ScaleY;
+						delta.Y = (point.X - ToAxisY(coord.X)) * ScaleY;
 					}
 					else
 					{
-						delta.cg_ = (point.X - coord.cf_) * ScaleY;
+						delta.Y = (point.X - coord.X) * ScaleY;
 					}
 				}
 				else
 				{
 					if (LogScaleX)
 					{
-						delta.cf_ = (point.X - ToAxisX(coord.cf_)) * ScaleX;
+						delta.X = (point.X - ToAxisX(coord.X)) * ScaleX;
 					}
 					else
 					{
-						delta.cf_ = (point.X - coord.cf_) * ScaleX;
+						delta.X = (point.X - coord.X) * ScaleX;
 					}
 					if (LogScaleY)
 					{
-						delta.cg_ = (point.Y - ToAxisY(coord.cg_)) * ScaleY;
+						delta.Y = (point.Y - ToAxisY(coord.Y)) * ScaleY;
 					}
 					else
 					{
-						delta.cg_ = (point.Y - coord.cg_) * ScaleY;
+						delta.Y = (point.Y - coord.Y) * ScaleY;
 					}
 				}
 				// Squared pixel distance. The square root is taken once, after the search.
-				currentDistance = delta.cf_ * delta.cf_ + delta.cg_ * delta.cg_;
+				currentDistance = delta.X * delta.X + delta.Y * delta.Y;
 				break;
 			case CoordinateFocusEnum.XCoord:
 				if (LogScaleX)
 				{
 					// Axis-only focus compares in data units. It is converted to pixels after the
 					// search.
-					currentDistance = Math.Abs(point.X - ToAxisX(coord.cf_));
+					currentDistance = Math.Abs(point.X - ToAxisX(coord.X));
 				}
 				else
 				{
-					currentDistance = Math.Abs(point.X - coord.cf_);
+					currentDistance = Math.Abs(point.X - coord.X);
 				}
 				break;
 			case CoordinateFocusEnum.YCoord:
 				if (LogScaleY)
 				{
-					currentDistance = Math.Abs(point.Y - ToAxisY(coord.cg_));
+					currentDistance = Math.Abs(point.Y - ToAxisY(coord.Y));
 				}
 				else
 				{
-					currentDistance = Math.Abs(point.Y - coord.cg_);
+					currentDistance = Math.Abs(point.Y - coord.Y);
 				}
 				break;
 			}
@@ -682,7 +682,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		// Maps the nearest ExtraPoints entry back to its index in the series data by matching X.
 		for (nearest = 0; nearest < length; nearest++)
 		{
-			if (seriesPoints[nearest].cf_ == point.X && IsInRange2(point.X, point.Y))
+			if (seriesPoints[nearest].X == point.X && IsInRange2(point.X, point.Y))
 			{
 				pointIndex = nearest;
 				break;
@@ -701,12 +701,12 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		}
 		if (focus.Equals(CoordinateFocusEnum.YCoord))
 		{
-			if (coord.cg_ < baseline)
+			if (coord.Y < baseline)
 			{
 				return false;
 			}
 		}
-		else if (coord.cf_ < points[0].cf_ || coord.cf_ > points[points.Length - 1].cf_)
+		else if (coord.X < points[0].X || coord.X > points[points.Length - 1].X)
 		{
 			return false;
 		}
@@ -714,15 +714,15 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		// The last point only closes the final bar, so it is never a bar itself.
 		for (int i = 0; i < points.Length - 1; i++)
 		{
-			if (!IsInRange2(points[i].cf_, points[i].cg_))
+			if (!IsInRange2(points[i].X, points[i].Y))
 			{
 				continue;
 			}
 			if (focus.Equals(CoordinateFocusEnum.YCoord))
 			{
-				hit = coord.cg_ >= 0.0 && coord.cg_ <= points[i].cg_;
+				hit = coord.Y >= 0.0 && coord.Y <= points[i].Y;
 			}
-			else if (coord.cf_ > points[i].cf_ && coord.cf_ < points[i + 1].cf_)
+			else if (coord.X > points[i].X && coord.X < points[i + 1].X)
 			{
 				if (focus.Equals(CoordinateFocusEnum.XCoord))
 				{
@@ -730,7 +730,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				}
 				else if (focus.Equals(CoordinateFocusEnum.XandYCoord))
 				{
-					hit = coord.cg_ >= baseline && coord.cg_ <= points[i].cg_;
+					hit = coord.Y >= baseline && coord.Y <= points[i].Y;
 				}
 			}
 			if (hit)
@@ -756,7 +756,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		DataPoint[] baselinePoints = (DataPoint[])points.Clone();
 		for (int i = 1; i < baselinePoints.Length; i++)
 		{
-			baselinePoints[i].cg_ = baseline;
+			baselinePoints[i].Y = baseline;
 		}
 		points = Chart2DRenderer.ToStepPoints(points, series);
 		int stepSegment = -1;
@@ -782,7 +782,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				{
 					stepSegment /= 2;
 				}
-				else if (coord.cf_ <= points[stepSegment].cf_)
+				else if (coord.X <= points[stepSegment].X)
 				{
 					stepSegment = (stepSegment + 1) / 2;
 				}
@@ -885,7 +885,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			for (int i = 0; i < length; i++)
 			{
 				DataPoint point = points[i];
-				if (series.IsHole(point.cf_) || series.IsHole(point.cg_) || !IsInRange2(point.cf_, point.cg_))
+				if (series.IsHole(point.X) || series.IsHole(point.Y) || !IsInRange2(point.X, point.Y))
 				{
 					continue;
 				}
@@ -898,60 +898,60 @@ internal class ChartPointMapper : ChartSeriesRenderer
 						{
 							// On a log axis the log of the ratio equals the difference of the
 							// logs, which is the gap along the axis.
-							delta.cf_ = ToAxisX(point.cg_ / coord.cg_) * ScaleX;
+							delta.X = ToAxisX(point.Y / coord.Y) * ScaleX;
 						}
 						else
 						{
-							delta.cf_ = (point.cg_ - coord.cg_) * ScaleX;
+							delta.X = (point.Y - coord.Y) * ScaleX;
 						}
 						if (LogScaleY)
 						{
-							delta.cg_ = ToAxisY(point.cf_ / coord.cf_) * ScaleY;
+							delta.Y = ToAxisY(point.X / coord.X) * ScaleY;
 						}
 						else
 						{
-							delta.cg_ = (point.cf_ - coord.cf_) * ScaleY;
+							delta.Y = (point.X - coord.X) * ScaleY;
 						}
 					}
 					else
 					{
 						if (LogScaleX)
 						{
-							delta.cf_ = ToAxisX(point.cf_ / coord.cf_) * ScaleX;
+							delta.X = ToAxisX(point.X / coord.X) * ScaleX;
 						}
 						else
 						{
-							delta.cf_ = (point.cf_ - coord.cf_) * ScaleX;
+							delta.X = (point.X - coord.X) * ScaleX;
 						}
 						if (LogScaleY)
 						{
-							delta.cg_ = ToAxisY(point.cg_ / coord.cg_) * ScaleY;
+							delta.Y = ToAxisY(point.Y / coord.Y) * ScaleY;
 						}
 						else
 						{
-							delta.cg_ = (point.cg_ - coord.cg_) * ScaleY;
+							delta.Y = (point.Y - coord.Y) * ScaleY;
 						}
 					}
-					currentDistance = delta.cf_ * delta.cf_ + delta.cg_ * delta.cg_;
+					currentDistance = delta.X * delta.X + delta.Y * delta.Y;
 					break;
 				case CoordinateFocusEnum.XCoord:
 					if (LogScaleX)
 					{
-						currentDistance = Math.Abs(ToAxisX(point.cf_ / coord.cf_));
+						currentDistance = Math.Abs(ToAxisX(point.X / coord.X));
 					}
 					else
 					{
-						currentDistance = Math.Abs(point.cf_ - coord.cf_);
+						currentDistance = Math.Abs(point.X - coord.X);
 					}
 					break;
 				case CoordinateFocusEnum.YCoord:
 					if (LogScaleY)
 					{
-						currentDistance = Math.Abs(ToAxisY(point.cg_ / coord.cg_));
+						currentDistance = Math.Abs(ToAxisY(point.Y / coord.Y));
 					}
 					else
 					{
-						currentDistance = Math.Abs(point.cg_ - coord.cg_);
+						currentDistance = Math.Abs(point.Y - coord.Y);
 					}
 					break;
 				}
@@ -1014,8 +1014,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			DataPoint start = points[i];
 			DataPoint end = points[i + 1];
-			bool startIsHole = series.IsHole(start.cf_) || series.IsHole(start.cg_);
-			bool endIsHole = series.IsHole(end.cf_) || series.IsHole(end.cg_);
+			bool startIsHole = series.IsHole(start.X) || series.IsHole(start.Y);
+			bool endIsHole = series.IsHole(end.X) || series.IsHole(end.Y);
 			// A segment with one hole endpoint collapses to its valid endpoint, so distance is
 			// measured to that point alone.
 			if (startIsHole && !endIsHole)
@@ -1034,61 +1034,61 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			// becomes the vertical one.
 			if (SwapAxes)
 			{
-				double startX = start.cf_;
-				double endX = end.cf_;
+				double startX = start.X;
+				double endX = end.X;
 				if (LogScaleY)
 				{
-					start.cf_ = ToAxisX(start.cg_) * ScaleX + OffsetX;
-					end.cf_ = ToAxisX(end.cg_) * ScaleX + OffsetX;
+					start.X = ToAxisX(start.Y) * ScaleX + OffsetX;
+					end.X = ToAxisX(end.Y) * ScaleX + OffsetX;
 				}
 				else
 				{
-					start.cf_ = start.cg_ * ScaleX + OffsetX;
-					end.cf_ = end.cg_ * ScaleX + OffsetX;
+					start.X = start.Y * ScaleX + OffsetX;
+					end.X = end.Y * ScaleX + OffsetX;
 				}
 				if (LogScaleX)
 				{
-					start.cg_ = ToAxisY(startX) * ScaleY + OffsetY;
-					end.cg_ = ToAxisY(endX) * ScaleY + OffsetY;
+					start.Y = ToAxisY(startX) * ScaleY + OffsetY;
+					end.Y = ToAxisY(endX) * ScaleY + OffsetY;
 				}
 				else
 				{
-					start.cg_ = startX * ScaleY + OffsetY;
-					end.cg_ = endX * ScaleY + OffsetY;
+					start.Y = startX * ScaleY + OffsetY;
+					end.Y = endX * ScaleY + OffsetY;
 				}
 			}
 			else
 			{
 				if (LogScaleX)
 				{
-					start.cf_ = ToAxisX(start.cf_) * ScaleX + OffsetX;
-					end.cf_ = ToAxisX(end.cf_) * ScaleX + OffsetX;
+					start.X = ToAxisX(start.X) * ScaleX + OffsetX;
+					end.X = ToAxisX(end.X) * ScaleX + OffsetX;
 				}
 				else
 				{
-					start.cf_ = start.cf_ * ScaleX + OffsetX;
-					end.cf_ = end.cf_ * ScaleX + OffsetX;
+					start.X = start.X * ScaleX + OffsetX;
+					end.X = end.X * ScaleX + OffsetX;
 				}
 				if (LogScaleY)
 				{
-					start.cg_ = ToAxisY(start.cg_) * ScaleY + OffsetY;
-					end.cg_ = ToAxisY(end.cg_) * ScaleY + OffsetY;
+					start.Y = ToAxisY(start.Y) * ScaleY + OffsetY;
+					end.Y = ToAxisY(end.Y) * ScaleY + OffsetY;
 				}
 				else
 				{
-					start.cg_ = start.cg_ * ScaleY + OffsetY;
-					end.cg_ = end.cg_ * ScaleY + OffsetY;
+					start.Y = start.Y * ScaleY + OffsetY;
+					end.Y = end.Y * ScaleY + OffsetY;
 				}
 			}
 			// The 3D series shift is added so the segments match where the series is drawn.
 			if (!offset.IsEmpty)
 			{
-				start.cf_ += offset.X;
-				start.cg_ += offset.Y;
-				end.cf_ += offset.X;
-				end.cg_ += offset.Y;
+				start.X += offset.X;
+				start.Y += offset.Y;
+				end.X += offset.X;
+				end.Y += offset.Y;
 			}
-			double segmentDistance = ChartMath.DistanceFromPointToSegment(start.cf_, start.cg_, end.cf_, end.cg_, x, y);
+			double segmentDistance = ChartMath.DistanceFromPointToSegment(start.X, start.Y, end.X, end.Y, x, y);
 			if (segmentDistance < minDistance)
 			{
 				minDistance = segmentDistance;
@@ -1129,49 +1129,49 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				{
 					if (LogScaleX)
 					{
-						start.cf_ = point.Y * ScaleX + OffsetX;
-						end.cf_ = nextPoint.Y * ScaleX + OffsetX;
+						start.X = point.Y * ScaleX + OffsetX;
+						end.X = nextPoint.Y * ScaleX + OffsetX;
 					}
 					else
 					{
-						start.cf_ = point.Y * ScaleX + OffsetX;
-						end.cf_ = nextPoint.Y * ScaleX + OffsetX;
+						start.X = point.Y * ScaleX + OffsetX;
+						end.X = nextPoint.Y * ScaleX + OffsetX;
 					}
 					if (LogScaleY)
 					{
-						start.cg_ = point.X * ScaleY + OffsetY;
-						end.cg_ = nextPoint.X * ScaleY + OffsetY;
+						start.Y = point.X * ScaleY + OffsetY;
+						end.Y = nextPoint.X * ScaleY + OffsetY;
 					}
 					else
 					{
-						start.cg_ = point.X * ScaleY + OffsetY;
-						end.cg_ = nextPoint.X * ScaleY + OffsetY;
+						start.Y = point.X * ScaleY + OffsetY;
+						end.Y = nextPoint.X * ScaleY + OffsetY;
 					}
 				}
 				else
 				{
 					if (LogScaleX)
 					{
-						start.cf_ = point.X * ScaleX + OffsetX;
-						end.cf_ = nextPoint.X * ScaleX + OffsetX;
+						start.X = point.X * ScaleX + OffsetX;
+						end.X = nextPoint.X * ScaleX + OffsetX;
 					}
 					else
 					{
-						start.cf_ = point.X * ScaleX + OffsetX;
-						end.cf_ = nextPoint.X * ScaleX + OffsetX;
+						start.X = point.X * ScaleX + OffsetX;
+						end.X = nextPoint.X * ScaleX + OffsetX;
 					}
 					if (LogScaleY)
 					{
-						start.cg_ = point.Y * ScaleY + OffsetY;
-						end.cg_ = nextPoint.Y * ScaleY + OffsetY;
+						start.Y = point.Y * ScaleY + OffsetY;
+						end.Y = nextPoint.Y * ScaleY + OffsetY;
 					}
 					else
 					{
-						start.cg_ = point.Y * ScaleY + OffsetY;
-						end.cg_ = nextPoint.Y * ScaleY + OffsetY;
+						start.Y = point.Y * ScaleY + OffsetY;
+						end.Y = nextPoint.Y * ScaleY + OffsetY;
 					}
 				}
-				segmentDistance = ChartMath.DistanceFromPointToSegment(start.cf_, start.cg_, end.cf_, end.cg_, x, y);
+				segmentDistance = ChartMath.DistanceFromPointToSegment(start.X, start.Y, end.X, end.Y, x, y);
 				if (segmentDistance < minDistance)
 				{
 					seriesIndex = point.Index;
@@ -1232,8 +1232,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
 			float shiftX = Host.view3D.fj_ * (float)depth;
 			float shiftY = Host.view3D.r * (float)depth;
-			point.cf_ += shiftX;
-			point.cg_ -= shiftY;
+			point.X += shiftX;
+			point.Y -= shiftY;
 		}
 		return point;
 	}

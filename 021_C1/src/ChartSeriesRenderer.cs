@@ -17,16 +17,16 @@ internal abstract class ChartSeriesRenderer
     {
         Host = (ChartPanel)panel;
         Group = group;
-        XAxis = panel.Model.x;
+        XAxis = panel.Model.PrimaryXAxis;
         // Group1 plots against the z axis and every other group against y; x is shared by all
         // groups.
         if (Group.Equals((object)Group.Chart.ChartGroups.Group1))
         {
-            YAxis = panel.Model.z;
+            YAxis = panel.Model.PrimaryY2Axis;
         }
         else
         {
-            YAxis = panel.Model.y;
+            YAxis = panel.Model.PrimaryYAxis;
         }
     }
 
@@ -153,8 +153,8 @@ internal abstract class ChartSeriesRenderer
                     // A histogram point is the bar at interval pointIndex: y is that interval's
                     // count and x is the midpoint of its two bounds, so bounds must hold one more
                     // entry than counts. Bounds 10 and 20 with count 4 give (15, 4).
-                    Result.cg_ = counts[pointIndex];
-                    Result.cf_ = (bounds[pointIndex] + bounds[pointIndex + 1]) * 0.5;
+                    Result.Y = counts[pointIndex];
+                    Result.X = (bounds[pointIndex] + bounds[pointIndex + 1]) * 0.5;
                 }
             }
             else if (pointIndex < series.PointData.Length)
@@ -163,7 +163,7 @@ internal abstract class ChartSeriesRenderer
                 Result = new DataPoint(res[0], res[1]);
                 // A hole in either coordinate blanks the whole point, so callers get EmptyCoord
                 // rather than a half-valid position.
-                if (series.IsHole(Result.cf_) || series.IsHole(Result.cg_))
+                if (series.IsHole(Result.X) || series.IsHole(Result.Y))
                 {
                     Result = EmptyCoord;
                 }
@@ -243,9 +243,9 @@ internal abstract class ChartSeriesRenderer
         // 5, giving (0.6, 0.8). Equal points give a zero length and the division yields NaN
         // components.
         var result = new DataPoint(x2 - x1, y2 - y1);
-        var sqrt = Math.Sqrt(result.cf_ * result.cf_ + result.cg_ * result.cg_);
-        result.cf_ /= sqrt;
-        result.cg_ /= sqrt;
+        var sqrt = Math.Sqrt(result.X * result.X + result.Y * result.Y);
+        result.X /= sqrt;
+        result.Y /= sqrt;
         return result;
     }
 
@@ -379,7 +379,7 @@ internal abstract class ChartSeriesRenderer
 
         public SeriesPoint(int index, DataPoint coord)
         {
-            Set(index, (double)coord.cf_, (double)coord.cg_);
+            Set(index, (double)coord.X, (double)coord.Y);
         }
 
         public int Index;

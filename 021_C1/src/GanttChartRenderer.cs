@@ -51,17 +51,17 @@ internal class GanttChartRenderer : SeriesRenderer
 		{
 			ChartData cd = Group.ChartData;
 
-			ChartAxis axisX = Layout.AxisX;
+			ChartAxis axisX = Layout.PrimaryXAxis;
 
 			// Primary group uses the first Y axis, others the second one
 			ChartAxis axisY;
 			if (Group.DrawingOrder == 0)
 			{
-				axisY = Layout.AxisY;
+				axisY = Layout.PrimaryYAxis;
 			}
 			else
 			{
-				axisY = Layout.AxisY2;
+				axisY = Layout.PrimaryY2Axis;
 			}
 
 			// Hit test cache

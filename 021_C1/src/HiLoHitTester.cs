@@ -27,9 +27,9 @@ class HiLoHitTester : ChartPointMapper
 			double[] dataValue = cds.GetValueArray(pointIndex);
 			if (!cds.IsHole(dataValue[0]) && !cds.IsHole(dataValue[1]) && !cds.IsHole(dataValue[2]))
 			{
-				p.cf_ = dataValue[0];
+				p.X = dataValue[0];
 				// The point's value sits at the middle of the line, e.g. ends 10 and 20 give 15.
-				p.cg_ = 0.5 * (dataValue[1] + dataValue[2]);
+				p.Y = 0.5 * (dataValue[1] + dataValue[2]);
 			}
 		}
 		return p;
@@ -148,19 +148,19 @@ class HiLoHitTester : ChartPointMapper
 			                    }
 								break;
 							case CoordinateFocusEnum.XCoord:
-								dist = Math.Abs(dataValue[0] - fCoord.cf_);
+								dist = Math.Abs(dataValue[0] - fCoord.X);
 								break;
 							case CoordinateFocusEnum.YCoord:
 								// A mouse Y anywhere between the two ends is a direct hit, in
 								// either order of the ends.
-								if (dataValue[2] <= fCoord.cg_ && fCoord.cg_ <= dataValue[1])
+								if (dataValue[2] <= fCoord.Y && fCoord.Y <= dataValue[1])
 									dist = 0;
-								else if (dataValue[1] <= fCoord.cg_ && fCoord.cg_ <= dataValue[2])
+								else if (dataValue[1] <= fCoord.Y && fCoord.Y <= dataValue[2])
 									dist = 0;
 								else
 								{
-                                    double dist1 = Math.Abs(dataValue[1] - fCoord.cg_);
-									dist = Math.Abs(dataValue[2] - fCoord.cg_);
+                                    double dist1 = Math.Abs(dataValue[1] - fCoord.Y);
+									dist = Math.Abs(dataValue[2] - fCoord.Y);
                                     if (dist1 < dist)
                                         dist = dist1;
 								}

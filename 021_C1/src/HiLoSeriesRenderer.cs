@@ -50,7 +50,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
     // reversed x axis
     internal bool IsReversed
     {
-        get { return Layout.x.Reversed; }
+        get { return Layout.PrimaryXAxis.Reversed; }
     }
 
     // methods -------------------------------------------------------------------------------
@@ -79,15 +79,15 @@ internal class HiLoSeriesRenderer : SeriesRenderer
             // chart data
             ChartData chData = Group.ChartData;
             // axes
-            ChartAxis xAxis = Layout.x;
+            ChartAxis xAxis = Layout.PrimaryXAxis;
             ChartAxis yAxis;
             if (Group.DrawingOrder == 0)
             {
-                yAxis = Layout.y;
+                yAxis = Layout.PrimaryYAxis;
             }
             else
             {
-                yAxis = Layout.z;
+                yAxis = Layout.PrimaryY2Axis;
             }
             // transform
             HiLoHitTester tf = new HiLoHitTester(Canvas, Group);
@@ -251,8 +251,8 @@ internal class HiLoSeriesRenderer : SeriesRenderer
                                                             color = (pointStyle != null) ? pointStyle.SymbolStyle.Color : series.SymbolStyle.Color;
                                                         // When open equals close the body has no height, so
                                                         // a flat line is drawn in place of an empty box.
-                                                        if (bRectD.cm_ == 0)
-                                                            pPath.DrawSegment(pen, bRectD.cn_, bRectD.co_, bRectD.cp_, bRectD.co_);
+                                                        if (bRectD.Height == 0)
+                                                            pPath.DrawSegment(pen, bRectD.Left, bRectD.Top, bRectD.Right, bRectD.Top);
                                                         else
                                                         {
                                                             Brush brush = null;
@@ -563,7 +563,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
                 shapeLayer.h(pts);
             }
             // draw lines
-            _grfx.DrawLine(pen, (float)pts[0].cf_, (float)pts[0].cg_, (float)pts[1].cf_, (float)pts[1].cg_);
+            _grfx.DrawLine(pen, (float)pts[0].X, (float)pts[0].Y, (float)pts[1].X, (float)pts[1].Y);
         }
         public void DrawBox(Pen pen, Brush brush, AxisRangePair rectd)
         {

@@ -424,17 +424,17 @@ class FillPickerForm : PopupDialogForm
 	public Color FillColor1
 	{
 		get
-		{  return btnColor1.Color; }
+		{  return btnColor1.SelectedColor; }
 		set
-		{	btnColor1.Color = value; }
+		{	btnColor1.SelectedColor = value; }
 	}
 
 	public Color FillColor2
 	{
 		get
-		{	return btnColor2.Color; }
+		{	return btnColor2.SelectedColor; }
 		set
-		{   btnColor2.Color = value; }
+		{   btnColor2.SelectedColor = value; }
 	}
 
 	public GradientStyleEnum GradientStyle
@@ -635,7 +635,7 @@ class FillPickerForm : PopupDialogForm
 		// 
 		// btnColor1
 		// 
-		this.btnColor1.Color = System.Drawing.Color.Red;
+		this.btnColor1.SelectedColor = System.Drawing.Color.Red;
 		this.btnColor1.Location = new System.Drawing.Point(8, 34);
 		this.btnColor1.Name = "btnColor1";
 		this.btnColor1.Size = new System.Drawing.Size(100, 22);
@@ -646,7 +646,7 @@ class FillPickerForm : PopupDialogForm
 		// 
 		// btnColor2
 		// 
-		this.btnColor2.Color = System.Drawing.Color.Red;
+		this.btnColor2.SelectedColor = System.Drawing.Color.Red;
 		this.btnColor2.Location = new System.Drawing.Point(180, 34);
 		this.btnColor2.Name = "btnColor2";
 		this.btnColor2.Size = new System.Drawing.Size(100, 22);

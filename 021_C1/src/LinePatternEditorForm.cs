@@ -65,7 +65,7 @@ internal class LinePatternEditorForm : PopupDialogForm
 		// 
 		// btnLineColor
 		// 
-		this.btnLineColor.Color = System.Drawing.Color.Red;
+		this.btnLineColor.SelectedColor = System.Drawing.Color.Red;
 		this.btnLineColor.Location = new System.Drawing.Point(8, 56);
 		this.btnLineColor.Name = "btnLineColor";
 		this.btnLineColor.Size = new System.Drawing.Size(104, 23);
@@ -179,11 +179,11 @@ internal class LinePatternEditorForm : PopupDialogForm
 	{
 		get
 		{
-			return btnLineColor.Color;
+			return btnLineColor.SelectedColor;
 		}
 		set
 		{
-			btnLineColor.Color = value;
+			btnLineColor.SelectedColor = value;
 		}
 	}
 	

@@ -58,7 +58,7 @@ internal class PieChartRenderer : SeriesRenderer
 		if (r.Height <= 0 || r.Width <= 0)
 			return 0;
 
-		bool legendVerticalLocation = Layout.x.IsVertical;
+		bool legendVerticalLocation = Layout.PrimaryXAxis.IsVertical;
 		bool legendOverlaySeries = Group.IsStackable;
 
 		int side = 0;
@@ -134,7 +134,7 @@ internal class PieChartRenderer : SeriesRenderer
 
 			// Only the axis compass decides which side of each pie the label goes on; the X or Y
 			// offset is relative to the pie square, with half of width as the gap.
-			CompassEnum compass = Layout.x.AxisCompass;
+			CompassEnum compass = Layout.PrimaryXAxis.AxisCompass;
 			switch (compass)
 			{
 				case CompassEnum.North:
@@ -166,7 +166,7 @@ internal class PieChartRenderer : SeriesRenderer
 	private Size GetLegendMarkerSize(Graphics g, Size maxSize)
 	{
 		Size markerSize = Size.Empty;
-		ChartAxis nn = Layout.x;
+		ChartAxis nn = Layout.PrimaryXAxis;
 		if (nn.Visible && nn.AnnotationMethod == AnnotationMethodEnum.ValueLabels && nn.ValueLabels.Count > 0)
 		{
 			Graphics tmpGr = null;
@@ -436,7 +436,7 @@ internal class PieChartRenderer : SeriesRenderer
 						locBounds.Width = newLegendBounds.Width;
 					}
 					// Draw the Pie label here:
-					ChartAxis nn = Layout.x;
+					ChartAxis nn = Layout.PrimaryXAxis;
 					if (nn.ValueLabels.Count > s)
 					{
 						ValueLabel valLab = nn.ValueLabels[s];
@@ -970,8 +970,8 @@ internal class PieSliceGroups
 		{
 			for (int p = 0; p < Pnts.Length; p++)
 			{
-				if (!cds.IsHole(Pnts[p].cf_))
-					Pnts[p].cf_ = C1ChartDataConverter.RoundForDisplay(Pnts[p].cf_);
+				if (!cds.IsHole(Pnts[p].X))
+					Pnts[p].X = C1ChartDataConverter.RoundForDisplay(Pnts[p].X);
 			}
 		}
 
@@ -992,25 +992,25 @@ internal class PieSliceGroups
 			if(FirstTime)
 			{
 				FirstTime = false;
-				PrevVal = Pnts[i].cf_;
+				PrevVal = Pnts[i].X;
 			}
 			else
 			{
-				if (PrevVal == Pnts[i].cf_)
+				if (PrevVal == Pnts[i].X)
 					doRepetitive = true;
 				else
 					doRepetitive = false;
-				PrevVal = Pnts[i].cf_;
+				PrevVal = Pnts[i].X;
 			}
-			if(!cds.IsHole(Pnts[i].cf_))
+			if(!cds.IsHole(Pnts[i].X))
 			{
-				if (cds.Display == SeriesDisplayEnum.ExcludeHoles && cds.IsHole(Pnts[i].cg_)) continue;
-				while(j < SummsCount && GroupAt(j).XValue < Pnts[i].cf_) j++;
+				if (cds.Display == SeriesDisplayEnum.ExcludeHoles && cds.IsHole(Pnts[i].Y)) continue;
+				while(j < SummsCount && GroupAt(j).XValue < Pnts[i].X) j++;
 				if (j < SummsCount)
 				{
-					if (GroupAt(j).XValue != Pnts[i].cf_)
+					if (GroupAt(j).XValue != Pnts[i].X)
 					{
-						searchSummOB = new XGroup(Pnts[i].cf_, _numRecords);
+						searchSummOB = new XGroup(Pnts[i].X, _numRecords);
 						_dataByValue.Insert(j, searchSummOB);
 						SummsCount = _dataByValue.Count;
 					}
@@ -1021,13 +1021,13 @@ internal class PieSliceGroups
 				}
 				else
 				{
-					searchSummOB = new XGroup(Pnts[i].cf_, _numRecords);
+					searchSummOB = new XGroup(Pnts[i].X, _numRecords);
 					_dataByValue.Add(searchSummOB); // Pay attention: Here I suppose that the items are sorted
 					SummsCount = _dataByValue.Count;
 				}
-				double data = C1ChartDataConverter.ConvertToType(Pnts[i].cg_, cds.Y.DataType);
+				double data = C1ChartDataConverter.ConvertToType(Pnts[i].Y, cds.Y.DataType);
 				if(!cds.IsHole(data))
-					searchSummOB.Points.Add(new PointEntry(Pnts[i].cg_, s, i, doRepetitive));
+					searchSummOB.Points.Add(new PointEntry(Pnts[i].Y, s, i, doRepetitive));
 			}
 		}
 	}

@@ -39,8 +39,8 @@ internal class PolarRenderer : SeriesRenderer
         this.Group.Plot = null;
         if (this.Canvas.Visible)
         {
-            ChartAxis pl = this.Layout.x;
-            ChartAxis pl2 = this.Layout.y;
+            ChartAxis pl = this.Layout.PrimaryXAxis;
+            ChartAxis pl2 = this.Layout.PrimaryYAxis;
 
             // Make sure the layout was performed
             if (pl.CircularSettings == null)
@@ -223,7 +223,7 @@ internal class PolarRenderer : SeriesRenderer
                                             // The X value is an angle offset by the axis start
                                             // angle and then converted by the polar settings
                                             // before the trig below.
-                                            double x = pts[j].cf_ + pl.StartAngle;
+                                            double x = pts[j].X + pl.StartAngle;
                                             double y;
                                             // Radius is measured from the Y axis end nearest the
                                             // center. For example, with Min 10, Max 50 and not
@@ -231,28 +231,28 @@ internal class PolarRenderer : SeriesRenderer
                                             // reversed, it lies at 50 - 30 = 20.
                                             if (bInvert)
                                             {
-                                                y = hMax - pts[j].cg_;
+                                                y = hMax - pts[j].Y;
                                             }
                                             else
                                             {
-                                                y = pts[j].cg_ - hMin;
+                                                y = pts[j].Y - hMin;
                                             }
 
                                             x = this.Group.Polar.b(x);
 
                                             // Points whose absolute value lies outside the Y range
                                             // are flagged, and no symbol is drawn for them.
-                                            bHighlight[j] = (Math.Abs(pts[j].cg_) > hMax || (Math.Abs(pts[j].cg_) < hMin));
-                                            pts[j].cf_ = (y * Math.Cos(x));
+                                            bHighlight[j] = (Math.Abs(pts[j].Y) > hMax || (Math.Abs(pts[j].Y) < hMin));
+                                            pts[j].X = (y * Math.Cos(x));
                                             // Y is negated because screen Y grows downward, which
                                             // keeps angles turning counter-clockwise on screen.
-                                            pts[j].cg_ = (-(y * Math.Sin(x)));
+                                            pts[j].Y = (-(y * Math.Sin(x)));
 
                                             // A reversed X axis flips the vertical component,
                                             // mirroring the plot top to bottom.
                                             if (bMirrored)
                                             {
-                                                pts[j].cg_ = -pts[j].cg_;
+                                                pts[j].Y = -pts[j].Y;
                                             }
                                         }
 

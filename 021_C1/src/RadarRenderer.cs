@@ -38,8 +38,8 @@ internal class RadarRenderer : SeriesRenderer
         this.Group.Plot = null;
         if (this.Canvas.Visible)
         {
-            ChartAxis pl = this.Layout.x;
-            ChartAxis pl2 = this.Layout.y;
+            ChartAxis pl = this.Layout.PrimaryXAxis;
+            ChartAxis pl2 = this.Layout.PrimaryYAxis;
 
             // Make sure the layout was performed
             if (pl.CircularSettings == null)
@@ -214,7 +214,7 @@ internal class RadarRenderer : SeriesRenderer
                                 }
                                 else
                                 {
-                                    cp[pInd].cf_ = pInd * radStep;
+                                    cp[pInd].X = pInd * radStep;
 
                                     // In a filled radar, a hole is drawn at the center, which is
                                     // the Max end when the axis is reversed, so the filled shape
@@ -223,16 +223,16 @@ internal class RadarRenderer : SeriesRenderer
                                     {
                                         if (bInvert)
                                         {
-                                            cp[pInd].cg_ = hMax;
+                                            cp[pInd].Y = hMax;
                                         }
                                         else
                                         {
-                                            cp[pInd].cg_ = hMin;
+                                            cp[pInd].Y = hMin;
                                         }
                                     }
                                     else
                                     {
-                                        cp[pInd].cg_ = ds.Value;
+                                        cp[pInd].Y = ds.Value;
                                     }
 
                                     iDataPoints++;
@@ -244,10 +244,10 @@ internal class RadarRenderer : SeriesRenderer
                             cpInd = 0;
                             for (pInd = 0; pInd < iDataSeriesMax; pInd++)
                             {
-                                if (!Double.IsNaN(cp[pInd].cf_))
+                                if (!Double.IsNaN(cp[pInd].X))
                                 {
-                                    cpWithoutNulls[cpInd].cf_ = cp[pInd].cf_;
-                                    cpWithoutNulls[cpInd].cg_ = cp[pInd].cg_;
+                                    cpWithoutNulls[cpInd].X = cp[pInd].X;
+                                    cpWithoutNulls[cpInd].Y = cp[pInd].Y;
                                     cpInd++;
                                 }
                             }
@@ -258,9 +258,9 @@ internal class RadarRenderer : SeriesRenderer
                             {
                                 for (int ii = 0; ii < cpWithoutNulls.Length; ii++)
                                 {
-                                    if (cpWithoutNulls[ii].cf_ == 0)
+                                    if (cpWithoutNulls[ii].X == 0)
                                     {
-                                        cpWithoutNulls[ii].cf_ = Double.Epsilon;
+                                        cpWithoutNulls[ii].X = Double.Epsilon;
                                     }
                                 }
                             }
@@ -287,28 +287,28 @@ internal class RadarRenderer : SeriesRenderer
                                     bHighlight.Initialize();
                                     for (pInd = 0; pInd < count; pInd++)
                                     {
-                                        double x = pts[pInd].cf_ + startRadianRad;
+                                        double x = pts[pInd].X + startRadianRad;
                                         double y;
                                         if (bInvert)
                                         {
-                                            y = hMax - pts[pInd].cg_;
+                                            y = hMax - pts[pInd].Y;
                                         }
                                         else
                                         {
-                                            y = pts[pInd].cg_ - hMin;
+                                            y = pts[pInd].Y - hMin;
                                         }
                                         // Unlike the polar case, this uses signed values, so
                                         // negative values below Min are flagged too.
-                                        bHighlight[pInd] = (pts[pInd].cg_ > hMax || pts[pInd].cg_ < hMin);
+                                        bHighlight[pInd] = (pts[pInd].Y > hMax || pts[pInd].Y < hMin);
 
-                                        pts[pInd].cf_ = (y * Math.Cos(x));
+                                        pts[pInd].X = (y * Math.Cos(x));
                                         // Here a reversed X axis flips the horizontal component,
                                         // mirroring the plot left to right.
                                         if (bMirrored)
                                         {
-                                            pts[pInd].cf_ = -pts[pInd].cf_;
+                                            pts[pInd].X = -pts[pInd].X;
                                         }
-                                        pts[pInd].cg_ = (-(y * Math.Sin(x)));
+                                        pts[pInd].Y = (-(y * Math.Sin(x)));
                                     }
 
                                     // Remember the outer points to close the outline when the pane is not filled
@@ -317,17 +317,17 @@ internal class RadarRenderer : SeriesRenderer
                                         // The start is taken only from the first segment with more
                                         // than one point; the end is updated by every such
                                         // segment, so it comes from the last one.
-                                        if ((count > 1) && Double.IsNaN(startPoint.cf_))
+                                        if ((count > 1) && Double.IsNaN(startPoint.X))
                                         {
-                                            startPoint.cf_ = pts[0].cf_;
-                                            startPoint.cg_ = pts[0].cg_;
+                                            startPoint.X = pts[0].X;
+                                            startPoint.Y = pts[0].Y;
                                             startNull = bHighlight[0];
                                         }
 
                                         if ((count > 1))
                                         {
-                                            endPoint.cf_ = pts[count - 1].cf_;
-                                            endPoint.cg_ = pts[count - 1].cg_;
+                                            endPoint.X = pts[count - 1].X;
+                                            endPoint.Y = pts[count - 1].Y;
                                             endNull = bHighlight[count - 1];
                                         }
                                     }
@@ -484,7 +484,7 @@ internal class RadarRenderer : SeriesRenderer
                                 // A closing line is drawn only when a start point exists and
                                 // differs from the end point. Only line fits get it; splines close
                                 // on their own.
-                                if ((!Double.IsNaN(startPoint.cf_)) && (!startPoint.e(endPoint)))
+                                if ((!Double.IsNaN(startPoint.X)) && (!startPoint.e(endPoint)))
                                 {
                                     PointF startF = pc.l(startPoint);
                                     PointF endF = pc.l(endPoint);

@@ -291,13 +291,13 @@ internal class SeriesData
 			XValues = CreateIndexArray(count);
 		// Grows only when the new value is not a hole. A hole past the end falls through to the
 		// store below.
-		if (index >= XValues.Length && !series.IsHole(value.cf_))
+		if (index >= XValues.Length && !series.IsHole(value.X))
 			XValues = ExpandArrayOrNull(XValues, count, hole);
-		XValues[index] = value.cf_;
+		XValues[index] = value.X;
 
-		if (index >= YValues.Length && !series.IsHole(value.cg_))
+		if (index >= YValues.Length && !series.IsHole(value.Y))
 			YValues = ExpandArrayOrNull(YValues, count, hole);
-		YValues[index] = value.cg_;
+		YValues[index] = value.Y;
 	}
 
 	internal Type GetArrayType(_arrayIndexEnum arrayIndex)
@@ -623,8 +623,8 @@ internal class SeriesData
 		double[] arrY = (double[])Array.CreateInstance(typeof(double), ct);
 		for (int i = 0; i < ct; i++)
 		{
-			arrX[i] = source[i].cf_;
-			arrY[i] = source[i].cg_;
+			arrX[i] = source[i].X;
+			arrY[i] = source[i].Y;
 		}
 		XValues = arrX;
 		YValues = arrY;
@@ -687,14 +687,14 @@ internal class SeriesData
 		{
 			// Turns values equal to the per-array hole into the series hole, as the indexer does.
 			if (i < xlen && arrX[i] != xHole)
-				ret[i].cf_ = arrX[i];
+				ret[i].X = arrX[i];
 			else
-				ret[i].cf_ = hole;
+				ret[i].X = hole;
 
 			if (i < ylen && arrY[i] != yHole)
-				ret[i].cg_ = arrY[i];
+				ret[i].Y = arrY[i];
 			else
-				ret[i].cg_ = hole;
+				ret[i].Y = hole;
 		}
 		return ret;
 	}

@@ -260,14 +260,14 @@ internal class SeriesMerger
                 if (newX[newIndex] < oldX[oldIndex])
                 {
                     visible = ApplyFilter(true, filter, newIndex);
-                    point.cf_ = newX[newIndex];
+                    point.X = newX[newIndex];
                     newIndex += 1;
                 }
                 else
                 {
                     if (newX[newIndex] > oldX[oldIndex])
                     {
-                        point.cf_ = oldX[oldIndex];
+                        point.X = oldX[oldIndex];
                         // A point only in the old curve stays hidden unless it is the upper member
                         // of a vertical step (same X, rising value) in a clipped curve.
                         visible = this.clipped && oldIndex > 0 && oldX[oldIndex - 1] == oldX[oldIndex]
@@ -276,7 +276,7 @@ internal class SeriesMerger
                     }
                     else
                     {
-                        point.cf_ = newX[newIndex];
+                        point.X = newX[newIndex];
                         visible = ApplyFilter(true, filter, newIndex);
                         // A shared X that is the lower end of a vertical step in a clipped old
                         // curve is hidden so only the upper point shows.
@@ -338,9 +338,9 @@ internal class SeriesMerger
             newIndex = 0;
             while (newIndex < count)
             {
-                double x = (double)(merged[newIndex].cf_);
-                if (Double.IsNaN(merged[newIndex].cg_))
-                    merged[newIndex].cg_ = curve.Evaluate(x) + added.Evaluate(x);
+                double x = (double)(merged[newIndex].X);
+                if (Double.IsNaN(merged[newIndex].Y))
+                    merged[newIndex].Y = curve.Evaluate(x) + added.Evaluate(x);
                 newIndex++;
             }
             data = merged;
@@ -424,7 +424,7 @@ internal class SegmentList : System.Collections.ArrayList
             indices = (int[])new int[indexCount];
             int k;
             k = 0;
-            while (k < indexCount) { indices[k] = start + k; resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].cg_)) { resultArray[k].cg_ = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
+            while (k < indexCount) { indices[k] = start + k; resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].Y)) { resultArray[k].Y = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
             indexMaps.Add(indices);
 
         }
@@ -432,7 +432,7 @@ internal class SegmentList : System.Collections.ArrayList
         {
             int k;
             k = 0;
-            while (k < length) { resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].cg_)) { resultArray[k].cg_ = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
+            while (k < length) { resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].Y)) { resultArray[k].Y = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
         }
 
         this.Add(resultArray);
@@ -468,7 +468,7 @@ internal class SegmentList : System.Collections.ArrayList
             validCount = count;
             while (index < count)
             {
-                if (IsInvalid(data[index].cf_) || (!zeroValues && IsInvalid(data[index].cg_)))
+                if (IsInvalid(data[index].X) || (!zeroValues && IsInvalid(data[index].Y)))
                 {
                     validCount--;
                 }
@@ -491,13 +491,13 @@ internal class SegmentList : System.Collections.ArrayList
                 k = 0;
                 while (k < count)
                 {
-                    if (!IsInvalid(data[k].cf_) && (zeroValues || !IsInvalid(data[k].cg_)))
+                    if (!IsInvalid(data[k].X) && (zeroValues || !IsInvalid(data[k].Y)))
                     {
                         indices[target] = k;
                         result[target] = data[k];
-                        if (zeroValues && IsInvalid(result[target].cg_))
+                        if (zeroValues && IsInvalid(result[target].Y))
                         {
-                            result[target].cg_ = 0;
+                            result[target].Y = 0;
                             if (flags != null)
                             {
                                 flags[target] = true;
@@ -515,12 +515,12 @@ internal class SegmentList : System.Collections.ArrayList
                 k = 0;
                 while (k < count)
                 {
-                    if (!IsInvalid(data[k].cf_) && (zeroValues || !IsInvalid(data[k].cg_)))
+                    if (!IsInvalid(data[k].X) && (zeroValues || !IsInvalid(data[k].Y)))
                     {
                         result[target] = data[k];
-                        if (zeroValues && IsInvalid(result[target].cg_))
+                        if (zeroValues && IsInvalid(result[target].Y))
                         {
-                            result[target].cg_ = 0;
+                            result[target].Y = 0;
                             if (flags != null)
                             {
                                 flags[target] = true;
@@ -543,7 +543,7 @@ internal class SegmentList : System.Collections.ArrayList
             // leading or consecutive invalid points produce no empty segments.
             while (index < count)
             {
-                if (IsInvalid(data[index].cf_) || (IsInvalid(data[index].cg_) && !zeroInvalid))
+                if (IsInvalid(data[index].X) || (IsInvalid(data[index].Y) && !zeroInvalid))
                 {
                     if (index <= start)
                     {

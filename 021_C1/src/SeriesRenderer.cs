@@ -238,49 +238,49 @@ internal class SeriesRenderer : IDisposable
 							// Extents whose coordinates are both zero mean "span the whole axis".
 							// Reversed pairs are swapped, then the second value becomes a length
 							// (max - min).
-							if(cd1.cn_ == 0.0 && cd1.cl_ == 0.0)
+							if(cd1.Left == 0.0 && cd1.Width == 0.0)
 							{
-								cd1.cj_ = bo1.Minimum;
-								cd1.cl_ = bo1.Maximum;
+								cd1.X = bo1.Minimum;
+								cd1.Width = bo1.Maximum;
 							}
-							else if(cd1.cn_ > cd1.cl_)
+							else if(cd1.Left > cd1.Width)
 							{
-								num3 = cd1.cl_;
-								cd1.cl_ = cd1.cj_;
-								cd1.cj_ = num3;
+								num3 = cd1.Width;
+								cd1.Width = cd1.X;
+								cd1.X = num3;
 							}
-							cd1.cl_ -= cd1.cj_;
-							if(cd1.co_ == 0.0 && cd1.cm_ == 0.0)
+							cd1.Width -= cd1.X;
+							if(cd1.Top == 0.0 && cd1.Height == 0.0)
 							{
-								cd1.ck_ = bo2.Minimum;
-								cd1.cm_ = bo2.Maximum;
+								cd1.Y = bo2.Minimum;
+								cd1.Height = bo2.Maximum;
 							}
-							else if(cd1.co_ > cd1.cm_)
+							else if(cd1.Top > cd1.Height)
 							{
-								num3 = cd1.cm_;
-								cd1.cm_ = cd1.ck_;
-								cd1.ck_ = num3;
+								num3 = cd1.Height;
+								cd1.Height = cd1.Y;
+								cd1.Y = num3;
 							}
-							cd1.cm_ -= cd1.ck_;
+							cd1.Height -= cd1.Y;
 							// When the zone lies fully outside the axes, ClipToAxes returns an
 							// all-zero range. The num1/num2 checks then mark a collapsed
 							// dimension.
 							AxisRangePair cd2 = ClipToAxes(cd1, bo1, bo2);
-							num1 = cd2.cl_ != 0.0;
-							num2 = cd2.cm_ != 0.0;
+							num1 = cd2.Width != 0.0;
+							num2 = cd2.Height != 0.0;
 							if(!cd2.n)
 							{
 								if(bo1.IsLogarithmic)
 								{
-									cd2.cl_ = bo1.ToLogScale(cd2.cp_);
-									cd2.cj_ = bo1.ToLogScale(cd2.cj_);
-									cd2.cl_ -= cd2.cj_;
+									cd2.Width = bo1.ToLogScale(cd2.Right);
+									cd2.X = bo1.ToLogScale(cd2.X);
+									cd2.Width -= cd2.X;
 								}
 								if(bo2.IsLogarithmic)
 								{
-									cd2.cm_ = bo2.ToLogScale(cd2.m);
-									cd2.ck_ = bo2.ToLogScale(cd2.ck_);
-									cd2.cm_ -= cd2.ck_;
+									cd2.Height = bo2.ToLogScale(cd2.m);
+									cd2.Y = bo2.ToLogScale(cd2.Y);
+									cd2.Height -= cd2.Y;
 								}
 								AxisRangePair cd3 = ce1.k(cd2);
 								if(Canvas.ShowsShadow)
@@ -288,8 +288,8 @@ internal class SeriesRenderer : IDisposable
 									View3D view = Canvas.view3D;
 									int num4 = ToPixelFloat(view.OffsetX);
 									int num5 = ToPixelFloat(view.OffsetY);
-									cd3.cj_ += num4;
-									cd3.ck_ += num5;
+									cd3.X += num4;
+									cd3.Y += num5;
 								}
 								bool flag1 = false;
 								bool flag2 = false;
@@ -299,30 +299,30 @@ internal class SeriesRenderer : IDisposable
 									// centre and rounded to a whole pixel. For example, cj=10,
 									// cl=2, MinWidth=6 gives a centre of 11, which rounds to 12,
 									// and cj becomes 9.
-									if(alarmZone.MinWidth > cd3.cl_)
+									if(alarmZone.MinWidth > cd3.Width)
 									{
-										cd3.cj_ = cd3.cj_ + 0.5 * cd3.cl_;
-										cd3.cl_ = alarmZone.MinWidth;
-										cd3.cj_ = Math.Round(cd3.cj_ + 0.5);
-										cd3.cj_ -= alarmZone.MinWidth / 2;
+										cd3.X = cd3.X + 0.5 * cd3.Width;
+										cd3.Width = alarmZone.MinWidth;
+										cd3.X = Math.Round(cd3.X + 0.5);
+										cd3.X -= alarmZone.MinWidth / 2;
 										num1 = flag1 = true;
 									}
-									if(alarmZone.MinHeight > cd3.cm_)
+									if(alarmZone.MinHeight > cd3.Height)
 									{
-										cd3.ck_ = cd3.ck_ + 0.5 * cd3.cm_;
-										cd3.cm_ = alarmZone.MinHeight;
-										cd3.ck_ = Math.Round(cd3.ck_ + 0.5);
-										cd3.ck_ -= alarmZone.MinHeight / 2;
+										cd3.Y = cd3.Y + 0.5 * cd3.Height;
+										cd3.Height = alarmZone.MinHeight;
+										cd3.Y = Math.Round(cd3.Y + 0.5);
+										cd3.Y -= alarmZone.MinHeight / 2;
 										num2 = flag2 = true;
 									}
 									if(num1 && !flag1)
-										cd3.cj_ = Math.Round(cd3.cj_);
+										cd3.X = Math.Round(cd3.X);
 									if(num2 && !flag2)
-										cd3.ck_ = Math.Round(cd3.ck_);
+										cd3.Y = Math.Round(cd3.Y);
 									// A dimension that is still at most one pixel wide is drawn
 									// only as an outline, since a fill would not show.
-									num1 = num1 && cd3.cl_ <= 1.0;
-									num2 = num2 && cd3.cm_ <= 1.0;
+									num1 = num1 && cd3.Width <= 1.0;
+									num2 = num2 && cd3.Height <= 1.0;
 								}
 								switch(alarmZone.Shape)
 								{
@@ -481,31 +481,31 @@ internal class SeriesRenderer : IDisposable
 						{
 							AxisRangePair cd1 = alarmZone.Extents;
 							double num9 = 0.0;
-							if(cd1.cn_ == 0.0 && cd1.cl_ == 0.0)
+							if(cd1.Left == 0.0 && cd1.Width == 0.0)
 							{
-								cd1.cj_ = num3;
-								cd1.cl_ = num4;
+								cd1.X = num3;
+								cd1.Width = num4;
 							}
-							else if(cd1.cn_ > cd1.cl_)
+							else if(cd1.Left > cd1.Width)
 							{
-								num9 = cd1.cl_;
-								cd1.cl_ = cd1.cj_;
-								cd1.cj_ = num9;
+								num9 = cd1.Width;
+								cd1.Width = cd1.X;
+								cd1.X = num9;
 							}
-							cd1.cl_ -= cd1.cj_;
-							if(cd1.co_ == 0.0 && cd1.cm_ == 0.0)
+							cd1.Width -= cd1.X;
+							if(cd1.Top == 0.0 && cd1.Height == 0.0)
 							{
-								cd1.ck_ = num1;
-								cd1.cm_ = num2;
+								cd1.Y = num1;
+								cd1.Height = num2;
 							}
-							else if(cd1.co_ > cd1.cm_)
+							else if(cd1.Top > cd1.Height)
 							{
-								num9 = cd1.cm_;
-								cd1.cm_ = cd1.ck_;
-								cd1.ck_ = num9;
+								num9 = cd1.Height;
+								cd1.Height = cd1.Y;
+								cd1.Y = num9;
 							}
-							double val1_1 = cd1.cj_ + bo.StartAngle + (bo.IsRadar ? bo.SweepAngle / 4.0 : 0.0);
-							double num10 = cd1.cl_;
+							double val1_1 = cd1.X + bo.StartAngle + (bo.IsRadar ? bo.SweepAngle / 4.0 : 0.0);
+							double num10 = cd1.Width;
 							if(!bo.UsesDegrees)
 							{
 								val1_1 = bo.CircularSettings.a(val1_1);
@@ -517,19 +517,19 @@ internal class SeriesRenderer : IDisposable
 							// inwards. num11 is the outer radius and num12 the inner radius.
 							if(flag2)
 							{
-								num12 = (num2 - cd1.cm_) * num8;
+								num12 = (num2 - cd1.Height) * num8;
 								num11 = num8;
-								if(cd1.ck_ < num1)
+								if(cd1.Y < num1)
 									num11 *= num2 - num1;
 								else
-									num11 *= num2 - cd1.ck_;
+									num11 *= num2 - cd1.Y;
 							}
 							else
 							{
-								num11 = (cd1.cm_ - zone.Minimum) * num8;
+								num11 = (cd1.Height - zone.Minimum) * num8;
 								num12 = 0.0;
-								if(cd1.ck_ >= num1)
-									num12 = (cd1.ck_ - num1) * num8;
+								if(cd1.Y >= num1)
+									num12 = (cd1.Y - num1) * num8;
 							}
 							double num13 = 0.0;
 							double num14 = 0.0;
@@ -559,10 +559,10 @@ internal class SeriesRenderer : IDisposable
 									// The outer arc fits into a square of side 2·radius centred on
 									// CenterPoint. The inner arc shrinks that same square by
 									// (outer - inner) on every side.
-									cd1.cl_ = num11 * 2.0;
-									cd1.cm_ = cd1.cl_;
-									cd1.cj_ = bo.CenterPoint.X - cd1.cl_ / 2.0;
-									cd1.ck_ = bo.CenterPoint.Y - cd1.cl_ / 2.0;
+									cd1.Width = num11 * 2.0;
+									cd1.Height = cd1.Width;
+									cd1.X = bo.CenterPoint.X - cd1.Width / 2.0;
+									cd1.Y = bo.CenterPoint.Y - cd1.Width / 2.0;
 									graphicsPath2.AddArc(cd1.g(), (float)(num7 * val1_1), (float)(num7 * num10));
 								}
 								val1_1 += num10;
@@ -599,10 +599,10 @@ internal class SeriesRenderer : IDisposable
 									{
 										double num28 = num11 - num12;
 										double inset = num28 * 2.0;
-										cd1.cj_ += num28;
-										cd1.ck_ += num28;
-										cd1.cl_ -= inset;
-										cd1.cm_ -= inset;
+										cd1.X += num28;
+										cd1.Y += num28;
+										cd1.Width -= inset;
+										cd1.Height -= inset;
 										graphicsPath2.AddArc(cd1.g(), (float)(num7 * val1_1), (float)(-num7 * num10));
 									}
 								}
@@ -630,39 +630,39 @@ internal class SeriesRenderer : IDisposable
 		)
 	{
 		bool flag = true;
-		if(range.cn_ < xAxis.Minimum)
+		if(range.Left < xAxis.Minimum)
 		{
-			if(range.cp_ < xAxis.Minimum)
+			if(range.Right < xAxis.Minimum)
 				flag = false;
 			else
 			{
-				range.cl_ -= xAxis.Minimum - range.cj_;
-				range.cj_ = xAxis.Minimum;
+				range.Width -= xAxis.Minimum - range.X;
+				range.X = xAxis.Minimum;
 			}
 		}
-		if(range.cp_ > xAxis.Maximum)
+		if(range.Right > xAxis.Maximum)
 		{
-			if(range.cn_ > xAxis.Maximum)
+			if(range.Left > xAxis.Maximum)
 				flag = false;
 			else
-				range.cl_ -= range.cp_ - xAxis.Maximum;
+				range.Width -= range.Right - xAxis.Maximum;
 		}
-		if(range.co_ < yAxis.Minimum)
+		if(range.Top < yAxis.Minimum)
 		{
 			if(range.m < yAxis.Minimum)
 				flag = false;
 			else
 			{
-				range.cm_ -= yAxis.Minimum - range.co_;
-				range.ck_ = yAxis.Minimum;
+				range.Height -= yAxis.Minimum - range.Top;
+				range.Y = yAxis.Minimum;
 			}
 		}
 		if(range.m > yAxis.Maximum)
 		{
-			if(range.co_ > yAxis.Maximum)
+			if(range.Top > yAxis.Maximum)
 				flag = false;
 			else
-				range.cm_ -= range.m - yAxis.Maximum;
+				range.Height -= range.m - yAxis.Maximum;
 		}
 		if(flag)
 			return range;
@@ -681,17 +681,17 @@ internal class SeriesRenderer : IDisposable
 			{
 				// Holes and non-positive values cannot be put on a log scale, so they are replaced
 				// by holeValue. ScalePoints changes the array passed in.
-				if(!Group.ChartData.IsHole(points[index].cf_) && points[index].cf_ > 0.0)
-					points[index].cf_ = xAxis.ToLogScale(points[index].cf_);
+				if(!Group.ChartData.IsHole(points[index].X) && points[index].X > 0.0)
+					points[index].X = xAxis.ToLogScale(points[index].X);
 				else
-					points[index].cf_ = holeValue;
+					points[index].X = holeValue;
 			}
 			if(yAxis.IsLogarithmic)
 			{
-				if(!Group.ChartData.IsHole(points[index].cg_) && points[index].cg_ > 0.0)
-					points[index].cg_ = yAxis.ToLogScale(points[index].cg_);
+				if(!Group.ChartData.IsHole(points[index].Y) && points[index].Y > 0.0)
+					points[index].Y = yAxis.ToLogScale(points[index].Y);
 				else
-					points[index].cg_ = holeValue;
+					points[index].Y = holeValue;
 			}
 		}
 		return points;
@@ -705,17 +705,17 @@ internal class SeriesRenderer : IDisposable
 	{
 		if(xAxis.IsLogarithmic)
 		{
-			if(!Group.ChartData.IsHole(point.cf_) && point.cf_ > 0.0)
-				point.cf_ = xAxis.ToLogScale(point.cf_);
+			if(!Group.ChartData.IsHole(point.X) && point.X > 0.0)
+				point.X = xAxis.ToLogScale(point.X);
 			else
-				point.cf_ = holeValue;
+				point.X = holeValue;
 		}
 		if(yAxis.IsLogarithmic)
 		{
-			if(!Group.ChartData.IsHole(point.cg_) && point.cg_ > 0.0)
-				point.cg_ = yAxis.ToLogScale(point.cg_);
+			if(!Group.ChartData.IsHole(point.Y) && point.Y > 0.0)
+				point.Y = yAxis.ToLogScale(point.Y);
 			else
-				point.cg_ = holeValue;
+				point.Y = holeValue;
 		}
 		return point;
 	}
@@ -730,13 +730,13 @@ internal class SeriesRenderer : IDisposable
 		{
 			if(checkX)
 			{
-				if(!Group.ChartData.IsHole(points[index].cf_) && points[index].cf_ <= 0.0)
-					points[index].cf_ = holeValue;
+				if(!Group.ChartData.IsHole(points[index].X) && points[index].X <= 0.0)
+					points[index].X = holeValue;
 			}
 			if(checkY)
 			{
-				if(!Group.ChartData.IsHole(points[index].cg_) && points[index].cg_ <= 0.0)
-					points[index].cg_ = holeValue;
+				if(!Group.ChartData.IsHole(points[index].Y) && points[index].Y <= 0.0)
+					points[index].Y = holeValue;
 			}
 		}
 		return points;
@@ -1585,10 +1585,10 @@ internal class SeriesRenderer : IDisposable
 		{
 			DataPoint cc1 = points[index];
 			DataPoint cc2 = points[index + 1];
-			double x1 = cc1.cf_;
-			double y1 = cc1.cg_;
-			double x2 = cc2.cf_;
-			double y2 = cc2.cg_;
+			double x1 = cc1.X;
+			double y1 = cc1.Y;
+			double x2 = cc2.X;
+			double y2 = cc2.Y;
 			if (!ChartMath.ClipSegmentInPlace(bounds, ref x1, ref y1, ref x2, ref y2))
 				continue;
 			arrayList.AddRange(new PointF[2]

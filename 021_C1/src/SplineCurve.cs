@@ -25,25 +25,25 @@ internal class SplineCurve
 		this.Points = new SplinePoint[ j];
 
 		// Fewer than two points, or equal first two X values, count as unordered.
-		UnorderedX = ((j <= 1) || (points[0].cf_ == points[1].cf_)) && true;
+		UnorderedX = ((j <= 1) || (points[0].X == points[1].X)) && true;
 
 		if(!UnorderedX)
 		{
 			k = 2;
 
 			// X must be strictly monotonic in one direction throughout; k reaching j means it is.
-			if(points[0].cf_ < points[1].cf_)
+			if(points[0].X < points[1].X)
 			{
 				for(k = 2; k < j; k++)
 				{
-					if(points[k - 1].cf_ >= points[k].cf_) break;
+					if(points[k - 1].X >= points[k].X) break;
 				}
 			}
 			else
 			{
 				for(k = 2; k < j; k++)
 				{
-					if(points[k - 1].cf_ <= points[k].cf_) break;
+					if(points[k - 1].X <= points[k].X) break;
 				}
 			}
 
@@ -317,14 +317,14 @@ internal class SplineCurve
 
 		public SplinePoint(DataPoint point)
 		{
-			this.X = point.cf_;
-			this.Y = point.cg_;
+			this.X = point.X;
+			this.Y = point.Y;
 		}
 
 		public SplinePoint(DataPoint point, int index)
 		{
-			X = point.cf_;
-			this.Y = point.cg_;
+			X = point.X;
+			this.Y = point.Y;
 			this.index = index;
 		}
 

@@ -64,7 +64,7 @@ internal class SymbolEditorDialog : PopupDialogForm
 		// 
 		// btnColor
 		// 
-		this.btnColor.Color = System.Drawing.Color.Red;
+		this.btnColor.SelectedColor = System.Drawing.Color.Red;
 		this.btnColor.Location = new System.Drawing.Point(8, 62);
 		this.btnColor.Name = "btnColor";
 		this.btnColor.Size = new System.Drawing.Size(96, 22);
@@ -84,7 +84,7 @@ internal class SymbolEditorDialog : PopupDialogForm
 		// 
 		// btnOutlineColor
 		// 
-		this.btnOutlineColor.Color = System.Drawing.Color.Red;
+		this.btnOutlineColor.SelectedColor = System.Drawing.Color.Red;
 		this.btnOutlineColor.Location = new System.Drawing.Point(8, 166);
 		this.btnOutlineColor.Name = "btnOutlineColor";
 		this.btnOutlineColor.Size = new System.Drawing.Size(96, 22);
@@ -239,9 +239,9 @@ internal class SymbolEditorDialog : PopupDialogForm
 		// Turning the outline on with no colour set defaults to black. Turning it off stores
 		// Color.Empty, which the painters read as no outline.
 		if (cbOutline.Checked)
-			btnOutlineColor.Color = OutlineColor.IsEmpty ? Color.Black : OutlineColor;
+			btnOutlineColor.SelectedColor = OutlineColor.IsEmpty ? Color.Black : OutlineColor;
 		else
-			btnOutlineColor.Color = Color.Empty;
+			btnOutlineColor.SelectedColor = Color.Empty;
 
 		btnSample.Invalidate();
 	}
@@ -256,11 +256,11 @@ internal class SymbolEditorDialog : PopupDialogForm
 	{
 		get
 		{
-			return btnColor.Color;
+			return btnColor.SelectedColor;
 		}
 		set
 		{
-			btnColor.Color = value;
+			btnColor.SelectedColor = value;
 		}
 	}
 
@@ -268,11 +268,11 @@ internal class SymbolEditorDialog : PopupDialogForm
 	{
 		get
 		{
-			return btnOutlineColor.Color;
+			return btnOutlineColor.SelectedColor;
 		}
 		set
 		{
-			btnOutlineColor.Color = value;
+			btnOutlineColor.SelectedColor = value;
 		}
 	}
 	

@@ -222,13 +222,13 @@ internal class XySeriesRenderer : SeriesRenderer
 
 			ChartData chartData = Group.ChartData;
 
-			ChartAxis XA = Layout.AxisX;
+			ChartAxis XA = Layout.PrimaryXAxis;
 			ChartAxis YA;
 			// The Y axis used depends on the group's drawing order.
 			if (Group.DrawingOrder == DrawingOrderEnum.Series)
-				YA = Layout.AxisY;
+				YA = Layout.PrimaryYAxis;
 			else
-				YA = Layout.AxisY2;
+				YA = Layout.PrimaryY2Axis;
 			bool XA_log = XA.IsLogarithmic;
 			bool YA_log = YA.IsLogarithmic;
 			double clipminX, clipmaxX, clipminY, clipmaxY;

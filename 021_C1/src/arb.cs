@@ -969,11 +969,11 @@ class CircularSeriesBase : ChartSeriesRenderer
     }
     internal ChartAxis primaryOptions
     {
-        get { return Host.Model.x; }
+        get { return Host.Model.PrimaryXAxis; }
     }
     internal ChartAxis secondaryOptions
     {
-        get { return Host.Model.y; }
+        get { return Host.Model.PrimaryYAxis; }
     }
 #endregion
     #region Conversion methods

@@ -450,11 +450,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.XMin;
+				return m_fexts.Left;
 			}
 			set 
 			{
-				m_fexts.XMin = value;
+				m_fexts.Left = value;
 				NotifyChanges();
 			}
 		}
@@ -470,11 +470,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.XMax;
+				return m_fexts.Right;
 			}
 			set 
 			{
-				m_fexts.XMax = value;
+				m_fexts.Right = value;
 				NotifyChanges();
 			}
 		}
@@ -490,11 +490,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.YMin;
+				return m_fexts.Top;
 			}
 			set 
 			{
-				m_fexts.YMin = value;
+				m_fexts.Top = value;
 				NotifyChanges();
 			}
 		}
@@ -510,11 +510,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.YMax;
+				return m_fexts.Bottom;
 			}
 			set 
 			{
-				m_fexts.YMax = value;
+				m_fexts.Bottom = value;
 				NotifyChanges();
 			}
 		}

@@ -88,7 +88,7 @@ namespace C1.Win.C1Chart
         /// <returns>True if the property has been modified.</returns>
         public bool ShouldSerializeForeColor()
         {
-            return Data.StyleReference.IsForeColorSet();
+            return Data.StyleReference.HasForeColor();
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace C1.Win.C1Chart
         /// </summary>
         public void ResetForeColor()
         {
-            Data.StyleReference.ClearForeColor();
+            Data.StyleReference.ResetForeColor();
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace C1.Win.C1Chart
         /// <returns>True if the property has been modified.</returns>
         public bool ShouldSerializeFont()
         {
-            return Data.StyleReference.IsFontSet();
+            return Data.StyleReference.HasFont();
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace C1.Win.C1Chart
         /// </summary>
         public void ResetFont()
         {
-            Data.StyleReference.ClearFont();
+            Data.StyleReference.ResetFont();
         }
 
 		/// <summary>
@@ -176,11 +176,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-                return (RotationEnum)Data.StyleReference.Rotation;
+                return (RotationEnum)Data.StyleReference.TextRotation;
 			}
 			set
 			{
-                Data.StyleReference.Rotation = (C1.Util.Styles.RotationEnum)value;
+                Data.StyleReference.TextRotation = (C1.Util.Styles.RotationEnum)value;
 			}
 		}
 
@@ -823,14 +823,14 @@ namespace C1.Win.C1Chart
 							{
                                 // The style alignment follows the compass: North means Top and
                                 // South means Bottom.
-                                Data.StyleReference.VerticalAlignment = C1.Util.Styles.AlignVertEnum.Top;
+                                Data.StyleReference.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Top;
 								c = value;
 							}
 							break;
 						case CompassEnum.South:
 							if(!isVertical || isCircular)
 							{
-                                Data.StyleReference.VerticalAlignment = C1.Util.Styles.AlignVertEnum.Bottom;
+                                Data.StyleReference.TextVerticalAlignment = C1.Util.Styles.AlignVertEnum.Bottom;
 								c = value;
 							}
 							break;

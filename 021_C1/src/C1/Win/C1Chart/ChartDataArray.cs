@@ -461,11 +461,11 @@ namespace C1.Win.C1Chart
 							ChartAxis axis = null;
 							if(ArrayIndex == SeriesData._arrayIndexEnum.X)
 							{
-								axis = Series.OwnerGroup.Chart.ChartAreaCore.XAxis;
+								axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis;
 							} 
 							else
 							{
-								axis = Series.OwnerGroup.Chart.ChartAreaCore.YAxis;
+								axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryYAxis;
 							}
 							axis.ValueLabels.Clear();
 							for(int i = 0; i < saLen; i++)
@@ -802,11 +802,11 @@ namespace C1.Win.C1Chart
 				ChartAxis axis = null;
 				if(ArrayIndex == SeriesData._arrayIndexEnum.X)
 				{
-					axis = Series.OwnerGroup.Chart.ChartAreaCore.XAxis;
+					axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis;
 				} 
 				else
 				{
-					axis = Series.OwnerGroup.Chart.ChartAreaCore.YAxis;
+					axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryYAxis;
 				}
 				axis.ValueLabels.Clear();
 				for(int i = 0; i < n; i++)

@@ -321,7 +321,7 @@ namespace C1.Win.C1Chart
 			autoWidth = (StopIntervalValue - StatStart) / ((double)this.m_intervalNumber);
 			// On a log axis the values are not rounded, since rounding would shift the interval
 			// edges on a log scale.
-			if(!Series.OwnerGroup.Chart.ChartAreaCore.XAxis.IsLogarithmic)
+			if(!Series.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis.IsLogarithmic)
 			{
 				int n = ChartMath.GetOrderOfMagnitude(StopIntervalValue - StatStart);
 				// The rounding digits are limited to 0..15, the range Math.Round accepts.

@@ -912,25 +912,25 @@ namespace C1.Win.C1Chart
             {
                 for (int i = 0; i < _pti.Length; i++)
                 {
-                    if (double.IsNaN(_pti[i].cf_) == false &&
-                        double.IsNaN(_pti[i].cg_) == false)
+                    if (double.IsNaN(_pti[i].X) == false &&
+                        double.IsNaN(_pti[i].Y) == false)
                     {
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ < xlow || double.IsNaN(xlow))
-                                xlow = _pti[i].cf_;
+                            if (_pti[i].X < xlow || double.IsNaN(xlow))
+                                xlow = _pti[i].X;
                         }
                         // Unlike x, the y bounds are not replaced when they are NaN, so callers
                         // must start them at real numbers.
-                        if (_pti[i].cg_ < ylow)
-                            ylow = _pti[i].cg_;
+                        if (_pti[i].Y < ylow)
+                            ylow = _pti[i].Y;
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ > xhi || double.IsNaN(xhi))
-                                xhi = _pti[i].cf_;
+                            if (_pti[i].X > xhi || double.IsNaN(xhi))
+                                xhi = _pti[i].X;
                         }
-                        if (_pti[i].cg_ > yhi)
-                            yhi = _pti[i].cg_;
+                        if (_pti[i].Y > yhi)
+                            yhi = _pti[i].Y;
                     }
                 }
 
@@ -959,28 +959,28 @@ namespace C1.Win.C1Chart
             {
                 for (int i = 0; i < _pti.Length; i++)
                 {
-                    if (double.IsNaN(_pti[i].cf_) == false &&
-                        double.IsNaN(_pti[i].cg_) == false)
+                    if (double.IsNaN(_pti[i].X) == false &&
+                        double.IsNaN(_pti[i].Y) == false)
                     {
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ < xlow || double.IsNaN(xlow))
-                                if (_pti[i].cf_ > 0)
-                                    xlow = _pti[i].cf_;
+                            if (_pti[i].X < xlow || double.IsNaN(xlow))
+                                if (_pti[i].X > 0)
+                                    xlow = _pti[i].X;
                         }
 
-                        if (_pti[i].cg_ < ylow && _pti[i].cg_ > 0)
-                            ylow = _pti[i].cg_;
+                        if (_pti[i].Y < ylow && _pti[i].Y > 0)
+                            ylow = _pti[i].Y;
 
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ > xhi || double.IsNaN(xhi))
-                                if (_pti[i].cf_ > 0)
-                                    xhi = _pti[i].cf_;
+                            if (_pti[i].X > xhi || double.IsNaN(xhi))
+                                if (_pti[i].X > 0)
+                                    xhi = _pti[i].X;
                         }
 
-                        if (_pti[i].cg_ > yhi && _pti[i].cg_ > 0)
-                            yhi = _pti[i].cg_;
+                        if (_pti[i].Y > yhi && _pti[i].Y > 0)
+                            yhi = _pti[i].Y;
                     }
                 }
 

@@ -117,7 +117,7 @@ namespace C1.Win.C1Chart
         /// <include file='docs/C1Chart.xml' path='doc/SerializationBaseProperty/*'/>
         public bool ShouldSerializeBackColor()
         {
-            return model.StyleReference.ShouldSerializeBackColor();
+            return model.StyleReference.HasBackColor();
         }
         /// <include file='docs/C1Chart.xml' path='doc/BaseReset/*'/>
         public void ResetBackColor()
@@ -144,7 +144,7 @@ namespace C1.Win.C1Chart
         /// <include file='docs/C1Chart.xml' path='doc/SerializationBaseProperty/*'/>
         public bool ShouldSerializeForeColor()
         {
-            return model.StyleReference.ShouldSerializeForeColor();
+            return model.StyleReference.HasForeColor();
         }
         /// <include file='docs/C1Chart.xml' path='doc/BaseReset/*'/>
         public void ResetForeColor()
@@ -168,7 +168,7 @@ namespace C1.Win.C1Chart
         /// <include file='docs/C1Chart.xml' path='doc/SerializationBaseProperty/*'/>
         public bool ShouldSerializeOpaque()
         {
-            return model.StyleReference.ShouldSerializeOpaque();
+            return model.StyleReference.HasOpaque();
         }
         /// <include file='docs/C1Chart.xml' path='doc/BaseReset/*'/>
         public void ResetOpaque()

@@ -28,7 +28,7 @@ namespace C1.Win.C1Chart
 			return owner == null ? null : new Style(owner);
 		}
 
-		internal baseChartStyle ChartStyle
+		internal baseChartStyle BaseStyle
 		{
 			get { return _owner; }
 		}
@@ -373,6 +373,16 @@ namespace C1.Win.C1Chart
 		{
 			get { return _owner.Border.Thickness; }
 			set { _owner.Border.Thickness = value; }
+		}
+
+		internal int MaxThickness
+		{
+			get { return _owner.Border.MaxThickness; }
+		}
+
+		internal int MaxRounding
+		{
+			get { return _owner.Border.MaxRadius; }
 		}
 
 		/// <summary>Gets the corner radii of the border.</summary>

@@ -26,7 +26,7 @@ namespace C1.Win.C1Chart
 			return owner == null ? null : new Title(owner);
 		}
 
-		internal baseChartTitle ChartTitle
+		internal baseChartTitle baseTitle
 		{
 			get { return _owner; }
 		}
@@ -102,6 +102,14 @@ namespace C1.Win.C1Chart
 			set { _owner.Visible = value; }
 		}
 
+		/// <summary>Gets or sets the image shown with the title.</summary>
+		[RefreshProperties(RefreshProperties.Repaint)]
+		public Image Image
+		{
+			get { return _owner.StyleReference.Image; }
+			set { _owner.StyleReference.Image = value; }
+		}
+
 		/// <summary>Gets or sets the tooltip text of the title.</summary>
 		public string TooltipText
 		{
@@ -132,7 +140,7 @@ namespace C1.Win.C1Chart
 			return owner == null ? null : new Legend(owner);
 		}
 
-		internal SeriesLegend ChartLegend
+		internal SeriesLegend baseLegend
 		{
 			get { return _owner; }
 		}
@@ -204,6 +212,29 @@ namespace C1.Win.C1Chart
 					_style = Style.FromBaseStyle(_owner.StyleReference);
 				return _style;
 			}
+		}
+
+		/// <summary>Gets or sets the tooltip text of the legend.</summary>
+		public string TooltipText
+		{
+			get { return _owner.TooltipText; }
+			set { _owner.TooltipText = value; }
+		}
+
+		/// <summary>
+		/// Finds the group and series whose legend entry lies under the point; false when none does.
+		/// </summary>
+		public bool SeriesFromCoord(int x, int y, ref int groupIndex, ref int seriesIndex)
+		{
+			return _owner.HitTestSeries(x, y, ref groupIndex, ref seriesIndex);
+		}
+
+		/// <summary>
+		/// The rectangle of a series' legend entry, in chart client coordinates.
+		/// </summary>
+		public Rectangle RectFromSeries(int groupIndex, int seriesIndex)
+		{
+			return _owner.GetSeriesRect(groupIndex, seriesIndex);
 		}
 
 		/// <summary>Gets or sets whether the legend is shown.</summary>

@@ -50,16 +50,16 @@ namespace C1.Win.C1Chart
 			{
 				if (!IsDepthVisible) 
 					return false;
-				if (chartContext.Model.IsInverted)
+				if (chartContext.Model.InvertedAxes)
 				{
-					if (chartContext.Model.AxisX.Reversed)
+					if (chartContext.Model.PrimaryXAxis.Reversed)
 						return _offsetY < 0f; 
 					else
 						return _offsetY > 0f; 
 				}
 				else
 				{
-					if (chartContext.Model.AxisX.Reversed)
+					if (chartContext.Model.PrimaryXAxis.Reversed)
 						return _offsetX > 0f; 
 					else
 						return _offsetX < 0f; 
@@ -75,7 +75,7 @@ namespace C1.Win.C1Chart
 		{
 			if (!IsDepthVisible) 
 				return false;
-			if (chartContext.Model.IsInverted)
+			if (chartContext.Model.InvertedAxes)
 			{
 				if (axis.Reversed)
 					return _offsetX > 0f; 
@@ -378,7 +378,7 @@ namespace C1.Win.C1Chart
 
 			// Inverted charts show the front wall, and normal charts show the top wall. alwaysDraw
 			// draws both.
-			if (alwaysDraw || chartContext.Model.IsInverted)
+			if (alwaysDraw || chartContext.Model.InvertedAxes)
 			{
 				if (_offsetX >= 0f)
 				{
@@ -407,7 +407,7 @@ namespace C1.Win.C1Chart
 				// wall below.
 				resRect[baseIdx - 1] = new PolygonShape((PointF[])points.Clone());
 			}
-			if (alwaysDraw || !chartContext.Model.IsInverted)
+			if (alwaysDraw || !chartContext.Model.InvertedAxes)
 			{
 				if (_offsetY >= 0f)
 				{
@@ -445,7 +445,7 @@ namespace C1.Win.C1Chart
 			// was drawn.
 			if (rect.Width <= 1f || rect.Height <= 1f)
 				return null;
-			else if (chartContext.Model.IsInverted)
+			else if (chartContext.Model.InvertedAxes)
 			{
 				// Cylinders only need to know which way the bar grows. Inverted bars use index 1
 				// or 3, picked by the X sign. Normal bars use index 0 or 2, picked by the Y sign.
@@ -689,7 +689,7 @@ namespace C1.Win.C1Chart
 		{
 			if (rect.Width <= 1f || rect.Height <= 1f)
 				return null;
-			else if (chartContext.Model.IsInverted)
+			else if (chartContext.Model.InvertedAxes)
 			{
 				if (_offsetX >= 0f && _offsetY < 0f)
 					return DrawBarPieStackInternal(g, pen, br, rect, 1, coeff, prevSum, totalSum, alwaysDraw, fullStack);
@@ -974,7 +974,7 @@ namespace C1.Win.C1Chart
 					iPoint = 2;
 				else if (offsetWidthNorm < 0 && offestHeightNorm < 0)
 					iPoint = 3;
-				if (chartContext.Model.IsInverted)
+				if (chartContext.Model.InvertedAxes)
 					iPoint += 4;
 				// Each row gives corner indexes into the rectangle path's four points: the first
 				// pair is the side face and the second pair is the top face.

@@ -310,22 +310,22 @@ internal class VisualEffectsDialog : Form, IDisposable
 		{
 			// For the chart as a whole, each group is offered only when no chart group of the
 			// excluded types is present.
-			if (!m_chart.ChartGroups.g(Chart2DTypeEnum.Pie))
+			if (!m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Pie))
 			{
 				// group elements.
 				ar.Add("GroupElements");
 			}
 
-			if (!m_chart.ChartGroups.g(Chart2DTypeEnum.Bar) && !m_chart.ChartGroups.g(Chart2DTypeEnum.Gantt))
+			if (!m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Bar) && !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Gantt))
 			{
 				// rounding
 				ar.Add("Rounding");
 			}
 
-			if (!m_chart.ChartGroups.g(Chart2DTypeEnum.Candle) && !m_chart.ChartGroups.g(Chart2DTypeEnum.HiLo)
-				&& !m_chart.ChartGroups.g(Chart2DTypeEnum.HiLoOpenClose) && !m_chart.ChartGroups.g(Chart2DTypeEnum.Polar)
-				&& !m_chart.ChartGroups.g(Chart2DTypeEnum.Radar) && !m_chart.ChartGroups.g(Chart2DTypeEnum.Step)
-				&& !m_chart.ChartGroups.g(Chart2DTypeEnum.XYPlot))
+			if (!m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Candle) && !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.HiLo)
+				&& !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.HiLoOpenClose) && !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Polar)
+				&& !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Radar) && !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.Step)
+				&& !m_chart.ChartGroups.HasChartType(Chart2DTypeEnum.XYPlot))
 			{
 				// scalable, distance.
 				ar.Add("Scalable");

@@ -2872,8 +2872,8 @@ namespace C1.Win.C1Chart.Designer
 							FillPickerForm r_colors = new FillPickerForm(null);
 							r_colors.FillColor1 = br.StyleReference.BackColor;
 							r_colors.FillColor2 = br.StyleReference.BackColor2;
-							r_colors.GradientStyle = (GradientStyleEnum)br.StyleReference.GradientStyleInternal;
-							r_colors.PatternStyle = (HatchStyleEnum)br.StyleReference.HatchStyleInternal;
+							r_colors.GradientStyle = (GradientStyleEnum)br.StyleReference.GradientStyle;
+							r_colors.PatternStyle = (HatchStyleEnum)br.StyleReference.HatchStyle;
 							r_colors.IsOpaque = br.StyleReference.Opaque;
 							m_crect = br;
 							Rectangle rb1 = b.VisibleBounds;
@@ -2891,15 +2891,15 @@ namespace C1.Win.C1Chart.Designer
 						{
 							m_inUI = true;
 							BorderPickerForm r_Border = new BorderPickerForm(null);
-							r_Border.SetMaximums(br.StyleReference.Border.MaxThickness, br.StyleReference.Border.MaxRounding);
+							r_Border.SetMaximums(br.StyleReference.Border.MaxThickness, br.StyleReference.Border.MaxRadius);
 							r_Border.Height += 8;
 							r_Border.LineStyle = (BorderStyleEnum)br.StyleReference.Border.BorderStyle;
 							r_Border.BorderColor = br.StyleReference.Border.Color;
 							r_Border.Thickness = br.StyleReference.Border.Thickness;
-							r_Border.LeftTop = br.StyleReference.Border.LeftTop;
-							r_Border.RightTop = br.StyleReference.Border.RightTop;
-							r_Border.RightBottom = br.StyleReference.Border.RightBottom;
-							r_Border.LeftBottom = br.StyleReference.Border.LeftBottom;
+							r_Border.LeftTop = br.StyleReference.Border.TopLeftRadius;
+							r_Border.RightTop = br.StyleReference.Border.TopRightRadius;
+							r_Border.RightBottom = br.StyleReference.Border.BottomRightRadius;
+							r_Border.LeftBottom = br.StyleReference.Border.BottomLeftRadius;
 							m_crect = br;
 							Rectangle rb1 = b.VisibleBounds;
 							rb1 = RectangleToScreen(rb1);
@@ -2923,8 +2923,8 @@ namespace C1.Win.C1Chart.Designer
 				m_crect.StyleReference.BackColor				= chiClrs.FillColor1;
 				m_crect.StyleReference.BackColor2				= chiClrs.FillColor2;
 				m_crect.StyleReference.Opaque					= chiClrs.IsOpaque;
-				m_crect.StyleReference.GradientStyleInternal	= (C1.Util.Styles.GradientStyleEnum)chiClrs.GradientStyle;
-				m_crect.StyleReference.HatchStyleInternal		= (C1.Util.Styles.HatchStyleEnum)chiClrs.PatternStyle;
+				m_crect.StyleReference.GradientStyle	= (C1.Util.Styles.GradientStyleEnum)chiClrs.GradientStyle;
+				m_crect.StyleReference.HatchStyle		= (C1.Util.Styles.HatchStyleEnum)chiClrs.PatternStyle;
 				m_inUI											= false;
 				((C1.Win.C1ChartBase.baseChart)m_chart).DecrementUpdateAndInvalidate();
 				this.NotifyChanges();
@@ -2974,10 +2974,10 @@ namespace C1.Win.C1Chart.Designer
 				m_crect.StyleReference.Border.BorderStyle = (C1.Win.C1ChartBase.BorderStyleEnum)chiB.LineStyle;
 				m_crect.StyleReference.Border.Color = chiB.BorderColor;
 				m_crect.StyleReference.Border.Thickness = chiB.Thickness;
-				m_crect.StyleReference.Border.LeftTop = chiB.LeftTop;
-				m_crect.StyleReference.Border.RightTop = chiB.RightTop;
-				m_crect.StyleReference.Border.RightBottom = chiB.RightBottom;
-				m_crect.StyleReference.Border.LeftBottom = chiB.LeftBottom;
+				m_crect.StyleReference.Border.TopLeftRadius = chiB.LeftTop;
+				m_crect.StyleReference.Border.TopRightRadius = chiB.RightTop;
+				m_crect.StyleReference.Border.BottomRightRadius = chiB.RightBottom;
+				m_crect.StyleReference.Border.BottomLeftRadius = chiB.LeftBottom;
 				((C1.Win.C1ChartBase.baseChart)m_chart).DecrementUpdateAndInvalidate();
 				m_inUI = false;
 				this.NotifyChanges();
