@@ -1061,7 +1061,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
             this.PlotAreaSetting.m_locationDefault = value.PlotLocation;
             this.PlotAreaSetting.m_sizeDefault = value.PlotSize;
 
-            this.PlotAreaSetting.view3D._setEffectProps(value.Depth, value.Elevation, value.Rotation, value.Shading);
+            this.PlotAreaSetting.view3D.Configure(value.Depth, value.Elevation, value.Rotation, value.Shading);
 
             this.marginsData.CopyFrom(value.Margin);
         }

@@ -62,7 +62,7 @@ internal class BarChartRenderer : SeriesRenderer
 				BarGeometryBuilder transform = CreateOffsetTransform(scaleX, scaleY, offsetX, offsetY);
 				Pen pen = new Pen(DefaultColor);
 				Brush brush = null;
-				bool use3D = Canvas.view3D.ff_ && Group.Use3D;
+				bool use3D = Canvas.view3D.IsDepthVisible && Group.Use3D;
 				// Multi-row layout places series at separate depths, so it only applies in 3D and
 				// never to stacked bars.
 				multiRow = multiRow & use3D && !stacked;
@@ -100,8 +100,8 @@ internal class BarChartRenderer : SeriesRenderer
 				}
 				if (use3D)
 				{
-					reverseOrder = Canvas.view3D.fg_;
-					reverseStack = Canvas.view3D.a(yAxis);
+					reverseOrder = Canvas.view3D.IsFaceVisible;
+					reverseStack = Canvas.view3D.IsAxisVisible(yAxis);
 				}
 
 				// Series whose Draw handler returns true are skipped when bars are drawn and get
@@ -362,7 +362,7 @@ internal class BarChartRenderer : SeriesRenderer
 								points[1].Y = ChartMath.Clamp(points[1].Y, yAxis.Minimum, yAxis.Maximum);
 								if (logX | logY)
 									points = ScalePoints(points, chartData.Hole, xAxis, yAxis);
-								points = transform.j(points);
+								points = transform.TransformToPointDs(points);
 
 								// Transforms can flip the axes, for example with reversed or
 								// inverted axes, so the corners are reordered to give a positive
@@ -383,7 +383,7 @@ internal class BarChartRenderer : SeriesRenderer
 
 								AxisRangePair pixelRange = new AxisRangePair(points[0].X, points[0].Y,
 									points[1].X - points[0].X, points[1].Y - points[0].Y);
-								RectangleF bounds = pixelRange.g();
+								RectangleF bounds = pixelRange.ToRectangleF();
 								if (inRange)
 								{
 									// Bars that fall in range but have zero size, such as a value
@@ -411,7 +411,7 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										PointStyle pointStyle = chartData.PointStylesList.c(entries[k].SeriesIndex, entries[k].PointIndex);
+										PointStyle pointStyle = chartData.PointStylesList.FindPointStyle(entries[k].SeriesIndex, entries[k].PointIndex);
 										if (pointStyle != null)
 											fillStyle = pointStyle.FillStyle;
 										// Shaped appearances need a brush fitted to their own
@@ -425,7 +425,7 @@ internal class BarChartRenderer : SeriesRenderer
 								}
 								else
 								{
-									PointStyle pointStyle = chartData.PointStylesList.c(entries[k].SeriesIndex, entries[k].PointIndex);
+									PointStyle pointStyle = chartData.PointStylesList.FindPointStyle(entries[k].SeriesIndex, entries[k].PointIndex);
 									if (pointStyle != null)
 										fillStyle = pointStyle.FillStyle;
 									if (Group.Bar.Appearance != BarAppearanceEnum.Normal)
@@ -445,9 +445,9 @@ internal class BarChartRenderer : SeriesRenderer
 								if (tapered & stacked)
 								{
 									DataPoint top = new DataPoint(0d, percent ? yAxis.Maximum : entries[entries.Length - 1].Value);
-									PointF topPixel = transform.l(top);
+									PointF topPixel = transform.TransformToPointF(top);
 									DataPoint bottom = new DataPoint(0d, yAxis.Minimum);
-									PointF bottomPixel = transform.l(bottom);
+									PointF bottomPixel = transform.TransformToPointF(bottom);
 									if (IsInverted)
 									{
 										taperStart = topPixel.X;
@@ -463,21 +463,21 @@ internal class BarChartRenderer : SeriesRenderer
 								if (use3D && bounds.Width > 0f && bounds.Height > 0f)
 								{
 									int rowCount = Canvas.visibleGroupCount;
-									float depthPos = Canvas.view3D.s - rowCount - 1;
+									float depthPos = Canvas.view3D.GroupCount - rowCount - 1;
 									// In multi-row mode each visible series takes an equal share
 									// of ClusterWidth along the depth axis and is placed in its
 									// own row.
 									float depthScale = multiRow ? ClusterWidth / (entryCount - hiddenCount) : 1f;
 									if (multiRow)
 									{
-										if (Canvas.view3D.fg_)
+										if (Canvas.view3D.IsFaceVisible)
 											depthPos = rowCount + (entries.Length - 1f - n) / (entryCount - hiddenCount) + 0.5f * (1f - ClusterWidth) * depthScale;
 										else
 											depthPos += (entries.Length - 1f - n) / (entryCount - hiddenCount) + 0.5f * (1f - ClusterWidth) * depthScale;
 									}
 									// Moves the front face back by the depth position along the 3D
 									// projection direction.
-									bounds.Offset(depthPos * Canvas.view3D.fj_, depthPos * Canvas.view3D.r);
+									bounds.Offset(depthPos * Canvas.view3D.StepX, depthPos * Canvas.view3D.StepY);
 
 									PolygonShape[] shapes = null;
 									if (fills != null)
@@ -510,7 +510,7 @@ internal class BarChartRenderer : SeriesRenderer
 										}
 										else
 										{
-											shapes = Canvas.view3D.e(g, null, null, bounds, drawTop, depthScale);
+											shapes = Canvas.view3D.DrawWallsByQuadrant(g, null, null, bounds, drawTop, depthScale);
 											for (int si = 0; si < shapes.Length; si++)
 											{
 												GraphicsPath facePath = new GraphicsPath();
@@ -541,7 +541,7 @@ internal class BarChartRenderer : SeriesRenderer
 									else
 									{
 										SolidBrush solidBrush = new SolidBrush(fillStyle.FillColor);
-										shapes = Canvas.view3D.e(g, pen, solidBrush, bounds, drawTop, depthScale);
+										shapes = Canvas.view3D.DrawWallsByQuadrant(g, pen, solidBrush, bounds, drawTop, depthScale);
 										solidBrush.Dispose();
 									}
 
@@ -697,13 +697,13 @@ internal class BarChartRenderer : SeriesRenderer
 						hitTester.PointSets.Reverse();
 				}
 				pen.Dispose();
-				transform.c();
+				transform.Reset();
 				if (fills != null)
 				{
 					if (use3D)
-						Sizer.t(g, fills, Sizer.d_, ChartResources.b);
+						Sizer.DrawItems(g, fills, Sizer.Bounds, ChartResources.b);
 					else
-						Sizer.s(g, fills);
+						Sizer.Draw(g, fills);
 					fills.Dispose();
 				}
 				for (int i = 0; i < seriesCount; i++)
@@ -831,7 +831,7 @@ internal class BarChartRenderer : SeriesRenderer
 		points[points.Length - 1] = points[0];
 
 		if (brush != null && brush is FillStyleBrush)
-			brush = ((FillStyleBrush)brush).GetBrush(DataPoint.q(points));
+			brush = ((FillStyleBrush)brush).GetBrush(DataPoint.GetBounds(points));
 		if (brush != null)
 			g.FillPolygon(brush, points);
 		if (pen != null)

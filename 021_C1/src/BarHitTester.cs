@@ -233,7 +233,7 @@ class BarHitTester : ChartPointMapper
 			{
 				ChartDataSeries cds = SeriesItems[si];				
 				// Only points with both coordinates present are measured.
-				DataPoint[] points = cds.PointData.k();
+				DataPoint[] points = cds.PointData.GetPoints();
 			    int count = points.Length;
 				for (int i = 0; i < count; i++)
 				{

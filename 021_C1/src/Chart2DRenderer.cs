@@ -102,7 +102,7 @@ internal class Chart2DRenderer : SeriesRenderer
 	{
 		// Both coordinates take yBase, but only the axis along the base line is read; the other is
 		// overwritten per point below.
-		PointF pOrigin = t.ToPixel(new DataPoint(yBase, yBase));
+		PointF pOrigin = t.TransformToPointF(new DataPoint(yBase, yBase));
 		float last = float.MinValue;
 		foreach (PointF pf in points)
 		{
@@ -200,7 +200,7 @@ internal class Chart2DRenderer : SeriesRenderer
 			curvPnt[1].X = curvPnt[0].X;
 			curvPnt[2].X = points[0].X;
 
-			t.TransformInPlace(curvPnt);
+			t.TransformPointDs(curvPnt);
 				
 			p.AddLines(DataPoint.ToPointFArray(curvPnt));
 		}
@@ -238,7 +238,7 @@ internal class Chart2DRenderer : SeriesRenderer
 														 new DataPoint(range[0].X, yBase),
 														 range[0]
 													 };
-				t.TransformInPlace(ptArr);
+				t.TransformPointDs(ptArr);
 
 				p.AddLines(DataPoint.ToPointFArray(ptArr));
 			}
@@ -246,9 +246,9 @@ internal class Chart2DRenderer : SeriesRenderer
 			// The lower edge is drawn as a curve only when it was closed and unclipped, so that it
 			// matches how that series' own top edge was drawn.
 			if (stack.SnapshotClosed && !stack.SnapshotClipped)
-				p.AddCurve(t.ToPixels(range));
+				p.AddCurve(t.TransformToPointFs(range));
 			else
-				p.AddLines(t.ToPixels(range));
+				p.AddLines(t.TransformToPointFs(range));
 
 			// Join the end of the series below with the series start.
 			if (rBegin > 1 && points[0].X < range[rBegin - 1].X)
@@ -258,7 +258,7 @@ internal class Chart2DRenderer : SeriesRenderer
 														 new DataPoint(points[0].X, yBase),
 														 points[0]
 													 };
-				t.TransformInPlace(ptArr);
+				t.TransformPointDs(ptArr);
 				
 				p.AddLines(DataPoint.ToPointFArray(ptArr));
 			}
@@ -280,7 +280,7 @@ internal class Chart2DRenderer : SeriesRenderer
 		if (!Canvas.Visible)
 			return;
 
-		bool is3D = Canvas.view3D.IsEnabled && Group.Use3D;
+		bool is3D = Canvas.view3D.IsDepthVisible && Group.Use3D;
 
 		// Save the graphics state.
 		GraphicsState gs = g.Save();
@@ -388,7 +388,7 @@ internal class Chart2DRenderer : SeriesRenderer
 						// Beziers cannot be used with stacked data.
 						if (stack == null || useFitType != FitTypeEnum.Beziers)
 						{
-							DataPoint[] points = cds.PointData.ToDataPoints();
+							DataPoint[] points = cds.PointData.GetPoints();
 							if (IsHistogram)
 							{
 								points = ToStepPoints(points, cds);
@@ -548,7 +548,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								}
 
 								// Render the series.
-								PointF[] points3D = t.ToPixels(pa);
+								PointF[] points3D = t.TransformToPointFs(pa);
 								int count3D = points3D.Length;
 
 								if (count3D > 1)
@@ -632,7 +632,7 @@ internal class Chart2DRenderer : SeriesRenderer
 
 										if (ts != null)
 										{
-											PathFill tion = new PathFill(cds.FillStyle.EffectiveColor, p);
+											PathFill tion = new PathFill(cds.FillStyle.FillColor, p);
 											tion.Clip = g.Clip;
 											ts.Add(tion);
 										}
@@ -772,7 +772,7 @@ internal class Chart2DRenderer : SeriesRenderer
 									r.Pending.Add(new SeriesPointData(k, drawIndex, pa));
 									drawIndex ++;
 
-									PointF[] points3D = t.ToPixels(pa);
+									PointF[] points3D = t.TransformToPointFs(pa);
 									int count3D = points3D.Length;
 
 									if (count3D > 1)
@@ -800,7 +800,7 @@ internal class Chart2DRenderer : SeriesRenderer
 
 										if (ts != null)
 										{
-											PathFill tion = new PathFill(cds.FillStyle.EffectiveColor, p);
+											PathFill tion = new PathFill(cds.FillStyle.FillColor, p);
 											tion.Clip = g.Clip;
 											ts.Add(tion);
 										}
@@ -833,7 +833,7 @@ internal class Chart2DRenderer : SeriesRenderer
 			if (is3D)
 			{
 				int visibleGroups = Canvas.visibleGroupCount;
-				int layerCount = Canvas.view3D.LayerCount;
+				int layerCount = Canvas.view3D.GroupCount;
 				// Calculate the number of the displayed series.
 				int effectiveCount = 0;
 				float depthX = 0f;
@@ -891,12 +891,12 @@ internal class Chart2DRenderer : SeriesRenderer
 					r.PointSets = new PolygonShapeList();
 			
 				// Calculate the depth of a single series.
-				depthX = Canvas.view3D.ShiftX / effectiveCount;
-				depthY = Canvas.view3D.ShiftY / effectiveCount;
+				depthX = Canvas.view3D.StepX / effectiveCount;
+				depthY = Canvas.view3D.StepY / effectiveCount;
 				// Earlier visible groups occupy the front layers, so this group starts shifted by
 				// the depth of the layers after it.
-				startX = Canvas.view3D.ShiftX * (layerCount - visibleGroups);
-				startY = Canvas.view3D.ShiftY * (layerCount - visibleGroups);
+				startX = Canvas.view3D.StepX * (layerCount - visibleGroups);
+				startY = Canvas.view3D.StepY * (layerCount - visibleGroups);
 
 				if (HasOwnOutline)
 					pen = new Pen(DefaultColor);
@@ -978,7 +978,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								
 								j1 ++;
 
-								PointF[] points3D = t.ToPixels(pa);
+								PointF[] points3D = t.TransformToPointFs(pa);
 								int count3D = points3D.Length;
 
 								GraphicsPath p = new GraphicsPath();
@@ -1023,7 +1023,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								}
 								array1[1].X = array1[0].X - depthX * barRatio;
 								array1[1].Y = array1[0].Y - depthY * barRatio;
-								array1[3] = t.ToPixel(o2);
+								array1[3] = t.TransformToPointF(o2);
 								array1[3].X = ChartMath.ClampSingle(array1[3].X, ClipLeft, ClipRight);
 								array1[3].Y = ChartMath.ClampSingle(array1[3].Y, ClipTop, ClipBottom);
 								array1[3].X = array1[3].X + offsetX - depthX * gapRatio;
@@ -1035,7 +1035,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								o2.X = pa[0].X;
 								o2.Y = az_Min;
 								
-								array2[0] = t.ToPixel(o2);
+								array2[0] = t.TransformToPointF(o2);
 								array2[0].X = ChartMath.ClampSingle(array2[0].X, ClipLeft, ClipRight);
 								array2[0].Y = ChartMath.ClampSingle(array2[0].Y, ClipTop, ClipBottom);
 								Origin = array2[0];
@@ -1063,7 +1063,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								o2.X = pa[count3D - 1].X;
 								o2.Y = az_Min;
 
-								array2[3] = t.ToPixel(o2);
+								array2[3] = t.TransformToPointF(o2);
 								array2[3].X = ChartMath.ClampSingle(array2[3].X, ClipLeft, ClipRight);
 								array2[3].Y = ChartMath.ClampSingle(array2[3].Y, ClipTop, ClipBottom);
 								array2[0].X += offsetX - depthX * gapRatio;
@@ -1087,7 +1087,7 @@ internal class Chart2DRenderer : SeriesRenderer
 									}
 								}
 						
-								transparentBrush.Color = Canvas.view3D.GetShade(cds1.FillStyle.EffectiveColor, ColorRole.Lightened);
+								transparentBrush.Color = Canvas.view3D.ShadeColor(cds1.FillStyle.FillColor, ColorRole.Lightened);
 
 								if (oppositedirection)
 								{
@@ -1131,7 +1131,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								Rectangle cg = new Rectangle((int)Math.Round((double)(ClipLeft + offsetX)), (int)Math.Round((double)(ClipTop + offsetY)), (int)Math.Round((double)(ClipRight - ClipLeft)) + 1, (int)Math.Round((double)(ClipBottom - ClipTop)) + 1);
 								g.SetClip(cg);
 
-								transparentBrush.Color = cds1.FillStyle.EffectiveColor;
+								transparentBrush.Color = cds1.FillStyle.FillColor;
 
 								if (ts == null)
 								{
@@ -1169,7 +1169,7 @@ internal class Chart2DRenderer : SeriesRenderer
 										array1[3].X = array1[0].X;
 									}
 
-									transparentBrush.Color = Canvas.view3D.GetShade(cds1.FillStyle.EffectiveColor, ColorRole.Darkened);
+									transparentBrush.Color = Canvas.view3D.ShadeColor(cds1.FillStyle.FillColor, ColorRole.Darkened);
 									g.FillPolygon(transparentBrush, array1);
 									if (pen != null) g.DrawPolygon(pen, array1);
 
@@ -1179,7 +1179,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								
 								if (ts != null) 
 								{
-									Color persistent = cds1.FillStyle.EffectiveColor;
+									Color persistent = cds1.FillStyle.FillColor;
 									PathFill drawObject3D = null;
 
 									foreach (PolygonShape l in r.PointSets)
@@ -1229,14 +1229,14 @@ internal class Chart2DRenderer : SeriesRenderer
 			if (ts != null)
 			{
 				if (is3D) 
-					Sizer.Draw3D(g, ts, Sizer.Projection, ChartResources.Default3D);
+					Sizer.DrawItems(g, ts, Sizer.Bounds, ChartResources.Default3D);
 				else
 					Sizer.Draw(g, ts);
 				
 				ts.Dispose();
 			}
 
-			t.Release();
+			t.Reset();
 		}
 		else
 		{
@@ -1322,13 +1322,13 @@ internal class Chart2DRenderer : SeriesRenderer
 		{
 			p.X = array[i * 2];
 			p.Y = yBase;
-			pFArray[0] = t.ToPixel(p);
+			pFArray[0] = t.TransformToPointF(p);
 			pFArray[0].X = ChartMath.ClampSingle(pFArray[0].X, ClipLeft, ClipRight);
 			pFArray[0].Y = ChartMath.ClampSingle(pFArray[0].Y, ClipTop, ClipBottom);
 
 			p.X = array[i * 2 + 1];
 			p.Y = yBase;
-			pFArray[3] = t.ToPixel(p);
+			pFArray[3] = t.TransformToPointF(p);
 			pFArray[3].X = ChartMath.ClampSingle(pFArray[3].X, ClipLeft, ClipRight);
 			pFArray[3].Y = ChartMath.ClampSingle(pFArray[3].Y, ClipTop, ClipBottom);
 

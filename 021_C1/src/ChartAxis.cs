@@ -3497,11 +3497,11 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                 // label at 30 degrees moves 3.5 pixels.
                 float shift = rect.Height * 0.5f * (float)Math.Abs(Math.Sin(rotation * Math.PI / 180d));
                 if (compass == RectCompassEnum.North)
-                    data.m.Translate(0f, shift);
+                    data.Transform.Translate(0f, shift);
                 else if (compass == RectCompassEnum.South)
-                    data.m.Translate(0f, -shift);
+                    data.Transform.Translate(0f, -shift);
             }
-            data.m.RotateAt(rotation, pivot);
+            data.Transform.RotateAt(rotation, pivot);
         }
         return data;
     }
@@ -3511,7 +3511,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         baseChartAnnotation.baseAnnoTextRectData data = GetAnnotationRectData(g, text, annotationSettings.AnnotationRotation, tickRect);
         RectangleF rect;
         if (annotationSettings.AnnotationRotation == 0)
-            rect = data.rectf;
+            rect = data.LayoutRect;
         else
             rect = annotationSettings.getAnnoExtents(data);
         data.Dispose();
@@ -3541,7 +3541,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
         baseChartAnnotation.baseAnnoTextRectData data = GetAnnotationRectData(g, text, annotationSettings.AnnotationRotation, tickRect);
         GraphicsState state = g.Save();
-        g.MultiplyTransform(data.m, MatrixOrder.Prepend);
+        g.MultiplyTransform(data.Transform, MatrixOrder.Prepend);
 
         // Log labels with "**" draw the exponent at three quarters of the font size, a quarter
         // line higher, right after the base text.
@@ -3551,27 +3551,27 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
         if (exponentIndex >= 0)
         {
-            data.rectf.Y += StyleReference.Font.Height / 4;
-            RectangleF baseRect = data.rectf;
+            data.LayoutRect.Y += StyleReference.Font.Height / 4;
+            RectangleF baseRect = data.LayoutRect;
             SizeF baseSize = g.MeasureString(text.Substring(0, exponentIndex), StyleReference.Font, PointF.Empty, annotationSettings.CalculatedStringFormat);
             Font exponentFont = new Font(StyleReference.Font.FontFamily, 0.75f * StyleReference.Font.Size, StyleReference.Font.Style);
-            data.rectf.Y -= StyleReference.Font.Height / 4;
-            data.rectf.X += baseSize.Width;
+            data.LayoutRect.Y -= StyleReference.Font.Height / 4;
+            data.LayoutRect.X += baseSize.Width;
 
             // Unless overlap is allowed, a label is skipped when it meets the previous label
             // drawn. DrawAxis resets lastLabelBounds at the start of each pass.
-            if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(RectangleF.Union(baseRect, data.rectf))))
+            if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(RectangleF.Union(baseRect, data.LayoutRect))))
             {
                 g.DrawString(text.Substring(0, exponentIndex), StyleReference.Font, brush, baseRect.Location, annotationSettings.CalculatedStringFormat);
-                g.DrawString(text.Substring(exponentIndex + 2), exponentFont, brush, data.rectf.Location, annotationSettings.CalculatedStringFormat);
-                lastLabelBounds = Rectangle.Ceiling(RectangleF.Union(baseRect, data.rectf));
+                g.DrawString(text.Substring(exponentIndex + 2), exponentFont, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
+                lastLabelBounds = Rectangle.Ceiling(RectangleF.Union(baseRect, data.LayoutRect));
             }
             exponentFont.Dispose();
         }
-        else if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.rectf)))
+        else if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.LayoutRect)))
         {
-            g.DrawString(text, StyleReference.Font, brush, data.rectf.Location, annotationSettings.CalculatedStringFormat);
-            lastLabelBounds = Rectangle.Ceiling(data.rectf);
+            g.DrawString(text, StyleReference.Font, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
+            lastLabelBounds = Rectangle.Ceiling(data.LayoutRect);
         }
 
         g.Restore(state);
@@ -3587,22 +3587,22 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         Font font = StyleReference.Font;
         baseChartAnnotation.baseAnnoTextRectData data = GetAnnotationRectData(g, text, annotationSettings.AnnotationRotation, tickRect);
         GraphicsState state = g.Save();
-        g.MultiplyTransform(data.m, MatrixOrder.Prepend);
+        g.MultiplyTransform(data.Transform, MatrixOrder.Prepend);
 
-        if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.rectf)))
+        if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.LayoutRect)))
         {
             if (!label.BackColor.IsEmpty)
             {
                 SolidBrush backBrush = new SolidBrush(label.BackColor);
-                g.FillRectangle(backBrush, data.rectf);
+                g.FillRectangle(backBrush, data.LayoutRect);
                 backBrush.Dispose();
             }
-            g.DrawString(text, font, brush, data.rectf.Location, annotationSettings.CalculatedStringFormat);
-            lastLabelBounds = Rectangle.Ceiling(data.rectf);
+            g.DrawString(text, font, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
+            lastLabelBounds = Rectangle.Ceiling(data.LayoutRect);
         }
         // TextBounds is updated even when the text was skipped, so hit testing for dragging still
         // finds the label.
-        label.TextBounds = Rectangle.Round(data.rectf);
+        label.TextBounds = Rectangle.Round(data.LayoutRect);
 
         g.Restore(state);
         data.Dispose();
@@ -6026,7 +6026,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             if (is3D)
                 Draw3DDragLine(start, end, offsetX, offsetY);
             else
-                dragTracker.AddLine(new Point[] { start, end });
+                dragTracker.AddPolyline(new Point[] { start, end });
 
             polygon = GetMarkerPolygon(draggedLabel, lastDragPosition);
             if (polygon != null)
@@ -6067,19 +6067,19 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             {
                 Point p1 = new Point(x1, y);
                 Point p2 = new Point(x2, y);
-                dragTracker.AddLine(new Point[] { p1, p2 });
+                dragTracker.AddPolyline(new Point[] { p1, p2 });
                 if (offsetX < 0)
                 {
                     p2 = new Point(x2, y);
                     if (originShifted)
                         end.Y -= offsetY;
-                    dragTracker.AddLine(new Point[] { end, p2 });
+                    dragTracker.AddPolyline(new Point[] { end, p2 });
                     return;
                 }
                 p2 = new Point(x1, y);
                 if (originShifted)
                     start.Y -= offsetY;
-                dragTracker.AddLine(new Point[] { start, p2 });
+                dragTracker.AddPolyline(new Point[] { start, p2 });
                 return;
             }
         }
@@ -6099,19 +6099,19 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             {
                 Point p1 = new Point(x, y1);
                 Point p2 = new Point(x, y2);
-                dragTracker.AddLine(new Point[] { p1, p2 });
+                dragTracker.AddPolyline(new Point[] { p1, p2 });
                 if (offsetY < 0)
                 {
                     p2 = new Point(x, y2);
                     if (originShifted)
                         end.X -= offsetX;
-                    dragTracker.AddLine(new Point[] { end, p2 });
+                    dragTracker.AddPolyline(new Point[] { end, p2 });
                     return;
                 }
                 p2 = new Point(x, y1);
                 if (originShifted)
                     start.X -= offsetX;
-                dragTracker.AddLine(new Point[] { start, p2 });
+                dragTracker.AddPolyline(new Point[] { start, p2 });
             }
         }
     }

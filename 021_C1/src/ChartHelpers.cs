@@ -213,7 +213,7 @@ internal class ChartHelpers
 	{
 		if(ChartHelpers.HasFilledArea(cg))
 		{
-			Brush b = cds.FillStyle.d(rc);
+			Brush b = cds.FillStyle.GetBrush(rc);
 			rc.Inflate(-rc.Width/5,-rc.Height/5);
 			g.FillRectangle(b,rc);
 			Pen penBorder = new Pen(clrSymbol);

@@ -29,7 +29,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	/// Index 0 is the attach point and index 1 the connector end near the label; both start at the
 	/// DataPoint.cd_ value.
 	/// </summary>
-	internal Point[] anchorPoints = new Point[] { DataPoint.cd_, DataPoint.cd_ };
+	internal Point[] anchorPoints = new Point[] { DataPoint.EmptyPoint, DataPoint.EmptyPoint };
 	internal bool isPlaceable = true;
 
 	internal LabelCompassEnum compass = LabelCompassEnum.East;
@@ -154,21 +154,21 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 	internal Point ZeroPoint
 	{ 
-		get { return DataPoint.cd_; } 
+		get { return DataPoint.EmptyPoint; } 
 	}
 	internal System.Drawing.PointF ZeroPointF 
 	{ 
-		get { return DataPoint.cc_; } 
+		get { return DataPoint.EmptyPointF; } 
 	}
 
 	internal bool ContainsPoint(Point touchesPoint)
 	{
-		return DataPoint.a(touchesPoint);
+		return DataPoint.IsValidPoint(touchesPoint);
 	}
 
 	internal bool ContainsPointF(PointF touchesPoint)
 	{
-		return DataPoint.b(touchesPoint);
+		return DataPoint.IsValidPointF(touchesPoint);
 	}
 
 	/// <summary>
@@ -357,7 +357,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 			case AttachMethodEnum.Coordinate:
 				// Coordinate values are client offsets relative to the view origin. For example,
 				// X=10 with view.X=50 puts the location at 60.
-				m_location = new DataPoint(attachData.X + view.X, attachData.Y + view.Y).f();
+				m_location = new DataPoint(attachData.X + view.X, attachData.Y + view.Y).ToPoint();
 				anchorPoints[0] = m_location;
 				anchorPoints[1] = m_location;
 				break;
@@ -439,7 +439,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				if (Owner.ChartAreaCore.PrimaryXAxis.ay_)
 				{
 					DataPoint pointValue = Group.GetPointValue(attachData.SeriesIndex, attachData.PointIndex);
-					if (!DataPoint.c(pointValue))
+					if (!DataPoint.IsValid(pointValue))
 					{
 						m_location = Point.Empty;
 						isPlaceable = false;
@@ -511,7 +511,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 		{
 			relative = PointF.Empty; 
-			DataPoint direction = DataPoint.ce_;
+			DataPoint direction = DataPoint.Origin;
 
 
 			LabelCompassEnum labelCompass = compass;
@@ -545,7 +545,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 					if (!double.IsNaN(direction.X) && !double.IsNaN(direction.Y))
 					{
-						relative = direction.g();
+						relative = direction.ToPointF();
 					}
 					break;
 				}
@@ -565,7 +565,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 					
 					if (!double.IsNaN(direction.X) && !double.IsNaN(direction.Y))
 					{
-						relative = direction.g();
+						relative = direction.ToPointF();
 
 						if (compass == LabelCompassEnum.RadialText)
 						{

@@ -392,12 +392,12 @@ internal class ChartPanel : baseChartRect
 				NormalCurve	curve = r.Histogram.NormalDisplay;
 				if (curve != null && curve.Visible && curve.ForegroundDisplay.Equals(foreground))
 				{
-					Pen		linePen	=	curve.LineStyle.d();
+					Pen		linePen	=	curve.LineStyle.CreatePen();
 					Brush	fillBrush	=	null;
 					if (!curve.FillStyle.Color1.Equals(Color.Empty))
 					{
 						if (!curve.FillStyle.Color1.Equals(Color.Transparent))
-							fillBrush	=	curve.FillStyle.d(rect);
+							fillBrush	=	curve.FillStyle.GetBrush(rect);
 					}
 					int mode = ChartControl.ChartAreaCore.InvertedAxes ? 1 : 0;
 					if (r.IsHistogram && ChartControl.ChartAreaCore.Axes[i + 1].Reversed)

@@ -192,12 +192,12 @@ internal class ChartPointMapper : ChartSeriesRenderer
 
 	public PointF ToPointF(double x, double y)
 	{
-		return ScaleToDevice(x, y).g();
+		return ScaleToDevice(x, y).ToPointF();
 	}
 
 	public override Point GetPixelAt(double x, double y)
 	{
-		return ScaleToDevice(x, y).f();
+		return ScaleToDevice(x, y).ToPoint();
 	}
 
 	/// <summary>
@@ -256,12 +256,12 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			}
 		}
 		Point result = GetPixelAt(value.X, value.Y);
-		if (Host.view3D.ff_)
+		if (Host.view3D.IsDepthVisible)
 		{
 			if (Group.Is3DActive)
 			{
 				// Each group stacked above this one brings it one depth step forward.
-				int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
+				int depth = Host.view3D.GroupCount - Host.CountGroupsAbove(Group) - 1;
 				float fraction = 0f;
 				if (Group.ChartType == Chart2DTypeEnum.Bar || Group.ChartType == Chart2DTypeEnum.Area || Group.ChartType == Chart2DTypeEnum.Step || Group.ChartType == Chart2DTypeEnum.Histogram)
 				{
@@ -295,15 +295,15 @@ internal class ChartPointMapper : ChartSeriesRenderer
 						}
 					}
 				}
-				float shiftX = Host.view3D.fj_ * ((float)depth + fraction);
-				float shiftY = Host.view3D.r * ((float)depth + fraction);
+				float shiftX = Host.view3D.StepX * ((float)depth + fraction);
+				float shiftY = Host.view3D.StepY * ((float)depth + fraction);
 				result.X = (int)((float)result.X + shiftX);
 				result.Y = (int)((float)result.Y + shiftY);
 			}
 			else if (Group.Chart.ChartGroups.ChartGroupsCollection.c(Group) != 0)
 			{
-				result.X = (int)((float)result.X + Host.view3D.fh_);
-				result.Y = (int)((float)result.Y + Host.view3D.fi_);
+				result.X = (int)((float)result.X + Host.view3D.OffsetX);
+				result.Y = (int)((float)result.Y + Host.view3D.OffsetY);
 			}
 		}
 		return result;
@@ -316,11 +316,11 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	private PointF GetSeriesOffset3D(int seriesIndex)
 	{
 		PointF offset = PointF.Empty;
-		if (Host.view3D.ff_)
+		if (Host.view3D.IsDepthVisible)
 		{
 			if (Group.Is3DActive)
 			{
-				int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
+				int depth = Host.view3D.GroupCount - Host.CountGroupsAbove(Group) - 1;
 				float fraction = 0f;
 				if (Group.ChartType == Chart2DTypeEnum.Bar || Group.ChartType == Chart2DTypeEnum.Area || Group.ChartType == Chart2DTypeEnum.Step || Group.ChartType == Chart2DTypeEnum.Histogram)
 				{
@@ -349,15 +349,15 @@ internal class ChartPointMapper : ChartSeriesRenderer
 						}
 					}
 				}
-				float shiftX = Host.view3D.fj_ * ((float)depth + fraction);
-				float shiftY = Host.view3D.r * ((float)depth + fraction);
+				float shiftX = Host.view3D.StepX * ((float)depth + fraction);
+				float shiftY = Host.view3D.StepY * ((float)depth + fraction);
 				offset.X = shiftX;
 				offset.Y = shiftY;
 			}
 			else if (Group.Chart.ChartGroups.ChartGroupsCollection.c(Group) != 0)
 			{
-				offset.X = Host.view3D.fh_;
-				offset.Y = Host.view3D.fi_;
+				offset.X = Host.view3D.OffsetX;
+				offset.Y = Host.view3D.OffsetY;
 			}
 		}
 		return offset;
@@ -445,7 +445,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		}
 		// If both neighbours are the same, for example both empty, there is no direction and
 		// EmptyCoord is returned.
-		if (previous.e(next))
+		if (previous.IsEqualTo(next))
 		{
 			return EmptyCoord;
 		}
@@ -500,7 +500,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			}
 			// For 3D bars, the mouse position has this series' depth shift removed before
 			// converting to data units.
-			if (Host.view3D.ff_ && Group.Is3DActive && Group.ChartType == Chart2DTypeEnum.Bar)
+			if (Host.view3D.IsDepthVisible && Group.Is3DActive && Group.ChartType == Chart2DTypeEnum.Bar)
 			{
 				PointF offset = GetSeriesOffset3D(point.Index);
 				coord = GetCoordAt((int)((float)x - offset.X), (int)((float)y - offset.Y));
@@ -544,7 +544,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 					if (HitHistogramBar(coord, series, focus, points, point.Index, ref pointIndex, ref distance))
 					{
 						seriesIndex = point.Index;
-						points = series.PointData.k();
+						points = series.PointData.GetPoints();
 						// After a bar hit, the test is repeated on the full series data with
 						// XCoord focus so pointIndex refers to the series, not to ExtraPoints.
 						return HitHistogramBar(coord, series, CoordinateFocusEnum.XCoord, points, seriesIndex, ref pointIndex, ref distance);
@@ -664,7 +664,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		point = ExtraPoints[nearest];
 		seriesIndex = point.Index;
 		ChartDataSeries nearestSeries = SeriesItems[seriesIndex];
-		DataPoint[] seriesPoints = nearestSeries.PointData.k();
+		DataPoint[] seriesPoints = nearestSeries.PointData.GetPoints();
 		if (histogramState > 0)
 		{
 			if (nearestSeries.Histogram.DisplayType.Equals(DisplayTypeEnum.FrequencyGraph))
@@ -837,7 +837,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		double currentDistance = 0.0;
 		int count = SeriesItems.Count;
 		// In 3D the coordinate is computed per series inside the loop, using that series' shift.
-		DataPoint coord = ((!Group.Is3DActive || !Host.view3D.ff_) ? GetCoordAt(x, y) : DataPoint.ce_);
+		DataPoint coord = ((!Group.Is3DActive || !Host.view3D.IsDepthVisible) ? GetCoordAt(x, y) : DataPoint.Origin);
 		int current = 0;
 		// A valid incoming seriesIndex limits the search to that series.
 		if (seriesIndex >= 0 && seriesIndex < count)
@@ -848,7 +848,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		while (current < count)
 		{
 			PointF offset = PointF.Empty;
-			if (Group.Is3DActive && Host.view3D.ff_)
+			if (Group.Is3DActive && Host.view3D.IsDepthVisible)
 			{
 				offset = GetSeriesOffset3D(current);
 				coord = GetCoordAt((int)((float)x - offset.X), (int)((float)y - offset.Y));
@@ -859,7 +859,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				current++;
 				continue;
 			}
-			DataPoint[] points = series.PointData.k();
+			DataPoint[] points = series.PointData.GetPoints();
 			if (series.UsesIntervals)
 			{
 				DisplayTypeEnum displayType = series.Histogram.DisplayType;
@@ -991,7 +991,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		ChartDataSeries series = SeriesItems[seriesIndex];
 		if (IsDisplayed(series))
 		{
-			DataPoint[] points = series.PointData.k();
+			DataPoint[] points = series.PointData.GetPoints();
 			if (Group.ChartType == Chart2DTypeEnum.Step)
 			{
 				points = XySeriesRenderer.BuildStepPoints(points, series);
@@ -1123,8 +1123,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			ChartDataSeries series = SeriesItems[point.Index];
 			if (!series.IsHole(point.X) && !series.IsHole(point.Y) && !series.IsHole(nextPoint.X) && !series.IsHole(nextPoint.Y))
 			{
-				DataPoint start = DataPoint.ce_;
-				DataPoint end = DataPoint.ce_;
+				DataPoint start = DataPoint.Origin;
+				DataPoint end = DataPoint.Origin;
 				if (SwapAxes)
 				{
 					if (LogScaleX)
@@ -1229,9 +1229,9 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		if (Group.Is3DActive)
 		{
-			int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
-			float shiftX = Host.view3D.fj_ * (float)depth;
-			float shiftY = Host.view3D.r * (float)depth;
+			int depth = Host.view3D.GroupCount - Host.CountGroupsAbove(Group) - 1;
+			float shiftX = Host.view3D.StepX * (float)depth;
+			float shiftY = Host.view3D.StepY * (float)depth;
 			point.X += shiftX;
 			point.Y -= shiftY;
 		}

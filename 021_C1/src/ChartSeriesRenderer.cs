@@ -53,19 +53,19 @@ internal abstract class ChartSeriesRenderer
 
     internal bool IsInside(Point point)
     {
-        return global::DataPoint.a(point);
+        return global::DataPoint.IsValidPoint(point);
     }
 
     internal bool IsValidCoord(DataPoint coord)
     {
-        return global::DataPoint.c(coord);
+        return global::DataPoint.IsValid(coord);
     }
 
     internal Point EmptyPoint
     {
         get
         {
-            return global::DataPoint.cd_;
+            return global::DataPoint.EmptyPoint;
         }
     }
 
@@ -73,7 +73,7 @@ internal abstract class ChartSeriesRenderer
     {
         get
         {
-            return global::DataPoint.cb_;
+            return global::DataPoint.Empty;
         }
     }
 

@@ -97,7 +97,7 @@ internal class GanttChartRenderer : SeriesRenderer
 				// Bars are centred on the series offset, extending half this width on each side.
 				double cndlWidth = this.CandleWidth;
 
-				bool use3D = Canvas.view3D.IsActive && Group.Use3D;
+				bool use3D = Canvas.view3D.IsDepthVisible && Group.Use3D;
 
 				bool logX = axisX.IsLogarithmic;
 				bool logY = axisY.IsLogarithmic;
@@ -116,8 +116,8 @@ internal class GanttChartRenderer : SeriesRenderer
 					{
 						sc.PointSets.Clear();
 					}
-					reverseOrder = Canvas.view3D.ReverseSeriesOrder;
-					reverseSort = Canvas.view3D.IsAxisReversed(axisY);
+					reverseOrder = Canvas.view3D.IsFaceVisible;
+					reverseSort = Canvas.view3D.IsAxisVisible(axisY);
 				}
 
 				ChartDataSeries cds = null;
@@ -228,7 +228,7 @@ internal class GanttChartRenderer : SeriesRenderer
 								p1 = ScalePoints(p1, cd.Hole, axisX, axisY);
 							}
 
-							p1 = ccon.ToDevice(p1);
+							p1 = ccon.TransformToPointDs(p1);
 
 							// Inverted or reversed axes can flip device coordinates, so both
 							// corners are reordered to keep a positive width and height.
@@ -295,7 +295,7 @@ internal class GanttChartRenderer : SeriesRenderer
 								PolygonShape[] pInfo;
 								if (pis != null)
 								{
-									pInfo = Canvas.view3D.DrawBox(g, null, null, pixel, true, 1f);
+									pInfo = Canvas.view3D.DrawWallsByQuadrant(g, null, null, pixel, true, 1f);
 									for (int i1 = 0; i1 < pInfo.Length; i1++)
 									{
 										GraphicsPath gpExtrusion = new GraphicsPath();
@@ -308,10 +308,10 @@ internal class GanttChartRenderer : SeriesRenderer
 								{
 									SolidBrush shadowBrush = new SolidBrush(fill.FillColor);
 									int depth = Canvas.visibleGroupCount;
-									int flip = Canvas.view3D.LayerCount - depth - 1;
+									int flip = Canvas.view3D.GroupCount - depth - 1;
 									// Shifts the box to this group's depth layer in the 3D view.
 									pixel.Offset(flip*Canvas.view3D.OffsetX, flip*Canvas.view3D.OffsetY);
-									pInfo = Canvas.view3D.DrawBox(g, bp, shadowBrush, pixel, true, 1f);
+									pInfo = Canvas.view3D.DrawWallsByQuadrant(g, bp, shadowBrush, pixel, true, 1f);
 									shadowBrush.Dispose();
 								}
 								pInfo[0].SeriesIndex = index;
@@ -373,7 +373,7 @@ internal class GanttChartRenderer : SeriesRenderer
 												pt = ScalePoint(pt, cd.Hole, axisX, axisY);
 											}
 
-											PointF point = ccon.ToDevicePoint(pt);
+											PointF point = ccon.TransformToPointF(pt);
 
 											if (pis != null)
 											{
@@ -397,7 +397,7 @@ internal class GanttChartRenderer : SeriesRenderer
 												pt = ScalePoint(pt, cd.Hole, axisX, axisY);
 											}
 
-											PointF point = ccon.ToDevicePoint(pt);
+											PointF point = ccon.TransformToPointF(pt);
 
 											if (pis != null)
 											{
@@ -439,14 +439,14 @@ internal class GanttChartRenderer : SeriesRenderer
 
 				bp.Dispose();
 
-				ccon.Release();
+				ccon.Reset();
 
 				if (pis != null)
 				{
 					if (use3D)
-						Sizer.PaintFills3D(g, pis, Sizer.Projection, ChartResources.DefaultShading);
+						Sizer.DrawItems(g, pis, Sizer.Bounds, ChartResources.DefaultShading);
 					else
-						Sizer.PaintFills(g, pis);
+						Sizer.Draw(g, pis);
 					pis.Dispose();
 				}
 			}

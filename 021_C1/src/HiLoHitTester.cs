@@ -92,7 +92,7 @@ class HiLoHitTester : ChartPointMapper
 		fp = -1;
 		// Single-axis focus compares in data units, so the mouse pixel is turned into a data
 		// coordinate once here; the both-axes case works in pixels and leaves it unused.
-		DataPoint fCoord = (coordinateFocus != CoordinateFocusEnum.XandYCoord) ? this.GetCoordAt(XPixel, YPixel) : DataPoint.ce_;
+		DataPoint fCoord = (coordinateFocus != CoordinateFocusEnum.XandYCoord) ? this.GetCoordAt(XPixel, YPixel) : DataPoint.Origin;
 		double minDist = double.MaxValue;
 		double dist = 0;
 		int sCount = SeriesItems.Count;

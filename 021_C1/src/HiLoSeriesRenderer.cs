@@ -137,7 +137,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
                                 if (e.Brush != null)
                                     pen = new Pen(e.Brush, series.LineStyle.Thickness);
                                 else
-                                    pen = series.LineStyle.d();
+                                    pen = series.LineStyle.CreatePen();
                                 if (pen != null)
                                 {
                                     double poff;
@@ -159,9 +159,9 @@ internal class HiLoSeriesRenderer : SeriesRenderer
                                     {
                                         // new point style
                                         Pen oldPen = pen;
-                                        PointStyle pointStyle = chData.PointStylesList.c(chData.SeriesList.IndexOf(series), i);
+                                        PointStyle pointStyle = chData.PointStylesList.FindPointStyle(chData.SeriesList.IndexOf(series), i);
                                         if (pointStyle != null)
-                                            pen = pointStyle.LineStyle.d();
+                                            pen = pointStyle.LineStyle.CreatePen();
                                         double[] pt = series.DataArrays[i];
                                         // On a logarithmic axis a value at or below zero has no
                                         // logarithm, so it is turned into a hole and drops out of
@@ -325,7 +325,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
                 // show the paint objects
                 if (recPath != null)
                 {
-                    Sizer.s(grfx, recPath);
+                    Sizer.Draw(grfx, recPath);
                     recPath.Dispose();
                 }
                 // draw line path
@@ -356,12 +356,12 @@ internal class HiLoSeriesRenderer : SeriesRenderer
         float high = (float)(pt[0] * sX + oX);
         float mid = (float)(pt[1] * sY + oY);
         float low = (float)(pt[2] * sY + oY);
-        float width = Sizer.r(pen.Width);
+        float width = Sizer.ScaleForBounds(pen.Width);
         GraphicsPath hilo = new GraphicsPath();
         // The stem keeps its pen width. When it is taller than the minimum height, it is shortened
         // by that height overall, half at each end, so the caps do not overshoot.
         RectangleF rf = new RectangleF(high - 0.5f * width, Math.Min(mid, low), width, Math.Abs(low - mid));
-        float minHeight = Sizer.r(Sizer.r_);
+        float minHeight = Sizer.ScaleForBounds(Sizer.EdgeWidth);
         if (rf.Height > minHeight)
             rf.Inflate(0, -minHeight * 0.5f);
         if (IsInverted)
@@ -378,7 +378,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
             // close tics change sides, so open still appears on the left on screen.
             bool inverted = sX < 0;
             rinfo.Closed = true;
-            float markerSize = Sizer.r(series.SymbolStyle.Size);
+            float markerSize = Sizer.ScaleForBounds(series.SymbolStyle.Size);
             if (!series.IsHole(pt[3]) && ShowOpen) // Show Open tic
             {
                 float toc = (float)(pt[3] * sY + oY);
@@ -437,7 +437,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
         float close = (float)(pt[4] * sY + oY);
         GraphicsPath candle = new GraphicsPath();
 
-        float width = Sizer.r(pen.Width * 0.5f);
+        float width = Sizer.ScaleForBounds(pen.Width * 0.5f);
         // stem
         bool isH = IsInverted;
 
@@ -463,7 +463,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
             color = (pointStyle != null) ? pointStyle.SymbolStyle.Color : series.SymbolStyle.Color;
 
 
-        float factorSize = Sizer.r(series.SymbolStyle.Size) * 0.5f;
+        float factorSize = Sizer.ScaleForBounds(series.SymbolStyle.Size) * 0.5f;
         RectangleF rectf = new RectangleF(high - factorSize, Math.Min(open, close), factorSize * 2, Math.Abs(open - close));
 
         if (isH)
@@ -560,7 +560,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
             DataPoint[] pts = new DataPoint[] { new DataPoint(x0, y0), new DataPoint(x1, y1) };
             if (shapeLayer != null)
             {
-                shapeLayer.h(pts);
+                shapeLayer.TransformPointDs(pts);
             }
             // draw lines
             _grfx.DrawLine(pen, (float)pts[0].X, (float)pts[0].Y, (float)pts[1].X, (float)pts[1].Y);
@@ -569,7 +569,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
         {
             // Empty boxes are skipped because FillRectangle and DrawRectangle would draw nothing
             // useful for a zero size.
-            RectangleF r = shapeLayer.k(rectd).g();
+            RectangleF r = shapeLayer.TransformRectangle(rectd).g();
             if (r.Width > 0 && r.Height > 0)
             {
                 if (brush != null)
@@ -582,7 +582,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
         public void Flush()
         {
             if (shapeLayer != null)
-                shapeLayer.c();
+                shapeLayer.Reset();
         }
 
     }

@@ -171,7 +171,7 @@ class LayoutHitTester : BarHitTester
 		for (; si < sCount; si++) 
 		{
 			ChartDataSeries cds = SeriesItems[si];			
-			int pCount = cds.PointData.k().Length;
+			int pCount = cds.PointData.GetPoints().Length;
 			for (int i = 0; i < pCount; i++)
 			{
 

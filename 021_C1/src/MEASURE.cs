@@ -283,11 +283,11 @@ internal class PieChartRenderer : SeriesRenderer
 			bool stacked = Group.Stacked;
 			PieSliceList deferredDepthBorders = null;
 			
-			is3d = Canvas.view3D.ff_ && Group.Use3D;
+			is3d = Canvas.view3D.IsDepthVisible && Group.Use3D;
 			if (is3d)
 			{
 				deferredDepthBorders = new PieSliceList();
-				Canvas.view3D.d();
+				Canvas.view3D.RecalculateProjection();
 			}
 			
 			Rectangle plotarea = Canvas.Bounds;	
@@ -372,7 +372,7 @@ internal class PieChartRenderer : SeriesRenderer
 						if (dataCount > 0)
 						{
 							if (s < dataCount)
-								value = cds.Y.d(s);
+								value = cds.Y.ValueAt(s);
 							else
 								value = cd.Hole;
 							// accumulate the total of this pie
@@ -472,7 +472,7 @@ internal class PieChartRenderer : SeriesRenderer
 						if (dataCount > 0)
 						{
 							if (s < dataCount)
-								value = cds.Y.d(s);
+								value = cds.Y.ValueAt(s);
 							else
 								value = cd.Hole;
 							
@@ -494,7 +494,7 @@ internal class PieChartRenderer : SeriesRenderer
 								double startAngle = tempAngle - PieStart;
 								Rectangle sweepBounds = bounds;
 								
-								PointStyle ps = cd.PointStylesList.c(position, s);
+								PointStyle ps = cd.PointStylesList.FindPointStyle(position, s);
 
 								int offset = ps != null?ps.Offset:cds.Offset;
 								if (offset > 0 && !stacked)
@@ -539,11 +539,11 @@ internal class PieChartRenderer : SeriesRenderer
 									{
 										if (ps != null)
 										{
-											brush = ps.FillStyle.d(sweepBoundsF);
+											brush = ps.FillStyle.GetBrush(sweepBoundsF);
 										}
 										else
 										{
-											brush = cds.FillStyle.d(sweepBoundsF);
+											brush = cds.FillStyle.GetBrush(sweepBoundsF);
 										}
 									}
 									if (HasOwnOutline)
@@ -758,7 +758,7 @@ internal class PieChartRenderer : SeriesRenderer
 								if (!c.IsEmpty) {
 									PathFill chp3d = new PathFill(c, p);
 									RectangleF bounds0 = p.GetBounds();
-									bounds0.Height += Sizer.r(Sizer.r_);
+									bounds0.Height += Sizer.ScaleForBounds(Sizer.EdgeWidth);
 									chp3d.Bounds = bounds0;
 									fills.Add(chp3d);
 								}
@@ -858,9 +858,9 @@ internal class PieChartRenderer : SeriesRenderer
 
 			if (fills != null) {
 				if (is3d) {
-					Sizer.t(g, fills, Sizer.d_, ChartResources.Default);
+					Sizer.DrawItems(g, fills, Sizer.Bounds, ChartResources.Default);
 				} else {
-					Sizer.s(g, fills);
+					Sizer.Draw(g, fills);
 				}
 				fills.Dispose();
 			}

@@ -141,11 +141,11 @@ internal class PolarRenderer : SeriesRenderer
                                     PointStyle ps = cd.PointStylesList.a(iColor);
                                     if (ps != null)
                                     {
-                                        currentPen = ps.LineStyle.d();
+                                        currentPen = ps.LineStyle.CreatePen();
                                     }
                                     else
                                     {
-                                        currentPen = current.LineStyle.d();
+                                        currentPen = current.LineStyle.CreatePen();
                                     }
                                 }
 
@@ -166,7 +166,7 @@ internal class PolarRenderer : SeriesRenderer
                                 }
 
                                 // Loop through each entry and draw to the screen
-                                SegmentList ppw = new SegmentList(cd.Hole, current.PointData.k());
+                                SegmentList ppw = new SegmentList(cd.Hole, current.PointData.GetPoints());
                                 // ExcludeHoles drops hole values; Show keeps them as breaks that
                                 // split the series into separate segments.
                                 ppw.RemoveNaN = (current.Display == SeriesDisplayEnum.ExcludeHoles);
@@ -256,7 +256,7 @@ internal class PolarRenderer : SeriesRenderer
                                             }
                                         }
 
-                                        PointF[] pta = pc.i(pts);
+                                        PointF[] pta = pc.TransformToPointFs(pts);
 
                                         Int32 ptcount = pts.Length;
                                         if ((ptcount > 1) && (currentPen != null))
@@ -318,7 +318,7 @@ internal class PolarRenderer : SeriesRenderer
                                             if (SuperPlotDescriptor != null)
                                             {
                                                 CurvePainter gpd = new CurvePainter(currentPen.Color,
-                                                    lines, this.Sizer.r(currentPen.Width), g.Clip);
+                                                    lines, this.Sizer.ScaleForBounds(currentPen.Width), g.Clip);
 
                                                 // Marks the path as straight when it is a line fit
                                                 // or has too few points to have been curved.
@@ -361,20 +361,20 @@ internal class PolarRenderer : SeriesRenderer
                                                     // style takes priority over the series symbol.
                                                     if (!bHighlight[j])
                                                     {
-                                                        PointStyle rs = (pInds != null) ? cd.PointStylesList.c(cd.SeriesList.IndexOf(current), pInds[j]) : null;
+                                                        PointStyle rs = (pInds != null) ? cd.PointStylesList.FindPointStyle(cd.SeriesList.IndexOf(current), pInds[j]) : null;
                                                         if (SuperPlotDescriptor != null)
                                                         {
                                                             if (rs != null)
                                                             {
                                                                 SuperPlotDescriptor.Add(
                                                                     new SymbolPainter(rs.SymbolStyle.Color, pta[j], rs.SymbolStyle.Shape,
-                                                                    this.Sizer.r(rs.SymbolStyle.Size)));
+                                                                    this.Sizer.ScaleForBounds(rs.SymbolStyle.Size)));
                                                             }
                                                             else if (ss != null)
                                                             {
                                                                 SuperPlotDescriptor.Add(
                                                                     new SymbolPainter(ss.MarkerColor, pta[j], current.SymbolStyle.Shape,
-                                                                        this.Sizer.r(ss.Size)));
+                                                                        this.Sizer.ScaleForBounds(ss.Size)));
                                                             }
                                                         }
                                                         else
@@ -427,11 +427,11 @@ internal class PolarRenderer : SeriesRenderer
                 // processed.
                 if (SuperPlotDescriptor != null)
                 {
-                    this.Sizer.s(g, SuperPlotDescriptor);
+                    this.Sizer.Draw(g, SuperPlotDescriptor);
                     SuperPlotDescriptor.Dispose();
                 }
 
-                pc.c();
+                pc.Reset();
             } // Any data to plot
 
             g.Restore(gs);

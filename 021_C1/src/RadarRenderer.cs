@@ -166,11 +166,11 @@ internal class RadarRenderer : SeriesRenderer
                                 PointStyle ps = cd.PointStylesList.a(si);
                                 if (ps != null)
                                 {
-                                    currentPen = ps.LineStyle.d();
+                                    currentPen = ps.LineStyle.CreatePen();
                                 }
                                 else
                                 {
-                                    currentPen = current.LineStyle.d(true);
+                                    currentPen = current.LineStyle.CreatePen(true);
                                 }
                             }
 
@@ -182,7 +182,7 @@ internal class RadarRenderer : SeriesRenderer
                                 }
                                 else
                                 {
-                                    BrushFill = current.FillStyle.d(this.PlotBounds);
+                                    BrushFill = current.FillStyle.GetBrush(this.PlotBounds);
                                 }
                             }
 
@@ -210,7 +210,7 @@ internal class RadarRenderer : SeriesRenderer
                                 // has a NaN angle and is dropped below.
                                 if (ds == null)
                                 {
-                                    cp[pInd] = DataPoint.cb_;
+                                    cp[pInd] = DataPoint.Empty;
                                 }
                                 else
                                 {
@@ -271,7 +271,7 @@ internal class RadarRenderer : SeriesRenderer
                             // can be closed across the wrap-around gap.
                             bool startNull = false;
                             bool endNull = false;
-                            DataPoint startPoint = DataPoint.cb_;
+                            DataPoint startPoint = DataPoint.Empty;
                             DataPoint endPoint = startPoint;
                             int peakCount = 0;
 
@@ -333,7 +333,7 @@ internal class RadarRenderer : SeriesRenderer
                                     }
 
                                     // Calculate the points to use
-                                    PointF[] pta = pc.i(pts);
+                                    PointF[] pta = pc.TransformToPointFs(pts);
                                     // In filled mode each segment's pixel points are stored with
                                     // the series index and segment count on the plot for later
                                     // lookup.
@@ -419,7 +419,7 @@ internal class RadarRenderer : SeriesRenderer
                                             else
                                             {
                                                 CurvePainter gpd = new CurvePainter(currentPen.Color,
-                                                    lines, this.Sizer.r(currentPen.Width), g.Clip);
+                                                    lines, this.Sizer.ScaleForBounds(currentPen.Width), g.Clip);
 
                                                 gpd.j = (fitType == FitTypeEnum.Line || pta.Length < 4);
 
@@ -453,7 +453,7 @@ internal class RadarRenderer : SeriesRenderer
                                         {
                                             if (!bHighlight[pti])
                                             {
-                                                PointStyle rs = (pInds != null) ? cd.PointStylesList.c(si, pInds[pti]) : null;
+                                                PointStyle rs = (pInds != null) ? cd.PointStylesList.FindPointStyle(si, pInds[pti]) : null;
 
                                                 if (SuperPlotDescriptor != null)
                                                 {
@@ -484,10 +484,10 @@ internal class RadarRenderer : SeriesRenderer
                                 // A closing line is drawn only when a start point exists and
                                 // differs from the end point. Only line fits get it; splines close
                                 // on their own.
-                                if ((!Double.IsNaN(startPoint.X)) && (!startPoint.e(endPoint)))
+                                if ((!Double.IsNaN(startPoint.X)) && (!startPoint.IsEqualTo(endPoint)))
                                 {
-                                    PointF startF = pc.l(startPoint);
-                                    PointF endF = pc.l(endPoint);
+                                    PointF startF = pc.TransformToPointF(startPoint);
+                                    PointF endF = pc.TransformToPointF(endPoint);
 
                                     if (fitType == FitTypeEnum.Line)
                                     {
@@ -496,7 +496,7 @@ internal class RadarRenderer : SeriesRenderer
                                         if (SuperPlotDescriptor != null)
                                         {
                                             SuperPlotDescriptor.Add(new CurvePainter(currentPen.Color, gp,
-                                                this.Sizer.r(currentPen.Width), g.Clip));
+                                                this.Sizer.ScaleForBounds(currentPen.Width), g.Clip));
                                         }
                                         else
                                         {
@@ -513,7 +513,7 @@ internal class RadarRenderer : SeriesRenderer
 
                                         if (!startNull)
                                         {
-                                            PointStyle rs = bPointStyles ? cd.PointStylesList.c(si, 0) : null;
+                                            PointStyle rs = bPointStyles ? cd.PointStylesList.FindPointStyle(si, 0) : null;
 
                                             if (SuperPlotDescriptor != null)
                                             {
@@ -533,7 +533,7 @@ internal class RadarRenderer : SeriesRenderer
                                         }
                                         if (!endNull)
                                         {
-                                            PointStyle rs = bPointStyles ? cd.PointStylesList.c(si, iDataPoints - 1) : null;
+                                            PointStyle rs = bPointStyles ? cd.PointStylesList.FindPointStyle(si, iDataPoints - 1) : null;
 
                                             if (SuperPlotDescriptor != null)
                                             {
@@ -585,10 +585,10 @@ internal class RadarRenderer : SeriesRenderer
                 // Deferred paths and symbols are painted once after all series.
                 if (SuperPlotDescriptor != null)
                 {
-                    this.Sizer.s(g, SuperPlotDescriptor);
+                    this.Sizer.Draw(g, SuperPlotDescriptor);
                     SuperPlotDescriptor.Dispose();
                 }
-                pc.c();
+                pc.Reset();
             } // Any data to plot
 
             g.Restore(gs);

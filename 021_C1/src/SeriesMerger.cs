@@ -144,13 +144,13 @@ internal class SeriesMerger
             // later-starting curve's first value is non-zero; for a single new point the new curve
             // is not extended this way.
             addStartPoint = ((newCount > 0 && oldCount > 0 &&
-                    ((newX[0] < oldX[0] && curve.Points[0].b != 0)
-                     || (oldX[0] < newX[0] && added.Points[0].b != 0 && newCount != 1))));
+                    ((newX[0] < oldX[0] && curve.Points[0].Y != 0)
+                     || (oldX[0] < newX[0] && added.Points[0].Y != 0 && newCount != 1))));
             // Same rule at the end: the curve that stops earlier gets a computed closing point
             // when its last value is non-zero.
             addEndPoint = ((newCount > 0 && oldCount > 0 &&
-                    ((newX[newCount - 1] > oldX[oldCount - 1] && curve.Points[oldCount - 1].b != 0)
-                     || (oldX[oldCount - 1] > newX[newCount - 1] && added.Points[newCount - 1].b != 0 && newCount != 1))));
+                    ((newX[newCount - 1] > oldX[oldCount - 1] && curve.Points[oldCount - 1].Y != 0)
+                     || (oldX[oldCount - 1] > newX[newCount - 1] && added.Points[newCount - 1].Y != 0 && newCount != 1))));
             // Once clipped, a merger stays clipped; added start or end points and unordered input
             // all force it.
             clipped = clipped || addStartPoint || addEndPoint || added.IsUnordered;
@@ -197,7 +197,7 @@ internal class SeriesMerger
                     while ((newIndex < newCount) && (newX[newIndex] < oldX[0]))
                     {
                         visibilityMask[count] = ApplyFilter(true, filter, newIndex);
-                        merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].b);
+                        merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].Y);
                         count += 1;
                         newIndex += 1;
                     }
@@ -206,7 +206,7 @@ internal class SeriesMerger
                         if (newX[newIndex] == oldX[0])
                         {
                             visibilityMask[count] = false;
-                            merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].b);
+                            merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].Y);
                             count += 1;
                         }
                         else
@@ -225,7 +225,7 @@ internal class SeriesMerger
                     while ((oldIndex < oldCount) && (oldX[oldIndex] < newX[0]))
                     {
                         visibilityMask[count] = false;
-                        merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].b);
+                        merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].Y);
                         count += 1;
                         oldIndex += 1;
                     }
@@ -234,7 +234,7 @@ internal class SeriesMerger
                         if (oldX[oldIndex] == newX[0])
                         {
                             visibilityMask[count] = false;
-                            merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].b);
+                            merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].Y);
                             count += 1;
                         }
                         else
@@ -252,7 +252,7 @@ internal class SeriesMerger
             }
             // Points in the shared range start from this value and get only X set here; their Y is
             // filled in by the final pass.
-            DataPoint empty = DataPoint.cb_;
+            DataPoint empty = DataPoint.Empty;
             while ((newIndex < newCount) && (oldIndex < oldCount))
             {
                 point = empty;
@@ -271,7 +271,7 @@ internal class SeriesMerger
                         // A point only in the old curve stays hidden unless it is the upper member
                         // of a vertical step (same X, rising value) in a clipped curve.
                         visible = this.clipped && oldIndex > 0 && oldX[oldIndex - 1] == oldX[oldIndex]
-                                     && curve.Points[oldIndex - 1].b < curve.Points[oldIndex].b;
+                                     && curve.Points[oldIndex - 1].Y < curve.Points[oldIndex].Y;
                         oldIndex += 1;
                     }
                     else
@@ -280,7 +280,7 @@ internal class SeriesMerger
                         visible = ApplyFilter(true, filter, newIndex);
                         // A shared X that is the lower end of a vertical step in a clipped old
                         // curve is hidden so only the upper point shows.
-                        if (visible && this.clipped && oldIndex < oldCount - 1 && oldX[oldIndex] == oldX[oldIndex + 1] && curve.Points[oldIndex].b < curve.Points[oldIndex + 1].b)
+                        if (visible && this.clipped && oldIndex < oldCount - 1 && oldX[oldIndex] == oldX[oldIndex + 1] && curve.Points[oldIndex].Y < curve.Points[oldIndex + 1].Y)
                             visible = false;
                         newIndex += 1;
                         oldIndex += 1;
@@ -306,7 +306,7 @@ internal class SeriesMerger
                 while (newIndex < newCount)
                 {
                     visibilityMask[count] = ApplyFilter(true, filter, newIndex);
-                    merged[count] = added.Points[newIndex].a();
+                    merged[count] = added.Points[newIndex].X();
                     count += 1;
                     newIndex += 1;
                 }
@@ -327,7 +327,7 @@ internal class SeriesMerger
                 while (oldIndex < oldCount)
                 {
                     visibilityMask[count] = false;
-                    merged[count] = curve.Points[oldIndex].a();
+                    merged[count] = curve.Points[oldIndex].X();
                     count += 1;
                     oldIndex += 1;
                 }

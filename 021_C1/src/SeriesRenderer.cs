@@ -282,7 +282,7 @@ internal class SeriesRenderer : IDisposable
 									cd2.Y = bo2.ToLogScale(cd2.Y);
 									cd2.Height -= cd2.Y;
 								}
-								AxisRangePair cd3 = ce1.k(cd2);
+								AxisRangePair cd3 = ce1.TransformRectangle(cd2);
 								if(Canvas.ShowsShadow)
 								{
 									View3D view = Canvas.view3D;
@@ -332,8 +332,8 @@ internal class SeriesRenderer : IDisposable
 											break;
 										if(bo1.IsLogarithmic || bo2.IsLogarithmic)
 											polygon = ScalePoints(polygon, Group.ChartData.Hole, bo1, bo2);
-										PointF[] transformed = ce1.i(polygon);
-										PointF[] clipped = PolygonClipper.ClipPointsF(transformed, cd3.g());
+										PointF[] transformed = ce1.TransformToPointFs(polygon);
+										PointF[] clipped = PolygonClipper.ClipPointsF(transformed, cd3.ToRectangleF());
 										alarmZone.SetGeometry(clipped);
 										if(clipped == null || clipped.Length <= 2)
 											break;
@@ -341,7 +341,7 @@ internal class SeriesRenderer : IDisposable
 										graphics.DrawPolygon(pen, clipped);
 										break;
 									case AlarmZoneShapeEnum.Ellipse:
-										RectangleF rectangleF1 = cd3.g();
+										RectangleF rectangleF1 = cd3.ToRectangleF();
 										if(num2 | num1)
 										{
 											// The half-pixel shrink keeps the right and bottom
@@ -363,7 +363,7 @@ internal class SeriesRenderer : IDisposable
 										alarmZone.SetGeometry(rectangleF1);
 										break;
 									default:
-										RectangleF rectangleF2 = cd3.g();
+										RectangleF rectangleF2 = cd3.ToRectangleF();
 										if(num2 | num1)
 										{
 											rectangleF2.Width -= 0.5f;
@@ -405,7 +405,7 @@ internal class SeriesRenderer : IDisposable
 				// ce1 is released only after all zones are drawn, because every zone uses the same
 				// transform.
 				if(ce1 != null)
-					ce1.c();
+					ce1.Reset();
 				// Restores the clip that was saved before it was widened to the padded plot rect
 				// plus 2 pixels for the zone borders.
 				graphics.SetClip(clip, CombineMode.Replace);
@@ -551,7 +551,7 @@ internal class SeriesRenderer : IDisposable
 										angle += num5;
 										double num18 = radius * Math.Cos(angle) + x;
 										double num19 = num7 * radius * Math.Sin(angle) + y;
-										graphicsPath2.AddLine(new DataPoint(num16, num17).g(), new DataPoint(num18, num19).g());
+										graphicsPath2.AddLine(new DataPoint(num16, num17).ToPointF(), new DataPoint(num18, num19).ToPointF());
 									}
 								}
 								else
@@ -563,7 +563,7 @@ internal class SeriesRenderer : IDisposable
 									cd1.Height = cd1.Width;
 									cd1.X = bo.CenterPoint.X - cd1.Width / 2.0;
 									cd1.Y = bo.CenterPoint.Y - cd1.Width / 2.0;
-									graphicsPath2.AddArc(cd1.g(), (float)(num7 * val1_1), (float)(num7 * num10));
+									graphicsPath2.AddArc(cd1.ToRectangleF(), (float)(num7 * val1_1), (float)(num7 * num10));
 								}
 								val1_1 += num10;
 								angle = bo.CircularSettings.e(val1_1);
@@ -578,7 +578,7 @@ internal class SeriesRenderer : IDisposable
 								double num21 = num14 + bo.CenterPoint.Y;
 								double num22 = num15 + bo.CenterPoint.X;
 								double num23 = val1_2 + bo.CenterPoint.Y;
-								graphicsPath2.AddLine(new DataPoint(num20, num21).g(), new DataPoint(num22, num23).g());
+								graphicsPath2.AddLine(new DataPoint(num20, num21).ToPointF(), new DataPoint(num22, num23).ToPointF());
 								if(num12 > 0.0)
 								{
 									if(flag1)
@@ -592,7 +592,7 @@ internal class SeriesRenderer : IDisposable
 											angle += num5;
 											double num26 = radius * Math.Cos(angle) + x;
 											double num27 = num7 * radius * Math.Sin(angle) + y;
-											graphicsPath2.AddLine(new DataPoint(num24, num25).g(), new DataPoint(num26, num27).g());
+											graphicsPath2.AddLine(new DataPoint(num24, num25).ToPointF(), new DataPoint(num26, num27).ToPointF());
 										}
 									}
 									else
@@ -603,7 +603,7 @@ internal class SeriesRenderer : IDisposable
 										cd1.Y += num28;
 										cd1.Width -= inset;
 										cd1.Height -= inset;
-										graphicsPath2.AddArc(cd1.g(), (float)(num7 * val1_1), (float)(-num7 * num10));
+										graphicsPath2.AddArc(cd1.ToRectangleF(), (float)(num7 * val1_1), (float)(-num7 * num10));
 									}
 								}
 								graphicsPath2.CloseFigure();
@@ -769,8 +769,8 @@ internal class SeriesRenderer : IDisposable
 		double y2,
 		BarGeometryBuilder transform)
 	{
-		PointF pointF1 = transform.l(new DataPoint(x1, y1));
-		PointF pointF2 = transform.l(new DataPoint(x2, y2));
+		PointF pointF1 = transform.TransformToPointF(new DataPoint(x1, y1));
+		PointF pointF2 = transform.TransformToPointF(new DataPoint(x2, y2));
 		IsXAscending = pointF1.X > (double)pointF2.X;
 		IsYAscending = pointF1.Y < (double)pointF2.Y;
 		ClipLeft = Math.Min(pointF1.X, pointF2.X);

@@ -207,7 +207,7 @@ internal class XySeriesRenderer : SeriesRenderer
 			// In 3D mode (not bubble) the series are not drawn in the first loop. Their segments
 			// are collected in argsList and drawn as blocks after all series are processed, and
 			// the Draw and PostDraw events are raised there instead.
-			bool clipToPlotArea = Canvas.view3D.IsActive && !IsBubblePlot && Group.Use3D;
+			bool clipToPlotArea = Canvas.view3D.IsDepthVisible && !IsBubblePlot && Group.Use3D;
 			GraphicsState gs = g.Save();
 
 			// adjust clipping area to allow all data points lines to display
@@ -340,11 +340,11 @@ internal class XySeriesRenderer : SeriesRenderer
 										}
 										else
 										{
-											PointStyle pstyle = chartData.PointStylesList.GetPointStyle(datIndex);
+											PointStyle pstyle = chartData.PointStylesList.GetSeriesStyle(datIndex);
 											if (pstyle != null)
-												titPen = pstyle.LineStyle.GetPen();
+												titPen = pstyle.LineStyle.CreatePen();
 											else
-												titPen = cds2.LineStyle.GetPen();
+												titPen = cds2.LineStyle.CreatePen();
 										}
 									}
 									Marker titMarker = null;
@@ -427,7 +427,7 @@ internal class XySeriesRenderer : SeriesRenderer
 										PointF[] graphPts = null;
 										if (!clipToPlotArea && !skipDrawing)
 										{
-											graphPts = dRender.GetRenderCoords(igm);
+											graphPts = dRender.TransformToPointFs(igm);
 											int gpLen = graphPts.Length;
 											if (gpLen > 1 && titPen != null)
 											{
@@ -457,7 +457,7 @@ internal class XySeriesRenderer : SeriesRenderer
 															SetDataLook(g, titPen, useSeriesIndex, graphPts, look_index, looksList, igmx_idx);
 														else if (ghedat != null)
 														{
-															CurvePainter polar = new CurvePainter(titPen.Color, graphPts, Sizer.ScaleSize(cds2.LineStyle.Thickness), localFit, cipt);
+															CurvePainter polar = new CurvePainter(titPen.Color, graphPts, Sizer.ScaleForBounds(cds2.LineStyle.Thickness), localFit, cipt);
 															polar.Bounds = cipt;
 															ghedat.Add(polar);
 														}
@@ -469,7 +469,7 @@ internal class XySeriesRenderer : SeriesRenderer
 													else if (ghedat != null)
 													{
 														CurvePainter polar = new CurvePainter(titPen.Color,
-															graphPts, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+															graphPts, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 															localFit, cipt);
 														polar.Bounds = cipt;
 														ghedat.Add(polar);
@@ -484,7 +484,7 @@ internal class XySeriesRenderer : SeriesRenderer
 													else
 													{
 														CurvePainter polar = new CurvePainter(titPen.Color,
-															graphPts, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+															graphPts, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 															localFit, cipt);
 														polar.Bounds = cipt;
 														ghedat.Add(polar);
@@ -519,7 +519,7 @@ internal class XySeriesRenderer : SeriesRenderer
 														else
 														{
 															CurvePainter polar = new CurvePainter(titPen.Color,
-																firstArray, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+																firstArray, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 																localFit, cipt);
 															polar.Bounds = cipt;
 															ghedat.Add(polar);
@@ -535,7 +535,7 @@ internal class XySeriesRenderer : SeriesRenderer
 															else
 															{
 																CurvePainter polar = new CurvePainter(titPen.Color,
-																	firstArray, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+																	firstArray, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 																	FitTypeEnum.Line, cipt);
 																polar.Bounds = cipt;
 																ghedat.Add(polar);
@@ -574,7 +574,7 @@ internal class XySeriesRenderer : SeriesRenderer
 																continue;
 															PointStyle pointSty = null;
 															if (any_styles)
-																pointSty = chartData.PointStylesList.GetPointStyle(datIndex, kkk);
+																pointSty = chartData.PointStylesList.FindPointStyle(datIndex, kkk);
 															if (pointSty == null || pointSty.SymbolStyle.Shape == SymbolShapeEnum.None)
 															{
 																titMarker.Size = TransformBubbleSize(ires[kkk]);
@@ -671,13 +671,13 @@ internal class XySeriesRenderer : SeriesRenderer
 																	if (igmx_idx != null)
 																		igm_idx = igmx_idx[look_index[kkk]];
 																	if (igm_idx != -1)
-																		pointSty = chartData.PointStylesList.GetPointStyle(datIndex, igm_idx);
+																		pointSty = chartData.PointStylesList.FindPointStyle(datIndex, igm_idx);
 																}
 																else
 																{
 																	int igm_mth = FindYValIndex(datIndex, look_index[kkk],
 																		igm, ref ind_test, ref field_found);
-																	pointSty = chartData.PointStylesList.GetPointStyle(datIndex, igm_mth);
+																	pointSty = chartData.PointStylesList.FindPointStyle(datIndex, igm_mth);
 																}
 															}
 															if (pointSty != null)
@@ -687,7 +687,7 @@ internal class XySeriesRenderer : SeriesRenderer
 																else
 																{
 																	SymbolPainter marker = new SymbolPainter(pointSty.SymbolStyle.Color,
-																		graphPts[kkk], pointSty.SymbolStyle.Shape, Sizer.ScaleSize(pointSty.SymbolStyle.Size));
+																		graphPts[kkk], pointSty.SymbolStyle.Shape, Sizer.ScaleForBounds(pointSty.SymbolStyle.Size));
 																	marker.Bounds = PlotBounds;
 																	ghedat.Add(marker);
 																}
@@ -699,7 +699,7 @@ internal class XySeriesRenderer : SeriesRenderer
 																else
 																{
 																	SymbolPainter marker = new SymbolPainter(titMarker.MarkerColor, graphPts[kkk],
-																		cds2.SymbolStyle.Shape, Sizer.ScaleSize(titMarker.Size));
+																		cds2.SymbolStyle.Shape, Sizer.ScaleForBounds(titMarker.Size));
 																	marker.Bounds = PlotBounds;
 																	ghedat.Add(marker);
 																}
@@ -809,7 +809,7 @@ internal class XySeriesRenderer : SeriesRenderer
 								blockBrush = argsDraw.Brush;
 							else
 							{
-								PointStyle pstyle = chartData.PointStylesList.GetPointStyle(useiii, -1);
+								PointStyle pstyle = chartData.PointStylesList.FindPointStyle(useiii, -1);
 								if (pstyle != null)
 								{
 									blockColor.Color = pstyle.LineStyle.Color;
@@ -828,7 +828,7 @@ internal class XySeriesRenderer : SeriesRenderer
 								argsList[useiii].Reverse();
 							foreach (DataPoint[] argsCoords in argsList[useiii])
 							{
-								PointF[] graphPts = dRender.GetRenderCoords(argsCoords);
+								PointF[] graphPts = dRender.TransformToPointFs(argsCoords);
 								int[] look_index = argsList[useiii].GetIndexMap(argsCoords);
 								// draw data
 								DrawSeriesSegments(g, blockBrush, outlinePen, graphPts,
@@ -845,7 +845,7 @@ internal class XySeriesRenderer : SeriesRenderer
 					if (ghedat != null)
 						foreach (PolygonShape dp134 in tools.PointSets)
 						{
-							PathFill xypath = new PathFill(chartData.SeriesList[dp134.SeriesIndex].FillStyle.BorderColor,
+							PathFill xypath = new PathFill(chartData.SeriesList[dp134.SeriesIndex].FillStyle.OutlineColor,
 								dp134.GetPath());
 							xypath.Bounds = PlotBounds;
 							ghedat.Add(xypath);
@@ -858,14 +858,14 @@ internal class XySeriesRenderer : SeriesRenderer
 					// ...and reverse back the sorting order
 					tools.PointSets.Reverse();
 				}
-				dRender.Clear();
+				dRender.Reset();
 			}
 			if (ghedat != null)
 			{
 				if (clipToPlotArea)
-					Sizer.DrawFillsOutlined(g, ghedat, Sizer.OutlineMode, ChartResources.AntiAlias);
+					Sizer.DrawItems(g, ghedat, Sizer.Bounds, ChartResources.AntiAlias);
 				else
-					Sizer.DrawFills(g, ghedat);
+					Sizer.Draw(g, ghedat);
 				ghedat.Dispose();
 			}
 			g.SetClip(cipt);

@@ -1134,7 +1134,7 @@ class CircularSeriesBase : ChartSeriesRenderer
         while (i < seriesCount)
         {
             ChartDataSeries series = SeriesItems[i];
-            DataPoint[] points = series.PointData.k();
+            DataPoint[] points = series.PointData.GetPoints();
             int pointCount = points.Length;
             for (int j = 0; j < pointCount; ++j)
             {
@@ -1178,7 +1178,7 @@ class CircularSeriesBase : ChartSeriesRenderer
         while (i < seriesCount)
         {
             ChartDataSeries series = SeriesItems[i];
-            DataPoint[] points = series.PointData.k();
+            DataPoint[] points = series.PointData.GetPoints();
             int pointCount = points.Length;
             // Distance is taken to each segment between consecutive points, so a series with fewer
             // than two points contributes nothing. Segments touching a hole are skipped.

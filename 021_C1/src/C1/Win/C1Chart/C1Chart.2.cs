@@ -1741,11 +1741,11 @@ namespace C1.Win.C1Chart
 			{
 				foreach (ChartDataSeries cds in this.ChartGroups[i].ChartData.SeriesList)
 				{
-					cds.X.UpdateDataBinding();
-					cds.Y.UpdateDataBinding();
-					cds.Y1.UpdateDataBinding();
-					cds.Y2.UpdateDataBinding();
-					cds.Y3.UpdateDataBinding();
+					cds.X.RebindData();
+					cds.Y.RebindData();
+					cds.Y1.RebindData();
+					cds.Y2.RebindData();
+					cds.Y3.RebindData();
 				}
 			}
 		}

@@ -199,7 +199,7 @@ namespace C1.Win.C1Chart
                 {
                     // A PointF-view read returns the point through GetPoint, which enforces the
                     // series count itself.
-                    return _Coords.GetPoint(index).g();
+                    return _Coords.GetPoint(index).ToPointF();
                 }
 
                 double x = 0;

@@ -349,7 +349,7 @@ namespace C1.Win.C1Chart
 				if(isPtData)
 				{
 					DataPoint xy = Series.DataArrays.GetPoint(index);
-					return xy.getPointF();
+					return xy.ToPointF();
 				}
 				else
 				{
@@ -571,11 +571,11 @@ namespace C1.Win.C1Chart
 					// as its y and is not drawn as a bar.
 					for( i = 0; i < ds1.Length - 1; i++)
 					{
-						cOut[i].cx = ds1[i];	
-						cOut[i].cy = ds2[i];	
+						cOut[i].X = ds1[i];	
+						cOut[i].Y = ds2[i];	
 					}
-					cOut[i].cx = ds1[i];	
-					cOut[i].cy = Series.HoleValue;
+					cOut[i].X = ds1[i];	
+					cOut[i].Y = Series.HoleValue;
 				}
 			}
 			else

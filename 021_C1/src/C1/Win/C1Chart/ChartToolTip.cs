@@ -559,7 +559,7 @@ namespace C1.Win.C1Chart
 					{
 						// Pie accumulations are looked up by point index, bar accumulations by the
 						// point's X value. A NaN X leaves sum at 0, and %YVAL is then not set.
-						double x=(chartType == Chart2DTypeEnum.Pie)? ptidx : cds.X.d(ptidx);
+						double x=(chartType == Chart2DTypeEnum.Pie)? ptidx : cds.X.ValueAt(ptidx);
 						if (!double.IsNaN(x))
 							sum = Bar.GetAccumulatedValue(x);
 					}
@@ -568,7 +568,7 @@ namespace C1.Win.C1Chart
 				// example, Y = 25 with a total of 200 gives 0.125. A zero total leaves %YVAL
 				// unset, which avoids dividing by zero.
 				if (sum != 0)
-					_Replaced["%YVAL"] = cds.Y.d(ptidx) / sum;
+					_Replaced["%YVAL"] = cds.Y.ValueAt(ptidx) / sum;
 			}
 			if (ptidx < cds.Y1.Length)
 				_Replaced["#Y1VAL"] = cds.Y1[ptidx];

@@ -272,11 +272,11 @@ namespace C1.Win.C1Chart
 				// value missing a separator, is ignored.
 				if (strs.Length == 5) 
 				{
-                    cds.X.DataFieldValue = strs[0];
-                    cds.Y.DataFieldValue = strs[1];
-                    cds.Y1.DataFieldValue = strs[2];
-                    cds.Y2.DataFieldValue = strs[3];
-                    cds.Y3.DataFieldValue = strs[4];
+                    cds.X.DataField = strs[0];
+                    cds.Y.DataField = strs[1];
+                    cds.Y1.DataField = strs[2];
+                    cds.Y2.DataField = strs[3];
+                    cds.Y3.DataField = strs[4];
 				}
 			}
 		}
@@ -285,8 +285,8 @@ namespace C1.Win.C1Chart
 		{
             // This always produces five parts, giving ";;;;" when every field is empty, which
             // matches the DataFields default.
-            m_dataFields = cds.X.DataFieldValue + ";" + cds.Y.DataFieldValue + ";" +
-            			  cds.Y1.DataFieldValue + ";" + cds.Y2.DataFieldValue + ";" + cds.Y3.DataFieldValue;
+            m_dataFields = cds.X.DataField + ";" + cds.Y.DataField + ";" +
+            			  cds.Y1.DataField + ";" + cds.Y2.DataField + ";" + cds.Y3.DataField;
 		}
 
    private System.Type stringToType(string ts) 

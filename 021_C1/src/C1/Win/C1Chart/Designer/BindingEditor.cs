@@ -14,18 +14,18 @@ namespace C1.Win.C1Chart.Designer
 	internal class BindingEditor : UserControl
 	{
 		private string _noData = "(none)";
-		private Label label2;
+		private System.Windows.Forms.Label label2;
 		private ChartDataSeries chartSeries;
 		private C1Chart	_chart;
 		private ChartGroup chartGroup;
 		private ImageList imageList1;
-		private Label[] labels;
+		private System.Windows.Forms.Label[] labels;
 		private FieldButton[] buttons;
-		private Label lblX;
-		private Label lblY;
-		private Label lblY1;
-		private Label lblY2;
-		private Label lblY3;
+		private System.Windows.Forms.Label lblX;
+		private System.Windows.Forms.Label lblY;
+		private System.Windows.Forms.Label lblY1;
+		private System.Windows.Forms.Label lblY2;
+		private System.Windows.Forms.Label lblY3;
 		private FieldButton btnX;
 		private FieldButton btnY;
 		private FieldButton btnY1;
@@ -170,7 +170,7 @@ namespace C1.Win.C1Chart.Designer
 			_noData = Localizer.GetString("(none)");
 			InitializeComponent();
 			// Built after InitializeComponent because the controls are null until then.
-			labels = new Label[]{this.lblX, this.lblY, this.lblY1, this.lblY2, this.lblY3};
+			labels = new System.Windows.Forms.Label[]{this.lblX, this.lblY, this.lblY1, this.lblY2, this.lblY3};
 			buttons = new FieldButton[]{this.btnX, this.btnY, this.btnY1, this.btnY2, this.btnY3};
 		}
 
