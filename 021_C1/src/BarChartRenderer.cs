@@ -54,11 +54,11 @@ internal class BarChartRenderer : SeriesRenderer
 			double offsetX = xAxis.PixelOffset;
 			double offsetY = yAxis.PixelOffset;
 			((ChartPointMapper)hitTester).SetTransform(IsInverted, scaleX, scaleY, offsetX, offsetY);
-			chartData.FunctionsList.c(g, false);
+			chartData.FunctionsList.PaintByDataMode(g, false);
 			bool multiRow = Group.Bar.MultiRow;
 			if (seriesCount > 0)
 			{
-				chartData.TrendsList.b(g, Group, false);
+				chartData.TrendsList.DrawFilteredTrendLines(g, Group, false);
 				BarGeometryBuilder transform = CreateOffsetTransform(scaleX, scaleY, offsetX, offsetY);
 				Pen pen = new Pen(DefaultColor);
 				Brush brush = null;
@@ -719,8 +719,8 @@ internal class BarChartRenderer : SeriesRenderer
 			// The clip is reset because drawing above may have changed it. Trends and functions
 			// with the true flag are drawn on top of the bars.
 			g.SetClip(r);
-			chartData.TrendsList.b(g, Group, true);
-			chartData.FunctionsList.c(g, true);
+			chartData.TrendsList.DrawFilteredTrendLines(g, Group, true);
+			chartData.FunctionsList.PaintByDataMode(g, true);
 			g.Restore(gs);
 		}
 	}

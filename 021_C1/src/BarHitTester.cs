@@ -20,7 +20,7 @@ class BarHitTester : ChartPointMapper
 	//------------------------------------------------------------------
     private bool IsReversed
     {
-        get { return Host.Model.PrimaryYAxis.cn; }
+        get { return Host.Model.PrimaryYAxis.Reversed; }
     }
 
 	/// <summary>

@@ -328,12 +328,12 @@ internal class Chart2DRenderer : SeriesRenderer
 		r.Shapes = new ArrayList();
 
 		// Draw the functions behind the series.
-		cData.FunctionsList.Draw(g, false);
+		cData.FunctionsList.PaintByDataMode(g, false);
 
 		if (cData.SeriesList.Count > 0)
 		{
 			// Render the trends behind the series.
-			cData.TrendsList.Draw(g, Group, false);
+			cData.TrendsList.DrawFilteredTrendLines(g, Group, false);
 
 			// Compute the transform of data values into pixels.
 			BarGeometryBuilder t = CreateOffsetTransform(xScale, zScale, xOffset, zOffset);
@@ -1245,10 +1245,10 @@ internal class Chart2DRenderer : SeriesRenderer
 		}
 
 		// Draw the trends.
-		cData.TrendsList.Draw(g, Group, true);
+		cData.TrendsList.DrawFilteredTrendLines(g, Group, true);
 					
 		// Draw the functions.
-		cData.FunctionsList.Draw(g, true);
+		cData.FunctionsList.PaintByDataMode(g, true);
 		
 		// Restore the graphics state.
 		g.Restore(gs);

@@ -1263,7 +1263,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                     }
                     else
                     {
-                        data.GetMinMax(ref maxX, ref minX, ref maxY, ref minY);
+                        data.GetDataBounds(ref maxX, ref minX, ref maxY, ref minY);
                     }
 
                     if (group.ChartType == Chart2DTypeEnum.Gantt)
@@ -2954,9 +2954,9 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         if (annotationMethod == AnnotationMethodEnum.ValueLabels)
         {
             if (scrollBar != null && scrollBar.IsScrollEnabled && scrollBar.Min != scrollBar.Max)
-                values = valueLabelCollection.GetValuesInRange(scrollBar.Min, scrollBar.Max);
+                values = valueLabelCollection.GetVisibleValues(scrollBar.Min, scrollBar.Max);
             else
-                values = valueLabelCollection.GetValuesInRange(minimum, maximum);
+                values = valueLabelCollection.GetVisibleValues(minimum, maximum);
             if (!IsRadar || !IsXAxis)
                 return values;
         }
@@ -2969,7 +2969,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             else
                 loaded = LoadGanttLabels(Groups[1]);
             if (loaded)
-                return valueLabelCollection.GetValuesInRange(minimum, maximum);
+                return valueLabelCollection.GetVisibleValues(minimum, maximum);
         }
 
         bool isDate = IsDateFormat;
@@ -4147,7 +4147,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         if (annotationMethod == AnnotationMethodEnum.ValueLabels)
         {
             numerator = 0;
-            ValueLabel label = valueLabelCollection.FindLabel(value, false);
+            ValueLabel label = valueLabelCollection.FindByValue(value, false);
             if (label != null)
             {
                 if (!label.Color.IsEmpty)
@@ -4424,7 +4424,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         {
             if (annotationMethod == AnnotationMethodEnum.ValueLabels)
             {
-                ValueLabel label = valueLabelCollection.FindLabel(value, false);
+                ValueLabel label = valueLabelCollection.FindByValue(value, false);
                 if (label != null)
                 {
                     Color color = label.Color;

@@ -146,7 +146,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 			int groupIndex= this.attachData.GroupIndex;
 			if (groupIndex >= 0 && groupIndex < Owner.ChartGroups.Count)
 			{
-				return Owner.ChartGroups[groupIndex].z;
+				return Owner.ChartGroups[groupIndex].Plot;
 			}
 			return null;
 		}
@@ -539,7 +539,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 					}
 					else
 					{
-						ChartPanel panel = Owner.ChartArea.PlotArea.b;
+						ChartPanel panel = Owner.ChartArea.PlotArea.Model;
 						direction = ChartSeriesRenderer.GetNormalizedDirection(attachData.X, attachData.Y, (panel.LeftEdge + panel.RightEdge) /2, (panel.TopEdge + panel.BottomEdge)/2);
 					}
 
@@ -559,7 +559,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 					}
 					else
 					{
-						ChartPanel panel = Owner.ChartArea.PlotArea.b;
+						ChartPanel panel = Owner.ChartArea.PlotArea.Model;
 						direction = ChartSeriesRenderer.GetNormalizedDirection(attachData.X, attachData.Y, (panel.LeftEdge + panel.RightEdge) /2, (panel.TopEdge + panel.BottomEdge)/2);
 					}
 					

@@ -72,22 +72,22 @@ internal class ChartPointMapper : ChartSeriesRenderer
 
 	internal void UpdateAxisRanges()
 	{
-		minX = Host.Model.PrimaryXAxis.cj;
-		maxX = Host.Model.PrimaryXAxis.ci;
-		LogScaleX = Host.Model.PrimaryXAxis.df;
+		minX = Host.Model.PrimaryXAxis.Minimum;
+		maxX = Host.Model.PrimaryXAxis.Maximum;
+		LogScaleX = Host.Model.PrimaryXAxis.IsLogarithmic;
 		// Series in Group1 are checked against the z range and log flag, and other groups against
 		// y.
-		if (Data.dj_.Equals(Data.di_.ChartGroups.Group1))
+		if (Data.Group.Equals(Data.ParentChart.ChartGroups.Group1))
 		{
-			minY = Host.Model.PrimaryY2Axis.cj;
-			maxY = Host.Model.PrimaryY2Axis.ci;
-			LogScaleY = Host.Model.PrimaryY2Axis.df;
+			minY = Host.Model.PrimaryY2Axis.Minimum;
+			maxY = Host.Model.PrimaryY2Axis.Maximum;
+			LogScaleY = Host.Model.PrimaryY2Axis.IsLogarithmic;
 		}
 		else
 		{
-			minY = Host.Model.PrimaryYAxis.cj;
-			maxY = Host.Model.PrimaryYAxis.ci;
-			LogScaleY = Host.Model.PrimaryYAxis.df;
+			minY = Host.Model.PrimaryYAxis.Minimum;
+			maxY = Host.Model.PrimaryYAxis.Maximum;
+			LogScaleY = Host.Model.PrimaryYAxis.IsLogarithmic;
 		}
 	}
 
@@ -300,7 +300,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				result.X = (int)((float)result.X + shiftX);
 				result.Y = (int)((float)result.Y + shiftY);
 			}
-			else if (Group.Chart.ChartGroups.ChartGroupsCollection.c(Group) != 0)
+			else if (Group.Chart.ChartGroups.ChartGroupsCollection.IndexOfGroup(Group) != 0)
 			{
 				result.X = (int)((float)result.X + Host.view3D.OffsetX);
 				result.Y = (int)((float)result.Y + Host.view3D.OffsetY);
@@ -354,7 +354,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				offset.X = shiftX;
 				offset.Y = shiftY;
 			}
-			else if (Group.Chart.ChartGroups.ChartGroupsCollection.c(Group) != 0)
+			else if (Group.Chart.ChartGroups.ChartGroupsCollection.IndexOfGroup(Group) != 0)
 			{
 				offset.X = Host.view3D.OffsetX;
 				offset.Y = Host.view3D.OffsetY;
@@ -694,7 +694,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	private bool HitHistogramBar(DataPoint coord, ChartDataSeries series, CoordinateFocusEnum focus, DataPoint[] points, int seriesIndex, ref int pointIndex, ref int distance)
 	{
 		// The bottom of the bars is the lower y-axis bound.
-		double baseline = YAxis.cj;
+		double baseline = YAxis.Minimum;
 		if (points == null)
 		{
 			return false;
@@ -750,7 +750,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			return false;
 		}
-		double baseline = YAxis.cj;
+		double baseline = YAxis.Minimum;
 		// A copy of the points with every Y but the first set to the baseline, which traces the
 		// bottom edges of the bars.
 		DataPoint[] baselinePoints = (DataPoint[])points.Clone();

@@ -39,10 +39,10 @@ using C1.Win.C1Chart;
 
   private void LoadFrom(ChartData data) {
    if (data == null) { return; }
-   hole = data.HoleValue;
-   layout = data.LayoutValue;
-   defaultSet = data.DefaultSetValue;
-   this.seriesWidth = data.SeriesWidthValue;
+   hole = data.Hole;
+   layout = data.Layout;
+   defaultSet = data.SampleDataLoaded;
+   this.seriesWidth = data.SeriesWidth;
    // The series are wrapped in fresh serializers. The trend, function, point style and highlight
    // objects below are taken by reference, not copied.
    dataSeries = new DataSeriesSerializerCollection(data.SeriesList);
@@ -62,16 +62,16 @@ using C1.Win.C1Chart;
 
 	internal void SaveTo(ChartData data) {
    if (data == null) { return; }
-   data.HoleValue = hole;
-   data.LayoutValue = layout;
-   data.DefaultSetValue = defaultSet;
-   data.SeriesWidthValue = this.seriesWidth;
+   data.Hole = hole;
+   data.Layout = layout;
+   data.SampleDataLoaded = defaultSet;
+   data.SeriesWidth = this.seriesWidth;
    // ApplyTo clears the target's series before rebuilding them, so any series already in the data
    // are replaced.
    dataSeries.ApplyTo(data.SeriesList);
-   data.SetTrendsList(TrendLines);
-   data.SetFunctionsList(Functions);
-   data.SetPointStylesList(PointStyles);
+   data.SetTrendLines(TrendLines);
+   data.SetFunctions(Functions);
+   data.SetPointStyles(PointStyles);
    data.SetHighlight(HighlightData);
   }
 

@@ -79,7 +79,7 @@ internal class GanttChartRenderer : SeriesRenderer
 			sc.SetTransform(IsInverted, xScale, yScale, xOffset, yOffset);
 
 			// Let all functions draw before everything else
-			cd.FunctionsList.DrawFunctions(g, false);
+			cd.FunctionsList.PaintByDataMode(g, false);
 
 			// Plot only if we have some data series to draw
 			if (seriesCount > 0)
@@ -457,7 +457,7 @@ internal class GanttChartRenderer : SeriesRenderer
 			}
 
 			// Let all functions draw after everything else
-			cd.FunctionsList.DrawFunctions(g, true);
+			cd.FunctionsList.PaintByDataMode(g, true);
 		}
 	}
 

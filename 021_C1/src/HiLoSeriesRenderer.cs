@@ -107,11 +107,11 @@ internal class HiLoSeriesRenderer : SeriesRenderer
             tf.SetTransform(IsInverted, sX, sY, oX, oY);
             // clipping
             grfx.SetClip(Canvas.Bounds);
-            chData.FunctionsList.c(grfx, false);
+            chData.FunctionsList.PaintByDataMode(grfx, false);
             if (chData.SeriesList.Count > 0)
             {
                 // draw tredlines
-                chData.TrendsList.b(grfx, Group, false);
+                chData.TrendsList.DrawFilteredTrendLines(grfx, Group, false);
                 // Series are clipped to the plot width, widened by one pixel across the value
                 // direction, so strokes on the edges are not cut. Functions and trendlines use the
                 // full canvas clip.
@@ -339,8 +339,8 @@ internal class HiLoSeriesRenderer : SeriesRenderer
             }
             grfx.SetClip(Canvas.Bounds);
             // draw tredlines
-            chData.TrendsList.b(grfx, Group, true);
-            chData.FunctionsList.c(grfx, true);
+            chData.TrendsList.DrawFilteredTrendLines(grfx, Group, true);
+            chData.FunctionsList.PaintByDataMode(grfx, true);
             // restore graphics state
             grfx.Restore(state);
         }

@@ -383,7 +383,7 @@ internal class PieChartRenderer : SeriesRenderer
 						}
 					}
 				}
-				pieGeometry.ce(s, total);
+				pieGeometry.SetPointValue(s, total);
 				
 				double tempAngle = 0;
 				Rectangle bounds = initialBounds;
@@ -460,7 +460,7 @@ internal class PieChartRenderer : SeriesRenderer
 				}
 				else
 				{
-					pieGeometry.e(ToPixelInt(bounds.Width));
+					pieGeometry.SetDefaultValue(ToPixelInt(bounds.Width));
 				}
 
 				position = 0;
@@ -510,13 +510,13 @@ internal class PieChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										pieGeometry.j(position, s, sweepBounds.X + ToPixelInt(sweepBounds.Width), sweepBounds.Y + ToPixelInt(sweepBounds.Height), startAngle, AdjustAngle(-value));
+										pieGeometry.SetSliceBounds(position, s, sweepBounds.X + ToPixelInt(sweepBounds.Width), sweepBounds.Y + ToPixelInt(sweepBounds.Height), startAngle, AdjustAngle(-value));
 									}
 								}
 								else
 									if (!is3d)
 								{
-									pieGeometry.j(position, s, bounds.X + ToPixelInt(bounds.Width), bounds.Y + ToPixelInt(bounds.Height), startAngle, AdjustAngle(-value));
+									pieGeometry.SetSliceBounds(position, s, bounds.X + ToPixelInt(bounds.Width), bounds.Y + ToPixelInt(bounds.Height), startAngle, AdjustAngle(-value));
 								}
 								RectangleF sweepBoundsF = new RectangleF(sweepBounds.X, sweepBounds.Y, sweepBounds.Width, sweepBounds.Height);
 								DrawDataSeriesEventArgs dd = null;
@@ -625,7 +625,7 @@ internal class PieChartRenderer : SeriesRenderer
 							}
 							else
 							{
-								pieGeometry.j(position, s, cd.Hole, cd.Hole, 0.0, 0.0);
+								pieGeometry.SetSliceBounds(position, s, cd.Hole, cd.Hole, 0.0, 0.0);
 							}
 						}
 					}
@@ -649,9 +649,9 @@ internal class PieChartRenderer : SeriesRenderer
 					float offsetY = (bounds.Height-outerhieght)/2;
 
 					if (stacked)
-						pieGeometry.g(s, bounds.Width*z/2.0, yd*z/2);
+						pieGeometry.SetPointAngles(s, bounds.Width*z/2.0, yd*z/2);
 					else
-						pieGeometry.f(bounds.Width*z/2.0, yd*z/2);
+						pieGeometry.SetBaseAndTotal(bounds.Width*z/2.0, yd*z/2);
 
 					pieGeometry.aq = (int)offsetY;
 
@@ -684,8 +684,8 @@ internal class PieChartRenderer : SeriesRenderer
 						// Slice angles are turned into angles on the flattened ellipse. A reversed
 						// end wraps by a full turn, and a full 360-degree slice is forced to a
 						// whole turn so it is not reduced to nothing.
-						double startAngle = pieGeometry.o(s, pieBorder.StartAngle*Math.PI/180, true);
-						double endAngle = pieGeometry.o(s, (pieBorder.StartAngle+pieBorder.SweepAngle)*Math.PI/180, true);
+						double startAngle = pieGeometry.GetPointAngleAt(s, pieBorder.StartAngle*Math.PI/180, true);
+						double endAngle = pieGeometry.GetPointAngleAt(s, (pieBorder.StartAngle+pieBorder.SweepAngle)*Math.PI/180, true);
 						if (endAngle < startAngle)
 							endAngle += 2*Math.PI;
 						if (pieBorder.SweepAngle == 360)
@@ -694,7 +694,7 @@ internal class PieChartRenderer : SeriesRenderer
 						float tmp_startAngle = (float)(startAngle*180/Math.PI);
 						float tmp_sweepAngle = (float)((endAngle-startAngle)*180/Math.PI);
 
-						pieGeometry.j(pieBorder.SeriesIndex, pieBorder.PointIndex, tmp.X + tmp.Width/2, tmp.Y + tmp.Height/2, tmp_startAngle, tmp_sweepAngle);
+						pieGeometry.SetSliceBounds(pieBorder.SeriesIndex, pieBorder.PointIndex, tmp.X + tmp.Width/2, tmp.Y + tmp.Height/2, tmp_startAngle, tmp_sweepAngle);
 						pieBorder.StartAngle = tmp_startAngle;
 						pieBorder.SweepAngle = tmp_sweepAngle;
 
@@ -770,7 +770,7 @@ internal class PieChartRenderer : SeriesRenderer
 
 					zBuffer.RemoveHidden();
 					zBuffer.Reverse();
-					pieGeometry.w(s, zBuffer);
+					pieGeometry.SetSliceLabels(s, zBuffer);
 
 					foreach (PieSlice pieBorder in deferredDepthBorders)
 					{

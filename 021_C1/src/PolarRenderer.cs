@@ -55,7 +55,7 @@ internal class PolarRenderer : SeriesRenderer
             ChartData cd = this.Group.ChartData;
             // Point styles also come into play when highlighting is on, so index maps are built
             // even when no point styles are defined.
-            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.q;
+            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.HasActivation;
 
             // Clip the chart to the chart's boundaries
             GraphicsPath gpClip = new GraphicsPath();

@@ -52,7 +52,7 @@ internal class RadarRenderer : SeriesRenderer
             ChartData cd = this.Group.ChartData;
             // Highlighting also turns on point-style handling, so index maps are built even when
             // no point styles are defined.
-            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.q;
+            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.HasActivation;
 
             // Clip the chart to the chart's boundaries
             GraphicsPath gpClip = new GraphicsPath();

@@ -395,15 +395,15 @@ internal class SeriesLegend : baseChartLegend
 					{
 						SymbolPainter symbolPainter = new SymbolPainter(symbolStyle.Color, new PointF(bounds.X + .5f * bounds.Width, bounds.Y + .5f * bounds.Height), symbolStyle.Shape, symbolSize);
 
-						if (symbolPainter.i != null)
+						if (symbolPainter.Path != null)
 						{
 							if (presetName != null)
 							{
-								painter.DrawPathPreset(g, symbolPainter.b, symbolPainter.i, presetName);
+								painter.DrawPathPreset(g, symbolPainter.Color, symbolPainter.Path, presetName);
 							}
 							else
 							{
-								painter.DrawPathFill(g, symbolPainter.b, symbolPainter.i, .1f, false);
+								painter.DrawPathFill(g, symbolPainter.Color, symbolPainter.Path, .1f, false);
 							}
 						}
 					}
@@ -640,7 +640,7 @@ internal class SeriesLegend : baseChartLegend
 					Color fillColor;
 					if (series.OwnerGroup.HiLoData.FillTransparent)
 					{
-						fillColor = series.OwnerGroup.Chart.ChartArea.PlotArea.b.StyleReference.BackColor;
+						fillColor = series.OwnerGroup.Chart.ChartArea.PlotArea.Model.StyleReference.BackColor;
 					}
 					else if (pointStyle != null)
 					{
@@ -761,7 +761,7 @@ internal class SeriesLegend : baseChartLegend
 			PointStyle p = (PointStyle)element;
 			// A point style is drawn in the manner of its group's chart type, through
 			// DrawStyleImage.
-			DrawStyleImage(graphics, rectangle, p.OwnerCollection.Chart.dj_, p.LineStyle, p.SymbolStyle);
+			DrawStyleImage(graphics, rectangle, p.OwnerCollection.Chart.Group, p.LineStyle, p.SymbolStyle);
 			return;
 		}
 
@@ -865,7 +865,7 @@ internal class SeriesLegend : baseChartLegend
 				Color color1;
 				if (group.HiLoData.FillTransparent)
 				{
-					color1 = group.Chart.ChartArea.PlotArea.b.StyleReference.BackColor;
+					color1 = group.Chart.ChartArea.PlotArea.Model.StyleReference.BackColor;
 				}
 				else
 				{

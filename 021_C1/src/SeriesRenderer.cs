@@ -185,7 +185,7 @@ internal class SeriesRenderer : IDisposable
 	{
 		// Groups after the first in a 2D chart that shows depth are shifted by the 3D offset. With
 		// inverted axes the two offset components are swapped.
-		if(!Group.Is3DActive && Canvas.view3D.IsDepthVisible && HostControl.ChartGroups.ChartGroupsCollection.c(Group) != 0)
+		if(!Group.Is3DActive && Canvas.view3D.IsDepthVisible && HostControl.ChartGroups.ChartGroupsCollection.IndexOfGroup(Group) != 0)
 		{
 			float x = Canvas.view3D.OffsetX;
 			float y = Canvas.view3D.OffsetY;
@@ -508,8 +508,8 @@ internal class SeriesRenderer : IDisposable
 							double num10 = cd1.Width;
 							if(!bo.UsesDegrees)
 							{
-								val1_1 = bo.CircularSettings.a(val1_1);
-								num10 = bo.CircularSettings.a(num10);
+								val1_1 = bo.CircularSettings.ToDegreesIfRadians(val1_1);
+								num10 = bo.CircularSettings.ToDegreesIfRadians(num10);
 							}
 							double num11 = 0.0;
 							double num12 = 0.0;
@@ -543,7 +543,7 @@ internal class SeriesRenderer : IDisposable
 								if(flag1)
 								{
 									double radius = num11;
-									angle = bo.CircularSettings.e(val1_1);
+									angle = bo.CircularSettings.DegreesToRadians(val1_1);
 									for(int index1 = 0; index1 < num6; ++index1)
 									{
 										double num16 = radius * Math.Cos(angle) + x;
@@ -566,7 +566,7 @@ internal class SeriesRenderer : IDisposable
 									graphicsPath2.AddArc(cd1.ToRectangleF(), (float)(num7 * val1_1), (float)(num7 * num10));
 								}
 								val1_1 += num10;
-								angle = bo.CircularSettings.e(val1_1);
+								angle = bo.CircularSettings.DegreesToRadians(val1_1);
 								num13 = num11 * Math.Cos(angle);
 								num14 = num7 * num11 * Math.Sin(angle);
 								// The inner point along the closing radial line is found by
@@ -584,7 +584,7 @@ internal class SeriesRenderer : IDisposable
 									if(flag1)
 									{
 										double radius = num12;
-										angle = bo.CircularSettings.e(val1_1);
+										angle = bo.CircularSettings.DegreesToRadians(val1_1);
 										for(int index2 = 0; index2 < num6; ++index2)
 										{
 											double num24 = radius * Math.Cos(angle) + x;
@@ -1718,7 +1718,7 @@ internal class SeriesRenderer : IDisposable
 	{
 		Canvas = panel;
 		Group = group;
-		this.GroupIndex = HostControl.ChartGroups.ChartGroupsCollection.c(this.Group);
+		this.GroupIndex = HostControl.ChartGroups.ChartGroupsCollection.IndexOfGroup(this.Group);
 		PlotBounds = new RectangleF((float)Canvas.Location.X, (float)Canvas.Location.Y, (float)Canvas.Size.Width, (float)Canvas.Size.Height);
 		EffectPreset ac1 = (EffectPreset)null;
 		if(this.GroupIndex == 0)

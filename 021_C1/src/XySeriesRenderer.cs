@@ -262,8 +262,8 @@ internal class XySeriesRenderer : SeriesRenderer
 
 			// Functions and trends are drawn before the series with false and again after them
 			// with true.
-			chartData.FunctionsList.OnDrawChart(g, false);
-			chartData.TrendsList.DrawTrends(g, Group, false);
+			chartData.FunctionsList.PaintByDataMode(g, false);
+			chartData.TrendsList.DrawFilteredTrendLines(g, Group, false);
 
 			bool any_styles = chartData.PointStylesList.Count > 0 || chartData.HighLight.Highlighted;
 
@@ -869,8 +869,8 @@ internal class XySeriesRenderer : SeriesRenderer
 				ghedat.Dispose();
 			}
 			g.SetClip(cipt);
-			chartData.TrendsList.DrawTrends(g, Group, true);
-			chartData.FunctionsList.OnDrawChart(g, true);
+			chartData.TrendsList.DrawFilteredTrendLines(g, Group, true);
+			chartData.FunctionsList.PaintByDataMode(g, true);
 			g.Restore(gs);
 		}
 	}

@@ -275,9 +275,9 @@ namespace C1.Win.C1Chart
 		internal new void DecrementUpdateAndInvalidate()
 		{
             ChartData cd = _chartgroups.Group0.ChartData;
-            cd._inDesignMode = false;
+            cd.SampleDataLoaded = false;
             cd.SeriesList.Clear();
-            cd.DimensionsChanged();
+            cd.NotifyChanges();
         }
 
 		#endregion
@@ -1404,7 +1404,7 @@ namespace C1.Win.C1Chart
                 else
                 {
 					// update the scales
-					this.ChartArea.model.PrimaryXAxis.SetMinMax(e.MinX, e.MaxX);
+					this.ChartArea.model.PrimaryXAxis.SetRange(e.MinX, e.MaxX);
 				}
                 if (this.ChartArea.AxisY.ScrollBar.Visible)
                 {
@@ -1413,7 +1413,7 @@ namespace C1.Win.C1Chart
                 else
                 {
 					// update the scales
-					this.ChartArea.model.PrimaryYAxis.SetMinMax(e.MinY, e.MaxY);
+					this.ChartArea.model.PrimaryYAxis.SetRange(e.MinY, e.MaxY);
 				}
                 if (this.ChartArea.AxisY2.ScrollBar.Visible)
                 {
@@ -1422,7 +1422,7 @@ namespace C1.Win.C1Chart
                 else
                 {
 					// update the scales
-					this.ChartArea.model.PrimaryY2Axis.SetMinMax(e.MinY2, e.MaxY2);
+					this.ChartArea.model.PrimaryY2Axis.SetRange(e.MinY2, e.MaxY2);
 				}
 				Repaint = true;
 			}

@@ -323,7 +323,7 @@ namespace C1.Win.C1Chart
 			if (!SuppressStyleReset)
 			{
 				//Dispose of chart style objects
-				C1.Win.C1ChartBase.baseChartStyle cs = (value as ChartDataSeries).DataLabelStore.Core.m_ChartStyle;
+				C1.Win.C1ChartBase.baseChartStyle cs = (value as ChartDataSeries).DataLabelStore.State.m_ChartStyle;
 				if (cs != null)
 				{
 					cs.Dispose();
@@ -388,7 +388,7 @@ namespace C1.Win.C1Chart
 			for (int i = 0; i < nSeriesCount; i++)
 			{
 				//Dispose of chart style objects
-				C1.Win.C1ChartBase.baseChartStyle cs = this[i].DataLabelStore.Core.m_ChartStyle;
+				C1.Win.C1ChartBase.baseChartStyle cs = this[i].DataLabelStore.State.m_ChartStyle;
 				if (cs != null)
 				{
 					cs.Dispose();

@@ -561,7 +561,7 @@ namespace C1.Win.C1Chart
 			DataPoint[] cOut = null;
 			if(Series.UsesIntervals)
 			{
-				double[] ds1 = Series.IntervalCache.GetBounds();
+				double[] ds1 = Series.IntervalCache.GetBinEdges();
 				double[] ds2 = Series.IntervalCache.GetCounts();
 				if(ds1 != null && ds2 != null)
 				{

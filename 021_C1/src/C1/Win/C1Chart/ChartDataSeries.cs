@@ -165,7 +165,7 @@ namespace C1.Win.C1Chart
 
 		internal ChartGroup OwnerGroup
 		{
-			get{ return (DataSource == null) ? null : DataSource.dj_;}
+			get{ return (DataSource == null) ? null : DataSource.Group;}
 		}
 
 		#endregion
@@ -1121,7 +1121,7 @@ namespace C1.Win.C1Chart
 		#region - Painting -
 
 		internal bool IsLinkedToDataSource {
-			get { return (this.ParentData != null && this.ParentData.di_ != null && this.ParentData.di_.isSavingTemplate); }
+			get { return (this.ParentData != null && this.ParentData.ParentChart != null && this.ParentData.ParentChart.isSavingTemplate); }
 		}
 
 		internal void ClearDrawCache() {

@@ -728,9 +728,9 @@ namespace C1.Win.C1Chart
 			{
 				// Pixels are written even when this returns false. On a log axis, values of 0 or
 				// less have no position, so those pixels must not be used.
-				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLog)
+				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLogarithmic)
 					return false;
-				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLog)
+				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLogarithmic)
 					return false;
 			}
 			return true;
@@ -760,9 +760,9 @@ namespace C1.Win.C1Chart
 			ChartPointMapper mapper = Plot as ChartPointMapper;
 			if(mapper != null)
 			{
-				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLog)
+				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLogarithmic)
 					return false;
-				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLog)
+				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLogarithmic)
 					return false;
 				PointF pt = mapper.ToPointF(XDataCoord, YDataCoord);
 				XCoord = pt.X;

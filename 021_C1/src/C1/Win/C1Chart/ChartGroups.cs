@@ -74,7 +74,7 @@ namespace C1.Win.C1Chart
 		{
 			object[] ret = new object[groupsCollection.Count];
 			for(int i = 0; i< groupsCollection.Count; i++)
-				ret[i] = groupsCollection[i].ChartData.SerializeToObject();
+				ret[i] = groupsCollection[i].ChartData.GetSeriesData();
 			return ret;
 		}
 
@@ -86,7 +86,7 @@ namespace C1.Win.C1Chart
 		{
 			object[] obj = chartdata as object[];
 			for(int i = 0; i< obj.Length; i++)
-				groupsCollection[i].ChartData.DeserializeFromObject(obj[i]);
+				groupsCollection[i].ChartData.SetSeriesData(obj[i]);
 		}
 
 		/// <summary>

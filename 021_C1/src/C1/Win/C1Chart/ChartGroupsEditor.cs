@@ -105,7 +105,7 @@ namespace C1.Win.C1Chart
 							// only while the group is stacked.
 							if (pd.Name == "Is100Percent")
 							{
-								if (cg._isStacked)
+								if (cg.Stacked)
 									newCol.Add(pd);
 							}
 							else

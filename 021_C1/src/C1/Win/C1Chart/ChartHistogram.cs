@@ -183,7 +183,7 @@ namespace C1.Win.C1Chart
 				{
 					// Entry 0 of the outside counts is below the first interval and entry 1 is
 					// above the last.
-					return this.Series.IntervalCache.GetOutsideCounts()[0];
+					return this.Series.IntervalCache.GetOutOfRangeCounts()[0];
 				}
 				return 0.0;
 			}
@@ -199,7 +199,7 @@ namespace C1.Win.C1Chart
 			{
 				if(this.Series.UsesIntervals)
 				{
-					return (double[])this.Series.IntervalCache.GetBounds().Clone();
+					return (double[])this.Series.IntervalCache.GetBinEdges().Clone();
 				}
 				return null;
 			}
@@ -231,7 +231,7 @@ namespace C1.Win.C1Chart
 			{
 				if(this.Series != null && this.Series.UsesIntervals)
 				{
-					return this.Series.IntervalCache.GetOutsideCounts()[1];
+					return this.Series.IntervalCache.GetOutOfRangeCounts()[1];
 				}
 				return 0.0;
 			}

@@ -489,7 +489,7 @@ namespace C1.Win.C1Chart
 				// The mouse handlers are not attached here, only by the Activation setter. A
 				// highlight whose Activation was set before it was attached to a chart stays inert
 				// until Activation changes.
-				_gv = _data.dj_;
+				_gv = _data.Group;
 				if (theChart != _gv.Chart)
 				{
 					if (theChart != null)
@@ -619,8 +619,8 @@ namespace C1.Win.C1Chart
 					// edges.
 					if (pie != null && _seriesHighlighted != -1 && _pointHighlighted != -1)
 					{
-						int lastdistance = pie.s(_seriesHighlighted, _pointHighlighted, x, y, true);
-						int thisdistance = pie.s(idx, pdx, x, y, true);
+						int lastdistance = pie.GetSliceDistance(_seriesHighlighted, _pointHighlighted, x, y, true);
+						int thisdistance = pie.GetSliceDistance(idx, pdx, x, y, true);
 						if (lastdistance <= thisdistance)
 							return;
 					}
@@ -635,7 +635,7 @@ namespace C1.Win.C1Chart
 				// A miss that still lies on the highlighted slice, at distance 0, keeps the
 				// highlight.
 				if (pie != null && _seriesHighlighted != -1 && _pointHighlighted != -1
-					&& pie.s(_seriesHighlighted, _pointHighlighted, x, y, true) == 0)
+					&& pie.GetSliceDistance(_seriesHighlighted, _pointHighlighted, x, y, true) == 0)
 					return;
 				_pentity.SeriesIndex = -1;
 				idx = -1;

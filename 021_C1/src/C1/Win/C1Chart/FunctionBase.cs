@@ -170,7 +170,7 @@ namespace C1.Win.C1Chart
             get
             {
                 if (_fc != null)
-                    return _fc.Owner.di_;
+                    return _fc.Owner.ParentChart;
                 return null;
             }
         }
@@ -187,19 +187,19 @@ namespace C1.Win.C1Chart
             PointF pt = PointF.Empty;
             // With a point mapper, non-positive values on a logarithmic axis become NaN, so Draw
             // breaks the line at them.
-            if (_fc.Owner.dj_.z is ChartPointMapper)
+            if (_fc.Owner.Group.z is ChartPointMapper)
             {
-                ChartPointMapper mapper = (ChartPointMapper)_fc.Owner.dj_.z;
+                ChartPointMapper mapper = (ChartPointMapper)_fc.Owner.Group.z;
                 pt = mapper.ToPointF(x, y);
-                if (mapper.XAxis.df && x <= 0)
+                if (mapper.XAxis.IsLogarithmic && x <= 0)
                     pt.X = float.NaN;
-                if (mapper.YAxis.df && y <= 0)
+                if (mapper.YAxis.IsLogarithmic && y <= 0)
                     pt.Y = float.NaN;
             }
             else
             {
                 int X = 0, Y = 0;
-                _fc.Owner.dj_.DataCoordToCoord(x, y, ref X, ref Y);
+                _fc.Owner.Group.DataCoordToCoord(x, y, ref X, ref Y);
                 pt.X = X; pt.Y = Y;
             }
             return pt;
@@ -676,7 +676,7 @@ namespace C1.Win.C1Chart
             _pen.DashStyle = (System.Drawing.Drawing2D.DashStyle)LineStyle.Pattern;
 
             ArrayList ares = new ArrayList(_pt.Length);
-            Rectangle viewArea = _fc.Owner.di_.ChartAreaCore.w.ip_;
+            Rectangle viewArea = _fc.Owner.ParentChart.ChartAreaCore.w.ip_;
             float maxX = 100 * viewArea.Width;
             float maxY = 100 * viewArea.Height;
             Point viewCenter = new Point(viewArea.X + viewArea.Width / 2, viewArea.Y + viewArea.Height / 2);

@@ -271,8 +271,8 @@ namespace C1.Win.C1Chart
 			// axis.
 			var xd = _chart.OwnerChart.ChartGroups[0].ChartData;
 			var yd = _chart.OwnerChart.ChartGroups[1].ChartData;
-			double x_2d_min = xd.GetMinX(true), x_2d_max = xd.GetMaxX(true), y_2d_min = xd.GetMinY(true), y_2d_max = xd.GetMaxY(true);
-			double y_3d_min = yd.GetMinY(true), y_3d_max = yd.GetMaxY(true);
+			double x_2d_min = xd.GetMinXValue(true), x_2d_max = xd.GetMaxXValue(true), y_2d_min = xd.GetMinYValue(true), y_2d_max = xd.GetMaxYValue(true);
+			double y_3d_min = yd.GetMinYValue(true), y_3d_max = yd.GetMaxYValue(true);
 
 			// finer minimum distance when both groups are XY plots or area charts
 			_logarithmic = (_chart.OwnerChart.ChartGroups[0].ChartType == Chart2DTypeEnum.XYPlot || _chart.OwnerChart.ChartGroups[0].ChartType == Chart2DTypeEnum.Area) &&
@@ -367,7 +367,7 @@ namespace C1.Win.C1Chart
 				return;
 
 			// Do not transform Rotation if 3D Chart has zero depth
-			if (actType == ActionResult.Rotate && (_chart.PlotAreaSetting.View3D.Depth == 0 || 
+			if (actType == ActionResult.Rotate && (_chart.PlotAreaSetting.view3D.Depth == 0 || 
 				!_chart.OwnerChart.ChartGroups[0].Use3D && !_chart.OwnerChart.ChartGroups[1].Use3D))
 					return;
 
@@ -913,7 +913,7 @@ namespace C1.Win.C1Chart
 					// A horizontal drag the length of the chart's height turns 180 degrees, e.g.
 					// height 300 and dx 30 gives -18.
 					double delta = -dx / _chart.Height * 180F;
-					_chart.PlotAreaSetting.View3D.Rotation += ChartMath.TruncateDouble(delta);
+					_chart.PlotAreaSetting.view3D.Rotation += ChartMath.TruncateDouble(delta);
 				}
 				if (dy != 0)
 				{
@@ -922,7 +922,7 @@ namespace C1.Win.C1Chart
 					{
 						// Elevation uses the chart's width, e.g. width 600 and dy 60 gives 18.
 						double delta = dy / _chart.Width * 180F;
-						_chart.PlotAreaSetting.View3D.Elevation += ChartMath.TruncateDouble(delta);
+						_chart.PlotAreaSetting.view3D.Elevation += ChartMath.TruncateDouble(delta);
 					}
 				}
 			}

@@ -127,11 +127,11 @@ namespace C1.Win.C1Chart
 
 		internal PointStyle GetSeriesStyle(int seriesIndex)
 		{
-			if (chartData != null && chartData.Highlight != null && chartData.Highlight.IsActive)
+			if (chartData != null && chartData.HighLight != null && chartData.HighLight.HasActivation)
 			{
 				// Only a highlight aimed at whole series is returned here.
-				PointStyle ps = chartData.Highlight.ActiveStyle;
-				if (chartData.Highlight.PlotElement == PlotElementEnum.Series && ps.SeriesIndex == seriesIndex)
+				PointStyle ps = chartData.HighLight.HighlightPointStyle;
+				if (chartData.HighLight.PlotElement == PlotElementEnum.Series && ps.SeriesIndex == seriesIndex)
 				{
 					return ps;
 				}
@@ -193,10 +193,10 @@ namespace C1.Win.C1Chart
 		internal PointStyle FindPointStyle(int seriesIndex, int pointIndex)
 		{
 			// An active highlight takes priority over every stored style.
-			if (chartData != null && chartData.Highlight != null && chartData.Highlight.IsActive)
+			if (chartData != null && chartData.HighLight != null && chartData.HighLight.HasActivation)
 			{
-				PointStyle highlight = chartData.Highlight.ActiveStyle;
-				if (chartData.Highlight.PlotElement == PlotElementEnum.Points)
+				PointStyle highlight = chartData.HighLight.HighlightPointStyle;
+				if (chartData.HighLight.PlotElement == PlotElementEnum.Points)
 				{
 					if (highlight.SeriesIndex == seriesIndex && highlight.PointIndex == pointIndex)
 					{

@@ -48,7 +48,7 @@ namespace C1.Win.C1Chart
                 ChartData cd = context.Instance as ChartData;
                 if (cd != null)
                 {
-                    c1chart = cd.di_;
+                    c1chart = cd.ParentChart;
                     // Painting is suppressed only when the chart can be reached from the context;
                     // the decrement below checks the same condition.
                     if (!c1chart.m_isWeb) c1chart.ChangeSuppressCount++; // Suspend painting;

@@ -181,10 +181,10 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		internal void NotifyChanges()
 		{
-			if(_chartData != null && _chartData.Chart != null)
+			if(_chartData != null && _chartData.ParentChart != null)
 			{
-				_chartData.Chart.refresh = true;
-				_chartData.Chart.Invalidate();
+				_chartData.ParentChart.refresh = true;
+				_chartData.ParentChart.Invalidate();
 			}
 		}
 		/// <summary>

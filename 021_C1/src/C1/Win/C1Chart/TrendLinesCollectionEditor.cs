@@ -37,7 +37,7 @@ namespace C1.Win.C1Chart
             C1Chart c1chart = null;
             if (coll != null)
             {
-                c1chart = coll.ChartOwner.di_;
+                c1chart = coll.ChartOwner.ParentChart;
                 // Painting is suspended only when a collection is given; the matching decrement is
                 // guarded by the same test.
                 if (!c1chart.m_isWeb) c1chart.ChangeSuppressCount++; // Suspend painting;

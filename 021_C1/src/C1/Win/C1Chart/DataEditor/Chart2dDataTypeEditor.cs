@@ -228,7 +228,7 @@ namespace C1.Win.C1Chart.DataEditor
 							if (value is ChartDataArray)
 							{
 								SaveArrayData(value, dataEditor);							
-								C1Chart c1Chart = ((ChartDataArray)value).Series.OwnerGroup.CoreObject;
+								C1Chart c1Chart = ((ChartDataArray)value).Series.OwnerGroup.Chart;
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
 									c1Chart.wizard.bIsDirty = true;
@@ -237,7 +237,7 @@ namespace C1.Win.C1Chart.DataEditor
 							else if (value is ChartDataSeries)
 							{
 								SaveSeriesData(value, dataEditor);
-								C1Chart c1Chart = ((ChartDataSeries)value).OwnerGroup.CoreObject;
+								C1Chart c1Chart = ((ChartDataSeries)value).OwnerGroup.Chart;
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
 									c1Chart.wizard.bIsDirty = true;

@@ -168,7 +168,7 @@ namespace C1.Win.C1Chart.DataEditor
 								ChartCoordArray dv = (ChartCoordArray)value; 
 								// ChartGroup may be null, so the dirty flag is set only when a
 								// chart and its wizard are reachable.
-								C1Chart c1Chart = ((dv.chartHolder.ChartGroup != null) ? (dv.chartHolder.ChartGroup.CoreObject) : null);
+								C1Chart c1Chart = ((dv.chartHolder.ChartGroup != null) ? (dv.chartHolder.ChartGroup.Chart) : null);
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
 									c1Chart.wizard.bIsDirty = true;
@@ -178,7 +178,7 @@ namespace C1.Win.C1Chart.DataEditor
 							{
 								SaveCoordSeriesData(value, dataEditor);
 								ChartCoordHolder chs = (ChartCoordHolder)value; 
-								C1Chart c1Chart = ((chs.ChartGroup != null) ? (chs.ChartGroup.CoreObject) : null);
+								C1Chart c1Chart = ((chs.ChartGroup != null) ? (chs.ChartGroup.Chart) : null);
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
 									c1Chart.wizard.bIsDirty = true;

@@ -4440,9 +4440,9 @@ namespace C1.Win.C1Chart.Designer
 			if (ConfirmDataLoss())
 			{
 				ChartData data = CurrentGroup.ChartData;
-				data.dk_ = false;
+				data.SampleDataLoaded = false;
 				data.SeriesList.Clear();
-				data.f();
+				data.NotifyChanges();
 				UpdatePreview();
 			}
 		}

@@ -792,7 +792,7 @@ namespace C1.Win.C1Chart.Designer
 			Axis a = this.SelectedAxis;
 			if (a != null)
             {
-				rect = a.Core.ToRectangle();
+				rect = a.Core.GetBoundsWithLabels();
             }
 			else if (!r2.IsEmpty)
 			{
@@ -1928,11 +1928,11 @@ namespace C1.Win.C1Chart.Designer
 			ChartRegionEnum d = m_chart.ChartRegionFromCoord(x, y);
 			if (d == ChartRegionEnum.ChartArea || d == ChartRegionEnum.PlotArea)
 			{
-				if (m_chart.ChartArea.AxisX.Core.ToRectangle().Contains(x, y))
+				if (m_chart.ChartArea.AxisX.Core.GetBoundsWithLabels().Contains(x, y))
 					d = ChartRegionEnum.XAxis;
-				else if (m_chart.ChartArea.AxisY.Core.ToRectangle().Contains(x, y))
+				else if (m_chart.ChartArea.AxisY.Core.GetBoundsWithLabels().Contains(x, y))
 					d = ChartRegionEnum.YAxis;
-				else if (m_chart.ChartArea.AxisY2.Core.ToRectangle().Contains(x, y))
+				else if (m_chart.ChartArea.AxisY2.Core.GetBoundsWithLabels().Contains(x, y))
 					d = ChartRegionEnum.Y2Axis;
 			}
 			return d;
@@ -1994,15 +1994,15 @@ namespace C1.Win.C1Chart.Designer
 			switch (m_drag_area)
 			{
 				case ChartRegionEnum.XAxis:
-					rb = m_chart.ChartArea.AxisX.Core.ToRectangle();
+					rb = m_chart.ChartArea.AxisX.Core.GetBoundsWithLabels();
 					b1 = true;
 					break;
 				case ChartRegionEnum.YAxis:
-					rb = m_chart.ChartArea.AxisY.Core.ToRectangle();
+					rb = m_chart.ChartArea.AxisY.Core.GetBoundsWithLabels();
 					b1 = true;
 					break;
 				case ChartRegionEnum.Y2Axis:
-					rb = m_chart.ChartArea.AxisY2.Core.ToRectangle();
+					rb = m_chart.ChartArea.AxisY2.Core.GetBoundsWithLabels();
 					b1 = true;
 					break;
 				case ChartRegionEnum.PlotArea:
@@ -2278,7 +2278,7 @@ namespace C1.Win.C1Chart.Designer
 				Pen gp;
 				if (a != null)
 				{
-					r_bound = a.Core.ToRectangle();
+					r_bound = a.Core.GetBoundsWithLabels();
 				}
 				else
 				{
