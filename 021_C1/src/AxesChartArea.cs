@@ -61,10 +61,10 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
     {
         base.SetChartStyle(a);
 
-        _plotStyle._SetParent(a._GetFont());
-        _axisXStyle._SetParent(a._GetFont());
-        _axisYStyle._SetParent(a._GetFont());
-        _axisY2Style._SetParent(a._GetFont());
+        _plotStyle.SetStyleNode(a.GetStyleNode());
+        _axisXStyle.SetStyleNode(a.GetStyleNode());
+        _axisYStyle.SetStyleNode(a.GetStyleNode());
+        _axisY2Style.SetStyleNode(a.GetStyleNode());
     }
 
     /// <summary>

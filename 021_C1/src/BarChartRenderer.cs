@@ -115,7 +115,7 @@ internal class BarChartRenderer : SeriesRenderer
 						drawnByHandler[i] = false;
 				}
 
-				bool hasDataSeriesHandlers = HostControl.ac;
+				bool hasDataSeriesHandlers = HostControl.HasDrawDataSeriesHandlers;
 				// With SuppressFills, fills are collected here and painted together after all
 				// bars, instead of being drawn one bar at a time.
 				FillCollection fills = SuppressFills ? new FillCollection() : null;

@@ -945,7 +945,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             if (labelDecimals < decimals)
                 labelDecimals = decimals;
 
-            if (annotationSettings.AnnoFormat == AnnotationFormatEnum.General ||
+            if (annotationSettings.AnnoFormat == AnnotationFormatEnum.NumericGeneral ||
                 annotationSettings.AnnoFormat == AnnotationFormatEnum.NumericGeneral ||
                 annotationSettings.AnnoFormat == AnnotationFormatEnum.NumericRoundtrip)
             {
@@ -1268,7 +1268,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
                     if (group.ChartType == Chart2DTypeEnum.Gantt)
                     {
-                        int seriesCount = group.ChartData.SeriesList.IncludedCount;
+                        int seriesCount = group.ChartData.SeriesList.VisibleCount;
                         // Gantt bars reach half their width past each category. Width is in
                         // percent, so 80 gives 0.4; a single series uses 0.5.
                         double halfBar = group.Gantt.Width / 200d;
@@ -3602,7 +3602,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         }
         // TextBounds is updated even when the text was skipped, so hit testing for dragging still
         // finds the label.
-        label.TextBounds = Rectangle.Round(data.LayoutRect);
+        label.Rectangle = Rectangle.Round(data.LayoutRect);
 
         g.Restore(state);
         data.Dispose();
@@ -3869,7 +3869,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             return;
 
         if (m_ChartStyle != null)
-            m_ChartStyle.GetStyle().Attributes["Opaque"] = false;
+            m_ChartStyle.GetStyleNode().Attributes["Opaque"] = false;
 
         bool is3D, scrollBarFar;
 
@@ -5739,7 +5739,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             foreach (ValueLabel label in valueLabelCollection)
             {
                 if (label.Value >= minimum && label.Value <= maximum &&
-                    label.Appearance != ValueLabelAppearanceEnum.Standard && label.MarkerSize > size)
+                    label.Appearance != ValueLabelAppearanceEnum.Label && label.MarkerSize > size)
                     size = label.MarkerSize;
             }
         }
@@ -5770,7 +5770,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
                 // In Mixed mode standard labels draw their own tick, since numeric ticks may not
                 // fall at their value.
-                if (annotationMethod == AnnotationMethodEnum.Mixed && label.Appearance == ValueLabelAppearanceEnum.Standard &&
+                if (annotationMethod == AnnotationMethodEnum.Mixed && label.Appearance == ValueLabelAppearanceEnum.Label &&
                     tickRect.Width != 0 && tickRect.Height != 0)
                     g.FillRectangle(brush, tickRect);
 
@@ -5788,7 +5788,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                         exactPosition += offsetX;
                 }
 
-                if (label.Appearance != ValueLabelAppearanceEnum.Standard)
+                if (label.Appearance != ValueLabelAppearanceEnum.Label)
                     DrawMarker(g, brush, label, exactPosition);
 
                 DrawValueLabelText(g, bounds, brush, label, tickRect);

@@ -39,7 +39,7 @@ internal class ChartDataBinder
 
 		ChartGroup cg = m_ch.ChartGroups[0];
 		ChartDataSeriesCollection sl = cg.ChartData.SeriesList;
-		if((flags & DataBinding.DataBindingFlags.DataPie) > 0)
+		if((flags & DataBinding.DataBindingFlags.UseSecongGroup) > 0)
 			cg = m_ch.ChartGroups[1];
 		if((flags & DataBinding.DataBindingFlags.KeepData) == 0)
 			cg.ChartData.SeriesList.Clear();
@@ -52,7 +52,7 @@ internal class ChartDataBinder
 			count = dataFields.Length;
 		// With NoAutoSetup, one series takes up to four fields as Y, Y1, Y2 and Y3; extra fields
 		// are ignored.
-		if((flags & DataBinding.DataBindingFlags.NoAutoSetup) > 0)
+		if((flags & DataBinding.DataBindingFlags.SingleSeries) > 0)
 		{
 			ChartDataSeries sr = sl.AddNewSeries();
 

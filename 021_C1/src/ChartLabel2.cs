@@ -77,7 +77,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	/// </summary>
 	internal ChartLabel2 CreateCopy(C1Chart chart, baseChartStyle style)
 	{
-		return new ChartLabel2(style.ai(explicitText), chart);
+		return new ChartLabel2(style.CreateChildStyle(explicitText), chart);
 	}
 
 	internal void CopyFrom(ChartLabel2 other)
@@ -118,7 +118,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 			}
 			else if ((m_owner != null) && (m_ChartStyle != null))
 			{
-				text = m_ChartStyle.ag();
+				text = m_ChartStyle.GetStyleName();
 			}
 			return text;
 		}
@@ -178,7 +178,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	{
 		if (m_ChartStyle != null)
 		{
-			m_ChartStyle.d();
+			m_ChartStyle.Detach();
 			m_ChartStyle = null;
 		}
 	}

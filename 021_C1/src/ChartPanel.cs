@@ -352,7 +352,7 @@ internal class ChartPanel : baseChartRect
 			{
 				rect.Inflate(1, 1);
 				rect = DrawDepthFrame(a, rect);		// Draw a gap on the plot area background					
-				m_ChartStyle.Border.g( StyleReference.ForeColor );
+				m_ChartStyle.Border.SetBorderColor( StyleReference.ForeColor );
 				m_ChartStyle.Draw(a, rect, m_text, null);
 			}
 			// Transparent plot area

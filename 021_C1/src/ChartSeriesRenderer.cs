@@ -104,7 +104,7 @@ internal abstract class ChartSeriesRenderer
 
     internal bool IsDisplayed(ChartDataSeries series)
     {
-        return series.Display == SeriesDisplayEnum.Normal || series.Display == SeriesDisplayEnum.ExcludeHoles;
+        return series.Display == SeriesDisplayEnum.Show || series.Display == SeriesDisplayEnum.ExcludeHoles;
     }
 
     protected virtual bool HasExtraPoints

@@ -127,7 +127,7 @@ internal class GanttChartRenderer : SeriesRenderer
 
 				int loopCount = cd.SeriesList.Count;
 				int drawn = 0;
-				int plotCount = cd.SeriesList.DisplayedCount;
+				int plotCount = cd.SeriesList.VisibleCount;
 				// When fills are suppressed, shapes are collected here and painted together at the
 				// end instead of being drawn directly.
 				FillCollection pis = SuppressFills ? new FillCollection() : null;

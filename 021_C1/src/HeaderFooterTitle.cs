@@ -32,7 +32,7 @@ internal class HeaderFooterTitle : baseChartTitle
         Rectangle rect = new Rectangle( m_location, m_size );
         // Any style key beginning with "Header" selects the header effect presets; every other key
         // uses the footer presets.
-        string styleKey = StyleReference.GetStyleKey().StartsWith( "Header" ) ? "Header" : "Footer";
+        string styleKey = StyleReference.GetStyleName().StartsWith( "Header" ) ? "Header" : "Footer";
         // An empty or inverted title area draws nothing, not even through the base class.
         if( rect.Width > 0 && rect.Height > 0 )
         {
@@ -68,12 +68,12 @@ internal class HeaderFooterTitle : baseChartTitle
                     // An image alone can be drawn even when the title text is empty.
                     if (Text.Length > 0)
                     {
-                        StringFormat strFmt = m_ChartStyle.GetStyle().CreateStringFormat(Text, dc, StyleReference.Font);
-                        RotationEnum rotation = m_ChartStyle.RotationEnum;
+                        StringFormat strFmt = m_ChartStyle.GetStyleNode().CreateStringFormat(Text, dc, StyleReference.Font);
+                        C1.Util.Styles.RotationEnum rotation = m_ChartStyle.TextRotation;
 
                         // Unrotated text is drawn into the title rectangle as it stands and the
                         // method ends here.
-                        if (rotation == RotationEnum.Rotate0)
+                        if (rotation == C1.Util.Styles.RotationEnum.Rotate0)
                         {
                             c1chart.VisualEffectsData2.DrawItemString(dc, Text, StyleReference.Font, StyleReference.ForeColor, rect, textStyleKey, strFmt, 0);
                             return;
@@ -94,7 +94,7 @@ internal class HeaderFooterTitle : baseChartTitle
                         {
                             // For 90 and 270 degrees width and height swap; e.g. a 20x200 title
                             // gives a 200x20 box around the same centre.
-                            case RotationEnum.Rotate90:
+                            case C1.Util.Styles.RotationEnum.Rotate90:
                                 angle = 90;
                                 rf.Width = rect.Height;
                                 rf.X = pt.X - rf.Width / 2;
@@ -107,14 +107,14 @@ internal class HeaderFooterTitle : baseChartTitle
                                     rf.Y += 2;
                                 }
                                 break;
-                            case RotationEnum.Rotate180:
+                            case C1.Util.Styles.RotationEnum.Rotate180:
                                 angle = 180;
                                 if ((strFmt.FormatFlags & StringFormatFlags.DirectionVertical) == StringFormatFlags.DirectionVertical)
                                 {
                                     rf.X -= 3;
                                 }
                                 break;
-                            case RotationEnum.Rotate270:
+                            case C1.Util.Styles.RotationEnum.Rotate270:
                                 angle = 270;
                                 rf.Width = rect.Height;
                                 rf.X = pt.X - rf.Width / 2;

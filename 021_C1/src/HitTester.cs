@@ -7,7 +7,7 @@ internal class HitTester {
         // altDist receives the distance from the nearest point; how close it must be depends on
         // the chart type below.
         if (grp.CoordToDataIndex(x, y, CoordinateFocusEnum.XandYCoord, ref seriesIndex, ref dataIndex, ref altDist)) {
-            SmartPainter2 painter = grp.Chart.Painter;
+            SmartPainter2 painter = grp.Chart.VisualEffectsData2;
             ChartDataSeries sd = null;
             switch (grp.ChartType) {
                 case Chart2DTypeEnum.XYPlot:
@@ -97,7 +97,7 @@ internal class HitTester {
             return CoordToAreaSeriesIndex(grp, x, y, ref seriesIndex);
         }
         if (grp.CoordToSeriesIndex(x, y, PlotElementEnum.Series, ref seriesIndex, ref pointIndex)) {
-            SmartPainter2 painter = grp.Chart.Painter;
+            SmartPainter2 painter = grp.Chart.VisualEffectsData2;
             switch (grp.ChartType) {
                 case Chart2DTypeEnum.XYPlot:
                 case Chart2DTypeEnum.Polar:

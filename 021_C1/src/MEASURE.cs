@@ -134,19 +134,19 @@ internal class PieChartRenderer : SeriesRenderer
 
 			// Only the axis compass decides which side of each pie the label goes on; the X or Y
 			// offset is relative to the pie square, with half of width as the gap.
-			CompassEnum compass = Layout.PrimaryXAxis.AxisCompass;
+			C1.Win.C1Chart.CompassEnum compass = Layout.PrimaryXAxis.AxisCompass;
 			switch (compass)
 			{
-				case CompassEnum.North:
+				case C1.Win.C1Chart.CompassEnum.North:
 					legendMarkerBounds.Y = -legendMarkerBounds.Height - width / 2;
 					break;
-				case CompassEnum.South:
+				case C1.Win.C1Chart.CompassEnum.South:
 					legendMarkerBounds.Y = side + width / 2;
 					break;
-				case CompassEnum.East:
+				case C1.Win.C1Chart.CompassEnum.East:
 					legendMarkerBounds.X = side + width / 2;
 					break;
-				case CompassEnum.West:
+				case C1.Win.C1Chart.CompassEnum.West:
 					legendMarkerBounds.X = - legendMarkerBounds.Width - width / 2;
 					break;
 			}
@@ -355,7 +355,7 @@ internal class PieChartRenderer : SeriesRenderer
 			PieGeometry pieGeometry = new PieGeometry(Canvas, Group, ToRectangleF(plotarea), numTracks, numColumns, numSeries, numSets);
 			Group.Plot = pieGeometry;
 
-			bool DoubleBufferringReq = HostControl.ac;
+			bool DoubleBufferringReq = HostControl.HasDrawDataSeriesHandlers;
 			FillCollection fills = SuppressFills ? new FillCollection() : null;
 			
 			for (int s = 0; s < numSets; s++)

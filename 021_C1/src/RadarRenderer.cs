@@ -108,7 +108,7 @@ internal class RadarRenderer : SeriesRenderer
 
                 // The host flag decides whether DrawDataSeries is raised at all; when it is not,
                 // drawDataSeriesArgs stays null in the checks below.
-                bool bUseDrawDSEvent = this.HostControl.ac;
+                bool bUseDrawDSEvent = this.HostControl.HasDrawDataSeriesHandlers;
 
                 // Loop through each series to draw the data...note that we draw them in
                 // backwards order to properly draw the stacked data

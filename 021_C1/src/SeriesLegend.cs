@@ -331,7 +331,7 @@ internal class SeriesLegend : baseChartLegend
 						Point start = Point.Empty;
 						Point end = Point.Empty;
 
-						bool unrotated = StyleReference.iy_ == RotationEnum.None || StyleReference.iy_ == RotationEnum.Rotate180;
+						bool unrotated = StyleReference.TextRotation == C1.Util.Styles.RotationEnum.Rotate0 || StyleReference.TextRotation == C1.Util.Styles.RotationEnum.Rotate180;
 
 						// The sample line runs across the entry when vertical text and the
 						// rotation disagree, and down it otherwise. It is clamped so the line
@@ -917,7 +917,7 @@ internal class SeriesLegend : baseChartLegend
 			m_o.OnDrawLegendEntry(this, drawLegendEntryEventArgs);
 			m_ChartStyle.ForeColor = drawLegendEntryEventArgs.TextColor;
 			base.DrawEntryLabel(graphics, rectangle, s, s1);
-			m_ChartStyle.k();
+			m_ChartStyle.ResetForeColor();
 		} else
 			base.DrawEntryLabel(graphics, rectangle, s, s1);
 	}

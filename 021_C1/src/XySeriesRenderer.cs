@@ -450,7 +450,7 @@ internal class XySeriesRenderer : SeriesRenderer
 														{
 															looksList = chartData.PointStylesList.GetPointStyles(datIndex, look_index[0], look_index[look_index.Length - 1]);
 														}
-														int useSeriesIndex = chartData.PointStylesList.useType != PointStyleSelectionEnum.Point ? datIndex : -1;
+														int useSeriesIndex = chartData.PointStylesList.useType != PointStyleSelectionEnum.Index ? datIndex : -1;
 														if (oversized)
 															SetDataLookPolar(g, titPen, dRender, useSeriesIndex, igm, look_index, looksList, igmx_idx);
 														else if (looksList != null)

@@ -171,8 +171,8 @@ internal class FunctionCompiler : MarshalByRefObject, System.Runtime.Remoting.Li
     CodeCompileUnit codeUnit = _RootNS;
     switch (type)
     {
-      case FunctionCodeTypeEnum.Code:
-      case FunctionCodeTypeEnum.Equation:
+      case FunctionCodeTypeEnum.Method:
+      case FunctionCodeTypeEnum.Formula:
         _CalculateFunc.Statements.Clear();
         _CalculateFunc.Parameters.Clear();
         // The parameter name comes from X, so the formula text must refer to the variable by that
@@ -184,7 +184,7 @@ internal class FunctionCompiler : MarshalByRefObject, System.Runtime.Remoting.Li
         {
           // For an equation the text is an expression, so "x*x" becomes "return x*x;"; code mode
           // uses the text as the full method body.
-          string code = (type == FunctionCodeTypeEnum.Equation) ? "return " + Function + ";" : Function;
+          string code = (type == FunctionCodeTypeEnum.Formula) ? "return " + Function + ";" : Function;
           _CalculateFunc.Statements.Add(new CodeExpressionStatement(
               new CodeSnippetExpression(code)));
         }
@@ -195,7 +195,7 @@ internal class FunctionCompiler : MarshalByRefObject, System.Runtime.Remoting.Li
             // VB needs an explicit Implements clause on the method to satisfy the interface.
             _CalculateFunc.ImplementationTypes.Add(typeof(ISimpleFunction));
           }
-          string code = (type == FunctionCodeTypeEnum.Equation) ? "return " + Function : Function;
+          string code = (type == FunctionCodeTypeEnum.Formula) ? "return " + Function : Function;
           _CalculateFunc.Statements.Add(new CodeExpressionStatement(
               new CodeSnippetExpression(code)));
         }

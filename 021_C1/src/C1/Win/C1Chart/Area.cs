@@ -296,12 +296,12 @@ namespace C1.Win.C1Chart
 		/// <include file='docs/C1Chart.xml' path='doc/SerializationBaseProperty/*'/>
 		public bool ShouldSerializeStyle()
 		{
-			return model.StyleReference.ShouldSerializeBaseStyle();
+			return model.StyleReference.HasDependents();
 		}
 		/// <include file='docs/C1Chart.xml' path='doc/BaseReset/*'/>
 		public void ResetStyle()
 		{
-			model.StyleReference.ResetBaseStyle();
+			model.StyleReference.ReleaseStyle();
 		}
 
         /// <summary>

@@ -1751,7 +1751,7 @@ namespace C1.Win.C1Chart
 		{
 			// Arrow keys change Value directly by step and bypass the AxisScroll events. Only the
 			// keys that match the orientation are handled.
-			if ((keys & ScrollKeyFlags.Arrows)>0)
+			if ((keys & ScrollKeyFlags.Cursor)>0)
 				switch(e.KeyCode)
 				{
 					case Keys.Up:

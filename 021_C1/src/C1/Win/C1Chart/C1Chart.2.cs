@@ -225,7 +225,7 @@ namespace C1.Win.C1Chart
 
 				// The control style takes its values from the "Control" style of the new
 				// collection. Area, titles, legend and labels then copy the result.
-				m_ctrlStyle.SetParentStyle(Styles.GetStyle("Control"));
+				m_ctrlStyle.SetStyleNode(Styles.GetStyle("Control"));
 
                 m_ctrlStyle.StyleChanged += new StyleChangedHandler2(HandleStyleChanged);
 
@@ -2000,8 +2000,8 @@ namespace C1.Win.C1Chart
 					}
 					_colorGeneration = value;
 					ChartPalette.ResetPalette(value);
-					_chartgroups.Group0.ChartData.SeriesList._updateAutomaticColors(f);
-					_chartgroups.Group1.ChartData.SeriesList._updateAutomaticColors(f);
+					_chartgroups.Group0.ChartData.SeriesList.ApplyColorMode(f);
+					_chartgroups.Group1.ChartData.SeriesList.ApplyColorMode(f);
 				}
 			}
         }

@@ -326,7 +326,7 @@ namespace C1.Win.C1Chart
 				C1.Win.C1ChartBase.baseChartStyle cs = (value as ChartDataSeries).DataLabelStore.State.m_ChartStyle;
 				if (cs != null)
 				{
-					cs.Dispose();
+					cs.Detach();
 					cs = null;
 				}
 			}
@@ -391,7 +391,7 @@ namespace C1.Win.C1Chart
 				C1.Win.C1ChartBase.baseChartStyle cs = this[i].DataLabelStore.State.m_ChartStyle;
 				if (cs != null)
 				{
-					cs.Dispose();
+					cs.Detach();
 					cs = null;
 				}
 			}

@@ -430,9 +430,9 @@ namespace C1.Win.C1Chart
 
             // Only the first two loaded groups are copied; any others are ignored.
             if (ps.m_groups.Count >= 1)
-				m_owner.ChartGroups.aek[0].CopyFrom( ps.m_groups[0]);
+				m_owner.ChartGroups.ChartGroupsCollection[0].CopyFrom( ps.m_groups[0]);
             if (ps.m_groups.Count >= 2)
-				m_owner.ChartGroups.aek[1].CopyFrom( ps.m_groups[1]);
+				m_owner.ChartGroups.ChartGroupsCollection[1].CopyFrom( ps.m_groups[1]);
 
 			m_owner.ChartLabels.LabelsCollection.CopyFrom( ps.m_labels);
 

@@ -245,7 +245,7 @@ namespace C1.Win.C1Chart
 					LabelText = value;
 					// The series list is told about the label change before change notification
 					// runs.
-					if(DataSource!=null) DataSource.SeriesList.b();
+					if(DataSource!=null) DataSource.SeriesList.NotifyChanges();
 					NotifyChanges();
 				}
 			}
@@ -264,12 +264,12 @@ namespace C1.Win.C1Chart
 				// text. Only the default style path also sets ResolvedText.
 				if (DataLabelStore.StyleName.Length > 0)
 				{
-					baseChartStyle namedStyle = chart.ChartLabels.r.ai(DataLabelStore.StyleName);
+					baseChartStyle namedStyle = chart.ChartLabels.StyleInternal.ai(DataLabelStore.StyleName);
 					DataLabelStore.State.SetChartStyle(namedStyle);
 					return;
 				}
-				baseChartStyle defaultStyle = chart.ChartLabels.r.ah(null, true);
-				DataLabelStore.State.ResolvedText = defaultStyle.ag();
+				baseChartStyle defaultStyle = chart.ChartLabels.StyleInternal.ah(null, true);
+				DataLabelStore.State.ResolvedText = defaultStyle.GetStyleName();
 				DataLabelStore.State.SetChartStyle(defaultStyle);
 			}
 		}

@@ -63,7 +63,7 @@ namespace C1.Win.C1Chart
             {
                 _oldStyleNames = new System.Collections.Generic.List<string>();
                 _currentCollection = (ChartDataSeriesCollection)value;
-                StyleManager ds = _currentCollection.df_.di_.m_ctrlStyle.c().GetSheet();
+                StyleManager ds = _currentCollection.ParentData.di_.m_ctrlStyle.c().GetSheet();
                 if (_currentCollection.Count > 0)
                 {
                     _origValue = new string[_currentCollection.Count];
@@ -73,13 +73,13 @@ namespace C1.Win.C1Chart
                         _oldStyleNames.Add(_currentCollection[i].DataLabelStore.StyleName);
                     }
                 }
-                baseChart c = _currentCollection.df_.di_;
+                baseChart c = _currentCollection.ParentData.di_;
                 // Painting stays suppressed while the dialog is open; each increment here is
                 // paired with the decrement after the base call.
                 if (!c.m_isWeb) c.ChangeSuppressCount++; // Suspend painting;
-                _currentCollection.dg_ = true;
+                _currentCollection.SuppressStyleReset = true;
                 object result = base.EditValue(context, provider, value);
-                _currentCollection.dg_ = false;
+                _currentCollection.SuppressStyleReset = false;
                 if (!c.m_isWeb) c.ChangeSuppressCount--; // Resume painting;
 
                 if (_oldStyleNames != null)

@@ -197,7 +197,7 @@ namespace C1.Win.C1Chart
 			{
 				return;
 			}
-			OpenFileDialog dlg = new OpenFileDialog();
+			System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
 			dlg.Filter = Localizer.GetString("Chart xml files(*.chart2dxml)|*.chart2dxml|All files (*.*)|*.*");
 			dlg.FilterIndex = 1;
 			dlg.RestoreDirectory = true;
@@ -240,7 +240,7 @@ namespace C1.Win.C1Chart
 			{
 				return;
 			}
-			SaveFileDialog dlg = new SaveFileDialog();
+			System.Windows.Forms.SaveFileDialog dlg = new System.Windows.Forms.SaveFileDialog();
 			dlg.Filter = Localizer.GetString("Chart xml files(*.chart2dxml)|*.chart2dxml|All files (*.*)|*.*");
 			dlg.FilterIndex = 1;
 			dlg.RestoreDirectory = true;

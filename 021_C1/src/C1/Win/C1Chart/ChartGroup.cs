@@ -139,7 +139,7 @@ namespace C1.Win.C1Chart
 				Chart.Dirty = true;
 
 				if(this.Chart.ChartLabels != null)
-					this.Chart.ChartLabels.ReCache();
+					this.Chart.ChartLabels.InvalidateCache();
 				this.Chart.Invalidate();
 			}
 		}
@@ -367,7 +367,7 @@ namespace C1.Win.C1Chart
                     {
                         ((baseChart)cch).IncrementUpdateDepth();// for previews, prevent invalidate's on change of legend style, etc. 
                         if (cch.ChartLabels != null)
-                            cch.ChartLabels.ReCache();
+                            cch.ChartLabels.InvalidateCache();
                     }
 
 
@@ -969,7 +969,7 @@ namespace C1.Win.C1Chart
 				Distance = -1;
 				return false;
 			}
-			if(element == PlotElementEnum.DataPoint)
+			if(element == PlotElementEnum.Points)
 			{
 				// Only the series index is returned, so the point index found by the hit test is
 				// discarded.
@@ -990,7 +990,7 @@ namespace C1.Win.C1Chart
 				Distance = -1;
 				return false;
 			}
-			if(element == PlotElementEnum.DataPoint)
+			if(element == PlotElementEnum.Points)
 			{
 				return Plot.HitTestFocus(XCoord, YCoord, CoordinateFocusEnum.XandYCoord, ref SeriesIndex, out PointIndex, out Distance);
 			}

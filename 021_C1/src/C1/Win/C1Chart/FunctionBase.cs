@@ -187,9 +187,9 @@ namespace C1.Win.C1Chart
             PointF pt = PointF.Empty;
             // With a point mapper, non-positive values on a logarithmic axis become NaN, so Draw
             // breaks the line at them.
-            if (_fc.Owner.Group.z is ChartPointMapper)
+            if (_fc.Owner.Group.Plot is ChartPointMapper)
             {
-                ChartPointMapper mapper = (ChartPointMapper)_fc.Owner.Group.z;
+                ChartPointMapper mapper = (ChartPointMapper)_fc.Owner.Group.Plot;
                 pt = mapper.ToPointF(x, y);
                 if (mapper.XAxis.IsLogarithmic && x <= 0)
                     pt.X = float.NaN;

@@ -159,11 +159,11 @@ namespace C1.Win.C1Chart
 		{
 			// The style is serialized only when it has a parent, that is, when it is linked to a
 			// style and not left at the default.
-			return Style.BaseStyle.HasParent();
+			return Style.BaseStyle.HasDependents();
 		}
 		public void ResetStyle()
 		{
-			Style.BaseStyle.RemoveParent();
+			Style.BaseStyle.ReleaseStyle();
 		}
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		[System.Xml.Serialization.XmlAttributeAttribute]
@@ -405,7 +405,7 @@ namespace C1.Win.C1Chart
 				{
 					// New labels take the collection's default label style as reference, and the
 					// style name is stored too so it can be serialized.
-					baseChartStyle cs = m_labels.StyleInternal.GetReferenceStyle(null);
+					baseChartStyle cs = m_labels.StyleInternal.CreateChildStyle(null);
 					s.ResolvedText = cs.GetStyleName();
 					s.SetChartStyle(cs);
 				}
@@ -664,12 +664,12 @@ namespace C1.Win.C1Chart
 			// The handler is detached during the style update so that applying the data raises no
 			// change notifications.
 			m_style.StyleChanged -= new StyleChangedHandler2(this.m_styleChanged);
-			m_style.SetAsDefaultStyleInternal(cs);
+			m_style.SetStyleNodeKeepName(cs);
 			m_style.StyleChanged += new StyleChangedHandler2(this.m_styleChanged);
 		}
 		internal void CopyStyle(baseChartStyle cs)
 		{
-			m_style.Copy(cs.GetImplementation());
+			m_style.SetStyleNodeKeepName(cs.GetStyleNode());
 		}
 		/// <summary>
 		/// Gets chart owner
@@ -1108,7 +1108,7 @@ namespace C1.Win.C1Chart
 				{
 					ChartDataSeries series = chartgrp.ChartData.SeriesList[seriesIndex];
 					// Only series displayed as Normal or ExcludeHoles contribute points.
-					if (series.Display != SeriesDisplayEnum.Normal && series.Display != SeriesDisplayEnum.ExcludeHoles)
+					if (series.Display != SeriesDisplayEnum.Show && series.Display != SeriesDisplayEnum.ExcludeHoles)
 						continue;
 
 					// get X and Y data from chart data.
@@ -1327,12 +1327,12 @@ namespace C1.Win.C1Chart
 		[Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeStyle()
 		{
-			return Style.BaseStyle.HasParent();
+			return Style.BaseStyle.HasDependents();
 		}
 		[Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetStyle()
 		{
-			Style.BaseStyle.RemoveParent();
+			Style.BaseStyle.ReleaseStyle();
 		}
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		[System.Xml.Serialization.XmlAttributeAttribute]

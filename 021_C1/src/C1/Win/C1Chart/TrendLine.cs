@@ -197,7 +197,7 @@ namespace C1.Win.C1Chart
         private ChartAxis _TL_GetAxisX()
         {
             if (_TrendLineRef != null)
-                return _TrendLineRef.OwnerGroup.Chart.Axes.AxisX;
+                return _TrendLineRef.OwnerGroup.Chart.ChartArea.AxisX;
             return null;
         }
 
@@ -207,9 +207,9 @@ namespace C1.Win.C1Chart
             {
                 // Groups with a nonzero drawing order are plotted against the secondary Y axis.
                 if (_TrendLineRef.OwnerGroup.DrawingOrder == 0)
-                    return _TrendLineRef.OwnerGroup.Chart.Axes.AxisY;
+                    return _TrendLineRef.OwnerGroup.Chart.ChartArea.AxisY;
                 else
-                    return _TrendLineRef.OwnerGroup.Chart.Axes.AxisY2;
+                    return _TrendLineRef.OwnerGroup.Chart.ChartArea.AxisY2;
             }
             return null;
         }
@@ -544,8 +544,8 @@ namespace C1.Win.C1Chart
                         // Y extents begin at the primary Y axis range and widen with each
                         // predicted value, so clipping is needed only when the curve leaves that
                         // range.
-                        double dbYMin = chartGroup.Chart.Axes.AxisY.Minimum;
-                        double dbYMax = chartGroup.Chart.Axes.AxisY.Maximum;
+                        double dbYMin = chartGroup.Chart.ChartArea.AxisY.Minimum;
+                        double dbYMax = chartGroup.Chart.ChartArea.AxisY.Maximum;
                         for (int ii = 0; ii < valuesCount; ++ii)
                         {
                             if (ii != 0)
@@ -559,8 +559,8 @@ namespace C1.Win.C1Chart
                         }
                         needClipping = ChartGeometry.IsSpanTooLarge(
                                 dbXMin, dbYMin, dbXMax, dbYMax, 
-                                chartGroup.Chart.Axes.AxisX, 
-                                chartGroup.Chart.Axes.AxisY);
+                                chartGroup.Chart.ChartArea.AxisX, 
+                                chartGroup.Chart.ChartArea.AxisY);
                         return aptf;
                     }
                     catch (OverflowException)

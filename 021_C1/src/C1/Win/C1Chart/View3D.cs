@@ -1211,7 +1211,7 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		internal Color ShadeColor(Color baseColor, ColorRole drawPart)
 		{
-			if (this._shading == ShadingEnum.NoShading)
+			if (this._shading == ShadingEnum.None)
 				return baseColor;
 			switch (drawPart)
 			{
@@ -1229,7 +1229,7 @@ namespace C1.Win.C1Chart
 
 		internal Brush GetShadedBrush(ShadeBrush brush, ColorRole drawPart)
 		{
-			if (this._shading == ShadingEnum.NoShading)
+			if (this._shading == ShadingEnum.None)
 				return brush.Brush;
 			switch (drawPart)
 			{

@@ -422,18 +422,18 @@ namespace C1.Win.C1Chart
 					point_detect = FindAdditionalPoint(xValues[i-1], yValues[i-1], x, y);
 				if (point_detect == -1) //close point to zero
 				{
-					points[i-1]._x = double.NaN;
-					points[i-1]._y = double.NaN;
+					points[i-1].X = double.NaN;
+					points[i-1].Y = double.NaN;
 				}
 				if (IsHoleAt(x) || IsHoleAt(y) || point_detect == 1)
 				{
-					points[i]._x = double.NaN;
-					points[i]._y = double.NaN;
+					points[i].X = double.NaN;
+					points[i].Y = double.NaN;
 				}
 				else
 				{
-					points[i]._x = x;
-					points[i]._y = y;
+					points[i].X = x;
+					points[i].Y = y;
 				}
 			}
 
