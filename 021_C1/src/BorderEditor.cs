@@ -74,8 +74,8 @@ internal class BorderEditor : EditorBase
 
 	protected override void OnClick(EventArgs e)
 	{
-		// pickerOpen stays true while the modal picker is shown.
-		pickerOpen = true;
+		// dropDownOpen stays true while the modal picker is shown.
+		dropDownOpen = true;
 		
 		// launch border picker
 		BorderPickerForm form = new BorderPickerForm(this);
@@ -105,7 +105,7 @@ internal class BorderEditor : EditorBase
 		
 		// done
 		base.OnClick(e);
-		pickerOpen = false;
+		dropDownOpen = false;
 	}
 	#endregion Protected
 }

@@ -367,7 +367,7 @@ internal class BorderPickerForm : PopupDialogForm
 		get 
 		{ 
             // while the color button or the border style list has its popup open, don't close
-            return !colorButton.IsDroppedDown && !((EditorBase)borderStyleList).IsDroppedDown;
+            return !colorButton.DropDownOpen && !((EditorBase)borderStyleList).DropDownOpen;
 		} 
 	}
 

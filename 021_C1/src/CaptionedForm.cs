@@ -46,7 +46,7 @@ internal class CaptionedForm : System.Windows.Forms.Form
 	/// painted caption; each child moves down the same amount, and those at x 0 move right by 1 to
 	/// clear the outline.
 	/// </summary>
-	protected void ShowModal()
+	protected internal void ShowModal()
 	{
 		if (!iconEnabled && !captionEnabled)
 		{

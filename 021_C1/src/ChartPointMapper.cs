@@ -994,7 +994,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			DataPoint[] points = series.PointData.GetPoints();
 			if (Group.ChartType == Chart2DTypeEnum.Step)
 			{
-				points = XySeriesRenderer.BuildStepPoints(points, series);
+				points = XySeriesRenderer.TrimForHoles(points, series);
 			}
 			else if (series.UsesIntervals)
 			{

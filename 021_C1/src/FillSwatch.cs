@@ -147,9 +147,9 @@ class FillSwatch : EditorBase
 	#region ** event handlers
 	protected override void OnClick(EventArgs e)
 	{
-		// DialogShown stays true while the picker is open and is cleared after the results are
+		// dropDownOpen stays true while the picker is open and is cleared after the results are
 		// copied back.
-		DialogShown = true;
+		dropDownOpen = true;
 		FillPickerForm cb = new FillPickerForm(this);
 		cb.FillColor1 = _color;
 		cb.FillColor2 = _colorb;
@@ -177,7 +177,7 @@ class FillSwatch : EditorBase
 		Opaque = cb.IsOpaque;
 		base.OnClick(e);
 		Invalidate();
-		DialogShown = false;
+		dropDownOpen = false;
 	}
 	#endregion
 }

@@ -722,7 +722,7 @@ class FillPickerForm : PopupDialogForm
 	protected override bool CloseOnDeactivate
 	{
 		// The popup stays open while either colour button's drop-down is active.
-		get { return !btnColor1.SplitActive && !btnColor2.SplitActive; }
+		get { return !btnColor1.DropDownOpen && !btnColor2.DropDownOpen; }
 	}
 
 	/// <summary>

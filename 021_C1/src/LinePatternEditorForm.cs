@@ -138,9 +138,9 @@ internal class LinePatternEditorForm : PopupDialogForm
 		get
 		{
 			return 
-				!btnLineColor.IsValueNull &&
-				!((EditorBase)btnLinePattern).IsValueNull &&
-				!((EditorBase)btnLineWidth).IsValueNull;
+				!btnLineColor.DropDownOpen &&
+				!((EditorBase)btnLinePattern).DropDownOpen &&
+				!((EditorBase)btnLineWidth).DropDownOpen;
 		}
 	}
 

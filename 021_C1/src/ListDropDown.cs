@@ -75,7 +75,7 @@ internal class ListDropDown : EditorBase
 	
 	protected override void OnClick(EventArgs e)
 	{
-		axk = true;
+		dropDownOpen = true;
 		ChartWizard2Form wizard = FindForm() as ChartWizard2Form;
 		// The wizard's activation handling is switched off only while the drop-down is open, and
 		// switched back on after it closes.
@@ -96,7 +96,7 @@ internal class ListDropDown : EditorBase
 		}
 		this.Invalidate();
 		base.OnClick(e);
-		axk = false;
+		dropDownOpen = false;
 	}
 
 	private DialogResult ShowDropDown(Control owner)

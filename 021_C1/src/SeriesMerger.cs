@@ -306,7 +306,7 @@ internal class SeriesMerger
                 while (newIndex < newCount)
                 {
                     visibilityMask[count] = ApplyFilter(true, filter, newIndex);
-                    merged[count] = added.Points[newIndex].X();
+                    merged[count] = added.Points[newIndex].ToDataPoint();
                     count += 1;
                     newIndex += 1;
                 }
@@ -327,7 +327,7 @@ internal class SeriesMerger
                 while (oldIndex < oldCount)
                 {
                     visibilityMask[count] = false;
-                    merged[count] = curve.Points[oldIndex].X();
+                    merged[count] = curve.Points[oldIndex].ToDataPoint();
                     count += 1;
                     oldIndex += 1;
                 }

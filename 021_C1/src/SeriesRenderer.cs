@@ -212,7 +212,7 @@ internal class SeriesRenderer : IDisposable
 			if(count > 0)
 			{
 				ChartAxis bo2;
-				if(Group.DrawingOrder == ChartGroupDrawingOrderEnum.Infront)
+				if(Group.DrawingOrder == 0)
 					bo2 = Layout.PrimaryYAxis;
 				else
 					bo2 = Layout.PrimaryY2Axis;

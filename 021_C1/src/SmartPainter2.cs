@@ -894,7 +894,7 @@ internal class SmartPainter2
 								// shadow is drawn. The old path is disposed here, so no other
 								// holder may keep using it.
 								paintInfo.Closed = false;
-								GraphicsPath clone = PathUtil.ClonePath(paintInfo.Path);
+								GraphicsPath clone = (GraphicsPath)paintInfo.Path.Clone();
 								if (clone != null)
 								{
 									paintInfo.Path.Dispose();

@@ -184,9 +184,9 @@ internal class SymbolEditorDialog : PopupDialogForm
 		get
 		{
 			return 
-				!btnColor.IsValueNull &&
-				!btnOutlineColor.IsValueNull &&
-				!((EditorBase)btnShape).IsValueNull;
+				!btnColor.DropDownOpen &&
+				!btnOutlineColor.DropDownOpen &&
+				!((EditorBase)btnShape).DropDownOpen;
 		}
 	}
 

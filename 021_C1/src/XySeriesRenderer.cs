@@ -225,7 +225,7 @@ internal class XySeriesRenderer : SeriesRenderer
 			ChartAxis XA = Layout.PrimaryXAxis;
 			ChartAxis YA;
 			// The Y axis used depends on the group's drawing order.
-			if (Group.DrawingOrder == DrawingOrderEnum.Series)
+			if (Group.DrawingOrder == 0)
 				YA = Layout.PrimaryYAxis;
 			else
 				YA = Layout.PrimaryY2Axis;
@@ -1109,7 +1109,7 @@ internal class XySeriesRenderer : SeriesRenderer
 
 	void SetDataPolar(Graphics g, Pen titPen, BarGeometryBuilder dRender, DataPoint[] igm)
 	{
-		DataPoint[] pts = dRender.TransformPoints(igm);
+		DataPoint[] pts = dRender.TransformToPointDs(igm);
 		// The clipped result is a list of point pairs, each drawn as a separate segment.
 		PointF[] segments = ClipDataPolyline(Canvas.Bounds, pts);
 		if (segments != null)
@@ -1134,7 +1134,7 @@ internal class XySeriesRenderer : SeriesRenderer
 			SetDataPolar(g, titPen, dRender, igm);
 			return;
 		}
-		DataPoint[] pts = dRender.TransformPoints(igm);
+		DataPoint[] pts = dRender.TransformToPointDs(igm);
 		Rectangle bounds = Canvas.Bounds;
 		double[] iuro_vent = null;
 		int field_found = -1;

@@ -1355,7 +1355,7 @@ namespace C1.Win.C1Chart
 			// stream.
 			FileStream fs = File.Create(Filename);
 			XmlTextWriter wr;
-			new ChartSerializer() { Formatting = Formatting.Indented, Indentation = 2 }.SerializeWithWriter(
+			new C1.Win.C1ChartBase.ChartSerializer() { Formatting = Formatting.Indented, Indentation = 2 }.SerializeWithWriter(
 				 fs, cd_iRoot, null, out wr);
 			wr.Close();
 		}
@@ -1367,7 +1367,7 @@ namespace C1.Win.C1Chart
 		public void LoadDataFromFile(string Filename)
 		{
 			FileStream fs_out = File.Open(Filename, FileMode.Open);
-			ChartSerializer serializer = new ChartSerializer();
+			C1.Win.C1ChartBase.ChartSerializer serializer = new C1.Win.C1ChartBase.ChartSerializer();
 			ChartSettings2 cd_i = (ChartSettings2)serializer.Deserialize(
 					 fs_out, typeof(ChartSettings2));
 			// The file is closed, and the current series are cleared, only after deserialization

@@ -338,7 +338,7 @@ namespace C1.Win.C1Chart
 				return true;
 			if (_line.MiterLimit != 10)
 				return true;
-			if (_line.LineJoin != LineJoinEnum.Round)
+			if (_line.LineJoin != System.Drawing.Drawing2D.LineJoin.Round)
 				return true;
 
 			return false;

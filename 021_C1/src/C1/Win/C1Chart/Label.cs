@@ -1090,7 +1090,7 @@ namespace C1.Win.C1Chart
 				ChartGroup chartgrp = chartgrps.ChartGroupsCollection[chartgrpIndex];
 				// Only XY chart groups have data in X and Y coordinates that can be mapped to
 				// pixels here.
-				if (chartgrp.ChartType != C1ChartType.XY)
+				if (chartgrp.ChartType != Chart2DTypeEnum.XYPlot)
 					continue;
 
 				ChartPointMapper b = chartgrp.Plot as ChartPointMapper;

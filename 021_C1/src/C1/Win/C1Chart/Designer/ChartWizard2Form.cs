@@ -3801,8 +3801,8 @@ namespace C1.Win.C1Chart.Designer
 				_cb_LogAxis.Checked = _axis.IsLogarithmic;
 				_cb_AxReversed.Checked = _axis.Reversed;
 				_cb_AxOnTop.Checked = _axis.OnTop;
-				_cb_AxCompass.b = _axis.Compass;
-				_cb_AxFill.b = _axis.ForeColor;
+				_cb_AxCompass.CompassPosition = _axis.Compass;
+				_cb_AxFill.SelectedColor = _axis.ForeColor;
 				_tb_AxTitle.Text = _axis.Text;
 				_btn_AxFont.SelectedFont = _axis.Font;
 				_cboxAxFmt.SelectedItem = _axis.AnnoFormat.ToString();
@@ -3812,7 +3812,7 @@ namespace C1.Win.C1Chart.Designer
 			}
 			else
 			{
-				_axis.Compass = _cb_AxCompass.b;
+				_axis.Compass = _cb_AxCompass.CompassPosition;
 				_axis.AutoMax = _cb_AxMaxAuto.Checked;
 				_axis.AutoMin = _cb_AxMinAuto.Checked;
 				_axis.AutoMajor = _cb_AxMajorAuto.Checked;
@@ -3849,7 +3849,7 @@ namespace C1.Win.C1Chart.Designer
 				else
 					_axis.Origin = double.Parse(_tb_AxOrigin.Text);
 
-				_axis.ForeColor = _cb_AxFill.b;
+				_axis.ForeColor = _cb_AxFill.SelectedColor;
 				_axis.Text = _tb_AxTitle.Text;
 				_axis.AnnoFormat = (FormatEnum)System.Enum.Parse(typeof(FormatEnum), this._cboxAxFmt.SelectedItem as string);
 				_axis.AnnoMethod = (AnnotationMethodEnum)System.Enum.Parse(typeof(AnnotationMethodEnum), this._cboxAxMethod.SelectedItem as string);
@@ -4128,7 +4128,7 @@ namespace C1.Win.C1Chart.Designer
 			{
 				calloutCircle = _c.Legend;
 				if (this._cboxStyleOrientation.Items.Count == 0)
-					_cboxStyleOrientation.Items.AddRange(System.Enum.GetNames(typeof(LegendOrientationEnum)));
+					_cboxStyleOrientation.Items.AddRange(System.Enum.GetNames(typeof(LegendLayout)));
 			}
 			else if (setText)
 			{
@@ -4148,7 +4148,7 @@ namespace C1.Win.C1Chart.Designer
 
 			if (setup == true)
 			{
-				_cb_StyleFC.b = _style.ForeColor;
+				_cb_StyleFC.SelectedColor = _style.ForeColor;
 				_cb_StyleFill.ChartStyle = _style;
 				_cb_StyleBorder.Style = _style;
 				_btn_StyleFont.SelectedFont = _style.Font;
@@ -4156,13 +4156,13 @@ namespace C1.Win.C1Chart.Designer
 				{
 					_chkbox_StyleVisible.Checked = calloutRect.Visible;
 					_tb_StyleText.Text = calloutRect.Text;
-					_cb_StyleCompass.b = calloutRect.Compass;
+					_cb_StyleCompass.CompassPosition = calloutRect.Compass;
 				}
 				else if (calloutCircle != null)
 				{
 					_chkbox_StyleVisible.Checked = calloutCircle.Visible;
 					_tb_StyleText.Text = calloutCircle.Text;
-					_cb_StyleCompass.b = calloutCircle.Compass;
+					_cb_StyleCompass.CompassPosition = calloutCircle.Compass;
 					_cboxStyleOrientation.SelectedItem = calloutCircle.Orientation.ToString();
 				}
 			}
@@ -4170,9 +4170,9 @@ namespace C1.Win.C1Chart.Designer
 			{
 				// The color and font are assigned only when they differ, so the style does not
 				// report a change when nothing was edited.
-				if (_style.ForeColor != _cb_StyleFC.b)
+				if (_style.ForeColor != _cb_StyleFC.SelectedColor)
 				{
-					_style.ForeColor = _cb_StyleFC.b;
+					_style.ForeColor = _cb_StyleFC.SelectedColor;
 				}
 				_cb_StyleFill.ApplyToStyle(_style);
 				_cb_StyleBorder.ApplyTo(_style);
@@ -4185,17 +4185,17 @@ namespace C1.Win.C1Chart.Designer
 				{
 					calloutRect.Visible = _chkbox_StyleVisible.Checked;
 					calloutRect.Text = _tb_StyleText.Text;
-					calloutRect.Compass = _cb_StyleCompass.b;
+					calloutRect.Compass = _cb_StyleCompass.CompassPosition;
 				}
 				else if (calloutCircle != null)
 				{
 					calloutCircle.Visible = _chkbox_StyleVisible.Checked;
 					calloutCircle.Text = _tb_StyleText.Text;
-					calloutCircle.Compass = _cb_StyleCompass.b;
+					calloutCircle.Compass = _cb_StyleCompass.CompassPosition;
 					if (_cboxStyleOrientation.SelectedItem != null)
 					{
-						calloutCircle.Orientation = (LegendOrientationEnum)System.Enum.Parse(
-							typeof(LegendOrientationEnum), _cboxStyleOrientation.SelectedItem as string);
+						calloutCircle.Orientation = (LegendLayout)System.Enum.Parse(
+							typeof(LegendLayout), _cboxStyleOrientation.SelectedItem as string);
 					}
 				}
 			}
