@@ -83,20 +83,25 @@ struct AxisRangePair
 		set{ _h = value; }
 	}
 
+	// Setting an edge moves only that edge; the opposite edge stays where it is.
 	public double Left{
 		get{ return _x; }
+		set{ _w += _x - value; _x = value; }
 	}
 
 	public double Top{
 		get{ return _y; }
+		set{ _h += _y - value; _y = value; }
 	}
 
 	public double Right{
 		get{ return _x + _w; }
+		set{ _w = value - _x; }
 	}
 
 	public double Bottom{
 		get{ return _y + _h; }
+		set{ _h = value - _y; }
 	}
 
 	public bool IsEmpty{

@@ -701,7 +701,7 @@ internal class BarChartRenderer : SeriesRenderer
 				if (fills != null)
 				{
 					if (use3D)
-						Sizer.DrawItems(g, fills, Sizer.Bounds, ChartResources.b);
+						Sizer.DrawItems(g, fills, Sizer.Bounds, ChartResources.Default3D);
 					else
 						Sizer.Draw(g, fills);
 					fills.Dispose();

@@ -261,7 +261,7 @@ class BarHitTester : ChartPointMapper
 			int si2 = svIndex;
 			int pIndex2;
 			int fp2;
-			if (PointSets.b(XPixel, YPixel, minDist, ref si2, out pIndex2, out fp2))
+			if (PointSets.HitTest(XPixel, YPixel, minDist, ref si2, out pIndex2, out fp2))
 			{
 				sIndex = si2;
 				pIndex = pIndex2;

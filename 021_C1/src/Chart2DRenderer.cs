@@ -465,7 +465,7 @@ internal class Chart2DRenderer : SeriesRenderer
 								// Check if the PointStyle is set for this series.
 								if (fillBrush == null)
 								{
-									PointStyle s = cData.PointStylesList.Find(index, -1);
+									PointStyle s = cData.PointStylesList.FindPointStyle(index, -1);
 									if (s != null)
 										fillBrush = s.FillStyle.GetBrush(minMax);
 								}

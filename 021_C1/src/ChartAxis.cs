@@ -1257,9 +1257,9 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                     if (useLogs && IsCartesian)
                     {
                         if (i == 0)
-                            data.GetMinMaxLog(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryYAxis.IsLogarithmic);
+                            data.GetFitBounds(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryYAxis.IsLogarithmic);
                         else
-                            data.GetMinMaxLog(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryY2Axis.IsLogarithmic);
+                            data.GetFitBounds(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryY2Axis.IsLogarithmic);
                     }
                     else
                     {
@@ -3600,9 +3600,9 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             g.DrawString(text, font, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
             lastLabelBounds = Rectangle.Ceiling(data.LayoutRect);
         }
-        // TextBounds is updated even when the text was skipped, so hit testing for dragging still
+        // TextRectangle is updated even when the text was skipped, so hit testing for dragging still
         // finds the label.
-        label.Rectangle = Rectangle.Round(data.LayoutRect);
+        label.TextRectangle = Rectangle.Round(data.LayoutRect);
 
         g.Restore(state);
         data.Dispose();
@@ -6019,8 +6019,8 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
             // The tracker draws by toggling, so the old line is toggled off before the new shape
             // is added and toggled on.
-            if (dragTracker.IsVisible)
-                dragTracker.Toggle();
+            if (dragTracker.HasDirtyRegion)
+                dragTracker.CommitOverlay();
 
             lastDragPosition = position;
             if (is3D)
@@ -6031,8 +6031,8 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             polygon = GetMarkerPolygon(draggedLabel, lastDragPosition);
             if (polygon != null)
             {
-                dragTracker.AddPolygon(polygon);
-                dragTracker.Toggle();
+                dragTracker.AddFloatPolyline(polygon);
+                dragTracker.CommitOverlay();
                 // Labels that update while dragging get their value on each move; the others only
                 // on release.
                 if (draggedLabel.UpdatesWhileDragging)
@@ -6040,7 +6040,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             }
             else
             {
-                dragTracker.Toggle();
+                dragTracker.CommitOverlay();
             }
         }
     }
@@ -6252,6 +6252,6 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
     internal bool IsScrollBarActive
     {
-        get { return scrollBar != null && scrollBar.ScrollKeys != Keys.None && scrollBar.IsScrollEnabled; }
+        get { return scrollBar != null && scrollBar.ScrollKeys != ScrollKeyFlags.None && scrollBar.IsScrollEnabled; }
     }
 }

@@ -802,7 +802,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 			if (chart.ChartLabels != null)
 			{
-				chart.ChartLabels.m();
+				chart.ChartLabels.NotifyChanges();
 			}
 		}
 	}

@@ -1251,7 +1251,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		if (PointSets != null)
 		{
-			return PointSets[index].a();
+			return PointSets[index].ToPoint();
 		}
 		return Point.Empty;
 	}
@@ -1260,7 +1260,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		if (PointSets != null && index >= 0 && index < PointSets.Count)
 		{
-			return PointSets[index].e();
+			return PointSets[index].GetOutline();
 		}
 		return null;
 	}

@@ -48,7 +48,7 @@ class HiLoHitTester : ChartPointMapper
 				int count = dataValue.Length;
 				// With only three values the box is as wide as the line; open and close values
 				// widen it by a symbol on each side, other types use the symbol size alone.
-				int closeSize = cds.LineStyle.sx;
+				int closeSize = cds.LineStyle.Thickness;
 				if (count > 3)
 				{
 					if (Group.ChartType.Equals(Chart2DTypeEnum.HiLoOpenClose))

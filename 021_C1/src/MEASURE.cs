@@ -325,7 +325,7 @@ internal class PieChartRenderer : SeriesRenderer
 					}
 				}
 			}
-			position = cd.PointStylesList.e();
+			position = cd.PointStylesList.MaxOffset();
 			if (position > otherOffset)
 				otherOffset = position;
 

@@ -66,7 +66,7 @@ internal class PolarRenderer : SeriesRenderer
             gpClip.Dispose();
             gpClip = null;
 
-            bz plot = new bz(this.Canvas, this.Group);
+            CircularSeriesBase plot = new CircularSeriesBase(this.Canvas, this.Group);
             this.Group.Plot = plot;
 
             if (cd.SeriesList.Count > 0)
@@ -138,7 +138,7 @@ internal class PolarRenderer : SeriesRenderer
                                     // With no override from the event, a point style stored at the
                                     // series' color index supplies the line before the series' own
                                     // line style does.
-                                    PointStyle ps = cd.PointStylesList.a(iColor);
+                                    PointStyle ps = cd.PointStylesList.GetSeriesStyle(iColor);
                                     if (ps != null)
                                     {
                                         currentPen = ps.LineStyle.CreatePen();
@@ -238,7 +238,7 @@ internal class PolarRenderer : SeriesRenderer
                                                 y = pts[j].Y - hMin;
                                             }
 
-                                            x = this.Group.Polar.b(x);
+                                            x = this.Group.Polar.ToRadiansIfDegrees(x);
 
                                             // Points whose absolute value lies outside the Y range
                                             // are flagged, and no symbol is drawn for them.

@@ -61,7 +61,7 @@ internal class RadarRenderer : SeriesRenderer
             gpClip.Dispose();
             gpClip = null;
 
-            ca plot = new ca(this.Canvas, this.Group);
+            CircularCategorySeries plot = new CircularCategorySeries(this.Canvas, this.Group);
             this.Group.Plot = plot;
 
             if (cd.SeriesList.Count > 0)
@@ -94,7 +94,7 @@ internal class RadarRenderer : SeriesRenderer
                 // sweep space the spokes 60 degrees apart, converted to radians by the circular
                 // settings.
                 int iDataSeriesMax = RadarFill.Count;
-                double radStep = pl.CircularSettings.b(pl.SweepAngle / iDataSeriesMax);
+                double radStep = pl.CircularSettings.ToRadiansIfDegrees(pl.SweepAngle / iDataSeriesMax);
                 // Adding PI/2 rotates spoke 0 a quarter turn from the configured start angle.
                 double startRadianRad = pl.CircularSettings.GetStartRadians() + Math.PI / 2;
 
@@ -163,7 +163,7 @@ internal class RadarRenderer : SeriesRenderer
                             }
                             else
                             {
-                                PointStyle ps = cd.PointStylesList.a(si);
+                                PointStyle ps = cd.PointStylesList.GetSeriesStyle(si);
                                 if (ps != null)
                                 {
                                     currentPen = ps.LineStyle.CreatePen();
@@ -413,7 +413,7 @@ internal class RadarRenderer : SeriesRenderer
                                                 else if (BrushFill != null)
                                                 {
                                                     // force to use current color
-                                                    SuperPlotDescriptor.Add(new PathFill(current.FillStyle.q, lines));
+                                                    SuperPlotDescriptor.Add(new PathFill(current.FillStyle.FillColor, lines));
                                                 }
                                             }
                                             else

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using GrapeCity.Common.Resources;
+using C1.Util.Licensing;
 
 internal class SimpleLicense : License
 {

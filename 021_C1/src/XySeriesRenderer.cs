@@ -265,7 +265,7 @@ internal class XySeriesRenderer : SeriesRenderer
 			chartData.FunctionsList.PaintByDataMode(g, false);
 			chartData.TrendsList.DrawFilteredTrendLines(g, Group, false);
 
-			bool any_styles = chartData.PointStylesList.Count > 0 || chartData.HighLight.Highlighted;
+			bool any_styles = chartData.PointStylesList.Count > 0 || chartData.HighLight.HasActivation;
 
 			// When fills are suppressed, shapes are queued in ghedat and painted together at the
 			// end rather than drawn immediately.
@@ -444,11 +444,11 @@ internal class XySeriesRenderer : SeriesRenderer
 														PointStyle[] looksList = null;
 														if (igmx_idx != null) //step plot case
 														{
-															looksList = chartData.PointStylesList.GetPointStyles(datIndex, igmx_idx[look_index[0]], igmx_idx[look_index[look_index.Length - 1]]);
+															looksList = chartData.PointStylesList.GetVisibleLineStyles(datIndex, igmx_idx[look_index[0]], igmx_idx[look_index[look_index.Length - 1]]);
 														}
 														else
 														{
-															looksList = chartData.PointStylesList.GetPointStyles(datIndex, look_index[0], look_index[look_index.Length - 1]);
+															looksList = chartData.PointStylesList.GetVisibleLineStyles(datIndex, look_index[0], look_index[look_index.Length - 1]);
 														}
 														int useSeriesIndex = chartData.PointStylesList.useType != PointStyleSelectionEnum.Index ? datIndex : -1;
 														if (oversized)

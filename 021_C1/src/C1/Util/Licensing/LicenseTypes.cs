@@ -139,3 +139,17 @@ internal sealed class LicensedProductEight : LicensedProduct { }
 internal sealed class LicensedProductNine : LicensedProduct { }
 internal sealed class LicensedProductTen : LicensedProduct { }
 internal sealed class LicensedProductEleven : LicensedProduct { }
+
+/// <summary>
+/// Targets of the licence dialog's web links (a FAQ, b activation, c shop, d how to activate,
+/// e licence renewal). The product's addresses are not part of this tree, so they stay empty and
+/// the dialog's guarded Process.Start opens nothing.
+/// </summary>
+internal static class LicenseLinks
+{
+	internal static readonly string a = string.Empty;
+	internal static readonly string b = string.Empty;
+	internal static readonly string c = string.Empty;
+	internal static readonly string d = string.Empty;
+	internal static readonly string e = string.Empty;
+}

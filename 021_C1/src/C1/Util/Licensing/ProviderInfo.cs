@@ -892,7 +892,7 @@ namespace C1.Win.C1Chart
 					System.ComponentModel.Design.IDesignerHost host = (System.ComponentModel.Design.IDesignerHost)m_serviceProvider.GetService(typeof(System.ComponentModel.Design.IDesignerHost));
 					if(host != null)
 					{
-						object designer = host.GetDesigner(c1c.m_webChart);
+						object designer = host.GetDesigner((IComponent)c1c.m_webChart);
 						if(designer != null)
 						{
 							Designer.IDataFieldProvider dfp = designer as Designer.IDataFieldProvider;

@@ -41,12 +41,12 @@ namespace C1.Win.C1Chart
 			// Actions on the interaction are turned off during editing and always turned back on
 			// afterwards.
 			if (interaction != null)
-				interaction.actionsEnabled = false;
+				interaction.Enabled = false;
 
 			object rv = base.EditValue(context, provider, value);
 
 			if (interaction != null)
-				interaction.actionsEnabled = true;
+				interaction.Enabled = true;
 			return rv;
 		}
 

@@ -30,7 +30,7 @@ namespace C1.Win.C1Chart
 		private Color background = Color.Empty;
 		private Color foreground = Color.Empty;
 		private HatchStyle hatchStyle = HatchStyle.BackwardDiagonal;
-		private AxisRangePair m_fexts = AxisRangePair.Default;
+		private AxisRangePair m_fexts = AxisRangePair.Empty;
 
 		//----------------- constructors
         /// <summary>

@@ -71,7 +71,7 @@ namespace C1.Win.C1Chart
 			if (value is AlarmZonesCollection)
 			{
 				AlarmZonesCollection col = (AlarmZonesCollection)value;
-				this.m_chart = col.Owner.ParentChart;
+				this.m_chart = col.Owner.ChartControl;
 				// The chart's images are saved before the dialog opens, because cancel puts them
 				// back through SetChartImages.
 				saved_images=ChartHelpers.GetChartImages((C1Chart)this.m_chart);

@@ -320,7 +320,7 @@ namespace C1.Win.C1Chart
 					// Areas not attached to a chart, or charts without labels, skip the
 					// notification.
 					if (model.OwnerChart != null && model.OwnerChart.ChartLabels != null) {
-						model.OwnerChart.ChartLabels.NotifyChartAreaVisibilityChanged();
+						model.OwnerChart.ChartLabels.InvalidateCache();
 					}
                     model.Visible = value; 
 				} 

@@ -99,7 +99,7 @@ namespace C1.Win.C1Chart
 				}
 				else
 				{
-					interaction.ChartAreaModel = (AxesChartArea)m_chartarea;
+					interaction.Chart = (AxesChartArea)m_chartarea;
 				}
 			}
 			LegendControl = new SeriesLegend(m_legendStyle, this);

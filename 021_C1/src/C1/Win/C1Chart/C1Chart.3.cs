@@ -115,7 +115,7 @@ namespace C1.Win.C1Chart
 		{
 			// Assumes that a collection with a parent always has a ParentChart.
 			if (mp_ChartData != null)
-				mp_ChartData.ParentChart.ChartGroups.RefreshColors();
+				mp_ChartData.ParentChart.ChartGroups.RefreshForeground();
 		}
 
 		internal void ApplyColorMode(bool bForce)
@@ -239,7 +239,7 @@ namespace C1.Win.C1Chart
 			// An empty label is replaced by a group-wide default. A series with its own label
 			// triggers a group colour refresh instead.
 			if (series.Label.Length == 0)
-				series.LabelText = mp_ChartData.ParentChart.ChartGroups.GetDefaultLabel();
+				series.LabelText = mp_ChartData.ParentChart.ChartGroups.GenerateUniqueSeriesName();
 			else
 				RefreshGroups();
 
@@ -671,7 +671,7 @@ namespace C1.Win.C1Chart
 					ch.ChartAreaCore.LabelCache = null;
 				}
 				if (ch.ChartLabels != null)
-					ch.ChartLabels.DirtyLabel();
+					ch.ChartLabels.InvalidateCache();
 				ch.Invalidate();
 			}
 		}

@@ -264,11 +264,11 @@ namespace C1.Win.C1Chart
 				// text. Only the default style path also sets ResolvedText.
 				if (DataLabelStore.StyleName.Length > 0)
 				{
-					baseChartStyle namedStyle = chart.ChartLabels.StyleInternal.ai(DataLabelStore.StyleName);
+					baseChartStyle namedStyle = chart.ChartLabels.StyleInternal.CreateChildStyle(DataLabelStore.StyleName);
 					DataLabelStore.State.SetChartStyle(namedStyle);
 					return;
 				}
-				baseChartStyle defaultStyle = chart.ChartLabels.StyleInternal.ah(null, true);
+				baseChartStyle defaultStyle = chart.ChartLabels.StyleInternal.CreateChildStyle(null, true);
 				DataLabelStore.State.ResolvedText = defaultStyle.GetStyleName();
 				DataLabelStore.State.SetChartStyle(defaultStyle);
 			}

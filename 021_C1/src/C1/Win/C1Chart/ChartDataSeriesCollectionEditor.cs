@@ -63,7 +63,7 @@ namespace C1.Win.C1Chart
             {
                 _oldStyleNames = new System.Collections.Generic.List<string>();
                 _currentCollection = (ChartDataSeriesCollection)value;
-                StyleManager ds = _currentCollection.ParentData.di_.m_ctrlStyle.c().GetSheet();
+                StyleManager ds = _currentCollection.ParentData.ParentChart.m_ctrlStyle.c().GetSheet();
                 if (_currentCollection.Count > 0)
                 {
                     _origValue = new string[_currentCollection.Count];
@@ -73,7 +73,7 @@ namespace C1.Win.C1Chart
                         _oldStyleNames.Add(_currentCollection[i].DataLabelStore.StyleName);
                     }
                 }
-                baseChart c = _currentCollection.ParentData.di_;
+                baseChart c = _currentCollection.ParentData.ParentChart;
                 // Painting stays suppressed while the dialog is open; each increment here is
                 // paired with the decrement after the base call.
                 if (!c.m_isWeb) c.ChangeSuppressCount++; // Suspend painting;

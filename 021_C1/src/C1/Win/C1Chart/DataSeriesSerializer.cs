@@ -234,9 +234,9 @@ namespace C1.Win.C1Chart
 		  // The label state's fields are written directly. UpdateDataLabel is called once after
 		  // all label values are set.
 		  cds.DataLabelStore.State.m_visible = m_dl_visible;
-		  cds.DataLabelStore.TextValue = m_dl_text;
-		  cds.DataLabelStore.State.m_offset = m_dl_offset;
-		  cds.DataLabelStore.State.m_compass = m_dl_compass;
+		  cds.DataLabelStore.Text = m_dl_text;
+		  cds.DataLabelStore.State.Offset = m_dl_offset;
+		  cds.DataLabelStore.State.Compass2 = m_dl_compass;
 		  cds.DataLabelStore.StyleName = m_dl_style;
 		  cds.DataLabelStore.Filter = m_dl_filter;
 		  cds.DataLabelStore.Connected = m_dl_connected;

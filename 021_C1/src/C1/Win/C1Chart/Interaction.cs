@@ -1005,7 +1005,7 @@ namespace C1.Win.C1Chart
 
 			ActionResult action = _actions.Execute(e);
 			// block user's 2d interactions for 3d chart
-			if (action != ActionResult.Rotate && _chart.OwnerChart.ChartGroups.Is3D)
+			if (action != ActionResult.Rotate && _chart.OwnerChart.ChartGroups.AnyIs3DActive)
 				return;
 
 			if (action != ActionResult.None)

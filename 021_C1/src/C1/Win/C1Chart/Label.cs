@@ -411,7 +411,7 @@ namespace C1.Win.C1Chart
 				}
 				// Only a missing or empty name is generated. An explicit name is kept even if
 				// another label already uses it, so lookup by name returns the first match.
-				if (s.nameValue == null || s.nameValue.Length == 0)
+				if (s.LabelName == null || s.LabelName.Length == 0)
 				{
 					// find the first "LabelN" name not used yet
 					int index = 0;
@@ -438,7 +438,7 @@ namespace C1.Win.C1Chart
 						}
 						if (unique)
 						{
-							s.nameValue = name;
+							s.LabelName = name;
 							return;
 						}
 						index++;
@@ -1059,7 +1059,7 @@ namespace C1.Win.C1Chart
 							cslbl.m_size = System.Drawing.Size.Empty;
 							continue;
 						}
-						cslbl.m_location = vlbl.m_rect.Location;
+						cslbl.m_location = vlbl.Bounds.Location;
 						cslbl.anchorPoints[0] = vlbl.GetFaceCompass();
 
 						// A candidate carrying extra text is turned into a placeable label with
@@ -1067,7 +1067,7 @@ namespace C1.Win.C1Chart
 						// normal drawing pass would not place it.
 						if (vlbl.m_addtionalPointer != null)
 						{
-							cslbl.m_size = vlbl.m_size;
+							cslbl.m_size = vlbl.Bounds.Size;
 							cslbl.m_text = vlbl.m_addtionalPointer;
 							cslbl.anchorPoints[1] = vlbl.m_arrowDirection;
 							cslbl.isPlaceable = true;

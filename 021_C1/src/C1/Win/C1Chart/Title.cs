@@ -19,6 +19,13 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <summary>
+		/// A detached title that holds settings only, as the chart's property bag keeps them.
+		/// </summary>
+		internal Title() : this(new baseChartTitle(null, null))
+		{
+		}
+
+		/// <summary>
 		/// Wraps a base title; a null base title gives null.
 		/// </summary>
 		internal static Title FromBaseTitle(baseChartTitle owner)
@@ -130,6 +137,13 @@ namespace C1.Win.C1Chart
 		internal Legend(SeriesLegend owner)
 		{
 			_owner = owner;
+		}
+
+		/// <summary>
+		/// A detached legend that holds settings only, as the chart's property bag keeps them.
+		/// </summary>
+		internal Legend() : this(new SeriesLegend(null, null))
+		{
 		}
 
 		/// <summary>

@@ -197,7 +197,7 @@ namespace C1.Win.C1Chart
         private ChartAxis _TL_GetAxisX()
         {
             if (_TrendLineRef != null)
-                return _TrendLineRef.OwnerGroup.Chart.ChartArea.AxisX;
+                return _TrendLineRef.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis;
             return null;
         }
 
@@ -207,9 +207,9 @@ namespace C1.Win.C1Chart
             {
                 // Groups with a nonzero drawing order are plotted against the secondary Y axis.
                 if (_TrendLineRef.OwnerGroup.DrawingOrder == 0)
-                    return _TrendLineRef.OwnerGroup.Chart.ChartArea.AxisY;
+                    return _TrendLineRef.OwnerGroup.Chart.ChartAreaCore.PrimaryYAxis;
                 else
-                    return _TrendLineRef.OwnerGroup.Chart.ChartArea.AxisY2;
+                    return _TrendLineRef.OwnerGroup.Chart.ChartAreaCore.PrimaryY2Axis;
             }
             return null;
         }
@@ -290,14 +290,14 @@ namespace C1.Win.C1Chart
         private double _TL_ForcastForward(ChartGroup chartGroup)
         {
             double xMax = _TrendLineRef.MaxXCached + _forecastForward;
-            double axMax = chartGroup.Chart.ChartArea.AxisX.Max;
+            double axMax = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Max;
             return Math.Min(xMax,axMax); 
         }
         
         private double _TL_ForecastBackward(ChartGroup chartGroup)
         {
             double xMin = _TrendLineRef.MinXCached - _forecastBackward;
-            double axMin = chartGroup.Chart.ChartArea.AxisX.Min;
+            double axMin = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Min;
             return Math.Max(xMin, axMin);	
         }
 		
@@ -544,8 +544,8 @@ namespace C1.Win.C1Chart
                         // Y extents begin at the primary Y axis range and widen with each
                         // predicted value, so clipping is needed only when the curve leaves that
                         // range.
-                        double dbYMin = chartGroup.Chart.ChartArea.AxisY.Minimum;
-                        double dbYMax = chartGroup.Chart.ChartArea.AxisY.Maximum;
+                        double dbYMin = chartGroup.Chart.ChartAreaCore.PrimaryYAxis.Minimum;
+                        double dbYMax = chartGroup.Chart.ChartAreaCore.PrimaryYAxis.Maximum;
                         for (int ii = 0; ii < valuesCount; ++ii)
                         {
                             if (ii != 0)
@@ -559,8 +559,8 @@ namespace C1.Win.C1Chart
                         }
                         needClipping = ChartGeometry.IsSpanTooLarge(
                                 dbXMin, dbYMin, dbXMax, dbYMax, 
-                                chartGroup.Chart.ChartArea.AxisX, 
-                                chartGroup.Chart.ChartArea.AxisY);
+                                chartGroup.Chart.ChartAreaCore.PrimaryXAxis, 
+                                chartGroup.Chart.ChartAreaCore.PrimaryYAxis);
                         return aptf;
                     }
                     catch (OverflowException)

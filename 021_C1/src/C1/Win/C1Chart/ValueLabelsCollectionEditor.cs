@@ -45,7 +45,7 @@ namespace C1.Win.C1Chart
 					// A values-annotated axis on a Gantt chart whose labels come from the
 					// horizontal axis is not editable here, and the value is returned unchanged.
 					if (axis.AnnotationMethod == AnnotationMethodEnum.Values && axis.ParentChart.ChartGroups[0].ChartType == Chart2DTypeEnum.Gantt &&
-						axis.ParentChart.ChartGroups[0].Gantt.AxisLabelsSource == GanttAxisLabelsSourceEnum.HorizontalAxis)
+						axis.ParentChart.ChartGroups[0].Gantt.AxisLabelsSource == AxisLabelsSourceEnum.XValues)
 					{
 						return value;
 					}

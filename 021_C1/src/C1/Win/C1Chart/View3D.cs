@@ -199,7 +199,7 @@ namespace C1.Win.C1Chart
 				C1Chart c1chart = chartContext.ChartControl;
 
 				if (c1chart.ChartLabels != null)
-					c1chart.ChartLabels.Rebuild();
+					c1chart.ChartLabels.InvalidateCache();
 				chartContext.Model.NotifyChanges();
 				c1chart.LegendControl.NotifyChanges();
 			}

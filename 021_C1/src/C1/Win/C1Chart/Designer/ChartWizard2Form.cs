@@ -2675,7 +2675,7 @@ namespace C1.Win.C1Chart.Designer
 					_c.UseAntiAliasedGraphics = false;
 				}
 			}
-			if (_c.Style.Border.BorderStyle == BorderStyleEnum.None)
+			if (_c.Style.Border.BorderStyle == C1.Win.C1ChartBase.BorderStyleEnum.None)
 				pbSmallPreview.EffectiveBorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			else
 				pbSmallPreview.EffectiveBorderStyle = System.Windows.Forms.BorderStyle.None;
@@ -2684,7 +2684,7 @@ namespace C1.Win.C1Chart.Designer
 
 			if (_page_wizard.SelectedTab == tpComplexType)
 			{
-				if (_c.Style.Border.BorderStyle == BorderStyleEnum.None)
+				if (_c.Style.Border.BorderStyle == C1.Win.C1ChartBase.BorderStyleEnum.None)
 					_pbComplexTypes.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 				else
 					_pbComplexTypes.BorderStyle = System.Windows.Forms.BorderStyle.None;
@@ -2692,7 +2692,7 @@ namespace C1.Win.C1Chart.Designer
 			}
 			if (_page_wizard.SelectedTab == _page_style2)
 			{
-				if (_c.Style.Border.BorderStyle == BorderStyleEnum.None)
+				if (_c.Style.Border.BorderStyle == C1.Win.C1ChartBase.BorderStyleEnum.None)
 					_pbView3D.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 				else
 					_pbView3D.BorderStyle = System.Windows.Forms.BorderStyle.None;
@@ -2980,7 +2980,7 @@ namespace C1.Win.C1Chart.Designer
 			UpdatePreview();
 			wTV.ExpandAll();
 			WizardProps2.FindInGallery(_c, _lb_ChartTypes, _lb_SubTypes);
-			_cb_AxCompass.a = true;
+			_cb_AxCompass.HideUnavailable = true;
 			if (wTV.Nodes.Count > 0)
 				wTV.SelectedNode = wTV.Nodes[0];
 			// The preview is drawn and the gallery is synchronized before the first node is
@@ -4128,7 +4128,7 @@ namespace C1.Win.C1Chart.Designer
 			{
 				calloutCircle = _c.Legend;
 				if (this._cboxStyleOrientation.Items.Count == 0)
-					_cboxStyleOrientation.Items.AddRange(System.Enum.GetNames(typeof(LegendLayout)));
+					_cboxStyleOrientation.Items.AddRange(System.Enum.GetNames(typeof(C1.Win.C1ChartBase.LegendLayout)));
 			}
 			else if (setText)
 			{
@@ -4194,8 +4194,8 @@ namespace C1.Win.C1Chart.Designer
 					calloutCircle.Compass = _cb_StyleCompass.CompassPosition;
 					if (_cboxStyleOrientation.SelectedItem != null)
 					{
-						calloutCircle.Orientation = (LegendLayout)System.Enum.Parse(
-							typeof(LegendLayout), _cboxStyleOrientation.SelectedItem as string);
+						calloutCircle.Orientation = (C1.Win.C1ChartBase.LegendLayout)System.Enum.Parse(
+							typeof(C1.Win.C1ChartBase.LegendLayout), _cboxStyleOrientation.SelectedItem as string);
 					}
 				}
 			}
@@ -5056,7 +5056,7 @@ namespace C1.Win.C1Chart.Designer
 		void UpdateComplexTypes()
 		{
 			_updatingComplex = true;
-			if (_c.Style.Border.BorderStyle == BorderStyleEnum.None)
+			if (_c.Style.Border.BorderStyle == C1.Win.C1ChartBase.BorderStyleEnum.None)
 				_pbComplexTypes.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			else
 				_pbComplexTypes.BorderStyle = System.Windows.Forms.BorderStyle.None;

@@ -80,7 +80,7 @@ namespace C1.Win.C1Chart.Designer
 				LabelsCollection labels = chart.ChartLabels.LabelsCollection;
 				for (int i = 0; i < labels.Count; i++)
 				{
-					Point anchor = labels[i].State.AttachPoints[0];
+					Point anchor = labels[i].State.anchorPoints[0];
 					float dx = anchor.X - x;
 					float dy = anchor.Y - y;
 					if (dx * dx + dy * dy < 25f)
@@ -111,7 +111,7 @@ namespace C1.Win.C1Chart.Designer
 			{
 				if (l != null)
 				{
-					Point anchor = l.State.AttachPoints[0];
+					Point anchor = l.State.anchorPoints[0];
 					if (anchor.X != int.MinValue && anchor.Y != int.MinValue)
 					{
 						Pen pen = SystemPens.ControlText;
@@ -1574,7 +1574,7 @@ namespace C1.Win.C1Chart.Designer
 						}
 					}
 
-					Point pt = dragLabel.State.AttachPoints[0];
+					Point pt = dragLabel.State.anchorPoints[0];
 					int offset = m_draglabelinfo.offset;
 					// Diagonal guides use offset divided by the square root of 2, so each arm ends
 					// at the same distance from the anchor. For example, offset 10 gives 7.
@@ -1657,8 +1657,8 @@ namespace C1.Win.C1Chart.Designer
 								// The label bounds are shifted by the distance from the current
 								// anchor to the snapped point, so the frame previews where the
 								// label will sit.
-								int df = dragLabel.State.AttachPoints[0].X - x;
-								int df1 = dragLabel.State.AttachPoints[0].Y - y;
+								int df = dragLabel.State.anchorPoints[0].X - x;
+								int df1 = dragLabel.State.anchorPoints[0].Y - y;
 								b = ((C1.Win.C1ChartBase.baseChartRect)dragLabel.State).Bounds;
 								b.Offset(-df, -df1);
 							}
@@ -1701,7 +1701,7 @@ namespace C1.Win.C1Chart.Designer
 		/// </summary>
 		Rectangle UpdateCompass(Label l, Rectangle r)
 		{
-			Point o = l.State.AttachPoints[0];
+			Point o = l.State.anchorPoints[0];
 			float offsetX = r.Width * 0.5f;
 			float offsetY = r.Height * 0.5f;
 			Point p = r.Location;
@@ -2038,7 +2038,7 @@ namespace C1.Win.C1Chart.Designer
 					{
 						// Hidden labels still report a hit, so they are turned into "no region"
 						// here.
-						if (m_chart.ChartLabels[lri].State.IsVisible)
+						if (m_chart.ChartLabels[lri].State.Visible)
 						{
 							rb = ((C1.Win.C1ChartBase.baseChartRect)m_chart.ChartLabels[lri].State).Bounds;
 						}
@@ -2101,7 +2101,7 @@ namespace C1.Win.C1Chart.Designer
 			if ((l != null) && l.Visible && (bf != l.AttachMethod))
 			{
 				((C1.Win.C1ChartBase.baseChart)m_chart).IncrementUpdateDepth();
-				Point rs = l.State.AttachPoints[0];
+				Point rs = l.State.anchorPoints[0];
 				int ri = -1;
 				switch (bf)
 				{
@@ -2893,7 +2893,7 @@ namespace C1.Win.C1Chart.Designer
 							BorderPickerForm r_Border = new BorderPickerForm(null);
 							r_Border.SetMaximums(br.StyleReference.Border.MaxThickness, br.StyleReference.Border.MaxRadius);
 							r_Border.Height += 8;
-							r_Border.LineStyle = (BorderStyleEnum)br.StyleReference.Border.BorderStyle;
+							r_Border.LineStyle = (C1.Win.C1ChartBase.BorderStyleEnum)br.StyleReference.Border.BorderStyle;
 							r_Border.BorderColor = br.StyleReference.Border.Color;
 							r_Border.Thickness = br.StyleReference.Border.Thickness;
 							r_Border.LeftTop = br.StyleReference.Border.TopLeftRadius;
