@@ -30,7 +30,7 @@ internal class AreaPropertyConverter : C1.Win.C1ChartBase.c1ChartTypeConverter
 				{
 					// An exact type comparison is used, so any subclass of C1Chart is treated like
 					// a restricted chart and loses the Interaction property.
-					if (area.Model.Chart.licenseHelper.IsRestricted || !area.Model.Chart.GetType().Equals(typeof(C1.Win.C1Chart.C1Chart)))
+					if (area.Model.OwnerChart.licenseHelper.IsLicensed || !area.Model.OwnerChart.GetType().Equals(typeof(C1.Win.C1Chart.C1Chart)))
 					{
 
 						PropertyDescriptorCollection pdc = new PropertyDescriptorCollection(null);

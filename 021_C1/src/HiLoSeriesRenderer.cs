@@ -569,7 +569,7 @@ internal class HiLoSeriesRenderer : SeriesRenderer
         {
             // Empty boxes are skipped because FillRectangle and DrawRectangle would draw nothing
             // useful for a zero size.
-            RectangleF r = shapeLayer.TransformRectangle(rectd).g();
+            RectangleF r = shapeLayer.TransformRectangle(rectd).ToRectangleF();
             if (r.Width > 0 && r.Height > 0)
             {
                 if (brush != null)

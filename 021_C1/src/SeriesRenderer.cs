@@ -268,7 +268,7 @@ internal class SeriesRenderer : IDisposable
 							AxisRangePair cd2 = ClipToAxes(cd1, bo1, bo2);
 							num1 = cd2.Width != 0.0;
 							num2 = cd2.Height != 0.0;
-							if(!cd2.n)
+							if(!cd2.IsEmpty)
 							{
 								if(bo1.IsLogarithmic)
 								{
@@ -278,7 +278,7 @@ internal class SeriesRenderer : IDisposable
 								}
 								if(bo2.IsLogarithmic)
 								{
-									cd2.Height = bo2.ToLogScale(cd2.m);
+									cd2.Height = bo2.ToLogScale(cd2.Bottom);
 									cd2.Y = bo2.ToLogScale(cd2.Y);
 									cd2.Height -= cd2.Y;
 								}
@@ -649,7 +649,7 @@ internal class SeriesRenderer : IDisposable
 		}
 		if(range.Top < yAxis.Minimum)
 		{
-			if(range.m < yAxis.Minimum)
+			if(range.Bottom < yAxis.Minimum)
 				flag = false;
 			else
 			{
@@ -657,12 +657,12 @@ internal class SeriesRenderer : IDisposable
 				range.Y = yAxis.Minimum;
 			}
 		}
-		if(range.m > yAxis.Maximum)
+		if(range.Bottom > yAxis.Maximum)
 		{
 			if(range.Top > yAxis.Maximum)
 				flag = false;
 			else
-				range.Height -= range.m - yAxis.Maximum;
+				range.Height -= range.Bottom - yAxis.Maximum;
 		}
 		if(flag)
 			return range;

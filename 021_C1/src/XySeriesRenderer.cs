@@ -35,7 +35,7 @@ internal class XySeriesRenderer : SeriesRenderer
 	{ get { return Group.Bubble.MinimumSize; } }
 
 	internal double BubbleScale
-	{ get { return Group.Bubble.LocalScale; } }
+	{ get { return Group.Bubble.SizeRange; } }
 
 
 	/// <summary>
@@ -371,7 +371,7 @@ internal class XySeriesRenderer : SeriesRenderer
 									}
 									else
 									{
-										igmx = cds2.PointData.CopyData();
+										igmx = cds2.PointData.GetPoints();
 										// On this path the flag is set from the log axes, so the
 										// log scaling below only runs when a log axis is present.
 										pointStyleMatch = XA_log || YA_log;

@@ -55,7 +55,7 @@ namespace C1.Win.C1Chart
 			if (actions != null && savedActions != null)
 			{
 				for (int i = 0; i < savedActions.Length; i++)
-					actions[i].RestoreFromString(savedActions[i]);
+					actions[i].ParseSettings(savedActions[i]);
 			}
 			savedActions = null;
 		}

@@ -670,7 +670,7 @@ namespace C1.Win.C1Chart
 				
 				if( m_renderObject is AxisRangePair )
 				{
-					bounds = ((AxisRangePair)m_renderObject).GetBounds();
+					bounds = ((AxisRangePair)m_renderObject).ToRectangleF();
 				}
 				else if( m_renderObject is RectangleF )
 				{
@@ -851,7 +851,7 @@ namespace C1.Win.C1Chart
         {
             if( Source == PolygonSourceEnum.Arrays )
             {
-                return PointData.ToPoints();
+                return PointData.GetCoords();
             }
             else if( Source == PolygonSourceEnum.DataSeries )
             {

@@ -162,7 +162,7 @@ namespace C1.Win.C1Chart
 					cs.SymbolStyle.colorAssigned = cs.LineStyle.colorSet = true;
 				}
 
-				Color chartBackColor = ParentData.ParentChart.ChartAreaCore.View2D.Style.BackColor;
+				Color chartBackColor = ParentData.ParentChart.ChartAreaCore.PlotAreaRef.Style.BackColor;
 				Color noPlotBackColor = ParentData.ParentChart.FullView.Style.BackColor;
 
 				bool bNeedsNewColor = false;

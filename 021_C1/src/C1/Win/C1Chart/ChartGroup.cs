@@ -198,7 +198,7 @@ namespace C1.Win.C1Chart
 		{
 			if(this.Chart != null)
 			{
-				AxesChartArea area = this.Chart.ChartArea.AxesArea;
+				AxesChartArea area = this.Chart.ChartArea.Model;
 				area.PrimaryXAxis.SetPlotColor(null);
 				area.PrimaryYAxis.SetPlotColor(null);
 				area.PrimaryY2Axis.SetPlotColor(null);

@@ -290,14 +290,14 @@ namespace C1.Win.C1Chart
         private double _TL_ForcastForward(ChartGroup chartGroup)
         {
             double xMax = _TrendLineRef.MaxXCached + _forecastForward;
-            double axMax = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Max;
+            double axMax = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Maximum;
             return Math.Min(xMax,axMax); 
         }
         
         private double _TL_ForecastBackward(ChartGroup chartGroup)
         {
             double xMin = _TrendLineRef.MinXCached - _forecastBackward;
-            double axMin = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Min;
+            double axMin = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Minimum;
             return Math.Max(xMin, axMin);	
         }
 		
@@ -611,7 +611,7 @@ namespace C1.Win.C1Chart
                     // Clipping may split the line into several polylines, and each one is drawn
                     // separately.
                     Array grpArray = ChartGeometry.ClipPolyline(
-                                (RectangleF)grp.Chart.ChartArea.Layout.PlotArea.Bounds,
+                                (RectangleF)grp.Chart.ChartAreaCore.PlotAreaRef.Bounds,
                                 pts);
                     if (grpArray != null)
                     {

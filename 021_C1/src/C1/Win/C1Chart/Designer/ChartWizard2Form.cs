@@ -5240,3 +5240,13 @@ namespace C1.Win.C1Chart.Designer
 		#endregion rotation up-down
 	}
 }
+
+/// <summary>
+/// Tags the chart wizard's tab pages: a gallery, b complex type, c preview, d axis, e annotation,
+/// f grid lines, g scale, h second wizard page, i data, j data binding, k data table, l style,
+/// m second style page.
+/// </summary>
+internal enum fd
+{
+	a, b, c, d, e, f, g, h, i, j, k, l, m
+}

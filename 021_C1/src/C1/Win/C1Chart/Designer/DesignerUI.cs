@@ -157,7 +157,7 @@ namespace C1.Win.C1Chart.Designer
 					return true;
 				}
 
-				if (chart.ChartAreaCore.DataRect.Bounds.Contains(x, y))
+				if (chart.ChartAreaCore.PlotAreaRef.Bounds.Contains(x, y))
 				{
 					for (int i = 0; i < chart.ChartGroups.ChartGroupsCollection.Count; i++)
 					{
@@ -236,7 +236,7 @@ namespace C1.Win.C1Chart.Designer
 					return;
 				}
 				ChartDataSeries series = group.ChartData[SeriesIndex];
-				Rectangle plot = chart.ChartAreaCore.DataRect.Bounds;
+				Rectangle plot = chart.ChartAreaCore.PlotAreaRef.Bounds;
 				// The plot rectangle is enlarged by 2 pixels so that points lying exactly on its
 				// edge still get handles.
 				plot.Inflate(2, 2);
@@ -2582,19 +2582,19 @@ namespace C1.Win.C1Chart.Designer
 			switch (m_drag_area)
 			{
 				case ChartRegionEnum.XAxis:
-					m_selection = m_chart.ChartAreaCore.AxisXRect;
+					m_selection = m_chart.ChartAreaCore.PrimaryXAxis.Bounds;
 					m_selaxis = m_chart.ChartArea.AxisX;
 					break;
 				case ChartRegionEnum.YAxis:
-					m_selection = m_chart.ChartAreaCore.AxisYRect;
+					m_selection = m_chart.ChartAreaCore.PrimaryYAxis.Bounds;
 					m_selaxis = m_chart.ChartArea.AxisY;
 					break;
 				case ChartRegionEnum.Y2Axis:
-					m_selection = m_chart.ChartAreaCore.AxisY2Rect;
+					m_selection = m_chart.ChartAreaCore.PrimaryY2Axis.Bounds;
 					m_selaxis = m_chart.ChartArea.AxisY2;
 					break;
 				case ChartRegionEnum.PlotArea:
-					m_selection = m_chart.ChartAreaCore.PlotAreaRect;
+					m_selection = m_chart.ChartAreaCore.PlotAreaRef.Bounds;
 					break;
 				case ChartRegionEnum.Header:
 					m_selection = ((C1.Win.C1ChartBase.baseChart)m_chart).Header;
