@@ -17,7 +17,7 @@ internal class ArrayStatistics
 
 		// The hole value is converted once per call and compared by exact equality with each
 		// element.
-		double[] ar1 = arr.Series.aca.l(arr.ArrayIndex);
+		double[] ar1 = arr.Series.DataArrays.GetArray(arr.ArrayIndex);
 
 		double hole = ToDouble(arr.Hole);
 
@@ -99,7 +99,7 @@ internal class ArrayStatistics
 			throw new ArgumentNullException("arr");
 		}
 		
-		double[] ar1 = arr.Series.aca.l(arr.ArrayIndex);
+		double[] ar1 = arr.Series.DataArrays.GetArray(arr.ArrayIndex);
 
 		double hole = ToDouble(arr.Hole);
 
@@ -182,7 +182,7 @@ internal class ArrayStatistics
 			throw new ArgumentNullException("arr");
 		}
 		
-		double[] ar1 = arr.Series.aca.l(arr.ArrayIndex);
+		double[] ar1 = arr.Series.DataArrays.GetArray(arr.ArrayIndex);
 
 		double hole = ToDouble(arr.Hole);
 
@@ -259,7 +259,7 @@ internal class ArrayStatistics
 			throw new ArgumentNullException("arr");
 		}
 		
-		double[] ar1 = arr.Series.aca.l(arr.ArrayIndex);
+		double[] ar1 = arr.Series.DataArrays.GetArray(arr.ArrayIndex);
 
 		double hole =ToDouble(arr.Hole);
 
@@ -398,7 +398,7 @@ internal class ArrayStatistics
 			throw new ArgumentNullException("arr");
 		}
 		
-		double[] ar1 = arr.Series.aca.l(arr.ArrayIndex);
+		double[] ar1 = arr.Series.DataArrays.GetArray(arr.ArrayIndex);
 
 		double hole =ToDouble(arr.Hole);
 

@@ -198,7 +198,7 @@ internal class ChartHelpers
 					ret = true;
 				break;
 			case Chart2DTypeEnum.XYPlot:
-				if(cg.Use3D && cg.Chart.ChartAreaCore.n.eh_)
+				if(cg.Use3D && cg.Chart.ChartAreaCore.PlotAreaSetting.view3D.IsDepthVisible)
 					ret = true;
 				break;
 		}

@@ -436,7 +436,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				PointF relativePoint = ZeroPointF;
 				// In one axis mode, the Y anchor uses the X value of the indexed point; otherwise
 				// it is taken at X=0 on the axis.
-				if (Owner.ChartAreaCore.PrimaryXAxis.ay_)
+				if (Owner.ChartAreaCore.PrimaryXAxis.IsCartesian)
 				{
 					DataPoint pointValue = Group.GetPointValue(attachData.SeriesIndex, attachData.PointIndex);
 					if (!DataPoint.IsValid(pointValue))
@@ -470,9 +470,9 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				// Keeps the data point's coordinate along one axis, chosen by the flag on
 				// ChartAreaCore, so the label follows the point along that axis and the requested
 				// Y along the other.
-				if (Owner.ChartAreaCore.PrimaryXAxis.az_)
+				if (Owner.ChartAreaCore.PrimaryXAxis.IsCartesian)
 				{
-					if (Owner.ChartAreaCore.o)
+					if (Owner.ChartAreaCore.InvertedAxes)
 					{
 						relativePoint.Y = dataPoint.Y;
 					}

@@ -263,7 +263,7 @@ internal class SeriesLegend : baseChartLegend
 			case Chart2DTypeEnum.Step:
 				// These chart types are drawn as area samples when 3D is on and the flag tested
 				// here is set.
-				if (series.OwnerGroup.Is3DActive && series.OwnerGroup.Chart.ChartAreaCore.n.eh_)
+				if (series.OwnerGroup.Is3DActive && series.OwnerGroup.Chart.ChartAreaCore.PlotAreaSetting.view3D.IsDepthVisible)
 				{
 					chartType = Chart2DTypeEnum.Area;
 					lineAsFill = false;
@@ -499,7 +499,7 @@ internal class SeriesLegend : baseChartLegend
 						{
 							Color outlineColor = series.OwnerGroup.outlineColor;
 							if (outlineColor.IsEmpty)
-								outlineColor = series.OwnerGroup.Chart.ChartAreaCore.n.StyleReference.ForeColor;
+								outlineColor = series.OwnerGroup.Chart.ChartAreaCore.PlotAreaSetting.StyleReference.ForeColor;
 
 							SeriesRenderer.ApplyOutlinePen(ref outline, fillStyle, outlineColor);
 							if (outline != null)
@@ -784,7 +784,7 @@ internal class SeriesLegend : baseChartLegend
 		switch (pt)
 		{
 			case Chart2DTypeEnum.XYPlot:
-				if (group.Is3DActive && group.Chart.ChartAreaCore.n.eh_)
+				if (group.Is3DActive && group.Chart.ChartAreaCore.PlotAreaSetting.view3D.IsDepthVisible)
 				{
 					pt = Chart2DTypeEnum.Area;
 				}

@@ -173,7 +173,7 @@ namespace C1.Win.C1Chart
 			get
 			{
 				if ( m_owner != null)
-					return m_owner.ChartArea.h.aq_;
+					return m_owner.ChartArea.Model.AreaSettings;
 				else
 					return m_chartArea;
 			}
@@ -190,7 +190,7 @@ namespace C1.Win.C1Chart
 			get
 			{
 				if ( m_owner != null )
-					return m_owner.ChartArea.Axes.a();
+					return m_owner.ChartArea.Axes.ToAxisList();
 				else
 					return m_axes;
 			}
@@ -210,7 +210,7 @@ namespace C1.Win.C1Chart
 			get
 			{
 				if ( m_owner != null )
-					return m_owner.ChartArea.h.w.eg_;
+					return m_owner.ChartArea.Model.PlotAreaSetting.AlarmZones;
 				else
 					return m_alarmZones;
 			}
@@ -394,25 +394,25 @@ namespace C1.Win.C1Chart
 			m_owner.ChartGroups.ReversedDraw = ps.GroupReversedDraw;
             m_owner.ColorGeneration = ps.ColorGeneration;
 			
-			m_owner.Header.baseTitle.a(ps.m_header.baseTitle);
-			m_owner.Footer.baseTitle.a( ps.m_footer.baseTitle);
+			m_owner.Header.baseTitle.CopyFrom(ps.m_header.baseTitle);
+			m_owner.Footer.baseTitle.CopyFrom( ps.m_footer.baseTitle);
 			
-			m_owner.Legend.baseLegend.h(ps.m_legend.baseLegend);
+			m_owner.Legend.baseLegend.CopyFrom(ps.m_legend.baseLegend);
 
-			m_owner.ChartArea.h.aq_= ps.ChartArea;
+			m_owner.ChartArea.Model.AreaSettings= ps.ChartArea;
 
 			//
 			// Add a collection, not need another copying (assigning pointers).
 			//
-			m_owner.ChartArea.h.w.eg_.a(ps.m_alarmZones);
+			m_owner.ChartArea.Model.PlotAreaSetting.AlarmZones.CopyFrom(ps.m_alarmZones);
 
 			// Handling 3D array and axes.
 			if( ps.m_axes.Count >= 1 )
-				m_owner.ChartArea.h.x.b( ps.m_axes[0].Core );
+				m_owner.ChartArea.Model.PrimaryXAxis.CopyFrom( ps.m_axes[0].Core );
 			if( ps.m_axes.Count >= 2 )
-				m_owner.ChartArea.h.y.b( ps.m_axes[1].Core );
+				m_owner.ChartArea.Model.PrimaryYAxis.CopyFrom( ps.m_axes[1].Core );
 			if( ps.m_axes.Count >= 3 )
-				m_owner.ChartArea.h.z.b( ps.m_axes[2].Core );
+				m_owner.ChartArea.Model.PrimaryY2Axis.CopyFrom( ps.m_axes[2].Core );
 
 			// The control style is replaced only when the file carried styles; otherwise the
 			// existing styles stay.
@@ -424,9 +424,9 @@ namespace C1.Win.C1Chart
 
 			// Runs after styles are replaced, so axis borders end up None. This matches Axis
 			// styles never saving a Border.
-			m_owner.ChartArea.h.x.m_ChartStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
-			m_owner.ChartArea.h.y.m_ChartStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
-			m_owner.ChartArea.h.z.m_ChartStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
+			m_owner.ChartArea.Model.PrimaryXAxis.m_ChartStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
+			m_owner.ChartArea.Model.PrimaryYAxis.m_ChartStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
+			m_owner.ChartArea.Model.PrimaryY2Axis.m_ChartStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
 
             // Only the first two loaded groups are copied; any others are ignored.
             if (ps.m_groups.Count >= 1)

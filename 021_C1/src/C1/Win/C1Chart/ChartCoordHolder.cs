@@ -202,7 +202,7 @@ namespace C1.Win.C1Chart
             ChartGroup g = ChartGroup;
             C1Chart c1c = g != null ? g.Chart : null;
             if (c1c != null && c1c.wizard != null)
-                c1c.wizard.bi = true;
+                c1c.wizard.PendingChanges = true;
         }
 	}
 }

@@ -1268,7 +1268,7 @@ namespace C1.Win.C1Chart
 			C1Chart c1chart = Series.OwnerGroup.Chart;
 			// Flags the wizard so it knows the data was changed in the editor.
 			if(c1chart != null && c1chart.wizard != null)
-				c1chart.wizard.DataModified = true;
+				c1chart.wizard.PendingChanges = true;
 		}
 
 		#endregion ** data editing functions & misc

@@ -75,12 +75,12 @@ namespace C1.Win.C1Chart
 			DataArrays = new SeriesData(this);
 			LineStyleStore = new ChartLineStyle(this);
 			SymbolStyleStore = new ChartSymbolStyle(this);
-			PointDataArray = new ChartDataArray(this, SeriesData._arrayIndexEnum.PointData);
-			XArray = new ChartDataArray(this, SeriesData._arrayIndexEnum.X);
-			YArray = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y);
-			Y1Array = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y1);
-			Y2Array = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y2);
-			Y3Array = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y3);
+			PointDataArray = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.PointData);
+			XArray = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.X);
+			YArray = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y);
+			Y1Array = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y1);
+			Y2Array = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y2);
+			Y3Array = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y3);
 			FillStyleStore = new FillStyle(this);
 			HistogramStore = new ChartHistogram(this);
 		}
@@ -1072,7 +1072,7 @@ namespace C1.Win.C1Chart
 			C1Chart c = OwnerGroup.Chart;
 			// The wizard is flagged after editing.
 			if (c != null && c.wizard != null)
-				c.wizard.bi = true;
+				c.wizard.PendingChanges = true;
 		}
 		#endregion
 

@@ -199,9 +199,9 @@ namespace C1.Win.C1Chart
 			if(this.Chart != null)
 			{
 				AxesChartArea area = this.Chart.ChartArea.Model;
-				area.PrimaryXAxis.SetPlotColor(null);
-				area.PrimaryYAxis.SetPlotColor(null);
-				area.PrimaryY2Axis.SetPlotColor(null);
+				area.PrimaryXAxis.StyleReference.ResetForeColor();
+				area.PrimaryYAxis.StyleReference.ResetForeColor();
+				area.PrimaryY2Axis.StyleReference.ResetForeColor();
 			}
 		}
         #endregion

@@ -676,7 +676,7 @@ namespace C1.Win.C1Chart
             _pen.DashStyle = (System.Drawing.Drawing2D.DashStyle)LineStyle.Pattern;
 
             ArrayList ares = new ArrayList(_pt.Length);
-            Rectangle viewArea = _fc.Owner.ParentChart.ChartAreaCore.w.ip_;
+            Rectangle viewArea = _fc.Owner.ParentChart.ChartAreaCore.PlotAreaSetting.Bounds;
             float maxX = 100 * viewArea.Width;
             float maxY = 100 * viewArea.Height;
             Point viewCenter = new Point(viewArea.X + viewArea.Width / 2, viewArea.Y + viewArea.Height / 2);

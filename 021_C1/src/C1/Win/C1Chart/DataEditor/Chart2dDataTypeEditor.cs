@@ -231,7 +231,7 @@ namespace C1.Win.C1Chart.DataEditor
 								C1Chart c1Chart = ((ChartDataArray)value).Series.OwnerGroup.Chart;
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
-									c1Chart.wizard.bIsDirty = true;
+									c1Chart.wizard.PendingChanges = true;
 								}
 							}
 							else if (value is ChartDataSeries)
@@ -240,7 +240,7 @@ namespace C1.Win.C1Chart.DataEditor
 								C1Chart c1Chart = ((ChartDataSeries)value).OwnerGroup.Chart;
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
-									c1Chart.wizard.bIsDirty = true;
+									c1Chart.wizard.PendingChanges = true;
 								}
 							}
 							context.OnComponentChanged();

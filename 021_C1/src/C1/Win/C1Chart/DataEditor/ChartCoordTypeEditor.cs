@@ -171,7 +171,7 @@ namespace C1.Win.C1Chart.DataEditor
 								C1Chart c1Chart = ((dv.chartHolder.ChartGroup != null) ? (dv.chartHolder.ChartGroup.Chart) : null);
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
-									c1Chart.wizard.bIsDirty = true;
+									c1Chart.wizard.PendingChanges = true;
 								}
 							}
 							else if (value is ChartCoordHolder)
@@ -181,7 +181,7 @@ namespace C1.Win.C1Chart.DataEditor
 								C1Chart c1Chart = ((chs.ChartGroup != null) ? (chs.ChartGroup.Chart) : null);
 								if (c1Chart != null && c1Chart.wizard != null)
 								{
-									c1Chart.wizard.bIsDirty = true;
+									c1Chart.wizard.PendingChanges = true;
 								}
 							}
 							context.OnComponentChanged();

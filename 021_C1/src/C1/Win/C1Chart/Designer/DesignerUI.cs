@@ -2582,19 +2582,19 @@ namespace C1.Win.C1Chart.Designer
 			switch (m_drag_area)
 			{
 				case ChartRegionEnum.XAxis:
-					m_selection = m_chart.ChartAreaCore.PrimaryXAxis.Bounds;
+					m_selection = m_chart.ChartAreaCore.PrimaryXAxis;
 					m_selaxis = m_chart.ChartArea.AxisX;
 					break;
 				case ChartRegionEnum.YAxis:
-					m_selection = m_chart.ChartAreaCore.PrimaryYAxis.Bounds;
+					m_selection = m_chart.ChartAreaCore.PrimaryYAxis;
 					m_selaxis = m_chart.ChartArea.AxisY;
 					break;
 				case ChartRegionEnum.Y2Axis:
-					m_selection = m_chart.ChartAreaCore.PrimaryY2Axis.Bounds;
+					m_selection = m_chart.ChartAreaCore.PrimaryY2Axis;
 					m_selaxis = m_chart.ChartArea.AxisY2;
 					break;
 				case ChartRegionEnum.PlotArea:
-					m_selection = m_chart.ChartAreaCore.PlotAreaRef.Bounds;
+					m_selection = m_chart.ChartAreaCore.PlotAreaRef;
 					break;
 				case ChartRegionEnum.Header:
 					m_selection = ((C1.Win.C1ChartBase.baseChart)m_chart).Header;
