@@ -510,7 +510,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
             // edge, instead of inside rAvail.
             bool bYreqFreeSpace = this.PlotAreaRef.HasCustomBounds && _axisY.IsActive && _axisY.AxisCompass == _axisY2.AxisCompass && this.OwnerChart.ChartGroups.Group1.ChartData.SeriesList.Count > 0;
 
-            this.PlotAreaRef.view3D._ResetAutoTitle();
+            this.PlotAreaRef.view3D.ResetOffsets();
             this.PlotAreaRef.ResetUnsetBounds();
 
             //init before shrink
@@ -907,7 +907,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
 
             // The internal 3D ranges are released only after the plot area has its final position.
             // The 3D offset is applied to each axis after that.
-            this.PlotAreaRef.view3D._ReleaseInternalRanges();
+            this.PlotAreaRef.view3D.RecalculateProjection();
 
             _axisX.Apply3DOffset();
             _axisY.Apply3DOffset();

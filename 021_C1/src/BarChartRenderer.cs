@@ -484,7 +484,7 @@ internal class BarChartRenderer : SeriesRenderer
 									{
 										if (Group.Bar.Appearance == BarAppearanceEnum.Cylinder)
 										{
-											shapes = Canvas.view3D.g(g, null, null, bounds, depthScale);
+											shapes = Canvas.view3D.DrawCylinderBars(g, null, null, bounds, depthScale);
 											if (shapes != null)
 											{
 												GraphicsPath cylinderPath = shapes[0].GetPath();
@@ -495,7 +495,7 @@ internal class BarChartRenderer : SeriesRenderer
 										}
 										else if (tapered)
 										{
-											shapes = Canvas.view3D.i(g, null, null, bounds, depthScale, taperStart, taperEnd,
+											shapes = Canvas.view3D.DrawPies(g, null, null, bounds, depthScale, taperStart, taperEnd,
 												Group.Bar.Appearance == BarAppearanceEnum.Pyramid, yAxis.Reversed);
 											if (shapes != null)
 											{
@@ -521,7 +521,7 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else if (Group.Bar.Appearance == BarAppearanceEnum.Cylinder)
 									{
-										shapes = Canvas.view3D.g(g, pen, brush, bounds, depthScale);
+										shapes = Canvas.view3D.DrawCylinderBars(g, pen, brush, bounds, depthScale);
 										if (shapes != null)
 										{
 											foreach (PolygonShape part in shapes)
@@ -530,7 +530,7 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else if (tapered)
 									{
-										shapes = Canvas.view3D.i(g, pen, brush, bounds, depthScale, taperStart, taperEnd,
+										shapes = Canvas.view3D.DrawPies(g, pen, brush, bounds, depthScale, taperStart, taperEnd,
 											Group.Bar.Appearance == BarAppearanceEnum.Pyramid, yAxis.Reversed);
 										if (shapes != null)
 										{

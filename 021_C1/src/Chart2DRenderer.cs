@@ -285,7 +285,7 @@ internal class Chart2DRenderer : SeriesRenderer
 		// Save the graphics state.
 		GraphicsState gs = g.Save();
 		// Get the bounds to clip the graph region.
-		Rectangle gRect = Layout.GetClipBounds(Canvas.Bounds);
+		Rectangle gRect = Layout.GetPaddedRect(Canvas.Bounds);
 
 		// The clip is grown by one pixel so that outlines lying exactly on the plot border are not
 		// cut off.

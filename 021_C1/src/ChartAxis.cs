@@ -2910,7 +2910,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             return false;
         if (group.Gantt.AxisLabelsSource == AxisLabelsSourceEnum.None)
         {
-            valueLabelCollection.ClearLabels();
+            valueLabelCollection.ClearInnerList();
             return true;
         }
         if (group.Gantt.AxisLabelsSource == AxisLabelsSourceEnum.SeriesLabel)
@@ -2919,7 +2919,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             foreach (ChartDataSeries series in seriesList)
             {
                 if (series.Display != SeriesDisplayEnum.Exclude)
-                    valueLabelCollection.InsertLabel(position++, series.Label);
+                    valueLabelCollection.SetLabel(position++, series.Label);
             }
         }
         return true;
@@ -5718,7 +5718,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             // them.
             SetCustomMarkerBounds(label, position);
             args = new PaintEventArgs(g, label.MarkerRectangle);
-            label.RaiseCustomMarkerPaint(this, args);
+            label.RaiseDrawMarker(this, args);
             return;
         }
 
@@ -5899,7 +5899,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                         System.Windows.Forms.Cursor.Position = ParentChart.PointToScreen(cursor);
 
                         draggedLabel = label;
-                        draggedLabel.OriginalValue = draggedLabel.StoredValue;
+                        draggedLabel.MovingValue = draggedLabel.ValueStore;
                         dragTracker = new DragTracker(ParentChart);
                         ((baseChart)ParentChart).IncrementUpdateDepth();
                         return;
@@ -6035,8 +6035,8 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                 dragTracker.CommitOverlay();
                 // Labels that update while dragging get their value on each move; the others only
                 // on release.
-                if (draggedLabel.UpdatesWhileDragging)
-                    draggedLabel.SetDragValue(ValueFromMouse(e));
+                if (draggedLabel.HasValueChangingHandlers)
+                    draggedLabel.RaiseValueChanging(ValueFromMouse(e));
             }
             else
             {

@@ -418,8 +418,8 @@ internal class ChartPanel : baseChartRect
 			visibleGroupCount = 0;
 			Chart2DTypeEnum	firstType	=	groups[0].ChartType;
 
-			System.Collections.ArrayList	firstLabels		=	ChartControl.ChartLabels.agf;
-			System.Collections.ArrayList	secondLabels		=	ChartControl.ChartLabels.agg;
+			System.Collections.ArrayList	firstLabels		=	ChartControl.ChartLabels.fixedItems;
+			System.Collections.ArrayList	secondLabels		=	ChartControl.ChartLabels.fixedRects;
 
 			// Antialiasing
 			SmoothingMode	prevSm			=	a.SmoothingMode;
@@ -462,7 +462,7 @@ internal class ChartPanel : baseChartRect
 					ChartDataSeriesCollection	seriesList	=	groups[i].ChartData.SeriesList;
 					Rectangle	areaBounds	=	ChartControl.ChartAreaCore.Bounds;
 					for (int s = 0; s < seriesList.Count; s++)
-						seriesList[s].b(a, areaBounds, i, s, firstLabels, secondLabels);
+						seriesList[s].DrawDataLabels(a, areaBounds, i, s, firstLabels, secondLabels);
 				}
 				i	=	i + step;
 			}

@@ -36,9 +36,9 @@ internal class HeaderFooterTitle : baseChartTitle
         // An empty or inverted title area draws nothing, not even through the base class.
         if( rect.Width > 0 && rect.Height > 0 )
         {
-            EffectPreset itStyle = c1chart.VisualEffectsData2.GetItem(styleKey);
+            EffectPreset itStyle = c1chart.VisualEffectsData2.GetPreset(styleKey);
             string textStyleKey = styleKey + ".Text";
-            EffectPreset itTextStyle = c1chart.VisualEffectsData2.GetItem( textStyleKey );
+            EffectPreset itTextStyle = c1chart.VisualEffectsData2.GetPreset( textStyleKey );
             bool IsStyleOn = ( itStyle != null && itStyle.Enabled );
             bool IsTextOn = (itTextStyle != null && itTextStyle.Enabled );
 
@@ -50,7 +50,7 @@ internal class HeaderFooterTitle : baseChartTitle
                     // keeps the plot behind it visible.
                     if (StyleReference.Opaque)
                     {
-                        c1chart.VisualEffectsData2.DrawItemShadow(dc, StyleReference.BackColor, rect, styleKey);
+                        c1chart.VisualEffectsData2.DrawPreset(dc, StyleReference.BackColor, rect, styleKey);
                     }
                 }
                 else
@@ -75,7 +75,7 @@ internal class HeaderFooterTitle : baseChartTitle
                         // method ends here.
                         if (rotation == C1.Util.Styles.RotationEnum.Rotate0)
                         {
-                            c1chart.VisualEffectsData2.DrawItemString(dc, Text, StyleReference.Font, StyleReference.ForeColor, rect, textStyleKey, strFmt, 0);
+                            c1chart.VisualEffectsData2.DrawTextPreset(dc, Text, StyleReference.Font, StyleReference.ForeColor, rect, textStyleKey, strFmt, 0);
                             return;
                         }
 
@@ -128,7 +128,7 @@ internal class HeaderFooterTitle : baseChartTitle
                                 break;
                         }
 
-                        c1chart.VisualEffectsData2.DrawItemString(dc, Text, StyleReference.Font, StyleReference.ForeColor, rf, textStyleKey, strFmt, angle);
+                        c1chart.VisualEffectsData2.DrawTextPreset(dc, Text, StyleReference.Font, StyleReference.ForeColor, rf, textStyleKey, strFmt, angle);
                         #endregion
 
                     }

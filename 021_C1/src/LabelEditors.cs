@@ -321,7 +321,7 @@ class ChartLabelsEditorForm : ListEditorForm
 			
 			// A RotationOverride of zero is passed as NaN.
 			double angle = label.RotationOverride!=0 ? label.RotationOverride : double.NaN;
-			label.State.Render( e.Graphics, PreviewPanel.ClientRectangle, angle  );
+			label.State.Draw(e.Graphics, PreviewPanel.ClientRectangle);
 		}
 	}
 	protected override object CreateItem()
@@ -332,7 +332,7 @@ class ChartLabelsEditorForm : ListEditorForm
 		label.Text = label.Name;
 		// New labels are placed at the centre of the chart rectangle, e.g. X 10, width 200 gives X
 		// 110.
-		Rectangle rcChart = labels.OwnerChart.ChartAreaCore.ChartData.ChartRect;
+		Rectangle rcChart = labels.OwnerChart.ChartAreaCore.Bounds;
 		label.AttachMethodData.X = rcChart.X + rcChart.Width / 2;
 		label.AttachMethodData.Y = rcChart.Y + rcChart.Height / 2;
 		label.AttachMethodData.GroupIndex = 0;

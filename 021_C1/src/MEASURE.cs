@@ -383,7 +383,7 @@ internal class PieChartRenderer : SeriesRenderer
 						}
 					}
 				}
-				pieGeometry.SetPointValue(s, total);
+				pieGeometry.AccumulateValue(s, total);
 				
 				double tempAngle = 0;
 				Rectangle bounds = initialBounds;
@@ -416,8 +416,8 @@ internal class PieChartRenderer : SeriesRenderer
 					// Leaves a 1/20 margin of the side on each edge of the cell.
 					bounds.Inflate(ToPixelIntPair(-chartWidth, 20), ToPixelIntPair(-chartWidth, 20));
 				}
-				pieGeometry.am[s].X = bounds.X + bounds.Width / 2;
-				pieGeometry.am[s].Y = bounds.Y + bounds.Height / 2;
+				pieGeometry.labelAnchors[s].X = bounds.X + bounds.Width / 2;
+				pieGeometry.labelAnchors[s].Y = bounds.Y + bounds.Height / 2;
 				
 				if (!stacked && newLegendBoundsNotEmpty)
 				{
@@ -456,7 +456,7 @@ internal class PieChartRenderer : SeriesRenderer
 				// record this pie's radius
 				if (stacked)
 				{
-					pieGeometry.c(s, ToPixelInt(bounds.Width));
+					pieGeometry.SetPointValue(s, ToPixelInt(bounds.Width));
 				}
 				else
 				{
@@ -653,7 +653,7 @@ internal class PieChartRenderer : SeriesRenderer
 					else
 						pieGeometry.SetBaseAndTotal(bounds.Width*z/2.0, yd*z/2);
 
-					pieGeometry.aq = (int)offsetY;
+					pieGeometry.labelYOffset = (int)offsetY;
 
 					//Sort the slice shapes by z-axis order
 					HitShapeList zBuffer = new HitShapeList();

@@ -211,7 +211,7 @@ internal class PolarRenderer : SeriesRenderer
                                             {
                                                 if (showList[j])
                                                 {
-                                                    plot.j(iColor, pts[j]);
+                                                    plot.AddExtraPoint(iColor, pts[j]);
                                                 }
                                             }
                                         }
@@ -322,7 +322,7 @@ internal class PolarRenderer : SeriesRenderer
 
                                                 // Marks the path as straight when it is a line fit
                                                 // or has too few points to have been curved.
-                                                gpd.j = (fitType == FitTypeEnum.Line || pta.Length < 4);
+                                                gpd.Closed = (fitType == FitTypeEnum.Line || pta.Length < 4);
 
                                                 SuperPlotDescriptor.Add(gpd);
                                             }

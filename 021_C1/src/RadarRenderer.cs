@@ -87,7 +87,7 @@ internal class RadarRenderer : SeriesRenderer
                 if (this.Group.Stacked)
                 {
                     RadarFill.Accumulate();
-                    plot.a(RadarFill);
+                    plot.SetCategoryMap(RadarFill);
                 }
 
                 // Each group entry gets its own spoke. For example, 6 entries on a 360-degree
@@ -103,7 +103,7 @@ internal class RadarRenderer : SeriesRenderer
                 DataPoint[] cp = new DataPoint[iDataSeriesMax];
                 if (bFilled)
                 {
-                    plot.zp = new ArrayList();
+                    plot.Pending = new ArrayList();
                 }
 
                 // The host flag decides whether DrawDataSeries is raised at all; when it is not,
@@ -204,7 +204,7 @@ internal class RadarRenderer : SeriesRenderer
 
                             for (pInd = 0; pInd < iDataSeriesMax; pInd++)
                             {
-                                PieSliceGroups.PointEntry ds = RadarFill.GetGroupAt(pInd).b(si);
+                                PieSliceGroups.PointEntry ds = RadarFill.GetGroupAt(pInd).FindPoint(si);
 
                                 // A series with no value at this spoke gets the empty point, which
                                 // has a NaN angle and is dropped below.
@@ -337,9 +337,9 @@ internal class RadarRenderer : SeriesRenderer
                                     // In filled mode each segment's pixel points are stored with
                                     // the series index and segment count on the plot for later
                                     // lookup.
-                                    if (plot.zp != null)
+                                    if (plot.Pending != null)
                                     {
-                                        plot.zp.Add(new Chart2DRenderer.SeriesPointData(this.Group.ChartData.SeriesList.IndexOf(current), peakCount, pta, false));
+                                        plot.Pending.Add(new Chart2DRenderer.SeriesPointData(this.Group.ChartData.SeriesList.IndexOf(current), peakCount, pta, false));
                                     }
 
                                     peakCount++;
@@ -421,7 +421,7 @@ internal class RadarRenderer : SeriesRenderer
                                                 CurvePainter gpd = new CurvePainter(currentPen.Color,
                                                     lines, this.Sizer.ScaleForBounds(currentPen.Width), g.Clip);
 
-                                                gpd.j = (fitType == FitTypeEnum.Line || pta.Length < 4);
+                                                gpd.Closed = (fitType == FitTypeEnum.Line || pta.Length < 4);
 
                                                 SuperPlotDescriptor.Add(gpd);
                                             }

@@ -211,7 +211,7 @@ internal class XySeriesRenderer : SeriesRenderer
 			GraphicsState gs = g.Save();
 
 			// adjust clipping area to allow all data points lines to display
-			RectangleF cipt = Layout.GetPlotRectangle(Canvas.Bounds);
+			RectangleF cipt = Layout.GetPaddedRect(Canvas.Bounds);
 			// The clip is widened slightly along the value axis only, so that lines lying on the
 			// top or bottom edge are not cut in half.
 			if (IsInverted)
@@ -297,7 +297,7 @@ internal class XySeriesRenderer : SeriesRenderer
 				int datIndex = -1;
 				int kkk = 0;
 				// This flag decides whether thinned series rebuild their draw cache.
-				bool pointStyleMatch = HostControl.UserControlsColors || chartData.HasColorableSeriesUsingPalette(tools);
+				bool pointStyleMatch = chartData.PointStylesList.Count > 0 || chartData.HighLight.HasActivation;
 				foreach (ChartDataSeries cds2 in chartData.SeriesList)
 				{
 					bool skipDrawing = false;
@@ -450,7 +450,7 @@ internal class XySeriesRenderer : SeriesRenderer
 														{
 															looksList = chartData.PointStylesList.GetVisibleLineStyles(datIndex, look_index[0], look_index[look_index.Length - 1]);
 														}
-														int useSeriesIndex = chartData.PointStylesList.useType != PointStyleSelectionEnum.Index ? datIndex : -1;
+														int useSeriesIndex = looksList != null && Array.Exists(looksList, ls => ls.Selection != PointStyleSelectionEnum.Index) ? datIndex : -1;
 														if (oversized)
 															SetDataLookPolar(g, titPen, dRender, useSeriesIndex, igm, look_index, looksList, igmx_idx);
 														else if (looksList != null)
@@ -738,7 +738,7 @@ internal class XySeriesRenderer : SeriesRenderer
 				if (clipToPlotArea)
 				{
 					int lowerThenBubbleBlocksOffset = Canvas.visibleGroupCount;
-					int plotAreaIndex = Canvas.view3D.PlotAreaIndex;
+					int plotAreaIndex = Canvas.view3D.GroupCount;
 					int iNdx = 0;
 					float widthBlock = 0f, extraWidth = 0f, heightBlock = 0f, extraHeight = 0f;
 

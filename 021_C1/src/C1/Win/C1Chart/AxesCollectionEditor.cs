@@ -21,7 +21,7 @@ namespace C1.Win.C1Chart
             if (value is AxesCollection)
             {
                 AxesCollection coll = (AxesCollection)value;
-                m_chart = coll.xy.m;
+                m_chart = coll.OwnerModel.OwnerChart;
                 // Images are captured before the dialog opens, so a cancel restores them after the
                 // base cancel.
                 _images = ChartHelpers.GetChartImages((C1Chart)m_chart);

@@ -969,7 +969,7 @@ namespace C1.Win.C1Chart
 			{
 				if (axis != null)
 				{
-					if (!axis.ParentChart.ChartAreaCore.IsValid) return false;
+					if (!axis.ParentChart.ChartAreaCore.HasCartesianGroups) return false;
 					if (axis.IsYAxis &&
 						axis.ParentChart.ChartGroups[0].ChartType == Chart2DTypeEnum.Pie) return false;
 					if (axis.IsY2Axis &&

@@ -80,13 +80,13 @@ namespace C1.Win.C1Chart
 			_legendwrapper = null;
 			_chartgroups = new ChartGroups(this);
 			// m_chartarea is null on the first call from the constructor. After that it holds the
-			// previous area, whose scrollers must be detached.
+			// previous area, whose scrollbars are hidden so they unhook their mouse and key handlers.
 			if (m_chartarea != null)
 			{
 				AxesChartArea area = m_chartarea as AxesChartArea;
-				area.PrimaryXAxis.Scroller.Detach();
-				area.PrimaryYAxis.Scroller.Detach();
-				area.PrimaryY2Axis.Scroller.Detach();
+				area.PrimaryXAxis.ScrollBar.Visible = false;
+				area.PrimaryYAxis.ScrollBar.Visible = false;
+				area.PrimaryY2Axis.ScrollBar.Visible = false;
 			}
 			m_chartarea = new AxesChartArea(m_areaStyle, this);
 			// Web charts get no Interaction object. When one already exists it is pointed at the
@@ -1399,7 +1399,7 @@ namespace C1.Win.C1Chart
 				// limits are set directly from the event range.
 				if (this.ChartArea.AxisX.ScrollBar.Visible)
                 {
-                    this.ChartArea.AxisX.ScrollBar.UpdateScrollBar(e);
+                    this.ChartArea.AxisX.ScrollBar.SyncFromTransform(e);
                 }
                 else
                 {
@@ -1408,7 +1408,7 @@ namespace C1.Win.C1Chart
 				}
                 if (this.ChartArea.AxisY.ScrollBar.Visible)
                 {
-                    this.ChartArea.AxisY.ScrollBar.UpdateScrollBar(e);
+                    this.ChartArea.AxisY.ScrollBar.SyncFromTransform(e);
                 }
                 else
                 {
@@ -1417,7 +1417,7 @@ namespace C1.Win.C1Chart
 				}
                 if (this.ChartArea.AxisY2.ScrollBar.Visible)
                 {
-                    this.ChartArea.AxisY2.ScrollBar.UpdateScrollBar(e);
+                    this.ChartArea.AxisY2.ScrollBar.SyncFromTransform(e);
                 }
                 else
                 {

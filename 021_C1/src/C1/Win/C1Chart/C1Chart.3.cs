@@ -103,8 +103,8 @@ namespace C1.Win.C1Chart
 				ReleaseStyles();
 			if (mp_ChartData != null)
 				if (mp_ChartData.ParentChart != null)
-					if (mp_ChartData.ParentChart.FullView != null)
-						mp_ChartData.ParentChart.FullView.Clear();
+					if (mp_ChartData.ParentChart.ChartAreaCore != null)
+						mp_ChartData.ParentChart.ChartAreaCore.layoutHelper = null;
 			// RemoveRange on InnerList skips OnClear and OnRemoveComplete. That is why styles are
 			// released and NotifyChanges raised explicitly in this method.
 			InnerList.RemoveRange(0, Count);
@@ -162,8 +162,8 @@ namespace C1.Win.C1Chart
 					cs.SymbolStyle.colorAssigned = cs.LineStyle.colorSet = true;
 				}
 
-				Color chartBackColor = ParentData.ParentChart.ChartAreaCore.PlotAreaRef.Style.BackColor;
-				Color noPlotBackColor = ParentData.ParentChart.FullView.Style.BackColor;
+				Color chartBackColor = ParentData.ParentChart.ChartAreaCore.PlotAreaRef.StyleReference.BackColor;
+				Color noPlotBackColor = ParentData.ParentChart.Style.BackColor;
 
 				bool bNeedsNewColor = false;
 
@@ -665,10 +665,10 @@ namespace C1.Win.C1Chart
 			C1Chart ch = ParentChart;
 			if (ch != null)
 			{
-				ch.DataValuesChanged = true;
+				ch.Dirty = true;
 				if (ch.ChartAreaCore != null)
 				{
-					ch.ChartAreaCore.LabelCache = null;
+					ch.ChartAreaCore.layoutHelper = null;
 				}
 				if (ch.ChartLabels != null)
 					ch.ChartLabels.InvalidateCache();

@@ -137,8 +137,8 @@ namespace C1.Win.C1Chart
 				{
 					// The Interaction property is hidden when nothing can be plotted or when the
 					// owner is not a C1Chart itself.
-					if ((ca.Model.GetParent())._c3dplot.isNonePlotable()
-						|| !(ca.Model.GetParent()).GetType().Equals(typeof(C1Chart)))
+					if (ca.Model.OwnerChart.ChartGroups.CountAllSeries() == 0
+						|| !ca.Model.OwnerChart.GetType().Equals(typeof(C1Chart)))
 					{
 
 						PropertyDescriptorCollection newCol = new PropertyDescriptorCollection(null);

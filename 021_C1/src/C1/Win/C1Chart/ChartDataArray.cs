@@ -848,7 +848,7 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return Series.ParentData.Container.Control;
+				return Series.ParentData.ParentChart;
 			}
 		}
 

@@ -259,7 +259,7 @@ namespace C1.Win.C1Chart
 				C1Chart chart = this.OwnerGroup.Chart;
 				DataLabelStore.State.Owner = chart;
 				// The label is detached from any earlier attachment before its style is resolved.
-				DataLabelStore.State.Attachment.a(null);
+				DataLabelStore.State.Attachment.SetOwner(null);
 				// A named style takes precedence, and the method returns without touching the
 				// text. Only the default style path also sets ResolvedText.
 				if (DataLabelStore.StyleName.Length > 0)

@@ -63,7 +63,7 @@ namespace C1.Win.C1Chart
             {
                 _oldStyleNames = new System.Collections.Generic.List<string>();
                 _currentCollection = (ChartDataSeriesCollection)value;
-                StyleManager ds = _currentCollection.ParentData.ParentChart.m_ctrlStyle.c().GetSheet();
+                StyleManager ds = _currentCollection.ParentData.ParentChart.m_ctrlStyle.GetStyleNode().GetSheet();
                 if (_currentCollection.Count > 0)
                 {
                     _origValue = new string[_currentCollection.Count];

@@ -159,7 +159,7 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		internal void RefreshData()
 		{
-			if(_chartdata.NeedsCacheUpdate())
+			if(_chartdata.LoadSampleData())
 				this.Chart.ApplyDefaultLook();
 		}
 

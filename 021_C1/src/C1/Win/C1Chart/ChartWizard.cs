@@ -528,7 +528,7 @@ namespace C1.Win.C1Chart
 			_chartPreview.Legend.Compass = _chart.Legend.Compass;
 
             // The styles of the preview control are rebuilt from the state of the live chart.
-            ChartStateCopier copier = new ChartStateCopier(_chart);
+            NamedStyleCollection copier = new NamedStyleCollection(_chart);
             copier.Reload();
             copier.Reset();
             _chartPreview.ControlStyle = copier.BuildStyles();
@@ -543,17 +543,17 @@ namespace C1.Win.C1Chart
 			_chart.Header.Compass = _chartPreview.Header.Compass;
 			// Only the render part of each base style is copied. The text, visibility and compass
 			// values are assigned separately.
-			_chartPreview.Header.Style.BaseStyle.GetRender().CopyTo(_chart.Header.Style.BaseStyle.GetRender());
+			_chartPreview.Header.Style.BaseStyle.GetStyleNode().CopyAttributesTo(_chart.Header.Style.BaseStyle.GetStyleNode());
 
 			_chart.Footer.Text = _chartPreview.Footer.Text;
 			_chart.Footer.Visible = _chartPreview.Footer.Visible;
 			_chart.Footer.Compass = _chartPreview.Footer.Compass;
-			_chartPreview.Footer.Style.BaseStyle.GetRender().CopyTo(_chart.Footer.Style.BaseStyle.GetRender());
+			_chartPreview.Footer.Style.BaseStyle.GetStyleNode().CopyAttributesTo(_chart.Footer.Style.BaseStyle.GetStyleNode());
 
 			_chart.Legend.Text = _chartPreview.Legend.Text;
 			_chart.Legend.Visible = _chartPreview.Legend.Visible;
 			_chart.Legend.Compass = _chartPreview.Legend.Compass;
-			_chartPreview.Legend.Style.BaseStyle.GetRender().CopyTo(_chart.Legend.Style.BaseStyle.GetRender());
+			_chartPreview.Legend.Style.BaseStyle.GetStyleNode().CopyAttributesTo(_chart.Legend.Style.BaseStyle.GetStyleNode());
 
             ((C1.Win.C1ChartBase.baseChart)_chart).DecrementUpdateAndInvalidate();
 		}

@@ -178,7 +178,7 @@ namespace C1.Win.C1Chart
 		  m_dl_compass = cds.DataLabelStore.Compass;
 		  m_dl_filter = cds.DataLabelStore.Filter;
 		  m_dl_connected = cds.DataLabelStore.Connected;
-		  if (cds.DataLabelStore.LabelStyle.IsNamed())
+		  if (!string.IsNullOrEmpty(cds.DataLabelStore.StyleName))
 			m_dl_style = cds.DataLabelStore.StyleName;
 		  else
 			m_dl_style = "";

@@ -272,7 +272,7 @@ namespace C1.Win.C1Chart
 		{
 			// The constructor argument is true when there is no web chart. This requires Owner to
 			// be set, or the call throws.
-			YFunction newObject = new YFunction(Owner.m_chartInformation.m_webChart == null);
+			YFunction newObject = new YFunction(Owner.ParentChart.m_webChart == null);
 			Add(newObject);
 			return newObject;
 		}
@@ -282,7 +282,7 @@ namespace C1.Win.C1Chart
 		/// <returns>The newly created ParametricFunction object.</returns>
 		internal ParametricFunction AddNewParametricFunction()
 		{
-			ParametricFunction newObject = new ParametricFunction(Owner.m_chartInformation.m_webChart == null);
+			ParametricFunction newObject = new ParametricFunction(Owner.ParentChart.m_webChart == null);
 			Add(newObject);
 			return newObject;
 		}

@@ -937,7 +937,7 @@ namespace C1.Win.C1Chart
 		internal void ArrangeLabels(Graphics g, Rectangle plotrect, bool bUsePosition)
 		{
 			// viewrect value setting.
-			Rectangle newViewRect = m_chart.ChartArea.PlotArea.InteriorRect.Bounds;
+			Rectangle newViewRect = m_chart.ChartArea.PlotArea.Model.Bounds;
 			// A resized plot area already invalidates the cache, so the axis check is needed only
 			// when the rectangle is unchanged.
 			if (newViewRect != this.m_RectPlot)
@@ -1060,7 +1060,7 @@ namespace C1.Win.C1Chart
 							continue;
 						}
 						cslbl.m_location = vlbl.Bounds.Location;
-						cslbl.anchorPoints[0] = vlbl.GetFaceCompass();
+						cslbl.anchorPoints[0] = vlbl.Anchor;
 
 						// A candidate carrying extra text is turned into a placeable label with
 						// that text and arrow direction, and is drawn straight away because the
@@ -1069,7 +1069,7 @@ namespace C1.Win.C1Chart
 						{
 							cslbl.m_size = vlbl.Bounds.Size;
 							cslbl.m_text = vlbl.m_addtionalPointer;
-							cslbl.anchorPoints[1] = vlbl.m_arrowDirection;
+							cslbl.anchorPoints[1] = vlbl.Anchor;
 							cslbl.isPlaceable = true;
 
 							// draw immediately 

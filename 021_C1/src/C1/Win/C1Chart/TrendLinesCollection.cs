@@ -183,7 +183,7 @@ namespace C1.Win.C1Chart
 		{
 			if(_chartData != null && _chartData.ParentChart != null)
 			{
-				_chartData.ParentChart.refresh = true;
+				_chartData.ParentChart.Dirty = true;
 				_chartData.ParentChart.Invalidate();
 			}
 		}

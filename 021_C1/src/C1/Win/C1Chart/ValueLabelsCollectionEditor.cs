@@ -39,9 +39,9 @@ namespace C1.Win.C1Chart
 			if (value is ValueLabelsCollection)
 			{
 				ValueLabelsCollection parent_col = (ValueLabelsCollection)value;
-				if (parent_col.Owner is ChartAxis)
+				if (parent_col.owner is ChartAxis)
 				{
-					ChartAxis axis = (ChartAxis)parent_col.Owner;
+					ChartAxis axis = (ChartAxis)parent_col.owner;
 					// A values-annotated axis on a Gantt chart whose labels come from the
 					// horizontal axis is not editable here, and the value is returned unchanged.
 					if (axis.AnnotationMethod == AnnotationMethodEnum.Values && axis.ParentChart.ChartGroups[0].ChartType == Chart2DTypeEnum.Gantt &&

@@ -52,7 +52,7 @@ namespace C1.Win.C1Chart
 						// lower it afterwards, so the increment and decrement must stay paired.
 						if (chart.m_isWeb)
 						{
-							visualEffectsStyleService.owner.setDirty += new EventHandler(owner_setDirty);
+							visualEffectsStyleService.owner.ValueChanged += new EventHandler(owner_setDirty);
 						}
 						else
 						{
@@ -77,7 +77,7 @@ namespace C1.Win.C1Chart
 							// before editing, so both paths give the right result.
 							visualEffectsStyleService.owner.LoadFromString(savedString);
 						}
-						visualEffectsStyleService.owner.setDirty -= new EventHandler(owner_setDirty);
+						visualEffectsStyleService.owner.ValueChanged -= new EventHandler(owner_setDirty);
 						return original_value;
 					}
 				}

@@ -199,7 +199,7 @@ namespace C1.Win.C1Chart
 				// With automatic ranging the maximum follows the chart's x data bounds, and the
 				// stored value is used only when no owner chart is attached.
 				if(autoMax && this.OwnerChart!=null)
-					return OwnerChart.DI.x.Max;
+					return OwnerChart.ChartGroups[0].ChartData.MaxX;
 				return base.Max;
 			}
 			set
@@ -237,7 +237,7 @@ namespace C1.Win.C1Chart
 			get
 			{
 				if(autoMin && this.OwnerChart!=null)
-					return OwnerChart.DI.x.Min;
+					return OwnerChart.ChartGroups[0].ChartData.MinX;
 				return base.Min;
 			}
 			set
