@@ -115,7 +115,7 @@ namespace C1.Win.C1Chart
 		{
 			// Assumes that a collection with a parent always has a ParentChart.
 			if (mp_ChartData != null)
-				mp_ChartData.ParentChart.ChartGroups.RefreshForeground();
+				mp_ChartData.ParentChart.ChartGroups.NotifyChanges();
 		}
 
 		internal void ApplyColorMode(bool bForce)
