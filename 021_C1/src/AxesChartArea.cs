@@ -61,10 +61,10 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
     {
         base.SetChartStyle(a);
 
-        _plotStyle._SetParent(a._GetFont());
-        _axisXStyle._SetParent(a._GetFont());
-        _axisYStyle._SetParent(a._GetFont());
-        _axisY2Style._SetParent(a._GetFont());
+        _plotStyle.SetStyleNode(a.GetStyleNode());
+        _axisXStyle.SetStyleNode(a.GetStyleNode());
+        _axisYStyle.SetStyleNode(a.GetStyleNode());
+        _axisY2Style.SetStyleNode(a.GetStyleNode());
     }
 
     /// <summary>
@@ -467,7 +467,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
         if (this.m_text.Length > 0)
         {
             if (this.m_ChartStyle.HorizontalAlignment != C1.Util.Styles.AlignHorzEnum.Center ||
-               m_ChartStyle.VerticalAlignment != C1.Util.Styles.AlignVertEnum.Center)
+               m_ChartStyle.TextVerticalAlignment != C1.Util.Styles.AlignVertEnum.Center)
             {
                 C1.Win.C1ChartBase.CompassEnum old = this.m_compass;
                 this.m_compass = this.GetTextCompass();
@@ -510,7 +510,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
             // edge, instead of inside rAvail.
             bool bYreqFreeSpace = this.PlotAreaRef.HasCustomBounds && _axisY.IsActive && _axisY.AxisCompass == _axisY2.AxisCompass && this.OwnerChart.ChartGroups.Group1.ChartData.SeriesList.Count > 0;
 
-            this.PlotAreaRef.view3D._ResetAutoTitle();
+            this.PlotAreaRef.view3D.ResetOffsets();
             this.PlotAreaRef.ResetUnsetBounds();
 
             //init before shrink
@@ -907,7 +907,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
 
             // The internal 3D ranges are released only after the plot area has its final position.
             // The 3D offset is applied to each axis after that.
-            this.PlotAreaRef.view3D._ReleaseInternalRanges();
+            this.PlotAreaRef.view3D.RecalculateProjection();
 
             _axisX.Apply3DOffset();
             _axisY.Apply3DOffset();
@@ -1061,7 +1061,7 @@ internal class AxesChartArea : C1.Win.C1ChartBase.baseChartArea
             this.PlotAreaSetting.m_locationDefault = value.PlotLocation;
             this.PlotAreaSetting.m_sizeDefault = value.PlotSize;
 
-            this.PlotAreaSetting.view3D._setEffectProps(value.Depth, value.Elevation, value.Rotation, value.Shading);
+            this.PlotAreaSetting.view3D.Configure(value.Depth, value.Elevation, value.Rotation, value.Shading);
 
             this.marginsData.CopyFrom(value.Margin);
         }

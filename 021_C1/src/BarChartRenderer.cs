@@ -39,12 +39,12 @@ internal class BarChartRenderer : SeriesRenderer
 			r.Inflate(1, 1);
 			g.SetClip(r);
 			ChartData chartData = Group.ChartData;
-			ChartAxis xAxis = Layout.x;
+			ChartAxis xAxis = Layout.PrimaryXAxis;
 			ChartAxis yAxis;
 			if (Group.DrawingOrder == 0)
-				yAxis = Layout.y;
+				yAxis = Layout.PrimaryYAxis;
 			else
-				yAxis = Layout.z;
+				yAxis = Layout.PrimaryY2Axis;
 
 			BarHitTester hitTester = new BarHitTester(Canvas, Group);
 			Group.Plot = hitTester;
@@ -54,15 +54,15 @@ internal class BarChartRenderer : SeriesRenderer
 			double offsetX = xAxis.PixelOffset;
 			double offsetY = yAxis.PixelOffset;
 			((ChartPointMapper)hitTester).SetTransform(IsInverted, scaleX, scaleY, offsetX, offsetY);
-			chartData.FunctionsList.c(g, false);
+			chartData.FunctionsList.PaintByDataMode(g, false);
 			bool multiRow = Group.Bar.MultiRow;
 			if (seriesCount > 0)
 			{
-				chartData.TrendsList.b(g, Group, false);
+				chartData.TrendsList.DrawFilteredTrendLines(g, Group, false);
 				BarGeometryBuilder transform = CreateOffsetTransform(scaleX, scaleY, offsetX, offsetY);
 				Pen pen = new Pen(DefaultColor);
 				Brush brush = null;
-				bool use3D = Canvas.view3D.ff_ && Group.Use3D;
+				bool use3D = Canvas.view3D.IsDepthVisible && Group.Use3D;
 				// Multi-row layout places series at separate depths, so it only applies in 3D and
 				// never to stacked bars.
 				multiRow = multiRow & use3D && !stacked;
@@ -100,8 +100,8 @@ internal class BarChartRenderer : SeriesRenderer
 				}
 				if (use3D)
 				{
-					reverseOrder = Canvas.view3D.fg_;
-					reverseStack = Canvas.view3D.a(yAxis);
+					reverseOrder = Canvas.view3D.IsFaceVisible;
+					reverseStack = Canvas.view3D.IsAxisVisible(yAxis);
 				}
 
 				// Series whose Draw handler returns true are skipped when bars are drawn and get
@@ -115,7 +115,7 @@ internal class BarChartRenderer : SeriesRenderer
 						drawnByHandler[i] = false;
 				}
 
-				bool hasDataSeriesHandlers = HostControl.ac;
+				bool hasDataSeriesHandlers = HostControl.HasDrawDataSeriesHandlers;
 				// With SuppressFills, fills are collected here and painted together after all
 				// bars, instead of being drawn one bar at a time.
 				FillCollection fills = SuppressFills ? new FillCollection() : null;
@@ -300,33 +300,33 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										bar.cm_ = entries[k].Value / total;
+										bar.Height = entries[k].Value / total;
 										if (reverseStack && k == 0)
 										{
-											bar.ck_ = 0d;
+											bar.Y = 0d;
 										}
 										else if (k > 0)
 										{
-											bar.cm_ -= entries[k - 1].Value / total;
-											bar.ck_ = entries[k - 1].Value / total;
+											bar.Height -= entries[k - 1].Value / total;
+											bar.Y = entries[k - 1].Value / total;
 										}
 									}
 								}
 								else
 								{
-									bar.cm_ = entries[k].Value;
+									bar.Height = entries[k].Value;
 									// A stack of one sign starts from 0 at the first entry and
 									// again at the first non-negative entry, lastNegative + 1.
 									// Every other entry spans from the previous cumulative value
 									// to its own.
 									if (reverseStack && (k == 0 || k == lastNegative + 1))
 									{
-										bar.ck_ = 0d;
+										bar.Y = 0d;
 									}
 									else if (k != 0 && k != lastNegative + 1)
 									{
-										bar.cm_ -= entries[k - 1].Value;
-										bar.ck_ = entries[k - 1].Value;
+										bar.Height -= entries[k - 1].Value;
+										bar.Y = entries[k - 1].Value;
 									}
 								}
 							}
@@ -335,55 +335,55 @@ internal class BarChartRenderer : SeriesRenderer
 								if (!multiRow)
 								{
 									if (reverseOrder)
-										bar.cj_ -= bar.cl_ * (1f - overlap);
+										bar.X -= bar.Width * (1f - overlap);
 									else
-										bar.cj_ += bar.cl_ * (1f - overlap);
+										bar.X += bar.Width * (1f - overlap);
 								}
-								bar.cm_ = entries[k].Value;
+								bar.Height = entries[k].Value;
 							}
 
 							if (visible)
 							{
 								DataPoint[] points = new DataPoint[]
 								{
-									new DataPoint(bar.cj_, bar.ck_),
-									new DataPoint(bar.cj_ + bar.cl_, bar.ck_ + bar.cm_)
+									new DataPoint(bar.X, bar.Y),
+									new DataPoint(bar.X + bar.Width, bar.Y + bar.Height)
 								};
 								// inRange is taken before clamping, so a bar lying fully outside
 								// the axes keeps zero size after clamping and is not widened
 								// below.
-								bool inRange = (xAxis.Minimum <= points[0].cf_ && points[0].cf_ <= xAxis.Maximum
-										|| xAxis.Minimum <= points[1].cf_ && points[1].cf_ <= xAxis.Maximum)
-									&& (yAxis.Minimum <= points[0].cg_ && points[0].cg_ <= yAxis.Maximum
-										|| yAxis.Minimum <= points[1].cg_ && points[1].cg_ <= yAxis.Maximum);
-								points[0].cf_ = ChartMath.Clamp(points[0].cf_, xAxis.Minimum, xAxis.Maximum);
-								points[0].cg_ = ChartMath.Clamp(points[0].cg_, yAxis.Minimum, yAxis.Maximum);
-								points[1].cf_ = ChartMath.Clamp(points[1].cf_, xAxis.Minimum, xAxis.Maximum);
-								points[1].cg_ = ChartMath.Clamp(points[1].cg_, yAxis.Minimum, yAxis.Maximum);
+								bool inRange = (xAxis.Minimum <= points[0].X && points[0].X <= xAxis.Maximum
+										|| xAxis.Minimum <= points[1].X && points[1].X <= xAxis.Maximum)
+									&& (yAxis.Minimum <= points[0].Y && points[0].Y <= yAxis.Maximum
+										|| yAxis.Minimum <= points[1].Y && points[1].Y <= yAxis.Maximum);
+								points[0].X = ChartMath.Clamp(points[0].X, xAxis.Minimum, xAxis.Maximum);
+								points[0].Y = ChartMath.Clamp(points[0].Y, yAxis.Minimum, yAxis.Maximum);
+								points[1].X = ChartMath.Clamp(points[1].X, xAxis.Minimum, xAxis.Maximum);
+								points[1].Y = ChartMath.Clamp(points[1].Y, yAxis.Minimum, yAxis.Maximum);
 								if (logX | logY)
 									points = ScalePoints(points, chartData.Hole, xAxis, yAxis);
-								points = transform.j(points);
+								points = transform.TransformToPointDs(points);
 
 								// Transforms can flip the axes, for example with reversed or
 								// inverted axes, so the corners are reordered to give a positive
 								// width and height.
 								double swap = 0d;
-								if (points[0].cf_ > points[1].cf_)
+								if (points[0].X > points[1].X)
 								{
-									swap = points[0].cf_;
-									points[0].cf_ = points[1].cf_;
-									points[1].cf_ = swap;
+									swap = points[0].X;
+									points[0].X = points[1].X;
+									points[1].X = swap;
 								}
-								if (points[0].cg_ > points[1].cg_)
+								if (points[0].Y > points[1].Y)
 								{
-									swap = points[0].cg_;
-									points[0].cg_ = points[1].cg_;
-									points[1].cg_ = swap;
+									swap = points[0].Y;
+									points[0].Y = points[1].Y;
+									points[1].Y = swap;
 								}
 
-								AxisRangePair pixelRange = new AxisRangePair(points[0].cf_, points[0].cg_,
-									points[1].cf_ - points[0].cf_, points[1].cg_ - points[0].cg_);
-								RectangleF bounds = pixelRange.g();
+								AxisRangePair pixelRange = new AxisRangePair(points[0].X, points[0].Y,
+									points[1].X - points[0].X, points[1].Y - points[0].Y);
+								RectangleF bounds = pixelRange.ToRectangleF();
 								if (inRange)
 								{
 									// Bars that fall in range but have zero size, such as a value
@@ -411,7 +411,7 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										PointStyle pointStyle = chartData.PointStylesList.c(entries[k].SeriesIndex, entries[k].PointIndex);
+										PointStyle pointStyle = chartData.PointStylesList.FindPointStyle(entries[k].SeriesIndex, entries[k].PointIndex);
 										if (pointStyle != null)
 											fillStyle = pointStyle.FillStyle;
 										// Shaped appearances need a brush fitted to their own
@@ -425,7 +425,7 @@ internal class BarChartRenderer : SeriesRenderer
 								}
 								else
 								{
-									PointStyle pointStyle = chartData.PointStylesList.c(entries[k].SeriesIndex, entries[k].PointIndex);
+									PointStyle pointStyle = chartData.PointStylesList.FindPointStyle(entries[k].SeriesIndex, entries[k].PointIndex);
 									if (pointStyle != null)
 										fillStyle = pointStyle.FillStyle;
 									if (Group.Bar.Appearance != BarAppearanceEnum.Normal)
@@ -445,9 +445,9 @@ internal class BarChartRenderer : SeriesRenderer
 								if (tapered & stacked)
 								{
 									DataPoint top = new DataPoint(0d, percent ? yAxis.Maximum : entries[entries.Length - 1].Value);
-									PointF topPixel = transform.l(top);
+									PointF topPixel = transform.TransformToPointF(top);
 									DataPoint bottom = new DataPoint(0d, yAxis.Minimum);
-									PointF bottomPixel = transform.l(bottom);
+									PointF bottomPixel = transform.TransformToPointF(bottom);
 									if (IsInverted)
 									{
 										taperStart = topPixel.X;
@@ -463,28 +463,28 @@ internal class BarChartRenderer : SeriesRenderer
 								if (use3D && bounds.Width > 0f && bounds.Height > 0f)
 								{
 									int rowCount = Canvas.visibleGroupCount;
-									float depthPos = Canvas.view3D.s - rowCount - 1;
+									float depthPos = Canvas.view3D.GroupCount - rowCount - 1;
 									// In multi-row mode each visible series takes an equal share
 									// of ClusterWidth along the depth axis and is placed in its
 									// own row.
 									float depthScale = multiRow ? ClusterWidth / (entryCount - hiddenCount) : 1f;
 									if (multiRow)
 									{
-										if (Canvas.view3D.fg_)
+										if (Canvas.view3D.IsFaceVisible)
 											depthPos = rowCount + (entries.Length - 1f - n) / (entryCount - hiddenCount) + 0.5f * (1f - ClusterWidth) * depthScale;
 										else
 											depthPos += (entries.Length - 1f - n) / (entryCount - hiddenCount) + 0.5f * (1f - ClusterWidth) * depthScale;
 									}
 									// Moves the front face back by the depth position along the 3D
 									// projection direction.
-									bounds.Offset(depthPos * Canvas.view3D.fj_, depthPos * Canvas.view3D.r);
+									bounds.Offset(depthPos * Canvas.view3D.StepX, depthPos * Canvas.view3D.StepY);
 
 									PolygonShape[] shapes = null;
 									if (fills != null)
 									{
 										if (Group.Bar.Appearance == BarAppearanceEnum.Cylinder)
 										{
-											shapes = Canvas.view3D.g(g, null, null, bounds, depthScale);
+											shapes = Canvas.view3D.DrawCylinderBars(g, null, null, bounds, depthScale);
 											if (shapes != null)
 											{
 												GraphicsPath cylinderPath = shapes[0].GetPath();
@@ -495,7 +495,7 @@ internal class BarChartRenderer : SeriesRenderer
 										}
 										else if (tapered)
 										{
-											shapes = Canvas.view3D.i(g, null, null, bounds, depthScale, taperStart, taperEnd,
+											shapes = Canvas.view3D.DrawPies(g, null, null, bounds, depthScale, taperStart, taperEnd,
 												Group.Bar.Appearance == BarAppearanceEnum.Pyramid, yAxis.Reversed);
 											if (shapes != null)
 											{
@@ -510,7 +510,7 @@ internal class BarChartRenderer : SeriesRenderer
 										}
 										else
 										{
-											shapes = Canvas.view3D.e(g, null, null, bounds, drawTop, depthScale);
+											shapes = Canvas.view3D.DrawWallsByQuadrant(g, null, null, bounds, drawTop, depthScale);
 											for (int si = 0; si < shapes.Length; si++)
 											{
 												GraphicsPath facePath = new GraphicsPath();
@@ -521,7 +521,7 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else if (Group.Bar.Appearance == BarAppearanceEnum.Cylinder)
 									{
-										shapes = Canvas.view3D.g(g, pen, brush, bounds, depthScale);
+										shapes = Canvas.view3D.DrawCylinderBars(g, pen, brush, bounds, depthScale);
 										if (shapes != null)
 										{
 											foreach (PolygonShape part in shapes)
@@ -530,7 +530,7 @@ internal class BarChartRenderer : SeriesRenderer
 									}
 									else if (tapered)
 									{
-										shapes = Canvas.view3D.i(g, pen, brush, bounds, depthScale, taperStart, taperEnd,
+										shapes = Canvas.view3D.DrawPies(g, pen, brush, bounds, depthScale, taperStart, taperEnd,
 											Group.Bar.Appearance == BarAppearanceEnum.Pyramid, yAxis.Reversed);
 										if (shapes != null)
 										{
@@ -541,7 +541,7 @@ internal class BarChartRenderer : SeriesRenderer
 									else
 									{
 										SolidBrush solidBrush = new SolidBrush(fillStyle.FillColor);
-										shapes = Canvas.view3D.e(g, pen, solidBrush, bounds, drawTop, depthScale);
+										shapes = Canvas.view3D.DrawWallsByQuadrant(g, pen, solidBrush, bounds, drawTop, depthScale);
 										solidBrush.Dispose();
 									}
 
@@ -697,13 +697,13 @@ internal class BarChartRenderer : SeriesRenderer
 						hitTester.PointSets.Reverse();
 				}
 				pen.Dispose();
-				transform.c();
+				transform.Reset();
 				if (fills != null)
 				{
 					if (use3D)
-						Sizer.t(g, fills, Sizer.d_, ChartResources.b);
+						Sizer.DrawItems(g, fills, Sizer.Bounds, ChartResources.Default3D);
 					else
-						Sizer.s(g, fills);
+						Sizer.Draw(g, fills);
 					fills.Dispose();
 				}
 				for (int i = 0; i < seriesCount; i++)
@@ -719,8 +719,8 @@ internal class BarChartRenderer : SeriesRenderer
 			// The clip is reset because drawing above may have changed it. Trends and functions
 			// with the true flag are drawn on top of the bars.
 			g.SetClip(r);
-			chartData.TrendsList.b(g, Group, true);
-			chartData.FunctionsList.c(g, true);
+			chartData.TrendsList.DrawFilteredTrendLines(g, Group, true);
+			chartData.FunctionsList.PaintByDataMode(g, true);
 			g.Restore(gs);
 		}
 	}
@@ -831,7 +831,7 @@ internal class BarChartRenderer : SeriesRenderer
 		points[points.Length - 1] = points[0];
 
 		if (brush != null && brush is FillStyleBrush)
-			brush = ((FillStyleBrush)brush).GetBrush(DataPoint.q(points));
+			brush = ((FillStyleBrush)brush).GetBrush(DataPoint.GetBounds(points));
 		if (brush != null)
 			g.FillPolygon(brush, points);
 		if (pen != null)

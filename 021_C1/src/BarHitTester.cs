@@ -20,7 +20,7 @@ class BarHitTester : ChartPointMapper
 	//------------------------------------------------------------------
     private bool IsReversed
     {
-        get { return Host.Model.y.cn; }
+        get { return Host.Model.PrimaryYAxis.Reversed; }
     }
 
 	/// <summary>
@@ -62,7 +62,7 @@ class BarHitTester : ChartPointMapper
 			return r;
 		if (barLayout == null)
 			return r;
-		double x = point.cf_;
+		double x = point.X;
 		// Float X values are rounded the same way as for display so the group lookup matches the
 		// key the layout used.
 		if (this.GetSeries(index).X.DataType == typeof(float))
@@ -233,12 +233,12 @@ class BarHitTester : ChartPointMapper
 			{
 				ChartDataSeries cds = SeriesItems[si];				
 				// Only points with both coordinates present are measured.
-				DataPoint[] points = cds.PointData.k();
+				DataPoint[] points = cds.PointData.GetPoints();
 			    int count = points.Length;
 				for (int i = 0; i < count; i++)
 				{
 					DataPoint pcd = points[i];
-					if (!cds.IsHole(pcd.cf_) && !cds.IsHole(pcd.cg_))
+					if (!cds.IsHole(pcd.X) && !cds.IsHole(pcd.Y))
 					{
 						dist = this.GetDistanceToBounds(XPixel, YPixel, coordinateFocus, si, i);
 						if (dist < minDist)
@@ -261,7 +261,7 @@ class BarHitTester : ChartPointMapper
 			int si2 = svIndex;
 			int pIndex2;
 			int fp2;
-			if (PointSets.b(XPixel, YPixel, minDist, ref si2, out pIndex2, out fp2))
+			if (PointSets.HitTest(XPixel, YPixel, minDist, ref si2, out pIndex2, out fp2))
 			{
 				sIndex = si2;
 				pIndex = pIndex2;

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using C1.Win.C1Chart;
+using C1.Win.C1ChartBase;
 
 /// <summary>
 /// Property item that keeps a copy of a border's settings, edits it in BorderPickerForm and writes
@@ -73,8 +74,8 @@ internal class BorderEditor : EditorBase
 
 	protected override void OnClick(EventArgs e)
 	{
-		// pickerOpen stays true while the modal picker is shown.
-		pickerOpen = true;
+		// dropDownOpen stays true while the modal picker is shown.
+		dropDownOpen = true;
 		
 		// launch border picker
 		BorderPickerForm form = new BorderPickerForm(this);
@@ -104,7 +105,7 @@ internal class BorderEditor : EditorBase
 		
 		// done
 		base.OnClick(e);
-		pickerOpen = false;
+		dropDownOpen = false;
 	}
 	#endregion Protected
 }

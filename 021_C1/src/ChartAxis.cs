@@ -112,27 +112,27 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         switch (id)
         {
             case AxisIdEnum.X:
-                m_ChartStyle.RotationValue = Styles.RotationEnum.Rotate0;
-                m_ChartStyle.HorizontalAlignValue = Styles.AlignHorzEnum.Center;
-                m_ChartStyle.VerticalAlignValue = Styles.AlignVertEnum.Bottom;
+                m_ChartStyle.TextRotation = Styles.RotationEnum.Rotate0;
+                m_ChartStyle.HorizontalAlignment = Styles.AlignHorzEnum.Center;
+                m_ChartStyle.TextVerticalAlignment = Styles.AlignVertEnum.Bottom;
                 m_compass = RectCompassEnum.South;
                 hitIndex = 6;
                 axisName = "X";
                 break;
 
             case AxisIdEnum.Y:
-                m_ChartStyle.RotationValue = Styles.RotationEnum.Rotate270;
-                m_ChartStyle.HorizontalAlignValue = Styles.AlignHorzEnum.Near;
-                m_ChartStyle.VerticalAlignValue = Styles.AlignVertEnum.Center;
+                m_ChartStyle.TextRotation = Styles.RotationEnum.Rotate270;
+                m_ChartStyle.HorizontalAlignment = Styles.AlignHorzEnum.Near;
+                m_ChartStyle.TextVerticalAlignment = Styles.AlignVertEnum.Center;
                 m_compass = RectCompassEnum.West;
                 hitIndex = 7;
                 axisName = "Y";
                 break;
 
             case AxisIdEnum.Y2:
-                m_ChartStyle.RotationValue = Styles.RotationEnum.Rotate90;
-                m_ChartStyle.HorizontalAlignValue = Styles.AlignHorzEnum.Far;
-                m_ChartStyle.VerticalAlignValue = Styles.AlignVertEnum.Center;
+                m_ChartStyle.TextRotation = Styles.RotationEnum.Rotate90;
+                m_ChartStyle.HorizontalAlignment = Styles.AlignHorzEnum.Far;
+                m_ChartStyle.TextVerticalAlignment = Styles.AlignVertEnum.Center;
                 m_compass = RectCompassEnum.East;
                 hitIndex = 8;
                 axisName = "Y2";
@@ -370,8 +370,8 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
     internal Styles.RotationEnum Rotation
     {
-        get { return m_ChartStyle.RotationValue; }
-        set { m_ChartStyle.RotationValue = value; }
+        get { return m_ChartStyle.TextRotation; }
+        set { m_ChartStyle.TextRotation = value; }
     }
 
     internal override int HitTest(int x, int y)
@@ -945,7 +945,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             if (labelDecimals < decimals)
                 labelDecimals = decimals;
 
-            if (annotationSettings.AnnoFormat == AnnotationFormatEnum.General ||
+            if (annotationSettings.AnnoFormat == AnnotationFormatEnum.NumericGeneral ||
                 annotationSettings.AnnoFormat == AnnotationFormatEnum.NumericGeneral ||
                 annotationSettings.AnnoFormat == AnnotationFormatEnum.NumericRoundtrip)
             {
@@ -1257,18 +1257,18 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                     if (useLogs && IsCartesian)
                     {
                         if (i == 0)
-                            data.GetMinMaxLog(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryYAxis.IsLogarithmic);
+                            data.GetFitBounds(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryYAxis.IsLogarithmic);
                         else
-                            data.GetMinMaxLog(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryY2Axis.IsLogarithmic);
+                            data.GetFitBounds(ref maxX, ref minX, ref maxY, ref minY, Area.PrimaryXAxis.IsLogarithmic, Area.PrimaryY2Axis.IsLogarithmic);
                     }
                     else
                     {
-                        data.GetMinMax(ref maxX, ref minX, ref maxY, ref minY);
+                        data.GetDataBounds(ref maxX, ref minX, ref maxY, ref minY);
                     }
 
                     if (group.ChartType == Chart2DTypeEnum.Gantt)
                     {
-                        int seriesCount = group.ChartData.SeriesList.IncludedCount;
+                        int seriesCount = group.ChartData.SeriesList.VisibleCount;
                         // Gantt bars reach half their width past each category. Width is in
                         // percent, so 80 gives 0.4; a single series uses 0.5.
                         double halfBar = group.Gantt.Width / 200d;
@@ -1389,18 +1389,18 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
     internal StringAlignment GetVerticalAlignment()
     {
-        if (StyleReference.VerticalAlignValue == Styles.AlignVertEnum.Bottom)
+        if (StyleReference.TextVerticalAlignment == Styles.AlignVertEnum.Bottom)
             return StringAlignment.Near;
-        if (StyleReference.VerticalAlignValue == Styles.AlignVertEnum.Top)
+        if (StyleReference.TextVerticalAlignment == Styles.AlignVertEnum.Top)
             return StringAlignment.Far;
         return StringAlignment.Center;
     }
 
     internal StringAlignment GetHorizontalAlignment()
     {
-        if (StyleReference.HorizontalAlignValue == Styles.AlignHorzEnum.Near)
+        if (StyleReference.HorizontalAlignment == Styles.AlignHorzEnum.Near)
             return StringAlignment.Near;
-        if (StyleReference.HorizontalAlignValue == Styles.AlignHorzEnum.Far)
+        if (StyleReference.HorizontalAlignment == Styles.AlignHorzEnum.Far)
             return StringAlignment.Far;
         return StringAlignment.Center;
     }
@@ -1409,30 +1409,30 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
     {
         if (alignment == StringAlignment.Near)
         {
-            StyleReference.VerticalAlignValue = Styles.AlignVertEnum.Bottom;
+            StyleReference.TextVerticalAlignment = Styles.AlignVertEnum.Bottom;
             return;
         }
         if (alignment == StringAlignment.Far)
         {
-            StyleReference.VerticalAlignValue = Styles.AlignVertEnum.Top;
+            StyleReference.TextVerticalAlignment = Styles.AlignVertEnum.Top;
             return;
         }
-        StyleReference.VerticalAlignValue = Styles.AlignVertEnum.Center;
+        StyleReference.TextVerticalAlignment = Styles.AlignVertEnum.Center;
     }
 
     internal void SetHorizontalAlignment(StringAlignment alignment)
     {
         if (alignment == StringAlignment.Near)
         {
-            StyleReference.HorizontalAlignValue = Styles.AlignHorzEnum.Near;
+            StyleReference.HorizontalAlignment = Styles.AlignHorzEnum.Near;
             return;
         }
         if (alignment == StringAlignment.Far)
         {
-            StyleReference.HorizontalAlignValue = Styles.AlignHorzEnum.Far;
+            StyleReference.HorizontalAlignment = Styles.AlignHorzEnum.Far;
             return;
         }
-        StyleReference.HorizontalAlignValue = Styles.AlignHorzEnum.Center;
+        StyleReference.HorizontalAlignment = Styles.AlignHorzEnum.Center;
     }
 
     internal StringAlignment TextAlignment
@@ -2910,7 +2910,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             return false;
         if (group.Gantt.AxisLabelsSource == AxisLabelsSourceEnum.None)
         {
-            valueLabelCollection.ClearLabels();
+            valueLabelCollection.ClearInnerList();
             return true;
         }
         if (group.Gantt.AxisLabelsSource == AxisLabelsSourceEnum.SeriesLabel)
@@ -2919,7 +2919,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             foreach (ChartDataSeries series in seriesList)
             {
                 if (series.Display != SeriesDisplayEnum.Exclude)
-                    valueLabelCollection.InsertLabel(position++, series.Label);
+                    valueLabelCollection.SetLabel(position++, series.Label);
             }
         }
         return true;
@@ -2954,9 +2954,9 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         if (annotationMethod == AnnotationMethodEnum.ValueLabels)
         {
             if (scrollBar != null && scrollBar.IsScrollEnabled && scrollBar.Min != scrollBar.Max)
-                values = valueLabelCollection.GetValuesInRange(scrollBar.Min, scrollBar.Max);
+                values = valueLabelCollection.GetVisibleValues(scrollBar.Min, scrollBar.Max);
             else
-                values = valueLabelCollection.GetValuesInRange(minimum, maximum);
+                values = valueLabelCollection.GetVisibleValues(minimum, maximum);
             if (!IsRadar || !IsXAxis)
                 return values;
         }
@@ -2969,7 +2969,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             else
                 loaded = LoadGanttLabels(Groups[1]);
             if (loaded)
-                return valueLabelCollection.GetValuesInRange(minimum, maximum);
+                return valueLabelCollection.GetVisibleValues(minimum, maximum);
         }
 
         bool isDate = IsDateFormat;
@@ -3497,11 +3497,11 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                 // label at 30 degrees moves 3.5 pixels.
                 float shift = rect.Height * 0.5f * (float)Math.Abs(Math.Sin(rotation * Math.PI / 180d));
                 if (compass == RectCompassEnum.North)
-                    data.m.Translate(0f, shift);
+                    data.Transform.Translate(0f, shift);
                 else if (compass == RectCompassEnum.South)
-                    data.m.Translate(0f, -shift);
+                    data.Transform.Translate(0f, -shift);
             }
-            data.m.RotateAt(rotation, pivot);
+            data.Transform.RotateAt(rotation, pivot);
         }
         return data;
     }
@@ -3511,7 +3511,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         baseChartAnnotation.baseAnnoTextRectData data = GetAnnotationRectData(g, text, annotationSettings.AnnotationRotation, tickRect);
         RectangleF rect;
         if (annotationSettings.AnnotationRotation == 0)
-            rect = data.rectf;
+            rect = data.LayoutRect;
         else
             rect = annotationSettings.getAnnoExtents(data);
         data.Dispose();
@@ -3541,7 +3541,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
         baseChartAnnotation.baseAnnoTextRectData data = GetAnnotationRectData(g, text, annotationSettings.AnnotationRotation, tickRect);
         GraphicsState state = g.Save();
-        g.MultiplyTransform(data.m, MatrixOrder.Prepend);
+        g.MultiplyTransform(data.Transform, MatrixOrder.Prepend);
 
         // Log labels with "**" draw the exponent at three quarters of the font size, a quarter
         // line higher, right after the base text.
@@ -3551,27 +3551,27 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
         if (exponentIndex >= 0)
         {
-            data.rectf.Y += StyleReference.Font.Height / 4;
-            RectangleF baseRect = data.rectf;
+            data.LayoutRect.Y += StyleReference.Font.Height / 4;
+            RectangleF baseRect = data.LayoutRect;
             SizeF baseSize = g.MeasureString(text.Substring(0, exponentIndex), StyleReference.Font, PointF.Empty, annotationSettings.CalculatedStringFormat);
             Font exponentFont = new Font(StyleReference.Font.FontFamily, 0.75f * StyleReference.Font.Size, StyleReference.Font.Style);
-            data.rectf.Y -= StyleReference.Font.Height / 4;
-            data.rectf.X += baseSize.Width;
+            data.LayoutRect.Y -= StyleReference.Font.Height / 4;
+            data.LayoutRect.X += baseSize.Width;
 
             // Unless overlap is allowed, a label is skipped when it meets the previous label
             // drawn. DrawAxis resets lastLabelBounds at the start of each pass.
-            if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(RectangleF.Union(baseRect, data.rectf))))
+            if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(RectangleF.Union(baseRect, data.LayoutRect))))
             {
                 g.DrawString(text.Substring(0, exponentIndex), StyleReference.Font, brush, baseRect.Location, annotationSettings.CalculatedStringFormat);
-                g.DrawString(text.Substring(exponentIndex + 2), exponentFont, brush, data.rectf.Location, annotationSettings.CalculatedStringFormat);
-                lastLabelBounds = Rectangle.Ceiling(RectangleF.Union(baseRect, data.rectf));
+                g.DrawString(text.Substring(exponentIndex + 2), exponentFont, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
+                lastLabelBounds = Rectangle.Ceiling(RectangleF.Union(baseRect, data.LayoutRect));
             }
             exponentFont.Dispose();
         }
-        else if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.rectf)))
+        else if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.LayoutRect)))
         {
-            g.DrawString(text, StyleReference.Font, brush, data.rectf.Location, annotationSettings.CalculatedStringFormat);
-            lastLabelBounds = Rectangle.Ceiling(data.rectf);
+            g.DrawString(text, StyleReference.Font, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
+            lastLabelBounds = Rectangle.Ceiling(data.LayoutRect);
         }
 
         g.Restore(state);
@@ -3587,22 +3587,22 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         Font font = StyleReference.Font;
         baseChartAnnotation.baseAnnoTextRectData data = GetAnnotationRectData(g, text, annotationSettings.AnnotationRotation, tickRect);
         GraphicsState state = g.Save();
-        g.MultiplyTransform(data.m, MatrixOrder.Prepend);
+        g.MultiplyTransform(data.Transform, MatrixOrder.Prepend);
 
-        if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.rectf)))
+        if (allowOverlap || !lastLabelBounds.IntersectsWith(Rectangle.Ceiling(data.LayoutRect)))
         {
             if (!label.BackColor.IsEmpty)
             {
                 SolidBrush backBrush = new SolidBrush(label.BackColor);
-                g.FillRectangle(backBrush, data.rectf);
+                g.FillRectangle(backBrush, data.LayoutRect);
                 backBrush.Dispose();
             }
-            g.DrawString(text, font, brush, data.rectf.Location, annotationSettings.CalculatedStringFormat);
-            lastLabelBounds = Rectangle.Ceiling(data.rectf);
+            g.DrawString(text, font, brush, data.LayoutRect.Location, annotationSettings.CalculatedStringFormat);
+            lastLabelBounds = Rectangle.Ceiling(data.LayoutRect);
         }
-        // TextBounds is updated even when the text was skipped, so hit testing for dragging still
+        // TextRectangle is updated even when the text was skipped, so hit testing for dragging still
         // finds the label.
-        label.TextBounds = Rectangle.Round(data.rectf);
+        label.TextRectangle = Rectangle.Round(data.LayoutRect);
 
         g.Restore(state);
         data.Dispose();
@@ -3869,7 +3869,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             return;
 
         if (m_ChartStyle != null)
-            m_ChartStyle.GetStyle().Attributes["Opaque"] = false;
+            m_ChartStyle.GetStyleNode().Attributes["Opaque"] = false;
 
         bool is3D, scrollBarFar;
 
@@ -4147,7 +4147,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         if (annotationMethod == AnnotationMethodEnum.ValueLabels)
         {
             numerator = 0;
-            ValueLabel label = valueLabelCollection.FindLabel(value, false);
+            ValueLabel label = valueLabelCollection.FindByValue(value, false);
             if (label != null)
             {
                 if (!label.Color.IsEmpty)
@@ -4424,7 +4424,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         {
             if (annotationMethod == AnnotationMethodEnum.ValueLabels)
             {
-                ValueLabel label = valueLabelCollection.FindLabel(value, false);
+                ValueLabel label = valueLabelCollection.FindByValue(value, false);
                 if (label != null)
                 {
                     Color color = label.Color;
@@ -5718,7 +5718,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             // them.
             SetCustomMarkerBounds(label, position);
             args = new PaintEventArgs(g, label.MarkerRectangle);
-            label.RaiseCustomMarkerPaint(this, args);
+            label.RaiseDrawMarker(this, args);
             return;
         }
 
@@ -5739,7 +5739,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             foreach (ValueLabel label in valueLabelCollection)
             {
                 if (label.Value >= minimum && label.Value <= maximum &&
-                    label.Appearance != ValueLabelAppearanceEnum.Standard && label.MarkerSize > size)
+                    label.Appearance != ValueLabelAppearanceEnum.Label && label.MarkerSize > size)
                     size = label.MarkerSize;
             }
         }
@@ -5770,7 +5770,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
                 // In Mixed mode standard labels draw their own tick, since numeric ticks may not
                 // fall at their value.
-                if (annotationMethod == AnnotationMethodEnum.Mixed && label.Appearance == ValueLabelAppearanceEnum.Standard &&
+                if (annotationMethod == AnnotationMethodEnum.Mixed && label.Appearance == ValueLabelAppearanceEnum.Label &&
                     tickRect.Width != 0 && tickRect.Height != 0)
                     g.FillRectangle(brush, tickRect);
 
@@ -5788,7 +5788,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                         exactPosition += offsetX;
                 }
 
-                if (label.Appearance != ValueLabelAppearanceEnum.Standard)
+                if (label.Appearance != ValueLabelAppearanceEnum.Label)
                     DrawMarker(g, brush, label, exactPosition);
 
                 DrawValueLabelText(g, bounds, brush, label, tickRect);
@@ -5899,7 +5899,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                         System.Windows.Forms.Cursor.Position = ParentChart.PointToScreen(cursor);
 
                         draggedLabel = label;
-                        draggedLabel.OriginalValue = draggedLabel.StoredValue;
+                        draggedLabel.MovingValue = draggedLabel.ValueStore;
                         dragTracker = new DragTracker(ParentChart);
                         ((baseChart)ParentChart).IncrementUpdateDepth();
                         return;
@@ -6019,28 +6019,28 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
             // The tracker draws by toggling, so the old line is toggled off before the new shape
             // is added and toggled on.
-            if (dragTracker.IsVisible)
-                dragTracker.Toggle();
+            if (dragTracker.HasDirtyRegion)
+                dragTracker.CommitOverlay();
 
             lastDragPosition = position;
             if (is3D)
                 Draw3DDragLine(start, end, offsetX, offsetY);
             else
-                dragTracker.AddLine(new Point[] { start, end });
+                dragTracker.AddPolyline(new Point[] { start, end });
 
             polygon = GetMarkerPolygon(draggedLabel, lastDragPosition);
             if (polygon != null)
             {
-                dragTracker.AddPolygon(polygon);
-                dragTracker.Toggle();
+                dragTracker.AddFloatPolyline(polygon);
+                dragTracker.CommitOverlay();
                 // Labels that update while dragging get their value on each move; the others only
                 // on release.
-                if (draggedLabel.UpdatesWhileDragging)
-                    draggedLabel.SetDragValue(ValueFromMouse(e));
+                if (draggedLabel.HasValueChangingHandlers)
+                    draggedLabel.RaiseValueChanging(ValueFromMouse(e));
             }
             else
             {
-                dragTracker.Toggle();
+                dragTracker.CommitOverlay();
             }
         }
     }
@@ -6067,19 +6067,19 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             {
                 Point p1 = new Point(x1, y);
                 Point p2 = new Point(x2, y);
-                dragTracker.AddLine(new Point[] { p1, p2 });
+                dragTracker.AddPolyline(new Point[] { p1, p2 });
                 if (offsetX < 0)
                 {
                     p2 = new Point(x2, y);
                     if (originShifted)
                         end.Y -= offsetY;
-                    dragTracker.AddLine(new Point[] { end, p2 });
+                    dragTracker.AddPolyline(new Point[] { end, p2 });
                     return;
                 }
                 p2 = new Point(x1, y);
                 if (originShifted)
                     start.Y -= offsetY;
-                dragTracker.AddLine(new Point[] { start, p2 });
+                dragTracker.AddPolyline(new Point[] { start, p2 });
                 return;
             }
         }
@@ -6099,19 +6099,19 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
             {
                 Point p1 = new Point(x, y1);
                 Point p2 = new Point(x, y2);
-                dragTracker.AddLine(new Point[] { p1, p2 });
+                dragTracker.AddPolyline(new Point[] { p1, p2 });
                 if (offsetY < 0)
                 {
                     p2 = new Point(x, y2);
                     if (originShifted)
                         end.X -= offsetX;
-                    dragTracker.AddLine(new Point[] { end, p2 });
+                    dragTracker.AddPolyline(new Point[] { end, p2 });
                     return;
                 }
                 p2 = new Point(x, y1);
                 if (originShifted)
                     start.X -= offsetX;
-                dragTracker.AddLine(new Point[] { start, p2 });
+                dragTracker.AddPolyline(new Point[] { start, p2 });
             }
         }
     }
@@ -6252,6 +6252,6 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
 
     internal bool IsScrollBarActive
     {
-        get { return scrollBar != null && scrollBar.ScrollKeys != Keys.None && scrollBar.IsScrollEnabled; }
+        get { return scrollBar != null && scrollBar.ScrollKeys != ScrollKeyFlags.None && scrollBar.IsScrollEnabled; }
     }
 }

@@ -198,7 +198,7 @@ internal class ChartHelpers
 					ret = true;
 				break;
 			case Chart2DTypeEnum.XYPlot:
-				if(cg.Use3D && cg.Chart.ChartAreaCore.n.eh_)
+				if(cg.Use3D && cg.Chart.ChartAreaCore.PlotAreaSetting.view3D.IsDepthVisible)
 					ret = true;
 				break;
 		}
@@ -213,7 +213,7 @@ internal class ChartHelpers
 	{
 		if(ChartHelpers.HasFilledArea(cg))
 		{
-			Brush b = cds.FillStyle.d(rc);
+			Brush b = cds.FillStyle.GetBrush(rc);
 			rc.Inflate(-rc.Width/5,-rc.Height/5);
 			g.FillRectangle(b,rc);
 			Pen penBorder = new Pen(clrSymbol);

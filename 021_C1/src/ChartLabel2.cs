@@ -29,7 +29,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	/// Index 0 is the attach point and index 1 the connector end near the label; both start at the
 	/// DataPoint.cd_ value.
 	/// </summary>
-	internal Point[] anchorPoints = new Point[] { DataPoint.cd_, DataPoint.cd_ };
+	internal Point[] anchorPoints = new Point[] { DataPoint.EmptyPoint, DataPoint.EmptyPoint };
 	internal bool isPlaceable = true;
 
 	internal LabelCompassEnum compass = LabelCompassEnum.East;
@@ -77,7 +77,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	/// </summary>
 	internal ChartLabel2 CreateCopy(C1Chart chart, baseChartStyle style)
 	{
-		return new ChartLabel2(style.ai(explicitText), chart);
+		return new ChartLabel2(style.CreateChildStyle(explicitText), chart);
 	}
 
 	internal void CopyFrom(ChartLabel2 other)
@@ -118,7 +118,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 			}
 			else if ((m_owner != null) && (m_ChartStyle != null))
 			{
-				text = m_ChartStyle.ag();
+				text = m_ChartStyle.GetStyleName();
 			}
 			return text;
 		}
@@ -146,7 +146,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 			int groupIndex= this.attachData.GroupIndex;
 			if (groupIndex >= 0 && groupIndex < Owner.ChartGroups.Count)
 			{
-				return Owner.ChartGroups[groupIndex].z;
+				return Owner.ChartGroups[groupIndex].Plot;
 			}
 			return null;
 		}
@@ -154,21 +154,21 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 	internal Point ZeroPoint
 	{ 
-		get { return DataPoint.cd_; } 
+		get { return DataPoint.EmptyPoint; } 
 	}
 	internal System.Drawing.PointF ZeroPointF 
 	{ 
-		get { return DataPoint.cc_; } 
+		get { return DataPoint.EmptyPointF; } 
 	}
 
 	internal bool ContainsPoint(Point touchesPoint)
 	{
-		return DataPoint.a(touchesPoint);
+		return DataPoint.IsValidPoint(touchesPoint);
 	}
 
 	internal bool ContainsPointF(PointF touchesPoint)
 	{
-		return DataPoint.b(touchesPoint);
+		return DataPoint.IsValidPointF(touchesPoint);
 	}
 
 	/// <summary>
@@ -178,7 +178,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 	{
 		if (m_ChartStyle != null)
 		{
-			m_ChartStyle.d();
+			m_ChartStyle.Detach();
 			m_ChartStyle = null;
 		}
 	}
@@ -357,7 +357,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 			case AttachMethodEnum.Coordinate:
 				// Coordinate values are client offsets relative to the view origin. For example,
 				// X=10 with view.X=50 puts the location at 60.
-				m_location = new DataPoint(attachData.X + view.X, attachData.Y + view.Y).f();
+				m_location = new DataPoint(attachData.X + view.X, attachData.Y + view.Y).ToPoint();
 				anchorPoints[0] = m_location;
 				anchorPoints[1] = m_location;
 				break;
@@ -436,16 +436,16 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				PointF relativePoint = ZeroPointF;
 				// In one axis mode, the Y anchor uses the X value of the indexed point; otherwise
 				// it is taken at X=0 on the axis.
-				if (Owner.ChartAreaCore.x.ay_)
+				if (Owner.ChartAreaCore.PrimaryXAxis.IsCartesian)
 				{
 					DataPoint pointValue = Group.GetPointValue(attachData.SeriesIndex, attachData.PointIndex);
-					if (!DataPoint.c(pointValue))
+					if (!DataPoint.IsValid(pointValue))
 					{
 						m_location = Point.Empty;
 						isPlaceable = false;
 						return; 
 					}
-					relativePoint = ToPointF(Group.GetPixelAt(pointValue.cf_, attachData.Y));
+					relativePoint = ToPointF(Group.GetPixelAt(pointValue.X, attachData.Y));
 				}
 				else
 				{
@@ -470,9 +470,9 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 				// Keeps the data point's coordinate along one axis, chosen by the flag on
 				// ChartAreaCore, so the label follows the point along that axis and the requested
 				// Y along the other.
-				if (Owner.ChartAreaCore.x.az_)
+				if (Owner.ChartAreaCore.PrimaryXAxis.IsCartesian)
 				{
-					if (Owner.ChartAreaCore.o)
+					if (Owner.ChartAreaCore.InvertedAxes)
 					{
 						relativePoint.Y = dataPoint.Y;
 					}
@@ -511,7 +511,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 		{
 			relative = PointF.Empty; 
-			DataPoint direction = DataPoint.ce_;
+			DataPoint direction = DataPoint.Origin;
 
 
 			LabelCompassEnum labelCompass = compass;
@@ -539,13 +539,13 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 					}
 					else
 					{
-						ChartPanel panel = Owner.ChartArea.PlotArea.b;
+						ChartPanel panel = Owner.ChartArea.PlotArea.Model;
 						direction = ChartSeriesRenderer.GetNormalizedDirection(attachData.X, attachData.Y, (panel.LeftEdge + panel.RightEdge) /2, (panel.TopEdge + panel.BottomEdge)/2);
 					}
 
-					if (!double.IsNaN(direction.cf_) && !double.IsNaN(direction.cg_))
+					if (!double.IsNaN(direction.X) && !double.IsNaN(direction.Y))
 					{
-						relative = direction.g();
+						relative = direction.ToPointF();
 					}
 					break;
 				}
@@ -559,20 +559,20 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 					}
 					else
 					{
-						ChartPanel panel = Owner.ChartArea.PlotArea.b;
+						ChartPanel panel = Owner.ChartArea.PlotArea.Model;
 						direction = ChartSeriesRenderer.GetNormalizedDirection(attachData.X, attachData.Y, (panel.LeftEdge + panel.RightEdge) /2, (panel.TopEdge + panel.BottomEdge)/2);
 					}
 					
-					if (!double.IsNaN(direction.cf_) && !double.IsNaN(direction.cg_))
+					if (!double.IsNaN(direction.X) && !double.IsNaN(direction.Y))
 					{
-						relative = direction.g();
+						relative = direction.ToPointF();
 
 						if (compass == LabelCompassEnum.RadialText)
 						{
 							// Angle in degrees from the direction vector. A negative offset flips
 							// it by 180 so the text reads away from the other side, for example 30
 							// becomes 210.
-							double angle = System.Math.Atan2(direction.cg_, direction.cf_) * 180 / System.Math.PI;
+							double angle = System.Math.Atan2(direction.Y, direction.X) * 180 / System.Math.PI;
 							if (connectorOffset < 0)
 							{
 								angle = (angle + 180) % (360);
@@ -802,7 +802,7 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 
 			if (chart.ChartLabels != null)
 			{
-				chart.ChartLabels.m();
+				chart.ChartLabels.NotifyChanges();
 			}
 		}
 	}

@@ -352,7 +352,7 @@ internal class ChartPanel : baseChartRect
 			{
 				rect.Inflate(1, 1);
 				rect = DrawDepthFrame(a, rect);		// Draw a gap on the plot area background					
-				m_ChartStyle.Border.g( StyleReference.ForeColor );
+				m_ChartStyle.Border.SetBorderColor( StyleReference.ForeColor );
 				m_ChartStyle.Draw(a, rect, m_text, null);
 			}
 			// Transparent plot area
@@ -392,12 +392,12 @@ internal class ChartPanel : baseChartRect
 				NormalCurve	curve = r.Histogram.NormalDisplay;
 				if (curve != null && curve.Visible && curve.ForegroundDisplay.Equals(foreground))
 				{
-					Pen		linePen	=	curve.LineStyle.d();
+					Pen		linePen	=	curve.LineStyle.CreatePen();
 					Brush	fillBrush	=	null;
 					if (!curve.FillStyle.Color1.Equals(Color.Empty))
 					{
 						if (!curve.FillStyle.Color1.Equals(Color.Transparent))
-							fillBrush	=	curve.FillStyle.d(rect);
+							fillBrush	=	curve.FillStyle.GetBrush(rect);
 					}
 					int mode = ChartControl.ChartAreaCore.InvertedAxes ? 1 : 0;
 					if (r.IsHistogram && ChartControl.ChartAreaCore.Axes[i + 1].Reversed)
@@ -418,8 +418,8 @@ internal class ChartPanel : baseChartRect
 			visibleGroupCount = 0;
 			Chart2DTypeEnum	firstType	=	groups[0].ChartType;
 
-			System.Collections.ArrayList	firstLabels		=	ChartControl.ChartLabels.agf;
-			System.Collections.ArrayList	secondLabels		=	ChartControl.ChartLabels.agg;
+			System.Collections.ArrayList	firstLabels		=	ChartControl.ChartLabels.fixedItems;
+			System.Collections.ArrayList	secondLabels		=	ChartControl.ChartLabels.fixedRects;
 
 			// Antialiasing
 			SmoothingMode	prevSm			=	a.SmoothingMode;
@@ -462,7 +462,7 @@ internal class ChartPanel : baseChartRect
 					ChartDataSeriesCollection	seriesList	=	groups[i].ChartData.SeriesList;
 					Rectangle	areaBounds	=	ChartControl.ChartAreaCore.Bounds;
 					for (int s = 0; s < seriesList.Count; s++)
-						seriesList[s].b(a, areaBounds, i, s, firstLabels, secondLabels);
+						seriesList[s].DrawDataLabels(a, areaBounds, i, s, firstLabels, secondLabels);
 				}
 				i	=	i + step;
 			}

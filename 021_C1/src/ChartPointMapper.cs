@@ -72,22 +72,22 @@ internal class ChartPointMapper : ChartSeriesRenderer
 
 	internal void UpdateAxisRanges()
 	{
-		minX = Host.Model.x.cj;
-		maxX = Host.Model.x.ci;
-		LogScaleX = Host.Model.x.df;
+		minX = Host.Model.PrimaryXAxis.Minimum;
+		maxX = Host.Model.PrimaryXAxis.Maximum;
+		LogScaleX = Host.Model.PrimaryXAxis.IsLogarithmic;
 		// Series in Group1 are checked against the z range and log flag, and other groups against
 		// y.
-		if (Data.dj_.Equals(Data.di_.ChartGroups.Group1))
+		if (Data.Group.Equals(Data.ParentChart.ChartGroups.Group1))
 		{
-			minY = Host.Model.z.cj;
-			maxY = Host.Model.z.ci;
-			LogScaleY = Host.Model.z.df;
+			minY = Host.Model.PrimaryY2Axis.Minimum;
+			maxY = Host.Model.PrimaryY2Axis.Maximum;
+			LogScaleY = Host.Model.PrimaryY2Axis.IsLogarithmic;
 		}
 		else
 		{
-			minY = Host.Model.y.cj;
-			maxY = Host.Model.y.ci;
-			LogScaleY = Host.Model.y.df;
+			minY = Host.Model.PrimaryYAxis.Minimum;
+			maxY = Host.Model.PrimaryYAxis.Maximum;
+			LogScaleY = Host.Model.PrimaryYAxis.IsLogarithmic;
 		}
 	}
 
@@ -192,12 +192,12 @@ internal class ChartPointMapper : ChartSeriesRenderer
 
 	public PointF ToPointF(double x, double y)
 	{
-		return ScaleToDevice(x, y).g();
+		return ScaleToDevice(x, y).ToPointF();
 	}
 
 	public override Point GetPixelAt(double x, double y)
 	{
-		return ScaleToDevice(x, y).f();
+		return ScaleToDevice(x, y).ToPoint();
 	}
 
 	/// <summary>
@@ -231,7 +231,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		}
 		// Stacked groups skip the range test, since their drawn value may differ from the raw
 		// value.
-		if (!Group.stacked && !IsInRange2(value.cf_, value.cg_))
+		if (!Group.stacked && !IsInRange2(value.X, value.Y))
 		{
 			return EmptyPoint;
 		}
@@ -244,9 +244,9 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			for (; i < count; i++)
 			{
 				SeriesPoint point = ExtraPoints[i];
-				if (point.Index == seriesIndex && point.X == value.cf_)
+				if (point.Index == seriesIndex && point.X == value.X)
 				{
-					value.cg_ = point.Y;
+					value.Y = point.Y;
 					break;
 				}
 			}
@@ -255,13 +255,13 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				return EmptyPoint;
 			}
 		}
-		Point result = GetPixelAt(value.cf_, value.cg_);
-		if (Host.view3D.ff_)
+		Point result = GetPixelAt(value.X, value.Y);
+		if (Host.view3D.IsDepthVisible)
 		{
 			if (Group.Is3DActive)
 			{
 				// Each group stacked above this one brings it one depth step forward.
-				int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
+				int depth = Host.view3D.GroupCount - Host.CountGroupsAbove(Group) - 1;
 				float fraction = 0f;
 				if (Group.ChartType == Chart2DTypeEnum.Bar || Group.ChartType == Chart2DTypeEnum.Area || Group.ChartType == Chart2DTypeEnum.Step || Group.ChartType == Chart2DTypeEnum.Histogram)
 				{
@@ -295,15 +295,15 @@ internal class ChartPointMapper : ChartSeriesRenderer
 						}
 					}
 				}
-				float shiftX = Host.view3D.fj_ * ((float)depth + fraction);
-				float shiftY = Host.view3D.r * ((float)depth + fraction);
+				float shiftX = Host.view3D.StepX * ((float)depth + fraction);
+				float shiftY = Host.view3D.StepY * ((float)depth + fraction);
 				result.X = (int)((float)result.X + shiftX);
 				result.Y = (int)((float)result.Y + shiftY);
 			}
-			else if (Group.Chart.ChartGroups.ChartGroupsCollection.c(Group) != 0)
+			else if (Group.Chart.ChartGroups.ChartGroupsCollection.IndexOfGroup(Group) != 0)
 			{
-				result.X = (int)((float)result.X + Host.view3D.fh_);
-				result.Y = (int)((float)result.Y + Host.view3D.fi_);
+				result.X = (int)((float)result.X + Host.view3D.OffsetX);
+				result.Y = (int)((float)result.Y + Host.view3D.OffsetY);
 			}
 		}
 		return result;
@@ -316,11 +316,11 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	private PointF GetSeriesOffset3D(int seriesIndex)
 	{
 		PointF offset = PointF.Empty;
-		if (Host.view3D.ff_)
+		if (Host.view3D.IsDepthVisible)
 		{
 			if (Group.Is3DActive)
 			{
-				int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
+				int depth = Host.view3D.GroupCount - Host.CountGroupsAbove(Group) - 1;
 				float fraction = 0f;
 				if (Group.ChartType == Chart2DTypeEnum.Bar || Group.ChartType == Chart2DTypeEnum.Area || Group.ChartType == Chart2DTypeEnum.Step || Group.ChartType == Chart2DTypeEnum.Histogram)
 				{
@@ -349,15 +349,15 @@ internal class ChartPointMapper : ChartSeriesRenderer
 						}
 					}
 				}
-				float shiftX = Host.view3D.fj_ * ((float)depth + fraction);
-				float shiftY = Host.view3D.r * ((float)depth + fraction);
+				float shiftX = Host.view3D.StepX * ((float)depth + fraction);
+				float shiftY = Host.view3D.StepY * ((float)depth + fraction);
 				offset.X = shiftX;
 				offset.Y = shiftY;
 			}
-			else if (Group.Chart.ChartGroups.ChartGroupsCollection.c(Group) != 0)
+			else if (Group.Chart.ChartGroups.ChartGroupsCollection.IndexOfGroup(Group) != 0)
 			{
-				offset.X = Host.view3D.fh_;
-				offset.Y = Host.view3D.fi_;
+				offset.X = Host.view3D.OffsetX;
+				offset.Y = Host.view3D.OffsetY;
 			}
 		}
 		return offset;
@@ -414,7 +414,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		// The result is a direction from the plot centre to the point, normalised by
 		// GetNormalizedDirection.
 		DataPoint center = new DataPoint((host.LeftEdge + host.RightEdge) / 2, (host.TopEdge + host.BottomEdge) / 2);
-		center = GetNormalizedDirection(point.cf_, point.cg_, center.cf_, center.cg_);
+		center = GetNormalizedDirection(point.X, point.Y, center.X, center.Y);
 		return center;
 	}
 
@@ -445,7 +445,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		}
 		// If both neighbours are the same, for example both empty, there is no direction and
 		// EmptyCoord is returned.
-		if (previous.e(next))
+		if (previous.IsEqualTo(next))
 		{
 			return EmptyCoord;
 		}
@@ -458,12 +458,12 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			next = point;
 		}
-		next.cf_ -= previous.cf_;
-		next.cg_ -= previous.cg_;
-		double angle = Math.Atan2(next.cg_, next.cf_);
+		next.X -= previous.X;
+		next.Y -= previous.Y;
+		double angle = Math.Atan2(next.Y, next.X);
 		// Turns the neighbour direction by a right angle toward the side the point bends away
 		// from, giving an outward normal as unit cos and sin.
-		if (Math.Atan2(point.cg_ - previous.cg_, point.cf_ - previous.cf_) >= angle)
+		if (Math.Atan2(point.Y - previous.Y, point.X - previous.X) >= angle)
 		{
 			angle += Math.PI / 2.0;
 		}
@@ -471,8 +471,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			angle -= Math.PI / 2.0;
 		}
-		point.cf_ = Math.Cos(angle);
-		point.cg_ = Math.Sin(angle);
+		point.X = Math.Cos(angle);
+		point.Y = Math.Sin(angle);
 		return point;
 	}
 
@@ -500,7 +500,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			}
 			// For 3D bars, the mouse position has this series' depth shift removed before
 			// converting to data units.
-			if (Host.view3D.ff_ && Group.Is3DActive && Group.ChartType == Chart2DTypeEnum.Bar)
+			if (Host.view3D.IsDepthVisible && Group.Is3DActive && Group.ChartType == Chart2DTypeEnum.Bar)
 			{
 				PointF offset = GetSeriesOffset3D(point.Index);
 				coord = GetCoordAt((int)((float)x - offset.X), (int)((float)y - offset.Y));
@@ -531,8 +531,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 					while (i < end)
 					{
 						SeriesPoint item = ExtraPoints[i];
-						points[pos].cf_ = item.X;
-						points[pos].cg_ = item.Y;
+						points[pos].X = item.X;
+						points[pos].Y = item.Y;
 						pos++;
 						i++;
 					}
@@ -544,7 +544,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 					if (HitHistogramBar(coord, series, focus, points, point.Index, ref pointIndex, ref distance))
 					{
 						seriesIndex = point.Index;
-						points = series.PointData.k();
+						points = series.PointData.GetPoints();
 						// After a bar hit, the test is repeated on the full series data with
 						// XCoord focus so pointIndex refers to the series, not to ExtraPoints.
 						return HitHistogramBar(coord, series, CoordinateFocusEnum.XCoord, points, seriesIndex, ref pointIndex, ref distance);
@@ -572,63 +572,63 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				{
 					if (LogScaleX)
 					{
-						delta.cf_ = (point.Y - ToAxisX(coord.cg_)) * ScaleX;
+						delta.X = (point.Y - ToAxisX(coord.Y)) * ScaleX;
 					}
 					else
 					{
-						delta.cf_ = (point.Y - coord.cg_) * ScaleX;
+						delta.X = (point.Y - coord.Y) * ScaleX;
 					}
 					if (LogScaleY)
 					{
-						delta.cg_ = (point.X - ToAxisY(coord.cf_)) * ScaleY;
+						delta.Y = (point.X - ToAxisY(coord.X)) * ScaleY;
 					}
 					else
 					{
-						delta.cg_ = (point.X - coord.cf_) * ScaleY;
+						delta.Y = (point.X - coord.X) * ScaleY;
 					}
 				}
 				else
 				{
 					if (LogScaleX)
 					{
-						delta.cf_ = (point.X - ToAxisX(coord.cf_)) * ScaleX;
+						delta.X = (point.X - ToAxisX(coord.X)) * ScaleX;
 					}
 					else
 					{
-						delta.cf_ = (point.X - coord.cf_) * ScaleX;
+						delta.X = (point.X - coord.X) * ScaleX;
 					}
 					if (LogScaleY)
 					{
-						delta.cg_ = (point.Y - ToAxisY(coord.cg_)) * ScaleY;
+						delta.Y = (point.Y - ToAxisY(coord.Y)) * ScaleY;
 					}
 					else
 					{
-						delta.cg_ = (point.Y - coord.cg_) * ScaleY;
+						delta.Y = (point.Y - coord.Y) * ScaleY;
 					}
 				}
 				// Squared pixel distance. The square root is taken once, after the search.
-				currentDistance = delta.cf_ * delta.cf_ + delta.cg_ * delta.cg_;
+				currentDistance = delta.X * delta.X + delta.Y * delta.Y;
 				break;
 			case CoordinateFocusEnum.XCoord:
 				if (LogScaleX)
 				{
 					// Axis-only focus compares in data units. It is converted to pixels after the
 					// search.
-					currentDistance = Math.Abs(point.X - ToAxisX(coord.cf_));
+					currentDistance = Math.Abs(point.X - ToAxisX(coord.X));
 				}
 				else
 				{
-					currentDistance = Math.Abs(point.X - coord.cf_);
+					currentDistance = Math.Abs(point.X - coord.X);
 				}
 				break;
 			case CoordinateFocusEnum.YCoord:
 				if (LogScaleY)
 				{
-					currentDistance = Math.Abs(point.Y - ToAxisY(coord.cg_));
+					currentDistance = Math.Abs(point.Y - ToAxisY(coord.Y));
 				}
 				else
 				{
-					currentDistance = Math.Abs(point.Y - coord.cg_);
+					currentDistance = Math.Abs(point.Y - coord.Y);
 				}
 				break;
 			}
@@ -664,7 +664,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		point = ExtraPoints[nearest];
 		seriesIndex = point.Index;
 		ChartDataSeries nearestSeries = SeriesItems[seriesIndex];
-		DataPoint[] seriesPoints = nearestSeries.PointData.k();
+		DataPoint[] seriesPoints = nearestSeries.PointData.GetPoints();
 		if (histogramState > 0)
 		{
 			if (nearestSeries.Histogram.DisplayType.Equals(DisplayTypeEnum.FrequencyGraph))
@@ -682,7 +682,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		// Maps the nearest ExtraPoints entry back to its index in the series data by matching X.
 		for (nearest = 0; nearest < length; nearest++)
 		{
-			if (seriesPoints[nearest].cf_ == point.X && IsInRange2(point.X, point.Y))
+			if (seriesPoints[nearest].X == point.X && IsInRange2(point.X, point.Y))
 			{
 				pointIndex = nearest;
 				break;
@@ -694,19 +694,19 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	private bool HitHistogramBar(DataPoint coord, ChartDataSeries series, CoordinateFocusEnum focus, DataPoint[] points, int seriesIndex, ref int pointIndex, ref int distance)
 	{
 		// The bottom of the bars is the lower y-axis bound.
-		double baseline = YAxis.cj;
+		double baseline = YAxis.Minimum;
 		if (points == null)
 		{
 			return false;
 		}
 		if (focus.Equals(CoordinateFocusEnum.YCoord))
 		{
-			if (coord.cg_ < baseline)
+			if (coord.Y < baseline)
 			{
 				return false;
 			}
 		}
-		else if (coord.cf_ < points[0].cf_ || coord.cf_ > points[points.Length - 1].cf_)
+		else if (coord.X < points[0].X || coord.X > points[points.Length - 1].X)
 		{
 			return false;
 		}
@@ -714,15 +714,15 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		// The last point only closes the final bar, so it is never a bar itself.
 		for (int i = 0; i < points.Length - 1; i++)
 		{
-			if (!IsInRange2(points[i].cf_, points[i].cg_))
+			if (!IsInRange2(points[i].X, points[i].Y))
 			{
 				continue;
 			}
 			if (focus.Equals(CoordinateFocusEnum.YCoord))
 			{
-				hit = coord.cg_ >= 0.0 && coord.cg_ <= points[i].cg_;
+				hit = coord.Y >= 0.0 && coord.Y <= points[i].Y;
 			}
-			else if (coord.cf_ > points[i].cf_ && coord.cf_ < points[i + 1].cf_)
+			else if (coord.X > points[i].X && coord.X < points[i + 1].X)
 			{
 				if (focus.Equals(CoordinateFocusEnum.XCoord))
 				{
@@ -730,7 +730,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				}
 				else if (focus.Equals(CoordinateFocusEnum.XandYCoord))
 				{
-					hit = coord.cg_ >= baseline && coord.cg_ <= points[i].cg_;
+					hit = coord.Y >= baseline && coord.Y <= points[i].Y;
 				}
 			}
 			if (hit)
@@ -750,13 +750,13 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			return false;
 		}
-		double baseline = YAxis.cj;
+		double baseline = YAxis.Minimum;
 		// A copy of the points with every Y but the first set to the baseline, which traces the
 		// bottom edges of the bars.
 		DataPoint[] baselinePoints = (DataPoint[])points.Clone();
 		for (int i = 1; i < baselinePoints.Length; i++)
 		{
-			baselinePoints[i].cg_ = baseline;
+			baselinePoints[i].Y = baseline;
 		}
 		points = Chart2DRenderer.ToStepPoints(points, series);
 		int stepSegment = -1;
@@ -782,7 +782,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				{
 					stepSegment /= 2;
 				}
-				else if (coord.cf_ <= points[stepSegment].cf_)
+				else if (coord.X <= points[stepSegment].X)
 				{
 					stepSegment = (stepSegment + 1) / 2;
 				}
@@ -837,7 +837,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		double currentDistance = 0.0;
 		int count = SeriesItems.Count;
 		// In 3D the coordinate is computed per series inside the loop, using that series' shift.
-		DataPoint coord = ((!Group.Is3DActive || !Host.view3D.ff_) ? GetCoordAt(x, y) : DataPoint.ce_);
+		DataPoint coord = ((!Group.Is3DActive || !Host.view3D.IsDepthVisible) ? GetCoordAt(x, y) : DataPoint.Origin);
 		int current = 0;
 		// A valid incoming seriesIndex limits the search to that series.
 		if (seriesIndex >= 0 && seriesIndex < count)
@@ -848,7 +848,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		while (current < count)
 		{
 			PointF offset = PointF.Empty;
-			if (Group.Is3DActive && Host.view3D.ff_)
+			if (Group.Is3DActive && Host.view3D.IsDepthVisible)
 			{
 				offset = GetSeriesOffset3D(current);
 				coord = GetCoordAt((int)((float)x - offset.X), (int)((float)y - offset.Y));
@@ -859,7 +859,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 				current++;
 				continue;
 			}
-			DataPoint[] points = series.PointData.k();
+			DataPoint[] points = series.PointData.GetPoints();
 			if (series.UsesIntervals)
 			{
 				DisplayTypeEnum displayType = series.Histogram.DisplayType;
@@ -885,7 +885,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			for (int i = 0; i < length; i++)
 			{
 				DataPoint point = points[i];
-				if (series.IsHole(point.cf_) || series.IsHole(point.cg_) || !IsInRange2(point.cf_, point.cg_))
+				if (series.IsHole(point.X) || series.IsHole(point.Y) || !IsInRange2(point.X, point.Y))
 				{
 					continue;
 				}
@@ -898,60 +898,60 @@ internal class ChartPointMapper : ChartSeriesRenderer
 						{
 							// On a log axis the log of the ratio equals the difference of the
 							// logs, which is the gap along the axis.
-							delta.cf_ = ToAxisX(point.cg_ / coord.cg_) * ScaleX;
+							delta.X = ToAxisX(point.Y / coord.Y) * ScaleX;
 						}
 						else
 						{
-							delta.cf_ = (point.cg_ - coord.cg_) * ScaleX;
+							delta.X = (point.Y - coord.Y) * ScaleX;
 						}
 						if (LogScaleY)
 						{
-							delta.cg_ = ToAxisY(point.cf_ / coord.cf_) * ScaleY;
+							delta.Y = ToAxisY(point.X / coord.X) * ScaleY;
 						}
 						else
 						{
-							delta.cg_ = (point.cf_ - coord.cf_) * ScaleY;
+							delta.Y = (point.X - coord.X) * ScaleY;
 						}
 					}
 					else
 					{
 						if (LogScaleX)
 						{
-							delta.cf_ = ToAxisX(point.cf_ / coord.cf_) * ScaleX;
+							delta.X = ToAxisX(point.X / coord.X) * ScaleX;
 						}
 						else
 						{
-							delta.cf_ = (point.cf_ - coord.cf_) * ScaleX;
+							delta.X = (point.X - coord.X) * ScaleX;
 						}
 						if (LogScaleY)
 						{
-							delta.cg_ = ToAxisY(point.cg_ / coord.cg_) * ScaleY;
+							delta.Y = ToAxisY(point.Y / coord.Y) * ScaleY;
 						}
 						else
 						{
-							delta.cg_ = (point.cg_ - coord.cg_) * ScaleY;
+							delta.Y = (point.Y - coord.Y) * ScaleY;
 						}
 					}
-					currentDistance = delta.cf_ * delta.cf_ + delta.cg_ * delta.cg_;
+					currentDistance = delta.X * delta.X + delta.Y * delta.Y;
 					break;
 				case CoordinateFocusEnum.XCoord:
 					if (LogScaleX)
 					{
-						currentDistance = Math.Abs(ToAxisX(point.cf_ / coord.cf_));
+						currentDistance = Math.Abs(ToAxisX(point.X / coord.X));
 					}
 					else
 					{
-						currentDistance = Math.Abs(point.cf_ - coord.cf_);
+						currentDistance = Math.Abs(point.X - coord.X);
 					}
 					break;
 				case CoordinateFocusEnum.YCoord:
 					if (LogScaleY)
 					{
-						currentDistance = Math.Abs(ToAxisY(point.cg_ / coord.cg_));
+						currentDistance = Math.Abs(ToAxisY(point.Y / coord.Y));
 					}
 					else
 					{
-						currentDistance = Math.Abs(point.cg_ - coord.cg_);
+						currentDistance = Math.Abs(point.Y - coord.Y);
 					}
 					break;
 				}
@@ -991,10 +991,10 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		ChartDataSeries series = SeriesItems[seriesIndex];
 		if (IsDisplayed(series))
 		{
-			DataPoint[] points = series.PointData.k();
+			DataPoint[] points = series.PointData.GetPoints();
 			if (Group.ChartType == Chart2DTypeEnum.Step)
 			{
-				points = XySeriesRenderer.BuildStepPoints(points, series);
+				points = XySeriesRenderer.TrimForHoles(points, series);
 			}
 			else if (series.UsesIntervals)
 			{
@@ -1014,8 +1014,8 @@ internal class ChartPointMapper : ChartSeriesRenderer
 		{
 			DataPoint start = points[i];
 			DataPoint end = points[i + 1];
-			bool startIsHole = series.IsHole(start.cf_) || series.IsHole(start.cg_);
-			bool endIsHole = series.IsHole(end.cf_) || series.IsHole(end.cg_);
+			bool startIsHole = series.IsHole(start.X) || series.IsHole(start.Y);
+			bool endIsHole = series.IsHole(end.X) || series.IsHole(end.Y);
 			// A segment with one hole endpoint collapses to its valid endpoint, so distance is
 			// measured to that point alone.
 			if (startIsHole && !endIsHole)
@@ -1034,61 +1034,61 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			// becomes the vertical one.
 			if (SwapAxes)
 			{
-				double startX = start.cf_;
-				double endX = end.cf_;
+				double startX = start.X;
+				double endX = end.X;
 				if (LogScaleY)
 				{
-					start.cf_ = ToAxisX(start.cg_) * ScaleX + OffsetX;
-					end.cf_ = ToAxisX(end.cg_) * ScaleX + OffsetX;
+					start.X = ToAxisX(start.Y) * ScaleX + OffsetX;
+					end.X = ToAxisX(end.Y) * ScaleX + OffsetX;
 				}
 				else
 				{
-					start.cf_ = start.cg_ * ScaleX + OffsetX;
-					end.cf_ = end.cg_ * ScaleX + OffsetX;
+					start.X = start.Y * ScaleX + OffsetX;
+					end.X = end.Y * ScaleX + OffsetX;
 				}
 				if (LogScaleX)
 				{
-					start.cg_ = ToAxisY(startX) * ScaleY + OffsetY;
-					end.cg_ = ToAxisY(endX) * ScaleY + OffsetY;
+					start.Y = ToAxisY(startX) * ScaleY + OffsetY;
+					end.Y = ToAxisY(endX) * ScaleY + OffsetY;
 				}
 				else
 				{
-					start.cg_ = startX * ScaleY + OffsetY;
-					end.cg_ = endX * ScaleY + OffsetY;
+					start.Y = startX * ScaleY + OffsetY;
+					end.Y = endX * ScaleY + OffsetY;
 				}
 			}
 			else
 			{
 				if (LogScaleX)
 				{
-					start.cf_ = ToAxisX(start.cf_) * ScaleX + OffsetX;
-					end.cf_ = ToAxisX(end.cf_) * ScaleX + OffsetX;
+					start.X = ToAxisX(start.X) * ScaleX + OffsetX;
+					end.X = ToAxisX(end.X) * ScaleX + OffsetX;
 				}
 				else
 				{
-					start.cf_ = start.cf_ * ScaleX + OffsetX;
-					end.cf_ = end.cf_ * ScaleX + OffsetX;
+					start.X = start.X * ScaleX + OffsetX;
+					end.X = end.X * ScaleX + OffsetX;
 				}
 				if (LogScaleY)
 				{
-					start.cg_ = ToAxisY(start.cg_) * ScaleY + OffsetY;
-					end.cg_ = ToAxisY(end.cg_) * ScaleY + OffsetY;
+					start.Y = ToAxisY(start.Y) * ScaleY + OffsetY;
+					end.Y = ToAxisY(end.Y) * ScaleY + OffsetY;
 				}
 				else
 				{
-					start.cg_ = start.cg_ * ScaleY + OffsetY;
-					end.cg_ = end.cg_ * ScaleY + OffsetY;
+					start.Y = start.Y * ScaleY + OffsetY;
+					end.Y = end.Y * ScaleY + OffsetY;
 				}
 			}
 			// The 3D series shift is added so the segments match where the series is drawn.
 			if (!offset.IsEmpty)
 			{
-				start.cf_ += offset.X;
-				start.cg_ += offset.Y;
-				end.cf_ += offset.X;
-				end.cg_ += offset.Y;
+				start.X += offset.X;
+				start.Y += offset.Y;
+				end.X += offset.X;
+				end.Y += offset.Y;
 			}
-			double segmentDistance = ChartMath.DistanceFromPointToSegment(start.cf_, start.cg_, end.cf_, end.cg_, x, y);
+			double segmentDistance = ChartMath.DistanceFromPointToSegment(start.X, start.Y, end.X, end.Y, x, y);
 			if (segmentDistance < minDistance)
 			{
 				minDistance = segmentDistance;
@@ -1123,55 +1123,55 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			ChartDataSeries series = SeriesItems[point.Index];
 			if (!series.IsHole(point.X) && !series.IsHole(point.Y) && !series.IsHole(nextPoint.X) && !series.IsHole(nextPoint.Y))
 			{
-				DataPoint start = DataPoint.ce_;
-				DataPoint end = DataPoint.ce_;
+				DataPoint start = DataPoint.Origin;
+				DataPoint end = DataPoint.Origin;
 				if (SwapAxes)
 				{
 					if (LogScaleX)
 					{
-						start.cf_ = point.Y * ScaleX + OffsetX;
-						end.cf_ = nextPoint.Y * ScaleX + OffsetX;
+						start.X = point.Y * ScaleX + OffsetX;
+						end.X = nextPoint.Y * ScaleX + OffsetX;
 					}
 					else
 					{
-						start.cf_ = point.Y * ScaleX + OffsetX;
-						end.cf_ = nextPoint.Y * ScaleX + OffsetX;
+						start.X = point.Y * ScaleX + OffsetX;
+						end.X = nextPoint.Y * ScaleX + OffsetX;
 					}
 					if (LogScaleY)
 					{
-						start.cg_ = point.X * ScaleY + OffsetY;
-						end.cg_ = nextPoint.X * ScaleY + OffsetY;
+						start.Y = point.X * ScaleY + OffsetY;
+						end.Y = nextPoint.X * ScaleY + OffsetY;
 					}
 					else
 					{
-						start.cg_ = point.X * ScaleY + OffsetY;
-						end.cg_ = nextPoint.X * ScaleY + OffsetY;
+						start.Y = point.X * ScaleY + OffsetY;
+						end.Y = nextPoint.X * ScaleY + OffsetY;
 					}
 				}
 				else
 				{
 					if (LogScaleX)
 					{
-						start.cf_ = point.X * ScaleX + OffsetX;
-						end.cf_ = nextPoint.X * ScaleX + OffsetX;
+						start.X = point.X * ScaleX + OffsetX;
+						end.X = nextPoint.X * ScaleX + OffsetX;
 					}
 					else
 					{
-						start.cf_ = point.X * ScaleX + OffsetX;
-						end.cf_ = nextPoint.X * ScaleX + OffsetX;
+						start.X = point.X * ScaleX + OffsetX;
+						end.X = nextPoint.X * ScaleX + OffsetX;
 					}
 					if (LogScaleY)
 					{
-						start.cg_ = point.Y * ScaleY + OffsetY;
-						end.cg_ = nextPoint.Y * ScaleY + OffsetY;
+						start.Y = point.Y * ScaleY + OffsetY;
+						end.Y = nextPoint.Y * ScaleY + OffsetY;
 					}
 					else
 					{
-						start.cg_ = point.Y * ScaleY + OffsetY;
-						end.cg_ = nextPoint.Y * ScaleY + OffsetY;
+						start.Y = point.Y * ScaleY + OffsetY;
+						end.Y = nextPoint.Y * ScaleY + OffsetY;
 					}
 				}
-				segmentDistance = ChartMath.DistanceFromPointToSegment(start.cf_, start.cg_, end.cf_, end.cg_, x, y);
+				segmentDistance = ChartMath.DistanceFromPointToSegment(start.X, start.Y, end.X, end.Y, x, y);
 				if (segmentDistance < minDistance)
 				{
 					seriesIndex = point.Index;
@@ -1229,11 +1229,11 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		if (Group.Is3DActive)
 		{
-			int depth = Host.view3D.s - Host.CountGroupsAbove(Group) - 1;
-			float shiftX = Host.view3D.fj_ * (float)depth;
-			float shiftY = Host.view3D.r * (float)depth;
-			point.cf_ += shiftX;
-			point.cg_ -= shiftY;
+			int depth = Host.view3D.GroupCount - Host.CountGroupsAbove(Group) - 1;
+			float shiftX = Host.view3D.StepX * (float)depth;
+			float shiftY = Host.view3D.StepY * (float)depth;
+			point.X += shiftX;
+			point.Y -= shiftY;
 		}
 		return point;
 	}
@@ -1251,7 +1251,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		if (PointSets != null)
 		{
-			return PointSets[index].a();
+			return PointSets[index].ToPoint();
 		}
 		return Point.Empty;
 	}
@@ -1260,7 +1260,7 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		if (PointSets != null && index >= 0 && index < PointSets.Count)
 		{
-			return PointSets[index].e();
+			return PointSets[index].GetOutline();
 		}
 		return null;
 	}

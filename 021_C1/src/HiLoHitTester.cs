@@ -27,9 +27,9 @@ class HiLoHitTester : ChartPointMapper
 			double[] dataValue = cds.GetValueArray(pointIndex);
 			if (!cds.IsHole(dataValue[0]) && !cds.IsHole(dataValue[1]) && !cds.IsHole(dataValue[2]))
 			{
-				p.cf_ = dataValue[0];
+				p.X = dataValue[0];
 				// The point's value sits at the middle of the line, e.g. ends 10 and 20 give 15.
-				p.cg_ = 0.5 * (dataValue[1] + dataValue[2]);
+				p.Y = 0.5 * (dataValue[1] + dataValue[2]);
 			}
 		}
 		return p;
@@ -48,7 +48,7 @@ class HiLoHitTester : ChartPointMapper
 				int count = dataValue.Length;
 				// With only three values the box is as wide as the line; open and close values
 				// widen it by a symbol on each side, other types use the symbol size alone.
-				int closeSize = cds.LineStyle.sx;
+				int closeSize = cds.LineStyle.Thickness;
 				if (count > 3)
 				{
 					if (Group.ChartType.Equals(Chart2DTypeEnum.HiLoOpenClose))
@@ -92,7 +92,7 @@ class HiLoHitTester : ChartPointMapper
 		fp = -1;
 		// Single-axis focus compares in data units, so the mouse pixel is turned into a data
 		// coordinate once here; the both-axes case works in pixels and leaves it unused.
-		DataPoint fCoord = (coordinateFocus != CoordinateFocusEnum.XandYCoord) ? this.GetCoordAt(XPixel, YPixel) : DataPoint.ce_;
+		DataPoint fCoord = (coordinateFocus != CoordinateFocusEnum.XandYCoord) ? this.GetCoordAt(XPixel, YPixel) : DataPoint.Origin;
 		double minDist = double.MaxValue;
 		double dist = 0;
 		int sCount = SeriesItems.Count;
@@ -148,19 +148,19 @@ class HiLoHitTester : ChartPointMapper
 			                    }
 								break;
 							case CoordinateFocusEnum.XCoord:
-								dist = Math.Abs(dataValue[0] - fCoord.cf_);
+								dist = Math.Abs(dataValue[0] - fCoord.X);
 								break;
 							case CoordinateFocusEnum.YCoord:
 								// A mouse Y anywhere between the two ends is a direct hit, in
 								// either order of the ends.
-								if (dataValue[2] <= fCoord.cg_ && fCoord.cg_ <= dataValue[1])
+								if (dataValue[2] <= fCoord.Y && fCoord.Y <= dataValue[1])
 									dist = 0;
-								else if (dataValue[1] <= fCoord.cg_ && fCoord.cg_ <= dataValue[2])
+								else if (dataValue[1] <= fCoord.Y && fCoord.Y <= dataValue[2])
 									dist = 0;
 								else
 								{
-                                    double dist1 = Math.Abs(dataValue[1] - fCoord.cg_);
-									dist = Math.Abs(dataValue[2] - fCoord.cg_);
+                                    double dist1 = Math.Abs(dataValue[1] - fCoord.Y);
+									dist = Math.Abs(dataValue[2] - fCoord.Y);
                                     if (dist1 < dist)
                                         dist = dist1;
 								}

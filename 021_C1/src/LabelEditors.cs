@@ -321,7 +321,7 @@ class ChartLabelsEditorForm : ListEditorForm
 			
 			// A RotationOverride of zero is passed as NaN.
 			double angle = label.RotationOverride!=0 ? label.RotationOverride : double.NaN;
-			label.State.Render( e.Graphics, PreviewPanel.ClientRectangle, angle  );
+			label.State.Draw(e.Graphics, PreviewPanel.ClientRectangle);
 		}
 	}
 	protected override object CreateItem()
@@ -332,7 +332,7 @@ class ChartLabelsEditorForm : ListEditorForm
 		label.Text = label.Name;
 		// New labels are placed at the centre of the chart rectangle, e.g. X 10, width 200 gives X
 		// 110.
-		Rectangle rcChart = labels.OwnerChart.ChartAreaCore.ChartData.ChartRect;
+		Rectangle rcChart = labels.OwnerChart.ChartAreaCore.Bounds;
 		label.AttachMethodData.X = rcChart.X + rcChart.Width / 2;
 		label.AttachMethodData.Y = rcChart.Y + rcChart.Height / 2;
 		label.AttachMethodData.GroupIndex = 0;
@@ -424,17 +424,17 @@ class FillPickerForm : PopupDialogForm
 	public Color FillColor1
 	{
 		get
-		{  return btnColor1.Color; }
+		{  return btnColor1.SelectedColor; }
 		set
-		{	btnColor1.Color = value; }
+		{	btnColor1.SelectedColor = value; }
 	}
 
 	public Color FillColor2
 	{
 		get
-		{	return btnColor2.Color; }
+		{	return btnColor2.SelectedColor; }
 		set
-		{   btnColor2.Color = value; }
+		{   btnColor2.SelectedColor = value; }
 	}
 
 	public GradientStyleEnum GradientStyle
@@ -635,7 +635,7 @@ class FillPickerForm : PopupDialogForm
 		// 
 		// btnColor1
 		// 
-		this.btnColor1.Color = System.Drawing.Color.Red;
+		this.btnColor1.SelectedColor = System.Drawing.Color.Red;
 		this.btnColor1.Location = new System.Drawing.Point(8, 34);
 		this.btnColor1.Name = "btnColor1";
 		this.btnColor1.Size = new System.Drawing.Size(100, 22);
@@ -646,7 +646,7 @@ class FillPickerForm : PopupDialogForm
 		// 
 		// btnColor2
 		// 
-		this.btnColor2.Color = System.Drawing.Color.Red;
+		this.btnColor2.SelectedColor = System.Drawing.Color.Red;
 		this.btnColor2.Location = new System.Drawing.Point(180, 34);
 		this.btnColor2.Name = "btnColor2";
 		this.btnColor2.Size = new System.Drawing.Size(100, 22);
@@ -722,7 +722,7 @@ class FillPickerForm : PopupDialogForm
 	protected override bool CloseOnDeactivate
 	{
 		// The popup stays open while either colour button's drop-down is active.
-		get { return !btnColor1.SplitActive && !btnColor2.SplitActive; }
+		get { return !btnColor1.DropDownOpen && !btnColor2.DropDownOpen; }
 	}
 
 	/// <summary>

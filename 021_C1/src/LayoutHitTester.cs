@@ -171,7 +171,7 @@ class LayoutHitTester : BarHitTester
 		for (; si < sCount; si++) 
 		{
 			ChartDataSeries cds = SeriesItems[si];			
-			int pCount = cds.PointData.k().Length;
+			int pCount = cds.PointData.GetPoints().Length;
 			for (int i = 0; i < pCount; i++)
 			{
 
@@ -196,7 +196,7 @@ class LayoutHitTester : BarHitTester
 			int si2 = svIndex; 
 			int pIndex2;
 			int fp2;
-			if (PointSets.b(XPixel, YPixel, minDist, ref si2, out pIndex2, out fp2))
+			if (PointSets.HitTest(XPixel, YPixel, minDist, ref si2, out pIndex2, out fp2))
 			{
 				sIndex = si2;
 				pIndex = pIndex2;

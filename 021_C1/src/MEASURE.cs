@@ -58,7 +58,7 @@ internal class PieChartRenderer : SeriesRenderer
 		if (r.Height <= 0 || r.Width <= 0)
 			return 0;
 
-		bool legendVerticalLocation = Layout.x.IsVertical;
+		bool legendVerticalLocation = Layout.PrimaryXAxis.IsVertical;
 		bool legendOverlaySeries = Group.IsStackable;
 
 		int side = 0;
@@ -134,19 +134,19 @@ internal class PieChartRenderer : SeriesRenderer
 
 			// Only the axis compass decides which side of each pie the label goes on; the X or Y
 			// offset is relative to the pie square, with half of width as the gap.
-			CompassEnum compass = Layout.x.AxisCompass;
+			C1.Win.C1Chart.CompassEnum compass = Layout.PrimaryXAxis.AxisCompass;
 			switch (compass)
 			{
-				case CompassEnum.North:
+				case C1.Win.C1Chart.CompassEnum.North:
 					legendMarkerBounds.Y = -legendMarkerBounds.Height - width / 2;
 					break;
-				case CompassEnum.South:
+				case C1.Win.C1Chart.CompassEnum.South:
 					legendMarkerBounds.Y = side + width / 2;
 					break;
-				case CompassEnum.East:
+				case C1.Win.C1Chart.CompassEnum.East:
 					legendMarkerBounds.X = side + width / 2;
 					break;
-				case CompassEnum.West:
+				case C1.Win.C1Chart.CompassEnum.West:
 					legendMarkerBounds.X = - legendMarkerBounds.Width - width / 2;
 					break;
 			}
@@ -166,7 +166,7 @@ internal class PieChartRenderer : SeriesRenderer
 	private Size GetLegendMarkerSize(Graphics g, Size maxSize)
 	{
 		Size markerSize = Size.Empty;
-		ChartAxis nn = Layout.x;
+		ChartAxis nn = Layout.PrimaryXAxis;
 		if (nn.Visible && nn.AnnotationMethod == AnnotationMethodEnum.ValueLabels && nn.ValueLabels.Count > 0)
 		{
 			Graphics tmpGr = null;
@@ -283,11 +283,11 @@ internal class PieChartRenderer : SeriesRenderer
 			bool stacked = Group.Stacked;
 			PieSliceList deferredDepthBorders = null;
 			
-			is3d = Canvas.view3D.ff_ && Group.Use3D;
+			is3d = Canvas.view3D.IsDepthVisible && Group.Use3D;
 			if (is3d)
 			{
 				deferredDepthBorders = new PieSliceList();
-				Canvas.view3D.d();
+				Canvas.view3D.RecalculateProjection();
 			}
 			
 			Rectangle plotarea = Canvas.Bounds;	
@@ -325,7 +325,7 @@ internal class PieChartRenderer : SeriesRenderer
 					}
 				}
 			}
-			position = cd.PointStylesList.e();
+			position = cd.PointStylesList.MaxOffset();
 			if (position > otherOffset)
 				otherOffset = position;
 
@@ -355,7 +355,7 @@ internal class PieChartRenderer : SeriesRenderer
 			PieGeometry pieGeometry = new PieGeometry(Canvas, Group, ToRectangleF(plotarea), numTracks, numColumns, numSeries, numSets);
 			Group.Plot = pieGeometry;
 
-			bool DoubleBufferringReq = HostControl.ac;
+			bool DoubleBufferringReq = HostControl.HasDrawDataSeriesHandlers;
 			FillCollection fills = SuppressFills ? new FillCollection() : null;
 			
 			for (int s = 0; s < numSets; s++)
@@ -372,7 +372,7 @@ internal class PieChartRenderer : SeriesRenderer
 						if (dataCount > 0)
 						{
 							if (s < dataCount)
-								value = cds.Y.d(s);
+								value = cds.Y.ValueAt(s);
 							else
 								value = cd.Hole;
 							// accumulate the total of this pie
@@ -383,7 +383,7 @@ internal class PieChartRenderer : SeriesRenderer
 						}
 					}
 				}
-				pieGeometry.ce(s, total);
+				pieGeometry.AccumulateValue(s, total);
 				
 				double tempAngle = 0;
 				Rectangle bounds = initialBounds;
@@ -416,8 +416,8 @@ internal class PieChartRenderer : SeriesRenderer
 					// Leaves a 1/20 margin of the side on each edge of the cell.
 					bounds.Inflate(ToPixelIntPair(-chartWidth, 20), ToPixelIntPair(-chartWidth, 20));
 				}
-				pieGeometry.am[s].X = bounds.X + bounds.Width / 2;
-				pieGeometry.am[s].Y = bounds.Y + bounds.Height / 2;
+				pieGeometry.labelAnchors[s].X = bounds.X + bounds.Width / 2;
+				pieGeometry.labelAnchors[s].Y = bounds.Y + bounds.Height / 2;
 				
 				if (!stacked && newLegendBoundsNotEmpty)
 				{
@@ -436,7 +436,7 @@ internal class PieChartRenderer : SeriesRenderer
 						locBounds.Width = newLegendBounds.Width;
 					}
 					// Draw the Pie label here:
-					ChartAxis nn = Layout.x;
+					ChartAxis nn = Layout.PrimaryXAxis;
 					if (nn.ValueLabels.Count > s)
 					{
 						ValueLabel valLab = nn.ValueLabels[s];
@@ -456,11 +456,11 @@ internal class PieChartRenderer : SeriesRenderer
 				// record this pie's radius
 				if (stacked)
 				{
-					pieGeometry.c(s, ToPixelInt(bounds.Width));
+					pieGeometry.SetPointValue(s, ToPixelInt(bounds.Width));
 				}
 				else
 				{
-					pieGeometry.e(ToPixelInt(bounds.Width));
+					pieGeometry.SetDefaultValue(ToPixelInt(bounds.Width));
 				}
 
 				position = 0;
@@ -472,7 +472,7 @@ internal class PieChartRenderer : SeriesRenderer
 						if (dataCount > 0)
 						{
 							if (s < dataCount)
-								value = cds.Y.d(s);
+								value = cds.Y.ValueAt(s);
 							else
 								value = cd.Hole;
 							
@@ -494,7 +494,7 @@ internal class PieChartRenderer : SeriesRenderer
 								double startAngle = tempAngle - PieStart;
 								Rectangle sweepBounds = bounds;
 								
-								PointStyle ps = cd.PointStylesList.c(position, s);
+								PointStyle ps = cd.PointStylesList.FindPointStyle(position, s);
 
 								int offset = ps != null?ps.Offset:cds.Offset;
 								if (offset > 0 && !stacked)
@@ -510,13 +510,13 @@ internal class PieChartRenderer : SeriesRenderer
 									}
 									else
 									{
-										pieGeometry.j(position, s, sweepBounds.X + ToPixelInt(sweepBounds.Width), sweepBounds.Y + ToPixelInt(sweepBounds.Height), startAngle, AdjustAngle(-value));
+										pieGeometry.SetSliceBounds(position, s, sweepBounds.X + ToPixelInt(sweepBounds.Width), sweepBounds.Y + ToPixelInt(sweepBounds.Height), startAngle, AdjustAngle(-value));
 									}
 								}
 								else
 									if (!is3d)
 								{
-									pieGeometry.j(position, s, bounds.X + ToPixelInt(bounds.Width), bounds.Y + ToPixelInt(bounds.Height), startAngle, AdjustAngle(-value));
+									pieGeometry.SetSliceBounds(position, s, bounds.X + ToPixelInt(bounds.Width), bounds.Y + ToPixelInt(bounds.Height), startAngle, AdjustAngle(-value));
 								}
 								RectangleF sweepBoundsF = new RectangleF(sweepBounds.X, sweepBounds.Y, sweepBounds.Width, sweepBounds.Height);
 								DrawDataSeriesEventArgs dd = null;
@@ -539,11 +539,11 @@ internal class PieChartRenderer : SeriesRenderer
 									{
 										if (ps != null)
 										{
-											brush = ps.FillStyle.d(sweepBoundsF);
+											brush = ps.FillStyle.GetBrush(sweepBoundsF);
 										}
 										else
 										{
-											brush = cds.FillStyle.d(sweepBoundsF);
+											brush = cds.FillStyle.GetBrush(sweepBoundsF);
 										}
 									}
 									if (HasOwnOutline)
@@ -625,7 +625,7 @@ internal class PieChartRenderer : SeriesRenderer
 							}
 							else
 							{
-								pieGeometry.j(position, s, cd.Hole, cd.Hole, 0.0, 0.0);
+								pieGeometry.SetSliceBounds(position, s, cd.Hole, cd.Hole, 0.0, 0.0);
 							}
 						}
 					}
@@ -649,11 +649,11 @@ internal class PieChartRenderer : SeriesRenderer
 					float offsetY = (bounds.Height-outerhieght)/2;
 
 					if (stacked)
-						pieGeometry.g(s, bounds.Width*z/2.0, yd*z/2);
+						pieGeometry.SetPointAngles(s, bounds.Width*z/2.0, yd*z/2);
 					else
-						pieGeometry.f(bounds.Width*z/2.0, yd*z/2);
+						pieGeometry.SetBaseAndTotal(bounds.Width*z/2.0, yd*z/2);
 
-					pieGeometry.aq = (int)offsetY;
+					pieGeometry.labelYOffset = (int)offsetY;
 
 					//Sort the slice shapes by z-axis order
 					HitShapeList zBuffer = new HitShapeList();
@@ -684,8 +684,8 @@ internal class PieChartRenderer : SeriesRenderer
 						// Slice angles are turned into angles on the flattened ellipse. A reversed
 						// end wraps by a full turn, and a full 360-degree slice is forced to a
 						// whole turn so it is not reduced to nothing.
-						double startAngle = pieGeometry.o(s, pieBorder.StartAngle*Math.PI/180, true);
-						double endAngle = pieGeometry.o(s, (pieBorder.StartAngle+pieBorder.SweepAngle)*Math.PI/180, true);
+						double startAngle = pieGeometry.GetPointAngleAt(s, pieBorder.StartAngle*Math.PI/180, true);
+						double endAngle = pieGeometry.GetPointAngleAt(s, (pieBorder.StartAngle+pieBorder.SweepAngle)*Math.PI/180, true);
 						if (endAngle < startAngle)
 							endAngle += 2*Math.PI;
 						if (pieBorder.SweepAngle == 360)
@@ -694,7 +694,7 @@ internal class PieChartRenderer : SeriesRenderer
 						float tmp_startAngle = (float)(startAngle*180/Math.PI);
 						float tmp_sweepAngle = (float)((endAngle-startAngle)*180/Math.PI);
 
-						pieGeometry.j(pieBorder.SeriesIndex, pieBorder.PointIndex, tmp.X + tmp.Width/2, tmp.Y + tmp.Height/2, tmp_startAngle, tmp_sweepAngle);
+						pieGeometry.SetSliceBounds(pieBorder.SeriesIndex, pieBorder.PointIndex, tmp.X + tmp.Width/2, tmp.Y + tmp.Height/2, tmp_startAngle, tmp_sweepAngle);
 						pieBorder.StartAngle = tmp_startAngle;
 						pieBorder.SweepAngle = tmp_sweepAngle;
 
@@ -758,7 +758,7 @@ internal class PieChartRenderer : SeriesRenderer
 								if (!c.IsEmpty) {
 									PathFill chp3d = new PathFill(c, p);
 									RectangleF bounds0 = p.GetBounds();
-									bounds0.Height += Sizer.r(Sizer.r_);
+									bounds0.Height += Sizer.ScaleForBounds(Sizer.EdgeWidth);
 									chp3d.Bounds = bounds0;
 									fills.Add(chp3d);
 								}
@@ -770,7 +770,7 @@ internal class PieChartRenderer : SeriesRenderer
 
 					zBuffer.RemoveHidden();
 					zBuffer.Reverse();
-					pieGeometry.w(s, zBuffer);
+					pieGeometry.SetSliceLabels(s, zBuffer);
 
 					foreach (PieSlice pieBorder in deferredDepthBorders)
 					{
@@ -858,9 +858,9 @@ internal class PieChartRenderer : SeriesRenderer
 
 			if (fills != null) {
 				if (is3d) {
-					Sizer.t(g, fills, Sizer.d_, ChartResources.Default);
+					Sizer.DrawItems(g, fills, Sizer.Bounds, ChartResources.Default);
 				} else {
-					Sizer.s(g, fills);
+					Sizer.Draw(g, fills);
 				}
 				fills.Dispose();
 			}
@@ -970,8 +970,8 @@ internal class PieSliceGroups
 		{
 			for (int p = 0; p < Pnts.Length; p++)
 			{
-				if (!cds.IsHole(Pnts[p].cf_))
-					Pnts[p].cf_ = C1ChartDataConverter.RoundForDisplay(Pnts[p].cf_);
+				if (!cds.IsHole(Pnts[p].X))
+					Pnts[p].X = C1ChartDataConverter.RoundForDisplay(Pnts[p].X);
 			}
 		}
 
@@ -992,25 +992,25 @@ internal class PieSliceGroups
 			if(FirstTime)
 			{
 				FirstTime = false;
-				PrevVal = Pnts[i].cf_;
+				PrevVal = Pnts[i].X;
 			}
 			else
 			{
-				if (PrevVal == Pnts[i].cf_)
+				if (PrevVal == Pnts[i].X)
 					doRepetitive = true;
 				else
 					doRepetitive = false;
-				PrevVal = Pnts[i].cf_;
+				PrevVal = Pnts[i].X;
 			}
-			if(!cds.IsHole(Pnts[i].cf_))
+			if(!cds.IsHole(Pnts[i].X))
 			{
-				if (cds.Display == SeriesDisplayEnum.ExcludeHoles && cds.IsHole(Pnts[i].cg_)) continue;
-				while(j < SummsCount && GroupAt(j).XValue < Pnts[i].cf_) j++;
+				if (cds.Display == SeriesDisplayEnum.ExcludeHoles && cds.IsHole(Pnts[i].Y)) continue;
+				while(j < SummsCount && GroupAt(j).XValue < Pnts[i].X) j++;
 				if (j < SummsCount)
 				{
-					if (GroupAt(j).XValue != Pnts[i].cf_)
+					if (GroupAt(j).XValue != Pnts[i].X)
 					{
-						searchSummOB = new XGroup(Pnts[i].cf_, _numRecords);
+						searchSummOB = new XGroup(Pnts[i].X, _numRecords);
 						_dataByValue.Insert(j, searchSummOB);
 						SummsCount = _dataByValue.Count;
 					}
@@ -1021,13 +1021,13 @@ internal class PieSliceGroups
 				}
 				else
 				{
-					searchSummOB = new XGroup(Pnts[i].cf_, _numRecords);
+					searchSummOB = new XGroup(Pnts[i].X, _numRecords);
 					_dataByValue.Add(searchSummOB); // Pay attention: Here I suppose that the items are sorted
 					SummsCount = _dataByValue.Count;
 				}
-				double data = C1ChartDataConverter.ConvertToType(Pnts[i].cg_, cds.Y.DataType);
+				double data = C1ChartDataConverter.ConvertToType(Pnts[i].Y, cds.Y.DataType);
 				if(!cds.IsHole(data))
-					searchSummOB.Points.Add(new PointEntry(Pnts[i].cg_, s, i, doRepetitive));
+					searchSummOB.Points.Add(new PointEntry(Pnts[i].Y, s, i, doRepetitive));
 			}
 		}
 	}

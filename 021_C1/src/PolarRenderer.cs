@@ -39,8 +39,8 @@ internal class PolarRenderer : SeriesRenderer
         this.Group.Plot = null;
         if (this.Canvas.Visible)
         {
-            ChartAxis pl = this.Layout.x;
-            ChartAxis pl2 = this.Layout.y;
+            ChartAxis pl = this.Layout.PrimaryXAxis;
+            ChartAxis pl2 = this.Layout.PrimaryYAxis;
 
             // Make sure the layout was performed
             if (pl.CircularSettings == null)
@@ -55,7 +55,7 @@ internal class PolarRenderer : SeriesRenderer
             ChartData cd = this.Group.ChartData;
             // Point styles also come into play when highlighting is on, so index maps are built
             // even when no point styles are defined.
-            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.q;
+            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.HasActivation;
 
             // Clip the chart to the chart's boundaries
             GraphicsPath gpClip = new GraphicsPath();
@@ -66,7 +66,7 @@ internal class PolarRenderer : SeriesRenderer
             gpClip.Dispose();
             gpClip = null;
 
-            bz plot = new bz(this.Canvas, this.Group);
+            CircularSeriesBase plot = new CircularSeriesBase(this.Canvas, this.Group);
             this.Group.Plot = plot;
 
             if (cd.SeriesList.Count > 0)
@@ -138,14 +138,14 @@ internal class PolarRenderer : SeriesRenderer
                                     // With no override from the event, a point style stored at the
                                     // series' color index supplies the line before the series' own
                                     // line style does.
-                                    PointStyle ps = cd.PointStylesList.a(iColor);
+                                    PointStyle ps = cd.PointStylesList.GetSeriesStyle(iColor);
                                     if (ps != null)
                                     {
-                                        currentPen = ps.LineStyle.d();
+                                        currentPen = ps.LineStyle.CreatePen();
                                     }
                                     else
                                     {
-                                        currentPen = current.LineStyle.d();
+                                        currentPen = current.LineStyle.CreatePen();
                                     }
                                 }
 
@@ -166,7 +166,7 @@ internal class PolarRenderer : SeriesRenderer
                                 }
 
                                 // Loop through each entry and draw to the screen
-                                SegmentList ppw = new SegmentList(cd.Hole, current.PointData.k());
+                                SegmentList ppw = new SegmentList(cd.Hole, current.PointData.GetPoints());
                                 // ExcludeHoles drops hole values; Show keeps them as breaks that
                                 // split the series into separate segments.
                                 ppw.RemoveNaN = (current.Display == SeriesDisplayEnum.ExcludeHoles);
@@ -211,7 +211,7 @@ internal class PolarRenderer : SeriesRenderer
                                             {
                                                 if (showList[j])
                                                 {
-                                                    plot.j(iColor, pts[j]);
+                                                    plot.AddExtraPoint(iColor, pts[j]);
                                                 }
                                             }
                                         }
@@ -223,7 +223,7 @@ internal class PolarRenderer : SeriesRenderer
                                             // The X value is an angle offset by the axis start
                                             // angle and then converted by the polar settings
                                             // before the trig below.
-                                            double x = pts[j].cf_ + pl.StartAngle;
+                                            double x = pts[j].X + pl.StartAngle;
                                             double y;
                                             // Radius is measured from the Y axis end nearest the
                                             // center. For example, with Min 10, Max 50 and not
@@ -231,32 +231,32 @@ internal class PolarRenderer : SeriesRenderer
                                             // reversed, it lies at 50 - 30 = 20.
                                             if (bInvert)
                                             {
-                                                y = hMax - pts[j].cg_;
+                                                y = hMax - pts[j].Y;
                                             }
                                             else
                                             {
-                                                y = pts[j].cg_ - hMin;
+                                                y = pts[j].Y - hMin;
                                             }
 
-                                            x = this.Group.Polar.b(x);
+                                            x = this.Group.Polar.ToRadiansIfDegrees(x);
 
                                             // Points whose absolute value lies outside the Y range
                                             // are flagged, and no symbol is drawn for them.
-                                            bHighlight[j] = (Math.Abs(pts[j].cg_) > hMax || (Math.Abs(pts[j].cg_) < hMin));
-                                            pts[j].cf_ = (y * Math.Cos(x));
+                                            bHighlight[j] = (Math.Abs(pts[j].Y) > hMax || (Math.Abs(pts[j].Y) < hMin));
+                                            pts[j].X = (y * Math.Cos(x));
                                             // Y is negated because screen Y grows downward, which
                                             // keeps angles turning counter-clockwise on screen.
-                                            pts[j].cg_ = (-(y * Math.Sin(x)));
+                                            pts[j].Y = (-(y * Math.Sin(x)));
 
                                             // A reversed X axis flips the vertical component,
                                             // mirroring the plot top to bottom.
                                             if (bMirrored)
                                             {
-                                                pts[j].cg_ = -pts[j].cg_;
+                                                pts[j].Y = -pts[j].Y;
                                             }
                                         }
 
-                                        PointF[] pta = pc.i(pts);
+                                        PointF[] pta = pc.TransformToPointFs(pts);
 
                                         Int32 ptcount = pts.Length;
                                         if ((ptcount > 1) && (currentPen != null))
@@ -318,11 +318,11 @@ internal class PolarRenderer : SeriesRenderer
                                             if (SuperPlotDescriptor != null)
                                             {
                                                 CurvePainter gpd = new CurvePainter(currentPen.Color,
-                                                    lines, this.Sizer.r(currentPen.Width), g.Clip);
+                                                    lines, this.Sizer.ScaleForBounds(currentPen.Width), g.Clip);
 
                                                 // Marks the path as straight when it is a line fit
                                                 // or has too few points to have been curved.
-                                                gpd.j = (fitType == FitTypeEnum.Line || pta.Length < 4);
+                                                gpd.Closed = (fitType == FitTypeEnum.Line || pta.Length < 4);
 
                                                 SuperPlotDescriptor.Add(gpd);
                                             }
@@ -361,20 +361,20 @@ internal class PolarRenderer : SeriesRenderer
                                                     // style takes priority over the series symbol.
                                                     if (!bHighlight[j])
                                                     {
-                                                        PointStyle rs = (pInds != null) ? cd.PointStylesList.c(cd.SeriesList.IndexOf(current), pInds[j]) : null;
+                                                        PointStyle rs = (pInds != null) ? cd.PointStylesList.FindPointStyle(cd.SeriesList.IndexOf(current), pInds[j]) : null;
                                                         if (SuperPlotDescriptor != null)
                                                         {
                                                             if (rs != null)
                                                             {
                                                                 SuperPlotDescriptor.Add(
                                                                     new SymbolPainter(rs.SymbolStyle.Color, pta[j], rs.SymbolStyle.Shape,
-                                                                    this.Sizer.r(rs.SymbolStyle.Size)));
+                                                                    this.Sizer.ScaleForBounds(rs.SymbolStyle.Size)));
                                                             }
                                                             else if (ss != null)
                                                             {
                                                                 SuperPlotDescriptor.Add(
                                                                     new SymbolPainter(ss.MarkerColor, pta[j], current.SymbolStyle.Shape,
-                                                                        this.Sizer.r(ss.Size)));
+                                                                        this.Sizer.ScaleForBounds(ss.Size)));
                                                             }
                                                         }
                                                         else
@@ -427,11 +427,11 @@ internal class PolarRenderer : SeriesRenderer
                 // processed.
                 if (SuperPlotDescriptor != null)
                 {
-                    this.Sizer.s(g, SuperPlotDescriptor);
+                    this.Sizer.Draw(g, SuperPlotDescriptor);
                     SuperPlotDescriptor.Dispose();
                 }
 
-                pc.c();
+                pc.Reset();
             } // Any data to plot
 
             g.Restore(gs);

@@ -38,8 +38,8 @@ internal class RadarRenderer : SeriesRenderer
         this.Group.Plot = null;
         if (this.Canvas.Visible)
         {
-            ChartAxis pl = this.Layout.x;
-            ChartAxis pl2 = this.Layout.y;
+            ChartAxis pl = this.Layout.PrimaryXAxis;
+            ChartAxis pl2 = this.Layout.PrimaryYAxis;
 
             // Make sure the layout was performed
             if (pl.CircularSettings == null)
@@ -52,7 +52,7 @@ internal class RadarRenderer : SeriesRenderer
             ChartData cd = this.Group.ChartData;
             // Highlighting also turns on point-style handling, so index maps are built even when
             // no point styles are defined.
-            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.q;
+            bool bPointStyles = (cd.PointStylesList.Count > 0) || cd.HighLight.HasActivation;
 
             // Clip the chart to the chart's boundaries
             GraphicsPath gpClip = new GraphicsPath();
@@ -61,7 +61,7 @@ internal class RadarRenderer : SeriesRenderer
             gpClip.Dispose();
             gpClip = null;
 
-            ca plot = new ca(this.Canvas, this.Group);
+            CircularCategorySeries plot = new CircularCategorySeries(this.Canvas, this.Group);
             this.Group.Plot = plot;
 
             if (cd.SeriesList.Count > 0)
@@ -87,14 +87,14 @@ internal class RadarRenderer : SeriesRenderer
                 if (this.Group.Stacked)
                 {
                     RadarFill.Accumulate();
-                    plot.a(RadarFill);
+                    plot.SetCategoryMap(RadarFill);
                 }
 
                 // Each group entry gets its own spoke. For example, 6 entries on a 360-degree
                 // sweep space the spokes 60 degrees apart, converted to radians by the circular
                 // settings.
                 int iDataSeriesMax = RadarFill.Count;
-                double radStep = pl.CircularSettings.b(pl.SweepAngle / iDataSeriesMax);
+                double radStep = pl.CircularSettings.ToRadiansIfDegrees(pl.SweepAngle / iDataSeriesMax);
                 // Adding PI/2 rotates spoke 0 a quarter turn from the configured start angle.
                 double startRadianRad = pl.CircularSettings.GetStartRadians() + Math.PI / 2;
 
@@ -103,12 +103,12 @@ internal class RadarRenderer : SeriesRenderer
                 DataPoint[] cp = new DataPoint[iDataSeriesMax];
                 if (bFilled)
                 {
-                    plot.zp = new ArrayList();
+                    plot.Pending = new ArrayList();
                 }
 
                 // The host flag decides whether DrawDataSeries is raised at all; when it is not,
                 // drawDataSeriesArgs stays null in the checks below.
-                bool bUseDrawDSEvent = this.HostControl.ac;
+                bool bUseDrawDSEvent = this.HostControl.HasDrawDataSeriesHandlers;
 
                 // Loop through each series to draw the data...note that we draw them in
                 // backwards order to properly draw the stacked data
@@ -163,14 +163,14 @@ internal class RadarRenderer : SeriesRenderer
                             }
                             else
                             {
-                                PointStyle ps = cd.PointStylesList.a(si);
+                                PointStyle ps = cd.PointStylesList.GetSeriesStyle(si);
                                 if (ps != null)
                                 {
-                                    currentPen = ps.LineStyle.d();
+                                    currentPen = ps.LineStyle.CreatePen();
                                 }
                                 else
                                 {
-                                    currentPen = current.LineStyle.d(true);
+                                    currentPen = current.LineStyle.CreatePen(true);
                                 }
                             }
 
@@ -182,7 +182,7 @@ internal class RadarRenderer : SeriesRenderer
                                 }
                                 else
                                 {
-                                    BrushFill = current.FillStyle.d(this.PlotBounds);
+                                    BrushFill = current.FillStyle.GetBrush(this.PlotBounds);
                                 }
                             }
 
@@ -204,17 +204,17 @@ internal class RadarRenderer : SeriesRenderer
 
                             for (pInd = 0; pInd < iDataSeriesMax; pInd++)
                             {
-                                PieSliceGroups.PointEntry ds = RadarFill.GetGroupAt(pInd).b(si);
+                                PieSliceGroups.PointEntry ds = RadarFill.GetGroupAt(pInd).FindPoint(si);
 
                                 // A series with no value at this spoke gets the empty point, which
                                 // has a NaN angle and is dropped below.
                                 if (ds == null)
                                 {
-                                    cp[pInd] = DataPoint.cb_;
+                                    cp[pInd] = DataPoint.Empty;
                                 }
                                 else
                                 {
-                                    cp[pInd].cf_ = pInd * radStep;
+                                    cp[pInd].X = pInd * radStep;
 
                                     // In a filled radar, a hole is drawn at the center, which is
                                     // the Max end when the axis is reversed, so the filled shape
@@ -223,16 +223,16 @@ internal class RadarRenderer : SeriesRenderer
                                     {
                                         if (bInvert)
                                         {
-                                            cp[pInd].cg_ = hMax;
+                                            cp[pInd].Y = hMax;
                                         }
                                         else
                                         {
-                                            cp[pInd].cg_ = hMin;
+                                            cp[pInd].Y = hMin;
                                         }
                                     }
                                     else
                                     {
-                                        cp[pInd].cg_ = ds.Value;
+                                        cp[pInd].Y = ds.Value;
                                     }
 
                                     iDataPoints++;
@@ -244,10 +244,10 @@ internal class RadarRenderer : SeriesRenderer
                             cpInd = 0;
                             for (pInd = 0; pInd < iDataSeriesMax; pInd++)
                             {
-                                if (!Double.IsNaN(cp[pInd].cf_))
+                                if (!Double.IsNaN(cp[pInd].X))
                                 {
-                                    cpWithoutNulls[cpInd].cf_ = cp[pInd].cf_;
-                                    cpWithoutNulls[cpInd].cg_ = cp[pInd].cg_;
+                                    cpWithoutNulls[cpInd].X = cp[pInd].X;
+                                    cpWithoutNulls[cpInd].Y = cp[pInd].Y;
                                     cpInd++;
                                 }
                             }
@@ -258,9 +258,9 @@ internal class RadarRenderer : SeriesRenderer
                             {
                                 for (int ii = 0; ii < cpWithoutNulls.Length; ii++)
                                 {
-                                    if (cpWithoutNulls[ii].cf_ == 0)
+                                    if (cpWithoutNulls[ii].X == 0)
                                     {
-                                        cpWithoutNulls[ii].cf_ = Double.Epsilon;
+                                        cpWithoutNulls[ii].X = Double.Epsilon;
                                     }
                                 }
                             }
@@ -271,7 +271,7 @@ internal class RadarRenderer : SeriesRenderer
                             // can be closed across the wrap-around gap.
                             bool startNull = false;
                             bool endNull = false;
-                            DataPoint startPoint = DataPoint.cb_;
+                            DataPoint startPoint = DataPoint.Empty;
                             DataPoint endPoint = startPoint;
                             int peakCount = 0;
 
@@ -287,28 +287,28 @@ internal class RadarRenderer : SeriesRenderer
                                     bHighlight.Initialize();
                                     for (pInd = 0; pInd < count; pInd++)
                                     {
-                                        double x = pts[pInd].cf_ + startRadianRad;
+                                        double x = pts[pInd].X + startRadianRad;
                                         double y;
                                         if (bInvert)
                                         {
-                                            y = hMax - pts[pInd].cg_;
+                                            y = hMax - pts[pInd].Y;
                                         }
                                         else
                                         {
-                                            y = pts[pInd].cg_ - hMin;
+                                            y = pts[pInd].Y - hMin;
                                         }
                                         // Unlike the polar case, this uses signed values, so
                                         // negative values below Min are flagged too.
-                                        bHighlight[pInd] = (pts[pInd].cg_ > hMax || pts[pInd].cg_ < hMin);
+                                        bHighlight[pInd] = (pts[pInd].Y > hMax || pts[pInd].Y < hMin);
 
-                                        pts[pInd].cf_ = (y * Math.Cos(x));
+                                        pts[pInd].X = (y * Math.Cos(x));
                                         // Here a reversed X axis flips the horizontal component,
                                         // mirroring the plot left to right.
                                         if (bMirrored)
                                         {
-                                            pts[pInd].cf_ = -pts[pInd].cf_;
+                                            pts[pInd].X = -pts[pInd].X;
                                         }
-                                        pts[pInd].cg_ = (-(y * Math.Sin(x)));
+                                        pts[pInd].Y = (-(y * Math.Sin(x)));
                                     }
 
                                     // Remember the outer points to close the outline when the pane is not filled
@@ -317,29 +317,29 @@ internal class RadarRenderer : SeriesRenderer
                                         // The start is taken only from the first segment with more
                                         // than one point; the end is updated by every such
                                         // segment, so it comes from the last one.
-                                        if ((count > 1) && Double.IsNaN(startPoint.cf_))
+                                        if ((count > 1) && Double.IsNaN(startPoint.X))
                                         {
-                                            startPoint.cf_ = pts[0].cf_;
-                                            startPoint.cg_ = pts[0].cg_;
+                                            startPoint.X = pts[0].X;
+                                            startPoint.Y = pts[0].Y;
                                             startNull = bHighlight[0];
                                         }
 
                                         if ((count > 1))
                                         {
-                                            endPoint.cf_ = pts[count - 1].cf_;
-                                            endPoint.cg_ = pts[count - 1].cg_;
+                                            endPoint.X = pts[count - 1].X;
+                                            endPoint.Y = pts[count - 1].Y;
                                             endNull = bHighlight[count - 1];
                                         }
                                     }
 
                                     // Calculate the points to use
-                                    PointF[] pta = pc.i(pts);
+                                    PointF[] pta = pc.TransformToPointFs(pts);
                                     // In filled mode each segment's pixel points are stored with
                                     // the series index and segment count on the plot for later
                                     // lookup.
-                                    if (plot.zp != null)
+                                    if (plot.Pending != null)
                                     {
-                                        plot.zp.Add(new Chart2DRenderer.SeriesPointData(this.Group.ChartData.SeriesList.IndexOf(current), peakCount, pta, false));
+                                        plot.Pending.Add(new Chart2DRenderer.SeriesPointData(this.Group.ChartData.SeriesList.IndexOf(current), peakCount, pta, false));
                                     }
 
                                     peakCount++;
@@ -413,15 +413,15 @@ internal class RadarRenderer : SeriesRenderer
                                                 else if (BrushFill != null)
                                                 {
                                                     // force to use current color
-                                                    SuperPlotDescriptor.Add(new PathFill(current.FillStyle.q, lines));
+                                                    SuperPlotDescriptor.Add(new PathFill(current.FillStyle.FillColor, lines));
                                                 }
                                             }
                                             else
                                             {
                                                 CurvePainter gpd = new CurvePainter(currentPen.Color,
-                                                    lines, this.Sizer.r(currentPen.Width), g.Clip);
+                                                    lines, this.Sizer.ScaleForBounds(currentPen.Width), g.Clip);
 
-                                                gpd.j = (fitType == FitTypeEnum.Line || pta.Length < 4);
+                                                gpd.Closed = (fitType == FitTypeEnum.Line || pta.Length < 4);
 
                                                 SuperPlotDescriptor.Add(gpd);
                                             }
@@ -453,7 +453,7 @@ internal class RadarRenderer : SeriesRenderer
                                         {
                                             if (!bHighlight[pti])
                                             {
-                                                PointStyle rs = (pInds != null) ? cd.PointStylesList.c(si, pInds[pti]) : null;
+                                                PointStyle rs = (pInds != null) ? cd.PointStylesList.FindPointStyle(si, pInds[pti]) : null;
 
                                                 if (SuperPlotDescriptor != null)
                                                 {
@@ -484,10 +484,10 @@ internal class RadarRenderer : SeriesRenderer
                                 // A closing line is drawn only when a start point exists and
                                 // differs from the end point. Only line fits get it; splines close
                                 // on their own.
-                                if ((!Double.IsNaN(startPoint.cf_)) && (!startPoint.e(endPoint)))
+                                if ((!Double.IsNaN(startPoint.X)) && (!startPoint.IsEqualTo(endPoint)))
                                 {
-                                    PointF startF = pc.l(startPoint);
-                                    PointF endF = pc.l(endPoint);
+                                    PointF startF = pc.TransformToPointF(startPoint);
+                                    PointF endF = pc.TransformToPointF(endPoint);
 
                                     if (fitType == FitTypeEnum.Line)
                                     {
@@ -496,7 +496,7 @@ internal class RadarRenderer : SeriesRenderer
                                         if (SuperPlotDescriptor != null)
                                         {
                                             SuperPlotDescriptor.Add(new CurvePainter(currentPen.Color, gp,
-                                                this.Sizer.r(currentPen.Width), g.Clip));
+                                                this.Sizer.ScaleForBounds(currentPen.Width), g.Clip));
                                         }
                                         else
                                         {
@@ -513,7 +513,7 @@ internal class RadarRenderer : SeriesRenderer
 
                                         if (!startNull)
                                         {
-                                            PointStyle rs = bPointStyles ? cd.PointStylesList.c(si, 0) : null;
+                                            PointStyle rs = bPointStyles ? cd.PointStylesList.FindPointStyle(si, 0) : null;
 
                                             if (SuperPlotDescriptor != null)
                                             {
@@ -533,7 +533,7 @@ internal class RadarRenderer : SeriesRenderer
                                         }
                                         if (!endNull)
                                         {
-                                            PointStyle rs = bPointStyles ? cd.PointStylesList.c(si, iDataPoints - 1) : null;
+                                            PointStyle rs = bPointStyles ? cd.PointStylesList.FindPointStyle(si, iDataPoints - 1) : null;
 
                                             if (SuperPlotDescriptor != null)
                                             {
@@ -585,10 +585,10 @@ internal class RadarRenderer : SeriesRenderer
                 // Deferred paths and symbols are painted once after all series.
                 if (SuperPlotDescriptor != null)
                 {
-                    this.Sizer.s(g, SuperPlotDescriptor);
+                    this.Sizer.Draw(g, SuperPlotDescriptor);
                     SuperPlotDescriptor.Dispose();
                 }
-                pc.c();
+                pc.Reset();
             } // Any data to plot
 
             g.Restore(gs);

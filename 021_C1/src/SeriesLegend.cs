@@ -263,7 +263,7 @@ internal class SeriesLegend : baseChartLegend
 			case Chart2DTypeEnum.Step:
 				// These chart types are drawn as area samples when 3D is on and the flag tested
 				// here is set.
-				if (series.OwnerGroup.Is3DActive && series.OwnerGroup.Chart.ChartAreaCore.n.eh_)
+				if (series.OwnerGroup.Is3DActive && series.OwnerGroup.Chart.ChartAreaCore.PlotAreaSetting.view3D.IsDepthVisible)
 				{
 					chartType = Chart2DTypeEnum.Area;
 					lineAsFill = false;
@@ -331,7 +331,7 @@ internal class SeriesLegend : baseChartLegend
 						Point start = Point.Empty;
 						Point end = Point.Empty;
 
-						bool unrotated = StyleReference.iy_ == RotationEnum.None || StyleReference.iy_ == RotationEnum.Rotate180;
+						bool unrotated = StyleReference.TextRotation == C1.Util.Styles.RotationEnum.Rotate0 || StyleReference.TextRotation == C1.Util.Styles.RotationEnum.Rotate180;
 
 						// The sample line runs across the entry when vertical text and the
 						// rotation disagree, and down it otherwise. It is clamped so the line
@@ -395,15 +395,15 @@ internal class SeriesLegend : baseChartLegend
 					{
 						SymbolPainter symbolPainter = new SymbolPainter(symbolStyle.Color, new PointF(bounds.X + .5f * bounds.Width, bounds.Y + .5f * bounds.Height), symbolStyle.Shape, symbolSize);
 
-						if (symbolPainter.i != null)
+						if (symbolPainter.Path != null)
 						{
 							if (presetName != null)
 							{
-								painter.DrawPathPreset(g, symbolPainter.b, symbolPainter.i, presetName);
+								painter.DrawPathPreset(g, symbolPainter.Color, symbolPainter.Path, presetName);
 							}
 							else
 							{
-								painter.DrawPathFill(g, symbolPainter.b, symbolPainter.i, .1f, false);
+								painter.DrawPathFill(g, symbolPainter.Color, symbolPainter.Path, .1f, false);
 							}
 						}
 					}
@@ -499,7 +499,7 @@ internal class SeriesLegend : baseChartLegend
 						{
 							Color outlineColor = series.OwnerGroup.outlineColor;
 							if (outlineColor.IsEmpty)
-								outlineColor = series.OwnerGroup.Chart.ChartAreaCore.n.StyleReference.ForeColor;
+								outlineColor = series.OwnerGroup.Chart.ChartAreaCore.PlotAreaSetting.StyleReference.ForeColor;
 
 							SeriesRenderer.ApplyOutlinePen(ref outline, fillStyle, outlineColor);
 							if (outline != null)
@@ -640,7 +640,7 @@ internal class SeriesLegend : baseChartLegend
 					Color fillColor;
 					if (series.OwnerGroup.HiLoData.FillTransparent)
 					{
-						fillColor = series.OwnerGroup.Chart.ChartArea.PlotArea.b.StyleReference.BackColor;
+						fillColor = series.OwnerGroup.Chart.ChartArea.PlotArea.Model.StyleReference.BackColor;
 					}
 					else if (pointStyle != null)
 					{
@@ -761,7 +761,7 @@ internal class SeriesLegend : baseChartLegend
 			PointStyle p = (PointStyle)element;
 			// A point style is drawn in the manner of its group's chart type, through
 			// DrawStyleImage.
-			DrawStyleImage(graphics, rectangle, p.OwnerCollection.Chart.dj_, p.LineStyle, p.SymbolStyle);
+			DrawStyleImage(graphics, rectangle, p.OwnerCollection.Chart.Group, p.LineStyle, p.SymbolStyle);
 			return;
 		}
 
@@ -784,7 +784,7 @@ internal class SeriesLegend : baseChartLegend
 		switch (pt)
 		{
 			case Chart2DTypeEnum.XYPlot:
-				if (group.Is3DActive && group.Chart.ChartAreaCore.n.eh_)
+				if (group.Is3DActive && group.Chart.ChartAreaCore.PlotAreaSetting.view3D.IsDepthVisible)
 				{
 					pt = Chart2DTypeEnum.Area;
 				}
@@ -865,7 +865,7 @@ internal class SeriesLegend : baseChartLegend
 				Color color1;
 				if (group.HiLoData.FillTransparent)
 				{
-					color1 = group.Chart.ChartArea.PlotArea.b.StyleReference.BackColor;
+					color1 = group.Chart.ChartArea.PlotArea.Model.StyleReference.BackColor;
 				}
 				else
 				{
@@ -917,7 +917,7 @@ internal class SeriesLegend : baseChartLegend
 			m_o.OnDrawLegendEntry(this, drawLegendEntryEventArgs);
 			m_ChartStyle.ForeColor = drawLegendEntryEventArgs.TextColor;
 			base.DrawEntryLabel(graphics, rectangle, s, s1);
-			m_ChartStyle.k();
+			m_ChartStyle.ResetForeColor();
 		} else
 			base.DrawEntryLabel(graphics, rectangle, s, s1);
 	}

@@ -144,13 +144,13 @@ internal class SeriesMerger
             // later-starting curve's first value is non-zero; for a single new point the new curve
             // is not extended this way.
             addStartPoint = ((newCount > 0 && oldCount > 0 &&
-                    ((newX[0] < oldX[0] && curve.Points[0].b != 0)
-                     || (oldX[0] < newX[0] && added.Points[0].b != 0 && newCount != 1))));
+                    ((newX[0] < oldX[0] && curve.Points[0].Y != 0)
+                     || (oldX[0] < newX[0] && added.Points[0].Y != 0 && newCount != 1))));
             // Same rule at the end: the curve that stops earlier gets a computed closing point
             // when its last value is non-zero.
             addEndPoint = ((newCount > 0 && oldCount > 0 &&
-                    ((newX[newCount - 1] > oldX[oldCount - 1] && curve.Points[oldCount - 1].b != 0)
-                     || (oldX[oldCount - 1] > newX[newCount - 1] && added.Points[newCount - 1].b != 0 && newCount != 1))));
+                    ((newX[newCount - 1] > oldX[oldCount - 1] && curve.Points[oldCount - 1].Y != 0)
+                     || (oldX[oldCount - 1] > newX[newCount - 1] && added.Points[newCount - 1].Y != 0 && newCount != 1))));
             // Once clipped, a merger stays clipped; added start or end points and unordered input
             // all force it.
             clipped = clipped || addStartPoint || addEndPoint || added.IsUnordered;
@@ -197,7 +197,7 @@ internal class SeriesMerger
                     while ((newIndex < newCount) && (newX[newIndex] < oldX[0]))
                     {
                         visibilityMask[count] = ApplyFilter(true, filter, newIndex);
-                        merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].b);
+                        merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].Y);
                         count += 1;
                         newIndex += 1;
                     }
@@ -206,7 +206,7 @@ internal class SeriesMerger
                         if (newX[newIndex] == oldX[0])
                         {
                             visibilityMask[count] = false;
-                            merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].b);
+                            merged[count] = new DataPoint(newX[newIndex], added.Points[newIndex].Y);
                             count += 1;
                         }
                         else
@@ -225,7 +225,7 @@ internal class SeriesMerger
                     while ((oldIndex < oldCount) && (oldX[oldIndex] < newX[0]))
                     {
                         visibilityMask[count] = false;
-                        merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].b);
+                        merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].Y);
                         count += 1;
                         oldIndex += 1;
                     }
@@ -234,7 +234,7 @@ internal class SeriesMerger
                         if (oldX[oldIndex] == newX[0])
                         {
                             visibilityMask[count] = false;
-                            merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].b);
+                            merged[count] = new DataPoint(oldX[oldIndex], curve.Points[oldIndex].Y);
                             count += 1;
                         }
                         else
@@ -252,7 +252,7 @@ internal class SeriesMerger
             }
             // Points in the shared range start from this value and get only X set here; their Y is
             // filled in by the final pass.
-            DataPoint empty = DataPoint.cb_;
+            DataPoint empty = DataPoint.Empty;
             while ((newIndex < newCount) && (oldIndex < oldCount))
             {
                 point = empty;
@@ -260,27 +260,27 @@ internal class SeriesMerger
                 if (newX[newIndex] < oldX[oldIndex])
                 {
                     visible = ApplyFilter(true, filter, newIndex);
-                    point.cf_ = newX[newIndex];
+                    point.X = newX[newIndex];
                     newIndex += 1;
                 }
                 else
                 {
                     if (newX[newIndex] > oldX[oldIndex])
                     {
-                        point.cf_ = oldX[oldIndex];
+                        point.X = oldX[oldIndex];
                         // A point only in the old curve stays hidden unless it is the upper member
                         // of a vertical step (same X, rising value) in a clipped curve.
                         visible = this.clipped && oldIndex > 0 && oldX[oldIndex - 1] == oldX[oldIndex]
-                                     && curve.Points[oldIndex - 1].b < curve.Points[oldIndex].b;
+                                     && curve.Points[oldIndex - 1].Y < curve.Points[oldIndex].Y;
                         oldIndex += 1;
                     }
                     else
                     {
-                        point.cf_ = newX[newIndex];
+                        point.X = newX[newIndex];
                         visible = ApplyFilter(true, filter, newIndex);
                         // A shared X that is the lower end of a vertical step in a clipped old
                         // curve is hidden so only the upper point shows.
-                        if (visible && this.clipped && oldIndex < oldCount - 1 && oldX[oldIndex] == oldX[oldIndex + 1] && curve.Points[oldIndex].b < curve.Points[oldIndex + 1].b)
+                        if (visible && this.clipped && oldIndex < oldCount - 1 && oldX[oldIndex] == oldX[oldIndex + 1] && curve.Points[oldIndex].Y < curve.Points[oldIndex + 1].Y)
                             visible = false;
                         newIndex += 1;
                         oldIndex += 1;
@@ -306,7 +306,7 @@ internal class SeriesMerger
                 while (newIndex < newCount)
                 {
                     visibilityMask[count] = ApplyFilter(true, filter, newIndex);
-                    merged[count] = added.Points[newIndex].a();
+                    merged[count] = added.Points[newIndex].ToDataPoint();
                     count += 1;
                     newIndex += 1;
                 }
@@ -327,7 +327,7 @@ internal class SeriesMerger
                 while (oldIndex < oldCount)
                 {
                     visibilityMask[count] = false;
-                    merged[count] = curve.Points[oldIndex].a();
+                    merged[count] = curve.Points[oldIndex].ToDataPoint();
                     count += 1;
                     oldIndex += 1;
                 }
@@ -338,9 +338,9 @@ internal class SeriesMerger
             newIndex = 0;
             while (newIndex < count)
             {
-                double x = (double)(merged[newIndex].cf_);
-                if (Double.IsNaN(merged[newIndex].cg_))
-                    merged[newIndex].cg_ = curve.Evaluate(x) + added.Evaluate(x);
+                double x = (double)(merged[newIndex].X);
+                if (Double.IsNaN(merged[newIndex].Y))
+                    merged[newIndex].Y = curve.Evaluate(x) + added.Evaluate(x);
                 newIndex++;
             }
             data = merged;
@@ -424,7 +424,7 @@ internal class SegmentList : System.Collections.ArrayList
             indices = (int[])new int[indexCount];
             int k;
             k = 0;
-            while (k < indexCount) { indices[k] = start + k; resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].cg_)) { resultArray[k].cg_ = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
+            while (k < indexCount) { indices[k] = start + k; resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].Y)) { resultArray[k].Y = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
             indexMaps.Add(indices);
 
         }
@@ -432,7 +432,7 @@ internal class SegmentList : System.Collections.ArrayList
         {
             int k;
             k = 0;
-            while (k < length) { resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].cg_)) { resultArray[k].cg_ = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
+            while (k < length) { resultArray[k] = data[start + k]; if (zeroInvalid && IsInvalid(resultArray[k].Y)) { resultArray[k].Y = 0; if (resBadmask != null) { resBadmask[k] = true; } }; k++; }
         }
 
         this.Add(resultArray);
@@ -468,7 +468,7 @@ internal class SegmentList : System.Collections.ArrayList
             validCount = count;
             while (index < count)
             {
-                if (IsInvalid(data[index].cf_) || (!zeroValues && IsInvalid(data[index].cg_)))
+                if (IsInvalid(data[index].X) || (!zeroValues && IsInvalid(data[index].Y)))
                 {
                     validCount--;
                 }
@@ -491,13 +491,13 @@ internal class SegmentList : System.Collections.ArrayList
                 k = 0;
                 while (k < count)
                 {
-                    if (!IsInvalid(data[k].cf_) && (zeroValues || !IsInvalid(data[k].cg_)))
+                    if (!IsInvalid(data[k].X) && (zeroValues || !IsInvalid(data[k].Y)))
                     {
                         indices[target] = k;
                         result[target] = data[k];
-                        if (zeroValues && IsInvalid(result[target].cg_))
+                        if (zeroValues && IsInvalid(result[target].Y))
                         {
-                            result[target].cg_ = 0;
+                            result[target].Y = 0;
                             if (flags != null)
                             {
                                 flags[target] = true;
@@ -515,12 +515,12 @@ internal class SegmentList : System.Collections.ArrayList
                 k = 0;
                 while (k < count)
                 {
-                    if (!IsInvalid(data[k].cf_) && (zeroValues || !IsInvalid(data[k].cg_)))
+                    if (!IsInvalid(data[k].X) && (zeroValues || !IsInvalid(data[k].Y)))
                     {
                         result[target] = data[k];
-                        if (zeroValues && IsInvalid(result[target].cg_))
+                        if (zeroValues && IsInvalid(result[target].Y))
                         {
-                            result[target].cg_ = 0;
+                            result[target].Y = 0;
                             if (flags != null)
                             {
                                 flags[target] = true;
@@ -543,7 +543,7 @@ internal class SegmentList : System.Collections.ArrayList
             // leading or consecutive invalid points produce no empty segments.
             while (index < count)
             {
-                if (IsInvalid(data[index].cf_) || (IsInvalid(data[index].cg_) && !zeroInvalid))
+                if (IsInvalid(data[index].X) || (IsInvalid(data[index].Y) && !zeroInvalid))
                 {
                     if (index <= start)
                     {

@@ -185,7 +185,7 @@ internal class SeriesRenderer : IDisposable
 	{
 		// Groups after the first in a 2D chart that shows depth are shifted by the 3D offset. With
 		// inverted axes the two offset components are swapped.
-		if(!Group.Is3DActive && Canvas.view3D.IsDepthVisible && HostControl.ChartGroups.ChartGroupsCollection.c(Group) != 0)
+		if(!Group.Is3DActive && Canvas.view3D.IsDepthVisible && HostControl.ChartGroups.ChartGroupsCollection.IndexOfGroup(Group) != 0)
 		{
 			float x = Canvas.view3D.OffsetX;
 			float y = Canvas.view3D.OffsetY;
@@ -212,7 +212,7 @@ internal class SeriesRenderer : IDisposable
 			if(count > 0)
 			{
 				ChartAxis bo2;
-				if(Group.DrawingOrder == ChartGroupDrawingOrderEnum.Infront)
+				if(Group.DrawingOrder == 0)
 					bo2 = Layout.PrimaryYAxis;
 				else
 					bo2 = Layout.PrimaryY2Axis;
@@ -238,58 +238,58 @@ internal class SeriesRenderer : IDisposable
 							// Extents whose coordinates are both zero mean "span the whole axis".
 							// Reversed pairs are swapped, then the second value becomes a length
 							// (max - min).
-							if(cd1.cn_ == 0.0 && cd1.cl_ == 0.0)
+							if(cd1.Left == 0.0 && cd1.Width == 0.0)
 							{
-								cd1.cj_ = bo1.Minimum;
-								cd1.cl_ = bo1.Maximum;
+								cd1.X = bo1.Minimum;
+								cd1.Width = bo1.Maximum;
 							}
-							else if(cd1.cn_ > cd1.cl_)
+							else if(cd1.Left > cd1.Width)
 							{
-								num3 = cd1.cl_;
-								cd1.cl_ = cd1.cj_;
-								cd1.cj_ = num3;
+								num3 = cd1.Width;
+								cd1.Width = cd1.X;
+								cd1.X = num3;
 							}
-							cd1.cl_ -= cd1.cj_;
-							if(cd1.co_ == 0.0 && cd1.cm_ == 0.0)
+							cd1.Width -= cd1.X;
+							if(cd1.Top == 0.0 && cd1.Height == 0.0)
 							{
-								cd1.ck_ = bo2.Minimum;
-								cd1.cm_ = bo2.Maximum;
+								cd1.Y = bo2.Minimum;
+								cd1.Height = bo2.Maximum;
 							}
-							else if(cd1.co_ > cd1.cm_)
+							else if(cd1.Top > cd1.Height)
 							{
-								num3 = cd1.cm_;
-								cd1.cm_ = cd1.ck_;
-								cd1.ck_ = num3;
+								num3 = cd1.Height;
+								cd1.Height = cd1.Y;
+								cd1.Y = num3;
 							}
-							cd1.cm_ -= cd1.ck_;
+							cd1.Height -= cd1.Y;
 							// When the zone lies fully outside the axes, ClipToAxes returns an
 							// all-zero range. The num1/num2 checks then mark a collapsed
 							// dimension.
 							AxisRangePair cd2 = ClipToAxes(cd1, bo1, bo2);
-							num1 = cd2.cl_ != 0.0;
-							num2 = cd2.cm_ != 0.0;
-							if(!cd2.n)
+							num1 = cd2.Width != 0.0;
+							num2 = cd2.Height != 0.0;
+							if(!cd2.IsEmpty)
 							{
 								if(bo1.IsLogarithmic)
 								{
-									cd2.cl_ = bo1.ToLogScale(cd2.cp_);
-									cd2.cj_ = bo1.ToLogScale(cd2.cj_);
-									cd2.cl_ -= cd2.cj_;
+									cd2.Width = bo1.ToLogScale(cd2.Right);
+									cd2.X = bo1.ToLogScale(cd2.X);
+									cd2.Width -= cd2.X;
 								}
 								if(bo2.IsLogarithmic)
 								{
-									cd2.cm_ = bo2.ToLogScale(cd2.m);
-									cd2.ck_ = bo2.ToLogScale(cd2.ck_);
-									cd2.cm_ -= cd2.ck_;
+									cd2.Height = bo2.ToLogScale(cd2.Bottom);
+									cd2.Y = bo2.ToLogScale(cd2.Y);
+									cd2.Height -= cd2.Y;
 								}
-								AxisRangePair cd3 = ce1.k(cd2);
+								AxisRangePair cd3 = ce1.TransformRectangle(cd2);
 								if(Canvas.ShowsShadow)
 								{
 									View3D view = Canvas.view3D;
 									int num4 = ToPixelFloat(view.OffsetX);
 									int num5 = ToPixelFloat(view.OffsetY);
-									cd3.cj_ += num4;
-									cd3.ck_ += num5;
+									cd3.X += num4;
+									cd3.Y += num5;
 								}
 								bool flag1 = false;
 								bool flag2 = false;
@@ -299,30 +299,30 @@ internal class SeriesRenderer : IDisposable
 									// centre and rounded to a whole pixel. For example, cj=10,
 									// cl=2, MinWidth=6 gives a centre of 11, which rounds to 12,
 									// and cj becomes 9.
-									if(alarmZone.MinWidth > cd3.cl_)
+									if(alarmZone.MinWidth > cd3.Width)
 									{
-										cd3.cj_ = cd3.cj_ + 0.5 * cd3.cl_;
-										cd3.cl_ = alarmZone.MinWidth;
-										cd3.cj_ = Math.Round(cd3.cj_ + 0.5);
-										cd3.cj_ -= alarmZone.MinWidth / 2;
+										cd3.X = cd3.X + 0.5 * cd3.Width;
+										cd3.Width = alarmZone.MinWidth;
+										cd3.X = Math.Round(cd3.X + 0.5);
+										cd3.X -= alarmZone.MinWidth / 2;
 										num1 = flag1 = true;
 									}
-									if(alarmZone.MinHeight > cd3.cm_)
+									if(alarmZone.MinHeight > cd3.Height)
 									{
-										cd3.ck_ = cd3.ck_ + 0.5 * cd3.cm_;
-										cd3.cm_ = alarmZone.MinHeight;
-										cd3.ck_ = Math.Round(cd3.ck_ + 0.5);
-										cd3.ck_ -= alarmZone.MinHeight / 2;
+										cd3.Y = cd3.Y + 0.5 * cd3.Height;
+										cd3.Height = alarmZone.MinHeight;
+										cd3.Y = Math.Round(cd3.Y + 0.5);
+										cd3.Y -= alarmZone.MinHeight / 2;
 										num2 = flag2 = true;
 									}
 									if(num1 && !flag1)
-										cd3.cj_ = Math.Round(cd3.cj_);
+										cd3.X = Math.Round(cd3.X);
 									if(num2 && !flag2)
-										cd3.ck_ = Math.Round(cd3.ck_);
+										cd3.Y = Math.Round(cd3.Y);
 									// A dimension that is still at most one pixel wide is drawn
 									// only as an outline, since a fill would not show.
-									num1 = num1 && cd3.cl_ <= 1.0;
-									num2 = num2 && cd3.cm_ <= 1.0;
+									num1 = num1 && cd3.Width <= 1.0;
+									num2 = num2 && cd3.Height <= 1.0;
 								}
 								switch(alarmZone.Shape)
 								{
@@ -332,8 +332,8 @@ internal class SeriesRenderer : IDisposable
 											break;
 										if(bo1.IsLogarithmic || bo2.IsLogarithmic)
 											polygon = ScalePoints(polygon, Group.ChartData.Hole, bo1, bo2);
-										PointF[] transformed = ce1.i(polygon);
-										PointF[] clipped = PolygonClipper.ClipPointsF(transformed, cd3.g());
+										PointF[] transformed = ce1.TransformToPointFs(polygon);
+										PointF[] clipped = PolygonClipper.ClipPointsF(transformed, cd3.ToRectangleF());
 										alarmZone.SetGeometry(clipped);
 										if(clipped == null || clipped.Length <= 2)
 											break;
@@ -341,7 +341,7 @@ internal class SeriesRenderer : IDisposable
 										graphics.DrawPolygon(pen, clipped);
 										break;
 									case AlarmZoneShapeEnum.Ellipse:
-										RectangleF rectangleF1 = cd3.g();
+										RectangleF rectangleF1 = cd3.ToRectangleF();
 										if(num2 | num1)
 										{
 											// The half-pixel shrink keeps the right and bottom
@@ -363,7 +363,7 @@ internal class SeriesRenderer : IDisposable
 										alarmZone.SetGeometry(rectangleF1);
 										break;
 									default:
-										RectangleF rectangleF2 = cd3.g();
+										RectangleF rectangleF2 = cd3.ToRectangleF();
 										if(num2 | num1)
 										{
 											rectangleF2.Width -= 0.5f;
@@ -405,7 +405,7 @@ internal class SeriesRenderer : IDisposable
 				// ce1 is released only after all zones are drawn, because every zone uses the same
 				// transform.
 				if(ce1 != null)
-					ce1.c();
+					ce1.Reset();
 				// Restores the clip that was saved before it was widened to the padded plot rect
 				// plus 2 pixels for the zone borders.
 				graphics.SetClip(clip, CombineMode.Replace);
@@ -481,35 +481,35 @@ internal class SeriesRenderer : IDisposable
 						{
 							AxisRangePair cd1 = alarmZone.Extents;
 							double num9 = 0.0;
-							if(cd1.cn_ == 0.0 && cd1.cl_ == 0.0)
+							if(cd1.Left == 0.0 && cd1.Width == 0.0)
 							{
-								cd1.cj_ = num3;
-								cd1.cl_ = num4;
+								cd1.X = num3;
+								cd1.Width = num4;
 							}
-							else if(cd1.cn_ > cd1.cl_)
+							else if(cd1.Left > cd1.Width)
 							{
-								num9 = cd1.cl_;
-								cd1.cl_ = cd1.cj_;
-								cd1.cj_ = num9;
+								num9 = cd1.Width;
+								cd1.Width = cd1.X;
+								cd1.X = num9;
 							}
-							cd1.cl_ -= cd1.cj_;
-							if(cd1.co_ == 0.0 && cd1.cm_ == 0.0)
+							cd1.Width -= cd1.X;
+							if(cd1.Top == 0.0 && cd1.Height == 0.0)
 							{
-								cd1.ck_ = num1;
-								cd1.cm_ = num2;
+								cd1.Y = num1;
+								cd1.Height = num2;
 							}
-							else if(cd1.co_ > cd1.cm_)
+							else if(cd1.Top > cd1.Height)
 							{
-								num9 = cd1.cm_;
-								cd1.cm_ = cd1.ck_;
-								cd1.ck_ = num9;
+								num9 = cd1.Height;
+								cd1.Height = cd1.Y;
+								cd1.Y = num9;
 							}
-							double val1_1 = cd1.cj_ + bo.StartAngle + (bo.IsRadar ? bo.SweepAngle / 4.0 : 0.0);
-							double num10 = cd1.cl_;
+							double val1_1 = cd1.X + bo.StartAngle + (bo.IsRadar ? bo.SweepAngle / 4.0 : 0.0);
+							double num10 = cd1.Width;
 							if(!bo.UsesDegrees)
 							{
-								val1_1 = bo.CircularSettings.a(val1_1);
-								num10 = bo.CircularSettings.a(num10);
+								val1_1 = bo.CircularSettings.ToDegreesIfRadians(val1_1);
+								num10 = bo.CircularSettings.ToDegreesIfRadians(num10);
 							}
 							double num11 = 0.0;
 							double num12 = 0.0;
@@ -517,19 +517,19 @@ internal class SeriesRenderer : IDisposable
 							// inwards. num11 is the outer radius and num12 the inner radius.
 							if(flag2)
 							{
-								num12 = (num2 - cd1.cm_) * num8;
+								num12 = (num2 - cd1.Height) * num8;
 								num11 = num8;
-								if(cd1.ck_ < num1)
+								if(cd1.Y < num1)
 									num11 *= num2 - num1;
 								else
-									num11 *= num2 - cd1.ck_;
+									num11 *= num2 - cd1.Y;
 							}
 							else
 							{
-								num11 = (cd1.cm_ - zone.Minimum) * num8;
+								num11 = (cd1.Height - zone.Minimum) * num8;
 								num12 = 0.0;
-								if(cd1.ck_ >= num1)
-									num12 = (cd1.ck_ - num1) * num8;
+								if(cd1.Y >= num1)
+									num12 = (cd1.Y - num1) * num8;
 							}
 							double num13 = 0.0;
 							double num14 = 0.0;
@@ -543,7 +543,7 @@ internal class SeriesRenderer : IDisposable
 								if(flag1)
 								{
 									double radius = num11;
-									angle = bo.CircularSettings.e(val1_1);
+									angle = bo.CircularSettings.DegreesToRadians(val1_1);
 									for(int index1 = 0; index1 < num6; ++index1)
 									{
 										double num16 = radius * Math.Cos(angle) + x;
@@ -551,7 +551,7 @@ internal class SeriesRenderer : IDisposable
 										angle += num5;
 										double num18 = radius * Math.Cos(angle) + x;
 										double num19 = num7 * radius * Math.Sin(angle) + y;
-										graphicsPath2.AddLine(new DataPoint(num16, num17).g(), new DataPoint(num18, num19).g());
+										graphicsPath2.AddLine(new DataPoint(num16, num17).ToPointF(), new DataPoint(num18, num19).ToPointF());
 									}
 								}
 								else
@@ -559,14 +559,14 @@ internal class SeriesRenderer : IDisposable
 									// The outer arc fits into a square of side 2·radius centred on
 									// CenterPoint. The inner arc shrinks that same square by
 									// (outer - inner) on every side.
-									cd1.cl_ = num11 * 2.0;
-									cd1.cm_ = cd1.cl_;
-									cd1.cj_ = bo.CenterPoint.X - cd1.cl_ / 2.0;
-									cd1.ck_ = bo.CenterPoint.Y - cd1.cl_ / 2.0;
-									graphicsPath2.AddArc(cd1.g(), (float)(num7 * val1_1), (float)(num7 * num10));
+									cd1.Width = num11 * 2.0;
+									cd1.Height = cd1.Width;
+									cd1.X = bo.CenterPoint.X - cd1.Width / 2.0;
+									cd1.Y = bo.CenterPoint.Y - cd1.Width / 2.0;
+									graphicsPath2.AddArc(cd1.ToRectangleF(), (float)(num7 * val1_1), (float)(num7 * num10));
 								}
 								val1_1 += num10;
-								angle = bo.CircularSettings.e(val1_1);
+								angle = bo.CircularSettings.DegreesToRadians(val1_1);
 								num13 = num11 * Math.Cos(angle);
 								num14 = num7 * num11 * Math.Sin(angle);
 								// The inner point along the closing radial line is found by
@@ -578,13 +578,13 @@ internal class SeriesRenderer : IDisposable
 								double num21 = num14 + bo.CenterPoint.Y;
 								double num22 = num15 + bo.CenterPoint.X;
 								double num23 = val1_2 + bo.CenterPoint.Y;
-								graphicsPath2.AddLine(new DataPoint(num20, num21).g(), new DataPoint(num22, num23).g());
+								graphicsPath2.AddLine(new DataPoint(num20, num21).ToPointF(), new DataPoint(num22, num23).ToPointF());
 								if(num12 > 0.0)
 								{
 									if(flag1)
 									{
 										double radius = num12;
-										angle = bo.CircularSettings.e(val1_1);
+										angle = bo.CircularSettings.DegreesToRadians(val1_1);
 										for(int index2 = 0; index2 < num6; ++index2)
 										{
 											double num24 = radius * Math.Cos(angle) + x;
@@ -592,18 +592,18 @@ internal class SeriesRenderer : IDisposable
 											angle += num5;
 											double num26 = radius * Math.Cos(angle) + x;
 											double num27 = num7 * radius * Math.Sin(angle) + y;
-											graphicsPath2.AddLine(new DataPoint(num24, num25).g(), new DataPoint(num26, num27).g());
+											graphicsPath2.AddLine(new DataPoint(num24, num25).ToPointF(), new DataPoint(num26, num27).ToPointF());
 										}
 									}
 									else
 									{
 										double num28 = num11 - num12;
 										double inset = num28 * 2.0;
-										cd1.cj_ += num28;
-										cd1.ck_ += num28;
-										cd1.cl_ -= inset;
-										cd1.cm_ -= inset;
-										graphicsPath2.AddArc(cd1.g(), (float)(num7 * val1_1), (float)(-num7 * num10));
+										cd1.X += num28;
+										cd1.Y += num28;
+										cd1.Width -= inset;
+										cd1.Height -= inset;
+										graphicsPath2.AddArc(cd1.ToRectangleF(), (float)(num7 * val1_1), (float)(-num7 * num10));
 									}
 								}
 								graphicsPath2.CloseFigure();
@@ -630,39 +630,39 @@ internal class SeriesRenderer : IDisposable
 		)
 	{
 		bool flag = true;
-		if(range.cn_ < xAxis.Minimum)
+		if(range.Left < xAxis.Minimum)
 		{
-			if(range.cp_ < xAxis.Minimum)
+			if(range.Right < xAxis.Minimum)
 				flag = false;
 			else
 			{
-				range.cl_ -= xAxis.Minimum - range.cj_;
-				range.cj_ = xAxis.Minimum;
+				range.Width -= xAxis.Minimum - range.X;
+				range.X = xAxis.Minimum;
 			}
 		}
-		if(range.cp_ > xAxis.Maximum)
+		if(range.Right > xAxis.Maximum)
 		{
-			if(range.cn_ > xAxis.Maximum)
+			if(range.Left > xAxis.Maximum)
 				flag = false;
 			else
-				range.cl_ -= range.cp_ - xAxis.Maximum;
+				range.Width -= range.Right - xAxis.Maximum;
 		}
-		if(range.co_ < yAxis.Minimum)
+		if(range.Top < yAxis.Minimum)
 		{
-			if(range.m < yAxis.Minimum)
+			if(range.Bottom < yAxis.Minimum)
 				flag = false;
 			else
 			{
-				range.cm_ -= yAxis.Minimum - range.co_;
-				range.ck_ = yAxis.Minimum;
+				range.Height -= yAxis.Minimum - range.Top;
+				range.Y = yAxis.Minimum;
 			}
 		}
-		if(range.m > yAxis.Maximum)
+		if(range.Bottom > yAxis.Maximum)
 		{
-			if(range.co_ > yAxis.Maximum)
+			if(range.Top > yAxis.Maximum)
 				flag = false;
 			else
-				range.cm_ -= range.m - yAxis.Maximum;
+				range.Height -= range.Bottom - yAxis.Maximum;
 		}
 		if(flag)
 			return range;
@@ -681,17 +681,17 @@ internal class SeriesRenderer : IDisposable
 			{
 				// Holes and non-positive values cannot be put on a log scale, so they are replaced
 				// by holeValue. ScalePoints changes the array passed in.
-				if(!Group.ChartData.IsHole(points[index].cf_) && points[index].cf_ > 0.0)
-					points[index].cf_ = xAxis.ToLogScale(points[index].cf_);
+				if(!Group.ChartData.IsHole(points[index].X) && points[index].X > 0.0)
+					points[index].X = xAxis.ToLogScale(points[index].X);
 				else
-					points[index].cf_ = holeValue;
+					points[index].X = holeValue;
 			}
 			if(yAxis.IsLogarithmic)
 			{
-				if(!Group.ChartData.IsHole(points[index].cg_) && points[index].cg_ > 0.0)
-					points[index].cg_ = yAxis.ToLogScale(points[index].cg_);
+				if(!Group.ChartData.IsHole(points[index].Y) && points[index].Y > 0.0)
+					points[index].Y = yAxis.ToLogScale(points[index].Y);
 				else
-					points[index].cg_ = holeValue;
+					points[index].Y = holeValue;
 			}
 		}
 		return points;
@@ -705,17 +705,17 @@ internal class SeriesRenderer : IDisposable
 	{
 		if(xAxis.IsLogarithmic)
 		{
-			if(!Group.ChartData.IsHole(point.cf_) && point.cf_ > 0.0)
-				point.cf_ = xAxis.ToLogScale(point.cf_);
+			if(!Group.ChartData.IsHole(point.X) && point.X > 0.0)
+				point.X = xAxis.ToLogScale(point.X);
 			else
-				point.cf_ = holeValue;
+				point.X = holeValue;
 		}
 		if(yAxis.IsLogarithmic)
 		{
-			if(!Group.ChartData.IsHole(point.cg_) && point.cg_ > 0.0)
-				point.cg_ = yAxis.ToLogScale(point.cg_);
+			if(!Group.ChartData.IsHole(point.Y) && point.Y > 0.0)
+				point.Y = yAxis.ToLogScale(point.Y);
 			else
-				point.cg_ = holeValue;
+				point.Y = holeValue;
 		}
 		return point;
 	}
@@ -730,13 +730,13 @@ internal class SeriesRenderer : IDisposable
 		{
 			if(checkX)
 			{
-				if(!Group.ChartData.IsHole(points[index].cf_) && points[index].cf_ <= 0.0)
-					points[index].cf_ = holeValue;
+				if(!Group.ChartData.IsHole(points[index].X) && points[index].X <= 0.0)
+					points[index].X = holeValue;
 			}
 			if(checkY)
 			{
-				if(!Group.ChartData.IsHole(points[index].cg_) && points[index].cg_ <= 0.0)
-					points[index].cg_ = holeValue;
+				if(!Group.ChartData.IsHole(points[index].Y) && points[index].Y <= 0.0)
+					points[index].Y = holeValue;
 			}
 		}
 		return points;
@@ -769,8 +769,8 @@ internal class SeriesRenderer : IDisposable
 		double y2,
 		BarGeometryBuilder transform)
 	{
-		PointF pointF1 = transform.l(new DataPoint(x1, y1));
-		PointF pointF2 = transform.l(new DataPoint(x2, y2));
+		PointF pointF1 = transform.TransformToPointF(new DataPoint(x1, y1));
+		PointF pointF2 = transform.TransformToPointF(new DataPoint(x2, y2));
 		IsXAscending = pointF1.X > (double)pointF2.X;
 		IsYAscending = pointF1.Y < (double)pointF2.Y;
 		ClipLeft = Math.Min(pointF1.X, pointF2.X);
@@ -1585,10 +1585,10 @@ internal class SeriesRenderer : IDisposable
 		{
 			DataPoint cc1 = points[index];
 			DataPoint cc2 = points[index + 1];
-			double x1 = cc1.cf_;
-			double y1 = cc1.cg_;
-			double x2 = cc2.cf_;
-			double y2 = cc2.cg_;
+			double x1 = cc1.X;
+			double y1 = cc1.Y;
+			double x2 = cc2.X;
+			double y2 = cc2.Y;
 			if (!ChartMath.ClipSegmentInPlace(bounds, ref x1, ref y1, ref x2, ref y2))
 				continue;
 			arrayList.AddRange(new PointF[2]
@@ -1718,7 +1718,7 @@ internal class SeriesRenderer : IDisposable
 	{
 		Canvas = panel;
 		Group = group;
-		this.GroupIndex = HostControl.ChartGroups.ChartGroupsCollection.c(this.Group);
+		this.GroupIndex = HostControl.ChartGroups.ChartGroupsCollection.IndexOfGroup(this.Group);
 		PlotBounds = new RectangleF((float)Canvas.Location.X, (float)Canvas.Location.Y, (float)Canvas.Size.Width, (float)Canvas.Size.Height);
 		EffectPreset ac1 = (EffectPreset)null;
 		if(this.GroupIndex == 0)

@@ -35,7 +35,7 @@ internal class XySeriesRenderer : SeriesRenderer
 	{ get { return Group.Bubble.MinimumSize; } }
 
 	internal double BubbleScale
-	{ get { return Group.Bubble.LocalScale; } }
+	{ get { return Group.Bubble.SizeRange; } }
 
 
 	/// <summary>
@@ -207,11 +207,11 @@ internal class XySeriesRenderer : SeriesRenderer
 			// In 3D mode (not bubble) the series are not drawn in the first loop. Their segments
 			// are collected in argsList and drawn as blocks after all series are processed, and
 			// the Draw and PostDraw events are raised there instead.
-			bool clipToPlotArea = Canvas.view3D.IsActive && !IsBubblePlot && Group.Use3D;
+			bool clipToPlotArea = Canvas.view3D.IsDepthVisible && !IsBubblePlot && Group.Use3D;
 			GraphicsState gs = g.Save();
 
 			// adjust clipping area to allow all data points lines to display
-			RectangleF cipt = Layout.GetPlotRectangle(Canvas.Bounds);
+			RectangleF cipt = Layout.GetPaddedRect(Canvas.Bounds);
 			// The clip is widened slightly along the value axis only, so that lines lying on the
 			// top or bottom edge are not cut in half.
 			if (IsInverted)
@@ -222,13 +222,13 @@ internal class XySeriesRenderer : SeriesRenderer
 
 			ChartData chartData = Group.ChartData;
 
-			ChartAxis XA = Layout.AxisX;
+			ChartAxis XA = Layout.PrimaryXAxis;
 			ChartAxis YA;
 			// The Y axis used depends on the group's drawing order.
-			if (Group.DrawingOrder == DrawingOrderEnum.Series)
-				YA = Layout.AxisY;
+			if (Group.DrawingOrder == 0)
+				YA = Layout.PrimaryYAxis;
 			else
-				YA = Layout.AxisY2;
+				YA = Layout.PrimaryY2Axis;
 			bool XA_log = XA.IsLogarithmic;
 			bool YA_log = YA.IsLogarithmic;
 			double clipminX, clipmaxX, clipminY, clipmaxY;
@@ -262,10 +262,10 @@ internal class XySeriesRenderer : SeriesRenderer
 
 			// Functions and trends are drawn before the series with false and again after them
 			// with true.
-			chartData.FunctionsList.OnDrawChart(g, false);
-			chartData.TrendsList.DrawTrends(g, Group, false);
+			chartData.FunctionsList.PaintByDataMode(g, false);
+			chartData.TrendsList.DrawFilteredTrendLines(g, Group, false);
 
-			bool any_styles = chartData.PointStylesList.Count > 0 || chartData.HighLight.Highlighted;
+			bool any_styles = chartData.PointStylesList.Count > 0 || chartData.HighLight.HasActivation;
 
 			// When fills are suppressed, shapes are queued in ghedat and painted together at the
 			// end rather than drawn immediately.
@@ -297,7 +297,7 @@ internal class XySeriesRenderer : SeriesRenderer
 				int datIndex = -1;
 				int kkk = 0;
 				// This flag decides whether thinned series rebuild their draw cache.
-				bool pointStyleMatch = HostControl.UserControlsColors || chartData.HasColorableSeriesUsingPalette(tools);
+				bool pointStyleMatch = chartData.PointStylesList.Count > 0 || chartData.HighLight.HasActivation;
 				foreach (ChartDataSeries cds2 in chartData.SeriesList)
 				{
 					bool skipDrawing = false;
@@ -340,11 +340,11 @@ internal class XySeriesRenderer : SeriesRenderer
 										}
 										else
 										{
-											PointStyle pstyle = chartData.PointStylesList.GetPointStyle(datIndex);
+											PointStyle pstyle = chartData.PointStylesList.GetSeriesStyle(datIndex);
 											if (pstyle != null)
-												titPen = pstyle.LineStyle.GetPen();
+												titPen = pstyle.LineStyle.CreatePen();
 											else
-												titPen = cds2.LineStyle.GetPen();
+												titPen = cds2.LineStyle.CreatePen();
 										}
 									}
 									Marker titMarker = null;
@@ -371,7 +371,7 @@ internal class XySeriesRenderer : SeriesRenderer
 									}
 									else
 									{
-										igmx = cds2.PointData.CopyData();
+										igmx = cds2.PointData.GetPoints();
 										// On this path the flag is set from the log axes, so the
 										// log scaling below only runs when a log axis is present.
 										pointStyleMatch = XA_log || YA_log;
@@ -427,7 +427,7 @@ internal class XySeriesRenderer : SeriesRenderer
 										PointF[] graphPts = null;
 										if (!clipToPlotArea && !skipDrawing)
 										{
-											graphPts = dRender.GetRenderCoords(igm);
+											graphPts = dRender.TransformToPointFs(igm);
 											int gpLen = graphPts.Length;
 											if (gpLen > 1 && titPen != null)
 											{
@@ -444,20 +444,20 @@ internal class XySeriesRenderer : SeriesRenderer
 														PointStyle[] looksList = null;
 														if (igmx_idx != null) //step plot case
 														{
-															looksList = chartData.PointStylesList.GetPointStyles(datIndex, igmx_idx[look_index[0]], igmx_idx[look_index[look_index.Length - 1]]);
+															looksList = chartData.PointStylesList.GetVisibleLineStyles(datIndex, igmx_idx[look_index[0]], igmx_idx[look_index[look_index.Length - 1]]);
 														}
 														else
 														{
-															looksList = chartData.PointStylesList.GetPointStyles(datIndex, look_index[0], look_index[look_index.Length - 1]);
+															looksList = chartData.PointStylesList.GetVisibleLineStyles(datIndex, look_index[0], look_index[look_index.Length - 1]);
 														}
-														int useSeriesIndex = chartData.PointStylesList.useType != PointStyleSelectionEnum.Point ? datIndex : -1;
+														int useSeriesIndex = looksList != null && Array.Exists(looksList, ls => ls.Selection != PointStyleSelectionEnum.Index) ? datIndex : -1;
 														if (oversized)
 															SetDataLookPolar(g, titPen, dRender, useSeriesIndex, igm, look_index, looksList, igmx_idx);
 														else if (looksList != null)
 															SetDataLook(g, titPen, useSeriesIndex, graphPts, look_index, looksList, igmx_idx);
 														else if (ghedat != null)
 														{
-															CurvePainter polar = new CurvePainter(titPen.Color, graphPts, Sizer.ScaleSize(cds2.LineStyle.Thickness), localFit, cipt);
+															CurvePainter polar = new CurvePainter(titPen.Color, graphPts, Sizer.ScaleForBounds(cds2.LineStyle.Thickness), localFit, cipt);
 															polar.Bounds = cipt;
 															ghedat.Add(polar);
 														}
@@ -469,7 +469,7 @@ internal class XySeriesRenderer : SeriesRenderer
 													else if (ghedat != null)
 													{
 														CurvePainter polar = new CurvePainter(titPen.Color,
-															graphPts, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+															graphPts, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 															localFit, cipt);
 														polar.Bounds = cipt;
 														ghedat.Add(polar);
@@ -484,7 +484,7 @@ internal class XySeriesRenderer : SeriesRenderer
 													else
 													{
 														CurvePainter polar = new CurvePainter(titPen.Color,
-															graphPts, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+															graphPts, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 															localFit, cipt);
 														polar.Bounds = cipt;
 														ghedat.Add(polar);
@@ -519,7 +519,7 @@ internal class XySeriesRenderer : SeriesRenderer
 														else
 														{
 															CurvePainter polar = new CurvePainter(titPen.Color,
-																firstArray, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+																firstArray, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 																localFit, cipt);
 															polar.Bounds = cipt;
 															ghedat.Add(polar);
@@ -535,7 +535,7 @@ internal class XySeriesRenderer : SeriesRenderer
 															else
 															{
 																CurvePainter polar = new CurvePainter(titPen.Color,
-																	firstArray, Sizer.ScaleSize(cds2.LineStyle.Thickness),
+																	firstArray, Sizer.ScaleForBounds(cds2.LineStyle.Thickness),
 																	FitTypeEnum.Line, cipt);
 																polar.Bounds = cipt;
 																ghedat.Add(polar);
@@ -574,7 +574,7 @@ internal class XySeriesRenderer : SeriesRenderer
 																continue;
 															PointStyle pointSty = null;
 															if (any_styles)
-																pointSty = chartData.PointStylesList.GetPointStyle(datIndex, kkk);
+																pointSty = chartData.PointStylesList.FindPointStyle(datIndex, kkk);
 															if (pointSty == null || pointSty.SymbolStyle.Shape == SymbolShapeEnum.None)
 															{
 																titMarker.Size = TransformBubbleSize(ires[kkk]);
@@ -671,13 +671,13 @@ internal class XySeriesRenderer : SeriesRenderer
 																	if (igmx_idx != null)
 																		igm_idx = igmx_idx[look_index[kkk]];
 																	if (igm_idx != -1)
-																		pointSty = chartData.PointStylesList.GetPointStyle(datIndex, igm_idx);
+																		pointSty = chartData.PointStylesList.FindPointStyle(datIndex, igm_idx);
 																}
 																else
 																{
 																	int igm_mth = FindYValIndex(datIndex, look_index[kkk],
 																		igm, ref ind_test, ref field_found);
-																	pointSty = chartData.PointStylesList.GetPointStyle(datIndex, igm_mth);
+																	pointSty = chartData.PointStylesList.FindPointStyle(datIndex, igm_mth);
 																}
 															}
 															if (pointSty != null)
@@ -687,7 +687,7 @@ internal class XySeriesRenderer : SeriesRenderer
 																else
 																{
 																	SymbolPainter marker = new SymbolPainter(pointSty.SymbolStyle.Color,
-																		graphPts[kkk], pointSty.SymbolStyle.Shape, Sizer.ScaleSize(pointSty.SymbolStyle.Size));
+																		graphPts[kkk], pointSty.SymbolStyle.Shape, Sizer.ScaleForBounds(pointSty.SymbolStyle.Size));
 																	marker.Bounds = PlotBounds;
 																	ghedat.Add(marker);
 																}
@@ -699,7 +699,7 @@ internal class XySeriesRenderer : SeriesRenderer
 																else
 																{
 																	SymbolPainter marker = new SymbolPainter(titMarker.MarkerColor, graphPts[kkk],
-																		cds2.SymbolStyle.Shape, Sizer.ScaleSize(titMarker.Size));
+																		cds2.SymbolStyle.Shape, Sizer.ScaleForBounds(titMarker.Size));
 																	marker.Bounds = PlotBounds;
 																	ghedat.Add(marker);
 																}
@@ -738,7 +738,7 @@ internal class XySeriesRenderer : SeriesRenderer
 				if (clipToPlotArea)
 				{
 					int lowerThenBubbleBlocksOffset = Canvas.visibleGroupCount;
-					int plotAreaIndex = Canvas.view3D.PlotAreaIndex;
+					int plotAreaIndex = Canvas.view3D.GroupCount;
 					int iNdx = 0;
 					float widthBlock = 0f, extraWidth = 0f, heightBlock = 0f, extraHeight = 0f;
 
@@ -809,7 +809,7 @@ internal class XySeriesRenderer : SeriesRenderer
 								blockBrush = argsDraw.Brush;
 							else
 							{
-								PointStyle pstyle = chartData.PointStylesList.GetPointStyle(useiii, -1);
+								PointStyle pstyle = chartData.PointStylesList.FindPointStyle(useiii, -1);
 								if (pstyle != null)
 								{
 									blockColor.Color = pstyle.LineStyle.Color;
@@ -828,7 +828,7 @@ internal class XySeriesRenderer : SeriesRenderer
 								argsList[useiii].Reverse();
 							foreach (DataPoint[] argsCoords in argsList[useiii])
 							{
-								PointF[] graphPts = dRender.GetRenderCoords(argsCoords);
+								PointF[] graphPts = dRender.TransformToPointFs(argsCoords);
 								int[] look_index = argsList[useiii].GetIndexMap(argsCoords);
 								// draw data
 								DrawSeriesSegments(g, blockBrush, outlinePen, graphPts,
@@ -845,7 +845,7 @@ internal class XySeriesRenderer : SeriesRenderer
 					if (ghedat != null)
 						foreach (PolygonShape dp134 in tools.PointSets)
 						{
-							PathFill xypath = new PathFill(chartData.SeriesList[dp134.SeriesIndex].FillStyle.BorderColor,
+							PathFill xypath = new PathFill(chartData.SeriesList[dp134.SeriesIndex].FillStyle.OutlineColor,
 								dp134.GetPath());
 							xypath.Bounds = PlotBounds;
 							ghedat.Add(xypath);
@@ -858,19 +858,19 @@ internal class XySeriesRenderer : SeriesRenderer
 					// ...and reverse back the sorting order
 					tools.PointSets.Reverse();
 				}
-				dRender.Clear();
+				dRender.Reset();
 			}
 			if (ghedat != null)
 			{
 				if (clipToPlotArea)
-					Sizer.DrawFillsOutlined(g, ghedat, Sizer.OutlineMode, ChartResources.AntiAlias);
+					Sizer.DrawItems(g, ghedat, Sizer.Bounds, ChartResources.AntiAlias);
 				else
-					Sizer.DrawFills(g, ghedat);
+					Sizer.Draw(g, ghedat);
 				ghedat.Dispose();
 			}
 			g.SetClip(cipt);
-			chartData.TrendsList.DrawTrends(g, Group, true);
-			chartData.FunctionsList.OnDrawChart(g, true);
+			chartData.TrendsList.DrawFilteredTrendLines(g, Group, true);
+			chartData.FunctionsList.PaintByDataMode(g, true);
 			g.Restore(gs);
 		}
 	}
@@ -1109,7 +1109,7 @@ internal class XySeriesRenderer : SeriesRenderer
 
 	void SetDataPolar(Graphics g, Pen titPen, BarGeometryBuilder dRender, DataPoint[] igm)
 	{
-		DataPoint[] pts = dRender.TransformPoints(igm);
+		DataPoint[] pts = dRender.TransformToPointDs(igm);
 		// The clipped result is a list of point pairs, each drawn as a separate segment.
 		PointF[] segments = ClipDataPolyline(Canvas.Bounds, pts);
 		if (segments != null)
@@ -1134,7 +1134,7 @@ internal class XySeriesRenderer : SeriesRenderer
 			SetDataPolar(g, titPen, dRender, igm);
 			return;
 		}
-		DataPoint[] pts = dRender.TransformPoints(igm);
+		DataPoint[] pts = dRender.TransformToPointDs(igm);
 		Rectangle bounds = Canvas.Bounds;
 		double[] iuro_vent = null;
 		int field_found = -1;

@@ -30,7 +30,7 @@ namespace C1.Win.C1Chart
 		private Color background = Color.Empty;
 		private Color foreground = Color.Empty;
 		private HatchStyle hatchStyle = HatchStyle.BackwardDiagonal;
-		private AxisRangePair m_fexts = AxisRangePair.Default;
+		private AxisRangePair m_fexts = AxisRangePair.Empty;
 
 		//----------------- constructors
         /// <summary>
@@ -450,11 +450,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.XMin;
+				return m_fexts.Left;
 			}
 			set 
 			{
-				m_fexts.XMin = value;
+				m_fexts.Left = value;
 				NotifyChanges();
 			}
 		}
@@ -470,11 +470,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.XMax;
+				return m_fexts.Right;
 			}
 			set 
 			{
-				m_fexts.XMax = value;
+				m_fexts.Right = value;
 				NotifyChanges();
 			}
 		}
@@ -490,11 +490,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.YMin;
+				return m_fexts.Top;
 			}
 			set 
 			{
-				m_fexts.YMin = value;
+				m_fexts.Top = value;
 				NotifyChanges();
 			}
 		}
@@ -510,11 +510,11 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return m_fexts.YMax;
+				return m_fexts.Bottom;
 			}
 			set 
 			{
-				m_fexts.YMax = value;
+				m_fexts.Bottom = value;
 				NotifyChanges();
 			}
 		}
@@ -670,7 +670,7 @@ namespace C1.Win.C1Chart
 				
 				if( m_renderObject is AxisRangePair )
 				{
-					bounds = ((AxisRangePair)m_renderObject).GetBounds();
+					bounds = ((AxisRangePair)m_renderObject).ToRectangleF();
 				}
 				else if( m_renderObject is RectangleF )
 				{
@@ -851,7 +851,7 @@ namespace C1.Win.C1Chart
         {
             if( Source == PolygonSourceEnum.Arrays )
             {
-                return PointData.ToPoints();
+                return PointData.GetCoords();
             }
             else if( Source == PolygonSourceEnum.DataSeries )
             {

@@ -296,12 +296,12 @@ namespace C1.Win.C1Chart
 		/// <include file='docs/C1Chart.xml' path='doc/SerializationBaseProperty/*'/>
 		public bool ShouldSerializeStyle()
 		{
-			return model.StyleReference.ShouldSerializeBaseStyle();
+			return model.StyleReference.HasDependents();
 		}
 		/// <include file='docs/C1Chart.xml' path='doc/BaseReset/*'/>
 		public void ResetStyle()
 		{
-			model.StyleReference.ResetBaseStyle();
+			model.StyleReference.ReleaseStyle();
 		}
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace C1.Win.C1Chart
 					// Areas not attached to a chart, or charts without labels, skip the
 					// notification.
 					if (model.OwnerChart != null && model.OwnerChart.ChartLabels != null) {
-						model.OwnerChart.ChartLabels.NotifyChartAreaVisibilityChanged();
+						model.OwnerChart.ChartLabels.InvalidateCache();
 					}
                     model.Visible = value; 
 				} 

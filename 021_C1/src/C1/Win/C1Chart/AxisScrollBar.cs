@@ -969,7 +969,7 @@ namespace C1.Win.C1Chart
 			{
 				if (axis != null)
 				{
-					if (!axis.ParentChart.ChartAreaCore.IsValid) return false;
+					if (!axis.ParentChart.ChartAreaCore.HasCartesianGroups) return false;
 					if (axis.IsYAxis &&
 						axis.ParentChart.ChartGroups[0].ChartType == Chart2DTypeEnum.Pie) return false;
 					if (axis.IsY2Axis &&
@@ -1751,7 +1751,7 @@ namespace C1.Win.C1Chart
 		{
 			// Arrow keys change Value directly by step and bypass the AxisScroll events. Only the
 			// keys that match the orientation are handled.
-			if ((keys & ScrollKeyFlags.Arrows)>0)
+			if ((keys & ScrollKeyFlags.Cursor)>0)
 				switch(e.KeyCode)
 				{
 					case Keys.Up:

@@ -80,13 +80,13 @@ namespace C1.Win.C1Chart
 			_legendwrapper = null;
 			_chartgroups = new ChartGroups(this);
 			// m_chartarea is null on the first call from the constructor. After that it holds the
-			// previous area, whose scrollers must be detached.
+			// previous area, whose scrollbars are hidden so they unhook their mouse and key handlers.
 			if (m_chartarea != null)
 			{
 				AxesChartArea area = m_chartarea as AxesChartArea;
-				area.PrimaryXAxis.Scroller.Detach();
-				area.PrimaryYAxis.Scroller.Detach();
-				area.PrimaryY2Axis.Scroller.Detach();
+				area.PrimaryXAxis.ScrollBar.Visible = false;
+				area.PrimaryYAxis.ScrollBar.Visible = false;
+				area.PrimaryY2Axis.ScrollBar.Visible = false;
 			}
 			m_chartarea = new AxesChartArea(m_areaStyle, this);
 			// Web charts get no Interaction object. When one already exists it is pointed at the
@@ -99,7 +99,7 @@ namespace C1.Win.C1Chart
 				}
 				else
 				{
-					interaction.ChartAreaModel = (AxesChartArea)m_chartarea;
+					interaction.Chart = (AxesChartArea)m_chartarea;
 				}
 			}
 			LegendControl = new SeriesLegend(m_legendStyle, this);
@@ -225,7 +225,7 @@ namespace C1.Win.C1Chart
 
 				// The control style takes its values from the "Control" style of the new
 				// collection. Area, titles, legend and labels then copy the result.
-				m_ctrlStyle.SetParentStyle(Styles.GetStyle("Control"));
+				m_ctrlStyle.SetStyleNode(Styles.GetStyle("Control"));
 
                 m_ctrlStyle.StyleChanged += new StyleChangedHandler2(HandleStyleChanged);
 
@@ -275,9 +275,9 @@ namespace C1.Win.C1Chart
 		internal new void DecrementUpdateAndInvalidate()
 		{
             ChartData cd = _chartgroups.Group0.ChartData;
-            cd._inDesignMode = false;
+            cd.SampleDataLoaded = false;
             cd.SeriesList.Clear();
-            cd.DimensionsChanged();
+            cd.NotifyChanges();
         }
 
 		#endregion
@@ -1399,30 +1399,30 @@ namespace C1.Win.C1Chart
 				// limits are set directly from the event range.
 				if (this.ChartArea.AxisX.ScrollBar.Visible)
                 {
-                    this.ChartArea.AxisX.ScrollBar.UpdateScrollBar(e);
+                    this.ChartArea.AxisX.ScrollBar.SyncFromTransform(e);
                 }
                 else
                 {
 					// update the scales
-					this.ChartArea.model.PrimaryXAxis.SetMinMax(e.MinX, e.MaxX);
+					this.ChartArea.model.PrimaryXAxis.SetRange(e.MinX, e.MaxX);
 				}
                 if (this.ChartArea.AxisY.ScrollBar.Visible)
                 {
-                    this.ChartArea.AxisY.ScrollBar.UpdateScrollBar(e);
+                    this.ChartArea.AxisY.ScrollBar.SyncFromTransform(e);
                 }
                 else
                 {
 					// update the scales
-					this.ChartArea.model.PrimaryYAxis.SetMinMax(e.MinY, e.MaxY);
+					this.ChartArea.model.PrimaryYAxis.SetRange(e.MinY, e.MaxY);
 				}
                 if (this.ChartArea.AxisY2.ScrollBar.Visible)
                 {
-                    this.ChartArea.AxisY2.ScrollBar.UpdateScrollBar(e);
+                    this.ChartArea.AxisY2.ScrollBar.SyncFromTransform(e);
                 }
                 else
                 {
 					// update the scales
-					this.ChartArea.model.PrimaryY2Axis.SetMinMax(e.MinY2, e.MaxY2);
+					this.ChartArea.model.PrimaryY2Axis.SetRange(e.MinY2, e.MaxY2);
 				}
 				Repaint = true;
 			}
@@ -1741,11 +1741,11 @@ namespace C1.Win.C1Chart
 			{
 				foreach (ChartDataSeries cds in this.ChartGroups[i].ChartData.SeriesList)
 				{
-					cds.X.UpdateDataBinding();
-					cds.Y.UpdateDataBinding();
-					cds.Y1.UpdateDataBinding();
-					cds.Y2.UpdateDataBinding();
-					cds.Y3.UpdateDataBinding();
+					cds.X.RebindData();
+					cds.Y.RebindData();
+					cds.Y1.RebindData();
+					cds.Y2.RebindData();
+					cds.Y3.RebindData();
 				}
 			}
 		}
@@ -2000,8 +2000,8 @@ namespace C1.Win.C1Chart
 					}
 					_colorGeneration = value;
 					ChartPalette.ResetPalette(value);
-					_chartgroups.Group0.ChartData.SeriesList._updateAutomaticColors(f);
-					_chartgroups.Group1.ChartData.SeriesList._updateAutomaticColors(f);
+					_chartgroups.Group0.ChartData.SeriesList.ApplyColorMode(f);
+					_chartgroups.Group1.ChartData.SeriesList.ApplyColorMode(f);
 				}
 			}
         }

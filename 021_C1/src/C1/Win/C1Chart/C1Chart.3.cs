@@ -103,8 +103,8 @@ namespace C1.Win.C1Chart
 				ReleaseStyles();
 			if (mp_ChartData != null)
 				if (mp_ChartData.ParentChart != null)
-					if (mp_ChartData.ParentChart.FullView != null)
-						mp_ChartData.ParentChart.FullView.Clear();
+					if (mp_ChartData.ParentChart.ChartAreaCore != null)
+						mp_ChartData.ParentChart.ChartAreaCore.layoutHelper = null;
 			// RemoveRange on InnerList skips OnClear and OnRemoveComplete. That is why styles are
 			// released and NotifyChanges raised explicitly in this method.
 			InnerList.RemoveRange(0, Count);
@@ -115,7 +115,7 @@ namespace C1.Win.C1Chart
 		{
 			// Assumes that a collection with a parent always has a ParentChart.
 			if (mp_ChartData != null)
-				mp_ChartData.ParentChart.ChartGroups.RefreshColors();
+				mp_ChartData.ParentChart.ChartGroups.NotifyChanges();
 		}
 
 		internal void ApplyColorMode(bool bForce)
@@ -162,8 +162,8 @@ namespace C1.Win.C1Chart
 					cs.SymbolStyle.colorAssigned = cs.LineStyle.colorSet = true;
 				}
 
-				Color chartBackColor = ParentData.ParentChart.ChartAreaCore.View2D.Style.BackColor;
-				Color noPlotBackColor = ParentData.ParentChart.FullView.Style.BackColor;
+				Color chartBackColor = ParentData.ParentChart.ChartAreaCore.PlotAreaRef.StyleReference.BackColor;
+				Color noPlotBackColor = ParentData.ParentChart.Style.BackColor;
 
 				bool bNeedsNewColor = false;
 
@@ -239,7 +239,7 @@ namespace C1.Win.C1Chart
 			// An empty label is replaced by a group-wide default. A series with its own label
 			// triggers a group colour refresh instead.
 			if (series.Label.Length == 0)
-				series.LabelText = mp_ChartData.ParentChart.ChartGroups.GetDefaultLabel();
+				series.LabelText = mp_ChartData.ParentChart.ChartGroups.GenerateUniqueSeriesName();
 			else
 				RefreshGroups();
 
@@ -323,10 +323,10 @@ namespace C1.Win.C1Chart
 			if (!SuppressStyleReset)
 			{
 				//Dispose of chart style objects
-				C1.Win.C1ChartBase.baseChartStyle cs = (value as ChartDataSeries).DataLabelStore.Core.m_ChartStyle;
+				C1.Win.C1ChartBase.baseChartStyle cs = (value as ChartDataSeries).DataLabelStore.State.m_ChartStyle;
 				if (cs != null)
 				{
-					cs.Dispose();
+					cs.Detach();
 					cs = null;
 				}
 			}
@@ -388,10 +388,10 @@ namespace C1.Win.C1Chart
 			for (int i = 0; i < nSeriesCount; i++)
 			{
 				//Dispose of chart style objects
-				C1.Win.C1ChartBase.baseChartStyle cs = this[i].DataLabelStore.Core.m_ChartStyle;
+				C1.Win.C1ChartBase.baseChartStyle cs = this[i].DataLabelStore.State.m_ChartStyle;
 				if (cs != null)
 				{
-					cs.Dispose();
+					cs.Detach();
 					cs = null;
 				}
 			}
@@ -665,13 +665,13 @@ namespace C1.Win.C1Chart
 			C1Chart ch = ParentChart;
 			if (ch != null)
 			{
-				ch.DataValuesChanged = true;
+				ch.Dirty = true;
 				if (ch.ChartAreaCore != null)
 				{
-					ch.ChartAreaCore.LabelCache = null;
+					ch.ChartAreaCore.layoutHelper = null;
 				}
 				if (ch.ChartLabels != null)
-					ch.ChartLabels.DirtyLabel();
+					ch.ChartLabels.InvalidateCache();
 				ch.Invalidate();
 			}
 		}
@@ -1355,7 +1355,7 @@ namespace C1.Win.C1Chart
 			// stream.
 			FileStream fs = File.Create(Filename);
 			XmlTextWriter wr;
-			new ChartSerializer() { Formatting = Formatting.Indented, Indentation = 2 }.SerializeWithWriter(
+			new C1.Win.C1ChartBase.ChartSerializer() { Formatting = Formatting.Indented, Indentation = 2 }.SerializeWithWriter(
 				 fs, cd_iRoot, null, out wr);
 			wr.Close();
 		}
@@ -1367,7 +1367,7 @@ namespace C1.Win.C1Chart
 		public void LoadDataFromFile(string Filename)
 		{
 			FileStream fs_out = File.Open(Filename, FileMode.Open);
-			ChartSerializer serializer = new ChartSerializer();
+			C1.Win.C1ChartBase.ChartSerializer serializer = new C1.Win.C1ChartBase.ChartSerializer();
 			ChartSettings2 cd_i = (ChartSettings2)serializer.Deserialize(
 					 fs_out, typeof(ChartSettings2));
 			// The file is closed, and the current series are cleared, only after deserialization

@@ -349,7 +349,7 @@ namespace C1.Win.C1Chart
 				if(isPtData)
 				{
 					DataPoint xy = Series.DataArrays.GetPoint(index);
-					return xy.getPointF();
+					return xy.ToPointF();
 				}
 				else
 				{
@@ -461,11 +461,11 @@ namespace C1.Win.C1Chart
 							ChartAxis axis = null;
 							if(ArrayIndex == SeriesData._arrayIndexEnum.X)
 							{
-								axis = Series.OwnerGroup.Chart.ChartAreaCore.XAxis;
+								axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis;
 							} 
 							else
 							{
-								axis = Series.OwnerGroup.Chart.ChartAreaCore.YAxis;
+								axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryYAxis;
 							}
 							axis.ValueLabels.Clear();
 							for(int i = 0; i < saLen; i++)
@@ -561,7 +561,7 @@ namespace C1.Win.C1Chart
 			DataPoint[] cOut = null;
 			if(Series.UsesIntervals)
 			{
-				double[] ds1 = Series.IntervalCache.GetBounds();
+				double[] ds1 = Series.IntervalCache.GetBinEdges();
 				double[] ds2 = Series.IntervalCache.GetCounts();
 				if(ds1 != null && ds2 != null)
 				{
@@ -571,11 +571,11 @@ namespace C1.Win.C1Chart
 					// as its y and is not drawn as a bar.
 					for( i = 0; i < ds1.Length - 1; i++)
 					{
-						cOut[i].cx = ds1[i];	
-						cOut[i].cy = ds2[i];	
+						cOut[i].X = ds1[i];	
+						cOut[i].Y = ds2[i];	
 					}
-					cOut[i].cx = ds1[i];	
-					cOut[i].cy = Series.HoleValue;
+					cOut[i].X = ds1[i];	
+					cOut[i].Y = Series.HoleValue;
 				}
 			}
 			else
@@ -802,11 +802,11 @@ namespace C1.Win.C1Chart
 				ChartAxis axis = null;
 				if(ArrayIndex == SeriesData._arrayIndexEnum.X)
 				{
-					axis = Series.OwnerGroup.Chart.ChartAreaCore.XAxis;
+					axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis;
 				} 
 				else
 				{
-					axis = Series.OwnerGroup.Chart.ChartAreaCore.YAxis;
+					axis = Series.OwnerGroup.Chart.ChartAreaCore.PrimaryYAxis;
 				}
 				axis.ValueLabels.Clear();
 				for(int i = 0; i < n; i++)
@@ -848,7 +848,7 @@ namespace C1.Win.C1Chart
 		{
 			get
 			{
-				return Series.ParentData.Container.Control;
+				return Series.ParentData.ParentChart;
 			}
 		}
 
@@ -1268,7 +1268,7 @@ namespace C1.Win.C1Chart
 			C1Chart c1chart = Series.OwnerGroup.Chart;
 			// Flags the wizard so it knows the data was changed in the editor.
 			if(c1chart != null && c1chart.wizard != null)
-				c1chart.wizard.DataModified = true;
+				c1chart.wizard.PendingChanges = true;
 		}
 
 		#endregion ** data editing functions & misc

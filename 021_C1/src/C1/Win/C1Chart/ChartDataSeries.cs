@@ -75,12 +75,12 @@ namespace C1.Win.C1Chart
 			DataArrays = new SeriesData(this);
 			LineStyleStore = new ChartLineStyle(this);
 			SymbolStyleStore = new ChartSymbolStyle(this);
-			PointDataArray = new ChartDataArray(this, SeriesData._arrayIndexEnum.PointData);
-			XArray = new ChartDataArray(this, SeriesData._arrayIndexEnum.X);
-			YArray = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y);
-			Y1Array = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y1);
-			Y2Array = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y2);
-			Y3Array = new ChartDataArray(this, SeriesData._arrayIndexEnum.Y3);
+			PointDataArray = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.PointData);
+			XArray = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.X);
+			YArray = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y);
+			Y1Array = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y1);
+			Y2Array = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y2);
+			Y3Array = new ChartDataArray(this, global::SeriesData._arrayIndexEnum.Y3);
 			FillStyleStore = new FillStyle(this);
 			HistogramStore = new ChartHistogram(this);
 		}
@@ -165,7 +165,7 @@ namespace C1.Win.C1Chart
 
 		internal ChartGroup OwnerGroup
 		{
-			get{ return (DataSource == null) ? null : DataSource.dj_;}
+			get{ return (DataSource == null) ? null : DataSource.Group;}
 		}
 
 		#endregion
@@ -245,7 +245,7 @@ namespace C1.Win.C1Chart
 					LabelText = value;
 					// The series list is told about the label change before change notification
 					// runs.
-					if(DataSource!=null) DataSource.SeriesList.b();
+					if(DataSource!=null) DataSource.SeriesList.NotifyChanges();
 					NotifyChanges();
 				}
 			}
@@ -259,17 +259,17 @@ namespace C1.Win.C1Chart
 				C1Chart chart = this.OwnerGroup.Chart;
 				DataLabelStore.State.Owner = chart;
 				// The label is detached from any earlier attachment before its style is resolved.
-				DataLabelStore.State.Attachment.a(null);
+				DataLabelStore.State.Attachment.SetOwner(null);
 				// A named style takes precedence, and the method returns without touching the
 				// text. Only the default style path also sets ResolvedText.
 				if (DataLabelStore.StyleName.Length > 0)
 				{
-					baseChartStyle namedStyle = chart.ChartLabels.r.ai(DataLabelStore.StyleName);
+					baseChartStyle namedStyle = chart.ChartLabels.StyleInternal.CreateChildStyle(DataLabelStore.StyleName);
 					DataLabelStore.State.SetChartStyle(namedStyle);
 					return;
 				}
-				baseChartStyle defaultStyle = chart.ChartLabels.r.ah(null, true);
-				DataLabelStore.State.ResolvedText = defaultStyle.ag();
+				baseChartStyle defaultStyle = chart.ChartLabels.StyleInternal.CreateChildStyle(null, true);
+				DataLabelStore.State.ResolvedText = defaultStyle.GetStyleName();
 				DataLabelStore.State.SetChartStyle(defaultStyle);
 			}
 		}
@@ -1072,7 +1072,7 @@ namespace C1.Win.C1Chart
 			C1Chart c = OwnerGroup.Chart;
 			// The wizard is flagged after editing.
 			if (c != null && c.wizard != null)
-				c.wizard.bi = true;
+				c.wizard.PendingChanges = true;
 		}
 		#endregion
 
@@ -1121,7 +1121,7 @@ namespace C1.Win.C1Chart
 		#region - Painting -
 
 		internal bool IsLinkedToDataSource {
-			get { return (this.ParentData != null && this.ParentData.di_ != null && this.ParentData.di_.isSavingTemplate); }
+			get { return (this.ParentData != null && this.ParentData.ParentChart != null && this.ParentData.ParentChart.isSavingTemplate); }
 		}
 
 		internal void ClearDrawCache() {

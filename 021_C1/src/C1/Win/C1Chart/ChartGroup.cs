@@ -139,7 +139,7 @@ namespace C1.Win.C1Chart
 				Chart.Dirty = true;
 
 				if(this.Chart.ChartLabels != null)
-					this.Chart.ChartLabels.ReCache();
+					this.Chart.ChartLabels.InvalidateCache();
 				this.Chart.Invalidate();
 			}
 		}
@@ -159,7 +159,7 @@ namespace C1.Win.C1Chart
 		/// </summary>
 		internal void RefreshData()
 		{
-			if(_chartdata.NeedsCacheUpdate())
+			if(_chartdata.LoadSampleData())
 				this.Chart.ApplyDefaultLook();
 		}
 
@@ -198,10 +198,10 @@ namespace C1.Win.C1Chart
 		{
 			if(this.Chart != null)
 			{
-				AxesChartArea area = this.Chart.ChartArea.AxesArea;
-				area.PrimaryXAxis.SetPlotColor(null);
-				area.PrimaryYAxis.SetPlotColor(null);
-				area.PrimaryY2Axis.SetPlotColor(null);
+				AxesChartArea area = this.Chart.ChartArea.Model;
+				area.PrimaryXAxis.StyleReference.ResetForeColor();
+				area.PrimaryYAxis.StyleReference.ResetForeColor();
+				area.PrimaryY2Axis.StyleReference.ResetForeColor();
 			}
 		}
         #endregion
@@ -367,7 +367,7 @@ namespace C1.Win.C1Chart
                     {
                         ((baseChart)cch).IncrementUpdateDepth();// for previews, prevent invalidate's on change of legend style, etc. 
                         if (cch.ChartLabels != null)
-                            cch.ChartLabels.ReCache();
+                            cch.ChartLabels.InvalidateCache();
                     }
 
 
@@ -728,9 +728,9 @@ namespace C1.Win.C1Chart
 			{
 				// Pixels are written even when this returns false. On a log axis, values of 0 or
 				// less have no position, so those pixels must not be used.
-				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLog)
+				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLogarithmic)
 					return false;
-				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLog)
+				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLogarithmic)
 					return false;
 			}
 			return true;
@@ -760,9 +760,9 @@ namespace C1.Win.C1Chart
 			ChartPointMapper mapper = Plot as ChartPointMapper;
 			if(mapper != null)
 			{
-				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLog)
+				if(XDataCoord <= 0d && mapper.XAxis != null && mapper.XAxis.IsLogarithmic)
 					return false;
-				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLog)
+				if(YDataCoord <= 0d && mapper.YAxis != null && mapper.YAxis.IsLogarithmic)
 					return false;
 				PointF pt = mapper.ToPointF(XDataCoord, YDataCoord);
 				XCoord = pt.X;
@@ -969,7 +969,7 @@ namespace C1.Win.C1Chart
 				Distance = -1;
 				return false;
 			}
-			if(element == PlotElementEnum.DataPoint)
+			if(element == PlotElementEnum.Points)
 			{
 				// Only the series index is returned, so the point index found by the hit test is
 				// discarded.
@@ -990,7 +990,7 @@ namespace C1.Win.C1Chart
 				Distance = -1;
 				return false;
 			}
-			if(element == PlotElementEnum.DataPoint)
+			if(element == PlotElementEnum.Points)
 			{
 				return Plot.HitTestFocus(XCoord, YCoord, CoordinateFocusEnum.XandYCoord, ref SeriesIndex, out PointIndex, out Distance);
 			}

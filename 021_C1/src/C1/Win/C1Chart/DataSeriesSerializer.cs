@@ -178,7 +178,7 @@ namespace C1.Win.C1Chart
 		  m_dl_compass = cds.DataLabelStore.Compass;
 		  m_dl_filter = cds.DataLabelStore.Filter;
 		  m_dl_connected = cds.DataLabelStore.Connected;
-		  if (cds.DataLabelStore.LabelStyle.IsNamed())
+		  if (!string.IsNullOrEmpty(cds.DataLabelStore.StyleName))
 			m_dl_style = cds.DataLabelStore.StyleName;
 		  else
 			m_dl_style = "";
@@ -233,10 +233,10 @@ namespace C1.Win.C1Chart
 		{
 		  // The label state's fields are written directly. UpdateDataLabel is called once after
 		  // all label values are set.
-		  cds.DataLabelStore.LabelState.m_visible = m_dl_visible;
-		  cds.DataLabelStore.TextValue = m_dl_text;
-		  cds.DataLabelStore.LabelState.m_offset = m_dl_offset;
-		  cds.DataLabelStore.LabelState.m_compass = m_dl_compass;
+		  cds.DataLabelStore.State.m_visible = m_dl_visible;
+		  cds.DataLabelStore.Text = m_dl_text;
+		  cds.DataLabelStore.State.Offset = m_dl_offset;
+		  cds.DataLabelStore.State.Compass2 = m_dl_compass;
 		  cds.DataLabelStore.StyleName = m_dl_style;
 		  cds.DataLabelStore.Filter = m_dl_filter;
 		  cds.DataLabelStore.Connected = m_dl_connected;
@@ -272,11 +272,11 @@ namespace C1.Win.C1Chart
 				// value missing a separator, is ignored.
 				if (strs.Length == 5) 
 				{
-                    cds.X.DataFieldValue = strs[0];
-                    cds.Y.DataFieldValue = strs[1];
-                    cds.Y1.DataFieldValue = strs[2];
-                    cds.Y2.DataFieldValue = strs[3];
-                    cds.Y3.DataFieldValue = strs[4];
+                    cds.X.DataField = strs[0];
+                    cds.Y.DataField = strs[1];
+                    cds.Y1.DataField = strs[2];
+                    cds.Y2.DataField = strs[3];
+                    cds.Y3.DataField = strs[4];
 				}
 			}
 		}
@@ -285,8 +285,8 @@ namespace C1.Win.C1Chart
 		{
             // This always produces five parts, giving ";;;;" when every field is empty, which
             // matches the DataFields default.
-            m_dataFields = cds.X.DataFieldValue + ";" + cds.Y.DataFieldValue + ";" +
-            			  cds.Y1.DataFieldValue + ";" + cds.Y2.DataFieldValue + ";" + cds.Y3.DataFieldValue;
+            m_dataFields = cds.X.DataField + ";" + cds.Y.DataField + ";" +
+            			  cds.Y1.DataField + ";" + cds.Y2.DataField + ";" + cds.Y3.DataField;
 		}
 
    private System.Type stringToType(string ts) 

@@ -170,7 +170,7 @@ namespace C1.Win.C1Chart
             get
             {
                 if (_fc != null)
-                    return _fc.Owner.di_;
+                    return _fc.Owner.ParentChart;
                 return null;
             }
         }
@@ -187,19 +187,19 @@ namespace C1.Win.C1Chart
             PointF pt = PointF.Empty;
             // With a point mapper, non-positive values on a logarithmic axis become NaN, so Draw
             // breaks the line at them.
-            if (_fc.Owner.dj_.z is ChartPointMapper)
+            if (_fc.Owner.Group.Plot is ChartPointMapper)
             {
-                ChartPointMapper mapper = (ChartPointMapper)_fc.Owner.dj_.z;
+                ChartPointMapper mapper = (ChartPointMapper)_fc.Owner.Group.Plot;
                 pt = mapper.ToPointF(x, y);
-                if (mapper.XAxis.df && x <= 0)
+                if (mapper.XAxis.IsLogarithmic && x <= 0)
                     pt.X = float.NaN;
-                if (mapper.YAxis.df && y <= 0)
+                if (mapper.YAxis.IsLogarithmic && y <= 0)
                     pt.Y = float.NaN;
             }
             else
             {
                 int X = 0, Y = 0;
-                _fc.Owner.dj_.DataCoordToCoord(x, y, ref X, ref Y);
+                _fc.Owner.Group.DataCoordToCoord(x, y, ref X, ref Y);
                 pt.X = X; pt.Y = Y;
             }
             return pt;
@@ -676,7 +676,7 @@ namespace C1.Win.C1Chart
             _pen.DashStyle = (System.Drawing.Drawing2D.DashStyle)LineStyle.Pattern;
 
             ArrayList ares = new ArrayList(_pt.Length);
-            Rectangle viewArea = _fc.Owner.di_.ChartAreaCore.w.ip_;
+            Rectangle viewArea = _fc.Owner.ParentChart.ChartAreaCore.PlotAreaSetting.Bounds;
             float maxX = 100 * viewArea.Width;
             float maxY = 100 * viewArea.Height;
             Point viewCenter = new Point(viewArea.X + viewArea.Width / 2, viewArea.Y + viewArea.Height / 2);
@@ -912,25 +912,25 @@ namespace C1.Win.C1Chart
             {
                 for (int i = 0; i < _pti.Length; i++)
                 {
-                    if (double.IsNaN(_pti[i].cf_) == false &&
-                        double.IsNaN(_pti[i].cg_) == false)
+                    if (double.IsNaN(_pti[i].X) == false &&
+                        double.IsNaN(_pti[i].Y) == false)
                     {
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ < xlow || double.IsNaN(xlow))
-                                xlow = _pti[i].cf_;
+                            if (_pti[i].X < xlow || double.IsNaN(xlow))
+                                xlow = _pti[i].X;
                         }
                         // Unlike x, the y bounds are not replaced when they are NaN, so callers
                         // must start them at real numbers.
-                        if (_pti[i].cg_ < ylow)
-                            ylow = _pti[i].cg_;
+                        if (_pti[i].Y < ylow)
+                            ylow = _pti[i].Y;
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ > xhi || double.IsNaN(xhi))
-                                xhi = _pti[i].cf_;
+                            if (_pti[i].X > xhi || double.IsNaN(xhi))
+                                xhi = _pti[i].X;
                         }
-                        if (_pti[i].cg_ > yhi)
-                            yhi = _pti[i].cg_;
+                        if (_pti[i].Y > yhi)
+                            yhi = _pti[i].Y;
                     }
                 }
 
@@ -959,28 +959,28 @@ namespace C1.Win.C1Chart
             {
                 for (int i = 0; i < _pti.Length; i++)
                 {
-                    if (double.IsNaN(_pti[i].cf_) == false &&
-                        double.IsNaN(_pti[i].cg_) == false)
+                    if (double.IsNaN(_pti[i].X) == false &&
+                        double.IsNaN(_pti[i].Y) == false)
                     {
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ < xlow || double.IsNaN(xlow))
-                                if (_pti[i].cf_ > 0)
-                                    xlow = _pti[i].cf_;
+                            if (_pti[i].X < xlow || double.IsNaN(xlow))
+                                if (_pti[i].X > 0)
+                                    xlow = _pti[i].X;
                         }
 
-                        if (_pti[i].cg_ < ylow && _pti[i].cg_ > 0)
-                            ylow = _pti[i].cg_;
+                        if (_pti[i].Y < ylow && _pti[i].Y > 0)
+                            ylow = _pti[i].Y;
 
                         if (yfunc == false)
                         {
-                            if (_pti[i].cf_ > xhi || double.IsNaN(xhi))
-                                if (_pti[i].cf_ > 0)
-                                    xhi = _pti[i].cf_;
+                            if (_pti[i].X > xhi || double.IsNaN(xhi))
+                                if (_pti[i].X > 0)
+                                    xhi = _pti[i].X;
                         }
 
-                        if (_pti[i].cg_ > yhi && _pti[i].cg_ > 0)
-                            yhi = _pti[i].cg_;
+                        if (_pti[i].Y > yhi && _pti[i].Y > 0)
+                            yhi = _pti[i].Y;
                     }
                 }
 

@@ -159,11 +159,11 @@ namespace C1.Win.C1Chart
 		{
 			// The style is serialized only when it has a parent, that is, when it is linked to a
 			// style and not left at the default.
-			return Style.BaseStyle.HasParent();
+			return Style.BaseStyle.HasDependents();
 		}
 		public void ResetStyle()
 		{
-			Style.BaseStyle.RemoveParent();
+			Style.BaseStyle.ReleaseStyle();
 		}
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		[System.Xml.Serialization.XmlAttributeAttribute]
@@ -405,13 +405,13 @@ namespace C1.Win.C1Chart
 				{
 					// New labels take the collection's default label style as reference, and the
 					// style name is stored too so it can be serialized.
-					baseChartStyle cs = m_labels.StyleInternal.GetReferenceStyle(null);
+					baseChartStyle cs = m_labels.StyleInternal.CreateChildStyle(null);
 					s.ResolvedText = cs.GetStyleName();
 					s.SetChartStyle(cs);
 				}
 				// Only a missing or empty name is generated. An explicit name is kept even if
 				// another label already uses it, so lookup by name returns the first match.
-				if (s.nameValue == null || s.nameValue.Length == 0)
+				if (s.LabelName == null || s.LabelName.Length == 0)
 				{
 					// find the first "LabelN" name not used yet
 					int index = 0;
@@ -438,7 +438,7 @@ namespace C1.Win.C1Chart
 						}
 						if (unique)
 						{
-							s.nameValue = name;
+							s.LabelName = name;
 							return;
 						}
 						index++;
@@ -664,12 +664,12 @@ namespace C1.Win.C1Chart
 			// The handler is detached during the style update so that applying the data raises no
 			// change notifications.
 			m_style.StyleChanged -= new StyleChangedHandler2(this.m_styleChanged);
-			m_style.SetAsDefaultStyleInternal(cs);
+			m_style.SetStyleNodeKeepName(cs);
 			m_style.StyleChanged += new StyleChangedHandler2(this.m_styleChanged);
 		}
 		internal void CopyStyle(baseChartStyle cs)
 		{
-			m_style.Copy(cs.GetImplementation());
+			m_style.SetStyleNodeKeepName(cs.GetStyleNode());
 		}
 		/// <summary>
 		/// Gets chart owner
@@ -937,7 +937,7 @@ namespace C1.Win.C1Chart
 		internal void ArrangeLabels(Graphics g, Rectangle plotrect, bool bUsePosition)
 		{
 			// viewrect value setting.
-			Rectangle newViewRect = m_chart.ChartArea.PlotArea.InteriorRect.Bounds;
+			Rectangle newViewRect = m_chart.ChartArea.PlotArea.Model.Bounds;
 			// A resized plot area already invalidates the cache, so the axis check is needed only
 			// when the rectangle is unchanged.
 			if (newViewRect != this.m_RectPlot)
@@ -1059,17 +1059,17 @@ namespace C1.Win.C1Chart
 							cslbl.m_size = System.Drawing.Size.Empty;
 							continue;
 						}
-						cslbl.m_location = vlbl.m_rect.Location;
-						cslbl.anchorPoints[0] = vlbl.GetFaceCompass();
+						cslbl.m_location = vlbl.Bounds.Location;
+						cslbl.anchorPoints[0] = vlbl.Anchor;
 
 						// A candidate carrying extra text is turned into a placeable label with
 						// that text and arrow direction, and is drawn straight away because the
 						// normal drawing pass would not place it.
 						if (vlbl.m_addtionalPointer != null)
 						{
-							cslbl.m_size = vlbl.m_size;
+							cslbl.m_size = vlbl.Bounds.Size;
 							cslbl.m_text = vlbl.m_addtionalPointer;
-							cslbl.anchorPoints[1] = vlbl.m_arrowDirection;
+							cslbl.anchorPoints[1] = vlbl.Anchor;
 							cslbl.isPlaceable = true;
 
 							// draw immediately 
@@ -1090,7 +1090,7 @@ namespace C1.Win.C1Chart
 				ChartGroup chartgrp = chartgrps.ChartGroupsCollection[chartgrpIndex];
 				// Only XY chart groups have data in X and Y coordinates that can be mapped to
 				// pixels here.
-				if (chartgrp.ChartType != C1ChartType.XY)
+				if (chartgrp.ChartType != Chart2DTypeEnum.XYPlot)
 					continue;
 
 				ChartPointMapper b = chartgrp.Plot as ChartPointMapper;
@@ -1108,7 +1108,7 @@ namespace C1.Win.C1Chart
 				{
 					ChartDataSeries series = chartgrp.ChartData.SeriesList[seriesIndex];
 					// Only series displayed as Normal or ExcludeHoles contribute points.
-					if (series.Display != SeriesDisplayEnum.Normal && series.Display != SeriesDisplayEnum.ExcludeHoles)
+					if (series.Display != SeriesDisplayEnum.Show && series.Display != SeriesDisplayEnum.ExcludeHoles)
 						continue;
 
 					// get X and Y data from chart data.
@@ -1195,7 +1195,7 @@ namespace C1.Win.C1Chart
 		[DefaultValue(AutoLabelArrangementOptions.Default)]
 		[System.Xml.Serialization.XmlAttributeAttribute]
 		[RefreshProperties(RefreshProperties.All)]
-		[Editor(typeof(AppearanceEditor), typeof(UITypeEditor))]
+		[Editor(typeof(FlagEditor), typeof(UITypeEditor))]
 		public AutoLabelArrangementOptions Options
 		{
 			get { return (AutoLabelArrangementOptions)m_flags; }
@@ -1327,12 +1327,12 @@ namespace C1.Win.C1Chart
 		[Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeStyle()
 		{
-			return Style.BaseStyle.HasParent();
+			return Style.BaseStyle.HasDependents();
 		}
 		[Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetStyle()
 		{
-			Style.BaseStyle.RemoveParent();
+			Style.BaseStyle.ReleaseStyle();
 		}
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		[System.Xml.Serialization.XmlAttributeAttribute]

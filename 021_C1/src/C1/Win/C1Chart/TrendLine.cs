@@ -197,7 +197,7 @@ namespace C1.Win.C1Chart
         private ChartAxis _TL_GetAxisX()
         {
             if (_TrendLineRef != null)
-                return _TrendLineRef.OwnerGroup.Chart.Axes.AxisX;
+                return _TrendLineRef.OwnerGroup.Chart.ChartAreaCore.PrimaryXAxis;
             return null;
         }
 
@@ -207,9 +207,9 @@ namespace C1.Win.C1Chart
             {
                 // Groups with a nonzero drawing order are plotted against the secondary Y axis.
                 if (_TrendLineRef.OwnerGroup.DrawingOrder == 0)
-                    return _TrendLineRef.OwnerGroup.Chart.Axes.AxisY;
+                    return _TrendLineRef.OwnerGroup.Chart.ChartAreaCore.PrimaryYAxis;
                 else
-                    return _TrendLineRef.OwnerGroup.Chart.Axes.AxisY2;
+                    return _TrendLineRef.OwnerGroup.Chart.ChartAreaCore.PrimaryY2Axis;
             }
             return null;
         }
@@ -290,14 +290,14 @@ namespace C1.Win.C1Chart
         private double _TL_ForcastForward(ChartGroup chartGroup)
         {
             double xMax = _TrendLineRef.MaxXCached + _forecastForward;
-            double axMax = chartGroup.Chart.ChartArea.AxisX.Max;
+            double axMax = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Maximum;
             return Math.Min(xMax,axMax); 
         }
         
         private double _TL_ForecastBackward(ChartGroup chartGroup)
         {
             double xMin = _TrendLineRef.MinXCached - _forecastBackward;
-            double axMin = chartGroup.Chart.ChartArea.AxisX.Min;
+            double axMin = chartGroup.Chart.ChartAreaCore.PrimaryXAxis.Minimum;
             return Math.Max(xMin, axMin);	
         }
 		
@@ -544,8 +544,8 @@ namespace C1.Win.C1Chart
                         // Y extents begin at the primary Y axis range and widen with each
                         // predicted value, so clipping is needed only when the curve leaves that
                         // range.
-                        double dbYMin = chartGroup.Chart.Axes.AxisY.Minimum;
-                        double dbYMax = chartGroup.Chart.Axes.AxisY.Maximum;
+                        double dbYMin = chartGroup.Chart.ChartAreaCore.PrimaryYAxis.Minimum;
+                        double dbYMax = chartGroup.Chart.ChartAreaCore.PrimaryYAxis.Maximum;
                         for (int ii = 0; ii < valuesCount; ++ii)
                         {
                             if (ii != 0)
@@ -559,8 +559,8 @@ namespace C1.Win.C1Chart
                         }
                         needClipping = ChartGeometry.IsSpanTooLarge(
                                 dbXMin, dbYMin, dbXMax, dbYMax, 
-                                chartGroup.Chart.Axes.AxisX, 
-                                chartGroup.Chart.Axes.AxisY);
+                                chartGroup.Chart.ChartAreaCore.PrimaryXAxis, 
+                                chartGroup.Chart.ChartAreaCore.PrimaryYAxis);
                         return aptf;
                     }
                     catch (OverflowException)
@@ -611,7 +611,7 @@ namespace C1.Win.C1Chart
                     // Clipping may split the line into several polylines, and each one is drawn
                     // separately.
                     Array grpArray = ChartGeometry.ClipPolyline(
-                                (RectangleF)grp.Chart.ChartArea.Layout.PlotArea.Bounds,
+                                (RectangleF)grp.Chart.ChartAreaCore.PlotAreaRef.Bounds,
                                 pts);
                     if (grpArray != null)
                     {

@@ -199,7 +199,7 @@ namespace C1.Win.C1Chart
 				// With automatic ranging the maximum follows the chart's x data bounds, and the
 				// stored value is used only when no owner chart is attached.
 				if(autoMax && this.OwnerChart!=null)
-					return OwnerChart.DI.x.Max;
+					return OwnerChart.ChartGroups[0].ChartData.MaxX;
 				return base.Max;
 			}
 			set
@@ -237,7 +237,7 @@ namespace C1.Win.C1Chart
 			get
 			{
 				if(autoMin && this.OwnerChart!=null)
-					return OwnerChart.DI.x.Min;
+					return OwnerChart.ChartGroups[0].ChartData.MinX;
 				return base.Min;
 			}
 			set
@@ -422,18 +422,18 @@ namespace C1.Win.C1Chart
 					point_detect = FindAdditionalPoint(xValues[i-1], yValues[i-1], x, y);
 				if (point_detect == -1) //close point to zero
 				{
-					points[i-1]._x = double.NaN;
-					points[i-1]._y = double.NaN;
+					points[i-1].X = double.NaN;
+					points[i-1].Y = double.NaN;
 				}
 				if (IsHoleAt(x) || IsHoleAt(y) || point_detect == 1)
 				{
-					points[i]._x = double.NaN;
-					points[i]._y = double.NaN;
+					points[i].X = double.NaN;
+					points[i].Y = double.NaN;
 				}
 				else
 				{
-					points[i]._x = x;
-					points[i]._y = y;
+					points[i].X = x;
+					points[i].Y = y;
 				}
 			}
 

@@ -80,7 +80,7 @@ namespace C1.Win.C1Chart.Designer
 				LabelsCollection labels = chart.ChartLabels.LabelsCollection;
 				for (int i = 0; i < labels.Count; i++)
 				{
-					Point anchor = labels[i].State.AttachPoints[0];
+					Point anchor = labels[i].State.anchorPoints[0];
 					float dx = anchor.X - x;
 					float dy = anchor.Y - y;
 					if (dx * dx + dy * dy < 25f)
@@ -111,7 +111,7 @@ namespace C1.Win.C1Chart.Designer
 			{
 				if (l != null)
 				{
-					Point anchor = l.State.AttachPoints[0];
+					Point anchor = l.State.anchorPoints[0];
 					if (anchor.X != int.MinValue && anchor.Y != int.MinValue)
 					{
 						Pen pen = SystemPens.ControlText;
@@ -157,7 +157,7 @@ namespace C1.Win.C1Chart.Designer
 					return true;
 				}
 
-				if (chart.ChartAreaCore.DataRect.Bounds.Contains(x, y))
+				if (chart.ChartAreaCore.PlotAreaRef.Bounds.Contains(x, y))
 				{
 					for (int i = 0; i < chart.ChartGroups.ChartGroupsCollection.Count; i++)
 					{
@@ -236,7 +236,7 @@ namespace C1.Win.C1Chart.Designer
 					return;
 				}
 				ChartDataSeries series = group.ChartData[SeriesIndex];
-				Rectangle plot = chart.ChartAreaCore.DataRect.Bounds;
+				Rectangle plot = chart.ChartAreaCore.PlotAreaRef.Bounds;
 				// The plot rectangle is enlarged by 2 pixels so that points lying exactly on its
 				// edge still get handles.
 				plot.Inflate(2, 2);
@@ -792,7 +792,7 @@ namespace C1.Win.C1Chart.Designer
 			Axis a = this.SelectedAxis;
 			if (a != null)
             {
-				rect = a.Core.ToRectangle();
+				rect = a.Core.GetBoundsWithLabels();
             }
 			else if (!r2.IsEmpty)
 			{
@@ -1574,7 +1574,7 @@ namespace C1.Win.C1Chart.Designer
 						}
 					}
 
-					Point pt = dragLabel.State.AttachPoints[0];
+					Point pt = dragLabel.State.anchorPoints[0];
 					int offset = m_draglabelinfo.offset;
 					// Diagonal guides use offset divided by the square root of 2, so each arm ends
 					// at the same distance from the anchor. For example, offset 10 gives 7.
@@ -1657,8 +1657,8 @@ namespace C1.Win.C1Chart.Designer
 								// The label bounds are shifted by the distance from the current
 								// anchor to the snapped point, so the frame previews where the
 								// label will sit.
-								int df = dragLabel.State.AttachPoints[0].X - x;
-								int df1 = dragLabel.State.AttachPoints[0].Y - y;
+								int df = dragLabel.State.anchorPoints[0].X - x;
+								int df1 = dragLabel.State.anchorPoints[0].Y - y;
 								b = ((C1.Win.C1ChartBase.baseChartRect)dragLabel.State).Bounds;
 								b.Offset(-df, -df1);
 							}
@@ -1701,7 +1701,7 @@ namespace C1.Win.C1Chart.Designer
 		/// </summary>
 		Rectangle UpdateCompass(Label l, Rectangle r)
 		{
-			Point o = l.State.AttachPoints[0];
+			Point o = l.State.anchorPoints[0];
 			float offsetX = r.Width * 0.5f;
 			float offsetY = r.Height * 0.5f;
 			Point p = r.Location;
@@ -1928,11 +1928,11 @@ namespace C1.Win.C1Chart.Designer
 			ChartRegionEnum d = m_chart.ChartRegionFromCoord(x, y);
 			if (d == ChartRegionEnum.ChartArea || d == ChartRegionEnum.PlotArea)
 			{
-				if (m_chart.ChartArea.AxisX.Core.ToRectangle().Contains(x, y))
+				if (m_chart.ChartArea.AxisX.Core.GetBoundsWithLabels().Contains(x, y))
 					d = ChartRegionEnum.XAxis;
-				else if (m_chart.ChartArea.AxisY.Core.ToRectangle().Contains(x, y))
+				else if (m_chart.ChartArea.AxisY.Core.GetBoundsWithLabels().Contains(x, y))
 					d = ChartRegionEnum.YAxis;
-				else if (m_chart.ChartArea.AxisY2.Core.ToRectangle().Contains(x, y))
+				else if (m_chart.ChartArea.AxisY2.Core.GetBoundsWithLabels().Contains(x, y))
 					d = ChartRegionEnum.Y2Axis;
 			}
 			return d;
@@ -1994,15 +1994,15 @@ namespace C1.Win.C1Chart.Designer
 			switch (m_drag_area)
 			{
 				case ChartRegionEnum.XAxis:
-					rb = m_chart.ChartArea.AxisX.Core.ToRectangle();
+					rb = m_chart.ChartArea.AxisX.Core.GetBoundsWithLabels();
 					b1 = true;
 					break;
 				case ChartRegionEnum.YAxis:
-					rb = m_chart.ChartArea.AxisY.Core.ToRectangle();
+					rb = m_chart.ChartArea.AxisY.Core.GetBoundsWithLabels();
 					b1 = true;
 					break;
 				case ChartRegionEnum.Y2Axis:
-					rb = m_chart.ChartArea.AxisY2.Core.ToRectangle();
+					rb = m_chart.ChartArea.AxisY2.Core.GetBoundsWithLabels();
 					b1 = true;
 					break;
 				case ChartRegionEnum.PlotArea:
@@ -2038,7 +2038,7 @@ namespace C1.Win.C1Chart.Designer
 					{
 						// Hidden labels still report a hit, so they are turned into "no region"
 						// here.
-						if (m_chart.ChartLabels[lri].State.IsVisible)
+						if (m_chart.ChartLabels[lri].State.Visible)
 						{
 							rb = ((C1.Win.C1ChartBase.baseChartRect)m_chart.ChartLabels[lri].State).Bounds;
 						}
@@ -2101,7 +2101,7 @@ namespace C1.Win.C1Chart.Designer
 			if ((l != null) && l.Visible && (bf != l.AttachMethod))
 			{
 				((C1.Win.C1ChartBase.baseChart)m_chart).IncrementUpdateDepth();
-				Point rs = l.State.AttachPoints[0];
+				Point rs = l.State.anchorPoints[0];
 				int ri = -1;
 				switch (bf)
 				{
@@ -2278,7 +2278,7 @@ namespace C1.Win.C1Chart.Designer
 				Pen gp;
 				if (a != null)
 				{
-					r_bound = a.Core.ToRectangle();
+					r_bound = a.Core.GetBoundsWithLabels();
 				}
 				else
 				{
@@ -2582,19 +2582,19 @@ namespace C1.Win.C1Chart.Designer
 			switch (m_drag_area)
 			{
 				case ChartRegionEnum.XAxis:
-					m_selection = m_chart.ChartAreaCore.AxisXRect;
+					m_selection = m_chart.ChartAreaCore.PrimaryXAxis;
 					m_selaxis = m_chart.ChartArea.AxisX;
 					break;
 				case ChartRegionEnum.YAxis:
-					m_selection = m_chart.ChartAreaCore.AxisYRect;
+					m_selection = m_chart.ChartAreaCore.PrimaryYAxis;
 					m_selaxis = m_chart.ChartArea.AxisY;
 					break;
 				case ChartRegionEnum.Y2Axis:
-					m_selection = m_chart.ChartAreaCore.AxisY2Rect;
+					m_selection = m_chart.ChartAreaCore.PrimaryY2Axis;
 					m_selaxis = m_chart.ChartArea.AxisY2;
 					break;
 				case ChartRegionEnum.PlotArea:
-					m_selection = m_chart.ChartAreaCore.PlotAreaRect;
+					m_selection = m_chart.ChartAreaCore.PlotAreaRef;
 					break;
 				case ChartRegionEnum.Header:
 					m_selection = ((C1.Win.C1ChartBase.baseChart)m_chart).Header;
@@ -2872,8 +2872,8 @@ namespace C1.Win.C1Chart.Designer
 							FillPickerForm r_colors = new FillPickerForm(null);
 							r_colors.FillColor1 = br.StyleReference.BackColor;
 							r_colors.FillColor2 = br.StyleReference.BackColor2;
-							r_colors.GradientStyle = (GradientStyleEnum)br.StyleReference.GradientStyleInternal;
-							r_colors.PatternStyle = (HatchStyleEnum)br.StyleReference.HatchStyleInternal;
+							r_colors.GradientStyle = (GradientStyleEnum)br.StyleReference.GradientStyle;
+							r_colors.PatternStyle = (HatchStyleEnum)br.StyleReference.HatchStyle;
 							r_colors.IsOpaque = br.StyleReference.Opaque;
 							m_crect = br;
 							Rectangle rb1 = b.VisibleBounds;
@@ -2891,15 +2891,15 @@ namespace C1.Win.C1Chart.Designer
 						{
 							m_inUI = true;
 							BorderPickerForm r_Border = new BorderPickerForm(null);
-							r_Border.SetMaximums(br.StyleReference.Border.MaxThickness, br.StyleReference.Border.MaxRounding);
+							r_Border.SetMaximums(br.StyleReference.Border.MaxThickness, br.StyleReference.Border.MaxRadius);
 							r_Border.Height += 8;
-							r_Border.LineStyle = (BorderStyleEnum)br.StyleReference.Border.BorderStyle;
+							r_Border.LineStyle = (C1.Win.C1ChartBase.BorderStyleEnum)br.StyleReference.Border.BorderStyle;
 							r_Border.BorderColor = br.StyleReference.Border.Color;
 							r_Border.Thickness = br.StyleReference.Border.Thickness;
-							r_Border.LeftTop = br.StyleReference.Border.LeftTop;
-							r_Border.RightTop = br.StyleReference.Border.RightTop;
-							r_Border.RightBottom = br.StyleReference.Border.RightBottom;
-							r_Border.LeftBottom = br.StyleReference.Border.LeftBottom;
+							r_Border.LeftTop = br.StyleReference.Border.TopLeftRadius;
+							r_Border.RightTop = br.StyleReference.Border.TopRightRadius;
+							r_Border.RightBottom = br.StyleReference.Border.BottomRightRadius;
+							r_Border.LeftBottom = br.StyleReference.Border.BottomLeftRadius;
 							m_crect = br;
 							Rectangle rb1 = b.VisibleBounds;
 							rb1 = RectangleToScreen(rb1);
@@ -2923,8 +2923,8 @@ namespace C1.Win.C1Chart.Designer
 				m_crect.StyleReference.BackColor				= chiClrs.FillColor1;
 				m_crect.StyleReference.BackColor2				= chiClrs.FillColor2;
 				m_crect.StyleReference.Opaque					= chiClrs.IsOpaque;
-				m_crect.StyleReference.GradientStyleInternal	= (C1.Util.Styles.GradientStyleEnum)chiClrs.GradientStyle;
-				m_crect.StyleReference.HatchStyleInternal		= (C1.Util.Styles.HatchStyleEnum)chiClrs.PatternStyle;
+				m_crect.StyleReference.GradientStyle	= (C1.Util.Styles.GradientStyleEnum)chiClrs.GradientStyle;
+				m_crect.StyleReference.HatchStyle		= (C1.Util.Styles.HatchStyleEnum)chiClrs.PatternStyle;
 				m_inUI											= false;
 				((C1.Win.C1ChartBase.baseChart)m_chart).DecrementUpdateAndInvalidate();
 				this.NotifyChanges();
@@ -2974,10 +2974,10 @@ namespace C1.Win.C1Chart.Designer
 				m_crect.StyleReference.Border.BorderStyle = (C1.Win.C1ChartBase.BorderStyleEnum)chiB.LineStyle;
 				m_crect.StyleReference.Border.Color = chiB.BorderColor;
 				m_crect.StyleReference.Border.Thickness = chiB.Thickness;
-				m_crect.StyleReference.Border.LeftTop = chiB.LeftTop;
-				m_crect.StyleReference.Border.RightTop = chiB.RightTop;
-				m_crect.StyleReference.Border.RightBottom = chiB.RightBottom;
-				m_crect.StyleReference.Border.LeftBottom = chiB.LeftBottom;
+				m_crect.StyleReference.Border.TopLeftRadius = chiB.LeftTop;
+				m_crect.StyleReference.Border.TopRightRadius = chiB.RightTop;
+				m_crect.StyleReference.Border.BottomRightRadius = chiB.RightBottom;
+				m_crect.StyleReference.Border.BottomLeftRadius = chiB.LeftBottom;
 				((C1.Win.C1ChartBase.baseChart)m_chart).DecrementUpdateAndInvalidate();
 				m_inUI = false;
 				this.NotifyChanges();
