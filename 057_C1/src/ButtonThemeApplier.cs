@@ -59,6 +59,31 @@ internal class ButtonThemeApplier
         return Get("GetThickness", path, defaultValue);
     }
 
+    public double GetDouble(string path, double defaultValue)
+    {
+        return Get("GetDouble", path, defaultValue);
+    }
+
+    public bool GetBool(string path, bool defaultValue)
+    {
+        return Get("GetBool", path, defaultValue);
+    }
+
+    public Font GetFont(string path, Font defaultValue)
+    {
+        return Get("GetFont", path, defaultValue);
+    }
+
+    /// <summary>
+    /// An enum value stored in the theme as text (its name).
+    /// </summary>
+    public T GetEnum<T>(string path, T defaultValue) where T : struct
+    {
+        var s = Get<string>("GetString", path, null);
+        T v;
+        return s != null && Enum.TryParse(s, out v) ? v : defaultValue;
+    }
+
     public void ApplyThemeToObject(object obj)
     {
         Call("ApplyThemeToObject", new Type[] { typeof(object) }, obj);

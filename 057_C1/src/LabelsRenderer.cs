@@ -68,7 +68,7 @@ class LabelRenderer
 			{
 				// Points rejected by a filterable series get no label.
 				DataPoint pt = areas[ib].Tag as DataPoint;
-				if (bar != null && !bar.ValidPoint(pt))
+				if (bar != null && !bar.FilterSelectedItem(pt))
 					pt = null;
 
 				if (pt == null)
@@ -249,7 +249,7 @@ class LabelRenderer
 	{
 		var declutter = new AutoLabelArranger();
 
-		declutter.DeclutterLabels(engine, data, _owner.GetPlotRect(), maxLabels);
+		declutter.Arrange(engine, data, _owner.GetPlotRect(), maxLabels);
 	}
 
 	void RenderDataLabels(IRenderEngine engine, List<PlacedLabel> data)

@@ -83,13 +83,13 @@ namespace C1.Chart
             get
             {
                 var chart = _axis.Chart as AnimatedChart;
-                if (chart != null && chart.AnimationEnabled && CanAnimate
-                    && chart.ShowAnimation && (!double.IsNaN(_oldMin) && _oldMin != _oldMax))
+                if (chart != null && chart.LoadChartAnimationEnabled && CanAnimate
+                    && chart.ADActivated && (!double.IsNaN(_oldMin) && _oldMin != _oldMax))
                 {
                     // Linear interpolation from the previous limit to the new one. For example,
-                    // old=0, new=100 and CurrentPercentage=0.25 give 25. There is no interpolation
+                    // old=0, new=100 and ADLevel=0.25 give 25. There is no interpolation
                     // when no previous limit exists or the previous range was empty.
-                    return _oldMin + chart.CurrentPercentage * (_actualMin - _oldMin);
+                    return _oldMin + chart.ADLevel * (_actualMin - _oldMin);
                 }
 
                 return _actualMin;
@@ -104,10 +104,10 @@ namespace C1.Chart
             get
             {
                 var chart = _axis.Chart as AnimatedChart;
-                if (chart != null && chart.AnimationEnabled && CanAnimate
-                    && chart.ShowAnimation && (!double.IsNaN(_oldMax) && _oldMin != _oldMax))
+                if (chart != null && chart.LoadChartAnimationEnabled && CanAnimate
+                    && chart.ADActivated && (!double.IsNaN(_oldMax) && _oldMin != _oldMax))
                 {
-                    return _oldMax + chart.CurrentPercentage * (_actualMax - _oldMax);
+                    return _oldMax + chart.ADLevel * (_actualMax - _oldMax);
                 }
 
                 return _actualMax;
@@ -3041,6 +3041,18 @@ namespace C1.Chart
         /// </summary>
         /// <param name="val">The value to convert.</param>
         /// <returns>Equivalent coordinate.</returns>
+        /// <summary>
+        /// Drops the label layout of the last render (labels, values, placed label rectangles), so the
+        /// next render lays the labels out again.
+        /// </summary>
+        internal void Invalidate()
+        {
+            _lbls.Clear();
+            _values.Clear();
+            _rects.Clear();
+            _hitRects.Clear();
+        }
+
         public double Convert(double val)
         {
 
@@ -3873,7 +3885,7 @@ namespace C1.Chart
                 {
                     if (hAx.Position == Position.Bottom || hAx.Position == Position.Auto)
                     {
-                        ret = AxisHelper.IsHeader(hAx);
+                        ret = AxisHelper.GetAnnotationFlag(hAx);
                     }
                 }
             }
@@ -3884,7 +3896,7 @@ namespace C1.Chart
                 {
                     if (vAx.Position == Position.Left || vAx.Position == Position.Auto)
                     {
-                        ret = AxisHelper.IsHeader(vAx);
+                        ret = AxisHelper.GetAnnotationFlag(vAx);
                     }
                 }
             }
@@ -4008,7 +4020,7 @@ namespace C1.Chart
                 }
                 else if (_axis.Chart.ChartType == C1.Chart.ChartType.Histogram)
                 {
-                    bw = AxisHelper.GetValue<double>(_axis.Chart, "HistogramBinWidth", double.NaN);
+                    bw = AxisHelper.GetOptionOrDefault<double>(_axis.Chart, "HistogramBinWidth", double.NaN);
                 }
             }
 

@@ -400,7 +400,7 @@ namespace C1.Chart
             var ch = chart as AnimatedChart;
             // An animated chart plots all its series, including ones being animated out, not only
             // the current Series list.
-            var sl = ch == null ? chart.Series : ch.GetAllSeries();
+            var sl = ch == null ? chart.Series : ch.GetCurrentItems();
             symSize = 0;
             for (int i = 0; i < sl.Count; i++)
             {
@@ -430,7 +430,7 @@ namespace C1.Chart
         {
             // While animating, a series the chart marks as visible is drawn even if its Visibility
             // would hide it.
-            if (ch != null && ch.IsAnimated && ch.IsSeriedVisible(ser))
+            if (ch != null && ch.ADActivated && ch.IsCurrentItem(ser))
             {
                 return true;
             }
@@ -660,8 +660,8 @@ namespace C1.Chart
                     {
                         // x1 and x2 keep the ends clear so the first and last labels on a
                         // horizontal axis are not clipped.
-                        x1 = Math.Max(x1, AxisHelper.GetAnnoSizeLeft(axis));
-                        x2 = Math.Min(x2, size1 - AxisHelper.GetAnnoSizeRight(axis));
+                        x1 = Math.Max(x1, AxisHelper.GetLeftExtent(axis));
+                        x2 = Math.Min(x2, size1 - AxisHelper.GetRightExtent(axis));
                         if (inRange)
                         {
                             double y = _convertY(origin, y1b, y2b);
@@ -673,8 +673,8 @@ namespace C1.Chart
                     }
                     else if (pos == Position.Top)
                     {
-                        x1 = Math.Max(x1, AxisHelper.GetAnnoSizeLeft(axis));
-                        x2 = Math.Min(x2, size1 - AxisHelper.GetAnnoSizeRight(axis));
+                        x1 = Math.Max(x1, AxisHelper.GetLeftExtent(axis));
+                        x2 = Math.Min(x2, size1 - AxisHelper.GetRightExtent(axis));
                         if (inRange)
                         {
                             double y = _convertY(origin, y1b, y2b);
@@ -693,8 +693,8 @@ namespace C1.Chart
                     if (pos == Position.Auto) pos = Position.Left;
                     if (pos == Position.Left)
                     {
-                        y1 = Math.Max(y1, AxisHelper.GetAnnoSizeTop(axis));
-                        y2 = Math.Min(y2, size2 - AxisHelper.GetAnnoSizeBottom(axis));
+                        y1 = Math.Max(y1, AxisHelper.GetTopExtent(axis));
+                        y2 = Math.Min(y2, size2 - AxisHelper.GetBottomExtent(axis));
                         if (inRange)
                         {
                             double x = _convertX(origin, x1b, x2b);
@@ -704,8 +704,8 @@ namespace C1.Chart
                     }
                     else if (pos == Position.Right)
                     {
-                        y1 = Math.Max(y1, AxisHelper.GetAnnoSizeTop(axis));
-                        y2 = Math.Min(y2, size2 - AxisHelper.GetAnnoSizeBottom(axis));
+                        y1 = Math.Max(y1, AxisHelper.GetTopExtent(axis));
+                        y2 = Math.Min(y2, size2 - AxisHelper.GetBottomExtent(axis));
                         if (inRange)
                         {
                             double x = _convertX(origin, x1b, x2b);

@@ -13,6 +13,11 @@ namespace C1.Chart
 			X = x;
 			Y = y;
 		}
+
+		public _Point Clone()
+		{
+			return new _Point(X, Y);
+		}
 	}
 
 	/// <summary>A size of the chart's drawing surface, in double units.</summary>
@@ -47,11 +52,13 @@ namespace C1.Chart
 		public double Left
 		{
 			get { return X; }
+			set { X = value; }
 		}
 
 		public double Top
 		{
 			get { return Y; }
+			set { Y = value; }
 		}
 
 		public double Right
@@ -74,6 +81,14 @@ namespace C1.Chart
 		}
 
 		/// <summary>The overlap of two rectangles, or Empty when they do not overlap.</summary>
+		/// <summary>
+		/// Whether this rectangle and the other one overlap (touching edges don't count).
+		/// </summary>
+		public bool Intersect(_Rect other)
+		{
+			return other.Left < Right && Left < other.Right && other.Top < Bottom && Top < other.Bottom;
+		}
+
 		public static _Rect Intersect(_Rect a, _Rect b)
 		{
 			double left = Math.Max(a.Left, b.Left), top = Math.Max(a.Top, b.Top);

@@ -59,7 +59,7 @@ namespace C1.Chart
         var scrLegend = _legend as IScrollableLegend;
         if (scrLegend == null)
           return new _Size(12, 12);
-        return scrLegend.ScrollbarSize;
+        return scrLegend.ScrollBarExtent;
       }
     }
     #endregion
@@ -528,12 +528,12 @@ namespace C1.Chart
       if (show && largeChange >= 0)
       {
         double w = ScrollBarSize.Width;
-        scrLegend.RenderScroll(new _Rect(rc.Right - w, rc.Top, w, rc.Height), 0, current, largeChange);
+        scrLegend.ScrollArea(new _Rect(rc.Right - w, rc.Top, w, rc.Height), 0, current, largeChange);
       }
       else
       {
         largeChange = 0;
-        scrLegend.ResetScroll();
+        scrLegend.HideScroll();
       }
     }
 
@@ -543,7 +543,7 @@ namespace C1.Chart
     /// </summary>
     private int GetScrollPosition()
     {
-      int pos = _legend is IScrollableLegend && _legend.Orientation != Orientation.Horizontal ? ((IScrollableLegend)_legend).ScrollPosition : 0;
+      int pos = _legend is IScrollableLegend && _legend.Orientation != Orientation.Horizontal ? ((IScrollableLegend)_legend).ScrollOffset : 0;
       // When the position is past the last full page, it is moved back: the heights are summed
       // from the end until they fill rc.Height, which gives the first index of the last page.
       if (pos > heights.Count - largeChange + 1)
@@ -1035,7 +1035,7 @@ namespace C1.Chart
           var treemap = p as IPieItemLookup;
           if (treemap != null)//check for drill ds
           {
-            TreeItem item = treemap.GetTreeItem(index);
+            TreeItem item = treemap.GetAt(index);
             // For tree maps the selected index is mapped to its root item, so the selection shows
             // on the top-level legend entry.
             index = item != null ? item.RootIndex : -1;
@@ -1131,7 +1131,7 @@ namespace C1.Chart
         else
         {
           // Wrapping keeps the width within ItemMaxWidth and lets the height grow without limit.
-          szText = engine.MeasureString(name, new _Size(_legend.ItemMaxWidth, double.PositiveInfinity));
+          szText = engine is IRenderEngine2 ? ((IRenderEngine2)engine).MeasureString(name, new _Size(_legend.ItemMaxWidth, double.PositiveInfinity)) : engine.MeasureString(name);
         }
         sz.Width += szText.Width;
         if (sz.Height < szText.Height)

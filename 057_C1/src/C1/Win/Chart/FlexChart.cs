@@ -27,7 +27,7 @@ namespace C1.Win.Chart
 	[C1AboutName("C1.Win.Chart.FlexChart")]
 	[C1Description("FlexChart", "Represents a charting control that provides a powerful and flexible way to visualize data.")]
 	[ToolboxBitmap(typeof(FlexChart), "FlexChart.png")]
-	[Designer(typeof(Design.FlexChartDesigner))]
+	[Designer("C1.Win.Chart.Design.FlexChartDesigner")]
 	[ToolboxItem(true)]
 	[LicenseProvider()]
 	public class FlexChart : FlexChartBase, IChart, ISupportInitialize, ISupportCustomRenderEngine, IHitTester, AnimatedChart
@@ -290,7 +290,7 @@ namespace C1.Win.Chart
 		/// </summary>
 		[C1Description("FlexChart.Series", "Gets the list of the series.")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		[Editor(typeof(Design.SeriesCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("C1.Win.Chart.Design.SeriesCollectionEditor", typeof(System.Drawing.Design.UITypeEditor))]
 		public IList<Series> Series
 		{
 			get { return _df; }
@@ -778,13 +778,13 @@ namespace C1.Win.Chart
 				}
 			}
 
-			var source = series != null && series.GroupState != null ? series.GroupState.DataSource : DataSource;
+			var source = series != null && series.GroupState != null ? series.GroupState.Source : DataSource;
 
 			// Group state takes precedence: the names of the first X group are returned, and no
 			// binding is read.
-			if (series != null && series.GroupState != null && series.GroupState.GroupsX.Any())
+			if (series != null && series.GroupState != null && series.GroupState.LabelGroups.Any())
 			{
-				return series.GroupState.GroupsX[0].Select(p => (object)p.Name).ToList();
+				return series.GroupState.LabelGroups[0].Select(p => (object)p.Name).ToList();
 			}
 
 			var bindingX = BindingX;
@@ -1001,7 +1001,7 @@ namespace C1.Win.Chart
 				// The background image covers the whole client area, while the chart is drawn only
 				// in the given rectangle.
 				if (BackgroundImage != null)
-					BackgroundImagePainter.DrawImage(_bitmapRenderer, BackgroundImage, ClientSize.Width, ClientSize.Height, BackgroundImageLayout);
+					BackgroundImagePainter.DrawImageLayout(_bitmapRenderer, BackgroundImage, ClientSize.Width, ClientSize.Height, BackgroundImageLayout);
 
 				Render(_bitmapRenderer, x, y, w, h);
 
@@ -1033,6 +1033,16 @@ namespace C1.Win.Chart
 			// handler runs.
 			SetStyle(ControlStyles.OptimizedDoubleBuffer, _renderMode != RenderMode.DirectX);
 			base.OnBackgroundImageLayoutChanged(e);
+		}
+
+		/// <summary>
+		/// Called when a series is shown or hidden: its bound data is read again (the series that gives
+		/// the x values may change) and SeriesVisibilityChanged fires.
+		/// </summary>
+		internal void RefreshObjectInstancesXValue(Series series)
+		{
+			series.ResetBoundData();
+			RaiseSeriesVisibilityChanged(series);
 		}
 
 		internal void RaiseSeriesVisibilityChanged(Series series)

@@ -850,7 +850,7 @@ namespace C1.Win.Chart
                 }
             }
 
-            if (this.Chart != null && this.Chart.CheckDesignMode())
+            if (this.Chart != null && this.Chart.IsDesignMode())
             {
                 // At design time real data is shown only for a non-empty array source with a Y
                 // binding. Every other source shows generated sample data instead.

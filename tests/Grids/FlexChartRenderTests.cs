@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Drawing;
+using C1.Chart;
+using C1.Win.Chart;
+using Xunit;
+
+namespace Tests.Grids
+{
+    public class FlexChartRenderTests
+    {
+        public class Pt
+        {
+            public double X { get; set; }
+            public double Y { get; set; }
+        }
+
+        [Fact]
+        public void LineSeriesBoundToAListIsDrawnAlongItsDataOnTheAxesRange()
+        {
+            var data = new List<Pt> { new Pt { X = 0, Y = 10 }, new Pt { X = 5, Y = 30 }, new Pt { X = 10, Y = 20 } };
+            using (var chart = new FlexChart { ChartType = ChartType.Line, BindingX = "X", Size = new Size(400, 300) })
+            using (var bmp = new Bitmap(400, 300))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                chart.BackColor = Color.White;
+                chart.Legend.Position = Position.None;
+                var series = new Series { Binding = "Y", Name = "s" };
+                series.Style.StrokeColor = Color.Red;
+                series.Style.StrokeWidth = 3;
+                chart.Series.Add(series);
+                chart.DataSource = data;
+
+                chart.DrawChart(g, new Size(400, 300));
+
+                Assert.True(chart.AxisX.ActualMin <= 0 && chart.AxisX.ActualMax >= 10);
+                Assert.True(chart.AxisY.ActualMin <= 10 && chart.AxisY.ActualMax >= 30);
+
+                // a point halfway along the first segment lies on the red line
+                var p = chart.DataToPoint(new PointF(2.5f, 20));
+                Assert.True(IsRed(bmp, (int)p.X, (int)p.Y), "no line at " + p);
+                // a point of the plot away from the line stays white
+                var q = chart.DataToPoint(new PointF(2.5f, 27));
+                Assert.Equal(Color.White.ToArgb(), bmp.GetPixel((int)q.X, (int)q.Y).ToArgb());
+            }
+        }
+
+        static bool IsRed(Bitmap bmp, int x, int y)
+        {
+            for (int dx = -1; dx <= 1; dx++)
+                for (int dy = -1; dy <= 1; dy++)
+                {
+                    var c = bmp.GetPixel(x + dx, y + dy);
+                    if (c.R > 200 && c.G < 80 && c.B < 80) return true;
+                }
+            return false;
+        }
+    }
+}
