@@ -59,7 +59,7 @@ namespace C1.Chart
 		IDataLabel DataLabel { get; }
 		IList<ISeries> Series { get; set; }
 		ISeries SelectedSeries { get; }
-		ChartType ChartType { get; }
+		ChartType ChartType { get; set; }
 		Stacking Stacking { get; }
 		string Binding { get; }
 		string BindingX { get; }

@@ -284,6 +284,15 @@ namespace C1.Win.Chart
 
         internal AxisRenderer AxesLabelsHitDetector { get { return _renderer; } }
 
+        /// <summary>The renderer's layout of the last render (axis rectangle, title size).</summary>
+        internal AxisRenderer _cache { get { return _renderer; } }
+
+        /// <summary>The scrollbar attached to the axis, if any.</summary>
+        internal C1.Win.Chart.Interaction.AxisScrollbar _scroller;
+
+        /// <summary>The data range of the axis (its limits without Min and Max), from the last render.</summary>
+        internal double _winMin = double.NaN, _winMax = double.NaN;
+
         /// <summary>The label layout kept from the last render; Invalidate drops it.</summary>
         internal AxisRenderer LabelLayout { get { return _renderer; } }
 
@@ -315,6 +324,8 @@ namespace C1.Win.Chart
         void IAxis.Render(IRenderEngine engine) { _renderer.Render(engine); }
         void IAxis.UpdateActualLimits(DataType? dataType, double dataMin, double dataMax, List<string> labels, List<double> values)
         {
+            _winMin = dataMin;
+            _winMax = dataMax;
             _renderer.UpdateActualLimits(dataType, dataMin, dataMax, labels, values);
         }
 

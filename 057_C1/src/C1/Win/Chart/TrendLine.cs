@@ -208,7 +208,7 @@ namespace C1.Win.Chart
 
         protected override ChartType? GetChartType()
         {
-            return ChartType.Line;
+            return C1.Chart.ChartType.Line;
         }
 
         #region FilterableSeries

@@ -7,6 +7,7 @@ using C1.Chart;
 using C1.Win.C1Themes.Shared;
 using C1.Win.Chart.Localization;
 using System.Windows.Forms;
+using Orientation = System.Windows.Forms.Orientation;
 
 namespace C1.Win.Chart.Interaction
 {
