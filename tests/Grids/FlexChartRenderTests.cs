@@ -44,6 +44,30 @@ namespace Tests.Grids
             }
         }
 
+        [Fact]
+        public void StackedColumnsSetTheValueAxisFromZeroToTheLargestSum()
+        {
+            using (var chart = new FlexChart { ChartType = ChartType.Column, Stacking = Stacking.Stacked, Size = new Size(300, 200) })
+            using (var bmp = new Bitmap(300, 200))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                var a = new Series();
+                a.SetData(new double[] { 1, 2 }, new double[] { 4, 6 });
+                var b = new Series();
+                b.SetData(new double[] { 1, 2 }, new double[] { 5, 1 });
+                chart.Series.Add(a);
+                chart.Series.Add(b);
+
+                chart.DrawChart(g, new Size(300, 200));
+
+                Assert.Equal(0, chart.AxisY.ActualMin);
+                Assert.Equal(9, chart.AxisY.ActualMax);
+                // the columns take half a step more than the x values on each side
+                Assert.Equal(0.5, chart.AxisX.ActualMin);
+                Assert.Equal(2.5, chart.AxisX.ActualMax);
+            }
+        }
+
         static bool IsRed(Bitmap bmp, int x, int y)
         {
             for (int dx = -1; dx <= 1; dx++)
