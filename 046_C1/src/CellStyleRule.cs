@@ -21,7 +21,7 @@ internal class CellStyleRule
 
 	internal virtual ToggleState GetRuleKind()
 	{
-		return ToggleState.a;
+		return ToggleState.Cell;
 	}
 
 	internal virtual bool TryGetStyle(out Style style, CellStyleFlag flag, string text)

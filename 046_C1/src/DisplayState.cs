@@ -1,11 +1,11 @@
 /// <summary>
-/// The display state. None is the default value, 0.
+/// State of a licence.
 /// </summary>
 enum DisplayState
 {
-	None,
+	Invalid,
 	
-	Normal,
+	Licensed,
 	
-	Highlighted
+	TrialExpired
 }

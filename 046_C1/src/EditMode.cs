@@ -1,25 +1,25 @@
 /// <summary>
-/// Filter comparison modes. LogicalOperation is 0, the default.
+/// Type code of a value written to a binary text file.
 /// </summary>
 enum EditMode
 {
-	LogicalOperation,
+	Boolean,
 	
-	StartsWith,
+	Byte,
 	
-	EndsWith,
+	Bytes,
 	
-	Contains,
+	Char,
 	
-	DoesNotContain,
+	Chars,
 	
-	DoesNotStartWith,
+	Double,
 	
-	DoesNotEndWith,
+	Int16,
 	
-	EqualTo,
+	Int32,
 	
-	NotEqualTo,
+	Int64,
 	
-	Like
+	Single
 }

@@ -1,15 +1,15 @@
 /// <summary>
-/// Export formats. Html is 0, the default.
+/// Part of the grid a cell belongs to (none, heading, footer, record selector, button).
 /// </summary>
 enum ExportFormat
 {
-	Html,
+	None,
 	
-	Pdf,
+	Heading,
 	
-	Rtf,
+	Footer,
 	
-	Xls,
+	RecordSelector,
 	
-	Csv
+	Button
 }

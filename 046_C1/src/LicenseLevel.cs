@@ -1,15 +1,13 @@
 /// <summary>
-/// There is no zero member, so default(LicenseLevel) is not a named level.
+/// Drawing state of a button or glyph.
 /// </summary>
 enum LicenseLevel
 {
-	Level1 = 1,
+	Normal,
 	
-	Level2 = 2,
+	Hot,
 	
-	Level3 = 3,
+	Pressed,
 	
-	Level4 = 4,
-	
-	Level5 = 5
+	Disabled
 }

@@ -1,11 +1,11 @@
 /// <summary>
-/// Merge modes. None is the default value, 0.
+/// Shape of a corner: square, round or bevelled.
 /// </summary>
 enum MergeState
 {
-	None,
+	Square,
 	
-	Restricted,
+	Round,
 	
-	Free
+	Bevel
 }

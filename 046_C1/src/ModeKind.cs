@@ -3,19 +3,35 @@
 /// </summary>
 internal enum ModeKind
 {
-	Idle = 0,
+	Idle,
 	
-	ColumnMove = 1,
+	ColumnMove,
 	
-	ColumnSplit = 2,
+	ColumnSplit,
 	
-	RowSplit = 3,
+	RowSplit,
 	
-	ColumnSize = 4,
+	Selecting,
 	
-	RowSize = 5,
+	CellRangeSelect,
 	
-	RowMove = 6,
+	ColumnDrag,
 	
-	Selecting = 7
+	ColumnDragPending,
+	
+	ColumnSizing,
+	
+	Dragging,
+	
+	HeaderDrag,
+	
+	Pending,
+	
+	RangeSelect,
+	
+	RangeSelecting,
+	
+	Ready,
+	
+	SelectPending
 }

@@ -1,22 +1,19 @@
-using System;
-
 /// <summary>
-/// The numeric values are stored and compared, so changing any value changes stored option sets.
+/// Visual state of a themed element; keys of the palette's colour scheme table.
 /// </summary>
-[Flags()]
 enum OptionFlags
 {
-	None = 0,
+	Normal,
 	
-	Option1 = 1,
+	Inactive,
 	
-	Option2 = 2,
+	Highlighted,
 	
-	Option3 = 3,
+	Hot,
 	
-	Option4 = 4,
+	Pressed,
 	
-	Option5 = 5,
+	PressedHot,
 	
-	Option6 = 6
+	Checked
 }

@@ -16,7 +16,7 @@ internal class RegexCellStyleRule : CellStyleRule
 
 	internal override ToggleState GetRuleKind()
 	{
-		return ToggleState.b;
+		return ToggleState.Text;
 	}
 
 	private void SetPattern(string pattern)

@@ -1,13 +1,13 @@
 /// <summary>
-/// Scroll directions. Both means horizontal and vertical together.
+/// A corner of a rectangle.
 /// </summary>
 enum ScrollState
 {
-	None,
+	TopLeft,
 	
-	Horizontal,
+	TopRight,
 	
-	Vertical,
+	BottomLeft,
 	
-	Both
+	BottomRight
 }

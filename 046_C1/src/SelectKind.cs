@@ -1,11 +1,17 @@
 /// <summary>
-/// Selection modes. None is 0, the default.
+/// Area of the grid that was hit: none, a row, the header or footer, a column header or footer.
 /// </summary>
 enum SelectKind
 {
 	None,
 	
-	Single,
+	Row,
 	
-	Multiple
+	Header,
+	
+	Footer,
+	
+	ColumnHeader,
+	
+	ColumnFooter
 }

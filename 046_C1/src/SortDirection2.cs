@@ -1,11 +1,11 @@
 /// <summary>
-/// Sort directions. None is 0, the default.
+/// Result of opening a file.
 /// </summary>
 enum SortDirection2
 {
-	None,
+	Success,
 	
-	Ascending,
+	FileNotFound,
 	
-	Descending
+	FileLocked
 }

@@ -1,18 +1,15 @@
-using System;
-
 /// <summary>
-/// The numeric values are stored and compared, so they must stay as they are.
+/// Visual state of a themed panel; keys of the palette's panel table.
 /// </summary>
-[Flags()]
 enum StyleFlags
 {
-	None = 0,
+	Normal,
 	
-	Normal = 1,
+	Focused,
 	
-	Hot = 2,
+	Default,
 	
-	Pressed = 3,
+	Hot,
 	
-	Disabled = 4
+	Pressed
 }

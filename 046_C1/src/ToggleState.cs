@@ -1,9 +1,9 @@
 /// <summary>
-/// A two-state toggle. Off is 0, the default.
+/// Kind of a cell style rule: a plain flag rule (Cell) or a rule that also matches the cell text (Text).
 /// </summary>
 enum ToggleState
 {
-	Off,
+	Cell,
 	
-	On
+	Text
 }

@@ -1,11 +1,11 @@
 /// <summary>
-/// The view state. Split marks a view divided into parts.
+/// Office colour scheme of the grid (blue, silver or graphite).
 /// </summary>
 enum ViewState
 {
-	None,
+	Blue,
 	
-	Normal,
+	Silver,
 	
-	Split
+	Graphite
 }
