@@ -3,11 +3,11 @@
 /// </summary>
 internal class DragImageForm : System.Windows.Forms.Form
 {
-	private const uint SWP_NOSIZE = 0x0001;
-	private const uint SWP_NOMOVE = 0x0002;
-	private const uint SWP_NOZORDER = 0x0004;
-	private const uint SWP_NOACTIVATE = 0x0010;
-	private const uint SWP_SHOWWINDOW = 0x0040;
+	private const int SWP_NOSIZE = 0x0001;
+	private const int SWP_NOMOVE = 0x0002;
+	private const int SWP_NOZORDER = 0x0004;
+	private const int SWP_NOACTIVATE = 0x0010;
+	private const int SWP_SHOWWINDOW = 0x0040;
 
 	public DragImageForm()
 	{

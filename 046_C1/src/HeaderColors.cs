@@ -11,6 +11,11 @@ internal class HeaderColors
   public ColorGradient LowerGradient;
   public ColorGradient MiddleGradient;
   public ColorGradient ArrowGradient;
+  public Color InnerBorderColor;
+  public ColorGradient TopGradient = new ColorGradient();
+  public ColorGradient BottomGradient = new ColorGradient();
+  public ColorGradient InnerTopGradient = new ColorGradient();
+  public ColorGradient InnerBottomGradient = new ColorGradient();
 
   public HeaderColors()
   {

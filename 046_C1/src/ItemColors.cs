@@ -9,4 +9,8 @@ internal class ItemColors
   public Color TextColor = Color.Empty;
   public Color BorderColor = Color.Empty;
   public Color ShadowColor = Color.Empty;
+  public Color OuterBorderColor = Color.Empty;
+  public Color InnerBorderColor = Color.Empty;
+  public ColorGradient TopGradient = new ColorGradient();
+  public ColorGradient BottomGradient = new ColorGradient();
 }

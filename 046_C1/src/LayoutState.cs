@@ -1,11 +1,9 @@
 /// <summary>
-/// Layout progress: None, then Pending, then Done.
+/// Half of a rectangle: the top or the bottom half.
 /// </summary>
 enum LayoutState
 {
-	None,
+	TopHalf,
 	
-	Pending,
-	
-	Done
+	BottomHalf
 }

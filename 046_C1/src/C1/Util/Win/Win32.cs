@@ -102,6 +102,19 @@ namespace C1.Util.Win
 			{
 				return Rectangle.FromLTRB(left, top, right, bottom);
 			}
+
+			public int Height
+			{
+				get { return bottom - top; }
+			}
+
+			public void Offset(int dx, int dy)
+			{
+				left += dx;
+				right += dx;
+				top += dy;
+				bottom += dy;
+			}
 		}
 
 		[StructLayout(LayoutKind.Sequential)]

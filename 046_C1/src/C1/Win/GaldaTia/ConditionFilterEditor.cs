@@ -224,7 +224,7 @@ namespace C1.Win.GaldaTia
 				c.TabIndex = 6;
 			}
 			c.Enter += new EventHandler(_txtParm_Enter);
-			c.Validating += new CancelEventHandler(_txtParm_Validating);
+			c.Validating += new System.ComponentModel.CancelEventHandler(_txtParm_Validating);
 		  
 			return valueControl;
 		}

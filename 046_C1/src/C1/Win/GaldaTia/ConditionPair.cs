@@ -67,9 +67,9 @@ namespace C1.Win.GaldaTia
 		{
 			// When only one condition has an operator, that one decides alone; when neither has,
 			// the second condition is applied.
-			if (h1.Operator != KFilterOperator.None)
+			if (h1.Operator != ConditionOperator.None)
 			{
-				if (h2.Operator != KFilterOperator.None)
+				if (h2.Operator != ConditionOperator.None)
 				{
 					bool condition1 = h1.Apply(value);
 					bool condition2 = h2.Apply(value);
@@ -120,9 +120,9 @@ namespace C1.Win.GaldaTia
 
 		public string FormatFilterText(string fieldName, Type type, string format)
 		{
-			if (h1.Operator != KFilterOperator.None)
+			if (h1.Operator != ConditionOperator.None)
 			{
-				if (h2.Operator != KFilterOperator.None)
+				if (h2.Operator != ConditionOperator.None)
 				{
 					string condition1 = h1.BuildExpression(fieldName, type, format);
 					string condition2 = h2.BuildExpression(fieldName, type, format);

@@ -1578,7 +1578,7 @@ namespace C1.Win.GaldaTia
 				if(this.store.HasLocalAttribute(Styles.AttributeFlags.BackgroundImage))
 				{
 					Image i = (Image)this.store.GetAttribute(Styles.AttributeFlags.BackgroundImage);
-					this.backImageIndex = this.ownerFrame.imageCollection.a(i);
+					this.backImageIndex = this.ownerFrame.imageCollection.IndexOfImage(i);
 				}
 				return this.backImageIndex;
 			}
@@ -1601,7 +1601,7 @@ namespace C1.Win.GaldaTia
 				if(this.store.HasLocalAttribute(Styles.AttributeFlags.ForegroundImage))
 				{
 					Image i = (Image)this.store.GetAttribute(Styles.AttributeFlags.ForegroundImage);
-					this.foreImageIndex = this.ownerFrame.imageCollection.a(i);
+					this.foreImageIndex = this.ownerFrame.imageCollection.IndexOfImage(i);
 				}
 				return this.foreImageIndex;
 			}

@@ -124,7 +124,7 @@ namespace C1.Win.GaldaTia
 			{
 				// An indeterminate state counts as unchecked, so Select All can only tick
 				// everything or clear everything.
-				CheckState check = e.NewValue == CheckState.Checked ? CheckState.Checked : CheckState.Unchecked;
+				CheckState check = e.NewCheckState == CheckState.Checked ? CheckState.Checked : CheckState.Unchecked;
 
 				// _updating stops each item's check event from updating Select All while the loop
 				// runs.

@@ -66,7 +66,7 @@ namespace C1.Win.GaldaTia.Util
 		{
 			if (destinationType == null)
 			{
-				throw new System.ArgumentNullException(Localization.DesignStrings.DestinationType);
+				throw new System.ArgumentNullException(C1.Win.GaldaTia.Localization.DesignStrings.DestinationType);
 			}
 
 			// Designer code recreates the object with the parameterless constructor; property
