@@ -533,7 +533,7 @@ class ColumnHeaderView : SplitView
 	}
 	internal override void PaintMarquee(PaintEventArgs e)
 	{
-		if (this.MarqueeActive && this.IsHostReady && this.Grid.viewManager.ew_ == this && this.ColumnCount > 0)
+		if (this.MarqueeActive && this.IsHostReady && this.Grid.viewManager.ActiveView == this && this.ColumnCount > 0)
 		{
 			C1.Win.GaldaTia.C1DisplayColumn c1DisplayColumn = this.DisplayColumns2[this.CurrentColumn];
 			if (!c1DisplayColumn.Visible)

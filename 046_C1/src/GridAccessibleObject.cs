@@ -97,7 +97,7 @@ internal class GridAccessibleObject : Control.ControlAccessibleObject
 	{
 		if (Grid.Focused)
 		{
-            C1.Win.GaldaTia.BaseGrid.View view = Grid.viewManager.ew_;
+            C1.Win.GaldaTia.BaseGrid.View view = Grid.viewManager.ActiveView;
 			if (view != null)
 			{
 				return new ViewAccessible(this, view);

@@ -908,23 +908,23 @@ internal class PrintDocumentBuilder : IDisposable
 		switch (Grid.DataView)
 		{
 			case DataViewEnum.Normal:
-				height = height + PixelsToDocument(Grid.CaptionHeight + Grid.viewManager.ew_.CaptionHeight3 + Grid.viewManager.ew_.CellHeight + Grid.viewManager.ew_.CaptionHeight2);
+				height = height + PixelsToDocument(Grid.CaptionHeight + Grid.viewManager.ActiveView.CaptionHeight3 + Grid.viewManager.ActiveView.CellHeight + Grid.viewManager.ActiveView.CaptionHeight2);
 				break;
 			case DataViewEnum.Inverted:
-                SplitView ivw = (SplitView)Grid.viewManager.ew_;
+                SplitView ivw = (SplitView)Grid.viewManager.ActiveView;
 				height = height + PixelsToDocument(Grid.CaptionHeight + ivw.GetRowBounds(0).Height);
 				break;
 			case DataViewEnum.Form:
-				ColumnHeaderView frmw = (ColumnHeaderView)Grid.viewManager.ew_;
+				ColumnHeaderView frmw = (ColumnHeaderView)Grid.viewManager.ActiveView;
 				height = height + PixelsToDocument(Grid.CaptionHeight + frmw.GetRowBounds(0).Height);
 				break;
 			case DataViewEnum.MultipleLines:
-				MultiRowSplit mlw = (MultiRowSplit)Grid.viewManager.ew_;
+				MultiRowSplit mlw = (MultiRowSplit)Grid.viewManager.ActiveView;
 				height = height + PixelsToDocument(Grid.CaptionHeight);
 				break;
 			case DataViewEnum.GroupBy:
-				GroupByView grpw = (GroupByView)Grid.viewManager.ew_;
-				height = height + PixelsToDocument(Grid.CaptionHeight + Grid.viewManager.ew_.CaptionHeight3 + Grid.viewManager.ew_.CellHeight + grpw.GroupPanelRect.Height);
+				GroupByView grpw = (GroupByView)Grid.viewManager.ActiveView;
+				height = height + PixelsToDocument(Grid.CaptionHeight + Grid.viewManager.ActiveView.CaptionHeight3 + Grid.viewManager.ActiveView.CellHeight + grpw.GroupPanelRect.Height);
 				break;
 		}
 
@@ -1657,9 +1657,9 @@ internal class PrintDocumentBuilder : IDisposable
 	/// </summary>
 	private void RenderSplitCaptions(RenderTable table)
 	{
-		if (Grid.viewManager.ew_.Caption2.Trim() != "" && isRendering)
+		if (Grid.viewManager.ActiveView.Caption2.Trim() != "" && isRendering)
 		{
-			table.Rows[renderRow].Height = new Unit(PixelsToDocument(Grid.viewManager.ew_.CaptionHeight3), UnitTypeEnum.Document);
+			table.Rows[renderRow].Height = new Unit(PixelsToDocument(Grid.viewManager.ActiveView.CaptionHeight3), UnitTypeEnum.Document);
 
 			int colIdx = 0;
 			// Consecutive columns of the same split share one caption cell, whose width is the sum
@@ -1697,7 +1697,7 @@ internal class PrintDocumentBuilder : IDisposable
 	{
 		if (Grid.ColumnHeaders)
 		{
-			int rsh = PixelsToDocument(Grid.viewManager.ew_.CellHeight);
+			int rsh = PixelsToDocument(Grid.viewManager.ActiveView.CellHeight);
 			// Measuring also loads the captions and heading styles into columns, which the cell
 			// loop below prints.
 			int lrsh = PixelsToDocument(MeasureHeaderHeight());
@@ -1748,7 +1748,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 		if (Grid.ColumnFooters)
 		{
-			table.Rows[renderRow].Height = new Unit(PixelsToDocument(Grid.viewManager.ew_.CaptionHeight2), UnitTypeEnum.Document);
+			table.Rows[renderRow].Height = new Unit(PixelsToDocument(Grid.viewManager.ActiveView.CaptionHeight2), UnitTypeEnum.Document);
 
 			for (int i = 0; i < columns.Count; i++)
 			{
@@ -2022,8 +2022,8 @@ internal class PrintDocumentBuilder : IDisposable
 	/// </summary>
 	private void RenderMultipleLines(RenderTable table)
 	{
-		int columnCount = Grid.viewManager.ew_.ColumnCount;
-		Split split = (Split)Grid.viewManager.ew_;
+		int columnCount = Grid.viewManager.ActiveView.ColumnCount;
+		Split split = (Split)Grid.viewManager.ActiveView;
 		columns.Clear();
 
 		int maxLen = 0;
@@ -2289,7 +2289,7 @@ internal class PrintDocumentBuilder : IDisposable
 	/// </summary>
 	private void RenderForm(RenderTable table)
 	{
-		ColumnHeaderView view = Grid.viewManager.ew_ as ColumnHeaderView;
+		ColumnHeaderView view = Grid.viewManager.ActiveView as ColumnHeaderView;
 		if (view != null)
 		{
 			table.Cols.Count = 2;
@@ -2371,7 +2371,7 @@ internal class PrintDocumentBuilder : IDisposable
 	/// </summary>
 	private void RenderInverted(RenderTable table)
 	{
-        SplitView ew = Grid.viewManager.ew_ as SplitView;
+        SplitView ew = Grid.viewManager.ActiveView as SplitView;
         if (ew != null)
         {
             RenderGridCaption(table);
@@ -2463,7 +2463,7 @@ internal class PrintDocumentBuilder : IDisposable
 		EnsureDictionaryImage(GroupClosedKey);
 		EnsureDictionaryImage(GroupOpenedKey);
 
-		GroupByView view = Grid.viewManager.ew_ as GroupByView;
+		GroupByView view = Grid.viewManager.ActiveView as GroupByView;
 		if (view != null)
 		{
 			RenderGridCaption(table);
@@ -2873,7 +2873,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 	private void RenderNormal(RenderTable table)
 	{
-		C1.Win.GaldaTia.BaseGrid.View view = Grid.viewManager.ew_;
+		C1.Win.GaldaTia.BaseGrid.View view = Grid.viewManager.ActiveView;
 		RenderGridCaption(table);
 		RenderSplitCaptions(table);
 		RenderColumnHeaders(table);
@@ -3006,7 +3006,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 	private void RenderHierarchical(RenderTable table)
 	{
-		HierarchicalView da = Grid.viewManager.ew_ as HierarchicalView;
+		HierarchicalView da = Grid.viewManager.ActiveView as HierarchicalView;
 		if (da != null)
 		{
 			RenderGridCaption(table);
@@ -3218,7 +3218,7 @@ internal class PrintDocumentBuilder : IDisposable
             hasChildGrid = Grid.Splits[0].HasChildGrid();
             if (hasChildGrid)
             {
-				leadingWidth = PixelsToDocument(Grid.viewManager.ew_.ExpandGlyphSize.Width);
+				leadingWidth = PixelsToDocument(Grid.viewManager.ActiveView.ExpandGlyphSize.Width);
             }
             else
             {
@@ -3227,7 +3227,7 @@ internal class PrintDocumentBuilder : IDisposable
 		}
 		else if (Grid.DataView == DataViewEnum.GroupBy)
 		{
-			leadingWidth = ((GroupByView)Grid.viewManager.ew_).GetLeadingOffset();
+			leadingWidth = ((GroupByView)Grid.viewManager.ActiveView).GetLeadingOffset();
 		}
 		else if (Grid.DataView == DataViewEnum.Hierarchical)
 		{
@@ -3378,7 +3378,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 		if (Grid.DataView == DataViewEnum.Hierarchical)
 		{
-			hierView = (HierarchicalView)Grid.viewManager.ew_;
+			hierView = (HierarchicalView)Grid.viewManager.ActiveView;
 		}
 
 		for (int j = 0; j < columns.Count; j++)

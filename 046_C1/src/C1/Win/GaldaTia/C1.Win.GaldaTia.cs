@@ -182,7 +182,7 @@ namespace C1.Win.GaldaTia
                 if (_addRowPending)
                     return AddNewModeEnum.AddNewPending;
 
-                if (_addRow && viewManager.FocusedView.CurrentRow == this.CursorKind())
+                if (_addRow && viewManager.ActiveView.CurrentRow == this.CursorKind())
                     return AddNewModeEnum.AddNewCurrent;
                 else
                     return AddNewModeEnum.NoAddNew;
@@ -269,7 +269,7 @@ namespace C1.Win.GaldaTia
             // value.
             get
             {
-                return viewManager.FocusedView.AllowColumnDrag;
+                return viewManager.ActiveView.AllowColumnDrag;
             }
             set
             {
@@ -289,7 +289,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.AllowHeaderClick;
+                return viewManager.ActiveView.AllowHeaderClick;
             }
             set
             {
@@ -329,7 +329,7 @@ namespace C1.Win.GaldaTia
             get
             {
                 // The getter reports the focused split's value and the setter writes every split.
-                return viewManager.FocusedView.AllowColumnResize;
+                return viewManager.ActiveView.AllowColumnResize;
             }
             set
             {
@@ -494,23 +494,23 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.CurrentColumn;
+                return viewManager.ActiveView.CurrentColumn;
             }
             set
             {
                 // The target split, row and column go to positionRecorder before the cancelable
                 // event is raised. DestinationSplit, DestinationRow and DestinationCol read from
                 // that same recorder.
-                positionRecorder.Record(splitCollection.IndexOf(viewManager.FocusedView), viewManager.FocusedView.CurrentRow, value);
+                positionRecorder.Record(splitCollection.IndexOf(viewManager.ActiveView), viewManager.ActiveView.CurrentRow, value);
                 RowChangePending = false;
 
                 // The old column must be captured before SelectColumn moves the focus, because
                 // RowColChange reports it.
-                int oldCol = viewManager.FocusedView.CurrentColumn;
+                int oldCol = viewManager.ActiveView.CurrentColumn;
                 // BeforeRowColChange is raised only when IsNewColumn says the target is a
                 // different column. A cancel returns here with the column unchanged, but after the
                 // recorder update and the RowChangePending reset above.
-                if (viewManager.FocusedView.IsNewColumn(value))
+                if (viewManager.ActiveView.IsNewColumn(value))
                 {
                     CancelEventArgs ce = new CancelEventArgs();
                     this.RaiseBeforeRowColChange(ce);
@@ -518,13 +518,13 @@ namespace C1.Win.GaldaTia
                         return;
                 }
 
-                viewManager.FocusedView.SelectColumn(value, false);
+                viewManager.ActiveView.SelectColumn(value, false);
 
                 // RowColChange fires only when the column really changed. Its arguments carry the
                 // current row and the previous column.
                 if (oldCol != value)
                 {
-                    this.RaiseRowColChange(new RowColChangeEventArgs(viewManager.FocusedView.CurrentRow, oldCol));
+                    this.RaiseRowColChange(new RowColChangeEventArgs(viewManager.ActiveView.CurrentRow, oldCol));
                 }
             }
         }
@@ -579,7 +579,7 @@ namespace C1.Win.GaldaTia
             {
                 // The focused view is cast to Split, so it must always be one of the grid's
                 // splits.
-                return (Split)viewManager.FocusedView;
+                return (Split)viewManager.ActiveView;
             }
         }
 
@@ -744,7 +744,7 @@ namespace C1.Win.GaldaTia
                     if (pendingCellValues.Count > 0 || _addRowPending)
                     {
                         pendingCellValues.Clear();
-                        viewManager.FocusedView.FinishCellEdit();
+                        viewManager.ActiveView.FinishCellEdit();
 
                         if (_addRowPending)
                             CancelPendingInsert();
@@ -807,23 +807,23 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.IsEditing;
+                return viewManager.ActiveView.IsEditing;
             }
             set
             {
                 // Nothing happens when the requested state already holds. Entering edit feeds a
                 // null character to HandleKeyPress, then calls CommitEdit(false). Leaving edit
                 // goes through ExitEdit.
-                if (viewManager.FocusedView.IsEditing != value)
+                if (viewManager.ActiveView.IsEditing != value)
                 {
                     if (value)
                     {
-                        viewManager.FocusedView.HandleKeyPress((char)0, false, false);
-                        viewManager.FocusedView.CommitEdit(false);
+                        viewManager.ActiveView.HandleKeyPress((char)0, false, false);
+                        viewManager.ActiveView.CommitEdit(false);
                     }
                     else
                     {
-                        viewManager.FocusedView.ExitEdit();
+                        viewManager.ActiveView.ExitEdit();
                     }
                 }
             }
@@ -894,7 +894,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.HasSplitColumns;
+                return viewManager.ActiveView.HasSplitColumns;
             }
             set
             {
@@ -936,7 +936,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.AllowRowSizing3;
+                return viewManager.ActiveView.AllowRowSizing3;
             }
             set
             {
@@ -961,7 +961,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.RepaintSuspended;
+                return viewManager.ActiveView.RepaintSuspended;
             }
             set
             {
@@ -1048,7 +1048,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.GetFirstVisibleColumn(false);
+                return viewManager.ActiveView.GetFirstVisibleColumn(false);
             }
             set
             {
@@ -1069,7 +1069,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.Marquee;
+                return viewManager.ActiveView.Marquee;
             }
             set
             {
@@ -1081,7 +1081,7 @@ namespace C1.Win.GaldaTia
                 // At run time the floating editor of the focused split is refreshed to follow the
                 // new marquee. At design time there is no live editor to update.
                 if (!DesignMode)
-                    viewManager.FocusedView.UpdateFloatingEditor(false);
+                    viewManager.ActiveView.UpdateFloatingEditor(false);
             }
         }
 
@@ -1093,7 +1093,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.Marquee2;
+                return viewManager.ActiveView.Marquee2;
             }
             set
             {

@@ -74,7 +74,7 @@ namespace C1.Win.GaldaTia
 			preserveSplitWidths = false;
 
 			// Interactive row resizing is off by default in a dropdown.
-			viewManager.tdbg.AllowRowSizing2 = false;
+			viewManager.ActiveView.AllowRowSizing2 = false;
 
 			// Simple multi-select mode is set here as the dropdown's selection mode.
 			multiSelectMode = MultiSelectEnum.Simple;
@@ -277,7 +277,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.AllowColumnDrag;
+				return viewManager.ActiveView.AllowColumnDrag;
 			}
 			set
 			{
@@ -301,7 +301,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.AllowHeaderClick;
+				return viewManager.ActiveView.AllowHeaderClick;
 			}
 			set
 			{
@@ -335,8 +335,8 @@ namespace C1.Win.GaldaTia
 		[C1Description("C1TrueDBDropdown.AllowRowSizing", "How interactive row resizing is performed.")]
 		public RowSizingEnum AllowRowSizing
 		{
-			get{return viewManager.tdbg.RowSizing;}
-			set{viewManager.tdbg.RowSizing = value;}
+			get{return viewManager.ActiveView.RowSizing;}
+			set{viewManager.ActiveView.RowSizing = value;}
 		}
 
 		/// <summary>
@@ -392,11 +392,11 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.CurrentColumn;
+				return viewManager.ActiveView.CurrentColumn;
 			}
 			set
 			{
-				viewManager.tdbg.SelectColumn( value, true);
+				viewManager.ActiveView.SelectColumn( value, true);
 			}
 		}
 
@@ -442,23 +442,23 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.CellHeight;
+				return viewManager.ActiveView.CellHeight;
 			}
 			set
 			{
-				if( viewManager.tdbg.CellHeight != value )
+				if( viewManager.ActiveView.CellHeight != value )
 				{
 					// 0 means automatic. The caption height becomes the caption font height plus 4
 					// px of padding.
 					if( value == 0 )
 					{
-						viewManager.tdbg.CellHeight = viewManager.tdbg.CaptionStyle3.Font.Height + 4;
+						viewManager.ActiveView.CellHeight = viewManager.ActiveView.CaptionStyle3.Font.Height + 4;
 					}
 					else
 					{
-						viewManager.tdbg.CellHeight = value;
+						viewManager.ActiveView.CellHeight = value;
 					}
-					viewManager.tdbg.RecalculateLayout( false);
+					viewManager.ActiveView.RecalculateLayout( false);
 					
 					Invalidate();
 				}
@@ -475,24 +475,24 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.CaptionHeight2;
+				return viewManager.ActiveView.CaptionHeight2;
 			}
 			set
 			{
-				if( viewManager.tdbg.CaptionHeight2 != value )
+				if( viewManager.ActiveView.CaptionHeight2 != value )
 				{
 					// 0 means automatic. The footer height becomes the footer font height plus 4
 					// px of padding.
 					if( value == 0 )
 					{
-						viewManager.tdbg.CaptionHeight2 = viewManager.tdbg.CaptionStyle2.Font.Height + 4;
+						viewManager.ActiveView.CaptionHeight2 = viewManager.ActiveView.CaptionStyle2.Font.Height + 4;
 					}
 					else
 					{
-						viewManager.tdbg.CaptionHeight2 = value;
+						viewManager.ActiveView.CaptionHeight2 = value;
 					}
 
-					viewManager.tdbg.RecalculateLayout( false);
+					viewManager.ActiveView.RecalculateLayout( false);
 					
 					Invalidate();
 				}
@@ -556,7 +556,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.DisplayColumns2;
+				return viewManager.ActiveView.DisplayColumns2;
 			}
 		}
 
@@ -570,7 +570,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return ((Split)viewManager.tdbg).CurrentCellVisible;
+				return ((Split)viewManager.ActiveView).CurrentCellVisible;
 			}
 			set
 			{
@@ -743,7 +743,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.HasSplitColumns;
+				return viewManager.ActiveView.HasSplitColumns;
 			}
 			set
 			{
@@ -772,7 +772,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.AllowRowSizing3;
+				return viewManager.ActiveView.AllowRowSizing3;
 			}
 			set
 			{
@@ -793,7 +793,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return ((Split)viewManager.tdbg).FirstRow;
+				return ((Split)viewManager.ActiveView).FirstRow;
 			}
 			set
 			{
@@ -938,7 +938,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.GetFirstVisibleColumn(false);
+				return viewManager.ActiveView.GetFirstVisibleColumn(false);
 			}
 			set
 			{
@@ -1006,7 +1006,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.CurrentRow;
+				return viewManager.ActiveView.CurrentRow;
 			}
 			set
 			{
@@ -1099,9 +1099,9 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				if( viewManager.tdbg != null)
+				if( viewManager.ActiveView != null)
 				{
-					return viewManager.tdbg.VerticalBar;
+					return viewManager.ActiveView.VerticalBar;
 				}
 				else
 				{	
@@ -1121,9 +1121,9 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				if( viewManager.tdbg != null)
+				if( viewManager.ActiveView != null)
 				{
-					return viewManager.tdbg.HorizontalScrollBar;
+					return viewManager.ActiveView.HorizontalScrollBar;
 				}
 				else
 				{	
@@ -1206,7 +1206,7 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return viewManager.tdbg.VisibleColumnCount2;
+				return viewManager.ActiveView.VisibleColumnCount2;
 			}
 		}
 
@@ -1221,7 +1221,7 @@ namespace C1.Win.GaldaTia
 			{
 				// This is the difference between the last and first visible row indices, which
 				// together make up the count of shown rows.
-				return viewManager.tdbg.GetLastVisibleRow() - viewManager.tdbg.GetFirstVisibleRow();
+				return viewManager.ActiveView.GetLastVisibleRow() - viewManager.ActiveView.GetFirstVisibleRow();
 			}		
 		}
 		#endregion Properties
@@ -1867,7 +1867,7 @@ namespace C1.Win.GaldaTia
 
 		private DropdownView tdd
 		{
-			get { return viewManager.tdbg as DropdownView; }
+			get { return viewManager.ActiveView as DropdownView; }
 		}
 
 		private string StripDataMemberFromColName(string strCol)
@@ -2126,13 +2126,13 @@ namespace C1.Win.GaldaTia
 			// px divider give a 19 px pitch, and every later height calculation uses this figure.
 			int rowHeight = rowHeightPx + RowDivider.LineWidth;
 			int adjustment = 0;
-			if (viewManager.tdbg.HorizontalScrollBar.VisibleSet)
+			if (viewManager.ActiveView.HorizontalScrollBar.VisibleSet)
 			{
-				adjustment = viewManager.tdbg.HorizontalScrollBar.Height;
+				adjustment = viewManager.ActiveView.HorizontalScrollBar.Height;
 			}
 			if (ColumnHeaders)
 			{
-				adjustment += viewManager.tdbg.CellHeight;
+				adjustment += viewManager.ActiveView.CellHeight;
 			}
 
 			int captionHeight = string.IsNullOrEmpty(this.Caption) ? 0 : this.CaptionHeight;
@@ -2179,7 +2179,7 @@ namespace C1.Win.GaldaTia
 				// rectangle and column widths are recomputed from the new height.
 				SetClientSizeCore( ClientSize.Width, captionHeight + adjustment + rowHeight*realRowCount);
 				UpdateClientArea();
-				viewManager.tdbg.ClientRect = clientArea;
+				viewManager.ActiveView.ClientRect = clientArea;
 				viewManager.AdjustCols();
 			}
 
@@ -2386,8 +2386,8 @@ namespace C1.Win.GaldaTia
 			else
 			{
 				// Key mapping	
-				viewManager.tdbg.HandleKeyDown(keys);
-				row = this.viewManager.tdbg.CurrentRow;
+				viewManager.ActiveView.HandleKeyDown(keys);
+				row = this.viewManager.ActiveView.CurrentRow;
 			}
 
 			// SelChange fires only on the first selection after opening, when there was no

@@ -123,7 +123,7 @@ namespace C1.Win.GaldaTia
 		[DefaultValue( RowSizingEnum.AllRows), C1Category("Behavior"), C1Description("GaldaTia.AllowRowSizing", "Controls interactive row resizing"), C1.Win.GaldaTia.Design.Layout]
 		public RowSizingEnum AllowRowSizing
 		{
-			get{return viewManager.s_splitNormal.RowSizing;}
+			get{return viewManager.ActiveView.RowSizing;}
 			// The setter writes every split, while the getter reads only s_splitNormal. A split
 			// changed on its own afterwards can differ from what this property reports.
 			set{foreach(Split split in Splits) split.AllowRowSizing = value;}
@@ -335,7 +335,7 @@ namespace C1.Win.GaldaTia
 			{
 				try
 				{
-					ViewRow rowView = viewManager.s_splitNormal.Rows2[row];
+					ViewRow rowView = viewManager.ActiveView.Rows2[row];
 					if(rowView is GroupRow) return -1;
 					return rowView.Index;
 				}
@@ -475,7 +475,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RowTop", "Returns the Y position of a row's top border")]
 		public int RowTop(int row)
 		{
-			return viewManager.s_splitNormal.GetRowTop(row);
+			return viewManager.ActiveView.GetRowTop(row);
 		}
 		/// <summary>
 		/// Scrolls the grid data area by the specified number of rows and columns
@@ -504,7 +504,7 @@ namespace C1.Win.GaldaTia
 			SetActiveCell(0, 0);
 			SetActiveCell(row, col);
 
-			viewManager.s_splitNormal.ApplyToCellRange(row, col, rowCount, colCount);
+			viewManager.ActiveView.ApplyToCellRange(row, col, rowCount, colCount);
 
 			// ScrollGrid takes columns first and then rows, which matches passing col and then
 			// row.
@@ -862,7 +862,7 @@ namespace C1.Win.GaldaTia
 		{
 			// The current row is taken from the normal split, not from whichever split holds
 			// focus.
-			int row = viewManager.s_splitNormal.CurrentRow;
+			int row = viewManager.ActiveView.CurrentRow;
 			viewManager.RefreshRow(row);
 		}
 		/// <summary>
@@ -879,8 +879,8 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RefreshCol", "Repaints the current column")]
 		public void RefreshCol()
 		{
-			C1DataColumn dataCol = viewManager.s_splitNormal.DisplayColumns2[Col].m_dataCol;
-			viewManager.s_splitNormal.RemoveColumn(dataCol);
+			C1DataColumn dataCol = viewManager.ActiveView.DisplayColumns2[Col].m_dataCol;
+			viewManager.ActiveView.RemoveColumn(dataCol);
 		}
 
 		/// <summary>
@@ -943,7 +943,7 @@ namespace C1.Win.GaldaTia
 		public int GetBand(int columnIndex)
 		{
 			// Views other than Hierarchical always report band 0.
-			if(DataView == DataViewEnum.Hierarchical) return ((HierarchicalView)viewManager.s_splitNormal).GetBandLevel(columnIndex);
+			if(DataView == DataViewEnum.Hierarchical) return ((HierarchicalView)viewManager.ActiveView).GetBandLevel(columnIndex);
 			return 0;
 		}
 
@@ -957,7 +957,7 @@ namespace C1.Win.GaldaTia
 			if(DataView != DataViewEnum.Hierarchical) return this[row];
 			else
 			{
-				HierarchicalView.HierarchyRow hRow = viewManager.s_splitNormal.Rows2[row] as HierarchicalView.HierarchyRow;
+				HierarchicalView.HierarchyRow hRow = viewManager.ActiveView.Rows2[row] as HierarchicalView.HierarchyRow;
 				// LevelValues[0] indexes the top-level row. For band > 0 the child list is
 				// resolved along the row's path. If that list is null or empty, the band-0 row is
 				// returned instead.
@@ -982,7 +982,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RowExpanded", "Returns true if the given band is in the expanded state")]
 		public bool RowExpanded(int band)
 		{
-			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.s_splitNormal).IsLevelExpanded(band);
+			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.ActiveView).IsLevelExpanded(band);
 		}
 
 		/// <summary>
@@ -991,7 +991,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.CollapseBand", "Collapses the given band for all splits that shares common VerticalScrollGroup with current split.")]
 		public bool CollapseBand(int band)
 		{
-			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.s_splitNormal).ExpandLevel(band);
+			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.ActiveView).ExpandLevel(band);
 		}
 
 		/// <summary>
@@ -1000,7 +1000,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.ExpandBand", "Expands the given band")]
 		public bool ExpandBand(int band)
 		{
-			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.s_splitNormal).CollapseLevel(band);
+			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.ActiveView).CollapseLevel(band);
 		}
 
 		/// <summary>
@@ -1009,7 +1009,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.CollapseChild", "Closes the Child Grid")]
 		public void CollapseChild()
 		{
-			(viewManager.s_splitNormal as Split).AllowsEdit();
+			(viewManager.ActiveView as Split).AllowsEdit();
 		}
 
 		/// <summary>
@@ -1018,7 +1018,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.ExpandChild", "Displays the Child Grid")]
 		public void ExpandChild()
 		{
-			(viewManager.s_splitNormal as Split).ShowChildGrid();
+			(viewManager.ActiveView as Split).ShowChildGrid();
 		}
 
 		/// <summary>

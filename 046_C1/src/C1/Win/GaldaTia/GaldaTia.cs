@@ -270,7 +270,7 @@ namespace C1.Win.GaldaTia
 					view.Dispose(true);
 					splitCollection[i, j] = (C1.Win.GaldaTia.Split)vw;
 					viewManager.ResetViews();
-					if (viewManager.CurrentView == view)
+					if (viewManager.ActiveView == view)
 						viewManager.SetCurrentView(vw);
 				}
 			}
@@ -770,7 +770,7 @@ namespace C1.Win.GaldaTia
 			// Nothing is armed when column moving is off or the current cell cannot leave edit
 			// mode.
 			if (!AllowColMove) return;
-			if (!viewManager.CurrentView.ExitEdit()) return;
+			if (!viewManager.ActiveView.ExitEdit()) return;
 
 			this.draggedGroupIndex = b;
 			this.dragStartPoint = a;
@@ -1039,7 +1039,7 @@ namespace C1.Win.GaldaTia
 					if (c.Editor != null)
 						inp = c.editorHost;
 					else
-						inp = viewManager.CurrentView.DefaultEditor;
+						inp = viewManager.ActiveView.DefaultEditor;
 					a = inp.C1EditorFormat(a.ToString(), c.EditMask);
 				}
 				else if (nf == "FormatText Event")
@@ -1059,9 +1059,9 @@ namespace C1.Win.GaldaTia
 		{
 			// In hierarchical mode, rows that are hierarchy nodes are read through their
 			// LevelValues. Other rows use the normal path.
-			if ((DataView == DataViewEnum.Hierarchical) && (row < viewManager.CurrentView.Rows2.Count))
+			if ((DataView == DataViewEnum.Hierarchical) && (row < viewManager.ActiveView.Rows2.Count))
 			{
-				HierarchicalView.HierarchyRow node = viewManager.CurrentView.Rows2[row] as HierarchicalView.HierarchyRow;
+				HierarchicalView.HierarchyRow node = viewManager.ActiveView.Rows2[row] as HierarchicalView.HierarchyRow;
 				if (node != null)
 				{
 					return base.GetData(node.LevelValues, dc, -1);
@@ -1075,7 +1075,7 @@ namespace C1.Win.GaldaTia
 		{
 			// Level 0 columns read the grid's RowPosition. Deeper levels read the current view's
 			// row.
-			int row = dc.Level == 0 ? RowPosition : viewManager.CurrentView.CurrentRow;
+			int row = dc.Level == 0 ? RowPosition : viewManager.ActiveView.CurrentRow;
 			return GetDisplayData(row, dc, -1);
 		}
 
@@ -1101,9 +1101,9 @@ namespace C1.Win.GaldaTia
 				if (a.Editor != null)
 					inp = a.editorHost;
 				else
-					inp = this.viewManager.CurrentView.GetEditor(false);
+					inp = this.viewManager.ActiveView.GetEditor(false);
 
-				C1.Win.GaldaTia.BaseGrid.View vw = viewManager.CurrentView;
+				C1.Win.GaldaTia.BaseGrid.View vw = viewManager.ActiveView;
 
 				// The editor's value replaces the passed value only while this same column is
 				// being edited.
@@ -1170,7 +1170,7 @@ namespace C1.Win.GaldaTia
 			{
 				if (dataViewMode == DataViewEnum.Hierarchical)
 				{
-					C1.Win.GaldaTia.BaseGrid.View vw = viewManager.CurrentView;
+					C1.Win.GaldaTia.BaseGrid.View vw = viewManager.ActiveView;
 					vw.SetCellValue(a, vw.DisplayColumns2[b], c);
 				}
 				else

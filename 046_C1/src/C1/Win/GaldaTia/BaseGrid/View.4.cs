@@ -1380,7 +1380,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					this.IsEditing = false;
 					this.RefreshCurrentCell2();
 				}
-				else if (!this.IsEditing && this.Grid.viewManager.ew_ == this)
+				else if (!this.IsEditing && this.Grid.viewManager.ActiveView == this)
 				{
 					this.HandleKeyPress('\0', onlyInvalidateMarqueRect, true);
 					if (this.ActiveEditor != null)

@@ -457,7 +457,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                 ddTemp?.ThemeChanged(grid.currentTheme);
 				ddTemp.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 
-				ddTemp.viewManager.CurrentView.DisplayColumns2[0].Style.Font = column.Style.Font;
+				ddTemp.viewManager.ActiveView.DisplayColumns2[0].Style.Font = column.Style.Font;
 				ddTemp.RowHeight = Grid.MeasureStyleHeight(column.Style);
 
 				// Reset size based on columns width/height
@@ -479,10 +479,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 				Rectangle drawRect = GetDropDownBounds();
 
 				// Reset the view
-				ddTemp.viewManager.CurrentView.AutoSizeColumn(ddTemp.viewManager.CurrentView.DisplayColumns2[0]);
+				ddTemp.viewManager.ActiveView.AutoSizeColumn(ddTemp.viewManager.ActiveView.DisplayColumns2[0]);
 				// The list is at least as wide as the cell and widens to fit the autosized first
 				// column.
-				ddTemp.Width = Math.Max(drawRect.Width, ddTemp.viewManager.CurrentView.DisplayColumns2[0].Width);
+				ddTemp.Width = Math.Max(drawRect.Width, ddTemp.viewManager.ActiveView.DisplayColumns2[0].Width);
 				ddTemp.RowDivider.Style = LineStyleEnum.None;
 				ddTemp.ColumnHeaders = false;
 				ddTemp.Height = ddTemp.RowHeight * ddTemp.requestedVisibleRows;
