@@ -102,7 +102,7 @@ class ColumnHeaderView : SplitView
 			C1.Win.GaldaTia.C1DisplayColumn c1DisplayColumn = this.DisplayColumns2[j];
 			if (c1DisplayColumn.Visible)
 			{
-				num += c1DisplayColumn.Height + c1DisplayColumn.ColumnDivider.e;
+				num += c1DisplayColumn.Height + c1DisplayColumn.ColumnDivider.LineWidth;
 			}
 		}
 		if (this.HorizontalScrollBar.Visible)
@@ -289,8 +289,8 @@ class ColumnHeaderView : SplitView
 		C1.Win.GaldaTia.C1DisplayColumn c1DisplayColumn = this.DisplayColumns2[col];
 		// Takes the divider and grid line thickness off the cell, so the content does not paint
 		// over them.
-		rectangle.Height -= c1DisplayColumn.ColumnDivider.e;
-		rectangle.Width -= this.GridLineStyle.e;
+		rectangle.Height -= c1DisplayColumn.ColumnDivider.LineWidth;
+		rectangle.Width -= this.GridLineStyle.LineWidth;
 		return rectangle;
 	}
 	internal override Rectangle GetCellArea(int row, int col)

@@ -776,7 +776,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             int h = Rows2[row + i].Height;
             if (h == -1)
                 h = HorizontalScrollValue;
-            r.Height += h + GridLineStyle.e;
+            r.Height += h + GridLineStyle.LineWidth;
         }
 
         return r;
@@ -999,7 +999,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             {
                 Rectangle rx = ComputeCellRect(vrow, vcol);
                 rx.Width = ExpandGlyphSize.Width;
-                rx.Height = ExpandGlyphSize.Height + GridLineStyle.e;
+                rx.Height = ExpandGlyphSize.Height + GridLineStyle.LineWidth;
                 // On the first visible row, a click on a span whose owner is scrolled above
                 // toggles the owning row and scrolls it into view.
                 if (rx.Contains(cell))
@@ -1059,7 +1059,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                     bool expanded;
                     if (ShowExpandIcons && CanExpandCellState(row, column, out expanded))
                     {
-                        clipRect.Y += GridLineStyle.e;
+                        clipRect.Y += GridLineStyle.LineWidth;
                         clipRect.Width = ExpandGlyphSize.Width;
                         clipRect.Height = ExpandGlyphSize.Height;
                         DrawExpandIcon(e.Graphics, style, clipRect, !expanded);
@@ -1482,8 +1482,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
     internal override void ResetTopBottomRow2(bool disableEdit = false, bool toggleErrorPrompt = false)
     {
         base.ResetTopBottomRow2(disableEdit, false);
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = false;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = false;
         suppressRefresh = true;
         for (int lvl = 0; lvl < LevelCount; lvl++)
         {
@@ -1493,8 +1493,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         RestoreFilterState();
         ApplyFilterStates();
         ApplyVisibilityFilters();
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = true;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = true;
         suppressRefresh = false;
         // Collapsing can shrink the row list below the current row, in which case the current row
         // goes back to 0.
@@ -1814,8 +1814,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
     /// </summary>
     internal void BuildLevelFilterValues(C1DataColumn dcl, SortedList<object, string> _valuelistall, SortedList<object, string> _valuelistdistinct)
     {
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = false;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = false;
 
         dcl.NeedsRefresh = false;
         dcl.NeedsResort = false;
@@ -1867,8 +1867,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
 
         RefreshLayout3();
 
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = true;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = true;
 
     }
     #endregion
@@ -1882,8 +1882,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
     {
         bool dcls = false;
 
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = false;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = false;
 
         HierarchicalView temp = this;
         if (!temp.relationsBuilt)
@@ -1924,8 +1924,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         temp.suppressRefresh = false;
         temp.RefreshLayout3();
 
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = true;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = true;
 
         return dcls;
 
@@ -1963,8 +1963,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             {
                 temp.SnapshotExpandStates();
             }
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = false;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = false;
             temp.suppressRefresh = true;
             string[] filters = new string[temp.LevelCount + 1];
 
@@ -2005,8 +2005,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             temp.ApplyFilterStates();
             temp.ApplyVisibilityFilters();
             temp.suppressRefresh = false;
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = true;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = true;
             temp.RefreshLayout3();
         }
         finally
@@ -2053,8 +2053,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             {
                 temp.SnapshotExpandStates();
             }
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = false;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = false;
             temp.suppressRefresh = true;
             string[] filters = new string[temp.LevelCount + 1];
 
@@ -2097,8 +2097,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             temp.ApplyFilterStates();
             temp.ApplyVisibilityFilters();
             temp.suppressRefresh = false;
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = true;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = true;
             temp.RefreshLayout3();
         }
         finally

@@ -226,10 +226,10 @@ internal class SplitView : Split
         {
             return 0;
         }
-        int width = DefaultColumnWidth + GridLineStyle.Thickness;
+        int width = DefaultColumnWidth + GridLineStyle.LineWidth;
         if (RowSizing == RowSizingEnum.IndividualRows && Rows2[row].Width > 0 && Rows2[row].IsShown)
         {
-            width = Rows2[row].Width + GridLineStyle.Thickness;
+            width = Rows2[row].Width + GridLineStyle.LineWidth;
         }
         return width;
     }
@@ -284,8 +284,8 @@ internal class SplitView : Split
     {
         Rectangle rc = ComputeCellRect(fetchRow, coord);
         C1DisplayColumn c1c = DisplayColumns2[coord];
-        rc.Height -= c1c.ColumnDivider.Thickness;
-        rc.Width -= GridLineStyle.Thickness;
+        rc.Height -= c1c.ColumnDivider.LineWidth;
+        rc.Width -= GridLineStyle.LineWidth;
         return (rc);
     }
 
@@ -324,7 +324,7 @@ internal class SplitView : Split
 
         C1DisplayColumn c1c = DisplayColumns2[col];
         rt.Y += c1c.CellY;
-        rt.Height = c1c.Height + c1c.ColumnDivider.Thickness;
+        rt.Height = c1c.Height + c1c.ColumnDivider.LineWidth;
         rt.X = GetRowOffset(row);
         rt.Width = GetColumnWidth2(row);
 
@@ -382,7 +382,7 @@ internal class SplitView : Split
         }
 
         C1DisplayColumn c1c = DisplayColumns2[coord];
-        rt.Height = c1c.Height + c1c.ColumnDivider.Thickness;
+        rt.Height = c1c.Height + c1c.ColumnDivider.LineWidth;
         rt.Width = HeaderWidth;
         rt.Y += c1c.CellY;
         return (rt);
@@ -423,8 +423,8 @@ internal class SplitView : Split
     {
         rc.Height--;
         rc.Width--;
-        GridLineStyle.DrawFrame(e.Graphics, rc, IsRightToLeft);
-        dispCol.ColumnDivider.Draw(e.Graphics, rc);
+        GridLineStyle.DrawVertical(e.Graphics, rc, IsRightToLeft);
+        dispCol.ColumnDivider.DrawHorizontal(e.Graphics, rc);
     }
 
     /// <summary>
@@ -454,8 +454,8 @@ internal class SplitView : Split
         {
             infoBarTop = 0;
         }
-        VerticalBar.Position = new Point(ClientRect.Right - VScrollBar.Width, ClientRect.Top + infoBarTop);
-        VerticalBar.Length = ClientRect.Height - infoBarTop;
+        VerticalBar.Location = new Point(ClientRect.Right - VScrollBar.Width, ClientRect.Top + infoBarTop);
+        VerticalBar.Height = ClientRect.Height - infoBarTop;
     }
 
     /// <summary>
@@ -475,7 +475,7 @@ internal class SplitView : Split
                 C1DisplayColumn c = DisplayColumns2[i];
                 if (c.Visible && c.Width > HeaderWidth)
                 {
-                    HeaderWidth = c.Width + c.ColumnDivider.Thickness;
+                    HeaderWidth = c.Width + c.ColumnDivider.LineWidth;
                 }
             }
         }
@@ -544,12 +544,12 @@ internal class SplitView : Split
     /// </summary>
     internal override void LayoutScrollBars()
     {
-        if (VerticalBar.IsActive)
+        if (VerticalBar.Visible)
         {
             DataRect.Width -= VerticalBar.Width;
             FrozenRect.Width -= VerticalBar.Width;
         }
-        if (HorizontalScrollBar.IsActive)
+        if (HorizontalScrollBar.Visible)
         {
             DataRect.Height -= HorizontalScrollBar.Height;
         }
@@ -570,7 +570,7 @@ internal class SplitView : Split
         C1DisplayColumn c = DisplayColumns2[row];
         if (c == null)
             return 0;
-        return (DataRect.Top + c.CellY + c.Height + c.ColumnDivider.Thickness - ColumnScrollOffset - DataRect.Bottom);
+        return (DataRect.Top + c.CellY + c.Height + c.ColumnDivider.LineWidth - ColumnScrollOffset - DataRect.Bottom);
     }
 
     protected internal override void ComputeFixedArea()
@@ -582,7 +582,7 @@ internal class SplitView : Split
             C1DisplayColumn c1c = DisplayColumns2[i];
             if (c1c != null && c1c.Visible)
             {
-                FixedHeight += c1c.Height + c1c.ColumnDivider.Thickness;
+                FixedHeight += c1c.Height + c1c.ColumnDivider.LineWidth;
             }
         }
     }
@@ -604,7 +604,7 @@ internal class SplitView : Split
                 c.CellY = off;
                 if (c.Visible)
                 {
-                    off += c.Height + c.ColumnDivider.Thickness;
+                    off += c.Height + c.ColumnDivider.LineWidth;
                 }
             }
         }
@@ -615,8 +615,8 @@ internal class SplitView : Split
             if (c1c != null && c1c.Visible && !c1c.Frozen)
             {
                 c1c.CellY = off;
-                off += c1c.Height + c1c.ColumnDivider.Thickness;
-                HorizontalScrollRange += c1c.Height + c1c.ColumnDivider.Thickness;
+                off += c1c.Height + c1c.ColumnDivider.LineWidth;
+                HorizontalScrollRange += c1c.Height + c1c.ColumnDivider.LineWidth;
             }
         }
     }
@@ -677,13 +677,13 @@ internal class SplitView : Split
     internal override bool IsColumnClippedLeft(int col)
     {
         C1DisplayColumn c = DisplayColumns2[col];
-        int len = c.Height + c.ColumnDivider.Thickness;
+        int len = c.Height + c.ColumnDivider.LineWidth;
         for (int i = col + 1; i < this.ColumnCount; i++)
         {
             c = this.DisplayColumns2[i];
             if (c.Visible)
             {
-                len += c.Height + c.ColumnDivider.Thickness;
+                len += c.Height + c.ColumnDivider.LineWidth;
             }
 
             if (len >= DataRect.Height)
@@ -948,7 +948,7 @@ internal class SplitView : Split
                 }
                 break;
             case RowSizingEnum.IndividualRows:
-                Rows2[col].RowSize.Width = width - GridLineStyle.Thickness;
+                Rows2[col].RowSize.Width = width - GridLineStyle.LineWidth;
                 break;
         }
     }
@@ -1072,7 +1072,7 @@ internal class SplitView : Split
             }
         }
         g.Dispose();
-        SetRowSize(Col, newWidth + GridLineStyle.Thickness);
+        SetRowSize(Col, newWidth + GridLineStyle.LineWidth);
         RecalculateLayout(false);
         InvalidateHost();
         ResetTopBottomRow();
@@ -1103,13 +1103,13 @@ internal class SplitView : Split
     }
     internal override int ClampVerticalScroll(int value)
     {
-        if (value < HorizontalScrollBar.MinValue)
+        if (value < HorizontalScrollBar.Minimum)
         {
-            value = HorizontalScrollBar.MinValue;
+            value = HorizontalScrollBar.Minimum;
         }
-        else if (value > HorizontalScrollBar.MaxValue)
+        else if (value > HorizontalScrollBar.Maximum)
         {
-            value = HorizontalScrollBar.MaxValue;
+            value = HorizontalScrollBar.Maximum;
         }
         return value;
     }
@@ -1128,16 +1128,16 @@ internal class SplitView : Split
     /// </summary>
     internal override void UpdateVerticalScrollBar()
     {
-        VerticalBar.MinValue = 0;
-        VerticalBar.MaxValue = Math.Max(0, HorizontalScrollRange - 1);
-        VerticalBar.LargeStep = Math.Max(0, DataRect.Height);
-        VerticalBar.SmallStep = 1;
+        VerticalBar.Minimum = 0;
+        VerticalBar.Maximum = Math.Max(0, HorizontalScrollRange - 1);
+        VerticalBar.LargeChange = Math.Max(0, DataRect.Height);
+        VerticalBar.SmallChange = 1;
     }
 
     internal override int ClampHorizontalScroll(int value)
     {
-        if (value > VerticalBar.MaxValue)
-            value = VerticalBar.MaxValue;
+        if (value > VerticalBar.Maximum)
+            value = VerticalBar.Maximum;
         return value;
     }
 
@@ -1154,10 +1154,10 @@ internal class SplitView : Split
     /// </summary>
     internal override void UpdateHorizontalScrollBar()
     {
-        HorizontalScrollBar.MinValue = 0;
-        HorizontalScrollBar.MaxValue = ScrollBase - GetRowGapHeight() - 1;
-        HorizontalScrollBar.LargeStep = Math.Max(1, DataRect.Width);
-        HorizontalScrollBar.SmallStep = 1;
+        HorizontalScrollBar.Minimum = 0;
+        HorizontalScrollBar.Maximum = ScrollBase - GetRowGapHeight() - 1;
+        HorizontalScrollBar.LargeChange = Math.Max(1, DataRect.Width);
+        HorizontalScrollBar.SmallChange = 1;
     }
 
     /// <summary>
@@ -1344,7 +1344,7 @@ internal class SplitView : Split
             C1DisplayColumn c = DisplayColumns2[i];
             if (c != null && c.Visible)
             {
-                int height = c.Height + c.ColumnDivider.Thickness;
+                int height = c.Height + c.ColumnDivider.LineWidth;
                 int bot1 = c.CellY + DataRect.Top - position;
                 int bot2 = bot1 + height;
                 if (DataRect.Top >= bot1 && DataRect.Top < bot2)
@@ -1374,7 +1374,7 @@ internal class SplitView : Split
             if (c != null && c.Visible)
             {
                 int top = DataRect.Top + c.CellY - ColumnScrollOffset;
-                int height = c.Height + c.ColumnDivider.Thickness;
+                int height = c.Height + c.ColumnDivider.LineWidth;
                 if (top <= DataRect.Bottom && top + height >= DataRect.Bottom)
                 {
                     AnchorRowIndex = i;
@@ -1468,7 +1468,7 @@ internal class SplitView : Split
     {
         get
         {
-            return (DefaultColumnWidth + GridLineStyle.Thickness);
+            return (DefaultColumnWidth + GridLineStyle.LineWidth);
         }
     }
 

@@ -420,7 +420,7 @@ namespace C1.Win.GaldaTia
                     m_footingStyle.Changed -= new Style.DisplayColumnStyleChanged(FooterStyleChanged);
 					m_groupFooterStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
 					m_groupHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
-					m_conColDiv.LineChanged2 -= new GridLines.ColumnDividerChangedHandler(ColumnDividerChanged);
+					m_conColDiv.LineChanged2 -= new GridLines.LineChangedHandler(ColumnDividerChanged);
 
                     if (GridView != null && GridView.Grid != null)
                     {
@@ -506,7 +506,7 @@ namespace C1.Win.GaldaTia
             m_footingStyle.Changed += new Style.DisplayColumnStyleChanged(FooterStyleChanged);
             m_groupFooterStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
             m_groupHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
-			m_conColDiv.LineChanged2 += new GridLines.ColumnDividerChangedHandler(ColumnDividerChanged);
+			m_conColDiv.LineChanged2 += new GridLines.LineChangedHandler(ColumnDividerChanged);
 		}
 		private void FireColumnChanged()
 		{

@@ -68,7 +68,7 @@ namespace C1.Win.GaldaTia
 			// The sub-dividers start as a copy of the row divider lines. Row divider changes come
 			// back through LineChanged2 to keep them in step.
 			m_dropdownDividers = new GridLines(gridLines);
-			gridLines.LineChanged2 += new GridLines.RepaintEventHandler(OnRowDividerStyle_PaintLines);
+			gridLines.LineChanged2 += new GridLines.LineChangedHandler(OnRowDividerStyle_PaintLines);
 
 			preserveSplitHeights = false;
 			preserveSplitWidths = false;

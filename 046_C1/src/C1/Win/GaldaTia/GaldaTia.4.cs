@@ -431,7 +431,7 @@ namespace C1.Win.GaldaTia
 		public void BeginUpdate()
         {
 			_updating = true;
-			this.VScrollBar.sb.Enabled = false;
+			this.VScrollBar.ScrollBarControl.Enabled = false;
 		}
         
 		/// <summary>
@@ -451,7 +451,7 @@ namespace C1.Win.GaldaTia
 		public void EndUpdate()
         {
 			_updating = false;
-			this.VScrollBar.sb.Enabled = true;
+			this.VScrollBar.ScrollBarControl.Enabled = true;
 			this.Refresh();
 		}
 

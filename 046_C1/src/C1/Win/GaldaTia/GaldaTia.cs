@@ -212,7 +212,7 @@ namespace C1.Win.GaldaTia
 			if (other.VerticalBar != null)
 			{
 				view.SetTopRow(other.VerticalBar.Value);
-				view.VerticalBar.Range = other.VerticalBar.Range;
+				view.VerticalBar.Maximum = other.VerticalBar.Maximum;
 				view.VerticalBar.Value = other.VerticalBar.Value;
 			}
 			CreateEditorOverlay();

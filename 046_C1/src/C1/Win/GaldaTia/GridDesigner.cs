@@ -349,8 +349,8 @@ namespace C1.Win.GaldaTia
                 if (info.HorizontalScrollBar.Visible)
                 {
                     cur = grid.PointToScreen(cur);
-                    cur = info.HorizontalScrollBar._splitEditControl.PointToClient(cur);
-                    if (info.HorizontalScrollBar._splitEditControl.ClientRectangle.Contains(cur))
+                    cur = info.HorizontalScrollBar.ScrollBarControl.PointToClient(cur);
+                    if (info.HorizontalScrollBar.ScrollBarControl.ClientRectangle.Contains(cur))
                     {
                         return true;
                     }

@@ -1127,8 +1127,8 @@ namespace C1.Win.GaldaTia
 				}
 			}
 			if(!IsRightToLeft)
-				fullRect.X -= gc.ColumnDivider.Size;
-			fullRect.Width += gc.ColumnDivider.Size;
+				fullRect.X -= gc.ColumnDivider.LineWidth;
+			fullRect.Width += gc.ColumnDivider.LineWidth;
 		}
 
 		void DrawGroupbar(PaintEventArgs e, int row)

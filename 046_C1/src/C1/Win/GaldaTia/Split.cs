@@ -119,8 +119,8 @@ namespace C1.Win.GaldaTia
 		protected virtual Rectangle getFilterTextRect(int col)
 		{
 			Rectangle rect = getFilterRect(col);
-			rect.Width -= DisplayColumns2[col].ColumnDivider.Thickness;
-			rect.Height -= GridLineStyle.Thickness;
+			rect.Width -= DisplayColumns2[col].ColumnDivider.LineWidth;
+			rect.Height -= GridLineStyle.LineWidth;
 			return rect;
 		}
 

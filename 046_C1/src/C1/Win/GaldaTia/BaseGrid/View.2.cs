@@ -166,7 +166,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					// Each visible column counts its width plus its divider. Hidden and null
 					// columns add nothing.
-					total = total + col.Width + col.ColumnDivider.PixelWidth;
+					total = total + col.Width + col.ColumnDivider.LineWidth;
 				}
 			}
 			return total;
@@ -193,7 +193,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					{
 						col.CellX = xoffset;
 						if (col.Visible)
-							xoffset = xoffset + col.Width + col.ColumnDivider.PixelWidth;
+							xoffset = xoffset + col.Width + col.ColumnDivider.LineWidth;
 					}
 				}
 				// now reorder the scrolled columns:
@@ -206,7 +206,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					{
 						col.CellX = xoffset;
 						if (col.Visible)
-							xoffset = xoffset + col.Width + col.ColumnDivider.PixelWidth;
+							xoffset = xoffset + col.Width + col.ColumnDivider.LineWidth;
 					}
 				}
 			}
@@ -224,7 +224,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					{
 						col.CellX = xoffset;
 						if (col.Visible)
-							xoffset = xoffset + col.Width + col.ColumnDivider.PixelWidth;
+							xoffset = xoffset + col.Width + col.ColumnDivider.LineWidth;
 					}
 				}
 
@@ -246,7 +246,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					{
 						col.CellX = xoffset;
 						if (col.Visible)
-							xoffset = xoffset + col.Width + col.ColumnDivider.PixelWidth;
+							xoffset = xoffset + col.Width + col.ColumnDivider.LineWidth;
 					}
 				}
 

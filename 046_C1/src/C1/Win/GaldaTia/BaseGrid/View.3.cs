@@ -57,8 +57,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// cell rather than on the neighbouring cell's first pixel.
 			r.Height--;
 			r.Width--;
-			GridLineStyle.Draw(e.Graphics, r);
-			dc.ColumnDivider.Draw(e.Graphics, r, IsRightToLeft);
+			GridLineStyle.DrawHorizontal(e.Graphics, r);
+			dc.ColumnDivider.DrawVertical(e.Graphics, r, IsRightToLeft);
 		}
 
 		/// <summary>

@@ -1191,7 +1191,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						// Without considerUnderscore, the grid line height is left out, so a point
 						// on the line under a row does not hit that row.
 						if (!considerUnderscore)
-							rc.Height -= this.GridLineStyle.e;
+							rc.Height -= this.GridLineStyle.LineWidth;
 
 						rc = this.ClipRowRect(rc);
 
@@ -1642,7 +1642,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				if (rc.Top > DataRect.Bottom || rc.Left > DataRect.Right)
 					break;
 				if (extend)
-					rc.Width += DisplayColumns2[col].ColumnDivider.e;
+					rc.Width += DisplayColumns2[col].ColumnDivider.LineWidth;
 				InvalidateRect(rc);
 			}
 		}
@@ -1729,7 +1729,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				return 0;
 			// This is how far the column's right edge, divider included, lies past the data area.
 			// Example: left 0, CellX 300, width 100, divider 1, offset 0, right 350 gives 51.
-			return DataRect.Left + c.CellX + c.Width + c.ColumnDivider.e - ColumnScrollOffset - DataRect.Right;
+			return DataRect.Left + c.CellX + c.Width + c.ColumnDivider.LineWidth - ColumnScrollOffset - DataRect.Right;
 		}
 
 		/// <summary>

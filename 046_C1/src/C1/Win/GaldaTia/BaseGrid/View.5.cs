@@ -326,7 +326,7 @@ namespace C1.Win.GaldaTia.BaseGrid
         internal virtual void SetRowSizingHeight(int newval)
         {
             Grid.rowHeightPx=
-                	newval - GridLineStyle.Thickness;
+                	newval - GridLineStyle.LineWidth;
         }
 
         /// <summary>
@@ -360,7 +360,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                 case RowSizingEnum.IndividualRows:
                     oldVal = Rows2[LastHoverColumn].Height;
                     Rows2[LastHoverColumn].Extent.Height =
-                        newval - GridLineStyle.Thickness;
+                        newval - GridLineStyle.LineWidth;
                     break;
             }
 

@@ -698,7 +698,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			{
 				C1DisplayColumn c1 = this.DisplayColumns2[i];
 				if (c1 != null && c1.Visible)
-					FrozenOffset = FrozenOffset + c1.Width + c1.ColumnDivider.Thickness;
+					FrozenOffset = FrozenOffset + c1.Width + c1.ColumnDivider.LineWidth;
 			}
 
 			// The leading offset, such as the record selector, is added only when at least one

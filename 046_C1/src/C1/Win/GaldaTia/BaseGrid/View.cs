@@ -1151,7 +1151,7 @@ namespace C1.Win.GaldaTia.BaseGrid
             // divider gives 19.
             if (RowSizing == RowSizingEnum.IndividualRows && Rows2[aRow].Height > 0 && Rows2[aRow].IsVisible)
             {
-                height = Rows2[aRow].Height + GridLineStyle.DividerWidth;
+                height = Rows2[aRow].Height + GridLineStyle.LineWidth;
             }
             return height;
         }
@@ -1198,13 +1198,13 @@ namespace C1.Win.GaldaTia.BaseGrid
             C1DisplayColumn col = DisplayColumns2[aDC];
             // The column divider is removed from the cell's content area; in right-to-left layout
             // the divider sits on the left, so X moves right by the same amount.
-            rect.Width -= col.ColumnDivider.DividerWidth;
+            rect.Width -= col.ColumnDivider.LineWidth;
             if (IsRightToLeft)
             {
-                rect.X += col.ColumnDivider.DividerWidth;
+                rect.X += col.ColumnDivider.LineWidth;
             }
             // The row divider is excluded too, so the content rectangle never overlaps grid lines.
-            rect.Height -= GridLineStyle.DividerWidth;
+            rect.Height -= GridLineStyle.LineWidth;
             return rect;
         }
 
@@ -1264,7 +1264,7 @@ namespace C1.Win.GaldaTia.BaseGrid
         internal int GetColumnWidth(int aDC)
 		{
             C1DisplayColumn cd = DisplayColumns2[aDC];
-            int width = cd.Width + cd.ColumnDivider.DividerWidth;
+            int width = cd.Width + cd.ColumnDivider.LineWidth;
             // The last visible column absorbs the slack when total column width is less than
             // DataRect. Example: range 300 in a 400-wide area adds 100, less the group-by indent
             // in left-to-right layout.
