@@ -182,7 +182,7 @@ namespace C1.Win.GaldaTia
                 if (_addRowPending)
                     return AddNewModeEnum.AddNewPending;
 
-                if (_addRow && viewManager.ActiveView.CurrentRow == this.CursorKind())
+                if (allowAddNew && viewManager.ActiveView.CurrentRow == this.CursorKind())
                     return AddNewModeEnum.AddNewCurrent;
                 else
                     return AddNewModeEnum.NoAddNew;
@@ -198,11 +198,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _allowDelete;
+                return allowDeleteRows;
             }
             set
             {
-                _allowDelete = value;
+                allowDeleteRows = value;
             }
         }
 
@@ -215,15 +215,15 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _addRow;
+                return allowAddNew;
             }
             set
             {
                 // Work is done only on an actual change. CheckAddValue updates the view manager
                 // for the new setting, and the control is then repainted.
-                if (_addRow != value)
+                if (allowAddNew != value)
                 {
-                    _addRow = value;
+                    allowAddNew = value;
 
                     if (DesignMode)
                     {
@@ -856,14 +856,14 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _emptyRows;
+                return emptyRows;
             }
             set
             {
                 // Repaint happens only on change. The extra rows are drawn but add no records.
-                if (_emptyRows != value)
+                if (emptyRows != value)
                 {
-                    _emptyRows = value;
+                    emptyRows = value;
                     this.Invalidate();
                 }
             }
@@ -918,11 +918,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _exposeCellMode;
+                return exposeCellMode;
             }
             set
             {
-                _exposeCellMode = value;
+                exposeCellMode = value;
             }
         }
 

@@ -367,7 +367,7 @@ namespace C1.Win.GaldaTia
 			}
 
 			// make sure we don't have a null m_dataCol reference...
-			m_dataCol = GridView.Grid.RawDataSource[m_dataColIndex];
+			m_dataCol = GridView.Grid.columnCollection[m_dataColIndex];
 			m_typeCode = Type.GetTypeCode(m_dataCol.DataType);
 			isUnbound = false;
 			// Handlers are attached again here without first being removed. Calling Rebind on a
@@ -1444,7 +1444,7 @@ namespace C1.Win.GaldaTia
 				{
 					return -1;
 				}
-				return GridView.Grid.RawDataSource.IndexOf(m_dataCol);
+				return GridView.Grid.columnCollection.IndexOf(m_dataCol);
 			}
 			set
 			{

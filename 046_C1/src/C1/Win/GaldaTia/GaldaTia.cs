@@ -73,6 +73,24 @@ namespace C1.Win.GaldaTia
 		/// </summary>
 		internal System.Drawing.Rectangle dragStartBounds = System.Drawing.Rectangle.Empty;
 		internal const int GroupAreaPadding = 6;
+		private bool _addRowPending;
+		private bool _modifiedBookmarkArray;
+		private bool isSettingValue;
+		private bool batchUpdating;
+		private bool isRangeSelected;
+		private bool _saving;
+		private bool _allowDrag;
+		private bool _editDropDown = true;
+		private bool wrapCellPointer;
+		private bool tabAcrossSplits;
+		private bool scrollTips;
+		private int linesPerRow;
+		private int cellTipsWidth;
+		private object _theme;
+		private ThemeReader _themeReader;
+		private ThemeReader app;
+		private object apq;
+		private Font apr;
 		internal int[] groupedColumnIndexes = null;
 		internal bool sortRequested = false, groupLayoutDirty = false;
 		private C1.Win.GaldaTia.Util.Localization.Language language;

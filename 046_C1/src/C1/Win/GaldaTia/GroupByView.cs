@@ -1435,7 +1435,7 @@ namespace C1.Win.GaldaTia
 				}
 			}
 
-			if (GroupedColumns.Count == 0 && Grid.EmptyRows)
+			if (GroupedColumns.Count == 0 && Grid.emptyRows)
 			{
 				PaintEmptyRows2(e);
 			}
@@ -2246,7 +2246,7 @@ namespace C1.Win.GaldaTia
 			{
 				// An add-new row is offered only without grouping, because group rows have nowhere
 				// to put a new record.
-				if (!Grid.AllowAddNew || GroupedColumns != null && GroupedColumns.Count != 0)
+				if (!Grid.allowAddNew || GroupedColumns != null && GroupedColumns.Count != 0)
 					return false;
 				return true;
 			}

@@ -1481,7 +1481,7 @@ namespace C1.Win.GaldaTia
 				// Entering a filter cell while adding a row first commits that row. If the commit
 				// fails, the click is dropped and the current cell stays where it was.
 				savedPos = filterRowFocus = true;
-				bool pendingAdd = Grid.IsAddingRow && Grid.HasPendingChanges();
+				bool pendingAdd = Grid.isAddingNew && Grid.HasPendingChanges();
 				ExitFilterMode(true);
 				if (!wasFilterActive & pendingAdd && !Grid.MoveToRowAndCommit(CurrentRow))
 				{
@@ -3854,7 +3854,7 @@ namespace C1.Win.GaldaTia
 		{
 			if (this.IsAddNewRow(row))
 				return true;
-			if ((this.Grid != null) && (this.HasAddNewRow) && (this.Grid.IsAddingRow) && (row == this.RowCount2 - 2))
+			if ((this.Grid != null) && (this.HasAddNewRow) && (this.Grid.isAddingNew) && (row == this.RowCount2 - 2))
 				return true;			
 			return false;
 		}

@@ -99,6 +99,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		private readonly GridGlyphs glyphs;
 		internal bool allowDeleteRows;
 		internal bool allowAddNew;
+		internal bool emptyRows;
 		internal bool isAddingNew;
 		internal bool rowAddedExternally;
 		internal bool inBeforeEvent;

@@ -1080,7 +1080,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 			}
 
-			if (this.Grid.showEmptyRows)
+			if (this.Grid.emptyRows)
 				this.PaintEmptyRows2(e);
 		}
 

@@ -252,7 +252,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			}
 			// With ScrollOnEdit, a last column that is only partly shown is scrolled to the left
 			// before the editor is placed.
-			if (CurrentColumn == GetLastVisibleColumn(false) && IsColumnOutOfView(CurrentColumn) && Grid.bfr == ExposeCellModeEnum.ScrollOnEdit)
+			if (CurrentColumn == GetLastVisibleColumn(false) && IsColumnOutOfView(CurrentColumn) && Grid.exposeCellMode == ExposeCellModeEnum.ScrollOnEdit)
 			{
 				ScrollColumnToLeft(GetLastVisibleColumn(false));
 			}

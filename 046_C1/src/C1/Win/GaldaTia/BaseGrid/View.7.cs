@@ -151,11 +151,11 @@ namespace C1.Win.GaldaTia.BaseGrid
 			Rectangle pr = Rectangle.Empty;
 			if (e.CellTip.Length > 0)
 			{
-				StyledLabel cellTips = Grid.cellTipLabel;
+				StyledLabel cellTips = Grid.tipLabel;
 				Rectangle scr_rect = SystemInformation.VirtualScreen;
 				int Boundswidth = 0;
 
-				if (Grid.cellTipMode == CellTipEnum.Anchored && useCellStyle)
+				if (Grid.cellTips == CellTipEnum.Anchored && useCellStyle)
 				{
 					if (row >= 0 && col >= 0)
 						pr = GetCellRect(row, col);
@@ -203,7 +203,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// is no room left of the cell; free tips keep a 6-pixel margin.
 				if (p.X + sz.Width > scr_rect.Right)
 				{
-					if (Grid.cellTipMode == CellTipEnum.Anchored)
+					if (Grid.cellTips == CellTipEnum.Anchored)
 					{
 						if (pr.Left - sz.Width > 0)
 						{
@@ -225,7 +225,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// the cell bottom, free ones with a 4-pixel margin.
 				if (p.Y + sz.Height > scr_rect.Bottom)
 				{
-					if (Grid.cellTipMode == CellTipEnum.Anchored)
+					if (Grid.cellTips == CellTipEnum.Anchored)
 					{
 						p.Y = pr.Bottom - sz.Height;
 					}

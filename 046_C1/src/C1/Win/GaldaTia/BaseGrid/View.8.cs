@@ -322,10 +322,10 @@ namespace C1.Win.GaldaTia.BaseGrid
                     {
                         // Enter is turned into the matching arrow-key press; MoveNone leaves Enter
                         // to fall through unhandled.
-                        if (Grid.DirectionAfterEnter != DirectionAfterEnterEnum.MoveNone)
+                        if (Grid.directionAfterEnter != DirectionAfterEnterEnum.MoveNone)
                         {
                             Keys keys = Keys.Down;
-                            switch (Grid.DirectionAfterEnter)
+                            switch (Grid.directionAfterEnter)
                             {
                                 case DirectionAfterEnterEnum.MoveLeft:
                                     keys = Keys.Left;
@@ -1137,7 +1137,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		{
 			get
 			{
-				return Grid.AllowAddNew; 
+				return Grid.allowAddNew; 
 			}
 		}
 		internal bool HasHost

@@ -74,7 +74,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					}
 					else
 					{
-						if (Grid.CanSkipRowChange() || Grid.DirectionAfterEnter == DirectionAfterEnterEnum.MoveNone)
+						if (Grid.CanSkipRowChange() || Grid.directionAfterEnter == DirectionAfterEnterEnum.MoveNone)
 						{
 							// If the edit cannot be exited, for example because validation failed,
 							// the cell does not move.
@@ -85,11 +85,11 @@ namespace C1.Win.GaldaTia.BaseGrid
 							}
 						}
 
-						if (Grid.DirectionAfterEnter != DirectionAfterEnterEnum.MoveNone)
+						if (Grid.directionAfterEnter != DirectionAfterEnterEnum.MoveNone)
 						{
 							// Down is the default, so MoveDown needs no case of its own.
 							Keys key = Keys.Down;
-							switch (Grid.DirectionAfterEnter)
+							switch (Grid.directionAfterEnter)
 							{
 								case DirectionAfterEnterEnum.MoveLeft:
 									key = Keys.Left;

@@ -736,7 +736,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                             // With tab set to leave the grid, focus moves to the next control, but
                             // only if the edit ended; a floating editor moves without ending the
                             // edit.
-                            if (sibling != null && (Grid.TabActionHidden == TabActionEnum.ControlNavigation || Grid.TabActionHidden == TabActionEnum.ColumnNavigation))
+                            if (sibling != null && (Grid.tabAction == TabActionEnum.ControlNavigation || Grid.tabAction == TabActionEnum.ColumnNavigation))
                             {
                                 bool result = true;
                                 e.Handled = true;

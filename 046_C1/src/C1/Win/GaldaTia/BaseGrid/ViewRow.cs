@@ -220,7 +220,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				if (RowList.Owner!=null)
 				{
 					System.ComponentModel.IDataErrorInfo dataErrorInfo = 
-				RowList.Owner.Grid.DataConnection.List[DataRowIndex] as System.ComponentModel.IDataErrorInfo;
+				RowList.Owner.Grid.boundRowSource.List[DataRowIndex] as System.ComponentModel.IDataErrorInfo;
 					if ((dataErrorInfo != null) && (dataErrorInfo.Error != null))
 						return dataErrorInfo.Error;
 				}
