@@ -1037,15 +1037,15 @@ namespace C1.Win.GaldaTia
 			private set { apq = value; }
 		}
         /// <summary>
-        /// The font is reset only while it still equals the stored value apr, and apr is cleared
+        /// The font is reset only while it still equals the stored value headingFont, and headingFont is cleared
         /// either way.
         /// </summary>
-        private void ResetForeColor()
+        private void ResetThemeFont()
 		{
-			if (Object.Equals(this.Font, apr))
+			if (Object.Equals(this.Font, headingFont))
 				ResetFont();
 
-			apr = null;
+			headingFont = null;
         }
     }
 }

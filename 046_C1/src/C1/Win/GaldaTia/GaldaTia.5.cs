@@ -232,22 +232,22 @@ namespace C1.Win.GaldaTia
 			PictureStandardRow = reader.GetImage("GaldaTia\\Pictures\\StandardRow", (Image)null);
 
 			// styles
-			ReadStyle(reader, Style, "GaldaTia\\Styles\\Normal\\");
-			ReadStyle(reader, EditorStyle, "GaldaTia\\Styles\\Editor\\");
-			ReadStyle(reader, EvenRowStyle, "GaldaTia\\Styles\\EvenRow\\");
-			ReadStyle(reader, FilterBarStyle, "GaldaTia\\Styles\\FilterBar\\");
-			ReadStyle(reader, FilterWatermarkStyle, "GaldaTia\\Styles\\FilterWatermark\\");
-			ReadStyle(reader, FooterStyle, "GaldaTia\\Styles\\Footer\\");
-			ReadStyle(reader, GroupStyle, "GaldaTia\\Styles\\Group\\");
-			ReadStyle(reader, HeadingStyle, "GaldaTia\\Styles\\Heading\\");
-			ReadStyle(reader, HighLightRowStyle, "GaldaTia\\Styles\\HighLightRow\\");
-			ReadStyle(reader, InactiveStyle, "GaldaTia\\Styles\\Inactive\\");
-			ReadStyle(reader, OddRowStyle, "GaldaTia\\Styles\\OddRow\\");
-			ReadStyle(reader, RecordSelectorStyle, "GaldaTia\\Styles\\RecordSelector\\");
-			ReadStyle(reader, SelectedStyle, "GaldaTia\\Styles\\Selected\\");
-			ReadStyle(reader, RowSelectorStyle, "GaldaTia\\Styles\\RowSelector\\");
-			ReadStyle(reader, ColumnSelectorStyle, "GaldaTia\\Styles\\ColumnSelector\\");
-			ReadStyle(reader, HeadingHotStyle, "GaldaTia\\Styles\\HeadingHot\\");
+			LoadStyle(reader, Style, "GaldaTia\\Styles\\Normal\\");
+			LoadStyle(reader, EditorStyle, "GaldaTia\\Styles\\Editor\\");
+			LoadStyle(reader, EvenRowStyle, "GaldaTia\\Styles\\EvenRow\\");
+			LoadStyle(reader, FilterBarStyle, "GaldaTia\\Styles\\FilterBar\\");
+			LoadStyle(reader, FilterWatermarkStyle, "GaldaTia\\Styles\\FilterWatermark\\");
+			LoadStyle(reader, FooterStyle, "GaldaTia\\Styles\\Footer\\");
+			LoadStyle(reader, GroupStyle, "GaldaTia\\Styles\\Group\\");
+			LoadStyle(reader, HeadingStyle, "GaldaTia\\Styles\\Heading\\");
+			LoadStyle(reader, HighLightRowStyle, "GaldaTia\\Styles\\HighLightRow\\");
+			LoadStyle(reader, InactiveStyle, "GaldaTia\\Styles\\Inactive\\");
+			LoadStyle(reader, OddRowStyle, "GaldaTia\\Styles\\OddRow\\");
+			LoadStyle(reader, RecordSelectorStyle, "GaldaTia\\Styles\\RecordSelector\\");
+			LoadStyle(reader, SelectedStyle, "GaldaTia\\Styles\\Selected\\");
+			LoadStyle(reader, RowSelectorStyle, "GaldaTia\\Styles\\RowSelector\\");
+			LoadStyle(reader, ColumnSelectorStyle, "GaldaTia\\Styles\\ColumnSelector\\");
+			LoadStyle(reader, HeadingHotStyle, "GaldaTia\\Styles\\HeadingHot\\");
 		}
 		/// <summary>
 		/// Event raised when the BorderColor property has changed.

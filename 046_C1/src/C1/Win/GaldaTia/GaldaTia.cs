@@ -90,7 +90,6 @@ namespace C1.Win.GaldaTia
 		private ThemeReader _themeReader;
 		private ThemeReader app;
 		private object apq;
-		private Font apr;
 		internal int[] groupedColumnIndexes = null;
 		internal bool sortRequested = false, groupLayoutDirty = false;
 		private C1.Win.GaldaTia.Util.Localization.Language language;
