@@ -89,7 +89,7 @@ internal class ColumnCollectionEditor : System.ComponentModel.Design.CollectionE
 		{
 		}
 
-		frame.viewManager.bz(oDataCol);
+		frame.viewManager.RemoveColumnFromAll(oDataCol);
 	}
 }
 
@@ -146,7 +146,7 @@ internal class GroupedColumnCollectionEditor : ColumnCollectionEditor
 		C1DataColumn col = instance as C1DataColumn;
 		C1.Win.GaldaTia.BaseGrid.Frame frame = col.grid;
 
-		frame.viewManager.s(col, false);
+		frame.viewManager.SetColumnSortState(col, false);
 		col.sortDirection = C1.Win.GaldaTia.SortDirEnum.None;
 		((C1.Win.GaldaTia.GaldaTia)frame).c();
 	}

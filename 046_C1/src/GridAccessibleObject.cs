@@ -85,7 +85,7 @@ internal class GridAccessibleObject : Control.ControlAccessibleObject
 				return new GroupBarAccessible(this);
 			}
 		}
-		C1.Win.GaldaTia.BaseGrid.View view = Grid.viewManager.b(point);
+		C1.Win.GaldaTia.BaseGrid.View view = Grid.viewManager.ViewAtPoint(point);
 		if (view != null)
 		{
 			return new ViewAccessible(this, view).HitTest(x, y);

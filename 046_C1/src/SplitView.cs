@@ -998,7 +998,7 @@ internal class SplitView : Split
             if (LastHoverColumn == -1)
             {
                 ViewCaptionWidthSetting = oldWidthVal;
-                Grid.viewManager.LayoutAll();
+                Grid.viewManager.UpdateAllViewsLayout();
             }
             else
             {
@@ -1008,7 +1008,7 @@ internal class SplitView : Split
                         ViewColumnWidthSetting = oldWidthVal;
                         DefaultColumnWidth = oldWidthVal;
                         Rows2[LastHoverColumn].RowSize.Width = -1;
-                        Grid.viewManager.LayoutAll();
+                        Grid.viewManager.UpdateAllViewsLayout();
                         break;
                     case RowSizingEnum.IndividualRows:
                         Rows2[LastHoverColumn].RowSize.Width = oldWidthVal;
@@ -1022,7 +1022,7 @@ internal class SplitView : Split
         {
             if (GetRowSizingMode() == RowSizingEnum.AllRows)
             {
-                Grid.viewManager.LayoutAll();
+                Grid.viewManager.UpdateAllViewsLayout();
             }
             else
             {

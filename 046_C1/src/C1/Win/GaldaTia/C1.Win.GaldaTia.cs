@@ -227,12 +227,12 @@ namespace C1.Win.GaldaTia
 
                     if (DesignMode)
                     {
-                        viewManager.CheckAddValue(value);
+                        viewManager.SetRowsSelectable(value);
                         this.Invalidate();
                     }
                     else
                     {
-                        viewManager.CheckAddValue(value);
+                        viewManager.SetRowsSelectable(value);
 
                         this.Invalidate();
                     }

@@ -48,7 +48,7 @@ namespace C1.Win.GaldaTia
 		{
 			c.grid = frame;
 			frame.columnLayoutState = LayoutEnum.Modified;
-			frame.viewManager.AddColumn(c);
+			frame.viewManager.AddColumnToAll(c);
 		}
 		
 		protected override void OnInsert(int index, object value)
@@ -108,7 +108,7 @@ namespace C1.Win.GaldaTia
 				}
 
 			if(autoUpdate && frame != null)
-				frame.viewManager.Clear();
+				frame.viewManager.ClearDisplayColumns();
 			base.Clear();
 		}
 
@@ -156,7 +156,7 @@ namespace C1.Win.GaldaTia
 				dc.grid.RemoveExpression(dc.EffectiveDataName, BoolMode.Calculated);
 
 			if (autoUpdate && frame != null)				
-				frame.viewManager.RemoveColumn(dc);
+				frame.viewManager.RefreshColumn(dc);
 
 			if(frame != null)
 				frame.DetachColumn(dc);

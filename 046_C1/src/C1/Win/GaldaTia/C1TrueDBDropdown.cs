@@ -148,7 +148,7 @@ namespace C1.Win.GaldaTia
 				line.HasFooter = m_columnFooters;
 			}
 			
-			viewManager.AdjustCols();
+			viewManager.AdjustAllViews();
 			
 			Invalidate();
 		}
@@ -240,7 +240,7 @@ namespace C1.Win.GaldaTia
 			Color objectColor = m_dropdownDividers.Color;
 			m_dropdownDividers = new GridLines(gridLines);
 			m_dropdownDividers.Color = objectColor;
-			viewManager.AdjustCols();
+			viewManager.AdjustAllViews();
 			Invalidate();
 		}
 
@@ -426,7 +426,7 @@ namespace C1.Win.GaldaTia
 					{
 						line.HasFooter = value;
 					}
-					viewManager.AdjustCols();
+					viewManager.AdjustAllViews();
 					Invalidate();
 				}
 			}
@@ -526,7 +526,7 @@ namespace C1.Win.GaldaTia
 						line.HasColumnHeaders = value;
 					}
 					m_columnHeaders = value;
-					viewManager.AdjustCols();
+					viewManager.AdjustAllViews();
 					Invalidate();
 				}
 			}
@@ -751,7 +751,7 @@ namespace C1.Win.GaldaTia
 				{
 					line.HasSplitColumns = value;
 				}
-				viewManager.AdjustCols();
+				viewManager.AdjustAllViews();
 				Invalidate();
 			}
 		}
@@ -2120,8 +2120,8 @@ namespace C1.Win.GaldaTia
 			// Layout has to be refreshed here, after the width and height are restored, because
 			// the scroll bar visibility and header height read next depend on it.
 			UpdateClientArea();
-			viewManager.LayoutViews(clientArea);
-			viewManager.AdjustCols();
+			viewManager.LayoutSplits(clientArea);
+			viewManager.AdjustAllViews();
 			// Row pitch is the row height plus one divider line. For example, 18 px rows with a 1
 			// px divider give a 19 px pitch, and every later height calculation uses this figure.
 			int rowHeight = rowHeightPx + RowDivider.LineWidth;
@@ -2180,7 +2180,7 @@ namespace C1.Win.GaldaTia
 				SetClientSizeCore( ClientSize.Width, captionHeight + adjustment + rowHeight*realRowCount);
 				UpdateClientArea();
 				viewManager.ActiveView.ClientRect = clientArea;
-				viewManager.AdjustCols();
+				viewManager.AdjustAllViews();
 			}
 
 			// The returned point is (left, top) for placement. topVal holds the horizontal
@@ -2222,7 +2222,7 @@ namespace C1.Win.GaldaTia
 				// Move the list box to whatever is in the dropdown
 				SelectItemByText( text, false, true );
 			}
-			viewManager.AdjustCols();
+			viewManager.AdjustAllViews();
 			// DropDownOpen is raised before RowChange, so opening handlers see the new selection
 			// before any RowChange handlers run.
 			OnDropDownOpen(new EventArgs());

@@ -902,7 +902,7 @@ namespace C1.Win.GaldaTia
 					if ((value == DataViewEnum.Inverted) || (value == DataViewEnum.Form))
 					{
 						if (ViewRowHeight > 0)
-							viewManager.SetViewRowHeight(ViewRowHeight);
+							viewManager.SetDisplayColumnHeight(ViewRowHeight);
 					}
 
 					// Runs after RebuildViews so the rebuilt splits get their sub-lines. The

@@ -112,7 +112,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				pendingLayout = value;
-				viewManager.bAlternatingRows(value);
+				viewManager.SetAllowUpdates(value);
 				Invalidate();
 			}
 		}
@@ -223,7 +223,7 @@ namespace C1.Win.GaldaTia
 				reserveIndexThree = value;
 				if(dataViewMode == DataViewEnum.Form || dataViewMode == DataViewEnum.Inverted)
 				{
-					viewManager.SetDefaultRowHeight(value);
+					viewManager.SetDisplayColumnHeight(value);
 					viewManager.Build();
 					Invalidate();
 				}
@@ -863,7 +863,7 @@ namespace C1.Win.GaldaTia
 			// The current row is taken from the normal split, not from whichever split holds
 			// focus.
 			int row = viewManager.ActiveView.CurrentRow;
-			viewManager.RefreshRow(row);
+			viewManager.ScrollRowToTop(row);
 		}
 		/// <summary>
 		/// Repaints the specified row
@@ -871,7 +871,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RefreshRow2", "Repaints the specified row")]
 		public void RefreshRow(int row)
 		{
-			viewManager.RefreshRow(row);
+			viewManager.ScrollRowToTop(row);
 		}
 		/// <summary>
 		/// Repaints the current column
@@ -918,12 +918,12 @@ namespace C1.Win.GaldaTia
 		{
 			// Outside GroupBy view this does nothing. Sub-rows are not expanded.
 			if(DataView == DataViewEnum.GroupBy)
-				viewManager.GroupRowExpand(row, false);
+				viewManager.ExpandGroupRowAll(row, false);
 		}
     public void ExpandGroupRow(int row, bool expandSubRows)
     {
       if (DataView == DataViewEnum.GroupBy)
-        viewManager.GroupRowExpand(row, expandSubRows);
+        viewManager.ExpandGroupRowAll(row, expandSubRows);
 		}
 		/// <summary>
 		/// Collapses the given row in GroupBy DataView
@@ -933,7 +933,7 @@ namespace C1.Win.GaldaTia
 		public void CollapseGroupRow(int row)
 		{
 			if(DataView == DataViewEnum.GroupBy)
-				viewManager.GroupRowCollapse(row);
+				viewManager.CollapseGroupRowAll(row);
 		}
 
 		/// <summary>

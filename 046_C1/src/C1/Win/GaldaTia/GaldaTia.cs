@@ -288,12 +288,12 @@ namespace C1.Win.GaldaTia
 					splitCollection[i, j] = (C1.Win.GaldaTia.Split)vw;
 					viewManager.ResetViews();
 					if (viewManager.ActiveView == view)
-						viewManager.SetCurrentView(vw);
+						viewManager.SetActiveView(vw);
 				}
 			}
 			base.UpdateLayout();
 			CreateEditorOverlay();
-			viewManager.SetFlatMode(flatModeValue);
+			viewManager.ApplyFlatMode(flatModeValue);
 		}
 
 
@@ -570,7 +570,7 @@ namespace C1.Win.GaldaTia
 			{
 				System.Drawing.Point pt = Control.MousePosition;
 				pt = PointToClient(pt);
-				GroupByView gvw = viewManager.GetViewAt(pt) as GroupByView;
+				GroupByView gvw = viewManager.ViewAtPoint(pt) as GroupByView;
 				if (gvw != null)
 					gvw.BeginColumnDrag(pt, groupedColumns[draggedGroupIndex]);
 			}
@@ -716,7 +716,7 @@ namespace C1.Win.GaldaTia
 			{
 				System.Drawing.Point pt = Control.MousePosition;
 				pt = PointToClient(pt);
-				GroupByView gvw = viewManager.GetViewAt(pt) as GroupByView;
+				GroupByView gvw = viewManager.ViewAtPoint(pt) as GroupByView;
 				if (gvw != null)
 				{
 					C1DataColumn colGroupped = groupedColumns[draggedGroupIndex];
@@ -1169,7 +1169,7 @@ namespace C1.Win.GaldaTia
 			// In GroupBy mode the row count comes from the bound source's item count.
 			if (dataViewMode == DataViewEnum.GroupBy)
 				if (boundRowSource != null)
-					viewManager.SetRowCount(boundRowSource.Items.Count);
+					viewManager.SetRowIndex(boundRowSource.Items.Count);
 		}
 
 		internal override void ClearAllColumns()
@@ -1199,7 +1199,7 @@ namespace C1.Win.GaldaTia
 				// progress.
 				if (!this.batchUpdating)
 					this.CommitDataSource();
-				this.viewManager.RefreshRow(a);
+				this.viewManager.ScrollRowToTop(a);
 			}
 			catch (System.Exception ee)
 			{

@@ -59,7 +59,7 @@ namespace C1.Win.GaldaTia
 			for (int i = 0; i < InnerList.Count; i++)
 			{
 				C1DataColumn col = this[i];
-				frame.viewManager.SetColumnGrouped(col, false);
+				frame.viewManager.SetColumnSortState(col, false);
 			}
 
 			InnerList.Clear();
@@ -84,21 +84,21 @@ namespace C1.Win.GaldaTia
 		internal void RemoveInner(int index)
 		{
 			C1DataColumn dc = this[index];
-			frame.viewManager.SetColumnGrouped(dc, false);
+			frame.viewManager.SetColumnSortState(dc, false);
 			InnerList.RemoveAt(index);
 		}
 
 		internal int AddInner(C1DataColumn dc)
 		{
 			int index = InnerList.Add(dc);
-			frame.viewManager.SetColumnGrouped(dc, true);
+			frame.viewManager.SetColumnSortState(dc, true);
 			return index;
 		}
 
 		internal void InsertInner(int index, C1DataColumn dc)
 		{
 			InnerList.Insert(index, dc);
-			frame.viewManager.SetColumnGrouped(dc, true);
+			frame.viewManager.SetColumnSortState(dc, true);
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace C1.Win.GaldaTia
 		new public void RemoveAt (int index)
 		{
 			C1DataColumn dc = this[index];
-			frame.viewManager.SetColumnGrouped(dc, false);
+			frame.viewManager.SetColumnSortState(dc, false);
 			// A column leaving the group loses its sort direction.
 			dc.sortDirection = SortDirEnum.None;
 			InnerList.RemoveAt(index);
@@ -139,7 +139,7 @@ namespace C1.Win.GaldaTia
 		{
 			CheckColumnHierarchy(dc);
 			int index = InnerList.Add (dc);
-			frame.viewManager.SetColumnGrouped(dc, true);
+			frame.viewManager.SetColumnSortState(dc, true);
 			((GaldaTia)frame).UpdateGroupedView();
 			return index;
 		}
@@ -154,7 +154,7 @@ namespace C1.Win.GaldaTia
 		{
 			CheckColumnHierarchy(dc);
 			InnerList.Insert(index, dc);
-			frame.viewManager.SetColumnGrouped(dc, true);
+			frame.viewManager.SetColumnSortState(dc, true);
 			// Insert sets ascending sort, but Add leaves the sort direction unchanged.
 			dc.sortDirection = SortDirEnum.Ascending;
 			((GaldaTia)frame).UpdateGroupedView();

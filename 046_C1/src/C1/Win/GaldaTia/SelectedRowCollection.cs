@@ -84,7 +84,7 @@ namespace C1.Win.GaldaTia
 				for(int i=0; i<InnerList.Count; i++)
 				{
 					int x = this[i];
-					m_grid.viewManager.RefreshRow(x);
+					m_grid.viewManager.ScrollRowToTop(x);
 				}
 			m_grid.selectionHandled = false;
 			bool cntGtZr = InnerList.Count > 0;
@@ -120,7 +120,7 @@ namespace C1.Win.GaldaTia
 			if(!m_grid.selectionHandled && m_fireSelChanged)
 			{
 				int x = this[index];
-				m_grid.viewManager.RefreshRow(x);
+				m_grid.viewManager.ScrollRowToTop(x);
 			}
 			m_grid.selectionHandled = false;
 			m_grid.EndEditRow();
@@ -147,7 +147,7 @@ namespace C1.Win.GaldaTia
 		{
 			if( !m_grid.selectionHandled && m_fireSelChanged )
 			{
-				m_grid.viewManager.RefreshRow(row);
+				m_grid.viewManager.ScrollRowToTop(row);
 			}
 			// The add-new row is never selectable; it returns -1 after the refresh has run.
 			if (m_grid != null && m_grid.viewManager.ActiveView.IsAddNewRow(row))
@@ -198,7 +198,7 @@ namespace C1.Win.GaldaTia
 		{
 			if(!m_grid.selectionHandled && m_fireSelChanged)
 			{
-				m_grid.viewManager.RefreshRow(row);
+				m_grid.viewManager.ScrollRowToTop(row);
 			}
 			m_grid.EndEditRow();
 			InnerList.Insert(index, row);

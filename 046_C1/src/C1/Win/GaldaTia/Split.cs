@@ -1686,7 +1686,7 @@ namespace C1.Win.GaldaTia
 					if (grid != null && grid.parentGrid != null)
 					{
 						grid = grid.parentGrid;
-						if (grid.viewManager.CanLeave())
+						if (grid.viewManager.AllViewsValid())
 							grid.Focus();
 						return;
 					}
@@ -1965,7 +1965,7 @@ namespace C1.Win.GaldaTia
 						childGrid.Focus();
 						return false;
 					}
-					if (!childGrid.viewManager.CanLeave())
+					if (!childGrid.viewManager.AllViewsValid())
 						return false;
 
 					childGrid.Visible = false;
@@ -3495,7 +3495,7 @@ namespace C1.Win.GaldaTia
 					if ((Grid != null) && (Grid.splitCollection.Count > 1))
 					{
 						// Reset the sizes.
-						Grid.viewManager.AdjustSplitSize(this, ColumnsPerView, SizeMode);
+						Grid.viewManager.SetSizeForViewColumn(this, ColumnsPerView, SizeMode);
 						// Reset the bounds so the new size can be drawn.
 						Grid.viewManager.SetSplitBounds();
 						// repaint the grid.
@@ -3557,7 +3557,7 @@ namespace C1.Win.GaldaTia
 					if ((Grid != null) && (Grid.splitCollection.Count > 1)) 
 					{
 						// Reset the sizes.
-						Grid.viewManager.AdjustSplitSize(this, ColumnsPerView, SizeMode);
+						Grid.viewManager.SetSizeForViewColumn(this, ColumnsPerView, SizeMode);
 						// Reset the bounds so the new size can be drawn.
 						Grid.viewManager.SetSplitBounds();
 						// repaint the grid.

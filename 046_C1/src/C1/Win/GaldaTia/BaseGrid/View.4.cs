@@ -291,7 +291,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case ScrollEventType.SmallIncrement:
 					// Small steps act on the view returned by viewManager.bw for this view, which
 					// may be a different view, and not always on this one.
-					View v = this.Grid.viewManager.bw(this);
+					View v = this.Grid.viewManager.FindShortestSibling(this);
 					// Once the last row is visible, one more small step scrolls to the current row
 					// instead of moving further down.
 					if (v.GetLastVisibleRow() == RowCount2 - 1)
@@ -303,7 +303,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					e.NewValue = ClampVerticalScroll(v.TopRow);
 					break;
 				case ScrollEventType.SmallDecrement:
-					View v2 = this.Grid.viewManager.bw(this);
+					View v2 = this.Grid.viewManager.FindShortestSibling(this);
 					int nchbd = v2.GetFirstVisibleRow();
 					// A row that is only partly above the top, or that is also the last visible
 					// row, counts as shown, so the step moves one more visible row up.

@@ -663,7 +663,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
-			View view = Grid.viewManager.bo(this);
+			View view = Grid.viewManager.FindPreviousNavigableView(this);
 			// When either split is on its add-new row, the other split's row is aligned before
 			// focus changes.
 			if (!refreshFlag && view != null)
@@ -684,7 +684,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			int targetRow = -1;
 			if (view == null)
 			{
-				view = Grid.viewManager.bq();
+				view = Grid.viewManager.GetLastNavigableView();
 				if (view == null)
 				{
 					return false;
@@ -707,7 +707,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				}
 				else
 				{
-					Grid.viewManager.bs(view);
+					Grid.viewManager.TrySetActiveView(view);
 					RefreshCurrentCell2();
 					if (targetRow != -1)
 					{
@@ -790,7 +790,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
-			View view = Grid.viewManager.bn(this);
+			View view = Grid.viewManager.FindNextNavigableView(this);
 			if (view == null && (!Grid.bfu || CurrentRow == RowCount2 - 1))
 			{
 				return false;
@@ -809,7 +809,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			int targetRow = -1;
 			if (view == null)
 			{
-				view = Grid.viewManager.bp();
+				view = Grid.viewManager.GetFirstNavigableView();
 				if (view == null)
 				{
 					return false;
@@ -824,7 +824,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 					{
 						return false;
 					}
-					Grid.viewManager.bh();
+					Grid.viewManager.MoveToPreviousRow();
 				}
 				else
 				{
@@ -840,7 +840,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				}
 				else
 				{
-					if (!Grid.viewManager.bs(view))
+					if (!Grid.viewManager.TrySetActiveView(view))
 					{
 						return false;
 					}

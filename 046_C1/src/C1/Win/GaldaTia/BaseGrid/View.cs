@@ -892,7 +892,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				if (dropDown != null)
 				{
-					dropDown.viewManager.OnMouseWheel(e);
+					dropDown.viewManager.ForwardMouseWheel(e);
 					// Only HandledMouseEventArgs can stop the wheel from reaching the grid; plain
 					// events still go on.
 					if (e is HandledMouseEventArgs)
