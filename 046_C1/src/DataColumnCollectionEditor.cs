@@ -23,7 +23,7 @@ internal class ColumnCollectionEditor : System.ComponentModel.Design.CollectionE
 		_bNewInstance = true;
 		C1DataColumn col = value as C1DataColumn;
 		if(col != null)
-			_frame = col.grid;
+			_frame = col.frame;
 		return true;
 	}
 
@@ -77,7 +77,7 @@ internal class ColumnCollectionEditor : System.ComponentModel.Design.CollectionE
 	protected override void DestroyInstance(object instance)
 	{
 		C1DataColumn oDataCol = instance as C1DataColumn;
-		C1.Win.GaldaTia.BaseGrid.Frame frame = oDataCol.grid;
+		C1.Win.GaldaTia.BaseGrid.Frame frame = oDataCol.frame;
 
 		try
 		{
@@ -144,7 +144,7 @@ internal class GroupedColumnCollectionEditor : ColumnCollectionEditor
 	protected override void DestroyInstance(object instance)
 	{
 		C1DataColumn col = instance as C1DataColumn;
-		C1.Win.GaldaTia.BaseGrid.Frame frame = col.grid;
+		C1.Win.GaldaTia.BaseGrid.Frame frame = col.frame;
 
 		frame.viewManager.SetColumnSortState(col, false);
 		col.sortDirection = C1.Win.GaldaTia.SortDirEnum.None;

@@ -59,7 +59,7 @@ internal class ExpressionEditor2 : System.Drawing.Design.UITypeEditor
 			{
 				Type frmtype = frm.GetType();
 
-				C1.Win.GaldaTia.GaldaTia _grd = _FindGridControl(_col.grid);
+				C1.Win.GaldaTia.GaldaTia _grd = _FindGridControl(_col.frame);
 				if (_grd == null)
 					return value;
 

@@ -174,7 +174,7 @@ namespace C1.Win.GaldaTia {
         }
         internal void NotifyRelation(bool select) {
             // Needs an attached frame.
-            this.frame.aqv.l(this, select);
+            this.frame.viewManager.SetColumnSelected(this, select);
         }
 
 
@@ -234,7 +234,7 @@ namespace C1.Win.GaldaTia {
 		[ C1Description("C1DataColumn.DataChanged", "Sets or retrieves whether data in this column has been modified by the user.")]
         public bool DataChanged {
             // Needs an attached frame.
-            get { return this.frame.bw(this); }
+            get { return this.frame.IsCellPending(this); }
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace C1.Win.GaldaTia {
                     if(this.frame != null) {
                         // Rebinds only when attached to a frame; an unattached column keeps its
                         // old descriptor.
-                        this.propertyDescriptor = this.frame.e(this);
+                        this.propertyDescriptor = this.frame.FindPropertyDescriptor(this);
                     }
                     this.OnColumnChanged();
                 }
@@ -373,18 +373,11 @@ namespace C1.Win.GaldaTia {
         [C1Description("C1DataColumn.Text", "Sets or retrieves the display contents of the current cell.")]
 		public string Text {
             get {
-                // A pending edit value takes precedence over the stored cell text.
-                if(this.frame.arp != null)
-                    return this.frame.arp.a;
-                else
-                    return this.frame.bs(this);
+                // The current row's cell; a null value reads as empty text.
+                return Convert.ToString(this.frame.GetDisplayData(this));
             }
             set {
-                // Under the condition checked here the frame is prepared before the text is
-                // written.
-                if(this.frame.aqv.dg_.hc())
-                    this.frame.cb();
-                this.frame.fe(this, value);
+                this.frame.SetCellValue(this, value);
             }
         }
 
@@ -402,7 +395,7 @@ namespace C1.Win.GaldaTia {
             // Needs an attached frame; the display is refreshed after the new indicator is stored.
             set {
                 this.sortIndicator = value;
-                this.frame.aqv.e(this);
+                this.frame.Invalidate();
             }
         }
 
@@ -414,17 +407,10 @@ namespace C1.Win.GaldaTia {
         [C1Description("C1DataColumn.Value", "Sets or retrieves the value of the current cell.")]
 		public object Value {
             get {
-                if(this.frame.arp != null)
-                    return this.frame.arp.b;
-                else
-                    return this.frame.fc(this);
-                
+                return this.frame.GetData(this);
             }
             set {
-                if(this.frame.aqv.dg_.hc())
-                    this.frame.cb();
-                // The value is stored as its string form, so a null value throws here.
-                this.frame.fe(this, value.ToString());
+                this.frame.SetCellValue(this, value);
             }
         }
 
@@ -448,7 +434,7 @@ namespace C1.Win.GaldaTia {
 		/// <param name="row">The cell's row position within the data view.</param>
 		/// <returns>String containing the display text for the specified cell.</returns>
         public string CellText(int row) {
-            return this.frame.fd(row, this);
+            return Convert.ToString(this.frame.GetDisplayData(row, this));
         }
         
         /// <summary>
@@ -457,7 +443,7 @@ namespace C1.Win.GaldaTia {
 		/// <param name="row">The cell's row position within the data view.</param>
 		/// <returns>Object containing the value for the specified cell.</returns>
 		public object CellValue(int row) {
-            return this.frame.fc(row, this);
+            return this.frame.GetData(row, this);
 
         }
 
@@ -465,14 +451,14 @@ namespace C1.Win.GaldaTia {
 		/// Refreshes the display of the column.
 		/// </summary>
 		public void Refresh() {
-            this.frame.aqv.e(this);
+            this.frame.Invalidate();
         }
         
         /// <summary>
 		/// Refreshes the current cell of the column.
 		/// </summary>
 		public void RefreshCell() {
-            this.frame.aqv.f(this);
+            this.frame.viewManager.ActiveView.RefreshCurrentCellColumn(this);
         }
 
         /// <summary>
@@ -480,7 +466,7 @@ namespace C1.Win.GaldaTia {
 		/// </summary>
 		/// <param name="row">The cell's row position within the data view.</param>
 		public void RefreshCell(int row) {
-            this.frame.aqv.g(row, this);
+            this.frame.viewManager.InsertColumn(row, this);
         }
 
         /// <summary>
@@ -505,6 +491,280 @@ namespace C1.Win.GaldaTia {
 		public void RefetchCell(int row) {
             RefreshCell(row);
         }
+
+        #region grid column settings
+
+        /// <summary>
+        /// Layout settings a column can carry for its display columns; each value applies only
+        /// where its has-flag is set.
+        /// </summary>
+        internal class ColumnLayoutSettings {
+            internal bool IsLoaded;
+            internal bool hasButton;
+            internal bool hasVisible;
+            internal bool Visible = true;
+            internal bool hasWidth;
+            internal int Width;
+            internal bool hasAlign;
+            internal AlignHorzEnum Align;
+            internal AlignHorzEnum currentAlign;
+        }
+
+        internal ColumnLayoutSettings settings = new ColumnLayoutSettings();
+        internal SortDirEnum sortDirection;
+        internal bool isInitialized;
+        internal int Depth;
+        internal C1TrueDBDropdown filterDropdownControl;
+        internal EmbeddedEditorHost editorHost;
+        internal IFilterContext filterImpl;
+        internal SelectableEntry[] columnStyles;
+        internal System.Collections.Generic.SortedList<object, string> filterValueMap;
+        internal bool NeedsRefresh;
+        internal bool NeedsResort;
+        internal bool NeedsRedraw;
+        internal bool NeedsFooterUpdate;
+        internal bool NeedsMeasure;
+        internal bool NeedsFilterUpdate;
+        internal bool NeedsLayout;
+        internal bool IsFilterLocked;
+        internal bool IsSizeLocked;
+        internal bool IsSelectionLocked;
+        internal bool IsEditLocked;
+        internal bool IsFilterDropdownShown;
+        internal IFilterContext FilterStrategy;
+        internal string MultiSelectKey = string.Empty;
+        internal string SeparatorReplacement = string.Empty;
+        internal object FooterTag;
+        internal C1.Framework.Stretch ButtonStretch = C1.Framework.Stretch.Fill;
+        internal C1.Framework.Stretch ButtonPictureStretch = C1.Framework.Stretch.None;
+        internal C1.Framework.ImageAlignment ButtonPictureAlignment = C1.Framework.ImageAlignment.TopCenter;
+        internal Color ButtonPictureBackColor = Color.Empty;
+        private C1TrueDBDropdown dropDown;
+        private System.Windows.Forms.Control editor;
+        private GroupInfo groupInfo;
+        private string expression = string.Empty;
+        private string footerExpression = string.Empty;
+        private ColumnChangedHandler expressionModified;
+        private ColumnChangedHandler footerExpressionModified;
+
+        internal event ColumnChangedHandler ExpressionModified {
+            add { this.expressionModified += value; }
+            remove { this.expressionModified -= value; }
+        }
+
+        internal event ColumnChangedHandler FooterExpressionModified {
+            add { this.footerExpressionModified += value; }
+            remove { this.footerExpressionModified -= value; }
+        }
+
+        /// <summary>
+        /// The data field names the column in expressions; an unbound column goes by its caption.
+        /// </summary>
+        internal string EffectiveDataName {
+            get { return this.dataField.Length > 0 ? this.dataField : this.caption; }
+        }
+
+        internal bool HasExpression {
+            get { return !string.IsNullOrEmpty(this.expression); }
+        }
+
+        /// <summary>
+        /// Translated values stand in for the data only while translation is on and items exist.
+        /// </summary>
+        internal bool HasTranslatedValues {
+            get { return this.valueitems.Translate && this.valueitems.Values.Count > 0; }
+        }
+
+        internal bool IsFilterDropdownActive {
+            get { return this.filterDropdownControl != null && this.IsFilterDropdownShown; }
+        }
+
+        /// <summary>
+        /// The filter built from the column's value items; rebuilt after it is cleared (for
+        /// example when translation changes).
+        /// </summary>
+        internal IFilterContext ActiveFilter {
+            get {
+                if (this.filterImpl == null && this.AllowFiltering)
+                    this.filterImpl = new CompositeFilter();
+                return this.filterImpl;
+            }
+        }
+
+        internal void SetFilterDropdownVisible(bool visible) {
+            this.IsFilterDropdownShown = visible;
+        }
+
+        internal void SetFilterText(string text) {
+            this.filterText = text;
+            this.NeedsFilterUpdate = true;
+        }
+
+        internal void SetDescriptor(PropertyDescriptor descriptor) {
+            this.propertyDescriptor = descriptor;
+        }
+
+        /// <summary>
+        /// A drop-down named by the designer is looked up among the controls of the form that
+        /// holds the grid.
+        /// </summary>
+        internal void ResolveReferences(System.Windows.Forms.Control container) {
+            if (this.dropDown != null || container == null || string.IsNullOrEmpty(this.dropDownName))
+                return;
+            System.Windows.Forms.Control[] found = container.Controls.Find(this.dropDownName, true);
+            if (found.Length > 0)
+                this.DropDown = found[0] as C1TrueDBDropdown;
+        }
+
+        internal void RefreshStyles(bool useColumnStyles) {
+            this.NeedsRedraw = true;
+            if (!useColumnStyles)
+                this.columnStyles = null;
+        }
+
+        public object CellValue(int row, bool isDataSource) {
+            // From the data source the bound property is read directly, without the grid's
+            // pending edits or translation.
+            if (isDataSource && this.propertyDescriptor != null)
+                return this.frame.GetCellValueByDescriptor(row, this.propertyDescriptor);
+            return CellValue(row);
+        }
+
+        private string dropDownName;
+
+        [DefaultValue(null)]
+        [C1Description("C1DataColumn.DropDown", "Sets or retrieves the C1TrueDBDropdown control associated with this column.")]
+        public C1TrueDBDropdown DropDown {
+            get { return this.dropDown; }
+            set {
+                this.dropDown = value;
+                this.dropDownName = value != null ? value.Name : null;
+                this.OnColumnChanged();
+            }
+        }
+
+        [Browsable(false)]
+        [DefaultValue(null)]
+        [C1Description("C1DataColumn.Editor", "Sets or retrieves the external editor control for cells in this column.")]
+        public System.Windows.Forms.Control Editor {
+            get { return this.editor; }
+            set {
+                this.editor = value;
+                this.editorHost = value != null ? new EmbeddedEditorHost(value) : null;
+            }
+        }
+
+        [C1Description("C1DataColumn.GroupInfo", "Sets or retrieves how rows are grouped by this column.")]
+        public GroupInfo GroupInfo {
+            get {
+                if (this.groupInfo == null)
+                    this.groupInfo = new GroupInfo(this);
+                return this.groupInfo;
+            }
+        }
+
+        [DefaultValue("")]
+        [C1Description("C1DataColumn.Expression", "Sets or retrieves the expression that calculates the column's values.")]
+        public string Expression {
+            get { return this.expression; }
+            set {
+                value = value ?? string.Empty;
+                if (this.expression != value) {
+                    this.expression = value;
+                    if (this.expressionModified != null)
+                        this.expressionModified(this, new global::ColumnEventArgs(this));
+                }
+            }
+        }
+
+        [DefaultValue("")]
+        [C1Description("C1DataColumn.FooterExpression", "Sets or retrieves the expression that calculates the footer.")]
+        public string FooterExpression {
+            get { return this.footerExpression; }
+            set {
+                value = value ?? string.Empty;
+                if (this.footerExpression != value) {
+                    this.footerExpression = value;
+                    if (this.footerExpressionModified != null)
+                        this.footerExpressionModified(this, new global::ColumnEventArgs(this));
+                }
+            }
+        }
+
+        [DefaultValue(SortDirEnum.None)]
+        [C1Description("C1DataColumn.SortDirection", "Sets or retrieves the sort direction of the column; setting it sorts the grid.")]
+        public SortDirEnum SortDirection {
+            get { return this.sortDirection; }
+            set {
+                this.sortDirection = value;
+                if (value != SortDirEnum.None && this.frame != null)
+                    this.frame.SortByColumn(this);
+            }
+        }
+
+        [DefaultValue(AggregateEnum.None)]
+        [C1Description("C1DataColumn.Aggregate", "Sets or retrieves the aggregate shown in group footers.")]
+        public AggregateEnum Aggregate { get; set; }
+
+        [DefaultValue(true)]
+        [C1Description("C1DataColumn.AllowFiltering", "Sets or retrieves whether the column can be filtered.")]
+        public bool AllowFiltering { get; set; } = true;
+
+        [DefaultValue(false)]
+        public bool FilterMultiSelect { get; set; }
+
+        [DefaultValue(false)]
+        public bool FilterCascade { get; set; }
+
+        [DefaultValue("")]
+        public string FilterOperator { get; set; } = string.Empty;
+
+        [DefaultValue(',')]
+        public char FilterSeparator { get; set; } = ',';
+
+        [DefaultValue("")]
+        public string FilterEscape { get; set; } = string.Empty;
+
+        [DefaultValue(System.Windows.Forms.Keys.None)]
+        public System.Windows.Forms.Keys FilterKeys { get; set; }
+
+        [DefaultValue(FilterSortType.Default)]
+        public FilterSortType FilterSortType { get; set; }
+
+        [DefaultValue("")]
+        public string FilterWatermark { get; set; } = string.Empty;
+
+        [DefaultValue("")]
+        public string FilterDropdownText { get; set; } = string.Empty;
+
+        [DefaultValue("")]
+        public string FilterApplyText { get; set; } = string.Empty;
+
+        [DefaultValue("")]
+        public string FilterCancelText { get; set; } = string.Empty;
+
+        [DefaultValue("")]
+        public string FilterClearText { get; set; } = string.Empty;
+
+        [DefaultValue(null)]
+        public Image FilterButtonPicture { get; set; }
+
+        [DefaultValue(null)]
+        public Image ButtonPicture { get; set; }
+
+        [DefaultValue("")]
+        public string EditMask { get; set; } = string.Empty;
+
+        [DefaultValue(false)]
+        public bool EditMaskUpdate { get; set; }
+
+        [DefaultValue(false)]
+        public bool EnableDateTimeEditor { get; set; }
+
+        [DefaultValue(System.Windows.Forms.ImeMode.NoControl)]
+        public System.Windows.Forms.ImeMode ImeMode { get; set; } = System.Windows.Forms.ImeMode.NoControl;
+
+        #endregion
 
         internal delegate void ColumnChangedHandler(object sender, global::ColumnEventArgs e);
     }

@@ -46,7 +46,7 @@ namespace C1.Win.GaldaTia
 		/// </summary>
 		internal void AttachColumn(C1DataColumn c)
 		{
-			c.grid = frame;
+			c.frame = frame;
 			frame.columnLayoutState = LayoutEnum.Modified;
 			frame.viewManager.AddColumnToAll(c);
 		}
@@ -57,7 +57,7 @@ namespace C1.Win.GaldaTia
 			
 			// Only columns not yet bound to a grid are attached, so one inserted through the base
 			// List is attached once.
-			if (frame != null && c != null && c.grid == null)
+			if (frame != null && c != null && c.frame == null)
 				AttachColumn(c);
 		}
 
@@ -150,10 +150,10 @@ namespace C1.Win.GaldaTia
 			// Expressions registered for the column are dropped before the column leaves the view
 			// and the list.
 			if (dc.HasExpression)			
-				dc.grid.RemoveExpression(dc.EffectiveDataName, BoolMode.Editor2);
+				dc.frame.RemoveExpression(dc.EffectiveDataName, BoolMode.Editor2);
 
 			if (!string.IsNullOrEmpty(dc.FooterExpression))			
-				dc.grid.RemoveExpression(dc.EffectiveDataName, BoolMode.Calculated);
+				dc.frame.RemoveExpression(dc.EffectiveDataName, BoolMode.Calculated);
 
 			if (autoUpdate && frame != null)				
 				frame.viewManager.RefreshColumn(dc);

@@ -204,7 +204,7 @@ namespace C1.Win.GaldaTia
 
 			this.InitStyles();
 
-			m_typeCode = Type.GetTypeCode(d.DataType);
+			m_typeCode = Type.GetTypeCode(d.ColumnType);
 			this.AlignStyles();
 			size.Height = rowHeight > 0 ? rowHeight : GridView.HorizontalScrollValue;
 
@@ -368,7 +368,7 @@ namespace C1.Win.GaldaTia
 
 			// make sure we don't have a null m_dataCol reference...
 			m_dataCol = GridView.Grid.columnCollection[m_dataColIndex];
-			m_typeCode = Type.GetTypeCode(m_dataCol.DataType);
+			m_typeCode = Type.GetTypeCode(m_dataCol.ColumnType);
 			isUnbound = false;
 			// Handlers are attached again here without first being removed. Calling Rebind on a
 			// column whose handlers are already attached means each change is reported more than
@@ -731,8 +731,8 @@ namespace C1.Win.GaldaTia
 					m_allowExpressionEditing = value;
 					if(m_allowExpressionEditing == true && DataColumn != null)
 					{
-						if(DataColumn.grid != null && DataColumn.grid.ExpressionEditors == null)
-						DataColumn.grid.AddEventHandler(BoolMode.Editor2);
+						if(DataColumn.frame != null && DataColumn.frame.ExpressionEditors == null)
+						DataColumn.frame.AddEventHandler(BoolMode.Editor2);
 					}
 					if(GridView != null)
 					{
@@ -1643,7 +1643,7 @@ namespace C1.Win.GaldaTia
 				{
 					return typeof (string);
 				}
-				return DataColumn.DataType;
+				return DataColumn.ColumnType;
 
 			}
 		}

@@ -46,7 +46,7 @@ namespace C1.Win.GaldaTia
 			if(context != null && context.Instance != null && provider != null)
 			{				
 				C1DataColumn c = context.Instance as C1DataColumn;
-				Frame grid = c == null ? null : c.grid;
+				Frame grid = c == null ? null : c.frame;
 				if(grid == null) return value;
 				// Access the Property Browser's UI display service,
 				// which enables you to display a Windows Form.

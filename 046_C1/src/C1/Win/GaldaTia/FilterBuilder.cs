@@ -214,7 +214,7 @@ namespace C1.Win.GaldaTia
 
 			if (filter.IsFilterable && filter.DefaultFilter.IsVisible)
 			{
-				string filterString = filter.DefaultFilter.FormatFilterText(display_col.DataColumn.DataField, display_col.DataColumn.DataType, display_col.DataColumn.NumberFormat);
+				string filterString = filter.DefaultFilter.FormatFilterText(display_col.DataColumn.DataField, display_col.DataColumn.ColumnType, display_col.DataColumn.NumberFormat);
 				if (!String.IsNullOrEmpty(filterString))
 				{
 					if (sb.Length > 0)
@@ -267,7 +267,7 @@ namespace C1.Win.GaldaTia
 			string filterBlanksLabel = display_col.GridView.GetColumnFilterBlanksLabel();
 
 			C1DataColumn dc = display_col.DataColumn;
-			bool columnIsString = dc.DataType == typeof(string);
+			bool columnIsString = dc.ColumnType == typeof(string);
 			List<object> values = new List<object>();
 			AddFilterValues(dc, values);
 			StringBuilder filterString = new StringBuilder();
@@ -368,7 +368,7 @@ namespace C1.Win.GaldaTia
 			}
 			else if (filterString.Length > 0)
 			{
-				if (dc.DataType != typeof(TimeSpan))
+				if (dc.ColumnType != typeof(TimeSpan))
 				{
 					filterString.Insert(0, String.Format("[{0}] IN (", dc.DataField));
 				}
@@ -460,7 +460,7 @@ namespace C1.Win.GaldaTia
 			float valueSingle;
 			long valueInt64;
 
-			TypeCode val_type = Type.GetTypeCode(dc.DataType);
+			TypeCode val_type = Type.GetTypeCode(dc.ColumnType);
 			switch (val_type)
 			{
 				case TypeCode.String:
@@ -643,7 +643,7 @@ namespace C1.Win.GaldaTia
 					break;
 
 				default:
-					if (dc.DataType == typeof(TimeSpan))
+					if (dc.ColumnType == typeof(TimeSpan))
 					{
 						TimeSpan time;
 						if (TimeSpan.TryParse(v, out time))
@@ -675,12 +675,12 @@ namespace C1.Win.GaldaTia
 				}
 
 				// convert back to string
-				if (isLike && dc.DataType != typeof(string))
+				if (isLike && dc.ColumnType != typeof(string))
 				{
 					// LIKE on a non-string column needs the column converted to text first.
 					filterString.AppendFormat("CONVERT([{0}], System.String) {1}", dc.DataField, BuildWildcardSql(dc, v));
 				}
-				else if (dc.DataType != typeof(TimeSpan))
+				else if (dc.ColumnType != typeof(TimeSpan))
 				{
 					filterString.AppendFormat("[{0}] {1} {2}", dc.DataField, op, v);
 				}
@@ -824,7 +824,7 @@ namespace C1.Win.GaldaTia
 				bracket = true;
 			}
 
-			if (Type.GetTypeCode(dc.DataType) == TypeCode.String)
+			if (Type.GetTypeCode(dc.ColumnType) == TypeCode.String)
 			{
 				if (containsNone && containsBlank)
 				{

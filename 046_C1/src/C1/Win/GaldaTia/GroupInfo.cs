@@ -68,9 +68,9 @@ namespace C1.Win.GaldaTia
           return;
         this.position = value;
         // A column not attached to a grid only stores the new position.
-        if (this.owner.grid == null)
+        if (this.owner.frame == null)
           return;
-        ((GaldaTia) this.owner.grid).RefreshViewState();
+        ((GaldaTia) this.owner.frame).RefreshViewState();
       }
     }
 

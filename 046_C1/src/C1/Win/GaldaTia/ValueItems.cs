@@ -469,7 +469,7 @@ namespace C1.Win.GaldaTia
 					{
 						LicenseLevel mouseState = LicenseLevel.Normal;
 						Point pt = Control.MousePosition;
-						Point relPt = OwnerColumn.grid.PointToClient(pt);
+						Point relPt = OwnerColumn.frame.PointToClient(pt);
 						if (RBRect.Contains(relPt))
 						{
 							mouseState = LicenseLevel.Hot;
@@ -483,7 +483,7 @@ namespace C1.Win.GaldaTia
 						if (state == ButtonState.Checked)
 							checkState = CheckState.Checked;
 
-						OwnerColumn.grid.rendererHelper.DrawCheckBox(g, RBRect, mouseState, checkState);
+						OwnerColumn.frame.rendererHelper.DrawCheckBox(g, RBRect, mouseState, checkState);
 					}
 					else
 					{
@@ -520,7 +520,7 @@ namespace C1.Win.GaldaTia
 		{
 			// The cell background is rendered here only when the view is not already in a drawing
 			// pass.
-			if (!OwnerColumn.grid.viewManager.RenderState.IsDrawing)
+			if (!OwnerColumn.frame.viewManager.RenderState.IsDrawing)
 				styItemCell.Render(g, rt, "");
 
 			// apply intra-cell padding
@@ -598,7 +598,7 @@ namespace C1.Win.GaldaTia
 
 		internal void DrawCheckBox(Graphics g, string inVal, Rectangle rt, Style styItemCell, bool bEnabled, int pad = 0)
 		{
-			if (!OwnerColumn.grid.viewManager.RenderState.IsDrawing)
+			if (!OwnerColumn.frame.viewManager.RenderState.IsDrawing)
 			{
                 styItemCell.Render(g, rt, "");
 			}
@@ -626,12 +626,12 @@ namespace C1.Win.GaldaTia
 			else if (!IsTrueValue(tempVal))
 				checkState = CheckState.Unchecked;
 
-			Image CBImage = OwnerColumn.grid.Glyphs[GlyphType.CheckBoxChecked];
+			Image CBImage = OwnerColumn.frame.Glyphs[GlyphType.CheckBoxChecked];
 			
 			if (checkState == CheckState.Unchecked)
-				CBImage = OwnerColumn.grid.Glyphs[GlyphType.CheckBoxUnchecked];
+				CBImage = OwnerColumn.frame.Glyphs[GlyphType.CheckBoxUnchecked];
 			else if (checkState == CheckState.Indeterminate)
-				CBImage = OwnerColumn.grid.Glyphs[GlyphType.CheckBoxIndeterminate];
+				CBImage = OwnerColumn.frame.Glyphs[GlyphType.CheckBoxIndeterminate];
 
 			if (CBImage != null)
 			{
@@ -693,7 +693,7 @@ namespace C1.Win.GaldaTia
 					// draw inner rect with "mouseover" image for focused cell
 					LicenseLevel cbConstraints = LicenseLevel.Normal;
 					Point pt = new Point(System.Windows.Forms.Control.MousePosition.X, System.Windows.Forms.Control.MousePosition.Y);
-					Point relPt = OwnerColumn.grid.PointToClient(pt);
+					Point relPt = OwnerColumn.frame.PointToClient(pt);
                     // The hot zone is inset by one pixel on each side of the glyph.
                     Rectangle rClT = new Rectangle(CBRect.Left + 1, CBRect.Top + 1, newCBWidth - 2, newCBHeight - 2);
 					if (rClT.Contains(relPt))
@@ -708,7 +708,7 @@ namespace C1.Win.GaldaTia
 					if (styItemCell.Locked || !bEnabled)
 						cbConstraints = LicenseLevel.Disabled;
 
-					OwnerColumn.grid.rendererHelper.DrawTriStateCheckBox(g, CBRect, cbConstraints, checkState);
+					OwnerColumn.frame.rendererHelper.DrawTriStateCheckBox(g, CBRect, cbConstraints, checkState);
 					return;
 				}
 
@@ -847,7 +847,7 @@ namespace C1.Win.GaldaTia
                 {
                     // Range is only checked once attached to a grid, so values loaded before
                     // attachment are not validated; values below -1 are not rejected.
-                    if (OwnerColumn != null && OwnerColumn.grid != null && value > m_collValues.Count - 1)
+                    if (OwnerColumn != null && OwnerColumn.frame != null && value > m_collValues.Count - 1)
                     {
                         throw new ArgumentOutOfRangeException(Strings.InvalidArgument);
                     }
@@ -1110,7 +1110,7 @@ namespace C1.Win.GaldaTia
 		{
 			this.Owner = vis;
 			// Requires the owner to be attached to a column with a grid.
-			BaseGrid.Frame grid = Owner.OwnerColumn.grid;
+			BaseGrid.Frame grid = Owner.OwnerColumn.frame;
 			// A non-zero index means the display value was stored as an image entry and is
 			// restored from the grid's image collection.
 			if ( this.m_nImgIdx != 0 )
@@ -1183,7 +1183,7 @@ namespace C1.Win.GaldaTia
 				System.Drawing.Image tempImg = m_disp as System.Drawing.Image;
 				if ( tempImg != null )
 				{
-					m_nImgIdx = this.Owner.OwnerColumn.grid.imageCollection._GetImageEntry(tempImg);
+					m_nImgIdx = this.Owner.OwnerColumn.frame.imageCollection._GetImageEntry(tempImg);
 				}
 				return m_nImgIdx;
 			}

@@ -1055,7 +1055,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// </summary>
 		internal void AttachColumn(C1DataColumn c1)
 		{
-			c1.grid = this;
+			c1.frame = this;
 
 			c1.ColumnChanged += OnColumnChanged;
 			c1.ExpressionModified += OnColumnLayoutChanged;
@@ -4757,7 +4757,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (path[0] < 0 || path[0] > boundRowSource.List.Count - 1)
 			{
 				string value = "";
-				if (column.DataType == typeof(bool) || column.ValueItems.Translate && column.ValueItems.Presentation == PresentationEnum.CheckBox)
+				if (column.ColumnType == typeof(bool) || column.ValueItems.Translate && column.ValueItems.Presentation == PresentationEnum.CheckBox)
 				{
 					if (!string.IsNullOrEmpty(column.DefaultValue))
 						value = column.DefaultValue;
@@ -4979,14 +4979,14 @@ namespace C1.Win.GaldaTia.BaseGrid
 				bool assigned = false;
 				if (column.propertyDescriptor != null)
 				{
-					if (column.DataType != typeof(object) && !value.GetType().Equals(column.DataType) && !value.Equals(Convert.DBNull))
+					if (column.ColumnType != typeof(object) && !value.GetType().Equals(column.ColumnType) && !value.Equals(Convert.DBNull))
 					{
 						try
 						{
-							if (column.DataType == typeof(Guid) && value.GetType() == typeof(string))
+							if (column.ColumnType == typeof(Guid) && value.GetType() == typeof(string))
 								value = new Guid((string)value);
 							else
-								value = ValueHelper.ConvertValue(value, column.DataType, CultureInfo.CurrentCulture);
+								value = ValueHelper.ConvertValue(value, column.ColumnType, CultureInfo.CurrentCulture);
 						}
 						catch (Exception convertError)
 						{
@@ -6526,7 +6526,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			for (int i = 0; i < count; i++)
 			{
 				C1DataColumn dc = columnCollection[i];
-				DataColumn column = unboundTable.AddColumn(dc.DataType);
+				DataColumn column = unboundTable.AddColumn(dc.ColumnType);
 				dc.DataField = column.ColumnName;
 			}
 			this.ClearFilterCaches();

@@ -942,7 +942,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					{
 						// Header alignment is always mirrored in right-to-left mode, strings
 						// included.
-						localStyle.HorizontalAlignment = this.FlipAlignmentForRtl(localStyle.HorizontalAlignment, col.m_dataCol.DataType, true);
+						localStyle.HorizontalAlignment = this.FlipAlignmentForRtl(localStyle.HorizontalAlignment, col.m_dataCol.ColumnType, true);
 					}
 
 					Bitmap ec = null;
@@ -1125,7 +1125,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 						if (IsRightToLeft)
 						{
-							footStyle.HorizontalAlignment = this.FlipAlignmentForRtl(footStyle.HorizontalAlignment, col.m_dataCol.DataType, true);
+							footStyle.HorizontalAlignment = this.FlipAlignmentForRtl(footStyle.HorizontalAlignment, col.m_dataCol.ColumnType, true);
 						}
 
 						//top border between header and body

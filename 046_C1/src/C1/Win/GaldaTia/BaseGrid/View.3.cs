@@ -190,10 +190,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// checked only when neither is.
 				if (Grid.intersectSelection)
 				{
-					if (dc.m_dataCol.IsSelected & isInSelectedRow)
+					if (dc.m_dataCol.selected & isInSelectedRow)
 						isSelected = true;
 				}
-				else if (dc.m_dataCol.IsSelected | isInSelectedRow)
+				else if (dc.m_dataCol.selected | isInSelectedRow)
 					isSelected = true;
 				else if (this.ShouldHighlightCell(row, col))
 					isSelected = true;
@@ -660,12 +660,12 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// ShouldHighlightCell.
 			if (Grid.intersectSelection)
 			{
-				if (dc.m_dataCol.IsSelected & isInSelectedRow)
+				if (dc.m_dataCol.selected & isInSelectedRow)
 				{
 					isSelected = true;
 				}
 			}
-			else if (dc.m_dataCol.IsSelected | isInSelectedRow)
+			else if (dc.m_dataCol.selected | isInSelectedRow)
 			{
 				isSelected = true;
 			}
@@ -802,7 +802,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// In right-to-left layout the horizontal alignment is mirrored, with the column data
 			// type passed along.
 			if (IsRightToLeft)
-				cellStyle.HorizontalAlignment = this.FlipAlignmentForRtl(cellStyle.HorizontalAlignment, dc.m_dataCol.DataType, true);
+				cellStyle.HorizontalAlignment = this.FlipAlignmentForRtl(cellStyle.HorizontalAlignment, dc.m_dataCol.ColumnType, true);
 			Rectangle cellRec = this.GetCellBounds2(row, col);
 			if (dc.OwnerDraw)
 			{

@@ -33,7 +33,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				GetCellValue(CurrentRow, column);
 			}
-			else if (column.DataColumn.DataType == typeof(DateTime))
+			else if (column.DataColumn.ColumnType == typeof(DateTime))
 			{
 				GetCellValue(CurrentRow, column);
 			}
@@ -126,7 +126,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		EditorProperties["Dropdown"] = false;
 		EditorProperties["EditMask"] = editMask;
 		EditorProperties["EndOnArrowsWhenAllSelected"] = Marquee == MarqueeEnum.FloatingEditor;
-		EditorProperties["DataType"] = column.DataColumn.DataType;
+		EditorProperties["DataType"] = column.DataColumn.ColumnType;
 		EditorProperties["AcceptReturn"] = false;
 		EditorProperties["AcceptEscape"] = false;
 		EditorProperties["ReadOnly"] = readOnly;
@@ -263,8 +263,8 @@ public partial class View : IDisposable, IStateful, IGridContext
 				return false;
 			}
 			C1DisplayColumn column = DisplayColumns2[CurrentColumn];
-			object data = ((column.DataColumn.Editor == null) ? ((column.DataColumn.DataType != typeof(DateTime)) ? GetDisplayedValue(CurrentRow, column) : GetCellValue(CurrentRow, column)) : GetCellValue(CurrentRow, column));
-			Style style = ((column.DataColumn.DataType == typeof(DateTime)) ? ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true) : ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true));
+			object data = ((column.DataColumn.Editor == null) ? ((column.DataColumn.ColumnType != typeof(DateTime)) ? GetDisplayedValue(CurrentRow, column) : GetCellValue(CurrentRow, column)) : GetCellValue(CurrentRow, column));
+			Style style = ((column.DataColumn.ColumnType == typeof(DateTime)) ? ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true) : ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true));
 			Rectangle bounds = GetEditorBounds(style);
 			StartCellEdit(style, bounds, data, keyChar, keyOption, column.m_dataCol.EditMask, column, editable ? false : true);
 			IsEditPending = true;

@@ -773,7 +773,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			C1DisplayColumn currentColumn = this.DisplayColumns2[CurrentColumn];
 			if (useDefault)
 				return this.DefaultEditor;
-			if (currentColumn.DataColumn.DataType == typeof(DateTime) || currentColumn.DataColumn.DataType == typeof(DateTime?))
+			if (currentColumn.DataColumn.ColumnType == typeof(DateTime) || currentColumn.DataColumn.ColumnType == typeof(DateTime?))
 			{
 				if (currentColumn.DataColumn.EnableDateTimeEditor)
 					return this.SecondaryEditor;
@@ -1017,14 +1017,14 @@ namespace C1.Win.GaldaTia.BaseGrid
 				res.RemoveUnchecked();
 
 			// sort the dropdown list
-			if (typeof(IComparable).IsAssignableFrom(dataColumn.DataType))
+			if (typeof(IComparable).IsAssignableFrom(dataColumn.ColumnType))
 			{
 				// Translated columns, or columns not sorted by data type, are ordered by the
 				// comparer, which sorts on display text.
 				if (dataColumn.FilterSortType != FilterSortType.DataType || dataColumn.HasTranslatedValues)
 					res.SortByComparer();
 				else
-					res.SortByType(dataColumn.DataType);
+					res.SortByType(dataColumn.ColumnType);
 			}
 
 			return res;
