@@ -239,7 +239,7 @@ internal class PrintDocumentBuilder : IDisposable
 			// are set only once, at creation.
 			document = new C1PrintDocument();
 
-			if (PrintOptions.MeasurementDevice == MeasurementType.Printer)
+			if (PrintOptions.MeasurementDevice == MeasurementDeviceEnum.Printer)
 			{
 				document.MeasurementDevice = MeasurementDeviceEnum.Printer;
 			}
@@ -1194,7 +1194,7 @@ internal class PrintDocumentBuilder : IDisposable
 			{
 				if (Grid.Splits[i].DisplayColumns[j].Visible)
 				{
-					if (Grid.Splits[i].DisplayColumns[j].Merge != MergeEnum.None ||
+					if (Grid.Splits[i].DisplayColumns[j].Merge != ColumnMergeEnum.None ||
 						Grid.Splits[i].DisplayColumns[j].DataColumn.Level > 0)
 					{
 						results = true;
@@ -2637,7 +2637,7 @@ internal class PrintDocumentBuilder : IDisposable
 			lastSplit = rs.SplitIndex;
 			C1DisplayColumn cf = groupView.DisplayColumns[rs.ColumnIndex];
 
-			if (cf.DataColumn.Aggregate != AggFlags.None)
+			if (cf.DataColumn.Aggregate != AggregateEnum.None)
 			{
 				string s = groupView.GetData(row, cf, -1).ToString();
 				// Numeric aggregates print right-aligned.
@@ -3273,7 +3273,7 @@ internal class PrintDocumentBuilder : IDisposable
 					cell.SplitIndex = j;
 					cell.ColumnIndex = i;
 					cell.Width = Grid.Splits[j].DisplayColumns[i].Width;
-					cell.IsMerged = (Grid.Splits[j].DisplayColumns[i].Merge != MergeEnum.None);
+					cell.IsMerged = (Grid.Splits[j].DisplayColumns[i].Merge != ColumnMergeEnum.None);
 					cell.GroupKey = common;
 					cell.SpanCount = 1;
 					cell.ExpandKey = string.Empty;
@@ -3415,7 +3415,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 				// A repeated merged value drops its glyph and counts as showing no icon, so it may
 				// merge.
-				if (e.IsMerged && previousText == e.Text && (rowLeaf == false || (f.Merge != MergeEnum.None)))
+				if (e.IsMerged && previousText == e.Text && (rowLeaf == false || (f.Merge != ColumnMergeEnum.None)))
 				{
 					e.ExpandKey = EmptyText;
 					showIcon = false;

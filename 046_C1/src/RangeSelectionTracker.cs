@@ -18,7 +18,7 @@ internal class RangeSelectionTracker
 		bool result = false;
 		// The flag is set before and after the range updates so it stays on even when nothing new
 		// is selected.
-		this.frame.bej = true;
+		this.frame.selectionHandled = true;
 		if (this.anchorRow == -1)
 		{
 			this.anchorRow = row;
@@ -41,13 +41,13 @@ internal class RangeSelectionTracker
 			this.SelectColumnRange(view, column);
 			result = true;
 		}
-		this.frame.bej = true;
+		this.frame.selectionHandled = true;
 		return result;
 	}
 
 	internal void UpdateRows(View view, int row)
 	{
-		this.frame.bej = true;
+		this.frame.selectionHandled = true;
 		if (this.anchorRow == -1)
 		{
 			this.anchorRow = row;
@@ -61,7 +61,7 @@ internal class RangeSelectionTracker
 
 	internal void UpdateColumns(View view, int column)
 	{
-		this.frame.bej = true;
+		this.frame.selectionHandled = true;
 		if (this.anchorColumn == null)
 		{
 			this.anchorColumn = view.DisplayColumns2[column].m_dataCol;
@@ -87,7 +87,7 @@ internal class RangeSelectionTracker
 	{
 		this.anchorRow = (this.lastRow = -1);
 		this.anchorColumn = (this.lastColumn = null);
-		this.frame.bej = false;
+		this.frame.selectionHandled = false;
 	}
 
 	private void SelectRowRange(int row)
@@ -100,7 +100,7 @@ internal class RangeSelectionTracker
 		for (int i = num; i <= num2; i++)
 		{
 			this.frame.selectedRows.Add(i);
-			this.frame.bej = true;
+			this.frame.selectionHandled = true;
 		}
 		this.frame.Invalidate();
 	}
@@ -128,7 +128,7 @@ internal class RangeSelectionTracker
 			if (!view.DisplayColumns2[j].ay)
 			{
 				this.frame.selectedColumns.c(view.DisplayColumns2[j].m_dataCol);
-				this.frame.bej = true;
+				this.frame.selectionHandled = true;
 			}
 		}
 		this.frame.Invalidate();

@@ -146,7 +146,7 @@ internal class SplitCoordinator
             // In a non-hierarchical grid where the bew flag is set, a split left with no rows gets
             // row 0 back, so it always keeps at least one row to show.
             C1.Win.GaldaTia.GaldaTia grid = this.Grid as C1.Win.GaldaTia.GaldaTia;
-            if (grid != null && grid.DataView != DataViewEnum.Hierarchical && view.Rows2.Count == 0 && this.Grid.bew)
+            if (grid != null && grid.DataView != DataViewEnum.Hierarchical && view.Rows2.Count == 0 && this.Grid.allowAddNew)
             {
                 view.AddRow(0);
             }
@@ -1020,7 +1020,7 @@ internal class SplitCoordinator
     /// </summary>
     internal BaseGrid.View FindNextNavigableView(BaseGrid.View current)
     {
-        if (this.Grid.bfs)
+        if (this.Grid.tabAcrossSplits)
         {
             for (int i = 0; i < this.Splits.rowTotal; i++)
             {
@@ -1049,7 +1049,7 @@ internal class SplitCoordinator
     /// </summary>
     internal BaseGrid.View FindPreviousNavigableView(BaseGrid.View current)
     {
-        if (this.Grid.bfs)
+        if (this.Grid.tabAcrossSplits)
         {
             for (int i = 0; i < this.Splits.rowTotal; i++)
             {
@@ -1079,7 +1079,7 @@ internal class SplitCoordinator
     /// </summary>
     internal BaseGrid.View GetFirstNavigableView()
     {
-        if (!this.Grid.bfs)
+        if (!this.Grid.tabAcrossSplits)
         {
             if (!this.ActiveView.IsActive)
             {
@@ -1112,7 +1112,7 @@ internal class SplitCoordinator
 
     internal BaseGrid.View GetLastNavigableView()
     {
-        if (!this.Grid.bfs)
+        if (!this.Grid.tabAcrossSplits)
         {
             if (!this.ActiveView.IsActive)
             {

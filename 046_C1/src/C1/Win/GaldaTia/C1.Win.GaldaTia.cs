@@ -44,7 +44,7 @@ namespace C1.Win.GaldaTia
             int newindex = viewrow;
             // Only data rows stand for a record. Any other row type returns null, even though its
             // view index may happen to be a valid list index.
-            if (vr.RowType == ViewRowTypeEnum.DataRow)
+            if (vr.RowType == RowTypeEnum.DataRow)
             {
                 newindex = vr.DataRowIndex;
                 // The view row's data index is checked against the live source count. This way a
@@ -310,11 +310,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _allowDrag;
+                return allowDrag;
             }
             set
             {
-                _allowDrag = value;
+                allowDrag = value;
             }
         }
 
@@ -839,11 +839,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _editDropDown;
+                return editDropDown;
             }
             set
             {
-                _editDropDown = value;
+                editDropDown = value;
             }
         }
 

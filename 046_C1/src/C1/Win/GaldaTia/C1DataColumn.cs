@@ -585,7 +585,7 @@ namespace C1.Win.GaldaTia {
         /// </summary>
         internal IFilterContext ActiveFilter {
             get {
-                if (this.filterImpl == null && this.AllowFiltering)
+                if (this.filterImpl == null && this.AllowFiltering != C1.Win.GaldaTia.AllowFiltering.None)
                     this.filterImpl = new CompositeFilter();
                 return this.filterImpl;
             }
@@ -706,9 +706,9 @@ namespace C1.Win.GaldaTia {
         [C1Description("C1DataColumn.Aggregate", "Sets or retrieves the aggregate shown in group footers.")]
         public AggregateEnum Aggregate { get; set; }
 
-        [DefaultValue(true)]
-        [C1Description("C1DataColumn.AllowFiltering", "Sets or retrieves whether the column can be filtered.")]
-        public bool AllowFiltering { get; set; } = true;
+        [DefaultValue(C1.Win.GaldaTia.AllowFiltering.Default)]
+        [C1Description("C1DataColumn.AllowFiltering", "Sets or retrieves how the column can be filtered.")]
+        public C1.Win.GaldaTia.AllowFiltering AllowFiltering { get; set; }
 
         [DefaultValue(false)]
         public bool FilterMultiSelect { get; set; }

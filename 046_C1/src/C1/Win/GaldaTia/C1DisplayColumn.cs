@@ -430,49 +430,49 @@ namespace C1.Win.GaldaTia
 						if (!m_captionStyle.isBuiltIn && m_captionStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_captionStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_captionStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_curHeaderStyle.isBuiltIn && m_curHeaderStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_curHeaderStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_curHeaderStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_defaultHeaderStyle.isBuiltIn && m_defaultHeaderStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_defaultHeaderStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_defaultHeaderStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_normalStyle.isBuiltIn && m_normalStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_normalStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_normalStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_footingStyle.isBuiltIn && m_footingStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_footingStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_footingStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_showFilterButtonStyle.isBuiltIn && m_showFilterButtonStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_showFilterButtonStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_showFilterButtonStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_groupFooterStyle.isBuiltIn && m_groupFooterStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_groupFooterStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_groupFooterStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_groupHeaderStyle.isBuiltIn && m_groupHeaderStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_groupHeaderStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_groupHeaderStyle.Name);
 							}
 							catch (Exception) { }
                     }
@@ -732,7 +732,7 @@ namespace C1.Win.GaldaTia
 					if(m_allowExpressionEditing == true && DataColumn != null)
 					{
 						if(DataColumn.frame != null && DataColumn.frame.ExpressionEditors == null)
-						DataColumn.frame.AddEventHandler(BoolMode.Editor2);
+						DataColumn.frame.CreateExpressionEditor(BoolMode.Editor2);
 					}
 					if(GridView != null)
 					{

@@ -253,7 +253,7 @@ namespace C1.Win.GaldaTia
                 C1DisplayColumn col = DisplayColumns2[i];
                 if (!col.Visible)
                     continue;
-                if (col.Merge == MergeEnum.None)
+                if (col.Merge == ColumnMergeEnum.None)
                     break;
                 col.CellX = x;
                 x += col.Width + col.ColumnDivider.LineWidth;
@@ -362,7 +362,7 @@ namespace C1.Win.GaldaTia
             {
                 var col = DisplayColumns2[i];
                 if (col.Visible && col.SubLine == row)
-                    if (!skipMerged || col.Merge == MergeEnum.None)
+                    if (!skipMerged || col.Merge == ColumnMergeEnum.None)
                         return i;
             }
             return temp;
@@ -913,7 +913,7 @@ namespace C1.Win.GaldaTia
                 // With no grid, a single line is assumed.
                 if (Grid == null)
                     return 1;
-                return Grid.ColSplit;
+                return Grid.linesPerRow;
             }
         }
     }

@@ -79,13 +79,6 @@ namespace C1.Win.GaldaTia
 		private bool batchUpdating;
 		private bool isRangeSelected;
 		private bool _saving;
-		private bool _allowDrag;
-		private bool _editDropDown = true;
-		private bool wrapCellPointer;
-		private bool tabAcrossSplits;
-		private bool scrollTips;
-		private int linesPerRow;
-		private int cellTipsWidth;
 		private object _theme;
 		private ThemeReader _themeReader;
 		private ThemeReader app;

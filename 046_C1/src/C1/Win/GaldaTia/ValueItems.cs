@@ -300,7 +300,7 @@ namespace C1.Win.GaldaTia
 			// 2 rows, so items are laid out in columns.
 			int vertItems = RBRect.Height / (styItemCell.Font.Height + 2);
 			// NoWrap forces a single horizontal row whatever the height.
-			if ( styItemCell.Wrap == WrapEnum.NoWrap )
+			if ( styItemCell.Wrap == TextWrapping.NoWrap )
 				vertItems = 1;
 			if ( vertItems < 1 )
 				vertItems = 1;

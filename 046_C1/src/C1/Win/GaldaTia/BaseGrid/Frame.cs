@@ -100,6 +100,18 @@ namespace C1.Win.GaldaTia.BaseGrid
 		internal bool allowDeleteRows;
 		internal bool allowAddNew;
 		internal bool emptyRows;
+		internal bool allowDrag;
+		internal bool editDropDown = true;
+		internal bool wrapCellPointer;
+		internal bool tabAcrossSplits;
+		internal bool scrollTips;
+		internal int linesPerRow;
+		internal int cellTipsWidth;
+		internal bool allSelected;
+		internal bool intersectSelection;
+		internal bool commitOnHeadClick;
+		internal int subRowCount;
+		internal bool selectionHandled;
 		internal bool isAddingNew;
 		internal bool rowAddedExternally;
 		internal bool inBeforeEvent;

@@ -230,7 +230,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// left of the bar when it would run past the right edge of the working area.
 			p.X = this.VerticalBar.Location.X + this.VerticalBar.Width + 3;
 			p = ToScreenPoint(p);
-			StyledLabel window = Grid.bfi;
+			StyledLabel window = Grid.tipLabel;
 			if (p.X + newSize.Width > workingRect.Right)
 			{
 				p = ToClientPoint(p);
@@ -328,7 +328,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						this.SetTopRow(e.NewValue);
 					// bfh decides whether scroll tips are shown. Without live tracking, the row
 					// under the thumb is found from its position instead of from the view.
-					if (this.Grid.bfh)
+					if (this.Grid.scrollTips)
 					{
 						int row = 0;
 						if (this.ScrollTrackEnabled)
@@ -362,8 +362,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case ScrollEventType.EndScroll:
 					// The tip window stays up for the whole drag and is hidden only when scrolling
 					// ends.
-					if (this.Grid.bfh)
-						this.Grid.bfi.Visible = false;
+					if (this.Grid.scrollTips)
+						this.Grid.tipLabel.Visible = false;
 					break;
 				default:
 					break;
@@ -767,7 +767,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// when it would run past the bottom of the working area.
 			p.Y = this.HorizontalScrollBar.Location.Y + this.HorizontalScrollBar.Height + Cursors.Default.Size.Height / 2;
 			p = ToScreenPoint(p);
-			StyledLabel window = Grid.bfi;
+			StyledLabel window = Grid.tipLabel;
 
 			// resize scroll tip rect to text 
 			Graphics g = Grid.CreateGraphics();
@@ -942,7 +942,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case ScrollEventType.ThumbTrack:
 					if (this.ScrollTrackEnabled)
 						this.SetLeftOffset(e.NewValue);
-					if (this.Grid.bfh)
+					if (this.Grid.scrollTips)
 					{
 						int col = 0;
 						if (this.ScrollTrackEnabled)
@@ -969,8 +969,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 					this.SetLeftOffset(e.NewValue);
 					break;
 				case ScrollEventType.EndScroll:
-					if (this.Grid.bfh)
-						this.Grid.bfi.Visible = false;
+					if (this.Grid.scrollTips)
+						this.Grid.tipLabel.Visible = false;
 					// In NumberOfColumns mode the scrollbar control is repainted after every
 					// scroll.
 					if (this.SizeMode == SizeModeEnum.NumberOfColumns)

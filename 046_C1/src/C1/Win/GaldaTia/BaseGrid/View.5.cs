@@ -33,7 +33,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
                 else if (a == GetLastVisibleColumn(false))
                 {
-                    if (Grid.AlternatingRowsMode == AlternatingRowsEnum.DataDriven)
+                    if (Grid.exposeCellMode == ExposeCellModeEnum.ScrollOnSelect)
 
                         ScrollColumnToLeft(GetLastVisibleColumn(false));
 

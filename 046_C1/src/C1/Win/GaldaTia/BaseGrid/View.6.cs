@@ -97,7 +97,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			textEditor.WordWrap = (bool)EditorProperties["Dropdown"] || (bool)EditorProperties["WordWrap"];
 			textEditor.AllowGrow = (bool)EditorProperties["Dropdown"];
-			textEditor.DragEnabled = Grid.bbq;
+			textEditor.DragEnabled = Grid.allowDrag;
 			textEditor.TextBounds = DataRect;
 		}
 		EditorProperties.Remove("Dropdown");
@@ -122,7 +122,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		EditorProperties["ContentAlignment"] = style.ContentAlignmentValue;
 		EditorProperties["ReadOnly"] = false;
 		EditorProperties["MaxLength"] = column.m_dataCol.DataWidth;
-		EditorProperties["WordWrap"] = style.Wrap != TriState.False;
+		EditorProperties["WordWrap"] = style.Wrap != TextWrapping.NoWrap;
 		EditorProperties["Dropdown"] = false;
 		EditorProperties["EditMask"] = editMask;
 		EditorProperties["EndOnArrowsWhenAllSelected"] = Marquee == MarqueeEnum.FloatingEditor;
@@ -130,7 +130,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		EditorProperties["AcceptReturn"] = false;
 		EditorProperties["AcceptEscape"] = false;
 		EditorProperties["ReadOnly"] = readOnly;
-		EditorProperties["OnAddNewRow"] = Grid.bex;
+		EditorProperties["OnAddNewRow"] = Grid.isAddingNew;
 		// The literal "FormatText Event" is left out of the format map. No "Format" entry is set
 		// for it or for an empty format.
 		if (column.DataColumn.NumberFormat.Length > 0 && !(column.DataColumn.NumberFormat == "FormatText Event"))
@@ -146,7 +146,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		}
 		else
 		{
-			EditorProperties["Dropdown"] = Grid.bfq;
+			EditorProperties["Dropdown"] = Grid.editDropDown;
 		}
 		// Combo columns always end with "Dropdown" false, whatever the grid flag says. Drop-down
 		// lists also take the combo colors and become read-only.
@@ -677,7 +677,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 					view.MoveToRow(CurrentRow, false);
 				}
 			}
-			if (view == null && (!Grid.bfu || CurrentRow == 0))
+			if (view == null && (!Grid.wrapCellPointer || CurrentRow == 0))
 			{
 				return false;
 			}
@@ -791,7 +791,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
 			View view = Grid.viewManager.FindNextNavigableView(this);
-			if (view == null && (!Grid.bfu || CurrentRow == RowCount2 - 1))
+			if (view == null && (!Grid.wrapCellPointer || CurrentRow == RowCount2 - 1))
 			{
 				return false;
 			}

@@ -174,16 +174,16 @@ namespace C1.Win.GaldaTia.BaseGrid
 					Boundswidth = pr.Width;
 					p = ToScreenPoint(pr.Location);
 					pr.Location = p;
-					if (Grid.cellTipWidth != 0)
+					if (Grid.cellTipsWidth != 0)
 					{
-						pr.Width = Grid.cellTipWidth;
+						pr.Width = Grid.cellTipsWidth;
 					}
 				}
 				else
 				{
-					if (Grid.cellTipWidth != 0)
+					if (Grid.cellTipsWidth != 0)
 					{
-						pr.Width = Grid.cellTipWidth;
+						pr.Width = Grid.cellTipsWidth;
 					}
 
 					int m = SystemInformation.CursorSize.Height;
@@ -195,7 +195,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 
 				Graphics gfx = Grid.CreateGraphics();
-				Size sz = Size.Ceiling(MeasureTipSize(gfx, cellTipStyle.store, e.CellTip, scr_rect.Size, Grid.cellTipWidth, cellTipStyle.Wrap != 0, cellTipStyle.Font));
+				Size sz = Size.Ceiling(MeasureTipSize(gfx, cellTipStyle.store, e.CellTip, scr_rect.Size, Grid.cellTipsWidth, cellTipStyle.Wrap != 0, cellTipStyle.Font));
 				gfx.Dispose();
 
 				// A tip that would run past the right edge of the virtual screen is moved left:
@@ -235,7 +235,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					}
 				}
 			
-				cellTips.AutoFitWithOptions(e.CellTip, p, cellTipStyle.GetStore(), scr_rect.Size, Boundswidth, Grid.cellTipWidth, cellTipStyle.Wrap != 0);
+				cellTips.AutoFitWithOptions(e.CellTip, p, cellTipStyle.GetStore(), scr_rect.Size, Boundswidth, Grid.cellTipsWidth, cellTipStyle.Wrap != 0);
 				cellTips.Show();
 			}
 		}

@@ -618,7 +618,7 @@ namespace C1.Win.GaldaTia.Design
 				m_owner.columnCollection = blob.m_dataCol;
 
 			// Styles are reapplied only when bbu is set.
-			if (m_owner.bbu)									// Grid is visible - force normal refresh/resync
+			if (m_owner.Visible)									// Grid is visible - force normal refresh/resync
 				m_owner.ApplyStyles();
 		}
 
