@@ -86,11 +86,11 @@ namespace C1.Win.GaldaTia {
         /// </summary>
         internal void AttachFrame(C1.Win.GaldaTia.BaseGrid.Frame owner) {
             this.frame = owner;
-            this.valueitems.AttachColumn(this);
+            this.valueitems.AttachToColumn(this);
         }
 
         internal void UpdateFromControl(System.Windows.Forms.Control owner) {
-            this.valueitems.AttachColumn(this);
+            this.valueitems.AttachToColumn(this);
         }
 
         internal void BindProperty(PropertyDescriptorCollection collection) {

@@ -65,6 +65,34 @@ namespace C1.Win.GaldaTia
 			_SetPresentation(m_presentation);
 		}
 
+		/// <summary>
+		/// A copy with its own item list (items are copied too), not attached to any column.
+		/// </summary>
+		internal ValueItems Clone()
+		{
+			ValueItems copy = new ValueItems();
+			copy.CopySettingsFrom(this);
+			return copy;
+		}
+
+		/// <summary>
+		/// Takes over the settings and a copy of the items of another ValueItems; the owner column
+		/// stays.
+		/// </summary>
+		internal void CopySettingsFrom(ValueItems other)
+		{
+			m_annotatePicture = other.m_annotatePicture;
+			m_bCycleOnClick = other.m_bCycleOnClick;
+			m_presentation = other.m_presentation;
+			m_bTranslate = other.m_bTranslate;
+			m_bValidate = other.m_bValidate;
+			m_nDefaultItem = other.m_nDefaultItem;
+			m_intMaxComboItems = other.m_intMaxComboItems;
+			m_collValues.Clear();
+			foreach (ValueItem item in other.m_collValues)
+				m_collValues.Add(new ValueItem(item.Value, item.DisplayValue));
+		}
+
 		internal void Invalidate()
 		{
 			if ( this.OwnerColumn != null ) 

@@ -90,7 +90,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// <returns>the bookmark of the row</returns>
 		internal virtual int GetRowIndex(int row)
 		{
-			return Rows2[row].e;
+			return Rows2[row].Index;
 		}
 
 		/// <summary>
@@ -111,7 +111,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// With no rows at all this returns -1.
 				if (row > RowCount2 - 1)
 					return RowCount2 - 1;
-			} while (!Rows2[row].b && (row != 0 && row != RowCount2 - 1));
+			} while (!Rows2[row].IsShown && (row != 0 && row != RowCount2 - 1));
 			return row;
 		}
 
@@ -1182,7 +1182,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// ones. Those are then skipped by the i >= 0 test.
 				if (i <= -1 || i < this.Rows2.Count)
 				{
-					if (i >= 0 && this.Rows2[i].b)
+					if (i >= 0 && this.Rows2[i].IsShown)
 					{
 						rc = this.HeaderBounds;
 						rc.Y = this.GetRowTop(i);
@@ -1287,7 +1287,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					// Negative or out-of-range indexes pass this test and are measured with
 					// GetRowBounds. Only rows in range that are not b are skipped.
-					if (outRow <= -1 || this.Rows2.Count <= outRow || this.Rows2[outRow].b)
+					if (outRow <= -1 || this.Rows2.Count <= outRow || this.Rows2[outRow].IsShown)
 					{
 						Rectangle r = this.GetRowBounds(outRow);
 						r = ClipRowRect(r);

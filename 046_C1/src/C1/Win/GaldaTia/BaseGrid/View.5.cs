@@ -359,7 +359,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                     break;
                 case RowSizingEnum.IndividualRows:
                     oldVal = Rows2[LastHoverColumn].Height;
-                    Rows2[LastHoverColumn].Extent.Height =
+                    Rows2[LastHoverColumn].RowSize.Height =
                         newval - GridLineStyle.LineWidth;
                     break;
             }
@@ -380,7 +380,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                         Grid.rowHeightPx = oldVal;	//reset to original row height
                         break;
                     case RowSizingEnum.IndividualRows:
-                        Rows2[LastHoverColumn].Extent.Height = oldVal;
+                        Rows2[LastHoverColumn].RowSize.Height = oldVal;
                         //set back to old value
                         break;
                 }
@@ -1278,7 +1278,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                         OnVerticalScroll(s);
                         SaveSelectionState(false);
                         CellNavigator.ClearSelection();
-                        Grid.rowNavigator.Clear();
+                        Grid.rowNavigator.Reset();
                         // In None multi-select mode the column selection is cleared too, so only
                         // one row stays selected.
                         if (Grid.multiSelectMode == MultiSelectEnum.None)
@@ -1295,7 +1295,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                         OnVerticalScroll(s);
                         SaveSelectionState(false);
                         CellNavigator.ClearSelection();
-                        Grid.rowNavigator.Clear();
+                        Grid.rowNavigator.Reset();
                         if (Grid.multiSelectMode == MultiSelectEnum.None)
                             ColumnSelection.ClearSelection();
                         ColumnSelection.SelectRow(GetLastVisibleRow(), true);
@@ -1312,7 +1312,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
                         OnHorizontalScroll(s);
                         SaveSelectionState(false);
-                        Grid.rowNavigator.ExtendToColumn(this, GetFirstVisibleColumn(false));
+                        Grid.rowNavigator.UpdateColumns(this, GetFirstVisibleColumn(false));
                         ApplySelection();
                         ScrollTimer.Start();
 
@@ -1323,7 +1323,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
                         OnHorizontalScroll(s);
                         SaveSelectionState(false);
-                        Grid.rowNavigator.ExtendToColumn(this, GetLastVisibleColumn(false));
+                        Grid.rowNavigator.UpdateColumns(this, GetLastVisibleColumn(false));
                         ApplySelection();
                         ScrollTimer.Start();
                     }
@@ -1333,7 +1333,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
                         OnVerticalScroll(s);
                         SaveSelectionState(false);
-                        Grid.rowNavigator.ExtendToRow(this, GetFirstVisibleRow());
+                        Grid.rowNavigator.UpdateRows(this, GetFirstVisibleRow());
                         ApplySelection();
                         ScrollTimer.Start();
                     }
@@ -1343,7 +1343,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
                         OnVerticalScroll(s);
                         SaveSelectionState(false);
-                        Grid.rowNavigator.ExtendToRow(this, GetLastVisibleRow());
+                        Grid.rowNavigator.UpdateRows(this, GetLastVisibleRow());
                         ApplySelection();
                         ScrollTimer.Start();
                     }
@@ -1420,8 +1420,8 @@ namespace C1.Win.GaldaTia.BaseGrid
                             {
                                 SaveSelectionState(false);
                                 DragState = ModeKind.RangeSelect;
-                                Grid.rowNavigator.SelectCell(this, DragAnchor.Y, DragAnchor.X);
-                                Grid.rowNavigator.SelectCell(this, r, c);
+                                Grid.rowNavigator.UpdateSelection(this, DragAnchor.Y, DragAnchor.X);
+                                Grid.rowNavigator.UpdateSelection(this, r, c);
                                 // When ApplySelection returns true, the drag ends at once.
                                 if (ApplySelection())
                                 {
@@ -1446,7 +1446,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                                 {
                                     SaveSelectionState(false);
                                     CellNavigator.ClearSelection();
-                                    Grid.rowNavigator.Clear();
+                                    Grid.rowNavigator.Reset();
                                     if (Grid.multiSelectMode == MultiSelectEnum.None)
                                         ColumnSelection.ClearSelection();
                                     ColumnSelection.SelectRow(c, true);
@@ -1465,7 +1465,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                         if (TryGetCellAt(a, out r, out c))
                         {
                             SaveSelectionState(false);
-                            bool b = Grid.rowNavigator.SelectCell(this, r, c);
+                            bool b = Grid.rowNavigator.UpdateSelection(this, r, c);
 
                             ApplySelectionChange(b, false, true);
                         }
@@ -1567,7 +1567,7 @@ namespace C1.Win.GaldaTia.BaseGrid
             if (TryGetCellAt(a, out dr, out nc))
             {
                 SaveSelectionState(false);
-                Grid.rowNavigator.SelectCell(this, dr, nc);
+                Grid.rowNavigator.UpdateSelection(this, dr, nc);
                 ApplySelection();
             }
         }

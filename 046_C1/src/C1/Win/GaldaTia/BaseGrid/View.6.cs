@@ -504,11 +504,11 @@ public partial class View : IDisposable, IStateful, IGridContext
 		if (Grid.multiSelectMode == MultiSelectEnum.Extended && (modifiers & Keys.Shift) != 0)
 		{
 			SaveSelectionState(false);
-			if (Grid.rowNavigator.bd_)
+			if (Grid.rowNavigator.IsEmpty)
 			{
-				Grid.rowNavigator.a(this, CurrentRow, CurrentColumn);
+				Grid.rowNavigator.UpdateSelection(this, CurrentRow, CurrentColumn);
 			}
-			Grid.rowNavigator.a(this, row, col);
+			Grid.rowNavigator.UpdateSelection(this, row, col);
 			ApplySelection();
 			return true;
 		}

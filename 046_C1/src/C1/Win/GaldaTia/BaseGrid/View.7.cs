@@ -467,7 +467,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		private bool ApplyValueItem(C1DataColumn dc, bool default_val)
 		{
 			object o = GetData(CurrentRow, DisplayColumns2[CurrentColumn], -1);
-			ValueItem vi = dc.ValueItems.FindValueItem(o.ToString());
+			ValueItem vi = dc.ValueItems.TranslateValue(o.ToString());
 			// default_val picks the first value item when the current value matches none; this
 			// indexes Values[0], so a radio column reaching here needs at least one value item.
 			if (vi == null && default_val)
@@ -531,7 +531,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					Rectangle cell = GetCellBounds2(CurrentRow, CurrentColumn);
 					Graphics g = Grid.CreateGraphics();
 	
-					ValueItem val = dc.ValueItems.FindRadioButtonValue(p.X, p.Y, cell, g, style);
+					ValueItem val = dc.ValueItems.GetItemAt(p.X, p.Y, cell, g, style);
 					g.Dispose();
 					if (val != null)
 					{
@@ -577,7 +577,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					offset = -rw / 2;
 				}
 
-				if (doAction || dc.ValueItems.FindCheckBoxValue(p, cell, g, style, offset))
+				if (doAction || dc.ValueItems.CheckBoxHitTest(p, cell, g, style, offset))
 				{
 					if (TryCycleValueItem())
 					{
@@ -709,7 +709,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						cell.Width -= Grid.errorIcon.Width;
 					}
 
-					atRadioorCheck = dc.ValueItems.FindCheckBoxValue(p, cell, g, style, offset);
+					atRadioorCheck = dc.ValueItems.CheckBoxHitTest(p, cell, g, style, offset);
 					g.Dispose();
 				}
 				else if (dc.ValueItems.Presentation == PresentationEnum.RadioButton)
@@ -717,7 +717,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					Style style = GetCellStyle(CurrentRow, CurrentColumn, "", false);			
 					Rectangle cell = GetCellBounds2(CurrentRow, CurrentColumn);
 					Graphics g = Grid.CreateGraphics();
-					ValueItem val = dc.ValueItems.FindRadioButtonValue(p.X, p.Y, cell, g, style);
+					ValueItem val = dc.ValueItems.GetItemAt(p.X, p.Y, cell, g, style);
 					g.Dispose();
 					atRadioorCheck = (val != null);
 				}
@@ -813,7 +813,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			Grid.allSelected = false;
 			CellNavigator.ClearSelection();
 			ColumnSelection.ClearSelection();
-			Grid.rowNavigator.Clear();
+			Grid.rowNavigator.Reset();
 			ApplySelectionChange(updateHeader, false, true);
 		}
 
@@ -1098,7 +1098,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						{
 							SaveSelectionState(false);
 							CellNavigator.ClearSelection();
-							Grid.rowNavigator.Clear();
+							Grid.rowNavigator.Reset();
 							if (Grid.multiSelectMode == 0)
 								ColumnSelection.ClearSelection();
 							ColumnSelection.SelectRow(row, changeRow);
@@ -1358,7 +1358,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					SaveSelectionState(false);
 					ColumnSelection.ClearSelection();
-					Grid.rowNavigator.Clear();
+					Grid.rowNavigator.Reset();
 					CellNavigator.SelectColumn(col);
 					ApplySelection();
 				}

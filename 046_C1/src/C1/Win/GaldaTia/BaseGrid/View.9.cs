@@ -185,7 +185,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		protected internal virtual bool HasCombo()
 		{
 			C1DataColumn dataCol = DisplayColumns2[this.CurrentColumn].m_dataCol;
-			return (dataCol.DropDown != null || dataCol.ValueItems.ShowComboButton());
+			return (dataCol.DropDown != null || dataCol.ValueItems.IsComboPresentation());
 		}
 
 		internal virtual Rectangle GetDropDownBounds()
@@ -316,7 +316,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				// The visible row count comes from the item count, for example 3 items gives
 				// CalcExtent(3).
-				dd.requestedVisibleRows = dataCol.ValueItems.CalcExtent(s.Length);
+				dd.requestedVisibleRows = dataCol.ValueItems.LimitToMaxComboItems(s.Length);
 			}
 
 			return createInternalDropdown;
@@ -474,7 +474,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 
 				if (dcTemp.ValueItems.Values.Count > 0)
-					ddTemp.requestedVisibleRows = dcTemp.ValueItems.CalcExtent(ddTemp.requestedVisibleRows);
+					ddTemp.requestedVisibleRows = dcTemp.ValueItems.LimitToMaxComboItems(ddTemp.requestedVisibleRows);
 		
 				Rectangle drawRect = GetDropDownBounds();
 

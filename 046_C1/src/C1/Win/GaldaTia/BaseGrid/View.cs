@@ -371,37 +371,37 @@ namespace C1.Win.GaldaTia.BaseGrid
 					// NOTE:  We don't dispose of the style objects cause they're shared with
 					//        the layout
 					if(!BaseStyle.isBuiltIn && BaseStyle.store!=null)
-						Grid.styleMap.Release(BaseStyle.Name);
+						Grid.styleMap.RemoveStyle(BaseStyle.Name);
 					if(!CaptionStyle3.isBuiltIn && CaptionStyle3.store!=null)
-						Grid.styleMap.Release(CaptionStyle3.Name);
+						Grid.styleMap.RemoveStyle(CaptionStyle3.Name);
 					if(!EditStyle.isBuiltIn && EditStyle.store!=null)
-						Grid.styleMap.Release(EditStyle.Name);
+						Grid.styleMap.RemoveStyle(EditStyle.Name);
 					if(!CaptionStyle2.isBuiltIn && CaptionStyle2.store!=null)
-						Grid.styleMap.Release(CaptionStyle2.Name);
+						Grid.styleMap.RemoveStyle(CaptionStyle2.Name);
 					if(!CellStyle.isBuiltIn && CellStyle.store!=null)
-						Grid.styleMap.Release(CellStyle.Name);
+						Grid.styleMap.RemoveStyle(CellStyle.Name);
 					if(!GroupStyle2.isBuiltIn && GroupStyle2.store!=null)
-						Grid.styleMap.Release(GroupStyle2.Name);
+						Grid.styleMap.RemoveStyle(GroupStyle2.Name);
 					if(!CaptionInactiveStyle.isBuiltIn && CaptionInactiveStyle.store!=null)
-						Grid.styleMap.Release(CaptionInactiveStyle.Name);
+						Grid.styleMap.RemoveStyle(CaptionInactiveStyle.Name);
 					if(!ComboStyle.isBuiltIn && ComboStyle.store!=null)
-						Grid.styleMap.Release(ComboStyle.Name);
+						Grid.styleMap.RemoveStyle(ComboStyle.Name);
 					if(!CurrentCellStyle.isBuiltIn && CurrentCellStyle.store!=null)
-						Grid.styleMap.Release(CurrentCellStyle.Name);
+						Grid.styleMap.RemoveStyle(CurrentCellStyle.Name);
 					if(!EvenRowStyle2.isBuiltIn && EvenRowStyle2.store!=null)
-						Grid.styleMap.Release(EvenRowStyle2.Name);
+						Grid.styleMap.RemoveStyle(EvenRowStyle2.Name);
 					if(!FooterStyle2.isBuiltIn && FooterStyle2.store!=null)
-						Grid.styleMap.Release(FooterStyle2.Name);
+						Grid.styleMap.RemoveStyle(FooterStyle2.Name);
 					if(!ScrollStyle.isBuiltIn && ScrollStyle.store!=null)
-						Grid.styleMap.Release(ScrollStyle.Name);
+						Grid.styleMap.RemoveStyle(ScrollStyle.Name);
 					// These styles may already be gone from the map, so their presence is checked
 					// before Release.
-					if(!CurrentRowStyle.isBuiltIn && CurrentRowStyle.store!=null && Grid.styleMap.HasStyle(CurrentRowStyle.Name))
-						Grid.styleMap.Release(CurrentRowStyle.Name);
-					if(!SelectedStyle2.isBuiltIn && SelectedStyle2.store!=null && Grid.styleMap.HasStyle(SelectedStyle2.Name))
-						Grid.styleMap.Release(SelectedStyle2.Name);
-					if(!InactiveStyle2.isBuiltIn && InactiveStyle2.store!=null && Grid.styleMap.HasStyle(InactiveStyle2.Name))
-						Grid.styleMap.Release(InactiveStyle2.Name);
+					if(!CurrentRowStyle.isBuiltIn && CurrentRowStyle.store!=null && Grid.styleMap.ContainsStyle(CurrentRowStyle.Name))
+						Grid.styleMap.RemoveStyle(CurrentRowStyle.Name);
+					if(!SelectedStyle2.isBuiltIn && SelectedStyle2.store!=null && Grid.styleMap.ContainsStyle(SelectedStyle2.Name))
+						Grid.styleMap.RemoveStyle(SelectedStyle2.Name);
+					if(!InactiveStyle2.isBuiltIn && InactiveStyle2.store!=null && Grid.styleMap.ContainsStyle(InactiveStyle2.Name))
+						Grid.styleMap.RemoveStyle(InactiveStyle2.Name);
 				}
 				disposed = true;
 			}
@@ -457,7 +457,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// source, so it links into this grid's style tree.
 			if(destinationStyle.meName == string.Empty)
 			{	
-				Hashtable grids = Grid.styleMap.GridsTable;
+				Hashtable grids = Grid.styleMap.NamedStyles;
 				GridStyle dom = null;
 				foreach(DictionaryEntry de in grids )
 				{
@@ -1123,7 +1123,7 @@ namespace C1.Win.GaldaTia.BaseGrid
             // Rows2[aRow].Top is relative to the first row, so subtracting topOffset scrolls it; a
             // row whose Top equals topOffset lands exactly at DataRect.Top. Out-of-range rows
             // return 0, not a clipped position.
-            return DataRect.Top + Rows2[aRow].Top - topOffset;
+            return DataRect.Top + Rows2[aRow].OffsetY - topOffset;
         }
 
         internal virtual int GetRowTop(int aRow)
@@ -1135,7 +1135,7 @@ namespace C1.Win.GaldaTia.BaseGrid
         {
             // A hidden row collapses to zero height, but the check starts at index 1, so row 0 is
             // never reported as hidden here.
-            if (aRow > 0 && Rows2.Count > aRow && !Rows2[aRow].IsVisible)
+            if (aRow > 0 && Rows2.Count > aRow && !Rows2[aRow].IsShown)
             {
                 return 0;
             }
@@ -1149,7 +1149,7 @@ namespace C1.Win.GaldaTia.BaseGrid
             // Per-row heights count only when individual row sizing is on; the stored height
             // excludes the divider, so it is added back. Example: a stored 18 with a 1-pixel
             // divider gives 19.
-            if (RowSizing == RowSizingEnum.IndividualRows && Rows2[aRow].Height > 0 && Rows2[aRow].IsVisible)
+            if (RowSizing == RowSizingEnum.IndividualRows && Rows2[aRow].Height > 0 && Rows2[aRow].IsShown)
             {
                 height = Rows2[aRow].Height + GridLineStyle.LineWidth;
             }
