@@ -29,7 +29,7 @@ internal class ColumnSelectionHandler
         else if ((modifiers & System.Windows.Forms.Keys.Control) != 0)
         {
             // Ctrl only adds columns whose data column is not already flagged as initialized.
-            if (!view.DisplayColumns2[index].m_dataCol.isInitialized)
+            if (!view.DisplayColumns2[index].m_dataCol.selected)
             {
                 this.ToggleColumn(index);
             }
@@ -51,7 +51,7 @@ internal class ColumnSelectionHandler
         {
             column = view.DisplayColumns2[index];
             anchorColumn = column.m_dataCol;
-            column.m_dataCol.isInitialized = true;
+            column.m_dataCol.selected = true;
             selectedColumns.Add(column.m_dataCol);
             view.InvalidateColumn(index);
         }

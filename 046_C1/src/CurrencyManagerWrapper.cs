@@ -24,6 +24,8 @@ internal class CurrencyManagerWrapper
 
   internal void EndEdit() => this.manager.EndCurrentEdit();
 
+  internal void EditBegin() => (this.manager.Current as IEditableObject)?.BeginEdit();
+
   internal PropertyDescriptorCollection GetItemProperties() => this.manager.GetItemProperties();
 
   internal void Refresh() => this.manager.Refresh();

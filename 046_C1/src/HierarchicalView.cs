@@ -969,7 +969,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                     Grid.CacheCellValue(rw.LevelValues, c);
                 }
 
-                string col = ActiveEditor.t;
+                string col = ActiveEditor.Text;
                 string val = ActiveEditor.C1EditorGetValue().ToString();
                 if (val.Length < 1)
                     val = col;
@@ -1951,7 +1951,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         {
             Grid.SuspendLayout();
             if (Grid.boundRowSource != null)
-                cri = Grid.boundRowSource.av_;
+                cri = Grid.boundRowSource.Position;
             Grid.suppressListChanged = true;
             if (dcl.Level > 0)
             {
@@ -2013,7 +2013,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         {
             Grid.ResumeLayout();
             if (Grid.boundRowSource != null)
-                Grid.boundRowSource.av_ = cri;
+                Grid.boundRowSource.Position = cri;
             Grid.suppressListChanged = false;
             Grid.EnableFilterEvents();
         }
@@ -2041,7 +2041,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         {
             Grid.SuspendLayout();
             if (Grid.boundRowSource != null)
-                cri = Grid.boundRowSource.av_;
+                cri = Grid.boundRowSource.Position;
             Grid.suppressListChanged = true;
             if (dc.Level > 0)
             {
@@ -2105,7 +2105,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         {
             Grid.ResumeLayout();
             if (Grid.boundRowSource != null)
-                Grid.boundRowSource.av_ = cri;
+                Grid.boundRowSource.Position = cri;
             Grid.suppressListChanged = false;
             Grid.EnableFilterEvents();
         }

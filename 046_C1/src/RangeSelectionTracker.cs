@@ -121,13 +121,13 @@ internal class RangeSelectionTracker
 		}
 		int num2 = Math.Min(num, column);
 		int num3 = Math.Max(num, column);
-		this.frame.selectedColumns.a();
+		this.frame.selectedColumns.DeselectAll();
 		for (int j = num2; j <= num3; j++)
 		{
 			// Columns with this flag set are skipped in the range.
 			if (!view.DisplayColumns2[j].ay)
 			{
-				this.frame.selectedColumns.c(view.DisplayColumns2[j].m_dataCol);
+				this.frame.selectedColumns.AddSelected(view.DisplayColumns2[j].m_dataCol);
 				this.frame.selectionHandled = true;
 			}
 		}

@@ -400,14 +400,14 @@ namespace C1.Win.GaldaTia
             {
                 // Reads -1 when no data source is bound. Otherwise it reads the source's current
                 // position.
-                return (boundRowSource == null) ? -1 : boundRowSource.CurrentPosition;
+                return (boundRowSource == null) ? -1 : boundRowSource.Position;
             }
             set
             {
                 // Without a bound source the assignment is silently ignored.
                 if (boundRowSource != null)
                 {
-                    boundRowSource.CurrentPosition = value;
+                    boundRowSource.Position = value;
                 }
             }
         }
@@ -565,7 +565,7 @@ namespace C1.Win.GaldaTia
             {
                 // Null when the focused split has no active editor. Otherwise it is the editor's
                 // inner text box.
-                return (FocusedSplit.ActiveEditor == null) ? null : FocusedSplit.ActiveEditor.textbox;
+                return (FocusedSplit.ActiveEditor == null) ? null : FocusedSplit.ActiveEditor.HostControl;
             }
         }
 
@@ -753,7 +753,7 @@ namespace C1.Win.GaldaTia
 
                         // The view manager is told about the current record so that it refreshes
                         // the discarded values.
-                        viewManager.RecordChanged(boundRowSource.CurrentPosition);
+                        viewManager.RecordChanged(boundRowSource.Position);
                     }
                 }
             }

@@ -512,7 +512,6 @@ namespace C1.Win.GaldaTia {
 
         internal ColumnLayoutSettings settings = new ColumnLayoutSettings();
         internal SortDirEnum sortDirection;
-        internal bool isInitialized;
         internal int Depth;
         internal C1TrueDBDropdown filterDropdownControl;
         internal EmbeddedEditorHost editorHost;

@@ -326,7 +326,7 @@ namespace C1.Win.GaldaTia
 				showFilterButtonStyle = Style.CreateChildStyle(null, value);
 				showFilterButtonStyle.ConditionsEnabled = value.ConditionsEnabled;
 				showFilterButtonStyle.meName = showFilterButtonStyle.Name;
-				showFilterButtonStyle.SetParentName(showFilterButtonStyle.Parent.dataHolder);
+				showFilterButtonStyle.SetParentName(showFilterButtonStyle.Parent.Name);
 			}
 			showFilterButtonStyle.AttachFrame(GridView.Grid);
 		}

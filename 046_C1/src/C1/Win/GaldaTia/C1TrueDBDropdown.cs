@@ -370,7 +370,7 @@ namespace C1.Win.GaldaTia
 			{
 				if(boundRowSource != null)
 				{
-					return boundRowSource.RowBookmark;
+					return boundRowSource.Position;
 				}
 				return -1;
 			}
@@ -378,7 +378,7 @@ namespace C1.Win.GaldaTia
 			{
 				if(boundRowSource != null)
 				{
-					boundRowSource.RowBookmark = value;
+					boundRowSource.Position = value;
 				}
 			}
 		}

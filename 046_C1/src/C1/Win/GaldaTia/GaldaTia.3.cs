@@ -266,7 +266,7 @@ namespace C1.Win.GaldaTia
 			// When nothing is bound this does nothing, and the flag is not set. Otherwise
 			// list-change handling stays suppressed until ResumeBinding clears the flag.
 			suppressListChanged = true;
-			boundRowSource.SuspendCurrencyChanges();
+			boundRowSource.SuspendBinding();
 		}
     /// <summary>
     /// Resumes data binding notification from the datasource
@@ -280,7 +280,7 @@ namespace C1.Win.GaldaTia
 			{
 				if(boundRowSource != null)
 				{
-					boundRowSource.ResumeCurrencyChanges();
+					boundRowSource.ResumeBinding();
 					// The cached list data is dropped before RebuildRows, so rows are built from
 					// the list as it stands after the suspension.
 					ClearBindingListCache();
@@ -697,7 +697,7 @@ namespace C1.Win.GaldaTia
 			// the flag toggles.
 			isDeleting = true;
 			if(boundRowSource != null)
-				boundRowSource.RemoveAt(boundRowSource.Position);
+				boundRowSource.RemoveItemAt(boundRowSource.Position);
 			isDeleting = false;
 		}
 
@@ -961,7 +961,7 @@ namespace C1.Win.GaldaTia
 				// LevelValues[0] indexes the top-level row. For band > 0 the child list is
 				// resolved along the row's path. If that list is null or empty, the band-0 row is
 				// returned instead.
-				object ret = boundRowSource.m_currentRow_[hRow.LevelValues[0]];
+				object ret = boundRowSource.List[hRow.LevelValues[0]];
 				if(ret != null)
 				{
 					if(band == 0) return ret;

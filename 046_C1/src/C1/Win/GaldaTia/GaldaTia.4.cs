@@ -467,7 +467,7 @@ namespace C1.Win.GaldaTia
 			bool status = true;
 			lasttext = this.FilterText;
 			lastFilterText = this.ControlCaptionText;
-			lastpos = this.boundRowSource != null ? this.boundRowSource.SelectionStart : 0;
+			lastpos = this.boundRowSource != null ? this.boundRowSource.Position : 0;
 
 			try
 			{
@@ -509,7 +509,7 @@ namespace C1.Win.GaldaTia
 			{
 				ResumeLayout();
 				if (this.boundRowSource != null) 
-					this.boundRowSource.SelectionStart = lastpos;
+					this.boundRowSource.Position = lastpos;
 				suppressListChanged = false;
 				this.EnableFilterEvents();
 			}

@@ -1162,7 +1162,7 @@ namespace C1.Win.GaldaTia
 			// In GroupBy mode the row count comes from the bound source's item count.
 			if (dataViewMode == DataViewEnum.GroupBy)
 				if (boundRowSource != null)
-					viewManager.SetRowIndex(boundRowSource.Items.Count);
+					viewManager.SetRowIndex(boundRowSource.List.Count);
 		}
 
 		internal override void ClearAllColumns()

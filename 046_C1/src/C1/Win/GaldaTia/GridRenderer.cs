@@ -172,15 +172,15 @@ namespace C1.Win.GaldaTia
 			if (style == null)
 				return false;
 			return
-				style.GetStore().GetOverride(AttributeFlags.BackColor) ||
-				style.GetStore().GetOverride(AttributeFlags.BackgroundImage);
+				style.GetStore().HasLocalAttribute(AttributeFlags.BackColor) ||
+				style.GetStore().HasLocalAttribute(AttributeFlags.BackgroundImage);
 		}
 
 		public bool StyleHasCustomBorder(Style style)
 		{
 			if (style == null)
 				return false;
-			return style.GetStore().GetOverride(AttributeFlags.Border);
+			return style.GetStore().HasLocalAttribute(AttributeFlags.Border);
 		}
 
 		public bool StyleHasRightBorder(Style style, bool rtl)

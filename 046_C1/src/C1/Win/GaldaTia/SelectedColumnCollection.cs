@@ -24,7 +24,7 @@ namespace C1.Win.GaldaTia
 			// Clears selection flags and the list without the view refresh or edit commit done by
 			// Clear.
 			for (int i = 0; i < InnerList.Count; i++)
-				this[i].isInitialized = false;
+				this[i].selected = false;
 			autoUpdate = false;
 			if (frame != null)
 				frame.selectionHandled = false;
@@ -51,7 +51,7 @@ namespace C1.Win.GaldaTia
 			for (int i = 0; i < InnerList.Count; i++)
 			{
 				C1DataColumn dc = this[i];
-				dc.isInitialized = false;
+				dc.selected = false;
 				frame.viewManager.RefreshColumn(dc);
 			}
 			// Unlike the base class, this dereferences frame without a null check.
@@ -76,7 +76,7 @@ namespace C1.Win.GaldaTia
 		/// <param name="index">The index of the value to remove.</param>
 		public new void RemoveAt(int index)
 		{
-			this[index].isInitialized = false;
+			this[index].selected = false;
 			
 			C1DataColumn dc = this[index];
 			frame.viewManager.RefreshColumn(dc);
@@ -95,7 +95,7 @@ namespace C1.Win.GaldaTia
 
 		internal int AddSelected(C1DataColumn value)
 		{
-			value.isInitialized = true;
+			value.selected = true;
 			return this.InnerList.Add(value);
 		}
 
@@ -125,7 +125,7 @@ namespace C1.Win.GaldaTia
 		/// <param name="dc">An <see cref="C1DataColumn" />.</param>
 		public override int Add (C1DataColumn dc)
 		{
-			dc.isInitialized = true;
+			dc.selected = true;
 			frame.viewManager.RefreshColumn(dc);
 			frame.EndEditRow();
 			// Bypasses the base Add, so the column is not attached to the frame again.
@@ -133,7 +133,7 @@ namespace C1.Win.GaldaTia
 			// When the commit succeeds the selected flag is reset; the column stays in the list
 			// either way.
 			if(frame.TryCommitEdit())
-				dc.isInitialized = false;
+				dc.selected = false;
 			return index;
 		}
 
@@ -145,14 +145,14 @@ namespace C1.Win.GaldaTia
 		/// <param name="dc">An <see cref="C1DataColumn" />.</param>
 		public override void Insert (int index, C1DataColumn dc)
 		{	
-			dc.isInitialized = true;
+			dc.selected = true;
 			frame.viewManager.RefreshColumn(dc);
 			autoUpdate = false;
 			frame.EndEditRow();
 			this.InnerList.Insert(index, dc);
 			autoUpdate = true;
 			if(frame.TryCommitEdit())
-				dc.isInitialized = false;
+				dc.selected = false;
 		}
 
 		#endregion

@@ -1630,7 +1630,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case 8: // WM_KILLFOCUS
 					IntPtr num1 = m.WParam;
 					// For floating editor, prevent focus from being killed by a mouse click
-					if (viewManager.ActiveView != null && viewManager.ActiveView.IsEditing && viewManager.ActiveView.Marquee == MarqueeEnum.FloatingEditor && num1 == viewManager.ActiveView.ActiveEditor.v.Handle)
+					if (viewManager.ActiveView != null && viewManager.ActiveView.IsEditing && viewManager.ActiveView.Marquee == MarqueeEnum.FloatingEditor && num1 == viewManager.ActiveView.ActiveEditor.HostControl.Handle)
 					{
 						m.Result = IntPtr.Zero;
 					}
@@ -2422,7 +2422,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				if (this.IsOutsideRowBounds(formPt) && viewManager.ActiveView.Marquee == MarqueeEnum.FloatingEditor)
 				{
-					viewManager.ActiveView.ActiveEditor.f();
+					viewManager.ActiveView.ActiveEditor.FocusEditor();
 				}
 				else
 				{
@@ -2463,7 +2463,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			{
 				if (viewManager.ActiveView.ActiveEditor != null)
 				{
-					viewManager.ActiveView.ActiveEditor.f();
+					viewManager.ActiveView.ActiveEditor.FocusEditor();
 					return;
 				}
 			}
@@ -6064,10 +6064,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// </summary>
 		protected virtual void ResetVisualStyle()
 		{
-			if (visualStyleSettings.b_)
+			if (visualStyleSettings.UsesAmbientValue)
 				return;
 			this.VisualStyle = VisualStyle.Custom;
-			visualStyleSettings.a();
+			visualStyleSettings.UpdateValue();
 		}
 
 		/// <summary>
@@ -6075,7 +6075,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// </summary>
 		protected virtual bool ShouldSerializeVisualStyle()
 		{
-			return !visualStyleSettings.b_;
+			return !visualStyleSettings.UsesAmbientValue;
 		}
 
 		/// <summary>

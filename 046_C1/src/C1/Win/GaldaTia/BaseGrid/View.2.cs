@@ -516,7 +516,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						if (IsRightToLeft)
 						{
 							// The current-row glyph moves to the far side in right-to-left mode.
-							localStyle.GetStore().SetValue(AttributeFlags.ForegroundImagePos,
+							localStyle.GetStore().SetAttribute(AttributeFlags.ForegroundImagePos,
 								ForeGroundPicturePositionEnum.Far);
 						}
 					}
@@ -527,7 +527,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// With a row error, the glyph is aligned left to leave room for the error icon
 				// drawn after the cell.
 				if (rhe)
-					localStyle.GetStore().SetValue(AttributeFlags.AlignImage, AlignImageEnum.Left);
+					localStyle.GetStore().SetAttribute(AttributeFlags.AlignImage, AlignImageEnum.Left);
 
 
 				localStyle.ForegroundImage = gi;
@@ -797,10 +797,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 			AlignHorzEnum tale = col.HeadingStyle.HorizontalAlignment;
 			// The heading alignment is replaced by the resolved value only when the heading does
 			// not set its own alignment, or sets the same one as the column.
-			bool cha = 0 != (col.HeadingStyle.store.SetFlags & AttributeFlags.AlignHorz);
+			bool cha = 0 != (col.HeadingStyle.store.Flags & AttributeFlags.AlignHorz);
 
 			if ((cha && cale == tale) || !cha)
-				ts.HorizontalAlignment = col.HeadingStyle.GetStore().ResolveValue<AlignHorzEnum>(AttributeFlags.AlignHorz, AlignHorzEnum.General, tale, "Heading");
+				ts.HorizontalAlignment = col.HeadingStyle.GetStore().FindInheritedAttribute<AlignHorzEnum>(AttributeFlags.AlignHorz, AlignHorzEnum.General, tale, "Heading");
 			return ts;
 		}
 
@@ -809,15 +809,15 @@ namespace C1.Win.GaldaTia.BaseGrid
 			Style ts = this.GetHeadingStyle(col);
 			// When conditions are enabled and the parent store has no entries, the plain heading
 			// style is used.
-			if (style.ConditionsEnabled && style.Parent?.AttributeStore?.GetEntries().Count == 0)
+			if (style.ConditionsEnabled && style.Parent?.GetAttributeKeys().Count == 0)
 				return ts;
 			Style c = style.CloneStyle();
 			//take the alignment from the column (if style doesn't specify it)
 			//take the alignment from the heading style, if it specified the alignment
-			AlignHorzEnum ahe = (AlignHorzEnum)style.GetStore().GetValue(AttributeFlags.AlignHorz);
-			AlignVertEnum ave = (AlignVertEnum)style.GetStore().GetValue(AttributeFlags.AlignVert);
-			bool ha = 0 != (style.store.SetFlags & AttributeFlags.AlignHorz);
-			bool va = 0 != (style.store.SetFlags & AttributeFlags.AlignVert);
+			AlignHorzEnum ahe = (AlignHorzEnum)style.GetStore().GetAttribute(AttributeFlags.AlignHorz);
+			AlignVertEnum ave = (AlignVertEnum)style.GetStore().GetAttribute(AttributeFlags.AlignVert);
+			bool ha = 0 != (style.store.Flags & AttributeFlags.AlignHorz);
+			bool va = 0 != (style.store.Flags & AttributeFlags.AlignVert);
 
 			// The column's alignment is used when the given style has no explicit horizontal
 			// alignment, is General, or matches the column.
@@ -825,7 +825,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			bool bAtTopAlready = ave == AlignVertEnum.Top;
 
 			if (bHorizAlignmentSameAsAbove) // use column alignment
-				c.HorizontalAlignment = style.GetStore().ResolveValue<AlignHorzEnum>(AttributeFlags.AlignHorz, AlignHorzEnum.General, ts.HorizontalAlignment, "Heading");
+				c.HorizontalAlignment = style.GetStore().FindInheritedAttribute<AlignHorzEnum>(AttributeFlags.AlignHorz, AlignHorzEnum.General, ts.HorizontalAlignment, "Heading");
 			// The heading's vertical alignment is taken only when the given style sets none and
 			// resolves to Top.
 			if (!va && bAtTopAlready)

@@ -548,7 +548,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					// The text is drawn as non-opaque so the themed button painted afterwards is
 					// not covered by a filled background.
-					thisStyle.store.SetValue(AttributeFlags.Opaque, false);
+					thisStyle.store.SetAttribute(AttributeFlags.Opaque, false);
 					thisStyle.DrawTextBlock(g, r, cellText);
 				}
 
@@ -572,7 +572,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					if (hotZone.Contains(lp3))
 						lstate = LicenseLevel.Hot;
 				}
-				thisStyle.Borders.DrawBorder(g, r);
+				thisStyle.Borders.Draw(g, r);
 
 				paintableRealEstate.Inflate(1, 1);
 
@@ -588,10 +588,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// The button face falls back to the Control color when the style sets no back
 				// color or image, and always when the button is shown permanently or on the
 				// current cell.
-				if ((!thisStyle.store.IsSet(AttributeFlags.BackgroundImage) &&
-					!thisStyle.store.IsSet(AttributeFlags.BackColor)) || (buttonAlways || (buttonText & isCurrent)))
+				if ((!thisStyle.store.HasLocalAttribute(AttributeFlags.BackgroundImage) &&
+					!thisStyle.store.HasLocalAttribute(AttributeFlags.BackColor)) || (buttonAlways || (buttonText & isCurrent)))
 					thisStyle.BackColor = SystemColors.Control;
-				thisStyle.Borders.DrawBorder(g, r);
+				thisStyle.Borders.Draw(g, r);
 
 				// A pressed button shifts its content two pixels right and down to look pushed in.
 				if (pushed & hot)
@@ -731,7 +731,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// part it reports is skipped here.
 			if ((drawFlag & DrawCellFlags.Border) == 0)
 			{
-				thisStyle.Borders.DrawBorder(g, r);
+				thisStyle.Borders.Draw(g, r);
 			}
 			r = thisStyle.GetContentRectangle(r);
 
@@ -756,7 +756,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				if ((drawFlag & DrawCellFlags.Background) != 0)
 				{
-					thisStyle.store.SetValue(AttributeFlags.Opaque, false);
+					thisStyle.store.SetAttribute(AttributeFlags.Opaque, false);
 				}
 
 				if ((drawFlag & DrawCellFlags.Content) == 0)

@@ -45,7 +45,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			ExitEdit();
 			// A selection tracker tied to this column belongs to the cancelled edit, so it is
 			// dropped.
-			if (Grid.selectionTracker != null && Grid.selectionTracker.c == column.m_dataCol)
+			if (Grid.selectionTracker != null && Grid.selectionTracker.Column == column.m_dataCol)
 			{
 				Grid.selectionTracker = null;
 			}
@@ -341,7 +341,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				{
 					oldValue = beforeColUpdateEventArgs.OldValue;
 				}
-				else if (IsEditing && Grid.selectionTracker != null && Grid.selectionTracker.c == column.m_dataCol)
+				else if (IsEditing && Grid.selectionTracker != null && Grid.selectionTracker.Column == column.m_dataCol)
 				{
 					// With EditMaskUpdate and a non-empty mask, the raw editor text is stored with
 					// mask underscores turned into spaces. For example, "12_4" becomes "12 4".

@@ -779,14 +779,14 @@ namespace C1.Win.GaldaTia.BaseGrid
 						Grid.allSelected = IsSplitter;
 
 						int count = PendingRows.Count;
-						Grid.selectedRows.ClearInternal(true, false);
+						Grid.selectedRows.ClearRows(true, false);
 						for (int i = 0; i < count; i ++)
-							Grid.selectedRows.AddInternal((int)PendingRows[i], true, false);
+							Grid.selectedRows.AddRow((int)PendingRows[i], true, false);
 
 						count = PendingColumns.Count;
-						Grid.selectedColumns.ClearInternal(false);
+						Grid.selectedColumns.ClearWithNotify(false);
 						for (int i = 0; i < count; i ++)
-							Grid.selectedColumns.AddInternal((C1DataColumn)PendingColumns[i], false);
+							Grid.selectedColumns.AddNotifying((C1DataColumn)PendingColumns[i], false);
 					}
 
 					PendingRows.Clear();
