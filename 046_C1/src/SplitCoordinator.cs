@@ -865,11 +865,90 @@ internal class SplitCoordinator
 
     internal void PaintViews(PaintEventArgs e)
     {
-        foreach (object obj in this.Splits)
+        this.IsDrawing = true;
+        try
         {
-            BaseGrid.View view = (BaseGrid.View)obj;
-            view.OnPaint(e);
+            foreach (object obj in this.Splits)
+            {
+                BaseGrid.View view = (BaseGrid.View)obj;
+                view.OnPaint(e);
+            }
         }
+        finally
+        {
+            this.IsDrawing = false;
+        }
+    }
+
+    /// <summary>
+    /// True while the splits paint, so cell parts drawn inside the pass skip their own background.
+    /// </summary>
+    internal bool IsDrawing;
+
+    /// <summary>
+    /// Lays the splits out again in the grid's client area (after the area changed, for example
+    /// when the group-by bar is shown or hidden).
+    /// </summary>
+    internal void RecalculateLayout()
+    {
+        this.DistributeWidths();
+        this.DistributeHeights();
+        this.UpdateAllViewsLayout();
+    }
+
+    /// <summary>
+    /// Recomputes the split widths from their sizes and size modes and places them again.
+    /// </summary>
+    internal void SetSplitBounds()
+    {
+        this.DistributeWidths();
+    }
+
+    internal void RefreshLayoutChanged()
+    {
+        this.UpdateAllViewsLayout();
+    }
+
+    internal void RecalcScrollBars()
+    {
+        foreach (BaseGrid.View view in this.Splits)
+        {
+            view.UpdateScrollBars();
+        }
+    }
+
+    /// <summary>
+    /// Rebuilds the display columns of every split from the grid's columns.
+    /// </summary>
+    internal void Build()
+    {
+        this.ForwardColumnsChanged(this.Grid.columnCollection);
+    }
+
+    internal void RefreshRowHeights()
+    {
+        foreach (BaseGrid.View view in this.Splits)
+        {
+            view.RecalculateLayout(false);
+        }
+    }
+
+    /// <summary>
+    /// Splits scrolled together vertically share a HeaderRowCount group; only the last of the
+    /// group shows the vertical bar.
+    /// </summary>
+    internal bool ShowsVerticalScrollBar(BaseGrid.View view)
+    {
+        return this.IsLastInColumnGroup(view);
+    }
+
+    /// <summary>
+    /// Splits scrolled together horizontally share a ColumnSpacing group; only the last of the
+    /// group shows the horizontal bar.
+    /// </summary>
+    internal bool ShowsHorizontalScrollBar(BaseGrid.View view)
+    {
+        return this.IsLastInRowGroup(view);
     }
 
     internal void NotifyValueChanged(object sender, AttributeChangedEventArgs e)

@@ -990,7 +990,7 @@ internal class SplitView : Split
         }
 
         // fire event
-        CancelEventArgs cancelEvent = new CancelEventArgs();
+        System.ComponentModel.CancelEventArgs cancelEvent = new System.ComponentModel.CancelEventArgs();
         Grid.RaiseRowResize(cancelEvent);
         if (cancelEvent.Cancel)
         {

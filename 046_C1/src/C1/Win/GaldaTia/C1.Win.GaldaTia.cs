@@ -753,7 +753,7 @@ namespace C1.Win.GaldaTia
 
                         // The view manager is told about the current record so that it refreshes
                         // the discarded values.
-                        viewManager.RecordChanged(boundRowSource.Position);
+                        viewManager.ScrollRowToTop(boundRowSource.Position);
                     }
                 }
             }

@@ -354,7 +354,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				pendingLayout = value;
-				viewManager.UseOEStyles( value );
+				viewManager.SetAllowUpdates( value );
 				Invalidate();
 			}
 		}

@@ -634,7 +634,7 @@ namespace C1.Win.GaldaTia
                 // mode off stores false on each split and runs no layout pass here.
                 if (value && (this.DesignMode == false))
                 {
-                    viewManager.ApplySpringMode();
+                    viewManager.AdjustAllViews();
                 }
             }
         }
@@ -872,7 +872,7 @@ namespace C1.Win.GaldaTia
 					// PrepareHierarchical runs before the mode changes and before RebuildViews, so
 					// the rebuild sees the prepared view manager.
 					if (value == DataViewEnum.Hierarchical)
-						viewManager.PrepareHierarchical();
+						viewManager.ClearEditState();
 
 					if (value == DataViewEnum.MultipleLinesFixed)
 					{

@@ -139,7 +139,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				preserveSplitHeights = value;
-				viewManager.bAllowHorizontalSplit = value;
+				viewManager.BottomEdgeFlag = value;
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				preserveSplitWidths = value;
-				viewManager.bAllowVerticalSplit = value;
+				viewManager.RightEdgeFlag = value;
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace C1.Win.GaldaTia
 				// view. In other views it takes effect on a later switch.
 				if(dataViewMode == DataViewEnum.Form || dataViewMode == DataViewEnum.Inverted)
 				{
-					viewManager.RefreshScrollBars();
+					viewManager.RecalcScrollBars();
 					viewManager.Build();
 					Invalidate();
 				}

@@ -165,8 +165,8 @@ namespace C1.Win.GaldaTia
 				view.HasColumnHeaders = columnHeaders;
 				view.HasFooter = columnFooters;
 			}
-			this.viewManager.PreserveSplitHeights = preserveSplitHeights;
-			this.viewManager.PreserveSplitWidths = preserveSplitWidths;
+			this.viewManager.BottomEdgeFlag = preserveSplitHeights;
+			this.viewManager.RightEdgeFlag = preserveSplitWidths;
 			if (groupedColumnIndexes != null)
 			{
 				int i = 0, length = groupedColumnIndexes.Length;
@@ -1000,7 +1000,7 @@ namespace C1.Win.GaldaTia
 					// In right-to-left layout the glyph goes on the left and near-aligned text
 					// flips to far.
 					st.ForeGroundPicturePosition = IsRightToLeft ?
-						ForeGroundPicturePositionEnum.Left : ForeGroundPicturePositionEnum.Right;
+						ForeGroundPicturePositionEnum.LeftOfText : ForeGroundPicturePositionEnum.RightOfText;
 					if (IsRightToLeft && st.HorizontalAlignment == AlignHorzEnum.Near)
 						st.HorizontalAlignment = AlignHorzEnum.Far;
 				}

@@ -548,7 +548,7 @@ namespace C1.Win.GaldaTia
 		{
 			// The cell background is rendered here only when the view is not already in a drawing
 			// pass.
-			if (!OwnerColumn.frame.viewManager.RenderState.IsDrawing)
+			if (!OwnerColumn.frame.viewManager.IsDrawing)
 				styItemCell.Render(g, rt, "");
 
 			// apply intra-cell padding
@@ -626,7 +626,7 @@ namespace C1.Win.GaldaTia
 
 		internal void DrawCheckBox(Graphics g, string inVal, Rectangle rt, Style styItemCell, bool bEnabled, int pad = 0)
 		{
-			if (!OwnerColumn.frame.viewManager.RenderState.IsDrawing)
+			if (!OwnerColumn.frame.viewManager.IsDrawing)
 			{
                 styItemCell.Render(g, rt, "");
 			}

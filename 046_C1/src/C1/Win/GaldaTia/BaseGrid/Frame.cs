@@ -6258,9 +6258,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// field and then as a property; false is used if neither is found.
 			get
 			{
-				FieldInfo field = typeof(Control).GetField("UseCompatibleTextRenderingDefault", BindingFlags.Static | BindingFlags.NonPublic);
-				if (field != null)
-					return (bool)field.GetValue(null);
+				FieldInfo fieldInfo = typeof(Control).GetField("UseCompatibleTextRenderingDefault", BindingFlags.Static | BindingFlags.NonPublic);
+				if (fieldInfo != null)
+					return (bool)fieldInfo.GetValue(null);
 				PropertyInfo property = typeof(Control).GetProperty("UseCompatibleTextRenderingDefault", BindingFlags.Static | BindingFlags.NonPublic);
 				return property != null && (bool)property.GetValue(null, null);
 			}

@@ -1131,7 +1131,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 			if (this.DataRect.Height > 0)
 			{
-				View syncViewOfThis = Grid.viewManager.GetSyncView(this);
+				View syncViewOfThis = Grid.viewManager.FindShortestSibling(this);
 				// The synchronized view's data height drives LargeChange, so views scrolled
 				// together page by the same amount.
 				if (syncViewOfThis.DataRect.Height > 0)

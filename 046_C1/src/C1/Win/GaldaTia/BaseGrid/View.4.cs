@@ -545,8 +545,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (this.SizeMode == SizeModeEnum.NumberOfColumns)
 				if (this.ColumnScrollOffset == GetColumnLeft(this.GetFirstVisibleColumn(false)))
 				{
-					Grid.viewManager.ah();
-					Grid.viewManager.ak();
+					Grid.viewManager.SetSplitBounds();
+					Grid.viewManager.RefreshLayoutChanged();
 					this.InvalidateHost();
 				}
 			this.InvalidateHost();
@@ -568,8 +568,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (this.SizeMode == SizeModeEnum.NumberOfColumns)
 				if (this.ColumnScrollOffset == GetColumnLeft(GetLastVisibleColumn(false)))
 				{
-					Grid.viewManager.ah();
-					Grid.viewManager.ak();
+					Grid.viewManager.SetSplitBounds();
+					Grid.viewManager.RefreshLayoutChanged();
 					this.InvalidateHost();
 				}
 			this.InvalidateHost();

@@ -281,7 +281,7 @@ namespace C1.Win.GaldaTia.BaseGrid
         ///</summary>
         protected virtual void BeginVerticalResizing(Point p)
         {
-            if (RowSizing == RowSizingEnum.NoRows)
+            if (RowSizing == RowSizingEnum.None)
                 return;
 
             // Resizing starts only if the current edit can be ended. Otherwise the edit stays and
@@ -818,7 +818,7 @@ namespace C1.Win.GaldaTia.BaseGrid
                             rc = ClipRowRect(rc);
                             // Within 3 pixels of a row's bottom edge, the row becomes the resize
                             // target, stored in LastHoverColumn.
-                            if (RowSizing != RowSizingEnum.NoRows &&
+                            if (RowSizing != RowSizingEnum.None &&
                                  a.X >= rc.Left &&
                                  a.X <= rc.Right && Math.Abs(a.Y - rc.Bottom) < 3)
                             {

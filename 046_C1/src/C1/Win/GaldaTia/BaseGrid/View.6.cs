@@ -1092,7 +1092,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				if (dataColumn.Level == 0)
 				{
 					C1DisplayColumn displayColumn = CreateDisplayColumn(dataColumn);
-					if (dataColumn.settings.n)
+					if (dataColumn.settings.hasVisible)
 					{
 						displayColumn.Visible = dataColumn.settings.Visible;
 					}

@@ -952,7 +952,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 			}
 
-			if (!Grid.viewManager.CanActivate(this))
+			if (!Grid.viewManager.TrySetActiveView(this))
 				return;
 
 			if (rc_changed && IsPointOnCurrentCell(p))
@@ -1249,7 +1249,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 		internal virtual void ForwardMouseWheel(MouseEventArgs ms)
 		{
-			View view = Grid.viewManager.GetPartnerView(this);
+			View view = Grid.viewManager.FindLastSibling(this);
 			if (view != null)
 				view.ScrollByWheel(ms, true);
 		}

@@ -1024,7 +1024,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			set
 			{
 				Grid.rowHeightPx = value;
-				Grid.viewManager.ak();
+				Grid.viewManager.RefreshLayoutChanged();
 				InvalidateHost();
 			}
 		}

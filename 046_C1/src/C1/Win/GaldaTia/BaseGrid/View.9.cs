@@ -385,7 +385,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			IsDropDownOpen = true;
 			Form form = Grid.FindForm();
 
-			if (dd.VisualStyle == VisualStyle.Default)
+			if (dd.VisualStyle == VisualStyle.Custom)
 				dd.VisualStyle = Grid.VisualStyle;
 
 			// With insertAll false the list is only positioned and configured, not placed in the

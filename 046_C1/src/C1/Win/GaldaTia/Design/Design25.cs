@@ -559,7 +559,7 @@ namespace C1.Win.GaldaTia.Design
 			m_owner.splitCollection.colTotal = blob.m_splitColCount;					// splits
 			m_owner.splitCollection.rowTotal = blob.m_splitRowCount;					// splits
 			m_owner.styleCollection = blob.m_namedStyles;							// named styles	
-			m_owner.viewManager.boe = m_owner;
+			m_owner.viewManager.Grid = m_owner;
 			m_owner.columnLayoutState = blob.m_layout;								// layout
 
 			// Text written before these styles existed may not contain them, so each one is added

@@ -242,7 +242,7 @@ namespace C1.Win.GaldaTia.Util
                 owner.OnVerticalScroll(e);
                 // The bound controller is notified after the view has scrolled so that it reads
                 // the new top row.
-                if (owner.Grid.boundController != null) owner.Grid.boundController.BoundControlScrolled();
+                if (owner.Grid.lateBoundSource != null) owner.Grid.lateBoundSource.BoundControlScrolled();
             }
         }
 
@@ -317,7 +317,7 @@ namespace C1.Win.GaldaTia.Util
             {
                 base.Value = value;
                 // Assumes owner is not null, unlike OnScroll, which checks for it.
-                if (owner.Grid.boundController != null) owner.Grid.boundController.BoundControlScrolled();
+                if (owner.Grid.lateBoundSource != null) owner.Grid.lateBoundSource.BoundControlScrolled();
             }
         }
         #endregion
