@@ -660,7 +660,7 @@ internal class MultiRowSplit : C1.Win.GaldaTia.Split
    }
    internal override int RowHeight { get { return SubRows == 0 ? HorizontalScrollValue : HorizontalScrollValue * SubRows + SubRows * GridLineStyle.LineWidth;}}
 
-   private GridLines CellGridLines { get { return ((C1.Win.GaldaTia.GaldaTia)Grid).InnerGridLines;}}
+   private GridLines CellGridLines { get { return ((C1.Win.GaldaTia.GaldaTia)Grid).GridLinesSettings;}}
 
    #endregion
 

@@ -1164,7 +1164,7 @@ namespace C1.Win.GaldaTia
         /// </summary>
         protected bool ShouldSerializePictureCurrentRow()
         {
-            return !Glyphs.IsDefaultGlyph(GlyphType.CurrentRow);
+            return !Glyphs.UsesDefaultGlyph(GlyphType.CurrentRow);
         }
         protected void ResetPictureCurrentRow()
         {
@@ -1197,7 +1197,7 @@ namespace C1.Win.GaldaTia
         /// </summary>
         protected bool ShouldSerializePictureModifiedRow()
         {
-            return !Glyphs.IsDefaultGlyph(GlyphType.ModifiedRow);
+            return !Glyphs.UsesDefaultGlyph(GlyphType.ModifiedRow);
         }
         protected void ResetPictureModifiedRow()
         {

@@ -641,7 +641,7 @@ namespace C1.Win.GaldaTia
         /// <summary>
         /// GridLines of the split.
         /// </summary>
-        GridLines gridLines { get { return ((GaldaTia)Grid).GridLinesSpl; } }
+        GridLines gridLines { get { return ((GaldaTia)Grid).GridLinesSettings; } }
 
         protected internal override int newLeft(int o)
         {

@@ -57,7 +57,7 @@ namespace C1.Win.GaldaTia
             // Serialization follows the glyph table's default flag rather than an image
             // comparison. This property has no DefaultValue attribute, so this method and
             // ResetPictureAddnewRow decide designer behavior.
-            return (Glyphs.IsDefaultGlyph(GlyphType.AddNewRow) == false);
+            return (Glyphs.UsesDefaultGlyph(GlyphType.AddNewRow) == false);
 		}
 
         /// <summary>
@@ -1198,14 +1198,14 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return currentRowState.MaintainCurrency;
+				return currentRowState.isTracking;
 			}
 			set
 			{
 				// Writes to the shared current-row state only when the value changes.
-				if (value != currentRowState.MaintainCurrency)
+				if (value != currentRowState.isTracking)
 				{
-					currentRowState.MaintainCurrency = value;
+					currentRowState.isTracking = value;
 				}
 			}
 		}

@@ -167,7 +167,7 @@ namespace C1.Win.GaldaTia
 				ApplyBaseProperties(reader);
 			}
 
-			DesignModeThemeAplied(theme);
+			OnSpecialTheme(theme);
 
 			// Both themed paths end here, after styles and pictures are set.
 			RefreshCellDisplays();

@@ -79,8 +79,9 @@ namespace C1.Win.GaldaTia
 		private bool batchUpdating;
 		private bool isRangeSelected;
 		private bool _saving;
-		private object _theme;
-		private ThemeReader _themeReader;
+		internal object _theme;
+		internal bool skipExpand;
+		internal ThemeReader _themeReader;
 		private ThemeReader app;
 		private object apq;
 		internal int[] groupedColumnIndexes = null;
@@ -247,7 +248,7 @@ namespace C1.Win.GaldaTia
 			// follows the replacement.
 			for (int i = 0; i < splitCollection.RowCount; i++)
 			{
-				for (int j = 0; j < splitCollection.ColumnCount; j++)
+				for (int j = 0; j < splitCollection.colTotal; j++)
 				{
 					C1.Win.GaldaTia.BaseGrid.View view = splitCollection[i, j];
 					global::C1.Win.GaldaTia.BaseGrid.View vw = null;
@@ -335,7 +336,39 @@ namespace C1.Win.GaldaTia
 				foreach (C1.Win.GaldaTia.BaseGrid.View v in this.splitCollection)
 					v.UpdateColumnSizeRatios();
 			FinishInitialization();
-			this.RecalculateLayout();
+			this.viewManager.RecalculateLayout();
+		}
+
+		/// <summary>
+		/// Rows are grouped again after the grouped columns or their order change.
+		/// </summary>
+		internal void UpdateGroupedView()
+		{
+			RebuildRows(true);
+		}
+
+		/// <summary>
+		/// Grouping loaded with the layout takes effect once initialization has finished.
+		/// </summary>
+		private void FinishInitialization()
+		{
+			if (dataViewMode == DataViewEnum.GroupBy && groupedColumns.Count > 0)
+				UpdateGroupedView();
+		}
+
+		/// <summary>
+		/// Styles fetched for cells under the previous theme are dropped, so cells are styled again.
+		/// </summary>
+		private void ResetViewGridStyles()
+		{
+			foreach (C1.Win.GaldaTia.BaseGrid.View view in splitCollection)
+				view.ClearFetchedStyles();
+		}
+
+		private void SetActiveCell(int row, int col)
+		{
+			Row = row;
+			Col = col;
 		}
 
 		internal void ReleaseCapture()
@@ -807,7 +840,7 @@ namespace C1.Win.GaldaTia
 				this.tooltipController.MouseMove += new System.Windows.Forms.MouseEventHandler(this.OnHeaderMouseDown);
 				this.tooltipController.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnHeaderMouseUp);
 				g.Dispose();
-				tooltipController.StartDrag(bitmap);
+				tooltipController.ShowImage(bitmap);
 				PushCursor((System.Windows.Forms.Cursor)cursorCache[EditKind.ColumnMove]);
 			}
 		}

@@ -610,7 +610,7 @@ namespace C1.Win.GaldaTia
 				C1DataColumn dc = DisplayColumns2[col].m_dataCol;
 				if (GroupedColumns.IndexOf(dc) > -1)
 				{
-					((GaldaTia)Grid).SortGroupedColumn(dc);
+					((GaldaTia)Grid).ApplyColumnSort(dc);
 					return;
 				}
 				IBindingListView list = Grid.GetBindingListView();
@@ -1725,7 +1725,7 @@ namespace C1.Win.GaldaTia
 					string aggregateFormat = vc.DataColumn.GroupInfo.AggregatesText;
 					// The aggregate goes through the grid's external value conversion before
 					// formatting; a format without {0} replaces the value with the literal text.
-					object dataColumnValue = ((GaldaTia)Grid).ExternalGetValue(value, row, vc.DataColumn);
+					object dataColumnValue = ((GaldaTia)Grid).FormatDisplayValue(value, row, vc.DataColumn);
 
 					if (!string.IsNullOrEmpty(aggregateFormat))
 					{

@@ -1683,9 +1683,9 @@ namespace C1.Win.GaldaTia
 				if (alt)
 				{
 					GaldaTia grid = Grid as GaldaTia;
-					if (grid != null && grid.parentGrid != null)
+					if (grid != null && grid.linkedGrid != null)
 					{
-						grid = grid.parentGrid;
+						grid = grid.linkedGrid;
 						if (grid.viewManager.AllViewsValid())
 							grid.Focus();
 						return;
@@ -1969,7 +1969,7 @@ namespace C1.Win.GaldaTia
 						return false;
 
 					childGrid.Visible = false;
-					childGrid.parentGrid = null;
+					childGrid.linkedGrid = null;
 					childGridOpen = false;
 					if (FitsInView(GetFirstVisibleRow()))
 						ScrollRowIntoView2(GetFirstVisibleRow());
@@ -1998,7 +1998,7 @@ namespace C1.Win.GaldaTia
 				childGrid.Visible = true;
 				childGrid.BringToFront();
 				childGrid.Focus();
-				childGrid.parentGrid = Grid as GaldaTia;
+				childGrid.linkedGrid = Grid as GaldaTia;
 				childGridOpen = true;
 				InvalidateRect(ClientRect);
 			}

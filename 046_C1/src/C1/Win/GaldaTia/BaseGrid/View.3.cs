@@ -361,7 +361,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					scrollbarRec.Inflate(1, 1);
 
 					GaldaTia grid = Grid as GaldaTia;
-					if (grid.FilterOperationButton != null)
+					if (grid._theme != null)
 					{
 						Rectangle drawRect = scrollbarRec;
 						drawRect.Inflate(-1, -1);

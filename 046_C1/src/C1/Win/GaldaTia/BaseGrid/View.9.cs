@@ -454,7 +454,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			{
 				C1TrueDBDropdown ddTemp = dcTemp.filterDropdownControl;
 				GaldaTia grid = this.Grid as GaldaTia;
-                ddTemp?.ThemeChanged(grid.currentTheme);
+                ddTemp?.ThemeChanged(grid._theme);
 				ddTemp.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 
 				ddTemp.viewManager.ActiveView.DisplayColumns2[0].Style.Font = column.Style.Font;
@@ -895,9 +895,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (Grid is GaldaTia)
 			{
 				GaldaTia grid = (GaldaTia)Grid;
-				if (grid.themeLoader_ != null)
+				if (grid._themeReader != null)
 				{
-					grid.themeLoader_.ApplyThemeToControlTree(ctrl);
+					grid._themeReader.ApplyThemeToControlTree(ctrl);
 					return true;
 				}
 			}
