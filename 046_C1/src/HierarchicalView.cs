@@ -84,7 +84,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                 C1DataColumn c = columns[i];
                 r = CreateDisplayColumn(c);
                 r.Visible = true;
-                DisplayColumns2.a(r);
+                DisplayColumns2.AddDisplayColumn(r);
             }
         }
         ColumnScrollOffset = 0;
@@ -108,7 +108,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                 }
                 if (r == null)
                     r = CreateDisplayColumn(c);
-                DisplayColumns2.a(r);
+                DisplayColumns2.AddDisplayColumn(r);
                 r.Visible = true;
             }
         }

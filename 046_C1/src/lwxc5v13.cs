@@ -810,7 +810,7 @@ internal class FilterCellAccessible : GridRowAccessible
             // Selection state and the cell navigator are reset first, so that filter editing
             // starts from a clean state.
             GridView.RefreshSelectionState();
-            GridView.CellNavigator.Reset();
+            GridView.CellNavigator.ClearSelection();
             // Columns that use a filter button are left unchanged. For the others, the column is
             // selected, filter mode is turned on, and a '\0' key press starts inline editing of
             // the filter.

@@ -413,13 +413,13 @@ namespace C1.Win.GaldaTia
 				{
                     // The handlers are removed before the styles are taken out of the grid's style
                     // store, so no change notification can reach a column that is being disposed.
-                    m_captionStyle.Changed -= new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-                    m_curHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-                    m_defaultHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-                    m_normalStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
-                    m_footingStyle.Changed -= new Style.DisplayColumnStyleChanged(FooterStyleChanged);
-					m_groupFooterStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
-					m_groupHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
+                    m_captionStyle.Changed -= new Style.StyleChangedHandler(HeadingStyleChanged);
+                    m_curHeaderStyle.Changed -= new Style.StyleChangedHandler(HeadingStyleChanged);
+                    m_defaultHeaderStyle.Changed -= new Style.StyleChangedHandler(HeadingStyleChanged);
+                    m_normalStyle.Changed -= new Style.StyleChangedHandler(StyleChanged);
+                    m_footingStyle.Changed -= new Style.StyleChangedHandler(FooterStyleChanged);
+					m_groupFooterStyle.Changed -= new Style.StyleChangedHandler(StyleChanged);
+					m_groupHeaderStyle.Changed -= new Style.StyleChangedHandler(StyleChanged);
 					m_conColDiv.LineChanged2 -= new GridLines.LineChangedHandler(ColumnDividerChanged);
 
                     if (GridView != null && GridView.Grid != null)
@@ -499,13 +499,13 @@ namespace C1.Win.GaldaTia
 		}
 		private void InitStyleEvents()
 		{
-            m_captionStyle.Changed += new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-            m_curHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-            m_defaultHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-            m_normalStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
-            m_footingStyle.Changed += new Style.DisplayColumnStyleChanged(FooterStyleChanged);
-            m_groupFooterStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
-            m_groupHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
+            m_captionStyle.Changed += new Style.StyleChangedHandler(HeadingStyleChanged);
+            m_curHeaderStyle.Changed += new Style.StyleChangedHandler(HeadingStyleChanged);
+            m_defaultHeaderStyle.Changed += new Style.StyleChangedHandler(HeadingStyleChanged);
+            m_normalStyle.Changed += new Style.StyleChangedHandler(StyleChanged);
+            m_footingStyle.Changed += new Style.StyleChangedHandler(FooterStyleChanged);
+            m_groupFooterStyle.Changed += new Style.StyleChangedHandler(StyleChanged);
+            m_groupHeaderStyle.Changed += new Style.StyleChangedHandler(StyleChanged);
 			m_conColDiv.LineChanged2 += new GridLines.LineChangedHandler(ColumnDividerChanged);
 		}
 		private void FireColumnChanged()

@@ -1945,7 +1945,7 @@ namespace C1.Win.GaldaTia
 			// always returns -1.
 			if( descriptorLevels.Count > 0 )
 			{
-				PropertyDescriptorCollection ps = descriptorLevels[0].properties;
+				PropertyDescriptorCollection ps = descriptorLevels[0].Descriptors;
 				desc = DataColumnFromName( ps , col ); 
 			}
 			if( desc == null ) 
@@ -2316,7 +2316,7 @@ namespace C1.Win.GaldaTia
 
 			if( descriptorLevels.Count > 0 )
 			{
-				PropertyDescriptorCollection ps = descriptorLevels[0].properties;
+				PropertyDescriptorCollection ps = descriptorLevels[0].Descriptors;
 				desc = DataColumnFromName( ps , colName ); 
 			}
 			if( desc == null ) 

@@ -263,8 +263,8 @@ namespace C1.Win.GaldaTia
 
 		private void ProcessColumnFilter(C1DisplayColumn display_col)
 		{
-			string filterNoneLabel = display_col.GridView.GetColumnFilterNoneLabel();
-			string filterBlanksLabel = display_col.GridView.GetColumnFilterBlanksLabel();
+			string filterNoneLabel = display_col.GridView.GetNullText();
+			string filterBlanksLabel = display_col.GridView.GetEmptyText();
 
 			C1DataColumn dc = display_col.DataColumn;
 			bool columnIsString = dc.ColumnType == typeof(string);
@@ -325,7 +325,7 @@ namespace C1.Win.GaldaTia
 					bool valueFromTranslatedValueColumnIsNumeric = false;
 					if (dc.ValueItems.Translate)
 					{
-						dc.ValueItems.Translate_OUT(v, out v);
+						dc.ValueItems.TryGetValueFromDisplay(v, out v);
 
 						//If the value of translated (Display) column is not the key value and it is not empty,
 						//then the filter duplicate shall be applied to the value of translated (Display) column.
@@ -415,7 +415,7 @@ namespace C1.Win.GaldaTia
 			else if (values.Contains(filterNoneLabel))
 			{
 				string s = string.Empty;
-				if (dc.ValueItems.Translate_OUT(s, out s))
+				if (dc.ValueItems.TryGetValueFromDisplay(s, out s))
 				{
 					// When the none label is chosen and the empty value translates to display
 					// text, that text is matched as an ordinary value instead of a null test.

@@ -1545,7 +1545,7 @@ namespace C1.Win.GaldaTia
 			{
 				GroupTextEventArgs e = new GroupTextEventArgs(col, gr.RowType, gr.groupText, string.Empty, gr.startRow, gr.endRow);
 				Grid.RaiseGroupAggregate(e);
-				stats.CustomValue = e.Text;
+				stats.Caption = e.Text;
 				return;
 			}
 			rows = gr.m_rows;
@@ -1562,7 +1562,7 @@ namespace C1.Win.GaldaTia
 				}
 				else
 				{
-					stats.Add(GetRawDataValue(rows[i], col).ToString());
+					stats.AddValue(GetRawDataValue(rows[i], col).ToString());
 				}
 			}
 		}
@@ -1720,7 +1720,7 @@ namespace C1.Win.GaldaTia
 				
 					// compute value
 					string value = (aggr==AggregateEnum.Custom)? 
-						stats.CustomValue : stats.GetValue(aggr).ToString();
+						stats.Caption : stats.FormatAggregate(aggr).ToString();
 
 					string aggregateFormat = vc.DataColumn.GroupInfo.AggregatesText;
 					// The aggregate goes through the grid's external value conversion before

@@ -977,10 +977,10 @@ namespace C1.Win.GaldaTia
 			}
 			else
 			{
-				if (dataCol.FilterStrategy != null && dataCol.FilterStrategy.HasSelection)
+				if (dataCol.FilterStrategy != null && dataCol.FilterStrategy.CanEdit)
 				{
 					List<object> values = new List<object>();
-					dataCol.FilterStrategy.CollectValues(values);
+					dataCol.FilterStrategy.SetFilterItems(values);
 					string text = "";
 					string key = "";
 					string separator = dataCol.FilterSeparator.ToString();
@@ -1468,7 +1468,7 @@ namespace C1.Win.GaldaTia
 			if (filterActive && IsActiveFilterPoint(pt))
 			{
 				RefreshSelectionState();
-				CellNavigator.Reset();
+				CellNavigator.ClearSelection();
 				if (!ClickButtonAt(pt) && !HandleCheckBoxClick(pt, false))
 					HandleKeyPress('\0', true, true);
 				return;
@@ -1502,7 +1502,7 @@ namespace C1.Win.GaldaTia
 				if (Marquee2 == MarqueeEnum.FloatingEditor)
 				{
 					RefreshSelectionState();
-					CellNavigator.Reset();
+					CellNavigator.ClearSelection();
 					if (!ClickButtonAt(pt) && !HandleCheckBoxClick(pt, false))
 						HandleKeyPress('\0', true, true);
 				}

@@ -118,7 +118,7 @@ namespace C1.Win.GaldaTia
 			// and never attached fails here once no local item matches.
 			if ( this.OwnerColumn.DropDown != null && this.OwnerColumn.DropDown.ValueTranslate )
 			{
-				string val = this.OwnerColumn.DropDown._GetValue( dispValue );
+				string val = this.OwnerColumn.DropDown.GetValueFromText( dispValue );
 				// A translated value is cached as a new ValueItem, so later lookups of the same
 				// display text are answered locally; an empty result is treated as "no
 				// translation" and is not cached.
@@ -155,7 +155,7 @@ namespace C1.Win.GaldaTia
 			
 			if ( this.OwnerColumn.DropDown != null && this.OwnerColumn.DropDown.ValueTranslate )
 			{
-				string val = this.OwnerColumn.DropDown._GetValue( dispValue );
+				string val = this.OwnerColumn.DropDown.GetValueFromText( dispValue );
 				if ( val.Length > 0 )
 				{
 					ValueItem valItem = new ValueItem(val, dispValue);
@@ -184,7 +184,7 @@ namespace C1.Win.GaldaTia
 			if ( vi == null && this.OwnerColumn.DropDown !=null && this.OwnerColumn.DropDown.ValueTranslate )
 			{
 				string val = "";
-				val = this.OwnerColumn.DropDown._GetDisplayValue(Value);
+				val = this.OwnerColumn.DropDown.GetValueForText(Value);
 
 				if ( val.Length > 0 )
 				{
@@ -1211,7 +1211,7 @@ namespace C1.Win.GaldaTia
 				System.Drawing.Image tempImg = m_disp as System.Drawing.Image;
 				if ( tempImg != null )
 				{
-					m_nImgIdx = this.Owner.OwnerColumn.frame.imageCollection._GetImageEntry(tempImg);
+					m_nImgIdx = this.Owner.OwnerColumn.frame.imageCollection.IndexOfImage(tempImg);
 				}
 				return m_nImgIdx;
 			}

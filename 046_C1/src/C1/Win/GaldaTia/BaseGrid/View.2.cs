@@ -133,7 +133,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					if (col.FilterStrategy != null && col.FilterStrategy.IsActive)
 					{
-						col.FilterStrategy.Reset();
+						col.FilterStrategy.ClearFilter();
 						changed = true;
 					}
 					if (!string.IsNullOrEmpty(col.FilterText))

@@ -525,7 +525,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		if (IsDropDownOpen)
 		{
 			DeleteHandled = IsDropDownRequestedAlt = true;
-			getDropDown().s(key);
+			getDropDown().HandleNavigationKey(key);
 			return true;
 		}
 		return false;
