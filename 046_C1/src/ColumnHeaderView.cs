@@ -102,7 +102,7 @@ class ColumnHeaderView : SplitView
 			C1.Win.GaldaTia.C1DisplayColumn c1DisplayColumn = this.DisplayColumns2[j];
 			if (c1DisplayColumn.Visible)
 			{
-				num += c1DisplayColumn.Height + c1DisplayColumn.ColumnDivider.e;
+				num += c1DisplayColumn.Height + c1DisplayColumn.ColumnDivider.LineWidth;
 			}
 		}
 		if (this.HorizontalScrollBar.Visible)
@@ -289,8 +289,8 @@ class ColumnHeaderView : SplitView
 		C1.Win.GaldaTia.C1DisplayColumn c1DisplayColumn = this.DisplayColumns2[col];
 		// Takes the divider and grid line thickness off the cell, so the content does not paint
 		// over them.
-		rectangle.Height -= c1DisplayColumn.ColumnDivider.e;
-		rectangle.Width -= this.GridLineStyle.e;
+		rectangle.Height -= c1DisplayColumn.ColumnDivider.LineWidth;
+		rectangle.Width -= this.GridLineStyle.LineWidth;
 		return rectangle;
 	}
 	internal override Rectangle GetCellArea(int row, int col)
@@ -440,7 +440,7 @@ class ColumnHeaderView : SplitView
 		this.ResetHostLayout();
 		this.DragState = ModeKind.Idle;
 		Rectangle rectangle = this.GetRowBounds(this.LastHoverColumn);
-		C1.Win.GaldaTia.CancelEventArgs cancelEventArgs = new C1.Win.GaldaTia.CancelEventArgs();
+		System.ComponentModel.CancelEventArgs cancelEventArgs = new System.ComponentModel.CancelEventArgs();
 		this.Grid.RaiseRowResize(cancelEventArgs);
 		if (cancelEventArgs.Cancel)
 		{
@@ -533,7 +533,7 @@ class ColumnHeaderView : SplitView
 	}
 	internal override void PaintMarquee(PaintEventArgs e)
 	{
-		if (this.MarqueeActive && this.IsHostReady && this.Grid.viewManager.ew_ == this && this.ColumnCount > 0)
+		if (this.MarqueeActive && this.IsHostReady && this.Grid.viewManager.ActiveView == this && this.ColumnCount > 0)
 		{
 			C1.Win.GaldaTia.C1DisplayColumn c1DisplayColumn = this.DisplayColumns2[this.CurrentColumn];
 			if (!c1DisplayColumn.Visible)

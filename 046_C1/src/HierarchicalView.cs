@@ -84,7 +84,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                 C1DataColumn c = columns[i];
                 r = CreateDisplayColumn(c);
                 r.Visible = true;
-                DisplayColumns2.a(r);
+                DisplayColumns2.AddDisplayColumn(r);
             }
         }
         ColumnScrollOffset = 0;
@@ -108,7 +108,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                 }
                 if (r == null)
                     r = CreateDisplayColumn(c);
-                DisplayColumns2.a(r);
+                DisplayColumns2.AddDisplayColumn(r);
                 r.Visible = true;
             }
         }
@@ -776,7 +776,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             int h = Rows2[row + i].Height;
             if (h == -1)
                 h = HorizontalScrollValue;
-            r.Height += h + GridLineStyle.e;
+            r.Height += h + GridLineStyle.LineWidth;
         }
 
         return r;
@@ -969,7 +969,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                     Grid.CacheCellValue(rw.LevelValues, c);
                 }
 
-                string col = ActiveEditor.t;
+                string col = ActiveEditor.Text;
                 string val = ActiveEditor.C1EditorGetValue().ToString();
                 if (val.Length < 1)
                     val = col;
@@ -999,7 +999,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             {
                 Rectangle rx = ComputeCellRect(vrow, vcol);
                 rx.Width = ExpandGlyphSize.Width;
-                rx.Height = ExpandGlyphSize.Height + GridLineStyle.e;
+                rx.Height = ExpandGlyphSize.Height + GridLineStyle.LineWidth;
                 // On the first visible row, a click on a span whose owner is scrolled above
                 // toggles the owning row and scrolls it into view.
                 if (rx.Contains(cell))
@@ -1059,7 +1059,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                     bool expanded;
                     if (ShowExpandIcons && CanExpandCellState(row, column, out expanded))
                     {
-                        clipRect.Y += GridLineStyle.e;
+                        clipRect.Y += GridLineStyle.LineWidth;
                         clipRect.Width = ExpandGlyphSize.Width;
                         clipRect.Height = ExpandGlyphSize.Height;
                         DrawExpandIcon(e.Graphics, style, clipRect, !expanded);
@@ -1482,8 +1482,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
     internal override void ResetTopBottomRow2(bool disableEdit = false, bool toggleErrorPrompt = false)
     {
         base.ResetTopBottomRow2(disableEdit, false);
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = false;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = false;
         suppressRefresh = true;
         for (int lvl = 0; lvl < LevelCount; lvl++)
         {
@@ -1493,8 +1493,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         RestoreFilterState();
         ApplyFilterStates();
         ApplyVisibilityFilters();
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = true;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = true;
         suppressRefresh = false;
         // Collapsing can shrink the row list below the current row, in which case the current row
         // goes back to 0.
@@ -1814,8 +1814,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
     /// </summary>
     internal void BuildLevelFilterValues(C1DataColumn dcl, SortedList<object, string> _valuelistall, SortedList<object, string> _valuelistdistinct)
     {
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = false;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = false;
 
         dcl.NeedsRefresh = false;
         dcl.NeedsResort = false;
@@ -1867,8 +1867,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
 
         RefreshLayout3();
 
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = true;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = true;
 
     }
     #endregion
@@ -1882,8 +1882,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
     {
         bool dcls = false;
 
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = false;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = false;
 
         HierarchicalView temp = this;
         if (!temp.relationsBuilt)
@@ -1924,8 +1924,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         temp.suppressRefresh = false;
         temp.RefreshLayout3();
 
-        if (VScrollBar != null && VScrollBar.c.Created)
-            VScrollBar.c.Enabled = true;
+        if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+            VScrollBar.ScrollBarControl.Enabled = true;
 
         return dcls;
 
@@ -1951,7 +1951,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         {
             Grid.SuspendLayout();
             if (Grid.boundRowSource != null)
-                cri = Grid.boundRowSource.av_;
+                cri = Grid.boundRowSource.Position;
             Grid.suppressListChanged = true;
             if (dcl.Level > 0)
             {
@@ -1963,8 +1963,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             {
                 temp.SnapshotExpandStates();
             }
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = false;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = false;
             temp.suppressRefresh = true;
             string[] filters = new string[temp.LevelCount + 1];
 
@@ -2005,15 +2005,15 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             temp.ApplyFilterStates();
             temp.ApplyVisibilityFilters();
             temp.suppressRefresh = false;
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = true;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = true;
             temp.RefreshLayout3();
         }
         finally
         {
             Grid.ResumeLayout();
             if (Grid.boundRowSource != null)
-                Grid.boundRowSource.av_ = cri;
+                Grid.boundRowSource.Position = cri;
             Grid.suppressListChanged = false;
             Grid.EnableFilterEvents();
         }
@@ -2041,7 +2041,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         {
             Grid.SuspendLayout();
             if (Grid.boundRowSource != null)
-                cri = Grid.boundRowSource.av_;
+                cri = Grid.boundRowSource.Position;
             Grid.suppressListChanged = true;
             if (dc.Level > 0)
             {
@@ -2053,8 +2053,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             {
                 temp.SnapshotExpandStates();
             }
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = false;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = false;
             temp.suppressRefresh = true;
             string[] filters = new string[temp.LevelCount + 1];
 
@@ -2097,15 +2097,15 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             temp.ApplyFilterStates();
             temp.ApplyVisibilityFilters();
             temp.suppressRefresh = false;
-            if (VScrollBar != null && VScrollBar.c.Created)
-                VScrollBar.c.Enabled = true;
+            if (VScrollBar != null && VScrollBar.ScrollBarControl.Created)
+                VScrollBar.ScrollBarControl.Enabled = true;
             temp.RefreshLayout3();
         }
         finally
         {
             Grid.ResumeLayout();
             if (Grid.boundRowSource != null)
-                Grid.boundRowSource.av_ = cri;
+                Grid.boundRowSource.Position = cri;
             Grid.suppressListChanged = false;
             Grid.EnableFilterEvents();
         }

@@ -44,7 +44,7 @@ namespace C1.Win.GaldaTia
             int newindex = viewrow;
             // Only data rows stand for a record. Any other row type returns null, even though its
             // view index may happen to be a valid list index.
-            if (vr.RowType == ViewRowTypeEnum.DataRow)
+            if (vr.RowType == RowTypeEnum.DataRow)
             {
                 newindex = vr.DataRowIndex;
                 // The view row's data index is checked against the live source count. This way a
@@ -182,7 +182,7 @@ namespace C1.Win.GaldaTia
                 if (_addRowPending)
                     return AddNewModeEnum.AddNewPending;
 
-                if (_addRow && viewManager.FocusedView.CurrentRow == this.CursorKind())
+                if (allowAddNew && viewManager.ActiveView.CurrentRow == this.CursorKind())
                     return AddNewModeEnum.AddNewCurrent;
                 else
                     return AddNewModeEnum.NoAddNew;
@@ -198,11 +198,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _allowDelete;
+                return allowDeleteRows;
             }
             set
             {
-                _allowDelete = value;
+                allowDeleteRows = value;
             }
         }
 
@@ -215,24 +215,24 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _addRow;
+                return allowAddNew;
             }
             set
             {
                 // Work is done only on an actual change. CheckAddValue updates the view manager
                 // for the new setting, and the control is then repainted.
-                if (_addRow != value)
+                if (allowAddNew != value)
                 {
-                    _addRow = value;
+                    allowAddNew = value;
 
                     if (DesignMode)
                     {
-                        viewManager.CheckAddValue(value);
+                        viewManager.SetRowsSelectable(value);
                         this.Invalidate();
                     }
                     else
                     {
-                        viewManager.CheckAddValue(value);
+                        viewManager.SetRowsSelectable(value);
 
                         this.Invalidate();
                     }
@@ -269,7 +269,7 @@ namespace C1.Win.GaldaTia
             // value.
             get
             {
-                return viewManager.FocusedView.AllowColumnDrag;
+                return viewManager.ActiveView.AllowColumnDrag;
             }
             set
             {
@@ -289,7 +289,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.AllowHeaderClick;
+                return viewManager.ActiveView.AllowHeaderClick;
             }
             set
             {
@@ -310,11 +310,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _allowDrag;
+                return allowDrag;
             }
             set
             {
-                _allowDrag = value;
+                allowDrag = value;
             }
         }
 
@@ -329,7 +329,7 @@ namespace C1.Win.GaldaTia
             get
             {
                 // The getter reports the focused split's value and the setter writes every split.
-                return viewManager.FocusedView.AllowColumnResize;
+                return viewManager.ActiveView.AllowColumnResize;
             }
             set
             {
@@ -400,14 +400,14 @@ namespace C1.Win.GaldaTia
             {
                 // Reads -1 when no data source is bound. Otherwise it reads the source's current
                 // position.
-                return (boundRowSource == null) ? -1 : boundRowSource.CurrentPosition;
+                return (boundRowSource == null) ? -1 : boundRowSource.Position;
             }
             set
             {
                 // Without a bound source the assignment is silently ignored.
                 if (boundRowSource != null)
                 {
-                    boundRowSource.CurrentPosition = value;
+                    boundRowSource.Position = value;
                 }
             }
         }
@@ -494,23 +494,23 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.CurrentColumn;
+                return viewManager.ActiveView.CurrentColumn;
             }
             set
             {
                 // The target split, row and column go to positionRecorder before the cancelable
                 // event is raised. DestinationSplit, DestinationRow and DestinationCol read from
                 // that same recorder.
-                positionRecorder.Record(splitCollection.IndexOf(viewManager.FocusedView), viewManager.FocusedView.CurrentRow, value);
+                positionRecorder.Record(splitCollection.IndexOf(viewManager.ActiveView), viewManager.ActiveView.CurrentRow, value);
                 RowChangePending = false;
 
                 // The old column must be captured before SelectColumn moves the focus, because
                 // RowColChange reports it.
-                int oldCol = viewManager.FocusedView.CurrentColumn;
+                int oldCol = viewManager.ActiveView.CurrentColumn;
                 // BeforeRowColChange is raised only when IsNewColumn says the target is a
                 // different column. A cancel returns here with the column unchanged, but after the
                 // recorder update and the RowChangePending reset above.
-                if (viewManager.FocusedView.IsNewColumn(value))
+                if (viewManager.ActiveView.IsNewColumn(value))
                 {
                     CancelEventArgs ce = new CancelEventArgs();
                     this.RaiseBeforeRowColChange(ce);
@@ -518,13 +518,13 @@ namespace C1.Win.GaldaTia
                         return;
                 }
 
-                viewManager.FocusedView.SelectColumn(value, false);
+                viewManager.ActiveView.SelectColumn(value, false);
 
                 // RowColChange fires only when the column really changed. Its arguments carry the
                 // current row and the previous column.
                 if (oldCol != value)
                 {
-                    this.RaiseRowColChange(new RowColChangeEventArgs(viewManager.FocusedView.CurrentRow, oldCol));
+                    this.RaiseRowColChange(new RowColChangeEventArgs(viewManager.ActiveView.CurrentRow, oldCol));
                 }
             }
         }
@@ -565,7 +565,7 @@ namespace C1.Win.GaldaTia
             {
                 // Null when the focused split has no active editor. Otherwise it is the editor's
                 // inner text box.
-                return (FocusedSplit.ActiveEditor == null) ? null : FocusedSplit.ActiveEditor.textbox;
+                return (FocusedSplit.ActiveEditor == null) ? null : FocusedSplit.ActiveEditor.HostControl;
             }
         }
 
@@ -579,7 +579,7 @@ namespace C1.Win.GaldaTia
             {
                 // The focused view is cast to Split, so it must always be one of the grid's
                 // splits.
-                return (Split)viewManager.FocusedView;
+                return (Split)viewManager.ActiveView;
             }
         }
 
@@ -744,7 +744,7 @@ namespace C1.Win.GaldaTia
                     if (pendingCellValues.Count > 0 || _addRowPending)
                     {
                         pendingCellValues.Clear();
-                        viewManager.FocusedView.FinishCellEdit();
+                        viewManager.ActiveView.FinishCellEdit();
 
                         if (_addRowPending)
                             CancelPendingInsert();
@@ -753,7 +753,7 @@ namespace C1.Win.GaldaTia
 
                         // The view manager is told about the current record so that it refreshes
                         // the discarded values.
-                        viewManager.RecordChanged(boundRowSource.CurrentPosition);
+                        viewManager.ScrollRowToTop(boundRowSource.Position);
                     }
                 }
             }
@@ -807,23 +807,23 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.IsEditing;
+                return viewManager.ActiveView.IsEditing;
             }
             set
             {
                 // Nothing happens when the requested state already holds. Entering edit feeds a
                 // null character to HandleKeyPress, then calls CommitEdit(false). Leaving edit
                 // goes through ExitEdit.
-                if (viewManager.FocusedView.IsEditing != value)
+                if (viewManager.ActiveView.IsEditing != value)
                 {
                     if (value)
                     {
-                        viewManager.FocusedView.HandleKeyPress((char)0, false, false);
-                        viewManager.FocusedView.CommitEdit(false);
+                        viewManager.ActiveView.HandleKeyPress((char)0, false, false);
+                        viewManager.ActiveView.CommitEdit(false);
                     }
                     else
                     {
-                        viewManager.FocusedView.ExitEdit();
+                        viewManager.ActiveView.ExitEdit();
                     }
                 }
             }
@@ -839,11 +839,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _editDropDown;
+                return editDropDown;
             }
             set
             {
-                _editDropDown = value;
+                editDropDown = value;
             }
         }
 
@@ -856,14 +856,14 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _emptyRows;
+                return emptyRows;
             }
             set
             {
                 // Repaint happens only on change. The extra rows are drawn but add no records.
-                if (_emptyRows != value)
+                if (emptyRows != value)
                 {
-                    _emptyRows = value;
+                    emptyRows = value;
                     this.Invalidate();
                 }
             }
@@ -894,7 +894,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.HasSplitColumns;
+                return viewManager.ActiveView.HasSplitColumns;
             }
             set
             {
@@ -918,11 +918,11 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return _exposeCellMode;
+                return exposeCellMode;
             }
             set
             {
-                _exposeCellMode = value;
+                exposeCellMode = value;
             }
         }
 
@@ -936,7 +936,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.AllowRowSizing3;
+                return viewManager.ActiveView.AllowRowSizing3;
             }
             set
             {
@@ -961,7 +961,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.RepaintSuspended;
+                return viewManager.ActiveView.RepaintSuspended;
             }
             set
             {
@@ -1048,7 +1048,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.GetFirstVisibleColumn(false);
+                return viewManager.ActiveView.GetFirstVisibleColumn(false);
             }
             set
             {
@@ -1069,7 +1069,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.Marquee;
+                return viewManager.ActiveView.Marquee;
             }
             set
             {
@@ -1081,7 +1081,7 @@ namespace C1.Win.GaldaTia
                 // At run time the floating editor of the focused split is refreshed to follow the
                 // new marquee. At design time there is no live editor to update.
                 if (!DesignMode)
-                    viewManager.FocusedView.UpdateFloatingEditor(false);
+                    viewManager.ActiveView.UpdateFloatingEditor(false);
             }
         }
 
@@ -1093,7 +1093,7 @@ namespace C1.Win.GaldaTia
         {
             get
             {
-                return viewManager.FocusedView.Marquee2;
+                return viewManager.ActiveView.Marquee2;
             }
             set
             {
@@ -1164,7 +1164,7 @@ namespace C1.Win.GaldaTia
         /// </summary>
         protected bool ShouldSerializePictureCurrentRow()
         {
-            return !Glyphs.IsDefaultGlyph(GlyphType.CurrentRow);
+            return !Glyphs.UsesDefaultGlyph(GlyphType.CurrentRow);
         }
         protected void ResetPictureCurrentRow()
         {
@@ -1197,7 +1197,7 @@ namespace C1.Win.GaldaTia
         /// </summary>
         protected bool ShouldSerializePictureModifiedRow()
         {
-            return !Glyphs.IsDefaultGlyph(GlyphType.ModifiedRow);
+            return !Glyphs.UsesDefaultGlyph(GlyphType.ModifiedRow);
         }
         protected void ResetPictureModifiedRow()
         {

@@ -204,7 +204,7 @@ namespace C1.Win.GaldaTia
 
 			this.InitStyles();
 
-			m_typeCode = Type.GetTypeCode(d.DataType);
+			m_typeCode = Type.GetTypeCode(d.ColumnType);
 			this.AlignStyles();
 			size.Height = rowHeight > 0 ? rowHeight : GridView.HorizontalScrollValue;
 
@@ -326,7 +326,7 @@ namespace C1.Win.GaldaTia
 				showFilterButtonStyle = Style.CreateChildStyle(null, value);
 				showFilterButtonStyle.ConditionsEnabled = value.ConditionsEnabled;
 				showFilterButtonStyle.meName = showFilterButtonStyle.Name;
-				showFilterButtonStyle.SetParentName(showFilterButtonStyle.Parent.dataHolder);
+				showFilterButtonStyle.SetParentName(showFilterButtonStyle.Parent.Name);
 			}
 			showFilterButtonStyle.AttachFrame(GridView.Grid);
 		}
@@ -367,8 +367,8 @@ namespace C1.Win.GaldaTia
 			}
 
 			// make sure we don't have a null m_dataCol reference...
-			m_dataCol = GridView.Grid.RawDataSource[m_dataColIndex];
-			m_typeCode = Type.GetTypeCode(m_dataCol.DataType);
+			m_dataCol = GridView.Grid.columnCollection[m_dataColIndex];
+			m_typeCode = Type.GetTypeCode(m_dataCol.ColumnType);
 			isUnbound = false;
 			// Handlers are attached again here without first being removed. Calling Rebind on a
 			// column whose handlers are already attached means each change is reported more than
@@ -413,14 +413,14 @@ namespace C1.Win.GaldaTia
 				{
                     // The handlers are removed before the styles are taken out of the grid's style
                     // store, so no change notification can reach a column that is being disposed.
-                    m_captionStyle.Changed -= new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-                    m_curHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-                    m_defaultHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-                    m_normalStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
-                    m_footingStyle.Changed -= new Style.DisplayColumnStyleChanged(FooterStyleChanged);
-					m_groupFooterStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
-					m_groupHeaderStyle.Changed -= new Style.DisplayColumnStyleChanged(StyleChanged);
-					m_conColDiv.LineChanged2 -= new GridLines.ColumnDividerChangedHandler(ColumnDividerChanged);
+                    m_captionStyle.Changed -= new Style.StyleChangedHandler(HeadingStyleChanged);
+                    m_curHeaderStyle.Changed -= new Style.StyleChangedHandler(HeadingStyleChanged);
+                    m_defaultHeaderStyle.Changed -= new Style.StyleChangedHandler(HeadingStyleChanged);
+                    m_normalStyle.Changed -= new Style.StyleChangedHandler(StyleChanged);
+                    m_footingStyle.Changed -= new Style.StyleChangedHandler(FooterStyleChanged);
+					m_groupFooterStyle.Changed -= new Style.StyleChangedHandler(StyleChanged);
+					m_groupHeaderStyle.Changed -= new Style.StyleChangedHandler(StyleChanged);
+					m_conColDiv.LineChanged2 -= new GridLines.LineChangedHandler(ColumnDividerChanged);
 
                     if (GridView != null && GridView.Grid != null)
                     {
@@ -430,49 +430,49 @@ namespace C1.Win.GaldaTia
 						if (!m_captionStyle.isBuiltIn && m_captionStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_captionStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_captionStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_curHeaderStyle.isBuiltIn && m_curHeaderStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_curHeaderStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_curHeaderStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_defaultHeaderStyle.isBuiltIn && m_defaultHeaderStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_defaultHeaderStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_defaultHeaderStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_normalStyle.isBuiltIn && m_normalStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_normalStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_normalStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_footingStyle.isBuiltIn && m_footingStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_footingStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_footingStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_showFilterButtonStyle.isBuiltIn && m_showFilterButtonStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_showFilterButtonStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_showFilterButtonStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_groupFooterStyle.isBuiltIn && m_groupFooterStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_groupFooterStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_groupFooterStyle.Name);
 							}
 							catch (Exception) { }
 						if (!m_groupHeaderStyle.isBuiltIn && m_groupHeaderStyle.store != null)
 							try
 							{
-								GridView.Grid.RawStyles.RemoveStyle(m_groupHeaderStyle.Name);
+								GridView.Grid.styleMap.RemoveStyle(m_groupHeaderStyle.Name);
 							}
 							catch (Exception) { }
                     }
@@ -499,14 +499,14 @@ namespace C1.Win.GaldaTia
 		}
 		private void InitStyleEvents()
 		{
-            m_captionStyle.Changed += new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-            m_curHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-            m_defaultHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(HeadingStyleChanged);
-            m_normalStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
-            m_footingStyle.Changed += new Style.DisplayColumnStyleChanged(FooterStyleChanged);
-            m_groupFooterStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
-            m_groupHeaderStyle.Changed += new Style.DisplayColumnStyleChanged(StyleChanged);
-			m_conColDiv.LineChanged2 += new GridLines.ColumnDividerChangedHandler(ColumnDividerChanged);
+            m_captionStyle.Changed += new Style.StyleChangedHandler(HeadingStyleChanged);
+            m_curHeaderStyle.Changed += new Style.StyleChangedHandler(HeadingStyleChanged);
+            m_defaultHeaderStyle.Changed += new Style.StyleChangedHandler(HeadingStyleChanged);
+            m_normalStyle.Changed += new Style.StyleChangedHandler(StyleChanged);
+            m_footingStyle.Changed += new Style.StyleChangedHandler(FooterStyleChanged);
+            m_groupFooterStyle.Changed += new Style.StyleChangedHandler(StyleChanged);
+            m_groupHeaderStyle.Changed += new Style.StyleChangedHandler(StyleChanged);
+			m_conColDiv.LineChanged2 += new GridLines.LineChangedHandler(ColumnDividerChanged);
 		}
 		private void FireColumnChanged()
 		{
@@ -731,8 +731,8 @@ namespace C1.Win.GaldaTia
 					m_allowExpressionEditing = value;
 					if(m_allowExpressionEditing == true && DataColumn != null)
 					{
-						if(DataColumn.grid != null && DataColumn.grid.ExpressionEditors == null)
-						DataColumn.grid.AddEventHandler(BoolMode.Editor2);
+						if(DataColumn.frame != null && DataColumn.frame.ExpressionEditors == null)
+						DataColumn.frame.CreateExpressionEditor(BoolMode.Editor2);
 					}
 					if(GridView != null)
 					{
@@ -1444,7 +1444,7 @@ namespace C1.Win.GaldaTia
 				{
 					return -1;
 				}
-				return GridView.Grid.RawDataSource.IndexOf(m_dataCol);
+				return GridView.Grid.columnCollection.IndexOf(m_dataCol);
 			}
 			set
 			{
@@ -1643,7 +1643,7 @@ namespace C1.Win.GaldaTia
 				{
 					return typeof (string);
 				}
-				return DataColumn.DataType;
+				return DataColumn.ColumnType;
 
 			}
 		}

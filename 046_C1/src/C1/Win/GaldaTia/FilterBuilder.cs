@@ -214,7 +214,7 @@ namespace C1.Win.GaldaTia
 
 			if (filter.IsFilterable && filter.DefaultFilter.IsVisible)
 			{
-				string filterString = filter.DefaultFilter.FormatFilterText(display_col.DataColumn.DataField, display_col.DataColumn.DataType, display_col.DataColumn.NumberFormat);
+				string filterString = filter.DefaultFilter.FormatFilterText(display_col.DataColumn.DataField, display_col.DataColumn.ColumnType, display_col.DataColumn.NumberFormat);
 				if (!String.IsNullOrEmpty(filterString))
 				{
 					if (sb.Length > 0)
@@ -263,11 +263,11 @@ namespace C1.Win.GaldaTia
 
 		private void ProcessColumnFilter(C1DisplayColumn display_col)
 		{
-			string filterNoneLabel = display_col.GridView.GetColumnFilterNoneLabel();
-			string filterBlanksLabel = display_col.GridView.GetColumnFilterBlanksLabel();
+			string filterNoneLabel = display_col.GridView.GetNullText();
+			string filterBlanksLabel = display_col.GridView.GetEmptyText();
 
 			C1DataColumn dc = display_col.DataColumn;
-			bool columnIsString = dc.DataType == typeof(string);
+			bool columnIsString = dc.ColumnType == typeof(string);
 			List<object> values = new List<object>();
 			AddFilterValues(dc, values);
 			StringBuilder filterString = new StringBuilder();
@@ -325,7 +325,7 @@ namespace C1.Win.GaldaTia
 					bool valueFromTranslatedValueColumnIsNumeric = false;
 					if (dc.ValueItems.Translate)
 					{
-						dc.ValueItems.Translate_OUT(v, out v);
+						dc.ValueItems.TryGetValueFromDisplay(v, out v);
 
 						//If the value of translated (Display) column is not the key value and it is not empty,
 						//then the filter duplicate shall be applied to the value of translated (Display) column.
@@ -368,7 +368,7 @@ namespace C1.Win.GaldaTia
 			}
 			else if (filterString.Length > 0)
 			{
-				if (dc.DataType != typeof(TimeSpan))
+				if (dc.ColumnType != typeof(TimeSpan))
 				{
 					filterString.Insert(0, String.Format("[{0}] IN (", dc.DataField));
 				}
@@ -415,7 +415,7 @@ namespace C1.Win.GaldaTia
 			else if (values.Contains(filterNoneLabel))
 			{
 				string s = string.Empty;
-				if (dc.ValueItems.Translate_OUT(s, out s))
+				if (dc.ValueItems.TryGetValueFromDisplay(s, out s))
 				{
 					// When the none label is chosen and the empty value translates to display
 					// text, that text is matched as an ordinary value instead of a null test.
@@ -460,7 +460,7 @@ namespace C1.Win.GaldaTia
 			float valueSingle;
 			long valueInt64;
 
-			TypeCode val_type = Type.GetTypeCode(dc.DataType);
+			TypeCode val_type = Type.GetTypeCode(dc.ColumnType);
 			switch (val_type)
 			{
 				case TypeCode.String:
@@ -643,7 +643,7 @@ namespace C1.Win.GaldaTia
 					break;
 
 				default:
-					if (dc.DataType == typeof(TimeSpan))
+					if (dc.ColumnType == typeof(TimeSpan))
 					{
 						TimeSpan time;
 						if (TimeSpan.TryParse(v, out time))
@@ -675,12 +675,12 @@ namespace C1.Win.GaldaTia
 				}
 
 				// convert back to string
-				if (isLike && dc.DataType != typeof(string))
+				if (isLike && dc.ColumnType != typeof(string))
 				{
 					// LIKE on a non-string column needs the column converted to text first.
 					filterString.AppendFormat("CONVERT([{0}], System.String) {1}", dc.DataField, BuildWildcardSql(dc, v));
 				}
-				else if (dc.DataType != typeof(TimeSpan))
+				else if (dc.ColumnType != typeof(TimeSpan))
 				{
 					filterString.AppendFormat("[{0}] {1} {2}", dc.DataField, op, v);
 				}
@@ -824,7 +824,7 @@ namespace C1.Win.GaldaTia
 				bracket = true;
 			}
 
-			if (Type.GetTypeCode(dc.DataType) == TypeCode.String)
+			if (Type.GetTypeCode(dc.ColumnType) == TypeCode.String)
 			{
 				if (containsNone && containsBlank)
 				{

@@ -57,7 +57,7 @@ namespace C1.Win.GaldaTia
             // Serialization follows the glyph table's default flag rather than an image
             // comparison. This property has no DefaultValue attribute, so this method and
             // ResetPictureAddnewRow decide designer behavior.
-            return (Glyphs.IsDefaultGlyph(GlyphType.AddNewRow) == false);
+            return (Glyphs.UsesDefaultGlyph(GlyphType.AddNewRow) == false);
 		}
 
         /// <summary>
@@ -634,7 +634,7 @@ namespace C1.Win.GaldaTia
                 // mode off stores false on each split and runs no layout pass here.
                 if (value && (this.DesignMode == false))
                 {
-                    viewManager.ApplySpringMode();
+                    viewManager.AdjustAllViews();
                 }
             }
         }
@@ -872,7 +872,7 @@ namespace C1.Win.GaldaTia
 					// PrepareHierarchical runs before the mode changes and before RebuildViews, so
 					// the rebuild sees the prepared view manager.
 					if (value == DataViewEnum.Hierarchical)
-						viewManager.PrepareHierarchical();
+						viewManager.ClearEditState();
 
 					if (value == DataViewEnum.MultipleLinesFixed)
 					{
@@ -902,7 +902,7 @@ namespace C1.Win.GaldaTia
 					if ((value == DataViewEnum.Inverted) || (value == DataViewEnum.Form))
 					{
 						if (ViewRowHeight > 0)
-							viewManager.SetViewRowHeight(ViewRowHeight);
+							viewManager.SetDisplayColumnHeight(ViewRowHeight);
 					}
 
 					// Runs after RebuildViews so the rebuilt splits get their sub-lines. The
@@ -1198,14 +1198,14 @@ namespace C1.Win.GaldaTia
 		{
 			get
 			{
-				return currentRowState.MaintainCurrency;
+				return currentRowState.isTracking;
 			}
 			set
 			{
 				// Writes to the shared current-row state only when the value changes.
-				if (value != currentRowState.MaintainCurrency)
+				if (value != currentRowState.isTracking)
 				{
-					currentRowState.MaintainCurrency = value;
+					currentRowState.isTracking = value;
 				}
 			}
 		}

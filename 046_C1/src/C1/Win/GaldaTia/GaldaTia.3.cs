@@ -112,7 +112,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				pendingLayout = value;
-				viewManager.bAlternatingRows(value);
+				viewManager.SetAllowUpdates(value);
 				Invalidate();
 			}
 		}
@@ -123,7 +123,7 @@ namespace C1.Win.GaldaTia
 		[DefaultValue( RowSizingEnum.AllRows), C1Category("Behavior"), C1Description("GaldaTia.AllowRowSizing", "Controls interactive row resizing"), C1.Win.GaldaTia.Design.Layout]
 		public RowSizingEnum AllowRowSizing
 		{
-			get{return viewManager.s_splitNormal.RowSizing;}
+			get{return viewManager.ActiveView.RowSizing;}
 			// The setter writes every split, while the getter reads only s_splitNormal. A split
 			// changed on its own afterwards can differ from what this property reports.
 			set{foreach(Split split in Splits) split.AllowRowSizing = value;}
@@ -139,7 +139,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				preserveSplitHeights = value;
-				viewManager.bAllowHorizontalSplit = value;
+				viewManager.BottomEdgeFlag = value;
 			}
 		}
 
@@ -153,7 +153,7 @@ namespace C1.Win.GaldaTia
 			set
 			{
 				preserveSplitWidths = value;
-				viewManager.bAllowVerticalSplit = value;
+				viewManager.RightEdgeFlag = value;
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace C1.Win.GaldaTia
 				// view. In other views it takes effect on a later switch.
 				if(dataViewMode == DataViewEnum.Form || dataViewMode == DataViewEnum.Inverted)
 				{
-					viewManager.RefreshScrollBars();
+					viewManager.RecalcScrollBars();
 					viewManager.Build();
 					Invalidate();
 				}
@@ -223,7 +223,7 @@ namespace C1.Win.GaldaTia
 				reserveIndexThree = value;
 				if(dataViewMode == DataViewEnum.Form || dataViewMode == DataViewEnum.Inverted)
 				{
-					viewManager.SetDefaultRowHeight(value);
+					viewManager.SetDisplayColumnHeight(value);
 					viewManager.Build();
 					Invalidate();
 				}
@@ -266,7 +266,7 @@ namespace C1.Win.GaldaTia
 			// When nothing is bound this does nothing, and the flag is not set. Otherwise
 			// list-change handling stays suppressed until ResumeBinding clears the flag.
 			suppressListChanged = true;
-			boundRowSource.SuspendCurrencyChanges();
+			boundRowSource.SuspendBinding();
 		}
     /// <summary>
     /// Resumes data binding notification from the datasource
@@ -280,7 +280,7 @@ namespace C1.Win.GaldaTia
 			{
 				if(boundRowSource != null)
 				{
-					boundRowSource.ResumeCurrencyChanges();
+					boundRowSource.ResumeBinding();
 					// The cached list data is dropped before RebuildRows, so rows are built from
 					// the list as it stands after the suspension.
 					ClearBindingListCache();
@@ -335,7 +335,7 @@ namespace C1.Win.GaldaTia
 			{
 				try
 				{
-					ViewRow rowView = viewManager.s_splitNormal.Rows2[row];
+					ViewRow rowView = viewManager.ActiveView.Rows2[row];
 					if(rowView is GroupRow) return -1;
 					return rowView.Index;
 				}
@@ -475,7 +475,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RowTop", "Returns the Y position of a row's top border")]
 		public int RowTop(int row)
 		{
-			return viewManager.s_splitNormal.GetRowTop(row);
+			return viewManager.ActiveView.GetRowTop(row);
 		}
 		/// <summary>
 		/// Scrolls the grid data area by the specified number of rows and columns
@@ -504,7 +504,7 @@ namespace C1.Win.GaldaTia
 			SetActiveCell(0, 0);
 			SetActiveCell(row, col);
 
-			viewManager.s_splitNormal.ApplyToCellRange(row, col, rowCount, colCount);
+			viewManager.ActiveView.ApplyToCellRange(row, col, rowCount, colCount);
 
 			// ScrollGrid takes columns first and then rows, which matches passing col and then
 			// row.
@@ -697,7 +697,7 @@ namespace C1.Win.GaldaTia
 			// the flag toggles.
 			isDeleting = true;
 			if(boundRowSource != null)
-				boundRowSource.RemoveAt(boundRowSource.Position);
+				boundRowSource.RemoveItemAt(boundRowSource.Position);
 			isDeleting = false;
 		}
 
@@ -862,8 +862,8 @@ namespace C1.Win.GaldaTia
 		{
 			// The current row is taken from the normal split, not from whichever split holds
 			// focus.
-			int row = viewManager.s_splitNormal.CurrentRow;
-			viewManager.RefreshRow(row);
+			int row = viewManager.ActiveView.CurrentRow;
+			viewManager.ScrollRowToTop(row);
 		}
 		/// <summary>
 		/// Repaints the specified row
@@ -871,7 +871,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RefreshRow2", "Repaints the specified row")]
 		public void RefreshRow(int row)
 		{
-			viewManager.RefreshRow(row);
+			viewManager.ScrollRowToTop(row);
 		}
 		/// <summary>
 		/// Repaints the current column
@@ -879,8 +879,8 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RefreshCol", "Repaints the current column")]
 		public void RefreshCol()
 		{
-			C1DataColumn dataCol = viewManager.s_splitNormal.DisplayColumns2[Col].m_dataCol;
-			viewManager.s_splitNormal.RemoveColumn(dataCol);
+			C1DataColumn dataCol = viewManager.ActiveView.DisplayColumns2[Col].m_dataCol;
+			viewManager.ActiveView.RemoveColumn(dataCol);
 		}
 
 		/// <summary>
@@ -918,12 +918,12 @@ namespace C1.Win.GaldaTia
 		{
 			// Outside GroupBy view this does nothing. Sub-rows are not expanded.
 			if(DataView == DataViewEnum.GroupBy)
-				viewManager.GroupRowExpand(row, false);
+				viewManager.ExpandGroupRowAll(row, false);
 		}
     public void ExpandGroupRow(int row, bool expandSubRows)
     {
       if (DataView == DataViewEnum.GroupBy)
-        viewManager.GroupRowExpand(row, expandSubRows);
+        viewManager.ExpandGroupRowAll(row, expandSubRows);
 		}
 		/// <summary>
 		/// Collapses the given row in GroupBy DataView
@@ -933,7 +933,7 @@ namespace C1.Win.GaldaTia
 		public void CollapseGroupRow(int row)
 		{
 			if(DataView == DataViewEnum.GroupBy)
-				viewManager.GroupRowCollapse(row);
+				viewManager.CollapseGroupRowAll(row);
 		}
 
 		/// <summary>
@@ -943,7 +943,7 @@ namespace C1.Win.GaldaTia
 		public int GetBand(int columnIndex)
 		{
 			// Views other than Hierarchical always report band 0.
-			if(DataView == DataViewEnum.Hierarchical) return ((HierarchicalView)viewManager.s_splitNormal).GetBandLevel(columnIndex);
+			if(DataView == DataViewEnum.Hierarchical) return ((HierarchicalView)viewManager.ActiveView).GetBandLevel(columnIndex);
 			return 0;
 		}
 
@@ -957,11 +957,11 @@ namespace C1.Win.GaldaTia
 			if(DataView != DataViewEnum.Hierarchical) return this[row];
 			else
 			{
-				HierarchicalView.HierarchyRow hRow = viewManager.s_splitNormal.Rows2[row] as HierarchicalView.HierarchyRow;
+				HierarchicalView.HierarchyRow hRow = viewManager.ActiveView.Rows2[row] as HierarchicalView.HierarchyRow;
 				// LevelValues[0] indexes the top-level row. For band > 0 the child list is
 				// resolved along the row's path. If that list is null or empty, the band-0 row is
 				// returned instead.
-				object ret = boundRowSource.m_currentRow_[hRow.LevelValues[0]];
+				object ret = boundRowSource.List[hRow.LevelValues[0]];
 				if(ret != null)
 				{
 					if(band == 0) return ret;
@@ -982,7 +982,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.RowExpanded", "Returns true if the given band is in the expanded state")]
 		public bool RowExpanded(int band)
 		{
-			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.s_splitNormal).IsLevelExpanded(band);
+			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.ActiveView).IsLevelExpanded(band);
 		}
 
 		/// <summary>
@@ -991,7 +991,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.CollapseBand", "Collapses the given band for all splits that shares common VerticalScrollGroup with current split.")]
 		public bool CollapseBand(int band)
 		{
-			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.s_splitNormal).ExpandLevel(band);
+			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.ActiveView).ExpandLevel(band);
 		}
 
 		/// <summary>
@@ -1000,7 +1000,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.ExpandBand", "Expands the given band")]
 		public bool ExpandBand(int band)
 		{
-			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.s_splitNormal).CollapseLevel(band);
+			return DataView == DataViewEnum.Hierarchical && ((HierarchicalView)viewManager.ActiveView).CollapseLevel(band);
 		}
 
 		/// <summary>
@@ -1009,7 +1009,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.CollapseChild", "Closes the Child Grid")]
 		public void CollapseChild()
 		{
-			(viewManager.s_splitNormal as Split).AllowsEdit();
+			(viewManager.ActiveView as Split).AllowsEdit();
 		}
 
 		/// <summary>
@@ -1018,7 +1018,7 @@ namespace C1.Win.GaldaTia
 		[C1Description("GaldaTia.ExpandChild", "Displays the Child Grid")]
 		public void ExpandChild()
 		{
-			(viewManager.s_splitNormal as Split).ShowChildGrid();
+			(viewManager.ActiveView as Split).ShowChildGrid();
 		}
 
 		/// <summary>

@@ -431,7 +431,7 @@ namespace C1.Win.GaldaTia
 		public void BeginUpdate()
         {
 			_updating = true;
-			this.VScrollBar.sb.Enabled = false;
+			this.VScrollBar.ScrollBarControl.Enabled = false;
 		}
         
 		/// <summary>
@@ -451,7 +451,7 @@ namespace C1.Win.GaldaTia
 		public void EndUpdate()
         {
 			_updating = false;
-			this.VScrollBar.sb.Enabled = true;
+			this.VScrollBar.ScrollBarControl.Enabled = true;
 			this.Refresh();
 		}
 
@@ -467,7 +467,7 @@ namespace C1.Win.GaldaTia
 			bool status = true;
 			lasttext = this.FilterText;
 			lastFilterText = this.ControlCaptionText;
-			lastpos = this.boundRowSource != null ? this.boundRowSource.SelectionStart : 0;
+			lastpos = this.boundRowSource != null ? this.boundRowSource.Position : 0;
 
 			try
 			{
@@ -509,7 +509,7 @@ namespace C1.Win.GaldaTia
 			{
 				ResumeLayout();
 				if (this.boundRowSource != null) 
-					this.boundRowSource.SelectionStart = lastpos;
+					this.boundRowSource.Position = lastpos;
 				suppressListChanged = false;
 				this.EnableFilterEvents();
 			}
@@ -1037,15 +1037,15 @@ namespace C1.Win.GaldaTia
 			private set { apq = value; }
 		}
         /// <summary>
-        /// The font is reset only while it still equals the stored value apr, and apr is cleared
+        /// The font is reset only while it still equals the stored value headingFont, and headingFont is cleared
         /// either way.
         /// </summary>
-        private void ResetForeColor()
+        private void ResetThemeFont()
 		{
-			if (Object.Equals(this.Font, apr))
+			if (Object.Equals(this.Font, headingFont))
 				ResetFont();
 
-			apr = null;
+			headingFont = null;
         }
     }
 }

@@ -73,6 +73,17 @@ namespace C1.Win.GaldaTia
 		/// </summary>
 		internal System.Drawing.Rectangle dragStartBounds = System.Drawing.Rectangle.Empty;
 		internal const int GroupAreaPadding = 6;
+		private bool _addRowPending;
+		private bool _modifiedBookmarkArray;
+		private bool isSettingValue;
+		private bool batchUpdating;
+		private bool isRangeSelected;
+		private bool _saving;
+		internal object _theme;
+		internal bool skipExpand;
+		internal ThemeReader _themeReader;
+		private ThemeReader app;
+		private object apq;
 		internal int[] groupedColumnIndexes = null;
 		internal bool sortRequested = false, groupLayoutDirty = false;
 		private C1.Win.GaldaTia.Util.Localization.Language language;
@@ -155,8 +166,8 @@ namespace C1.Win.GaldaTia
 				view.HasColumnHeaders = columnHeaders;
 				view.HasFooter = columnFooters;
 			}
-			this.viewManager.PreserveSplitHeights = preserveSplitHeights;
-			this.viewManager.PreserveSplitWidths = preserveSplitWidths;
+			this.viewManager.BottomEdgeFlag = preserveSplitHeights;
+			this.viewManager.RightEdgeFlag = preserveSplitWidths;
 			if (groupedColumnIndexes != null)
 			{
 				int i = 0, length = groupedColumnIndexes.Length;
@@ -212,7 +223,7 @@ namespace C1.Win.GaldaTia
 			if (other.VerticalBar != null)
 			{
 				view.SetTopRow(other.VerticalBar.Value);
-				view.VerticalBar.Range = other.VerticalBar.Range;
+				view.VerticalBar.Maximum = other.VerticalBar.Maximum;
 				view.VerticalBar.Value = other.VerticalBar.Value;
 			}
 			CreateEditorOverlay();
@@ -237,7 +248,7 @@ namespace C1.Win.GaldaTia
 			// follows the replacement.
 			for (int i = 0; i < splitCollection.RowCount; i++)
 			{
-				for (int j = 0; j < splitCollection.ColumnCount; j++)
+				for (int j = 0; j < splitCollection.colTotal; j++)
 				{
 					C1.Win.GaldaTia.BaseGrid.View view = splitCollection[i, j];
 					global::C1.Win.GaldaTia.BaseGrid.View vw = null;
@@ -270,13 +281,13 @@ namespace C1.Win.GaldaTia
 					view.Dispose(true);
 					splitCollection[i, j] = (C1.Win.GaldaTia.Split)vw;
 					viewManager.ResetViews();
-					if (viewManager.CurrentView == view)
-						viewManager.SetCurrentView(vw);
+					if (viewManager.ActiveView == view)
+						viewManager.SetActiveView(vw);
 				}
 			}
 			base.UpdateLayout();
 			CreateEditorOverlay();
-			viewManager.SetFlatMode(flatModeValue);
+			viewManager.ApplyFlatMode(flatModeValue);
 		}
 
 
@@ -325,7 +336,39 @@ namespace C1.Win.GaldaTia
 				foreach (C1.Win.GaldaTia.BaseGrid.View v in this.splitCollection)
 					v.UpdateColumnSizeRatios();
 			FinishInitialization();
-			this.RecalculateLayout();
+			this.viewManager.RecalculateLayout();
+		}
+
+		/// <summary>
+		/// Rows are grouped again after the grouped columns or their order change.
+		/// </summary>
+		internal void UpdateGroupedView()
+		{
+			RebuildRows(true);
+		}
+
+		/// <summary>
+		/// Grouping loaded with the layout takes effect once initialization has finished.
+		/// </summary>
+		private void FinishInitialization()
+		{
+			if (dataViewMode == DataViewEnum.GroupBy && groupedColumns.Count > 0)
+				UpdateGroupedView();
+		}
+
+		/// <summary>
+		/// Styles fetched for cells under the previous theme are dropped, so cells are styled again.
+		/// </summary>
+		private void ResetViewGridStyles()
+		{
+			foreach (C1.Win.GaldaTia.BaseGrid.View view in splitCollection)
+				view.ClearFetchedStyles();
+		}
+
+		private void SetActiveCell(int row, int col)
+		{
+			Row = row;
+			Col = col;
 		}
 
 		internal void ReleaseCapture()
@@ -553,7 +596,7 @@ namespace C1.Win.GaldaTia
 			{
 				System.Drawing.Point pt = Control.MousePosition;
 				pt = PointToClient(pt);
-				GroupByView gvw = viewManager.GetViewAt(pt) as GroupByView;
+				GroupByView gvw = viewManager.ViewAtPoint(pt) as GroupByView;
 				if (gvw != null)
 					gvw.BeginColumnDrag(pt, groupedColumns[draggedGroupIndex]);
 			}
@@ -699,7 +742,7 @@ namespace C1.Win.GaldaTia
 			{
 				System.Drawing.Point pt = Control.MousePosition;
 				pt = PointToClient(pt);
-				GroupByView gvw = viewManager.GetViewAt(pt) as GroupByView;
+				GroupByView gvw = viewManager.ViewAtPoint(pt) as GroupByView;
 				if (gvw != null)
 				{
 					C1DataColumn colGroupped = groupedColumns[draggedGroupIndex];
@@ -770,7 +813,7 @@ namespace C1.Win.GaldaTia
 			// Nothing is armed when column moving is off or the current cell cannot leave edit
 			// mode.
 			if (!AllowColMove) return;
-			if (!viewManager.CurrentView.ExitEdit()) return;
+			if (!viewManager.ActiveView.ExitEdit()) return;
 
 			this.draggedGroupIndex = b;
 			this.dragStartPoint = a;
@@ -797,7 +840,7 @@ namespace C1.Win.GaldaTia
 				this.tooltipController.MouseMove += new System.Windows.Forms.MouseEventHandler(this.OnHeaderMouseDown);
 				this.tooltipController.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnHeaderMouseUp);
 				g.Dispose();
-				tooltipController.StartDrag(bitmap);
+				tooltipController.ShowImage(bitmap);
 				PushCursor((System.Windows.Forms.Cursor)cursorCache[EditKind.ColumnMove]);
 			}
 		}
@@ -990,7 +1033,7 @@ namespace C1.Win.GaldaTia
 					// In right-to-left layout the glyph goes on the left and near-aligned text
 					// flips to far.
 					st.ForeGroundPicturePosition = IsRightToLeft ?
-						ForeGroundPicturePositionEnum.Left : ForeGroundPicturePositionEnum.Right;
+						ForeGroundPicturePositionEnum.LeftOfText : ForeGroundPicturePositionEnum.RightOfText;
 					if (IsRightToLeft && st.HorizontalAlignment == AlignHorzEnum.Near)
 						st.HorizontalAlignment = AlignHorzEnum.Far;
 				}
@@ -1039,7 +1082,7 @@ namespace C1.Win.GaldaTia
 					if (c.Editor != null)
 						inp = c.editorHost;
 					else
-						inp = viewManager.CurrentView.DefaultEditor;
+						inp = viewManager.ActiveView.DefaultEditor;
 					a = inp.C1EditorFormat(a.ToString(), c.EditMask);
 				}
 				else if (nf == "FormatText Event")
@@ -1059,9 +1102,9 @@ namespace C1.Win.GaldaTia
 		{
 			// In hierarchical mode, rows that are hierarchy nodes are read through their
 			// LevelValues. Other rows use the normal path.
-			if ((DataView == DataViewEnum.Hierarchical) && (row < viewManager.CurrentView.Rows2.Count))
+			if ((DataView == DataViewEnum.Hierarchical) && (row < viewManager.ActiveView.Rows2.Count))
 			{
-				HierarchicalView.HierarchyRow node = viewManager.CurrentView.Rows2[row] as HierarchicalView.HierarchyRow;
+				HierarchicalView.HierarchyRow node = viewManager.ActiveView.Rows2[row] as HierarchicalView.HierarchyRow;
 				if (node != null)
 				{
 					return base.GetData(node.LevelValues, dc, -1);
@@ -1075,7 +1118,7 @@ namespace C1.Win.GaldaTia
 		{
 			// Level 0 columns read the grid's RowPosition. Deeper levels read the current view's
 			// row.
-			int row = dc.Level == 0 ? RowPosition : viewManager.CurrentView.CurrentRow;
+			int row = dc.Level == 0 ? RowPosition : viewManager.ActiveView.CurrentRow;
 			return GetDisplayData(row, dc, -1);
 		}
 
@@ -1101,9 +1144,9 @@ namespace C1.Win.GaldaTia
 				if (a.Editor != null)
 					inp = a.editorHost;
 				else
-					inp = this.viewManager.CurrentView.GetEditor(false);
+					inp = this.viewManager.ActiveView.GetEditor(false);
 
-				C1.Win.GaldaTia.BaseGrid.View vw = viewManager.CurrentView;
+				C1.Win.GaldaTia.BaseGrid.View vw = viewManager.ActiveView;
 
 				// The editor's value replaces the passed value only while this same column is
 				// being edited.
@@ -1152,7 +1195,7 @@ namespace C1.Win.GaldaTia
 			// In GroupBy mode the row count comes from the bound source's item count.
 			if (dataViewMode == DataViewEnum.GroupBy)
 				if (boundRowSource != null)
-					viewManager.SetRowCount(boundRowSource.Items.Count);
+					viewManager.SetRowIndex(boundRowSource.List.Count);
 		}
 
 		internal override void ClearAllColumns()
@@ -1170,7 +1213,7 @@ namespace C1.Win.GaldaTia
 			{
 				if (dataViewMode == DataViewEnum.Hierarchical)
 				{
-					C1.Win.GaldaTia.BaseGrid.View vw = viewManager.CurrentView;
+					C1.Win.GaldaTia.BaseGrid.View vw = viewManager.ActiveView;
 					vw.SetCellValue(a, vw.DisplayColumns2[b], c);
 				}
 				else
@@ -1182,7 +1225,7 @@ namespace C1.Win.GaldaTia
 				// progress.
 				if (!this.batchUpdating)
 					this.CommitDataSource();
-				this.viewManager.RefreshRow(a);
+				this.viewManager.ScrollRowToTop(a);
 			}
 			catch (System.Exception ee)
 			{

@@ -610,7 +610,7 @@ namespace C1.Win.GaldaTia
 				C1DataColumn dc = DisplayColumns2[col].m_dataCol;
 				if (GroupedColumns.IndexOf(dc) > -1)
 				{
-					((GaldaTia)Grid).SortGroupedColumn(dc);
+					((GaldaTia)Grid).ApplyColumnSort(dc);
 					return;
 				}
 				IBindingListView list = Grid.GetBindingListView();
@@ -1127,8 +1127,8 @@ namespace C1.Win.GaldaTia
 				}
 			}
 			if(!IsRightToLeft)
-				fullRect.X -= gc.ColumnDivider.Size;
-			fullRect.Width += gc.ColumnDivider.Size;
+				fullRect.X -= gc.ColumnDivider.LineWidth;
+			fullRect.Width += gc.ColumnDivider.LineWidth;
 		}
 
 		void DrawGroupbar(PaintEventArgs e, int row)
@@ -1435,7 +1435,7 @@ namespace C1.Win.GaldaTia
 				}
 			}
 
-			if (GroupedColumns.Count == 0 && Grid.EmptyRows)
+			if (GroupedColumns.Count == 0 && Grid.emptyRows)
 			{
 				PaintEmptyRows2(e);
 			}
@@ -1545,7 +1545,7 @@ namespace C1.Win.GaldaTia
 			{
 				GroupTextEventArgs e = new GroupTextEventArgs(col, gr.RowType, gr.groupText, string.Empty, gr.startRow, gr.endRow);
 				Grid.RaiseGroupAggregate(e);
-				stats.CustomValue = e.Text;
+				stats.Caption = e.Text;
 				return;
 			}
 			rows = gr.m_rows;
@@ -1562,7 +1562,7 @@ namespace C1.Win.GaldaTia
 				}
 				else
 				{
-					stats.Add(GetRawDataValue(rows[i], col).ToString());
+					stats.AddValue(GetRawDataValue(rows[i], col).ToString());
 				}
 			}
 		}
@@ -1720,12 +1720,12 @@ namespace C1.Win.GaldaTia
 				
 					// compute value
 					string value = (aggr==AggregateEnum.Custom)? 
-						stats.CustomValue : stats.GetValue(aggr).ToString();
+						stats.Caption : stats.FormatAggregate(aggr).ToString();
 
 					string aggregateFormat = vc.DataColumn.GroupInfo.AggregatesText;
 					// The aggregate goes through the grid's external value conversion before
 					// formatting; a format without {0} replaces the value with the literal text.
-					object dataColumnValue = ((GaldaTia)Grid).ExternalGetValue(value, row, vc.DataColumn);
+					object dataColumnValue = ((GaldaTia)Grid).FormatDisplayValue(value, row, vc.DataColumn);
 
 					if (!string.IsNullOrEmpty(aggregateFormat))
 					{
@@ -2246,7 +2246,7 @@ namespace C1.Win.GaldaTia
 			{
 				// An add-new row is offered only without grouping, because group rows have nowhere
 				// to put a new record.
-				if (!Grid.AllowAddNew || GroupedColumns != null && GroupedColumns.Count != 0)
+				if (!Grid.allowAddNew || GroupedColumns != null && GroupedColumns.Count != 0)
 					return false;
 				return true;
 			}

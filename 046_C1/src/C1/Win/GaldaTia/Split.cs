@@ -119,8 +119,8 @@ namespace C1.Win.GaldaTia
 		protected virtual Rectangle getFilterTextRect(int col)
 		{
 			Rectangle rect = getFilterRect(col);
-			rect.Width -= DisplayColumns2[col].ColumnDivider.Thickness;
-			rect.Height -= GridLineStyle.Thickness;
+			rect.Width -= DisplayColumns2[col].ColumnDivider.LineWidth;
+			rect.Height -= GridLineStyle.LineWidth;
 			return rect;
 		}
 
@@ -977,10 +977,10 @@ namespace C1.Win.GaldaTia
 			}
 			else
 			{
-				if (dataCol.FilterStrategy != null && dataCol.FilterStrategy.HasSelection)
+				if (dataCol.FilterStrategy != null && dataCol.FilterStrategy.CanEdit)
 				{
 					List<object> values = new List<object>();
-					dataCol.FilterStrategy.CollectValues(values);
+					dataCol.FilterStrategy.SetFilterItems(values);
 					string text = "";
 					string key = "";
 					string separator = dataCol.FilterSeparator.ToString();
@@ -1468,7 +1468,7 @@ namespace C1.Win.GaldaTia
 			if (filterActive && IsActiveFilterPoint(pt))
 			{
 				RefreshSelectionState();
-				CellNavigator.Reset();
+				CellNavigator.ClearSelection();
 				if (!ClickButtonAt(pt) && !HandleCheckBoxClick(pt, false))
 					HandleKeyPress('\0', true, true);
 				return;
@@ -1481,7 +1481,7 @@ namespace C1.Win.GaldaTia
 				// Entering a filter cell while adding a row first commits that row. If the commit
 				// fails, the click is dropped and the current cell stays where it was.
 				savedPos = filterRowFocus = true;
-				bool pendingAdd = Grid.IsAddingRow && Grid.HasPendingChanges();
+				bool pendingAdd = Grid.isAddingNew && Grid.HasPendingChanges();
 				ExitFilterMode(true);
 				if (!wasFilterActive & pendingAdd && !Grid.MoveToRowAndCommit(CurrentRow))
 				{
@@ -1502,7 +1502,7 @@ namespace C1.Win.GaldaTia
 				if (Marquee2 == MarqueeEnum.FloatingEditor)
 				{
 					RefreshSelectionState();
-					CellNavigator.Reset();
+					CellNavigator.ClearSelection();
 					if (!ClickButtonAt(pt) && !HandleCheckBoxClick(pt, false))
 						HandleKeyPress('\0', true, true);
 				}
@@ -1683,10 +1683,10 @@ namespace C1.Win.GaldaTia
 				if (alt)
 				{
 					GaldaTia grid = Grid as GaldaTia;
-					if (grid != null && grid.parentGrid != null)
+					if (grid != null && grid.linkedGrid != null)
 					{
-						grid = grid.parentGrid;
-						if (grid.viewManager.CanLeave())
+						grid = grid.linkedGrid;
+						if (grid.viewManager.AllViewsValid())
 							grid.Focus();
 						return;
 					}
@@ -1965,11 +1965,11 @@ namespace C1.Win.GaldaTia
 						childGrid.Focus();
 						return false;
 					}
-					if (!childGrid.viewManager.CanLeave())
+					if (!childGrid.viewManager.AllViewsValid())
 						return false;
 
 					childGrid.Visible = false;
-					childGrid.parentGrid = null;
+					childGrid.linkedGrid = null;
 					childGridOpen = false;
 					if (FitsInView(GetFirstVisibleRow()))
 						ScrollRowIntoView2(GetFirstVisibleRow());
@@ -1998,7 +1998,7 @@ namespace C1.Win.GaldaTia
 				childGrid.Visible = true;
 				childGrid.BringToFront();
 				childGrid.Focus();
-				childGrid.parentGrid = Grid as GaldaTia;
+				childGrid.linkedGrid = Grid as GaldaTia;
 				childGridOpen = true;
 				InvalidateRect(ClientRect);
 			}
@@ -3495,7 +3495,7 @@ namespace C1.Win.GaldaTia
 					if ((Grid != null) && (Grid.splitCollection.Count > 1))
 					{
 						// Reset the sizes.
-						Grid.viewManager.AdjustSplitSize(this, ColumnsPerView, SizeMode);
+						Grid.viewManager.SetSizeForViewColumn(this, ColumnsPerView, SizeMode);
 						// Reset the bounds so the new size can be drawn.
 						Grid.viewManager.SetSplitBounds();
 						// repaint the grid.
@@ -3557,7 +3557,7 @@ namespace C1.Win.GaldaTia
 					if ((Grid != null) && (Grid.splitCollection.Count > 1)) 
 					{
 						// Reset the sizes.
-						Grid.viewManager.AdjustSplitSize(this, ColumnsPerView, SizeMode);
+						Grid.viewManager.SetSizeForViewColumn(this, ColumnsPerView, SizeMode);
 						// Reset the bounds so the new size can be drawn.
 						Grid.viewManager.SetSplitBounds();
 						// repaint the grid.
@@ -3854,7 +3854,7 @@ namespace C1.Win.GaldaTia
 		{
 			if (this.IsAddNewRow(row))
 				return true;
-			if ((this.Grid != null) && (this.HasAddNewRow) && (this.Grid.IsAddingRow) && (row == this.RowCount2 - 2))
+			if ((this.Grid != null) && (this.HasAddNewRow) && (this.Grid.isAddingNew) && (row == this.RowCount2 - 2))
 				return true;			
 			return false;
 		}

@@ -65,6 +65,34 @@ namespace C1.Win.GaldaTia
 			_SetPresentation(m_presentation);
 		}
 
+		/// <summary>
+		/// A copy with its own item list (items are copied too), not attached to any column.
+		/// </summary>
+		internal ValueItems Clone()
+		{
+			ValueItems copy = new ValueItems();
+			copy.CopySettingsFrom(this);
+			return copy;
+		}
+
+		/// <summary>
+		/// Takes over the settings and a copy of the items of another ValueItems; the owner column
+		/// stays.
+		/// </summary>
+		internal void CopySettingsFrom(ValueItems other)
+		{
+			m_annotatePicture = other.m_annotatePicture;
+			m_bCycleOnClick = other.m_bCycleOnClick;
+			m_presentation = other.m_presentation;
+			m_bTranslate = other.m_bTranslate;
+			m_bValidate = other.m_bValidate;
+			m_nDefaultItem = other.m_nDefaultItem;
+			m_intMaxComboItems = other.m_intMaxComboItems;
+			m_collValues.Clear();
+			foreach (ValueItem item in other.m_collValues)
+				m_collValues.Add(new ValueItem(item.Value, item.DisplayValue));
+		}
+
 		internal void Invalidate()
 		{
 			if ( this.OwnerColumn != null ) 
@@ -90,7 +118,7 @@ namespace C1.Win.GaldaTia
 			// and never attached fails here once no local item matches.
 			if ( this.OwnerColumn.DropDown != null && this.OwnerColumn.DropDown.ValueTranslate )
 			{
-				string val = this.OwnerColumn.DropDown._GetValue( dispValue );
+				string val = this.OwnerColumn.DropDown.GetValueFromText( dispValue );
 				// A translated value is cached as a new ValueItem, so later lookups of the same
 				// display text are answered locally; an empty result is treated as "no
 				// translation" and is not cached.
@@ -127,7 +155,7 @@ namespace C1.Win.GaldaTia
 			
 			if ( this.OwnerColumn.DropDown != null && this.OwnerColumn.DropDown.ValueTranslate )
 			{
-				string val = this.OwnerColumn.DropDown._GetValue( dispValue );
+				string val = this.OwnerColumn.DropDown.GetValueFromText( dispValue );
 				if ( val.Length > 0 )
 				{
 					ValueItem valItem = new ValueItem(val, dispValue);
@@ -156,7 +184,7 @@ namespace C1.Win.GaldaTia
 			if ( vi == null && this.OwnerColumn.DropDown !=null && this.OwnerColumn.DropDown.ValueTranslate )
 			{
 				string val = "";
-				val = this.OwnerColumn.DropDown._GetDisplayValue(Value);
+				val = this.OwnerColumn.DropDown.GetValueForText(Value);
 
 				if ( val.Length > 0 )
 				{
@@ -300,7 +328,7 @@ namespace C1.Win.GaldaTia
 			// 2 rows, so items are laid out in columns.
 			int vertItems = RBRect.Height / (styItemCell.Font.Height + 2);
 			// NoWrap forces a single horizontal row whatever the height.
-			if ( styItemCell.Wrap == WrapEnum.NoWrap )
+			if ( styItemCell.Wrap == TextWrapping.NoWrap )
 				vertItems = 1;
 			if ( vertItems < 1 )
 				vertItems = 1;
@@ -469,7 +497,7 @@ namespace C1.Win.GaldaTia
 					{
 						LicenseLevel mouseState = LicenseLevel.Normal;
 						Point pt = Control.MousePosition;
-						Point relPt = OwnerColumn.grid.PointToClient(pt);
+						Point relPt = OwnerColumn.frame.PointToClient(pt);
 						if (RBRect.Contains(relPt))
 						{
 							mouseState = LicenseLevel.Hot;
@@ -483,7 +511,7 @@ namespace C1.Win.GaldaTia
 						if (state == ButtonState.Checked)
 							checkState = CheckState.Checked;
 
-						OwnerColumn.grid.rendererHelper.DrawCheckBox(g, RBRect, mouseState, checkState);
+						OwnerColumn.frame.rendererHelper.DrawCheckBox(g, RBRect, mouseState, checkState);
 					}
 					else
 					{
@@ -520,7 +548,7 @@ namespace C1.Win.GaldaTia
 		{
 			// The cell background is rendered here only when the view is not already in a drawing
 			// pass.
-			if (!OwnerColumn.grid.viewManager.RenderState.IsDrawing)
+			if (!OwnerColumn.frame.viewManager.IsDrawing)
 				styItemCell.Render(g, rt, "");
 
 			// apply intra-cell padding
@@ -598,7 +626,7 @@ namespace C1.Win.GaldaTia
 
 		internal void DrawCheckBox(Graphics g, string inVal, Rectangle rt, Style styItemCell, bool bEnabled, int pad = 0)
 		{
-			if (!OwnerColumn.grid.viewManager.RenderState.IsDrawing)
+			if (!OwnerColumn.frame.viewManager.IsDrawing)
 			{
                 styItemCell.Render(g, rt, "");
 			}
@@ -626,12 +654,12 @@ namespace C1.Win.GaldaTia
 			else if (!IsTrueValue(tempVal))
 				checkState = CheckState.Unchecked;
 
-			Image CBImage = OwnerColumn.grid.Glyphs[GlyphType.CheckBoxChecked];
+			Image CBImage = OwnerColumn.frame.Glyphs[GlyphType.CheckBoxChecked];
 			
 			if (checkState == CheckState.Unchecked)
-				CBImage = OwnerColumn.grid.Glyphs[GlyphType.CheckBoxUnchecked];
+				CBImage = OwnerColumn.frame.Glyphs[GlyphType.CheckBoxUnchecked];
 			else if (checkState == CheckState.Indeterminate)
-				CBImage = OwnerColumn.grid.Glyphs[GlyphType.CheckBoxIndeterminate];
+				CBImage = OwnerColumn.frame.Glyphs[GlyphType.CheckBoxIndeterminate];
 
 			if (CBImage != null)
 			{
@@ -693,7 +721,7 @@ namespace C1.Win.GaldaTia
 					// draw inner rect with "mouseover" image for focused cell
 					LicenseLevel cbConstraints = LicenseLevel.Normal;
 					Point pt = new Point(System.Windows.Forms.Control.MousePosition.X, System.Windows.Forms.Control.MousePosition.Y);
-					Point relPt = OwnerColumn.grid.PointToClient(pt);
+					Point relPt = OwnerColumn.frame.PointToClient(pt);
                     // The hot zone is inset by one pixel on each side of the glyph.
                     Rectangle rClT = new Rectangle(CBRect.Left + 1, CBRect.Top + 1, newCBWidth - 2, newCBHeight - 2);
 					if (rClT.Contains(relPt))
@@ -708,7 +736,7 @@ namespace C1.Win.GaldaTia
 					if (styItemCell.Locked || !bEnabled)
 						cbConstraints = LicenseLevel.Disabled;
 
-					OwnerColumn.grid.rendererHelper.DrawTriStateCheckBox(g, CBRect, cbConstraints, checkState);
+					OwnerColumn.frame.rendererHelper.DrawTriStateCheckBox(g, CBRect, cbConstraints, checkState);
 					return;
 				}
 
@@ -847,7 +875,7 @@ namespace C1.Win.GaldaTia
                 {
                     // Range is only checked once attached to a grid, so values loaded before
                     // attachment are not validated; values below -1 are not rejected.
-                    if (OwnerColumn != null && OwnerColumn.grid != null && value > m_collValues.Count - 1)
+                    if (OwnerColumn != null && OwnerColumn.frame != null && value > m_collValues.Count - 1)
                     {
                         throw new ArgumentOutOfRangeException(Strings.InvalidArgument);
                     }
@@ -1110,7 +1138,7 @@ namespace C1.Win.GaldaTia
 		{
 			this.Owner = vis;
 			// Requires the owner to be attached to a column with a grid.
-			BaseGrid.Frame grid = Owner.OwnerColumn.grid;
+			BaseGrid.Frame grid = Owner.OwnerColumn.frame;
 			// A non-zero index means the display value was stored as an image entry and is
 			// restored from the grid's image collection.
 			if ( this.m_nImgIdx != 0 )
@@ -1183,7 +1211,7 @@ namespace C1.Win.GaldaTia
 				System.Drawing.Image tempImg = m_disp as System.Drawing.Image;
 				if ( tempImg != null )
 				{
-					m_nImgIdx = this.Owner.OwnerColumn.grid.imageCollection._GetImageEntry(tempImg);
+					m_nImgIdx = this.Owner.OwnerColumn.frame.imageCollection.IndexOfImage(tempImg);
 				}
 				return m_nImgIdx;
 			}

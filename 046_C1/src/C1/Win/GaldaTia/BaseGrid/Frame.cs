@@ -99,6 +99,19 @@ namespace C1.Win.GaldaTia.BaseGrid
 		private readonly GridGlyphs glyphs;
 		internal bool allowDeleteRows;
 		internal bool allowAddNew;
+		internal bool emptyRows;
+		internal bool allowDrag;
+		internal bool editDropDown = true;
+		internal bool wrapCellPointer;
+		internal bool tabAcrossSplits;
+		internal bool scrollTips;
+		internal int linesPerRow;
+		internal int cellTipsWidth;
+		internal bool allSelected;
+		internal bool intersectSelection;
+		internal bool commitOnHeadClick;
+		internal int subRowCount;
+		internal bool selectionHandled;
 		internal bool isAddingNew;
 		internal bool rowAddedExternally;
 		internal bool inBeforeEvent;
@@ -1054,7 +1067,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// </summary>
 		internal void AttachColumn(C1DataColumn c1)
 		{
-			c1.grid = this;
+			c1.frame = this;
 
 			c1.ColumnChanged += OnColumnChanged;
 			c1.ExpressionModified += OnColumnLayoutChanged;
@@ -1617,7 +1630,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case 8: // WM_KILLFOCUS
 					IntPtr num1 = m.WParam;
 					// For floating editor, prevent focus from being killed by a mouse click
-					if (viewManager.ActiveView != null && viewManager.ActiveView.IsEditing && viewManager.ActiveView.Marquee == MarqueeEnum.FloatingEditor && num1 == viewManager.ActiveView.ActiveEditor.v.Handle)
+					if (viewManager.ActiveView != null && viewManager.ActiveView.IsEditing && viewManager.ActiveView.Marquee == MarqueeEnum.FloatingEditor && num1 == viewManager.ActiveView.ActiveEditor.HostControl.Handle)
 					{
 						m.Result = IntPtr.Zero;
 					}
@@ -2409,7 +2422,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				if (this.IsOutsideRowBounds(formPt) && viewManager.ActiveView.Marquee == MarqueeEnum.FloatingEditor)
 				{
-					viewManager.ActiveView.ActiveEditor.f();
+					viewManager.ActiveView.ActiveEditor.FocusEditor();
 				}
 				else
 				{
@@ -2450,7 +2463,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			{
 				if (viewManager.ActiveView.ActiveEditor != null)
 				{
-					viewManager.ActiveView.ActiveEditor.f();
+					viewManager.ActiveView.ActiveEditor.FocusEditor();
 					return;
 				}
 			}
@@ -4756,7 +4769,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (path[0] < 0 || path[0] > boundRowSource.List.Count - 1)
 			{
 				string value = "";
-				if (column.DataType == typeof(bool) || column.ValueItems.Translate && column.ValueItems.Presentation == PresentationEnum.CheckBox)
+				if (column.ColumnType == typeof(bool) || column.ValueItems.Translate && column.ValueItems.Presentation == PresentationEnum.CheckBox)
 				{
 					if (!string.IsNullOrEmpty(column.DefaultValue))
 						value = column.DefaultValue;
@@ -4978,14 +4991,14 @@ namespace C1.Win.GaldaTia.BaseGrid
 				bool assigned = false;
 				if (column.propertyDescriptor != null)
 				{
-					if (column.DataType != typeof(object) && !value.GetType().Equals(column.DataType) && !value.Equals(Convert.DBNull))
+					if (column.ColumnType != typeof(object) && !value.GetType().Equals(column.ColumnType) && !value.Equals(Convert.DBNull))
 					{
 						try
 						{
-							if (column.DataType == typeof(Guid) && value.GetType() == typeof(string))
+							if (column.ColumnType == typeof(Guid) && value.GetType() == typeof(string))
 								value = new Guid((string)value);
 							else
-								value = ValueHelper.ConvertValue(value, column.DataType, CultureInfo.CurrentCulture);
+								value = ValueHelper.ConvertValue(value, column.ColumnType, CultureInfo.CurrentCulture);
 						}
 						catch (Exception convertError)
 						{
@@ -6051,10 +6064,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// </summary>
 		protected virtual void ResetVisualStyle()
 		{
-			if (visualStyleSettings.b_)
+			if (visualStyleSettings.UsesAmbientValue)
 				return;
 			this.VisualStyle = VisualStyle.Custom;
-			visualStyleSettings.a();
+			visualStyleSettings.UpdateValue();
 		}
 
 		/// <summary>
@@ -6062,7 +6075,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// </summary>
 		protected virtual bool ShouldSerializeVisualStyle()
 		{
-			return !visualStyleSettings.b_;
+			return !visualStyleSettings.UsesAmbientValue;
 		}
 
 		/// <summary>
@@ -6245,9 +6258,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// field and then as a property; false is used if neither is found.
 			get
 			{
-				FieldInfo field = typeof(Control).GetField("UseCompatibleTextRenderingDefault", BindingFlags.Static | BindingFlags.NonPublic);
-				if (field != null)
-					return (bool)field.GetValue(null);
+				FieldInfo fieldInfo = typeof(Control).GetField("UseCompatibleTextRenderingDefault", BindingFlags.Static | BindingFlags.NonPublic);
+				if (fieldInfo != null)
+					return (bool)fieldInfo.GetValue(null);
 				PropertyInfo property = typeof(Control).GetProperty("UseCompatibleTextRenderingDefault", BindingFlags.Static | BindingFlags.NonPublic);
 				return property != null && (bool)property.GetValue(null, null);
 			}
@@ -6525,7 +6538,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			for (int i = 0; i < count; i++)
 			{
 				C1DataColumn dc = columnCollection[i];
-				DataColumn column = unboundTable.AddColumn(dc.DataType);
+				DataColumn column = unboundTable.AddColumn(dc.ColumnType);
 				dc.DataField = column.ColumnName;
 			}
 			this.ClearFilterCaches();

@@ -57,8 +57,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// cell rather than on the neighbouring cell's first pixel.
 			r.Height--;
 			r.Width--;
-			GridLineStyle.Draw(e.Graphics, r);
-			dc.ColumnDivider.Draw(e.Graphics, r, IsRightToLeft);
+			GridLineStyle.DrawHorizontal(e.Graphics, r);
+			dc.ColumnDivider.DrawVertical(e.Graphics, r, IsRightToLeft);
 		}
 
 		/// <summary>
@@ -190,10 +190,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// checked only when neither is.
 				if (Grid.intersectSelection)
 				{
-					if (dc.m_dataCol.IsSelected & isInSelectedRow)
+					if (dc.m_dataCol.selected & isInSelectedRow)
 						isSelected = true;
 				}
-				else if (dc.m_dataCol.IsSelected | isInSelectedRow)
+				else if (dc.m_dataCol.selected | isInSelectedRow)
 					isSelected = true;
 				else if (this.ShouldHighlightCell(row, col))
 					isSelected = true;
@@ -361,7 +361,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					scrollbarRec.Inflate(1, 1);
 
 					GaldaTia grid = Grid as GaldaTia;
-					if (grid.FilterOperationButton != null)
+					if (grid._theme != null)
 					{
 						Rectangle drawRect = scrollbarRec;
 						drawRect.Inflate(-1, -1);
@@ -548,7 +548,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					// The text is drawn as non-opaque so the themed button painted afterwards is
 					// not covered by a filled background.
-					thisStyle.store.SetValue(AttributeFlags.Opaque, false);
+					thisStyle.store.SetAttribute(AttributeFlags.Opaque, false);
 					thisStyle.DrawTextBlock(g, r, cellText);
 				}
 
@@ -572,7 +572,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					if (hotZone.Contains(lp3))
 						lstate = LicenseLevel.Hot;
 				}
-				thisStyle.Borders.DrawBorder(g, r);
+				thisStyle.Borders.Draw(g, r);
 
 				paintableRealEstate.Inflate(1, 1);
 
@@ -588,10 +588,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// The button face falls back to the Control color when the style sets no back
 				// color or image, and always when the button is shown permanently or on the
 				// current cell.
-				if ((!thisStyle.store.IsSet(AttributeFlags.BackgroundImage) &&
-					!thisStyle.store.IsSet(AttributeFlags.BackColor)) || (buttonAlways || (buttonText & isCurrent)))
+				if ((!thisStyle.store.HasLocalAttribute(AttributeFlags.BackgroundImage) &&
+					!thisStyle.store.HasLocalAttribute(AttributeFlags.BackColor)) || (buttonAlways || (buttonText & isCurrent)))
 					thisStyle.BackColor = SystemColors.Control;
-				thisStyle.Borders.DrawBorder(g, r);
+				thisStyle.Borders.Draw(g, r);
 
 				// A pressed button shifts its content two pixels right and down to look pushed in.
 				if (pushed & hot)
@@ -660,12 +660,12 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// ShouldHighlightCell.
 			if (Grid.intersectSelection)
 			{
-				if (dc.m_dataCol.IsSelected & isInSelectedRow)
+				if (dc.m_dataCol.selected & isInSelectedRow)
 				{
 					isSelected = true;
 				}
 			}
-			else if (dc.m_dataCol.IsSelected | isInSelectedRow)
+			else if (dc.m_dataCol.selected | isInSelectedRow)
 			{
 				isSelected = true;
 			}
@@ -731,7 +731,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// part it reports is skipped here.
 			if ((drawFlag & DrawCellFlags.Border) == 0)
 			{
-				thisStyle.Borders.DrawBorder(g, r);
+				thisStyle.Borders.Draw(g, r);
 			}
 			r = thisStyle.GetContentRectangle(r);
 
@@ -756,7 +756,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				if ((drawFlag & DrawCellFlags.Background) != 0)
 				{
-					thisStyle.store.SetValue(AttributeFlags.Opaque, false);
+					thisStyle.store.SetAttribute(AttributeFlags.Opaque, false);
 				}
 
 				if ((drawFlag & DrawCellFlags.Content) == 0)
@@ -802,7 +802,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// In right-to-left layout the horizontal alignment is mirrored, with the column data
 			// type passed along.
 			if (IsRightToLeft)
-				cellStyle.HorizontalAlignment = this.FlipAlignmentForRtl(cellStyle.HorizontalAlignment, dc.m_dataCol.DataType, true);
+				cellStyle.HorizontalAlignment = this.FlipAlignmentForRtl(cellStyle.HorizontalAlignment, dc.m_dataCol.ColumnType, true);
 			Rectangle cellRec = this.GetCellBounds2(row, col);
 			if (dc.OwnerDraw)
 			{
@@ -1080,7 +1080,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 			}
 
-			if (this.Grid.showEmptyRows)
+			if (this.Grid.emptyRows)
 				this.PaintEmptyRows2(e);
 		}
 
@@ -1131,7 +1131,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 			if (this.DataRect.Height > 0)
 			{
-				View syncViewOfThis = Grid.viewManager.GetSyncView(this);
+				View syncViewOfThis = Grid.viewManager.FindShortestSibling(this);
 				// The synchronized view's data height drives LargeChange, so views scrolled
 				// together page by the same amount.
 				if (syncViewOfThis.DataRect.Height > 0)

@@ -90,7 +90,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// <returns>the bookmark of the row</returns>
 		internal virtual int GetRowIndex(int row)
 		{
-			return Rows2[row].e;
+			return Rows2[row].Index;
 		}
 
 		/// <summary>
@@ -111,7 +111,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// With no rows at all this returns -1.
 				if (row > RowCount2 - 1)
 					return RowCount2 - 1;
-			} while (!Rows2[row].b && (row != 0 && row != RowCount2 - 1));
+			} while (!Rows2[row].IsShown && (row != 0 && row != RowCount2 - 1));
 			return row;
 		}
 
@@ -230,7 +230,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// left of the bar when it would run past the right edge of the working area.
 			p.X = this.VerticalBar.Location.X + this.VerticalBar.Width + 3;
 			p = ToScreenPoint(p);
-			StyledLabel window = Grid.bfi;
+			StyledLabel window = Grid.tipLabel;
 			if (p.X + newSize.Width > workingRect.Right)
 			{
 				p = ToClientPoint(p);
@@ -291,7 +291,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case ScrollEventType.SmallIncrement:
 					// Small steps act on the view returned by viewManager.bw for this view, which
 					// may be a different view, and not always on this one.
-					View v = this.Grid.viewManager.bw(this);
+					View v = this.Grid.viewManager.FindShortestSibling(this);
 					// Once the last row is visible, one more small step scrolls to the current row
 					// instead of moving further down.
 					if (v.GetLastVisibleRow() == RowCount2 - 1)
@@ -303,7 +303,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					e.NewValue = ClampVerticalScroll(v.TopRow);
 					break;
 				case ScrollEventType.SmallDecrement:
-					View v2 = this.Grid.viewManager.bw(this);
+					View v2 = this.Grid.viewManager.FindShortestSibling(this);
 					int nchbd = v2.GetFirstVisibleRow();
 					// A row that is only partly above the top, or that is also the last visible
 					// row, counts as shown, so the step moves one more visible row up.
@@ -328,7 +328,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						this.SetTopRow(e.NewValue);
 					// bfh decides whether scroll tips are shown. Without live tracking, the row
 					// under the thumb is found from its position instead of from the view.
-					if (this.Grid.bfh)
+					if (this.Grid.scrollTips)
 					{
 						int row = 0;
 						if (this.ScrollTrackEnabled)
@@ -362,8 +362,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case ScrollEventType.EndScroll:
 					// The tip window stays up for the whole drag and is hidden only when scrolling
 					// ends.
-					if (this.Grid.bfh)
-						this.Grid.bfi.Visible = false;
+					if (this.Grid.scrollTips)
+						this.Grid.tipLabel.Visible = false;
 					break;
 				default:
 					break;
@@ -545,8 +545,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (this.SizeMode == SizeModeEnum.NumberOfColumns)
 				if (this.ColumnScrollOffset == GetColumnLeft(this.GetFirstVisibleColumn(false)))
 				{
-					Grid.viewManager.ah();
-					Grid.viewManager.ak();
+					Grid.viewManager.SetSplitBounds();
+					Grid.viewManager.RefreshLayoutChanged();
 					this.InvalidateHost();
 				}
 			this.InvalidateHost();
@@ -568,8 +568,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (this.SizeMode == SizeModeEnum.NumberOfColumns)
 				if (this.ColumnScrollOffset == GetColumnLeft(GetLastVisibleColumn(false)))
 				{
-					Grid.viewManager.ah();
-					Grid.viewManager.ak();
+					Grid.viewManager.SetSplitBounds();
+					Grid.viewManager.RefreshLayoutChanged();
 					this.InvalidateHost();
 				}
 			this.InvalidateHost();
@@ -767,7 +767,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// when it would run past the bottom of the working area.
 			p.Y = this.HorizontalScrollBar.Location.Y + this.HorizontalScrollBar.Height + Cursors.Default.Size.Height / 2;
 			p = ToScreenPoint(p);
-			StyledLabel window = Grid.bfi;
+			StyledLabel window = Grid.tipLabel;
 
 			// resize scroll tip rect to text 
 			Graphics g = Grid.CreateGraphics();
@@ -942,7 +942,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				case ScrollEventType.ThumbTrack:
 					if (this.ScrollTrackEnabled)
 						this.SetLeftOffset(e.NewValue);
-					if (this.Grid.bfh)
+					if (this.Grid.scrollTips)
 					{
 						int col = 0;
 						if (this.ScrollTrackEnabled)
@@ -969,8 +969,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 					this.SetLeftOffset(e.NewValue);
 					break;
 				case ScrollEventType.EndScroll:
-					if (this.Grid.bfh)
-						this.Grid.bfi.Visible = false;
+					if (this.Grid.scrollTips)
+						this.Grid.tipLabel.Visible = false;
 					// In NumberOfColumns mode the scrollbar control is repainted after every
 					// scroll.
 					if (this.SizeMode == SizeModeEnum.NumberOfColumns)
@@ -1182,7 +1182,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// ones. Those are then skipped by the i >= 0 test.
 				if (i <= -1 || i < this.Rows2.Count)
 				{
-					if (i >= 0 && this.Rows2[i].b)
+					if (i >= 0 && this.Rows2[i].IsShown)
 					{
 						rc = this.HeaderBounds;
 						rc.Y = this.GetRowTop(i);
@@ -1191,7 +1191,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						// Without considerUnderscore, the grid line height is left out, so a point
 						// on the line under a row does not hit that row.
 						if (!considerUnderscore)
-							rc.Height -= this.GridLineStyle.e;
+							rc.Height -= this.GridLineStyle.LineWidth;
 
 						rc = this.ClipRowRect(rc);
 
@@ -1287,7 +1287,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					// Negative or out-of-range indexes pass this test and are measured with
 					// GetRowBounds. Only rows in range that are not b are skipped.
-					if (outRow <= -1 || this.Rows2.Count <= outRow || this.Rows2[outRow].b)
+					if (outRow <= -1 || this.Rows2.Count <= outRow || this.Rows2[outRow].IsShown)
 					{
 						Rectangle r = this.GetRowBounds(outRow);
 						r = ClipRowRect(r);
@@ -1380,7 +1380,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					this.IsEditing = false;
 					this.RefreshCurrentCell2();
 				}
-				else if (!this.IsEditing && this.Grid.viewManager.ew_ == this)
+				else if (!this.IsEditing && this.Grid.viewManager.ActiveView == this)
 				{
 					this.HandleKeyPress('\0', onlyInvalidateMarqueRect, true);
 					if (this.ActiveEditor != null)
@@ -1642,7 +1642,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				if (rc.Top > DataRect.Bottom || rc.Left > DataRect.Right)
 					break;
 				if (extend)
-					rc.Width += DisplayColumns2[col].ColumnDivider.e;
+					rc.Width += DisplayColumns2[col].ColumnDivider.LineWidth;
 				InvalidateRect(rc);
 			}
 		}
@@ -1729,7 +1729,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				return 0;
 			// This is how far the column's right edge, divider included, lies past the data area.
 			// Example: left 0, CellX 300, width 100, divider 1, offset 0, right 350 gives 51.
-			return DataRect.Left + c.CellX + c.Width + c.ColumnDivider.e - ColumnScrollOffset - DataRect.Right;
+			return DataRect.Left + c.CellX + c.Width + c.ColumnDivider.LineWidth - ColumnScrollOffset - DataRect.Right;
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				GetCellValue(CurrentRow, column);
 			}
-			else if (column.DataColumn.DataType == typeof(DateTime))
+			else if (column.DataColumn.ColumnType == typeof(DateTime))
 			{
 				GetCellValue(CurrentRow, column);
 			}
@@ -45,7 +45,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			ExitEdit();
 			// A selection tracker tied to this column belongs to the cancelled edit, so it is
 			// dropped.
-			if (Grid.selectionTracker != null && Grid.selectionTracker.c == column.m_dataCol)
+			if (Grid.selectionTracker != null && Grid.selectionTracker.Column == column.m_dataCol)
 			{
 				Grid.selectionTracker = null;
 			}
@@ -97,7 +97,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		{
 			textEditor.WordWrap = (bool)EditorProperties["Dropdown"] || (bool)EditorProperties["WordWrap"];
 			textEditor.AllowGrow = (bool)EditorProperties["Dropdown"];
-			textEditor.DragEnabled = Grid.bbq;
+			textEditor.DragEnabled = Grid.allowDrag;
 			textEditor.TextBounds = DataRect;
 		}
 		EditorProperties.Remove("Dropdown");
@@ -122,15 +122,15 @@ public partial class View : IDisposable, IStateful, IGridContext
 		EditorProperties["ContentAlignment"] = style.ContentAlignmentValue;
 		EditorProperties["ReadOnly"] = false;
 		EditorProperties["MaxLength"] = column.m_dataCol.DataWidth;
-		EditorProperties["WordWrap"] = style.Wrap != TriState.False;
+		EditorProperties["WordWrap"] = style.Wrap != TextWrapping.NoWrap;
 		EditorProperties["Dropdown"] = false;
 		EditorProperties["EditMask"] = editMask;
 		EditorProperties["EndOnArrowsWhenAllSelected"] = Marquee == MarqueeEnum.FloatingEditor;
-		EditorProperties["DataType"] = column.DataColumn.DataType;
+		EditorProperties["DataType"] = column.DataColumn.ColumnType;
 		EditorProperties["AcceptReturn"] = false;
 		EditorProperties["AcceptEscape"] = false;
 		EditorProperties["ReadOnly"] = readOnly;
-		EditorProperties["OnAddNewRow"] = Grid.bex;
+		EditorProperties["OnAddNewRow"] = Grid.isAddingNew;
 		// The literal "FormatText Event" is left out of the format map. No "Format" entry is set
 		// for it or for an empty format.
 		if (column.DataColumn.NumberFormat.Length > 0 && !(column.DataColumn.NumberFormat == "FormatText Event"))
@@ -146,7 +146,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		}
 		else
 		{
-			EditorProperties["Dropdown"] = Grid.bfq;
+			EditorProperties["Dropdown"] = Grid.editDropDown;
 		}
 		// Combo columns always end with "Dropdown" false, whatever the grid flag says. Drop-down
 		// lists also take the combo colors and become read-only.
@@ -252,7 +252,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			}
 			// With ScrollOnEdit, a last column that is only partly shown is scrolled to the left
 			// before the editor is placed.
-			if (CurrentColumn == GetLastVisibleColumn(false) && IsColumnOutOfView(CurrentColumn) && Grid.bfr == ExposeCellModeEnum.ScrollOnEdit)
+			if (CurrentColumn == GetLastVisibleColumn(false) && IsColumnOutOfView(CurrentColumn) && Grid.exposeCellMode == ExposeCellModeEnum.ScrollOnEdit)
 			{
 				ScrollColumnToLeft(GetLastVisibleColumn(false));
 			}
@@ -263,8 +263,8 @@ public partial class View : IDisposable, IStateful, IGridContext
 				return false;
 			}
 			C1DisplayColumn column = DisplayColumns2[CurrentColumn];
-			object data = ((column.DataColumn.Editor == null) ? ((column.DataColumn.DataType != typeof(DateTime)) ? GetDisplayedValue(CurrentRow, column) : GetCellValue(CurrentRow, column)) : GetCellValue(CurrentRow, column));
-			Style style = ((column.DataColumn.DataType == typeof(DateTime)) ? ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true) : ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true));
+			object data = ((column.DataColumn.Editor == null) ? ((column.DataColumn.ColumnType != typeof(DateTime)) ? GetDisplayedValue(CurrentRow, column) : GetCellValue(CurrentRow, column)) : GetCellValue(CurrentRow, column));
+			Style style = ((column.DataColumn.ColumnType == typeof(DateTime)) ? ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true) : ComputeCellStyle(CurrentRow, CurrentColumn, Convert.ToString(data), false, false, true, false, true));
 			Rectangle bounds = GetEditorBounds(style);
 			StartCellEdit(style, bounds, data, keyChar, keyOption, column.m_dataCol.EditMask, column, editable ? false : true);
 			IsEditPending = true;
@@ -341,7 +341,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				{
 					oldValue = beforeColUpdateEventArgs.OldValue;
 				}
-				else if (IsEditing && Grid.selectionTracker != null && Grid.selectionTracker.c == column.m_dataCol)
+				else if (IsEditing && Grid.selectionTracker != null && Grid.selectionTracker.Column == column.m_dataCol)
 				{
 					// With EditMaskUpdate and a non-empty mask, the raw editor text is stored with
 					// mask underscores turned into spaces. For example, "12_4" becomes "12 4".
@@ -504,11 +504,11 @@ public partial class View : IDisposable, IStateful, IGridContext
 		if (Grid.multiSelectMode == MultiSelectEnum.Extended && (modifiers & Keys.Shift) != 0)
 		{
 			SaveSelectionState(false);
-			if (Grid.rowNavigator.bd_)
+			if (Grid.rowNavigator.IsEmpty)
 			{
-				Grid.rowNavigator.a(this, CurrentRow, CurrentColumn);
+				Grid.rowNavigator.UpdateSelection(this, CurrentRow, CurrentColumn);
 			}
-			Grid.rowNavigator.a(this, row, col);
+			Grid.rowNavigator.UpdateSelection(this, row, col);
 			ApplySelection();
 			return true;
 		}
@@ -525,7 +525,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 		if (IsDropDownOpen)
 		{
 			DeleteHandled = IsDropDownRequestedAlt = true;
-			getDropDown().s(key);
+			getDropDown().HandleNavigationKey(key);
 			return true;
 		}
 		return false;
@@ -663,7 +663,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
-			View view = Grid.viewManager.bo(this);
+			View view = Grid.viewManager.FindPreviousNavigableView(this);
 			// When either split is on its add-new row, the other split's row is aligned before
 			// focus changes.
 			if (!refreshFlag && view != null)
@@ -677,14 +677,14 @@ public partial class View : IDisposable, IStateful, IGridContext
 					view.MoveToRow(CurrentRow, false);
 				}
 			}
-			if (view == null && (!Grid.bfu || CurrentRow == 0))
+			if (view == null && (!Grid.wrapCellPointer || CurrentRow == 0))
 			{
 				return false;
 			}
 			int targetRow = -1;
 			if (view == null)
 			{
-				view = Grid.viewManager.bq();
+				view = Grid.viewManager.GetLastNavigableView();
 				if (view == null)
 				{
 					return false;
@@ -707,7 +707,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				}
 				else
 				{
-					Grid.viewManager.bs(view);
+					Grid.viewManager.TrySetActiveView(view);
 					RefreshCurrentCell2();
 					if (targetRow != -1)
 					{
@@ -790,8 +790,8 @@ public partial class View : IDisposable, IStateful, IGridContext
 			{
 				Grid.positionRecorder.DestinationRow = CurrentRow;
 			}
-			View view = Grid.viewManager.bn(this);
-			if (view == null && (!Grid.bfu || CurrentRow == RowCount2 - 1))
+			View view = Grid.viewManager.FindNextNavigableView(this);
+			if (view == null && (!Grid.wrapCellPointer || CurrentRow == RowCount2 - 1))
 			{
 				return false;
 			}
@@ -809,7 +809,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 			int targetRow = -1;
 			if (view == null)
 			{
-				view = Grid.viewManager.bp();
+				view = Grid.viewManager.GetFirstNavigableView();
 				if (view == null)
 				{
 					return false;
@@ -824,7 +824,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 					{
 						return false;
 					}
-					Grid.viewManager.bh();
+					Grid.viewManager.MoveToPreviousRow();
 				}
 				else
 				{
@@ -840,7 +840,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				}
 				else
 				{
-					if (!Grid.viewManager.bs(view))
+					if (!Grid.viewManager.TrySetActiveView(view))
 					{
 						return false;
 					}
@@ -1092,7 +1092,7 @@ public partial class View : IDisposable, IStateful, IGridContext
 				if (dataColumn.Level == 0)
 				{
 					C1DisplayColumn displayColumn = CreateDisplayColumn(dataColumn);
-					if (dataColumn.settings.n)
+					if (dataColumn.settings.hasVisible)
 					{
 						displayColumn.Visible = dataColumn.settings.Visible;
 					}

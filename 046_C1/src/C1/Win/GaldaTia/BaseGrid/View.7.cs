@@ -151,11 +151,11 @@ namespace C1.Win.GaldaTia.BaseGrid
 			Rectangle pr = Rectangle.Empty;
 			if (e.CellTip.Length > 0)
 			{
-				StyledLabel cellTips = Grid.cellTipLabel;
+				StyledLabel cellTips = Grid.tipLabel;
 				Rectangle scr_rect = SystemInformation.VirtualScreen;
 				int Boundswidth = 0;
 
-				if (Grid.cellTipMode == CellTipEnum.Anchored && useCellStyle)
+				if (Grid.cellTips == CellTipEnum.Anchored && useCellStyle)
 				{
 					if (row >= 0 && col >= 0)
 						pr = GetCellRect(row, col);
@@ -174,16 +174,16 @@ namespace C1.Win.GaldaTia.BaseGrid
 					Boundswidth = pr.Width;
 					p = ToScreenPoint(pr.Location);
 					pr.Location = p;
-					if (Grid.cellTipWidth != 0)
+					if (Grid.cellTipsWidth != 0)
 					{
-						pr.Width = Grid.cellTipWidth;
+						pr.Width = Grid.cellTipsWidth;
 					}
 				}
 				else
 				{
-					if (Grid.cellTipWidth != 0)
+					if (Grid.cellTipsWidth != 0)
 					{
-						pr.Width = Grid.cellTipWidth;
+						pr.Width = Grid.cellTipsWidth;
 					}
 
 					int m = SystemInformation.CursorSize.Height;
@@ -195,7 +195,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 
 				Graphics gfx = Grid.CreateGraphics();
-				Size sz = Size.Ceiling(MeasureTipSize(gfx, cellTipStyle.store, e.CellTip, scr_rect.Size, Grid.cellTipWidth, cellTipStyle.Wrap != 0, cellTipStyle.Font));
+				Size sz = Size.Ceiling(MeasureTipSize(gfx, cellTipStyle.store, e.CellTip, scr_rect.Size, Grid.cellTipsWidth, cellTipStyle.Wrap != 0, cellTipStyle.Font));
 				gfx.Dispose();
 
 				// A tip that would run past the right edge of the virtual screen is moved left:
@@ -203,7 +203,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// is no room left of the cell; free tips keep a 6-pixel margin.
 				if (p.X + sz.Width > scr_rect.Right)
 				{
-					if (Grid.cellTipMode == CellTipEnum.Anchored)
+					if (Grid.cellTips == CellTipEnum.Anchored)
 					{
 						if (pr.Left - sz.Width > 0)
 						{
@@ -225,7 +225,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				// the cell bottom, free ones with a 4-pixel margin.
 				if (p.Y + sz.Height > scr_rect.Bottom)
 				{
-					if (Grid.cellTipMode == CellTipEnum.Anchored)
+					if (Grid.cellTips == CellTipEnum.Anchored)
 					{
 						p.Y = pr.Bottom - sz.Height;
 					}
@@ -235,7 +235,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					}
 				}
 			
-				cellTips.AutoFitWithOptions(e.CellTip, p, cellTipStyle.GetStore(), scr_rect.Size, Boundswidth, Grid.cellTipWidth, cellTipStyle.Wrap != 0);
+				cellTips.AutoFitWithOptions(e.CellTip, p, cellTipStyle.GetStore(), scr_rect.Size, Boundswidth, Grid.cellTipsWidth, cellTipStyle.Wrap != 0);
 				cellTips.Show();
 			}
 		}
@@ -467,7 +467,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		private bool ApplyValueItem(C1DataColumn dc, bool default_val)
 		{
 			object o = GetData(CurrentRow, DisplayColumns2[CurrentColumn], -1);
-			ValueItem vi = dc.ValueItems.FindValueItem(o.ToString());
+			ValueItem vi = dc.ValueItems.TranslateValue(o.ToString());
 			// default_val picks the first value item when the current value matches none; this
 			// indexes Values[0], so a radio column reaching here needs at least one value item.
 			if (vi == null && default_val)
@@ -531,7 +531,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					Rectangle cell = GetCellBounds2(CurrentRow, CurrentColumn);
 					Graphics g = Grid.CreateGraphics();
 	
-					ValueItem val = dc.ValueItems.FindRadioButtonValue(p.X, p.Y, cell, g, style);
+					ValueItem val = dc.ValueItems.GetItemAt(p.X, p.Y, cell, g, style);
 					g.Dispose();
 					if (val != null)
 					{
@@ -577,7 +577,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					offset = -rw / 2;
 				}
 
-				if (doAction || dc.ValueItems.FindCheckBoxValue(p, cell, g, style, offset))
+				if (doAction || dc.ValueItems.CheckBoxHitTest(p, cell, g, style, offset))
 				{
 					if (TryCycleValueItem())
 					{
@@ -709,7 +709,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						cell.Width -= Grid.errorIcon.Width;
 					}
 
-					atRadioorCheck = dc.ValueItems.FindCheckBoxValue(p, cell, g, style, offset);
+					atRadioorCheck = dc.ValueItems.CheckBoxHitTest(p, cell, g, style, offset);
 					g.Dispose();
 				}
 				else if (dc.ValueItems.Presentation == PresentationEnum.RadioButton)
@@ -717,7 +717,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					Style style = GetCellStyle(CurrentRow, CurrentColumn, "", false);			
 					Rectangle cell = GetCellBounds2(CurrentRow, CurrentColumn);
 					Graphics g = Grid.CreateGraphics();
-					ValueItem val = dc.ValueItems.FindRadioButtonValue(p.X, p.Y, cell, g, style);
+					ValueItem val = dc.ValueItems.GetItemAt(p.X, p.Y, cell, g, style);
 					g.Dispose();
 					atRadioorCheck = (val != null);
 				}
@@ -779,14 +779,14 @@ namespace C1.Win.GaldaTia.BaseGrid
 						Grid.allSelected = IsSplitter;
 
 						int count = PendingRows.Count;
-						Grid.selectedRows.ClearInternal(true, false);
+						Grid.selectedRows.ClearRows(true, false);
 						for (int i = 0; i < count; i ++)
-							Grid.selectedRows.AddInternal((int)PendingRows[i], true, false);
+							Grid.selectedRows.AddRow((int)PendingRows[i], true, false);
 
 						count = PendingColumns.Count;
-						Grid.selectedColumns.ClearInternal(false);
+						Grid.selectedColumns.ClearWithNotify(false);
 						for (int i = 0; i < count; i ++)
-							Grid.selectedColumns.AddInternal((C1DataColumn)PendingColumns[i], false);
+							Grid.selectedColumns.AddNotifying((C1DataColumn)PendingColumns[i], false);
 					}
 
 					PendingRows.Clear();
@@ -813,7 +813,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			Grid.allSelected = false;
 			CellNavigator.ClearSelection();
 			ColumnSelection.ClearSelection();
-			Grid.rowNavigator.Clear();
+			Grid.rowNavigator.Reset();
 			ApplySelectionChange(updateHeader, false, true);
 		}
 
@@ -952,7 +952,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 			}
 
-			if (!Grid.viewManager.CanActivate(this))
+			if (!Grid.viewManager.TrySetActiveView(this))
 				return;
 
 			if (rc_changed && IsPointOnCurrentCell(p))
@@ -1098,7 +1098,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 						{
 							SaveSelectionState(false);
 							CellNavigator.ClearSelection();
-							Grid.rowNavigator.Clear();
+							Grid.rowNavigator.Reset();
 							if (Grid.multiSelectMode == 0)
 								ColumnSelection.ClearSelection();
 							ColumnSelection.SelectRow(row, changeRow);
@@ -1249,7 +1249,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 		internal virtual void ForwardMouseWheel(MouseEventArgs ms)
 		{
-			View view = Grid.viewManager.GetPartnerView(this);
+			View view = Grid.viewManager.FindLastSibling(this);
 			if (view != null)
 				view.ScrollByWheel(ms, true);
 		}
@@ -1358,7 +1358,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				{
 					SaveSelectionState(false);
 					ColumnSelection.ClearSelection();
-					Grid.rowNavigator.Clear();
+					Grid.rowNavigator.Reset();
 					CellNavigator.SelectColumn(col);
 					ApplySelection();
 				}

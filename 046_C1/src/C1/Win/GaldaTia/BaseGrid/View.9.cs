@@ -74,7 +74,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 					}
 					else
 					{
-						if (Grid.CanSkipRowChange() || Grid.DirectionAfterEnter == DirectionAfterEnterEnum.MoveNone)
+						if (Grid.CanSkipRowChange() || Grid.directionAfterEnter == DirectionAfterEnterEnum.MoveNone)
 						{
 							// If the edit cannot be exited, for example because validation failed,
 							// the cell does not move.
@@ -85,11 +85,11 @@ namespace C1.Win.GaldaTia.BaseGrid
 							}
 						}
 
-						if (Grid.DirectionAfterEnter != DirectionAfterEnterEnum.MoveNone)
+						if (Grid.directionAfterEnter != DirectionAfterEnterEnum.MoveNone)
 						{
 							// Down is the default, so MoveDown needs no case of its own.
 							Keys key = Keys.Down;
-							switch (Grid.DirectionAfterEnter)
+							switch (Grid.directionAfterEnter)
 							{
 								case DirectionAfterEnterEnum.MoveLeft:
 									key = Keys.Left;
@@ -185,7 +185,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 		protected internal virtual bool HasCombo()
 		{
 			C1DataColumn dataCol = DisplayColumns2[this.CurrentColumn].m_dataCol;
-			return (dataCol.DropDown != null || dataCol.ValueItems.ShowComboButton());
+			return (dataCol.DropDown != null || dataCol.ValueItems.IsComboPresentation());
 		}
 
 		internal virtual Rectangle GetDropDownBounds()
@@ -316,7 +316,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 
 				// The visible row count comes from the item count, for example 3 items gives
 				// CalcExtent(3).
-				dd.requestedVisibleRows = dataCol.ValueItems.CalcExtent(s.Length);
+				dd.requestedVisibleRows = dataCol.ValueItems.LimitToMaxComboItems(s.Length);
 			}
 
 			return createInternalDropdown;
@@ -385,7 +385,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			IsDropDownOpen = true;
 			Form form = Grid.FindForm();
 
-			if (dd.VisualStyle == VisualStyle.Default)
+			if (dd.VisualStyle == VisualStyle.Custom)
 				dd.VisualStyle = Grid.VisualStyle;
 
 			// With insertAll false the list is only positioned and configured, not placed in the
@@ -454,10 +454,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 			{
 				C1TrueDBDropdown ddTemp = dcTemp.filterDropdownControl;
 				GaldaTia grid = this.Grid as GaldaTia;
-                ddTemp?.ThemeChanged(grid.currentTheme);
+                ddTemp?.ThemeChanged(grid._theme);
 				ddTemp.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 
-				ddTemp.viewManager.CurrentView.DisplayColumns2[0].Style.Font = column.Style.Font;
+				ddTemp.viewManager.ActiveView.DisplayColumns2[0].Style.Font = column.Style.Font;
 				ddTemp.RowHeight = Grid.MeasureStyleHeight(column.Style);
 
 				// Reset size based on columns width/height
@@ -474,15 +474,15 @@ namespace C1.Win.GaldaTia.BaseGrid
 				}
 
 				if (dcTemp.ValueItems.Values.Count > 0)
-					ddTemp.requestedVisibleRows = dcTemp.ValueItems.CalcExtent(ddTemp.requestedVisibleRows);
+					ddTemp.requestedVisibleRows = dcTemp.ValueItems.LimitToMaxComboItems(ddTemp.requestedVisibleRows);
 		
 				Rectangle drawRect = GetDropDownBounds();
 
 				// Reset the view
-				ddTemp.viewManager.CurrentView.AutoSizeColumn(ddTemp.viewManager.CurrentView.DisplayColumns2[0]);
+				ddTemp.viewManager.ActiveView.AutoSizeColumn(ddTemp.viewManager.ActiveView.DisplayColumns2[0]);
 				// The list is at least as wide as the cell and widens to fit the autosized first
 				// column.
-				ddTemp.Width = Math.Max(drawRect.Width, ddTemp.viewManager.CurrentView.DisplayColumns2[0].Width);
+				ddTemp.Width = Math.Max(drawRect.Width, ddTemp.viewManager.ActiveView.DisplayColumns2[0].Width);
 				ddTemp.RowDivider.Style = LineStyleEnum.None;
 				ddTemp.ColumnHeaders = false;
 				ddTemp.Height = ddTemp.RowHeight * ddTemp.requestedVisibleRows;
@@ -698,7 +698,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			{
 				C1DisplayColumn c1 = this.DisplayColumns2[i];
 				if (c1 != null && c1.Visible)
-					FrozenOffset = FrozenOffset + c1.Width + c1.ColumnDivider.Thickness;
+					FrozenOffset = FrozenOffset + c1.Width + c1.ColumnDivider.LineWidth;
 			}
 
 			// The leading offset, such as the record selector, is added only when at least one
@@ -773,7 +773,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			C1DisplayColumn currentColumn = this.DisplayColumns2[CurrentColumn];
 			if (useDefault)
 				return this.DefaultEditor;
-			if (currentColumn.DataColumn.DataType == typeof(DateTime) || currentColumn.DataColumn.DataType == typeof(DateTime?))
+			if (currentColumn.DataColumn.ColumnType == typeof(DateTime) || currentColumn.DataColumn.ColumnType == typeof(DateTime?))
 			{
 				if (currentColumn.DataColumn.EnableDateTimeEditor)
 					return this.SecondaryEditor;
@@ -895,9 +895,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 			if (Grid is GaldaTia)
 			{
 				GaldaTia grid = (GaldaTia)Grid;
-				if (grid.themeLoader_ != null)
+				if (grid._themeReader != null)
 				{
-					grid.themeLoader_.ApplyThemeToControlTree(ctrl);
+					grid._themeReader.ApplyThemeToControlTree(ctrl);
 					return true;
 				}
 			}
@@ -1017,14 +1017,14 @@ namespace C1.Win.GaldaTia.BaseGrid
 				res.RemoveUnchecked();
 
 			// sort the dropdown list
-			if (typeof(IComparable).IsAssignableFrom(dataColumn.DataType))
+			if (typeof(IComparable).IsAssignableFrom(dataColumn.ColumnType))
 			{
 				// Translated columns, or columns not sorted by data type, are ordered by the
 				// comparer, which sorts on display text.
 				if (dataColumn.FilterSortType != FilterSortType.DataType || dataColumn.HasTranslatedValues)
 					res.SortByComparer();
 				else
-					res.SortByType(dataColumn.DataType);
+					res.SortByType(dataColumn.ColumnType);
 			}
 
 			return res;
