@@ -10,7 +10,7 @@ namespace C1.Win.BeldaTor
 	/// <summary>
 	/// A document to be optionaly split into pages by paginator.
 	/// </summary>
-	public class BeldaTor : IRenderObjectOwner, IDocumentObjectOwner, IStyleOwner
+	public partial class BeldaTor : IRenderObjectOwner, IDocumentObjectOwner, IStyleOwner
 	{
 		const UnitTypeEnum UnitTypeDefault = UnitTypeEnum.Dip;
 

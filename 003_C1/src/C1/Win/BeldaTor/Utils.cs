@@ -5,6 +5,24 @@ namespace C1.Win.BeldaTor
     /// </summary>
     internal static class Utils
     {
+        public static bool GetFlag(int flags, int flag)
+        {
+            return (flags & flag) != 0;
+        }
+
+        public static void SetFlag(ref int flags, int flag, bool value)
+        {
+            if (value)
+                flags |= flag;
+            else
+                flags &= ~flag;
+        }
+
+        public static bool IsNull(object value)
+        {
+            return value == null || value is System.DBNull;
+        }
+
         /// <summary>
         /// Equal when both are null, or when Equals says so.
         /// </summary>

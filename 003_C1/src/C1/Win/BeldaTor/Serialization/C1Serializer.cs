@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
@@ -55,6 +56,64 @@ namespace C1.Win.BeldaTor.Serialization
 			WriteString(name, value.ToString());
 		}
 
+		/// <summary>Writes the value unless it equals the default.</summary>
+		public void WriteInt(string name, int value, int defaultValue)
+		{
+			if (value != defaultValue)
+				WriteInt(name, value);
+		}
+
+		/// <summary>Writes the value unless it equals the default.</summary>
+		public void WriteEnum(string name, Enum value, Enum defaultValue)
+		{
+			if (!value.Equals(defaultValue))
+				WriteEnum(name, value);
+		}
+
+		/// <summary>Writes the value unless it equals the default.</summary>
+		public void WriteBool(string name, bool value, bool defaultValue)
+		{
+			if (value != defaultValue)
+				WriteString(name, value ? "true" : "false");
+		}
+
+		/// <summary>
+		/// Writes an object (its type named unless the mode is None); a value that is not
+		/// <see cref="IC1Serializable"/> (a number, string, date...) is written as its invariant text.
+		/// </summary>
+		public void WriteObject(string name, object value, bool writeNull, C1TypeNameEncodingMode typeNameEncodingMode, bool unused)
+		{
+			if (value == null || value is IC1Serializable)
+			{
+				WriteObject(name, value, writeNull, typeNameEncodingMode != C1TypeNameEncodingMode.None);
+				return;
+			}
+			WriteStartObject(name, GetTypeName(value.GetType()));
+			WriteString(ValueKey, Convert.ToString(value, CultureInfo.InvariantCulture));
+			WriteEndObject();
+		}
+
+		/// <summary>
+		/// Writes the items of a list, each as an object that names its type.
+		/// </summary>
+		public void WriteCollection(string name, IList list, bool writeNull, bool writeTypeName, bool writeNullItems, bool unused)
+		{
+			if (list == null)
+			{
+				if (writeNull)
+					WriteObject(name, null, true, false);
+				return;
+			}
+			WriteStartObject(name, writeTypeName ? GetTypeName(list.GetType()) : null);
+			foreach (object item in list)
+				if (item != null || writeNullItems)
+					WriteObject(ItemKey, item, true, C1TypeNameEncodingMode.FullName, false);
+			WriteEndObject();
+		}
+
+		internal const string ValueKey = "V";
+		internal const string ItemKey = "Item";
+
 		public void WriteRect(string name, Rect value)
 		{
 			WriteString(name, string.Join(",", Array.ConvertAll(new[] { value.Left, value.Top, value.Width, value.Height }, C1Serializer.DoubleToString)));
@@ -100,6 +159,20 @@ namespace C1.Win.BeldaTor.Serialization
 			return int.Parse(ReadString(), NumberStyles.Integer, CultureInfo.InvariantCulture);
 		}
 
+		public bool ReadBool()
+		{
+			return bool.Parse(ReadString());
+		}
+
+		/// <summary>
+		/// Reads the items that <see cref="C1WriterBase.WriteCollection"/> wrote into the list.
+		/// </summary>
+		public void ReadCollection(IList list, ReadUnknownObjectDelegate readUnknownObject)
+		{
+			foreach (string name in ReadProps())
+				list.Add(ReadObject(null, readUnknownObject));
+		}
+
 		public T ReadEnum<T>() where T : struct
 		{
 			return (T)Enum.Parse(typeof(T), ReadString());
@@ -122,6 +195,14 @@ namespace C1.Win.BeldaTor.Serialization
 				Type type = ResolveType(typeName);
 				if (type == null)
 					return readUnknownObject != null ? readUnknownObject(this, typeName) : null;
+				if (!typeof(IC1Serializable).IsAssignableFrom(type))
+				{
+					string text = null;
+					foreach (string name in ReadProps())
+						if (name == C1WriterBase.ValueKey)
+							text = ReadString();
+					return text == null ? null : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+				}
 				obj = Activator.CreateInstance(type, true);
 			}
 			if (obj != null)

@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using C1.Win.Interop;
+using Color = System.Drawing.Color;
+
+namespace C1.Win.BeldaTor.Util
+{
+	/// <summary>
+	/// Draws document content on a GDI+ graphics, in document units (1/96 inch).
+	/// </summary>
+	public class C1Graphics
+	{
+		readonly Graphics _graphics;
+
+		public C1Graphics(Graphics graphics)
+		{
+			_graphics = graphics;
+		}
+
+		public Graphics Graphics { get { return _graphics; } }
+
+		public void FillRectangle(Color color, Rect rect)
+		{
+			if (color.A == 0)
+				return;
+			using (var brush = new SolidBrush(color))
+				_graphics.FillRectangle(brush, (float)rect.Left, (float)rect.Top, (float)rect.Width, (float)rect.Height);
+		}
+
+		/// <summary>
+		/// Draws the runs of a one-line layout one after another from the rectangle's top left corner.
+		/// </summary>
+		public void DrawTextLayout(C1TextLayout tl, Rect rect)
+		{
+			float x = (float)rect.Left;
+			foreach (var run in tl.Runs)
+			{
+				string text = run.Key.TrimEnd('\n', '\r');
+				using (var brush = new SolidBrush(run.Value.TextColor))
+					_graphics.DrawString(text, run.Value.Font, brush, x, (float)rect.Top, C1TextLayout.Format);
+				x += _graphics.MeasureString(text, run.Value.Font, PointF.Empty, C1TextLayout.Format).Width;
+			}
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Drawing;
+
+namespace C1.Win.BeldaTor
+{
+	/// <summary>
+	/// The look of a document object. A property left unset is taken from the owner's ambient parent
+	/// style, and at the document's root from the defaults.
+	/// </summary>
+	public class Style
+	{
+		static readonly Font DefaultFont = new Font("Arial", 10f);
+
+		Font _font;
+		Color _textColor = Color.Empty;
+		Color _backColor = Color.Empty;
+
+		/// <summary>
+		/// The object whose look this style gives (an <see cref="IStyleOwner"/>).
+		/// </summary>
+		public object Owner { get; set; }
+
+		public Font Font
+		{
+			get { return _font ?? (Parent != null ? Parent.Font : DefaultFont); }
+			set { _font = value; }
+		}
+
+		public Color TextColor
+		{
+			get { return !_textColor.IsEmpty ? _textColor : (Parent != null ? Parent.TextColor : Color.Black); }
+			set { _textColor = value; }
+		}
+
+		public Color BackColor
+		{
+			get { return !_backColor.IsEmpty ? _backColor : (Parent != null ? Parent.BackColor : Color.Transparent); }
+			set { _backColor = value; }
+		}
+
+		Style Parent
+		{
+			get
+			{
+				var owner = Owner as IStyleOwner;
+				return owner != null ? owner.GetAmbientParentStyle() : null;
+			}
+		}
+
+		/// <summary>
+		/// Resets all properties to unset.
+		/// </summary>
+		public void Clear()
+		{
+			_font = null;
+			_textColor = Color.Empty;
+			_backColor = Color.Empty;
+		}
+	}
+}
