@@ -29,7 +29,7 @@ namespace Tests.Reports
 			}
 		}
 
-		static bool HasDarkPixel(Bitmap bmp, int x0, int y0, int w, int h)
+		internal static bool HasDarkPixel(Bitmap bmp, int x0, int y0, int w, int h)
 		{
 			for (int x = x0; x < x0 + w; x++)
 				for (int y = y0; y < y0 + h; y++)
