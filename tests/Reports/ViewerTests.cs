@@ -1,5 +1,7 @@
+using System.Data;
 using System.Drawing;
 using C1.Win.BeldaTor;
+using C1.Win.FlexReport;
 using C1.Win.FlexViewer;
 using Xunit;
 
@@ -7,30 +9,25 @@ namespace Tests.Reports
 {
 	public class ViewerTests
 	{
-		class TextSource : BeldaTorSource
-		{
-			protected override BeldaTor CreateDocument()
-			{
-				var doc = new BeldaTor();
-				doc.PageSettings = new C1PageSettings { Width = 300, Height = 200, LeftMargin = 20, TopMargin = 20, RightMargin = 20, BottomMargin = 20 };
-				doc.Body.Children.Add(new RenderSection());
-				doc.Body.Children.Add(new RenderParagraph("First page"));
-				var second = new RenderSection();
-				second.Children.Add(new RenderParagraph("Second page"));
-				doc.Body.Children.Add(second);
-				return doc;
-			}
-		}
-
 		const int Gap = 10; // the viewer's space around pages
 
 		[Fact]
-		public void ShowsEveryPageOfTheSource()
+		public void ShowsEveryPageOfTheReport()
 		{
+			var table = new DataTable();
+			table.Columns.Add("Name");
+			table.Rows.Add("First");
+			table.Rows.Add("Second");
+			var report = new C1FlexReport();
+			report.PageSettings = new C1PageSettings { Width = 300, Height = 200, LeftMargin = 20, TopMargin = 20, RightMargin = 20, BottomMargin = 20 };
+			report.DataSource.Recordset = table;
+			report.Sections.Detail.Height = 150;
+			report.Sections.Detail.Fields.Add(new Field { Text = "Name", Calculated = true, Width = 200, Height = 20 });
+
 			using (var viewer = new C1FlexViewer { Size = new Size(400, 600) })
 			{
-				viewer.DocumentSource = new TextSource();
-				Assert.Equal(2, viewer.DocumentSource.PageCount);
+				viewer.DocumentSource = report;
+				Assert.Equal(2, report.PageCount);
 				using (var bmp = new Bitmap(400, 600))
 				{
 					viewer.DrawToBitmap(bmp, new Rectangle(0, 0, 400, 600));

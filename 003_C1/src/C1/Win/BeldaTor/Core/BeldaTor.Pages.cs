@@ -21,23 +21,26 @@ namespace C1.Win.BeldaTor
 		/// <summary>
 		/// Lays the body's objects out from top to bottom onto pages: a fragment that does not fit
 		/// below the ones before it starts a new page, and a section starts one with its own page
-		/// settings.
+		/// settings, page header and page footer (from its default page layout), which each of its
+		/// pages repeats at the top and the bottom.
 		/// </summary>
 		public void Generate()
 		{
 			_pages.Clear();
 			using (GraphicsHolder gh = CreateGraphicsHolder())
 			{
-				C1PageSettings current = PageSettings;
+				C1PageSettings settings = PageSettings;
+				PageLayout layout = null;
 				C1Page page = null;
-				double y = 0;
+				double y = 0, bottom = 0;
+				int frameCount = 0;
 				foreach (RenderObject ro in Body.Children)
 				{
 					var section = ro as RenderSection;
-					C1PageSettings settings = current;
 					if (section != null)
 					{
-						settings = section.PageLayouts.Default.PageSettings ?? PageSettings;
+						layout = section.PageLayouts.Default;
+						settings = layout.PageSettings ?? PageSettings;
 						page = null;
 					}
 					double width = settings.Width - settings.LeftMargin - settings.RightMargin;
@@ -45,21 +48,50 @@ namespace C1.Win.BeldaTor
 					ro.CreateFragments(gh.Graphics, width, fragments);
 					foreach (RenderFragment f in fragments)
 					{
-						if (page == null || (y + f.Height > settings.Height - settings.BottomMargin && page.Fragments.Count > 0))
+						if (page == null || (y + f.Height > bottom && page.Fragments.Count > frameCount))
 						{
 							page = new C1Page(this, _pages.Count, settings);
 							_pages.Add(page);
 							y = settings.TopMargin;
+							bottom = settings.Height - settings.BottomMargin;
+							if (layout != null)
+								y = Place(page, gh, layout.PageHeader, settings.LeftMargin, y, width);
+							if (layout != null && layout.PageFooter != null)
+							{
+								var footer = new List<RenderFragment>();
+								layout.PageFooter.CreateFragments(gh.Graphics, width, footer);
+								foreach (RenderFragment ff in footer)
+									bottom -= ff.Height;
+								Place(page, footer, settings.LeftMargin, bottom, width);
+							}
+							frameCount = page.Fragments.Count;
 						}
-						f.Bounds = new Rect(settings.LeftMargin, y, width, f.Height);
-						page.Fragments.Add(f);
-						y += f.Height;
+						y = Place(page, new[] { f }, settings.LeftMargin, y, width);
 					}
-					current = settings;
 				}
 				if (_pages.Count == 0)
 					_pages.Add(new C1Page(this, 0, PageSettings));
 			}
+		}
+
+		static double Place(C1Page page, GraphicsHolder gh, RenderObject ro, double x, double y, double width)
+		{
+			if (ro == null)
+				return y;
+			var fragments = new List<RenderFragment>();
+			ro.CreateFragments(gh.Graphics, width, fragments);
+			return Place(page, fragments, x, y, width);
+		}
+
+		static double Place(C1Page page, IEnumerable<RenderFragment> fragments, double x, double y, double width)
+		{
+			foreach (RenderFragment f in fragments)
+			{
+				f.Bounds = new Rect(x, y, width, f.Height);
+				page.Fragments.Add(f);
+				y += f.Height;
+			}
+			return y;
 		}
 	}
 }

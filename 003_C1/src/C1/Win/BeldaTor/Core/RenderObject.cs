@@ -30,6 +30,16 @@ namespace C1.Win.BeldaTor
 
 		public Style Style { get { return _style; } }
 
+		/// <summary>
+		/// The object's place inside a <see cref="RenderArea"/>, in document units; a width of 0
+		/// takes the rest of the area's width.
+		/// </summary>
+		public double Left { get; set; }
+
+		public double Top { get; set; }
+
+		public double Width { get; set; }
+
 		public C1Hyperlink Hyperlink { get; set; }
 
 		public string ToolTip { get; set; }

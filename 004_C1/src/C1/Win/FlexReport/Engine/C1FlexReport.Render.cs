@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using C1.Win.BeldaTor;
+
+namespace C1.Win.FlexReport
+{
+	/// <summary>
+	/// A report: binds the rows of its data source to the fields of its sections and makes a
+	/// paginated document of them.
+	/// </summary>
+	public partial class C1FlexReport : BeldaTorSource
+	{
+		readonly SectionCollection awv;
+		readonly GroupCollection aww;
+		readonly DataSource _dataSource;
+
+		public C1FlexReport()
+		{
+			awv = new SectionCollection(this);
+			aww = new GroupCollection(this);
+			_dataSource = new DataSource { ParentReport = this };
+		}
+
+		public SectionCollection Sections { get { return awv; } }
+
+		public GroupCollection Groups { get { return aww; } }
+
+		public DataSource DataSource { get { return _dataSource; } }
+
+		/// <summary>
+		/// Prints the report header, then for each row the headers of the groups that start there,
+		/// the detail and the footers of the groups that end there, then the report footer; the page
+		/// header and footer go on every page.
+		/// </summary>
+		protected override BeldaTor.BeldaTor CreateDocument()
+		{
+			var doc = new BeldaTor.BeldaTor();
+			var body = new RenderSection();
+			body.PageLayouts.Default.PageSettings = PageSettings;
+			doc.Body.Children.Add(body);
+
+			string[] columns = new string[0];
+			var rows = new List<object[]>();
+			IC1FlexReportRecordset rs = _dataSource.GetRecordset();
+			if (rs != null)
+			{
+				columns = rs.GetFieldNames();
+				for (rs.MoveFirst(); !rs.EOF(); rs.MoveNext())
+				{
+					var row = new object[columns.Length];
+					for (int i = 0; i < row.Length; i++)
+						row[i] = rs.GetFieldValue(i);
+					rows.Add(row);
+				}
+			}
+
+			object[] first = rows.Count > 0 ? rows[0] : null;
+			body.PageLayouts.Default.PageHeader = CreateBand(awv.PageHeader, columns, first);
+			body.PageLayouts.Default.PageFooter = CreateBand(awv.PageFooter, columns, first);
+			AddBand(body, awv.Header, columns, first);
+
+			var nodes = new GroupNode[aww.Count];
+			for (int r = 0; r < rows.Count; r++)
+			{
+				int level = 0;
+				while (level < aww.Count && nodes[level] != null && object.Equals(nodes[level].Value, GroupValue(aww[level], columns, rows[r])))
+				{
+					nodes[level].LastRecord = r;
+					level++;
+				}
+				for (int g = aww.Count - 1; g >= level; g--)
+					if (nodes[g] != null)
+						AddBand(body, aww[g].SectionFooter, columns, rows[r - 1]);
+				for (int g = level; g < aww.Count; g++)
+				{
+					nodes[g] = new GroupNode(aww[g], GroupValue(aww[g], columns, rows[r]), r);
+					AddBand(body, aww[g].SectionHeader, columns, rows[r]);
+				}
+				AddBand(body, awv.Detail, columns, rows[r]);
+			}
+			if (rows.Count > 0)
+				for (int g = aww.Count - 1; g >= 0; g--)
+					AddBand(body, aww[g].SectionFooter, columns, rows[rows.Count - 1]);
+
+			AddBand(body, awv.Footer, columns, rows.Count > 0 ? rows[rows.Count - 1] : null);
+			return doc;
+		}
+
+		static object GroupValue(Group group, string[] columns, object[] row)
+		{
+			int i = Array.IndexOf(columns, group.GroupBy);
+			if (i < 0)
+				throw new ArgumentException(group.GroupBy);
+			return row[i];
+		}
+
+		static void AddBand(RenderObject body, Section section, string[] columns, object[] row)
+		{
+			RenderArea band = CreateBand(section, columns, row);
+			if (band != null)
+				body.Children.Add(band);
+		}
+
+		/// <summary>
+		/// Makes the band of a visible section with a height: an area holding a paragraph for each
+		/// visible text field, with the field's text for the row.
+		/// </summary>
+		static RenderArea CreateBand(Section section, string[] columns, object[] row)
+		{
+			if (!section.Visible || section.Height <= 0)
+				return null;
+			var band = new RenderArea(section.Height);
+			foreach (FieldBase fb in section.Fields)
+			{
+				var field = fb as Field;
+				if (field == null || !field.Visible)
+					continue;
+				var p = new RenderParagraph(field.GetText(columns, row)) { Left = field.Left, Top = field.Top, Width = field.Width };
+				if (field.Font != null)
+					p.Style.Font = field.Font;
+				p.Style.TextColor = field.ForeColor;
+				band.Children.Add(p);
+			}
+			return band;
+		}
+	}
+}
