@@ -29,6 +29,30 @@ namespace Tests.Reports
 			}
 		}
 
+		[Fact]
+		public void ImageWiderThanThePageIsScaledDownBelowTheText()
+		{
+			var doc = new BeldaTor();
+			doc.PageSettings = new C1PageSettings { Width = 200, Height = 300, LeftMargin = 0, TopMargin = 0, RightMargin = 0, BottomMargin = 0 };
+			doc.Body.Children.Add(new RenderParagraph("Text"));
+			using (var image = new Bitmap(400, 100))
+			{
+				image.SetResolution(96, 96);
+				using (Graphics g = Graphics.FromImage(image))
+					g.Clear(Color.Black);
+				doc.Body.Children.Add(new RenderImage(image));
+				doc.Generate();
+				RenderFragment f = doc.Pages[0].Fragments[1];
+				Assert.Equal(50, f.Bounds.Height);
+				using (Bitmap bmp = doc.Pages[0].ToImage(96))
+				{
+					int top = (int)f.Bounds.Top;
+					Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(190, top + 45).ToArgb());
+					Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(100, top + 55).ToArgb());
+				}
+			}
+		}
+
 		internal static bool HasDarkPixel(Bitmap bmp, int x0, int y0, int w, int h)
 		{
 			for (int x = x0; x < x0 + w; x++)

@@ -28,6 +28,27 @@ namespace C1.Win.BeldaTor.Util
 		}
 
 		/// <summary>
+		/// Draws an image in the target rectangle by its alignment (scaled down to fit, keeping its
+		/// proportions, when the alignment asks for it), painting nothing outside the clip.
+		/// </summary>
+		public void DrawImage(Image image, Rect target, Rect clip, IImageAlign align)
+		{
+			double w = image.Width * 96.0 / image.HorizontalResolution, h = image.Height * 96.0 / image.VerticalResolution;
+			if (align.BestFit && (w > target.Width || h > target.Height))
+			{
+				double scale = Math.Min(target.Width / w, target.Height / h);
+				w *= scale;
+				h *= scale;
+			}
+			double x = target.Left + (target.Width - w) * (int)align.AlignHorz / 2;
+			double y = target.Top + (target.Height - h) * (int)align.AlignVert / 2;
+			var state = _graphics.Save();
+			_graphics.SetClip(new RectangleF((float)clip.Left, (float)clip.Top, (float)clip.Width, (float)clip.Height));
+			_graphics.DrawImage(image, (float)x, (float)y, (float)w, (float)h);
+			_graphics.Restore(state);
+		}
+
+		/// <summary>
 		/// Draws the runs of a one-line layout one after another from the rectangle's top left corner.
 		/// </summary>
 		public void DrawTextLayout(C1TextLayout tl, Rect rect)

@@ -14,6 +14,8 @@ namespace C1.Win.BeldaTor
 		Font _font;
 		Color _textColor = Color.Empty;
 		Color _backColor = Color.Empty;
+		IImageAlign _imageAlign;
+		static readonly IImageAlign DefaultImageAlign = new ImageAlign();
 
 		/// <summary>
 		/// The object whose look this style gives (an <see cref="IStyleOwner"/>).
@@ -38,6 +40,15 @@ namespace C1.Win.BeldaTor
 			set { _backColor = value; }
 		}
 
+		/// <summary>
+		/// Gets or sets how images are placed in their area.
+		/// </summary>
+		public IImageAlign ImageAlign
+		{
+			get { return _imageAlign ?? (Parent != null ? Parent.ImageAlign : DefaultImageAlign); }
+			set { _imageAlign = value; }
+		}
+
 		Style Parent
 		{
 			get
@@ -55,6 +66,7 @@ namespace C1.Win.BeldaTor
 			_font = null;
 			_textColor = Color.Empty;
 			_backColor = Color.Empty;
+			_imageAlign = null;
 		}
 	}
 }
