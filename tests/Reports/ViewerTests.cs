@@ -1,6 +1,5 @@
 using System.Data;
 using System.Drawing;
-using C1.Win.BeldaTor;
 using C1.Win.FlexReport;
 using C1.Win.FlexViewer;
 using Xunit;
@@ -19,22 +18,21 @@ namespace Tests.Reports
 			table.Rows.Add("First");
 			table.Rows.Add("Second");
 			var report = new C1FlexReport();
-			report.PageSettings = new C1PageSettings { Width = 300, Height = 200, LeftMargin = 20, TopMargin = 20, RightMargin = 20, BottomMargin = 20 };
 			report.DataSource.Recordset = table;
-			report.Sections.Detail.Height = 150;
-			report.Sections.Detail.Fields.Add(new Field { Text = "Name", Calculated = true, Width = 200, Height = 20 });
+			report.Sections.Detail.Height = 11520; // 8 inches: a page a row
+			report.Sections.Detail.Fields.Add(new Field { Text = "Name", Calculated = true, Width = 3000, Height = 300 });
 
-			using (var viewer = new C1FlexViewer { Size = new Size(400, 600) })
+			using (var viewer = new C1FlexViewer { Size = new Size(900, 2200) })
 			{
 				viewer.DocumentSource = report;
 				Assert.Equal(2, report.PageCount);
-				using (var bmp = new Bitmap(400, 600))
+				using (var bmp = new Bitmap(900, 2200))
 				{
-					viewer.DrawToBitmap(bmp, new Rectangle(0, 0, 400, 600));
-					int left = (viewer.ClientSize.Width - 300) / 2;
+					viewer.DrawToBitmap(bmp, new Rectangle(0, 0, 900, 2200));
+					int left = (viewer.ClientSize.Width - 816) / 2;
 					Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(left + 5, Gap + 5).ToArgb());
-					Assert.True(DocumentPagesTests.HasDarkPixel(bmp, left + 20, Gap + 20, 80, 15));
-					Assert.True(DocumentPagesTests.HasDarkPixel(bmp, left + 20, 2 * Gap + 200 + 20, 80, 15));
+					Assert.True(DocumentPagesTests.HasDarkPixel(bmp, left + 96, Gap + 96, 80, 15));
+					Assert.True(DocumentPagesTests.HasDarkPixel(bmp, left + 96, 2 * Gap + 1056 + 96, 80, 15));
 				}
 			}
 		}

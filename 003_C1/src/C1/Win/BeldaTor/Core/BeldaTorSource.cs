@@ -29,11 +29,6 @@ namespace C1.Win.BeldaTor
 		public BeldaTor Document { get { return _document; } }
 
 		/// <summary>
-		/// Gets or sets the page size and margins for the documents that the source makes.
-		/// </summary>
-		public C1PageSettings PageSettings { get; set; } = new C1PageSettings();
-
-		/// <summary>
 		/// Gets the number of pages of the generated document.
 		/// </summary>
 		public int PageCount { get { return _document != null ? _document.Pages.Count : 0; } }

@@ -13,6 +13,7 @@ namespace C1.Win.FlexReport
 		readonly SectionCollection awv;
 		readonly GroupCollection aww;
 		readonly DataSource _dataSource;
+		readonly Layout _layout = new Layout();
 
 		public C1FlexReport()
 		{
@@ -27,6 +28,13 @@ namespace C1.Win.FlexReport
 
 		public DataSource DataSource { get { return _dataSource; } }
 
+		public Layout Layout { get { return _layout; } }
+
+		internal static double TwipsToDocument(double twips)
+		{
+			return twips / 15;
+		}
+
 		/// <summary>
 		/// Prints the report header, then for each row the headers of the groups that start there,
 		/// the detail and the footers of the groups that end there, then the report footer; the page
@@ -36,7 +44,7 @@ namespace C1.Win.FlexReport
 		{
 			var doc = new BeldaTor.BeldaTor();
 			var body = new RenderSection();
-			body.PageLayouts.Default.PageSettings = PageSettings;
+			body.PageLayouts.Default.PageSettings = _layout.ToPageSettings();
 			doc.Body.Children.Add(body);
 
 			string[] columns = new string[0];
@@ -94,7 +102,7 @@ namespace C1.Win.FlexReport
 			return row[i];
 		}
 
-		static void AddBand(RenderObject body, Section section, string[] columns, object[] row)
+		void AddBand(RenderObject body, Section section, string[] columns, object[] row)
 		{
 			RenderArea band = CreateBand(section, columns, row);
 			if (band != null)
@@ -105,19 +113,18 @@ namespace C1.Win.FlexReport
 		/// Makes the band of a visible section with a height: an area holding a paragraph for each
 		/// visible text field, with the field's text for the row.
 		/// </summary>
-		static RenderArea CreateBand(Section section, string[] columns, object[] row)
+		RenderArea CreateBand(Section section, string[] columns, object[] row)
 		{
 			if (!section.Visible || section.Height <= 0)
 				return null;
-			var band = new RenderArea(section.Height);
+			var band = new RenderArea(TwipsToDocument(section.Height));
 			foreach (FieldBase fb in section.Fields)
 			{
 				var field = fb as Field;
 				if (field == null || !field.Visible)
 					continue;
-				var p = new RenderParagraph(field.GetText(columns, row)) { Left = field.Left, Top = field.Top, Width = field.Width };
-				if (field.Font != null)
-					p.Style.Font = field.Font;
+				var p = new RenderParagraph(field.GetText(columns, row)) { Left = TwipsToDocument(field.Left), Top = TwipsToDocument(field.Top), Width = TwipsToDocument(field.Width) };
+				p.Style.Font = field.Font.ToFont();
 				p.Style.TextColor = field.ForeColor;
 				band.Children.Add(p);
 			}

@@ -5,8 +5,8 @@ using System.Drawing;
 namespace C1.Win.FlexReport
 {
 	/// <summary>
-	/// Base class of the objects placed on a report section, at a position in document units
-	/// (1/96 inch) from the section's top left corner.
+	/// Base class of the objects placed on a report section, at a position in twips (1/1440 inch)
+	/// from the section's top left corner.
 	/// </summary>
 	public abstract class FieldBase
 	{
@@ -31,7 +31,7 @@ namespace C1.Win.FlexReport
 	{
 		public string Text { get; set; }
 		public bool Calculated { get; set; }
-		public Font Font { get; set; }
+		public FontHolder Font { get; set; } = new FontHolder();
 		public Color ForeColor { get; set; } = Color.Black;
 
 		internal string GetText(string[] columns, object[] row)

@@ -24,7 +24,7 @@ namespace C1.Win.FlexReport
 		public SectionTypeEnum Type { get; internal set; }
 
 		/// <summary>
-		/// Gets or sets the height of the band in document units (1/96 inch).
+		/// Gets or sets the height of the band in twips (1/1440 inch).
 		/// </summary>
 		public double Height { get; set; }
 
