@@ -20,13 +20,14 @@ namespace Tests.Reports
 			var report = new C1FlexReport();
 			report.DataSource.Recordset = table;
 			report.Sections.PageHeader.Height = 720;
-			report.Sections.PageHeader.Fields.Add(new Field { Text = "Customers", Width = 3000, Height = 300 });
+			report.Sections.PageHeader.Fields.Add(new Field { Name = "Title", Width = 3000, Height = 300 });
 			report.Sections.Detail.Height = 360;
 			report.Sections.Detail.Fields.Add(new Field { Text = "Name", Calculated = true, Left = 750, Width = 3000, Height = 300 });
 			var city = new Group { GroupBy = "City" };
 			report.Groups.Add(city);
 			city.SectionHeader.Height = 360;
 			city.SectionHeader.Fields.Add(new Field { Text = "[City]", Calculated = true, Width = 3000, Height = 300 });
+			((Field)report.Fields["title"]).Text = "Customers";
 			report.Generate();
 
 			// letter pages with 1 inch margins leave 864 px (1/96"): a 48 px page header, then 34 bands of 24 px

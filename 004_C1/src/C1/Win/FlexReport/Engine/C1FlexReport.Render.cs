@@ -30,6 +30,26 @@ namespace C1.Win.FlexReport
 
 		public Layout Layout { get { return _layout; } }
 
+		/// <summary>
+		/// Gets the fields of all sections (the report's own, then the groups' headers and
+		/// footers), to be found by name; fields are added to sections.
+		/// </summary>
+		public FieldCollection Fields
+		{
+			get
+			{
+				var fields = new List<FieldBase>();
+				foreach (Section s in awv)
+					fields.AddRange(s.Fields);
+				foreach (Group g in aww)
+				{
+					fields.AddRange(g.SectionHeader.Fields);
+					fields.AddRange(g.SectionFooter.Fields);
+				}
+				return new FieldCollection(fields.AsReadOnly());
+			}
+		}
+
 		internal static double TwipsToDocument(double twips)
 		{
 			return twips / 15;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 
@@ -47,7 +48,7 @@ namespace C1.Win.FlexReport
 	}
 
 	/// <summary>
-	/// The fields of a section.
+	/// The fields of a section, or (read-only) of the whole report.
 	/// </summary>
 	public class FieldCollection : Collection<FieldBase>
 	{
@@ -56,6 +57,30 @@ namespace C1.Win.FlexReport
 		internal FieldCollection(Section section)
 		{
 			_section = section;
+		}
+
+		internal FieldCollection(IList<FieldBase> fields)
+			: base(fields)
+		{
+		}
+
+		/// <summary>
+		/// Gets the first field with the name (case-insensitive), or null.
+		/// </summary>
+		public FieldBase this[string name]
+		{
+			get
+			{
+				foreach (FieldBase f in this)
+					if (string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase))
+						return f;
+				return null;
+			}
+		}
+
+		public bool Contains(string name)
+		{
+			return this[name] != null;
 		}
 
 		protected override void InsertItem(int index, FieldBase item)
