@@ -153,7 +153,7 @@ namespace DALRINOR.Entity.Storage
 			UpdateConductor.Update(item, transaction);
 		}
 
-		public virtual void Delete(T item, DbTransaction transaction = null)
+		public override void Delete(T item, DbTransaction transaction = null)
 		{
 			_Cache.Reset();
 			DeleteConductor.Delete(item, transaction);
@@ -166,6 +166,35 @@ namespace DALRINOR.Entity.Storage
 
 		/// <summary>A new record with the model's own defaults.</summary>
 		public virtual T Default() => new T();
+
+		private IDBSetSettings _EntitySettings;
+
+		/// <summary>
+		/// The settings kept for the set's entity type in its settings table (Name + "Settings");
+		/// null when the table keeps none.
+		/// </summary>
+		public IDBSetSettings EntitySettings
+		{
+			get
+			{
+				if (_EntitySettings == null && EntityInitializer is EntityDBInitializer initializer && initializer.SettingsInitializer != null)
+				{
+					_EntitySettings = new DBSetSettings(ConnectionProvider, initializer.SettingsInitializer);
+				}
+
+				return _EntitySettings;
+			}
+		}
+
+		/// <summary>
+		/// The sets whose records go along with this set's records, keyed by their initializers,
+		/// and the relationships that lead to them; a plain set knows only itself.
+		/// </summary>
+		public virtual Dictionary<IEntityDBInitializer, IDBSet> BuildDependentEntityInitializerList(out List<IRelationshipResolver> relationships)
+		{
+			relationships = new List<IRelationshipResolver>();
+			return new Dictionary<IEntityDBInitializer, IDBSet> { { EntityInitializer, this } };
+		}
 
 		/// <summary>Reloads the stored column values into the record, dropping unsaved changes.</summary>
 		public virtual void Revert(T item)

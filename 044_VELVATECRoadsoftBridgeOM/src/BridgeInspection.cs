@@ -109,7 +109,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 			PropertyChangedEventHandler handler = PropertyChanged;
 			if (handler != null)
 			{
-				handler(this, new PropertyChangedEventArgs(propertyName));
+				handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
 			}
 		}
 		#endregion

@@ -48,7 +48,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// Names the table (and schema) an entity type is stored in.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class TableAttribute : Attribute, IEquatable<TableAttribute>
 	{
 		/// <summary>
@@ -121,6 +121,8 @@ namespace DALRINOR.Common.DB.PCL
 			CreateOnSave = 128,
 			/// <summary>The related records are read into the property.</summary>
 			Fill = Read | Instantiate,
+			/// <summary>The one record that many records point at is read into the property.</summary>
+			ManyToOne = Read | Instantiate,
 			Compose = Read | Instantiate | Create | Update | Delete
 		}
 

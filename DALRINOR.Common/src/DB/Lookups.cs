@@ -20,8 +20,13 @@ namespace DALRINOR.Common.DB.PCL
 	/// A value of a lookup list. Two values are equal when they are of the same type and have the
 	/// same ID.
 	/// </summary>
-	public class LookupValue : ILookupValue, IEntityModel
+	public class LookupValue : ILookupValue, IEntityModel, System.ComponentModel.INotifyPropertyChanged
 	{
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+		protected virtual void OnPropertyChanged(string propertyName) =>
+			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
 		public LookupValue() { }
 
 		public LookupValue(int id, string description)
@@ -73,11 +78,6 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EnhancedLookupValue : LookupValue, System.ComponentModel.INotifyPropertyChanged
 	{
-		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-
-		protected virtual void OnPropertyChanged(string propertyName) =>
-			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
-
 		public EnhancedLookupValue() { }
 
 		public EnhancedLookupValue(int id, string description, string abbreviation) : base(id, description, abbreviation) { }
@@ -102,8 +102,37 @@ namespace DALRINOR.Common.DB.PCL
 		/// <summary>The tables and columns that refer to the value.</summary>
 		public virtual List<KeyValuePair<string, string>> Dependencies => new List<KeyValuePair<string, string>>();
 
-		/// <summary>The list the value is read from.</summary>
-		public virtual IEnhancedLookup Lookup => null;
+		/// <summary>The list the value is read from: the last list it was added to, unless the type names one.</summary>
+		public virtual IEnhancedLookup Lookup => OwnerLookup;
+
+		internal IEnhancedLookup OwnerLookup { get; set; }
+
+		/// <summary>Reloads the list the value belongs to, so it shows the stored values.</summary>
+		public void RefreshLookup() => (Lookup ?? Values)?.Refresh();
+
+		/// <summary>
+		/// Whether a record refers to the value: a row of one of the dependent tables holds its ID.
+		/// A value without dependencies, or whose list has no connection, is not in use.
+		/// </summary>
+		public virtual bool IsInUse()
+		{
+			IDBConnectionProvider provider = (Lookup ?? Values)?.ConnectionProvider;
+			if (provider == null)
+			{
+				return false;
+			}
+
+			foreach (KeyValuePair<string, string> dependency in Dependencies)
+			{
+				object count = DALUtils.Inline.GetScalar(provider, "SELECT COUNT(*) FROM " + dependency.Key + " WHERE [" + dependency.Value + "] = @ID", "@ID", ID);
+				if (Convert.ToInt32(count) > 0)
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
 
 		/// <summary>The list the value belongs to; null when it stands alone.</summary>
 		public virtual IEnhancedLookup<EnhancedLookupValue> Values => null;
@@ -122,6 +151,10 @@ namespace DALRINOR.Common.DB.PCL
 		/// <summary>The table the values are read from.</summary>
 		string Table { get; }
 		string LookupName { get; set; }
+		/// <summary>The connection the values are read through; null for a list filled by hand.</summary>
+		IDBConnectionProvider ConnectionProvider { get; }
+		/// <summary>Whether the user may add, change and remove the values.</summary>
+		bool IsEditable { get; set; }
 		LookupValue GetByID(int id);
 		void Refresh();
 	}
@@ -160,8 +193,20 @@ namespace DALRINOR.Common.DB.PCL
 
 		public string LookupName { get; set; }
 
+		public bool IsEditable { get; set; } = true;
+
 		/// <summary>The value with this ID, or null.</summary>
 		public T GetByID(int id) => this.FirstOrDefault(v => v.ID == id);
+
+		protected override void InsertItem(int index, T item)
+		{
+			if (item is EnhancedLookupValue value)
+			{
+				value.OwnerLookup = this;
+			}
+
+			base.InsertItem(index, item);
+		}
 
 		LookupValue IEnhancedLookup.GetByID(int id) => GetByID(id);
 
@@ -254,13 +299,38 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class EntityMirrorLookupValue<T> : EnhancedLookupValue, System.ComponentModel.INotifyPropertyChanged where T : EntityMirrorLookupValue<T>
 	{
+		public EntityMirrorLookupValue() { }
+
+		/// <summary>A value stored through dbSet.</summary>
+		public EntityMirrorLookupValue(IDBSet dbSet)
+		{
+			DBSet = dbSet;
+		}
+
+		public bool ShowNonEditWindowFeatures { get; set; }
+
+		/// <summary>
+		/// After the list was reloaded: takes the description and abbreviation that the list now
+		/// holds for the value's ID.
+		/// </summary>
+		protected virtual void OnRefreshed()
+		{
+			LookupValue stored = (Lookup ?? Values)?.GetByID(ID);
+			if (stored == null || ReferenceEquals(stored, this))
+			{
+				return;
+			}
+
+			Description = stored.Description;
+			Abbreviation = stored.Abbreviation;
+			OnPropertyChanged(nameof(Description));
+		}
+
 		public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 		public IDBSet DBSet { get; set; }
 		/// <summary>The list the value was loaded into.</summary>
 		public IEnhancedLookup<T> LookupHookup { get; set; }
 
-		/// <summary>Whether a record refers to the value; a value type whose uses are known overrides this.</summary>
-		public virtual bool IsInUse() => false;
 	}
 
 	/// <summary>

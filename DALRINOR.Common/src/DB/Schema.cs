@@ -14,6 +14,7 @@ namespace DALRINOR.Common.DB.PCL
 		object GetValue(string key, object def);
 		void SetValue(string key, object value);
 		T GetCustomSetting<T>(string key, T def);
+		void SetCustomSetting<T>(string key, T value);
 	}
 
 	/// <summary>
@@ -87,6 +88,8 @@ namespace DALRINOR.Common.DB.PCL
 		public abstract List<T> Retrieve();
 
 		public abstract void Update(T item, System.Data.Common.DbTransaction transaction = null);
+
+		public abstract void Delete(T item, System.Data.Common.DbTransaction transaction = null);
 	}
 
 	/// <summary>

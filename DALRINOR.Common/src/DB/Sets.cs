@@ -22,14 +22,15 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// The stored records of one entity type.
 	/// </summary>
-	public interface IDBSet
+	public interface IDBSet : IDAL
 	{
 		IEntityDBInitializer EntityInitializer { get; }
-		IDBConnectionProvider ConnectionProvider { get; }
 		IStorageContext DBContext { get; set; }
 		ICustomFieldHelper CustomFieldHelper { get; }
 		/// <summary>Keeps the records read last while the set's UseCachedValues is on.</summary>
 		IDBSetCache Cache { get; }
+		/// <summary>Whether reads are answered from the records read last.</summary>
+		bool UseCachedValues { get; set; }
 
 		/// <summary>Stores a new record and gives its key.</summary>
 		int Create(object item, DbTransaction transaction = null);

@@ -15,6 +15,26 @@ namespace DALRINOR.Common.Extensions.PCL
 	{
 		public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
+		/// <summary>The exception's type and message, then those of each inner exception, one a line.</summary>
+		public static string ToHumanReadableString(this Exception exception)
+		{
+			var text = new StringBuilder();
+			for (Exception e = exception; e != null; e = e.InnerException)
+			{
+				if (text.Length > 0)
+				{
+					text.AppendLine().Append("  inner: ");
+				}
+
+				text.Append(e.GetType().Name).Append(": ").Append(e.Message);
+			}
+
+			return text.ToString();
+		}
+
+		/// <summary>The same moment with the milliseconds (and finer ticks) dropped.</summary>
+		public static DateTime RemoveMilliseconds(this DateTime value) => new DateTime(value.Ticks - value.Ticks % TimeSpan.TicksPerSecond, value.Kind);
+
 		public static bool IsEmpty(this IEnumerable source)
 		{
 			if (source is ICollection collection)

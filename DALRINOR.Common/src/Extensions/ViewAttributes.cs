@@ -222,14 +222,30 @@ namespace DALRINOR.Common.Extensions.PCL
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class LookupPropertyAttribute : Attribute
 	{
-		public LookupPropertyAttribute(string propertyName, bool isEditable = false)
+		public LookupPropertyAttribute(string propertyName, bool editable = false)
 		{
 			PropertyName = propertyName;
-			IsEditable = isEditable;
+			IsEditable = editable;
 		}
 
 		public string PropertyName { get; }
 		public bool IsEditable { get; }
+	}
+
+	/// <summary>
+	/// How the items of a list property are put in order before the list is stored.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ListValidationAttribute : Attribute
+	{
+		public enum ValidationType { None, SortAndTrim }
+
+		public ListValidationAttribute(ValidationType validation)
+		{
+			Validation = validation;
+		}
+
+		public ValidationType Validation { get; }
 	}
 
 	/// <summary>

@@ -116,5 +116,13 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public abstract class Inline : global::DALRINOR.Common.DB.PCL.DALUtils.Inline { }
 
 		public abstract class Procs : global::DALRINOR.Common.DB.PCL.DALUtils.Procs { }
+
+		/// <summary>The first row that sql reads, or null.</summary>
+		public static System.Data.DataRow GetDataRow(IDBConnectionProvider provider, string sql, params object[] args) => Inline.GetDataRow(provider, sql, args);
 	}
+
+	/// <summary>
+	/// The SQL helpers under the name DatabaseAbstractionLayer.
+	/// </summary>
+	public abstract class DatabaseAbstractionLayer : Inline { }
 }

@@ -46,7 +46,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             var sql = $"SELECT ID, FieldName, FieldTable, FieldDescription, FieldType, FieldFormat, Columns, LimitToList, " +
                 $"AllowMultValues, Operators, DisplayGroup, RecordSource, DontCacheRecordsource FROM {CheckTableName(tableName)} WITH (NOLOCK) ORDER BY DisplayGroup, FieldDescription";
 
-            using (var dt = ((DALUtils.DAL)DALUtils.Inline).GetDataTable(SharedDAL.OM.ConnectionProvider, sql, null))
+            using (var dt = DALUtils.Inline.GetDataTable(SharedDAL.OM.ConnectionProvider, sql, null))
             {
                 foreach (DataRow row in dt.Rows)
                 {
@@ -65,7 +65,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             var sql = $"SELECT ID, FieldName, FieldTable, FieldDescription, FieldType, FieldFormat, Columns, LimitToList, " +
                 $"AllowMultValues, Operators, DisplayGroup, RecordSource, DontCacheRecordsource FROM {CheckTableName(tableName)} WHERE FieldTable LIKE '%CustomFields%' ORDER BY DisplayGroup, FieldDescription";
 
-            using (var dt = ((DALUtils.DAL)DALUtils.Inline).GetDataTable(SharedDAL.OM.ConnectionProvider, sql, null))
+            using (var dt = DALUtils.Inline.GetDataTable(SharedDAL.OM.ConnectionProvider, sql, null))
             {
                 foreach (DataRow row in dt.Rows)
                 {
@@ -207,7 +207,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                             // Any other source is run as SQL text. For Date fields, only DateTime
                             // columns are cut back to midnight; "2020-03-04 15:30" becomes
                             // "2020-03-04 00:00". Empty or unparsable cells keep their value.
-                            _LookupData = ((DALUtils.DAL)DALUtils.Inline).GetDataTable(SharedDAL.OM.ConnectionProvider, _LookupSource, null);
+                            _LookupData = DALUtils.Inline.GetDataTable(SharedDAL.OM.ConnectionProvider, _LookupSource, null);
                             if (Format == FilterFieldFormat.Date)
                             {
                                 foreach (DataColumn column in _LookupData.Columns)

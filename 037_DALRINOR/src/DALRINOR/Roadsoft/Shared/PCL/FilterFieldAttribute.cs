@@ -18,6 +18,16 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
         public FilterFieldFormat FieldFormat { get; set; }
 
-        public FilterFieldType FilterType { get; set; }
+        public FilterFieldTypePCL FilterType { get; set; }
+    }
+
+    /// <summary>
+    /// The kind of value a filter field holds, where the column alone does not tell it.
+    /// </summary>
+    public enum FilterFieldTypePCL
+    {
+        Default = 0,
+        Decimal,
+        ClassType
     }
 }

@@ -9,7 +9,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity;
-using DALRINOR.Entity.ISI.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.CopyPaste;
 using DALRINOR.MapComponent;
@@ -186,7 +185,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     /// </summary>
     [DisplayName("Line Reference")]
     [Table("LineSingleLinkReference", "Network", IsDataCollectEditable = true, IncludeSettingsTable = false, IncludeCustomFieldsTable = false)]
-	public class LineSingleLinkReference : LinearReference, IEntityModel
+	public class LineSingleLinkReference : LinearReference, IEntityModel, IDatabaseEntity
     {
         private int _LinkID;
         private FrameworkSegmentData _Segment;

@@ -6,7 +6,6 @@ using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
-using SharedDAL.OM;
 using ViewType = DALRINOR.Common.Extensions.PCL.ViewType;
 
 namespace DALRINOR.Roadsoft.Shared.PCL
@@ -18,6 +17,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     /// </summary>
     public class MapAnnotation : INotifyPropertyChanged, IAssociatedModel<MapAnnotation>
     {
+        /// <summary>The annotations' data access, as the shared DAL hands it out.</summary>
+        private static IMapAnnotationDAL MapAnnotationDAL => SharedDAL.OM.MapAnnotationDAL;
+
         #region New for Operation Manager
         public static List<MapAnnotation> GetList()
         {

@@ -12,9 +12,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity;
 using DALRINOR.Entity.Storage;
-using RoadSoft.VELVATEC.PCL.Lookups.CityTownship;
-using VELVATEC.Common.DBConnection;
-using VELVATEC.Common.PCL.DB;
+using static DALRINOR.Common.DB.PCL.ForeignAttribute;
 using VELVATEC.Roadsoft.Shared.Length;
 using ReadOnlyAttribute = DALRINOR.Common.Extensions.PCL.ReadOnlyAttribute;
 
@@ -28,7 +26,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     [Table("PolygonReference", "Network", IsDataCollectEditable = true, IncludeSettingsTable = false,
         IncludeCustomFieldsTable = false)]
     [DisplayName("Polygon Reference")]
-    public class PolygonReference : LinearReference, IEntityModel
+    public class PolygonReference : LinearReference, IEntityModel, IDatabaseEntity
     {
         [Browsable(false)]
         public string Guid { get; set; }

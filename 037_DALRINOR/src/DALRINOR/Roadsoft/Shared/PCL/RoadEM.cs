@@ -1,6 +1,4 @@
-using DALRINOR.Common.CopyPaste;
 using DALRINOR.Common.DB;
-using DALRINOR.Common.DB.Extensions;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
@@ -8,11 +6,7 @@ using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View;
 using DALRINOR.Entity.View.CopyPaste;
 using DALRINOR.MapComponent;
-using DALRINOR.MapComponent.Common;
-using DALRINOR.MapComponent.Common.PCL;
-using DALRINOR.Persistance.SyncSystem;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Storage.Extensions;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

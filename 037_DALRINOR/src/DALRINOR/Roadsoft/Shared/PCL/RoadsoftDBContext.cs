@@ -5,14 +5,7 @@ using System.Reflection;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity;
 using DALRINOR.Entity.Storage;
-using DALRINOR.Roadsoft.Network.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using VELVATEC.Roadsoft.Network.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Network.EntityView;
-using DALRINOR.Roadsoft.Shared.EntityView;
-using VELVATEC.Common.DBConnection;
-using VELVATEC.Roadsoft.Shared.EntityMirroring;
-using VELVATEC.Roadsoft.SQLOptimalExtensions;
 
 namespace DALRINOR.Roadsoft.Shared.PCL
 {

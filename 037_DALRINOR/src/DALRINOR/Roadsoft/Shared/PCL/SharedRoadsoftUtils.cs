@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.PCL.Extensions;
 using JetBrains.Annotations;
 using DALRINOR.Common.DB.PCL.DALUtils;
 

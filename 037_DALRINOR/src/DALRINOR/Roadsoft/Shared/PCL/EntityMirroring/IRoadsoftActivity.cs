@@ -35,4 +35,20 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         event EventHandler Disposed;
 
     }
+
+    /// <summary>
+    /// A record kept under an asset (such as a pipe entrance of a drainage structure) rather than
+    /// on the map by itself.
+    /// </summary>
+    public interface IRoadsoftSubAsset
+    {
+    }
+
+    /// <summary>
+    /// A sub asset stored as T.
+    /// </summary>
+    public interface IRoadsoftSubAsset<T> : IRoadsoftSubAsset, IDatabaseEntity
+        where T : IRoadsoftSubAsset<T>, new()
+    {
+    }
 }

@@ -1,6 +1,5 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
-using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 {

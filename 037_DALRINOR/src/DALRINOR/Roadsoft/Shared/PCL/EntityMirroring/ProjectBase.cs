@@ -10,7 +10,6 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.Properties;
 using DALRINOR.Entity.Storage;
-using DALRINOR.MapComponent.Core.PCL;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 {

@@ -1,7 +1,6 @@
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
-using DALRINOR.MapComponent.GIS;
 using DALRINOR.Roadsoft.Shared.PCL.Properties;
 using System.Collections.Generic;
 using System.ComponentModel;

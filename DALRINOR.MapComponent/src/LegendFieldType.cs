@@ -1,0 +1,13 @@
+namespace DALRINOR.MapComponent
+{
+	/// <summary>
+	/// How a legend field's values are found: taken as they stand in the layer's rows (Normal), or
+	/// read through a query that turns them into their display text (Query). Stored as a SmallInt
+	/// in zlkLegendFields.
+	/// </summary>
+	public enum LegendFieldType : short
+	{
+		Normal = 0,
+		Query = 1
+	}
+}
