@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 
 using DALRINOR.Common.Extensions;
-using DALRINOR.Common.Database;
 
 
 namespace VELVATEC.Roadsoft.Crash.OM

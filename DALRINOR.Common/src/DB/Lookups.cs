@@ -91,6 +91,9 @@ namespace DALRINOR.Common.DB.PCL
 		public virtual string Name { get; set; }
 		public bool IsActive { get; set; } = true;
 
+		/// <summary>Whether a user added the value (rather than it coming with the database).</summary>
+		public bool UserDefined { get; set; }
+
 		/// <summary>The longest name, abbreviation and description the table holds.</summary>
 		public virtual int NameMaxLength => int.MaxValue;
 		public virtual int AbbreviationMaxLength => int.MaxValue;
@@ -255,6 +258,30 @@ namespace DALRINOR.Common.DB.PCL
 					if (columns.Contains("Abbreviation"))
 					{
 						value.Abbreviation = row["Abbreviation"] as string ?? "";
+					}
+
+					// The other selected columns (Name, UserDefined, Multiplier, ...) go to the
+					// value's writable property of the same name.
+					foreach (DataColumn column in columns)
+					{
+						if (column.ColumnName == key || column.ColumnName == "Description" || column.ColumnName == "Abbreviation" || row.IsNull(column))
+						{
+							continue;
+						}
+
+						System.Reflection.PropertyInfo property = typeof(T).GetProperties().FirstOrDefault(p => p.Name == column.ColumnName);
+						if (property != null && property.CanWrite && property.GetIndexParameters().Length == 0)
+						{
+							Type target = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+							if (target.IsAssignableFrom(column.DataType))
+							{
+								property.SetValue(value, row[column]);
+							}
+							else if (typeof(IConvertible).IsAssignableFrom(target) && !target.IsEnum)
+							{
+								property.SetValue(value, Convert.ChangeType(row[column], target, System.Globalization.CultureInfo.InvariantCulture));
+							}
+						}
 					}
 
 					values.Add(value);

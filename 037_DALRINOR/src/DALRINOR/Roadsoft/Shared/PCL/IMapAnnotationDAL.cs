@@ -27,6 +27,10 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// Returns the raw row data for one annotation as a DataTable.
         /// </summary>
         DataTable GetMapAnnotation(int mapAnnotationID);
+        /// <summary>
+        /// The tags linked to one annotation: Code and Description.
+        /// </summary>
+        DataTable GetTags(int mapAnnotationID);
         
         void Update(MapAnnotation MapAnnotation);
         

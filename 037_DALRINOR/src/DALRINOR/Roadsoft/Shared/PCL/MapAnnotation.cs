@@ -337,7 +337,22 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                     }
                 }
             }
+
+            Tags.Clear();
+            using (DataTable tags = MapAnnotationDAL.GetTags(mapAnnotationID))
+            {
+                foreach (DataRow tagRow in tags.Rows)
+                {
+                    Tags.Add(new TagLookupValue(Convert.ToInt32(tagRow["Code"]), tagRow["Description"].ToSafeString()));
+                }
+            }
         }
+
+        /// <summary>
+        /// The tags linked to the note; saving a new note links them, deleting it unlinks them.
+        /// </summary>
+        [Browsable(false)]
+        public List<TagLookupValue> Tags { get; } = new List<TagLookupValue>();
 
         public void Delete()
         {

@@ -1,4 +1,5 @@
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -24,18 +25,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Abbreviation=@Abbreviation, Description=@Description, Category=@Category WHERE Code=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Category", val.Category, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Category", val.Category, "@ID", val.ID);
         }
 
         public void Delete(CategoryLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE Code=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(CategoryLookupValue val)
@@ -46,10 +43,9 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES((Select Max(Code) + 1 from " + table + @"), @Abbreviation, @Description, @Category); 
                         Select Max(Code) from " + table + @" AS [Code];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
             // GetScalar's result goes through ToString and int.Parse, so a NULL maximum or a
             // non-integer code fails here.
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation,"@Description",val.Description, "@Category",val.Category).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation,"@Description",val.Description, "@Category",val.Category).ToString());
         }
 
         /// <summary>
@@ -80,19 +76,15 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Abbreviation=@Abbreviation, Description=@Description, Color=@Color WHERE ID=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
             // The Color column is filled from val.Multiplier.
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Color", val.Multiplier, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Color", val.Multiplier, "@ID", val.ID);
         }
 
         public void Delete(ColorIntLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE ID=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(ColorIntLookupValue val)
@@ -103,8 +95,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES((Select Max(ID) + 1 from " + table + @"), @Abbreviation, @Description, @Color); 
                         Select Max(ID) from " + table + @" AS [ID];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Color", val.Multiplier).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Color", val.Multiplier).ToString());
         }
 
         private static string SqlName(string name)
@@ -130,18 +121,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Abbreviation=@Abbreviation, Description=@Description WHERE ID=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@ID", val.ID);
         }
 
         public void Delete(DefaultIDLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE ID=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(DefaultIDLookupValue val)
@@ -152,8 +139,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES((Select Max(ID) + 1 from " + table + @"), @Abbreviation, @Description); 
                         Select Max(ID) from " + table + @" AS [ID];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
         }
 
         private static string SqlName(string name)
@@ -179,18 +165,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Abbreviation=@Abbreviation, Description=@Description WHERE Code=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@ID", val.ID);
         }
 
         public void Delete(DefaultLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE Code=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(DefaultLookupValue val)
@@ -201,8 +183,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES((Select Max(code) + 1 from " + table + @"), @Abbreviation, @Description); 
                         Select Max(code) from " + table + @" AS [Code];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
         }
 
         private static string SqlName(string name)
@@ -230,18 +211,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table.ToString()) + " SET Name=@Name, Abbreviation=@Abbreviation, Description=@Description, UserDefined=@UserDefined WHERE ID=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined, "@ID", val.ID);
         }
 
         public void Delete(GenericLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table.ToString()) + "  WHERE ID=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(GenericLookupValue val)
@@ -251,10 +228,9 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES(@Name, @Abbreviation, @Description, @UserDefined); 
                         SELECT SCOPE_IDENTITY() AS [ID];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
             // SCOPE_IDENTITY comes back as a decimal, so ToString gives a whole number here that
             // int.Parse accepts.
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined).ToString());
         }
 
         private static string SqlName(string name)
@@ -280,18 +256,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Name=@Name, Abbreviation=@Abbreviation, Description=@Description, UserDefined=@UserDefined, Multiplier=@Multiplier WHERE ID=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined, "@Multiplier", val.Multiplier, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined, "@Multiplier", val.Multiplier, "@ID", val.ID);
         }
 
         public void Delete(MultiplierLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE ID=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(MultiplierLookupValue val)
@@ -301,8 +273,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES(@Name, @Abbreviation, @Description, @UserDefined, @Multiplier); 
                         SELECT SCOPE_IDENTITY() AS [ID];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined, "@Multiplier", val.Multiplier).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Name", val.Name, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@UserDefined", val.UserDefined, "@Multiplier", val.Multiplier).ToString());
         }
 
         private static string SqlName(string name)
@@ -330,18 +301,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Inactive=@Inactive, Description=@Description, " + SqlName(val.SubGroupColumn) + "=@SubGroupID WHERE Code=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Inactive", val.Inactive, "@Description", val.Description, "@ID", val.ID, "@SubGroupID", val.SubGroupID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Inactive", val.Inactive, "@Description", val.Description, "@ID", val.ID, "@SubGroupID", val.SubGroupID);
         }
 
         public void Delete(SubGroupLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE Code=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(SubGroupLookupValue val)
@@ -352,8 +319,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES((SELECT Max(Code) + 1 FROM " + table + @"), @Inactive, @Description, @SubGroupID); 
                         SELECT Max(Code) FROM " + table + @" AS [Code];";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Inactive", val.Inactive, "@Description", val.Description, "@SubGroupID", val.SubGroupID).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Inactive", val.Inactive, "@Description", val.Description, "@SubGroupID", val.SubGroupID).ToString());
         }
 
         private static string SqlName(string name)
@@ -379,18 +345,14 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = "UPDATE " + SqlName(val.Table) + " SET Abbreviation=@Abbreviation, Description=@Description WHERE ID=@ID;";
 
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@ID", val.ID);
         }
 
         public void Delete(TableIdentityLookupValue val)
         {
             string commandText = "DELETE FROM " + SqlName(val.Table) + "  WHERE ID=@ID;";
 
-            DALUtils.DAL dal = DALUtils.Inline;
-
-            dal.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
+            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, commandText, "@ID", val.ID);
         }
 
         public int Create(TableIdentityLookupValue val)
@@ -400,9 +362,8 @@ namespace VELVATEC.Roadsoft.Core.DAL
                         VALUES(@Abbreviation, @Description);
                         SELECT @@IDENTITY AS [ID]";
 
-            DALUtils.DAL dal = DALUtils.Inline;
             // With no row inserted the identity can be NULL, and int.Parse then throws.
-            return int.Parse(dal.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
+            return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
         }
 
         private static string SqlName(string name)
