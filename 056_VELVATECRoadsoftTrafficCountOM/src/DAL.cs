@@ -1,3 +1,4 @@
+using DALRINOR.Common.DB.PCL;
 using System.Diagnostics;
 using DALRINOR.Roadsoft.Shared.PCL;
 
@@ -15,5 +16,10 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         /// is a no-op.
         /// </summary>
         public static ITrafficCountOMDataAccessLayer OMDAL { [DebuggerStepThrough] get { return _TCountOMDAL; } [DebuggerStepThrough] set { if (_TCountOMDAL != value) { _TCountOMDAL = value; } } }
+
+        /// <summary>The connection, station ADT and summary count access of OMDAL, as the models read them.</summary>
+        public static IDBConnectionProvider ConnectionProvider => OMDAL.ConnectionProvider;
+        public static IStationADTDAL StationADTDAL => OMDAL.StationADTDAL;
+        public static IStationSummaryCountDAL StationSummaryCountDAL => OMDAL.StationSummaryCountDAL;
     }
 }

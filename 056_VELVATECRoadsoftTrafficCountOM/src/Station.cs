@@ -9,6 +9,7 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
+using DependencyAttribute = DALRINOR.Common.Extensions.PCL.DependencyAttribute;
 using System;
 using ReadOnlyAttribute = DALRINOR.Common.Extensions.PCL.ReadOnlyAttribute;
 

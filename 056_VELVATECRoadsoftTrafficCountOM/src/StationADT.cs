@@ -8,7 +8,6 @@ using DALRINOR.Common.Extensions.PCL;
 using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using DALRINOR.Common.DB.PCL.DALUtils;
 using static DALRINOR.Common.Extensions.PCL.DbExtensions;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 
 
 namespace VELVATEC.Roadsoft.TrafficCount.OM

@@ -814,7 +814,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
 
         public void RefreshDetails()
         {
-            CountDetails = Roadsoft.TrafficCount.DAL.OMDAL.StationDetailCountDAL.GetStationCountDetailList(StationID, ID);
+            CountDetails = DAL.OMDAL.StationDetailCountDAL.GetStationCountDetailList(StationID, ID);
         }
 
         private void Load(int countID, int stationID, CountTypeLookupValue countType, System.Int16 numberOfLanes, DateTime countDate, int trafficCount, CountLaneLookupValue countLane, DateTime startTime, DateTime endTime, CountDurationLookupValue duration, CountIntervalLookupValue interval, CounterTypeLookupValue counterTypeID, CountLaneOfTravelLookupValue laneoftravel, string source,  Int16 peakAMHour, int peakAMCount, Int16 peakPMHour, int peakPMCount)
@@ -840,14 +840,14 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
 
             // Assigning through the setter moves the ListChanged handler onto the freshly loaded
             // list.
-            CountDetails = Roadsoft.TrafficCount.DAL.OMDAL.StationDetailCountDAL.GetStationCountDetailList(stationID, countID);             
+            CountDetails = DAL.OMDAL.StationDetailCountDAL.GetStationCountDetailList(stationID, countID);             
         }
 
         private void Load(int countID, int stationID)
         {
              // The count is loaded into a separate instance and its values are copied across. Each
              // assignment goes through a setter and so raises PropertyChanged.
-             StationSummaryCount ssc =  Roadsoft.TrafficCount.DAL.OMDAL.StationSummaryCountDAL.GetSummaryCount(stationID, countID);
+             StationSummaryCount ssc =  DAL.OMDAL.StationSummaryCountDAL.GetSummaryCount(stationID, countID);
   
              // The list instance is shared with ssc, not copied; the setter hooks this object's
              // handler onto it.

@@ -118,6 +118,13 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
             return new TrafficCountCustomFieldsAddOn();
         }
 
+        /// <summary>
+        /// The custom fields of a station have no name of their own: they are shown by the key of
+        /// the station they belong to.
+        /// </summary>
+        [Browsable(false)]
+        public override string DisplayValue => ID.ToString();
+
         TrafficCountCustomFieldsAddOn IAssociatedModel<TrafficCountCustomFieldsAddOn>.DefaultModel(int assocationID)
         {
             return new TrafficCountCustomFieldsAddOn();

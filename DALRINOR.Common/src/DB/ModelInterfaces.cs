@@ -5,6 +5,8 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public interface IAssociatedModel
 	{
+		/// <summary>The model a new association with the asset starts with.</summary>
+		object DefaultModel(int assetID);
 	}
 
 	/// <summary>

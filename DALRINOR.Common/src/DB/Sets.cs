@@ -198,6 +198,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	public interface ICustomFieldTableInstance : IEntityModel
 	{
 		string Guid { get; set; }
+		/// <summary>Whether a custom field value changed since the values were stored.</summary>
+		bool IsDirty { get; set; }
 		IEnumerable<ICustomColumn> CustomColumns { get; }
 		IEnumerable<DALRINOR.Common.PCL.PropertyInstanceBase> CustomFields { get; }
 		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);

@@ -183,6 +183,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		/// <summary>The editor's height in rows and the space above it.</summary>
 		public double Height { get; set; }
 		public double Padding { get; set; }
+		/// <summary>How many times the usual row height the property's editor takes.</summary>
+		public double HeightMultiplier { get; set; } = 1;
 	}
 
 	/// <summary>

@@ -24,5 +24,22 @@ namespace DALRINOR.Common.Extensions.PCL
 			command.Transaction = transaction;
 			return command;
 		}
+
+		/// <summary>
+		/// A new, not yet opened, connection. ADO.NET commits every command on its own unless the
+		/// caller begins a transaction, so both modes (autoCommit true or false) get the same
+		/// plain connection; with false the caller begins and commits its transactions.
+		/// </summary>
+		public static DbConnection CreateConnection(this DALRINOR.Common.DB.PCL.IDBConnectionProvider provider, bool autoCommit) => provider.CreateConnection();
+
+		/// <summary>Adds a parameter named name with value (DBNull for null) to the command.</summary>
+		public static DbParameter AddParameterWithValue(this DbCommand command, string name, object value)
+		{
+			DbParameter parameter = command.CreateParameter();
+			parameter.ParameterName = name;
+			parameter.Value = value ?? System.DBNull.Value;
+			command.Parameters.Add(parameter);
+			return parameter;
+		}
 	}
 }
