@@ -264,7 +264,7 @@ namespace DALRINOR.Common.DB.PCL
 					// value's writable property of the same name.
 					foreach (DataColumn column in columns)
 					{
-						if (column.ColumnName == key || column.ColumnName == "Description" || column.ColumnName == "Abbreviation" || row.IsNull(column))
+						if (new[] { key, "Description", "Abbreviation" }.Contains(column.ColumnName, StringComparer.OrdinalIgnoreCase) || row.IsNull(column))
 						{
 							continue;
 						}
