@@ -6,7 +6,6 @@ using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
-using SharedDAL.OM;
 using ViewType = DALRINOR.Common.Extensions.PCL.ViewType;
 
 namespace DALRINOR.Roadsoft.Shared.PCL
@@ -18,6 +17,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     /// </summary>
     public class MapAnnotation : INotifyPropertyChanged, IAssociatedModel<MapAnnotation>
     {
+        /// <summary>The annotations' data access, as the shared DAL hands it out.</summary>
+        private static IMapAnnotationDAL MapAnnotationDAL => SharedDAL.OM.MapAnnotationDAL;
+
         #region New for Operation Manager
         public static List<MapAnnotation> GetList()
         {
@@ -335,7 +337,22 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                     }
                 }
             }
+
+            Tags.Clear();
+            using (DataTable tags = MapAnnotationDAL.GetTags(mapAnnotationID))
+            {
+                foreach (DataRow tagRow in tags.Rows)
+                {
+                    Tags.Add(new TagLookupValue(Convert.ToInt32(tagRow["Code"]), tagRow["Description"].ToSafeString()));
+                }
+            }
         }
+
+        /// <summary>
+        /// The tags linked to the note; saving a new note links them, deleting it unlinks them.
+        /// </summary>
+        [Browsable(false)]
+        public List<TagLookupValue> Tags { get; } = new List<TagLookupValue>();
 
         public void Delete()
         {
