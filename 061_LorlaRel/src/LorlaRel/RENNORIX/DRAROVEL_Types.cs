@@ -231,11 +231,6 @@ namespace LorlaRel.RENNORIX {
   }
 
   /// <summary>
-  /// Busy event.
-  /// </summary>
-  public delegate void DRAROVEL_BusyEvent(object _sender, DRAROVEL_BusyEventArgs _e);
-
-  /// <summary>
   /// Chamberlin Trimetric projection helper record.
   /// </summary>
   public struct DRAROVEL_CSProjChamberlinTrimetric_Record1 {
@@ -460,11 +455,6 @@ namespace LorlaRel.RENNORIX {
     OverlappingPolygons,
     Polygons
   }
-
-  /// <summary>
-  /// Legend callback event.
-  /// </summary>
-  public delegate void DRAROVEL_ControlLegendCallbackEvent(object _sender, DRAROVEL_ControlLegendCallbackEventArgs _e);
 
   /// <summary>
   /// Legend mode.
@@ -703,16 +693,6 @@ namespace LorlaRel.RENNORIX {
   }
 
   /// <summary>
-  /// Editor point change event.
-  /// </summary>
-  public delegate void DRAROVEL_EditorPointChangeEvent(object _sender, DRAROVEL_EditorPointChangeEventArgs _e);
-
-  /// <summary>
-  /// Editor point move event.
-  /// </summary>
-  public delegate void DRAROVEL_EditorPointMoveEvent(object _sender, DRAROVEL_EditorPointMoveEventArgs _e);
-
-  /// <summary>
   /// Editor point state.
   /// </summary>
   public struct DRAROVEL_EditorPointState {
@@ -728,11 +708,6 @@ namespace LorlaRel.RENNORIX {
     public System.Drawing.Point MouseStart;
     public bool WasMouseBegin;
   }
-
-  /// <summary>
-  /// Editor snap point event.
-  /// </summary>
-  public delegate void DRAROVEL_EditorSnapPointEvent(object _sender, DRAROVEL_EditorSnapPointEventArgs _e);
 
   /// <summary>
   /// Editor snap result type.
@@ -897,11 +872,6 @@ namespace LorlaRel.RENNORIX {
     public ushort Length;
     public byte[] Path;
   }
-
-  /// <summary>
-  /// CADRG frame reading event.
-  /// </summary>
-  public delegate void DRAROVEL_FileCADRG_ReadFrameEvent(object _sender, ref DRAROVEL_FileCADRG_SimpleFrame _frame, ref bool _eof);
 
   /// <summary>
   /// IMG map info.

@@ -118,18 +118,6 @@ namespace LorlaRel.RENNORIX
     } // DRAROVEL_FontStyle
 
     /// <summary>
-    /// _abort is passed by ref so the handler's assignment is seen by the caller after the call
-    /// returns.
-    /// </summary>
-    public delegate void DRAROVEL_ForEachLayerEvent (DRAROVEL_Layer _layer, ref bool _abort);
-
-    /// <summary>
-    /// _abort is passed by ref so the handler's assignment is seen by the caller after the call
-    /// returns.
-    /// </summary>
-    public delegate void DRAROVEL_ForEachShapeEvent (DRAROVEL_Shape _shp, ref bool _abort);
-
-    /// <summary>
     /// Unknown is 0, so a default value of this type reads as Unknown.
     /// </summary>
     public enum DRAROVEL_GeoJSONObjectType
@@ -199,10 +187,6 @@ namespace LorlaRel.RENNORIX
         public int GestureCnt;
     } // DRAROVEL_GestureState
 
-    public delegate void DRAROVEL_GetLayerExtentEvent (object _sender, DRAROVEL_GetLayerExtentEventArgs _e);
-
-    public delegate void DRAROVEL_GetLayerLastShapeUidEvent (object _sender, DRAROVEL_GetLayerLastShapeUidEventArgs _e);
-
     public delegate int DRAROVEL_GetLineEvent (object _sender, DRAROVEL_GetLineEventArgs _e);
 
     /// <summary>
@@ -214,12 +198,6 @@ namespace LorlaRel.RENNORIX
     public delegate int DRAROVEL_GetNativeLineEvent (object _sender, DRAROVEL_GetNativeLineEventArgs _e);
 
     public delegate bool DRAROVEL_GetNativeValueEvent (object _sender, DRAROVEL_GetNativeValueEventArgs _e);
-
-    public delegate void DRAROVEL_GetShapeFieldEvent (object _sender, DRAROVEL_GetShapeFieldEventArgs _e);
-
-    public delegate void DRAROVEL_GetShapeGeometryEvent (object _sender, DRAROVEL_GetShapeGeometryEventArgs _e);
-
-    public delegate void DRAROVEL_GetShapeObjectEvent (object _sender, DRAROVEL_GetShapeObjectEventArgs _e);
 
     public enum DRAROVEL_GraticuleLabelOrientation
     {
@@ -259,15 +237,11 @@ namespace LorlaRel.RENNORIX
         public float[] Dash;
     } // DRAROVEL_HatchDefinition
 
-    public delegate void DRAROVEL_HelpEvent (object _sender, DRAROVEL_HelpEventArgs _e);
-
     public enum DRAROVEL_HeuristicMode
     {
         Distance = 0,
         Adaptive = 1
     } // DRAROVEL_HeuristicMode
-
-    public delegate void DRAROVEL_HierarchyGroupEvent (object _sender, DRAROVEL_HierarchyGroupEventArgs _e);
 
     /// <summary>
     /// Stream is a reference held in a value type. Copying this struct copies the reference, so
@@ -321,34 +295,10 @@ namespace LorlaRel.RENNORIX
     } // DRAROVEL_InterpolationMethod
 
     /// <summary>
-    /// val and Iter are references shared between copies of this iterator state.
-    /// </summary>
-    public struct DRAROVEL_JSONIter
-    {
-        public string key;
-        public DRAROVEL_JSONObject val;
-        public DRAROVEL_JSONIterator Iter;
-    } // DRAROVEL_JSONIter
-
-    /// <summary>
     /// _pos and _end are 64-bit, so positions beyond 2 GB fit. _abort is by ref so the handler can
     /// write back to the caller.
     /// </summary>
     public delegate void DRAROVEL_JSONProgressEvent (object _sender, long _pos, long _end, ref bool _abort);
-
-    /// <summary>
-    /// curState and lastState are both kept so the state before the current one can be known. The
-    /// object fields are references shared between copies.
-    /// </summary>
-    public struct DRAROVEL_JSONToken
-    {
-        public DRAROVEL_JSONTokenerState curState;
-        public DRAROVEL_JSONTokenerState lastState;
-        public DRAROVEL_JSONObject obj;
-        public DRAROVEL_JSONObject currentObj;
-        public string fieldName;
-        public DRAROVEL_JSONObject parentObj;
-    } // DRAROVEL_JSONToken
 
     /// <summary>
     /// The numeric values follow declaration order starting at 0. Inserting a member in the middle
@@ -436,10 +386,6 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public delegate void DRAROVEL_LayerAddFieldEvent (string _uidname, string _name, DRAROVEL_FieldType _type, int _width, int _decimal, bool _saved = true, int _binary = 0);
 
-    public delegate void DRAROVEL_LayerDWGExtendedDataEvent (object _sender, DRAROVEL_LayerDWGExtendedDataEventArgs _e);
-
-    public delegate void DRAROVEL_LayerDXFExtendedDataEvent (object _sender, DRAROVEL_LayerDXFExtendedDataEventArgs _e);
-
     public enum DRAROVEL_LayerDormantMode
     {
         Off = 0,
@@ -488,10 +434,6 @@ namespace LorlaRel.RENNORIX
         public double fBottomY;
     } // DRAROVEL_LayerECW_NCSFileViewSetInfo
 
-    public delegate void DRAROVEL_LayerEofEvent (object _sender, DRAROVEL_LayerEofEventArgs _e);
-
-    public delegate void DRAROVEL_LayerEvent (object _sender, DRAROVEL_LayerEventArgs _e);
-
     /// <summary>
     /// Data kinds combine with OR. WPT | RTE | TRK = 7 selects all three, and 0 selects none.
     /// </summary>
@@ -504,10 +446,6 @@ namespace LorlaRel.RENNORIX
     } // DRAROVEL_LayerGPXDataType
 
     public delegate void DRAROVEL_LayerGetStructureEvent (object _sender, EventArgs _e);
-
-    public delegate void DRAROVEL_LayerMoveFirstEvent (object _sender, DRAROVEL_LayerMoveFirstEventArgs _e);
-
-    public delegate void DRAROVEL_LayerMoveNextEvent (object _sender, DRAROVEL_LayerMoveNextEventArgs _e);
 
     public enum DRAROVEL_LayerPixelInterpretation
     {
@@ -594,16 +532,6 @@ namespace LorlaRel.RENNORIX
         Round = 2
     } // DRAROVEL_LineJoin
 
-    public delegate void DRAROVEL_LinkCostEvent (object _sender, DRAROVEL_LinkCostEventArgs _e);
-
-    public delegate void DRAROVEL_LinkDynamicEvent (object _sender, DRAROVEL_LinkDynamicEventArgs _e);
-
-    public delegate void DRAROVEL_LinkEvent (object _sender, DRAROVEL_LinkEventArgs _e);
-
-    public delegate void DRAROVEL_LinkLevelEvent (object _sender, DRAROVEL_LinkLevelEventArgs _e);
-
-    public delegate void DRAROVEL_LinkTypeEvent (object _sender, DRAROVEL_LinkTypeEventArgs _e);
-
     public delegate void DRAROVEL_LocalizedNotificationProc ();
 
     public enum DRAROVEL_Lock
@@ -685,10 +613,6 @@ namespace LorlaRel.RENNORIX
         Already = 2
     } // DRAROVEL_NetworkCandidate
 
-    public delegate void DRAROVEL_NetworkLinkEvent (object _sender, DRAROVEL_NetworkLinkEventArgs _e);
-
-    public delegate void DRAROVEL_NodeHeuristicCostEvent (object _sender, DRAROVEL_NodeHeuristicCostEventArgs _e);
-
     public enum DRAROVEL_OSMMemberType
     {
         node = 0,
@@ -712,12 +636,6 @@ namespace LorlaRel.RENNORIX
     } // DRAROVEL_OffsetPosition
 
     public delegate void DRAROVEL_OnExtentEvent (DRAROVEL_Extent _extent);
-
-    public delegate void DRAROVEL_OnNodeEvent (DRAROVEL_OSMNode _node);
-
-    public delegate void DRAROVEL_OnRelationEvent (DRAROVEL_OSMRelation _relation);
-
-    public delegate void DRAROVEL_OnWayEvent (DRAROVEL_OSMWay _way);
 
     /// <summary>
     /// Select | Edit = 3 requests both operations. Zero names neither.
@@ -767,10 +685,6 @@ namespace LorlaRel.RENNORIX
     /// </returns>
     public delegate int DRAROVEL_ObjectListSortCompare (object Item1 , object Item2);
 
-    public delegate void DRAROVEL_PaintEvent (object _sender, DRAROVEL_PaintEventArgs _e);
-
-    public delegate void DRAROVEL_PaintExceptionEvent (object _sender, DRAROVEL_PaintExceptionEventArgs _e);
-
     public struct DRAROVEL_PartDescriptor
     {
         public int PartType;
@@ -806,8 +720,6 @@ namespace LorlaRel.RENNORIX
     } // DRAROVEL_PenStyle
 
     public delegate void DRAROVEL_PipelineMessageEvent (string _message);
-
-    public delegate void DRAROVEL_PipelineOperationEvent (DRAROVEL_PipelineOperationAbstract _operation);
 
     public enum DRAROVEL_PipelineParameterType
     {
@@ -1016,12 +928,6 @@ namespace LorlaRel.RENNORIX
     } // DRAROVEL_PrintLayoutUnits
 
     /// <summary>
-    /// _abort is by ref so the handler's assignment reaches the caller. _data is passed through as
-    /// an untyped object.
-    /// </summary>
-    public delegate void DRAROVEL_QuadTreeForEachItemEvent (DRAROVEL_QuadTreeItem _itm, object _data, ref bool _abort);
-
-    /// <summary>
     /// Sequential byte fields in blue, green, red order make a 3-byte record with blue at the
     /// lowest offset. Swapping the declarations changes which byte lands where.
     /// </summary>
@@ -1032,27 +938,11 @@ namespace LorlaRel.RENNORIX
         public byte rgbtRed;
     } // DRAROVEL_RGBTriple
 
-    public delegate void DRAROVEL_ReadWriteEvent (object _sender, DRAROVEL_ReadWriteEventArgs _e);
-
     public enum DRAROVEL_ReclassificationType
     {
         Value = 0,
         Range = 1
     } // DRAROVEL_ReclassificationType
-
-    /// <summary>
-    /// RecordNumber is 64-bit while ContentLength is 32-bit. Contents is a reference, shared by
-    /// every copy of the record.
-    /// </summary>
-    public struct DRAROVEL_RecordSHP
-    {
-        public long RecordNumber;
-        public int ContentLength;
-        public DRAROVEL_ShapeType ShapeType;
-        public int ShapeTypeEx;
-        public DRAROVEL_DimensionType Dimension;
-        public DRAROVEL_Bytes Contents;
-    } // DRAROVEL_RecordSHP
 
     public struct DRAROVEL_RecordSHX
     {
@@ -1104,14 +994,6 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_Renderer3DVertex[] TriLst;
     } // DRAROVEL_Renderer3DColorTriangleListBuffer
 
-    public struct DRAROVEL_Renderer3DDemLayerInfo
-    {
-        public DRAROVEL_LayerPixel Lx;
-        public double Zu;
-        public double Nz;
-        public bool Shd;
-    } // DRAROVEL_Renderer3DDemLayerInfo
-
     public struct DRAROVEL_Renderer3DDemTriangleListBuffer
     {
         public int NumPoints;
@@ -1146,25 +1028,6 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_Renderer3DVertex[] PntLst;
     } // DRAROVEL_Renderer3DPointListBuffer
 
-    /// <summary>
-    /// ShpInfo and SelIdx are references. Copies of this struct share the same lists, so a change
-    /// made through one copy is visible in all of them.
-    /// </summary>
-    public struct DRAROVEL_Renderer3DSelectionInfo
-    {
-        public sbyte BufferType;
-        public int BufferIndex;
-        public DRAROVEL_Layer Layer;
-        /// <summary>
-        /// The list is shared by reference between copies of this struct.
-        /// </summary>
-        public global::LorlaRel.RTL.TList<DRAROVEL_Renderer3DShapeSelectionInfo> ShpInfo;
-        /// <summary>
-        /// The list is shared by reference between copies of this struct.
-        /// </summary>
-        public global::LorlaRel.RTL.TList<int> SelIdx;
-    } // DRAROVEL_Renderer3DSelectionInfo
-
     public struct DRAROVEL_Renderer3DShapeSelectionInfo
     {
         public long Uid;
@@ -1181,27 +1044,6 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_Renderer3DVertex[] TriLst;
         public int[] Subset;
     } // DRAROVEL_Renderer3DTextureTriangleListBuffer
-
-    public struct DRAROVEL_Renderer3DTrackingLayerInfo
-    {
-        public DRAROVEL_LayerVector Layer;
-        public int TileType;
-        public int TileIndex;
-        public bool ToDraw;
-    } // DRAROVEL_Renderer3DTrackingLayerInfo
-
-    public struct DRAROVEL_Renderer3DVectorLayerInfo
-    {
-        public DRAROVEL_LayerVector Lv;
-        public double Zu;
-        public double Nz;
-        public double Nm;
-        public double Fx;
-        public double Zmi;
-        public double Zmx;
-        public double Mmi;
-        public double Mmx;
-    } // DRAROVEL_Renderer3DVectorLayerInfo
 
     public struct DRAROVEL_Renderer3DVectorTileInfo
     {
@@ -1223,8 +1065,6 @@ namespace LorlaRel.RENNORIX
         public float Tu;
         public float Tv;
     } // DRAROVEL_Renderer3DVertex
-
-    public delegate void DRAROVEL_RendererEvent (object _sender, DRAROVEL_RendererEventArgs _e);
 
     /// <summary>
     /// Values start at 1, so the default 0 of an unset field is not a named mode.
@@ -1254,14 +1094,6 @@ namespace LorlaRel.RENNORIX
         Linear = 0,
         Lanczos3 = 1
     } // DRAROVEL_ScalingFilter
-
-    public delegate void DRAROVEL_SetUpEvent (object _sender, DRAROVEL_SetUpEventArgs _e);
-
-    public delegate void DRAROVEL_ShapeEvent (object _sender, DRAROVEL_ShapeEventArgs _e);
-
-    public delegate void DRAROVEL_ShapeFieldChangeEvent (object _sender, DRAROVEL_ShapeFieldChangeEventArgs _e);
-
-    public delegate void DRAROVEL_ShapePosEvent (object _sender, DRAROVEL_ShapePosEventArgs _e);
 
     /// <summary>
     /// Each shape type is a separate bit, including Unknown, Deleted and Null. Test with masks
@@ -1391,11 +1223,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_Color rgbColor;
     } // DRAROVEL_TABSymbolDef
 
-    public delegate void DRAROVEL_TemplateElementEvent (object _sender, DRAROVEL_PrintLayoutElement _element);
-
     public delegate string DRAROVEL_TemplateProducerCallBack (string _token);
-
-    public delegate string DRAROVEL_TemplateProducerEvent (object _sender, DRAROVEL_TemplateProducerEventArgs _e);
 
     /// <summary>
     /// All three fields default to 0, so an unset tile is level 0, column 0, row 0.
