@@ -32,13 +32,13 @@ namespace Internal {
             {index=0; int stop_  = count-1; while( index <= stop_ ) {
             
                 // The list owns its polylines and frees each of them before freeing the container.
-                __Global.FreeObjectNotNil( this.contours[index] ) ;
+                LorlaRel.RTL.__Global.FreeObjectNotNil( this.contours[index] ) ;
                 index++ ;
             }
             }
             
             object obj = this.contours ;
-            __Global.FreeObject( ref obj ) ;
+            LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             this.contours = obj as LorlaRel.RTL.TList<ContourPolyline> ;
             base.doDestroy() ;
         }

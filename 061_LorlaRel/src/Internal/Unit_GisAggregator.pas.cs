@@ -47,7 +47,7 @@ namespace Internal
       if ( Names != null )
       {
         obj = Names ;
-        __Global.FreeObject( ref obj ) ;
+        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         Names = ( TStringList )obj ;
       }
 
@@ -56,10 +56,10 @@ namespace Internal
         // Group entries may carry a string list as their object; each one is freed before the list
         // itself, since freeing the list does not free them.
         for ( i = 0 ; i < Groups.Count ; i++ )
-          __Global.FreeObjectNotNil( Groups.get_Objects( i ) as TStringList ) ;
+          LorlaRel.RTL.__Global.FreeObjectNotNil( Groups.get_Objects( i ) as TStringList ) ;
 
         obj = Groups ;
-        __Global.FreeObject( ref obj ) ;
+        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         Groups = ( TStringList )obj ;
       }
     }

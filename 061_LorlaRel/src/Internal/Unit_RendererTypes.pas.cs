@@ -42,12 +42,12 @@ namespace Internal
       if( Items != null ) {
         // Entries are freed before the list so none are left unreachable.
         for ( int i = 0; i < Items.Count; i++ )
-          __Global.FreeObjectNotNil( Items[i] );
+          LorlaRel.RTL.__Global.FreeObjectNotNil( Items[i] );
 
         // FreeObject takes a ref object, so the field goes through a local and is written back
         // with the result.
         object obj = Items ;
-        __Global.FreeObject( ref obj );
+        LorlaRel.RTL.__Global.FreeObject( ref obj );
         Items = ( TList<TShapeTypeEntry> )obj ;
       }
 

@@ -747,13 +747,13 @@ namespace LorlaRel.RENNORIX
 				
 				// Red, green and blue sample the hue one third apart. Hue and lightness are not
 				// clamped on this path, so the byte range depends on cN1.
-				red = (byte)__Global.cN1( _h + (1.0 / 3.0),
+				red = (byte)__Global.HueToColorByte( _h + (1.0 / 3.0),
 				                          temp1, 
 				                          temp2 ); 
-				green = (byte)__Global.cN1( _h,
+				green = (byte)__Global.HueToColorByte( _h,
 				                            temp1, 
 				                            temp2 ); 
-				blue = (byte)__Global.cN1( _h - (1.0 / 3.0),
+				blue = (byte)__Global.HueToColorByte( _h - (1.0 / 3.0),
 				                           temp1, 
 				                           temp2 ); 
 			}
@@ -1015,106 +1015,6 @@ namespace LorlaRel.RENNORIX
         }
 
 
-		/// <summary>
-		///   Convert to AHCL.
-		/// </summary>
-        /// <param name="_a">from 0.0 to 1.0</param>
-		/// <param name="_h">H channel (0.0 - 1.0)</param>
-		/// <param name="_c">C channel (0.0 - 1.0)</param>
-		/// <param name="_l">L channel (0.0 - 1.0)</param>
-        public void ToAHCL(ref double _a,
-		                   ref double _h,
-						   ref double _c,
-						   ref double _l)
-        {
-			Internal.zdY rgbValue = new Internal.zdY();
-			Internal.mdQ midValue = new Internal.mdQ();
-			Internal.sdm hclValue = new Internal.sdm();
-
-			// The stored HCL values are in degrees (0..360) and 0..100 scales; they are divided
-			// here into the 0..1 ranges the parameters document.
-			_a = (uint)this.A / 255.0;
-			rgbValue.tpAw = (uint)this.R;
-			rgbValue.xpAn = (uint)this.G;
-			rgbValue.HpA4 = (uint)this.B;
-
-			midValue = Internal.fdF.npA0(rgbValue);
-			hclValue = Internal.fdF.IpAi(midValue);
-
-			_h = hclValue.EpA7 / 360.0;
-			_c = hclValue.qpAD / 100.0;
-			_l = hclValue.OpA2 / 100.0; 
-        }
-
-
-        /// <summary>
-        ///   Convert to HCL.
-		/// </summary>
-        /// <param name="_h">H channel (0.0 - 1.0)</param>
-        /// <param name="_c">C channel (0.0 - 1.0)</param>
-        /// <param name="_l">L channel (0.0 - 1.0)</param>
-		public void ToHCL(ref double _h,
-		                  ref double _c,
-						  ref double _l)
-        {
-	        // The alpha result is discarded; the local only satisfies the ref parameter.
-	        double alpha = 0.0;
-	        this.ToAHCL( ref alpha, ref _h, ref _c, ref _l) ;
-        }
-
-
-        /// <summary>
-		///   Convert from HCL values and apply alpha value.
-		/// </summary>
-        /// <param name="_a">alpha from 0.0 to 1.0</param>
-        /// <param name="_h">H channel (0.0 - 1.0)</param>
-        /// <param name="_c">C channel (0.0 - 1.0)</param>
-        /// <param name="_l">L channel (0.0 - 1.0)</param>
-        public static DRAROVEL_Color FromAHCL(double _a,
-		                                  double _h,
-										  double _c,
-										  double _l)
-        {
-			DRAROVEL_Color color;
-			Internal.zdY rgbValue = new Internal.zdY();
-			Internal.mdQ midValue = new Internal.mdQ();
-		    Internal.sdm hclValue = new Internal.sdm();
-
-			// This reverses the scaling in ToAHCL: 0..1 inputs go back to degrees and 0..100
-			// before the conversion.
-			hclValue.EpA7 = _h * 360.0;
-			hclValue.qpAD = _c * 100.0;
-			hclValue.OpA2 = _l * 100.0;
-
-			midValue = Internal.fdF.spA8(hclValue);
-		
-			rgbValue = Internal.fdF.xpAB(midValue);
-
-			// The converted channels can fall outside 0..255 for HCL values with no RGB match, so
-			// they are clamped. Alpha is not clamped: _a outside 0..1 is cast to byte without
-			// limits.
-			color = FromARGB((byte)LorlaRel.RTL.__Global.RoundS(_a *  255.0),
-			               (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.tpAw))),
-						   (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.xpAn))),
-						   (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.HpA4))));
-            return color;
-        }
-
-
-		/// <summary>
-        ///   Convert from HCL values.
-		/// </summary>
-        /// <param name="_h">H channel (0.0 - 1.0)</param>
-        /// <param name="_c">C channel (0.0 - 1.0)</param>
-        /// <param name="_l">L channel (0.0 - 1.0)</param>
-		public static DRAROVEL_Color FromHCL(double _h,
-		                                 double _c,
-										 double _l)
-        {
-			return FromAHCL( 1.0, _h, _c, _l );
-        }
-
-
         /// <summary>
         ///   Convert to a string.
         /// </summary>
@@ -1139,93 +1039,7 @@ namespace LorlaRel.RENNORIX
 				result = ( "#" + result ) ; 
             return result ;
         }
-
-
-        /// <summary>
-        ///   Convert string to color.
-        /// </summary>
-        /// <param name="_value">
-        ///   value to be converted 
-        /// </param>
-        /// <remarks>
-        ///   Acceptable strings: 
-        ///   '#' + 'RRGGBB' or 'AARRGGBB'
-        ///   'rgb(r,g,b)' or 'rgba(r,g,b,a)', where a=[0..1];
-		///   'hsl(h,s,l)' or 'hsla(h,s,l,a)';
-        ///   HTML color value or ARGB value
-        /// </remarks>
-        public static DRAROVEL_Color FromString(String _value)
-        {
-			DRAROVEL_Color color = new DRAROVEL_Color() ; 
-			// The longer prefixes are tested first, because "rgba" also starts with "rgb" and
-			// "hsla" with "hsl". If a prefixed parse fails, the text still falls through to the
-			// general parse.
-			if ( _value.StartsWith( "rgba" ) && __Global.PNR( _value, Internal.wdO.RGBA, ref color ) )
-				return color ; 
-			
-			if ( _value.StartsWith( "rgb" ) && __Global.PNR( _value, Internal.wdO.RGB, ref color ) )
-				return color ; 
-			
-			if ( _value.StartsWith( "hsla" ) && __Global.PNR( _value, Internal.wdO.HSLA, ref color ) )
-				return color ; 
-			
-			if ( _value.StartsWith( "hsl" ) && __Global.PNR( _value, Internal.wdO.HSL, ref color ) )
-				return color ; 
-
-			// Anything without a functional prefix, such as hex or named colors, is handled by
-			// this last general parse.
-			if ( __Global.VNS( _value, ref color ) )
-				return color ; 
-
-			// Unparseable text throws EGIS_Exception; the return below is reached only if that
-			// throw does not happen.
-			DRAROVEL_Color.raiseWrongValue( _value ) ; 
-           return color ;
-        }
-
-
-		/// <summary>
-		///   Safe converter to color. 
-		/// </summary>
-        /// <param name="_value">
-        ///   value to be converted 
-        /// </param>
-        /// <param name="_color">
-        ///   DRAROVEL_Color to be set if conversion is successfull
-        /// </param>
-        /// <remarks>
-        ///   Acceptable strings: 
-        ///   '#' + 'RRGGBB' or 'AARRGGBB'
-        ///   'rgb(r,g,b)' or 'rgba(r,g,b,a)', where a=[0..1];
-		///   'hsl(h,s,l)' or 'hsla(h,s,l,a)';
-        ///   HTML color value or ARGB value
-        /// </remarks>
-        public static bool TryFromString(String _value,
-		                                 ref DRAROVEL_Color _color)
-        {
-			bool result = true ; 
-			try
-			{
-				// Only EGIS_Exception is caught, so other exceptions (for example a null string
-				// hitting StartsWith) still propagate. On failure the passed color is left
-				// unchanged.
-				_color = FromString(_value);
-			}
-			catch (EGIS_Exception)
-			{
-				result = false ; 
-			}
-            return result ;
-        }
-
 		#region Private
-
-		internal static void raiseWrongValue(string _value)
-        {
-            throw new EGIS_Exception(__Global._rsrc(
-                    __Global.GIS_RS_ERR_WRONGVALUE), // Wrong value
-                    _value, 0);
-        }
 		
 		#endregion Private
 

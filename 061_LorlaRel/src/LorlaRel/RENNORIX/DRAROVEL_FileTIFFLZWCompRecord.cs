@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
        public DRAROVEL_FileTIFFLZWCompRecord()
        { 
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             // hTab and codeTab must stay the same length, since one index selects an entry in
             // both.
             hTab = new int[ 119001 ];

@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX {
         /// </summary>
         public DRAROVEL_ControlLegendDialogOptions()
              : base() {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             // Defaults are 256 unique values and a layer size of 16384 for the unique-value
             // search.
             uniqueLimit = 256;
@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX {
         /// <param name="_uniqueSearchLimit">Limit of unique values search</param>
         public DRAROVEL_ControlLegendDialogOptions(int _uniqueLimit, int _uniqueSearchLimit)
              : base() {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             // Both limits are stored as given, and so are the property setters below; zero or
             // negative values are not rejected.
             uniqueLimit = _uniqueLimit;

@@ -68,7 +68,7 @@ namespace LorlaRel.RTL
         public TObjectList()
         {
                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-             Internal.cc6.VTki();
+             global::Internal.cc6.VTki();
              FOwnsObjects=false;
             return;
         }
@@ -82,7 +82,7 @@ namespace LorlaRel.RTL
         public TObjectList(System.Boolean _ownsobjects)
         {
                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-             Internal.cc6.VTki();
+             global::Internal.cc6.VTki();
              FOwnsObjects=_ownsobjects;
             return;
         }
@@ -415,7 +415,7 @@ namespace LorlaRel.RTL
             public TSortCompareClosure()
             {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
             }
 
              public int Compare(object _item1,object _item2)
@@ -478,7 +478,7 @@ namespace LorlaRel.RTL
         )
         {
                avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-             Internal.cc6.VTki();
+             global::Internal.cc6.VTki();
             return ;
 
         }

@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX.WinForms
                base()
       { 
          // Must run when any instance is constructed.
-         Internal.cc6.VTki();
+         global::Internal.cc6.VTki();
       }
 
       #endregion .ctor

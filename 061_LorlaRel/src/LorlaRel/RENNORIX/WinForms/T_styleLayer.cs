@@ -122,7 +122,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 // Pen width follows screen DPI, at least 1: 96 DPI gives 1, 120 gives 1.25 and
                 // rounds to 1, 144 gives 1.5 and Convert.ToInt32 rounds to even, so 2, and 192
                 // gives 2.
-                int iPenWidth = __Global.Max( 1, Convert.ToInt32( Math.Max( _canvas.DpiX, _canvas.DpiY ) / 96 ) ) ;
+                int iPenWidth = LorlaRel.RTL.__Global.Max( 1, Convert.ToInt32( Math.Max( _canvas.DpiX, _canvas.DpiY ) / 96 ) ) ;
 
                 // draw border rectangle
                 _canvas.DrawRectangle(
