@@ -1294,7 +1294,7 @@ class ChartMath
 	/// Returns null for empty colors or a size of 1 pixel or less. The caller owns and disposes the
 	/// brush. Linear styles fall through to the LinearGradientBrush at the end.
 	/// </summary>
-	public static Brush CreateGradientBrush(Color color1, Color color2, Rectangle bounds, C1.Util.Styles.GradientStyleEnum gradient)
+	public static Brush CreateGradientBrush(Color color1, Color color2, Rectangle bounds, C1.Win.C1Themes.Shared.C1MapGradientStyle gradient)
 	{
 		System.Drawing.Point start = System.Drawing.Point.Empty;
 		System.Drawing.Point end = System.Drawing.Point.Empty;
@@ -1303,31 +1303,31 @@ class ChartMath
 			return null;
 		switch (gradient)
 		{
-			case C1.Util.Styles.GradientStyleEnum.Horizontal:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Horizontal:
 				start.X = bounds.Left;
 				start.Y = bounds.Top;
 				end.X = bounds.Right;
 				end.Y = bounds.Top;
 				break;
-			case C1.Util.Styles.GradientStyleEnum.Vertical:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Vertical:
 				start.X = bounds.Left;
 				start.Y = bounds.Top;
 				end.X = bounds.Left;
 				end.Y = bounds.Bottom;
 				break;
-			case C1.Util.Styles.GradientStyleEnum.Diagonal:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Diagonal:
 				start.X = bounds.Left;
 				start.Y = bounds.Bottom;
 				end.X = bounds.Right;
 				end.Y = bounds.Top;
 				break;
-			case C1.Util.Styles.GradientStyleEnum.DiagonalBack:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.DiagonalBack:
 				start.X = bounds.Left;
 				start.Y = bounds.Top;
 				end.X = bounds.Right;
 				end.Y = bounds.Bottom;
 				break;
-			case C1.Util.Styles.GradientStyleEnum.Radial:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Radial:
 				int centerX = (bounds.Left + bounds.Right) / 2;
 				int centerY = (bounds.Top + bounds.Bottom) / 2;
 				System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
@@ -1352,7 +1352,7 @@ class ChartMath
 				brush3.SurroundColors = new Color[] { color2 };
 				return brush3;
 
-			case C1.Util.Styles.GradientStyleEnum.FromCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.FromCenter:
 				System.Drawing.Drawing2D.PathGradientBrush brush2 =
 					new System.Drawing.Drawing2D.PathGradientBrush(new Point[] {
 						new Point(bounds.Left, bounds.Top),
@@ -1364,7 +1364,7 @@ class ChartMath
 				brush2.SurroundColors = new Color[] { color2, color2, color2, color2 };
 				return brush2;
 
-			case C1.Util.Styles.GradientStyleEnum.VerticalCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.VerticalCenter:
 				int ymid = (bounds.Top + bounds.Bottom) / 2;
 				System.Drawing.Drawing2D.PathGradientBrush brush3v =
 					new System.Drawing.Drawing2D.PathGradientBrush(new Point[] {
@@ -1379,7 +1379,7 @@ class ChartMath
 				// stays at color1.
 				brush3v.SurroundColors = new Color[] { color2, color1, color2, color2, color1, color2 };
 				return brush3v;
-			case C1.Util.Styles.GradientStyleEnum.HorizontalCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.HorizontalCenter:
 				int xmid = (bounds.Left + bounds.Right) / 2;
 				System.Drawing.Drawing2D.PathGradientBrush brush3h =
 					new System.Drawing.Drawing2D.PathGradientBrush(new Point[] {
@@ -1392,7 +1392,7 @@ class ChartMath
 				brush3h.CenterColor = color1;
 				brush3h.SurroundColors = new Color[] { color2, color2, color1, color2, color2, color1 };
 				return brush3h;
-			case C1.Util.Styles.GradientStyleEnum.DiagonalCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.DiagonalCenter:
 				System.Drawing.Drawing2D.PathGradientBrush brushCenter =
 					new System.Drawing.Drawing2D.PathGradientBrush(new Point[] {
 						new Point(bounds.Left, bounds.Top),
@@ -1402,7 +1402,7 @@ class ChartMath
 				brushCenter.CenterColor = color1;
 				brushCenter.SurroundColors = new Color[] { color1, color2, color1, color2 };
 				return brushCenter;
-			case C1.Util.Styles.GradientStyleEnum.DiagonalBackCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.DiagonalBackCenter:
 				System.Drawing.Drawing2D.PathGradientBrush brushCenter2 =
 					new System.Drawing.Drawing2D.PathGradientBrush(new Point[] {
 						new Point(bounds.Left, bounds.Top),

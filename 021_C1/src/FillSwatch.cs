@@ -129,7 +129,7 @@ class FillSwatch : EditorBase
 
 			if (_gradientStyle != GradientStyleEnum.None)
 			{
-				b = ChartMath.CreateGradientBrush(Color1, this.Color2, bounds, (C1.Util.Styles.GradientStyleEnum)_gradientStyle);
+				b = ChartMath.CreateGradientBrush(Color1, this.Color2, bounds, (C1.Win.C1Themes.Shared.C1MapGradientStyle)_gradientStyle);
 			}
 			else if (_hatchStyle != HatchStyleEnum.None)
 			{

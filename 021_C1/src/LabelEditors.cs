@@ -495,7 +495,7 @@ class FillPickerForm : PopupDialogForm
 				{
 					Bitmap bmp = new Bitmap(imageList1.ImageSize.Width, imageList1.ImageSize.Height);
 					Rectangle rc = new Rectangle(Point.Empty, bmp.Size);
-					Brush gb = ChartMath.CreateGradientBrush(FillColor1, FillColor2, rc, (C1.Util.Styles.GradientStyleEnum)gse);
+					Brush gb = ChartMath.CreateGradientBrush(FillColor1, FillColor2, rc, (C1.Win.C1Themes.Shared.C1MapGradientStyle)gse);
 					if (gb == null) gb = new SolidBrush(FillColor1);
 					Graphics gx = Graphics.FromImage(bmp);
 					gx.FillRectangle(gb, rc);

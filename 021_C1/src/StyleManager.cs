@@ -63,7 +63,7 @@ internal class StyleManager
 		RootStyle.Attributes.Add(StyleAttributesEnum.Spacing.ToString(), 2);
 		RootStyle.Attributes.Add(StyleAttributesEnum.Rotation.ToString(), RotationEnum.Rotate0);
 		RootStyle.Attributes.Add(StyleAttributesEnum.BackColor2.ToString(), Color.Empty);
-		RootStyle.Attributes.Add(StyleAttributesEnum.GradientStyle.ToString(), GradientStyleEnum.None);
+		RootStyle.Attributes.Add(StyleAttributesEnum.GradientStyle.ToString(), C1.Win.C1Themes.Shared.C1MapGradientStyle.None);
 		RootStyle.Attributes.Add(StyleAttributesEnum.HatchStyle.ToString(), HatchStyleEnum.None);
 	}
 
@@ -287,7 +287,7 @@ internal class StyleManager
 	/// and top and two on the right and bottom. With rectangle (10,10,100,50) the brush covers
 	/// (9,9,102,52), so the gradient reaches the last row and column.
 	/// </summary>
-	Brush _getGradientBrush(Style2 s, Rectangle rct, GradientStyleEnum gdst)
+	Brush _getGradientBrush(Style2 s, Rectangle rct, C1.Win.C1Themes.Shared.C1MapGradientStyle gdst)
 	{
 		Color fgc = ((SolidBrush)s.GetAttribute(StyleAttributesEnum.BackColor)).Color;
 		Color bgc = (Color)s.GetAttribute(StyleAttributesEnum.BackColor2);
@@ -325,7 +325,7 @@ internal class StyleManager
 	/// <param name="rect">The rectangle delimiting the gradient.</param>
 	/// <param name="gradStyle">The kind of gradient to create.</param>
 	/// <returns>The brush, or null when no gradient can be made.</returns>
-	public static Brush CreateGradientBrush(Color startColor, Color endColor, Rectangle rect, GradientStyleEnum gradStyle)
+	public static Brush CreateGradientBrush(Color startColor, Color endColor, Rectangle rect, C1.Win.C1Themes.Shared.C1MapGradientStyle gradStyle)
 	{
 		Point start = Point.Empty;
 		Point end = Point.Empty;
@@ -335,25 +335,25 @@ internal class StyleManager
 			return null;
 		switch (gradStyle)
 		{
-			case GradientStyleEnum.Horizontal:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Horizontal:
 				start.X = rect.Left;
 				start.Y = rect.Top;
 				end.X = rect.Right;
 				end.Y = rect.Top;
 				break;
-			case GradientStyleEnum.Vertical:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Vertical:
 				start.X = rect.Left;
 				start.Y = rect.Top;
 				end.X = rect.Left;
 				end.Y = rect.Bottom;
 				break;
-			case GradientStyleEnum.Diagonal:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Diagonal:
 				start.X = rect.Left;
 				start.Y = rect.Bottom;
 				end.X = rect.Right;
 				end.Y = rect.Top;
 				break;
-			case GradientStyleEnum.DiagonalBack:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.DiagonalBack:
 				start.X = rect.Left;
 				start.Y = rect.Top;
 				end.X = rect.Right;
@@ -363,7 +363,7 @@ internal class StyleManager
 			// aspect ratio. With k=(w/h)^2 and half-width rx and half-height ry, the semi-axes are
 			// sqrt(rx²+k·ry²) and sqrt(rx²/k+ry²), plus 1. For a 100x50 rectangle, k=4, rx=50 and
 			// ry=25, giving dx=71 and dy=36.
-			case GradientStyleEnum.Radial:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.Radial:
 				int dlx = (rect.Left + rect.Right) / 2;
 				int dly = (rect.Top + rect.Bottom) / 2;
 
@@ -392,7 +392,7 @@ internal class StyleManager
 
 				return pgBrush;
 
-			case GradientStyleEnum.FromCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.FromCenter:
 				Point[] path = new Point[4];
 				path[0] = new Point(rect.Left, rect.Top);
 				path[1] = new Point(rect.Left, rect.Bottom);
@@ -403,7 +403,7 @@ internal class StyleManager
 				pgBrush.CenterColor = startColor;
 				pgBrush.SurroundColors = new Color[] { endColor, endColor, endColor, endColor };
 				return pgBrush;
-			case GradientStyleEnum.VerticalCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.VerticalCenter:
 				int centy = (rect.Top + rect.Bottom) / 2;
 				path = new Point[6];
 				path[0] = new Point(rect.Left, rect.Top);
@@ -419,7 +419,7 @@ internal class StyleManager
 				// listed in the same order as the points.
 				pgBrush.SurroundColors = new Color[] { endColor, startColor, endColor, endColor, startColor, endColor };
 				return pgBrush;
-			case GradientStyleEnum.HorizontalCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.HorizontalCenter:
 				int centx = (rect.Left + rect.Right) / 2;
 				path = new Point[6];
 				path[0] = new Point(rect.Left, rect.Top);
@@ -432,7 +432,7 @@ internal class StyleManager
 				pgBrush.CenterColor = startColor;
 				pgBrush.SurroundColors = new Color[] { endColor, endColor, startColor, endColor, endColor, startColor };
 				return pgBrush;
-			case GradientStyleEnum.DiagonalCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.DiagonalCenter:
 				path = new Point[4];
 				path[0] = new Point(rect.Left, rect.Top);
 				path[1] = new Point(rect.Left, rect.Bottom);
@@ -444,7 +444,7 @@ internal class StyleManager
 				// bottom-right, top-right), which produces a diagonal band.
 				pgBrush.SurroundColors = new Color[] { startColor, endColor, startColor, endColor };
 				return pgBrush;
-			case GradientStyleEnum.DiagonalBackCenter:
+			case C1.Win.C1Themes.Shared.C1MapGradientStyle.DiagonalBackCenter:
 				path = new Point[4];
 				path[0] = new Point(rect.Left, rect.Top);
 				path[1] = new Point(rect.Left, rect.Bottom);
@@ -555,9 +555,9 @@ internal class StyleManager
 			// is left alone.
 			Brush bkgbrush = null;
 			Brush fillbr = null;
-			GradientStyleEnum gradst = ((GradientStyleEnum)style.GetAttribute(StyleAttributesEnum.GradientStyle));
+			C1.Win.C1Themes.Shared.C1MapGradientStyle gradst = ((C1.Win.C1Themes.Shared.C1MapGradientStyle)style.GetAttribute(StyleAttributesEnum.GradientStyle));
 			HatchStyleEnum hatchst = ((HatchStyleEnum)style.GetAttribute(StyleAttributesEnum.HatchStyle));
-			if (gradst != GradientStyleEnum.None)
+			if (gradst != C1.Win.C1Themes.Shared.C1MapGradientStyle.None)
 				fillbr = _getGradientBrush(style, rect, gradst);
 			else
 				fillbr = _getHatchBrush(style, hatchst);
@@ -657,9 +657,9 @@ internal class StyleManager
 		{
 			Brush bkgbrush = null;
 			Brush fillbr = null;
-			GradientStyleEnum gradst = ((GradientStyleEnum)style.GetAttribute(StyleAttributesEnum.GradientStyle));
+			C1.Win.C1Themes.Shared.C1MapGradientStyle gradst = ((C1.Win.C1Themes.Shared.C1MapGradientStyle)style.GetAttribute(StyleAttributesEnum.GradientStyle));
 			HatchStyleEnum hatchst = ((HatchStyleEnum)style.GetAttribute(StyleAttributesEnum.HatchStyle));
-			if (gradst != GradientStyleEnum.None)
+			if (gradst != C1.Win.C1Themes.Shared.C1MapGradientStyle.None)
 				fillbr = _getGradientBrush(style, rect, gradst);
 			else
 				fillbr = _getHatchBrush(style, hatchst);

@@ -78,24 +78,6 @@ namespace C1.Util.Styles
 	}
 
 	/// <summary>
-	/// Background gradient of a style.
-	/// </summary>
-	internal enum GradientStyleEnum
-	{
-		None,
-		Horizontal,
-		HorizontalCenter,
-		Vertical,
-		VerticalCenter,
-		Diagonal,
-		DiagonalCenter,
-		DiagonalBack,
-		DiagonalBackCenter,
-		Radial,
-		FromCenter
-	}
-
-	/// <summary>
 	/// Background hatch of a style; the values other than None match System.Drawing.Drawing2D.HatchStyle.
 	/// </summary>
 	internal enum HatchStyleEnum

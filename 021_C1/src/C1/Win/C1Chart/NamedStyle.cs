@@ -337,7 +337,7 @@ namespace C1.Win.C1Chart
 							pvalue = this.fromString( ptext, typeof(Color));
 							break;
 						case StyleAttributesEnum.GradientStyle:
-							pvalue = this.fromString( ptext, typeof( C1.Util.Styles.GradientStyleEnum));
+							pvalue = this.fromString( ptext, typeof( C1.Win.C1Themes.Shared.C1MapGradientStyle));
 							break;
 						case StyleAttributesEnum.HatchStyle:
 							pvalue = this.fromString( ptext, typeof( C1.Util.Styles.HatchStyleEnum));

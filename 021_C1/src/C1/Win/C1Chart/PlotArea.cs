@@ -264,7 +264,7 @@ namespace C1.Win.C1Chart
 			// The public enum and the style enum are cast by numeric value, so their members must
 			// stay in the same order.
 			get{ return (GradientStyleEnum)model.StyleReference.GradientStyle; }
-			set{ model.StyleReference.GradientStyle = (C1.Util.Styles.GradientStyleEnum)value;}
+			set{ model.StyleReference.GradientStyle = (C1.Win.C1Themes.Shared.C1MapGradientStyle)value;}
 		}
 		/// <include file='docs/C1Chart.xml' path='doc/SerializationBaseProperty/*'/>
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -272,14 +272,14 @@ namespace C1.Win.C1Chart
 		public bool ShouldSerializeGradientStyle()
 		{
 			// None is the default, so only a real gradient is serialized.
-			return model.StyleReference.GradientStyle != C1.Util.Styles.GradientStyleEnum.None;
+			return model.StyleReference.GradientStyle != C1.Win.C1Themes.Shared.C1MapGradientStyle.None;
 		}
 		/// <include file='docs/C1Chart.xml' path='doc/BaseReset/*'/>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[Browsable(false)]
 		public void ResetGradientStyle()
 		{
-			model.StyleReference.GradientStyle = C1.Util.Styles.GradientStyleEnum.None;
+			model.StyleReference.GradientStyle = C1.Win.C1Themes.Shared.C1MapGradientStyle.None;
 		}
 
 		/// <summary>

@@ -268,7 +268,7 @@ namespace C1.Win.C1Chart
 		public GradientStyleEnum GradientStyle
 		{
 			get { return (GradientStyleEnum)_owner.GradientStyle; }
-			set { _owner.GradientStyle = (C1.Util.Styles.GradientStyleEnum)value; }
+			set { _owner.GradientStyle = (C1.Win.C1Themes.Shared.C1MapGradientStyle)value; }
 		}
 
 		/// <summary>Gets or sets the hatch of the background.</summary>

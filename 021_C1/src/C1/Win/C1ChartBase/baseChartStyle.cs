@@ -668,15 +668,15 @@ namespace C1.Win.C1ChartBase
 		/// Gets or sets the gradient style applied to background.
 		/// </summary>
 		/// <value>A GradientStyleEnum value that represent the gradient style used to fill the background.</value>
-		internal C1.Util.Styles.GradientStyleEnum GradientStyle
+		internal C1.Win.C1Themes.Shared.C1MapGradientStyle GradientStyle
 		{
-			get { return (C1.Util.Styles.GradientStyleEnum)_style.GetAttribute(C1.Util.Styles.StyleAttributesEnum.GradientStyle); }
+			get { return (C1.Win.C1Themes.Shared.C1MapGradientStyle)_style.GetAttribute(C1.Util.Styles.StyleAttributesEnum.GradientStyle); }
 			set 
 			{ 
 				_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.GradientStyle, value);
 				// Gradient and hatch exclude each other: setting a gradient other than None resets
 				// the hatch to None.
-				if (value != C1.Util.Styles.GradientStyleEnum.None && HatchStyle != C1.Util.Styles.HatchStyleEnum.None)
+				if (value != C1.Win.C1Themes.Shared.C1MapGradientStyle.None && HatchStyle != C1.Util.Styles.HatchStyleEnum.None)
 				{
 					_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.HatchStyle, C1.Util.Styles.HatchStyleEnum.None);
 				}
@@ -695,9 +695,9 @@ namespace C1.Win.C1ChartBase
 				_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.HatchStyle, value);
 				// The reverse of the rule in GradientStyle: a hatch other than None resets the
 				// gradient to None.
-				if (value != C1.Util.Styles.HatchStyleEnum.None && GradientStyle != C1.Util.Styles.GradientStyleEnum.None)
+				if (value != C1.Util.Styles.HatchStyleEnum.None && GradientStyle != C1.Win.C1Themes.Shared.C1MapGradientStyle.None)
 				{
-					_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.GradientStyle, C1.Util.Styles.GradientStyleEnum.None);
+					_style.SetAttribute(C1.Util.Styles.StyleAttributesEnum.GradientStyle, C1.Win.C1Themes.Shared.C1MapGradientStyle.None);
 				}
 			}
 		}

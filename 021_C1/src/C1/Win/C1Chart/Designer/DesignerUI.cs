@@ -2923,7 +2923,7 @@ namespace C1.Win.C1Chart.Designer
 				m_crect.StyleReference.BackColor				= chiClrs.FillColor1;
 				m_crect.StyleReference.BackColor2				= chiClrs.FillColor2;
 				m_crect.StyleReference.Opaque					= chiClrs.IsOpaque;
-				m_crect.StyleReference.GradientStyle	= (C1.Util.Styles.GradientStyleEnum)chiClrs.GradientStyle;
+				m_crect.StyleReference.GradientStyle	= (C1.Win.C1Themes.Shared.C1MapGradientStyle)chiClrs.GradientStyle;
 				m_crect.StyleReference.HatchStyle		= (C1.Util.Styles.HatchStyleEnum)chiClrs.PatternStyle;
 				m_inUI											= false;
 				((C1.Win.C1ChartBase.baseChart)m_chart).DecrementUpdateAndInvalidate();

@@ -109,7 +109,7 @@ namespace C1.Win.C1Chart.Designer
                         Rectangle rect = new Rectangle(Point.Empty, bmp.Size);
                         // Colour1 and Colour2 are the gradient ends. If no brush comes back, the
                         // swatch is filled with Color1.
-                        Brush brush = GDIPlusUtil.CreateGradientBrush(Color1, Color2, rect, (C1.Util.Styles.GradientStyleEnum)val);
+                        Brush brush = GDIPlusUtil.CreateGradientBrush(Color1, Color2, rect, (C1.Win.C1Themes.Shared.C1MapGradientStyle)val);
                         if (brush == null)
                             brush = new SolidBrush(Color1);
                         Graphics g = Graphics.FromImage(bmp);
