@@ -1,0 +1,229 @@
+using System;
+using System.ComponentModel;
+using C1.Framework;
+
+namespace C1.Win.Ribbon
+{
+    /// <summary>
+    /// The base of the ribbon's tabs, groups and items: text, state and a click, shown by an
+    /// element that the item builds and keeps up to date.
+    /// </summary>
+    [ToolboxItem(false), DesignTimeVisible(false)]
+    public abstract class RibbonItem : Component, IRibbonItem
+    {
+        private IRibbonItem _owner;
+        private Element _element;
+        private string _name = string.Empty;
+        private string _text = string.Empty;
+        private string _toolTip = string.Empty;
+        private bool _enabled = true;
+        private bool _visible = true;
+
+        /// <summary>
+        /// Occurs when the item is clicked.
+        /// </summary>
+        public event EventHandler Click;
+
+        /// <summary>
+        /// Gets or sets the name of the item.
+        /// </summary>
+        [DefaultValue("")]
+        public string Name
+        {
+            get { return Site != null ? Site.Name : _name; }
+            set { _name = value ?? string.Empty; }
+        }
+
+        /// <summary>
+        /// Gets or sets the text of the item.
+        /// </summary>
+        [DefaultValue("")]
+        public virtual string Text
+        {
+            get { return _text; }
+            set
+            {
+                value = value ?? string.Empty;
+                if (_text != value)
+                {
+                    _text = value;
+                    OnChanged(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the tooltip text of the item.
+        /// </summary>
+        [DefaultValue("")]
+        public string ToolTip
+        {
+            get { return _toolTip; }
+            set
+            {
+                _toolTip = value ?? string.Empty;
+                OnChanged(false);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item responds to the user.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled != value)
+                {
+                    _enabled = value;
+                    OnChanged(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item is shown.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool Visible
+        {
+            get { return _visible; }
+            set
+            {
+                if (_visible != value)
+                {
+                    _visible = value;
+                    OnChanged(true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets an object with data about the item.
+        /// </summary>
+        [DefaultValue(null), Browsable(false)]
+        public object Tag { get; set; }
+
+        /// <summary>
+        /// Gets the ribbon control the item is on, or null.
+        /// </summary>
+        [Browsable(false)]
+        public MellaRa Ribbon
+        {
+            get { return ((IRibbonItem)this).RibbonControl; }
+        }
+
+        /// <summary>
+        /// Raises the item's <see cref="Click"/> event when the item is enabled and visible.
+        /// </summary>
+        public void PerformClick()
+        {
+            if (_enabled && _visible)
+            {
+                OnClick(EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="Click"/> event.
+        /// </summary>
+        protected virtual void OnClick(EventArgs e)
+        {
+            if (Click != null)
+            {
+                Click(this, e);
+            }
+        }
+
+        IRibbonItem IRibbonItem.Owner
+        {
+            get { return _owner; }
+        }
+
+        MellaRa IRibbonItem.RibbonControl
+        {
+            get { return _owner != null ? _owner.RibbonControl : null; }
+        }
+
+        bool IRibbonItem.Initializing
+        {
+            get { return _owner != null && _owner.Initializing; }
+        }
+
+        internal void SetOwner(IRibbonItem owner)
+        {
+            _owner = owner;
+        }
+
+        /// <summary>
+        /// The element that shows the item, built on first use.
+        /// </summary>
+        internal Element XRibbonElement
+        {
+            get
+            {
+                if (_element == null)
+                {
+                    _element = CreateElement();
+                    UpdateElement();
+                }
+                return _element;
+            }
+        }
+
+        internal bool HasElement
+        {
+            get { return _element != null; }
+        }
+
+        internal abstract Element CreateElement();
+
+        /// <summary>
+        /// Copies the item's state to its element.
+        /// </summary>
+        internal virtual void UpdateElement()
+        {
+            _element.Enabled = _enabled;
+            _element.Visible = _visible;
+            _element.ToolTip = _toolTip;
+        }
+
+        /// <summary>
+        /// Shows a changed value: the element takes the item's state, and the tree above it is laid
+        /// out again (rebuilt when the set of shown parts changed).
+        /// </summary>
+        internal void OnChanged(bool structure)
+        {
+            if (_element != null)
+            {
+                UpdateElement();
+                _element.SetDirty();
+            }
+            OnTreeChanged(structure);
+        }
+
+        internal virtual void OnTreeChanged(bool structure)
+        {
+            RibbonItem owner = _owner as RibbonItem;
+            if (owner != null)
+            {
+                owner.OnTreeChanged(structure);
+            }
+        }
+
+        /// <summary>
+        /// Releases the item's element.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _element != null)
+            {
+                _element.Dispose();
+                _element = null;
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

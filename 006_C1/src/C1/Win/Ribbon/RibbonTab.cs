@@ -1,0 +1,86 @@
+using System.ComponentModel;
+using C1.Framework;
+
+namespace C1.Win.Ribbon
+{
+    /// <summary>
+    /// A tab of the ribbon: a header in the tab row that shows the tab's groups when clicked.
+    /// </summary>
+    public class RibbonTab : RibbonItem
+    {
+        private readonly RibbonGroupCollection _groups;
+        private RibbonBarElement _bar;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RibbonTab"/> class.
+        /// </summary>
+        public RibbonTab()
+        {
+            _groups = new RibbonGroupCollection(this);
+        }
+
+        /// <summary>
+        /// Gets the groups of the tab.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonGroupCollection Groups
+        {
+            get { return _groups; }
+        }
+
+        /// <summary>
+        /// Gets whether the tab is the ribbon's selected tab.
+        /// </summary>
+        [Browsable(false)]
+        public bool Selected
+        {
+            get { return _bar != null && _bar.SelectedTab == this; }
+        }
+
+        internal RibbonBarElement Bar
+        {
+            get { return _bar; }
+            set { _bar = value; }
+        }
+
+        /// <summary>
+        /// The tab's header element in the tab row.
+        /// </summary>
+        internal ButtonElement XRibbonTab
+        {
+            get { return (ButtonElement)XRibbonElement; }
+        }
+
+        /// <summary>
+        /// A click on the tab selects it.
+        /// </summary>
+        protected override void OnClick(System.EventArgs e)
+        {
+            if (_bar != null)
+            {
+                _bar.SelectedTab = this;
+            }
+            base.OnClick(e);
+        }
+
+        internal override Element CreateElement()
+        {
+            return new XRibbonButton(this);
+        }
+
+        internal override void UpdateElement()
+        {
+            base.UpdateElement();
+            ((XRibbonButton)XRibbonElement).Update(null, Text);
+            XRibbonElement.Style = Selected ? RibbonBarElement.SelectedTabStyle : RibbonBarElement.TabStyle;
+        }
+
+        internal override void OnTreeChanged(bool structure)
+        {
+            if (_bar != null)
+            {
+                _bar.OnTabChanged(this, structure);
+            }
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Framework;
+using C1.Win.Ribbon;
+using Xunit;
+
+namespace Tests.ControlBase
+{
+    [Collection("ControlBase WinForms")]
+    public class RibbonTests
+    {
+        private const BindingFlags Inner = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        // The ribbon's element tree (what the licensed control hosts), in a plain view that
+        // passes mouse clicks on to it.
+        private class Host : XView
+        {
+            public readonly Element Bar = (Element)Activator.CreateInstance(
+                typeof(RibbonTab).Assembly.GetType("C1.Win.Ribbon.RibbonBarElement"), Inner, null, new object[] { null }, null);
+
+            public Host()
+            {
+                Size = new Size(500, 200);
+                AutoSizeElement = AutoSizeElement.Width;
+                Element = Bar;
+            }
+
+            public RibbonTabCollection Tabs => (RibbonTabCollection)Bar.GetType().GetProperty("Tabs", Inner).GetValue(Bar);
+            public RibbonTab SelectedTab => (RibbonTab)Bar.GetType().GetProperty("SelectedTab", Inner).GetValue(Bar);
+
+            public void ClickOn(RibbonItem item)
+            {
+                Rectangle r = GetBounds(View(item));
+                var e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+                OnMouseMove(e);
+                OnMouseDown(e);
+                OnMouseUp(e);
+            }
+        }
+
+        private static Element View(RibbonItem item) => (Element)typeof(RibbonItem).GetProperty("XRibbonElement", Inner).GetValue(item);
+
+        private static (Host, RibbonTab, RibbonTab, RibbonGroup, RibbonGroup, RibbonButton) Build()
+        {
+            var host = new Host();
+            var home = new RibbonTab { Text = "Home" };
+            var view = new RibbonTab { Text = "View" };
+            var clipboard = new RibbonGroup { Text = "Clipboard" };
+            var font = new RibbonGroup { Text = "Font" };
+            var zoom = new RibbonButton("Zoom");
+            clipboard.Items.Add(new RibbonButton("Cut"));
+            clipboard.Items.Add(new RibbonButton("Copy"));
+            font.Items.Add(new RibbonButton("Bold"));
+            home.Groups.Add(clipboard);
+            home.Groups.Add(font);
+            var zoomGroup = new RibbonGroup { Text = "Zoom" };
+            zoomGroup.Items.Add(zoom);
+            view.Groups.Add(zoomGroup);
+            host.Tabs.Add(home);
+            host.Tabs.Add(view);
+            host.PerformElementLayout();
+            return (host, home, view, clipboard, font, zoom);
+        }
+
+        // The first tab is selected; its groups stand side by side under the tab row, each with
+        // its buttons in a row above its caption; the other tab's groups are not shown.
+        [Fact]
+        public void TabsGroupsAndButtonsAreLaidOut()
+        {
+            var (host, home, view, clipboard, font, zoom) = Build();
+            using (host)
+            {
+                Assert.Same(home, host.SelectedTab);
+                Rectangle homeTab = host.GetBounds(View(home)), viewTab = host.GetBounds(View(view));
+                Rectangle g1 = host.GetBounds(View(clipboard)), g2 = host.GetBounds(View(font));
+                Rectangle cut = host.GetBounds(View(clipboard.Items[0])), copy = host.GetBounds(View(clipboard.Items[1]));
+                Assert.True(viewTab.Left >= homeTab.Right && viewTab.Top == homeTab.Top);
+                Assert.True(g1.Top >= homeTab.Bottom && g2.Top == g1.Top && g2.Left >= g1.Right);
+                Assert.True(g1.Contains(cut) && g1.Contains(copy) && copy.Left >= cut.Right && cut.Width > 0);
+                Assert.True(g1.Contains(new Point(g1.Left + g1.Width / 2, cut.Bottom + 2)));
+                Assert.Equal(500, host.Bar.Width);
+                Assert.Equal(2, View(clipboard).Parent.Children.Count);
+            }
+        }
+
+        // A click on a tab header shows that tab's groups; a click on a button raises its Click,
+        // unless the button is disabled.
+        [Fact]
+        public void ClickingATabShowsItsGroupsAndClickingAButtonRaisesClick()
+        {
+            var (host, home, view, clipboard, font, zoom) = Build();
+            using (host)
+            {
+                int clicks = 0;
+                zoom.Click += (o, e) => clicks++;
+                host.ClickOn(view);
+                Assert.Same(view, host.SelectedTab);
+                Assert.Null(View(clipboard).Parent);
+                host.ClickOn(zoom);
+                Assert.Equal(1, clicks);
+                zoom.Enabled = false;
+                host.ClickOn(zoom);
+                Assert.Equal(1, clicks);
+            }
+        }
+
+        // Without a licence key the ribbon is not built: its constructor throws before any tab
+        // strip exists (here from the licence message, whose resource table 006 does not hold).
+        [Fact]
+        public void RibbonIsNotBuiltWithoutALicence()
+        {
+            Assert.ThrowsAny<Exception>(() => new MellaRa());
+        }
+    }
+}
