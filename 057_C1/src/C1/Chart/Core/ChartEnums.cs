@@ -181,3 +181,17 @@ namespace C1.Chart
 		EaseInOutCubic,
 	}
 }
+
+namespace C1.Chart
+{
+	/// <summary>
+	/// How the series of a radar chart are drawn.
+	/// </summary>
+	public enum RadarChartType
+	{
+		Area,
+		Line,
+		LineSymbols,
+		Scatter,
+	}
+}

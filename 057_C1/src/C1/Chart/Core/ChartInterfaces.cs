@@ -129,6 +129,7 @@ namespace C1.Chart
 		void Layout(_Rect axisRect, _Rect plotRect);
 		void Render(IRenderEngine engine);
 		List<double> GetValues();
+		void RenderPolar(IRenderEngine engine, IRadarChart radarChart);
 		_Style GetGroupStyle();
 		void UpdateActualLimits(DataType? dataType, double dataMin, double dataMax, List<string> labels = null, List<double> values = null);
 	}

@@ -115,6 +115,13 @@ namespace C1.Chart.Plotters
 		/// </summary>
 		protected _Rect GetClipRect(IAxis ax, IAxis ay)
 		{
+			var radar = _chart as IRadarChart;
+			if (radar != null)
+			{
+				// the circle of the radar, as its bounding square
+				double r = radar.Radius;
+				return new _Rect(radar.Center.X - r, radar.Center.Y - r, 2 * r, 2 * r);
+			}
 			double x1 = ax.Convert(ax.GetMin()), x2 = ax.Convert(ax.GetMax());
 			double y1 = ay.Convert(ay.GetMin()), y2 = ay.Convert(ay.GetMax());
 			if (double.IsNaN(x1 + x2 + y1 + y2))
@@ -154,6 +161,21 @@ namespace C1.Chart.Plotters
 				xs[i] = xv != null && xv.Count == n ? xv[i] : i;
 			}
 			return xs;
+		}
+
+		/// <summary>
+		/// The pixel of a data point: on a radar chart its polar position, else the axes' positions
+		/// (swapped on a rotated chart, where the x axis is vertical).
+		/// </summary>
+		protected _Point ToPixel(double x, double y, IAxis ax, IAxis ay, bool rotated)
+		{
+			var radar = _chart as IRadarChart;
+			if (radar != null)
+			{
+				return radar.Convert(new _Point(x, y));
+			}
+			double px = ax.Convert(x), py = ay.Convert(y);
+			return rotated ? new _Point(py, px) : new _Point(px, py);
 		}
 
 		/// <summary>

@@ -103,12 +103,9 @@ namespace C1.Chart.Plotters
 				double bottom, top;
 				Stack(xs[i], ys[i], 0, out bottom, out top);
 				double y = DataUtils.IsValid(ys[i]) ? top : double.NaN;
-				px[i] = DataUtils.IsValid(xs[i]) ? ax.Convert(xs[i]) : double.NaN;
-				py[i] = DataUtils.IsValid(y) ? ay.Convert(y) : double.NaN;
-				if (rotated)
-				{
-					var t = px[i]; px[i] = py[i]; py[i] = t;
-				}
+				var pt = DataUtils.IsValid(xs[i], y) ? ToPixel(xs[i], y, ax, ay, rotated) : new _Point(double.NaN, double.NaN);
+				px[i] = pt.X;
+				py[i] = pt.Y;
 			}
 
 			var style = GetStyle(series);
@@ -120,6 +117,12 @@ namespace C1.Chart.Plotters
 			{
 				ApplyStyle(engine, sel != null && _chart.SelectedIndex < 0 ? sel.Combine(style) : style, id, false);
 				bool interpolate = (_chart.GetOption("InterpolateNulls") as bool?) ?? false;
+				if (_chart is IRadarChart && n > 2 && !double.IsNaN(px[0] + py[0] + px[n - 1] + py[n - 1]))
+				{
+					// a radar line goes round: the last point joins the first
+					px = px.Concat(new[] { px[0] }).ToArray();
+					py = py.Concat(new[] { py[0] }).ToArray();
+				}
 				foreach (var part in Segments(px, py, interpolate))
 				{
 					DrawLine(engine, part.Item1, part.Item2);
@@ -282,10 +285,9 @@ namespace C1.Chart.Plotters
 				}
 				double bottom, top;
 				Stack(xs[i], ys[i], origin, out bottom, out top);
-				double x = ax.Convert(xs[i]);
-				var pt = Point(x, ay.Convert(top), rotated);
+				var pt = ToPixel(xs[i], top, ax, ay, rotated);
 				tops.Add(pt);
-				bottoms.Add(Point(x, ay.Convert(bottom), rotated));
+				bottoms.Add(ToPixel(xs[i], bottom, ax, ay, rotated));
 				double hs = Math.Max(series.SymbolSize, 2);
 				HitTester?.Add(new RectArea(new _Rect(pt.X - 0.5 * hs, pt.Y - 0.5 * hs, hs, hs))
 				{
@@ -298,6 +300,12 @@ namespace C1.Chart.Plotters
 			}
 
 			engine.SetClipRect(GetClipRect(rotated ? ay : ax, rotated ? ax : ay));
+			if (_chart is IRadarChart)
+			{
+				// a radar area is the polygon of its points, closed round
+				tops.Add(tops[0]);
+				bottoms.Clear();
+			}
 			var edge = LinePoints(tops.Select(p => p.X).ToArray(), tops.Select(p => p.Y).ToArray());
 			var px = edge.Item1.Concat(bottoms.Select(p => p.X).Reverse()).ToArray();
 			var py = edge.Item2.Concat(bottoms.Select(p => p.Y).Reverse()).ToArray();
@@ -307,11 +315,6 @@ namespace C1.Chart.Plotters
 			ApplyStyle(engine, style, id, false);
 			engine.DrawLines(edge.Item1, edge.Item2);
 			engine.SetClipRect((_Rect?)null);
-		}
-
-		static _Point Point(double x, double y, bool rotated)
-		{
-			return rotated ? new _Point(y, x) : new _Point(x, y);
 		}
 	}
 }

@@ -318,6 +318,7 @@ namespace C1.Win.Chart
         bool IAxis.HasOrigin { get; set; }
         double IAxis.GetMin() { return _renderer.ActualMin; }
         List<double> IAxis.GetValues() { return _renderer.GetValues(); }
+        void IAxis.RenderPolar(IRenderEngine engine, IRadarChart radarChart) { _renderer.RenderPolar(engine, radarChart); }
         double IAxis.GetMax() { return _renderer.ActualMax; }
         double IAxis.GetHeight(IRenderEngine engine, double maxw) { return _renderer.GetHeight(engine, maxw); }
         void IAxis.Layout(_Rect axisRect, _Rect plotRect) { _renderer.Layout(axisRect, plotRect); }

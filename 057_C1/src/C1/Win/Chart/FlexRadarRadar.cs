@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using C1.Chart;
 using C1.Util.Licensing;
 using C1.Win.Chart.Localization;
-using C1.Win.Chart.Design;
 
 namespace C1.Win.Chart
 {
@@ -97,9 +96,9 @@ namespace C1.Win.Chart
     {
       // The placeholder categories are used only in binding mode with no DataSource and no
       // BindingX, so an unbound chart still has axes to draw.
-      if (IsBinding() && DataSource == null && string.IsNullOrEmpty(BindingX))
+      if (IsDesignMode() && DataSource == null && string.IsNullOrEmpty(BindingX))
         return arrx;
-      return GetXItem();
+      return BuildXItems();
     }
     #endregion
   }
