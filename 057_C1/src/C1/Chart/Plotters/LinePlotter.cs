@@ -25,10 +25,14 @@ namespace C1.Chart.Plotters
 		}
 
 		/// <summary>
-		/// With symbols the x range is widened so that the symbols at both ends fit into the plot.
+		/// Splines widen the value range by their overshoot. With symbols the x range is widened so that the symbols at both ends fit into the plot.
 		/// </summary>
 		public override _Rect AdjustLimits(_Rect dataRect)
 		{
+			if ((Flags & PlotterFlags.Splines) != 0)
+			{
+				dataRect = AdjustSplineLimits(dataRect);
+			}
 			if (!HasSymbols || dataRect.Width <= 0)
 			{
 				return dataRect;
@@ -242,10 +246,12 @@ namespace C1.Chart.Plotters
 		}
 
 		/// <summary>
-		/// Areas start at zero, so the value range always takes it in.
+		/// Areas start at zero, so the value range always takes it in (spline areas also take in the
+		/// overshoot of their curves).
 		/// </summary>
 		public override _Rect AdjustLimits(_Rect dataRect)
 		{
+			dataRect = base.AdjustLimits(dataRect);
 			if (_chart.IsRotated())
 			{
 				double l = Math.Min(0, dataRect.Left), r = Math.Max(0, dataRect.Right);
