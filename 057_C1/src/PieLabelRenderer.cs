@@ -97,7 +97,7 @@ internal class PieLabelRenderer {
                     continue;
                 }
                 LabelTextFormatter formatter = new LabelTextFormatter(info);
-                string content = formatter.b(label.Content);
+                string content = formatter.SubTemplate(label.Content);
                 if (string.IsNullOrEmpty(content)) {
                     continue;
                 }
@@ -216,7 +216,7 @@ internal class PieLabelRenderer {
                 // radius 100 gives a square of 260.
                 double extent = first.h + 30d;
                 LabelRingArranger arranger = new LabelRingArranger(first.h);
-                arranger.a(re, groupLabels, new C1.Chart._Rect(first.g.X - extent, first.g.Y - extent, 2d * extent, 2d * extent), limit);
+                arranger.Arrange(re, groupLabels, new C1.Chart._Rect(first.g.X - extent, first.g.Y - extent, 2d * extent, 2d * extent), limit);
                 labels.AddRange(groupLabels);
             }
         } else {
@@ -226,7 +226,7 @@ internal class PieLabelRenderer {
                 return Math.Abs(((PieDataPoint) k.Tag).j);
             } )));
             LabelRingArranger arranger = new LabelRingArranger(renderer.o_);
-            arranger.a(re, labels, renderer.r_, limit);
+            arranger.Arrange(re, labels, renderer.r_, limit);
         }
     }
 
@@ -402,7 +402,7 @@ internal class PieLabelRenderer {
                 C1.Chart.HitTestInfo info = new C1.Chart.HitTestInfo(chart, new C1.Chart._Point(), C1.Chart.ChartElement.SeriesSymbol);
                 info.SetData(null, i);
                 LabelTextFormatter formatter = new LabelTextFormatter(info);
-                string content = formatter.b(label.Content);
+                string content = formatter.SubTemplate(label.Content);
                 if (!string.IsNullOrEmpty(content)) {
                     C1.Chart._Size item = ((C1.Chart.IRenderEngine) re).MeasureString(content);
                     maxHeight = Math.Max(maxHeight, item.Height);

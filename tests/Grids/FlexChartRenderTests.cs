@@ -68,6 +68,25 @@ namespace Tests.Grids
             }
         }
 
+        [Fact]
+        public void PieSlicesTakeTheirShareOfTheCircleClockwiseFromTheStartAngle()
+        {
+            var data = new List<Pt> { new Pt { Y = 25 }, new Pt { Y = 75 } };
+            using (var pie = new FlexPie { Binding = "Y", Size = new Size(200, 200) })
+            using (var bmp = new Bitmap(200, 200))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                pie.Legend.Position = Position.None;
+                pie.DataSource = data;
+                pie.DrawChart(g, new Size(200, 200));
+
+                // the first quarter (3 to 6 o'clock) is the first slice, the rest the second
+                Assert.Equal(0, pie.HitTest(new Point(130, 130)).PointIndex);
+                Assert.Equal(1, pie.HitTest(new Point(130, 70)).PointIndex);
+                Assert.Equal(1, pie.HitTest(new Point(60, 110)).PointIndex);
+            }
+        }
+
         static bool IsRed(Bitmap bmp, int x, int y)
         {
             for (int dx = -1; dx <= 1; dx++)

@@ -81,6 +81,11 @@ namespace C1.Chart
 		}
 
 		/// <summary>The overlap of two rectangles, or Empty when they do not overlap.</summary>
+		public _Point Center
+		{
+			get { return new _Point(X + 0.5 * Width, Y + 0.5 * Height); }
+		}
+
 		/// <summary>
 		/// Whether this rectangle and the other one overlap (touching edges don't count).
 		/// </summary>

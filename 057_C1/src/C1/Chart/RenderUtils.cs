@@ -217,6 +217,39 @@ namespace C1.Chart
             return string.Join("\n", lines);
         }
 
+        /// <summary>
+        /// The chart as a chart of several pies, or null.
+        /// </summary>
+        public static IMultiPieChart AsMultiPie(object chart)
+        {
+            return chart as IMultiPieChart;
+        }
+
+        /// <summary>
+        /// Draws text along a circle of the given radius around center, each character turned to follow
+        /// the arc; the text is centered on the angle (degrees) of pos around the center.
+        /// </summary>
+        public static void RenderCircularText(IRenderEngine engine, string text, _Point pos, _Point center, double angle,
+            double radius, _Style style, _Style borderStyle)
+        {
+            if (string.IsNullOrEmpty(text) || radius <= 0)
+            {
+                return;
+            }
+            double total = engine.MeasureString(text).Width;
+            double a = Math.Atan2(pos.Y - center.Y, pos.X - center.X) - 0.5 * total / radius;
+            foreach (var ch in text)
+            {
+                var s = ch.ToString();
+                var sz = engine.MeasureString(s);
+                double mid = a + 0.5 * sz.Width / radius;
+                var p = new _Point(center.X + radius * Math.Cos(mid), center.Y + radius * Math.Sin(mid));
+                // the character stands on the circle, its top toward the outside
+                RenderRotatedText(engine, s, p, 1, 1, p, -(mid * 180 / Math.PI + 90), style, null);
+                a += sz.Width / radius;
+            }
+        }
+
         public static bool IsHistogram(ChartType? chartType)
         {
             return chartType == ChartType.Histogram;

@@ -36,6 +36,11 @@ namespace C1.Chart
 		/// </summary>
 		public const int Interval = 20;
 
+		/// <summary>
+		/// Milliseconds between two steps of the pie animations (the same step time).
+		/// </summary>
+		public const int TimerInterval = Interval;
+
 		/// <summary>Gets or sets the share of the animation done in one step (0..1).</summary>
 		[DefaultValue(0.05)]
 		public double Speed { get; set; } = 0.05;
@@ -62,6 +67,13 @@ namespace C1.Chart
 	/// Options of the load animation.
 	/// </summary>
 	public class AnimationLoadOptions : AnimationOptions
+	{
+	}
+
+	/// <summary>
+	/// Options of the load animation of a pie: the slices grow from the start angle.
+	/// </summary>
+	public class PieAnimationOptions : AnimationOptions
 	{
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using C1.Chart;
 
 namespace C1.Chart
 {
@@ -295,9 +296,9 @@ namespace C1.Chart
 	/// </summary>
 	public class HitTestInfo
 	{
-		readonly IChart _chart;
+		readonly IChartBase _chart;
 
-		public HitTestInfo(IChart chart, _Point pt, ChartElement element)
+		public HitTestInfo(IChartBase chart, _Point pt, ChartElement element)
 		{
 			_chart = chart;
 			Point = pt;
@@ -314,22 +315,100 @@ namespace C1.Chart
 		public IAxis Axis { get; set; }
 		public DataPoint DataPoint { get; private set; }
 
+		/// <summary>The chart that was hit.</summary>
+		public IChartBase Chart
+		{
+			get { return _chart; }
+		}
+
+		/// <summary>
+		/// On a chart of several pies, the pie of the point (0 otherwise).
+		/// </summary>
+		public int GroupIndex
+		{
+			get
+			{
+				int size = GroupSize;
+				return size > 0 && PointIndex >= 0 ? PointIndex / size : 0;
+			}
+		}
+
+		/// <summary>
+		/// On a pie chart, the index of the value within its pie.
+		/// </summary>
+		internal int ItemIndex
+		{
+			get
+			{
+				int size = GroupSize;
+				return size > 0 && PointIndex >= 0 ? PointIndex % size : PointIndex;
+			}
+		}
+
+		int GroupSize
+		{
+			get
+			{
+				var multi = _chart as IMultiPieChart;
+				var first = multi != null && multi.NGroups > 1 ? multi.GetValues(0) : null;
+				return first != null ? first.Length : 0;
+			}
+		}
+
+		/// <summary>
+		/// The value of a pie slice, or null.
+		/// </summary>
+		internal double? PieValue
+		{
+			get
+			{
+				var pie = _chart as IPieChart;
+				if (pie == null || Series != null || PointIndex < 0)
+				{
+					return null;
+				}
+				var multi = _chart as IMultiPieChart;
+				var vals = multi != null && multi.NGroups > 1 ? multi.GetValues(GroupIndex) : pie.GetValues();
+				int i = ItemIndex;
+				return vals != null && i < vals.Length ? (double?)vals[i] : null;
+			}
+		}
+
 		/// <summary>
 		/// The data item of the point (from the series' source), or null.
 		/// </summary>
 		public object Item
 		{
-			get { return Series != null && PointIndex >= 0 ? Series.GetItem(PointIndex) : null; }
+			get
+			{
+				if (Series != null && PointIndex >= 0)
+				{
+					return Series.GetItem(PointIndex);
+				}
+				var pie = _chart as IPieChart;
+				return pie != null && PointIndex >= 0 ? pie.GetItem(ItemIndex) : null;
+			}
 		}
 
+		/// <summary>The x value of the point; on a pie the name of the slice.</summary>
 		public object X
 		{
-			get { return DataPoint != null ? (object)DataPoint.DataX : null; }
+			get
+			{
+				if (DataPoint != null)
+				{
+					return DataPoint.DataX;
+				}
+				var pie = _chart as IPieChart;
+				var names = pie != null && PointIndex >= 0 ? pie.GetNames() : null;
+				return names != null && ItemIndex < names.Length ? names[ItemIndex] : null;
+			}
 		}
 
+		/// <summary>The y value of the point; on a pie the value of the slice.</summary>
 		public object Y
 		{
-			get { return DataPoint != null ? (object)DataPoint.DataY : null; }
+			get { return DataPoint != null ? (object)DataPoint.DataY : (object)PieValue; }
 		}
 
 		/// <summary>
@@ -349,81 +428,102 @@ namespace C1.Chart
 		public void SetDataPoint(DataPoint dp)
 		{
 			DataPoint = dp;
-			if (dp != null && _chart != null && dp.SeriesIndex >= 0 && dp.SeriesIndex < _chart.Series.Count)
+			var chart = _chart as IChart;
+			if (dp != null && chart != null && dp.SeriesIndex >= 0 && dp.SeriesIndex < chart.Series.Count)
 			{
-				SetData(_chart.Series[dp.SeriesIndex], dp.PointIndex);
+				SetData(chart.Series[dp.SeriesIndex], dp.PointIndex);
 			}
 		}
 	}
+}
 
-	/// <summary>
-	/// Fills a tooltip or label template: {x}, {y}, {seriesName}, {pointIndex} and {name} of a property
-	/// of the data item, each with an optional format after a colon, e.g. "{y:n2}".
-	/// </summary>
-	public class LabelTextFormatter
+/// <summary>
+/// Fills a tooltip or label template: {x}, {y} (also {value}), {seriesName}, {pointIndex}, on a pie
+/// {name} and {p} (the slice's percent of the pie), and any property of the data item, each with an
+/// optional format after a colon, e.g. "{y:n2}". (In the global namespace: the label renderers of the
+/// pie and cartesian charts name it unqualified.)
+/// </summary>
+internal class LabelTextFormatter
+{
+	readonly HitTestInfo _hti;
+
+	public LabelTextFormatter(HitTestInfo hti)
 	{
-		readonly HitTestInfo _hti;
+		_hti = hti;
+	}
 
-		public LabelTextFormatter(HitTestInfo hti)
+	public string Format(string template)
+	{
+		return SubTemplate(template);
+	}
+
+	public string SubTemplate(string template)
+	{
+		if (string.IsNullOrEmpty(template))
 		{
-			_hti = hti;
+			return template;
 		}
-
-		public string Format(string template)
+		var sb = new System.Text.StringBuilder();
+		int i = 0;
+		while (i < template.Length)
 		{
-			return SubTemplate(template);
-		}
-
-		public string SubTemplate(string template)
-		{
-			if (string.IsNullOrEmpty(template))
+			int open = template.IndexOf('{', i);
+			int close = open < 0 ? -1 : template.IndexOf('}', open);
+			if (open < 0 || close < 0)
 			{
-				return template;
+				sb.Append(template, i, template.Length - i);
+				break;
 			}
-			var sb = new System.Text.StringBuilder();
-			int i = 0;
-			while (i < template.Length)
+			sb.Append(template, i, open - i);
+			var key = template.Substring(open + 1, close - open - 1);
+			string fmt = null;
+			int colon = key.IndexOf(':');
+			if (colon >= 0)
 			{
-				int open = template.IndexOf('{', i);
-				int close = open < 0 ? -1 : template.IndexOf('}', open);
-				if (open < 0 || close < 0)
+				fmt = key.Substring(colon + 1);
+				key = key.Substring(0, colon);
+			}
+			var v = GetValue(key.Trim());
+			sb.Append(v is IFormattable && fmt != null ? ((IFormattable)v).ToString(fmt, null) : (v != null ? v.ToString() : ""));
+			i = close + 1;
+		}
+		return sb.ToString();
+	}
+
+	object GetValue(string key)
+	{
+		switch (key)
+		{
+			case "x":
+				return _hti.X;
+			case "y":
+				return _hti.Y;
+			case "value":
+				return _hti.Y;
+			case "seriesName":
+				return _hti.Series != null ? _hti.Series.Name : null;
+			case "pointIndex":
+				return _hti.PointIndex;
+			case "name":
+				if (_hti.Chart is IPieChart) return _hti.X;
+				break;
+			case "p":
+				var pie = _hti.Chart as IPieChart;
+				var v = _hti.PieValue;
+				if (pie != null && v.HasValue)
 				{
-					sb.Append(template, i, template.Length - i);
-					break;
+					var multi = pie as IMultiPieChart;
+					double sum = pie.GetSum();
+					if (multi != null && multi.NGroups > 1)
+					{
+						var g = multi.GetValues(_hti.GroupIndex);
+						sum = g == null ? 0 : g.Where(x => DataUtils.IsValid(x)).Sum(x => Math.Abs(x));
+					}
+					return sum != 0 ? 100 * Math.Abs(v.Value) / sum : 0;
 				}
-				sb.Append(template, i, open - i);
-				var key = template.Substring(open + 1, close - open - 1);
-				string fmt = null;
-				int colon = key.IndexOf(':');
-				if (colon >= 0)
-				{
-					fmt = key.Substring(colon + 1);
-					key = key.Substring(0, colon);
-				}
-				var v = GetValue(key.Trim());
-				sb.Append(v is IFormattable && fmt != null ? ((IFormattable)v).ToString(fmt, null) : (v != null ? v.ToString() : ""));
-				i = close + 1;
-			}
-			return sb.ToString();
+				break;
 		}
-
-		object GetValue(string key)
-		{
-			switch (key)
-			{
-				case "x":
-					return _hti.X;
-				case "y":
-					return _hti.Y;
-				case "value":
-					return _hti.Y;
-				case "seriesName":
-					return _hti.Series != null ? _hti.Series.Name : null;
-				case "pointIndex":
-					return _hti.PointIndex;
-			}
-			var item = _hti.Item;
-			return item != null ? DataUtils.GetValue(item, key) : null;
-		}
+		var item = _hti.Item;
+		return item != null ? DataUtils.GetValue(item, key) : null;
 	}
 }

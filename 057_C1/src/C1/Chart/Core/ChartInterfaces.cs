@@ -245,7 +245,85 @@ namespace C1.Chart
 	/// </summary>
 	public interface IPieChart : IChartBase
 	{
+		double[] GetValues();
+		string[] GetNames();
 		string[] GetLegendLabels();
+		IPieDataLabel DataLabel { get; }
+		object GetItem(int index);
+		double GetSum();
+		bool OnSliceRendering(IRenderEngine engine, double centerX, double centerY, int index, double r, double ir, double angle, double sweep);
+		void OnSliceRendered(IRenderEngine engine, double centerX, double centerY, int index, double r, double ir, double angle, double sweep);
+		bool OnLabelRendering(IRenderEngine engine, ref string text, double lcx, double lcy, int index, double r, double ir, double angle, double sweep);
+		void OnLabelRendered(IRenderEngine engine, string text, double lcx, double lcy, int index, double r, double ir, double angle, double sweep);
+	}
+
+	/// <summary>
+	/// A pie chart with several pies (one per binding).
+	/// </summary>
+	public interface IMultiPieChart
+	{
+		int NGroups { get; }
+		double[] GetValues(int group);
+		string GetGroupName(int group);
+	}
+
+	/// <summary>
+	/// The data labels of a pie chart.
+	/// </summary>
+	public interface IPieDataLabel
+	{
+		PieLabelPosition Position { get; }
+		string Content { get; }
+		bool Border { get; }
+		int Offset { get; }
+		bool ConnectingLine { get; }
+		PieLabelOverlapping Overlapping { get; }
+	}
+
+	/// <summary>
+	/// Where the labels of a pie sit.
+	/// </summary>
+	public enum PieLabelPosition
+	{
+		None,
+		Inside,
+		Center,
+		Outside,
+		Radial,
+		Circular,
+		Auto,
+	}
+
+	/// <summary>
+	/// What happens to pie labels that don't fit their slices.
+	/// </summary>
+	public enum PieLabelOverlapping
+	{
+		Default,
+		Hide,
+		Trim,
+	}
+
+	/// <summary>
+	/// A pie chart that animates its slices: the renderer asks it for the values to show.
+	/// </summary>
+	public interface IPieAnimationHost
+	{
+		bool IsAnimating { get; }
+		double AnimationProgress { get; }
+		object DataSource { get; }
+		void Animate(RenderContext context);
+		double[] GetAnimatedValues(double[] values);
+	}
+
+	/// <summary>
+	/// What a pie render pass drew: the values and the angles of the slices.
+	/// </summary>
+	public class RenderContext
+	{
+		public double[] Values { get; set; }
+		public double StartAngle { get; set; }
+		public double Sum { get; set; }
 	}
 
 	/// <summary>

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using C1.Chart;
 using C1.Util.Licensing;
 using C1.Win.Chart.Localization;
-using C1.Win.Chart.Design;
 
 namespace C1.Win.Chart
 {
@@ -19,7 +18,7 @@ namespace C1.Win.Chart
   /// Represents a charting control that renders pie chart.
   /// </summary>
   [ToolboxItem(true)]
-  [Designer(typeof(FlexPieDesigner))]
+  [Designer("C1.Win.Chart.Design.FlexPieDesigner")]
   [ToolboxBitmap(typeof(FlexChart), "FlexChart.png")]
   [LicenseProvider]
   [C1AboutName("C1.Win.Chart.FlexPie")]
@@ -433,9 +432,9 @@ namespace C1.Win.Chart
 
       // HighSpeed turns antialiasing off; every other mode draws with AntiAlias.
       if (SmoothingMode == ChartSmoothingMode.HighSpeed)
-        pe.Graphics.SmoothingMode = SmoothingMode.None;
+        pe.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
       else
-        pe.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+        pe.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
       renderer.Draw(_eng, ClientSize.Width, ClientSize.Height);
     }
 
