@@ -78,6 +78,6 @@ internal class BoxPlotBuilder
 
     public double[] GetAllValues()
     {
-        return (from i in _boxes from j in i.o select j).ToArray();
+        return (from i in _boxes from j in i.SummaryValues select j).ToArray();
     }
 }

@@ -62,7 +62,7 @@ namespace C1.Chart.Plotters
 	}
 
 	/// <summary>
-	/// Draws box-and-whisker series: the values at each x make one box (first to third quartile, median
+	/// Draws box-and-whisker series (the series give their settings): the values at each x make one box (first to third quartile, median
 	/// line, whiskers to the last inliers, outliers as dots).
 	/// </summary>
 	[EditorBrowsable(EditorBrowsableState.Never)]
@@ -81,7 +81,7 @@ namespace C1.Chart.Plotters
 			{
 				return;
 			}
-			var settings = series as BoxPlotSettings;
+			var settings = (BoxPlotSettings)series;
 			var xs = GetXValues(series, ys.Length);
 			bool rotated = _chart.IsRotated();
 			IAxis ax = GetAxisX(series), ay = GetAxisY(series);
@@ -89,12 +89,8 @@ namespace C1.Chart.Plotters
 			{
 				var t = ax; ax = ay; ay = t;
 			}
-			var boxes = Enumerable.Range(0, Math.Min(xs.Length, ys.Length))
-				.GroupBy(i => xs[i])
-				.Select(g => new BoxPlotItem(g.Key, g.Select(i => ys[i]).ToList(),
-					settings != null ? settings.QuartileCalculation : QuartileCalculation.InclusiveMedian,
-					settings != null && settings.ShowOutliers))
-				.ToList();
+			var pairs = Enumerable.Range(0, Math.Min(xs.Length, ys.Length)).Select(i => Tuple.Create((object)xs[i], ys[i])).ToList();
+			var boxes = new BoxPlotBuilder(settings, pairs).GetBoxes();
 			var cluster = ClusterSeries();
 			int count = Math.Max(1, cluster.Count);
 			int pos = Math.Max(0, cluster.IndexOf(series));
@@ -147,7 +143,7 @@ namespace C1.Chart
 	/// <summary>
 	/// Settings of a waterfall series.
 	/// </summary>
-	public interface IWaterfall
+	public interface IWaterfall : IStyleProvider
 	{
 		string Name { get; }
 		bool RelativeData { get; }
@@ -160,14 +156,29 @@ namespace C1.Chart
 		object IntermediateTotalLabels { get; }
 		void UpdateXItems(List<object> items);
 	}
+}
 
-	/// <summary>
-	/// Settings of a box-and-whisker series.
-	/// </summary>
-	public interface BoxPlotSettings
+/// <summary>
+/// Settings of a box-and-whisker series.
+/// </summary>
+public interface BoxPlotSettings
+{
+	C1.Chart.QuartileCalculation QuartileCalculation { get; }
+	bool ShowOutliers { get; }
+	List<object> UpdateXItems(List<object> items);
+}
+
+/// <summary>
+/// The values of one category (a group of a box plot).
+/// </summary>
+internal class CategoryGroup<TKey, TValues>
+{
+	public CategoryGroup(TKey category, TValues values)
 	{
-		QuartileCalculation QuartileCalculation { get; }
-		bool ShowOutliers { get; }
-		List<object> UpdateXItems(List<object> items);
+		Categroy = category;
+		Values = values;
 	}
+
+	public TKey Categroy { get; private set; }
+	public TValues Values { get; private set; }
 }
