@@ -381,6 +381,10 @@ namespace C1.Chart
 		{
 			get
 			{
+				if (_hasItem)
+				{
+					return _item;
+				}
 				if (Series != null && PointIndex >= 0)
 				{
 					return Series.GetItem(PointIndex);
@@ -399,6 +403,10 @@ namespace C1.Chart
 				{
 					return DataPoint.DataX;
 				}
+				if (_hasItem)
+				{
+					return _name;
+				}
 				var pie = _chart as IPieChart;
 				var names = pie != null && PointIndex >= 0 ? pie.GetNames() : null;
 				return names != null && ItemIndex < names.Length ? names[ItemIndex] : null;
@@ -408,7 +416,7 @@ namespace C1.Chart
 		/// <summary>The y value of the point; on a pie the value of the slice.</summary>
 		public object Y
 		{
-			get { return DataPoint != null ? (object)DataPoint.DataY : (object)PieValue; }
+			get { return DataPoint != null ? (object)DataPoint.DataY : _hasItem ? (object)_value : (object)PieValue; }
 		}
 
 		/// <summary>
@@ -418,6 +426,23 @@ namespace C1.Chart
 		{
 			return new LabelTextFormatter(this).Format(template);
 		}
+
+		/// <summary>
+		/// Sets the data item of a hit that belongs to no series (a tree map node or sunburst slice), with
+		/// its name and value.
+		/// </summary>
+		internal void SetItem(object item, string name, double value)
+		{
+			_item = item;
+			_name = name;
+			_value = value;
+			_hasItem = true;
+		}
+
+		object _item;
+		string _name;
+		double _value;
+		bool _hasItem;
 
 		public void SetData(ISeries series, int pointIndex)
 		{
@@ -505,7 +530,7 @@ internal class LabelTextFormatter
 			case "pointIndex":
 				return _hti.PointIndex;
 			case "name":
-				if (_hti.Chart is IPieChart) return _hti.X;
+				if (_hti.Chart is IPieChart || _hti.Chart is ITreeMap) return _hti.X;
 				break;
 			case "p":
 				var pie = _hti.Chart as IPieChart;

@@ -331,7 +331,25 @@ namespace C1.Chart
 	/// </summary>
 	public interface ITreeMap : IChartBase
 	{
+		System.Collections.IEnumerable Items { get; }
+		string Binding { get; }
+		string BindingName { get; }
+		IDataLabel DataLabel { get; }
 		string[] GetLegendLabels();
+		bool OnLabelRendering(IRenderEngine engine, ref string text, object item, _Point pt);
+		void OnLabelRendered(IRenderEngine engine, string text, object item, _Point pt);
+		void OnNodeRendering(IRenderEngine engine, object item, double x, double y, double width, double height, int depth, bool isTitle);
+		void OnNodeRendered(IRenderEngine engine, object item, double x, double y, double width, double height, int depth, bool isTitle);
+	}
+
+	/// <summary>
+	/// How a tree map lays out its nodes.
+	/// </summary>
+	public enum TreeMapType
+	{
+		Squarified,
+		Horizontal,
+		Vertical,
 	}
 
 	/// <summary>

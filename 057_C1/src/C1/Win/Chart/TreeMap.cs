@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Collections;
 using C1.Win.Chart.Localization;
 using C1.Chart;
-using C1.Win.Chart.Design;
 using C1.Util.Licensing;
 using System.Collections.Specialized;
 using BindingList = System.ComponentModel.BindingList<object>;
@@ -19,7 +18,7 @@ namespace C1.Win.Chart
     /// Represents a TreeMap chart control.
     /// </summary>
     [ToolboxItem(true)]
-    [Designer(typeof(TreeMapDesigner))]
+    [Designer("C1.Win.Chart.Design.TreeMapDesigner")]
     [C1Description("TreeMap", "Represents a TreeMap chart control.")]
     [ToolboxBitmap(typeof(TreeMap), "FlexChart.png")]
     [LicenseProvider]
