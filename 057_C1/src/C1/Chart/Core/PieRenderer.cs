@@ -110,7 +110,7 @@ internal class ChartRenderer2 : ChartRendererBase
 	}
 
 	/// <summary>The pie settings of the chart (none for other pie charts).</summary>
-	C1.Win.Chart.FlexPie Pie
+	protected C1.Win.Chart.FlexPie Pie
 	{
 		get { return _pie as C1.Win.Chart.FlexPie; }
 	}
@@ -196,7 +196,7 @@ internal class ChartRenderer2 : ChartRendererBase
 		chart.OnRendered(engine, w, h);
 	}
 
-	void DrawPie(IRenderEngine engine, double[] values, _Point center, double radius, int indexBase)
+	protected virtual void DrawPie(IRenderEngine engine, double[] values, _Point center, double radius, int indexBase)
 	{
 		if (values == null || radius < 1)
 		{
@@ -322,5 +322,161 @@ internal class ChartRenderer2 : ChartRendererBase
 	public virtual HitTestInfo ObjectHitTest(_Point pt)
 	{
 		return HitTest(pt);
+	}
+}
+
+/// <summary>
+/// Lays out and draws a sunburst: the items form a tree (children under ChildItemsPath); the top-level
+/// nodes make the inner ring, their children the next ring within their parent's angle, and so on. A
+/// node's angle follows its size (its value, or the sum of its children's). The nodes are numbered in
+/// drawing order (level by level); the names, values and legend labels handed out by Bind follow that
+/// order and are refilled when a drill-down changes the nodes shown.
+/// </summary>
+internal class TreeChartRenderer : ChartRenderer2
+{
+	List<string> _names = new List<string>();
+	List<string> _legend = new List<string>();
+	List<double> _values = new List<double>();
+	readonly List<TreeItem> _order = new List<TreeItem>();
+	List<TreeItem> _current;
+
+	public TreeChartRenderer(IPieChart chart)
+		: base(chart)
+	{
+	}
+
+	/// <summary>The nodes built from the data.</summary>
+	public List<TreeItem> OriginalItems { get; private set; }
+
+	/// <summary>The top-level nodes shown (after a drill-down, the children of the node drilled into).</summary>
+	public List<TreeItem> CurrentItems
+	{
+		get { return _current ?? OriginalItems; }
+		set
+		{
+			_current = value;
+			Flatten();
+		}
+	}
+
+	public void Bind(object source, string bindingY, string bindingName, string childItemsPath,
+		out List<string> names, out List<string> legendLabels, out List<double> values)
+	{
+		OriginalItems = TreeItemBuilder.BuildTree(source, bindingY, bindingName, childItemsPath);
+		for (int i = 0; i < OriginalItems.Count; i++)
+		{
+			OriginalItems[i].RootIndex = i;
+		}
+		_current = null;
+		Flatten();
+		names = _names;
+		legendLabels = _legend;
+		values = _values;
+	}
+
+	void Flatten()
+	{
+		_order.Clear();
+		var level = (CurrentItems ?? new List<TreeItem>()).ToList();
+		while (level.Count > 0)
+		{
+			_order.AddRange(level);
+			level = level.SelectMany(t => t.Items).ToList();
+		}
+		for (int i = 0; i < _order.Count; i++)
+		{
+			_order[i].Index = i;
+		}
+		_names.Clear();
+		_names.AddRange(_order.Select(t => t.Name));
+		_values.Clear();
+		_values.AddRange(_order.Select(Weight));
+		_legend.Clear();
+		_legend.AddRange((CurrentItems ?? new List<TreeItem>()).Select(t => t.Name));
+	}
+
+	static double Weight(TreeItem t)
+	{
+		return t.HasItems ? t.Items.Sum(c => Weight(c)) : (DataUtils.IsValid(t.Value) && t.Value > 0 ? t.Value : 0);
+	}
+
+	static int Depth(TreeItem t)
+	{
+		return t.HasItems ? 1 + t.Items.Max(c => Depth(c)) : 1;
+	}
+
+	public TreeItem GetTreeItemByRenderIndex(int index)
+	{
+		return index >= 0 && index < _order.Count ? _order[index] : null;
+	}
+
+	/// <summary>
+	/// The data item of the node drawn at the given index.
+	/// </summary>
+	public object GetTreeItemByOriginIndex(string childItemsPath, int index)
+	{
+		var t = GetTreeItemByRenderIndex(index);
+		return t == null ? null : (t.OriginalItem ?? t.OriginalFlatItems);
+	}
+
+	protected override void DrawPie(IRenderEngine engine, double[] values, _Point center, double radius, int indexBase)
+	{
+		var roots = CurrentItems;
+		if (roots == null || roots.Count == 0 || radius < 1)
+		{
+			return;
+		}
+		int levels = roots.Max(t => Depth(t));
+		double inner = (Pie != null ? Pie.InnerRadius : 0) * radius;
+		double ring = (radius - inner) / levels;
+		double start = Pie != null ? Pie.StartAngle : 0;
+		int dir = Pie != null && Pie.Reversed ? -1 : 1;
+		DrawRing(engine, roots, center, inner, ring, start, 360, dir, 0);
+	}
+
+	void DrawRing(IRenderEngine engine, List<TreeItem> items, _Point center, double inner, double ring, double start, double span, int dir, int depth)
+	{
+		double sum = items.Sum(t => Weight(t));
+		if (sum <= 0)
+		{
+			return;
+		}
+		double angle = start;
+		double r1 = inner + depth * ring, r2 = r1 + ring;
+		foreach (var t in items)
+		{
+			double sweep = span * Weight(t) / sum;
+			if (sweep <= 0)
+			{
+				continue;
+			}
+			double a0 = dir > 0 ? angle : angle - sweep;
+			double mid = a0 + 0.5 * sweep;
+			angle += dir * sweep;
+			var color = _pie.GetColor(t.RootIndex);
+			engine.SetFill(depth > 0 ? RenderUtils.SetOpacity(color, Math.Max(0.4, 1 - 0.2 * depth)) : color);
+			engine.SetStroke(System.Drawing.Color.White.ToArgb());
+			engine.SetStrokeThickness(1);
+			if (_pie.SelectionMode == ChartSelectionMode.Point && _pie.SelectedIndex == t.Index)
+			{
+				var sel = _pie.GetStyle("Selected");
+				if (sel != null && sel.Stroke != null) engine.SetStroke(sel.Stroke);
+			}
+			if (_pie.OnSliceRendering(engine, center.X, center.Y, t.Index, r2, r1, mid, sweep))
+			{
+				if (r1 > 0)
+					engine.DrawDonutSegment(center.X, center.Y, r2, r1, a0 * Math.PI / 180, sweep * Math.PI / 180);
+				else
+					engine.DrawPieSegment(center.X, center.Y, r2, a0 * Math.PI / 180, sweep * Math.PI / 180);
+			}
+			_pie.OnSliceRendered(engine, center.X, center.Y, t.Index, r2, r1, mid, sweep);
+			var area = r1 > 0 ? new DonutDataPoint(center, r2, r1, mid, sweep) : new PieDataPoint(center, r2, mid, sweep);
+			area.Tag = t.Index;
+			n_.Add(area);
+			if (t.HasItems)
+			{
+				DrawRing(engine, t.Items, center, inner, ring, a0, sweep, 1, depth + 1);
+			}
+		}
 	}
 }
