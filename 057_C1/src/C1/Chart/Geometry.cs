@@ -18,6 +18,26 @@ namespace C1.Chart
 		{
 			return new _Point(X, Y);
 		}
+
+		public static bool operator ==(_Point a, _Point b)
+		{
+			return a.X == b.X && a.Y == b.Y;
+		}
+
+		public static bool operator !=(_Point a, _Point b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is _Point && (_Point)obj == this;
+		}
+
+		public override int GetHashCode()
+		{
+			return X.GetHashCode() ^ Y.GetHashCode();
+		}
 	}
 
 	/// <summary>A size of the chart's drawing surface, in double units.</summary>
