@@ -321,6 +321,16 @@ internal class ThemeReader
 	/// <summary>
 	/// Null or empty brush strings and strings ThemeStyle.TryParse rejects all yield the default.
 	/// </summary>
+	/// <summary>
+	/// The theme's background text for path, or null when the theme cannot give one.
+	/// </summary>
+	public string GetBackgroundBrushString(string path)
+	{
+		if (_getBackgroundBrushStrMethod == null)
+			return null;
+		return (string)_getBackgroundBrushStrMethod.Invoke(_ct, new object[] { path });
+	}
+
 	public ThemeStyle GetStyle(string path, ThemeStyle defaultValue)
 	{
 		if (_getBackgroundBrushStrMethod == null)
