@@ -883,10 +883,9 @@ namespace C1.Win.GaldaTia
 					VisibleState = value;
 					if(GridView != null && GridView.Grid != null )
 					{
-						// The scroll position is reset and the range recomputed before the layout,
-						// so the layout sees the new range.
-						GridView.Grid.m_vsb.ResetScrollPos();
-						GridView.Grid.m_vsb.SetUpVScrollRange(GridView, m_dataCol, size.Width, value);
+						// The scroll range is recomputed before the layout, so the layout sees the
+						// new range.
+						GridView.UpdateScrollBars();
 					}
 					if(GridView != null )
 					{
@@ -935,7 +934,7 @@ namespace C1.Win.GaldaTia
 					size.Width = value;
 					if(GridView != null && GridView.Grid != null )
 					{
-						GridView.Grid.m_vsb.SetUpVScrollRange(GridView, m_dataCol, value, VisibleState);
+						GridView.UpdateScrollBars();
 					}
 					if(GridView != null)
 					{
@@ -964,9 +963,8 @@ namespace C1.Win.GaldaTia
 					size.Height = value;
 					if(GridView != null && GridView.Grid != null )
 					{
-						// A height change updates the horizontal scroll range, just as a width
-						// change updates the vertical one.
-						GridView.Grid.m_vsb.SetUpHScrollRange(GridView, m_dataCol, value, VisibleState);
+						// A height change updates the scroll ranges, just as a width change does.
+						GridView.UpdateScrollBars();
 					}
 					if(GridView != null)
 					{

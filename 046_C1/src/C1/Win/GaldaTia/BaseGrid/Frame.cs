@@ -112,6 +112,8 @@ namespace C1.Win.GaldaTia.BaseGrid
 		internal bool commitOnHeadClick;
 		internal int subRowCount;
 		internal bool selectionHandled;
+		// Width of new display columns; 0 keeps their built-in width.
+		internal int DefDisplayColumnWidth;
 		internal bool isAddingNew;
 		internal bool rowAddedExternally;
 		internal bool inBeforeEvent;
