@@ -1,8 +1,7 @@
-extern alias solte;
 using System.ComponentModel;
 using C1.Win.BeldaTor;
 using C1.Win.ImportServices.ReportExecution4;
-using Rect = solte::C1.Win.Interop.Rect;
+using Rect = C1.Win.Interop.Rect;
 using Xunit;
 
 namespace Tests.Reports

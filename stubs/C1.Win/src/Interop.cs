@@ -105,5 +105,10 @@ namespace C1.Win.Interop
         }
 
         public static readonly Rect Empty = new Rect();
+
+        public static bool operator ==(Rect a, Rect b) => a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
+        public static bool operator !=(Rect a, Rect b) => !(a == b);
+        public override bool Equals(object obj) => obj is Rect r && this == r;
+        public override int GetHashCode() => X.GetHashCode() ^ Y.GetHashCode() * 3 ^ Width.GetHashCode() * 7 ^ Height.GetHashCode() * 11;
     }
 }

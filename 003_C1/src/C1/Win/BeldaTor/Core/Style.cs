@@ -70,3 +70,31 @@ namespace C1.Win.BeldaTor
 		}
 	}
 }
+
+namespace C1.Win.BeldaTor
+{
+	/// <summary>
+	/// A fill of an area.
+	/// </summary>
+	public abstract class C1Brush
+	{
+	}
+
+	/// <summary>
+	/// A fill of one color.
+	/// </summary>
+	public class C1SolidBrush : C1Brush
+	{
+		public C1SolidBrush(System.Drawing.Color color)
+		{
+			Color = color;
+		}
+
+		public System.Drawing.Color Color { get; private set; }
+
+		public void SetColor(System.Drawing.Color color)
+		{
+			Color = color;
+		}
+	}
+}

@@ -111,6 +111,43 @@ namespace C1.Win.BeldaTor.Serialization
 			WriteEndObject();
 		}
 
+		/// <summary>
+		/// Writes the items of a list; the modes tell whether the list and its items name their types.
+		/// </summary>
+		public void WriteCollection(string name, IList list, bool writeNull, C1TypeNameEncodingMode listTypeNameMode, bool writeNullItems, C1TypeNameEncodingMode itemTypeNameMode, bool unused)
+		{
+			if (list == null)
+			{
+				if (writeNull)
+					WriteObject(name, null, true, false);
+				return;
+			}
+			WriteStartObject(name, listTypeNameMode != C1TypeNameEncodingMode.None ? GetTypeName(list.GetType()) : null);
+			foreach (object item in list)
+				if (item != null || writeNullItems)
+					WriteObject(ItemKey, item, true, itemTypeNameMode, false);
+			WriteEndObject();
+		}
+
+		public void WriteObject(string name, object value, bool writeNull, bool writeTypeName, bool unused)
+		{
+			WriteObject(name, value, writeNull, writeTypeName ? C1TypeNameEncodingMode.FullName : C1TypeNameEncodingMode.None, unused);
+		}
+
+		/// <summary>Writes the culture's name unless it is the default.</summary>
+		public void WriteCultureInfo(string name, CultureInfo value, CultureInfo defaultValue)
+		{
+			if (value != null && !value.Equals(defaultValue))
+				WriteString(name, value.Name);
+		}
+
+		/// <summary>Writes the value when it is set.</summary>
+		public void WriteNullableBool(string name, bool? value)
+		{
+			if (value.HasValue)
+				WriteString(name, value.Value ? "true" : "false");
+		}
+
 		internal const string ValueKey = "V";
 		internal const string ItemKey = "Item";
 
@@ -167,10 +204,29 @@ namespace C1.Win.BeldaTor.Serialization
 		/// <summary>
 		/// Reads the items that <see cref="C1WriterBase.WriteCollection"/> wrote into the list.
 		/// </summary>
-		public void ReadCollection(IList list, ReadUnknownObjectDelegate readUnknownObject)
+		public void ReadCollection(IList list, ReadUnknownObjectDelegate readUnknownObject = null)
+		{
+			ReadCollection(list, null, readUnknownObject);
+		}
+
+		/// <summary>
+		/// Reads the items into the list; an item that does not name its type is read into a new
+		/// <paramref name="itemType"/> (when given).
+		/// </summary>
+		public void ReadCollection(IList list, Type itemType, ReadUnknownObjectDelegate readUnknownObject)
 		{
 			foreach (string name in ReadProps())
-				list.Add(ReadObject(null, readUnknownObject));
+				list.Add(ReadObject(itemType != null && GetTypeName() == null ? Activator.CreateInstance(itemType, true) : null, readUnknownObject));
+		}
+
+		public CultureInfo ReadCultureInfo()
+		{
+			return CultureInfo.GetCultureInfo(ReadString());
+		}
+
+		public bool? ReadNullableBool()
+		{
+			return bool.Parse(ReadString());
 		}
 
 		public T ReadEnum<T>() where T : struct
@@ -187,7 +243,7 @@ namespace C1.Win.BeldaTor.Serialization
 		/// <summary>
 		/// Reads a nested object: creates it when its type is stored, else fills <paramref name="obj"/>.
 		/// </summary>
-		public object ReadObject(object obj, ReadUnknownObjectDelegate readUnknownObject)
+		public object ReadObject(object obj, ReadUnknownObjectDelegate readUnknownObject = null)
 		{
 			string typeName = GetTypeName();
 			if (typeName != null)
@@ -458,6 +514,68 @@ namespace C1.Win.BeldaTor.Serialization
 		{
 			IList<XmlNodeWrapperBase> children = GetChildren();
 			return children.Count > 0 ? children[0] : null;
+		}
+
+		/// <summary>The descendant elements on a path of element names separated by '/' ("Fields/Field").</summary>
+		public IList<XmlNodeWrapperBase> SelectNodes(string path)
+		{
+			var nodes = new List<XmlNodeWrapperBase> { this };
+			foreach (string step in path.Split('/'))
+			{
+				var next = new List<XmlNodeWrapperBase>();
+				foreach (XmlNodeWrapperBase node in nodes)
+					foreach (XmlNodeWrapperBase child in node.GetChildren())
+						if (child.Name == step)
+							next.Add(child);
+				nodes = next;
+			}
+			return nodes;
+		}
+
+		/// <summary>The first element on the path (see <see cref="SelectNodes"/>), or null.</summary>
+		public XmlNodeWrapperBase SelectSingleNode(string path)
+		{
+			IList<XmlNodeWrapperBase> nodes = SelectNodes(path);
+			return nodes.Count > 0 ? nodes[0] : null;
+		}
+	}
+
+	/// <summary>
+	/// An element of an <see cref="XmlDocument"/>.
+	/// </summary>
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public class XmlNodeWrapper : XmlNodeWrapperBase
+	{
+		public XmlNodeWrapper(XmlNode node)
+		{
+			Node = node;
+		}
+
+		public XmlNode Node { get; private set; }
+
+		public override string Name
+		{
+			get { return Node.Name; }
+		}
+
+		public override IList<XmlNodeWrapperBase> GetChildren()
+		{
+			var list = new List<XmlNodeWrapperBase>();
+			foreach (XmlNode child in Node.ChildNodes)
+				if (child.NodeType == XmlNodeType.Element)
+					list.Add(new XmlNodeWrapper(child));
+			return list;
+		}
+
+		public override string GetInnerText()
+		{
+			return Node.InnerText;
+		}
+
+		public override string GetAttr(string name)
+		{
+			XmlAttribute a = Node.Attributes != null ? Node.Attributes[name] : null;
+			return a == null ? null : a.Value;
 		}
 	}
 

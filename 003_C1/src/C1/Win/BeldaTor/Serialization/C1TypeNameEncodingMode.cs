@@ -10,6 +10,8 @@ namespace C1.Win.BeldaTor.Serialization
 		/// </summary>
 		None,
 		FullName,
-		AssemblyName
+		AssemblyName,
+		Always,
+		Custom
 	}
 }

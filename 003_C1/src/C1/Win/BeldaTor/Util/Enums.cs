@@ -91,3 +91,45 @@ namespace C1.Win.BeldaTor.Util
 	}
 
 }
+
+namespace C1.Win.BeldaTor
+{
+	public enum C1FontWeight
+	{
+		Normal = 400,
+		Bold = 700,
+	}
+
+	public enum C1FontStyle
+	{
+		Normal,
+		Oblique,
+		Italic,
+	}
+
+	public enum C1FontStretch
+	{
+		Normal = 5,
+	}
+
+	[System.Flags]
+	public enum C1TextDecoration
+	{
+		None = 0,
+		Underline = 1,
+		Strikethrough = 2,
+	}
+
+	/// <summary>
+	/// An image of a document.
+	/// </summary>
+	public class C1Image
+	{
+		public C1Image(System.Drawing.Image image)
+		{
+			Image = image;
+		}
+
+		public System.Drawing.Image Image { get; private set; }
+	}
+}
