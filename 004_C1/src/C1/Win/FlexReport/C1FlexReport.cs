@@ -203,7 +203,7 @@ namespace C1.Win.FlexReport
 			{
 				bool down = (awz.ColumnLayout == ColumnLayoutEnum.Down);
 				foreach (Section s in awv)
-					if (s.Type >= SectionTypeEnum.GroupHeader)
+					if (s.Type >= SectionTypeEnum.GroupHeader1)
 						s.SetColumnNumbering(8, down);
 			}
 			//to avoid missing outlines on such sections as group header

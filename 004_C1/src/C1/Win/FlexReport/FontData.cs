@@ -8,9 +8,6 @@ using GrapeCity.Documents.Text;
 using C1.Win.BeldaTor;
 using C1.Win.BeldaTor.Serialization;
 using C1.Win.BeldaTor.Util;
-using C1.Win.BeldaTor.Editors;
-using C1.Win.BeldaTor.DesignUtil;
-using C1.Win.BeldaTor.Collections;
 using C1.Win.FlexReport.Serialization;
 using C1.Win.FlexReport.Design;
 

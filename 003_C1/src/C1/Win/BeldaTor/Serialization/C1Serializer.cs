@@ -40,6 +40,15 @@ namespace C1.Win.BeldaTor.Serialization
 		protected abstract void WriteEndObject();
 		protected abstract string GetTypeName(Type type);
 
+		/// <summary>The serializer that writes through this writer.</summary>
+		public C1Serializer Serializer { get; protected set; }
+
+		/// <summary>Writes the bytes as base64 text.</summary>
+		public void WriteBytes(string name, byte[] data)
+		{
+			WriteString(name, Convert.ToBase64String(data));
+		}
+
 		public void WriteIfNotNullOrEmpty(string name, string value)
 		{
 			if (!string.IsNullOrEmpty(value))
@@ -428,6 +437,7 @@ namespace C1.Win.BeldaTor.Serialization
 			{
 				_xw = xw;
 				_owner = owner;
+				Serializer = owner;
 			}
 
 			public override void WriteString(string name, string value)

@@ -22,7 +22,8 @@ namespace C1.Win.BeldaTor.Util
 	public enum EmbeddedFontFormat
 	{
 		TrueType,
-		CFF
+		CFF,
+		None
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]  // __xamldoc

@@ -12,23 +12,27 @@ namespace C1.Win.FlexReport
 	{
 		readonly SectionCollection awv;
 		readonly GroupCollection aww;
-		readonly DataSource _dataSource;
-		readonly Layout _layout = new Layout();
+		readonly DataSourceCollection awx;
+		readonly Layout awz = new Layout();
+		readonly FieldCollection awu;
+		readonly FontDataCollection awy;
 
 		public C1FlexReport()
 		{
 			awv = new SectionCollection(this);
 			aww = new GroupCollection(this);
-			_dataSource = new DataSource { ParentReport = this };
+			awx = new DataSourceCollection(this) { new DataSource() };
+			awu = new FieldCollection(this);
+			awy = new FontDataCollection(this);
 		}
 
 		public SectionCollection Sections { get { return awv; } }
 
 		public GroupCollection Groups { get { return aww; } }
 
-		public DataSource DataSource { get { return _dataSource; } }
+		public DataSource DataSource { get { return awx[0]; } }
 
-		public Layout Layout { get { return _layout; } }
+		public Layout Layout { get { return awz; } }
 
 		/// <summary>
 		/// Gets the fields of all sections (the report's own, then the groups' headers and
@@ -64,12 +68,12 @@ namespace C1.Win.FlexReport
 		{
 			var doc = new BeldaTor.BeldaTor();
 			var body = new RenderSection();
-			body.PageLayouts.Default.PageSettings = _layout.ToPageSettings();
+			body.PageLayouts.Default.PageSettings = awz.ToPageSettings();
 			doc.Body.Children.Add(body);
 
 			string[] columns = new string[0];
 			var rows = new List<object[]>();
-			IC1FlexReportRecordset rs = _dataSource.GetRecordset();
+			IC1FlexReportRecordset rs = DataSource.GetRecordset();
 			if (rs != null)
 			{
 				columns = rs.GetFieldNames();
@@ -146,6 +150,9 @@ namespace C1.Win.FlexReport
 				var p = new RenderParagraph(field.GetText(columns, row)) { Left = TwipsToDocument(field.Left), Top = TwipsToDocument(field.Top), Width = TwipsToDocument(field.Width) };
 				p.Style.Font = field.Font.ToFont();
 				p.Style.TextColor = field.ForeColor;
+				var back = field.Background as C1SolidBrush;
+				if (back != null)
+					p.Style.BackColor = back.Color;
 				band.Children.Add(p);
 			}
 			return band;

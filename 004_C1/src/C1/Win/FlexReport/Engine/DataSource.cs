@@ -1,5 +1,7 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Data;
+using C1.Win.BeldaTor.Serialization;
 
 namespace C1.Win.FlexReport
 {
@@ -25,6 +27,15 @@ namespace C1.Win.FlexReport
 		public C1FlexReport ParentReport { get; internal set; }
 
 		/// <summary>
+		/// Reads the data source of a report definition in the legacy format; the rows are handed in
+		/// through <see cref="Recordset"/>.
+		/// </summary>
+		internal void Init(XmlNodeWrapperBase node)
+		{
+			Name = Legacy.Utils.ReadString(node, "Name", Name);
+		}
+
+		/// <summary>
 		/// Gets the rows as a recordset, or null when there is no recordset.
 		/// </summary>
 		internal IC1FlexReportRecordset GetRecordset()
@@ -37,6 +48,25 @@ namespace C1.Win.FlexReport
 				return new DataViewRecordset(table.DefaultView);
 			var view = Recordset as DataView;
 			return view != null ? new DataViewRecordset(view) : null;
+		}
+	}
+
+	/// <summary>
+	/// The data sources of a report; the first is the report's own.
+	/// </summary>
+	public class DataSourceCollection : Collection<DataSource>
+	{
+		readonly C1FlexReport _report;
+
+		internal DataSourceCollection(C1FlexReport report)
+		{
+			_report = report;
+		}
+
+		protected override void InsertItem(int index, DataSource item)
+		{
+			item.ParentReport = _report;
+			base.InsertItem(index, item);
 		}
 	}
 

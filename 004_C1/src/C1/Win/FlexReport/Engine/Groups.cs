@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using C1.Win.BeldaTor.Serialization;
 
 namespace C1.Win.FlexReport
 {
@@ -21,6 +22,28 @@ namespace C1.Win.FlexReport
 		public Section SectionFooter { get; internal set; }
 
 		public C1FlexReport ParentReport { get; internal set; }
+
+		/// <summary>
+		/// Gets the label of the group's entries in the document outline.
+		/// </summary>
+		public ScriptStringValue OutlineLabel { get; } = new ScriptStringValue();
+
+		/// <summary>
+		/// Reads the group of a report definition in the legacy format.
+		/// </summary>
+		internal void Init(XmlNodeWrapperBase node)
+		{
+			Name = Legacy.Utils.ReadString(node, "Name", Name);
+			GroupBy = Legacy.Utils.ReadString(node, "GroupBy", GroupBy);
+		}
+	}
+
+	/// <summary>
+	/// A text of a report, given as it is or as a script expression.
+	/// </summary>
+	public class ScriptStringValue
+	{
+		public string Value { get; set; }
 	}
 
 	/// <summary>
@@ -53,6 +76,15 @@ namespace C1.Win.FlexReport
 		internal GroupCollection(C1FlexReport report)
 		{
 			_report = report;
+		}
+
+		/// <summary>
+		/// Adds a group read from a definition; its sections are handed to it afterwards.
+		/// </summary>
+		internal void AddInternal(Group group)
+		{
+			group.ParentReport = _report;
+			Items.Add(group);
 		}
 
 		protected override void InsertItem(int index, Group item)
