@@ -22,7 +22,8 @@ namespace C1.Win.BeldaTor.Util
 	public enum EmbeddedFontFormat
 	{
 		TrueType,
-		CFF
+		CFF,
+		None
 	}
 
 	[EditorBrowsable(EditorBrowsableState.Never)]  // __xamldoc
@@ -90,4 +91,46 @@ namespace C1.Win.BeldaTor.Util
 		Clockwise = 1        /// <summary>Ellipse rotation proceeds clockwise.</summary>
 	}
 
+}
+
+namespace C1.Win.BeldaTor
+{
+	public enum C1FontWeight
+	{
+		Normal = 400,
+		Bold = 700,
+	}
+
+	public enum C1FontStyle
+	{
+		Normal,
+		Oblique,
+		Italic,
+	}
+
+	public enum C1FontStretch
+	{
+		Normal = 5,
+	}
+
+	[System.Flags]
+	public enum C1TextDecoration
+	{
+		None = 0,
+		Underline = 1,
+		Strikethrough = 2,
+	}
+
+	/// <summary>
+	/// An image of a document.
+	/// </summary>
+	public class C1Image
+	{
+		public C1Image(System.Drawing.Image image)
+		{
+			Image = image;
+		}
+
+		public System.Drawing.Image Image { get; private set; }
+	}
 }
