@@ -182,6 +182,9 @@ namespace DALRINOR.Common.DB.PCL
 				case TableAttributeSource.CustomFields:
 					TableAttribute host = hostType.GetTypeInfo().GetCustomAttribute<TableAttribute>();
 					return host == null ? null : new TableAttribute(host.Name + "CustomFields", host.Schema) { IncludeCustomFieldsTable = false, IncludeSettingsTable = false };
+				case TableAttributeSource.TableProvider:
+					TableProviderAttribute provider = foreignProperty.GetCustomAttribute<TableProviderAttribute>();
+					return provider == null ? null : ((ITableProvider)Activator.CreateInstance(provider.ProviderType)).BuildTable(hostType, foreignProperty);
 				default:
 					return null;
 			}
@@ -191,6 +194,38 @@ namespace DALRINOR.Common.DB.PCL
 
 namespace DALRINOR.Common.DB.PCL
 {
+	/// <summary>
+	/// Builds the table of a relationship whose ForeignAttribute takes its table from a provider
+	/// (TableAttributeSource.TableProvider).
+	/// </summary>
+	public interface ITableProvider
+	{
+		TableAttribute BuildTable(Type typeWherePropertyIsDefined, PropertyInfo propertyInfo);
+	}
+
+	/// <summary>
+	/// A table provider; T is the provider itself.
+	/// </summary>
+	public abstract class TableProvider<T> : ITableProvider where T : TableProvider<T>
+	{
+		public abstract TableAttribute BuildTable(Type typeWherePropertyIsDefined, PropertyInfo propertyInfo);
+	}
+
+	/// <summary>
+	/// Names the table provider (an ITableProvider with a parameterless constructor) that builds the
+	/// table of the property's relationship.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class TableProviderAttribute : Attribute
+	{
+		public TableProviderAttribute(Type providerType)
+		{
+			ProviderType = providerType;
+		}
+
+		public Type ProviderType { get; }
+	}
+
 	/// <summary>
 	/// Says whether the key column is an identity column, numbered by the database on insert.
 	/// </summary>
