@@ -32,5 +32,9 @@ namespace DALRINOR.Entity.Storage
 
         public DBSet(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService, EntityDBInitializer entityInitializer) :
             base(connectionProvider, languageService, entityInitializer) { }
+
+        /// <summary>A set on an initializer known only by its interface, such as a junction table's descriptor.</summary>
+        public DBSet(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService, IEntityDBInitializer entityInitializer) :
+            base(connectionProvider, languageService, entityInitializer) { }
     }
 }

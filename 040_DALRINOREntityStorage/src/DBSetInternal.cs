@@ -102,7 +102,7 @@ namespace DALRINOR.Entity.Storage
 			return CreateConductor.Create(item, transaction);
 		}
 
-		public virtual void Create(IEnumerable<T> items, DbTransaction transaction) => CreateConductor.Create(items, transaction);
+		public virtual void Create(IEnumerable<T> items, DbTransaction transaction = null) => CreateConductor.Create(items, transaction);
 
 		public virtual int Create(T item, bool identityInsert) => CreateConductor.Create(item, identityInsert);
 
@@ -138,6 +138,70 @@ namespace DALRINOR.Entity.Storage
 		/// <summary>The condition was built against TSub's members; the rows are still this set's.</summary>
 		internal List<T> RetrieveIfExists<TSub>(QueryBuilder queryBuilder, DbTransaction transaction = null) =>
 			RetrieveConductor.RetrieveIfExists(queryBuilder, transaction);
+
+		/// <summary>
+		/// Stores entity's value of one property (or custom field) in the records with the given
+		/// keys, in one statement; a related record is stored by its key.
+		/// </summary>
+		public void UpdateBatch(T entity, PropertyDefinitionWrapper property, IEnumerable<int> ids)
+		{
+			TableAttribute table = property.IsCustom ? ((IDBSet)CustomFields.CustomFieldsDBSet).EntityInitializer.Table : EntityInitializer.Table;
+			string column = property.IsCustom ? property.CustomColumn.Attribute.ColumnName : EntityInitializer.ColumnAttributes[property.PropertyInfo].ColumnName;
+			string key = property.IsCustom ? "ID" : EntityInitializer.KeyPair.Value.ColumnName;
+			object value = property.GetValue(entity);
+			if (value is IEntityModel model)
+			{
+				value = model.ID;
+			}
+
+			var args = new List<object> { "@Value", value ?? DBNull.Value };
+			var names = new List<string>();
+			foreach (int id in ids)
+			{
+				string name = "@ID" + names.Count;
+				names.Add(name);
+				args.Add(name);
+				args.Add(id);
+			}
+
+			if (names.Count > 0)
+			{
+				DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, "UPDATE " + _SetLanguageService.TableKey(table) + " SET [" + column + "]=@Value WHERE ["
+					+ key + "] IN (" + string.Join(", ", names) + ")", args.ToArray());
+			}
+		}
+
+		/// <summary>Multiplies the stored values of the property's column in every record, as when its unit changes.</summary>
+		public void ScaleFieldValueByMultiplier(System.Reflection.PropertyInfo property, decimal multiplier)
+		{
+			string column = "[" + EntityInitializer.ColumnAttributes[property].ColumnName + "]";
+			DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, "UPDATE " + EntityInitializer.TableKey + " SET " + column + "=" + column + "*@Multiplier", "@Multiplier", multiplier);
+		}
+
+		/// <summary>The number of stored records.</summary>
+		public int Count() => CountWhere("");
+
+		/// <summary>The number of stored records that whereClause ("WHERE ...") keeps.</summary>
+		public int CountWhere(string whereClause) =>
+			Convert.ToInt32(DALUtils.Inline.GetScalar(ConnectionProvider, "SELECT COUNT(*) FROM " + EntityInitializer.TableKey + " " + whereClause));
+
+		/// <summary>The statement that reads every record of the set.</summary>
+		public string SelectString => Queries.Retrieve;
+
+		/// <summary>
+		/// A statement that reads the set's columns, leaving out those whose properties carry one of
+		/// the excluded attribute types.
+		/// </summary>
+		public string SelectStringMinusExcludes(IEnumerable<Type> excludedAttributes)
+		{
+			IEnumerable<string> columns = EntityInitializer.ColumnAttributes
+				.Where(column => !excludedAttributes.Any(attribute => column.Key.IsDefined(attribute, true)))
+				.Select(column => "[" + column.Value.Name + "]");
+			return "SELECT " + string.Join(", ", columns) + " FROM " + EntityInitializer.TableKey;
+		}
+
+		/// <summary>Reads the related records of a row read with the record's own columns into the record.</summary>
+		protected void AddForeignItems(T item, DataRow dr, DbTransaction transaction = null) => RetrieveConductor.AddForeignItems(item, dr, transaction);
 
 		internal int CountInternal<TSub>(QueryBuilder queryBuilder, DbTransaction transaction = null)
 		{

@@ -184,6 +184,46 @@ namespace DALRINOR.Entity.Storage.TSQL
 		public string RetrieveEntities(IEntityDBInitializer initializer, bool includeDeleted, IEnumerable<ICustomColumn> customColumns) =>
 			"SELECT " + TableKey(initializer.Table) + ".* FROM " + TableKey(initializer.Table) + Environment.NewLine;
 
+		public string BuildCommaDelimetedSelectList(IEntityDBInitializer initializer, bool includeDeleted, Dictionary<string, string> columnMap,
+			IEnumerable<ICustomColumn> customColumns = null, TableAttribute customTable = null, bool distinctAliases = false)
+		{
+			var list = new List<string>();
+			void Add(TableAttribute table, string column, string caption)
+			{
+				string name = distinctAliases ? table.Name + "_" + column : column;
+				if (columnMap != null)
+				{
+					columnMap[name] = caption;
+				}
+
+				list.Add(TableKey(table) + ".[" + column + "] AS [" + name + "]");
+			}
+
+			foreach (KeyValuePair<PropertyInfo, ColumnAttribute> column in initializer.ColumnAttributes)
+			{
+				Add(initializer.Table, column.Value.ColumnName,
+					column.Key.GetCustomAttribute<System.ComponentModel.DisplayNameAttribute>()?.DisplayName ?? column.Value.ColumnName);
+			}
+
+			foreach (ICustomColumn column in (customColumns ?? Enumerable.Empty<ICustomColumn>()).Where(c => !c.IsDeleted))
+			{
+				Add(customTable ?? initializer.Table, column.Attribute.ColumnName, string.IsNullOrEmpty(column.DisplayName) ? column.Attribute.ColumnName : column.DisplayName);
+			}
+
+			return string.Join(", ", list);
+		}
+
+		public string BuildEntityFromAndJoins(IEntityDBInitializer initializer, bool includeDeleted, TableAttribute customTable = null) =>
+			"FROM " + TableKey(initializer.Table) + (customTable == null ? "" : Environment.NewLine + "LEFT OUTER JOIN " + TableKey(customTable) + " ON "
+				+ TableKey(customTable) + ".[ID] = " + TableKey(initializer.Table) + ".[" + initializer.KeyPair.Value.ColumnName + "]");
+
+		/// <summary>Lets SQLLanguageService hand out this dialect for SQL Server, where the map selection tables are kept too.</summary>
+		static TsqlLanguageService()
+		{
+			SQLLanguageService.Register(SqlImplementation.SqlServer, Current);
+			SQLLanguageService.Register(SqlImplementation.GLOBALSELECTION, Current);
+		}
+
 		public string RetrieveByID(IEntityDBInitializer initializer, IEnumerable<ICustomColumn> customColumns) =>
 			"SELECT " + TableKey(initializer.Table) + ".* FROM " + TableKey(initializer.Table) + " WHERE [" + initializer.KeyPair.Value.ColumnName + "]=@" + initializer.KeyPair.Value.ColumnName;
 

@@ -29,7 +29,7 @@ namespace DALRINOR.Entity.View.Core
 	/// </summary>
 	public static class MessageHelpers
 	{
-		public enum MessageBoxButtons { OK, OKCancel, AbortRetryIgnore, YesNoCancel, YesNo, RetryCancel }
+		public enum MessageBoxButtons { OK, OKCancel, AbortRetryIgnore, YesNoCancel, YesNo, RetryCancel, Ok = OK }
 
 		public enum MessageBoxIcon
 		{

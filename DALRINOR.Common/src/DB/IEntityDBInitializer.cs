@@ -47,4 +47,26 @@ namespace DALRINOR.Common.DB.PCL
 		void AddHostRelationshipMembership(string relationshipName, ColumnAttribute foreignKeyCa, IEntityDBInitializer entityInitializer);
 		bool HasHostRelationshipMembership(IEntityDBInitializer entityMetaData);
 	}
+
+	/// <summary>
+	/// Questions about the relationships of an entity.
+	/// </summary>
+	public static class EntityDBInitializerExtensions
+	{
+		/// <summary>Whether one of the initializer's relationships leads to other; resolver is that relationship.</summary>
+		public static bool HasForeignRelationshipWith(this IEntityDBInitializer initializer, IEntityDBInitializer other, out IRelationshipResolver resolver)
+		{
+			resolver = null;
+			foreach (IRelationshipResolver relationship in initializer.RelationshipResolvers)
+			{
+				if (Equals(relationship.ForeignInitializer, other))
+				{
+					resolver = relationship;
+					return true;
+				}
+			}
+
+			return false;
+		}
+	}
 }

@@ -63,6 +63,18 @@ namespace DALRINOR.Common.DB.PCL
 
 		string RetrieveByID(IEntityDBInitializer initializer, IEnumerable<ICustomColumn> customColumns);
 
+		/// <summary>
+		/// The columns of the entity (and the custom columns, read from customTable) as a select
+		/// list; columnMap gets each column name with its caption (the display name). With
+		/// distinctAliases each column is named table_column, so that it does not meet a column of
+		/// the same name of another table.
+		/// </summary>
+		string BuildCommaDelimetedSelectList(IEntityDBInitializer initializer, bool includeDeleted, Dictionary<string, string> columnMap,
+			IEnumerable<ICustomColumn> customColumns = null, TableAttribute customTable = null, bool distinctAliases = false);
+
+		/// <summary>The FROM clause that reads the entity's records, with their custom-field rows (customTable, by ID) where given.</summary>
+		string BuildEntityFromAndJoins(IEntityDBInitializer initializer, bool includeDeleted, TableAttribute customTable = null);
+
 		string UpdateEntity(IEntityDBInitializer initializer, IEnumerable<ICustomColumn> customColumns);
 
 		string DeleteEntity(IEntityDBInitializer initializer, IEnumerable<ICustomColumn> customColumns);

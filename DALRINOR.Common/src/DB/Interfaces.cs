@@ -99,5 +99,7 @@ namespace DALRINOR.Common.DB.PCL
 		IDBSet GetDBSet(TableAttribute table);
 		IDBSetInternal GetDBSetInternal(Type t, IEntityDBInitializer init);
 		bool Exists();
+		/// <summary>Adds a set built at run time to the sets of the context.</summary>
+		void AddDynamicDBSet(IDBSet dbSet);
 	}
 }

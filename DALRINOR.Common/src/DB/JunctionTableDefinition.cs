@@ -35,6 +35,13 @@ namespace DALRINOR.Common.DB.PCL
 
 		public string TableKey() => LanguageService.TableKey(Table);
 
+		/// <summary>Deletes the junction row that links host to foreign.</summary>
+		public void RemoveLink(IEntityModel host, IEntityModel foreign, IDBConnectionProvider connectionProvider)
+		{
+			DALUtils.Inline.ExecuteNonQuery(connectionProvider, "DELETE FROM " + TableKey() + " WHERE [" + PrimaryColumn.ColumnName + "]=@HostID AND ["
+				+ ForeignColumn.ColumnName + "]=@ForeignID", "@HostID", host.ID, "@ForeignID", foreign.ID);
+		}
+
 		/// <summary>
 		/// The statement that replaces the junction rows of the host item by one row per record in
 		/// the relationship's collection: a delete of the host's rows followed by one insert per

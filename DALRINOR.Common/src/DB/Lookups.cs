@@ -192,6 +192,16 @@ namespace DALRINOR.Common.DB.PCL
 
 		public event EventHandler Refreshed;
 
+		/// <summary>The same event as Refreshed, under the name some callers use.</summary>
+		public event EventHandler RefreshCompleted
+		{
+			add => Refreshed += value;
+			remove => Refreshed -= value;
+		}
+
+		/// <summary>The direction the values are sorted in by their DefaultOrder.</summary>
+		public System.ComponentModel.ListSortDirection SortOrder { get; set; } = System.ComponentModel.ListSortDirection.Ascending;
+
 		public virtual string Table { get; }
 
 		public string LookupName { get; set; }

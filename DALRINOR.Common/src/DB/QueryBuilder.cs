@@ -33,6 +33,12 @@ namespace DALRINOR.Common.DB.PCL
 		IEntityDBInitializer ForeignInitializer { get; }
 		ForeignAttribute ForeignAttribute { get; }
 		bool IsCollection { get; }
+		/// <summary>Whether the related records are edited in a collection form.</summary>
+		bool ShowCollectionForm { get; }
+		/// <summary>The type of the host's property that holds the related record or records.</summary>
+		Type ForeignRelationshipPropertyType { get; }
+		/// <summary>The join from the host table to the foreign table.</summary>
+		string BuildJoin(JoinType joinType = JoinType.InnerJoin, string foreignAlias = "", string hostAlias = "", bool inverted = false, bool skipHostToJoinTable = false);
 		void EnsureInitialized();
 		object GetRelationshipValue(IEntityModel host);
 		void SetRelationshipValue(IEntityModel host, object rel);

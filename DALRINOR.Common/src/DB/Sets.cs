@@ -31,6 +31,12 @@ namespace DALRINOR.Common.DB.PCL
 		IDBSetCache Cache { get; }
 		/// <summary>Whether reads are answered from the records read last.</summary>
 		bool UseCachedValues { get; set; }
+		/// <summary>The number of stored records, all of them or those a WHERE clause keeps.</summary>
+		int Count();
+		int CountWhere(string whereClause);
+		/// <summary>The statement that reads every record; the same without the columns of properties that carry an excluded attribute.</summary>
+		string SelectString { get; }
+		string SelectStringMinusExcludes(IEnumerable<Type> excludedAttributes);
 
 		/// <summary>Stores a new record and gives its key.</summary>
 		int Create(object item, DbTransaction transaction = null);
@@ -101,6 +107,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	{
 		string Name { get; set; }
 		string DisplayName { get; set; }
+		/// <summary>The text the column is shown by in lists.</summary>
+		string DisplayValue { get; }
 		string PropertyName { get; set; }
 		SqlDbType DbType { get; }
 		ColumnAttribute Attribute { get; }
@@ -174,6 +182,9 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		Task<ICustomColumn> AddCustomField(ICustomColumn newColumn, bool noInterface = false);
 		/// <summary>The set whose custom fields these are.</summary>
 		IDBSet HostDBSet { get; }
+		/// <summary>Raised inside the transaction that changes the definitions, then after it.</summary>
+		event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+		event EventHandler<CustomFieldsDefinitionChangedEventArgs> CustomFieldsDefinitionChanged;
 	}
 
 	/// <summary>

@@ -232,6 +232,13 @@ namespace DALRINOR.Common.Extensions.PCL
 
 		public string PropertyName { get; }
 		public bool IsEditable { get; }
+
+		/// <summary>The property that lists the values (PropertyName), and whether they may be edited (IsEditable).</summary>
+		public string ValuesPropertyName => PropertyName;
+		public bool Editable => IsEditable;
+
+		/// <summary>The name the list is shown under; empty gives the property's own name.</summary>
+		public string LookupDisplayName { get; set; }
 	}
 
 	/// <summary>

@@ -11,6 +11,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 	[TableInitialization(ReadDataOnly = true, SkipSchemaChanges = true)]
 	public class PR: IEquatable<int>, IEquatable<PR>, INotifyPropertyChanged, IEntityModel, IShapeGroup
 	{
+		/// <summary>The route numbers with the given IDs, as the shared DAL reads them.</summary>
+		public static System.Collections.Generic.IEnumerable<PR> RetrivePRs(System.Collections.Generic.IEnumerable<int> ids) => SharedDAL.OM.PR.RetrivePRs(ids);
+
 		/// <summary>
 		/// A PR built with no number (Empty) or a null PR cast to int gives -1. NO_PRNO (0) means
 		/// "not on a PR".

@@ -30,7 +30,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         /// <param name="filterTable">The filter table.</param>
         /// <param name="isFiltered">if set to <c>true</c> [is filtered].</param>
         /// <param name="filterReplace">The filter replace.</param>
-        public static void IncludeCustomFieldTables(IDBSet dbSet, string rsLayerTypeName, RoadsoftModuleType rms, EntityDBInitializer initializer, List<LDCTable> tables, List<string> ldcTableNames, StringBuilder selectDataQuery, string filterTable, bool isFiltered, string filterReplace)
+        public static void IncludeCustomFieldTables(IDBSet dbSet, string rsLayerTypeName, RoadsoftModuleType rms, EntityDBInitializer initializer, List<LDCTable> tables, List<string> ldcTableNames, StringBuilder selectDataQuery, string filterTable, bool isFiltered, string filterReplace = "")
         {
 
             EntityDBInitializer initCustom = ((EntityDBInitializer)initializer.CustomFieldsInitializer);

@@ -9,7 +9,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Common.Extensions.PCL;
-using SharedDAL.OM;
 using VELVATEC.Roadsoft.Shared.Length;
 using VELVATEC.Roadsoft.Shared.PCL;
 

@@ -2,7 +2,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.Core;
-using DALRINOR.Roadsoft.Shared.PCL.Mapping;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

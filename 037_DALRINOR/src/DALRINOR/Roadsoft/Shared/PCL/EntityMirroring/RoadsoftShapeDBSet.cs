@@ -10,6 +10,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.DB.PCL.DALUtils;
+using Inline = DALRINOR.Common.DB.PCL.DALUtils.Inline;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 
@@ -1154,7 +1155,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                         IEnumerable<CustomColumn> lookupColumns = ((GenericDAL<CustomColumn>)CustomFieldHelperBase.CustomFields.CustomColumns).Retrieve();
                         // Only active custom columns on this table whose custom type has this GUID
                         // get their lookup table exported.
-                        lookupColumns = lookupColumns.Where(cc => cc.Table == customFieldsInitializer.Table.Name && cc.Schema == customFieldsInitializer.Table.Schema && cc.IsActive && ((IEntityModel)cc.CustomType).Guid == "96D26ABC-D99C-44B1-9AFE-BB017E780058");
+                        lookupColumns = lookupColumns.Where(cc => cc.Table == customFieldsInitializer.Table.Name && cc.Schema == customFieldsInitializer.Table.Schema && cc.IsActive && ((IDatabaseEntity)cc.CustomType).Guid == "96D26ABC-D99C-44B1-9AFE-BB017E780058");
                         if (lookupColumns.Any())
                         {
                             foreach (var column in lookupColumns)

@@ -66,7 +66,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                         idCol.ColumnName = $"{idCol.ColumnName}Original";
                         idCol.ColumnMapping = MappingType.Hidden;
                         idToDataValueColumns.Add(idCol, replacement);
-                        customFieldColumnMap.Add(cc, idCol);
+                        customFieldColumnMap.Add((CustomColumn)cc, idCol);
                     }
                 }
             }

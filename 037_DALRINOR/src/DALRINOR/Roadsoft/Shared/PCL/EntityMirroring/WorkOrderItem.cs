@@ -11,7 +11,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
-using DALRINOR.Entity.Storage.CompiledQuery;
 using DALRINOR.Entity.View.Core;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
