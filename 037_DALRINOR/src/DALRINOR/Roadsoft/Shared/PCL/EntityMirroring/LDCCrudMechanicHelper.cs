@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 

@@ -3,6 +3,7 @@ using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
