@@ -84,5 +84,24 @@ namespace Tests.SharedModels
 			Assert.Equal("X'", insert.Parameters["@Abbreviation"].Value);
 			Assert.Equal(1, type.ID);
 		}
+
+		[Fact]
+		public void MapAnnotationIsReadWithItsTagsByItsIDAsAParameter()
+		{
+			foreach (var column in new[] { "UID", "PRNo", "FWSegID", "Code" })
+				Db.Answer.Columns.Add(column, typeof(int));
+			Db.Answer.Columns.Add("MP", typeof(decimal));
+			foreach (var column in new[] { "CreatedBy", "CreatedDate", "Title", "RoadName", "Notes", "Latitude", "Longitude", "Description" })
+				Db.Answer.Columns.Add(column, typeof(string));
+			Db.Answer.Rows.Add(11, 1234, 8, 4, 1.5m, "me", "2026-01-02", "Pothole", "Main St", "deep", null, null, "Urgent");
+
+			var note = new MapAnnotation(42);
+
+			Assert.Equal(new[] { "@ID", "@AnnoID" }, Db.Commands.Select(c => c.Parameters[0].ParameterName));
+			Assert.All(Db.Commands, c => Assert.Equal(42, c.Parameters[0].Value));
+			Assert.Equal("Pothole", note.Title);
+			Assert.Equal("Urgent", note.Tags.Single().Description);
+			Assert.Equal(4, note.Tags.Single().ID);
+		}
 	}
 }
