@@ -6,7 +6,7 @@ using System;
     /// One feature class of a coverage: the tables reached from its "fcs" rows, the key relations
     /// between them, and the geometry reader chosen from the first primitive table found.
     /// </summary>
-    internal class ArW : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class ArW : LorlaRel.RTL.DRAROVEL_Object {
         private Wre coverage;
         private string path;
         private LorlaRel.RTL.TObjectList<object> featureClasses;

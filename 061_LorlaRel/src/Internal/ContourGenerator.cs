@@ -7,7 +7,7 @@ namespace Internal {
     /// Builds contour lines from rows fed one at a time through FeedLine; each call keeps the
     /// previous row and the current row, so only two rows are ever held.
     /// </summary>
-    internal class ContourGenerator : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class ContourGenerator : LorlaRel.RTL.DRAROVEL_Object {
         private int width;
         private int height;
         private int currentLine;

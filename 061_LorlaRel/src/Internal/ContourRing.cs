@@ -9,7 +9,7 @@ namespace Internal
 	/// A polygon ring stored as a circular doubly linked list of dqq nodes (RtE3 is the previous
 	/// node, qtEK the next), together with per-vertex padded extents and a signed area.
 	/// </summary>
-	internal class ContourRing : LorlaRel.RENNORIX.DRAROVEL_Object
+	internal class ContourRing : LorlaRel.RTL.DRAROVEL_Object
 	{
 		#region protected
 		/// <summary>

@@ -6,7 +6,7 @@ namespace Internal {
     /// Creates a context on the given device; the result of each step is left in cudaError.
     /// </summary>
     internal class CudaContext
-        : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+        : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
         internal System.IntPtr contextHandle ;
 

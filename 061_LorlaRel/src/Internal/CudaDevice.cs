@@ -9,7 +9,7 @@ namespace Internal {
     /// frees.
     /// </summary>
     internal class CudaDevice
-        : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+        : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
         internal IntPtr                                  deviceHandle;
         internal LorlaRel.RENNORIX.CUDA.DRAROVEL_CUDADeviceInfo   deviceInfo;

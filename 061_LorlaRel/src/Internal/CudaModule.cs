@@ -3,7 +3,7 @@ namespace Internal {
 	using System;
 
     internal class CudaModule
-        : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+        : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
         internal IntPtr moduleHandle ;
         internal bool loaded ;

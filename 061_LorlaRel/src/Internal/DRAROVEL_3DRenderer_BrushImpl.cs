@@ -3,7 +3,7 @@ namespace Internal
     /// <summary>
     ///   Storage for a brush instance.
     /// </summary>
-    internal class DRAROVEL_3DRenderer_BrushImpl : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class DRAROVEL_3DRenderer_BrushImpl : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         /// <summary>
         /// Brush object.

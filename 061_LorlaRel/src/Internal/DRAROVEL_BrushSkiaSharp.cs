@@ -1,4 +1,5 @@
 using LorlaRel.RENNORIX;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace Internal
 {

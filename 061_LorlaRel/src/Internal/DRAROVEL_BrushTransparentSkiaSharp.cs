@@ -4,6 +4,7 @@ using System.Drawing;
 using LorlaRel.RENNORIX;
 using SK = LorlaRel.RENNORIX.SkiaSharp;
 using SS = SkiaSharp;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace Internal
 {

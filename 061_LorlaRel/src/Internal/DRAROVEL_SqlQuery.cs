@@ -163,7 +163,7 @@ namespace Internal {
     /// Named bind slots kept as parallel lists: names[i] belongs to values[i]. Adding a name that
     /// already exists returns its existing slot.
     /// </summary>
-    internal class SqlBindList : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class SqlBindList : LorlaRel.RTL.DRAROVEL_Object {
         private LorlaRel.RTL.TStringList names;
         private RTL.TList<SqlValue> values ;
         internal SqlValue getItemAt( int index ) {
@@ -238,7 +238,7 @@ namespace Internal {
     /// Like SqlBindList but with a third parallel list of value texts, all three kept aligned by
     /// index.
     /// </summary>
-    internal class SqlParamList : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class SqlParamList : LorlaRel.RTL.DRAROVEL_Object {
         private LorlaRel.RTL.TStringList names;
         private LorlaRel.RTL.TStringList valueTexts;
         private RTL.TList<SqlValue> values ;

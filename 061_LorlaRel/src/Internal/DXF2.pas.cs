@@ -24,7 +24,7 @@ namespace Internal {
         public mnj FileName ;
     }
     
-    internal partial class NativeObject : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal partial class NativeObject : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         protected internal bool IsAssigned( nint obj )
         {

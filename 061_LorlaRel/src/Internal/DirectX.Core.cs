@@ -495,7 +495,7 @@ namespace Internal {
   /// Keeps one hatch tile for each of the six patterns, one slot per PatternIndex value. A slot is
   /// rebuilt only when its color changes.
   /// </summary>
-  internal class HatchBrushCache : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+  internal class HatchBrushCache : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
     private pN8[] brushes ;
     protected internal override void doDestroy() {
       int i ;

@@ -5,7 +5,7 @@ namespace Internal
   /// <summary>
   /// Holds uMe entries looked up by key through cj4.
   /// </summary>
-  internal class ExtensionInfoList : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+  internal class ExtensionInfoList : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
     private LorlaRel.RTL.TList< uMe> items ;
 

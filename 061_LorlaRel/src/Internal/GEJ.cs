@@ -1,6 +1,6 @@
 namespace Internal {
 
-	internal class GEJ : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class GEJ : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
 		private  WEE header ;
 		private  LorlaRel.RTL.TObjectList<object> records ;

@@ -6,7 +6,7 @@ namespace Internal
 	/*
 	* Builds contour lines from grid rows.
 	*/
-	internal class INT : LorlaRel.RENNORIX.DRAROVEL_Object
+	internal class INT : LorlaRel.RTL.DRAROVEL_Object
 	{
 		/************************************************
 		* 

@@ -12,7 +12,7 @@ namespace Internal
 	/// Wraps a DirectWrite collection built from font files; disposal unregisters the loader before
 	/// releasing the collection.
 	/// </summary>
-	internal class DxFontCollection : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class DxFontCollection : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal DataStreamFontFileLoader loader;
 		internal SharpDX.DirectWrite.FontCollection fontCollection;

@@ -144,7 +144,7 @@ namespace Internal
 
 
       /// <summary>
-      /// <inheritdoc cref="LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable.doDestroy()"/>
+      /// <inheritdoc cref="LorlaRel.RTL.DRAROVEL_ObjectDisposable.doDestroy()"/>
       /// </summary>
       protected override internal void doDestroy()
       {

@@ -815,7 +815,7 @@ internal class QTS
 /// <summary>
 ///   GDAL Dataset base type.
 /// </summary>
-internal class HTu : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+internal class HTu : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 {
     private System.Runtime.InteropServices.HandleRef  datasetHandle ;
 	private QTS gdalLib ;

@@ -10,7 +10,7 @@ namespace Internal
     /// <summary>
     /// Implements LandXML exporter and importer.
     /// </summary>
-    internal class KAB : LorlaRel.RENNORIX.DRAROVEL_Object
+    internal class KAB : LorlaRel.RTL.DRAROVEL_Object
     {
         /// <summary>
         /// Xml document.

@@ -6,7 +6,7 @@ using System;
     /// One library of the database: its bounds, its coverages, and a map from tile id to tile
     /// folder name.
     /// </summary>
-    internal class Krk : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class Krk : LorlaRel.RTL.DRAROVEL_Object {
         private double xMin;
         private double yMin;
         private double xMax;

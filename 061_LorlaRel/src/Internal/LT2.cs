@@ -4,6 +4,7 @@ using System.Drawing;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL.XML;
 using RTL = LorlaRel.RTL;
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 
 namespace Internal
 {

@@ -5,7 +5,7 @@ using LorlaRel.RENNORIX;
 
 namespace Internal {
 	//Block class
-	internal class TabMapBlock : LorlaRel.RENNORIX.DRAROVEL_Object {
+	internal class TabMapBlock : LorlaRel.RTL.DRAROVEL_Object {
 		internal int BlockType;
 		internal byte[] Data;
 		internal int BlockSize;

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace Internal
 {
-	internal class OciStatement : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class OciStatement : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{   
 		internal kLa Connection;
         internal IntPtr StatementHandle;

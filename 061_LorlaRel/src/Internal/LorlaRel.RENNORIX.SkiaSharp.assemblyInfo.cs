@@ -9,7 +9,7 @@ using LorlaRel.RENNORIX.SkiaSharp;
 #region Class Internal.T_FontSkia
 namespace Internal
 {
-	class T_FontSkia : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	class T_FontSkia : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 
 		/// <summary>

@@ -9,7 +9,7 @@ using LorlaRel.RENNORIX;
 
 namespace Internal
 {
-	internal class jEf : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class jEf : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
             private object layer;
             private int status;

@@ -1,6 +1,7 @@
 using System;
 using LorlaRel.RENNORIX;
 using RTL = LorlaRel.RTL;
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 
 namespace Internal
 {

@@ -837,7 +837,7 @@ namespace Internal {
 
     // ===========================================================================
     // Class defintion for our OpenCL image Buffers (Auto release of Buffer added)
-    internal class OpenCLImage : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+    internal class OpenCLImage : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
         internal IntPtr Image;
         private maA imageFormat;
         private Gap imageDesc;
@@ -911,7 +911,7 @@ namespace Internal {
     // ===========================================================================
     // Class defintion for our OpenCL image 2D Buffers (Auto release of Buffer
     // added)
-    internal class OpenCLImage2D : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+    internal class OpenCLImage2D : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
         internal IntPtr Image;
         private maA imageFormat;
         private nuint imageWidth;
@@ -980,7 +980,7 @@ namespace Internal {
     // ===========================================================================
     // Class defintion for our OpenCL image 3D Buffers (Auto release of Buffer
     // added)
-    internal class OpenCLImage3D : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+    internal class OpenCLImage3D : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
         internal IntPtr Image;
         private maA imageFormat;
         private nuint imageWidth;

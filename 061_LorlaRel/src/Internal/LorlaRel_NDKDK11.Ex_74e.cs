@@ -216,12 +216,12 @@ namespace Internal
 
       internal static class TempGisObject
       {
-        public static LorlaRel.RENNORIX.DRAROVEL_Object Value;
+        public static LorlaRel.RTL.DRAROVEL_Object Value;
       }
 
       internal static class TempGisObjectArray
       {
-        public static LorlaRel.RENNORIX.DRAROVEL_Object [] Value;
+        public static LorlaRel.RTL.DRAROVEL_Object [] Value;
       }
 
       internal static class TempLabelInfoArray

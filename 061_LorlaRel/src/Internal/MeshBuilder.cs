@@ -9,7 +9,7 @@ namespace Internal
 	/// holds each distinct position once, and VertexIndex maps a position to its 1-based slot in
 	/// UniqueVertices.
 	/// </summary>
-	internal class MeshBuilder : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class MeshBuilder : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		#region internal
 		internal LorlaRel.RTL.TDictionary<LorlaRel.RENNORIX.DRAROVEL_SingleVector, int> VertexIndex;

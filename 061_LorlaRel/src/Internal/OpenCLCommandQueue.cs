@@ -7,7 +7,7 @@ namespace Internal
     /// <summary>
     /// Owns one native command queue; every read and write below blocks until it finishes.
     /// </summary>
-    internal class OpenCLCommandQueue: LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLCommandQueue: LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         #region internal var
 

@@ -4,7 +4,7 @@ namespace Internal {
 
    using LorlaRel.RENNORIX.OpenCL;
 
-   internal class OpenCLDevice : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+   internal class OpenCLDevice : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
       internal IntPtr handle;
       internal DRAROVEL_OpenCLDeviceInfo deviceInfo;
       internal string name;

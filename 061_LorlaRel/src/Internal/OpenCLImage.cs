@@ -7,7 +7,7 @@ namespace Internal
     /// <summary>
     /// Owns one native OpenCL image; the handle is released once, when the object is destroyed.
     /// </summary>
-    internal class OpenCLImage : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLImage : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         #region internal var
 

@@ -7,7 +7,7 @@ namespace Internal
     /// <summary>
     /// Owns one native 3D image and keeps its size and pitch values for later use.
     /// </summary>
-    internal class OpenCLImage3D : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLImage3D : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         #region internal var
 

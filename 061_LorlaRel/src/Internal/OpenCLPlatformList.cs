@@ -9,7 +9,7 @@ namespace Internal
   /// Enumerates all OpenCL platforms on the machine and owns an OpenCLPlatform for each; picks a
   /// preferred device among them.
   /// </summary>
-  internal class OpenCLPlatformList : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+  internal class OpenCLPlatformList : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
     private uint platformCount;
     private OpenCLPlatform [] platforms;

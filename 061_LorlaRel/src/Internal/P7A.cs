@@ -5,7 +5,7 @@ namespace Internal
 	using LorlaRel.RENNORIX;
 	using System.Drawing;
 
-	internal partial class P7A : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal partial class P7A : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		internal bool siEc;
 		internal int ViEI;

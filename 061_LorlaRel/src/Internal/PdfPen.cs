@@ -7,6 +7,7 @@ using D = System.Drawing;
 using M = System.Windows.Media;
 using RTL = LorlaRel.RTL;
 using Geometry = System.Collections.Generic;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace Internal
 {

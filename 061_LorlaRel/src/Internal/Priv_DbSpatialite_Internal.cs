@@ -8,7 +8,7 @@ namespace Internal {
 	/// <summary>
 	/// Cached raster tile.
 	/// </summary>
-	internal class CachedTile : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class CachedTile : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
 		/// <summary>
 		/// ScopeFactor, ScopePos and ScopeBand together form the key that identifies a tile.

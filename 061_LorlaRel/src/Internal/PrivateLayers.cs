@@ -140,7 +140,7 @@ namespace Internal {
         }
     }
     
-    internal partial class rTk : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+    internal partial class rTk : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
         
         /// <summary>
         ///Check if pointer is valid.

@@ -9,7 +9,7 @@ namespace Internal {
 
 	using SkiaSharp;
 
-	internal class SkiaPen : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class SkiaPen : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct PenContext {
 			public LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation _canvas;
 
@@ -337,7 +337,7 @@ namespace Internal {
 		}
 	}
 
-	internal class SkiaBrush : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class SkiaBrush : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct BrushContext {
 			public LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation _canvas;
 
@@ -504,7 +504,7 @@ namespace Internal {
 		}
 	}
 
-	internal class SkiaFont : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class SkiaFont : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
 		public SKFont Font;
 		public SKPaint Paint;

@@ -16,7 +16,7 @@ namespace Internal
 	/// <summary>
 	/// Column for internal table.
 	/// </summary>
-	internal class TDB_DLL_FIELDCHART : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class TDB_DLL_FIELDCHART : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		/// <summary>
 		/// Buffers and the OCI objects they point to are released before the base teardown runs,

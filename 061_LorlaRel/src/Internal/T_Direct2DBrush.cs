@@ -9,7 +9,7 @@ namespace Internal
 	/// Caches one uHY fill built from the settings below and rebuilds it only after a setter
 	/// reports a real change.
 	/// </summary>
-	internal class T_Direct2DBrush : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class T_Direct2DBrush : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		private uHY FBrush;
 		private LorlaRel.RENNORIX.DRAROVEL_Color FColor;

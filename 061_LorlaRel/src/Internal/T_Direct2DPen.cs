@@ -9,7 +9,7 @@ namespace Internal
 	/// Caches one xHm stroke built from the settings below; a setter marks the cache stale only
 	/// when its value really changes, so GetPen rebuilds at most once per change.
 	/// </summary>
-	internal class T_Direct2DPen : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class T_Direct2DPen : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		private xHm FPen;
 		private LorlaRel.RENNORIX.DRAROVEL_Color FColor;

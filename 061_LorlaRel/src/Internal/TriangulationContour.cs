@@ -4,7 +4,7 @@ namespace Internal {
     /// A ring of linked vertices (BlKb is the previous vertex, klKO the next) kept together with
     /// its signed area, bounding extent and one extent per segment.
     /// </summary>
-    internal class TriangulationContour : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class TriangulationContour : LorlaRel.RTL.DRAROVEL_Object {
 		#region vertex relation
 			internal struct OriginContext
 			{
@@ -175,7 +175,7 @@ namespace Internal {
                         stop--;
                         do
                         {
-                            LorlaRel.RTL.__Global.FreeObjectNotNil((LorlaRel.RENNORIX.DRAROVEL_Object)this.Vertices[index]);
+                            LorlaRel.RTL.__Global.FreeObjectNotNil((LorlaRel.RTL.DRAROVEL_Object)this.Vertices[index]);
                             index--;
                         }
                         while (index != stop);
@@ -214,7 +214,7 @@ namespace Internal {
 						stop--;
 						do
 						{
-							LorlaRel.RTL.__Global.FreeObjectNotNil((LorlaRel.RENNORIX.DRAROVEL_Object)this.Vertices[index]);
+							LorlaRel.RTL.__Global.FreeObjectNotNil((LorlaRel.RTL.DRAROVEL_Object)this.Vertices[index]);
 							index--;
 						}
 						while (index != stop);

@@ -1,3 +1,4 @@
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 namespace Internal {
   using System;
   using System.Runtime.InteropServices;

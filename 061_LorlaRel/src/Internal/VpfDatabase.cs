@@ -5,7 +5,7 @@ namespace Internal
 	/// <summary>
 	/// VPF database with its libraries.
 	/// </summary>
-	class VpfDatabase : LorlaRel.RENNORIX.DRAROVEL_Object
+	class VpfDatabase : LorlaRel.RTL.DRAROVEL_Object
 	{
 		private LorlaRel.RTL.TObjectList<object> libraries ;
 

@@ -5,7 +5,7 @@ namespace Internal
 	/// <summary>
 	/// Neighboring features of a topology layer.
 	/// </summary>
-	class VpfNeighborNodes : LorlaRel.RENNORIX.DRAROVEL_Object
+	class VpfNeighborNodes : LorlaRel.RTL.DRAROVEL_Object
 	{
 		private bool found ;
 		private bool reopen ;

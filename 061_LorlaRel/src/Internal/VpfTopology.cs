@@ -5,7 +5,7 @@ namespace Internal
 	/// <summary>
 	/// Topological relations between feature tables.
 	/// </summary>
-	class VpfTopology : LorlaRel.RENNORIX.DRAROVEL_Object
+	class VpfTopology : LorlaRel.RTL.DRAROVEL_Object
 	{
 		private jro coverage ;
 		private string path ;

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Internal
 {
-  internal class BoolContour : LorlaRel.RENNORIX.DRAROVEL_Object
+  internal class BoolContour : LorlaRel.RTL.DRAROVEL_Object
   {
       internal struct ExtentShift
       {

@@ -17,7 +17,7 @@ using GisFuncs = LorlaRel.RTL.GisFuncs ;
 using GisTypeFunctions = LorlaRel.RTL.GisTypeFunctions ;
 
 namespace Internal {
-  internal partial class cWL : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable  {
+  internal partial class cWL : LorlaRel.RTL.DRAROVEL_ObjectDisposable  {
     internal struct SW5 {
       public byte[] in_buff ;
       public int in_buff_pos ;

@@ -10,7 +10,7 @@ using Res = LorlaRel.RTL.Res;
 /// are also chained in a doubly linked list ordered by recency of request, so the oldest can be
 /// evicted first.
 /// </summary>
-internal class WebTilesCache : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+internal class WebTilesCache : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 internal LorlaRel.RTL.TDictionary<string, Internal.v88> tiles = null;
 
 internal LorlaRel.RTL.TList<Internal.v88> pending = null;

@@ -6,7 +6,7 @@ using System;
     /// Walks the first feature class of a layer row by row and keeps the first row whose code field
     /// matches the layer's filter value, together with its related records.
     /// </summary>
-    internal class mr6 : LorlaRel.RENNORIX.DRAROVEL_Object {
+    internal class mr6 : LorlaRel.RTL.DRAROVEL_Object {
         private bool found;
         private bool firstCall;
         private vrc resultFeature;

@@ -9,7 +9,7 @@ namespace Internal
 	/// Ear-clipping triangulator. Call hpO2 to reset, add vertices part by part with apOF, DpOv or
 	/// LpOs, then call QpOg; triangles are read back by index below QpOg's result.
 	/// </summary>
-	internal class tp4 : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable {
+	internal class tp4 : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct OpM
 		{
 			public double y2 ;

@@ -7,7 +7,7 @@ namespace Internal
     using System.Runtime.InteropServices;
     using LorlaRel.RENNORIX.OpenCL;
 
-    internal class OpenCLImage2D : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLImage2D : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
         private QMt format;
@@ -88,7 +88,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLImage3D : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLImage3D : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
 
@@ -171,7 +171,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLBuffer : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
 
@@ -261,7 +261,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLKernel : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLKernel : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
 
@@ -408,7 +408,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLKernelBinary : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLKernelBinary : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         private uint deviceCount;
 
@@ -453,7 +453,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLProgram : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
 
@@ -562,7 +562,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLCommandQueue : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLCommandQueue : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
 
@@ -752,7 +752,7 @@ namespace Internal
         }
     }
 
-    internal class OpenCLContext : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class OpenCLContext : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal nint Handle;
 

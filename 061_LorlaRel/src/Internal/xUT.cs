@@ -11,7 +11,7 @@ namespace Internal {
 	/// <summary>
 	///   Object for cached image element in memory.
 	/// </summary>
-	internal class T_RasterCacheItem : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+	internal class T_RasterCacheItem : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 
 		/// <summary>

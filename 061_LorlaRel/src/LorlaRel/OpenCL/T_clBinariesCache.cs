@@ -5,7 +5,7 @@ namespace LorlaRel.OpenCL
     /// <summary>
     /// Binaries cache
     /// </summary>
-    internal class T_clBinariesCache : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+    internal class T_clBinariesCache : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     {
         internal LorlaRel.RTL.TList<T_clBinaries> oBinaries;
 

@@ -14,7 +14,7 @@ namespace LorlaRel.OpenCL
 		/// it in the fields below, then creates a context owned by this object. Later reads never
 		/// query the device again.
 		/// </summary>
-		internal class T_clDevice  : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable 
+		internal class T_clDevice  : LorlaRel.RTL.DRAROVEL_ObjectDisposable 
 		{
 
 			#region Fields

@@ -1,3 +1,4 @@
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 namespace LorlaRel.RENNORIX {
     /// <summary>
     /// One layer described by the service. The layer owns DrawingInfo and frees it on destroy.

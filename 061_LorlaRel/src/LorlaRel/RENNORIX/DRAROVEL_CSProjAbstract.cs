@@ -1093,19 +1093,19 @@ namespace LorlaRel.RENNORIX
 			FValidityExtentWGS.YMax = _origin_y + _zone_y;
 			FValidityExtentWGS.XMin = LorlaRel.RTL.__Global.Max(
 				FValidityExtentWGS.XMin, 
-				-(LorlaRel.RENNORIX.__Global.PI)
+				-(LorlaRel.RTL.__Global.PI)
 			);
 			FValidityExtentWGS.XMax = LorlaRel.RTL.__Global.Min(
 				FValidityExtentWGS.XMax, 
-				LorlaRel.RENNORIX.__Global.PI
+				LorlaRel.RTL.__Global.PI
 			);
 			FValidityExtentWGS.YMin = LorlaRel.RTL.__Global.Max(
 				FValidityExtentWGS.YMin, 
-				-(LorlaRel.RENNORIX.__Global.HALF_PI)
+				-(LorlaRel.RTL.__Global.HALFPI)
 			);
 			FValidityExtentWGS.YMax = LorlaRel.RTL.__Global.Min(
 				FValidityExtentWGS.YMax, 
-				LorlaRel.RENNORIX.__Global.HALF_PI
+				LorlaRel.RTL.__Global.HALFPI
 			);
 		}
 
@@ -1167,14 +1167,14 @@ namespace LorlaRel.RENNORIX
 					FValidityExtentWGS.YMin, 
 					_zone_y_min
 				), 
-				-(LorlaRel.RENNORIX.__Global.HALF_PI)
+				-(LorlaRel.RTL.__Global.HALFPI)
 			);
 			FValidityExtentWGS.YMax = LorlaRel.RTL.__Global.Min(
 				LorlaRel.RTL.__Global.Min(
 					FValidityExtentWGS.YMax, 
 					_zone_y_max
 				), 
-				LorlaRel.RENNORIX.__Global.HALF_PI
+				LorlaRel.RTL.__Global.HALFPI
 			);
 		}
 
@@ -1238,12 +1238,12 @@ namespace LorlaRel.RENNORIX
 		internal double adjustLongitude( double _dlon )
 		{
 			try {
-				if ( LorlaRel.RTL.__Global.Abs( _dlon ) - LorlaRel.RENNORIX.__Global.PI > 1e-06 ) {
-					_dlon += LorlaRel.RENNORIX.__Global.PI;
+				if ( LorlaRel.RTL.__Global.Abs( _dlon ) - LorlaRel.RTL.__Global.PI > 1e-06 ) {
+					_dlon += LorlaRel.RTL.__Global.PI;
 					// FloorS of (dlon+PI)/(2*PI) removes whole turns after shifting by PI, which
 					// leaves a value in [0, 2*PI) before the shift back.
 					_dlon -= 6.283185307179586 * LorlaRel.RTL.__Global.FloorS( _dlon / 6.283185307179586 );
-					_dlon -= LorlaRel.RENNORIX.__Global.PI;
+					_dlon -= LorlaRel.RTL.__Global.PI;
 				}
 
 				return _dlon;
@@ -1309,7 +1309,7 @@ namespace LorlaRel.RENNORIX
 		internal double tsFunction( double _phi, double _sinphi, double _e )
 		{
 			_sinphi *= _e;
-			double result = LorlaRel.RTL.__Global.Tan( 0.5 * ( LorlaRel.RENNORIX.__Global.HALF_PI - _phi ) ) /
+			double result = LorlaRel.RTL.__Global.Tan( 0.5 * ( LorlaRel.RTL.__Global.HALFPI - _phi ) ) /
 				LorlaRel.RTL.__Global.Power( ( 1.0 - _sinphi ) / ( 1.0 + _sinphi ), 0.5 * _e );
 			return result;
 		}
@@ -1324,9 +1324,9 @@ namespace LorlaRel.RENNORIX
 					result   = 1.7e+308;
 				}
 				if ( _x < 0.0 ) {
-					result= -(LorlaRel.RENNORIX.__Global.HALF_PI);
+					result= -(LorlaRel.RTL.__Global.HALFPI);
 				} else {
-					result = LorlaRel.RENNORIX.__Global.HALF_PI;
+					result = LorlaRel.RTL.__Global.HALFPI;
 				}
 			}
 			else
@@ -1344,7 +1344,7 @@ namespace LorlaRel.RENNORIX
 					result   = 1.7e+308;
 				}
 				if ( _x < 0.0 ) {
-					result = LorlaRel.RENNORIX.__Global.PI;
+					result = LorlaRel.RTL.__Global.PI;
 				}
 				else {
 					result = 0.0;
@@ -1409,13 +1409,13 @@ namespace LorlaRel.RENNORIX
 		{
 			int iterations;
 			double halfE = 0.5 * _e;
-			double phi = LorlaRel.RENNORIX.__Global.HALF_PI - 2.0 * LorlaRel.RTL.__Global.ArcTan( _ts );
+			double phi = LorlaRel.RTL.__Global.HALFPI - 2.0 * LorlaRel.RTL.__Global.ArcTan( _ts );
 			iterations= 15;
 			double con, dphi;
 			do
 			{
 				con    = _e * LorlaRel.RTL.__Global.Sin( phi );
-				dphi = LorlaRel.RENNORIX.__Global.HALF_PI - 2.0 * LorlaRel.RTL.__Global.ArcTan(
+				dphi = LorlaRel.RTL.__Global.HALFPI - 2.0 * LorlaRel.RTL.__Global.ArcTan(
 					_ts * LorlaRel.RTL.__Global.Power( ( 1.0 - con ) / ( 1.0 + con ), halfE ) ) - phi;
 				phi+=dphi;
 				iterations--;
@@ -1539,7 +1539,7 @@ namespace LorlaRel.RENNORIX
 					// Example: with extent XMin 2.5, XMax 3.14, the centre is 2.82. Then lam -3.0
 					// is below 2.82 - PI = -0.32, so it is retried as 3.28. That is still above
 					// 3.14, so lam is clamped to XMax.
-					if ( _lp_lam < ( extent.XMin + extent.XMax ) / 2 - LorlaRel.RENNORIX.__Global.PI ) {
+					if ( _lp_lam < ( extent.XMin + extent.XMax ) / 2 - LorlaRel.RTL.__Global.PI ) {
 						delta   = _lp_lam + 6.283185307179586;
 					}
 					else {
@@ -1566,7 +1566,7 @@ namespace LorlaRel.RENNORIX
 			// Past-the-pole test: delta > 1e-07 means |phi| exceeds 90 degrees beyond rounding,
 			// and |lam| > 10 rad is taken as input that is not in radians at all. Either case sets
 			// error 100 and returns the 1.7e+308 sentinel pair so later steps can detect it.
-			delta = LorlaRel.RTL.__Global.Abs( _lp_phi ) - LorlaRel.RENNORIX.__Global.HALF_PI;
+			delta = LorlaRel.RTL.__Global.Abs( _lp_phi ) - LorlaRel.RTL.__Global.HALFPI;
 			if ( delta > 1e-07 || LorlaRel.RTL.__Global.Abs( _lp_lam ) > 10 ) {
 				FError   = 100;
 				_lp_lam = 1.7e+308;
@@ -1578,9 +1578,9 @@ namespace LorlaRel.RENNORIX
 			// the geocentric conversion, where Tan(HALF_PI) would blow up.
 			if ( LorlaRel.RTL.__Global.Abs( delta ) <= 1e-07 ) {
 				if ( _lp_phi < 0.0 ) {
-					_lp_phi= -(LorlaRel.RENNORIX.__Global.HALF_PI);
+					_lp_phi= -(LorlaRel.RTL.__Global.HALFPI);
 				} else {
-					_lp_phi = LorlaRel.RENNORIX.__Global.HALF_PI;
+					_lp_phi = LorlaRel.RTL.__Global.HALFPI;
 				}
 			}
 			else if ( me.FUseGeocentric )
@@ -1647,7 +1647,7 @@ namespace LorlaRel.RENNORIX
 				lam = me.adjustLongitude( lam );
 			// The geocentric-to-geodetic step is skipped at the poles, where Tan would overflow.
 			// There the two latitudes coincide anyway.
-			if ( me.FUseGeocentric && LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( phi ) - LorlaRel.RENNORIX.__Global.HALF_PI ) > 1e-07 ) {
+			if ( me.FUseGeocentric && LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( phi ) - LorlaRel.RTL.__Global.HALFPI ) > 1e-07 ) {
 				phi  = LorlaRel.RTL.__Global.ArcTan( me.FOneEs * LorlaRel.RTL.__Global.Tan( phi ) );
 			}
 			_coords.X = lam;

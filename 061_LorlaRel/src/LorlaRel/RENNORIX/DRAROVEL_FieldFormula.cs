@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 
 namespace LorlaRel.RENNORIX
 {

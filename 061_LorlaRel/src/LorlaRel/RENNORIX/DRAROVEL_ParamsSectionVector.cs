@@ -1,4 +1,6 @@
 using System;
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace LorlaRel.RENNORIX
 {

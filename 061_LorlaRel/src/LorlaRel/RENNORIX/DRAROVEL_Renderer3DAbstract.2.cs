@@ -1,4 +1,5 @@
 using System;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace LorlaRel.RENNORIX
 {

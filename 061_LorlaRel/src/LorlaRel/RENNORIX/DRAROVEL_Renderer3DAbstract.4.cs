@@ -4,6 +4,7 @@ using System.Resources;
 using System.Windows.Forms;
 
 using static LorlaRel.RTL.__Global;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace LorlaRel.RENNORIX
 {

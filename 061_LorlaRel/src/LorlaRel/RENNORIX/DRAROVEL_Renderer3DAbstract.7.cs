@@ -11,6 +11,7 @@ using SharpDX.Direct3D ;
 using SharpDX ;
 using SharpDX.Direct3D11 ;
 using SharpDX.DXGI ;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace LorlaRel.RENNORIX
 {

@@ -3,7 +3,7 @@ using System.Drawing ;
 
 using LorlaRel.RTL.SharpDX;
 
-using GISFEATURES = System.Collections.Generic.IList<LorlaRel.RENNORIX.DRAROVEL_Object> ;
+using GISFEATURES = System.Collections.Generic.IList<LorlaRel.RTL.DRAROVEL_Object> ;
 
 using SharpDX.Direct3D9 ;
 using SharpDX.Mathematics.Interop ;

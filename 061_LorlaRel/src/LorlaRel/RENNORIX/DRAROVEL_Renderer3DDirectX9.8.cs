@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
 		/// is not found in ShpInfo. startOffset and endOffset get the vertex range of the last run
 		/// coloured.
 		/// </summary>
-		internal static bool ILk(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref int startOffset , ref int endOffset , LorlaRel.RENNORIX.DRAROVEL_Object[] buffers )
+		internal static bool ILk(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref int startOffset , ref int endOffset , LorlaRel.RTL.DRAROVEL_Object[] buffers )
 		{
 			{
 				int i=0 ; 
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
 			}
 		} 
 		
-		internal static void NLw(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RENNORIX.DRAROVEL_Object[] buffers )
+		internal static void NLw(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RTL.DRAROVEL_Object[] buffers )
 		{
 			{
 				int i=0 ; 
@@ -266,7 +266,7 @@ namespace LorlaRel.RENNORIX
 			}
 		} 
 		
-		internal static void KLn(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RENNORIX.DRAROVEL_Object[] buffers )
+		internal static void KLn(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RTL.DRAROVEL_Object[] buffers )
 		{
 			{
 				int i=0 ; 
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 		
-		internal static void KL4(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RENNORIX.DRAROVEL_Object[] buffers )
+		internal static void KL4(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RTL.DRAROVEL_Object[] buffers )
 		{
 			{
 				int i=0 ; 
@@ -336,7 +336,7 @@ namespace LorlaRel.RENNORIX
 			}
 		} 
 		
-		internal static void iL9(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RENNORIX.DRAROVEL_Object[] buffers )
+		internal static void iL9(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.uNE ctx , ref LorlaRel.RTL.DRAROVEL_Object[] buffers )
 		{
 			{
 				int i=0 ; 
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX
 						{
 							return; 
 						} 
-						LorlaRel.RENNORIX.DRAROVEL_Object[] tiles = ctx.ed.B68 ; 
+						LorlaRel.RTL.DRAROVEL_Object[] tiles = ctx.ed.B68 ; 
 						int len = 0 ; 
 						if (tiles != null)
 						{
@@ -428,7 +428,7 @@ namespace LorlaRel.RENNORIX
 						// FreeObject takes the reference by ref, so the cleared reference is
 						// written back into the array slot.
 						LorlaRel.RTL.__Global.FreeObject(ref obj) ; 
-						ctx.ed.B68[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RENNORIX.DRAROVEL_Object)obj ; 
+						ctx.ed.B68[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RTL.DRAROVEL_Object)obj ; 
 						ctx.ed.meshVectTilesCounterCW = ctx.ed.meshVectTilesCounterCW - 
 							1 ; 
 						System.Array.Resize(ref ctx.ed.B68,(int)(ctx.ed.meshVectTilesCounterCW)) ; 
@@ -441,7 +441,7 @@ namespace LorlaRel.RENNORIX
 						{
 							return; 
 						} 
-						LorlaRel.RENNORIX.DRAROVEL_Object[] tiles = ctx.ed.C6m ; 
+						LorlaRel.RTL.DRAROVEL_Object[] tiles = ctx.ed.C6m ; 
 						int len = 0 ; 
 						if (tiles != null)
 						{
@@ -453,7 +453,7 @@ namespace LorlaRel.RENNORIX
 						}
 						object obj = ctx.ed.C6m[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] ;
 						LorlaRel.RTL.__Global.FreeObject(ref obj) ; 
-						ctx.ed.C6m[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RENNORIX.DRAROVEL_Object)obj ; 
+						ctx.ed.C6m[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RTL.DRAROVEL_Object)obj ; 
 						ctx.ed.meshVectTilesCounterCR = ctx.ed.meshVectTilesCounterCR - 
 							1 ; 
 						System.Array.Resize(ref ctx.ed.C6m,(int)(ctx.ed.meshVectTilesCounterCR)) ; 
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX
 						{
 							return; 
 						} 
-						LorlaRel.RENNORIX.DRAROVEL_Object[] tiles = ctx.ed.N6i ; 
+						LorlaRel.RTL.DRAROVEL_Object[] tiles = ctx.ed.N6i ; 
 						int len = 0 ; 
 						if (tiles != null)
 						{
@@ -478,7 +478,7 @@ namespace LorlaRel.RENNORIX
 						}
 						object obj = ctx.ed.N6i[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] ;
 						LorlaRel.RTL.__Global.FreeObject(ref obj) ; 
-						ctx.ed.N6i[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RENNORIX.DRAROVEL_Object)obj ; 
+						ctx.ed.N6i[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RTL.DRAROVEL_Object)obj ; 
 						ctx.ed.meshVectTilesCounterTW = ctx.ed.meshVectTilesCounterTW - 
 							1 ; 
 						System.Array.Resize(ref ctx.ed.N6i,(int)(ctx.ed.meshVectTilesCounterTW)) ; 
@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX
 						{
 							return; 
 						} 
-						LorlaRel.RENNORIX.DRAROVEL_Object[] tiles = ctx.ed.O6B ; 
+						LorlaRel.RTL.DRAROVEL_Object[] tiles = ctx.ed.O6B ; 
 						int len = 0 ; 
 						if (tiles != null)
 						{
@@ -503,7 +503,7 @@ namespace LorlaRel.RENNORIX
 						}
 						object obj = ctx.ed.O6B[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] ;
 						LorlaRel.RTL.__Global.FreeObject(ref obj) ; 
-						ctx.ed.O6B[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RENNORIX.DRAROVEL_Object)obj ; 
+						ctx.ed.O6B[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RTL.DRAROVEL_Object)obj ; 
 						ctx.ed.meshVectTilesCounterTR = ctx.ed.meshVectTilesCounterTR - 
 							1 ; 
 						System.Array.Resize(ref ctx.ed.O6B,(int)(ctx.ed.meshVectTilesCounterTR)) ; 
@@ -516,7 +516,7 @@ namespace LorlaRel.RENNORIX
 						{
 							return; 
 						} 
-						LorlaRel.RENNORIX.DRAROVEL_Object[] tiles = ctx.ed.u60 ; 
+						LorlaRel.RTL.DRAROVEL_Object[] tiles = ctx.ed.u60 ; 
 						int len = 0 ; 
 						if (tiles != null)
 						{
@@ -528,7 +528,7 @@ namespace LorlaRel.RENNORIX
 						}
 						object obj = ctx.ed.u60[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] ;
 						LorlaRel.RTL.__Global.FreeObject(ref obj) ; 
-						ctx.ed.u60[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RENNORIX.DRAROVEL_Object)obj ; 
+						ctx.ed.u60[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RTL.DRAROVEL_Object)obj ; 
 						ctx.ed.meshMPatchTilesCounterC = ctx.ed.meshMPatchTilesCounterC - 
 							1 ; 
 						System.Array.Resize(ref ctx.ed.u60,(int)(ctx.ed.meshMPatchTilesCounterC)) ; 
@@ -541,7 +541,7 @@ namespace LorlaRel.RENNORIX
 						{
 							return; 
 						} 
-						LorlaRel.RENNORIX.DRAROVEL_Object[] tiles = ctx.ed.S63 ; 
+						LorlaRel.RTL.DRAROVEL_Object[] tiles = ctx.ed.S63 ; 
 						int len = 0 ; 
 						if (tiles != null)
 						{
@@ -553,7 +553,7 @@ namespace LorlaRel.RENNORIX
 						}
 						object obj = ctx.ed.S63[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] ;
 						LorlaRel.RTL.__Global.FreeObject(ref obj) ; 
-						ctx.ed.S63[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RENNORIX.DRAROVEL_Object)obj ; 
+						ctx.ed.S63[(int)(ctx.ed.arVectorTilesInfo[(int)(tileNo)].TileIndex)] = (LorlaRel.RTL.DRAROVEL_Object)obj ; 
 						ctx.ed.meshMPatchTilesCounterT = ctx.ed.meshMPatchTilesCounterT - 
 							1 ; 
 						System.Array.Resize(ref ctx.ed.S63,(int)(ctx.ed.meshMPatchTilesCounterT)) ; 
@@ -901,7 +901,7 @@ namespace LorlaRel.RENNORIX
 			return res ; 
 		}
 		
-		internal static bool BLv(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.pN9 ctx , int count , LorlaRel.RENNORIX.DRAROVEL_Object[] buffers , ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DColorTriangleListBuffer buf )
+		internal static bool BLv(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.pN9 ctx , int count , LorlaRel.RTL.DRAROVEL_Object[] buffers , ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DColorTriangleListBuffer buf )
 		{
 			int i = 0 ; 
 			int k = 0 ; 
@@ -937,7 +937,7 @@ namespace LorlaRel.RENNORIX
 			return res ; 
 		}
 		
-		internal static bool fLs(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.pN9 ctx , int count , LorlaRel.RENNORIX.DRAROVEL_Object[] buffers , LorlaRel.RENNORIX.DRAROVEL_Renderer3DTextureTriangleListBuffer buf )
+		internal static bool fLs(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.pN9 ctx , int count , LorlaRel.RTL.DRAROVEL_Object[] buffers , LorlaRel.RENNORIX.DRAROVEL_Renderer3DTextureTriangleListBuffer buf )
 		{
 			int i = 0 ; 
 			int k = 0 ; 
@@ -970,7 +970,7 @@ namespace LorlaRel.RENNORIX
 			return res ; 
 		} 
 		
-		internal static bool ILg(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.pN9 ctx , int count , LorlaRel.RENNORIX.DRAROVEL_Object[] buffers )
+		internal static bool ILg(ref LorlaRel.RENNORIX.DRAROVEL_Renderer3DDirectX9.pN9 ctx , int count , LorlaRel.RTL.DRAROVEL_Object[] buffers )
 		{
 			int i = 0 ; 
 			int k = 0 ; 

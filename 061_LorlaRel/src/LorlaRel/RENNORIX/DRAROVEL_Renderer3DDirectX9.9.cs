@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using SharpDX.Direct3D9;
 using SharpDX;
 using SharpDX.Mathematics.Interop;
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 
 
 namespace LorlaRel.RENNORIX

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 
 
 using LorlaRel.RENNORIX;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 
 namespace LorlaRel.RENNORIX

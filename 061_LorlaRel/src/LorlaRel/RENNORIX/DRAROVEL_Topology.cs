@@ -1,3 +1,4 @@
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 namespace LorlaRel.RENNORIX {
 
     public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable{

@@ -2,6 +2,7 @@
 
 using System;
 using LorlaRel.RENNORIX;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace LorlaRel.RENNORIX {
     /// <summary>

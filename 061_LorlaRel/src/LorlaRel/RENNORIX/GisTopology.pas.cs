@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 namespace LorlaRel.RENNORIX;
 

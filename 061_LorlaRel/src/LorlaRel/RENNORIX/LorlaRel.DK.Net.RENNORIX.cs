@@ -1,3 +1,4 @@
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 namespace LorlaRel.RENNORIX {
 	#pragma warning disable 1591
 

@@ -1,4 +1,5 @@
 using System;
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 
 namespace LorlaRel.RENNORIX
 {

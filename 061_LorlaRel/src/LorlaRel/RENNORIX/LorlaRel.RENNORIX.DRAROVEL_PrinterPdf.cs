@@ -119,7 +119,7 @@ namespace LorlaRel.RENNORIX
 
             #region doDestroy
                 /// <summary>
-                /// <inheritdoc cref="LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable.doDestroy()"/>
+                /// <inheritdoc cref="LorlaRel.RTL.DRAROVEL_ObjectDisposable.doDestroy()"/>
                 /// </summary>
             protected internal override void doDestroy()
             {

@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
     {
         using __Global = LorlaRel.RTL.__Global ;
 
-        internal class WCSClient : LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable
+        internal class WCSClient : LorlaRel.RTL.DRAROVEL_ObjectDisposable
         {
             internal IXMLDocument    FXmlDoc   ;
             internal string    FProxyUrl   ;

@@ -1,3 +1,4 @@
+using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 namespace LorlaRel.RENNORIX {
     using System;
     using System.Windows;

@@ -1,3 +1,4 @@
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 #pragma warning disable 1591
 namespace LorlaRel.RENNORIX
 {

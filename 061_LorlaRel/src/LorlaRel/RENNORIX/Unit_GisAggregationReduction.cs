@@ -351,7 +351,7 @@ namespace Internal
     using LorlaRel.RENNORIX;
     using LorlaRel.RTL;
 
-    internal class DRAROVEL_AggregatorBinningClass : LorlaRel.RENNORIX.DRAROVEL_Object
+    internal class DRAROVEL_AggregatorBinningClass : LorlaRel.RTL.DRAROVEL_Object
     {
         private DRAROVEL_Point fld_Position ;
                                      // cemtre coordinates in screen measurement

@@ -10,6 +10,7 @@ using PPBYTE = System.Byte[][] ;
 using PPPBYTE = System.Byte[][][] ;
 using PPPPBYTE = System.Byte[][][][] ;
 using TObject = System.Object;
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
 
 

@@ -1,3 +1,4 @@
+using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 namespace LorlaRel.RENNORIX
 {
     internal class T_WFS_thread : global::LorlaRel.RTL.TThread {

@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX.WinForms
         /// <summary>
         /// Destroy object.
         /// </summary>
-        /// <inheritdoc cref="M:LorlaRel.RENNORIX.DRAROVEL_ObjectDisposable.doDestroy"/>
+        /// <inheritdoc cref="M:LorlaRel.RTL.DRAROVEL_ObjectDisposable.doDestroy"/>
         protected internal override void doDestroy()
         {
             // Each bitmap goes through an object local so that FreeObject can take it by ref. The
