@@ -28,9 +28,9 @@ namespace LorlaRel.RENNORIX {
 			this.FParameters.LatitudeOfOrigin = LorlaRel.RTL.__Global.DegToRad( -10 );
 			// Three coefficients; the middle one is zero so that the last keeps index 2.
 			System.Array.Resize( ref X5tE, 3 );
-			X5tE[0] = __Global.mT8( 0.721316, 0 );
-			X5tE[1] = __Global.mT8( 0, 0 );
-			X5tE[2] = __Global.mT8( -0.0088162, -0.00617325 );
+			X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.721316, 0 );
+			X5tE[1] = LorlaRel.RTL.__Global.mT8( 0, 0 );
+			X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.0088162, -0.00617325 );
 			// datumChanged runs last, after the coefficients, the central meridian and the origin
 			// latitude are set. Its validity area and cached values depend on them.
 			this.datumChanged();
@@ -85,11 +85,11 @@ namespace LorlaRel.RENNORIX {
 			// Five complex coefficients are used; the zero pairs at indexes 1 and 3 are still
 			// needed so that each coefficient keeps its position.
 			System.Array.Resize( ref X5tE, 5 );
-			X5tE[0] = __Global.mT8( 0.98879, 0 );
-			X5tE[1] = __Global.mT8( 0, 0 );
-			X5tE[2] = __Global.mT8( -0.050909, 0 );
-			X5tE[3] = __Global.mT8( 0, 0 );
-			X5tE[4] = __Global.mT8( 0.075528, 0 );
+			X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.98879, 0 );
+			X5tE[1] = LorlaRel.RTL.__Global.mT8( 0, 0 );
+			X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.050909, 0 );
+			X5tE[3] = LorlaRel.RTL.__Global.mT8( 0, 0 );
+			X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.075528, 0 );
 			this.datumChanged();
 		}
 		public override DRAROVEL_CSProjAbstract CreateCopy(  ){
@@ -125,32 +125,32 @@ namespace LorlaRel.RENNORIX {
 				X5RQ = 6378206.4;
 				O5Rz = 0.00676866;
 				C5RK = LorlaRel.RTL.__Global.Sqrt(O5Rz);
-				X5tE[0] = __Global.mT8( 0.9827497, 0 );
-				X5tE[1] = __Global.mT8( 0.0210669, 0.0053804 );
-				X5tE[2] = __Global.mT8( -0.1031415, -0.0571664 );
-				X5tE[3] = __Global.mT8( -0.0323337, -0.0322847 );
-				X5tE[4] = __Global.mT8( 0.0502303, 0.1211983 );
-				X5tE[5] = __Global.mT8( 0.0251805, 0.0895678 );
-				X5tE[6] = __Global.mT8( -0.0012315, -0.1416121 );
-				X5tE[7] = __Global.mT8( 0.0072202, -0.1317091 );
-				X5tE[8] = __Global.mT8( -0.0194029, 0.0759677 );
-				X5tE[9] = __Global.mT8( -0.0210072, 0.0834037 );
+				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9827497, 0 );
+				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0210669, 0.0053804 );
+				X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.1031415, -0.0571664 );
+				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0323337, -0.0322847 );
+				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0502303, 0.1211983 );
+				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.0251805, 0.0895678 );
+				X5tE[6] = LorlaRel.RTL.__Global.mT8( -0.0012315, -0.1416121 );
+				X5tE[7] = LorlaRel.RTL.__Global.mT8( 0.0072202, -0.1317091 );
+				X5tE[8] = LorlaRel.RTL.__Global.mT8( -0.0194029, 0.0759677 );
+				X5tE[9] = LorlaRel.RTL.__Global.mT8( -0.0210072, 0.0834037 );
 				// slca = e * sin(lat0) feeds the conformal latitude of the origin. The result psi,
 				// not the geodetic latitude, is what supplies J5tI and F5tY below.
 				slca = C5RK * LorlaRel.RTL.__Global.Sin(S5Pq);
 				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + S5Pq) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (C5RK * 0.5))) - 1.5707963267948966;
 			} else {
 				X5RQ = 6370997;
-				X5tE[0] = __Global.mT8( 0.984299, 0 );
-				X5tE[1] = __Global.mT8( 0.0211642, 0.0037608 );
-				X5tE[2] = __Global.mT8( -0.1036018, -0.0575102 );
-				X5tE[3] = __Global.mT8( -0.0329095, -0.0320119 );
-				X5tE[4] = __Global.mT8( 0.0499471, 0.1223335 );
-				X5tE[5] = __Global.mT8( 0.026046, 0.0899805 );
-				X5tE[6] = __Global.mT8( 0.0007388, -0.1435792 );
-				X5tE[7] = __Global.mT8( 0.0075848, -0.1334108 );
-				X5tE[8] = __Global.mT8( -0.0216473, 0.0776645 );
-				X5tE[9] = __Global.mT8( -0.0225161, 0.0853673 );
+				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.984299, 0 );
+				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0211642, 0.0037608 );
+				X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.1036018, -0.0575102 );
+				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0329095, -0.0320119 );
+				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0499471, 0.1223335 );
+				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.026046, 0.0899805 );
+				X5tE[6] = LorlaRel.RTL.__Global.mT8( 0.0007388, -0.1435792 );
+				X5tE[7] = LorlaRel.RTL.__Global.mT8( 0.0075848, -0.1334108 );
+				X5tE[8] = LorlaRel.RTL.__Global.mT8( -0.0216473, 0.0776645 );
+				X5tE[9] = LorlaRel.RTL.__Global.mT8( -0.0225161, 0.0853673 );
 				// On the sphere the conformal latitude equals the geodetic one, so the origin
 				// latitude is used as given.
 				psi = S5Pq;
@@ -202,22 +202,22 @@ namespace LorlaRel.RENNORIX {
 				X5RQ = 6378206.4;
 				O5Rz = 0.00676866;
 				C5RK = LorlaRel.RTL.__Global.Sqrt(O5Rz);
-				X5tE[0] = __Global.mT8( 0.9945303, 0 );
-				X5tE[1] = __Global.mT8( 0.0052083, -0.0027404 );
-				X5tE[2] = __Global.mT8( 0.0072721, 0.0048181 );
-				X5tE[3] = __Global.mT8( -0.0151089, -0.1932526 );
-				X5tE[4] = __Global.mT8( 0.0642675, -0.1381226 );
-				X5tE[5] = __Global.mT8( 0.3582802, -0.2884586 );
+				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9945303, 0 );
+				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0052083, -0.0027404 );
+				X5tE[2] = LorlaRel.RTL.__Global.mT8( 0.0072721, 0.0048181 );
+				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0151089, -0.1932526 );
+				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0642675, -0.1381226 );
+				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.3582802, -0.2884586 );
 				slca = C5RK * LorlaRel.RTL.__Global.Sin(S5Pq);
 				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + S5Pq) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (C5RK * 0.5))) - 1.5707963267948966;
 			} else {
 				X5RQ = 6370997;
-				X5tE[0] = __Global.mT8( 0.9972523, 0 );
-				X5tE[1] = __Global.mT8( 0.0052513, -0.0041175 );
-				X5tE[2] = __Global.mT8( 0.0074606, 0.0048125 );
-				X5tE[3] = __Global.mT8( -0.0153783, -0.1968253 );
-				X5tE[4] = __Global.mT8( 0.0636871, -0.1408027 );
-				X5tE[5] = __Global.mT8( 0.3660976, -0.2937382 );
+				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9972523, 0 );
+				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0052513, -0.0041175 );
+				X5tE[2] = LorlaRel.RTL.__Global.mT8( 0.0074606, 0.0048125 );
+				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0153783, -0.1968253 );
+				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0636871, -0.1408027 );
+				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.3660976, -0.2937382 );
 				psi = S5Pq;
 			} 
 			H5P5 = 0;

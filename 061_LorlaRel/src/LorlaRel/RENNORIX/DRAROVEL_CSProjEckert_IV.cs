@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX
                     while( i > 0)
                     {
                         i--;
-                        __Global.SinCos( t, ref c, ref s ) ;
+                        LorlaRel.RTL.__Global.SinCos( t, ref c, ref s ) ;
                         // The Newton step is the residual divided by the derivative of the
                         // left-hand side.
                         tphi = (t + c * ( s + 2.0) - phi) /

@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
                     // The coefficients are built before any eqDmlf call below, because those calls
                     // read FEn.
                     FEn = eqEnf( FEcc ) ;
-                    __Global.SinCos( FLat1, ref sinPhi, ref cosPhi ) ;
+                    LorlaRel.RTL.__Global.SinCos( FLat1, ref sinPhi, ref cosPhi ) ;
                     // With a single parallel, or two equal ones, the cone constant is the sine of
                     // that parallel. For example, a parallel of 30 degrees gives 0.5.
                     FCosR = sinPhi ;
@@ -80,7 +80,7 @@ namespace LorlaRel.RENNORIX
                         rh1 = eqRhf( sinPhi, cosPhi, FEcc ) ;
                         if( rj )
                         {
-                            __Global.SinCos( FLat2, ref sinPhi, ref cosPhi ) ;
+                            LorlaRel.RTL.__Global.SinCos( FLat2, ref sinPhi, ref cosPhi ) ;
                             m2 = eqDmlf( FLat2, sinPhi, cosPhi, FEn ) ;
                             rh2 = eqRhf( sinPhi, cosPhi, FEcc ) ;
                             // The secant cone constant is the change in radius divided by the
@@ -141,8 +141,8 @@ namespace LorlaRel.RENNORIX
                    FDescription         = ""                                                       ;
                    // Default parallels of 20 and 60 degrees are set before datumChanged, so a new
                    // instance starts with a valid two-parallel cone.
-                   FParameters.StandardParallel_1 = __Global.DegToRad( 20.0 ) ;
-                   FParameters.StandardParallel_2 = __Global.DegToRad( 60.0 ) ;
+                   FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad( 20.0 ) ;
+                   FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad( 60.0 ) ;
 
                    // Called last, once the default parallels are in place.
                    datumChanged() ;
@@ -205,7 +205,7 @@ namespace LorlaRel.RENNORIX
                     // The y axis is flipped so that it points away from the apex, making x and y a
                     // vector from the apex.
                     y = FSDSR - y ;
-                    double r = __Global.Hypot( x, y ) ;
+                    double r = LorlaRel.RTL.__Global.Hypot( x, y ) ;
 
                     // r = 0 is the apex itself. atan2 there gives no meaningful angle, so the pole
                     // is returned directly.

@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
 
          // S5Pq within 1e-10 of plus or minus pi/2 counts as polar, so a latitude of origin off by
          // rounding still gets a polar aspect.
-         if (__Global.Abs(__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
+         if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
          {
             if (S5Pq < 0.0)
             {
@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
             }
          }
          else 
-            if (__Global.Abs(S5Pq) < 1e-10)
+            if (LorlaRel.RTL.__Global.Abs(S5Pq) < 1e-10)
             {
                mode = 2; /* equatorial plane */
             }
@@ -44,7 +44,7 @@ namespace LorlaRel.RENNORIX
                mode = 3;
                // Sine and cosine of the origin are only computed for the oblique aspect; the other
                // modes never read sinph0 or cosph0.
-               __Global.SinCos(S5Pq, ref sinph0, ref cosph0);
+               LorlaRel.RTL.__Global.SinCos(S5Pq, ref sinph0, ref cosph0);
             }
 
          set_Validity(FParameters.CentralMeridian, 1.0470230182713982, FParameters.LatitudeOfOrigin, 1.0470230182713982) ;
@@ -96,9 +96,9 @@ namespace LorlaRel.RENNORIX
       -----------------*/
       dlon = lam;
 
-      __Global.SinCos(phi, ref sinphi, ref cosphi);
+      LorlaRel.RTL.__Global.SinCos(phi, ref sinphi, ref cosphi);
 
-      coslon = __Global.Cos(dlon);
+      coslon = LorlaRel.RTL.__Global.Cos(dlon);
       // The default branch sets g to 0, which then fails the horizon test, so an unset mode yields
       // the error sentinel rather than a point.
       switch (mode)
@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX
         return;
       }
       ksp = 1.0 / g;
-      x = ksp * cosphi * __Global.Sin(dlon);
+      x = ksp * cosphi * LorlaRel.RTL.__Global.Sin(dlon);
       switch (mode)
       {
         case 2:
@@ -166,16 +166,16 @@ namespace LorlaRel.RENNORIX
 
       unprojectPre(_coords, ref x, ref y);
 
-      rh = __Global.Hypot(x, y);
-      c = __Global.ArcTan(rh);
-      sinc = __Global.Sin(c);
+      rh = LorlaRel.RTL.__Global.Hypot(x, y);
+      c = LorlaRel.RTL.__Global.ArcTan(rh);
+      sinc = LorlaRel.RTL.__Global.Sin(c);
       // c lies in (-pi/2, pi/2) because it comes from an arctangent, so cosc is never negative and
       // the positive square root is correct.
-      cosc = __Global.Sqrt(1.0 - sinc * sinc);
+      cosc = LorlaRel.RTL.__Global.Sqrt(1.0 - sinc * sinc);
 
       // At the projection centre rh is zero and the division by rh below would fail; the centre
       // maps back to the latitude of origin.
-      if (__Global.Abs(rh) <= 1e-10)
+      if (LorlaRel.RTL.__Global.Abs(rh) <= 1e-10)
       {
         phi = S5Pq;
         lam = 0.0;
@@ -188,7 +188,7 @@ namespace LorlaRel.RENNORIX
             phi = cosc * sinph0 + y * sinc * cosph0 / rh;
             // Rounding can push the sine slightly past 1, so it is clamped to a pole instead of
             // passing an invalid argument to ArcSin.
-            if (__Global.Abs(phi) >= 1.0)
+            if (LorlaRel.RTL.__Global.Abs(phi) >= 1.0)
             {
               if (phi > 0.0)
               {
@@ -201,15 +201,15 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-              phi = __Global.ArcSin(phi);
+              phi = LorlaRel.RTL.__Global.ArcSin(phi);
             }
 
-            y = (cosc - sinph0 * __Global.Sin(phi)) * rh;
+            y = (cosc - sinph0 * LorlaRel.RTL.__Global.Sin(phi)) * rh;
             x = x * sinc * cosph0;
             break;
           case 2:
             phi = y * sinc / rh;
-            if (__Global.Abs(phi) >= 1.0)
+            if (LorlaRel.RTL.__Global.Abs(phi) >= 1.0)
             {
               if (phi > 0.0)
               {
@@ -222,7 +222,7 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-              phi = __Global.ArcSin(phi);
+              phi = LorlaRel.RTL.__Global.ArcSin(phi);
             }
             y = cosc * rh;
             x *= sinc;
@@ -239,7 +239,7 @@ namespace LorlaRel.RENNORIX
 
         }
 
-        lam = __Global.ArcTan2(x, y);
+        lam = LorlaRel.RTL.__Global.ArcTan2(x, y);
       }
 
       unprojectPost(ref _coords, lam, phi);

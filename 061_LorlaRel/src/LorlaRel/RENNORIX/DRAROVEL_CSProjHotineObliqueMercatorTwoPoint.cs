@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
 			}
 
 			if( O5Rz > 0 )
-				com = __Global.Sqrt(H5P5);
+				com = LorlaRel.RTL.__Global.Sqrt(H5P5);
 			else
 				com = 1.0f;
 

@@ -70,8 +70,8 @@ namespace LorlaRel.RENNORIX {
 			if ( ( FParameters.PseudoStandardParallel_1 == 0 ) &&
 				   ( FParameters.Azimuth == 0 )
 				 ) {
-				FParameters.PseudoStandardParallel_1 = __Global.DegToRad(78.5);
-				FParameters.Azimuth = __Global.DegToRad(30.28813975277778);
+				FParameters.PseudoStandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(78.5);
+				FParameters.Azimuth = LorlaRel.RTL.__Global.DegToRad(30.28813975277778);
 			}
 
 			F5Pc = FParameters.ScaleFactor;
@@ -87,20 +87,20 @@ namespace LorlaRel.RENNORIX {
 
 			// Rotation combines the class rotation with the user plane rotation; sin and cos are
 			// cached because both project directions use them per point.
-			__Global.SinCos( FRotation + FParameters.XYPlaneRotation, ref FSinRotation, ref FCosRotation);
-			__Global.SinCos( FAzimuth, ref FSinAzimuth, ref FCosAzimuth);
+			LorlaRel.RTL.__Global.SinCos( FRotation + FParameters.XYPlaneRotation, ref FSinRotation, ref FCosRotation);
+			LorlaRel.RTL.__Global.SinCos( FAzimuth, ref FSinAzimuth, ref FCosAzimuth);
 
 			// FAlpha, FU0, FG and FK are the sphere-from-ellipsoid constants at the centre
 			// latitude; they depend only on parameters and ellipsoid, so they are computed once
 			// here and reused by every point.
-			FAlpha = __Global.Sqrt(1 + O5Rz * __Global.Power(__Global.Cos(FLatCenter), 4) / (1 - O5Rz));
-			__Global.SinCos( FLatCenter, ref FSinLatCenter, ref FCosLatCenter);
-			FU0 = __Global.ArcSin(FSinLatCenter / FAlpha);
-			FG = __Global.Power((1 + C5RK * FSinLatCenter) / (1 - C5RK * FSinLatCenter),
+			FAlpha = LorlaRel.RTL.__Global.Sqrt(1 + O5Rz * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Cos(FLatCenter), 4) / (1 - O5Rz));
+			LorlaRel.RTL.__Global.SinCos( FLatCenter, ref FSinLatCenter, ref FCosLatCenter);
+			FU0 = LorlaRel.RTL.__Global.ArcSin(FSinLatCenter / FAlpha);
+			FG = LorlaRel.RTL.__Global.Power((1 + C5RK * FSinLatCenter) / (1 - C5RK * FSinLatCenter),
 				FAlpha * C5RK / 2);
-			FK = __Global.Tan(FU0 / 2 + Math.PI / 4) / __Global.Power(__Global.Tan(FLatCenter / 2 + Math.PI / 4), FAlpha) * FG;
-			FRadiusFactor = __Global.Sqrt(1 - O5Rz) / (1 - O5Rz * FSinLatCenter * FSinLatCenter);
-			FN = __Global.Sin(FPseudoParallel);
+			FK = LorlaRel.RTL.__Global.Tan(FU0 / 2 + Math.PI / 4) / LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(FLatCenter / 2 + Math.PI / 4), FAlpha) * FG;
+			FRadiusFactor = LorlaRel.RTL.__Global.Sqrt(1 - O5Rz) / (1 - O5Rz * FSinLatCenter * FSinLatCenter);
+			FN = LorlaRel.RTL.__Global.Sin(FPseudoParallel);
 
 			// Zero pseudo standard parallel would make FN zero and divide by tan(0) in FRo0; the
 			// projection is flagged invalid (error 101) and left without FRo0.
@@ -114,11 +114,11 @@ namespace LorlaRel.RENNORIX {
 			// stored in F5Pc; for 78.5° tan is about 4.92, so FRo0 is about 0.2 in ellipsoid
 			// units.
 			FRo0 = F5Pc * FRadiusFactor /
-					__Global.Tan(FPseudoParallel);
+					LorlaRel.RTL.__Global.Tan(FPseudoParallel);
 
 			// Validity window centred near 17° east, 49° north with about 0.174 radians (roughly
 			// 10°) of extent in each direction.
-			set_Validity( __Global.DegToRad(17.0), 0.17435839227423353, __Global.DegToRad(49), 0.17435839227423353);
+			set_Validity( LorlaRel.RTL.__Global.DegToRad(17.0), 0.17435839227423353, LorlaRel.RTL.__Global.DegToRad(49), 0.17435839227423353);
 		}
 
 		// Constructor.
@@ -141,11 +141,11 @@ namespace LorlaRel.RENNORIX {
 
 			FParameters.CentralMeridian               = 0.0;
 			FParameters.LatitudeOfCenter              = 0.0;
-			FParameters.PseudoStandardParallel_1      = __Global.DegToRad(78.5);
+			FParameters.PseudoStandardParallel_1      = LorlaRel.RTL.__Global.DegToRad(78.5);
 			FParameters.ScaleFactor                   = 0.9999;
-			FParameters.Azimuth                       = __Global.DegToRad(30.28813975277778);
-			FParameters.LongitudeOfCenter             = __Global.DegToRad(24.83333333333333);
-			FParameters.LatitudeOfCenter              = __Global.DegToRad(49+30/60.0);
+			FParameters.Azimuth                       = LorlaRel.RTL.__Global.DegToRad(30.28813975277778);
+			FParameters.LongitudeOfCenter             = LorlaRel.RTL.__Global.DegToRad(24.83333333333333);
+			FParameters.LatitudeOfCenter              = LorlaRel.RTL.__Global.DegToRad(49+30/60.0);
 			FParameters.XScale                        = 1.0;
 			FParameters.YScale                        = 1.0;
 			FParameters.XYPlaneRotation               = 0.0;
@@ -185,19 +185,19 @@ namespace LorlaRel.RENNORIX {
 				return ;
 			}
 
-			esin = __Global.Sin(lat);
-			lat_g = __Global.Power((1+C5RK*esin)/(1-C5RK*esin),
+			esin = LorlaRel.RTL.__Global.Sin(lat);
+			lat_g = LorlaRel.RTL.__Global.Power((1+C5RK*esin)/(1-C5RK*esin),
 				FAlpha * C5RK / 2);
-			lat_u = 2 * ( __Global.ArcTan( FK * __Global.Power(__Global.Tan(lat / 2 + Math.PI / 4), FAlpha) / lat_g) - Math.PI / 4);
-			__Global.SinCos( lat_u, ref sin_u, ref cos_u);
+			lat_u = 2 * ( LorlaRel.RTL.__Global.ArcTan( FK * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(lat / 2 + Math.PI / 4), FAlpha) / lat_g) - Math.PI / 4);
+			LorlaRel.RTL.__Global.SinCos( lat_u, ref sin_u, ref cos_u);
 			lon_v = FAlpha * (FLonCenter - lon);
-			lat_t = __Global.ArcSin(FCosAzimuth * sin_u + FSinAzimuth * cos_u * __Global.Cos(lon_v));
-			lon_d = __Global.ArcSin(cos_u * __Global.Sin(lon_v) / __Global.Cos(lat_t));
+			lat_t = LorlaRel.RTL.__Global.ArcSin(FCosAzimuth * sin_u + FSinAzimuth * cos_u * LorlaRel.RTL.__Global.Cos(lon_v));
+			lon_d = LorlaRel.RTL.__Global.ArcSin(cos_u * LorlaRel.RTL.__Global.Sin(lon_v) / LorlaRel.RTL.__Global.Cos(lat_t));
 			theta = FN * lon_d;
-			ro = FRo0 * __Global.Power(__Global.Tan(FPseudoParallel / 2 + Math.PI / 4), FN) /
-				__Global.Power(__Global.Tan(lat_t / 2 + Math.PI / 4), FN);
-			xp = ro * __Global.Cos(theta) * FScaleX;
-			yp = ro * __Global.Sin(theta) * FScaleY;
+			ro = FRo0 * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(FPseudoParallel / 2 + Math.PI / 4), FN) /
+				LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(lat_t / 2 + Math.PI / 4), FN);
+			xp = ro * LorlaRel.RTL.__Global.Cos(theta) * FScaleX;
+			yp = ro * LorlaRel.RTL.__Global.Sin(theta) * FScaleY;
 
 			double x, y;
 			// The modified branch skips the XY plane rotation entirely; its subclasses set
@@ -298,17 +298,17 @@ namespace LorlaRel.RENNORIX {
 			xp = yp;
 			yp = tmp;
 
-			ro = __Global.Sqrt(xp * xp + yp * yp);
-			eps = __Global.ArcTan2(xp, yp);
-			lon_d = eps / __Global.Sin(FPseudoParallel);
+			ro = LorlaRel.RTL.__Global.Sqrt(xp * xp + yp * yp);
+			eps = LorlaRel.RTL.__Global.ArcTan2(xp, yp);
+			lon_d = eps / LorlaRel.RTL.__Global.Sin(FPseudoParallel);
 
-			lat_s = 2 * ( __Global.ArcTan( __Global.Power(FRo0 / ro, 1 / FN) * __Global.Tan(FPseudoParallel * 0.5 + Math.PI / 4)) - Math.PI / 4);
-			__Global.SinCos( lat_s, ref sin_s, ref cos_s);
-			lat_t = __Global.ArcSin(FCosAzimuth * sin_s - FSinAzimuth * cos_s * __Global.Cos(lon_d));
-			lon_v = __Global.ArcSin(cos_s * __Global.Sin(lon_d) / __Global.Cos(lat_t));
+			lat_s = 2 * ( LorlaRel.RTL.__Global.ArcTan( LorlaRel.RTL.__Global.Power(FRo0 / ro, 1 / FN) * LorlaRel.RTL.__Global.Tan(FPseudoParallel * 0.5 + Math.PI / 4)) - Math.PI / 4);
+			LorlaRel.RTL.__Global.SinCos( lat_s, ref sin_s, ref cos_s);
+			lat_t = LorlaRel.RTL.__Global.ArcSin(FCosAzimuth * sin_s - FSinAzimuth * cos_s * LorlaRel.RTL.__Global.Cos(lon_d));
+			lon_v = LorlaRel.RTL.__Global.ArcSin(cos_s * LorlaRel.RTL.__Global.Sin(lon_d) / LorlaRel.RTL.__Global.Cos(lat_t));
 			lon = FLonCenter - lon_v / FAlpha;
 			phi = lat_t;
-			factor = __Global.Power(FK, -1 / FAlpha) * __Global.Power(__Global.Tan(lat_t/2+Math.PI/4), 1 / FAlpha);
+			factor = LorlaRel.RTL.__Global.Power(FK, -1 / FAlpha) * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(lat_t/2+Math.PI/4), 1 / FAlpha);
 			lat = 0;
 			iter = 10;
 
@@ -317,10 +317,10 @@ namespace LorlaRel.RENNORIX {
 			// 1e-12 radians.
 			while (iter > 0) {
 				iter--;  //for safety!
-				esin = C5RK * __Global.Sin(phi);
-				lat = 2 * ( __Global.ArcTan( factor * __Global.Power((1 + esin) / (1 - esin), 0.5 * C5RK)) - Math.PI / 4);
+				esin = C5RK * LorlaRel.RTL.__Global.Sin(phi);
+				lat = 2 * ( LorlaRel.RTL.__Global.ArcTan( factor * LorlaRel.RTL.__Global.Power((1 + esin) / (1 - esin), 0.5 * C5RK)) - Math.PI / 4);
 
-				if ( __Global.Abs(phi - lat) < 1e-12 ) {
+				if ( LorlaRel.RTL.__Global.Abs(phi - lat) < 1e-12 ) {
 					break;
 				}
 
@@ -427,11 +427,11 @@ namespace LorlaRel.RENNORIX {
 
 			FParameters.CentralMeridian               = 0.0;
 			FParameters.LatitudeOfCenter              = 0.0;
-			FParameters.PseudoStandardParallel_1      = __Global.DegToRad(78.5);
+			FParameters.PseudoStandardParallel_1      = LorlaRel.RTL.__Global.DegToRad(78.5);
 			FParameters.ScaleFactor                   = 0.9999;
-			FParameters.Azimuth                       = __Global.DegToRad(30.28813975277778);
-			FParameters.LongitudeOfCenter             = __Global.DegToRad(24.83333333333333);
-			FParameters.LatitudeOfCenter              = __Global.DegToRad(49+30/60.0);
+			FParameters.Azimuth                       = LorlaRel.RTL.__Global.DegToRad(30.28813975277778);
+			FParameters.LongitudeOfCenter             = LorlaRel.RTL.__Global.DegToRad(24.83333333333333);
+			FParameters.LatitudeOfCenter              = LorlaRel.RTL.__Global.DegToRad(49+30/60.0);
 			FParameters.XScale                        = -1.0;
 			FParameters.YScale                        = 1.0;
 			FParameters.XYPlaneRotation               = Math.PI / 2;
@@ -542,11 +542,11 @@ namespace LorlaRel.RENNORIX {
 
 			FParameters.CentralMeridian               = 0.0;
 			FParameters.LatitudeOfCenter              = 0.0;
-			FParameters.PseudoStandardParallel_1      = __Global.DegToRad(78.5);
+			FParameters.PseudoStandardParallel_1      = LorlaRel.RTL.__Global.DegToRad(78.5);
 			FParameters.ScaleFactor                   = 0.9999;
-			FParameters.Azimuth                       = __Global.DegToRad(30.28813975277778);
-			FParameters.LongitudeOfCenter             = __Global.DegToRad(24.83333333333333);
-			FParameters.LatitudeOfCenter              = __Global.DegToRad(49+30/60.0);
+			FParameters.Azimuth                       = LorlaRel.RTL.__Global.DegToRad(30.28813975277778);
+			FParameters.LongitudeOfCenter             = LorlaRel.RTL.__Global.DegToRad(24.83333333333333);
+			FParameters.LatitudeOfCenter              = LorlaRel.RTL.__Global.DegToRad(49+30/60.0);
 			// The modified variant uses a 5000000 false origin on both axes; Unproject3D_Ref
 			// subtracts it before evaluating the correction polynomial.
 			FParameters.FalseEasting                  = 5000000;
@@ -789,11 +789,11 @@ namespace LorlaRel.RENNORIX {
 			// Bacon style compresses latitude by sine so meridians are circular arcs; the other
 			// styles use latitude directly as y.
 			if ( FBaconStyle ) {
-				y = Math.PI / 2 * __Global.Sin(lat);
+				y = Math.PI / 2 * LorlaRel.RTL.__Global.Sin(lat);
 			} else {
 				y = lat;
 			}
-			abs_lon = __Global.Abs(lon);
+			abs_lon = LorlaRel.RTL.__Global.Abs(lon);
 			// Near the central meridian f would divide by nearly zero, so longitudes within EPS
 			// map straight to x = 0.
 			if ( abs_lon > EPS ) {
@@ -801,12 +801,12 @@ namespace LorlaRel.RENNORIX {
 				// inside the square root keeps it non-negative at the poles where lat² equals
 				// HALF_PI_SQR.
 				if ( FOrteliusStyle && abs_lon > Math.PI / 2 ) {
-					x = (__Global.Sqrt(HALF_PI_SQR - lat * lat + EPS) + abs_lon - Math.PI / 2);
+					x = (LorlaRel.RTL.__Global.Sqrt(HALF_PI_SQR - lat * lat + EPS) + abs_lon - Math.PI / 2);
 				} else {
 					// f is chosen so the arc through (±π/2, 0) and the poles meets the equator at
 					// abs_lon; at abs_lon = π/2, f = π/2 and x = π/2 - π/2 + sqrt(f² - y²).
 					f = 0.5*(HALF_PI_SQR/abs_lon + abs_lon);
-					x = abs_lon-f+ __Global.Sqrt(f * f - y * y);
+					x = abs_lon-f+ LorlaRel.RTL.__Global.Sqrt(f * f - y * y);
 				}
 
 				// The formulas work on absolute longitude, and the sign is restored afterwards,

@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
       double t;
 
       t = Math.Abs(S5Pq);
-      if (__Global.Abs(t - HALFPI) < EPS10)
+      if (LorlaRel.RTL.__Global.Abs(t - HALFPI) < EPS10)
       {
         if (S5Pq < 0.0)
         {
@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
           mode = 0;                    /* North Pole case */
         }
       }
-      else if (__Global.Abs(t) < EPS10)
+      else if (LorlaRel.RTL.__Global.Abs(t) < EPS10)
       {
         mode = 2;
       }
@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX
       }
       else if (mode == 3)
       {
-        __Global.SinCos(S5Pq, ref sinph0, ref cosph0);
+        LorlaRel.RTL.__Global.SinCos(S5Pq, ref sinph0, ref cosph0);
       }
 
       switch (mode)
@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
 
       if (O5Rz != 0.0)
       {
-        __Global.SinCos(lam, ref sinlam, ref coslam);
+        LorlaRel.RTL.__Global.SinCos(lam, ref sinlam, ref coslam);
         sinphi = Math.Sin(phi);
         q = I5Rw(sinphi, C5RK, H5P5);
         if (mode == 3 || mode == 2)
@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX
 
         // b near zero means the point is antipodal to the centre (for the poles, at the opposite
         // pole), where the projection has no finite value.
-        if (__Global.Abs(b) < EPS10)
+        if (LorlaRel.RTL.__Global.Abs(b) < EPS10)
         {
           FError = 100;
           projectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -251,8 +251,8 @@ namespace LorlaRel.RENNORIX
 
       else
       {
-        __Global.SinCos(phi, ref sinphi, ref cosphi);
-        coslam = __Global.Cos(lam);
+        LorlaRel.RTL.__Global.SinCos(phi, ref sinphi, ref cosphi);
+        coslam = LorlaRel.RTL.__Global.Cos(lam);
         switch (mode)
         {
           case 2:
@@ -291,7 +291,7 @@ namespace LorlaRel.RENNORIX
               coslam = -coslam;
             }
             // For a polar aspect, phi equal to -S5Pq is the opposite pole and cannot be projected.
-            if (__Global.Abs(phi + S5Pq) < EPS10)
+            if (LorlaRel.RTL.__Global.Abs(phi + S5Pq) < EPS10)
             {
               FError = 100;
               projectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -420,7 +420,7 @@ namespace LorlaRel.RENNORIX
 
       else
       {
-        rh = __Global.Hypot(eX, eY);
+        rh = LorlaRel.RTL.__Global.Hypot(eX, eY);
         beta = rh * 0.5;
         // On the unit sphere the disc radius is 2, so rh above 2 is outside the map and gives
         // error 100.
@@ -433,12 +433,12 @@ namespace LorlaRel.RENNORIX
         beta = 2.0 * Math.Asin(beta);
         if (mode == 3 || mode == 2)
         {
-          __Global.SinCos(beta, ref sinz, ref cosz);
+          LorlaRel.RTL.__Global.SinCos(beta, ref sinz, ref cosz);
         }
         switch (mode)
         {
           case 2:
-            if (__Global.Abs(rh) <= EPS10)
+            if (LorlaRel.RTL.__Global.Abs(rh) <= EPS10)
             {
               __oPar1 = 0.0;
             }
@@ -450,7 +450,7 @@ namespace LorlaRel.RENNORIX
             eY = cosz * rh;
             break;
           case 3:
-            if (__Global.Abs(rh) <= EPS10)
+            if (LorlaRel.RTL.__Global.Abs(rh) <= EPS10)
             {
               __oPar1 = S5Pq;
             }

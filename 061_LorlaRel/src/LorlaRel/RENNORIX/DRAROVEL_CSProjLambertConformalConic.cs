@@ -31,19 +31,19 @@ namespace LorlaRel.RENNORIX
         
         // Standard parallels symmetric about the equator give a cone constant of zero, so the
         // projection is disabled with error 101 and later calls return the sentinel.
-        if (__Global.Abs(phi1 + phi2) < 1e-10) 
+        if (LorlaRel.RTL.__Global.Abs(phi1 + phi2) < 1e-10) 
         {
           FError = 101;
           d5RB = false;
           return ;
         }
-        __Global.SinCos(phi1, ref s, ref c);
+        LorlaRel.RTL.__Global.SinCos(phi1, ref s, ref c);
         coneN = s;
             
         // Parallels that match within 1e-10 are treated as a single tangent parallel, with coneN =
         // sin phi1.
         bool secant = false;
-        if(__Global.Abs(phi1 - phi2) >= 1e-10) 
+        if(LorlaRel.RTL.__Global.Abs(phi1 - phi2) >= 1e-10) 
           secant = true;
 
         if (O5Rz != 0.0)
@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
           coneC = rho0;
           // A polar origin sits at the cone apex, so rho0 is 0 rather than a power of a vanishing
           // or infinite term.
-          if (__Global.Abs(__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
+          if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
           {
             rho0 = 0.0;
           }
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
                             Math.Tan(Math.PI / 4.0 + 0.5 * phi1));
           }
           coneC = c * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * phi1), coneN) / coneN;
-          if (__Global.Abs(__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
+          if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
           {
             rho0 = 0.0;
           }
@@ -115,8 +115,8 @@ namespace LorlaRel.RENNORIX
 
 			// Defaults of 20 and 60 degrees apply until parameters from the definition replace
 			// them.
-			FParameters.StandardParallel_1 = __Global.DegToRad(20);
-			FParameters.StandardParallel_2 = __Global.DegToRad(60);
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(20);
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(60);
 
       datumChanged();
 		}
@@ -141,7 +141,7 @@ namespace LorlaRel.RENNORIX
         return;
       }
 
-      if (__Global.Abs(__Global.Abs(phi) - Math.PI / 2.0) < 1e-10)
+      if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(phi) - Math.PI / 2.0) < 1e-10)
       {
         // A pole is projectable only on the side where the cone narrows (phi with the same sign as
         // coneN); the other pole goes to infinity.
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
       __oPar2 /= F5Pc;
 
       __oPar2 = rho0 - __oPar2;
-      double rh = __Global.Hypot(__oPar1, __oPar2);
+      double rh = LorlaRel.RTL.__Global.Hypot(__oPar1, __oPar2);
       if (rh != 0.0)
       {
         // For a cone opening to the south, rh and both offsets are negated so that the power and

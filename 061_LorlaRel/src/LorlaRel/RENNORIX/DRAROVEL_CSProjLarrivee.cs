@@ -50,9 +50,9 @@ namespace LorlaRel.RENNORIX
 
             // x scales longitude by (1 + sqrt(cos phi)) / 2: 1 at the equator and 0.5 at a pole,
             // for example lam 1 at phi 0 gives x 1.
-            double x = 0.5 * lam * (1.0 + __Global.Sqrt(__Global.Cos(phi)));
+            double x = 0.5 * lam * (1.0 + LorlaRel.RTL.__Global.Sqrt(LorlaRel.RTL.__Global.Cos(phi)));
             // Along the equator y stays 0, because phi is 0 whatever the longitude.
-            double y = phi / (__Global.Cos(0.5 * phi) * __Global.Cos(lam / 6.0));
+            double y = phi / (LorlaRel.RTL.__Global.Cos(0.5 * phi) * LorlaRel.RTL.__Global.Cos(lam / 6.0));
 
             projectPost(ref _coords, x, y); 
         }

@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
             // A latitude of origin within 1e-10 of ±π/2 is treated as a pole, so the oblique
             // formulas are never used with cosph0 near zero.
             if (
-                __Global.Abs(__Global.Abs(S5Pq) - __Global.PI_2) <= 1e-10
+                LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - __Global.PI_2) <= 1e-10
             )
             {
                 if (S5Pq < 0)
@@ -43,12 +43,12 @@ namespace LorlaRel.RENNORIX
                     mode = 0;
             }
             else if (
-                __Global.Abs(S5Pq) > 1e-10
+                LorlaRel.RTL.__Global.Abs(S5Pq) > 1e-10
             )
             {
                 // sinph0 and cosph0 are set only in oblique mode; the other modes never read them.
                 mode = 3;
-                __Global.SinCos(S5Pq, ref sinph0, ref cosph0);
+                LorlaRel.RTL.__Global.SinCos(S5Pq, ref sinph0, ref cosph0);
             }
             else
             {
@@ -121,41 +121,41 @@ namespace LorlaRel.RENNORIX
                 return;
             }
 
-            cosphi = __Global.Cos(phi);
+            cosphi = LorlaRel.RTL.__Global.Cos(phi);
 
-            vx = cosphi * __Global.Sin(lam);
+            vx = cosphi * LorlaRel.RTL.__Global.Sin(lam);
 
             switch (mode)
             {
                 case 3:
-                    double sinphi = __Global.Sin(phi);
+                    double sinphi = LorlaRel.RTL.__Global.Sin(phi);
 
                     // This sum is the cosine of the angular distance from the projection centre;
                     // below zero the point lies on the far hemisphere. The 1e-10 tolerance keeps
                     // points on the horizon itself.
-                    if (sinph0 * sinphi + cosph0 * cosphi * __Global.Cos(lam) < -(1e-10))
+                    if (sinph0 * sinphi + cosph0 * cosphi * LorlaRel.RTL.__Global.Cos(lam) < -(1e-10))
                     {
                         FError = 100; // outside of projection boundary
                         projectPost(ref _coords, 1.7e+308, 1.7e+308);
                         return;
                     }
-                    vy = (cosph0 * sinphi) - (sinph0 * cosphi * __Global.Cos(lam));
+                    vy = (cosph0 * sinphi) - (sinph0 * cosphi * LorlaRel.RTL.__Global.Cos(lam));
                     break;
                 case 2:
                     // In equatorial mode the centre is at latitude 0, so the angular distance test
                     // reduces to cos(phi)·cos(lam).
-                    if ((cosphi * __Global.Cos(lam)) < -(1e-10))
+                    if ((cosphi * LorlaRel.RTL.__Global.Cos(lam)) < -(1e-10))
                     {
                         FError = 100; // outside of projection boundary
                         projectPost(ref _coords, 1.7e+308, 1.7e+308);
                         return;
                     }
-                    vy = __Global.Sin(phi);
+                    vy = LorlaRel.RTL.__Global.Sin(phi);
                     break;
 
                 case 1:
                 case 0:
-                    double coslam = __Global.Cos(lam);
+                    double coslam = LorlaRel.RTL.__Global.Cos(lam);
                     // At the north pole y runs opposite to cos(lam), so it is negated; the south
                     // pole keeps it as it is.
                     if (mode == 0)
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 
                     // A point more than π/2 in latitude from the pole (plus 1e-10) is behind the
                     // globe.
-                    if (__Global.Abs(phi - S5Pq) > (__Global.PI_2 + (1e-10)))
+                    if (LorlaRel.RTL.__Global.Abs(phi - S5Pq) > (__Global.PI_2 + (1e-10)))
                     {
                         FError = 100; // outside of projection boundary
                         projectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
 
             unprojectPre(_coords, ref x, ref y);
 
-            rh = __Global.Hypot(x, y);
+            rh = LorlaRel.RTL.__Global.Hypot(x, y);
 
             z = rh;
             // A radius above 1 lies off the unit disc. Up to 1e-10 over is clamped to 1 so
@@ -206,11 +206,11 @@ namespace LorlaRel.RENNORIX
                 z = 1;
             }
 
-            sinz = __Global.Sqrt(1.0 - z * z);
+            sinz = LorlaRel.RTL.__Global.Sqrt(1.0 - z * z);
 
             // At the centre the longitude is undefined, so the origin latitude and longitude 0 are
             // returned.
-            if (__Global.Abs(rh) <= 1e-10)
+            if (LorlaRel.RTL.__Global.Abs(rh) <= 1e-10)
             {
                 phi = S5Pq;
                 lam = 0;
@@ -223,10 +223,10 @@ namespace LorlaRel.RENNORIX
 
                         // Undoes the sign flip applied to y for the north pole in Project3D_Ref.
                         y = -y;
-                        phi = __Global.ArcCos(z);
+                        phi = LorlaRel.RTL.__Global.ArcCos(z);
                         break;
                     case 1: // south pole
-                        phi = -__Global.ArcCos(z);
+                        phi = -LorlaRel.RTL.__Global.ArcCos(z);
                         break;
                     case 2: // equatorial
                     case 3: // oblique
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX
                         }
                         // Rounding can push the sine slightly past ±1, so it is clamped to ±π/2
                         // rather than passed to ArcSin.
-                        if (__Global.Abs(phi) >= 1)
+                        if (LorlaRel.RTL.__Global.Abs(phi) >= 1)
                         {
                             if (phi < 0)
                                 phi = -__Global.PI_2;
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
                                 phi = __Global.PI_2;
                         }
                         else
-                            phi = __Global.ArcSin(phi);
+                            phi = LorlaRel.RTL.__Global.ArcSin(phi);
                         break;
                     default:
                         phi = 0.0;
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
                         lam = (__Global.PI_2);
                 }
                 else
-                    lam = __Global.ArcTan2(x, y);
+                    lam = LorlaRel.RTL.__Global.ArcTan2(x, y);
             }
 
             unprojectPost(ref _coords, lam, phi);

@@ -20,7 +20,7 @@ namespace LorlaRel.RENNORIX
             if (O5Rz != 0)
             {
                 en = N5R9(O5Rz);
-                ml0 = H5Rj(S5Pq, __Global.Sin(S5Pq), __Global.Cos(S5Pq), en);
+                ml0 = H5Rj(S5Pq, LorlaRel.RTL.__Global.Sin(S5Pq), LorlaRel.RTL.__Global.Cos(S5Pq), en);
             }            
             else
             {
@@ -90,27 +90,27 @@ namespace LorlaRel.RENNORIX
             {
                 // On the equator the cones become a straight line, so x is simply the longitude
                 // and y is the offset from the origin latitude.
-                if (__Global.Abs(phi) <= (1e-10))
+                if (LorlaRel.RTL.__Global.Abs(phi) <= (1e-10))
                 {
                     vx = lam;
                     vy = -ml0;
                     projectPost(ref _coords, vx, vy);
                     return;
                 }
-                __Global.SinCos(phi, ref sinph, ref cosph);
+                LorlaRel.RTL.__Global.SinCos(phi, ref sinph, ref cosph);
                 // Dividing by sinph is safe because the equator was handled above; ml is forced to
                 // 0 where cos is near zero, at the poles.
-                if (__Global.Abs(cosph) > (1e-10))
+                if (LorlaRel.RTL.__Global.Abs(cosph) > (1e-10))
                     ml = p5Ra(sinph, cosph, O5Rz) / sinph;
                 else
                     ml = 0;
                 // Scales the longitude by the sine of latitude to give the angle around the cone;
                 // vx and vy use the scaled value.
                 lam *= sinph;
-                vx = ml * __Global.Sin(lam);
-                vy = H5Rj(phi, sinph, cosph, en) - ml0 + ml * (1 - __Global.Cos(lam));
+                vx = ml * LorlaRel.RTL.__Global.Sin(lam);
+                vy = H5Rj(phi, sinph, cosph, en) - ml0 + ml * (1 - LorlaRel.RTL.__Global.Cos(lam));
             }
-            else if (__Global.Abs(phi) <= (1e-10))
+            else if (LorlaRel.RTL.__Global.Abs(phi) <= (1e-10))
             {
                 vx = lam;
                 vy = ml0;
@@ -121,11 +121,11 @@ namespace LorlaRel.RENNORIX
             {
                 // phi is not near zero here, so Tan(phi) is never zero, but cot stays large close
                 // to the equator.
-                double cot = 1.0 / __Global.Tan(phi);
-                double E = lam * __Global.Sin(phi);
+                double cot = 1.0 / LorlaRel.RTL.__Global.Tan(phi);
+                double E = lam * LorlaRel.RTL.__Global.Sin(phi);
 
-                vx = __Global.Sin(E) * cot;
-                vy = phi - S5Pq + cot * (1 - __Global.Cos(E));
+                vx = LorlaRel.RTL.__Global.Sin(E) * cot;
+                vy = phi - S5Pq + cot * (1 - LorlaRel.RTL.__Global.Cos(E));
             }
 
             projectPost(ref _coords, vx, vy);
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
                 // The northing is turned back into meridian distance measured from the equator by
                 // adding ml0.
                 phi += ml0;
-                if (__Global.Abs(phi) <= (1e-10))
+                if (LorlaRel.RTL.__Global.Abs(phi) <= (1e-10))
                 {
                     phip = lam;
                     phi = 0.0;
@@ -163,24 +163,24 @@ namespace LorlaRel.RENNORIX
                     while ((j) > 0)
                     {
                         j = j - 1;
-                        __Global.SinCos(lp, ref s2s, ref sc);
+                        LorlaRel.RTL.__Global.SinCos(lp, ref s2s, ref sc);
                         E = s2s * sc;
                         // A cosine near zero means the estimate has reached a pole, where B and
                         // the step would divide by zero.
-                        if (__Global.Abs(sc) < (1e-12))
+                        if (LorlaRel.RTL.__Global.Abs(sc) < (1e-12))
                         {
                             FError = 100;
                             unprojectPost(ref _coords, 1.7e+308, 1.7e+308);
                             return;
                         }
-                        tmp_r = __Global.Sqrt(1.0 - O5Rz * s2s * s2s);
+                        tmp_r = LorlaRel.RTL.__Global.Sqrt(1.0 - O5Rz * s2s * s2s);
                         B = s2s * tmp_r / sc;
                         mlp = H5Rj(lp, s2s, sc, en);
                         C = mlp * mlp + ml;
                         tmp_r = H5P5 / (tmp_r * tmp_r * tmp_r);
                         dphi = (mlp + mlp + B * C - 2 * phi * (B * mlp + 1)) / (O5Rz * E * (C - 2 * phi * mlp) / B + 2 * (phi - mlp) * (B * tmp_r - 1 / E) - tmp_r - tmp_r);
                         lp += dphi;
-                        if (__Global.Abs(dphi) <= (1e-12))
+                        if (LorlaRel.RTL.__Global.Abs(dphi) <= (1e-12))
                             break;
                     }
                     // j reaches 0 only when no step converged; a break on the last pass leaves j
@@ -191,17 +191,17 @@ namespace LorlaRel.RENNORIX
                         unprojectPost(ref _coords, 1.7e+308, 1.7e+308);
                         return;
                     }
-                    B = __Global.Sin(lp);
+                    B = LorlaRel.RTL.__Global.Sin(lp);
                     // Recovers longitude from the converged latitude, including the ellipsoid
                     // correction term.
-                    phip = __Global.ArcSin(lam * __Global.Tan(lp) * __Global.Sqrt(1.0 - O5Rz * B * B)) / __Global.Sin(lp);
+                    phip = LorlaRel.RTL.__Global.ArcSin(lam * LorlaRel.RTL.__Global.Tan(lp) * LorlaRel.RTL.__Global.Sqrt(1.0 - O5Rz * B * B)) / LorlaRel.RTL.__Global.Sin(lp);
                     phi = lp;
                 }
             }
             else
             {
                 phi = S5Pq + phi;
-                if (__Global.Abs(phi) <= (1e-10))
+                if (LorlaRel.RTL.__Global.Abs(phi) <= (1e-10))
                 {
                     phip = lam;
                     phi = 0.0;
@@ -215,11 +215,11 @@ namespace LorlaRel.RENNORIX
                     while ((j) > 0)
                     {
                         j = j - 1;
-                        cot = __Global.Tan(lp);
+                        cot = LorlaRel.RTL.__Global.Tan(lp);
                         dphi = (phi * (lp * cot + 1) - lp - .5 * (lp * lp + Ba) * cot) /
                                 ((lp - phi) / cot - 1);
                         lp -= dphi;
-                        if (__Global.Abs(dphi) < (1e-10))
+                        if (LorlaRel.RTL.__Global.Abs(dphi) < (1e-10))
                             break;
                     }
                     if (j == 0)
@@ -228,7 +228,7 @@ namespace LorlaRel.RENNORIX
                         unprojectPost(ref _coords, 1.7e+308, 1.7e+308);
                         return;
                     }
-                    phip = __Global.ArcSin(lam * __Global.Tan(lp)) / __Global.Sin(lp);
+                    phip = LorlaRel.RTL.__Global.ArcSin(lam * LorlaRel.RTL.__Global.Tan(lp)) / LorlaRel.RTL.__Global.Sin(lp);
                     phi = lp;
                 }
             }

@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX
 
                     if( FEcc != 0.0 )
                     {
-                        __Global.SinCos( t, ref sVar, ref sVar2 ) ;
+                        LorlaRel.RTL.__Global.SinCos( t, ref sVar, ref sVar2 ) ;
                         y = eqDmlf( t, sVar, sVar2, FEn ) ;
                         // On the ellipsoid, x is longitude times the parallel radius, cos(t) /
                         // sqrt(1 - FEcc·sin²(t)).

@@ -652,7 +652,7 @@ namespace LorlaRel.RENNORIX
 
             // The suffix test is case-insensitive, so "abc_TO_wgs_84" keeps its name and "abc"
             // becomes "abc_to_WGS_84".
-            if (__Global.Pos(__Global.UpperCase("_to_WGS_84"), __Global.UpperCase(_wkt)) < 0)
+            if (LorlaRel.RTL.__Global.Pos(LorlaRel.RTL.__Global.UpperCase("_to_WGS_84"), LorlaRel.RTL.__Global.UpperCase(_wkt)) < 0)
                 _wkt = _wkt + "_to_WGS_84";
 
             // Created with EPSG -1 so it can never collide with a real EPSG code.
@@ -660,7 +660,7 @@ namespace LorlaRel.RENNORIX
 
             // The name is checked again on the stored object because Add passes it through
             // uniqueWkt first, and the suffix is then written straight into FWKT.
-            if (__Global.Pos(__Global.UpperCase("_to_WGS_84"), __Global.UpperCase(t_new.WKT)) < 0)
+            if (LorlaRel.RTL.__Global.Pos(LorlaRel.RTL.__Global.UpperCase("_to_WGS_84"), LorlaRel.RTL.__Global.UpperCase(t_new.WKT)) < 0)
                 t_new.FWKT = t_new.WKT + "_to_WGS_84";
 
             return t_new;

@@ -51,7 +51,7 @@ namespace LorlaRel.RENNORIX
                     GdiBrush   = new T_Brush();
                     // The font resolution is taken from the canvas DPI, rounded, so point sizes
                     // map to pixel heights for this surface; e.g. a DpiX of 96.0 gives 96.
-                    GdiFont    = new T_Font((int)__Global.TruncS(Math.Round(Canvas.DpiX, 0)));
+                    GdiFont    = new T_Font((int)LorlaRel.RTL.__Global.TruncS(Math.Round(Canvas.DpiX, 0)));
                     clipRegion = null;
                     oldMatrix  = null;
                     // Transparency starts at 100 and pen and brush use starts enabled.
@@ -355,7 +355,7 @@ namespace LorlaRel.RENNORIX
                     fLineCap       = DRAROVEL_LineCap.Round ;
                     fLineJoin      = DRAROVEL_LineJoin.Round ;
                     fBitmap        = null;
-                    fBitmapOrigin  = __Global.Point(0, 0);
+                    fBitmapOrigin  = LorlaRel.RTL.__Global.Point(0, 0);
                     fToolPen       = null ;
                     fChanged       = false ;
             }
@@ -527,7 +527,7 @@ namespace LorlaRel.RENNORIX
                         }
                         // Hatch lines are drawn in the pen colour over a transparent background,
                         // so only the lines themselves are painted.
-                        b = new HatchBrush( hs,  __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent  ) ;
+                        b = new HatchBrush( hs,  LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent  ) ;
                         try {
                             fToolPen = new Pen( b, fWidth ) ;
                         } finally {
@@ -535,7 +535,7 @@ namespace LorlaRel.RENNORIX
                         }
                     }
                     else {
-                        fToolPen = new Pen( __Global.WinFormsColor( fColor ), fWidth );
+                        fToolPen = new Pen( LorlaRel.RTL.__Global.WinFormsColor( fColor ), fWidth );
                     }
                 }//else
 
@@ -758,43 +758,43 @@ namespace LorlaRel.RENNORIX
 
                 if ( fStyle == DRAROVEL_BrushStyle.Solid )
                 {
-                    fBrush = new SolidBrush( __Global.WinFormsColor( fColor ) );
+                    fBrush = new SolidBrush( LorlaRel.RTL.__Global.WinFormsColor( fColor ) );
                     return;
                 }
 
                 if ( fStyle == DRAROVEL_BrushStyle.Horizontal )
                 {
-                    fBrush = new HatchBrush(HatchStyle.Horizontal, __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
+                    fBrush = new HatchBrush(HatchStyle.Horizontal, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
                 }
 
                 if ( fStyle == DRAROVEL_BrushStyle.Vertical )
                 {
-                    fBrush = new HatchBrush(HatchStyle.Vertical, __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
+                    fBrush = new HatchBrush(HatchStyle.Vertical, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
                 }
 
                 if ( fStyle == DRAROVEL_BrushStyle.FDiagonal )
                 {
-                    fBrush = new HatchBrush(HatchStyle.ForwardDiagonal, __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
+                    fBrush = new HatchBrush(HatchStyle.ForwardDiagonal, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
                 }
 
                 if ( fStyle == DRAROVEL_BrushStyle.BDiagonal )
                 {
-                    fBrush = new HatchBrush(HatchStyle.BackwardDiagonal, __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
+                    fBrush = new HatchBrush(HatchStyle.BackwardDiagonal, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
                 }
 
                 if ( fStyle == DRAROVEL_BrushStyle.Cross )
                 {
-                    fBrush = new HatchBrush(HatchStyle.Cross, __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
+                    fBrush = new HatchBrush(HatchStyle.Cross, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
                 }
 
                 if ( fStyle == DRAROVEL_BrushStyle.DiagonalCross )
                 {
-                    fBrush = new HatchBrush(HatchStyle.DiagonalCross, __Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
+                    fBrush = new HatchBrush(HatchStyle.DiagonalCross, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
                 }
 
@@ -836,7 +836,7 @@ namespace LorlaRel.RENNORIX
                     fPixelsPerInch   = _pixelsPerInch ;
                     // Height is kept as a negative pixel count derived from an 8 point size; e.g.
                     // at 96 DPI, MulDiv(8, 96, 72) is 11, stored as -11.
-                    fCharHeight      = -__Global.MulDiv(8, fPixelsPerInch, 72) ;
+                    fCharHeight      = -LorlaRel.RTL.__Global.MulDiv(8, fPixelsPerInch, 72) ;
                     fOrientation     = 0 ;
                     fFontStyle       = DRAROVEL_FontStyle.None ;
                     fChanged         = false ;
@@ -874,7 +874,7 @@ namespace LorlaRel.RENNORIX
                          )
             {
                 // An empty name is ignored, so the font always keeps a usable face name.
-                if( __Global.IsStringEmpty (_name ) )
+                if( LorlaRel.RTL.__Global.IsStringEmpty (_name ) )
                     return ;
 
                 if( fFontName != _name )
@@ -920,7 +920,7 @@ namespace LorlaRel.RENNORIX
             {
                 // Converts the negative pixel height back to points; e.g. -11 at 96 DPI gives 8
                 // after rounding.
-                return -__Global.MulDiv(fCharHeight, 72, fPixelsPerInch );
+                return -LorlaRel.RTL.__Global.MulDiv(fCharHeight, 72, fPixelsPerInch );
             }
 
             protected void fset_Size(
@@ -930,7 +930,7 @@ namespace LorlaRel.RENNORIX
                 // A size of zero gives a height of zero, and the change is flagged only when the
                 // derived height differs, so two sizes that round to the same pixel height do not
                 // cause a rebuild.
-                int charHeight = -__Global.MulDiv(_size, fPixelsPerInch, 72);
+                int charHeight = -LorlaRel.RTL.__Global.MulDiv(_size, fPixelsPerInch, 72);
                 if( fCharHeight != charHeight )
                 {
                     fCharHeight = charHeight;
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX
                     // its point size and only its pixel height is recomputed for the new DPI.
                     iSize = Size;
                     fPixelsPerInch = _pixelsPerInch;
-                    fCharHeight = -__Global.MulDiv( iSize, fPixelsPerInch, 72 ) ;
+                    fCharHeight = -LorlaRel.RTL.__Global.MulDiv( iSize, fPixelsPerInch, 72 ) ;
                     fChanged = true ;
                 }
             }
@@ -1118,7 +1118,7 @@ namespace LorlaRel.RENNORIX
                     // The point size is recovered from the pixel height and then scaled; e.g.
                     // fCharHeight -11 at 96 DPI gives 8 points, and a factor of 1.5 gives 12.
                     fRealFont =
-                        new Font(this.Name, - __Global.MulDiv(fCharHeight, 72, fPixelsPerInch) * _factor, fs, GraphicsUnit.Point );
+                        new Font(this.Name, - LorlaRel.RTL.__Global.MulDiv(fCharHeight, 72, fPixelsPerInch) * _factor, fs, GraphicsUnit.Point );
                 }
                 catch( Exception )
                 {
@@ -1152,7 +1152,7 @@ namespace LorlaRel.RENNORIX
                                 this.Style = DRAROVEL_FontStyle.Bold | DRAROVEL_FontStyle.Italic;
                             }
                             dObj = fRealFont ; __Global.FreeObject(ref dObj) ; fRealFont = (Font)dObj ;
-                            fRealFont = new Font(this.Name, - __Global.MulDiv(fCharHeight, 72, fPixelsPerInch) * _factor, fs, GraphicsUnit.Point );
+                            fRealFont = new Font(this.Name, - LorlaRel.RTL.__Global.MulDiv(fCharHeight, 72, fPixelsPerInch) * _factor, fs, GraphicsUnit.Point );
                         }
                         finally
                         {

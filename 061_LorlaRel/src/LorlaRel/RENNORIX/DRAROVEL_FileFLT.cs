@@ -99,8 +99,8 @@ namespace LorlaRel.RENNORIX
 				// the extent height so that the cells stay square and the header matches the file
 				// size.
 				double res = ( _ext.XMax - _ext.XMin ) / _width ;
-				if( __Global.RoundS( (_ext.YMax - _ext.YMin) / res ) != height )
-					height = (int)__Global.RoundS( (_ext.YMax - _ext.YMin) / res ) ;
+				if( LorlaRel.RTL.__Global.RoundS( (_ext.YMax - _ext.YMin) / res ) != height )
+					height = (int)LorlaRel.RTL.__Global.RoundS( (_ext.YMax - _ext.YMin) / res ) ;
 				// No-data marker written to the header. Cells the caller never writes stay zero,
 				// not this value.
 				double noval = -99999;
@@ -112,15 +112,15 @@ namespace LorlaRel.RENNORIX
 				TStringList strings = new TStringList();
 				try
 				{
-					strings.Text=__Global.Format(
+					strings.Text=LorlaRel.RTL.__Global.Format(
 						"NCOLS        %d\r\nNROWS        %d\r\nXLLCORNER    %s\r\nYLLCORNER    %s\r\nCELLSIZE     %s\r\nNODATA_VALUE %s\r\nBYTEORDER LSBFIRST",
 						new object[] {
 						_width,
 						 height,
-						__Global.DotFloatToStr( _ext.XMin ),
-						__Global.DotFloatToStr( _ext.YMin ),
-						__Global.DotFloatToStr( res ),
-						__Global.DotFloatToStr( noval ) } );
+						LorlaRel.RTL.__Global.DotFloatToStr( _ext.XMin ),
+						LorlaRel.RTL.__Global.DotFloatToStr( _ext.YMin ),
+						LorlaRel.RTL.__Global.DotFloatToStr( res ),
+						LorlaRel.RTL.__Global.DotFloatToStr( noval ) } );
 					// The header sits next to the data file under the same name with a .hdr
 					// extension; BYTEORDER LSBFIRST matches BitConverter's little-endian output on
 					// the usual platforms.

@@ -119,7 +119,7 @@ namespace LorlaRel.RENNORIX
 
       // The default library name is used only when no path has been set. After the first
       // successful load the result is cached, and later changes to DLLPath are ignored.
-      if ( __Global.IsStringEmpty( sDLLPath ) )
+      if ( LorlaRel.RTL.__Global.IsStringEmpty( sDLLPath ) )
         sDLLPath = "gdal300.dll";
 
       GDAL = new DRAROVEL_LibraryGDAL();
@@ -172,7 +172,7 @@ namespace LorlaRel.RENNORIX
               continue;
 
             ext = "." + driver.GetExtension();
-            if ( __Global.CompareText( ext, _ext ) == 0 )
+            if ( LorlaRel.RTL.__Global.CompareText( ext, _ext ) == 0 )
             {
               result = driver.GetShortName();
               return result;
@@ -195,27 +195,27 @@ namespace LorlaRel.RENNORIX
 
       // This fallback covers extensions that no driver reports as its primary one. An empty result
       // stays empty when nothing matches.
-      if ( __Global.IsStringEmpty( result ) )
+      if ( LorlaRel.RTL.__Global.IsStringEmpty( result ) )
       {
-        if ( __Global.CompareText( ".tiff", _ext ) == 0 )
+        if ( LorlaRel.RTL.__Global.CompareText( ".tiff", _ext ) == 0 )
           result = "GTiff";
-        else if ( __Global.CompareText( ".ovr", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".ovr", _ext ) == 0 )
           result = "VRT";
-        else if ( __Global.CompareText( ".jpeg", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".jpeg", _ext ) == 0 )
           result = "JPEG";
-        else if ( __Global.CompareText( ".j2k", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".j2k", _ext ) == 0 )
           result = "JPEG2000";
-        else if ( __Global.CompareText( ".dem", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".dem", _ext ) == 0 )
           result = "USGSDEM";
-        else if ( __Global.CompareText( ".dt0", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".dt0", _ext ) == 0 )
           result = "DTED";
-        else if ( __Global.CompareText( ".sid", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".sid", _ext ) == 0 )
           result = "MrSID";
-        else if ( __Global.CompareText( ".bil", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".bil", _ext ) == 0 )
           result = "EHdr";
-        else if ( __Global.CompareText( ".adf", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".adf", _ext ) == 0 )
           result = "AIG";
-        else if ( __Global.CompareText( ".hdf", _ext ) == 0 )
+        else if ( LorlaRel.RTL.__Global.CompareText( ".hdf", _ext ) == 0 )
           result = "HDF4";
       }
 
@@ -261,7 +261,7 @@ namespace LorlaRel.RENNORIX
       // returning false, so callers only see false for driver or creation failures.
       if ( !( ds as DRAROVEL_LibraryGDALDataset ).SetExtent( Width, Height, FExtent, FCS ) )
         throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEWRITE ) + "\r\n" +
-          __Global.Format( "%s", ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
+          LorlaRel.RTL.__Global.Format( "%s", ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
           this.Path, 0
         );
 
@@ -564,12 +564,12 @@ namespace LorlaRel.RENNORIX
                                         GDAL as DRAROVEL_LibraryGDAL );
       if ( !( ds as DRAROVEL_LibraryGDALDataset ).Loaded() )
         throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ) + "\r\n" +
-                                  __Global.Format( "%s",
+                                  LorlaRel.RTL.__Global.Format( "%s",
                                                 ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
                                   Path, 0
                                 );
 
-      if ( !__Global.IsStringEmpty( sSubDataset ) )
+      if ( !LorlaRel.RTL.__Global.IsStringEmpty( sSubDataset ) )
       {
         // The subdataset list holds NAME=value pairs. Each value is reduced to its third colon
         // token before being compared with sSubDataset without regard to case. The dataset is
@@ -582,7 +582,7 @@ namespace LorlaRel.RENNORIX
             for ( int i = 0; i <= pTemp.Count - 1; i++ )
             {
               subDs = DLLNameFromSubDataset( pTemp.get_ValueFromIndex( i ) ) ;
-              if ( __Global.CompareText( subDs , sSubDataset ) == 0 )
+              if ( LorlaRel.RTL.__Global.CompareText( subDs , sSubDataset ) == 0 )
               {
                 // The parent dataset is freed before the subdataset is opened, so ds never keeps
                 // two native handles at once. If no entry matches, the parent dataset stays open.
@@ -593,7 +593,7 @@ namespace LorlaRel.RENNORIX
                                                   GDAL as DRAROVEL_LibraryGDAL );
                 if ( !( ds as DRAROVEL_LibraryGDALDataset ).Loaded() )
                   throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ) + "\r\n" +
-                                            __Global.Format( "%s",
+                                            LorlaRel.RTL.__Global.Format( "%s",
                                                 ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
                                             sSubDataset, 0
                                           );
@@ -671,7 +671,7 @@ namespace LorlaRel.RENNORIX
       ext = __Global.GetFileExt( FPath ) ;
       drv = defaultDriver( ext );
 
-      if ( !__Global.IsStringEmpty(drv))
+      if ( !LorlaRel.RTL.__Global.IsStringEmpty(drv))
       {
         driver = new DRAROVEL_LibraryGDALDriver( drv, GDAL as DRAROVEL_LibraryGDAL );
         try
@@ -769,9 +769,9 @@ namespace LorlaRel.RENNORIX
       _xSize = _ds.Width;
       _ySize = _ds.Height;
 
-      if ( !__Global.IsStringEmpty( _ds.Projection ) )
+      if ( !LorlaRel.RTL.__Global.IsStringEmpty( _ds.Projection ) )
         _csWkt = _ds.Projection;
-      else if ( !__Global.IsStringEmpty( _ds.ProjectionRef() ) )
+      else if ( !LorlaRel.RTL.__Global.IsStringEmpty( _ds.ProjectionRef() ) )
         _csWkt = _ds.ProjectionRef() ;
       else
         _csWkt = "";
@@ -1207,7 +1207,7 @@ namespace LorlaRel.RENNORIX
       IntPtr hds;
       bool result;
 
-      if ( __Global.IsStringEmpty( sDLLPath ) )
+      if ( LorlaRel.RTL.__Global.IsStringEmpty( sDLLPath ) )
         sDLLPath = "gdal300.dll";
 
       // This uses its own library instance and frees it afterwards. It therefore does not set
@@ -1279,7 +1279,7 @@ namespace LorlaRel.RENNORIX
                 mode = "rw";
 
               // The item object holds the driver's CanCreate result as a boxed bool.
-              result.AddObject( __Global.Format( "[%s] %s (.%s | %s)",
+              result.AddObject( LorlaRel.RTL.__Global.Format( "[%s] %s (.%s | %s)",
                                                  new object[] { driver.GetShortName(),
                                                                 driver.LongName,
                                                                 driver.GetExtension(),
@@ -1450,7 +1450,7 @@ namespace LorlaRel.RENNORIX
           DRAROVEL_LibraryGDAL.GDALClose( hds );
         else
           throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEWRITE ) + "\r\n" +
-                                    __Global.Format( "%s",
+                                    LorlaRel.RTL.__Global.Format( "%s",
                                                   ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
                                     Path, 0
                                   );

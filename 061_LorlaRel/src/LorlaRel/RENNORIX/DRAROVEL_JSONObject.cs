@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX
                 case DRAROVEL_JSONType.Null: return "";
                 case DRAROVEL_JSONType.Boolean: return (bool)FValue ? "true" : "false";
                 case DRAROVEL_JSONType.Int: return ((long)FValue).ToString(CultureInfo.InvariantCulture);
-                case DRAROVEL_JSONType.Double: return __Global.DotFloatToStr((double)FValue);
+                case DRAROVEL_JSONType.Double: return LorlaRel.RTL.__Global.DotFloatToStr((double)FValue);
                 case DRAROVEL_JSONType.String: return (string)FValue;
                 default: return ToString();
             }

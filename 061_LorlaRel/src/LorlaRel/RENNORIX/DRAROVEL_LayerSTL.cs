@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
             // When source and target are the same file, the source scope is cleared for the export
             // and restored in the finally block, so the loop sees every shape of the file being
             // rewritten.
-            var reset_scope = __Global.CompareText( __Global.GetPathAbsolute( "", Path ), __Global.GetPathAbsolute( "", _layer.Path ) ) == 0 ;
+            var reset_scope = LorlaRel.RTL.__Global.CompareText( __Global.GetPathAbsolute( "", Path ), __Global.GetPathAbsolute( "", _layer.Path ) ) == 0 ;
             var ext = __Global.GisCommonExtent( _layer.Extent, _extent ) ;
 
             TWriteState au_stl = new TWriteState();
@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
               throw new EGIS_Exception(
                                         __Global._rsrc( GIS_RS.GIS_RS_ERR_FILEWRITE ),
                                         __Global.GetTemporaryName( Path ),
-                                        __Global.GetLastError()
+                                        LorlaRel.RTL.__Global.GetLastError()
                                       ) ;
             }
             // Binary layout: an 80-byte header, then a 4-byte face count, then 50 bytes per face.
@@ -172,29 +172,29 @@ namespace LorlaRel.RENNORIX
                 // A cancelled export deletes the temporary file, so the existing target and its
                 // backup stay as they were.
                 au_stl.shape_file                 = __Global.FreeObject( au_stl.shape_file );
-                __Global.DeleteFile( __Global.GetTemporaryName( Path ) );
+                LorlaRel.RTL.__Global.DeleteFile( __Global.GetTemporaryName( Path ) );
               }
               else
               {
                 au_stl.shape_file                 = __Global.FreeObject( au_stl.shape_file );
                 // Any old backup is removed first so the rename of the current file to the backup
                 // name does not clash with it.
-                __Global.DeleteFile( __Global.GetBackupName( Path ) ) ;
-                __Global.RenameFile( Path, __Global.GetBackupName( Path ) ) ;
+                LorlaRel.RTL.__Global.DeleteFile( __Global.GetBackupName( Path ) ) ;
+                LorlaRel.RTL.__Global.RenameFile( Path, __Global.GetBackupName( Path ) ) ;
                 try
                 {
-                  if (!__Global.RenameFile(__Global.GetTemporaryName(Path), Path))
+                  if (!LorlaRel.RTL.__Global.RenameFile(__Global.GetTemporaryName(Path), Path))
                     throw new EGIS_Exception(
                                               __Global._rsrc(GIS_RS.GIS_RS_ERR_FILEWRITE),
                                               Path,
-                                              __Global.GetLastError()
+                                              LorlaRel.RTL.__Global.GetLastError()
                                             );
                 }
                 catch
                 {
                   // If the temporary file cannot take the final name, the backup is renamed back
                   // so the original file is restored before the error is rethrown.
-                  __Global.RenameFile( __Global.GetBackupName( Path ), Path ) ;
+                  LorlaRel.RTL.__Global.RenameFile( __Global.GetBackupName( Path ), Path ) ;
                   throw ;
                 }
               }
@@ -305,8 +305,8 @@ namespace LorlaRel.RENNORIX
                 if ( pc == 5 ) break ;
               }
               while (true) ;
-              hdr = __Global.Trim( hdr ) ;
-              if ( __Global.UpperCase(hdr) == "SOLID" )
+              hdr = LorlaRel.RTL.__Global.Trim( hdr ) ;
+              if ( LorlaRel.RTL.__Global.UpperCase(hdr) == "SOLID" )
                 FIsBinary = false ;
             }
         }
@@ -326,7 +326,7 @@ namespace LorlaRel.RENNORIX
           DefaultShapeType = DRAROVEL_ShapeType.MultiPatch ;
           DefaultDimension = DRAROVEL_DimensionType.XYZM ;
 
-          if ( !__Global.IsStringEmpty( Path ) )
+          if ( !LorlaRel.RTL.__Global.IsStringEmpty( Path ) )
           {
             RaiseBusyPrepare(this, String.Format(__Global._rsrc(GIS_RS.GIS_RS_BUSY_READ), Name)) ;
             Lock() ;
@@ -403,7 +403,7 @@ namespace LorlaRel.RENNORIX
                 bool finished = false ;
                 for ( int i = 0; i != ctx.lst.Count; i++ )
                 {
-                  ctx.str = __Global.Trim( ctx.lst[i] ) ;
+                  ctx.str = LorlaRel.RTL.__Global.Trim( ctx.lst[i] ) ;
                   if ( ctx.str == "" ) continue ;
                   ctx.tkn.Execute(ctx.str, new char[] { ' ' }) ;
 
@@ -413,14 +413,14 @@ namespace LorlaRel.RENNORIX
                       // The token after "solid" becomes the layer name; a bare "solid" keeps the
                       // current name.
                       if ( ctx.tkn.Result.Count > 1 )
-                        ctx.layer.Name = __Global.Trim( ctx.tkn.Result[1] ) ;
+                        ctx.layer.Name = LorlaRel.RTL.__Global.Trim( ctx.tkn.Result[1] ) ;
                       ++state ;
                     break;
                     case 1 :
                       if ( (ctx.tkn.Result.Count == 1) ||
                            (ctx.tkn.Result.Count == 2) )
                       {
-                        if (__Global.UpperCase(ctx.tkn.Result[0]) == "ENDSOLID" )
+                        if (LorlaRel.RTL.__Global.UpperCase(ctx.tkn.Result[0]) == "ENDSOLID" )
                         {
                           finished = true ;
                           break ;
@@ -433,9 +433,9 @@ namespace LorlaRel.RENNORIX
                       // components sit at indexes 2 to 4.
                       if ( ctx.tkn.Result.Count != 5 ) return;
 
-                      ctx.sng[0] = (float)__Global.DotStrToFloat(ctx.tkn.Result[2]);
-                      ctx.sng[1] = (float)__Global.DotStrToFloat(ctx.tkn.Result[3]);
-                      ctx.sng[2] = (float)__Global.DotStrToFloat(ctx.tkn.Result[4]);
+                      ctx.sng[0] = (float)LorlaRel.RTL.__Global.DotStrToFloat(ctx.tkn.Result[2]);
+                      ctx.sng[1] = (float)LorlaRel.RTL.__Global.DotStrToFloat(ctx.tkn.Result[3]);
+                      ctx.sng[2] = (float)LorlaRel.RTL.__Global.DotStrToFloat(ctx.tkn.Result[4]);
 
                       (ctx.shp as DRAROVEL_ShapeMultiPatch).Normals.Resize(
                         (ctx.shp as DRAROVEL_ShapeMultiPatch ).Normals.NumNormals + 1
@@ -459,9 +459,9 @@ namespace LorlaRel.RENNORIX
                     case 4 :
                     case 5 :
                       if ( ctx.tkn.Result.Count != 4 ) return;
-                        ctx.pt3.X = __Global.DotStrToFloat( ctx.tkn.Result[1] ) ;
-                        ctx.pt3.Y = __Global.DotStrToFloat( ctx.tkn.Result[2] ) ;
-                        ctx.pt3.Z = __Global.DotStrToFloat( ctx.tkn.Result[3] ) ;
+                        ctx.pt3.X = LorlaRel.RTL.__Global.DotStrToFloat( ctx.tkn.Result[1] ) ;
+                        ctx.pt3.Y = LorlaRel.RTL.__Global.DotStrToFloat( ctx.tkn.Result[2] ) ;
+                        ctx.pt3.Z = LorlaRel.RTL.__Global.DotStrToFloat( ctx.tkn.Result[3] ) ;
                         ctx.shp.AddPoint3D( ctx.pt3 ) ;
 
                       ++state ;
@@ -482,9 +482,9 @@ namespace LorlaRel.RENNORIX
 
                         ctx.shp.AddPoint3D( ctx.shp.GetPoint3D( ctx.shp.GetNumParts() - 2, 2 ) );
 
-                        ctx.pt3.X = __Global.DotStrToFloat( ctx.tkn.Result[1] ) ;
-                        ctx.pt3.Y = __Global.DotStrToFloat( ctx.tkn.Result[2] ) ;
-                        ctx.pt3.Z = __Global.DotStrToFloat( ctx.tkn.Result[3] ) ;
+                        ctx.pt3.X = LorlaRel.RTL.__Global.DotStrToFloat( ctx.tkn.Result[1] ) ;
+                        ctx.pt3.Y = LorlaRel.RTL.__Global.DotStrToFloat( ctx.tkn.Result[2] ) ;
+                        ctx.pt3.Z = LorlaRel.RTL.__Global.DotStrToFloat( ctx.tkn.Result[3] ) ;
                         ctx.pt3.M = 0.0 ;
                         ctx.shp.AddPoint3D( ctx.pt3 ) ;
 

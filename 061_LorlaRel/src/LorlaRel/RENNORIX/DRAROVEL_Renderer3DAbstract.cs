@@ -535,8 +535,8 @@ namespace LorlaRel.RENNORIX
 			{
 				// dx is the column spacing. A strip within one spacing of an X edge of the extent
 				// counts as touching that edge.
-				dx = __Global.Abs((double)(_pardata[2].P.X - _pardata[0].P.X));
-				d = __Global.Abs(_pardata[0].P.X - curExt.XMin);
+				dx = LorlaRel.RTL.__Global.Abs((double)(_pardata[2].P.X - _pardata[0].P.X));
+				d = LorlaRel.RTL.__Global.Abs(_pardata[0].P.X - curExt.XMin);
 
 				if (d <= dx)
 				{
@@ -544,16 +544,16 @@ namespace LorlaRel.RENNORIX
 				}
 
 				k = _len - 2;
-				d = __Global.Abs(_pardata[k].P.X - curExt.XMax);
+				d = LorlaRel.RTL.__Global.Abs(_pardata[k].P.X - curExt.XMax);
 
 				if (d <= dx)
 				{
 					makeRightWall(ref _pardata, k);
 				}
 
-				dx = __Global.Abs((double)(_pardata[1].P.Y - _pardata[0].P.Y));
+				dx = LorlaRel.RTL.__Global.Abs((double)(_pardata[1].P.Y - _pardata[0].P.Y));
 
-				d = __Global.Abs(_pardata[1].P.Y - curExt.YMin);
+				d = LorlaRel.RTL.__Global.Abs(_pardata[1].P.Y - curExt.YMin);
 				// Differences under 0.01 are treated as an exact hit on the extent edge, to absorb
 				// float rounding.
 				if (d < 0.01)
@@ -566,7 +566,7 @@ namespace LorlaRel.RENNORIX
 					makeUpperWall(ref _pardata, k);
 				}
 
-				d = __Global.Abs(_pardata[0].P.Y - curExt.YMax);
+				d = LorlaRel.RTL.__Global.Abs(_pardata[0].P.Y - curExt.YMax);
 
 				k = _len - 2;
 				if (((_pardata[0].P.Y > curExt.YMax) && (d < dx)) || d == 0)
@@ -598,8 +598,8 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_Renderer3DVertex point, buf_point1, buf_point2;
 
-			double dx = __Global.Abs((double)(_pardata[2].P.X - _pardata[0].P.X));
-			double d = __Global.Abs(_pardata[0].P.X - normExt.XMin);
+			double dx = LorlaRel.RTL.__Global.Abs((double)(_pardata[2].P.X - _pardata[0].P.X));
+			double d = LorlaRel.RTL.__Global.Abs(_pardata[0].P.X - normExt.XMin);
 
 			if (_pardata[0].P.Z != defaultZ && _pardata[1].P.Z != defaultZ)
 			{
@@ -657,8 +657,8 @@ namespace LorlaRel.RENNORIX
 
 			k = _len;
 
-			double dx = __Global.Abs((double)(_pardata[2].P.X - _pardata[0].P.X));
-			double d = __Global.Abs(_pardata[k].P.X - normExt.XMax);
+			double dx = LorlaRel.RTL.__Global.Abs((double)(_pardata[2].P.X - _pardata[0].P.X));
+			double d = LorlaRel.RTL.__Global.Abs(_pardata[k].P.X - normExt.XMax);
 
 			if (_pardata[k].P.Z != defaultZ && _pardata[k + 1].P.Z != defaultZ)
 			{

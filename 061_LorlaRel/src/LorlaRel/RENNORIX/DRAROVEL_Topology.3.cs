@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
 
 			while ( i >= 0 ) {
 				#pragma warning disable 219
-				__Global.FreeObjectNotNil( lst[ i ] as Internal.FdA ) ;
+				LorlaRel.RTL.__Global.FreeObjectNotNil( lst[ i ] as Internal.FdA ) ;
 				#pragma warning restore 219
 				--i;
 			}
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX
 					if( (_params.ki.SptN as Internal.HdZ ).Count == 0 ) {
 						// A cached context that turns out empty cannot be used, so Abort hands
 						// control to the catch block.
-						__Global.Abort();
+						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
 
@@ -704,7 +704,7 @@ namespace LorlaRel.RENNORIX
 					(_params.ki.SptN as Internal.HdZ ).tpth();
 					_params.ki.ypPz = _params.ki.SptN;
 					if( (_params.ki.SptN as Internal.HdZ ).Count == 0 ) {
-						__Global.Abort();
+						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
 					if( _params._shpB == _params.ki.zptp ) {

@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX
               limit++;
               do {
                 pt = state.ushp.GetPoint(part, idx);
-                distSq = __Global.Sqr(pt.X - state.first_offpoint[part].X) + __Global.Sqr(pt.Y - state.first_offpoint[part].Y);
+                distSq = LorlaRel.RTL.__Global.Sqr(pt.X - state.first_offpoint[part].X) + LorlaRel.RTL.__Global.Sqr(pt.Y - state.first_offpoint[part].Y);
                 // LptX is compared with a squared distance, so it acts as a squared tolerance. The
                 // first vertex inside it wins at once; otherwise the nearest vertex found in the
                 // scan is used.
@@ -93,7 +93,7 @@ namespace LorlaRel.RENNORIX
               limit--;
               do {
                 pt = state.ushp.GetPoint(part, idx);
-                distSq = __Global.Sqr(pt.X - state.last_offpoint[part].X) + __Global.Sqr(pt.Y - state.last_offpoint[part].Y);
+                distSq = LorlaRel.RTL.__Global.Sqr(pt.X - state.last_offpoint[part].X) + LorlaRel.RTL.__Global.Sqr(pt.Y - state.last_offpoint[part].Y);
                 if (distSq < state.kp.LptX) {
                   endIdx = idx;
                   break;
@@ -209,14 +209,14 @@ namespace LorlaRel.RENNORIX
       string padded = "*********";
       System.Text.StringBuilder sb;
       string result = default(string);
-      __Global.SetLengthStr(ref result, 9);
+      LorlaRel.RTL.__Global.SetLengthStr(ref result, 9);
       sb = new System.Text.StringBuilder(padded);
       int limit;
       object obj;
       try {
         // Only the first nine characters of text are used; a shorter text leaves the remaining
         // cells as '*'.
-        pos = __Global.Min(__Global.StringLast(text), 8);
+        pos = LorlaRel.RTL.__Global.Min(LorlaRel.RTL.__Global.StringLast(text), 8);
         limit = pos;
         idx = 0;
         if (idx<=limit)
@@ -277,7 +277,7 @@ namespace LorlaRel.RENNORIX
       
       // When idx is -1 the result has length 0, so an all-'*' pattern becomes an empty string.
       if (idx < 8) {
-        __Global.SetLengthStr(ref result, idx + 1);
+        LorlaRel.RTL.__Global.SetLengthStr(ref result, idx + 1);
       }
       return result;
     }

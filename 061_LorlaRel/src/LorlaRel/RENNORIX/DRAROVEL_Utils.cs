@@ -4881,7 +4881,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             // Only the first font collection ever installed takes effect. Once
-            // __Global.FontCollection is set, later calls return here and leave it unchanged, even
+            // LorlaRel.RTL.__Global.FontCollection is set, later calls return here and leave it unchanged, even
             // when they pass a different collection.
             if( LorlaRel.RTL.__Global.FontCollection != null )
                 return;

@@ -83,8 +83,8 @@ namespace LorlaRel.RENNORIX
 					{
 						// Edge tiles are clamped to the layer size, e.g. a 1300-pixel-wide layer
 						// gives widths 512, 512 and 276.
-						var tile_width = __Global.Min( 512, a.manager.m_layer.BitWidth - i );
-						var tile_height = __Global.Min( 512, a.manager.m_layer.BitHeight - j );
+						var tile_width = LorlaRel.RTL.__Global.Min( 512, a.manager.m_layer.BitWidth - i );
+						var tile_height = LorlaRel.RTL.__Global.Min( 512, a.manager.m_layer.BitHeight - j );
 
 						// Only tiles not wholly inside the exported rectangle are filled; tiles
 						// fully inside are left for drawing.
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
 						{
 							// The lock always asks for a full 512 square, but only tile_width by
 							// tile_height pixels are written.
-							var plock = a.manager.m_layer.LockPixels( __Global.Rect( i, j, i + 512, j + 512 ), false );
+							var plock = a.manager.m_layer.LockPixels( LorlaRel.RTL.__Global.Rect( i, j, i + 512, j + 512 ), false );
 							try
 							{
 								if ( !a.manager.m_layer.IsGrid() )
@@ -194,12 +194,12 @@ namespace LorlaRel.RENNORIX
 						// Width is the smallest of the lock width plus one, the tile size and the
 						// distance to the exported rectangle's right edge, so edge tiles stop at
 						// that boundary.
-						var Width = __Global.Min( lvl.plock.Bounds.Width + 1, tw ) < ( a.tile_rect.Right - lvl.plock.Bounds.Left )
-									? __Global.Min( lvl.plock.Bounds.Width + 1, tw )
+						var Width = LorlaRel.RTL.__Global.Min( lvl.plock.Bounds.Width + 1, tw ) < ( a.tile_rect.Right - lvl.plock.Bounds.Left )
+									? LorlaRel.RTL.__Global.Min( lvl.plock.Bounds.Width + 1, tw )
 									: ( a.tile_rect.Right - lvl.plock.Bounds.Left );
 
-						var Height = __Global.Min( lvl.plock.Bounds.Height + 1, th ) < ( a.tile_rect.Bottom - lvl.plock.Bounds.Top )
-							   ? __Global.Min( lvl.plock.Bounds.Height + 1, th )
+						var Height = LorlaRel.RTL.__Global.Min( lvl.plock.Bounds.Height + 1, th ) < ( a.tile_rect.Bottom - lvl.plock.Bounds.Top )
+							   ? LorlaRel.RTL.__Global.Min( lvl.plock.Bounds.Height + 1, th )
 							   : ( a.tile_rect.Bottom - lvl.plock.Bounds.Top );
 
 						// The whole tile is copied in one block only when the lock's row stride
@@ -372,18 +372,18 @@ namespace LorlaRel.RENNORIX
 
 			var busyExit = false;
 			a.tile_rect = m_layer.MapToRasterRect( extent, null );
-			a.tile_rect = __Global.Rect( __Global.Max( 0, a.tile_rect.Left ),
-										 __Global.Max( 0, a.tile_rect.Top ),
-										 __Global.Min( m_layer.BitWidth, a.tile_rect.Right ),
-										 __Global.Min( m_layer.BitHeight, a.tile_rect.Bottom ) );
+			a.tile_rect = LorlaRel.RTL.__Global.Rect( LorlaRel.RTL.__Global.Max( 0, a.tile_rect.Left ),
+										 LorlaRel.RTL.__Global.Max( 0, a.tile_rect.Top ),
+										 LorlaRel.RTL.__Global.Min( m_layer.BitWidth, a.tile_rect.Right ),
+										 LorlaRel.RTL.__Global.Min( m_layer.BitHeight, a.tile_rect.Bottom ) );
 			// A degenerate rectangle gets a height of 512, then its width is taken from the
 			// extent's aspect ratio, e.g. a 2:1 extent gives 1024 x 512.
 			if ( a.tile_rect.Width == 0 && a.tile_rect.Height == 0 )
 				a.tile_rect.Height = 512;
 			if ( a.tile_rect.Width == 0 )
-				a.tile_rect.Width = ( int ) (__Global.RoundS( ( extent.XMax - extent.XMin ) / ( extent.YMax - extent.YMin ) * a.tile_rect.Height ));
+				a.tile_rect.Width = ( int ) (LorlaRel.RTL.__Global.RoundS( ( extent.XMax - extent.XMin ) / ( extent.YMax - extent.YMin ) * a.tile_rect.Height ));
 			if ( a.tile_rect.Height == 0 )
-				a.tile_rect.Height = ( int ) (__Global.RoundS( ( extent.YMax - extent.YMin ) / ( extent.XMax - extent.XMin ) * a.tile_rect.Width ));
+				a.tile_rect.Height = ( int ) (LorlaRel.RTL.__Global.RoundS( ( extent.YMax - extent.YMin ) / ( extent.XMax - extent.XMin ) * a.tile_rect.Width ));
 
 			var prevRestrictedMode = m_viewer.RestrictedDrag;
 			var prevExtent = m_viewer.VisibleExtent;
@@ -447,7 +447,7 @@ namespace LorlaRel.RENNORIX
 				{
 					// For tiled layers, levels are floor(log2(max(cols, rows))) + 1, e.g. 5
 					// columns gives 3 levels.
-					a.max_level = ( int ) ( __Global.TruncS( __Global.Ln( Math.Max( tcols, trows ) ) / __Global.Ln( 2 ) ) + 1 );
+					a.max_level = ( int ) ( LorlaRel.RTL.__Global.TruncS( LorlaRel.RTL.__Global.Ln( Math.Max( tcols, trows ) ) / LorlaRel.RTL.__Global.Ln( 2 ) ) + 1 );
 					// Transparent shading is used only when the layer's no-data colour is Maroon
 					// and it is not a grid image.
 					if ((m_layer.NoDataColor == DRAROVEL_Color.Maroon) && (!m_layer.IsGridImage))
@@ -458,8 +458,8 @@ namespace LorlaRel.RENNORIX
 				{
 					// This total is only used for progress reporting; each level's count is an
 					// estimate.
-					tiles_nr = ( int ) ( tiles_nr + ( ( __Global.TruncS( ( a.tile_rect.Width ) / m_tileSize / __Global.Power( 2, a.level ) ) ) + 1 ) *
-									   ( __Global.TruncS( ( a.tile_rect.Height ) / m_tileSize / __Global.Power( 2, a.level ) + 1 ) ) );
+					tiles_nr = ( int ) ( tiles_nr + ( ( LorlaRel.RTL.__Global.TruncS( ( a.tile_rect.Width ) / m_tileSize / LorlaRel.RTL.__Global.Power( 2, a.level ) ) ) + 1 ) *
+									   ( LorlaRel.RTL.__Global.TruncS( ( a.tile_rect.Height ) / m_tileSize / LorlaRel.RTL.__Global.Power( 2, a.level ) + 1 ) ) );
 				}
 
 				m_drawer.SetSize( m_tileSize, m_tileSize );
@@ -474,9 +474,9 @@ namespace LorlaRel.RENNORIX
 					// At the coarsest level one tile covers 2^(max_level-1) base tiles, so the
 					// first visible extent matches that size.
 					var tile_lng = ((extent.XMax - extent.XMin) / ((double)a.tile_rect.Width
-							/ (double)m_tileSize)) * __Global.Power(2, a.max_level - 1);
+							/ (double)m_tileSize)) * LorlaRel.RTL.__Global.Power(2, a.max_level - 1);
 					var tile_lat = ((extent.YMax - extent.YMin) / ((double)a.tile_rect.Height
-							/ (double)m_tileSize)) * __Global.Power(2, a.max_level - 1);
+							/ (double)m_tileSize)) * LorlaRel.RTL.__Global.Power(2, a.max_level - 1);
 					var m_i = tile_lng;
 					var m_j = tile_lat;
 
@@ -492,9 +492,9 @@ namespace LorlaRel.RENNORIX
 						for ( a.level = a.max_level - 1; a.level >= 0; a.level-- )
 						{
 							tile_lng = ( ( extent.XMax - extent.XMin ) / ( ( ( double ) a.tile_rect.Width ) / ( ( double ) m_tileSize ) ) )
-									 * __Global.Power( 2, a.level );
+									 * LorlaRel.RTL.__Global.Power( 2, a.level );
 							tile_lat = ( ( extent.YMax - extent.YMin ) / ( ( ( double ) a.tile_rect.Height ) / ( ( double ) m_tileSize ) ) )
-									 * __Global.Power( 2, a.level );
+									 * LorlaRel.RTL.__Global.Power( 2, a.level );
 							m_i = tile_lng;
 							m_j = tile_lat;
 
@@ -518,7 +518,7 @@ namespace LorlaRel.RENNORIX
 							 		if ( a.level == 0 )
 							 			rect = m_layer.MapToRasterRect( L_ext, null );
 							 		else
-							 			rect = __Global.Rect( a.cell, a.row, a.cell + m_tileSize, a.row + m_tileSize );
+							 			rect = LorlaRel.RTL.__Global.Rect( a.cell, a.row, a.cell + m_tileSize, a.row + m_tileSize );
 
 							 		// Tiles starting beyond the exported rectangle are skipped but
 							 		// still counted for progress.

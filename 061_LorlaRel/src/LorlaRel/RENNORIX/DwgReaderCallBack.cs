@@ -82,8 +82,8 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal T_FileDwg_Pen nameToLineType( String _name )
 		{
-			String uname = __Global.UpperCase( _name ) ;
-			if (    ( __Global.IsStringEmpty( uname ) ) ||
+			String uname = LorlaRel.RTL.__Global.UpperCase( _name ) ;
+			if (    ( LorlaRel.RTL.__Global.IsStringEmpty( uname ) ) ||
                     ( uname == @"BYLAYER" )
                )
 				return new T_FileDwg_Pen( T_FileDwg_Flag.ByLayer ) ;
@@ -274,7 +274,7 @@ namespace LorlaRel.RENNORIX
         public void addLType( DwgLType _data )
         {
             __Global.dwg_log( "LTYPE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
         }
 
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public void addLayer( DwgLayer _data )
         {
-            __Global.dwg_log( "LAYER \"" + _data.name + "\"  " + __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( "LAYER \"" + _data.name + "\"  " + LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Layer l = new T_FileDwg_Layer() ;
             l.Name = _data.name ;
@@ -300,28 +300,28 @@ namespace LorlaRel.RENNORIX
         public void addDimStyle( DwgDimstyle _data )
         {
             __Global.dwg_log( "DIMSTYLE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2)));
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2)));
             __Global.dwg_log( "\\n" );
         }
 
         public void addVport( DwgVport _data )
         {
             __Global.dwg_log( "VPORT  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2)));
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2)));
             __Global.dwg_log( "\\n" );
         }
 
         public void addTextStyle( DwgTextstyle _data )
         {
             __Global.dwg_log( "TEXT STYLE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2)));
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2)));
             __Global.dwg_log( "\\n" );
         }
 
         public void addAppId( DwgAppId _data )
         {
             __Global.dwg_log( "APPID  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2)));
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2)));
             __Global.dwg_log( "\\n" );
         }
 
@@ -332,12 +332,12 @@ namespace LorlaRel.RENNORIX
         public void addBlock( DwgBlock _data )
         {
             inBlock = true;
-            __Global.dwg_log( "BLOCK \"" + _data.name + "\"  " + __Global.LowerCase( "0x" + __Global.IntToHex( (int)_data.handle, 2 ) ) ) ;
+            __Global.dwg_log( "BLOCK \"" + _data.name + "\"  " + LorlaRel.RTL.__Global.LowerCase( "0x" + LorlaRel.RTL.__Global.IntToHex( (int)_data.handle, 2 ) ) ) ;
             __Global.dwg_log( "\\n" );
 
             T_FileDwg_Block block;
-            if ( ( __Global.UpperCase( _data.name ) != @"*MODEL_SPACE" ) &&
-                 ( __Global.UpperCase( _data.name ) != @"*PAPER_SPACE" )
+            if ( ( LorlaRel.RTL.__Global.UpperCase( _data.name ) != @"*MODEL_SPACE" ) &&
+                 ( LorlaRel.RTL.__Global.UpperCase( _data.name ) != @"*PAPER_SPACE" )
                ) {
                 // A named block is keyed by its parent handle, while model and paper space are
                 // keyed by their own handle.
@@ -355,7 +355,7 @@ namespace LorlaRel.RENNORIX
                     __Global.FreeObject( ref oblock ) ;
                     block = (T_FileDwg_Block)oblock ;
                 }
-            } else if ( ( __Global.UpperCase( _data.name ) == @"*MODEL_SPACE" )
+            } else if ( ( LorlaRel.RTL.__Global.UpperCase( _data.name ) == @"*MODEL_SPACE" )
                       ) {
                 block = new T_FileDwg_Block( _data.handle, T_FileDwg_EntityType.Block ) ;
                 block.Name = _data.name;
@@ -364,7 +364,7 @@ namespace LorlaRel.RENNORIX
                 // Model space becomes the model's model block, which endBlock falls back to.
                 model.SetModelBlock( block );
                 currBlock = block;
-            } else if ( ( __Global.UpperCase( _data.name ) == @"*PAPER_SPACE" )
+            } else if ( ( LorlaRel.RTL.__Global.UpperCase( _data.name ) == @"*PAPER_SPACE" )
                       ) {
                 block = new T_FileDwg_Block( _data.handle, T_FileDwg_EntityType.Block ) ;
                 block.Name = _data.name;
@@ -391,7 +391,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "LINE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Line l = new T_FileDwg_Line( _data.handle, T_FileDwg_EntityType.Line ) ;
 			l.Ptg1 = _data.basePoint.ToPoint();
@@ -407,7 +407,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "POINT  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Point p = new T_FileDwg_Point( _data.handle, T_FileDwg_EntityType.Point ) ;
 			p.Ptg = _data.basePoint.ToPoint();
@@ -420,7 +420,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "RAY  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             // Ray and xline store a direction in secPoint. Adding the base point turns it into a
             // second point on the line, in X and Y only. For example, base (10,5) with direction
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "XLINE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             // Same conversion as addRay: secPoint is a direction that is made absolute in X and Y.
             T_FileDwg_Line l = new T_FileDwg_Line( _data.handle, T_FileDwg_EntityType.XLine ) ;
@@ -456,7 +456,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "ARC  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_Arc a = new T_FileDwg_Arc( _data.handle, T_FileDwg_EntityType.Arc ) ;
 			a.Center = _data.basePoint.ToPoint();
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "CIRCLE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Circle c = new T_FileDwg_Circle( _data.handle, T_FileDwg_EntityType.Circle ) ;
 			c.Center = _data.basePoint.ToPoint();
@@ -486,7 +486,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "ELLIPSE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Ellipse e = new T_FileDwg_Ellipse( _data.handle, T_FileDwg_EntityType.Ellipse ) ;
 			e.Center = _data.basePoint.ToPoint();
@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "LWPOLYLINE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_LWPolyline pl = new T_FileDwg_LWPolyline( _data.handle, T_FileDwg_EntityType.LWPolyline ) ;
 			pl.Width = _data.width;
@@ -528,7 +528,7 @@ namespace LorlaRel.RENNORIX
 			// numberToWidth returns 40 unchanged. This must happen before setEntityStyle reads
 			// lWeight.
 			if ( _data.width > 0 )
-                _data.lWeight = (int)__Global.RoundS(_data.width);
+                _data.lWeight = (int)LorlaRel.RTL.__Global.RoundS(_data.width);
 			setEntityStyle( pl, _data ) ;
 			currBlock.AddEntity( pl ) ;
         }
@@ -537,7 +537,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "POLYLINE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_Polyline pl = new T_FileDwg_Polyline( _data.handle, T_FileDwg_EntityType.Polyline ) ;
 			pl.Extrusion = _data.extPoint.ToPoint();
@@ -634,7 +634,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "SPLINE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Spline s = new T_FileDwg_Spline( _data.handle, T_FileDwg_EntityType.Spline ) ;
 			s.Extrusion = __Global.GisPoint3D( 0, 0, 1 ) ;
@@ -675,7 +675,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "INSERT  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( " BLOCK \"" + ((rdr as DwgReader)).findTableName( DWG_TTYPE.BLOCK_RECORD, (int)_data.blockRecH.@ref ) + "\"" ) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_Insert i = new T_FileDwg_Insert( _data.handle, T_FileDwg_EntityType.Insert ) ;
@@ -700,7 +700,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "TRACE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Solid t = new T_FileDwg_Solid( _data.handle, T_FileDwg_EntityType.Trace ) ;
 			t.Ptg1 = _data.basePoint.ToPoint();
@@ -716,7 +716,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "3DFACE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_3DFace f = new T_FileDwg_3DFace( _data.handle, T_FileDwg_EntityType.Face3D ) ;
 			f.Ptg1 = _data.basePoint.ToPoint();
@@ -733,7 +733,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "SOLID  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Solid s = new T_FileDwg_Solid( _data.handle, T_FileDwg_EntityType.Solid ) ;
 			s.Ptg1 = _data.basePoint.ToPoint();
@@ -752,7 +752,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "MTEXT  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
 			T_FileDwg_Text t = new T_FileDwg_Text( _data.handle, T_FileDwg_EntityType.MText ) ;
 			t.InsertionPoint = _data.basePoint.ToPoint();
@@ -777,7 +777,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "TEXT  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_Text t = new T_FileDwg_Text( _data.handle, T_FileDwg_EntityType.Text ) ;
 			t.InsertionPoint = _data.basePoint.ToPoint();
@@ -813,7 +813,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "HATCH  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
 			T_FileDwg_Hatch h = new T_FileDwg_Hatch( _data.handle, T_FileDwg_EntityType.Hatch ) ;
 			h.Extrusion = _data.extPoint.ToPoint();
@@ -889,7 +889,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "ATTRIB  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
 			T_FileDwg_Text t = new T_FileDwg_Text( _data.handle, T_FileDwg_EntityType.Attrib ) ;
 			t.InsertionPoint = _data.basePoint.ToPoint();
@@ -923,7 +923,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "ATTDEF  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
 			T_FileDwg_Text t = new T_FileDwg_Text( _data.handle, T_FileDwg_EntityType.AttDef ) ;
 			t.InsertionPoint = _data.basePoint.ToPoint();
@@ -952,7 +952,7 @@ namespace LorlaRel.RENNORIX
 
         public void addLayout( DwgLayout _data )
         {
-            __Global.dwg_log( "LAYOUT \"" + _data.name + "\"  " + __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( "LAYOUT \"" + _data.name + "\"  " + LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
         }
 
@@ -960,7 +960,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "LEADER  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
 			T_FileDwg_Leader l = new T_FileDwg_Leader( _data.handle, T_FileDwg_EntityType.Leader ) ;
 			l.Extrusion = _data.extrusionPoint.ToPoint();
@@ -982,7 +982,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "DBCOLOR  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Color color = numberToColor(_data.color) ;
             model.AddColor( (uint)_data.handle, color);
@@ -992,7 +992,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "DIMENSION ALIGNED  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Dimension d = new T_FileDwg_Dimension( _data.handle, T_FileDwg_EntityType.DimensionAligned ) ;
 			d.Ptg1 = _data.def1.ToPoint();
@@ -1008,7 +1008,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "DIMENSION LINEAR  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_Dimension d = new T_FileDwg_Dimension( _data.handle, T_FileDwg_EntityType.DimensionLinear ) ;
 			d.Ptg1 = _data.def1.ToPoint();
@@ -1025,7 +1025,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "DIMENSION ORDINATE  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" );
             T_FileDwg_Dimension d = new T_FileDwg_Dimension( _data.handle, T_FileDwg_EntityType.DimensionOrdinate ) ;
 			d.Ptg1 = _data.def1.ToPoint();
@@ -1046,7 +1046,7 @@ namespace LorlaRel.RENNORIX
         {
             checkBlock();
             __Global.dwg_log( "DIMENSION DIAMETRIC  " ) ;
-            __Global.dwg_log( __Global.LowerCase("0x" + __Global.IntToHex((int)_data.handle, 2))) ;
+            __Global.dwg_log( LorlaRel.RTL.__Global.LowerCase("0x" + LorlaRel.RTL.__Global.IntToHex((int)_data.handle, 2))) ;
             __Global.dwg_log( "\\n" ) ;
             T_FileDwg_Dimension d = new T_FileDwg_Dimension( _data.handle, T_FileDwg_EntityType.DimensionDiametric ) ;
 			d.Ptg1 = _data.def1.ToPoint();

@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
             if ( obj != null )
               source = obj as DRAROVEL_LayerPixel  ;
             else
-              LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
+              LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
 
             name = ParamAsString( "Destination" );
             // Destination is resolved the same way as Source.
@@ -97,13 +97,13 @@ namespace LorlaRel.RENNORIX
               if ( obj != null )
                 destination = obj as DRAROVEL_LayerPixel;
               else
-                LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
+                LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
 
             band = ParamAsInt( "Band", 1 );
             cspace = ParamAsString( "ColorSpace" );
             // A string comparison against "RGB". Everything else, including an empty string,
             // selects HSL.
-            if ( __Global.CompareText( cspace, "RGB" ) == 0 )
+            if ( LorlaRel.RTL.__Global.CompareText( cspace, "RGB" ) == 0 )
               colorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
             else
                 colorSpace = DRAROVEL_PixelFilterColorSpace.HSL ;
@@ -230,7 +230,7 @@ namespace LorlaRel.RENNORIX
             if ( obj != null )
                 source = obj as DRAROVEL_LayerPixel;
             else
-              LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
+              LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
 
             name = ParamAsString( "Destination" );
             obj = Parent.GetVar( name );
@@ -238,12 +238,12 @@ namespace LorlaRel.RENNORIX
               if ( obj != null )
                   destination = obj as DRAROVEL_LayerPixel;
               else
-                LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
+                LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
 
             band = ParamAsInt( "Band", 1 );
             cspace = ParamAsString( "ColorSpace" );
             // Only "RGB" selects RGB. Any other value falls back to HSL.
-            if ( __Global.CompareText( cspace, "RGB" ) == 0 )
+            if ( LorlaRel.RTL.__Global.CompareText( cspace, "RGB" ) == 0 )
               colorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
             else
                 colorSpace = DRAROVEL_PixelFilterColorSpace.HSL ;
@@ -366,7 +366,7 @@ namespace LorlaRel.RENNORIX
             if ( obj != null )
                 source = obj as DRAROVEL_LayerPixel  ;
             else
-              LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
+              LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
 
             name = ParamAsString( "Destination" );
             obj = Parent.GetVar( name );
@@ -374,12 +374,12 @@ namespace LorlaRel.RENNORIX
               if ( obj != null )
                 destination = obj as DRAROVEL_LayerPixel;
               else
-                LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
+                LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", name ) ) ;
 
             band = ParamAsInt( "Band", 1 );
             cspace = ParamAsString( "ColorSpace" );
             // Any value other than "RGB" maps to HSL.
-            if ( __Global.CompareText( cspace, "RGB" ) == 0 )
+            if ( LorlaRel.RTL.__Global.CompareText( cspace, "RGB" ) == 0 )
               colorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
             else
                 colorSpace = DRAROVEL_PixelFilterColorSpace.HSL ;

@@ -33,10 +33,10 @@ namespace LorlaRel.RENNORIX
 	}
 
 	public virtual String GetInfo() {
-	  String r = __Global.Format(" X : %d",  X) + "\r\n" +
-				 __Global.Format(" Y : %d",  Y) + "\r\n" +
-				 __Global.Format(" Z : %d",  Z) + "\r\n" +
-				 __Global.Format(" Intensity : %d",  Intensity) + "\r\n"
+	  String r = LorlaRel.RTL.__Global.Format(" X : %d",  X) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Y : %d",  Y) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Z : %d",  Z) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Intensity : %d",  Intensity) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -117,14 +117,14 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-			  __Global.Format(" Return number : %d", Flags & 0x7) + "\r\n" +
-			  __Global.Format(" Number of Returns : %d", Flags & 0x38) + "\r\n" +
-			  __Global.Format(" Scan Direction Flag : %d", Flags & 0x40) + "\r\n" +
-			  __Global.Format(" Edge of Flight Line : %d", Flags & 0x80) + "\r\n" +
-			  __Global.Format(" Classification : %d", Classification) + "\r\n" +
-			  __Global.Format(" Scan Angle Rank : %d",  ScanAngleRank) + "\r\n" +
-			  __Global.Format(" User Data : %d",  UserData) + "\r\n" +
-			  __Global.Format(" Point Source ID : %d",  PointSourceID) + "\r\n"
+			  LorlaRel.RTL.__Global.Format(" Return number : %d", Flags & 0x7) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" Number of Returns : %d", Flags & 0x38) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" Scan Direction Flag : %d", Flags & 0x40) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" Edge of Flight Line : %d", Flags & 0x80) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" Classification : %d", Classification) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" Scan Angle Rank : %d",  ScanAngleRank) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" User Data : %d",  UserData) + "\r\n" +
+			  LorlaRel.RTL.__Global.Format(" Point Source ID : %d",  PointSourceID) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -167,7 +167,7 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-				 __Global.Format(" GPSTime : %f", GPSTime) + "\r\n"
+				 LorlaRel.RTL.__Global.Format(" GPSTime : %f", GPSTime) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -199,9 +199,9 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-		  __Global.Format(" Red : %d",  Red) + "\r\n" +
-		  __Global.Format(" Green : %d",  Green) + "\r\n" +
-		  __Global.Format(" Blue : %d",  Blue) + "\r\n"
+		  LorlaRel.RTL.__Global.Format(" Red : %d",  Red) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Green : %d",  Green) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Blue : %d",  Blue) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -230,10 +230,10 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-				 __Global.Format(" GPS Time : %f", GPSTime) + "\r\n" +
-		  __Global.Format(" Red : %d",  Red) + "\r\n" +
-		  __Global.Format(" Green : %d",  Green) + "\r\n" +
-		  __Global.Format(" Blue : %d",  Blue) + "\r\n"
+				 LorlaRel.RTL.__Global.Format(" GPS Time : %f", GPSTime) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Red : %d",  Red) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Green : %d",  Green) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Blue : %d",  Blue) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -263,13 +263,13 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-		  __Global.Format(" Wave Packet Descriptor Index : %d",  WavePacketDescriptorIndex) + "\r\n" +
-		  __Global.Format(" Byte offset to waveform data : %u",  Byteoffsettowaveformdata) + "\r\n" +
-		  __Global.Format(" Waveform packet size in bytes : %u",  Waveformpacketsizeinbytes) + "\r\n" +       
-		  __Global.Format(" Return Point Waveform Location : %f",  ReturnPointWaveformLocation) + "\r\n" +
-		  __Global.Format(" Xt : %f",  Xt) + "\r\n" +
-		  __Global.Format(" Yt : %f",  Yt) + "\r\n" +
-		  __Global.Format(" Zt : %f",  Zt) + "\r\n"
+		  LorlaRel.RTL.__Global.Format(" Wave Packet Descriptor Index : %d",  WavePacketDescriptorIndex) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Byte offset to waveform data : %u",  Byteoffsettowaveformdata) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Waveform packet size in bytes : %u",  Waveformpacketsizeinbytes) + "\r\n" +       
+		  LorlaRel.RTL.__Global.Format(" Return Point Waveform Location : %f",  ReturnPointWaveformLocation) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Xt : %f",  Xt) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Yt : %f",  Yt) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Zt : %f",  Zt) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -299,13 +299,13 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-		  __Global.Format(" WavePacketDescriptorIndex : %d",  WavePacketDescriptorIndex) + "\r\n" +
-		  __Global.Format(" Byteoffsettowaveformdata : %u",  Byteoffsettowaveformdata) + "\r\n" +
-		  __Global.Format(" Waveformpacketsizeinbytes : %u",  Waveformpacketsizeinbytes) + "\r\n" +
-		  __Global.Format(" ReturnPointWaveformLocation : %f",  ReturnPointWaveformLocation) + "\r\n" +
-		  __Global.Format(" Xt : %f",  Xt) + "\r\n" +
-		  __Global.Format(" Yt : %f",  Yt) + "\r\n" +
-		  __Global.Format(" Zt : %f",  Zt) + "\r\n"
+		  LorlaRel.RTL.__Global.Format(" WavePacketDescriptorIndex : %d",  WavePacketDescriptorIndex) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Byteoffsettowaveformdata : %u",  Byteoffsettowaveformdata) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Waveformpacketsizeinbytes : %u",  Waveformpacketsizeinbytes) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" ReturnPointWaveformLocation : %f",  ReturnPointWaveformLocation) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Xt : %f",  Xt) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Yt : %f",  Yt) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Zt : %f",  Zt) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -338,17 +338,17 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-				 __Global.Format(" Return Number : %d", Flags & 0x000F) + "\r\n" +
-				 __Global.Format(" Number of Returns : %d", Flags & 0x00F0) + "\r\n" +
-				 __Global.Format(" Classification Flag : %d", Flags & 0x0F00) + "\r\n" +
-				 __Global.Format(" Scanner Channel : %d", Flags & 0x3000) + "\r\n" +
-				 __Global.Format(" Scan Direction Flag : %d", Flags & 0x4000) + "\r\n" +
-				 __Global.Format(" Edge of Flight Line : %d", Flags & 0x8000) + "\r\n" +
-				 __Global.Format(" Classification : %d", Classification) + "\r\n" +
-				 __Global.Format(" User Data : %d",  UserData) + "\r\n" +
-				 __Global.Format(" Scan Angle : %d", ScanAngle) + "\r\n" +
-				 __Global.Format(" PointSourceID : %d",  PointSourceID) + "\r\n" +
-				 __Global.Format(" GPS Time : %f", GPSTime) + "\r\n"
+				 LorlaRel.RTL.__Global.Format(" Return Number : %d", Flags & 0x000F) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Number of Returns : %d", Flags & 0x00F0) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Classification Flag : %d", Flags & 0x0F00) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Scanner Channel : %d", Flags & 0x3000) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Scan Direction Flag : %d", Flags & 0x4000) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Edge of Flight Line : %d", Flags & 0x8000) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Classification : %d", Classification) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" User Data : %d",  UserData) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" Scan Angle : %d", ScanAngle) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" PointSourceID : %d",  PointSourceID) + "\r\n" +
+				 LorlaRel.RTL.__Global.Format(" GPS Time : %f", GPSTime) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -414,9 +414,9 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-		  __Global.Format(" Red : %d",  Red) + "\r\n" +
-		  __Global.Format(" Green : %d",  Green) + "\r\n" +
-		  __Global.Format(" Blue : %d",  Blue) + "\r\n"
+		  LorlaRel.RTL.__Global.Format(" Red : %d",  Red) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Green : %d",  Green) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Blue : %d",  Blue) + "\r\n"
 		  ;
 	  return r;
 	}
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-		  __Global.Format(" NIR : %d",  NIR)
+		  LorlaRel.RTL.__Global.Format(" NIR : %d",  NIR)
 		  ;
 	  return r;
 	}
@@ -463,13 +463,13 @@ namespace LorlaRel.RENNORIX
 
 	public override String GetInfo() {
 	  String r = base.GetInfo() +
-		  __Global.Format(" Wave Packet Descriptor Index : %d",  WavePacketDescriptorIndex) + "\r\n" +
-		  __Global.Format(" Byte offset to waveform data : %u",  Byteoffsettowaveformdata) + "\r\n" +
-		  __Global.Format(" Waveform packet size in bytes : %u",  Waveformpacketsizeinbytes) + "\r\n" +
-		  __Global.Format(" Return Point Waveform Location : %f",  ReturnPointWaveformLocation) + "\r\n" +
-		  __Global.Format(" Xt : %f",  Xt) + "\r\n" +
-		  __Global.Format(" Yt : %f",  Yt) + "\r\n" +
-		  __Global.Format(" Zt : %f",  Zt) + "\r\n"
+		  LorlaRel.RTL.__Global.Format(" Wave Packet Descriptor Index : %d",  WavePacketDescriptorIndex) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Byte offset to waveform data : %u",  Byteoffsettowaveformdata) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Waveform packet size in bytes : %u",  Waveformpacketsizeinbytes) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Return Point Waveform Location : %f",  ReturnPointWaveformLocation) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Xt : %f",  Xt) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Yt : %f",  Yt) + "\r\n" +
+		  LorlaRel.RTL.__Global.Format(" Zt : %f",  Zt) + "\r\n"
 		  ;
 	  return r;
 	}

@@ -47,7 +47,7 @@ namespace LorlaRel.RENNORIX
 				// Coinciding parallels, or a mean on the equator, would divide by zero below.
 				// FError 101 is set, and the derived fields and validity keep their previous
 				// values.
-				if ( ( __Global.Abs( delta_Ph ) < 1e-7 ) || ( __Global.Abs( centerParallel ) < 1e-7 ) ) {
+				if ( ( LorlaRel.RTL.__Global.Abs( delta_Ph ) < 1e-7 ) || ( LorlaRel.RTL.__Global.Abs( centerParallel ) < 1e-7 ) ) {
 					FError = 101 ;
 					return ;
 				}
@@ -56,53 +56,53 @@ namespace LorlaRel.RENNORIX
 				// unchanged.
 				switch ( projCase ) {
 					case 5: // Tissot
-						coneConstant = __Global.Sin( centerParallel ) ;
-						cosphi = __Global.Cos(delta_Ph) ;
+						coneConstant = LorlaRel.RTL.__Global.Sin( centerParallel ) ;
+						cosphi = LorlaRel.RTL.__Global.Cos(delta_Ph) ;
 						rhoCenter = ( coneConstant / cosphi ) + ( cosphi / coneConstant ) ;
-						rhoOrigin = __Global.Sqrt( ( rhoCenter - 2 * __Global.Sin( Lat0 ) ) / coneConstant ) ;
+						rhoOrigin = LorlaRel.RTL.__Global.Sqrt( ( rhoCenter - 2 * LorlaRel.RTL.__Global.Sin( Lat0 ) ) / coneConstant ) ;
 						break ;
 					case 1: // Murdoch 1
-						rhoCenter = __Global.Sin( delta_Ph ) / ( delta_Ph * __Global.Tan( centerParallel ) ) + centerParallel ;
+						rhoCenter = LorlaRel.RTL.__Global.Sin( delta_Ph ) / ( delta_Ph * LorlaRel.RTL.__Global.Tan( centerParallel ) ) + centerParallel ;
 						rhoOrigin = rhoCenter - Lat0 ;
-						coneConstant = __Global.Sin( centerParallel ) ;
+						coneConstant = LorlaRel.RTL.__Global.Sin( centerParallel ) ;
 						break ;
 					case 2: // Murdioch 2
-						cosphi = __Global.Sqrt( __Global.Cos( delta_Ph ) ) ;
-						rhoCenter = cosphi / __Global.Tan( centerParallel ) ;
-						rhoOrigin = rhoCenter + __Global.Tan( centerParallel - Lat0 ) ;
-						coneConstant = __Global.Sin(centerParallel) * cosphi ;
+						cosphi = LorlaRel.RTL.__Global.Sqrt( LorlaRel.RTL.__Global.Cos( delta_Ph ) ) ;
+						rhoCenter = cosphi / LorlaRel.RTL.__Global.Tan( centerParallel ) ;
+						rhoOrigin = rhoCenter + LorlaRel.RTL.__Global.Tan( centerParallel - Lat0 ) ;
+						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) * cosphi ;
 						break ;
 					case 3: // Murdoch 3
-						rhoCenter = delta_Ph / ( __Global.Tan( centerParallel ) * __Global.Tan(delta_Ph) ) + centerParallel ;
+						rhoCenter = delta_Ph / ( LorlaRel.RTL.__Global.Tan( centerParallel ) * LorlaRel.RTL.__Global.Tan(delta_Ph) ) + centerParallel ;
 						rhoOrigin = rhoCenter - Lat0 ;
-						coneConstant = __Global.Sin(centerParallel) * __Global.Sin(delta_Ph) * __Global.Tan(delta_Ph) / (delta_Ph * delta_Ph ) ;
+						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) * LorlaRel.RTL.__Global.Sin(delta_Ph) * LorlaRel.RTL.__Global.Tan(delta_Ph) / (delta_Ph * delta_Ph ) ;
 						break ;
 					case 0: // Euler
 						// The cone constant uses the full half-spread before it is halved. For
 						// 30°/60°: 0.7071·0.2588/0.2618 ≈ 0.699. Then with 7.5°, rhoCenter ≈ 0.994
 						// + 0.785 ≈ 1.780.
-						coneConstant = __Global.Sin(centerParallel) * __Global.Sin(delta_Ph) / delta_Ph ;
+						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) * LorlaRel.RTL.__Global.Sin(delta_Ph) / delta_Ph ;
 						delta_Ph *= 0.5 ;
-						rhoCenter = delta_Ph / ( __Global.Tan(delta_Ph) * __Global.Tan(centerParallel) ) + centerParallel ;
+						rhoCenter = delta_Ph / ( LorlaRel.RTL.__Global.Tan(delta_Ph) * LorlaRel.RTL.__Global.Tan(centerParallel) ) + centerParallel ;
 						rhoOrigin = rhoCenter - Lat0 ;
 						break ;
 					case 4: // Perspective 
-						coneConstant = __Global.Sin(centerParallel) ;
-						cosDelta = __Global.Cos(delta_Ph) ;
-						cotCenter = 1 / __Global.Tan(centerParallel) ;
+						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) ;
+						cosDelta = LorlaRel.RTL.__Global.Cos(delta_Ph) ;
+						cotCenter = 1 / LorlaRel.RTL.__Global.Tan(centerParallel) ;
 						// sinphi holds Lat0 minus the centre parallel, not a sine. Its tangent is
 						// unbounded at 90°, so such an origin marks the projection invalid.
-						if ( __Global.Abs( sinphi = Lat0 - centerParallel) - 1e-10 >= half_pi ) {
+						if ( LorlaRel.RTL.__Global.Abs( sinphi = Lat0 - centerParallel) - 1e-10 >= half_pi ) {
 							FError  = 101 ;
 							FIsValid = false ;
 							return ;
 						}
-						rhoOrigin = cosDelta * ( cotCenter - __Global.Tan(sinphi) ) ;
+						rhoOrigin = cosDelta * ( cotCenter - LorlaRel.RTL.__Global.Tan(sinphi) ) ;
 						break ;
 					case 6: /* Vitkovsky 1 */
-						cosphi = __Global.Tan(delta_Ph) ;
-						coneConstant = cosphi * __Global.Sin(centerParallel) / delta_Ph ;
-						rhoCenter = delta_Ph / ( cosphi * __Global.Tan(centerParallel) ) + centerParallel ;
+						cosphi = LorlaRel.RTL.__Global.Tan(delta_Ph) ;
+						coneConstant = cosphi * LorlaRel.RTL.__Global.Sin(centerParallel) / delta_Ph ;
+						rhoCenter = delta_Ph / ( cosphi * LorlaRel.RTL.__Global.Tan(centerParallel) ) + centerParallel ;
 						rhoOrigin = rhoCenter - Lat0 ;
 						break ;
 				}
@@ -132,8 +132,8 @@ namespace LorlaRel.RENNORIX
 			FIsSpheroid           = true                      ;
 			FDescription          = ""     ;
 
-			FParameters.StandardParallel_1 = __Global.DegToRad( 30 ) ;
-			FParameters.StandardParallel_2 = __Global.DegToRad( 60 ) ;
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad( 30 ) ;
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad( 60 ) ;
 			projCase = 0 ;
 			datumChanged();
 		}
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
 			if ( FIsValid ) {
 				switch ( projCase ) {
 					case 2: // Murdoch 2
-						y = rhoCenter + __Global.Tan( centerParallel - center )   ;
+						y = rhoCenter + LorlaRel.RTL.__Global.Tan( centerParallel - center )   ;
 						break ;
 					case 4: // Perspective 
 						// Points at least 90° from the centre parallel, on the side away from its
@@ -165,7 +165,7 @@ namespace LorlaRel.RENNORIX
 							this.projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 							return ;
 						}
-						y = cosDelta * ( __Global.Cot(centerParallel) - __Global.Tan(center - centerParallel) ) ;
+						y = cosDelta * ( LorlaRel.RTL.__Global.Cot(centerParallel) - LorlaRel.RTL.__Global.Tan(center - centerParallel) ) ;
 						break ;
 					default:
 						y = rhoCenter - center ;
@@ -174,8 +174,8 @@ namespace LorlaRel.RENNORIX
 				// Longitude is scaled by the cone constant before the polar-to-plane step. y is
 				// then measured from rhoOrigin.
 				Lpp *= coneConstant ;
-				x =  y  * __Global.Sin(Lpp) ;
-				y = rhoOrigin - y * __Global.Cos(Lpp) ;
+				x =  y  * LorlaRel.RTL.__Global.Sin(Lpp) ;
+				y = rhoOrigin - y * LorlaRel.RTL.__Global.Cos(Lpp) ;
 			}
 			else {
 				// 1.7e308 in both coordinates marks a point that could not be projected.
@@ -191,7 +191,7 @@ namespace LorlaRel.RENNORIX
 			unprojectPre( _coords, ref x, ref y ) ;
 			// Undoes the forward offset so that (x, y) is relative to the cone apex.
 			y = rhoOrigin - y ;
-			phi = __Global.Hypot( x, y ) ;
+			phi = LorlaRel.RTL.__Global.Hypot( x, y ) ;
 			
 			// With a negative cone constant, the radius and both axes are flipped so ArcTan2 gives
 			// the angle on the right side and the longitude keeps its sign.
@@ -200,13 +200,13 @@ namespace LorlaRel.RENNORIX
 				x      = -x ;
 				y      = -y ;
 			}
-			lam = __Global.ArcTan2( x, y  ) / coneConstant ;
+			lam = LorlaRel.RTL.__Global.ArcTan2( x, y  ) / coneConstant ;
 			switch ( projCase ) {
 				case 4: // Perspective
-					phi = __Global.ArcTan( cotCenter - phi / cosDelta ) + centerParallel ;
+					phi = LorlaRel.RTL.__Global.ArcTan( cotCenter - phi / cosDelta ) + centerParallel ;
 					break ;
 				case 2: // Murdoch 2
-					phi = centerParallel - __Global.ArcTan( phi - rhoCenter ) ;
+					phi = centerParallel - LorlaRel.RTL.__Global.ArcTan( phi - rhoCenter ) ;
 					break ;
 				default:
 					// Inverse of rho = rhoCenter - latitude, shared by cases 0, 1, 3, 5 and 6.

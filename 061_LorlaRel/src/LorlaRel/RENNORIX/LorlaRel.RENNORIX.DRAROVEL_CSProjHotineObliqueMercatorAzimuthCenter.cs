@@ -13,9 +13,9 @@ namespace LorlaRel.RENNORIX
 				// Azimuth is forced to exactly -90° or +90° by its sign. Zero counts as positive,
 				// so any input reaches the base as ±90°.
 				if ( FParameters.Azimuth < 0 )
-					FParameters.Azimuth = __Global.DegToRad( -90 ) ;
+					FParameters.Azimuth = LorlaRel.RTL.__Global.DegToRad( -90 ) ;
 				else
-					FParameters.Azimuth = __Global.DegToRad(  90 ) ;
+					FParameters.Azimuth = LorlaRel.RTL.__Global.DegToRad(  90 ) ;
 				// The base setup runs first, so the two assignments below replace whatever
 				// validity area it derived.
 				base.datumChanged();
@@ -40,8 +40,8 @@ namespace LorlaRel.RENNORIX
 			FIsSpheroid                        = true                                             ;
 			FDescription                       = ""                                ;
 			FParameters.LongitudeOfCenter      = 0                                                ;
-			FParameters.LatitudeOfCenter       = __Global.DegToRad( 45 )                                    ;
-			FParameters.Azimuth                = __Global.DegToRad( 90 )                                    ;
+			FParameters.LatitudeOfCenter       = LorlaRel.RTL.__Global.DegToRad( 45 )                                    ;
+			FParameters.Azimuth                = LorlaRel.RTL.__Global.DegToRad( 90 )                                    ;
 			// Derived values depend on the defaults just set, so this call must stay after them.
 			datumChanged();
 		}

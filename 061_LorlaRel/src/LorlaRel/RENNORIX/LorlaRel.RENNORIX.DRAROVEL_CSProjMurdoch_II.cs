@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
 
 			// 29.5° and 45.5° give a half-spread of 8°. The square root of its cosine, ≈ 0.995,
 			// scales both rhoCenter and the cone constant.
-			FParameters.StandardParallel_1 = __Global.DegToRad(  29.5 ) ;
-			FParameters.StandardParallel_2 = __Global.DegToRad(  45.5 ) ;
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(  29.5 ) ;
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(  45.5 ) ;
 			// projCase must be set before the call below. The base constructor's run with case 0
 			// is overwritten by it.
 			projCase = 2 ;

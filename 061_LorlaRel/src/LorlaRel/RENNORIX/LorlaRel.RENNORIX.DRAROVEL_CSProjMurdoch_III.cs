@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
 
 			// Defaults give a half-spread of 8° and a centre parallel of 37.5°. Both feed the
 			// tangent-based cone constant of case 3.
-			FParameters.StandardParallel_1 = __Global.DegToRad(  29.5 ) ;
-			FParameters.StandardParallel_2 = __Global.DegToRad(  45.5 ) ;
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(  29.5 ) ;
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(  45.5 ) ;
 			// projCase must be set before the call below. The base constructor's run with case 0
 			// is overwritten by it.
 			projCase = 3 ;

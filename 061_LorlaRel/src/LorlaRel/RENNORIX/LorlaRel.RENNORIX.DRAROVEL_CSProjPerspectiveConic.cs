@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
 
 			// A half-spread of 8° and a centre of 37.5° give cosDelta ≈ 0.990 and cotCenter ≈
 			// 1.303.
-			FParameters.StandardParallel_1 = __Global.DegToRad(  29.5 ) ;
-			FParameters.StandardParallel_2 = __Global.DegToRad(  45.5 ) ;
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(  29.5 ) ;
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(  45.5 ) ;
 			// projCase must be set before the call below. If Lat0 lies 90° or more from the centre
 			// parallel, that call sets FError 101 and marks the projection invalid.
 			projCase = 4 ;

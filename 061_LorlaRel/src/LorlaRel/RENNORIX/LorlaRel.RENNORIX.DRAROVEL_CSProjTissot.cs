@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
 
 			// 29.5° and 45.5° give a half-spread of 8° and a centre of 37.5°, so the cone constant
 			// is sin 37.5° ≈ 0.609.
-			FParameters.StandardParallel_1 = __Global.DegToRad(  29.5 ) ;
-			FParameters.StandardParallel_2 = __Global.DegToRad(  45.5 ) ;
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(  29.5 ) ;
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(  45.5 ) ;
 			// projCase picks the Tissot formulas and must be set before the call below. The base
 			// constructor already ran datumChanged with case 0 and 30°/60°, and this call replaces
 			// those results.

@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
 
 			// The parallels are given in descending order, so the half-spread is -15°. The cone
 			// constant stays positive: tan(-0.2618)/-0.2618 ≈ 1.0235, times sin 45° ≈ 0.724.
-			FParameters.StandardParallel_1 = __Global.DegToRad(  60 ) ;
-			FParameters.StandardParallel_2 = __Global.DegToRad(  30 ) ;
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(  60 ) ;
+			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(  30 ) ;
 			// projCase must be set before the call below. The base constructor's run with case 0
 			// is overwritten by it.
 			projCase = 6 ;

@@ -109,12 +109,12 @@ namespace LorlaRel.RENNORIX
                 }
             }
 
-            num = __Global.Trim(num);
+            num = LorlaRel.RTL.__Global.Trim(num);
             // Any parse failure, e.g. "1.2.3cm", silently gives 0 instead of an exception.
             try
             {
-                if (!__Global.IsStringEmpty(num))
-                    v = __Global.DotStrToFloat(num);
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(num))
+                    v = LorlaRel.RTL.__Global.DotStrToFloat(num);
                 else
                     v = 0;
             }
@@ -333,8 +333,8 @@ namespace LorlaRel.RENNORIX
         {
             String un = DRAROVEL_PrintUtils.UnitToText(Units);
             String res = RTL.__Global.Format("%s %s%s", new Object[] {
-                                            __Global.IntToStr((int)Anchor),
-                                            __Global.DotFloatToStr(Value),  
+                                            LorlaRel.RTL.__Global.IntToStr((int)Anchor),
+                                            LorlaRel.RTL.__Global.DotFloatToStr(Value),  
                                             un
                                         });
                                          
@@ -414,7 +414,7 @@ namespace LorlaRel.RENNORIX
 	        }
             
             String un = DRAROVEL_PrintUtils.UnitToText(Units);
-            String res = String.Format("{0}{1}{2}{3}", neg, anc, __Global.DotFloatToStr(sig * __Global.Abs(Value)), un );
+            String res = String.Format("{0}{1}{2}{3}", neg, anc, LorlaRel.RTL.__Global.DotFloatToStr(sig * LorlaRel.RTL.__Global.Abs(Value)), un );
             
             return res;        
         }
@@ -485,7 +485,7 @@ namespace LorlaRel.RENNORIX
         {
             String un = DRAROVEL_PrintUtils.UnitToText(Units);
             String res = RTL.__Global.Format("%s%s", new Object[] {
-                                            __Global.DotFloatToStr(Value),  
+                                            LorlaRel.RTL.__Global.DotFloatToStr(Value),  
                                             un
                                         });
                                          
@@ -504,7 +504,7 @@ namespace LorlaRel.RENNORIX
         public void SetValues(double _value, String _units)
         {
             // Widths are stored without sign; -2 becomes 2.
-            Value = __Global.Abs(_value);
+            Value = LorlaRel.RTL.__Global.Abs(_value);
             Units = DRAROVEL_PrintUtils.TextToUnit(_units);
         }
 
@@ -553,7 +553,7 @@ namespace LorlaRel.RENNORIX
             result.Bottom =  new DRAROVEL_PrintLayoutPosition(2, DRAROVEL_PrintLayoutUnits.uCm, DRAROVEL_PrintLayoutAnchor.aTopMargin);
             // Rectangle (1,1)-(2,2) in pixels, used until UpdateRectangle is called with real page
             // data.
-            result.Rectangle = __Global.Rect(1, 1, 2, 2);
+            result.Rectangle = LorlaRel.RTL.__Global.Rect(1, 1, 2, 2);
             return result;
         }
         
@@ -700,27 +700,27 @@ namespace LorlaRel.RENNORIX
             // Stored precision: two decimals for cm, in and pt, one for mm, whole pixels for px.
             switch( _units ) {
                 case DRAROVEL_PrintLayoutUnits.uCm:
-                res = __Global.RoundTo( value, -2 ) ;
+                res = LorlaRel.RTL.__Global.RoundTo( value, -2 ) ;
                 
                 break;
                 
                 case DRAROVEL_PrintLayoutUnits.uMm:
-                res = __Global.RoundTo( value, -1 ) ;
+                res = LorlaRel.RTL.__Global.RoundTo( value, -1 ) ;
                 
                 break;
                 
                 case DRAROVEL_PrintLayoutUnits.uIn:
-                res = __Global.RoundTo( value, -2 ) ;
+                res = LorlaRel.RTL.__Global.RoundTo( value, -2 ) ;
                 
                 break;
                 
                 case DRAROVEL_PrintLayoutUnits.uPt:
-                res = __Global.RoundTo( value, -2 ) ;
+                res = LorlaRel.RTL.__Global.RoundTo( value, -2 ) ;
                 
                 break;
                 
                 case DRAROVEL_PrintLayoutUnits.uPx:
-                res = __Global.RoundTo( value, 0 ) ;
+                res = LorlaRel.RTL.__Global.RoundTo( value, 0 ) ;
                 
                 break;
             }
@@ -891,27 +891,27 @@ namespace LorlaRel.RENNORIX
             switch( holder._position.Units ) {
                 
                 case DRAROVEL_PrintLayoutUnits.uCm:
-                res = __Global.RoundTo(v, -2);
+                res = LorlaRel.RTL.__Global.RoundTo(v, -2);
                 break;
 
                 
                 case DRAROVEL_PrintLayoutUnits.uMm:
-                res = __Global.RoundTo(v, -1);
+                res = LorlaRel.RTL.__Global.RoundTo(v, -1);
                 break;
 
                 
                 case DRAROVEL_PrintLayoutUnits.uIn:
-                res = __Global.RoundTo(v, -2);
+                res = LorlaRel.RTL.__Global.RoundTo(v, -2);
                 break;
 
                 
                 case DRAROVEL_PrintLayoutUnits.uPt:
-                res = __Global.RoundTo(v, -2);
+                res = LorlaRel.RTL.__Global.RoundTo(v, -2);
                 break;
 
                 
                 case DRAROVEL_PrintLayoutUnits.uPx:
-                res = __Global.RoundTo(v, 0);
+                res = LorlaRel.RTL.__Global.RoundTo(v, 0);
                 break;
             }
             
@@ -1034,7 +1034,7 @@ namespace LorlaRel.RENNORIX
             
             // Min/Max order the corners, so swapped left/right or top/bottom positions still give
             // a normal rectangle.
-            this.Rectangle = __Global.Rect( __Global.Min(left,right), __Global.Min(top,bottom), __Global.Max(left,right), __Global.Max(top,bottom) ) ;
+            this.Rectangle = LorlaRel.RTL.__Global.Rect( LorlaRel.RTL.__Global.Min(left,right), LorlaRel.RTL.__Global.Min(top,bottom), LorlaRel.RTL.__Global.Max(left,right), LorlaRel.RTL.__Global.Max(top,bottom) ) ;
         }
 
         /// <summary>

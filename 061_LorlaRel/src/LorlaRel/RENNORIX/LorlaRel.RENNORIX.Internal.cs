@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX
             internal object getAttribute(IXMLNode  _xnode, string  _name)
             {
                 IXMLNode lxChild ;
-                object result = __Global.Unassigned();
+                object result = LorlaRel.RTL.__Global.Unassigned();
                 if (_xnode == null)
                   return result ;
                 lxChild = _xnode.AttributeNodes.FindNode(_name);
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
                 lpa_ = new UrlParts();
                 lpa = lpa_;
                 string result = default( string ) ;
-                if (__Global.IsStringEmpty(_path))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(_path))
                   return result ;
                 lpa.strpath = _path;
                 lpa.query = _query;
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
                  while (lpa.strpath[llen + 0 - 1]=='?')
                 {
                     llen -- ;
-                    __Global.SetLengthStr(ref lpa.strpath, llen) ;
+                    LorlaRel.RTL.__Global.SetLengthStr(ref lpa.strpath, llen) ;
                 }
                 string vr24 = lpa.strpath ;
                 int vr25 ;
@@ -141,11 +141,11 @@ namespace LorlaRel.RENNORIX
                  while (lpa.strpath[llen + 0 - 1]=='&')
                 {
                     llen -- ;
-                    __Global.SetLengthStr(ref lpa.strpath, llen) ;
+                    LorlaRel.RTL.__Global.SetLengthStr(ref lpa.strpath, llen) ;
                 }
                 // A '?' anywhere in the path means a query is already present, so the new
                 // parameters are appended with '&'.
-                if (__Global.Pos(new string( '?',1), lpa.strpath)>0)
+                if (LorlaRel.RTL.__Global.Pos(new string( '?',1), lpa.strpath)>0)
                   result = lpa.strpath + "&" + lpa.query ;
                 else
                   result = lpa.strpath + "?" + lpa.query ;
@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
                         if ( (lrByte == '_') || (lrByte == '-') || (lrByte == '.') || (lrByte == '~') || (lrByte >= 'a') && (lrByte <= 'z') || (lrByte >= 'A') && (lrByte <= 'Z') || (lrByte >= '1') && (lrByte <= '9') || (lrByte >= '0') && (lrByte <= '9') )
                           result += new string( (char)lrByte,1) ;
                         else
-                          result += __Global.Format( "%%%x" , new object[]{ lrByte } ) ;
+                          result += LorlaRel.RTL.__Global.Format( "%%%x" , new object[]{ lrByte } ) ;
                     }
                 }
                 return result ;
@@ -237,15 +237,15 @@ namespace LorlaRel.RENNORIX
                 // The 1.0 "label" wins over the later "Title"; the same order applies for name and
                 // description below.
                 lNowcs.Title = lf.getChildText(_xnode, "label");
-                if (__Global.IsStringEmpty(lNowcs.Title))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(lNowcs.Title))
                   lNowcs.Title = lf.getChildText(_xnode, "Title") ;
                 lNowcs.Name = lf.getChildText(_xnode, "name");
-                if (__Global.IsStringEmpty(lNowcs.Name))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(lNowcs.Name))
                   lNowcs.Name = lf.getChildText(_xnode, "Identifier") ;
-                if (__Global.IsStringEmpty(lNowcs.Name))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(lNowcs.Name))
                   lNowcs.Name = lf.getChildText(_xnode, "CoverageId") ;
                 lNowcs.Info = lf.getChildText(_xnode, "description");
-                if (__Global.IsStringEmpty(lNowcs.Info))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(lNowcs.Info))
                   lNowcs.Info = lf.getChildText(_xnode, "Abstract") ;
                 // A WGS84 box takes precedence over a lonLatEnvelope. Time positions are read only
                 // from the lonLatEnvelope form. Without either, the box is left as GisNoWorld.
@@ -292,10 +292,10 @@ namespace LorlaRel.RENNORIX
                                     cs = LorlaRel.RENNORIX.DRAROVEL_CSFactory.ByWKT(s);
                                     if (!(cs is LorlaRel.RENNORIX.DRAROVEL_CSUnknownCoordinateSystem))
                                     {
-                                        lNowcs.CRS.Add(__Global.Format("EPSG:%d" , new object[]{ cs.EPSG } ));
+                                        lNowcs.CRS.Add(LorlaRel.RTL.__Global.Format("EPSG:%d" , new object[]{ cs.EPSG } ));
                                         // FCRSList is sorted with duplicates ignored, so repeats
                                         // across coverages are kept once.
-                                        FCRSList.Add(__Global.Format("EPSG:%d" , new object[]{ cs.EPSG } ));
+                                        FCRSList.Add(LorlaRel.RTL.__Global.Format("EPSG:%d" , new object[]{ cs.EPSG } ));
                                     }
                                 }
                             }
@@ -311,7 +311,7 @@ namespace LorlaRel.RENNORIX
                         {
                             cnode = new DRAROVEL_WCSCoverageBoundingBox();
                             cnode.BoundingBox = lf.parseBoundingBox(xnode2);
-                            cnode.CRS = __Global.VarToString(lf.getAttribute(xnode2, "crs"));
+                            cnode.CRS = LorlaRel.RTL.__Global.VarToString(lf.getAttribute(xnode2, "crs"));
                             lNowcs.CRSBBox.Add(cnode);
                         }
                         else if (xnode2.NodeName == "SupportedFormat")
@@ -324,13 +324,13 @@ namespace LorlaRel.RENNORIX
                 // followed by EPSG:4326.
                 if (lNowcs.CRS.Count == 0)
                 {
-                    if (!__Global.IsStringEmpty(FPathCRS))
+                    if (!LorlaRel.RTL.__Global.IsStringEmpty(FPathCRS))
                       lNowcs.CRS.Add(FPathCRS) ;
                     lNowcs.CRS.Add("EPSG:4326");
                 }
                 // Coverages without a name are still kept in FCoverages but are not listed in
                 // FCoverageNames.
-                if (!__Global.IsStringEmpty(lNowcs.Name))
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(lNowcs.Name))
                   FCoverageNames.Add(lNowcs.Name) ;
             }
             /// <summary>
@@ -355,8 +355,8 @@ namespace LorlaRel.RENNORIX
                             fTk.ExecuteEx(_xnode.ChildNodes[i].Text, ' ');
                             if (fTk.Result.Count == 2)
                             {
-                                rext.XMin = __Global.DotStrToFloat(fTk.Result[0]);
-                                rext.YMin = __Global.DotStrToFloat(fTk.Result[1]);
+                                rext.XMin = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[0]);
+                                rext.YMin = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[1]);
                             }
                         }
                         else if (_xnode.ChildNodes[i].NodeName == "ows:UpperCorner")
@@ -364,8 +364,8 @@ namespace LorlaRel.RENNORIX
                             fTk.ExecuteEx(_xnode.ChildNodes[i].Text, ' ');
                             if (fTk.Result.Count == 2)
                             {
-                                rext.XMax = __Global.DotStrToFloat(fTk.Result[0]);
-                                rext.YMax = __Global.DotStrToFloat(fTk.Result[1]);
+                                rext.XMax = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[0]);
+                                rext.YMax = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[1]);
                             }
                         }
                         else if (_xnode.ChildNodes[i].NodeName == "gml:pos")
@@ -377,11 +377,11 @@ namespace LorlaRel.RENNORIX
                                 // child is the lower corner, and a pos at any other position is
                                 // the upper corner.
                                 if (i == 0) {
-                                    rext.XMin = __Global.DotStrToFloat(fTk.Result[0]);
-                                    rext.YMin = __Global.DotStrToFloat(fTk.Result[1]);
+                                    rext.XMin = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[0]);
+                                    rext.YMin = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[1]);
                                 } else {
-                                    rext.XMax = __Global.DotStrToFloat(fTk.Result[0]);
-                                    rext.YMax = __Global.DotStrToFloat(fTk.Result[1]);
+                                    rext.XMax = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[0]);
+                                    rext.YMax = LorlaRel.RTL.__Global.DotStrToFloat(fTk.Result[1]);
                                 }
                             }
                         }
@@ -428,7 +428,7 @@ namespace LorlaRel.RENNORIX
                 string ss ;
                 if (node2 != null)
                 {
-                    ss = __Global.VarToString(lf.getAttribute(node2, "xlink:href"));
+                    ss = LorlaRel.RTL.__Global.VarToString(lf.getAttribute(node2, "xlink:href"));
                     _hsl.set_Values("Get", ss);
                 }
             }
@@ -610,10 +610,10 @@ namespace LorlaRel.RENNORIX
                 if (cnodes != null)
                 {
                   FServiceTitle = lf.getChildText(cnodes, "Title");
-                  if (__Global.IsStringEmpty(FServiceTitle))
+                  if (LorlaRel.RTL.__Global.IsStringEmpty(FServiceTitle))
                     FServiceTitle = lf.getChildText(cnodes, "name");
                   FServiceAbstract = lf.getChildText(cnodes, "Abstract");
-                  if (__Global.IsStringEmpty(FServiceAbstract))
+                  if (LorlaRel.RTL.__Global.IsStringEmpty(FServiceAbstract))
                     FServiceAbstract = lf.getChildText(cnodes, "description");
                   FError = "";
                 }
@@ -622,11 +622,11 @@ namespace LorlaRel.RENNORIX
                   // Without a service section the document is taken as an error report. The method
                   // stops before any lists or URIs are built.
                   FError = lf.getChildText(xnode, "ServiceException");
-                  if (__Global.IsStringEmpty(FError))
+                  if (LorlaRel.RTL.__Global.IsStringEmpty(FError))
                      FError = "Unrecognized service type" ;
                   return;
                 }
-                FVersion = __Global.VarToString(lf.getAttribute(xnode, "version"));
+                FVersion = LorlaRel.RTL.__Global.VarToString(lf.getAttribute(xnode, "version"));
                 // Formats accumulate across calls because the list is only created when missing.
                 if (FFormats == null)
                     FFormats = new TStringList();
@@ -662,7 +662,7 @@ namespace LorlaRel.RENNORIX
                     cs = LorlaRel.RENNORIX.DRAROVEL_CSFactory.ByWKT(clist[i].Text);
                     if (!(cs is LorlaRel.RENNORIX.DRAROVEL_CSUnknownCoordinateSystem))
                     {
-                      FCRSList.Add(__Global.Format("EPSG:%d" , new object[]{ cs.EPSG } ));
+                      FCRSList.Add(LorlaRel.RTL.__Global.Format("EPSG:%d" , new object[]{ cs.EPSG } ));
                     }
                   }
                 }
@@ -679,13 +679,13 @@ namespace LorlaRel.RENNORIX
                 }
                 // With no CRS in the document, the path CRS (if any) and EPSG:4326 are offered.
                 if (FCRSList.Count == 0) {
-                    if (!__Global.IsStringEmpty(FPathCRS))
+                    if (!LorlaRel.RTL.__Global.IsStringEmpty(FPathCRS))
                       FCRSList.Add(FPathCRS) ;
                     FCRSList.Add("EPSG:4326");
                   }
                 // The requested format, or image/tiff when none was requested, is always appended
                 // after the server formats.
-                if (!__Global.IsStringEmpty(FRequestedFormat)) {
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedFormat)) {
                     FFormats.Add(FRequestedFormat);
                 } else {
                     FFormats.Add("image/tiff");
@@ -706,7 +706,7 @@ namespace LorlaRel.RENNORIX
                     {
                         int i = i_3;
                         if (cnodes.ChildNodes[i].LocalName == "Operation") {
-                            stmp = __Global.VarToString(lf.getAttribute(cnodes.ChildNodes[i], "name"));
+                            stmp = LorlaRel.RTL.__Global.VarToString(lf.getAttribute(cnodes.ChildNodes[i], "name"));
                             if (stmp == "DescribeCoverage") {
                                 lf.parseOnlineResource(cnodes.ChildNodes[i], FDescribeCoverageUri, true);
                             } else if (stmp == "GetCoverage") {
@@ -734,7 +734,7 @@ namespace LorlaRel.RENNORIX
                 }
                 if (FFormats == null)
                     FFormats = new TStringList();
-                if (!__Global.IsStringEmpty(FRequestedFormat)) {
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedFormat)) {
                     FFormats.Add(FRequestedFormat);
                 } else {
                     FFormats.Add("image/tiff");
@@ -799,7 +799,7 @@ namespace LorlaRel.RENNORIX
                   G.__Global.URLGetAndDeleteParameterValue(ref FPath,"REQUEST");
                   FRequestedVersion = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"VERSION");
                   // ACCEPTVERSIONS is used only when VERSION is absent.
-                  if (__Global.IsStringEmpty(FRequestedVersion))
+                  if (LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                     FRequestedVersion = G.__Global.URLGetAndDeleteParameterValue(ref FPath, "ACCEPTVERSIONS") ;
                   FRequestedFormat = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"FORMAT");
                   // Width, height and transparency are discarded; they are only removed so they do
@@ -808,7 +808,7 @@ namespace LorlaRel.RENNORIX
                   G.__Global.URLGetAndDeleteParameterValue(ref FPath,"HEIGHT");
                   FBBoxText = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"BBOX");
                   FBBoxExtent = G.__Global.GisNoWorld();
-                  if (!__Global.IsStringEmpty(FBBoxText))
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(FBBoxText))
                   {
                     tkn = new DRAROVEL_Tokenizer();
                     try
@@ -820,10 +820,10 @@ namespace LorlaRel.RENNORIX
                         // extent is (0,0)-(10,20). Any parse failure resets it to GisNoWorld.
                         if (tkn.Result.Count>3)
                         {
-                          FBBoxExtent.XMin = __Global.DotStrToFloat( tkn.Result[0]) ;
-                          FBBoxExtent.YMin = __Global.DotStrToFloat( tkn.Result[1]) ;
-                          FBBoxExtent.XMax = __Global.DotStrToFloat( tkn.Result[2]) ;
-                          FBBoxExtent.YMax = __Global.DotStrToFloat( tkn.Result[3]) ;
+                          FBBoxExtent.XMin = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[0]) ;
+                          FBBoxExtent.YMin = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[1]) ;
+                          FBBoxExtent.XMax = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[2]) ;
+                          FBBoxExtent.YMax = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[3]) ;
                         }
                       }
                       catch(Exception)
@@ -847,11 +847,11 @@ namespace LorlaRel.RENNORIX
                   FReferer = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"Referer");
                   FHeaders = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"Headers");
                   FExtraQuery = G.__Global.URLGetQuery(FPath);
-                  if (!__Global.IsStringEmpty(FExtraQuery))
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(FExtraQuery))
                   {
                     // FExtraQuery is kept ending in '&', so the format strings below can place the
                     // next parameter straight after it.
-                    llen = __Global.StringLast(FExtraQuery);
+                    llen = LorlaRel.RTL.__Global.StringLast(FExtraQuery);
                     if (FExtraQuery[llen]!='&')
                       FExtraQuery += "&" ;
                   }
@@ -869,25 +869,25 @@ namespace LorlaRel.RENNORIX
                     {
                       {
                         ss = sv[i_];
-                        if (!__Global.IsStringEmpty(ss))
+                        if (!LorlaRel.RTL.__Global.IsStringEmpty(ss))
                           FPathCoverages.Add(ss) ;
                       }
                       i_++;
                     }
                   }
-                  if (!__Global.IsStringEmpty(FRequestedVersion))
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                     stmp = FRequestedVersion ;
                   else
                     stmp = "1.0.0" ;
-                  if (__Global.IsStringEmpty(args))
+                  if (LorlaRel.RTL.__Global.IsStringEmpty(args))
                     args = "WCS" ;
                   // Any service other than WCS (case-insensitive) aborts the call.
-                  if (__Global.UpperCase(args)!="WCS")
-                    __Global.Abort() ;
-                  if (!__Global.IsStringEmpty(stmp))
-                    query = lfuri.buildUrl(__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery,stmp}), FPath) ;
+                  if (LorlaRel.RTL.__Global.UpperCase(args)!="WCS")
+                    LorlaRel.RTL.__Global.Abort() ;
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(stmp))
+                    query = lfuri.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery,stmp}), FPath) ;
                   else
-                    query = lfuri.buildUrl(__Global.Format("%sSERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery}), FPath) ;
+                    query = lfuri.buildUrl(LorlaRel.RTL.__Global.Format("%sSERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery}), FPath) ;
                   mem.Stream = null;
                   try
                   {
@@ -949,14 +949,14 @@ namespace LorlaRel.RENNORIX
                  args = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"SERVICE");
                  G.__Global.URLGetAndDeleteParameterValue(ref FPath,"REQUEST");
                  FRequestedVersion = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"VERSION");
-                 if (__Global.IsStringEmpty(FRequestedVersion))
+                 if (LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                    FRequestedVersion = G.__Global.URLGetAndDeleteParameterValue(ref FPath, "ACCEPTVERSIONS") ;
                  FRequestedFormat = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"FORMAT");
                  G.__Global.URLGetAndDeleteParameterValue(ref FPath,"WIDTH");
                  G.__Global.URLGetAndDeleteParameterValue(ref FPath,"HEIGHT");
                  FBBoxText = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"BBOX");
                  FBBoxExtent = G.__Global.GisNoWorld();
-                 if (!__Global.IsStringEmpty(FBBoxText))
+                 if (!LorlaRel.RTL.__Global.IsStringEmpty(FBBoxText))
                  {
                    tkn = new DRAROVEL_Tokenizer();
                    try
@@ -966,10 +966,10 @@ namespace LorlaRel.RENNORIX
                      {
                        if (tkn.Result.Count>3)
                        {
-                         FBBoxExtent.XMin = __Global.DotStrToFloat( tkn.Result[0]) ;
-                         FBBoxExtent.YMin = __Global.DotStrToFloat( tkn.Result[1]) ;
-                         FBBoxExtent.XMax = __Global.DotStrToFloat( tkn.Result[2]) ;
-                         FBBoxExtent.YMax = __Global.DotStrToFloat( tkn.Result[3]) ;
+                         FBBoxExtent.XMin = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[0]) ;
+                         FBBoxExtent.YMin = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[1]) ;
+                         FBBoxExtent.XMax = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[2]) ;
+                         FBBoxExtent.YMax = LorlaRel.RTL.__Global.DotStrToFloat( tkn.Result[3]) ;
                        }
                      }
                      catch(Exception)
@@ -993,9 +993,9 @@ namespace LorlaRel.RENNORIX
                  FReferer = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"Referer");
                  FHeaders = G.__Global.URLGetAndDeleteParameterValue(ref FPath,"Headers");
                  FExtraQuery = G.__Global.URLGetQuery(FPath);
-                 if (!__Global.IsStringEmpty(FExtraQuery))
+                 if (!LorlaRel.RTL.__Global.IsStringEmpty(FExtraQuery))
                  {
-                   llen = __Global.StringLast(FExtraQuery);
+                   llen = LorlaRel.RTL.__Global.StringLast(FExtraQuery);
                    if (FExtraQuery[llen]!='&')
                      FExtraQuery += "&" ;
                  }
@@ -1010,24 +1010,24 @@ namespace LorlaRel.RENNORIX
                    {
                      {
                        ss = sv[i_];
-                       if (!__Global.IsStringEmpty(ss))
+                       if (!LorlaRel.RTL.__Global.IsStringEmpty(ss))
                          FPathCoverages.Add(ss) ;
                      }
                      i_++;
                    }
                  }
-                 if (!__Global.IsStringEmpty(FRequestedVersion))
+                 if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                    stmp = FRequestedVersion ;
                  else
                    stmp = "1.0.0" ;
-                 if (__Global.IsStringEmpty(args))
+                 if (LorlaRel.RTL.__Global.IsStringEmpty(args))
                    args = "WCS" ;
-                 if (__Global.UpperCase(args)!="WCS")
-                   __Global.Abort() ;
-                 if (!__Global.IsStringEmpty(stmp))
-                   query = lfuri.buildUrl(__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery,stmp}), FPath) ;
+                 if (LorlaRel.RTL.__Global.UpperCase(args)!="WCS")
+                   LorlaRel.RTL.__Global.Abort() ;
+                 if (!LorlaRel.RTL.__Global.IsStringEmpty(stmp))
+                   query = lfuri.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery,stmp}), FPath) ;
                  else
-                   query = lfuri.buildUrl(__Global.Format("%sSERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery}), FPath) ;
+                   query = lfuri.buildUrl(LorlaRel.RTL.__Global.Format("%sSERVICE=WCS&REQUEST=GetCapabilities" , new object[]{ FExtraQuery}), FPath) ;
                  bool has_getcap = false ;
                  bool has_getmap = false ;
                  lfuri.CheckRequest(_path, ref has_getcap, ref has_getmap);
@@ -1046,7 +1046,7 @@ namespace LorlaRel.RENNORIX
                  {
                    // The stream is freed even when loading the XML throws.
                    if (res != null)
-                     __Global.FreeObjectNotNil(res.Stream);
+                     LorlaRel.RTL.__Global.FreeObjectNotNil(res.Stream);
                  }
                 return 0 ;
 
@@ -1073,14 +1073,14 @@ namespace LorlaRel.RENNORIX
                   string query ;
                   string stmp ;
                   DRAROVEL_HttpResponse mem = default( DRAROVEL_HttpResponse ) ;
-                  if (!__Global.IsStringEmpty(FRequestedVersion))
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                     stmp = FRequestedVersion ;
                   else
                     stmp = "1.0.0" ;
-                  if (!__Global.IsStringEmpty(stmp))
-                    query = lf.buildUrl(__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,stmp,_cvg}), FPath) ;
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(stmp))
+                    query = lf.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,stmp,_cvg}), FPath) ;
                   else
-                    query = lf.buildUrl(__Global.Format("%sSERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,_cvg}), FPath) ;
+                    query = lf.buildUrl(LorlaRel.RTL.__Global.Format("%sSERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,_cvg}), FPath) ;
                   mem.Stream = null;
                   try
                   {
@@ -1116,8 +1116,8 @@ namespace LorlaRel.RENNORIX
                         ghigh = limits.ChildNodes.FindNode("high").Text.Split(new char[] {' '});
                         // The grid limits are inclusive. For low "0 0" and high "511 255" the size
                         // is 512 by 256.
-                        FMaxCoverageSize.X = __Global.StrToInt( ghigh[0])-__Global.StrToInt( glow[0])+1 ;
-                        FMaxCoverageSize.Y = __Global.StrToInt( ghigh[1])-__Global.StrToInt( glow[1])+1 ;
+                        FMaxCoverageSize.X = LorlaRel.RTL.__Global.StrToInt( ghigh[0])-LorlaRel.RTL.__Global.StrToInt( glow[0])+1 ;
+                        FMaxCoverageSize.Y = LorlaRel.RTL.__Global.StrToInt( ghigh[1])-LorlaRel.RTL.__Global.StrToInt( glow[1])+1 ;
                       }
                     }
 
@@ -1140,7 +1140,7 @@ namespace LorlaRel.RENNORIX
                         {
                           bbox = new DRAROVEL_WCSCoverageBoundingBox();
                           bbox.BoundingBox = lf.parseBoundingBox(enode);
-                          bbox.CRS = __Global.VarToString(lf.getAttribute(enode, "srsName"));
+                          bbox.CRS = LorlaRel.RTL.__Global.VarToString(lf.getAttribute(enode, "srsName"));
                           cov.CRSBBox.Add(bbox);
                         }
                       }
@@ -1178,14 +1178,14 @@ namespace LorlaRel.RENNORIX
               {
                   string query ;
                   string stmp ;
-                  if (!__Global.IsStringEmpty(FRequestedVersion))
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                     stmp = FRequestedVersion ;
                   else
                     stmp = "1.0.0" ;
-                  if (!__Global.IsStringEmpty(stmp))
-                    query = lf.buildUrl(__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,stmp,_cvg}), FPath) ;
+                  if (!LorlaRel.RTL.__Global.IsStringEmpty(stmp))
+                    query = lf.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,stmp,_cvg}), FPath) ;
                   else
-                    query = lf.buildUrl(__Global.Format("%sSERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,_cvg}), FPath) ;
+                    query = lf.buildUrl(LorlaRel.RTL.__Global.Format("%sSERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,_cvg}), FPath) ;
                   int result = 0;
                   DRAROVEL_HttpResponseEx res = null;
                   try
@@ -1201,7 +1201,7 @@ namespace LorlaRel.RENNORIX
                   finally
                   {
                     // res.Stream is read even when no response object was obtained.
-                    __Global.FreeObjectNotNil(res.Stream);
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(res.Stream);
                   }
                 IXMLNode xnode, node ;
                 string[] glow, ghigh ;
@@ -1222,8 +1222,8 @@ namespace LorlaRel.RENNORIX
                         ghigh = limits.ChildNodes.FindNode("high").Text.Split(new char[] {' '});
                         // The grid limits are inclusive. For low "0 0" and high "511 255" the size
                         // is 512 by 256.
-                        FMaxCoverageSize.X = __Global.StrToInt( ghigh[0])-__Global.StrToInt( glow[0])+1 ;
-                        FMaxCoverageSize.Y = __Global.StrToInt( ghigh[1])-__Global.StrToInt( glow[1])+1 ;
+                        FMaxCoverageSize.X = LorlaRel.RTL.__Global.StrToInt( ghigh[0])-LorlaRel.RTL.__Global.StrToInt( glow[0])+1 ;
+                        FMaxCoverageSize.Y = LorlaRel.RTL.__Global.StrToInt( ghigh[1])-LorlaRel.RTL.__Global.StrToInt( glow[1])+1 ;
                       }
                     }
 
@@ -1244,7 +1244,7 @@ namespace LorlaRel.RENNORIX
                         {
                           bbox = new DRAROVEL_WCSCoverageBoundingBox();
                           bbox.BoundingBox = lf.parseBoundingBox(enode);
-                          bbox.CRS = __Global.VarToString(lf.getAttribute(enode, "srsName"));
+                          bbox.CRS = LorlaRel.RTL.__Global.VarToString(lf.getAttribute(enode, "srsName"));
                           cov.CRSBBox.Add(bbox);
                         }
                       }
@@ -1292,7 +1292,7 @@ namespace LorlaRel.RENNORIX
                 DRAROVEL_HttpResponse mem = default( DRAROVEL_HttpResponse ) ;
                   string query, spath ;
                   string sformat ;
-                if (!__Global.IsStringEmpty(FRequestedVersion))
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                   FVersion = FRequestedVersion ;
                 else
                   FVersion = _version ;
@@ -1302,9 +1302,9 @@ namespace LorlaRel.RENNORIX
                   spath = FGetCoverageUri.get_Values("Get");
                 else
                   spath = "";
-                if (__Global.IsStringEmpty(spath))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(spath))
                   spath = _path ;
-                else if ( __Global.Pos("://localhost", spath) >= 0 && __Global.Pos("://localhost", _path) < 0 )
+                else if ( LorlaRel.RTL.__Global.Pos("://localhost", spath) >= 0 && LorlaRel.RTL.__Global.Pos("://localhost", _path) < 0 )
                   spath = _path ;
                 // With reversed axes the X and Y values are swapped, so an extent (10,50)-(20,60)
                 // is sent as 50,10,60,20.
@@ -1321,7 +1321,7 @@ namespace LorlaRel.RENNORIX
                       cid = "COVERAGE";
                       bid = "BBOX";
                       surn = "";
-                  } else if (__Global.Pos("1.1", FVersion) == 0) {
+                  } else if (LorlaRel.RTL.__Global.Pos("1.1", FVersion) == 0) {
                       cid = "IDENTIFIER";
                       bid = "BOUNDINGBOX";
                       // The CRS must contain a colon, for example "EPSG:3857", or indexing element
@@ -1335,7 +1335,7 @@ namespace LorlaRel.RENNORIX
                       surn = "";
                   }
                 // A missing format falls back to "GeoTIFF".
-                if (__Global.IsStringEmpty(_format))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(_format))
                     sformat = "GeoTIFF";
                 else
                     sformat = _format;
@@ -1344,8 +1344,8 @@ namespace LorlaRel.RENNORIX
                 // path. The bounding box is written as four dot-decimal numbers with surn
                 // appended; for 1.1 with EPSG:4326 that gives
                 // "BOUNDINGBOX=xmin,ymin,xmax,ymax,urn:ogc:def:crs:EPSG::4326".
-                query = lf.buildUrl(__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ _version,
-                  bid , __Global.DotFloatToStr(ext.XMin) , __Global.DotFloatToStr(ext.YMin) , __Global.DotFloatToStr(ext.XMax) , __Global.DotFloatToStr(ext.YMax), surn,sformat ,( _width ) ,( _height ) ,
+                query = lf.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ _version,
+                  bid , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMax) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMax), surn,sformat ,( _width ) ,( _height ) ,
                   FCRSParamName , _crs,FStyles ,FExtraQuery , cid, _coverage
                   }), spath) ;
                   mem.Stream = null;
@@ -1390,7 +1390,7 @@ namespace LorlaRel.RENNORIX
                 DRAROVEL_Extent ext ;
                   string query, spath ;
                   string sformat ;
-                if (!__Global.IsStringEmpty(FRequestedVersion))
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(FRequestedVersion))
                   FVersion = FRequestedVersion ;
                 else
                   FVersion = _version ;
@@ -1398,9 +1398,9 @@ namespace LorlaRel.RENNORIX
                   spath = FGetCoverageUri.get_Values("Get");
                 else
                   spath = "";
-                if (__Global.IsStringEmpty(spath))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(spath))
                   spath = _path ;
-                else if ( __Global.Pos("://localhost", spath) >= 0 && __Global.Pos("://localhost", _path) < 0 )
+                else if ( LorlaRel.RTL.__Global.Pos("://localhost", spath) >= 0 && LorlaRel.RTL.__Global.Pos("://localhost", _path) < 0 )
                   spath = _path ;
                 // With reversed axes the X and Y values are swapped, so an extent (10,50)-(20,60)
                 // is sent as 50,10,60,20.
@@ -1417,7 +1417,7 @@ namespace LorlaRel.RENNORIX
                       cid = "COVERAGE";
                       bid = "BBOX";
                       surn = "";
-                  } else if (__Global.Pos("1.1", FVersion) == 0) {
+                  } else if (LorlaRel.RTL.__Global.Pos("1.1", FVersion) == 0) {
                       cid = "IDENTIFIER";
                       bid = "BOUNDINGBOX";
                       // The CRS must contain a colon, for example "EPSG:3857", or indexing element
@@ -1429,14 +1429,14 @@ namespace LorlaRel.RENNORIX
                       bid = "BBOX";
                       surn = "";
                   }
-                if (__Global.IsStringEmpty(_format))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(_format))
                     sformat = "GeoTIFF";
                 else
                     sformat = _format;
                 // The VERSION value sent is always _version, while the key names and the URN
                 // suffix follow FVersion. These differ when a version was requested in the path.
-                query = lf.buildUrl(__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ _version,
-                  bid , __Global.DotFloatToStr(ext.XMin) , __Global.DotFloatToStr(ext.YMin) , __Global.DotFloatToStr(ext.XMax) , __Global.DotFloatToStr(ext.YMax), surn,sformat ,( _width ) ,( _height ) ,
+                query = lf.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ _version,
+                  bid , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMax) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMax), surn,sformat ,( _width ) ,( _height ) ,
                   FCRSParamName , _crs,FStyles ,FExtraQuery , cid, _coverage
                   }), spath) ;
                   IGIS_AsyncResult result = null;
@@ -1461,8 +1461,8 @@ namespace LorlaRel.RENNORIX
             /// </summary>
             public void CheckRequest(string  _path, ref bool _getcap, ref bool _getmap)
             {
-                _getcap = __Global.Pos( __Global.UpperCase("request=GetCapabilities"), __Global.UpperCase(_path)) > -1;
-                _getmap = __Global.Pos( __Global.UpperCase("request=GetCoverage"), __Global.UpperCase(_path)) > -1;
+                _getcap = LorlaRel.RTL.__Global.Pos( LorlaRel.RTL.__Global.UpperCase("request=GetCapabilities"), LorlaRel.RTL.__Global.UpperCase(_path)) > -1;
+                _getmap = LorlaRel.RTL.__Global.Pos( LorlaRel.RTL.__Global.UpperCase("request=GetCoverage"), LorlaRel.RTL.__Global.UpperCase(_path)) > -1;
             }
 #region /// GetCoverageByName
             /// <summary>
@@ -1544,7 +1544,7 @@ namespace LorlaRel.RENNORIX
                 c = FCoverages[i];
                 if (c.CRSBBox != null) {
                     for (j = 0; j < c.CRSBBox.Count; j++) {
-                        if (__Global.CompareText(_crs, c.CRSBBox[j].CRS) == 0) {
+                        if (LorlaRel.RTL.__Global.CompareText(_crs, c.CRSBBox[j].CRS) == 0) {
                             result = G.__Global.GisMaxExtent(result, c.CRSBBox[j].BoundingBox) ;
                             break;
                         }
@@ -1607,11 +1607,11 @@ namespace LorlaRel.RENNORIX
                     spath = FDescribeCoverageUri.get_Values("Get");
                   else
                     spath = "";
-                  if (__Global.IsStringEmpty(spath))
+                  if (LorlaRel.RTL.__Global.IsStringEmpty(spath))
                     spath = FPath ;
-                  else if ( __Global.Pos("://localhost", spath) >= 0 && __Global.Pos("://localhost", FPath) < 0 )
+                  else if ( LorlaRel.RTL.__Global.Pos("://localhost", spath) >= 0 && LorlaRel.RTL.__Global.Pos("://localhost", FPath) < 0 )
                     spath = FPath ;
-                  query = lf.buildUrl(__Global.Format("%sVERSION=1.0.0&SERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,sn}), spath) ;
+                  query = lf.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=1.0.0&SERVICE=WCS&REQUEST=DescribeCoverage&COVERAGE=%s" , new object[]{ FExtraQuery,sn}), spath) ;
                   mem.Stream = null;
                   try
                   {
@@ -1844,7 +1844,7 @@ namespace LorlaRel.RENNORIX
             /// </summary>
             internal static void mergeQuery(ref UrlParts _pa)
             {
-              if ( __Global.IsStringEmpty( _pa.query ) )
+              if ( LorlaRel.RTL.__Global.IsStringEmpty( _pa.query ) )
                 return ;
               TStringList query = null ;
 
@@ -1856,7 +1856,7 @@ namespace LorlaRel.RENNORIX
                 string first ;
                 int idx ;
                 first = G.__Global.URLGetQuery( _pa.strpath);
-                if ( __Global.IsStringEmpty( first ) )
+                if ( LorlaRel.RTL.__Global.IsStringEmpty( first ) )
                   return ;
                 path = G.__Global.URLGetPath( _pa.strpath);
                 query = G.__Global.URLGetParameters( "?" + first ) ;

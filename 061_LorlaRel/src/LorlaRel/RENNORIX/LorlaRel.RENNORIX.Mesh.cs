@@ -234,7 +234,7 @@ using LorlaRel.RTL ;
             double dTmp;
 
             _vOut = _v;
-            dTmp = Math.Sqrt(__Global.Sqr(_v.X) + __Global.Sqr(_v.Y) + __Global.Sqr(_v.Z));
+            dTmp = Math.Sqrt(LorlaRel.RTL.__Global.Sqr(_v.X) + LorlaRel.RTL.__Global.Sqr(_v.Y) + LorlaRel.RTL.__Global.Sqr(_v.Z));
 
             // A zero-length vector has no direction. The result becomes (0, 1, 0) instead of
             // dividing by zero.

@@ -302,7 +302,7 @@ namespace LorlaRel.RENNORIX
     {
         DRAROVEL_Color Result = default( DRAROVEL_Color  ) ;
 
-      Result = DRAROVEL_Color.FromARGB ((byte)__Global.TruncS (_color.a * 255),(byte)__Global.TruncS (_color.r * 255), (byte)__Global.TruncS (_color.g * 255), (byte)__Global.TruncS (_color.b * 255))  ;
+      Result = DRAROVEL_Color.FromARGB ((byte)LorlaRel.RTL.__Global.TruncS (_color.a * 255),(byte)LorlaRel.RTL.__Global.TruncS (_color.r * 255), (byte)LorlaRel.RTL.__Global.TruncS (_color.g * 255), (byte)LorlaRel.RTL.__Global.TruncS (_color.b * 255))  ;
 
       return Result;
     }
@@ -358,14 +358,14 @@ namespace LorlaRel.RENNORIX
       string path_from ;
       string s;
 
-      s = __Global.Trim ( _name) ;
-      if  (__Global.IsStringEmpty ( s) )
+      s = LorlaRel.RTL.__Global.Trim ( _name) ;
+      if  (LorlaRel.RTL.__Global.IsStringEmpty ( s) )
       return ;
-      if (__Global.Pos("*", s) == 0)
+      if (LorlaRel.RTL.__Global.Pos("*", s) == 0)
       {
         if (s.Length < 2)
         return;
-        i = __Global.StrToInt(s[1].ToString());
+        i = LorlaRel.RTL.__Global.StrToInt(s[1].ToString());
         if ((ctx._scene.Textures != null) && (i >= 0) && (i < ctx._scene.Textures.Count))
         {
           var tex = ctx._scene .Textures[ i ];
@@ -469,51 +469,51 @@ namespace LorlaRel.RENNORIX
     public static void ApplyMaterialProperty (ref RenderContext ctx ,    T_MaterialProperty _mp   )
     {
 
-      if  (__Global.Pos("$clr.diffuse,0,0", _mp .Name) >= 0 )
+      if  (LorlaRel.RTL.__Global.Pos("$clr.diffuse,0,0", _mp .Name) >= 0 )
       {
           ctx.material.HasMaterialColor = true;
           ctx.material.MaterialColors[0] = ToSingleColor (ref ctx , _mp .AsColor()) ;
           ctx.material.HasColor = true;
           ctx.material.Color = ToColor (ref ctx , _mp .AsColor()) ;
       }
-      else if  (__Global.Pos("$clr.ambient,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$clr.ambient,0,0", _mp .Name) >= 0 )
       {
 
           ctx.material.HasMaterialColor = true;
           ctx.material.MaterialColors[1] = ToSingleColor (ref ctx , _mp .AsColor()) ;
       }
-      else if  (__Global.Pos("$clr.specular,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$clr.specular,0,0", _mp .Name) >= 0 )
       {
 
           ctx.material.HasMaterialColor = true;
           ctx.material.MaterialColors[2] = ToSingleColor (ref ctx , _mp .AsColor()) ;
       }
-      else if  (__Global.Pos("$clr.emissive,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$clr.emissive,0,0", _mp .Name) >= 0 )
       {
 
           ctx.material.HasMaterialColor = true;
           ctx.material.MaterialColors[3] = ToSingleColor (ref ctx , _mp .AsColor()) ;
       }
-      else if  (__Global.Pos("$clr.transparent,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$clr.transparent,0,0", _mp .Name) >= 0 )
       {
 
           ctx.material.HasMaterialColor = true;
           ctx.material.MaterialColors[4] = ToSingleColor (ref ctx , _mp .AsColor()) ;
       }
-      else if  (__Global.Pos("$clr.reflective,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$clr.reflective,0,0", _mp .Name) >= 0 )
       {
 
           ctx.material.HasMaterialColor = true;
           ctx.material.MaterialColors[5] = ToSingleColor (ref ctx , _mp .AsColor()) ;
       }
-      else if  (__Global.Pos("$mat.opacity,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$mat.opacity,0,0", _mp .Name) >= 0 )
       {
       }
-      else if  (__Global.Pos("$mat.shininess,0,0", _mp .Name) >= 0 )
+      else if  (LorlaRel.RTL.__Global.Pos("$mat.shininess,0,0", _mp .Name) >= 0 )
       {
 
           ctx.material.HasShininess = true;
-          ctx.material.Shininess =   (byte) ( (__Global.TruncS (_mp .AsFloat() * 100))) ;
+          ctx.material.Shininess =   (byte) ( (LorlaRel.RTL.__Global.TruncS (_mp .AsFloat() * 100))) ;
       }
     }
 
@@ -530,7 +530,7 @@ namespace LorlaRel.RENNORIX
       foreach (var _mp_tmp in _material.Properties)
       {
         mp = _mp_tmp.Value ;
-        if  (__Global.Pos("$tex.file", mp .Name) >= 0 )
+        if  (LorlaRel.RTL.__Global.Pos("$tex.file", mp .Name) >= 0 )
         {
           LoadTexture(ref ctx,  mp .AsString()) ;
         }

@@ -864,7 +864,7 @@ namespace LorlaRel.RENNORIX
 
             // The GEOUID is read first because every later step passes it on to
             // sqlQueryGetGeometry to identify the record.
-            int uid = __Global.VarToInt32( sqlQueryGetGEOUID( _cursor ));
+            int uid = LorlaRel.RTL.__Global.VarToInt32( sqlQueryGetGEOUID( _cursor ));
             // The shape kind comes from the layer default, not from the record, so every record
             // read here is treated as the same kind.
             DRAROVEL_ShapeType shapeType = DefaultShapeType;
@@ -883,7 +883,7 @@ namespace LorlaRel.RENNORIX
                 if ( storTypeIsGeometry() || storTypeIsGeography() || storTypeIsSdoGeometry() )
                     points = 0;
                 else
-                    points = __Global.VarToInt32( sqlQueryGetNUMOFPTS( _cursor ));
+                    points = LorlaRel.RTL.__Global.VarToInt32( sqlQueryGetNUMOFPTS( _cursor ));
             }
             // The geometry must be read before the next line, because getEdited receives the shape
             // that this call places in the cursor.
@@ -909,7 +909,7 @@ namespace LorlaRel.RENNORIX
         {
             string s;
             int i;
-            object writedata = __Global.Unassigned();
+            object writedata = LorlaRel.RTL.__Global.Unassigned();
 
             try
             {
@@ -924,11 +924,11 @@ namespace LorlaRel.RENNORIX
                     writedata = "0x";
                 // Every element from index 0 up to the high bound is converted, so an empty array
                 // yields just "0x".
-                for ( i = 0 ; i <= __Global.VarArrayHighBound(_store, 1); i++ )
+                for ( i = 0 ; i <= LorlaRel.RTL.__Global.VarArrayHighBound(_store, 1); i++ )
                 {
                     // Each element is written as at least two hex digits, so small values keep
                     // their leading zero. Example: the elements 1 and 16 give "0x0110".
-                    s = __Global.IntToHex( __Global.VarToInt32( __Global.VarArrayGetItem(_store, i) ), 2 );
+                    s = LorlaRel.RTL.__Global.IntToHex( LorlaRel.RTL.__Global.VarToInt32( LorlaRel.RTL.__Global.VarArrayGetItem(_store, i) ), 2 );
                     writedata = (string)writedata + s;
                 }
                 return writedata;
@@ -938,7 +938,7 @@ namespace LorlaRel.RENNORIX
                 // Any failure while reading or converting the buffer, for example a value that is
                 // not an array, yields Unassigned instead of an exception, so callers must check
                 // for an unassigned result.
-                writedata = __Global.Unassigned();
+                writedata = LorlaRel.RTL.__Global.Unassigned();
                 return writedata;
             }
         }

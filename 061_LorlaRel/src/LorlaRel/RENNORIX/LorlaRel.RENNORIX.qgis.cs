@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 				{
 					// The classification attribute is read as a string, so a missing attribute
 					// gives whatever VarToString yields for it.
-					fattr = __Global.VarToString(_node["attr"]);
+					fattr = LorlaRel.RTL.__Global.VarToString(_node["attr"]);
 					// Categories are read before the symbols they refer to. They hold only names,
 					// so this order does not depend on the symbols already being present.
 					node = _node.ChildNodes.FindNode("categories");
@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
 				}
 				else if (ftype == "graduatedSymbol")
 				{
-					fattr = __Global.VarToString(_node["attr"]);
+					fattr = LorlaRel.RTL.__Global.VarToString(_node["attr"]);
 					node = _node.ChildNodes.FindNode("ranges");
 					if (node != null)
 						for (i = 0; i < node.ChildNodes.Count; i++)
@@ -334,126 +334,126 @@ namespace LorlaRel.RENNORIX
 				node = _node.ChildNodes[i];
 				if (node.NodeName == "property")
 				{
-					key = __Global.VarToString(node["key"]);
+					key = LorlaRel.RTL.__Global.VarToString(node["key"]);
 					if (key == "labeling/fieldName")
-						ffieldname = __Global.VarToString(node["value"]);
+						ffieldname = LorlaRel.RTL.__Global.VarToString(node["value"]);
 					else if (key == "labeling/fontFamily")
-						ffamily = __Global.VarToString(node["value"]);
+						ffamily = LorlaRel.RTL.__Global.VarToString(node["value"]);
 					else if (key == "labeling/enabled")
-						fenabled = __Global.VarToBoolean(node["value"]);
+						fenabled = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/fontBold")
-						fbold = __Global.VarToBoolean(node["value"]);
+						fbold = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/fontItalic")
-						fitalic = __Global.VarToBoolean(node["value"]);
+						fitalic = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/fontSize")
-						fsize = __Global.DotStrToFloat(__Global.VarToString(node["value"]));
+						fsize = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["value"]));
 					else if (key == "labeling/fontStrikeout")
-						fstrikeout = __Global.VarToBoolean(node["value"]);
+						fstrikeout = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/fontUnderline")
-						funderline = __Global.VarToBoolean(node["value"]);
+						funderline = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/textColorB")
-						b = __Global.VarToByte(node["value"]);
+						b = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/textColorG")
-						g = __Global.VarToByte(node["value"]);
+						g = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/textColorR")
 					{
-						r = __Global.VarToByte(node["value"]);
+						r = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 						// Label text colour is composed here, once all three channels are known.
 						fcolor = DRAROVEL_Color.FromRGB(r, g, b);
 					}
 					else if (key == "labeling/displayAll")
-						fdisplayall = __Global.VarToBoolean(node["value"]);
+						fdisplayall = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/placement")
-						fplacement = __Global.VarToInt32(node["value"]);
+						fplacement = LorlaRel.RTL.__Global.VarToInt32(node["value"]);
 					else if (key == "labeling/placementFlags")
-						fplacementf = __Global.VarToInt32(node["value"]);
+						fplacementf = LorlaRel.RTL.__Global.VarToInt32(node["value"]);
 					else if (key == "labeling/quadOffset")
-						fplacementq = __Global.VarToInt32(node["value"]);
+						fplacementq = LorlaRel.RTL.__Global.VarToInt32(node["value"]);
 					else if (key == "labeling/bufferDraw")
-						fdrawshadow = __Global.VarToBoolean(node["value"]);
+						fdrawshadow = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/scaleVisibility")
-						fscalevis = __Global.VarToBoolean(node["value"]);
+						fscalevis = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/scaleMax")
-						fscalemax = __Global.VarToInt32(node["value"]);
+						fscalemax = LorlaRel.RTL.__Global.VarToInt32(node["value"]);
 					else if (key == "labeling/scaleMin")
-						fscalemin = __Global.VarToInt32(node["value"]);
+						fscalemin = LorlaRel.RTL.__Global.VarToInt32(node["value"]);
 					else if (key == "labeling/bufferColorB")
-						b = __Global.VarToByte(node["value"]);
+						b = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/bufferColorG")
-						g = __Global.VarToByte(node["value"]);
+						g = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/bufferColorR")
 					{
-						r = __Global.VarToByte(node["value"]);
+						r = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 						fshadowcolor = DRAROVEL_Color.FromRGB(r, g, b);
 					}
 					else if (key == "labeling/shapeDraw")
-						fdrawback = __Global.VarToBoolean(node["value"]);
+						fdrawback = LorlaRel.RTL.__Global.VarToBoolean(node["value"]);
 					else if (key == "labeling/shapeFillColorB")
-						b = __Global.VarToByte(node["value"]);
+						b = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/shapeFillColorG")
-						g = __Global.VarToByte(node["value"]);
+						g = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/shapeFillColorR")
 					{
-						r = __Global.VarToByte(node["value"]);
+						r = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 						fbackcolor = DRAROVEL_Color.FromRGB(r, g, b);
 					}
 					else if (key == "labeling/shapeBorderColorB")
-						b = __Global.VarToByte(node["value"]);
+						b = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/shapeBorderColorG")
-						g = __Global.VarToByte(node["value"]);
+						g = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 					else if (key == "labeling/shapeBorderColorR")
 					{
-						r = __Global.VarToByte(node["value"]);
+						r = LorlaRel.RTL.__Global.VarToByte(node["value"]);
 						fbackocolor = DRAROVEL_Color.FromRGB(r, g, b);
 					}
 					else if (key == "labeling/shapeBorderWidth")
-						fbackborder = __Global.DotStrToFloat(__Global.VarToString(node["value"])); 
+						fbackborder = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["value"])); 
 				}
 				else if (node.NodeName == "text-style")
 				{
 					// In this layout a non-empty field name alone turns labelling on. An empty
 					// name leaves fenabled as it was.
-					ffieldname = __Global.VarToString(node["fieldName"]);
-					if (!__Global.IsStringEmpty(ffieldname))
+					ffieldname = LorlaRel.RTL.__Global.VarToString(node["fieldName"]);
+					if (!LorlaRel.RTL.__Global.IsStringEmpty(ffieldname))
 						fenabled = true;
-					ffamily = __Global.VarToString(node["fontFamily"]);
-					fitalic = __Global.VarToBoolean(node["fontItalic"]);
-					fsize = __Global.DotStrToFloat(__Global.VarToString(node["fontSize"]));
-					fplacementf = __Global.VarToInt32(node["placementFlags"]);
+					ffamily = LorlaRel.RTL.__Global.VarToString(node["fontFamily"]);
+					fitalic = LorlaRel.RTL.__Global.VarToBoolean(node["fontItalic"]);
+					fsize = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["fontSize"]));
+					fplacementf = LorlaRel.RTL.__Global.VarToInt32(node["placementFlags"]);
 				}
 				else if (node.NodeName == "placement")
 				{
-					fplacement = __Global.VarToInt32(node["placement"]);
-					fplacementq = __Global.VarToInt32(node["quadOffset"]);
+					fplacement = LorlaRel.RTL.__Global.VarToInt32(node["placement"]);
+					fplacementq = LorlaRel.RTL.__Global.VarToInt32(node["quadOffset"]);
 				}
 				else if (node.NodeName == "label")
 				{
-					ffieldname = __Global.VarToString(node["fieldname"]);
+					ffieldname = LorlaRel.RTL.__Global.VarToString(node["fieldname"]);
 					// Same rule as for "text-style": a label field switches labelling on, and an
 					// empty one changes nothing.
-					if (!__Global.IsStringEmpty(ffieldname))
+					if (!LorlaRel.RTL.__Global.IsStringEmpty(ffieldname))
 						fenabled = true;
 				}
 				else if (node.NodeName == "family")
-					ffamily = __Global.VarToString(node["name"]);
+					ffamily = LorlaRel.RTL.__Global.VarToString(node["name"]);
 				else if (node.NodeName == "size")
-					fsize = __Global.VarToInt32(node["value"]);
+					fsize = LorlaRel.RTL.__Global.VarToInt32(node["value"]);
 				else if (node.NodeName == "bold")
-					fbold = __Global.VarToBoolean(node["on"]);
+					fbold = LorlaRel.RTL.__Global.VarToBoolean(node["on"]);
 				else if (node.NodeName == "italic")
-					fitalic = __Global.VarToBoolean(node["on"]);
+					fitalic = LorlaRel.RTL.__Global.VarToBoolean(node["on"]);
 				else if (node.NodeName == "underline")
-					funderline = __Global.VarToBoolean(node["on"]);
+					funderline = LorlaRel.RTL.__Global.VarToBoolean(node["on"]);
 				else if (node.NodeName == "strikeout")
-					fstrikeout = __Global.VarToBoolean(node["on"]);
+					fstrikeout = LorlaRel.RTL.__Global.VarToBoolean(node["on"]);
 				else if (node.NodeName == "color")
-					fcolor = DRAROVEL_Color.FromRGB(__Global.VarToByte(node["red"]),
-						__Global.VarToByte(node["green"]),
-						__Global.VarToByte(node["blue"]));
+					fcolor = DRAROVEL_Color.FromRGB(LorlaRel.RTL.__Global.VarToByte(node["red"]),
+						LorlaRel.RTL.__Global.VarToByte(node["green"]),
+						LorlaRel.RTL.__Global.VarToByte(node["blue"]));
 				else if (node.NodeName == "angle")
-					fangle = __Global.DotStrToFloat(__Global.VarToString(node["value"]));
+					fangle = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["value"]));
 				else if (node.NodeName == "alignment")
-					falignment = __Global.VarToString(node["value"]);
+					falignment = LorlaRel.RTL.__Global.VarToString(node["value"]);
 			}
 		}
 
@@ -497,34 +497,34 @@ namespace LorlaRel.RENNORIX
 		{
 			// Numbers are parsed with DotStrToFloat, so the file's dot decimal separator is kept
 			// whatever the machine's locale.
-			fvalue = __Global.DotStrToFloat(__Global.VarToString(_node["value"]));
-			flabel = __Global.VarToString(_node["label"]);
-			string clr = __Global.VarToString(_node["color"]);
+			fvalue = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(_node["value"]));
+			flabel = LorlaRel.RTL.__Global.VarToString(_node["label"]);
+			string clr = LorlaRel.RTL.__Global.VarToString(_node["color"]);
 			// The channels are cut from fixed positions. With 1-based Copy, "AABBCC" gives red
 			// from chars 1-2, green from 3-4 and blue from 5-6. When Pos does not return 0 here,
 			// fcolor keeps its default.
-			if (__Global.Pos("#", clr) == 0)
+			if (LorlaRel.RTL.__Global.Pos("#", clr) == 0)
 			{
-				string r = __Global.Copy(clr, 1, 2);
-				string g = __Global.Copy(clr, 3, 2);
-				string b = __Global.Copy(clr, 5, 2);
+				string r = LorlaRel.RTL.__Global.Copy(clr, 1, 2);
+				string g = LorlaRel.RTL.__Global.Copy(clr, 3, 2);
+				string b = LorlaRel.RTL.__Global.Copy(clr, 5, 2);
 				byte rv, gv, bv;
 				// Each channel is parsed as hex by itself, and a channel that fails to parse
 				// becomes 0 without affecting the others. For example, "FFzz00" yields red 255,
 				// green 0, blue 0.
 				try
 				{
-					rv = (byte)__Global.StrToInt("$" + r);
+					rv = (byte)LorlaRel.RTL.__Global.StrToInt("$" + r);
 				}
 				catch (System.Exception) { rv = 0; }
 				try
 				{
-					gv = (byte)__Global.StrToInt("$" + g);
+					gv = (byte)LorlaRel.RTL.__Global.StrToInt("$" + g);
 				}
 				catch (Exception) { gv = 0; }
 				try
 				{
-					bv = (byte)__Global.StrToInt("$" + b);
+					bv = (byte)LorlaRel.RTL.__Global.StrToInt("$" + b);
 				}
 				catch (Exception) { bv = 0; }
 				fcolor = DRAROVEL_Color.FromRGB(rv, gv, bv);
@@ -552,7 +552,7 @@ namespace LorlaRel.RENNORIX
 			if (node != null)
 			{
 				fcolorramps = new TObjectList<T_colorramp>(true);
-				fcolorRampType = __Global.VarToString(node["colorRampType"]);
+				fcolorRampType = LorlaRel.RTL.__Global.VarToString(node["colorRampType"]);
 				LorlaRel.XML.IXMLNode node2;
 				int i;
 				T_colorramp colorramp;
@@ -613,12 +613,12 @@ namespace LorlaRel.RENNORIX
 				node = _node.ChildNodes[i];
 				if (node.NodeName == "rasterrenderer")
 				{
-					fopacity = __Global.DotStrToFloat(__Global.VarToString(node["opacity"]));
-					falphaband = __Global.VarToInt32(node["alphaBand"]);
-					fblueband = __Global.VarToInt32(node["blueBand"]);
-					fgreenband = __Global.VarToInt32(node["greenBand"]);
-					fredband = __Global.VarToInt32(node["redBand"]);
-					ftype = __Global.VarToString(node["type"]);
+					fopacity = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["opacity"]));
+					falphaband = LorlaRel.RTL.__Global.VarToInt32(node["alphaBand"]);
+					fblueband = LorlaRel.RTL.__Global.VarToInt32(node["blueBand"]);
+					fgreenband = LorlaRel.RTL.__Global.VarToInt32(node["greenBand"]);
+					fredband = LorlaRel.RTL.__Global.VarToInt32(node["redBand"]);
+					ftype = LorlaRel.RTL.__Global.VarToString(node["type"]);
 
 					//contrast + histogram stretch
 					if ((node.ChildNodes.FindNode("redContrastEnhancement") != null)
@@ -633,8 +633,8 @@ namespace LorlaRel.RENNORIX
 						// Classification bounds are read from the renderer element itself, not
 						// from the shader child. They are set only when a shader exists, so
 						// without one they stay 0.
-						fclassmin = __Global.DotStrToFloat(__Global.VarToString(node["classificationMin"]));
-						fclassmax = __Global.DotStrToFloat(__Global.VarToString(node["classificationMax"]));
+						fclassmin = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["classificationMin"]));
+						fclassmax = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["classificationMax"]));
 						// fshader stays null for rasters without a "rastershader" element.
 						fshader = new T_shader();
 						fshader.readXML(node2);
@@ -642,11 +642,11 @@ namespace LorlaRel.RENNORIX
 				}
 				else if (node.NodeName == "brightnesscontrast")
 				{
-					fbrightness = __Global.VarToInt32(node["brightness"]);
-					fcontrast = __Global.VarToInt32(node["contrast"]);
+					fbrightness = LorlaRel.RTL.__Global.VarToInt32(node["brightness"]);
+					fcontrast = LorlaRel.RTL.__Global.VarToInt32(node["contrast"]);
 				}
 				else if (node.NodeName == "huesaturation")
-					fgrayscale = (__Global.VarToInt32(node["grayscaleMode"]) > 0);
+					fgrayscale = (LorlaRel.RTL.__Global.VarToInt32(node["grayscaleMode"]) > 0);
 			}
 		}
 

@@ -58,14 +58,14 @@ namespace LorlaRel.RENNORIX
                                     "FPS", atts);
                 // Numbers are written through the dot-decimal helpers so the file reads back the
                 // same regardless of the current culture.
-                writer.Characters(__Global.IntToStr(FlyOver.FPS));
+                writer.Characters(LorlaRel.RTL.__Global.IntToStr(FlyOver.FPS));
                 writer.EndElement("", "FPS",
                                   "FPS");
 
                 writer.StartElement("", "TimeSpan",
                                     "TimeSpan", atts);
                 writer.Characters(
-                    __Global.DotFloatToStr(FlyOver.TimeSpan));
+                    LorlaRel.RTL.__Global.DotFloatToStr(FlyOver.TimeSpan));
                 writer.EndElement("", "TimeSpan",
                                   "TimeSpan");
 
@@ -73,18 +73,18 @@ namespace LorlaRel.RENNORIX
                                     "AutoSpeed", atts);
                 // Booleans are stored as upper-cased YES or NO text.
                 if (FlyOver.AutoSpeed)
-                    writer.Characters(__Global.UpperCase("yes"));
+                    writer.Characters(LorlaRel.RTL.__Global.UpperCase("yes"));
                 else
-                    writer.Characters(__Global.UpperCase("no"));
+                    writer.Characters(LorlaRel.RTL.__Global.UpperCase("no"));
                 writer.EndElement("", "AutoSpeed",
                                   "AutoSpeed");
 
                 writer.StartElement("", "Looped",
                                     "Looped", atts);
                 if (FlyOver.Looped)
-                    writer.Characters(__Global.UpperCase("yes"));
+                    writer.Characters(LorlaRel.RTL.__Global.UpperCase("yes"));
                 else
-                    writer.Characters(__Global.UpperCase("no"));
+                    writer.Characters(LorlaRel.RTL.__Global.UpperCase("no"));
                 writer.EndElement("", "Looped",
                                   "Looped");
 
@@ -116,13 +116,13 @@ namespace LorlaRel.RENNORIX
                     // Each vector is stored as four space-separated dot-decimal values in X Y Z M
                     // order, for example "1.5 2 0 0"; the builder is cleared after every element
                     // so the values do not pile up.
-                    sb.Append(__Global.DotFloatToStr(camera.Position.X));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Position.X));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Position.Y));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Position.Y));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Position.Z));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Position.Z));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Position.M));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Position.M));
                     writer.Characters(sb.ToString());
                     sb.Clear();
                     writer.EndElement("", "Position",
@@ -130,13 +130,13 @@ namespace LorlaRel.RENNORIX
 
                     writer.StartElement("", "PositionEx",
                                         "PositionEx", atts);
-                    sb.Append(__Global.DotFloatToStr(camera.PositionEx.X));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.PositionEx.X));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.PositionEx.Y));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.PositionEx.Y));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.PositionEx.Z));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.PositionEx.Z));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.PositionEx.M));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.PositionEx.M));
                     writer.Characters(sb.ToString());
                     sb.Clear();
                     writer.EndElement("", "PositionEx",
@@ -144,13 +144,13 @@ namespace LorlaRel.RENNORIX
 
                     writer.StartElement("", "Rotation",
                                         "Rotation", atts);
-                    sb.Append(__Global.DotFloatToStr(camera.Rotation.X));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Rotation.X));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Rotation.Y));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Rotation.Y));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Rotation.Z));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Rotation.Z));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Rotation.M));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Rotation.M));
                     writer.Characters(sb.ToString());
                     sb.Clear();
                     writer.EndElement("", "Rotation",
@@ -158,13 +158,13 @@ namespace LorlaRel.RENNORIX
 
                     writer.StartElement("", "Reference",
                                         "Reference", atts);
-                    sb.Append(__Global.DotFloatToStr(camera.Reference.X));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Reference.X));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Reference.Y));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Reference.Y));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Reference.Z));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Reference.Z));
                     sb.Append(' ');
-                    sb.Append(__Global.DotFloatToStr(camera.Reference.M));
+                    sb.Append(LorlaRel.RTL.__Global.DotFloatToStr(camera.Reference.M));
                     writer.Characters(sb.ToString());
                     sb.Clear();
                     writer.EndElement("", "Reference",

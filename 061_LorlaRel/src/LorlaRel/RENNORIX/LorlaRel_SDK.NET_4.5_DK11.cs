@@ -397,13 +397,13 @@ namespace LorlaRel.RENNORIX
 			if( (elementNo % 1000000 ) == 0 )
 			{
 				if( doNodes )
-					provider.log( __Global.Format( " processed %d", new Object[]{nodes} ) );
+					provider.log( LorlaRel.RTL.__Global.Format( " processed %d", new Object[]{nodes} ) );
 				else
 					if( doWays )
-					provider.log( __Global.Format( " processed %d", new Object[]{ways} ) );
+					provider.log( LorlaRel.RTL.__Global.Format( " processed %d", new Object[]{ways} ) );
 				else
 					if( doRels )
-					provider.log( __Global.Format( " processed %d", new Object[]{relations} ) );
+					provider.log( LorlaRel.RTL.__Global.Format( " processed %d", new Object[]{relations} ) );
 			}
 		}
 

@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
 
 			// Meridians narrow linearly towards the poles, since 0.31831 is 1/π. At latitude π/2
 			// the factor is 1 − 0.5 = 0.5, so the pole line is half the equator's width.
-			double xeas = (0.92131773192356127 * x * (1.0 - 0.31830988618379069 * __Global.Abs(y)));
+			double xeas = (0.92131773192356127 * x * (1.0 - 0.31830988618379069 * LorlaRel.RTL.__Global.Abs(y)));
 			// y is linear in latitude. Latitude π/2 gives 0.92132 × 1.5708 ≈ 1.4472.
 			double yeas = (0.92131773192356127 * y);
 			this.projectPost(ref _coords, xeas, yeas);
@@ -96,7 +96,7 @@ namespace LorlaRel.RENNORIX
             phi = (y / 0.92131773192356127);
 			// There is no range check here. Input far outside the map yields latitudes beyond ±π/2
 			// rather than an error.
-			lam = (x / (0.92131773192356127 * (1.0 - 0.31830988618379069 * __Global.Abs(phi))));
+			lam = (x / (0.92131773192356127 * (1.0 - 0.31830988618379069 * LorlaRel.RTL.__Global.Abs(phi))));
 			this.unprojectPost(ref _coords, lam, phi);
 		}
 

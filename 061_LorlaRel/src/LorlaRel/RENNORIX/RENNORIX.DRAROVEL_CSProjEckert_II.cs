@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 			double xeas;
 			// Only |lat| is used; the sign is restored below. At the equator the root is 2 and at
 			// a pole it is 1.
-			double yeas = __Global.Sqrt(4.0 - 3.0 * __Global.Sin(__Global.Abs(y)));
+			double yeas = LorlaRel.RTL.__Global.Sqrt(4.0 - 3.0 * LorlaRel.RTL.__Global.Sin(LorlaRel.RTL.__Global.Abs(y)));
 			// The x scale follows the root. At the equator x = 0.92132·lon, and at the poles it is
 			// half that.
 			xeas = (0.46065886596178063 * x * yeas);
@@ -98,16 +98,16 @@ namespace LorlaRel.RENNORIX
 			this.unprojectPre(_coords, ref x, ref y);
 
 			// Recovers the root from |y|. For example, y = 1.4472 gives 1, which is the pole.
-			phi = 2.0 - __Global.Abs(y) / 1.4472025091165353;
+			phi = 2.0 - LorlaRel.RTL.__Global.Abs(y) / 1.4472025091165353;
 			lam = (x / (0.46065886596178063 * phi));
 			// Inverts the root. (4 − root²)/3 is sin|lat|, so a root of 1 gives 1, which is the
 			// pole.
 			phi = (4.0 - phi * phi) * (1.0 / 3.0);
-			if(__Global.Abs(phi) >= 1.0)
+			if(LorlaRel.RTL.__Global.Abs(phi) >= 1.0)
 			{
 				// A tolerance of 1e-7 past 1 is clamped to ±π/2. Anything larger sets error 100
 				// and returns the 1.7e+308 pair.
-				if(__Global.Abs(phi) - 1.0e-7 > 1.0)
+				if(LorlaRel.RTL.__Global.Abs(phi) - 1.0e-7 > 1.0)
                 {
                     FError = 100;
 					this.unprojectPost(ref _coords, 1.7e+308, 1.7e+308); return;
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX
 					phi = phi < 0.0 ? -1.5707963267948966 : 1.5707963267948966;
 			}
 			else
-				phi = __Global.ArcSin(phi);
+				phi = LorlaRel.RTL.__Global.ArcSin(phi);
 			// Reapplies the hemisphere, which was dropped by working on |y|.
 			if (y < 0.0)
 				phi = -phi;

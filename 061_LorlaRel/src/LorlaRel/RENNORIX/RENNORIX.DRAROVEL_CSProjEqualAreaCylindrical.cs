@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX
         {
             base.datumChanged();
             var phi0 = FParameters.StandardParallel_1;
-            F5Pc = (__Global.Cos(phi0));
+            F5Pc = (LorlaRel.RTL.__Global.Cos(phi0));
             // A negative cosine means the standard parallel lies beyond ±90°. Error 101 is set and
             // the remaining setup is skipped, leaving the fields as they were.
             if(F5Pc < 0.0)
@@ -40,9 +40,9 @@ namespace LorlaRel.RENNORIX
             // authalicCoeffs only on that same branch.
             if (O5Rz != 0.0)
             {
-                phi0 = __Global.Sin(phi0);
-                F5Pc /= __Global.Sqrt(1.0 - O5Rz * phi0 * phi0);
-                C5RK = __Global.Sqrt(O5Rz);
+                phi0 = LorlaRel.RTL.__Global.Sin(phi0);
+                F5Pc /= LorlaRel.RTL.__Global.Sqrt(1.0 - O5Rz * phi0 * phi0);
+                C5RK = LorlaRel.RTL.__Global.Sqrt(O5Rz);
                 authalicCoeffs = this.S5Rs(O5Rz);
                 qp = this.I5Rw(1.0, C5RK, H5P5);
             };
@@ -110,14 +110,14 @@ namespace LorlaRel.RENNORIX
 			if (O5Rz != 0.0)
 			{
 				xeas = F5Pc * x;
-				yeas = 0.5 * this.I5Rw(__Global.Sin(y), C5RK, H5P5) / F5Pc;
+				yeas = 0.5 * this.I5Rw(LorlaRel.RTL.__Global.Sin(y), C5RK, H5P5) / F5Pc;
 			}
 			else
 			{
 				xeas = F5Pc * x;
 				// On the sphere, y = sin(lat) / F5Pc. For example, lat 90° with F5Pc = 1 gives y =
 				// 1, so |y·F5Pc| never exceeds 1 for valid input.
-				yeas = __Global.Sin(y) / F5Pc;
+				yeas = LorlaRel.RTL.__Global.Sin(y) / F5Pc;
 			}
 			this.projectPost(ref _coords, xeas, yeas);
 
@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX
 			// Undoes the division by F5Pc made in the forward step, so the value checked below is
 			// in the range ±1.
 			y *= F5Pc;
-			phi = __Global.Abs(y);
+			phi = LorlaRel.RTL.__Global.Abs(y);
 			// A 1e-7 tolerance lets rounding just past the pole through. Anything larger sets
 			// error 100 and returns the 1.7e+308 pair.
 			if (phi - 1.0e-7 <= 1.0)
@@ -147,11 +147,11 @@ namespace LorlaRel.RENNORIX
 					tmp = 2d*y/qp;
 					// The scaled value must stay within arcsine range. Out-of-range input sets
 					// error 100 rather than producing NaN.
-					if (__Global.Abs(tmp) > 1.0) {
+					if (LorlaRel.RTL.__Global.Abs(tmp) > 1.0) {
 						FError = 100;
 						this.unprojectPost(ref _coords, 1.7e+308, 1.7e+308); return;
 					}
-					phi = this.W5Rg(__Global.ArcSin(tmp), authalicCoeffs);
+					phi = this.W5Rg(LorlaRel.RTL.__Global.ArcSin(tmp), authalicCoeffs);
 					lam = x / F5Pc;
 				}
 				else
@@ -166,7 +166,7 @@ namespace LorlaRel.RENNORIX
 							phi = 1.5707963267948966;
 					}
 					else
-						phi = __Global.ArcSin(y);
+						phi = LorlaRel.RTL.__Global.ArcSin(y);
 					lam = x / F5Pc;
 				}
 			}

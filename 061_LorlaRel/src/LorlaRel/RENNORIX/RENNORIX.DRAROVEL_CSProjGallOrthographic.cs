@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX
 
 			// Fixes the standard parallel at 45°. datumChanged has to run again because the base
 			// constructor computed F5Pc from the previous value.
-			FParameters.StandardParallel_1 = __Global.DegToRad(45.0);
+			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(45.0);
 			datumChanged();
 		}
 

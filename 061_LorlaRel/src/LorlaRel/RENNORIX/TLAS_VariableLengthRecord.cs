@@ -80,9 +80,9 @@ namespace LorlaRel.RENNORIX
             String ret ;
             int i      ;
 
-            ret = __Global.Format( " UserID      : %s", __Global.ConvertAnsiString( UserID, 16 ) ) + "\r\n" +
-                  __Global.Format( " RecordID    : %d",      (Int32)RecordID                      ) + "\r\n" +
-                  __Global.Format( " Description : %s", __Global.ConvertAnsiString( Description, 32 )) + "\r\n" ;
+            ret = LorlaRel.RTL.__Global.Format( " UserID      : %s", LorlaRel.RTL.__Global.ConvertAnsiString( UserID, 16 ) ) + "\r\n" +
+                  LorlaRel.RTL.__Global.Format( " RecordID    : %d",      (Int32)RecordID                      ) + "\r\n" +
+                  LorlaRel.RTL.__Global.Format( " Description : %s", LorlaRel.RTL.__Global.ConvertAnsiString( Description, 32 )) + "\r\n" ;
 
             if(GeoKeys != null)
                 ret += GeoKeys.GetInfo() + "\r\n";
@@ -92,13 +92,13 @@ namespace LorlaRel.RENNORIX
                 ret += " GeoDoubleParams : ";
                 for (i = 0; i <= (GeoDoubleParams?.Length ?? 0)-1; i++)
                 {
-                    ret += __Global.IntToStr((int)GeoDoubleParams[i]) + " ";
+                    ret += LorlaRel.RTL.__Global.IntToStr((int)GeoDoubleParams[i]) + " ";
                 }
                 ret += "\r\n";
             }
 
             if(GeoAsciiParams != null)
-                ret += " GeoAsciiParams : " + __Global.ConvertAnsiString(GeoAsciiParams) + "\r\n";
+                ret += " GeoAsciiParams : " + LorlaRel.RTL.__Global.ConvertAnsiString(GeoAsciiParams) + "\r\n";
 
             if(OGSCSWKT != null)
                 ret += " OGSCSWKT : " + __Global.decodeString(OGSCSWKT) + "\r\n";
@@ -107,13 +107,13 @@ namespace LorlaRel.RENNORIX
                 ret += " OGSMTWKT : " + __Global.decodeString(OGSMTWKT) + "\r\n";
 
             if(Classification.Description != null)
-                ret += " Classification : " + __Global.ConvertAnsiString(Classification.Description) + "\r\n";
+                ret += " Classification : " + LorlaRel.RTL.__Global.ConvertAnsiString(Classification.Description) + "\r\n";
             return ret;
         }
 
         public void ParseGeoKeys()
         {
-            var user_id = __Global.ConvertAnsiString(UserID);
+            var user_id = LorlaRel.RTL.__Global.ConvertAnsiString(UserID);
 
             if ( user_id == "LASF_Projection")
             {

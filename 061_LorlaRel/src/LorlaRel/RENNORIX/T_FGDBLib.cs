@@ -510,7 +510,7 @@ namespace LorlaRel.RENNORIX
         {
 	        // Looks up an exported entry point in the loaded module by name; the result is zero
 	        // when the name is not exported or nothing has been loaded yet.
-	        _fnc = __Global.GetProcAddress( DLLHandle, _name ) ;
+	        _fnc = LorlaRel.RTL.__Global.GetProcAddress( DLLHandle, _name ) ;
         }
 
         //:---------------------------------------------------------------------

@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
                       Double.NaN, Double.NaN, false, "", "");
 
             defineParam(PARAM_USE_MIDDLE, DRAROVEL_PipelineParameterType.Boolean,
-                      Double.NaN, Double.NaN, false, __Global.BoolToStr( DEFAULT_USE_MIDDLE, false ), "");
+                      Double.NaN, Double.NaN, false, LorlaRel.RTL.__Global.BoolToStr( DEFAULT_USE_MIDDLE, false ), "");
 
             // A lower bound of 0 and no upper bound, so an interval may not be negative.
             defineParam( PARAM_RAMP_INTERVAL, DRAROVEL_PipelineParameterType.Float,
@@ -128,7 +128,7 @@ namespace LorlaRel.RENNORIX
            layer1 = t as DRAROVEL_LayerPixel ;
         }
       else
-        LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", lname ) ) ;
+        LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", lname ) ) ;
 
       // Used when a colour parameter is not given: blue, lime and red.
       sc = this.ParamAsColor( PARAM_START_COLOR, DRAROVEL_Color.Blue );
@@ -138,9 +138,9 @@ namespace LorlaRel.RENNORIX
       string scs = this.ParamAsString( PARAM_COLOR_SPACE );
          // Any value other than RGB, including HSL or an unknown name, ends up as HSL
          // interpolation.
-         if (__Global.CompareText( scs, COLOR_SPACE_RGB ) == 0 )
+         if (LorlaRel.RTL.__Global.CompareText( scs, COLOR_SPACE_RGB ) == 0 )
             cmode = DRAROVEL_ColorInterpolationMode.RGB;
-      else if (__Global.CompareText( scs, COLOR_SPACE_HSL ) == 0 )
+      else if (LorlaRel.RTL.__Global.CompareText( scs, COLOR_SPACE_HSL ) == 0 )
                  cmode = DRAROVEL_ColorInterpolationMode.HSL;
       else
         cmode = DRAROVEL_ColorInterpolationMode.HSL;

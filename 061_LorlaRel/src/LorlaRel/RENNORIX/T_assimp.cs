@@ -155,21 +155,21 @@ namespace LorlaRel.RENNORIX
         {
             T_aiMatrix4x4 m1 = T_aiMatrix4x4_Utils.Indentity();
             // As an example, a Z angle whose sine is 1 and cosine 0 maps (1, 0, 0) to (0, 1, 0).
-            m1.b2 = (float)(__Global.Cos(r.X));
+            m1.b2 = (float)(LorlaRel.RTL.__Global.Cos(r.X));
             m1.c3 = m1.b2;
-            m1.c2 = (float)(__Global.Sin(r.X));
+            m1.c2 = (float)(LorlaRel.RTL.__Global.Sin(r.X));
             m1.b3 = -m1.c2;
 
             T_aiMatrix4x4 m2 = T_aiMatrix4x4_Utils.Indentity();
-            m2.a1 = (float)(__Global.Cos(r.Y));
+            m2.a1 = (float)(LorlaRel.RTL.__Global.Cos(r.Y));
             m2.c3 = m2.a1;
-            m2.a3 = (float)(__Global.Sin(r.Y));
+            m2.a3 = (float)(LorlaRel.RTL.__Global.Sin(r.Y));
             m2.c1 = -m2.a3;
 
             T_aiMatrix4x4 m3 = T_aiMatrix4x4_Utils.Indentity();
-            m3.a1 = (float)(__Global.Cos(r.Z));
+            m3.a1 = (float)(LorlaRel.RTL.__Global.Cos(r.Z));
             m3.b2 = m3.a1;
-            m3.b1 = (float)(__Global.Sin(r.Z));
+            m3.b1 = (float)(LorlaRel.RTL.__Global.Sin(r.Z));
             m3.a2 = -m3.b1;
 
             // Starting from identity makes the first call return m2 unchanged; it only seeds the

@@ -114,8 +114,8 @@ namespace LorlaRel.RENNORIX
                 try {
                     ctx.err_s = 0;
                     // Until an error narrows it, the reported error span covers the whole string.
-                    ctx.err_l = __Global.StringLast(_str);
-                    last = __Global.StringLast(_str);
+                    ctx.err_l = LorlaRel.RTL.__Global.StringLast(_str);
+                    last = LorlaRel.RTL.__Global.StringLast(_str);
                     for (ctx.i = 0; ctx.i <= last; ctx.i++)
                     {
                         ctx.c = _str[ctx.i];
@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX
             sb = new StringBuilder();
             sbres = new StringBuilder();
             try {
-                last = __Global.StringLast(_str);
+                last = LorlaRel.RTL.__Global.StringLast(_str);
                 for(i=0;i<=last;i++)
                 {
                     c = _str[i];
@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX
             sb = new StringBuilder();
             sbres = new StringBuilder();
             try {
-                last = __Global.StringLast(_str);
+                last = LorlaRel.RTL.__Global.StringLast(_str);
                 for(i=0;i<=last;i++)
                 {
                     c = _str[i];
@@ -969,7 +969,7 @@ namespace LorlaRel.RENNORIX
                 RaiseError(ref ctx);
                 return;
             }
-            c = tmp[__Global.StringLast(tmp)];
+            c = tmp[LorlaRel.RTL.__Global.StringLast(tmp)];
             dbl = false;
             ok = false;
             len = tmp==null?0:tmp.Length ;
@@ -990,8 +990,8 @@ namespace LorlaRel.RENNORIX
                     ctx.err_l = ctx.err_l + 1;
                 return;
             }
-            tmp = __Global.Copy(tmp, 0, len);
-            if (!__Global.TryStrToInt(tmp, out val))
+            tmp = LorlaRel.RTL.__Global.Copy(tmp, 0, len);
+            if (!LorlaRel.RTL.__Global.TryStrToInt(tmp, out val))
                 RaiseError(ref ctx);
             // The count is increased even when the integer check fails. The error state stops the
             // scan anyway.

@@ -25,10 +25,10 @@ namespace LorlaRel.RENNORIX {
             if( RTL.__Global.IsNan( _opr ) || RTL.__Global.IsNan( _opr2 ) || RTL.__Global.IsNan( _opr3 ) || RTL.__Global.IsNan( _opr4 ) ) return Single.NaN ;
             // Each channel is rounded and then narrowed to a byte, so it is expected to lie
             // between 0 and 255.
-            a0 = (byte)__Global.RoundS( _opr ) ;
-            a1 = (byte)__Global.RoundS( _opr2 ) ;
-            a2 = (byte)__Global.RoundS( _opr3 ) ;
-            a3 = (byte)__Global.RoundS( _opr4 ) ;
+            a0 = (byte)LorlaRel.RTL.__Global.RoundS( _opr ) ;
+            a1 = (byte)LorlaRel.RTL.__Global.RoundS( _opr2 ) ;
+            a2 = (byte)LorlaRel.RTL.__Global.RoundS( _opr3 ) ;
+            a3 = (byte)LorlaRel.RTL.__Global.RoundS( _opr4 ) ;
             // The packed ARGB value is cast to int and then widened to float, so the result
             // carries the signed int value of the colour.
             return (Single)(1.0 * (int)LorlaRel.RENNORIX.DRAROVEL_Color.FromARGB(a0,a1,a2,a3).ToARGB() );

@@ -21,9 +21,9 @@ namespace LorlaRel.RENNORIX {
             // A NaN in any channel gives NaN before any byte conversion happens.
             if( RTL.__Global.IsNan( _opr ) || RTL.__Global.IsNan( _opr2 ) || RTL.__Global.IsNan( _opr3 ) ) return Single.NaN ;
             // Channels are rounded and narrowed to bytes, so the expected range is 0 to 255.
-            a0 = (byte)__Global.RoundS( _opr ) ;
-            a1 = (byte)__Global.RoundS( _opr2 ) ;
-            a2 = (byte)__Global.RoundS( _opr3 ) ;
+            a0 = (byte)LorlaRel.RTL.__Global.RoundS( _opr ) ;
+            a1 = (byte)LorlaRel.RTL.__Global.RoundS( _opr2 ) ;
+            a2 = (byte)LorlaRel.RTL.__Global.RoundS( _opr3 ) ;
             return (Single)(1.0 * (int)LorlaRel.RENNORIX.DRAROVEL_Color.FromRGB(a0,a1,a2).ToARGB() );
         }
     }

@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX
 								else
 								{
 									oParent.State = 2;
-									__Global.Sleep(500);
+									LorlaRel.RTL.__Global.Sleep(500);
 									oParent.RetryCnt++;
 								}
 								return;
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 					if (!oParent.Parent.bBatch)
 					{
 						oParent.Layer.Stream = Strm;
-						oParent.Layer.Caption = __Global.Format("%d-%d-%d", oParent.Level, oParent.Col, oParent.Row);
+						oParent.Layer.Caption = LorlaRel.RTL.__Global.Format("%d-%d-%d", oParent.Level, oParent.Col, oParent.Row);
 						oParent.Layer.Open();
 						oParent.Layer.Extent = oParent.Extent;
 						oParent.Layer.Viewer = oParent.Parent.Viewer ;

@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 		internal Object getAttributeValue(IXMLNode _node, String _key)
 		{
 			IXMLNode tmp_node;
-			Object res = __Global.Unassigned();
+			Object res = LorlaRel.RTL.__Global.Unassigned();
 			if ( _node == null )
 				return res;
 
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
 			int pos  ;
 
 			String res = default( String );
-			if ( __Global.IsStringEmpty( _path ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( _path ) )
 				return res ;
 
 			prm.strpath = _path;
@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX
 			while ( prm.strpath[ pos + 0 - 1] == '?' )
 			{
 				--pos;
-				__Global.SetLengthStr(ref prm.strpath, pos) ;
+				LorlaRel.RTL.__Global.SetLengthStr(ref prm.strpath, pos) ;
 			}
 			pos = ( prm.strpath != null ) ? prm.strpath.Length : 0 ;
 			// Trims trailing '&' after the '?' pass. A path ending in "?&" keeps its '?', because
@@ -114,10 +114,10 @@ namespace LorlaRel.RENNORIX
 			while ( prm.strpath[ pos + 0 - 1] == '&' )
 			{
 				--pos;
-				__Global.SetLengthStr(ref prm.strpath, pos) ;
+				LorlaRel.RTL.__Global.SetLengthStr(ref prm.strpath, pos) ;
 			}
 
-			if ( __Global.Pos( "?", prm.strpath) > 0 )
+			if ( LorlaRel.RTL.__Global.Pos( "?", prm.strpath) > 0 )
 				res = prm.strpath + "&" + prm.query ;
 			else
 				res = prm.strpath + "?" + prm.query ;
@@ -140,7 +140,7 @@ namespace LorlaRel.RENNORIX
 			int hi_i = _lst.Count - 1;
 			for ( i = 0 ; i <= hi_i ; ++i ) {
 				s = _lst[i];
-				if ( !__Global.IsStringEmpty( res ) )
+				if ( !LorlaRel.RTL.__Global.IsStringEmpty( res ) )
 					res += "," ;
 
 				bytes = System.Text.Encoding.UTF8.GetBytes( s) ;
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 							default:
 								// Escapes one byte in hex using Delphi-style Format; "%%" yields a
 								// literal '%'.
-								res += __Global.Format( @"%%%x", c );
+								res += LorlaRel.RTL.__Global.Format( @"%%%x", c );
 								break;
 						}
 					}
@@ -229,7 +229,7 @@ namespace LorlaRel.RENNORIX
 			// A missing or non-boolean queryable attribute counts as not queryable instead of
 			// stopping the parse.
 			try {
-				newLayer.isqueryable = __Global.VarToBoolean( getAttributeValue(_xml_layer, "queryable") ) ;
+				newLayer.isqueryable = LorlaRel.RTL.__Global.VarToBoolean( getAttributeValue(_xml_layer, "queryable") ) ;
 			}
 			catch ( Exception ) {
 				newLayer.isqueryable = false ;
@@ -242,19 +242,19 @@ namespace LorlaRel.RENNORIX
 			// layer with neither gets the no-world extent.
 			var xNode = _xml_layer.ChildNodes.FindNode("LatLonBoundingBox") ;
 			if ( xNode != null ) {
-				newLayer.latLonBndBox.XMin = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xNode, "minx" )) ) ;
-				newLayer.latLonBndBox.XMax = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xNode, "maxx" )) ) ;
-				newLayer.latLonBndBox.YMin = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xNode, "miny" )) ) ;
-				newLayer.latLonBndBox.YMax = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xNode, "maxy" )) ) ;
+				newLayer.latLonBndBox.XMin = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xNode, "minx" )) ) ;
+				newLayer.latLonBndBox.XMax = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xNode, "maxx" )) ) ;
+				newLayer.latLonBndBox.YMin = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xNode, "miny" )) ) ;
+				newLayer.latLonBndBox.YMax = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xNode, "maxy" )) ) ;
 			}
 			else {
 				newLayer.latLonBndBox = __Global.GisNoWorld() ;
 				xNode = _xml_layer.ChildNodes.FindNode("EX_GeographicBoundingBox") ;
 				if ( xNode != null ) {
-					newLayer.latLonBndBox.XMin = __Global.DotStrToFloat( getElementValue( xNode, "westBoundLongitude" ) ) ;
-					newLayer.latLonBndBox.XMax = __Global.DotStrToFloat( getElementValue( xNode, "eastBoundLongitude" ) ) ;
-					newLayer.latLonBndBox.YMin = __Global.DotStrToFloat( getElementValue( xNode, "southBoundLatitude" ) ) ;
-					newLayer.latLonBndBox.YMax = __Global.DotStrToFloat( getElementValue( xNode, "northBoundLatitude" ) ) ;
+					newLayer.latLonBndBox.XMin = LorlaRel.RTL.__Global.DotStrToFloat( getElementValue( xNode, "westBoundLongitude" ) ) ;
+					newLayer.latLonBndBox.XMax = LorlaRel.RTL.__Global.DotStrToFloat( getElementValue( xNode, "eastBoundLongitude" ) ) ;
+					newLayer.latLonBndBox.YMin = LorlaRel.RTL.__Global.DotStrToFloat( getElementValue( xNode, "southBoundLatitude" ) ) ;
+					newLayer.latLonBndBox.YMax = LorlaRel.RTL.__Global.DotStrToFloat( getElementValue( xNode, "northBoundLatitude" ) ) ;
 				}
 				else
 				  newLayer.latLonBndBox = __Global.GisNoWorld() ;
@@ -275,16 +275,16 @@ namespace LorlaRel.RENNORIX
 
 					if ( xmlChild[i].NodeName == "BoundingBox" ) {
 						newBoundingBox = new T_wmsBoundingBox()  ;
-						newBoundingBox.boundingBox.XMin = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xmlChild[i], "minx" )) );
-						newBoundingBox.boundingBox.XMax = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xmlChild[i], "maxx" )) );
-						newBoundingBox.boundingBox.YMin = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xmlChild[i], "miny" )) );
-						newBoundingBox.boundingBox.YMax = __Global.DotStrToFloat( __Global.VarToString(getAttributeValue( xmlChild[i], "maxy" )) );
-						newBoundingBox.srs = __Global.VarToString(getAttributeValue( xmlChild[i], "SRS" ));
-						if ( __Global.IsStringEmpty( newBoundingBox.srs ) )
-							newBoundingBox.srs = __Global.VarToString(getAttributeValue( xmlChild[i], "CRS" ));
+						newBoundingBox.boundingBox.XMin = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xmlChild[i], "minx" )) );
+						newBoundingBox.boundingBox.XMax = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xmlChild[i], "maxx" )) );
+						newBoundingBox.boundingBox.YMin = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xmlChild[i], "miny" )) );
+						newBoundingBox.boundingBox.YMax = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(getAttributeValue( xmlChild[i], "maxy" )) );
+						newBoundingBox.srs = LorlaRel.RTL.__Global.VarToString(getAttributeValue( xmlChild[i], "SRS" ));
+						if ( LorlaRel.RTL.__Global.IsStringEmpty( newBoundingBox.srs ) )
+							newBoundingBox.srs = LorlaRel.RTL.__Global.VarToString(getAttributeValue( xmlChild[i], "CRS" ));
 						// Maps this nonstandard code to EPSG:4326, both here and in SRS lists, so
 						// SRS matching by name finds it.
-						if ( __Global.CompareText( newBoundingBox.srs, "EPSG:WGS84(DD)" ) == 0 )
+						if ( LorlaRel.RTL.__Global.CompareText( newBoundingBox.srs, "EPSG:WGS84(DD)" ) == 0 )
 							newBoundingBox.srs = "EPSG:4326" ;
 
 						// Drops boxes that came out as no-world, so GetMaxBndBox never selects an
@@ -307,7 +307,7 @@ namespace LorlaRel.RENNORIX
 							int hi_j = stk.Result.Count - 1;
 							for ( j = 0 ; j <= hi_j ; ++j ) {
 								s = stk.Result[ j ] ;
-								if ( __Global.CompareText( s, "EPSG:WGS84(DD)" ) == 0 )
+								if ( LorlaRel.RTL.__Global.CompareText( s, "EPSG:WGS84(DD)" ) == 0 )
 									s = "EPSG:4326" ;
 								newLayer.srs.Add( s ) ;
 								oAllSRS.Add( s ) ;
@@ -329,8 +329,8 @@ namespace LorlaRel.RENNORIX
 						// ScaleHint carries min and max as attributes, while the scale
 						// denominators are elements. Whichever of them comes last in the document
 						// wins.
-						minAc = __Global.VarToString( getAttributeValue( xmlChild[i], "min" ) ) ;
-						maxAc = __Global.VarToString( getAttributeValue( xmlChild[i], "max" ) ) ;
+						minAc = LorlaRel.RTL.__Global.VarToString( getAttributeValue( xmlChild[i], "min" ) ) ;
+						maxAc = LorlaRel.RTL.__Global.VarToString( getAttributeValue( xmlChild[i], "max" ) ) ;
 					}
 				}
 			}
@@ -339,16 +339,16 @@ namespace LorlaRel.RENNORIX
 			newLayer.legend.format = getElementValue( _xml_layer.ChildNodes["Style"].ChildNodes["LegendURL"], "Format" );
 			xNode = _xml_layer.ChildNodes["Style"].ChildNodes["LegendURL"].ChildNodes["OnlineResource"] ;
 			if ( xNode != null )
-				newLayer.legend.url = __Global.VarToString( getAttributeValue( xNode, "xlink:href" ) );
+				newLayer.legend.url = LorlaRel.RTL.__Global.VarToString( getAttributeValue( xNode, "xlink:href" ) );
 
 			// Guarantees at least one style entry, an empty name, for layers that declare none.
 			if ( newLayer.styles.Count == 0 ) // for 1.1
 			  newLayer.styles.Add( "" ) ;
 
 			// Scale values that are missing or unparsable become 0.
-			if ( !__Global.IsStringEmpty( minAc ) ) {
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( minAc ) ) {
 				try {
-					newLayer.minScale = __Global.DotStrToFloat( minAc ) ;
+					newLayer.minScale = LorlaRel.RTL.__Global.DotStrToFloat( minAc ) ;
 				}
 				catch ( Exception )  {
 				  newLayer.minScale = 0 ;
@@ -357,9 +357,9 @@ namespace LorlaRel.RENNORIX
 			else
 			  newLayer.minScale = 0 ;
 
-			if ( !__Global.IsStringEmpty( maxAc ) ) {
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( maxAc ) ) {
 				try {
-					newLayer.maxScale = __Global.DotStrToFloat( maxAc );
+					newLayer.maxScale = LorlaRel.RTL.__Global.DotStrToFloat( maxAc );
 				}
 				catch ( Exception ) {
 					newLayer.maxScale = 0 ;
@@ -371,9 +371,9 @@ namespace LorlaRel.RENNORIX
 			// Only named layers can be requested, so unnamed grouping layers stay out of the flat
 			// lists. The caption falls back to the name when there is no title, which keeps both
 			// lists index-aligned.
-			if ( !__Global.IsStringEmpty( newLayer.name ) ) {
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( newLayer.name ) ) {
 				oAllLayers.Add( newLayer.name ) ;
-				if ( !__Global.IsStringEmpty( newLayer.title ) )
+				if ( !LorlaRel.RTL.__Global.IsStringEmpty( newLayer.title ) )
 				  oAllLayersCaptions.Add( newLayer.title ) ;
 				else
 				  oAllLayersCaptions.Add( newLayer.name ) ;
@@ -401,13 +401,13 @@ namespace LorlaRel.RENNORIX
 
 			xNode = _xmlList.ChildNodes["DCPType"].ChildNodes["HTTP"].ChildNodes["Get"].ChildNodes["OnlineResource"] ;
 			if ( xNode != null ) {
-				s = __Global.VarToString( getAttributeValue( xNode, "xlink:href" ) );
+				s = LorlaRel.RTL.__Global.VarToString( getAttributeValue( xNode, "xlink:href" ) );
 				_list.set_Values( "Get", s );
 			}
 
 			xNode = _xmlList.ChildNodes["DCPType"].ChildNodes["HTTP"].ChildNodes["Post"].ChildNodes["OnlineResource"] ;
 			if ( xNode != null ) {
-				s = __Global.VarToString( getAttributeValue( xNode, "xlink:href" ) );
+				s = LorlaRel.RTL.__Global.VarToString( getAttributeValue( xNode, "xlink:href" ) );
 				_list.set_Values( "Post", s );
 			}
 		}
@@ -522,15 +522,15 @@ namespace LorlaRel.RENNORIX
 				// A missing MaxWidth/MaxHeight defaults to 1999, and declared values are capped at
 				// 4096.
 				s = getElementValue( xmlServNode, "MaxWidth" );
-				if ( __Global.IsStringEmpty( s ) )
+				if ( LorlaRel.RTL.__Global.IsStringEmpty( s ) )
 					iMaxWidth = 1999 ;
 				else
-					iMaxWidth = __Global.Min( __Global.StrToInt( s ), 4096 );
+					iMaxWidth = LorlaRel.RTL.__Global.Min( LorlaRel.RTL.__Global.StrToInt( s ), 4096 );
 				s = getElementValue( xmlServNode, "MaxHeight" );
-				if ( __Global.IsStringEmpty( s ) )
+				if ( LorlaRel.RTL.__Global.IsStringEmpty( s ) )
 					iMaxHeight = 1999;
 				else
-					iMaxHeight = __Global.Min( __Global.StrToInt( s ), 4096 );
+					iMaxHeight = LorlaRel.RTL.__Global.Min( LorlaRel.RTL.__Global.StrToInt( s ), 4096 );
 				oLayersHierarchy.name = getElementValue( xmlServNode, "Name" );
 				oLayersHierarchy.title = this.sTitle ;
 				oLayersHierarchy.info = this.sAbstract ;
@@ -538,12 +538,12 @@ namespace LorlaRel.RENNORIX
 			}
 			else {
 				sError = getElementValue( xmlCapabilities, "ServiceException" );
-				if ( __Global.IsStringEmpty( sError  ) )
+				if ( LorlaRel.RTL.__Global.IsStringEmpty( sError  ) )
 					sError = "Unrecognized service type";
 				return ;
 			}
 
-			sVersion = __Global.VarToString( getAttributeValue(xmlCapabilities, "version") );
+			sVersion = LorlaRel.RTL.__Global.VarToString( getAttributeValue(xmlCapabilities, "version") );
 			// Ordinal string comparison, so "1.3.0" and later use CRS as the parameter name and
 			// earlier versions keep SRS.
 			if ( String.CompareOrdinal( sVersion, "1.3.0" ) >= 0  )
@@ -609,7 +609,7 @@ namespace LorlaRel.RENNORIX
 
 			if ( oImageFormats == null )
 				oImageFormats = new TStringList() ;
-			if ( !__Global.IsStringEmpty( sPredefinedFormat ) )
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedFormat ) )
 				oImageFormats.Add( sPredefinedFormat );
 			else
 			  oImageFormats.Add( "image/png" ) ;
@@ -680,7 +680,7 @@ namespace LorlaRel.RENNORIX
 			ePredefinedBBox = __Global.GisNoWorld() ;
 
 			DRAROVEL_Tokenizer stk ;
-			if ( !__Global.IsStringEmpty( sPredefinedBBox ) ) {
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedBBox ) ) {
 				stk = new DRAROVEL_Tokenizer() ;
 				try {
 					// The BBOX is read only when it has at least four comma-separated values, in
@@ -688,10 +688,10 @@ namespace LorlaRel.RENNORIX
 					stk.Execute( sPredefinedBBox, new char[]{','}, false );
 					try {
 						if ( stk.Result.Count > 3 ) {
-							ePredefinedBBox.XMin = __Global.DotStrToFloat( stk.Result[0] ) ;
-							ePredefinedBBox.YMin = __Global.DotStrToFloat( stk.Result[1] ) ;
-							ePredefinedBBox.XMax = __Global.DotStrToFloat( stk.Result[2] ) ;
-							ePredefinedBBox.YMax = __Global.DotStrToFloat( stk.Result[3] ) ;
+							ePredefinedBBox.XMin = LorlaRel.RTL.__Global.DotStrToFloat( stk.Result[0] ) ;
+							ePredefinedBBox.YMin = LorlaRel.RTL.__Global.DotStrToFloat( stk.Result[1] ) ;
+							ePredefinedBBox.XMax = LorlaRel.RTL.__Global.DotStrToFloat( stk.Result[2] ) ;
+							ePredefinedBBox.YMax = LorlaRel.RTL.__Global.DotStrToFloat( stk.Result[3] ) ;
 						}
 					}
 					catch ( Exception ) {
@@ -706,7 +706,7 @@ namespace LorlaRel.RENNORIX
 			}
 
 			sPredefinedSRS = __Global.URLGetAndDeleteParameterValue( ref sPath, "SRS" ) ;
-			if ( __Global.IsStringEmpty( sPredefinedSRS ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedSRS ) )
 				sPredefinedSRS = __Global.URLGetAndDeleteParameterValue( ref sPath, "CRS" ) ;
 			__Global.URLGetAndDeleteParameterValue( ref sPath, "TRANSPARENT" ) ;
 			sPredefinedStyles = __Global.URLGetAndDeleteParameterValue( ref sPath, "STYLES" ) ;
@@ -717,21 +717,21 @@ namespace LorlaRel.RENNORIX
 			if ( layers != null ) {
 				for ( int tmp_i1 = 0; tmp_i1 < layers.Length; ++tmp_i1) {
 					sel = layers[ tmp_i1 ] ;
-					if ( !__Global.IsStringEmpty( sel ) )
+					if ( !LorlaRel.RTL.__Global.IsStringEmpty( sel ) )
 						oPredefinedLayers.Add(sel) ;
 				}
 			}
 
 			sUserName = __Global.URLGetAndDeleteParameterValue( ref sPath, "USER" ) ;
 			sUserPass = __Global.URLGetAndDeleteParameterValue( ref sPath, "PASS" ) ;
-			if ( __Global.IsStringEmpty( sUserPass ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( sUserPass ) )
 				sUserPass = __Global.URLGetAndDeleteParameterValue( ref sPath, "PASSWORD" ) ;
 
 			// Any remaining unknown parameters are passed on with every request, and a trailing
 			// '&' lets them be prefixed directly.
 			sPredefinedParams = __Global.URLGetQuery(sPath) ;
-			if ( !__Global.IsStringEmpty( sPredefinedParams ) ) {
-				if ( sPredefinedParams[__Global.StringLast( sPredefinedParams)] != '&' )
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedParams ) ) {
+				if ( sPredefinedParams[LorlaRel.RTL.__Global.StringLast( sPredefinedParams)] != '&' )
 					sPredefinedParams = sPredefinedParams + "&" ;
 			}
 
@@ -742,27 +742,27 @@ namespace LorlaRel.RENNORIX
 			sUserName = __Global.TemplateProducer( sUserName, null, this.passwordCallBack, false );
 			sUserPass = __Global.TemplateProducer( sUserPass, null, this.passwordCallBack, false );
 
-			if ( !__Global.IsStringEmpty( sPredefinedVersion ) )
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedVersion ) )
 				version = sPredefinedVersion;
 			else
 				version = "1.1.0" ;
 
-			if ( __Global.IsStringEmpty( service ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( service ) )
 				service = "WMS" ;
 			// Any service other than WMS stops the operation.
-			if ( __Global.UpperCase(service) != "WMS" )
-				__Global.Abort();
+			if ( LorlaRel.RTL.__Global.UpperCase(service) != "WMS" )
+				LorlaRel.RTL.__Global.Abort();
 
 
 
-			if ( !__Global.IsStringEmpty( version ) )
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( version ) )
 				url = formUrl(
-					__Global.Format("%sVERSION=%s&SERVICE=WMS&REQUEST=GetCapabilities",
+					LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WMS&REQUEST=GetCapabilities",
 									sPredefinedParams, version),
 					this.sPath );
 			else
 				url = formUrl(
-					__Global.Format("%sSERVICE=WMS&REQUEST=GetCapabilities",
+					LorlaRel.RTL.__Global.Format("%sSERVICE=WMS&REQUEST=GetCapabilities",
 									sPredefinedParams),
 					this.sPath );
 
@@ -805,7 +805,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Extent tmp_bbox;
 			DRAROVEL_HttpResponse resp ;
 
-			if ( !__Global.IsStringEmpty( sPredefinedVersion ) )
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedVersion ) )
 				sVersion = sPredefinedVersion;
 			else
 				sVersion = _version;
@@ -818,10 +818,10 @@ namespace LorlaRel.RENNORIX
 
 			// Uses the advertised Get address unless it is empty, or unless it points at localhost
 			// while _path does not.
-			if ( __Global.IsStringEmpty( base_url ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( base_url ) )
 				base_url = _path;
-			else if (    ( __Global.Pos( @"://localhost", base_url ) >= 0 )
-					  && ( __Global.Pos( @"://localhost", _path ) < 0 ) )
+			else if (    ( LorlaRel.RTL.__Global.Pos( @"://localhost", base_url ) >= 0 )
+					  && ( LorlaRel.RTL.__Global.Pos( @"://localhost", _path ) < 0 ) )
 				base_url = _path ;
 
 			// Swaps the axes for services that expect latitude first, so an X range of 10..20 with
@@ -836,13 +836,13 @@ namespace LorlaRel.RENNORIX
 				tmp_bbox = _extent ;
 			}
 
-			url = formUrl( __Global.Format(
+			url = formUrl( LorlaRel.RTL.__Global.Format(
 				"VERSION=%s&SERVICE=WMS&REQUEST=GetMap&BBOX=%s,%s,%s,%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&TRANSPARENT=TRUE&STYLES=%s&%sLAYERS=%s",
 				_version,
-				__Global.DotFloatToStr(tmp_bbox.XMin ),
-				__Global.DotFloatToStr(tmp_bbox.YMin ),
-				__Global.DotFloatToStr(tmp_bbox.XMax ),
-				__Global.DotFloatToStr(tmp_bbox.YMax ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.XMin ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.YMin ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.XMax ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.YMax ),
 				_format,_width,_height,sSRSName,_srs,_styles,sPredefinedParams, _layers ),
 			base_url ) ;
 
@@ -869,7 +869,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_HttpResponse resp;
 			DRAROVEL_Extent tmp_bbox;
 
-			if ( !__Global.IsStringEmpty( sPredefinedVersion ) )
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( sPredefinedVersion ) )
 				sVersion = sPredefinedVersion ;
 			else
 				sVersion = _version ;
@@ -880,10 +880,10 @@ namespace LorlaRel.RENNORIX
 			else
 				base_url = "";
 
-			if ( __Global.IsStringEmpty( base_url ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( base_url ) )
 				base_url = _path;
-			else if (    ( __Global.Pos( @"://localhost", base_url ) >= 0 )
-					  && ( __Global.Pos( @"://localhost", _path ) < 0 ) )
+			else if (    ( LorlaRel.RTL.__Global.Pos( @"://localhost", base_url ) >= 0 )
+					  && ( LorlaRel.RTL.__Global.Pos( @"://localhost", _path ) < 0 ) )
 				base_url = _path;
 
 			if ( _axisReversed ) {
@@ -898,13 +898,13 @@ namespace LorlaRel.RENNORIX
 
 			// LAYERS is filled with the queried layers list as well as QUERY_LAYERS, and _layers
 			// is not used in the URL.
-			url = formUrl( __Global.Format(
+			url = formUrl( LorlaRel.RTL.__Global.Format(
 				"%sVERSION=%s&SERVICE=WMS&REQUEST=GetFeatureInfo&BBOX=%s,%s,%s,%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&INFO_FORMAT=%s&FEATURE_COUNT=%d&X=%d&Y=%d&LAYERS=%s&QUERY_LAYERS=%s",
 				sPredefinedParams, _version,
-				__Global.DotFloatToStr(tmp_bbox.XMin ),
-				__Global.DotFloatToStr(tmp_bbox.YMin ),
-				__Global.DotFloatToStr(tmp_bbox.XMax ),
-				__Global.DotFloatToStr(tmp_bbox.YMax ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.XMin ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.YMin ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.XMax ),
+				LorlaRel.RTL.__Global.DotFloatToStr(tmp_bbox.YMax ),
 				_format,_width,_height,sSRSName,_srs,_info_fmt,_fea_cnt,_i,_j,
 				_qlayers,_qlayers),
 			base_url );
@@ -916,8 +916,8 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public void TestPath(String _path, ref bool _has_getcap, ref bool _has_getmap)
 		{
-			_has_getcap = __Global.Pos( __Global.UpperCase( "request=GetCapabilities"), __Global.UpperCase (_path) ) > -1 ;
-			_has_getmap = __Global.Pos( __Global.UpperCase( "request=GetMap"), __Global.UpperCase (_path) ) > -1 ;
+			_has_getcap = LorlaRel.RTL.__Global.Pos( LorlaRel.RTL.__Global.UpperCase( "request=GetCapabilities"), LorlaRel.RTL.__Global.UpperCase (_path) ) > -1 ;
+			_has_getmap = LorlaRel.RTL.__Global.Pos( LorlaRel.RTL.__Global.UpperCase( "request=GetMap"), LorlaRel.RTL.__Global.UpperCase (_path) ) > -1 ;
 		}
 
 		/// <summary>
@@ -936,7 +936,7 @@ namespace LorlaRel.RENNORIX
 			if ( _layer.subLayers.Count == 0 ) {
 				tmp = GetLayerPath( _layer, _layer.name, _layer.title ) ;
 				_hier.set_Values( tmp, _layer.name + ";" + _hier.get_Values( tmp ) ) ;
-				if ( !__Global.IsStringEmpty( _layer.name ) ) {
+				if ( !LorlaRel.RTL.__Global.IsStringEmpty( _layer.name ) ) {
 				_list.set_Values( _layer.name, _layer.title ) ;
 				_cat.Add( _layer.name ) ;
 				}
@@ -992,7 +992,7 @@ namespace LorlaRel.RENNORIX
 			}
 			String tmp_s1 = res;
 			int tmp_i2 = (tmp_s1 != null) ? tmp_s1.Length : 0 ;
-			__Global.SetLengthStr(ref res, tmp_i2 - 1) ;
+			LorlaRel.RTL.__Global.SetLengthStr(ref res, tmp_i2 - 1) ;
 			return res;
 		}
 
@@ -1048,7 +1048,7 @@ namespace LorlaRel.RENNORIX
 				return res ;
 			int hi_i = _layer.boundingBox.Count - 1;
 			for ( i = 0 ; i <= hi_i ; ++i ) {
-				if ( __Global.CompareText( _srs, ( _layer.boundingBox[i] as T_wmsBoundingBox ).srs ) == 0 ){
+				if ( LorlaRel.RTL.__Global.CompareText( _srs, ( _layer.boundingBox[i] as T_wmsBoundingBox ).srs ) == 0 ){
 					res = ( _layer.boundingBox[i] as T_wmsBoundingBox ).boundingBox  ;
 					found = true;
 					break;
@@ -1265,12 +1265,12 @@ namespace LorlaRel.RENNORIX
 		/// with query "Y=3" leaves strpath "aX=1" and query "Y=3". The path is rebuilt from
 		/// URLGetPath plus the remaining pairs, and nothing changes when either query is empty.
 		/// </summary>
-		public static void csw( ref sk prm) {if (__Global.IsStringEmpty(prm.query)) return;
+		public static void csw( ref sk prm) {if (LorlaRel.RTL.__Global.IsStringEmpty(prm.query)) return;
 TStringList p1 = null ;
 TStringList q1 = null ;
 try {
 	String q = __Global.URLGetQuery(prm.strpath);
-	if (__Global.IsStringEmpty(q)) return;
+	if (LorlaRel.RTL.__Global.IsStringEmpty(q)) return;
 	String path0 = __Global.URLGetPath(prm.strpath);
 	p1 = __Global.URLGetParameters("?"+q);
 	q1 = __Global.URLGetParameters("?"+prm.query);

@@ -29,8 +29,8 @@ namespace LorlaRel.RENNORIX
 			Url = "";
 			ContentStream = null ;
 			ContentType = ""     ;
-			ContentExpires = __Global.DateTimeToUTC( __Global.Now() ) ;
-			LastAccess     = __Global.DateTimeToUTC( __Global.Now() ) ;
+			ContentExpires = LorlaRel.RTL.__Global.DateTimeToUTC( LorlaRel.RTL.__Global.Now() ) ;
+			LastAccess     = LorlaRel.RTL.__Global.DateTimeToUTC( LorlaRel.RTL.__Global.Now() ) ;
 			Prev = null ;
 			Next = null;
 		}
@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX
 			{
 				foreach (var o in oCacheItems)
 				{
-					__Global.FreeObjectNotNil( o.Value ) ;
+					LorlaRel.RTL.__Global.FreeObjectNotNil( o.Value ) ;
 				}
 			}
 			__Global.FreeObject(ref oCacheItems) ;
@@ -128,7 +128,7 @@ namespace LorlaRel.RENNORIX
 				// Items count as alive up to 60 seconds after their expiry time. For example, a
 				// tile that expires at 12:00:00 is still served at 12:00:59.
 				float TolExpires = 60 ; // seconds
-				DateTime now = __Global.DateTimeToUTC(__Global.Now());
+				DateTime now = LorlaRel.RTL.__Global.DateTimeToUTC(LorlaRel.RTL.__Global.Now());
 				DateTime earliestExpiry = now.AddSeconds(-TolExpires);
 
 				// Check in-memory cache
@@ -141,7 +141,7 @@ namespace LorlaRel.RENNORIX
 						res   = true;
 						_stream = Result.ContentStream;
 						_type   = Result.ContentType;
-						Result.LastAccess = __Global.DateTimeToUTC(__Global.Now());
+						Result.LastAccess = LorlaRel.RTL.__Global.DateTimeToUTC(LorlaRel.RTL.__Global.Now());
 
 						// Moves a hit to the head so eviction takes the least recently used item.
 						removeLRU( Result ) ;
@@ -164,20 +164,20 @@ namespace LorlaRel.RENNORIX
 				{
 					// Not in-memory, check file-cache
 
-					DateTime creationDate = __Global.EncodeDateTime(1900,1,1,0,0,0,0) ;
+					DateTime creationDate = LorlaRel.RTL.__Global.EncodeDateTime(1900,1,1,0,0,0,0) ;
 					string path = oParent.sCacheFolder + new string(__Global.GisEnvironmentInfo().DirSep,1) + oParent.sCacheName ;
 					path += new string(__Global.GisEnvironmentInfo().DirSep,1) ;
 					// A Uid such as "a:b:c" maps to the subfolders a/b and the file c.tile, the
 					// same layout PutUrl writes.
 					path += _uid.Replace(':', __Global.GisEnvironmentInfo().DirSep) ;
 					path += ".tile" ;
-					if (__Global.FileExists(path))
+					if (LorlaRel.RTL.__Global.FileExists(path))
 					{
 						FileInfo fi = new FileInfo(path);
 						// The file's write time holds the expiry date, because PutUrl sets it from
 						// _expires.
 						creationDate = fi.LastWriteTime ;
-						creationDate = __Global.DateTimeToUTC(creationDate) ;
+						creationDate = LorlaRel.RTL.__Global.DateTimeToUTC(creationDate) ;
 						if ( (creationDate >= earliestExpiry) || oParent.bNoExpiration )
 						{
 							// Found in file-cache and still alive -> Return content and also keep it in memory
@@ -203,7 +203,7 @@ namespace LorlaRel.RENNORIX
 							Result.ContentStream = _stream;
 							Result.ContentType = _type;
 							Result.ContentExpires = creationDate;
-							Result.LastAccess = __Global.DateTimeToUTC(__Global.Now());
+							Result.LastAccess = LorlaRel.RTL.__Global.DateTimeToUTC(LorlaRel.RTL.__Global.Now());
 
 							// The returned stream is now owned by the cache item, so the caller
 							// must not free it.
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
 					Result.ContentStream = _stream;
 					Result.ContentType = _type;
 					Result.ContentExpires = _expires;
-					Result.LastAccess = __Global.DateTimeToUTC(__Global.Now());
+					Result.LastAccess = LorlaRel.RTL.__Global.DateTimeToUTC(LorlaRel.RTL.__Global.Now());
 					if (_stream != null) iCacheSize += TStreamExtender.Size(_stream);
 					oCacheItems.Add(_uid, Result);
 

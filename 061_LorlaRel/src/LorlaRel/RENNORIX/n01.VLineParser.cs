@@ -401,11 +401,11 @@ namespace LorlaRel.RENNORIX {
 			// Four-placeholder pieces get a separate argument array; the char '0' fills the last
 			// slot.
 			if (lIsEtaleLine(_idx)) {
-				return __Global.Format(oLines[_idx], new object[] { "100%", "50%", "100%", '0' });
+				return LorlaRel.RTL.__Global.Format(oLines[_idx], new object[] { "100%", "50%", "100%", '0' });
 			} else {
 				// Five arguments cover the most placeholders any other piece has; pieces using
 				// fewer ignore the rest.
-				return __Global.Format(oLines[_idx], new object[] { "100%", "0%", "100%", "0%", "100%" });
+				return LorlaRel.RTL.__Global.Format(oLines[_idx], new object[] { "100%", "0%", "100%", "0%", "100%" });
 			}
 		}
 
@@ -441,9 +441,9 @@ namespace LorlaRel.RENNORIX {
 				if (lIsEtaleLine(_line)) {
 					// For four-placeholder pieces the start value is not used; the line goes to
 					// the middle ("50%") and to the full length.
-					line = __Global.Format(oLines[_line], new object[] { italic, "50%", "100%", italic });
+					line = LorlaRel.RTL.__Global.Format(oLines[_line], new object[] { italic, "50%", "100%", italic });
 				} else {
-					line = __Global.Format(oLines[_line], new object[] { italic, etale, italic, etale, italic });
+					line = LorlaRel.RTL.__Global.Format(oLines[_line], new object[] { italic, etale, italic, etale, italic });
 				}
 
 				// With no line pattern but an end marker, a plain jump to the full length puts the

@@ -86,12 +86,12 @@ namespace LorlaRel.RENNORIX.PVL
 			T_Panel this_ = this;
 			// Grows the height by a quarter and applies the context PPI fix; e.g. 20 at fix 1.0
 			// gives 25. The ramp combo skips the PPI factor.
-			_combo.Height = System.Convert.ToInt32(__Global.FloorS(_combo.Height * 1.25 * this_.Context.PPIFix));
+			_combo.Height = System.Convert.ToInt32(LorlaRel.RTL.__Global.FloorS(_combo.Height * 1.25 * this_.Context.PPIFix));
 		}
 
 		protected internal void rampComboBoxHeight(DRAROVEL_PvlColorRampComboBox _combo)
 		{
-			_combo.Height = System.Convert.ToInt32(__Global.FloorS(_combo.Height * 1.25));
+			_combo.Height = System.Convert.ToInt32(LorlaRel.RTL.__Global.FloorS(_combo.Height * 1.25));
 		}
 
 		internal protected override void doCreate(DRAROVEL_PvlContext _context)

@@ -162,9 +162,9 @@ namespace LorlaRel.RENNORIX.PVL
            double val = _value ;
 
            if (m_Prec > 14) 
-              result = __Global.Format("%g%s", new object[] { val, result }) ;
+              result = LorlaRel.RTL.__Global.Format("%g%s", new object[] { val, result }) ;
            else
-              result = __Global.Format("%.*f%s", new object[] { m_Prec, val, result }) ;
+              result = LorlaRel.RTL.__Global.Format("%.*f%s", new object[] { m_Prec, val, result }) ;
            return result ;
 
         }
@@ -177,9 +177,9 @@ namespace LorlaRel.RENNORIX.PVL
         void doChangeValue(
         ){  try
             {
-              m_Text = __Global.Trim( getText() );
+              m_Text = LorlaRel.RTL.__Global.Trim( getText() );
 
-              if ( __Global.IsStringEmpty( m_Text ) )
+              if ( LorlaRel.RTL.__Global.IsStringEmpty( m_Text ) )
               {
                  setFontAlarm() ;
                  return ;
@@ -187,12 +187,12 @@ namespace LorlaRel.RENNORIX.PVL
 
                // Parses with a dot as decimal separator; a parse failure lands in the catch and
                // sets the alarm font.
-               m_TextV = __Global.DotStrToFloat(m_Text);
+               m_TextV = LorlaRel.RTL.__Global.DotStrToFloat(m_Text);
 
                int p ;
                
                // precision check                
-               String s = __Global.DotFloatToStr( m_TextV ) ;
+               String s = LorlaRel.RTL.__Global.DotFloatToStr( m_TextV ) ;
 
                // Digit count is taken from ToString of the value, which may use the culture
                // separator, while the dot position comes from the dot-formatted string s.
@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX.PVL
            if ( !m_Mode )
              return result;
            if (
-               __Global.IsStringEmpty( m_Text )
+               LorlaRel.RTL.__Global.IsStringEmpty( m_Text )
                || ( m_TextV < m_MinVAl ) || ( m_TextV > m_MaxVAl )
               )
             {

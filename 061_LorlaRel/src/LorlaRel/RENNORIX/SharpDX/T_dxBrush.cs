@@ -42,8 +42,8 @@ namespace LorlaRel.RENNORIX.SharpDX
           {
             sbmp_ = new DRAROVEL_Bitmap();
             sbmp_.NativeBitmap = new sd.Bitmap(
-              (int)__Global.RoundS((double)((bmp.NativeBitmap as sd.Bitmap).Width * ppi) / 96),
-              (int)__Global.RoundS((double)((bmp.NativeBitmap as sd.Bitmap).Height * ppi) / 96)
+              (int)LorlaRel.RTL.__Global.RoundS((double)((bmp.NativeBitmap as sd.Bitmap).Width * ppi) / 96),
+              (int)LorlaRel.RTL.__Global.RoundS((double)((bmp.NativeBitmap as sd.Bitmap).Height * ppi) / 96)
             );
             grp_ = Graphics.FromImage((Image)(sbmp_.NativeBitmap as sd.Bitmap));
             // Nearest-neighbour sampling with half-pixel offset keeps scaled pattern pixels sharp
@@ -104,9 +104,9 @@ namespace LorlaRel.RENNORIX.SharpDX
                 {
                   // The scaled copy replaces bmp_. Only that copy is disposed below; the cached
                   // unscaled bitmap stays with the cache.
-                  bmp_ = T_dxUtilities.CreateScaledBitmap(tgt, bmp_, __Global.Point(
-                    (int)__Global.RoundS((bmp_.Size.Width * ppi) / 96),
-                    (int)__Global.RoundS((bmp_.Size.Height * ppi) / 96)
+                  bmp_ = T_dxUtilities.CreateScaledBitmap(tgt, bmp_, LorlaRel.RTL.__Global.Point(
+                    (int)LorlaRel.RTL.__Global.RoundS((bmp_.Size.Width * ppi) / 96),
+                    (int)LorlaRel.RTL.__Global.RoundS((bmp_.Size.Height * ppi) / 96)
                   ));
                   try
                   {

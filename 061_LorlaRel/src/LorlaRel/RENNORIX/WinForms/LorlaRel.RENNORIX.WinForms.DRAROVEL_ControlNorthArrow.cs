@@ -338,7 +338,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 return ;
             }
 
-            Rectangle rct = __Global.Rect( 0, 0,
+            Rectangle rct = LorlaRel.RTL.__Global.Rect( 0, 0,
                                            Width, Height
                                          ) ;
 
@@ -501,7 +501,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 // In the designer the arrow is drawn even without a viewer, using rotation 0.
                 if ( DesignMode || ( ( GIS_Viewer != null ) && !GIS_Viewer.IsEmpty ) ) {
-                    rct = __Global.Rect( 0, 0,
+                    rct = LorlaRel.RTL.__Global.Rect( 0, 0,
                                          Width, Height
                                        ) ;
 
@@ -597,11 +597,11 @@ namespace LorlaRel.RENNORIX.WinForms
             widgetArea = ClientRectangle ;
 
             if ( _bmp != null )
-                rect = __Global.Rect( 0, 0,
+                rect = LorlaRel.RTL.__Global.Rect( 0, 0,
                                       _bmp.Width, _bmp.Height
                                     ) ;
             else
-                rect = __Global.Rect( 0, 0,
+                rect = LorlaRel.RTL.__Global.Rect( 0, 0,
                                       Width, Height
                                     ) ;
 
@@ -625,8 +625,8 @@ namespace LorlaRel.RENNORIX.WinForms
                 shp.AddPart() ;
                 shp.AddPoint( LorlaRel.RENNORIX.__Global.GisPoint( 0, 0 ) ) ;
 
-                if ( __Global.IsStringEmpty( oPath ) )
-                    shp.Params.Marker.Symbol = LorlaRel.RENNORIX.__Global.SymbolList().Prepare( __Global.Format( "priv://northarrowres_%d.svg", new object[] { (int)oStyle } ),
+                if ( LorlaRel.RTL.__Global.IsStringEmpty( oPath ) )
+                    shp.Params.Marker.Symbol = LorlaRel.RENNORIX.__Global.SymbolList().Prepare( LorlaRel.RTL.__Global.Format( "priv://northarrowres_%d.svg", new object[] { (int)oStyle } ),
                                                                               streams[(int)oStyle] as Stream
                                                                             ) ;
                 else
@@ -641,15 +641,15 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 // A negative marker size is passed, scaled to 8/9 of the smaller canvas side. For
                 // example, a 128 by 128 canvas gives -113, which leaves a margin for the glow.
-                shp.Params.Marker.Size           = -__Global.Min( bmp.ControlCanvasWidth(), bmp.ControlCanvasHeight() ) * 8 / 9 ;
+                shp.Params.Marker.Size           = -LorlaRel.RTL.__Global.Min( bmp.ControlCanvasWidth(), bmp.ControlCanvasHeight() ) * 8 / 9 ;
 
                 if ( Transparent && !DesignMode)
                     bmp.Color                        = DRAROVEL_Color.None ;
                 else
-                    bmp.Color                        = __Global.GISColor( BackColor ) ;
+                    bmp.Color                        = LorlaRel.RTL.__Global.GISColor( BackColor ) ;
 
-                shp.Params.Marker.Color          = __Global.GISColor( Color1 ) ;
-                shp.Params.Marker.OutlineColor   = __Global.GISColor( Color2 ) ;
+                shp.Params.Marker.Color          = LorlaRel.RTL.__Global.GISColor( Color1 ) ;
+                shp.Params.Marker.OutlineColor   = LorlaRel.RTL.__Global.GISColor( Color2 ) ;
 
 
                 if ( ( GIS_Viewer == null ) || (GIS_Viewer.IsEmpty ))
@@ -658,11 +658,11 @@ namespace LorlaRel.RENNORIX.WinForms
                 {
 
                     // Center of the map
-                    point = __Global.Point(GIS_Viewer.Width / 2, GIS_Viewer.Height / 2);
+                    point = LorlaRel.RTL.__Global.Point(GIS_Viewer.Width / 2, GIS_Viewer.Height / 2);
                     mapCenter = GIS_Viewer.ScreenToMap(point);
 
                     // Some point slightly below the center, using screen coordinates
-                    PointOnNorth = GIS_Viewer.ScreenToMap(__Global.Point(point.X, point.Y + 10));
+                    PointOnNorth = GIS_Viewer.ScreenToMap(LorlaRel.RTL.__Global.Point(point.X, point.Y + 10));
 
                     // To WGS
                     mapCenter = GIS_Viewer.CS.ToWGS(mapCenter);
@@ -683,7 +683,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         bmpGlow.LoadFromBitmap( bmp.Bitmap as Bitmap, "" ) ;
                         bmpGlow.Premultiplied = true ;
                         if ( GIS_Viewer != null )
-                            color = __Global.GISColor( GIS_Viewer.BackColor ) ;
+                            color = LorlaRel.RTL.__Global.GISColor( GIS_Viewer.BackColor ) ;
                         else
                             color = DRAROVEL_Color.White ;
                         color = DRAROVEL_Color.FromARGB( 128, (byte)color.R, (byte)color.G, (byte)color.B ) ;
