@@ -77,7 +77,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 		#endregion
 
 		#region Constructors
-		protected BaseLookupValue(DBSet<T> dbSet) : base(dbSet)
+		protected BaseLookupValue(DBSet<T> dbset) : base(dbset)
 		{
 		}
 
