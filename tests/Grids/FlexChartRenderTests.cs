@@ -87,6 +87,26 @@ namespace Tests.Grids
             }
         }
 
+        [Fact]
+        public void AnItemAddedToTheBoundListIsPlottedOnTheNextRender()
+        {
+            var data = new System.ComponentModel.BindingList<Pt> { new Pt { X = 0, Y = 1 }, new Pt { X = 1, Y = 2 } };
+            using (var chart = new FlexChart { ChartType = ChartType.Line, BindingX = "X", Size = new Size(300, 200) })
+            using (var bmp = new Bitmap(300, 200))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                chart.Series.Add(new Series { Binding = "Y" });
+                chart.DataSource = data;
+                chart.DrawChart(g, new Size(300, 200));
+
+                data.Add(new Pt { X = 2, Y = 9 });
+                chart.DrawChart(g, new Size(300, 200));
+
+                Assert.True(chart.AxisY.ActualMax >= 9);
+                Assert.True(chart.AxisX.ActualMax >= 2);
+            }
+        }
+
         static bool IsRed(Bitmap bmp, int x, int y)
         {
             for (int dx = -1; dx <= 1; dx++)
