@@ -148,6 +148,6 @@ internal class GroupedColumnCollectionEditor : ColumnCollectionEditor
 
 		frame.viewManager.SetColumnSortState(col, false);
 		col.sortDirection = C1.Win.GaldaTia.SortDirEnum.None;
-		((C1.Win.GaldaTia.GaldaTia)frame).c();
+		((C1.Win.GaldaTia.GaldaTia)frame).ReapplySorts();
 	}
 }

@@ -28,6 +28,7 @@ internal class PrintDocumentBuilder : IDisposable
 	private TableCell currentCell;			// Current rendering cell. Used as a style holder.
 	private int renderRow;					// Aux variable for incrementing Rows indices while rendering.
 	private int rowsPrinted;				// Number of rows already printed.
+	internal bool m_XlsxFMt;				// Set when the export goes to an Excel file.
 	private bool isMultipleLines;			// Multiple lines (MultipleLines or MultipleLinesFixed) grid.
 	private bool splitHeadersPrinted;		// Split headers have been printed.
 	private bool gridHeaderPrinted;			// Grid header has been printed.
@@ -230,7 +231,7 @@ internal class PrintDocumentBuilder : IDisposable
         isRendering = !NeedsTwoPasses();
         singlePass = isRendering;
 
-		Grid.viewManager.br((Split)Grid.Splits[0]);
+		Grid.viewManager.SetActiveView((Split)Grid.Splits[0]);
 
 		// Loading the document's initial values
 		if (document == null)
@@ -239,7 +240,7 @@ internal class PrintDocumentBuilder : IDisposable
 			// are set only once, at creation.
 			document = new C1PrintDocument();
 
-			if (PrintOptions.MeasurementDevice == MeasurementDeviceEnum.Printer)
+			if (PrintOptions.MeasurementDevice == PrintInfo.MeasurementDeviceEnum.Printer)
 			{
 				document.MeasurementDevice = MeasurementDeviceEnum.Printer;
 			}
@@ -297,13 +298,13 @@ internal class PrintDocumentBuilder : IDisposable
 				//  multiple header support
 				if (PrintOptions.HeaderTextOrEmpty != "" || PrintOptions.OwnerDrawPageHeader)
 				{
-					document.PageLayout.q = CreatePageHeader();
+					document.PageLayout.Header = CreatePageHeader();
 				}
 
 				//  multiple footer support
 				if (PrintOptions.FooterTextOrEmpty != "" || PrintOptions.OwnerDrawPageFooter)
 				{
-					document.PageLayout.r = CreatePageFooter();
+					document.PageLayout.Footer = CreatePageFooter();
 				}
 			}
 
@@ -362,7 +363,7 @@ internal class PrintDocumentBuilder : IDisposable
 							MessageBoxIcon.Warning);
 		}
 
-		document.Body.g.c(table);
+		document.Body.Children.Add(table);
 
 		return document;
 	}
@@ -741,7 +742,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 	private bool IsSingleTableLayout()
 	{
-		return (PrintOptions.PageBreak == PrintInfo.PageBreaksEnum.ClipAtMargin &&
+		return (PrintOptions.PageBreak == PrintInfo.PageBreaksEnum.ClipInArea &&
 				(Grid.DataView == DataViewEnum.Normal || Grid.DataView == DataViewEnum.GroupBy || Grid.DataView == DataViewEnum.Hierarchical) &&
 					PrintOptions.RepeatColumnFooters == false) ||
 				Grid.DataView == DataViewEnum.MultipleLines ||
@@ -786,21 +787,21 @@ internal class PrintDocumentBuilder : IDisposable
 	/// </summary>
 	private void EnsureDictionaryImage(string key)
 	{
-		if (document.Dictionary.c(key) == -1)
+		if (document.Dictionary.IndexOfName(key) == -1)
 		{
 			switch (key)
 			{
 				case CheckedKey:
-					document.Dictionary.a(new DictionaryImage(CheckedKey, checkedImage));
+					document.Dictionary.Add(new DictionaryImage(CheckedKey, checkedImage));
 					break;
 				case UncheckedKey:
-					document.Dictionary.a(new DictionaryImage(UncheckedKey, uncheckedImage));
+					document.Dictionary.Add(new DictionaryImage(UncheckedKey, uncheckedImage));
 					break;
 				case GroupOpenedKey:
-					document.Dictionary.a(new DictionaryImage(GroupOpenedKey, collapsedGlyph));
+					document.Dictionary.Add(new DictionaryImage(GroupOpenedKey, collapsedGlyph));
 					break;
 				case GroupClosedKey:
-					document.Dictionary.a(new DictionaryImage(GroupClosedKey, expandedGlyph));
+					document.Dictionary.Add(new DictionaryImage(GroupClosedKey, expandedGlyph));
 					break;
 			}
 		}
@@ -820,7 +821,7 @@ internal class PrintDocumentBuilder : IDisposable
 			case DataViewEnum.Hierarchical:
 				// Clipping keeps the table at the page width with percentage columns. Otherwise
 				// the table takes an automatic width and may split onto further horizontal pages.
-				if (PrintOptions.PageBreak == PrintInfo.PageBreaksEnum.ClipAtMargin)
+				if (PrintOptions.PageBreak == PrintInfo.PageBreaksEnum.ClipInArea)
 				{
 					table.Width = new Unit("100%parent");
 				}
@@ -1519,8 +1520,8 @@ internal class PrintDocumentBuilder : IDisposable
 				}
 			}
 
-			area.Children.c(txt);
-			area.Children.c(pic);
+			area.Children.Add(txt);
+			area.Children.Add(pic);
 
 			// The position expressions treat the picture as the text's "next" sibling and the text
 			// as the picture's "prev".
@@ -1837,21 +1838,21 @@ internal class PrintDocumentBuilder : IDisposable
 
 			RenderObject txt = CreateCellObject(style, PrepareHeaderFooterText(headerParts[LEFT]), 100, currentCell, string.Empty);
 			txt.Height = "100%parent";
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 		else if (headerParts[LEFT] == "" && headerParts[RIGHT] == "")
 		{
 			style.HorizontalAlignment = AlignHorzEnum.Center;
 			RenderObject txt = CreateCellObject(style, PrepareHeaderFooterText(headerParts[CENTER]), 100, currentCell, string.Empty);
 			txt.Height = "100%parent";
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 		else if (headerParts[LEFT] == "" && headerParts[CENTER] == "")
 		{
 			style.HorizontalAlignment = AlignHorzEnum.Far;
 			RenderObject txt = CreateCellObject(style, PrepareHeaderFooterText(headerParts[RIGHT]), 100, currentCell, string.Empty);
 			txt.Height = "100%parent";
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 		else
 		{
@@ -1863,7 +1864,7 @@ internal class PrintDocumentBuilder : IDisposable
             // White backgrounds become transparent so the overlapping parts do not hide one
             // another.
             MakeWhiteTransparent(txt.Style);
-			area.Children.c(txt);
+			area.Children.Add(txt);
             
 			style.HorizontalAlignment = AlignHorzEnum.Center;
             txt = CreateCellObject(style, PrepareHeaderFooterText(headerParts[CENTER]), 100, currentCell, string.Empty);
@@ -1871,7 +1872,7 @@ internal class PrintDocumentBuilder : IDisposable
             txt.Y = 0;
             txt.Height = "100%parent";
             MakeWhiteTransparent(txt.Style);
-			area.Children.c(txt);
+			area.Children.Add(txt);
 
 			style.HorizontalAlignment = AlignHorzEnum.Far;
 			txt = CreateCellObject(style, PrepareHeaderFooterText(headerParts[RIGHT]), 100, currentCell, string.Empty);
@@ -1879,7 +1880,7 @@ internal class PrintDocumentBuilder : IDisposable
 			txt.Y = 0;
 			txt.Height = "100%parent";
             MakeWhiteTransparent(txt.Style);
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 
 		return area;
@@ -1928,21 +1929,21 @@ internal class PrintDocumentBuilder : IDisposable
 
 			RenderObject txt = CreateCellObject(style, PrepareHeaderFooterText(footerParts[LEFT]), 100, currentCell, string.Empty);
 			txt.Height = "100%parent";
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 		else if (footerParts[LEFT] == "" && footerParts[RIGHT] == "")
 		{
 			style.HorizontalAlignment = AlignHorzEnum.Center;
 			RenderObject txt = CreateCellObject(style, PrepareHeaderFooterText(footerParts[CENTER]), 100, currentCell, string.Empty);
 			txt.Height = "100%parent";
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 		else if (footerParts[LEFT] == "" && footerParts[CENTER] == "")
 		{
 			style.HorizontalAlignment = AlignHorzEnum.Far;
 			RenderObject txt = CreateCellObject(style, PrepareHeaderFooterText(footerParts[RIGHT]), 100, currentCell, string.Empty);
 			txt.Height = "100%parent";
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 		else
 		{
@@ -1954,7 +1955,7 @@ internal class PrintDocumentBuilder : IDisposable
 			txt.Y = 0;
 			txt.Height = "100%parent";
             MakeWhiteTransparent(txt.Style);
-			area.Children.c(txt);
+			area.Children.Add(txt);
 
 			style.HorizontalAlignment = AlignHorzEnum.Center;
 			txt = CreateCellObject(style, PrepareHeaderFooterText(footerParts[CENTER]), 100, currentCell, string.Empty);
@@ -1962,7 +1963,7 @@ internal class PrintDocumentBuilder : IDisposable
 			txt.Y = 0;
 			txt.Height = "100%parent";
             MakeWhiteTransparent(txt.Style);
-			area.Children.c(txt);
+			area.Children.Add(txt);
 
 			style.HorizontalAlignment = AlignHorzEnum.Far;
 			txt = CreateCellObject(style, PrepareHeaderFooterText(footerParts[RIGHT]), 100, currentCell, string.Empty);
@@ -1970,7 +1971,7 @@ internal class PrintDocumentBuilder : IDisposable
 			txt.Y = 0;
 			txt.Height = "100%parent";
             MakeWhiteTransparent(txt.Style);
-			area.Children.c(txt);
+			area.Children.Add(txt);
 		}
 
 		return area;
@@ -2622,7 +2623,7 @@ internal class PrintDocumentBuilder : IDisposable
 						// 26 pixels.
 						RI.Style.Padding.Left = PixelsToUnit(groupRow.Level * view.ExpandGlyphSize.Width);
 					}
-					groupArea.Children.c(RI);
+					groupArea.Children.Add(RI);
 				}
 
 				groupView = Grid.Splits[rs.SplitIndex] as GroupByView;
@@ -2679,7 +2680,7 @@ internal class PrintDocumentBuilder : IDisposable
 			{
 				if (cellObject != null)
 				{
-					groupArea.Children.c(cellObject);
+					groupArea.Children.Add(cellObject);
 	                // The group text fills what the glyph leaves of the area.
 	                cellObject.Width = "parent.width-prev.width";
 				}
@@ -2729,7 +2730,7 @@ internal class PrintDocumentBuilder : IDisposable
 					RenderObject captionObject = CreateCellObject(groupView.GroupStyle, Grid.GroupByCaption, 100, area, EmptyText);
 					captionObject.SplitHorzBehavior = SplitBehaviorEnum.SplitIfNeeded;
 					captionObject.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Left;
-					area.Children.c(captionObject);
+					area.Children.Add(captionObject);
 				}
 				else
 				{
@@ -2760,7 +2761,7 @@ internal class PrintDocumentBuilder : IDisposable
 							connector.Style.Borders.All = LineDef.Empty;
 							connector.Style.Borders.Bottom = LineDef.Default;
 							connector.Style.Borders.Left = LineDef.Default;
-							area.Children.c(connector);
+							area.Children.Add(connector);
 							nextLeft = rect.X + rect.Width;
 						}
 
@@ -2789,7 +2790,7 @@ internal class PrintDocumentBuilder : IDisposable
 						oldPoint.X = r2.Right - scrWidth;
 						oldPoint.Y = border + prevHeight;
 						border += prevHeight / 2;
-						area.Children.c(text);
+						area.Children.Add(text);
 					}
 				}
 				renderRow = renderRow + 1;
@@ -3561,7 +3562,7 @@ internal class PrintDocumentBuilder : IDisposable
 		isRendering = NeedsTwoPasses() == false;
 		singlePass = isRendering;
 
-        Grid.viewManager.br((Split)Grid.Splits[0]);
+        Grid.viewManager.SetActiveView((Split)Grid.Splits[0]);
 
 		RenderTable table = CreateRenderTable();
 		table.SplitVertBehavior = SplitBehaviorEnum.SplitIfNeeded;

@@ -124,8 +124,8 @@ internal class RangeSelectionTracker
 		this.frame.selectedColumns.DeselectAll();
 		for (int j = num2; j <= num3; j++)
 		{
-			// Columns with this flag set are skipped in the range.
-			if (!view.DisplayColumns2[j].ay)
+			// Hidden columns are skipped in the range.
+			if (view.DisplayColumns2[j].Visible)
 			{
 				this.frame.selectedColumns.AddSelected(view.DisplayColumns2[j].m_dataCol);
 				this.frame.selectionHandled = true;

@@ -132,4 +132,14 @@ namespace EnvDTE
 			get;
 		}
 	}
+	/// <summary>
+	/// The host's automation object as it is asked for from a designer's service provider; it
+	/// carries the members of _DTE, whose Guid it shares as in the host's own interop assembly.
+	/// </summary>
+	[ComImport]
+	[Guid("04A72314-32E9-48E2-9B87-A63603454F3E")]
+	[TypeIdentifier]
+	public interface DTE : _DTE
+	{
+	}
 }

@@ -101,10 +101,9 @@ namespace C1.TalreNex
     }
     
     /// <summary>
-    /// Despite its name, this appends the item through AddItem, raising insert notifications, and
-    /// returns the new index rather than looking up an existing one.
+    /// Appends the item through AddItem, raising insert notifications, and returns its index.
     /// </summary>
-    public int IndexOf(DictionaryItem dictionaryItem)
+    public int Add(DictionaryItem dictionaryItem)
     {
       return AddItem((object)dictionaryItem);
     }

@@ -224,6 +224,11 @@ namespace C1.Win.GaldaTia
 			footerStyle = new Style(grid.GetNamedStyle(null), grid);
 		}
 
+		internal void ResetPageFooterStyle()
+		{
+			footerStyle = new Style(grid.GetNamedStyle(null), grid);
+		}
+
 		internal void ApplyStyles(GaldaTia trueDbGrid)
 		{
 			// Both styles are attached only when the header style has a name; the footer follows
@@ -375,7 +380,7 @@ namespace C1.Win.GaldaTia
 		internal static bool ShowExportFileDialog(Form Owner, List<object> Providers, ref string OutputFileName, ref object ExportProvider)
 		{
 			// Show a dialog that lets the use specify a file name.
-			SaveFileDialog dlg = new SaveFileDialog();
+			System.Windows.Forms.SaveFileDialog dlg = new System.Windows.Forms.SaveFileDialog();
 			dlg.FileName = OutputFileName;
 			dlg.Title = Localization.Strings.ExportTo;
 			dlg.Filter = ExportService.FormatFilter(Providers);
@@ -706,7 +711,7 @@ namespace C1.Win.GaldaTia
 			// returned to the caller.
 			using (PrintDocumentBuilder h = new PrintDocumentBuilder(this.grid))
 			{
-				h.RefreshBasedOnOptions();
+				h.Reset();
 
 				string ext = getFileExt(FileName);
 				// Set for both .xlsx and .xls names; the comparison uses the lower-cased
@@ -736,7 +741,7 @@ namespace C1.Win.GaldaTia
 							form.Activated += new EventHandler(DoProgressDlgCancel);
 						}
 					}
-					doc = h.CreateDocument(this.m_progressForm, maxPageCount, maxRowCount);
+					doc = h.BuildDocument(this.m_progressForm, maxPageCount, maxRowCount);
 					if (m_progressForm != null)
 					{
 						// Once the document exists, the remaining steps can no longer be cancelled
@@ -771,7 +776,7 @@ namespace C1.Win.GaldaTia
 			{
 				// True only when view state exists and either CursorKind is positive or empty
 				// grids may be printed.
-				return grid.viewManager._vstate != null && (grid.CursorKind() > 0 || m_printEmptyGrid);
+				return grid.viewManager.ActiveView != null && (grid.CursorKind() > 0 || m_printEmptyGrid);
 			}
 		}
 

@@ -24,6 +24,27 @@ namespace C1.Win.GaldaTia
 	[System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
 	public class PrintPreviewWinSettings
 	{
+		/// <summary>
+		/// Size of the preview window; empty lets the window size itself to the screen.
+		/// </summary>
+		public System.Drawing.Size Size { get; set; }
+
+		/// <summary>
+		/// Location of the preview window; (0,0) centres it on the screen.
+		/// </summary>
+		public System.Drawing.Point Location { get; set; }
+
+		/// <summary>
+		/// Whether the user can resize the preview window.
+		/// </summary>
+		[System.ComponentModel.DefaultValue(true)]
+		public bool AllowSizing { get; set; } = true;
+
+		/// <summary>
+		/// Caption of the preview window.
+		/// </summary>
+		[System.ComponentModel.DefaultValue("")]
+		public string Caption { get; set; } = string.Empty;
 	}
 
 	/// <summary>

@@ -485,7 +485,7 @@ namespace C1.Win.GaldaTia.Design
 				if (m_owner != null) {
 					GaldaTia grid = m_owner as GaldaTia;
 					if (grid != null)
-						return grid.bf_;
+						return grid.GroupedColumnIndexes;
 				}
 				return _groupIndexes;
 			}
@@ -499,7 +499,7 @@ namespace C1.Win.GaldaTia.Design
 				if (m_owner != null) {
 					GaldaTia grid = m_owner as GaldaTia;
 					if (grid != null)
-						return grid.PrintInfo.axg;
+						return grid.PrintInfo.PageHeaderStyle;
 				}
 				return _pageHeaderStyle; }
 			set { _pageHeaderStyle = value; }
@@ -512,7 +512,7 @@ namespace C1.Win.GaldaTia.Design
 				if (m_owner != null) {
 					GaldaTia grid = m_owner as GaldaTia;
 					if (grid != null)
-						return grid.PrintInfo.axk;
+						return grid.PrintInfo.PageFooterStyle;
 				}
 				return _pageFooterStyle; }
 			set { _pageFooterStyle = value; }
@@ -597,16 +597,16 @@ namespace C1.Win.GaldaTia.Design
             GaldaTia g = m_owner as GaldaTia;
             if (g != null)
             {
-                g.apl = blob._groupIndexes;
-                // When there is no footer style, g.aou.a() is called; a missing header style
+                g.GroupedColumnIndexes = blob._groupIndexes;
+                // When there is no footer style, the default footer style is restored; a missing header style
                 // leaves the current one in place.
                 if (blob.PrintPageFooterStyle == null)
-                    g.aou.a();
+                    g.PrintInfo.ResetPageFooterStyle();
                 else
-                    g.aou.axk = blob.PrintPageFooterStyle;
+                    g.PrintInfo.PageFooterStyle = blob.PrintPageFooterStyle;
 
                 if (blob.PrintPageHeaderStyle != null)
-                    g.aou.axg = blob.PrintPageHeaderStyle;
+                    g.PrintInfo.PageHeaderStyle = blob.PrintPageHeaderStyle;
             }
 
             // When the grid still used the stored default width, it takes the current system width

@@ -429,8 +429,8 @@ namespace C1.Win.GaldaTia.Designer
 						break;
 					}
 
-					ListViewItem item = new System.Windows.Forms.ListViewItem(style.Name, 3);
-					lvStyles.Items.Add(item);
+					ListViewItem styleItem = new System.Windows.Forms.ListViewItem(style.Name, 3);
+					lvStyles.Items.Add(styleItem);
 					m_nCustomCount++;
 				}
                 
@@ -520,7 +520,7 @@ namespace C1.Win.GaldaTia.Designer
 						style = keep.m_style;
 						style.Name = keep.m_sName;
 						m_styles.Add(style);
-						ctx.m_ctx.Add(keep.m_sName);						
+						ctx.m_ctx.AddStyleWithoutParent(keep.m_sName);						
 					}
 
 					// Built-in styles are reset before the saved body is reapplied, so properties
