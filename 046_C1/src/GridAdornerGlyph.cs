@@ -162,7 +162,7 @@ internal class GridAdornerGlyph : Glyph, IDisposable
         pt = _behaviorService.AdornerWindowPointToScreen(pt);
         pt = _c1Grid.PointToClient(pt);
 
-        Rectangle rect = _c1Grid.GetRect(pt);
+        Rectangle rect = _c1Grid.GetCellBounds(pt);
 
         rect = _c1Grid.RectangleToScreen(rect);
         rect.Location = _behaviorService.ScreenToAdornerWindow(rect.Location);
@@ -190,7 +190,7 @@ internal class GridAdornerGlyph : Glyph, IDisposable
     /// </summary>
     private int GetColumnPointIndex(Split split, Point pt)
     {
-        return _c1Grid.GetColPoint(split, pt);
+        return split.GetColumnAtPoint(pt);
     }
 
     /// <summary>
@@ -198,7 +198,7 @@ internal class GridAdornerGlyph : Glyph, IDisposable
     /// </summary>
     private Rectangle GetColRect(Split split, int index)
     {
-        return _c1Grid.GetColRect(split, index);
+        return _c1Grid.GetRowBounds(split, index);
     }
 
     /// <summary>

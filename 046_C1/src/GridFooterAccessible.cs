@@ -110,7 +110,7 @@ internal class GridFooterAccessible : GridRowAccessible
         // Up goes to the last visible data row, searched back from the final row, keeping the same
         // column.
         row = GridView.FindPrevVisibleRow(GridView.RowCount2 - 1);
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
 
       case AccessibleNavigation.Right:
       case AccessibleNavigation.Next:
@@ -120,9 +120,9 @@ internal class GridFooterAccessible : GridRowAccessible
         {
           // With no visible column to the right, navigation falls back to the row header at column
           // -1.
-          return Owner.TableAccessible.GetCell(row, -1);
+          return Owner.ownerAccessible.GetCellAccessible(row, -1);
         }
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
 
       case AccessibleNavigation.Left:
       case AccessibleNavigation.Previous:
@@ -135,7 +135,7 @@ internal class GridFooterAccessible : GridRowAccessible
         // The decrement is applied after the search, so the result is one less than the column the
         // search returned.
         col--;
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
     }
 
     return null;

@@ -243,11 +243,11 @@ internal class GridRowAccessible : AccessibleObject
         // Down skips hidden rows by searching forward from the next index; Up only steps back by
         // one.
         row = GridView.FindFirstVisibleRow(row);
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
 
       case AccessibleNavigation.Up:
         row--;
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
 
       case AccessibleNavigation.Left:
       case AccessibleNavigation.Previous:
@@ -258,7 +258,7 @@ internal class GridRowAccessible : AccessibleObject
         col = GridView.FindPrevVisibleColumn(col);
         // As in the footer, the decrement follows the search for the previous visible column.
         col--;
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
 
       case AccessibleNavigation.Right:
       case AccessibleNavigation.Next:
@@ -267,9 +267,9 @@ internal class GridRowAccessible : AccessibleObject
         if (col == -1)
         {
           // Past the last visible column, navigation wraps to the row header of the same row.
-          return Owner.TableAccessible.GetCell(row, -1);
+          return Owner.ownerAccessible.GetCellAccessible(row, -1);
         }
-        return Owner.TableAccessible.GetCell(row, col);
+        return Owner.ownerAccessible.GetCellAccessible(row, col);
     }
 
     return null;
@@ -296,7 +296,7 @@ internal class GridRowAccessible : AccessibleObject
       // Selection state is saved before the change is applied, and the cell's current selected
       // state is passed to that change.
       GridView.SaveSelectionState(false);
-      bool selected = Grid.rowNavigator.CellIsSelected(GridView, RowIndex, ColumnIndex);
+      bool selected = GridView.ShouldHighlightCell(RowIndex, ColumnIndex);
       GridView.ApplySelectionChange(selected, false, true);
     }
 

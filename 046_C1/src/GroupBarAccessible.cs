@@ -53,7 +53,7 @@ internal class GroupBarAccessible : AccessibleObject
 		{
 			// GroupBarRect is in grid client coordinates. Accessibility clients expect screen
 			// coordinates, so it is converted here.
-			Rectangle rect = Grid.GroupBarRect;
+			Rectangle rect = Grid.GetGroupByRect();
 			return Grid.RectangleToScreen(rect);
 		}
 	}

@@ -1228,6 +1228,15 @@ internal class SplitCoordinator
     }
 
     /// <summary>
+    /// Makes view the current split when it can take over; null leaves the current split, since a
+    /// grid always has one.
+    /// </summary>
+    internal bool SetCurrentSplit(BaseGrid.View view)
+    {
+        return view != null && this.TrySetActiveView(view);
+    }
+
+    /// <summary>
     /// Does nothing and returns true when the view is already active. If the current split refuses
     /// to end its edit, the active split stays as it is and false is returned. SplitChange is
     /// raised only on a real switch.

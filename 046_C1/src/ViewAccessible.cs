@@ -73,7 +73,7 @@ internal class ViewAccessible : AccessibleObject
 			if (View.IsActive)
 				state |= AccessibleStates.Focusable | AccessibleStates.Selectable;
 
-            if ((object)View == Grid.Splits.CurrentSplit)
+            if ((object)View == Grid.viewManager.ActiveView)
 				state |= AccessibleStates.Selected;
 
 			return state;
@@ -103,9 +103,9 @@ internal class ViewAccessible : AccessibleObject
 
 			// Finds this view in the MainView grid of splits. For example, the view at
 			// MainView[1,0] is named "Split[1,0]".
-			for (int j = 0; j < Grid.MainView.ColSplits; j++)
-				for (int k = 0; k < Grid.MainView.RowSplits; k++)
-					if (View == Grid.MainView[k, j])
+			for (int j = 0; j < Grid.splitCollection.colTotal; j++)
+				for (int k = 0; k < Grid.splitCollection.rowTotal; k++)
+					if (View == Grid.splitCollection[k, j])
 						return string.Format("Split[{0},{1}]", k, j);
 			return string.Empty;
 		}
@@ -123,13 +123,13 @@ internal class ViewAccessible : AccessibleObject
 	{
 		get
 		{
-			// GetNextSplit is called with AccessibleActive set, and the previous flag is restored
+			// FindNextNavigableView is called with tabAcrossSplits set, and the previous flag is restored
 			// afterwards. Changing this order would leave the flag altered for the rest of the
 			// grid.
-			bool oldFlag = Grid.AccessibleActive;
-			Grid.AccessibleActive = true;
-			BaseGrid.View view = Grid.Splits.GetNextSplit(View);
-			Grid.AccessibleActive = oldFlag;
+			bool oldFlag = Grid.tabAcrossSplits;
+			Grid.tabAcrossSplits = true;
+			BaseGrid.View view = Grid.viewManager.FindNextNavigableView(View);
+			Grid.tabAcrossSplits = oldFlag;
 
 			// A null result, or a result equal to this view, means there is no other split to move
 			// to. Both cases map to null.
@@ -145,10 +145,10 @@ internal class ViewAccessible : AccessibleObject
 		get
 		{
 			// Same save, set and restore pattern as NextSplit.
-			bool oldFlag = Grid.AccessibleActive;
-			Grid.AccessibleActive = true;
-			BaseGrid.View view = Grid.Splits.GetPreviousSplit(View);
-			Grid.AccessibleActive = oldFlag;
+			bool oldFlag = Grid.tabAcrossSplits;
+			Grid.tabAcrossSplits = true;
+			BaseGrid.View view = Grid.viewManager.FindPreviousNavigableView(View);
+			Grid.tabAcrossSplits = oldFlag;
 
 			if (view == null || view == View)
 				return null;
@@ -161,15 +161,15 @@ internal class ViewAccessible : AccessibleObject
     {
         get
         {
-            for (int j = 0; j < Grid.MainView.RowSplits; j++)
-                for (int k = 0; k < Grid.MainView.ColSplits; k++)
-                    if (View == Grid.MainView[j,k])
+            for (int j = 0; j < Grid.splitCollection.rowTotal; j++)
+                for (int k = 0; k < Grid.splitCollection.colTotal; k++)
+                    if (View == Grid.splitCollection[j,k])
                     {
                         // The top row of splits has nothing above it. An inactive split directly
                         // above is also treated as no neighbour.
                         if (j == 0)return null;
-                        if (Grid.MainView[j-1,k].IsActive)
-                            return Grid.MainView[j-1,k];
+                        if (Grid.splitCollection[j-1,k].IsActive)
+                            return Grid.splitCollection[j-1,k];
                         else 
                             return null;
                     }
@@ -181,15 +181,15 @@ internal class ViewAccessible : AccessibleObject
     {
         get
         {
-            for (int j = 0; j < Grid.MainView.RowSplits; j++)
-                for (int k = 0; k < Grid.MainView.ColSplits; k++)
-                    if (View == Grid.MainView[j,k])
+            for (int j = 0; j < Grid.splitCollection.rowTotal; j++)
+                for (int k = 0; k < Grid.splitCollection.colTotal; k++)
+                    if (View == Grid.splitCollection[j,k])
                     {
                         // The bottom row of splits has nothing below it. An inactive split
                         // directly below is also treated as no neighbour.
-                        if (j==Grid.MainView.RowSplits-1)return null ; 
-                        if (Grid.MainView[j+1,k].IsActive)
-                            return Grid.MainView[j+1,k];
+                        if (j==Grid.splitCollection.rowTotal-1)return null ; 
+                        if (Grid.splitCollection[j+1,k].IsActive)
+                            return Grid.splitCollection[j+1,k];
                         else 
                             return null;
                     }
@@ -402,21 +402,21 @@ internal class ViewAccessible : AccessibleObject
 
     public override void Select(AccessibleSelection flags)
     {
-        // Remove is processed after Add. If both flags are given, the grid ends up with no current
-        // split.
+        // Remove is processed after Add; it cannot leave the grid without a current split, so with
+        // both flags the view added stays current.
         if ((flags & AccessibleSelection.AddSelection) != 0 || (flags & AccessibleSelection.ExtendSelection) != 0)
         {
-            Grid.Splits.SetCurrentSplit(View);
+            Grid.viewManager.SetCurrentSplit(View);
         }
 
         if ((flags & AccessibleSelection.RemoveSelection) != 0)
         {
-            Grid.Splits.SetCurrentSplit(null);
+            Grid.viewManager.SetCurrentSplit(null);
         }
 
         if ((flags & AccessibleSelection.TakeSelection) != 0 || (flags & AccessibleSelection.TakeFocus) != 0)
         {
-            Grid.Splits.SetCurrentSplit(View);
+            Grid.viewManager.SetCurrentSplit(View);
         }
     }
 }

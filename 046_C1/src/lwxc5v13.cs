@@ -534,13 +534,13 @@ internal class RowAccessible : AccessibleObject
 		// row selected.
 		if( (flags & AccessibleSelection.RemoveSelection) != 0)
 		{
-			View.ColumnSelection.Remove(RowIndex);
+			View.ColumnSelection.RemoveRow(RowIndex);
 		}
 
 		if( (flags & AccessibleSelection.AddSelection) != 0 ||
 			(flags & AccessibleSelection.ExtendSelection) != 0)
 		{
-			View.ColumnSelection.Add(RowIndex); 
+			View.ColumnSelection.AddRow(RowIndex); 
 		}
 
 		if( (flags & AccessibleSelection.TakeSelection) != 0 ||
@@ -549,14 +549,14 @@ internal class RowAccessible : AccessibleObject
 			// TakeSelection clears the existing selection state before adding this row, so this
 			// row becomes the only one taken.
 			View.RefreshSelectionState();
-			View.ColumnSelection.Add(RowIndex); 
+			View.ColumnSelection.AddRow(RowIndex); 
 		}
 
 		if( (flags & AccessibleSelection.TakeFocus) != 0)
 		{
             // The current cell moves only when this split can become the current split. Otherwise
             // the method stops here.
-            if (!Grid.Splits.SetCurrentSplit(View))
+            if (!Grid.viewManager.SetCurrentSplit(View))
                 return;
 			View.SetCurrentCell(RowIndex, View.CurrentColumn);
 		}
@@ -634,7 +634,7 @@ internal class ColumnHeaderCellAccessible : GridRowAccessible
             if (ColumnIndex < 0)
                 return null;
             // No action is offered while the grid disallows accessible actions.
-            if (!Grid.IsAccessibleActionAllowed())
+            if (!Grid.sortEnabled)
                 return null;
             return "Press to sort column";
         }
@@ -644,7 +644,7 @@ internal class ColumnHeaderCellAccessible : GridRowAccessible
     {
         if (ColumnIndex < 0)
             return;
-        if (!Grid.IsAccessibleActionAllowed())
+        if (!Grid.sortEnabled)
             return;
         // Sorting runs only for columns bound to a field. An empty DataField leaves the column
         // unsorted.

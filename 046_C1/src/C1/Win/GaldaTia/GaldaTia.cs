@@ -371,6 +371,16 @@ namespace C1.Win.GaldaTia
 			Col = col;
 		}
 
+		/// <summary>
+		/// Bounds of the group-by bar, empty when the grid shows none.
+		/// </summary>
+		internal Rectangle GetGroupByRect()
+		{
+			if (dataViewMode == DataViewEnum.GroupBy && groupByAreaShown)
+				return FilterBarArea;
+			return Rectangle.Empty;
+		}
+
 		internal void ReleaseCapture()
 		{
 			for (int count = columnCollection.Count, i = 0; i < count; i++)

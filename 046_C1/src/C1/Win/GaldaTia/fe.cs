@@ -109,7 +109,7 @@ namespace C1.Win.GaldaTia
             // Empty text skips character fixing and is stored as is. A null text throws on Length.
             if (text.Length > 0)
             {
-                text = global::PrintDocumentBuilder.FixCharacters(this.document, text);
+                text = global::PrintDocumentBuilder.ReplacePageTokens(this.document, text);
             }
             obj.Text = text;
             obj.Style.Font = font;

@@ -159,7 +159,7 @@ internal class GroupByActionList : GridActionList
         dlg.Text = DesignStrings.GroupByStyle;
         if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
-            grid.GroupStyle.Inherit(dlg.Style, dlg.Style.SpecifiedProperties.GetValues());
+            grid.GroupStyle.ApplyAttributes(dlg.Style, dlg.Style.GetStore().Flags);
             designer.NotifyGridChanged();
             grid.Invalidate();
         }
@@ -321,7 +321,7 @@ internal class ColumnActionList : GridActionList
         Style style = dlg.Style;
         if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
-            DisplayColumn.HeadingStyle.Inherit(dlg.Style, dlg.Style.SpecifiedProperties.GetValues());
+            DisplayColumn.HeadingStyle.ApplyAttributes(dlg.Style, dlg.Style.GetStore().Flags);
             designer.NotifyGridChanged();
             grid.Invalidate();
         }
@@ -334,7 +334,7 @@ internal class ColumnActionList : GridActionList
         dlg.Text = DesignStrings.ColumnStyle + "(" + DisplayColumn.ToString() + ")";
         if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
-            DisplayColumn.Style.Inherit(dlg.Style, dlg.Style.SpecifiedProperties.GetValues());
+            DisplayColumn.Style.ApplyAttributes(dlg.Style, dlg.Style.GetStore().Flags);
             designer.NotifyGridChanged();
             grid.Invalidate();
         }

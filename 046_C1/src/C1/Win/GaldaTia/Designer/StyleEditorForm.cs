@@ -1,0 +1,35 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace C1.Win.GaldaTia.Designer
+{
+	/// <summary>
+	/// Design-time editor of one style: a copy of the style is edited in a property grid and read
+	/// back through Style when the dialog closes with OK.
+	/// </summary>
+	internal class StyleEditorForm : Form
+	{
+		private readonly Style style;
+
+		internal StyleEditorForm(Style source)
+		{
+			style = new Style(source);
+			Text = "Style";
+			ClientSize = new Size(360, 420);
+			StartPosition = FormStartPosition.CenterParent;
+			PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = style };
+			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+			Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
+			Controls.Add(grid);
+			Controls.Add(ok);
+			Controls.Add(cancel);
+			AcceptButton = ok;
+			CancelButton = cancel;
+		}
+
+		internal Style Style
+		{
+			get { return style; }
+		}
+	}
+}
