@@ -19,9 +19,11 @@ internal class DragImageForm : System.Windows.Forms.Form
 		ShowInTaskbar = false;
 
 		// The focused window is saved and restored so creating this form does not take focus.
-		System.IntPtr fw = C1.Util.Win.Win32.GetFocus();
+		// Where the window API is missing (Mono on Linux) nothing is saved or moved.
+		System.IntPtr fw = System.IntPtr.Zero;
 		try 
 		{
+			fw = C1.Util.Win.Win32.GetFocus();
 			// don't move, don't size, don't activate
 			C1.Util.Win.Win32.SetWindowPos(Handle, (System.IntPtr)(-1), 0, 0, 0, 0, 
 				SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_NOACTIVATE);
