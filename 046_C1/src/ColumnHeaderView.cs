@@ -440,7 +440,7 @@ class ColumnHeaderView : SplitView
 		this.ResetHostLayout();
 		this.DragState = ModeKind.Idle;
 		Rectangle rectangle = this.GetRowBounds(this.LastHoverColumn);
-		System.ComponentModel.CancelEventArgs cancelEventArgs = new System.ComponentModel.CancelEventArgs();
+		C1.Win.GaldaTia.CancelEventArgs cancelEventArgs = new C1.Win.GaldaTia.CancelEventArgs();
 		this.Grid.RaiseRowResize(cancelEventArgs);
 		if (cancelEventArgs.Cancel)
 		{

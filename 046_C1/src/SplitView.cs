@@ -990,7 +990,7 @@ internal class SplitView : Split
         }
 
         // fire event
-        System.ComponentModel.CancelEventArgs cancelEvent = new System.ComponentModel.CancelEventArgs();
+        C1.Win.GaldaTia.CancelEventArgs cancelEvent = new C1.Win.GaldaTia.CancelEventArgs();
         Grid.RaiseRowResize(cancelEvent);
         if (cancelEvent.Cancel)
         {

@@ -117,7 +117,7 @@ namespace C1.Win.GaldaTia
 			}
 		}
 
-		private void _txtParm_Validating(object sender, CancelEventArgs e)
+		private void _txtParm_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			Control txt = sender as Control;
 

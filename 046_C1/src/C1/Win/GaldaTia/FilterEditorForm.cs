@@ -218,7 +218,7 @@ namespace C1.Win.GaldaTia
 			}
 		}
 
-		protected override void OnClosing(CancelEventArgs e)
+		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
 		{
 			if (AllowToClose)
 			{

@@ -3,6 +3,13 @@ using System.ComponentModel;
 namespace C1.Win.GaldaTia
 {
 	/// <summary>
+	/// Arguments of the grid's cancelable events (row resize, scroll, selection change...).
+	/// </summary>
+	public class CancelEventArgs : System.ComponentModel.CancelEventArgs
+	{
+	}
+
+	/// <summary>
 	/// Passed to the Scroll event before a split scrolls; setting Cancel keeps the old position.
 	/// </summary>
 	public class CancelScrollEventArgs : CancelEventArgs
