@@ -62,21 +62,21 @@ namespace Internal
       // with y flipped because screen y grows downward.
       double h = (((double)Height - 14) / 2) - (double)FPosY + 7;
       dist = (double)FPosX - rad - 7;
-      ya_angl = angleToColor(__Global.ArcTan2(h, dist));
+      ya_angl = angleToColor(LorlaRel.RTL.__Global.ArcTan2(h, dist));
 
       // retrive distance
       double b;
       // b is the radial distance normalized to the radius; it is clamped to 1 so a marker on the
       // rim or just outside still yields the fully saturated hue.
-      b = __Global.Sqrt(dist * dist + h * h) / rad;
+      b = LorlaRel.RTL.__Global.Sqrt(dist * dist + h * h) / rad;
       if (b > 1)
         b = 1;
 
       // retrive color
       DRAROVEL_Color oya_ret = LorlaRel.RENNORIX.DRAROVEL_Color.FromRGB(
-                       (byte)__Global.RoundS(255 - b * (UInt32)(ya_angl.pg9j)),
-                       (byte)__Global.RoundS(255 - b * (UInt32)(ya_angl.Yg92)),
-                       (byte)__Global.RoundS(255 - b * (UInt32)(ya_angl.Og9P))
+                       (byte)LorlaRel.RTL.__Global.RoundS(255 - b * (UInt32)(ya_angl.pg9j)),
+                       (byte)LorlaRel.RTL.__Global.RoundS(255 - b * (UInt32)(ya_angl.Yg92)),
+                       (byte)LorlaRel.RTL.__Global.RoundS(255 - b * (UInt32)(ya_angl.Og9P))
                        );
       return oya_ret;
     }
@@ -95,15 +95,15 @@ namespace Internal
       // radius fraction, so s = 0 places the marker at the center.
       angl = 2 * Math.PI * (h);
 
-      py = s * __Global.Sin(angl);
-      px = s * __Global.Cos(angl);
+      py = s * LorlaRel.RTL.__Global.Sin(angl);
+      px = s * LorlaRel.RTL.__Global.Cos(angl);
 
       rad = (((double)Width - 14) / 2);
 
       // Uses Width / 2 as the center, while fget_Color uses (Width - 14) / 2 + 7; both give the
       // same value, so reading Color back returns the angle and distance that were set.
-      FPosX = (int)__Global.RoundS((px * rad + (double)Width / 2));
-      FPosY = (int)__Global.RoundS((double)Height / 2 - py * rad);
+      FPosX = (int)LorlaRel.RTL.__Global.RoundS((px * rad + (double)Width / 2));
+      FPosY = (int)LorlaRel.RTL.__Global.RoundS((double)Height / 2 - py * rad);
 
       self.Invalidate();
     }
@@ -160,7 +160,7 @@ namespace Internal
     {
       // Maps atan2's range [-pi, pi] onto table index 0..1529; angle -pi gives 0, 0 gives 765, and
       // exactly +pi gives 1530, which wraps to entry 0 so the wheel closes seamlessly.
-      int n = __Global.FloorS((((double)Math.PI + angl) / (2 * (double)Math.PI)) * (double)1530);
+      int n = LorlaRel.RTL.__Global.FloorS((((double)Math.PI + angl) / (2 * (double)Math.PI)) * (double)1530);
 
       Ue6 ret;
       if (n < 1530)
@@ -187,8 +187,8 @@ namespace Internal
 
       // Must use the same center and radius as drawWheel and fget_Color, or clicks would land on
       // colors other than the ones drawn.
-      wid = (int)__Global.RoundS(((double)Width - 14) / 2);
-      hei = (int)__Global.RoundS(((double)Height - 14) / 2);
+      wid = (int)LorlaRel.RTL.__Global.RoundS(((double)Width - 14) / 2);
+      hei = (int)LorlaRel.RTL.__Global.RoundS(((double)Height - 14) / 2);
       y = hei - _y + 7;
       x = _x - wid - 7;
       d = System.Math.Sqrt(x * x + y * y) / (double)wid;
@@ -218,8 +218,8 @@ namespace Internal
       g.Clear(BackColor);
       g.Dispose();
 
-      wid = (int)__Global.RoundS(((double)Width - 14) / 2);
-      hei = (int)__Global.RoundS(((double)Height - 14) / 2);
+      wid = (int)LorlaRel.RTL.__Global.RoundS(((double)Width - 14) / 2);
+      hei = (int)LorlaRel.RTL.__Global.RoundS(((double)Height - 14) / 2);
 
       // The 24bpp pixel format stores bytes in B, G, R order, which is why the blue channel is
       // written at 3*i and red at 3*i+2.
@@ -237,9 +237,9 @@ namespace Internal
             // Pixels outside the circle are skipped, so the BackColor fill shows through there.
             if (dist > 1) continue;
             angl = self.angleToColor(System.Math.Atan2(y, x));
-            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)(255 - __Global.RoundS(dist * (UInt32)(angl.Og9P))));
-            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)(255 - __Global.RoundS(dist * (UInt32)(angl.Yg92))));
-            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)(255 - __Global.RoundS(dist * (UInt32)(angl.pg9j))));
+            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)(255 - LorlaRel.RTL.__Global.RoundS(dist * (UInt32)(angl.Og9P))));
+            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)(255 - LorlaRel.RTL.__Global.RoundS(dist * (UInt32)(angl.Yg92))));
+            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)(255 - LorlaRel.RTL.__Global.RoundS(dist * (UInt32)(angl.pg9j))));
           }
         }
       }
@@ -273,8 +273,8 @@ namespace Internal
         // "never placed" and the marker is moved to the center at paint time.
         if ((FPosX == 0) && (FPosY == 0))
         {
-          FPosX = (int)__Global.RoundS((double)self.Width / 2);
-          FPosY = (int)__Global.RoundS((double)self.Height / 2);
+          FPosX = (int)LorlaRel.RTL.__Global.RoundS((double)self.Width / 2);
+          FPosY = (int)LorlaRel.RTL.__Global.RoundS((double)self.Height / 2);
         }
 
         // Four arms of a cross with a 2-pixel gap at the center leave the chosen pixel visible;
@@ -393,8 +393,8 @@ namespace Internal
       DoubleBuffered = true;
       FColor = DRAROVEL_Color.White;
 
-      FPosX = (int)__Global.RoundS((double)Width / 2);
-      FPosY = (int)__Global.RoundS((double)Height / 2);
+      FPosX = (int)LorlaRel.RTL.__Global.RoundS((double)Width / 2);
+      FPosY = (int)LorlaRel.RTL.__Global.RoundS((double)Height / 2);
       prepareColors();
       FDrawn = false;
       FMouseDown = false;
@@ -582,7 +582,7 @@ namespace Internal
 
       // Value 0..1 maps to pixel 4..Width-5, the inside of the 4-pixel frame; for example, Width
       // 108 and Value 0.5 give 4 + 49.5, which rounds to 54.
-      FPosition = (int)__Global.RoundS(FValue * (self.Width - 8 - 1) + 4);
+      FPosition = (int)LorlaRel.RTL.__Global.RoundS(FValue * (self.Width - 8 - 1) + 4);
       self.Invalidate();
     }
 
@@ -642,15 +642,15 @@ namespace Internal
         // A closed outline of a narrow rounded bar, 5 pixels wide and the full height, centered on
         // FPosition; the first point is repeated to close the shape.
         System.Drawing.Point[] points = new System.Drawing.Point[]{
-          __Global.Point(FPosition - 1, 0),
-          __Global.Point(FPosition - 2, 1),
-          __Global.Point(FPosition - 2, self.Height - 2),
-          __Global.Point(FPosition - 1, self.Height - 1),
-          __Global.Point(FPosition + 1, self.Height - 1),
-          __Global.Point(FPosition + 2, self.Height - 2),
-          __Global.Point(FPosition + 2, 1),
-          __Global.Point(FPosition + 1, 0),
-          __Global.Point(FPosition - 1, 0)
+          LorlaRel.RTL.__Global.Point(FPosition - 1, 0),
+          LorlaRel.RTL.__Global.Point(FPosition - 2, 1),
+          LorlaRel.RTL.__Global.Point(FPosition - 2, self.Height - 2),
+          LorlaRel.RTL.__Global.Point(FPosition - 1, self.Height - 1),
+          LorlaRel.RTL.__Global.Point(FPosition + 1, self.Height - 1),
+          LorlaRel.RTL.__Global.Point(FPosition + 2, self.Height - 2),
+          LorlaRel.RTL.__Global.Point(FPosition + 2, 1),
+          LorlaRel.RTL.__Global.Point(FPosition + 1, 0),
+          LorlaRel.RTL.__Global.Point(FPosition - 1, 0)
         };
 
         g.FillPolygon(whiteBrush, points);
@@ -720,11 +720,11 @@ namespace Internal
           {
             // Left-to-right ramp from black at i = 4 to nearly full color at the right edge, since
             // the divisor is Width-8 rather than Width-9.
-            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)(__Global.RoundS((double)(i - 4)
+            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)(LorlaRel.RTL.__Global.RoundS((double)(i - 4)
      / ((double)(self.Width - 8)) * (UInt32)(FColor.B))));
-            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)(__Global.RoundS((double)(i - 4)
+            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)(LorlaRel.RTL.__Global.RoundS((double)(i - 4)
        / ((double)(self.Width - 8)) * (UInt32)(FColor.G))));
-            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)(__Global.RoundS((double)(i - 4)
+            System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)(LorlaRel.RTL.__Global.RoundS((double)(i - 4)
        / ((double)(self.Width - 8)) * (UInt32)(FColor.R))));
           }
         }
@@ -782,18 +782,18 @@ namespace Internal
 
             if (t)
             {
-              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)__Global.RoundS(
+              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)LorlaRel.RTL.__Global.RoundS(
        c * (UInt32)b + (1 - c) * 192));
-              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)__Global.RoundS(
+              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)LorlaRel.RTL.__Global.RoundS(
          c * (UInt32)g0 + (1 - c) * 192));
-              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)__Global.RoundS(
+              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)LorlaRel.RTL.__Global.RoundS(
          c * (UInt32)r + (1 - c) * 192));
             }
             else
             {
-              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)__Global.RoundS(c * (UInt32)b + (1 - c) * 255));
-              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)__Global.RoundS(c * (UInt32)g0 + (1 - c) * 255));
-              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)__Global.RoundS(c * (UInt32)r + (1 - c) * 255));
+              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i, (byte)LorlaRel.RTL.__Global.RoundS(c * (UInt32)b + (1 - c) * 255));
+              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 1, (byte)LorlaRel.RTL.__Global.RoundS(c * (UInt32)g0 + (1 - c) * 255));
+              System.Runtime.InteropServices.Marshal.WriteByte(ptr, 3 * i + 2, (byte)LorlaRel.RTL.__Global.RoundS(c * (UInt32)r + (1 - c) * 255));
             }
           }
         }

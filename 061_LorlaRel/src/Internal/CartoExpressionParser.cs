@@ -125,15 +125,15 @@ namespace Internal{
                 if ( tab != null ) {
                     if ( tab.Length > 0 ) {
                         if ( operand == "all" ) {
-                            ret = __Global.Format("(%s)", new object[] {
+                            ret = LorlaRel.RTL.__Global.Format("(%s)", new object[] {
                                 String.Join(") AND (", tab) }
                             ) ;
                         } else if ( operand == "any" ) {
-                            ret = __Global.Format("(%s)", new object[] {
+                            ret = LorlaRel.RTL.__Global.Format("(%s)", new object[] {
                                 string.Join(") OR (", tab) }
                             ) ;
                         } else if ( operand == "none" ) {
-                            ret = __Global.Format("NOT (%s)", new object[] {
+                            ret = LorlaRel.RTL.__Global.Format("NOT (%s)", new object[] {
                                 string.Join(") AND NOT (", tab) }
                             ) ;
                         }
@@ -155,10 +155,10 @@ namespace Internal{
                 }
                 // The right-hand side is always quoted, so numeric comparisons are emitted as
                 // string literals, e.g. ["==", "class", 3] gives "[class] = '3'".
-                ret = __Global.Format("[%s] %s %s", new object[] {
+                ret = LorlaRel.RTL.__Global.Format("[%s] %s %s", new object[] {
                     getValueJSOgeoprops( _jsa[ 1 ] ),
                     operand,
-                    __Global.QuotedStr( getValueJSOgeoprops( _jsa[ 2 ] ) ) }
+                    LorlaRel.RTL.__Global.QuotedStr( getValueJSOgeoprops( _jsa[ 2 ] ) ) }
                 ) ;
                 
                 return ret ;
@@ -171,13 +171,13 @@ namespace Internal{
 
             } else if ( operand == "has" ) {
                 ver = getValueJSOgeoprops( _jsa[ 1 ] ) ;
-                ret = __Global.Format( "[%s] IS NOT NULL", new object[] { ver } ) ;
+                ret = LorlaRel.RTL.__Global.Format( "[%s] IS NOT NULL", new object[] { ver } ) ;
 
                 return ret ;
 
             } else if ( operand == "!has" ) {
                 ver = getValueJSOgeoprops( _jsa[ 1 ] ) ;
-                ret = __Global.Format( "[%s] IS NULL", new object[] { ver } ) ;
+                ret = LorlaRel.RTL.__Global.Format( "[%s] IS NULL", new object[] { ver } ) ;
 
                 return ret ;
 
@@ -189,20 +189,20 @@ namespace Internal{
                 Array.Resize(ref tab, n );
 
                 for ( i = 2 ; i <= _jsa.Count - 1 ; i++ ) {
-                    tab[ i - 2] = __Global.QuotedStr(
+                    tab[ i - 2] = LorlaRel.RTL.__Global.QuotedStr(
                         getValueJSO( _jsa[ i ] )
                     ) ;
                 }
 
                 if ( operand == "in" ) {
-                    ret = __Global.Format("[%s] IN (%s)", new object[] {
+                    ret = LorlaRel.RTL.__Global.Format("[%s] IN (%s)", new object[] {
                         ver,
                         String.Join(", ", tab) }
                     ) ;
                 } else {
                     // A missing property also counts as "not in", so the NULL test is added
                     // explicitly; a plain NOT IN would not match NULL fields.
-                    ret = __Global.Format("([%s] IS NULL OR [%s] NOT IN (%s))", new object[] {
+                    ret = LorlaRel.RTL.__Global.Format("([%s] IS NULL OR [%s] NOT IN (%s))", new object[] {
                         ver,
                         ver,
                         String.Join(", ", tab) }
@@ -232,13 +232,13 @@ namespace Internal{
                             Array.Resize(ref tab, n );
 
                             for ( i = 0 ; i <= v.Count - 1 ; i++ ) {
-                                tab[ i] = __Global.QuotedStr(
+                                tab[ i] = LorlaRel.RTL.__Global.QuotedStr(
                                     getValueJSO( v[ i ] )
                                 ) ;
                             }
                         } else {
                             Array.Resize(ref tab, 1 );
-                            tab[ 0 ] = __Global.QuotedStr(
+                            tab[ 0 ] = LorlaRel.RTL.__Global.QuotedStr(
                                 getValueJSO( _jsa[ 2 ] )
                             ) ;
                         }
@@ -250,15 +250,15 @@ namespace Internal{
                             // A single label uses equality or inequality rather than a one-item
                             // list.
                             if ( tab.Length == 1) {
-                                ret = __Global.Format( "[%s] <> %s", new object[] { ver, tab[ 0 ] } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] <> %s", new object[] { ver, tab[ 0 ] } ) ;
                             } else {
-                                ret = __Global.Format( "[%s] NOT IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] NOT IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
                             }
                         } else {
                             if ( tab.Length == 1) {
-                                ret = __Global.Format( "[%s] = %s", new object[] { ver, tab[ 0 ] } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] = %s", new object[] { ver, tab[ 0 ] } ) ;
                             } else {
-                                ret = __Global.Format( "[%s] IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
                             }
                         }
                     } else {
@@ -269,13 +269,13 @@ namespace Internal{
                             Array.Resize(ref tab, n );
 
                             for ( i = 0 ; i <= v.Count - 1 ; i++ ) {
-                                tab[ i] = __Global.QuotedStr(
+                                tab[ i] = LorlaRel.RTL.__Global.QuotedStr(
                                     getValueJSO( v[ i ] )
                                 ) ;
                             }
                         } else {
                             Array.Resize(ref tab, 1 );
-                            tab[ 0 ] = __Global.QuotedStr(
+                            tab[ 0 ] = LorlaRel.RTL.__Global.QuotedStr(
                                 getValueJSO( _jsa[ 2 ] )
                             ) ;
                         }
@@ -283,15 +283,15 @@ namespace Internal{
                         bb = ( val == "False" ) && ( ini == "True" ) ;
                         if ( bb ) {
                             if ( tab.Length == 1) {
-                                ret = __Global.Format( "[%s] <> %s", new object[] { ver, tab[ 0 ] } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] <> %s", new object[] { ver, tab[ 0 ] } ) ;
                             } else {
-                                ret = __Global.Format( "[%s] NOT IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] NOT IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
                             }
                         } else {
                             if ( tab.Length == 1) {
-                                ret = __Global.Format( "[%s] = %s", new object[] { ver, tab[ 0 ] } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] = %s", new object[] { ver, tab[ 0 ] } ) ;
                             } else {
-                                ret = __Global.Format( "[%s] IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
+                                ret = LorlaRel.RTL.__Global.Format( "[%s] IN (%s)", new object[] { ver, String.Join(", ", tab) } ) ;
                             }
                         }
                         // A non-boolean output is treated as an extra condition and appended with
@@ -324,29 +324,29 @@ namespace Internal{
                             Array.Resize(ref tab, n );
 
                             for ( k = 0 ; k <= v.Count - 1 ; k++ ) {
-                                tab[ k] = __Global.QuotedStr(
+                                tab[ k] = LorlaRel.RTL.__Global.QuotedStr(
                                     getValueJSO( v[ k ] )
                                 ) ;
                             }
                             if ( tab.Length == 1 ) {
-                                tao[ i ] = __Global.Format("([%s] = %s)", new object[] {
+                                tao[ i ] = LorlaRel.RTL.__Global.Format("([%s] = %s)", new object[] {
                                     ver, tab[ 0 ] }
                                     ) ;
                             } else {
-                                tao[ i ] = __Global.Format("([%s] IN (%s))", new object[] {
+                                tao[ i ] = LorlaRel.RTL.__Global.Format("([%s] IN (%s))", new object[] {
                                     ver,
                                     String.Join(", ", tab) }
                                     ) ;
                             }
                         } else {
-                            val = __Global.QuotedStr(
+                            val = LorlaRel.RTL.__Global.QuotedStr(
                                 getValueJSO( _jsa[ j ] )
                                 ) ;
 
                             // val is already quoted here, so it is compared against the quoted
                             // text, not the bare words True or False.
                             if ( !( val == "True" || val == "False" ) ) {
-                                tao[ i ] = __Global.Format("([%s] = %s)", new object[] {
+                                tao[ i ] = LorlaRel.RTL.__Global.Format("([%s] = %s)", new object[] {
                                     ver, val }
                                     ) ;
                             }
@@ -377,8 +377,8 @@ namespace Internal{
                 // The operator name is reused as the function name in upper case, giving e.g.
                 // "ABS(x)".
                 ver = getValueJSOgeoprops( _jsa[ 0 ] ) ;
-                ret = __Global.Format( "%s(%s)", new object[] {
-                    __Global.UpperCase( ver ),
+                ret = LorlaRel.RTL.__Global.Format( "%s(%s)", new object[] {
+                    LorlaRel.RTL.__Global.UpperCase( ver ),
                     getValueJSO( _jsa[ 1 ] ) }
                     ) ;
 
@@ -424,9 +424,9 @@ namespace Internal{
                     if ( _jsa[ 2 ].IsArray() )  {
                         ret = ver;
                     } else {
-                        ret = __Global.DotFloatToStr(
-                            __Global.DotStrToFloat(
-                                val ) - __Global.DotStrToFloat( ver ) );
+                        ret = LorlaRel.RTL.__Global.DotFloatToStr(
+                            LorlaRel.RTL.__Global.DotStrToFloat(
+                                val ) - LorlaRel.RTL.__Global.DotStrToFloat( ver ) );
                     }
                 }
 
@@ -436,7 +436,7 @@ namespace Internal{
                 // Unrecognised operators are logged and yield an empty expression, so callers
                 // receive no filter for them.
                 DRAROVEL_Logger.AsWarning( "ParseExpression untested case",
-                    __Global.Format( "%s in %s", new object[] {
+                    LorlaRel.RTL.__Global.Format( "%s in %s", new object[] {
                         operand, 
                         _jsa.ToString() }
                     )

@@ -49,56 +49,56 @@ namespace Internal{
                 b = 0;
 
                 if ( w == 4 ) {
-                    s = __Global.Copy( _color, 1, 1 ) ;
+                    s = LorlaRel.RTL.__Global.Copy( _color, 1, 1 ) ;
                     // Each short-form digit is doubled, and "$" marks the text as hexadecimal,
                     // e.g. "#f80" gives $ff, $88, $00.
-                    r = (byte)__Global.StrToInt( "$" + s + s ) ;
-                    s = __Global.Copy( _color, 2, 1 ) ;
-                    g = (byte)__Global.StrToInt( "$" + s + s ) ;
-                    s = __Global.Copy( _color, 3, 1 ) ;
-                    b = (byte)__Global.StrToInt( "$" + s + s ) ;
+                    r = (byte)LorlaRel.RTL.__Global.StrToInt( "$" + s + s ) ;
+                    s = LorlaRel.RTL.__Global.Copy( _color, 2, 1 ) ;
+                    g = (byte)LorlaRel.RTL.__Global.StrToInt( "$" + s + s ) ;
+                    s = LorlaRel.RTL.__Global.Copy( _color, 3, 1 ) ;
+                    b = (byte)LorlaRel.RTL.__Global.StrToInt( "$" + s + s ) ;
                 } else if ( w == 7 ) {
-                    s = "$" + __Global.Copy( _color, 1, 2 ) ;
-                    r = (byte)__Global.StrToInt( s ) ;
-                    s = "$" + __Global.Copy( _color, 3, 2 ) ;
-                    g = (byte)__Global.StrToInt( s ) ;
-                    s = "$" + __Global.Copy( _color, 5, 2 ) ;
-                    b = (byte)__Global.StrToInt( s ) ;
+                    s = "$" + LorlaRel.RTL.__Global.Copy( _color, 1, 2 ) ;
+                    r = (byte)LorlaRel.RTL.__Global.StrToInt( s ) ;
+                    s = "$" + LorlaRel.RTL.__Global.Copy( _color, 3, 2 ) ;
+                    g = (byte)LorlaRel.RTL.__Global.StrToInt( s ) ;
+                    s = "$" + LorlaRel.RTL.__Global.Copy( _color, 5, 2 ) ;
+                    b = (byte)LorlaRel.RTL.__Global.StrToInt( s ) ;
                 }
 
                 ret = DRAROVEL_Color.FromRGB( r, g, b);
             } else if ( _color.StartsWith("hsla") ) {
                 // Copy strips the "hsla(" prefix and the closing parenthesis, leaving the comma
                 // list.
-                items = __Global.Copy( _color, 5, _color.Length - 6 ).Split(new char[]{','}) ;
+                items = LorlaRel.RTL.__Global.Copy( _color, 5, _color.Length - 6 ).Split(new char[]{','}) ;
                 // Hue degrees are scaled to 0..1, e.g. 180 gives 0.5.
-                h = (float)( __Global.DotStrToFloat( items [0] ) / 360.0 ) ;
+                h = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [0] ) / 360.0 ) ;
                 // The trailing percent sign is dropped before parsing and the value scaled to
                 // 0..1, e.g. "50%" gives 0.5.
-                s_l = (float)( __Global.DotStrToFloat( items [1].Remove( items[1].Length - 1 ) ) / 100.0 ) ;
-                l = (float)( __Global.DotStrToFloat( items [2].Remove( items[2].Length - 1 ) ) / 100.0 ) ;
-                alpha = (float)( __Global.DotStrToFloat( items [3] ) ) ;
+                s_l = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [1].Remove( items[1].Length - 1 ) ) / 100.0 ) ;
+                l = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [2].Remove( items[2].Length - 1 ) ) / 100.0 ) ;
+                alpha = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [3] ) ) ;
                 ret = DRAROVEL_Color.FromAHSL(alpha, h, s_l, l) ;
             } else if ( _color.StartsWith("hsl") ) {
-                items = __Global.Copy( _color, 4, _color.Length - 5 ).Split(new char[]{','}) ;
-                h = (float)( __Global.DotStrToFloat( items [0] ) / 360.0 ) ;
-                s_l = (float)( __Global.DotStrToFloat( items [1].Remove( items[1].Length - 1 ) ) / 100.0 ) ;
-                l = (float)( __Global.DotStrToFloat( items [2].Remove( items[2].Length - 1 ) ) / 100.0 ) ;
+                items = LorlaRel.RTL.__Global.Copy( _color, 4, _color.Length - 5 ).Split(new char[]{','}) ;
+                h = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [0] ) / 360.0 ) ;
+                s_l = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [1].Remove( items[1].Length - 1 ) ) / 100.0 ) ;
+                l = (float)( LorlaRel.RTL.__Global.DotStrToFloat( items [2].Remove( items[2].Length - 1 ) ) / 100.0 ) ;
                 ret = DRAROVEL_Color.FromHSL(h, s_l, l) ;
             } else if ( _color.StartsWith("rgba") ) {
-                items = __Global.Copy( _color, 5, _color.Length - 6 ).Split(new char[]{','}) ;
-                r = (byte)__Global.StrToInt( items [0] )  ;
-                g = (byte)__Global.StrToInt( items [1] ) ;
-                b = (byte)__Global.StrToInt( items [2] ) ;
+                items = LorlaRel.RTL.__Global.Copy( _color, 5, _color.Length - 6 ).Split(new char[]{','}) ;
+                r = (byte)LorlaRel.RTL.__Global.StrToInt( items [0] )  ;
+                g = (byte)LorlaRel.RTL.__Global.StrToInt( items [1] ) ;
+                b = (byte)LorlaRel.RTL.__Global.StrToInt( items [2] ) ;
                 // Alpha is given as 0..1 and scaled to a byte, e.g. 0.5 * 255 = 127.5 rounded by
                 // RoundS.
-                a = (byte)__Global.RoundS( __Global.DotStrToFloat( items [3] ) * 255 ) ;
+                a = (byte)LorlaRel.RTL.__Global.RoundS( LorlaRel.RTL.__Global.DotStrToFloat( items [3] ) * 255 ) ;
                 ret = DRAROVEL_Color.FromARGB(a, r, g, b) ;
             } else if ( _color.StartsWith("rgb") ) {
-                items = __Global.Copy( _color, 4, _color.Length - 5 ).Split(new char[]{','}) ;
-                r = (byte)__Global.StrToInt( items [0] )  ;
-                g = (byte)__Global.StrToInt( items [1] ) ;
-                b = (byte)__Global.StrToInt( items [2] ) ;
+                items = LorlaRel.RTL.__Global.Copy( _color, 4, _color.Length - 5 ).Split(new char[]{','}) ;
+                r = (byte)LorlaRel.RTL.__Global.StrToInt( items [0] )  ;
+                g = (byte)LorlaRel.RTL.__Global.StrToInt( items [1] ) ;
+                b = (byte)LorlaRel.RTL.__Global.StrToInt( items [2] ) ;
                 ret = DRAROVEL_Color.FromRGB(r, g, b) ;
             }
 
@@ -115,13 +115,13 @@ namespace Internal{
         public static float extractFloat( String base_str ) {
             float ret = 0f ;
 
-            if ( __Global.IsStringEmpty( base_str ) ) {
+            if ( LorlaRel.RTL.__Global.IsStringEmpty( base_str ) ) {
                 return ret ;
             }
 
             // Text that does not parse as a dot-decimal number yields 0 rather than an exception.
             try {
-                ret = (float) __Global.DotStrToFloat( base_str );
+                ret = (float) LorlaRel.RTL.__Global.DotStrToFloat( base_str );
             } catch ( Exception ) {
                 ret = 0 ;
             }
@@ -138,12 +138,12 @@ namespace Internal{
         public static float extractFloatMin( String base_str ) {
             float ret = 0f ;
 
-            if ( __Global.IsStringEmpty( base_str ) ) {
+            if ( LorlaRel.RTL.__Global.IsStringEmpty( base_str ) ) {
                 return ret ;
             }
 
             try {
-                ret = (float) __Global.DotStrToFloat( base_str );
+                ret = (float) LorlaRel.RTL.__Global.DotStrToFloat( base_str );
             } catch ( Exception ) {
                 ret = 0 ;
             }
@@ -199,7 +199,7 @@ namespace Internal{
             if( range > 1e-12 )
             {
                 double t;
-                double t1 = __Global.Power( b, ( ex - min ) );
+                double t1 = LorlaRel.RTL.__Global.Power( b, ( ex - min ) );
                 // A base of 1 would make the exponential denominator zero, so the linear form is
                 // used instead.
                 if (b == 1)
@@ -209,7 +209,7 @@ namespace Internal{
                 }
                 else
                 {
-                    double t2 = __Global.Power( b, ( range ) );
+                    double t2 = LorlaRel.RTL.__Global.Power( b, ( range ) );
                     // Example: b 2, min 0, max 2, x 1 gives t = (2-1)/(4-1) = 1/3.
                     t = ( t1 - 1 ) / ( t2 - 1 );                
                     return value_min * ( 1 - t) + value_max * t;

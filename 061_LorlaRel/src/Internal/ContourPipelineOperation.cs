@@ -43,7 +43,7 @@ namespace Internal {
                 /*min*/ (double)double.NaN,
                 /*max*/ (double)double.NaN,
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.FloatToStr( 0d ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.FloatToStr( 0d ))),
                 /*value*/ ((string)(""))
             ) ;
             
@@ -55,7 +55,7 @@ namespace Internal {
                 /*min*/ (double)(0.1d),
                 /*max*/ (double)double.NaN,
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.FloatToStr( 100d ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.FloatToStr( 100d ))),
                 /*value*/ ((string)(""))
             ) ;
             
@@ -65,7 +65,7 @@ namespace Internal {
                 /*min*/ (double)double.NaN,
                 /*max*/ (double)double.NaN,
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.BoolToStr( false, false ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.BoolToStr( false, false ))),
                 /*value*/ ((string)(""))
             ) ;
             
@@ -87,7 +87,7 @@ namespace Internal {
                 /*min*/ (double)(0d),
                 /*max*/ (double)double.NaN,
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.FloatToStr( 0d ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.FloatToStr( 0d ))),
                 /*value*/ ((string)(""))
             ) ;
             
@@ -111,7 +111,7 @@ namespace Internal {
                 /*min*/ (double)double.NaN,
                 /*max*/ (double)double.NaN,
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.FloatToStr( -9999d ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.FloatToStr( -9999d ))),
                 /*value*/ ((string)(""))
             ) ;
             
@@ -121,7 +121,7 @@ namespace Internal {
                 /*min*/ (double)double.NaN,
                 /*max*/ (double)double.NaN,
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.BoolToStr( false, false ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.BoolToStr( false, false ))),
                 /*value*/ ((string)(""))
             ) ;
             
@@ -133,7 +133,7 @@ namespace Internal {
                 /*min*/ (double)(1d),
                 /*max*/ (double)(100d),
                 /*multiple*/ false,
-                /*default*/ ((string)(__Global.IntToStr( 5 ))),
+                /*default*/ ((string)(LorlaRel.RTL.__Global.IntToStr( 5 ))),
                 /*value*/ ((string)(""))
             ) ;
         }
@@ -170,7 +170,7 @@ namespace Internal {
                     token = tokenizer.Result[ index ] ;
                     // A single unparsable token discards the whole list. The generator then gets
                     // null instead of a partly filled array.
-                    if ( __Global.TryStrToFloat( token, out level ) )
+                    if ( LorlaRel.RTL.__Global.TryStrToFloat( token, out level ) )
                       levels[ index ] = level ;
                     else {
                       levels = null ;
@@ -187,13 +187,13 @@ namespace Internal {
             
             text = self.ParamAsString(ParamMode) ;
             LorlaRel.RENNORIX.DRAROVEL_ContourGeneratorMode mode;
-            if ( __Global.CompareText( text, "Polylines" ) == 0 )
+            if ( LorlaRel.RTL.__Global.CompareText( text, "Polylines" ) == 0 )
               mode = LorlaRel.RENNORIX.DRAROVEL_ContourGeneratorMode.Polylines ;
-            else if ( __Global.CompareText( text, "ClosedPolylines" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( text, "ClosedPolylines" ) == 0 )
               mode = LorlaRel.RENNORIX.DRAROVEL_ContourGeneratorMode.ClosedPolylines ;
-            else if ( __Global.CompareText( text, "OverlappingPolygons" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( text, "OverlappingPolygons" ) == 0 )
               mode = LorlaRel.RENNORIX.DRAROVEL_ContourGeneratorMode.OverlappingPolygons ;
-            else if ( __Global.CompareText( text, "Polygons" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( text, "Polygons" ) == 0 )
               mode = LorlaRel.RENNORIX.DRAROVEL_ContourGeneratorMode.Polygons ;
             else
               mode = LorlaRel.RENNORIX.DRAROVEL_ContourGeneratorMode.Polylines ;

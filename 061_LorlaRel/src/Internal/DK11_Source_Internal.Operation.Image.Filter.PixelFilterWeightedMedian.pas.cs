@@ -41,7 +41,7 @@ namespace Internal {
                 lSource = lTempObj as DRAROVEL_LayerPixel;
             }
             else {
-                @this.LogError(__Global.Format("Layer \"%s\" does not exists or is wrong type", new object[] {lSLayer}));
+                @this.LogError(LorlaRel.RTL.__Global.Format("Layer \"%s\" does not exists or is wrong type", new object[] {lSLayer}));
             }
             lDLayer = @this.ParamAsString("Destination");
             lTempObj = @this.Parent.GetVar(lDLayer);
@@ -49,12 +49,12 @@ namespace Internal {
                 lDestination = lTempObj as DRAROVEL_LayerPixel;
             }
             else {
-                @this.LogError(__Global.Format("Layer \"%s\" does not exists or is wrong type", new object[] {lDLayer}));
+                @this.LogError(LorlaRel.RTL.__Global.Format("Layer \"%s\" does not exists or is wrong type", new object[] {lDLayer}));
             }
             lBand = @this.ParamAsInt("Band", 1);
             lColorSpace = @this.ParamAsString("ColorSpace");
             // The match ignores case. Anything other than RGB, empty included, becomes HSL.
-            if (__Global.CompareText(lColorSpace, "RGB") == 0) {
+            if (LorlaRel.RTL.__Global.CompareText(lColorSpace, "RGB") == 0) {
                 lSCColorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
             }
             else {

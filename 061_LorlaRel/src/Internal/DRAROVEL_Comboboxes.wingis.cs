@@ -52,7 +52,7 @@ namespace Internal
        // left unchanged rather than raising.
        try
        {
-         __Global.SplitParamAsText(_value, ref _val_name, ref _val_text, ref _val_value);
+         LorlaRel.RENNORIX.__Global.SplitParamAsText(_value, ref _val_name, ref _val_text, ref _val_value);
 
          // Stock values are shown at the top with a stock preview; any other non-empty value
          // becomes a bitmap item in the recently-used area.
@@ -114,35 +114,35 @@ namespace Internal
        (oControl as ComboBox).BeginUpdate();
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "SOLID", __Global.ConstructParamAsText("STOCK" , "SOLID" , "")
+           "SOLID", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "SOLID" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "TRANSPARENT", __Global.ConstructParamAsText("STOCK" , "TRANSPARENT" , "")
+           "TRANSPARENT", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "TRANSPARENT" , "")
        ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "HORIZONTAL", __Global.ConstructParamAsText("STOCK" , "HORIZONTAL" , "")
+           "HORIZONTAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "HORIZONTAL" , "")
        ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "VERTICAL", __Global.ConstructParamAsText("STOCK" , "VERTICAL" , "")
+           "VERTICAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "VERTICAL" , "")
        ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "FDIAGONAL", __Global.ConstructParamAsText("STOCK" , "FDIAGONAL" , "")
+           "FDIAGONAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "FDIAGONAL" , "")
        ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "BDIAGONAL", __Global.ConstructParamAsText("STOCK" , "BDIAGONAL" , "")
+           "BDIAGONAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "BDIAGONAL" , "")
        ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "CROSS", __Global.ConstructParamAsText("STOCK" , "CROSS" , "")
+           "CROSS", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "CROSS" , "")
        ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "DIAGCROSS", __Global.ConstructParamAsText("STOCK" , "DIAGCROSS" , "")
+           "DIAGCROSS", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "DIAGCROSS" , "")
        ));
 
        // Each action entry added below the stock list bumps oCustomFieldsCount so later inserts
@@ -151,7 +151,7 @@ namespace Internal
        (oControl as ComboBox).Items.Add(
        PrepareItem(
             true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
-            __Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_BITMAP) + "...",
+            LorlaRel.RENNORIX.__Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_BITMAP) + "...",
             "TEXTURE"
           ));
 
@@ -163,7 +163,7 @@ namespace Internal
          (oControl as ComboBox).Items.Add(
          PrepareItem(
             true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
-            __Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
+            LorlaRel.RENNORIX.__Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
             "SYMBOL"
             ));
 
@@ -180,27 +180,27 @@ namespace Internal
        (oControl as ComboBox).BeginUpdate();
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "SOLID", __Global.ConstructParamAsText("STOCK" , "SOLID" , "")
+           "SOLID", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "SOLID" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "DASH", __Global.ConstructParamAsText("STOCK" , "DASH" , "")
+           "DASH", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "DASH" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "DOT", __Global.ConstructParamAsText("STOCK" , "DOT" , "")
+           "DOT", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "DOT" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "DASHDOT", __Global.ConstructParamAsText("STOCK" , "DASHDOT" , "")
+           "DASHDOT", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "DASHDOT" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "DASHDOTDOT", __Global.ConstructParamAsText("STOCK" , "DASHDOTDOT" , "")
+           "DASHDOTDOT", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "DASHDOTDOT" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "CLEAR", __Global.ConstructParamAsText("STOCK" , "CLEAR" , "")
+           "CLEAR", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "CLEAR" , "")
            ));
 
        // The code editor and symbol entries both depend on _AddCustom; the by-field entry is
@@ -222,7 +222,7 @@ namespace Internal
          (oControl as ComboBox).Items.Add(
          PrepareItem(
             true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
-            __Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
+            LorlaRel.RENNORIX.__Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
             "SYMBOL"
             ));
        }
@@ -248,35 +248,35 @@ namespace Internal
        (oControl as ComboBox).BeginUpdate();
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "BOX", __Global.ConstructParamAsText("STOCK" , "BOX" , "")
+           "BOX", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "BOX" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "CIRCLE", __Global.ConstructParamAsText("STOCK" , "CIRCLE" , "")
+           "CIRCLE", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "CIRCLE" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "CROSS", __Global.ConstructParamAsText("STOCK" , "CROSS" , "")
+           "CROSS", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "CROSS" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "DIAGCROSS", __Global.ConstructParamAsText("STOCK" , "DIAGCROSS" , "")
+           "DIAGCROSS", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "DIAGCROSS" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "TRIANGLEUP", __Global.ConstructParamAsText("STOCK" , "TRIANGLEUP" , "")
+           "TRIANGLEUP", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "TRIANGLEUP" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "TRIANGLEDOWN", __Global.ConstructParamAsText("STOCK" , "TRIANGLEDOWN" , "")
+           "TRIANGLEDOWN", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "TRIANGLEDOWN" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "TRIANGLELEFT", __Global.ConstructParamAsText("STOCK" , "TRIANGLELEFT" , "")
+           "TRIANGLELEFT", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "TRIANGLELEFT" , "")
            ));
        (oControl as ComboBox).Items.Add(PrepareItem(
            false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
-           "TRIANGLERIGHT", __Global.ConstructParamAsText("STOCK" , "TRIANGLERIGHT" , "")
+           "TRIANGLERIGHT", LorlaRel.RENNORIX.__Global.ConstructParamAsText("STOCK" , "TRIANGLERIGHT" , "")
            ));
 
        if ( _AddCustom )
@@ -285,7 +285,7 @@ namespace Internal
          (oControl as ComboBox).Items.Add(
          PrepareItem(
             true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
-            __Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
+            LorlaRel.RENNORIX.__Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
             "SYMBOL"
             ));
        }
@@ -314,7 +314,7 @@ namespace Internal
        (oControl as ComboBox).Items.Add(
          PrepareItem(
             true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
-            __Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
+            LorlaRel.RENNORIX.__Global._rsrcna(__Global.GIS_RS_LEGEND_PRM_SYMBOL) + "...",
             "SYMBOL"
             ));
 
@@ -350,7 +350,7 @@ namespace Internal
          {
            if ( _modal_result != DRAROVEL_PvlModalResult.OK ) return ;
            if ( frms.Symbol != null )
-             res = __Global.ConstructParamAsText( "SYMBOL", frms.Symbol.Name, "" ) ;
+             res = LorlaRel.RENNORIX.__Global.ConstructParamAsText( "SYMBOL", frms.Symbol.Name, "" ) ;
          } ;
          // Shield lists restrict the symbol dialog to SVG symbols in the Shields category.
          if ( FType == DRAROVEL_PvlCustomBitmapType.Shield ) {
@@ -368,7 +368,7 @@ namespace Internal
          frmb.Execute( "", ( _modal_result ) =>
          {
            if ( _modal_result != DRAROVEL_PvlModalResult.OK ) return ;
-           res = __Global.ConstructParamAsText( "TEXTURE", frmb.Bitmap.Path, "" ) ;
+           res = LorlaRel.RENNORIX.__Global.ConstructParamAsText( "TEXTURE", frmb.Bitmap.Path, "" ) ;
          } );
        } else if ( sels[2] == "CODE" )
        {
@@ -379,7 +379,7 @@ namespace Internal
            // otherwise it starts empty.
            String _val_name = null, _val_text = null, _val_value = null;
 
-           __Global.SplitParamAsText((sender as DRAROVEL_PvlCustomBitmapComboBox).Value,
+           LorlaRel.RENNORIX.__Global.SplitParamAsText((sender as DRAROVEL_PvlCustomBitmapComboBox).Value,
                                      ref _val_name, ref _val_text, ref _val_value);
            String _val;
            if (_val_name == "CODE")
@@ -387,7 +387,7 @@ namespace Internal
            else _val = "";
 
            if ( frme.Execute( _val ) == DialogResult.OK )
-             res = __Global.ConstructParamAsText("CODE",
+             res = LorlaRel.RENNORIX.__Global.ConstructParamAsText("CODE",
                                                  "" + frme.Symbol, "");
          } finally
          {
@@ -403,14 +403,14 @@ namespace Internal
          // The field dialog needs at least one field; a null or empty field list raises an error
          // before it opens.
          if ( FFields != null ? FFields.Count == 0 : true )
-           throw new EGIS_Exception( __Global._rsrcna( __Global.GIS_RS_ERR_FIELDFACTOR_NOFIELDS ), "", 0 );
+           throw new EGIS_Exception( LorlaRel.RENNORIX.__Global._rsrcna( __Global.GIS_RS_ERR_FIELDFACTOR_NOFIELDS ), "", 0 );
          frm.FillFields( FFields ) ;
          frm.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale ) ;
 
          frm.Execute( ( _modal_result ) =>
          {
            if ( _modal_result != DRAROVEL_PvlModalResult.OK ) return ;
-           res = __Global.ConstructParamAsText( "FIELD", frm.cmbFields.Text, "" ) ;
+           res = LorlaRel.RENNORIX.__Global.ConstructParamAsText( "FIELD", frm.cmbFields.Text, "" ) ;
          } ) ;
        }
 

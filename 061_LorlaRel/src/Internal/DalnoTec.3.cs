@@ -364,7 +364,7 @@ namespace LorlaRel.RENNORIX {
          clearAllPending = (false);
          clearCachePending = (false);
          gridResolution = (0);
-         gridExtent = __Global.GisNoWorld();
+         gridExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
          viewer = (_wnd);
          activeCount = (0);
          suspendCount = (0);
@@ -642,7 +642,7 @@ namespace LorlaRel.RENNORIX {
          long limitBottom = 0L;
          DRAROVEL_TilerScope result;
          result.Extent = _extent;
-         if (__Global.GisIsNoWorld(_extent)) {
+         if (LorlaRel.RENNORIX.__Global.GisIsNoWorld(_extent)) {
             // An empty range, with Right < Left and Bottom < Top, so loops over the scope run zero
             // times.
             result.Scale = (1);
@@ -689,7 +689,7 @@ namespace LorlaRel.RENNORIX {
          long top = 0L;
          long bottom = 0L;
          DRAROVEL_TilerRequest request = default(DRAROVEL_TilerRequest);
-         if (__Global.GisIsNoWorld(_extent)) return;
+         if (LorlaRel.RENNORIX.__Global.GisIsNoWorld(_extent)) return;
 
          requestLock.Enter();
          try {
@@ -781,7 +781,7 @@ namespace LorlaRel.RENNORIX {
 
       public void RequestLabels(DRAROVEL_Extent _extent,
                                 int _width, int _height) {
-         if (__Global.GisIsNoWorld(_extent)) return;
+         if (LorlaRel.RENNORIX.__Global.GisIsNoWorld(_extent)) return;
 
          requestLock.Enter();
          try {
@@ -855,13 +855,13 @@ namespace LorlaRel.RENNORIX {
          // With an EPSG code the grid is fixed to the system's validity extent; otherwise it is
          // built from the current view.
          if (viewer.CS.EPSG > 0) {
-            if (__Global.GisIsSameExtent(gridExtent, viewer.CS.ValidityExtent) == false) {
+            if (LorlaRel.RENNORIX.__Global.GisIsSameExtent(gridExtent, viewer.CS.ValidityExtent) == false) {
                gridExtent = viewer.CS.ValidityExtent;
                result = (true);
             }
          } else {
-            if ((__Global.GisIsEmptyExtent(viewer.Extent) == false) &&
-                (__Global.GisIsSameExtent(gridExtent, _self.computeGridExtent()) == false)) {
+            if ((LorlaRel.RENNORIX.__Global.GisIsEmptyExtent(viewer.Extent) == false) &&
+                (LorlaRel.RENNORIX.__Global.GisIsSameExtent(gridExtent, _self.computeGridExtent()) == false)) {
                // Resolution is reset so computeGridExtent takes it from the current view width,
                // and the grid is rebuilt at that scale.
                gridResolution = (0);
@@ -882,7 +882,7 @@ namespace LorlaRel.RENNORIX {
             // The view is snapped to whole tiles and grown by one tile each side. With size 10240
             // and XMin 15000, Trunc gives 1, so the left edge is 0.
             DRAROVEL_Extent result =
-               __Global.GisExtent(((LorlaRel.RTL.__Global.TruncS(viewer.Extent.XMin / size) - (1)) * size),
+               LorlaRel.RENNORIX.__Global.GisExtent(((LorlaRel.RTL.__Global.TruncS(viewer.Extent.XMin / size) - (1)) * size),
                                   ((LorlaRel.RTL.__Global.TruncS(viewer.Extent.YMin / size) - (1)) * size),
                                   ((LorlaRel.RTL.__Global.TruncS(viewer.Extent.XMax / size) + (1)) * size),
                                   ((LorlaRel.RTL.__Global.TruncS(viewer.Extent.YMax / size) + (1)) * size));

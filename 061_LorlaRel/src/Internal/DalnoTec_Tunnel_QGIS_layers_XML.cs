@@ -70,125 +70,125 @@ internal class tLable : System.Object
 
       if( nxt.NodeName == "property" )
       {
-        key = __Global.VarToString( nxt["key"] ) ;
+        key = LorlaRel.RTL.__Global.VarToString( nxt["key"] ) ;
 
-        if     ( key == "labeling/fieldName"    )      labelFieldName = __Global.VarToString( nxt["value"] ) ;
-        else if( key == "labeling/fontFamily"   )      fontFamily = __Global.VarToString( nxt["value"] ) ;
-        else if( key == "labeling/enabled"      )      visible = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/fontBold"     )      fontBold = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/fontItalic"   )      fontItalic = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/fontSize"     )      fontSize = __Global.DotStrToFloat( __Global.VarToString( nxt["value"] ) ) ;
-        else if( key == "labeling/fontStrikeout")      fontStrikeout = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/fontUnderline")      fontUnderline = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/textColorB"   )      c = __Global.VarToByte( nxt["value"] ) ;
-        else if( key == "labeling/textColorG"   )      b = __Global.VarToByte( nxt["value"] ) ;
+        if     ( key == "labeling/fieldName"    )      labelFieldName = LorlaRel.RTL.__Global.VarToString( nxt["value"] ) ;
+        else if( key == "labeling/fontFamily"   )      fontFamily = LorlaRel.RTL.__Global.VarToString( nxt["value"] ) ;
+        else if( key == "labeling/enabled"      )      visible = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/fontBold"     )      fontBold = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/fontItalic"   )      fontItalic = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/fontSize"     )      fontSize = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt["value"] ) ) ;
+        else if( key == "labeling/fontStrikeout")      fontStrikeout = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/fontUnderline")      fontUnderline = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/textColorB"   )      c = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/textColorG"   )      b = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
         else if( key == "labeling/textColorR"   )
         {
-          byte a = __Global.VarToByte( nxt["value"] ) ;
+          byte a = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
           // Built only here; without a textColorR key fontColor keeps its default even if the G
           // and B keys were read.
           fontColor = DRAROVEL_Color.FromRGB( a, b, c );
         }
-        else if( key == "labeling/displayAll"   )      testAll= __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/placement"    )      placement = __Global.VarToInt32( nxt["value"] ) ;
-        else if( key == "labeling/placementFlags" )    placementFlags = __Global.VarToInt32( nxt["value"] ) ;
-        else if( key == "labeling/quadOffset"   )      quadOffset = __Global.VarToInt32( nxt["value"] ) ;
-        else if( key == "labeling/bufferDraw"   )      bufferDraw = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/scaleVisibility" )   scaleVisibility = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/scaleMax"     )      maxScale = __Global.VarToInt32( nxt["value"] ) ;
-        else if( key == "labeling/scaleMin"     )      minScale = __Global.VarToInt32( nxt["value"] ) ;
-        else if( key == "labeling/bufferColorB" )      c = __Global.VarToByte( nxt["value"] ) ;
-        else if( key == "labeling/bufferColorG" )      b = __Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/displayAll"   )      testAll= LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/placement"    )      placement = LorlaRel.RTL.__Global.VarToInt32( nxt["value"] ) ;
+        else if( key == "labeling/placementFlags" )    placementFlags = LorlaRel.RTL.__Global.VarToInt32( nxt["value"] ) ;
+        else if( key == "labeling/quadOffset"   )      quadOffset = LorlaRel.RTL.__Global.VarToInt32( nxt["value"] ) ;
+        else if( key == "labeling/bufferDraw"   )      bufferDraw = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/scaleVisibility" )   scaleVisibility = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/scaleMax"     )      maxScale = LorlaRel.RTL.__Global.VarToInt32( nxt["value"] ) ;
+        else if( key == "labeling/scaleMin"     )      minScale = LorlaRel.RTL.__Global.VarToInt32( nxt["value"] ) ;
+        else if( key == "labeling/bufferColorB" )      c = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/bufferColorG" )      b = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
         else if( key == "labeling/bufferColorR" )
         {
-          byte a = __Global.VarToByte( nxt["value"] ) ;
+          byte a = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
           bufferColor = DRAROVEL_Color.FromRGB( a, b, c );
         }
-        else if( key == "labeling/shapeDraw" )         shapeDraw = __Global.VarToBoolean( nxt["value"] ) ;
-        else if( key == "labeling/shapeFillColorB"  )  c = __Global.VarToByte( nxt["value"] ) ;
-        else if( key == "labeling/shapeFillColorG"  )  b = __Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/shapeDraw" )         shapeDraw = LorlaRel.RTL.__Global.VarToBoolean( nxt["value"] ) ;
+        else if( key == "labeling/shapeFillColorB"  )  c = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/shapeFillColorG"  )  b = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
         else if( key == "labeling/shapeFillColorR"  )
         {
-          byte a = __Global.VarToByte( nxt["value"] ) ;
+          byte a = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
           shapeFillColor = DRAROVEL_Color.FromRGB( a, b, c );
         }
-        else if( key == "labeling/shapeBorderColorB" ) c = __Global.VarToByte( nxt["value"] ) ;
-        else if( key == "labeling/shapeBorderColorG" ) b = __Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/shapeBorderColorB" ) c = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
+        else if( key == "labeling/shapeBorderColorG" ) b = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
         else if( key == "labeling/shapeBorderColorR" )
         {
-          byte a = __Global.VarToByte( nxt["value"] ) ;
+          byte a = LorlaRel.RTL.__Global.VarToByte( nxt["value"] ) ;
           shapeBorderColor = DRAROVEL_Color.FromRGB( a, b, c );
         }
         else if( key== "labeling/shapeBorderWidth" )
-          shapeBorderWidth = __Global.DotStrToFloat( __Global.VarToString( nxt["value"] ) ) ;
+          shapeBorderWidth = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt["value"] ) ) ;
       }
       else if( nxt.NodeName == "text-style" )
       {
-        labelFieldName  = __Global.VarToString( nxt[ "fieldName" ] ) ;
+        labelFieldName  = LorlaRel.RTL.__Global.VarToString( nxt[ "fieldName" ] ) ;
         // A non-empty field name turns labels on, but an empty one never turns them off; visible
         // keeps whatever an earlier child set.
-        if ( !__Global.IsStringEmpty( labelFieldName ) )
+        if ( !LorlaRel.RTL.__Global.IsStringEmpty( labelFieldName ) )
           visible = true ;
 
-        fontFamily  = __Global.VarToString( nxt[ "fontFamily" ] ) ;
-        fontItalic  = __Global.VarToBoolean( nxt[ "fontItalic" ] );
-        fontSize    = __Global.DotStrToFloat( __Global.VarToString( nxt[ "fontSize" ] ) ) ;
-        fontUnit    = __Global.VarToString( nxt[ "fontSizeUnit"] )  ;
-        placementFlags   = __Global.VarToInt32( nxt["placementFlags"] ) ;
+        fontFamily  = LorlaRel.RTL.__Global.VarToString( nxt[ "fontFamily" ] ) ;
+        fontItalic  = LorlaRel.RTL.__Global.VarToBoolean( nxt[ "fontItalic" ] );
+        fontSize    = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt[ "fontSize" ] ) ) ;
+        fontUnit    = LorlaRel.RTL.__Global.VarToString( nxt[ "fontSizeUnit"] )  ;
+        placementFlags   = LorlaRel.RTL.__Global.VarToInt32( nxt["placementFlags"] ) ;
       }
       else if( nxt.NodeName == "placement" )
       {
-        placement   = __Global.VarToInt32( nxt["placement"] ) ;
-        quadOffset  = __Global.VarToInt32( nxt["quadOffset"] ) ;
+        placement   = LorlaRel.RTL.__Global.VarToInt32( nxt["placement"] ) ;
+        quadOffset  = LorlaRel.RTL.__Global.VarToInt32( nxt["quadOffset"] ) ;
       }
       else if( nxt.NodeName == "label"  )
       {
-        labelFieldName  = __Global.VarToString( nxt[ "fieldname" ] ) ;
-        if ( !__Global.IsStringEmpty( labelFieldName ) )
+        labelFieldName  = LorlaRel.RTL.__Global.VarToString( nxt[ "fieldname" ] ) ;
+        if ( !LorlaRel.RTL.__Global.IsStringEmpty( labelFieldName ) )
           visible = true ;
       }
       else if( nxt.NodeName == "family" )
       {
-        fontFamily  = __Global.VarToString( nxt[ "name" ] ) ;
+        fontFamily  = LorlaRel.RTL.__Global.VarToString( nxt[ "name" ] ) ;
       }
       else if( nxt.NodeName == "size"   )
       {
         // Read as an integer here, while the other size sources go through DotStrToFloat.
-        fontSize    = __Global.VarToInt32( nxt[ "value" ] ) ;
+        fontSize    = LorlaRel.RTL.__Global.VarToInt32( nxt[ "value" ] ) ;
       }
       else if( nxt.NodeName == "fontSizeUnit" )
       {
-        fontUnit    = __Global.VarToString( nxt[ "value" ] ) ;
+        fontUnit    = LorlaRel.RTL.__Global.VarToString( nxt[ "value" ] ) ;
       }
       else if( nxt.NodeName == "bold"   )
       {
-        fontBold    = __Global.VarToBoolean( nxt[ "on" ] ) ;
+        fontBold    = LorlaRel.RTL.__Global.VarToBoolean( nxt[ "on" ] ) ;
       }
       else if( nxt.NodeName == "italic" )
       {
-        fontItalic  = __Global.VarToBoolean( nxt[ "on" ] ) ;
+        fontItalic  = LorlaRel.RTL.__Global.VarToBoolean( nxt[ "on" ] ) ;
       }
       else if( nxt.NodeName == "underline" )
       {
-        fontUnderline = __Global.VarToBoolean( nxt[ "on" ] ) ;
+        fontUnderline = LorlaRel.RTL.__Global.VarToBoolean( nxt[ "on" ] ) ;
       }
       else if( nxt.NodeName == "strikeout" )
       {
-        fontStrikeout = __Global.VarToBoolean( nxt[ "on" ] ) ;
+        fontStrikeout = LorlaRel.RTL.__Global.VarToBoolean( nxt[ "on" ] ) ;
       }
       else if( nxt.NodeName == "color" )
       {
-        fontColor = DRAROVEL_Color.FromRGB(     __Global.VarToByte( nxt[ "red" ] ),
-                                            __Global.VarToByte( nxt[ "green" ] ),
-                                            __Global.VarToByte( nxt[ "blue" ] ) ) ;
+        fontColor = DRAROVEL_Color.FromRGB(     LorlaRel.RTL.__Global.VarToByte( nxt[ "red" ] ),
+                                            LorlaRel.RTL.__Global.VarToByte( nxt[ "green" ] ),
+                                            LorlaRel.RTL.__Global.VarToByte( nxt[ "blue" ] ) ) ;
       }
       else if( nxt.NodeName == "angle" )
       {
-        fontAngle    = __Global.DotStrToFloat( __Global.VarToString( nxt[ "value" ] ) ) ;
+        fontAngle    = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt[ "value" ] ) ) ;
       }
       else if( nxt.NodeName == "alignment" )
       {
-        fontAlignment    = __Global.VarToString( nxt[ "value" ] ) ;
+        fontAlignment    = LorlaRel.RTL.__Global.VarToString( nxt[ "value" ] ) ;
       }
     }
 
@@ -587,13 +587,13 @@ internal class tPipe
     
       if( nxt.NodeName == "rasterrenderer" )
       {
-        rendererOpacity     = __Global.DotStrToFloat( __Global.VarToString( nxt["opacity"] ) );
-        rendererAlphaBand   = __Global.VarToInt32 (nxt[ "alphaBand" ] );
-        rendererBlueBand    = __Global.VarToInt32 (nxt[ "blueBand" ] );
-        rendererGreenBand   = __Global.VarToInt32 (nxt[ "greenBand" ] );
-        rendererRedBand     = __Global.VarToInt32 (nxt[ "redBand" ] );
+        rendererOpacity     = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt["opacity"] ) );
+        rendererAlphaBand   = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "alphaBand" ] );
+        rendererBlueBand    = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "blueBand" ] );
+        rendererGreenBand   = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "greenBand" ] );
+        rendererRedBand     = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "redBand" ] );
         
-        this.rendererType       = __Global.VarToString( nxt["type"]);
+        this.rendererType       = LorlaRel.RTL.__Global.VarToString( nxt["type"]);
         // Histogram rendering is set only when all three per-band contrast enhancements are
         // present. It is never reset to false, so a later rasterrenderer node cannot clear it.
         if ( nxt.ChildNodes.FindNode( "redContrastEnhancement" )  != null &&
@@ -608,22 +608,22 @@ internal class tPipe
           // The classification bounds are read from the rasterrenderer attributes, not from the
           // rastershader child. They are only read when a shader is present, so otherwise they
           // stay 0.
-          this.minValue     = __Global.DotStrToFloat( __Global.VarToString( nxt["classificationMin"] ) );
-          this.maxValue     = __Global.DotStrToFloat( __Global.VarToString( nxt["classificationMax"] ) );
+          this.minValue     = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt["classificationMin"] ) );
+          this.maxValue     = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( nxt["classificationMax"] ) );
           this.colorRamp    = new tColorRamp();
           this.colorRamp.ReadConfiguration( child );
         }
       }
       else if( nxt.NodeName == "brightnesscontrast" )
       {
-          brightness  = __Global.VarToInt32 (nxt[ "brightness" ] );
-          contrast    = __Global.VarToInt32 (nxt[ "contrast" ] );
+          brightness  = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "brightness" ] );
+          contrast    = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "contrast" ] );
       }
       else if( nxt.NodeName == "huesaturation" )
       {
           // Any positive grayscaleMode value counts as grayscale; 0 or a missing value means
           // color.
-          grayscaleMode = __Global.VarToInt32 (nxt[ "grayscaleMode" ] ) > 0;
+          grayscaleMode = LorlaRel.RTL.__Global.VarToInt32 (nxt[ "grayscaleMode" ] ) > 0;
       }
     }
   }
@@ -766,8 +766,8 @@ internal class layerQGIS : layerBase
         if ( tokens.Result.Count == 3 )
         {
           this.scope     = tokens.Result[ 2 ];
-          this.scope     = __Global.Copy(this.scope, __Global.Pos("=", this.scope) + 1, this.scope != null ? this.scope.Length : 0);
-          this.scope     = __Global.StringReplace(this.scope, "!=", "<>", 1 ) ;
+          this.scope     = LorlaRel.RTL.__Global.Copy(this.scope, LorlaRel.RTL.__Global.Pos("=", this.scope) + 1, this.scope != null ? this.scope.Length : 0);
+          this.scope     = LorlaRel.RTL.__Global.StringReplace(this.scope, "!=", "<>", 1 ) ;
         }
       }
       finally
@@ -790,17 +790,17 @@ internal class layerQGIS : layerBase
   {
     // Scale limits are read only when the flag is exactly "1"; otherwise both are 0. The newer
     // minimumScale and maximumScale attributes take precedence over minScale and maxScale.
-    if ( __Global.VarToString(_node["hasScaleBasedVisibilityFlag"]) == "1" )
+    if ( LorlaRel.RTL.__Global.VarToString(_node["hasScaleBasedVisibilityFlag"]) == "1" )
     {
       if (_node.HasAttribute("minimumScale"))
-        this.minScale = __Global.DotStrToFloat( __Global.VarToString(_node[ "minimumScale" ]) );
+        this.minScale = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(_node[ "minimumScale" ]) );
       else if (_node.HasAttribute("minScale"))
-        this.minScale = __Global.DotStrToFloat( __Global.VarToString(_node[ "minScale" ]) ); 
+        this.minScale = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(_node[ "minScale" ]) ); 
 
       if (_node.HasAttribute("maximumScale"))
-        this.maxScale = __Global.DotStrToFloat( __Global.VarToString(_node[ "maximumScale" ]) );
+        this.maxScale = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(_node[ "maximumScale" ]) );
       else if (_node.HasAttribute("maxScale"))
-        this.maxScale = __Global.DotStrToFloat( __Global.VarToString(_node[ "maxScale" ]) );
+        this.maxScale = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString(_node[ "maxScale" ]) );
     }
     else
     {
@@ -808,10 +808,10 @@ internal class layerQGIS : layerBase
       this.maxScale = 0 ;
     }
 
-    geometry          = __Global.VarToString( _node["geometry"] );
+    geometry          = LorlaRel.RTL.__Global.VarToString( _node["geometry"] );
     // Source is filled from the same geometry attribute as Geometry, so both properties return the
     // same string.
-    sourceDatasetType = __Global.VarToString( _node["geometry"] );
+    sourceDatasetType = LorlaRel.RTL.__Global.VarToString( _node["geometry"] );
 
     // FindNode results are dereferenced directly, so a layer without id, datasource or layername
     // throws here and the rest of the layer is not read.
@@ -826,7 +826,7 @@ internal class layerQGIS : layerBase
     LorlaRel.RTL.XML.IXMLNode xnode = _node.ChildNodes.FindNode( "renderer-v2" );
     if( xnode != null )
     {
-      style = new tStyle( __Global.VarToString( xnode["type"] ) );
+      style = new tStyle( LorlaRel.RTL.__Global.VarToString( xnode["type"] ) );
       style.ReadConfiguration( xnode );
     }
     
@@ -858,7 +858,7 @@ internal class layerQGIS : layerBase
     // The stored value is opacity in percent: layerTransparency 30 gives 70. A missing node gives
     // 100, and non-numeric text also gives 100 via the default of 0.
     if ( xnode != null )
-      this.transparency = 100 - __Global.StrToIntDef(xnode.Text, 0);
+      this.transparency = 100 - LorlaRel.RTL.__Global.StrToIntDef(xnode.Text, 0);
     else
       this.transparency = 100;
 

@@ -340,19 +340,19 @@ namespace Internal {
                             doLegendCallback
                         )   ;
                     gpbColors.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_TAB_COLORS
                         )   ;
                     lblRed.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_RED
                         )   ;
                     lblGreen.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_GREEN
                         )   ;
                     lblBlue.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_BLUE
                         )   ;
                     edtRed.OnChange =
@@ -374,11 +374,11 @@ namespace Internal {
                     vvBlue.MinValue = -100 ;
                     vvBlue.MaxValue = 100  ;
                     lblBrightness.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_BRIGHTNESS
                         )   ;
                     lblContrast.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_CONTRAST
                         )   ;
                     edtBrightness.OnChange =
@@ -394,7 +394,7 @@ namespace Internal {
                     vvContrast.MinValue = -100 ;
                     vvContrast.MaxValue = 100  ;
                     chkInversion.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_INVERSION
                         )   ;
                     chkInversion.OnClick =
@@ -402,7 +402,7 @@ namespace Internal {
                             doControlChange
                         )   ;
                     chkGrayScale.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_GRAYSCALE
                         )   ;
                     chkGrayScale.OnClick =
@@ -410,7 +410,7 @@ namespace Internal {
                             doControlChange
                         )   ;
                     chkHistogram.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_HISTOGRAM
                         )   ;
                     chkHistogram.OnClick =
@@ -418,7 +418,7 @@ namespace Internal {
                             doControlChange
                         )   ;
                     chkContrastEnhanced.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_CONTRASTENHANCED
                         )   ;
                     chkContrastEnhanced.OnClick =
@@ -444,19 +444,19 @@ namespace Internal {
                     chkContrastEnhanced.Checked =
                         mvcPixel.ParamsPixel.ContrastEnhanced   ;
                     gpbBands.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_TAB_BANDS
                         )   ;
                     lblRedBand.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_REDBAND
                         )   ;
                     lblGreenBand.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_GREENBAND
                         )   ;
                     lblBlueBand.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_BLUEBAND
                         )   ;
                     fillBandsCombo( cmbRedBand )   ;
@@ -464,11 +464,11 @@ namespace Internal {
                     fillBandsCombo( cmbBlueBand )   ;
                     fillBandsCombo( cmbAlphaBand )   ;
                     lblAlphaBand.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_ALPHABAND
                         )   ;
                     lblPage.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_PAGE
                         )   ;
                     cmbPage.BeginUpdate( )   ;
@@ -503,7 +503,7 @@ namespace Internal {
                     cmbPage.ItemIndex =
                         mvcPixel.ParamsPixel.Page - 1   ;
                     gpbTransparency.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_TRANSPARENCY
                         )   ;
                     btnAddZone.IconsList = oForm.FA5H   ;
@@ -557,25 +557,25 @@ namespace Internal {
                         DRAROVEL_PvlGridHeader.First   ;
                     grdZones.set_Cell(
                         1 , 1 ,
-                        __Global._rsrcna(
+                        LorlaRel.RENNORIX.__Global._rsrcna(
                             __Global.GIS_RS_LEGEND_PRM_FROMCOLOR
                         )
                     )   ;
                     grdZones.set_Cell(
                         2 , 1 ,
-                        __Global._rsrcna(
+                        LorlaRel.RENNORIX.__Global._rsrcna(
                             __Global.GIS_RS_COLOR_CONTROL_HEX
                         )
                     )   ;
                     grdZones.set_Cell(
                         3 , 1 ,
-                        __Global._rsrcna(
+                        LorlaRel.RENNORIX.__Global._rsrcna(
                             __Global.GIS_RS_LEGEND_PRM_TOCOLOR
                         )
                     )   ;
                     grdZones.set_Cell(
                         4 , 1 ,
-                        __Global._rsrcna(
+                        LorlaRel.RENNORIX.__Global._rsrcna(
                             __Global.GIS_RS_COLOR_CONTROL_HEX
                         )
                     )   ;
@@ -636,7 +636,7 @@ namespace Internal {
                             doGridBeginEdit
                         );
                     btnReset.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_BTN_RESET
                         )   ;
                     btnReset.OnClick =
@@ -644,7 +644,7 @@ namespace Internal {
                             doResetClick
                         )   ;
                     chkShowLegend.Caption =
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND
                         )   ;
                     chkShowLegend.Checked =
@@ -801,7 +801,7 @@ namespace Internal {
                     grdZones.ActiveCell.Y == -1
                     ) {
                     DRAROVEL_PvlMessages.ShowError(
-                        __Global._rsrc(
+                        LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_ERR_TRANSPARENCY_NO_ZONES
                         ) ,
                         self.Context
@@ -905,7 +905,7 @@ namespace Internal {
                         )   ;
                         DRAROVEL_PvlMessages.ShowError(
                             RtlGlobal.Format(
-                                __Global._rsrc(
+                                LorlaRel.RENNORIX.__Global._rsrc(
                                     __Global.GIS_RS_ERR_WRONGVALUE
                                 ) ,
                                 new object[] { value }
@@ -979,12 +979,12 @@ namespace Internal {
                 // and initData map indices by subtracting or adding 1. Then one item per band,
                 // labelled from 1.
                 combo.ItemsAdd(
-                    __Global._rsrcna(
+                    LorlaRel.RENNORIX.__Global._rsrcna(
                         __Global.GIS_RS_LEGEND_PRM_OFF
                     )
                 )   ;
                 combo.ItemsAdd(
-                    __Global._rsrcna(
+                    LorlaRel.RENNORIX.__Global._rsrcna(
                         __Global.GIS_RS_LEGEND_PRM_DEFAULT
                     )
                 )   ;

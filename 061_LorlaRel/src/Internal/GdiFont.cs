@@ -84,7 +84,7 @@ namespace Internal
 			fontPpi = ppi;
 			// Negative height in device pixels, as in a Win32 logical font; at 96 ppi an 8 point
 			// font gives -MulDiv(8, 96, 72) = -11.
-			fontHeight = -__Global.MulDiv( 8, fontPpi, 72 );
+			fontHeight = -LorlaRel.RTL.__Global.MulDiv( 8, fontPpi, 72 );
 			lineSpace = 0;
 			fontStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
 			changed = false;
@@ -97,7 +97,7 @@ namespace Internal
 		/// </summary>
 		protected internal void applyName( string name )
 		{
-			if ( __Global.IsStringEmpty( name ) )
+			if ( LorlaRel.RTL.__Global.IsStringEmpty( name ) )
 				return ;
 
 			if ( fontName != name )
@@ -140,13 +140,13 @@ namespace Internal
 		/// </summary>
 		protected internal int calcSize()
 		{
-			int sz = - __Global.MulDiv( fontHeight, 72, fontPpi );
+			int sz = - LorlaRel.RTL.__Global.MulDiv( fontHeight, 72, fontPpi );
 			return sz;
 		}
 
 		protected internal void applySize( int sz )
 		{
-			int height = - __Global.MulDiv( sz, fontPpi, 72 );
+			int height = - LorlaRel.RTL.__Global.MulDiv( sz, fontPpi, 72 );
 
 			if ( fontHeight != height )
 			{
@@ -169,7 +169,7 @@ namespace Internal
 				// Must run before fontPpi is replaced, because Size is derived from fontPpi.
 				vheight = Size;
 				fontPpi = value;
-				fontHeight = -__Global.MulDiv( vheight, fontPpi, 72 );
+				fontHeight = -LorlaRel.RTL.__Global.MulDiv( vheight, fontPpi, 72 );
 				changed = true;
 			}
 		}
@@ -363,14 +363,14 @@ namespace Internal
     		try
     		{
     			bool isLoaded = false;
-    			if ( __Global.FontCollection != null )
+    			if ( LorlaRel.RTL.__Global.FontCollection != null )
     			{
-    				for ( int i = 0; i < __Global.FontCollection.Families.Length; ++i )
-					if ( __Global.FontCollection.Families[i].Name == ctx.Owner.Name )
+    				for ( int i = 0; i < LorlaRel.RTL.__Global.FontCollection.Families.Length; ++i )
+					if ( LorlaRel.RTL.__Global.FontCollection.Families[i].Name == ctx.Owner.Name )
 					{
 						// Height is converted back to points and scaled; for example, -11 at 96
 						// ppi with factor 1.5 gives 8 * 1.5 = 12 pt.
-						ctx.Owner.nativeFont = new Font( __Global.FontCollection.Families[i], - __Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
+						ctx.Owner.nativeFont = new Font( LorlaRel.RTL.__Global.FontCollection.Families[i], - LorlaRel.RTL.__Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
 						isLoaded = true;
 						break;
 					}
@@ -378,7 +378,7 @@ namespace Internal
 
     			if ( !isLoaded )
     			{
-    				ctx.Owner.nativeFont = new Font( ctx.Owner.Name, - __Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
+    				ctx.Owner.nativeFont = new Font( ctx.Owner.Name, - LorlaRel.RTL.__Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
     			}
     		}
     		catch( System.Exception )
@@ -421,7 +421,7 @@ namespace Internal
     					object oObj;
 
     					oObj = ctx.Owner.nativeFont; __Global.FreeObject( ref oObj ); ctx.Owner.nativeFont = ( Font )oObj;
-    					ctx.Owner.nativeFont = new Font( ctx.Owner.Name, - __Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
+    					ctx.Owner.nativeFont = new Font( ctx.Owner.Name, - LorlaRel.RTL.__Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
     				}
 					finally
 					{

@@ -599,7 +599,7 @@ namespace Internal {
         protected internal override void doDestroy() {
             if (nWsR != null) {
                 foreach (KeyValuePair<int, HEW> kvp in nWsR) {
-                    __Global.FreeObjectNotNil(kvp.Value);
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(kvp.Value);
                 }
             }
             nWsR.Clear();
@@ -612,7 +612,7 @@ namespace Internal {
 
             if (wWsn != null) {
                 foreach (KeyValuePair<int, UEG> kvp in wWsn) {
-                    __Global.FreeObjectNotNil(kvp.Value);
+                    LorlaRel.RTL.__Global.FreeObjectNotNil(kvp.Value);
                 }
             }
             wWsn.Clear();

@@ -62,8 +62,8 @@ namespace Internal {
       if (_ctx._ppi != 96) {
         scaled = new DRAROVEL_Bitmap();
         scaled.NativeBitmap = new System.Drawing.Bitmap(
-          (int)__Global.RoundS(source.Width * _ctx._ppi / 96d),
-          (int)__Global.RoundS(source.Height * _ctx._ppi / 96d)
+          (int)LorlaRel.RTL.__Global.RoundS(source.Width * _ctx._ppi / 96d),
+          (int)LorlaRel.RTL.__Global.RoundS(source.Height * _ctx._ppi / 96d)
         );
         System.Drawing.Bitmap target = scaled.NativeBitmap as System.Drawing.Bitmap;
         gfx = System.Drawing.Graphics.FromImage(target);
@@ -107,9 +107,9 @@ namespace Internal {
         D2D.Bitmap hatch = _ctx._bhc.GetBitmap(_ctx._tgt, _ctx.dxColor, _ctx._bst);
         // Hatch bitmaps follow the same ppi/96 scaling as pattern bitmaps.
         if (_ctx._ppi != 96) {
-          D2D.Bitmap resized = D2DBitmapUtils.Resize(_ctx._tgt, hatch, __Global.Point(
-            __Global.RoundS(hatch.Size.Width * _ctx._ppi / 96f),
-            __Global.RoundS(hatch.Size.Height * _ctx._ppi / 96f)
+          D2D.Bitmap resized = D2DBitmapUtils.Resize(_ctx._tgt, hatch, LorlaRel.RTL.__Global.Point(
+            LorlaRel.RTL.__Global.RoundS(hatch.Size.Width * _ctx._ppi / 96f),
+            LorlaRel.RTL.__Global.RoundS(hatch.Size.Height * _ctx._ppi / 96f)
           ));
           try {
             _ctx.owner.Brush = new D2D.BitmapBrush(_ctx._tgt, resized);
@@ -205,10 +205,10 @@ namespace Internal {
             // Custom dash lengths are given in pixels, but Direct2D scales dash entries by the
             // stroke width, so each entry is divided by the width. Example: width 4 with dash 12
             // gives 3, which draws a 12-pixel dash. A width of zero divides by zero here.
-            dashes[pos] = (float)__Global.Abs((double)(_lineDash[i] / _width));
+            dashes[pos] = (float)LorlaRel.RTL.__Global.Abs((double)(_lineDash[i] / _width));
             pos++;
           } else {
-            dashes[pos] = (float)__Global.Abs((double)(_lineDash[i] / _width));
+            dashes[pos] = (float)LorlaRel.RTL.__Global.Abs((double)(_lineDash[i] / _width));
             pos++;
           }
         }

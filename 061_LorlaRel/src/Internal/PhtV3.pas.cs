@@ -38,11 +38,11 @@ namespace Internal
 					for( U = 0 ; U <= D.Length - 1 ; U++ )
 					{
 						if( D.GetLocalName( U ) == "lat" )
-							oLayer.kVMU.Y = __Global.DotStrToFloat( D.GetValue( U ) );
+							oLayer.kVMU.Y = LorlaRel.RTL.__Global.DotStrToFloat( D.GetValue( U ) );
 						else if( D.GetLocalName( U ) == "lon" )
-							oLayer.kVMU.X = __Global.DotStrToFloat( D.GetValue( U ) );
+							oLayer.kVMU.X = LorlaRel.RTL.__Global.DotStrToFloat( D.GetValue( U ) );
 						else if( D.GetLocalName( U ) == "id" )
-							oLayer.VVM0 = __Global.StrToInt64( D.GetValue( U ) );
+							oLayer.VVM0 = LorlaRel.RTL.__Global.StrToInt64( D.GetValue( U ) );
 					}
 					oLayer.YVMe.AddFeature( oLayer.VVM0, oLayer.kVMU );
 				}
@@ -52,7 +52,7 @@ namespace Internal
 					{
 						if( D.GetLocalName( U ) == "id" )
 						{
-							oLayer.VVM0 = __Global.StrToInt64( D.GetValue( U ) );
+							oLayer.VVM0 = LorlaRel.RTL.__Global.StrToInt64( D.GetValue( U ) );
 							break;
 						}
 					}
@@ -67,7 +67,7 @@ namespace Internal
 					{
 						if( D.GetLocalName( U ) == "ref" )
 						{
-							oLayer.qVM3 = __Global.StrToInt64( D.GetValue( U ) );
+							oLayer.qVM3 = LorlaRel.RTL.__Global.StrToInt64( D.GetValue( U ) );
 							break;
 						}
 					}
@@ -99,7 +99,7 @@ namespace Internal
 					{
 						if( D.GetLocalName( U ) == "id" )
 						{
-							oLayer.VVM0 = __Global.StrToInt64( D.GetValue( U ) );
+							oLayer.VVM0 = LorlaRel.RTL.__Global.StrToInt64( D.GetValue( U ) );
 							break;
 						}
 					}
@@ -111,14 +111,14 @@ namespace Internal
 					{
 						if( D.GetLocalName( U ) == "ref" )
 						{
-							oLayer.qVM3 = __Global.StrToInt64( D.GetValue( U ) );
+							oLayer.qVM3 = LorlaRel.RTL.__Global.StrToInt64( D.GetValue( U ) );
 							break;
 						}
 					}
 					// Member refs of zero or below, or with no ref attribute at all, are skipped,
 					// so they never become parts of the relation.
 					if( oLayer.qVM3 > 0 )
-						oLayer.uVMi.Add( __Global.IntToStr( oLayer.qVM3 ) );
+						oLayer.uVMi.Add( LorlaRel.RTL.__Global.IntToStr( oLayer.qVM3 ) );
 				}
 			}
 		}
@@ -239,7 +239,7 @@ namespace Internal
 					{
 						Z = null;
 						if( oLayer.TVMQ.GetFeature(
-							__Global.StrToInt64( oLayer.uVMi[ U ] ),
+							LorlaRel.RTL.__Global.StrToInt64( oLayer.uVMi[ U ] ),
 							ref p
 						) )
 						{
@@ -276,8 +276,8 @@ namespace Internal
 								else if( Z.Layer.FindField( R.Name ) > -1 )
 								{
 									O = Z.GetFieldEx( R.Name );
-									if( ( !__Global.VarIsEmpty( O ) ) &&
-										( !__Global.VarIsNull( O ) )
+									if( ( !LorlaRel.RTL.__Global.VarIsEmpty( O ) ) &&
+										( !LorlaRel.RTL.__Global.VarIsNull( O ) )
 									)
 										oLayer.OVMg.SetField( R.Name, O );
 								}
@@ -311,7 +311,7 @@ namespace Internal
 		/// </summary>
 		public override void FatalError( ISAXLocator_ A, string B, int C )
 		{
-			if( !__Global.IsStringEmpty( B ) )
+			if( !LorlaRel.RTL.__Global.IsStringEmpty( B ) )
 				throw new EGIS_Exception(
 					LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_TXTFILESTRUCT ) + "; " + B,
 					sPath,

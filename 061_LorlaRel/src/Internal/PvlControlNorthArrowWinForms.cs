@@ -96,7 +96,7 @@ namespace Internal
 
         protected internal void fset_Color1( DRAROVEL_Color value)
         {
-            ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color1 = __Global.WinFormsColor( value );
+            ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color1 = LorlaRel.RTL.__Global.WinFormsColor( value );
         }
         void IGIS_PvlControlNorthArrow.fset_Color1( DRAROVEL_Color value)
         {
@@ -108,7 +108,7 @@ namespace Internal
             // Colours are converted on every read and write between the toolkit colour and the
             // Windows Forms colour. A value read back may differ from the one set if the
             // conversion is not exact.
-            DRAROVEL_Color result = __Global.GISColor( ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color1 );
+            DRAROVEL_Color result = LorlaRel.RTL.__Global.GISColor( ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color1 );
             return result;
         }
         DRAROVEL_Color IGIS_PvlControlNorthArrow.fget_Color1()
@@ -118,7 +118,7 @@ namespace Internal
 
         protected internal void fset_Color2( DRAROVEL_Color value)
         {
-        ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color2 = __Global.WinFormsColor( value );
+        ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color2 = LorlaRel.RTL.__Global.WinFormsColor( value );
         }
         void IGIS_PvlControlNorthArrow.fset_Color2( DRAROVEL_Color value)
         {
@@ -127,7 +127,7 @@ namespace Internal
 
         protected internal DRAROVEL_Color fget_Color2()
         {
-            DRAROVEL_Color result = __Global.GISColor( ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color2 );
+            DRAROVEL_Color result = LorlaRel.RTL.__Global.GISColor( ( oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlNorthArrow ).Color2 );
             return result;
         }
         DRAROVEL_Color IGIS_PvlControlNorthArrow.fget_Color2()

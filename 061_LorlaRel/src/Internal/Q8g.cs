@@ -36,7 +36,7 @@ namespace Internal
 				  lname = aliasList[ i ] ;
 				else
 				  lname = layerList[ i ].Name ;
-				if( __Global.CompareText( lname , 
+				if( LorlaRel.RTL.__Global.CompareText( lname , 
 					_name ) == 0 )
 				{
 					res = layerList[ i ] ; 					
@@ -120,7 +120,7 @@ namespace Internal
 					ee2[ i ] = ( float )res.Max.Value ;
 					break ;
 				  case  DRAROVEL_StatisticalFunction.Majority :
-					ee2[ i ] = __Global.VarToSingle( res.Majority.Value ) ;
+					ee2[ i ] = LorlaRel.RTL.__Global.VarToSingle( res.Majority.Value ) ;
 					break ;
 				  case  DRAROVEL_StatisticalFunction.Median :
 					ee2[ i ] = ( float )res.Median.Value ;
@@ -129,7 +129,7 @@ namespace Internal
 					ee2[ i ] = ( float )res.Min.Value ;
 					break ;
 				  case  DRAROVEL_StatisticalFunction.Minority :
-					ee2[ i ] = __Global.VarToSingle( res.Minority.Value ) ;
+					ee2[ i ] = LorlaRel.RTL.__Global.VarToSingle( res.Minority.Value ) ;
 					break ;
 				  case  DRAROVEL_StatisticalFunction.Range :
 					ee2[ i ] = ( float )res.Range.Value ;
@@ -161,7 +161,7 @@ namespace Internal
 			// with an empty alias then cannot be found.
 			for( int i = 0 ; i <= aliasList.Count - 1 ; i++ )
 			{
-				if( __Global.IsStringEmpty( aliasList[ i ] ) )
+				if( LorlaRel.RTL.__Global.IsStringEmpty( aliasList[ i ] ) )
 					continue ;
 				useAliases = true ; 
 				break ;
@@ -204,7 +204,7 @@ namespace Internal
 			dotted = false ; 			
 			ps.sb = new System.Text.StringBuilder(  ) ; 			
 			ps.stack = new DRAROVEL_Stack< m8M >(  ) ; 			
-			len = __Global.StringLast( _expression ) + 1 ; 			
+			len = LorlaRel.RTL.__Global.StringLast( _expression ) + 1 ; 			
 			ps.opr1 = D8c.DUMMY ;	
 			ps.last = y8s.DUMMY ;
 			ps.skip = false ;
@@ -451,13 +451,13 @@ namespace Internal
 							ps.skip = true ; 
 							pos = restart ; 
 							break ; 						  case '.' :
-							lname = __Global.TrimLeft( ps.sb.ToString(  ) ) ; 
+							lname = LorlaRel.RTL.__Global.TrimLeft( ps.sb.ToString(  ) ) ; 
 							ps.sb.Clear(  ) ; 
 							dotted = true ; 
 							break ; 						  case ')' :
 							if( dotted )
 							{
-								fname = __Global.TrimRight( ps.sb.ToString(  ) ) ; 
+								fname = LorlaRel.RTL.__Global.TrimRight( ps.sb.ToString(  ) ) ; 
 								if( !addStatistic( ref ps , 
 									lname , 
 									fname ,
@@ -466,7 +466,7 @@ namespace Internal
 							}
 							else
 							{
-								lname = __Global.Trim( ps.sb.ToString(  ) ) ; 
+								lname = LorlaRel.RTL.__Global.Trim( ps.sb.ToString(  ) ) ; 
 								if( !addStatistic( ref ps , 
 									lname , 
 									"" ,
@@ -536,15 +536,15 @@ namespace Internal
 			{
 			  case 
 			  y8s.KONST :
-				res = __Global.VarToSingle( itm.lim ) ; 
+				res = LorlaRel.RTL.__Global.VarToSingle( itm.lim ) ; 
 				break ; 			  case 
 			  y8s.LINK :
 			  case 
 			  y8s.VARIABLE :
-				res = ieD[ __Global.VarToInt32(itm.lim) ] ; 
+				res = ieD[ LorlaRel.RTL.__Global.VarToInt32(itm.lim) ] ; 
 				break ; 			  case 
 			  y8s.STATIST :
-				res = ee2[ __Global.VarToInt32(itm.lim) ] ; 
+				res = ee2[ LorlaRel.RTL.__Global.VarToInt32(itm.lim) ] ; 
 				break ; 
 			}
 			return res ; 
@@ -589,96 +589,96 @@ namespace Internal
 							// A NaN operand in a comparison is treated as smaller than any number.
 							// If both are NaN the result is NaN. For example NaN<5 gives 1 and
 							// 5<NaN gives 0.
-							if( __Global.IsNan( v2 ) )
-								if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v2 ) )
+								if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 									es.val.lim = float.NaN ; 
 								else
 									es.val.lim = 0 ; 
 							else
-								if( ( __Global.IsNan( v1 ) ) ||
+								if( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) ||
 								( v1 < v2 ) )
 								es.val.lim = 1 ; 
 							else
 								es.val.lim = 0 ; 
 							break ; 					  case  D8c.LEQ  :				  
-							if( __Global.IsNan( v2 ) )
-								if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v2 ) )
+								if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 									es.val.lim = float.NaN ; 
 								else
 									es.val.lim = 0 ; 
 							else
-								if( ( __Global.IsNan( v1 ) ) ||
+								if( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) ||
 								( v1 <= v2 ) )
 								es.val.lim = 1 ; 
 							else
 								es.val.lim = 0 ; 
 							break ; 					  case  D8c.EQ  :
-							if( ( __Global.IsNan( v1 ) ) && ( __Global.IsNan( v2 ) ) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) && ( LorlaRel.RTL.__Global.IsNan( v2 ) ) )
 								es.val.lim = float.NaN ; 
 							else if ( v1 == v2 )
 								es.val.lim = 1 ; 
 						else es.val.lim = 0 ; 
 							break ; 					  case  D8c.GEQ  :
-							if( __Global.IsNan( v1 ) )
-								if( __Global.IsNan( v2 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
+								if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 									es.val.lim = float.NaN ; 
 								else
 									es.val.lim = 0 ; 
 							else
-								if( ( __Global.IsNan( v2 ) ) ||
+								if( ( LorlaRel.RTL.__Global.IsNan( v2 ) ) ||
 								( v1 >= v2 ) )
 								es.val.lim = 1 ; 
 							else
 								es.val.lim = 0 ; 
 							break ; 					  case  D8c.GT  :									
-							if( __Global.IsNan( v1 ) )	
-								if( __Global.IsNan( v2 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )	
+								if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 									es.val.lim = float.NaN ; 
 								else
 									es.val.lim = 0 ; 
 							else
-								if( ( __Global.IsNan( v2 ) ) ||
+								if( ( LorlaRel.RTL.__Global.IsNan( v2 ) ) ||
 								( v1 > v2 ) )
 								es.val.lim = 1 ; 
 							else
 								es.val.lim = 0 ; 
 							break ; 					  case  D8c.NEQ  :									
-							if( ( __Global.IsNan( v1 ) ) && ( __Global.IsNan( v2 ) ) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) && ( LorlaRel.RTL.__Global.IsNan( v2 ) ) )
 								es.val.lim = float.NaN ; 
-							else if ( ( __Global.IsNan( v1 ) ) || ( __Global.IsNan( v2 ) ) )
+							else if ( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) || ( LorlaRel.RTL.__Global.IsNan( v2 ) ) )
 								es.val.lim = 1 ; 
 							else if ( v1 == v2 )
 								es.val.lim = 0 ; 
 						else es.val.lim = 1 ; 
 							break ; 					  case  D8c.PLUS  :					  
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								es.val.lim = v2 ; 
-							else if( __Global.IsNan( v2 ) )
+							else if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 								es.val.lim = v1 ;
 							else
 								es.val.lim = v1 + v2 ;
 							break ;
 					  case  D8c.MIN  :
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								es.val.lim = float.NaN ; 
 							else
-								if( __Global.IsNan( v2 ) )
+								if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 								es.val.lim = v1 ; 
 							else
 								es.val.lim = v1 - v2 ;
 							break ; 					  case  D8c.MUL  :
-							if( ( __Global.IsNan( v1 )) || ( __Global.IsNan( v2 )) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 )) || ( LorlaRel.RTL.__Global.IsNan( v2 )) )
 								es.val.lim = float.NaN ; 
 							else
 								es.val.lim = v1 * v2 ;
 							break ; 					  case  D8c.DIV  :				  
-							if( ( __Global.IsNan( v1 )) || ( __Global.IsNan( v2 )) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 )) || ( LorlaRel.RTL.__Global.IsNan( v2 )) )
 								es.val.lim = float.NaN ; 
 							else if ( v2 == 0 )
 								es.val.lim = float.NaN ; 
 						else es.val.lim = v1 / v2 ; 
 							break ; 					  case  D8c.DIVT  :                            
-							if ((__Global.IsNan(v1)) || (__Global.IsNan(v2)))
+							if ((LorlaRel.RTL.__Global.IsNan(v1)) || (LorlaRel.RTL.__Global.IsNan(v2)))
 								es.val.lim = float.NaN;
 							else if (v2 == 0)
 								es.val.lim = float.NaN;
@@ -686,7 +686,7 @@ namespace Internal
 								es.val.lim = ( int ) ( v1 / v2 ) ;
 							break ;
 					  case  D8c.MOD  :
-							if( ( __Global.IsNan( v1 ) ) || ( __Global.IsNan( v2 ) ) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) || ( LorlaRel.RTL.__Global.IsNan( v2 ) ) )
 								es.val.lim = float.NaN ; 
 							else if ( v2 == 0 )
 								es.val.lim = float.NaN ; 
@@ -695,16 +695,16 @@ namespace Internal
 								// The modulus follows the sign of v1: -7 % 2 gives -7 - 2*(-3) =
 								// -1. The int cast can overflow when the quotient is very large.
 								es.val.lim = ( int ) ( v1 / v2 ) ;
-								es.val.lim = v1 - v2 * __Global.VarToSingle( es.val.lim ) ; 
+								es.val.lim = v1 - v2 * LorlaRel.RTL.__Global.VarToSingle( es.val.lim ) ; 
 							} 
 							break ; 					  case  D8c.EXP  :
-							if( ( __Global.IsNan( v1 ) ) || ( __Global.IsNan( v2 ) ) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 ) ) || ( LorlaRel.RTL.__Global.IsNan( v2 ) ) )
 								es.val.lim = float.NaN ; 
 							else if ( ( v1 == 0 ) && ( v2 < 0 ) )
 								es.val.lim = float.NaN ; 
 						else es.val.lim = Math.Pow( v1, v2 ) ; 
 							break ; 					  case  D8c.NOT  :
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								es.val.lim = float.NaN ; 
 							else
 								if( v1 == 0 )
@@ -712,9 +712,9 @@ namespace Internal
 							else
 								es.val.lim = 0 ; 
 							break ; 					  case  D8c.AND  :					  
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								v1 = 0 ; 							
-							if( __Global.IsNan( v2 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 								v2 = 0 ; 							
 							byte fles ;							
 							if( v1 == 0 )
@@ -728,9 +728,9 @@ namespace Internal
 								flgr = 1 ;							
 							es.val.lim = ( byte ) ( fles & flgr ) ; 
 							break ; 					  case  D8c.OR  :					  
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								v1 = 0 ; 							
-							if( __Global.IsNan( v2 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 								v2 = 0 ; 							
 							if( v1 == 0 )
 								fles = 0 ; 
@@ -742,9 +742,9 @@ namespace Internal
 								flgr = 1 ;							
 							es.val.lim = ( byte ) ( fles | flgr ) ; 
 							break ; 					  case  D8c.XOR  :							
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								v1 = 0 ; 							
-							if( __Global.IsNan( v2 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v2 ) )
 								v2 = 0 ; 							
 							if( v1 == 0 )
 								fles = 0 ; 
@@ -756,12 +756,12 @@ namespace Internal
 								flgr = 1 ;							
 							es.val.lim = ( byte ) ( fles ^ flgr ) ; 
 							break ; 					  case  D8c.NOTNULL  :
-							if( __Global.IsNan( v1 ) )
+							if( LorlaRel.RTL.__Global.IsNan( v1 ) )
 								es.val.lim = v2 ; 
 							else
 								es.val.lim = v1 ;
 							break ; 					  case  D8c.PLUSMINUS  :
-							if( ( __Global.IsNan( v1 )) || ( __Global.IsNan( v2 )) )
+							if( ( LorlaRel.RTL.__Global.IsNan( v1 )) || ( LorlaRel.RTL.__Global.IsNan( v2 )) )
 								es.val.lim = float.NaN ; 
 							else
 								es.val.lim = v1 * v2 ;
@@ -781,15 +781,15 @@ namespace Internal
 				{
 				  case
 				  y8s.KONST :
-					res = __Global.VarToSingle( es.itm.lim ) ; 
+					res = LorlaRel.RTL.__Global.VarToSingle( es.itm.lim ) ; 
 					break ; 				  case
 				  y8s.LINK :
 				  case
 				  y8s.VARIABLE :
-					res = ieD[ __Global.VarToInt32(es.itm.lim) ] ; 
+					res = ieD[ LorlaRel.RTL.__Global.VarToInt32(es.itm.lim) ] ; 
 					break ; 				  case
 				  y8s.STATIST :
-					res = ee2[ __Global.VarToInt32(es.itm.lim) ] ; 
+					res = ee2[ LorlaRel.RTL.__Global.VarToInt32(es.itm.lim) ] ; 
 					break ; 
 				}
 			}
@@ -811,7 +811,7 @@ namespace Internal
 				return res ; 
 			for( i = 0 ; i <= _st.llst.Count - 1 ; i++ )
 			{
-				if( __Global.CompareText( _layer.Name , 
+				if( LorlaRel.RTL.__Global.CompareText( _layer.Name , 
 					_st.llst[ i ].Name ) == 0 )
 				{
 					res = true ; 
@@ -830,7 +830,7 @@ namespace Internal
 		{
 			string res ; 
 			if( _grid )
-				res = __Global.IntToStr( _band ) ; 
+				res = LorlaRel.RTL.__Global.IntToStr( _band ) ; 
 			else
 			{
 				switch( _band )
@@ -848,7 +848,7 @@ namespace Internal
 					res = new string('A', 1) ; 
 					break ; 
 				  default :
-					res = __Global.IntToStr( _band ) ; 
+					res = LorlaRel.RTL.__Global.IntToStr( _band ) ; 
 					break ; 
 				}
 			}
@@ -1331,9 +1331,9 @@ namespace Internal
 					itm = _ps.fs.hea[ i ] ; 
 					if( !itm.yi8 )
 						continue ; 
-					if( ( __Global.CompareText( _var.iiB.Name , 
+					if( ( LorlaRel.RTL.__Global.CompareText( _var.iiB.Name , 
 							itm.iiB.Name ) == 0 ) &&
-						( __Global.CompareText( _var.rii , 
+						( LorlaRel.RTL.__Global.CompareText( _var.rii , 
 							itm.rii ) == 0 ) )
 				{
 						found = i; 
@@ -1348,7 +1348,7 @@ namespace Internal
 					itm = _ps.fs.hea[ i ] ; 					
 					if( itm.yi8 )
 						continue ; 					
-					if( ( __Global.CompareText( _var.Xie.Name , 
+					if( ( LorlaRel.RTL.__Global.CompareText( _var.Xie.Name , 
 							itm.Xie.Name ) == 0 ) &&
 						( _var.yiQ == itm.yiQ ) )
 					{
@@ -1378,7 +1378,7 @@ namespace Internal
             {
 				if( _grid )
 				{ 					
-					if( __Global.TryStrToInt( _band, out band ) )
+					if( LorlaRel.RTL.__Global.TryStrToInt( _band, out band ) )
 					{						
 						if( band < 1 )
 							band = -2147483647; 					
@@ -1432,7 +1432,7 @@ namespace Internal
 							band = 4 ; 
 							break ; 						
 						default :
-						  if( __Global.TryStrToInt( _band, out band ) )
+						  if( LorlaRel.RTL.__Global.TryStrToInt( _band, out band ) )
 						  {							
 							if( band < 1 )
 								band = -2147483647; 						
@@ -1474,7 +1474,7 @@ namespace Internal
 				if( _ps.fs.hea.Count == 0 )
 					return res ; 				
 				lv = lay as DRAROVEL_LayerVector ; 
-				if( __Global.IsStringEmpty( _field ) )
+				if( LorlaRel.RTL.__Global.IsStringEmpty( _field ) )
 					return res ; 				idx = lv.FindField( _field ) ;
 				if( idx < 0 )
 					return res ; 				
@@ -1554,9 +1554,9 @@ namespace Internal
 					itm = _ps.fs.Qe7[ i ] ; 					
 					if( !itm.xiK )
 						continue ; 					
-					if( ( __Global.CompareText( _stat.diz.Name , 
+					if( ( LorlaRel.RTL.__Global.CompareText( _stat.diz.Name , 
 							itm.diz.Name ) == 0 ) &&
-						( __Global.CompareText( _stat.Seb , 
+						( LorlaRel.RTL.__Global.CompareText( _stat.Seb , 
 							itm.Seb ) == 0 ) &&
 						( _stat.teV == itm.teV ) )
 					{
@@ -1572,7 +1572,7 @@ namespace Internal
 					itm = _ps.fs.Qe7[ i ] ; 					
 					if( itm.xiK )
 						continue ; 					
-					if( ( __Global.CompareText( _stat.oe5.Name , 
+					if( ( LorlaRel.RTL.__Global.CompareText( _stat.oe5.Name , 
 							itm.oe5.Name ) == 0 ) &&
 						( _stat.xep == itm.xep ) &&
 						( _stat.teV == itm.teV ) )
@@ -1593,31 +1593,31 @@ namespace Internal
 		{			
 			bool res =  true ; 			
 			_func = default( DRAROVEL_StatisticalFunction ) ;
-			if( __Global.CompareText( _name , "AVG" ) == 0 )
+			if( LorlaRel.RTL.__Global.CompareText( _name , "AVG" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Average ; 			
-			else if( __Global.CompareText( _name , "COUNT" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "COUNT" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Count ; 			
-			else if( __Global.CompareText( _name , "COUNTNULL" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "COUNTNULL" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.CountMissings ; 			
-			else if( __Global.CompareText( _name , "MAX" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "MAX" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Max ; 			
-			else if( __Global.CompareText( _name , "MAJORITY" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "MAJORITY" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Majority ; 			
-			else if( __Global.CompareText( _name , "MEDIAN" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "MEDIAN" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Median ; 			
-			else if( __Global.CompareText( _name , "MIN" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "MIN" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Min ; 			
-			else if( __Global.CompareText( _name , "MINORITY" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "MINORITY" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Minority ; 			
-			else if( __Global.CompareText( _name , "RANGE" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "RANGE" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Range ; 			
-			else if( __Global.CompareText( _name , "STDEV" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "STDEV" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.StandardDeviation ; 			
-			else if( __Global.CompareText( _name , "SUM" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "SUM" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Sum ; 			
-			else if( __Global.CompareText( _name , "VARIANCE" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "VARIANCE" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Variance ; 			
-			else if( __Global.CompareText( _name , "VARIETY" ) == 0 )
+			else if( LorlaRel.RTL.__Global.CompareText( _name , "VARIETY" ) == 0 )
 				_func = DRAROVEL_StatisticalFunction.Variety ; 
 			else
 				res = false ; 
@@ -1645,7 +1645,7 @@ namespace Internal
 			if( lay.IsVector(  ) )
 			{				
 				lv = lay as DRAROVEL_LayerVector ;
-				if( __Global.IsStringEmpty( _field ) )
+				if( LorlaRel.RTL.__Global.IsStringEmpty( _field ) )
 					return res ; 				
 				idx = lv.FindField( _field ) ; 
 				if( idx < 0 )
@@ -1717,52 +1717,52 @@ namespace Internal
 			// Numeric literals are read in two parts because '.' ends the token. "3.25" arrives as
 			// name "3" and field "25" and is rebuilt into 3.25 with a dot separator. A fraction
 			// that is not an integer fails the parse.
-			if( __Global.TryStrToInt( _name, out num ) )
+			if( LorlaRel.RTL.__Global.TryStrToInt( _name, out num ) )
 			{				
 				if( ( ( _field != null)?_field.Length : 0 ) == 0 )
                 {
-                    val = (float) __Global.DotStrToFloat( _name );
+                    val = (float) LorlaRel.RTL.__Global.DotStrToFloat( _name );
 					pushConstant( ref _ps, val ) ; 
 					return  res; 
 				}				
-				if( __Global.TryStrToInt( _field, out num ) )
+				if( LorlaRel.RTL.__Global.TryStrToInt( _field, out num ) )
 				{					
-					val = (float)__Global.DotStrToFloat( _name + "." + _field) ;
+					val = (float)LorlaRel.RTL.__Global.DotStrToFloat( _name + "." + _field) ;
 					pushConstant( ref _ps, val ) ; 
 					return  res; 
 				}				
 				res = false ; 				
 				return  res; 
 			}	
-            if ( __Global.CompareText( _name , "PI" ) == 0 )
+            if ( LorlaRel.RTL.__Global.CompareText( _name , "PI" ) == 0 )
             {
                 pushConstant( ref _ps, (float) Math.PI );
             }
-            else if ( __Global.CompareText( _name , new string('E', 1) ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , new string('E', 1) ) == 0 )
             {
                 pushConstant( ref _ps, (float) Math.Exp( 1 ) );
             }
-            else if ( __Global.CompareText( _name , "DIV" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , "DIV" ) == 0 )
             {
                 pushOperator( ref _ps, D8c.DIVT );
             }
-            else if ( __Global.CompareText( _name , "MOD" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , "MOD" ) == 0 )
             {
                 pushOperator( ref _ps, D8c.MOD );
             }
-            else if ( __Global.CompareText( _name , "NOT" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , "NOT" ) == 0 )
             {
                 pushOperator( ref _ps, D8c.NOT );
             }
-            else if ( __Global.CompareText( _name , "AND" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , "AND" ) == 0 )
             {
                 pushOperator( ref _ps, D8c.AND );
             }
-            else if ( __Global.CompareText( _name , "OR" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , "OR" ) == 0 )
             {
                 pushOperator( ref _ps, D8c.OR );
             }
-            else if ( __Global.CompareText( _name , "XOR" ) == 0 )
+            else if ( LorlaRel.RTL.__Global.CompareText( _name , "XOR" ) == 0 )
             {
                 pushOperator( ref _ps, D8c.XOR );
             }
@@ -1808,7 +1808,7 @@ namespace Internal
 			)
 		{
 			k8W    fnc ; 
-			fnc = LorlaRel.RENNORIX.__Global.fO5[ __Global.VarToInt32(_es.itm.lim) ] ; 
+			fnc = LorlaRel.RENNORIX.__Global.fO5[ LorlaRel.RTL.__Global.VarToInt32(_es.itm.lim) ] ; 
 			_es.val.Xi3 = y8s.KONST ; 
 			// The function reads its own arguments from evalStack through this instance, so it
 			// must be called while the stack still holds them.

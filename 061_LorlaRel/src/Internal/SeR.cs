@@ -91,7 +91,7 @@ namespace Internal
         res = lay.FieldInfo( n ).NewName ;
       else
         if ( lay.JoinNET != null ) 
-          res = __Global.ToJoinFieldName( (lay.JoinNET as DataTable).Columns[n].ColumnName ) ;
+          res = LorlaRel.RENNORIX.__Global.ToJoinFieldName( (lay.JoinNET as DataTable).Columns[n].ColumnName ) ;
 
       return res ;
     }
@@ -211,11 +211,11 @@ namespace Internal
       }
       catch ( Exception ) {
         switch ( _fld.FieldType ) {
-          case DRAROVEL_FieldType.Number : s1 = __Global._rsrc( __Global.GIS_RS_ATTR_INVALID_FLOAT     ) ;  break ;
-          case DRAROVEL_FieldType.Float : s1 = __Global._rsrc( __Global.GIS_RS_ATTR_INVALID_NUMERIC   ) ;  break ;
-          case DRAROVEL_FieldType.Boolean : s1 = __Global._rsrc( __Global.GIS_RS_ATTR_INVALID_LOGICAL   ) ;  break ;
-          case DRAROVEL_FieldType.Date : s1 = __Global._rsrc( __Global.GIS_RS_ATTR_INVALID_DATE      ) ;  break ;
-          default : s1 = __Global._rsrc( __Global.GIS_RS_ATTR_INVALID_ALPHANUM ) ;  break ;
+          case DRAROVEL_FieldType.Number : s1 = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTR_INVALID_FLOAT     ) ;  break ;
+          case DRAROVEL_FieldType.Float : s1 = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTR_INVALID_NUMERIC   ) ;  break ;
+          case DRAROVEL_FieldType.Boolean : s1 = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTR_INVALID_LOGICAL   ) ;  break ;
+          case DRAROVEL_FieldType.Date : s1 = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTR_INVALID_DATE      ) ;  break ;
+          default : s1 = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTR_INVALID_ALPHANUM ) ;  break ;
         }
         _messageFail = Format( s1, _fld.NewName ) ;
       }
@@ -238,15 +238,15 @@ namespace Internal
       else {
         if ( RightToLeft == RightToLeft.Yes ) {
           if( isCount )
-            s = Format( "%s : %s", IntToStr( lay.SelectedList.Count ), __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_COUNT ) ) ;
+            s = Format( "%s : %s", IntToStr( lay.SelectedList.Count ), LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_COUNT ) ) ;
           else
-            s = Format( "%s : %s", IntToStr( shp.Uid ),  __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ) ;
+            s = Format( "%s : %s", IntToStr( shp.Uid ),  LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ) ;
         }
         else {
           if( isCount )
-            s = Format( "%s : %s",  __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_COUNT ), IntToStr( lay.SelectedList.Count ) ) ;
+            s = Format( "%s : %s",  LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_COUNT ), IntToStr( lay.SelectedList.Count ) ) ;
           else
-            s = Format( "%s : %s", __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ), IntToStr( shp.Uid )) ;
+            s = Format( "%s : %s", LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ), IntToStr( shp.Uid )) ;
         }
       }
 
@@ -273,9 +273,9 @@ namespace Internal
         lbl.AutoSize = true;
         lbl.TextAlign = ContentAlignment.MiddleLeft;
         if( isCount )
-          lbl.Text = __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_COUNT );
+          lbl.Text = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_COUNT );
         else
-          lbl.Text = __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID );
+          lbl.Text = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID );
         pnames.Controls.Add(lbl);
       }
       else {
@@ -804,7 +804,7 @@ namespace Internal
       ref int           _top
     ) {
       // Join-table columns are always shown read-only and named "valdb" + column index.
-      String caption = __Global.ToJoinFieldName( (lay.JoinNET as DataTable).Columns[fldnum].ColumnName ) ;
+      String caption = LorlaRel.RENNORIX.__Global.ToJoinFieldName( (lay.JoinNET as DataTable).Columns[fldnum].ColumnName ) ;
 
       Label lbl = new System.Windows.Forms.Label();
       lbl.Name = "lbldb" + fldnum.ToString() ;
@@ -1111,13 +1111,13 @@ namespace Internal
         
         // Structure edits are offered only for a single editable shape with restructure allowed,
         // and never on the UID header.
-        if( ( att.AllowRestructure && (! att.ReadOnly) && shp != null ) && (String.Compare(_name, __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID )) != 0 ) ) {
+        if( ( att.AllowRestructure && (! att.ReadOnly) && shp != null ) && (String.Compare(_name, LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID )) != 0 ) ) {
           cc = _name ;
-          mitem = new ToolStripMenuItem( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUADD )) ;
+          mitem = new ToolStripMenuItem( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUADD )) ;
           cMenu.Items.Add(mitem);
           mitem.Click += new EventHandler(this.Options_ItemAdd);
 
-          mitem = new ToolStripMenuItem( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUMODIFY ) ) ;
+          mitem = new ToolStripMenuItem( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUMODIFY ) ) ;
           cMenu.Items.Add(mitem);
           // Virtual fields can be added next to but cannot be renamed or deleted.
           if ( IsSingle( _name ) ) {
@@ -1128,7 +1128,7 @@ namespace Internal
             mitem.Click += new EventHandler(this.Options_ItemModify);
           }
 
-          mitem = new ToolStripMenuItem( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUDELETE ) ) ;
+          mitem = new ToolStripMenuItem( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUDELETE ) ) ;
           cMenu.Items.Add(mitem);
           if( IsSingle( _name ) ) {
             mitem.Enabled = false;
@@ -1141,7 +1141,7 @@ namespace Internal
           mitem = new ToolStripMenuItem( new String( '-', 1 ) ) ;
           cMenu.Items.Add(mitem);
         }
-        mitem = new ToolStripMenuItem( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUCOPYTOCLIPBOARD ) ) ;
+        mitem = new ToolStripMenuItem( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_MNUCOPYTOCLIPBOARD ) ) ;
         cMenu.Items.Add(mitem);
         mitem.Click += new EventHandler(this.Options_ItemClipboard);
         cMenu.Show(
@@ -1593,7 +1593,7 @@ namespace Internal
         fn = table.Columns.Count - 1;
         for ( i = 0; i <= fn; i++ ) 
         {
-          if( __Global.JoinFieldInfo( table.Columns[i].DataType ) ) {
+          if( LorlaRel.RENNORIX.__Global.JoinFieldInfo( table.Columns[i].DataType ) ) {
 	          this.addTextDBRO(    i, ref   yy ) ;
           }
         }
@@ -2190,7 +2190,7 @@ namespace Internal
         }
       }
       else if ( _ctrl is DateTimePicker ) {
-        ( _ctrl as DateTimePicker ).Value = VarToDateTime( __Global.GisDefaultField( DRAROVEL_FieldType.Date ) ) ;
+        ( _ctrl as DateTimePicker ).Value = VarToDateTime( LorlaRel.RENNORIX.__Global.GisDefaultField( DRAROVEL_FieldType.Date ) ) ;
         ( _ctrl as DateTimePicker ).CustomFormat = new String( ' ', 1 ) ;
         _ctrl.Text = _text ;
       }
@@ -2455,13 +2455,13 @@ namespace Internal
         result = ( _sender as Label ).Text;
         if( this.LayoutType == DRAROVEL_LayoutType.OneColumn ){  
           if ( this.RightToLeft == RightToLeft.Yes ) {
-            if ( result.Contains( " : " + __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ) ) {
-              result = __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ;
+            if ( result.Contains( " : " + LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ) ) {
+              result = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ;
             }
           }
           else {
-            if ( result.Contains( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) + " : " ) ) {
-              result = __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ;
+            if ( result.Contains( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) + " : " ) ) {
+              result = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID ) ;
             }
           }
         }
@@ -2470,7 +2470,7 @@ namespace Internal
         yy = this.pvalues.Controls[1].Top;
         if ( _e.Y < yy ) 
         {
-          result = __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID );
+          result = LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_UID );
         }
         else
         {

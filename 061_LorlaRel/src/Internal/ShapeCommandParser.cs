@@ -68,8 +68,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 			{
 				// Until a token is appended, the error span defaults to the whole text.
 				ctx._err_s = 0;
-				ctx._err_l = __Global.StringLast (text);
-				Int32 stop = __Global.StringLast (text);
+				ctx._err_l = LorlaRel.RTL.__Global.StringLast (text);
+				Int32 stop = LorlaRel.RTL.__Global.StringLast (text);
 				#region Body for
 				ctx.i = 0;
 				// The loop visits every index from 0 through stop inclusive. The increment exists
@@ -399,7 +399,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		ctx.sbres =new StringBuilder();
 		try
 		{
-			Int32 stop = __Global.StringLast (text);
+			Int32 stop = LorlaRel.RTL.__Global.StringLast (text);
 
 			Int32 i;
 			i=0;
@@ -596,7 +596,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		ctx.sbres =new StringBuilder();
 		try
 		{
-			Int32 stop = __Global.StringLast (text);
+			Int32 stop = LorlaRel.RTL.__Global.StringLast (text);
 
 			Int32 i;
 			i=0;
@@ -943,7 +943,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 			SetError(ref ctx);
 			return;
 		}
-		dig = ctx.tmp[__Global.StringLast( (ctx.tmp))];
+		dig = ctx.tmp[LorlaRel.RTL.__Global.StringLast( (ctx.tmp))];
 		noDigit = false;
 		ctx.ok = false;
 		len = ctx.tmp.Length;
@@ -973,8 +973,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 			if (noDigit)  ctx._err_l = ctx._err_l+1;
 			return;
 		}
-		ctx.tmp = __Global.Copy(ctx.tmp,0,len);
-		if (!__Global.TryStrToInt((ctx.tmp),out value))  SetError(ref ctx);
+		ctx.tmp = LorlaRel.RTL.__Global.Copy(ctx.tmp,0,len);
+		if (!LorlaRel.RTL.__Global.TryStrToInt((ctx.tmp),out value))  SetError(ref ctx);
 		// The count still grows after a parse failure. The error state stops the loop anyway.
 		ctx.anov = ctx.anov+1;
 		#endregion

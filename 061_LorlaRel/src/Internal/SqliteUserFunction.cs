@@ -116,7 +116,7 @@ namespace Internal
          res = Function( argc, ocols ) ;
 
          // Results are dispatched by variant type code; a code not listed sets no result here.
-         switch( (Int32)__Global.GetVariantType( res ) )
+         switch( (Int32)LorlaRel.RENNORIX.__Global.GetVariantType( res ) )
          {
             case   2 : __Global.oiw( ctx ) ; break;
             case 3 : case 4 : __Global.Hik( ctx, VarToInt32( res ) ) ; break ;

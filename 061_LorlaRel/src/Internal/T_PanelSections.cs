@@ -180,8 +180,8 @@ namespace Internal
             b.lockUpdates();
             try
             {
-                grpSections.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTIONS);
-                btnGotoSection.Caption = __Global._rsrc(__Global.GIS_RS_BTN_GOTOSECTION);
+                grpSections.Caption = LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTIONS);
+                btnGotoSection.Caption = LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_BTN_GOTOSECTION);
                 btnGotoSection.OnClick = doGotoSectionClick;
                 int a;
                 DRAROVEL_ControlLegendFormMVC_Section b1;
@@ -227,15 +227,15 @@ namespace Internal
                         gridSections[7].Align = DRAROVEL_PvlGridCellAlignment.Left;
                     }
 
-                    gridSections.set_Cell(1, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTION));
-                    gridSections.set_Cell(2, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_VISIBLE));
-                    gridSections.set_Cell(3, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_USELEVELS));
-                    gridSections.set_Cell(4, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_MIN));
-                    gridSections.set_Cell(5, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_MAX));
+                    gridSections.set_Cell(1, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTION));
+                    gridSections.set_Cell(2, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_VISIBLE));
+                    gridSections.set_Cell(3, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_USELEVELS));
+                    gridSections.set_Cell(4, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_MIN));
+                    gridSections.set_Cell(5, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_MAX));
                     if (oMVC.IsVector)
                     {
-                        gridSections.set_Cell(6, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_QUERYSHORT));
-                        gridSections.set_Cell(7, 1, __Global._rsrc(__Global.GIS_RS_LEGEND_SEC_RENDERER));
+                        gridSections.set_Cell(6, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_QUERYSHORT));
+                        gridSections.set_Cell(7, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_SEC_RENDERER));
                     }
                     gridSections.ColumnsHeader = DRAROVEL_PvlGridHeader.First;
 
@@ -277,7 +277,7 @@ namespace Internal
                                         "%s %d",
                                         new object[]
                                         {
-                                            __Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTION),
+                                            LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTION),
                                             oMVC.SectionIndex + 1
                                         }));
                             }
@@ -439,7 +439,7 @@ namespace Internal
                         "%s %d",
                         new object[]
                         {
-                                    __Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTION),
+                                    LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_SECTION),
                                     gridSections.ActiveCell.Y - 1
                         });
                 }

@@ -50,17 +50,17 @@ namespace Internal {
     // A missing variable is only logged and execution goes on with a null layer; a variable of
     // another type also yields null through the "as" cast, but without any log entry.
     if ( srclyr != null ) sourceLayer = srclyr as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
-    else __self.LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ sourceParam } ) );
+    else __self.LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ sourceParam } ) );
     String destinationParam = __self.ParamAsString( "Destination" );
     object dstlyr = __self.Parent.GetVar(destinationParam);
     // Same rule as for the source: a null or wrongly typed destination reaches the filter as null.
     if ( dstlyr != null ) destinationLayer = dstlyr as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
-    else __self.LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ destinationParam } ) );
+    else __self.LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ destinationParam } ) );
     band = __self.ParamAsInt( "Band", 1 );
     colorSpaceParam = __self.ParamAsString( "ColorSpace" );
     // Any value other than RGB, compared case-insensitively, falls through to HSL, so a misspelt
     // color space quietly selects HSL.
-    if ( __Global.CompareText( colorSpaceParam, "RGB" ) == 0 ) {
+    if ( LorlaRel.RTL.__Global.CompareText( colorSpaceParam, "RGB" ) == 0 ) {
     colorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
     } else {
     colorSpace = DRAROVEL_PixelFilterColorSpace.HSL;
@@ -70,28 +70,28 @@ namespace Internal {
     // Disk is the fallback, so an unrecognised Structure string silently selects Disk instead of
     // failing.
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Disk;
-    if ( __Global.CompareText( structuringElementTypeStringParam, "Square" ) == 0 ) {
+    if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Square" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Square;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Diamond" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Diamond" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Diamond;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Disk" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Disk" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Disk;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineHorizontal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineHorizontal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineHorizontal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineVertical" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineVertical" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineVertical;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineLeftDiagonal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineLeftDiagonal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineLeftDiagonal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineRightDiagonal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineRightDiagonal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineRightDiagonal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Custom" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Custom" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Custom;
     customStructuringElementParam = __self.ParamAsString( "Custom" );
     }
@@ -190,14 +190,14 @@ namespace Internal {
     // An unresolved or wrongly typed source reaches the filter as null; only a missing variable is
     // logged.
     if ( srclyr != null ) sourceLayer = srclyr as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
-    else __self.LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ sourceParam } ) );
+    else __self.LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ sourceParam } ) );
     String destinationParam = __self.ParamAsString( "Destination" );
     object dstlyr = __self.Parent.GetVar(destinationParam);
     if ( dstlyr != null ) destinationLayer = dstlyr as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
-    else __self.LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ destinationParam } ) );
+    else __self.LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ destinationParam } ) );
     band = __self.ParamAsInt( "Band", 1 );
     colorSpaceParam = __self.ParamAsString( "ColorSpace" );
-    if ( __Global.CompareText( colorSpaceParam, "RGB" ) == 0 ) {
+    if ( LorlaRel.RTL.__Global.CompareText( colorSpaceParam, "RGB" ) == 0 ) {
     colorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
     } else {
     colorSpace = DRAROVEL_PixelFilterColorSpace.HSL;
@@ -205,28 +205,28 @@ namespace Internal {
     blockSizeParam = __self.ParamAsInt( "BlockSize", 3 );
     structuringElementTypeStringParam = __self.ParamAsString( "Structure" );
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Disk;
-    if ( __Global.CompareText( structuringElementTypeStringParam, "Square" ) == 0 ) {
+    if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Square" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Square;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Diamond" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Diamond" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Diamond;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Disk" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Disk" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Disk;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineHorizontal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineHorizontal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineHorizontal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineVertical" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineVertical" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineVertical;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineLeftDiagonal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineLeftDiagonal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineLeftDiagonal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineRightDiagonal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineRightDiagonal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineRightDiagonal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Custom" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Custom" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Custom;
     customStructuringElementParam = __self.ParamAsString( "Custom" );
     }
@@ -312,14 +312,14 @@ namespace Internal {
     // An unresolved or wrongly typed source reaches the filter as null; only a missing variable is
     // logged.
     if ( srclyr != null ) sourceLayer = srclyr as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
-    else __self.LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ sourceParam } ) );
+    else __self.LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ sourceParam } ) );
     String destinationParam = __self.ParamAsString( "Destination" );
     object dstlyr = __self.Parent.GetVar(destinationParam);
     if ( dstlyr != null ) destinationLayer = dstlyr as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
-    else __self.LogError( __Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ destinationParam } ) );
+    else __self.LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", new object[]{ destinationParam } ) );
     band = __self.ParamAsInt( "Band", 1 );
     colorSpaceParam = __self.ParamAsString( "ColorSpace" );
-    if ( __Global.CompareText( colorSpaceParam, "RGB" ) == 0 ) {
+    if ( LorlaRel.RTL.__Global.CompareText( colorSpaceParam, "RGB" ) == 0 ) {
     colorSpace = DRAROVEL_PixelFilterColorSpace.RGB;
     } else {
     colorSpace = DRAROVEL_PixelFilterColorSpace.HSL;
@@ -328,28 +328,28 @@ namespace Internal {
     structuringElementTypeStringParam = __self.ParamAsString( "Structure" );
     // Unknown Structure names fall back to Disk.
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Disk;
-    if ( __Global.CompareText( structuringElementTypeStringParam, "Square" ) == 0 ) {
+    if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Square" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Square;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Diamond" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Diamond" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Diamond;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Disk" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Disk" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Disk;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineHorizontal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineHorizontal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineHorizontal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineVertical" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineVertical" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineVertical;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineLeftDiagonal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineLeftDiagonal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineLeftDiagonal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "LineRightDiagonal" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "LineRightDiagonal" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.LineRightDiagonal;
     }
-    else if ( __Global.CompareText( structuringElementTypeStringParam, "Custom" ) == 0 ) {
+    else if ( LorlaRel.RTL.__Global.CompareText( structuringElementTypeStringParam, "Custom" ) == 0 ) {
     structuringElementTypeParam = DRAROVEL_PixelFilterStructuringElementType.Custom;
     customStructuringElementParam = __self.ParamAsString( "Custom" );
     }

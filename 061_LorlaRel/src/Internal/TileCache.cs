@@ -33,7 +33,7 @@ namespace Internal
 				--stop ;
 				do
 				{
-					__Global.FreeObjectNotNil(cape_gp[i] );
+					LorlaRel.RTL.__Global.FreeObjectNotNil(cape_gp[i] );
 					cape_gp.Delete(i );
 
 					i--;
@@ -94,7 +94,7 @@ namespace Internal
 			owner = a;
 			// One tile is 256 pixels. For a 1920x1080 screen this is 8*5*2 = 80 blocks, with a
 			// floor of 15.
-			capacity = __Global.Max(15 , __Global.CeilS(__Global.GetSystemMetrics(0) /(double) 256 ) * __Global.CeilS(__Global.GetSystemMetrics(1) /(double) 256 ) * 2 );
+			capacity = LorlaRel.RTL.__Global.Max(15 , LorlaRel.RTL.__Global.CeilS(LorlaRel.RTL.__Global.GetSystemMetrics(0) /(double) 256 ) * LorlaRel.RTL.__Global.CeilS(LorlaRel.RTL.__Global.GetSystemMetrics(1) /(double) 256 ) * 2 );
 		}
 
 		public bool Restore(int a, System.Drawing.Point b, int c, int d)

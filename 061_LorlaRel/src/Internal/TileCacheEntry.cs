@@ -27,7 +27,7 @@ namespace Internal
 
 		public TileCacheEntry()       
 		{
-			Position = __Global.Point(0,0);
+			Position = LorlaRel.RTL.__Global.Point(0,0);
 			Data = new DRAROVEL_MemoryStream();
 		}
 	}

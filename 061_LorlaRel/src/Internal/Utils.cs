@@ -769,7 +769,7 @@ namespace Internal
 		public bool UWKE()
 		{
 			bool result = false;
-			if (__Global.ConvertAnsiString(fWKC, 4) != "LASF") return result;
+			if (LorlaRel.RTL.__Global.ConvertAnsiString(fWKC, 4) != "LASF") return result;
 
 			if (wWKa != 1 || SWKD > 4) return result;
 
@@ -786,30 +786,30 @@ namespace Internal
 			int i;
 			string lasinfo;
 			lasinfo = "Header : \r\n" +
-				__Global.Format(" FileSignature : %s", new object[] { __Global.ConvertAnsiString(fWKC) }) + "\r\n" +
-				__Global.Format(" FileSourceID : %d", new object[] { (int)FWKh }) + "\r\n" +
-				__Global.Format(" GlobalEncoding : %d", new object[] { (int)LWKG }) + "\r\n" +
-				__Global.Format(" ProjectIDGUID : %u-%d-%d-x", new object[] { (int)rWKo, (int)LWKR, (int)nWKn }) + "\r\n" +
-				__Global.Format(" VersionMajor : %d.%d", new object[] { (int)wWKa, (int)SWKD }) + "\r\n" +
-				__Global.Format(" SystemIdentifier : %s ", new object[] { __Global.ConvertAnsiString(fWKF) }) + "\r\n" +
-				__Global.Format(" GeneratingSoftware : %s ", new object[] {__Global.ConvertAnsiString(HWKr) }) + "\r\n" +
-				__Global.Format(" FileCreationDayofYear : %d/%d", new object[] { (int)fWKS, (int)PWK4 }) + "\r\n" +
-				__Global.Format(" NumberofVariableLengthRecords : %u", new object[] { (int)jWKI }) + "\r\n" +
-				__Global.Format(" PointDataFormatID : %d", new object[] { (int)NWKY }) + "\r\n" +
-				__Global.Format(" Numberofpointrecords : %u", new object[] { (int)KWKB }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" FileSignature : %s", new object[] { LorlaRel.RTL.__Global.ConvertAnsiString(fWKC) }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" FileSourceID : %d", new object[] { (int)FWKh }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" GlobalEncoding : %d", new object[] { (int)LWKG }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" ProjectIDGUID : %u-%d-%d-x", new object[] { (int)rWKo, (int)LWKR, (int)nWKn }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" VersionMajor : %d.%d", new object[] { (int)wWKa, (int)SWKD }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" SystemIdentifier : %s ", new object[] { LorlaRel.RTL.__Global.ConvertAnsiString(fWKF) }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" GeneratingSoftware : %s ", new object[] {LorlaRel.RTL.__Global.ConvertAnsiString(HWKr) }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" FileCreationDayofYear : %d/%d", new object[] { (int)fWKS, (int)PWK4 }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" NumberofVariableLengthRecords : %u", new object[] { (int)jWKI }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" PointDataFormatID : %d", new object[] { (int)NWKY }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" Numberofpointrecords : %u", new object[] { (int)KWKB }) + "\r\n" +
 				" Numberofpointsbyreturn : ";
 			for (i = 0; i <= 4; i++)
-				lasinfo += __Global.IntToStr((long)hWKJ[i]) + " ";
+				lasinfo += LorlaRel.RTL.__Global.IntToStr((long)hWKJ[i]) + " ";
 
 			lasinfo += "\r\n" +
-				__Global.Format(" Xscalefactor : %f", new object[] {QWKm}) + "\r\n" +
-				__Global.Format(" Yscalefactor : %f", new object[] { UWKZ }) + "\r\n" +
-				__Global.Format(" Zscalefactor : %f", new object[] {cWKj}) + "\r\n" +
-				__Global.Format(" Xoffset : %f", new object[] {mWK2}) + "\r\n" +
-				__Global.Format(" Yoffset : %f", new object[] {NWKP}) + "\r\n" +
-				__Global.Format(" Zoffset : %f", new object[] {YWKL}) + "\r\n" +
-				__Global.Format(" MinX MinY MinZ : %f %f %f", new object[] {bWKv, DWKO, sW0d}) + "\r\n" +
-				__Global.Format(" MaxX MaxY MaxZ : %f %f %f", new object[] {aWK5, hWKU, IWKz});
+				LorlaRel.RTL.__Global.Format(" Xscalefactor : %f", new object[] {QWKm}) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" Yscalefactor : %f", new object[] { UWKZ }) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" Zscalefactor : %f", new object[] {cWKj}) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" Xoffset : %f", new object[] {mWK2}) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" Yoffset : %f", new object[] {NWKP}) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" Zoffset : %f", new object[] {YWKL}) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" MinX MinY MinZ : %f %f %f", new object[] {bWKv, DWKO, sW0d}) + "\r\n" +
+				LorlaRel.RTL.__Global.Format(" MaxX MaxY MaxZ : %f %f %f", new object[] {aWK5, hWKU, IWKz});
 
 			return lasinfo;
 		}
@@ -861,11 +861,11 @@ namespace Internal
 			int i;
 			string GeoKeyDirectory;
 
-			GeoKeyDirectory = __Global.Format(" KeyDirectory Version : %d.%d.%d", new object[] { (int)WW0K, (int)dW00, (int)dW06 }) + "\r\n";
-			GeoKeyDirectory += __Global.Format(" NumberOfKeys : %d", new object[] { (int)WW0l }) + "\r\n";
+			GeoKeyDirectory = LorlaRel.RTL.__Global.Format(" KeyDirectory Version : %d.%d.%d", new object[] { (int)WW0K, (int)dW00, (int)dW06 }) + "\r\n";
+			GeoKeyDirectory += LorlaRel.RTL.__Global.Format(" NumberOfKeys : %d", new object[] { (int)WW0l }) + "\r\n";
 
 			for (i = 0; i <= WW0l - 1; i++)
-				GeoKeyDirectory += __Global.Format("  KeyID : %d, TIFFTagLocation : %d, Count : %d, ValueOffset : %d",
+				GeoKeyDirectory += LorlaRel.RTL.__Global.Format("  KeyID : %d, TIFFTagLocation : %d, Count : %d, ValueOffset : %d",
 					new object[] { (int)PW0T[i].UW0b, PW0T[i].zW0V, (int)PW0T[i].MW0Q, (int)PW0T[i].wW0e }) + "\r\n";
 			return GeoKeyDirectory;
 		}
@@ -958,9 +958,9 @@ namespace Internal
 			int i;
 			string AE;
 
-			AE = __Global.Format(" UserID      : %s", new object[] { __Global.ConvertAnsiString(WW0x, 16) }) + "\r\n";
-			AE += __Global.Format(" RecordID    : %d", new object[] { (int)AW0y }) + "\r\n";
-			AE += __Global.Format(" Description : %s", new object[] { __Global.ConvertAnsiString(zW0q, 32) }) + "\r\n";
+			AE = LorlaRel.RTL.__Global.Format(" UserID      : %s", new object[] { LorlaRel.RTL.__Global.ConvertAnsiString(WW0x, 16) }) + "\r\n";
+			AE += LorlaRel.RTL.__Global.Format(" RecordID    : %d", new object[] { (int)AW0y }) + "\r\n";
+			AE += LorlaRel.RTL.__Global.Format(" Description : %s", new object[] { LorlaRel.RTL.__Global.ConvertAnsiString(zW0q, 32) }) + "\r\n";
 
 			if (mW0E != null)
 				AE += mW0E.JW03() + "\r\n";
@@ -968,12 +968,12 @@ namespace Internal
 			if (GW0u != null) {
 				AE += " GeoDoubleParams : ";
 				for (i = 0; i <= GW0u.Length - 1; i++)
-					AE += __Global.IntToStr((int)GW0u[i]) + " ";
+					AE += LorlaRel.RTL.__Global.IntToStr((int)GW0u[i]) + " ";
 				AE += "\r\n";
 			}
 
 			if (fW0C != null)
-				AE += " GeoAsciiParams : " + __Global.ConvertAnsiString(fW0C) + "\r\n";
+				AE += " GeoAsciiParams : " + LorlaRel.RTL.__Global.ConvertAnsiString(fW0C) + "\r\n";
 
 			if (cW0h != null)
 				AE += " OGSCSWKT : " + LorlaRel.RENNORIX.__Global.ugL(cW0h) + "\r\n";
@@ -982,7 +982,7 @@ namespace Internal
 				AE += " OGSMTWKT : " + LorlaRel.RENNORIX.__Global.ugL(dW0G) + "\r\n";
 
 			if (iW0o.uW0M != null)
-				AE += " Classification : " + __Global.ConvertAnsiString(iW0o.uW0M) + "\r\n";
+				AE += " Classification : " + LorlaRel.RTL.__Global.ConvertAnsiString(iW0o.uW0M) + "\r\n";
 
 			return AE;
 		}
@@ -995,7 +995,7 @@ namespace Internal
 		{
 			string user;
 
-			user = __Global.ConvertAnsiString(WW0x);
+			user = LorlaRel.RTL.__Global.ConvertAnsiString(WW0x);
 			if (user == "LASF_Projection") {
 				if (MW0w != null) {
 					if (AW0y == 34735) {

@@ -149,7 +149,7 @@ namespace Internal
 		{
 			string result = ""   ; 
 			if (__Global.StringEqual(BVOw, ("fcs"))) { result = ("fcz"); }
-			else { result = __Global.Copy(BVOw, (0), (BVOw).Length-(1))+"x"; }
+			else { result = LorlaRel.RTL.__Global.Copy(BVOw, (0), (BVOw).Length-(1))+"x"; }
 			return result;
 		}
 		/// <summary>
@@ -678,7 +678,7 @@ namespace Internal
 						int val;
 						// byte is unsigned in C#, so this branch is always taken.
 						if (b >= 0) val = b;
-						else val = (int)(b + ((int)__Global.RoundS(40000000.0f))); 
+						else val = (int)(b + ((int)LorlaRel.RTL.__Global.RoundS(40000000.0f))); 
 						result += val << (8 * i);
 						i++;
 					} while (i != lastByte);

@@ -31,7 +31,7 @@ namespace Internal {
                 // Polls every 10 ms while painting or busy; loops until both are false.
                 while ( ! Viewer.InPaint ? Viewer.IsBusy : true )
                 {
-                    __Global.Sleep(10) ;
+                    LorlaRel.RTL.__Global.Sleep(10) ;
                 }
 
                 Proc( Sender ) ;

@@ -79,7 +79,7 @@ namespace Internal {
 		/// </summary>
 		internal Object getAttribute(IXMLNode node, string name) {
 			IXMLNode attr;
-			Object result = __Global.Unassigned();
+			Object result = LorlaRel.RTL.__Global.Unassigned();
 			if (node == null) {
 				return result;
 			}
@@ -102,7 +102,7 @@ namespace Internal {
 			empty = new UrlParts();
 			parts = empty;
 			string result = default(string);
-			if (__Global.IsStringEmpty(url)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(url)) {
 				return result;
 			}
 			parts.strpath = url;
@@ -113,16 +113,16 @@ namespace Internal {
 			len = parts.strpath != null ? parts.strpath.Length : 0;
 			while (parts.strpath[len - 1] == '?') {
 				len--;
-				__Global.SetLengthStr(ref parts.strpath, len);
+				LorlaRel.RTL.__Global.SetLengthStr(ref parts.strpath, len);
 			}
 			len = parts.strpath != null ? parts.strpath.Length : 0;
 			while (parts.strpath[len - 1] == '&') {
 				len--;
-				__Global.SetLengthStr(ref parts.strpath, len);
+				LorlaRel.RTL.__Global.SetLengthStr(ref parts.strpath, len);
 			}
 			// Pos is compared with > 0, so a '?' anywhere past the first character means the path
 			// already has a query and the new part is joined with '&'.
-			if (__Global.Pos("?", parts.strpath) > 0) {
+			if (LorlaRel.RTL.__Global.Pos("?", parts.strpath) > 0) {
 				result = parts.strpath + "&" + parts.query;
 			} else {
 				result = parts.strpath + "?" + parts.query;
@@ -146,7 +146,7 @@ namespace Internal {
 				last++;
 				do {
 					item = list[i];
-					if (!__Global.IsStringEmpty(result)) {
+					if (!LorlaRel.RTL.__Global.IsStringEmpty(result)) {
 						result += ",";
 					}
 					bytes = Encoding.UTF8.GetBytes(item);
@@ -160,7 +160,7 @@ namespace Internal {
 								result += new string((char)code, 1);
 							} else {
 								// "%%" gives a literal percent sign and "%x" the byte in hex.
-								result += __Global.Format("%%%x", new object[]{(object)code});
+								result += LorlaRel.RTL.__Global.Format("%%%x", new object[]{(object)code});
 							}
 						}
 					}
@@ -235,7 +235,7 @@ namespace Internal {
 			// A missing or non-boolean "queryable" attribute counts as not queryable rather than
 			// failing the parse.
 			try {
-				layer.sVHa = __Global.VarToBoolean(self.getAttribute(node, "queryable"));
+				layer.sVHa = LorlaRel.RTL.__Global.VarToBoolean(self.getAttribute(node, "queryable"));
 			} catch (Exception) {
 				layer.sVHa = false;
 			}
@@ -249,22 +249,22 @@ namespace Internal {
 				try {
 					// Each bound that cannot be parsed falls back to 0 on its own, so one bad
 					// value does not discard the other three.
-					layer.aVHv.XMin = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(child, "minx")));
+					layer.aVHv.XMin = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "minx")));
 				} catch (Exception) {
 					layer.aVHv.XMin = 0;
 				}
 				try {
-					layer.aVHv.XMax = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(child, "maxx")));
+					layer.aVHv.XMax = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "maxx")));
 				} catch (Exception) {
 					layer.aVHv.XMax = 0;
 				}
 				try {
-					layer.aVHv.YMin = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(child, "miny")));
+					layer.aVHv.YMin = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "miny")));
 				} catch (Exception) {
 					layer.aVHv.YMin = 0;
 				}
 				try {
-					layer.aVHv.YMax = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(child, "maxy")));
+					layer.aVHv.YMax = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "maxy")));
 				} catch (Exception) {
 					layer.aVHv.YMax = 0;
 				}
@@ -276,23 +276,23 @@ namespace Internal {
 				if (child != null) {
 					try {
 						text = self.getNodeText(child, "westBoundLongitude");
-						if (__Global.IsStringEmpty(text)) {
-							text = __Global.VarToString(self.getAttribute(child, "westBoundLongitude"));
+						if (LorlaRel.RTL.__Global.IsStringEmpty(text)) {
+							text = LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "westBoundLongitude"));
 						}
 						try {
-							layer.aVHv.XMin = __Global.DotStrToFloat(text);
+							layer.aVHv.XMin = LorlaRel.RTL.__Global.DotStrToFloat(text);
 						} catch (Exception) {
 							layer.aVHv.XMin = 0;
 						}
 						text = self.getNodeText(child, "eastBoundLongitude");
-						if (__Global.IsStringEmpty(text)) {
-							text = __Global.VarToString(self.getAttribute(child, "eastBoundLongitude"));
+						if (LorlaRel.RTL.__Global.IsStringEmpty(text)) {
+							text = LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "eastBoundLongitude"));
 						}
 						// An empty east or north bound becomes 0, but an empty west or south bound
 						// goes through DotStrToFloat and its own catch.
-						if (!__Global.IsStringEmpty(text)) {
+						if (!LorlaRel.RTL.__Global.IsStringEmpty(text)) {
 							try {
-								layer.aVHv.XMax = __Global.DotStrToFloat(text);
+								layer.aVHv.XMax = LorlaRel.RTL.__Global.DotStrToFloat(text);
 							} catch (Exception) {
 								layer.aVHv.XMax = 0;
 							}
@@ -300,21 +300,21 @@ namespace Internal {
 							layer.aVHv.XMax = 0;
 						}
 						text = self.getNodeText(child, "southBoundLatitude");
-						if (__Global.IsStringEmpty(text)) {
-							text = __Global.VarToString(self.getAttribute(child, "southBoundLatitude"));
+						if (LorlaRel.RTL.__Global.IsStringEmpty(text)) {
+							text = LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "southBoundLatitude"));
 						}
 						try {
-							layer.aVHv.YMin = __Global.DotStrToFloat(text);
+							layer.aVHv.YMin = LorlaRel.RTL.__Global.DotStrToFloat(text);
 						} catch (Exception) {
 							layer.aVHv.YMin = 0;
 						}
 						text = self.getNodeText(child, "northBoundLatitude");
-						if (__Global.IsStringEmpty(text)) {
-							text = __Global.VarToString(self.getAttribute(child, "northBoundLatitude"));
+						if (LorlaRel.RTL.__Global.IsStringEmpty(text)) {
+							text = LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "northBoundLatitude"));
 						}
-						if (!__Global.IsStringEmpty(text)) {
+						if (!LorlaRel.RTL.__Global.IsStringEmpty(text)) {
 							try {
-								layer.aVHv.YMax = __Global.DotStrToFloat(text);
+								layer.aVHv.YMax = LorlaRel.RTL.__Global.DotStrToFloat(text);
 							} catch (Exception) {
 								layer.aVHv.YMax = 0;
 							}
@@ -341,32 +341,32 @@ namespace Internal {
 						box = new rrq();
 						try {
 							try {
-								box.uVHw.XMin = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(nodes[idx], "minx")));
+								box.uVHw.XMin = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "minx")));
 							} catch (Exception) {
 								box.uVHw.XMin = 0;
 							}
 							try {
-								box.uVHw.XMax = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(nodes[idx], "maxx")));
+								box.uVHw.XMax = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "maxx")));
 							} catch (Exception) {
 								box.uVHw.XMax = 0;
 							}
 							try {
-								box.uVHw.YMin = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(nodes[idx], "miny")));
+								box.uVHw.YMin = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "miny")));
 							} catch (Exception) {
 								box.uVHw.YMin = 0;
 							}
 							try {
-								box.uVHw.YMax = __Global.DotStrToFloat(__Global.VarToString(self.getAttribute(nodes[idx], "maxy")));
+								box.uVHw.YMax = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "maxy")));
 							} catch (Exception) {
 								box.uVHw.YMax = 0;
 							}
-							box.AVHn = __Global.VarToString(self.getAttribute(nodes[idx], "SRS"));
-							if (__Global.IsStringEmpty(box.AVHn)) {
-								box.AVHn = __Global.VarToString(self.getAttribute(nodes[idx], "CRS"));
+							box.AVHn = LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "SRS"));
+							if (LorlaRel.RTL.__Global.IsStringEmpty(box.AVHn)) {
+								box.AVHn = LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "CRS"));
 							}
 							// The nonstandard code "EPSG:WGS84(DD)" is normalised to "EPSG:4326"
 							// so that CRS lookups by text match it.
-							if (__Global.CompareText(box.AVHn, "EPSG:WGS84(DD)") == 0) {
+							if (LorlaRel.RTL.__Global.CompareText(box.AVHn, "EPSG:WGS84(DD)") == 0) {
 								box.AVHn = "EPSG:4326";
 							}
 							// A box that still reads as GisNoWorld after parsing is freed and not
@@ -392,7 +392,7 @@ namespace Internal {
 								tokenLast++;
 								do {
 									crs = tokenizer.Result[tokenIdx];
-									if (__Global.CompareText(crs, "EPSG:WGS84(DD)") == 0) {
+									if (LorlaRel.RTL.__Global.CompareText(crs, "EPSG:WGS84(DD)") == 0) {
 										crs = "EPSG:4326";
 									}
 									layer.XVHF.Add(crs);
@@ -410,8 +410,8 @@ namespace Internal {
 					} else if (nodes[idx].NodeName == "ScaleHint") {
 						// ScaleHint sets both bounds, so when it appears after
 						// Min/MaxScaleDenominator it overrides them, and the other way round.
-						minScale = __Global.VarToString(self.getAttribute(nodes[idx], "min"));
-						maxScale = __Global.VarToString(self.getAttribute(nodes[idx], "max"));
+						minScale = LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "min"));
+						maxScale = LorlaRel.RTL.__Global.VarToString(self.getAttribute(nodes[idx], "max"));
 					}
 					idx++;
 				} while (idx != last);
@@ -421,7 +421,7 @@ namespace Internal {
 			layer.NVHU.qVH4 = self.getNodeText(node.ChildNodes["Style"].ChildNodes["LegendURL"], "Format");
 			child = node.ChildNodes["Style"].ChildNodes["LegendURL"].ChildNodes["OnlineResource"];
 			if (child != null) {
-				layer.NVHU.HVH9 = __Global.VarToString(self.getAttribute(child, "xlink:href"));
+				layer.NVHU.HVH9 = LorlaRel.RTL.__Global.VarToString(self.getAttribute(child, "xlink:href"));
 			}
 			// When a child has the same name as its parent, the parent takes the child's legend,
 			// so the legend is also shown at the parent level.
@@ -435,18 +435,18 @@ namespace Internal {
 				layer.QVH0.Add("");
 			}
 			// Empty or invalid scale values become 0.
-			if (!__Global.IsStringEmpty(minScale)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(minScale)) {
 				try {
-					layer.MVH3 = __Global.DotStrToFloat(minScale);
+					layer.MVH3 = LorlaRel.RTL.__Global.DotStrToFloat(minScale);
 				} catch (Exception) {
 					layer.MVH3 = 0;
 				}
 			} else {
 				layer.MVH3 = 0;
 			}
-			if (!__Global.IsStringEmpty(maxScale)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(maxScale)) {
 				try {
-					layer.bVHm = __Global.DotStrToFloat(maxScale);
+					layer.bVHm = LorlaRel.RTL.__Global.DotStrToFloat(maxScale);
 				} catch (Exception) {
 					layer.bVHm = 0;
 				}
@@ -456,9 +456,9 @@ namespace Internal {
 			// layerNames and layerTitles grow in step and stay index-aligned. A name seen earlier
 			// in the tree is skipped, so the first occurrence wins, and a missing title falls back
 			// to the name.
-			if (!__Global.IsStringEmpty(layer.JVH2) && layerNames.IndexOf(layer.JVH2) == -1) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.JVH2) && layerNames.IndexOf(layer.JVH2) == -1) {
 				layerNames.Add(layer.JVH2);
-				if (!__Global.IsStringEmpty(layer.RVH7)) {
+				if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.RVH7)) {
 					title = layer.RVH7;
 				} else {
 					title = layer.JVH2;
@@ -492,12 +492,12 @@ namespace Internal {
 			IXMLNode resource = node.ChildNodes["DCPType"].ChildNodes["HTTP"].ChildNodes["Get"].ChildNodes["OnlineResource"];
 			string href;
 			if (resource != null) {
-				href = __Global.VarToString(self.getAttribute(resource, "xlink:href"));
+				href = LorlaRel.RTL.__Global.VarToString(self.getAttribute(resource, "xlink:href"));
 				urls.set_Values("Get", href);
 			}
 			resource = node.ChildNodes["DCPType"].ChildNodes["HTTP"].ChildNodes["Post"].ChildNodes["OnlineResource"];
 			if (resource != null) {
-				href = __Global.VarToString(self.getAttribute(resource, "xlink:href"));
+				href = LorlaRel.RTL.__Global.VarToString(self.getAttribute(resource, "xlink:href"));
 				urls.set_Values("Post", href);
 			}
 		}
@@ -594,18 +594,18 @@ namespace Internal {
 				serviceFees = self.getNodeText(child, "Fees");
 				serviceAccessConstraints = self.getNodeText(child, "AccessConstraints");
 				text = self.getNodeText(child, "MaxWidth");
-				if (__Global.IsStringEmpty(text)) {
+				if (LorlaRel.RTL.__Global.IsStringEmpty(text)) {
 					// Without MaxWidth or MaxHeight the limit is 1999. A given value is capped at
 					// 4096, so "8000" gives 4096.
 					maxWidth = 1999;
 				} else {
-					maxWidth = Math.Min(__Global.StrToInt(text), 4096);
+					maxWidth = Math.Min(LorlaRel.RTL.__Global.StrToInt(text), 4096);
 				}
 				text = self.getNodeText(child, "MaxHeight");
-				if (__Global.IsStringEmpty(text)) {
+				if (LorlaRel.RTL.__Global.IsStringEmpty(text)) {
 					maxHeight = 1999;
 				} else {
-					maxHeight = Math.Min(__Global.StrToInt(text), 4096);
+					maxHeight = Math.Min(LorlaRel.RTL.__Global.StrToInt(text), 4096);
 				}
 				rootLayer.JVH2 = self.getNodeText(child, "Name");
 				rootLayer.RVH7 = serviceTitle;
@@ -613,12 +613,12 @@ namespace Internal {
 				error = "";
 			} else {
 				error = self.getNodeText(root, "ServiceException");
-				if (__Global.IsStringEmpty(error)) {
+				if (LorlaRel.RTL.__Global.IsStringEmpty(error)) {
 					error = "Unrecognized service type";
 				}
 				return;
 			}
-			version = __Global.VarToString(self.getAttribute(root, "version"));
+			version = LorlaRel.RTL.__Global.VarToString(self.getAttribute(root, "version"));
 			// Ordinal string comparison picks the CRS parameter name for "1.3.0" and later. For
 			// example, "1.1.1" sorts below "1.3.0" and keeps SRS.
 			if (String.CompareOrdinal(version, "1.3.0") >= 0) {
@@ -698,7 +698,7 @@ namespace Internal {
 			if (mapFormats == null) {
 				mapFormats = new TStringList();
 			}
-			if (!__Global.IsStringEmpty(forcedFormat)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(forcedFormat)) {
 				mapFormats.Add(forcedFormat);
 			} else {
 				// With no FORMAT in the address, "image/png" is the only map format offered.
@@ -763,16 +763,16 @@ namespace Internal {
 			// read in the order minx, miny, maxx, maxy. For example, "0,10,20,30" gives XMin 0,
 			// YMin 10, XMax 20, YMax 30.
 			forcedExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
-			if (!__Global.IsStringEmpty(bboxText)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(bboxText)) {
 				DRAROVEL_Tokenizer tokenizer = new DRAROVEL_Tokenizer();
 				try {
 					tokenizer.Execute(bboxText, new char[]{','}, false);
 					try {
 						if (tokenizer.Result.Count > 3) {
-							forcedExtent.XMin = __Global.DotStrToFloat(tokenizer.Result[0]);
-							forcedExtent.YMin = __Global.DotStrToFloat(tokenizer.Result[1]);
-							forcedExtent.XMax = __Global.DotStrToFloat(tokenizer.Result[2]);
-							forcedExtent.YMax = __Global.DotStrToFloat(tokenizer.Result[3]);
+							forcedExtent.XMin = LorlaRel.RTL.__Global.DotStrToFloat(tokenizer.Result[0]);
+							forcedExtent.YMin = LorlaRel.RTL.__Global.DotStrToFloat(tokenizer.Result[1]);
+							forcedExtent.XMax = LorlaRel.RTL.__Global.DotStrToFloat(tokenizer.Result[2]);
+							forcedExtent.YMax = LorlaRel.RTL.__Global.DotStrToFloat(tokenizer.Result[3]);
 						}
 					}
 					catch (Exception) {forcedExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();}
@@ -781,7 +781,7 @@ namespace Internal {
 			// SRS takes priority. CRS is read only when SRS is missing, so if both are given, CRS
 			// stays in the leftover query.
 			forcedSrs = LorlaRel.RENNORIX.__Global.URLGetAndDeleteParameterValue(ref path, "SRS");
-			if (__Global.IsStringEmpty(forcedSrs)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(forcedSrs)) {
 				forcedSrs = LorlaRel.RENNORIX.__Global.URLGetAndDeleteParameterValue(ref path, "CRS");
 			}
 			LorlaRel.RENNORIX.__Global.URLGetAndDeleteParameterValue(ref path, "TRANSPARENT");
@@ -790,14 +790,14 @@ namespace Internal {
 			userName = LorlaRel.RENNORIX.__Global.URLGetAndDeleteParameterValue(ref path, "USER");
 			userPassword = LorlaRel.RENNORIX.__Global.URLGetAndDeleteParameterValue(ref path, "PASS");
 			// PASS takes priority over PASSWORD in the same way.
-			if (__Global.IsStringEmpty(userPassword)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(userPassword)) {
 				userPassword = LorlaRel.RENNORIX.__Global.URLGetAndDeleteParameterValue(ref path, "PASSWORD");
 			}
 			extraQuery = LorlaRel.RENNORIX.__Global.URLGetQuery(path);
 			// extraQuery always ends with '&' when it is not empty, because the format strings
 			// below put it directly before the next parameter.
-			if (!__Global.IsStringEmpty(extraQuery)) {
-				int lastPos = __Global.StringLast(extraQuery);
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(extraQuery)) {
+				int lastPos = LorlaRel.RTL.__Global.StringLast(extraQuery);
 				if (extraQuery[lastPos] != '&') {
 					extraQuery += "&";
 				}
@@ -811,27 +811,27 @@ namespace Internal {
 			for (int i = 0; i < names.Length; i++) {
 				string name;
 				name = names[i];
-				if (!__Global.IsStringEmpty(name)) {
+				if (!LorlaRel.RTL.__Global.IsStringEmpty(name)) {
 					forcedLayers.Add(name);
 				}
 			}
-			if (!__Global.IsStringEmpty(forcedVersion)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(forcedVersion)) {
 				requestVersion = forcedVersion;
 			} else {
 				// With no VERSION in the address, the capabilities are requested as version 1.1.0.
 				requestVersion = "1.1.0";
 			}
-			if (__Global.IsStringEmpty(service)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(service)) {
 				service = "WMS";
 			}
 			// Only the WMS service is accepted. Any other SERVICE value aborts the call.
-			if (__Global.UpperCase(service) != "WMS") {
-				__Global.Abort();
+			if (LorlaRel.RTL.__Global.UpperCase(service) != "WMS") {
+				LorlaRel.RTL.__Global.Abort();
 			}
-			if (!__Global.IsStringEmpty(requestVersion)) {
-				capsUrl = self.buildUrl(__Global.Format("%sVERSION=%s&SERVICE=WMS&REQUEST=GetCapabilities", new object[]{extraQuery, requestVersion}), path);
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(requestVersion)) {
+				capsUrl = self.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WMS&REQUEST=GetCapabilities", new object[]{extraQuery, requestVersion}), path);
 			} else {
-				capsUrl = self.buildUrl(__Global.Format("%sSERVICE=WMS&REQUEST=GetCapabilities", new object[]{extraQuery}), path);
+				capsUrl = self.buildUrl(LorlaRel.RTL.__Global.Format("%sSERVICE=WMS&REQUEST=GetCapabilities", new object[]{extraQuery}), path);
 			}
 			DRAROVEL_HttpResponse response = default(DRAROVEL_HttpResponse);
 			response.Stream = null;
@@ -853,7 +853,7 @@ namespace Internal {
 				if (response.Status == 200) {
 					xmlDocument.LoadFromStream(response.Stream, TXMLEncodingType.xetUnknown);
 				} else if (response.Status == 503) {
-					error = __Global.Format("%s (%d)", new object[]{response.Headers, (object)response.Status});
+					error = LorlaRel.RTL.__Global.Format("%s (%d)", new object[]{response.Headers, (object)response.Status});
 				} else {
 					// Statuses 2 and 3 are reported as a server timeout.
 					if (response.Status == 2 || response.Status == 3) {
@@ -863,7 +863,7 @@ namespace Internal {
 					} else if (response.Status == 401) {
 						text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_SERVER_AUTHORIZATIONREQ);
 					}
-					error = __Global.Format(text + " (%d)", new object[]{capsUrl, (object)response.Status});
+					error = LorlaRel.RTL.__Global.Format(text + " (%d)", new object[]{capsUrl, (object)response.Status});
 				}
 			} finally { obj = response.Stream; __Global.FreeObject(ref obj); response.Stream = (Stream)obj; }
 		}
@@ -885,7 +885,7 @@ namespace Internal {
 		public DRAROVEL_HttpResponse GetMap(string url, string ver, DRAROVEL_Extent extent, string format, string srs, int width, int height, string styles, string layers, bool useGivenUrl, bool swapAxis) {
 			WmsCapabilities self = this;
 			string baseUrl;
-			if (!__Global.IsStringEmpty(forcedVersion)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(forcedVersion)) {
 				version = forcedVersion;
 			} else {
 				version = ver;
@@ -895,9 +895,9 @@ namespace Internal {
 			} else {
 				baseUrl = "";
 			}
-			if (__Global.IsStringEmpty(baseUrl)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(baseUrl)) {
 				baseUrl = url;
-			} else if (__Global.Pos("://localhost", baseUrl) >= 0 && __Global.Pos("://localhost", url) < 0) {
+			} else if (LorlaRel.RTL.__Global.Pos("://localhost", baseUrl) >= 0 && LorlaRel.RTL.__Global.Pos("://localhost", url) < 0) {
 				baseUrl = url;
 			}
 			DRAROVEL_Extent box;
@@ -913,7 +913,7 @@ namespace Internal {
 			}
 			// TRANSPARENT=TRUE is always sent. Note that the version in the query is ver, while
 			// version is what the Version property reports.
-			string requestUrl = self.buildUrl(__Global.Format("VERSION=%s&SERVICE=WMS&REQUEST=GetMap&BBOX=%s,%s,%s,%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&TRANSPARENT=TRUE&STYLES=%s&%sLAYERS=%s", new object[]{ver, __Global.DotFloatToStr(box.XMin), __Global.DotFloatToStr(box.YMin), __Global.DotFloatToStr(box.XMax), __Global.DotFloatToStr(box.YMax), format, (object)width, (object)height, srsParamName, srs, styles, extraQuery, layers}), baseUrl);
+			string requestUrl = self.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WMS&REQUEST=GetMap&BBOX=%s,%s,%s,%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&TRANSPARENT=TRUE&STYLES=%s&%sLAYERS=%s", new object[]{ver, LorlaRel.RTL.__Global.DotFloatToStr(box.XMin), LorlaRel.RTL.__Global.DotFloatToStr(box.YMin), LorlaRel.RTL.__Global.DotFloatToStr(box.XMax), LorlaRel.RTL.__Global.DotFloatToStr(box.YMax), format, (object)width, (object)height, srsParamName, srs, styles, extraQuery, layers}), baseUrl);
 			DRAROVEL_HttpResponse response = default(DRAROVEL_HttpResponse);
 			// An address identical to the previous GetMap is not fetched again. The caller then
 			// receives a response whose Stream is null.
@@ -947,7 +947,7 @@ namespace Internal {
 		public DRAROVEL_HttpResponse GetFeatureInfo(string url, string ver, DRAROVEL_Extent extent, string format, string srs, int width, int height, string styles, string layers, string infoFormat, int featureCount, int x, int y, bool useGivenUrl, bool swapAxis) {
 			WmsCapabilities self = this;
 			string requestUrl;
-			if (!__Global.IsStringEmpty(forcedVersion)) {
+			if (!LorlaRel.RTL.__Global.IsStringEmpty(forcedVersion)) {
 				version = forcedVersion;
 			} else {
 				version = ver;
@@ -957,9 +957,9 @@ namespace Internal {
 			} else {
 				requestUrl = "";
 			}
-			if (__Global.IsStringEmpty(requestUrl)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(requestUrl)) {
 				requestUrl = url;
-			} else if (__Global.Pos("://localhost", requestUrl) >= 0 && __Global.Pos("://localhost", url) < 0) {
+			} else if (LorlaRel.RTL.__Global.Pos("://localhost", requestUrl) >= 0 && LorlaRel.RTL.__Global.Pos("://localhost", url) < 0) {
 				requestUrl = url;
 			}
 			DRAROVEL_Extent box;
@@ -981,15 +981,15 @@ namespace Internal {
 				yName = "Y";
 			}
 			// The same layers are sent as both LAYERS and QUERY_LAYERS.
-			requestUrl = self.buildUrl(__Global.Format("%sVERSION=%s&SERVICE=WMS&REQUEST=GetFeatureInfo&BBOX=%s,%s,%s,%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&INFO_FORMAT=%s&FEATURE_COUNT=%d&%s=%d&%s=%d&LAYERS=%s&QUERY_LAYERS=%s", new object[]{extraQuery, ver, __Global.DotFloatToStr(box.XMin), __Global.DotFloatToStr(box.YMin), __Global.DotFloatToStr(box.XMax), __Global.DotFloatToStr(box.YMax), format, (object)width, (object)height, srsParamName, srs, infoFormat, (object)featureCount, xName, (object)x, yName, (object)y, layers, layers}), requestUrl);
+			requestUrl = self.buildUrl(LorlaRel.RTL.__Global.Format("%sVERSION=%s&SERVICE=WMS&REQUEST=GetFeatureInfo&BBOX=%s,%s,%s,%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&INFO_FORMAT=%s&FEATURE_COUNT=%d&%s=%d&%s=%d&LAYERS=%s&QUERY_LAYERS=%s", new object[]{extraQuery, ver, LorlaRel.RTL.__Global.DotFloatToStr(box.XMin), LorlaRel.RTL.__Global.DotFloatToStr(box.YMin), LorlaRel.RTL.__Global.DotFloatToStr(box.XMax), LorlaRel.RTL.__Global.DotFloatToStr(box.YMax), format, (object)width, (object)height, srsParamName, srs, infoFormat, (object)featureCount, xName, (object)x, yName, (object)y, layers, layers}), requestUrl);
 			DRAROVEL_HttpResponse response = self.fetch(requestUrl, userName, userPassword);
 			return response;
 		}
 		public void CheckRequestType(string url, ref bool isCapabilities, ref bool isMap) {
 			// The match ignores case and looks for the exact text "request=" followed by the name
 			// anywhere in the address.
-			isCapabilities = __Global.Pos(__Global.UpperCase("request=GetCapabilities"), __Global.UpperCase(url)) > -1;
-			isMap = __Global.Pos(__Global.UpperCase("request=GetMap"), __Global.UpperCase(url)) > -1;
+			isCapabilities = LorlaRel.RTL.__Global.Pos(LorlaRel.RTL.__Global.UpperCase("request=GetCapabilities"), LorlaRel.RTL.__Global.UpperCase(url)) > -1;
+			isMap = LorlaRel.RTL.__Global.Pos(LorlaRel.RTL.__Global.UpperCase("request=GetMap"), LorlaRel.RTL.__Global.UpperCase(url)) > -1;
 		}
 		/// <summary>
 		/// Only layers with no entries in bVHs are recorded. Each one's name is put first in a
@@ -1002,7 +1002,7 @@ namespace Internal {
 			if (layer.bVHs.Count == 0) {
 				category = self.GetLayerCategory(layer, layer.JVH2, layer.RVH7);
 				categories.set_Values(category, layer.JVH2 + ";" + categories.get_Values(category));
-				if (!__Global.IsStringEmpty(layer.JVH2)) {
+				if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.JVH2)) {
 					titles.set_Values(layer.JVH2, layer.RVH7);
 					names.Add(layer.JVH2);
 				}
@@ -1054,7 +1054,7 @@ namespace Internal {
 				}
 			}
 			string tmp = result;
-			__Global.SetLengthStr(ref result, (tmp != null ? tmp.Length : 0) - 1);
+			LorlaRel.RTL.__Global.SetLengthStr(ref result, (tmp != null ? tmp.Length : 0) - 1);
 			return result;
 		}
 		/// <summary>
@@ -1125,7 +1125,7 @@ namespace Internal {
 			if (idx <= last) {
 				last++;
 				do {
-					if (__Global.CompareText(crs, (layer.XVHg[idx] as rrq).AVHn) == 0) {
+					if (LorlaRel.RTL.__Global.CompareText(crs, (layer.XVHg[idx] as rrq).AVHn) == 0) {
 						result = (layer.XVHg[idx] as rrq).uVHw;
 						break;
 					}
@@ -1269,7 +1269,7 @@ namespace Internal {
 		internal static void mergeQuery(
 			ref UrlParts parts
 			) {
-			if (__Global.IsStringEmpty(parts.query)) {
+			if (LorlaRel.RTL.__Global.IsStringEmpty(parts.query)) {
 				return;
 			}
 			TStringList pathParams = null;
@@ -1279,7 +1279,7 @@ namespace Internal {
 				int idx;
 				int pos;
 				string pathQuery = LorlaRel.RENNORIX.__Global.URLGetQuery(parts.strpath);
-				if (__Global.IsStringEmpty(pathQuery)) {
+				if (LorlaRel.RTL.__Global.IsStringEmpty(pathQuery)) {
 					return;
 				}
 				basePath = LorlaRel.RENNORIX.__Global.URLGetPath(parts.strpath);

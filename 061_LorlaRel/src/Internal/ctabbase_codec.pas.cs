@@ -63,10 +63,10 @@ namespace Internal
 						{
 							pointWidth = (byte)(pens[i].nPointWidth & 255);
 							if (pens[i].nPointWidth >= 255)
-								pixelWidth = (byte)(8L + __Global.TruncS(1d * pens[i].nPointWidth / 256d));
+								pixelWidth = (byte)(8L + LorlaRel.RTL.__Global.TruncS(1d * pens[i].nPointWidth / 256d));
 						}
 						else
-							pixelWidth = (byte)(__Global.Min(__Global.Max((int)pens[i].nPixelWidth, 1), 7));
+							pixelWidth = (byte)(LorlaRel.RTL.__Global.Min(LorlaRel.RTL.__Global.Max((int)pens[i].nPixelWidth, 1), 7));
 						writer.VVck(1); // StyleType = Pen
 						writer.oVVe(1); // StyleRecord StyleType = Pen
 						writer.FVV0(pens[i].nRefCount); // Reference count
@@ -303,7 +303,7 @@ namespace Internal
 					do
 					{
 						existing = fonts[i];
-						if (__Global.CompareText(existing.szFontName, font.szFontName) == 0)
+						if (LorlaRel.RTL.__Global.CompareText(existing.szFontName, font.szFontName) == 0)
 						{
 							code = i + 1;
 							fonts[i].nRefCount++;
@@ -387,7 +387,7 @@ namespace Internal
 						// flag is off; every other point becomes a plain point record.
 						if (labelAsPoint)
 							record = new YbC();
-						else if (!__Global.IsStringEmpty(shape.GetLabel()))
+						else if (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel()))
 							record = new sb0();
 						else
 							record = new YbC();
@@ -425,11 +425,11 @@ namespace Internal
 
 						// This test must match the one that chose the record class above, because
 						// the cast to sb0 is valid only when that class was created.
-						if ((!labelAsPoint) && (!__Global.IsStringEmpty(shape.GetLabel())))
+						if ((!labelAsPoint) && (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel())))
 						{
 							record.LVqe(shape.Params.Marker.Color);
 							(record as sb0).XVNL( // TObjGenericText.SetTextDef
-								__Global.RadToDeg(shape.Layer.Params.Labels.Rotate), 0d, 0d,
+								LorlaRel.RTL.__Global.RadToDeg(shape.Layer.Params.Labels.Rotate), 0d, 0d,
 								shape.Layer.Params.Labels.FontColor, shape.Layer.Params.Labels.Color, -1, -1, -1,
 								shape); // Font Params
 						} // endif
@@ -579,7 +579,7 @@ namespace Internal
 						// size never turns into an invisible 0.
 						if (scaled > 1440d)
 						{
-							result = (int)(__Global.RoundS(scaled / 1440d));
+							result = (int)(LorlaRel.RTL.__Global.RoundS(scaled / 1440d));
 						}
 						else
 						{
@@ -631,8 +631,8 @@ namespace Internal
 				} // endif
 				// Block numbers come from the byte offset divided by blockSize. For example, with
 				// blockSize 512, id 129 has offset 512 and falls in block 1.
-				int lastBlock = (int)(__Global.TruncS((lastId - 1) * 4d / blockSize));
-				int targetBlock = (int)(__Global.TruncS((id - 1) * 4d / blockSize));
+				int lastBlock = (int)(LorlaRel.RTL.__Global.TruncS((lastId - 1) * 4d / blockSize));
+				int targetBlock = (int)(LorlaRel.RTL.__Global.TruncS((id - 1) * 4d / blockSize));
 				// The first flag is true only when the target block is at or before the last block
 				// already written, that is, when a block that already exists is being revisited.
 				if ((lastId > 0) && (targetBlock <= lastBlock))
@@ -645,7 +645,7 @@ namespace Internal
 				} // endif
 				// lastId keeps the highest id written so far, so writing ids out of order does not
 				// move it back.
-				lastId = __Global.Max(lastId, id);
+				lastId = LorlaRel.RTL.__Global.Max(lastId, id);
 				block.FVV0(value);
 			} // unchecked
 		} // Put
@@ -1141,7 +1141,7 @@ namespace Internal
 				writer.oVVe(BackBlue);
 				// The line end point, and below it the height, use the short form when the object
 				// is compressed and 32-bit values otherwise.
-				writer.kVcJ(__Global.Point(LineEndX, LineEndY), this.KVV2());
+				writer.kVcJ(LorlaRel.RTL.__Global.Point(LineEndX, LineEndY), this.KVV2());
 				if (this.KVV2())
 				{
 					writer.QVVm((short)TextHeight);

@@ -109,7 +109,7 @@ namespace Internal
                 DBase.InBatchMode = true;
                 // The file type is decided by extension only, ignoring case. Any extension other
                 // than ".PBF" goes to the XML reader.
-                if (UpperCase(__Global.GetFileExt(osmPath)) == ".PBF")
+                if (UpperCase(LorlaRel.RENNORIX.__Global.GetFileExt(osmPath)) == ".PBF")
                 {
                     DRAROVEL_PBFParser pbf = null;
                     MAG writer = null;
@@ -155,7 +155,7 @@ namespace Internal
                         {
                             // Any load failure is rethrown as a bad-format error that carries the
                             // file path. The original message is appended after "; ".
-                            throw    new EGIS_Exception(    __Global._rsrc( __Global.GIS_RS_ERR_FILEBADFORMAT ) + "; " + ex.Message, osmPath, 0 );
+                            throw    new EGIS_Exception(    LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_ERR_FILEBADFORMAT ) + "; " + ex.Message, osmPath, 0 );
                         }
                     }
                     finally
@@ -191,7 +191,7 @@ namespace Internal
                 sql_ext_params.set_Values("PRAGMA journal_mode"   , "OFF");
                 // Appends the SQLite dialect definitions after the key/value parameters. The same
                 // list is used both to initialize and to connect.
-                sql_ext_params.Text += "\r\n" + __Global.GetSQLDialect( "SQLITE" );
+                sql_ext_params.Text += "\r\n" + LorlaRel.RENNORIX.__Global.GetSQLDialect( "SQLITE" );
 
                 DBase.sqlInitialize(sql_ext_params, sql_ext_params);
                 DBase.sqlConnect("", sql_ext_params);
@@ -577,7 +577,7 @@ namespace Internal
                     lon = VarToDouble(DBase.sqlQueryGetFieldById(0, 1));
                     lat = VarToDouble(DBase.sqlQueryGetFieldById(1, 1));
 
-                    shp.AddPoint(__Global.GisPoint(lon, lat));
+                    shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(lon, lat));
 
                     DBase.sqlQueryMoveNext(1);
                 }
@@ -722,7 +722,7 @@ namespace Internal
                             shp.Lock( DRAROVEL_Lock.Internal )    ;
                             shp.AddPart()                     ;
                             shp.AddPoint(
-                                                                             __Global.GisPoint(
+                                                                             LorlaRel.RENNORIX.__Global.GisPoint(
                                                                                                                                               VarToDouble( DBase.sqlQueryGetFieldById(1, 0) ),
                                                                                                                                               VarToDouble( DBase.sqlQueryGetFieldById(2, 0) )
                                                                              )
@@ -1177,7 +1177,7 @@ namespace Internal
         {
             Viewer         = viewer ;
             // The working database sits beside the OSM file, with ".ttkdb" appended to its name.
-            dbsPath        = __Global.GetFilePath(pathOSM) + __Global.GetFileName(pathOSM) + ".ttkdb";
+            dbsPath        = LorlaRel.RENNORIX.__Global.GetFilePath(pathOSM) + LorlaRel.RENNORIX.__Global.GetFileName(pathOSM) + ".ttkdb";
             osmPath        = pathOSM;
             OnMessage      = status;
             osmBlacklist   = new bAR();
@@ -1234,7 +1234,7 @@ namespace Internal
             eA9 self = this;
 
             if ( Viewer != null )
-                Viewer.BusyPrepare(null, Format(__Global._rsrc( __Global.GIS_RS_BUSY_DATA_LOAD ), new object[]{ osmPath }));
+                Viewer.BusyPrepare(null, Format(LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_BUSY_DATA_LOAD ), new object[]{ osmPath }));
 
             try
             {

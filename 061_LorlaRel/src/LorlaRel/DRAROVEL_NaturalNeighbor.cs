@@ -114,7 +114,7 @@ namespace LorlaRel
                             for (int j = 0; j < shp.GetPartSize(i); j++)
                             {
                                 pt3 = shp.GetPoint3D(i, j);
-                                DRAROVEL_Point p2 = __Global.GisPoint(pt3.X, pt3.Y);
+                                DRAROVEL_Point p2 = LorlaRel.RENNORIX.__Global.GisPoint(pt3.X, pt3.Y);
                                 Boolean bDouble = false;
                                 // Vertices that repeat an earlier one are skipped, so only the
                                 // first shape to reach a location supplies its value. The check
@@ -123,7 +123,7 @@ namespace LorlaRel
                                 // coordinates against stored points that were already projected,
                                 // so it matches reliably only when both systems agree.
                                 for (int k = lBase.Count - 1; k >= 0; k--)
-                                    if (__Global.GisIsSamePoint(lBase[k].Point, p2))
+                                    if (LorlaRel.RENNORIX.__Global.GisIsSamePoint(lBase[k].Point, p2))
                                     {
                                         bDouble = true;
                                         break;

@@ -131,7 +131,7 @@ namespace LorlaRel.XML
             if (_value)
             {
                 {
-                    if (__Global.Length(FFileName) > 0)
+                    if (LorlaRel.RTL.__Global.Length(FFileName) > 0)
                         LoadFromFile(FFileName);
                     else if (FXML != null)
                         loadFromStrings();
@@ -421,9 +421,9 @@ namespace LorlaRel.XML
             string result;
 
 			for(;;) {
-				result = "ns" + __Global.IntToStr(iPrefixGen);
+				result = "ns" + LorlaRel.RTL.__Global.IntToStr(iPrefixGen);
 				iPrefixGen++;
-				if (__Global.Length(FNode.FindNamespaceURI(result)) == 0)
+				if (LorlaRel.RTL.__Global.Length(FNode.FindNamespaceURI(result)) == 0)
 					break;
 			}
 			return result;
@@ -514,7 +514,7 @@ namespace LorlaRel.XML
 		)
         {
 			// Without a file name there is nothing to reload, and the tree is kept as it is.
-			if (__Global.Length(FFileName) == 0)
+			if (LorlaRel.RTL.__Global.Length(FFileName) == 0)
 				return;
 			LoadFromFile(FFileName);
         }
@@ -612,16 +612,16 @@ namespace LorlaRel.XML
 					_state.sax._Content(data);
 				} break;
 				case TNodeType.ntCData: 	{
-					data = __Global.VarToString(_n.NodeValue);
+					data = LorlaRel.RTL.__Global.VarToString(_n.NodeValue);
 					_state.sax._CDATA(data);
 				} break;
 				case TNodeType.ntProcessingInstr: 	{
 					nname = _n.NodeName;
-					data = __Global.VarToString(_n.NodeValue);
+					data = LorlaRel.RTL.__Global.VarToString(_n.NodeValue);
 					_state.sax.ProcessingInstruction(nname, data);
 				} break;
 				case TNodeType.ntComment: {
-					data = __Global.VarToString(_n.NodeValue);
+					data = LorlaRel.RTL.__Global.VarToString(_n.NodeValue);
 					_state.sax._Comment(data);
 				} break;
 				case TNodeType.ntDocument: {
@@ -634,7 +634,7 @@ namespace LorlaRel.XML
 						i++; } while(i != lv_1); }
 				} break;
 				case TNodeType.ntDocType: {
-					data = __Global.VarToString(_n.NodeValue);
+					data = LorlaRel.RTL.__Global.VarToString(_n.NodeValue);
 					_state.sax._DocType(data);
 				} break;
 			} //end case

@@ -51,9 +51,9 @@ namespace LorlaRel.XML
             string lname;
             int iname;
             IXMLNode node;
-            if (__Global.IsVariantString(_iname))
+            if (LorlaRel.RTL.__Global.IsVariantString(_iname))
             {
-                lname = __Global.VarToString(_iname);
+                lname = LorlaRel.RTL.__Global.VarToString(_iname);
                 node = FindNode(lname);
                 if (node == null)
                     node = oOwner.addChild(oOwner.NamespaceURI, lname, lname, TNodeType.ntElement, "");
@@ -61,7 +61,7 @@ namespace LorlaRel.XML
             }
             else
             {
-                iname = __Global.VarToInt32(_iname);
+                iname = LorlaRel.RTL.__Global.VarToInt32(_iname);
                 if ((iname >= 0) && (iname < oNodes.Count))
                     return oNodes[iname];
                 else
