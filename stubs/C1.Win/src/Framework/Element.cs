@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace C1.Framework
 {
-    public class Element : IDisposable
+    public partial class Element : IDisposable
     {
         /// <summary>State bits of an element.</summary>
         [Flags]
