@@ -30,9 +30,13 @@ namespace Tests.ControlBase
             public RibbonTabCollection Tabs => (RibbonTabCollection)Bar.GetType().GetProperty("Tabs", Inner).GetValue(Bar);
             public RibbonTab SelectedTab => (RibbonTab)Bar.GetType().GetProperty("SelectedTab", Inner).GetValue(Bar);
 
-            public void ClickOn(RibbonItem item)
+            public RibbonQat Qat => (RibbonQat)Bar.GetType().GetProperty("Qat", Inner).GetValue(Bar);
+
+            public void ClickOn(RibbonItem item) => ClickOn(View(item));
+
+            public void ClickOn(Element element)
             {
-                Rectangle r = GetBounds(View(item));
+                Rectangle r = GetBounds(element);
                 var e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
                 OnMouseMove(e);
                 OnMouseDown(e);
@@ -103,6 +107,29 @@ namespace Tests.ControlBase
                 zoom.Enabled = false;
                 host.ClickOn(zoom);
                 Assert.Equal(1, clicks);
+            }
+        }
+
+        // An item linked into the quick access toolbar stays in its group; the toolbar shows above
+        // the tabs (or below the groups) and a click on the link clicks the item.
+        [Fact]
+        public void QuickAccessToolbarLinksClickTheirItems()
+        {
+            var (host, home, view, clipboard, font, zoom) = Build();
+            using (host)
+            {
+                RibbonItem cut = clipboard.Items[0];
+                int clicks = 0;
+                cut.Click += (o, e) => clicks++;
+                host.Qat.Items.Add(cut);
+                host.PerformElementLayout();
+                Element link = View(host.Qat).Children[0];
+                Assert.Same(clipboard, ((IRibbonItem)cut).Owner);
+                Assert.True(host.GetBounds(link).Bottom <= host.GetBounds(View(home)).Top);
+                host.ClickOn(link);
+                Assert.Equal(1, clicks);
+                host.Qat.BelowRibbon = true;
+                Assert.True(host.GetBounds(View(host.Qat)).Top >= host.GetBounds(View(clipboard)).Bottom);
             }
         }
 

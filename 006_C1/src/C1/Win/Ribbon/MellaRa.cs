@@ -46,6 +46,15 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
+        /// Gets the quick access toolbar.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonQat Qat
+        {
+            get { return _bar.Qat; }
+        }
+
+        /// <summary>
         /// Gets or sets the tab whose groups are shown.
         /// </summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

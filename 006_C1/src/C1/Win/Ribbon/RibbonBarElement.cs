@@ -26,14 +26,34 @@ namespace C1.Win.Ribbon
         private readonly RibbonTabCollection _tabs;
         private readonly RowPanel _tabRow = new RowPanel(new Style { ChildSpacing = new Size(1, 0) });
         private readonly RowPanel _groupRow = new RowPanel(new Style { BackColor = Color.White, BorderColor = Color.FromArgb(0x8D, 0xB2, 0xE3), Border = new Thickness(1) });
+        private readonly RibbonQat _qat;
         private RibbonTab _selectedTab;
 
         internal RibbonBarElement(IRibbonItem owner)
         {
             _tabs = new RibbonTabCollection(owner, this);
+            _qat = new RibbonQat(this);
+            _qat.SetOwner(owner);
             Style = new Style { BackColor = Color.FromArgb(0xDF, 0xE9, 0xF5), HorizontalAlignment = Alignment.Stretch };
+            Children.Add(_qat.XRibbonElement);
             Children.Add(_tabRow);
             Children.Add(_groupRow);
+        }
+
+        internal RibbonQat Qat
+        {
+            get { return _qat; }
+        }
+
+        /// <summary>
+        /// Places the quick access toolbar above the tab row or below the groups.
+        /// </summary>
+        internal void OnQatChanged()
+        {
+            Element row = _qat.XRibbonElement;
+            Children.Remove(row);
+            Children.Insert(_qat.BelowRibbon ? Children.Count : 0, row);
+            Relayout();
         }
 
         internal RibbonTabCollection Tabs

@@ -10,10 +10,20 @@ namespace C1.Win.Ribbon
     public abstract class RibbonCollection<T> : Collection<T> where T : RibbonItem
     {
         private readonly IRibbonItem _owner;
+        private readonly bool _links;
 
         internal RibbonCollection(IRibbonItem owner)
+            : this(owner, false)
+        {
+        }
+
+        /// <summary>
+        /// A list of links (links = true) shows parts that stay held by their own owners.
+        /// </summary>
+        internal RibbonCollection(IRibbonItem owner, bool links)
         {
             _owner = owner;
+            _links = links;
         }
 
         /// <summary>
@@ -45,7 +55,7 @@ namespace C1.Win.Ribbon
                 throw new ArgumentNullException("item");
             }
             base.InsertItem(index, item);
-            item.SetOwner(_owner);
+            Own(item, true);
             OnListChanged();
         }
 
@@ -58,9 +68,9 @@ namespace C1.Win.Ribbon
             {
                 throw new ArgumentNullException("item");
             }
-            this[index].SetOwner(null);
+            Own(this[index], false);
             base.SetItem(index, item);
-            item.SetOwner(_owner);
+            Own(item, true);
             OnListChanged();
         }
 
@@ -71,7 +81,7 @@ namespace C1.Win.Ribbon
         {
             T item = this[index];
             base.RemoveItem(index);
-            item.SetOwner(null);
+            Own(item, false);
             OnListChanged();
         }
 
@@ -82,10 +92,18 @@ namespace C1.Win.Ribbon
         {
             foreach (T item in this)
             {
-                item.SetOwner(null);
+                Own(item, false);
             }
             base.ClearItems();
             OnListChanged();
+        }
+
+        internal virtual void Own(T item, bool owned)
+        {
+            if (!_links)
+            {
+                item.SetOwner(owned ? _owner : null);
+            }
         }
 
         internal virtual void OnListChanged()
@@ -107,6 +125,11 @@ namespace C1.Win.Ribbon
             : base(owner)
         {
         }
+
+        internal RibbonItemCollectionBase(IRibbonItem owner, bool links)
+            : base(owner, links)
+        {
+        }
     }
 
     /// <summary>
@@ -116,6 +139,18 @@ namespace C1.Win.Ribbon
     {
         internal RibbonItemCollection(IRibbonItem owner)
             : base(owner)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The items shown in the ribbon's quick access toolbar: links to items that stay in their
+    /// groups.
+    /// </summary>
+    public class RibbonQatItemCollection : RibbonItemCollectionBase
+    {
+        internal RibbonQatItemCollection(IRibbonItem owner)
+            : base(owner, true)
         {
         }
     }
@@ -144,34 +179,10 @@ namespace C1.Win.Ribbon
             _bar = bar;
         }
 
-        /// <summary>
-        /// Inserts a tab; the ribbon shows it.
-        /// </summary>
-        protected override void InsertItem(int index, RibbonTab item)
+        internal override void Own(RibbonTab item, bool owned)
         {
-            base.InsertItem(index, item);
-            item.Bar = _bar;
-        }
-
-        /// <summary>
-        /// Removes a tab from the ribbon.
-        /// </summary>
-        protected override void RemoveItem(int index)
-        {
-            this[index].Bar = null;
-            base.RemoveItem(index);
-        }
-
-        /// <summary>
-        /// Removes all tabs from the ribbon.
-        /// </summary>
-        protected override void ClearItems()
-        {
-            foreach (RibbonTab tab in this)
-            {
-                tab.Bar = null;
-            }
-            base.ClearItems();
+            base.Own(item, owned);
+            item.Bar = owned ? _bar : null;
         }
 
         internal override void OnListChanged()
