@@ -12,7 +12,7 @@ namespace C1.Win.Ribbon
     /// </summary>
     [ToolboxItem(true)]
     [LicenseProvider(typeof(LicenseProvider))]
-    public class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize
+    public class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
     {
         private readonly RibbonBarElement _bar;
         private int _initializing;
@@ -131,5 +131,15 @@ namespace C1.Win.Ribbon
         }
 
         Control IRibbonControl.PreviousFocus { get; set; }
+
+        int ISupportDpi.LogicalToDeviceUnits(int value)
+        {
+            return DpiScale.ToDevice(value, C1.Win.Util.DpiHelper.SystemDpi);
+        }
+
+        void ISupportDpi.ScaleBitmapLogicalToDevice(ref System.Drawing.Bitmap logicalBitmap)
+        {
+            DpiScale.ScaleBitmap(ref logicalBitmap, C1.Win.Util.DpiHelper.SystemDpi);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using C1.Framework;
 
 namespace C1.Win.Ribbon
@@ -9,7 +10,7 @@ namespace C1.Win.Ribbon
     /// element that the item builds and keeps up to date.
     /// </summary>
     [ToolboxItem(false), DesignTimeVisible(false)]
-    public abstract class RibbonItem : Component, IRibbonItem
+    public abstract class RibbonItem : Component, IRibbonItem, ISupportDpi
     {
         private IRibbonItem _owner;
         private Element _element;
@@ -150,6 +151,19 @@ namespace C1.Win.Ribbon
         bool IRibbonItem.Initializing
         {
             get { return _owner != null && _owner.Initializing; }
+        }
+
+        /// <summary>
+        /// Items scale to the resolution of the screen.
+        /// </summary>
+        int ISupportDpi.LogicalToDeviceUnits(int value)
+        {
+            return DpiScale.ToDevice(value, C1.Win.Util.DpiHelper.SystemDpi);
+        }
+
+        void ISupportDpi.ScaleBitmapLogicalToDevice(ref Bitmap logicalBitmap)
+        {
+            DpiScale.ScaleBitmap(ref logicalBitmap, C1.Win.Util.DpiHelper.SystemDpi);
         }
 
         internal void SetOwner(IRibbonItem owner)
