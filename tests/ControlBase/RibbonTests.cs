@@ -133,12 +133,27 @@ namespace Tests.ControlBase
             }
         }
 
-        // Without a licence key the ribbon is not built: its constructor throws before any tab
-        // strip exists (here from the licence message, whose resource table 006 does not hold).
+        // Without a licence key the ribbon is not built: the licence manager shows its message
+        // (dismissed here as a user would) and the constructor throws.
         [Fact]
         public void RibbonIsNotBuiltWithoutALicence()
         {
-            Assert.ThrowsAny<Exception>(() => new MellaRa());
+            string shown = null;
+            using (var dismiss = new Timer { Interval = 100 })
+            {
+                dismiss.Tick += (o, e) =>
+                {
+                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                        if (f.Modal)
+                        {
+                            shown = f.GetType().Name;
+                            f.Close();
+                        }
+                };
+                dismiss.Start();
+                Assert.Throws<System.ComponentModel.LicenseException>(() => new MellaRa());
+            }
+            Assert.StartsWith("LicenseDialog", shown);
         }
     }
 }

@@ -108,9 +108,7 @@ namespace GrapeCity.Common.Resources
         {
             get
             {
-                // The cast assumes the resource is stored as a MemoryStream; a different stored
-                // type throws InvalidCastException, and a missing entry yields null.
-                return ((MemoryStream)(ResourceManager.GetObject("error", resourceCulture)));
+                return GetImage("error");
             }
         }
 
@@ -119,7 +117,7 @@ namespace GrapeCity.Common.Resources
         {
             get
             {
-                return ((MemoryStream)(ResourceManager.GetObject("info", resourceCulture)));
+                return GetImage("info");
             }
         }
 
@@ -128,7 +126,7 @@ namespace GrapeCity.Common.Resources
         {
             get
             {
-                return ((MemoryStream)(ResourceManager.GetObject("warning", resourceCulture)));
+                return GetImage("warning");
             }
         }
 
@@ -137,24 +135,74 @@ namespace GrapeCity.Common.Resources
         {
             get
             {
-                return ((MemoryStream)(ResourceManager.GetObject("C1_Logomark", resourceCulture)));
+                return GetObject("C1_Logomark") ?? BlankIcon();
             }
+        }
+
+        // The resource table is not in the tree: a missing table or entry gives the key itself for
+        // a text and a blank placeholder for an image.
+        private static MemoryStream GetObject(string name)
+        {
+            try
+            {
+                return ResourceManager.GetObject(name, resourceCulture) as MemoryStream;
+            }
+            catch (System.Resources.MissingManifestResourceException)
+            {
+                return null;
+            }
+        }
+
+        private static MemoryStream GetImage(string name)
+        {
+            MemoryStream stream = GetObject(name);
+            if (stream != null)
+                return stream;
+            var blank = new MemoryStream();
+            using (var bmp = new System.Drawing.Bitmap(16, 16))
+                bmp.Save(blank, System.Drawing.Imaging.ImageFormat.Png);
+            blank.Position = 0;
+            return blank;
+        }
+
+        /// <summary>
+        /// A blank 16x16 icon: one 32-bit image with a clear AND mask, in the .ico layout.
+        /// </summary>
+        private static MemoryStream BlankIcon()
+        {
+            const int size = 16, pixelBytes = size * size * 4, maskBytes = size * 4;
+            var stream = new MemoryStream();
+            var w = new BinaryWriter(stream);
+            w.Write((short)0); w.Write((short)1); w.Write((short)1);
+            w.Write((byte)size); w.Write((byte)size); w.Write((byte)0); w.Write((byte)0);
+            w.Write((short)1); w.Write((short)32); w.Write(40 + pixelBytes + maskBytes); w.Write(6 + 16);
+            w.Write(40); w.Write(size); w.Write(size * 2); w.Write((short)1); w.Write((short)32);
+            w.Write(0); w.Write(pixelBytes + maskBytes); w.Write(0); w.Write(0); w.Write(0); w.Write(0);
+            w.Write(new byte[pixelBytes + maskBytes]);
+            w.Flush();
+            stream.Position = 0;
+            return stream;
         }
 
         private static string GetString(string name)
         {
             // Uses the overriding Culture when set, otherwise the thread's UI culture.
-            return ResourceManager.GetString(name, Culture);
+            try
+            {
+                return ResourceManager.GetString(name, Culture) ?? name;
+            }
+            catch (System.Resources.MissingManifestResourceException)
+            {
+                return name;
+            }
         }
 
         private static string GetString(string name, params object[] args)
         {
-            // A missing key gives a null format, and string.Format then throws
-            // ArgumentNullException.
-            string format = ResourceManager.GetString(name, Culture);
+            string format = GetString(name);
             // The text is looked up in Culture, but the arguments are formatted with the thread's
             // CurrentCulture, so numbers such as the trial period follow the current culture.
-            return string.Format(CultureInfo.CurrentCulture, format, args);
+            return format == name ? name : string.Format(CultureInfo.CurrentCulture, format, args);
         }
 
         /// <summary>Returns whether the specified license state grants or denies use of the product.</summary>
