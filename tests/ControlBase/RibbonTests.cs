@@ -53,10 +53,10 @@ namespace Tests.ControlBase
             var view = new RibbonTab { Text = "View" };
             var clipboard = new RibbonGroup { Text = "Clipboard" };
             var font = new RibbonGroup { Text = "Font" };
-            var zoom = new RibbonButton("Zoom");
-            clipboard.Items.Add(new RibbonButton("Cut"));
-            clipboard.Items.Add(new RibbonButton("Copy"));
-            font.Items.Add(new RibbonButton("Bold"));
+            var zoom = new RibbonButton { Text = "Zoom" };
+            clipboard.Items.Add(new RibbonButton { Text = "Cut" });
+            clipboard.Items.Add(new RibbonButton { Text = "Copy" });
+            font.Items.Add(new RibbonButton { Text = "Bold" });
             home.Groups.Add(clipboard);
             home.Groups.Add(font);
             var zoomGroup = new RibbonGroup { Text = "Zoom" };

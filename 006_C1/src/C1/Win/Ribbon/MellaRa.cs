@@ -18,11 +18,6 @@ namespace C1.Win.Ribbon
         private int _initializing;
 
         /// <summary>
-        /// Occurs when another tab is selected.
-        /// </summary>
-        public event EventHandler SelectedTabChanged;
-
-        /// <summary>
         /// Initializes a new instance of the <see cref="MellaRa"/> class.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -61,25 +56,7 @@ namespace C1.Win.Ribbon
         public RibbonTab SelectedTab
         {
             get { return _bar.SelectedTab; }
-            set
-            {
-                RibbonTab old = _bar.SelectedTab;
-                _bar.SelectedTab = value;
-                if (old != _bar.SelectedTab && SelectedTabChanged != null)
-                {
-                    SelectedTabChanged(this, EventArgs.Empty);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the index of the selected tab (-1 when none is).
-        /// </summary>
-        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public int SelectedIndex
-        {
-            get { return _bar.SelectedTab == null ? -1 : Tabs.IndexOf(_bar.SelectedTab); }
-            set { SelectedTab = value >= 0 && value < Tabs.Count ? Tabs[value] : null; }
+            set { _bar.SelectedTab = value; }
         }
 
         /// <summary>

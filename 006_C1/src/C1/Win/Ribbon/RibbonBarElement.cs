@@ -109,7 +109,12 @@ namespace C1.Win.Ribbon
             }
             if (_selectedTab == null || !_tabs.Contains(_selectedTab) || !_selectedTab.Visible)
             {
+                RibbonTab old = _selectedTab;
                 _selectedTab = null;
+                if (old != null && old.HasElement)
+                {
+                    old.UpdateElement();
+                }
                 SelectedTab = FirstVisibleTab(null);
             }
             ShowGroups();

@@ -20,14 +20,6 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="RibbonButton"/> class with a text.
-        /// </summary>
-        public RibbonButton(string text)
-        {
-            Text = text;
-        }
-
-        /// <summary>
         /// Gets or sets the image shown before the text.
         /// </summary>
         [DefaultValue(null)]

@@ -35,17 +35,6 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// Adds the items in order.
-        /// </summary>
-        public void AddRange(T[] items)
-        {
-            foreach (T item in items)
-            {
-                Add(item);
-            }
-        }
-
-        /// <summary>
         /// Inserts a part; it takes this list's owner.
         /// </summary>
         protected override void InsertItem(int index, T item)

@@ -30,10 +30,9 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// Gets whether the tab is the ribbon's selected tab.
+        /// Whether the tab is the ribbon's selected tab.
         /// </summary>
-        [Browsable(false)]
-        public bool Selected
+        internal bool Selected
         {
             get { return _bar != null && _bar.SelectedTab == this; }
         }
