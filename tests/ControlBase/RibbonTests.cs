@@ -111,7 +111,8 @@ namespace Tests.ControlBase
         }
 
         // An item linked into the quick access toolbar stays in its group; the toolbar shows above
-        // the tabs (or below the groups) and a click on the link clicks the item.
+        // the tabs (or below the groups), a click on the link clicks the item, and the link
+        // follows the item's state.
         [Fact]
         public void QuickAccessToolbarLinksClickTheirItems()
         {
@@ -128,6 +129,8 @@ namespace Tests.ControlBase
                 Assert.True(host.GetBounds(link).Bottom <= host.GetBounds(View(home)).Top);
                 host.ClickOn(link);
                 Assert.Equal(1, clicks);
+                cut.Enabled = false;
+                Assert.False(link.Enabled);
                 host.Qat.BelowRibbon = true;
                 Assert.True(host.GetBounds(View(host.Qat)).Top >= host.GetBounds(View(clipboard)).Bottom);
             }

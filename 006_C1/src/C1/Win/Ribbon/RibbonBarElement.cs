@@ -164,8 +164,12 @@ namespace C1.Win.Ribbon
             Relayout();
         }
 
+        /// <summary>
+        /// Lays the ribbon out again; the quick access toolbar's links take their items' state.
+        /// </summary>
         private void Relayout()
         {
+            _qat.UpdateElement();
             SetDirty();
             XView view = HostControl as XView;
             if (view != null)

@@ -52,27 +52,40 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// Builds one button per linked item; a click on it clicks the item.
+        /// Shows one button per linked item, in the item's current state; a click on it clicks
+        /// the item. The buttons are built again only when the list of links changed.
         /// </summary>
         internal override void UpdateElement()
         {
             base.UpdateElement();
             ElementList row = XRibbonElement.Children;
-            List<Element> old = new List<Element>(row);
-            row.Clear();
-            foreach (Element e in old)
+            bool same = row.Count == _items.Count;
+            for (int i = 0; same && i < row.Count; i++)
             {
-                e.Dispose();
+                same = ((XRibbonButton)row[i]).RibbonItem == _items[i];
             }
-            foreach (RibbonItem item in _items)
+            if (!same)
             {
+                List<Element> old = new List<Element>(row);
+                row.Clear();
+                foreach (Element e in old)
+                {
+                    e.Dispose();
+                }
+                foreach (RibbonItem item in _items)
+                {
+                    row.Add(new XRibbonButton(item));
+                }
+            }
+            for (int i = 0; i < row.Count; i++)
+            {
+                RibbonItem item = _items[i];
                 RibbonButton button = item as RibbonButton;
-                XRibbonButton link = new XRibbonButton(item);
-                link.Update(button != null ? button.SmallImage : null, button != null && button.SmallImage != null ? string.Empty : item.Text);
+                Element link = row[i];
+                ((XRibbonButton)link).Update(button != null ? button.SmallImage : null, button != null && button.SmallImage != null ? string.Empty : item.Text);
                 link.Enabled = item.Enabled;
                 link.Visible = item.Visible;
                 link.ToolTip = item.Text;
-                row.Add(link);
             }
             XRibbonElement.Visible = Visible && _items.Count > 0;
         }
