@@ -358,7 +358,7 @@ internal class CalendarOwner : DropDownElement2
 		return true;
 	}
 
-	internal override void ApplyStyle(InputPanelStyles styles)
+	internal override void ApplyStyles(InputPanelStyles styles)
 	{
 		if (!IsClickPending)
 		{
@@ -396,7 +396,7 @@ internal class CalendarOwner : DropDownElement2
 		_glyph.Size = _glyph.Style.Inflate(styles.ScaleSize(inputStyle.GlyphSet.GetSize(StyleGlyph.CalendarDropDown)));
 	}
 
-	internal override void ApplyTheme(StyleHost.StyleSet styles)
+	internal override void ApplyStyles(StyleHost.StyleSet styles)
 	{
 		IsClickPending = false;
 
@@ -557,7 +557,7 @@ internal class CalendarOwner : DropDownElement2
 		{
 			C1.Win.BrataRel.BrataRel panel = HostControl as C1.Win.BrataRel.BrataRel;
 			if (panel == null || !panel.IsLostFocusPending)
-				InputComponent.OnInputGotFocus();
+				InputComponent.RaiseGotFocus();
 		}
 		_text.TextBox.Focus();
 	}
@@ -565,7 +565,7 @@ internal class CalendarOwner : DropDownElement2
 	public override void OnLostFocus(EventArgs e)
 	{
 		if (Popup == null || !Popup.FocusMarked)
-			InputComponent.OnInputLostFocus();
+			InputComponent.RaiseLostFocus();
 		RaiseLostFocus(e);
 	}
 
@@ -965,12 +965,12 @@ internal class CalendarOwner : DropDownElement2
 
 	void HandleTextClick(object sender, EventArgs e)
 	{
-		InputComponent.RaiseInputTextClick(true);
+		InputComponent.RaiseClick(true);
 	}
 
 	void HandleTextDoubleClick(object sender, EventArgs e)
 	{
-		InputComponent.RaiseInputTextDoubleClick(true);
+		InputComponent.RaiseDoubleClick(true);
 	}
 
 	void HandleTextTextChanged(object sender, EventArgs e)
@@ -1028,7 +1028,7 @@ internal class CalendarOwner : DropDownElement2
 
 	void HandleTextKeyDown(object sender, KeyEventArgs e)
 	{
-		InputComponent.RaiseInputTextKeyDown(e);
+		InputComponent.RaiseKeyDown(e);
 		if (e.Handled)
 			return;
 
@@ -1152,7 +1152,7 @@ internal class CalendarOwner : DropDownElement2
 
 	void HandleTextKeyPress(object sender, KeyPressEventArgs e)
 	{
-		InputComponent.RaiseInputTextKeyPress(e);
+		InputComponent.RaiseKeyPress(e);
 		if (e.Handled)
 			return;
 
@@ -1237,7 +1237,7 @@ internal class CalendarOwner : DropDownElement2
 
 	void HandleTextKeyUp(object sender, KeyEventArgs e)
 	{
-		InputComponent.RaiseInputTextKeyUp(e);
+		InputComponent.RaiseKeyUp(e);
 	}
 
 	void HandleTextGotFocus(object sender, EventArgs e)
@@ -2406,7 +2406,7 @@ internal class CalendarOwner : DropDownElement2
 		Validated = true;
 
 		CancelEventArgs cancel = new CancelEventArgs(false);
-		InputComponent.RaiseInputValidating(cancel);
+		InputComponent.RaiseValidating(cancel);
 		if (cancel.Cancel)
 		{
 			// input component doesn't allow to close the picker
@@ -2419,7 +2419,7 @@ internal class CalendarOwner : DropDownElement2
 			assignImpl();
 			_text.ApplyInitialSelection();
 		}
-		InputComponent.RaiseInputValidated(EventArgs.Empty);
+		InputComponent.RaiseValidated(EventArgs.Empty);
 		return true;
 	}
 

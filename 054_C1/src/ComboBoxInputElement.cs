@@ -519,7 +519,7 @@ internal class ComboBoxInputElement : DropDownElement2
 		return false;
 	}
 
-	internal override void ApplyStyle(InputPanelStyles theme)
+	internal override void ApplyStyles(InputPanelStyles theme)
 	{
 		if (!IsClickPending)
 		{
@@ -590,7 +590,7 @@ internal class ComboBoxInputElement : DropDownElement2
 		_arrowElement.Size = _arrowElement.Style.Inflate(theme.ScaleSize(srcStyle.GlyphSet.GetSize(StyleGlyph.SmallArrowDown)));
 	}
 
-	internal override void ApplyStyleSet(StyleHost.StyleSet theme)
+	internal override void ApplyStyles(StyleHost.StyleSet theme)
 	{
 		this.IsClickPending = false;
 		ApplyComponentSize();

@@ -90,7 +90,7 @@ internal class ComboOptionElement : XInputElement
 		return true;
 	}
 
-	internal override void ApplyListStyle(InputPanelStyles styles)
+	internal override void ApplyStyles(InputPanelStyles styles)
 	{
 		// Set while item styles are applied. It keeps UpdateInnerTextColor from overwriting the
 		// text brush that the item style computes through UpdateStyle.
@@ -107,7 +107,7 @@ internal class ComboOptionElement : XInputElement
 		this.text.Style = styleAdapter.ApplyFontOverrides(styles[XElementStyles.OptionText], false);
 	}
 
-	internal override void ApplyComboBoxStyle(StyleHost.StyleSet styles)
+	internal override void ApplyStyles(StyleHost.StyleSet styles)
 	{
 		// Cleared for panel styles, so the hot and normal text brushes get copied from the inner
 		// button's style.

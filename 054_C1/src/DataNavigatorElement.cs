@@ -367,17 +367,17 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		base.IsLocked = true;
 	}
 
-	Size IImageOptions.IsCaptionVisible
+	Size IImageOptions.ImageSize2
 	{
 		get { return ImageSize; }
 	}
 
-	InputImageAlignment IImageOptions.IsBorderVisible
+	InputImageAlignment IImageOptions.ImageAlignment2
 	{
 		get { return ImageAlignment; }
 	}
 
-	InputImageScaling IImageOptions.IsIconVisible
+	InputImageScaling IImageOptions.ImageScaling2
 	{
 		get { return ImageScaling; }
 	}
@@ -685,7 +685,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		return true;
 	}
 
-	internal override void ApplyControlStyle(InputPanelStyles styles)
+	internal override void ApplyStyles(InputPanelStyles styles)
 	{
 		ApplyComponentSize();
 
@@ -740,7 +740,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		TakeFocus();
 	}
 
-	internal override void ApplyNavigatorStyle(StyleHost.StyleSet styleSet)
+	internal override void ApplyStyles(StyleHost.StyleSet styleSet)
 	{
 		ApplyComponentSize();
 

@@ -28,7 +28,7 @@ internal class DropDownContentPanel : DropDownElementBase
         return InputUtil.EmptyElementList;
     }
 
-    internal override void ApplyStyle(InputPanelStyles styles)
+    internal override void ApplyStyles(InputPanelStyles styles)
     {
         this.calendar.ApplyStyle(styles);
         // Replaces the base override, which would only loop over the empty list; it sets all four
@@ -36,7 +36,7 @@ internal class DropDownContentPanel : DropDownElementBase
         this.OwnerControl.Popup.RoundedCorners = (Corners)styles.InputStyle.ConstSet[StyleConst.DropDownCorners];
     }
 
-    internal override void ApplyTheme(StyleHost.StyleSet styleSet)
+    internal override void ApplyStyles(StyleHost.StyleSet styleSet)
     {
         this.calendar.ApplyCoreStyle(styleSet);
     }

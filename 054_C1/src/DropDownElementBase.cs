@@ -64,7 +64,7 @@ internal abstract class DropDownElementBase : ColumnPanel
         this.ApplyTheme(panel.PointerState);
     }
 
-    internal virtual void ApplyStyle(InputPanelStyles styles)
+    internal virtual void ApplyStyles(InputPanelStyles styles)
     {
         ElementList elements = this.GetElements();
         for (int index = 0; index < elements.Count; index++)
@@ -76,7 +76,7 @@ internal abstract class DropDownElementBase : ColumnPanel
         this.OwnerControl.Popup.RoundedCorners = (Corners)styles.InputStyle.ConstSet[StyleConst.DropDownCorners];
     }
 
-    internal virtual void ApplyTheme(StyleHost.StyleSet styleSet)
+    internal virtual void ApplyStyles(StyleHost.StyleSet styleSet)
     {
         ElementList elements = this.GetElements();
         for (int index = 0; index < elements.Count; index++)

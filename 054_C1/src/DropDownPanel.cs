@@ -246,7 +246,7 @@ internal class DropDownPanel : DropDownElementBase
         return true;
     }
 
-    internal override void ApplyStyle(InputPanelStyles styles)
+    internal override void ApplyStyles(InputPanelStyles styles)
     {
         InputStyle inputStyle = styles.InputStyle;
         // Bottom corners are rounded only in drop-down mode, where the popup hangs under its
@@ -282,7 +282,7 @@ internal class DropDownPanel : DropDownElementBase
         // Cleared because Layout may have set a theme thumb image earlier, which styled mode does
         // not draw.
         thumb.Image = null;
-        base.ApplyStyle(styles);
+        base.ApplyStyles(styles);
         // The grip is shown only when the owner is read-only; otherwise it is hidden and its
         // styles are not set.
         if (this.Owner.IsReadOnly == false)
@@ -298,7 +298,7 @@ internal class DropDownPanel : DropDownElementBase
         this.gripPanel.Visible = true;
     }
 
-    internal override void ApplyTheme(StyleHost.StyleSet styleSet)
+    internal override void ApplyStyles(StyleHost.StyleSet styleSet)
     {
         Style style = styleSet[ComboBoxStyles.Pane].Clone();
         BrataRel panel = styleSet.m;
@@ -328,7 +328,7 @@ internal class DropDownPanel : DropDownElementBase
         scrollBar.PageUpButton.Style = style;
         scrollBar.PageDownButton.Style = style;
         scrollBar.Thumb.Style = styleSet[ScrollBarStyles.VScrollThumb].Clone();
-        base.ApplyTheme(styleSet);
+        base.ApplyStyles(styleSet);
         if (this.Owner.IsReadOnly == false)
         {
             this.gripPanel.Visible = false;

@@ -181,7 +181,7 @@ internal class DropDownPanel2 : DropDownElementBase
 	}
 
 	// Style (and therefore possibly recreate) everything.
-	internal override void ApplyStyle(InputPanelStyles style)
+	internal override void ApplyStyles(InputPanelStyles style)
 	{
 		InputStyle ss = style.InputStyle;
 				
@@ -231,7 +231,7 @@ internal class DropDownPanel2 : DropDownElementBase
 		}
 	}
 
-	internal override void ApplyTheme(StyleHost.StyleSet s)
+	internal override void ApplyStyles(StyleHost.StyleSet s)
 	{
 		// Select panel style and take the font from the parent control.
 		Style = s[MenuStyles.Pane].Clone();

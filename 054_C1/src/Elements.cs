@@ -723,13 +723,13 @@ internal class ControlInputElement : XInputElement
 		get { return _inputControl; }
 	}
 
-	internal override void ApplySpreadStyle(InputPanelStyles styles)
+	internal override void ApplyStyles(InputPanelStyles styles)
 	{
 		this.ApplyComponentSize();
 		this.Style = InputComponent.Style.ApplyElementStyle(this, styles[XCoreStyles.SpreadContents]);
 	}
 
-	internal override void ApplyOuterStyle(StyleHost.StyleSet styles)
+	internal override void ApplyStyles(StyleHost.StyleSet styles)
 	{
 		this.ApplyComponentSize();
 		this.Style = InputComponent.Style.ApplyToAllStates(styles[CoreStyles.OuterElement]);

@@ -632,7 +632,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
         _imageElement.ApplyCoreStyle(s);
     }
 
-    internal override void ApplyStyleSet(StyleSet styles)
+    internal override void ApplyStyles(StyleHost.StyleSet styles)
     {
         Style s;
 

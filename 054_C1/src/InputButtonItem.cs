@@ -79,19 +79,19 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 
 	#region IImageOptions Members
 
-	Size IImageOptions.ImageSize
+	Size IImageOptions.ImageSize2
 	{
 		// Menu items ignore the per-button image settings and use the defaults, NotSetSize,
 		// MiddleCenter and Scale.
 		get	{ return !IsPointerDriven ? IsEmbedded : InputUtil.NotSetSize; }
 	}
 
-	InputImageAlignment IImageOptions.ImageAlignment
+	InputImageAlignment IImageOptions.ImageAlignment2
 	{
 		get { return !IsPointerDriven ? IsFocusSuppressed : InputImageAlignment.MiddleCenter; }
 	}
 
-	InputImageScaling IImageOptions.ImageScaling
+	InputImageScaling IImageOptions.ImageScaling2
 	{
 		get { return !IsPointerDriven ? IsTabStop : InputImageScaling.Scale; }
 	}
@@ -384,7 +384,7 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 		return true;
 	}
 
-	internal override void ApplyStyle( InputPanelStyles styles )
+	internal override void ApplyStyles( InputPanelStyles styles )
 	{
 		// Sets IsClickPending and clears the pressed look once, so a toggle button that is checked
 		// is not drawn as held down under this style path.
@@ -431,7 +431,7 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 		img.ApplyCoreStyle( styles );
 	}
 
-	internal override void ApplyStyleContext( StyleHost.StyleSet set )
+	internal override void ApplyStyles( StyleHost.StyleSet set )
 	{
 		// This flips IsClickPending back to false, the reverse of ApplyStyle, and restores the
 		// pressed look from the checked state. Menu items never show as pressed here.

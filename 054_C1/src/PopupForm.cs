@@ -235,13 +235,13 @@ internal abstract class PopupForm : Form, IMessageFilter
 				InputPanelStyles styles = inputPanel.TooltipElement;
 
 				this.BackColor = InputUtil.MakeOpaque(styles.InputStyle.ColorSet[StyleColor.DropDownBackground]);
-				m_elementComboBox.Content.ApplyStyle(styles);
+				m_elementComboBox.Content.ApplyStyles(styles);
 			}
 			else
 			{
 				StyleHost.StyleSet styleSet = inputPanel.PointerState;
 				this.BackColor = styleSet.Panel.BackColor;
-				m_elementComboBox.Content.ApplyTheme(styleSet);
+				m_elementComboBox.Content.ApplyStyles(styleSet);
 			}
 		}
 	}

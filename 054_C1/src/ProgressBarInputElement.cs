@@ -187,18 +187,18 @@ internal class ProgressBarInputElement : XInputElement
 		ApplyComponentSize();
 
 		InputStyle ist = ass.InputStyle;
-		InputStyleAdapter xsm = InputComponent.StyleManager;
+		InputStyleAdapter xsm = InputComponent.Style;
 
 		Style = xsm.ApplyElementStyle(this, ass[XElementStyles.ProgressBarOuter]);
 		_xpb.Style = ass[XElementStyles.ProgressBarInner];
 		_xpb.ProgressStyle = ass[XElementStyles.ProgressBarProgress];
 	}
 
-	internal override void ApplyCoreStyles(StyleHost.StyleSet iss)
+	internal override void ApplyStyles(StyleHost.StyleSet iss)
 	{
 		ApplyComponentSize();
 
-		InputStyleAdapter xsm = InputComponent.StyleManager;
+		InputStyleAdapter xsm = InputComponent.Style;
 
 		Style = xsm.ApplyToAllStates(iss[CoreStyles.ProgressBar]);
 		GetPaddedStyle();
@@ -245,7 +245,7 @@ internal class ProgressBarInputElement : XInputElement
 
 		public override void OnClick(EventArgs e)
 		{
-			_x.InputComponent.Parse(true);
+			_x.InputComponent.RaiseClick(true);
 		}
 	}
 

@@ -284,7 +284,7 @@ internal class RadioButtonElement : XInputElement
 
 			case "NormalText":
 				if (IsEnabled)
-					style.ForeColor = InputComponent.StyleManager
+					style.ForeColor = InputComponent.Style
 						.ResolveForeColor(cs[StyleColor.Text]);
 				else
 					style.ForeColor = cs[StyleColor.DisabledText];
@@ -314,7 +314,7 @@ internal class RadioButtonElement : XInputElement
 		ApplyComponentSize();
 
 		InputStyle ist = ass.InputStyle;
-		InputStyleAdapter xsm = InputComponent.StyleManager;
+		InputStyleAdapter xsm = InputComponent.Style;
 
 		Style = xsm.ApplyElementStyle(this, ass[XElementStyles.CheckRadio]);
 		_host.Style = ass[XCoreStyles.SpreadContents];
@@ -374,7 +374,7 @@ internal class RadioButtonElement : XInputElement
 		_text.Style = xsm.ApplyFontOverrides(ass[XCoreStyles.NormalText], false);
 	}
 
-	internal override void ApplyCoreStyles(StyleHost.StyleSet iss)
+	internal override void ApplyStyles(StyleHost.StyleSet iss)
 	{
 		// The core theme draws the mark from a system radio image instead of a bordered panel.
 		if (IsClickPending)
@@ -389,7 +389,7 @@ internal class RadioButtonElement : XInputElement
 
 		ApplyComponentSize();
 
-		InputStyleAdapter xsm = InputComponent.StyleManager;
+		InputStyleAdapter xsm = InputComponent.Style;
 
 		Style = xsm.ApplyToAllStates(iss[CoreStyles.CheckRadio]);
 		GetPaddedStyle();
@@ -511,7 +511,7 @@ internal class RadioButtonElement : XInputElement
 		// Component GotFocus is not raised while the panel is still handling a pending lost focus.
 		if (cip == null || !cip.IsLostFocusPending)
 		{
-			InputComponent.OnGotFocus();
+			InputComponent.RaiseGotFocus();
 		}
 	}
 
@@ -532,7 +532,7 @@ internal class RadioButtonElement : XInputElement
 
 		RaiseLostFocus(e);
 
-		InputComponent.OnLostFocus();
+		InputComponent.RaiseLostFocus();
 	}
 
 	public override bool IsInputKey(Keys keyData)
@@ -547,7 +547,7 @@ internal class RadioButtonElement : XInputElement
 	{
 		// The component sees the key first. Arrow navigation runs only if the component leaves the
 		// key unhandled.
-		InputComponent.OnKeyDown(e);
+		InputComponent.RaiseKeyDown(e);
 		if (!e.Handled)
 		{
 			if (e.KeyData == Keys.Up)
@@ -566,7 +566,7 @@ internal class RadioButtonElement : XInputElement
 	public override void OnKeyPress(KeyPressEventArgs e)
 	{
 		// Component-level OnKeyPress
-		InputComponent.OnKeyPress(e);
+		InputComponent.RaiseKeyPress(e);
 
 		base.OnKeyPress(e);
 	}

@@ -52,7 +52,7 @@ internal class SeparatorElement : XInputElement
 		ApplyComponentSize();
 
 		InputStyle ist = ass.InputStyle;
-		InputStyleAdapter xsm = InputComponent.StyleManager;
+		InputStyleAdapter xsm = InputComponent.Style;
 
 		// In a transient popup, the separator uses menu styling at full width. Its height is 3
 		// scaled pixels for themed styles, or the height of the back image for core styles.
@@ -70,11 +70,11 @@ internal class SeparatorElement : XInputElement
 		}
 	}
 
-	internal override void ApplyCoreStyles(StyleHost.StyleSet iss)
+	internal override void ApplyStyles(StyleHost.StyleSet iss)
 	{
 		ApplyComponentSize();
 
-		InputStyleAdapter xsm = InputComponent.StyleManager;
+		InputStyleAdapter xsm = InputComponent.Style;
 
 		if (IsTransientPopupActive)
 		{
@@ -98,7 +98,7 @@ internal class SeparatorElement : XInputElement
 
 	public override void OnClick(EventArgs e)
 	{
-		InputComponent.Parse(true);
+		InputComponent.RaiseClick(true);
 	}
 
 	#endregion

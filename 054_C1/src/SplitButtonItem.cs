@@ -267,7 +267,7 @@ internal class SplitButtonItem : MenuItemElement
 		return false;
 	}
 
-	internal override void ApplyStyle(InputPanelStyles pd)
+	internal override void ApplyStyles(InputPanelStyles pd)
 	{
 		// IsClickPending is true on this path and false on the ApplyStyleSheet path. RefreshStyle
 		// and DrawFocus use it to tell which path styled the element last.
@@ -309,7 +309,7 @@ internal class SplitButtonItem : MenuItemElement
 		}
 		this.ImageElement.ApplyCoreStyle(pd);
 	}
-	internal override void ApplyStyleSheet(StyleHost.StyleSet mp)
+	internal override void ApplyStyles(StyleHost.StyleSet mp)
 	{
 		this.IsClickPending = false;
 		this.ApplyComponentSize();

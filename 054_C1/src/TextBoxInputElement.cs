@@ -169,7 +169,7 @@ internal class TextBoxInputElement : XInputElement
 			else
 			{
 				style.BackBrushProvider = colorSet.GetBrushProvider(StyleColor.BoxBackground);
-				style.ForeColor = InputComponent.Instance.ResolveForeColor(colorSet[StyleColor.BoxText]);
+				style.ForeColor = InputComponent.Style.ResolveForeColor(colorSet[StyleColor.BoxText]);
 
 				// The border turns hot while the box has focus or the pointer is over it.
 				StyleColor styleColor = StyleColor.BoxBorder;
@@ -184,11 +184,11 @@ internal class TextBoxInputElement : XInputElement
 		return false;
 	}
 
-	internal override void ApplyCoreStyles(InputPanelStyles res)
+	internal override void ApplyStyles(InputPanelStyles res)
 	{
 		this.ApplyComponentSize();
 
-		InputStyleAdapter helper = InputComponent.Instance;
+		InputStyleAdapter helper = InputComponent.Style;
 		this.Style = helper.ApplyElementStyle(this, res[XCoreStyles.TopAlignedContents]);
 
 		C1.Framework.Style style = helper.ApplyFontOverrides(res[XElementStyles.TextBoxElement], true);
@@ -209,11 +209,11 @@ internal class TextBoxInputElement : XInputElement
 		LayoutElement.Style = style;
 	}
 
-	internal override void ApplyElementStyles(StyleHost.StyleSet res)
+	internal override void ApplyStyles(StyleHost.StyleSet res)
 	{
 		this.ApplyComponentSize();
 
-		InputStyleAdapter helper = InputComponent.Instance;
+		InputStyleAdapter helper = InputComponent.Style;
 		this.Style = helper.ApplyToAllStates(res[CoreStyles.TopAlignedElement]);
 
 		this.GetPaddedStyle();
@@ -318,7 +318,7 @@ internal class TextBoxInputElement : XInputElement
 		// ElementInitializing is skipped while the panel still has a lost-focus event pending.
 		if (ip == null || !ip.IsLostFocusPending)
 			// Fire ControlInitializing event here.
-			InputComponent.RaiseElementInitializingEvent();
+			InputComponent.RaiseGotFocus();
 
 		// Set focus to child TextBox.
 		m_child.TextBox.Focus();
@@ -328,7 +328,7 @@ internal class TextBoxInputElement : XInputElement
 	public override void OnLostFocus(System.EventArgs e)
 	{
 		RaiseLostFocus(e);
-		InputComponent.RaiseControlLeaveEvent();
+		InputComponent.RaiseLostFocus();
 	} 
 
 	#region Event handlers
@@ -341,7 +341,7 @@ internal class TextBoxInputElement : XInputElement
 	{
 		IsEditing = false;
 		m_prevText = InnerTextBox.Text;
-		InputComponent.RaiseDataValidatingEvent();
+		InputComponent.RaiseChangeCommitted();
 	}
 
 	void Rollback()
@@ -351,7 +351,7 @@ internal class TextBoxInputElement : XInputElement
 		if (InnerTextBox.Text != m_prevText)
 			InputComponent.Text = m_prevText; // restore value
 		IsEditing = false;
-		InputComponent.RaiseDataCommittedEvent();
+		InputComponent.RaiseChangeCanceled();
 
 		// Reset selection.
 		m_child.ApplyInitialSelection();
@@ -366,7 +366,7 @@ internal class TextBoxInputElement : XInputElement
 		this.Validated = true;
 
 		System.ComponentModel.CancelEventArgs cea = new System.ComponentModel.CancelEventArgs(false);
-		InputComponent.RaiseDataValidationEvent(cea);
+		InputComponent.RaiseValidating(cea);
 		if (cea.Cancel)
 		{
 			this.Validated = false;
@@ -380,30 +380,30 @@ internal class TextBoxInputElement : XInputElement
 			PrepareForCommit();
 			m_child.ApplyInitialSelection();
 		}
-		InputComponent.RaiseValueValidatedEvent(EventArgs.Empty);
+		InputComponent.RaiseValidated(EventArgs.Empty);
 	}
 
 	void TextBox_Click(object sender, EventArgs e)
 	{
-		InputComponent.RaiseElementClickEvent(true);
+		InputComponent.RaiseClick(true);
 	}
 
 	void TextBox_DoubleClick(object sender, EventArgs e)
 	{
-		InputComponent.RaiseElementDoubleClickEvent(true);
+		InputComponent.RaiseDoubleClick(true);
 	}
 
 	void TextBox_TextChanged(object sender, EventArgs e)
 	{
 		if (IsSkipped == false)
 			IsEditing = true;
-		InputComponent.ResetAutoComplete();
+		InputComponent.RaiseTextChanged();
 	}
 
 	void TextBox_KeyDown(object sender, KeyEventArgs e)
 	{
 		// can be overridden to filter keys.
-		InputComponent.RaiseElementKeyDownEvent(e);
+		InputComponent.RaiseKeyDown(e);
 		if (e.Handled == false)
 		{
 			if (e.KeyData == Keys.Delete)
@@ -445,7 +445,7 @@ internal class TextBoxInputElement : XInputElement
 	void TextBox_KeyPress(object sender, KeyPressEventArgs e)
 	{
 		// can be overridden to filter keys.
-		InputComponent.RaiseElementKeyPressEvent(e);
+		InputComponent.RaiseKeyPress(e);
 		if (e.Handled == false)
 		{
 			// Swallows the Escape and Enter characters after KeyDown has acted on them, so the
@@ -460,7 +460,7 @@ internal class TextBoxInputElement : XInputElement
 	void TextBox_KeyUp(object sender, KeyEventArgs e)
 	{
 		// can be overridden to filter keys.
-		InputComponent.RaiseElementKeyUpEvent(e);
+		InputComponent.RaiseKeyUp(e);
 	}
 
 	void TextBox_GotFocus(object sender, EventArgs e)

@@ -327,7 +327,7 @@ internal class TimePickerElement : XInputElement
 		return false;
 	}
 
-	internal override void ApplyStyleSheet( InputPanelStyles styles )
+	internal override void ApplyStyles( InputPanelStyles styles )
 	{
 		this.ApplyComponentSize();
 		InputStyle inputStyle = styles.InputStyle;
@@ -362,7 +362,7 @@ internal class TimePickerElement : XInputElement
 		_updownTextBox.Style = style1;
 	}
 
-	internal override void ApplyCoreStyleSet( StyleHost.StyleSet core )
+	internal override void ApplyStyles( StyleHost.StyleSet core )
 	{
 		this.ApplyComponentSize();
 		InputStyleAdapter adapter = InputComponent.Style;
@@ -541,14 +541,14 @@ internal class TimePickerElement : XInputElement
 		BrataRel panel = this.HostControl as BrataRel;
 		// Focus input is not set again while the panel is still processing a lost focus.
 		if ( panel == null || !panel.IsLostFocusPending )
-			InputComponent.SetFocusInput();
+			InputComponent.RaiseGotFocus();
 		_updownTextBox.TextBox.Focus();
 	}
 
 	public override void OnLostFocus( EventArgs e )
 	{
 		this.RaiseLostFocus( e );
-		InputComponent.RemoveFocusInput();
+		InputComponent.RaiseLostFocus();
 	}
 
 	internal override bool TryHandleMouseDown( MouseEventArgs e )
@@ -634,13 +634,13 @@ internal class TimePickerElement : XInputElement
 		_time = _info.ToDateTime();
 		_info.isPendingCommit = false;
 		this.ModifyText( DateTimeTextChangeMode.TextUpdated );
-		InputComponent.OnValueCommitted();
+		InputComponent.RaiseChangeCommitted();
 	}
 
 	private void RestoreLastValue()
 	{
 		this.UpdateFields();
-		InputComponent.OnValueReverted();
+		InputComponent.RaiseChangeCanceled();
 		_updownTextBox.ApplyInitialSelection();
 	}
 
@@ -1017,7 +1017,7 @@ internal class TimePickerElement : XInputElement
 		// On cancel, neither the commit nor OnValidated happens.
 		this.Validated = true;
 		CancelEventArgs args = new CancelEventArgs( false );
-		InputComponent.OnValidating( args );
+		InputComponent.RaiseValidating( args );
 		if ( args.Cancel )
 		{
 			this.Validated = false;
@@ -1028,7 +1028,7 @@ internal class TimePickerElement : XInputElement
 			this.CommitTextToValue();
 			_updownTextBox.ApplyInitialSelection();
 		}
-		InputComponent.OnValidated( EventArgs.Empty );
+		InputComponent.RaiseValidated( EventArgs.Empty );
 	}
 
 	private void OnSpinUp( object sender, EventArgs e )
@@ -1043,12 +1043,12 @@ internal class TimePickerElement : XInputElement
 
 	private void OnTextFieldClick( object sender, EventArgs e )
 	{
-		InputComponent.SetClickInput( true );
+		InputComponent.RaiseClick( true );
 	}
 
 	private void OnTextFieldDoubleClick( object sender, EventArgs e )
 	{
-		InputComponent.SetDoubleClickInput( true );
+		InputComponent.RaiseDoubleClick( true );
 	}
 
 	private void OnTextFieldTextChanged( object sender, EventArgs e )
@@ -1105,7 +1105,7 @@ internal class TimePickerElement : XInputElement
 
 	private void OnTextFieldKeyDown( object sender, KeyEventArgs e )
 	{
-		InputComponent.OnKeyDown( e );
+		InputComponent.RaiseKeyDown( e );
 		if ( !e.Handled )
 		{
 			Keys key = e.KeyData;
@@ -1217,7 +1217,7 @@ internal class TimePickerElement : XInputElement
 
 	private void OnTextFieldKeyPress( object sender, KeyPressEventArgs e )
 	{
-		InputComponent.OnKeyPress( e );
+		InputComponent.RaiseKeyPress( e );
 		if ( !e.Handled )
 		{
 			int keyChar = e.KeyChar;
@@ -1291,7 +1291,7 @@ internal class TimePickerElement : XInputElement
 
 	private void OnTextFieldKeyUp( object sender, KeyEventArgs e )
 	{
-		InputComponent.OnKeyUp( e );
+		InputComponent.RaiseKeyUp( e );
 	}
 
 	private void OnTextFieldGotFocus( object sender, EventArgs e )

@@ -378,7 +378,7 @@ internal class TrackBarElement : XInputElement
 		return false;
 	}
 
-	internal override void ax(InputPanelStyles theme)
+	internal override void ApplyStyles(InputPanelStyles theme)
 	{
 		// The base component size is applied before the child sizes are set.
 		base.ApplyComponentSize();
@@ -425,7 +425,7 @@ internal class TrackBarElement : XInputElement
 		this.thumb.Size = sliderSize;
 	}
 
-	internal override void ay(StyleHost.StyleSet theme)
+	internal override void ApplyStyles(StyleHost.StyleSet theme)
 	{
 		base.ApplyComponentSize();
 

@@ -10,7 +10,7 @@ using C1.Win.BrataRel;
 class ApplyHtmlLabelElement :
   XInputElement
 {
-  HtmlElement _outerTextElement;
+  C1.Framework.Html.HtmlElement _outerTextElement;
   private RowPanel _layoutPanel;
 
   internal ApplyHtmlLabelElement(InputHtmlLabel inputComponent)
@@ -189,7 +189,7 @@ class ApplyHtmlLabelElement :
     }
   }
 
-  internal override void ApplyCoreStyles(StyleHost.StyleSet cache)
+  internal override void ApplyStyles(StyleHost.StyleSet cache)
   {
     ApplyComponentSize();
     RefreshAutoWidth();
@@ -448,7 +448,7 @@ class ImageInputElement :
     _imageElement.Style = style;
   }
 
-  internal override void ApplyCoreStyles(StyleHost.StyleSet cache)
+  internal override void ApplyStyles(StyleHost.StyleSet cache)
   {
     ApplyComponentSize();
 
@@ -712,7 +712,7 @@ class LabelInputElement :
     _outerTextElement.Style = style;
   }
 
-  internal override void ApplyCoreStyles(StyleHost.StyleSet cache)
+  internal override void ApplyStyles(StyleHost.StyleSet cache)
   {
     ApplyComponentSize();
 

@@ -243,12 +243,17 @@ namespace C1.Framework
         {
             Control host = HostControl;
             if (_control == null || host == null) return;
-            if (_control.Parent != host) _control.Parent = host;
+            Control top = HostPanel ?? _control;
+            if (top.Parent != host) top.Parent = host;
+            if (top != _control && _control.Parent != top) { _control.Parent = top; _control.Dock = DockStyle.Fill; }
             Rectangle r = ScreenBounds;
             r = Style.Deflate(new Rectangle(r.Location, r.Size));
-            _control.Bounds = r;
-            _control.Visible = IsVisible;
+            top.Bounds = r;
+            top.Visible = IsVisible;
         }
+
+        /// <summary>The control placed in the host: the hosted control itself, or a panel that holds it.</summary>
+        protected virtual Control HostPanel => _control;
 
         protected internal override void AlignChildren(Graphics g)
         {
@@ -313,6 +318,34 @@ namespace C1.Framework
             Style s = RenderStyle;
             Size m = Measure(s, g, "0", -1);
             return new Size(Math.Max(m.Width, 1), m.Height);
+        }
+    }
+}
+
+namespace C1.Framework
+{
+    /// <summary>Stand-in: a bar that fills the part of its content box that Value takes between Minimum and Maximum.</summary>
+    public class ProgressBarElement : Element
+    {
+        private int _min, _max = 100, _value;
+        private Style _progressStyle;
+
+        public int Minimum { get => _min; set { _min = value; SetDirty(); } }
+        public int Maximum { get => _max; set { _max = value; SetDirty(); } }
+        public int Value { get => _value; set { _value = value; SetDirty(); } }
+
+        /// <summary>The style the filled part is painted with.</summary>
+        public Style ProgressStyle { get => _progressStyle; set { _progressStyle = value; SetDirty(); } }
+
+        public override void Render(Graphics g, Rectangle bounds)
+        {
+            base.Render(g, bounds);
+            Rectangle r = Style.Deflate(bounds);
+            int range = _max - _min;
+            if (range <= 0 || r.Width <= 0) return;
+            r.Width = (int)((long)r.Width * Math.Max(0, Math.Min(range, _value - _min)) / range);
+            Color c = _progressStyle?.BackBrushProvider?.GetBrushColor() ?? SystemColors.Highlight;
+            using (var b = new SolidBrush(c)) g.FillRectangle(b, r);
         }
     }
 }

@@ -542,7 +542,7 @@ namespace C1.Win.BrataRel
 			return false;
 		}
 
-		internal override void ApplyStyle(InputPanelStyles a)
+		internal override void ApplyStyles(InputPanelStyles a)
 		{
 			// Coming from paint mode, the CheckImageElement is replaced with a plain Element,
 			// because in this mode the look comes from the "CheckImage" style in UpdateStyle.
@@ -611,7 +611,7 @@ namespace C1.Win.BrataRel
 			textElement.Style = en.ApplyFontOverrides(a[C1.Win.BrataRel.XCoreStyles.NormalText], false);
 		}
 
-		internal override void ApplyCoreStyle(StyleHost.StyleSet a)
+		internal override void ApplyStyles(StyleHost.StyleSet a)
 		{
 			if (this.IsClickPending)
 			{

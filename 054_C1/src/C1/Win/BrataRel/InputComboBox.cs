@@ -587,13 +587,13 @@ namespace C1.Win.BrataRel
 			}
 		}
 
-		internal override void HandleDataSourceReplaced(object oldObject, object newObject)
+		internal override void RebindDataSource(object oldObject, object newObject)
 		{
 			// If the replaced object is our own source, rebind to the object that replaces it
 			// before the base class handles the swap.
 			if ( boundDataSource == newObject )
 				DataSource = oldObject;
-			base.HandleDataSourceReplaced (oldObject, newObject);
+			base.RebindDataSource(oldObject, newObject);
 		}
 
 		internal override Binding GetTextBinding(ControlBindingsCollection bindings)

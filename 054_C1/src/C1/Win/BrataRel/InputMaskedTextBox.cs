@@ -615,7 +615,7 @@ namespace C1.Win.BrataRel
 		[EditorBrowsable(EditorBrowsableState.Never)]
         public override InputComponent.NewItemType GetItemType()
         {
-            return InputComponent.NewItemType.InputMaskedTextBox;
+            return NewItemType.InputMaskedTextBox;
         }
 
         #region Override

@@ -12,7 +12,7 @@ namespace C1.Win.BrataRel {
 	using System.Windows.Forms.Design;
 	using C1.Win.BrataRel.Localization;
 	using C1.Framework;
-	using EditDesigner = System.ComponentModel.Design.ComponentEditor;
+	using EditDesigner = System.ComponentModel.ComponentEditor;
 
 	/// <summary>
 	/// Represents a <see cref="BrataRel"/> menu.
@@ -75,7 +75,7 @@ namespace C1.Win.BrataRel {
 		/// These are the types a designer may add to a menu, and their order matters:
 		/// GetDefaultNewTypeIndex returns 1, which is InputButton.
 		/// </summary>
-		internal override NewItemType[] CollectNewItemTypes() {
+		internal override NewItemType[] GetNewItemTypes() {
 			return new NewItemType[] {
 				NewItemType.InputGroupHeader,
 				NewItemType.InputButton,

@@ -435,7 +435,7 @@ namespace C1.Win.BrataRel
 			return false;
 		}
 
-		internal override void ApplyStyle(InputPanelStyles a)
+		internal override void ApplyStyles(InputPanelStyles a)
 		{
 			// IsClickPending marks InputPanelStyles mode; it is set once on entry and cleared by
 			// ApplyStyleSheet, which also disables hot tracking.
@@ -485,7 +485,7 @@ namespace C1.Win.BrataRel
 			ImageElement.ApplyCoreStyle(a);
 		}
 
-		internal override void ApplyStyleSheet(StyleHost.StyleSet a)
+		internal override void ApplyStyles(StyleHost.StyleSet a)
 		{
 			IsClickPending = false;
 			ApplyComponentSize();

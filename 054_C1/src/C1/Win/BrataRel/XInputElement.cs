@@ -376,6 +376,22 @@ namespace C1.Win.BrataRel
         {
         }
 
+        /// <summary>Takes the panel's styles for this element; the kinds of element override it.</summary>
+        internal virtual void ApplyStyles(InputPanelStyles styles)
+        {
+        }
+
+        /// <summary>Takes a style set of the panel's style host for this element.</summary>
+        internal virtual void ApplyStyles(StyleHost.StyleSet styles)
+        {
+        }
+
+        /// <summary>The control that the element hosts, if any.</summary>
+        protected virtual Control HostedControl
+        {
+            get { return null; }
+        }
+
         string IToolTipElement.ToolTipText
         {
             get

@@ -543,7 +543,7 @@ namespace C1.Win.BrataRel
 			// Every item must be an InputComponent, otherwise the cast throws.
 			foreach (object obj in this.parent.Items)
 			{
-				((InputComponent)obj).XInputElement.ApplyListStyle(styles);
+				((InputComponent)obj).XInputElement.ApplyStyles(styles);
 			}
 		}
 
@@ -624,7 +624,7 @@ namespace C1.Win.BrataRel
 
 			foreach (object obj in this.parent.Items)
 			{
-				((InputComponent)obj).XInputElement.ApplyComboBoxStyle(styles);
+				((InputComponent)obj).XInputElement.ApplyStyles(styles);
 			}
 		}
 
