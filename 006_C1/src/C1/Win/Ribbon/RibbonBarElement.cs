@@ -4,8 +4,8 @@ using C1.Framework;
 namespace C1.Win.Ribbon
 {
     /// <summary>
-    /// The ribbon's element tree: the row of tab headers above the groups of the selected tab.
-    /// It holds the tabs and the selection, so the ribbon control only hosts it.
+    /// The ribbon's element tree: the quick access toolbar, the row of tab headers and the groups
+    /// of the selected tab. It holds the tabs and the selection, so the ribbon control only hosts it.
     /// </summary>
     internal class RibbonBarElement : ColumnPanel
     {
