@@ -18,6 +18,26 @@ namespace C1.Chart
 		{
 			return new _Point(X, Y);
 		}
+
+		public static bool operator ==(_Point a, _Point b)
+		{
+			return a.X == b.X && a.Y == b.Y;
+		}
+
+		public static bool operator !=(_Point a, _Point b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is _Point && (_Point)obj == this;
+		}
+
+		public override int GetHashCode()
+		{
+			return X.GetHashCode() ^ Y.GetHashCode();
+		}
 	}
 
 	/// <summary>A size of the chart's drawing surface, in double units.</summary>
@@ -81,6 +101,11 @@ namespace C1.Chart
 		}
 
 		/// <summary>The overlap of two rectangles, or Empty when they do not overlap.</summary>
+		public _Point Center
+		{
+			get { return new _Point(X + 0.5 * Width, Y + 0.5 * Height); }
+		}
+
 		/// <summary>
 		/// Whether this rectangle and the other one overlap (touching edges don't count).
 		/// </summary>
