@@ -1,3 +1,4 @@
+// Stand-in (C1.Win.Util): the screen resolution that the ribbon's DPI metrics start from.
 using System.Drawing;
 
 namespace C1.Win.Util

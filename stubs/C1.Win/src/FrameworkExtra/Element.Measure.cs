@@ -1,9 +1,9 @@
+// Stand-in (C1.Framework element engine): the instance form of the text measure that the
+// ribbon's helpers call.
 using System.Drawing;
 
 namespace C1.Framework
 {
-    // Stand-in (C1.Framework element engine): the instance form of the text measure that the
-    // ribbon's helpers call.
     public partial class Element
     {
         /// <summary>The size of a text drawn in a style on one line (no wrapping).</summary>
