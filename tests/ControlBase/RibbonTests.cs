@@ -30,9 +30,13 @@ namespace Tests.ControlBase
             public RibbonTabCollection Tabs => (RibbonTabCollection)Bar.GetType().GetProperty("Tabs", Inner).GetValue(Bar);
             public RibbonTab SelectedTab => (RibbonTab)Bar.GetType().GetProperty("SelectedTab", Inner).GetValue(Bar);
 
-            public void ClickOn(RibbonItem item)
+            public RibbonQat Qat => (RibbonQat)Bar.GetType().GetProperty("Qat", Inner).GetValue(Bar);
+
+            public void ClickOn(RibbonItem item) => ClickOn(View(item));
+
+            public void ClickOn(Element element)
             {
-                Rectangle r = GetBounds(View(item));
+                Rectangle r = GetBounds(element);
                 var e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
                 OnMouseMove(e);
                 OnMouseDown(e);
@@ -49,10 +53,10 @@ namespace Tests.ControlBase
             var view = new RibbonTab { Text = "View" };
             var clipboard = new RibbonGroup { Text = "Clipboard" };
             var font = new RibbonGroup { Text = "Font" };
-            var zoom = new RibbonButton("Zoom");
-            clipboard.Items.Add(new RibbonButton("Cut"));
-            clipboard.Items.Add(new RibbonButton("Copy"));
-            font.Items.Add(new RibbonButton("Bold"));
+            var zoom = new RibbonButton { Text = "Zoom" };
+            clipboard.Items.Add(new RibbonButton { Text = "Cut" });
+            clipboard.Items.Add(new RibbonButton { Text = "Copy" });
+            font.Items.Add(new RibbonButton { Text = "Bold" });
             home.Groups.Add(clipboard);
             home.Groups.Add(font);
             var zoomGroup = new RibbonGroup { Text = "Zoom" };
@@ -106,12 +110,53 @@ namespace Tests.ControlBase
             }
         }
 
-        // Without a licence key the ribbon is not built: its constructor throws before any tab
-        // strip exists (here from the licence message, whose resource table 006 does not hold).
+        // An item linked into the quick access toolbar stays in its group; the toolbar shows above
+        // the tabs (or below the groups), a click on the link clicks the item, and the link
+        // follows the item's state.
+        [Fact]
+        public void QuickAccessToolbarLinksClickTheirItems()
+        {
+            var (host, home, view, clipboard, font, zoom) = Build();
+            using (host)
+            {
+                RibbonItem cut = clipboard.Items[0];
+                int clicks = 0;
+                cut.Click += (o, e) => clicks++;
+                host.Qat.Items.Add(cut);
+                host.PerformElementLayout();
+                Element link = View(host.Qat).Children[0];
+                Assert.Same(clipboard, ((IRibbonItem)cut).Owner);
+                Assert.True(host.GetBounds(link).Bottom <= host.GetBounds(View(home)).Top);
+                host.ClickOn(link);
+                Assert.Equal(1, clicks);
+                cut.Enabled = false;
+                Assert.False(link.Enabled);
+                host.Qat.BelowRibbon = true;
+                Assert.True(host.GetBounds(View(host.Qat)).Top >= host.GetBounds(View(clipboard)).Bottom);
+            }
+        }
+
+        // Without a licence key the ribbon is not built: the licence manager shows its message
+        // (dismissed here as a user would) and the constructor throws.
         [Fact]
         public void RibbonIsNotBuiltWithoutALicence()
         {
-            Assert.ThrowsAny<Exception>(() => new MellaRa());
+            string shown = null;
+            using (var dismiss = new Timer { Interval = 100 })
+            {
+                dismiss.Tick += (o, e) =>
+                {
+                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                        if (f.Modal)
+                        {
+                            shown = f.GetType().Name;
+                            f.Close();
+                        }
+                };
+                dismiss.Start();
+                Assert.Throws<System.ComponentModel.LicenseException>(() => new MellaRa());
+            }
+            Assert.StartsWith("LicenseDialog", shown);
         }
     }
 }

@@ -12,15 +12,10 @@ namespace C1.Win.Ribbon
     /// </summary>
     [ToolboxItem(true)]
     [LicenseProvider(typeof(LicenseProvider))]
-    public class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize
+    public class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
     {
         private readonly RibbonBarElement _bar;
         private int _initializing;
-
-        /// <summary>
-        /// Occurs when another tab is selected.
-        /// </summary>
-        public event EventHandler SelectedTabChanged;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="MellaRa"/> class.
@@ -46,31 +41,22 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
+        /// Gets the quick access toolbar.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonQat Qat
+        {
+            get { return _bar.Qat; }
+        }
+
+        /// <summary>
         /// Gets or sets the tab whose groups are shown.
         /// </summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public RibbonTab SelectedTab
         {
             get { return _bar.SelectedTab; }
-            set
-            {
-                RibbonTab old = _bar.SelectedTab;
-                _bar.SelectedTab = value;
-                if (old != _bar.SelectedTab && SelectedTabChanged != null)
-                {
-                    SelectedTabChanged(this, EventArgs.Empty);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the index of the selected tab (-1 when none is).
-        /// </summary>
-        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public int SelectedIndex
-        {
-            get { return _bar.SelectedTab == null ? -1 : Tabs.IndexOf(_bar.SelectedTab); }
-            set { SelectedTab = value >= 0 && value < Tabs.Count ? Tabs[value] : null; }
+            set { _bar.SelectedTab = value; }
         }
 
         /// <summary>
@@ -122,5 +108,15 @@ namespace C1.Win.Ribbon
         }
 
         Control IRibbonControl.PreviousFocus { get; set; }
+
+        int ISupportDpi.LogicalToDeviceUnits(int value)
+        {
+            return DpiScale.ToDevice(value, C1.Win.Util.DpiHelper.SystemDpi);
+        }
+
+        void ISupportDpi.ScaleBitmapLogicalToDevice(ref System.Drawing.Bitmap logicalBitmap)
+        {
+            DpiScale.ScaleBitmap(ref logicalBitmap, C1.Win.Util.DpiHelper.SystemDpi);
+        }
     }
 }

@@ -6,6 +6,7 @@ namespace C1.Win.Ribbon
     /// <summary>
     /// A tab of the ribbon: a header in the tab row that shows the tab's groups when clicked.
     /// </summary>
+    [Designer(typeof(Design.RibbonTabDesigner))]
     public class RibbonTab : RibbonItem
     {
         private readonly RibbonGroupCollection _groups;
@@ -29,10 +30,9 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// Gets whether the tab is the ribbon's selected tab.
+        /// Whether the tab is the ribbon's selected tab.
         /// </summary>
-        [Browsable(false)]
-        public bool Selected
+        internal bool Selected
         {
             get { return _bar != null && _bar.SelectedTab == this; }
         }
