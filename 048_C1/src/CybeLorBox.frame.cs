@@ -7,7 +7,6 @@ using System.Security.Permissions;
 using C1.Win.CybeLor.Util;
 
 using C1.Framework;
-using C1.Util.Localization;
 using C1.Util.Win;
 using C1.Win.CybeLor;
 using C1.Win.CybeLor.Design;

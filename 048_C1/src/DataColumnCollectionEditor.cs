@@ -10,7 +10,7 @@ using C1.Win.CybeLor;
 internal class DataColumnCollectionEditor : CollectionEditor
 {
     protected PropertyGrid propertyBrowser;
-    private ListBase.Frame frame;
+    private C1.Win.CybeLor.ListBase.Frame frame;
     private bool ignore = false;
 
     public DataColumnCollectionEditor(Type type) : base (type)
@@ -81,7 +81,7 @@ internal class DataColumnCollectionEditor : CollectionEditor
         C1DataColumn column = inst as C1DataColumn;
         // The frame is read first, so the column is still removed from the frame's columns if the
         // base call fails.
-        ListBase.Frame frame = column.frame;
+        C1.Win.CybeLor.ListBase.Frame frame = column.frame;
 
         try
         {

@@ -53,7 +53,7 @@ internal class ListPrinter
 
     private StringFormat measureFormat;
 
-    private C1.Win.CybeLor.C1PrintProgress progress;
+    private C1.Win.GaldaTia.C1PrintProgress progress;
 
     private Graphics screenGraphics;
 
@@ -268,7 +268,7 @@ internal class ListPrinter
     /// and cleared first. If the progress dialog's cancel is clicked, PrintCancelException
     /// propagates out of this method.
     /// </summary>
-    public C1PrintDocument BuildDocument(C1.Win.CybeLor.C1PrintProgress printProgress, int maxColumns = int.MaxValue, int maxRows = int.MaxValue)
+    public C1PrintDocument BuildDocument(C1.Win.GaldaTia.C1PrintProgress printProgress, int maxColumns = int.MaxValue, int maxRows = int.MaxValue)
     {
         progress = printProgress;
         Initialize();
@@ -1394,7 +1394,7 @@ internal class ListPrinter
     {
         if (PrintSettings.OwnerDrawPageHeader)
         {
-            C1.Win.CybeLor.C1OwnerDrawPrint ownerDrawPrint = new C1.Win.CybeLor.C1OwnerDrawPrint(document);
+            C1.Win.GaldaTia.C1OwnerDrawPrint ownerDrawPrint = new C1.Win.GaldaTia.C1OwnerDrawPrint(document);
             ownerDrawPrint.a((float)((double)PrintSettings.PageHeaderHeight / 100.0));
             ownerDrawPrint.b();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
@@ -1470,7 +1470,7 @@ internal class ListPrinter
     {
         if (PrintSettings.OwnerDrawPageFooter)
         {
-            C1.Win.CybeLor.C1OwnerDrawPrint ownerDrawPrint = new C1.Win.CybeLor.C1OwnerDrawPrint(document);
+            C1.Win.GaldaTia.C1OwnerDrawPrint ownerDrawPrint = new C1.Win.GaldaTia.C1OwnerDrawPrint(document);
             ownerDrawPrint.a((float)((double)PrintSettings.PageFooterHeight / 100.0));
             ownerDrawPrint.b();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);

@@ -1004,7 +1004,7 @@ internal class MultiLineColumnSplit : Split
 	/// Provider for the property _grid.Cols.
 	/// </summary>
 	[System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
-	[C1.Win.CybeLor.Util.Xml.Serialization.CollectionElementType(typeof(C1.Win.CybeLor.C1DisplayColumn))]
+	[C1.Win.GaldaTia.Util.Xml.Serialization.CollectionElementType(typeof(C1.Win.CybeLor.C1DisplayColumn))]
 	internal override C1.Win.CybeLor.C1DisplayColumnCollection internalCols
 	{
 		get

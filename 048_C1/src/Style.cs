@@ -3,7 +3,8 @@ using System.Collections;
 using System.Drawing;
 
 using Win = System.Windows.Forms;
-using C1.Win.CybeLor.Styles;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
+using C1.Win.CybeLor;
 
 #region Support Types
 
@@ -26,6 +27,12 @@ internal class StyleEventArgs : EventArgs
 		this.Style = style;
 	}
 }
+
+/// <summary>Handles a change of one attribute of a list style.</summary>
+internal delegate void StyleChangedHandler(object sender, AttributeFlagsEventArgs e);
+
+/// <summary>Handles a change of a style in a style table.</summary>
+internal delegate void StyleChangedHandler2(object sender, StyleEventArgs e);
 #endregion 
 
 #region StyleEntry

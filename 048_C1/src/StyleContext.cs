@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Globalization;
 using C1.Win.CybeLor;
-using C1.Win.CybeLor.Styles;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
 using C1.Win.CybeLor.Localization;
 
 #endregion

@@ -29,7 +29,7 @@ internal class ToolTipWindow : BufferedControl
 		if (appearance != null)
 		{
 			drawAppearance = appearance.Clone();
-			drawAppearance.SetAttribute(C1.Win.CybeLor.Styles.AttributeFlags.ForegroundImage, null);
+			drawAppearance.SetAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.ForegroundImage, null);
 		}
 
 

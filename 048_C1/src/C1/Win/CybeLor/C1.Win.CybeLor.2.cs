@@ -18,8 +18,8 @@ using System.Runtime.Versioning;
 using System.Runtime.InteropServices.ComTypes;
 using System.Security;
 using C1.Win.CybeLor.Localization;
-using AttributeFlags = C1.Win.CybeLor.Styles.AttributeFlags;
-using DrawCellFlags = C1.Win.CybeLor.Styles.DrawCellFlags;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
+using DrawCellFlags = C1.Win.GaldaTia.Styles.DrawCellFlags;
 
 namespace C1.Win.CybeLor
 {
@@ -1303,7 +1303,7 @@ namespace C1.Win.CybeLor
             }
             set
             {
-                Attributes.SetAttribute(AttributeFlags.AlignImage, (C1.Win.CybeLor.Styles.AlignImageEnum)value);
+                Attributes.SetAttribute(AttributeFlags.AlignImage, (C1.Win.GaldaTia.Styles.AlignImageEnum)value);
                 NotifyAttrChange(AttributeFlags.AlignImage);
             }
         }

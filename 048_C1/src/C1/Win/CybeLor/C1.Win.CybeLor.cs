@@ -497,9 +497,9 @@ namespace C1.Win.CybeLor {
             Caption = "CybeLor .Net";
         }
 
-        internal override void InitDocumentStructure()
+        internal override void InitializeLayout()
         {
-            base.InitDocumentStructure();
+            base.InitializeLayout();
             // Places the current split at the first column and row so a reloaded structure shows
             // from the top-left.
             MyView.MyCurSplit.IfLeftCol = FirstCol;
@@ -508,7 +508,7 @@ namespace C1.Win.CybeLor {
             Invalidate();
         }
 
-        internal override ListBase.View CreateNewView()
+        internal override ListBase.View GetActiveView()
         {
             return new ListBoxView((ListBase.Frame)this) { Host = this };
         }
@@ -517,7 +517,7 @@ namespace C1.Win.CybeLor {
         /// Builds a view of the same kind as newViewOwner; any other view type gives null, and
         /// callers must check for that.
         /// </summary>
-        internal override ListBase.View CreateNewView(ListBase.View newViewOwner)
+        internal override ListBase.View GetActiveView(ListBase.View newViewOwner)
         {
             C1.Win.CybeLor.ListBase.View newView = null;
 
@@ -582,7 +582,7 @@ namespace C1.Win.CybeLor {
             ColumnFooters = false;
             ColumnHeaders = true;
 
-            C1.Win.CybeLor.Util.Xml.Serialization.Serializer serializer = new C1.Win.CybeLor.Util.Xml.Serialization.Serializer();
+            C1.Win.GaldaTia.Util.Xml.Serialization.Serializer serializer = new C1.Win.GaldaTia.Util.Xml.Serialization.Serializer();
             //deserialize	
             System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(stream);
             // A null resolver keeps the layout XML from loading external entities or DTDs.
@@ -595,7 +595,7 @@ namespace C1.Win.CybeLor {
 
             // The document structure is rebuilt only after deserializing ends, so the new splits
             // and columns are laid out from the loaded values.
-            InitDocumentStructure();
+            InitializeLayout();
             loadedlay = true;
 
             _updateFirstCol(0, null, null);
@@ -645,7 +645,7 @@ namespace C1.Win.CybeLor {
         {
             _layoutSaving = true;
 
-            C1.Win.CybeLor.Util.Xml.Serialization.Serializer serializer = new C1.Win.CybeLor.Util.Xml.Serialization.Serializer();
+            C1.Win.GaldaTia.Util.Xml.Serialization.Serializer serializer = new C1.Win.GaldaTia.Util.Xml.Serialization.Serializer();
             serializer.Formatting = System.Xml.Formatting.Indented;
             serializer.SerializeDefaultValues = defaultValues;
             System.Xml.XmlTextWriter xr = null;
@@ -813,7 +813,7 @@ namespace C1.Win.CybeLor {
                 for (int j = 0; j < MySplits.SplitCols; j++)
                 {
                     ListBase.View _oldView = this.MySplits[i, j];
-                    ListBase.View _newView = this.CreateNewView(_oldView);
+                    ListBase.View _newView = this.GetActiveView(_oldView);
 
                     _oldView.Dispose(true);
                     this.MySplits[i, j] = (Split)_newView;

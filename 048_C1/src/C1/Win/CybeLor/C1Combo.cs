@@ -2819,7 +2819,7 @@ namespace C1.Win.CybeLor
 		/// <remarks>
 		/// <para>Note that in order for tags to work, you should explicitly set <see cref="DataMode"/> to <see cref="DataModeEnum.AddItem"/>.</para>
 		/// </remarks>
-		[Browsable(false), EditorBrowsable(EditorBrowsableState.Never), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), C1.Win.CybeLor.Util.Xml.Serialization.CollectionElementType(typeof(Image))]
+		[Browsable(false), EditorBrowsable(EditorBrowsableState.Never), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), C1.Win.GaldaTia.Util.Xml.Serialization.CollectionElementType(typeof(Image))]
 		public new C1PropImagesCollection Images
 		{
 			get
@@ -5119,7 +5119,7 @@ namespace C1.Win.CybeLor
                         }
 
                         OwnerDrawCellEventArgs args = new OwnerDrawCellEventArgs(g, bounds, this.Split, Row, Col, EditorControl.Text, style);
-                        args.DrawCellFlags = C1.Win.CybeLor.Styles.DrawCellFlags.All;
+                        args.DrawCellFlags = C1.Win.GaldaTia.Styles.DrawCellFlags.All;
                         _dropDownList_OwnerDrawCell(this, args);
                         handled = args.Handled;
                     }

@@ -6,7 +6,7 @@ using System.ComponentModel.Design;
 using System.Drawing.Design;
 using C1.Win.CybeLor.Localization;
 using System.Xml.Serialization;
-using C1.Win.CybeLor.Util.Xml.Serialization;
+using C1.Win.GaldaTia.Util.Xml.Serialization;
 
 namespace C1.Win.CybeLor
 {

@@ -7,6 +7,7 @@ using System.Globalization;
 using C1.Win.CybeLor.Util;
 using C1.Win.CybeLor.Localization;
 using System.Windows.Forms;
+using CellConditionKind = C1.Win.CybeLor.CellConditionKind;
 
 namespace C1.Win.CybeLor
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using C1.Win.CybeLor.Localization;
-using C1.Win.CybeLor.Styles;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
 
 namespace C1.Win.CybeLor
 {

@@ -38,12 +38,12 @@ namespace C1.Win.CybeLor
 			this._combolist = true;
 		}
 
-		internal override bool IsDesignTime()
+		internal override bool IsDesignTimeLayout()
 		{
 			if (_combo != null)
 				return _combo.InDesignMode;
 			
-			return base.IsDesignTime ();
+			return base.IsDesignTimeLayout();
 		}
 		
 		internal override System.Windows.Forms.Control OwnerControl

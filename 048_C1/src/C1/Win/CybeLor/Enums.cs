@@ -313,3 +313,49 @@ namespace C1.Win.CybeLor
 		All = Background | Border | Content,
 	}
 }
+
+namespace C1.Win.CybeLor
+{
+	/// <summary>How a drag of list items starts.</summary>
+	public enum DragModeEnum
+	{
+		Manual,
+		Automatic,
+	}
+
+	/// <summary>How the list accepts items dropped on it.</summary>
+	public enum DropModeEnum
+	{
+		None,
+		Manual,
+		Automatic,
+	}
+
+	/// <summary>Kind of combo: a text box with a drop-down, a text box with the list always shown, or a drop-down that only picks.</summary>
+	public enum ComboStyleEnum
+	{
+		DropdownCombo,
+		SimpleCombo,
+		DropdownList,
+	}
+
+	/// <summary>Where the drop-down opens relative to the combo.</summary>
+	public enum DropdownPositionEnum
+	{
+		DefaultPosition,
+		LeftDown,
+		LeftUp,
+		RightDown,
+		RightUp,
+	}
+
+	/// <summary>How many items the user can select.</summary>
+	public enum SelectionModeEnum
+	{
+		None,
+		One,
+		MultiSimple,
+		MultiExtended,
+		CheckBox,
+	}
+}

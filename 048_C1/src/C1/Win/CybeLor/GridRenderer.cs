@@ -110,7 +110,7 @@ namespace C1.Win.CybeLor
 					g.FillRectangle(b, r);
 					// The Background flag is set only when a brush was actually painted, so a null
 					// brush leaves the cell for other painting.
-					e.DrawCellFlags |= C1.Win.CybeLor.Styles.DrawCellFlags.Background;
+					e.DrawCellFlags |= C1.Win.GaldaTia.Styles.DrawCellFlags.Background;
 				}
 			}
 
@@ -162,7 +162,7 @@ namespace C1.Win.CybeLor
 						g.DrawLine(border, r.X, r.Y, r.Right, r.Y);
 					}
 
-					e.DrawCellFlags |= C1.Win.CybeLor.Styles.DrawCellFlags.Border;
+					e.DrawCellFlags |= C1.Win.GaldaTia.Styles.DrawCellFlags.Border;
 				}
 			}
 		}

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.ComponentModel;
-using C1.Win.CybeLor.Util.Xml.Serialization;
+using C1.Win.GaldaTia.Util.Xml.Serialization;
 using System.Xml.Serialization;
 
 namespace C1.Win.CybeLor

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using C1.Win.CybeLor;
 using C1.Util;
-using C1.Util.Win.Design;
+using DropDownFormClassNameEditor = C1.Win.GaldaTia.DropDownFormClassNameEditor;
 
 namespace C1.Win.CybeLor
 {

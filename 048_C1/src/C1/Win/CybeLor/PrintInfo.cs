@@ -10,6 +10,9 @@ namespace C1.Win.CybeLor {
 	using C1.TalreNex;
     using C1.Util;
     using C1.Win.CybeLor.ListBase;
+    using C1PrintProgress = C1.Win.GaldaTia.C1PrintProgress;
+    using PrintOptionsForm = C1.Win.GaldaTia.PrintOptionsForm;
+    using GaldaTiaPrintOptionsFormDropDownEditor = C1.Win.GaldaTia.GaldaTiaPrintOptionsFormDropDownEditor;
     using C1.Win.CybeLor.Localization;
 
     /// <summary>

@@ -5,7 +5,8 @@ using System.Drawing.Design;
 
 using C1.Win.CybeLor;
 using C1.Win.CybeLor.Localization;
-using C1.Win.CybeLor.Styles;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
+using C1OwnerDrawPrint = C1.Win.GaldaTia.C1OwnerDrawPrint;
 
 namespace C1.Win.CybeLor
 {

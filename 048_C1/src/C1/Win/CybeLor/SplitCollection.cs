@@ -5,7 +5,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using Microsoft.Win32;
-using C1.Win.CybeLor.Util.Xml.Serialization;
+using C1.Win.GaldaTia.Util.Xml.Serialization;
 
 namespace C1.Win.CybeLor
 {

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Xml.Serialization;
 using C1.Win.CybeLor.Localization;
-using C1.Win.CybeLor.Util.Xml.Serialization;
+using C1.Win.GaldaTia.Util.Xml.Serialization;
 
 namespace C1.Win.CybeLor
 {

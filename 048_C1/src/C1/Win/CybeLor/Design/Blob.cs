@@ -9,8 +9,8 @@ using System.Globalization;
 using System.Drawing.Design;
 using System.Collections;
 
-using C1.Win.CybeLor.Util.Xml.Serialization;
-using C1.Win.CybeLor.Styles;
+using C1.Win.GaldaTia.Util.Xml.Serialization;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
 using C1.Win.CybeLor.ListBase;
 
 

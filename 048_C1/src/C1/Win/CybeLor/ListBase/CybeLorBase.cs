@@ -215,12 +215,12 @@ namespace C1.Win.CybeLor.ListBase
 			RefreshDesignState();
 		}
 
-		internal override View CreateView()
+		internal override View GetActiveView()
 		{
 			return new ListViewBase(this);
 		}
 
-		internal override View CreateView(View view)
+		internal override View GetActiveView(View view)
 		{
 			return new ListViewBase(view);
 		}
@@ -249,7 +249,7 @@ namespace C1.Win.CybeLor.ListBase
 			base.EnsureDefaultColumns();
 		}
 
-		internal override void SyncSelectedIndex(int row)
+		internal override void OnCurrentRowChanged(int row)
 		{
 			// Compared first so the SelectedIndex setter, and the events it raises, run only when
 			// the row actually differs.
@@ -257,7 +257,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				SelectedIndex = row;
 			}
-			base.SyncSelectedIndex (row);
+			base.OnCurrentRowChanged(row);
 		}
 
 		/// <summary>
@@ -2573,12 +2573,12 @@ namespace C1.Win.CybeLor.ListBase
 			return which;
 		}
 
-		internal override string GetFormattedCellText(int row, C1DataColumn c1dc)
+		internal override string GetCellString(int row, C1DataColumn c1dc)
 		{
 			// NumberFormat decides the text. "FormatText Event" hands the text to FormatText
 			// handlers and uses their Value. Any other non-empty format is applied to the raw data
 			// value, not to the base text.
-			string s = base.GetFormattedCellText(row, c1dc).ToString(CultureInfo.InvariantCulture);
+			string s = base.GetCellString(row, c1dc).ToString(CultureInfo.InvariantCulture);
 			string fmt = c1dc.NumberFormat;
 			if (fmt != null && fmt.Length > 0)
 			{
@@ -2607,7 +2607,7 @@ namespace C1.Win.CybeLor.ListBase
 			// colIndex counts display columns of the first split, which may be ordered differently
 			// from Columns.
 			C1DataColumn c1dc = this.Splits[0].DisplayColumns[colIndex].DataColumn;
-			return GetFormattedCellText(rowIndex, c1dc);
+			return GetCellString(rowIndex, c1dc);
 		}
 
 		internal string GetTranslatedItemText(int row, int col)

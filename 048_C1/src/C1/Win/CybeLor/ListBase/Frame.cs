@@ -10,7 +10,7 @@ using System.ComponentModel.Design;
 using System.Reflection;
 using C1.Win.CybeLor.Localization;
 using C1.Win.CybeLor.Design;
-using C1.Win.CybeLor.Styles;
+using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
 using C1.Win.CybeLor.Util;
 #endregion
 
@@ -116,6 +116,9 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal abstract View GetActiveView();
 		internal abstract View GetActiveView(View view);
+		internal virtual void EnsureDefaultColumns() { }
+		internal virtual void ApplyPendingSelection() { }
+		internal virtual void CheckBalance() { }
 		public abstract void SuspendBinding();
 		public abstract void ResumeBinding();
 
@@ -3815,7 +3818,7 @@ namespace C1.Win.CybeLor.ListBase
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		[C1.Win.CybeLor.Util.Xml.Serialization.CollectionElementType(typeof(System.Drawing.Image))]
+		[C1.Win.GaldaTia.Util.Xml.Serialization.CollectionElementType(typeof(System.Drawing.Image))]
 		[C1.Win.CybeLor.Design.Layout]
 		public C1PropImagesCollection Images
 		{

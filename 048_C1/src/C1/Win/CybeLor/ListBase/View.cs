@@ -857,8 +857,8 @@ namespace C1.Win.CybeLor.ListBase
 
 						// The renderer returns the parts it has already drawn. Only the remaining
 						// parts are drawn by the style.
-						C1.Win.CybeLor.Styles.DrawCellFlags df = Host.cn(g, rect, index, rownum, -1, "", a, ct);
-						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.CybeLor.Styles.DrawCellFlags.Border | C1.Win.CybeLor.Styles.DrawCellFlags.Content | C1.Win.CybeLor.Styles.DrawCellFlags.Background) & ~df);
+						C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.cn(g, rect, index, rownum, -1, "", a, ct);
+						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
 					}
 					else
 					{
@@ -922,7 +922,7 @@ namespace C1.Win.CybeLor.ListBase
 						{
 							int index = this.Host.aqy.IndexOf(this);
 							Host.cn(e.Graphics, r, index, -1, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
-							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.CybeLor.Styles.DrawCellFlags.Content);
+							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
 						}
 						else
 						{
@@ -943,7 +943,7 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						int index = this.Host.aqy.IndexOf(this);
 						Host.cn(e.Graphics, r, index, -2, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
-						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.CybeLor.Styles.DrawCellFlags.Content);
+						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
 					}
 					else
 					{
@@ -1201,8 +1201,8 @@ namespace C1.Win.CybeLor.ListBase
 					ct = GridRenderer.CellType.ColumnHeaderHot;
 				if (pressed)
 					ct = GridRenderer.CellType.ColumnHeaderSelected;
-				C1.Win.CybeLor.Styles.DrawCellFlags df = Host.cn(g, r, index, -1, col, dc.dataColumnSource.Caption, s, ct);
-				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.CybeLor.Styles.DrawCellFlags.Border | C1.Win.CybeLor.Styles.DrawCellFlags.Content | C1.Win.CybeLor.Styles.DrawCellFlags.Background) & ~df);
+				C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.cn(g, r, index, -1, col, dc.dataColumnSource.Caption, s, ct);
+				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
 				return;
 			}
 			s.DrawCellInBounds(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea);
@@ -1733,7 +1733,7 @@ namespace C1.Win.CybeLor.ListBase
 
 					if ( UseSystemFlat )
 					{
-						style.Attributes.g(C1.Win.CybeLor.Styles.AttributeFlags.Opaque, false);
+						style.Attributes.g(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
 						style.DrawText(g, r, val);
 						Rectangle rnew = style.GetContentRectangle(r);
 
@@ -1854,7 +1854,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			bool current = this.IsCurrentCell(row, col);
 			bool highlighted = this.IsHighlighted(row, col);
-			C1.Win.CybeLor.Styles.DrawCellFlags drawn = C1.Win.CybeLor.Styles.DrawCellFlags.None;
+			C1.Win.GaldaTia.Styles.DrawCellFlags drawn = C1.Win.GaldaTia.Styles.DrawCellFlags.None;
 
 			if (Host.Renderer != null)
 			{
@@ -1867,7 +1867,7 @@ namespace C1.Win.CybeLor.ListBase
 				drawn = Host.cn(g, rect, index, row, col, text, style, ct);
 			}
 
-			if ((drawn & C1.Win.CybeLor.Styles.DrawCellFlags.Border) == 0)
+			if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Border) == 0)
 				style.Borders.j(g, rect);
 
 			rect = style.GetContentRectangle(rect);
@@ -1878,9 +1878,9 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				// When the renderer drew the background, the text is drawn without filling the
 				// background.
-				if ((drawn & C1.Win.CybeLor.Styles.DrawCellFlags.Background) != 0)
-					style.data.g(C1.Win.CybeLor.Styles.AttributeFlags.Opaque, false);
-				if ((drawn & C1.Win.CybeLor.Styles.DrawCellFlags.Content) == 0)
+				if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Background) != 0)
+					style.data.g(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
+				if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Content) == 0)
 					style.DrawText(g, rect, text);
 			}
 		}
@@ -6664,7 +6664,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void OnBaseStyleChanged(object sender, global::AttributeFlagsEventArgs e)
 		{
-			if ( e.Flag == C1.Win.CybeLor.Styles.AttributeFlags.Font )
+			if ( e.Flag == C1.Win.GaldaTia.Styles.AttributeFlags.Font )
 			{
 				this.OnHeaderFontChanged();
 			}
@@ -6673,7 +6673,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void OnFooterStyleChanged(object sender, global::AttributeFlagsEventArgs e)
 		{
-			if ( e.Flag == C1.Win.CybeLor.Styles.AttributeFlags.Font )
+			if ( e.Flag == C1.Win.GaldaTia.Styles.AttributeFlags.Font )
 			{
 				this.OnFooterFontChanged();
 			}

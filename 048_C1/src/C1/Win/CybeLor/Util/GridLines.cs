@@ -15,7 +15,7 @@ namespace C1.Win.CybeLor.Util
 	/// Holds the style, color and width of one set of grid lines; setting Style or Color raises
 	/// LineStyleChanged so the owner can redraw.
 	/// </summary>
-	[TypeConverter(typeof(C1.Win.CybeLor.Util.GenericTypeConverter))]
+	[TypeConverter(typeof(C1.Win.CybeLor.GenericTypeConverter))]
 	public class GridLines
 	{
 		internal delegate void LineChangedHandler(Object sender, EventArgs e);

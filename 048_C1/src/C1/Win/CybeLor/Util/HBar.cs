@@ -13,7 +13,7 @@ namespace C1.Win.CybeLor.Util
     /// <summary>
 	/// Represents the scrollbar associated with a client area, likely to scroll automatically.
     /// </summary>
-	[TypeConverter(typeof(C1.Win.CybeLor.Util.GenericTypeConverter))]
+	[TypeConverter(typeof(C1.Win.CybeLor.GenericTypeConverter))]
 	public class HBar : IDisposable
     {
 		private ListBase.View _owner;

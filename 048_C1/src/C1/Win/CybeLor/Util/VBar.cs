@@ -48,7 +48,7 @@ namespace C1.Win.CybeLor.Util
 
 		#region Fields
 
-		private CybeLor.ListBase.View _ownerView;
+		private C1.Win.CybeLor.ListBase.View _ownerView;
 		private VBar.ScrollBarControl	 _scrollBar;
 		private bool					_visibility;
 		private ScrollBarStyleEnum		_style				= ScrollBarStyleEnum.Automatic;
@@ -61,7 +61,7 @@ namespace C1.Win.CybeLor.Util
 		/// with the bound specified control.
 		/// </summary>
 		/// <param name="owner">The control to which the VBar should be bound to.</param>
-		public VBar(View owner)
+		public VBar(C1.Win.CybeLor.ListBase.View owner)
 		{
 			_ownerView						= owner;
 			_scrollBar						= new VBar.ScrollBarControl();

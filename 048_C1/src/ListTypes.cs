@@ -1,0 +1,81 @@
+using System.Windows.Forms;
+
+/// <summary>
+/// Themed part state of a button, header or check box; the values are the theme's state numbers
+/// (normal 1, hot 2, pressed 3, disabled 4), so they are passed to the renderer as they are.
+/// </summary>
+internal enum ButtonDrawState
+{
+	Normal = 1,
+	Hot = 2,
+	Pressed = 3,
+	Disabled = 4,
+	Selected = 5,
+	Current = 6,
+}
+
+/// <summary>Part of a split that a dragged column is over.</summary>
+internal enum DragDropTarget
+{
+	None,
+	Header,
+	Footer,
+}
+
+/// <summary>What a press on a split's edge starts: resizing the split, or inserting a new one.</summary>
+internal enum SplitHitKind
+{
+	Drag,
+	Insert,
+}
+
+/// <summary>Options of a drop-down container.</summary>
+[System.Flags]
+internal enum DropDownFlags
+{
+	None = 0,
+	Sizable = 1,
+	ActivatesOwner = 2,
+}
+
+/// <summary>Where the list keeps its rows when it scrolls to a row.</summary>
+internal enum ScrollAnchor
+{
+	Top,
+}
+
+/// <summary>The drag that the list's frame is doing with the mouse.</summary>
+internal enum DragMode
+{
+	None,
+	ColumnResize,
+	RowResize,
+	SplitResize,
+	HorizontalSplit,
+	VerticalSplit,
+	HorizontalSplitter,
+	VerticalSplitter,
+	VScrollDragging,
+}
+
+/// <summary>
+/// A window that sees the messages of a window it hooks: PrefilterMsg returns true when it handled
+/// the message, else HandleMsg passes it on.
+/// </summary>
+internal interface IComboBoxHost
+{
+	bool PrefilterMsg(ref Message m);
+	void HandleMsg(ref Message m);
+}
+
+/// <summary>A control painted through a back buffer so it does not flicker.</summary>
+internal class BufferedControl : Control
+{
+	internal BufferedControl()
+	{
+		SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
+	}
+}
+
+/// <summary>Handles a change of a cell's border settings.</summary>
+internal delegate void BorderChangedHandler(object sender, System.EventArgs e);
