@@ -45,7 +45,7 @@ internal class BorderBase
 	public Rectangle InsetRectangle(Rectangle r)
 	{
 		Printing.Margins m = GetMargins();
-		return StyleContext.y(r, m);
+		return StyleContext.Adjust(r, m);
 	}
 
 	public virtual bool HasBrush()

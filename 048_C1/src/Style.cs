@@ -57,7 +57,7 @@ internal class StyleEntry
 		this.Parent = null;
 		this.Attributes = new Hashtable();
 
-		this.Name = Context.GetDefaultStyleName();
+		this.Name = Context.GetUnusedStyleName();
 	}
 
 	private StyleEntry(StyleContext ctx, StyleEntry parent) 
@@ -109,7 +109,7 @@ internal class StyleEntry
 
 	internal bool IsNamed(string s)
 	{
-		return Context.IsModified(this, s);
+		return Context.Rename(this, s);
 	}
 
 	#region Hierarchy
@@ -128,14 +128,14 @@ internal class StyleEntry
 		}
 		// A parent equal to the context's normal style is stored as null, because GetAttribute
 		// falls back to the normal style anyway.
-		if ((object)aParent == (object)Context.GetNormalStyle())
+		if ((object)aParent == (object)Context.GetNormal())
 		{
 			aParent = null;
 		}
 		this.Parent = aParent;
 		if (broadcast)
 		{
-			Context.Modified(this);
+			Context.UpdateStyleTable(this);
 		}
 	}
 
@@ -184,7 +184,7 @@ internal class StyleEntry
 		{
 			return this.Parent.GetAttribute(a);
 		}
-		return Context.GetNormalStyle().Attributes[a];
+		return Context.GetNormal().Attributes[a];
 	}
 
 	internal void SetAttribute(AttributeFlags a, object v) 
@@ -193,14 +193,14 @@ internal class StyleEntry
 
 		// The first time the normal style sets a given attribute, it is added without a type
 		// check, because that value defines the expected type.
-		if (((object)Context.GetNormalStyle() == (object)this) && !this.Attributes.Contains(a))
+		if (((object)Context.GetNormal() == (object)this) && !this.Attributes.Contains(a))
 		{
 			this.Attributes.Add(a, v);
-			Context.Modified(this);
+			Context.UpdateStyleTable(this);
 			return;
 		}
 
-		object var = Context.GetNormalStyle().GetAttribute(a);
+		object var = Context.GetNormal().GetAttribute(a);
 		// Later values must be assignable to the type of the normal style's value. A null v would
 		// throw here once the normal style holds a value.
 		if (var != null && !var.GetType().IsAssignableFrom(v.GetType()))
@@ -209,7 +209,7 @@ internal class StyleEntry
 		}
 
 		this.Attributes[a] = v;
-		Context.Modified(this);
+		Context.UpdateStyleTable(this);
 	}
 
 	internal bool HasAttribute(AttributeFlags a) 
@@ -223,14 +223,14 @@ internal class StyleEntry
 		// HasAttribute reads the table.
 		this.Flags &= ~a;
 		this.Attributes.Remove(a);
-		Context.Modified(this);
+		Context.UpdateStyleTable(this);
 	}
 
 	internal void ClearAttributes() 
 	{
 		this.Flags =  0;
 		this.Attributes.Clear();
-		Context.Modified(this);
+		Context.UpdateStyleTable(this);
 	}
 
 	internal ICollection GetAttributeKeys() 
@@ -259,7 +259,7 @@ internal class StyleEntry
 			g.FillRectangle(b, r);
 		}
 
-		Context.OnRenderData(this, g, r, text);
+		Context.DrawCell(this, g, r, text);
 	}
 
 	internal void DrawText(Graphics g, Rectangle r, string text)
@@ -274,62 +274,62 @@ internal class StyleEntry
 
 	internal void DrawTextWithFlags(Graphics g, Rectangle r, string text, DrawCellFlags flags)
 	{
-		Context.OnRenderData(this, g, r, text, flags);
+		Context.DrawCell(this, g, r, text, flags);
 	}
 
 	internal void DrawImageWithFlags(Graphics g, Rectangle r, Image image, DrawCellFlags flags)
 	{
-		Context.OnRenderData(this, g, r, image, flags);
+		Context.DrawCell(this, g, r, image, flags);
 	}
 
 	internal virtual int MeasureWidth(Graphics g, string text, Image image)
 	{
-		return Context.OnMeasureData(this, g, text, image);
+		return Context.MeasureStringWidth(this, g, text, image);
 	}
 
 	internal virtual SizeF MeasureSize(Graphics g, string value, SizeF extent)
 	{
-		return Context.OnMeasureData(this, g, extent, value, null);
+		return Context.MeasureString(this, g, extent, value, null);
 	}
 
 	internal virtual int MeasureWidth(Graphics g, string text)
 	{
-		return Context.OnMeasureData(this, g, text, null);
+		return Context.MeasureStringWidth(this, g, text, null);
 	}
 
 	internal virtual int MeasureWidth(Graphics g, Image image)
 	{
-		return Context.OnMeasureData(this, g, null, image);
+		return Context.MeasureStringWidth(this, g, null, image);
 	}
 
 	internal virtual int MeasureWidthAt(Graphics g, int limit, string text, Image image)
 	{
-		return Context.OnMeasureData(this, g, limit, text, image);
+		return Context.MeasureStringHeight(this, g, limit, text, image);
 	}
 
 	internal virtual int MeasureWidthAt(Graphics g, int limit, string text)
 	{
-		return Context.OnMeasureData(this, g, limit, text, null);
+		return Context.MeasureStringHeight(this, g, limit, text, null);
 	}
 
 	internal virtual int MeasureWidthAt(Graphics g, int limit, Image image)
 	{
-		return Context.OnMeasureData(this, g, limit, null, image);
+		return Context.MeasureStringHeight(this, g, limit, null, image);
 	}
 
 	internal Rectangle ComputeRect(Rectangle r)
 	{
-		return Context.OnLayout(this, r);
+		return Context.GetClientRectangle(this, r);
 	}
 
 	internal Rectangle ComputeRectWithFlag(Rectangle r, bool preferInside)
 	{
-		return Context.OnUnLayout(this, r, preferInside);
+		return Context.Adjust(this, r, preferInside);
 	}
 
 	internal Rectangle ComputeRectFor(Graphics g, Rectangle r)
 	{
-		return Context.OnLayout(this, g, r);
+		return Context.GetClientRectangle(this, g, r);
 	}
 	#endregion Drawing
 

@@ -11,6 +11,7 @@ using System.Resources;
 using System.Globalization;
 using C1.Win.CybeLor;
 using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
+using AlignImageEnum = C1.Win.GaldaTia.Styles.AlignImageEnum;
 using C1.Win.CybeLor.Localization;
 
 #endregion
