@@ -581,6 +581,13 @@ internal class SplitLayoutManager
 		LayoutSplits(rcNewArrange);
 	}
 
+	/// <summary>Places the splits in the frame's client area again and recalculates each one.</summary>
+	internal void RecalcLayoutDimensions()
+	{
+		LayoutSplits(frame.ClientArea);
+		RefreshSplits();
+	}
+
 	internal void RefreshSplits()
 	{
 		foreach (View v in splits)

@@ -207,7 +207,7 @@ namespace C1.Win.CybeLor.ListBase
 			if (SpringMode)
 			{
 				// resize columns
-				foreach (View view in _splits)
+				foreach (View view in Splits)
 				{
 					view.UpdateSizeRatios();
 				}
@@ -241,10 +241,10 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				C1DataColumn c1dc0 = new C1DataColumn();
 				c1dc0.DisplayIndex = 0;
-				_columns.Add(c1dc0);
+				Columns.Add(c1dc0);
 				C1DataColumn c1dc1 = new C1DataColumn();
 				c1dc1.DisplayIndex = 1;
-				_columns.Add(c1dc1);
+				Columns.Add(c1dc1);
 			}
 			base.EnsureDefaultColumns();
 		}
@@ -284,11 +284,11 @@ namespace C1.Win.CybeLor.ListBase
 		C1.Win.CybeLor.Design.Layout()]
 		public bool AllowHorizontalSplit
 		{
-			get { return _AllowHorizontalSplit; }
+			get { return AllowHorizontalSplitting; }
 			set
 			{
-				_AllowHorizontalSplit = value;
-				_splitLayout.AllowHorizontalSplit = value;
+				AllowHorizontalSplitting = value;
+				Layout.AllowHorizontalSplit = value;
 				if (DesignMode == true)
 				{
 					RefreshDesignState();
@@ -305,11 +305,11 @@ namespace C1.Win.CybeLor.ListBase
 		C1.Win.CybeLor.Design.Layout()]
 		public bool AllowVerticalSplit
 		{
-			get { return _AllowVerticalSplit; }
+			get { return AllowVerticalSplitting; }
 			set
 			{
-				_AllowVerticalSplit = value;
-				_splitLayout.AllowVerticalSplit = value;
+				AllowVerticalSplitting = value;
+				Layout.AllowVerticalSplit = value;
 				if (DesignMode == true)
 				{
 					RefreshDesignState();
@@ -327,14 +327,14 @@ namespace C1.Win.CybeLor.ListBase
 		C1.Win.CybeLor.Design.Layout()]
 		public RowSizingEnum AllowRowSizing
 		{
-			get { return _splitLayout.CurrentView.RowSizing; }
+			get { return Layout.FocusedView.RowSizing; }
 			set
 			{
 				// The getter reads only the current view. When that view already has the value,
 				// the loop is skipped even if other splits differ.
 				if(value != AllowRowSizing)
 				{
-					foreach(Split split in _splits)
+					foreach(Split split in Splits)
 					{
 						split.AllowRowSizing = value;
 					}
@@ -350,10 +350,10 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.AllowColMove", "Enables/disables interactive column movement.")]
 		public bool AllowColMove
 		{
-			get { return _splitLayout.CurrentView.AllowColumnMove; }
+			get { return Layout.FocusedView.AllowColumnMove; }
 			set
 			{
-				foreach (Split split in _splits)
+				foreach (Split split in Splits)
 				{
 					split.AllowColMove = value;
 				}
@@ -369,10 +369,10 @@ namespace C1.Win.CybeLor.ListBase
 		C1.Win.CybeLor.Design.Layout]
 		public bool AlternatingRows
 		{
-			get { return _splitLayout.CurrentView.AlternatingRows; }
+			get { return Layout.FocusedView.AlternatingRows; }
 			set 
 			{
-				foreach (Split split in _splits)
+				foreach (Split split in Splits)
 				{
 					split.AlternatingRowStyle = value;
 				}
@@ -415,8 +415,8 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Style CaptionStyle
 		{
-			get { return captionStyle; }
-			set { captionStyle = value; }
+			get { return base.CaptionStyle; }
+			set { base.CaptionStyle = value; }
 		}
 
 		/// <summary>
@@ -461,10 +461,10 @@ namespace C1.Win.CybeLor.ListBase
 		C1.Win.CybeLor.Design.Layout()]
 		public int CellTipsDelay
 		{
-			get { return cellTipsDelay; }
+			get { return ToolTipDelay; }
 			set
 			{
-				if (cellTipsDelay != value)
+				if (ToolTipDelay != value)
 				{
 					// Zero or a negative delay becomes 500 ms. The comparison above uses the raw
 					// value, so setting 0 while the delay is 500 stores 500 again.
@@ -472,7 +472,7 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						value = 500;
 					}
-					cellTipsDelay = value;
+					ToolTipDelay = value;
 					cellTipTimer.Interval = value;
 				}
 			}
@@ -512,8 +512,8 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.Col", "Returns or sets the column position of the current cell.")]
 		public int Col
 		{
-			get { return _splitLayout.CurrentView.CurrentColumn; }
-			set { _splitLayout.CurrentView.SetCurrentColumn(value); }
+			get { return Layout.FocusedView.CurrentColumn; }
+			set { Layout.FocusedView.SetCurrentColumn(value); }
 		}
 
 		/// <summary>
@@ -532,11 +532,11 @@ namespace C1.Win.CybeLor.ListBase
 				if (_columnFooters != value)
 				{
 					_columnFooters = value;
-					foreach (View view in _splits)
+					foreach (View view in Splits)
 					{
 						view.ShowColumnFooters = value;
 					}
-					_splitLayout.RecalcLayoutDimensions();
+					Layout.RecalcLayoutDimensions();
 				
 					Invalidate();
 				}
@@ -558,12 +558,12 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (_columnHeaders != value)
 				{
-					foreach (View view in _splits)
+					foreach (View view in Splits)
 					{
 						view.ShowColumnHeaders = value;
 					}
 					_columnHeaders = value;
-					_splitLayout.RecalcLayoutDimensions();
+					Layout.RecalcLayoutDimensions();
 					
 					Invalidate();
 				}
@@ -581,7 +581,7 @@ namespace C1.Win.CybeLor.ListBase
 			get
 			{
 				//get by user height or if not set get it from the list
-				return (_userColumnCaptionHeight > 0) ? _userColumnCaptionHeight : _splitLayout.CurrentView.HeaderHeight;
+				return (_userColumnCaptionHeight > 0) ? _userColumnCaptionHeight : Layout.FocusedView.HeaderHeight;
 			}
 
 			set
@@ -593,18 +593,18 @@ namespace C1.Win.CybeLor.ListBase
 				this._userColumnCaptionHeight = value;
 				// Storing 0 also turns off serialization, so the height goes back to following the
 				// font.
-				if (_splitLayout.CurrentView.HeaderHeight != value)
+				if (Layout.FocusedView.HeaderHeight != value)
 				{
 					if (value == 0)
 					{
 						// Zero means font height plus 4: a 13-pixel header font gives 17.
-						_splitLayout.CurrentView.HeaderHeight = _splitLayout.CurrentView.HeaderStyle.Font.Height + 4;
+						Layout.FocusedView.HeaderHeight = Layout.FocusedView.HeaderStyle.Font.Height + 4;
 					}
 					else
 					{
-						_splitLayout.CurrentView.HeaderHeight = value;
+						Layout.FocusedView.HeaderHeight = value;
 					}
-					_splitLayout.CurrentView.RecalculateLayout();
+					Layout.FocusedView.RecalculateLayout();
 					Invalidate();
 				}
 			}
@@ -629,11 +629,11 @@ namespace C1.Win.CybeLor.ListBase
 			// e.g. 13 + 4 = 17.
 			if (!ShouldSerializeColumnCaptionHeight())
 			{
-                if (_splitLayout.CurrentView.BaseStyle != null &&
-					                   _splitLayout.CurrentView.BaseStyle.Font != null)
+                if (Layout.FocusedView.BaseStyle != null &&
+					                   Layout.FocusedView.BaseStyle.Font != null)
 				{
 					//setting the height according to the font size.
-					_splitLayout.CurrentView.HeaderHeight = _splitLayout.CurrentView.BaseStyle.Font.Height + 4;
+					Layout.FocusedView.HeaderHeight = Layout.FocusedView.BaseStyle.Font.Height + 4;
 				}
 			}
 		}
@@ -648,7 +648,7 @@ namespace C1.Win.CybeLor.ListBase
 			get
 			{
 				//get by user height or if not set get it from the list
-				return (_userColumnFooterHeight > 0) ? _userColumnFooterHeight : _splitLayout.CurrentView.FooterHeight;
+				return (_userColumnFooterHeight > 0) ? _userColumnFooterHeight : Layout.FocusedView.FooterHeight;
 			}
 			set
 			{
@@ -661,17 +661,17 @@ namespace C1.Win.CybeLor.ListBase
 				this._userColumnFooterHeight = value;
 				// Same rule as the caption height. 0 is stored as "not set", and the footer then
 				// uses footer font height + 4.
-				if (_splitLayout.CurrentView.FooterHeight != value)
+				if (Layout.FocusedView.FooterHeight != value)
 				{
 					if (value == 0)
 					{
-						_splitLayout.CurrentView.FooterHeight = _splitLayout.CurrentView.FooterStyle2.Font.Height + 4;
+						Layout.FocusedView.FooterHeight = Layout.FocusedView.FooterStyle2.Font.Height + 4;
 					}
 					else
 					{
-						_splitLayout.CurrentView.FooterHeight = value;
+						Layout.FocusedView.FooterHeight = value;
 					}
-					_splitLayout.CurrentView.RecalculateLayout();
+					Layout.FocusedView.RecalculateLayout();
 					Invalidate();
 				}
 			}
@@ -695,11 +695,11 @@ namespace C1.Win.CybeLor.ListBase
 			// style font.
 			if (!ShouldSerializeColumnFooterHeight())
 			{
-				if (_splitLayout.CurrentView.FooterStyle2 != null && 
-					_splitLayout.CurrentView.FooterStyle2.Font != null)
+				if (Layout.FocusedView.FooterStyle2 != null && 
+					Layout.FocusedView.FooterStyle2.Font != null)
 				{
 					//setting the height according to the font size.
-					_splitLayout.CurrentView.FooterHeight = _splitLayout.CurrentView.FooterStyle2.Font.Height + 4;
+					Layout.FocusedView.FooterHeight = Layout.FocusedView.FooterStyle2.Font.Height + 4;
 				}
 			}
 		}
@@ -714,7 +714,7 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public C1DataColumnCollection Columns
 		{
-			get { return _columns; }
+			get { return base.Columns; }
 		}
 
 		/// <summary>
@@ -726,8 +726,8 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.CurrentCellVisible", "Returns or sets the visibility of the current cell.")]
 		public bool CurrentCellVisible
 		{
-			get { return ((Split)_splitLayout.CurrentView).CurrentCellVisible; }
-			set { if (value) foreach(Split split in this._splits) { split.CurrentCellVisible = true; } }
+			get { return ((Split)Layout.FocusedView).CurrentCellVisible; }
+			set { if (value) foreach(Split split in this.Splits) { split.CurrentCellVisible = true; } }
 		}
 		#region Data property
 
@@ -895,9 +895,9 @@ namespace C1.Win.CybeLor.ListBase
 			get 
 			{
 				_setRowStylesDef = true; 
-				return evenRowStyle; 
+				return base.EvenRowStyle; 
 			}
-			set { evenRowStyle = value; }
+			set { base.EvenRowStyle = value; }
 		}
 
 		/// <summary>
@@ -914,7 +914,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				base.RightToLeft = value;
 				// Update the grid to show the change.
-				_splitLayout.RecalcLayoutDimensions();
+				Layout.RecalcLayoutDimensions();
 				Invalidate();
 			}
 		}
@@ -932,15 +932,15 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public bool ExtendRightColumn
 		{
-			get { return _splitLayout.CurrentView.StretchLastColumn; }
+			get { return Layout.FocusedView.StretchLastColumn; }
 			set 
 			{ 
-				foreach (View view in _splits)
+				foreach (View view in Splits)
 				{
 					view.StretchLastColumn = value;
 				}
 				
-				_splitLayout.RecalcLayoutDimensions();
+				Layout.RecalcLayoutDimensions();
 				Invalidate();
 			}
 		}
@@ -954,10 +954,10 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public bool FetchRowStyles
 		{
-			get { return _splitLayout.CurrentView.RowStyleFetching; }
+			get { return Layout.FocusedView.RowStyleFetching; }
 			set 
 			{ 
-				foreach(View view in _splits)
+				foreach(View view in Splits)
 				{
 					view.RowStyleFetching = value;
 				}
@@ -974,10 +974,10 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public int TopIndex
 		{
-			get { return ((Split)_splitLayout.CurrentView).FirstRow; }
+			get { return ((Split)Layout.FocusedView).FirstRow; }
 			set
 			{
-				foreach(Split split in _splits)
+				foreach(Split split in Splits)
 				{
 					split.FirstRow = value;
 				}
@@ -1057,10 +1057,10 @@ namespace C1.Win.CybeLor.ListBase
 		C1.Win.CybeLor.Design.Layout()]
 		public FlatModeEnum FlatStyle
 		{
-			get {return _flatMode;}
+			get {return FlatMode;}
 			set 
 			{
-				if (_flatMode != value)
+				if (FlatMode != value)
 				{
 					// Fix the scroll buttons.
 					if (VisualStyleHelper.VisualStylesSupported)
@@ -1087,16 +1087,16 @@ namespace C1.Win.CybeLor.ListBase
 							}
 							_buttonImages[ImageKeys.ScrollBarButton] = flatThumb;
 						}
-						else if (_flatMode == FlatModeEnum.System)
+						else if (FlatMode == FlatModeEnum.System)
 						{
 							// Leaving System redraws the flat scroll images. This test reads the
-							// old mode, so it must stay before _flatMode is assigned.
+							// old mode, so it must stay before FlatMode is assigned.
 							DrawScrollButtons();
 							DrawScrollThumb();
 						}
 					}
 
-					_flatMode = value;
+					FlatMode = value;
 
 					// Standard and System headings get raised borders. Flat and Popup headings get
 					// flat borders with zero left and top widths.
@@ -1104,13 +1104,13 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						case FlatModeEnum.Standard:
 						case FlatModeEnum.System:
-							headingStyle.Borders.BorderType = BorderTypeEnum.Raised;
+							HeadingStyle.Borders.BorderType = BorderTypeEnum.Raised;
 							break;
 						case FlatModeEnum.Flat:
 						case FlatModeEnum.Popup:
-							headingStyle.Borders.BorderType = BorderTypeEnum.Flat;
-							headingStyle.Borders.Left = 0;
-							headingStyle.Borders.Top = 0;
+							HeadingStyle.Borders.BorderType = BorderTypeEnum.Flat;
+							HeadingStyle.Borders.Left = 0;
+							HeadingStyle.Borders.Top = 0;
 							break;
 					}
 					Invalidate();
@@ -1126,8 +1126,8 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.FooterStyle", "Returns the Style object that controls the appearance of column footers.")]
 		public Style FooterStyle
 		{
-			get { return footerStyle; }
-			set { footerStyle = value; }
+			get { return base.FooterStyle; }
+			set { base.FooterStyle = value; }
 		}
 
 		/// <summary>
@@ -1138,8 +1138,8 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.HeadingStyle", "Returns the Style object that controls the appearance of column heading.")]
 		public Style HeadingStyle
 		{
-			get { return headingStyle; }
-			set { headingStyle = value; }
+			get { return base.HeadingStyle; }
+			set { base.HeadingStyle = value; }
 		}
 
 		/// <summary>
@@ -1150,8 +1150,8 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.HighLightRowStyle", "Returns the Style object that controls the appearance of hight light row.")]
 		public Style HighLightRowStyle
 		{
-			get { return highLightRowStyle; }
-			set { highLightRowStyle = value; }
+			get { return HighlightRowStyle; }
+			set { HighlightRowStyle = value; }
 		}
 
 		/// <summary>
@@ -1165,7 +1165,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public C1.Win.CybeLor.Util.HBar HScrollBar
 		{
-			get { return (_splitLayout.CurrentView != null) ? _splitLayout.CurrentView.HorizontalScrollBar : null; }
+			get { return (Layout.FocusedView != null) ? Layout.FocusedView.HorizontalScrollBar : null; }
 		}
 
 		/// <summary>
@@ -1178,7 +1178,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public C1.Win.CybeLor.Util.VBar VScrollBar
 		{
-			get { return (_splitLayout.CurrentView != null) ? _splitLayout.CurrentView.VerticalScrollBar : null; }
+			get { return (Layout.FocusedView != null) ? Layout.FocusedView.VerticalScrollBar : null; }
 		}
 								
 		/// <summary>
@@ -1215,10 +1215,10 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public int LeftCol
 		{
-			get { return _splitLayout.CurrentView.GetFirstVisibleColumn(); }
+			get { return Layout.FocusedView.GetFirstVisibleColumn(); }
 			set 
 			{ 
-				foreach(Split split in _splits)
+				foreach(Split split in Splits)
 				{
 					split.LeftCol = value;
 				}
@@ -1511,10 +1511,10 @@ namespace C1.Win.CybeLor.ListBase
 			get 
 			{ 
 				_setRowStylesDef = true; 
-				return oddRowStyle; 
+				return base.OddRowStyle; 
 			}
 			
-			set { oddRowStyle = value; }
+			set { base.OddRowStyle = value; }
 		}
 
 		/// <summary>
@@ -1527,12 +1527,12 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public bool PartialRightColumn
 		{
-			get { return _splitLayout.CurrentView.ContentChanged; }
+			get { return Layout.FocusedView.ContentChanged; }
 			set
 			{
 				if (value != this.PartialRightColumn)
 				{
-					foreach(Split split in this._splits)
+					foreach(Split split in this.Splits)
 					{
 						split.ContentChanged = value;
 					}
@@ -1550,8 +1550,8 @@ namespace C1.Win.CybeLor.ListBase
 		public int Row
 		{
 			// Relative to the top displayed row: current row 12 with top row 10 gives 2.
-			get { return _splitLayout.CurrentView.CurrentRow - _splitLayout.CurrentView.GetTopRow(); }
-			set { _splitLayout.SetCurrentRow(value); }
+			get { return Layout.FocusedView.CurrentRow - Layout.FocusedView.GetTopRow(); }
+			set { Layout.SetCurrentRow(value); }
 		}
 
 		/// <summary>
@@ -1626,7 +1626,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// A stored height of 0 means "follow the font", and the row height derived from it is
 			// reported.
-			get { return (ItemHeightValue <= 0) ? _rowHeight : ItemHeightValue; }
+			get { return (ItemHeightValue <= 0) ? RowHeight : ItemHeightValue; }
 			set 
 			{ 
 				if (value < 0)
@@ -1639,14 +1639,14 @@ namespace C1.Win.CybeLor.ListBase
 				if (value <= 0)
 				{
 					//a zero height means two pixels higher than the font height
-					value = this._normalStyle.Font.Height + 2;
+					value = this.NormalStyle.Font.Height + 2;
 				}
 				// 0 becomes font height + 2: a 13-pixel font gives 15-pixel rows. The layout is
 				// recalculated only when the row height really changes.
-				if (_rowHeight != value)
+				if (RowHeight != value)
 				{
-					_rowHeight = value;
-					_splitLayout.RecalcLayoutDimensions();
+					RowHeight = value;
+					Layout.RecalcLayoutDimensions();
 					Invalidate();
 				}
 			}
@@ -1669,9 +1669,9 @@ namespace C1.Win.CybeLor.ListBase
 			// Clears any height the user set. A font change therefore always goes back to font
 			// height + 2.
 			this.ItemHeightValue = 0;
-			if (_normalStyle != null && _normalStyle.Font != null)
+			if (NormalStyle != null && NormalStyle.Font != null)
 			{
-				_rowHeight = _normalStyle.Font.Height + 2;
+				RowHeight = NormalStyle.Font.Height + 2;
 			}
 		}
 
@@ -1729,7 +1729,7 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Split FocusedSplit
 		{
-			get { return (Split)_splitLayout.CurrentView; }
+			get { return (Split)Layout.FocusedView; }
 		}
 			
 		[DefaultValue(true)]
@@ -1776,7 +1776,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.SelectedIndex", "Returns or sets the bookmark of the currently selected item.")]
 		public int SelectedIndex
 		{
-		    get { return _splitLayout.CurrentView.CurrentRow; }
+		    get { return Layout.FocusedView.CurrentRow; }
 		    
 			set
 			{
@@ -1788,7 +1788,7 @@ namespace C1.Win.CybeLor.ListBase
 				
 				this.selChanging = false;
 					
-				if (this._selectionMode == SelectionModeEnum.None)
+				if (base.SelectionMode == SelectionModeEnum.None)
 				{
 					return;       //if no selection return.
 				}
@@ -1803,7 +1803,7 @@ namespace C1.Win.CybeLor.ListBase
 				
 				// A second bound, against the rows the current view holds. An index the view has
 				// no row for yet is ignored even when it is below ListCount.
-				if (value >= this._splitLayout.CurrentView.Rows.Count)
+				if (value >= this.Layout.FocusedView.Rows.Count)
 				{
 					return;
 				}
@@ -1827,7 +1827,7 @@ namespace C1.Win.CybeLor.ListBase
 								WillChangeIndex = -1;
 							}
 						}
-						if (this._selectionMode == SelectionModeEnum.CheckBox)
+						if (base.SelectionMode == SelectionModeEnum.CheckBox)
 						{
 							OnSelectionChanged(System.EventArgs.Empty);	
 						}
@@ -1847,14 +1847,14 @@ namespace C1.Win.CybeLor.ListBase
 				} 		 
 
 				// If the selectMode is one, remove the pre-existing selection
-				if (this._selectionMode == SelectionModeEnum.One)
+				if (base.SelectionMode == SelectionModeEnum.One)
 				{
 					this.selectCollection.ClearSilently(true);
 				}
 		
 				// If the selectMode is multiExtended and ctrl isn't pressed, remove the 
 				// pre-existing selection 
-				if (this._selectionMode == SelectionModeEnum.MultiExtended)
+				if (base.SelectionMode == SelectionModeEnum.MultiExtended)
 				{
 					// The modifier state is read live from the keyboard. A value set from code
 					// while the user holds Ctrl therefore also keeps the earlier rows selected.
@@ -2010,7 +2010,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public SelectedColumnCollection SelectedCols
 		{
-			get { return selectedColumns; }
+			get { return SelectedColumns; }
 		}
 
 		/// <summary>
@@ -2022,8 +2022,8 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Style SelectedStyle
 		{
-			get { return selectedStyle; }
-			set { selectedStyle = value; }
+			get { return base.SelectedStyle; }
+			set { base.SelectedStyle = value; }
 		}
 
 		/// <summary>
@@ -2035,7 +2035,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Category("Display")]
 		public int Split
 		{
-			get { return _splits.IndexOf(_splitLayout.CurrentView); }
+			get { return Splits.IndexOf(Layout.FocusedView); }
 		}
 
 		/// <summary>
@@ -2048,7 +2048,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public SplitCollection Splits
 		{
-			get {return _splits;}
+			get {return base.Splits;}
 		}
 
 		/// <summary>
@@ -2060,8 +2060,8 @@ namespace C1.Win.CybeLor.ListBase
 		C1Category("Display")]
 		public int SplitIndex
 		{
-			get { return _splits.IndexOf(_splitLayout.CurrentView); }
-			set { _splitLayout.ShowSplit(_splits[value]); }
+			get { return Splits.IndexOf(Layout.FocusedView); }
+			set { Layout.ShowSplit(Splits[value]); }
 		}
 
 
@@ -2074,10 +2074,10 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.SpringMode", "Specifies whether the columns will resize when the list is resized.")]
 		public bool SpringMode
 		{
-			get { return _splitLayout.CurrentView.IsSized; }
+			get { return Layout.FocusedView.IsSized; }
 			set 
 			{ 
-				foreach (View view in _splits)
+				foreach (View view in Splits)
 				{
 					view.IsSized = value;
 				}
@@ -2085,7 +2085,7 @@ namespace C1.Win.CybeLor.ListBase
 				// ratios.
 				if (DesignMode == false && value == true)
 				{
-					_splitLayout.ApplySpringMode(); 
+					Layout.ApplySpringMode(); 
 				}
 			}
 		}
@@ -2098,10 +2098,10 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public Style Style
 		{
-			get { return _normalStyle; }
+			get { return NormalStyle; }
 			set 
 			{
-				_normalStyle = value;
+				NormalStyle = value;
 			}
 		}
 		
@@ -2140,7 +2140,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public int VisibleCols
 		{
-			get { return _splitLayout.CurrentView.VisibleColumnCount; }
+			get { return Layout.FocusedView.VisibleColumnCount; }
 		}
 
 		/// <summary>
@@ -2153,8 +2153,8 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				int last = _splitLayout.CurrentView.GetBottomRow();
-				int first = _splitLayout.CurrentView.GetTopRow();
+				int last = Layout.FocusedView.GetBottomRow();
+				int first = Layout.FocusedView.GetTopRow();
 
 				// 15 rows from top row 10 to bottom row 24. Either end at -1 gives 0.
 				if(last == -1 || first == -1)
@@ -2171,7 +2171,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.AddCellStyle", "Controls the font and color of cells within a list, column, or split according to value.")]
 		public void AddCellStyle(CellStyleFlag condition, Style style)
 		{
-			_normalStyle.SetCondition(condition, style);
+			NormalStyle.SetCondition(condition, style);
 			Invalidate();
 		}
 
@@ -2182,7 +2182,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.AddRegexCellStyle", "Controls the font and color of cells within a list, column, or split according to their contents.")]
 		public void AddRegexCellStyle(CellStyleFlag condition, Style style, string regex)
 		{
-			_normalStyle.SetTextCondition(condition, regex, style);
+			NormalStyle.SetTextCondition(condition, regex, style);
 			Invalidate();
 		}
 
@@ -2192,7 +2192,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		public void ClearRegexCellStyle(CellStyleFlag condition)
 		{
-			_normalStyle.RemoveTextCondition(condition, "");
+			NormalStyle.RemoveTextCondition(condition, "");
 			Invalidate();
 		}
 
@@ -2202,7 +2202,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		public void ClearRegexCellStyle(CellStyleFlag condition, string regex)
 		{
-			_normalStyle.RemoveTextCondition(condition, regex);
+			NormalStyle.RemoveTextCondition(condition, regex);
 			Invalidate();
 		}
 
@@ -2447,13 +2447,13 @@ namespace C1.Win.CybeLor.ListBase
 						// When a list column exists at this index, its caption names the new table
 						// column and its NumberFormat sets the type. An empty DataField takes the
 						// caption.
-						if (_columns != null && j < _columns.Count)
+						if (Columns != null && j < Columns.Count)
 						{
-							C1DataColumn c1dc = _columns[j];
+							C1DataColumn c1dc = Columns[j];
 							if(String.IsNullOrEmpty(c1dc.DataField))
 								c1dc.DataField = c1dc.Caption;
 							dtc.ColumnName = c1dc.Caption;
-							DisplayFormatter.ApplyColumnType(dtc, this._columns[j].NumberFormat);
+							DisplayFormatter.ApplyColumnType(dtc, this.Columns[j].NumberFormat);
 						}
 						else
 						{
@@ -2487,7 +2487,7 @@ namespace C1.Win.CybeLor.ListBase
 			int spltAt = SplitContaining(x, y);
 			if (spltAt != -1)
 			{
-				Split c1spliAt = _splits[spltAt];
+				Split c1spliAt = Splits[spltAt];
 				System.Drawing.Point point = new Point(x, y);
 				return c1spliAt.HitTestCell(point, out rowAt, out colAt);
 			}
@@ -2532,7 +2532,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.ClearCellStyle", "Removes a cell condition established with a previous call to the AddCellStyle method.")]
 		public void ClearCellStyle(CellStyleFlag condition)
 		{
-			_normalStyle.RemoveCondition(condition);
+			NormalStyle.RemoveCondition(condition);
 			Invalidate();
 		}
 
@@ -2542,7 +2542,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.ClearSelCols", "Deselects all selected columns in the current split.")]
 		public void ClearSelCols()
 		{
-			selectedColumns.Clear();
+			SelectedColumns.Clear();
 		}
 
 		/// <summary>
@@ -2563,7 +2563,7 @@ namespace C1.Win.CybeLor.ListBase
 			int which = -1;
 			System.Drawing.Point point = new Point(x, 0);
 
-			foreach (View view in _splits)
+			foreach (View view in Splits)
 			{
 				if (view.HitTestColumn(point, out which))
 				{
@@ -2585,7 +2585,7 @@ namespace C1.Win.CybeLor.ListBase
 				if (fmt == "FormatText Event")
 				{
 					// Send a FormatText event:
-					FormatTextEventArgs e = new FormatTextEventArgs(this._columns.IndexOf(c1dc), row, s);
+					FormatTextEventArgs e = new FormatTextEventArgs(this.Columns.IndexOf(c1dc), row, s);
 					this.OnFormatText (e);
 					s = e.Value;
 				}
@@ -2782,7 +2782,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 			// The caption is the band above the data area, so when the data area starts at the top
 			// there is no caption to hit.
-			System.Drawing.Rectangle dataArea = _clientArea;
+			System.Drawing.Rectangle dataArea = ClientArea;
 			System.Drawing.Rectangle captionArea = new System.Drawing.Rectangle(0, 0, dataArea.Width, dataArea.Y);
 			if (dataArea.Y > 0 && captionArea.Contains(x, y))
 			{
@@ -2793,7 +2793,7 @@ namespace C1.Win.CybeLor.ListBase
 			int splitAt = SplitContaining(x, y);
 			if (splitAt >= 0)
 			{
-				return _splits[splitAt].GetPointArea(x, y);
+				return Splits[splitAt].GetPointArea(x, y);
 			}
 			// While a split is being dragged, any point outside the splits reports the size box.
 			if (_dragMode == DragMode.HorizontalSplit || _dragMode == DragMode.VerticalSplit
@@ -2814,7 +2814,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.RowTop", "Returns the Y coordinate of the top of a visible row.")]
 		public int RowTop(int row)
 		{
-			return _splitLayout.CurrentView.GetRowTop(row);
+			return Layout.FocusedView.GetRowTop(row);
 		}
 
 		/// <summary>
@@ -2844,7 +2844,7 @@ namespace C1.Win.CybeLor.ListBase
 			int which = -1;
 			System.Drawing.Point point = new Point(0, y);
 
-			foreach (View view in _splits)
+			foreach (View view in Splits)
 			{
 				if (view.HitTestRow(point, out which))
 				{
@@ -2857,7 +2857,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal void ProcessHeaderClick(System.Drawing.Point point)
 		{
 			int col = -1;
-			foreach (View view in _splits)
+			foreach (View view in Splits)
 			{
 				if (view.HitTestColumnHeader(point, out col))
 				{
@@ -2898,9 +2898,9 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.SplitContaining", "Returns the Index value of the split containing the specified coordinate pair.")]
 		public int SplitContaining(int x, int y)
 		{
-			for (int i = 0; i < _splits.Count; i++)
+			for (int i = 0; i < Splits.Count; i++)
 			{
-				if (_splits[i].ClientRect.Contains(x, y))
+				if (Splits[i].ClientRect.Contains(x, y))
 				{
 					return i;
 				}
@@ -2993,17 +2993,17 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.InsertVerticalSplit", "Inserts a vertical split at the specified index.")]
 		public void InsertVerticalSplit(int idx)
 		{
-			System.Drawing.Rectangle area = _clientArea;
+			System.Drawing.Rectangle area = ClientArea;
 			int remaining = area.Height;
-			_splitLayout.InsertSplitRow(idx);
-			int count = _splits.rowCount;
+			Layout.InsertSplitRow(idx);
+			int count = Splits.rowCount;
 			// Height is shared equally after 5-pixel gaps, and the last row takes the remainder.
 			// With 300 pixels and 2 rows, each gets (300 - 5) / 2 = 147, and the last row gets
 			// 148.
 			int size = (remaining - (count - 1) * 5) / count;
 			for (int i = 0; i < count; i++)
 			{
-				_splitLayout.SetSplitRowHeight(i, size);
+				Layout.SetRowHeight(i, size);
 				remaining -= size;
 			}
 			// The gaps are subtracted only after the loop, so remaining holds what integer
@@ -3011,12 +3011,12 @@ namespace C1.Win.CybeLor.ListBase
 			remaining -= (count - 1) * 5;
 			if (remaining != 0)
 			{
-				_splitLayout.SetSplitRowHeight(_splits.rowCount - 1, size + remaining);
+				Layout.SetRowHeight(Splits.rowCount - 1, size + remaining);
 			}
-			_splitLayout.AllowVerticalSplit = _AllowVerticalSplit;
-			_splitLayout.LayoutSplits(_clientArea);
-			_splitLayout.RecalcLayoutDimensions();
-			_splitLayout.RefreshVerticalSplits();
+			Layout.AllowVerticalSplit = AllowVerticalSplitting;
+			Layout.LayoutSplits(ClientArea);
+			Layout.RecalcLayoutDimensions();
+			Layout.RefreshVerticalSplits();
 			Invalidate();
 		}
 
@@ -3027,28 +3027,28 @@ namespace C1.Win.CybeLor.ListBase
 		public void RemoveVerticalSplit(int idx)
 		{
 			// At least one row of splits must stay. Removing the last throws.
-			if (_splits.rowCount == 1)
+			if (Splits.rowCount == 1)
 			{
 				throw new System.Exception(Strings.CantRemoveLastVerticalSplit);
 			}
-			System.Drawing.Rectangle area = _clientArea;
+			System.Drawing.Rectangle area = ClientArea;
 			int remaining = area.Height;
-			_splitLayout.RemoveSplitRow(idx);
-			int count = _splits.rowCount;
+			Layout.RemoveSplitRow(idx);
+			int count = Splits.rowCount;
 			int size = (remaining - (count - 1) * 5) / count;
 			for (int i = 0; i < count; i++)
 			{
-				_splitLayout.SetSplitRowHeight(i, size);
+				Layout.SetRowHeight(i, size);
 				remaining -= size;
 			}
 			remaining -= (count - 1) * 5;
 			if (remaining != 0)
 			{
-				_splitLayout.SetSplitRowHeight(_splits.rowCount - 1, size + remaining);
+				Layout.SetRowHeight(Splits.rowCount - 1, size + remaining);
 			}
-			_splitLayout.AllowVerticalSplit = _AllowVerticalSplit;
-			_splitLayout.LayoutSplits(_clientArea);
-			_splitLayout.RecalcLayoutDimensions();
+			Layout.AllowVerticalSplit = AllowVerticalSplitting;
+			Layout.LayoutSplits(ClientArea);
+			Layout.RecalcLayoutDimensions();
 			Invalidate();
 		}
 
@@ -3058,27 +3058,27 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.InsertHorizontalSplit", "Inserts a horizontal split at the specified index.")]
 		public void InsertHorizontalSplit(int idx)
 		{
-			System.Drawing.Rectangle area = _clientArea;
+			System.Drawing.Rectangle area = ClientArea;
 			int remaining = area.Width;
-			_splitLayout.InsertSplitColumn(idx);
-			int count = _splits.colCount;
+			Layout.InsertSplitColumn(idx);
+			int count = Splits.colCount;
 			// With 400 pixels and 3 columns, each gets (400 - 10) / 3 = 130, and nothing is left
 			// over.
 			int size = (remaining - (count - 1) * 5) / count;
 			for (int i = 0; i < count; i++)
 			{
-				_splitLayout.SetSplitColumnWidth(i, size);
+				Layout.SetColumnWidth(i, size);
 				remaining -= size;
 			}
 			remaining -= (count - 1) * 5;
 			if (remaining != 0)
 			{
-				_splitLayout.SetSplitColumnWidth(count - 1, size + remaining);
+				Layout.SetColumnWidth(count - 1, size + remaining);
 			}
-			_splitLayout.AllowHorizontalSplit = _AllowHorizontalSplit;
-			_splitLayout.LayoutSplits(_clientArea);
-			_splitLayout.RecalcLayoutDimensions();
-			_splitLayout.RefreshHorizontalSplits();
+			Layout.AllowHorizontalSplit = AllowHorizontalSplitting;
+			Layout.LayoutSplits(ClientArea);
+			Layout.RecalcLayoutDimensions();
+			Layout.RefreshHorizontalSplits();
 			Invalidate();
 		}
 
@@ -3088,33 +3088,33 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.RemoveHorizontalSplit", "Removes a horizontal split at the specified index.")]
 		public void RemoveHorizontalSplit(int idx)
 		{
-			if (_splits.colCount == 1)
+			if (Splits.colCount == 1)
 			{
 				throw new System.Exception(Strings.CantRemoveLastHorizontalSplit);
 			}
-			System.Drawing.Rectangle area = _clientArea;
+			System.Drawing.Rectangle area = ClientArea;
 			int remaining = area.Width;
-			_splitLayout.RemoveSplitColumn(idx);
-			int count = _splits.colCount;
+			Layout.RemoveSplitColumn(idx);
+			int count = Splits.colCount;
 			int size = (remaining - (count - 1) * 5) / count;
 			for (int i = 0; i < count; i++)
 			{
-				_splitLayout.SetSplitColumnWidth(i, size);
+				Layout.SetColumnWidth(i, size);
 				remaining -= size;
 			}
 			remaining -= (count - 1) * 5;
 			if (remaining != 0)
 			{
-				_splitLayout.SetSplitColumnWidth(count - 1, size + remaining);
+				Layout.SetColumnWidth(count - 1, size + remaining);
 			}
 			// With a single column left, its size mode becomes Scalable.
-			if (_splits.colCount == 1)
+			if (Splits.colCount == 1)
 			{
-				_splitLayout.SetSplitColumnSizeMode(0, 1, SizeModeEnum.Scalable);
+				Layout.SetSplitColumnSizeMode(0, 1, SizeModeEnum.Scalable);
 			}
-			_splitLayout.AllowHorizontalSplit = _AllowHorizontalSplit;
-			_splitLayout.LayoutSplits(_clientArea);
-			_splitLayout.RecalcLayoutDimensions();
+			Layout.AllowHorizontalSplit = AllowHorizontalSplitting;
+			Layout.LayoutSplits(ClientArea);
+			Layout.RecalcLayoutDimensions();
 			Invalidate();
 		}
 
@@ -3744,7 +3744,7 @@ namespace C1.Win.CybeLor.ListBase
 			System.Drawing.Color tmpColor = this.RowSubDividerCopy.Color;
 			this.RowSubDividerCopy = new GridLines(rowDividerStyle);
 			this.RowSubDividerCopy.Color = tmpColor;
-			_splitLayout.RecalcLayoutDimensions();
+			Layout.RecalcLayoutDimensions();
 			Invalidate();
 		}
 
@@ -3763,30 +3763,30 @@ namespace C1.Win.CybeLor.ListBase
 				height -= this._captionHeight;
 			}
 			
-			if (_splitLayout.CurrentView.TitleText.Length > 0)
+			if (Layout.FocusedView.TitleText.Length > 0)
 			{
-				height -= _splitLayout.CurrentView.TitleHeight;
+				height -= Layout.FocusedView.TitleHeight;
 			}
 			
 			if (this._columnHeaders)
 			{
-				height -= _splitLayout.CurrentView.HeaderHeight;
+				height -= Layout.FocusedView.HeaderHeight;
 			}
 			
 			if (this._columnFooters)
 			{
-				height -= _splitLayout.CurrentView.FooterHeight;
+				height -= Layout.FocusedView.FooterHeight;
 			}
 			
-			if (_splitLayout.CurrentView.HorizontalScrollBar.Visible)
+			if (Layout.FocusedView.HorizontalScrollBar.Visible)
 			{
-				height -= _splitLayout.CurrentView.HorizontalScrollBar.Height;
+				height -= Layout.FocusedView.HorizontalScrollBar.Height;
 			}
 
 			int visbleRows = GetVisibleRowCount();
 			// Each row takes its height plus the divider thickness. 10 rows of 15 pixels with a
 			// 1-pixel divider need 160 pixels.
-			int Totalheight = (_rowHeight + RowDivider.Thickness) * visbleRows;
+			int Totalheight = (RowHeight + RowDivider.Thickness) * visbleRows;
 			// Fewer than two visible rows leave the size alone.
 			if (visbleRows <= 1) return;
 			
@@ -3942,7 +3942,7 @@ namespace C1.Win.CybeLor.ListBase
 		private int GetMaxRows()
 		{
 			int rows = 0;
-			foreach (Split split in _splits)
+			foreach (Split split in Splits)
 			{
 				if (split.Rows.Count > rows)
 				{
@@ -4016,7 +4016,7 @@ namespace C1.Win.CybeLor.ListBase
 		public void SetSelected(int index, bool value)
 		{
 			// In None mode the call is ignored.
-			if (this._selectionMode == SelectionModeEnum.None)
+			if (base.SelectionMode == SelectionModeEnum.None)
 			{
 				return;
 			}
@@ -4094,11 +4094,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void RebuildViews()
 		{
-				for (int i = 0; i < _splits.rowCount; i++)
+				for (int i = 0; i < Splits.rowCount; i++)
 				{
-					for (int j = 0; j < _splits.colCount; j++)
+					for (int j = 0; j < Splits.colCount; j++)
 					{
-						View split = _splits[i, j];
+						View split = Splits[i, j];
 						View newView = null;
 
 						switch(DataViewValue)
@@ -4116,18 +4116,18 @@ namespace C1.Win.CybeLor.ListBase
 						newView.AllowHorizontalSplit = split.AllowHorizontalSplit;
 						newView.AllowVerticalSplit = split.AllowVerticalSplit;
 						split.Dispose(true);
-						_splits[i, j] = (Split)newView;
+						Splits[i, j] = (Split)newView;
 						// If the replaced view was the current one, the layout is pointed at its
 						// replacement.
-						if (this._splitLayout.CurrentView == split)
+						if (this.Layout.FocusedView == split)
 						{
-							_splitLayout.ShowSplit(newView);
+							Layout.ShowSplit(newView);
 						}
 					}
 				}
 				// Initialize and recalculation run once, after every split has been replaced.
 				Initialize(true);
-				_splitLayout.RecalcLayoutDimensions();
+				Layout.RecalcLayoutDimensions();
 		}
 
 		#region Paint
@@ -4174,10 +4174,10 @@ namespace C1.Win.CybeLor.ListBase
 		DefaultValue(SelectionModeEnum.One)]
 		public SelectionModeEnum SelectionMode
 		{
-			get {return _selectionMode;}
+			get {return base.SelectionMode;}
 			set 
 			{
-				if(value != _selectionMode)
+				if(value != base.SelectionMode)
 				{
 					//Changing the selection mode to none or one removes all the selected rows
 					if(value == SelectionModeEnum.None
@@ -4191,13 +4191,13 @@ namespace C1.Win.CybeLor.ListBase
 							this.SelectedIndex = -1;
 						}
 					}
-					SelectionModeEnum oldMode = _selectionMode;
+					SelectionModeEnum oldMode = base.SelectionMode;
 
-					_selectionMode = value;
+					base.SelectionMode = value;
 					bool inCheckBoxMode = (value == SelectionModeEnum.CheckBox);
 
 					// Update the grid to show the change.
-					foreach (Split split in _splits)
+					foreach (Split split in Splits)
 					{
 						// The record selector is shown only in CheckBox mode.
 						split.ShowRecordSelector = inCheckBoxMode;
