@@ -67,6 +67,31 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void MicroQrCodeEncodesDigitsIntoM2()
+        {
+            bool[,] m = Draw("MicroQrCodeBarCode", "01234567", false, 52, 4, out Size size);
+            Assert.Equal(13, m.GetLength(0));   // M2
+            Assert.True(m[0, 0] && m[6, 6] && !m[1, 1] && m[3, 3] && !m[7, 7] && m[8, 0] && !m[9, 0] && m[0, 10] && !m[0, 11]);
+            // The one copy of the format bits: symbol number 1 (M2-L) and the mask, BCH-checked.
+            int format = 0;
+            for (int i = 0; i < 8; i++) format |= (m[8, i + 1] ? 1 : 0) << i | (m[i + 1, 8] ? 1 : 0) << (14 - i);
+            format ^= 0x4445;
+            Assert.Equal(1, format >> 12);
+            int mask = (format >> 10) & 3, rem = format;
+            for (int i = 14; i >= 10; i--) if (((rem >> i) & 1) != 0) rem ^= 0x537 << (i - 10);
+            Assert.Equal(0, rem);
+            // First data bits from the bottom right, unmasked: numeric mode (0), count 8 (1000).
+            int bits = 0;
+            for (int k = 0; k < 5; k++)
+            {
+                int x = 12 - k % 2, y = 12 - k / 2;
+                bool invert = new[] { y % 2 == 0, (y / 2 + x / 3) % 2 == 0, (x * y % 2 + x * y % 3) % 2 == 0, ((x + y) % 2 + x * y % 3) % 2 == 0 }[mask];
+                bits = bits << 1 | ((m[x, y] ^ invert) ? 1 : 0);
+            }
+            Assert.Equal(8, bits);
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())

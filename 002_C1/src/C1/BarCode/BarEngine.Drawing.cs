@@ -120,6 +120,18 @@ namespace C1.BarCode
 					ean128Options.BarAdjust = Code128BarAdjust;
 					result = ean128;
 					break;
+				case BarStyle.MicroQRCode:
+					var microQr = new MicroQrCodeBarCode();
+					var microQrOptions = (MicroQRCodeOptions)microQr.Options;
+					microQrOptions.ErrorLevel = MicroQRErrorLevel;
+					microQrOptions.Version = MicroQRVersion;
+					microQrOptions.Mask = MicroQRMask;
+					if (MicroQREncoding != 0)
+					{
+						microQrOptions.EncodingCodePage = MicroQREncoding;
+					}
+					result = microQr;
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
