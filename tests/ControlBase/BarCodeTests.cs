@@ -92,6 +92,34 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void Pdf417RowsCarryCodewordsWithErrorCorrection()
+        {
+            bool[,] m = Draw("Pdf417BarCode", "PDF417", false, 172, 2, out Size size);
+            Assert.Equal(86, m.GetLength(0));   // start, left indicator, one data column, right indicator, stop
+            int rows = m.GetLength(1) / 3;
+            var clusters = (int[][])Part.GetType("Pdf417Patterns").GetField("Clusters").GetValue(null);
+            var codewords = new System.Collections.Generic.List<int>();
+            for (int r = 0; r < rows; r++)
+            {
+                Func<int, int, int> read = (x0, n) => { int v = 0; for (int x = x0; x < x0 + n; x++) v = v << 1 | (m[x, r * 3 + 1] ? 1 : 0); return v; };
+                Assert.Equal(0x1fea8, read(0, 17));
+                Assert.Equal(0x3fa29, read(68, 18));
+                int left = Array.IndexOf(clusters[r % 3], read(17, 17));
+                Assert.Equal(30 * (r / 3) + new[] { (rows - 1) / 3, 2 * 3 + (rows - 1) % 3, 0 }[r % 3], left);
+                codewords.Add(Array.IndexOf(clusters[r % 3], read(34, 17)));
+            }
+            // Length descriptor, "PDF" in alpha, a latch to mixed, "417" and a pad shift, level 2's 8 checks.
+            Assert.Equal(new[] { 5, 15 * 30 + 3, 5 * 30 + 28, 4 * 30 + 1, 7 * 30 + 29 }, codewords.GetRange(0, 5));
+            Assert.Equal(13, rows);
+            for (int j = 1, root = 3; j <= 8; j++, root = root * 3 % 929)
+            {
+                long sum = 0;
+                foreach (int c in codewords) sum = (sum * root + c) % 929;
+                Assert.Equal(0, sum);
+            }
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())

@@ -132,6 +132,15 @@ namespace C1.BarCode
 					}
 					result = microQr;
 					break;
+				case BarStyle.Pdf417:
+					var pdf = new Pdf417BarCode();
+					var pdfOptions = (PDF417Options)pdf.Options;
+					pdfOptions.ErrorLevel = PDF417ErrorLevel;
+					pdfOptions.Column = PDF417Col;
+					pdfOptions.Row = PDF417Row;
+					pdfOptions.Type = (PDF417Type)PDF417Type;
+					result = pdf;
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
