@@ -127,7 +127,7 @@ sealed class GaloisField256
             throw new System.ArithmeticException();
         }
         // The nonzero elements form a group of 255, so the inverse of 2^k is 2^(255-k).
-        return expTable[255 - logTable[value]];
+        return expTable[expTable.Length - 1 - logTable[value]];
     }
 
     /// <returns> product of left and right in GF size
@@ -148,7 +148,7 @@ sealed class GaloisField256
             return left;
         }
         // The modulo keeps the index in 0..254: logs 200 and 100 give expTable[45].
-        return expTable[(logTable[left] + logTable[right]) % 255];
+        return expTable[(logTable[left] + logTable[right]) % (expTable.Length - 1)];
     }
 
     /// <summary>
@@ -158,5 +158,8 @@ sealed class GaloisField256
     public static readonly GaloisField256 AlternateField = new GaloisField256(301, 256);
 
     public static readonly GaloisField256 QRCodeField = new GaloisField256(285, 256);
+
+    /// <summary>GF(64) with x^6 + x + 1, the field of MaxiCode's error correction.</summary>
+    public static readonly GaloisField256 MaxiCodeField = new GaloisField256(0x43, 64);
 
 }

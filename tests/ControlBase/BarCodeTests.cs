@@ -120,6 +120,28 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void MaxiCodeDrawsFixedModulesModeAndBullseye()
+        {
+            bool[,] px = Draw("MaxiCodeBarCode", "HELLO MAXICODE", false, 300, 1, out Size size);
+            var map = (short[,])Part.GetType("MaxiCodeRenderer").GetField("ModuleMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            double w = size.Width / 30.0;
+            Func<int, int, bool> module = (x, y) => px[(int)((x + 0.5 + y % 2 * 0.5) * w), (int)(w / Math.Sqrt(3) + y * w * Math.Sqrt(3) / 2)];
+            int mode = 0;
+            for (int y = 0; y < 33; y++)
+                for (int x = 0; x < 30; x++)
+                {
+                    if (map[y, x] == -2 || map[y, x] == -1) Assert.Equal(map[y, x] == -2, module(x, y));
+                    if (map[y, x] >= 0 && map[y, x] < 6 && module(x, y)) mode |= 32 >> map[y, x];
+                }
+            Assert.Equal(4, mode);   // the primary message's first codeword
+            // Bullseye at the centre: light spot, then dark, light, dark outwards along the row.
+            int cx = (int)(15 * w), cy = (int)(w / Math.Sqrt(3) + 16 * w * Math.Sqrt(3) / 2);
+            var along = new System.Text.StringBuilder();
+            for (int x = cx; x < cx + 4 * w; x++) if (along.Length == 0 || along[along.Length - 1] != (px[x, cy] ? '1' : '0')) along.Append(px[x, cy] ? '1' : '0');
+            Assert.StartsWith("010101", along.ToString());
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())
