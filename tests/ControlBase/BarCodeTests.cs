@@ -142,6 +142,40 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void Code49RowsCarryCheckedWords()
+        {
+            bool[,] m = Draw("Code49BarCode", "Code 49 rows", false, 162, 2, out Size size);
+            Assert.Equal(81, m.GetLength(0));
+            int rows = (m.GetLength(1) - 1) / 9;
+            Assert.Equal(4, rows);   // 19 characters: lower case letters take a shift each
+            var patterns = (string[])Part.GetType("Code49Renderer").GetField("Patterns", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string[] parity = { "1001", "0101", "1100", "0000" };
+            for (int r = 0; r < rows; r++)
+            {
+                int y = r * 9 + 5, x = 12, sum = 0;
+                Assert.True(m[40, r * 9] && !m[0, 9] && m[10, y] && !m[11, y] && m[76, y] && m[79, y] && !m[80, y]);
+                var chars = new int[8];
+                for (int w = 0; w < 4; w++)
+                {
+                    var widths = new System.Text.StringBuilder();
+                    for (int e = 0; e < 8; e++)
+                    {
+                        int n = 0;
+                        while (m[x, y] == (e % 2 == 0)) { n++; x++; }
+                        widths.Append(n);
+                    }
+                    int value = 0;
+                    while (string.CompareOrdinal(patterns[parity[r][w] - '0'], value * 8, widths.ToString(), 0, 8) != 0) value++;
+                    chars[w * 2] = value / 49;
+                    chars[w * 2 + 1] = value % 49;
+                }
+                for (int k = 0; k < 7; k++) sum += chars[k];
+                Assert.Equal(sum % 49, chars[7]);
+                if (r == rows - 1) Assert.Equal(2 * 7 + 0, chars[6]);   // row count character: four rows, mode 0
+            }
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())

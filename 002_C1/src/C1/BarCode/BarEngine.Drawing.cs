@@ -141,6 +141,13 @@ namespace C1.BarCode
 					pdfOptions.Type = (PDF417Type)PDF417Type;
 					result = pdf;
 					break;
+				case BarStyle.Code49:
+					var code49 = new Code49BarCode();
+					var code49Options = (Code49Options)code49.Options;
+					code49Options.Grouping = Code49Grouping;
+					code49Options.Group = Code49Group;
+					result = code49;
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
