@@ -35,7 +35,8 @@ internal class Code49Renderer : BarCodeRenderer
 	private static readonly string[] RowParity = { "1001", "0101", "1100", "0011", "1010", "0110", "1111" };
 
 	/// <summary>
-	/// The bar-space widths (8 digits) of the word values 0 to 2400, in even and in odd parity.
+	/// The bar-space widths (8 digits) of the word values 0 to 2400, in even and in odd parity: the
+	/// standard's table as the BWIPP library (bwip-js, MIT) holds it.
 	/// </summary>
 	private static readonly string[] Patterns =
 	{

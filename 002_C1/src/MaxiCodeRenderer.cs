@@ -34,7 +34,8 @@ internal class MaxiCodeRenderer : BarCodeRenderer
 	/// <summary>
 	/// The module map: for each row and column the bit of the codeword stream (codeword bit / 6, most
 	/// significant bit first), -1 a fixed light and -2 a fixed dark orientation module, -3 no module
-	/// (the bullseye area and the short end of the odd rows).
+	/// (the bullseye area and the short end of the odd rows). The code sets and the map are the
+	/// standard's, as the ZXing library (Apache-2.0) holds them.
 	/// </summary>
 	private static readonly short[,] ModuleMap =
 	{

@@ -82,7 +82,7 @@ internal class Pdf417Encoder : BarCodeRenderer
 	/// Text compaction (the mode a symbol starts in) when every byte is printable ASCII, tab or
 	/// line end; byte compaction (latch 901, or 924 for a multiple of six bytes) otherwise.
 	/// </summary>
-	private static List<int> Compact(byte[] bytes)
+	internal static List<int> Compact(byte[] bytes)
 	{
 		var result = new List<int>();
 		bool text = true;

@@ -176,6 +176,34 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void MicroPdf417RowsCarryCodewordsWithErrorCorrection()
+        {
+            Type type = Part.GetType("BarcodeEncoder");
+            object encoder = Activator.CreateInstance(type, true);
+            type.GetField("o_").SetValue(encoder, "Hello MicroPDF417");
+            Call(encoder, "ac");
+            var m = (bool[,])Call(encoder, "a");
+            Assert.Equal(20, m.GetLength(0));   // 12 data codewords: one column of 20 rows, 8 checks
+            Assert.Equal(38, m.GetLength(1));   // left address, codeword, right address, stop bar
+            var clusters = (int[][])Part.GetType("Pdf417Patterns").GetField("Clusters").GetValue(null);
+            var codewords = new System.Collections.Generic.List<int>();
+            for (int r = 0; r < 20; r++)
+            {
+                int pattern = 0;
+                for (int x = 10; x < 27; x++) pattern = pattern << 1 | (m[r, x] ? 1 : 0);
+                codewords.Add(Array.IndexOf(clusters[(r + 18) % 3], pattern));   // rows start at address 19
+                Assert.True(m[r, 0] && m[r, 37] && !m[r, 36]);
+            }
+            Assert.Equal(new[] { 7 * 30 + 27, 4 * 30 + 11, 11 * 30 + 14 }, codewords.GetRange(0, 3));   // "H", latch lower, "el", "lo"
+            for (int j = 1, root = 3; j <= 8; j++, root = root * 3 % 929)
+            {
+                long sum = 0;
+                foreach (int c in codewords) sum = (sum * root + c) % 929;
+                Assert.Equal(0, sum);
+            }
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())
