@@ -203,7 +203,7 @@ internal class BarcodeEncoder
 		{
 			// Byte compaction on its own: the text path would pick text compaction for plain text.
 			var result = new List<int> { bytes.Length % 6 == 0 ? 924 : 901 };
-			AddBytes(result, bytes);
+			Pdf417Encoder.AddBytes(result, bytes);
 			return result;
 		}
 		List<int> compacted = Pdf417Encoder.Compact(bytes);
@@ -212,30 +212,6 @@ internal class BarcodeEncoder
 			throw new BarCodeException(BarCodeException.EnumErrorCode.BadValue);
 		}
 		return compacted;
-	}
-
-	private static void AddBytes(List<int> result, byte[] bytes)
-	{
-		int start = 0;
-		for (; bytes.Length - start >= 6; start += 6)
-		{
-			long value = 0;
-			for (int i = 0; i < 6; i++)
-			{
-				value = value * 256 + bytes[start + i];
-			}
-			var group = new int[5];
-			for (int i = 4; i >= 0; i--)
-			{
-				group[i] = (int)(value % 900);
-				value /= 900;
-			}
-			result.AddRange(group);
-		}
-		for (; start < bytes.Length; start++)
-		{
-			result.Add(bytes[start]);
-		}
 	}
 
 	/// <summary>
@@ -293,7 +269,7 @@ internal class BarcodeEncoder
 	{
 		byte[] bytes = (byte[])RawData;
 		var data = new List<int> { 920, bytes.Length % 6 == 0 ? 924 : 901 };
-		AddBytes(data, bytes);
+		Pdf417Encoder.AddBytes(data, bytes);
 		Layout(data);
 	}
 

@@ -151,6 +151,15 @@ internal class Pdf417Encoder : BarCodeRenderer
 		}
 
 		result.Add(bytes.Length % 6 == 0 ? 924 : 901);
+		AddBytes(result, bytes);
+		return result;
+	}
+
+	/// <summary>
+	/// Byte compaction: six bytes to five base-900 codewords, the rest a codeword each.
+	/// </summary>
+	internal static void AddBytes(List<int> result, byte[] bytes)
+	{
 		int start = 0;
 		for (; bytes.Length - start >= 6; start += 6)
 		{
@@ -171,7 +180,6 @@ internal class Pdf417Encoder : BarCodeRenderer
 		{
 			result.Add(bytes[start]);
 		}
-		return result;
 	}
 
 	/// <summary>
