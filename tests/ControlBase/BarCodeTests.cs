@@ -67,6 +67,143 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void MicroQrCodeEncodesDigitsIntoM2()
+        {
+            bool[,] m = Draw("MicroQrCodeBarCode", "01234567", false, 52, 4, out Size size);
+            Assert.Equal(13, m.GetLength(0));   // M2
+            Assert.True(m[0, 0] && m[6, 6] && !m[1, 1] && m[3, 3] && !m[7, 7] && m[8, 0] && !m[9, 0] && m[0, 10] && !m[0, 11]);
+            // The one copy of the format bits: symbol number 1 (M2-L) and the mask, BCH-checked.
+            int format = 0;
+            for (int i = 0; i < 8; i++) format |= (m[8, i + 1] ? 1 : 0) << i | (m[i + 1, 8] ? 1 : 0) << (14 - i);
+            format ^= 0x4445;
+            Assert.Equal(1, format >> 12);
+            int mask = (format >> 10) & 3, rem = format;
+            for (int i = 14; i >= 10; i--) if (((rem >> i) & 1) != 0) rem ^= 0x537 << (i - 10);
+            Assert.Equal(0, rem);
+            // First data bits from the bottom right, unmasked: numeric mode (0), count 8 (1000).
+            int bits = 0;
+            for (int k = 0; k < 5; k++)
+            {
+                int x = 12 - k % 2, y = 12 - k / 2;
+                bool invert = new[] { y % 2 == 0, (y / 2 + x / 3) % 2 == 0, (x * y % 2 + x * y % 3) % 2 == 0, ((x + y) % 2 + x * y % 3) % 2 == 0 }[mask];
+                bits = bits << 1 | ((m[x, y] ^ invert) ? 1 : 0);
+            }
+            Assert.Equal(8, bits);
+        }
+
+        [Fact]
+        public void Pdf417RowsCarryCodewordsWithErrorCorrection()
+        {
+            bool[,] m = Draw("Pdf417BarCode", "PDF417", false, 172, 2, out Size size);
+            Assert.Equal(86, m.GetLength(0));   // start, left indicator, one data column, right indicator, stop
+            int rows = m.GetLength(1) / 3;
+            var clusters = (int[][])Part.GetType("Pdf417Patterns").GetField("Clusters").GetValue(null);
+            var codewords = new System.Collections.Generic.List<int>();
+            for (int r = 0; r < rows; r++)
+            {
+                Func<int, int, int> read = (x0, n) => { int v = 0; for (int x = x0; x < x0 + n; x++) v = v << 1 | (m[x, r * 3 + 1] ? 1 : 0); return v; };
+                Assert.Equal(0x1fea8, read(0, 17));
+                Assert.Equal(0x3fa29, read(68, 18));
+                int left = Array.IndexOf(clusters[r % 3], read(17, 17));
+                Assert.Equal(30 * (r / 3) + new[] { (rows - 1) / 3, 2 * 3 + (rows - 1) % 3, 0 }[r % 3], left);
+                codewords.Add(Array.IndexOf(clusters[r % 3], read(34, 17)));
+            }
+            // Length descriptor, "PDF" in alpha, a latch to mixed, "417" and a pad shift, level 2's 8 checks.
+            Assert.Equal(new[] { 5, 15 * 30 + 3, 5 * 30 + 28, 4 * 30 + 1, 7 * 30 + 29 }, codewords.GetRange(0, 5));
+            Assert.Equal(13, rows);
+            for (int j = 1, root = 3; j <= 8; j++, root = root * 3 % 929)
+            {
+                long sum = 0;
+                foreach (int c in codewords) sum = (sum * root + c) % 929;
+                Assert.Equal(0, sum);
+            }
+        }
+
+        [Fact]
+        public void MaxiCodeDrawsFixedModulesModeAndBullseye()
+        {
+            bool[,] px = Draw("MaxiCodeBarCode", "HELLO MAXICODE", false, 300, 1, out Size size);
+            var map = (short[,])Part.GetType("MaxiCodeRenderer").GetField("ModuleMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            double w = size.Width / 30.0;
+            Func<int, int, bool> module = (x, y) => px[(int)((x + 0.5 + y % 2 * 0.5) * w), (int)(w / Math.Sqrt(3) + y * w * Math.Sqrt(3) / 2)];
+            int mode = 0;
+            for (int y = 0; y < 33; y++)
+                for (int x = 0; x < 30; x++)
+                {
+                    if (map[y, x] == -2 || map[y, x] == -1) Assert.Equal(map[y, x] == -2, module(x, y));
+                    if (map[y, x] >= 0 && map[y, x] < 6 && module(x, y)) mode |= 32 >> map[y, x];
+                }
+            Assert.Equal(4, mode);   // the primary message's first codeword
+            // Bullseye at the centre: light spot, then dark, light, dark outwards along the row.
+            int cx = (int)(15 * w), cy = (int)(w / Math.Sqrt(3) + 16 * w * Math.Sqrt(3) / 2);
+            var along = new System.Text.StringBuilder();
+            for (int x = cx; x < cx + 4 * w; x++) if (along.Length == 0 || along[along.Length - 1] != (px[x, cy] ? '1' : '0')) along.Append(px[x, cy] ? '1' : '0');
+            Assert.StartsWith("010101", along.ToString());
+        }
+
+        [Fact]
+        public void Code49RowsCarryCheckedWords()
+        {
+            bool[,] m = Draw("Code49BarCode", "Code 49 rows", false, 162, 2, out Size size);
+            Assert.Equal(81, m.GetLength(0));
+            int rows = (m.GetLength(1) - 1) / 9;
+            Assert.Equal(4, rows);   // 19 characters: lower case letters take a shift each
+            var patterns = (string[])Part.GetType("Code49Renderer").GetField("Patterns", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string[] parity = { "1001", "0101", "1100", "0000" };
+            for (int r = 0; r < rows; r++)
+            {
+                int y = r * 9 + 5, x = 12, sum = 0;
+                Assert.True(m[40, r * 9] && !m[0, 9] && m[10, y] && !m[11, y] && m[76, y] && m[79, y] && !m[80, y]);
+                var chars = new int[8];
+                for (int w = 0; w < 4; w++)
+                {
+                    var widths = new System.Text.StringBuilder();
+                    for (int e = 0; e < 8; e++)
+                    {
+                        int n = 0;
+                        while (m[x, y] == (e % 2 == 0)) { n++; x++; }
+                        widths.Append(n);
+                    }
+                    int value = 0;
+                    while (string.CompareOrdinal(patterns[parity[r][w] - '0'], value * 8, widths.ToString(), 0, 8) != 0) value++;
+                    chars[w * 2] = value / 49;
+                    chars[w * 2 + 1] = value % 49;
+                }
+                for (int k = 0; k < 7; k++) sum += chars[k];
+                Assert.Equal(sum % 49, chars[7]);
+                if (r == rows - 1) Assert.Equal(2 * 7 + 0, chars[6]);   // row count character: four rows, mode 0
+            }
+        }
+
+        [Fact]
+        public void MicroPdf417RowsCarryCodewordsWithErrorCorrection()
+        {
+            Type type = Part.GetType("BarcodeEncoder");
+            object encoder = Activator.CreateInstance(type, true);
+            type.GetField("o_").SetValue(encoder, "Hello MicroPDF417");
+            Call(encoder, "ac");
+            var m = (bool[,])Call(encoder, "a");
+            Assert.Equal(20, m.GetLength(0));   // 12 data codewords: one column of 20 rows, 8 checks
+            Assert.Equal(38, m.GetLength(1));   // left address, codeword, right address, stop bar
+            var clusters = (int[][])Part.GetType("Pdf417Patterns").GetField("Clusters").GetValue(null);
+            var codewords = new System.Collections.Generic.List<int>();
+            for (int r = 0; r < 20; r++)
+            {
+                int pattern = 0;
+                for (int x = 10; x < 27; x++) pattern = pattern << 1 | (m[r, x] ? 1 : 0);
+                codewords.Add(Array.IndexOf(clusters[(r + 18) % 3], pattern));   // rows start at address 19
+                Assert.True(m[r, 0] && m[r, 37] && !m[r, 36]);
+            }
+            Assert.Equal(new[] { 7 * 30 + 27, 4 * 30 + 11, 11 * 30 + 14 }, codewords.GetRange(0, 3));   // "H", latch lower, "el", "lo"
+            for (int j = 1, root = 3; j <= 8; j++, root = root * 3 % 929)
+            {
+                long sum = 0;
+                foreach (int c in codewords) sum = (sum * root + c) % 929;
+                Assert.Equal(0, sum);
+            }
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())

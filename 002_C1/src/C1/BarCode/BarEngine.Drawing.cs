@@ -120,6 +120,34 @@ namespace C1.BarCode
 					ean128Options.BarAdjust = Code128BarAdjust;
 					result = ean128;
 					break;
+				case BarStyle.MicroQRCode:
+					var microQr = new MicroQrCodeBarCode();
+					var microQrOptions = (MicroQRCodeOptions)microQr.Options;
+					microQrOptions.ErrorLevel = MicroQRErrorLevel;
+					microQrOptions.Version = MicroQRVersion;
+					microQrOptions.Mask = MicroQRMask;
+					if (MicroQREncoding != 0)
+					{
+						microQrOptions.EncodingCodePage = MicroQREncoding;
+					}
+					result = microQr;
+					break;
+				case BarStyle.Pdf417:
+					var pdf = new Pdf417BarCode();
+					var pdfOptions = (PDF417Options)pdf.Options;
+					pdfOptions.ErrorLevel = PDF417ErrorLevel;
+					pdfOptions.Column = PDF417Col;
+					pdfOptions.Row = PDF417Row;
+					pdfOptions.Type = (PDF417Type)PDF417Type;
+					result = pdf;
+					break;
+				case BarStyle.Code49:
+					var code49 = new Code49BarCode();
+					var code49Options = (Code49Options)code49.Options;
+					code49Options.Grouping = Code49Grouping;
+					code49Options.Group = Code49Group;
+					result = code49;
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
