@@ -21,6 +21,13 @@ namespace C1.Framework
             return Element.RoundedPath(r, corners);
         }
 
+        /// <summary>The outline a pen of the given width draws along the inside of the border box.</summary>
+        public static GraphicsPath CreateBorderPath(Corners corners, bool forBorder, Rectangle r, Thickness border)
+        {
+            r = new Rectangle(r.X + border.Left / 2, r.Y + border.Top / 2, r.Width - border.Width / 2, r.Height - border.Height / 2);
+            return CreatePath(corners, forBorder, r);
+        }
+
         /// <summary>Paints what the parent shows behind a control (its back colour and background image).</summary>
         public static void DrawParentBackground(Control control, Graphics g)
         {

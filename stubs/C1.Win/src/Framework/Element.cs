@@ -297,6 +297,33 @@ namespace C1.Framework
             }
         }
 
+        /// <summary>Bounds in the coordinates of the given ancestor, or of the host control when it is null.</summary>
+        public Rectangle GetBounds(Element relativeTo)
+        {
+            Rectangle r = ScreenBounds;
+            if (relativeTo != null) { Rectangle a = relativeTo.ScreenBounds; r.Offset(-a.X, -a.Y); }
+            return r;
+        }
+
+        /// <summary>Whether this element or one of its children has the focus of the host.</summary>
+        public bool ContainsFocus
+        {
+            get
+            {
+                for (Element e = (HostControl as XView)?.FocusedElement; e != null; e = e._parent)
+                    if (e == this) return true;
+                return false;
+            }
+        }
+
+        /// <summary>A length in device units for the host's screen resolution (96 dpi is one to one).</summary>
+        protected int ScaleToDeviceDPI(int value)
+        {
+            Control host = HostControl;
+            if (host == null || !host.IsHandleCreated) return value;
+            using (Graphics g = host.CreateGraphics()) return (int)Math.Round(value * g.DpiX / 96f);
+        }
+
         public Point PointToElement(Point hostPoint)
         {
             Rectangle r = ScreenBounds;
@@ -510,7 +537,7 @@ namespace C1.Framework
         }
 
         /// <summary>Draws a text in a style's font, colour, alignment and wrapping inside a rectangle.</summary>
-        protected static void RenderContent(Style style, Graphics g, string text, Rectangle bounds)
+        public void RenderContent(Style style, Graphics g, string text, Rectangle bounds)
         {
             if (string.IsNullOrEmpty(text)) return;
             using (StringFormat sf = style.CreateStringFormat())
@@ -639,6 +666,8 @@ namespace C1.Framework
         public void CopyTo(Element[] array, int index) => _items.CopyTo(array, index);
         public Element[] ToArray() => _items.ToArray();
         public IEnumerator<Element> GetEnumerator() => _items.GetEnumerator();
+        /// <summary>A live list view of the children, the way callers that take them as an ArrayList use them.</summary>
+        public static explicit operator ArrayList(ElementList list) => list == null ? null : ArrayList.Adapter(list);
         IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
 
         object IList.this[int index] { get => this[index]; set => this[index] = (Element)value; }

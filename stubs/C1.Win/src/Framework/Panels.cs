@@ -292,6 +292,18 @@ namespace C1.Framework
             }
         }
 
+        /// <summary>Scrolls so that the given child (at any depth) is inside the visible box.</summary>
+        public void ScrollIntoView(Element e)
+        {
+            Rectangle r = e.GetBounds(this), c = ContentBounds;
+            Point p = _scroll;
+            if (r.Bottom > c.Bottom) p.Y += r.Bottom - c.Bottom;
+            if (r.Top < c.Top) p.Y -= c.Top - r.Top;
+            if (r.Right > c.Right) p.X += r.Right - c.Right;
+            if (r.Left < c.Left) p.X -= c.Left - r.Left;
+            if (p != _scroll) ScrollPosition = p;
+        }
+
         /// <summary>The largest scroll position: content size less the visible size.</summary>
         public Size ScrollSize
         {

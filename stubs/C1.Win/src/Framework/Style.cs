@@ -31,6 +31,9 @@ namespace C1.Framework
     /// The look of an element: colours, brushes, font, padding, border, margins and alignment. A value not set on a
     /// style is taken from its parent style, and then from the defaults.
     /// </summary>
+    /// <summary>Stand-in: the direction of a background gradient.</summary>
+    public enum GradientMode { None, Horizontal, Vertical, VertDD }
+
     public class Style : IDisposable
     {
         private Style _parent;
@@ -121,6 +124,9 @@ namespace C1.Framework
         public Thickness BackImagePadding { get => _backImagePadding ?? _parent?.BackImagePadding ?? Thickness.Empty; set => Set(ref _backImagePadding, value); }
         public ImageScaling ImageScaling { get => BackImageScaling; set => BackImageScaling = value; }
         public ImageAlignment ImageAlignment { get => BackImageAlignment; set => BackImageAlignment = value; }
+        public bool BackImageAllowFlip { get => ImageAllowFlip; set => ImageAllowFlip = value; }
+        /// <summary>The gradient of the background; this stand-in keeps it and paints the plain back colour.</summary>
+        public GradientMode GradientMode { get; set; }
         public bool ImageAllowFlip { get => _imageAllowFlip ?? _parent?.ImageAllowFlip ?? false; set => Set(ref _imageAllowFlip, value); }
 
         // padding, border and margins are the element's own box: they are not inherited

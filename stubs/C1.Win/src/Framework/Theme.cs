@@ -7,6 +7,13 @@ namespace C1.Framework
         /// <summary>The name of the control this theme is for.</summary>
         protected abstract string ComponentType { get; }
 
+        protected Theme() { }
+
+        /// <summary>A theme with the given name.</summary>
+        protected Theme(string name) { Name = name; }
+
+        public string Name { get; }
+
         public override string ToString() => ComponentType;
     }
 }

@@ -53,6 +53,14 @@ namespace C1.Framework
         [Browsable(false)]
         public Element HoveredElement => _hovered;
         [Browsable(false)]
+        /// <summary>Focuses the view and makes the given element (or none) its focused element.</summary>
+        public bool Focus(Element element)
+        {
+            if (!Focused && CanFocus) Focus();
+            FocusedElement = element;
+            return Focused;
+        }
+
         public Element FocusedElement
         {
             get => _focused;

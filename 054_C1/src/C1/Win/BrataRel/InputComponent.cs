@@ -39,7 +39,7 @@ namespace C1.Win.BrataRel
 	/// </summary>
 	[ToolboxItem(false)]
 	[DesignTimeVisible(false)]
-	public abstract class InputComponent : Component, IInputXmlSerializable
+	public abstract class InputComponent : Component, IInputXmlSerializable, IBindableComponent
 	{
 		private BrataRel _inputPanel;
 		private IInputComponent _owner;
@@ -55,6 +55,10 @@ namespace C1.Win.BrataRel
 		private Padding? _padding;
 		private string _toolTipText = string.Empty;
 		private object _tag;
+		private bool _disposed;
+		private BindingContext _bindingContext;
+		private ControlBindingsCollection _dataBindings;
+		private int _columnIndex, _rowIndex, _columnSpan = 1, _rowSpan = 1;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="InputComponent"/> class and creates its element.
@@ -122,6 +126,64 @@ namespace C1.Win.BrataRel
 		internal string ComponentName
 		{
 			get { return GetType().Name; }
+		}
+
+		/// <summary>Joins the component to the panel and, when its element is in no layout yet, puts it in its owner's elements at the component's place.</summary>
+		internal void AttachToPanel(BrataRel panel)
+		{
+			this.InputPanel = panel;
+			if (_element != null && _element.Parent == null && _owner != null)
+			{
+				ElementList elements = _owner.GetElements();
+				InputComponentCollection components = _owner.GetComponents();
+				if (elements != null && components != null)
+					elements.Insert(System.Math.Min(components.IndexOf(this), elements.Count), _element);
+			}
+		}
+
+		/// <summary>Whether the panel or component that holds this one is between BeginInit and EndInit.</summary>
+		internal bool IsInitializing
+		{
+			get { return _owner != null && _owner.Initializing; }
+		}
+
+		/// <summary>Whether the component has been disposed.</summary>
+		internal bool IsDisposed
+		{
+			get { return _disposed; }
+		}
+
+		/// <summary>Set while the component changes its value itself, so that no change events are raised.</summary>
+		internal bool SuppressNotifications { get; set; }
+
+		/// <summary>The components this component holds, or null for a component that holds none.</summary>
+		internal virtual InputComponentCollection GetComponents()
+		{
+			return null;
+		}
+
+		/// <summary>The element list that the elements of <see cref="GetComponents"/> go into, or null.</summary>
+		internal virtual ElementList GetElements()
+		{
+			return null;
+		}
+
+		/// <summary>The kinds of component the collection editor offers for the items of this component.</summary>
+		internal virtual NewItemType[] GetNewItemTypes()
+		{
+			return new NewItemType[0];
+		}
+
+		/// <summary>The index, in <see cref="GetNewItemTypes"/>, of the kind offered first.</summary>
+		internal virtual int GetDefaultNewTypeIndex()
+		{
+			return 0;
+		}
+
+		/// <summary>The caption of the collection editor for the items of this component.</summary>
+		internal virtual string GetEditorCaption()
+		{
+			return this.Name;
 		}
 
 		/// <summary>Marks the panel's layout dirty and repaints it.</summary>
@@ -201,6 +263,41 @@ namespace C1.Win.BrataRel
 		/// <summary>Called when the data source is replaced by another one.</summary>
 		internal virtual void RebindDataSource(object dataSource, object previousDataSource)
 		{
+		}
+
+		/// <summary>The data bindings of the component.</summary>
+		[ParenthesizePropertyName(true)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ControlBindingsCollection DataBindings
+		{
+			get { return _dataBindings ?? (_dataBindings = new ControlBindingsCollection(this)); }
+		}
+
+		/// <summary>The binding context of the component: its own one, else the panel's.</summary>
+		[Browsable(false)]
+		public BindingContext BindingContext
+		{
+			get { return _bindingContext ?? _inputPanel?.BindingContext; }
+			set
+			{
+				_bindingContext = value;
+				OnBindingContextChanged();
+			}
+		}
+
+		/// <summary>The binding context set on the component itself, or null when it uses the panel's.</summary>
+		internal BindingContext LocalBindingContext
+		{
+			get { return _bindingContext; }
+		}
+
+		/// <summary>Reads the bound values into the component again.</summary>
+		internal void RefreshBindings()
+		{
+			if (_dataBindings == null)
+				return;
+			foreach (Binding binding in _dataBindings)
+				binding.ReadValue();
 		}
 
 		/// <summary>The control whose text binding the component uses, if any.</summary>
@@ -444,6 +541,42 @@ namespace C1.Win.BrataRel
 
 		#region State
 
+		/// <summary>The column of the grid panel cell the component sits in.</summary>
+		[C1Category("Layout")]
+		[DefaultValue(0)]
+		public int ColumnIndex
+		{
+			get { return _columnIndex; }
+			set { _columnIndex = value; ApplyLayout(); }
+		}
+
+		/// <summary>The row of the grid panel cell the component sits in.</summary>
+		[C1Category("Layout")]
+		[DefaultValue(0)]
+		public int RowIndex
+		{
+			get { return _rowIndex; }
+			set { _rowIndex = value; ApplyLayout(); }
+		}
+
+		/// <summary>How many grid panel columns the component spans.</summary>
+		[C1Category("Layout")]
+		[DefaultValue(1)]
+		public int ColumnSpan
+		{
+			get { return _columnSpan; }
+			set { _columnSpan = value; ApplyLayout(); }
+		}
+
+		/// <summary>How many grid panel rows the component spans.</summary>
+		[C1Category("Layout")]
+		[DefaultValue(1)]
+		public int RowSpan
+		{
+			get { return _rowSpan; }
+			set { _rowSpan = value; ApplyLayout(); }
+		}
+
 		/// <summary>Whether the component is shown.</summary>
 		[C1Category("Behavior")]
 		[DefaultValue(true)]
@@ -645,6 +778,46 @@ namespace C1.Win.BrataRel
 			ChangeCanceled?.Invoke(this, EventArgs.Empty);
 		}
 
+		/// <summary>Occurs when the mouse moves over the component.</summary>
+		public event MouseEventHandler MouseMove;
+
+		/// <summary>Occurs when a mouse button is released over the component.</summary>
+		public event MouseEventHandler MouseUp;
+
+		/// <summary>Occurs when the mouse enters the component.</summary>
+		public event EventHandler MouseEnter;
+
+		/// <summary>Occurs when the mouse leaves the component.</summary>
+		public event EventHandler MouseLeave;
+
+		/// <summary>Occurs before the context menu of the component is shown.</summary>
+		public event ContextMenuShowingEventHandler ContextMenuShowing;
+
+		internal void RaiseMouseMove(MouseEventArgs e)
+		{
+			MouseMove?.Invoke(this, e);
+		}
+
+		internal void RaiseMouseUp(MouseEventArgs e)
+		{
+			MouseUp?.Invoke(this, e);
+		}
+
+		internal void RaiseMouseEnter(EventArgs e)
+		{
+			MouseEnter?.Invoke(this, e);
+		}
+
+		internal void RaiseMouseLeave(EventArgs e)
+		{
+			MouseLeave?.Invoke(this, e);
+		}
+
+		internal void RaiseContextMenuShowing(ContextMenuShowingEventArgs e)
+		{
+			ContextMenuShowing?.Invoke(this, e);
+		}
+
 		/// <summary>Occurs when a mouse button is pressed over the component.</summary>
 		public event MouseEventHandler MouseDown;
 
@@ -735,8 +908,9 @@ namespace C1.Win.BrataRel
 		/// <summary>Releases the element of the component.</summary>
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing)
+			if (disposing && !_disposed)
 			{
+				_disposed = true;
 				ReleaseResources();
 				_element?.ReleasePopup();
 			}
