@@ -25,7 +25,7 @@ namespace C1.Win.BrataRel {
 			XInputElement = new MenuElement(this);
 		}
 
-		internal override void InitializeDefaults() {
+		internal override void CreateItemCollection() {
 			_components = new InputComponentCollection(this);
 		}
 
