@@ -82,14 +82,14 @@ namespace C1.Win.BrataRel
 			internal set { _element = value; }
 		}
 
-		/// <summary>The panel that hosts this component.</summary>
+		/// <summary>The panel that hosts this component: its owner's panel, else the one it was attached to.</summary>
 		[Browsable(false)]
 		public BrataRel InputPanel
 		{
-			get { return _inputPanel; }
+			get { return _owner as BrataRel ?? (_owner as InputComponent)?.InputPanel ?? _inputPanel; }
 			internal set
 			{
-				if (_inputPanel == value)
+				if (_inputPanel == value && InputPanel == value)
 					return;
 				_inputPanel = value;
 				OnInputPanelChanged();
@@ -189,10 +189,11 @@ namespace C1.Win.BrataRel
 		/// <summary>Marks the panel's layout dirty and repaints it.</summary>
 		internal void ApplyLayout()
 		{
-			if (_inputPanel != null)
+			BrataRel panel = InputPanel;
+			if (panel != null)
 			{
-				((Element)_inputPanel.XInputPanel).SetDirty();
-				_inputPanel.Invalidate();
+				((Element)panel.XInputPanel).SetDirty();
+				panel.Invalidate();
 			}
 		}
 
@@ -277,7 +278,7 @@ namespace C1.Win.BrataRel
 		[Browsable(false)]
 		public BindingContext BindingContext
 		{
-			get { return _bindingContext ?? _inputPanel?.BindingContext; }
+			get { return _bindingContext ?? InputPanel?.BindingContext; }
 			set
 			{
 				_bindingContext = value;
@@ -616,7 +617,7 @@ namespace C1.Win.BrataRel
 					_enabled = value;
 					if (_element != null)
 						_element.Enabled = value;
-					_inputPanel?.Invalidate();
+					InputPanel?.Invalidate();
 				}
 			}
 		}
@@ -649,9 +650,9 @@ namespace C1.Win.BrataRel
 		/// <summary>Moves the focus to the element of the component.</summary>
 		public virtual bool Focus()
 		{
-			if (_element == null || _inputPanel == null)
+			if (_element == null || InputPanel == null)
 				return false;
-			_inputPanel.Focus();
+			InputPanel.Focus();
 			_element.Focus();
 			return Focused;
 		}
@@ -659,7 +660,7 @@ namespace C1.Win.BrataRel
 		/// <summary>The control the tooltip of the component is shown for.</summary>
 		internal virtual Control ToolTipTarget
 		{
-			get { return _inputPanel; }
+			get { return InputPanel; }
 		}
 
 		/// <summary>The tooltip text of the component.</summary>
@@ -733,8 +734,8 @@ namespace C1.Win.BrataRel
 		/// <summary>Raises <see cref="Click"/>; a click that the user made also moves the focus to the panel.</summary>
 		internal void RaiseClick(bool byUser)
 		{
-			if (byUser && _inputPanel != null && !_inputPanel.Focused && !_inputPanel.ContainsFocus)
-				_inputPanel.Focus();
+			if (byUser && InputPanel != null && !InputPanel.Focused && !InputPanel.ContainsFocus)
+				InputPanel.Focus();
 			Click?.Invoke(this, EventArgs.Empty);
 		}
 
