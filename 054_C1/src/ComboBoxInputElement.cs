@@ -442,13 +442,13 @@ internal class ComboBoxInputElement : DropDownElement2
 			case "ComboDropDown":
 				if (this.IsDropDownOpen)
 				{
-					ds.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonPressed);
+					ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 				}
 				else if (dropButton.IsHot)
 				{
 					ds.Border = new Thickness(1, 0, 0, 0);
 					ds.BorderBrush = colors.GetBrush(StyleColor.BoxHotBorder);
-					ds.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonHot);
+					ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				}
 				return true;
 
@@ -457,22 +457,22 @@ internal class ComboBoxInputElement : DropDownElement2
 				if (this.IsDropDownOpen)
 				{
 					ds.BorderBrush = colors.GetBrush(StyleColor.ButtonPressedBorder);
-					ds.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonPressed);
+					ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 				}
 				else if (this.IsHot)
 				{
 					ds.BorderBrush = colors.GetBrush(StyleColor.ButtonHotBorder);
-					ds.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonHot);
+					ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				}
 				else if (this.IsEnabled)
 				{
 					ds.BorderBrush = colors.GetBrush(StyleColor.ButtonBorder);
-					ds.BackBrushProvider = style.BrushSet.b(StyleBrush.Button);
+					ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.Button);
 				}
 				else
 				{
 					ds.BorderBrush = colors.GetBrush(StyleColor.ButtonDisabledBorder);
-					ds.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonDisabled);
+					ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonDisabled);
 				}
 				return true;
 
@@ -621,16 +621,16 @@ internal class ComboBoxInputElement : DropDownElement2
 					break;
 			}
 			style = textAdapter.ApplyToAllStates(theme[ComboBoxStyles.TextArea]);
-			style.BackImage = theme.n.gt;
-			style.Disabled.BackImage = theme.n.gu;
-			style.Hot.BackImage = theme.n.gv;
+			style.BackImage = theme.Theme.gt;
+			style.Disabled.BackImage = theme.Theme.gu;
+			style.Hot.BackImage = theme.Theme.gv;
 			_textBoxElement.Style = style;
 
 			style = theme[ComboBoxStyles.DropDownEditable].Clone();
-			style.BackImage = theme.n.go;
-			style.Hot.BackImage = theme.n.gr;
-			style.Pressed.BackImage = theme.n.gs;
-			style.Disabled.BackImage = theme.n.gp;
+			style.BackImage = theme.Theme.go;
+			style.Hot.BackImage = theme.Theme.gr;
+			style.Pressed.BackImage = theme.Theme.gs;
+			style.Disabled.BackImage = theme.Theme.gp;
 			this.MouseHandler.Style = style;
 		}
 		else
@@ -669,10 +669,10 @@ internal class ComboBoxInputElement : DropDownElement2
 
 		// DropDownButton
 		_dropDownCell.Style = theme[ComboBoxStyles.DropDownCell];
-		_dropDownCell.Width = theme.c(16);
+		_dropDownCell.Width = theme.ScaleValue(16);
 
 		_arrowElement.Style = theme[ComboBoxStyles.DropDownArrow];
-		_arrowElement.Size = theme.e(_arrowElement.Style.BackImage.Size);
+		_arrowElement.Size = theme.ScaleSize(_arrowElement.Style.BackImage.Size);
 	}
 
 	internal override void PaintFocusOverlay(Graphics g, BrataRel panel)
@@ -733,14 +733,14 @@ internal class ComboBoxInputElement : DropDownElement2
 				// Update style for hovering
 				if (_boxPanel.IsHot || this.IsScrollingIntoView)
 				{
-					sOut.BackImage = theme.n.gq;
-					sIn.BackImage = theme.n.gv;
+					sOut.BackImage = theme.Theme.gq;
+					sIn.BackImage = theme.Theme.gv;
 					sIn.BackBrush = editText.Hot.BackBrush;
 				}
 				else
 				{
-					sOut.BackImage = theme.n.go;
-					sIn.BackImage = theme.n.gt;
+					sOut.BackImage = theme.Theme.go;
+					sIn.BackImage = theme.Theme.gt;
 					sIn.BackBrush = editText.BackBrush;
 				}
 				Invalidate();

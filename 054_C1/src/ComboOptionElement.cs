@@ -68,7 +68,7 @@ internal class ComboOptionElement : XInputElement
 			// from the style stays as it is.
 			if (this.inner.IsHot)
 			{
-				ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.MenuHot);
+				ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.MenuHot);
 			}
 			return true;
 		}

@@ -72,7 +72,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 			int width = 0;
 			if (previous >= 0 && next < elements.Count && !(elements[previous] is SeparatorElement))
 				width = 4;
-			Size = styleSet.d(width, 4);
+			Size = styleSet.ScaleSize(width, 4);
 
 			Style = null;
 		}
@@ -652,9 +652,9 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 			case "NavigatorButton":
 				ButtonElement button = (ButtonElement)element;
 				if (button.IsPressed)
-					style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ButtonPressed);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 				else if (button.IsHot)
-					style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ButtonHot);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				break;
 
 			case "TextBoxElement":
@@ -788,7 +788,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				break;
 		}
 		positionBox.Style = textBoxAdapter.ApplyToAllStates(styleSet[CoreStyles.TextBoxElement]);
-		positionBox.Width = styleSet.c(textBoxWidth);
+		positionBox.Width = styleSet.ScaleValue(textBoxWidth);
 
 		countLabel.Style = adapter.GetTextStyle(styleSet, this, true);
 

@@ -182,22 +182,22 @@ internal class DropDownPanel : DropDownElementBase
                 if (element.IsEnabled == false)
                 {
                     buttonBorder = StyleColor.ScrollBarButtonDisabledBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButtonDisabled);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButtonDisabled);
                 }
                 else if (element.IsPressed)
                 {
                     buttonBorder = StyleColor.ScrollBarButtonPressedBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButtonPressed);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButtonPressed);
                 }
                 else if (element.IsHot)
                 {
                     buttonBorder = StyleColor.ScrollBarButtonHotBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButtonHot);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButtonHot);
                 }
                 else
                 {
                     buttonBorder = StyleColor.ScrollBarButtonBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButton);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButton);
                 }
 
                 style.BorderBrush = colorSet.GetBrush(buttonBorder);
@@ -214,23 +214,23 @@ internal class DropDownPanel : DropDownElementBase
                 if (element.IsPressed)
                 {
                     thumbBorder = StyleColor.ScrollBarThumbPressedBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarThumbPressed);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarThumbPressed);
                 }
                 else if (element.IsHot)
                 {
                     thumbBorder = StyleColor.ScrollBarThumbHotBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarThumbHot);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarThumbHot);
                 }
                 else
                 {
                     thumbBorder = StyleColor.ScrollBarThumbBorder;
-                    style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarThumb);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarThumb);
                 }
 
                 style.BorderBrush = colorSet.GetBrush(thumbBorder);
                 break;
             case "VScrollBarPage":
-                style.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarTrack);
+                style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarTrack);
                 break;
             case "ComboGripHandle":
                 style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.PopupResizeGripper, colorSet[StyleColor.MenuResizeGripper], style.RightToLeft);
@@ -301,7 +301,7 @@ internal class DropDownPanel : DropDownElementBase
     internal override void ApplyStyles(StyleHost.StyleSet styleSet)
     {
         Style style = styleSet[ComboBoxStyles.Pane].Clone();
-        BrataRel panel = styleSet.m;
+        BrataRel panel = styleSet.Panel;
         if ((object)panel != null)
         {
             style.Font = panel.Font;
@@ -312,13 +312,13 @@ internal class DropDownPanel : DropDownElementBase
         this.contentPanel.Style = styleSet[ComboBoxStyles.Pane];
         ScrollBarElement scrollBar = this.scrollBarPanel.ScrollBarVertical;
         scrollBar.ProportionalThumb = true;
-        scrollBar.ZoomFactor = styleSet.p;
+        scrollBar.ZoomFactor = styleSet.ScaleFactor;
         this.arrowUp.Style = styleSet[ScrollBarStyles.ArrowUp];
         // Arrow sizes come from the theme image sizes; the down arrow is also inflated by its
         // style's spacing while the up arrow is not.
-        this.arrowUp.Size = styleSet.e(this.arrowUp.Style.BackImage.Size);
+        this.arrowUp.Size = styleSet.ScaleSize(this.arrowUp.Style.BackImage.Size);
         this.arrowDown.Style = styleSet[ScrollBarStyles.ArrowDown];
-        this.arrowDown.Size = this.arrowDown.Style.Inflate(styleSet.e(this.arrowDown.Style.BackImage.Size));
+        this.arrowDown.Size = this.arrowDown.Style.Inflate(styleSet.ScaleSize(this.arrowDown.Style.BackImage.Size));
         style = styleSet[ScrollBarStyles.VScrollButton];
         // Each line button gets its own clone, since OnScrollBarHotChanged rewrites their back
         // images in place.
@@ -336,9 +336,9 @@ internal class DropDownPanel : DropDownElementBase
         }
 
         this.gripPanel.Style = this.GripOnTop ? styleSet[ComboBoxStyles.GripTopPanel] : styleSet[ComboBoxStyles.GripPanel];
-        this.gripPanel.Height = styleSet.c(this.gripPanel.Style.BackImage.Height);
+        this.gripPanel.Height = styleSet.ScaleValue(this.gripPanel.Style.BackImage.Height);
         this.gripHandle.Style = styleSet[ComboBoxStyles.GripHandle];
-        this.gripHandle.Size = styleSet.e(this.gripHandle.Style.BackImage.Size);
+        this.gripHandle.Size = styleSet.ScaleSize(this.gripHandle.Style.BackImage.Size);
         this.gripPanel.Visible = true;
     }
 
@@ -371,7 +371,7 @@ internal class DropDownPanel : DropDownElementBase
                     this.thumbImage = null;
                 }
 
-                Image image = panel.PointerState.n.gm;
+                Image image = panel.PointerState.Theme.gm;
                 Size size = panel.ZoomSizeValue(image.Size);
                 // At unscaled size the host image is used directly and not owned; only a resized
                 // copy is kept for disposal.
@@ -413,7 +413,7 @@ internal class DropDownPanel : DropDownElementBase
             BrataRel panel = this.OwnerControl.InputComponent.InputPanel;
             if ((object)panel != null && (object)lineUpStyle != null && (object)lineDownStyle != null && (object)thumbStyle != null)
             {
-                StyleHost styleHost = panel.PointerState.n;
+                StyleHost styleHost = panel.PointerState.Theme;
                 if (scrollBar.IsHot)
                 {
                     lineUpStyle.BackImage = styleHost.gj;

@@ -157,7 +157,7 @@ internal class DropDownPanel2 : DropDownElementBase
 				// set.
 				if(elem.IsHot) {
 					style.BorderBrush		= cs.GetBrush(StyleColor.ButtonBoxHotBorder);
-					style.BackBrushProvider	= s.BrushSet.GetScheme(StyleBrush.ButtonHot);
+					style.BackBrushProvider	= s.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				} else {
 					style.BorderBrush		= cs.GetBrush(StyleColor.ButtonBoxBorder);
 				}
@@ -256,7 +256,7 @@ internal class DropDownPanel2 : DropDownElementBase
 		slider.ButtonPrevious.Style =		ScrollButtonStyle;
 		slider.ButtonNext.Style =			ScrollButtonStyle;
 		// Fixed base height of 12, zoomed, for scroll buttons in this path.
-		slider.ButtonSize =					s.ApplyZoom(12);
+		slider.ButtonSize =					s.ScaleValue(12);
 		Style CorrectStyle =				s[MenuStyles.StackScrollArrowVPrev];
 		new_but_visible.Style =				CorrectStyle;
 		// Arrow rows are sized from their style's background image, so that image must be set.
@@ -273,7 +273,7 @@ internal class DropDownPanel2 : DropDownElementBase
 			new_header.Style = this.IsGripOnTop ? s[MenuStyles.MenuGripTopPanel] : s[MenuStyles.MenuGripPanel];
 			// Grip height comes from the style's back image, so that image must be set when the
 			// grip is shown.
-			new_header.Height = s.ApplyZoom(new_header.Style.BackImage.Height);
+			new_header.Height = s.ScaleValue(new_header.Style.BackImage.Height);
 			new_grip.Style = s[MenuStyles.MenuGripHandle];
 			new_grip.Size = s.ScaleSize(new_grip.Style.BackImage.Size);
 	

@@ -548,7 +548,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
                 // Without a custom colour, the background comes from the theme brush set, which
                 // differs in menu mode.
                 if (_backBrush == null)
-                    style.BackBrushProvider = inputStyle.BrushSet.b(IsPointerDriven ? StyleBrush.GroupBarBackground : StyleBrush.PanelBackground2);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(IsPointerDriven ? StyleBrush.GroupBarBackground : StyleBrush.PanelBackground2);
                 else
                     style.BackBrushProvider = this;
                 break;
@@ -718,8 +718,8 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
             _collapsedPanel.Style = styles[GroupStyles.CollapseCell];
             _collapsedButton.Style = styles[GroupStyles.CollapseElement];
             // The glyph image follows the toggled state, and its size is scaled from that image.
-            _collapsedButton.Image = _isToggled ? styles.n.hf : styles.n.hg;
-            _collapsedButton.Size = styles.e(_collapsedButton.Image.Size);
+            _collapsedButton.Image = _isToggled ? styles.Theme.hf : styles.Theme.hg;
+            _collapsedButton.Size = styles.ScaleSize(_collapsedButton.Image.Size);
             _imagePanel.Style = styles[GroupStyles.ImageCellCollapsible];
         }
 

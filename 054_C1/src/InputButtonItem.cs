@@ -283,35 +283,35 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 				if ( rpInner.IsPressed )
 				{
 					style.BorderBrush = cs.GetBrush( StyleColor.ButtonPressedBorder );
-					style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.ButtonPressed );
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.ButtonPressed );
 				}
 				else if ( rpInner.ToggleMode && rpInner.Checked )
 				{
 					if ( rpInner.IsHot )
 					{
 						style.BorderBrush = cs.GetBrush( StyleColor.ButtonPressedBorder );
-						style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.ButtonPressed );
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.ButtonPressed );
 					}
 					else
 					{
 						style.BorderBrush = cs.GetBrush( this.IsEnabled ? StyleColor.ButtonToggledBorder : StyleColor.ButtonDisabledBorder );
-						style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.ButtonToggled );
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.ButtonToggled );
 					}
 				}
 				else if ( rpInner.IsHot )
 				{
 					style.BorderBrush = cs.GetBrush( StyleColor.ButtonHotBorder );
-					style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.ButtonHot );
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.ButtonHot );
 				}
 				else if ( this.IsEnabled )
 				{
 					style.BorderBrush = cs.GetBrush( StyleColor.ButtonBorder );
-					style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.Button );
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.Button );
 				}
 				else
 				{
 					style.BorderBrush = cs.GetBrush( StyleColor.ButtonDisabledBorder );
-					style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.ButtonDisabled );
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.ButtonDisabled );
 				}
 				break;
 
@@ -321,7 +321,7 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 
 			case "MenuItem":
 				if ( rpInner.IsHot )
-					style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.MenuHot );
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.MenuHot );
 				break;
 
 			case "NormalText":
@@ -370,7 +370,7 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 							style.BackImage = inputStyle.GlyphSet.GetColored( StyleGlyph.MenuCheckMark, cs[StyleColor.MenuCheckMark], false );
 						style.Border = new Thickness( 1 );
 						style.BorderBrush = cs.GetBrush( StyleColor.MenuCheckBoxBorder );
-						style.BackBrushProvider = inputStyle.BrushSet.GetProvider( StyleBrush.MenuCheckBox );
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.MenuCheckBox );
 					}
 				}
 				break;
@@ -476,13 +476,13 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 
 			// The image cell is sized from the back image of the chosen style, so the toggle check
 			// glyph and item images get the same room.
-			rpImage.Size = set.Inflate( style.BackImage.Size );
+			rpImage.Size = set.ScaleSize( style.BackImage.Size );
 			rpImage.Style = style;
 			rpText.Style = set[MenuStyles.ItemTextCell];
 			tx.Style = adapter.ApplyToAllStates( set[CoreStyles.InnerText] );
 			// The arrow column holds no arrow for a button item; it only reserves the width of the
 			// submenu arrow cell padding, so items line up with submenu items.
-			rpSpace.Size = new Size( set[MenuStyles.ItemArrowCell].Padding.Width, set.Size( 24 ) );
+			rpSpace.Size = new Size( set[MenuStyles.ItemArrowCell].Padding.Width, set.ScaleValue( 24 ) );
 
 			this.IsSkipped = InputUtil.ScaleImageToSmall( this.IsSkipped );
 		}

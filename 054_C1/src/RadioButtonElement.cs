@@ -397,11 +397,11 @@ internal class RadioButtonElement : XInputElement
 		_ca.Style = iss[CoreStyles.OuterElement];
 		_imgCell.Style = iss[CoreStyles.ImageCell];
 		// The size is fixed at 13×13 before scaling by MakeSize.
-		_bord.Size = iss.MakeSize(13, 13);
+		_bord.Size = iss.ScaleSize(13, 13);
 		_bord.Style = iss[CoreStyles.CheckRadioImage];
 
 		// Set positions
-		BrataRel cip = iss.InputPanel;
+		BrataRel cip = iss.Panel;
 		Size size = cip.ZoomSizeValue(cip.ChildSpacing);
 		switch (_align)
 		{

@@ -434,7 +434,7 @@ internal class TrackBarElement : XInputElement
 		Style buttonStyle = theme[TrackBarStyles.MinusButton];
 		this.buttonDecrease.Style = buttonStyle;
 		// Both buttons get the size of the minus image. The plus button reuses it.
-		Size size = buttonStyle.Inflate(theme.e(this.buttonDecrease.Style.BackImage.Size));
+		Size size = buttonStyle.Inflate(theme.ScaleSize(this.buttonDecrease.Style.BackImage.Size));
 		this.buttonDecrease.Size = size;
 
 		this.buttonIncrease.Style = theme[TrackBarStyles.PlusButton];
@@ -445,7 +445,7 @@ internal class TrackBarElement : XInputElement
 			this.Style = styleAdapter.ApplyToAllStates(theme[TrackBarStyles.HorizontalBar]);
 			this.dockPanel.Style = theme[TrackBarStyles.HorizontalDockPanel];
 			this.panelSlider.Style = theme[TrackBarStyles.HorizontalSlider].Clone();
-			this.panelSlider.Height = theme.c(this.panelSlider.Style.BackImage.Height);
+			this.panelSlider.Height = theme.ScaleValue(this.panelSlider.Style.BackImage.Height);
 			this.thumb.Style = theme[TrackBarStyles.HorizontalThumb];
 		}
 		else
@@ -453,11 +453,11 @@ internal class TrackBarElement : XInputElement
 			this.Style = styleAdapter.ApplyToAllStates(theme[TrackBarStyles.VerticalBar]);
 			this.dockPanel.Style = theme[TrackBarStyles.VerticalDockPanel];
 			this.panelSlider.Style = theme[TrackBarStyles.VerticalSlider].Clone();
-			this.panelSlider.Width = theme.c(this.panelSlider.Style.BackImage.Width);
+			this.panelSlider.Width = theme.ScaleValue(this.panelSlider.Style.BackImage.Width);
 			this.thumb.Style = theme[TrackBarStyles.VerticalThumb];
 		}
 
-		this.thumb.Size = theme.e(this.thumb.Style.BackImage.Size);
+		this.thumb.Size = theme.ScaleSize(this.thumb.Style.BackImage.Size);
 
 		base.GetPaddedStyle();
 	}
@@ -587,7 +587,7 @@ internal class TrackBarElement : XInputElement
 				}
 				else
 				{
-					Image bitmap = inputPanel.PointerState.n.hh;
+					Image bitmap = inputPanel.PointerState.Theme.hh;
 					int width = inputPanel.Zoom(bitmap.Width);
 					int height = inputPanel.Zoom(bitmap.Height);
 					int vertPos = ((panelSliderBounds.Height - height) >> 1) + panelSliderBounds.Y;
@@ -651,7 +651,7 @@ internal class TrackBarElement : XInputElement
 				}
 				else
 				{
-					Image bitmap = inputPanel.PointerState.n.hi;
+					Image bitmap = inputPanel.PointerState.Theme.hi;
 					int width = inputPanel.Zoom(bitmap.Width);
 					int height = inputPanel.Zoom(bitmap.Height);
 					int horzPos = ((panelSliderBounds.Width - width) >> 1) + panelSliderBounds.X;
@@ -684,7 +684,7 @@ internal class TrackBarElement : XInputElement
 		{
 			InputStyle inputStyle = inputPanel.InputStyle;
 			foreColor = inputStyle.ColorSet[StyleColor.Text];
-			backColor = inputStyle.BrushSet.b(StyleBrush.Panel).GetBrushColor();
+			backColor = inputStyle.BrushSet.GetBrushProvider(StyleBrush.Panel).GetBrushColor();
 		}
 		else
 		{

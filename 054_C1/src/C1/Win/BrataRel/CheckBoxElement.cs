@@ -634,7 +634,7 @@ namespace C1.Win.BrataRel
 			this.dockPanel.Style = a[C1.Win.BrataRel.CoreStyles.OuterElement];
 
 			imageCell.Style = a[C1.Win.BrataRel.CoreStyles.ImageCell];
-			checkImage.Size = a.MakeSize(13, 13);
+			checkImage.Size = a.ScaleSize(13, 13);
 			checkImage.Style = a[C1.Win.BrataRel.CoreStyles.CheckRadioImage];
 
 			BrataRel en = this.InputComponent.InputPanel;

@@ -55,6 +55,8 @@ namespace C1.Win.BrataRel
 		private Padding? _padding;
 		private string _toolTipText = string.Empty;
 		private object _tag;
+		internal object boundDataSource;
+		internal string dataFieldName = string.Empty;
 		private bool _disposed;
 		private BindingContext _bindingContext;
 		private ControlBindingsCollection _dataBindings;
@@ -239,12 +241,20 @@ namespace C1.Win.BrataRel
 		/// <summary>The data source the component is bound to.</summary>
 		[C1Category("Data")]
 		[DefaultValue(null)]
-		public virtual object DataSource { get; set; }
+		public virtual object DataSource
+		{
+			get { return boundDataSource; }
+			set { boundDataSource = value; }
+		}
 
 		/// <summary>The field of the data source the component shows.</summary>
 		[C1Category("Data")]
 		[DefaultValue("")]
-		public virtual string DataField { get; set; } = string.Empty;
+		public virtual string DataField
+		{
+			get { return dataFieldName; }
+			set { dataFieldName = value ?? string.Empty; }
+		}
 
 		/// <summary>Whether the component is disabled while its data source has no rows.</summary>
 		[DefaultValue(true)]

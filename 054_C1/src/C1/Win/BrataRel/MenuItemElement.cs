@@ -332,23 +332,23 @@ namespace C1.Win.BrataRel
 				if (IsDropDownOpen)
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonPressedBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonPressed);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 					return true;
 				}
 				if (base.IsHot)
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonHotBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonHot);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				}
 				else if (IsEnabled)
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.Button);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.Button);
 				}
 				else
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonDisabledBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonDisabled);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonDisabled);
 				}
 				return true;
 			// When neither open nor hot, the brush is left unchanged so the menu background shows
@@ -356,12 +356,12 @@ namespace C1.Win.BrataRel
 			case "MenuItem":
 				if (IsDropDownOpen)
 				{
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.MenuPressed);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.MenuPressed);
 					return true;
 				}
 				if (base.IsHot)
 				{
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.MenuHot);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.MenuHot);
 				}
 				return true;
 			case "NormalText":
@@ -501,13 +501,13 @@ namespace C1.Win.BrataRel
 				ImageCell.Style = a[MenuStyles.ItemImageCell];
 				// The image cell is fixed at 25x24 before scaling, so every submenu row reserves
 				// the same image column.
-				ImageCell.Size = a.e(new System.Drawing.Size(25, 24));
+				ImageCell.Size = a.ScaleSize(new System.Drawing.Size(25, 24));
 				LabelCell.Style = a[MenuStyles.ItemTextCell];
 				LabelText.Style = adapter.ApplyToAllStates(a[CoreStyles.InnerText]);
 				DropDownCell.Style = a[MenuStyles.ItemArrowCell];
 				elementStyle = a[MenuStyles.ArrowElement];
 				ArrowElement.Style = elementStyle;
-				ArrowElement.Size = a.e(elementStyle.BackImage.Size);
+				ArrowElement.Size = a.ScaleSize(elementStyle.BackImage.Size);
 				// Scaling is done last because ElementImage was already resolved above without the
 				// popup size.
 				ElementImage = InputUtil.ScaleImageToSmall(ElementImage);
@@ -522,10 +522,10 @@ namespace C1.Win.BrataRel
 				LabelCell.Style = a[MenuStyles.TextCell];
 				LabelText.Style = adapter.GetTextStyle(a, this, false);
 				DropDownCell.Style = a[ComboBoxStyles.DropDownCell];
-				DropDownCell.Width = a.c(16);
+				DropDownCell.Width = a.ScaleValue(16);
 				elementStyle = a[MenuStyles.DropDownArrow];
 				ArrowElement.Style = elementStyle;
-				ArrowElement.Size = a.e(elementStyle.BackImage.Size);
+				ArrowElement.Size = a.ScaleSize(elementStyle.BackImage.Size);
 			}
 			ImageElement.ApplyOuterStyle(a);
 		}

@@ -237,7 +237,7 @@ namespace C1.Win.BrataRel
 				}
 				if (this.parent.ThemeDirty)
 				{
-					this.xuiStyleSheet.j();
+					this.xuiStyleSheet.BuildStyles();
 					this.parent.ThemeDirty = false;
 				}
 				return this.xuiStyleSheet;
@@ -262,7 +262,7 @@ namespace C1.Win.BrataRel
 					{
 						// The old style sheet is released and rebuilt lazily by PanelStyles under
 						// the new visual style.
-						this.xuiStyleSheet.a();
+						this.xuiStyleSheet.Reset();
 						this.xuiStyleSheet = null;
 					}
 					this.parent.ThemeDirty = true;
@@ -333,7 +333,7 @@ namespace C1.Win.BrataRel
 			}
 			if (this.xuiStyleSheet != null)
 			{
-				this.xuiStyleSheet.a();
+				this.xuiStyleSheet.Reset();
 				this.xuiStyleSheet = null;
 			}
 		}
@@ -369,7 +369,7 @@ namespace C1.Win.BrataRel
 						}
 						else
 						{
-							ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.Panel);
+							ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.Panel);
 						}
 						// The border is drawn only when there is both a positive width and a
 						// brush; an empty border colour leaves no brush.
@@ -413,22 +413,22 @@ namespace C1.Win.BrataRel
 							if (!te.IsEnabled)
 							{
 								c = StyleColor.ScrollBarButtonDisabledBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButtonDisabled);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButtonDisabled);
 							}
 							else if (te.IsPressed)
 							{
 								c = StyleColor.ScrollBarButtonPressedBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButtonPressed);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButtonPressed);
 							}
 							else if (te.IsHot)
 							{
 								c = StyleColor.ScrollBarButtonHotBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButtonHot);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButtonHot);
 							}
 							else
 							{
 								c = StyleColor.ScrollBarButtonBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarButton);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarButton);
 							}
 							ds.BorderBrush = colorSet.GetBrush(c);
 							return true;
@@ -443,26 +443,26 @@ namespace C1.Win.BrataRel
 							if (te.IsPressed)
 							{
 								c2 = StyleColor.ScrollBarThumbPressedBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarThumbPressed);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarThumbPressed);
 							}
 							else if (te.IsHot)
 							{
 								c2 = StyleColor.ScrollBarThumbHotBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarThumbHot);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarThumbHot);
 							}
 							else
 							{
 								c2 = StyleColor.ScrollBarThumbBorder;
-								ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarThumb);
+								ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarThumb);
 							}
 							ds.BorderBrush = colorSet.GetBrush(c2);
 						}
 						return true;
 					case "VScrollBarPage":
-						ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarTrack);
+						ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarTrack);
 						return true;
 					case "HScrollBarPage":
-						ds.BackBrushProvider = inputStyle.BrushSet.b(StyleBrush.ScrollBarTrack);
+						ds.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ScrollBarTrack);
 						return true;
 				}
 			}
@@ -550,10 +550,10 @@ namespace C1.Win.BrataRel
 		internal void ApplyPanelStyle(StyleHost.StyleSet styles)
 		{
 			this.display.Style = styles[CoreStyles.InnerPanel].Clone();
-			this.display.Style.ChildSpacing = styles.e(this.parent.ChildSpacing);
+			this.display.Style.ChildSpacing = styles.ScaleSize(this.parent.ChildSpacing);
 
 			Style style = styles[CoreStyles.InputPanel].Clone();
-			style.Padding = styles.i(this.parent.Padding);
+			style.Padding = styles.ThicknessOf(this.parent.Padding);
 			if (this.image != null)
 			{
 				style.BackImage = this.image;
@@ -584,20 +584,20 @@ namespace C1.Win.BrataRel
 			}
 			if (this.borderThickness > 0)
 			{
-				style.Border = styles.f(this.borderThickness);
+				style.Border = styles.UniformThickness(this.borderThickness);
 				style.BorderColor = this.cBorderColor;
 			}
 			style.Font = this.parent.Font;
 			base.Style = style;
 			ScrollBarElement scrollBarVertical = base.ScrollBarVertical;
 			scrollBarVertical.ProportionalThumb = true;
-			scrollBarVertical.ZoomFactor = styles.p;
+			scrollBarVertical.ZoomFactor = styles.ScaleFactor;
 			this.eVThumbLL.Style = styles[ScrollBarStyles.ArrowUp];
-			this.eVThumbLL.Size = styles.e(this.eVThumbLL.Style.BackImage.Size);
+			this.eVThumbLL.Size = styles.ScaleSize(this.eVThumbLL.Style.BackImage.Size);
 			this.eVThumbTI.Style = styles[ScrollBarStyles.ArrowDown];
 			// The down and right arrows are inflated by their style's margins, while the up and
 			// left arrows use the zoomed image size only.
-			this.eVThumbTI.Size = this.eVThumbTI.Style.Inflate(styles.e(this.eVThumbTI.Style.BackImage.Size));
+			this.eVThumbTI.Size = this.eVThumbTI.Style.Inflate(styles.ScaleSize(this.eVThumbTI.Style.BackImage.Size));
 			Style styleSheet = styles[ScrollBarStyles.VScrollButton];
 			// The line buttons get clones because EVHotChanged and EHHotChanged change their
 			// BackImage. The page styles are shared because nothing mutates them.
@@ -609,11 +609,11 @@ namespace C1.Win.BrataRel
 			scrollBarVertical.Thumb.Style = styles[ScrollBarStyles.VScrollThumb].Clone();
 			ScrollBarElement scrollBarHorizontal = base.ScrollBarHorizontal;
 			scrollBarHorizontal.ProportionalThumb = true;
-			scrollBarHorizontal.ZoomFactor = styles.p;
+			scrollBarHorizontal.ZoomFactor = styles.ScaleFactor;
 			this.eHThumbLL.Style = styles[ScrollBarStyles.ArrowLeft];
-			this.eHThumbLL.Size = styles.e(this.eHThumbLL.Style.BackImage.Size);
+			this.eHThumbLL.Size = styles.ScaleSize(this.eHThumbLL.Style.BackImage.Size);
 			this.eHThumbTI.Style = styles[ScrollBarStyles.ArrowRight];
-			this.eHThumbTI.Size = this.eHThumbTI.Style.Inflate(styles.e(this.eHThumbTI.Style.BackImage.Size));
+			this.eHThumbTI.Size = this.eHThumbTI.Style.Inflate(styles.ScaleSize(this.eHThumbTI.Style.BackImage.Size));
 			styleSheet = styles[ScrollBarStyles.HScrollButton];
 			scrollBarHorizontal.LineUpButton.Style = styleSheet.Clone();
 			scrollBarHorizontal.LineDownButton.Style = styleSheet.Clone();
@@ -637,7 +637,7 @@ namespace C1.Win.BrataRel
 				Style style = scrollBarVertical.LineUpButton.Style;
 				Style style2 = scrollBarVertical.LineDownButton.Style;
 				Style style3 = scrollBarVertical.Thumb.Style;
-				StyleHost glyphConverter = this.PanelStyles.n;
+				StyleHost glyphConverter = this.PanelStyles.Theme;
 				// The style may not be applied yet, in which case nothing is swapped.
 				if (style != null && style2 != null && style3 != null)
 				{
@@ -666,7 +666,7 @@ namespace C1.Win.BrataRel
 				Style style = scrollBarHorizontal.LineUpButton.Style;
 				Style style2 = scrollBarHorizontal.LineDownButton.Style;
 				Style style3 = scrollBarHorizontal.Thumb.Style;
-				StyleHost glyphConverter = this.PanelStyles.n;
+				StyleHost glyphConverter = this.PanelStyles.Theme;
 				if (style != null && style2 != null && style3 != null)
 				{
 					if (scrollBarHorizontal.IsHot)
@@ -714,7 +714,7 @@ namespace C1.Win.BrataRel
 						this.imageThumbVSized.Dispose();
 						this.imageThumbVSized = null;
 					}
-					Image image = this.PanelStyles.n.gm;
+					Image image = this.PanelStyles.Theme.gm;
 					Size size = brataRel.ZoomSizeValue(image.Size);
 					if (size == image.Size)
 					{
@@ -738,7 +738,7 @@ namespace C1.Win.BrataRel
 						this.imageThumbHSized.Dispose();
 						this.imageThumbHSized = null;
 					}
-					Image image2 = this.PanelStyles.n.gh;
+					Image image2 = this.PanelStyles.Theme.gh;
 					Size size2 = brataRel.ZoomSizeValue(image2.Size);
 					if (size2 == image2.Size)
 					{
