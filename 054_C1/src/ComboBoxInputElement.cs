@@ -621,16 +621,16 @@ internal class ComboBoxInputElement : DropDownElement2
 					break;
 			}
 			style = textAdapter.ApplyToAllStates(theme[ComboBoxStyles.TextArea]);
-			style.BackImage = theme.Theme.gt;
-			style.Disabled.BackImage = theme.Theme.gu;
-			style.Hot.BackImage = theme.Theme.gv;
+			style.BackImage = theme.Theme.TextAreaNormalImage;
+			style.Disabled.BackImage = theme.Theme.TextAreaDisabledImage;
+			style.Hot.BackImage = theme.Theme.TextAreaActiveImage;
 			_textBoxElement.Style = style;
 
 			style = theme[ComboBoxStyles.DropDownEditable].Clone();
-			style.BackImage = theme.Theme.go;
-			style.Hot.BackImage = theme.Theme.gr;
-			style.Pressed.BackImage = theme.Theme.gs;
-			style.Disabled.BackImage = theme.Theme.gp;
+			style.BackImage = theme.Theme.ComboDropDownNormalImage;
+			style.Hot.BackImage = theme.Theme.ComboDropDownHotImage;
+			style.Pressed.BackImage = theme.Theme.ComboDropDownPressedImage;
+			style.Disabled.BackImage = theme.Theme.ComboDropDownDisabledImage;
 			this.MouseHandler.Style = style;
 		}
 		else
@@ -733,14 +733,14 @@ internal class ComboBoxInputElement : DropDownElement2
 				// Update style for hovering
 				if (_boxPanel.IsHot || this.IsScrollingIntoView)
 				{
-					sOut.BackImage = theme.Theme.gq;
-					sIn.BackImage = theme.Theme.gv;
+					sOut.BackImage = theme.Theme.ComboDropDownEditorHotImage;
+					sIn.BackImage = theme.Theme.TextAreaActiveImage;
 					sIn.BackBrush = editText.Hot.BackBrush;
 				}
 				else
 				{
-					sOut.BackImage = theme.Theme.go;
-					sIn.BackImage = theme.Theme.gt;
+					sOut.BackImage = theme.Theme.ComboDropDownNormalImage;
+					sIn.BackImage = theme.Theme.TextAreaNormalImage;
 					sIn.BackBrush = editText.BackBrush;
 				}
 				Invalidate();

@@ -34,7 +34,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		void DataNavigatorElement.INavigatorItem.ApplyStyle(InputPanelStyles styles)
 		{
 			InputStyle inputStyle = styles.InputStyle;
-			StyleHost.a(VisualStyle.System);
+			StyleHost.GetTheme(VisualStyle.System);
 
 			ArrayList elements = this.navigator.Elements;
 			int index = elements.IndexOf(this);

@@ -371,7 +371,7 @@ internal class DropDownPanel : DropDownElementBase
                     this.thumbImage = null;
                 }
 
-                Image image = panel.PointerState.Theme.gm;
+                Image image = panel.PointerState.Theme.ScrollTrackGripperImage;
                 Size size = panel.ZoomSizeValue(image.Size);
                 // At unscaled size the host image is used directly and not owned; only a resized
                 // copy is kept for disposal.
@@ -416,15 +416,15 @@ internal class DropDownPanel : DropDownElementBase
                 StyleHost styleHost = panel.PointerState.Theme;
                 if (scrollBar.IsHot)
                 {
-                    lineUpStyle.BackImage = styleHost.gj;
-                    lineDownStyle.BackImage = styleHost.gj;
-                    thumbStyle.BackImage = styleHost.gl;
+                    lineUpStyle.BackImage = styleHost.ScrollTrackButtonHotImage;
+                    lineDownStyle.BackImage = styleHost.ScrollTrackButtonHotImage;
+                    thumbStyle.BackImage = styleHost.ScrollTrackThumbHotImage;
                 }
                 else
                 {
-                    lineUpStyle.BackImage = styleHost.gi;
-                    lineDownStyle.BackImage = styleHost.gi;
-                    thumbStyle.BackImage = styleHost.gk;
+                    lineUpStyle.BackImage = styleHost.ScrollTrackButtonNormalImage;
+                    lineDownStyle.BackImage = styleHost.ScrollTrackButtonNormalImage;
+                    thumbStyle.BackImage = styleHost.ScrollTrackThumbNormalImage;
                 }
 
                 scrollBar.Invalidate();

@@ -718,7 +718,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
             _collapsedPanel.Style = styles[GroupStyles.CollapseCell];
             _collapsedButton.Style = styles[GroupStyles.CollapseElement];
             // The glyph image follows the toggled state, and its size is scaled from that image.
-            _collapsedButton.Image = _isToggled ? styles.Theme.hf : styles.Theme.hg;
+            _collapsedButton.Image = _isToggled ? styles.Theme.GroupPlusImage : styles.Theme.GroupMinusImage;
             _collapsedButton.Size = styles.ScaleSize(_collapsedButton.Image.Size);
             _imagePanel.Style = styles[GroupStyles.ImageCellCollapsible];
         }

@@ -587,7 +587,7 @@ internal class TrackBarElement : XInputElement
 				}
 				else
 				{
-					Image bitmap = inputPanel.PointerState.Theme.hh;
+					Image bitmap = inputPanel.PointerState.Theme.CollapseBackImage;
 					int width = inputPanel.Zoom(bitmap.Width);
 					int height = inputPanel.Zoom(bitmap.Height);
 					int vertPos = ((panelSliderBounds.Height - height) >> 1) + panelSliderBounds.Y;
@@ -651,7 +651,7 @@ internal class TrackBarElement : XInputElement
 				}
 				else
 				{
-					Image bitmap = inputPanel.PointerState.Theme.hi;
+					Image bitmap = inputPanel.PointerState.Theme.ExpandBackImage;
 					int width = inputPanel.Zoom(bitmap.Width);
 					int height = inputPanel.Zoom(bitmap.Height);
 					int horzPos = ((panelSliderBounds.Width - width) >> 1) + panelSliderBounds.X;

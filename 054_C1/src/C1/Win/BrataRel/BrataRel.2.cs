@@ -127,7 +127,7 @@ namespace C1.Win.BrataRel
 		private const int WM_CONTEXTMENU = 0x007B;
 		private const int WM_NCACTIVATE = 0x0086;
 
-		internal Color errorFrameColorValue = global::StyleHost.DefaultErrorFrameColor;
+		internal Color errorFrameColorValue = global::StyleHost.AccentRed;
 		internal int errorFrameThicknessValue = 2;
 		private float _zoom = 1;
 		private float _designScaleFactor = 1;
@@ -444,7 +444,7 @@ namespace C1.Win.BrataRel
 
 				BorderThickness = XmlUtil.Read(node, "borderThickness", 0); // NOXLATE
 				
-				int color = global::StyleHost.DefaultBorderColor.ToArgb();
+				int color = global::StyleHost.SeparatorGray.ToArgb();
 				str = XmlUtil.Read(node, "borderColor0x", string.Empty); // NOXLATE
 				if (str.Length > 0)
 				{
@@ -459,7 +459,7 @@ namespace C1.Win.BrataRel
 				int def = 2; // default error frame thickness
 				ErrorFrameThickness = XmlUtil.Read(node, "errorFrameThickness", def); // NOXLATE
 
-				color = global::StyleHost.DefaultErrorFrameColor.ToArgb();
+				color = global::StyleHost.AccentRed.ToArgb();
 				str = XmlUtil.Read(node, "errorFrameColor0x", string.Empty); // NOXLATE
 				if (str.Length > 0)
 				{
@@ -664,7 +664,7 @@ namespace C1.Win.BrataRel
 			XmlUtil.Write(writer, "borderThickness", BorderThickness, 0); // NOXLATE
 
 			// Written only in hex form. Load also accepts the older decimal borderColor.
-			if (BorderColor != global::StyleHost.DefaultBorderColor)
+			if (BorderColor != global::StyleHost.SeparatorGray)
 			{
 				writer.WriteAttributeString("borderColor0x", BorderColor.ToArgb().ToString("X8")); // NOXLATE
 			}
@@ -672,7 +672,7 @@ namespace C1.Win.BrataRel
 			int thickness = 2;
 			XmlUtil.Write(writer, "errorFrameThickness", ErrorFrameThickness, thickness); // NOXLATE
 
-			if (ErrorFrameColor != global::StyleHost.DefaultErrorFrameColor)
+			if (ErrorFrameColor != global::StyleHost.AccentRed)
 			{
 				writer.WriteAttributeString("errorFrameColor0x", ErrorFrameColor.ToArgb().ToString("X8")); // NOXLATE
 			}
@@ -925,12 +925,12 @@ namespace C1.Win.BrataRel
 
 		protected bool ShouldSerializeBorderColor()
 		{
-			return BorderColor != global::StyleHost.DefaultBorderColor;
+			return BorderColor != global::StyleHost.SeparatorGray;
 		}
 
 		protected void ResetBorderColor()
 		{
-			BorderColor = global::StyleHost.DefaultBorderColor;
+			BorderColor = global::StyleHost.SeparatorGray;
 		}
 
 		/// <summary>Gets or sets the frame thickness for invalid input visual alert.</summary>
@@ -969,12 +969,12 @@ namespace C1.Win.BrataRel
 
 		protected bool ShouldSerializeErrorFrameColor()
 		{
-			return ErrorFrameColor != global::StyleHost.DefaultErrorFrameColor;
+			return ErrorFrameColor != global::StyleHost.AccentRed;
 		}
 
 		protected void ResetErrorFrameColor()
 		{
-			ErrorFrameColor = global::StyleHost.DefaultErrorFrameColor;
+			ErrorFrameColor = global::StyleHost.AccentRed;
 		}
 
 		/// <summary>Gets or sets the ImageList to get the images to display on the panel.</summary>

@@ -19,7 +19,7 @@ namespace C1.Win.BrataRel
 		{
 			this.parent = parent;
 			this._visualStyle = VisualStyle.System;
-			this.cBorderColor = StyleHost.vq;
+			this.cBorderColor = StyleHost.SeparatorGray;
 			this.imageLayout = ImageLayout.Tile;
 			// The border brush is created up front from the initial border colour, matching what
 			// the PanelBorderColor setter would produce.
@@ -233,7 +233,7 @@ namespace C1.Win.BrataRel
 			{
 				if (this.xuiStyleSheet == null)
 				{
-					this.xuiStyleSheet = new StyleHost.StyleSet(this.parent, StyleHost.a(this._visualStyle));
+					this.xuiStyleSheet = new StyleHost.StyleSet(this.parent, StyleHost.GetTheme(this._visualStyle));
 				}
 				if (this.parent.ThemeDirty)
 				{
@@ -643,15 +643,15 @@ namespace C1.Win.BrataRel
 				{
 					if (scrollBarVertical.IsHot)
 					{
-						style.BackImage = glyphConverter.gj;
-						style2.BackImage = glyphConverter.gj;
-						style3.BackImage = glyphConverter.gl;
+						style.BackImage = glyphConverter.ScrollTrackButtonHotImage;
+						style2.BackImage = glyphConverter.ScrollTrackButtonHotImage;
+						style3.BackImage = glyphConverter.ScrollTrackThumbHotImage;
 					}
 					else
 					{
-						style.BackImage = glyphConverter.gi;
-						style2.BackImage = glyphConverter.gi;
-						style3.BackImage = glyphConverter.gk;
+						style.BackImage = glyphConverter.ScrollTrackButtonNormalImage;
+						style2.BackImage = glyphConverter.ScrollTrackButtonNormalImage;
+						style3.BackImage = glyphConverter.ScrollTrackThumbNormalImage;
 					}
 					scrollBarVertical.Invalidate();
 				}
@@ -671,15 +671,15 @@ namespace C1.Win.BrataRel
 				{
 					if (scrollBarHorizontal.IsHot)
 					{
-						style.BackImage = glyphConverter.ge;
-						style2.BackImage = glyphConverter.ge;
-						style3.BackImage = glyphConverter.gg;
+						style.BackImage = glyphConverter.ScrollButtonHotImage;
+						style2.BackImage = glyphConverter.ScrollButtonHotImage;
+						style3.BackImage = glyphConverter.ScrollThumbHotImage;
 					}
 					else
 					{
-						style.BackImage = glyphConverter.gd;
-						style2.BackImage = glyphConverter.gd;
-						style3.BackImage = glyphConverter.gf;
+						style.BackImage = glyphConverter.ScrollButtonNormalImage;
+						style2.BackImage = glyphConverter.ScrollButtonNormalImage;
+						style3.BackImage = glyphConverter.ScrollThumbNormalImage;
 					}
 					scrollBarHorizontal.Invalidate();
 				}
@@ -714,7 +714,7 @@ namespace C1.Win.BrataRel
 						this.imageThumbVSized.Dispose();
 						this.imageThumbVSized = null;
 					}
-					Image image = this.PanelStyles.Theme.gm;
+					Image image = this.PanelStyles.Theme.ScrollTrackGripperImage;
 					Size size = brataRel.ZoomSizeValue(image.Size);
 					if (size == image.Size)
 					{
@@ -738,7 +738,7 @@ namespace C1.Win.BrataRel
 						this.imageThumbHSized.Dispose();
 						this.imageThumbHSized = null;
 					}
-					Image image2 = this.PanelStyles.Theme.gh;
+					Image image2 = this.PanelStyles.Theme.ScrollGripperImage;
 					Size size2 = brataRel.ZoomSizeValue(image2.Size);
 					if (size2 == image2.Size)
 					{
