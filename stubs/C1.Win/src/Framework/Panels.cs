@@ -361,78 +361,145 @@ namespace C1.Framework
         public Orientation Orientation { get => _stack.Orientation; set => _stack.Orientation = value; }
     }
 
-    /// <summary>A scrolling window with a vertical scroll bar at its right side.</summary>
+    /// <summary>A scrolling window with scroll bars at its right and bottom sides.</summary>
     public class ScrollBarPanel : DockPanel
     {
         private readonly ScrollablePanel _view = new ScrollablePanel();
-        private readonly ScrollBarElement _bar;
+        private readonly ScrollBarElement _bar, _hbar;
 
         public ScrollBarPanel()
         {
             _bar = new ScrollBarElement(_view);
+            _hbar = new ScrollBarElement(_view, Orientation.Horizontal);
             Children.Add(_bar);
             SetDock(_bar, DockStyle.Right);
+            Children.Add(_hbar);
+            SetDock(_hbar, DockStyle.Bottom);
             Children.Add(_view);
         }
 
         public ScrollablePanel ScrollablePanel => _view;
+        /// <summary>The element that holds the scrolled content.</summary>
+        public ScrollablePanel ContentElement => _view;
         public Element ScrollBar => _bar;
+        public ScrollBarElement ScrollBarVertical => _bar;
+        public ScrollBarElement ScrollBarHorizontal => _hbar;
         public ElementList Items => _view.Children;
+
+        /// <summary>The bars that may show; each shows only while its direction has something to scroll.</summary>
+        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
+
+        /// <summary>Shows the allowed bars even when there is nothing to scroll.</summary>
+        public bool ForceScrollBars { get; set; }
 
         protected internal override void AlignChildren(Graphics g)
         {
+            Size scroll = _view.ScrollSize;
+            _bar.Visible = (ScrollBars & ScrollBars.Vertical) != 0 && (ForceScrollBars || scroll.Height > 0);
+            _hbar.Visible = (ScrollBars & ScrollBars.Horizontal) != 0 && (ForceScrollBars || scroll.Width > 0);
             base.AlignChildren(g);
-            _bar.Visible = _view.ScrollSize.Height > 0;
         }
     }
 
-    /// <summary>A plain vertical scroll bar drawn for a scrollable panel: a track and a thumb that can be dragged.</summary>
+    /// <summary>A scroll bar drawn for a scrollable panel: line buttons at both ends, a track and a thumb that can be dragged.
+    /// The parts are elements the caller may style; the bar places them and paints a plain track and thumb beneath.</summary>
     public class ScrollBarElement : Element
     {
         private readonly ScrollablePanel _view;
+        private readonly Orientation _orientation;
         private int _dragOffset = -1;
 
-        public ScrollBarElement(ScrollablePanel view)
+        public ScrollBarElement(ScrollablePanel view) : this(view, Orientation.Vertical) { }
+
+        public ScrollBarElement(ScrollablePanel view, Orientation orientation)
         {
             _view = view;
+            _orientation = orientation;
             HitTestable = true;
-            Width = SystemInformation.VerticalScrollBarWidth;
+            if (orientation == Orientation.Vertical) Width = SystemInformation.VerticalScrollBarWidth;
+            else Height = SystemInformation.HorizontalScrollBarHeight;
+            foreach (Element e in new Element[] { LineUpButton, LineDownButton, PageUpButton, PageDownButton, Thumb })
+                Children.Add(e);
         }
 
-        private Rectangle Thumb
+        public ImageElement LineUpButton { get; } = new ImageElement();
+        public ImageElement LineDownButton { get; } = new ImageElement();
+        public ImageElement PageUpButton { get; } = new ImageElement();
+        public ImageElement PageDownButton { get; } = new ImageElement();
+        public ImageElement Thumb { get; } = new ImageElement();
+
+        /// <summary>Scale of the bar's fixed sizes (line step, smallest thumb).</summary>
+        public float ZoomFactor { get; set; } = 1f;
+
+        /// <summary>Whether the thumb length follows the visible part of the content; else it is as long as the bar is thick.</summary>
+        public bool ProportionalThumb { get; set; } = true;
+
+        /// <summary>Occurs when the mouse enters or leaves the bar.</summary>
+        public event EventHandler HotChanged;
+
+        protected override void OnStateChanged(ElementFlags changed)
         {
-            get
-            {
-                int total = _view.ContentSize.Height, visible = _view.ContentBounds.Height;
-                if (total <= 0 || visible >= total) return new Rectangle(0, 0, Width, Height);
-                int h = Math.Max(8, Height * visible / total);
-                int y = (Height - h) * _view.ScrollPosition.Y / Math.Max(1, total - visible);
-                return new Rectangle(0, y, Width, h);
-            }
+            base.OnStateChanged(changed);
+            if ((changed & ElementFlags.Hot) != 0) HotChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        private bool Vertical => _orientation == Orientation.Vertical;
+        private int Along(Size s) => Vertical ? s.Height : s.Width;
+        private int Across => Vertical ? Width : Height;
+        private int Length => Vertical ? Height : Width;
+        private int Pos => Vertical ? _view.ScrollPosition.Y : _view.ScrollPosition.X;
+        private int Total => Along(_view.ContentSize);
+        private int Visible => Along(_view.ContentBounds.Size);
+        private Rectangle Part(int start, int length) => Vertical ? new Rectangle(0, start, Width, length) : new Rectangle(start, 0, length, Height);
+
+        private void ScrollTo(int pos) => _view.ScrollPosition = Vertical ? new Point(_view.ScrollPosition.X, pos) : new Point(pos, _view.ScrollPosition.Y);
+
+        /// <summary>The thumb's start and length along the track (which lies between the two line buttons).</summary>
+        private void ThumbSpan(out int start, out int length)
+        {
+            int button = Across, track = Math.Max(0, Length - 2 * button), total = Total, visible = Visible;
+            if (total <= 0 || visible >= total) { start = button; length = track; return; }
+            length = ProportionalThumb ? Math.Max((int)(8 * ZoomFactor), track * visible / total) : Math.Min(track, button);
+            start = button + (track - length) * Pos / Math.Max(1, total - visible);
+        }
+
+        protected internal override void AlignChildren(Graphics g)
+        {
+            int button = Across;
+            ThumbSpan(out int ts, out int tl);
+            LineUpButton.Bounds = Part(0, button);
+            LineDownButton.Bounds = Part(Length - button, button);
+            PageUpButton.Bounds = Part(button, ts - button);
+            PageDownButton.Bounds = Part(ts + tl, Length - button - ts - tl);
+            Thumb.Bounds = Part(ts, tl);
         }
 
         public override void RenderContent(Graphics g, Rectangle bounds)
         {
             g.FillRectangle(SystemBrushes.ScrollBar, bounds);
-            Rectangle t = Thumb;
+            AlignChildren(g);
+            Rectangle t = Thumb.Bounds;
             t.Offset(bounds.Location);
-            t.Inflate(-2, 0);
+            if (Vertical) t.Inflate(-2, 0); else t.Inflate(0, -2);
             g.FillRectangle(SystemBrushes.ControlDark, t);
         }
 
         public override void OnMouseDown(MouseEventArgs e)
         {
-            Rectangle t = Thumb;
-            if (t.Contains(e.Location)) _dragOffset = e.Y - t.Y;
-            else _view.ScrollPosition = new Point(0, _view.ScrollPosition.Y + (e.Y < t.Y ? -1 : 1) * _view.ContentBounds.Height);
+            int at = Vertical ? e.Y : e.X, button = Across, line = (int)(16 * ZoomFactor);
+            ThumbSpan(out int ts, out int tl);
+            if (at < button) ScrollTo(Pos - line);
+            else if (at >= Length - button) ScrollTo(Pos + line);
+            else if (at >= ts && at < ts + tl) _dragOffset = at - ts;
+            else ScrollTo(Pos + (at < ts ? -1 : 1) * Visible);
         }
 
         public override void OnMouseMove(MouseEventArgs e)
         {
             if (_dragOffset < 0) return;
-            int total = _view.ContentSize.Height, visible = _view.ContentBounds.Height;
-            int range = Height - Thumb.Height;
-            if (range > 0) _view.ScrollPosition = new Point(0, (e.Y - _dragOffset) * (total - visible) / range);
+            ThumbSpan(out int ts, out int tl);
+            int range = Length - 2 * Across - tl;
+            if (range > 0) ScrollTo(((Vertical ? e.Y : e.X) - Across - _dragOffset) * (Total - Visible) / range);
             Invalidate();
         }
 
