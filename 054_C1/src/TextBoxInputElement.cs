@@ -174,7 +174,7 @@ internal class TextBoxInputElement : XInputElement
 				// The border turns hot while the box has focus or the pointer is over it.
 				StyleColor styleColor = StyleColor.BoxBorder;
 				if (IsScrollingIntoView || IsHot)
-					styleColor = StyleColor.BoxBorderHot;
+					styleColor = StyleColor.BoxHotBorder;
 				else
 					styleColor = StyleColor.BoxBorder;
 				style.BorderBrush = colorSet.GetBrush(styleColor);

@@ -221,6 +221,16 @@ namespace C1.Win.BrataRel
             set { this.states[134217728] = value; }
         }
 
+        /// <summary>
+        /// Whether the element's last validation passed; editors set it before validating and
+        /// clear it when a handler cancels.
+        /// </summary>
+        internal bool Validated
+        {
+            get { return this.extraStates[128]; }
+            set { this.extraStates[128] = value; }
+        }
+
         internal bool IsTooltipShown
         {
             get { return this.extraStates[1]; }
@@ -742,6 +752,12 @@ namespace C1.Win.BrataRel
                 panel.inputHostElement = null;
             }
             this.component.RaiseValidated(e);
+        }
+
+        /// <summary>Ends the element's focus when the focus leaves it; the elements call it from their OnLostFocus.</summary>
+        internal void RaiseLostFocus(EventArgs e)
+        {
+            base.OnLostFocus(e);
         }
 
         internal virtual bool ProcessCharInput(char c)
