@@ -621,22 +621,22 @@ internal class InputImageElement : ImageElement
 	internal void ApplyCoreStyle(InputPanelStyles styles)
 	{
 		this.Style = styles[_normal ? XCoreStyles.ButtonNormalImage : XCoreStyles.ButtonHotImage].Clone();
-		this.Style.ImageAlignment = (C1.Framework.ImageAlignment)(int)_imageOptions.IsBorderVisible;
-		this.Style.ImageScaling = (C1.Framework.ImageScaling)(int)_imageOptions.IsIconVisible;
+		this.Style.ImageAlignment = (C1.Framework.ImageAlignment)(int)_imageOptions.ImageAlignment2;
+		this.Style.ImageScaling = (C1.Framework.ImageScaling)(int)_imageOptions.ImageScaling2;
 		this.Size = styles.ScaleSize(GetImageSize());
 	}
 
 	internal void ApplyOuterStyle(StyleHost.StyleSet styles)
 	{
 		this.Style = styles[_normal ? CoreStyles.ViewButtonNormalImage : CoreStyles.ViewButtonHotImage].Clone();
-		this.Style.ImageAlignment = (C1.Framework.ImageAlignment)(int)_imageOptions.IsBorderVisible;
-		this.Style.ImageScaling = (C1.Framework.ImageScaling)(int)_imageOptions.IsIconVisible;
-		this.Size = styles.ViewButtonImageSize(GetImageSize());
+		this.Style.ImageAlignment = (C1.Framework.ImageAlignment)(int)_imageOptions.ImageAlignment2;
+		this.Style.ImageScaling = (C1.Framework.ImageScaling)(int)_imageOptions.ImageScaling2;
+		this.Size = styles.ScaleSize(GetImageSize());
 	}
 
 	private Size GetImageSize()
 	{
-		Size size = _imageOptions.IsCaptionVisible;
+		Size size = _imageOptions.ImageSize2;
 		Image image = this.Image;
 		if (image != null)
 		{

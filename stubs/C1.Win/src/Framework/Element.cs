@@ -117,13 +117,15 @@ namespace C1.Framework
         public ElementFlags Flags => _flags;
         public bool GetFlags(ElementFlags f) => (_flags & f) != 0;
 
-        public void SetFlags(ElementFlags f, bool value) => SetFlags(f, value, true);
+        /// <summary>Sets or clears state bits; true when a bit changed.</summary>
+        public bool SetFlags(ElementFlags f, bool value) => SetFlags(f, value, true);
 
-        public void SetFlags(ElementFlags f, bool value, bool notify)
+        public bool SetFlags(ElementFlags f, bool value, bool notify)
         {
             ElementFlags old = _flags;
             _flags = value ? _flags | f : _flags & ~f;
             if (old != _flags && notify) OnStateChanged(old ^ _flags);
+            return old != _flags;
         }
 
         /// <summary>Called when state bits change; <paramref name="changed"/> holds the bits that changed.</summary>
@@ -333,7 +335,7 @@ namespace C1.Framework
         public static Size MakeSize(int width, int height) => new Size(width, height);
 
         /// <summary>The size of a text drawn in a style, wrapped at <paramref name="width"/> (-1: no wrapping).</summary>
-        public static Size Measure(Style style, Graphics g, string text, int width)
+        public Size Measure(Style style, Graphics g, string text, int width)
         {
             if (string.IsNullOrEmpty(text)) text = " ";
             using (StringFormat sf = style.CreateStringFormat())

@@ -305,6 +305,28 @@ namespace C1.Framework
 
         protected virtual TextBox CreateTextBoxControl() => new TextBoxWithTabHandling();
 
+        /// <summary>Set while ApplyStyle assigns the font, which can lead back into ApplyStyle.</summary>
+        protected bool SettingFont { get; set; }
+
+        /// <summary>The text colour of an element's current style (grey text for a cue banner).</summary>
+        protected static Color GetForeColor(Element e, bool cueBanner) => cueBanner ? SystemColors.GrayText : e.RenderStyle.ForeColor;
+
+        /// <summary>The plain back colour of an element's current style, else the window colour.</summary>
+        protected static Color GetBackColor(Element e)
+        {
+            Color c = e.RenderStyle.BackBrushProvider?.GetBrushColor() ?? Color.Empty;
+            return c.IsEmpty ? SystemColors.Window : c;
+        }
+
+        protected static Font GetFont(Element e) => e.RenderStyle.Font;
+
+        /// <summary>Aligns the text in the box as the style's horizontal alignment says.</summary>
+        protected void UpdateAlignment()
+        {
+            Alignment a = RenderStyle.HorizontalAlignment;
+            TextBox.TextAlign = a == Alignment.Far ? HorizontalAlignment.Right : a == Alignment.Center ? HorizontalAlignment.Center : HorizontalAlignment.Left;
+        }
+
         public TextBox TextBox => (TextBox)Control;
 
         public string Text
