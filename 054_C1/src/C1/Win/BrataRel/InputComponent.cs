@@ -856,6 +856,36 @@ namespace C1.Win.BrataRel
 		{
 		}
 
+		/// <summary>
+		/// Makes an empty component of the kind an XML element names (the names that Save writes).
+		/// Any other name is a control host: the panel's ControlHostFromXmlNode handlers build it.
+		/// </summary>
+		internal static InputComponent Create(XmlNode node, BrataRel panel)
+		{
+			switch (node.Name)
+			{
+				case "label": return new InputLabel();
+				case "textBox": return new InputTextBox();
+				case "maskedTextBox": return new InputMaskedTextBox();
+				case "checkBox": return new InputCheckBox();
+				case "button": return new InputButton();
+				case "comboBox": return new InputComboBox();
+				case "menu": return new InputMenu();
+				case "groupHeader": return new InputGroupHeader();
+				case "htmlLabel": return new InputHtmlLabel();
+				case "dataNavigator": return new InputDataNavigator();
+				case "flowPanel": return new InputFlowPanel();
+			}
+			if (panel != null)
+			{
+				ControlHostFromXmlNodeEventArgs e = new ControlHostFromXmlNodeEventArgs(node);
+				panel.OnControlHostFromXmlNode(e);
+				if (e.ControlHost != null)
+					return e.ControlHost;
+			}
+			throw new ArgumentException(string.Format(Strings.UnknownComponentType, node.Name));
+		}
+
 		/// <summary>Reads the component from its XML element.</summary>
 		internal virtual void Load(XmlNode node)
 		{

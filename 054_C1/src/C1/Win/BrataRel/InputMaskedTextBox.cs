@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using C1.Win.BrataRel.Design;
-using C1.Win.BrataRel.ComponentModel;
+//using C1.Win.BrataRel.ComponentModel;
 using C1.Win.BrataRel.Localization;
 
 namespace C1.Win.BrataRel
@@ -613,7 +613,7 @@ namespace C1.Win.BrataRel
         }
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-        public override InputComponent.NewItemType GetItemType()
+        public override NewItemType GetItemType()
         {
             return NewItemType.InputMaskedTextBox;
         }

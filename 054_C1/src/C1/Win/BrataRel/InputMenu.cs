@@ -22,7 +22,7 @@ namespace C1.Win.BrataRel {
 		private InputComponentCollection _components;
 
 		internal override void CreateElement() {
-			XInputElement = new MenuElement(this);
+			XInputElement = new MenuItemElement(this);
 		}
 
 		internal override void CreateItemCollection() {
@@ -519,9 +519,9 @@ namespace C1.Win.BrataRel {
 		/// <summary>
 		/// Gets the element that is used for all layout, paint and to-client hit-test purposes.
 		/// </summary>
-		internal MenuElement Element {
-			// This cast assumes CreateElement has set XInputElement to a MenuElement.
-			get { return (MenuElement)XInputElement; }
+		internal MenuItemElement Element {
+			// This cast assumes CreateElement has set XInputElement to a MenuItemElement.
+			get { return (MenuItemElement)XInputElement; }
 		}
 		#endregion Private members
 	}
