@@ -25,7 +25,7 @@ class ApplyHtmlLabelElement :
     Focusable = false;
     LineBreakMode = BreakType.None;
 
-    _outerTextElement = new HtmlElement(new Style(), false);
+    _outerTextElement = new C1.Framework.Html.HtmlElement(new Style(), false);
     _outerTextElement.ShowHotKeys = true;
 
     _outerTextElement.Html = string.Empty;

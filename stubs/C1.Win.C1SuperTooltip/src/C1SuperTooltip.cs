@@ -39,7 +39,12 @@ namespace C1.Win.C1SuperTooltip
     public class C1SuperLabelLinkClickedEventArgs : EventArgs
     {
         public C1SuperLabelLinkClickedEventArgs(string hRef) { HRef = hRef; }
+        public C1SuperLabelLinkClickedEventArgs(MouseButtons button, string hRef, string target) { Button = button; HRef = hRef; Target = target; }
         public string HRef { get; }
+        /// <summary>The mouse button that clicked the link.</summary>
+        public MouseButtons Button { get; }
+        /// <summary>The target frame the link names, if any.</summary>
+        public string Target { get; }
     }
 
     public delegate void C1SuperLabelLinkClickedEventHandler(object sender, C1SuperLabelLinkClickedEventArgs e);

@@ -38,6 +38,7 @@ namespace C1.Framework
             DisableConversion = 0x20000,
             ShowFocusRectangle = 0x40000,
             Size = AutoWidth | AutoHeight,
+            TabStop = DPTabStop,
             IsHot = Hot,
             MouseHot = Hot,
             IsMouseOver = Hot,
@@ -324,6 +325,12 @@ namespace C1.Framework
             Control host = HostControl;
             if (host == null || !host.IsHandleCreated) return value;
             using (Graphics g = host.CreateGraphics()) return (int)Math.Round(value * g.DpiX / 96f);
+        }
+
+        /// <summary>Ends the element's focus without the OnLostFocus override (elements call it from their override).</summary>
+        protected void RaiseLostFocus(EventArgs e)
+        {
+            SetFlags(ElementFlags.Focused, false);
         }
 
         public Point PointToElement(Point hostPoint)

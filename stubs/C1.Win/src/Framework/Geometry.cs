@@ -41,6 +41,8 @@ namespace C1.Framework
             return new Rectangle(r.X - Left, r.Y - Top, r.Width + Horizontal, r.Height + Vertical);
         }
 
+        /// <summary>The thickness grown by n on every side.</summary>
+        public Thickness Inflate(int n) => new Thickness(Left + n, Top + n, Right + n, Bottom + n);
         public Size Inflate(Size s) => new Size(s.Width + Horizontal, s.Height + Vertical);
         public Size Deflate(Size s) => new Size(Math.Max(0, s.Width - Horizontal), Math.Max(0, s.Height - Vertical));
 
@@ -69,6 +71,9 @@ namespace C1.Framework
         public int LeftBottom;
 
         public static readonly Corners Empty = new Corners(0);
+
+        /// <summary>The corners mirrored top to bottom.</summary>
+        public Corners SwapTopBottom() => new Corners(LeftBottom, RightBottom, RightTop, LeftTop);
 
         public Corners(int all) : this(all, all, all, all) { }
         public Corners(int leftTop, int rightTop, int rightBottom, int leftBottom)

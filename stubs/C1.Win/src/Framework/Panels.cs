@@ -183,6 +183,9 @@ namespace C1.Framework
     {
         public FlowPanel() { }
 
+        /// <summary>The direction the children flow in before they wrap; this stand-in flows across and wraps down.</summary>
+        public Orientation Orientation { get; set; } = Orientation.Horizontal;
+
         protected override void LayoutChildren(Graphics g)
         {
             foreach (Element c in Children) if (c.Visible) c.Layout(g);
@@ -292,6 +295,9 @@ namespace C1.Framework
             }
         }
 
+        /// <summary>Whether scrolling glides to the new position; this stand-in moves there at once.</summary>
+        public bool SmoothScrolling { get; set; }
+
         /// <summary>Scrolls so that the given child (at any depth) is inside the visible box.</summary>
         public void ScrollIntoView(Element e)
         {
@@ -379,8 +385,12 @@ namespace C1.Framework
         }
 
         public ScrollablePanel ScrollablePanel => _view;
-        /// <summary>The element that holds the scrolled content.</summary>
-        public ScrollablePanel ContentElement => _view;
+        /// <summary>The element scrolled in the window (the first child of the scrolling window).</summary>
+        public Element ContentElement
+        {
+            get => _view.Children.Count > 0 ? _view.Children[0] : null;
+            set { _view.Children.Clear(); if (value != null) _view.Children.Add(value); }
+        }
         public Element ScrollBar => _bar;
         public ScrollBarElement ScrollBarVertical => _bar;
         public ScrollBarElement ScrollBarHorizontal => _hbar;
@@ -427,6 +437,9 @@ namespace C1.Framework
         public ImageElement PageUpButton { get; } = new ImageElement();
         public ImageElement PageDownButton { get; } = new ImageElement();
         public ImageElement Thumb { get; } = new ImageElement();
+
+        /// <summary>The largest scroll position in the bar's direction.</summary>
+        public int Maximum => Vertical ? _view.ScrollSize.Height : _view.ScrollSize.Width;
 
         /// <summary>Scale of the bar's fixed sizes (line step, smallest thumb).</summary>
         public float ZoomFactor { get; set; } = 1f;

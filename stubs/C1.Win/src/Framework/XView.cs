@@ -286,6 +286,19 @@ namespace C1.Framework
             return new MouseEventArgs(e.Button, e.Clicks, e.X - r.X, e.Y - r.Y, e.Delta);
         }
 
+        /// <summary>Hides the tooltip that is showing.</summary>
+        public void HideToolTip()
+        {
+            EffectiveTooltip.SetToolTip(this, string.Empty);
+        }
+
+        /// <summary>Updates the hot element for where the mouse is now (after the content moved under it).</summary>
+        public void CheckHover()
+        {
+            Point p = PointToClient(MousePosition);
+            SetHovered(ClientRectangle.Contains(p) ? HitTest(p) : null);
+        }
+
         private void SetHovered(Element el)
         {
             if (_hovered == el) return;

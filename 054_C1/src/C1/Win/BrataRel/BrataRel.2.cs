@@ -140,14 +140,14 @@ namespace C1.Win.BrataRel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BrataRel()
 		{
-			Licensing.ProviderInfo.Validate(typeof(BrataRel), this);
+			C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this);
 			InternalConstructor();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public BrataRel(string runtimeKey)
 		{
-			Licensing.ProviderInfo.Validate(typeof(BrataRel), this, System.Reflection.Assembly.GetCallingAssembly(), runtimeKey);
+			C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this, System.Reflection.Assembly.GetCallingAssembly(), runtimeKey);
 			InternalConstructor();
 		}
 

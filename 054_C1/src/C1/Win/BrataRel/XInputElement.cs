@@ -754,12 +754,6 @@ namespace C1.Win.BrataRel
             this.component.RaiseValidated(e);
         }
 
-        /// <summary>Ends the element's focus when the focus leaves it; the elements call it from their OnLostFocus.</summary>
-        internal void RaiseLostFocus(EventArgs e)
-        {
-            base.OnLostFocus(e);
-        }
-
         internal virtual bool ProcessCharInput(char c)
         {
             return false;
