@@ -289,11 +289,16 @@ namespace C1.Framework
             set
             {
                 Size max = ScrollSize;
+                Point old = _scroll;
                 _scroll = new Point(Math.Max(0, Math.Min(value.X, max.Width)), Math.Max(0, Math.Min(value.Y, max.Height)));
                 AlignChildren(null);
                 Invalidate();
+                if (old != _scroll) ScrollPositionChanged?.Invoke(this, EventArgs.Empty);
             }
         }
+
+        /// <summary>Occurs when the scroll position changed.</summary>
+        public event EventHandler ScrollPositionChanged;
 
         /// <summary>Whether scrolling glides to the new position; this stand-in moves there at once.</summary>
         public bool SmoothScrolling { get; set; }
@@ -356,15 +361,93 @@ namespace C1.Framework
         }
     }
 
-    /// <summary>A stack inside a scrolling window.</summary>
-    public class ScrollableStackPanel : ScrollablePanel
+    /// <summary>A stack inside a scrolling window, with repeat buttons at both ends that show while the stack
+    /// does not fit and scroll it by <see cref="ButtonSize"/> per step.</summary>
+    public class ScrollableStackPanel : DockPanel
     {
+        private readonly ScrollablePanel _view = new ScrollablePanel();
         private readonly StackPanel _stack = new StackPanel();
+        private int _buttonSize = 12;
 
-        public ScrollableStackPanel() { Children.Add(_stack); }
+        public ScrollableStackPanel()
+        {
+            ButtonPrevious.Click += (s, e) => ScrollBy(-ScrollStep);
+            ButtonNext.Click += (s, e) => ScrollBy(ScrollStep);
+            Children.Add(ButtonPrevious);
+            Children.Add(ButtonNext);
+            Children.Add(_view);
+            _view.Children.Add(_stack);
+            Orientation = Orientation.Vertical;
+        }
 
+        public RepeatButtonElement ButtonPrevious { get; } = new RepeatButtonElement();
+        public RepeatButtonElement ButtonNext { get; } = new RepeatButtonElement();
+        public ScrollablePanel ScrollablePanel => _view;
         public StackPanel Stack => _stack;
-        public Orientation Orientation { get => _stack.Orientation; set => _stack.Orientation = value; }
+
+        /// <summary>The element scrolled between the buttons (the stack, unless another one is set).</summary>
+        public Element ContentElement
+        {
+            get => _view.Children.Count > 0 ? _view.Children[0] : null;
+            set { _view.Children.Clear(); if (value != null) _view.Children.Add(value); }
+        }
+
+        public Point ScrollPosition { get => _view.ScrollPosition; set => _view.ScrollPosition = value; }
+
+        /// <summary>How far one step of a scroll button moves the content.</summary>
+        public int ScrollStep { get; set; } = 12;
+
+        /// <summary>The wait before a held scroll button repeats, and the time between repeats, in milliseconds.</summary>
+        public int ScrollDelay { get => ButtonPrevious.Delay; set => ButtonPrevious.Delay = ButtonNext.Delay = value; }
+        public int ScrollInterval { get => ButtonPrevious.Interval; set => ButtonPrevious.Interval = ButtonNext.Interval = value; }
+
+        /// <summary>The wait before hovering a scroll button scrolls; this stand-in scrolls on press only.</summary>
+        public int ScrollDelayHover { get; set; }
+
+        /// <summary>Shows the scroll buttons even when the content fits.</summary>
+        public bool ForceScrollButtons { get; set; }
+
+        /// <summary>The thickness of the scroll buttons.</summary>
+        public int ButtonSize
+        {
+            get => _buttonSize;
+            set { _buttonSize = value; SetDirty(); }
+        }
+
+        public Orientation Orientation
+        {
+            get => _stack.Orientation;
+            set
+            {
+                _stack.Orientation = value;
+                bool v = value == Orientation.Vertical;
+                SetDock(ButtonPrevious, v ? DockStyle.Top : DockStyle.Left);
+                SetDock(ButtonNext, v ? DockStyle.Bottom : DockStyle.Right);
+            }
+        }
+
+        private bool Vertical => _stack.Orientation == Orientation.Vertical;
+
+        private void ScrollBy(int step)
+        {
+            Point p = _view.ScrollPosition;
+            _view.ScrollPosition = Vertical ? new Point(p.X, p.Y + step) : new Point(p.X + step, p.Y);
+        }
+
+        public override void Layout(Graphics g)
+        {
+            ButtonPrevious.Visible = ButtonNext.Visible = false;
+            if (Vertical) { ButtonPrevious.Height = ButtonNext.Height = _buttonSize; }
+            else { ButtonPrevious.Width = ButtonNext.Width = _buttonSize; }
+            base.Layout(g);
+            Size over = _view.ScrollSize;
+            if (ForceScrollButtons || (Vertical ? over.Height : over.Width) > 0)
+            {
+                ButtonPrevious.Visible = ButtonNext.Visible = true;
+                SetDirty();
+                base.Layout(g);
+            }
+        }
     }
 
     /// <summary>A scrolling window with scroll bars at its right and bottom sides.</summary>
