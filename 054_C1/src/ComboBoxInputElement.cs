@@ -223,7 +223,7 @@ internal class ComboBoxInputElement : DropDownElement2
 					SetTextSilently(value);
 					IsEditing = true;
 					IsExpanded = false;
-					InputComponent.am();
+					InputComponent.RaiseTextChanged();
 				}
 
 				ReleasePopup();
@@ -434,7 +434,7 @@ internal class ComboBoxInputElement : DropDownElement2
 				}
 				else
 				{
-					ds.ForeColor = this.InputComponent.n_.ResolveForeColor(colors[StyleColor.BoxText]);
+					ds.ForeColor = this.InputComponent.Style.ResolveForeColor(colors[StyleColor.BoxText]);
 					ds.BackBrushProvider = colors.GetBrushProvider(StyleColor.BoxBackground);
 				}
 				return true;
@@ -479,15 +479,15 @@ internal class ComboBoxInputElement : DropDownElement2
 			case "NormalText":
 				if (this.IsDropDownOpen)
 				{
-					ds.ForeColor = this.InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonPressedText]);
+					ds.ForeColor = this.InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonPressedText]);
 				}
 				else if (this.IsHot)
 				{
-					ds.ForeColor = this.InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonHotText]);
+					ds.ForeColor = this.InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonHotText]);
 				}
 				else if (this.IsEnabled)
 				{
-					ds.ForeColor = this.InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonText]);
+					ds.ForeColor = this.InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonText]);
 				}
 				else
 				{
@@ -530,7 +530,7 @@ internal class ComboBoxInputElement : DropDownElement2
 		ApplyComponentSize();
 
 		InputStyle srcStyle = theme.InputStyle;
-		InputStyleAdapter rtStyle = this.InputComponent.n_;
+		InputStyleAdapter rtStyle = this.InputComponent.Style;
 
 		// Element
 		this.Style = rtStyle.ApplyElementStyle(this, theme[XCoreStyles.TopAlignedContents]);
@@ -595,7 +595,7 @@ internal class ComboBoxInputElement : DropDownElement2
 		this.IsClickPending = false;
 		ApplyComponentSize();
 
-		InputStyleAdapter adapter = this.InputComponent.n_;
+		InputStyleAdapter adapter = this.InputComponent.Style;
 		this.Style = adapter.ApplyToAllStates(theme[CoreStyles.TopAlignedElement]);
 		GetPaddedStyle();
 
@@ -786,7 +786,7 @@ internal class ComboBoxInputElement : DropDownElement2
 		Validated = true;
 
 		CancelEventArgs e = new CancelEventArgs(cancel);
-		InputComponent.l(e);
+		InputComponent.RaiseValidating(e);
 		if (e.Cancel)
 		{
 			// Cancel validating.
@@ -800,7 +800,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			EndEdit(true);
 			_textBoxElement.ApplyInitialSelection();
 		}
-		InputComponent.m(EventArgs.Empty);
+		InputComponent.RaiseValidated(EventArgs.Empty);
 	}
 
 	private void ClearError()
@@ -866,7 +866,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			_savedText = TextBox.Text;
 			if (notify)
 			{
-				InputComponent.w();
+				InputComponent.RaiseChangeCommitted();
 			}
 		}
 		ResetTypedPrefix();
@@ -890,13 +890,13 @@ internal class ComboBoxInputElement : DropDownElement2
 				if (TextBox.Text != _savedText)
 				{
 					SetTextSilently(_savedText);
-					InputComponent.am();
+					InputComponent.RaiseTextChanged();
 				}
 				ReleasePopup();
 			}
 			IsEditing = false;
 			IsExpanded = true;
-			InputComponent.x();
+			InputComponent.RaiseChangeCanceled();
 			_textBoxElement.ApplyInitialSelection();
 			if (IsTooltipShown)
 			{
@@ -976,7 +976,7 @@ internal class ComboBoxInputElement : DropDownElement2
 				BrataRel panel = HostControl as BrataRel;
 				if (panel == null || !panel.IsLostFocusPending)
 				{
-					InputComponent.q();
+					InputComponent.RaiseGotFocus();
 				}
 			}
 		}
@@ -995,7 +995,7 @@ internal class ComboBoxInputElement : DropDownElement2
 
 		if (Popup == null || !Popup.FocusMarked)
 		{
-			InputComponent.r();
+			InputComponent.RaiseLostFocus();
 		}
 		RaiseLostFocus(e);
 	}
@@ -1006,7 +1006,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			return;
 
 		// Promote keystrokes to the parent
-		InputComponent.n(e);
+		InputComponent.RaiseKeyDown(e);
 
 		// React to key press.
 		if (!e.Handled)
@@ -1021,7 +1021,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			return;
 
 		// Promote keystrokes to the parent
-		InputComponent.p(e);
+		InputComponent.RaiseKeyUp(e);
 	}
 
 	public override void OnKeyPress(KeyPressEventArgs e)
@@ -1030,7 +1030,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			return;
 
 		// Promote keystrokes to the parent
-		InputComponent.o(e);
+		InputComponent.RaiseKeyPress(e);
 
 		// React to key press.
 		if (!e.Handled)
@@ -1474,14 +1474,14 @@ internal class ComboBoxInputElement : DropDownElement2
 				{
 					SetTextSilently(text);
 					IsEditing = true;
-					InputComponent.am();
+					InputComponent.RaiseTextChanged();
 				}
 			}
 			else if (clearIfNone && TextBox.Text != string.Empty)
 			{
 				SetTextSilently(string.Empty);
 				IsEditing = true;
-				InputComponent.am();
+				InputComponent.RaiseTextChanged();
 			}
 		}
 
@@ -1945,12 +1945,12 @@ internal class ComboBoxInputElement : DropDownElement2
 
 	private void OnTextBoxClick(object sender, EventArgs e)
 	{
-		InputComponent.s(true);
+		InputComponent.RaiseClick(true);
 	}
 
 	private void OnTextBoxDoubleClick(object sender, EventArgs e)
 	{
-		InputComponent.t(true);
+		InputComponent.RaiseDoubleClick(true);
 	}
 
 	private void OnTextBoxParentChanged(object sender, EventArgs e)
@@ -1975,7 +1975,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			// text is marked to be redrawn from the selection later.
 			if (!processed)
 			{
-				InputComponent.am();
+				InputComponent.RaiseTextChanged();
 				ReleasePopup();
 				IsExpanded = false;
 			}
@@ -2047,14 +2047,14 @@ internal class ComboBoxInputElement : DropDownElement2
 			// Restore state
 			if (deactivated)
 			{
-				InputComponent.r();
+				InputComponent.RaiseLostFocus();
 			}
 		}
 	}
 
 	private void OnTextBoxKeyDown(object sender, KeyEventArgs e)
 	{
-		InputComponent.n(e);
+		InputComponent.RaiseKeyDown(e);
 
 		if (!e.Handled)
 		{
@@ -2075,7 +2075,7 @@ internal class ComboBoxInputElement : DropDownElement2
 
 	private void OnTextBoxKeyPress(object sender, KeyPressEventArgs e)
 	{
-		InputComponent.o(e);
+		InputComponent.RaiseKeyPress(e);
 		if (!e.Handled)
 		{
 			HandleKeyPressInput(e);
@@ -2091,7 +2091,7 @@ internal class ComboBoxInputElement : DropDownElement2
 
 	private void OnTextBoxKeyUp(object sender, KeyEventArgs e)
 	{
-		InputComponent.p(e);
+		InputComponent.RaiseKeyUp(e);
 	}
 
 	internal void OnTextMouseWheel(object sender, MouseEventArgs e)

@@ -661,7 +661,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				style.Border = new Thickness(1, 1, 1, 1);
 				if (IsEnabled)
 				{
-					style.ForeColor = InputComponent.n_.c(colorSet[StyleColor.BoxText]);
+					style.ForeColor = InputComponent.Style.c(colorSet[StyleColor.BoxText]);
 					style.BorderBrush = colorSet.GetBrush((IsScrollingIntoView || this.IsHot) ? StyleColor.BoxFocusBorder : StyleColor.BoxBorder);
 					style.BackBrushProvider = colorSet.GetBrushProvider(StyleColor.BoxBackground);
 				}
@@ -677,7 +677,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				if (!element.IsEnabled)
 					style.ForeColor = colorSet[StyleColor.DisabledText];
 				else
-					style.ForeColor = InputComponent.n_.c(colorSet[StyleColor.Text]);
+					style.ForeColor = InputComponent.Style.c(colorSet[StyleColor.Text]);
 				break;
 
 			default: return false;
@@ -689,7 +689,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 	{
 		ApplyComponentSize();
 
-		InputStyleAdapter adapter = InputComponent.n_;
+		InputStyleAdapter adapter = InputComponent.Style;
 		Style = adapter.ApplyElementStyle(this, styles[XCoreStyles.TopAlignedContents]);
 
 		dockPanel.Style = styles[XCoreStyles.SpreadContents];
@@ -744,7 +744,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 	{
 		ApplyComponentSize();
 
-		InputStyleAdapter adapter = InputComponent.n_;
+		InputStyleAdapter adapter = InputComponent.Style;
 		Style = adapter.ApplyToAllStates(styleSet[NavigatorStyles.Navigator]);
 		base.GetPaddedStyle();
 
@@ -1315,7 +1315,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				try
 				{
 					Navigator.Position = position;
-					InputComponent.w();
+					InputComponent.RaiseChangeCommitted();
 				}
 				catch (Exception exception)
 				{
@@ -1331,75 +1331,75 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 	private void CancelPositionEdit()
 	{
 		UpdatePositionText();
-		InputComponent.x();
+		InputComponent.RaiseChangeCanceled();
 		PositionTextBox.SelectAll();
 	}
 
 	// Private methods
 	private void OnMoveFirstClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.MoveFirst);
+		Navigator.PerformButtonClick(InputNavigatorButton.MoveFirst);
 	}
 
 	private void OnMovePreviousClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.MovePrevious);
+		Navigator.PerformButtonClick(InputNavigatorButton.MovePrevious);
 	}
 
 	private void OnMoveNextClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.MoveNext);
+		Navigator.PerformButtonClick(InputNavigatorButton.MoveNext);
 	}
 
 	private void OnMoveLastClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.MoveLast);
+		Navigator.PerformButtonClick(InputNavigatorButton.MoveLast);
 	}
 
 	private void OnAddNewClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.AddNew);
+		Navigator.PerformButtonClick(InputNavigatorButton.AddNew);
 	}
 
 	private void OnDeleteClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.Delete);
+		Navigator.PerformButtonClick(InputNavigatorButton.Delete);
 	}
 
 	private void OnEditClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.Edit);
+		Navigator.PerformButtonClick(InputNavigatorButton.Edit);
 	}
 
 	private void OnApplyClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.Apply);
+		Navigator.PerformButtonClick(InputNavigatorButton.Apply);
 	}
 
 	private void OnCancelClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.Cancel);
+		Navigator.PerformButtonClick(InputNavigatorButton.Cancel);
 	}
 
 	private void OnSaveClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.Save);
+		Navigator.PerformButtonClick(InputNavigatorButton.Save);
 	}
 
 	private void OnReloadClick(object sender, EventArgs e)
 	{
-		Navigator.j(InputNavigatorButton.Reload);
+		Navigator.PerformButtonClick(InputNavigatorButton.Reload);
 	}
 
 	private void OnTextBoxTextChanged(object sender, EventArgs e)
 	{
 		IsEditing = true;
-		InputComponent.am();
+		InputComponent.RaiseTextChanged();
 	}
 
 	private void OnTextBoxKeyDown(object sender, KeyEventArgs e)
 	{
-		InputComponent.n(e);
+		InputComponent.RaiseKeyDown(e);
 
 		if (!e.Handled)
 		{
@@ -1459,7 +1459,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 
 	private void OnTextBoxKeyPress(object sender, KeyPressEventArgs e)
 	{
-		InputComponent.o(e);
+		InputComponent.RaiseKeyPress(e);
 
 		if (!e.Handled)
 		{
@@ -1473,7 +1473,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 
 	private void OnTextBoxKeyUp(object sender, KeyEventArgs e)
 	{
-		InputComponent.p(e);
+		InputComponent.RaiseKeyUp(e);
 	}
 
 	private void OnTextBoxGotFocus(object sender, EventArgs e)
@@ -1485,7 +1485,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		{
 			IsScrollingIntoView = true;
 			OnHotChanged();
-			InputComponent.q();
+			InputComponent.RaiseGotFocus();
 		}
 
 		// When focus arrives from the keyboard, all text is selected right away. When it comes
@@ -1506,7 +1506,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		{
 			IsScrollingIntoView = false;
 			OnHotChanged();
-			InputComponent.r();
+			InputComponent.RaiseLostFocus();
 		}
 	}
 

@@ -344,7 +344,7 @@ internal class TrackBarElement : XInputElement
 					color = StyleColor.TrackBarSlider;
 				else
 					color = StyleColor.TrackBarSliderDisabled;
-				ds.BackBrushProvider = inputStyle.ColorSet.b(color);
+				ds.BackBrushProvider = inputStyle.ColorSet.GetBrushProvider(color);
 				return true;
 
 			case "TrackBarSliderVertical":
@@ -360,7 +360,7 @@ internal class TrackBarElement : XInputElement
 					color = StyleColor.TrackBarSlider;
 				else
 					color = StyleColor.TrackBarSliderDisabled;
-				ds.BackBrushProvider = inputStyle.ColorSet.b(color);
+				ds.BackBrushProvider = inputStyle.ColorSet.GetBrushProvider(color);
 				return true;
 
 			case "TrackBarThumb":
@@ -371,7 +371,7 @@ internal class TrackBarElement : XInputElement
 							? StyleColor.TrackBarGlyphHot
 							: StyleColor.TrackBarGlyph
 					: StyleColor.TrackBarGlyphDisabled;
-				ds.BackBrushProvider = inputStyle.ColorSet.b(color);
+				ds.BackBrushProvider = inputStyle.ColorSet.GetBrushProvider(color);
 				return true;
 		}
 
@@ -385,7 +385,7 @@ internal class TrackBarElement : XInputElement
 
 		InputStyle inputStyle = theme.InputStyle;
 
-		InputStyleAdapter styleAdapter = this.InputComponent.n_;
+		InputStyleAdapter styleAdapter = this.InputComponent.Style;
 
 		// TrackBarButton applied to two child elements.
 		this.buttonDecrease.Style = theme[XElementStyles.TrackBarButton];
@@ -429,7 +429,7 @@ internal class TrackBarElement : XInputElement
 	{
 		base.ApplyComponentSize();
 
-		InputStyleAdapter styleAdapter = this.InputComponent.n_;
+		InputStyleAdapter styleAdapter = this.InputComponent.Style;
 
 		Style buttonStyle = theme[TrackBarStyles.MinusButton];
 		this.buttonDecrease.Style = buttonStyle;
@@ -749,7 +749,7 @@ internal class TrackBarElement : XInputElement
 
 		BrataRel inputPanel = this.HostControl as BrataRel;
 		if (inputPanel == null || !inputPanel.IsLostFocusPending)
-			this.InputComponent.q();
+			this.InputComponent.RaiseGotFocus();
 	}
 
 	public override void OnLostFocus(EventArgs e)
@@ -766,14 +766,14 @@ internal class TrackBarElement : XInputElement
 
 		base.RaiseLostFocus(e);
 
-		this.InputComponent.r();
+		this.InputComponent.RaiseLostFocus();
 	}
 
 	public override void OnKeyDown(KeyEventArgs e)
 	{
 		// The component sees the key first. The built-in handling runs only if it left the key
 		// unhandled.
-		this.InputComponent.n(e);
+		this.InputComponent.RaiseKeyDown(e);
 		if (!e.Handled)
 		{
 			switch (e.KeyData)
@@ -811,12 +811,12 @@ internal class TrackBarElement : XInputElement
 
 	public override void OnKeyUp(KeyEventArgs e)
 	{
-		this.InputComponent.p(e);
+		this.InputComponent.RaiseKeyUp(e);
 	}
 
 	public override void OnKeyPress(KeyPressEventArgs e)
 	{
-		this.InputComponent.o(e);
+		this.InputComponent.RaiseKeyPress(e);
 	}
 
 	#endregion

@@ -367,16 +367,16 @@ namespace C1.Win.BrataRel
 			case "NormalText":
 				if (IsDropDownOpen)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonPressedText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonPressedText]);
 					return true;
 				}
 				if (base.IsHot)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonHotText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonHotText]);
 				}
 				else if (IsEnabled)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonText]);
 				}
 				else
 				{
@@ -388,16 +388,16 @@ namespace C1.Win.BrataRel
 			case "MenuText":
 				if (IsDropDownOpen)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.MenuPressedText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.MenuPressedText]);
 					return true;
 				}
 				if (base.IsHot)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.MenuHotText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.MenuHotText]);
 				}
 				else if (IsEnabled)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.MenuText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.MenuText]);
 				}
 				else
 				{
@@ -449,7 +449,7 @@ namespace C1.Win.BrataRel
 			// The image is re-resolved on every restyle because the resolved image depends on the
 			// current theme.
 			ElementImage = ResolveImage(ThemeImage, StateIndex, StateName);
-			InputStyleAdapter adapter = InputComponent.n_;
+			InputStyleAdapter adapter = InputComponent.Style;
 			if (IsTransientPopupActive)
 			{
 				// ResetOpenState must run before styling so the popup layout's cell visibility is
@@ -490,7 +490,7 @@ namespace C1.Win.BrataRel
 			IsClickPending = false;
 			ApplyComponentSize();
 			ElementImage = ResolveImage(ThemeImage, StateIndex, StateName);
-			InputStyleAdapter adapter = InputComponent.n_;
+			InputStyleAdapter adapter = InputComponent.Style;
 			base.Style = adapter.ApplyToAllStates(a[CoreStyles.OuterElement]);
 			Style elementStyle;
 			if (IsTransientPopupActive)
@@ -544,7 +544,7 @@ namespace C1.Win.BrataRel
 		{
 			// Image cell hot flag is updated only when it differs from the element's hot state,
 			// avoiding redundant repaints.
-			if (!IsClickPending && IsPointerDriven && !InputComponent.o_ && (base.IsHot ^ ((a & (Element.ElementFlags)512) == (Element.ElementFlags)512)))
+			if (!IsClickPending && IsPointerDriven && !InputComponent.IsInitializing && (base.IsHot ^ ((a & (Element.ElementFlags)512) == (Element.ElementFlags)512)))
 			{
 				ImageCell.SetFlags((Element.ElementFlags)512, base.IsHot, false);
 			}
@@ -584,7 +584,7 @@ namespace C1.Win.BrataRel
 			{
 				if (panel == null || !panel.IsLostFocusPending)
 				{
-					InputComponent.q();
+					InputComponent.RaiseGotFocus();
 				}
 			}
 		}
@@ -594,7 +594,7 @@ namespace C1.Win.BrataRel
 			SetHot(false);
 			if (Popup == null || !Popup.FocusMarked)
 			{
-				InputComponent.r();
+				InputComponent.RaiseLostFocus();
 			}
 			base.RaiseLostFocus(a);
 		}
@@ -614,7 +614,7 @@ namespace C1.Win.BrataRel
 		{
 			// The component sees the key first; activation keys are handled only if it did not
 			// mark the event handled.
-			InputComponent.n(a);
+			InputComponent.RaiseKeyDown(a);
 			if (!a.Handled)
 			{
 				HandleActivationKey(a);
@@ -623,7 +623,7 @@ namespace C1.Win.BrataRel
 
 		public override void OnKeyUp(System.Windows.Forms.KeyEventArgs a)
 		{
-			InputComponent.p(a);
+			InputComponent.RaiseKeyUp(a);
 			if (!a.Handled)
 			{
 				OnKeyUp2(a);
@@ -632,7 +632,7 @@ namespace C1.Win.BrataRel
 
 		public override void OnKeyPress(System.Windows.Forms.KeyPressEventArgs a)
 		{
-			InputComponent.o(a);
+			InputComponent.RaiseKeyPress(a);
 		}
 
 		internal override void SuspendTooltips()
