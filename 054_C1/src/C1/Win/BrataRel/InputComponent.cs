@@ -875,6 +875,7 @@ namespace C1.Win.BrataRel
 				case "htmlLabel": return new InputHtmlLabel();
 				case "dataNavigator": return new InputDataNavigator();
 				case "flowPanel": return new InputFlowPanel();
+				case "separator": return new InputSeparator();
 			}
 			if (panel != null)
 			{
