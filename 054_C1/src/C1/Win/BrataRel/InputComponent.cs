@@ -876,6 +876,7 @@ namespace C1.Win.BrataRel
 				case "dataNavigator": return new InputDataNavigator();
 				case "flowPanel": return new InputFlowPanel();
 				case "separator": return new InputSeparator();
+				case "image": return new InputImage();
 			}
 			if (panel != null)
 			{
