@@ -877,6 +877,7 @@ namespace C1.Win.BrataRel
 				case "flowPanel": return new InputFlowPanel();
 				case "separator": return new InputSeparator();
 				case "image": return new InputImage();
+				case "progressBar": return new InputProgressBar();
 			}
 			if (panel != null)
 			{
