@@ -878,6 +878,7 @@ namespace C1.Win.BrataRel
 				case "separator": return new InputSeparator();
 				case "image": return new InputImage();
 				case "progressBar": return new InputProgressBar();
+				case "option": return new InputOption();
 			}
 			if (panel != null)
 			{
