@@ -1254,7 +1254,7 @@ internal class InputPopup : PopupForm
 			C1.Win.BrataRel.BrataRel inputPanel = this.Owner.InputComponent.InputPanel;
 
 			if (!inputPanel.IsStyleApplied)
-				return inputPanel.PointerState.Panel.BackImage;
+				return inputPanel.PointerState.Panel.BackgroundImage;
 			else
 				return base.PanelImage;
 		}
@@ -1403,7 +1403,7 @@ internal class InputPopup : PopupForm
 		// the element's navigation.
 		if (this.NativeWindow && !e.Handled)
 		{
-			m_popupElement.InputComponent.OnKeyDown(e);
+			m_popupElement.InputComponent.RaiseKeyDown(e);
 
 			if (!e.Handled)
 				m_popupElement.HandleNavigationKey(e);
@@ -1416,7 +1416,7 @@ internal class InputPopup : PopupForm
 
 		if (this.NativeWindow && !e.Handled)
 		{
-			m_popupElement.InputComponent.OnKeyUp(e);
+			m_popupElement.InputComponent.RaiseKeyUp(e);
 		}
 	}
 
@@ -1426,7 +1426,7 @@ internal class InputPopup : PopupForm
 
 		if (this.NativeWindow && !e.Handled)
 		{
-			m_popupElement.InputComponent.OnKeyPress(e);
+			m_popupElement.InputComponent.RaiseKeyPress(e);
 
 			if (!e.Handled)
 				m_popupElement.HandleKeyPressInput(e);

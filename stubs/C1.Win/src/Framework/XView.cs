@@ -286,6 +286,12 @@ namespace C1.Framework
             return new MouseEventArgs(e.Button, e.Clicks, e.X - r.X, e.Y - r.Y, e.Delta);
         }
 
+        /// <summary>Repaints the box of an element.</summary>
+        public void Invalidate(Element element)
+        {
+            if (element != null) Invalidate(GetBounds(element));
+        }
+
         /// <summary>Hides the tooltip that is showing.</summary>
         public void HideToolTip()
         {

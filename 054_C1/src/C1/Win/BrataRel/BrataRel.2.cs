@@ -1253,7 +1253,7 @@ namespace C1.Win.BrataRel
 		{
 			base.OnFontChanged(e);
 			if (_style != null)
-				_style.FontSet.Clear();
+				_style.FontSet.ClearFontCaches();
 			ThemeDirty = true;
 			RefreshLayout();
 		}

@@ -29,7 +29,7 @@ namespace C1.Win.BrataRel
 				_zoom = fontZoomFactor;
 
 				if (_style != null)
-					_style.FontSet.Clear();
+					_style.FontSet.ClearFontCaches();
 
 				ThemeDirty = true;
 				// Pass false to batch changes. The theme is then only marked dirty until the next
