@@ -70,7 +70,7 @@ internal abstract class DropDownElementBase : ColumnPanel
         for (int index = 0; index < elements.Count; index++)
         {
             XInputElement element = (XInputElement)elements[index];
-            element.ApplyStyle(styles);
+            element.ApplyStyles(styles);
         }
 
         this.OwnerControl.Popup.RoundedCorners = (Corners)styles.InputStyle.ConstSet[StyleConst.DropDownCorners];
@@ -82,7 +82,7 @@ internal abstract class DropDownElementBase : ColumnPanel
         for (int index = 0; index < elements.Count; index++)
         {
             XInputElement element = (XInputElement)elements[index];
-            element.ApplyStyleSet(styleSet);
+            element.ApplyStyles(styleSet);
         }
     }
 }

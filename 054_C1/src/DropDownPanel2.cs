@@ -202,7 +202,7 @@ internal class DropDownPanel2 : DropDownElementBase
 		foreach(Element e in ContentChildren) {
 			XInputElement xse = e as XInputElement;
 			if(xse != null) {
-				xse.ApplyStyle(style);
+				xse.ApplyStyles(style);
 			}
 		}
 
