@@ -344,7 +344,7 @@ internal class TrackBarElement : XInputElement
 					color = StyleColor.TrackBarSlider;
 				else
 					color = StyleColor.TrackBarSliderDisabled;
-				ds.BackBrushProvider = inputStyle.ColorSet.b(color);
+				ds.BackBrushProvider = inputStyle.ColorSet.GetBrushProvider(color);
 				return true;
 
 			case "TrackBarSliderVertical":
@@ -360,7 +360,7 @@ internal class TrackBarElement : XInputElement
 					color = StyleColor.TrackBarSlider;
 				else
 					color = StyleColor.TrackBarSliderDisabled;
-				ds.BackBrushProvider = inputStyle.ColorSet.b(color);
+				ds.BackBrushProvider = inputStyle.ColorSet.GetBrushProvider(color);
 				return true;
 
 			case "TrackBarThumb":
@@ -371,7 +371,7 @@ internal class TrackBarElement : XInputElement
 							? StyleColor.TrackBarGlyphHot
 							: StyleColor.TrackBarGlyph
 					: StyleColor.TrackBarGlyphDisabled;
-				ds.BackBrushProvider = inputStyle.ColorSet.b(color);
+				ds.BackBrushProvider = inputStyle.ColorSet.GetBrushProvider(color);
 				return true;
 		}
 
@@ -385,7 +385,7 @@ internal class TrackBarElement : XInputElement
 
 		InputStyle inputStyle = theme.InputStyle;
 
-		InputStyleAdapter styleAdapter = this.InputComponent.n_;
+		InputStyleAdapter styleAdapter = this.InputComponent.Style;
 
 		// TrackBarButton applied to two child elements.
 		this.buttonDecrease.Style = theme[XElementStyles.TrackBarButton];
@@ -429,12 +429,12 @@ internal class TrackBarElement : XInputElement
 	{
 		base.ApplyComponentSize();
 
-		InputStyleAdapter styleAdapter = this.InputComponent.n_;
+		InputStyleAdapter styleAdapter = this.InputComponent.Style;
 
 		Style buttonStyle = theme[TrackBarStyles.MinusButton];
 		this.buttonDecrease.Style = buttonStyle;
 		// Both buttons get the size of the minus image. The plus button reuses it.
-		Size size = buttonStyle.Inflate(theme.e(this.buttonDecrease.Style.BackImage.Size));
+		Size size = buttonStyle.Inflate(theme.ScaleSize(this.buttonDecrease.Style.BackImage.Size));
 		this.buttonDecrease.Size = size;
 
 		this.buttonIncrease.Style = theme[TrackBarStyles.PlusButton];
@@ -445,7 +445,7 @@ internal class TrackBarElement : XInputElement
 			this.Style = styleAdapter.ApplyToAllStates(theme[TrackBarStyles.HorizontalBar]);
 			this.dockPanel.Style = theme[TrackBarStyles.HorizontalDockPanel];
 			this.panelSlider.Style = theme[TrackBarStyles.HorizontalSlider].Clone();
-			this.panelSlider.Height = theme.c(this.panelSlider.Style.BackImage.Height);
+			this.panelSlider.Height = theme.ScaleValue(this.panelSlider.Style.BackImage.Height);
 			this.thumb.Style = theme[TrackBarStyles.HorizontalThumb];
 		}
 		else
@@ -453,11 +453,11 @@ internal class TrackBarElement : XInputElement
 			this.Style = styleAdapter.ApplyToAllStates(theme[TrackBarStyles.VerticalBar]);
 			this.dockPanel.Style = theme[TrackBarStyles.VerticalDockPanel];
 			this.panelSlider.Style = theme[TrackBarStyles.VerticalSlider].Clone();
-			this.panelSlider.Width = theme.c(this.panelSlider.Style.BackImage.Width);
+			this.panelSlider.Width = theme.ScaleValue(this.panelSlider.Style.BackImage.Width);
 			this.thumb.Style = theme[TrackBarStyles.VerticalThumb];
 		}
 
-		this.thumb.Size = theme.e(this.thumb.Style.BackImage.Size);
+		this.thumb.Size = theme.ScaleSize(this.thumb.Style.BackImage.Size);
 
 		base.GetPaddedStyle();
 	}
@@ -587,7 +587,7 @@ internal class TrackBarElement : XInputElement
 				}
 				else
 				{
-					Image bitmap = inputPanel.PointerState.n.hh;
+					Image bitmap = inputPanel.PointerState.Theme.CollapseBackImage;
 					int width = inputPanel.Zoom(bitmap.Width);
 					int height = inputPanel.Zoom(bitmap.Height);
 					int vertPos = ((panelSliderBounds.Height - height) >> 1) + panelSliderBounds.Y;
@@ -651,7 +651,7 @@ internal class TrackBarElement : XInputElement
 				}
 				else
 				{
-					Image bitmap = inputPanel.PointerState.n.hi;
+					Image bitmap = inputPanel.PointerState.Theme.ExpandBackImage;
 					int width = inputPanel.Zoom(bitmap.Width);
 					int height = inputPanel.Zoom(bitmap.Height);
 					int horzPos = ((panelSliderBounds.Width - width) >> 1) + panelSliderBounds.X;
@@ -684,7 +684,7 @@ internal class TrackBarElement : XInputElement
 		{
 			InputStyle inputStyle = inputPanel.InputStyle;
 			foreColor = inputStyle.ColorSet[StyleColor.Text];
-			backColor = inputStyle.BrushSet.b(StyleBrush.Panel).GetBrushColor();
+			backColor = inputStyle.BrushSet.GetBrushProvider(StyleBrush.Panel).GetBrushColor();
 		}
 		else
 		{
@@ -749,7 +749,7 @@ internal class TrackBarElement : XInputElement
 
 		BrataRel inputPanel = this.HostControl as BrataRel;
 		if (inputPanel == null || !inputPanel.IsLostFocusPending)
-			this.InputComponent.q();
+			this.InputComponent.RaiseGotFocus();
 	}
 
 	public override void OnLostFocus(EventArgs e)
@@ -766,14 +766,14 @@ internal class TrackBarElement : XInputElement
 
 		base.RaiseLostFocus(e);
 
-		this.InputComponent.r();
+		this.InputComponent.RaiseLostFocus();
 	}
 
 	public override void OnKeyDown(KeyEventArgs e)
 	{
 		// The component sees the key first. The built-in handling runs only if it left the key
 		// unhandled.
-		this.InputComponent.n(e);
+		this.InputComponent.RaiseKeyDown(e);
 		if (!e.Handled)
 		{
 			switch (e.KeyData)
@@ -811,12 +811,12 @@ internal class TrackBarElement : XInputElement
 
 	public override void OnKeyUp(KeyEventArgs e)
 	{
-		this.InputComponent.p(e);
+		this.InputComponent.RaiseKeyUp(e);
 	}
 
 	public override void OnKeyPress(KeyPressEventArgs e)
 	{
-		this.InputComponent.o(e);
+		this.InputComponent.RaiseKeyPress(e);
 	}
 
 	#endregion

@@ -38,6 +38,7 @@ namespace C1.Framework
             DisableConversion = 0x20000,
             ShowFocusRectangle = 0x40000,
             Size = AutoWidth | AutoHeight,
+            TabStop = DPTabStop,
             IsHot = Hot,
             MouseHot = Hot,
             IsMouseOver = Hot,
@@ -117,13 +118,15 @@ namespace C1.Framework
         public ElementFlags Flags => _flags;
         public bool GetFlags(ElementFlags f) => (_flags & f) != 0;
 
-        public void SetFlags(ElementFlags f, bool value) => SetFlags(f, value, true);
+        /// <summary>Sets or clears state bits; true when a bit changed.</summary>
+        public bool SetFlags(ElementFlags f, bool value) => SetFlags(f, value, true);
 
-        public void SetFlags(ElementFlags f, bool value, bool notify)
+        public bool SetFlags(ElementFlags f, bool value, bool notify)
         {
             ElementFlags old = _flags;
             _flags = value ? _flags | f : _flags & ~f;
             if (old != _flags && notify) OnStateChanged(old ^ _flags);
+            return old != _flags;
         }
 
         /// <summary>Called when state bits change; <paramref name="changed"/> holds the bits that changed.</summary>
@@ -297,6 +300,39 @@ namespace C1.Framework
             }
         }
 
+        /// <summary>Bounds in the coordinates of the given ancestor, or of the host control when it is null.</summary>
+        public Rectangle GetBounds(Element relativeTo)
+        {
+            Rectangle r = ScreenBounds;
+            if (relativeTo != null) { Rectangle a = relativeTo.ScreenBounds; r.Offset(-a.X, -a.Y); }
+            return r;
+        }
+
+        /// <summary>Whether this element or one of its children has the focus of the host.</summary>
+        public bool ContainsFocus
+        {
+            get
+            {
+                for (Element e = (HostControl as XView)?.FocusedElement; e != null; e = e._parent)
+                    if (e == this) return true;
+                return false;
+            }
+        }
+
+        /// <summary>A length in device units for the host's screen resolution (96 dpi is one to one).</summary>
+        protected int ScaleToDeviceDPI(int value)
+        {
+            Control host = HostControl;
+            if (host == null || !host.IsHandleCreated) return value;
+            using (Graphics g = host.CreateGraphics()) return (int)Math.Round(value * g.DpiX / 96f);
+        }
+
+        /// <summary>Ends the element's focus without the OnLostFocus override (elements call it from their override).</summary>
+        protected void RaiseLostFocus(EventArgs e)
+        {
+            SetFlags(ElementFlags.Focused, false);
+        }
+
         public Point PointToElement(Point hostPoint)
         {
             Rectangle r = ScreenBounds;
@@ -306,7 +342,7 @@ namespace C1.Framework
         public static Size MakeSize(int width, int height) => new Size(width, height);
 
         /// <summary>The size of a text drawn in a style, wrapped at <paramref name="width"/> (-1: no wrapping).</summary>
-        public static Size Measure(Style style, Graphics g, string text, int width)
+        public Size Measure(Style style, Graphics g, string text, int width)
         {
             if (string.IsNullOrEmpty(text)) text = " ";
             using (StringFormat sf = style.CreateStringFormat())
@@ -510,7 +546,7 @@ namespace C1.Framework
         }
 
         /// <summary>Draws a text in a style's font, colour, alignment and wrapping inside a rectangle.</summary>
-        protected static void RenderContent(Style style, Graphics g, string text, Rectangle bounds)
+        public void RenderContent(Style style, Graphics g, string text, Rectangle bounds)
         {
             if (string.IsNullOrEmpty(text)) return;
             using (StringFormat sf = style.CreateStringFormat())
@@ -639,6 +675,8 @@ namespace C1.Framework
         public void CopyTo(Element[] array, int index) => _items.CopyTo(array, index);
         public Element[] ToArray() => _items.ToArray();
         public IEnumerator<Element> GetEnumerator() => _items.GetEnumerator();
+        /// <summary>A live list view of the children, the way callers that take them as an ArrayList use them.</summary>
+        public static explicit operator ArrayList(ElementList list) => list == null ? null : ArrayList.Adapter(list);
         IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
 
         object IList.this[int index] { get => this[index]; set => this[index] = (Element)value; }

@@ -183,6 +183,9 @@ namespace C1.Framework
     {
         public FlowPanel() { }
 
+        /// <summary>The direction the children flow in before they wrap; this stand-in flows across and wraps down.</summary>
+        public Orientation Orientation { get; set; } = Orientation.Horizontal;
+
         protected override void LayoutChildren(Graphics g)
         {
             foreach (Element c in Children) if (c.Visible) c.Layout(g);
@@ -286,10 +289,30 @@ namespace C1.Framework
             set
             {
                 Size max = ScrollSize;
+                Point old = _scroll;
                 _scroll = new Point(Math.Max(0, Math.Min(value.X, max.Width)), Math.Max(0, Math.Min(value.Y, max.Height)));
                 AlignChildren(null);
                 Invalidate();
+                if (old != _scroll) ScrollPositionChanged?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        /// <summary>Occurs when the scroll position changed.</summary>
+        public event EventHandler ScrollPositionChanged;
+
+        /// <summary>Whether scrolling glides to the new position; this stand-in moves there at once.</summary>
+        public bool SmoothScrolling { get; set; }
+
+        /// <summary>Scrolls so that the given child (at any depth) is inside the visible box.</summary>
+        public void ScrollIntoView(Element e)
+        {
+            Rectangle r = e.GetBounds(this), c = ContentBounds;
+            Point p = _scroll;
+            if (r.Bottom > c.Bottom) p.Y += r.Bottom - c.Bottom;
+            if (r.Top < c.Top) p.Y -= c.Top - r.Top;
+            if (r.Right > c.Right) p.X += r.Right - c.Right;
+            if (r.Left < c.Left) p.X -= c.Left - r.Left;
+            if (p != _scroll) ScrollPosition = p;
         }
 
         /// <summary>The largest scroll position: content size less the visible size.</summary>
@@ -338,89 +361,241 @@ namespace C1.Framework
         }
     }
 
-    /// <summary>A stack inside a scrolling window.</summary>
-    public class ScrollableStackPanel : ScrollablePanel
+    /// <summary>A stack inside a scrolling window, with repeat buttons at both ends that show while the stack
+    /// does not fit and scroll it by <see cref="ButtonSize"/> per step.</summary>
+    public class ScrollableStackPanel : DockPanel
     {
+        private readonly ScrollablePanel _view = new ScrollablePanel();
         private readonly StackPanel _stack = new StackPanel();
+        private int _buttonSize = 12;
 
-        public ScrollableStackPanel() { Children.Add(_stack); }
+        public ScrollableStackPanel()
+        {
+            ButtonPrevious.Click += (s, e) => ScrollBy(-ScrollStep);
+            ButtonNext.Click += (s, e) => ScrollBy(ScrollStep);
+            Children.Add(ButtonPrevious);
+            Children.Add(ButtonNext);
+            Children.Add(_view);
+            _view.Children.Add(_stack);
+            Orientation = Orientation.Vertical;
+        }
 
+        public RepeatButtonElement ButtonPrevious { get; } = new RepeatButtonElement();
+        public RepeatButtonElement ButtonNext { get; } = new RepeatButtonElement();
+        public ScrollablePanel ScrollablePanel => _view;
         public StackPanel Stack => _stack;
-        public Orientation Orientation { get => _stack.Orientation; set => _stack.Orientation = value; }
+
+        /// <summary>The element scrolled between the buttons (the stack, unless another one is set).</summary>
+        public Element ContentElement
+        {
+            get => _view.Children.Count > 0 ? _view.Children[0] : null;
+            set { _view.Children.Clear(); if (value != null) _view.Children.Add(value); }
+        }
+
+        public Point ScrollPosition { get => _view.ScrollPosition; set => _view.ScrollPosition = value; }
+
+        /// <summary>How far one step of a scroll button moves the content.</summary>
+        public int ScrollStep { get; set; } = 12;
+
+        /// <summary>The wait before a held scroll button repeats, and the time between repeats, in milliseconds.</summary>
+        public int ScrollDelay { get => ButtonPrevious.Delay; set => ButtonPrevious.Delay = ButtonNext.Delay = value; }
+        public int ScrollInterval { get => ButtonPrevious.Interval; set => ButtonPrevious.Interval = ButtonNext.Interval = value; }
+
+        /// <summary>The wait before hovering a scroll button scrolls; this stand-in scrolls on press only.</summary>
+        public int ScrollDelayHover { get; set; }
+
+        /// <summary>Shows the scroll buttons even when the content fits.</summary>
+        public bool ForceScrollButtons { get; set; }
+
+        /// <summary>The thickness of the scroll buttons.</summary>
+        public int ButtonSize
+        {
+            get => _buttonSize;
+            set { _buttonSize = value; SetDirty(); }
+        }
+
+        public Orientation Orientation
+        {
+            get => _stack.Orientation;
+            set
+            {
+                _stack.Orientation = value;
+                bool v = value == Orientation.Vertical;
+                SetDock(ButtonPrevious, v ? DockStyle.Top : DockStyle.Left);
+                SetDock(ButtonNext, v ? DockStyle.Bottom : DockStyle.Right);
+            }
+        }
+
+        private bool Vertical => _stack.Orientation == Orientation.Vertical;
+
+        private void ScrollBy(int step)
+        {
+            Point p = _view.ScrollPosition;
+            _view.ScrollPosition = Vertical ? new Point(p.X, p.Y + step) : new Point(p.X + step, p.Y);
+        }
+
+        public override void Layout(Graphics g)
+        {
+            ButtonPrevious.Visible = ButtonNext.Visible = false;
+            if (Vertical) { ButtonPrevious.Height = ButtonNext.Height = _buttonSize; }
+            else { ButtonPrevious.Width = ButtonNext.Width = _buttonSize; }
+            base.Layout(g);
+            Size over = _view.ScrollSize;
+            if (ForceScrollButtons || (Vertical ? over.Height : over.Width) > 0)
+            {
+                ButtonPrevious.Visible = ButtonNext.Visible = true;
+                SetDirty();
+                base.Layout(g);
+            }
+        }
     }
 
-    /// <summary>A scrolling window with a vertical scroll bar at its right side.</summary>
+    /// <summary>A scrolling window with scroll bars at its right and bottom sides.</summary>
     public class ScrollBarPanel : DockPanel
     {
         private readonly ScrollablePanel _view = new ScrollablePanel();
-        private readonly ScrollBarElement _bar;
+        private readonly ScrollBarElement _bar, _hbar;
 
         public ScrollBarPanel()
         {
             _bar = new ScrollBarElement(_view);
+            _hbar = new ScrollBarElement(_view, Orientation.Horizontal);
             Children.Add(_bar);
             SetDock(_bar, DockStyle.Right);
+            Children.Add(_hbar);
+            SetDock(_hbar, DockStyle.Bottom);
             Children.Add(_view);
         }
 
         public ScrollablePanel ScrollablePanel => _view;
+        /// <summary>The element scrolled in the window (the first child of the scrolling window).</summary>
+        public Element ContentElement
+        {
+            get => _view.Children.Count > 0 ? _view.Children[0] : null;
+            set { _view.Children.Clear(); if (value != null) _view.Children.Add(value); }
+        }
         public Element ScrollBar => _bar;
+        public ScrollBarElement ScrollBarVertical => _bar;
+        public ScrollBarElement ScrollBarHorizontal => _hbar;
         public ElementList Items => _view.Children;
+
+        /// <summary>The bars that may show; each shows only while its direction has something to scroll.</summary>
+        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
+
+        /// <summary>Shows the allowed bars even when there is nothing to scroll.</summary>
+        public bool ForceScrollBars { get; set; }
 
         protected internal override void AlignChildren(Graphics g)
         {
+            Size scroll = _view.ScrollSize;
+            _bar.Visible = (ScrollBars & ScrollBars.Vertical) != 0 && (ForceScrollBars || scroll.Height > 0);
+            _hbar.Visible = (ScrollBars & ScrollBars.Horizontal) != 0 && (ForceScrollBars || scroll.Width > 0);
             base.AlignChildren(g);
-            _bar.Visible = _view.ScrollSize.Height > 0;
         }
     }
 
-    /// <summary>A plain vertical scroll bar drawn for a scrollable panel: a track and a thumb that can be dragged.</summary>
+    /// <summary>A scroll bar drawn for a scrollable panel: line buttons at both ends, a track and a thumb that can be dragged.
+    /// The parts are elements the caller may style; the bar places them and paints a plain track and thumb beneath.</summary>
     public class ScrollBarElement : Element
     {
         private readonly ScrollablePanel _view;
+        private readonly Orientation _orientation;
         private int _dragOffset = -1;
 
-        public ScrollBarElement(ScrollablePanel view)
+        public ScrollBarElement(ScrollablePanel view) : this(view, Orientation.Vertical) { }
+
+        public ScrollBarElement(ScrollablePanel view, Orientation orientation)
         {
             _view = view;
+            _orientation = orientation;
             HitTestable = true;
-            Width = SystemInformation.VerticalScrollBarWidth;
+            if (orientation == Orientation.Vertical) Width = SystemInformation.VerticalScrollBarWidth;
+            else Height = SystemInformation.HorizontalScrollBarHeight;
+            foreach (Element e in new Element[] { LineUpButton, LineDownButton, PageUpButton, PageDownButton, Thumb })
+                Children.Add(e);
         }
 
-        private Rectangle Thumb
+        public ImageElement LineUpButton { get; } = new ImageElement();
+        public ImageElement LineDownButton { get; } = new ImageElement();
+        public ImageElement PageUpButton { get; } = new ImageElement();
+        public ImageElement PageDownButton { get; } = new ImageElement();
+        public ImageElement Thumb { get; } = new ImageElement();
+
+        /// <summary>The largest scroll position in the bar's direction.</summary>
+        public int Maximum => Vertical ? _view.ScrollSize.Height : _view.ScrollSize.Width;
+
+        /// <summary>Scale of the bar's fixed sizes (line step, smallest thumb).</summary>
+        public float ZoomFactor { get; set; } = 1f;
+
+        /// <summary>Whether the thumb length follows the visible part of the content; else it is as long as the bar is thick.</summary>
+        public bool ProportionalThumb { get; set; } = true;
+
+        /// <summary>Occurs when the mouse enters or leaves the bar.</summary>
+        public event EventHandler HotChanged;
+
+        protected override void OnStateChanged(ElementFlags changed)
         {
-            get
-            {
-                int total = _view.ContentSize.Height, visible = _view.ContentBounds.Height;
-                if (total <= 0 || visible >= total) return new Rectangle(0, 0, Width, Height);
-                int h = Math.Max(8, Height * visible / total);
-                int y = (Height - h) * _view.ScrollPosition.Y / Math.Max(1, total - visible);
-                return new Rectangle(0, y, Width, h);
-            }
+            base.OnStateChanged(changed);
+            if ((changed & ElementFlags.Hot) != 0) HotChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        private bool Vertical => _orientation == Orientation.Vertical;
+        private int Along(Size s) => Vertical ? s.Height : s.Width;
+        private int Across => Vertical ? Width : Height;
+        private int Length => Vertical ? Height : Width;
+        private int Pos => Vertical ? _view.ScrollPosition.Y : _view.ScrollPosition.X;
+        private int Total => Along(_view.ContentSize);
+        private int Visible => Along(_view.ContentBounds.Size);
+        private Rectangle Part(int start, int length) => Vertical ? new Rectangle(0, start, Width, length) : new Rectangle(start, 0, length, Height);
+
+        private void ScrollTo(int pos) => _view.ScrollPosition = Vertical ? new Point(_view.ScrollPosition.X, pos) : new Point(pos, _view.ScrollPosition.Y);
+
+        /// <summary>The thumb's start and length along the track (which lies between the two line buttons).</summary>
+        private void ThumbSpan(out int start, out int length)
+        {
+            int button = Across, track = Math.Max(0, Length - 2 * button), total = Total, visible = Visible;
+            if (total <= 0 || visible >= total) { start = button; length = track; return; }
+            length = ProportionalThumb ? Math.Max((int)(8 * ZoomFactor), track * visible / total) : Math.Min(track, button);
+            start = button + (track - length) * Pos / Math.Max(1, total - visible);
+        }
+
+        protected internal override void AlignChildren(Graphics g)
+        {
+            int button = Across;
+            ThumbSpan(out int ts, out int tl);
+            LineUpButton.Bounds = Part(0, button);
+            LineDownButton.Bounds = Part(Length - button, button);
+            PageUpButton.Bounds = Part(button, ts - button);
+            PageDownButton.Bounds = Part(ts + tl, Length - button - ts - tl);
+            Thumb.Bounds = Part(ts, tl);
         }
 
         public override void RenderContent(Graphics g, Rectangle bounds)
         {
             g.FillRectangle(SystemBrushes.ScrollBar, bounds);
-            Rectangle t = Thumb;
+            AlignChildren(g);
+            Rectangle t = Thumb.Bounds;
             t.Offset(bounds.Location);
-            t.Inflate(-2, 0);
+            if (Vertical) t.Inflate(-2, 0); else t.Inflate(0, -2);
             g.FillRectangle(SystemBrushes.ControlDark, t);
         }
 
         public override void OnMouseDown(MouseEventArgs e)
         {
-            Rectangle t = Thumb;
-            if (t.Contains(e.Location)) _dragOffset = e.Y - t.Y;
-            else _view.ScrollPosition = new Point(0, _view.ScrollPosition.Y + (e.Y < t.Y ? -1 : 1) * _view.ContentBounds.Height);
+            int at = Vertical ? e.Y : e.X, button = Across, line = (int)(16 * ZoomFactor);
+            ThumbSpan(out int ts, out int tl);
+            if (at < button) ScrollTo(Pos - line);
+            else if (at >= Length - button) ScrollTo(Pos + line);
+            else if (at >= ts && at < ts + tl) _dragOffset = at - ts;
+            else ScrollTo(Pos + (at < ts ? -1 : 1) * Visible);
         }
 
         public override void OnMouseMove(MouseEventArgs e)
         {
             if (_dragOffset < 0) return;
-            int total = _view.ContentSize.Height, visible = _view.ContentBounds.Height;
-            int range = Height - Thumb.Height;
-            if (range > 0) _view.ScrollPosition = new Point(0, (e.Y - _dragOffset) * (total - visible) / range);
+            ThumbSpan(out int ts, out int tl);
+            int range = Length - 2 * Across - tl;
+            if (range > 0) ScrollTo(((Vertical ? e.Y : e.X) - Across - _dragOffset) * (Total - Visible) / range);
             Invalidate();
         }
 

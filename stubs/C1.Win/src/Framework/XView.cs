@@ -53,6 +53,14 @@ namespace C1.Framework
         [Browsable(false)]
         public Element HoveredElement => _hovered;
         [Browsable(false)]
+        /// <summary>Focuses the view and makes the given element (or none) its focused element.</summary>
+        public bool Focus(Element element)
+        {
+            if (!Focused && CanFocus) Focus();
+            FocusedElement = element;
+            return Focused;
+        }
+
         public Element FocusedElement
         {
             get => _focused;
@@ -276,6 +284,25 @@ namespace C1.Framework
         {
             Rectangle r = el.ScreenBounds;
             return new MouseEventArgs(e.Button, e.Clicks, e.X - r.X, e.Y - r.Y, e.Delta);
+        }
+
+        /// <summary>Repaints the box of an element.</summary>
+        public void Invalidate(Element element)
+        {
+            if (element != null) Invalidate(GetBounds(element));
+        }
+
+        /// <summary>Hides the tooltip that is showing.</summary>
+        public void HideToolTip()
+        {
+            EffectiveTooltip.SetToolTip(this, string.Empty);
+        }
+
+        /// <summary>Updates the hot element for where the mouse is now (after the content moved under it).</summary>
+        public void CheckHover()
+        {
+            Point p = PointToClient(MousePosition);
+            SetHovered(ClientRectangle.Contains(p) ? HitTest(p) : null);
         }
 
         private void SetHovered(Element el)

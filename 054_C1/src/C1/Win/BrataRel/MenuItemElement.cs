@@ -332,23 +332,23 @@ namespace C1.Win.BrataRel
 				if (IsDropDownOpen)
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonPressedBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonPressed);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 					return true;
 				}
 				if (base.IsHot)
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonHotBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonHot);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				}
 				else if (IsEnabled)
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.Button);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.Button);
 				}
 				else
 				{
 					a.BorderBrush = colors.GetBrush(StyleColor.ButtonDisabledBorder);
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.ButtonDisabled);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.ButtonDisabled);
 				}
 				return true;
 			// When neither open nor hot, the brush is left unchanged so the menu background shows
@@ -356,27 +356,27 @@ namespace C1.Win.BrataRel
 			case "MenuItem":
 				if (IsDropDownOpen)
 				{
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.MenuPressed);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.MenuPressed);
 					return true;
 				}
 				if (base.IsHot)
 				{
-					a.BackBrushProvider = style.BrushSet.b(StyleBrush.MenuHot);
+					a.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.MenuHot);
 				}
 				return true;
 			case "NormalText":
 				if (IsDropDownOpen)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonPressedText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonPressedText]);
 					return true;
 				}
 				if (base.IsHot)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonHotText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonHotText]);
 				}
 				else if (IsEnabled)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.ButtonText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.ButtonText]);
 				}
 				else
 				{
@@ -388,16 +388,16 @@ namespace C1.Win.BrataRel
 			case "MenuText":
 				if (IsDropDownOpen)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.MenuPressedText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.MenuPressedText]);
 					return true;
 				}
 				if (base.IsHot)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.MenuHotText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.MenuHotText]);
 				}
 				else if (IsEnabled)
 				{
-					a.ForeColor = InputComponent.n_.ResolveForeColor(colors[StyleColor.MenuText]);
+					a.ForeColor = InputComponent.Style.ResolveForeColor(colors[StyleColor.MenuText]);
 				}
 				else
 				{
@@ -449,7 +449,7 @@ namespace C1.Win.BrataRel
 			// The image is re-resolved on every restyle because the resolved image depends on the
 			// current theme.
 			ElementImage = ResolveImage(ThemeImage, StateIndex, StateName);
-			InputStyleAdapter adapter = InputComponent.n_;
+			InputStyleAdapter adapter = InputComponent.Style;
 			if (IsTransientPopupActive)
 			{
 				// ResetOpenState must run before styling so the popup layout's cell visibility is
@@ -490,7 +490,7 @@ namespace C1.Win.BrataRel
 			IsClickPending = false;
 			ApplyComponentSize();
 			ElementImage = ResolveImage(ThemeImage, StateIndex, StateName);
-			InputStyleAdapter adapter = InputComponent.n_;
+			InputStyleAdapter adapter = InputComponent.Style;
 			base.Style = adapter.ApplyToAllStates(a[CoreStyles.OuterElement]);
 			Style elementStyle;
 			if (IsTransientPopupActive)
@@ -501,13 +501,13 @@ namespace C1.Win.BrataRel
 				ImageCell.Style = a[MenuStyles.ItemImageCell];
 				// The image cell is fixed at 25x24 before scaling, so every submenu row reserves
 				// the same image column.
-				ImageCell.Size = a.e(new System.Drawing.Size(25, 24));
+				ImageCell.Size = a.ScaleSize(new System.Drawing.Size(25, 24));
 				LabelCell.Style = a[MenuStyles.ItemTextCell];
 				LabelText.Style = adapter.ApplyToAllStates(a[CoreStyles.InnerText]);
 				DropDownCell.Style = a[MenuStyles.ItemArrowCell];
 				elementStyle = a[MenuStyles.ArrowElement];
 				ArrowElement.Style = elementStyle;
-				ArrowElement.Size = a.e(elementStyle.BackImage.Size);
+				ArrowElement.Size = a.ScaleSize(elementStyle.BackImage.Size);
 				// Scaling is done last because ElementImage was already resolved above without the
 				// popup size.
 				ElementImage = InputUtil.ScaleImageToSmall(ElementImage);
@@ -522,10 +522,10 @@ namespace C1.Win.BrataRel
 				LabelCell.Style = a[MenuStyles.TextCell];
 				LabelText.Style = adapter.GetTextStyle(a, this, false);
 				DropDownCell.Style = a[ComboBoxStyles.DropDownCell];
-				DropDownCell.Width = a.c(16);
+				DropDownCell.Width = a.ScaleValue(16);
 				elementStyle = a[MenuStyles.DropDownArrow];
 				ArrowElement.Style = elementStyle;
-				ArrowElement.Size = a.e(elementStyle.BackImage.Size);
+				ArrowElement.Size = a.ScaleSize(elementStyle.BackImage.Size);
 			}
 			ImageElement.ApplyOuterStyle(a);
 		}
@@ -544,7 +544,7 @@ namespace C1.Win.BrataRel
 		{
 			// Image cell hot flag is updated only when it differs from the element's hot state,
 			// avoiding redundant repaints.
-			if (!IsClickPending && IsPointerDriven && !InputComponent.o_ && (base.IsHot ^ ((a & (Element.ElementFlags)512) == (Element.ElementFlags)512)))
+			if (!IsClickPending && IsPointerDriven && !InputComponent.IsInitializing && (base.IsHot ^ ((a & (Element.ElementFlags)512) == (Element.ElementFlags)512)))
 			{
 				ImageCell.SetFlags((Element.ElementFlags)512, base.IsHot, false);
 			}
@@ -584,7 +584,7 @@ namespace C1.Win.BrataRel
 			{
 				if (panel == null || !panel.IsLostFocusPending)
 				{
-					InputComponent.q();
+					InputComponent.RaiseGotFocus();
 				}
 			}
 		}
@@ -594,7 +594,7 @@ namespace C1.Win.BrataRel
 			SetHot(false);
 			if (Popup == null || !Popup.FocusMarked)
 			{
-				InputComponent.r();
+				InputComponent.RaiseLostFocus();
 			}
 			base.RaiseLostFocus(a);
 		}
@@ -614,7 +614,7 @@ namespace C1.Win.BrataRel
 		{
 			// The component sees the key first; activation keys are handled only if it did not
 			// mark the event handled.
-			InputComponent.n(a);
+			InputComponent.RaiseKeyDown(a);
 			if (!a.Handled)
 			{
 				HandleActivationKey(a);
@@ -623,7 +623,7 @@ namespace C1.Win.BrataRel
 
 		public override void OnKeyUp(System.Windows.Forms.KeyEventArgs a)
 		{
-			InputComponent.p(a);
+			InputComponent.RaiseKeyUp(a);
 			if (!a.Handled)
 			{
 				OnKeyUp2(a);
@@ -632,7 +632,7 @@ namespace C1.Win.BrataRel
 
 		public override void OnKeyPress(System.Windows.Forms.KeyPressEventArgs a)
 		{
-			InputComponent.o(a);
+			InputComponent.RaiseKeyPress(a);
 		}
 
 		internal override void SuspendTooltips()

@@ -221,6 +221,16 @@ namespace C1.Win.BrataRel
             set { this.states[134217728] = value; }
         }
 
+        /// <summary>
+        /// Whether the element's last validation passed; editors set it before validating and
+        /// clear it when a handler cancels.
+        /// </summary>
+        internal bool Validated
+        {
+            get { return this.extraStates[128]; }
+            set { this.extraStates[128] = value; }
+        }
+
         internal bool IsTooltipShown
         {
             get { return this.extraStates[1]; }
