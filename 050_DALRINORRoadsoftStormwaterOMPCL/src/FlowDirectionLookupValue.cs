@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL {
 	[DisplayName("Flow Direction")]
-	[Table(nameof(FlowDirection), Database.zShared)]
+	[Table("FlowDirection", Database.zShared)]
 	public sealed class FlowDirectionLookupValue : BaseLookupValue<FlowDirectionLookupValue> {
 
 		public FlowDirectionLookupValue() : base(DBSetInternal) { }

@@ -7,7 +7,7 @@ using DALRINOR.Entity.Storage;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL {
 
-	[Table(nameof(LiquidMaterialUnit), Database.zShared)]
+	[Table("LiquidMaterialUnit", Database.zShared)]
 	public sealed class LiquidMaterialTestUnitLookupValue : BaseLookupValue<LiquidMaterialTestUnitLookupValue> {
 
 		/// <summary>

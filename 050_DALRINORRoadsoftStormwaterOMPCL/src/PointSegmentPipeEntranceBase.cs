@@ -7,7 +7,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
     using DALRINOR.Entity.Storage;
     using DALRINOR.Roadsoft.Shared.PCL;
     using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-    using DALRINOR.Roadsoft.Shared.PCL.SelectionHandler;
+    using static DALRINOR.Roadsoft.Shared.PCL.SelectionHandler;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -15,7 +15,6 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
     using System.Data;
     using System.Linq;
     using DataAnnotations = System.ComponentModel.DataAnnotations;
-    using Properties = DALRINOR.Roadsoft.Stormwater.OM.PCL.Properties;
     using ReadOnlyAttribute = DALRINOR.Common.Extensions.PCL.ReadOnlyAttribute;
 
     /// <summary>
@@ -23,7 +22,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
     /// and pipe shape can be hosted per subclass.
     /// </summary>
     [Icon("PipeEntrance", typeof(Properties.Resources))]
-    public abstract class PointSegmentPipeEntranceBase<T> : BaseModel<T>, IRoadsoftSubAsset<T>
+    public abstract class PointSegmentPipeEntranceBase<T> : BaseModel<T>, IRoadsoftSubAsset<T>, INodeEdgeLink
         where T : PointSegmentPipeEntranceBase<T>, new()
     {
         /// <summary>

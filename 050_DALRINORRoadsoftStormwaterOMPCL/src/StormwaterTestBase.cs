@@ -2,7 +2,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Roadsoft.Shared.PCL.Driver;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL.Properties;
 

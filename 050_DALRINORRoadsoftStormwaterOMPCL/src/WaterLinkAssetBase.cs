@@ -26,6 +26,13 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
         where TWorkOrder : WorkOrderBase<TWorkOrder>, new()
         where TInspection : InspectionBase<TInspection, TWorkOrder>, new()
     {
+        /// <summary>
+        /// The asset's own shape set is handed on to the network asset base.
+        /// </summary>
+        protected WaterLinkAssetBase(RoadsoftShapeDBSet<T> dbSet) : base(dbSet)
+        {
+        }
+
         bool _MaintainedBy;
         string _ExternalUniqueID;
         string _FacilityID;

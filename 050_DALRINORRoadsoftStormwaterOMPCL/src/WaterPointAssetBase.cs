@@ -29,6 +29,13 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
         where TInspection : InspectionBase<TInspection, TWorkOrder>, new()
         where TPipe : PointSegmentPipeEntranceBase<TPipe>, new()
     {
+        /// <summary>
+        /// The asset's own shape set is handed on to the network asset base.
+        /// </summary>
+        protected WaterPointAssetBase(RoadsoftShapeDBSet<T> dbSet) : base(dbSet)
+        {
+        }
+
                 private ConfidenceGradeLookupValue _ConfidenceGradeInstallDate;
         private ConsequenceOfFailureLookupValue _ConsequenceOfFailure;
         private int _Criticality;

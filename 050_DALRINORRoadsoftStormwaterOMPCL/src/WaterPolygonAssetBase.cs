@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Linq;
-using DALRINOR.Roadsoft.Shared.PCL.SharedLookupsPCL;
+using static DALRINOR.Roadsoft.Shared.PCL.SharedLookupsPCL;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
 {
@@ -25,6 +25,13 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
         where TWorkOrder : WorkOrderBase<TWorkOrder>, new()
         where TInspection : InspectionBase<TInspection, TWorkOrder>, new()
     {
+        /// <summary>
+        /// The asset's own shape set is handed on to the network asset base.
+        /// </summary>
+        protected WaterPolygonAssetBase(RoadsoftShapeDBSet<T> dbSet) : base(dbSet)
+        {
+        }
+
         #region Fields
 
         ConfidenceGradeLookupValue _ConfidenceGradeInstallDate;

@@ -233,7 +233,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
             {
                 // The list of choices is reached through the Undefined entry, which gives the full
                 // set of capacity units.
-                return CapacityUnitLookupValue.Undefined.Values;
+                return (EntityMirrorLookup<CapacityUnitLookupValue>)CapacityUnitLookupValue.Undefined.Values;
             }
         }
         
@@ -309,7 +309,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
             {
                 // The list of choices is reached through the Undefined entry, which gives the full
                 // set of time units.
-                return TimeUnitLookupValue.Undefined.Values;
+                return (EntityMirrorLookup<TimeUnitLookupValue>)TimeUnitLookupValue.Undefined.Values;
             }
         }
         /// <summary>

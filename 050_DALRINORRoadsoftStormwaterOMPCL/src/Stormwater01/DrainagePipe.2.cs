@@ -8,7 +8,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Entity;
 using DALRINOR.Entity.Storage;
-using App.DrainageStructure;
+using static DALRINOR.Roadsoft.Stormwater.OM.PCL.App.DrainageStructure;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.BaseShapeLayer;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater;
 

@@ -20,7 +20,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
     /// <summary>
     /// A database relation for the drainage pipe table.
     /// </summary>
-    [LinearNetworkComponent(ComponentType.Pipe)]
+    [LinearNetworkComponent((int)LinearNetworkComponentType.Pipe)]
     [Table("DrainagePipe", "Stormwater01", IsDataCollectEditable = true)]
     [DisplayName(NAME)]
     [MapShapeLayer(typeof(DrainagePipeMapLayer), LinearReferenceType = LinearReferenceType.Rectangle, ImageSource = "stormwater", AllowGeoReferenceOnly = true, IsLDCSupported = false)]

@@ -14,7 +14,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
         public LookupDBSet<DALRINOR.Roadsoft.Shared.PCL.ConsequenceOfFailureLookupValue> ConsequenceOfFailure { get; set; }
         public LookupDBSet<DALRINOR.Roadsoft.Shared.PCL.ProbabilityOfFailureLookupValue> ProbabilityOfFailure { get; set; }
         public LookupDBSet<DALRINOR.Roadsoft.Shared.PCL.EntityMirroring.WorkOrderPriorityLookupValue> WorkOrderPriority { get; set; }
-        public LookupDBSet<DALRINOR.Roadsoft.Shared.PCL.EntityMirroring.UtilitySurfaceType> SurfaceType { get; set; }
+        public LookupDBSet<DALRINOR.Roadsoft.Shared.PCL.UtilitySurfaceType> SurfaceType { get; set; }
 
         private LookupDBSet<FlowDirectionLookupValue> _FlowDirection;
         public LookupDBSet<FlowDirectionLookupValue> FlowDirection

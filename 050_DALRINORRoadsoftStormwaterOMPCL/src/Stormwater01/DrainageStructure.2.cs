@@ -11,7 +11,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.BaseShapeLayer;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater;
-using App.DrainageStructure;
+using static DALRINOR.Roadsoft.Stormwater.OM.PCL.App.DrainageStructure;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
 {

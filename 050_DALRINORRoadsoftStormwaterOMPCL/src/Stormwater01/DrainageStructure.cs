@@ -48,7 +48,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
         [SubCategoryModel("PointReferenceCategoryName")]
         [Browsable(false)]
         [ForeignAttribute("ShapeReferenceRelationship", nameof(PointReference), ForeignAttribute.TableAttributeSource.Foreign, Actions = ForeignAttribute.RelationalAction.Update, CreateForeignKey = false, Features = ForeignAttribute.RelationshipFeature.RoadsoftNetworkForeignKey | ForeignAttribute.RelationshipFeature.NetworkGeographicNavigation)]
-        [TwoKey(nameof(ID), nameof(AssetID), "38", "LayerTypeID", true, true, false, true)]
+        [TwoKey(nameof(ID), "AssetID", "38", "LayerTypeID", true, true, false, true)]
         public override PointReference PointReference
         {
             get
@@ -65,6 +65,13 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
         #endregion
 
         #endregion---Properties
+
+        /// <summary>
+        /// Like the pipe and the basin, the structure is given its shape set from App.DrainageStructure.
+        /// </summary>
+        public DrainageStructure() : base(App.DrainageStructure.DBContext.DrainageStructure)
+        {
+        }
 
         #region Methods
 

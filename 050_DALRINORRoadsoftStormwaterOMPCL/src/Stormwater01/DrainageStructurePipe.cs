@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity;
@@ -10,8 +11,8 @@ using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater;
-using DBContext = App.DrainageStructure.DBContext;
 using System.Runtime.CompilerServices;
+using ReadOnlyAttribute = DALRINOR.Common.Extensions.PCL.ReadOnlyAttribute;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
 {

@@ -123,7 +123,11 @@ namespace DALRINOR.Common.DB.PCL
 			Fill = Read | Instantiate,
 			/// <summary>The one record that many records point at is read into the property.</summary>
 			ManyToOne = Read | Instantiate,
-			Compose = Read | Instantiate | Create | Update | Delete
+			Compose = Read | Instantiate | Create | Update | Delete,
+			/// <summary>The related record is read with its owner and created, updated and deleted with it.</summary>
+			Cascade = Compose,
+			/// <summary>The related record is read with its owner; on save it is written anew in place of the stored one.</summary>
+			Replace = Read | Instantiate | CreateOnSave | Update | Delete
 		}
 
 		/// <summary>The built-in kinds of relationship, each served by a default strategy.</summary>
@@ -351,5 +355,35 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class CacheAttribute : Attribute
 	{
+	}
+
+	/// <summary>
+	/// A relationship joined on two keys: the owner's KeyPropertyName and ForeignKeyPropertyName,
+	/// and a fixed DiscriminatorValue in the foreign DiscriminatorColumn (a layer type, say).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class TwoKeyAttribute : Attribute
+	{
+		public TwoKeyAttribute(string keyPropertyName, string foreignKeyPropertyName, string discriminatorValue, string discriminatorColumn,
+			bool read, bool create, bool delete, bool update)
+		{
+			KeyPropertyName = keyPropertyName;
+			ForeignKeyPropertyName = foreignKeyPropertyName;
+			DiscriminatorValue = discriminatorValue;
+			DiscriminatorColumn = discriminatorColumn;
+			Read = read;
+			Create = create;
+			Delete = delete;
+			Update = update;
+		}
+
+		public string KeyPropertyName { get; }
+		public string ForeignKeyPropertyName { get; }
+		public string DiscriminatorValue { get; }
+		public string DiscriminatorColumn { get; }
+		public bool Read { get; }
+		public bool Create { get; }
+		public bool Delete { get; }
+		public bool Update { get; }
 	}
 }

@@ -32,4 +32,12 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		string DisplayLabel { get; }
 	}
+
+	/// <summary>
+	/// A model that is edited in place and written back by its own service: the IEditableObject
+	/// members begin, undo and commit an edit.
+	/// </summary>
+	public interface IDatabaseModelService : System.ComponentModel.IEditableObject
+	{
+	}
 }

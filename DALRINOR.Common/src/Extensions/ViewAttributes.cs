@@ -108,6 +108,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		AppendToNewLine,
 		NextColumnSpan,
 		AfterLast,
+		/// <summary>Shown as part of the editor of the property it is the parent of (a value's unit).</summary>
+		As,
 		WithPrevious,
 		SortedAppend,
 		NewRow,
@@ -185,6 +187,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		public double Padding { get; set; }
 		/// <summary>How many times the usual row height the property's editor takes.</summary>
 		public double HeightMultiplier { get; set; } = 1;
+		/// <summary>How many columns the editor spans.</summary>
+		public double Width { get; set; }
 	}
 
 	/// <summary>
@@ -230,8 +234,15 @@ namespace DALRINOR.Common.Extensions.PCL
 			IsEditable = editable;
 		}
 
+		/// <summary>The values listed by PropertyName, narrowed by the lookup value's filter named FilterName.</summary>
+		public LookupPropertyAttribute(string propertyName, string filterName) : this(propertyName)
+		{
+			FilterName = filterName;
+		}
+
 		public string PropertyName { get; }
 		public bool IsEditable { get; }
+		public string FilterName { get; }
 
 		/// <summary>The property that lists the values (PropertyName), and whether they may be edited (IsEditable).</summary>
 		public string ValuesPropertyName => PropertyName;
@@ -311,5 +322,28 @@ namespace DALRINOR.Common.Extensions.PCL
 				: Equals(invalid, value));
 			return isInvalid ? new ValidationResult(FormatErrorMessage(validationContext.DisplayName)) : ValidationResult.Success;
 		}
+	}
+
+	/// <summary>
+	/// Names the member of a property's value that is shown for it (a lookup's Description, say).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class DisplayValueAttribute : Attribute
+	{
+		public DisplayValueAttribute(string memberName)
+		{
+			MemberName = memberName;
+		}
+
+		public string MemberName { get; }
+	}
+
+	/// <summary>
+	/// Whether a property is shown on the entity's edit form.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ViewFormAttribute : Attribute
+	{
+		public bool Show { get; set; } = true;
 	}
 }

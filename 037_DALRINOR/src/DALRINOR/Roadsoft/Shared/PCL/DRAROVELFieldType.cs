@@ -9,6 +9,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         gisFieldTypeNumber = 1,
         gisFieldTypeFloat  = 2,
         gisFieldTypeBoolean = 3,
-        gisFieldTypeDate = 4
+        gisFieldTypeDate = 4,
+        String = gisFieldTypeString,
+        Number = gisFieldTypeNumber,
+        FTInteger = gisFieldTypeNumber
     }
 }

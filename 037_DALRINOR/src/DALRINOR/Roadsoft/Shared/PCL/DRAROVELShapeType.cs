@@ -24,6 +24,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// <summary>
         /// Null shape is its own bit, distinct from Deleted.
         /// </summary>
-        gisShapeTypeNull = 0x0100
+        gisShapeTypeNull = 0x0100,
+        Point = gisShapeTypePoint,
+        Line = gisShapeTypeArc,
+        /// <summary>
+        /// The line type by its value, 16.
+        /// </summary>
+        Layer16 = gisShapeTypeArc,
+        Polygon = gisShapeTypePolygon
     }
 }

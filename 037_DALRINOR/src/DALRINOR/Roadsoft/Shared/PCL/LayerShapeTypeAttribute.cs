@@ -37,4 +37,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         }
         public int LinearNetworkID { get; }
     }
+
+    /// <summary>
+    /// The linear networks by the kind of component that lies on them; the values are the
+    /// Network.Network IDs.
+    /// </summary>
+    public enum LinearNetworkComponentType
+    {
+        Pipe = RoadsoftNetwork.DRAINAGE_NETWORK_ID,
+        Line = RoadsoftNetwork.CUSTOM_NETWORK_ID
+    }
 }

@@ -17,6 +17,18 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         SegmentWithinLink = 3,
         SegmentSpanningLinks = 4,
-        Polygon = 5
+        Polygon = 5,
+        /// <summary>
+        /// The shorter names of the model attributes: Point and PointType are PointAsPoint,
+        /// SingleLink is SegmentWithinLink and Line is SegmentSpanningLinks.
+        /// </summary>
+        Point = PointAsPoint,
+        PointType = PointAsPoint,
+        SingleLink = SegmentWithinLink,
+        Line = SegmentSpanningLinks,
+        /// <summary>
+        /// Referenced by the rectangle that bounds the shape.
+        /// </summary>
+        Rectangle = 6
     }
 }

@@ -5,18 +5,15 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
-using Roadsoft.Common.LookupValues;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.MapComponent;
-using DALRINOR.MapComponent.LayerGenerator;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Entity.Storage.CustomFields;
 using DALRINOR.Entity.View.CopyPaste;
 
 namespace DALRINOR.Roadsoft.Shared.PCL

@@ -12,6 +12,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         LinearRefSegment,
         GeoRefPoint,
         GeoRefSegment,
-        Polygon
+        Polygon,
+        Line = LinearRefSegment
     }
 }

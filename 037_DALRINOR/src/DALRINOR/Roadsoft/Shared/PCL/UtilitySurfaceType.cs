@@ -1,6 +1,7 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -44,7 +45,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// <summary>
         /// Empty constructor required for database operations
         /// </summary>
-        public UtilitySurfaceType() : base(Entity.Storage.BaseLookupValue<UtilitySurfaceType>.DBSetInternal) { }
+        public UtilitySurfaceType() : base(DBSetInternal) { }
 
         /// <summary>
         /// Constructor for Seed method
@@ -53,7 +54,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// <param name="description">lookup description</param>
         /// <param name="abbreviation">lookup abbreviation</param>
         public UtilitySurfaceType(int id, string description, string abbreviation)
-            : base(Entity.Storage.BaseLookupValue<UtilitySurfaceType>.DBSetInternal)
+            : base(DBSetInternal)
         {
             this.ID = id;
             this.Description = description;

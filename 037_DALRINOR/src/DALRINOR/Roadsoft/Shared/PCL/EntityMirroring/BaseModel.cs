@@ -459,7 +459,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         [Browsable(false)]
         public IStorageContext StorageContext { get; private set; }
 
-        protected event PropertyChangedEventHandler PropertyChanged;
+        public event PropertyChangedEventHandler PropertyChanged;
 
         event PropertyChangedEventHandler INotifyPropertyChanged.PropertyChanged
         {
