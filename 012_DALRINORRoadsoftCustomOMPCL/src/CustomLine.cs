@@ -37,6 +37,14 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
         [Browsable(false)]
         public IEnumerable<INodeEdgeLink> NodeEdgeLinks { get { return new List<INodeEdgeLink>(); } }
 
+        /// <summary>
+        /// A custom line holds no node links (NodeEdgeLinks is always empty), so there is nothing
+        /// to add a link to or remove it from.
+        /// </summary>
+        public void AddNodeLink(INodeEdgeLink link) { }
+
+        public void RemoveNodeLink(INodeEdgeLink link) { }
+
 		public class CustomLineMapLayer : MapLayerDefinition<CustomLineMapLayer>
 		{
 			/// <summary>

@@ -13,5 +13,13 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
         /// context.
         /// </summary>
         public CustomLineProject() : base(PlaceHolder(), App.CustomLine.DBContext.CustomLine.ModuleSettings) { }
+
+        /// <summary>
+        /// The project's own set, on the line context's connection.
+        /// </summary>
+        private static DBSet<CustomLineProject> PlaceHolder()
+        {
+            return new DBSet<CustomLineProject>(App.CustomLine.DBContext.ConnectionProvider);
+        }
     }
 }

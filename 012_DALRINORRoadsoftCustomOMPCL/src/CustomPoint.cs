@@ -21,7 +21,7 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
     [LinearNetworkComponent(2)]
     [MapShapeLayer(typeof(CustomPointMapLayer), ImageSource = "DefaultIcon", LinearReferenceType = LinearReferenceType.Point, AllowGeoReferenceOnly = true)]
     [DisplayName("Custom Point")]
-    public sealed class CustomPoint : PointAssetBase<CustomPoint, CustomPointProject, CustomPointWorkOrder, CustomPointInspection>, ILinkableNode
+    public sealed class CustomPoint : PointAssetBase<CustomPoint, CustomPointProject, CustomPointWorkOrder, CustomPointInspection>, ILinkableNode, IAssociatedModel<CustomPoint>
     {
         public CustomPoint()
             : base(App.CustomPoint.DBContext.CustomPoint)

@@ -13,5 +13,13 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
         /// point context.
         /// </summary>
         public CustomPointProject() : base(PlaceHolder(), App.CustomPoint.DBContext.CustomPoint.ModuleSettings) { }
+
+        /// <summary>
+        /// The project's own set, on the point context's connection.
+        /// </summary>
+        private static DBSet<CustomPointProject> PlaceHolder()
+        {
+            return new DBSet<CustomPointProject>(App.CustomPoint.DBContext.ConnectionProvider);
+        }
     }
 }
