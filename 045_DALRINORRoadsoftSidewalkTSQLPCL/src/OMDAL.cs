@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.DAL;
+using ISchemaDAL = DALRINOR.Common.DB.PCL.DALUtils.ISchemaDAL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;

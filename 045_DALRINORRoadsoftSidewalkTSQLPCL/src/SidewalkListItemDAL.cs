@@ -6,6 +6,7 @@ using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
+using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
 
 namespace DALRINOR.Roadsoft.Sidewalk.TSQL.PCL
 {
@@ -25,7 +26,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.TSQL.PCL
                 var SetToVals = props.Select(pi => new
                 {
                     pi,
-                    val = SQLToDotNETUtils.ToDotNET(dr.Field<object>(pi.GetCustomAttribute<ColumnAttribute>().Name), pi.GetCustomAttribute<ColumnAttribute>().Type)
+                    val = DALRINOR.Common.DB.PCL.DAL.SQLConvert.ToDotNet(dr.Field<object>(pi.GetCustomAttribute<ColumnAttribute>().Name), pi.GetCustomAttribute<ColumnAttribute>().Type, pi.PropertyType)
                 }).ToDictionary(kvp => kvp.pi, kvp => kvp.val);
                 foreach (var pi in SetToVals.Keys)
                 {

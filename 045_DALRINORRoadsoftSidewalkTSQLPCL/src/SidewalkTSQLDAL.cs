@@ -11,6 +11,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using static DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
+using DAL = DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System.Data;
 

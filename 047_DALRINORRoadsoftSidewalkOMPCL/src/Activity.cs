@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity;
 using DALRINOR.Entity.Core;
-using DALRINOR.Entity.Core.Extensions;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 

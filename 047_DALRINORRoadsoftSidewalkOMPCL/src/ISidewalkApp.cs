@@ -2,7 +2,6 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 {
     using DALRINOR.Common.DB.PCL;
     using DALRINOR.Roadsoft.Shared.PCL;
-    using DALRINOR.Roadsoft.Shared.PCL.OM;
     using System;
     using System.Data.Common;
     using VELVATEC.Roadsoft.Shared.PCL;

@@ -17,13 +17,14 @@ using System.Data.SqlTypes;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using DependencyAttribute = DALRINOR.Common.Extensions.PCL.DependencyAttribute;
 
 namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 {
     [DisplayName("Inspection")]
     [Table("Sidewalk_Inspection", "dbo", TableAttribute.InheritanceRule.Inherit, IsDataCollectEditable = true)]
     [Icon("InspectionIcon", typeof(Properties.Resources))]
-    public class Inspection : IRoadsoftActivity<Inspection>
+    public class Inspection : IRoadsoftActivity<Inspection>, IAssociatedModel<Inspection>
     {
         #region Variables
 

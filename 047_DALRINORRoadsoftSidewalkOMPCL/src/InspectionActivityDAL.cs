@@ -1,4 +1,3 @@
-using DALRINOR.Entity.View.Core.Route;
 using DALRINOR.Entity.Core;
 using DALRINOR.Entity.Storage;
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;

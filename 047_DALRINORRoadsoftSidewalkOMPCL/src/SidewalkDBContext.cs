@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Roadsoft.Sidewalk.OM.PCL.Route;
 using DALRINOR.Entity.Storage;
 using System.Data.Common;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Entity.View.Core;
 using DALRINOR.Entity;
 using DALRINOR.Entity.Core;
-using VELVATEC.Roadsoft.Shared.PCL.Route;
-using DALRINOR.Entity.View.Core.Route;
 
 namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 {

@@ -13,12 +13,11 @@ using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Core;
-using DALRINOR.Entity.Core.ViewModel;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.Core;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.SharedDAL;
+using static DALRINOR.Roadsoft.Shared.PCL.SharedDAL;
 using VELVATEC.Roadsoft.Shared.PCL;
 using ReadOnlyAttribute = DALRINOR.Common.Extensions.PCL.ReadOnlyAttribute;
 

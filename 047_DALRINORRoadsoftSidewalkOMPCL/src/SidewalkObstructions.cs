@@ -1,3 +1,4 @@
+using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using System;

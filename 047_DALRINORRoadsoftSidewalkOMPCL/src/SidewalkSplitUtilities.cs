@@ -5,6 +5,8 @@ using System.Data;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.PCL;
 using DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.Extensions.PCL;
+using SharedUtils = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL;
 
 namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 {

@@ -14,6 +14,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using DependencyAttribute = DALRINOR.Common.Extensions.PCL.DependencyAttribute;
 using DALRINOR.Common.PCL;
 
 

@@ -14,6 +14,12 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		public ColumnAttribute() { }
 
+		/// <summary>A column named otherwise than its property, of the type the property gives.</summary>
+		public ColumnAttribute(string columnName)
+		{
+			ColumnName = columnName;
+		}
+
 		public ColumnAttribute(string columnName, SqlDbType columnType)
 		{
 			ColumnName = columnName;
@@ -279,6 +285,15 @@ namespace DALRINOR.Common.DB.PCL
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true, Inherited = true)]
 	public class ForeignKeyAttribute : Attribute
 	{
+		public ForeignKeyAttribute() { }
+
+		/// <summary>The key column the property is stored under.</summary>
+		public ForeignKeyAttribute(string columnName)
+		{
+			ColumnName = columnName;
+		}
+
+		public string ColumnName { get; }
 	}
 }
 

@@ -208,6 +208,20 @@ namespace DALRINOR.Common.DB.PCL
 
 		public bool IsEditable { get; set; } = true;
 
+		/// <summary>Whether the values may be edited, added to and removed from where the list is shown.</summary>
+		public bool AllowEdit { get; set; } = true;
+		public bool AllowNew { get; set; } = true;
+		public bool AllowRemove { get; set; } = true;
+
+		/// <summary>False keeps the list from raising its change notifications.</summary>
+		public bool RaiseListChangedEvents { get; set; } = true;
+
+		protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+		{
+			if (RaiseListChangedEvents)
+				base.OnCollectionChanged(e);
+		}
+
 		/// <summary>The value with this ID, or null.</summary>
 		public T GetByID(int id) => this.FirstOrDefault(v => v.ID == id);
 

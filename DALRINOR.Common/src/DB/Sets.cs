@@ -214,5 +214,7 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		IEnumerable<ICustomColumn> CustomColumns { get; }
 		IEnumerable<DALRINOR.Common.PCL.PropertyInstanceBase> CustomFields { get; }
 		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);
+		/// <summary>Raised when IsDirty changes.</summary>
+		event EventHandler DirtyStateChanged;
 	}
 }

@@ -189,6 +189,10 @@ namespace DALRINOR.Common.Extensions.PCL
 		public double HeightMultiplier { get; set; } = 1;
 		/// <summary>How many columns the editor spans.</summary>
 		public double Width { get; set; }
+		/// <summary>The share of the free height the editor takes.</summary>
+		public double YWeight { get; set; }
+		/// <summary>With AppendRule AddOnInterval: how many editors share a row before a new one starts.</summary>
+		public double InspectionInterval { get; set; }
 	}
 
 	/// <summary>
@@ -345,5 +349,22 @@ namespace DALRINOR.Common.Extensions.PCL
 	public class ViewFormAttribute : Attribute
 	{
 		public bool Show { get; set; } = true;
+	}
+
+	/// <summary>
+	/// Puts a list in order by this property: its direction, and its place (Order) among the
+	/// properties sorted by.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class SortAttribute : Attribute
+	{
+		public SortAttribute(System.ComponentModel.ListSortDirection direction, int order)
+		{
+			Direction = direction;
+			Order = order;
+		}
+
+		public System.ComponentModel.ListSortDirection Direction { get; }
+		public int Order { get; }
 	}
 }

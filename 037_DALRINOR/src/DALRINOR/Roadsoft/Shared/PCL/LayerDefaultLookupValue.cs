@@ -53,6 +53,16 @@ namespace DALRINOR.Roadsoft.Shared.PCL
       { }
 
       // Used for adding new default, not updating
+      /// <summary>
+      /// A layer of the given shape and colour, with no pattern, style, outline, label or sort
+      /// order of its own.
+      /// </summary>
+      public LayerDefaultLookupValue(string name, string descriptiveName,
+         string shapeTable, string legacyName, DRAROVELShapeType shapeType, int color)
+         : this(name, descriptiveName, shapeTable, legacyName, shapeType, color,
+         0, 0, 0, 0, 0, 0, 0, 0, null, 0, false, false, 0, default(DefaultViewMember))
+      { }
+
       public LayerDefaultLookupValue(string name, string descriptiveName,
          string shapeTable, string legacyName, DRAROVELShapeType shapeType, int color,
          short pattern, short style, int width, int outlineColor, short outlinePattern,
