@@ -24,6 +24,35 @@ namespace DALRINOR.Entity.Storage.TSQL
 
 		public string TableKeyMinusBrackets(TableAttribute table) => table.Schema + "." + table.Name;
 
+		/// <summary>
+		/// The inner joins, each built by its relationship, along the shortest chain of
+		/// relationships from the entity of from to the entity of to (searched breadth first);
+		/// empty when the two are one table or no chain joins them.
+		/// </summary>
+		public string JoinTables(IEntityDBInitializer from, IEntityDBInitializer to)
+		{
+			string target = TableKey(to.Table);
+			var seen = new HashSet<string> { TableKey(from.Table) };
+			var paths = new Queue<KeyValuePair<IEntityDBInitializer, string>>();
+			paths.Enqueue(new KeyValuePair<IEntityDBInitializer, string>(from, ""));
+			while (paths.Count > 0)
+			{
+				var path = paths.Dequeue();
+				foreach (var resolver in path.Key.RelationshipResolvers)
+				{
+					resolver.EnsureInitialized();
+					var next = resolver.ForeignInitializer;
+					if (next?.Table == null || !seen.Add(TableKey(next.Table)))
+						continue;
+					string joins = path.Value + " " + resolver.BuildInnerJoin() + " ";
+					if (TableKey(next.Table) == target)
+						return joins;
+					paths.Enqueue(new KeyValuePair<IEntityDBInitializer, string>(next, joins));
+				}
+			}
+			return "";
+		}
+
 		private static string ObjectName(TableAttribute table) => "N'" + Escape(table.Schema) + "." + Escape(table.Name) + "'";
 
 		private static string Escape(string text) => (text ?? "").Replace("'", "''");

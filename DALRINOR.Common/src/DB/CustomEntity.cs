@@ -59,19 +59,26 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	/// </summary>
 	public class CustomFieldsDefinitionChangingEventArgs : EventArgs
 	{
+		/// <summary>
+		/// The columns added and removed, the transaction they are changed in (none outside one)
+		/// and the custom field helper of the set whose fields they are (argumentManager).
+		/// </summary>
 		public CustomFieldsDefinitionChangingEventArgs(IEnumerable<ICustomColumn> newColumns, IEnumerable<ICustomColumn> removedColumns,
-			DbTransaction transaction, ICustomFieldHelper helper)
+			DbTransaction transaction = null, ICustomFieldHelper argumentManager = null)
 		{
 			NewColumns = newColumns;
 			RemovedColumns = removedColumns;
 			Transaction = transaction;
-			Helper = helper;
+			Helper = argumentManager;
 		}
 
 		public IEnumerable<ICustomColumn> NewColumns { get; }
 		public IEnumerable<ICustomColumn> RemovedColumns { get; }
 		public DbTransaction Transaction { get; }
 		public ICustomFieldHelper Helper { get; }
+		/// <summary>Transaction and Helper under the names the filter and legend field code reads.</summary>
+		public DbTransaction DBTransaction => Transaction;
+		public ICustomFieldHelper CustomFieldHelper => Helper;
 	}
 }
 
@@ -103,6 +110,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		ShortString = 4,
 		LongNote = 6,
 		Date = 7,
-		YesNoFlag = 8
+		YesNoFlag = 8,
+		/// <summary>The built-in Lookup type (ID 1) by the name the filter and legend code gives it.</summary>
+		BuiltInLookup = Lookup
 	}
 }

@@ -17,6 +17,9 @@ namespace DALRINOR.Common.DB.PCL
 		/// <summary>schema.table</summary>
 		string TableKeyMinusBrackets(TableAttribute table);
 
+		/// <summary>The joins that lead from the table of one entity to the table of another through their relationships.</summary>
+		string JoinTables(IEntityDBInitializer from, IEntityDBInitializer to);
+
 		string CreateTable(TableAttribute table, Dictionary<PropertyInfo, ColumnAttribute> columns,
 			KeyValuePair<PropertyInfo, ColumnAttribute> primaryKey, IEntityDBInitializer baseInitializer, bool dropIfExists);
 

@@ -28,6 +28,8 @@ namespace DALRINOR.Common.DB.PCL
 	public interface IRelationshipResolver
 	{
 		IRelationshipInputData InputData { get; }
+		/// <summary>The name the relationship's property is shown under.</summary>
+		string PropertyDisplayName { get; }
 		RelationshipTypeData RelData { get; }
 		IEntityDBInitializer HostInitializer { get; }
 		IEntityDBInitializer ForeignInitializer { get; }

@@ -154,6 +154,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	public interface ICustomType : ILookupValue
 	{
 		string DisplayName { get; set; }
+		/// <summary>The built-in kind of the type; its ID read as a CustomFieldTypes value.</summary>
+		CustomFields.CustomFieldTypes Type { get; }
 		SqlDbType DbType { get; }
 		string DefaultValue { get; }
 		/// <summary>The .NET type a value of this kind is given as.</summary>

@@ -1,7 +1,7 @@
 namespace DALRINOR.Roadsoft.Shared.PCL
 {
     /// <summary>
-    /// GIS field data types, numbered 0..4.
+    /// GIS field data types, numbered 0..7.
     /// </summary>
     public enum DRAROVELFieldType
     {
@@ -10,6 +10,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         gisFieldTypeFloat  = 2,
         gisFieldTypeBoolean = 3,
         gisFieldTypeDate = 4,
+        /// <summary>
+        /// Numbers measured as an area, a distance and a length.
+        /// </summary>
+        gisFieldTypeArea = 5,
+        gisFieldTypeDistance = 6,
+        gisFieldTypeLength = 7,
         String = gisFieldTypeString,
         Number = gisFieldTypeNumber,
         FTInteger = gisFieldTypeNumber

@@ -18,16 +18,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
         public FilterFieldFormat FieldFormat { get; set; }
 
-        public FilterFieldTypePCL FilterType { get; set; }
-    }
+        public FilterFieldType FilterType { get; set; }
 
-    /// <summary>
-    /// The kind of value a filter field holds, where the column alone does not tell it.
-    /// </summary>
-    public enum FilterFieldTypePCL
-    {
-        Default = 0,
-        Decimal,
-        ClassType
+        /// <summary>
+        /// The field's name, description and the source its listed values are read from, where
+        /// they are not the ones read from the property and its column.
+        /// </summary>
+        public string FieldName { get; set; }
+        public string FieldDescription { get; set; }
+        public string RecordSource { get; set; }
     }
 }

@@ -10,6 +10,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Hidden = 2,
 		Range = 3,
 		ValRange = 4,
-		Value = 5
+		Value = 5,
+		/// <summary>
+		/// Set on a property's FilterField attribute: a decimal measure, and a value of a class
+		/// (a name the list offers).
+		/// </summary>
+		Decimal = 6,
+		ClassType = 7
 	}
 }

@@ -351,7 +351,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 		[Browsable(false)]
 		[Column("SegmentAlias", SqlDbType.VarChar)]
 		[DisplayName("PR Name")]
-		[FilterField(true, FilterType = FilterFieldTypePCL.ClassType)]
+		[FilterField(true, FilterType = FilterFieldType.ClassType)]
 		public string SegmentAlias
 		{
 			get { return _SegmentAlias; }

@@ -306,7 +306,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [PointOnSpan]
         [Column("MeasurePoint", SqlDbType.Decimal, Precision = 6, Scale = 3)]
         [ReadOnly]
-        [FilterField(true, FilterType = FilterFieldTypePCL.Decimal)]
+        [FilterField(true, FilterType = FilterFieldType.Decimal)]
         public double MeasurePoint
         {
             get { return _MeasurePoint; }

@@ -502,12 +502,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             {
                 // Values set on the attribute override the derived ones. The enum default means
                 // "not set", so an attribute can fix the format and still let the type be derived.
-                if (attr.FieldFormat != default(FilterFieldFormatPCL))
+                if (attr.FieldFormat != default(FilterFieldFormat))
                     format = attr.FieldFormat;
                 else
                     format = GetFilterFieldFormat(colAttr.Type);
 
-                if (attr.FilterType != default(FilterFieldTypePCL))
+                if (attr.FilterType != default(FilterFieldType))
                     type = attr.FilterType;
                 else
                     type = GetFilterFieldType(propertyType, format, out columns);
@@ -1093,7 +1093,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 width = 9; //I.e. YYYY
                 Int32 prec = 0;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1106,7 +1106,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 width = 9;
                 Int32 prec = 0;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1119,7 +1119,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 width = col.VarcharCount;
                 Int32 prec = 0;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1133,7 +1133,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 prec = 0;
                 bool isLookup = true;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer, customColumnAttribute);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer, customColumnAttribute);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1276,7 +1276,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         [TableAttribute("zlkFILTERFields_EntityMirror", "dbo", IncludeSettingsTable = false, IncludeCustomFieldsTable = false)]
         [Serializable]
-        public class EntityMirrorFilterField : Roadsoft.Shared.PCL.FilterField, IEntityModel
+        public class EntityMirrorFilterField : Roadsoft.Shared.PCL.FilterField, IDatabaseEntity
         {
             int _LayerTypeID;
             int _RoadsoftLayerType;
