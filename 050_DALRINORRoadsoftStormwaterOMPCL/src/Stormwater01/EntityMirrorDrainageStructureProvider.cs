@@ -8,6 +8,7 @@ using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.Core;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
+using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.Properties;
 using System.Data.Common;

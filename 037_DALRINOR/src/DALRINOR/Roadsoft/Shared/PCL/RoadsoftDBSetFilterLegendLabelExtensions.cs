@@ -860,7 +860,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             return filterFields;
         }
 
-        public static void TryParseFilterLegendLabelForLookup(IRoadsoftShapeDBSet rsShapeDBSet, IRelationshipResolver foreign, IMirrorableEntity foreignEntity, string entityDisplayName, List<EntityMirrorFilterField> filterFields, List<RSLegendFieldFlatModel> legendFields, List<EntityMirrorLabelField> labelFields)
+        public static void TryParseFilterLegendLabelForLookup(this IRoadsoftShapeDBSet rsShapeDBSet, IRelationshipResolver foreign, IMirrorableEntity foreignEntity, string entityDisplayName, List<EntityMirrorFilterField> filterFields, List<RSLegendFieldFlatModel> legendFields, List<EntityMirrorLabelField> labelFields)
         {
             var foreignFilterAttr = foreign.GetCustomAttribute<FilterFieldAttribute>();
             var dbContainer = rsShapeDBSet.DBContext;
@@ -906,7 +906,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             }
         }
 
-        public static void TryParseFilterLegendLabel(IRoadsoftShapeDBSet rsShapeDBSet, ViewCalculatedColumnAttribute.ViewCalculatedColumnArtifact viewCalcColumn, PropertyInfo kvpKey, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
+        public static void TryParseFilterLegendLabel(this IRoadsoftShapeDBSet rsShapeDBSet, ViewCalculatedColumnAttribute.ViewCalculatedColumnArtifact viewCalcColumn, PropertyInfo kvpKey, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
         {
             labelField = null;
             legendField = null;
@@ -936,7 +936,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             }
         }
 
-        public static void TryParseFilterLegendLabel(IRoadsoftShapeDBSet rsShapeDBSet, EntityDBInitializer currInitializer, PropertyInfo kvpKey, ColumnAttribute kvpValue, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
+        public static void TryParseFilterLegendLabel(this IRoadsoftShapeDBSet rsShapeDBSet, EntityDBInitializer currInitializer, PropertyInfo kvpKey, ColumnAttribute kvpValue, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
         {
             var attrFilter = kvpKey.GetCustomAttribute<FilterFieldAttribute>();
             
