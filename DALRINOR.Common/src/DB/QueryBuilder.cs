@@ -19,7 +19,8 @@ namespace DALRINOR.Common.DB.PCL
 		Inner = InnerJoin,
 		LEFT = LeftOuterJoin,
 		LEFT_OUTER = LeftOuterJoin,
-		LeftOuter = LeftOuterJoin
+		LeftOuter = LeftOuterJoin,
+		Left = LeftOuterJoin
 	}
 
 	/// <summary>

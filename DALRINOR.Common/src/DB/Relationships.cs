@@ -27,7 +27,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// </summary>
 	public class RelationshipQueries
 	{
-		public RelationshipQueries(string dropRelationship, string createRelationship, string name, string isRelationshipPresent, string isRelationshipNotPresent)
+		public RelationshipQueries(string dropRelationship, string createRelationship, string name, string isRelationshipPresent = "", string isRelationshipNotPresent = "")
 		{
 			DropRelationship = dropRelationship;
 			CreateRelationship = createRelationship;

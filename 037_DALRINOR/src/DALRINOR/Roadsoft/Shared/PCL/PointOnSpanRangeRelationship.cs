@@ -179,5 +179,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         {
             return new Dictionary<int, List<object>>();
         }
-    }
+    
+        /// <summary>
+        /// Like the overload above, it always returns an empty dictionary.
+        /// </summary>
+        public override Dictionary<int, List<object>> InstanceForeignRelationships(IStorageContext dbContext,
+            bool populateAdditionalCollections, IRelationshipRecursionShield recursionShield, DbTransaction transaction, int id)
+        {
+            return new Dictionary<int, List<object>>();
+        }
+}
 }

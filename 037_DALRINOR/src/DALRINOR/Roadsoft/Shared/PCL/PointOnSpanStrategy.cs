@@ -194,7 +194,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
             data.Queries = new RelationshipQueries(uninitializeQuery, initializeQuery, name, "", "");
             // Always empty, since no foreign columns are added to the host table.
-            data.RelationshipColumns = new ReadOnlyDictionary<PropertyInfo, ColumnAttribute>(relationshipColumns).Values;
+            data.RelationshipColumns = new List<ColumnAttribute>(new ReadOnlyDictionary<PropertyInfo, ColumnAttribute>(relationshipColumns).Values);
             // No extra columns or junction table are used: the link rests only on existing span-id
             // and range columns.
             data.HasForeignColumnsInHostTable = false;
@@ -370,5 +370,44 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             public KeyValuePair<PropertyInfo, ColumnAttribute> ForeignLowerSpan { get; set; }
             public KeyValuePair<PropertyInfo, ColumnAttribute> ForeignUpperSpan { get; set; }
         }
-    }
+    
+        /// <summary>
+        /// Like the overload above: a span relationship is read through its joins, so nothing is
+        /// instanced here.
+        /// </summary>
+        public override Dictionary<int, List<object>> InstanceForeignRelationships(RelationshipResolver res, IStorageContext dbContext,
+            bool populateAdditionalCollections, IRelationshipRecursionShield recursionShield, DbTransaction transaction, int id)
+        {
+            return new Dictionary<int, List<object>>();
+        }
+
+        /// <summary>
+        /// The host keeps no key of the span entity, so its insert gets no column from this
+        /// relationship.
+        /// </summary>
+        public override void AppendForeignInsertQueryElementsToHostInsert(RelationshipResolver relationshipResolver,
+            IDatabaseEntity model, ref string insertColNames, ref string insertColValues,
+            List<object> tempParms, List<string> addedCols, ref int paramCount)
+        {
+        }
+
+        /// <summary>
+        /// Nothing is instanced for a span relationship (see InstanceForeignRelationships), so there
+        /// is nothing to hand to the host.
+        /// </summary>
+        public override void AssignDataFromDataSet(RelationshipResolver relationshipResolver,
+            IEntityModel hostEntity, DataRow hostEntityDataRow, DataSet dataSet,
+            IEnumerable<object> foreignObjects)
+        {
+        }
+
+        /// <summary>
+        /// Custom fields are not related to each other by spans.
+        /// </summary>
+        public override CustomEntityRelationship BuildCustomRelationship(CustomFieldDBContext dbc, CustomEntity host,
+            CustomEntity foreign, CustomEntityRelationshipType relationshipType)
+        {
+            throw new NotSupportedException();
+        }
+}
 }
