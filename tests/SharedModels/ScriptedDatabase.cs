@@ -4,6 +4,11 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
 
+// The models' data access is reached through statics (SharedDAL.OM, the modules' App, the
+// storage manager) that each test sets, and Mono can fail loading the DAL types from two test
+// classes at once ("VTable setup ... failed"): the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.SharedModels
 {
 	/// <summary>
@@ -17,7 +22,7 @@ namespace Tests.SharedModels
 		public string ADONETConnectionString => "scripted";
 		public string Database => "scripted";
 		public SqlImplementation Implementation => SqlImplementation.SqlServer;
-		public ISQLLanguageService LanguageService => null;
+		public ISQLLanguageService LanguageService => DALRINOR.Entity.Storage.TSQL.TsqlLanguageService.Current;
 		public DbConnection CreateConnection() => new ScriptedConnection(this);
 	}
 
