@@ -234,7 +234,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
          }
 
          DataTable subEntityInfoTable =
-            ((DALUtils.DAL) DALUtils.Inline).GetDataTable(
+            DALUtils.Inline.GetDataTable(
                ((IDAL) shapeDBSet).ConnectionProvider,
                true, sql,
                "@uid", uid, "@prNo", prValue, "@sessionID", sessionParam, "@layerName", layerName);
