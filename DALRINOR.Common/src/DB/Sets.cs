@@ -26,6 +26,8 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		IEntityDBInitializer EntityInitializer { get; }
 		IStorageContext DBContext { get; set; }
+		/// <summary>Adds a clause builder that the set's create, read, update and delete queries take in.</summary>
+		void AddBuilder(DALUtils.CrudMechanic builder);
 		ICustomFieldHelper CustomFieldHelper { get; }
 		/// <summary>Keeps the records read last while the set's UseCachedValues is on.</summary>
 		IDBSetCache Cache { get; }

@@ -188,6 +188,40 @@ namespace DALRINOR.Common.Extensions.PCL
 			return unitsPropertyInfo != null;
 		}
 
+		/// <summary>
+		/// The lookup properties of type whose [Parent] names this property (its units, say), in
+		/// the order of their Parent index; the list is empty when it returns false.
+		/// </summary>
+		public static bool HasUnitProperties(this PropertyInfo property, Type type, out List<PropertyInfo> unitProperties)
+		{
+			unitProperties = type.GetRuntimeProperties()
+				.Select(p => new { Property = p, Parent = p.GetCustomAttribute<DB.PCL.ParentAttribute>() })
+				.Where(p => p.Parent != null && p.Parent.Parent == property.Name && p.Property.IsLookupValueProperty(out _))
+				.OrderBy(p => p.Parent.Index)
+				.Select(p => p.Property)
+				.ToList();
+			return unitProperties.Count > 0;
+		}
+
+		/// <summary>The property's place among its type's: [Display(Order)], else [View] Order, else 0.</summary>
+		public static int Order(this PropertyInfo property) =>
+			property.GetCustomAttribute<System.ComponentModel.DataAnnotations.DisplayAttribute>()?.GetOrder()
+			?? property.GetCustomAttribute<ViewAttribute>()?.Order
+			?? 0;
+
+		/// <summary>
+		/// Short label, as for relationships: an [Abbreviation] wins; otherwise a display name
+		/// longer than 4 characters is cut to 3 and a dot.
+		/// </summary>
+		public static string Abbreviation(this PropertyInfo property)
+		{
+			var abbreviation = property.GetCustomAttribute<DB.PCL.AbbreviationAttribute>();
+			if (abbreviation != null)
+				return abbreviation.Abbreviation;
+			string name = property.DisplayName();
+			return name.Length > 4 ? name.Substring(0, 3) + "." : name;
+		}
+
 		/// <summary>The [Description] of the property, else "".</summary>
 		public static string Description(this PropertyInfo property) =>
 			property.GetCustomAttribute<DescriptionAttribute>()?.Description ?? string.Empty;

@@ -174,6 +174,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		}
 
 		public ViewType Type { get; set; }
+		/// <summary>Type, by the name the report code reads.</summary>
+		public ViewType View => Type;
 		public PropertyGridAppendRule AppendRule { get; set; }
 		/// <summary>How the editor is placed beside the one before it in the same row.</summary>
 		public PropertyGridAppendRule XAppend { get; set; }
@@ -296,6 +298,9 @@ namespace DALRINOR.Common.Extensions.PCL
 
 		public string TrueString { get; }
 		public string FalseString { get; }
+		/// <summary>TrueString and FalseString, by the names the report code reads.</summary>
+		public string True => TrueString;
+		public string False => FalseString;
 		public bool ShowCheckBox { get; }
 
 		public string DisplayString(bool value) => value ? TrueString : FalseString;

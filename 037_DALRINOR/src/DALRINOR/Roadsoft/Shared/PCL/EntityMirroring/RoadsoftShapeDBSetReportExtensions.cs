@@ -176,7 +176,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                         DataType = j.ForeignInitializer.Type,
                         ViewType = j.GetCustomAttribute<ViewAttribute>()?.View ?? ViewType.None
                     };
-                    var boolAttribute = j.GetCustomAttribute<BooleanDisplayStrings>();
+                    var boolAttribute = j.GetCustomAttribute<BooleanDisplayStringsAttribute>();
                     if (boolAttribute != null)
                     {
                         rdf.TrueString = boolAttribute.True;
@@ -467,7 +467,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                         ViewType = col.Key.GetCustomAttribute<ViewAttribute>()?.View ?? ViewType.None,
                         VBScript = vbScript
                     };
-                    var boolAtttribute = col.Key.GetCustomAttribute<BooleanDisplayStrings>();
+                    var boolAtttribute = col.Key.GetCustomAttribute<BooleanDisplayStringsAttribute>();
                     if (boolAtttribute != null)
                     {
                         rdf.TrueString = boolAtttribute.True;
@@ -575,7 +575,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                             DataType = rel.ForeignInitializer.Type,
                             ViewType = rel.GetCustomAttribute<ViewAttribute>()?.View ?? 0
                         };
-                        var boolAtttribute = rel.GetCustomAttribute<BooleanDisplayStrings>();
+                        var boolAtttribute = rel.GetCustomAttribute<BooleanDisplayStringsAttribute>();
                         if (boolAtttribute != null)
                         {
                             rdf.TrueString = boolAtttribute.True;
