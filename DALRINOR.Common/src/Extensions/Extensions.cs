@@ -203,6 +203,9 @@ namespace DALRINOR.Common.Extensions.PCL
 			return unitProperties.Count > 0;
 		}
 
+		/// <summary>The kind of editor its [View] gives the property; Default without one.</summary>
+		public static ViewType ViewType(this PropertyInfo property) => property.GetCustomAttribute<ViewAttribute>()?.Type ?? PCL.ViewType.Default;
+
 		/// <summary>The property's place among its type's: [Display(Order)], else [View] Order, else 0.</summary>
 		public static int Order(this PropertyInfo property) =>
 			property.GetCustomAttribute<System.ComponentModel.DataAnnotations.DisplayAttribute>()?.GetOrder()

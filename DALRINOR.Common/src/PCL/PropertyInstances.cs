@@ -73,9 +73,14 @@ namespace DALRINOR.Common.PCL
 			IEnumerable<ValidationAttribute> attributes, double columnSpan = 1)
 			: base(label, propertyName, description, viewType, position, attributes, columnSpan) { }
 
+		/// <summary>A property that stands for no property of a model: its name is its label.</summary>
+		public ObjectPropertyInstance(string label, string description, ViewType viewType, float position = 0,
+			IEnumerable<ValidationAttribute> attributes = null, double columnSpan = 1)
+			: this(label, label, description, viewType, position, attributes, columnSpan) { }
+
 		public object Value { get => ValueAsObject; set => ValueAsObject = value; }
 		/// <summary>The choices of a picker.</summary>
-		public object ValueOptions { get; set; }
+		public System.Collections.IEnumerable ValueOptions { get; set; }
 		/// <summary>The name of the property that lists the choices.</summary>
 		public string PickerOptions { get; set; }
 	}

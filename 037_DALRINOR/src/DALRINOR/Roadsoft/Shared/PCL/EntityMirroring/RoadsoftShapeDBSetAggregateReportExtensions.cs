@@ -3,6 +3,7 @@ using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Exceptions;
 using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using System;
 using System.Collections.Generic;
@@ -319,6 +320,93 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                                                  out query, out dataSet, connection, isFiltered);
             }
          }
+      }
+
+      /// <summary>
+      /// The asset's own counterpart of BuildForeignAggregateReport: the shapes counted by the
+      /// value of one of their own fields. Only Count is implemented.
+      /// </summary>
+      private static IEnumerable<ReportDetailField> BuildAssetAggregateReport<T>(RoadsoftShapeDBSet<T> shapeDBSet, SupportedAggregateFunction aggregateFunction,
+                                                                                 AggregateReportOption aggregatePropertyInfo, out string query,
+                                                                                 out DataSet dataSet, DbConnection connection, bool isFiltered) where T : class, IMirrorableShapeEntity, new()
+      {
+         switch (aggregateFunction)
+         {
+            case SupportedAggregateFunction.Count:
+               var aggCountAlias = "Count";
+               var thisCountCol = "agg" + aggregatePropertyInfo.Name;
+               var shapeTable = shapeDBSet.EntityInitializer.Table;
+               var aggValue = AssetValueColumn(shapeDBSet, aggregatePropertyInfo, "aggLookup", out var aggJoin);
+               query = "SELECT " + aggValue + " AS " + thisCountCol + ", COUNT(*) [" + aggCountAlias + "]\r\n" +
+                       "   FROM " + shapeTable.Schema + "." + shapeTable.Name + aggJoin + "\r\n" +
+                       "   GROUP BY " + aggValue;
+               var table = ReadAggregate(shapeDBSet, query, connection, isFiltered);
+               return BuildCountDataSetAndReports(table, thisCountCol, aggregatePropertyInfo.DisplayName, aggregatePropertyInfo.PropertyType, aggCountAlias, out dataSet);
+            default:
+               throw new ArgumentOutOfRangeException("aggregateFunction", aggregateFunction, null);
+         }
+      }
+
+      /// <summary>
+      /// The asset's own counterpart of BuildForeignAggregateGroupByShapeTable: the shapes counted
+      /// by the values of two of their own fields. Only Count is implemented.
+      /// </summary>
+      private static IEnumerable<ReportDetailField> BuildAssetAggregateGroupByReport<T>(RoadsoftShapeDBSet<T> shapeDBSet, SupportedAggregateFunction aggregateFunction,
+                                                                                        AggregateReportOption aggregatePropertyInfo, AggregateReportOption groupByPropertyInfo,
+                                                                                        out string query, out DataSet dataSet, DbConnection connection, bool isFiltered) where T : class, IMirrorableShapeEntity, new()
+      {
+         switch (aggregateFunction)
+         {
+            case SupportedAggregateFunction.Count:
+               var aggCountAlias = "Count";
+               var thisAggCol = "agg" + aggregatePropertyInfo.Name;
+               var thisGroupCol = "groupBy" + groupByPropertyInfo.Name;
+               var shapeTable = shapeDBSet.EntityInitializer.Table;
+               var aggValue = AssetValueColumn(shapeDBSet, aggregatePropertyInfo, "aggLookup", out var aggJoin);
+               var groupValue = AssetValueColumn(shapeDBSet, groupByPropertyInfo, "groupByLookup", out var groupJoin);
+               query = "SELECT " + aggValue + " AS " + thisAggCol + ", " + groupValue + " AS " + thisGroupCol + ", COUNT(*) [" + aggCountAlias + "]\r\n" +
+                       "   FROM " + shapeTable.Schema + "." + shapeTable.Name + aggJoin + groupJoin + "\r\n" +
+                       "   GROUP BY " + aggValue + ", " + groupValue;
+               var table = ReadAggregate(shapeDBSet, query, connection, isFiltered);
+               return BuildCountWithGroupByDataSetAndReports(table, thisAggCol, thisGroupCol, aggregatePropertyInfo.DisplayName, aggregatePropertyInfo.PropertyType,
+                                                             groupByPropertyInfo.DisplayName, groupByPropertyInfo.PropertyType, aggCountAlias, out dataSet);
+            default:
+               throw new ArgumentOutOfRangeException("aggregateFunction", aggregateFunction, null);
+         }
+      }
+
+      /// <summary>
+      /// The expression of a shape field's value: the Description of its lookup row (joined under
+      /// lookupAlias by the shape's relationship column), or the shape's own column.
+      /// </summary>
+      private static string AssetValueColumn<T>(RoadsoftShapeDBSet<T> shapeDBSet, AggregateReportOption option, string lookupAlias, out string join) where T : class, IMirrorableShapeEntity, new()
+      {
+         var shapeTable = shapeDBSet.EntityInitializer.Table;
+         var shapeTableName = shapeTable.Schema + "." + shapeTable.Name;
+         if (option.IsLookupValue)
+         {
+            var lookup = shapeDBSet.EntityInitializer.RelationshipResolvers.First(fr => Object.Equals(fr.InputData.RelationshipName, option.Name));
+            var lookupTable = lookup.ForeignInitializer.Table;
+            var lookupDescCol = lookup.ForeignInitializer.ColumnAttributes.Values.First(ca => ca.Name == "Description");
+            join = "\r\n   LEFT JOIN " + lookupTable.Schema + "." + lookupTable.Name + " " + lookupAlias +
+                   " ON " + lookupAlias + "." + lookup.ForeignInitializer.KeyPair.Value.Name + "=" + shapeTableName + "." + lookup.RelData.RelationshipColumns.First().Name;
+            return lookupAlias + "." + lookupDescCol.Name;
+         }
+
+         join = "";
+         var column = shapeDBSet.EntityInitializer.ColumnAttributes.First(kvp => kvp.Key.Name == option.Name).Value;
+         return shapeTableName + "." + column.Name;
+      }
+
+      /// <summary>
+      /// Runs an aggregate query on the given connection, else on the set's connection provider;
+      /// @IsFiltered is passed as to the other aggregate queries.
+      /// </summary>
+      private static DataTable ReadAggregate<T>(RoadsoftShapeDBSet<T> shapeDBSet, string query, DbConnection connection, bool isFiltered) where T : class, IMirrorableShapeEntity, new()
+      {
+         return connection != null
+            ? DAL.Inline.GetDataTable(connection, query, "@IsFiltered", isFiltered)
+            : DAL.Inline.GetDataTable(shapeDBSet.ConnectionProvider, query, "@IsFiltered", isFiltered);
       }
 
       private static IEnumerable<ReportDetailField> BuildForeignAggregateReport<T>(RoadsoftShapeDBSet<T> shapeDBSet, IDBSet foreignDBSet, 
