@@ -19,7 +19,8 @@ namespace DALRINOR.Common.DB.PCL
 		Inner = InnerJoin,
 		LEFT = LeftOuterJoin,
 		LEFT_OUTER = LeftOuterJoin,
-		LeftOuter = LeftOuterJoin
+		LeftOuter = LeftOuterJoin,
+		Left = LeftOuterJoin
 	}
 
 	/// <summary>
@@ -28,6 +29,8 @@ namespace DALRINOR.Common.DB.PCL
 	public interface IRelationshipResolver
 	{
 		IRelationshipInputData InputData { get; }
+		/// <summary>The name the relationship's property is shown under.</summary>
+		string PropertyDisplayName { get; }
 		RelationshipTypeData RelData { get; }
 		IEntityDBInitializer HostInitializer { get; }
 		IEntityDBInitializer ForeignInitializer { get; }

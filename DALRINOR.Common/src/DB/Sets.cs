@@ -26,6 +26,8 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		IEntityDBInitializer EntityInitializer { get; }
 		IStorageContext DBContext { get; set; }
+		/// <summary>Adds a clause builder that the set's create, read, update and delete queries take in.</summary>
+		void AddBuilder(DALUtils.CrudMechanic builder);
 		ICustomFieldHelper CustomFieldHelper { get; }
 		/// <summary>Keeps the records read last while the set's UseCachedValues is on.</summary>
 		IDBSetCache Cache { get; }
@@ -154,6 +156,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	public interface ICustomType : ILookupValue
 	{
 		string DisplayName { get; set; }
+		/// <summary>The built-in kind of the type; its ID read as a CustomFieldTypes value.</summary>
+		CustomFields.CustomFieldTypes Type { get; }
 		SqlDbType DbType { get; }
 		string DefaultValue { get; }
 		/// <summary>The .NET type a value of this kind is given as.</summary>
@@ -214,5 +218,7 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		IEnumerable<ICustomColumn> CustomColumns { get; }
 		IEnumerable<DALRINOR.Common.PCL.PropertyInstanceBase> CustomFields { get; }
 		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);
+		/// <summary>Raised when IsDirty changes.</summary>
+		event EventHandler DirtyStateChanged;
 	}
 }

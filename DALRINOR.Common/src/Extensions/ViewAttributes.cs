@@ -108,6 +108,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		AppendToNewLine,
 		NextColumnSpan,
 		AfterLast,
+		/// <summary>Shown as part of the editor of the property it is the parent of (a value's unit).</summary>
+		As,
 		WithPrevious,
 		SortedAppend,
 		NewRow,
@@ -172,6 +174,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		}
 
 		public ViewType Type { get; set; }
+		/// <summary>Type, by the name the report code reads.</summary>
+		public ViewType View => Type;
 		public PropertyGridAppendRule AppendRule { get; set; }
 		/// <summary>How the editor is placed beside the one before it in the same row.</summary>
 		public PropertyGridAppendRule XAppend { get; set; }
@@ -185,6 +189,12 @@ namespace DALRINOR.Common.Extensions.PCL
 		public double Padding { get; set; }
 		/// <summary>How many times the usual row height the property's editor takes.</summary>
 		public double HeightMultiplier { get; set; } = 1;
+		/// <summary>How many columns the editor spans.</summary>
+		public double Width { get; set; }
+		/// <summary>The share of the free height the editor takes.</summary>
+		public double YWeight { get; set; }
+		/// <summary>With AppendRule AddOnInterval: how many editors share a row before a new one starts.</summary>
+		public double InspectionInterval { get; set; }
 	}
 
 	/// <summary>
@@ -230,8 +240,15 @@ namespace DALRINOR.Common.Extensions.PCL
 			IsEditable = editable;
 		}
 
+		/// <summary>The values listed by PropertyName, narrowed by the lookup value's filter named FilterName.</summary>
+		public LookupPropertyAttribute(string propertyName, string filterName) : this(propertyName)
+		{
+			FilterName = filterName;
+		}
+
 		public string PropertyName { get; }
 		public bool IsEditable { get; }
+		public string FilterName { get; }
 
 		/// <summary>The property that lists the values (PropertyName), and whether they may be edited (IsEditable).</summary>
 		public string ValuesPropertyName => PropertyName;
@@ -281,6 +298,9 @@ namespace DALRINOR.Common.Extensions.PCL
 
 		public string TrueString { get; }
 		public string FalseString { get; }
+		/// <summary>TrueString and FalseString, by the names the report code reads.</summary>
+		public string True => TrueString;
+		public string False => FalseString;
 		public bool ShowCheckBox { get; }
 
 		public string DisplayString(bool value) => value ? TrueString : FalseString;
@@ -311,5 +331,45 @@ namespace DALRINOR.Common.Extensions.PCL
 				: Equals(invalid, value));
 			return isInvalid ? new ValidationResult(FormatErrorMessage(validationContext.DisplayName)) : ValidationResult.Success;
 		}
+	}
+
+	/// <summary>
+	/// Names the member of a property's value that is shown for it (a lookup's Description, say).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class DisplayValueAttribute : Attribute
+	{
+		public DisplayValueAttribute(string memberName)
+		{
+			MemberName = memberName;
+		}
+
+		public string MemberName { get; }
+	}
+
+	/// <summary>
+	/// Whether a property is shown on the entity's edit form.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class ViewFormAttribute : Attribute
+	{
+		public bool Show { get; set; } = true;
+	}
+
+	/// <summary>
+	/// Puts a list in order by this property: its direction, and its place (Order) among the
+	/// properties sorted by.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class SortAttribute : Attribute
+	{
+		public SortAttribute(System.ComponentModel.ListSortDirection direction, int order)
+		{
+			Direction = direction;
+			Order = order;
+		}
+
+		public System.ComponentModel.ListSortDirection Direction { get; }
+		public int Order { get; }
 	}
 }

@@ -5,18 +5,15 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
-using Roadsoft.Common.LookupValues;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.MapComponent;
-using DALRINOR.MapComponent.LayerGenerator;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Entity.Storage.CustomFields;
 using DALRINOR.Entity.View.CopyPaste;
 
 namespace DALRINOR.Roadsoft.Shared.PCL
@@ -505,12 +502,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             {
                 // Values set on the attribute override the derived ones. The enum default means
                 // "not set", so an attribute can fix the format and still let the type be derived.
-                if (attr.FieldFormat != default(FilterFieldFormatPCL))
+                if (attr.FieldFormat != default(FilterFieldFormat))
                     format = attr.FieldFormat;
                 else
                     format = GetFilterFieldFormat(colAttr.Type);
 
-                if (attr.FilterType != default(FilterFieldTypePCL))
+                if (attr.FilterType != default(FilterFieldType))
                     type = attr.FilterType;
                 else
                     type = GetFilterFieldType(propertyType, format, out columns);
@@ -863,7 +860,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             return filterFields;
         }
 
-        public static void TryParseFilterLegendLabelForLookup(IRoadsoftShapeDBSet rsShapeDBSet, IRelationshipResolver foreign, IMirrorableEntity foreignEntity, string entityDisplayName, List<EntityMirrorFilterField> filterFields, List<RSLegendFieldFlatModel> legendFields, List<EntityMirrorLabelField> labelFields)
+        public static void TryParseFilterLegendLabelForLookup(this IRoadsoftShapeDBSet rsShapeDBSet, IRelationshipResolver foreign, IMirrorableEntity foreignEntity, string entityDisplayName, List<EntityMirrorFilterField> filterFields, List<RSLegendFieldFlatModel> legendFields, List<EntityMirrorLabelField> labelFields)
         {
             var foreignFilterAttr = foreign.GetCustomAttribute<FilterFieldAttribute>();
             var dbContainer = rsShapeDBSet.DBContext;
@@ -909,7 +906,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             }
         }
 
-        public static void TryParseFilterLegendLabel(IRoadsoftShapeDBSet rsShapeDBSet, ViewCalculatedColumnAttribute.ViewCalculatedColumnArtifact viewCalcColumn, PropertyInfo kvpKey, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
+        public static void TryParseFilterLegendLabel(this IRoadsoftShapeDBSet rsShapeDBSet, ViewCalculatedColumnAttribute.ViewCalculatedColumnArtifact viewCalcColumn, PropertyInfo kvpKey, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
         {
             labelField = null;
             legendField = null;
@@ -939,7 +936,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             }
         }
 
-        public static void TryParseFilterLegendLabel(IRoadsoftShapeDBSet rsShapeDBSet, EntityDBInitializer currInitializer, PropertyInfo kvpKey, ColumnAttribute kvpValue, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
+        public static void TryParseFilterLegendLabel(this IRoadsoftShapeDBSet rsShapeDBSet, EntityDBInitializer currInitializer, PropertyInfo kvpKey, ColumnAttribute kvpValue, string entityDisplayName, out RSLegendFieldFlatModel legendField, out EntityMirrorFilterField filterField, out EntityMirrorLabelField labelField)
         {
             var attrFilter = kvpKey.GetCustomAttribute<FilterFieldAttribute>();
             
@@ -1096,7 +1093,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 width = 9; //I.e. YYYY
                 Int32 prec = 0;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1109,7 +1106,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 width = 9;
                 Int32 prec = 0;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1122,7 +1119,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 width = col.VarcharCount;
                 Int32 prec = 0;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, false, out valueSource, out labelDataSourceOut, customHostInitializer);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1136,7 +1133,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 Int32 prec = 0;
                 bool isLookup = true;
                 string valueSource;
-                string dataSource = LegendDataSourceQuery(shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer, customColumnAttribute);
+                string dataSource = LegendDataSourceQuery((EntityDBInitializer)shapeDBSet.EntityInitializer, initializer, col, fieldType, accessShapeFeaTable, isLookup, out valueSource, out labelDataSourceOut, customHostInitializer, customColumnAttribute);
                 legendField = new RSLegendFieldFlatModel(shapeDBSet.RoadsoftLayerType.ID, colName, name, type, dataSource, valueSource, fieldType, width, prec);
                 labelField = new EntityMirrorLabelField(shapeDBSet.RoadsoftLayerType.ID, name, name, labelDataSourceOut);
             }
@@ -1279,7 +1276,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         [TableAttribute("zlkFILTERFields_EntityMirror", "dbo", IncludeSettingsTable = false, IncludeCustomFieldsTable = false)]
         [Serializable]
-        public class EntityMirrorFilterField : Roadsoft.Shared.PCL.FilterField, IEntityModel
+        public class EntityMirrorFilterField : Roadsoft.Shared.PCL.FilterField, IDatabaseEntity
         {
             int _LayerTypeID;
             int _RoadsoftLayerType;
