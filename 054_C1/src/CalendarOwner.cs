@@ -442,7 +442,7 @@ internal class CalendarOwner : DropDownElement2
 		_glyph.Size = styles.ScaleSize(_glyph.Style.BackImage.Size);
 	}
 
-	internal override void RefreshColors()
+	internal override void OnHotChanged()
 	{
 		if (IsClickPending)
 		{
@@ -540,14 +540,14 @@ internal class CalendarOwner : DropDownElement2
 	{
 		base.SuspendTooltips();
 		ContentPanel.Content.Focus();
-		RefreshColors();
+		OnHotChanged();
 	}
 
 	internal override void ResumeTooltips()
 	{
 		base.ResumeTooltips();
 		_text.ApplyInitialSelection();
-		RefreshColors();
+		OnHotChanged();
 	}
 
 	public override void OnGotFocus(EventArgs e)
@@ -570,7 +570,7 @@ internal class CalendarOwner : DropDownElement2
 	}
 
 	// mouse wheel
-	internal override bool HandleMouseWheel(MouseEventArgs e)
+	internal override bool TryHandleMouseDown(MouseEventArgs e)
 	{
 		// A zero delta changes nothing and returns false.
 		if (e.Delta < 0)
@@ -582,7 +582,7 @@ internal class CalendarOwner : DropDownElement2
 		return e.Delta > 0 && DoDateUp();
 	}
 
-	internal override void HandleFormatChanged()
+	internal override void OnLayoutChanged()
 	{
 		UpdateEditingSettings();
 	}
@@ -1251,7 +1251,7 @@ internal class CalendarOwner : DropDownElement2
 		if (!IsScrollingIntoView)
 		{
 			IsScrollingIntoView = true;
-			RefreshColors();
+			OnHotChanged();
 		}
 
 		if (IsSettingFocus || IsDropDownOpen)
@@ -1286,7 +1286,7 @@ internal class CalendarOwner : DropDownElement2
 		if (IsScrollingIntoView)
 		{
 			IsScrollingIntoView = false;
-			RefreshColors();
+			OnHotChanged();
 		}
 	}
 

@@ -96,7 +96,7 @@ internal class SplitButtonFace : InputComponentPanel
 
     /// <summary>
     /// flag holds the previous state bits. The owner is updated only for bits that actually
-    /// changed, which avoids extra SyncHot and OnPressedChanged calls.
+    /// changed, which avoids extra OnHotChanged and OnPressedChanged calls.
     /// </summary>
     protected override void OnStateChanged(ElementFlags flag)
     {
@@ -111,7 +111,7 @@ internal class SplitButtonFace : InputComponentPanel
             if (this.IsHot != ((flag & ElementFlags.Hot) == ElementFlags.Hot))
             {
                 this._InputSplitButton.IsHot = this.IsHot;
-                this._InputSplitButton.SyncHot();
+                this._InputSplitButton.OnHotChanged();
             }
         }
     }

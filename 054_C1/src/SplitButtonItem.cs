@@ -270,7 +270,7 @@ internal class SplitButtonItem : MenuItemElement
 	internal override void ApplyStyles(InputPanelStyles pd)
 	{
 		// IsClickPending is true on this path and false on the ApplyStyleSheet path. RefreshStyle
-		// and DrawFocus use it to tell which path styled the element last.
+		// and PaintFocusOverlay use it to tell which path styled the element last.
 		this.IsClickPending = true;
 		this.ApplyComponentSize();
 		InputStyle inputStyle = pd.InputStyle;
@@ -384,7 +384,7 @@ internal class SplitButtonItem : MenuItemElement
 		MouseHandler.Style = arrowStyle;
 	}
 
-	internal override void DrawFocus(Graphics graphics, BrataRel inputPanel)
+	internal override void PaintFocusOverlay(Graphics graphics, BrataRel inputPanel)
 	{
 		if (this.IsPointerDriven == false)
 		{
@@ -415,17 +415,17 @@ internal class SplitButtonItem : MenuItemElement
 		this.SplitButton.EnsurePopupOpen(true);
 	}
 
-	internal override void RefreshState()
+	internal override void OnPopupOpening()
 	{
 		this._Button.IsHot = InputUtil.IsElementHot(_Button);
-		base.RefreshState();
+		base.OnPopupOpening();
 		this.RefreshStyle();
 		this.UpdateHotState(true);
 	}
 
-	internal override void ResetState()
+	internal override void OnPopupClosed()
 	{
-		base.ResetState();
+		base.OnPopupClosed();
 		// While the element holds itself open, hover is moved back to the face and the active
 		// element is cleared.
 		if (this.IsHoldingOpen == true)
@@ -438,9 +438,9 @@ internal class SplitButtonItem : MenuItemElement
 		this.UpdateHotState(false);
 	}
 
-	internal override void SyncHot()
+	internal override void OnHotChanged()
 	{
-		base.SyncHot();
+		base.OnHotChanged();
 		this.RefreshStyle();
 		this.UpdateHotState(this.IsDropDownOpen);
 	}
@@ -540,7 +540,7 @@ internal class SplitButtonItem : MenuItemElement
 		}
 	}
 
-	internal override bool IsMnemonicMatch(char charCode)
+	internal override bool ProcessCharInput(char charCode)
 	{
 		if (this.IsVisible && this.IsEnabled && Control.IsMnemonic(charCode, this.Caption))
 			return true;
@@ -551,7 +551,7 @@ internal class SplitButtonItem : MenuItemElement
 	/// <summary>
 	/// A mnemonic opens the drop-down rather than running the face action.
 	/// </summary>
-	internal override bool HandleMnemonic(char charCode)
+	internal override bool ProcessCharPreview(char charCode)
 	{
 		this.MouseHandler.Activate();
 		return true;

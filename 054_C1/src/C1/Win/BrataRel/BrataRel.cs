@@ -432,7 +432,7 @@ namespace C1.Win.BrataRel
 			{
 				StyleBrushSource source = ThemeResolver.ResolveBrush(reader, key);
 				if (source != null)
-					style.BrushSet.SetBrush(brush, source);
+					style.BrushSet.SetSource(brush, source);
 			}
 		}
 
