@@ -2432,7 +2432,7 @@ internal class CalendarOwner : DropDownElement2
 		_datePart = _state.ToDateTime();
 		_state.isDirty = false;
 		UpdateText(DateTimeTextChangeMode.TextUpdated);
-		InputComponent.OnInputBoundValueChanged();
+		InputComponent.RaiseBoundValueChanged(EventArgs.Empty);
 	}
 
 	/// <summary>Restores the last assigned value.</summary>

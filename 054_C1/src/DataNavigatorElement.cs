@@ -661,8 +661,8 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				style.Border = new Thickness(1, 1, 1, 1);
 				if (IsEnabled)
 				{
-					style.ForeColor = InputComponent.Style.c(colorSet[StyleColor.BoxText]);
-					style.BorderBrush = colorSet.GetBrush((IsScrollingIntoView || this.IsHot) ? StyleColor.BoxFocusBorder : StyleColor.BoxBorder);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(colorSet[StyleColor.BoxText]);
+					style.BorderBrush = colorSet.GetBrush((IsScrollingIntoView || this.IsHot) ? StyleColor.BoxHotBorder : StyleColor.BoxBorder);
 					style.BackBrushProvider = colorSet.GetBrushProvider(StyleColor.BoxBackground);
 				}
 				else
@@ -677,7 +677,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				if (!element.IsEnabled)
 					style.ForeColor = colorSet[StyleColor.DisabledText];
 				else
-					style.ForeColor = InputComponent.Style.c(colorSet[StyleColor.Text]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(colorSet[StyleColor.Text]);
 				break;
 
 			default: return false;
@@ -967,7 +967,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 		bool hasCurrent = manager.Count > 0 && manager.Position >= 0;
 		bool isFirst = hasCurrent && manager.Position == 0;
 		bool isLast = hasCurrent && manager.Position == manager.Count - 1;
-		bool isReadOnly = InputComponent.m_;
+		bool isReadOnly = InputComponent.IsReadOnly;
 
 		Enabled = IsLocked;
 		Focusable = hasCurrent && positionBox.Visible == true;
@@ -1045,7 +1045,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 	private void OnNavigatorError(InputNavigatorButton button, Exception exception)
 	{
 		InputNavigatorErrorEventArgs args = new InputNavigatorErrorEventArgs(button, exception);
-		Navigator.i(args);
+		Navigator.RaiseError(args);
 		// Unhandled navigation errors are rethrown to the caller. Subscribers mark them handled to
 		// suppress them.
 		if (!args.Handled)
@@ -1158,7 +1158,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				{
 					System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
 					// Subscribers can cancel the delete before the row is removed.
-					Navigator.d(args);
+					Navigator.RaiseConfirmDelete(args);
 					if (!args.Cancel)
 						try
 						{
@@ -1186,7 +1186,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 				if (position >= 0 && position < manager.Count)
 					try
 					{
-						Navigator.e(position);
+						Navigator.RaiseEditing(position);
 					}
 					catch (Exception exception)
 					{
@@ -1241,7 +1241,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 
 		try
 		{
-			Navigator.f();
+			Navigator.RaiseSaveData();
 		}
 		catch (Exception exception)
 		{
@@ -1259,7 +1259,7 @@ internal class DataNavigatorElement : XInputElement, IImageOptions
 
 		try
 		{
-			Navigator.g();
+			Navigator.RaiseReloadData();
 		}
 		catch (Exception exception)
 		{

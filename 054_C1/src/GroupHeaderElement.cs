@@ -525,7 +525,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
             case "CollapsingGlyph":
                 {
                     StyleGlyph styleGlyph = _isToggled ? StyleGlyph.Collapsed : StyleGlyph.Expanded;
-                    StyleColor col = IsEnabled ? StyleColor.IconColored : StyleColor.IconStandard;
+                    StyleColor col = IsEnabled ? StyleColor.HeaderGlyph : StyleColor.HeaderGlyphDisabled;
                     style.BackImage = inputStyle.GlyphSet.GetColored(styleGlyph, colors[col], style.RightToLeft);
                 }
                 break;

@@ -294,7 +294,7 @@ internal class ButtonItemElement : XInputElement, IImageOptions
 					}
 					else
 					{
-						style.BorderBrush = cs.GetBrush( this.IsEnabled ? StyleColor.ButtonToggledBorder : StyleColor.ButtonDisabledBorder );
+						style.BorderBrush = cs.GetBrush( this.IsEnabled ? StyleColor.ButtonPressedBorder : StyleColor.ButtonDisabledBorder );
 						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider( StyleBrush.ButtonToggled );
 					}
 				}

@@ -197,7 +197,7 @@ internal class MaskedTextBoxElement : XInputElement
 				style.ForeColor = InputComponent.Style.ResolveForeColor(ss[StyleColor.BoxText]);
 				// The active border shows while the box has focus or is hot.
 				style.BorderBrush = ss.GetBrush(IsScrollingIntoView || IsHot
-					? StyleColor.BoxActiveBorder : StyleColor.BoxUnifiedBorder);
+					? StyleColor.BoxHotBorder : StyleColor.BoxBorder);
 			}
 
 			return true;

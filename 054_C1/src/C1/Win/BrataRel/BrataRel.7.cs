@@ -61,9 +61,9 @@ namespace C1.Win.BrataRel
 
 					if (el.IsVisible && el.HostControl == icp)
 					{
-						// The active zone maps to the layout element, the tooltipped element to
+						// The content element maps to the layout element, the tooltipped element to
 						// the anchor, and any other type to the whole element.
-						if (elementType == InputElementType.ActiveZone)
+						if (elementType == InputElementType.ContentElement)
 							el = ((XInputElement)el).LayoutElement;
 						else if (elementType == InputElementType.ToolTippedElement)
 							el = ((XInputElement)el).AnchorElement;

@@ -104,7 +104,7 @@ namespace C1.Win.BrataRel
 
 				InputDataNavigator navigator = component as InputDataNavigator;
 				if (navigator != null)
-					navigator.ApplyNavigatorGlyphs(this);
+					navigator.ApplyPanelButtonImages(this);
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace C1.Win.BrataRel
 
 				InputDataNavigator navigator = component as InputDataNavigator;
 				if (navigator != null)
-					navigator.ResetNavigatorGlyphs();
+					navigator.LoadDefaultButtonImages();
 			}
 		}
 

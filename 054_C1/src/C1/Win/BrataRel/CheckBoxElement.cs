@@ -81,7 +81,7 @@ namespace C1.Win.BrataRel
 				BrataRel @do = owner.InputComponent.InputPanel;
 				if (@do != null)
 				{
-					return @do.PointerState.CheckImages.GetImage(a);
+					return @do.PointerState.Theme.GetCheckBoxImage(a);
 				}
 				return null;
 			}

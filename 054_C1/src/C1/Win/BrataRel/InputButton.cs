@@ -469,7 +469,7 @@ namespace C1.Win.BrataRel
 		public void PerformClick()
 		{
 			// Raises the same click path as a user click, including the toggle behaviour.
-			this.Element.IsChecked.InternalOnClick();
+			this.Element.IsChecked.Activate();
 		}
 
 		/// <summary>

@@ -1809,6 +1809,11 @@ namespace C1.Win.BrataRel
 			}
 		}
 
+		internal override bool IsReadOnly
+		{
+			get { return ReadOnly || base.IsReadOnly; }
+		}
+
 		internal override void ApplyReadOnly()
 		{
 			ComboElement.ReadOnly = IsReadOnly;

@@ -238,6 +238,15 @@ namespace C1.Win.BrataRel
 			set { Text = value == null || value == DBNull.Value ? string.Empty : value.ToString(); }
 		}
 
+		/// <summary>Occurs when the value the component shows from its data source changes.</summary>
+		public event EventHandler BoundValueChanged;
+
+		/// <summary>Raises <see cref="BoundValueChanged"/>.</summary>
+		internal void RaiseBoundValueChanged(EventArgs e)
+		{
+			BoundValueChanged?.Invoke(this, e);
+		}
+
 		/// <summary>The data source the component is bound to.</summary>
 		[C1Category("Data")]
 		[DefaultValue(null)]
@@ -282,6 +291,32 @@ namespace C1.Win.BrataRel
 		public ControlBindingsCollection DataBindings
 		{
 			get { return _dataBindings ?? (_dataBindings = new ControlBindingsCollection(this)); }
+		}
+
+		/// <summary>The data bindings when any were asked for, else null.</summary>
+		internal ControlBindingsCollection BindingsCollection
+		{
+			get { return _dataBindings; }
+		}
+
+		/// <summary>Whether one of the data bindings is bound to its source.</summary>
+		internal bool HasActiveBinding
+		{
+			get
+			{
+				if (_dataBindings == null)
+					return false;
+				foreach (Binding binding in _dataBindings)
+					if (binding.IsBinding)
+						return true;
+				return false;
+			}
+		}
+
+		/// <summary>Whether the contents can't be changed: the panel is read-only (components with a read-only setting of their own add it).</summary>
+		internal virtual bool IsReadOnly
+		{
+			get { return InputPanel != null && InputPanel.ReadOnly; }
 		}
 
 		/// <summary>The binding context of the component: its own one, else the panel's.</summary>

@@ -261,7 +261,7 @@ namespace C1.Win.BrataRel
 			// OnMouseDown is raised before the link check, so handlers see the press even when it
 			// lands on a link.
 			if (!IsDisposed)
-				OnMouseDown(e);
+				base.RaiseMouseDown(e);
 
 			if (!IsDisposed)
 			{

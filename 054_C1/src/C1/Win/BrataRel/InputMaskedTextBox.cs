@@ -261,14 +261,14 @@ namespace C1.Win.BrataRel
         public bool ReadOnly
         {
             // The value is kept on the element, not on the MaskedTextBox.
-            get { return XInputElement.ReadOnly; }
+            get { return XInputElement.IsReadOnly; }
             set 
             {
                 // The layout is reapplied only on a real change, so setting the same value twice
                 // has no further effect.
-                if (XInputElement.ReadOnly != value)
+                if (XInputElement.IsReadOnly != value)
                 {
-                    XInputElement.ReadOnly = value;
+                    XInputElement.IsReadOnly = value;
                     // ApplyPanelLayout sets the element's read-only state from IsReadOnly. The
                     // value stored just above is therefore replaced by IsReadOnly.
                     ApplyPanelLayout();
@@ -607,6 +607,11 @@ namespace C1.Win.BrataRel
         /// Pushes the effective read-only state, IsReadOnly, down to the element. The ReadOnly
         /// setter calls this after each change.
         /// </summary>
+        internal override bool IsReadOnly
+        {
+            get { return XInputElement.IsReadOnly || base.IsReadOnly; }
+        }
+
         internal override void ApplyPanelLayout()
         {
             ((InputMaskedTextElement)this.XInputElement).ReadOnly = this.IsReadOnly;

@@ -411,13 +411,13 @@ namespace C1.Win.BrataRel
 				StyleColor arrowColor;
 				if (IsDropDownOpen)
 				{
-					arrowColor = StyleColor.PressedDropDownArrow;
+					arrowColor = StyleColor.DropDownArrowPressed;
 				}
 				else
 				{
 					// Hot only applies while enabled; a disabled item always gets the disabled
 					// arrow colour.
-					arrowColor = (IsEnabled ? (base.IsHot ? StyleColor.HotDropDownArrow : StyleColor.DropDownArrow) : StyleColor.DisabledDropDownArrow);
+					arrowColor = (IsEnabled ? (base.IsHot ? StyleColor.DropDownArrowHot : StyleColor.DropDownArrow) : StyleColor.DropDownArrowDisabled);
 				}
 				a.BackImage = glyphs.GetColored(StyleGlyph.SmallArrowDown, colorSet[arrowColor], false);
 				return true;

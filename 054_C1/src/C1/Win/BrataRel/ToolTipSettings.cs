@@ -507,8 +507,8 @@ namespace C1.Win.BrataRel
 		[DefaultValue(InputImageLayout.TileStretch)]
 		public InputImageLayout BackgroundImageLayout
 		{
-			get { return _toolTip.BackgroundImageLayout; }
-			set { _toolTip.BackgroundImageLayout = value; }
+			get { return (InputImageLayout)_toolTip.BackgroundImageLayout; }
+			set { _toolTip.BackgroundImageLayout = (ImageLayout)value; }
 		}
 
 		/// <summary>
