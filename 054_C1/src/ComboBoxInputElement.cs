@@ -43,6 +43,16 @@ internal class ComboBoxInputElement : DropDownElement2
 
 	#endregion
 
+	/// <summary>
+	/// Here the element's highlight flag tells whether the combo box edits its text in a text box;
+	/// the drop-down's flag of the same name (no items) is not meant.
+	/// </summary>
+	private new bool IsHighlighted
+	{
+		get { return ((XInputElement)this).IsHighlighted; }
+		set { ((XInputElement)this).IsHighlighted = value; }
+	}
+
 	#region Initialization
 
 	protected override void Initialize()

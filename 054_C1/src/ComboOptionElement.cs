@@ -150,7 +150,7 @@ internal class ComboOptionElement : XInputElement
 	}
 
 	/// <summary>
-	/// Sets hover state while IsHoverPending is forced to true on the host popup. The popup's
+	/// Sets hover state while InMouseMove is forced to true on the host popup. The popup's
 	/// previous value is restored afterwards, so a programmatic hover change cannot leave the flag
 	/// set.
 	/// </summary>
@@ -159,8 +159,8 @@ internal class ComboOptionElement : XInputElement
 		bool flag = false;
 		if (this.HostPopup != null)
 		{
-			flag = this.HostPopup.IsHoverPending;
-			this.HostPopup.IsHoverPending = true;
+			flag = this.HostPopup.InMouseMove;
+			this.HostPopup.InMouseMove = true;
 		}
 		if (hot)
 		{
@@ -175,7 +175,7 @@ internal class ComboOptionElement : XInputElement
 		}
 		if (this.HostPopup != null)
 		{
-			this.HostPopup.IsHoverPending = flag;
+			this.HostPopup.InMouseMove = flag;
 		}
 	}
 

@@ -57,11 +57,11 @@ internal abstract class DropDownElementBase : ColumnPanel
         // panel must not be null here.
         if (panel.IsStyleApplied)
         {
-            this.ApplyStyle(panel.TooltipElement);
+            this.ApplyStyles(panel.TooltipElement);
             return;
         }
 
-        this.ApplyTheme(panel.PointerState);
+        this.ApplyStyles(panel.PointerState);
     }
 
     internal virtual void ApplyStyles(InputPanelStyles styles)

@@ -247,7 +247,7 @@ internal class DropDownPanel2 : DropDownElementBase
 		foreach(Element e in ContentChildren) {
 			XInputElement xse = e as XInputElement;
 			if(xse != null) {
-				xse.ApplyStyleSheet(s);
+				xse.ApplyStyles(s);
 			}
 		}
 

@@ -610,6 +610,7 @@ internal class InputTextBoxElement : TextBoxElement
 internal class InputImageElement : ImageElement
 {
 	private IImageOptions _imageOptions;
+	/// <summary>Set for images that mirror in right-to-left layout (the navigator's direction arrows).</summary>
 	private bool _normal;
 
 	internal InputImageElement(IImageOptions options, bool normal)
@@ -620,7 +621,7 @@ internal class InputImageElement : ImageElement
 
 	internal void ApplyCoreStyle(InputPanelStyles styles)
 	{
-		this.Style = styles[_normal ? XCoreStyles.ButtonNormalImage : XCoreStyles.ButtonHotImage].Clone();
+		this.Style = styles[_normal ? XCoreStyles.ImageElementFlip : XCoreStyles.ImageElement].Clone();
 		this.Style.ImageAlignment = (C1.Framework.ImageAlignment)(int)_imageOptions.ImageAlignment2;
 		this.Style.ImageScaling = (C1.Framework.ImageScaling)(int)_imageOptions.ImageScaling2;
 		this.Size = styles.ScaleSize(GetImageSize());
@@ -628,7 +629,7 @@ internal class InputImageElement : ImageElement
 
 	internal void ApplyOuterStyle(StyleHost.StyleSet styles)
 	{
-		this.Style = styles[_normal ? CoreStyles.ViewButtonNormalImage : CoreStyles.ViewButtonHotImage].Clone();
+		this.Style = styles[_normal ? CoreStyles.ImageElementFlip : CoreStyles.ImageElement].Clone();
 		this.Style.ImageAlignment = (C1.Framework.ImageAlignment)(int)_imageOptions.ImageAlignment2;
 		this.Style.ImageScaling = (C1.Framework.ImageScaling)(int)_imageOptions.ImageScaling2;
 		this.Size = styles.ScaleSize(GetImageSize());

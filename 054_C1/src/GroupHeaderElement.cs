@@ -548,7 +548,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
                 // Without a custom colour, the background comes from the theme brush set, which
                 // differs in menu mode.
                 if (_backBrush == null)
-                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(IsPointerDriven ? StyleBrush.GroupBarBackground : StyleBrush.PanelBackground2);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(IsPointerDriven ? StyleBrush.MenuHeader : StyleBrush.GroupHeader);
                 else
                     style.BackBrushProvider = this;
                 break;

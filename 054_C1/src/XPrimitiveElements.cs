@@ -456,22 +456,22 @@ internal class MaskedTextBoxElement : XInputElement
 	// TextBox-events
 	private void TextBox_MaskChanged(object sender, EventArgs e)
 	{
-		ThisInputComponent.PerformMaskChanged(e);
+		ThisInputComponent.NotifyMaskChanged(e);
 	}
 
 	private void TextBox_IsOverwriteModeChanged(object sender, EventArgs e)
 	{
-		ThisInputComponent.PerformOverwriteModeChanged(e);
+		ThisInputComponent.NotifyIsOverwriteModeChanged(e);
 	}
 
 	private void TextBox_MaskInputRejected(object sender, MaskInputRejectedEventArgs e)
 	{
-		ThisInputComponent.PerformMaskInputRejected(e);
+		ThisInputComponent.NotifyMaskInputRejected(e);
 	}
 
 	private void TextBox_TypeValidationCompleted(object sender, TypeValidationEventArgs e)
 	{
-		ThisInputComponent.PerformTypeValidationCompleted(e);
+		ThisInputComponent.NotifyTypeValidationCompleted(e);
 	}
 
 	private void TextBox_Click(object sender, EventArgs e)

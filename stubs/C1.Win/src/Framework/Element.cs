@@ -13,6 +13,19 @@ namespace C1.Framework
 {
     public partial class Element : IDisposable
     {
+        /// <summary>The text colour of an element's current style (grey text for a cue banner).</summary>
+        protected static Color GetForeColor(Element e, bool cueBanner) => cueBanner ? SystemColors.GrayText : e.RenderStyle.ForeColor;
+
+        /// <summary>The plain back colour of an element's current style, else the window colour.</summary>
+        protected static Color GetBackColor(Element e)
+        {
+            Color c = e.RenderStyle.BackBrushProvider?.GetBrushColor() ?? Color.Empty;
+            return c.IsEmpty ? SystemColors.Window : c;
+        }
+
+        /// <summary>The font of an element's current style.</summary>
+        protected static Font GetFont(Element e) => e.RenderStyle.Font;
+
         /// <summary>State bits of an element.</summary>
         [Flags]
         public enum ElementFlags
@@ -37,6 +50,10 @@ namespace C1.Framework
             LeaveContentAlone = 0x10000,
             DisableConversion = 0x20000,
             ShowFocusRectangle = 0x40000,
+            /// <summary>The style is rebuilt for the element's state through UpdateStyle (on unless cleared).</summary>
+            DynamicStyle = 0x80000,
+            /// <summary>Marks a style taken from the parent's styling rather than set on the element.</summary>
+            StyleInherited = 0x100000,
             Size = AutoWidth | AutoHeight,
             TabStop = DPTabStop,
             IsHot = Hot,
@@ -54,7 +71,7 @@ namespace C1.Framework
         private Element _parent;
         private ElementList _children;
         private Style _style;
-        private ElementFlags _flags = ElementFlags.LayoutDirty | ElementFlags.AutoWidth | ElementFlags.AutoHeight;
+        private ElementFlags _flags = ElementFlags.LayoutDirty | ElementFlags.AutoWidth | ElementFlags.AutoHeight | ElementFlags.DynamicStyle;
         private Point _location;
         private Size _size;
         private Control _hostControl;
@@ -224,8 +241,9 @@ namespace C1.Framework
             get
             {
                 DynamicStyle ds = new DynamicStyle(Style, IsEnabled, IsHot, IsPressed);
-                for (Element e = this; e != null; e = e._parent)
-                    if (e.UpdateStyle(ds, this)) break;
+                if (GetFlags(ElementFlags.DynamicStyle))
+                    for (Element e = this; e != null; e = e._parent)
+                        if (e.UpdateStyle(ds, this)) break;
                 return ds;
             }
         }

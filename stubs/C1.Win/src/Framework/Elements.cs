@@ -202,6 +202,9 @@ namespace C1.Framework
     /// <summary>Places a real WinForms control over its content box in the host control.</summary>
     public class ControlHostElement : Element
     {
+        /// <summary>Set while ApplyStyle assigns the font, which can lead back into ApplyStyle.</summary>
+        protected bool SettingFont { get; set; }
+
         private Control _control;
 
         public ControlHostElement() { HitTestable = true; }
@@ -304,21 +307,6 @@ namespace C1.Framework
         }
 
         protected virtual TextBox CreateTextBoxControl() => new TextBoxWithTabHandling();
-
-        /// <summary>Set while ApplyStyle assigns the font, which can lead back into ApplyStyle.</summary>
-        protected bool SettingFont { get; set; }
-
-        /// <summary>The text colour of an element's current style (grey text for a cue banner).</summary>
-        protected static Color GetForeColor(Element e, bool cueBanner) => cueBanner ? SystemColors.GrayText : e.RenderStyle.ForeColor;
-
-        /// <summary>The plain back colour of an element's current style, else the window colour.</summary>
-        protected static Color GetBackColor(Element e)
-        {
-            Color c = e.RenderStyle.BackBrushProvider?.GetBrushColor() ?? Color.Empty;
-            return c.IsEmpty ? SystemColors.Window : c;
-        }
-
-        protected static Font GetFont(Element e) => e.RenderStyle.Font;
 
         /// <summary>Aligns the text in the box as the style's horizontal alignment says.</summary>
         protected void UpdateAlignment()

@@ -306,7 +306,13 @@ namespace C1.Framework
         /// <summary>Scrolls so that the given child (at any depth) is inside the visible box.</summary>
         public void ScrollIntoView(Element e)
         {
-            Rectangle r = e.GetBounds(this), c = ContentBounds;
+            ScrollIntoView(e.GetBounds(this));
+        }
+
+        /// <summary>Scrolls so that the given box (relative to this panel) is inside the visible box.</summary>
+        public void ScrollIntoView(Rectangle r)
+        {
+            Rectangle c = ContentBounds;
             Point p = _scroll;
             if (r.Bottom > c.Bottom) p.Y += r.Bottom - c.Bottom;
             if (r.Top < c.Top) p.Y -= c.Top - r.Top;
@@ -519,7 +525,12 @@ namespace C1.Framework
         public ImageElement LineDownButton { get; } = new ImageElement();
         public ImageElement PageUpButton { get; } = new ImageElement();
         public ImageElement PageDownButton { get; } = new ImageElement();
-        public ImageElement Thumb { get; } = new ImageElement();
+        /// <summary>The dragged part of the bar (an image element that callers style).</summary>
+        public class ScrollBarThumb : ImageElement
+        {
+        }
+
+        public ScrollBarThumb Thumb { get; } = new ScrollBarThumb();
 
         /// <summary>The largest scroll position in the bar's direction.</summary>
         public int Maximum => Vertical ? _view.ScrollSize.Height : _view.ScrollSize.Width;

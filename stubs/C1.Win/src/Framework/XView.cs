@@ -363,11 +363,20 @@ namespace C1.Framework
             if (el != null && el.IsEnabled) el.OnDoubleClick(e);
         }
 
+        /// <summary>The step the wheel scrolls the view by when no element takes the wheel (empty: no scrolling).</summary>
+        public Size SmallChange { get; set; }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
             for (Element el = HitTest(e.Location); el != null; el = el.Parent)
                 if (el.IsEnabled && el.OnMouseWheel(e)) return;
+            int max = ScrollSize.Height - ClientSize.Height;
+            if (SmallChange.Height > 0 && max > 0 && e.Delta != 0)
+            {
+                int y = _scroll.Y - Math.Sign(e.Delta) * SmallChange.Height;
+                ScrollPosition = new Point(_scroll.X, Math.Max(0, Math.Min(max, y)));
+            }
         }
 
         protected override void OnMouseCaptureChanged(EventArgs e)

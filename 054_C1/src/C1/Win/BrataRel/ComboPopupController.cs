@@ -61,7 +61,7 @@ namespace C1.Win.BrataRel
 
 				if (!inputPanel.IsStyleApplied)
 				{
-					return inputPanel.PointerState.ResManager.BubbleArrow;
+					return inputPanel.PointerState.Panel.BackgroundImage;
 				}
 				else
 				{

@@ -25,7 +25,7 @@ namespace C1.Win.BrataRel
 
 				if (!inputPanel.IsStyleApplied)
 				{
-					return inputPanel.PointerState.ResManager.BubbleArrow;
+					return inputPanel.PointerState.Panel.BackgroundImage;
 				}
 				else
 				{

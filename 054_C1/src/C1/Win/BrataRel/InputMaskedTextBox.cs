@@ -11,7 +11,7 @@ using C1.Win.BrataRel.Localization;
 namespace C1.Win.BrataRel
 {
     /// <summary>
-    /// Wraps a WinForms MaskedTextBox hosted by an InputMaskedTextElement. Nearly every property
+    /// Wraps a WinForms MaskedTextBox hosted by an MaskedTextBoxElement. Nearly every property
     /// below reads or writes that control, so the element must exist before any of them are
     /// touched.
     /// </summary>
@@ -27,12 +27,12 @@ namespace C1.Win.BrataRel
 
         /// <summary>
         /// The element gets a reference back to this component. Every later cast of XInputElement
-        /// to InputMaskedTextElement depends on this exact type being created here.
+        /// to MaskedTextBoxElement depends on this exact type being created here.
         /// </summary>
         internal override void CreateElement()
         {
             // create native object
-            XInputElement = new InputMaskedTextElement(this);
+            XInputElement = new MaskedTextBoxElement(this);
         }
 
         /// <summary>
@@ -332,7 +332,7 @@ namespace C1.Win.BrataRel
                 // straight on the MaskedTextBox.
                 if (value == null)
                     value = String.Empty;
-                ((InputMaskedTextElement)this.XInputElement).SetText(value);
+                ((MaskedTextBoxElement)this.XInputElement).SetText(value);
             }
         }
 
@@ -364,11 +364,11 @@ namespace C1.Win.BrataRel
         {
             get
             {
-                return ((InputMaskedTextElement)this.XInputElement).TextAlignment;
+                return ((MaskedTextBoxElement)this.XInputElement).TextAlignment;
             }
             set
             {
-                ((InputMaskedTextElement)this.XInputElement).TextAlignment = value;
+                ((MaskedTextBoxElement)this.XInputElement).TextAlignment = value;
             }
         }
 
@@ -447,9 +447,9 @@ namespace C1.Win.BrataRel
         ]
         public System.Windows.Forms.MaskedTextBox MaskedTextBox
         {
-            // Throws InvalidCastException if XInputElement is not an InputMaskedTextElement. Gives
+            // Throws InvalidCastException if XInputElement is not an MaskedTextBoxElement. Gives
             // a NullReferenceException if CreateElement has not run yet.
-            get { return ((InputMaskedTextElement)this.XInputElement).EditorControl; }
+            get { return ((MaskedTextBoxElement)this.XInputElement).EditorControl; }
         }
 
         /// <summary>
@@ -614,7 +614,7 @@ namespace C1.Win.BrataRel
 
         internal override void ApplyPanelLayout()
         {
-            ((InputMaskedTextElement)this.XInputElement).ReadOnly = this.IsReadOnly;
+            ((MaskedTextBoxElement)this.XInputElement).ReadOnly = this.IsReadOnly;
         }
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -657,7 +657,7 @@ namespace C1.Win.BrataRel
         {
             get
             {
-                return ((InputMaskedTextElement)(this.XInputElement)).EditorControl;
+                return ((MaskedTextBoxElement)(this.XInputElement)).EditorControl;
             }
         }
         #endregion

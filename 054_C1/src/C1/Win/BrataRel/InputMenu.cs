@@ -68,7 +68,7 @@ namespace C1.Win.BrataRel {
 		}
 
 		internal override C1.Framework.ElementList GetElements() {
-			return Element.Elements.GetList();
+			return Element.Content.GetElements();
 		}
 
 		/// <summary>
