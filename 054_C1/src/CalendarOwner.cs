@@ -315,7 +315,7 @@ internal class CalendarOwner : DropDownElement2
 
 				if (IsEnabled)
 				{
-					style.ForeColor = InputComponent.StyleAdapter.ResolveForeColor(styles[StyleColor.BoxText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styles[StyleColor.BoxText]);
 					style.BackBrushProvider = styles.GetBrushProvider(StyleColor.BoxBackground);
 				}
 				else
@@ -342,13 +342,13 @@ internal class CalendarOwner : DropDownElement2
 			case "DropDownArrow":
 
 				if (IsDropDownOpen)
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonPressedArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrowPressed], false);
 				else if (!handler.IsEnabled)
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonDisabledArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrowDisabled], false);
 				else if (handler.IsHot)
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonHotArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrowHot], false);
 				else
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrow], false);
 				break;
 
 			default:
@@ -369,7 +369,7 @@ internal class CalendarOwner : DropDownElement2
 		ApplyComponentSize();
 
 		InputStyle inputStyle = styles.InputStyle;
-		InputStyleAdapter adapter = InputComponent.StyleAdapter;
+		InputStyleAdapter adapter = InputComponent.Style;
 
 		base.Style = adapter.ApplyElementStyle(this, styles[XCoreStyles.TopAlignedContents]);
 
@@ -402,7 +402,7 @@ internal class CalendarOwner : DropDownElement2
 
 		ApplyComponentSize();
 
-		InputStyleAdapter adapter = InputComponent.StyleAdapter;
+		InputStyleAdapter adapter = InputComponent.Style;
 
 		base.Style = adapter.ApplyToAllStates(styles[CoreStyles.TopAlignedElement]);
 		GetPaddedStyle();

@@ -151,11 +151,11 @@ internal class CalendarPanel : GridPanel
                 // default background.
                 if (element.Children[0].IsPressed)
                 {
-                    style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarPressedDay);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarPressedDay);
                 }
                 else if (element.IsHot)
                 {
-                    style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarHotDay);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarHotDay);
                 }
                 break;
             case "DayCellFocused":
@@ -167,15 +167,15 @@ internal class CalendarPanel : GridPanel
                     {
                         style.Border = new Thickness(1, 1, 1, 1);
                         style.BorderBrush = set.GetBrush(StyleColor.CalendarHotToggledBorder);
-                        style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarHotDay);
+                        style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarHotDay);
                     }
                     else
                     {
-                        style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarToggledDay);
+                        style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarToggledDay);
                     }
                     break;
                 }
-                style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarPressedDay);
+                style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarPressedDay);
                 break;
             default:
                 // false means this panel supplies no values for that style name.

@@ -110,22 +110,22 @@ internal class SplitButtonItem : MenuItemElement
 				if (this.IsDropDownOpen)
 				{
 					style.BorderBrush = styleColor.GetBrush(StyleColor.ButtonPressedBorder);
-					style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.ButtonPressed);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 				}
 				else if (this._Button.IsHot || this.MouseHandler.IsHot)
 				{
 					style.BorderBrush = styleColor.GetBrush(StyleColor.ButtonHotBorder);
-					style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.ButtonHot);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 				}
 				else if (this.IsEnabled)
 				{
 					style.BorderBrush = styleColor.GetBrush(StyleColor.ButtonBorder);
-					style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.Button);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.Button);
 				}
 				else
 				{
 					style.BorderBrush = styleColor.GetBrush(StyleColor.ButtonDisabledBorder);
-					style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.ButtonDisabled);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonDisabled);
 				}
 				return true;
 
@@ -137,15 +137,15 @@ internal class SplitButtonItem : MenuItemElement
 				{
 					if (this._Button.IsPressed)
 					{
-						style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.ButtonPressed);
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonPressed);
 					}
 					else if (this._Button.IsHot)
 					{
-						style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.ButtonHot);
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 					}
 					else if (this.MouseHandler.IsHot)
 					{
-						style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.Button);
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.Button);
 					}
 				}
 				return true;
@@ -159,13 +159,13 @@ internal class SplitButtonItem : MenuItemElement
 					{
 						style.Border = new Thickness(1, 0, 0, 0);
 						style.BorderBrush = styleColor.GetBrush(StyleColor.ButtonHotBorder);
-						style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.ButtonHot);
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.ButtonHot);
 					}
 					else if (this._Button.IsHot)
 					{
 						style.Border = new Thickness(1, 0, 0, 0);
 						style.BorderBrush = styleColor.GetBrush(StyleColor.ButtonHotBorder);
-						style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.Button);
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.Button);
 					}
 				}
 				return true;
@@ -173,15 +173,15 @@ internal class SplitButtonItem : MenuItemElement
 			case "NormalText":
 				if (this.IsDropDownOpen)
 				{
-					style.ForeColor = InputComponent.InputManager.ResolveForeColor(styleColor[StyleColor.ButtonPressedText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styleColor[StyleColor.ButtonPressedText]);
 				}
 				else if (this._Button.IsHot)
 				{
-					style.ForeColor = InputComponent.InputManager.ResolveForeColor(styleColor[StyleColor.ButtonHotText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styleColor[StyleColor.ButtonHotText]);
 				}
 				else if (this.IsEnabled)
 				{
-					style.ForeColor = InputComponent.InputManager.ResolveForeColor(styleColor[StyleColor.ButtonText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styleColor[StyleColor.ButtonText]);
 				}
 				else
 				{
@@ -194,15 +194,15 @@ internal class SplitButtonItem : MenuItemElement
 			case "MenuText":
 				if (this.IsDropDownOpen)
 				{
-					style.ForeColor = InputComponent.InputManager.ResolveForeColor(styleColor[StyleColor.MenuPressedText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styleColor[StyleColor.MenuPressedText]);
 				}
 				else if (base.IsHot)
 				{
-					style.ForeColor = InputComponent.InputManager.ResolveForeColor(styleColor[StyleColor.MenuHotText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styleColor[StyleColor.MenuHotText]);
 				}
 				else if (this.IsEnabled)
 				{
-					style.ForeColor = InputComponent.InputManager.ResolveForeColor(styleColor[StyleColor.MenuText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styleColor[StyleColor.MenuText]);
 				}
 				else
 				{
@@ -211,20 +211,20 @@ internal class SplitButtonItem : MenuItemElement
 				return true;
 
 			case "DropDownArrow":
-				StyleColor foreColorMode = (this.IsDropDownOpen) ? StyleColor.PressedDropDownArrow
-					: (!this.IsEnabled) ? StyleColor.DisabledDropDownArrow
-					: (this.MouseHandler.IsHot) ? StyleColor.HotDropDownArrow : StyleColor.DropDownArrow;
+				StyleColor foreColorMode = (this.IsDropDownOpen) ? StyleColor.DropDownArrowPressed
+					: (!this.IsEnabled) ? StyleColor.DropDownArrowDisabled
+					: (this.MouseHandler.IsHot) ? StyleColor.DropDownArrowHot : StyleColor.DropDownArrow;
 				style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.SmallArrowDown, styleColor[foreColorMode], false);
 				return true;
 
 			case "MenuSplit":
 				if (this.IsDropDownOpen)
 				{
-					style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.MenuPressed);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.MenuPressed);
 				}
 				else if (base.IsHot)
 				{
-					style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.MenuHot);
+					style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.MenuHot);
 				}
 				return true;
 
@@ -234,7 +234,7 @@ internal class SplitButtonItem : MenuItemElement
 					style.Border = new Thickness(0, 1, 1, 1);
 					if (this.MouseHandler.IsHot)
 					{
-						style.BackBrushProvider = inputStyle.BrushSet.GetDelegate(StyleBrush.MenuHot);
+						style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.MenuHot);
 					}
 					else
 					{
@@ -276,10 +276,10 @@ internal class SplitButtonItem : MenuItemElement
 		InputStyle inputStyle = pd.InputStyle;
 		this.ElementImage = this.ResolveImage(this.ThemeImage, this.StateIndex, this.StateName);
 
-		InputStyleAdapter im = InputComponent.InputManager;
+		InputStyleAdapter im = InputComponent.Style;
 		if (this.IsTransientPopupActive)
 		{
-			this.ShowContent();
+			this.ResetOpenState();
 			this.ElementImage = InputUtil.ScaleImageToSmall(this.ElementImage);
 
 			// Menu layout, used while a transient popup is shown: the image is scaled down and the
@@ -317,18 +317,18 @@ internal class SplitButtonItem : MenuItemElement
 		// Assigns the face and arrow styles, which depend on hover and press state. RefreshStyle
 		// reapplies them when that state changes.
 		this.BuildElementHelper(mp);
-		InputStyleAdapter im = InputComponent.InputManager;
+		InputStyleAdapter im = InputComponent.Style;
 		if (this.IsPointerDriven)
 		{
 			this.Style = im.ApplyToAllStates(mp[MenuStyles.ItemSplitOuter]);
 			this.MenuDockPanel.Style = mp[CoreStyles.OuterElement];
 			this.ImageCell.Style = mp[MenuStyles.ItemImageCell];
-			this.ImageCell.Size = mp.ZoomSize(25, 24);
+			this.ImageCell.Size = mp.ScaleSize(25, 24);
 			this.LabelCell.Style = mp[MenuStyles.ItemTextCell];
 			this.LabelText.Style = im.ApplyToAllStates(mp[CoreStyles.InnerText]);
 			Style style = mp[MenuStyles.ArrowElement];
 			this.ArrowElement.Style = style;
-			this.ArrowElement.Size = mp.Zoom(style.BackImage.Size);
+			this.ArrowElement.Size = mp.ScaleSize(style.BackImage.Size);
 			this.ElementImage = InputUtil.ScaleImageToSmall(this.ElementImage);
 		}
 		else
@@ -341,7 +341,7 @@ internal class SplitButtonItem : MenuItemElement
 			this.LabelText.Style = im.GetTextStyle(mp, this, false);
 			Style style = mp[MenuStyles.DropDownArrow];
 			this.ArrowElement.Style = style;
-			this.ArrowElement.Size = mp.Zoom(style.BackImage.Size);
+			this.ArrowElement.Size = mp.ScaleSize(style.BackImage.Size);
 		}
 		this.ImageElement.ApplyOuterStyle(mp);
 	}
@@ -359,7 +359,7 @@ internal class SplitButtonItem : MenuItemElement
 	{
 		if (this.IsTransientPopupActive)
 		{
-			this.ShowContent();
+			this.ResetOpenState();
 		}
 		Style buttonStyle = null;
 		Style arrowStyle = null;
@@ -378,7 +378,7 @@ internal class SplitButtonItem : MenuItemElement
 		if (MouseHandler.IsHot || this.MouseHandler.IsPressed)
 		{
 			buttonStyle = buttonStyle.Clone();
-			buttonStyle.BackImage = mp.BothMouseClick;
+			buttonStyle.BackImage = mp.Theme.SplitButtonLightHotImage;
 		}
 		_Button.Style = buttonStyle;
 		MouseHandler.Style = arrowStyle;

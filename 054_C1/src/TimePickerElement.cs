@@ -317,11 +317,11 @@ internal class TimePickerElement : XInputElement
 				return true;
 			case "SpinUpArrow":
 				styleItem.BackImage = style.GlyphSet.GetColored( StyleGlyph.SmallArrowUp,
-					cs[_spinUpButton.IsEnabled ? _spinUpButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinUpButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.ForeColor : StyleColor.ButtonDisabledBorder], false );
+					cs[_spinUpButton.IsEnabled ? _spinUpButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinUpButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.Text : StyleColor.ButtonDisabledBorder], false );
 				return true;
 			case "SpinDownArrow":
 				styleItem.BackImage = style.GlyphSet.GetColored( StyleGlyph.SmallArrowDown,
-					cs[_spinDownButton.IsEnabled ? _spinDownButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinDownButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.ForeColor : StyleColor.ButtonDisabledBorder], false );
+					cs[_spinDownButton.IsEnabled ? _spinDownButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinDownButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.Text : StyleColor.ButtonDisabledBorder], false );
 				return true;
 		}
 		return false;

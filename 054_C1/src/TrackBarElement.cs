@@ -575,8 +575,8 @@ internal class TrackBarElement : XInputElement
 								&& !thumbBounds.Contains(horzPos + width - 1, knobCenterY))
 							{
 								StyleColor color = this.panelSlider.IsEnabled
-									? StyleColor.TrackBarTick
-									: StyleColor.TrackBarTickDisabled;
+									? StyleColor.TrackBarSlider
+									: StyleColor.TrackBarSliderDisabled;
 								gr.FillRectangle(inputStyle.ColorSet.GetBrush(
 									color),
 									horzPos, vertPos, width, height);
@@ -639,8 +639,8 @@ internal class TrackBarElement : XInputElement
 								&& !thumbBounds.Contains(knobCenterX, vertPos + width - 1))
 							{
 								StyleColor color = this.panelSlider.IsEnabled
-									? StyleColor.TrackBarTick
-									: StyleColor.TrackBarTickDisabled;
+									? StyleColor.TrackBarSlider
+									: StyleColor.TrackBarSliderDisabled;
 								gr.FillRectangle(inputStyle.ColorSet.GetBrush(
 									color),
 									horzPos, vertPos, height, width);

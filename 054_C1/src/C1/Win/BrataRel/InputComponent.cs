@@ -486,6 +486,26 @@ namespace C1.Win.BrataRel
 			get { return true; }
 		}
 
+		/// <summary>Whether the component can be resized vertically in the designer.</summary>
+		[Browsable(false)]
+		public virtual bool VerticallySizable
+		{
+			get { return true; }
+		}
+
+		/// <summary>Gives the component and its inner element their natural size again.</summary>
+		internal void ResetSize()
+		{
+			_width = -1;
+			_height = -1;
+			if (_element != null)
+			{
+				_element.ElementWidth = -1;
+				_element.ElementHeight = -1;
+			}
+			ApplyPanelLayout();
+		}
+
 		/// <summary>The space around the content of the component.</summary>
 		[C1Category("Layout")]
 		public Padding Padding

@@ -9,6 +9,8 @@ using System.Drawing;
 
 namespace C1.Win.BrataRel.Design
 {
+	using ContentAlignment = System.Drawing.ContentAlignment;
+
 	#region ImageAlignmentEditor
 	/// <summary>
 	/// Reuses the stock ContentAlignment editor by mapping the nine InputImageAlignment values to
