@@ -95,7 +95,7 @@ internal class TrackBarElement : XInputElement
 				else
 				{
 					// exchange content alignments, horizontal & vertical sizes
-					InputStyleAdapter styleAdapter = this.IsTextChanged.n_;
+					InputStyleAdapter styleAdapter = this.IsTextChanged.Style;
 					InputContentAlignment ca = styleAdapter.HorizontalAlignment;
 					InputContentAlignment va = styleAdapter.VerticalAlignment;
 					int horizontalSize = this.ElementWidth;
@@ -183,7 +183,7 @@ internal class TrackBarElement : XInputElement
 					InputUtil.ConstraintLE(value, this.maximum, "InputTrackBar.Value");
 				this.value = value;
 				this.SetDirty();
-				this.IsTextChanged.a();
+				this.IsTextChanged.OnValueChanged();
 			}
 		}
 	}
@@ -1029,7 +1029,7 @@ internal class TrackBarElement : XInputElement
 			if (this.parent.value != newValue)
 			{
 				this.parent.Value = newValue;
-				this.parent.IsTextChanged.b();
+				this.parent.IsTextChanged.OnScroll();
 			}
 		}
 
@@ -1067,7 +1067,7 @@ internal class TrackBarElement : XInputElement
 			if (this.Value != step)
 			{
 				this.Value = step;
-				this.IsTextChanged.b();
+				this.IsTextChanged.OnScroll();
 			}
 			result = true;
 		}
@@ -1091,7 +1091,7 @@ internal class TrackBarElement : XInputElement
 			if (step >= this.minimum && this.Value != step)
 			{
 				this.Value = step;
-				this.IsTextChanged.b();
+				this.IsTextChanged.OnScroll();
 			}
 			result = true;
 		}
@@ -1112,7 +1112,7 @@ internal class TrackBarElement : XInputElement
 			if (this.Value != step)
 			{
 				this.Value = step;
-				this.IsTextChanged.b();
+				this.IsTextChanged.OnScroll();
 			}
 			result = true;
 		}
@@ -1137,7 +1137,7 @@ internal class TrackBarElement : XInputElement
 			if (this.Value != step)
 			{
 				this.Value = step;
-				this.IsTextChanged.b();
+				this.IsTextChanged.OnScroll();
 			}
 			result = true;
 		}
@@ -1149,7 +1149,7 @@ internal class TrackBarElement : XInputElement
 		if (!ReadOnly && this.Value != this.minimum)
 		{
 			this.Value = this.minimum;
-			this.IsTextChanged.b();
+			this.IsTextChanged.OnScroll();
 		}
 	}
 
@@ -1158,7 +1158,7 @@ internal class TrackBarElement : XInputElement
 		if (!ReadOnly && this.Value != this.maximum)
 		{
 			this.Value = this.maximum;
-			this.IsTextChanged.b();
+			this.IsTextChanged.OnScroll();
 		}
 	}
 

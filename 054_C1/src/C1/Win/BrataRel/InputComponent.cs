@@ -934,6 +934,7 @@ namespace C1.Win.BrataRel
 				case "image": return new InputImage();
 				case "progressBar": return new InputProgressBar();
 				case "option": return new InputOption();
+				case "trackBar": return new InputTrackBar();
 			}
 			if (panel != null)
 			{
