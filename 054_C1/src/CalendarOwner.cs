@@ -701,7 +701,7 @@ internal class CalendarOwner : DropDownElement2
 					if (bindingsMatch &&
 						 !inputTimePicker.ValueIsNull)
 					{
-						return inputTimePicker.TimeElement.TimeSpanValue;
+						return inputTimePicker.TimeElement.CurrentTimeOfDay;
 					}
 				}
 			}

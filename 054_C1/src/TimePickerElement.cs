@@ -1053,7 +1053,7 @@ internal class TimePickerElement : XInputElement
 
 	private void OnTextFieldTextChanged( object sender, EventArgs e )
 	{
-		InputComponent.OnTimeTextChanged();
+		InputComponent.RaiseTextChanged();
 		// Unknown means the text changed from outside ModifyText, for example by pasting.
 		// ValueUpdated means a value change to report, and TextUpdated means a redraw only.
 		if ( _textUpdateMode == DateTimeTextChangeMode.Unknown )

@@ -935,6 +935,7 @@ namespace C1.Win.BrataRel
 				case "progressBar": return new InputProgressBar();
 				case "option": return new InputOption();
 				case "trackBar": return new InputTrackBar();
+				case "timePicker": return new InputTimePicker();
 			}
 			if (panel != null)
 			{
