@@ -790,7 +790,7 @@ internal class RadioButtonElement : XInputElement
 		{
 			BrataRel cip = _x.InputComponent.InputPanel;
 			if (cip != null)
-				return cip.PointerState.VisualImages.GetRadioButtonImage(state);
+				return cip.PointerState.Theme.GetRadioButtonImage(state);
 			return null;
 		}
 

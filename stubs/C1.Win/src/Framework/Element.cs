@@ -98,6 +98,9 @@ namespace C1.Framework
         public bool HasChildren => _children != null && _children.Count > 0;
 
         /// <summary>The control that hosts the tree (set on the root by the XView).</summary>
+        /// <summary>The view that hosts the tree, or null when the host is no view.</summary>
+        public XView HostView => HostControl as XView;
+
         public Control HostControl
         {
             get

@@ -486,6 +486,9 @@ namespace C1.Win.BrataRel
 			get { return true; }
 		}
 
+		/// <summary>Set while a radio button's checked state is set without unchecking the rest of its group.</summary>
+		internal bool _flag_SkipHandlingChecked;
+
 		/// <summary>Whether the component can be resized vertically in the designer.</summary>
 		[Browsable(false)]
 		public virtual bool VerticallySizable
@@ -936,6 +939,7 @@ namespace C1.Win.BrataRel
 				case "option": return new InputOption();
 				case "trackBar": return new InputTrackBar();
 				case "timePicker": return new InputTimePicker();
+				case "radioButton": return new InputRadioButton();
 			}
 			if (panel != null)
 			{
