@@ -940,6 +940,7 @@ namespace C1.Win.BrataRel
 				case "trackBar": return new InputTrackBar();
 				case "timePicker": return new InputTimePicker();
 				case "radioButton": return new InputRadioButton();
+				case "splitButton": return new InputSplitButton();
 			}
 			if (panel != null)
 			{
