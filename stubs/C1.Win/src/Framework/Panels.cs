@@ -214,25 +214,121 @@ namespace C1.Framework
         }
     }
 
-    /// <summary>Places its children in cells of rows and columns (a child's cell is set by SetCell).</summary>
+    /// <summary>A column of a <see cref="GridPanel"/>: a fixed width, or the width of its widest cell.</summary>
+    public class GridColumn
+    {
+        private int _width = -1;
+
+        /// <summary>The width; setting one turns <see cref="AutoWidth"/> off, -1 turns it on.</summary>
+        public int Width { get => _width; set { _width = value; AutoWidth = value < 0; } }
+
+        /// <summary>Whether the column is as wide as its widest single-column cell.</summary>
+        public bool AutoWidth { get; set; } = true;
+
+        /// <summary>Where the column starts, relative to the panel (set by the layout).</summary>
+        public int Left { get; internal set; }
+    }
+
+    /// <summary>A row of a <see cref="GridPanel"/>: an element holding the row's cell elements; a fixed height or
+    /// the height of its tallest cell.</summary>
+    public class GridRow : Element
+    {
+    }
+
+    /// <summary>One cell of a <see cref="GridPanel"/>: the element it shows and how many rows and columns it covers.</summary>
+    public class GridCell
+    {
+        private readonly GridRow _row;
+        private Element _element;
+
+        internal GridCell(GridRow row) { _row = row; }
+
+        public Element Element
+        {
+            get => _element;
+            set
+            {
+                if (_element == value) return;
+                if (_element != null) _row.Children.Remove(_element);
+                _element = value;
+                if (value != null) _row.Children.Add(value);
+                _row.SetDirty();
+            }
+        }
+
+        public int RowSpan { get; set; } = 1;
+        public int ColSpan { get; set; } = 1;
+    }
+
+    public class GridColumnCollection : List<GridColumn> { }
+
+    public class GridRowCollection : List<GridRow> { }
+
+    /// <summary>Places elements in cells of rows and columns; a cell may span several of each.</summary>
     public class GridPanel : BasePanel
     {
-        private readonly Dictionary<Element, Point> _cells = new Dictionary<Element, Point>();
+        private readonly Dictionary<GridRow, Dictionary<int, GridCell>> _cells = new Dictionary<GridRow, Dictionary<int, GridCell>>();
 
         public GridPanel() { }
 
-        public int Columns { get; set; } = 1;
-
-        public void SetCell(Element e, int row, int column) { _cells[e] = new Point(column, row); SetDirty(); }
-
-        private Point CellOf(Element e, int index)
+        /// <summary>A grid of the given number of rows and columns.</summary>
+        public GridPanel(int rows, int columns)
         {
-            Point p;
-            return _cells.TryGetValue(e, out p) ? p : new Point(index % Math.Max(1, Columns), index / Math.Max(1, Columns));
+            for (int c = 0; c < columns; c++) Columns.Add(new GridColumn());
+            for (int r = 0; r < rows; r++) Rows.Add(new GridRow());
+        }
+
+        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+
+        /// <summary>The rows; a row is a child element of the panel once the panel is laid out.</summary>
+        public GridRowCollection Rows { get; } = new GridRowCollection();
+
+        /// <summary>Whether all automatic columns get the width of the widest of them.</summary>
+        public bool UniformColumnWidths { get; set; }
+
+        /// <summary>The cell at a row and column (made on first use).</summary>
+        public GridCell this[int row, int column]
+        {
+            get
+            {
+                GridRow r = Rows[row];
+                if (column < 0 || column >= Columns.Count) throw new ArgumentOutOfRangeException(nameof(column));
+                Dictionary<int, GridCell> cells;
+                if (!_cells.TryGetValue(r, out cells)) _cells[r] = cells = new Dictionary<int, GridCell>();
+                GridCell cell;
+                if (!cells.TryGetValue(column, out cell)) cells[column] = cell = new GridCell(r);
+                return cell;
+            }
+        }
+
+        private IEnumerable<KeyValuePair<Point, GridCell>> Cells()
+        {
+            for (int r = 0; r < Rows.Count; r++)
+            {
+                Dictionary<int, GridCell> cells;
+                if (!_cells.TryGetValue(Rows[r], out cells)) continue;
+                foreach (KeyValuePair<int, GridCell> kv in cells)
+                    if (kv.Key < Columns.Count && kv.Value.Element != null)
+                        yield return new KeyValuePair<Point, GridCell>(new Point(kv.Key, r), kv.Value);
+            }
+        }
+
+        /// <summary>The rows become the panel's children, in order.</summary>
+        private void SyncRows()
+        {
+            if (Children.Count == Rows.Count)
+            {
+                bool same = true;
+                for (int i = 0; i < Rows.Count && same; i++) same = Children[i] == Rows[i];
+                if (same) return;
+            }
+            Children.Clear();
+            foreach (GridRow r in Rows) Children.Add(r);
         }
 
         protected override void LayoutChildren(Graphics g)
         {
+            SyncRows();
             int[] widths, heights;
             Measure(g, out widths, out heights);
             int spW = Style.ChildSpacing.Width, spH = Style.ChildSpacing.Height, w = 0, h = 0;
@@ -244,33 +340,47 @@ namespace C1.Framework
 
         private void Measure(Graphics g, out int[] widths, out int[] heights)
         {
-            int cols = 0, rows = 0, i = 0;
-            foreach (Element c in Children) { Point p = CellOf(c, i++); cols = Math.Max(cols, p.X + 1); rows = Math.Max(rows, p.Y + 1); }
-            widths = new int[cols]; heights = new int[rows];
-            i = 0;
-            foreach (Element c in Children)
+            widths = new int[Columns.Count];
+            heights = new int[Rows.Count];
+            foreach (KeyValuePair<Point, GridCell> kv in Cells())
             {
-                Point p = CellOf(c, i++);
-                if (!c.Visible) continue;
-                if (g != null) c.Layout(g);
-                widths[p.X] = Math.Max(widths[p.X], c.Width);
-                heights[p.Y] = Math.Max(heights[p.Y], c.Height);
+                Element e = kv.Value.Element;
+                if (!e.Visible) continue;
+                if (g != null) e.Layout(g);
+                if (kv.Value.ColSpan <= 1) widths[kv.Key.X] = Math.Max(widths[kv.Key.X], e.Width);
+                if (kv.Value.RowSpan <= 1) heights[kv.Key.Y] = Math.Max(heights[kv.Key.Y], e.Height);
             }
+            int uniform = 0;
+            for (int c = 0; c < widths.Length; c++)
+                if (Columns[c].AutoWidth) uniform = Math.Max(uniform, widths[c]);
+            for (int c = 0; c < widths.Length; c++)
+                widths[c] = !Columns[c].AutoWidth ? Math.Max(0, Columns[c].Width) : UniformColumnWidths ? uniform : widths[c];
+            for (int r = 0; r < heights.Length; r++)
+                if (!Rows[r].AutoHeight) heights[r] = Rows[r].Height;
         }
 
         protected internal override void AlignChildren(Graphics g)
         {
+            SyncRows();
             int[] widths, heights;
             Measure(null, out widths, out heights);
             Rectangle content = ContentBounds;
-            int spW = Style.ChildSpacing.Width, spH = Style.ChildSpacing.Height, i = 0;
-            foreach (Element c in Children)
+            int spW = Style.ChildSpacing.Width, spH = Style.ChildSpacing.Height;
+            int[] lefts = new int[widths.Length + 1], tops = new int[heights.Length + 1];
+            for (int c = 0; c < widths.Length; c++) { Columns[c].Left = content.X + lefts[c]; lefts[c + 1] = lefts[c] + widths[c] + spW; }
+            for (int r = 0; r < heights.Length; r++) tops[r + 1] = tops[r] + heights[r] + spH;
+            int total = Math.Max(0, lefts[widths.Length] - spW);
+            for (int r = 0; r < Rows.Count; r++)
             {
-                Point p = CellOf(c, i++);
-                int x = content.X, y = content.Y;
-                for (int k = 0; k < p.X; k++) x += widths[k] + spW;
-                for (int k = 0; k < p.Y; k++) y += heights[k] + spH;
-                ArrangeChild(c, new Rectangle(x, y, widths[p.X], heights[p.Y]), Style.HorizontalAlignment, Style.VerticalAlignment);
+                GridRow row = Rows[r];
+                row.SetBounds(content.X, content.Y + tops[r], total, heights[r]);
+            }
+            foreach (KeyValuePair<Point, GridCell> kv in Cells())
+            {
+                Point p = kv.Key;
+                int c2 = Math.Min(widths.Length, p.X + Math.Max(1, kv.Value.ColSpan)), r2 = Math.Min(heights.Length, p.Y + Math.Max(1, kv.Value.RowSpan));
+                Rectangle slot = new Rectangle(lefts[p.X], 0, lefts[c2] - lefts[p.X] - spW, tops[r2] - tops[p.Y] - spH);
+                ArrangeChild(kv.Value.Element, slot, Style.HorizontalAlignment, Style.VerticalAlignment);
             }
         }
     }
