@@ -933,6 +933,7 @@ namespace C1.Win.BrataRel
 				case "htmlLabel": return new InputHtmlLabel();
 				case "dataNavigator": return new InputDataNavigator();
 				case "flowPanel": return new InputFlowPanel();
+				case "gridPanel": return new InputGridPanel();
 				case "separator": return new InputSeparator();
 				case "image": return new InputImage();
 				case "progressBar": return new InputProgressBar();

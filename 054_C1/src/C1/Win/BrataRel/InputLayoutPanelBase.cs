@@ -113,6 +113,21 @@ namespace C1.Win.BrataRel
 			return GetEditorCaption();
 		}
 
+		/// <summary>Reads the items from the element's child elements (the ones Save writes after the attributes).</summary>
+		internal void LoadItems(XmlNode node)
+		{
+			_items.Clear(true);
+			foreach (XmlNode child in node.ChildNodes)
+			{
+				if (child.NodeType == XmlNodeType.Element)
+				{
+					InputComponent component = InputComponent.Create(child, this.InputPanel);
+					_items.Add(component);
+					component.Load(child);
+				}
+			}
+		}
+
 		/// <summary>Releases the items with the panel.</summary>
 		internal override void ReleaseResources()
 		{
@@ -163,6 +178,12 @@ namespace C1.Win.BrataRel
 		internal override ElementList GetElements()
 		{
 			return ((FlowPanelElement)this.XInputElement).GetChildElements2();
+		}
+
+		internal override void Load(XmlNode node)
+		{
+			LoadAttributes(node, SerialParts.None);
+			LoadItems(node);
 		}
 
 		internal override void Save(XmlWriter writer)
