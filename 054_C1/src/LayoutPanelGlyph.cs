@@ -88,7 +88,7 @@ internal class LayoutPanelGlyph : Glyph
                 var image = BrataRelDesigner.GetItemImage(NewItemType.InputFlowPanel);
                 if (panel is InputGridPanel)
                 {
-                    image = BrataRelDesigner.GetItemImage(NewItemType.InputFlowPanel);
+                    image = BrataRelDesigner.GetItemImage(NewItemType.InputGridPanel);
                 }
                 pe.Graphics.DrawImage(image, new Rectangle(_bounds.X + borderWidth, 
                     _bounds.Y + borderWidth, 
