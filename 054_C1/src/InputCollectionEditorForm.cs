@@ -323,7 +323,7 @@ internal partial class InputCollectionEditorForm : Form
                 // nothing.
                 ControlHostDialog f = new ControlHostDialog(_mainEditor.DesignerHost);
                 if (f.ShowDialog() == DialogResult.OK)
-                    newItem = f.NewItem;
+                    newItem = f.ControlHost;
                 f.Dispose();
             }
 

@@ -384,6 +384,20 @@ namespace C1.Framework
             SetDirty(false);
         }
 
+        /// <summary>Lays the element out with a measuring surface of its own (the host control's, else a bitmap's).</summary>
+        public void Layout()
+        {
+            Control host = HostControl;
+            if (host != null && host.IsHandleCreated)
+            {
+                using (Graphics g = host.CreateGraphics()) Layout(g);
+                return;
+            }
+            using (Bitmap b = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(b))
+                Layout(g);
+        }
+
         /// <summary>Lays out each child and sizes this element around them (content sizing: the largest child).</summary>
         protected virtual void LayoutChildren(Graphics g)
         {

@@ -16,7 +16,7 @@ namespace C1.Win.BrataRel
 	/// Represents a Button object.
 	/// </summary>
 	[DefaultEvent("Click")]
-	public class InputButton : InputComponent, IInputMenuElement
+	public class InputButton : InputComponent, IInputMenuElement, AcceleratableComponent
 	{
 		private DialogResult _dialogResult;
 

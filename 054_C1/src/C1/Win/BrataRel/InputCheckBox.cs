@@ -16,7 +16,7 @@ namespace C1.Win.BrataRel
 	/// Represents an InputCheckBox object.
 	/// </summary>
 	[DefaultEvent("CheckedChanged")]
-	public class InputCheckBox : InputComponent, IInputMenuElement
+	public class InputCheckBox : InputComponent, IInputMenuElement, AcceleratableComponent
 	{
 		#region Ctor
 

@@ -87,4 +87,12 @@ namespace C1.Win.BrataRel
 	public interface IInputMenuElement
 	{
 	}
+
+	/// <summary>
+	/// Marks the components whose text carries an accelerator (a mnemonic character that clicks or
+	/// focuses them); the designer's accelerator check lists these.
+	/// </summary>
+	internal interface AcceleratableComponent
+	{
+	}
 }

@@ -19,7 +19,7 @@ namespace C1.Win.BrataRel
 	/// on a <see cref="BrataRel"/>.
 	/// </summary>
 	[DefaultEvent("CollapsedChanged")]
-	public class InputGroupHeader : InputComponent, IInputMenuElement
+	public class InputGroupHeader : InputComponent, IInputMenuElement, AcceleratableComponent
 	{
 		//****************************************************************
 		#region Construction

@@ -11,7 +11,7 @@ namespace C1.Win.BrataRel
 	/// Label that displays information in HTML format.
 	/// </summary>
 	[DefaultEvent("LinkClicked")]
-	public class InputHtmlLabel : InputComponent, IInputMenuElement
+	public class InputHtmlLabel : InputComponent, IInputMenuElement, AcceleratableComponent
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="InputHtmlLabel"/> class.

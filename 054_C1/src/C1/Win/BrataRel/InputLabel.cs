@@ -11,7 +11,7 @@ namespace C1.Win.BrataRel
 	/// <summary>
 	/// Represents a label that shows text on the input panel.
 	/// </summary>
-	public class InputLabel : InputComponent, IInputMenuElement
+	public class InputLabel : InputComponent, IInputMenuElement, AcceleratableComponent
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="InputLabel"/> class.

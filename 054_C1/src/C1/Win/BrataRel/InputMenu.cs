@@ -18,7 +18,7 @@ namespace C1.Win.BrataRel {
 	/// Represents a <see cref="BrataRel"/> menu.
 	/// </summary>
 	[DefaultEvent("DropDown")]
-	public class InputMenu : InputDropDown, IInputMenuElement {
+	public class InputMenu : InputDropDown, IInputMenuElement, AcceleratableComponent {
 		private InputComponentCollection _components;
 
 		internal override void CreateElement() {

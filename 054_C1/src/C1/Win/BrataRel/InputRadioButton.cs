@@ -14,7 +14,7 @@ namespace C1.Win.BrataRel
 	/// checking one unchecks the others.
 	/// </summary>
 	[DefaultEvent("CheckedChanged")]
-	public class InputRadioButton : InputComponent
+	public class InputRadioButton : InputComponent, AcceleratableComponent
 	{
 		private List<InputRadioButton> _children = new List<InputRadioButton>();
 		private int _selectedIndex = -1;

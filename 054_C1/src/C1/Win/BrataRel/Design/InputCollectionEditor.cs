@@ -128,18 +128,18 @@ namespace C1.Win.BrataRel.Design
 					_context = context;
 					_designerHost = null;
 					form = new InputCollectionEditorForm(this);			
-					form.Value = value;
+					form.Components = value;
 					// Only OK replaces the value; any other result keeps the value passed in.
 					if (editorSvc.ShowDialog(form) == DialogResult.OK)
 					{
-						value = form.Value;
+						value = form.Components;
 					}
 				}
 				finally
 				{
 					if (form != null)
 					{
-						form.Value = null;
+						form.Components = null;
 						form.Dispose();
 					}
 					_context = savedContext;
@@ -190,10 +190,10 @@ namespace C1.Win.BrataRel.Design
 					_context = context;
 					_designerHost = host;
 					form = new InputCollectionEditorForm(this);			
-					form.Value = value;
+					form.Components = value;
 					if (editorSvc.ShowDialog(form) == DialogResult.OK)
 					{
-						value = form.Value;
+						value = form.Components;
 						dt.Commit();
 						// Cleared after Commit so the outer finally does not cancel a committed
 						// transaction.
@@ -206,7 +206,7 @@ namespace C1.Win.BrataRel.Design
 					{
 						// Value is cleared before disposing so the form keeps no reference to the
 						// edited collection.
-						form.Value = null;
+						form.Components = null;
 						form.Dispose();
 					}
 					_context = savedContext;
