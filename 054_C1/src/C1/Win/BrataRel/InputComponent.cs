@@ -924,6 +924,7 @@ namespace C1.Win.BrataRel
 			{
 				case "label": return new InputLabel();
 				case "textBox": return new InputTextBox();
+				case "numericBox": return new InputNumericBox();
 				case "maskedTextBox": return new InputMaskedTextBox();
 				case "checkBox": return new InputCheckBox();
 				case "button": return new InputButton();
