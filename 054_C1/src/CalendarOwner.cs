@@ -363,7 +363,7 @@ internal class CalendarOwner : DropDownElement2
 		if (!IsClickPending)
 		{
 			IsClickPending = true;
-			MouseHandler.SetFlags(Element.ElementFlags.IsStyleAssigned, true);
+			MouseHandler.SetFlags(Element.ElementFlags.DynamicStyle, false);
 		}
 
 		ApplyComponentSize();

@@ -69,7 +69,7 @@ internal class CalendarPanel : GridPanel
         }
 
         BuildGrid(true);
-        _cal.Popup.UpdateLayout();
+        _cal.Popup.ContentView.PerformElementLayout();
     }
 
     internal void BuildGrid(bool panedate)
@@ -91,7 +91,7 @@ internal class CalendarPanel : GridPanel
         _monthBar.Caption.UpdateText();
 
         var selectedDate = _paneDate;
-        var info = _cal.FormatInfo;
+        var info = _cal.DateFormat;
 
         // draw day-of-week headers
         var dt = new DateTime(selectedDate.Year, selectedDate.Month, 1);
@@ -254,7 +254,7 @@ internal class CalendarPanel : GridPanel
     {
         // The style is cloned so that setting the panel font does not change the shared style.
         Style = input[CalendarStyles.PaneGrid].Clone();
-        var c1input = input._BrataRel;
+        var c1input = input.Panel;
         if (c1input != null) { Style.Font = c1input.Font; }
 
         _monthBar.Style = input[CalendarStyles.Header];
@@ -392,7 +392,7 @@ internal class CalendarPanel : GridPanel
             // false keeps the pane on the stepped month rather than resetting it to the selected
             // date, so browsing does not change the selection.
             BuildGrid(false);
-            _cal.Popup.UpdateLayout();
+            _cal.Popup.ContentView.PerformElementLayout();
         }
     }
 
@@ -461,10 +461,10 @@ internal class CalendarPanel : GridPanel
             _nextYearButton = new YearButton(cal, +1);
             _barText = new CaptionElement(cal);
 
-            _prevMonthButton.ToolTipText = DesignStrings.Misc.PreviousMonth;
-            _nextMonthButton.ToolTipText = DesignStrings.Misc.NextMonth;
-            _prevYearButton.ToolTipText = DesignStrings.Misc.PreviousYear;
-            _nextYearButton.ToolTipText = DesignStrings.Misc.NextYear;
+            _prevMonthButton.ToolTip = DesignStrings.Misc.PreviousMonth;
+            _nextMonthButton.ToolTip = DesignStrings.Misc.NextMonth;
+            _prevYearButton.ToolTip = DesignStrings.Misc.PreviousYear;
+            _nextYearButton.ToolTip = DesignStrings.Misc.NextYear;
 
             Children.Add(_prevYearButton);
             Children.Add(_prevMonthButton);
@@ -488,7 +488,7 @@ internal class CalendarPanel : GridPanel
             _maxMString = "";
             Style style = RenderStyle;
             Size maxsize = Size.Empty;
-            var info = _grid._cal.FormatInfo;
+            var info = _grid._cal.DateFormat;
             for (int m = 1; m <= 12; m++)
             {
                 var s = new DateTime(_grid._paneDate.Year, m, 10).ToString("Y", info);
@@ -560,7 +560,7 @@ internal class CalendarPanel : GridPanel
             foreach (Element ele in this.Children)
             {
                 // Every child is flagged for first layout before positions are recomputed.
-                ele.SetFlags(ElementFlags.FirstLayout, true);
+                ele.SetDirty();
             }
 
             bool hasnext = true;
@@ -755,7 +755,7 @@ internal class CalendarPanel : GridPanel
         internal void ApplyCoreStyle(StyleHost.StyleSet input)
         {
             Style = input[CoreStyles.ImageCell];
-            Size = input.GetImageSetSubSize(16, 13);
+            Size = input.ScaleSize(16, 13);
             if (_delta < 0)
             {
                 _glyph.Style = input[CalendarStyles.PrevMonth];
@@ -766,7 +766,7 @@ internal class CalendarPanel : GridPanel
             }
             // The glyph takes its size from the style's back image scaled for the image set. This
             // requires the style to have a BackImage.
-            _glyph.Size = input.ScaleImageSize(_glyph.Style.BackImage.Size);
+            _glyph.Size = input.ScaleSize(_glyph.Style.BackImage.Size);
         }
 
         protected override void OnClick()
@@ -854,7 +854,7 @@ internal class CalendarPanel : GridPanel
         internal void ApplyCoreStyle(StyleHost.StyleSet input)
         {
             Style = input[CoreStyles.ImageCell];
-            Size = input.GetImageSetSubSize(19, 13);
+            Size = input.ScaleSize(19, 13);
             if (_delta < 0)
             {
                 _glyph.Style = input[CalendarStyles.PrevYear];
@@ -863,7 +863,7 @@ internal class CalendarPanel : GridPanel
             {
                 _glyph.Style = input[CalendarStyles.NextYear];
             }
-            _glyph.Size = input.ScaleImageSize(_glyph.Style.BackImage.Size);
+            _glyph.Size = input.ScaleSize(_glyph.Style.BackImage.Size);
         }
 
         protected override void OnClick()
@@ -893,7 +893,7 @@ internal class CalendarPanel : GridPanel
         internal void UpdateText()
         {
             // The caption always shows the pane month, not the selected date.
-            Text = _grid._paneDate.ToString("Y", _grid._cal.FormatInfo);
+            Text = _grid._paneDate.ToString("Y", _grid._cal.DateFormat);
         }
     }
 
@@ -990,10 +990,10 @@ internal class CalendarPanel : GridPanel
         {
             Style = input[CalendarStyles.TodayDemo];
             _demoBox.Style = input[CalendarStyles.DayToday];
-            _demoBox.Size = input.GetImageSetSubSize(24, 15);
-            // The native scheme uses the inner text style, and other schemes use the outer text
+            _demoBox.Size = input.ScaleSize(24, 15);
+            // The native looks (System, Windows7) use the inner text style, the others the outer text
             // style.
-            if (input.Scheme == ColorScheme.Native)
+            if (!input.Theme.HasNewLook)
             {
                 _textDemo.Style = input[CoreStyles.InnerText];
             }

@@ -9,6 +9,30 @@ namespace C1.Framework
     /// <summary>A container element: sizes itself around its children and places them.</summary>
     public class BasePanel : Element
     {
+        /// <summary>Moves the children start..start+count-1 together, as one block, to the given vertical alignment in bounds.</summary>
+        protected void AlignVertically(Rectangle bounds, Alignment alignment, int start, int count)
+        {
+            int top = int.MaxValue, bottom = int.MinValue;
+            for (int i = start; i < start + count && i < Children.Count; i++)
+                if (Children[i].Visible) { top = Math.Min(top, Children[i].Top); bottom = Math.Max(bottom, Children[i].Top + Children[i].Height); }
+            if (top > bottom) return;
+            int dy = LayoutUtil.Align(bounds, new Size(0, bottom - top), Alignment.Near, alignment).Y - top;
+            for (int i = start; i < start + count && i < Children.Count; i++)
+                Children[i].Top += dy;
+        }
+
+        /// <summary>Moves the children start..start+count-1 together, as one block, to the given horizontal alignment in bounds.</summary>
+        protected void AlignHorizontally(Rectangle bounds, Alignment alignment, int start, int count)
+        {
+            int left = int.MaxValue, right = int.MinValue;
+            for (int i = start; i < start + count && i < Children.Count; i++)
+                if (Children[i].Visible) { left = Math.Min(left, Children[i].Left); right = Math.Max(right, Children[i].Left + Children[i].Width); }
+            if (left > right) return;
+            int dx = LayoutUtil.Align(bounds, new Size(right - left, 0), alignment, Alignment.Near).X - left;
+            for (int i = start; i < start + count && i < Children.Count; i++)
+                Children[i].Left += dx;
+        }
+
         public BasePanel() { }
         public BasePanel(Style style) : base(style) { }
     }
