@@ -182,7 +182,7 @@ internal class CalendarOwner : DropDownElement2
 			if (value != _formatSpec)
 			{
 				_formatSpec = value;
-				if (!InputComponent.ParsingFormat)
+				if (!InputComponent.SuppressNotifications)
 					UpdateEditingSettings();
 				InputDatePicker.NotifyFormatChanged();
 			}
@@ -532,7 +532,7 @@ internal class CalendarOwner : DropDownElement2
 	internal override void OnPopupOpening()
 	{
 		ExitParseMode(true);
-		ContentPanel.Content.SyncSelection(true);
+		ContentPanel.Content.BuildGrid(true);
 		base.OnPopupOpening();
 	}
 
@@ -636,7 +636,7 @@ internal class CalendarOwner : DropDownElement2
 		get { return (DropDownPanelPlacement)Popup; }
 	}
 
-	InputDatePicker InputDatePicker
+	internal InputDatePicker InputDatePicker
 	{
 		get { return (InputDatePicker)InputComponent; }
 	}
@@ -955,7 +955,7 @@ internal class CalendarOwner : DropDownElement2
 	{
 		if (IsDropDownOpen)
 		{
-			ContentPanel.Content.SyncSelection(true);
+			ContentPanel.Content.BuildGrid(true);
 			Popup.SyncWithInputPanel();
 		}
 	}
@@ -1136,7 +1136,7 @@ internal class CalendarOwner : DropDownElement2
 			case Keys.Alt | Keys.Down:
 				if (ReadOnly)
 					break;
-				MouseHandler.DoOpenPopup();
+				MouseHandler.Activate();
 				e.Handled = true;
 				break;
 
@@ -2435,12 +2435,20 @@ internal class CalendarOwner : DropDownElement2
 		InputComponent.RaiseBoundValueChanged(EventArgs.Empty);
 	}
 
+	/// <summary>Closes the drop-down and drops the date picked in it (Escape in the calendar).</summary>
+	internal void InvokeExitEvent()
+	{
+		IsDropDownOpen = false;
+		ExitParseMode(false);
+		CancelPickerValue();
+	}
+
 	/// <summary>Restores the last assigned value.</summary>
 	private void CancelPickerValue()
 	{
 		// UpdateText() rebuilds the state from _datePart, which also clears isDirty.
 		UpdateText();
-		InputComponent.UpdateText();
+		InputComponent.RaiseTextChanged();
 		_text.ApplyInitialSelection();
 	}
 

@@ -62,9 +62,9 @@ internal class CalendarPanel : GridPanel
         // The selected date is set when it differs from today or when time is disregarded.
         // Otherwise the selection is already today, and only the shown month is moved back to it
         // before the layout is redone.
-        if (_cal.DisregardTime || _cal.SelectedDate != today)
+        if (_cal.IsNull || _cal.DateValue != today)
         {
-            _cal.SelectedDate = today;
+            _cal.DateValue = today;
             return;
         }
 
@@ -77,7 +77,7 @@ internal class CalendarPanel : GridPanel
         // update data
         if (panedate)
         {
-            _paneDate = _cal.SelectedDate;
+            _paneDate = _cal.DateValue;
 
             // The year is kept within 2..9998 because the grid starts up to 6 days before the 1st
             // and ends up to 41 days after it, and the step buttons add a month or a year. This
@@ -198,7 +198,7 @@ internal class CalendarPanel : GridPanel
             Columns[c].AutoWidth = true;
         }
 
-        DateTime curday = _cal.SelectedDate;
+        DateTime curday = _cal.DateValue;
         DateTime today = DateTime.Now.Date;
 
         for (int r = 2; r < 2 + 6; r++)
@@ -215,7 +215,7 @@ internal class CalendarPanel : GridPanel
                 {
                     day.Style = set[XCalendarStyles.DayTrail];
                 }
-                else if (weekday == today && _cal.ShowTodayCircle)
+                else if (weekday == today && _cal.InputDatePicker.ShowTodayCircle)
                 {
                     day.Style = set[XCalendarStyles.DayToday];
                 }
@@ -238,7 +238,7 @@ internal class CalendarPanel : GridPanel
         }
 
         // The today strip is shown only together with the today mark on the grid.
-        if (_cal.ShowTodayCircle)
+        if (_cal.InputDatePicker.ShowTodayCircle)
         {
             _bottomPane.Visible = true;
             _bottomPane.Style = set[XCalendarStyles.BottomCell];
@@ -266,7 +266,7 @@ internal class CalendarPanel : GridPanel
             Columns[c].AutoWidth = true;
         }
 
-        DateTime curday = _cal.SelectedDate;
+        DateTime curday = _cal.DateValue;
         DateTime today = DateTime.Now.Date;
 
         for (int r = 2; r < 2 + 6; r++)
@@ -281,7 +281,7 @@ internal class CalendarPanel : GridPanel
                 {
                     day.Style = input[CalendarStyles.DayTrail];
                 }
-                else if (weekday == today && _cal.ShowTodayCircle)
+                else if (weekday == today && _cal.InputDatePicker.ShowTodayCircle)
                 {
                     day.Style = input[CalendarStyles.DayToday];
                 }
@@ -301,7 +301,7 @@ internal class CalendarPanel : GridPanel
             }
         }
 
-        if (_cal.ShowTodayCircle)
+        if (_cal.InputDatePicker.ShowTodayCircle)
         {
             _bottomPane.Visible = true;
             _bottomPane.Style = input[CalendarStyles.BottomCell];
@@ -348,7 +348,7 @@ internal class CalendarPanel : GridPanel
                 AddYearsToSelectedDate(1);
                 break;
             case Keys.Enter:
-                _cal.InvokeEnterEvent();
+                _cal.ClosePopup();
                 break;
             case Keys.Escape:
                 _cal.InvokeExitEvent();
@@ -398,28 +398,28 @@ internal class CalendarPanel : GridPanel
 
     private void AddDays(int days)
     {
-        var date = _cal.SelectedDate;
+        var date = _cal.DateValue;
         if (CanAdd(date, days))
         {
-            _cal.SelectedDate = date.AddDays(days);
+            _cal.DateValue = date.AddDays(days);
         }
     }
 
     private void AddMonths(int months)
     {
-        var date = _cal.SelectedDate;
+        var date = _cal.DateValue;
         if (CanAdd(date, months))
         {
-            _cal.SelectedDate = date.AddMonths(months);
+            _cal.DateValue = date.AddMonths(months);
         }
     }
 
     private void AddYearsToSelectedDate(int years)
     {
-        var date = _cal.SelectedDate;
+        var date = _cal.DateValue;
         if (CanAdd(date, years))
         {
-            _cal.SelectedDate = date.AddYears(years);
+            _cal.DateValue = date.AddYears(years);
         }
     }
 
@@ -934,8 +934,8 @@ internal class CalendarPanel : GridPanel
             if ((date.Year > 2 && date.Year < 9998) || date.Month == _grid._paneDate.Month)
             {
                 var cal = _grid.Calendar;
-                cal.SelectedDate = date;
-                cal.InvokeEnterEvent();
+                cal.DateValue = date;
+                cal.ClosePopup();
             }
         }
     }
@@ -977,7 +977,7 @@ internal class CalendarPanel : GridPanel
             _demoBox.Size = set.MakeSize(24, 15);
             _textDemo.Style = set[XCalendarStyles.TodayDemoText];
 
-            var format = _grid._cal.TodayFormat;
+            var format = _grid._cal.InputDatePicker.TodayFormat;
             var now = DateTime.Now.Date;
             // An empty TodayFormat falls back to the culture's short date pattern.
             format = format.Length == 0 
@@ -1002,7 +1002,7 @@ internal class CalendarPanel : GridPanel
                 _textDemo.Style = input[CoreStyles.OuterText];
             }
 
-            var format = _grid._cal.TodayFormat;
+            var format = _grid._cal.InputDatePicker.TodayFormat;
             var now = DateTime.Now.Date;
             format = format.Length == 0
                 ? now.ToShortDateString()

@@ -695,7 +695,7 @@ internal class TimePickerElement : XInputElement
 						}
 						if ( isMatch )
 						{
-							return item.ValueIsNull ? DateTime.Now.Date : item.Element.Date;
+							return item.ValueIsNull ? DateTime.Now.Date : item.Value.Date;
 						}
 					}
 				}

@@ -319,6 +319,16 @@ namespace C1.Win.BrataRel
 			get { return InputPanel != null && InputPanel.ReadOnly; }
 		}
 
+		/// <summary>Writes the component's bound values back to their sources (the bindings that update on a property change).</summary>
+		internal void UpdateDataSource()
+		{
+			if (_dataBindings == null)
+				return;
+			foreach (Binding binding in _dataBindings)
+				if (binding.IsBinding && binding.DataSourceUpdateMode == DataSourceUpdateMode.OnPropertyChanged)
+					binding.WriteValue();
+		}
+
 		/// <summary>The binding context of the component: its own one, else the panel's.</summary>
 		[Browsable(false)]
 		public BindingContext BindingContext
@@ -941,6 +951,7 @@ namespace C1.Win.BrataRel
 				case "option": return new InputOption();
 				case "trackBar": return new InputTrackBar();
 				case "timePicker": return new InputTimePicker();
+				case "datePicker": return new InputDatePicker();
 				case "radioButton": return new InputRadioButton();
 				case "splitButton": return new InputSplitButton();
 			}
