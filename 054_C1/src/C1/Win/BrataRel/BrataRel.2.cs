@@ -140,14 +140,15 @@ namespace C1.Win.BrataRel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BrataRel()
 		{
-			C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this);
+			// An expired or missing licence stops the panel here.
+			C1.Util.Licensing.ProviderInfo.Nag(typeof(BrataRel), C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this), false);
 			InternalConstructor();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public BrataRel(string runtimeKey)
 		{
-			C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this, System.Reflection.Assembly.GetCallingAssembly(), runtimeKey);
+			C1.Util.Licensing.ProviderInfo.Nag(typeof(BrataRel), C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this, System.Reflection.Assembly.GetCallingAssembly(), runtimeKey), false);
 			InternalConstructor();
 		}
 
