@@ -1,0 +1,128 @@
+// Stand-in for the base pieces of C1.Util.DX (the vendor's DirectX wrappers): a disposable wrapped object, the
+// helpers that C1Bitmap calls, a call result and integer rectangle and size. No COM object is ever made here.
+using System;
+using System.Runtime.InteropServices;
+
+namespace C1.Util.DX
+{
+    /// <summary>Base of the wrapped objects; each frees what it holds on Dispose.</summary>
+    public class ComObject : IDisposable
+    {
+        public bool IsDisposed { get; private set; }
+
+        public void Dispose()
+        {
+            if (!IsDisposed)
+            {
+                Dispose(true);
+                IsDisposed = true;
+            }
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+    }
+
+    public static class DXUtil
+    {
+        public static void Dispose<T>(ref T obj) where T : class, IDisposable
+        {
+            if (obj != null)
+            {
+                obj.Dispose();
+                obj = null;
+            }
+        }
+
+        public static void CopyMemory(IntPtr dst, IntPtr src, int count)
+        {
+            if (count <= 0)
+            {
+                return;
+            }
+            byte[] buffer = new byte[count];
+            Marshal.Copy(src, buffer, 0, count);
+            Marshal.Copy(buffer, 0, dst, count);
+        }
+    }
+
+    /// <summary>Result of a call that may fail without an exception.</summary>
+    public struct Result
+    {
+        public Result(bool success)
+        {
+            Success = success;
+        }
+
+        public bool Success { get; private set; }
+    }
+
+    public struct Size2L
+    {
+        public Size2L(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+    }
+
+    /// <summary>Integer rectangle by its edges.</summary>
+    public struct RectL
+    {
+        public RectL(int left, int top, int right, int bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public RectL(int width, int height)
+            : this(0, 0, width, height)
+        {
+        }
+
+        public int Left { get; set; }
+
+        public int Top { get; set; }
+
+        public int Right { get; set; }
+
+        public int Bottom { get; set; }
+
+        public int Width
+        {
+            get { return Right - Left; }
+        }
+
+        public int Height
+        {
+            get { return Bottom - Top; }
+        }
+
+        public bool HasSpace
+        {
+            get { return Right > Left && Bottom > Top; }
+        }
+    }
+}
+
+namespace C1.Util.DX.Storage
+{
+    /// <summary>A .NET stream handed to the wrappers where they take a COM stream.</summary>
+    public class ComStream : ComObject
+    {
+        public ComStream(System.IO.Stream stream)
+        {
+            Stream = stream;
+        }
+
+        public System.IO.Stream Stream { get; private set; }
+    }
+}

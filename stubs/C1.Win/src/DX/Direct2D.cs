@@ -1,0 +1,162 @@
+// Stand-in for the Direct2D wrappers of C1.Util.DX (the vendor's renderer), which has no device on this machine.
+// A Direct2D bitmap is a GDI+ 32 bpp bitmap here; mapping it locks its bits; a device context makes such bitmaps.
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using C1.Util.DX.DXGI;
+using WIC = C1.Util.DX.WIC;
+
+namespace C1.Util.DX.Direct2D
+{
+    [Flags]
+    public enum BitmapOptions
+    {
+        None = 0,
+        Target = 1,
+        CannotDraw = 2,
+        CpuRead = 4,
+        GdiCompatible = 8,
+    }
+
+    [Flags]
+    public enum MapOptions
+    {
+        None = 0,
+        Read = 1,
+        Write = 2,
+        Discard = 4,
+    }
+
+    public struct PixelFormat
+    {
+        public PixelFormat(Format format, AlphaMode alphaMode)
+        {
+            Format = format;
+            AlphaMode = alphaMode;
+        }
+
+        public Format Format { get; set; }
+
+        public AlphaMode AlphaMode { get; set; }
+    }
+
+    public struct MappedRectangle
+    {
+        public int Pitch;
+        public IntPtr Bits;
+    }
+
+    public class BitmapProperties1
+    {
+        public BitmapProperties1(PixelFormat pixelFormat, float dpiX, float dpiY, BitmapOptions options)
+        {
+            PixelFormat = pixelFormat;
+            DpiX = dpiX;
+            DpiY = dpiY;
+            BitmapOptions = options;
+        }
+
+        public PixelFormat PixelFormat { get; set; }
+
+        public float DpiX { get; set; }
+
+        public float DpiY { get; set; }
+
+        public BitmapOptions BitmapOptions { get; set; }
+    }
+
+    /// <summary>Draws into a GDI+ bitmap or window surface (the render target of this stand-in).</summary>
+    public class DeviceContext : ComObject
+    {
+        public Bitmap1 CreateBitmap1FromWicBitmap(WIC.BitmapSource source, BitmapProperties1 properties)
+        {
+            var bitmap = new Bitmap1(properties);
+            using (var gdi = WIC.GdiImaging.ToGdi(source, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
+            {
+                bitmap.Image = gdi.Clone(new Rectangle(0, 0, gdi.Width, gdi.Height),
+                                         System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            }
+            return bitmap;
+        }
+    }
+
+    /// <summary>A 32 bpp bitmap (B8G8R8A8 layout in memory, as GDI+ keeps it).</summary>
+    public class Bitmap1 : ComObject
+    {
+        private BitmapData _mapped;
+
+        internal Bitmap1(BitmapProperties1 properties)
+        {
+            Properties = properties;
+        }
+
+        internal BitmapProperties1 Properties { get; private set; }
+
+        /// <summary>The GDI+ bitmap that holds the pixels.</summary>
+        public System.Drawing.Bitmap Image { get; internal set; }
+
+        public static Bitmap1 Create(DeviceContext context, Size2L size, BitmapProperties1 properties)
+        {
+            return new Bitmap1(properties)
+            {
+                Image = new System.Drawing.Bitmap(size.Width, size.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb)
+            };
+        }
+
+        public BitmapOptions GetOptions()
+        {
+            return Properties.BitmapOptions;
+        }
+
+        public PixelFormat GetPixelFormat()
+        {
+            return Properties.PixelFormat;
+        }
+
+        public Size2L GetPixelSize()
+        {
+            return new Size2L(Image.Width, Image.Height);
+        }
+
+        public void GetDpi(out float dpiX, out float dpiY)
+        {
+            dpiX = Properties.DpiX;
+            dpiY = Properties.DpiY;
+        }
+
+        public void Map(MapOptions options, ref MappedRectangle mapped)
+        {
+            _mapped = Image.LockBits(new Rectangle(0, 0, Image.Width, Image.Height),
+                                     (options & MapOptions.Write) != 0 ? ImageLockMode.ReadWrite : ImageLockMode.ReadOnly,
+                                     System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            mapped.Bits = _mapped.Scan0;
+            mapped.Pitch = _mapped.Stride;
+        }
+
+        public void Unmap()
+        {
+            Image.UnlockBits(_mapped);
+            _mapped = null;
+        }
+
+        public void CopyFromBitmap(Bitmap1 source, RectL sourceRect)
+        {
+            using (var g = Graphics.FromImage(Image))
+            {
+                g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceCopy;
+                g.DrawImage(source.Image, new Rectangle(0, 0, sourceRect.Width, sourceRect.Height),
+                            new Rectangle(sourceRect.Left, sourceRect.Top, sourceRect.Width, sourceRect.Height),
+                            GraphicsUnit.Pixel);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (Image != null)
+            {
+                Image.Dispose();
+                Image = null;
+            }
+        }
+    }
+}
