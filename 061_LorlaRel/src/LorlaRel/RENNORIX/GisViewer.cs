@@ -22,6 +22,30 @@ namespace LorlaRel.RENNORIX {
 		///   Reference to message table code if any.
 		/// </summary>
 		public int RefCode;
+
+		/// <summary>
+		///   Create the exception. The message is a resource text (its leading number is the
+		///   error number) formatted with the reference text (%s) and code (%d).
+		/// </summary>
+		/// <param name="_message">message or resource text</param>
+		/// <param name="_ref">reference text, e.g. a file path</param>
+		/// <param name="_code">reference code</param>
+		public EGIS_Exception( String _message, String _ref, int _code )
+			: base( LorlaRel.RTL.__Global.Format( _message, new object[] { _ref, _code } ) ) {
+			RefString = _ref;
+			RefCode = _code;
+			int i = 0;
+			while ( ( _message != null ) && ( i < _message.Length ) && char.IsDigit( _message[i] ) )
+				i++;
+			if ( i > 0 )
+				int.TryParse( _message.Substring( 0, i ), out ErrNo );
+		}
+
+		/// <summary>
+		///   Create the exception with no message.
+		/// </summary>
+		public EGIS_Exception() {
+		}
 	}
 
 	/// <summary>

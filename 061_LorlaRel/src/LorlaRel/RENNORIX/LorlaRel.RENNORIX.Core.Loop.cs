@@ -1011,17 +1011,6 @@ namespace LorlaRel.RENNORIX
         }
 
         /// --------------------------------------------------------------------------
-        public static bool ParamBoolean(
-            string _value, bool _default
-        )
-        {
-            bool b ;
-            // How empty or unknown text is handled is left to StrToBoolean.
-            b =  StrToBoolean( _value, _default );
-            return b;
-        }
-
-        /// --------------------------------------------------------------------------
         public static string ConstructParamAltitudeMapZone(
             double _minValue, double _maxValue, DRAROVEL_Color _color, string _legend,
             bool _usePrecision = false, int _precision = 0

@@ -260,5 +260,16 @@ namespace LorlaRel.RENNORIX
             string result = LorlaRel.RTL.__Global.IntToStr( _value );
             return result ;
         }
+
+        /// --------------------------------------------------------------------------
+        public static bool ParamBoolean(
+            string _value, bool _default
+        )
+        {
+            bool b ;
+            // How empty or unknown text is handled is left to StrToBoolean.
+            b =  StrToBoolean( _value, _default );
+            return b;
+        }
     }
 }

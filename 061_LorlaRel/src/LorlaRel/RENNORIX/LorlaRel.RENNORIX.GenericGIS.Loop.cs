@@ -545,40 +545,6 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// String to boolean conversion.
-        /// </summary>
-        /// <param name="_value">string value</param>
-        /// <param name="_default">returned value if _value is empty</param>
-        /// <returns>boolean value</returns>
-        public static Boolean StrToBoolean(
-            String _value,
-            Boolean _default
-        )
-        {
-            BooleanMatcher matcher = new BooleanMatcher();
-            matcher._value = _value;
-
-            // "nil" returns the default before any matching is tried.
-            if (matcher._value == GIS_PARAM_NIL)
-                return _default;
-
-            if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_YES))
-                return true;
-            else if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_NO))
-                return false;
-            else if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_TRUE))
-                return true;
-            else if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_FALSE))
-                return false;
-            else if (IsBooleanText(ref matcher, new String('1', 1)))
-                return true;
-            else if (IsBooleanText(ref matcher, new String('0', 1)))
-                return false;
-            else
-                return _default;
-        }
-
-        /// <summary>
         /// Read proper integer parameter from TStringList.
         /// </summary>
         /// <param name="_list">parameters</param>

@@ -773,5 +773,55 @@ namespace LorlaRel.RENNORIX
 
             return Result;
         }
+
+        /// <summary>
+        /// String to boolean conversion.
+        /// </summary>
+        /// <param name="_value">string value</param>
+        /// <param name="_default">returned value if _value is empty</param>
+        /// <returns>boolean value</returns>
+        public static Boolean StrToBoolean(
+            String _value,
+            Boolean _default
+        )
+        {
+            BooleanMatcher matcher = new BooleanMatcher();
+            matcher._value = _value;
+
+            // "nil" returns the default before any matching is tried.
+            if (matcher._value == GIS_PARAM_NIL)
+                return _default;
+
+            if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_YES))
+                return true;
+            else if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_NO))
+                return false;
+            else if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_TRUE))
+                return true;
+            else if (IsBooleanText(ref matcher, GIS_INI_PARAM_BOOLEAN_FALSE))
+                return false;
+            else if (IsBooleanText(ref matcher, new String('1', 1)))
+                return true;
+            else if (IsBooleanText(ref matcher, new String('0', 1)))
+                return false;
+            else
+                return _default;
+        }
+
+        /// <summary>
+        /// Text being matched by StrToBoolean.
+        /// </summary>
+        internal struct BooleanMatcher
+        {
+            internal String _value;
+        }
+
+        /// <summary>
+        /// True where the matched text is _text, in any letter case.
+        /// </summary>
+        internal static Boolean IsBooleanText(ref BooleanMatcher _matcher, String _text)
+        {
+            return String.Equals(_matcher._value, _text, StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

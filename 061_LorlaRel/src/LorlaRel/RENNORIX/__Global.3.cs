@@ -517,5 +517,69 @@ namespace LorlaRel.RENNORIX
         #pragma warning restore 1591
 
         #endregion __Global
+
+        public static LorlaRel.RTL.TStringList GisMetadata(
+                )
+                 { DRAROVEL_ThreadClass threadLock = null ;
+                    object obj ;
+                    LorlaRel.RTL.TStringList result
+                       ;
+                    if ( FMetadata
+                         == null ) {
+                        threadLock =  new DRAROVEL_ThreadClass() ;
+                        try {
+                            threadLock.LockThread() ;
+                            try {
+                                if ( FMetadata
+                                     == null ) {
+                                    FMetadata =  new LorlaRel.RTL.TStringList() ;
+                                }
+              } finally {
+                  threadLock.UnlockThread() ;
+              }
+              } finally {
+                obj = threadLock ;
+                Global.FreeObject( ref obj ) ;
+                threadLock = obj as DRAROVEL_ThreadClass ;
+              }
+         }
+                    result =  FMetadata  ;
+                    return result ;
+                }
+
+        public static string GisMetadataAsString (
+          string        _name ,
+          string        _default
+        )
+        {
+            string result = _default ;
+            string value ;
+
+          value    = GisMetadata().get_Values( _name ) ;
+
+          if ( !Global.IsStringEmpty( value ) ) {
+            result = value ;
+          }
+
+          return result ;
+        }
+
+        /// <summary>
+        /// An empty or missing metadata value yields _default.
+        /// </summary>
+        public static bool GisMetadataAsBoolean (
+          string        _name ,
+          bool        _default
+        ) {
+          string value ;
+            bool result = _default ;
+          value      = GisMetadataAsString(
+                                 _name ,
+                                 "");
+          result       = ParamBoolean( value ,
+                                           _default
+                                         ) ;
+          return result ;
+        }
     }
 }

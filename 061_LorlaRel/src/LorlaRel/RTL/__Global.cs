@@ -954,7 +954,7 @@ namespace LorlaRel.RTL
 #pragma warning restore 1591
 
         /// <summary>Year, month and day of a date.</summary>
-        public static void DecodeDate(DateTime _value, ref ushort _y, ref ushort _m, ref ushort _d)
+        public static void DecodeDate(DateTime _value, out ushort _y, out ushort _m, out ushort _d)
         {
             _y = (ushort)_value.Year;
             _m = (ushort)_value.Month;
