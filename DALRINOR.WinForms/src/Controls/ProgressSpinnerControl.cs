@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -21,6 +22,13 @@ namespace DALRINOR.WinForms.Controls
                 _Step = (_Step + 1) % CircleCount;
                 Invalidate();
             };
+        }
+
+        /// <summary>Adds the spinner to the designer's component container, which disposes it with the form.</summary>
+        public ProgressSpinnerControl(IContainer container)
+            : this()
+        {
+            container?.Add(this);
         }
 
         /// <summary>Milliseconds per step of the turn.</summary>

@@ -145,6 +145,11 @@ namespace VisualHint.SmartPropertyGrid
             {
                 ReadOnly = true;
             }
+            var validator = Attributes.OfType<PropertyValidatorAttribute>().FirstOrDefault() ?? _Member?.GetCustomAttribute<PropertyValidatorAttribute>();
+            if (validator != null)
+            {
+                Validator = validator.CreateValidator();
+            }
         }
 
         public Property OwnerProperty { get; internal set; }
@@ -412,6 +417,61 @@ namespace VisualHint.SmartPropertyGrid
         }
 
         public string Feel { get; }
+    }
+
+    /// <summary>Gives a property the validator of type ValidatorType, built with Parameters for its constructor.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class PropertyValidatorAttribute : Attribute
+    {
+        public PropertyValidatorAttribute(Type validatorType, params object[] parameters)
+        {
+            ValidatorType = validatorType;
+            Parameters = parameters ?? new object[0];
+        }
+
+        public Type ValidatorType { get; }
+        public object[] Parameters { get; }
+
+        public PropertyValidatorBase CreateValidator() => (PropertyValidatorBase)Activator.CreateInstance(ValidatorType, Parameters);
+    }
+
+    /// <summary>The id of the row a property gets when an object's properties are listed.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class PropertyIdAttribute : Attribute
+    {
+        public PropertyIdAttribute(int id)
+        {
+            Id = id;
+        }
+
+        public int Id { get; }
+    }
+
+    /// <summary>A category with its place among the categories (lower first).</summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class, AllowMultiple = true)]
+    public class SortedCategoryAttribute : CategoryAttribute
+    {
+        public SortedCategoryAttribute(string category, int order)
+            : base(category)
+        {
+            Order = order;
+        }
+
+        public int Order { get; }
+    }
+
+    /// <summary>Marks a property that is shown as the value Key inside the row of the property TargetPropertyName.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ValueAddedToPropertyAttribute : Attribute
+    {
+        public ValueAddedToPropertyAttribute(string key, string targetPropertyName)
+        {
+            Key = key;
+            TargetPropertyName = targetPropertyName;
+        }
+
+        public string Key { get; }
+        public string TargetPropertyName { get; }
     }
 
     /// <summary>Decides whether a value may be written.</summary>
