@@ -15,7 +15,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
   EncodingMode _eMxMode;
   int[] _nCodeWords;
   int _numOfBits;
-  int _nMaxRows = 11;
+  protected int _nMaxRows = 11;
 
   private const string _tableD = "abcdefghijklmnopqrstuvwxyz!\"%&'()+:;<=>?_ ";
 
@@ -129,6 +129,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
     // The codewords must be encoded first, because GetMpdfSize inside the encoding sets _nMaxRows,
     // which CreateMatrix uses here.
     RawData = ToBytes( _nCodeWords, _numOfBits );
+    RawBits = _numOfBits;
     Matrix = CreateMatrix( _nRowIndicators, _nMaxRows );
 
     base.BuildSymbol( );
@@ -840,7 +841,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
   * @return capacity in bits
   * @exception BarCodeException
   */
-  int GetMpdfSize( int colCount, int bitCount )
+  protected virtual int GetMpdfSize( int colCount, int bitCount )
   {
     int capacity = 0;
 

@@ -63,6 +63,21 @@ internal class BarcodeEncoder
 
 	};
 
+	/// <summary>
+	/// The CC-A sizes of a GS1 composite component (ISO/IEC 24723), in the same form: columns, rows,
+	/// error correction codewords and the first left, centre and right row address patterns, as the
+	/// BWIPP library (bwip-js, MIT) holds the standard's table.
+	/// </summary>
+	private static readonly int[,] CcaSizes =
+	{
+		{ 2, 5, 4, 39, 0, 19 }, { 2, 6, 4, 1, 0, 33 }, { 2, 7, 5, 32, 0, 12 }, { 2, 8, 5, 8, 0, 40 },
+		{ 2, 9, 6, 14, 0, 46 }, { 2, 10, 6, 43, 0, 23 }, { 2, 12, 7, 20, 0, 52 },
+		{ 3, 4, 4, 11, 43, 23 }, { 3, 5, 5, 1, 33, 13 }, { 3, 6, 6, 5, 37, 17 }, { 3, 7, 7, 15, 47, 27 },
+		{ 3, 8, 7, 21, 1, 33 },
+		{ 4, 3, 4, 40, 20, 52 }, { 4, 4, 5, 43, 23, 3 }, { 4, 5, 6, 46, 26, 6 }, { 4, 6, 7, 34, 14, 46 },
+		{ 4, 7, 8, 29, 9, 41 },
+	};
+
 	/// <summary>The row address patterns, 10 modules each: left and right, then centre.</summary>
 	private static readonly int[,] RowAddressPatterns =
 	{
@@ -82,6 +97,10 @@ internal class BarcodeEncoder
 
 	/// <summary>The bytes a GS1 composite component encodes (DataMode.Byte).</summary>
 	protected object RawData;
+	/// <summary>A CC-A component: the CC-A sizes, RawBits bits of RawData in base 928, no left address in three columns.</summary>
+	protected bool Cca;
+	/// <summary>The number of bits of RawData that a CC-A component encodes.</summary>
+	protected int RawBits;
 	/// <summary>The symbol, rows by modules; CreateMatrix sizes it and BuildSymbol fills it.</summary>
 	protected bool[,] Matrix;
 
@@ -249,13 +268,14 @@ internal class BarcodeEncoder
 	/// </summary>
 	protected bool[,] CreateMatrix(int columns, int rows)
 	{
-		for (int i = 0; i < Sizes.GetLength(0); i++)
+		int[,] sizes = Cca ? CcaSizes : Sizes;
+		for (int i = 0; i < sizes.GetLength(0); i++)
 		{
-			if (Sizes[i, 0] == columns && Sizes[i, 1] == rows)
+			if (sizes[i, 0] == columns && sizes[i, 1] == rows)
 			{
-				size = new[] { Sizes[i, 0], Sizes[i, 1], Sizes[i, 2], Sizes[i, 3], Sizes[i, 4], Sizes[i, 5] };
+				size = new[] { sizes[i, 0], sizes[i, 1], sizes[i, 2], sizes[i, 3], sizes[i, 4], sizes[i, 5] };
 				columnCount = columns;
-				return new bool[rows, new[] { 38, 55, 82, 99 }[columns - 1]];
+				return new bool[rows, Cca && columns == 3 ? 72 : new[] { 38, 55, 82, 99 }[columns - 1]];
 			}
 		}
 		throw new BarCodeException(BarCodeException.EnumErrorCode.TooBigValue);
@@ -268,9 +288,40 @@ internal class BarcodeEncoder
 	internal virtual void BuildSymbol()
 	{
 		byte[] bytes = (byte[])RawData;
+		if (Cca)
+		{
+			Layout(Base928(bytes, RawBits));
+			return;
+		}
 		var data = new List<int> { 920, bytes.Length % 6 == 0 ? 924 : 901 };
 		Pdf417Encoder.AddBytes(data, bytes);
 		Layout(data);
+	}
+
+	/// <summary>
+	/// The CC-A compaction of the first bitCount bits: each group of up to 69 bits, read as a
+	/// number, becomes its length / 10 + 1 digits in base 928.
+	/// </summary>
+	private static List<int> Base928(byte[] bytes, int bitCount)
+	{
+		var result = new List<int>();
+		for (int start = 0; start < bitCount; start += 69)
+		{
+			int length = Math.Min(69, bitCount - start);
+			var digits = new int[length / 10 + 1];
+			for (int b = start; b < start + length; b++)
+			{
+				int carry = (bytes[b / 8] >> (7 - b % 8)) & 1;
+				for (int d = digits.Length - 1; d >= 0; d--)
+				{
+					int v = digits[d] * 2 + carry;
+					digits[d] = v % 928;
+					carry = v / 928;
+				}
+			}
+			result.AddRange(digits);
+		}
+		return result;
 	}
 
 	private void Layout(List<int> data)
@@ -298,7 +349,10 @@ internal class BarcodeEncoder
 				}
 			};
 			int[] cluster = Pdf417Patterns.Clusters[(r + size[3] - 1) % 3];
-			put(RowAddressPatterns[0, (r + size[3] - 1) % 52], 10);
+			if (!Cca || columns != 3)
+			{
+				put(RowAddressPatterns[0, (r + size[3] - 1) % 52], 10);
+			}
 			for (int c = 0; c < columns; c++)
 			{
 				if (c == columns - 2 && columns >= 3)

@@ -204,6 +204,32 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void CcaComponentRowsMatchTheStandardsLayout()
+        {
+            // "(21)A12345678" in three columns: four rows of 72 modules, no left address pattern;
+            // the rows as the BWIPP library draws the same CC-A component.
+            object code = Activator.CreateInstance(Part.GetType("TextBarCode"), 3);
+            code.GetType().GetProperty("Text").SetValue(code, "21A12345678");
+            Call(code, "EnsurePrepared");
+            object layout = code.GetType().GetField("layout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            var m = (bool[,])Call(layout, "f");
+            var rows = new[]
+            {
+                "101001111000001001010011000111110101110111101001101001111110011101001101",
+                "111110010011100101010111000101110011011100001111110100011001011101011101",
+                "110011001000010001010110000101000001000010001001000110110000011101011001",
+                "101011110010000001010010000111011100111101001111001001000010011101010001",
+            };
+            Assert.Equal(4, m.GetLength(0));
+            for (int r = 0; r < 4; r++)
+            {
+                var row = new System.Text.StringBuilder();
+                for (int x = 0; x < m.GetLength(1); x++) row.Append(m[r, x] ? '1' : '0');
+                Assert.Equal(rows[r], row.ToString());
+            }
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())
