@@ -230,6 +230,33 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void DataBarExpandedStackedRowsMatchTheStandardsLayout()
+        {
+            // "(21)ABC-12" in at most two rows: six characters, four to a row, the second row
+            // shifted by a module; its rows and separators as the BWIPP library draws them.
+            object code = Activator.CreateInstance(Part.GetType("RssExpandedStackedRenderer"), true);
+            code.GetType().GetField("RowCount").SetValue(code, 2);
+            code.GetType().GetProperty("Text").SetValue(code, "21ABC-12");
+            Call(code, "EnsurePrepared");
+            var m = (bool[][])code.GetType().GetField("Pattern", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            var rows = new[]
+            {
+                "010100001110011000101111111100001010000010000100110101111110011110101011110000001110011101111100010101",
+                "000011110001100111010000000010100101111101111011001010000001100001010100001010100001100010000011100000",
+                "000001010101010101010101010101010101010101010101010101010101010101010101010101010101010101010101010000",
+                "000000010000110001101010000001010010010011100000100000000000000000000000000000000000000000000000000000",
+                "001011101111001110010001111110000101101100011111011010000000000000000000000000000000000000000000000000",
+            };
+            Assert.Equal(rows.Length, m.Length);
+            for (int r = 0; r < rows.Length; r++)
+            {
+                var row = new System.Text.StringBuilder();
+                foreach (bool dark in m[r]) row.Append(dark ? '1' : '0');
+                Assert.Equal(rows[r], row.ToString());
+            }
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())
