@@ -19,7 +19,8 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
 
   private const string _tableD = "abcdefghijklmnopqrstuvwxyz!\"%&'()+:;<=>?_ ";
 
-  protected const byte PadCodeword = 0xf1;
+  // The separator (FNC1): the byte that EncodeText gives U+2000.
+  protected const byte PadCodeword = 0xf0;
 
   public int SecurityLevel
   {
@@ -484,7 +485,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
         case EncodingMode.Digit:
           if ( byteLen == 1 )
           {
-            // The separator byte 0xf1 passes IsNumber but cannot be the single trailing digit.
+            // The separator byte 0xf0 passes IsNumber but cannot be the single trailing digit.
             if ( IsNumber( chr ) && chr != PadCodeword )
             {
               EncodeFinalDigit( chr, ref capacity );

@@ -206,22 +206,26 @@ namespace Tests.ControlBase
         [Fact]
         public void CcaComponentRowsMatchTheStandardsLayout()
         {
-            // "(21)A12345678" in three columns: four rows of 72 modules, no left address pattern;
-            // the rows as the BWIPP library draws the same CC-A component.
+            // "(21)A12345678(240)abc%def" (FNC1 after the serial number) in three columns: seven
+            // rows of 72 modules, no left address pattern; the rows as the BWIPP library draws the
+            // same CC-A component.
             object code = Activator.CreateInstance(Part.GetType("TextBarCode"), 3);
-            code.GetType().GetProperty("Text").SetValue(code, "21A12345678");
+            code.GetType().GetProperty("Text").SetValue(code, "21A12345678\n240abc%def");
             Call(code, "EnsurePrepared");
             object layout = code.GetType().GetField("layout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
             var m = (bool[,])Call(layout, "f");
             var rows = new[]
             {
-                "101001111000001001010011000111110101110111101001101001111110011101001101",
-                "111110010011100101010111000101110011011100001111110100011001011101011101",
-                "110011001000010001010110000101000001000010001001000110110000011101011001",
-                "101011110010000001010010000111011100111101001111001001000010011101010001",
+                "101000010011110001011010000101011100011111101000110010111000011001010001",
+                "111001001101111001001010000100110110001000001100100111001111011001011001",
+                "100101111000001001001011000100110111110000101001111110100110011001011101",
+                "100011011001111001001011100111110101110000101011100000101100011001001101",
+                "111101111001101101011011100111010001011100001011100011100001011001101101",
+                "110000110011110101011011110111000110111001001111101110111011011101101101",
+                "101111000001000101011001110101110100000110001101111101000100011100101101",
             };
-            Assert.Equal(4, m.GetLength(0));
-            for (int r = 0; r < 4; r++)
+            Assert.Equal(rows.Length, m.GetLength(0));
+            for (int r = 0; r < rows.Length; r++)
             {
                 var row = new System.Text.StringBuilder();
                 for (int x = 0; x < m.GetLength(1); x++) row.Append(m[r, x] ? '1' : '0');
