@@ -131,7 +131,7 @@ class CompositeBarCodeGroup : BarCodeBase
 
 			result.SymbolVersion = options.Version;
 
-			result.Encoding = options.EncodingValue;
+			result.Encoding = options.Encoding;
 
 			return result;
 		}

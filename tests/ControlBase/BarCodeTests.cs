@@ -261,6 +261,21 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void DataBarLimitedCompositeRowMatchesTheStandardsLayout()
+        {
+            // GTIN 15012345678907 with the composite linkage flag: two data characters with the
+            // check character between them, as the BWIPP library draws the same symbol.
+            object code = Activator.CreateInstance(Part.GetType("CompositePlainRenderer"), true);
+            code.GetType().GetField("CompositeType").SetValue(code, C1.BarCode.GS1CompositeType.CCA);
+            code.GetType().GetProperty("Text").SetValue(code, "0115012345678907");
+            Call(code, "EnsurePrepared");
+            var m = (bool[][])code.GetType().GetField("Pattern", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            var row = new System.Text.StringBuilder();
+            foreach (bool dark in m[0]) row.Append(dark ? '1' : '0');
+            Assert.Equal("01010001010011110111101001110100101011010011010010010110001101110011001101", row.ToString());
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())
