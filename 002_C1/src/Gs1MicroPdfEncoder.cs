@@ -15,11 +15,12 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
   EncodingMode _eMxMode;
   int[] _nCodeWords;
   int _numOfBits;
-  int _nMaxRows = 11;
+  protected int _nMaxRows = 11;
 
   private const string _tableD = "abcdefghijklmnopqrstuvwxyz!\"%&'()+:;<=>?_ ";
 
-  protected const byte PadCodeword = 0xf1;
+  // The separator (FNC1): the byte that EncodeText gives U+2000.
+  protected const byte PadCodeword = 0xf0;
 
   public int SecurityLevel
   {
@@ -129,6 +130,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
     // The codewords must be encoded first, because GetMpdfSize inside the encoding sets _nMaxRows,
     // which CreateMatrix uses here.
     RawData = ToBytes( _nCodeWords, _numOfBits );
+    RawBits = _numOfBits;
     Matrix = CreateMatrix( _nRowIndicators, _nMaxRows );
 
     base.BuildSymbol( );
@@ -483,7 +485,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
         case EncodingMode.Digit:
           if ( byteLen == 1 )
           {
-            // The separator byte 0xf1 passes IsNumber but cannot be the single trailing digit.
+            // The separator byte 0xf0 passes IsNumber but cannot be the single trailing digit.
             if ( IsNumber( chr ) && chr != PadCodeword )
             {
               EncodeFinalDigit( chr, ref capacity );
@@ -840,7 +842,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
   * @return capacity in bits
   * @exception BarCodeException
   */
-  int GetMpdfSize( int colCount, int bitCount )
+  protected virtual int GetMpdfSize( int colCount, int bitCount )
   {
     int capacity = 0;
 
