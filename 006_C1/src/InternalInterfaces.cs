@@ -182,21 +182,6 @@ internal interface IFloatieHost
     void OnFloatieHidden();
 }
 
-internal interface IFloatieController
-{
-    bool FloatieFormShown { get; set; }
-    bool DropDownVisible { get; set; }
-    bool InplaceFormVisible { get; set; }
-    InplaceEditorForm InplaceForm { get; }
-    void UpdateFloatieDeactivated();
-    void HideMainFloatie();
-    void ShowError(Exception exception);
-    void ShowFloatieForm(C1.Util.Design.Floaties.FloatieBase floatie, ToolStripItem item, FloatieForm form);
-    void CloseFloatieForm();
-    void BeforeShowFloatieForm();
-    void AfterHideFloatieForm();
-}
-
 internal interface IOwnerProvider
 {
     Control OwnerControl { get; }
