@@ -165,7 +165,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 	protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 	{
-		RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).Owner;
+		RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).RibbonStyle;
 		StyleColorSet colorSet = ribbonStyle.ColorSet;
 		switch (dynStyle.Name)
 		{
@@ -642,7 +642,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 		{
-			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).Owner;
+			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).RibbonStyle;
 			switch (dynStyle.Name)
 			{
 				case "PrevNextArrow":
@@ -819,7 +819,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 		{
-			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).Owner;
+			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).RibbonStyle;
 			switch (dynStyle.Name)
 			{
 				case "PrevNextArrow":
@@ -1164,7 +1164,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 		{
-			StyleColorSet colorSet = ((XStyleSet)dynStyle.Owner).Owner.ColorSet;
+			StyleColorSet colorSet = ((XStyleSet)dynStyle.Owner).RibbonStyle.ColorSet;
 			switch (dynStyle.Name)
 			{
 				case "DayToday":

@@ -432,7 +432,7 @@ internal class DatePickerElement : RibbonElementBase, IFocusableRibbonItem
     {
         UpdatingItemStyleEventArgs barg = new UpdatingItemStyleEventArgs(RibbonItem as RibbonItem);
         barg.IsEnabled = IsEnabled;
-        RibbonStyle style = ((XStyleSet)ds.Owner).Style;
+        RibbonStyle style = ((XStyleSet)ds.Owner).RibbonStyle;
         StyleColorSet cs = style.ColorSet;
         ISupportDpi dpi = (ISupportDpi)RibbonItem;
 

@@ -438,7 +438,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		{
 			IsEnabled = this.IsEnabled
 		};
-		RibbonStyle rsMain = ((XStyleSet)ds.Owner).MainStyle;
+		RibbonStyle rsMain = ((XStyleSet)ds.Owner).RibbonStyle;
 		StyleColorSet rcsMain = rsMain.ColorSet;
 
 		switch (ds.Name)

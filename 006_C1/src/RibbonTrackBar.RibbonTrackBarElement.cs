@@ -148,7 +148,7 @@ internal class TrackBarElement : XRibbonElement
 
 	protected override bool UpdateStyle(DynamicStyle style, Element sourceElement)
 	{
-		RibbonStyle ribbonStyle = ((XStyleSet)style.Owner).StyleManager;
+		RibbonStyle ribbonStyle = ((XStyleSet)style.Owner).RibbonStyle;
 		StyleGlyph glyph = StyleGlyph.None;
 		if (sourceElement == _leftButton)
 		{

@@ -72,7 +72,7 @@ internal class TabArrowPanel2 : ColumnPanel
 
     protected override bool UpdateStyle(DynamicStyle style, Element sourceElement)
     {
-      var ribbonStyle = ((XStyleSet)style.Owner).StyleManager;
+      var ribbonStyle = ((XStyleSet)style.Owner).RibbonStyle;
       var cs = ribbonStyle.ColorSet;
       switch (style.Name)
       {

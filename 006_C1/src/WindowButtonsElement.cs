@@ -297,7 +297,7 @@ internal class WindowButtonsElement : XRibbonElement
 	protected override bool UpdateStyle( DynamicStyle style, Element e )
 	{
 		// get references
-		RibbonStyle app = ( ( XStyleSet )style.Owner ).Style;
+		RibbonStyle app = ( ( XStyleSet )style.Owner ).RibbonStyle;
 		StyleColorSet colors = app.ColorSet;
 		StyleGlyph glyph = StyleGlyph.None;
 		bool enabled = true;
@@ -381,7 +381,7 @@ internal class WindowButtonsElement : XRibbonElement
 		}
 		else
 		{
-			RibbonLayout layout = ( ( MellaRa )RibbonItem.RibbonControl ).Layout;
+			RibbonLayout layout = ( ( MellaRa )RibbonItem.RibbonControl ).LayoutRoot;
 
 			if ( this.IsInAppMenu || this.IsInAppButtonPane )
 				color = colors[enabled ? ( layout.IsContentVisible ? StyleColor.IsdTab : StyleColor.Tab) : StyleColor.DisabledTab];

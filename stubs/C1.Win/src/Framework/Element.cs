@@ -148,7 +148,7 @@ namespace C1.Framework
         }
 
         /// <summary>Enabled and every parent enabled.</summary>
-        public bool IsEnabled
+        public virtual bool IsEnabled
         {
             get
             {

@@ -6,7 +6,7 @@ namespace C1.Win.Ribbon
     /// The control that hosts ribbon items (a ribbon or a status bar), as its items and helpers
     /// reach it.
     /// </summary>
-    internal interface IRibbonControl
+    internal partial interface IRibbonControl
     {
         /// <summary>
         /// The control that had the focus before the ribbon took it, to be given it back.

@@ -4,7 +4,7 @@ namespace C1.Win.Ribbon
     /// A part of the ribbon's object model (the ribbon, a tab, a group or an item), as the parts
     /// and their elements reach each other.
     /// </summary>
-    public interface IRibbonItem
+    public partial interface IRibbonItem
     {
         /// <summary>
         /// The part that holds this one in one of its collections, or null.

@@ -8,7 +8,7 @@ namespace C1.Win.Ribbon
     /// A ribbon part that scales logical sizes (96 dpi) and images to the resolution of the
     /// screen it is shown on.
     /// </summary>
-    internal interface ISupportDpi
+    public interface ISupportDpi
     {
         /// <summary>Scales a size in logical units to device units.</summary>
         int LogicalToDeviceUnits(int value);

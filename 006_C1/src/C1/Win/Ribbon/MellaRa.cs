@@ -12,7 +12,7 @@ namespace C1.Win.Ribbon
     /// </summary>
     [ToolboxItem(true)]
     [LicenseProvider(typeof(LicenseProvider))]
-    public class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
+    public partial class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
     {
         private readonly RibbonBarElement _bar;
         private int _initializing;

@@ -7,7 +7,7 @@ namespace C1.Win.Ribbon
     /// <summary>
     /// A group of items on a ribbon tab, shown side by side above the group's caption.
     /// </summary>
-    public class RibbonGroup : RibbonItem
+    public partial class RibbonGroup : RibbonItem
     {
         private readonly RibbonItemCollection _items;
         private string _groupKeyTip = string.Empty;

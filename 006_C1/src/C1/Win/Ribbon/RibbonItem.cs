@@ -10,7 +10,7 @@ namespace C1.Win.Ribbon
     /// element that the item builds and keeps up to date.
     /// </summary>
     [ToolboxItem(false), DesignTimeVisible(false)]
-    public abstract class RibbonItem : Component, IRibbonItem, ISupportDpi
+    public abstract partial class RibbonItem : Component, IRibbonItem, ISupportDpi
     {
         private IRibbonItem _owner;
         private Element _element;

@@ -108,7 +108,7 @@ namespace C1.Win.Ribbon
     /// <summary>
     /// The base of the lists of items (the items of a group and of the toolbars).
     /// </summary>
-    public abstract class RibbonItemCollectionBase : RibbonCollection<RibbonItem>
+    public abstract partial class RibbonItemCollectionBase : RibbonCollection<RibbonItem>
     {
         internal RibbonItemCollectionBase(IRibbonItem owner)
             : base(owner)

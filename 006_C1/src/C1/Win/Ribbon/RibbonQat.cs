@@ -8,7 +8,7 @@ namespace C1.Win.Ribbon
     /// The ribbon's quick access toolbar: a row of links to items of the ribbon's groups, above
     /// the tabs or below the groups. A click on a link clicks the item.
     /// </summary>
-    public class RibbonQat : RibbonItem
+    public partial class RibbonQat : RibbonItem
     {
         private readonly RibbonQatItemCollection _items;
         private readonly RibbonBarElement _bar;

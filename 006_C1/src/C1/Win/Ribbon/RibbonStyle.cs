@@ -34,7 +34,7 @@ namespace C1.Win.Ribbon
         /// <summary>
         /// Gets the colors of the style.
         /// </summary>
-        public StyleColorSet Colors
+        public StyleColorSet ColorSet
         {
             get { return _colors; }
         }
@@ -42,7 +42,7 @@ namespace C1.Win.Ribbon
         /// <summary>
         /// Gets the brushes of the style.
         /// </summary>
-        public StyleBrushSet Brushes
+        public StyleBrushSet BrushSet
         {
             get { return _brushes; }
         }
@@ -50,7 +50,7 @@ namespace C1.Win.Ribbon
         /// <summary>
         /// Gets the sizes of the style.
         /// </summary>
-        public StyleConstSet Consts
+        public StyleConstSet ConstSet
         {
             get { return _consts; }
         }
@@ -58,7 +58,7 @@ namespace C1.Win.Ribbon
         /// <summary>
         /// Gets the flags of the style.
         /// </summary>
-        public StyleFlagSet Flags
+        public StyleFlagSet FlagSet
         {
             get { return _flags; }
         }
@@ -66,7 +66,7 @@ namespace C1.Win.Ribbon
         /// <summary>
         /// Gets the fonts of the style.
         /// </summary>
-        public StyleFontSet Fonts
+        public StyleFontSet FontSet
         {
             get { return _fonts; }
         }

@@ -7,7 +7,7 @@ namespace C1.Win.Ribbon
     /// A tab of the ribbon: a header in the tab row that shows the tab's groups when clicked.
     /// </summary>
     [Designer(typeof(Design.RibbonTabDesigner))]
-    public class RibbonTab : RibbonItem
+    public partial class RibbonTab : RibbonItem
     {
         private readonly RibbonGroupCollection _groups;
         private RibbonBarElement _bar;

@@ -6,8 +6,8 @@ namespace C1.Win.Ribbon
 {
   /// <summary>
   /// Provides access to the brushes of a <see cref="RibbonStyle"/>.
-  /// To change the settings for a style, access the style's <see cref="RibbonStyle.Brushes"/> property.
-  /// For more information, see <see cref="RibbonStyle.Brushes"/>.
+  /// To change the settings for a style, access the style's <see cref="RibbonStyle.BrushSet"/> property.
+  /// For more information, see <see cref="RibbonStyle.BrushSet"/>.
   /// </summary>
   public class StyleBrushSet
   {

@@ -6,8 +6,8 @@ namespace C1.Win.Ribbon
 {
   /// <summary>
   /// Provides access to the colors and brushes of a <see cref="RibbonStyle"/>.
-  /// To change the settings for a style, access the style's <see cref="RibbonStyle.Colors"/> property.
-  /// For more information, see <see cref="RibbonStyle.Colors"/>.
+  /// To change the settings for a style, access the style's <see cref="RibbonStyle.ColorSet"/> property.
+  /// For more information, see <see cref="RibbonStyle.ColorSet"/>.
   /// </summary>
   public class StyleColorSet
   {

@@ -6,8 +6,8 @@ namespace C1.Win.Ribbon
   /// <summary>
   /// Provides access to the integer constants of a <see cref="RibbonStyle"/>.
   /// To change the settings for a style, access the style's 
-  /// <see cref="RibbonStyle.Consts"/> property. For more information, 
-  /// see <see cref="RibbonStyle.Consts"/>.
+  /// <see cref="RibbonStyle.ConstSet"/> property. For more information, 
+  /// see <see cref="RibbonStyle.ConstSet"/>.
   /// </summary>
   public class StyleConstSet
   {

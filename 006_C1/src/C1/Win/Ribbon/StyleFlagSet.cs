@@ -5,8 +5,8 @@ namespace C1.Win.Ribbon
 {
   /// <summary>
   /// Provides access to the boolean flags of a <see cref="RibbonStyle"/>.
-  /// To change the settings for a style, access the style's <see cref="RibbonStyle.Flags"/> property.
-  /// For more information, see <see cref="RibbonStyle.Flags"/>.
+  /// To change the settings for a style, access the style's <see cref="RibbonStyle.FlagSet"/> property.
+  /// For more information, see <see cref="RibbonStyle.FlagSet"/>.
   /// </summary>
   public class StyleFlagSet
   {

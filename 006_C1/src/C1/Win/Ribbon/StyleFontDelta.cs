@@ -8,7 +8,7 @@ namespace C1.Win.Ribbon
   /// <summary>
   /// Describes how a certain text portion is to be drawn in a <see cref="RibbonStyle"/>.
   /// To access the properties of an instance of this interface, use the indexer on the 
-  /// <see cref="RibbonStyle.Fonts"/> collection.
+  /// <see cref="RibbonStyle.FontSet"/> collection.
   /// </summary>
   public class StyleFontDelta
   {

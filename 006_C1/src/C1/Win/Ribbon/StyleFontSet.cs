@@ -5,8 +5,8 @@ namespace C1.Win.Ribbon
   /// <summary>
   /// Provides access to the fonts of a <see cref="RibbonStyle"/>.
   /// To change the settings for a style, access the style's 
-  /// <see cref="RibbonStyle.Fonts"/> property. For more information, 
-  /// see <see cref="RibbonStyle.Fonts"/>.
+  /// <see cref="RibbonStyle.FontSet"/> property. For more information, 
+  /// see <see cref="RibbonStyle.FontSet"/>.
   /// </summary>
   public class StyleFontSet
   {

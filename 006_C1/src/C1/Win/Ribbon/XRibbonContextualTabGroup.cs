@@ -342,8 +342,8 @@ namespace C1.Win.Ribbon
 			if( ribbon != null )
 			{
                 // Unhide the ribbon if required.
-                if (ribbon._tcRibbonTabCollapser.IsHidden)
-                    ribbon._tcRibbonTabCollapser.RestoreFromHide();
+                if (ribbon.LayoutRoot.IsHidden)
+                    ribbon.LayoutRoot.ToggleMinimized();
 				// Hack; Click may be raised even when item is invisible
 				// Thus, it is necessary to activate visible tab only.
 				foreach( RibbonTab tab in tabgroup.Tabs )
@@ -400,7 +400,7 @@ namespace C1.Win.Ribbon
 				{
 					MellaRa rbn =  _ribbonItem.RibbonControl as MellaRa;
 					if (rbn != null)
-						rbn._tcRibbonTabCollapser._neRibbonTabDropDown.OnRightMouseDown( e );
+						rbn.LayoutRoot.MinimizedDropDown.OnRightMouseDown( e );
 				}
 			}
 		}
@@ -426,7 +426,7 @@ namespace C1.Win.Ribbon
             {
                 MellaRa rbn = _ribbonItem.RibbonControl as MellaRa;
                 if (rbn != null)
-                    rbn._tcRibbonTabCollapser._neRibbonTabDropDown.OnRightMouseUp( e );
+                    rbn.LayoutRoot.MinimizedDropDown.OnRightMouseUp( e );
             }
 		}
 

@@ -342,7 +342,7 @@ namespace C1.Win.Ribbon
             get
             {
                 MellaRa ribbon = RibbonItem.RibbonControl as MellaRa;
-                return ribbon != null ? ribbon.Layout : null;
+                return ribbon != null ? ribbon.LayoutRoot : null;
             }
         }
 
@@ -1044,19 +1044,19 @@ namespace C1.Win.Ribbon
                         {
                             // The application-menu button and group buttons get the ribbon's own
                             // item context menu and skip OnShowContextMenu.
-                            ribbon.Layout.MinimizedDropDown.ShowItemContextMenu(RibbonItem, false, true, HostControl.PointToScreen(e.Location), HostControl);
+                            ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(RibbonItem, false, true, HostControl.PointToScreen(e.Location), HostControl);
                             return;
                         }
                         if (this is XRibbonGroupButton)
                         {
                             XRibbonGroup ribbonGroup = ((XRibbonGroupButton)this).Group;
-                            ribbon.Layout.MinimizedDropDown.ShowItemContextMenu(ribbonGroup.RibbonItem, false, false, HostControl.PointToScreen(e.Location), HostControl);
+                            ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(ribbonGroup.RibbonItem, false, false, HostControl.PointToScreen(e.Location), HostControl);
                             return;
                         }
                         if (CanBeAddedToQat || RibbonItem is RibbonQatGroupButton)
                         {
                             // No owner control is passed here, unlike the two calls above.
-                            ribbon.Layout.MinimizedDropDown.ShowItemContextMenu(RibbonItem, IsHostedInQAT, false, HostControl.PointToScreen(e.Location), null);
+                            ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(RibbonItem, IsHostedInQAT, false, HostControl.PointToScreen(e.Location), null);
                             return;
                         }
                     }

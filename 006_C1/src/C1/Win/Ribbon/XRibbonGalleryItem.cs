@@ -386,7 +386,7 @@ namespace C1.Win.Ribbon
 
         protected override bool UpdateStyle(DynamicStyle ds, Element te)
         {
-            RibbonStyle sm = ((XStyleSet)ds.Owner).Owner;
+            RibbonStyle sm = ((XStyleSet)ds.Owner).RibbonStyle;
             StyleColorSet sc = sm.ColorSet;
 
             switch (ds.Name)

@@ -480,7 +480,7 @@ namespace C1.Win.Ribbon
                 MellaRa ribbon = RibbonItem.RibbonControl as MellaRa;
                 if (ribbon != null)
                 {
-                    return ribbon.d_;
+                    return ribbon.LayoutRoot;
                 }
                 else
                 {
@@ -786,7 +786,7 @@ namespace C1.Win.Ribbon
             // Only GroupLabelText is handled here. It uses the disabled color whenever this group
             // or its tab is disabled. Other styles return false so they keep their default
             // handling.
-            StyleColorSet colors = ((XStyleSet)ds.Owner).am.ColorSet;
+            StyleColorSet colors = ((XStyleSet)ds.Owner).RibbonStyle.ColorSet;
             if (ds.Name == "GroupLabelText")
             {
                 ds.ForeColor = colors[IsEnabled ? StyleColor.GroupLabelText : StyleColor.GroupLabelTextDisabled];
@@ -810,7 +810,7 @@ namespace C1.Win.Ribbon
         /// </summary>
         internal void ApplyStyles(XStyleSet styleSet)
         {
-            RibbonStyle style = styleSet.am;
+            RibbonStyle style = styleSet.RibbonStyle;
             int controlHeight = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(style.ConstSet[StyleConst.ContentAreaHeight]);
             if (UseSimplifiedLayout)
             {
@@ -926,7 +926,7 @@ namespace C1.Win.Ribbon
                     {
                         isForDesign = true;
                     }
-                    ribbon.d_.MinimizedDropDown.b(RibbonItem, isForDesign, false,
+                    ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(RibbonItem, isForDesign, false,
                         HostControl.PointToScreen(e.Location), null);
                 }
             }

@@ -357,8 +357,8 @@ namespace C1.Win.Ribbon
             if (!this.RibbonItem.Initializing)
             {
                 MellaRa ribbon = (MellaRa) this.RibbonItem.RibbonControl;
-                ribbon.d_.d();
-                ribbon.d_.o();
+                ribbon.LayoutRoot.d();
+                ribbon.LayoutRoot.o();
                 ribbon.UpdateState(true, true);
             }
         }
@@ -412,7 +412,7 @@ namespace C1.Win.Ribbon
             this.DisposeOverflowDropDown();
             this.ClearGroupButtons();
             ElementList children = this.ContentArea.Children;
-            global::RibbonLayout layout = ribbon.d_;
+            global::RibbonLayout layout = ribbon.LayoutRoot;
             List<XRibbonGroup> hiddenGroups = new List<XRibbonGroup>();
             // In hidden layout, a fresh drop-down becomes the only direct child, and all groups
             // are added to its pane instead.
@@ -564,7 +564,7 @@ namespace C1.Win.Ribbon
         protected override bool UpdateStyle(DynamicStyle ds, Element te)
         {
             XStyleSet owner = (XStyleSet) ds.Owner;
-            RibbonStyle am = owner.am;
+            RibbonStyle am = owner.RibbonStyle;
             StyleColorSet colorSet = am.ColorSet;
             global::RibbonTabGroupPanel parent = base.Parent as global::RibbonTabGroupPanel;
             switch (ds.Name)
@@ -785,7 +785,7 @@ namespace C1.Win.Ribbon
 
         private void UpdateTextSize()
         {
-            XStyleSet styleSet = ((MellaRa) this.RibbonItem.RibbonControl).d_.RibbonStyleSet;
+            XStyleSet styleSet = ((MellaRa) this.RibbonItem.RibbonControl).LayoutRoot.RibbonStyleSet;
             Style style = styleSet[XRibbonStyles.TabText];
             Size proposedSize = TextRenderer.MeasureText(this.Text, style.Font);
             Style style2 = styleSet[XRibbonStyles.TabHotText];
@@ -813,8 +813,8 @@ namespace C1.Win.Ribbon
 
         internal void ApplyStyles(XStyleSet styleSet, ElementList elements)
         {
-            this.ApplyIconStyle(styleSet.am, StyleImagePalette.RibbonItem);
-            this.Height = this.RibbonItem.LogicalToDeviceUnits(styleSet.am.ConstSet[StyleConst.TabAreaHeight]);
+            this.ApplyIconStyle(styleSet.RibbonStyle, StyleImagePalette.RibbonItem);
+            this.Height = this.RibbonItem.LogicalToDeviceUnits(styleSet.RibbonStyle.ConstSet[StyleConst.TabAreaHeight]);
             base.Style = styleSet[XRibbonStyles.Tab].Clone();
             MellaRa ribbon = (MellaRa) this.RibbonItem.RibbonControl;
             if (base.Parent is global::RibbonTabHost)
@@ -954,12 +954,12 @@ namespace C1.Win.Ribbon
                     tab.f();
                     if (tab.Ribbon.AllowMinimize)
                     {
-                        // The drop-down is closed before d_.m() runs when minimizing is allowed.
+                        // The drop-down is closed before ToggleMinimized runs when minimizing is allowed.
                         if (this.OverflowDropDown != null)
                         {
                             this.OverflowDropDown.IsDroppedDown = false;
                         }
-                        tab.Ribbon.d_.m();
+                        tab.Ribbon.LayoutRoot.ToggleMinimized();
                     }
                 }
             }
@@ -1061,7 +1061,7 @@ namespace C1.Win.Ribbon
                     MellaRa ribbon = this.RibbonItem.RibbonControl as MellaRa;
                     if (ribbon != null)
                     {
-                        ribbon.d_.bv.b(e);
+                        ribbon.LayoutRoot.MinimizedDropDown.OnRightMouseDown(e);
                     }
                 }
             }
@@ -1087,7 +1087,7 @@ namespace C1.Win.Ribbon
                     MellaRa ribbon = this.RibbonItem.RibbonControl as MellaRa;
                     if (ribbon != null)
                     {
-                        ribbon.d_.bv.c(e);
+                        ribbon.LayoutRoot.MinimizedDropDown.OnRightMouseUp(e);
                     }
                 }
             }
