@@ -1142,7 +1142,7 @@ namespace C1.Win.Ribbon
             RibbonGroup group = RibbonItem as RibbonGroup;
             if (group != null)
             {
-                group.g();
+                group.OnMouseEnter();
             }
         }
 
@@ -1151,7 +1151,7 @@ namespace C1.Win.Ribbon
             RibbonGroup group = RibbonItem as RibbonGroup;
             if (group != null)
             {
-                group.h();
+                group.OnMouseLeave();
             }
         }
     }

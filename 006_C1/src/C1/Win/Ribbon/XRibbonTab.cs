@@ -1172,11 +1172,11 @@ namespace C1.Win.Ribbon
             {
                 if (base.IsHot)
                 {
-                    item.g();
+                    item.OnMouseEnter();
                 }
                 else
                 {
-                    item.h();
+                    item.OnMouseLeave();
                 }
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using C1.Framework;
 
@@ -5,6 +6,24 @@ namespace C1.Win.Ribbon
 {
     public abstract partial class RibbonItem
     {
+        /// <summary>Occurs when the mouse enters the item's element.</summary>
+        public event EventHandler MouseEnter;
+
+        /// <summary>Occurs when the mouse leaves the item's element.</summary>
+        public event EventHandler MouseLeave;
+
+        /// <summary>Called by the item's element when the mouse enters it.</summary>
+        internal void OnMouseEnter()
+        {
+            MouseEnter?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Called by the item's element when the mouse leaves it.</summary>
+        internal void OnMouseLeave()
+        {
+            MouseLeave?.Invoke(this, EventArgs.Empty);
+        }
+
         string IRibbonItem.TextLabel
         {
             get { return Text; }
