@@ -353,7 +353,7 @@ namespace C1.Win.Ribbon
             // device pixels for the current DPI. This needs Gallery to be non-null.
             Size logicalSize = IconElement.GetSmallerSize(IconVisualState.Normal, Gallery.ItemSize);
             Size deviceSize = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(logicalSize);
-            IconElement.SetSize(deviceSize);
+            IconElement.SetIconSize(deviceSize);
             IconElement.Visible = HasImage;
         }
 
@@ -501,7 +501,7 @@ namespace C1.Win.Ribbon
             IconElement.ShowAsMonochrome = ShowAsMonochrome.SpecifiedColorOnly;
             IconSet iconSet = GetIconSet();
             if(iconSet != null)
-                IconElement.SetImage(IconVisualState.Normal, iconSet);
+                IconElement.SetIconSet(IconVisualState.Normal, iconSet);
                 
             // Image scaling is tied to IsNotFocusable.
             IconElement.AllowImageScaling = IsNotFocusable;

@@ -495,7 +495,7 @@ namespace C1.Win.Ribbon
                 this.TabIcon.Style.ForeColor = transparent;
             }
             this.TabIcon.ShowAsMonochrome = ShowAsMonochrome.Always;
-            this.TabIcon.a(IconVisualState.Normal, this.Icons);
+            this.TabIcon.SetIconSet(IconVisualState.Normal, this.Icons);
             // The icon is shown only when a non-default image was resolved from Icons.
             this.TabIcon.Visible = !this.TabIcon.IsDefaultImage;
         }
@@ -823,7 +823,7 @@ namespace C1.Win.Ribbon
             }
             this.TabIcon.Style = styleSet[XRibbonStyles.TabImage];
             this.TabIcon.Size = this.TabIcon.Style.Inflate(this.RibbonItem.LogicalToDeviceUnits(RibbonConst.Ribbon_SmallImageSize));
-            this.TabIcon.b(this.TabIcon.Size);
+            this.TabIcon.SetIconSize(this.TabIcon.Size);
             this.label.Height = -1;
             this.label.Style = styleSet[XRibbonStyles.TabText].Clone();
             this.UpdateTextSize();
