@@ -583,7 +583,7 @@ namespace C1.Win.Ribbon
                         }
                         else
                         {
-                            switch (parent.b.k)
+                            switch (parent.ContextualGroup.TabColor)
                             {
                                 case RibbonTabColor.Blue:
                                     ds.BorderBrush = colorSet.GetBrush(StyleColor.TabGroupLine_Blue);
@@ -641,7 +641,7 @@ namespace C1.Win.Ribbon
                     }
                     if (parent != null)
                     {
-                        switch (parent.b.k)
+                        switch (parent.ContextualGroup.TabColor)
                         {
                             case RibbonTabColor.Blue:
                                 if (!base.IsHot)
