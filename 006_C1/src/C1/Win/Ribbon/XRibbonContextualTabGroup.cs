@@ -221,7 +221,7 @@ namespace C1.Win.Ribbon
 							border = StyleColor.None;
 							break;
 					}
-					ds.BackBrushProvider = rs.BrushSet.GetPainter( background, GetGroupBounds( rs ) );
+					ds.BackBrushProvider = rs.BrushSet.CreateProvider( background, GetGroupBounds( rs ) );
 					ds.BorderBrush = colors.GetBrush( border );
 					return true;
 				case "TabGroupText":
