@@ -672,7 +672,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 		/// </summary>
 		internal void ApplyStyles(XStyleSet styles)
 		{
-			RibbonStyle ribbonStyle = styles.Owner;
+			RibbonStyle ribbonStyle = styles.RibbonStyle;
 			Size arrowSize;
 			if (_arrowDirection < 0)
 			{
@@ -845,7 +845,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		internal void ApplyStyles(XStyleSet styles)
 		{
-			RibbonStyle ribbonStyle = styles.Owner;
+			RibbonStyle ribbonStyle = styles.RibbonStyle;
 			Size arrowSize;
 			if (_arrowDirection < 0)
 			{

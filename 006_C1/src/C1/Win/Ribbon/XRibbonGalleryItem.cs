@@ -401,32 +401,32 @@ namespace C1.Win.Ribbon
                         {
                             if (IsPressed)
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemPressed);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemPressed);
                             }
                             else if (IsHot)
                             {
                                 ds.Border = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(1);
                                 ds.BorderBrush = sc.GetBrush(StyleColor.HotToggledBorder);
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemHot);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemHot);
                             }
                             else
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemToggled);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemToggled);
                             }
                         }
                         else
                         {
                             if (IsPressed)
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemPressed);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemPressed);
                             }
                             else if (IsHot)
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemHot);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemHot);
                             }
                             else
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItem);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItem);
                             }
                         }
                     }
@@ -439,19 +439,19 @@ namespace C1.Win.Ribbon
 						// the outer part where selected is tested first.
 						if (IsPressed)
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemPressed);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemPressed);
 						}
 						else if (IsHot)
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemHot);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemHot);
 						}
 						else if (_isSelectedItem)
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemToggled);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemToggled);
 						}
 						else
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItem);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItem);
 						}
 					}
 					UpdateItemForeColor(ds, sc);
@@ -511,7 +511,7 @@ namespace C1.Win.Ribbon
 
         internal override void ApplyStyle2(XStyleSet ss)
         {
-            RibbonStyle rs = ss.Owner;
+            RibbonStyle rs = ss.RibbonStyle;
             ApplyIconStyle(rs, StyleImagePalette.GalleryItem);
             base.Style = ss[XGalleryStyles.ItemOuter];
             ContentElement.Style = ss[XGalleryStyles.ItemInner];

@@ -20,6 +20,9 @@ namespace C1.Win.Ribbon
         /// <summary>Gets the element styles made from <see cref="RibbonStyle"/>.</summary>
         XStyleSet XStyleSet { get; }
 
+        /// <summary>Gets whether the control is initializing (between BeginInit and EndInit).</summary>
+        bool Initializing { get; }
+
         /// <summary>Gets whether updates are held back (while the control initializes).</summary>
         bool UpdatingSuppressed { get; }
 

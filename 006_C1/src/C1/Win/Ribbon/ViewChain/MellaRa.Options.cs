@@ -40,6 +40,10 @@ namespace C1.Win.Ribbon
         [DefaultValue(false)]
         public bool HideTabHeaderRow { get; set; }
 
+        /// <summary>Gets or sets whether the headers of the contextual tab groups are shown above their tabs.</summary>
+        [DefaultValue(true)]
+        public bool ShowContextualGroupsHeaders { get; set; } = true;
+
         /// <summary>Gets or sets how the ribbon shows its groups.</summary>
         [DefaultValue(ViewMode.Full)]
         public ViewMode ViewMode

@@ -49,6 +49,11 @@ namespace C1.Win.Ribbon
             get { return LayoutRoot.RibbonStyleSet; }
         }
 
+        bool IRibbonControl.Initializing
+        {
+            get { return Initializing; }
+        }
+
         bool IRibbonControl.UpdatingSuppressed
         {
             get { return _initializing > 0; }
