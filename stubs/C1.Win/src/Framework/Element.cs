@@ -629,7 +629,7 @@ namespace C1.Framework
     }
 
     /// <summary>The children of an element; adding sets the child's parent.</summary>
-    public class ElementList : IList<Element>, IList
+    public partial class ElementList : IList<Element>, IList
     {
         private readonly List<Element> _items = new List<Element>();
         private readonly Element _owner;
