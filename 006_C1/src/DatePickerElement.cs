@@ -559,17 +559,17 @@ internal class DatePickerElement : RibbonElementBase, IFocusableRibbonItem
 
                     if (this.IsDroppedDown)
                     {
-                        ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.Pressed);
+                        ds.BackBrushProvider = style.BrushSet.CreateProvider(StyleBrush.Pressed);
                     }
                     else if (DropDownButton.IsHot && IsSizeRefreshing)
                     {
-                        ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.Hot);
+                        ds.BackBrushProvider = style.BrushSet.CreateProvider(StyleBrush.Hot);
                     }
                     else if (DropDownButton.IsHot)
                     {
                         ds.Border = dpi.LogicalToDeviceUnits(1, 0, 0, 0);
                         ds.BorderBrush = cs.GetBrush(StyleColor.BoxHotBorder);
-                        ds.BackBrushProvider = style.BrushSet.GetBrushProvider(StyleBrush.Hot);
+                        ds.BackBrushProvider = style.BrushSet.CreateProvider(StyleBrush.Hot);
                     }
                 }
                 return true;

@@ -300,7 +300,7 @@ using C1.Win.Ribbon;
 		protected override bool UpdateStyle(DynamicStyle style, Element e)
 		{
 			XStyleSet styleSet = (XStyleSet)style.Owner;
-			RibbonStyle ribbon = styleSet.am;
+			RibbonStyle ribbon = styleSet.RibbonStyle;
 			string name = style.Name;
 
 			// The up arrow uses LeftArrow and the down arrow RightArrow; disabled arrows keep
@@ -411,7 +411,7 @@ using C1.Win.Ribbon;
 		// style this pane and child elements
 		internal override void ApplyStyleSet(XStyleSet styleSet)
 		{
-            RibbonStyle ribbonStyle = styleSet.am;
+            RibbonStyle ribbonStyle = styleSet.RibbonStyle;
 
 			// set for best match
 			this.Style = styleSet[XDropDownStyles.Panel];

@@ -56,7 +56,7 @@ internal class QuickAccessBar : XRibbonElement
 	{
 		Style = styleSet[XRibbonStyles.TopToolBar];
 		// Height comes from the QatItemHeight style constant, scaled from logical to device units.
-		Height = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(styleSet.StyleSheet.ConstSet[StyleConst.QatItemHeight]);
+		Height = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(styleSet.RibbonStyle.ConstSet[StyleConst.QatItemHeight]);
 		base.ApplyStyle2(styleSet);
 	}
 	protected override void OnStateChanged(ElementFlags oldFlags)

@@ -617,11 +617,11 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				}
 				else if (this.spinUpButton.IsPressed)
 				{
-					ds.BackBrushProvider = rsMain.BrushSet.GetBrushProvider(StyleBrush.Pressed);
+					ds.BackBrushProvider = rsMain.BrushSet.CreateProvider(StyleBrush.Pressed);
 				}
 				else if (this.spinUpButton.IsHot)
 				{
-					ds.BackBrushProvider = rsMain.BrushSet.GetBrushProvider(StyleBrush.Hot);
+					ds.BackBrushProvider = rsMain.BrushSet.CreateProvider(StyleBrush.Hot);
 				}
 				else
 				{
@@ -647,11 +647,11 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				}
 				else if (this.spinDownButton.IsPressed)
 				{
-					ds.BackBrushProvider = rsMain.BrushSet.GetBrushProvider(StyleBrush.Pressed);
+					ds.BackBrushProvider = rsMain.BrushSet.CreateProvider(StyleBrush.Pressed);
 				}
 				else if (this.spinDownButton.IsHot)
 				{
-					ds.BackBrushProvider = rsMain.BrushSet.GetBrushProvider(StyleBrush.Hot);
+					ds.BackBrushProvider = rsMain.BrushSet.CreateProvider(StyleBrush.Hot);
 				}
 				else
 				{
@@ -695,7 +695,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 	internal override void ApplyStyleSet(XStyleSet styleSet)
 	{
-		RibbonStyle ss = styleSet.MainStyle;
+		RibbonStyle ss = styleSet.RibbonStyle;
 
 		this.comboPanel.Height = -1;
 

@@ -276,7 +276,7 @@ internal class TrackBarElement : XRibbonElement
 
 	internal override void ApplyStyle2(XStyleSet styleSet)
 	{
-		RibbonStyle ribbonStyle = styleSet.StyleManager;
+		RibbonStyle ribbonStyle = styleSet.RibbonStyle;
 		AutoWidth = true;
 		// A group collapsed to a popup takes no width unless refresh is suppressed.
 		if (IsCollapsedToPopup && !IsRefreshSuppressed)

@@ -67,7 +67,7 @@ internal class TabArrowPanel2 : ColumnPanel
     #region Methods
     protected override void OnClick()
     {
-      _ribbon.OnArrowButtonClick();
+      _ribbon.ToggleViewMode();
     }
 
     protected override bool UpdateStyle(DynamicStyle style, Element sourceElement)
@@ -80,11 +80,11 @@ internal class TabArrowPanel2 : ColumnPanel
           // With neither pressed nor hot, the brush is left as it was.
           if (IsPressed)
           {
-            style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProvider(StyleBrush.Pressed);
+            style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.Pressed);
           }
           else if (IsHot)
           {
-            style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProvider(StyleBrush.Hot);
+            style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.Hot);
           }
           return true;
         case "TabArrow":
@@ -121,7 +121,7 @@ internal class TabArrowPanel2 : ColumnPanel
     #region Internal
     internal void ApplyStyle(XStyleSet styleSet)
     {
-      RibbonStyle style = styleSet.StyleManager;
+      RibbonStyle style = styleSet.RibbonStyle;
       Style = styleSet[XRibbonStyles.TabArrowButton];
       _pnlArrow.Style = styleSet[XRibbonStyles.TabArrow];
       // The size follows the same pin condition as in UpdateStyle; the arrow-down glyph size is

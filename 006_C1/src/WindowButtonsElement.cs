@@ -334,23 +334,23 @@ internal class WindowButtonsElement : XRibbonElement
 				if ( btn.ButtonStyle == FormButtonStyle.Close )
 				{
 					color = colors[ StyleColor.FormPressedCloseButton ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormPressedCloseButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormPressedCloseButton );
 				}
 				else
 				{
 					color = colors[ StyleColor.FormAppMenuPressedGlyph ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormAppMenuPressedButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormAppMenuPressedButton );
 				}
 			}
 			else if ( btn.ButtonStyle == FormButtonStyle.Close )
 			{
 				color = colors[ StyleColor.FormPressedCloseButton ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormPressedCloseButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormPressedCloseButton );
 			}
 			else
 			{
 				color = colors[ StyleColor.FormPressedGlyph ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormPressedButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormPressedButton );
 			}
 		}
 		else if ( e.IsHot )
@@ -360,23 +360,23 @@ internal class WindowButtonsElement : XRibbonElement
 				if ( btn.ButtonStyle == FormButtonStyle.Close )
 				{
 					color = colors[ IsFormInteractive ? StyleColor.FormCloseButton : StyleColor.FormHotCloseButton ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
 				}
 				else
 				{
 					color = colors[ StyleColor.FormAppMenuHotGlyph ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormAppMenuHotButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormAppMenuHotButton );
 				}
 			}
 			else if ( btn.ButtonStyle == FormButtonStyle.Close )
 			{
 				color = colors[ IsFormInteractive ? StyleColor.FormCloseButton : StyleColor.FormHotCloseButton ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
 			}
 			else
 			{
 				color = colors[ IsFormInteractive ? StyleColor.FormHotGlyph : StyleColor.FormHotButton ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( IsFormInteractive ? StyleBrush.FormHotGlyph : StyleBrush.FormHotButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( IsFormInteractive ? StyleBrush.FormHotGlyph : StyleBrush.FormHotButton );
 			}
 		}
 		else
@@ -409,7 +409,7 @@ internal class WindowButtonsElement : XRibbonElement
 
 	internal override void ApplyStyle2( XStyleSet styles )
 	{
-		RibbonStyle app = styles.Style;
+		RibbonStyle app = styles.RibbonStyle;
 
 		// update area size
 		this.Height = RibbonItem.LogicalToDeviceUnits( app.ConstSet[ StyleConst.FormTitleHeight ] );

@@ -151,7 +151,7 @@ internal class StackDropDownPane : XRibbonDropDownPane
 				if (element.IsHot)
 				{
 					ds.BorderBrush = colorSet.GetBrush(StyleColor.ButtonBoxHotBorder);
-					ds.BackBrushProvider = ribbon.BrushSet.GetProvider(StyleBrush.Hot);
+					ds.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.Hot);
 				}
 				else
 					ds.BorderBrush = colorSet.GetBrush(StyleColor.ButtonBoxBorder);
@@ -512,7 +512,7 @@ internal class PlainStackDropDownPane : XRibbonDropDownPane
 				if (element.IsHot)
 				{
 					ds.BorderBrush = colorSet.GetBrush(StyleColor.ButtonBoxHotBorder);
-					ds.BackBrushProvider = ribbon.BrushSet.GetProvider(StyleBrush.Hot);
+					ds.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.Hot);
 				}
 				else
 					ds.BorderBrush = colorSet.GetBrush(StyleColor.ButtonBoxBorder);
@@ -676,7 +676,7 @@ internal class ShevronDropDownPane : XRibbonDropDownPane
 				if (element.IsHot)
 				{
 					ds.BorderBrush = colorSet.GetBrush(StyleColor.ButtonBoxHotBorder);
-					ds.BackBrushProvider = ribbon.BrushSet.GetProvider(StyleBrush.Hot);
+					ds.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.Hot);
 				}
 				else
 					ds.BorderBrush = colorSet.GetBrush(StyleColor.ButtonBoxBorder);

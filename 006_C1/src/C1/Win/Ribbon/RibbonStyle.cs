@@ -6,7 +6,7 @@ namespace C1.Win.Ribbon
     /// The settings a ribbon is drawn with: colors, brushes, sizes, flags and fonts,
     /// each looked up by its name in the matching set.
     /// </summary>
-    public class RibbonStyle
+    public partial class RibbonStyle
     {
         private readonly StyleColorSet _colors;
         private readonly StyleBrushSet _brushes;

@@ -10,8 +10,8 @@ namespace C1.Win.Ribbon
 {
   /// <summary>
   /// Provides access to the glyph images of a <see cref="RibbonStyle"/>.
-  /// To change the settings for a style, access the style's <see cref="RibbonStyle.Glyphs"/> property.
-  /// For more information, see <see cref="RibbonStyle.Glyphs"/>.
+  /// To change the settings for a style, access the style's <see cref="RibbonStyle.GlyphSet"/> property.
+  /// For more information, see <see cref="RibbonStyle.GlyphSet"/>.
   /// </summary>
   public class StyleGlyphSet
   {

@@ -486,7 +486,7 @@ namespace C1.Win.Ribbon
             this.TabIcon.Style.ForeColor = transparent;
             if (style != null)
             {
-                transparent = style.b(palette);
+                transparent = style.GetColor(palette);
             }
             // An alpha of zero means the palette gave no usable colour, so the icon keeps a
             // transparent fore colour.
