@@ -148,7 +148,7 @@ namespace C1.Win.Ribbon
             get
             {
                 // The cast in Group throws if RibbonItem is not a RibbonGroup.
-                return Group.bd_.ai;
+                return Group.SharedItem.Icons;
             }
         }
         /// <summary>
