@@ -1359,7 +1359,7 @@ namespace C1.Win.Ribbon
             RibbonItem ribbonItem = RibbonItem as RibbonItem;
             if (ribbonItem != null)
             {
-                ribbonItem.NotifyRibbonPopupOpen();
+                ribbonItem.OnMouseEnter();
             }
         }
 
@@ -1368,7 +1368,7 @@ namespace C1.Win.Ribbon
             RibbonItem ribbonItem = RibbonItem as RibbonItem;
             if (ribbonItem != null)
             {
-                ribbonItem.NotifyRibbonPopupClose();
+                ribbonItem.OnMouseLeave();
             }
         }
 
