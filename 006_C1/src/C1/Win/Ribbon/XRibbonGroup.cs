@@ -206,7 +206,7 @@ namespace C1.Win.Ribbon
                     MellaRa ribbon = owner as MellaRa;
                     // Child refit and caption restyling run only when the owner is a MellaRa that
                     // passes ab(). Otherwise only the field changes.
-                    if (ribbon != null && ribbon.ab())
+                    if (ribbon != null && ribbon.CanUpdateLayout())
                     {
                         XStyleSet xstyleSet = owner.XStyleSet;
                         if (!wasFull || _sizing != GroupSizing.TrimGroupCaption)
@@ -369,7 +369,7 @@ namespace C1.Win.Ribbon
                     ClearSizeCaches();
                     IRibbonControl owner = RibbonItem.RibbonControl;
                     MellaRa ribbon = owner as MellaRa;
-                    if (ribbon != null && ribbon.ab())
+                    if (ribbon != null && ribbon.CanUpdateLayout())
                     {
                         if (ShowCaption)
                         {
