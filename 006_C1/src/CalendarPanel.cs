@@ -165,7 +165,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 	protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 	{
-		RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).Owner;
+		RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).RibbonStyle;
 		StyleColorSet colorSet = ribbonStyle.ColorSet;
 		switch (dynStyle.Name)
 		{
@@ -642,7 +642,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 		{
-			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).Owner;
+			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).RibbonStyle;
 			switch (dynStyle.Name)
 			{
 				case "PrevNextArrow":
@@ -672,7 +672,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 		/// </summary>
 		internal void ApplyStyles(XStyleSet styles)
 		{
-			RibbonStyle ribbonStyle = styles.Owner;
+			RibbonStyle ribbonStyle = styles.RibbonStyle;
 			Size arrowSize;
 			if (_arrowDirection < 0)
 			{
@@ -819,7 +819,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 		{
-			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).Owner;
+			RibbonStyle ribbonStyle = ((XStyleSet)dynStyle.Owner).RibbonStyle;
 			switch (dynStyle.Name)
 			{
 				case "PrevNextArrow":
@@ -845,7 +845,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		internal void ApplyStyles(XStyleSet styles)
 		{
-			RibbonStyle ribbonStyle = styles.Owner;
+			RibbonStyle ribbonStyle = styles.RibbonStyle;
 			Size arrowSize;
 			if (_arrowDirection < 0)
 			{
@@ -1164,7 +1164,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 
 		protected override bool UpdateStyle(DynamicStyle dynStyle, Element owner)
 		{
-			StyleColorSet colorSet = ((XStyleSet)dynStyle.Owner).Owner.ColorSet;
+			StyleColorSet colorSet = ((XStyleSet)dynStyle.Owner).RibbonStyle.ColorSet;
 			switch (dynStyle.Name)
 			{
 				case "DayToday":

@@ -151,7 +151,7 @@ namespace C1.Framework
         }
 
         /// <summary>Enabled and every parent enabled.</summary>
-        public bool IsEnabled
+        public virtual bool IsEnabled
         {
             get
             {
@@ -638,7 +638,7 @@ namespace C1.Framework
     }
 
     /// <summary>The children of an element; adding sets the child's parent.</summary>
-    public class ElementList : IList<Element>, IList
+    public partial class ElementList : IList<Element>, IList
     {
         private readonly List<Element> _items = new List<Element>();
         private readonly Element _owner;

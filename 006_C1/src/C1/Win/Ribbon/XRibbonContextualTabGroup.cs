@@ -221,7 +221,7 @@ namespace C1.Win.Ribbon
 							border = StyleColor.None;
 							break;
 					}
-					ds.BackBrushProvider = rs.BrushSet.GetPainter( background, GetGroupBounds( rs ) );
+					ds.BackBrushProvider = rs.BrushSet.CreateProvider( background, GetGroupBounds( rs ) );
 					ds.BorderBrush = colors.GetBrush( border );
 					return true;
 				case "TabGroupText":
@@ -342,8 +342,8 @@ namespace C1.Win.Ribbon
 			if( ribbon != null )
 			{
                 // Unhide the ribbon if required.
-                if (ribbon._tcRibbonTabCollapser.IsHidden)
-                    ribbon._tcRibbonTabCollapser.RestoreFromHide();
+                if (ribbon.LayoutRoot.IsHidden)
+                    ribbon.LayoutRoot.ToggleMinimized();
 				// Hack; Click may be raised even when item is invisible
 				// Thus, it is necessary to activate visible tab only.
 				foreach( RibbonTab tab in tabgroup.Tabs )
@@ -400,7 +400,7 @@ namespace C1.Win.Ribbon
 				{
 					MellaRa rbn =  _ribbonItem.RibbonControl as MellaRa;
 					if (rbn != null)
-						rbn._tcRibbonTabCollapser._neRibbonTabDropDown.OnRightMouseDown( e );
+						rbn.LayoutRoot.MinimizedDropDown.OnRightMouseDown( e );
 				}
 			}
 		}
@@ -426,7 +426,7 @@ namespace C1.Win.Ribbon
             {
                 MellaRa rbn = _ribbonItem.RibbonControl as MellaRa;
                 if (rbn != null)
-                    rbn._tcRibbonTabCollapser._neRibbonTabDropDown.OnRightMouseUp( e );
+                    rbn.LayoutRoot.MinimizedDropDown.OnRightMouseUp( e );
             }
 		}
 

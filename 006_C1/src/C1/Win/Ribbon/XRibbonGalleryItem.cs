@@ -353,7 +353,7 @@ namespace C1.Win.Ribbon
             // device pixels for the current DPI. This needs Gallery to be non-null.
             Size logicalSize = IconElement.GetSmallerSize(IconVisualState.Normal, Gallery.ItemSize);
             Size deviceSize = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(logicalSize);
-            IconElement.SetSize(deviceSize);
+            IconElement.SetIconSize(deviceSize);
             IconElement.Visible = HasImage;
         }
 
@@ -386,7 +386,7 @@ namespace C1.Win.Ribbon
 
         protected override bool UpdateStyle(DynamicStyle ds, Element te)
         {
-            RibbonStyle sm = ((XStyleSet)ds.Owner).Owner;
+            RibbonStyle sm = ((XStyleSet)ds.Owner).RibbonStyle;
             StyleColorSet sc = sm.ColorSet;
 
             switch (ds.Name)
@@ -401,32 +401,32 @@ namespace C1.Win.Ribbon
                         {
                             if (IsPressed)
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemPressed);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemPressed);
                             }
                             else if (IsHot)
                             {
                                 ds.Border = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(1);
                                 ds.BorderBrush = sc.GetBrush(StyleColor.HotToggledBorder);
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemHot);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemHot);
                             }
                             else
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemToggled);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemToggled);
                             }
                         }
                         else
                         {
                             if (IsPressed)
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemPressed);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemPressed);
                             }
                             else if (IsHot)
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemHot);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemHot);
                             }
                             else
                             {
-                                ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItem);
+                                ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItem);
                             }
                         }
                     }
@@ -439,19 +439,19 @@ namespace C1.Win.Ribbon
 						// the outer part where selected is tested first.
 						if (IsPressed)
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemPressed);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemPressed);
 						}
 						else if (IsHot)
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemHot);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemHot);
 						}
 						else if (_isSelectedItem)
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItemToggled);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItemToggled);
 						}
 						else
 						{
-							ds.BackBrushProvider = sm.BrushSet.GetBrushProvider(StyleBrush.GalleryItem);
+							ds.BackBrushProvider = sm.BrushSet.CreateProvider(StyleBrush.GalleryItem);
 						}
 					}
 					UpdateItemForeColor(ds, sc);
@@ -501,7 +501,7 @@ namespace C1.Win.Ribbon
             IconElement.ShowAsMonochrome = ShowAsMonochrome.SpecifiedColorOnly;
             IconSet iconSet = GetIconSet();
             if(iconSet != null)
-                IconElement.SetImage(IconVisualState.Normal, iconSet);
+                IconElement.SetIconSet(IconVisualState.Normal, iconSet);
                 
             // Image scaling is tied to IsNotFocusable.
             IconElement.AllowImageScaling = IsNotFocusable;
@@ -511,7 +511,7 @@ namespace C1.Win.Ribbon
 
         internal override void ApplyStyle2(XStyleSet ss)
         {
-            RibbonStyle rs = ss.Owner;
+            RibbonStyle rs = ss.RibbonStyle;
             ApplyIconStyle(rs, StyleImagePalette.GalleryItem);
             base.Style = ss[XGalleryStyles.ItemOuter];
             ContentElement.Style = ss[XGalleryStyles.ItemInner];
