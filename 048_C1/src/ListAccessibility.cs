@@ -24,7 +24,7 @@ internal class ListAccessibility : Control.ControlAccessibleObject
     public override int GetChildCount()
     {
         // There is one child for each pane in aqy.
-        return List.aqy.Count;
+        return List.Splits.Count;
     }
 
     public override AccessibleObject GetChild(int index)
@@ -34,7 +34,7 @@ internal class ListAccessibility : Control.ControlAccessibleObject
         if (index < 0)
             return null;
 
-        ListBase.View v = List.aqy[index];
+        ListBase.View v = List.Splits[index];
 
         return new ViewAccessibility(this, v); 
     }
@@ -82,15 +82,15 @@ internal class ListAccessibility : Control.ControlAccessibleObject
     {
         // Returns null for every direction when there are no panes. Only first and last child are
         // handled here.
-        if (List.aqy.Count > 0)
+        if (List.Splits.Count > 0)
         {
             switch (navigationDirection)
             {
                 case AccessibleNavigation.FirstChild:
-                    return new ViewAccessibility(this, List.aqy[0]);
+                    return new ViewAccessibility(this, List.Splits[0]);
 
                 case AccessibleNavigation.LastChild:
-                    return new ViewAccessibility(this, List.aqy[List.aqy.Count - 1]);
+                    return new ViewAccessibility(this, List.Splits[List.Splits.Count - 1]);
             }
         }
 

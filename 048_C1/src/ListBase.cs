@@ -91,7 +91,7 @@ internal class ViewAccessibility : AccessibleObject
         // flag is changed only for this one call.
         bool oldc = OwnerList.ate;
         OwnerList.ate = true;
-        ListBase.View NextSplit = OwnerList.aqv.ba(view);
+        ListBase.View NextSplit = OwnerList.Layout.NextView(view);
         OwnerList.ate = oldc;
 
         // A null result, or getting the same pane back, both mean there is no neighbour.
@@ -106,7 +106,7 @@ internal class ViewAccessibility : AccessibleObject
         // Uses the same save, set and restore of ate as GetNextView.
         bool oldc = OwnerList.ate;
         OwnerList.ate = true;
-        ListBase.View NextSplit = OwnerList.aqv.bb(view);
+        ListBase.View NextSplit = OwnerList.Layout.PreviousView(view);
         OwnerList.ate = oldc;
 
         if (NextSplit == null || NextSplit == this.view)
@@ -122,16 +122,16 @@ internal class ViewAccessibility : AccessibleObject
     /// </summary>
     private ListBase.View GetViewAbove()
     {
-        for (int r = 0; r < OwnerList.aqy.aet; r++)
-            for (int c = 0; c < OwnerList.aqy.aeu; c++)
+        for (int r = 0; r < OwnerList.Splits.rowCount; r++)
+            for (int c = 0; c < OwnerList.Splits.colCount; c++)
             {
-                if (this.view == OwnerList.aqy[r, c])
+                if (this.view == OwnerList.Splits[r, c])
                 {
                     if (r == 0)
                         return null;
 
-                    if (OwnerList.aqy[r-1, c].ShowRowDividers)
-                        return OwnerList.aqy[r-1, c];
+                    if (OwnerList.Splits[r-1, c].ShowRowDividers)
+                        return OwnerList.Splits[r-1, c];
 
                     return null;
                 }
@@ -146,16 +146,16 @@ internal class ViewAccessibility : AccessibleObject
     /// </summary>
     private ListBase.View GetViewBelow()
     {
-        for (int r = 0; r < OwnerList.aqy.aet; r++)
-            for (int c = 0; c < OwnerList.aqy.aeu; c++)
+        for (int r = 0; r < OwnerList.Splits.rowCount; r++)
+            for (int c = 0; c < OwnerList.Splits.colCount; c++)
             {
-                if (this.view == OwnerList.aqy[r, c])
+                if (this.view == OwnerList.Splits[r, c])
                 {
-                    if (r == OwnerList.aqy.aet - 1)
+                    if (r == OwnerList.Splits.rowCount - 1)
                         return null;
 
-                    if (OwnerList.aqy[r+1, c].ShowRowDividers)
-                        return OwnerList.aqy[r+1, c];
+                    if (OwnerList.Splits[r+1, c].ShowRowDividers)
+                        return OwnerList.Splits[r+1, c];
 
                     return null;
                 }
@@ -619,7 +619,7 @@ internal class ItemAccessibility : AccessibleObject
         // RemoveSelection is applied first, so it can be combined with a flag that then selects
         // this row.
         if ((flags & AccessibleSelection.RemoveSelection) != 0 )
-            this.OwnerList.asa.a(true);
+            this.OwnerList.SelectedRows.ClearSilently(true);
 
         if ((flags & AccessibleSelection.AddSelection) != 0 ||
             (flags & AccessibleSelection.ExtendSelection) != 0 || 

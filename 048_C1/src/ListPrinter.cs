@@ -620,9 +620,9 @@ internal class ListPrinter
             ControlPaint.DrawCheckBox(graphics2, rectangle, ButtonState.Flat);
         }
         groupOpenedImage = new Bitmap(13, 13);
-        groupOpenedImage = (System.Drawing.Bitmap)Grid.asf[ImageKeys.m];
+        groupOpenedImage = (System.Drawing.Bitmap)Grid.ImageTable[ImageKeys.Open];
         groupClosedImage = new Bitmap(13, 13);
-        groupClosedImage = (System.Drawing.Bitmap)Grid.asf[ImageKeys.n];
+        groupClosedImage = (System.Drawing.Bitmap)Grid.ImageTable[ImageKeys.Close];
     }
 
     /// <summary>

@@ -79,3 +79,50 @@ internal class BufferedControl : Control
 
 /// <summary>Handles a change of a cell's border settings.</summary>
 internal delegate void BorderChangedHandler(object sender, System.EventArgs e);
+
+/// <summary>The header or footer button of a column that is held down; a means none is held.</summary>
+internal enum PressedButtonKind
+{
+	a,
+	b,
+	c,
+}
+
+/// <summary>How a view marks its current cell or row (a: a dotted rectangle round the cell, h: round the
+/// whole row, b: a plain rectangle, e and Highlight2: the row highlighted, c: only the current cell
+/// highlighted, g: as a, except in a quick-edit column).</summary>
+internal enum FocusRectMode
+{
+	a,
+	b,
+	c,
+	e,
+	g,
+	h,
+	Highlight2,
+}
+
+/// <summary>Keys of the images in a frame's ImageTable and LoadedImageKeys and of the shared
+/// cursors in Frame.CursorCache.</summary>
+internal enum ImageKeys
+{
+	Open,
+	Close,
+	RowModified,
+	RowNew,
+	RowSelected,
+	RowCurrent,
+	RowCurrentModified,
+	RowCurrentNew,
+	ColumnMove,
+	ColSelect,
+	RowSelect,
+	ColSizeHorz,
+	ColSizeHorzDown,
+	InsertRight,
+	InsertBottom,
+	SortDesc,
+	SortAsc,
+	ScrollBarThumb,
+	ScrollBarButton,
+}

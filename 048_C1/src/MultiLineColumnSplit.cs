@@ -831,7 +831,7 @@ internal class MultiLineColumnSplit : Split
 		// 1-pixel grid lines gives 66/3 - 2 = 20. This is not exactly the inverse of RowHeight,
 		// which adds 3 pixels for 3 lines.
 		v = v / SubLineCount - (SubLineCount-1) * GridLineSettings.Thickness;
-		Host.apm = v;
+		Host.RowHeight = v;
 	}
 
 	/// <summary>

@@ -95,10 +95,10 @@ class SelectionRangeTracker
         int iR = Math.Max(notUsedMinusOneIsValid, to);
         // The rows are rebuilt from scratch each time as the inclusive span from the anchor to the
         // target, in either direction. Anchor 7 and target 4 give 4, 5, 6, 7.
-        _frame.asa.Clear();
+        _frame.SelectedRows.Clear();
         for (int i = iL; i <= iR; i++)
         {
-            _frame.asa.Add(i);
+            _frame.SelectedRows.Add(i);
         }
         _frame.Invalidate();
     }

@@ -859,7 +859,7 @@ namespace C1.Win.CybeLor
             // and a non-null frame.ats. A colour built from the same ARGB value fails
             // IsSystemColor and takes the normal path. Current takes precedence over Selected for
             // the header state.
-            if (frame.ati == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
+            if (frame.FlatMode == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
             {
                 Brush b = (Brush)data.GetAttribute(AttributeFlags.BackColor);
                 Image image = (Image)data.GetAttribute(AttributeFlags.BackgroundImage);
@@ -912,7 +912,7 @@ namespace C1.Win.CybeLor
 
         internal void DrawImageCellCore(Graphics g, Rectangle r, Image image, bool cSelected, bool cCurrent, Rectangle cliprect, DrawCellFlags cdFlags)
         {
-            if (frame.ati == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
+            if (frame.FlatMode == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
             {
                 Brush b = (Brush)data.GetAttribute(AttributeFlags.BackColor);
                 Image bImage = (Image)data.GetAttribute(AttributeFlags.BackgroundImage);
@@ -1694,10 +1694,10 @@ namespace C1.Win.CybeLor
         internal void AttachToFrame(ListBase.Frame f)
         {
             this.frame = f;
-            this.data = f.aqf.m(this.styleName);
+            this.data = f.StyleTable.GetStyle(this.styleName);
             if (parentName.Length > 0 && data != null)
             {
-                data.SetParentInternal(f.aqf.m(parentName), false);
+                data.SetParentInternal(f.StyleTable.GetStyle(parentName), false);
             }
             this.borders = new CellBorders(this.Attributes);
             this.borders.BorderModified += new BorderChangedHandler(OnBordersChanged);

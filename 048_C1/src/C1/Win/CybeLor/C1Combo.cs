@@ -84,7 +84,7 @@ namespace C1.Win.CybeLor
         int _columnFooterHeight = -1;
         int _captionHeight = -1;
 
-        private VisualStyleManager _visualStyleManager;
+        private VisualStyleTracker _visualStyleManager;
         /// <summary>
         /// This is set by a left press over the selection and cleared by release or drop. While it
         /// is set, a mouse move with a button held starts a drag.
@@ -327,7 +327,7 @@ namespace C1.Win.CybeLor
 
 			// The list becomes the drop-down only after it is configured and its events are wired.
 			DropDownControl = _dropDownList;
-			_visualStyleManager = new VisualStyleManager(this, "VisualStyle");
+			_visualStyleManager = new VisualStyleTracker(this, "VisualStyle");
 		}
 
 		#endregion Constructor
@@ -2772,9 +2772,9 @@ namespace C1.Win.CybeLor
 		protected virtual void ResetVisualStyle()
 		{
 			// When the style manager holds a stored value, reset leaves VisualStyle untouched.
-			if (this._visualStyleManager.IsStoreValueInitialized) return;
+			if (this._visualStyleManager.IsInherited) return;
 			this.VisualStyle = VisualStyle.Custom;
-			this._visualStyleManager.Store();
+			this._visualStyleManager.Reset();
 		}
 
 		/// <summary>
@@ -2783,7 +2783,7 @@ namespace C1.Win.CybeLor
 		protected virtual bool ShouldSerializeVisualStyle()
 		{
 			// With a stored value in the manager, VisualStyle is never persisted.
-			if (this._visualStyleManager.IsStoreValueInitialized) return false;
+			if (this._visualStyleManager.IsInherited) return false;
 			return (VisualStyle != VisualStyle.Custom);
 		}
 
@@ -5179,7 +5179,7 @@ namespace C1.Win.CybeLor
             else if (UsesOfficeStyle && _editorBackColor == windowColor)
             {
                 bool hot = IsMouseHovering() || Focused || EditorControl.Focused;
-                backColor = Theme.GetBackColor(hot ? ThemeState.Focused : ThemeState.Normal);
+                backColor = Theme.BackColor(hot ? ThemeState.Focused : ThemeState.Normal);
             }
             else
             {

@@ -265,9 +265,9 @@ namespace C1.Win.CybeLor
 				this.columnDivider.LineStyleChanged -= new GridLines.LineChangedHandler(this.OnColumnDividerChanged);
 				// Removes the three style names from the host's registry; OwnerView must be set,
 				// so a column that was never bound would fail here.
-				this.OwnerView.Host.aqf.g(this.headingStyle.Name);
-				this.OwnerView.Host.aqf.g(this.style.Name);
-				this.OwnerView.Host.aqf.g(this.footerStyle.Name);
+				this.OwnerView.Host.StyleTable.Remove(this.headingStyle.Name);
+				this.OwnerView.Host.StyleTable.Remove(this.style.Name);
+				this.OwnerView.Host.StyleTable.Remove(this.footerStyle.Name);
 			}
 
 			this.disposed = true;
@@ -537,11 +537,11 @@ namespace C1.Win.CybeLor
 						// cached first column, and the host is told which split changed.
 						if(this.DCIdx <= this.OwnerView.GetFirstVisibleColumn()) {
 							this.OwnerView.FirstColumnCache = -1;
-							this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.aqy.IndexOf(this.OwnerView)));
+							this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
 						}
 					} else if(this.OwnerView != null && this.OwnerView.GetFirstVisibleColumn() == this.DCIdx) {
 						this.OwnerView.FirstColumnCache = -1;
-						this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.aqy.IndexOf(this.OwnerView)));
+						this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
 					}
 
 					this.visibleFlag = value;
@@ -619,7 +619,7 @@ namespace C1.Win.CybeLor
 
 					if(zero_flag && this.OwnerView != null && this.OwnerView.GetFirstVisibleColumn() == this.DCIdx) {
 						this.OwnerView.FirstColumnCache = -1;
-						this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.aqy.IndexOf(this.OwnerView)));
+						this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
 					}
 
 					this.extent.Width = value;

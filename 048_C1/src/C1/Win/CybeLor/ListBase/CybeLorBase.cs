@@ -1070,7 +1070,7 @@ namespace C1.Win.CybeLor.ListBase
 						// one.
 						if (value == FlatModeEnum.System)
 						{
-							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)_buttonImages[ImageKeys.ScrollBarThumb];
+							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)_buttonImages[global::ImageKeys.ScrollBarThumb];
 							int tw = thumb.Width;
 							int th = thumb.Height;
 							System.Drawing.Bitmap normalThumb = new System.Drawing.Bitmap(tw, th);
@@ -1078,14 +1078,14 @@ namespace C1.Win.CybeLor.ListBase
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), true);
 							}
-							_buttonImages[ImageKeys.ScrollBarThumb] = normalThumb;
+							_buttonImages[global::ImageKeys.ScrollBarThumb] = normalThumb;
 
 							System.Drawing.Bitmap flatThumb = new System.Drawing.Bitmap(tw, th);
 							using (Graphics graphics = System.Drawing.Graphics.FromImage(flatThumb))
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), false);
 							}
-							_buttonImages[ImageKeys.ScrollBarButton] = flatThumb;
+							_buttonImages[global::ImageKeys.ScrollBarButton] = flatThumb;
 						}
 						else if (FlatMode == FlatModeEnum.System)
 						{

@@ -277,7 +277,7 @@ namespace C1.Win.CybeLor.ListBase
 			ScrollTimer = new System.Timers.Timer(100d);
 			ScrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnScrollTimerElapsed);
 			ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.arz);
-			Selector = new global::RowSelectionHandler(this, this.Host.asa);
+			Selector = new global::RowSelectionHandler(this, this.Host.SelectedRows);
 			this.RowGroupIndex = source.RowGroupIndex;
 			this.ColumnGroupIndex = source.ColumnGroupIndex;
 
@@ -330,17 +330,17 @@ namespace C1.Win.CybeLor.ListBase
 
 					// Releases each style's name through the frame, using the same set of styles
 					// that the constructors create.
-					Host.aqf.g(this.CellStyle.Name);
-					Host.aqf.g(this.HeaderStyle.Name);
-					Host.aqf.g(this.RecordSelectorStyle2.Name);
-					Host.aqf.g(this.FooterStyle2.Name);
-					Host.aqf.g(this.BaseStyle.Name);
-					Host.aqf.g(this.DisabledCellStyle.Name);
-					Host.aqf.g(this.CurrentCellStyle.Name);
-					Host.aqf.g(this.SelectedRowStyle.Name);
-					Host.aqf.g(this.EvenRowStyle2.Name);
-					Host.aqf.g(this.OddRowStyle2.Name);
-					Host.aqf.g(this.SpecialStyle.Name);
+					Host.StyleTable.Remove(this.CellStyle.Name);
+					Host.StyleTable.Remove(this.HeaderStyle.Name);
+					Host.StyleTable.Remove(this.RecordSelectorStyle2.Name);
+					Host.StyleTable.Remove(this.FooterStyle2.Name);
+					Host.StyleTable.Remove(this.BaseStyle.Name);
+					Host.StyleTable.Remove(this.DisabledCellStyle.Name);
+					Host.StyleTable.Remove(this.CurrentCellStyle.Name);
+					Host.StyleTable.Remove(this.SelectedRowStyle.Name);
+					Host.StyleTable.Remove(this.EvenRowStyle2.Name);
+					Host.StyleTable.Remove(this.OddRowStyle2.Name);
+					Host.StyleTable.Remove(this.SpecialStyle.Name);
 				}
 				disposed = true;
 			}
@@ -362,7 +362,7 @@ namespace C1.Win.CybeLor.ListBase
 			this.ScrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnScrollTimerElapsed);
 			this.InitImageSize();
 			this.ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.arz);
-			this.Selector = new global::RowSelectionHandler(this, this.Host.asa);
+			this.Selector = new global::RowSelectionHandler(this, this.Host.SelectedRows);
 			this.ResetRows(this.RowCount);
 		}
 
@@ -393,7 +393,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			ShowColumnHeaders = fr.aqb;
 			ShowColumnFooters = fr.aqc;
-			ShowRecordSelector = fr.aqa == SelectionModeEnum.CheckBox;
+			ShowRecordSelector = fr.SelectionMode == SelectionModeEnum.CheckBox;
 
 			// Heights are filled in only when zero, so values already set on the pane are kept.
 			if ( this.HeaderHeight == 0 ) this.HeaderHeight = HeaderStyle.Font.Height + 4;
@@ -488,7 +488,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		private void InitImageSize()
 		{
-			Bitmap image = (Bitmap)Host.asf[global::ImageKeys.n];
+			Bitmap image = (Bitmap)Host.ImageTable[global::ImageKeys.Close];
 			ImageSize = image.Size;
 		}
 
@@ -756,30 +756,30 @@ namespace C1.Win.CybeLor.ListBase
 
 		private Image GetIndicatorImage1()
 		{
-			Image img = (Image)Host.asg[global::ImageKeys.b];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.b];
 			if (img == null)
 			{
-				img = (Image)Host.asf[global::ImageKeys.b];
+				img = (Image)Host.ImageTable[global::ImageKeys.b];
 			}
 			return img;
 		}
 
 		private Image GetIndicatorImage2()
 		{
-			Image img = (Image)Host.asg[global::ImageKeys.a];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.a];
 			if (img == null)
 			{
-				img = (Image)Host.asf[global::ImageKeys.a];
+				img = (Image)Host.ImageTable[global::ImageKeys.a];
 			}
 			return img;
 		}
 
 		private Image GetIndicatorImage3()
 		{
-			Image img = (Image)Host.asg[global::ImageKeys.c];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.c];
 			if (img == null)
 			{
-				img = (Image)Host.asf[global::ImageKeys.c];
+				img = (Image)Host.ImageTable[global::ImageKeys.c];
 			}
 			return img;
 		}
@@ -810,7 +810,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				while (r.Top < this.DataArea.Bottom)
 				{
-					Image img = (Image)Host.asg[global::ImageKeys.d];
+					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.d];
 					RecordSelectorStyle2.DrawImage(e.Graphics, r, img);
 					r.Offset(0, this.RowHeight);
 				}
@@ -850,7 +850,7 @@ namespace C1.Win.CybeLor.ListBase
 					ButtonState buttonState;
 					if (Host.Renderer != null)
 					{
-						int index = this.Host.aqy.IndexOf(this);
+						int index = this.Host.Splits.IndexOf(this);
 						GridRenderer.CellType ct = GridRenderer.CellType.RecordSelector;
 						if ( mousedown )
 							ct = GridRenderer.CellType.RecordSelectorSelected;
@@ -917,10 +917,10 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else
 					{
-						Image img = (Image)Host.asg[global::ImageKeys.e];
+						Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.e];
 						if (this.Host.Renderer != null)
 						{
-							int index = this.Host.aqy.IndexOf(this);
+							int index = this.Host.Splits.IndexOf(this);
 							Host.cn(e.Graphics, r, index, -1, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
 							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
 						}
@@ -937,11 +937,11 @@ namespace C1.Win.CybeLor.ListBase
 				r = this.getRecordSelectorRect(-2);
 				if (e.ClipRectangle.IntersectsWith(r))
 				{
-					Image img = (Image)Host.asg[global::ImageKeys.f];
+					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.f];
 
 					if (this.Host.Renderer != null)
 					{
-						int index = this.Host.aqy.IndexOf(this);
+						int index = this.Host.Splits.IndexOf(this);
 						Host.cn(e.Graphics, r, index, -2, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
 						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
 					}
@@ -974,13 +974,13 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal int FindSelectedIndex(int row)
 		{
-			int count = Host.asa.Count;
+			int count = Host.SelectedRows.Count;
 			if ( count == 0 ) return -1;
 
 			int val = -1;
 			for (int i = 0; i < count; i ++)
 			{
-				if (row == Host.asa[i])
+				if (row == Host.SelectedRows[i])
 				{
 					val = i;
 					break;
@@ -1001,9 +1001,9 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal ButtonState GetHeaderCheckState()
 		{
-			if (Host.asa.Count == 0)
+			if (Host.SelectedRows.Count == 0)
 				return ButtonState.Normal;
-			if (Host.asa.Count == Rows.Count)
+			if (Host.SelectedRows.Count == Rows.Count)
 				return ButtonState.Checked;
 			return ButtonState.Checked | ButtonState.Inactive;
 		}
@@ -1146,7 +1146,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.Borders.BorderType = BorderTypeEnum.Flat;
 			}
-			else if (Host.ati == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.b, r, col, 0))
+			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.b, r, col, 0))
 			{
 				s.Borders.BorderType = BorderTypeEnum.Raised;
 			}
@@ -1162,9 +1162,9 @@ namespace C1.Win.CybeLor.ListBase
 			// The sort arrow follows the data column's sort indicator and is drawn to the right of
 			// the caption.
 			if (dc.dataColumnSource.sortIndicator == SortDirEnum.ASC)
-				sortImage = (Bitmap)Host.asf[global::ImageKeys.q];
+				sortImage = (Bitmap)Host.ImageTable[global::ImageKeys.SortAsc];
 			else if (dc.dataColumnSource.sortIndicator == SortDirEnum.DESC)
-				sortImage = (Bitmap)Host.asf[global::ImageKeys.r];
+				sortImage = (Bitmap)Host.ImageTable[global::ImageKeys.SortDesc];
 
 			if (sortImage != null)
 			{
@@ -1195,7 +1195,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if (Host.Renderer != null)
 			{
-				int index = Host.aqy.IndexOf(this);
+				int index = Host.Splits.IndexOf(this);
 				GridRenderer.CellType ct = GridRenderer.CellType.ColumnHeader;
 				if (hot)
 					ct = GridRenderer.CellType.ColumnHeaderHot;
@@ -1238,7 +1238,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.Borders.BorderType = BorderTypeEnum.Flat;
 			}
-			else if (Host.ati == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.d, r, col, 0))
+			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.d, r, col, 0))
 			{
 				s.Borders.BorderType = BorderTypeEnum.Raised;
 			}
@@ -1614,7 +1614,7 @@ namespace C1.Win.CybeLor.ListBase
 			bool selected = false;
 			if ( !fetchOnceOnly )
 			{
-				if ( Host.asa.IndexOf(row) != -1 )
+				if ( Host.SelectedRows.IndexOf(row) != -1 )
 				{
 					selected = true;
 				}
@@ -1646,7 +1646,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( Host.atp )
 			{
 				// While any row is selected, the current row is not drawn as current.
-				if ( Host.asa.Count > 0 )
+				if ( Host.SelectedRows.Count > 0 )
 					isCurrentRow = false;
 
 				if ( isCurrentRow && (wholeRow || (FocusRect == global::FocusRectMode.c & isCurrentColumn)) || c1d.dataColumnSource.selected )
@@ -1654,11 +1654,11 @@ namespace C1.Win.CybeLor.ListBase
 				else if ( selected )
 					s.ApplyInherited(SelectedRowStyle, false);
 			}
-			else if ( isCurrentRow && Host.aqa == SelectionModeEnum.CheckBox )
+			else if ( isCurrentRow && Host.SelectionMode == SelectionModeEnum.CheckBox )
 			{
 				s.ApplyInherited(SelectedRowStyle, false);
 			}
-			else if ( isHighlightRow && Host.aqe && Host.aqa != SelectionModeEnum.CheckBox )
+			else if ( isHighlightRow && Host.aqe && Host.SelectionMode != SelectionModeEnum.CheckBox )
 			{
 				s.ApplyInherited(SelectedRowStyle, false);
 			}
@@ -1686,7 +1686,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( c1d.FetchStyle & enableEvents )
 			{
-				int index = this.Host.aqy.IndexOf(this);
+				int index = this.Host.Splits.IndexOf(this);
 				FetchCellStyleEventArgs _a = new FetchCellStyleEventArgs(pr, index, row, col, s);
 				Host.du(_a);
 			}
@@ -1722,11 +1722,11 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						force = followpushed = true;
 					}
-					else if ( Host.ati == FlatModeEnum.Flat )
+					else if ( Host.FlatMode == FlatModeEnum.Flat )
 					{
 						followpushed = true;
 					}
-					else if ( Host.ati == FlatModeEnum.Popup )
+					else if ( Host.FlatMode == FlatModeEnum.Popup )
 					{
 						force = followpushed = !this.splitTracker.TryHit(global::fb.e, r, col, row);
 					}
@@ -1799,11 +1799,11 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						bu = PressedState;
 					}
-					else if ( Host.ati == FlatModeEnum.Flat )
+					else if ( Host.FlatMode == FlatModeEnum.Flat )
 					{
 						bu = ButtonState.Flat;
 					}
-					else if ( Host.ati == FlatModeEnum.Popup )
+					else if ( Host.FlatMode == FlatModeEnum.Popup )
 					{
 						bu = (this.splitTracker.TryHit(global::fb.e, rp, col, row) ? ButtonState.Normal : ButtonState.Flat);
 					}
@@ -1858,7 +1858,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if (Host.Renderer != null)
 			{
-				int index = Host.aqy.IndexOf(this);
+				int index = Host.Splits.IndexOf(this);
 				GridRenderer.CellType ct = GridRenderer.CellType.Normal;
 				if (highlighted)
 					ct = GridRenderer.CellType.Highlight;
@@ -1900,7 +1900,7 @@ namespace C1.Win.CybeLor.ListBase
 			bool pcm = false;
 			bool selected = false;
 
-			if ( Host.asa.IndexOf(xrows) != -1 )
+			if ( Host.SelectedRows.IndexOf(xrows) != -1 )
 				selected = true;
 
 			if ( Host.asc )
@@ -1941,7 +1941,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( dc.OwnerDraw )
 			{
-				int index = this.Host.aqy.IndexOf(this);
+				int index = this.Host.Splits.IndexOf(this);
 				OwnerDrawCellEventArgs _e = new OwnerDrawCellEventArgs(e.Graphics, rError, index, row, col, sText, s, dc);
 				this.Host.cw(_e);
 				// An owner-drawn cell still gets its grid lines.
@@ -2045,7 +2045,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( Rows.Count == 0 ) return;
 
-			int ps = Host.aqy.IndexOf(this);
+			int ps = Host.Splits.IndexOf(this);
 
 			for (int i = GetTopRow(); i <= GetBottomRow(); i ++)
 			{
@@ -2163,7 +2163,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal virtual void SyncScroll()
 		{
 			int b = this.GetTopRowOffset();
-			foreach ( View mg in Host.aqy )
+			foreach ( View mg in Host.Splits )
 			{
 				if ( mg != this && RowGroupIndex == mg.RowGroupIndex )
 				{
@@ -2574,7 +2574,7 @@ namespace C1.Win.CybeLor.ListBase
 				TopRowCache = BottomRowCache = -1;
 				if ( top != this.GetTopRow() )
 				{
-					Host.dq(new SplitEventArgs(Host.aqy.IndexOf(this)));
+					Host.dq(new SplitEventArgs(Host.Splits.IndexOf(this)));
 				}
 				Host.aqv.bl(RowGroupIndex, this);
 			}
@@ -2689,7 +2689,7 @@ namespace C1.Win.CybeLor.ListBase
 							Host.Update();
 						}
 
-						int i_ = Host.aqy.IndexOf(this);
+						int i_ = Host.Splits.IndexOf(this);
 						Style h = CellStyle.Duplicate();
 						h.BackColor = SystemColors.Info;
 
@@ -2862,7 +2862,7 @@ namespace C1.Win.CybeLor.ListBase
 				ScrollLeftStart = left;
 				if ( first != this.GetFirstVisibleColumn() && FixedColumns.Count == 0 )
 				{
-					Host.dr(new SplitEventArgs(Host.aqy.IndexOf(this)));
+					Host.dr(new SplitEventArgs(Host.Splits.IndexOf(this)));
 				}
 				Host.aqv.bm(ColumnGroupIndex, this);
 			}
@@ -2970,7 +2970,7 @@ namespace C1.Win.CybeLor.ListBase
 						if ( IsScrollTracking )
 							Host.Update();
 
-						int index = Host.aqy.IndexOf(this);
+						int index = Host.Splits.IndexOf(this);
 						Style h = CellStyle.Duplicate();
 						h.BackColor = SystemColors.Info;
 						FetchScrollTipsEventArgs _e = new FetchScrollTipsEventArgs(index, this.GetFirstVisibleColumn(), this.GetTopRow(), ScrollBarEnum.Horizontal, h);
@@ -3669,7 +3669,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void SetRowHeight(int height)
 		{
-			Host.apm = height - GridLineSettings.Thickness;
+			Host.RowHeight = height - GridLineSettings.Thickness;
 		}
 
 		/// <summary>
@@ -3704,7 +3704,7 @@ namespace C1.Win.CybeLor.ListBase
 				switch (this.GetRowSizingMode())
 				{
 					case RowSizingEnum.AllRows:
-						Host.apm = oldHeight;
+						Host.RowHeight = oldHeight;
 						break;
 					case RowSizingEnum.IndividualRows:
 						Rows[ResizingRow].Height = oldHeight;
@@ -3738,7 +3738,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void ShowColumnMoveMarker(int offset, Point pos)
 		{
-			Bitmap bitmap = new Bitmap((Bitmap)Host.asf[global::ImageKeys.o]);
+			Bitmap bitmap = new Bitmap((Bitmap)Host.ImageTable[global::ImageKeys.o]);
 			InsertMarker = new global::PlainScreenImageOverlay(bitmap, pos);
 
 			if ( hotHeader != -1 )
@@ -3948,7 +3948,7 @@ namespace C1.Win.CybeLor.ListBase
 				C1DisplayColumn nextColumn = DisplayColumns2[next];
 				if ( next != col && !nextColumn.Visible && nextColumn.AllowSizing && pos.Y >= hidden.Top && pos.Y <= hidden.Bottom && pos.X - hidden.Right >= 3 && pos.X - hidden.Right <= 6 )
 				{
-					this.SetCursor((Cursor)Frame.ash[global::ImageKeys.j]);
+					this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorz]);
 					ResizingColumn = next;
 					return true;
 				}
@@ -3965,7 +3965,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( !c1d.ButtonHeader && AllowColumnResize && r.Contains(pos) )
 				{
-					this.SetCursor((Cursor)Frame.ash[global::ImageKeys.i]);
+					this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColSelect]);
 					return true;
 				}
 			}
@@ -4007,7 +4007,7 @@ namespace C1.Win.CybeLor.ListBase
 								C1DisplayColumn dc = DisplayColumns2[i];
 								if ( !dc.Visible && dc.AllowSizing && pos.X - r.Left >= 3 && pos.X - r.Left <= 6 )
 								{
-									this.SetCursor((Cursor)Frame.ash[global::ImageKeys.j]);
+									this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorz]);
 									ResizingColumn = i;
 									return;
 								}
@@ -4435,7 +4435,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( VisibleColumnCount == 1 )
 						this.SetCursor(Cursors.No);
 					else
-						this.SetCursor((Cursor)Frame.ash[global::ImageKeys.h]);
+						this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColumnMove]);
 
 					this.CaptureView();
 					changed = true;
@@ -4530,7 +4530,7 @@ namespace C1.Win.CybeLor.ListBase
 
 					if ( og )
 					{
-						Host.dr(new SplitEventArgs(Host.aqy.IndexOf(this)));
+						Host.dr(new SplitEventArgs(Host.Splits.IndexOf(this)));
 					}
 				}
 
@@ -4628,7 +4628,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal bool ExtendSelection(int row, int col)
 		{
 			Keys modifiers = Control.ModifierKeys;
-			if ( Host.aqa == SelectionModeEnum.MultiExtended && (modifiers & Keys.Shift) != 0 )
+			if ( Host.SelectionMode == SelectionModeEnum.MultiExtended && (modifiers & Keys.Shift) != 0 )
 			{
 				this.SaveSelectionState();
 				if ( Host.asb.ax_ )
@@ -4665,7 +4665,7 @@ namespace C1.Win.CybeLor.ListBase
 			int row = CurrentRow + 1;
 			if ( eval )
 			{
-				Host.atj.a(Host.aqy.IndexOf(this), row, CurrentColumn);
+				Host.atj.a(Host.Splits.IndexOf(this), row, CurrentColumn);
 			}
 			else
 			{
@@ -4698,7 +4698,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow - 1, CurrentColumn);
+					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow - 1, CurrentColumn);
 				}
 				else
 				{
@@ -4734,7 +4734,7 @@ namespace C1.Win.CybeLor.ListBase
 				if ( eval )
 					Host.atj.e = CurrentRow;
 
-				View other = Host.aqv.bb(this);
+				View other = Host.Layout.PreviousView(this);
 				if ( other == null )
 				{
 					if ( !Host.atg || CurrentRow == 0 )
@@ -4757,7 +4757,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if ( eval )
 					{
-						Host.atj.d = Host.aqy.IndexOf(other);
+						Host.atj.d = Host.Splits.IndexOf(other);
 						Host.atj.f = other.GetPrevVisibleColumn(other.ColumnCount - 1);
 					}
 					else
@@ -4775,7 +4775,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
 				}
 				else
 				{
@@ -4819,7 +4819,7 @@ namespace C1.Win.CybeLor.ListBase
 				if ( eval )
 					Host.atj.e = CurrentRow;
 
-				View other = Host.aqv.ba(this);
+				View other = Host.Layout.NextView(this);
 				if ( other == null )
 				{
 					if ( !Host.atg || CurrentRow == this.RowCount - 1 )
@@ -4842,7 +4842,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if ( eval )
 					{
-						Host.atj.d = Host.aqy.IndexOf(other);
+						Host.atj.d = Host.Splits.IndexOf(other);
 						Host.atj.f = other.GetNextVisibleColumn(0);
 					}
 					else
@@ -4860,7 +4860,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
 				}
 				else
 				{
@@ -4906,7 +4906,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( eval )
 			{
-				Host.atj.a(Host.aqy.IndexOf(this), row, CurrentColumn);
+				Host.atj.a(Host.Splits.IndexOf(this), row, CurrentColumn);
 			}
 			else
 			{
@@ -4947,7 +4947,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( eval )
 			{
-				Host.atj.a(Host.aqy.IndexOf(this), row, CurrentColumn);
+				Host.atj.a(Host.Splits.IndexOf(this), row, CurrentColumn);
 			}
 			else
 			{
@@ -4975,7 +4975,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col != CurrentColumn )
 			{
 				if ( eval )
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
 				else
 					this.SetCurrentColumn(col);
 				return true;
@@ -5001,7 +5001,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col != CurrentColumn )
 			{
 				if ( eval )
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
 				else
 					this.SetCurrentColumn(col);
 				return true;
@@ -5058,7 +5058,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			global::SplitItemState sheetr = new global::SplitItemState();
 			Rows.Insert(newrow, sheetr);
-			if (Rows.Count == 1 && Host.asa.Count > 0 )
+			if (Rows.Count == 1 && Host.SelectedRows.Count > 0 )
 			{
 				Host.aqv.ax(0);
 				Host.dj(EventArgs.Empty);
@@ -5448,7 +5448,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( !overwrite ) return;
 
-			int h = Host.aqy.IndexOf(this);
+			int h = Host.Splits.IndexOf(this);
 			string mp = string.Empty;
 			if ( usetext )
 			{
@@ -5879,10 +5879,10 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				SavedCheckState = Host.asc;
 
-				int count = Host.asa.Count;
+				int count = Host.SelectedRows.Count;
 				SavedSelected.Clear();
 				for (int i = 0; i < count; i++)
-					SavedSelected.Add(Host.asa[i]);
+					SavedSelected.Add(Host.SelectedRows[i]);
 
 				count = Host.arz.Count;
 				SavedColumns.Clear();
@@ -5908,9 +5908,9 @@ namespace C1.Win.CybeLor.ListBase
 					Host.asc = SavedCheckState;
 
 					int count = SavedSelected.Count;
-					Host.asa.Clear();
+					Host.SelectedRows.Clear();
 					for (int i = 0; i < count; i++)
-						Host.asa.Add((int)SavedSelected[i]);
+						Host.SelectedRows.Add((int)SavedSelected[i]);
 
 					count = SavedColumns.Count;
 					Host.arz.Clear();
@@ -5945,12 +5945,12 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal Cursor GetHeaderCursor()
 		{
-			return (Cursor)Frame.ash[global::ImageKeys.i];
+			return (Cursor)Frame.CursorCache[global::ImageKeys.ColSelect];
 		}
 
 		internal Cursor GetDragCursor()
 		{
-			return (Cursor)Frame.ash[global::ImageKeys.l];
+			return (Cursor)Frame.CursorCache[global::ImageKeys.l];
 		}
 
 		internal void ToggleSortDirection(C1DataColumn c)
@@ -6002,7 +6002,7 @@ namespace C1.Win.CybeLor.ListBase
 				if ( ClickedCell.Y != rownum || ClickedCell.X != colHd ) return;
 
 				Host.atj.b();
-				Host.atj.a(Host.aqy.IndexOf(this), rownum, colHd);
+				Host.atj.a(Host.Splits.IndexOf(this), rownum, colHd);
 				CancelEventArgs args = new CancelEventArgs();
 				Host.da(args);
 				if ( args.Cancel ) return;
@@ -6037,7 +6037,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void UpdateHover(Point p)
 		{
-			if ( Host.ati == FlatModeEnum.Popup )
+			if ( Host.FlatMode == FlatModeEnum.Popup )
 			{
 				splitTracker.HandleClick(p);
 				return;
@@ -6211,7 +6211,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( CurrentCursor == Cursors.SizeWE || CurrentCursor == (Cursor)Frame.ash[global::ImageKeys.j] )
+			if ( CurrentCursor == Cursors.SizeWE || CurrentCursor == (Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorz] )
 			{
 				if ( DragState == 0 )
 				{
@@ -6220,7 +6220,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( CurrentCursor == Cursors.SizeNS || CurrentCursor == (Cursor)Frame.ash[global::ImageKeys.k] )
+			if ( CurrentCursor == Cursors.SizeNS || CurrentCursor == (Cursor)Frame.CursorCache[global::ImageKeys.k] )
 			{
 				if ( DragState == 0 )
 				{
@@ -6367,7 +6367,7 @@ namespace C1.Win.CybeLor.ListBase
 			HighlightRow = row;
 			if ( Host.aqe )
 			{
-				if ( Host.aqa == SelectionModeEnum.CheckBox && CurrentRow != HighlightRow )
+				if ( Host.SelectionMode == SelectionModeEnum.CheckBox && CurrentRow != HighlightRow )
 				{
 					this.InvalidateRow(CurrentRow);
 					CurrentRow = HighlightRow;
@@ -6388,7 +6388,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal void ClearAllHover()
 		{
 			this.ClearHighlightRow();
-			if ( Host.ati == FlatModeEnum.Popup )
+			if ( Host.FlatMode == FlatModeEnum.Popup )
 				this.ClearPopupHover();
 			if ( UseSystemFlat )
 				this.ClearHover();
@@ -7036,7 +7036,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.apm + GridLineSettings.Thickness;
+				return Host.RowHeight + GridLineSettings.Thickness;
 			}
 		}
 
@@ -7045,7 +7045,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.apm;
+				return Host.RowHeight;
 			}
 			set
 			{
@@ -7254,7 +7254,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.ati == FlatModeEnum.System && global::VisualStyleHelper.VisualStylesSupported;
+				return Host.FlatMode == FlatModeEnum.System && global::VisualStyleHelper.VisualStylesSupported;
 			}
 		}
 
