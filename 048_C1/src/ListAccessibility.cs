@@ -45,7 +45,7 @@ internal class ListAccessibility : Control.ControlAccessibleObject
         // The hit test receives screen coordinates, but pane lookup works in client coordinates.
         pt = List.PointToClient(pt);
 
-        ListBase.View v = List.aqv.b(pt);
+        ListBase.View v = List.Layout.ViewAtPoint(pt);
         
         if (v != null)
         {
@@ -63,7 +63,7 @@ internal class ListAccessibility : Control.ControlAccessibleObject
         // A pane is reported as focused only while the list control itself has focus.
         if (List.Focused)
         {
-            ListBase.View v = List.aqv.dg_;
+            ListBase.View v = List.Layout.FocusedView;
             if (v != null)
                 return new ViewAccessibility(this, v);
         }

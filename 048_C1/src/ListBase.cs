@@ -53,7 +53,7 @@ internal class ViewAccessibility : AccessibleObject
                 rv |= AccessibleStates.Focusable | AccessibleStates.Selectable;
 
             // The pane held in dg_ is reported as selected.
-            if (this.view == OwnerList.aqv.dg_)
+            if (this.view == OwnerList.Layout.FocusedView)
                 rv |= AccessibleStates.Selected;
             
             return rv;
@@ -342,14 +342,14 @@ internal class ViewAccessibility : AccessibleObject
     {
         if ((flags & AccessibleSelection.AddSelection) != 0 ||
             (flags & AccessibleSelection.ExtendSelection) != 0)
-            OwnerList.aqv.bg(view);
+            OwnerList.Layout.ChangeFocusedView(view);
 
         if ((flags & AccessibleSelection.RemoveSelection) != 0 )
-            OwnerList.aqv.bg(null);
+            OwnerList.Layout.ChangeFocusedView(null);
         
         if ((flags & AccessibleSelection.TakeSelection) != 0 ||
             (flags & AccessibleSelection.TakeFocus) != 0 )
-            OwnerList.aqv.bg(view);       
+            OwnerList.Layout.ChangeFocusedView(view);       
     }
 }
 

@@ -280,7 +280,7 @@ internal class ListPrinter
         // records the merge markers.
         isFinalPass = !NeedsTwoPasses();
         singlePass = isFinalPass;
-        Grid.aqv.be(Grid.Splits[0]);
+        Grid.Layout.SetActiveView(Grid.Splits[0]);
         if (document == null)
         {
             document = new C1.TalreNex.C1PrintDocument();
@@ -722,11 +722,11 @@ internal class ListPrinter
         switch (Grid.DataView)
         {
             case C1.Win.CybeLor.DataViewEnum.Normal:
-                height += PixelsToDoc(Grid.CaptionHeight + Grid.aqv.dg_.TitleHeight + Grid.aqv.dg_.HeaderHeight + Grid.aqv.dg_.FooterHeight);
+                height += PixelsToDoc(Grid.CaptionHeight + Grid.Layout.FocusedView.TitleHeight + Grid.Layout.FocusedView.HeaderHeight + Grid.Layout.FocusedView.FooterHeight);
                 break;
             case C1.Win.CybeLor.DataViewEnum.MultipleLines:
                 {
-                    _ = (MultiLineColumnSplit)(object)Grid.aqv.dg_;
+                    _ = (MultiLineColumnSplit)(object)Grid.Layout.FocusedView;
                     height += PixelsToDoc(Grid.CaptionHeight);
                     break;
                 }
@@ -1286,9 +1286,9 @@ internal class ListPrinter
     /// </summary>
     private void AddSplitCaptions(RenderTable table)
     {
-        if (Grid.aqv.dg_.TitleText.Trim() != "" && isFinalPass)
+        if (Grid.Layout.FocusedView.TitleText.Trim() != "" && isFinalPass)
         {
-            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.aqv.dg_.TitleHeight), C1.TalreNex.UnitTypeEnum.Document);
+            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.Layout.FocusedView.TitleHeight), C1.TalreNex.UnitTypeEnum.Document);
             int index = 0;
             while (index < columns.Count)
             {
@@ -1320,7 +1320,7 @@ internal class ListPrinter
         }
         // The header height grows to fit its measured text unless the height follows the grid, and
         // it is capped by the maximum row height when one is set.
-        int height = PixelsToDoc(Grid.aqv.dg_.HeaderHeight);
+        int height = PixelsToDoc(Grid.Layout.FocusedView.HeaderHeight);
         int measuredHeight = ComputeHeaderHeight();
         if (maxRowHeight >= 0)
         {
@@ -1363,7 +1363,7 @@ internal class ListPrinter
         }
         if (Grid.ColumnFooters)
         {
-            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.aqv.dg_.FooterHeight), C1.TalreNex.UnitTypeEnum.Document);
+            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.Layout.FocusedView.FooterHeight), C1.TalreNex.UnitTypeEnum.Document);
             for (int i = 0; i < columns.Count; i++)
             {
                 ColumnInfo info = columns[i];
@@ -1580,8 +1580,8 @@ internal class ListPrinter
 
     private void RenderMultipleLines(RenderTable table)
     {
-        int columnCount = Grid.aqv.dg_.ColumnCount;
-        C1.Win.CybeLor.Split split = (C1.Win.CybeLor.Split)(object)Grid.aqv.dg_;
+        int columnCount = Grid.Layout.FocusedView.ColumnCount;
+        C1.Win.CybeLor.Split split = (C1.Win.CybeLor.Split)(object)Grid.Layout.FocusedView;
         columns.Clear();
         int lineWidth = 0;
         int lastSubLine = -1;
@@ -1796,7 +1796,7 @@ internal class ListPrinter
 
     private void RenderNormalRows(RenderTable table)
     {
-        C1.Win.CybeLor.ListBase.View view = Grid.aqv.dg_;
+        C1.Win.CybeLor.ListBase.View view = Grid.Layout.FocusedView;
         AddGridCaption(table);
         AddSplitCaptions(table);
         AddColumnHeaders(table);
@@ -2243,7 +2243,7 @@ internal class ListPrinter
         Initialize();
         isFinalPass = !NeedsTwoPasses();
         singlePass = isFinalPass;
-        Grid.aqv.be(Grid.Splits[0]);
+        Grid.Layout.SetActiveView(Grid.Splits[0]);
         RenderTable renderTable = CreateTable();
         renderTable.bu = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
         PrintSettings.PageBreak = C1.Win.CybeLor.PrintInfo.PageBreaksEnum.FitIntoArea;

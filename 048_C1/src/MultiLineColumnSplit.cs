@@ -526,7 +526,7 @@ internal class MultiLineColumnSplit : Split
 			
 			// New position of moved column
 			ColMoveEventArgs e = new ColMoveEventArgs(MoveFromColumn,MoveToColumn);
-			Host.dx(e);
+			Host.RaiseColMove(e);
 
 			if (!e.Cancel)
 			{
@@ -1040,14 +1040,14 @@ internal class MultiLineColumnSplit : Split
 		// Check last mouse down position to prevent two columns sorting with different position
 		// while mouse is moving after mouse down (simple click)
 		if (p.X != MouseDownPoint.X || p.Y != MouseDownPoint.Y) return;
-		_ = Host.aqv.dg_;
-		Host.aqv.bg(this);
+		_ = Host.Layout.FocusedView;
+		Host.Layout.ChangeFocusedView(this);
 
 		int n;
 		// column header was clicked
 		if (HitTestColumnHeader(p, out n))
 		{
-			Host.cu(new ColEventArgs(n));
+			Host.RaiseHeadClick(new ColEventArgs(n));
 			SortColumnOnClick(n);
 			ColumnHeaderClicked = true;
 			return;
@@ -1056,7 +1056,7 @@ internal class MultiLineColumnSplit : Split
 		int x	= GetFooterColumnAt(p);
 		if (x != -1)
 		{
-			Host.cv(new ColEventArgs(x));
+			Host.RaiseFootClick(new ColEventArgs(x));
 		}
 	}
 

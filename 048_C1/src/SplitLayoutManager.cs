@@ -22,7 +22,7 @@ internal class SplitLayoutManager
 	internal SplitLayoutManager(View view, Frame frame)
 	{
 		this.frame = frame;
-		splits = this.frame.splits;
+		splits = this.frame.Splits;
 		splits.AddView(view);
 		focusSplit = view;
 

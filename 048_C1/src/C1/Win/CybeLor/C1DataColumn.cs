@@ -234,7 +234,7 @@ namespace C1.Win.CybeLor {
 		[ C1Description("C1DataColumn.DataChanged", "Sets or retrieves whether data in this column has been modified by the user.")]
         public bool DataChanged {
             // Needs an attached frame.
-            get { return this.frame.bw(this); }
+            get { return this.frame.IsCellEdited(this); }
         }
 
         /// <summary>
@@ -377,14 +377,14 @@ namespace C1.Win.CybeLor {
                 if(this.frame.arp != null)
                     return this.frame.arp.a;
                 else
-                    return this.frame.bs(this);
+                    return this.frame.GetCellText(this);
             }
             set {
                 // Under the condition checked here the frame is prepared before the text is
                 // written.
-                if(this.frame.aqv.dg_.hc())
-                    this.frame.cb();
-                this.frame.fe(this, value);
+                if(this.frame.Layout.FocusedView.hc())
+                    this.frame.AddNewRecord();
+                this.frame.SetCellValue(this, value);
             }
         }
 
@@ -417,14 +417,14 @@ namespace C1.Win.CybeLor {
                 if(this.frame.arp != null)
                     return this.frame.arp.b;
                 else
-                    return this.frame.fc(this);
+                    return this.frame.GetCurrentCellValue(this);
                 
             }
             set {
-                if(this.frame.aqv.dg_.hc())
-                    this.frame.cb();
+                if(this.frame.Layout.FocusedView.hc())
+                    this.frame.AddNewRecord();
                 // The value is stored as its string form, so a null value throws here.
-                this.frame.fe(this, value.ToString());
+                this.frame.SetCellValue(this, value.ToString());
             }
         }
 
@@ -448,7 +448,7 @@ namespace C1.Win.CybeLor {
 		/// <param name="row">The cell's row position within the data view.</param>
 		/// <returns>String containing the display text for the specified cell.</returns>
         public string CellText(int row) {
-            return this.frame.fd(row, this);
+            return this.frame.GetCellString(row, this);
         }
         
         /// <summary>
@@ -457,7 +457,7 @@ namespace C1.Win.CybeLor {
 		/// <param name="row">The cell's row position within the data view.</param>
 		/// <returns>Object containing the value for the specified cell.</returns>
 		public object CellValue(int row) {
-            return this.frame.fc(row, this);
+            return this.frame.GetCellValue(row, this);
 
         }
 

@@ -233,7 +233,7 @@ namespace C1.Win.CybeLor
 
 			// dataColumnIndex must have been set by the DCIdx setter; its default of -1 is not a
 			// valid index here.
-			this.dataColumnSource = (C1DataColumn)this.OwnerView.Host.ari[this.dataColumnIndex];
+			this.dataColumnSource = (C1DataColumn)this.OwnerView.Host.Columns[this.dataColumnIndex];
 			this.m_serializing = false;
 
 			// Handlers are attached here because the parameterless constructor does not attach
@@ -537,18 +537,18 @@ namespace C1.Win.CybeLor
 						// cached first column, and the host is told which split changed.
 						if(this.DCIdx <= this.OwnerView.GetFirstVisibleColumn()) {
 							this.OwnerView.FirstColumnCache = -1;
-							this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
+							this.OwnerView.Host.RaiseLeftColChange(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
 						}
 					} else if(this.OwnerView != null && this.OwnerView.GetFirstVisibleColumn() == this.DCIdx) {
 						this.OwnerView.FirstColumnCache = -1;
-						this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
+						this.OwnerView.Host.RaiseLeftColChange(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
 					}
 
 					this.visibleFlag = value;
 
 					// it's important to send this notification *after* the value has changed
 					if(this.OwnerView != null && this.OwnerView.Host != null) {
-						this.OwnerView.Host.aqv.u(this.OwnerView, this.dataColumnSource, this.extent.Width, value);
+						this.OwnerView.Host.Layout.SyncColumnAcrossSplits(this.OwnerView, this.dataColumnSource, this.extent.Width, value);
 					}
 					// widths of ListBox and DataC1ComboBox may depend upon this column
 					if(this.OwnerView != null) {
@@ -619,14 +619,14 @@ namespace C1.Win.CybeLor
 
 					if(zero_flag && this.OwnerView != null && this.OwnerView.GetFirstVisibleColumn() == this.DCIdx) {
 						this.OwnerView.FirstColumnCache = -1;
-						this.OwnerView.Host.dr(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
+						this.OwnerView.Host.RaiseLeftColChange(new SplitEventArgs(this.OwnerView.Host.Splits.IndexOf(this.OwnerView)));
 					}
 
 					this.extent.Width = value;
 
 					// it's important to send this notification *after* the value has changed
 					if(this.OwnerView != null && this.OwnerView.Host != null && !this.OwnerView.Recalculating) {
-						this.OwnerView.Host.aqv.u(this.OwnerView, this.dataColumnSource, value, this.visibleFlag);
+						this.OwnerView.Host.Layout.SyncColumnAcrossSplits(this.OwnerView, this.dataColumnSource, value, this.visibleFlag);
 					}
 					// widths of ListBox and DataC1ComboBox may depend upon this column
 					if(this.OwnerView != null)
@@ -1075,7 +1075,7 @@ namespace C1.Win.CybeLor
 					return -1;
 
 				// The index is taken from the host's data column list, not from the display order.
-				return this.OwnerView.Host.ari.IndexOf(this.dataColumnSource);
+				return this.OwnerView.Host.Columns.IndexOf(this.dataColumnSource);
 			}
 			set
 			{
@@ -1315,7 +1315,7 @@ internal class ColumnSelectionHandler
 
 		// The host is notified for every click, even when the selection did not change.
 		C1.Win.CybeLor.ColEventArgs e = new C1.Win.CybeLor.ColEventArgs(index);
-		this.view.Host.dp(e);
+		this.view.Host.RaiseColSelected(e);
 	}
 
 	internal void SelectRange(int index)

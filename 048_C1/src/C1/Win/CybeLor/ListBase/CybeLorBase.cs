@@ -2695,7 +2695,7 @@ namespace C1.Win.CybeLor.ListBase
 					return;
 				}
 	
-				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.ASC) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
+				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
 				OnAfterSort(new FilterEventArgs(""));
 			}
 		}
@@ -2723,7 +2723,7 @@ namespace C1.Win.CybeLor.ListBase
 					return;
 				}
 
-				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.ASC) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
+				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
 				OnAfterSort(new FilterEventArgs(""));
 			}
 		}

@@ -410,7 +410,7 @@ namespace C1.Win.CybeLor.ListBase
 			SplitCollection splits = new SplitCollection();
 			for (int i = this.Splits.Count, j = 0; j < i; j++)
 			{
-				Split split = this.Splits[j].InitializeTimer();
+				Split split = (Split)this.GetActiveView(this.Splits[j]);
 				splits.AddView(split);
 			}
 			return splits;
@@ -1018,11 +1018,11 @@ namespace C1.Win.CybeLor.ListBase
 			if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
 			{
 				// The default style's RTL attribute follows RightToLeft.
-				this.StyleTable.GetDefaultStyle().SetAttribute(AttributeFlags.RTL, true);
+				this.StyleTable.GetNormal().SetAttribute(AttributeFlags.RTL, true);
 			}
 			else
 			{
-				this.StyleTable.GetDefaultStyle().SetAttribute(AttributeFlags.RTL, false);
+				this.StyleTable.GetNormal().SetAttribute(AttributeFlags.RTL, false);
 			}
 
 			this.Layout.RefreshSplits();
@@ -2735,9 +2735,9 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (colId.sortIndicator == SortDirEnum.None)
 					return;
-				this.BindingList.ApplySort(colId.propertyDescriptor, colId.sortIndicator == SortDirEnum.ASC ? ListSortDirection.Ascending : ListSortDirection.Descending);
+				this.BindingList.ApplySort(colId.propertyDescriptor, colId.sortIndicator == SortDirEnum.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending);
 				string sort = colId.DataField;
-				if (colId.sortIndicator != SortDirEnum.ASC)
+				if (colId.sortIndicator != SortDirEnum.Ascending)
 					sort += " Desc";
 				OnAfterSort(new FilterEventArgs(sort));
 			}
@@ -4061,7 +4061,7 @@ namespace C1.Win.CybeLor.ListBase
 		protected override void OnRightToLeftChanged(EventArgs e)
 		{
 			base.OnRightToLeftChanged(e);
-			this.StyleTable.GetDefaultStyle().SetAttribute(AttributeFlags.RTL, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+			this.StyleTable.GetNormal().SetAttribute(AttributeFlags.RTL, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 			this.RefreshLayoutSize();
 		}
 

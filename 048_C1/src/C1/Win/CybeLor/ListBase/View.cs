@@ -262,7 +262,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			// Rows are rebuilt from the frame's current row count and are not copied from the
 			// source. The top offset therefore starts at 0.
-			ResetRows(Host.bq());
+			ResetRows(Host.GetRowCount());
 			this.CreateScrollBars();
 			VerticalScrollBar.Width = source.VerticalScrollBar.Width;
 			VerticalScrollBar.Style = source.VerticalScrollBar.Style;
@@ -276,7 +276,7 @@ namespace C1.Win.CybeLor.ListBase
 			// 50 ms.
 			ScrollTimer = new System.Timers.Timer(100d);
 			ScrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnScrollTimerElapsed);
-			ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.arz);
+			ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.SelectedColumns);
 			Selector = new global::RowSelectionHandler(this, this.Host.SelectedRows);
 			this.RowGroupIndex = source.RowGroupIndex;
 			this.ColumnGroupIndex = source.ColumnGroupIndex;
@@ -361,7 +361,7 @@ namespace C1.Win.CybeLor.ListBase
 			this.ScrollTimer = new System.Timers.Timer(50d);
 			this.ScrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnScrollTimerElapsed);
 			this.InitImageSize();
-			this.ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.arz);
+			this.ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.SelectedColumns);
 			this.Selector = new global::RowSelectionHandler(this, this.Host.SelectedRows);
 			this.ResetRows(this.RowCount);
 		}
@@ -857,7 +857,7 @@ namespace C1.Win.CybeLor.ListBase
 
 						// The renderer returns the parts it has already drawn. Only the remaining
 						// parts are drawn by the style.
-						C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.cn(g, rect, index, rownum, -1, "", a, ct);
+						C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.DrawOwnerCell(g, rect, rownum, index, -1, "", a, ct);
 						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
 					}
 					else
@@ -921,7 +921,7 @@ namespace C1.Win.CybeLor.ListBase
 						if (this.Host.Renderer != null)
 						{
 							int index = this.Host.Splits.IndexOf(this);
-							Host.cn(e.Graphics, r, index, -1, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
+							Host.DrawOwnerCell(e.Graphics, r, -1, index, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
 							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
 						}
 						else
@@ -942,7 +942,7 @@ namespace C1.Win.CybeLor.ListBase
 					if (this.Host.Renderer != null)
 					{
 						int index = this.Host.Splits.IndexOf(this);
-						Host.cn(e.Graphics, r, index, -2, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
+						Host.DrawOwnerCell(e.Graphics, r, -2, index, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
 						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
 					}
 					else
@@ -1161,9 +1161,9 @@ namespace C1.Win.CybeLor.ListBase
 			Bitmap sortImage = null;
 			// The sort arrow follows the data column's sort indicator and is drawn to the right of
 			// the caption.
-			if (dc.dataColumnSource.sortIndicator == SortDirEnum.ASC)
+			if (dc.dataColumnSource.sortIndicator == SortDirEnum.Ascending)
 				sortImage = (Bitmap)Host.ImageTable[global::ImageKeys.SortAsc];
-			else if (dc.dataColumnSource.sortIndicator == SortDirEnum.DESC)
+			else if (dc.dataColumnSource.sortIndicator == SortDirEnum.Descending)
 				sortImage = (Bitmap)Host.ImageTable[global::ImageKeys.SortDesc];
 
 			if (sortImage != null)
@@ -1201,7 +1201,7 @@ namespace C1.Win.CybeLor.ListBase
 					ct = GridRenderer.CellType.ColumnHeaderHot;
 				if (pressed)
 					ct = GridRenderer.CellType.ColumnHeaderSelected;
-				C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.cn(g, r, index, -1, col, dc.dataColumnSource.Caption, s, ct);
+				C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.DrawOwnerCell(g, r, -1, index, col, dc.dataColumnSource.Caption, s, ct);
 				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
 				return;
 			}
@@ -1442,7 +1442,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		protected virtual void drawMarquee(PaintEventArgs e)
 		{
-			if (!(MarqueeActive && IsFocused && Host.aqv.dg_ == this && ColumnCount > 0))
+			if (!(MarqueeActive && IsFocused && Host.Layout.FocusedView == this && ColumnCount > 0))
 				return;
 
 			Rectangle rect = this.GetCellBounds(CurrentRow, CurrentColumn);
@@ -1688,7 +1688,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				int index = this.Host.Splits.IndexOf(this);
 				FetchCellStyleEventArgs _a = new FetchCellStyleEventArgs(pr, index, row, col, s);
-				Host.du(_a);
+				Host.RaiseFetchCellStyle(_a);
 			}
 
 			return s;
@@ -1864,7 +1864,7 @@ namespace C1.Win.CybeLor.ListBase
 					ct = GridRenderer.CellType.Highlight;
 				if (current)
 					ct = GridRenderer.CellType.Cursor;
-				drawn = Host.cn(g, rect, index, row, col, text, style, ct);
+				drawn = Host.DrawOwnerCell(g, rect, row, index, col, text, style, ct);
 			}
 
 			if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Border) == 0)
@@ -1943,7 +1943,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				int index = this.Host.Splits.IndexOf(this);
 				OwnerDrawCellEventArgs _e = new OwnerDrawCellEventArgs(e.Graphics, rError, index, row, col, sText, s, dc);
-				this.Host.cw(_e);
+				this.Host.RaiseOwnerDrawCell(_e);
 				// An owner-drawn cell still gets its grid lines.
 				if ( _e.Handled )
 				{
@@ -2053,7 +2053,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					FetchedRowStyle = CellStyle.Duplicate();
 					FetchRowStyleEventArgs e_ = new FetchRowStyleEventArgs(ps, i, FetchedRowStyle);
-					Host.dv(e_);
+					Host.RaiseFetchRowStyle(e_);
 				}
 
 				if ( this.IsRowInClip(i, e.ClipRectangle) )
@@ -2269,7 +2269,7 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollBarStyleEnum.Automatic:
-					if ( Host.aqv.bh(this) )
+					if ( Host.Layout.IsFirstInRow(this) )
 						VerticalScrollBar.VisibilityFlag = this.NeedsVerticalScrollBar();
 					else
 						VerticalScrollBar.VisibilityFlag = false;
@@ -2305,7 +2305,7 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollBarStyleEnum.Automatic:
-					if ( Host.aqv.bi(this) )
+					if ( Host.Layout.IsFirstInColumn(this) )
 						HorizontalScrollBar.VisibleFlag = needsHorzSB();
 					else
 						HorizontalScrollBar.VisibleFlag = false;
@@ -2574,9 +2574,9 @@ namespace C1.Win.CybeLor.ListBase
 				TopRowCache = BottomRowCache = -1;
 				if ( top != this.GetTopRow() )
 				{
-					Host.dq(new SplitEventArgs(Host.Splits.IndexOf(this)));
+					Host.RaiseTopIndexChange(new SplitEventArgs(Host.Splits.IndexOf(this)));
 				}
-				Host.aqv.bl(RowGroupIndex, this);
+				Host.Layout.LinkRowMembers(RowGroupIndex, this);
 			}
 		}
 
@@ -2591,7 +2591,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( rtl )
 				pt.X -= VerticalScrollBar.Width + 6;
 
-			global::ToolTipWindow tip = Host.asv;
+			global::ToolTipWindow tip = Host.CellTip;
 			Rectangle workingArea = SystemInformation.WorkingArea;
 			tip.ShowTipAdjusted(text, pt, style.Attributes, workingArea.Size, 10, rtl);
 			if ( !tip.Visible )
@@ -2611,7 +2611,7 @@ namespace C1.Win.CybeLor.ListBase
 			int oldValue = this.VerticalScrollBar.Value;
 
 			CancelEventArgs eFirst = new CancelEventArgs();
-			Host.dd(eFirst);
+			Host.RaiseScroll(eFirst);
 
 			if ( eFirst.Cancel )
 			{
@@ -2695,7 +2695,7 @@ namespace C1.Win.CybeLor.ListBase
 
 						Point pos = this.PointToClientPoint(Control.MousePosition);
 						FetchScrollTipsEventArgs _e = new FetchScrollTipsEventArgs(i_, this.GetFirstVisibleColumn(), this.GetRowAtPoint(pos), ScrollBarEnum.Vertical, h);
-						Host.ec(_e);
+						Host.RaiseFetchScrollTips(_e);
 						if ( _e.ScrollTip != null && _e.ScrollTip.Length > 0 )
 						{
 							this.ShowVerticalScrollTip(_e.ScrollTip, h);
@@ -2710,7 +2710,7 @@ namespace C1.Win.CybeLor.ListBase
 				case ScrollEventType.EndScroll :
 					if ( Host.asu )
 					{
-						Host.asv.Visible = false;
+						Host.CellTip.Visible = false;
 					}
 					break;
 			}
@@ -2862,9 +2862,9 @@ namespace C1.Win.CybeLor.ListBase
 				ScrollLeftStart = left;
 				if ( first != this.GetFirstVisibleColumn() && FixedColumns.Count == 0 )
 				{
-					Host.dr(new SplitEventArgs(Host.Splits.IndexOf(this)));
+					Host.RaiseLeftColChange(new SplitEventArgs(Host.Splits.IndexOf(this)));
 				}
-				Host.aqv.bm(ColumnGroupIndex, this);
+				Host.Layout.LinkColumnMembers(ColumnGroupIndex, this);
 			}
 		}
 
@@ -2875,7 +2875,7 @@ namespace C1.Win.CybeLor.ListBase
 			pt.Y = HorizontalScrollBar.Location.Y + HorizontalScrollBar.Height + Cursors.Default.Size.Height / 2;
 			pt = this.PointToScreenPoint(pt);
 
-			global::ToolTipWindow tip = Host.asv;
+			global::ToolTipWindow tip = Host.CellTip;
 			Rectangle workingArea = SystemInformation.WorkingArea;
 			tip.ShowTip(text, pt, style.Attributes, workingArea.Size);
 			if ( !tip.Visible )
@@ -2892,7 +2892,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			int oldValue = HorizontalScrollBar.Value;
 			CancelEventArgs eFirst = new CancelEventArgs();
-			Host.dd(eFirst);
+			Host.RaiseScroll(eFirst);
 			if ( eFirst.Cancel )
 			{
 				e.NewValue = oldValue;
@@ -2974,7 +2974,7 @@ namespace C1.Win.CybeLor.ListBase
 						Style h = CellStyle.Duplicate();
 						h.BackColor = SystemColors.Info;
 						FetchScrollTipsEventArgs _e = new FetchScrollTipsEventArgs(index, this.GetFirstVisibleColumn(), this.GetTopRow(), ScrollBarEnum.Horizontal, h);
-						Host.ec(_e);
+						Host.RaiseFetchScrollTips(_e);
 						if ( _e.ScrollTip != null && _e.ScrollTip.Length > 0 )
 						{
 							this.ShowHorizontalScrollTip(_e.ScrollTip, h);
@@ -2988,7 +2988,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				case ScrollEventType.EndScroll:
 					if ( Host.asu )
-						Host.asv.Visible = false;
+						Host.CellTip.Visible = false;
 					if ( SizeMode == SizeModeEnum.NumberOfColumns )
 						HorizontalScrollBar.ScrollBar.Invalidate();
 					break;
@@ -3314,7 +3314,7 @@ namespace C1.Win.CybeLor.ListBase
 		#region current cell
 
 		/// <summary>
-		/// Changes the column only when it can take focus. Host.bh(row) decides whether the row
+		/// Changes the column only when it can take focus. Host.TrySetCurrentRow(row) decides whether the row
 		/// change happens. Moving onto the add-new row always makes the last row current. Old and
 		/// new cells or rows are repainted, and the row/column change event is raised.
 		/// </summary>
@@ -3334,7 +3334,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				changed = true;
 				bool newRow = this.IsNewRow(row);
-				if ( Host.bh(row) )
+				if ( Host.TrySetCurrentRow(row) )
 					CurrentRow = row;
 				if ( newRow )
 					CurrentRow = this.RowCount - 1;
@@ -3361,7 +3361,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 
 				RowColChangeEventArgs args = new RowColChangeEventArgs(oldRow, oldCol);
-				Host.db(args);
+				Host.RaiseRowColChange(args);
 			}
 		}
 
@@ -3698,7 +3698,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 
 			CancelEventArgs args = new CancelEventArgs();
-			Host.dc(args);
+			Host.RaiseRowResize(args);
 			if ( args.Cancel )
 			{
 				switch (this.GetRowSizingMode())
@@ -3901,7 +3901,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 
 			ColResizeEventArgs args = new ColResizeEventArgs(ResizingColumn);
-			Host.ct(args);
+			Host.RaiseColResize(args);
 			if ( args.Cancel )
 			{
 				c1d.Width = oldWidth;
@@ -4508,7 +4508,7 @@ namespace C1.Win.CybeLor.ListBase
 				ColumnMoved = true;
 
 				ColMoveEventArgs args = new ColMoveEventArgs(MoveFromColumn, MoveToColumn);
-				Host.dx(args);
+				Host.RaiseColMove(args);
 				if ( !args.Cancel )
 				{
 					int first = this.GetFirstVisibleColumn();
@@ -4530,7 +4530,7 @@ namespace C1.Win.CybeLor.ListBase
 
 					if ( og )
 					{
-						Host.dr(new SplitEventArgs(Host.Splits.IndexOf(this)));
+						Host.RaiseLeftColChange(new SplitEventArgs(Host.Splits.IndexOf(this)));
 					}
 				}
 
@@ -4652,7 +4652,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( this.MoveDown(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				this.MoveDown(false);
 			}
@@ -4686,7 +4686,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyUp(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyUp(false);
 			}
@@ -4716,7 +4716,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyLeft('\0', true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyLeft('\0', false);
 			}
@@ -4743,14 +4743,14 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( other == null )
 				{
-					other = Host.aqv.bd();
+					other = Host.Layout.LastSelectableView();
 					if ( other == null )
 						return false;
 
 					if ( eval )
 						Host.atj.e = CurrentRow - 1;
 					else
-						Host.bh(CurrentRow - 1);
+						Host.TrySetCurrentRow(CurrentRow - 1);
 				}
 
 				if ( other != null )
@@ -4762,7 +4762,7 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else
 					{
-						Host.aqv.bg(other);
+						Host.Layout.ChangeFocusedView(other);
 						invalidateCurrentCell();
 						other.SetCurrentColumn(this.GetPrevVisibleColumn(other.ColumnCount - 1));
 						other.invalidateCurrentCell();
@@ -4794,7 +4794,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyRight(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyRight(false);
 			}
@@ -4828,14 +4828,14 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( other == null )
 				{
-					other = Host.aqv.bc();
+					other = Host.Layout.FirstSelectableView();
 					if ( other == null )
 						return false;
 
 					if ( eval )
 						Host.atj.e = CurrentRow + 1;
 					else
-						Host.bh(CurrentRow + 1);
+						Host.TrySetCurrentRow(CurrentRow + 1);
 				}
 
 				if ( other != null )
@@ -4847,7 +4847,7 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else
 					{
-						Host.aqv.bg(other);
+						Host.Layout.ChangeFocusedView(other);
 						invalidateCurrentCell();
 						other.SetCurrentColumn(other.GetNextVisibleColumn(0));
 						other.invalidateCurrentCell();
@@ -4878,7 +4878,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyPgDown(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyPgDown(false);
 			}
@@ -4922,7 +4922,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyPgUp(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyPgUp(false);
 			}
@@ -4963,7 +4963,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyHome(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyHome(false);
 			}
@@ -4989,7 +4989,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( keyEnd(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyEnd(false);
 			}
@@ -5121,22 +5121,22 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual string GetCellText(int row, C1DisplayColumn dc)
 		{
-			return Host.fd(row, dc.dataColumnSource);
+			return Host.GetCellString(row, dc.dataColumnSource);
 		}
 
 		internal virtual string GetCellText(int[] rows, C1DisplayColumn dc)
 		{
-			return Host.fd(rows, dc.dataColumnSource);
+			return Host.GetCellString(rows, dc.dataColumnSource);
 		}
 
 		internal virtual bool ApplyValueTranslation(int row, C1DisplayColumn dc, string s)
 		{
-			return Host.fe(dc.dataColumnSource, s);
+			return Host.SetCellValue(dc.dataColumnSource, s);
 		}
 
 		internal virtual bool ApplyValueTranslation(int[] rows, C1DisplayColumn dc, string s)
 		{
-			return Host.fe(rows, dc.dataColumnSource, s);
+			return Host.SetCellValueAt(rows, dc.dataColumnSource, s);
 		}
 		#endregion
 
@@ -5521,11 +5521,11 @@ namespace C1.Win.CybeLor.ListBase
 
 			FetchCellTipsEventArgs a_1 = new FetchCellTipsEventArgs(h, colhd, rownum, mp, cellrectfits, s );
 
-			Host.dy(a_1);
+			Host.RaiseFetchCellTips(a_1);
 
 			if ( a_1.CellTip.Length > 0 )
 			{
-				global::ToolTipWindow ztt = Host.asv;
+				global::ToolTipWindow ztt = Host.CellTip;
 
 				int hnd = 0;
 
@@ -5535,7 +5535,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				hnd = vp.Width;
 
-				if ( Host.asw == CellTipEnum.Anchored & usetooltip )
+				if ( Host.CellTipMode == CellTipEnum.Anchored & usetooltip )
 				{
 					if ( Host.RightToLeft == RightToLeft.Yes )
 					{
@@ -5579,7 +5579,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if ( pos.X + tiptextsize.Width > va.Right )
 					{
-						if ( Host.asw == CellTipEnum.Anchored )
+						if ( Host.CellTipMode == CellTipEnum.Anchored )
 						{
 							if ( vp.Left - tiptextsize.Width > va.Left )
 							{
@@ -5605,7 +5605,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( pos.Y + tiptextsize.Height > va.Bottom )
 				{
-					if ( Host.asw == CellTipEnum.Anchored )
+					if ( Host.CellTipMode == CellTipEnum.Anchored )
 					{
 						pos.Y = vp.Bottom - tiptextsize.Height;
 					}
@@ -5700,14 +5700,14 @@ namespace C1.Win.CybeLor.ListBase
 		private bool RaiseBeforeUpdate()
 		{
 			BeforeColEditEventArgs f = new BeforeColEditEventArgs(CurrentColumn, '\0');
-			Host.dm(f);
+			Host.RaiseBeforeColEdit(f);
 			if ( f.Cancel ) return false;
 
-			Host.dn(new ColEventArgs(CurrentColumn));
+			Host.RaiseColEdit(new ColEventArgs(CurrentColumn));
 
 			C1DisplayColumn c1d = DisplayColumns2[CurrentColumn];
-			BeforeColUpdateEventArgs c = new BeforeColUpdateEventArgs(Host.ari.IndexOf(c1d.dataColumnSource), this.GetCellText(CurrentRow, c1d), c1d);
-			Host.cr(c);
+			BeforeColUpdateEventArgs c = new BeforeColUpdateEventArgs(Host.Columns.IndexOf(c1d.dataColumnSource), this.GetCellText(CurrentRow, c1d), c1d);
+			Host.RaiseBeforeColUpdate(c);
 			if ( c.Cancel )
 				return false;
 
@@ -5716,8 +5716,8 @@ namespace C1.Win.CybeLor.ListBase
 
 		private bool RaiseAfterUpdate()
 		{
-			Host.cp(new ColEventArgs(CurrentColumn));
-			Host.dl(new ColEventArgs(CurrentColumn));
+			Host.RaiseAfterColUpdate(new ColEventArgs(CurrentColumn));
+			Host.RaiseAfterColEdit(new ColEventArgs(CurrentColumn));
 			return true;
 		}
 
@@ -5779,7 +5779,7 @@ namespace C1.Win.CybeLor.ListBase
 
 						if ( !ReadOnlyCell && !Host.bv() && this.IsNewRow(CurrentRow) )
 						{
-							if ( !Host.cb() )
+							if ( !Host.AddNewRecord() )
 								return false;
 							weg = false;
 						}
@@ -5884,10 +5884,10 @@ namespace C1.Win.CybeLor.ListBase
 				for (int i = 0; i < count; i++)
 					SavedSelected.Add(Host.SelectedRows[i]);
 
-				count = Host.arz.Count;
+				count = Host.SelectedColumns.Count;
 				SavedColumns.Clear();
 				for (int i = 0; i < count; i++)
-					SavedColumns.Add(Host.arz[i]);
+					SavedColumns.Add(Host.SelectedColumns[i]);
 			}
 		}
 
@@ -5901,7 +5901,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( Host.co() )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.df(args);
+				Host.RaiseSelChange(args);
 				if ( args.Cancel )
 				{
 					cancelled = true;
@@ -5913,9 +5913,9 @@ namespace C1.Win.CybeLor.ListBase
 						Host.SelectedRows.Add((int)SavedSelected[i]);
 
 					count = SavedColumns.Count;
-					Host.arz.Clear();
+					Host.SelectedColumns.Clear();
 					for (int i = 0; i < count; i++)
-						Host.arz.Add((C1DataColumn)SavedColumns[i]);
+						Host.SelectedColumns.Add((C1DataColumn)SavedColumns[i]);
 				}
 				SavedSelected.Clear();
 				SavedColumns.Clear();
@@ -5956,12 +5956,12 @@ namespace C1.Win.CybeLor.ListBase
 		internal void ToggleSortDirection(C1DataColumn c)
 		{
 			SortDirEnum sd = c.sortIndicator;
-			if ( sd == 0 || sd == SortDirEnum.DESC )
+			if ( sd == 0 || sd == SortDirEnum.Descending )
 			{
-				c.sortIndicator = SortDirEnum.ASC;
+				c.sortIndicator = SortDirEnum.Ascending;
 				return;
 			}
-			c.sortIndicator = SortDirEnum.DESC;
+			c.sortIndicator = SortDirEnum.Descending;
 		}
 
 		protected virtual void clearSort(int col)
@@ -5972,14 +5972,14 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void SortColumnOnClick(int col)
 		{
-			if ( Host.bl() && Host.arr )
+			if ( Host.IsSortSupported() && Host.IsSortAllowed )
 			{
 				C1DataColumn dc = DisplayColumns2[col].dataColumnSource;
 				if ( dc != null && dc.propertyDescriptor != null && dc.Level == 0 )
 				{
 					clearSort(col);
 					ToggleSortDirection(DisplayColumns2[col].dataColumnSource);
-					Host.bm(DisplayColumns2[col].dataColumnSource);
+					Host.ApplyColumnSort(DisplayColumns2[col].dataColumnSource);
 				}
 			}
 		}
@@ -5992,7 +5992,7 @@ namespace C1.Win.CybeLor.ListBase
 				return;
 			}
 
-			Host.aqv.bg(this);
+			Host.Layout.ChangeFocusedView(this);
 			if ( ColumnCount == 0 ) return;
 
 			int rownum, colHd;
@@ -6004,13 +6004,13 @@ namespace C1.Win.CybeLor.ListBase
 				Host.atj.b();
 				Host.atj.a(Host.Splits.IndexOf(this), rownum, colHd);
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 			}
 
 			if ( HitTestColumnHeader(p, out colHd) )
 			{
-				Host.cu(new ColEventArgs(colHd));
+				Host.RaiseHeadClick(new ColEventArgs(colHd));
 				HandleColumnHeaderClick(colHd);
 				SortColumnOnClick(colHd);
 				ColumnHeaderClicked = true;
@@ -6020,7 +6020,7 @@ namespace C1.Win.CybeLor.ListBase
 			int footer = GetFooterColumnAt(p);
 			if ( footer != -1 )
 			{
-				Host.cv(new ColEventArgs(footer));
+				Host.RaiseFootClick(new ColEventArgs(footer));
 			}
 		}
 
@@ -6441,7 +6441,7 @@ namespace C1.Win.CybeLor.ListBase
 					keyEnd();
 					return;
 				case Keys.Delete:
-					Host.bz();
+					Host.DeleteSelectedRow();
 					return;
 			}
 		}
@@ -6458,7 +6458,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( e.KeyChar == '\u001b' )
 			{
-				Host.bx(DisplayColumns2[CurrentColumn].dataColumnSource);
+				Host.CancelCellEdit(DisplayColumns2[CurrentColumn].dataColumnSource);
 				return;
 			}
 
@@ -6470,7 +6470,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( keyLeft(e.KeyChar, true) )
 					{
 						CancelEventArgs args = new CancelEventArgs();
-						Host.da(args);
+						Host.RaiseBeforeRowColChange(args);
 						if ( args.Cancel ) return;
 					}
 					keyLeft(e.KeyChar, false);
@@ -6518,12 +6518,12 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void SetCursor(Cursor cursor)
 		{
-			Host.ah(cursor);
+			Host.PushCursor(cursor);
 		}
 
 		internal void ResetCursor()
 		{
-			Host.ai();
+			Host.PopCursor();
 		}
 
 		internal Point PointToScreenPoint(Point p)
@@ -6612,7 +6612,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal C1DataColumn GetHostColumn(int col)
 		{
 			if ( Host != null )
-				return Host.bp(col);
+				return Host.GetColumn(col);
 			return null;
 		}
 
@@ -7019,7 +7019,7 @@ namespace C1.Win.CybeLor.ListBase
 			get
 			{
 				if ( Host == null ) return 0;
-				return Host.bq();
+				return Host.GetRowCount();
 			}
 		}
 
@@ -7157,7 +7157,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.cd();
+				return Host.GetGridLines();
 			}
 		}
 
