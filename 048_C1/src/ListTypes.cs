@@ -56,6 +56,15 @@ internal enum DragMode
 	HorizontalSplitter,
 	VerticalSplitter,
 	VScrollDragging,
+	/// <summary>A view's column edge is pressed; the resize starts once the mouse moves.</summary>
+	ColumnResizePending,
+	ColumnMove,
+	/// <summary>A view's column header is pressed; the move starts once the mouse leaves the drag bounds.</summary>
+	ColumnMovePending,
+	/// <summary>A view's cell is pressed; a range selection starts once the mouse leaves the drag bounds.</summary>
+	SelectPending,
+	CellSelecting,
+	RowSelecting,
 }
 
 /// <summary>

@@ -479,7 +479,7 @@ internal class MultiLineColumnSplit : Split
 		bool cont = false;
 		switch(DragState)
 		{
-			case DragMode.e:
+			case DragMode.ColumnMove:
 				DragImage.c(PointToScreenPoint(p));
 				// Pointed column index
 				int ptr = pointInColWidth(p);
@@ -489,7 +489,7 @@ internal class MultiLineColumnSplit : Split
 				DragImage.b();
 				cont = true;
 				break;
-			case DragMode.f:
+			case DragMode.ColumnMovePending:
 				cont = base.continueMoveColumn(p);
 				break;
 		}
@@ -513,7 +513,7 @@ internal class MultiLineColumnSplit : Split
 		}
 		
 		// Clears drag mode flag
-		DragState = DragMode.a;
+		DragState = DragMode.None;
 		
 		// Cursor was changed to NO = move is not allowed
 		if (CurrentCursor == System.Windows.Forms.Cursors.No) return;

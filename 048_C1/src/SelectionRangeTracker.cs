@@ -26,7 +26,7 @@ class SelectionRangeTracker
 
     internal void ExtendSelection(View view, int row, int col)
     {
-        _frame.asc = true;
+        _frame.IsSelectionStored = true;
         if (iMin == -1) iMin = row;
         // The row list is rebuilt only when the moving end actually changes.
         if (iMax != row)
@@ -47,7 +47,7 @@ class SelectionRangeTracker
 
     internal void ExtendRowSelection(View view, int belowRow)
     {
-        _frame.asc = true;
+        _frame.IsSelectionStored = true;
         if (iMin == -1) iMin = belowRow;
         if (iMax != belowRow)
         {
@@ -59,7 +59,7 @@ class SelectionRangeTracker
 
     internal void ExtendColumnSelection(View view, int belowCol)
     {
-        _frame.asc = true;
+        _frame.IsSelectionStored = true;
         if (cFirst == null)
         {
             cFirst = view.DisplayColumns2[belowCol].dataColumnSource;
@@ -85,7 +85,7 @@ class SelectionRangeTracker
     {
         iMin = iMax = -1;
         cFirst = cLast = null;
-        _frame.asc = false;
+        _frame.IsSelectionStored = false;
     }
 
     void UpdateRows(int to)

@@ -1059,7 +1059,7 @@ internal class SplitLayoutManager
 	{
 		foreach (object o in splits)
 		{
-			((View)o).RemoveColumn(col);
+			((View)o).AddColumn(col);
 		}
 	}
 
@@ -1067,7 +1067,7 @@ internal class SplitLayoutManager
 	{
 		foreach (object o in splits)
 		{
-			((View)o).AddColumn(col);
+			((View)o).RemoveColumn(col);
 		}
 	}
 

@@ -672,7 +672,7 @@ namespace C1.Win.CybeLor {
             {
                 // The getter reads AllowColumnResize from the active view, not the AllowColSelect
                 // value the setter gives to each split.
-                return this.grView.ActiveView.AllowColumnResize;
+                return this.Layout.FocusedView.AllowColumnResize;
             }
             set
             {
@@ -694,7 +694,7 @@ namespace C1.Win.CybeLor {
         {
             get
             {
-                return this.grView.ActiveView.AllowRowResize;
+                return this.Layout.FocusedView.AllowRowResize;
             }
             set
             {
@@ -777,7 +777,7 @@ namespace C1.Win.CybeLor {
 
         internal ListBoxView GetListBoxView()
         {
-            return grView.ActiveView as ListBoxView;
+            return Layout.FocusedView as ListBoxView;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -818,9 +818,9 @@ namespace C1.Win.CybeLor {
                     _oldView.Dispose(true);
                     this.MySplits[i, j] = (Split)_newView;
 
-                    if (this.grView.ActiveView == _oldView)
+                    if (this.Layout.FocusedView == _oldView)
                     {
-                        this.grView.SetView(_newView);
+                        this.Layout.SetActiveView(_newView);
                     }
                 }
             }
@@ -841,7 +841,7 @@ namespace C1.Win.CybeLor {
 
             this.clickHandled = false;
 
-            ListBoxView view = this.grView.HitTest(p) as ListBoxView;
+            ListBoxView view = this.Layout.ViewAtPoint(p) as ListBoxView;
 
             if (view == null)
                 return false;
@@ -1186,7 +1186,7 @@ namespace C1.Win.CybeLor {
                         return -1;
                     }
                     string colName = string.Empty;
-                    C1DisplayColumn dispCol = this.grView.ActiveView.DisplayColumns2[col];
+                    C1DisplayColumn dispCol = this.Layout.FocusedView.DisplayColumns2[col];
                     if (dispCol != null)
                     {
                         colName = dispCol.DataColumn.DataField;
@@ -1208,7 +1208,7 @@ namespace C1.Win.CybeLor {
                     found = this.Find(searchTerm, this.LeftCol, compareMode, skipCurrent, searchAll, true);
                     break;
                 case MatchColEnum.RightVisibleCol:
-                    int rightCol = this.grView.ActiveView.GetLastVisibleColumn();
+                    int rightCol = this.Layout.FocusedView.GetLastVisibleColumn();
                     int cols = this.Columns.Count;
                     if (rightCol < 0 || rightCol > cols - 1)
                     {

@@ -43,7 +43,7 @@ namespace C1.Win.CybeLor
         {
             this.frame.AttachDataColumn(obj);
             this.frame.LayoutState = LayoutEnum.Modified;
-            this.frame.ViewController.OnDataColumnAdded(obj);
+            this.frame.Layout.ForwardColumnAdded(obj);
         }
 
         protected override void OnInsert(int index, object value)
@@ -108,7 +108,7 @@ namespace C1.Win.CybeLor
             // enumerated.
             if (notifyChanges && frame != null)
             {
-                frame.ViewController.OnDataColumnsCleared();
+                frame.Layout.ClearDisplayColumns();
                 if (clearUIColumns)
                     (frame as C1.Win.CybeLor.ListBase.CybeLorBase).MainView.Columns.Clear();
             }
@@ -141,7 +141,7 @@ namespace C1.Win.CybeLor
 			// The view is notified while the column is still in the list.
 			if (notifyChanges && frame != null)
 			{
-				frame.ViewController.OnDataColumnRemoved(dc);
+				frame.Layout.ForwardColumnRemoved(dc);
 			}
 			base.RemoveAt(index);
 		}

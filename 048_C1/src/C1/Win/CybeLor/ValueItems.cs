@@ -550,7 +550,7 @@ namespace C1.Win.CybeLor
 		internal void PaintRadioItems(Graphics g, string s, Rectangle cellRect, Style ws)
 		{
 			// When the active view is not dirty, the cell background is painted first.
-			if (!this.column.frame.ViewController.ActiveView.Dirty)
+			if (!this.column.frame.Layout.FocusedView.Dirty)
 				ws.DrawCellDefault(g, cellRect, "");
 			DrawRadioButtons(g, s, cellRect, ws);
 		}
@@ -585,7 +585,7 @@ namespace C1.Win.CybeLor
 
 		internal void PaintCheckBox(Graphics g, string s, Rectangle r, Style ws)
 		{
-			if (!this.column.frame.ViewController.ActiveView.Dirty)
+			if (!this.column.frame.Layout.FocusedView.Dirty)
 				ws.DrawCellDefault(g, r, "");
 
 			ValueItem vi = this.FindItem(s);

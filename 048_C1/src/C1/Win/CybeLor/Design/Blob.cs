@@ -376,7 +376,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			get
 			{
-				if (m_owner != null) return m_owner.m_gridViews;
+				if (m_owner != null) return m_owner.Splits;
 				return m_splits;
 			}
 			set
@@ -404,7 +404,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			get 
 			{
-				if (m_owner != null) return m_owner.m_gridViews.rowCount;
+				if (m_owner != null) return m_owner.Splits.rowCount;
 				return m_splitRowCount;
 			}
 			set
@@ -417,7 +417,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			get 
 			{
-				if (m_owner != null) return m_owner.m_gridViews.colCount;
+				if (m_owner != null) return m_owner.Splits.colCount;
 				return m_splitColCount;
 			}
 			set
@@ -473,7 +473,7 @@ namespace C1.Win.CybeLor.Design
 			ms.Close();
 
 			//dispose all splits, views and grids
-			foreach (View v in m_owner.m_gridViews)
+			foreach (View v in m_owner.Splits)
 				v.Dispose();
 			// Old views are disposed and the child controls removed before the deserialized splits
 			// replace them, so no stale controls remain.
@@ -482,9 +482,9 @@ namespace C1.Win.CybeLor.Design
 			//repopulate all data properties from the deserialized object...
 			m_owner.m_clientRect = blob.m_clientRect;
 			m_owner.m_ctx = blob.m_context.m_ctx;
-			m_owner.m_gridViews = blob.m_splits;
-			m_owner.m_gridViews.colCount = blob.m_splitColCount;
-			m_owner.m_gridViews.rowCount = blob.m_splitRowCount;
+			m_owner.Splits = blob.m_splits;
+			m_owner.Splits.colCount = blob.m_splitColCount;
+			m_owner.Splits.rowCount = blob.m_splitRowCount;
 			m_owner.m_namedStyles = blob.m_namedStyles;
 			// The horizontal scroller is pointed back at the owner, since the split collection has
 			// just been replaced.

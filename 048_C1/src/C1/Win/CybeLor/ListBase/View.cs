@@ -1618,9 +1618,9 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					selected = true;
 				}
-				// When Host.asc is set, a cell is highlighted only if both its column and its row
+				// When Host.IsSelectionStored is set, a cell is highlighted only if both its column and its row
 				// are selected. Otherwise either one is enough.
-				if ( Host.asc )
+				if ( Host.IsSelectionStored )
 				{
 					if ( c1d.dataColumnSource.selected & selected )
 						highlighted = true;
@@ -1633,7 +1633,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			bool wholeRow = FocusRect == global::FocusRectMode.Highlight2 || FocusRect == global::FocusRectMode.e;
 
-			if ( Host.asc )
+			if ( Host.IsSelectionStored )
 			{
 				if ( c1d.dataColumnSource.selected & selected )
 					highlighted = true;
@@ -1903,7 +1903,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( Host.SelectedRows.IndexOf(xrows) != -1 )
 				selected = true;
 
-			if ( Host.asc )
+			if ( Host.IsSelectionStored )
 			{
 				if ( c1d.dataColumnSource.selected & selected ) pcm = true;
 			}
@@ -3651,7 +3651,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			savedCursorClip = Cursor.Clip;
 			LastMousePoint = pos;
-			DragState = global::DragMode.d;
+			DragState = global::DragMode.RowResize;
 			this.ClipCursorToRows();
 			this.DrawColumnGuide(LastMousePoint);
 		}
@@ -3792,7 +3792,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		private void BeginColumnResize(Point pos)
 		{
-			DragState = global::DragMode.b;
+			DragState = global::DragMode.ColumnResizePending;
 			LastMousePoint = pos;
 			this.CaptureView();
 			ColumnResizePending = true;
@@ -3804,7 +3804,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		private void UpdateColumnResize(Point pos)
 		{
-			if ( DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResize )
 			{
 				this.DrawMoveLine(LastMousePoint);
 				this.DrawMoveLine(pos);
@@ -3814,10 +3814,10 @@ namespace C1.Win.CybeLor.ListBase
 			// start resizing once the mouse moved far enough
 			if ( Math.Abs(pos.X - LastMousePoint.X) > 3 || Math.Abs(pos.Y - LastMousePoint.Y) > 3 )
 			{
-				DragState = global::DragMode.c;
+				DragState = global::DragMode.ColumnResize;
 				savedCursorClip = Cursor.Clip;
 				LastMousePoint = pos;
-				DragState = global::DragMode.c;
+				DragState = global::DragMode.ColumnResize;
 				this.ClipCursorToColumn();
 				this.DrawMoveLine(LastMousePoint);
 			}
@@ -3825,7 +3825,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void ResetDragState()
 		{
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 			this.ReleaseView();
 		}
 
@@ -3834,12 +3834,12 @@ namespace C1.Win.CybeLor.ListBase
 			this.ReleaseView();
 			this.ReleaseCursorClip();
 
-			if ( DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResize )
 			{
 				this.DrawMoveLine(LastMousePoint);
 				ResetDragState();
 			}
-			if ( DragState == global::DragMode.d )
+			if ( DragState == global::DragMode.RowResize )
 			{
 				this.DrawColumnGuide(LastMousePoint);
 				this.ResetCursor();
@@ -4117,7 +4117,7 @@ namespace C1.Win.CybeLor.ListBase
 			this.CaptureView();
 			MoveFromColumn = MoveToColumn = col;
 			LastMousePoint = p;
-			DragState = global::DragMode.f;
+			DragState = global::DragMode.ColumnMovePending;
 			DragBounds = new Rectangle(p.X, p.Y, 1, 1);
 			DragBounds.Inflate(1, 1);
 		}
@@ -4136,22 +4136,22 @@ namespace C1.Win.CybeLor.ListBase
 			int row, col;
 			switch (DragState)
 			{
-				case global::DragMode.g:
+				case global::DragMode.SelectPending:
 					if ( !DragBounds.Contains(p) && this.HitTest(p, out row, out col) )
 					{
 						this.SaveSelectionState();
-						DragState = global::DragMode.h;
-						Host.asb.a(this, row, col);
+						DragState = global::DragMode.CellSelecting;
+						Host.Navigator.ExtendSelection(this, row, col);
 						if ( this.RestoreSelectionState() )
 						{
-							DragState = global::DragMode.a;
+							DragState = global::DragMode.None;
 							return;
 						}
 						this.CaptureView();
 					}
 					break;
 
-				case global::DragMode.h:
+				case global::DragMode.CellSelecting:
 					if ( !ClientRect.Contains(p) )
 					{
 						ScrollTimer.Start();
@@ -4161,7 +4161,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( this.HitTest(p, out row, out col) )
 					{
 						this.SaveSelectionState();
-						Host.asb.a(this, row, col);
+						Host.Navigator.ExtendSelection(this, row, col);
 						this.RestoreSelectionState();
 					}
 					break;
@@ -4172,7 +4172,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			ScrollTimer.Stop();
 			this.ReleaseView();
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 		}
 
 		protected virtual bool isLeftInsert(int col, Point p)
@@ -4246,7 +4246,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( ScrollTimer != null )
 				ScrollTimer.Stop();
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 		}
 
 		/// <summary>
@@ -4262,7 +4262,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			switch (DragState)
 			{
-				case global::DragMode.e:
+				case global::DragMode.ColumnMove:
 				{
 					int direction = 0;
 					if ( pt.X < ClientBounds.Left )
@@ -4303,13 +4303,13 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 				}
 
-				case global::DragMode.h:
+				case global::DragMode.CellSelecting:
 					if ( pt.X < ClientBounds.Left )
 					{
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallDecrement, 0);
 						this.OnHorizontalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.c(this, this.GetFirstVisibleColumn());
+						Host.Navigator.ExtendColumnSelection(this, this.GetFirstVisibleColumn());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
@@ -4318,7 +4318,7 @@ namespace C1.Win.CybeLor.ListBase
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallIncrement, 0);
 						this.OnHorizontalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.c(this, this.GetLastVisibleColumn());
+						Host.Navigator.ExtendColumnSelection(this, this.GetLastVisibleColumn());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
@@ -4328,7 +4328,7 @@ namespace C1.Win.CybeLor.ListBase
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallDecrement, 0);
 						this.OnVerticalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.b(this, this.GetTopRow());
+						Host.Navigator.ExtendRowSelection(this, this.GetTopRow());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
@@ -4337,13 +4337,13 @@ namespace C1.Win.CybeLor.ListBase
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallIncrement, 0);
 						this.OnVerticalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.b(this, this.GetBottomRow());
+						Host.Navigator.ExtendRowSelection(this, this.GetBottomRow());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
 					break;
 
-				case global::DragMode.i:
+				case global::DragMode.RowSelecting:
 					if ( pt.Y < ClientBounds.Top )
 					{
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallDecrement, 0);
@@ -4393,7 +4393,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( this.HitTest(p, out row, out col) )
 			{
 				this.SaveSelectionState();
-				Host.asb.a(this, row, col);
+				Host.Navigator.ExtendSelection(this, row, col);
 				this.RestoreSelectionState();
 			}
 		}
@@ -4415,11 +4415,11 @@ namespace C1.Win.CybeLor.ListBase
 			this.GetFirstVisibleColumn();
 
 			global::DragMode state = DragState;
-			if ( state != global::DragMode.e )
+			if ( state != global::DragMode.ColumnMove )
 			{
-				if ( state == global::DragMode.f && !DragBounds.Contains(p) )
+				if ( state == global::DragMode.ColumnMovePending && !DragBounds.Contains(p) )
 				{
-					DragState = global::DragMode.e;
+					DragState = global::DragMode.ColumnMove;
 					LastMousePoint = p;
 					Rectangle r = this.GetHeaderRect(MoveFromColumn);
 
@@ -4479,7 +4479,7 @@ namespace C1.Win.CybeLor.ListBase
 				InsertMarker.Close();
 				InsertMarker = null;
 			}
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 		}
 
 		/// <summary>
@@ -4631,9 +4631,9 @@ namespace C1.Win.CybeLor.ListBase
 			if ( Host.SelectionMode == SelectionModeEnum.MultiExtended && (modifiers & Keys.Shift) != 0 )
 			{
 				this.SaveSelectionState();
-				if ( Host.asb.ax_ )
-					Host.asb.a(this, CurrentRow, CurrentColumn);
-				Host.asb.a(this, row, col);
+				if ( Host.Navigator.IsEmpty )
+					Host.Navigator.ExtendSelection(this, CurrentRow, CurrentColumn);
+				Host.Navigator.ExtendSelection(this, row, col);
 				this.RestoreSelectionState();
 				return true;
 			}
@@ -4648,7 +4648,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal virtual void HandleCancel()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( this.MoveDown(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4665,7 +4665,7 @@ namespace C1.Win.CybeLor.ListBase
 			int row = CurrentRow + 1;
 			if ( eval )
 			{
-				Host.atj.a(Host.Splits.IndexOf(this), row, CurrentColumn);
+				Host.Formatter.Set(row, CurrentColumn, Host.Splits.IndexOf(this));
 			}
 			else
 			{
@@ -4682,7 +4682,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyUp()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyUp(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4698,7 +4698,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow - 1, CurrentColumn);
+					Host.Formatter.Set(CurrentRow - 1, CurrentColumn, Host.Splits.IndexOf(this));
 				}
 				else
 				{
@@ -4712,7 +4712,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyLeft()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyLeft('\0', true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4732,7 +4732,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col < 0 )
 			{
 				if ( eval )
-					Host.atj.e = CurrentRow;
+					Host.Formatter.Row = CurrentRow;
 
 				View other = Host.Layout.PreviousView(this);
 				if ( other == null )
@@ -4748,7 +4748,7 @@ namespace C1.Win.CybeLor.ListBase
 						return false;
 
 					if ( eval )
-						Host.atj.e = CurrentRow - 1;
+						Host.Formatter.Row = CurrentRow - 1;
 					else
 						Host.TrySetCurrentRow(CurrentRow - 1);
 				}
@@ -4757,8 +4757,8 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if ( eval )
 					{
-						Host.atj.d = Host.Splits.IndexOf(other);
-						Host.atj.f = other.GetPrevVisibleColumn(other.ColumnCount - 1);
+						Host.Formatter.Split = Host.Splits.IndexOf(other);
+						Host.Formatter.Col = other.GetPrevVisibleColumn(other.ColumnCount - 1);
 					}
 					else
 					{
@@ -4775,7 +4775,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				}
 				else
 				{
@@ -4790,7 +4790,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyRight()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyRight(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4817,7 +4817,7 @@ namespace C1.Win.CybeLor.ListBase
 			else if ( col < 0 )
 			{
 				if ( eval )
-					Host.atj.e = CurrentRow;
+					Host.Formatter.Row = CurrentRow;
 
 				View other = Host.Layout.NextView(this);
 				if ( other == null )
@@ -4833,7 +4833,7 @@ namespace C1.Win.CybeLor.ListBase
 						return false;
 
 					if ( eval )
-						Host.atj.e = CurrentRow + 1;
+						Host.Formatter.Row = CurrentRow + 1;
 					else
 						Host.TrySetCurrentRow(CurrentRow + 1);
 				}
@@ -4842,8 +4842,8 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if ( eval )
 					{
-						Host.atj.d = Host.Splits.IndexOf(other);
-						Host.atj.f = other.GetNextVisibleColumn(0);
+						Host.Formatter.Split = Host.Splits.IndexOf(other);
+						Host.Formatter.Col = other.GetNextVisibleColumn(0);
 					}
 					else
 					{
@@ -4860,7 +4860,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				}
 				else
 				{
@@ -4874,7 +4874,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyPgDown()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyPgDown(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4906,7 +4906,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( eval )
 			{
-				Host.atj.a(Host.Splits.IndexOf(this), row, CurrentColumn);
+				Host.Formatter.Set(row, CurrentColumn, Host.Splits.IndexOf(this));
 			}
 			else
 			{
@@ -4918,7 +4918,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyPgUp()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyPgUp(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4947,7 +4947,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( eval )
 			{
-				Host.atj.a(Host.Splits.IndexOf(this), row, CurrentColumn);
+				Host.Formatter.Set(row, CurrentColumn, Host.Splits.IndexOf(this));
 			}
 			else
 			{
@@ -4959,7 +4959,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyHome()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyHome(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -4975,7 +4975,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col != CurrentColumn )
 			{
 				if ( eval )
-					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				else
 					this.SetCurrentColumn(col);
 				return true;
@@ -4985,7 +4985,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyEnd()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyEnd(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
@@ -5001,7 +5001,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col != CurrentColumn )
 			{
 				if ( eval )
-					Host.atj.a(Host.Splits.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				else
 					this.SetCurrentColumn(col);
 				return true;
@@ -5877,7 +5877,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( Host.co() )
 			{
-				SavedCheckState = Host.asc;
+				SavedCheckState = Host.IsSelectionStored;
 
 				int count = Host.SelectedRows.Count;
 				SavedSelected.Clear();
@@ -5905,7 +5905,7 @@ namespace C1.Win.CybeLor.ListBase
 				if ( args.Cancel )
 				{
 					cancelled = true;
-					Host.asc = SavedCheckState;
+					Host.IsSelectionStored = SavedCheckState;
 
 					int count = SavedSelected.Count;
 					Host.SelectedRows.Clear();
@@ -5926,10 +5926,10 @@ namespace C1.Win.CybeLor.ListBase
 		internal void ClearSelectionAndNotify()
 		{
 			this.SaveSelectionState();
-			Host.asc = false;
+			Host.IsSelectionStored = false;
 			ColumnSorter.ClearSelection();
 			Selector.ClearSelection();
-			Host.asb.d();
+			Host.Navigator.Reset();
 			this.RestoreSelectionState();
 		}
 		#endregion
@@ -5986,7 +5986,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void HandleClick(Point p)
 		{
-			if ( DragState == global::DragMode.h || DragState == global::DragMode.b )
+			if ( DragState == global::DragMode.CellSelecting || DragState == global::DragMode.ColumnResizePending )
 			{
 				EndSelectionDrag();
 				return;
@@ -6001,8 +6001,8 @@ namespace C1.Win.CybeLor.ListBase
 				// only when the mouse went down on the same cell
 				if ( ClickedCell.Y != rownum || ClickedCell.X != colHd ) return;
 
-				Host.atj.b();
-				Host.atj.a(Host.Splits.IndexOf(this), rownum, colHd);
+				Host.Formatter.Reset();
+				Host.Formatter.Set(rownum, colHd, Host.Splits.IndexOf(this));
 				CancelEventArgs args = new CancelEventArgs();
 				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
@@ -6030,7 +6030,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			this.SaveSelectionState();
 			Selector.ClearSelection();
-			Host.asb.d();
+			Host.Navigator.Reset();
 			ColumnSorter.HandleClick(col);
 			this.RestoreSelectionState();
 		}
@@ -6084,13 +6084,13 @@ namespace C1.Win.CybeLor.ListBase
 			if ( PressedState != ButtonState.Normal ) return false;
 
 			Point p = new Point(e.X, e.Y);
-			if ( DragState == global::DragMode.b || DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResizePending || DragState == global::DragMode.ColumnResize )
 				this.UpdateColumnResize(p);
-			else if ( DragState == global::DragMode.d )
+			else if ( DragState == global::DragMode.RowResize )
 				this.UpdateRowResize(p);
-			else if ( DragState == global::DragMode.e || DragState == global::DragMode.f )
+			else if ( DragState == global::DragMode.ColumnMove || DragState == global::DragMode.ColumnMovePending )
 				continueMoveColumn(p);
-			else if ( DragState == global::DragMode.g || DragState == global::DragMode.h )
+			else if ( DragState == global::DragMode.SelectPending || DragState == global::DragMode.CellSelecting )
 				this.UpdateSelectionDrag(p);
 			else
 				this.UpdateCursorForHeader(p);
@@ -6165,7 +6165,7 @@ namespace C1.Win.CybeLor.ListBase
 			ClickedCell = Point.Empty;
 			if ( ColumnCount == 0 ) return;
 
-			if ( DragState == global::DragMode.e || DragState == global::DragMode.f )
+			if ( DragState == global::DragMode.ColumnMove || DragState == global::DragMode.ColumnMovePending )
 			{
 				if ( (e.Button & MouseButtons.Left) == 0 )
 				{
@@ -6174,13 +6174,13 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( DragState == global::DragMode.c && (e.Button & MouseButtons.Left) == 0 )
+			if ( DragState == global::DragMode.ColumnResize && (e.Button & MouseButtons.Left) == 0 )
 			{
 				this.EndDrag();
 				return;
 			}
 
-			if ( DragState == global::DragMode.d && (e.Button & MouseButtons.Left) == 0 )
+			if ( DragState == global::DragMode.RowResize && (e.Button & MouseButtons.Left) == 0 )
 			{
 				this.EndDrag();
 				return;
@@ -6274,25 +6274,25 @@ namespace C1.Win.CybeLor.ListBase
 		internal virtual void HandleMouseUp(MouseEventArgs e)
 		{
 			Point p = new Point(e.X, e.Y);
-			if ( DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResize )
 			{
 				endHorizontalResizing();
 			}
-			else if ( DragState == global::DragMode.d )
+			else if ( DragState == global::DragMode.RowResize )
 			{
 				this.EndRowResize();
 			}
-			else if ( DragState == global::DragMode.e )
+			else if ( DragState == global::DragMode.ColumnMove )
 			{
 				endMoveColumn(p);
 			}
-			else if ( DragState == global::DragMode.h )
+			else if ( DragState == global::DragMode.CellSelecting )
 			{
 				this.EndSelectionDrag();
 			}
 			else
 			{
-				DragState = global::DragMode.a;
+				DragState = global::DragMode.None;
 				if ( PressedState != ButtonState.Normal )
 				{
 					PressedState = ButtonState.Normal;
@@ -6396,7 +6396,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void AutoSizeOnDoubleClick(Point p)
 		{
-			if ( DragState == global::DragMode.b )
+			if ( DragState == global::DragMode.ColumnResizePending )
 			{
 				C1DisplayColumn c1d = DisplayColumns2[ResizingColumn];
 				this.AutoSizeColumn(c1d);
@@ -6466,7 +6466,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( (Control.ModifierKeys & Keys.Shift) != 0 )
 				{
-					Host.atj.b();
+					Host.Formatter.Reset();
 					if ( keyLeft(e.KeyChar, true) )
 					{
 						CancelEventArgs args = new CancelEventArgs();
