@@ -431,10 +431,10 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public CellTipEnum CellTips
 		{
-			get { return cellTipsMode; }
+			get { return CellTipMode; }
 			set 
 			{ 
-				cellTipsMode = value; 		
+				CellTipMode = value; 		
 				// Resetting Cell Tips timer in case cell tips will be switched 
 				// in the design time, from No Cell Tips to some Cell Tips mode
 				// in order to make cell tips work immediately.

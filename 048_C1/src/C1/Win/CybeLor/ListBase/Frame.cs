@@ -160,6 +160,14 @@ namespace C1.Win.CybeLor.ListBase
 		internal CellLocation Formatter = new CellLocation();
 		internal C1PropImagesCollection ImageItems = new C1PropImagesCollection();
 		internal int ScrollBarWidth = SystemInformation.VerticalScrollBarWidth;
+		// State behind CybeLorBase's display properties (ColumnHeaders, ColumnFooters, CellTipsWidth,
+		// ScrollTips, HotTracking, EmptyRows); the views read it while they lay out and paint.
+		internal bool _columnHeaders = true;
+		internal bool _columnFooters;
+		internal int _cellTipsWidth;
+		internal bool _showScrollTip;
+		internal bool _hotTracking;
+		internal bool _blank_rows_flag;
 		internal Size SplitterSize = new Size(5, 5);
 
 		/// <summary>

@@ -391,8 +391,8 @@ namespace C1.Win.CybeLor.ListBase
 
 			this.InitializeTimer();
 
-			ShowColumnHeaders = fr.aqb;
-			ShowColumnFooters = fr.aqc;
+			ShowColumnHeaders = fr._columnHeaders;
+			ShowColumnFooters = fr._columnFooters;
 			ShowRecordSelector = fr.SelectionMode == SelectionModeEnum.CheckBox;
 
 			// Heights are filled in only when zero, so values already set on the pane are kept.
@@ -436,17 +436,17 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		private void InitStyles()
 		{
-			this.CellStyle = Style.CreateChild(null, Host.aqg);
-			this.BaseStyle = Style.CreateChild(null, Host.aqk);
-			this.FooterStyle2 = Style.CreateChild(null, Host.aqj);
-			this.DisabledCellStyle = Style.CreateChild(null, Host.aql);
-			this.CurrentCellStyle = Style.CreateChild(null, Host.aqm);
-			this.SelectedRowStyle = Style.CreateChild(null, Host.aqn);
-			this.EvenRowStyle2 = Style.CreateChild(null, Host.aqo);
-			this.OddRowStyle2 = Style.CreateChild(null, Host.aqp);
+			this.CellStyle = Style.CreateChild(null, Host.NormalStyle);
+			this.BaseStyle = Style.CreateChild(null, Host.HeadingStyle);
+			this.FooterStyle2 = Style.CreateChild(null, Host.FooterStyle);
+			this.DisabledCellStyle = Style.CreateChild(null, Host.InactiveStyle);
+			this.CurrentCellStyle = Style.CreateChild(null, Host.HighlightRowStyle);
+			this.SelectedRowStyle = Style.CreateChild(null, Host.SelectedStyle);
+			this.EvenRowStyle2 = Style.CreateChild(null, Host.EvenRowStyle);
+			this.OddRowStyle2 = Style.CreateChild(null, Host.OddRowStyle);
 			this.HeaderStyle = Style.CreateChild(null, this.BaseStyle);
-			this.RecordSelectorStyle2 = Style.CreateChild(null, Host.aqi);
-			this.SpecialStyle = Style.CreateChild(null, Host.aqq);
+			this.RecordSelectorStyle2 = Style.CreateChild(null, Host.RecordSelectorStyle);
+			this.SpecialStyle = Style.CreateChild(null, Host.GroupStyle);
 
 			this.HeaderStyle.HorizontalAlignment = AlignHorzEnum.Near;
 
@@ -963,7 +963,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			this.ClipRecordSelector(e);
 			this.DrawRecordSelectors(e);
-			if (Host.ath && cols > 0)
+			if (Host._blank_rows_flag && cols > 0)
 			{
 				this.DrawBlankRecordArea(e);
 			}
@@ -1658,7 +1658,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.ApplyInherited(SelectedRowStyle, false);
 			}
-			else if ( isHighlightRow && Host.aqe && Host.SelectionMode != SelectionModeEnum.CheckBox )
+			else if ( isHighlightRow && Host._hotTracking && Host.SelectionMode != SelectionModeEnum.CheckBox )
 			{
 				s.ApplyInherited(SelectedRowStyle, false);
 			}
@@ -2063,7 +2063,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( Host.ath )
+			if ( Host._blank_rows_flag )
 				this.DrawEmptyRows(e);
 		}
 
@@ -2682,7 +2682,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( IsScrollTracking )
 						this.SetTopOffset(e.NewValue);
 
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 					{
 						if ( IsScrollTracking )
 						{
@@ -2708,7 +2708,7 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollEventType.EndScroll :
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 					{
 						Host.CellTip.Visible = false;
 					}
@@ -2965,7 +2965,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( IsScrollTracking )
 						this.SetScrollLeft(e.NewValue);
 
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 					{
 						if ( IsScrollTracking )
 							Host.Update();
@@ -2987,7 +2987,7 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollEventType.EndScroll:
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 						Host.CellTip.Visible = false;
 					if ( SizeMode == SizeModeEnum.NumberOfColumns )
 						HorizontalScrollBar.ScrollBar.Invalidate();
@@ -5393,10 +5393,10 @@ namespace C1.Win.CybeLor.ListBase
 				cell.Width = this.RecordSelectorWidth2;
 			}
 
-			if ( this.Host.apj.Length > 0 )
+			if ( this.Host.CaptionText.Length > 0 )
 			{
 				headerrec = this.Host.ClientRectangle;
-				headerrec.Height = this.Host.apk;
+				headerrec.Height = this.Host.CaptionRowHeight;
 			}
 
 			if ( this.IsInCaption(pos) )
@@ -5513,7 +5513,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 				graphics.Dispose();
 
-				if ( Host.ata != -1 )
+				if ( Host._cellTipsWidth != -1 )
 				{
 					vp.Size = sizeoftext;
 				}
@@ -5530,8 +5530,8 @@ namespace C1.Win.CybeLor.ListBase
 				int hnd = 0;
 
 				// a fixed tip width was specified
-				if ( Host.ata > 0 )
-					vp.Width = Host.ata;
+				if ( Host._cellTipsWidth > 0 )
+					vp.Width = Host._cellTipsWidth;
 
 				hnd = vp.Width;
 
@@ -6365,7 +6365,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			int old = HighlightRow;
 			HighlightRow = row;
-			if ( Host.aqe )
+			if ( Host._hotTracking )
 			{
 				if ( Host.SelectionMode == SelectionModeEnum.CheckBox && CurrentRow != HighlightRow )
 				{
@@ -6381,7 +6381,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			int old = HighlightRow;
 			HighlightRow = -1;
-			if ( Host.aqe )
+			if ( Host._hotTracking )
 				this.InvalidateRow(old);
 		}
 
@@ -7173,7 +7173,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.aso;
+				return Host.AllowAddNew;
 			}
 		}
 
