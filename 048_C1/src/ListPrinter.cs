@@ -760,7 +760,7 @@ internal class ListPrinter
     {
         C1.Win.CybeLor.PresentationEnum presentation = column.DataColumn.ValueItems.Presentation;
         object value = null;
-        C1.Win.CybeLor.ValueItem valueItem = column.DataColumn.ValueItems.f(text);
+        C1.Win.CybeLor.ValueItem valueItem = column.DataColumn.ValueItems.FindItem(text);
         if (valueItem != null)
         {
             value = valueItem.DisplayValue;

@@ -20,6 +20,8 @@ internal enum DragDropTarget
 	None,
 	Header,
 	Footer,
+	/// <summary>The button inside a cell.</summary>
+	Cell,
 }
 
 /// <summary>What a press on a split's edge starts: resizing the split, or inserting a new one.</summary>

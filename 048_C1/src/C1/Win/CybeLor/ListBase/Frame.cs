@@ -168,6 +168,8 @@ namespace C1.Win.CybeLor.ListBase
 		internal bool _showScrollTip;
 		internal bool _hotTracking;
 		internal bool _blank_rows_flag;
+		// Where the Enter key moves the current cell (MoveNone: it does not move).
+		internal C1.Win.GaldaTia.DirectionAfterEnterEnum directionAfterEnter;
 		internal Size SplitterSize = new Size(5, 5);
 
 		/// <summary>
@@ -4629,5 +4631,11 @@ namespace C1.Win.CybeLor.ListBase
 		/// Static cursor cache shared by all instances; LoadResources locks it while filling.
 		/// </summary>
 		internal static Hashtable CursorCache = new Hashtable();
+
+		/// <summary>
+		/// Row heights measured from fonts, keyed by font name and then by point size times 100;
+		/// shared by every view of every list.
+		/// </summary>
+		internal static Dictionary<string, Dictionary<int, int>> FontHeightCache = new Dictionary<string, Dictionary<int, int>>();
 	}
 }

@@ -618,18 +618,18 @@ namespace C1.Win.CybeLor.ListBase
 								int lp = (int)(f.Size * 100f);
 								string su = f.Name;
 								Dictionary<int, int> htcheck;
-								bool containsfont = Frame.aqu.TryGetValue(su, out htcheck);
+								bool containsfont = Frame.FontHeightCache.TryGetValue(su, out htcheck);
 								int heightfound = 0;
 								if (!containsfont)
 								{
 									heightfound = f.Height + 2;
 									htcheck = new Dictionary<int, int>(){{lp, heightfound}};
-									Frame.aqu.Add(su, htcheck);
+									Frame.FontHeightCache.Add(su, htcheck);
 								}
 								else if (!htcheck.TryGetValue(lp, out heightfound))
 								{
 									heightfound = f.Height + 2;
-									Frame.aqu[su].Add(lp, heightfound);
+									Frame.FontHeightCache[su].Add(lp, heightfound);
 								}
 								// The measured height goes into Order. GetRowHeight later adds the
 								// grid line thickness to it. The total here does not include the
@@ -756,30 +756,30 @@ namespace C1.Win.CybeLor.ListBase
 
 		private Image GetIndicatorImage1()
 		{
-			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.b];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowNew];
 			if (img == null)
 			{
-				img = (Image)Host.ImageTable[global::ImageKeys.b];
+				img = (Image)Host.ImageTable[global::ImageKeys.RowNew];
 			}
 			return img;
 		}
 
 		private Image GetIndicatorImage2()
 		{
-			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.a];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowModified];
 			if (img == null)
 			{
-				img = (Image)Host.ImageTable[global::ImageKeys.a];
+				img = (Image)Host.ImageTable[global::ImageKeys.RowModified];
 			}
 			return img;
 		}
 
 		private Image GetIndicatorImage3()
 		{
-			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.c];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowSelected];
 			if (img == null)
 			{
-				img = (Image)Host.ImageTable[global::ImageKeys.c];
+				img = (Image)Host.ImageTable[global::ImageKeys.RowSelected];
 			}
 			return img;
 		}
@@ -810,7 +810,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				while (r.Top < this.DataArea.Bottom)
 				{
-					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.d];
+					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowCurrent];
 					RecordSelectorStyle2.DrawImage(e.Graphics, r, img);
 					r.Offset(0, this.RowHeight);
 				}
@@ -857,8 +857,8 @@ namespace C1.Win.CybeLor.ListBase
 
 						// The renderer returns the parts it has already drawn. Only the remaining
 						// parts are drawn by the style.
-						C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.DrawOwnerCell(g, rect, rownum, index, -1, "", a, ct);
-						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
+						C1.Win.CybeLor.DrawCellFlags df = Host.DrawOwnerCell(g, rect, rownum, index, -1, "", a, ct);
+						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.CybeLor.DrawCellFlags.Border | C1.Win.CybeLor.DrawCellFlags.Content | C1.Win.CybeLor.DrawCellFlags.Background) & ~df);
 					}
 					else
 					{
@@ -917,12 +917,12 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else
 					{
-						Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.e];
+						Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowCurrentModified];
 						if (this.Host.Renderer != null)
 						{
 							int index = this.Host.Splits.IndexOf(this);
 							Host.DrawOwnerCell(e.Graphics, r, -1, index, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
-							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
+							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.CybeLor.DrawCellFlags.Content);
 						}
 						else
 						{
@@ -937,13 +937,13 @@ namespace C1.Win.CybeLor.ListBase
 				r = this.getRecordSelectorRect(-2);
 				if (e.ClipRectangle.IntersectsWith(r))
 				{
-					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.f];
+					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowCurrentNew];
 
 					if (this.Host.Renderer != null)
 					{
 						int index = this.Host.Splits.IndexOf(this);
 						Host.DrawOwnerCell(e.Graphics, r, -2, index, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
-						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
+						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.CybeLor.DrawCellFlags.Content);
 					}
 					else
 					{
@@ -1146,7 +1146,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.Borders.BorderType = BorderTypeEnum.Flat;
 			}
-			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.b, r, col, 0))
+			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::DragDropTarget.Header, r, col, 0))
 			{
 				s.Borders.BorderType = BorderTypeEnum.Raised;
 			}
@@ -1201,8 +1201,8 @@ namespace C1.Win.CybeLor.ListBase
 					ct = GridRenderer.CellType.ColumnHeaderHot;
 				if (pressed)
 					ct = GridRenderer.CellType.ColumnHeaderSelected;
-				C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.DrawOwnerCell(g, r, -1, index, col, dc.dataColumnSource.Caption, s, ct);
-				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
+				C1.Win.CybeLor.DrawCellFlags df = Host.DrawOwnerCell(g, r, -1, index, col, dc.dataColumnSource.Caption, s, ct);
+				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.CybeLor.DrawCellFlags.Border | C1.Win.CybeLor.DrawCellFlags.Content | C1.Win.CybeLor.DrawCellFlags.Background) & ~df);
 				return;
 			}
 			s.DrawCellInBounds(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea);
@@ -1238,7 +1238,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.Borders.BorderType = BorderTypeEnum.Flat;
 			}
-			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.d, r, col, 0))
+			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::DragDropTarget.Footer, r, col, 0))
 			{
 				s.Borders.BorderType = BorderTypeEnum.Raised;
 			}
@@ -1707,7 +1707,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( (button | buttonText) && (buttonAlways | activecell) )
 			{
-				style.Borders.j(g, r);
+				style.Borders.Draw(g, r);
 
 				r = style.GetContentRectangle(r);
 
@@ -1728,19 +1728,19 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else if ( Host.FlatMode == FlatModeEnum.Popup )
 					{
-						force = followpushed = !this.splitTracker.TryHit(global::fb.e, r, col, row);
+						force = followpushed = !this.splitTracker.TryHit(global::DragDropTarget.Cell, r, col, row);
 					}
 
 					if ( UseSystemFlat )
 					{
-						style.Attributes.g(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
+						style.Attributes.SetAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
 						style.DrawText(g, r, val);
 						Rectangle rnew = style.GetContentRectangle(r);
 
-						global::ButtonDrawState np = global::ButtonDrawState.a;
+						global::ButtonDrawState np = global::ButtonDrawState.Normal;
 						if ( force & followpushed )
 						{
-							np = global::ButtonDrawState.c;
+							np = global::ButtonDrawState.Pressed;
 						}
 						else
 						{
@@ -1750,12 +1750,12 @@ namespace C1.Win.CybeLor.ListBase
 							rr.Inflate(-1, -1);
 							if ( rr.Contains(pos) )
 							{
-								np = global::ButtonDrawState.b;
+								np = global::ButtonDrawState.Hot;
 							}
 						}
-						style.Borders.j(g, r);
+						style.Borders.Draw(g, r);
 						rnew.Inflate(1, 1);
-						this.Host.ats.c(g, rnew, np);
+						this.Host.Theme.DrawButton(g, rnew, np);
 					}
 					else
 					{
@@ -1769,7 +1769,7 @@ namespace C1.Win.CybeLor.ListBase
 						}
 
 						style.BackColor = SystemColors.Control;
-						style.Borders.j(g, r);
+						style.Borders.Draw(g, r);
 
 						if ( followpushed & force )
 						{
@@ -1805,7 +1805,7 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else if ( Host.FlatMode == FlatModeEnum.Popup )
 					{
-						bu = (this.splitTracker.TryHit(global::fb.e, rp, col, row) ? ButtonState.Normal : ButtonState.Flat);
+						bu = (this.splitTracker.TryHit(global::DragDropTarget.Cell, rp, col, row) ? ButtonState.Normal : ButtonState.Flat);
 					}
 
 					if ( buttonPicture != null)
@@ -1819,10 +1819,10 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else if ( UseSystemFlat )
 					{
-						global::ButtonDrawState np = global::ButtonDrawState.a;
+						global::ButtonDrawState np = global::ButtonDrawState.Normal;
 						if ( bu != ButtonState.Normal)
 						{
-							np = global::ButtonDrawState.c;
+							np = global::ButtonDrawState.Pressed;
 						}
 						else
 						{
@@ -1831,10 +1831,10 @@ namespace C1.Win.CybeLor.ListBase
 							Rectangle rect = new Rectangle( rp.Left + 1, rp.Top + 1, rp.Width - 2, rp.Height - 2 );
 							if ( rect.Contains(pointToClient) )
 							{
-								np = global::ButtonDrawState.b;
+								np = global::ButtonDrawState.Hot;
 							}
 						}
-						Host.ats.d(g, rp, np);
+						Host.Theme.DrawComboBox(g, rp, np);
 					}
 					else
 					{
@@ -1854,7 +1854,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			bool current = this.IsCurrentCell(row, col);
 			bool highlighted = this.IsHighlighted(row, col);
-			C1.Win.GaldaTia.Styles.DrawCellFlags drawn = C1.Win.GaldaTia.Styles.DrawCellFlags.None;
+			C1.Win.CybeLor.DrawCellFlags drawn = C1.Win.CybeLor.DrawCellFlags.None;
 
 			if (Host.Renderer != null)
 			{
@@ -1867,8 +1867,8 @@ namespace C1.Win.CybeLor.ListBase
 				drawn = Host.DrawOwnerCell(g, rect, row, index, col, text, style, ct);
 			}
 
-			if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Border) == 0)
-				style.Borders.j(g, rect);
+			if ((drawn & C1.Win.CybeLor.DrawCellFlags.Border) == 0)
+				style.Borders.Draw(g, rect);
 
 			rect = style.GetContentRectangle(rect);
 			style.Borders.BorderType = BorderTypeEnum.None;
@@ -1878,9 +1878,9 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				// When the renderer drew the background, the text is drawn without filling the
 				// background.
-				if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Background) != 0)
-					style.data.g(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
-				if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Content) == 0)
+				if ((drawn & C1.Win.CybeLor.DrawCellFlags.Background) != 0)
+					style.data.SetAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
+				if ((drawn & C1.Win.CybeLor.DrawCellFlags.Content) == 0)
 					style.DrawText(g, rect, text);
 			}
 		}
@@ -3738,7 +3738,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void ShowColumnMoveMarker(int offset, Point pos)
 		{
-			Bitmap bitmap = new Bitmap((Bitmap)Host.ImageTable[global::ImageKeys.o]);
+			Bitmap bitmap = new Bitmap((Bitmap)Host.ImageTable[global::ImageKeys.InsertBottom]);
 			InsertMarker = new global::PlainScreenImageOverlay(bitmap, pos);
 
 			if ( hotHeader != -1 )
@@ -5736,7 +5736,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( c1c.ValueItems.CycleOnClick && c1c.ValueItems.Values.Count > 0 )
 			{
-				ValueItem vic = c1c.ValueItems.g( GetCellText(CurrentRow, DisplayColumns2[CurrentColumn]) );
+				ValueItem vic = c1c.ValueItems.GetNextItem( GetCellText(CurrentRow, DisplayColumns2[CurrentColumn]) );
 				if ( vic != null )
 				{
 					if ( RaiseBeforeUpdate() )
@@ -5769,7 +5769,7 @@ namespace C1.Win.CybeLor.ListBase
 				Rectangle r = GetCellBounds(CurrentRow, CurrentColumn);
 				using ( Graphics g = this.Host.CreateGraphics() )
 				{
-					if ( dontUpdate || c1c.ValueItems.r(a, r, g, s) )
+					if ( dontUpdate || c1c.ValueItems.HitTestCheckBox(a, r, g, s) )
 					{
 						if ( CycleValue() )
 							return true;
@@ -5789,7 +5789,7 @@ namespace C1.Win.CybeLor.ListBase
 							v = GetCellText(CurrentRow, DisplayColumns2[CurrentColumn]);
 							if ( c1c.ValueItems.Translate && c1c.ValueItems.Values.Count > 0 )
 							{
-								ValueItem v1 = c1c.ValueItems.f(v);
+								ValueItem v1 = c1c.ValueItems.FindItem(v);
 
 								if ( v1 != null && v1.DisplayValue != null )
 									v = v1.DisplayValue.ToString();
@@ -5843,7 +5843,7 @@ namespace C1.Win.CybeLor.ListBase
 				Graphics g = this.Host.CreateGraphics();
 				if ( c1c.ValueItems.Presentation == PresentationEnum.RadioButton )
 				{
-					ValueItem v1 = c1c.ValueItems.s(a.X, a.Y, rz, g, s);
+					ValueItem v1 = c1c.ValueItems.GetItemAt(a.X, a.Y, rz, g, s);
 					if ( v1 != null )
 					{
 						if ( RaiseBeforeUpdate() )
@@ -5950,7 +5950,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal Cursor GetDragCursor()
 		{
-			return (Cursor)Frame.CursorCache[global::ImageKeys.l];
+			return (Cursor)Frame.CursorCache[global::ImageKeys.RowSelect];
 		}
 
 		internal void ToggleSortDirection(C1DataColumn c)
@@ -6220,7 +6220,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( CurrentCursor == Cursors.SizeNS || CurrentCursor == (Cursor)Frame.CursorCache[global::ImageKeys.k] )
+			if ( CurrentCursor == Cursors.SizeNS || CurrentCursor == (Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorzDown] )
 			{
 				if ( DragState == 0 )
 				{
@@ -6452,7 +6452,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Escape goes to the frame. Tab and Shift+Tab move right and left. Enter is turned into an
-		/// arrow key as Host.asj selects, and space cycles or toggles the current value.
+		/// arrow key as Host.directionAfterEnter selects, and space cycles or toggles the current value.
 		/// </summary>
 		internal virtual void HandleKeyPress(KeyPressEventArgs e)
 		{
@@ -6482,18 +6482,18 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( e.KeyChar == '\r' )
 			{
-				if ( Host.asj != 0 )
+				if ( Host.directionAfterEnter != 0 )
 				{
 					Keys key = Keys.Down;
-					switch (Host.asj)
+					switch (Host.directionAfterEnter)
 					{
-						case global::cl.d:
+						case C1.Win.GaldaTia.DirectionAfterEnterEnum.MoveLeft:
 							key = Keys.Left;
 							break;
-						case global::cl.b:
+						case C1.Win.GaldaTia.DirectionAfterEnterEnum.MoveRight:
 							key = Keys.Right;
 							break;
-						case global::cl.e:
+						case C1.Win.GaldaTia.DirectionAfterEnterEnum.MoveUp:
 							key = Keys.Up;
 							break;
 					}
@@ -6579,13 +6579,13 @@ namespace C1.Win.CybeLor.ListBase
 		internal void CaptureView()
 		{
 			if ( Host != null )
-				Host.o(this);
+				Host.Layout.LockView(this);
 		}
 
 		internal void ReleaseView()
 		{
 			if ( Host != null )
-				Host.p();
+				Host.Layout.UnlockView();
 		}
 
 		internal void OnHeaderFontChanged()
