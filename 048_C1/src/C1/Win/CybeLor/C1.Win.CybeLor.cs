@@ -485,7 +485,7 @@ namespace C1.Win.CybeLor {
             // view; this assumes every split is a ListBoxView.
             if (this.DataView == DataViewEnum.Normal)
             {
-                foreach (var split in MySplits)
+                foreach (var split in Splits)
                 {
                     ((ListBoxView)split).RecalculateLayout();
                 }
@@ -676,7 +676,7 @@ namespace C1.Win.CybeLor {
             }
             set
             {
-                foreach (Split split in MySplits)
+                foreach (Split split in Splits)
                 {
                     split.AllowColSelect = value;
                 }
@@ -698,7 +698,7 @@ namespace C1.Win.CybeLor {
             }
             set
             {
-                foreach (Split split in MySplits)
+                foreach (Split split in Splits)
                 {
                     split.AllowRowSelect = value;
                 }
@@ -808,15 +808,15 @@ namespace C1.Win.CybeLor {
         /// </summary>
         private void UpdateSplits()
         {
-            for (int i = 0; i < MySplits.SplitRows; i++)
+            for (int i = 0; i < Splits.SplitRows; i++)
             {
-                for (int j = 0; j < MySplits.SplitCols; j++)
+                for (int j = 0; j < Splits.SplitCols; j++)
                 {
-                    ListBase.View _oldView = this.MySplits[i, j];
+                    ListBase.View _oldView = this.Splits[i, j];
                     ListBase.View _newView = this.GetActiveView(_oldView);
 
                     _oldView.Dispose(true);
-                    this.MySplits[i, j] = (Split)_newView;
+                    this.Splits[i, j] = (Split)_newView;
 
                     if (this.Layout.FocusedView == _oldView)
                     {

@@ -1816,7 +1816,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if (value != -1)
 					{
-						if (!this.selectCollection.Contains(value))
+						if (!this.SelectedRows.Contains(value))
 						{
 							if (CanChangeSelection())
 							{
@@ -1849,7 +1849,7 @@ namespace C1.Win.CybeLor.ListBase
 				// If the selectMode is one, remove the pre-existing selection
 				if (base.SelectionMode == SelectionModeEnum.One)
 				{
-					this.selectCollection.ClearSilently(true);
+					this.SelectedRows.ClearSilently(true);
 				}
 		
 				// If the selectMode is multiExtended and ctrl isn't pressed, remove the 
@@ -1860,7 +1860,7 @@ namespace C1.Win.CybeLor.ListBase
 					// while the user holds Ctrl therefore also keeps the earlier rows selected.
 					if ((System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == 0)
 					{
-						this.selectCollection.ClearSilently(true);
+						this.SelectedRows.ClearSilently(true);
 					}
 				}
 				
@@ -2000,7 +2000,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public SelectedRowCollection SelectedIndices
 		{
-			get { return selectCollection; }
+			get { return SelectedRows; }
 		}
 		/// <summary>
 		/// Returns the SelectedColumnCollection object.
@@ -2113,7 +2113,7 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public C1.Win.CybeLor.GridStyleCollection Styles
 		{
-			get {return _styles;}
+			get {return GridStyles;}
 		}
 
 		/// <summary>
@@ -2551,7 +2551,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.ClearSelected", "Clears all selected rows.")]
 		public void ClearSelected()
 		{
-			this.selectCollection.Clear();
+			this.SelectedRows.Clear();
 		}
 
 		/// <summary>
@@ -2796,7 +2796,7 @@ namespace C1.Win.CybeLor.ListBase
 				return Splits[splitAt].GetPointArea(x, y);
 			}
 			// While a split is being dragged, any point outside the splits reports the size box.
-			if (_dragMode == DragMode.HorizontalSplit || _dragMode == DragMode.VerticalSplit
+			if (Drag == DragMode.HorizontalSplit || Drag == DragMode.VerticalSplit
 				|| IsInHorizontalSizeBox(x, y) || IsInVerticalSizeBox(x, y))
 			{
 				return PointAtEnum.AtSplitSizeBox;
@@ -2861,7 +2861,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (view.HitTestColumnHeader(point, out col))
 				{
-					FireHeadClick(new ColEventArgs(col));
+					RaiseHeadClick(new ColEventArgs(col));
 					// ColHeadClick is raised first. When the view shows a cursor other than the
 					// header or default one, the click stops there and no sort happens.
 					if (view.CurrentCursor != view.GetHeaderCursor() && view.CurrentCursor != Cursors.Default)
@@ -2878,7 +2878,7 @@ namespace C1.Win.CybeLor.ListBase
 				int footerCol = view.GetFooterColumnAt(point);
 				if (footerCol != -1)
 				{
-					FireFootClick(new ColEventArgs(footerCol));
+					RaiseFootClick(new ColEventArgs(footerCol));
 				}
 			}
 		}
@@ -3758,9 +3758,9 @@ namespace C1.Win.CybeLor.ListBase
 			// horizontal scroll bar are taken off the client height.
 			if (!_fitHeightEnabled) return;
 			int height = this.ClientRectangle.Height;	
-			if (this._caption.Length > 0)
+			if (this.CaptionText.Length > 0)
 			{
-				height -= this._captionHeight;
+				height -= this.CaptionHeight;
 			}
 			
 			if (Layout.FocusedView.TitleText.Length > 0)
@@ -4027,7 +4027,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 				// Neither SelectedIndex nor the current row changes. Only the selection collection
 				// is updated.
-				this.selectCollection.AddSilently(index, true);				
+				this.SelectedRows.AddSilently(index, true);				
 			}
 			}
 			else
@@ -4185,9 +4185,9 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						// The selection is cleared while the old mode is still in effect, so
 						// setting SelectedIndex to -1 follows the old mode's rules.
-						if(selectCollection.Count > 0)
+						if(SelectedRows.Count > 0)
 						{
-							selectCollection.Clear();
+							SelectedRows.Clear();
 							this.SelectedIndex = -1;
 						}
 					}

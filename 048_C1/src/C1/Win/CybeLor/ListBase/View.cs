@@ -2804,8 +2804,8 @@ namespace C1.Win.CybeLor.ListBase
 			// redo its layout.
 			if ( SizeMode == SizeModeEnum.NumberOfColumns && ScrollLeft == this.GetColumnLeft(this.GetFirstVisibleColumn()) )
 			{
-				Host.aqv.y();
-				Host.aqv.ab();
+				Host.Layout.ForwardRecalculate();
+				Host.Layout.RefreshSplits();
 				this.InvalidateHost();
 			}
 		}
@@ -3723,7 +3723,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( this.GetRowSizingMode() == RowSizingEnum.AllRows )
 				{
-					Host.aqv.ab();
+					Host.Layout.RefreshSplits();
 					adjustBottomRow();
 				}
 				else
@@ -7050,7 +7050,7 @@ namespace C1.Win.CybeLor.ListBase
 			set
 			{
 				this.SetRowHeight(value);
-				Host.aqv.ab();
+				Host.Layout.RefreshSplits();
 				this.InvalidateHost();
 			}
 		}
