@@ -1766,7 +1766,7 @@ internal class ListPrinter
                 }
                 C1.Win.CybeLor.C1DisplayColumn displayColumn = split.DisplayColumns[info.ColumnIndex];
                 C1.Win.CybeLor.Style style = split.GetCellStyleOrDefault(row, displayColumn, !PrintSettings.ShowSelection);
-                String text = split.ja(row, displayColumn).ToString();
+                String text = split.GetCellText(row, displayColumn).ToString();
                 ApplyValueItems(displayColumn, ref text, ref style);
                 height = PixelsToDoc(split.GetCellRect(row, info.ColumnIndex).Height);
                 currentCell = table.Cells[currentRow, cellIndex];
@@ -2123,7 +2123,7 @@ internal class ListPrinter
             // The text from the previous row is captured before it is overwritten. The comparison
             // below relies on the list keeping each column's last text from one row to the next.
             string previousText = value.Text;
-            value.Text = Grid.Splits[value.SplitIndex].ja(row, displayColumn).ToString();
+            value.Text = Grid.Splits[value.SplitIndex].GetCellText(row, displayColumn).ToString();
             // firstColumn is cleared before it is tested below, so the !firstColumn condition is
             // true for every column.
             firstColumn = false;

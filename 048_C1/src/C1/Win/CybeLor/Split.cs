@@ -21,6 +21,120 @@ namespace C1.Win.CybeLor
 		{
 		}
 
+		/// <summary>Gets or sets the caption shown above the split's column headers.</summary>
+		public string Caption
+		{
+			get { return TitleText; }
+			set { TitleText = value ?? string.Empty; InvalidateHost(); }
+		}
+
+		/// <summary>Gets or sets the style that the caption is drawn with.</summary>
+		[Browsable(false)]
+		public Style CaptionStyle
+		{
+			get { return HeaderStyle; }
+			set { HeaderStyle = value; }
+		}
+
+		/// <summary>Gets or sets whether the split shows its column headers.</summary>
+		public bool ColumnHeaders
+		{
+			get { return ShowColumnHeaders; }
+			set { ShowColumnHeaders = value; RecalculateLayout(); InvalidateHost(); }
+		}
+
+		/// <summary>Gets or sets whether the user can move columns by dragging their headers.</summary>
+		public bool AllowColMove
+		{
+			get { return AllowColumnMove; }
+			set { AllowColumnMove = value; }
+		}
+
+		/// <summary>Gets or sets whether a click on a column header selects the column.</summary>
+		public bool AllowColSelect
+		{
+			get { return AllowHeaderClick; }
+			set { AllowHeaderClick = value; }
+		}
+
+		/// <summary>Gets or sets whether a click on a record selector selects the row.</summary>
+		public bool AllowRowSelect
+		{
+			get { return AllowRowFocus; }
+			set { AllowRowFocus = value; }
+		}
+
+		/// <summary>Gets or sets how the user can size the split's rows.</summary>
+		public RowSizingEnum AllowRowSizing
+		{
+			get { return RowSizing; }
+			set { RowSizing = value; }
+		}
+
+		/// <summary>Gets or sets whether even and odd rows take their own styles.</summary>
+		public bool AlternatingRowStyle
+		{
+			get { return AlternatingRows; }
+			set { AlternatingRows = value; InvalidateHost(); }
+		}
+
+		/// <summary>Gets or sets the row shown at the top of the split.</summary>
+		[Browsable(false)]
+		public int FirstRow
+		{
+			get { return GetTopRow(); }
+			set { ScrollToRow(value); }
+		}
+
+		/// <summary>Gets or sets the leftmost column shown in the split.</summary>
+		[Browsable(false)]
+		public int LeftCol
+		{
+			get { return GetFirstVisibleColumn(); }
+			set { ScrollToColumn(value); }
+		}
+
+		/// <summary>
+		/// Gets whether the current cell is in view; setting it to true scrolls the current cell into
+		/// view.
+		/// </summary>
+		[Browsable(false)]
+		public bool CurrentCellVisible
+		{
+			get
+			{
+				return CurrentRow >= GetTopRow() && CurrentRow <= GetBottomRow()
+					&& CurrentColumn >= GetFirstVisibleColumn() && CurrentColumn <= GetLastVisibleColumn();
+			}
+			set
+			{
+				if (!value || CurrentRow < 0)
+					return;
+				ScrollToRowIndex(CurrentRow);
+				if (CurrentColumn >= 0)
+					ScrollToColumn(CurrentColumn);
+			}
+		}
+
+		/// <summary>
+		/// Takes the layout settings of a split saved earlier (its columns, caption, headers and
+		/// footers, record selector and row sizing); the rows stay as they are.
+		/// </summary>
+		internal void CopyFrom(Split source)
+		{
+			DisplayColumns2 = new C1DisplayColumnCollection(this, source.DisplayColumns2);
+			TitleText = source.TitleText;
+			ShowColumnHeaders = source.ShowColumnHeaders;
+			ShowColumnFooters = source.ShowColumnFooters;
+			HeaderHeight = source.HeaderHeight;
+			FooterHeight = source.FooterHeight;
+			ShowRecordSelector = source.ShowRecordSelector;
+			RecordSelectorWidth = source.RecordSelectorWidth;
+			RowSizing = source.RowSizing;
+			AlternatingRows = source.AlternatingRows;
+			RecalculateLayout();
+		}
+
 		/// <summary>
 		/// Gets the columns that this split shows.
 		/// </summary>
