@@ -395,7 +395,7 @@ namespace C1.Win.CybeLor
 				while ((parent = s.GetParent()) != null)
 				{
 					attrs |= s.Flags2;
-					Style dynParentStyle = frame.aqr[s.Name2];
+					Style dynParentStyle = frame.GridStyles[s.Name2];
 					if (dynParentStyle != null)
 					{
 						attrs |= dynParentStyle.CollectDerivedAttributes();
@@ -405,9 +405,9 @@ namespace C1.Win.CybeLor
 			}
 			else
 			{
-				if (s.Name2 != null && frame.aqr[s.Name2] != null)
+				if (s.Name2 != null && frame.GridStyles[s.Name2] != null)
 				{
-					attrs |= frame.aqr[s.Name2].CollectDerivedAttributes();
+					attrs |= frame.GridStyles[s.Name2].CollectDerivedAttributes();
 				}
 			}
 			CopyAttributes(src, attrs);
@@ -856,14 +856,14 @@ namespace C1.Win.CybeLor
 		{
             // The themed path needs all of these: System flat mode with visual styles, a
             // SolidBrush back colour that is the system colour named Control, no background image,
-            // and a non-null frame.ats. A colour built from the same ARGB value fails
+            // and a non-null frame.Theme. A colour built from the same ARGB value fails
             // IsSystemColor and takes the normal path. Current takes precedence over Selected for
             // the header state.
             if (frame.FlatMode == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
             {
                 Brush b = (Brush)data.GetAttribute(AttributeFlags.BackColor);
                 Image image = (Image)data.GetAttribute(AttributeFlags.BackgroundImage);
-                if (b is SolidBrush && image == null && frame.ats != null)
+                if (b is SolidBrush && image == null && frame.Theme != null)
                 {
                     Color c = ((SolidBrush)b).Color;
                     if (c.IsSystemColor && c.IsNamedColor && c.Name == "Control")
@@ -879,9 +879,9 @@ namespace C1.Win.CybeLor
                             // An empty cliprect means no clipping; otherwise the header is drawn
                             // only over the overlap of r and cliprect.
                             if (cliprect.IsEmpty)
-                                frame.ats.DrawHeader(g, r, ps);
+                                frame.Theme.DrawHeader(g, r, ps);
                             else
-                                frame.ats.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
+                                frame.Theme.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
                         }
 
                         // Padding is applied after the background, so the header fills the whole
@@ -916,7 +916,7 @@ namespace C1.Win.CybeLor
             {
                 Brush b = (Brush)data.GetAttribute(AttributeFlags.BackColor);
                 Image bImage = (Image)data.GetAttribute(AttributeFlags.BackgroundImage);
-                if (b is SolidBrush && bImage == null && frame.ats != null)
+                if (b is SolidBrush && bImage == null && frame.Theme != null)
                 {
                     Color c = ((SolidBrush)b).Color;
                     if (c.IsSystemColor && c.IsNamedColor && c.Name == "Control")
@@ -936,9 +936,9 @@ namespace C1.Win.CybeLor
                         if ((cdFlags & DrawCellFlags.Background) != 0)
                         {
                             if (cliprect.IsEmpty)
-                                frame.ats.DrawHeader(g, r, ps);
+                                frame.Theme.DrawHeader(g, r, ps);
                             else
-                                frame.ats.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
+                                frame.Theme.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
                         }
 
                         r.Width -= extra;

@@ -5375,54 +5375,54 @@ namespace C1.Win.CybeLor
 
             // resetting button fills
             var buttons = base.Images;
-            buttons.Default.ForeColor = reader.GetColor(dbgDefArrowColorPath, SystemColors.ControlText);
+            buttons.DefaultState.ForeColor = reader.GetColor(dbgDefArrowColorPath, SystemColors.ControlText);
             var c = SystemColors.Control;
 
             // The default button background falls back to the calendar background when the theme
             // has no button background.
             var defaultBackground = reader.GetBackground(dbgDefBackgroundPath, null) as SolidBackground;
-            if (defaultBackground != null) buttons.Default.BackColor = defaultBackground.Color;
+            if (defaultBackground != null) buttons.DefaultState.BackColor = defaultBackground.Color;
             else
             {
                 var calendarBackground = reader.GetBackground(CS_Background, null) as SolidBackground;
-                if (calendarBackground != null) buttons.Default.BackColor = calendarBackground.Color;
+                if (calendarBackground != null) buttons.DefaultState.BackColor = calendarBackground.Color;
             }
 
             // If the button background equals the arrow color, the selection color is used instead
             // so the arrow stays visible against it.
-            if (buttons.Default.BackColor == buttons.Default.ForeColor)
-                buttons.Default.BackColor = reader.GetColor(CS_Selection, SystemColors.Control);
+            if (buttons.DefaultState.BackColor == buttons.DefaultState.ForeColor)
+                buttons.DefaultState.BackColor = reader.GetColor(CS_Selection, SystemColors.Control);
 
             // c is the fallback background for the hot, pressed and disabled states below.
-            c = buttons.Default.BackColor;
+            c = buttons.DefaultState.BackColor;
 
-            buttons.Default.BorderColor = reader.GetColor(dbgDefBorderColorPath, buttons.Default.ForeColor);
+            buttons.DefaultState.BorderColor = reader.GetColor(dbgDefBorderColorPath, buttons.DefaultState.ForeColor);
             // The margins of 1 are provisional; they are overwritten below by the theme's border
             // thickness, which also defaults to 1.
-            buttons.Default.Margin = (C1.Framework.Thickness)1;
+            buttons.DefaultState.Margin = (C1.Framework.Thickness)1;
 
             var hotBackground = reader.GetBackground(dbgHotBackgroundPath, null) as SolidBackground;
-            buttons.Hot.BackColor = hotBackground != null ? hotBackground.Color : c;
-            buttons.Hot.ForeColor = reader.GetColor(dbgHotArrowColorPath, SystemColors.ControlText);
-            buttons.Hot.BorderColor = reader.GetColor(dbgHotBorderColorPath, buttons.Hot.ForeColor);
-            buttons.Hot.Margin = (C1.Framework.Thickness)1;
+            buttons.HotState.BackColor = hotBackground != null ? hotBackground.Color : c;
+            buttons.HotState.ForeColor = reader.GetColor(dbgHotArrowColorPath, SystemColors.ControlText);
+            buttons.HotState.BorderColor = reader.GetColor(dbgHotBorderColorPath, buttons.HotState.ForeColor);
+            buttons.HotState.Margin = (C1.Framework.Thickness)1;
 
             var hotPressedBackground = reader.GetBackground(dbgHotPressedBackgroundPath, null) as SolidBackground;
-            buttons.Pressed.BackColor = hotPressedBackground != null ? hotPressedBackground.Color : c;
-            buttons.Pressed.ForeColor = reader.GetColor(dbgHotPressedArrowColorPath, SystemColors.ControlText);
-            buttons.Pressed.BorderColor = reader.GetColor(dbgHotPressedBorderColorPath, buttons.Pressed.ForeColor);
-            buttons.Pressed.Margin = (C1.Framework.Thickness)1;
+            buttons.SelectedState.BackColor = hotPressedBackground != null ? hotPressedBackground.Color : c;
+            buttons.SelectedState.ForeColor = reader.GetColor(dbgHotPressedArrowColorPath, SystemColors.ControlText);
+            buttons.SelectedState.BorderColor = reader.GetColor(dbgHotPressedBorderColorPath, buttons.SelectedState.ForeColor);
+            buttons.SelectedState.Margin = (C1.Framework.Thickness)1;
 
             var disabledBackground = reader.GetBackground(dbgDisabledBackgroundPath, null) as SolidBackground;
-            buttons.Disabled.BackColor = disabledBackground != null ? disabledBackground.Color : c;
-            buttons.Disabled.ForeColor = reader.GetColor(dbgDisabledArrowColorPath, SystemColors.ControlText);
-            buttons.Disabled.BorderColor = reader.GetColor(dbgDisabledBorderColorPath, buttons.Disabled.ForeColor);
-            buttons.Disabled.Margin = (C1.Framework.Thickness)1;
+            buttons.DisabledState.BackColor = disabledBackground != null ? disabledBackground.Color : c;
+            buttons.DisabledState.ForeColor = reader.GetColor(dbgDisabledArrowColorPath, SystemColors.ControlText);
+            buttons.DisabledState.BorderColor = reader.GetColor(dbgDisabledBorderColorPath, buttons.DisabledState.ForeColor);
+            buttons.DisabledState.Margin = (C1.Framework.Thickness)1;
 
-            buttons.Default.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDefBorderThicknessPath, new Padding(1));
-            buttons.Hot.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotBorderThicknessPath, new Padding(1));
-            buttons.Pressed.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotPressedBorderThicknessPath, new Padding(1));
-            buttons.Disabled.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDisabledBorderThicknessPath, new Padding(1));
+            buttons.DefaultState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDefBorderThicknessPath, new Padding(1));
+            buttons.HotState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotBorderThicknessPath, new Padding(1));
+            buttons.SelectedState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotPressedBorderThicknessPath, new Padding(1));
+            buttons.DisabledState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDisabledBorderThicknessPath, new Padding(1));
 
             // other
             buttons.Glyph = reader.GetImage(@"BrataRel\Elements\Miscellaneous\ArrowDownGlyph", null);

@@ -127,11 +127,11 @@ namespace C1.Win.CybeLor
 
 					if (split.VerticalScrollBar.Visible)
 					{
-						Point leftPt = split.VerticalScrollBar.Bar.PointToClient(pt);
-						if (split.VerticalScrollBar.Bar.ClientRectangle.Contains(leftPt))
+						Point leftPt = split.VerticalScrollBar.ScrollBar.PointToClient(pt);
+						if (split.VerticalScrollBar.ScrollBar.ClientRectangle.Contains(leftPt))
 						{
 							IntPtr lParam = Win32.IntPtrFromPoint(leftPt);
-							Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_LBUTTONDOWN, IntPtr.Zero, lParam);
+							Win32.SendMessage(split.VerticalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_LBUTTONDOWN, IntPtr.Zero, lParam);
 							Capture = true;
 							return;
 						}
@@ -139,11 +139,11 @@ namespace C1.Win.CybeLor
 
 					if (split.HorizontalScrollBar.Visible)
 					{
-						Point rightPt = split.HorizontalScrollBar.Bar.PointToClient(pt);
-						if (split.HorizontalScrollBar.Bar.ClientRectangle.Contains(rightPt))
+						Point rightPt = split.HorizontalScrollBar.ScrollBar.PointToClient(pt);
+						if (split.HorizontalScrollBar.ScrollBar.ClientRectangle.Contains(rightPt))
 						{
 							IntPtr lParam = Win32.IntPtrFromPoint(rightPt);
-							Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_LBUTTONDOWN, IntPtr.Zero, lParam);
+							Win32.SendMessage(split.HorizontalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_LBUTTONDOWN, IntPtr.Zero, lParam);
 							Capture = true;
 							return;
 						}
@@ -172,43 +172,43 @@ namespace C1.Win.CybeLor
 				{
 					// _mouseIn is reset each move so a bar the pointer has left gets a
 					// WM_MOUSELEAVE and stops showing hover.
-					bool wasMouseIn = split.VerticalScrollBar.Bar._mouseIn;
-					split.VerticalScrollBar.Bar._mouseIn = false;
+					bool wasMouseIn = split.VerticalScrollBar.ScrollBar._mouseIn;
+					split.VerticalScrollBar.ScrollBar._mouseIn = false;
 
-					Point leftPt = split.VerticalScrollBar.Bar.PointToClient(pt);
+					Point leftPt = split.VerticalScrollBar.ScrollBar.PointToClient(pt);
 
-					if (split.VerticalScrollBar.Bar.ClientRectangle.Contains(leftPt))
+					if (split.VerticalScrollBar.ScrollBar.ClientRectangle.Contains(leftPt))
 					{
 						IntPtr lParam = Win32.IntPtrFromPoint(leftPt);
-						split.VerticalScrollBar.Bar._mouseIn = true;
-						Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
-						Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
+						split.VerticalScrollBar.ScrollBar._mouseIn = true;
+						Win32.SendMessage(split.VerticalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
+						Win32.SendMessage(split.VerticalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
 						// Capture keeps moves flowing to the list so the forwarded hover follows
 						// the pointer.
 						Capture = true;
 						return;
 					}
 					else if(wasMouseIn)
-						Win32.SendMessage(split.VerticalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+						Win32.SendMessage(split.VerticalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
 				}
 				if (split.HorizontalScrollBar.Visible)
 				{
-					bool wasMouseIn = split.HorizontalScrollBar.Bar._mouseIn;
-					split.HorizontalScrollBar.Bar._mouseIn = false;
+					bool wasMouseIn = split.HorizontalScrollBar.ScrollBar._mouseIn;
+					split.HorizontalScrollBar.ScrollBar._mouseIn = false;
 					
-					Point rightPt = split.HorizontalScrollBar.Bar.PointToClient(pt);
+					Point rightPt = split.HorizontalScrollBar.ScrollBar.PointToClient(pt);
 
-					if (split.HorizontalScrollBar.Bar.ClientRectangle.Contains(rightPt))
+					if (split.HorizontalScrollBar.ScrollBar.ClientRectangle.Contains(rightPt))
 					{
 						IntPtr lParam = Win32.IntPtrFromPoint(rightPt);
-						split.HorizontalScrollBar.Bar._mouseIn = true;
-						Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
-						Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
+						split.HorizontalScrollBar.ScrollBar._mouseIn = true;
+						Win32.SendMessage(split.HorizontalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
+						Win32.SendMessage(split.HorizontalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
 						Capture = true;
 						return;
 					}
 					else if(wasMouseIn)
-						Win32.SendMessage(split.HorizontalScrollBar.Bar.Handle, (int)WindowMessage.WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+						Win32.SendMessage(split.HorizontalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 			base.OnMouseMove(e);

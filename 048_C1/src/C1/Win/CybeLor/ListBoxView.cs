@@ -614,11 +614,11 @@ namespace C1.Win.CybeLor
 
             if (IsRowSelected(row))
             {
-                Selector.UnSelect(row);
+                Selector.RemoveFromSelection(row);
             }
             else
             {
-                Selector.Select(row);
+                Selector.AddToSelection(row);
             }
         if (Host.ShowHeaderCheckBox)
         {
@@ -657,7 +657,7 @@ namespace C1.Win.CybeLor
         Selector.ClearSelection();
         for (int i = oldRow; i <= newRow; i++)
         {
-            Selector.Select(i);
+            Selector.AddToSelection(i);
         }
     }
 
@@ -705,7 +705,7 @@ namespace C1.Win.CybeLor
                 if (isRowTracking)
                 {
                     Selector.ClearSelection();
-                    Selector.Select(row);
+                    Selector.AddToSelection(row);
                     InvalidateRow(CurrentRow);
                 }
             }
@@ -748,7 +748,7 @@ namespace C1.Win.CybeLor
 
                 listControl.UpdateBindings();
                 Selector.ClearSelection();
-                Selector.Select(row);
+                Selector.AddToSelection(row);
                 break;
             case Keys.Down:
                 if ((curRow >= nRows - 1))
@@ -759,7 +759,7 @@ namespace C1.Win.CybeLor
 
                 listControl.UpdateBindings();
                 Selector.ClearSelection();
-                Selector.Select(row);
+                Selector.AddToSelection(row);
                     break;
             case Keys.Next:
                 keyPgDown(false);

@@ -2686,7 +2686,7 @@ namespace C1.Win.CybeLor.ListBase
 				c.sortIndicator = dir;	
 	
 				// NONE removes any sort and returns without raising AfterSort.
-				if (dir == SortDirEnum.NONE)
+				if (dir == SortDirEnum.None)
 				{
 					if (items.IsSorted == true)
 					{	
@@ -2718,7 +2718,7 @@ namespace C1.Win.CybeLor.ListBase
 	
 				// Here NONE only records the indicator. The current order stays in place and
 				// AfterSort is not raised.
-				if (dir == SortDirEnum.NONE)
+				if (dir == SortDirEnum.None)
 				{
 					return;
 				}
