@@ -92,6 +92,22 @@ namespace C1.Win.CybeLor.ListBase
 		private bool						selectionLocked = false;
 		internal System.EventHandler		CustomChangeHandler;
 		internal int						ItemHeightValue;
+		// IntegralHeight: the list's height is cut to whole rows.
+		private bool						_fitHeightEnabled;
+		// Backs DeadAreaBackColor, the fill behind the rows.
+		private Color						alternatingRowColor;
+		// Set while AddItem rows are added between SuspendBinding and ResumeBinding.
+		private bool						_addItemInLoading;
+		// DataMode is Normal (not AddItem).
+		private bool						_normalMode = true;
+		private int							_firstRow = -1;
+		private int							_defColWidth;
+		// Set once row styles have been set up from the defaults.
+		private bool						_setRowStylesDef;
+		// Set while the error box of a failed message is shown.
+		private bool						processMsgError;
+		// HoldFields keeps the column layout over the next rebind.
+		private bool						holdFields;
 		/// <summary>
 		/// Initial heights.
 		/// </summary>
@@ -153,10 +169,10 @@ namespace C1.Win.CybeLor.ListBase
 			// The change handler is attached only on the next line, so this first change to the
 			// divider style does not run OnRowDividerStyleRuleChanged.
 			RowDivider.Style = LineStyleEnum.None;
-			rowDividerStyle.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+			GridLineOptions.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 			// The sub-divider starts out built from the divider. OnRowDividerStyleRuleChanged
 			// rebuilds it on every divider change but keeps its own color.
-			this.RowSubDividerCopy = new GridLines(rowDividerStyle);
+			this.RowSubDividerCopy = new GridLines(GridLineOptions);
 			// This field backs DeadAreaBackColor. OnPaint fills the area behind the list with it.
 			alternatingRowColor = SystemColors.ControlDark;
 			if (Splits[0] != null && DisplayMember != string.Empty)
@@ -175,7 +191,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// Detaches from the divider style on every Dispose call. The removal matches because
 			// delegates built from the same instance method on the same object compare equal.
-			rowDividerStyle.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+			GridLineOptions.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 			if( disposing && components != null)
 			{
 				components.Dispose();
@@ -237,7 +253,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// With nothing bound during initialization, two empty columns with display indexes 0
 			// and 1 are added before the base fills in its defaults.
-			if (_boundList == null && IsInitializing())
+			if (BindingList == null && IsInitializing())
 			{
 				C1DataColumn c1dc0 = new C1DataColumn();
 				c1dc0.DisplayIndex = 0;
@@ -383,7 +399,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Sets/gets the character used as a delimiter between strings when the AddItem
-		/// method is being used to add multi-column items.
+		/// method is being used to add multi-column BindingList.
 		/// </summary>
 		[C1Category("Data"), 
 		C1Description("CybeLorBase.AddItemSeparator", "Determines the separation string for columns when using the AddItem method in AddItem mode."),
@@ -403,8 +419,8 @@ namespace C1.Win.CybeLor.ListBase
 		public int Bookmark
 		{
 			// Without a data view, -1 is reported and assignments are ignored.
-			get { return _dataView == null ? -1 : _dataView.Position; }
-			set { if (_dataView != null) _dataView.Position = value; }
+			get { return ListBinding == null ? -1 : ListBinding.Position; }
+			set { if (ListBinding != null) ListBinding.Position = value; }
 		}
 
 		/// <summary>
@@ -442,12 +458,12 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					// Stop followed by Start restarts the countdown, so tips appear one full delay
 					// after the mode is switched on.
-					cellTipTimer.Stop();
-					cellTipTimer.Start();
+					ScrollTimer.Stop();
+					ScrollTimer.Start();
 				}
 				else
 				{
-					cellTipTimer.Stop();
+					ScrollTimer.Stop();
 				}
 			}
 		}
@@ -473,7 +489,7 @@ namespace C1.Win.CybeLor.ListBase
 						value = 500;
 					}
 					ToolTipDelay = value;
-					cellTipTimer.Interval = value;
+					ScrollTimer.Interval = value;
 				}
 			}
 		}
@@ -745,7 +761,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (this.DataModeValue != value)
 				{
-					// Switching to AddItem always throws away the items. A new empty table is
+					// Switching to AddItem always throws away the BindingList. A new empty table is
 					// created and bound. Switching back to Normal only flips _normalMode and binds
 					// nothing.
 					this.DataModeValue = value;
@@ -835,7 +851,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.DestinationCol", "Indicates which list column will be the destination after cell movement.")]
 		public int DestinationCol
 		{
-			get { return this._destination.start_Position;	}
+			get { return this.Formatter.Col;	}
 		}
 
 		/// <summary>
@@ -846,7 +862,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.DestinationRow", "Indicates which list row will be the destination after cell movement.")]
 		public int DestinationRow
 		{
-			get { return this._destination.start_Row; }
+			get { return this.Formatter.Row; }
 		}
 
 		/// <summary>
@@ -857,7 +873,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.DestinationSplit", "Indicates which list split will be the destination after cell movement.")]
 		public int DestinationSplit
 		{
-			get { return this._destination.start_Split; }
+			get { return this.Formatter.Split; }
 		}
 
 		#region Emptyrows Display
@@ -1565,18 +1581,18 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public C1.Win.CybeLor.Util.GridLines RowDivider
 		{
-			get {return rowDividerStyle;}
+			get {return GridLineOptions;}
 			set 
 			{
-				if (value != rowDividerStyle)
+				if (value != GridLineOptions)
 				{
-					if (rowDividerStyle != null)
-						rowDividerStyle.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+					if (GridLineOptions != null)
+						GridLineOptions.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 					// The change handler is attached to the new object created here, so changes
 					// made later through the passed value do not call
 					// OnRowDividerStyleRuleChanged.
-					rowDividerStyle = new C1.Win.CybeLor.Util.GridLines(value);
-					rowDividerStyle.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+					GridLineOptions = new C1.Win.CybeLor.Util.GridLines(value);
+					GridLineOptions.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 					Invalidate();
 				}
 			}
@@ -2302,7 +2318,7 @@ namespace C1.Win.CybeLor.ListBase
 				// The selection follows the removal. With row 5 selected, removing row 2 selects
 				// row 4. Removing the selected last row selects the new last row.
 				int tempCurrentItem = SelectedIndex;
-				this.items.RemoveAt(index);
+				this.BindingList.RemoveAt(index);
 				this.addItemTable.AcceptChanges();
 				OnAfterDelete(System.EventArgs.Empty);
 				if (index < tempCurrentItem)
@@ -2327,7 +2343,7 @@ namespace C1.Win.CybeLor.ListBase
 		}
 
 		/// <summary>
-		/// Clear all of the items. This method is used with the AddItem data mode.
+		/// Clear all of the BindingList. This method is used with the AddItem data mode.
 		/// </summary>
 		[C1Description("CybeLorBase.ClearItems", "Clear all of the items in the AddItem mode.")]
 		public void ClearItems()
@@ -2335,9 +2351,9 @@ namespace C1.Win.CybeLor.ListBase
 			if (this.DataModeValue != DataModeEnum.AddItem) return;
 
 			// The sort is removed before the rows are cleared.
-			if (this.items != null)
+			if (this.BindingList != null)
 			{
-				this.items.RemoveSort();
+				this.BindingList.RemoveSort();
 			}
 			if (this.addItemTable.Rows.Count > 0)
 			{
@@ -2366,12 +2382,12 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.SuspendBinding", "Temporary suspension of data binding notifications from the datasource.")]
 		public override void SuspendBinding()
 		{
-			if (_dataView != null)
+			if (ListBinding != null)
 			{
 				// _addItemInLoading makes InsertItem skip AcceptChanges until ResumeBinding, so
 				// one call covers a whole batch.
 				this._addItemInLoading = true;
-				_dataView.SuspendBinding();
+				ListBinding.SuspendBinding();
 			}
 		}
 
@@ -2383,11 +2399,11 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			try
 			{
-				if (this._dataView != null)
+				if (this.ListBinding != null)
 				{
 					// Changes are accepted once and the caches are re-read, then both scroll bars
 					// go back to the start.
-					this._dataView.ResumeBinding();
+					this.ListBinding.ResumeBinding();
 					this.addItemTable.AcceptChanges();
 					this.ReReadCaches();
 					this.VScrollBar.Value = 0;
@@ -2688,14 +2704,14 @@ namespace C1.Win.CybeLor.ListBase
 				// NONE removes any sort and returns without raising AfterSort.
 				if (dir == SortDirEnum.None)
 				{
-					if (items.IsSorted == true)
+					if (BindingList.IsSorted == true)
 					{	
-						items.RemoveSort();			// Remove the sort index
+						BindingList.RemoveSort();			// Remove the sort index
 					}
 					return;
 				}
 	
-				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
+				BindingList.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
 				OnAfterSort(new FilterEventArgs(""));
 			}
 		}
@@ -2723,7 +2739,7 @@ namespace C1.Win.CybeLor.ListBase
 					return;
 				}
 
-				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
+				BindingList.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
 				OnAfterSort(new FilterEventArgs(""));
 			}
 		}
@@ -3742,7 +3758,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// The sub-divider color survives the rebuild. Only the style comes from the divider.
 			System.Drawing.Color tmpColor = this.RowSubDividerCopy.Color;
-			this.RowSubDividerCopy = new GridLines(rowDividerStyle);
+			this.RowSubDividerCopy = new GridLines(GridLineOptions);
 			this.RowSubDividerCopy.Color = tmpColor;
 			Layout.RecalcLayoutDimensions();
 			Invalidate();

@@ -596,7 +596,7 @@ namespace C1.Win.CybeLor.ListBase
 					// CybeLorBase, fc is above 0, the list uses check boxes with all-rows sizing,
 					// or the row has an explicit height. Otherwise the height is measured from a
 					// font.
-					if (tdc == null || tdc.fc > 0 || (tdc.SelectionMode == SelectionModeEnum.CheckBox && tdc.AllowRowSizing == RowSizingEnum.AllRows || Rows[i].Height > 0))
+					if (tdc == null || tdc.ItemHeightValue > 0 || (tdc.SelectionMode == SelectionModeEnum.CheckBox && tdc.AllowRowSizing == RowSizingEnum.AllRows || Rows[i].Height > 0))
 					{
 						hml = this.GetRowHeight(i);
 						calc += hml;
@@ -1311,7 +1311,7 @@ namespace C1.Win.CybeLor.ListBase
 			// The measured height is used only when LayoutRows would have measured the row, so the
 			// two methods use the same rule.
 			if ( !(tdc.SelectionMode == SelectionModeEnum.CheckBox && tdc.AllowRowSizing == RowSizingEnum.AllRows) &&
-				tdc.fc == 0 && Rows[row].Order > 0 )
+				tdc.ItemHeightValue == 0 && Rows[row].Order > 0 )
 			{
 				h = Rows[row].Order + GridLineSettings.Thickness;
 			}
