@@ -1282,7 +1282,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			for (int i = 0; i < rows; i++)
 			{
-				object dvalue = GetDataValue(i, c1dc);
+				object dvalue = GetCellValue(i, c1dc);
 				
 				System.Type t = c1dc.ColumnType;
 				System.Type c = col_value.GetType();	
@@ -1567,7 +1567,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// Relative to the top displayed row: current row 12 with top row 10 gives 2.
 			get { return Layout.FocusedView.CurrentRow - Layout.FocusedView.GetTopRow(); }
-			set { Layout.SetCurrentRow(value); }
+			set { Layout.FocusedView.SetCurrentRow(Layout.FocusedView.GetTopRow() + value); }
 		}
 
 		/// <summary>
@@ -1735,7 +1735,7 @@ namespace C1.Win.CybeLor.ListBase
 								
 			this.ResetColumnFooterHeight();
 
-			UpdateLayouts();
+			RefreshLayoutSize();
 		}
 
 		/// <summary>
@@ -2077,7 +2077,7 @@ namespace C1.Win.CybeLor.ListBase
 		public int SplitIndex
 		{
 			get { return Splits.IndexOf(Layout.FocusedView); }
-			set { Layout.ShowSplit(Splits[value]); }
+			set { Layout.ChangeFocusedView(Splits[value]); }
 		}
 
 
@@ -2101,7 +2101,7 @@ namespace C1.Win.CybeLor.ListBase
 				// ratios.
 				if (DesignMode == false && value == true)
 				{
-					Layout.ApplySpringMode(); 
+					Layout.ForwardRecalculate(); 
 				}
 			}
 		}
@@ -2244,7 +2244,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				this.addItemTable.Columns[j].ColumnName = ArrayString[j];
 			}
-			RecalcAllLayouts();
+			RefreshLayoutSize();
 		}
 
 		/// <summary>
@@ -2489,7 +2489,7 @@ namespace C1.Win.CybeLor.ListBase
 						this.addItemTable.Columns.RemoveAt(n);
 					}
 				}
-				RecalcAllLayouts();
+				RefreshLayoutSize();
 			}
 		}
 
@@ -2608,7 +2608,7 @@ namespace C1.Win.CybeLor.ListBase
 				else
 				{
 					// Apply number format:
-					return DisplayFormatter.FormatValue(base.GetDataValue(row, c1dc), fmt);
+					return DisplayFormatter.FormatValue(base.GetCellValue(row, c1dc), fmt);
 				}
 			}
 			return s;
@@ -2813,7 +2813,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 			// While a split is being dragged, any point outside the splits reports the size box.
 			if (Drag == DragMode.HorizontalSplit || Drag == DragMode.VerticalSplit
-				|| IsInHorizontalSizeBox(x, y) || IsInVerticalSizeBox(x, y))
+				|| IsOnHorizontalSplitter(x, y) || IsOnVerticalSplitter(x, y))
 			{
 				return PointAtEnum.AtSplitSizeBox;
 			}
@@ -2839,7 +2839,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.Rebind", "Re-establishes the connection with the bound data source.")]
 		public void Rebind()
 		{
-			RebindData();
+			RefreshColumns(holdFields);
 		}
 
 		/// <summary>
@@ -2848,7 +2848,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.Rebind", "Re-establishes the connection with the bound data source.")]
 		public void Rebind(bool holdFields)
 		{
-			RebindData(holdFields);
+			RefreshColumns(holdFields);
 		}
 
 		/// <summary>
@@ -2930,7 +2930,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.ScrollCtl", "Scrolls the list data area by the specified number of rows and columns.")]
 		public void ScrollCtl(int cols, int rows)
 		{
-			ScrollBy(cols, rows);
+			ScrollColumns(cols, rows);
 		}
 
 		/// <summary>
@@ -3126,7 +3126,7 @@ namespace C1.Win.CybeLor.ListBase
 			// With a single column left, its size mode becomes Scalable.
 			if (Splits.colCount == 1)
 			{
-				Layout.SetSplitColumnSizeMode(0, 1, SizeModeEnum.Scalable);
+				Layout.SetColumnSize(0, 1, SizeModeEnum.Scalable);
 			}
 			Layout.AllowHorizontalSplit = AllowHorizontalSplitting;
 			Layout.LayoutSplits(ClientArea);
@@ -4137,7 +4137,7 @@ namespace C1.Win.CybeLor.ListBase
 						// replacement.
 						if (this.Layout.FocusedView == split)
 						{
-							Layout.ShowSplit(newView);
+							Layout.ChangeFocusedView(newView);
 						}
 					}
 				}
