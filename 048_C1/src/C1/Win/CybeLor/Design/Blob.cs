@@ -498,7 +498,7 @@ namespace C1.Win.CybeLor.Design
 
 			// Re-initializes only a control that was already initialized; otherwise its own
 			// initialization will pick up the new state.
-			if (m_owner.m_initialized)
+			if (m_owner.IsInitialized)
 				m_owner.init();
 		}
 

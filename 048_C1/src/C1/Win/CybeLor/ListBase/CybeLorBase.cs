@@ -2696,7 +2696,7 @@ namespace C1.Win.CybeLor.ListBase
 			
 			// When the list is not mappable or the column has no property descriptor, nothing
 			// changes, not even the sort indicator.
-			if (IsMappable() == true && c.propertyDescriptor != null)
+			if (IsSortSupported() && c.propertyDescriptor != null)
 			{
 				// Set the sort state flag for this column
 				c.sortIndicator = dir;	
@@ -2727,7 +2727,7 @@ namespace C1.Win.CybeLor.ListBase
 			
 			C1DataColumn c = Columns[colName];	// Get reference to column	
 			
-			if (IsMappable() == true && c.propertyDescriptor != null)
+			if (IsSortSupported() && c.propertyDescriptor != null)
 			{
 				// Set the sort state flag for this column
 				c.sortIndicator = dir;	
@@ -2794,7 +2794,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if (!ClientRectangle.Contains(x, y))
 			{
-				return PointAtEnum.NotInList;
+				return PointAtEnum.NotInGrid;
 			}
 			// The caption is the band above the data area, so when the data area starts at the top
 			// there is no caption to hit.
@@ -2821,7 +2821,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				return PointAtEnum.AtDataArea;
 			}
-			return PointAtEnum.NotInList;
+			return PointAtEnum.NotInGrid;
 		}
 
 		/// <summary>
