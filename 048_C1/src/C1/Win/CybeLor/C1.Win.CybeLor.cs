@@ -58,7 +58,7 @@ namespace C1.Win.CybeLor {
             ThemeReader helper = new ThemeReader(theme);
             // When the theme carries no VisualStyle entry, the Custom default signals that the
             // colors and styles must be read from the theme keys below.
-            VisualStyle visualstyle = helper.GetEnumValue<VisualStyle>("GaldaTia\\VisualStyle", VisualStyle.Custom);
+            VisualStyle visualstyle = helper.GetEnum<VisualStyle>("GaldaTia\\VisualStyle", VisualStyle.Custom);
             if (visualstyle != VisualStyle.Custom)
             {
                 InternalSetVisualStyle(visualstyle);
@@ -91,7 +91,7 @@ namespace C1.Win.CybeLor {
             else
                 ResetDefaultFont();
 
-            RowDivider.Style = helper.GetEnumValue<LineStyleEnum>("GaldaTia\\BaseControlProperties\\RowDividerProperties\\Style", LineStyleEnum.Single);
+            RowDivider.Style = helper.GetEnum<LineStyleEnum>("GaldaTia\\BaseControlProperties\\RowDividerProperties\\Style", LineStyleEnum.Single);
             RowDivider.Color = helper.GetColor("GaldaTia\\BaseControlProperties\\RowDividerProperties\\Color", Color.DarkGray);
             RowSubDividerColor = helper.GetColor("GaldaTia\\BaseControlProperties\\RowDividerProperties\\SubDividerColor", Color.DarkGray);
             ApplyStyleTheme(helper, this.Style, "GaldaTia\\Styles\\Normal\\");
@@ -244,13 +244,13 @@ namespace C1.Win.CybeLor {
                 }
                 if (scheme.HasValue(path + "Background\\" + "BackImageDrawMode"))
                 {
-                    self.BackgroundPictureDrawMode = scheme.GetEnumValue<BackgroundPictureDrawModeEnum>(path + "Background\\BackImageDrawMode", BackgroundPictureDrawModeEnum.Center);
+                    self.BackgroundPictureDrawMode = scheme.GetEnum<BackgroundPictureDrawModeEnum>(path + "Background\\BackImageDrawMode", BackgroundPictureDrawModeEnum.Center);
                 }
             }
             // </Background>
 
             // <Borders>
-            self.Borders.BorderType = scheme.GetEnumValue<BorderTypeEnum>(path + "Borders\\BorderType", BorderTypeEnum.None);
+            self.Borders.BorderType = scheme.GetEnum<BorderTypeEnum>(path + "Borders\\BorderType", BorderTypeEnum.None);
             if (scheme.HasValue(path + "Borders\\Color"))
             {
                 self.Borders.Color = scheme.GetColor(path + "Borders\\Color");
@@ -300,21 +300,21 @@ namespace C1.Win.CybeLor {
             }
             if (scheme.HasValue(path + "ForegroundPicturePosition"))
             {
-                self.ForeGroundPicturePosition = scheme.GetEnumValue<ForeGroundPicturePositionEnum>(path + "ForegroundPicturePosition", ForeGroundPicturePositionEnum.LeftOfText);
+                self.ForeGroundPicturePosition = scheme.GetEnum<ForeGroundPicturePositionEnum>(path + "ForegroundPicturePosition", ForeGroundPicturePositionEnum.LeftOfText);
             }
             // </ForegroundImage>
 
             // <HorizontalAlignment>
             if (scheme.HasValue(path + "HorizontalAlignment"))
             {
-                self.HorizontalAlignment = scheme.GetEnumValue<AlignHorzEnum>(path + "HorizontalAlignment", AlignHorzEnum.General);
+                self.HorizontalAlignment = scheme.GetEnum<AlignHorzEnum>(path + "HorizontalAlignment", AlignHorzEnum.General);
             }
             // </HorizontalAlignment>
 
             // <VerticalAlignment>
             if (scheme.HasValue(path + "VerticalAlignment"))
             {
-                self.VerticalAlignment = scheme.GetEnumValue<AlignVertEnum>(path + "VerticalAlignment", AlignVertEnum.Top);
+                self.VerticalAlignment = scheme.GetEnum<AlignVertEnum>(path + "VerticalAlignment", AlignVertEnum.Top);
             }
             // </VerticalAlignment>
 
@@ -340,7 +340,7 @@ namespace C1.Win.CybeLor {
             // <Trimming>
             if (scheme.HasValue(path + "Trimming"))
             {
-                self.Trimming = scheme.GetEnumValue<System.Drawing.StringTrimming>(path + "Trimming", StringTrimming.None);
+                self.Trimming = scheme.GetEnum<System.Drawing.StringTrimming>(path + "Trimming", StringTrimming.None);
             }
             // </Trimming>
 
@@ -808,9 +808,9 @@ namespace C1.Win.CybeLor {
         /// </summary>
         private void UpdateSplits()
         {
-            for (int i = 0; i < Splits.SplitRows; i++)
+            for (int i = 0; i < Splits.rowCount; i++)
             {
-                for (int j = 0; j < Splits.SplitCols; j++)
+                for (int j = 0; j < Splits.colCount; j++)
                 {
                     ListBase.View _oldView = this.Splits[i, j];
                     ListBase.View _newView = this.GetActiveView(_oldView);

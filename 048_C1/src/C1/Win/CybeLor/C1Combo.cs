@@ -1374,7 +1374,7 @@ namespace C1.Win.CybeLor
 				if (lstCnt == 0)
 					return 100;
 				
-				int h = lstCnt * _dropDownList.rowHeight;
+				int h = lstCnt * _dropDownList.RowHeight;
 
 				// The horizontal scrollbar takes its height only while it is actually shown.
 				if (_dropDownList.HScrollBar.VisibleFlag)
@@ -2638,7 +2638,7 @@ namespace C1.Win.CybeLor
         {
             get
             {
-                return _dropDownList.willChangeToIndex;
+                return _dropDownList.WillChangeIndex;
             }
         }
 
@@ -5119,7 +5119,7 @@ namespace C1.Win.CybeLor
                         }
 
                         OwnerDrawCellEventArgs args = new OwnerDrawCellEventArgs(g, bounds, this.Split, Row, Col, EditorControl.Text, style);
-                        args.DrawCellFlags = C1.Win.GaldaTia.Styles.DrawCellFlags.All;
+                        args.DrawCellFlags = C1.Win.CybeLor.DrawCellFlags.All;
                         _dropDownList_OwnerDrawCell(this, args);
                         handled = args.Handled;
                     }
@@ -5364,11 +5364,11 @@ namespace C1.Win.CybeLor
             var underlineVisible = reader.GetBool(underlinePath + "\\Visible", false);
             // Underline thickness is 2 when focused and 1 in the other states, and 0 in all of
             // them when the theme hides the underline.
-            this.Colors.Default.Thickness = underlineVisible ? 1 : 0;
-            this.Colors.Hot.Thickness = underlineVisible ? 1 : 0;
-            this.Colors.Focused.Thickness = underlineVisible ? 2 : 0;
-            this.Colors.Readonly.Thickness = underlineVisible ? 1 : 0;
-            this.Colors.Disabled.Thickness = underlineVisible ? 1 : 0;
+            this.Colors.OuterBorder.Width = underlineVisible ? 1 : 0;
+            this.Colors.SecondBorder.Width = underlineVisible ? 1 : 0;
+            this.Colors.ThirdBorder.Width = underlineVisible ? 2 : 0;
+            this.Colors.FourthBorder.Width = underlineVisible ? 1 : 0;
+            this.Colors.FifthBorder.Width = underlineVisible ? 1 : 0;
 
             this.Corners = reader.GetInt("BaseThemeProperties\\Geometry\\Corners\\Smallest", 0);
             this.DropDownCorners = reader.GetInt("BaseThemeProperties\\Geometry\\Corners\\Smallest", 0);
@@ -5426,11 +5426,11 @@ namespace C1.Win.CybeLor
 
             // other
             buttons.Glyph = reader.GetImage(@"BrataRel\Elements\Miscellaneous\ArrowDownGlyph", null);
-            this.Colors.Default.Color = reader.GetColor(underlineDefaultColorPath, Color.Transparent);
-            this.Colors.Hot.Color = reader.GetColor(underlineHotColorPath, Color.Transparent);
-            this.Colors.Focused.Color = reader.GetColor(underlineFocusedColorPath, Color.Transparent);
-            this.Colors.Readonly.Color = reader.GetColor(underlineReadonlyColorPath, Color.Transparent);
-            this.Colors.Disabled.Color = reader.GetColor(underlineDisabledColorPath, Color.Transparent);
+            this.Colors.OuterBorder.Color = reader.GetColor(underlineDefaultColorPath, Color.Transparent);
+            this.Colors.SecondBorder.Color = reader.GetColor(underlineHotColorPath, Color.Transparent);
+            this.Colors.ThirdBorder.Color = reader.GetColor(underlineFocusedColorPath, Color.Transparent);
+            this.Colors.FourthBorder.Color = reader.GetColor(underlineReadonlyColorPath, Color.Transparent);
+            this.Colors.FifthBorder.Color = reader.GetColor(underlineDisabledColorPath, Color.Transparent);
 
             // A user-set editor border color is kept, and only the frame color follows the theme.
             // Otherwise the normal and focus borders both come from the theme.
