@@ -827,7 +827,7 @@ internal class CellAccessibility : AccessibleObject
             if (this.row == -1)
             {
                 // is this column sortable, we treat this here as an expandable thing...
-                if (!this.OwnerList.bl())
+                if (!this.OwnerList.IsSortSupported())
                     return null;
                 
                 return "Press to sort column";
@@ -845,7 +845,7 @@ internal class CellAccessibility : AccessibleObject
         if (this.row == -1)
         {
             // is this column sortable, we treat this here as an expandable thing...
-            if (!this.OwnerList.bl())
+            if (!this.OwnerList.IsSortSupported())
                 return;
 
             // A column with an empty DataField is never sorted.

@@ -501,7 +501,7 @@ internal class ListPrinter
         }
         // The stretch-to-fit mode uses 0 to mean no upper limit, and the like-grid mode uses -1 to
         // turn off measuring entirely.
-        rowCount = Grid.bq();
+        rowCount = Grid.GetRowCount();
         NormalizeSettings();
         ResetPaging();
         switch (PrintSettings.VarRowHeight)
@@ -1398,7 +1398,7 @@ internal class ListPrinter
             ownerDrawPrint.a((float)((double)PrintSettings.PageHeaderHeight / 100.0));
             ownerDrawPrint.b();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
-            Grid.cy(args);
+            Grid.RaiseOwnerDrawPageHeader(args);
             ownerDrawPrint.c();
             return ownerDrawPrint.d();
         }
@@ -1474,7 +1474,7 @@ internal class ListPrinter
             ownerDrawPrint.a((float)((double)PrintSettings.PageFooterHeight / 100.0));
             ownerDrawPrint.b();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
-            Grid.cz(args);
+            Grid.RaiseOwnerDrawPageFooter(args);
             ownerDrawPrint.c();
             return ownerDrawPrint.d();
         }
@@ -1858,7 +1858,7 @@ internal class ListPrinter
                     }
                     else if (presentation == C1.Win.CybeLor.PresentationEnum.RadioButton)
                     {
-                        text = displayColumn.DataColumn.ValueItems.e(text);
+                        text = displayColumn.DataColumn.ValueItems.GetValueForDisplay(text);
                         System.Drawing.Image image2 = DrawRadioButtons(DocToPixels(info.Position), DocToPixels(height), text, cellStyle, displayColumn);
                         if (image2 != null)
                         {
@@ -1944,7 +1944,7 @@ internal class ListPrinter
             Metafile metafile = new Metafile(memoryStream, hdc, frameRect, MetafileFrameUnit.Pixel, EmfType.EmfPlusOnly);
             Graphics graphics = Graphics.FromImage(metafile);
             C1.Win.CybeLor.OwnerDrawCellEventArgs args = new C1.Win.CybeLor.OwnerDrawCellEventArgs(graphics, new System.Drawing.Rectangle(0, 0, width, height), split, row, col, text, style, column);
-            Grid.cx(args);
+            Grid.RaiseOwnerDrawCellPrint(args);
             // The metafile and its graphics must be disposed before the stream is read back,
             // because the recording is complete only after that.
             metafile.Dispose();
@@ -1983,7 +1983,7 @@ internal class ListPrinter
             Metafile metafile = new Metafile(hdc, new System.Drawing.Rectangle(0, 0, width, height), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
             using (Graphics graphics = Graphics.FromImage(metafile))
             {
-                column.DataColumn.ValueItems.n(graphics, text, new System.Drawing.Rectangle(0, 0, width, height), style);
+                column.DataColumn.ValueItems.Paint(graphics, text, new System.Drawing.Rectangle(0, 0, width, height), style);
             }
             return metafile;
         }
