@@ -337,6 +337,9 @@ namespace C1.Util.Win
 		[DllImport("user32.dll")]
 		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, int flags);
 
+		[DllImport("user32.dll")]
+		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, SetWindowPosFlags flags);
+
 		[DllImport("user32.dll", CharSet = CharSet.Auto)]
 		public static extern int GetWindowLong(IntPtr hWnd, int index);
 

@@ -249,7 +249,7 @@ namespace C1.Win.CybeLor
 			else
 			{
 				Win32.NCCALCSIZE_PARAMS @params = (Win32.NCCALCSIZE_PARAMS)m.GetLParam(typeof(Win32.NCCALCSIZE_PARAMS));
-				@params.windowNewRect = @params.windowOldRect = _lastClientRect;
+				@params.rgrc0 = @params.rgrc1 = _lastClientRect;
 				Marshal.StructureToPtr(@params, m.LParam, true);
 				m.Result = (IntPtr)WVR_VALIDRECTS;
 			}
