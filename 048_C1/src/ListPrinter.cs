@@ -659,11 +659,11 @@ internal class ListPrinter
             case C1.Win.CybeLor.DataViewEnum.Normal:
                 if (PrintSettings.PageBreak == C1.Win.CybeLor.PrintInfo.PageBreaksEnum.Never)
                 {
-                    renderTable.cb = new C1.TalreNex.Unit("100%parent");
+                    renderTable.Width = new C1.TalreNex.Unit("100%parent");
                     break;
                 }
-                renderTable.cb = "auto";
-                renderTable.bv = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
+                renderTable.Width = "auto";
+                renderTable.SplitHorzBehavior = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
                 switch (PrintSettings.FillAreaWidth)
                 {
                     case C1.Win.CybeLor.PrintInfo.FillEmptyEnum.ExtendAll:
@@ -675,27 +675,27 @@ internal class ListPrinter
                 }
                 break;
             case C1.Win.CybeLor.DataViewEnum.MultipleLines:
-                renderTable.cb = new C1.TalreNex.Unit("100%parent");
+                renderTable.Width = new C1.TalreNex.Unit("100%parent");
                 break;
         }
-        renderTable.ch.Font = GetFont(Grid.Style.Font);
-        renderTable.ch.GridLines.All = C1.TalreNex.LineDef.Default;
+        renderTable.Style.Font = GetFont(Grid.Style.Font);
+        renderTable.Style.GridLines.All = C1.TalreNex.LineDef.Default;
         renderTable.CellStyle.Padding.All = "5doc";
         switch (PrintSettings.WrapText)
         {
             case C1.Win.CybeLor.PrintInfo.WrapTextEnum.NoWrap:
-                renderTable.ch.WordWrap = false;
+                renderTable.Style.WordWrap = false;
                 break;
             case C1.Win.CybeLor.PrintInfo.WrapTextEnum.Wrap:
-                renderTable.ch.WordWrap = true;
+                renderTable.Style.WordWrap = true;
                 break;
         }
-        renderTable.ch.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Left;
-        renderTable.ch.TextAlignVert = C1.TalreNex.AlignVertEnum.Top;
+        renderTable.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Left;
+        renderTable.Style.TextAlignVert = C1.TalreNex.AlignVertEnum.Top;
         if (PrintSettings.UseGridColors)
         {
-            renderTable.ch.TextColor = Grid.Style.ForeColor;
-            renderTable.ch.BackColor = Grid.Style.BackColor;
+            renderTable.Style.TextColor = Grid.Style.ForeColor;
+            renderTable.Style.BackColor = Grid.Style.BackColor;
         }
         return renderTable;
     }
@@ -1077,7 +1077,7 @@ internal class ListPrinter
         }
         renderText.Text = text;
         renderText.Name = NextName();
-        renderText.bv = C1.TalreNex.SplitBehaviorEnum.Never;
+        renderText.SplitHorzBehavior = C1.TalreNex.SplitBehaviorEnum.Never;
         C1.TalreNex.ImageAlign imageAlign = default(C1.TalreNex.ImageAlign);
         imageAlign.BestFit = false;
         imageAlign.KeepAspectRatio = true;
@@ -1095,11 +1095,11 @@ internal class ListPrinter
                 imageAlign.AlignHorz = C1.TalreNex.ImageAlignHorzEnum.Left;
                 break;
             case C1.Win.CybeLor.AlignHorzEnum.Center:
-                renderText.ch.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Center;
+                renderText.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Center;
                 imageAlign.AlignHorz = C1.TalreNex.ImageAlignHorzEnum.Center;
                 break;
             case C1.Win.CybeLor.AlignHorzEnum.Far:
-                renderText.ch.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Right;
+                renderText.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Right;
                 imageAlign.AlignHorz = C1.TalreNex.ImageAlignHorzEnum.Right;
                 break;
         }
@@ -1109,17 +1109,17 @@ internal class ListPrinter
                 imageAlign.AlignVert = C1.TalreNex.ImageAlignVertEnum.Top;
                 break;
             case C1.Win.CybeLor.AlignVertEnum.Center:
-                renderText.ch.TextAlignVert = C1.TalreNex.AlignVertEnum.Center;
+                renderText.Style.TextAlignVert = C1.TalreNex.AlignVertEnum.Center;
                 imageAlign.AlignVert = C1.TalreNex.ImageAlignVertEnum.Center;
                 break;
             case C1.Win.CybeLor.AlignVertEnum.Bottom:
-                renderText.ch.TextAlignVert = C1.TalreNex.AlignVertEnum.Bottom;
+                renderText.Style.TextAlignVert = C1.TalreNex.AlignVertEnum.Bottom;
                 imageAlign.AlignVert = C1.TalreNex.ImageAlignVertEnum.Bottom;
                 break;
         }
         if (PrintSettings.WrapText == C1.Win.CybeLor.PrintInfo.WrapTextEnum.LikeColumn)
         {
-            renderText.ch.WordWrap = style.WrapText;
+            renderText.Style.WordWrap = style.WrapText;
         }
         // A table cell owner takes the style onto itself. Other owners put the style, and any
         // percent width, on the created object instead.
@@ -1137,7 +1137,7 @@ internal class ListPrinter
             {
                 if (widthPercent > 0.0)
                 {
-                    renderText.cb = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
+                    renderText.Width = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
                 }
                 ApplyStyle(renderText, style, owner.Style);
             }
@@ -1154,7 +1154,7 @@ internal class ListPrinter
             EnsureDictionaryImage(imageKey);
             renderImage.d = imageKey;
         }
-        renderImage.ch.ImageAlign = imageAlign;
+        renderImage.Style.ImageAlign = imageAlign;
         RenderArea renderArea = new RenderArea();
         renderArea.Name = NextName();
         if (owner == null)
@@ -1169,86 +1169,86 @@ internal class ListPrinter
         {
             if (widthPercent > 0.0)
             {
-                renderArea.cb = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
+                renderArea.Width = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
             }
             ApplyStyle(renderArea, style, owner.Style);
         }
         // The text is added before the image, so "next" in the text's layout refers to the image
         // and "prev" in the image's layout refers to the text.
-        renderArea.bs.c(renderText);
-        renderArea.bs.c(renderImage);
+        renderArea.Children.Add(renderText);
+        renderArea.Children.Add(renderImage);
         switch (picturePosition)
         {
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.Near:
-                renderText.bz = "next.right";
-                renderText.ca = 0;
-                renderText.cb = "parent.width-next.width";
-                renderImage.bz = 0;
-                renderImage.ca = 0;
-                renderImage.cb = C1.TalreNex.Unit.Auto;
+                renderText.X = "next.right";
+                renderText.Y = 0;
+                renderText.Width = "parent.width-next.width";
+                renderImage.X = 0;
+                renderImage.Y = 0;
+                renderImage.Width = C1.TalreNex.Unit.Auto;
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.Far:
-                renderText.bz = 0;
-                renderText.ca = 0;
-                renderText.cb = "parent.width-next.width";
-                renderImage.bz = "parent.right-width";
-                renderImage.ca = 0;
-                renderImage.cb = C1.TalreNex.Unit.Auto;
+                renderText.X = 0;
+                renderText.Y = 0;
+                renderText.Width = "parent.width-next.width";
+                renderImage.X = "parent.right-width";
+                renderImage.Y = 0;
+                renderImage.Width = C1.TalreNex.Unit.Auto;
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.LeftOfText:
                 if (alignment == C1.Win.CybeLor.AlignHorzEnum.Far)
                 {
-                    renderText.bz = "parent.right-width";
-                    renderText.ca = 0;
-                    renderText.cb = C1.TalreNex.Unit.Auto;
-                    renderImage.bz = "prev.left-width";
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.X = "parent.right-width";
+                    renderText.Y = 0;
+                    renderText.Width = C1.TalreNex.Unit.Auto;
+                    renderImage.X = "prev.left-width";
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 else
                 {
-                    renderText.bz = "next.right";
-                    renderText.ca = 0;
-                    renderText.cb = "parent.width-next.width";
-                    renderImage.bz = 0;
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.X = "next.right";
+                    renderText.Y = 0;
+                    renderText.Width = "parent.width-next.width";
+                    renderImage.X = 0;
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.RightOfText:
                 if (alignment == C1.Win.CybeLor.AlignHorzEnum.Far)
                 {
-                    renderText.bz = 0;
-                    renderText.ca = 0;
-                    renderText.cb = "parent.width-next.width";
-                    renderImage.bz = "parent.right-width";
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.X = 0;
+                    renderText.Y = 0;
+                    renderText.Width = "parent.width-next.width";
+                    renderImage.X = "parent.right-width";
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 else
                 {
-                    renderText.cb = C1.TalreNex.Unit.Auto;
-                    renderImage.bz = "prev.right";
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.Width = C1.TalreNex.Unit.Auto;
+                    renderImage.X = "prev.right";
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.TopOfText:
-                renderText.bz = 0;
-                renderText.ca = "next.bottom";
-                renderImage.cb = "100%";
+                renderText.X = 0;
+                renderText.Y = "next.bottom";
+                renderImage.Width = "100%";
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.BottomOfText:
-                renderImage.cb = "100%";
+                renderImage.Width = "100%";
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.PictureOnly:
                 // The text object is collapsed instead of removed, so the sibling references in
                 // the layout still resolve.
-                renderText.cq = C1.TalreNex.VisibilityEnum.Collapse;
-                renderImage.cb = "100%";
+                renderText.Visibility = C1.TalreNex.VisibilityEnum.Collapse;
+                renderImage.Width = "100%";
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.TextOnly:
-                renderImage.cq = C1.TalreNex.VisibilityEnum.Collapse;
+                renderImage.Visibility = C1.TalreNex.VisibilityEnum.Collapse;
                 break;
         }
         return renderArea;
@@ -1404,7 +1404,7 @@ internal class ListPrinter
         }
         RenderArea renderArea = new RenderArea(document);
         renderArea.Name = "pageHeader";
-        renderArea.cc = new C1.TalreNex.Unit((double)pageHeaderHeight, C1.TalreNex.UnitTypeEnum.Document);
+        renderArea.Height = new C1.TalreNex.Unit((double)pageHeaderHeight, C1.TalreNex.UnitTypeEnum.Document);
         C1.Win.CybeLor.Style pageHeaderStyle = PrintSettings.PageHeaderStyle;
         pageHeaderStyle.VerticalAlignment = C1.Win.CybeLor.AlignVertEnum.Center;
         // When only the left part is present, the user's alignment is kept, provided it is Near,
@@ -1420,48 +1420,48 @@ internal class ListPrinter
                 pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             }
             renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[0]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (headerParts[0] == "" && headerParts[2] == "")
         {
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[1]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (headerParts[0] == "" && headerParts[1] == "")
         {
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[2]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else
         {
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             RenderObject renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[0]), 100.0, currentCell, "");
-            renderObject.bz = 0;
-            renderObject.ca = 0;
-            renderObject.cc = "100%parent";
+            renderObject.X = 0;
+            renderObject.Y = 0;
+            renderObject.Height = "100%parent";
             // White backgrounds are made transparent because the three parts overlap, and an
             // opaque white part would hide the parts beneath it.
-            ClearWhiteBackground(renderObject.ch);
-            renderArea.bs.c(renderObject);
+            ClearWhiteBackground(renderObject.Style);
+            renderArea.Children.Add(renderObject);
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject2 = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[1]), 100.0, currentCell, "");
-            renderObject2.bz = 0;
-            renderObject2.ca = 0;
-            renderObject2.cc = "100%parent";
-            ClearWhiteBackground(renderObject2.ch);
-            renderArea.bs.c(renderObject2);
+            renderObject2.X = 0;
+            renderObject2.Y = 0;
+            renderObject2.Height = "100%parent";
+            ClearWhiteBackground(renderObject2.Style);
+            renderArea.Children.Add(renderObject2);
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject3 = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[2]), 100.0, currentCell, "");
-            renderObject3.bz = 0;
-            renderObject3.ca = 0;
-            renderObject3.cc = "100%parent";
-            ClearWhiteBackground(renderObject3.ch);
-            renderArea.bs.c(renderObject3);
+            renderObject3.X = 0;
+            renderObject3.Y = 0;
+            renderObject3.Height = "100%parent";
+            ClearWhiteBackground(renderObject3.Style);
+            renderArea.Children.Add(renderObject3);
         }
         return renderArea;
     }
@@ -1480,7 +1480,7 @@ internal class ListPrinter
         }
         RenderArea renderArea = new RenderArea(document);
         renderArea.Name = "pageFooter";
-        renderArea.cc = new C1.TalreNex.Unit((double)pageFooterHeight, C1.TalreNex.UnitTypeEnum.Document);
+        renderArea.Height = new C1.TalreNex.Unit((double)pageFooterHeight, C1.TalreNex.UnitTypeEnum.Document);
         C1.Win.CybeLor.Style pageFooterStyle = PrintSettings.PageFooterStyle;
         pageFooterStyle.VerticalAlignment = C1.Win.CybeLor.AlignVertEnum.Center;
         if (footerParts[1] == "" && footerParts[2] == "")
@@ -1492,22 +1492,22 @@ internal class ListPrinter
                 pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             }
             renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[0]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (footerParts[0] == "" && footerParts[2] == "")
         {
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[1]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (footerParts[0] == "" && footerParts[1] == "")
         {
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[2]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else
         {
@@ -1516,25 +1516,25 @@ internal class ListPrinter
             renderArea.bt = C1.TalreNex.StackingRulesEnum.BlockLeftToRight;
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[0]), 100.0, currentCell, "");
-            renderObject.bz = 0;
-            renderObject.ca = 0;
-            renderObject.cc = "100%parent";
-            ClearWhiteBackground(renderObject.ch);
-            renderArea.bs.c(renderObject);
+            renderObject.X = 0;
+            renderObject.Y = 0;
+            renderObject.Height = "100%parent";
+            ClearWhiteBackground(renderObject.Style);
+            renderArea.Children.Add(renderObject);
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject2 = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[1]), 100.0, currentCell, "");
-            renderObject2.bz = 0;
-            renderObject2.ca = 0;
-            renderObject2.cc = "100%parent";
-            ClearWhiteBackground(renderObject2.ch);
-            renderArea.bs.c(renderObject2);
+            renderObject2.X = 0;
+            renderObject2.Y = 0;
+            renderObject2.Height = "100%parent";
+            ClearWhiteBackground(renderObject2.Style);
+            renderArea.Children.Add(renderObject2);
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject3 = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[2]), 100.0, currentCell, "");
-            renderObject3.bz = 0;
-            renderObject3.ca = 0;
-            renderObject3.cc = "100%parent";
-            ClearWhiteBackground(renderObject3.ch);
-            renderArea.bs.c(renderObject3);
+            renderObject3.X = 0;
+            renderObject3.Y = 0;
+            renderObject3.Height = "100%parent";
+            ClearWhiteBackground(renderObject3.Style);
+            renderArea.Children.Add(renderObject3);
         }
         return renderArea;
     }
@@ -2074,7 +2074,7 @@ internal class ListPrinter
             }
             // Auto-width tables get absolute widths in document units. Tables set to the parent
             // width get percentage widths.
-            if (table.cb.IsAuto)
+            if (table.Width.IsAuto)
             {
                 table.Cols[k].Width = value.Position + "doc";
             }
@@ -2245,11 +2245,11 @@ internal class ListPrinter
         singlePass = isFinalPass;
         Grid.Layout.SetActiveView(Grid.Splits[0]);
         RenderTable renderTable = CreateTable();
-        renderTable.bu = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
+        renderTable.SplitVertBehavior = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
         PrintSettings.PageBreak = C1.Win.CybeLor.PrintInfo.PageBreaksEnum.FitIntoArea;
         LayoutColumns(renderTable);
         InitCellSpans();
-        renderTable.cb = "auto";
+        renderTable.Width = "auto";
         String caption = Grid.Caption;
         Grid.Caption = "";
         int passes = (isFinalPass ? 1 : 2);
