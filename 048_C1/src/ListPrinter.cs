@@ -292,8 +292,8 @@ internal class ListPrinter
         {
             document.t();
         }
-        document.dw.PageSettings = new C1.TalreNex.C1PageSettings();
-        AssignPageSettings(document.dw.PageSettings, PrintSettings.PageSettings);
+        document.PageLayout.PageSettings = new C1.TalreNex.C1PageSettings();
+        AssignPageSettings(document.PageLayout.PageSettings, PrintSettings.PageSettings);
         RenderTable renderTable = CreateTable();
         renderTable.bm = false;
         LayoutColumns(renderTable);
@@ -314,11 +314,11 @@ internal class ListPrinter
                 document.DefaultUnit = C1.TalreNex.UnitTypeEnum.Document;
                 if (PrintSettings.PageHeader != "" || PrintSettings.OwnerDrawPageHeader)
                 {
-                    document.dw.q = CreatePageHeader();
+                    document.PageLayout.Header = CreatePageHeader();
                 }
                 if (PrintSettings.PageFooter != "" || PrintSettings.OwnerDrawPageFooter)
                 {
-                    document.dw.r = CreatePageFooter();
+                    document.PageLayout.Footer = CreatePageFooter();
                 }
             }
             switch (Grid.DataView)
@@ -468,10 +468,10 @@ internal class ListPrinter
             target.Landscape = landscape;
             target.PaperKind = paperSize.Kind;
             C1.TalreNex.UnitTypeEnum units = target.Width.Units;
-            target.LeftMargin = new C1.TalreNex.Unit(v.bf(margins.Left, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
-            target.TopMargin = new C1.TalreNex.Unit(v.bf(margins.Top, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
-            target.RightMargin = new C1.TalreNex.Unit(v.bf(margins.Right, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
-            target.BottomMargin = new C1.TalreNex.Unit(v.bf(margins.Bottom, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.LeftMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Left, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.TopMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Top, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.RightMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Right, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.BottomMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Bottom, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
         }
     }
 
@@ -882,25 +882,25 @@ internal class ListPrinter
             owner.Style.Borders.All = LineDef.Empty;
             if (style.Borders.Top > 1)
             {
-                double width = v.bf(style.Borders.Top, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Top, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Top = new LineDef(text, borderColor);
             }
             if (style.Borders.Right > 1)
             {
-                double width = v.bf(style.Borders.Right, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Right, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Right = new LineDef(text, borderColor);
             }
             if (style.Borders.Bottom > 1)
             {
-                double width = v.bf(style.Borders.Bottom, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Bottom, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Bottom = new LineDef(text, borderColor);
             }
             if (style.Borders.Left > 1)
             {
-                double width = v.bf(style.Borders.Left, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Left, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Left = new LineDef(text, borderColor);
             }
@@ -1023,22 +1023,22 @@ internal class ListPrinter
 
     private C1.TalreNex.Unit PixelsToUnit(int pixels)
     {
-        return new C1.TalreNex.Unit(v.bf(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f), C1.TalreNex.UnitTypeEnum.Document);
+        return new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f), C1.TalreNex.UnitTypeEnum.Document);
     }
 
     private int PixelsToDoc(int pixels)
     {
-        return (int)Math.Round(v.bf(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f));
+        return (int)Math.Round(ConversionHelpers.ConvertUnits(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f));
     }
 
     private int HundredthsToDoc(int hundredths)
     {
-        return (int)Math.Round(v.bf(hundredths, C1.TalreNex.UnitTypeEnum.InHs, C1.TalreNex.UnitTypeEnum.Document, 0f, 0f));
+        return (int)Math.Round(ConversionHelpers.ConvertUnits(hundredths, C1.TalreNex.UnitTypeEnum.InHs, C1.TalreNex.UnitTypeEnum.Document, 0f, 0f));
     }
 
     private int DocToPixels(int value)
     {
-        return (int)Math.Round(v.bf(value, C1.TalreNex.UnitTypeEnum.Document, C1.TalreNex.UnitTypeEnum.Pixel, 0f, screenDpi));
+        return (int)Math.Round(ConversionHelpers.ConvertUnits(value, C1.TalreNex.UnitTypeEnum.Document, C1.TalreNex.UnitTypeEnum.Pixel, 0f, screenDpi));
     }
 
     private string NextName()
@@ -1513,7 +1513,7 @@ internal class ListPrinter
         {
             // Unlike the header, the footer area here uses left-to-right block stacking. Each part
             // is still placed at an explicit 0,0 position.
-            renderArea.bt = C1.TalreNex.StackingRulesEnum.BlockLeftToRight;
+            renderArea.Stacking = C1.TalreNex.StackingRulesEnum.BlockLeftToRight;
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[0]), 100.0, currentCell, "");
             renderObject.X = 0;
