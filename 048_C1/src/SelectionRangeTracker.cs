@@ -123,10 +123,10 @@ class SelectionRangeTracker
         int iLeft = Math.Min(from, to);
         int iRight = Math.Max(from, to);
 
-        _frame.arz.a();
+        _frame.SelectedColumns.a();
         for (i = iLeft; i <= iRight; i++)
         {
-            _frame.arz.b(view.DisplayColumns2[i].dataColumnSource);
+            _frame.SelectedColumns.b(view.DisplayColumns2[i].dataColumnSource);
         }
         _frame.Invalidate();
     }

@@ -151,7 +151,7 @@ internal class SplitLayoutManager
 		for (int j = 0; j < colSplits; j++)
 		{
 			View refv = splits[refRowSplitStart, j];
-			View cloned = frame.CloneView(refv);
+			View cloned = (View)frame.GetActiveView(refv);
 			cloned.RowGroupIndex = refRowSplit;
 			list.Add(cloned);
 		}
@@ -201,7 +201,7 @@ internal class SplitLayoutManager
 
 		splits.rowCount--;
 		UpdateSplitNames();
-		frame.OnSplitsChanged(EventArgs.Empty);
+		frame.RaiseSplitRemoved(EventArgs.Empty);
 	}
 	/// <summary>
 	/// Rebuilds borders from scratch: every pane faces its neighbours with Left/Right and
@@ -277,7 +277,7 @@ internal class SplitLayoutManager
 			// by newColSplits per row.
 			int	index = newColSplits*j+insertPos;
 			View refv = splits[refColSplitStart];
-			View cloned = frame.CloneView(refv);
+			View cloned = (View)frame.GetActiveView(refv);
 			cloned.ColumnGroupIndex = refColSplit;
 			splits.InsertView(index, cloned);
 			refColSplitStart += yInterval;
@@ -303,7 +303,7 @@ internal class SplitLayoutManager
 			ChangeFocusedView(splits[0]);
 
 		UpdateSplitNames();
-		frame.OnSplitsChanged(EventArgs.Empty);
+		frame.RaiseSplitRemoved(EventArgs.Empty);
 	}
 	/// <summary>
 	/// Names are Split[row,col]; a caption still holding an old default name is cleared so it can't
@@ -367,7 +367,7 @@ internal class SplitLayoutManager
 			{
 				C1DisplayColumn dc = g.DisplayColumns2[col];
 				dc.visibleFlag = visible;
-				dc.act.Width = width;
+				dc.extent.Width = width;
 				g.RecalculateLayout();
 				if (g.GetOverhang(g.GetLastVisibleColumn()) < 0)
 					g.ScrollToColumnRightEdge(g.GetLastVisibleColumn());
@@ -461,7 +461,7 @@ internal class SplitLayoutManager
 	{
 		int hgap = 5;
 		View v;
-		Rectangle rcArrange = frame.ArrangeRect;
+		Rectangle rcArrange = frame.ClientArea;
 
 		// a single column of splits takes the whole width
 		if (splits.colCount == 1)
@@ -532,7 +532,7 @@ internal class SplitLayoutManager
 	internal void DistributeHeights()
 	{
 		const int hgap = 5;
-		Rectangle rcArrange = frame.ArrangeRect;
+		Rectangle rcArrange = frame.ClientArea;
 		int availableHeight = rcArrange.Height;
 
 		// via the total total height of all horizontal Splits, calculate a ratio 
@@ -771,7 +771,7 @@ internal class SplitLayoutManager
 	/// </summary>
 	internal View NextView(View refSplit)
 	{
-		if (frame.canSplit)
+		if (frame.canCreateSplits())
 		{
 			for (int j = 0; j < splits.rowCount; j++)
 			{
@@ -790,7 +790,7 @@ internal class SplitLayoutManager
 	}
 	internal View PreviousView(View refSplit)
 	{
-		if (frame.canSplit)
+		if (frame.canCreateSplits())
 		{
 			for (int j = 0; j < splits.rowCount; j++)
 			{
@@ -812,7 +812,7 @@ internal class SplitLayoutManager
 	/// </summary>
 	internal View FirstSelectableView()
 	{
-		if (frame.canSplit)
+		if (frame.canCreateSplits())
 		{
 			for (int j = 0; j < splits.rowCount; j++)
 			{
@@ -837,7 +837,7 @@ internal class SplitLayoutManager
 
 	internal View LastSelectableView()
 	{
-		if (frame.canSplit)
+		if (frame.canCreateSplits())
 		{
 			for (int j = 0; j < splits.rowCount; j++)
 			{
@@ -891,7 +891,7 @@ internal class SplitLayoutManager
 				view.InvalidateActiveCell();
 			}
 			focusSplit = view;
-			frame.OnFocusSplitChanged(EventArgs.Empty);
+			frame.RaiseSplitChange(EventArgs.Empty);
 		}
 		return true;
 	}

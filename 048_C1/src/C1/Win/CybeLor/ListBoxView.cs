@@ -406,7 +406,7 @@ namespace C1.Win.CybeLor
                     _shiftStart = newRow;
             }
             SelectRange(_shiftStart, newRow);
-            l.SetCurrentRow(newRow);
+            l.TrySetCurrentRow(newRow);
         }
         else
         {
@@ -453,13 +453,13 @@ namespace C1.Win.CybeLor
         // Clicking a selected row deselects it, but only if the current row can move there. If it
         // was the selected index, focus goes to the last remaining selected row, or -1 when none
         // is left.
-        if (l.IsMultiSelected(newRow))
+        if (l.IsRowSelected(newRow))
         {
             // BeginUpdate/EndUpdate batch the deselect and focus change into one repaint.
             l.BeginUpdate();
-            if (l.SetCurrentRow(newRow))
+            if (l.TrySetCurrentRow(newRow))
             {
-                l.DeselectRow(newRow);
+                l.RemoveSelectedRow(newRow);
                 if (l.SelectedIndex == newRow)
                 {
                     if (l.SelectedIndices.Count > 0)
@@ -569,7 +569,7 @@ namespace C1.Win.CybeLor
             return;
 
         // Clicks beyond the last row or column are ignored.
-        if (row > CreateDisplayColumn - 1 || col > ColumnCount - 1)
+        if (row > RowCount - 1 || col > ColumnCount - 1)
             return;
 
         if (Host.ListBoxMode)
@@ -625,8 +625,8 @@ namespace C1.Win.CybeLor
             InvalidateRecordSelector(-1);
         }
         CybeLor listControl = Host as CybeLor;
-            listControl.SetCurrentRow(row);
-            listControl.UpdateBindings();
+            listControl.TrySetCurrentRow(row);
+            listControl.RefreshBindings();
         }
 
     private void SelectAll()
@@ -668,15 +668,15 @@ namespace C1.Win.CybeLor
     // return true if pt is over either scrollbar (active or not) 
     internal bool OverScrollBars(Point pt)
     {
-        if (VScrollBar.Visible)
+        if (VerticalScrollBar.Visible)
         {
-            Rectangle rect = new Rectangle(VScrollBar.Location, new Size(VScrollBar.Width, VScrollBar.BarHeight));
+            Rectangle rect = new Rectangle(VerticalScrollBar.Location, new Size(VerticalScrollBar.Width, VerticalScrollBar.ScrollBarHeight));
             if (rect.Contains(pt))
                 return true;
         }
-        if (HScrollBar.Visible)
+        if (HorizontalScrollBar.Visible)
         {
-            Rectangle rect = new Rectangle(HScrollBar.TopLeft, new Size(HScrollBar.BarWidth, HScrollBar.Height));
+            Rectangle rect = new Rectangle(HorizontalScrollBar.Location, new Size(HorizontalScrollBar.BarWidth, HorizontalScrollBar.Height));
             if (rect.Contains(pt))
                 return true;
         }
@@ -733,7 +733,7 @@ namespace C1.Win.CybeLor
         if (curRow < 0)
             curRow = -1;
         C1.Win.CybeLor.ListBase.CybeLorBase listControl = (C1.Win.CybeLor.ListBase.CybeLorBase)Host;
-        int nRows = CreateDisplayColumn;
+        int nRows = RowCount;
         int row = -1;
 
         switch (keyData)
@@ -746,7 +746,7 @@ namespace C1.Win.CybeLor
                 if (!listControl.OnSelectionChanging())
                     return;
 
-                listControl.UpdateBindings();
+                listControl.RefreshBindings();
                 Selector.ClearSelection();
                 Selector.AddToSelection(row);
                 break;
@@ -757,7 +757,7 @@ namespace C1.Win.CybeLor
                 if (!listControl.OnSelectionChanging())
                     return;
 
-                listControl.UpdateBindings();
+                listControl.RefreshBindings();
                 Selector.ClearSelection();
                 Selector.AddToSelection(row);
                     break;

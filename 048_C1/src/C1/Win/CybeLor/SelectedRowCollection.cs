@@ -58,7 +58,7 @@ namespace C1.Win.CybeLor
 
 			// While the frame is updating, or when a silent call turned _add off, removed rows are
 			// dropped without a notice.
-			if( !_frame._updating && _add )
+			if( !_frame.IsUpdating && _add )
 			{
 				for( int l=0; l<removed.Count; l++ )
 				{
@@ -84,7 +84,7 @@ namespace C1.Win.CybeLor
 			// afterwards.
 			int row = this[index];
 			base.RemoveAt (index);
-			if( !_frame._updating && _add )
+			if( !_frame.IsUpdating && _add )
 				_frame._list.__onSelectedRowsChanged(row);
 		}
 
@@ -104,11 +104,11 @@ namespace C1.Win.CybeLor
 		{
 			// Rows outside 0 to frame.Count - 1, or a collection without a frame, are ignored and
 			// -1 is returned; duplicates are not checked.
-			if( _frame == null || (row < 0 || row >= _frame.Count) )
+			if( _frame == null || (row < 0 || row >= _frame.GetRowCount()) )
 				return -1;
 
 			int result = InnerList.Add(row);
-			if( !_frame._updating && _add )
+			if( !_frame.IsUpdating && _add )
 				_frame._list.__onSelectedRowsChanged(row);
 			return result;
 		}
@@ -126,11 +126,11 @@ namespace C1.Win.CybeLor
 		public new void Insert(int index, int row)
 		{
 			// An out-of-range row is silently ignored, the same rule Add uses.
-			if( _frame == null || (row < 0 || row >= _frame.Count) )
+			if( _frame == null || (row < 0 || row >= _frame.GetRowCount()) )
 				return;
 
 			InnerList.Insert(index, row);
-			if( !_frame._updating && _add )
+			if( !_frame.IsUpdating && _add )
 				_frame._list.__onSelectedRowsChanged(row);
 		}
 

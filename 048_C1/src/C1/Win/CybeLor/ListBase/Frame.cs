@@ -4217,6 +4217,16 @@ namespace C1.Win.CybeLor.ListBase
 		public event CancelEventHandler SelectionChanging;
 
 		/// <summary>
+		/// Raises SelectionChanging and returns false when a handler cancelled the change.
+		/// </summary>
+		internal bool OnSelectionChanging()
+		{
+			CancelEventArgs e = new CancelEventArgs();
+			OnSelectionChanging(e);
+			return !e.Cancel;
+		}
+
+		/// <summary>
 		/// Occurs before <b>SelectedItems</b> changes.
 		/// </summary>
 		protected internal virtual void OnSelectionChanging(CancelEventArgs e)
