@@ -90,7 +90,7 @@ namespace C1.Win.CybeLor
             StyleEntry structFrom = s.data;
             StyleContext localStruct = structFrom.Context2;
 
-            data = localStruct.b(null, structFrom, structFrom.GetParent());
+            data = localStruct.Add(null, structFrom, structFrom.GetParent());
             // A border set directly on the source entry is carried over explicitly.
             if (structFrom.HasAttribute(AttributeFlags.Border))
             {
@@ -124,7 +124,7 @@ namespace C1.Win.CybeLor
                 if ( disposing )
                 {
                     // Dispose of managed resources
-                    Attributes.Context2.h(Attributes);
+                    Attributes.Context2.Remove(Attributes);
                     this.borders.BorderModified -= new BorderChangedHandler(OnBordersChanged);
                 }
                 _disposed = true;
@@ -150,7 +150,7 @@ namespace C1.Win.CybeLor
         {
             StyleEntry ps = p.data;
             StyleContext col = (StyleContext)ps.Context2;
-            StyleEntry ds = col.a(name, ps);
+            StyleEntry ds = col.Add(name, ps);
             return new Style(ds, p.frame);
         }
 
@@ -162,7 +162,7 @@ namespace C1.Win.CybeLor
         {
             StyleEntry ps = p.Parent;
             StyleContext col = (StyleContext)ps.Context2;
-            StyleEntry ds = col.a(name, ps);
+            StyleEntry ds = col.Add(name, ps);
             return new Style(ds, p.frame);
         }
 
@@ -887,10 +887,10 @@ namespace C1.Win.CybeLor
                         // Padding is applied after the background, so the header fills the whole
                         // cell and only the content is inset.
                         Margins margin = (Margins)data.GetAttribute(AttributeFlags.Padding);
-                        r = StyleContext.y(r, margin); //padding
+                        r = StyleContext.Adjust(r, margin); //padding
 
                         if ((cdFlags & DrawCellFlags.Content) != 0)
-                            data.Context.ea(data, g, r, str);
+                            data.Context.DrawString(data, g, r, str);
 
                         return;
                     }
@@ -944,7 +944,7 @@ namespace C1.Win.CybeLor
                         r.Width -= extra;
 
                         Margins margin = (Margins)Attributes.GetAttribute(AttributeFlags.Padding);
-                        r = StyleContext.y(r, margin); //padding
+                        r = StyleContext.Adjust(r, margin); //padding
 
                         if ((cdFlags & DrawCellFlags.Content) != 0)
                             data.Context.ea(Attributes, g, r, (string)null, image);
@@ -1164,7 +1164,7 @@ namespace C1.Win.CybeLor
                 return (Font)(Attributes.GetAttribute(AttributeFlags.Font));
             }
             // Setting the same Font instance does nothing and raises no event. A non-null font
-            // records its Height in the static table ListBase.Frame.aqu, keyed by name and then by
+            // records its Height in the static table ListBase.Frame.FontHeightCache, keyed by name and then by
             // Size×100 truncated to int, so 8.25 pt gives 825 and 8.259 pt shares that key. The
             // first height stored for a key is kept, and a later font with the same name and size,
             // such as a bold one, does not replace it. A null font is stored without touching the
@@ -1179,19 +1179,19 @@ namespace C1.Win.CybeLor
                         int size = (int)(value.Size * 100);
 
                         Dictionary<int, int> sizes;
-                        if (ListBase.Frame.aqu.TryGetValue(name, out sizes))
+                        if (ListBase.Frame.FontHeightCache.TryGetValue(name, out sizes))
                         {
                             int height;
                             if (!sizes.TryGetValue(size, out height))
                             {
-                                ListBase.Frame.aqu[name].Add(size, value.Height);
+                                ListBase.Frame.FontHeightCache[name].Add(size, value.Height);
                             }
                         }
                         else
                         {
                             sizes = new Dictionary<int, int>();
                             sizes.Add(size, value.Height);
-                            ListBase.Frame.aqu.Add(value.Name, sizes);
+                            ListBase.Frame.FontHeightCache.Add(value.Name, sizes);
                         }
                     }
                     // save attribute
