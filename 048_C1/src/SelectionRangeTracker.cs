@@ -123,10 +123,10 @@ class SelectionRangeTracker
         int iLeft = Math.Min(from, to);
         int iRight = Math.Max(from, to);
 
-        _frame.SelectedColumns.a();
+        _frame.SelectedColumns.Clear();
         for (i = iLeft; i <= iRight; i++)
         {
-            _frame.SelectedColumns.b(view.DisplayColumns2[i].dataColumnSource);
+            _frame.SelectedColumns.Add(view.DisplayColumns2[i].dataColumnSource);
         }
         _frame.Invalidate();
     }

@@ -41,7 +41,7 @@ namespace C1.Win.CybeLor
         /// </summary>
         internal void OnColumnAdded(C1DataColumn obj)
         {
-            this.frame.AttachDataColumn(obj);
+            this.frame.AttachColumn(obj);
             this.frame.LayoutState = LayoutEnum.Modified;
             this.frame.Layout.ForwardColumnAdded(obj);
         }

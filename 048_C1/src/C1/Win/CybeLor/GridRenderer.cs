@@ -110,7 +110,7 @@ namespace C1.Win.CybeLor
 					g.FillRectangle(b, r);
 					// The Background flag is set only when a brush was actually painted, so a null
 					// brush leaves the cell for other painting.
-					e.DrawCellFlags |= C1.Win.GaldaTia.Styles.DrawCellFlags.Background;
+					e.DrawCellFlags |= C1.Win.CybeLor.DrawCellFlags.Background;
 				}
 			}
 
@@ -162,7 +162,7 @@ namespace C1.Win.CybeLor
 						g.DrawLine(border, r.X, r.Y, r.Right, r.Y);
 					}
 
-					e.DrawCellFlags |= C1.Win.GaldaTia.Styles.DrawCellFlags.Border;
+					e.DrawCellFlags |= C1.Win.CybeLor.DrawCellFlags.Border;
 				}
 			}
 		}
@@ -206,7 +206,7 @@ namespace C1.Win.CybeLor
 			// This checks only the style's own attribute table, so values inherited from a parent
 			// or the default style do not count as custom.
 			StyleEntry s = style.Attributes;
-			return s.HasAttribute(Styles.AttributeFlags.BackColor) || s.HasAttribute(Styles.AttributeFlags.BackgroundImage);
+			return s.HasAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.BackColor) || s.HasAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.BackgroundImage);
 		}
 
 		/// <summary>
@@ -221,7 +221,7 @@ namespace C1.Win.CybeLor
 				return false;
 			}
 			StyleEntry s = style.Attributes;
-			return s.HasAttribute(Styles.AttributeFlags.Border);
+			return s.HasAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.Border);
 		}
 
 		/// <summary>

@@ -46,7 +46,7 @@ namespace C1.Win.CybeLor
 			if (ws.frame == null && frame != null)
 			{
 				ws.frame = frame;
-				StyleContext context = frame.StyleContext;
+				StyleContext context = frame.StyleTable;
                 // A name that is already registered gets a fresh shared key, so the new style does
                 // not share attributes with the existing one.
                 if (context.IsRegistered(ws.Name))
@@ -107,7 +107,7 @@ namespace C1.Win.CybeLor
 				throw new ArgumentException("Can not remove built in Style");
 			// The name stays in stylesByName, so indexing by that name still returns the removed
 			// style and adding the name again throws.
-			frame.StyleContext.Unregister(ws.Name);
+			frame.StyleTable.Unregister(ws.Name);
 			base.RemoveAt(index);
 		}
 	}

@@ -517,7 +517,7 @@ namespace C1.Win.CybeLor
 					if (state == ButtonState.Checked)
 						cState = CheckState.Checked;
 
-					column.frame.VisualStyles.DrawCheckBox(g, rButton, rState, cState);
+					column.frame.Theme.DrawCheckBox(g, rButton, rState, cState);
 				}
 				else
 				{
@@ -632,7 +632,7 @@ namespace C1.Win.CybeLor
 				else if (strVal == "FALSE" || strVal == "NO" || strVal == "" || strVal == "0")
 					cState = CheckState.Unchecked;
 
-				column.frame.VisualStyles.DrawTriStateCheckBox(g, rect, rState, cState);
+				column.frame.Theme.DrawTriStateCheckBox(g, rect, rState, cState);
 			}
 			else
 				ControlPaint.DrawCheckBox(g, rect, ButtonState.Flat | buttonState);

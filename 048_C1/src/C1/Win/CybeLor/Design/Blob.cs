@@ -155,7 +155,7 @@ namespace C1.Win.CybeLor.Design
 
 		internal void populateStyle(string name, string body)
 		{
-			StyleEntry info = m_ctx.getStyle(name);
+			StyleEntry info = m_ctx.GetStyle(name);
 			// Each pair has to end in ';' to be consumed; a body without ':' or ';' makes
 			// Substring throw instead of ending the loop.
 			while (body.Length > 0)
@@ -275,7 +275,7 @@ namespace C1.Win.CybeLor.Design
 				string body = s.Substring(iOpen + 1, iClose - iOpen - 1).Trim();
 				// The style is created before it is populated, because populateStyle fetches it by
 				// name.
-				m_ctx.createStyle(name);
+				m_ctx.Add(name);
 				populateStyle(name, body);		
 				s = s.Substring(iClose + 1);
 			}
@@ -344,7 +344,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			get
 			{
-				if (m_owner != null) return m_owner.m_dataCol;
+				if (m_owner != null) return m_owner.Columns;
 				return m_dataCol;
 			}
 			set
@@ -360,7 +360,7 @@ namespace C1.Win.CybeLor.Design
 			{
 				// Every read wraps the owner's live context in a new wrapper, so Data reflects the
 				// current styles.
-				if (m_owner != null) return new ContextWrapper(m_owner.m_ctx);
+				if (m_owner != null) return new ContextWrapper(m_owner.StyleTable);
 				return m_context;
 			}
 			set
@@ -391,7 +391,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			get
 			{
-				if (m_owner != null) return m_owner.m_namedStyles;
+				if (m_owner != null) return m_owner.GridStyles;
 				return m_namedStyles;
 			}
 			set
@@ -430,7 +430,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			get 
 			{
-				if (m_owner != null) return m_owner.m_layout;
+				if (m_owner != null) return m_owner.LayoutState;
 				// Without an owner this returns None, not the stored m_layout.
 				return LayoutEnum.None;
 			}
@@ -473,28 +473,28 @@ namespace C1.Win.CybeLor.Design
 			ms.Close();
 
 			//dispose all splits, views and grids
-			foreach (View v in m_owner.Splits)
+			foreach (C1.Win.CybeLor.ListBase.View v in m_owner.Splits)
 				v.Dispose();
 			// Old views are disposed and the child controls removed before the deserialized splits
 			// replace them, so no stale controls remain.
 			m_owner.Controls.Clear();
 
 			//repopulate all data properties from the deserialized object...
-			m_owner.m_clientRect = blob.m_clientRect;
-			m_owner.m_ctx = blob.m_context.m_ctx;
+			m_owner.ClientArea = blob.m_clientRect;
+			m_owner.StyleTable = blob.m_context.m_ctx;
 			m_owner.Splits = blob.m_splits;
 			m_owner.Splits.colCount = blob.m_splitColCount;
 			m_owner.Splits.rowCount = blob.m_splitRowCount;
-			m_owner.m_namedStyles = blob.m_namedStyles;
+			m_owner.GridStyles = blob.m_namedStyles;
 			// The horizontal scroller is pointed back at the owner, since the split collection has
 			// just been replaced.
 			m_owner.m_hScroller.rfgwObj = m_owner;
-			m_owner.m_layout = blob.m_layout;
+			m_owner.LayoutState = blob.m_layout;
 			if (m_owner.m_recSelWidth == blob.m_defRecSelWidth)
 				m_owner.m_recSelWidth = SystemInformation.VerticalScrollBarWidth;
 			// A null column collection in the blob keeps the owner's existing columns.
 			if (blob.m_dataCol != null)
-				m_owner.m_dataCol = blob.m_dataCol;
+				m_owner.Columns = blob.m_dataCol;
 
 			// Re-initializes only a control that was already initialized; otherwise its own
 			// initialization will pick up the new state.

@@ -141,7 +141,7 @@ namespace C1.Win.CybeLor.Design
             {
             }
 
-            frame._styles.Remove(style.Name);
+            frame.GridStyles.Remove(style.Name);
         }
     }
 }

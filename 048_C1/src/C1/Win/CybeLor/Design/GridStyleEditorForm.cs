@@ -75,7 +75,7 @@ namespace C1.Win.CybeLor.Design
 			m_styles = styles;
 
 			// initialize arrays with all styles from grid
-            ContextWrapper wrapper = new ContextWrapper(styles.frame.Context);
+            ContextWrapper wrapper = new ContextWrapper(styles.frame.StyleTable);
 
 			// Snapshot is indexed by collection position, so it assumes IndexOf returns a distinct
 			// index below Count for each style.
@@ -539,7 +539,7 @@ namespace C1.Win.CybeLor.Design
                 this.ClearNewStyles();
 				// get back the old
                 ListBase.Frame f = m_styles[0].frame;
-                ContextWrapper wrapper = new ContextWrapper(f.Context);
+                ContextWrapper wrapper = new ContextWrapper(f.StyleTable);
 
                 // for each old style reset to its previous state
                 foreach (KeepStyle ks in m_aKeepStyles)
@@ -553,7 +553,7 @@ namespace C1.Win.CybeLor.Design
                         style.Name = ks.m_sName;
                         m_styles.Add(style);
                         // this added a mapping to the unique styles list so remove it
-                        wrapper.m_ctx.remove(ks.m_sName);
+                        wrapper.m_ctx.Remove(ks.m_sName);
                     }
                     // Built-in styles are reset first so properties set in the dialog but absent
                     // from the saved body do not survive.
