@@ -517,7 +517,7 @@ internal class ItemAccessibility : AccessibleObject
                 return "Column Footer Row";
 
             // The value of a data row comes from the list base, not from the cells.
-            return ((ListBase.CybeLorBase)this.OwnerList).i(this.index);
+            return ((ListBase.CybeLorBase)this.OwnerList).GetItemTextAt(this.index);
         }
     }
 
@@ -599,7 +599,7 @@ internal class ItemAccessibility : AccessibleObject
                     return null;
 
                 if (AccID == -2)
-                    AccID = CurrentView.LastVisibleRowFrom(CurrentView.CreateDisplayColumn - 1);
+                    AccID = CurrentView.LastVisibleRowFrom(CurrentView.RowCount - 1);
                 else
                     AccID -= 1;
 
@@ -801,7 +801,7 @@ internal class CellAccessibility : AccessibleObject
                 return col.Name + "[Column Footer]";
 
             // Data cells show the cell's displayed value. Header and footer cells show a label.
-            return this.CurrentView.ja(this.row, col).ToString();
+            return this.CurrentView.GetCellText(this.row, col).ToString();
         }
     }
 
@@ -877,7 +877,7 @@ internal class CellAccessibility : AccessibleObject
                 if (hrow == -1)
                     return null;
                 if (hrow == -2)
-                    hrow = this.CurrentView.LastVisibleRowFrom(this.CurrentView.CreateDisplayColumn - 1);
+                    hrow = this.CurrentView.LastVisibleRowFrom(this.CurrentView.RowCount - 1);
                 else
                     hrow -= 1;
                 return this.parent.parentView.GetCellObject(hrow, dcol);

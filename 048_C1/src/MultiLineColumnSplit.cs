@@ -438,7 +438,7 @@ internal class MultiLineColumnSplit : Split
 			}
 			else
 			{
-				InsertMarker.c(drop);
+				InsertMarker.MoveTo(drop);
 			}
 			return;
 		}
@@ -480,13 +480,13 @@ internal class MultiLineColumnSplit : Split
 		switch(DragState)
 		{
 			case DragMode.ColumnMove:
-				DragImage.c(PointToScreenPoint(p));
+				DragImage.MoveTo(PointToScreenPoint(p));
 				// Pointed column index
 				int ptr = pointInColWidth(p);
 				// The drag image is hidden while the marker is drawn, then shown again.
 				HideDragImage();
 				displayInsertionPoint(ptr,p);
-				DragImage.b();
+				DragImage.Show();
 				cont = true;
 				break;
 			case DragMode.ColumnMovePending:
@@ -505,10 +505,10 @@ internal class MultiLineColumnSplit : Split
 		ScrollTimer.Stop();
 		ReleaseView();
 
-		DragImage.d(PointToScreenPoint(p));
+		DragImage.Release(PointToScreenPoint(p));
 		if (InsertMarker != null)
 		{
-			InsertMarker.e();
+			InsertMarker.Close();
 			InsertMarker = null;
 		}
 		
