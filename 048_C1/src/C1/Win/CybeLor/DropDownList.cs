@@ -170,17 +170,17 @@ namespace C1.Win.CybeLor
 
 				if (split.VerticalScrollBar.Visible)
 				{
-					// _mouseIn is reset each move so a bar the pointer has left gets a
+					// IsScrollLocked is reset each move so a bar the pointer has left gets a
 					// WM_MOUSELEAVE and stops showing hover.
-					bool wasMouseIn = split.VerticalScrollBar.ScrollBar._mouseIn;
-					split.VerticalScrollBar.ScrollBar._mouseIn = false;
+					bool wasMouseIn = split.VerticalScrollBar.ScrollBar.IsScrollLocked;
+					split.VerticalScrollBar.ScrollBar.IsScrollLocked = false;
 
 					Point leftPt = split.VerticalScrollBar.ScrollBar.PointToClient(pt);
 
 					if (split.VerticalScrollBar.ScrollBar.ClientRectangle.Contains(leftPt))
 					{
 						IntPtr lParam = Win32.IntPtrFromPoint(leftPt);
-						split.VerticalScrollBar.ScrollBar._mouseIn = true;
+						split.VerticalScrollBar.ScrollBar.IsScrollLocked = true;
 						Win32.SendMessage(split.VerticalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
 						Win32.SendMessage(split.VerticalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
 						// Capture keeps moves flowing to the list so the forwarded hover follows
@@ -193,15 +193,15 @@ namespace C1.Win.CybeLor
 				}
 				if (split.HorizontalScrollBar.Visible)
 				{
-					bool wasMouseIn = split.HorizontalScrollBar.ScrollBar._mouseIn;
-					split.HorizontalScrollBar.ScrollBar._mouseIn = false;
+					bool wasMouseIn = split.HorizontalScrollBar.ScrollBar.Suppress;
+					split.HorizontalScrollBar.ScrollBar.Suppress = false;
 					
 					Point rightPt = split.HorizontalScrollBar.ScrollBar.PointToClient(pt);
 
 					if (split.HorizontalScrollBar.ScrollBar.ClientRectangle.Contains(rightPt))
 					{
 						IntPtr lParam = Win32.IntPtrFromPoint(rightPt);
-						split.HorizontalScrollBar.ScrollBar._mouseIn = true;
+						split.HorizontalScrollBar.ScrollBar.Suppress = true;
 						Win32.SendMessage(split.HorizontalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_MOUSEMOVE, IntPtr.Zero, lParam);
 						Win32.SendMessage(split.HorizontalScrollBar.ScrollBar.Handle, (int)WindowMessage.WM_NCHITTEST, IntPtr.Zero, lParam);
 						Capture = true;
