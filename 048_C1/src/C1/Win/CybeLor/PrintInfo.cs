@@ -927,7 +927,7 @@ namespace C1.Win.CybeLor {
 		}
 
 		private bool hPP {
-			get {return (this.grid.DataSource != null && (this.grid.RowCount > 0 || _printEmptyGrid == true));}
+			get {return (this.grid.DataSource != null && (this.grid.GetRowCount() > 0 || _printEmptyGrid == true));}
 		}
 
 		/// <summary>
