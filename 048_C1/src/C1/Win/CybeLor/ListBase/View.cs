@@ -4606,14 +4606,14 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Editing needs visible columns, rows, editing enabled, a current column that does not
-		/// have SuppressCellStyle set, and Host.asn.
+		/// have SuppressCellStyle set, and a bound list that allows editing (Host.AllowEdit).
 		/// </summary>
 		protected virtual bool canEdit()
 		{
 			if ( VisibleColumnCount == 0 || this.RowCount == 0 ) return false;
 			if ( EditingDisabled ) return false;
 			if ( DisplayColumns2[CurrentColumn].SuppressCellStyle ) return false;
-			if ( Host.asn ) return true;
+			if ( Host.AllowEdit ) return true;
 			return false;
 		}
 		#endregion
