@@ -53,7 +53,7 @@ internal class ViewAccessibility : AccessibleObject
                 rv |= AccessibleStates.Focusable | AccessibleStates.Selectable;
 
             // The pane held in dg_ is reported as selected.
-            if (this.view == OwnerList.aqv.dg_)
+            if (this.view == OwnerList.Layout.FocusedView)
                 rv |= AccessibleStates.Selected;
             
             return rv;
@@ -91,7 +91,7 @@ internal class ViewAccessibility : AccessibleObject
         // flag is changed only for this one call.
         bool oldc = OwnerList.ate;
         OwnerList.ate = true;
-        ListBase.View NextSplit = OwnerList.aqv.ba(view);
+        ListBase.View NextSplit = OwnerList.Layout.NextView(view);
         OwnerList.ate = oldc;
 
         // A null result, or getting the same pane back, both mean there is no neighbour.
@@ -106,7 +106,7 @@ internal class ViewAccessibility : AccessibleObject
         // Uses the same save, set and restore of ate as GetNextView.
         bool oldc = OwnerList.ate;
         OwnerList.ate = true;
-        ListBase.View NextSplit = OwnerList.aqv.bb(view);
+        ListBase.View NextSplit = OwnerList.Layout.PreviousView(view);
         OwnerList.ate = oldc;
 
         if (NextSplit == null || NextSplit == this.view)
@@ -122,16 +122,16 @@ internal class ViewAccessibility : AccessibleObject
     /// </summary>
     private ListBase.View GetViewAbove()
     {
-        for (int r = 0; r < OwnerList.aqy.aet; r++)
-            for (int c = 0; c < OwnerList.aqy.aeu; c++)
+        for (int r = 0; r < OwnerList.Splits.rowCount; r++)
+            for (int c = 0; c < OwnerList.Splits.colCount; c++)
             {
-                if (this.view == OwnerList.aqy[r, c])
+                if (this.view == OwnerList.Splits[r, c])
                 {
                     if (r == 0)
                         return null;
 
-                    if (OwnerList.aqy[r-1, c].ShowRowDividers)
-                        return OwnerList.aqy[r-1, c];
+                    if (OwnerList.Splits[r-1, c].ShowRowDividers)
+                        return OwnerList.Splits[r-1, c];
 
                     return null;
                 }
@@ -146,16 +146,16 @@ internal class ViewAccessibility : AccessibleObject
     /// </summary>
     private ListBase.View GetViewBelow()
     {
-        for (int r = 0; r < OwnerList.aqy.aet; r++)
-            for (int c = 0; c < OwnerList.aqy.aeu; c++)
+        for (int r = 0; r < OwnerList.Splits.rowCount; r++)
+            for (int c = 0; c < OwnerList.Splits.colCount; c++)
             {
-                if (this.view == OwnerList.aqy[r, c])
+                if (this.view == OwnerList.Splits[r, c])
                 {
-                    if (r == OwnerList.aqy.aet - 1)
+                    if (r == OwnerList.Splits.rowCount - 1)
                         return null;
 
-                    if (OwnerList.aqy[r+1, c].ShowRowDividers)
-                        return OwnerList.aqy[r+1, c];
+                    if (OwnerList.Splits[r+1, c].ShowRowDividers)
+                        return OwnerList.Splits[r+1, c];
 
                     return null;
                 }
@@ -342,14 +342,14 @@ internal class ViewAccessibility : AccessibleObject
     {
         if ((flags & AccessibleSelection.AddSelection) != 0 ||
             (flags & AccessibleSelection.ExtendSelection) != 0)
-            OwnerList.aqv.bg(view);
+            OwnerList.Layout.ChangeFocusedView(view);
 
         if ((flags & AccessibleSelection.RemoveSelection) != 0 )
-            OwnerList.aqv.bg(null);
+            OwnerList.Layout.ChangeFocusedView(null);
         
         if ((flags & AccessibleSelection.TakeSelection) != 0 ||
             (flags & AccessibleSelection.TakeFocus) != 0 )
-            OwnerList.aqv.bg(view);       
+            OwnerList.Layout.ChangeFocusedView(view);       
     }
 }
 
@@ -517,7 +517,7 @@ internal class ItemAccessibility : AccessibleObject
                 return "Column Footer Row";
 
             // The value of a data row comes from the list base, not from the cells.
-            return ((ListBase.CybeLorBase)this.OwnerList).i(this.index);
+            return ((ListBase.CybeLorBase)this.OwnerList).GetItemTextAt(this.index);
         }
     }
 
@@ -599,7 +599,7 @@ internal class ItemAccessibility : AccessibleObject
                     return null;
 
                 if (AccID == -2)
-                    AccID = CurrentView.LastVisibleRowFrom(CurrentView.CreateDisplayColumn - 1);
+                    AccID = CurrentView.LastVisibleRowFrom(CurrentView.RowCount - 1);
                 else
                     AccID -= 1;
 
@@ -619,7 +619,7 @@ internal class ItemAccessibility : AccessibleObject
         // RemoveSelection is applied first, so it can be combined with a flag that then selects
         // this row.
         if ((flags & AccessibleSelection.RemoveSelection) != 0 )
-            this.OwnerList.asa.a(true);
+            this.OwnerList.SelectedRows.ClearSilently(true);
 
         if ((flags & AccessibleSelection.AddSelection) != 0 ||
             (flags & AccessibleSelection.ExtendSelection) != 0 || 
@@ -801,7 +801,7 @@ internal class CellAccessibility : AccessibleObject
                 return col.Name + "[Column Footer]";
 
             // Data cells show the cell's displayed value. Header and footer cells show a label.
-            return this.CurrentView.ja(this.row, col).ToString();
+            return this.CurrentView.GetCellText(this.row, col).ToString();
         }
     }
 
@@ -827,7 +827,7 @@ internal class CellAccessibility : AccessibleObject
             if (this.row == -1)
             {
                 // is this column sortable, we treat this here as an expandable thing...
-                if (!this.OwnerList.bl())
+                if (!this.OwnerList.IsSortSupported())
                     return null;
                 
                 return "Press to sort column";
@@ -845,7 +845,7 @@ internal class CellAccessibility : AccessibleObject
         if (this.row == -1)
         {
             // is this column sortable, we treat this here as an expandable thing...
-            if (!this.OwnerList.bl())
+            if (!this.OwnerList.IsSortSupported())
                 return;
 
             // A column with an empty DataField is never sorted.
@@ -877,7 +877,7 @@ internal class CellAccessibility : AccessibleObject
                 if (hrow == -1)
                     return null;
                 if (hrow == -2)
-                    hrow = this.CurrentView.LastVisibleRowFrom(this.CurrentView.CreateDisplayColumn - 1);
+                    hrow = this.CurrentView.LastVisibleRowFrom(this.CurrentView.RowCount - 1);
                 else
                     hrow -= 1;
                 return this.parent.parentView.GetCellObject(hrow, dcol);

@@ -26,7 +26,7 @@ class SelectionRangeTracker
 
     internal void ExtendSelection(View view, int row, int col)
     {
-        _frame.asc = true;
+        _frame.IsSelectionStored = true;
         if (iMin == -1) iMin = row;
         // The row list is rebuilt only when the moving end actually changes.
         if (iMax != row)
@@ -47,7 +47,7 @@ class SelectionRangeTracker
 
     internal void ExtendRowSelection(View view, int belowRow)
     {
-        _frame.asc = true;
+        _frame.IsSelectionStored = true;
         if (iMin == -1) iMin = belowRow;
         if (iMax != belowRow)
         {
@@ -59,7 +59,7 @@ class SelectionRangeTracker
 
     internal void ExtendColumnSelection(View view, int belowCol)
     {
-        _frame.asc = true;
+        _frame.IsSelectionStored = true;
         if (cFirst == null)
         {
             cFirst = view.DisplayColumns2[belowCol].dataColumnSource;
@@ -85,7 +85,7 @@ class SelectionRangeTracker
     {
         iMin = iMax = -1;
         cFirst = cLast = null;
-        _frame.asc = false;
+        _frame.IsSelectionStored = false;
     }
 
     void UpdateRows(int to)
@@ -95,10 +95,10 @@ class SelectionRangeTracker
         int iR = Math.Max(notUsedMinusOneIsValid, to);
         // The rows are rebuilt from scratch each time as the inclusive span from the anchor to the
         // target, in either direction. Anchor 7 and target 4 give 4, 5, 6, 7.
-        _frame.asa.Clear();
+        _frame.SelectedRows.Clear();
         for (int i = iL; i <= iR; i++)
         {
-            _frame.asa.Add(i);
+            _frame.SelectedRows.Add(i);
         }
         _frame.Invalidate();
     }
@@ -123,10 +123,10 @@ class SelectionRangeTracker
         int iLeft = Math.Min(from, to);
         int iRight = Math.Max(from, to);
 
-        _frame.arz.a();
+        _frame.SelectedColumns.Clear();
         for (i = iLeft; i <= iRight; i++)
         {
-            _frame.arz.b(view.DisplayColumns2[i].dataColumnSource);
+            _frame.SelectedColumns.Add(view.DisplayColumns2[i].dataColumnSource);
         }
         _frame.Invalidate();
     }

@@ -92,6 +92,22 @@ namespace C1.Win.CybeLor.ListBase
 		private bool						selectionLocked = false;
 		internal System.EventHandler		CustomChangeHandler;
 		internal int						ItemHeightValue;
+		// IntegralHeight: the list's height is cut to whole rows.
+		private bool						_fitHeightEnabled;
+		// Backs DeadAreaBackColor, the fill behind the rows.
+		private Color						alternatingRowColor;
+		// Set while AddItem rows are added between SuspendBinding and ResumeBinding.
+		private bool						_addItemInLoading;
+		// DataMode is Normal (not AddItem).
+		private bool						_normalMode = true;
+		private int							_firstRow = -1;
+		private int							_defColWidth;
+		// Set once row styles have been set up from the defaults.
+		private bool						_setRowStylesDef;
+		// Set while the error box of a failed message is shown.
+		private bool						processMsgError;
+		// HoldFields keeps the column layout over the next rebind.
+		private bool						holdFields;
 		/// <summary>
 		/// Initial heights.
 		/// </summary>
@@ -153,10 +169,10 @@ namespace C1.Win.CybeLor.ListBase
 			// The change handler is attached only on the next line, so this first change to the
 			// divider style does not run OnRowDividerStyleRuleChanged.
 			RowDivider.Style = LineStyleEnum.None;
-			rowDividerStyle.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+			GridLineOptions.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 			// The sub-divider starts out built from the divider. OnRowDividerStyleRuleChanged
 			// rebuilds it on every divider change but keeps its own color.
-			this.RowSubDividerCopy = new GridLines(rowDividerStyle);
+			this.RowSubDividerCopy = new GridLines(GridLineOptions);
 			// This field backs DeadAreaBackColor. OnPaint fills the area behind the list with it.
 			alternatingRowColor = SystemColors.ControlDark;
 			if (Splits[0] != null && DisplayMember != string.Empty)
@@ -175,7 +191,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// Detaches from the divider style on every Dispose call. The removal matches because
 			// delegates built from the same instance method on the same object compare equal.
-			rowDividerStyle.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+			GridLineOptions.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 			if( disposing && components != null)
 			{
 				components.Dispose();
@@ -237,7 +253,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// With nothing bound during initialization, two empty columns with display indexes 0
 			// and 1 are added before the base fills in its defaults.
-			if (_boundList == null && IsInitializing())
+			if (BindingList == null && IsInitializing())
 			{
 				C1DataColumn c1dc0 = new C1DataColumn();
 				c1dc0.DisplayIndex = 0;
@@ -383,7 +399,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Sets/gets the character used as a delimiter between strings when the AddItem
-		/// method is being used to add multi-column items.
+		/// method is being used to add multi-column BindingList.
 		/// </summary>
 		[C1Category("Data"), 
 		C1Description("CybeLorBase.AddItemSeparator", "Determines the separation string for columns when using the AddItem method in AddItem mode."),
@@ -403,8 +419,8 @@ namespace C1.Win.CybeLor.ListBase
 		public int Bookmark
 		{
 			// Without a data view, -1 is reported and assignments are ignored.
-			get { return _dataView == null ? -1 : _dataView.Position; }
-			set { if (_dataView != null) _dataView.Position = value; }
+			get { return ListBinding == null ? -1 : ListBinding.Position; }
+			set { if (ListBinding != null) ListBinding.Position = value; }
 		}
 
 		/// <summary>
@@ -431,10 +447,10 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public CellTipEnum CellTips
 		{
-			get { return cellTipsMode; }
+			get { return CellTipMode; }
 			set 
 			{ 
-				cellTipsMode = value; 		
+				CellTipMode = value; 		
 				// Resetting Cell Tips timer in case cell tips will be switched 
 				// in the design time, from No Cell Tips to some Cell Tips mode
 				// in order to make cell tips work immediately.
@@ -442,12 +458,12 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					// Stop followed by Start restarts the countdown, so tips appear one full delay
 					// after the mode is switched on.
-					cellTipTimer.Stop();
-					cellTipTimer.Start();
+					ScrollTimer.Stop();
+					ScrollTimer.Start();
 				}
 				else
 				{
-					cellTipTimer.Stop();
+					ScrollTimer.Stop();
 				}
 			}
 		}
@@ -473,7 +489,7 @@ namespace C1.Win.CybeLor.ListBase
 						value = 500;
 					}
 					ToolTipDelay = value;
-					cellTipTimer.Interval = value;
+					ScrollTimer.Interval = value;
 				}
 			}
 		}
@@ -745,7 +761,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (this.DataModeValue != value)
 				{
-					// Switching to AddItem always throws away the items. A new empty table is
+					// Switching to AddItem always throws away the BindingList. A new empty table is
 					// created and bound. Switching back to Normal only flips _normalMode and binds
 					// nothing.
 					this.DataModeValue = value;
@@ -835,7 +851,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.DestinationCol", "Indicates which list column will be the destination after cell movement.")]
 		public int DestinationCol
 		{
-			get { return this._destination.start_Position;	}
+			get { return this.Formatter.Col;	}
 		}
 
 		/// <summary>
@@ -846,7 +862,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.DestinationRow", "Indicates which list row will be the destination after cell movement.")]
 		public int DestinationRow
 		{
-			get { return this._destination.start_Row; }
+			get { return this.Formatter.Row; }
 		}
 
 		/// <summary>
@@ -857,7 +873,7 @@ namespace C1.Win.CybeLor.ListBase
 		C1Description("CybeLorBase.DestinationSplit", "Indicates which list split will be the destination after cell movement.")]
 		public int DestinationSplit
 		{
-			get { return this._destination.start_Split; }
+			get { return this.Formatter.Split; }
 		}
 
 		#region Emptyrows Display
@@ -1070,7 +1086,7 @@ namespace C1.Win.CybeLor.ListBase
 						// one.
 						if (value == FlatModeEnum.System)
 						{
-							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)_buttonImages[ImageKeys.ScrollBarThumb];
+							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)_buttonImages[global::ImageKeys.ScrollBarThumb];
 							int tw = thumb.Width;
 							int th = thumb.Height;
 							System.Drawing.Bitmap normalThumb = new System.Drawing.Bitmap(tw, th);
@@ -1078,14 +1094,14 @@ namespace C1.Win.CybeLor.ListBase
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), true);
 							}
-							_buttonImages[ImageKeys.ScrollBarThumb] = normalThumb;
+							_buttonImages[global::ImageKeys.ScrollBarThumb] = normalThumb;
 
 							System.Drawing.Bitmap flatThumb = new System.Drawing.Bitmap(tw, th);
 							using (Graphics graphics = System.Drawing.Graphics.FromImage(flatThumb))
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), false);
 							}
-							_buttonImages[ImageKeys.ScrollBarButton] = flatThumb;
+							_buttonImages[global::ImageKeys.ScrollBarButton] = flatThumb;
 						}
 						else if (FlatMode == FlatModeEnum.System)
 						{
@@ -1266,7 +1282,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			for (int i = 0; i < rows; i++)
 			{
-				object dvalue = GetDataValue(i, c1dc);
+				object dvalue = GetCellValue(i, c1dc);
 				
 				System.Type t = c1dc.ColumnType;
 				System.Type c = col_value.GetType();	
@@ -1551,7 +1567,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// Relative to the top displayed row: current row 12 with top row 10 gives 2.
 			get { return Layout.FocusedView.CurrentRow - Layout.FocusedView.GetTopRow(); }
-			set { Layout.SetCurrentRow(value); }
+			set { Layout.FocusedView.SetCurrentRow(Layout.FocusedView.GetTopRow() + value); }
 		}
 
 		/// <summary>
@@ -1565,18 +1581,18 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public C1.Win.CybeLor.Util.GridLines RowDivider
 		{
-			get {return rowDividerStyle;}
+			get {return GridLineOptions;}
 			set 
 			{
-				if (value != rowDividerStyle)
+				if (value != GridLineOptions)
 				{
-					if (rowDividerStyle != null)
-						rowDividerStyle.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+					if (GridLineOptions != null)
+						GridLineOptions.LineStyleChanged -= new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 					// The change handler is attached to the new object created here, so changes
 					// made later through the passed value do not call
 					// OnRowDividerStyleRuleChanged.
-					rowDividerStyle = new C1.Win.CybeLor.Util.GridLines(value);
-					rowDividerStyle.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
+					GridLineOptions = new C1.Win.CybeLor.Util.GridLines(value);
+					GridLineOptions.LineStyleChanged += new GridLines.LineChangedHandler(OnRowDividerStyleRuleChanged);
 					Invalidate();
 				}
 			}
@@ -1719,7 +1735,7 @@ namespace C1.Win.CybeLor.ListBase
 								
 			this.ResetColumnFooterHeight();
 
-			UpdateLayouts();
+			RefreshLayoutSize();
 		}
 
 		/// <summary>
@@ -1816,7 +1832,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if (value != -1)
 					{
-						if (!this.selectCollection.Contains(value))
+						if (!this.SelectedRows.Contains(value))
 						{
 							if (CanChangeSelection())
 							{
@@ -1849,7 +1865,7 @@ namespace C1.Win.CybeLor.ListBase
 				// If the selectMode is one, remove the pre-existing selection
 				if (base.SelectionMode == SelectionModeEnum.One)
 				{
-					this.selectCollection.ClearSilently(true);
+					this.SelectedRows.ClearSilently(true);
 				}
 		
 				// If the selectMode is multiExtended and ctrl isn't pressed, remove the 
@@ -1860,7 +1876,7 @@ namespace C1.Win.CybeLor.ListBase
 					// while the user holds Ctrl therefore also keeps the earlier rows selected.
 					if ((System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == 0)
 					{
-						this.selectCollection.ClearSilently(true);
+						this.SelectedRows.ClearSilently(true);
 					}
 				}
 				
@@ -2000,7 +2016,7 @@ namespace C1.Win.CybeLor.ListBase
 		]
 		public SelectedRowCollection SelectedIndices
 		{
-			get { return selectCollection; }
+			get { return SelectedRows; }
 		}
 		/// <summary>
 		/// Returns the SelectedColumnCollection object.
@@ -2061,7 +2077,7 @@ namespace C1.Win.CybeLor.ListBase
 		public int SplitIndex
 		{
 			get { return Splits.IndexOf(Layout.FocusedView); }
-			set { Layout.ShowSplit(Splits[value]); }
+			set { Layout.ChangeFocusedView(Splits[value]); }
 		}
 
 
@@ -2085,7 +2101,7 @@ namespace C1.Win.CybeLor.ListBase
 				// ratios.
 				if (DesignMode == false && value == true)
 				{
-					Layout.ApplySpringMode(); 
+					Layout.ForwardRecalculate(); 
 				}
 			}
 		}
@@ -2113,7 +2129,7 @@ namespace C1.Win.CybeLor.ListBase
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public C1.Win.CybeLor.GridStyleCollection Styles
 		{
-			get {return _styles;}
+			get {return GridStyles;}
 		}
 
 		/// <summary>
@@ -2228,7 +2244,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				this.addItemTable.Columns[j].ColumnName = ArrayString[j];
 			}
-			RecalcAllLayouts();
+			RefreshLayoutSize();
 		}
 
 		/// <summary>
@@ -2302,7 +2318,7 @@ namespace C1.Win.CybeLor.ListBase
 				// The selection follows the removal. With row 5 selected, removing row 2 selects
 				// row 4. Removing the selected last row selects the new last row.
 				int tempCurrentItem = SelectedIndex;
-				this.items.RemoveAt(index);
+				this.BindingList.RemoveAt(index);
 				this.addItemTable.AcceptChanges();
 				OnAfterDelete(System.EventArgs.Empty);
 				if (index < tempCurrentItem)
@@ -2327,7 +2343,7 @@ namespace C1.Win.CybeLor.ListBase
 		}
 
 		/// <summary>
-		/// Clear all of the items. This method is used with the AddItem data mode.
+		/// Clear all of the BindingList. This method is used with the AddItem data mode.
 		/// </summary>
 		[C1Description("CybeLorBase.ClearItems", "Clear all of the items in the AddItem mode.")]
 		public void ClearItems()
@@ -2335,9 +2351,9 @@ namespace C1.Win.CybeLor.ListBase
 			if (this.DataModeValue != DataModeEnum.AddItem) return;
 
 			// The sort is removed before the rows are cleared.
-			if (this.items != null)
+			if (this.BindingList != null)
 			{
-				this.items.RemoveSort();
+				this.BindingList.RemoveSort();
 			}
 			if (this.addItemTable.Rows.Count > 0)
 			{
@@ -2366,12 +2382,12 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.SuspendBinding", "Temporary suspension of data binding notifications from the datasource.")]
 		public override void SuspendBinding()
 		{
-			if (_dataView != null)
+			if (ListBinding != null)
 			{
 				// _addItemInLoading makes InsertItem skip AcceptChanges until ResumeBinding, so
 				// one call covers a whole batch.
 				this._addItemInLoading = true;
-				_dataView.SuspendBinding();
+				ListBinding.SuspendBinding();
 			}
 		}
 
@@ -2383,11 +2399,11 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			try
 			{
-				if (this._dataView != null)
+				if (this.ListBinding != null)
 				{
 					// Changes are accepted once and the caches are re-read, then both scroll bars
 					// go back to the start.
-					this._dataView.ResumeBinding();
+					this.ListBinding.ResumeBinding();
 					this.addItemTable.AcceptChanges();
 					this.ReReadCaches();
 					this.VScrollBar.Value = 0;
@@ -2473,7 +2489,7 @@ namespace C1.Win.CybeLor.ListBase
 						this.addItemTable.Columns.RemoveAt(n);
 					}
 				}
-				RecalcAllLayouts();
+				RefreshLayoutSize();
 			}
 		}
 
@@ -2551,7 +2567,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.ClearSelected", "Clears all selected rows.")]
 		public void ClearSelected()
 		{
-			this.selectCollection.Clear();
+			this.SelectedRows.Clear();
 		}
 
 		/// <summary>
@@ -2592,7 +2608,7 @@ namespace C1.Win.CybeLor.ListBase
 				else
 				{
 					// Apply number format:
-					return DisplayFormatter.FormatValue(base.GetDataValue(row, c1dc), fmt);
+					return DisplayFormatter.FormatValue(base.GetCellValue(row, c1dc), fmt);
 				}
 			}
 			return s;
@@ -2680,22 +2696,22 @@ namespace C1.Win.CybeLor.ListBase
 			
 			// When the list is not mappable or the column has no property descriptor, nothing
 			// changes, not even the sort indicator.
-			if (IsMappable() == true && c.propertyDescriptor != null)
+			if (IsSortSupported() && c.propertyDescriptor != null)
 			{
 				// Set the sort state flag for this column
 				c.sortIndicator = dir;	
 	
 				// NONE removes any sort and returns without raising AfterSort.
-				if (dir == SortDirEnum.NONE)
+				if (dir == SortDirEnum.None)
 				{
-					if (items.IsSorted == true)
+					if (BindingList.IsSorted == true)
 					{	
-						items.RemoveSort();			// Remove the sort index
+						BindingList.RemoveSort();			// Remove the sort index
 					}
 					return;
 				}
 	
-				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.ASC) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
+				BindingList.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
 				OnAfterSort(new FilterEventArgs(""));
 			}
 		}
@@ -2711,19 +2727,19 @@ namespace C1.Win.CybeLor.ListBase
 			
 			C1DataColumn c = Columns[colName];	// Get reference to column	
 			
-			if (IsMappable() == true && c.propertyDescriptor != null)
+			if (IsSortSupported() && c.propertyDescriptor != null)
 			{
 				// Set the sort state flag for this column
 				c.sortIndicator = dir;	
 	
 				// Here NONE only records the indicator. The current order stays in place and
 				// AfterSort is not raised.
-				if (dir == SortDirEnum.NONE)
+				if (dir == SortDirEnum.None)
 				{
 					return;
 				}
 
-				items.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.ASC) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
+				BindingList.ApplySort(c.propertyDescriptor, (dir == SortDirEnum.Ascending) ? ListSortDirection.Ascending : ListSortDirection.Descending);		
 				OnAfterSort(new FilterEventArgs(""));
 			}
 		}
@@ -2778,7 +2794,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if (!ClientRectangle.Contains(x, y))
 			{
-				return PointAtEnum.NotInList;
+				return PointAtEnum.NotInGrid;
 			}
 			// The caption is the band above the data area, so when the data area starts at the top
 			// there is no caption to hit.
@@ -2796,8 +2812,8 @@ namespace C1.Win.CybeLor.ListBase
 				return Splits[splitAt].GetPointArea(x, y);
 			}
 			// While a split is being dragged, any point outside the splits reports the size box.
-			if (_dragMode == DragMode.HorizontalSplit || _dragMode == DragMode.VerticalSplit
-				|| IsInHorizontalSizeBox(x, y) || IsInVerticalSizeBox(x, y))
+			if (Drag == DragMode.HorizontalSplit || Drag == DragMode.VerticalSplit
+				|| IsOnHorizontalSplitter(x, y) || IsOnVerticalSplitter(x, y))
 			{
 				return PointAtEnum.AtSplitSizeBox;
 			}
@@ -2805,7 +2821,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				return PointAtEnum.AtDataArea;
 			}
-			return PointAtEnum.NotInList;
+			return PointAtEnum.NotInGrid;
 		}
 
 		/// <summary>
@@ -2823,7 +2839,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.Rebind", "Re-establishes the connection with the bound data source.")]
 		public void Rebind()
 		{
-			RebindData();
+			RefreshColumns(holdFields);
 		}
 
 		/// <summary>
@@ -2832,7 +2848,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.Rebind", "Re-establishes the connection with the bound data source.")]
 		public void Rebind(bool holdFields)
 		{
-			RebindData(holdFields);
+			RefreshColumns(holdFields);
 		}
 
 		/// <summary>
@@ -2861,7 +2877,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (view.HitTestColumnHeader(point, out col))
 				{
-					FireHeadClick(new ColEventArgs(col));
+					RaiseHeadClick(new ColEventArgs(col));
 					// ColHeadClick is raised first. When the view shows a cursor other than the
 					// header or default one, the click stops there and no sort happens.
 					if (view.CurrentCursor != view.GetHeaderCursor() && view.CurrentCursor != Cursors.Default)
@@ -2878,7 +2894,7 @@ namespace C1.Win.CybeLor.ListBase
 				int footerCol = view.GetFooterColumnAt(point);
 				if (footerCol != -1)
 				{
-					FireFootClick(new ColEventArgs(footerCol));
+					RaiseFootClick(new ColEventArgs(footerCol));
 				}
 			}
 		}
@@ -2914,7 +2930,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.ScrollCtl", "Scrolls the list data area by the specified number of rows and columns.")]
 		public void ScrollCtl(int cols, int rows)
 		{
-			ScrollBy(cols, rows);
+			ScrollColumns(cols, rows);
 		}
 
 		/// <summary>
@@ -3110,7 +3126,7 @@ namespace C1.Win.CybeLor.ListBase
 			// With a single column left, its size mode becomes Scalable.
 			if (Splits.colCount == 1)
 			{
-				Layout.SetSplitColumnSizeMode(0, 1, SizeModeEnum.Scalable);
+				Layout.SetColumnSize(0, 1, SizeModeEnum.Scalable);
 			}
 			Layout.AllowHorizontalSplit = AllowHorizontalSplitting;
 			Layout.LayoutSplits(ClientArea);
@@ -3742,7 +3758,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// The sub-divider color survives the rebuild. Only the style comes from the divider.
 			System.Drawing.Color tmpColor = this.RowSubDividerCopy.Color;
-			this.RowSubDividerCopy = new GridLines(rowDividerStyle);
+			this.RowSubDividerCopy = new GridLines(GridLineOptions);
 			this.RowSubDividerCopy.Color = tmpColor;
 			Layout.RecalcLayoutDimensions();
 			Invalidate();
@@ -3758,9 +3774,9 @@ namespace C1.Win.CybeLor.ListBase
 			// horizontal scroll bar are taken off the client height.
 			if (!_fitHeightEnabled) return;
 			int height = this.ClientRectangle.Height;	
-			if (this._caption.Length > 0)
+			if (this.CaptionText.Length > 0)
 			{
-				height -= this._captionHeight;
+				height -= this.CaptionHeight;
 			}
 			
 			if (Layout.FocusedView.TitleText.Length > 0)
@@ -4027,7 +4043,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 				// Neither SelectedIndex nor the current row changes. Only the selection collection
 				// is updated.
-				this.selectCollection.AddSilently(index, true);				
+				this.SelectedRows.AddSilently(index, true);				
 			}
 			}
 			else
@@ -4121,7 +4137,7 @@ namespace C1.Win.CybeLor.ListBase
 						// replacement.
 						if (this.Layout.FocusedView == split)
 						{
-							Layout.ShowSplit(newView);
+							Layout.ChangeFocusedView(newView);
 						}
 					}
 				}
@@ -4185,9 +4201,9 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						// The selection is cleared while the old mode is still in effect, so
 						// setting SelectedIndex to -1 follows the old mode's rules.
-						if(selectCollection.Count > 0)
+						if(SelectedRows.Count > 0)
 						{
-							selectCollection.Clear();
+							SelectedRows.Clear();
 							this.SelectedIndex = -1;
 						}
 					}
