@@ -148,7 +148,7 @@ internal class TrackBarElement : XRibbonElement
 
 	protected override bool UpdateStyle(DynamicStyle style, Element sourceElement)
 	{
-		RibbonStyle ribbonStyle = ((XStyleSet)style.Owner).StyleManager;
+		RibbonStyle ribbonStyle = ((XStyleSet)style.Owner).RibbonStyle;
 		StyleGlyph glyph = StyleGlyph.None;
 		if (sourceElement == _leftButton)
 		{
@@ -276,7 +276,7 @@ internal class TrackBarElement : XRibbonElement
 
 	internal override void ApplyStyle2(XStyleSet styleSet)
 	{
-		RibbonStyle ribbonStyle = styleSet.StyleManager;
+		RibbonStyle ribbonStyle = styleSet.RibbonStyle;
 		AutoWidth = true;
 		// A group collapsed to a popup takes no width unless refresh is suppressed.
 		if (IsCollapsedToPopup && !IsRefreshSuppressed)

@@ -297,7 +297,7 @@ internal class WindowButtonsElement : XRibbonElement
 	protected override bool UpdateStyle( DynamicStyle style, Element e )
 	{
 		// get references
-		RibbonStyle app = ( ( XStyleSet )style.Owner ).Style;
+		RibbonStyle app = ( ( XStyleSet )style.Owner ).RibbonStyle;
 		StyleColorSet colors = app.ColorSet;
 		StyleGlyph glyph = StyleGlyph.None;
 		bool enabled = true;
@@ -334,23 +334,23 @@ internal class WindowButtonsElement : XRibbonElement
 				if ( btn.ButtonStyle == FormButtonStyle.Close )
 				{
 					color = colors[ StyleColor.FormPressedCloseButton ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormPressedCloseButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormPressedCloseButton );
 				}
 				else
 				{
 					color = colors[ StyleColor.FormAppMenuPressedGlyph ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormAppMenuPressedButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormAppMenuPressedButton );
 				}
 			}
 			else if ( btn.ButtonStyle == FormButtonStyle.Close )
 			{
 				color = colors[ StyleColor.FormPressedCloseButton ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormPressedCloseButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormPressedCloseButton );
 			}
 			else
 			{
 				color = colors[ StyleColor.FormPressedGlyph ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormPressedButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormPressedButton );
 			}
 		}
 		else if ( e.IsHot )
@@ -360,28 +360,28 @@ internal class WindowButtonsElement : XRibbonElement
 				if ( btn.ButtonStyle == FormButtonStyle.Close )
 				{
 					color = colors[ IsFormInteractive ? StyleColor.FormCloseButton : StyleColor.FormHotCloseButton ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
 				}
 				else
 				{
 					color = colors[ StyleColor.FormAppMenuHotGlyph ];
-					style.BackBrushProvider = app.BrushSet.GetProvider( StyleBrush.FormAppMenuHotButton );
+					style.BackBrushProvider = app.BrushSet.CreateProvider( StyleBrush.FormAppMenuHotButton );
 				}
 			}
 			else if ( btn.ButtonStyle == FormButtonStyle.Close )
 			{
 				color = colors[ IsFormInteractive ? StyleColor.FormCloseButton : StyleColor.FormHotCloseButton ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( IsFormInteractive ? StyleBrush.FormCloseButton : StyleBrush.FormHotCloseButton );
 			}
 			else
 			{
 				color = colors[ IsFormInteractive ? StyleColor.FormHotGlyph : StyleColor.FormHotButton ];
-				style.BackBrushProvider = app.BrushSet.GetProvider( IsFormInteractive ? StyleBrush.FormHotGlyph : StyleBrush.FormHotButton );
+				style.BackBrushProvider = app.BrushSet.CreateProvider( IsFormInteractive ? StyleBrush.FormHotGlyph : StyleBrush.FormHotButton );
 			}
 		}
 		else
 		{
-			RibbonLayout layout = ( ( MellaRa )RibbonItem.RibbonControl ).Layout;
+			RibbonLayout layout = ( ( MellaRa )RibbonItem.RibbonControl ).LayoutRoot;
 
 			if ( this.IsInAppMenu || this.IsInAppButtonPane )
 				color = colors[enabled ? ( layout.IsContentVisible ? StyleColor.IsdTab : StyleColor.Tab) : StyleColor.DisabledTab];
@@ -409,7 +409,7 @@ internal class WindowButtonsElement : XRibbonElement
 
 	internal override void ApplyStyle2( XStyleSet styles )
 	{
-		RibbonStyle app = styles.Style;
+		RibbonStyle app = styles.RibbonStyle;
 
 		// update area size
 		this.Height = RibbonItem.LogicalToDeviceUnits( app.ConstSet[ StyleConst.FormTitleHeight ] );

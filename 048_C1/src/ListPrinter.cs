@@ -280,7 +280,7 @@ internal class ListPrinter
         // records the merge markers.
         isFinalPass = !NeedsTwoPasses();
         singlePass = isFinalPass;
-        Grid.aqv.be(Grid.Splits[0]);
+        Grid.Layout.SetActiveView(Grid.Splits[0]);
         if (document == null)
         {
             document = new C1.TalreNex.C1PrintDocument();
@@ -292,8 +292,8 @@ internal class ListPrinter
         {
             document.t();
         }
-        document.dw.PageSettings = new C1.TalreNex.C1PageSettings();
-        AssignPageSettings(document.dw.PageSettings, PrintSettings.PageSettings);
+        document.PageLayout.PageSettings = new C1.TalreNex.C1PageSettings();
+        AssignPageSettings(document.PageLayout.PageSettings, PrintSettings.PageSettings);
         RenderTable renderTable = CreateTable();
         renderTable.bm = false;
         LayoutColumns(renderTable);
@@ -314,11 +314,11 @@ internal class ListPrinter
                 document.DefaultUnit = C1.TalreNex.UnitTypeEnum.Document;
                 if (PrintSettings.PageHeader != "" || PrintSettings.OwnerDrawPageHeader)
                 {
-                    document.dw.q = CreatePageHeader();
+                    document.PageLayout.Header = CreatePageHeader();
                 }
                 if (PrintSettings.PageFooter != "" || PrintSettings.OwnerDrawPageFooter)
                 {
-                    document.dw.r = CreatePageFooter();
+                    document.PageLayout.Footer = CreatePageFooter();
                 }
             }
             switch (Grid.DataView)
@@ -468,10 +468,10 @@ internal class ListPrinter
             target.Landscape = landscape;
             target.PaperKind = paperSize.Kind;
             C1.TalreNex.UnitTypeEnum units = target.Width.Units;
-            target.LeftMargin = new C1.TalreNex.Unit(v.bf(margins.Left, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
-            target.TopMargin = new C1.TalreNex.Unit(v.bf(margins.Top, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
-            target.RightMargin = new C1.TalreNex.Unit(v.bf(margins.Right, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
-            target.BottomMargin = new C1.TalreNex.Unit(v.bf(margins.Bottom, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.LeftMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Left, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.TopMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Top, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.RightMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Right, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
+            target.BottomMargin = new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(margins.Bottom, C1.TalreNex.UnitTypeEnum.InHs, units, 0f, 0f), units);
         }
     }
 
@@ -501,7 +501,7 @@ internal class ListPrinter
         }
         // The stretch-to-fit mode uses 0 to mean no upper limit, and the like-grid mode uses -1 to
         // turn off measuring entirely.
-        rowCount = Grid.bq();
+        rowCount = Grid.GetRowCount();
         NormalizeSettings();
         ResetPaging();
         switch (PrintSettings.VarRowHeight)
@@ -620,9 +620,9 @@ internal class ListPrinter
             ControlPaint.DrawCheckBox(graphics2, rectangle, ButtonState.Flat);
         }
         groupOpenedImage = new Bitmap(13, 13);
-        groupOpenedImage = (System.Drawing.Bitmap)Grid.asf[ImageKeys.m];
+        groupOpenedImage = (System.Drawing.Bitmap)Grid.ImageTable[ImageKeys.Open];
         groupClosedImage = new Bitmap(13, 13);
-        groupClosedImage = (System.Drawing.Bitmap)Grid.asf[ImageKeys.n];
+        groupClosedImage = (System.Drawing.Bitmap)Grid.ImageTable[ImageKeys.Close];
     }
 
     /// <summary>
@@ -659,11 +659,11 @@ internal class ListPrinter
             case C1.Win.CybeLor.DataViewEnum.Normal:
                 if (PrintSettings.PageBreak == C1.Win.CybeLor.PrintInfo.PageBreaksEnum.Never)
                 {
-                    renderTable.cb = new C1.TalreNex.Unit("100%parent");
+                    renderTable.Width = new C1.TalreNex.Unit("100%parent");
                     break;
                 }
-                renderTable.cb = "auto";
-                renderTable.bv = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
+                renderTable.Width = "auto";
+                renderTable.SplitHorzBehavior = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
                 switch (PrintSettings.FillAreaWidth)
                 {
                     case C1.Win.CybeLor.PrintInfo.FillEmptyEnum.ExtendAll:
@@ -675,27 +675,27 @@ internal class ListPrinter
                 }
                 break;
             case C1.Win.CybeLor.DataViewEnum.MultipleLines:
-                renderTable.cb = new C1.TalreNex.Unit("100%parent");
+                renderTable.Width = new C1.TalreNex.Unit("100%parent");
                 break;
         }
-        renderTable.ch.Font = GetFont(Grid.Style.Font);
-        renderTable.ch.GridLines.All = C1.TalreNex.LineDef.Default;
+        renderTable.Style.Font = GetFont(Grid.Style.Font);
+        renderTable.Style.GridLines.All = C1.TalreNex.LineDef.Default;
         renderTable.CellStyle.Padding.All = "5doc";
         switch (PrintSettings.WrapText)
         {
             case C1.Win.CybeLor.PrintInfo.WrapTextEnum.NoWrap:
-                renderTable.ch.WordWrap = false;
+                renderTable.Style.WordWrap = false;
                 break;
             case C1.Win.CybeLor.PrintInfo.WrapTextEnum.Wrap:
-                renderTable.ch.WordWrap = true;
+                renderTable.Style.WordWrap = true;
                 break;
         }
-        renderTable.ch.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Left;
-        renderTable.ch.TextAlignVert = C1.TalreNex.AlignVertEnum.Top;
+        renderTable.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Left;
+        renderTable.Style.TextAlignVert = C1.TalreNex.AlignVertEnum.Top;
         if (PrintSettings.UseGridColors)
         {
-            renderTable.ch.TextColor = Grid.Style.ForeColor;
-            renderTable.ch.BackColor = Grid.Style.BackColor;
+            renderTable.Style.TextColor = Grid.Style.ForeColor;
+            renderTable.Style.BackColor = Grid.Style.BackColor;
         }
         return renderTable;
     }
@@ -722,11 +722,11 @@ internal class ListPrinter
         switch (Grid.DataView)
         {
             case C1.Win.CybeLor.DataViewEnum.Normal:
-                height += PixelsToDoc(Grid.CaptionHeight + Grid.aqv.dg_.TitleHeight + Grid.aqv.dg_.HeaderHeight + Grid.aqv.dg_.FooterHeight);
+                height += PixelsToDoc(Grid.CaptionHeight + Grid.Layout.FocusedView.TitleHeight + Grid.Layout.FocusedView.HeaderHeight + Grid.Layout.FocusedView.FooterHeight);
                 break;
             case C1.Win.CybeLor.DataViewEnum.MultipleLines:
                 {
-                    _ = (MultiLineColumnSplit)(object)Grid.aqv.dg_;
+                    _ = (MultiLineColumnSplit)(object)Grid.Layout.FocusedView;
                     height += PixelsToDoc(Grid.CaptionHeight);
                     break;
                 }
@@ -760,7 +760,7 @@ internal class ListPrinter
     {
         C1.Win.CybeLor.PresentationEnum presentation = column.DataColumn.ValueItems.Presentation;
         object value = null;
-        C1.Win.CybeLor.ValueItem valueItem = column.DataColumn.ValueItems.f(text);
+        C1.Win.CybeLor.ValueItem valueItem = column.DataColumn.ValueItems.FindItem(text);
         if (valueItem != null)
         {
             value = valueItem.DisplayValue;
@@ -882,25 +882,25 @@ internal class ListPrinter
             owner.Style.Borders.All = LineDef.Empty;
             if (style.Borders.Top > 1)
             {
-                double width = v.bf(style.Borders.Top, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Top, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Top = new LineDef(text, borderColor);
             }
             if (style.Borders.Right > 1)
             {
-                double width = v.bf(style.Borders.Right, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Right, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Right = new LineDef(text, borderColor);
             }
             if (style.Borders.Bottom > 1)
             {
-                double width = v.bf(style.Borders.Bottom, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Bottom, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Bottom = new LineDef(text, borderColor);
             }
             if (style.Borders.Left > 1)
             {
-                double width = v.bf(style.Borders.Left, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
+                double width = ConversionHelpers.ConvertUnits(style.Borders.Left, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Point, screenDpi, 0f);
                 String text = width.ToString("f", numberFormatInfo) + "pt";
                 owner.Style.Borders.Left = new LineDef(text, borderColor);
             }
@@ -1023,22 +1023,22 @@ internal class ListPrinter
 
     private C1.TalreNex.Unit PixelsToUnit(int pixels)
     {
-        return new C1.TalreNex.Unit(v.bf(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f), C1.TalreNex.UnitTypeEnum.Document);
+        return new C1.TalreNex.Unit(ConversionHelpers.ConvertUnits(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f), C1.TalreNex.UnitTypeEnum.Document);
     }
 
     private int PixelsToDoc(int pixels)
     {
-        return (int)Math.Round(v.bf(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f));
+        return (int)Math.Round(ConversionHelpers.ConvertUnits(pixels, C1.TalreNex.UnitTypeEnum.Pixel, C1.TalreNex.UnitTypeEnum.Document, screenDpi, 0f));
     }
 
     private int HundredthsToDoc(int hundredths)
     {
-        return (int)Math.Round(v.bf(hundredths, C1.TalreNex.UnitTypeEnum.InHs, C1.TalreNex.UnitTypeEnum.Document, 0f, 0f));
+        return (int)Math.Round(ConversionHelpers.ConvertUnits(hundredths, C1.TalreNex.UnitTypeEnum.InHs, C1.TalreNex.UnitTypeEnum.Document, 0f, 0f));
     }
 
     private int DocToPixels(int value)
     {
-        return (int)Math.Round(v.bf(value, C1.TalreNex.UnitTypeEnum.Document, C1.TalreNex.UnitTypeEnum.Pixel, 0f, screenDpi));
+        return (int)Math.Round(ConversionHelpers.ConvertUnits(value, C1.TalreNex.UnitTypeEnum.Document, C1.TalreNex.UnitTypeEnum.Pixel, 0f, screenDpi));
     }
 
     private string NextName()
@@ -1077,7 +1077,7 @@ internal class ListPrinter
         }
         renderText.Text = text;
         renderText.Name = NextName();
-        renderText.bv = C1.TalreNex.SplitBehaviorEnum.Never;
+        renderText.SplitHorzBehavior = C1.TalreNex.SplitBehaviorEnum.Never;
         C1.TalreNex.ImageAlign imageAlign = default(C1.TalreNex.ImageAlign);
         imageAlign.BestFit = false;
         imageAlign.KeepAspectRatio = true;
@@ -1095,11 +1095,11 @@ internal class ListPrinter
                 imageAlign.AlignHorz = C1.TalreNex.ImageAlignHorzEnum.Left;
                 break;
             case C1.Win.CybeLor.AlignHorzEnum.Center:
-                renderText.ch.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Center;
+                renderText.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Center;
                 imageAlign.AlignHorz = C1.TalreNex.ImageAlignHorzEnum.Center;
                 break;
             case C1.Win.CybeLor.AlignHorzEnum.Far:
-                renderText.ch.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Right;
+                renderText.Style.TextAlignHorz = C1.TalreNex.AlignHorzEnum.Right;
                 imageAlign.AlignHorz = C1.TalreNex.ImageAlignHorzEnum.Right;
                 break;
         }
@@ -1109,17 +1109,17 @@ internal class ListPrinter
                 imageAlign.AlignVert = C1.TalreNex.ImageAlignVertEnum.Top;
                 break;
             case C1.Win.CybeLor.AlignVertEnum.Center:
-                renderText.ch.TextAlignVert = C1.TalreNex.AlignVertEnum.Center;
+                renderText.Style.TextAlignVert = C1.TalreNex.AlignVertEnum.Center;
                 imageAlign.AlignVert = C1.TalreNex.ImageAlignVertEnum.Center;
                 break;
             case C1.Win.CybeLor.AlignVertEnum.Bottom:
-                renderText.ch.TextAlignVert = C1.TalreNex.AlignVertEnum.Bottom;
+                renderText.Style.TextAlignVert = C1.TalreNex.AlignVertEnum.Bottom;
                 imageAlign.AlignVert = C1.TalreNex.ImageAlignVertEnum.Bottom;
                 break;
         }
         if (PrintSettings.WrapText == C1.Win.CybeLor.PrintInfo.WrapTextEnum.LikeColumn)
         {
-            renderText.ch.WordWrap = style.WrapText;
+            renderText.Style.WordWrap = style.WrapText;
         }
         // A table cell owner takes the style onto itself. Other owners put the style, and any
         // percent width, on the created object instead.
@@ -1137,7 +1137,7 @@ internal class ListPrinter
             {
                 if (widthPercent > 0.0)
                 {
-                    renderText.cb = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
+                    renderText.Width = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
                 }
                 ApplyStyle(renderText, style, owner.Style);
             }
@@ -1154,7 +1154,7 @@ internal class ListPrinter
             EnsureDictionaryImage(imageKey);
             renderImage.d = imageKey;
         }
-        renderImage.ch.ImageAlign = imageAlign;
+        renderImage.Style.ImageAlign = imageAlign;
         RenderArea renderArea = new RenderArea();
         renderArea.Name = NextName();
         if (owner == null)
@@ -1169,86 +1169,86 @@ internal class ListPrinter
         {
             if (widthPercent > 0.0)
             {
-                renderArea.cb = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
+                renderArea.Width = string.Format(CultureInfo.InvariantCulture, "{0}%parent.width", widthPercent);
             }
             ApplyStyle(renderArea, style, owner.Style);
         }
         // The text is added before the image, so "next" in the text's layout refers to the image
         // and "prev" in the image's layout refers to the text.
-        renderArea.bs.c(renderText);
-        renderArea.bs.c(renderImage);
+        renderArea.Children.Add(renderText);
+        renderArea.Children.Add(renderImage);
         switch (picturePosition)
         {
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.Near:
-                renderText.bz = "next.right";
-                renderText.ca = 0;
-                renderText.cb = "parent.width-next.width";
-                renderImage.bz = 0;
-                renderImage.ca = 0;
-                renderImage.cb = C1.TalreNex.Unit.Auto;
+                renderText.X = "next.right";
+                renderText.Y = 0;
+                renderText.Width = "parent.width-next.width";
+                renderImage.X = 0;
+                renderImage.Y = 0;
+                renderImage.Width = C1.TalreNex.Unit.Auto;
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.Far:
-                renderText.bz = 0;
-                renderText.ca = 0;
-                renderText.cb = "parent.width-next.width";
-                renderImage.bz = "parent.right-width";
-                renderImage.ca = 0;
-                renderImage.cb = C1.TalreNex.Unit.Auto;
+                renderText.X = 0;
+                renderText.Y = 0;
+                renderText.Width = "parent.width-next.width";
+                renderImage.X = "parent.right-width";
+                renderImage.Y = 0;
+                renderImage.Width = C1.TalreNex.Unit.Auto;
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.LeftOfText:
                 if (alignment == C1.Win.CybeLor.AlignHorzEnum.Far)
                 {
-                    renderText.bz = "parent.right-width";
-                    renderText.ca = 0;
-                    renderText.cb = C1.TalreNex.Unit.Auto;
-                    renderImage.bz = "prev.left-width";
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.X = "parent.right-width";
+                    renderText.Y = 0;
+                    renderText.Width = C1.TalreNex.Unit.Auto;
+                    renderImage.X = "prev.left-width";
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 else
                 {
-                    renderText.bz = "next.right";
-                    renderText.ca = 0;
-                    renderText.cb = "parent.width-next.width";
-                    renderImage.bz = 0;
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.X = "next.right";
+                    renderText.Y = 0;
+                    renderText.Width = "parent.width-next.width";
+                    renderImage.X = 0;
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.RightOfText:
                 if (alignment == C1.Win.CybeLor.AlignHorzEnum.Far)
                 {
-                    renderText.bz = 0;
-                    renderText.ca = 0;
-                    renderText.cb = "parent.width-next.width";
-                    renderImage.bz = "parent.right-width";
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.X = 0;
+                    renderText.Y = 0;
+                    renderText.Width = "parent.width-next.width";
+                    renderImage.X = "parent.right-width";
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 else
                 {
-                    renderText.cb = C1.TalreNex.Unit.Auto;
-                    renderImage.bz = "prev.right";
-                    renderImage.ca = 0;
-                    renderImage.cb = C1.TalreNex.Unit.Auto;
+                    renderText.Width = C1.TalreNex.Unit.Auto;
+                    renderImage.X = "prev.right";
+                    renderImage.Y = 0;
+                    renderImage.Width = C1.TalreNex.Unit.Auto;
                 }
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.TopOfText:
-                renderText.bz = 0;
-                renderText.ca = "next.bottom";
-                renderImage.cb = "100%";
+                renderText.X = 0;
+                renderText.Y = "next.bottom";
+                renderImage.Width = "100%";
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.BottomOfText:
-                renderImage.cb = "100%";
+                renderImage.Width = "100%";
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.PictureOnly:
                 // The text object is collapsed instead of removed, so the sibling references in
                 // the layout still resolve.
-                renderText.cq = C1.TalreNex.VisibilityEnum.Collapse;
-                renderImage.cb = "100%";
+                renderText.Visibility = C1.TalreNex.VisibilityEnum.Collapse;
+                renderImage.Width = "100%";
                 break;
             case C1.Win.CybeLor.ForeGroundPicturePositionEnum.TextOnly:
-                renderImage.cq = C1.TalreNex.VisibilityEnum.Collapse;
+                renderImage.Visibility = C1.TalreNex.VisibilityEnum.Collapse;
                 break;
         }
         return renderArea;
@@ -1286,9 +1286,9 @@ internal class ListPrinter
     /// </summary>
     private void AddSplitCaptions(RenderTable table)
     {
-        if (Grid.aqv.dg_.TitleText.Trim() != "" && isFinalPass)
+        if (Grid.Layout.FocusedView.TitleText.Trim() != "" && isFinalPass)
         {
-            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.aqv.dg_.TitleHeight), C1.TalreNex.UnitTypeEnum.Document);
+            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.Layout.FocusedView.TitleHeight), C1.TalreNex.UnitTypeEnum.Document);
             int index = 0;
             while (index < columns.Count)
             {
@@ -1320,7 +1320,7 @@ internal class ListPrinter
         }
         // The header height grows to fit its measured text unless the height follows the grid, and
         // it is capped by the maximum row height when one is set.
-        int height = PixelsToDoc(Grid.aqv.dg_.HeaderHeight);
+        int height = PixelsToDoc(Grid.Layout.FocusedView.HeaderHeight);
         int measuredHeight = ComputeHeaderHeight();
         if (maxRowHeight >= 0)
         {
@@ -1363,7 +1363,7 @@ internal class ListPrinter
         }
         if (Grid.ColumnFooters)
         {
-            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.aqv.dg_.FooterHeight), C1.TalreNex.UnitTypeEnum.Document);
+            table.Rows[currentRow].Height = new C1.TalreNex.Unit((double)PixelsToDoc(Grid.Layout.FocusedView.FooterHeight), C1.TalreNex.UnitTypeEnum.Document);
             for (int i = 0; i < columns.Count; i++)
             {
                 ColumnInfo info = columns[i];
@@ -1398,13 +1398,13 @@ internal class ListPrinter
             ownerDrawPrint.a((float)((double)PrintSettings.PageHeaderHeight / 100.0));
             ownerDrawPrint.b();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
-            Grid.cy(args);
+            Grid.RaiseOwnerDrawPageHeader(args);
             ownerDrawPrint.c();
             return ownerDrawPrint.d();
         }
         RenderArea renderArea = new RenderArea(document);
         renderArea.Name = "pageHeader";
-        renderArea.cc = new C1.TalreNex.Unit((double)pageHeaderHeight, C1.TalreNex.UnitTypeEnum.Document);
+        renderArea.Height = new C1.TalreNex.Unit((double)pageHeaderHeight, C1.TalreNex.UnitTypeEnum.Document);
         C1.Win.CybeLor.Style pageHeaderStyle = PrintSettings.PageHeaderStyle;
         pageHeaderStyle.VerticalAlignment = C1.Win.CybeLor.AlignVertEnum.Center;
         // When only the left part is present, the user's alignment is kept, provided it is Near,
@@ -1420,48 +1420,48 @@ internal class ListPrinter
                 pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             }
             renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[0]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (headerParts[0] == "" && headerParts[2] == "")
         {
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[1]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (headerParts[0] == "" && headerParts[1] == "")
         {
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[2]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else
         {
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             RenderObject renderObject = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[0]), 100.0, currentCell, "");
-            renderObject.bz = 0;
-            renderObject.ca = 0;
-            renderObject.cc = "100%parent";
+            renderObject.X = 0;
+            renderObject.Y = 0;
+            renderObject.Height = "100%parent";
             // White backgrounds are made transparent because the three parts overlap, and an
             // opaque white part would hide the parts beneath it.
-            ClearWhiteBackground(renderObject.ch);
-            renderArea.bs.c(renderObject);
+            ClearWhiteBackground(renderObject.Style);
+            renderArea.Children.Add(renderObject);
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject2 = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[1]), 100.0, currentCell, "");
-            renderObject2.bz = 0;
-            renderObject2.ca = 0;
-            renderObject2.cc = "100%parent";
-            ClearWhiteBackground(renderObject2.ch);
-            renderArea.bs.c(renderObject2);
+            renderObject2.X = 0;
+            renderObject2.Y = 0;
+            renderObject2.Height = "100%parent";
+            ClearWhiteBackground(renderObject2.Style);
+            renderArea.Children.Add(renderObject2);
             pageHeaderStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject3 = CreateCellObject(pageHeaderStyle, PreparePageText(headerParts[2]), 100.0, currentCell, "");
-            renderObject3.bz = 0;
-            renderObject3.ca = 0;
-            renderObject3.cc = "100%parent";
-            ClearWhiteBackground(renderObject3.ch);
-            renderArea.bs.c(renderObject3);
+            renderObject3.X = 0;
+            renderObject3.Y = 0;
+            renderObject3.Height = "100%parent";
+            ClearWhiteBackground(renderObject3.Style);
+            renderArea.Children.Add(renderObject3);
         }
         return renderArea;
     }
@@ -1474,13 +1474,13 @@ internal class ListPrinter
             ownerDrawPrint.a((float)((double)PrintSettings.PageFooterHeight / 100.0));
             ownerDrawPrint.b();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
-            Grid.cz(args);
+            Grid.RaiseOwnerDrawPageFooter(args);
             ownerDrawPrint.c();
             return ownerDrawPrint.d();
         }
         RenderArea renderArea = new RenderArea(document);
         renderArea.Name = "pageFooter";
-        renderArea.cc = new C1.TalreNex.Unit((double)pageFooterHeight, C1.TalreNex.UnitTypeEnum.Document);
+        renderArea.Height = new C1.TalreNex.Unit((double)pageFooterHeight, C1.TalreNex.UnitTypeEnum.Document);
         C1.Win.CybeLor.Style pageFooterStyle = PrintSettings.PageFooterStyle;
         pageFooterStyle.VerticalAlignment = C1.Win.CybeLor.AlignVertEnum.Center;
         if (footerParts[1] == "" && footerParts[2] == "")
@@ -1492,49 +1492,49 @@ internal class ListPrinter
                 pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             }
             renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[0]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (footerParts[0] == "" && footerParts[2] == "")
         {
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[1]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else if (footerParts[0] == "" && footerParts[1] == "")
         {
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[2]), 100.0, currentCell, "");
-            renderObject.cc = "100%parent";
-            renderArea.bs.c(renderObject);
+            renderObject.Height = "100%parent";
+            renderArea.Children.Add(renderObject);
         }
         else
         {
             // Unlike the header, the footer area here uses left-to-right block stacking. Each part
             // is still placed at an explicit 0,0 position.
-            renderArea.bt = C1.TalreNex.StackingRulesEnum.BlockLeftToRight;
+            renderArea.Stacking = C1.TalreNex.StackingRulesEnum.BlockLeftToRight;
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Near;
             RenderObject renderObject = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[0]), 100.0, currentCell, "");
-            renderObject.bz = 0;
-            renderObject.ca = 0;
-            renderObject.cc = "100%parent";
-            ClearWhiteBackground(renderObject.ch);
-            renderArea.bs.c(renderObject);
+            renderObject.X = 0;
+            renderObject.Y = 0;
+            renderObject.Height = "100%parent";
+            ClearWhiteBackground(renderObject.Style);
+            renderArea.Children.Add(renderObject);
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Center;
             RenderObject renderObject2 = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[1]), 100.0, currentCell, "");
-            renderObject2.bz = 0;
-            renderObject2.ca = 0;
-            renderObject2.cc = "100%parent";
-            ClearWhiteBackground(renderObject2.ch);
-            renderArea.bs.c(renderObject2);
+            renderObject2.X = 0;
+            renderObject2.Y = 0;
+            renderObject2.Height = "100%parent";
+            ClearWhiteBackground(renderObject2.Style);
+            renderArea.Children.Add(renderObject2);
             pageFooterStyle.HorizontalAlignment = C1.Win.CybeLor.AlignHorzEnum.Far;
             RenderObject renderObject3 = CreateCellObject(pageFooterStyle, PreparePageText(footerParts[2]), 100.0, currentCell, "");
-            renderObject3.bz = 0;
-            renderObject3.ca = 0;
-            renderObject3.cc = "100%parent";
-            ClearWhiteBackground(renderObject3.ch);
-            renderArea.bs.c(renderObject3);
+            renderObject3.X = 0;
+            renderObject3.Y = 0;
+            renderObject3.Height = "100%parent";
+            ClearWhiteBackground(renderObject3.Style);
+            renderArea.Children.Add(renderObject3);
         }
         return renderArea;
     }
@@ -1580,8 +1580,8 @@ internal class ListPrinter
 
     private void RenderMultipleLines(RenderTable table)
     {
-        int columnCount = Grid.aqv.dg_.ColumnCount;
-        C1.Win.CybeLor.Split split = (C1.Win.CybeLor.Split)(object)Grid.aqv.dg_;
+        int columnCount = Grid.Layout.FocusedView.ColumnCount;
+        C1.Win.CybeLor.Split split = (C1.Win.CybeLor.Split)(object)Grid.Layout.FocusedView;
         columns.Clear();
         int lineWidth = 0;
         int lastSubLine = -1;
@@ -1766,7 +1766,7 @@ internal class ListPrinter
                 }
                 C1.Win.CybeLor.C1DisplayColumn displayColumn = split.DisplayColumns[info.ColumnIndex];
                 C1.Win.CybeLor.Style style = split.GetCellStyleOrDefault(row, displayColumn, !PrintSettings.ShowSelection);
-                String text = split.ja(row, displayColumn).ToString();
+                String text = split.GetCellText(row, displayColumn).ToString();
                 ApplyValueItems(displayColumn, ref text, ref style);
                 height = PixelsToDoc(split.GetCellRect(row, info.ColumnIndex).Height);
                 currentCell = table.Cells[currentRow, cellIndex];
@@ -1796,7 +1796,7 @@ internal class ListPrinter
 
     private void RenderNormalRows(RenderTable table)
     {
-        C1.Win.CybeLor.ListBase.View view = Grid.aqv.dg_;
+        C1.Win.CybeLor.ListBase.View view = Grid.Layout.FocusedView;
         AddGridCaption(table);
         AddSplitCaptions(table);
         AddColumnHeaders(table);
@@ -1858,7 +1858,7 @@ internal class ListPrinter
                     }
                     else if (presentation == C1.Win.CybeLor.PresentationEnum.RadioButton)
                     {
-                        text = displayColumn.DataColumn.ValueItems.e(text);
+                        text = displayColumn.DataColumn.ValueItems.GetValueForDisplay(text);
                         System.Drawing.Image image2 = DrawRadioButtons(DocToPixels(info.Position), DocToPixels(height), text, cellStyle, displayColumn);
                         if (image2 != null)
                         {
@@ -1944,7 +1944,7 @@ internal class ListPrinter
             Metafile metafile = new Metafile(memoryStream, hdc, frameRect, MetafileFrameUnit.Pixel, EmfType.EmfPlusOnly);
             Graphics graphics = Graphics.FromImage(metafile);
             C1.Win.CybeLor.OwnerDrawCellEventArgs args = new C1.Win.CybeLor.OwnerDrawCellEventArgs(graphics, new System.Drawing.Rectangle(0, 0, width, height), split, row, col, text, style, column);
-            Grid.cx(args);
+            Grid.RaiseOwnerDrawCellPrint(args);
             // The metafile and its graphics must be disposed before the stream is read back,
             // because the recording is complete only after that.
             metafile.Dispose();
@@ -1983,7 +1983,7 @@ internal class ListPrinter
             Metafile metafile = new Metafile(hdc, new System.Drawing.Rectangle(0, 0, width, height), MetafileFrameUnit.Pixel, EmfType.EmfOnly);
             using (Graphics graphics = Graphics.FromImage(metafile))
             {
-                column.DataColumn.ValueItems.n(graphics, text, new System.Drawing.Rectangle(0, 0, width, height), style);
+                column.DataColumn.ValueItems.Paint(graphics, text, new System.Drawing.Rectangle(0, 0, width, height), style);
             }
             return metafile;
         }
@@ -2074,7 +2074,7 @@ internal class ListPrinter
             }
             // Auto-width tables get absolute widths in document units. Tables set to the parent
             // width get percentage widths.
-            if (table.cb.IsAuto)
+            if (table.Width.IsAuto)
             {
                 table.Cols[k].Width = value.Position + "doc";
             }
@@ -2123,7 +2123,7 @@ internal class ListPrinter
             // The text from the previous row is captured before it is overwritten. The comparison
             // below relies on the list keeping each column's last text from one row to the next.
             string previousText = value.Text;
-            value.Text = Grid.Splits[value.SplitIndex].ja(row, displayColumn).ToString();
+            value.Text = Grid.Splits[value.SplitIndex].GetCellText(row, displayColumn).ToString();
             // firstColumn is cleared before it is tested below, so the !firstColumn condition is
             // true for every column.
             firstColumn = false;
@@ -2243,13 +2243,13 @@ internal class ListPrinter
         Initialize();
         isFinalPass = !NeedsTwoPasses();
         singlePass = isFinalPass;
-        Grid.aqv.be(Grid.Splits[0]);
+        Grid.Layout.SetActiveView(Grid.Splits[0]);
         RenderTable renderTable = CreateTable();
-        renderTable.bu = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
+        renderTable.SplitVertBehavior = C1.TalreNex.SplitBehaviorEnum.SplitIfNeeded;
         PrintSettings.PageBreak = C1.Win.CybeLor.PrintInfo.PageBreaksEnum.FitIntoArea;
         LayoutColumns(renderTable);
         InitCellSpans();
-        renderTable.cb = "auto";
+        renderTable.Width = "auto";
         String caption = Grid.Caption;
         Grid.Caption = "";
         int passes = (isFinalPass ? 1 : 2);

@@ -204,6 +204,78 @@ namespace Tests.ControlBase
         }
 
         [Fact]
+        public void CcaComponentRowsMatchTheStandardsLayout()
+        {
+            // "(21)A12345678(240)abc%def" (FNC1 after the serial number) in three columns: seven
+            // rows of 72 modules, no left address pattern; the rows as the BWIPP library draws the
+            // same CC-A component.
+            object code = Activator.CreateInstance(Part.GetType("TextBarCode"), 3);
+            code.GetType().GetProperty("Text").SetValue(code, "21A12345678\n240abc%def");
+            Call(code, "EnsurePrepared");
+            object layout = code.GetType().GetField("layout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            var m = (bool[,])Call(layout, "f");
+            var rows = new[]
+            {
+                "101000010011110001011010000101011100011111101000110010111000011001010001",
+                "111001001101111001001010000100110110001000001100100111001111011001011001",
+                "100101111000001001001011000100110111110000101001111110100110011001011101",
+                "100011011001111001001011100111110101110000101011100000101100011001001101",
+                "111101111001101101011011100111010001011100001011100011100001011001101101",
+                "110000110011110101011011110111000110111001001111101110111011011101101101",
+                "101111000001000101011001110101110100000110001101111101000100011100101101",
+            };
+            Assert.Equal(rows.Length, m.GetLength(0));
+            for (int r = 0; r < rows.Length; r++)
+            {
+                var row = new System.Text.StringBuilder();
+                for (int x = 0; x < m.GetLength(1); x++) row.Append(m[r, x] ? '1' : '0');
+                Assert.Equal(rows[r], row.ToString());
+            }
+        }
+
+        [Fact]
+        public void DataBarExpandedStackedRowsMatchTheStandardsLayout()
+        {
+            // "(21)ABC-12" in at most two rows: six characters, four to a row, the second row
+            // shifted by a module; its rows and separators as the BWIPP library draws them.
+            object code = Activator.CreateInstance(Part.GetType("RssExpandedStackedRenderer"), true);
+            code.GetType().GetField("RowCount").SetValue(code, 2);
+            code.GetType().GetProperty("Text").SetValue(code, "21ABC-12");
+            Call(code, "EnsurePrepared");
+            var m = (bool[][])code.GetType().GetField("Pattern", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            var rows = new[]
+            {
+                "010100001110011000101111111100001010000010000100110101111110011110101011110000001110011101111100010101",
+                "000011110001100111010000000010100101111101111011001010000001100001010100001010100001100010000011100000",
+                "000001010101010101010101010101010101010101010101010101010101010101010101010101010101010101010101010000",
+                "000000010000110001101010000001010010010011100000100000000000000000000000000000000000000000000000000000",
+                "001011101111001110010001111110000101101100011111011010000000000000000000000000000000000000000000000000",
+            };
+            Assert.Equal(rows.Length, m.Length);
+            for (int r = 0; r < rows.Length; r++)
+            {
+                var row = new System.Text.StringBuilder();
+                foreach (bool dark in m[r]) row.Append(dark ? '1' : '0');
+                Assert.Equal(rows[r], row.ToString());
+            }
+        }
+
+        [Fact]
+        public void DataBarLimitedCompositeRowMatchesTheStandardsLayout()
+        {
+            // GTIN 15012345678907 with the composite linkage flag: two data characters with the
+            // check character between them, as the BWIPP library draws the same symbol.
+            object code = Activator.CreateInstance(Part.GetType("CompositePlainRenderer"), true);
+            code.GetType().GetField("CompositeType").SetValue(code, C1.BarCode.GS1CompositeType.CCA);
+            code.GetType().GetProperty("Text").SetValue(code, "0115012345678907");
+            Call(code, "EnsurePrepared");
+            var m = (bool[][])code.GetType().GetField("Pattern", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            var row = new System.Text.StringBuilder();
+            foreach (bool dark in m[0]) row.Append(dark ? '1' : '0');
+            Assert.Equal("01010001010011110111101001110100101011010011010010010110001101110011001101", row.ToString());
+        }
+
+        [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
             using (var form = new Form())

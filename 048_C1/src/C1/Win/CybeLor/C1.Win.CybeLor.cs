@@ -58,7 +58,7 @@ namespace C1.Win.CybeLor {
             ThemeReader helper = new ThemeReader(theme);
             // When the theme carries no VisualStyle entry, the Custom default signals that the
             // colors and styles must be read from the theme keys below.
-            VisualStyle visualstyle = helper.GetEnumValue<VisualStyle>("GaldaTia\\VisualStyle", VisualStyle.Custom);
+            VisualStyle visualstyle = helper.GetEnum<VisualStyle>("GaldaTia\\VisualStyle", VisualStyle.Custom);
             if (visualstyle != VisualStyle.Custom)
             {
                 InternalSetVisualStyle(visualstyle);
@@ -91,7 +91,7 @@ namespace C1.Win.CybeLor {
             else
                 ResetDefaultFont();
 
-            RowDivider.Style = helper.GetEnumValue<LineStyleEnum>("GaldaTia\\BaseControlProperties\\RowDividerProperties\\Style", LineStyleEnum.Single);
+            RowDivider.Style = helper.GetEnum<LineStyleEnum>("GaldaTia\\BaseControlProperties\\RowDividerProperties\\Style", LineStyleEnum.Single);
             RowDivider.Color = helper.GetColor("GaldaTia\\BaseControlProperties\\RowDividerProperties\\Color", Color.DarkGray);
             RowSubDividerColor = helper.GetColor("GaldaTia\\BaseControlProperties\\RowDividerProperties\\SubDividerColor", Color.DarkGray);
             ApplyStyleTheme(helper, this.Style, "GaldaTia\\Styles\\Normal\\");
@@ -244,13 +244,13 @@ namespace C1.Win.CybeLor {
                 }
                 if (scheme.HasValue(path + "Background\\" + "BackImageDrawMode"))
                 {
-                    self.BackgroundPictureDrawMode = scheme.GetEnumValue<BackgroundPictureDrawModeEnum>(path + "Background\\BackImageDrawMode", BackgroundPictureDrawModeEnum.Center);
+                    self.BackgroundPictureDrawMode = scheme.GetEnum<BackgroundPictureDrawModeEnum>(path + "Background\\BackImageDrawMode", BackgroundPictureDrawModeEnum.Center);
                 }
             }
             // </Background>
 
             // <Borders>
-            self.Borders.BorderType = scheme.GetEnumValue<BorderTypeEnum>(path + "Borders\\BorderType", BorderTypeEnum.None);
+            self.Borders.BorderType = scheme.GetEnum<BorderTypeEnum>(path + "Borders\\BorderType", BorderTypeEnum.None);
             if (scheme.HasValue(path + "Borders\\Color"))
             {
                 self.Borders.Color = scheme.GetColor(path + "Borders\\Color");
@@ -300,21 +300,21 @@ namespace C1.Win.CybeLor {
             }
             if (scheme.HasValue(path + "ForegroundPicturePosition"))
             {
-                self.ForeGroundPicturePosition = scheme.GetEnumValue<ForeGroundPicturePositionEnum>(path + "ForegroundPicturePosition", ForeGroundPicturePositionEnum.LeftOfText);
+                self.ForeGroundPicturePosition = scheme.GetEnum<ForeGroundPicturePositionEnum>(path + "ForegroundPicturePosition", ForeGroundPicturePositionEnum.LeftOfText);
             }
             // </ForegroundImage>
 
             // <HorizontalAlignment>
             if (scheme.HasValue(path + "HorizontalAlignment"))
             {
-                self.HorizontalAlignment = scheme.GetEnumValue<AlignHorzEnum>(path + "HorizontalAlignment", AlignHorzEnum.General);
+                self.HorizontalAlignment = scheme.GetEnum<AlignHorzEnum>(path + "HorizontalAlignment", AlignHorzEnum.General);
             }
             // </HorizontalAlignment>
 
             // <VerticalAlignment>
             if (scheme.HasValue(path + "VerticalAlignment"))
             {
-                self.VerticalAlignment = scheme.GetEnumValue<AlignVertEnum>(path + "VerticalAlignment", AlignVertEnum.Top);
+                self.VerticalAlignment = scheme.GetEnum<AlignVertEnum>(path + "VerticalAlignment", AlignVertEnum.Top);
             }
             // </VerticalAlignment>
 
@@ -340,7 +340,7 @@ namespace C1.Win.CybeLor {
             // <Trimming>
             if (scheme.HasValue(path + "Trimming"))
             {
-                self.Trimming = scheme.GetEnumValue<System.Drawing.StringTrimming>(path + "Trimming", StringTrimming.None);
+                self.Trimming = scheme.GetEnum<System.Drawing.StringTrimming>(path + "Trimming", StringTrimming.None);
             }
             // </Trimming>
 
@@ -485,7 +485,7 @@ namespace C1.Win.CybeLor {
             // view; this assumes every split is a ListBoxView.
             if (this.DataView == DataViewEnum.Normal)
             {
-                foreach (var split in MySplits)
+                foreach (var split in Splits)
                 {
                     ((ListBoxView)split).RecalculateLayout();
                 }
@@ -672,11 +672,11 @@ namespace C1.Win.CybeLor {
             {
                 // The getter reads AllowColumnResize from the active view, not the AllowColSelect
                 // value the setter gives to each split.
-                return this.grView.ActiveView.AllowColumnResize;
+                return this.Layout.FocusedView.AllowColumnResize;
             }
             set
             {
-                foreach (Split split in MySplits)
+                foreach (Split split in Splits)
                 {
                     split.AllowColSelect = value;
                 }
@@ -694,11 +694,11 @@ namespace C1.Win.CybeLor {
         {
             get
             {
-                return this.grView.ActiveView.AllowRowResize;
+                return this.Layout.FocusedView.AllowRowResize;
             }
             set
             {
-                foreach (Split split in MySplits)
+                foreach (Split split in Splits)
                 {
                     split.AllowRowSelect = value;
                 }
@@ -777,7 +777,7 @@ namespace C1.Win.CybeLor {
 
         internal ListBoxView GetListBoxView()
         {
-            return grView.ActiveView as ListBoxView;
+            return Layout.FocusedView as ListBoxView;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -808,19 +808,19 @@ namespace C1.Win.CybeLor {
         /// </summary>
         private void UpdateSplits()
         {
-            for (int i = 0; i < MySplits.SplitRows; i++)
+            for (int i = 0; i < Splits.rowCount; i++)
             {
-                for (int j = 0; j < MySplits.SplitCols; j++)
+                for (int j = 0; j < Splits.colCount; j++)
                 {
-                    ListBase.View _oldView = this.MySplits[i, j];
+                    ListBase.View _oldView = this.Splits[i, j];
                     ListBase.View _newView = this.GetActiveView(_oldView);
 
                     _oldView.Dispose(true);
-                    this.MySplits[i, j] = (Split)_newView;
+                    this.Splits[i, j] = (Split)_newView;
 
-                    if (this.grView.ActiveView == _oldView)
+                    if (this.Layout.FocusedView == _oldView)
                     {
-                        this.grView.SetView(_newView);
+                        this.Layout.SetActiveView(_newView);
                     }
                 }
             }
@@ -841,7 +841,7 @@ namespace C1.Win.CybeLor {
 
             this.clickHandled = false;
 
-            ListBoxView view = this.grView.HitTest(p) as ListBoxView;
+            ListBoxView view = this.Layout.ViewAtPoint(p) as ListBoxView;
 
             if (view == null)
                 return false;
@@ -1186,7 +1186,7 @@ namespace C1.Win.CybeLor {
                         return -1;
                     }
                     string colName = string.Empty;
-                    C1DisplayColumn dispCol = this.grView.ActiveView.DisplayColumns2[col];
+                    C1DisplayColumn dispCol = this.Layout.FocusedView.DisplayColumns2[col];
                     if (dispCol != null)
                     {
                         colName = dispCol.DataColumn.DataField;
@@ -1208,7 +1208,7 @@ namespace C1.Win.CybeLor {
                     found = this.Find(searchTerm, this.LeftCol, compareMode, skipCurrent, searchAll, true);
                     break;
                 case MatchColEnum.RightVisibleCol:
-                    int rightCol = this.grView.ActiveView.GetLastVisibleColumn();
+                    int rightCol = this.Layout.FocusedView.GetLastVisibleColumn();
                     int cols = this.Columns.Count;
                     if (rightCol < 0 || rightCol > cols - 1)
                     {

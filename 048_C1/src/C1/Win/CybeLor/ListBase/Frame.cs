@@ -160,6 +160,16 @@ namespace C1.Win.CybeLor.ListBase
 		internal CellLocation Formatter = new CellLocation();
 		internal C1PropImagesCollection ImageItems = new C1PropImagesCollection();
 		internal int ScrollBarWidth = SystemInformation.VerticalScrollBarWidth;
+		// State behind CybeLorBase's display properties (ColumnHeaders, ColumnFooters, CellTipsWidth,
+		// ScrollTips, HotTracking, EmptyRows); the views read it while they lay out and paint.
+		internal bool _columnHeaders = true;
+		internal bool _columnFooters;
+		internal int _cellTipsWidth;
+		internal bool _showScrollTip;
+		internal bool _hotTracking;
+		internal bool _blank_rows_flag;
+		// Where the Enter key moves the current cell (MoveNone: it does not move).
+		internal C1.Win.GaldaTia.DirectionAfterEnterEnum directionAfterEnter;
 		internal Size SplitterSize = new Size(5, 5);
 
 		/// <summary>
@@ -410,7 +420,7 @@ namespace C1.Win.CybeLor.ListBase
 			SplitCollection splits = new SplitCollection();
 			for (int i = this.Splits.Count, j = 0; j < i; j++)
 			{
-				Split split = this.Splits[j].InitializeTimer();
+				Split split = (Split)this.GetActiveView(this.Splits[j]);
 				splits.AddView(split);
 			}
 			return splits;
@@ -1018,11 +1028,11 @@ namespace C1.Win.CybeLor.ListBase
 			if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
 			{
 				// The default style's RTL attribute follows RightToLeft.
-				this.StyleTable.GetDefaultStyle().SetAttribute(AttributeFlags.RTL, true);
+				this.StyleTable.GetNormal().SetAttribute(AttributeFlags.RTL, true);
 			}
 			else
 			{
-				this.StyleTable.GetDefaultStyle().SetAttribute(AttributeFlags.RTL, false);
+				this.StyleTable.GetNormal().SetAttribute(AttributeFlags.RTL, false);
 			}
 
 			this.Layout.RefreshSplits();
@@ -2735,9 +2745,9 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if (colId.sortIndicator == SortDirEnum.None)
 					return;
-				this.BindingList.ApplySort(colId.propertyDescriptor, colId.sortIndicator == SortDirEnum.ASC ? ListSortDirection.Ascending : ListSortDirection.Descending);
+				this.BindingList.ApplySort(colId.propertyDescriptor, colId.sortIndicator == SortDirEnum.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending);
 				string sort = colId.DataField;
-				if (colId.sortIndicator != SortDirEnum.ASC)
+				if (colId.sortIndicator != SortDirEnum.Ascending)
 					sort += " Desc";
 				OnAfterSort(new FilterEventArgs(sort));
 			}
@@ -4061,7 +4071,7 @@ namespace C1.Win.CybeLor.ListBase
 		protected override void OnRightToLeftChanged(EventArgs e)
 		{
 			base.OnRightToLeftChanged(e);
-			this.StyleTable.GetDefaultStyle().SetAttribute(AttributeFlags.RTL, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+			this.StyleTable.GetNormal().SetAttribute(AttributeFlags.RTL, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 			this.RefreshLayoutSize();
 		}
 
@@ -4205,6 +4215,16 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		[C1Description("Frame.SelectionChanging", "Occurs when the selection is about to change.")]
 		public event CancelEventHandler SelectionChanging;
+
+		/// <summary>
+		/// Raises SelectionChanging and returns false when a handler cancelled the change.
+		/// </summary>
+		internal bool OnSelectionChanging()
+		{
+			CancelEventArgs e = new CancelEventArgs();
+			OnSelectionChanging(e);
+			return !e.Cancel;
+		}
 
 		/// <summary>
 		/// Occurs before <b>SelectedItems</b> changes.
@@ -4621,5 +4641,11 @@ namespace C1.Win.CybeLor.ListBase
 		/// Static cursor cache shared by all instances; LoadResources locks it while filling.
 		/// </summary>
 		internal static Hashtable CursorCache = new Hashtable();
+
+		/// <summary>
+		/// Row heights measured from fonts, keyed by font name and then by point size times 100;
+		/// shared by every view of every list.
+		/// </summary>
+		internal static Dictionary<string, Dictionary<int, int>> FontHeightCache = new Dictionary<string, Dictionary<int, int>>();
 	}
 }
