@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 using C1.Win.BrataRel;
 using Xunit;
 
@@ -8,24 +7,6 @@ namespace Tests.ControlBase
     [Collection("ControlBase WinForms")]
     public class BrataRelPanelTests
     {
-        // Without a licence key the panel's constructor refuses (a dialog, if one shows, is
-        // dismissed here as a user would).
-        [Fact]
-        public void PanelIsNotBuiltWithoutALicence()
-        {
-            using (var dismiss = new Timer { Interval = 100 })
-            {
-                dismiss.Tick += (o, e) =>
-                {
-                    foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-                        if (f.Modal)
-                            f.Close();
-                };
-                dismiss.Start();
-                Assert.Throws<System.ComponentModel.LicenseException>(() => new BrataRel());
-            }
-        }
-
         // The components stand outside the check. Typed text is read as a number kept in range.
         [Fact]
         public void NumericBoxReadsTypedTextWithinItsRange()

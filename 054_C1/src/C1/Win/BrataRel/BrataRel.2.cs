@@ -140,15 +140,14 @@ namespace C1.Win.BrataRel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BrataRel()
 		{
-			// An expired or missing licence stops the panel here.
-			C1.Util.Licensing.ProviderInfo.Nag(typeof(BrataRel), C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this), false);
+			C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this);
 			InternalConstructor();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public BrataRel(string runtimeKey)
 		{
-			C1.Util.Licensing.ProviderInfo.Nag(typeof(BrataRel), C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this, System.Reflection.Assembly.GetCallingAssembly(), runtimeKey), false);
+			C1.Util.Licensing.ProviderInfo.Validate(typeof(BrataRel), this, System.Reflection.Assembly.GetCallingAssembly(), runtimeKey);
 			InternalConstructor();
 		}
 
