@@ -1,6 +1,10 @@
 using VELVATEC.Roadsoft.Shared;
 using System.ComponentModel;
 using DALRINOR.Common.PCL;
+using DALRINOR.Roadsoft.Shared.PCL;
+using static DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleTypeLookup;
+using RoadsoftLayerTypeLegacy = DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerTypeLookup.RoadsoftLayerTypeEnum;
+using RoadsoftModuleTypeLegacy = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleTypeLookup.RoadsoftModule;
 
 namespace VELVATEC.Roadsoft.Core
 {
@@ -22,8 +26,8 @@ namespace VELVATEC.Roadsoft.Core
         [Layer(RoadsoftLayerTypeLegacy.Sign)] Sign,
         [Description("Guardrail")]	[Layer(RoadsoftLayerTypeLegacy.Guardrail)] Guardrail,
         [Layer(RoadsoftLayerTypeLegacy.Driveway)] Driveway,
-        [Description("Point Pavement Marking")]	[Layer(RoadsoftLayerTypeLegacy.PavementMarkingPoint)] PavementMarkingPoint,
-        [Description("Linear Pavement Marking")][Layer(RoadsoftLayerTypeLegacy.PavementMarkingLinear)] PavementMarkingLinear,
+        [Description("Point Pavement Marking")]	[Layer(RoadsoftLayerTypeLegacy.PointPavementMarking)] PavementMarkingPoint,
+        [Description("Linear Pavement Marking")][Layer(RoadsoftLayerTypeLegacy.LinearPavementMarking)] PavementMarkingLinear,
         [Layer(RoadsoftLayerTypeLegacy.Intersection)] Intersection,
         [Layer(RoadsoftLayerTypeLegacy.Sidewalk)] Sidewalk,
         [Description("Traffic Signal") ][Layer(RoadsoftLayerTypeLegacy.TrafficSignal)]	TrafficSignal,

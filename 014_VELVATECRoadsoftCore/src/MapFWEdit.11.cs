@@ -3,19 +3,14 @@ using System.Windows.Forms;
 using DALRINOR.Common;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity;
-using DALRINOR.Entity.Query;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.WinForms;
-using DALRINOR.Entity.View.WinForms.Layout;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Custom.OM.PCL;
 using VELVATEC.Roadsoft.Core.Properties;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Tatuk;
 using LorlaRel.RENNORIX;
-using VELVATEC.Roadsoft.Sign.OM;
 using DALRINOR.SmartPropertyGrid;
-using DALRINOR.Common.Extensions.System.Collections;
 using DALRINOR.Common.Extensions;
 
 namespace VELVATEC.Roadsoft.Core

@@ -1,4 +1,3 @@
-using DALRINOR.Entity.Core.Providers;
 
 namespace VELVATEC.Roadsoft.PointPMark
 {

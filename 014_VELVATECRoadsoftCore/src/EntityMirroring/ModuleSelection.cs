@@ -4,7 +4,6 @@ using DALRINOR.Common;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using Microsoft.SqlServer.Management.Common;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring {
     // Represents a selection for a route (PR #) and entity on that route (such as sign, or design contract).

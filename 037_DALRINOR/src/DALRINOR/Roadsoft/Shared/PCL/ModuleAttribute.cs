@@ -3,7 +3,7 @@ using System;
 namespace DALRINOR.Roadsoft.Shared.PCL
 {
 	/// <summary>
-	/// Internal, so only code in this assembly can name this attribute.
+	/// Internal: only this assembly and those that it names in InternalsVisibleTo can name this attribute.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.All, Inherited = false, AllowMultiple = false)]
 	sealed class ModuleAttribute : Attribute

@@ -8,6 +8,10 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
 using JetBrains.Annotations;
 
+// The core and the map program name the module and layer enums and their attributes under their legacy names.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VELVATEC.Roadsoft.Core")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VELVATEC.Roadsoft.Map")]
+
 namespace DALRINOR.Roadsoft.Shared.PCL
 {
     /// <summary>
