@@ -1,3 +1,5 @@
+using System;
+
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {
     /// <summary>

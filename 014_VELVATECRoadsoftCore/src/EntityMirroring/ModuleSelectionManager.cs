@@ -7,7 +7,6 @@ using DALRINOR.Common;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using Microsoft.SqlServer.Management.Common;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring {
     //<summary>
