@@ -8,7 +8,7 @@ using System.ComponentModel;
 using C1.Framework;
 using C1.Win.Ribbon;
 
-internal class DatePickerElement : RibbonElementBase, IFocusableRibbonItem
+internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
 {
 
     #region Fields

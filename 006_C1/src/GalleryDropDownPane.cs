@@ -601,7 +601,7 @@ using C1.Win.Ribbon;
 
 			if (e.Button == MouseButtons.Left)
 			{
-				ContainerStateData dd = owner.OwnerDropDown.eu_;
+				ContainerStateData dd = owner.OwnerDropDown.DropDownHost;
 				XView cHost = owner.HostControl as XView;
 
 				if (dd != null && cHost != null)
@@ -637,7 +637,7 @@ using C1.Win.Ribbon;
 
 			if (e.Button == MouseButtons.Left)
 			{
-				ContainerStateData dd = owner.OwnerDropDown.eu_;
+				ContainerStateData dd = owner.OwnerDropDown.DropDownHost;
 
 				if (dd != null)
 				{
@@ -663,7 +663,7 @@ using C1.Win.Ribbon;
 
 			if (this.capture == true)
 			{
-				ContainerStateData dd = owner.OwnerDropDown.eu_;
+				ContainerStateData dd = owner.OwnerDropDown.DropDownHost;
 				XView cHost = owner.HostControl as XView;
 
 				if (dd != null && cHost != null)

@@ -31,7 +31,7 @@ internal class GalleryPopupController : ContainerStateData
 		: base(gallery)
 	{
 		_gallery = gallery;
-		_pane = (GalleryDropDownPane)gallery.ElementPanel;
+		_pane = (GalleryDropDownPane)gallery.DropDownPane;
 		// The popup closes itself on outside clicks, takes focus when shown, and does not react to
 		// the owner moving, being clicked or being deactivated.
 		_autoclose = true;
@@ -98,15 +98,15 @@ internal class GalleryPopupController : ContainerStateData
 		set { _width_captured = value; }
 	}
 
-	protected override Image DisplayIcon
+	protected override Image DropDownImage
 	{
 		get
 		{
-			return base.DisplayIcon;
+			return base.DropDownImage;
 		}
 	}
 
-	protected override bool PrepareMeasure(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
+	protected override bool PositionDropDown(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
 	{
 		// Resets scroll position and sizes (-1) so the measure pass starts from the content's
 		// natural size rather than from the last shown one.
@@ -120,7 +120,7 @@ internal class GalleryPopupController : ContainerStateData
 		return false;
 	}
 
-	protected override void ArrangeDropDown(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
+	protected override void LayoutDropDown(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
 	{
 		ScrollBarPanel panel = _pane.ScrollBarHost;
 		// Height taken by the labels row, extra items and footer grip; the gallery items get only
@@ -148,28 +148,28 @@ internal class GalleryPopupController : ContainerStateData
 		bool above = false;
 		bool rightToLeft = _gallery.IsRightToLeft;
 
-		int maxHeight = ScaleY(_gallery.MaxDropDownHeight);
+		int maxHeight = GetScale(_gallery.MaxDropDownHeight);
 		int contentHeight = _gallery.ContentHeight;
-		int minHGroupHeight = ScaleY(_gallery.GroupImageSize.Height);
+		int minHGroupHeight = GetScale(_gallery.GroupImageSize.Height);
 		// The items area is never shorter than one group image, even for an empty gallery.
 		if (contentHeight < minHGroupHeight)
 			contentHeight = minHGroupHeight;
 		int minBarWidth = _gallery.PopupMinimumWidth;
-		int borderSize = ScaleY(4);
+		int borderSize = GetScale(4);
 		// A drop-down cannot shrink below the style's expanded gallery height, while an in-place
 		// expansion cannot shrink below the gallery's own height less border and padding on both
 		// sides, capped at maxHeight.
 		if (!_gallery.IsExpandedInPlace)
 		{
 			if (_gallery.UsesMediumHeight)
-				_pane.MinHeight = topHeight + ScaleY(_gallery.ActiveRibbonStyle.ConstSet[StyleConst.ExpandedMediumGalleryHeight] - 4);
+				_pane.MinHeight = topHeight + GetScale(_gallery.ActiveRibbonStyle.ConstSet[StyleConst.ExpandedMediumGalleryHeight] - 4);
 			else
-				_pane.MinHeight = topHeight + ScaleY(_gallery.ActiveRibbonStyle.ConstSet[StyleConst.ExpandedGalleryHeight] - 4);
+				_pane.MinHeight = topHeight + GetScale(_gallery.ActiveRibbonStyle.ConstSet[StyleConst.ExpandedGalleryHeight] - 4);
 		}
 		else
 		{
 			int v1 = _gallery.Height - borderSize;
-			v1 -= ScaleY(_gallery.ActiveRibbonStyle.ConstSet[StyleConst.ExpandedGalleryPadding]) * 2;
+			v1 -= GetScale(_gallery.ActiveRibbonStyle.ConstSet[StyleConst.ExpandedGalleryPadding]) * 2;
 			_pane.MinHeight = topHeight + Math.Min(maxHeight, v1);
 		}
 
@@ -185,7 +185,7 @@ internal class GalleryPopupController : ContainerStateData
 		panel.Height = height - topHeight;
 		panel.Width = width;
 
-		// With borderSize = ScaleY(4), a 200-pixel panel gives a 204-pixel popup.
+		// With borderSize = GetScale(4), a 200-pixel panel gives a 204-pixel popup.
 		width = width + borderSize;
 		height = height + borderSize;
 
@@ -197,7 +197,7 @@ internal class GalleryPopupController : ContainerStateData
 			if (_gallery.ItemTextWrapping)
 			{
 				panel.ForceScrollBars = false;
-				minBarWidth += panel.ScrollBarVertical.Width + ScaleY(1);
+				minBarWidth += panel.ScrollBarVertical.Width + GetScale(1);
 				panel.ContentElement.Width = minBarWidth - borderSize;
 			}
 			else
@@ -215,7 +215,7 @@ internal class GalleryPopupController : ContainerStateData
 			panel.ScrollBars = ScrollBars.None;
 		}
 
-		int dw = ScaleY(1);
+		int dw = GetScale(1);
 		// Once the width is captured, the minimum width is left as it is so a later layout does
 		// not override it.
 		if (!IsWidthCaptured)
@@ -336,7 +336,7 @@ internal class GalleryPopupController : ContainerStateData
 		_pane.IsGripAtTop = above;
 	}
 
-	protected override void AttachItemHandlers()
+	protected override void AttachHandlers()
 	{
 		IGalleryItemsPanel panel = _gallery.GalleryItemsPanel?.Control as IGalleryItemsPanel;
 		if (panel != null)
@@ -388,16 +388,16 @@ internal class GalleryPopupController : ContainerStateData
 			}
 		}
 
-		base.AttachItemHandlers();
+		base.AttachHandlers();
 		// Scrolls the current item into view once the pane is laid out.
 		_pane.PendingScrollIntoView = true;
 	}
-	protected override void DetachItemHandlers()
+	protected override void DetachHandlers()
 	{
 		if (_gallery_items_panel != null)
 			_gallery_items_panel.LastItemLostFocus -= new System.EventHandler(OnItemsPanel_LastItemLostFocus);
 
-		base.DetachItemHandlers();
+		base.DetachHandlers();
 		// Clears the highlight before unhooking so the next open starts with no stale hot element.
 		ResetActiveElement();
 		for (int i = 0; i < _items.Count; i++)
@@ -410,7 +410,7 @@ internal class GalleryPopupController : ContainerStateData
 
 	protected override void OnKeyDown(KeyEventArgs e)
 	{
-		bool rtl = Owner.IsRightToLeft;
+		bool rtl = OwnerElement.IsRightToLeft;
 
 		base.OnKeyDown(e);
 
@@ -437,7 +437,7 @@ internal class GalleryPopupController : ContainerStateData
 				case Keys.Escape:
 					if (IsCurrentDroppedDown())
 					{
-						((RibbonComboBoxElement)_current_item).DropDownPopup.ClosePopup(false);
+						((RibbonComboBoxElement)_current_item).DropDownHost.ClosePopup(false);
 					}
 					else if (IsCurrentEditing() && _current_item.IsFlowBreak)
 						return;
@@ -446,7 +446,7 @@ internal class GalleryPopupController : ContainerStateData
 						ClosePopup(false);
 						// After closing, focus goes back to the owner in whatever popup hosts it,
 						// so keyboard navigation continues one level up.
-						XRibbonDropDownBase source = Owner;
+						XRibbonDropDownBase source = OwnerElement;
 						if (source.PopupHost is RibbonDropDownNavigator)
 							((RibbonDropDownNavigator)source.PopupHost).Select(source);
 						else if (source.PopupHost is MenuDropDownHost)
@@ -473,7 +473,7 @@ internal class GalleryPopupController : ContainerStateData
 								return;
 							else if (IsCurrentDroppedDown())
 							{
-								((RibbonComboBoxElement)_current_item).DropDownPopup.MoveToNextPopup();
+								((RibbonComboBoxElement)_current_item).DropDownHost.MoveToNextPopup();
 								e.Handled = true;
 							}
 							else if (GetParentPopup() is ContainerStateData)
@@ -495,7 +495,7 @@ internal class GalleryPopupController : ContainerStateData
 								XRibbonDropDownBase dropDown = (XRibbonDropDownBase)_current_item;
 								dropDown.OpenDropDown();
 
-								RibbonDropDownNavigator popup = dropDown.DropDownPopup as RibbonDropDownNavigator;
+								RibbonDropDownNavigator popup = dropDown.DropDownHost as RibbonDropDownNavigator;
 								if (popup != null && popup.Visible && popup.NavigableElements.Count > 0)
 									popup.CurrentElement = popup.NavigableElements[0];
 
@@ -523,7 +523,7 @@ internal class GalleryPopupController : ContainerStateData
 								XRibbonDropDownBase dropDown = (XRibbonDropDownBase)_current_item;
 								dropDown.OpenDropDown();
 
-								RibbonDropDownNavigator popup = dropDown.DropDownPopup as RibbonDropDownNavigator;
+								RibbonDropDownNavigator popup = dropDown.DropDownHost as RibbonDropDownNavigator;
 								if (popup != null && popup.Visible && popup.NavigableElements.Count > 0)
 									popup.CurrentElement = popup.NavigableElements[0];
 
@@ -543,7 +543,7 @@ internal class GalleryPopupController : ContainerStateData
 								return;
 							else if (IsCurrentDroppedDown())
 							{
-								((RibbonComboBoxElement)_current_item).DropDownPopup.MoveToNextPopup();
+								((RibbonComboBoxElement)_current_item).DropDownHost.MoveToNextPopup();
 								e.Handled = true;
 							}
 							else if (GetParentPopup() is ContainerStateData)

@@ -29,11 +29,11 @@ internal class GroupPopupController : ContainerStateData
 	/// yet, tries Medium, then Small, then CollapsedGalleries, stopping at the first that fits,
 	/// unless the ribbon restricts group sizing.
 	/// </summary>
-	protected override bool LayoutGroupPopup(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
+	protected override bool PositionDropDown(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
 	{
 		XRibbonGroup group = null;
-		XRibbonDropDownBase ddb = Owner;
-		GroupPopupPane cnt = (GroupPopupPane)ddb.ElementPanel;
+		XRibbonDropDownBase ddb = OwnerElement;
+		GroupPopupPane cnt = (GroupPopupPane)ddb.DropDownPane;
 
 		if (ddb is XRibbonGroupButton)
 		{
@@ -52,7 +52,7 @@ internal class GroupPopupController : ContainerStateData
 		Rectangle screen = Screen.FromRectangle(ownerBounds).WorkingArea;
 		y = ownerBounds.Bottom;
 		XStyleSet xss = control.XStyleSet;
-		int h = ScaleY(ddb.ActiveRibbonStyle.ConstSet[StyleConst.ContentAreaHeight]);
+		int h = GetScale(ddb.ActiveRibbonStyle.ConstSet[StyleConst.ContentAreaHeight]);
 		// The popup has the content area's height minus the tab pages area margins.
 		cnt.Height = h - xss[XRibbonStyles.TabPagesArea].Margins.Height;
 
@@ -120,7 +120,7 @@ internal class GroupPopupController : ContainerStateData
 		}
 
 		if (ddb is XRibbonGroupButton)
-			y -= ScaleY(2);
+			y -= GetScale(2);
 
 		x = ddb.IsRightToLeft ? (ownerBounds.Right) - width : ownerBounds.X;
 		if (x + width > screen.Right)
@@ -134,7 +134,7 @@ internal class GroupPopupController : ContainerStateData
 		return true;
 	}
 
-	internal override AccessibleRole AccessibleRole
+	internal override AccessibleRole Role
 	{
 		get { return AccessibleRole.Pane; }
 

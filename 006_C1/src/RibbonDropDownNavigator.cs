@@ -14,7 +14,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
 
     /// <summary>
     /// Drop-down pane that owns the scroll area, content items and grip panel; it is null when the
-    /// owner's MenuElement is not a StackDropDownPane, and nearly every member below dereferences
+    /// owner's DropDownPane is not a StackDropDownPane, and nearly every member below dereferences
     /// it.
     /// </summary>
     protected StackDropDownPane Host;
@@ -34,7 +34,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
         : base(owner)
     {
         // remember panel for container
-        Host = owner.MenuElement as StackDropDownPane;
+        Host = owner.DropDownPane as StackDropDownPane;
         // memorize drop-down mode
         IsVertical = true;
         // set flags 
@@ -181,7 +181,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
             XRibbonMenu menu = _menuItem as XRibbonMenu;
             if (menu != null)
             {
-                maximumWidth = GetSize(menu.MaximumMenuSize);
+                maximumWidth = GetScale(menu.MaximumMenuSize);
                 collapseBy = menu.CollapseServiceAt;
             }
             else
@@ -189,7 +189,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                 XRibbonSplitButton split = _menuItem as XRibbonSplitButton;
                 if (split != null)
                 {
-                    maximumWidth = GetSize(split.MaximumMenuSize);
+                    maximumWidth = GetScale(split.MaximumMenuSize);
                     collapseBy = split.CollapseServiceAt;
                 }
             }
@@ -205,7 +205,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
         panel.Height = -1;
 
         // check Maximum
-        if (maximumWidth >= GetSize(100))
+        if (maximumWidth >= GetScale(100))
         {
             // change AutoSizeElement
             HostControl.AutoSizeElement = AutoSizeElement.Both;
@@ -265,7 +265,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
 
         int totalHeight = 0;
 
-        if (_menuItem.FirstGroup && !((XRibbonElement)_menuItem).IsAlignedToGroup)
+        if (_menuItem.IsResizable && !((XRibbonElement)_menuItem).IsAlignedToGroup)
         {
             totalHeight = ((Element)Host.GripPanel).Height;
             ((Element)Host.GripPanel).Width = panel.Width;
@@ -274,14 +274,14 @@ internal class RibbonDropDownNavigator : ContainerStateData
         // The pane can shrink to about 72 logical pixels of items, or to the full height when that
         // is smaller. It can grow up to the full uncapped item height, plus the grip in both
         // cases.
-        Host.MinHeight = totalHeight + Math.Min(h, GetSize(72));
+        Host.MinHeight = totalHeight + Math.Min(h, GetScale(72));
         Host.MaxHeight = totalHeight + panel.Height;
 
         // recalculate full size
         h = h + totalHeight;
         // and emulate border
-        int border = GetSize(4);
-        // Room is made for a border of about 4 logical pixels (scaled through GetSize) on the
+        int border = GetScale(4);
+        // Room is made for a border of about 4 logical pixels (scaled through GetScale) on the
         // total size.
         w = w + border;
         h = h + border;
@@ -292,7 +292,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
 
         // main loop
         bool reverseDirection = _menuItem.IsRightToLeft;
-        int move = GetSize(1);
+        int move = GetScale(1);
         // A side-opening (cascading) menu opens to the right of the parent rectangle and flips
         // left when it would cross the screen edge; right-to-left order reverses this.
         if (_menuItem._translucent)
@@ -419,7 +419,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
     /// added directly, and every child of a CollapsibleGroup is added in order; each child is cast
     /// to XRibbonToggleButton, so any other child type throws here.
     /// </summary>
-    protected override void AttachElementHandlers()
+    protected override void AttachHandlers()
     {
         NavigableElements.Clear();
         foreach (Element element in (System.Collections.ArrayList)Host.ContentItems)
@@ -446,14 +446,14 @@ internal class RibbonDropDownNavigator : ContainerStateData
         }
         // reset
         ResetCurrent();
-        base.AttachElementHandlers();
+        base.AttachHandlers();
     }
 
-    protected override void DetachElementHandlers()
+    protected override void DetachHandlers()
     {
         // The highlight is cleared while the elements are still in the list, so no stale hot state
         // is left behind after the handlers are removed.
-        base.DetachElementHandlers();
+        base.DetachHandlers();
         ResetCurrent();
         for (int i = 0; i < NavigableElements.Count; i++)
         {
@@ -467,9 +467,9 @@ internal class RibbonDropDownNavigator : ContainerStateData
         bool reverseDirection = _menuItem.IsRightToLeft;
         base.OnKeyDown(e);
 
-        // _noFocus turns off all keyboard navigation, and keys that base already handled are not
+        // _disable_key_handling turns off all keyboard navigation, and keys that base already handled are not
         // processed again.
-        if (!e.Handled && !_noFocus)
+        if (!e.Handled && !_disable_key_handling)
         {
             switch (e.KeyCode)
             {
@@ -499,7 +499,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                 case Keys.Escape:
                     if (IsHostInvolved())
                     {
-                        ((RibbonComboBoxElement)_activeElement)._dropMenu.Close(false);
+                        ((RibbonComboBoxElement)_activeElement).DropDownHost.ClosePopup(false);
                     }
                     else if (IsCurrentInvolved() && ((XRibbonElement)_activeElement).IsFlowBreak)
                     {
@@ -534,14 +534,14 @@ internal class RibbonDropDownNavigator : ContainerStateData
                     {
                         if (IsHostInvolved())
                         {
-                            ((RibbonComboBoxElement)_activeElement)._dropMenu.Collapse();
+                            ((RibbonComboBoxElement)_activeElement).DropDownHost.Collapse();
                             e.Handled = true;
                             break;
                         }
 
                         // Left goes back one level only from a submenu attached to a parent
                         // container; in a top-level drop-down it does nothing.
-                        if (GetAttachedMenu() is ContainerStateData)
+                        if (GetParentPopup() is ContainerStateData)
                         {
                             goto case Keys.Escape;
                         }
@@ -553,7 +553,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                         // DropDown may not open the menu, so the first item is highlighted only
                         // when the submenu is visible and has items.
                         drop.DropDown();
-                        RibbonDropDownNavigator dropMenu = drop._dropMenu as RibbonDropDownNavigator;
+                        RibbonDropDownNavigator dropMenu = drop.DropDownHost as RibbonDropDownNavigator;
                         if (dropMenu != null && dropMenu.Visible && dropMenu.NavigableElements.Count > 0)
                         {
                             dropMenu.CurrentElement = dropMenu.NavigableElements[0];
@@ -575,7 +575,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                         {
                             XRibbonDropDownBase drop = (XRibbonDropDownBase)_activeElement;
                             drop.DropDown();
-                            RibbonDropDownNavigator dropMenu = drop._dropMenu as RibbonDropDownNavigator;
+                            RibbonDropDownNavigator dropMenu = drop.DropDownHost as RibbonDropDownNavigator;
                             if (dropMenu != null && dropMenu.Visible && dropMenu.NavigableElements.Count > 0)
                             {
                                 dropMenu.CurrentElement = dropMenu.NavigableElements[0];
@@ -590,12 +590,12 @@ internal class RibbonDropDownNavigator : ContainerStateData
 
                     if (IsHostInvolved())
                     {
-                        ((RibbonComboBoxElement)_activeElement)._dropMenu.Collapse();
+                        ((RibbonComboBoxElement)_activeElement).DropDownHost.Collapse();
                         e.Handled = true;
                         break;
                     }
 
-                    if (GetAttachedMenu() is ContainerStateData)
+                    if (GetParentPopup() is ContainerStateData)
                     {
                         goto case Keys.Escape;
                     }
@@ -669,7 +669,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
     {
         base.OnKeyPress(e);
         // run from Mnemonic[SingleChar]
-        if (!e.Handled && !_noFocus && e.KeyChar > ' ')
+        if (!e.Handled && !_disable_key_handling && e.KeyChar > ' ')
         {
             IMnemonicElement el = Element.FindMnemonic(Host, e.KeyChar);
             if (el != null)

@@ -29,16 +29,16 @@ internal class DropDownPanel : ContainerStateData
         }
     }
 
-    protected override Image Image
+    protected override Image DropDownImage
     {
         get
         {
             RibbonControl rc = OwnerElement.RibbonItem.RibbonControl;
-            return base.Image;
+            return base.DropDownImage;
         }
     }
 
-    protected override bool ArrangeScrollPanel(ref int left, ref int top, ref int width, ref int height, Rectangle screenBounds)
+    protected override bool PositionDropDown(ref int left, ref int top, ref int width, ref int height, Rectangle screenBounds)
     {
         ScrollBarPanel svp = _layout.ScrollPanel;
         svp.ScrollBars = ScrollBars.Vertical;
@@ -468,12 +468,12 @@ internal class RibbonMenuPanel : ContainerStateData
         return new MenuView();
     }
 
-    protected override Image Image
+    protected override Image DropDownImage
     {
         get
         {
             RibbonControl rc = OwnerElement.RibbonItem.RibbonControl;
-            return base.Image;
+            return base.DropDownImage;
         }
     }
 
@@ -482,7 +482,7 @@ internal class RibbonMenuPanel : ContainerStateData
         get { return AccessibleRole.Window; }
     }
 
-    protected override void LayoutMenu(ref int left, ref int top, ref int width, ref int height, Rectangle screenBounds)
+    protected override void LayoutDropDown(ref int left, ref int top, ref int width, ref int height, Rectangle screenBounds)
     {
         // Account the border.
         width += GetScale(4);
@@ -493,7 +493,7 @@ internal class RibbonMenuPanel : ContainerStateData
         bool rtl = OwnerElement.IsRightToLeft;
 
         // Adjust horizontal position
-        switch (OwnerElement.ItemAlignment)
+        switch (OwnerElement.Alignment)
         {
             case DropDownAlignment.Default:
                 // Default alignment centers a pop-up wider than the box on it; a narrower one

@@ -179,7 +179,7 @@ internal class StackDropDownPane : XRibbonDropDownPane
 		return false;
 	}
 
-	internal override void ApplyStyles(XStyleSet ss)
+	internal override void ApplyStyleSet(XStyleSet ss)
 	{
 		RibbonStyle ribbon = ss.RibbonStyle;
 		
@@ -253,8 +253,8 @@ internal class HoverScrollStack : ScrollableStackPanel
 	{
 		XView xv = null;
 
-		if (_xrddb.HostPopup != null)
-			xv = _xrddb.HostPopup.MainView;
+		if (_xrddb.DropDownHost != null)
+			xv = _xrddb.DropDownHost.MainView;
 
 		bool wasVisible = ButtonPrevious.Visible;
 		// Hot state is read before base.Layout, since the layout pass can change the buttons' hot
@@ -337,7 +337,7 @@ internal class GripResizePanel : RowPanel
 		base.OnMouseDown(e);
 		if (e.Button == MouseButtons.Left)
 		{
-			ContainerStateData popup = _xrs.OwnerDropDown.HostPopup;
+			ContainerStateData popup = _xrs.OwnerDropDown.DropDownHost;
 			XView xv = _xrs.HostControl as XView;
 			if (popup != null && xv != null)
 			{
@@ -361,11 +361,11 @@ internal class GripResizePanel : RowPanel
 		base.OnMouseUp(e);
 		if (e.Button == MouseButtons.Left)
 		{					
-			ContainerStateData popup = _xrs.OwnerDropDown.HostPopup;
+			ContainerStateData popup = _xrs.OwnerDropDown.DropDownHost;
 			if (popup != null)
 			{
 				popup.IsResizing = false;
-				popup.AnimateReset();
+				popup.UpdateContent();
 			}
 			_movingGrip = false;
 		}
@@ -383,7 +383,7 @@ internal class GripResizePanel : RowPanel
 		base.OnMouseMove(e);
 		if (_movingGrip)
 		{
-			ContainerStateData popup = _xrs.OwnerDropDown.HostPopup;
+			ContainerStateData popup = _xrs.OwnerDropDown.DropDownHost;
 			XView xv = _xrs.HostControl as XView;
 			if (popup != null && xv != null)
 			{
@@ -536,7 +536,7 @@ internal class PlainStackDropDownPane : XRibbonDropDownPane
 		return false;
 	}
 
-	internal override void ApplyStyles(XStyleSet ss)
+	internal override void ApplyStyleSet(XStyleSet ss)
 	{
 		RibbonStyle ribbon = ss.RibbonStyle;
 		
@@ -615,7 +615,7 @@ internal class ShevronDropDownPane : XRibbonDropDownPane
 			rc.KeyTips.KeepLayout(true, false);
 	}
 
-	internal override ArrayList GetPaneItems()
+	internal override ArrayList CollectItems()
 	{
 		ArrayList al = new ArrayList();
 		RibbonUtil.CollectVisibleElements(al, ContentItems);
@@ -702,7 +702,7 @@ internal class ShevronDropDownPane : XRibbonDropDownPane
 		return false;
 	}
 
-	internal override void ApplyStyles(XStyleSet ss)
+	internal override void ApplyStyleSet(XStyleSet ss)
 	{
 		RibbonStyle ribbon = ss.RibbonStyle;
 		

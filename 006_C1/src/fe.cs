@@ -249,9 +249,9 @@ internal class KeyTipController : IKeyTipController, IDisposable
             HideRibbonTips(changeFocus);
             m_ActiveKeyTipHosts.Clear();
             // activateForm additionally activates the form once tips are hidden.
-            if (activateForm && ContainerStateData.ln_ != null)
+            if (activateForm && ContainerStateData.Current != null)
             {
-                ContainerStateData.ln_.m();
+                ContainerStateData.Current.Activate();
             }
         }
     }
@@ -575,9 +575,9 @@ internal class KeyTipController : IKeyTipController, IDisposable
                     changedControl.Focus();
                 }
 
-                if (ContainerStateData.ln_ != null)
+                if (ContainerStateData.Current != null)
                 {
-                    ContainerStateData.ln_.Activate();
+                    ContainerStateData.Current.Activate();
                 }
                 else if (m_Host.Renderer != null)
                 {

@@ -77,7 +77,7 @@ namespace C1.Win.Ribbon
 			return new Point(x, y);
 		}
 
-		internal override void CollectItems(List<IKeyTipItem> items)
+		internal override void CollectExtraItems(List<IKeyTipItem> items)
 		{
 			// Key tips cover the visible buttons in both the main and the extra item lists.
 			RibbonUtil.CollectVisibleButtons(items, DropDownPane.GetItemList(ItemListType.Items));
@@ -207,7 +207,7 @@ namespace C1.Win.Ribbon
 			return DropDownPane;
 		}
 
-		internal override ContainerStateData CreateAccessible()
+		internal override ContainerStateData CreateDropDownHost()
 		{
 			return new AppButtonAccessible(this);
 		}

@@ -6,7 +6,7 @@ using C1.Framework;
 
 namespace C1.Win.Ribbon
 {
-    internal class RibbonComboBoxElement : RibbonElementBase, IFocusableRibbonItem
+    internal class RibbonComboBoxElement : XRibbonDropDownBase, IFocusableRibbonItem
     {
         private RowPanel imageCell;
         private ComboPanelElement comboPanel;
@@ -597,7 +597,7 @@ namespace C1.Win.Ribbon
         {
             int n = -1;
             int x = -1;
-            XView fm = this.DropDownHost.View;
+            XView fm = this.DropDownHost.HostControl;
             if(this.firstVisible != null && this.lastVisible != null)
             {
                 n = fm.GetBounds( this.firstVisible ).Top;            
@@ -618,7 +618,7 @@ namespace C1.Win.Ribbon
         {
             int n = -1;
             int x = -1;
-            XView fm = this.DropDownHost.View;
+            XView fm = this.DropDownHost.HostControl;
             if(this.firstVisible != null && this.lastVisible != null)
             {
                 n = fm.GetBounds( this.firstVisible ).Top;
@@ -1625,7 +1625,7 @@ namespace C1.Win.Ribbon
             if( this.IsDrawingSuppressed || this.Suspended || this.EditTextBox.Parent == null ) return;
             // While the ToolStrip drop-down is shown, focus moves between the box and the list, so
             // no session bookkeeping happens.
-            if( this.DropDownHost != null && this.DropDownHost.ToolStripDropDownVisible ) return;
+            if( this.DropDownHost != null && this.DropDownHost.Visible ) return;
 
             this.IsDrawingSuppressed = true;
             this.IsSizeRefreshing = true;
@@ -1659,7 +1659,7 @@ namespace C1.Win.Ribbon
 
             // Losing focus to the open drop-down or while suspended ends the focused look but does
             // not commit.
-            if( this.Suspended || ( this.DropDownHost != null && this.DropDownHost.ToolStripDropDownVisible ) )
+            if( this.Suspended || ( this.DropDownHost != null && this.DropDownHost.Visible ) )
             {
                 if( this.IsSizeRefreshing )
                 {

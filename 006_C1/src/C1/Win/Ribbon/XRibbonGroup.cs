@@ -1112,7 +1112,7 @@ namespace C1.Win.Ribbon
                 // and 4 pixels of height, unless the state's ma_ flag is set.
                 if (Parent is GroupPopupPane)
                 {
-                    ContainerStateData state = ((GroupPopupPane)Parent).OwnerDropDown.eu_;
+                    ContainerStateData state = ((GroupPopupPane)Parent).OwnerDropDown.DropDownHost;
                     if (!state.ma_)
                     {
                         size += 2;
