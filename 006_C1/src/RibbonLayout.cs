@@ -1916,7 +1916,7 @@ internal class RibbonLayout : ColumnPanel
 		return simplifiedContentPanel.Height;
 	}
 
-	private void UpdateContentPanels()
+	internal void UpdateContentPanels()
 	{
 		contentPanel.Visible = !IsSimplifiedView;
 		simplifiedContentPanel.Visible = IsSimplifiedView;

@@ -769,14 +769,14 @@ namespace C1.Win.Ribbon
             RibbonQatGroupButton qatButton = RibbonItem.Owner as RibbonQatGroupButton;
             if (qatButton != null)
             {
-                qatButton.XRibbonQatGroupButton.b();
+                qatButton.XRibbonQatGroupButton.UpdateLabel();
             }
             else
             {
                 XRibbonDropDownPane pane = Parent as XRibbonDropDownPane;
                 if (pane != null && pane.OwnerDropDown is XRibbonGroupButton)
                 {
-                    ((XRibbonGroupButton)pane.OwnerDropDown).b();
+                    ((XRibbonGroupButton)pane.OwnerDropDown).UpdateLabel();
                 }
             }
         }

@@ -30,7 +30,7 @@ namespace C1.Win.Ribbon
         private readonly IconSet icons = new IconSet();
         private global::LabelElement label;
         private readonly global::IsBackstageOpen contentHost;
-        private global::GroupsDropDown overflowDropDown;
+        private GroupsDropDown overflowDropDown;
         private bool allowGroupDisplay = true;
         private bool allowDropDown = true;
 
@@ -102,7 +102,7 @@ namespace C1.Win.Ribbon
                 // rather than in the content area.
                 if (ribbon.Minimized && (this.OverflowDropDown != null))
                 {
-                    children = (this.OverflowDropDown.et_ as global::GroupsDropDownPane).GroupPanel.Children;
+                    children = (this.OverflowDropDown.DropDownPane as GroupsDropDownPane).GroupPanel.Children;
                 }
                 for (int i = 0; i < children.Count; i++)
                 {
@@ -198,7 +198,7 @@ namespace C1.Win.Ribbon
         {
             get
             {
-                return this.groupContainer.fq_;
+                return this.groupContainer.DropDownHost;
             }
         }
 
@@ -276,7 +276,7 @@ namespace C1.Win.Ribbon
         {
             get
             {
-                return this.ContentHost.f;
+                return this.ContentHost.ContentArea;
             }
         }
 
@@ -294,7 +294,7 @@ namespace C1.Win.Ribbon
             return (ribbonControl != null) ? ribbonControl.DesignMode : false;
         }
 
-        internal global::GroupsDropDown OverflowDropDown
+        internal GroupsDropDown OverflowDropDown
         {
             get
             {
@@ -329,14 +329,14 @@ namespace C1.Win.Ribbon
 
         internal int CountGroups()
         {
-            return this.groupContainer.c();
+            return this.groupContainer.CountGroups();
         }
 
         internal void ClearGroupButtons()
         {
             foreach (XRibbonGroupButton button in this.GroupButtons)
             {
-                ((Element) button.et_).Children.RemoveAt(0);
+                ((Element) button.DropDownPane).Children.RemoveAt(0);
             }
             this.GroupButtons.Clear();
         }
@@ -345,7 +345,7 @@ namespace C1.Win.Ribbon
         {
             if (this.OverflowDropDown != null)
             {
-                (this.OverflowDropDown.et_ as global::GroupsDropDownPane).GroupPanel.Children.Clear();
+                (this.OverflowDropDown.DropDownPane as GroupsDropDownPane).GroupPanel.Children.Clear();
                 this.OverflowDropDown.Dispose();
                 this.OverflowDropDown = null;
             }
@@ -357,8 +357,8 @@ namespace C1.Win.Ribbon
             if (!this.RibbonItem.Initializing)
             {
                 MellaRa ribbon = (MellaRa) this.RibbonItem.RibbonControl;
-                ribbon.LayoutRoot.d();
-                ribbon.LayoutRoot.o();
+                ribbon.LayoutRoot.RebuildPages();
+                ribbon.LayoutRoot.UpdateContentPanels();
                 ribbon.UpdateState(true, true);
             }
         }
@@ -369,9 +369,9 @@ namespace C1.Win.Ribbon
             // If the content area holds the drop-down, the index refers to the drop-down pane's
             // children. This relies on OverflowDropDown being set whenever a GroupsDropDown is the
             // first child.
-            if ((children.Count > 0) && (children[0] is global::GroupsDropDown))
+            if ((children.Count > 0) && (children[0] is GroupsDropDown))
             {
-                children = (this.OverflowDropDown.et_ as global::GroupsDropDownPane).GroupPanel.Children;
+                children = (this.OverflowDropDown.DropDownPane as GroupsDropDownPane).GroupPanel.Children;
             }
             return children[index];
         }
@@ -404,10 +404,10 @@ namespace C1.Win.Ribbon
         public void RefreshGroups()
         {
             // Rebuilds the content from scratch. Old children, the drop-down and the group buttons
-            // are removed before the groups are added again. j_ stays true for the whole rebuild.
-            this.groupContainer.a();
+            // are removed before the groups are added again. IsRebuildingGroups stays true for the whole rebuild.
+            this.groupContainer.Reset();
             MellaRa ribbon = (MellaRa) this.RibbonItem.RibbonControl;
-            ribbon.j_ = true;
+            ribbon.IsRebuildingGroups = true;
             this.ContentArea.Children.Clear();
             this.DisposeOverflowDropDown();
             this.ClearGroupButtons();
@@ -418,9 +418,9 @@ namespace C1.Win.Ribbon
             // are added to its pane instead.
             if (layout.IsHidden)
             {
-                this.OverflowDropDown = new global::GroupsDropDown(this.RibbonItem);
+                this.OverflowDropDown = new GroupsDropDown(this.RibbonItem);
                 children.Add(this.OverflowDropDown);
-                children = (this.OverflowDropDown.et_ as global::GroupsDropDownPane).GroupPanel.Children;
+                children = (this.OverflowDropDown.DropDownPane as GroupsDropDownPane).GroupPanel.Children;
             }
             for (int i = 0; i < this.Groups.Count; i++)
             {
@@ -448,7 +448,7 @@ namespace C1.Win.Ribbon
                         groupButton = new XRibbonGroupButton(this.RibbonItem);
                         group.GroupButton = groupButton;
                     }
-                    groupButton.a(group);
+                    groupButton.Group = group;
                     this.GroupButtons.Add(groupButton);
                     children.Add(groupButton);
                 }
@@ -457,7 +457,7 @@ namespace C1.Win.Ribbon
             // is visible.
             if (layout.IsSimplifiedView)
             {
-                this.groupContainer.b(this.Groups);
+                this.groupContainer.Fill(this.Groups);
                 if (this.groupContainer.Visible)
                 {
                     children.Add(this.groupContainer);
@@ -466,7 +466,7 @@ namespace C1.Win.Ribbon
             // Styles are applied to the list that actually received the groups, which is the
             // drop-down pane's list when a drop-down exists.
             this.ApplyStyles(layout.RibbonStyleSet, children);
-            ribbon.j_ = false;
+            ribbon.IsRebuildingGroups = false;
         }
 
         internal void SetToolTip(string text)
@@ -819,7 +819,7 @@ namespace C1.Win.Ribbon
             MellaRa ribbon = (MellaRa) this.RibbonItem.RibbonControl;
             if (base.Parent is global::RibbonTabHost)
             {
-                this.ApplyTextPadding(ribbon.s_, ribbon.t_);
+                this.ApplyTextPadding(ribbon.TabTextPadding, ribbon.TabIconsOnly);
             }
             this.TabIcon.Style = styleSet[XRibbonStyles.TabImage];
             this.TabIcon.Size = this.TabIcon.Style.Inflate(this.RibbonItem.LogicalToDeviceUnits(RibbonConst.Ribbon_SmallImageSize));
@@ -831,7 +831,7 @@ namespace C1.Win.Ribbon
             // The content host is styled only while it is visible.
             if (this.ContentHost.Visible)
             {
-                this.ContentHost.a(styleSet);
+                this.ContentHost.ApplyStyle(styleSet);
             }
             // Groups are styled only for the selected tab.
             if (base.Checked)
@@ -856,14 +856,14 @@ namespace C1.Win.Ribbon
                             XRibbonGroupButton button = element as XRibbonGroupButton;
                             if (button != null)
                             {
-                                button.ay(styleSet);
+                                button.ApplyStyle2(styleSet);
                             }
                             else
                             {
                                 global::GroupContainer container = element as global::GroupContainer;
                                 if (container != null)
                                 {
-                                    container.ay(styleSet);
+                                    container.ApplyStyle2(styleSet);
                                 }
                             }
                         }
