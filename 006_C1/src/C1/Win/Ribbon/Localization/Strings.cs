@@ -39,6 +39,52 @@ namespace C1.Win.Ribbon.Localization
         }
 
         /// <summary>
+        /// Commands of the ribbon's context menu.
+        /// </summary>
+        public static class ContextMenu
+        {
+            /// <summary>
+            /// Gets a localized string similar to Add to Quick Access Toolbar.
+            /// </summary>
+            public static string AddToQat
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Add to Quick Access Toolbar"); }
+            }
+
+            /// <summary>
+            /// Gets a localized string similar to Remove from Quick Access Toolbar.
+            /// </summary>
+            public static string RemoveFromQat
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Remove from Quick Access Toolbar"); }
+            }
+
+            /// <summary>
+            /// Gets a localized string similar to Show Quick Access Toolbar Below the Ribbon.
+            /// </summary>
+            public static string ShowQatBelow
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Show Quick Access Toolbar Below the Ribbon"); }
+            }
+
+            /// <summary>
+            /// Gets a localized string similar to Show Quick Access Toolbar Above the Ribbon.
+            /// </summary>
+            public static string ShowQatAbove
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Show Quick Access Toolbar Above the Ribbon"); }
+            }
+
+            /// <summary>
+            /// Gets a localized string similar to Minimize the Ribbon.
+            /// </summary>
+            public static string Minimize
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Minimize the Ribbon"); }
+            }
+        }
+
+        /// <summary>
         /// ToolTips of the caption buttons of a ribbon form.
         /// </summary>
         public static class WindowButtons

@@ -1,0 +1,26 @@
+namespace C1.Win.Ribbon
+{
+    /// <summary>
+    /// The ribbon's state its tab headers read.
+    /// </summary>
+    public partial class MellaRa
+    {
+        private int _tabTextPadding = -1;
+
+        /// <summary>True while a tab rebuilds its groups (XRibbonTab.RefreshGroups).</summary>
+        internal bool IsRebuildingGroups { get; set; }
+
+        /// <summary>
+        /// Horizontal padding on each side of a tab's text, in device pixels (the tab row narrows
+        /// it when the tabs don't fit); 6 logical pixels unless set.
+        /// </summary>
+        internal int TabTextPadding
+        {
+            get { return _tabTextPadding >= 0 ? _tabTextPadding : ((ISupportDpi)this).LogicalToDeviceUnits(6); }
+            set { _tabTextPadding = value; }
+        }
+
+        /// <summary>Whether the tabs that have an icon show only it (when even narrowed text doesn't fit).</summary>
+        internal bool TabIconsOnly { get; set; }
+    }
+}
