@@ -22,5 +22,12 @@ namespace C1.Win.Ribbon
 
         /// <summary>Whether the tabs that have an icon show only it (when even narrowed text doesn't fit).</summary>
         internal bool TabIconsOnly { get; set; }
+
+        /// <summary>Closes every open popup of the ribbon (menus, galleries, dropped-down groups).</summary>
+        internal void CloseAllPopups()
+        {
+            while (ContainerStateData.Current != null)
+                ContainerStateData.Current.Close();
+        }
     }
 }
