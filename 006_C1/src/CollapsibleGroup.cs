@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using C1.Framework.Theming;
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;

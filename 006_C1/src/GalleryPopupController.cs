@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Design.Behavior;
-using C1.Framework.Theming;
 using C1.Win.Ribbon;
 using C1.Win.Localization;
 using C1.Win.Ribbon.Localization;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Design.Behavior;
 using C1.Win.C1SuperTooltip;
-using C1.Framework.Theming;
 using C1.Win.Localization;
 using C1.Win.Ribbon;
 using C1.Win.Ribbon.Localization;

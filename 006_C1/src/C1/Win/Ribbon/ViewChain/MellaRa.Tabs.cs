@@ -6,6 +6,13 @@ namespace C1.Win.Ribbon
     public partial class MellaRa
     {
         private int _tabTextPadding = -1;
+        private IsMaximized _tabHeaders;
+
+        /// <summary>The tab headers (the row of tabs and the contextual groups' rows).</summary>
+        internal IsMaximized TabHeaderPanel
+        {
+            get { return _tabHeaders ??= new IsMaximized(this); }
+        }
 
         /// <summary>True while a tab rebuilds its groups (XRibbonTab.RefreshGroups).</summary>
         internal bool IsRebuildingGroups { get; set; }
