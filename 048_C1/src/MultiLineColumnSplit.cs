@@ -438,7 +438,7 @@ internal class MultiLineColumnSplit : Split
 			}
 			else
 			{
-				InsertMarker.c(drop);
+				InsertMarker.MoveTo(drop);
 			}
 			return;
 		}
@@ -479,17 +479,17 @@ internal class MultiLineColumnSplit : Split
 		bool cont = false;
 		switch(DragState)
 		{
-			case DragMode.e:
-				DragImage.c(PointToScreenPoint(p));
+			case DragMode.ColumnMove:
+				DragImage.MoveTo(PointToScreenPoint(p));
 				// Pointed column index
 				int ptr = pointInColWidth(p);
 				// The drag image is hidden while the marker is drawn, then shown again.
 				HideDragImage();
 				displayInsertionPoint(ptr,p);
-				DragImage.b();
+				DragImage.Show();
 				cont = true;
 				break;
-			case DragMode.f:
+			case DragMode.ColumnMovePending:
 				cont = base.continueMoveColumn(p);
 				break;
 		}
@@ -505,15 +505,15 @@ internal class MultiLineColumnSplit : Split
 		ScrollTimer.Stop();
 		ReleaseView();
 
-		DragImage.d(PointToScreenPoint(p));
+		DragImage.Release(PointToScreenPoint(p));
 		if (InsertMarker != null)
 		{
-			InsertMarker.e();
+			InsertMarker.Close();
 			InsertMarker = null;
 		}
 		
 		// Clears drag mode flag
-		DragState = DragMode.a;
+		DragState = DragMode.None;
 		
 		// Cursor was changed to NO = move is not allowed
 		if (CurrentCursor == System.Windows.Forms.Cursors.No) return;
@@ -526,7 +526,7 @@ internal class MultiLineColumnSplit : Split
 			
 			// New position of moved column
 			ColMoveEventArgs e = new ColMoveEventArgs(MoveFromColumn,MoveToColumn);
-			Host.dx(e);
+			Host.RaiseColMove(e);
 
 			if (!e.Cancel)
 			{
@@ -831,7 +831,7 @@ internal class MultiLineColumnSplit : Split
 		// 1-pixel grid lines gives 66/3 - 2 = 20. This is not exactly the inverse of RowHeight,
 		// which adds 3 pixels for 3 lines.
 		v = v / SubLineCount - (SubLineCount-1) * GridLineSettings.Thickness;
-		Host.apm = v;
+		Host.RowHeight = v;
 	}
 
 	/// <summary>
@@ -1040,14 +1040,14 @@ internal class MultiLineColumnSplit : Split
 		// Check last mouse down position to prevent two columns sorting with different position
 		// while mouse is moving after mouse down (simple click)
 		if (p.X != MouseDownPoint.X || p.Y != MouseDownPoint.Y) return;
-		_ = Host.aqv.dg_;
-		Host.aqv.bg(this);
+		_ = Host.Layout.FocusedView;
+		Host.Layout.ChangeFocusedView(this);
 
 		int n;
 		// column header was clicked
 		if (HitTestColumnHeader(p, out n))
 		{
-			Host.cu(new ColEventArgs(n));
+			Host.RaiseHeadClick(new ColEventArgs(n));
 			SortColumnOnClick(n);
 			ColumnHeaderClicked = true;
 			return;
@@ -1056,7 +1056,7 @@ internal class MultiLineColumnSplit : Split
 		int x	= GetFooterColumnAt(p);
 		if (x != -1)
 		{
-			Host.cv(new ColEventArgs(x));
+			Host.RaiseFootClick(new ColEventArgs(x));
 		}
 	}
 

@@ -182,7 +182,7 @@ internal class CalendarOwner : DropDownElement2
 			if (value != _formatSpec)
 			{
 				_formatSpec = value;
-				if (!InputComponent.ParsingFormat)
+				if (!InputComponent.SuppressNotifications)
 					UpdateEditingSettings();
 				InputDatePicker.NotifyFormatChanged();
 			}
@@ -315,7 +315,7 @@ internal class CalendarOwner : DropDownElement2
 
 				if (IsEnabled)
 				{
-					style.ForeColor = InputComponent.StyleAdapter.ResolveForeColor(styles[StyleColor.BoxText]);
+					style.ForeColor = InputComponent.Style.ResolveForeColor(styles[StyleColor.BoxText]);
 					style.BackBrushProvider = styles.GetBrushProvider(StyleColor.BoxBackground);
 				}
 				else
@@ -342,13 +342,13 @@ internal class CalendarOwner : DropDownElement2
 			case "DropDownArrow":
 
 				if (IsDropDownOpen)
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonPressedArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrowPressed], false);
 				else if (!handler.IsEnabled)
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonDisabledArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrowDisabled], false);
 				else if (handler.IsHot)
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonHotArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrowHot], false);
 				else
-					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.ButtonArrow], false);
+					style.BackImage = inputStyle.GlyphSet.GetColored(StyleGlyph.CalendarDropDown, styles[StyleColor.DropDownArrow], false);
 				break;
 
 			default:
@@ -363,13 +363,13 @@ internal class CalendarOwner : DropDownElement2
 		if (!IsClickPending)
 		{
 			IsClickPending = true;
-			MouseHandler.SetFlags(Element.ElementFlags.IsStyleAssigned, true);
+			MouseHandler.SetFlags(Element.ElementFlags.DynamicStyle, false);
 		}
 
 		ApplyComponentSize();
 
 		InputStyle inputStyle = styles.InputStyle;
-		InputStyleAdapter adapter = InputComponent.StyleAdapter;
+		InputStyleAdapter adapter = InputComponent.Style;
 
 		base.Style = adapter.ApplyElementStyle(this, styles[XCoreStyles.TopAlignedContents]);
 
@@ -402,7 +402,7 @@ internal class CalendarOwner : DropDownElement2
 
 		ApplyComponentSize();
 
-		InputStyleAdapter adapter = InputComponent.StyleAdapter;
+		InputStyleAdapter adapter = InputComponent.Style;
 
 		base.Style = adapter.ApplyToAllStates(styles[CoreStyles.TopAlignedElement]);
 		GetPaddedStyle();
@@ -442,7 +442,7 @@ internal class CalendarOwner : DropDownElement2
 		_glyph.Size = styles.ScaleSize(_glyph.Style.BackImage.Size);
 	}
 
-	internal override void RefreshColors()
+	internal override void OnHotChanged()
 	{
 		if (IsClickPending)
 		{
@@ -532,7 +532,7 @@ internal class CalendarOwner : DropDownElement2
 	internal override void OnPopupOpening()
 	{
 		ExitParseMode(true);
-		ContentPanel.Content.SyncSelection(true);
+		ContentPanel.Content.BuildGrid(true);
 		base.OnPopupOpening();
 	}
 
@@ -540,14 +540,14 @@ internal class CalendarOwner : DropDownElement2
 	{
 		base.SuspendTooltips();
 		ContentPanel.Content.Focus();
-		RefreshColors();
+		OnHotChanged();
 	}
 
 	internal override void ResumeTooltips()
 	{
 		base.ResumeTooltips();
 		_text.ApplyInitialSelection();
-		RefreshColors();
+		OnHotChanged();
 	}
 
 	public override void OnGotFocus(EventArgs e)
@@ -570,7 +570,7 @@ internal class CalendarOwner : DropDownElement2
 	}
 
 	// mouse wheel
-	internal override bool HandleMouseWheel(MouseEventArgs e)
+	internal override bool TryHandleMouseDown(MouseEventArgs e)
 	{
 		// A zero delta changes nothing and returns false.
 		if (e.Delta < 0)
@@ -582,7 +582,7 @@ internal class CalendarOwner : DropDownElement2
 		return e.Delta > 0 && DoDateUp();
 	}
 
-	internal override void HandleFormatChanged()
+	internal override void OnLayoutChanged()
 	{
 		UpdateEditingSettings();
 	}
@@ -636,7 +636,7 @@ internal class CalendarOwner : DropDownElement2
 		get { return (DropDownPanelPlacement)Popup; }
 	}
 
-	InputDatePicker InputDatePicker
+	internal InputDatePicker InputDatePicker
 	{
 		get { return (InputDatePicker)InputComponent; }
 	}
@@ -701,7 +701,7 @@ internal class CalendarOwner : DropDownElement2
 					if (bindingsMatch &&
 						 !inputTimePicker.ValueIsNull)
 					{
-						return inputTimePicker.TimeElement.TimeSpanValue;
+						return inputTimePicker.TimeElement.CurrentTimeOfDay;
 					}
 				}
 			}
@@ -955,7 +955,7 @@ internal class CalendarOwner : DropDownElement2
 	{
 		if (IsDropDownOpen)
 		{
-			ContentPanel.Content.SyncSelection(true);
+			ContentPanel.Content.BuildGrid(true);
 			Popup.SyncWithInputPanel();
 		}
 	}
@@ -1136,7 +1136,7 @@ internal class CalendarOwner : DropDownElement2
 			case Keys.Alt | Keys.Down:
 				if (ReadOnly)
 					break;
-				MouseHandler.DoOpenPopup();
+				MouseHandler.Activate();
 				e.Handled = true;
 				break;
 
@@ -1251,7 +1251,7 @@ internal class CalendarOwner : DropDownElement2
 		if (!IsScrollingIntoView)
 		{
 			IsScrollingIntoView = true;
-			RefreshColors();
+			OnHotChanged();
 		}
 
 		if (IsSettingFocus || IsDropDownOpen)
@@ -1286,7 +1286,7 @@ internal class CalendarOwner : DropDownElement2
 		if (IsScrollingIntoView)
 		{
 			IsScrollingIntoView = false;
-			RefreshColors();
+			OnHotChanged();
 		}
 	}
 
@@ -2432,7 +2432,15 @@ internal class CalendarOwner : DropDownElement2
 		_datePart = _state.ToDateTime();
 		_state.isDirty = false;
 		UpdateText(DateTimeTextChangeMode.TextUpdated);
-		InputComponent.OnInputBoundValueChanged();
+		InputComponent.RaiseBoundValueChanged(EventArgs.Empty);
+	}
+
+	/// <summary>Closes the drop-down and drops the date picked in it (Escape in the calendar).</summary>
+	internal void InvokeExitEvent()
+	{
+		IsDropDownOpen = false;
+		ExitParseMode(false);
+		CancelPickerValue();
 	}
 
 	/// <summary>Restores the last assigned value.</summary>
@@ -2440,7 +2448,7 @@ internal class CalendarOwner : DropDownElement2
 	{
 		// UpdateText() rebuilds the state from _datePart, which also clears isDirty.
 		UpdateText();
-		InputComponent.UpdateText();
+		InputComponent.RaiseTextChanged();
 		_text.ApplyInitialSelection();
 	}
 

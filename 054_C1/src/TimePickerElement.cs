@@ -317,11 +317,11 @@ internal class TimePickerElement : XInputElement
 				return true;
 			case "SpinUpArrow":
 				styleItem.BackImage = style.GlyphSet.GetColored( StyleGlyph.SmallArrowUp,
-					cs[_spinUpButton.IsEnabled ? _spinUpButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinUpButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.ForeColor : StyleColor.ButtonDisabledBorder], false );
+					cs[_spinUpButton.IsEnabled ? _spinUpButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinUpButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.Text : StyleColor.ButtonDisabledBorder], false );
 				return true;
 			case "SpinDownArrow":
 				styleItem.BackImage = style.GlyphSet.GetColored( StyleGlyph.SmallArrowDown,
-					cs[_spinDownButton.IsEnabled ? _spinDownButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinDownButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.ForeColor : StyleColor.ButtonDisabledBorder], false );
+					cs[_spinDownButton.IsEnabled ? _spinDownButton.IsPressed ? StyleColor.ButtonPressedBorder : _spinDownButton.IsHot ? StyleColor.ButtonHotBorder : StyleColor.Text : StyleColor.ButtonDisabledBorder], false );
 				return true;
 		}
 		return false;
@@ -695,7 +695,7 @@ internal class TimePickerElement : XInputElement
 						}
 						if ( isMatch )
 						{
-							return item.ValueIsNull ? DateTime.Now.Date : item.Element.Date;
+							return item.ValueIsNull ? DateTime.Now.Date : item.Value.Date;
 						}
 					}
 				}
@@ -1053,7 +1053,7 @@ internal class TimePickerElement : XInputElement
 
 	private void OnTextFieldTextChanged( object sender, EventArgs e )
 	{
-		InputComponent.OnTimeTextChanged();
+		InputComponent.RaiseTextChanged();
 		// Unknown means the text changed from outside ModifyText, for example by pasting.
 		// ValueUpdated means a value change to report, and TextUpdated means a redraw only.
 		if ( _textUpdateMode == DateTimeTextChangeMode.Unknown )

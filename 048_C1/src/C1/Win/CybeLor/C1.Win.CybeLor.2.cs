@@ -90,7 +90,7 @@ namespace C1.Win.CybeLor
             StyleEntry structFrom = s.data;
             StyleContext localStruct = structFrom.Context2;
 
-            data = localStruct.b(null, structFrom, structFrom.GetParent());
+            data = localStruct.Add(null, structFrom, structFrom.GetParent());
             // A border set directly on the source entry is carried over explicitly.
             if (structFrom.HasAttribute(AttributeFlags.Border))
             {
@@ -124,7 +124,7 @@ namespace C1.Win.CybeLor
                 if ( disposing )
                 {
                     // Dispose of managed resources
-                    Attributes.Context2.h(Attributes);
+                    Attributes.Context2.Remove(Attributes);
                     this.borders.BorderModified -= new BorderChangedHandler(OnBordersChanged);
                 }
                 _disposed = true;
@@ -150,7 +150,7 @@ namespace C1.Win.CybeLor
         {
             StyleEntry ps = p.data;
             StyleContext col = (StyleContext)ps.Context2;
-            StyleEntry ds = col.a(name, ps);
+            StyleEntry ds = col.Add(name, ps);
             return new Style(ds, p.frame);
         }
 
@@ -162,7 +162,7 @@ namespace C1.Win.CybeLor
         {
             StyleEntry ps = p.Parent;
             StyleContext col = (StyleContext)ps.Context2;
-            StyleEntry ds = col.a(name, ps);
+            StyleEntry ds = col.Add(name, ps);
             return new Style(ds, p.frame);
         }
 
@@ -395,7 +395,7 @@ namespace C1.Win.CybeLor
 				while ((parent = s.GetParent()) != null)
 				{
 					attrs |= s.Flags2;
-					Style dynParentStyle = frame.aqr[s.Name2];
+					Style dynParentStyle = frame.GridStyles[s.Name2];
 					if (dynParentStyle != null)
 					{
 						attrs |= dynParentStyle.CollectDerivedAttributes();
@@ -405,9 +405,9 @@ namespace C1.Win.CybeLor
 			}
 			else
 			{
-				if (s.Name2 != null && frame.aqr[s.Name2] != null)
+				if (s.Name2 != null && frame.GridStyles[s.Name2] != null)
 				{
-					attrs |= frame.aqr[s.Name2].CollectDerivedAttributes();
+					attrs |= frame.GridStyles[s.Name2].CollectDerivedAttributes();
 				}
 			}
 			CopyAttributes(src, attrs);
@@ -856,14 +856,14 @@ namespace C1.Win.CybeLor
 		{
             // The themed path needs all of these: System flat mode with visual styles, a
             // SolidBrush back colour that is the system colour named Control, no background image,
-            // and a non-null frame.ats. A colour built from the same ARGB value fails
+            // and a non-null frame.Theme. A colour built from the same ARGB value fails
             // IsSystemColor and takes the normal path. Current takes precedence over Selected for
             // the header state.
-            if (frame.ati == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
+            if (frame.FlatMode == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
             {
                 Brush b = (Brush)data.GetAttribute(AttributeFlags.BackColor);
                 Image image = (Image)data.GetAttribute(AttributeFlags.BackgroundImage);
-                if (b is SolidBrush && image == null && frame.ats != null)
+                if (b is SolidBrush && image == null && frame.Theme != null)
                 {
                     Color c = ((SolidBrush)b).Color;
                     if (c.IsSystemColor && c.IsNamedColor && c.Name == "Control")
@@ -879,18 +879,18 @@ namespace C1.Win.CybeLor
                             // An empty cliprect means no clipping; otherwise the header is drawn
                             // only over the overlap of r and cliprect.
                             if (cliprect.IsEmpty)
-                                frame.ats.DrawHeader(g, r, ps);
+                                frame.Theme.DrawHeader(g, r, ps);
                             else
-                                frame.ats.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
+                                frame.Theme.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
                         }
 
                         // Padding is applied after the background, so the header fills the whole
                         // cell and only the content is inset.
                         Margins margin = (Margins)data.GetAttribute(AttributeFlags.Padding);
-                        r = StyleContext.y(r, margin); //padding
+                        r = StyleContext.Adjust(r, margin); //padding
 
                         if ((cdFlags & DrawCellFlags.Content) != 0)
-                            data.Context.ea(data, g, r, str);
+                            data.Context.DrawString(data, g, r, str);
 
                         return;
                     }
@@ -912,11 +912,11 @@ namespace C1.Win.CybeLor
 
         internal void DrawImageCellCore(Graphics g, Rectangle r, Image image, bool cSelected, bool cCurrent, Rectangle cliprect, DrawCellFlags cdFlags)
         {
-            if (frame.ati == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
+            if (frame.FlatMode == FlatModeEnum.System && VisualStyleHelper.VisualStylesSupported)
             {
                 Brush b = (Brush)data.GetAttribute(AttributeFlags.BackColor);
                 Image bImage = (Image)data.GetAttribute(AttributeFlags.BackgroundImage);
-                if (b is SolidBrush && bImage == null && frame.ats != null)
+                if (b is SolidBrush && bImage == null && frame.Theme != null)
                 {
                     Color c = ((SolidBrush)b).Color;
                     if (c.IsSystemColor && c.IsNamedColor && c.Name == "Control")
@@ -936,15 +936,15 @@ namespace C1.Win.CybeLor
                         if ((cdFlags & DrawCellFlags.Background) != 0)
                         {
                             if (cliprect.IsEmpty)
-                                frame.ats.DrawHeader(g, r, ps);
+                                frame.Theme.DrawHeader(g, r, ps);
                             else
-                                frame.ats.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
+                                frame.Theme.DrawHeader(g, Rectangle.Intersect(r, cliprect), ps);
                         }
 
                         r.Width -= extra;
 
                         Margins margin = (Margins)Attributes.GetAttribute(AttributeFlags.Padding);
-                        r = StyleContext.y(r, margin); //padding
+                        r = StyleContext.Adjust(r, margin); //padding
 
                         if ((cdFlags & DrawCellFlags.Content) != 0)
                             data.Context.ea(Attributes, g, r, (string)null, image);
@@ -1164,7 +1164,7 @@ namespace C1.Win.CybeLor
                 return (Font)(Attributes.GetAttribute(AttributeFlags.Font));
             }
             // Setting the same Font instance does nothing and raises no event. A non-null font
-            // records its Height in the static table ListBase.Frame.aqu, keyed by name and then by
+            // records its Height in the static table ListBase.Frame.FontHeightCache, keyed by name and then by
             // Size×100 truncated to int, so 8.25 pt gives 825 and 8.259 pt shares that key. The
             // first height stored for a key is kept, and a later font with the same name and size,
             // such as a bold one, does not replace it. A null font is stored without touching the
@@ -1179,19 +1179,19 @@ namespace C1.Win.CybeLor
                         int size = (int)(value.Size * 100);
 
                         Dictionary<int, int> sizes;
-                        if (ListBase.Frame.aqu.TryGetValue(name, out sizes))
+                        if (ListBase.Frame.FontHeightCache.TryGetValue(name, out sizes))
                         {
                             int height;
                             if (!sizes.TryGetValue(size, out height))
                             {
-                                ListBase.Frame.aqu[name].Add(size, value.Height);
+                                ListBase.Frame.FontHeightCache[name].Add(size, value.Height);
                             }
                         }
                         else
                         {
                             sizes = new Dictionary<int, int>();
                             sizes.Add(size, value.Height);
-                            ListBase.Frame.aqu.Add(value.Name, sizes);
+                            ListBase.Frame.FontHeightCache.Add(value.Name, sizes);
                         }
                     }
                     // save attribute
@@ -1694,10 +1694,10 @@ namespace C1.Win.CybeLor
         internal void AttachToFrame(ListBase.Frame f)
         {
             this.frame = f;
-            this.data = f.aqf.m(this.styleName);
+            this.data = f.StyleTable.GetStyle(this.styleName);
             if (parentName.Length > 0 && data != null)
             {
-                data.SetParentInternal(f.aqf.m(parentName), false);
+                data.SetParentInternal(f.StyleTable.GetStyle(parentName), false);
             }
             this.borders = new CellBorders(this.Attributes);
             this.borders.BorderModified += new BorderChangedHandler(OnBordersChanged);

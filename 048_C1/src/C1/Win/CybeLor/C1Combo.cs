@@ -84,7 +84,7 @@ namespace C1.Win.CybeLor
         int _columnFooterHeight = -1;
         int _captionHeight = -1;
 
-        private VisualStyleManager _visualStyleManager;
+        private VisualStyleTracker _visualStyleManager;
         /// <summary>
         /// This is set by a left press over the selection and cleared by release or drop. While it
         /// is set, a mouse move with a button held starts a drag.
@@ -327,7 +327,7 @@ namespace C1.Win.CybeLor
 
 			// The list becomes the drop-down only after it is configured and its events are wired.
 			DropDownControl = _dropDownList;
-			_visualStyleManager = new VisualStyleManager(this, "VisualStyle");
+			_visualStyleManager = new VisualStyleTracker(this, "VisualStyle");
 		}
 
 		#endregion Constructor
@@ -1374,7 +1374,7 @@ namespace C1.Win.CybeLor
 				if (lstCnt == 0)
 					return 100;
 				
-				int h = lstCnt * _dropDownList.rowHeight;
+				int h = lstCnt * _dropDownList.RowHeight;
 
 				// The horizontal scrollbar takes its height only while it is actually shown.
 				if (_dropDownList.HScrollBar.VisibleFlag)
@@ -2638,7 +2638,7 @@ namespace C1.Win.CybeLor
         {
             get
             {
-                return _dropDownList.willChangeToIndex;
+                return _dropDownList.WillChangeIndex;
             }
         }
 
@@ -2772,9 +2772,9 @@ namespace C1.Win.CybeLor
 		protected virtual void ResetVisualStyle()
 		{
 			// When the style manager holds a stored value, reset leaves VisualStyle untouched.
-			if (this._visualStyleManager.IsStoreValueInitialized) return;
+			if (this._visualStyleManager.IsInherited) return;
 			this.VisualStyle = VisualStyle.Custom;
-			this._visualStyleManager.Store();
+			this._visualStyleManager.Reset();
 		}
 
 		/// <summary>
@@ -2783,7 +2783,7 @@ namespace C1.Win.CybeLor
 		protected virtual bool ShouldSerializeVisualStyle()
 		{
 			// With a stored value in the manager, VisualStyle is never persisted.
-			if (this._visualStyleManager.IsStoreValueInitialized) return false;
+			if (this._visualStyleManager.IsInherited) return false;
 			return (VisualStyle != VisualStyle.Custom);
 		}
 
@@ -5119,7 +5119,7 @@ namespace C1.Win.CybeLor
                         }
 
                         OwnerDrawCellEventArgs args = new OwnerDrawCellEventArgs(g, bounds, this.Split, Row, Col, EditorControl.Text, style);
-                        args.DrawCellFlags = C1.Win.GaldaTia.Styles.DrawCellFlags.All;
+                        args.DrawCellFlags = C1.Win.CybeLor.DrawCellFlags.All;
                         _dropDownList_OwnerDrawCell(this, args);
                         handled = args.Handled;
                     }
@@ -5179,7 +5179,7 @@ namespace C1.Win.CybeLor
             else if (UsesOfficeStyle && _editorBackColor == windowColor)
             {
                 bool hot = IsMouseHovering() || Focused || EditorControl.Focused;
-                backColor = Theme.GetBackColor(hot ? ThemeState.Focused : ThemeState.Normal);
+                backColor = Theme.BackColor(hot ? ThemeState.Focused : ThemeState.Normal);
             }
             else
             {
@@ -5364,73 +5364,73 @@ namespace C1.Win.CybeLor
             var underlineVisible = reader.GetBool(underlinePath + "\\Visible", false);
             // Underline thickness is 2 when focused and 1 in the other states, and 0 in all of
             // them when the theme hides the underline.
-            this.Colors.Default.Thickness = underlineVisible ? 1 : 0;
-            this.Colors.Hot.Thickness = underlineVisible ? 1 : 0;
-            this.Colors.Focused.Thickness = underlineVisible ? 2 : 0;
-            this.Colors.Readonly.Thickness = underlineVisible ? 1 : 0;
-            this.Colors.Disabled.Thickness = underlineVisible ? 1 : 0;
+            this.Colors.OuterBorder.Width = underlineVisible ? 1 : 0;
+            this.Colors.SecondBorder.Width = underlineVisible ? 1 : 0;
+            this.Colors.ThirdBorder.Width = underlineVisible ? 2 : 0;
+            this.Colors.FourthBorder.Width = underlineVisible ? 1 : 0;
+            this.Colors.FifthBorder.Width = underlineVisible ? 1 : 0;
 
             this.Corners = reader.GetInt("BaseThemeProperties\\Geometry\\Corners\\Smallest", 0);
             this.DropDownCorners = reader.GetInt("BaseThemeProperties\\Geometry\\Corners\\Smallest", 0);
 
             // resetting button fills
             var buttons = base.Images;
-            buttons.Default.ForeColor = reader.GetColor(dbgDefArrowColorPath, SystemColors.ControlText);
+            buttons.DefaultState.ForeColor = reader.GetColor(dbgDefArrowColorPath, SystemColors.ControlText);
             var c = SystemColors.Control;
 
             // The default button background falls back to the calendar background when the theme
             // has no button background.
             var defaultBackground = reader.GetBackground(dbgDefBackgroundPath, null) as SolidBackground;
-            if (defaultBackground != null) buttons.Default.BackColor = defaultBackground.Color;
+            if (defaultBackground != null) buttons.DefaultState.BackColor = defaultBackground.Color;
             else
             {
                 var calendarBackground = reader.GetBackground(CS_Background, null) as SolidBackground;
-                if (calendarBackground != null) buttons.Default.BackColor = calendarBackground.Color;
+                if (calendarBackground != null) buttons.DefaultState.BackColor = calendarBackground.Color;
             }
 
             // If the button background equals the arrow color, the selection color is used instead
             // so the arrow stays visible against it.
-            if (buttons.Default.BackColor == buttons.Default.ForeColor)
-                buttons.Default.BackColor = reader.GetColor(CS_Selection, SystemColors.Control);
+            if (buttons.DefaultState.BackColor == buttons.DefaultState.ForeColor)
+                buttons.DefaultState.BackColor = reader.GetColor(CS_Selection, SystemColors.Control);
 
             // c is the fallback background for the hot, pressed and disabled states below.
-            c = buttons.Default.BackColor;
+            c = buttons.DefaultState.BackColor;
 
-            buttons.Default.BorderColor = reader.GetColor(dbgDefBorderColorPath, buttons.Default.ForeColor);
+            buttons.DefaultState.BorderColor = reader.GetColor(dbgDefBorderColorPath, buttons.DefaultState.ForeColor);
             // The margins of 1 are provisional; they are overwritten below by the theme's border
             // thickness, which also defaults to 1.
-            buttons.Default.Margin = (C1.Framework.Thickness)1;
+            buttons.DefaultState.Margin = (C1.Framework.Thickness)1;
 
             var hotBackground = reader.GetBackground(dbgHotBackgroundPath, null) as SolidBackground;
-            buttons.Hot.BackColor = hotBackground != null ? hotBackground.Color : c;
-            buttons.Hot.ForeColor = reader.GetColor(dbgHotArrowColorPath, SystemColors.ControlText);
-            buttons.Hot.BorderColor = reader.GetColor(dbgHotBorderColorPath, buttons.Hot.ForeColor);
-            buttons.Hot.Margin = (C1.Framework.Thickness)1;
+            buttons.HotState.BackColor = hotBackground != null ? hotBackground.Color : c;
+            buttons.HotState.ForeColor = reader.GetColor(dbgHotArrowColorPath, SystemColors.ControlText);
+            buttons.HotState.BorderColor = reader.GetColor(dbgHotBorderColorPath, buttons.HotState.ForeColor);
+            buttons.HotState.Margin = (C1.Framework.Thickness)1;
 
             var hotPressedBackground = reader.GetBackground(dbgHotPressedBackgroundPath, null) as SolidBackground;
-            buttons.Pressed.BackColor = hotPressedBackground != null ? hotPressedBackground.Color : c;
-            buttons.Pressed.ForeColor = reader.GetColor(dbgHotPressedArrowColorPath, SystemColors.ControlText);
-            buttons.Pressed.BorderColor = reader.GetColor(dbgHotPressedBorderColorPath, buttons.Pressed.ForeColor);
-            buttons.Pressed.Margin = (C1.Framework.Thickness)1;
+            buttons.SelectedState.BackColor = hotPressedBackground != null ? hotPressedBackground.Color : c;
+            buttons.SelectedState.ForeColor = reader.GetColor(dbgHotPressedArrowColorPath, SystemColors.ControlText);
+            buttons.SelectedState.BorderColor = reader.GetColor(dbgHotPressedBorderColorPath, buttons.SelectedState.ForeColor);
+            buttons.SelectedState.Margin = (C1.Framework.Thickness)1;
 
             var disabledBackground = reader.GetBackground(dbgDisabledBackgroundPath, null) as SolidBackground;
-            buttons.Disabled.BackColor = disabledBackground != null ? disabledBackground.Color : c;
-            buttons.Disabled.ForeColor = reader.GetColor(dbgDisabledArrowColorPath, SystemColors.ControlText);
-            buttons.Disabled.BorderColor = reader.GetColor(dbgDisabledBorderColorPath, buttons.Disabled.ForeColor);
-            buttons.Disabled.Margin = (C1.Framework.Thickness)1;
+            buttons.DisabledState.BackColor = disabledBackground != null ? disabledBackground.Color : c;
+            buttons.DisabledState.ForeColor = reader.GetColor(dbgDisabledArrowColorPath, SystemColors.ControlText);
+            buttons.DisabledState.BorderColor = reader.GetColor(dbgDisabledBorderColorPath, buttons.DisabledState.ForeColor);
+            buttons.DisabledState.Margin = (C1.Framework.Thickness)1;
 
-            buttons.Default.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDefBorderThicknessPath, new Padding(1));
-            buttons.Hot.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotBorderThicknessPath, new Padding(1));
-            buttons.Pressed.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotPressedBorderThicknessPath, new Padding(1));
-            buttons.Disabled.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDisabledBorderThicknessPath, new Padding(1));
+            buttons.DefaultState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDefBorderThicknessPath, new Padding(1));
+            buttons.HotState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotBorderThicknessPath, new Padding(1));
+            buttons.SelectedState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgHotPressedBorderThicknessPath, new Padding(1));
+            buttons.DisabledState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDisabledBorderThicknessPath, new Padding(1));
 
             // other
             buttons.Glyph = reader.GetImage(@"BrataRel\Elements\Miscellaneous\ArrowDownGlyph", null);
-            this.Colors.Default.Color = reader.GetColor(underlineDefaultColorPath, Color.Transparent);
-            this.Colors.Hot.Color = reader.GetColor(underlineHotColorPath, Color.Transparent);
-            this.Colors.Focused.Color = reader.GetColor(underlineFocusedColorPath, Color.Transparent);
-            this.Colors.Readonly.Color = reader.GetColor(underlineReadonlyColorPath, Color.Transparent);
-            this.Colors.Disabled.Color = reader.GetColor(underlineDisabledColorPath, Color.Transparent);
+            this.Colors.OuterBorder.Color = reader.GetColor(underlineDefaultColorPath, Color.Transparent);
+            this.Colors.SecondBorder.Color = reader.GetColor(underlineHotColorPath, Color.Transparent);
+            this.Colors.ThirdBorder.Color = reader.GetColor(underlineFocusedColorPath, Color.Transparent);
+            this.Colors.FourthBorder.Color = reader.GetColor(underlineReadonlyColorPath, Color.Transparent);
+            this.Colors.FifthBorder.Color = reader.GetColor(underlineDisabledColorPath, Color.Transparent);
 
             // A user-set editor border color is kept, and only the frame color follows the theme.
             // Otherwise the normal and focus borders both come from the theme.

@@ -262,7 +262,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			// Rows are rebuilt from the frame's current row count and are not copied from the
 			// source. The top offset therefore starts at 0.
-			ResetRows(Host.bq());
+			ResetRows(Host.GetRowCount());
 			this.CreateScrollBars();
 			VerticalScrollBar.Width = source.VerticalScrollBar.Width;
 			VerticalScrollBar.Style = source.VerticalScrollBar.Style;
@@ -276,8 +276,8 @@ namespace C1.Win.CybeLor.ListBase
 			// 50 ms.
 			ScrollTimer = new System.Timers.Timer(100d);
 			ScrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnScrollTimerElapsed);
-			ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.arz);
-			Selector = new global::RowSelectionHandler(this, this.Host.asa);
+			ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.SelectedColumns);
+			Selector = new global::RowSelectionHandler(this, this.Host.SelectedRows);
 			this.RowGroupIndex = source.RowGroupIndex;
 			this.ColumnGroupIndex = source.ColumnGroupIndex;
 
@@ -330,17 +330,17 @@ namespace C1.Win.CybeLor.ListBase
 
 					// Releases each style's name through the frame, using the same set of styles
 					// that the constructors create.
-					Host.aqf.g(this.CellStyle.Name);
-					Host.aqf.g(this.HeaderStyle.Name);
-					Host.aqf.g(this.RecordSelectorStyle2.Name);
-					Host.aqf.g(this.FooterStyle2.Name);
-					Host.aqf.g(this.BaseStyle.Name);
-					Host.aqf.g(this.DisabledCellStyle.Name);
-					Host.aqf.g(this.CurrentCellStyle.Name);
-					Host.aqf.g(this.SelectedRowStyle.Name);
-					Host.aqf.g(this.EvenRowStyle2.Name);
-					Host.aqf.g(this.OddRowStyle2.Name);
-					Host.aqf.g(this.SpecialStyle.Name);
+					Host.StyleTable.Remove(this.CellStyle.Name);
+					Host.StyleTable.Remove(this.HeaderStyle.Name);
+					Host.StyleTable.Remove(this.RecordSelectorStyle2.Name);
+					Host.StyleTable.Remove(this.FooterStyle2.Name);
+					Host.StyleTable.Remove(this.BaseStyle.Name);
+					Host.StyleTable.Remove(this.DisabledCellStyle.Name);
+					Host.StyleTable.Remove(this.CurrentCellStyle.Name);
+					Host.StyleTable.Remove(this.SelectedRowStyle.Name);
+					Host.StyleTable.Remove(this.EvenRowStyle2.Name);
+					Host.StyleTable.Remove(this.OddRowStyle2.Name);
+					Host.StyleTable.Remove(this.SpecialStyle.Name);
 				}
 				disposed = true;
 			}
@@ -361,8 +361,8 @@ namespace C1.Win.CybeLor.ListBase
 			this.ScrollTimer = new System.Timers.Timer(50d);
 			this.ScrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnScrollTimerElapsed);
 			this.InitImageSize();
-			this.ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.arz);
-			this.Selector = new global::RowSelectionHandler(this, this.Host.asa);
+			this.ColumnSorter = new global::ColumnSelectionHandler(this, this.Host.SelectedColumns);
+			this.Selector = new global::RowSelectionHandler(this, this.Host.SelectedRows);
 			this.ResetRows(this.RowCount);
 		}
 
@@ -391,9 +391,9 @@ namespace C1.Win.CybeLor.ListBase
 
 			this.InitializeTimer();
 
-			ShowColumnHeaders = fr.aqb;
-			ShowColumnFooters = fr.aqc;
-			ShowRecordSelector = fr.aqa == SelectionModeEnum.CheckBox;
+			ShowColumnHeaders = fr._columnHeaders;
+			ShowColumnFooters = fr._columnFooters;
+			ShowRecordSelector = fr.SelectionMode == SelectionModeEnum.CheckBox;
 
 			// Heights are filled in only when zero, so values already set on the pane are kept.
 			if ( this.HeaderHeight == 0 ) this.HeaderHeight = HeaderStyle.Font.Height + 4;
@@ -436,17 +436,17 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		private void InitStyles()
 		{
-			this.CellStyle = Style.CreateChild(null, Host.aqg);
-			this.BaseStyle = Style.CreateChild(null, Host.aqk);
-			this.FooterStyle2 = Style.CreateChild(null, Host.aqj);
-			this.DisabledCellStyle = Style.CreateChild(null, Host.aql);
-			this.CurrentCellStyle = Style.CreateChild(null, Host.aqm);
-			this.SelectedRowStyle = Style.CreateChild(null, Host.aqn);
-			this.EvenRowStyle2 = Style.CreateChild(null, Host.aqo);
-			this.OddRowStyle2 = Style.CreateChild(null, Host.aqp);
+			this.CellStyle = Style.CreateChild(null, Host.NormalStyle);
+			this.BaseStyle = Style.CreateChild(null, Host.HeadingStyle);
+			this.FooterStyle2 = Style.CreateChild(null, Host.FooterStyle);
+			this.DisabledCellStyle = Style.CreateChild(null, Host.InactiveStyle);
+			this.CurrentCellStyle = Style.CreateChild(null, Host.HighlightRowStyle);
+			this.SelectedRowStyle = Style.CreateChild(null, Host.SelectedStyle);
+			this.EvenRowStyle2 = Style.CreateChild(null, Host.EvenRowStyle);
+			this.OddRowStyle2 = Style.CreateChild(null, Host.OddRowStyle);
 			this.HeaderStyle = Style.CreateChild(null, this.BaseStyle);
-			this.RecordSelectorStyle2 = Style.CreateChild(null, Host.aqi);
-			this.SpecialStyle = Style.CreateChild(null, Host.aqq);
+			this.RecordSelectorStyle2 = Style.CreateChild(null, Host.RecordSelectorStyle);
+			this.SpecialStyle = Style.CreateChild(null, Host.GroupStyle);
 
 			this.HeaderStyle.HorizontalAlignment = AlignHorzEnum.Near;
 
@@ -488,7 +488,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		private void InitImageSize()
 		{
-			Bitmap image = (Bitmap)Host.asf[global::ImageKeys.n];
+			Bitmap image = (Bitmap)Host.ImageTable[global::ImageKeys.Close];
 			ImageSize = image.Size;
 		}
 
@@ -596,7 +596,7 @@ namespace C1.Win.CybeLor.ListBase
 					// CybeLorBase, fc is above 0, the list uses check boxes with all-rows sizing,
 					// or the row has an explicit height. Otherwise the height is measured from a
 					// font.
-					if (tdc == null || tdc.fc > 0 || (tdc.SelectionMode == SelectionModeEnum.CheckBox && tdc.AllowRowSizing == RowSizingEnum.AllRows || Rows[i].Height > 0))
+					if (tdc == null || tdc.ItemHeightValue > 0 || (tdc.SelectionMode == SelectionModeEnum.CheckBox && tdc.AllowRowSizing == RowSizingEnum.AllRows || Rows[i].Height > 0))
 					{
 						hml = this.GetRowHeight(i);
 						calc += hml;
@@ -618,18 +618,18 @@ namespace C1.Win.CybeLor.ListBase
 								int lp = (int)(f.Size * 100f);
 								string su = f.Name;
 								Dictionary<int, int> htcheck;
-								bool containsfont = Frame.aqu.TryGetValue(su, out htcheck);
+								bool containsfont = Frame.FontHeightCache.TryGetValue(su, out htcheck);
 								int heightfound = 0;
 								if (!containsfont)
 								{
 									heightfound = f.Height + 2;
 									htcheck = new Dictionary<int, int>(){{lp, heightfound}};
-									Frame.aqu.Add(su, htcheck);
+									Frame.FontHeightCache.Add(su, htcheck);
 								}
 								else if (!htcheck.TryGetValue(lp, out heightfound))
 								{
 									heightfound = f.Height + 2;
-									Frame.aqu[su].Add(lp, heightfound);
+									Frame.FontHeightCache[su].Add(lp, heightfound);
 								}
 								// The measured height goes into Order. GetRowHeight later adds the
 								// grid line thickness to it. The total here does not include the
@@ -756,30 +756,30 @@ namespace C1.Win.CybeLor.ListBase
 
 		private Image GetIndicatorImage1()
 		{
-			Image img = (Image)Host.asg[global::ImageKeys.b];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowNew];
 			if (img == null)
 			{
-				img = (Image)Host.asf[global::ImageKeys.b];
+				img = (Image)Host.ImageTable[global::ImageKeys.RowNew];
 			}
 			return img;
 		}
 
 		private Image GetIndicatorImage2()
 		{
-			Image img = (Image)Host.asg[global::ImageKeys.a];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowModified];
 			if (img == null)
 			{
-				img = (Image)Host.asf[global::ImageKeys.a];
+				img = (Image)Host.ImageTable[global::ImageKeys.RowModified];
 			}
 			return img;
 		}
 
 		private Image GetIndicatorImage3()
 		{
-			Image img = (Image)Host.asg[global::ImageKeys.c];
+			Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowSelected];
 			if (img == null)
 			{
-				img = (Image)Host.asf[global::ImageKeys.c];
+				img = (Image)Host.ImageTable[global::ImageKeys.RowSelected];
 			}
 			return img;
 		}
@@ -810,7 +810,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				while (r.Top < this.DataArea.Bottom)
 				{
-					Image img = (Image)Host.asg[global::ImageKeys.d];
+					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowCurrent];
 					RecordSelectorStyle2.DrawImage(e.Graphics, r, img);
 					r.Offset(0, this.RowHeight);
 				}
@@ -850,15 +850,15 @@ namespace C1.Win.CybeLor.ListBase
 					ButtonState buttonState;
 					if (Host.Renderer != null)
 					{
-						int index = this.Host.aqy.IndexOf(this);
+						int index = this.Host.Splits.IndexOf(this);
 						GridRenderer.CellType ct = GridRenderer.CellType.RecordSelector;
 						if ( mousedown )
 							ct = GridRenderer.CellType.RecordSelectorSelected;
 
 						// The renderer returns the parts it has already drawn. Only the remaining
 						// parts are drawn by the style.
-						C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.cn(g, rect, index, rownum, -1, "", a, ct);
-						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
+						C1.Win.CybeLor.DrawCellFlags df = Host.DrawOwnerCell(g, rect, rownum, index, -1, "", a, ct);
+						a.DrawCellWithFlags(g, rect, "", false, mousedown, (C1.Win.CybeLor.DrawCellFlags.Border | C1.Win.CybeLor.DrawCellFlags.Content | C1.Win.CybeLor.DrawCellFlags.Background) & ~df);
 					}
 					else
 					{
@@ -917,12 +917,12 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else
 					{
-						Image img = (Image)Host.asg[global::ImageKeys.e];
+						Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowCurrentModified];
 						if (this.Host.Renderer != null)
 						{
-							int index = this.Host.aqy.IndexOf(this);
-							Host.cn(e.Graphics, r, index, -1, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
-							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
+							int index = this.Host.Splits.IndexOf(this);
+							Host.DrawOwnerCell(e.Graphics, r, -1, index, -1, "", RecordSelectorStyle2, GridRenderer.CellType.TopLeft);
+							RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.CybeLor.DrawCellFlags.Content);
 						}
 						else
 						{
@@ -937,13 +937,13 @@ namespace C1.Win.CybeLor.ListBase
 				r = this.getRecordSelectorRect(-2);
 				if (e.ClipRectangle.IntersectsWith(r))
 				{
-					Image img = (Image)Host.asg[global::ImageKeys.f];
+					Image img = (Image)Host.LoadedImageKeys[global::ImageKeys.RowCurrentNew];
 
 					if (this.Host.Renderer != null)
 					{
-						int index = this.Host.aqy.IndexOf(this);
-						Host.cn(e.Graphics, r, index, -2, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
-						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.GaldaTia.Styles.DrawCellFlags.Content);
+						int index = this.Host.Splits.IndexOf(this);
+						Host.DrawOwnerCell(e.Graphics, r, -2, index, -1, "", RecordSelectorStyle2, GridRenderer.CellType.BottomLeft);
+						RecordSelectorStyle2.DrawImageWithFlags(e.Graphics, r, img, C1.Win.CybeLor.DrawCellFlags.Content);
 					}
 					else
 					{
@@ -963,7 +963,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			this.ClipRecordSelector(e);
 			this.DrawRecordSelectors(e);
-			if (Host.ath && cols > 0)
+			if (Host._blank_rows_flag && cols > 0)
 			{
 				this.DrawBlankRecordArea(e);
 			}
@@ -974,13 +974,13 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal int FindSelectedIndex(int row)
 		{
-			int count = Host.asa.Count;
+			int count = Host.SelectedRows.Count;
 			if ( count == 0 ) return -1;
 
 			int val = -1;
 			for (int i = 0; i < count; i ++)
 			{
-				if (row == Host.asa[i])
+				if (row == Host.SelectedRows[i])
 				{
 					val = i;
 					break;
@@ -1001,9 +1001,9 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal ButtonState GetHeaderCheckState()
 		{
-			if (Host.asa.Count == 0)
+			if (Host.SelectedRows.Count == 0)
 				return ButtonState.Normal;
-			if (Host.asa.Count == Rows.Count)
+			if (Host.SelectedRows.Count == Rows.Count)
 				return ButtonState.Checked;
 			return ButtonState.Checked | ButtonState.Inactive;
 		}
@@ -1146,7 +1146,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.Borders.BorderType = BorderTypeEnum.Flat;
 			}
-			else if (Host.ati == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.b, r, col, 0))
+			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::DragDropTarget.Header, r, col, 0))
 			{
 				s.Borders.BorderType = BorderTypeEnum.Raised;
 			}
@@ -1161,10 +1161,10 @@ namespace C1.Win.CybeLor.ListBase
 			Bitmap sortImage = null;
 			// The sort arrow follows the data column's sort indicator and is drawn to the right of
 			// the caption.
-			if (dc.dataColumnSource.sortIndicator == SortDirEnum.ASC)
-				sortImage = (Bitmap)Host.asf[global::ImageKeys.q];
-			else if (dc.dataColumnSource.sortIndicator == SortDirEnum.DESC)
-				sortImage = (Bitmap)Host.asf[global::ImageKeys.r];
+			if (dc.dataColumnSource.sortIndicator == SortDirEnum.Ascending)
+				sortImage = (Bitmap)Host.ImageTable[global::ImageKeys.SortAsc];
+			else if (dc.dataColumnSource.sortIndicator == SortDirEnum.Descending)
+				sortImage = (Bitmap)Host.ImageTable[global::ImageKeys.SortDesc];
 
 			if (sortImage != null)
 			{
@@ -1195,14 +1195,14 @@ namespace C1.Win.CybeLor.ListBase
 
 			if (Host.Renderer != null)
 			{
-				int index = Host.aqy.IndexOf(this);
+				int index = Host.Splits.IndexOf(this);
 				GridRenderer.CellType ct = GridRenderer.CellType.ColumnHeader;
 				if (hot)
 					ct = GridRenderer.CellType.ColumnHeaderHot;
 				if (pressed)
 					ct = GridRenderer.CellType.ColumnHeaderSelected;
-				C1.Win.GaldaTia.Styles.DrawCellFlags df = Host.cn(g, r, index, -1, col, dc.dataColumnSource.Caption, s, ct);
-				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.GaldaTia.Styles.DrawCellFlags.Border | C1.Win.GaldaTia.Styles.DrawCellFlags.Content | C1.Win.GaldaTia.Styles.DrawCellFlags.Background) & ~df);
+				C1.Win.CybeLor.DrawCellFlags df = Host.DrawOwnerCell(g, r, -1, index, col, dc.dataColumnSource.Caption, s, ct);
+				s.DrawCellCore(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea, (C1.Win.CybeLor.DrawCellFlags.Border | C1.Win.CybeLor.DrawCellFlags.Content | C1.Win.CybeLor.DrawCellFlags.Background) & ~df);
 				return;
 			}
 			s.DrawCellInBounds(g, r, dc.dataColumnSource.Caption, hot, pressed, HeaderArea);
@@ -1238,7 +1238,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				s.Borders.BorderType = BorderTypeEnum.Flat;
 			}
-			else if (Host.ati == FlatModeEnum.Popup && splitTracker.TryHit(global::fb.d, r, col, 0))
+			else if (Host.FlatMode == FlatModeEnum.Popup && splitTracker.TryHit(global::DragDropTarget.Footer, r, col, 0))
 			{
 				s.Borders.BorderType = BorderTypeEnum.Raised;
 			}
@@ -1311,7 +1311,7 @@ namespace C1.Win.CybeLor.ListBase
 			// The measured height is used only when LayoutRows would have measured the row, so the
 			// two methods use the same rule.
 			if ( !(tdc.SelectionMode == SelectionModeEnum.CheckBox && tdc.AllowRowSizing == RowSizingEnum.AllRows) &&
-				tdc.fc == 0 && Rows[row].Order > 0 )
+				tdc.ItemHeightValue == 0 && Rows[row].Order > 0 )
 			{
 				h = Rows[row].Order + GridLineSettings.Thickness;
 			}
@@ -1442,7 +1442,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		protected virtual void drawMarquee(PaintEventArgs e)
 		{
-			if (!(MarqueeActive && IsFocused && Host.aqv.dg_ == this && ColumnCount > 0))
+			if (!(MarqueeActive && IsFocused && Host.Layout.FocusedView == this && ColumnCount > 0))
 				return;
 
 			Rectangle rect = this.GetCellBounds(CurrentRow, CurrentColumn);
@@ -1614,13 +1614,13 @@ namespace C1.Win.CybeLor.ListBase
 			bool selected = false;
 			if ( !fetchOnceOnly )
 			{
-				if ( Host.asa.IndexOf(row) != -1 )
+				if ( Host.SelectedRows.IndexOf(row) != -1 )
 				{
 					selected = true;
 				}
-				// When Host.asc is set, a cell is highlighted only if both its column and its row
+				// When Host.IsSelectionStored is set, a cell is highlighted only if both its column and its row
 				// are selected. Otherwise either one is enough.
-				if ( Host.asc )
+				if ( Host.IsSelectionStored )
 				{
 					if ( c1d.dataColumnSource.selected & selected )
 						highlighted = true;
@@ -1633,7 +1633,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			bool wholeRow = FocusRect == global::FocusRectMode.Highlight2 || FocusRect == global::FocusRectMode.e;
 
-			if ( Host.asc )
+			if ( Host.IsSelectionStored )
 			{
 				if ( c1d.dataColumnSource.selected & selected )
 					highlighted = true;
@@ -1646,7 +1646,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( Host.atp )
 			{
 				// While any row is selected, the current row is not drawn as current.
-				if ( Host.asa.Count > 0 )
+				if ( Host.SelectedRows.Count > 0 )
 					isCurrentRow = false;
 
 				if ( isCurrentRow && (wholeRow || (FocusRect == global::FocusRectMode.c & isCurrentColumn)) || c1d.dataColumnSource.selected )
@@ -1654,11 +1654,11 @@ namespace C1.Win.CybeLor.ListBase
 				else if ( selected )
 					s.ApplyInherited(SelectedRowStyle, false);
 			}
-			else if ( isCurrentRow && Host.aqa == SelectionModeEnum.CheckBox )
+			else if ( isCurrentRow && Host.SelectionMode == SelectionModeEnum.CheckBox )
 			{
 				s.ApplyInherited(SelectedRowStyle, false);
 			}
-			else if ( isHighlightRow && Host.aqe && Host.aqa != SelectionModeEnum.CheckBox )
+			else if ( isHighlightRow && Host._hotTracking && Host.SelectionMode != SelectionModeEnum.CheckBox )
 			{
 				s.ApplyInherited(SelectedRowStyle, false);
 			}
@@ -1686,9 +1686,9 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( c1d.FetchStyle & enableEvents )
 			{
-				int index = this.Host.aqy.IndexOf(this);
+				int index = this.Host.Splits.IndexOf(this);
 				FetchCellStyleEventArgs _a = new FetchCellStyleEventArgs(pr, index, row, col, s);
-				Host.du(_a);
+				Host.RaiseFetchCellStyle(_a);
 			}
 
 			return s;
@@ -1707,7 +1707,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( (button | buttonText) && (buttonAlways | activecell) )
 			{
-				style.Borders.j(g, r);
+				style.Borders.Draw(g, r);
 
 				r = style.GetContentRectangle(r);
 
@@ -1722,25 +1722,25 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						force = followpushed = true;
 					}
-					else if ( Host.ati == FlatModeEnum.Flat )
+					else if ( Host.FlatMode == FlatModeEnum.Flat )
 					{
 						followpushed = true;
 					}
-					else if ( Host.ati == FlatModeEnum.Popup )
+					else if ( Host.FlatMode == FlatModeEnum.Popup )
 					{
-						force = followpushed = !this.splitTracker.TryHit(global::fb.e, r, col, row);
+						force = followpushed = !this.splitTracker.TryHit(global::DragDropTarget.Cell, r, col, row);
 					}
 
 					if ( UseSystemFlat )
 					{
-						style.Attributes.g(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
+						style.Attributes.SetAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
 						style.DrawText(g, r, val);
 						Rectangle rnew = style.GetContentRectangle(r);
 
-						global::ButtonDrawState np = global::ButtonDrawState.a;
+						global::ButtonDrawState np = global::ButtonDrawState.Normal;
 						if ( force & followpushed )
 						{
-							np = global::ButtonDrawState.c;
+							np = global::ButtonDrawState.Pressed;
 						}
 						else
 						{
@@ -1750,12 +1750,12 @@ namespace C1.Win.CybeLor.ListBase
 							rr.Inflate(-1, -1);
 							if ( rr.Contains(pos) )
 							{
-								np = global::ButtonDrawState.b;
+								np = global::ButtonDrawState.Hot;
 							}
 						}
-						style.Borders.j(g, r);
+						style.Borders.Draw(g, r);
 						rnew.Inflate(1, 1);
-						this.Host.ats.c(g, rnew, np);
+						this.Host.Theme.DrawButton(g, rnew, np);
 					}
 					else
 					{
@@ -1769,7 +1769,7 @@ namespace C1.Win.CybeLor.ListBase
 						}
 
 						style.BackColor = SystemColors.Control;
-						style.Borders.j(g, r);
+						style.Borders.Draw(g, r);
 
 						if ( followpushed & force )
 						{
@@ -1799,13 +1799,13 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						bu = PressedState;
 					}
-					else if ( Host.ati == FlatModeEnum.Flat )
+					else if ( Host.FlatMode == FlatModeEnum.Flat )
 					{
 						bu = ButtonState.Flat;
 					}
-					else if ( Host.ati == FlatModeEnum.Popup )
+					else if ( Host.FlatMode == FlatModeEnum.Popup )
 					{
-						bu = (this.splitTracker.TryHit(global::fb.e, rp, col, row) ? ButtonState.Normal : ButtonState.Flat);
+						bu = (this.splitTracker.TryHit(global::DragDropTarget.Cell, rp, col, row) ? ButtonState.Normal : ButtonState.Flat);
 					}
 
 					if ( buttonPicture != null)
@@ -1819,10 +1819,10 @@ namespace C1.Win.CybeLor.ListBase
 					}
 					else if ( UseSystemFlat )
 					{
-						global::ButtonDrawState np = global::ButtonDrawState.a;
+						global::ButtonDrawState np = global::ButtonDrawState.Normal;
 						if ( bu != ButtonState.Normal)
 						{
-							np = global::ButtonDrawState.c;
+							np = global::ButtonDrawState.Pressed;
 						}
 						else
 						{
@@ -1831,10 +1831,10 @@ namespace C1.Win.CybeLor.ListBase
 							Rectangle rect = new Rectangle( rp.Left + 1, rp.Top + 1, rp.Width - 2, rp.Height - 2 );
 							if ( rect.Contains(pointToClient) )
 							{
-								np = global::ButtonDrawState.b;
+								np = global::ButtonDrawState.Hot;
 							}
 						}
-						Host.ats.d(g, rp, np);
+						Host.Theme.DrawComboBox(g, rp, np);
 					}
 					else
 					{
@@ -1854,21 +1854,21 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			bool current = this.IsCurrentCell(row, col);
 			bool highlighted = this.IsHighlighted(row, col);
-			C1.Win.GaldaTia.Styles.DrawCellFlags drawn = C1.Win.GaldaTia.Styles.DrawCellFlags.None;
+			C1.Win.CybeLor.DrawCellFlags drawn = C1.Win.CybeLor.DrawCellFlags.None;
 
 			if (Host.Renderer != null)
 			{
-				int index = Host.aqy.IndexOf(this);
+				int index = Host.Splits.IndexOf(this);
 				GridRenderer.CellType ct = GridRenderer.CellType.Normal;
 				if (highlighted)
 					ct = GridRenderer.CellType.Highlight;
 				if (current)
 					ct = GridRenderer.CellType.Cursor;
-				drawn = Host.cn(g, rect, index, row, col, text, style, ct);
+				drawn = Host.DrawOwnerCell(g, rect, row, index, col, text, style, ct);
 			}
 
-			if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Border) == 0)
-				style.Borders.j(g, rect);
+			if ((drawn & C1.Win.CybeLor.DrawCellFlags.Border) == 0)
+				style.Borders.Draw(g, rect);
 
 			rect = style.GetContentRectangle(rect);
 			style.Borders.BorderType = BorderTypeEnum.None;
@@ -1878,9 +1878,9 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				// When the renderer drew the background, the text is drawn without filling the
 				// background.
-				if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Background) != 0)
-					style.data.g(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
-				if ((drawn & C1.Win.GaldaTia.Styles.DrawCellFlags.Content) == 0)
+				if ((drawn & C1.Win.CybeLor.DrawCellFlags.Background) != 0)
+					style.data.SetAttribute(C1.Win.GaldaTia.Styles.AttributeFlags.Opaque, false);
+				if ((drawn & C1.Win.CybeLor.DrawCellFlags.Content) == 0)
 					style.DrawText(g, rect, text);
 			}
 		}
@@ -1900,10 +1900,10 @@ namespace C1.Win.CybeLor.ListBase
 			bool pcm = false;
 			bool selected = false;
 
-			if ( Host.asa.IndexOf(xrows) != -1 )
+			if ( Host.SelectedRows.IndexOf(xrows) != -1 )
 				selected = true;
 
-			if ( Host.asc )
+			if ( Host.IsSelectionStored )
 			{
 				if ( c1d.dataColumnSource.selected & selected ) pcm = true;
 			}
@@ -1941,9 +1941,9 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( dc.OwnerDraw )
 			{
-				int index = this.Host.aqy.IndexOf(this);
+				int index = this.Host.Splits.IndexOf(this);
 				OwnerDrawCellEventArgs _e = new OwnerDrawCellEventArgs(e.Graphics, rError, index, row, col, sText, s, dc);
-				this.Host.cw(_e);
+				this.Host.RaiseOwnerDrawCell(_e);
 				// An owner-drawn cell still gets its grid lines.
 				if ( _e.Handled )
 				{
@@ -2045,7 +2045,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( Rows.Count == 0 ) return;
 
-			int ps = Host.aqy.IndexOf(this);
+			int ps = Host.Splits.IndexOf(this);
 
 			for (int i = GetTopRow(); i <= GetBottomRow(); i ++)
 			{
@@ -2053,7 +2053,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					FetchedRowStyle = CellStyle.Duplicate();
 					FetchRowStyleEventArgs e_ = new FetchRowStyleEventArgs(ps, i, FetchedRowStyle);
-					Host.dv(e_);
+					Host.RaiseFetchRowStyle(e_);
 				}
 
 				if ( this.IsRowInClip(i, e.ClipRectangle) )
@@ -2063,7 +2063,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( Host.ath )
+			if ( Host._blank_rows_flag )
 				this.DrawEmptyRows(e);
 		}
 
@@ -2163,7 +2163,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal virtual void SyncScroll()
 		{
 			int b = this.GetTopRowOffset();
-			foreach ( View mg in Host.aqy )
+			foreach ( View mg in Host.Splits )
 			{
 				if ( mg != this && RowGroupIndex == mg.RowGroupIndex )
 				{
@@ -2269,7 +2269,7 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollBarStyleEnum.Automatic:
-					if ( Host.aqv.bh(this) )
+					if ( Host.Layout.IsFirstInRow(this) )
 						VerticalScrollBar.VisibilityFlag = this.NeedsVerticalScrollBar();
 					else
 						VerticalScrollBar.VisibilityFlag = false;
@@ -2305,7 +2305,7 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollBarStyleEnum.Automatic:
-					if ( Host.aqv.bi(this) )
+					if ( Host.Layout.IsFirstInColumn(this) )
 						HorizontalScrollBar.VisibleFlag = needsHorzSB();
 					else
 						HorizontalScrollBar.VisibleFlag = false;
@@ -2574,9 +2574,9 @@ namespace C1.Win.CybeLor.ListBase
 				TopRowCache = BottomRowCache = -1;
 				if ( top != this.GetTopRow() )
 				{
-					Host.dq(new SplitEventArgs(Host.aqy.IndexOf(this)));
+					Host.RaiseTopIndexChange(new SplitEventArgs(Host.Splits.IndexOf(this)));
 				}
-				Host.aqv.bl(RowGroupIndex, this);
+				Host.Layout.LinkRowMembers(RowGroupIndex, this);
 			}
 		}
 
@@ -2591,7 +2591,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( rtl )
 				pt.X -= VerticalScrollBar.Width + 6;
 
-			global::ToolTipWindow tip = Host.asv;
+			global::ToolTipWindow tip = Host.CellTip;
 			Rectangle workingArea = SystemInformation.WorkingArea;
 			tip.ShowTipAdjusted(text, pt, style.Attributes, workingArea.Size, 10, rtl);
 			if ( !tip.Visible )
@@ -2611,7 +2611,7 @@ namespace C1.Win.CybeLor.ListBase
 			int oldValue = this.VerticalScrollBar.Value;
 
 			CancelEventArgs eFirst = new CancelEventArgs();
-			Host.dd(eFirst);
+			Host.RaiseScroll(eFirst);
 
 			if ( eFirst.Cancel )
 			{
@@ -2682,20 +2682,20 @@ namespace C1.Win.CybeLor.ListBase
 					if ( IsScrollTracking )
 						this.SetTopOffset(e.NewValue);
 
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 					{
 						if ( IsScrollTracking )
 						{
 							Host.Update();
 						}
 
-						int i_ = Host.aqy.IndexOf(this);
+						int i_ = Host.Splits.IndexOf(this);
 						Style h = CellStyle.Duplicate();
 						h.BackColor = SystemColors.Info;
 
 						Point pos = this.PointToClientPoint(Control.MousePosition);
 						FetchScrollTipsEventArgs _e = new FetchScrollTipsEventArgs(i_, this.GetFirstVisibleColumn(), this.GetRowAtPoint(pos), ScrollBarEnum.Vertical, h);
-						Host.ec(_e);
+						Host.RaiseFetchScrollTips(_e);
 						if ( _e.ScrollTip != null && _e.ScrollTip.Length > 0 )
 						{
 							this.ShowVerticalScrollTip(_e.ScrollTip, h);
@@ -2708,9 +2708,9 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollEventType.EndScroll :
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 					{
-						Host.asv.Visible = false;
+						Host.CellTip.Visible = false;
 					}
 					break;
 			}
@@ -2804,8 +2804,8 @@ namespace C1.Win.CybeLor.ListBase
 			// redo its layout.
 			if ( SizeMode == SizeModeEnum.NumberOfColumns && ScrollLeft == this.GetColumnLeft(this.GetFirstVisibleColumn()) )
 			{
-				Host.aqv.y();
-				Host.aqv.ab();
+				Host.Layout.ForwardRecalculate();
+				Host.Layout.RefreshSplits();
 				this.InvalidateHost();
 			}
 		}
@@ -2862,9 +2862,9 @@ namespace C1.Win.CybeLor.ListBase
 				ScrollLeftStart = left;
 				if ( first != this.GetFirstVisibleColumn() && FixedColumns.Count == 0 )
 				{
-					Host.dr(new SplitEventArgs(Host.aqy.IndexOf(this)));
+					Host.RaiseLeftColChange(new SplitEventArgs(Host.Splits.IndexOf(this)));
 				}
-				Host.aqv.bm(ColumnGroupIndex, this);
+				Host.Layout.LinkColumnMembers(ColumnGroupIndex, this);
 			}
 		}
 
@@ -2875,7 +2875,7 @@ namespace C1.Win.CybeLor.ListBase
 			pt.Y = HorizontalScrollBar.Location.Y + HorizontalScrollBar.Height + Cursors.Default.Size.Height / 2;
 			pt = this.PointToScreenPoint(pt);
 
-			global::ToolTipWindow tip = Host.asv;
+			global::ToolTipWindow tip = Host.CellTip;
 			Rectangle workingArea = SystemInformation.WorkingArea;
 			tip.ShowTip(text, pt, style.Attributes, workingArea.Size);
 			if ( !tip.Visible )
@@ -2892,7 +2892,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			int oldValue = HorizontalScrollBar.Value;
 			CancelEventArgs eFirst = new CancelEventArgs();
-			Host.dd(eFirst);
+			Host.RaiseScroll(eFirst);
 			if ( eFirst.Cancel )
 			{
 				e.NewValue = oldValue;
@@ -2965,16 +2965,16 @@ namespace C1.Win.CybeLor.ListBase
 					if ( IsScrollTracking )
 						this.SetScrollLeft(e.NewValue);
 
-					if ( Host.asu )
+					if ( Host._showScrollTip )
 					{
 						if ( IsScrollTracking )
 							Host.Update();
 
-						int index = Host.aqy.IndexOf(this);
+						int index = Host.Splits.IndexOf(this);
 						Style h = CellStyle.Duplicate();
 						h.BackColor = SystemColors.Info;
 						FetchScrollTipsEventArgs _e = new FetchScrollTipsEventArgs(index, this.GetFirstVisibleColumn(), this.GetTopRow(), ScrollBarEnum.Horizontal, h);
-						Host.ec(_e);
+						Host.RaiseFetchScrollTips(_e);
 						if ( _e.ScrollTip != null && _e.ScrollTip.Length > 0 )
 						{
 							this.ShowHorizontalScrollTip(_e.ScrollTip, h);
@@ -2987,8 +2987,8 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 
 				case ScrollEventType.EndScroll:
-					if ( Host.asu )
-						Host.asv.Visible = false;
+					if ( Host._showScrollTip )
+						Host.CellTip.Visible = false;
 					if ( SizeMode == SizeModeEnum.NumberOfColumns )
 						HorizontalScrollBar.ScrollBar.Invalidate();
 					break;
@@ -3314,7 +3314,7 @@ namespace C1.Win.CybeLor.ListBase
 		#region current cell
 
 		/// <summary>
-		/// Changes the column only when it can take focus. Host.bh(row) decides whether the row
+		/// Changes the column only when it can take focus. Host.TrySetCurrentRow(row) decides whether the row
 		/// change happens. Moving onto the add-new row always makes the last row current. Old and
 		/// new cells or rows are repainted, and the row/column change event is raised.
 		/// </summary>
@@ -3334,7 +3334,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				changed = true;
 				bool newRow = this.IsNewRow(row);
-				if ( Host.bh(row) )
+				if ( Host.TrySetCurrentRow(row) )
 					CurrentRow = row;
 				if ( newRow )
 					CurrentRow = this.RowCount - 1;
@@ -3361,7 +3361,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 
 				RowColChangeEventArgs args = new RowColChangeEventArgs(oldRow, oldCol);
-				Host.db(args);
+				Host.RaiseRowColChange(args);
 			}
 		}
 
@@ -3651,7 +3651,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			savedCursorClip = Cursor.Clip;
 			LastMousePoint = pos;
-			DragState = global::DragMode.d;
+			DragState = global::DragMode.RowResize;
 			this.ClipCursorToRows();
 			this.DrawColumnGuide(LastMousePoint);
 		}
@@ -3669,7 +3669,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void SetRowHeight(int height)
 		{
-			Host.apm = height - GridLineSettings.Thickness;
+			Host.RowHeight = height - GridLineSettings.Thickness;
 		}
 
 		/// <summary>
@@ -3698,13 +3698,13 @@ namespace C1.Win.CybeLor.ListBase
 			}
 
 			CancelEventArgs args = new CancelEventArgs();
-			Host.dc(args);
+			Host.RaiseRowResize(args);
 			if ( args.Cancel )
 			{
 				switch (this.GetRowSizingMode())
 				{
 					case RowSizingEnum.AllRows:
-						Host.apm = oldHeight;
+						Host.RowHeight = oldHeight;
 						break;
 					case RowSizingEnum.IndividualRows:
 						Rows[ResizingRow].Height = oldHeight;
@@ -3723,7 +3723,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( this.GetRowSizingMode() == RowSizingEnum.AllRows )
 				{
-					Host.aqv.ab();
+					Host.Layout.RefreshSplits();
 					adjustBottomRow();
 				}
 				else
@@ -3738,7 +3738,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void ShowColumnMoveMarker(int offset, Point pos)
 		{
-			Bitmap bitmap = new Bitmap((Bitmap)Host.asf[global::ImageKeys.o]);
+			Bitmap bitmap = new Bitmap((Bitmap)Host.ImageTable[global::ImageKeys.InsertBottom]);
 			InsertMarker = new global::PlainScreenImageOverlay(bitmap, pos);
 
 			if ( hotHeader != -1 )
@@ -3792,7 +3792,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		private void BeginColumnResize(Point pos)
 		{
-			DragState = global::DragMode.b;
+			DragState = global::DragMode.ColumnResizePending;
 			LastMousePoint = pos;
 			this.CaptureView();
 			ColumnResizePending = true;
@@ -3804,7 +3804,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		private void UpdateColumnResize(Point pos)
 		{
-			if ( DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResize )
 			{
 				this.DrawMoveLine(LastMousePoint);
 				this.DrawMoveLine(pos);
@@ -3814,10 +3814,10 @@ namespace C1.Win.CybeLor.ListBase
 			// start resizing once the mouse moved far enough
 			if ( Math.Abs(pos.X - LastMousePoint.X) > 3 || Math.Abs(pos.Y - LastMousePoint.Y) > 3 )
 			{
-				DragState = global::DragMode.c;
+				DragState = global::DragMode.ColumnResize;
 				savedCursorClip = Cursor.Clip;
 				LastMousePoint = pos;
-				DragState = global::DragMode.c;
+				DragState = global::DragMode.ColumnResize;
 				this.ClipCursorToColumn();
 				this.DrawMoveLine(LastMousePoint);
 			}
@@ -3825,7 +3825,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void ResetDragState()
 		{
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 			this.ReleaseView();
 		}
 
@@ -3834,12 +3834,12 @@ namespace C1.Win.CybeLor.ListBase
 			this.ReleaseView();
 			this.ReleaseCursorClip();
 
-			if ( DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResize )
 			{
 				this.DrawMoveLine(LastMousePoint);
 				ResetDragState();
 			}
-			if ( DragState == global::DragMode.d )
+			if ( DragState == global::DragMode.RowResize )
 			{
 				this.DrawColumnGuide(LastMousePoint);
 				this.ResetCursor();
@@ -3901,7 +3901,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 
 			ColResizeEventArgs args = new ColResizeEventArgs(ResizingColumn);
-			Host.ct(args);
+			Host.RaiseColResize(args);
 			if ( args.Cancel )
 			{
 				c1d.Width = oldWidth;
@@ -3948,7 +3948,7 @@ namespace C1.Win.CybeLor.ListBase
 				C1DisplayColumn nextColumn = DisplayColumns2[next];
 				if ( next != col && !nextColumn.Visible && nextColumn.AllowSizing && pos.Y >= hidden.Top && pos.Y <= hidden.Bottom && pos.X - hidden.Right >= 3 && pos.X - hidden.Right <= 6 )
 				{
-					this.SetCursor((Cursor)Frame.ash[global::ImageKeys.j]);
+					this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorz]);
 					ResizingColumn = next;
 					return true;
 				}
@@ -3965,7 +3965,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( !c1d.ButtonHeader && AllowColumnResize && r.Contains(pos) )
 				{
-					this.SetCursor((Cursor)Frame.ash[global::ImageKeys.i]);
+					this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColSelect]);
 					return true;
 				}
 			}
@@ -4007,7 +4007,7 @@ namespace C1.Win.CybeLor.ListBase
 								C1DisplayColumn dc = DisplayColumns2[i];
 								if ( !dc.Visible && dc.AllowSizing && pos.X - r.Left >= 3 && pos.X - r.Left <= 6 )
 								{
-									this.SetCursor((Cursor)Frame.ash[global::ImageKeys.j]);
+									this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorz]);
 									ResizingColumn = i;
 									return;
 								}
@@ -4117,7 +4117,7 @@ namespace C1.Win.CybeLor.ListBase
 			this.CaptureView();
 			MoveFromColumn = MoveToColumn = col;
 			LastMousePoint = p;
-			DragState = global::DragMode.f;
+			DragState = global::DragMode.ColumnMovePending;
 			DragBounds = new Rectangle(p.X, p.Y, 1, 1);
 			DragBounds.Inflate(1, 1);
 		}
@@ -4136,22 +4136,22 @@ namespace C1.Win.CybeLor.ListBase
 			int row, col;
 			switch (DragState)
 			{
-				case global::DragMode.g:
+				case global::DragMode.SelectPending:
 					if ( !DragBounds.Contains(p) && this.HitTest(p, out row, out col) )
 					{
 						this.SaveSelectionState();
-						DragState = global::DragMode.h;
-						Host.asb.a(this, row, col);
+						DragState = global::DragMode.CellSelecting;
+						Host.Navigator.ExtendSelection(this, row, col);
 						if ( this.RestoreSelectionState() )
 						{
-							DragState = global::DragMode.a;
+							DragState = global::DragMode.None;
 							return;
 						}
 						this.CaptureView();
 					}
 					break;
 
-				case global::DragMode.h:
+				case global::DragMode.CellSelecting:
 					if ( !ClientRect.Contains(p) )
 					{
 						ScrollTimer.Start();
@@ -4161,7 +4161,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( this.HitTest(p, out row, out col) )
 					{
 						this.SaveSelectionState();
-						Host.asb.a(this, row, col);
+						Host.Navigator.ExtendSelection(this, row, col);
 						this.RestoreSelectionState();
 					}
 					break;
@@ -4172,7 +4172,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			ScrollTimer.Stop();
 			this.ReleaseView();
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 		}
 
 		protected virtual bool isLeftInsert(int col, Point p)
@@ -4246,7 +4246,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( ScrollTimer != null )
 				ScrollTimer.Stop();
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 		}
 
 		/// <summary>
@@ -4262,7 +4262,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			switch (DragState)
 			{
-				case global::DragMode.e:
+				case global::DragMode.ColumnMove:
 				{
 					int direction = 0;
 					if ( pt.X < ClientBounds.Left )
@@ -4303,13 +4303,13 @@ namespace C1.Win.CybeLor.ListBase
 					break;
 				}
 
-				case global::DragMode.h:
+				case global::DragMode.CellSelecting:
 					if ( pt.X < ClientBounds.Left )
 					{
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallDecrement, 0);
 						this.OnHorizontalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.c(this, this.GetFirstVisibleColumn());
+						Host.Navigator.ExtendColumnSelection(this, this.GetFirstVisibleColumn());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
@@ -4318,7 +4318,7 @@ namespace C1.Win.CybeLor.ListBase
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallIncrement, 0);
 						this.OnHorizontalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.c(this, this.GetLastVisibleColumn());
+						Host.Navigator.ExtendColumnSelection(this, this.GetLastVisibleColumn());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
@@ -4328,7 +4328,7 @@ namespace C1.Win.CybeLor.ListBase
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallDecrement, 0);
 						this.OnVerticalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.b(this, this.GetTopRow());
+						Host.Navigator.ExtendRowSelection(this, this.GetTopRow());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
@@ -4337,13 +4337,13 @@ namespace C1.Win.CybeLor.ListBase
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallIncrement, 0);
 						this.OnVerticalScroll(args);
 						this.SaveSelectionState();
-						Host.asb.b(this, this.GetBottomRow());
+						Host.Navigator.ExtendRowSelection(this, this.GetBottomRow());
 						this.RestoreSelectionState();
 						ScrollTimer.Start();
 					}
 					break;
 
-				case global::DragMode.i:
+				case global::DragMode.RowSelecting:
 					if ( pt.Y < ClientBounds.Top )
 					{
 						ScrollEventArgs args = new ScrollEventArgs(ScrollEventType.SmallDecrement, 0);
@@ -4393,7 +4393,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( this.HitTest(p, out row, out col) )
 			{
 				this.SaveSelectionState();
-				Host.asb.a(this, row, col);
+				Host.Navigator.ExtendSelection(this, row, col);
 				this.RestoreSelectionState();
 			}
 		}
@@ -4415,11 +4415,11 @@ namespace C1.Win.CybeLor.ListBase
 			this.GetFirstVisibleColumn();
 
 			global::DragMode state = DragState;
-			if ( state != global::DragMode.e )
+			if ( state != global::DragMode.ColumnMove )
 			{
-				if ( state == global::DragMode.f && !DragBounds.Contains(p) )
+				if ( state == global::DragMode.ColumnMovePending && !DragBounds.Contains(p) )
 				{
-					DragState = global::DragMode.e;
+					DragState = global::DragMode.ColumnMove;
 					LastMousePoint = p;
 					Rectangle r = this.GetHeaderRect(MoveFromColumn);
 
@@ -4435,7 +4435,7 @@ namespace C1.Win.CybeLor.ListBase
 					if ( VisibleColumnCount == 1 )
 						this.SetCursor(Cursors.No);
 					else
-						this.SetCursor((Cursor)Frame.ash[global::ImageKeys.h]);
+						this.SetCursor((Cursor)Frame.CursorCache[global::ImageKeys.ColumnMove]);
 
 					this.CaptureView();
 					changed = true;
@@ -4479,7 +4479,7 @@ namespace C1.Win.CybeLor.ListBase
 				InsertMarker.Close();
 				InsertMarker = null;
 			}
-			DragState = global::DragMode.a;
+			DragState = global::DragMode.None;
 		}
 
 		/// <summary>
@@ -4508,7 +4508,7 @@ namespace C1.Win.CybeLor.ListBase
 				ColumnMoved = true;
 
 				ColMoveEventArgs args = new ColMoveEventArgs(MoveFromColumn, MoveToColumn);
-				Host.dx(args);
+				Host.RaiseColMove(args);
 				if ( !args.Cancel )
 				{
 					int first = this.GetFirstVisibleColumn();
@@ -4530,7 +4530,7 @@ namespace C1.Win.CybeLor.ListBase
 
 					if ( og )
 					{
-						Host.dr(new SplitEventArgs(Host.aqy.IndexOf(this)));
+						Host.RaiseLeftColChange(new SplitEventArgs(Host.Splits.IndexOf(this)));
 					}
 				}
 
@@ -4606,14 +4606,14 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Editing needs visible columns, rows, editing enabled, a current column that does not
-		/// have SuppressCellStyle set, and Host.asn.
+		/// have SuppressCellStyle set, and a bound list that allows editing (Host.AllowEdit).
 		/// </summary>
 		protected virtual bool canEdit()
 		{
 			if ( VisibleColumnCount == 0 || this.RowCount == 0 ) return false;
 			if ( EditingDisabled ) return false;
 			if ( DisplayColumns2[CurrentColumn].SuppressCellStyle ) return false;
-			if ( Host.asn ) return true;
+			if ( Host.AllowEdit ) return true;
 			return false;
 		}
 		#endregion
@@ -4628,12 +4628,12 @@ namespace C1.Win.CybeLor.ListBase
 		internal bool ExtendSelection(int row, int col)
 		{
 			Keys modifiers = Control.ModifierKeys;
-			if ( Host.aqa == SelectionModeEnum.MultiExtended && (modifiers & Keys.Shift) != 0 )
+			if ( Host.SelectionMode == SelectionModeEnum.MultiExtended && (modifiers & Keys.Shift) != 0 )
 			{
 				this.SaveSelectionState();
-				if ( Host.asb.ax_ )
-					Host.asb.a(this, CurrentRow, CurrentColumn);
-				Host.asb.a(this, row, col);
+				if ( Host.Navigator.IsEmpty )
+					Host.Navigator.ExtendSelection(this, CurrentRow, CurrentColumn);
+				Host.Navigator.ExtendSelection(this, row, col);
 				this.RestoreSelectionState();
 				return true;
 			}
@@ -4648,11 +4648,11 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal virtual void HandleCancel()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( this.MoveDown(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				this.MoveDown(false);
 			}
@@ -4665,7 +4665,7 @@ namespace C1.Win.CybeLor.ListBase
 			int row = CurrentRow + 1;
 			if ( eval )
 			{
-				Host.atj.a(Host.aqy.IndexOf(this), row, CurrentColumn);
+				Host.Formatter.Set(row, CurrentColumn, Host.Splits.IndexOf(this));
 			}
 			else
 			{
@@ -4682,11 +4682,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyUp()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyUp(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyUp(false);
 			}
@@ -4698,7 +4698,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow - 1, CurrentColumn);
+					Host.Formatter.Set(CurrentRow - 1, CurrentColumn, Host.Splits.IndexOf(this));
 				}
 				else
 				{
@@ -4712,11 +4712,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyLeft()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyLeft('\0', true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyLeft('\0', false);
 			}
@@ -4732,9 +4732,9 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col < 0 )
 			{
 				if ( eval )
-					Host.atj.e = CurrentRow;
+					Host.Formatter.Row = CurrentRow;
 
-				View other = Host.aqv.bb(this);
+				View other = Host.Layout.PreviousView(this);
 				if ( other == null )
 				{
 					if ( !Host.atg || CurrentRow == 0 )
@@ -4743,26 +4743,26 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( other == null )
 				{
-					other = Host.aqv.bd();
+					other = Host.Layout.LastSelectableView();
 					if ( other == null )
 						return false;
 
 					if ( eval )
-						Host.atj.e = CurrentRow - 1;
+						Host.Formatter.Row = CurrentRow - 1;
 					else
-						Host.bh(CurrentRow - 1);
+						Host.TrySetCurrentRow(CurrentRow - 1);
 				}
 
 				if ( other != null )
 				{
 					if ( eval )
 					{
-						Host.atj.d = Host.aqy.IndexOf(other);
-						Host.atj.f = other.GetPrevVisibleColumn(other.ColumnCount - 1);
+						Host.Formatter.Split = Host.Splits.IndexOf(other);
+						Host.Formatter.Col = other.GetPrevVisibleColumn(other.ColumnCount - 1);
 					}
 					else
 					{
-						Host.aqv.bg(other);
+						Host.Layout.ChangeFocusedView(other);
 						invalidateCurrentCell();
 						other.SetCurrentColumn(this.GetPrevVisibleColumn(other.ColumnCount - 1));
 						other.invalidateCurrentCell();
@@ -4775,7 +4775,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				}
 				else
 				{
@@ -4790,11 +4790,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyRight()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyRight(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyRight(false);
 			}
@@ -4817,9 +4817,9 @@ namespace C1.Win.CybeLor.ListBase
 			else if ( col < 0 )
 			{
 				if ( eval )
-					Host.atj.e = CurrentRow;
+					Host.Formatter.Row = CurrentRow;
 
-				View other = Host.aqv.ba(this);
+				View other = Host.Layout.NextView(this);
 				if ( other == null )
 				{
 					if ( !Host.atg || CurrentRow == this.RowCount - 1 )
@@ -4828,26 +4828,26 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( other == null )
 				{
-					other = Host.aqv.bc();
+					other = Host.Layout.FirstSelectableView();
 					if ( other == null )
 						return false;
 
 					if ( eval )
-						Host.atj.e = CurrentRow + 1;
+						Host.Formatter.Row = CurrentRow + 1;
 					else
-						Host.bh(CurrentRow + 1);
+						Host.TrySetCurrentRow(CurrentRow + 1);
 				}
 
 				if ( other != null )
 				{
 					if ( eval )
 					{
-						Host.atj.d = Host.aqy.IndexOf(other);
-						Host.atj.f = other.GetNextVisibleColumn(0);
+						Host.Formatter.Split = Host.Splits.IndexOf(other);
+						Host.Formatter.Col = other.GetNextVisibleColumn(0);
 					}
 					else
 					{
-						Host.aqv.bg(other);
+						Host.Layout.ChangeFocusedView(other);
 						invalidateCurrentCell();
 						other.SetCurrentColumn(other.GetNextVisibleColumn(0));
 						other.invalidateCurrentCell();
@@ -4860,7 +4860,7 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( eval )
 				{
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				}
 				else
 				{
@@ -4874,11 +4874,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyPgDown()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyPgDown(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyPgDown(false);
 			}
@@ -4906,7 +4906,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( eval )
 			{
-				Host.atj.a(Host.aqy.IndexOf(this), row, CurrentColumn);
+				Host.Formatter.Set(row, CurrentColumn, Host.Splits.IndexOf(this));
 			}
 			else
 			{
@@ -4918,11 +4918,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyPgUp()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyPgUp(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyPgUp(false);
 			}
@@ -4947,7 +4947,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( eval )
 			{
-				Host.atj.a(Host.aqy.IndexOf(this), row, CurrentColumn);
+				Host.Formatter.Set(row, CurrentColumn, Host.Splits.IndexOf(this));
 			}
 			else
 			{
@@ -4959,11 +4959,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyHome()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyHome(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyHome(false);
 			}
@@ -4975,7 +4975,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col != CurrentColumn )
 			{
 				if ( eval )
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				else
 					this.SetCurrentColumn(col);
 				return true;
@@ -4985,11 +4985,11 @@ namespace C1.Win.CybeLor.ListBase
 
 		protected virtual void keyEnd()
 		{
-			Host.atj.b();
+			Host.Formatter.Reset();
 			if ( keyEnd(true) )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 				keyEnd(false);
 			}
@@ -5001,7 +5001,7 @@ namespace C1.Win.CybeLor.ListBase
 			if ( col != CurrentColumn )
 			{
 				if ( eval )
-					Host.atj.a(Host.aqy.IndexOf(this), CurrentRow, col);
+					Host.Formatter.Set(CurrentRow, col, Host.Splits.IndexOf(this));
 				else
 					this.SetCurrentColumn(col);
 				return true;
@@ -5058,7 +5058,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			global::SplitItemState sheetr = new global::SplitItemState();
 			Rows.Insert(newrow, sheetr);
-			if (Rows.Count == 1 && Host.asa.Count > 0 )
+			if (Rows.Count == 1 && Host.SelectedRows.Count > 0 )
 			{
 				Host.aqv.ax(0);
 				Host.dj(EventArgs.Empty);
@@ -5121,22 +5121,22 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual string GetCellText(int row, C1DisplayColumn dc)
 		{
-			return Host.fd(row, dc.dataColumnSource);
+			return Host.GetCellString(row, dc.dataColumnSource);
 		}
 
 		internal virtual string GetCellText(int[] rows, C1DisplayColumn dc)
 		{
-			return Host.fd(rows, dc.dataColumnSource);
+			return Host.GetCellString(rows, dc.dataColumnSource);
 		}
 
 		internal virtual bool ApplyValueTranslation(int row, C1DisplayColumn dc, string s)
 		{
-			return Host.fe(dc.dataColumnSource, s);
+			return Host.SetCellValue(dc.dataColumnSource, s);
 		}
 
 		internal virtual bool ApplyValueTranslation(int[] rows, C1DisplayColumn dc, string s)
 		{
-			return Host.fe(rows, dc.dataColumnSource, s);
+			return Host.SetCellValueAt(rows, dc.dataColumnSource, s);
 		}
 		#endregion
 
@@ -5393,10 +5393,10 @@ namespace C1.Win.CybeLor.ListBase
 				cell.Width = this.RecordSelectorWidth2;
 			}
 
-			if ( this.Host.apj.Length > 0 )
+			if ( this.Host.CaptionText.Length > 0 )
 			{
 				headerrec = this.Host.ClientRectangle;
-				headerrec.Height = this.Host.apk;
+				headerrec.Height = this.Host.CaptionRowHeight;
 			}
 
 			if ( this.IsInCaption(pos) )
@@ -5448,7 +5448,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( !overwrite ) return;
 
-			int h = Host.aqy.IndexOf(this);
+			int h = Host.Splits.IndexOf(this);
 			string mp = string.Empty;
 			if ( usetext )
 			{
@@ -5513,7 +5513,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 				graphics.Dispose();
 
-				if ( Host.ata != -1 )
+				if ( Host._cellTipsWidth != -1 )
 				{
 					vp.Size = sizeoftext;
 				}
@@ -5521,21 +5521,21 @@ namespace C1.Win.CybeLor.ListBase
 
 			FetchCellTipsEventArgs a_1 = new FetchCellTipsEventArgs(h, colhd, rownum, mp, cellrectfits, s );
 
-			Host.dy(a_1);
+			Host.RaiseFetchCellTips(a_1);
 
 			if ( a_1.CellTip.Length > 0 )
 			{
-				global::ToolTipWindow ztt = Host.asv;
+				global::ToolTipWindow ztt = Host.CellTip;
 
 				int hnd = 0;
 
 				// a fixed tip width was specified
-				if ( Host.ata > 0 )
-					vp.Width = Host.ata;
+				if ( Host._cellTipsWidth > 0 )
+					vp.Width = Host._cellTipsWidth;
 
 				hnd = vp.Width;
 
-				if ( Host.asw == CellTipEnum.Anchored & usetooltip )
+				if ( Host.CellTipMode == CellTipEnum.Anchored & usetooltip )
 				{
 					if ( Host.RightToLeft == RightToLeft.Yes )
 					{
@@ -5579,7 +5579,7 @@ namespace C1.Win.CybeLor.ListBase
 				{
 					if ( pos.X + tiptextsize.Width > va.Right )
 					{
-						if ( Host.asw == CellTipEnum.Anchored )
+						if ( Host.CellTipMode == CellTipEnum.Anchored )
 						{
 							if ( vp.Left - tiptextsize.Width > va.Left )
 							{
@@ -5605,7 +5605,7 @@ namespace C1.Win.CybeLor.ListBase
 
 				if ( pos.Y + tiptextsize.Height > va.Bottom )
 				{
-					if ( Host.asw == CellTipEnum.Anchored )
+					if ( Host.CellTipMode == CellTipEnum.Anchored )
 					{
 						pos.Y = vp.Bottom - tiptextsize.Height;
 					}
@@ -5700,14 +5700,14 @@ namespace C1.Win.CybeLor.ListBase
 		private bool RaiseBeforeUpdate()
 		{
 			BeforeColEditEventArgs f = new BeforeColEditEventArgs(CurrentColumn, '\0');
-			Host.dm(f);
+			Host.RaiseBeforeColEdit(f);
 			if ( f.Cancel ) return false;
 
-			Host.dn(new ColEventArgs(CurrentColumn));
+			Host.RaiseColEdit(new ColEventArgs(CurrentColumn));
 
 			C1DisplayColumn c1d = DisplayColumns2[CurrentColumn];
-			BeforeColUpdateEventArgs c = new BeforeColUpdateEventArgs(Host.ari.IndexOf(c1d.dataColumnSource), this.GetCellText(CurrentRow, c1d), c1d);
-			Host.cr(c);
+			BeforeColUpdateEventArgs c = new BeforeColUpdateEventArgs(Host.Columns.IndexOf(c1d.dataColumnSource), this.GetCellText(CurrentRow, c1d), c1d);
+			Host.RaiseBeforeColUpdate(c);
 			if ( c.Cancel )
 				return false;
 
@@ -5716,8 +5716,8 @@ namespace C1.Win.CybeLor.ListBase
 
 		private bool RaiseAfterUpdate()
 		{
-			Host.cp(new ColEventArgs(CurrentColumn));
-			Host.dl(new ColEventArgs(CurrentColumn));
+			Host.RaiseAfterColUpdate(new ColEventArgs(CurrentColumn));
+			Host.RaiseAfterColEdit(new ColEventArgs(CurrentColumn));
 			return true;
 		}
 
@@ -5736,7 +5736,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( c1c.ValueItems.CycleOnClick && c1c.ValueItems.Values.Count > 0 )
 			{
-				ValueItem vic = c1c.ValueItems.g( GetCellText(CurrentRow, DisplayColumns2[CurrentColumn]) );
+				ValueItem vic = c1c.ValueItems.GetNextItem( GetCellText(CurrentRow, DisplayColumns2[CurrentColumn]) );
 				if ( vic != null )
 				{
 					if ( RaiseBeforeUpdate() )
@@ -5769,7 +5769,7 @@ namespace C1.Win.CybeLor.ListBase
 				Rectangle r = GetCellBounds(CurrentRow, CurrentColumn);
 				using ( Graphics g = this.Host.CreateGraphics() )
 				{
-					if ( dontUpdate || c1c.ValueItems.r(a, r, g, s) )
+					if ( dontUpdate || c1c.ValueItems.HitTestCheckBox(a, r, g, s) )
 					{
 						if ( CycleValue() )
 							return true;
@@ -5779,7 +5779,7 @@ namespace C1.Win.CybeLor.ListBase
 
 						if ( !ReadOnlyCell && !Host.bv() && this.IsNewRow(CurrentRow) )
 						{
-							if ( !Host.cb() )
+							if ( !Host.AddNewRecord() )
 								return false;
 							weg = false;
 						}
@@ -5789,7 +5789,7 @@ namespace C1.Win.CybeLor.ListBase
 							v = GetCellText(CurrentRow, DisplayColumns2[CurrentColumn]);
 							if ( c1c.ValueItems.Translate && c1c.ValueItems.Values.Count > 0 )
 							{
-								ValueItem v1 = c1c.ValueItems.f(v);
+								ValueItem v1 = c1c.ValueItems.FindItem(v);
 
 								if ( v1 != null && v1.DisplayValue != null )
 									v = v1.DisplayValue.ToString();
@@ -5843,7 +5843,7 @@ namespace C1.Win.CybeLor.ListBase
 				Graphics g = this.Host.CreateGraphics();
 				if ( c1c.ValueItems.Presentation == PresentationEnum.RadioButton )
 				{
-					ValueItem v1 = c1c.ValueItems.s(a.X, a.Y, rz, g, s);
+					ValueItem v1 = c1c.ValueItems.GetItemAt(a.X, a.Y, rz, g, s);
 					if ( v1 != null )
 					{
 						if ( RaiseBeforeUpdate() )
@@ -5877,17 +5877,17 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			if ( Host.co() )
 			{
-				SavedCheckState = Host.asc;
+				SavedCheckState = Host.IsSelectionStored;
 
-				int count = Host.asa.Count;
+				int count = Host.SelectedRows.Count;
 				SavedSelected.Clear();
 				for (int i = 0; i < count; i++)
-					SavedSelected.Add(Host.asa[i]);
+					SavedSelected.Add(Host.SelectedRows[i]);
 
-				count = Host.arz.Count;
+				count = Host.SelectedColumns.Count;
 				SavedColumns.Clear();
 				for (int i = 0; i < count; i++)
-					SavedColumns.Add(Host.arz[i]);
+					SavedColumns.Add(Host.SelectedColumns[i]);
 			}
 		}
 
@@ -5901,21 +5901,21 @@ namespace C1.Win.CybeLor.ListBase
 			if ( Host.co() )
 			{
 				CancelEventArgs args = new CancelEventArgs();
-				Host.df(args);
+				Host.RaiseSelChange(args);
 				if ( args.Cancel )
 				{
 					cancelled = true;
-					Host.asc = SavedCheckState;
+					Host.IsSelectionStored = SavedCheckState;
 
 					int count = SavedSelected.Count;
-					Host.asa.Clear();
+					Host.SelectedRows.Clear();
 					for (int i = 0; i < count; i++)
-						Host.asa.Add((int)SavedSelected[i]);
+						Host.SelectedRows.Add((int)SavedSelected[i]);
 
 					count = SavedColumns.Count;
-					Host.arz.Clear();
+					Host.SelectedColumns.Clear();
 					for (int i = 0; i < count; i++)
-						Host.arz.Add((C1DataColumn)SavedColumns[i]);
+						Host.SelectedColumns.Add((C1DataColumn)SavedColumns[i]);
 				}
 				SavedSelected.Clear();
 				SavedColumns.Clear();
@@ -5926,10 +5926,10 @@ namespace C1.Win.CybeLor.ListBase
 		internal void ClearSelectionAndNotify()
 		{
 			this.SaveSelectionState();
-			Host.asc = false;
+			Host.IsSelectionStored = false;
 			ColumnSorter.ClearSelection();
 			Selector.ClearSelection();
-			Host.asb.d();
+			Host.Navigator.Reset();
 			this.RestoreSelectionState();
 		}
 		#endregion
@@ -5945,23 +5945,23 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal Cursor GetHeaderCursor()
 		{
-			return (Cursor)Frame.ash[global::ImageKeys.i];
+			return (Cursor)Frame.CursorCache[global::ImageKeys.ColSelect];
 		}
 
 		internal Cursor GetDragCursor()
 		{
-			return (Cursor)Frame.ash[global::ImageKeys.l];
+			return (Cursor)Frame.CursorCache[global::ImageKeys.RowSelect];
 		}
 
 		internal void ToggleSortDirection(C1DataColumn c)
 		{
 			SortDirEnum sd = c.sortIndicator;
-			if ( sd == 0 || sd == SortDirEnum.DESC )
+			if ( sd == 0 || sd == SortDirEnum.Descending )
 			{
-				c.sortIndicator = SortDirEnum.ASC;
+				c.sortIndicator = SortDirEnum.Ascending;
 				return;
 			}
-			c.sortIndicator = SortDirEnum.DESC;
+			c.sortIndicator = SortDirEnum.Descending;
 		}
 
 		protected virtual void clearSort(int col)
@@ -5972,27 +5972,27 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal virtual void SortColumnOnClick(int col)
 		{
-			if ( Host.bl() && Host.arr )
+			if ( Host.IsSortSupported() && Host.IsSortAllowed )
 			{
 				C1DataColumn dc = DisplayColumns2[col].dataColumnSource;
 				if ( dc != null && dc.propertyDescriptor != null && dc.Level == 0 )
 				{
 					clearSort(col);
 					ToggleSortDirection(DisplayColumns2[col].dataColumnSource);
-					Host.bm(DisplayColumns2[col].dataColumnSource);
+					Host.ApplyColumnSort(DisplayColumns2[col].dataColumnSource);
 				}
 			}
 		}
 
 		internal virtual void HandleClick(Point p)
 		{
-			if ( DragState == global::DragMode.h || DragState == global::DragMode.b )
+			if ( DragState == global::DragMode.CellSelecting || DragState == global::DragMode.ColumnResizePending )
 			{
 				EndSelectionDrag();
 				return;
 			}
 
-			Host.aqv.bg(this);
+			Host.Layout.ChangeFocusedView(this);
 			if ( ColumnCount == 0 ) return;
 
 			int rownum, colHd;
@@ -6001,16 +6001,16 @@ namespace C1.Win.CybeLor.ListBase
 				// only when the mouse went down on the same cell
 				if ( ClickedCell.Y != rownum || ClickedCell.X != colHd ) return;
 
-				Host.atj.b();
-				Host.atj.a(Host.aqy.IndexOf(this), rownum, colHd);
+				Host.Formatter.Reset();
+				Host.Formatter.Set(rownum, colHd, Host.Splits.IndexOf(this));
 				CancelEventArgs args = new CancelEventArgs();
-				Host.da(args);
+				Host.RaiseBeforeRowColChange(args);
 				if ( args.Cancel ) return;
 			}
 
 			if ( HitTestColumnHeader(p, out colHd) )
 			{
-				Host.cu(new ColEventArgs(colHd));
+				Host.RaiseHeadClick(new ColEventArgs(colHd));
 				HandleColumnHeaderClick(colHd);
 				SortColumnOnClick(colHd);
 				ColumnHeaderClicked = true;
@@ -6020,7 +6020,7 @@ namespace C1.Win.CybeLor.ListBase
 			int footer = GetFooterColumnAt(p);
 			if ( footer != -1 )
 			{
-				Host.cv(new ColEventArgs(footer));
+				Host.RaiseFootClick(new ColEventArgs(footer));
 			}
 		}
 
@@ -6030,14 +6030,14 @@ namespace C1.Win.CybeLor.ListBase
 
 			this.SaveSelectionState();
 			Selector.ClearSelection();
-			Host.asb.d();
+			Host.Navigator.Reset();
 			ColumnSorter.HandleClick(col);
 			this.RestoreSelectionState();
 		}
 
 		internal void UpdateHover(Point p)
 		{
-			if ( Host.ati == FlatModeEnum.Popup )
+			if ( Host.FlatMode == FlatModeEnum.Popup )
 			{
 				splitTracker.HandleClick(p);
 				return;
@@ -6084,13 +6084,13 @@ namespace C1.Win.CybeLor.ListBase
 			if ( PressedState != ButtonState.Normal ) return false;
 
 			Point p = new Point(e.X, e.Y);
-			if ( DragState == global::DragMode.b || DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResizePending || DragState == global::DragMode.ColumnResize )
 				this.UpdateColumnResize(p);
-			else if ( DragState == global::DragMode.d )
+			else if ( DragState == global::DragMode.RowResize )
 				this.UpdateRowResize(p);
-			else if ( DragState == global::DragMode.e || DragState == global::DragMode.f )
+			else if ( DragState == global::DragMode.ColumnMove || DragState == global::DragMode.ColumnMovePending )
 				continueMoveColumn(p);
-			else if ( DragState == global::DragMode.g || DragState == global::DragMode.h )
+			else if ( DragState == global::DragMode.SelectPending || DragState == global::DragMode.CellSelecting )
 				this.UpdateSelectionDrag(p);
 			else
 				this.UpdateCursorForHeader(p);
@@ -6165,7 +6165,7 @@ namespace C1.Win.CybeLor.ListBase
 			ClickedCell = Point.Empty;
 			if ( ColumnCount == 0 ) return;
 
-			if ( DragState == global::DragMode.e || DragState == global::DragMode.f )
+			if ( DragState == global::DragMode.ColumnMove || DragState == global::DragMode.ColumnMovePending )
 			{
 				if ( (e.Button & MouseButtons.Left) == 0 )
 				{
@@ -6174,13 +6174,13 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( DragState == global::DragMode.c && (e.Button & MouseButtons.Left) == 0 )
+			if ( DragState == global::DragMode.ColumnResize && (e.Button & MouseButtons.Left) == 0 )
 			{
 				this.EndDrag();
 				return;
 			}
 
-			if ( DragState == global::DragMode.d && (e.Button & MouseButtons.Left) == 0 )
+			if ( DragState == global::DragMode.RowResize && (e.Button & MouseButtons.Left) == 0 )
 			{
 				this.EndDrag();
 				return;
@@ -6211,7 +6211,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( CurrentCursor == Cursors.SizeWE || CurrentCursor == (Cursor)Frame.ash[global::ImageKeys.j] )
+			if ( CurrentCursor == Cursors.SizeWE || CurrentCursor == (Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorz] )
 			{
 				if ( DragState == 0 )
 				{
@@ -6220,7 +6220,7 @@ namespace C1.Win.CybeLor.ListBase
 				}
 			}
 
-			if ( CurrentCursor == Cursors.SizeNS || CurrentCursor == (Cursor)Frame.ash[global::ImageKeys.k] )
+			if ( CurrentCursor == Cursors.SizeNS || CurrentCursor == (Cursor)Frame.CursorCache[global::ImageKeys.ColSizeHorzDown] )
 			{
 				if ( DragState == 0 )
 				{
@@ -6274,25 +6274,25 @@ namespace C1.Win.CybeLor.ListBase
 		internal virtual void HandleMouseUp(MouseEventArgs e)
 		{
 			Point p = new Point(e.X, e.Y);
-			if ( DragState == global::DragMode.c )
+			if ( DragState == global::DragMode.ColumnResize )
 			{
 				endHorizontalResizing();
 			}
-			else if ( DragState == global::DragMode.d )
+			else if ( DragState == global::DragMode.RowResize )
 			{
 				this.EndRowResize();
 			}
-			else if ( DragState == global::DragMode.e )
+			else if ( DragState == global::DragMode.ColumnMove )
 			{
 				endMoveColumn(p);
 			}
-			else if ( DragState == global::DragMode.h )
+			else if ( DragState == global::DragMode.CellSelecting )
 			{
 				this.EndSelectionDrag();
 			}
 			else
 			{
-				DragState = global::DragMode.a;
+				DragState = global::DragMode.None;
 				if ( PressedState != ButtonState.Normal )
 				{
 					PressedState = ButtonState.Normal;
@@ -6365,9 +6365,9 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			int old = HighlightRow;
 			HighlightRow = row;
-			if ( Host.aqe )
+			if ( Host._hotTracking )
 			{
-				if ( Host.aqa == SelectionModeEnum.CheckBox && CurrentRow != HighlightRow )
+				if ( Host.SelectionMode == SelectionModeEnum.CheckBox && CurrentRow != HighlightRow )
 				{
 					this.InvalidateRow(CurrentRow);
 					CurrentRow = HighlightRow;
@@ -6381,14 +6381,14 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			int old = HighlightRow;
 			HighlightRow = -1;
-			if ( Host.aqe )
+			if ( Host._hotTracking )
 				this.InvalidateRow(old);
 		}
 
 		internal void ClearAllHover()
 		{
 			this.ClearHighlightRow();
-			if ( Host.ati == FlatModeEnum.Popup )
+			if ( Host.FlatMode == FlatModeEnum.Popup )
 				this.ClearPopupHover();
 			if ( UseSystemFlat )
 				this.ClearHover();
@@ -6396,7 +6396,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void AutoSizeOnDoubleClick(Point p)
 		{
-			if ( DragState == global::DragMode.b )
+			if ( DragState == global::DragMode.ColumnResizePending )
 			{
 				C1DisplayColumn c1d = DisplayColumns2[ResizingColumn];
 				this.AutoSizeColumn(c1d);
@@ -6441,7 +6441,7 @@ namespace C1.Win.CybeLor.ListBase
 					keyEnd();
 					return;
 				case Keys.Delete:
-					Host.bz();
+					Host.DeleteSelectedRow();
 					return;
 			}
 		}
@@ -6452,13 +6452,13 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Escape goes to the frame. Tab and Shift+Tab move right and left. Enter is turned into an
-		/// arrow key as Host.asj selects, and space cycles or toggles the current value.
+		/// arrow key as Host.directionAfterEnter selects, and space cycles or toggles the current value.
 		/// </summary>
 		internal virtual void HandleKeyPress(KeyPressEventArgs e)
 		{
 			if ( e.KeyChar == '\u001b' )
 			{
-				Host.bx(DisplayColumns2[CurrentColumn].dataColumnSource);
+				Host.CancelCellEdit(DisplayColumns2[CurrentColumn].dataColumnSource);
 				return;
 			}
 
@@ -6466,11 +6466,11 @@ namespace C1.Win.CybeLor.ListBase
 			{
 				if ( (Control.ModifierKeys & Keys.Shift) != 0 )
 				{
-					Host.atj.b();
+					Host.Formatter.Reset();
 					if ( keyLeft(e.KeyChar, true) )
 					{
 						CancelEventArgs args = new CancelEventArgs();
-						Host.da(args);
+						Host.RaiseBeforeRowColChange(args);
 						if ( args.Cancel ) return;
 					}
 					keyLeft(e.KeyChar, false);
@@ -6482,18 +6482,18 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( e.KeyChar == '\r' )
 			{
-				if ( Host.asj != 0 )
+				if ( Host.directionAfterEnter != 0 )
 				{
 					Keys key = Keys.Down;
-					switch (Host.asj)
+					switch (Host.directionAfterEnter)
 					{
-						case global::cl.d:
+						case C1.Win.GaldaTia.DirectionAfterEnterEnum.MoveLeft:
 							key = Keys.Left;
 							break;
-						case global::cl.b:
+						case C1.Win.GaldaTia.DirectionAfterEnterEnum.MoveRight:
 							key = Keys.Right;
 							break;
-						case global::cl.e:
+						case C1.Win.GaldaTia.DirectionAfterEnterEnum.MoveUp:
 							key = Keys.Up;
 							break;
 					}
@@ -6518,12 +6518,12 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal void SetCursor(Cursor cursor)
 		{
-			Host.ah(cursor);
+			Host.PushCursor(cursor);
 		}
 
 		internal void ResetCursor()
 		{
-			Host.ai();
+			Host.PopCursor();
 		}
 
 		internal Point PointToScreenPoint(Point p)
@@ -6579,13 +6579,13 @@ namespace C1.Win.CybeLor.ListBase
 		internal void CaptureView()
 		{
 			if ( Host != null )
-				Host.o(this);
+				Host.Layout.LockView(this);
 		}
 
 		internal void ReleaseView()
 		{
 			if ( Host != null )
-				Host.p();
+				Host.Layout.UnlockView();
 		}
 
 		internal void OnHeaderFontChanged()
@@ -6612,7 +6612,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal C1DataColumn GetHostColumn(int col)
 		{
 			if ( Host != null )
-				return Host.bp(col);
+				return Host.GetColumn(col);
 			return null;
 		}
 
@@ -7019,7 +7019,7 @@ namespace C1.Win.CybeLor.ListBase
 			get
 			{
 				if ( Host == null ) return 0;
-				return Host.bq();
+				return Host.GetRowCount();
 			}
 		}
 
@@ -7036,7 +7036,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.apm + GridLineSettings.Thickness;
+				return Host.RowHeight + GridLineSettings.Thickness;
 			}
 		}
 
@@ -7045,12 +7045,12 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.apm;
+				return Host.RowHeight;
 			}
 			set
 			{
 				this.SetRowHeight(value);
-				Host.aqv.ab();
+				Host.Layout.RefreshSplits();
 				this.InvalidateHost();
 			}
 		}
@@ -7157,7 +7157,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.cd();
+				return Host.GetGridLines();
 			}
 		}
 
@@ -7173,7 +7173,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.aso;
+				return Host.AllowAddNew;
 			}
 		}
 
@@ -7254,7 +7254,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host.ati == FlatModeEnum.System && global::VisualStyleHelper.VisualStylesSupported;
+				return Host.FlatMode == FlatModeEnum.System && global::VisualStyleHelper.VisualStylesSupported;
 			}
 		}
 
