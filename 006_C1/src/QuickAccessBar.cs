@@ -1,5 +1,4 @@
 using C1.Win.Ribbon;
-using C1.Win.Ribbon.Editors;
 using C1.Framework;
 using System.Drawing;
 

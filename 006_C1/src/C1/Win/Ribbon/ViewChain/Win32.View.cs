@@ -1,16 +1,9 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace C1.Util.Win
 {
     internal static partial class Win32
     {
-        [DllImport("user32.dll")]
-        public static extern IntPtr GetFocus();
-
-        [DllImport("user32.dll")]
-        public static extern bool ReleaseCapture();
-
         /// <summary>The x coordinate packed in the low word of a mouse message's lParam.</summary>
         public static int GET_X_LPARAM(IntPtr lParam)
         {
