@@ -222,7 +222,7 @@ internal class RibbonLayout : ColumnPanel
 
 	private RibbonIconPanel iconPanel;
 
-	private RibbonApplicationMenu2 applicationMenu;
+	private AppButtonDropDown applicationMenu;
 
 	private AppButtonDropDown backstageDropDown;
 
@@ -692,7 +692,7 @@ internal class RibbonLayout : ColumnPanel
 		headerPanel = new DockPanel();
 		activeTab = new ActiveTab(owner);
 		iconPanel = new RibbonIconPanel(activeTab);
-		applicationMenu = (RibbonApplicationMenu2)owner.ApplicationMenu.XRibbonElement;
+		applicationMenu = (AppButtonDropDown)owner.ApplicationMenu.XRibbonElement;
 		iconPanel.Children.Add(applicationMenu);
 		headerPanel.AddChild(iconPanel, DockStyle.Left);
 		titleBar = new DockPanel();

@@ -379,7 +379,7 @@ namespace C1.Win.Ribbon
 		internal void RefreshDropDown()
 		{
 			if (IsDroppedDown)
-				DropPane?.RefreshPane();
+				DropDownPane?.RefreshPane();
 		}
 
 		#region Fields

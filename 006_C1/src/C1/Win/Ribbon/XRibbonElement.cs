@@ -1040,7 +1040,7 @@ namespace C1.Win.Ribbon
                 {
                     if (ribbon.AllowContextMenu)
                     {
-                        if (this is RibbonApplicationMenu2)
+                        if (this is AppButtonDropDown)
                         {
                             // The application-menu button and group buttons get the ribbon's own
                             // item context menu and skip OnShowContextMenu.
