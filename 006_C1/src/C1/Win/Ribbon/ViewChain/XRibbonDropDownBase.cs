@@ -32,6 +32,11 @@ namespace C1.Win.Ribbon
         internal Element _dropPart, _innerButton;
         /// <summary>The pane opens beside the owner (a cascading submenu) instead of below it.</summary>
         internal bool _translucent;
+        /// <summary>The row holding the button's icon, label and arrow.</summary>
+        protected readonly RowPanel _butLabelPanel = new RowPanel();
+
+        /// <summary>When the pane last dropped down (UTC ticks).</summary>
+        internal long DropDownTick { get; private set; }
 
         internal XRibbonDropDownBase(IRibbonItem item)
             : base(item)
@@ -118,6 +123,7 @@ namespace C1.Win.Ribbon
                         _host.FormClosed += OnHostClosed;
                     }
                     _droppedDown = true;
+                    DropDownTick = DateTime.UtcNow.Ticks;
                     _host.ShowPopup(view.RectangleToScreen(GetBounds(null)));
                 }
                 else if (_host != null)
