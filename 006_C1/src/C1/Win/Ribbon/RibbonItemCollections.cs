@@ -168,6 +168,12 @@ namespace C1.Win.Ribbon
             _bar = bar;
         }
 
+        /// <summary>The tabs of a contextual tab group (not in the ribbon's own row).</summary>
+        internal RibbonTabCollection(IRibbonItem owner)
+            : base(owner)
+        {
+        }
+
         internal override void Own(RibbonTab item, bool owned)
         {
             base.Own(item, owned);
@@ -176,7 +182,14 @@ namespace C1.Win.Ribbon
 
         internal override void OnListChanged()
         {
-            _bar.OnTabsChanged();
+            if (_bar != null)
+            {
+                _bar.OnTabsChanged();
+            }
+            else
+            {
+                base.OnListChanged();
+            }
         }
     }
 }

@@ -350,7 +350,7 @@ namespace C1.Win.Ribbon
 				{
 					// Click may be raised while the item is invisible, so only a visible,
 					// clickable tab is selected.
-					if( tab.Visible && tab.Clickable )
+					if( tab.Visible && tab.Enabled )
 					{
 						ribbon.SelectedTab = tab;
 						break;
