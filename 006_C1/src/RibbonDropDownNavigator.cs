@@ -19,6 +19,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
     /// </summary>
     protected StackDropDownPane Host;
     private XRibbonElement _activeElement;
+    private bool _insideActiveElement;
     internal List<XRibbonElement> NavigableElements = new List<XRibbonElement>();
 
     #endregion
@@ -125,7 +126,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                     }
 
                     Host.ScrollArea.ScrollIntoView((Element)_activeElement);
-                    Host.ScrollPanel.ActiveChanged(_activeElement);
+                    Host.ScrollPanel.SetPendingElement(_activeElement);
 
                     // exit
                     _insideActiveElement = false;
@@ -372,7 +373,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
 
             // A submenu of this kind opens above its parent rectangle and is clamped to the top of
             // the screen, but its height is not reduced.
-            if (IsSubMenu)
+            if (PreferDropUp)
             {
                 y = r.Top - h;
                 scroller = true;
@@ -507,7 +508,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                     }
                     else
                     {
-                        Close(false);
+                        ClosePopup(false);
                         XRibbonDropDownBase main = _menuItem;
                         if (main.PopupHost is RibbonDropDownNavigator)
                         {
@@ -671,7 +672,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
         // run from Mnemonic[SingleChar]
         if (!e.Handled && !_disable_key_handling && e.KeyChar > ' ')
         {
-            IMnemonicElement el = Element.FindMnemonic(Host, e.KeyChar);
+            IMnemonicElement el = System.Linq.Enumerable.FirstOrDefault(RibbonUtil.FindMnemonicElements(Host, e.KeyChar));
             if (el != null)
             {
                 // The highlight is cleared before the mnemonic acts, since acting may open or
@@ -710,7 +711,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
         {
             _activeElement = element;
             Host.ScrollArea.ScrollIntoView((Element)element);
-            Host.ScrollPanel.ActiveChanged(element);
+            Host.ScrollPanel.SetPendingElement(element);
         }
     }
 

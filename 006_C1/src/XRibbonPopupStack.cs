@@ -254,7 +254,7 @@ internal class HoverScrollStack : ScrollableStackPanel
 		XView xv = null;
 
 		if (_xrddb.DropDownHost != null)
-			xv = _xrddb.DropDownHost.MainView;
+			xv = _xrddb.DropDownHost.HostControl;
 
 		bool wasVisible = ButtonPrevious.Visible;
 		// Hot state is read before base.Layout, since the layout pass can change the buttons' hot

@@ -69,7 +69,7 @@ namespace C1.Win.Ribbon
 			// the compact layout from two thirds minus one device-scaled pixel. For example,
 			// height 40 at Y 0 gives 31 normally, or 25 in compact layout at 96 DPI.
 			RibbonLayout layout = ActiveContextMenuHost;
-			if (layout == null || !layout.IsCompactLayout)
+			if (layout == null || !layout.IsSimplifiedView)
 				y = ((bounds.Height) * 3 / 4) + (bounds.Y) + 1;
 			else
 				y = ((bounds.Height) * 2 / 3) + (bounds.Y) - ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(1);
@@ -230,17 +230,17 @@ namespace C1.Win.Ribbon
 			{
 				case "AppButton":
 					if (!IsEnabled)
-						style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProviderFromEnum(StyleBrush.AppButtonDisabled);
+						style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.AppButtonDisabled);
 					else if (IsDroppedDown)
-						style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProviderFromEnum(StyleBrush.AppButtonPressed);
+						style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.AppButtonPressed);
 					else if (IsHot)
 					{
-						style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProviderFromEnum(StyleBrush.AppButtonHot);
+						style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.AppButtonHot);
 						style.Border = ((ISupportDpi)RibbonItem).LogicalToDeviceUnits(0, 0, 0, ribbonStyle.ConstSet[StyleConst.TabLineHeight]);
 						style.BorderBrush = clrs.GetBrush(StyleColor.TabCaptionHotBorder);
 					}
 					else
-						style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProviderFromEnum(StyleBrush.AppButton);
+						style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.AppButton);
 					return true;
 
 				case "AppButtonText":
@@ -315,7 +315,7 @@ namespace C1.Win.Ribbon
 			// MellaRa.
 			if (RibbonItem.RibbonControl != null)
 			{
-				XStyleSet styleSet = ((MellaRa)RibbonItem.RibbonControl).RibbonLayout.RibbonStyleSet;
+				XStyleSet styleSet = ((MellaRa)RibbonItem.RibbonControl).LayoutRoot.RibbonStyleSet;
 				Style textStyle = styleSet[XAppMenuStyles.AppButtonText];
 				Size size = TextRenderer.MeasureText(Text, textStyle.Font);
 				Style hotStyle = styleSet[XAppMenuStyles.AppButtonHotText];
@@ -350,8 +350,8 @@ namespace C1.Win.Ribbon
 			// An open drop-down is restyled in place, and its background is forced opaque.
 			if (IsDroppedDown)
 			{
-				DropPane.BackColor = UiHelpers.EnsureOpaque(ribbonStyle.ColorSet[StyleColor.DropDownBackground]);
-				DropDownPane?.MenuPanel?.ApplyStyle2(styleSet);
+				DropDownPane.BackColor = UiHelpers.EnsureOpaque(ribbonStyle.ColorSet[StyleColor.DropDownBackground]);
+				DropDownPane?.ApplyStyleSet(styleSet);
 			}
 			OnLayoutInvalidated();
 		}

@@ -34,8 +34,8 @@ namespace C1.Win.Ribbon
 		public override void Layout(Graphics g)
 		{
 			XView view = null;
-			if (_owner.DropPane != null)
-				view = _owner.DropPane.View;
+			if (_owner.DropDownPane != null)
+				view = _owner.DropDownPane.View;
 
 			// if the control is already scrolled then the visibility of scroll buttons
 			// affects the area visible so we need to scroll back if previously buttons were not visible

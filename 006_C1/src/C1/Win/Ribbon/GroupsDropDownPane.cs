@@ -21,7 +21,7 @@ namespace C1.Win.Ribbon
 			// The owner must belong to a MellaRa; any other control makes ribbon null and the
 			// next line throws.
 			MellaRa ribbon = owner.RibbonItem.RibbonControl as MellaRa;
-			_Scrollbar = new TabArrowPanel2(ribbon.RibbonLayout);
+			_Scrollbar = new TabArrowPanel2(ribbon.LayoutRoot);
 			dockContainer.AddChild(_Scrollbar, DockStyle.Right);
 		}
 		#endregion

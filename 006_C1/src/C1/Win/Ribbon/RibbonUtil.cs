@@ -216,7 +216,7 @@ namespace C1.Win.Ribbon
             }
             // The drop-down part is a separate tree, so it is marked as well.
             if (_RE_ is XRibbonDropDownBase)
-                MarkDirtyRecursive((_RE_ as XRibbonDropDownBase).et_);
+                MarkDirtyRecursive((_RE_ as XRibbonDropDownBase).DropDownPane);
         }
 
         internal static Element GetEnabledParent(Element _E_)

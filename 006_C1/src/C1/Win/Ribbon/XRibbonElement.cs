@@ -1885,7 +1885,7 @@ namespace C1.Win.Ribbon
                                     XRibbonDropDownBase xas = (XRibbonDropDownBase)element;
                                     if (!xas.IsDroppedDown && ClosePopupsAbove(element))
                                     {
-                                        xas.ShowDropDown();
+                                        xas.DropDown();
                                     }
                                 }
                                 else

@@ -863,7 +863,7 @@ namespace C1.Win.Ribbon
 
             // The caption row is as tall as the larger of the styled label height and the launcher
             // glyph with its padding, so neither is clipped.
-            _dialogLauncherPanel.Height = Math.Max(_dialogLauncherPanel.Style.InflateHeight(styleSet.p), desireContentHeight);
+            _dialogLauncherPanel.Height = Math.Max(_dialogLauncherPanel.Style.InflateHeight(styleSet.GroupLabelHeight), desireContentHeight);
 
             _dialogLauncher.ApplyStyle2(styleSet);
 
@@ -1109,15 +1109,15 @@ namespace C1.Win.Ribbon
                 int size = Width;
                 int size2 = Height;
                 // Inside a popup the drop-down host is sized to the group plus 2 pixels of width
-                // and 4 pixels of height, unless the state's ma_ flag is set.
+                // and 4 pixels of height, unless the popup is being resized.
                 if (Parent is GroupPopupPane)
                 {
                     ContainerStateData state = ((GroupPopupPane)Parent).OwnerDropDown.DropDownHost;
-                    if (!state.ma_)
+                    if (!state.IsResizing)
                     {
                         size += 2;
                         size2 += 4;
-                        state.lq_.SetBounds(0, 0, size, size2);
+                        state.HostControl.SetBounds(0, 0, size, size2);
                     }
                 }
             } // if IsDirty

@@ -26,6 +26,18 @@ namespace C1.Win.Ribbon
             Children.Add(_extra);
         }
 
+        /// <summary>The pane's background colour.</summary>
+        internal Color BackColor
+        {
+            get { return Style != null ? Style.BackColor : Color.Empty; }
+            set
+            {
+                if (Style != null)
+                    Style.BackColor = value;
+                Invalidate();
+            }
+        }
+
         /// <summary>How far the items column is scrolled, in pixels.</summary>
         internal int ScrollOffset
         {

@@ -109,7 +109,8 @@ internal class ContainerStateData : Form
         {
             _pack = CreateView();
             _pack.Element = _menuItem.DropDownPane;
-            _pack.Dock = DockStyle.Fill;
+            // The view fills the popup, and the popup follows the view when its content sizes it.
+            _pack.SizeChanged += (s, e) => ClientSize = _pack.Size;
             Controls.Add(_pack);
             AttachHandlers();
         }
@@ -168,6 +169,13 @@ internal class ContainerStateData : Form
             _stack[0].Close();
         else
             Close();
+    }
+
+    protected override void OnResize(EventArgs e)
+    {
+        base.OnResize(e);
+        if (_pack != null)
+            _pack.Size = ClientSize;
     }
 
     protected override bool ShowWithoutActivation { get { return !_auto_focus; } }

@@ -31,6 +31,12 @@ namespace C1.Win.Ribbon
             return dpi.LogicalToDeviceUnits(t.Left, t.Top, t.Right, t.Bottom);
         }
 
+        /// <summary>Scales a size in logical units to device units.</summary>
+        internal static System.Drawing.Size LogicalToDeviceUnits(this ISupportDpi dpi, System.Drawing.Size size)
+        {
+            return new System.Drawing.Size(dpi.LogicalToDeviceUnits(size.Width), dpi.LogicalToDeviceUnits(size.Height));
+        }
+
         /// <summary>Makes a thickness of sides given in logical units, in device units.</summary>
         internal static Thickness LogicalToDeviceUnits(this ISupportDpi dpi, int left, int top, int right, int bottom)
         {

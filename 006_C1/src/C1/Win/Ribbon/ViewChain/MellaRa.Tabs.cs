@@ -14,6 +14,13 @@ namespace C1.Win.Ribbon
             get { return _tabHeaders ??= new IsMaximized(this); }
         }
 
+        /// <summary>
+        /// Gets or sets whether a collapsed group keeps its collapsed layout in its popup instead of
+        /// taking narrower sizings until it fits the screen.
+        /// </summary>
+        [System.ComponentModel.DefaultValue(false)]
+        public bool RestrictedGroupSizing { get; set; }
+
         /// <summary>True while a tab rebuilds its groups (XRibbonTab.RefreshGroups).</summary>
         internal bool IsRebuildingGroups { get; set; }
 

@@ -29,7 +29,7 @@ internal class GalleryDropDown : XRibbonDropDownBase
 
     internal bool RightToLeftLayout
     {
-        get { return _ribbon.RightToLeft == RightToLeft.Yes; }
+        get { return _ribbon.RightToLeft == System.Windows.Forms.RightToLeft.Yes; }
     }
 
     /// <summary>The control the menu was opened from.</summary>
@@ -83,7 +83,7 @@ internal class GalleryDropDown : XRibbonDropDownBase
         items.Add(new ContextMenuCommand(this, qat.BelowRibbon ? Strings.ContextMenu.ShowQatAbove : Strings.ContextMenu.ShowQatBelow,
             () => qat.BelowRibbon = !qat.BelowRibbon));
         if (_ribbon.AllowMinimize)
-            items.Add(new ContextMenuCommand(this, Strings.ContextMenu.Minimize, () => _ribbon.Minimized = !_ribbon.Minimized));
+            items.Add(new ContextMenuCommand(this, Strings.ContextMenu.Minimize, () => _ribbon.LayoutRoot.ToggleMinimized()));
         DropDownPane.ApplyStyleSet(_ribbon.LayoutRoot.RibbonStyleSet);
         position = screen;
         Owner = owner;

@@ -63,9 +63,31 @@ namespace C1.Win.Ribbon
 
     public partial class RibbonGroup
     {
+        private bool _hasLauncherButton;
+
         internal XRibbonGroup XRibbonGroup
         {
             get { return (XRibbonGroup)XRibbonElement; }
+        }
+
+        /// <summary>Gets the tab the group is on, or null.</summary>
+        internal RibbonTab Tab
+        {
+            get { return ((IRibbonItem)this).Owner as RibbonTab; }
+        }
+
+        /// <summary>Gets or sets whether the group shows the button that opens its dialog.</summary>
+        [System.ComponentModel.DefaultValue(false)]
+        public bool HasLauncherButton
+        {
+            get { return _hasLauncherButton; }
+            set
+            {
+                _hasLauncherButton = value;
+                XRibbonGroup group = HasElement ? XRibbonElement as XRibbonGroup : null;
+                if (group != null)
+                    group.LauncherVisible = value;
+            }
         }
 
         internal override RibbonItemCollectionBase GetItems(ItemListType list)

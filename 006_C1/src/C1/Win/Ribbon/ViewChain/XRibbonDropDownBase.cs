@@ -95,6 +95,12 @@ namespace C1.Win.Ribbon
             get { return false; }
         }
 
+        /// <summary>Scales a length in logical pixels to the item's screen.</summary>
+        internal int LogicalToDeviceUnits(int value)
+        {
+            return RibbonItem.LogicalToDeviceUnits(value);
+        }
+
         internal virtual void CollectExtraItems(List<IKeyTipItem> items) { }
         internal virtual void OnChildClicked(Element e) { }
         internal virtual void CancelEdit() { }
@@ -161,6 +167,12 @@ namespace C1.Win.Ribbon
         internal IRibbonItem OwnerItem
         {
             get { return OwnerDropDown.RibbonItem; }
+        }
+
+        /// <summary>The view showing the pane (the popup's), or null while it is not shown.</summary>
+        internal XView View
+        {
+            get { return HostControl as XView; }
         }
 
         /// <summary>The pane's elements of one list of the owner item.</summary>

@@ -60,11 +60,29 @@ namespace C1.Win.Ribbon
     }
 
     /// <summary>The small button at a group's caption that opens the group's dialog.</summary>
-    public class XRibbonGroupLauncher : XRibbonElement
+    public class XRibbonGroupLauncher : XRibbonElement, IKeyTipItem
     {
         internal XRibbonGroupLauncher(IRibbonItem group)
             : base(group)
         {
+        }
+
+        string IKeyTipItem.GetKeyTipText()
+        {
+            return IsVisible ? KeyTip ?? string.Empty : string.Empty;
+        }
+
+        /// <summary>The key tip sits centred under the launcher.</summary>
+        System.Drawing.Point IKeyTipItem.ComputeKeyTipLocation(System.Drawing.Size tipSize, System.Drawing.Rectangle bounds)
+        {
+            return new System.Drawing.Point(bounds.X + (bounds.Width - tipSize.Width) / 2, bounds.Bottom);
+        }
+
+        /// <summary>Pressing the key clicks the launcher; it holds no further key tips.</summary>
+        IKeyTipContainer IKeyTipItem.GetKeyTipContainer()
+        {
+            RaiseClick();
+            return null;
         }
 
         public override void OnMouseUp(MouseEventArgs e)

@@ -12,6 +12,24 @@ namespace C1.Win.Ribbon
             Orientation = Orientation.Horizontal;
         }
 
+        /// <summary>
+        /// Shows a copy of each of the toolbar's items (an element of its own, joined to the
+        /// item's other elements through its <see cref="SharedItem"/>).
+        /// </summary>
+        internal void RefreshItems()
+        {
+            Children.Clear();
+            foreach (RibbonItem item in ((RibbonQat)RibbonItem).Items)
+            {
+                XRibbonElement copy = item.CreateElement() as XRibbonElement;
+                if (copy == null)
+                    continue;
+                item.SharedItem.AddElement(copy);
+                Children.Add(copy);
+            }
+            Visible = Children.Count > 0;
+        }
+
         /// <summary>Whether the toolbar is shown below the ribbon.</summary>
         internal bool IsBelow
         {

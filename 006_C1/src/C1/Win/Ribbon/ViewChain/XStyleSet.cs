@@ -46,6 +46,12 @@ namespace C1.Win.Ribbon
             }
         }
 
+        /// <summary>Gets the height of a line of a group's label text.</summary>
+        internal int GroupLabelHeight
+        {
+            get { return (this[XGroupStyles.GroupLabelText].Font ?? System.Windows.Forms.Control.DefaultFont).Height; }
+        }
+
         /// <summary>
         /// Drops the styles made so far; the next look-up makes them again from the current settings.
         /// </summary>
