@@ -175,6 +175,14 @@ namespace C1.Win.Ribbon
             get { return HostControl as XView; }
         }
 
+        /// <summary>The pane's content changed: the popup's outline is worked out again.</summary>
+        internal void CheckRegionReset()
+        {
+            ContainerStateData host = OwnerDropDown.DropDownHost;
+            if (host != null)
+                host.Region = null;
+        }
+
         /// <summary>The pane's elements of one list of the owner item.</summary>
         internal virtual ElementList GetItemList(ItemListType listType)
         {
