@@ -63,7 +63,7 @@ namespace C1.Framework
 
     /// <summary>Radii of the four corners of a box, clockwise from the top left.</summary>
     [Serializable]
-    public struct Corners
+    public partial struct Corners
     {
         public int LeftTop;
         public int RightTop;

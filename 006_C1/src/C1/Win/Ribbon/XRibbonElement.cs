@@ -1692,7 +1692,7 @@ namespace C1.Win.Ribbon
         #endregion
 
         /// <summary>
-        /// True when the nearest visible sibling on either side is a PaletteHost. Hidden siblings
+        /// True when the nearest visible sibling on either side is a separator (RibbonSeparator2). Hidden siblings
         /// are skipped in both directions.
         /// </summary>
         internal bool IsAdjacentToSeparator
@@ -1716,8 +1716,8 @@ namespace C1.Win.Ribbon
                         j++;
                     } while ((j < children.Count) && (((Element)children[j]).Visible == false));
 
-                    if (((i >= 0) && (children[i] is PaletteHost))
-                        || ((j < children.Count) && (children[j] is PaletteHost)))
+                    if (((i >= 0) && (children[i] is RibbonSeparator2))
+                        || ((j < children.Count) && (children[j] is RibbonSeparator2)))
                     {
                         return true;
                     }
