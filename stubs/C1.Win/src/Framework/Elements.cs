@@ -103,7 +103,7 @@ namespace C1.Framework
     }
 
     /// <summary>A stack that can be clicked: it takes the mouse, shows the hot and pressed states and raises Click.</summary>
-    public class ButtonElement : StackPanel
+    public partial class ButtonElement : StackPanel
     {
         public ButtonElement() { HitTestable = true; Orientation = Orientation.Horizontal; }
         public ButtonElement(Style style) : base(style, true) { HitTestable = true; }

@@ -9,9 +9,6 @@ namespace C1.Framework
 {
     public class RadioButtonElement : CheckButtonElement, IToolTipElement
     {
-        /// <summary>The text of the button's tool tip.</summary>
-        public string ToolTipText { get; set; }
-
         public CheckState CheckState
         {
             get { return Checked ? CheckState.Checked : CheckState.Unchecked; }
