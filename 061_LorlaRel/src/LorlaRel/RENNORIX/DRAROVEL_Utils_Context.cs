@@ -1006,7 +1006,7 @@ namespace LorlaRel.RENNORIX
         /// SortArray collection.
         /// </summary>
         public void Sort() { 
-            Sort( new LorlaRel.RTL.TListSortCompare (__Global.AT0) );
+            Sort( new LorlaRel.RTL.TListSortCompare (__Global.CompareByValue) );
         }
 
         /// <summary>
@@ -1214,7 +1214,7 @@ namespace LorlaRel.RENNORIX
         /// SortArray collection.
         /// </summary>
         public void Sort() { 
-              Sort( new LorlaRel.RTL.TListSortCompare (__Global.aT3) );
+              Sort( new LorlaRel.RTL.TListSortCompare (__Global.CompareItems) );
         }
 
         /// <summary>

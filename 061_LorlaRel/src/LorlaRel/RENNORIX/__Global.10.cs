@@ -483,5 +483,25 @@ namespace LorlaRel.RENNORIX
             if (((longtitude > 12.0) || (dec > 0)))
                 azimuth = TWOPI - azimuth;
         }
+    
+        internal static int CompareByValue(Object a_vItem1, Object a_vItem2)
+        {
+            LorlaRel.RENNORIX.Internal.mLZ p1;
+            LorlaRel.RENNORIX.Internal.mLZ p2;
+            int RTLTypeCheckTempVar35;
+
+            p1 = a_vItem1 as LorlaRel.RENNORIX.Internal.mLZ;
+            p2 = a_vItem2 as LorlaRel.RENNORIX.Internal.mLZ;
+            RTLTypeCheckTempVar35 = LorlaRel.RTL.__Global.VarCompareInt(p1.g5Nd, p2.g5Nd);
+            return RTLTypeCheckTempVar35;
+        }
+
+        internal static int CompareItems(object a_v1, object a_v2)
+        {
+            LorlaRel.RENNORIX.Internal.DLu i1 = a_v1 as LorlaRel.RENNORIX.Internal.DLu;
+            LorlaRel.RENNORIX.Internal.DLu i2 = a_v2 as LorlaRel.RENNORIX.Internal.DLu;
+            int RTLTypeCheckTempVar36 = LorlaRel.RTL.__Global.VarCompareInt(i1.c5Ny, i2.c5Ny);
+            return RTLTypeCheckTempVar36;
+        }
     }
 }

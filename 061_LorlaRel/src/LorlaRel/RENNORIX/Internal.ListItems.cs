@@ -1,0 +1,64 @@
+namespace LorlaRel.RENNORIX
+{
+  namespace Internal
+  {
+    /// <summary>
+    /// One entry of DRAROVEL_PointList: the point it holds.
+    /// </summary>
+    internal class CLJ
+    {
+      /// <summary>Point.</summary>
+      public DRAROVEL_Point i5Nu;
+
+      public CLJ( DRAROVEL_Point _val )
+      {
+        i5Nu = _val;
+      }
+    }
+
+    /// <summary>
+    /// One entry of DRAROVEL_Point3DList: the 3D point it holds.
+    /// </summary>
+    internal class bLN
+    {
+      /// <summary>Point.</summary>
+      public DRAROVEL_Point3D o5NJ;
+
+      public bLN( DRAROVEL_Point3D _val )
+      {
+        o5NJ = _val;
+      }
+    }
+
+    /// <summary>
+    /// One entry of DRAROVEL_VariantList: the value it holds (sorted by __Global.CompareByValue).
+    /// </summary>
+    internal class mLZ
+    {
+      /// <summary>Value.</summary>
+      public object g5Nd;
+
+      public mLZ( object _val )
+      {
+        g5Nd = _val;
+      }
+    }
+
+    /// <summary>
+    /// One entry of DRAROVEL_FieldList: a field identifier and its value, kept in field order.
+    /// </summary>
+    internal class DLu
+    {
+      /// <summary>Field identifier.</summary>
+      public int c5Ny;
+      /// <summary>Value.</summary>
+      public object M5NG;
+
+      public DLu( int _field, object _val )
+      {
+        c5Ny = _field;
+        M5NG = _val;
+      }
+    }
+  }
+}
