@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_BusyEventArgs(long _pos, long _end)
 			: base()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FPos = _pos;
 			FEndPos = _end;
 			FAbort = false;
@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_BusyEventArgs(long _pos, long _end, bool _abort)
 			: base()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FPos = _pos;
 			FEndPos = _end;
 			FAbort = _abort;
@@ -48,7 +48,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_HelpEventArgs(string _name)
 			: base()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FName = _name;
 		}
 		public string Name
@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_TemplateProducerEventArgs(string _token)
 			: base()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FToken = _token;
 		}
 		public string Token
@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_ReadWriteEventArgs(int _pos, byte[] _buffer, int _count)
 			: base()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FPos = _pos;
 			FBuffer = _buffer;
 			FCount = _count;
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_PaintEventArgs(System.Object _graphics)
 			: base()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FGraphics = _graphics;
 		}
 		public System.Object Graphics
@@ -313,7 +313,7 @@ namespace LorlaRel.RENNORIX
 		}
 		public DRAROVEL_WebUtils() : base() 
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 		}
 	}
 	/// <summary>
@@ -335,7 +335,7 @@ namespace LorlaRel.RENNORIX
 								DRAROVEL_ShapeType _shapeType
 							 )
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			Name = _name;
 			Caption = _name;
 			LayerType = _layerType;
@@ -351,7 +351,7 @@ namespace LorlaRel.RENNORIX
 								long _featureCount
 							 )
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			Name = _name;
 			Caption = _name;
 			LayerType = _layerType;
@@ -369,7 +369,7 @@ namespace LorlaRel.RENNORIX
 								System.Object _extended
 							 )
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			Name = _name;
 			Caption = _caption;
 			LayerType = _layerType;
@@ -388,7 +388,7 @@ namespace LorlaRel.RENNORIX
 								long _featureCount
 							 )
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			Name = _name;
 			Caption = _caption;
 			LayerType = _layerType;
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX
 										int _level
 										)
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			FPixelFormat = _pixelformat;
 			FGrayScale = _grayscale;
 			FSubformat = _subformat;
@@ -578,7 +578,7 @@ namespace LorlaRel.RENNORIX
 		public abstract void DoSynchronize(bool _final);
 		protected internal DRAROVEL_ViewerHelperRun()
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 		}
 	}
 }

@@ -34,7 +34,6 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_HelpEvent (object _sender, DRAROVEL_HelpEventArgs _e);
 
-    public delegate void DRAROVEL_HierarchyGroupEvent (object _sender, DRAROVEL_HierarchyGroupEventArgs _e);
 
     /// <summary>
     /// val and Iter are references shared between copies of this iterator state.
@@ -86,15 +85,11 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_NodeHeuristicCostEvent (object _sender, DRAROVEL_NodeHeuristicCostEventArgs _e);
 
-    public delegate void DRAROVEL_OnNodeEvent (DRAROVEL_OSMNode _node);
 
-    public delegate void DRAROVEL_OnRelationEvent (DRAROVEL_OSMRelation _relation);
 
-    public delegate void DRAROVEL_OnWayEvent (DRAROVEL_OSMWay _way);
 
     public delegate void DRAROVEL_PaintEvent (object _sender, DRAROVEL_PaintEventArgs _e);
 
-    public delegate void DRAROVEL_PaintExceptionEvent (object _sender, DRAROVEL_PaintExceptionEventArgs _e);
 
     public delegate void DRAROVEL_PipelineOperationEvent (DRAROVEL_PipelineOperationAbstract _operation);
 
@@ -170,7 +165,6 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_RendererEvent (object _sender, DRAROVEL_RendererEventArgs _e);
 
-    public delegate void DRAROVEL_SetUpEvent (object _sender, DRAROVEL_SetUpEventArgs _e);
 
     public delegate void DRAROVEL_ShapeEvent (object _sender, DRAROVEL_ShapeEventArgs _e);
 

@@ -1297,4 +1297,16 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_VPFExecSetLayerEvent (string _name, string _caption, string _path, DRAROVEL_ShapeType _shpType);
 
+    public delegate void DRAROVEL_HierarchyGroupEvent (object _sender, DRAROVEL_HierarchyGroupEventArgs _e);
+
+    public delegate void DRAROVEL_OnNodeEvent (DRAROVEL_OSMNode _node);
+
+    public delegate void DRAROVEL_OnRelationEvent (DRAROVEL_OSMRelation _relation);
+
+    public delegate void DRAROVEL_OnWayEvent (DRAROVEL_OSMWay _way);
+
+    public delegate void DRAROVEL_PaintExceptionEvent (object _sender, DRAROVEL_PaintExceptionEventArgs _e);
+
+    public delegate void DRAROVEL_SetUpEvent (object _sender, DRAROVEL_SetUpEventArgs _e);
+
 } // namespace LorlaRel.RENNORIX
