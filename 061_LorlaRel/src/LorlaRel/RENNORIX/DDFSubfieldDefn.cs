@@ -245,8 +245,8 @@ namespace LorlaRel.RENNORIX
 						  value = 0;
 					  break;
 				  case DRAROVEL_DDFBinaryFormat.NotBinary:
-				  case DRAROVEL_DDFBinaryFormat.NotDefined:
-				  case DRAROVEL_DDFBinaryFormat.FPIntelReal:
+				  case DRAROVEL_DDFBinaryFormat.FloatReal:
+				  case DRAROVEL_DDFBinaryFormat.FloatComplex:
 					  value = 0;
 					  break;
 			  } /* switch */
@@ -318,8 +318,8 @@ namespace LorlaRel.RENNORIX
 						  value = 0;
 					  break;
 				  case DRAROVEL_DDFBinaryFormat.NotBinary:
-				  case DRAROVEL_DDFBinaryFormat.NotDefined:
-				  case DRAROVEL_DDFBinaryFormat.FPIntelReal:
+				  case DRAROVEL_DDFBinaryFormat.FloatReal:
+				  case DRAROVEL_DDFBinaryFormat.FloatComplex:
 					  value = 0;
 					  break;
 			  } /* switch */
