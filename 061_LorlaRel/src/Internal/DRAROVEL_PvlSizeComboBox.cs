@@ -420,7 +420,7 @@ namespace Internal
 
 	#region Interface
 
-	public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+	public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
 	{
 	  return  MetaClass.Instance;
 	}

@@ -5481,6 +5481,24 @@ namespace LorlaRel.RENNORIX
             return Result ;
         }
 
+        /// <summary>
+        /// Shape of given uid that the layer holds itself: its edited copy, else the one in Items;
+        /// null if the layer holds none (file layers override this to read it).
+        /// </summary>
+        public virtual DRAROVEL_Shape GetShape(
+                                   long _uid,
+                                   int  _cursor
+                )
+        {
+            int idx = 0;
+
+            if ( getEditedPos( _uid, ref idx ) )
+               return FEditedItems[idx];
+            if ( getShapePos( _uid, ref idx ) )
+               return Items[idx];
+            return null;
+        }
+
         public virtual DRAROVEL_Shape GetShape(
                                    long _uid
                 )

@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
 
 		#region private
 
-		private string get_Expression(
+		private string fget_Expression(
 		)
 		{
 			if ( expressionObj != null )
@@ -69,7 +69,7 @@ namespace LorlaRel.RENNORIX
 		/// Rebuilds the compiled query only when the text really changes. Setting an empty text
 		/// when no query exists, or the same text again, returns without calling Touch().
 		/// </summary>
-		private void set_Expression(
+		private void fset_Expression(
 			 string _expression
 		)
 		{
@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
 			}
 
 			// The old compiled query is always freed first. For an empty or null expression,
-			// expressionObj stays null, and get_Expression then reports "".
+			// expressionObj stays null, and fget_Expression then reports "".
 			object tmp = lpar.expressionObj;
 			LorlaRel.RTL.__Global.FreeObject( ref tmp ) ;
 			lpar.expressionObj = (DRAROVEL_SqlQuery)tmp;
@@ -108,7 +108,7 @@ namespace LorlaRel.RENNORIX
 		/// least one non-empty piece was added. Otherwise Chart becomes "", while chartObj may
 		/// still hold the entries built during parsing.
 		/// </summary>
-		private void set_Chart(
+		private void fset_Chart(
 			 string _chart
 		)
 		{
@@ -170,7 +170,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_MinVal(
+		private void fset_MinVal(
 			 double _minv
 		)
 		{
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_MaxVal(
+		private void fset_MaxVal(
 			 double _maxv
 		)
 		{
@@ -196,7 +196,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_Zones(
+		private void fset_Zones(
 			 int _zones
 		)
 		{
@@ -209,7 +209,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_MinValEx(
+		private void fset_MinValEx(
 			 double _minv
 		)
 		{
@@ -222,7 +222,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_MaxValEx(
+		private void fset_MaxValEx(
 			 double _maxv
 		)
 		{
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_ZonesEx(
+		private void fset_ZonesEx(
 			 int _zones
 		)
 		{
@@ -249,10 +249,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Changing the number discards any stored text form. get_SizeDefaultAsText then falls back
+		/// Changing the number discards any stored text form. fget_SizeDefaultAsText then falls back
 		/// to formatting the number.
 		/// </summary>
-		private void set_SizeDefault(
+		private void fset_SizeDefault(
 			 int _size
 		)
 		{
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
 		/// setter can be returned as it was given.
 		/// </summary>
 		private string 
-			get_SizeDefaultAsText(          
+			fget_SizeDefaultAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
 		/// value. Order matters here: assigning SizeDefault clears sizeDefaultAsText, so the raw
 		/// text is stored only afterwards. That lets the exact text round-trip through the getter.
 		/// </summary>
-		private void set_SizeDefaultAsText(
+		private void fset_SizeDefaultAsText(
 			 string _size
 		)
 		{
@@ -320,7 +320,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Colours are compared by their ARGB value, so only a change in ARGB counts as an edit.
 		/// </summary>
-		private void set_ColorDefault(
+		private void fset_ColorDefault(
 			 DRAROVEL_Color _clr
 		)
 		{
@@ -334,7 +334,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_ColorDefaultAsText(          
+			fget_ColorDefaultAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX
 		/// unchanged apart from the logged warning. Unlike sizes, no text form is kept. The getter
 		/// always formats the colour.
 		/// </summary>
-		private void set_ColorDefaultAsText(
+		private void fset_ColorDefaultAsText(
 			 string _color
 		)
 		{
@@ -372,7 +372,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Clears startSizeAsText so the text form follows the new number.
 		/// </summary>
-		private void set_StartSize(
+		private void fset_StartSize(
 			 int _size
 		)
 		{
@@ -387,7 +387,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_StartSizeAsText(          
+			fget_StartSizeAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -397,10 +397,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same order as set_SizeDefaultAsText: the number is set first, because that clears the
+		/// Same order as fset_SizeDefaultAsText: the number is set first, because that clears the
 		/// text, and the raw text is saved second.
 		/// </summary>
-		private void set_StartSizeAsText(
+		private void fset_StartSizeAsText(
 			 string _size
 		)
 		{
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Clears endSizeAsText so the text form follows the new number.
 		/// </summary>
-		private void set_EndSize(
+		private void fset_EndSize(
 			 int _size
 		)
 		{
@@ -448,7 +448,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_EndSizeAsText(          
+			fget_EndSizeAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -458,10 +458,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same order as set_SizeDefaultAsText: the number is set first, because that clears the
+		/// Same order as fset_SizeDefaultAsText: the number is set first, because that clears the
 		/// text, and the raw text is saved second.
 		/// </summary>
-		private void set_EndSizeAsText(
+		private void fset_EndSizeAsText(
 			 string _size
 		)
 		{
@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		private void set_StartColor(
+		private void fset_StartColor(
 			 DRAROVEL_Color _clr
 		)
 		{
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_StartColorAsText(          
+			fget_StartColorAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -515,9 +515,9 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same parse-into-current-value pattern as set_ColorDefaultAsText.
+		/// Same parse-into-current-value pattern as fset_ColorDefaultAsText.
 		/// </summary>
-		private void set_StartColorAsText(
+		private void fset_StartColorAsText(
 			 string _color
 		)
 		{
@@ -538,7 +538,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		private void set_EndColor(
+		private void fset_EndColor(
 			 DRAROVEL_Color _clr
 		)
 		{
@@ -552,7 +552,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_EndColorAsText(          
+			fget_EndColorAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -562,9 +562,9 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same parse-into-current-value pattern as set_ColorDefaultAsText.
+		/// Same parse-into-current-value pattern as fset_ColorDefaultAsText.
 		/// </summary>
-		private void set_EndColorAsText(
+		private void fset_EndColorAsText(
 			 string _color
 		)
 		{
@@ -588,7 +588,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Clears startSizeExAsText so the text form follows the new number.
 		/// </summary>
-		private void set_StartSizeEx(
+		private void fset_StartSizeEx(
 			 int _size
 		)
 		{
@@ -603,7 +603,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_StartSizeExAsText(          
+			fget_StartSizeExAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -616,7 +616,7 @@ namespace LorlaRel.RENNORIX
 		/// Here the number and the text are written together inside the text-change test. If the
 		/// text is equal to the stored text, nothing changes.
 		/// </summary>
-		private void set_StartSizeExAsText(
+		private void fset_StartSizeExAsText(
 			 string _size
 		)
 		{
@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Clears endSizeExAsText so the text form follows the new number.
 		/// </summary>
-		private void set_EndSizeEx(
+		private void fset_EndSizeEx(
 			 int _size
 		)
 		{
@@ -664,7 +664,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_EndSizeExAsText(          
+			fget_EndSizeExAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -674,10 +674,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same order as set_SizeDefaultAsText: the number is set first, because that clears the
+		/// Same order as fset_SizeDefaultAsText: the number is set first, because that clears the
 		/// text, and the raw text is saved second.
 		/// </summary>
-		private void set_EndSizeExAsText(
+		private void fset_EndSizeExAsText(
 			 string _size
 		)
 		{
@@ -707,7 +707,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		private void set_StartColorEx(
+		private void fset_StartColorEx(
 			 DRAROVEL_Color _clr
 		)
 		{
@@ -721,7 +721,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_StartColorExAsText(          
+			fget_StartColorExAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -731,9 +731,9 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same parse-into-current-value pattern as set_ColorDefaultAsText.
+		/// Same parse-into-current-value pattern as fset_ColorDefaultAsText.
 		/// </summary>
-		private void set_StartColorExAsText(
+		private void fset_StartColorExAsText(
 			 string _color
 		)
 		{
@@ -754,7 +754,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		private void set_EndColorEx(
+		private void fset_EndColorEx(
 			 DRAROVEL_Color _clr
 		)
 		{
@@ -768,7 +768,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private string 
-			get_EndColorExAsText(          
+			fget_EndColorExAsText(          
 		)
 		{
 			DRAROVEL_ParamsRender lpar = this ;
@@ -778,9 +778,9 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Same parse-into-current-value pattern as set_ColorDefaultAsText.
+		/// Same parse-into-current-value pattern as fset_ColorDefaultAsText.
 		/// </summary>
-		private void set_EndColorExAsText(
+		private void fset_EndColorExAsText(
 			 string _color
 		)
 		{
@@ -801,7 +801,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		private void set_Round(
+		private void fset_Round(
 			 int _round
 		)
 		{
@@ -818,7 +818,7 @@ namespace LorlaRel.RENNORIX
 		/// Zero or negative bases are normalised to 1 before comparing. For example, setting -2 or
 		/// 0 stores 1.0, and if the base is already 1.0 that is no change.
 		/// </summary>
-		private void set_InterpolationBase(
+		private void fset_InterpolationBase(
 			 double _ib
 		)
 		{
@@ -838,7 +838,7 @@ namespace LorlaRel.RENNORIX
 			lpar.Touch();
 		}
 
-		private void set_ColorInterpolationMode(
+		private void fset_ColorInterpolationMode(
 			DRAROVEL_ColorInterpolationMode _colormode
 		)
 		{
@@ -855,7 +855,7 @@ namespace LorlaRel.RENNORIX
         /// Stores the caller's array reference and always calls Touch(), even when the same array
         /// is passed again. Later edits to the array's elements are therefore not detected.
         /// </summary>
-        private void set_ColorRamp(
+        private void fset_ColorRamp(
 			DRAROVEL_ColorMap[] _ramp
 		)
 		{
@@ -1191,7 +1191,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_ColorRamp( value ) ;
+				lpar.fset_ColorRamp( value ) ;
 			}
 		}
 
@@ -1204,13 +1204,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_Expression() ;
+				return lpar.fget_Expression() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_Expression( value ) ;
+				lpar.fset_Expression( value ) ;
 			}
 		}
 
@@ -1253,7 +1253,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_Chart( value ) ;
+				lpar.fset_Chart( value ) ;
 			}
 		}
 
@@ -1270,7 +1270,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_MinVal( value ) ;
+				lpar.fset_MinVal( value ) ;
 			}
 		}
 
@@ -1287,7 +1287,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_MaxVal( value ) ;
+				lpar.fset_MaxVal( value ) ;
 			}
 		}
 
@@ -1304,7 +1304,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_Zones( value ) ;
+				lpar.fset_Zones( value ) ;
 			}
 		}
 
@@ -1321,7 +1321,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_MinValEx( value ) ;
+				lpar.fset_MinValEx( value ) ;
 			}
 		}
 
@@ -1338,7 +1338,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_MaxValEx( value ) ;
+				lpar.fset_MaxValEx( value ) ;
 			}
 		}
 
@@ -1356,7 +1356,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_ZonesEx( value ) ;
+				lpar.fset_ZonesEx( value ) ;
 			}
 		}
 
@@ -1373,7 +1373,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_SizeDefault( value ) ;
+				lpar.fset_SizeDefault( value ) ;
 			}
 		}
 
@@ -1383,13 +1383,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_SizeDefaultAsText() ;
+				return lpar.fget_SizeDefaultAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_SizeDefaultAsText( value ) ;
+				lpar.fset_SizeDefaultAsText( value ) ;
 			}
 		}
 
@@ -1406,7 +1406,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_ColorDefault( value ) ;
+				lpar.fset_ColorDefault( value ) ;
 			}
 		}
 
@@ -1416,13 +1416,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_ColorDefaultAsText() ;
+				return lpar.fget_ColorDefaultAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_ColorDefaultAsText( value ) ;
+				lpar.fset_ColorDefaultAsText( value ) ;
 			}
 		}
 
@@ -1439,7 +1439,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartSize( value ) ;
+				lpar.fset_StartSize( value ) ;
 			}
 		}
 
@@ -1449,13 +1449,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_StartSizeAsText() ;
+				return lpar.fget_StartSizeAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartSizeAsText( value ) ;
+				lpar.fset_StartSizeAsText( value ) ;
 			}
 		}
 
@@ -1472,7 +1472,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndSize( value ) ;
+				lpar.fset_EndSize( value ) ;
 			}
 		}
 
@@ -1482,13 +1482,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_EndSizeAsText() ;
+				return lpar.fget_EndSizeAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndSizeAsText( value ) ;
+				lpar.fset_EndSizeAsText( value ) ;
 			}
 		}
 
@@ -1505,7 +1505,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartColor( value ) ;
+				lpar.fset_StartColor( value ) ;
 			}
 		}
 
@@ -1515,13 +1515,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_StartColorAsText() ;
+				return lpar.fget_StartColorAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartColorAsText( value ) ;
+				lpar.fset_StartColorAsText( value ) ;
 			}
 		}
 
@@ -1538,7 +1538,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndColor( value ) ;
+				lpar.fset_EndColor( value ) ;
 			}
 		}
 
@@ -1548,13 +1548,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_EndColorAsText() ;
+				return lpar.fget_EndColorAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndColorAsText( value ) ;
+				lpar.fset_EndColorAsText( value ) ;
 			}
 		}
 
@@ -1571,7 +1571,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartSizeEx( value ) ;
+				lpar.fset_StartSizeEx( value ) ;
 			}
 		}
 
@@ -1581,13 +1581,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_StartSizeExAsText() ;
+				return lpar.fget_StartSizeExAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartSizeExAsText( value ) ;
+				lpar.fset_StartSizeExAsText( value ) ;
 			}
 		}
 
@@ -1604,7 +1604,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndSizeEx( value ) ;
+				lpar.fset_EndSizeEx( value ) ;
 			}
 		}
 
@@ -1614,13 +1614,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_EndSizeExAsText() ;
+				return lpar.fget_EndSizeExAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndSizeExAsText( value ) ;
+				lpar.fset_EndSizeExAsText( value ) ;
 			}
 		}
 
@@ -1637,7 +1637,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartColorEx( value ) ;
+				lpar.fset_StartColorEx( value ) ;
 			}
 		}
 
@@ -1647,13 +1647,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_StartColorExAsText() ;
+				return lpar.fget_StartColorExAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_StartColorExAsText( value ) ;
+				lpar.fset_StartColorExAsText( value ) ;
 			}
 		}
 
@@ -1670,7 +1670,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndColorEx( value ) ;
+				lpar.fset_EndColorEx( value ) ;
 			}
 		}
 
@@ -1680,13 +1680,13 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				return lpar.get_EndColorExAsText() ;
+				return lpar.fget_EndColorExAsText() ;
 			}
 			set
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_EndColorExAsText( value ) ;
+				lpar.fset_EndColorExAsText( value ) ;
 			}
 		}
 
@@ -1703,7 +1703,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_Round( value ) ;
+				lpar.fset_Round( value ) ;
 			}
 		}
 
@@ -1721,7 +1721,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_InterpolationBase( value );
+				lpar.fset_InterpolationBase( value );
 			}
 		}
 
@@ -1738,7 +1738,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsRender lpar = this ;
 
-				lpar.set_ColorInterpolationMode( value ) ;
+				lpar.fset_ColorInterpolationMode( value ) ;
 			}
 		}
 

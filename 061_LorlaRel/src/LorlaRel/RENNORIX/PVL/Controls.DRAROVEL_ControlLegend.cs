@@ -202,7 +202,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 		#region GetMetaClass
 
-		public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+		public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
 		{
 			return T_Panel.MetaClass.Instance;
 		}

@@ -26,7 +26,7 @@ namespace lorlarel.rennorix.pvl
 		}
 
 		/// <inheritdoc/>
-		protected internal override IGIS_ViewerWnd fget_GIS_Viewer()
+		protected internal override IGIS_Viewer fget_GIS_Viewer()
 		{
 			// The setter needs a concrete DRAROVEL_ViewerWnd, so an IGIS_ViewerWnd of another type
 			// makes the setter throw InvalidCastException.

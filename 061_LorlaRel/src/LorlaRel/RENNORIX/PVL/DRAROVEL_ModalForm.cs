@@ -457,7 +457,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override DRAROVEL_PvlGenericFormAbstract.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
         {
             // Gives the MetaClass of this derived type, so factory code creates a DRAROVEL_ModalForm.
             return MetaClass.Instance;

@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX.PVL {
         #region LorlaRel_PvlRotationComboBox
 
         /// <inheritdoc/>
-        public override @DRAROVEL_PvlBase.@MetaClass GetMetaClass()
+        public override @DRAROVEL_PvlControl.@MetaClass GetMetaClass()
         {
             // Returns the shared singleton, so every instance reports the same MetaClass object
             // and callers may compare it by reference.

@@ -404,7 +404,7 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 
 		/// <inheritdoc/>
-		override public DRAROVEL_PvlGenericFormAbstract.MetaClass GetMetaClass()
+		override public DRAROVEL_PvlBase.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
