@@ -249,7 +249,7 @@ namespace C1.Win.CybeLor.ListBase
 			base.InitializeStyles();
 		}
 
-		internal override void EnsureDefaultColumns()
+		internal override void InitializeLayout()
 		{
 			// With nothing bound during initialization, two empty columns with display indexes 0
 			// and 1 are added before the base fills in its defaults.
@@ -262,7 +262,7 @@ namespace C1.Win.CybeLor.ListBase
 				c1dc1.DisplayIndex = 1;
 				Columns.Add(c1dc1);
 			}
-			base.EnsureDefaultColumns();
+			base.InitializeLayout();
 		}
 
 		internal override void OnCurrentRowChanged(int row)
@@ -1086,7 +1086,7 @@ namespace C1.Win.CybeLor.ListBase
 						// one.
 						if (value == FlatModeEnum.System)
 						{
-							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)_buttonImages[global::ImageKeys.ScrollBarThumb];
+							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)ImageTable[global::ImageKeys.ScrollBarThumb];
 							int tw = thumb.Width;
 							int th = thumb.Height;
 							System.Drawing.Bitmap normalThumb = new System.Drawing.Bitmap(tw, th);
@@ -1094,14 +1094,14 @@ namespace C1.Win.CybeLor.ListBase
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), true);
 							}
-							_buttonImages[global::ImageKeys.ScrollBarThumb] = normalThumb;
+							ImageTable[global::ImageKeys.ScrollBarThumb] = normalThumb;
 
 							System.Drawing.Bitmap flatThumb = new System.Drawing.Bitmap(tw, th);
 							using (Graphics graphics = System.Drawing.Graphics.FromImage(flatThumb))
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), false);
 							}
-							_buttonImages[global::ImageKeys.ScrollBarButton] = flatThumb;
+							ImageTable[global::ImageKeys.ScrollBarButton] = flatThumb;
 						}
 						else if (FlatMode == FlatModeEnum.System)
 						{
@@ -3032,7 +3032,7 @@ namespace C1.Win.CybeLor.ListBase
 			Layout.AllowVerticalSplit = AllowVerticalSplitting;
 			Layout.LayoutSplits(ClientArea);
 			Layout.RecalcLayoutDimensions();
-			Layout.RefreshVerticalSplits();
+			Layout.RefreshSplits();
 			Invalidate();
 		}
 
@@ -3094,7 +3094,7 @@ namespace C1.Win.CybeLor.ListBase
 			Layout.AllowHorizontalSplit = AllowHorizontalSplitting;
 			Layout.LayoutSplits(ClientArea);
 			Layout.RecalcLayoutDimensions();
-			Layout.RefreshHorizontalSplits();
+			Layout.RefreshSplits();
 			Invalidate();
 		}
 
@@ -3471,6 +3471,11 @@ namespace C1.Win.CybeLor.ListBase
 		protected override void OnSelChange(System.ComponentModel.CancelEventArgs e)
 		{
 			RaiseCancelEvent(CybeLorBase.EventSelChange, e);
+		}
+
+		internal override bool HasSelChangeHandlers()
+		{
+			return Events[CybeLorBase.EventSelChange] != null;
 		}
 
 		/// <summary>

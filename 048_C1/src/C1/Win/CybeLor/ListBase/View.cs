@@ -4723,7 +4723,7 @@ namespace C1.Win.CybeLor.ListBase
 		}
 
 		/// <summary>
-		/// At the first column, the key moves to another pane, and with Host.atg set it wraps to
+		/// At the first column, the key moves to another pane, and under GridNavigation it wraps to
 		/// the previous row. Tab skips the selection update.
 		/// </summary>
 		protected virtual bool keyLeft(char key, bool eval)
@@ -4737,7 +4737,7 @@ namespace C1.Win.CybeLor.ListBase
 				View other = Host.Layout.PreviousView(this);
 				if ( other == null )
 				{
-					if ( !Host.atg || CurrentRow == 0 )
+					if ( Host.TabAction != TabActionEnum.GridNavigation || CurrentRow == 0 )
 						return false;
 				}
 
@@ -4822,7 +4822,7 @@ namespace C1.Win.CybeLor.ListBase
 				View other = Host.Layout.NextView(this);
 				if ( other == null )
 				{
-					if ( !Host.atg || CurrentRow == this.RowCount - 1 )
+					if ( Host.TabAction != TabActionEnum.GridNavigation || CurrentRow == this.RowCount - 1 )
 						return false;
 				}
 
@@ -5060,8 +5060,8 @@ namespace C1.Win.CybeLor.ListBase
 			Rows.Insert(newrow, sheetr);
 			if (Rows.Count == 1 && Host.SelectedRows.Count > 0 )
 			{
-				Host.aqv.ax(0);
-				Host.dj(EventArgs.Empty);
+				Host.Layout.NotifyItemRemoved(0);
+				Host.OnSelectionChanged(EventArgs.Empty);
 			}
 
 			RecalculateLayout();
@@ -5777,7 +5777,7 @@ namespace C1.Win.CybeLor.ListBase
 						bool weg = true;
 						string v = string.Empty;
 
-						if ( !ReadOnlyCell && !Host.bv() && this.IsNewRow(CurrentRow) )
+						if ( !ReadOnlyCell && !Host.IsNewRowPending && this.IsNewRow(CurrentRow) )
 						{
 							if ( !Host.AddNewRecord() )
 								return false;
@@ -5875,7 +5875,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal void SaveSelectionState()
 		{
-			if ( Host.co() )
+			if ( Host.HasSelChangeHandlers() )
 			{
 				SavedCheckState = Host.IsSelectionStored;
 
@@ -5898,7 +5898,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal bool RestoreSelectionState()
 		{
 			bool cancelled = false;
-			if ( Host.co() )
+			if ( Host.HasSelChangeHandlers() )
 			{
 				CancelEventArgs args = new CancelEventArgs();
 				Host.RaiseSelChange(args);
