@@ -146,6 +146,7 @@ internal interface IRibbonWindowHost
     bool Enabled { get; }
     bool SupportsKeyTips { get; }
     bool CaptureF10Key { get; }
+    bool KeepMinimized { get; }
     void ApplyStyle(C1.Win.Ribbon.RibbonStyle style);
     void Refresh();
     void ApplyWindowState(FormWindowState windowState, FormBorderStyle borderStyle, bool flag);

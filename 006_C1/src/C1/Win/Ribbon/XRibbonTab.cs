@@ -925,16 +925,16 @@ namespace C1.Win.Ribbon
                             this.OverflowDropDown.IsDroppedDown = true;
                         }
                         this.ContentArea.SetDirty();
-                        // k_ mirrors the minimized state only for the duration of i(). The finally
+                        // KeepMinimized mirrors the minimized state only for the duration of i(). The finally
                         // block resets it even if i() throws.
-                        ribbon.k_ = ribbon.Minimized;
+                        ribbon.KeepMinimized = ribbon.Minimized;
                         try
                         {
                             ribbon.i();
                         }
                         finally
                         {
-                            ribbon.k_ = false;
+                            ribbon.KeepMinimized = false;
                         }
                         ribbon.v_ = null;
                     }

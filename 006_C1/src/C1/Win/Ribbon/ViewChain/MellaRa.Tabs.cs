@@ -21,6 +21,12 @@ namespace C1.Win.Ribbon
         [System.ComponentModel.DefaultValue(false)]
         public bool RestrictedGroupSizing { get; set; }
 
+        /// <summary>
+        /// While set on a minimized ribbon, picking a tab through the layout is ignored (a clicked tab sets it
+        /// while it hands its selection on).
+        /// </summary>
+        internal bool KeepMinimized { get; set; }
+
         /// <summary>True while a tab rebuilds its groups (XRibbonTab.RefreshGroups).</summary>
         internal bool IsRebuildingGroups { get; set; }
 
