@@ -553,7 +553,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                         XRibbonDropDownBase drop = (XRibbonDropDownBase)_activeElement;
                         // DropDown may not open the menu, so the first item is highlighted only
                         // when the submenu is visible and has items.
-                        drop.DropDown();
+                        drop.ShowDropDown();
                         RibbonDropDownNavigator dropMenu = drop.DropDownHost as RibbonDropDownNavigator;
                         if (dropMenu != null && dropMenu.Visible && dropMenu.NavigableElements.Count > 0)
                         {
@@ -575,7 +575,7 @@ internal class RibbonDropDownNavigator : ContainerStateData
                         if (_activeElement is XRibbonDropDownBase)
                         {
                             XRibbonDropDownBase drop = (XRibbonDropDownBase)_activeElement;
-                            drop.DropDown();
+                            drop.ShowDropDown();
                             RibbonDropDownNavigator dropMenu = drop.DropDownHost as RibbonDropDownNavigator;
                             if (dropMenu != null && dropMenu.Visible && dropMenu.NavigableElements.Count > 0)
                             {

@@ -93,7 +93,7 @@ internal class ToggleButtonElement : CheckButtonElement
 						((XRibbonDropDownBase)e).VisualDropDown.IsHot = false;
 						if (e is XRibbonSplitButton)
 						{
-							((XRibbonSplitButton)e).VisualButton.IsHot = false;
+							((XRibbonSplitButton)e).SplitButton.IsHot = false;
 						}
 					}
 					else if (e is CollapsibleGroup)

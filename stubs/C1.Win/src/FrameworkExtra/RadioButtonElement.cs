@@ -14,12 +14,6 @@ namespace C1.Framework
             get { return Checked ? CheckState.Checked : CheckState.Unchecked; }
         }
 
-        /// <summary>Acts as a click with the mouse.</summary>
-        public void PerformClick()
-        {
-            OnClick();
-        }
-
         /// <summary>A click checks the button (a checked one stays checked).</summary>
         protected override void OnClick()
         {

@@ -1875,7 +1875,7 @@ namespace C1.Win.Ribbon
                                     // The drop-down opens only after every popup stacked above
                                     // this element's own popup host has closed, and not while the
                                     // split part is pressed.
-                                    if (!xsb.IsDroppedDown && ClosePopupsAbove(element) && !xsb.SplitElement.MouseDown)
+                                    if (!xsb.IsDroppedDown && ClosePopupsAbove(element) && !xsb.SplitButton.MouseDown)
                                     {
                                         xsb.ShowDropDown();
                                     }
@@ -1885,7 +1885,7 @@ namespace C1.Win.Ribbon
                                     XRibbonDropDownBase xas = (XRibbonDropDownBase)element;
                                     if (!xas.IsDroppedDown && ClosePopupsAbove(element))
                                     {
-                                        xas.DropDown();
+                                        xas.ShowDropDown();
                                     }
                                 }
                                 else

@@ -141,7 +141,13 @@ namespace C1.Win.Ribbon
             }
         }
 
-        internal void DropDown()
+        /// <summary>The drop-down arrow part (the element itself when it has none).</summary>
+        internal Element DropDown
+        {
+            get { return _dropPart ?? this; }
+        }
+
+        internal void ShowDropDown()
         {
             IsDroppedDown = true;
         }
