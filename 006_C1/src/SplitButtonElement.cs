@@ -176,7 +176,7 @@ internal class SplitButtonElement : ButtonElement, IAccessibleItem
 				foreach (Element ele in _owner.Parent.Children)
 				{
 					if (ele is XRibbonButton)
-						((XRibbonButton)ele).DropDown.IsHot = false;
+						((XRibbonButton)ele).InternalButton.IsHot = false;
 					else if (ele is XRibbonDropDownBase)
 					{
 						// The owner's own drop-down part is left alone so moving between its two
@@ -191,7 +191,7 @@ internal class SplitButtonElement : ButtonElement, IAccessibleItem
 					else if (ele is CollapsibleGroup)
 					{
 						foreach (XRibbonToggleButton toggleButton in ((CollapsibleGroup)ele).Children)
-							toggleButton.DropDown.IsHot = false;
+							toggleButton.InternalButton.IsHot = false;
 					}
 				}
 			}

@@ -1,10 +1,7 @@
 using C1.Framework;
 using C1.Win.Ribbon;
-using C1.Win.Ribbon.Editors;
 using System.Windows.Forms;
 using System.Drawing;
-using System.Windows.Automation;
-using C1.Win.Ribbon.Resources;
 
 /// <summary>
 /// Clickable part of a toggle button; it forwards click, checked, hot and pressed changes to its
@@ -90,7 +87,7 @@ internal class ToggleButtonElement : CheckButtonElement
 					}
 					else if (e is XRibbonDropDownBase)
 					{
-						((XRibbonDropDownBase)e).VisualDropDown.IsHot = false;
+						((XRibbonDropDownBase)e).DropDown.IsHot = false;
 						if (e is XRibbonSplitButton)
 						{
 							((XRibbonSplitButton)e).SplitButton.IsHot = false;

@@ -168,7 +168,7 @@ namespace C1.Framework
     }
 
     /// <summary>A button that keeps a checked state, toggled by a click.</summary>
-    public class CheckButtonElement : ButtonElement
+    public partial class CheckButtonElement : ButtonElement
     {
         private bool _checked;
 
@@ -183,7 +183,7 @@ namespace C1.Framework
 
         public event EventHandler CheckedChanged;
 
-        protected virtual void OnCheckedChanged(EventArgs e) { CheckedChanged?.Invoke(this, e); }
+        protected virtual void OnCheckedChanged(EventArgs e) { OnCheckedChanged(); CheckedChanged?.Invoke(this, e); }
 
         protected override void OnClick()
         {

@@ -35,12 +35,7 @@ namespace C1.Framework
                     }
                 }
             }
-            OnCheckedChanged();
             base.OnCheckedChanged(e);
-        }
-
-        protected virtual void OnCheckedChanged()
-        {
         }
 
         /// <summary>The outline the border is drawn along: the bounds inside the border's width.</summary>
