@@ -8,6 +8,7 @@ using C1.Win.Localization;
 using C1.Win.Ribbon;
 using C1.Win.Ribbon.Localization;
 using C1.Framework;
+using PopupEventArgs = C1.Win.C1SuperTooltip.PopupEventArgs;
 
 // Popup for a 2-level menu: one level is shown within the LauncherGroup, other - as RibbonMenuPopup
 internal class GroupPopupController : ContainerStateData

@@ -65,7 +65,7 @@ internal class ContainerStateData : Form
     protected virtual Control PopupControl() { return _pack; }
     protected virtual void AttachHandlers() { }
     protected virtual void DetachHandlers() { }
-    protected virtual void ConfigureTooltipPosition(PopupEventArgs e) { }
+    protected virtual void ConfigureTooltipPosition(C1.Win.C1SuperTooltip.PopupEventArgs e) { }
 
     /// <summary>Places the popup itself and returns true, or prepares the pane and returns false.</summary>
     protected virtual bool PositionDropDown(ref int x, ref int y, ref int width, ref int height, Rectangle ownerBounds)
