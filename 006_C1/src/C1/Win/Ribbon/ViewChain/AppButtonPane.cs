@@ -103,7 +103,8 @@ namespace C1.Win.Ribbon
                     ClearHot(Element);
             }
 
-            private static void ClearHot(Element e)
+            /// <summary>The element's children, all the way down, lose their hot state.</summary>
+            internal static void ClearHot(Element e)
             {
                 foreach (Element child in e.Children)
                 {

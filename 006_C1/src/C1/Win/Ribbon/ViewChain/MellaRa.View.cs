@@ -59,6 +59,13 @@ namespace C1.Win.Ribbon
             get { return _initializing > 0; }
         }
 
+        /// <summary>With nothing under the mouse, the ribbon's elements lose their hot state.</summary>
+        internal void CheckRibbonHover()
+        {
+            if (HoveredElement == null && Element != null)
+                AppButtonAccessible.HoverHandler.ClearHot(Element);
+        }
+
         void IRibbonControl.Update(bool restyle, bool now)
         {
             UpdateState(restyle, now);
