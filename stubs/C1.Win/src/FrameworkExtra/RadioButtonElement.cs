@@ -14,12 +14,6 @@ namespace C1.Framework
             get { return Checked ? CheckState.Checked : CheckState.Unchecked; }
         }
 
-        /// <summary>Acts as a click with the mouse.</summary>
-        public void PerformClick()
-        {
-            OnClick();
-        }
-
         /// <summary>A click checks the button (a checked one stays checked).</summary>
         protected override void OnClick()
         {
@@ -41,12 +35,7 @@ namespace C1.Framework
                     }
                 }
             }
-            OnCheckedChanged();
             base.OnCheckedChanged(e);
-        }
-
-        protected virtual void OnCheckedChanged()
-        {
         }
 
         /// <summary>The outline the border is drawn along: the bounds inside the border's width.</summary>
