@@ -244,7 +244,8 @@ namespace C1.Framework
             get
             {
                 DynamicStyle ds = new DynamicStyle(Style, IsEnabled, IsHot, IsPressed);
-                if (GetFlags(ElementFlags.DynamicStyle))
+                // Only a style that a style sheet owns is updated for the element's state (the sheets' handlers read it back).
+                if (GetFlags(ElementFlags.DynamicStyle) && ds.Owner != null)
                     for (Element e = this; e != null; e = e._parent)
                         if (e.UpdateStyle(ds, this)) break;
                 return ds;

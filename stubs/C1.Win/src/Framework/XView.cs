@@ -95,7 +95,8 @@ namespace C1.Framework
             if (_updating > 0 && --_updating == 0) PerformElementLayout();
         }
 
-        public bool IsUpdating => _updating > 0;
+        /// <summary>Whether layout and painting are held back; a host control also answers true while it initializes.</summary>
+        public virtual bool IsUpdating => _updating > 0;
 
         /// <summary>Which sides of the root element follow the control's client area; the others size to content.</summary>
         public AutoSizeElement AutoSizeElement { get; set; } = AutoSizeElement.Both;
@@ -189,7 +190,7 @@ namespace C1.Framework
         /// <summary>Lays the tree out: the root fills the element area on the axes it does not size itself.</summary>
         public void PerformElementLayout()
         {
-            if (_element == null || _layingOut || IsDisposed || _updating > 0) return;
+            if (_element == null || _layingOut || IsDisposed || IsUpdating) return;
             _layingOut = true;
             try
             {

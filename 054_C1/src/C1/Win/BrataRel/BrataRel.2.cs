@@ -1656,7 +1656,7 @@ namespace C1.Win.BrataRel
 			get { return _loading || _disposing; }
 		}
 
-		internal bool IsUpdating
+		public override bool IsUpdating
 		{
 			// Painting and layout are also suppressed while loading or disposing, not only between
 			// BeginUpdate and EndUpdate.
