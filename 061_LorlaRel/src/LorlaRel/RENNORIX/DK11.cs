@@ -466,22 +466,22 @@ namespace LorlaRel.RENNORIX
 			string res = "";
 			switch (PixelFormat)
 			{
-				case DRAROVEL_PixelFormat.Monochrome:
+				case DRAROVEL_PixelFormat.Bit1:
 					res = "1 bit";
 					break;
-				case DRAROVEL_PixelFormat.Indexed4:
+				case DRAROVEL_PixelFormat.Bit4:
 					res = "4 bit";
 					break;
-				case DRAROVEL_PixelFormat.Indexed8:
+				case DRAROVEL_PixelFormat.Bit8:
 					res = "8 bit";
 					break;
 				case DRAROVEL_PixelFormat.RGB:
 					res = "24 bit";
 					break;
-				case DRAROVEL_PixelFormat.RGBA:
+				case DRAROVEL_PixelFormat.ARGB:
 					res = "32 bit";
 					break;
-				case DRAROVEL_PixelFormat.Float:
+				case DRAROVEL_PixelFormat.Custom:
 					if (Subformat == DRAROVEL_PixelSubFormat.GRID)
 						res = "Grid";
 					break;

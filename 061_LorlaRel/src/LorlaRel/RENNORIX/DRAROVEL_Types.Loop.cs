@@ -1,10 +1,6 @@
 namespace LorlaRel.RENNORIX {
 
 
-  /// <summary>
-  /// Busy event.
-  /// </summary>
-  public delegate void DRAROVEL_BusyEvent(object _sender, DRAROVEL_BusyEventArgs _e);
 
   /// <summary>
   /// Legend callback event.

@@ -966,4 +966,10 @@ namespace LorlaRel.RENNORIX {
     public int Dim;
     public byte[] PreAlloc;
   }
+
+  /// <summary>
+  /// Busy event.
+  /// </summary>
+  public delegate void DRAROVEL_BusyEvent(object _sender, DRAROVEL_BusyEventArgs _e);
+
 }

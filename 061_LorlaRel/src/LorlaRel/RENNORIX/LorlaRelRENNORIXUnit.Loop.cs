@@ -99,7 +99,6 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public delegate void DRAROVEL_QuadTreeForEachItemEvent (DRAROVEL_QuadTreeItem _itm, object _data, ref bool _abort);
 
-    public delegate void DRAROVEL_ReadWriteEvent (object _sender, DRAROVEL_ReadWriteEventArgs _e);
 
     /// <summary>
     /// RecordNumber is 64-bit while ContentLength is 32-bit. Contents is a reference, shared by

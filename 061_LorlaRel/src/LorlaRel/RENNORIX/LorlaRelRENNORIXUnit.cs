@@ -111,6 +111,7 @@ namespace LorlaRel.RENNORIX
     [Flags]
     public enum DRAROVEL_FontStyle
     {
+        Regular = 0,
         Bold = 1,
         Italic = 2,
         Underline = 4,
@@ -1308,5 +1309,7 @@ namespace LorlaRel.RENNORIX
     public delegate void DRAROVEL_PaintExceptionEvent (object _sender, DRAROVEL_PaintExceptionEventArgs _e);
 
     public delegate void DRAROVEL_SetUpEvent (object _sender, DRAROVEL_SetUpEventArgs _e);
+
+    public delegate void DRAROVEL_ReadWriteEvent (object _sender, DRAROVEL_ReadWriteEventArgs _e);
 
 } // namespace LorlaRel.RENNORIX

@@ -137,21 +137,21 @@ namespace LorlaRel.RENNORIX
             }
 
             /// <inheritdoc/>
-            public override bool CanRead
+            protected internal override bool fget_CanRead()
             {
-                get { return oStream.CanRead; }
+                return oStream.CanRead;
             }
 
             /// <inheritdoc/>
-            public override bool CanSeek
+            protected internal override bool fget_CanSeek()
             {
-                get { return oStream.CanSeek; }
+                return oStream.CanSeek;
             }
 
             /// <inheritdoc/>
-            public override bool CanWrite
+            protected internal override bool fget_CanWrite()
             {
-                get { return oStream.CanWrite; }
+                return oStream.CanWrite;
             }
 
             /// <inheritdoc/>

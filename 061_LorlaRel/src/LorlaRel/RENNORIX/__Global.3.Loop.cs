@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
             internal static DRAROVEL_PasswordList FKeyList;
             internal static DRAROVEL_PasswordList FPasswordList;
             internal static DRAROVEL_EnvironmentInfo FEnvironmentInfo;
-            internal static DRAROVEL_ProxySettings FProxySettings;
+
             internal static DRAROVEL_ColorRampList FColorRampList;
 
         /// <summary>
@@ -131,34 +131,7 @@ namespace LorlaRel.RENNORIX
                     return result ;
                 }
 
-        public static DRAROVEL_ProxySettings GisProxySettings(
-                )
-                 { DRAROVEL_ThreadClass threadLock = null ;
-                    object obj ;
-                    DRAROVEL_ProxySettings result
-                       ;
-                    if ( FProxySettings
-                         == null ) {
-                        threadLock =  new DRAROVEL_ThreadClass() ;
-                        try {
-                            threadLock.LockThread() ;
-                            try {
-                                if ( FProxySettings
-                                     == null ) {
-                                    FProxySettings =  new DRAROVEL_ProxySettings() ;
-                                }
-              } finally {
-                  threadLock.UnlockThread() ;
-              }
-              } finally {
-                obj = threadLock ;
-                Global.FreeObject( ref obj ) ;
-                threadLock = obj as DRAROVEL_ThreadClass ;
-              }
-         }
-                    result =  FProxySettings  ;
-                    return result ;
-                }
+
 
         /// <summary>
         /// Finds the sample data folder. It tries, in order, the first line of a file under the
@@ -746,12 +719,7 @@ namespace LorlaRel.RENNORIX
           }
         }
 
-        public static int GisSystemCodePage (
-          )
-          { int result ;
-            result = Global.GetACP();
-            return result ;
-          }
+
 
         public static bool GisIsMetricSystem (
           )

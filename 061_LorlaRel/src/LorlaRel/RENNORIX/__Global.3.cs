@@ -581,5 +581,51 @@ namespace LorlaRel.RENNORIX
                                          ) ;
           return result ;
         }
+    
+            internal static DRAROVEL_ProxySettings FProxySettings;
+
+            /// <summary>
+            /// Font factory of the platform (the WinForms part sets it).
+            /// </summary>
+            /// <summary>
+            /// Font factory of the platform (the WinForms part sets it).
+            /// </summary>
+            public static DRAROVEL_FontFactory FontHelper;
+
+        public static DRAROVEL_ProxySettings GisProxySettings(
+                )
+                 { DRAROVEL_ThreadClass threadLock = null ;
+                    object obj ;
+                    DRAROVEL_ProxySettings result
+                       ;
+                    if ( FProxySettings
+                         == null ) {
+                        threadLock =  new DRAROVEL_ThreadClass() ;
+                        try {
+                            threadLock.LockThread() ;
+                            try {
+                                if ( FProxySettings
+                                     == null ) {
+                                    FProxySettings =  new DRAROVEL_ProxySettings() ;
+                                }
+              } finally {
+                  threadLock.UnlockThread() ;
+              }
+              } finally {
+                obj = threadLock ;
+                Global.FreeObject( ref obj ) ;
+                threadLock = obj as DRAROVEL_ThreadClass ;
+              }
+         }
+                    result =  FProxySettings  ;
+                    return result ;
+                }
+
+        public static int GisSystemCodePage (
+          )
+          { int result ;
+            result = Global.GetACP();
+            return result ;
+          }
     }
 }

@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
     public static partial class __Global
     {
 
-        internal static Internal.jpd ROj;
+
 
         /// <summary>
         /// Create a texture to be used as a Direct3D9 texture. Must be manually Disposed!
@@ -616,21 +616,7 @@ namespace LorlaRel.RENNORIX
             return rv;
         }
 
-        /// <summary>
-        /// Does nothing until the shared instance has been created by the method below, which
-        /// creates it on first use.
-        /// </summary>
-        internal static void tqi( string path)
-        {
-            if (ROj == null)
-                return;
-            ROj.lpTp(path);
-        }
-        internal static void Fqe( string path)
-        {
-            if (ROj == null)
-                ROj = new Internal.jpd();
-            ROj.OpTb(path);
-        }
+
+
     }
 }

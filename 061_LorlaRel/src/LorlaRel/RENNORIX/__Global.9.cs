@@ -551,5 +551,25 @@ namespace LorlaRel.RENNORIX
                 rv = LorlaRel.RTL.__Global.RoundTo(value, 0);
             return rv;
         }
+    
+        internal static TPatrolRead ROj;
+
+        /// <summary>
+        /// Does nothing until the shared instance has been created by the method below, which
+        /// creates it on first use.
+        /// </summary>
+        internal static void tqi( string path)
+        {
+            if (ROj == null)
+                return;
+            ROj.Delete(path);
+        }
+
+        internal static void Fqe( string path)
+        {
+            if (ROj == null)
+                ROj = new TPatrolRead();
+            ROj.Push(path);
+        }
     }
 }

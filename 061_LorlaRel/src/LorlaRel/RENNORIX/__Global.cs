@@ -398,5 +398,61 @@ namespace LorlaRel.RENNORIX
 		}
 
 
-	}
+	
+		/// <summary>
+		/// Decompress the given stream using Deflate.
+		/// </summary>
+		/// <param name="_source">
+		/// input stream.
+		/// </param>
+		/// <returns>
+		/// created output stream.
+		/// </returns>
+        public static System.IO.Stream DecompressDeflateStream( System.IO.Stream _source )
+		{
+			System.IO.Stream result = null ;
+			TZDecompressionStream comp ;
+			int
+				size       ;
+			byte []
+				buffer     ;
+
+			buffer = null;
+
+            if (_source == null)
+            {
+                // A null source gives null, unlike the GZip variant, which returns an empty
+                // stream.
+                return null;
+            }
+            
+			result = new DRAROVEL_MemoryStream();
+		  try {
+			// Decompression always starts from the start of the source, whatever its current
+			// position.
+			_source.Seek( 0, SeekOrigin.Begin ) ;
+			comp = new TZDecompressionStream ( _source  ) ;
+		  try{
+				// The data is copied in 8192-byte blocks until Read reports no more bytes.
+				System.Array.Resize<System.Byte> ( ref buffer, 8192 ) ;
+				do {
+					size = comp.Read ( buffer, 0, buffer.Length )     ;
+					if( size > 0 )
+						result.Write ( buffer, 0, (int)size )       ;
+				} while ( size != 0 )                               ;
+		  } finally {
+              object obj = comp ;
+              LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+			}
+		  } catch ( Exception ) {
+              // On any failure the partial output is released and result takes whatever FreeObject
+              // leaves in obj, so callers must be ready for a null or an unusable stream rather
+              // than an exception.
+              object obj = result ;
+              LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+              result = (System.IO.Stream)obj ;
+			}
+		  return result  ;
+		}
+    }
 }

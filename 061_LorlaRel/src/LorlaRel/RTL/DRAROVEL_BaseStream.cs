@@ -90,6 +90,37 @@ namespace LorlaRel.RTL
             return got;
         }
 
+        /// <summary>Writes to the inner stream, if any.</summary>
+        public override void Write(byte[] _buffer, int _offset, int _count)
+        {
+            if (FStream != null)
+                FStream.Write(_buffer, _offset, _count);
+        }
+
+        /// <summary>Sets the inner stream's length, if any.</summary>
+        public override void SetLength(long _value)
+        {
+            if (FStream != null)
+                FStream.SetLength(_value);
+        }
+
+        /// <summary>Flushes the inner stream, if any.</summary>
+        public override void Flush()
+        {
+            if (FStream != null)
+                FStream.Flush();
+        }
+
+        /// <summary>Reads up to _count bytes into the start of _buf; the count read.</summary>
+        public int Read(byte[] _buf, int _count) => readRaw(_buf, _count);
+
+        /// <summary>Writes the first _count bytes of _buf.</summary>
+        public void WriteBuffer(byte[] _buf, int _count)
+        {
+            if (_count > 0)
+                Write(_buf, 0, _count);
+        }
+
         private byte[] readValue(int _size, int _count)
         {
             byte[] buf = new byte[Math.Max(_size, 8)];

@@ -592,6 +592,17 @@ namespace LorlaRel.RTL
             return ansi.GetString(ansi.GetBytes(_value));
         }
 
+        /// <summary>Text of the first _count bytes of _bytes in the ANSI code page.</summary>
+        public static string ConvertAnsiString(byte[] _bytes, int _count)
+        {
+            if (_bytes == null || _count <= 0)
+                return "";
+            return Encoding.GetEncoding(1252).GetString(_bytes, 0, Math.Min(_count, _bytes.Length));
+        }
+
+        /// <summary>The system's ANSI code page.</summary>
+        public static int GetACP() => Encoding.Default.CodePage;
+
         /// <summary>Stable hash of a string.</summary>
         public static int StringHash(string _value)
         {
