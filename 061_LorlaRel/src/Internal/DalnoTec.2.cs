@@ -122,7 +122,7 @@ namespace Internal
 		protected internal LorlaRel.RENNORIX.DRAROVEL_FontStyle fget_FontStyle()
 		{
 			LorlaRel.RENNORIX.DRAROVEL_FontStyle result;
-			result = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
+			result = LorlaRel.RENNORIX.DRAROVEL_FontStyle.Regular;
 			// Each style flag is tested on its own and copied into the toolkit's flag set; a font
 			// with no flags yields None.
 			if ((int)(System.Drawing.FontStyle.Bold) == ((int)((oControl as System.Windows.Forms.CheckBox).Font.Style) & (int)(System.Drawing.FontStyle.Bold)))
@@ -432,7 +432,7 @@ namespace Internal
 		protected internal LorlaRel.RENNORIX.DRAROVEL_FontStyle fget_FontStyle()
 		{
 			LorlaRel.RENNORIX.DRAROVEL_FontStyle result;
-			result = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
+			result = LorlaRel.RENNORIX.DRAROVEL_FontStyle.Regular;
 			if ((int)(System.Drawing.FontStyle.Bold) == ((int)(captionLabel.Font.Style) & (int)(System.Drawing.FontStyle.Bold)))
 				result = result | LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold;
 			if ((int)(System.Drawing.FontStyle.Italic) == ((int)(captionLabel.Font.Style) & (int)(System.Drawing.FontStyle.Italic)))

@@ -86,7 +86,7 @@ namespace Internal
 			// font gives -MulDiv(8, 96, 72) = -11.
 			fontHeight = -LorlaRel.RTL.__Global.MulDiv( 8, fontPpi, 72 );
 			lineSpace = 0;
-			fontStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
+			fontStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.Regular;
 			changed = false;
 
 			storeState();
@@ -193,7 +193,7 @@ namespace Internal
     		fontName = "MS Sans Serif";
 			fontColor = LorlaRel.RENNORIX.DRAROVEL_Color.Black;
 			lineSpace = 0;
-			fontStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
+			fontStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.Regular;
 			changed = true;
 		}
 
@@ -207,7 +207,7 @@ namespace Internal
 		{
 			LorlaRel.RENNORIX.DRAROVEL_FontStyle oStyle;
 
-			oStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
+			oStyle = LorlaRel.RENNORIX.DRAROVEL_FontStyle.Regular;
 
 			if ( ( value & FontStyle.Bold ) == FontStyle.Bold )      oStyle |= LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold;
 			if ( ( value & FontStyle.Italic ) == FontStyle.Italic )    oStyle |= LorlaRel.RENNORIX.DRAROVEL_FontStyle.Italic;
@@ -399,7 +399,7 @@ namespace Internal
     						// Setting Style marks the object changed, but storeState has already
     						// run, so the next GetFont does not rebuild again because of this
     						// rewrite.
-    						OStyle = FontStyle.Regular; ctx.Owner.Style = LorlaRel.RENNORIX.DRAROVEL_FontStyle.None;
+    						OStyle = FontStyle.Regular; ctx.Owner.Style = LorlaRel.RENNORIX.DRAROVEL_FontStyle.Regular;
     					}
     					else
     					if ( oFF.IsStyleAvailable( FontStyle.Bold ) )

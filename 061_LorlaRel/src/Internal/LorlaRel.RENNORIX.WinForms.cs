@@ -1129,19 +1129,19 @@ namespace LorlaRel.RENNORIX.WinForms
     }
 
     /// <summary>
-    /// Each style flag is mapped one to one, and DRAROVEL_FontStyle.None yields Regular. The caller
+    /// Each style flag is mapped one to one, and DRAROVEL_FontStyle.Regular yields Regular. The caller
     /// owns the returned Font and must dispose it.
     /// </summary>
     internal static System.Drawing.Font ConvertFont(DRAROVEL_Font _font)
     {
       System.Drawing.FontStyle _style = System.Drawing.FontStyle.Regular;
-      if ((_font.Style & DRAROVEL_FontStyle.Bold) != DRAROVEL_FontStyle.None)
+      if ((_font.Style & DRAROVEL_FontStyle.Bold) != DRAROVEL_FontStyle.Regular)
         _style |= System.Drawing.FontStyle.Bold;
-      if ((_font.Style & DRAROVEL_FontStyle.Italic) != DRAROVEL_FontStyle.None)
+      if ((_font.Style & DRAROVEL_FontStyle.Italic) != DRAROVEL_FontStyle.Regular)
         _style |= System.Drawing.FontStyle.Italic;
-      if ((_font.Style & DRAROVEL_FontStyle.Underline) != DRAROVEL_FontStyle.None)
+      if ((_font.Style & DRAROVEL_FontStyle.Underline) != DRAROVEL_FontStyle.Regular)
         _style |= System.Drawing.FontStyle.Underline;
-      if ((_font.Style & DRAROVEL_FontStyle.Strikeout) != DRAROVEL_FontStyle.None)
+      if ((_font.Style & DRAROVEL_FontStyle.Strikeout) != DRAROVEL_FontStyle.Regular)
         _style |= System.Drawing.FontStyle.Strikeout;
       System.Drawing.Font _fn = new System.Drawing.Font(_font.Name, (float)_font.Size, _style);
       return _fn;

@@ -838,7 +838,7 @@ namespace LorlaRel.RENNORIX
                     // at 96 DPI, MulDiv(8, 96, 72) is 11, stored as -11.
                     fCharHeight      = -LorlaRel.RTL.__Global.MulDiv(8, fPixelsPerInch, 72) ;
                     fOrientation     = 0 ;
-                    fFontStyle       = DRAROVEL_FontStyle.None ;
+                    fFontStyle       = DRAROVEL_FontStyle.Regular ;
                     fChanged         = false ;
 
                     st_store();
@@ -977,7 +977,7 @@ namespace LorlaRel.RENNORIX
                 fFontName = "MS Sans Serif" ;
                 fFontColor = DRAROVEL_Color.Black ;
                 fOrientation = 0 ;
-                fFontStyle = DRAROVEL_FontStyle.None ;
+                fFontStyle = DRAROVEL_FontStyle.Regular ;
                 fChanged = true ;
             }
             /// <summary>
@@ -994,7 +994,7 @@ namespace LorlaRel.RENNORIX
             #region public methods
             public 
                 void SetFontStyle(System.Drawing.FontStyle _style) {
-                    DRAROVEL_FontStyle newStyle = DRAROVEL_FontStyle.None;
+                    DRAROVEL_FontStyle newStyle = DRAROVEL_FontStyle.Regular;
                     if( ((int)_style & (int)System.Drawing.FontStyle.Bold     ) == (int)System.Drawing.FontStyle.Bold     ) 
                         newStyle = newStyle | DRAROVEL_FontStyle.Bold;
                     if( ((int)_style & (int)System.Drawing.FontStyle.Italic   ) == (int)System.Drawing.FontStyle.Italic   ) 
@@ -1134,7 +1134,7 @@ namespace LorlaRel.RENNORIX
                             if (ff.IsStyleAvailable(FontStyle.Regular))
                             {
                                 fs = FontStyle.Regular;
-                                this.Style = DRAROVEL_FontStyle.None;
+                                this.Style = DRAROVEL_FontStyle.Regular;
                             }
                             else if (ff.IsStyleAvailable(FontStyle.Bold))
                             {

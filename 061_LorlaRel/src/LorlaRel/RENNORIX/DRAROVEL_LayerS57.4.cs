@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX
 
     using LorlaRel.RENNORIX;
 
-    using BitConverter = LorlaRel.RTL.TBitConverter ;
 
     /// <summary>
 	/// Class for native S57 vector data format.

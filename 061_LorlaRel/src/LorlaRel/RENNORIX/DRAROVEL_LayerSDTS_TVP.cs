@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX
 
     using LorlaRel.RENNORIX;
 
-    using BitConverter = LorlaRel.RTL.TBitConverter ;
 
     /// <summary>
     /// Class for SDTS Layers.
@@ -292,17 +291,17 @@ namespace LorlaRel.RENNORIX
 
                              switch (poSFDefn.DataType) 
                              {
-                                  case DRAROVEL_DDFDataType.DDFString:
+                                  case DRAROVEL_DDFDataType.String:
                                       AddFieldInternal( sName, DRAROVEL_FieldType.String, nWidth, 0);
                                   break;
 
-                                  case DRAROVEL_DDFDataType.DDFInt:
+                                  case DRAROVEL_DDFDataType.Int:
                                       AddFieldInternal( sName, DRAROVEL_FieldType.Number, nWidth, 0);
                                   break;
 
                                   // Float subfields ignore their declared width and use width 10
                                   // with 4 decimals.
-                                  case DRAROVEL_DDFDataType.DDFFloat:
+                                  case DRAROVEL_DDFDataType.Float:
                                       AddFieldInternal( sName, DRAROVEL_FieldType.Float, 10, 4);
                                   break;
 
@@ -369,7 +368,7 @@ namespace LorlaRel.RENNORIX
 
                     switch (poSFDefn.DataType)
                     {
-                        case DRAROVEL_DDFDataType.DDFString:
+                        case DRAROVEL_DDFDataType.String:
                             {
                                 string val ;
                                 // String values are scanned up to 32767 characters.
@@ -379,7 +378,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                             }
 
-                        case DRAROVEL_DDFDataType.DDFFloat: 
+                        case DRAROVEL_DDFDataType.Float: 
                             {
                                 double val ;
                                 val = poSFDefn.GetFloatData(pachData, iNextOffset, ref nConsumed);
@@ -387,7 +386,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                             }
 
-                        case DRAROVEL_DDFDataType.DDFInt: 
+                        case DRAROVEL_DDFDataType.Int: 
                             {
                                 int val ;
                                 val = poSFDefn.GetIntData(pachData, iNextOffset, ref nConsumed);

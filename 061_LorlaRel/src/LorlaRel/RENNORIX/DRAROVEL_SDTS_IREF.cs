@@ -238,13 +238,13 @@ namespace LorlaRel.RENNORIX
 									
 							switch (poSFDefn.DataType)
 							{
-								case DRAROVEL_DDFDataType.DDFInt:
+								case DRAROVEL_DDFDataType.Int:
 									padfXYZ[iSubField] = poSFDefn.GetIntData(pabyThisSADR, nBytesRemaining, ref iOffset);
 									break;
-								case DRAROVEL_DDFDataType.DDFFloat:
+								case DRAROVEL_DDFDataType.Float:
 									padfXYZ[iSubField] = poSFDefn.GetFloatData(pabyThisSADR, nBytesRemaining, ref iOffset);
 									break;
-								case DRAROVEL_DDFDataType.DDFBinaryString:
+								case DRAROVEL_DDFDataType.BinaryString:
 									byte[] bytes = poSFDefn.GetStringData(pabyThisSADR, nBytesRemaining, ref iOffset);
 									if (coordFmt == "BI32")
 									{

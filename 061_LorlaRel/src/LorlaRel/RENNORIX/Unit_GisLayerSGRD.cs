@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX
 
     using LorlaRel.RENNORIX;
 
-    using BitConverter = LorlaRel.RTL.TBitConverter ;
 
     /// <summary>
     /// Auto-registration of buid-in DK11 supported layers.

@@ -592,6 +592,14 @@ namespace LorlaRel.RENNORIX
             /// </summary>
             public static DRAROVEL_FontFactory FontHelper;
 
+        /// <summary>
+        /// 32-bit integer stored most significant byte first (SDTS binary 'B' subfields) at _offset.
+        /// </summary>
+        public static int GetInt32(byte[] _data, int _offset)
+        {
+            return (_data[_offset] << 24) | (_data[_offset + 1] << 16) | (_data[_offset + 2] << 8) | _data[_offset + 3];
+        }
+
         public static DRAROVEL_ProxySettings GisProxySettings(
                 )
                  { DRAROVEL_ThreadClass threadLock = null ;

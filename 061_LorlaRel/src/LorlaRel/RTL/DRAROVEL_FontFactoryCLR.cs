@@ -33,7 +33,7 @@ public class DRAROVEL_FontFactoryCLR : LorlaRel.RENNORIX.DRAROVEL_FontFactory
         // NullReferenceException.
         Font fnt = _font as Font;
 
-        stl = DRAROVEL_FontStyle.None;
+        stl = DRAROVEL_FontStyle.Regular;
         // Only these four style bits are carried over; each is tested on its own so any
         // combination maps across.
         if ((int)(FontStyle.Bold & fnt.Style) != 0) stl |= DRAROVEL_FontStyle.Bold;
