@@ -1141,7 +1141,7 @@ namespace LorlaRel.RENNORIX.WinForms
         _style |= System.Drawing.FontStyle.Italic;
       if ((_font.Style & DRAROVEL_FontStyle.Underline) != DRAROVEL_FontStyle.Regular)
         _style |= System.Drawing.FontStyle.Underline;
-      if ((_font.Style & DRAROVEL_FontStyle.Strikeout) != DRAROVEL_FontStyle.Regular)
+      if ((_font.Style & DRAROVEL_FontStyle.StrikeOut) != DRAROVEL_FontStyle.Regular)
         _style |= System.Drawing.FontStyle.Strikeout;
       System.Drawing.Font _fn = new System.Drawing.Font(_font.Name, (float)_font.Size, _style);
       return _fn;

@@ -641,7 +641,7 @@ namespace LorlaRel.RENNORIX
 				interleave = true;
 			}
 
-		    if	((LorlaRel.RTL.DRAROVEL_FontStyle.Strikeout) == (_style & LorlaRel.RTL.DRAROVEL_FontStyle.Strikeout))
+		    if	((LorlaRel.RTL.DRAROVEL_FontStyle.StrikeOut) == (_style & LorlaRel.RTL.DRAROVEL_FontStyle.StrikeOut))
 		    {
 				if 	(interleave)
 					Result += ",";

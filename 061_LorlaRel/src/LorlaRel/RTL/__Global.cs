@@ -592,6 +592,12 @@ namespace LorlaRel.RTL
             return ansi.GetString(ansi.GetBytes(_value));
         }
 
+        /// <summary>Text of the bytes in the ANSI code page.</summary>
+        public static string ConvertAnsiString(byte[] _bytes)
+        {
+            return ConvertAnsiString(_bytes, _bytes != null ? _bytes.Length : 0);
+        }
+
         /// <summary>Text of the first _count bytes of _bytes in the ANSI code page.</summary>
         public static string ConvertAnsiString(byte[] _bytes, int _count)
         {

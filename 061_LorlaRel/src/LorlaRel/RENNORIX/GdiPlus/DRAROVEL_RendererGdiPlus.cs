@@ -564,8 +564,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
               style = style | DRAROVEL_FontStyle.Italic ;
             if((DRAROVEL_FontStyle.Underline & _style) !=0)
               style = style | DRAROVEL_FontStyle.Underline ;
-            if((DRAROVEL_FontStyle.Strikeout & _style) !=0)
-              style = style | DRAROVEL_FontStyle.Strikeout ;
+            if((DRAROVEL_FontStyle.StrikeOut & _style) !=0)
+              style = style | DRAROVEL_FontStyle.StrikeOut ;
 
             if(_canvas.m_fontobject is null)
               _canvas.m_fontobject = new Internal.GdiPlusFont() ;

@@ -190,7 +190,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 			}
 
 			if ((((int)_style) & (int)(System.Drawing.FontStyle.Strikeout)) == (int)(System.Drawing.FontStyle.Strikeout)) {
-				fs = (DRAROVEL_FontStyle)( ((int)fs) | ((int)DRAROVEL_FontStyle.Strikeout) );
+				fs = (DRAROVEL_FontStyle)( ((int)fs) | ((int)DRAROVEL_FontStyle.StrikeOut) );
 			}
 
 			if ((((int)_style) & (int)(System.Drawing.FontStyle.Underline)) == (int)(System.Drawing.FontStyle.Underline)) {
