@@ -1033,7 +1033,7 @@ namespace LorlaRel.RENNORIX
 
             // A null callback restores the built-in localization. Any other callback replaces it.
             if (utils._fn == null)
-                ASr(ref utils) ;
+                InitializeResourceStrings(ref utils) ;
             else
                 nSH(ref utils) ;
         }
