@@ -32,9 +32,9 @@ namespace LorlaRel.RENNORIX
 				throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEMAPPING ) + ", " + e.Message, fFileName, 0 );
 			}
 			// The size is cached once at open. The buffer starts empty.
-			FSize = FStream.Size() ;
-			FBufEnd = 0;
-			FBufStart = 0;
+			FFileSize = FStream.Size() ;
+			FBufLen = 0;
+			FBufPos = 0;
 		}
 		/// <summary>
 		/// Pending buffered writes must be flushed before the base class frees the underlying
@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		protected internal override void doDestroy()
 		{
-			flushBuffer();
+			flushWriteBuffer();
 			base.doDestroy();
 		}
 		public DRAROVEL_BufferedFileStream( String _filename, DRAROVEL_StreamMode _mode, DRAROVEL_ReadWriteEvent _onread, DRAROVEL_ReadWriteEvent _onwrite)
@@ -154,7 +154,7 @@ namespace LorlaRel.RENNORIX
 				fFileStream.Position = position;
 				fFileStream.ReadInteger( ref len );
 				_data = new Byte[len];
-				fFileStream.ReadBuffer( _data, len );
+				fFileStream.ReadBuffer( ref _data, len );
 				return result;
 			}
 			return result;
