@@ -10,12 +10,12 @@ using System.Windows.Forms;
 /// Base for chart smart-tag panels; subclasses fill the chart and element groups while this class
 /// supplies shared header, footer, legend and dock items.
 /// </summary>
-abstract class ChartDesignerActionList : DesignerActionList
+abstract class ChartActionList : DesignerActionList
 {
 	private ChartBaseDesigner designer;
 	private IComponent _component;
 
-	public ChartDesignerActionList(ChartBaseDesigner designer)
+	public ChartActionList(ChartBaseDesigner designer)
 		: base(designer.Component)
 	{
 		this.designer = designer;
@@ -217,14 +217,14 @@ abstract class ChartDesignerActionList : DesignerActionList
 			items.Add(new DesignerActionMethodItem(this, "RemoveFooter", DesignStrings.RemoveFooter, "Titles"));
 	}
 
-	protected virtual void AddChartGroupItems(DesignerActionItemCollection items)
+	protected virtual void AddChartItems(DesignerActionItemCollection items)
 	{
 	}
-	protected virtual void AddElementsGroupItems(DesignerActionItemCollection items)
+	protected virtual void AddDataLabelItems(DesignerActionItemCollection items)
 	{
 	}
 
-	public virtual object GetPreviewObject()
+	public virtual object GetDataSource()
 	{
 		return null;
 	}
@@ -235,10 +235,10 @@ abstract class ChartDesignerActionList : DesignerActionList
 		switch (designer.ActiveHandler)
 		{
 			case ChartState.ChartGroup:
-				AddChartGroupItems(items);
+				AddChartItems(items);
 				break;
 			case ChartState.ElementsGroup:
-				AddElementsGroupItems(items);
+				AddDataLabelItems(items);
 				break;
 		}
 	}
@@ -256,7 +256,7 @@ abstract class ChartDesignerActionList : DesignerActionList
 	}
 
 	#region Support Types
-	protected class DoubleConverter : TypeConverter
+	protected class StandardValuesConverterBase : TypeConverter
 	{
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
 		{
@@ -292,7 +292,7 @@ abstract class ChartDesignerActionList : DesignerActionList
 		}
 	}
 
-	protected class RotationAngleConverter : DoubleConverter
+	protected class AngleConverter : StandardValuesConverterBase
 	{
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{

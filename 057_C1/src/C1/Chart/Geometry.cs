@@ -94,6 +94,15 @@ namespace C1.Chart
 		/// <summary>The empty rectangle: no position and no size.</summary>
 		public static readonly _Rect Empty = new _Rect();
 
+		/// <summary>Grows the rectangle by dx on the left and right and by dy on the top and bottom (negative shrinks it).</summary>
+		public void Inflate(double dx, double dy)
+		{
+			X -= dx;
+			Y -= dy;
+			Width += 2 * dx;
+			Height += 2 * dy;
+		}
+
 		/// <summary>True when the point lies inside or on the edge of the rectangle.</summary>
 		public bool Contains(double x, double y)
 		{

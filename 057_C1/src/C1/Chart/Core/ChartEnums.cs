@@ -195,3 +195,18 @@ namespace C1.Chart
 		Scatter,
 	}
 }
+
+namespace C1.Chart
+{
+	/// <summary>
+	/// Line pattern of a chart style; each pattern stands for a dash pattern in line widths.
+	/// </summary>
+	public enum LinePatternEnum
+	{
+		Solid,
+		Dash,
+		Dot,
+		DashDot,
+		DashDotDot,
+	}
+}

@@ -144,6 +144,27 @@ namespace C1.Win.Chart
         }
 
         /// <summary>
+        /// Gets or sets the line pattern; it reads and sets <see cref="StrokeDashPattern"/>.
+        /// </summary>
+        [Browsable(false)]
+        public LinePatternEnum LinePattern
+        {
+            get
+            {
+                for (int i = 1; i < _linePatterns.Length; i++)
+                    if (_dashPattern != null && ((System.Collections.IStructuralEquatable)_dashPattern).Equals(_linePatterns[i], System.Collections.StructuralComparisons.StructuralEqualityComparer))
+                        return (LinePatternEnum)i;
+                return LinePatternEnum.Solid;
+            }
+            set { StrokeDashPattern = _linePatterns[(int)value]?.Clone() as double[]; }
+        }
+
+        static readonly double[][] _linePatterns =
+        {
+            null, new double[] { 3, 1 }, new double[] { 1, 1 }, new double[] { 3, 1, 1, 1 }, new double[] { 3, 1, 1, 1, 1, 1 }
+        };
+
+        /// <summary>
         /// Gets or sets whether the text runs vertically.
         /// </summary>
         public bool VerticalText

@@ -27,7 +27,7 @@ namespace C1.Win.Chart
 	[C1AboutName("C1.Win.Chart.FlexChart")]
 	[C1Description("FlexChart", "Represents a charting control that provides a powerful and flexible way to visualize data.")]
 	[ToolboxBitmap(typeof(FlexChart), "FlexChart.png")]
-	[Designer("C1.Win.Chart.Design.FlexChartDesigner")]
+	[Designer(typeof(Design.FlexChartDesigner))]
 	[ToolboxItem(true)]
 	[LicenseProvider()]
 	public class FlexChart : FlexChartBase, IChart, ISupportInitialize, ISupportCustomRenderEngine, IHitTester, AnimatedChart
@@ -290,7 +290,7 @@ namespace C1.Win.Chart
 		/// </summary>
 		[C1Description("FlexChart.Series", "Gets the list of the series.")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		[Editor("C1.Win.Chart.Design.SeriesCollectionEditor", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof(Design.SeriesCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		public IList<Series> Series
 		{
 			get { return _df; }

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using C1.Chart;
 using C1.Util.Licensing;
 using C1.Win.Chart.Localization;
+using C1.Win.Chart.Design;
 
 namespace C1.Win.Chart
 {
@@ -18,7 +19,7 @@ namespace C1.Win.Chart
   /// Represents a charting control that renders pie chart.
   /// </summary>
   [ToolboxItem(true)]
-  [Designer("C1.Win.Chart.Design.FlexPieDesigner")]
+  [Designer(typeof(FlexPieDesigner))]
   [ToolboxBitmap(typeof(FlexChart), "FlexChart.png")]
   [LicenseProvider]
   [C1AboutName("C1.Win.Chart.FlexPie")]

@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using C1.Chart;
 using C1.Util.Licensing;
+using C1.Win.Chart.Design;
 using C1.Win.Chart.Localization;
 
 namespace C1.Win.Chart
@@ -12,7 +13,7 @@ namespace C1.Win.Chart
   /// Represents a charting control that renders radar chart and polar chart.
   /// </summary>
   [ToolboxItem(true)]
-  [Designer("C1.Win.Chart.Design.FlexRadarDesigner")]
+  [Designer(typeof(FlexRadarDesigner))]
   [ToolboxBitmap(typeof(FlexRadar), "FlexChart.png")]
   [LicenseProvider]
   [C1AboutName("C1.Win.Chart.FlexRadar")]

@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Collections;
 using C1.Win.Chart.Localization;
 using C1.Chart;
+using C1.Win.Chart.Design;
 using C1.Util.Licensing;
 using System.Collections.Specialized;
 using BindingList = System.ComponentModel.BindingList<object>;
@@ -18,7 +19,7 @@ namespace C1.Win.Chart
     /// Represents a TreeMap chart control.
     /// </summary>
     [ToolboxItem(true)]
-    [Designer("C1.Win.Chart.Design.TreeMapDesigner")]
+    [Designer(typeof(TreeMapDesigner))]
     [C1Description("TreeMap", "Represents a TreeMap chart control.")]
     [ToolboxBitmap(typeof(TreeMap), "FlexChart.png")]
     [LicenseProvider]

@@ -293,7 +293,7 @@ namespace C1.Win.Chart.Design
             _adorner = new Adorner();
             // The behavior glyph is created against the component cast to FlexPie. The adorner
             // must be added to the behavior service, or the glyph never receives mouse input.
-            _adorner.Glyphs.Add(glyph = new FlexPieBehavior(_behaviorService, _designerActionUIService, _selectionService, Component as FlexPie));
+            _adorner.Glyphs.Add(glyph = new FlexPieGlyph(_behaviorService, _designerActionUIService, _selectionService, Component as FlexPie));
             _behaviorService.Adorners.Add(_adorner);
         }
         #endregion //Overrides

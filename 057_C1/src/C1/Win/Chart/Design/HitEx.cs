@@ -988,17 +988,17 @@ namespace C1.Win.Chart.Design
             // Standard values are offered only when the preview object exposes item properties.
             public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
             {
-                ChartDesignerActionList actionList = context.Instance as ChartDesignerActionList;
-                // Assumes that the context instance is a ChartDesignerActionList.
-                return actionList.GetPreviewObject() is ITypedList;
+                ChartActionList actionList = context.Instance as ChartActionList;
+                // Assumes that the context instance is a ChartActionList.
+                return actionList.GetDataSource() is ITypedList;
 
             }
 
             // Lists the property names of the preview object's items.
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                ChartDesignerActionList actionList = context.Instance as ChartDesignerActionList;
-                var itemCollection = actionList.GetPreviewObject() as ITypedList;
+                ChartActionList actionList = context.Instance as ChartActionList;
+                var itemCollection = actionList.GetDataSource() as ITypedList;
                 if (itemCollection != null)
                 {
                     var collection = itemCollection.GetItemProperties(null);

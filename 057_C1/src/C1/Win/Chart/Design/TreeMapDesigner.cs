@@ -224,7 +224,7 @@ namespace C1.Win.Chart.Design
             _adorner = new Adorner();
             // The adorner must be registered with the behavior service, or its glyph receives no
             // input.
-            _adorner.Glyphs.Add(glyph = new TreeMapBehavior(_behaviorService, _designerActionUIService, _selectionService, Component as TreeMap));
+            _adorner.Glyphs.Add(glyph = new TreeMapGlyph(_behaviorService, _designerActionUIService, _selectionService, Component as TreeMap));
             _behaviorService.Adorners.Add(_adorner);
         }
         #endregion //Overrides

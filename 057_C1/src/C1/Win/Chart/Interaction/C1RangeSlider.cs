@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using C1.Win.Chart;
 using System.Drawing.Drawing2D;
 using C1.Chart;
+using C1.Win.Chart.Design;
 using C1.Win.Chart.Localization;
 using C1.Win.C1Themes.Shared;
 using Orientation = System.Windows.Forms.Orientation;
@@ -18,7 +19,7 @@ namespace C1.Win.Chart.Interaction
 	[DefaultEvent("ValueChanged")]
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	[ToolboxItem(false)]
-	[Designer("C1.Win.Chart.Design.C1RangeSliderDesigner")]
+	[Designer(typeof(C1RangeSliderDesigner))]
 	[C1Description("Interaction.C1RangeSlider")]
 	public class C1RangeSlider : Control, IC1ThemeControl
 	{
