@@ -179,7 +179,7 @@ namespace Internal
 		{			
 			object oObj;
 
-			oObj = nativeFont; __Global.FreeObject( ref oObj ); nativeFont = ( Font )oObj;
+			oObj = nativeFont; LorlaRel.RTL.__Global.FreeObject( ref oObj ); nativeFont = ( Font )oObj;
 
 			base.doDestroy();
 		}
@@ -245,7 +245,7 @@ namespace Internal
 
 			if (oPrevFont != null)
 			{
-				oObj = oPrevFont; __Global.FreeObject( ref oObj ); oPrevFont = ( Font )oObj;
+				oObj = oPrevFont; LorlaRel.RTL.__Global.FreeObject( ref oObj ); oPrevFont = ( Font )oObj;
 			}
 
 			Font result = nativeFont;
@@ -420,17 +420,17 @@ namespace Internal
 
     					object oObj;
 
-    					oObj = ctx.Owner.nativeFont; __Global.FreeObject( ref oObj ); ctx.Owner.nativeFont = ( Font )oObj;
+    					oObj = ctx.Owner.nativeFont; LorlaRel.RTL.__Global.FreeObject( ref oObj ); ctx.Owner.nativeFont = ( Font )oObj;
     					ctx.Owner.nativeFont = new Font( ctx.Owner.Name, - LorlaRel.RTL.__Global.MulDiv( ctx.Owner.Height, 72, ctx.Owner.fontPpi ) * ctx.Factor, OStyle, GraphicsUnit.Point );
     				}
 					finally
 					{
-						{ object oObj = oFF; __Global.FreeObject( ref oObj ); oFF = ( FontFamily )oObj; };
+						{ object oObj = oFF; LorlaRel.RTL.__Global.FreeObject( ref oObj ); oFF = ( FontFamily )oObj; };
 					}
     			}
     			else
     			{
-    				object oObj = oFF; __Global.FreeObject( ref oObj ); oFF = ( FontFamily )oObj;
+    				object oObj = oFF; LorlaRel.RTL.__Global.FreeObject( ref oObj ); oFF = ( FontFamily )oObj;
     				throw;
     			}
     		}

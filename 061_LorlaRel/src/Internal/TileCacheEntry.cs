@@ -19,7 +19,7 @@ namespace Internal
 			try
 			{
 				{
-					object obj0 = Data; __Global.FreeObject(ref obj0 ); Data = (DRAROVEL_MemoryStream)obj0; 
+					object obj0 = Data; LorlaRel.RTL.__Global.FreeObject(ref obj0 ); Data = (DRAROVEL_MemoryStream)obj0; 
 				}
 			}
 			finally {base.doDestroy();}
