@@ -232,6 +232,21 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
+		/// Read Int32 value from position.
+		/// </summary>
+		/// <param name="_off">offset of given data</param>
+		/// <returns>value readed</returns>
+		public int ReadInt32( int _off )
+		{
+			int result ;
+			if( Position + _off < Size )
+				result = BitConverter.ToInt32( memory , Position + _off ) ;
+			else
+				result = 0 ;
+			return result ;
+		}
+
+		/// <summary>
 		/// Read UInt32 value from position.
 		/// </summary>
 		/// <param name="_off">offset of given data</param>
