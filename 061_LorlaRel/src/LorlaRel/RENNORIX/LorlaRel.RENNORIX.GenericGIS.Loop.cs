@@ -17,7 +17,7 @@ namespace LorlaRel.RENNORIX
     public static partial class __Global
     {
 
-        internal static LorlaRel.RENNORIX.Internal.ThreadStorageProvider threadStorageProvider;
+        internal static global::Internal.ThreadClass threadStorageProvider;
 
         internal static DRAROVEL_ThreadStorage threadStorage;
 
@@ -32,8 +32,8 @@ namespace LorlaRel.RENNORIX
 
             // Provider and storage are created on the first call and the same static instance is
             // returned afterwards.
-            if (threadStorageProvider == null) threadStorageProvider = new LorlaRel.RENNORIX.Internal.ThreadStorageProvider();
-            if (threadStorage == null) threadStorage = threadStorageProvider.CreateStorage();
+            if (threadStorageProvider == null) threadStorageProvider = new global::Internal.ThreadClass();
+            if (threadStorage == null) threadStorage = threadStorageProvider.GetThreadStorage();
             return threadStorage;
         }
 
