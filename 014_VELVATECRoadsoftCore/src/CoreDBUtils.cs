@@ -15,5 +15,34 @@ namespace VELVATEC.Roadsoft.Core
         /// The framework version a forced migration goes to (the number after /migr:).
         /// </summary>
         public static int ForceMigrationVersion { get; set; }
+
+        /// <summary>
+        /// The maker's own passwords of the RSUser login (reversibly encrypted with the "RSUser" key), tried when
+        /// the saved one fails. None are held in this repository.
+        /// </summary>
+        public static readonly string[] VelvatecRSUserCrypts = new string[0];
+
+        /// <summary>
+        /// Whether the database of the given connection string is a Roadsoft database: it holds the
+        /// dbo.DBVersion table that DBVersionInfo reads. False when it can't be reached.
+        /// </summary>
+        public static bool IsRSDB(string connectionString)
+        {
+            try
+            {
+                using (var conn = new System.Data.SqlClient.SqlConnection(connectionString))
+                using (var cmd = conn.CreateCommand())
+                {
+                    conn.Open();
+                    cmd.CommandText = "SELECT OBJECT_ID(N'dbo.DBVersion', N'U')";
+                    return !(cmd.ExecuteScalar() is System.DBNull);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine("Swallowed exception (" + ex.GetType().Name + ") checking for a Roadsoft database: " + ex.Message, typeof(CoreDBUtils).Name);
+                return false;
+            }
+        }
     }
 }

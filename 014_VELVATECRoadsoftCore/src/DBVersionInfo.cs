@@ -39,7 +39,7 @@ namespace VELVATEC.Roadsoft.Core
             {
                 // The stored candidates are decrypted with the "RSUser" key. The password that
                 // just failed is removed so it is not tried a second time.
-                List<string> passwords = CoreUtils.GetRSUserPasswords().Select(crypt => Security.ReversableDecrypt("RSUser", crypt)).ToList();
+                List<string> passwords = CoreDBUtils.VelvatecRSUserCrypts.Select(crypt => Security.ReversableDecrypt("RSUser", crypt)).ToList();
                 bool succeeded = false;
                 passwords.Remove(connectionInfo.Password);
                 foreach (string password in passwords)
@@ -394,7 +394,7 @@ namespace VELVATEC.Roadsoft.Core
         }
         public static DBVersionInfo Load(SqlDBConnectionInfo connectionInfo)
         {
-            return Load(connectionInfo, null);
+            return Load(connectionInfo, (Version)null);
         }
 
         private static void UpdateDBVersionInfo(SqlDBConnectionInfo connectionInfo, Version dbVersion, string fwVersion, RoadsoftDBStatus? dbStatus)

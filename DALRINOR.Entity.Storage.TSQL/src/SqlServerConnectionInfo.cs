@@ -32,7 +32,19 @@ namespace DALRINOR.Entity.Storage.TSQL
 			_Password = password ?? string.Empty;
 		}
 
+		/// <summary>The login to a server as a whole (no database chosen yet).</summary>
+		public SqlServerConnectionInfo(string server)
+			: this(server, string.Empty, string.Empty, string.Empty) { }
+
 		public event PropertyChangedEventHandler PropertyChanged;
+
+		/// <summary>Takes the user, password and authentication of another login; server and database stay.</summary>
+		public void CopyCredentials(SqlServerConnectionInfo other)
+		{
+			Username = other.Username;
+			Password = other.Password;
+			UseWindowsAuthentication = other.UseWindowsAuthentication;
+		}
 
 		public string Server { get => _Server; set => Set(ref _Server, value); }
 		public string Database { get => _Database; set => Set(ref _Database, value); }

@@ -1,3 +1,5 @@
+using System;
+using System.Data.Common;
 using Utils = DALRINOR.Common.DB.PCL.DALUtils.Inline;
 
 namespace DALRINOR.Common.DB.PCL.DAL
@@ -31,5 +33,36 @@ namespace DALRINOR.Common.DB.PCL
 		}
 
 		public IDBConnectionProvider ConnectionProvider { get; }
+
+		/// <summary>
+		/// Runs the work inside the caller's transaction when one is given; else in a transaction of its own on
+		/// a new connection of the provider, committed when the work ends and rolled back when it throws.
+		/// </summary>
+		public static void ExecuteDbTransaction(Action<DbTransaction> work, IDBConnectionProvider connectionProvider, DbTransaction outerTransaction = null)
+		{
+			if (outerTransaction != null)
+			{
+				work(outerTransaction);
+				return;
+			}
+
+			using (DbConnection connection = connectionProvider.CreateConnection())
+			{
+				connection.Open();
+				using (DbTransaction transaction = connection.BeginTransaction())
+				{
+					try
+					{
+						work(transaction);
+						transaction.Commit();
+					}
+					catch
+					{
+						transaction.Rollback();
+						throw;
+					}
+				}
+			}
+		}
 	}
 }

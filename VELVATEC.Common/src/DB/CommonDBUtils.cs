@@ -1,0 +1,74 @@
+using System.Data.Common;
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DALUtils;
+
+namespace VELVATEC.Common.DB
+{
+    /// <summary>
+    /// Schema helpers for SQL Server databases: whether a table, function or stored procedure exists, the
+    /// script of one, and dropping one. Names may carry their schema ("[roadsoft].[DBVersionInfo]"); they go
+    /// to the server as parameters.
+    /// </summary>
+    public static class CommonDBUtils
+    {
+        private const string ExistsSql = "SELECT CASE WHEN OBJECT_ID(@Name) IS NOT NULL AND OBJECTPROPERTY(OBJECT_ID(@Name), @Property) = 1 THEN 1 ELSE 0 END";
+
+        private const string DropSql = "DECLARE @id int = OBJECT_ID(@Name); " +
+            "IF @id IS NOT NULL AND OBJECTPROPERTY(@id, @Property) = 1 BEGIN " +
+            "DECLARE @sql nvarchar(max) = N'DROP ' + @Kind + N' ' + QUOTENAME(OBJECT_SCHEMA_NAME(@id)) + N'.' + QUOTENAME(OBJECT_NAME(@id)); " +
+            "EXEC (@sql); END";
+
+        private const string ScriptSql = "SELECT OBJECT_DEFINITION(OBJECT_ID(@Name))";
+
+        public static bool TableExists(DbTransaction transaction, string tableName) => Exists(transaction, tableName, "IsUserTable");
+
+        /// <summary>Asks on the command's connection and transaction; the command itself is left as it is.</summary>
+        public static bool TableExists(DbCommand command, string tableName) => Exists(command, tableName, "IsUserTable");
+
+        public static bool FunctionExists(DbTransaction transaction, string functionName) => Exists(transaction, functionName, "IsFunction");
+
+        public static bool FunctionExists(DbCommand command, string functionName) => Exists(command, functionName, "IsFunction");
+
+        public static bool StoredProcedureExists(DbTransaction transaction, string procedureName) => Exists(transaction, procedureName, "IsProcedure");
+
+        public static bool StoredProcedureExists(DbCommand command, string procedureName) => Exists(command, procedureName, "IsProcedure");
+
+        public static void DropFunction(DbTransaction transaction, string functionName) =>
+            Inline.ExecuteNonQuery(transaction, DropSql, "@Name", functionName, "@Property", "IsFunction", "@Kind", "FUNCTION");
+
+        public static void DropStoredProcedure(IDBConnectionProvider connectionInfo, string procedureName) =>
+            Inline.ExecuteNonQuery(connectionInfo, DropSql, "@Name", procedureName, "@Property", "IsProcedure", "@Kind", "PROCEDURE");
+
+        /// <summary>The CREATE script of a stored procedure; empty when there is none.</summary>
+        public static string GetProcedureScript(IDBConnectionProvider connectionInfo, string procedureName) => Script(connectionInfo, procedureName);
+
+        /// <summary>The CREATE script of a function; empty when there is none.</summary>
+        public static string GetFunctionScript(IDBConnectionProvider connectionInfo, string functionName) => Script(connectionInfo, functionName);
+
+        private static string Script(IDBConnectionProvider connectionInfo, string name) =>
+            Inline.GetScalar(connectionInfo, ScriptSql, "@Name", name) as string ?? string.Empty;
+
+        private static bool Exists(DbTransaction transaction, string name, string property) =>
+            System.Convert.ToInt32(Inline.GetScalar(transaction, ExistsSql, "@Name", name, "@Property", property)) == 1;
+
+        private static bool Exists(DbCommand command, string name, string property)
+        {
+            using (DbCommand ask = command.Connection.CreateCommand())
+            {
+                ask.Transaction = command.Transaction;
+                ask.CommandText = ExistsSql;
+                AddParameter(ask, "@Name", name);
+                AddParameter(ask, "@Property", property);
+                return System.Convert.ToInt32(ask.ExecuteScalar()) == 1;
+            }
+        }
+
+        private static void AddParameter(DbCommand command, string name, object value)
+        {
+            DbParameter parameter = command.CreateParameter();
+            parameter.ParameterName = name;
+            parameter.Value = value;
+            command.Parameters.Add(parameter);
+        }
+    }
+}
