@@ -24,7 +24,7 @@ namespace VELVATEC.Roadsoft.Core
 
         /// <summary>
         /// Whether the database of the given connection string is a Roadsoft database: it holds the
-        /// dbo.DBVersion table that DBVersionInfo reads. False when it can't be reached.
+        /// version table that DBVersionInfo reads. False when it can't be reached.
         /// </summary>
         public static bool IsRSDB(string connectionString)
         {
@@ -34,7 +34,8 @@ namespace VELVATEC.Roadsoft.Core
                 using (var cmd = conn.CreateCommand())
                 {
                     conn.Open();
-                    cmd.CommandText = "SELECT OBJECT_ID(N'dbo.DBVersion', N'U')";
+                    cmd.CommandText = "SELECT OBJECT_ID(@Name, N'U')";
+                    cmd.Parameters.AddWithValue("@Name", Properties.Resources.DBVersionInfo_DBVersion_TableName);
                     return !(cmd.ExecuteScalar() is System.DBNull);
                 }
             }

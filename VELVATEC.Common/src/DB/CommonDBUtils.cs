@@ -13,9 +13,11 @@ namespace VELVATEC.Common.DB
     {
         private const string ExistsSql = "SELECT CASE WHEN OBJECT_ID(@Name) IS NOT NULL AND OBJECTPROPERTY(OBJECT_ID(@Name), @Property) = 1 THEN 1 ELSE 0 END";
 
+        /// <summary>Drops the procedure or function of that name; @Kind, when given, limits it to one of them.</summary>
         private const string DropSql = "DECLARE @id int = OBJECT_ID(@Name); " +
-            "IF @id IS NOT NULL AND OBJECTPROPERTY(@id, @Property) = 1 BEGIN " +
-            "DECLARE @sql nvarchar(max) = N'DROP ' + @Kind + N' ' + QUOTENAME(OBJECT_SCHEMA_NAME(@id)) + N'.' + QUOTENAME(OBJECT_NAME(@id)); " +
+            "DECLARE @objectKind nvarchar(20) = CASE WHEN OBJECTPROPERTY(@id, 'IsProcedure') = 1 THEN N'PROCEDURE' WHEN OBJECTPROPERTY(@id, 'IsFunction') = 1 THEN N'FUNCTION' END; " +
+            "IF @objectKind IS NOT NULL AND (@Kind IS NULL OR @Kind = @objectKind) BEGIN " +
+            "DECLARE @sql nvarchar(max) = N'DROP ' + @objectKind + N' ' + QUOTENAME(OBJECT_SCHEMA_NAME(@id)) + N'.' + QUOTENAME(OBJECT_NAME(@id)); " +
             "EXEC (@sql); END";
 
         private const string ScriptSql = "SELECT OBJECT_DEFINITION(OBJECT_ID(@Name))";
@@ -34,10 +36,14 @@ namespace VELVATEC.Common.DB
         public static bool StoredProcedureExists(DbCommand command, string procedureName) => Exists(command, procedureName, "IsProcedure");
 
         public static void DropFunction(DbTransaction transaction, string functionName) =>
-            Inline.ExecuteNonQuery(transaction, DropSql, "@Name", functionName, "@Property", "IsFunction", "@Kind", "FUNCTION");
+            Inline.ExecuteNonQuery(transaction, DropSql, "@Name", functionName, "@Kind", "FUNCTION");
 
+        /// <summary>
+        /// Drops a stored procedure; a function's name drops the function (DBVersionInfo hands the GetMinAppVersion
+        /// function here when it is outdated, so that it is created anew).
+        /// </summary>
         public static void DropStoredProcedure(IDBConnectionProvider connectionInfo, string procedureName) =>
-            Inline.ExecuteNonQuery(connectionInfo, DropSql, "@Name", procedureName, "@Property", "IsProcedure", "@Kind", "PROCEDURE");
+            Inline.ExecuteNonQuery(connectionInfo, DropSql, "@Name", procedureName, "@Kind", System.DBNull.Value);
 
         /// <summary>The CREATE script of a stored procedure; empty when there is none.</summary>
         public static string GetProcedureScript(IDBConnectionProvider connectionInfo, string procedureName) => Script(connectionInfo, procedureName);
