@@ -35,6 +35,13 @@ namespace VELVATEC.Common.DB
             AddLog();
         }
 
+        /// <summary>The form for the program's own database: server, login and database start from the given login.</summary>
+        public HotfixForm(SqlServerConnectionInfo connectionInfo, Predicate<string> isValidDB)
+            : this(isValidDB)
+        {
+            SetLogin(connectionInfo);
+        }
+
         /// <summary>The batches of a script: the text between lines that hold only GO, empty ones left out.</summary>
         public static List<string> SplitBatches(string script)
         {
