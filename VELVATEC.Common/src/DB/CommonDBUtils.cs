@@ -22,6 +22,54 @@ namespace VELVATEC.Common.DB
 
         private const string ScriptSql = "SELECT OBJECT_DEFINITION(OBJECT_ID(@Name))";
 
+        private const string HasRowsSql = "DECLARE @id int = OBJECT_ID(@Name, N'U'); DECLARE @has bit = 0; " +
+            "IF @id IS NOT NULL BEGIN " +
+            "DECLARE @sql nvarchar(max) = N'SELECT @has = CASE WHEN EXISTS (SELECT 1 FROM ' + QUOTENAME(OBJECT_SCHEMA_NAME(@id)) + N'.' + QUOTENAME(OBJECT_NAME(@id)) + N') THEN 1 ELSE 0 END'; " +
+            "EXEC sp_executesql @sql, N'@has bit OUTPUT', @has OUTPUT; END " +
+            "SELECT @has";
+
+        private const string DropTableSql = "DECLARE @id int = OBJECT_ID(@Name, N'U'); " +
+            "IF @id IS NOT NULL BEGIN " +
+            "DECLARE @sql nvarchar(max) = N'DROP TABLE ' + QUOTENAME(OBJECT_SCHEMA_NAME(@id)) + N'.' + QUOTENAME(OBJECT_NAME(@id)); " +
+            "EXEC (@sql); END";
+
+        private const string FieldsSql = "SELECT STUFF((SELECT N',' + QUOTENAME(name) FROM sys.columns " +
+            "WHERE object_id = OBJECT_ID(@Name) AND is_computed = 0 AND (@WithoutIdentity = 0 OR is_identity = 0) " +
+            "ORDER BY column_id FOR XML PATH(''), TYPE).value('.', 'nvarchar(max)'), 1, 1, N'')";
+
+        /// <summary>The SQL helpers (DALUtils.Inline) under the name some callers use.</summary>
+        public abstract class DAL : DALRINOR.Common.DB.PCL.DALUtils.Inline
+        {
+        }
+
+        public static bool TableExists(IDBConnectionProvider connectionInfo, string tableName) =>
+            System.Convert.ToInt32(Inline.GetScalar(connectionInfo, ExistsSql, "@Name", tableName, "@Property", "IsUserTable")) == 1;
+
+        public static bool ViewExists(IDBConnectionProvider connectionInfo, string viewName) =>
+            System.Convert.ToInt32(Inline.GetScalar(connectionInfo, ExistsSql, "@Name", viewName, "@Property", "IsView")) == 1;
+
+        /// <summary>Whether a temporary table ("#Name") exists for the session of this connection.</summary>
+        public static bool TempTableExists(DbConnection connection, string tableName) =>
+            Inline.GetScalar(connection, "SELECT OBJECT_ID(N'tempdb..' + @Name, N'U')", "@Name", tableName) is int;
+
+        /// <summary>Whether the table holds any row; false when there is no such table.</summary>
+        public static bool TableHasRows(string tableName, IDBConnectionProvider connectionInfo) =>
+            System.Convert.ToBoolean(Inline.GetScalar(connectionInfo, HasRowsSql, "@Name", tableName));
+
+        public static bool TableHasRows(string tableName, DbTransaction transaction) =>
+            System.Convert.ToBoolean(Inline.GetScalar(transaction, HasRowsSql, "@Name", tableName));
+
+        /// <summary>Drops the table when it exists.</summary>
+        public static void DropTable(DbTransaction transaction, string tableName) =>
+            Inline.ExecuteNonQuery(transaction, DropTableSql, "@Name", tableName);
+
+        /// <summary>
+        /// The table's columns as a list for INSERT ... SELECT: "[ID],[Guid],[A]" in column order, computed columns
+        /// left out; withoutIdentity also leaves out the identity column (for an insert without IDENTITY_INSERT).
+        /// </summary>
+        public static string GetCSVTableFields(DbTransaction transaction, string tableName, bool withoutIdentity = false) =>
+            Inline.GetScalar(transaction, FieldsSql, "@Name", tableName, "@WithoutIdentity", withoutIdentity) as string ?? string.Empty;
+
         public static bool TableExists(DbTransaction transaction, string tableName) => Exists(transaction, tableName, "IsUserTable");
 
         /// <summary>Asks on the command's connection and transaction; the command itself is left as it is.</summary>
