@@ -7,6 +7,7 @@ namespace C1.Util.DX.DXGI
         R8G8B8A8Unorm = 28,
         A8Unorm = 65,
         B8G8R8A8Unorm = 87,
+        B8G8R8A8_UNorm = B8G8R8A8Unorm,
         B8G8R8X8Unorm = 88,
     }
 

@@ -25,7 +25,7 @@ namespace C1.Util.DX
         }
     }
 
-    public static class DXUtil
+    public static partial class DXUtil
     {
         public static void Dispose<T>(ref T obj) where T : class, IDisposable
         {

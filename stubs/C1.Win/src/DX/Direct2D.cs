@@ -1,5 +1,6 @@
 // Stand-in for the Direct2D wrappers of C1.Util.DX (the vendor's renderer), which has no device on this machine.
-// A Direct2D bitmap is a GDI+ 32 bpp bitmap here; mapping it locks its bits; a device context makes such bitmaps.
+// A Direct2D bitmap is a GDI+ 32 bpp bitmap here; mapping it locks its bits; a device context makes such bitmaps and clears
+// its target bitmap, and no device context is ever made for a window (see Devices.cs).
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -68,6 +69,65 @@ namespace C1.Util.DX.Direct2D
     /// <summary>Draws into a GDI+ bitmap or window surface (the render target of this stand-in).</summary>
     public class DeviceContext : ComObject
     {
+        private Bitmap1 target;
+        private Graphics drawing;
+
+        public DirectWrite.RenderingParams TextRenderingParams { get; private set; }
+
+        public void SetTextRenderingParams(DirectWrite.RenderingParams renderingParams)
+        {
+            TextRenderingParams = renderingParams;
+        }
+
+        public void SetTarget(Bitmap1 bitmap)
+        {
+            target = bitmap;
+        }
+
+        public Bitmap1 CreateBitmap1FromDxgiSurface(Surface2 surface, BitmapProperties1 properties)
+        {
+            throw new NotSupportedException("No DXGI surface on this machine.");
+        }
+
+        public Bitmap CreateBitmapFromWicBitmap(WIC.BitmapSource source, BitmapProperties properties)
+        {
+            var gdi = WIC.GdiImaging.ToGdi(source, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            return new Bitmap(gdi, properties);
+        }
+
+        public SolidColorBrush CreateSolidColorBrush(ColorF color, object brushProperties)
+        {
+            return new SolidColorBrush(color);
+        }
+
+        public void BeginDraw()
+        {
+            if (target != null && target.Image != null)
+            {
+                drawing = Graphics.FromImage(target.Image);
+            }
+        }
+
+        public void Clear(ColorF color)
+        {
+            if (drawing != null)
+            {
+                drawing.Clear(Color.FromArgb((int)(color.A * 255), (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255)));
+            }
+        }
+
+        /// <summary>Ends the drawing begun by BeginDraw; true when it had a target to draw on.</summary>
+        public bool EndDraw(bool throwOnError)
+        {
+            if (drawing == null)
+            {
+                return false;
+            }
+            drawing.Dispose();
+            drawing = null;
+            return true;
+        }
+
         public Bitmap1 CreateBitmap1FromWicBitmap(WIC.BitmapSource source, BitmapProperties1 properties)
         {
             var bitmap = new Bitmap1(properties);
@@ -158,5 +218,57 @@ namespace C1.Util.DX.Direct2D
                 Image = null;
             }
         }
+    }
+}
+
+namespace C1.Util.DX.Direct2D
+{
+    public class BitmapProperties
+    {
+        public BitmapProperties(PixelFormat pixelFormat, float dpiX, float dpiY)
+        {
+            PixelFormat = pixelFormat;
+            DpiX = dpiX;
+            DpiY = dpiY;
+        }
+
+        public PixelFormat PixelFormat { get; set; }
+
+        public float DpiX { get; set; }
+
+        public float DpiY { get; set; }
+    }
+
+    /// <summary>A drawable bitmap: a GDI+ 32 bpp premultiplied bitmap here.</summary>
+    public class Bitmap : ComObject
+    {
+        internal Bitmap(System.Drawing.Bitmap image, BitmapProperties properties)
+        {
+            Image = image;
+            Properties = properties;
+        }
+
+        public System.Drawing.Bitmap Image { get; private set; }
+
+        public BitmapProperties Properties { get; private set; }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (Image != null)
+            {
+                Image.Dispose();
+                Image = null;
+            }
+        }
+    }
+
+    public class SolidColorBrush : ComObject
+    {
+        public SolidColorBrush(ColorF color)
+        {
+            Color = color;
+        }
+
+        public ColorF Color { get; set; }
     }
 }

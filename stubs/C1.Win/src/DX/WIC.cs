@@ -294,6 +294,14 @@ namespace C1.Util.DX.WIC
         }
     }
 
+    public class ImagingFactory2 : ImagingFactory
+    {
+        public static new ImagingFactory2 Create()
+        {
+            return new ImagingFactory2();
+        }
+    }
+
     /// <summary>A .NET stream as the decoders and encoders take it.</summary>
     public class WicStream : ComObject
     {
@@ -679,6 +687,12 @@ namespace C1.Util.DX.WIC
             var decoder = new BitmapDecoder(Guid.Empty);
             decoder.Initialize(stream, options);
             return decoder;
+        }
+
+        /// <summary>Decodes a .NET stream; the vendor id picks no particular codec here.</summary>
+        public static BitmapDecoder Create(ImagingFactory factory, IO.Stream stream, Guid vendor, DecodeOptions options)
+        {
+            return Create(factory, WicStream.Create(factory, stream), options);
         }
 
         public void Initialize(WicStream stream, DecodeOptions options)
