@@ -240,14 +240,14 @@ namespace C1.Win.FlexViewer
                     CommandElement p = (CommandElement)RootContainer.Child;
                     if (OutlinePanelVisible)
                     {
-                        if (OutlinePanelAlignment == FlexViewerPanelAlignment.Left)
+                        if (OutlinePanelAlignment == FlexViewerPanelAlignment.Near)
                             p.SetColumnWidth(4, value);
                         else
                             p.SetColumnWidth(8, value);
                     }
                     if (ParamPanelVisible)
                     {
-                        if (ParamPanelAlignment == FlexViewerPanelAlignment.Left)
+                        if (ParamPanelAlignment == FlexViewerPanelAlignment.Near)
                             p.SetColumnWidth(1, value);
                         else
                             p.SetColumnWidth(ActionSave, value);
