@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
@@ -409,23 +410,133 @@ namespace C1.Win.C1Chart3D
 		}
 
 		/// <summary>
-		/// Marching-squares tracing of a cell half: the triangle is coloured and crossed in the
-		/// same way as DrawNode.
+		/// Marching-squares tracing of a zoned cell half: the zones and level lines of the whole
+		/// cell (its four anchor corners) are traced by ContourBuilder and drawn clipped to this
+		/// half; a triangle without anchors is drawn as DrawNode draws it.
 		/// </summary>
 		internal void Contour2(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+			if (!TraceCell(g, view, node, drawZoned, drawContoured, backBrush))
+				DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
 		}
 
 		/// <summary>
-		/// Quad-mesh tracing of a cell half: the triangle is coloured and crossed in the same way
-		/// as DrawNode.
+		/// Marching-squares tracing of a cell half that is not zoned: the triangle is filled with
+		/// the fill brush and the level lines of the whole cell are drawn clipped to it.
 		/// </summary>
 		internal void Contour3(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+			if (fill != null)
+				g.FillPolygon(fill, node.ScreenPoints);
+			if (drawContoured && !TraceCell(g, view, node, false, true, backBrush))
+				DrawLevelLines(g, node);
+		}
+
+		/// <summary>
+		/// Traces the cell of a triangle level by level: each level's part of the cell at or above
+		/// it is filled with the level's zone colour, over the background, so every point takes
+		/// the colour of its own band; each level's crossing segments are drawn with its line pen.
+		/// False when the triangle has no cell corners.
+		/// </summary>
+		private bool TraceCell(Graphics g, Chart3DView view, Triangle node, bool zoned, bool contoured, SolidBrush backBrush)
+		{
+			DepthPoint a = node.Anchor1, b = node.Anchor2, c = node.Anchor3, d = node.Anchor4;
+			if (a == null || b == null || c == null || d == null)
+				return false;
+			_levels.EnsureSorted();
+			PointF p0 = new PointF(a.ScreenX, a.ScreenY), p1 = new PointF(b.ScreenX, b.ScreenY);
+			PointF p2 = new PointF(c.ScreenX, c.ScreenY), p3 = new PointF(d.ScreenX, d.ScreenY);
+			PointF[] triangle = node.ScreenPoints;
+			if (zoned)
+			{
+				using (SolidBrush zone = new SolidBrush(backBrush != null ? backBrush.Color : view.BackColor))
+				{
+					g.FillPolygon(zone, triangle);
+					for (int i = 0; i < _levels.Count; i++)
+					{
+						Chart3DContourStyle style = _levels[i].Style;
+						if (style == null)
+							continue;
+						zone.Color = style.FillColor;
+						foreach (PointF[] part in ContourBuilder.TraceIsoline(p0, p1, p2, p3, a.Z, b.Z, c.Z, d.Z, _levels[i].Level).PointArrays)
+						{
+							PointF[] inside = ClipToTriangle(part, triangle);
+							if (inside.Length >= 3)
+								g.FillPolygon(zone, inside);
+						}
+					}
+				}
+			}
+			if (contoured)
+			{
+				for (int i = 0; i < _levels.Count; i++)
+				{
+					Chart3DContourStyle style = _levels[i].Style;
+					List<PointF> cross = ContourBuilder.TraceIsoline(p0, p1, p2, p3, a.Z, b.Z, c.Z, d.Z, _levels[i].Level).Points;
+					for (int k = 0; k + 1 < cross.Count; k += 2)
+						DrawInTriangle(g, style != null ? style.LinePen : Pens.Black, cross[k], cross[k + 1], triangle);
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The part of a polygon inside a triangle, cut edge by edge (Sutherland-Hodgman). The
+		/// clipping is done here rather than with a Graphics clip, since the chart draws in a
+		/// scaled space of a few units.
+		/// </summary>
+		private static PointF[] ClipToTriangle(PointF[] polygon, PointF[] triangle)
+		{
+			float orientation = Side(triangle[0], triangle[1], triangle[2]) < 0 ? -1f : 1f;
+			List<PointF> output = new List<PointF>(polygon);
+			for (int e = 0; e < 3 && output.Count > 0; e++)
+			{
+				PointF from = triangle[e], to = triangle[(e + 1) % 3];
+				List<PointF> input = output;
+				output = new List<PointF>();
+				for (int i = 0; i < input.Count; i++)
+				{
+					PointF current = input[i], previous = input[(i + input.Count - 1) % input.Count];
+					float sc = Side(from, to, current) * orientation, sp = Side(from, to, previous) * orientation;
+					if (sc >= 0 != sp >= 0)
+					{
+						float t = sp / (sp - sc);
+						output.Add(new PointF(previous.X + t * (current.X - previous.X), previous.Y + t * (current.Y - previous.Y)));
+					}
+					if (sc >= 0)
+						output.Add(current);
+				}
+			}
+			return output.ToArray();
+		}
+
+		/// <summary>
+		/// Draws the part of the segment p-q that lies inside the triangle.
+		/// </summary>
+		private static void DrawInTriangle(Graphics g, Pen pen, PointF p, PointF q, PointF[] triangle)
+		{
+			float orientation = Side(triangle[0], triangle[1], triangle[2]) < 0 ? -1f : 1f;
+			float t0 = 0f, t1 = 1f;
+			for (int e = 0; e < 3; e++)
+			{
+				float fp = Side(triangle[e], triangle[(e + 1) % 3], p) * orientation;
+				float fq = Side(triangle[e], triangle[(e + 1) % 3], q) * orientation;
+				if (fp < 0 && fq < 0)
+					return;
+				if (fp < 0)
+					t0 = Math.Max(t0, fp / (fp - fq));
+				else if (fq < 0)
+					t1 = Math.Min(t1, fp / (fp - fq));
+			}
+			if (t0 < t1)
+				g.DrawLine(pen, p.X + t0 * (q.X - p.X), p.Y + t0 * (q.Y - p.Y), p.X + t1 * (q.X - p.X), p.Y + t1 * (q.Y - p.Y));
+		}
+
+		private static float Side(PointF from, PointF to, PointF point)
+		{
+			return (to.X - from.X) * (point.Y - from.Y) - (to.Y - from.Y) * (point.X - from.X);
 		}
 
 		/// <summary>
