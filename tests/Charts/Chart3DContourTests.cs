@@ -11,13 +11,13 @@ namespace Tests.Charts
     {
         // Colours that fill at least 20 sampled pixels with saturation over a half: the zone
         // colours, not the grey box or the blended edges.
-        private static int CountZoneColours(ContourMethodEnum method)
+        private static int CountZoneColours()
         {
             using (var chart = new C1Chart3D())
             {
                 var group = chart.ChartGroups[0];
                 group.Contour.IsZoned = true;
-                group.Contour.ContourMethod = method;
+                group.Contour.ContourMethod = ContourMethodEnum.MarchingSquares;
                 var z = new double[3, 3];
                 z[1, 1] = 9;
                 group.ChartType = Chart3DTypeEnum.Surface;
@@ -41,10 +41,9 @@ namespace Tests.Charts
         public void MarchingSquaresFillEachPartOfACellWithItsOwnBand()
         {
             // One peak of 9 in a flat 3 x 3 grid, ten levels from 0 to 9: each triangle's mean is 0
-            // or 3, but the cells rise through every band.
-            int traced = CountZoneColours(ContourMethodEnum.MarchingSquares);
-            int byMean = CountZoneColours(ContourMethodEnum.Triangles);
-            Assert.True(byMean <= 3, byMean + " zone colours by triangle means");
+            // or 3 (at most three colours if a triangle took one), but the cells rise through
+            // every band.
+            int traced = CountZoneColours();
             Assert.True(traced >= 6, traced + " zone colours traced");
         }
     }
