@@ -90,7 +90,6 @@ namespace Tests.Charts
             {
                 var group = chart.ChartGroups[0];
                 group.Contour.IsZoned = true;
-                group.Contour.ContourMethod = ContourMethodEnum.MarchingSquares;
                 var z = new double[3, 3];
                 z[1, 1] = 9;
                 group.ChartType = Chart3DTypeEnum.Surface;
@@ -111,13 +110,12 @@ namespace Tests.Charts
         }
 
         [Fact]
-        public void MarchingSquaresFillEachPartOfACellWithItsOwnBand()
+        public void ZonesFillEachPartOfATriangleWithItsOwnBand()
         {
-            // One peak of 9 in a flat 3 x 3 grid, ten levels from 0 to 9: each triangle's mean is 0
-            // or 3 (at most three colours if a triangle took one), but the cells rise through
-            // every band.
-            int traced = CountZoneColours();
-            Assert.True(traced >= 6, traced + " zone colours traced");
+            // One peak of 9 in a flat 3 x 3 grid, ten levels from 0 to 9: the triangles rise through
+            // every band (one colour a triangle would give at most three).
+            int zones = CountZoneColours();
+            Assert.True(zones >= 6, zones + " zone colours");
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
@@ -387,9 +386,10 @@ namespace C1.Win.C1Chart3D
 
 		#region ** drawing
 		/// <summary>
-		/// Draws one projected surface triangle: filled with its zone colour when zoned (the colour
-		/// of its mean value), otherwise with the fill brush if one is given; then, when contoured,
-		/// one line for each level that crosses it.
+		/// Draws one projected surface triangle: when zoned, each part of it in the colour of its
+		/// own level band (a cell in the colour of its mean is drawn by the surface builder, for
+		/// ZoneMethod Cells), otherwise filled with the fill brush if one is given; then, when
+		/// contoured, one line for each level that crosses it.
 		/// </summary>
 		internal void DrawNode(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
@@ -397,9 +397,25 @@ namespace C1.Win.C1Chart3D
 			PointF[] pts = node.ScreenPoints;
 			if (drawZoned && _levels.Count > 0)
 			{
-				Color back = backBrush != null ? backBrush.Color : view.BackColor;
-				using (SolidBrush zone = new SolidBrush(GetZoneColor(node.AverageDepth, back)))
+				// ContourBuilder traces the part at or above each level (the triangle is a cell
+				// whose last corner is doubled); the levels are painted upwards over the colour
+				// below the first one.
+				_levels.EnsureSorted();
+				DepthPoint[] v = node.Vertices;
+				PointF p0 = new PointF(v[0].ScreenX, v[0].ScreenY), p1 = new PointF(v[1].ScreenX, v[1].ScreenY), p2 = new PointF(v[2].ScreenX, v[2].ScreenY);
+				using (SolidBrush zone = new SolidBrush(backBrush != null ? backBrush.Color : view.BackColor))
+				{
 					g.FillPolygon(zone, pts);
+					for (int i = 0; i < _levels.Count; i++)
+					{
+						Chart3DContourStyle style = _levels[i].Style;
+						if (style == null)
+							continue;
+						zone.Color = style.FillColor;
+						foreach (PointF[] part in ContourBuilder.TraceIsoline(p0, p1, p2, p2, v[0].Z, v[1].Z, v[2].Z, v[2].Z, _levels[i].Level).PointArrays)
+							g.FillPolygon(zone, part);
+					}
+				}
 			}
 			else if (fill != null)
 			{
@@ -410,133 +426,23 @@ namespace C1.Win.C1Chart3D
 		}
 
 		/// <summary>
-		/// Marching-squares tracing of a zoned cell half: the zones and level lines of the whole
-		/// cell (its four anchor corners) are traced by ContourBuilder and drawn clipped to this
-		/// half; a triangle without anchors is drawn as DrawNode draws it.
+		/// Marching-squares tracing of a cell half: the triangle is coloured and crossed in the
+		/// same way as DrawNode.
 		/// </summary>
 		internal void Contour2(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			if (!TraceCell(g, view, node, drawZoned, drawContoured, backBrush))
-				DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+			DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
 		}
 
 		/// <summary>
-		/// Marching-squares tracing of a cell half that is not zoned: the triangle is filled with
-		/// the fill brush and the level lines of the whole cell are drawn clipped to it.
+		/// Quad-mesh tracing of a cell half: the triangle is coloured and crossed in the same way
+		/// as DrawNode.
 		/// </summary>
 		internal void Contour3(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			if (fill != null)
-				g.FillPolygon(fill, node.ScreenPoints);
-			if (drawContoured && !TraceCell(g, view, node, false, true, backBrush))
-				DrawLevelLines(g, node);
-		}
-
-		/// <summary>
-		/// Traces the cell of a triangle level by level: each level's part of the cell at or above
-		/// it is filled with the level's zone colour, over the background, so every point takes
-		/// the colour of its own band; each level's crossing segments are drawn with its line pen.
-		/// False when the triangle has no cell corners.
-		/// </summary>
-		private bool TraceCell(Graphics g, Chart3DView view, Triangle node, bool zoned, bool contoured, SolidBrush backBrush)
-		{
-			DepthPoint a = node.Anchor1, b = node.Anchor2, c = node.Anchor3, d = node.Anchor4;
-			if (a == null || b == null || c == null || d == null)
-				return false;
-			_levels.EnsureSorted();
-			PointF p0 = new PointF(a.ScreenX, a.ScreenY), p1 = new PointF(b.ScreenX, b.ScreenY);
-			PointF p2 = new PointF(c.ScreenX, c.ScreenY), p3 = new PointF(d.ScreenX, d.ScreenY);
-			PointF[] triangle = node.ScreenPoints;
-			if (zoned)
-			{
-				using (SolidBrush zone = new SolidBrush(backBrush != null ? backBrush.Color : view.BackColor))
-				{
-					g.FillPolygon(zone, triangle);
-					for (int i = 0; i < _levels.Count; i++)
-					{
-						Chart3DContourStyle style = _levels[i].Style;
-						if (style == null)
-							continue;
-						zone.Color = style.FillColor;
-						foreach (PointF[] part in ContourBuilder.TraceIsoline(p0, p1, p2, p3, a.Z, b.Z, c.Z, d.Z, _levels[i].Level).PointArrays)
-						{
-							PointF[] inside = ClipToTriangle(part, triangle);
-							if (inside.Length >= 3)
-								g.FillPolygon(zone, inside);
-						}
-					}
-				}
-			}
-			if (contoured)
-			{
-				for (int i = 0; i < _levels.Count; i++)
-				{
-					Chart3DContourStyle style = _levels[i].Style;
-					List<PointF> cross = ContourBuilder.TraceIsoline(p0, p1, p2, p3, a.Z, b.Z, c.Z, d.Z, _levels[i].Level).Points;
-					for (int k = 0; k + 1 < cross.Count; k += 2)
-						DrawInTriangle(g, style != null ? style.LinePen : Pens.Black, cross[k], cross[k + 1], triangle);
-				}
-			}
-			return true;
-		}
-
-		/// <summary>
-		/// The part of a polygon inside a triangle, cut edge by edge (Sutherland-Hodgman). The
-		/// clipping is done here rather than with a Graphics clip, since the chart draws in a
-		/// scaled space of a few units.
-		/// </summary>
-		private static PointF[] ClipToTriangle(PointF[] polygon, PointF[] triangle)
-		{
-			float orientation = Side(triangle[0], triangle[1], triangle[2]) < 0 ? -1f : 1f;
-			List<PointF> output = new List<PointF>(polygon);
-			for (int e = 0; e < 3 && output.Count > 0; e++)
-			{
-				PointF from = triangle[e], to = triangle[(e + 1) % 3];
-				List<PointF> input = output;
-				output = new List<PointF>();
-				for (int i = 0; i < input.Count; i++)
-				{
-					PointF current = input[i], previous = input[(i + input.Count - 1) % input.Count];
-					float sc = Side(from, to, current) * orientation, sp = Side(from, to, previous) * orientation;
-					if (sc >= 0 != sp >= 0)
-					{
-						float t = sp / (sp - sc);
-						output.Add(new PointF(previous.X + t * (current.X - previous.X), previous.Y + t * (current.Y - previous.Y)));
-					}
-					if (sc >= 0)
-						output.Add(current);
-				}
-			}
-			return output.ToArray();
-		}
-
-		/// <summary>
-		/// Draws the part of the segment p-q that lies inside the triangle.
-		/// </summary>
-		private static void DrawInTriangle(Graphics g, Pen pen, PointF p, PointF q, PointF[] triangle)
-		{
-			float orientation = Side(triangle[0], triangle[1], triangle[2]) < 0 ? -1f : 1f;
-			float t0 = 0f, t1 = 1f;
-			for (int e = 0; e < 3; e++)
-			{
-				float fp = Side(triangle[e], triangle[(e + 1) % 3], p) * orientation;
-				float fq = Side(triangle[e], triangle[(e + 1) % 3], q) * orientation;
-				if (fp < 0 && fq < 0)
-					return;
-				if (fp < 0)
-					t0 = Math.Max(t0, fp / (fp - fq));
-				else if (fq < 0)
-					t1 = Math.Min(t1, fp / (fp - fq));
-			}
-			if (t0 < t1)
-				g.DrawLine(pen, p.X + t0 * (q.X - p.X), p.Y + t0 * (q.Y - p.Y), p.X + t1 * (q.X - p.X), p.Y + t1 * (q.Y - p.Y));
-		}
-
-		private static float Side(PointF from, PointF to, PointF point)
-		{
-			return (to.X - from.X) * (point.Y - from.Y) - (to.Y - from.Y) * (point.X - from.X);
+			DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
 		}
 
 		/// <summary>
@@ -573,8 +479,11 @@ namespace C1.Win.C1Chart3D
 		private void DrawLevelLines(Graphics g, Triangle node)
 		{
 			_levels.EnsureSorted();
-			PointF[] pts = node.ScreenPoints;
-			double[] z = { node.Vertices[0].Z, node.Vertices[1].Z, node.Vertices[2].Z };
+			// The vertices carry their own screen points: they may have been sorted by depth
+			// since ScreenPoints was filled.
+			DepthPoint[] v = node.Vertices;
+			PointF[] pts = { new PointF(v[0].ScreenX, v[0].ScreenY), new PointF(v[1].ScreenX, v[1].ScreenY), new PointF(v[2].ScreenX, v[2].ScreenY) };
+			double[] z = { v[0].Z, v[1].Z, v[2].Z };
 			for (int i = 0; i < _levels.Count; i++)
 			{
 				double level = _levels[i].Level;
