@@ -341,11 +341,8 @@ namespace C1.Util.DX.DirectWrite
                 enhancedContrast = enhancedContrast,
                 clearTypeLevel = clearTypeLevel,
                 pixelGeometry = pixelGeometry,
-                Mode = renderingMode,
             };
         }
-
-        public RenderingMode Mode { get; private set; }
 
         public float GetGamma() { return gamma; }
 

@@ -72,11 +72,9 @@ namespace C1.Util.DX.Direct2D
         private Bitmap1 target;
         private Graphics drawing;
 
-        public DirectWrite.RenderingParams TextRenderingParams { get; private set; }
-
+        /// <summary>Text is not drawn through this context, so the parameters are not kept.</summary>
         public void SetTextRenderingParams(DirectWrite.RenderingParams renderingParams)
         {
-            TextRenderingParams = renderingParams;
         }
 
         public void SetTarget(Bitmap1 bitmap)
@@ -264,11 +262,11 @@ namespace C1.Util.DX.Direct2D
 
     public class SolidColorBrush : ComObject
     {
-        public SolidColorBrush(ColorF color)
+        internal SolidColorBrush(ColorF color)
         {
             Color = color;
         }
 
-        public ColorF Color { get; set; }
+        internal ColorF Color { get; private set; }
     }
 }
