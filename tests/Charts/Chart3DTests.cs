@@ -10,11 +10,12 @@ namespace Tests.Charts
     public class Chart3DTests
     {
         // A saddle z = (i - 3.5)^2 - (j - 3.5)^2 on an 8 x 8 grid, or its mirror image.
-        private static Bitmap RenderSurface(int sign, bool zoned = false)
+        private static Bitmap RenderSurface(int sign, bool zoned = false, bool floorZoned = false)
         {
             using (var chart = new C1Chart3D())
             {
                 chart.ChartGroups[0].Contour.IsZoned = zoned;
+                chart.ChartArea.View.Floor.IsZoned = floorZoned;
                 var z = new double[8, 8];
                 for (int i = 0; i < 8; i++)
                     for (int j = 0; j < 8; j++)
@@ -65,6 +66,15 @@ namespace Tests.Charts
                 Assert.Equal(0, CountColouredPixels(plain));
                 Assert.True(CountColouredPixels(zoned) > 1000, CountColouredPixels(zoned) + " coloured pixels");
             }
+        }
+
+        [Fact]
+        public void FloorZonesAreDrawnOnTheFloor()
+        {
+            // The surface itself is not zoned (no coloured pixel, as above): the colours are the
+            // floor's, where the surface does not cover it.
+            using (Bitmap floor = RenderSurface(1, floorZoned: true))
+                Assert.True(CountColouredPixels(floor) > 500, CountColouredPixels(floor) + " coloured pixels");
         }
 
         [Fact]

@@ -394,15 +394,20 @@ namespace C1.Win.C1Chart3D
 		internal void DrawNode(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			PointF[] pts = node.ScreenPoints;
+			// The points follow the vertices (which may have been sorted by depth since
+			// ScreenPoints was filled): on the surface (depth float.MaxValue) their screen points,
+			// on the floor or the ceiling (depth is its z) the points ProjectScreen gave them.
+			DepthPoint[] v = node.Vertices;
+			PointF[] pts = depth == float.MaxValue
+				? new PointF[] { new PointF(v[0].ScreenX, v[0].ScreenY), new PointF(v[1].ScreenX, v[1].ScreenY), new PointF(v[2].ScreenX, v[2].ScreenY) }
+				: node.ProjectedPoints;
 			if (drawZoned && _levels.Count > 0)
 			{
 				// ContourBuilder traces the part at or above each level (the triangle is a cell
 				// whose last corner is doubled); the levels are painted upwards over the colour
 				// below the first one.
 				_levels.EnsureSorted();
-				DepthPoint[] v = node.Vertices;
-				PointF p0 = new PointF(v[0].ScreenX, v[0].ScreenY), p1 = new PointF(v[1].ScreenX, v[1].ScreenY), p2 = new PointF(v[2].ScreenX, v[2].ScreenY);
+				PointF p0 = pts[0], p1 = pts[1], p2 = pts[2];
 				using (SolidBrush zone = new SolidBrush(backBrush != null ? backBrush.Color : view.BackColor))
 				{
 					g.FillPolygon(zone, pts);
@@ -422,7 +427,7 @@ namespace C1.Win.C1Chart3D
 				g.FillPolygon(fill, pts);
 			}
 			if (drawContoured)
-				DrawLevelLines(g, node);
+				DrawLevelLines(g, node, pts);
 		}
 
 		/// <summary>
@@ -474,16 +479,13 @@ namespace C1.Win.C1Chart3D
 
 		/// <summary>
 		/// For each level strictly between the lowest and highest corner value, joins the two
-		/// points where the level crosses the triangle's edges, interpolated on screen.
+		/// points where the level crosses the triangle's edges, interpolated between the points
+		/// of the vertices.
 		/// </summary>
-		private void DrawLevelLines(Graphics g, Triangle node)
+		private void DrawLevelLines(Graphics g, Triangle node, PointF[] pts)
 		{
 			_levels.EnsureSorted();
-			// The vertices carry their own screen points: they may have been sorted by depth
-			// since ScreenPoints was filled.
-			DepthPoint[] v = node.Vertices;
-			PointF[] pts = { new PointF(v[0].ScreenX, v[0].ScreenY), new PointF(v[1].ScreenX, v[1].ScreenY), new PointF(v[2].ScreenX, v[2].ScreenY) };
-			double[] z = { v[0].Z, v[1].Z, v[2].Z };
+			double[] z = { node.Vertices[0].Z, node.Vertices[1].Z, node.Vertices[2].Z };
 			for (int i = 0; i < _levels.Count; i++)
 			{
 				double level = _levels[i].Level;
