@@ -94,12 +94,13 @@ namespace Tests.Charts
 
         // Colours that fill at least 20 sampled pixels with saturation over a half: the zone
         // colours, not the grey box or the blended edges.
-        private static int CountZoneColours()
+        private static int CountZoneColours(ContourMethodEnum method)
         {
             using (var chart = new C1Chart3D())
             {
                 var group = chart.ChartGroups[0];
                 group.Contour.IsZoned = true;
+                group.Contour.ContourMethod = method;
                 var z = new double[3, 3];
                 z[1, 1] = 9;
                 group.ChartType = Chart3DTypeEnum.Surface;
@@ -124,7 +125,15 @@ namespace Tests.Charts
         {
             // One peak of 9 in a flat 3 x 3 grid, ten levels from 0 to 9: the triangles rise through
             // every band (one colour a triangle would give at most three).
-            int zones = CountZoneColours();
+            int zones = CountZoneColours(ContourMethodEnum.Triangles);
+            Assert.True(zones >= 6, zones + " zone colours");
+        }
+
+        [Fact]
+        public void MarchingSquaresDrawEachCellOnceWithItsBands()
+        {
+            // Each cell is drawn whole with its first triangle; the second draws nothing.
+            int zones = CountZoneColours(ContourMethodEnum.MarchingSquares);
             Assert.True(zones >= 6, zones + " zone colours");
         }
     }

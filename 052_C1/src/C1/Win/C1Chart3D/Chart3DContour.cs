@@ -403,24 +403,9 @@ namespace C1.Win.C1Chart3D
 				: node.ProjectedPoints;
 			if (drawZoned && _levels.Count > 0)
 			{
-				// ContourBuilder traces the part at or above each level (the triangle is a cell
-				// whose last corner is doubled); the levels are painted upwards over the colour
-				// below the first one.
-				_levels.EnsureSorted();
-				PointF p0 = pts[0], p1 = pts[1], p2 = pts[2];
-				using (SolidBrush zone = new SolidBrush(backBrush != null ? backBrush.Color : view.BackColor))
-				{
-					g.FillPolygon(zone, pts);
-					for (int i = 0; i < _levels.Count; i++)
-					{
-						Chart3DContourStyle style = _levels[i].Style;
-						if (style == null)
-							continue;
-						zone.Color = style.FillColor;
-						foreach (PointF[] part in ContourBuilder.TraceIsoline(p0, p1, p2, p2, v[0].Z, v[1].Z, v[2].Z, v[2].Z, _levels[i].Level).PointArrays)
-							g.FillPolygon(zone, part);
-					}
-				}
+				// The triangle is traced as a cell whose last corner is doubled.
+				FillZones(g, backBrush != null ? backBrush.Color : view.BackColor, new PointF[] { pts[0], pts[1], pts[2], pts[2] },
+					new double[] { v[0].Z, v[1].Z, v[2].Z, v[2].Z });
 			}
 			else if (fill != null)
 			{
@@ -431,23 +416,88 @@ namespace C1.Win.C1Chart3D
 		}
 
 		/// <summary>
-		/// Marching-squares tracing of a cell half: the triangle is coloured and crossed in the
-		/// same way as DrawNode.
+		/// Marching-squares tracing of a zoned cell; see DrawCell.
 		/// </summary>
 		internal void Contour2(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+			DrawCell(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
 		}
 
 		/// <summary>
-		/// Quad-mesh tracing of a cell half: the triangle is coloured and crossed in the same way
-		/// as DrawNode.
+		/// Marching-squares tracing of a cell that is not zoned; see DrawCell.
 		/// </summary>
 		internal void Contour3(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
 			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
 		{
-			DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+			DrawCell(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+		}
+
+		/// <summary>
+		/// Draws a surface cell (its corners are the anchors that the surface builder gives both
+		/// of its triangles) whole when its first triangle (IsEnabled) is painted, and nothing for
+		/// the second: filled band by band when zoned, otherwise with the fill brush, and crossed
+		/// by the level lines that ContourBuilder traces through it. A triangle without a cell is
+		/// drawn as DrawNode draws it.
+		/// </summary>
+		private void DrawCell(Graphics g, Chart3DView view, Brush fill, Triangle node, double depth,
+			bool drawContoured, bool drawZoned, bool drawElevated, SolidBrush backBrush)
+		{
+			DepthPoint[] cell = { node.Anchor1, node.Anchor2, node.Anchor3, node.Anchor4 };
+			if (depth != float.MaxValue || Array.IndexOf(cell, null) >= 0)
+			{
+				DrawNode(g, view, fill, node, depth, drawContoured, drawZoned, drawElevated, backBrush);
+				return;
+			}
+			if (!node.IsEnabled)
+				return;
+			PointF[] corners = new PointF[4];
+			double[] values = new double[4];
+			for (int k = 0; k < 4; k++)
+			{
+				corners[k] = new PointF(cell[k].ScreenX, cell[k].ScreenY);
+				values[k] = cell[k].Z;
+			}
+			if (drawZoned && _levels.Count > 0)
+				FillZones(g, backBrush != null ? backBrush.Color : view.BackColor, corners, values);
+			else if (fill != null)
+				g.FillPolygon(fill, corners);
+			if (drawContoured)
+			{
+				_levels.EnsureSorted();
+				for (int i = 0; i < _levels.Count; i++)
+				{
+					Chart3DContourStyle style = _levels[i].Style;
+					System.Collections.Generic.List<PointF> cross = ContourBuilder.TraceIsoline(corners[0], corners[1], corners[2], corners[3],
+						values[0], values[1], values[2], values[3], _levels[i].Level).Points;
+					for (int k = 0; k + 1 < cross.Count; k += 2)
+						g.DrawLine(style != null ? style.LinePen : Pens.Black, cross[k], cross[k + 1]);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Fills a cell (corners in order round it, with their values) band by band: the part at
+		/// or above each level, traced by ContourBuilder, is painted in the level's zone colour,
+		/// upwards over the colour below the first level.
+		/// </summary>
+		private void FillZones(Graphics g, Color back, PointF[] corners, double[] values)
+		{
+			_levels.EnsureSorted();
+			using (SolidBrush zone = new SolidBrush(back))
+			{
+				g.FillPolygon(zone, corners);
+				for (int i = 0; i < _levels.Count; i++)
+				{
+					Chart3DContourStyle style = _levels[i].Style;
+					if (style == null)
+						continue;
+					zone.Color = style.FillColor;
+					foreach (PointF[] part in ContourBuilder.TraceIsoline(corners[0], corners[1], corners[2], corners[3],
+						values[0], values[1], values[2], values[3], _levels[i].Level).PointArrays)
+						g.FillPolygon(zone, part);
+				}
+			}
 		}
 
 		/// <summary>
