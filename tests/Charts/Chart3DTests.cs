@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Linq;
 using C1.Win.C1Chart3D;
 using Xunit;
 
@@ -8,11 +10,12 @@ namespace Tests.Charts
     public class Chart3DTests
     {
         // A saddle z = (i - 3.5)^2 - (j - 3.5)^2 on an 8 x 8 grid, or its mirror image.
-        private static Bitmap RenderSurface(int sign, bool zoned = false)
+        private static Bitmap RenderSurface(int sign, bool zoned = false, bool floorZoned = false)
         {
             using (var chart = new C1Chart3D())
             {
                 chart.ChartGroups[0].Contour.IsZoned = zoned;
+                chart.ChartArea.View.Floor.IsZoned = floorZoned;
                 var z = new double[8, 8];
                 for (int i = 0; i < 8; i++)
                     for (int j = 0; j < 8; j++)
@@ -66,6 +69,15 @@ namespace Tests.Charts
         }
 
         [Fact]
+        public void FloorZonesAreDrawnOnTheFloor()
+        {
+            // The surface itself is not zoned (no coloured pixel, as above): the colours are the
+            // floor's, where the surface does not cover it.
+            using (Bitmap floor = RenderSurface(1, floorZoned: true))
+                Assert.True(CountColouredPixels(floor) > 500, CountColouredPixels(floor) + " coloured pixels");
+        }
+
+        [Fact]
         public void SurfaceRendersItsData()
         {
             using (Bitmap saddle = RenderSurface(1), mirrored = RenderSurface(-1))
@@ -78,6 +90,51 @@ namespace Tests.Charts
                 // The box and axes are the same in both; only the drawn surface differs.
                 Assert.True(differing > 300, "only " + differing + " sampled pixels differ");
             }
+        }
+
+        // Colours that fill at least 20 sampled pixels with saturation over a half: the zone
+        // colours, not the grey box or the blended edges.
+        private static int CountZoneColours(ContourMethodEnum method)
+        {
+            using (var chart = new C1Chart3D())
+            {
+                var group = chart.ChartGroups[0];
+                group.Contour.IsZoned = true;
+                group.Contour.ContourMethod = method;
+                var z = new double[3, 3];
+                z[1, 1] = 9;
+                group.ChartType = Chart3DTypeEnum.Surface;
+                group.ChartData.Set = new Chart3DDataSetGrid(0, 0, 1, 1, z);
+                using (var bmp = (Bitmap)chart.GetImage(ImageFormat.Bmp, new Size(300, 240)))
+                {
+                    var counts = new Dictionary<int, int>();
+                    for (int x = 0; x < bmp.Width; x++)
+                        for (int y = 0; y < bmp.Height; y++)
+                        {
+                            Color c = bmp.GetPixel(x, y);
+                            if (c.GetSaturation() > 0.5f)
+                                counts[c.ToArgb()] = counts.TryGetValue(c.ToArgb(), out int n) ? n + 1 : 1;
+                        }
+                    return counts.Values.Count(n => n >= 20);
+                }
+            }
+        }
+
+        [Fact]
+        public void ZonesFillEachPartOfATriangleWithItsOwnBand()
+        {
+            // One peak of 9 in a flat 3 x 3 grid, ten levels from 0 to 9: the triangles rise through
+            // every band (one colour a triangle would give at most three).
+            int zones = CountZoneColours(ContourMethodEnum.Triangles);
+            Assert.True(zones >= 6, zones + " zone colours");
+        }
+
+        [Fact]
+        public void MarchingSquaresDrawEachCellOnceWithItsBands()
+        {
+            // Each cell is drawn whole with its first triangle; the second draws nothing.
+            int zones = CountZoneColours(ContourMethodEnum.MarchingSquares);
+            Assert.True(zones >= 6, zones + " zone colours");
         }
     }
 }
