@@ -11,6 +11,11 @@ namespace C1.Win.Ribbon
     {
         private readonly RibbonGroupCollection _groups;
         private RibbonBarElement _bar;
+        private bool _checked;
+        private bool _disposed;
+
+        /// <summary>Occurs when the tab's header is double-clicked.</summary>
+        public event System.EventHandler DoubleClick;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RibbonTab"/> class.
@@ -34,7 +39,37 @@ namespace C1.Win.Ribbon
         /// </summary>
         internal bool Selected
         {
-            get { return _bar != null && _bar.SelectedTab == this; }
+            get { return _bar != null ? _bar.SelectedTab == this : _checked; }
+        }
+
+        /// <summary>The tab's header was checked: the tab is the selected one.</summary>
+        internal void OnSelected()
+        {
+            _checked = true;
+        }
+
+        /// <summary>The tab's header was unchecked.</summary>
+        internal void OnDeselected()
+        {
+            _checked = false;
+        }
+
+        /// <summary>Whether the tab was disposed (a click handler may remove it before its double click).</summary>
+        internal bool IsDisposed
+        {
+            get { return _disposed; }
+        }
+
+        /// <summary>Raises <see cref="DoubleClick"/>.</summary>
+        internal void OnDoubleClick()
+        {
+            DoubleClick?.Invoke(this, System.EventArgs.Empty);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            _disposed = true;
+            base.Dispose(disposing);
         }
 
         internal RibbonBarElement Bar

@@ -912,7 +912,7 @@ namespace C1.Win.Ribbon
                         clientDesigner.SelectComponent((Component) this.RibbonItem);
                     }
                     ribbon.CloseAllPopups();
-                    ribbon.bf();
+                    ribbon.SavePreviousTab();
                     this.SyncCheckedState();
                     // Checked is tested again because base.OnClick or the closed popups may have
                     // left the tab unselected.
@@ -925,18 +925,18 @@ namespace C1.Win.Ribbon
                             this.OverflowDropDown.IsDroppedDown = true;
                         }
                         this.ContentArea.SetDirty();
-                        // KeepMinimized mirrors the minimized state only for the duration of i(). The finally
-                        // block resets it even if i() throws.
+                        // KeepMinimized mirrors the minimized state only while the change is told. The finally
+                        // block resets it even if a handler throws.
                         ribbon.KeepMinimized = ribbon.Minimized;
                         try
                         {
-                            ribbon.i();
+                            ribbon.OnSelectedTabChanged();
                         }
                         finally
                         {
                             ribbon.KeepMinimized = false;
                         }
-                        ribbon.v_ = null;
+                        ribbon.PreviousTab = null;
                     }
                 }
             }
@@ -949,9 +949,9 @@ namespace C1.Win.Ribbon
             if (this.clickedOnMouseDown)
             {
                 RibbonTab tab = this.TabItem;
-                if (!tab.bo_)
+                if (!tab.IsDisposed)
                 {
-                    tab.f();
+                    tab.OnDoubleClick();
                     if (tab.Ribbon.AllowMinimize)
                     {
                         // The drop-down is closed before ToggleMinimized runs when minimizing is allowed.
@@ -1156,11 +1156,11 @@ namespace C1.Win.Ribbon
             {
                 if (base.Checked)
                 {
-                    item.d();
+                    item.OnSelected();
                 }
                 else
                 {
-                    item.e();
+                    item.OnDeselected();
                 }
             }
         }

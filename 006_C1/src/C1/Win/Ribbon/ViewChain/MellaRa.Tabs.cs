@@ -43,6 +43,28 @@ namespace C1.Win.Ribbon
         /// <summary>Whether the tabs that have an icon show only it (when even narrowed text doesn't fit).</summary>
         internal bool TabIconsOnly { get; set; }
 
+        /// <summary>Occurs after the user picked another tab.</summary>
+        public event System.EventHandler SelectedTabChanged;
+
+        /// <summary>
+        /// The tab that was selected when a tab header was clicked (kept from <see cref="SavePreviousTab"/> until the
+        /// click has handed its selection on).
+        /// </summary>
+        internal RibbonTab PreviousTab { get; set; }
+
+        /// <summary>Keeps the selected tab before a clicked tab takes the selection.</summary>
+        internal void SavePreviousTab()
+        {
+            PreviousTab = SelectedTab;
+        }
+
+        /// <summary>Raises <see cref="SelectedTabChanged"/> when the clicked tab is another than the one kept.</summary>
+        internal void OnSelectedTabChanged()
+        {
+            if (SelectedTab != PreviousTab)
+                SelectedTabChanged?.Invoke(this, System.EventArgs.Empty);
+        }
+
         /// <summary>Closes every open popup of the ribbon (menus, galleries, dropped-down groups).</summary>
         internal void CloseAllPopups()
         {
