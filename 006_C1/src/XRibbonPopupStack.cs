@@ -228,10 +228,10 @@ internal class StackDropDownPane : XRibbonDropDownPane
 
 	void ForceKeepLayout(object sender, EventArgs e)
 	{
-		// Need to call KeepLayout to implement the behavior of auto-scroll immediately after opening the popup window.
+		// A scrolled popup moves its items: the key tips shown at their old places are hidden (SetKeyTipFlags).
 		IRibbonKeyHandling rc = this.OwnerDropDown.RibbonItem.RibbonControl as IRibbonKeyHandling;
 		if (rc != null)
-			rc.KeyTips.KeepLayout(true, false);
+			rc.KeyTips.SetKeyTipFlags(true, false);
 	}
 }
 
@@ -567,10 +567,10 @@ internal class PlainStackDropDownPane : XRibbonDropDownPane
 
 	void ForceKeepLayout(object sender, EventArgs e)
 	{
-		// Need to call KeepLayout to implement the behavior of auto-scroll immediately after opening the popup window.
+		// A scrolled popup moves its items: the key tips shown at their old places are hidden (SetKeyTipFlags).
 		IRibbonKeyHandling rc = this.OwnerDropDown.RibbonItem.RibbonControl as IRibbonKeyHandling;
 		if (rc != null)
-			rc.KeyTips.KeepLayout(true, false);
+			rc.KeyTips.SetKeyTipFlags(true, false);
 	}
 }
 
@@ -609,10 +609,10 @@ internal class ShevronDropDownPane : XRibbonDropDownPane
 
 	void ForceKeepLayout(object sender, EventArgs e)
 	{
-		// Need to call KeepLayout to implement the behavior of auto-scroll immediately after opening the popup window.
+		// A scrolled popup moves its items: the key tips shown at their old places are hidden (SetKeyTipFlags).
 		IRibbonKeyHandling rc = this.OwnerDropDown.RibbonItem.RibbonControl as IRibbonKeyHandling;
 		if (rc != null)
-			rc.KeyTips.KeepLayout(true, false);
+			rc.KeyTips.SetKeyTipFlags(true, false);
 	}
 
 	internal override ArrayList CollectItems()

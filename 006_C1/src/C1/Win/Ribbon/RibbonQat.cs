@@ -11,6 +11,8 @@ namespace C1.Win.Ribbon
     public partial class RibbonQat : RibbonItem
     {
         private readonly RibbonQatItemCollection _items;
+        private readonly RibbonQatItemCollection _menuItems;
+        private readonly RibbonItemCollection _customMenuButtons;
         private readonly RibbonBarElement _bar;
         private bool _belowRibbon;
 
@@ -18,6 +20,26 @@ namespace C1.Win.Ribbon
         {
             _bar = bar;
             _items = new RibbonQatItemCollection(this);
+            _menuItems = new RibbonQatItemCollection(this);
+            _customMenuButtons = new RibbonItemCollection(this);
+        }
+
+        /// <summary>
+        /// Gets the items offered in the toolbar's menu, where the user puts them on the toolbar or takes them off.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonQatItemCollection MenuItems
+        {
+            get { return _menuItems; }
+        }
+
+        /// <summary>
+        /// Gets the buttons of the toolbar's menu that run commands of their own (shown under its items).
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonItemCollection CustomMenuButtons
+        {
+            get { return _customMenuButtons; }
         }
 
         /// <summary>

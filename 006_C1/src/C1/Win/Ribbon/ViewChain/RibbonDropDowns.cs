@@ -131,6 +131,11 @@ internal class MenuDropDown : XRibbonDropDownBase
     {
     }
 
+    internal override ContainerStateData CreateDropDownHost()
+    {
+        return new MenuDropDownHost(this);
+    }
+
     public override void OnMouseDown(MouseEventArgs e)
     {
         base.OnMouseDown(e);
@@ -157,7 +162,7 @@ internal class RibbonQatDropDown : XRibbonDropDownBase
 
     internal override ContainerStateData CreateDropDownHost()
     {
-        return new ContainerStateData(this);
+        return new QatPopup(this);
     }
 
     public override void OnMouseDown(MouseEventArgs e)
