@@ -14,7 +14,7 @@ namespace C1.Win.Ribbon
         /// <summary>
         /// The ribbon control this part belongs to, or null while it is on none.
         /// </summary>
-        MellaRa RibbonControl { get; }
+        RibbonControl RibbonControl { get; }
 
         /// <summary>
         /// True while the ribbon that holds the part is being initialized.

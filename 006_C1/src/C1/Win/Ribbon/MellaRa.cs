@@ -12,7 +12,7 @@ namespace C1.Win.Ribbon
     /// </summary>
     [ToolboxItem(true)]
     [LicenseProvider(typeof(LicenseProvider))]
-    public partial class MellaRa : XView, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
+    public partial class MellaRa : RibbonControl, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
     {
         private readonly RibbonBarElement _bar;
         private int _initializing;
@@ -97,7 +97,7 @@ namespace C1.Win.Ribbon
             get { return null; }
         }
 
-        MellaRa IRibbonItem.RibbonControl
+        RibbonControl IRibbonItem.RibbonControl
         {
             get { return this; }
         }
@@ -105,18 +105,6 @@ namespace C1.Win.Ribbon
         bool IRibbonItem.Initializing
         {
             get { return _initializing > 0; }
-        }
-
-        Control IRibbonControl.PreviousFocus { get; set; }
-
-        int ISupportDpi.LogicalToDeviceUnits(int value)
-        {
-            return DpiScale.ToDevice(value, C1.Win.Util.DpiHelper.SystemDpi);
-        }
-
-        void ISupportDpi.ScaleBitmapLogicalToDevice(ref System.Drawing.Bitmap logicalBitmap)
-        {
-            DpiScale.ScaleBitmap(ref logicalBitmap, C1.Win.Util.DpiHelper.SystemDpi);
         }
     }
 }

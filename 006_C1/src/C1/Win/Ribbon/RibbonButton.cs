@@ -35,25 +35,26 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
-            return new XRibbonButton(this);
+            return new RibbonBarButton(this);
         }
 
         internal override void UpdateElement()
         {
             base.UpdateElement();
-            ((XRibbonButton)XRibbonElement).Update(SmallImage, Text);
+            ((RibbonBarButton)XRibbonElement).Update(SmallImage, Text);
         }
     }
 
     /// <summary>
-    /// The element of a <see cref="RibbonButton"/>: a clickable row of its image and text.
+    /// The element RibbonBarElement draws for a <see cref="RibbonButton"/> (and a tab, a toolbar link): a clickable row of its
+    /// image and text. (XRibbonButton is the button's element in the ribbon's view chain.)
     /// </summary>
-    internal class XRibbonButton : ButtonElement
+    internal class RibbonBarButton : ButtonElement
     {
         private readonly ImageElement _image = new ImageElement();
         private readonly TextElement _text = new TextElement();
 
-        internal XRibbonButton(RibbonItem item)
+        internal RibbonBarButton(RibbonItem item)
         {
             RibbonItem = item;
             Style = RibbonBarElement.ItemStyle;

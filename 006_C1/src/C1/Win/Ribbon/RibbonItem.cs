@@ -113,7 +113,7 @@ namespace C1.Win.Ribbon
         [Browsable(false)]
         public MellaRa Ribbon
         {
-            get { return ((IRibbonItem)this).RibbonControl; }
+            get { return ((IRibbonItem)this).RibbonControl as MellaRa; }
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace C1.Win.Ribbon
             get { return _owner; }
         }
 
-        MellaRa IRibbonItem.RibbonControl
+        RibbonControl IRibbonItem.RibbonControl
         {
             get { return _owner != null ? _owner.RibbonControl : null; }
         }

@@ -84,7 +84,7 @@ namespace C1.Win.Ribbon
             bool same = row.Count == _items.Count;
             for (int i = 0; same && i < row.Count; i++)
             {
-                same = ((XRibbonButton)row[i]).RibbonItem == _items[i];
+                same = ((RibbonBarButton)row[i]).RibbonItem == _items[i];
             }
             if (!same)
             {
@@ -96,7 +96,7 @@ namespace C1.Win.Ribbon
                 }
                 foreach (RibbonItem item in _items)
                 {
-                    row.Add(new XRibbonButton(item));
+                    row.Add(new RibbonBarButton(item));
                 }
             }
             for (int i = 0; i < row.Count; i++)
@@ -104,7 +104,7 @@ namespace C1.Win.Ribbon
                 RibbonItem item = _items[i];
                 RibbonButton button = item as RibbonButton;
                 Element link = row[i];
-                ((XRibbonButton)link).Update(button != null ? button.SmallImage : null, button != null && button.SmallImage != null ? string.Empty : item.Text);
+                ((RibbonBarButton)link).Update(button != null ? button.SmallImage : null, button != null && button.SmallImage != null ? string.Empty : item.Text);
                 link.Enabled = item.Enabled;
                 link.Visible = item.Visible;
                 link.ToolTip = item.Text;

@@ -100,13 +100,13 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
-            return new XRibbonButton(this);
+            return new RibbonBarButton(this);
         }
 
         internal override void UpdateElement()
         {
             base.UpdateElement();
-            ((XRibbonButton)XRibbonElement).Update(null, Text);
+            ((RibbonBarButton)XRibbonElement).Update(null, Text);
             XRibbonElement.Style = Selected ? RibbonBarElement.SelectedTabStyle : RibbonBarElement.TabStyle;
         }
 

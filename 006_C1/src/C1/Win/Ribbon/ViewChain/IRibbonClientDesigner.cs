@@ -43,7 +43,7 @@ namespace C1.Win.Ribbon
         IRibbonClientDesigner ClientDesigner { get; }
     }
 
-    public partial class MellaRa
+    public abstract partial class RibbonControl
     {
         IRibbonClientDesigner IRibbonControl.ClientDesigner
         {

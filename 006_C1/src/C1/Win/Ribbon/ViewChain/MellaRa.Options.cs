@@ -80,7 +80,7 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>Gets whether the ribbon is initializing (between BeginInit and EndInit).</summary>
-        internal bool Initializing
+        internal override bool Initializing
         {
             get { return _initializing > 0; }
         }
@@ -128,7 +128,7 @@ namespace C1.Win.Ribbon
         /// Marks the layout (and with <paramref name="restyle"/> the styles) out of date; with
         /// <paramref name="now"/> the ribbon lays out at once, else when it next paints.
         /// </summary>
-        internal void UpdateState(bool restyle, bool now = false)
+        internal override void UpdateState(bool restyle, bool now = false)
         {
             if (restyle)
             {

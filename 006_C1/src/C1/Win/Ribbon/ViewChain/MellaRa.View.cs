@@ -8,55 +8,12 @@ namespace C1.Win.Ribbon
     /// </summary>
     public partial class MellaRa
     {
-        private RibbonStyle _style;
-
-        /// <summary>Gets the settings the ribbon is drawn with.</summary>
-        internal RibbonStyle RibbonStyle
-        {
-            get { return _style ??= new RibbonStyle(); }
-        }
-
-        /// <summary>Gets or sets whether the element styles must be made again from <see cref="RibbonStyle"/>.</summary>
+        /// <summary>Gets whether the element styles must be made again from <see cref="RibbonControl.RibbonStyle"/>.</summary>
         internal bool StylesDirty { get; set; }
 
-        bool IRibbonControl.DesignMode
-        {
-            get { return DesignMode; }
-        }
-
-        bool IRibbonControl.Rtl
-        {
-            get { return RightToLeft == RightToLeft.Yes; }
-        }
-
-        internal bool Selectable
-        {
-            get { return GetStyle(ControlStyles.Selectable); }
-        }
-
-        bool IRibbonControl.Selectable
-        {
-            get { return Selectable; }
-        }
-
-        RibbonStyle IRibbonControl.RibbonStyle
-        {
-            get { return RibbonStyle; }
-        }
-
-        XStyleSet IRibbonControl.XStyleSet
+        internal override XStyleSet StyleSet
         {
             get { return LayoutRoot.RibbonStyleSet; }
-        }
-
-        bool IRibbonControl.Initializing
-        {
-            get { return Initializing; }
-        }
-
-        bool IRibbonControl.UpdatingSuppressed
-        {
-            get { return _initializing > 0; }
         }
 
         /// <summary>With nothing under the mouse, the ribbon's elements lose their hot state.</summary>
@@ -66,9 +23,5 @@ namespace C1.Win.Ribbon
                 AppButtonAccessible.HoverHandler.ClearHot(Element);
         }
 
-        void IRibbonControl.Update(bool restyle, bool now)
-        {
-            UpdateState(restyle, now);
-        }
     }
 }

@@ -59,6 +59,13 @@ namespace C1.Win.Ribbon
         {
             return new ArrayList(this);
         }
+
+        /// <summary>Whether the list holds the item (an element knows its item as an <see cref="IRibbonItem"/>).</summary>
+        internal bool Contains(IRibbonItem item)
+        {
+            RibbonItem ribbonItem = item as RibbonItem;
+            return ribbonItem != null && Contains(ribbonItem);
+        }
     }
 
     public partial class RibbonGroup

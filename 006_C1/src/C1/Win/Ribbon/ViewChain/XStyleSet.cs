@@ -12,10 +12,10 @@ namespace C1.Win.Ribbon
     /// </summary>
     internal class XStyleSet
     {
-        private readonly MellaRa _ribbon;
+        private readonly RibbonControl _ribbon;
         private readonly Dictionary<Enum, Style> _styles = new Dictionary<Enum, Style>();
 
-        internal XStyleSet(MellaRa ribbon)
+        internal XStyleSet(RibbonControl ribbon)
         {
             _ribbon = ribbon;
         }
