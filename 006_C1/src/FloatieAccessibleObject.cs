@@ -164,7 +164,7 @@ class FloatieAccessibleObject : AccessibleObject
 			}
 			else if (parent is FloatieAccessibleHost)
 			{
-				items = ((FloatieAccessibleHost)parent).b.h();
+				items = ((FloatieAccessibleHost)parent).GetChildAccessibles();
 			}
 
 			if (items != null)

@@ -93,7 +93,7 @@ namespace C1.Win.Ribbon
             {
                 _left = new ColumnPanel();
                 _bottom = new ColumnPanel();
-                ColumnPanel root = new ColumnPanel();
+                AppMenuPanel root = new AppMenuPanel();
                 root.Children.Add(_left);
                 root.Children.Add(_bottom);
                 _view = new XView { Dock = DockStyle.Fill, Element = root };
@@ -140,5 +140,13 @@ namespace C1.Win.Ribbon
                     LayoutRoot.AttachBackstageView(value);
             }
         }
+    }
+
+    /// <summary>
+    /// The panel the application menu covers the form with (the backstage view's root): the caption buttons drawn
+    /// in it take the application menu's colours.
+    /// </summary>
+    internal class AppMenuPanel : ColumnPanel
+    {
     }
 }

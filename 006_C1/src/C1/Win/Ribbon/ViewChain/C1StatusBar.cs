@@ -46,6 +46,10 @@ namespace C1.Win.Ribbon
             get { return _right; }
         }
 
+        /// <summary>Gets or sets whether the items' labels underline the letters of their access keys.</summary>
+        [DefaultValue(false)]
+        public bool ShowHotKeys { get; set; }
+
         /// <summary>Gets the status bar's element.</summary>
         internal XStatusBar XStatusBar
         {

@@ -32,4 +32,16 @@ namespace C1.Win.Ribbon
             Invalidate(true);
         }
     }
+
+    public partial class MellaRa
+    {
+        /// <summary>
+        /// The actions of the caption buttons the ribbon draws for its form (help, minimize, maximize, close): the
+        /// host form's, when it takes them; else none.
+        /// </summary>
+        internal IRibbonRenderer Renderer
+        {
+            get { return FindForm() as IRibbonRenderer; }
+        }
+    }
 }
