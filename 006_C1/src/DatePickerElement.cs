@@ -138,12 +138,12 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
                 if (xview != _hostTooltip && _hostTooltip != null)
                 {
                     if (_hostTooltip.ShowToolTips)
-                        _hostTooltip.EffectiveTooltip.SetToolTipInt(this.EditBox, null);
+                        _hostTooltip.EffectiveTooltip.SetToolTip(this.EditBox, null);
                     _hostTooltip = null;
                 }
                 if (xview != null && xview.ShowToolTips)
                 {
-                    xview.EffectiveTooltip.SetToolTipInt(this.EditBox, value);
+                    xview.EffectiveTooltip.SetToolTip(this.EditBox, value);
                     if (!string.IsNullOrEmpty(value))
                         _hostTooltip = xview;
                     else
@@ -230,8 +230,8 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
 
     internal string Placeholder
     {
-        get { return _ti.Placeholder; }
-        set { _ti.Placeholder = value; }
+        get { return _ti.CueText; }
+        set { _ti.CueText = value; }
     }
 
     internal DateTime SelectedDate
@@ -587,7 +587,7 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
 
     internal override void ApplyStyle2(XStyleSet sset)
     {
-        var style = sset.Style;
+        var style = sset.RibbonStyle;
         var ts = sset[XComboEditStyles.BoxText];
 
         // The shared text style is cloned before changing its alignment so other items using it
@@ -664,7 +664,7 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
             ImageElement.Style = sset[IsHotGroup ? XCommonStyles.ButtonImageFlip : XCommonStyles.ButtonImage];
             _to.Style = sset[XComboEditStyles.ComboPanel].Clone();
             CanFitInSize(GroupSizingMode, sset);
-            UpdateSimplifiedLayout();
+            ApplySimplifiedLayout();
             return;
         }
 
@@ -1694,13 +1694,13 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
             if (_hostTooltip != null)
             {
                 if (_hostTooltip.ShowToolTips)
-                    _hostTooltip.EffectiveTooltip.SetToolTipInt(EditBox, null);
+                    _hostTooltip.EffectiveTooltip.SetToolTip(EditBox, null);
                 _hostTooltip = null;
             }
             XView xview = HostControl as XView;
             if (xview != null && xview.ShowToolTips)
             {
-                xview.EffectiveTooltip.SetToolTipInt(EditBox, this.ToolTip);
+                xview.EffectiveTooltip.SetToolTip(EditBox, this.ToolTip);
                 _hostTooltip = xview;
             }
         }

@@ -356,7 +356,7 @@ internal class PopupPositioner : RibbonDropDownNavigator
     protected override bool PositionDropDown(ref int left, ref int top, ref int width, ref int height, Rectangle screenBounds)
     {
         GalleryDropDown gallery = (GalleryDropDown)OwnerElement;
-        ScrollablePanel svp = Host.ScrollPanel;
+        ScrollablePanel svp = Host.ScrollArea;
         svp.Width = -1;
         svp.Height = -1;
 
@@ -370,7 +370,7 @@ internal class PopupPositioner : RibbonDropDownNavigator
         width = svp.Width;
         height = svp.Height;
 
-        Host.ContentElement.Size = new Size(width, height);
+        Host.ContentPanel.Size = new Size(width, height);
         // Min and max match, so the gallery pop-up cannot be resized.
         Host.MinHeight = height;
         Host.MaxHeight = height;

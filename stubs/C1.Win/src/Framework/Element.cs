@@ -544,12 +544,12 @@ namespace C1.Framework
         protected virtual void RenderBorder(Graphics g, Rectangle box, Style style)
         {
             Thickness t = style.Border;
-            Brush b = style.BorderBrush;
-            if (t.IsEmpty || b == null) return;
-            g.FillRectangle(b, box.X, box.Y, box.Width, t.Top);
-            g.FillRectangle(b, box.X, box.Bottom - t.Bottom, box.Width, t.Bottom);
-            g.FillRectangle(b, box.X, box.Y, t.Left, box.Height);
-            g.FillRectangle(b, box.Right - t.Right, box.Y, t.Right, box.Height);
+            if (t.IsEmpty) return;
+            Brush b;
+            if ((b = style.BorderTop) != null) g.FillRectangle(b, box.X, box.Y, box.Width, t.Top);
+            if ((b = style.BorderBottom) != null) g.FillRectangle(b, box.X, box.Bottom - t.Bottom, box.Width, t.Bottom);
+            if ((b = style.BorderLeft) != null) g.FillRectangle(b, box.X, box.Y, t.Left, box.Height);
+            if ((b = style.BorderRight) != null) g.FillRectangle(b, box.Right - t.Right, box.Y, t.Right, box.Height);
         }
 
         /// <summary>Fills a box, with rounded corners where the corners say so.</summary>

@@ -619,6 +619,14 @@ namespace C1.Framework
         public ScrollBarElement ScrollBarHorizontal => _hbar;
         public ElementList Items => _view.Children;
 
+        /// <summary>Scrolls the window so that the box (relative to this panel) shows.</summary>
+        public void ScrollIntoView(Rectangle r)
+        {
+            Rectangle v = _view.GetBounds(this);
+            r.Offset(-v.X, -v.Y);
+            _view.ScrollIntoView(r);
+        }
+
         /// <summary>The bars that may show; each shows only while its direction has something to scroll.</summary>
         public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
 

@@ -43,6 +43,7 @@ namespace C1.Framework
 
         private Color? _foreColor, _backColor, _borderColor;
         private Brush _borderBrush, _foreBrush;
+        private Brush _borderLeft, _borderTop, _borderRight, _borderBottom;
         private IBrushProvider _backBrushProvider;
         private Image _backImage;
         private Thickness? _padding, _border, _margins, _backImagePadding;
@@ -134,10 +135,11 @@ namespace C1.Framework
         public Thickness Border { get => _border ?? Thickness.Empty; set => Set(ref _border, value); }
         public Thickness Margins { get => _margins ?? Thickness.Empty; set => Set(ref _margins, value); }
         public Corners Corners { get => _corners ?? Corners.Empty; set => Set(ref _corners, value); }
-        public int BorderLeft { get => Border.Left; set { var b = Border; b.Left = value; Border = b; } }
-        public int BorderTop { get => Border.Top; set { var b = Border; b.Top = value; Border = b; } }
-        public int BorderRight { get => Border.Right; set { var b = Border; b.Right = value; Border = b; } }
-        public int BorderBottom { get => Border.Bottom; set { var b = Border; b.Bottom = value; Border = b; } }
+        /// <summary>The brush of one side of the border (the border brush where a side has none of its own).</summary>
+        public Brush BorderLeft { get => _borderLeft ?? _parent?._borderLeft ?? BorderBrush; set => Set(ref _borderLeft, value); }
+        public Brush BorderTop { get => _borderTop ?? _parent?._borderTop ?? BorderBrush; set => Set(ref _borderTop, value); }
+        public Brush BorderRight { get => _borderRight ?? _parent?._borderRight ?? BorderBrush; set => Set(ref _borderRight, value); }
+        public Brush BorderBottom { get => _borderBottom ?? _parent?._borderBottom ?? BorderBrush; set => Set(ref _borderBottom, value); }
         /// <summary>The margins with left and right swapped when the style is right-to-left.</summary>
         public Thickness MarginsRtl => RightToLeft ? Margins.Mirror() : Margins;
         /// <summary>Padding, border and margins together: what the element adds around its content.</summary>
@@ -145,6 +147,7 @@ namespace C1.Framework
         /// <summary>Content size to outer size: adds padding, border and margins.</summary>
         public Size Inflate(Size content) => Extra.Inflate(content);
         public Rectangle Inflate(Rectangle content) => Extra.Inflate(content);
+        public Size Inflate(int width, int height) => Inflate(new Size(width, height));
         public int InflateWidth(int width) => width + Extra.Horizontal;
         public int InflateHeight(int height) => height + Extra.Vertical;
         /// <summary>Outer size to content size: takes off padding, border and margins.</summary>
@@ -192,7 +195,8 @@ namespace C1.Framework
         {
             _parent = source._parent; _owner = source._owner; Name = source.Name;
             _foreColor = source._foreColor; _backColor = source._backColor; _borderColor = source._borderColor;
-            _borderBrush = source._borderBrush; _foreBrush = source._foreBrush; _backBrushProvider = source._backBrushProvider;
+            _borderBrush = source._borderBrush; _foreBrush = source._foreBrush;
+            _borderLeft = source._borderLeft; _borderTop = source._borderTop; _borderRight = source._borderRight; _borderBottom = source._borderBottom; _backBrushProvider = source._backBrushProvider;
             _backImage = source._backImage; _padding = source._padding; _border = source._border; _margins = source._margins;
             _backImagePadding = source._backImagePadding; _corners = source._corners; _hAlign = source._hAlign; _vAlign = source._vAlign;
             _font = source._font; _fontPadding = source._fontPadding; _wordWrap = source._wordWrap; _rightToLeft = source._rightToLeft;

@@ -1,4 +1,4 @@
-// Stand-in (C1.Framework element engine): whether the program holds the focus (key tips and track bars ask).
+// Stand-in (C1.Framework element engine): whether the program holds the focus (key tips, track bars and edit boxes ask).
 using System.Windows.Forms;
 
 namespace C1.Framework
@@ -23,6 +23,23 @@ namespace C1.Framework
                     {
                         return true;
                     }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Whether the focus that leaves <paramref name="window"/> stays with another window of the program (an
+        /// edit box then commits its text).
+        /// </summary>
+        public static bool ThreadHasFocus(System.IntPtr window)
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f.ContainsFocus)
+                {
+                    Control focused = f.ActiveControl;
+                    return focused == null || !focused.IsHandleCreated || focused.Handle != window;
                 }
             }
             return false;

@@ -268,11 +268,11 @@ namespace C1.Win.Ribbon
         {
             get
             {
-                return this.textBox.IsLocked;
+                return this.textBox.ReadOnly;
             }
             set
             {
-                this.textBox.IsLocked = value;
+                this.textBox.ReadOnly = value;
             }
         }
 
@@ -294,13 +294,13 @@ namespace C1.Win.Ribbon
                     if( xView != this.tooltipView && this.tooltipView != null )
                     {
                         if( this.tooltipView.ShowToolTips ) {
-                            this.tooltipView.EffectiveTooltip.SetToolTipInt( this.EditTextBox, null );
+                            this.tooltipView.EffectiveTooltip.SetToolTip( this.EditTextBox, null );
                         }
                         this.tooltipView = null;
                     }
                     if( xView != null && xView.ShowToolTips )
                     {
-                        xView.EffectiveTooltip.SetToolTipInt( this.EditTextBox, value );
+                        xView.EffectiveTooltip.SetToolTip( this.EditTextBox, value );
 
                         if( !string.IsNullOrEmpty( value ) ) this.tooltipView = xView;
                         else this.tooltipView = null;
@@ -1771,13 +1771,13 @@ namespace C1.Win.Ribbon
             {
                 if( this.tooltipView != null )
                 {
-                    if( this.tooltipView.ShowToolTips ) this.tooltipView.EffectiveTooltip.SetToolTipInt( this.EditTextBox, null );
+                    if( this.tooltipView.ShowToolTips ) this.tooltipView.EffectiveTooltip.SetToolTip( this.EditTextBox, null );
                     this.tooltipView = null;
                 }
                 XView xView = this.HostControl as XView;
                 if( xView != null && xView.ShowToolTips )
                 {
-                    xView.EffectiveTooltip.SetToolTipInt( this.EditTextBox, this.ToolTip );
+                    xView.EffectiveTooltip.SetToolTip( this.EditTextBox, this.ToolTip );
                     this.tooltipView = xView;
                 }
             }

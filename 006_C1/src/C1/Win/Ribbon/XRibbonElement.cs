@@ -14,7 +14,7 @@ namespace C1.Win.Ribbon
     /// Provides the BaseClass for all child elements of XRibbon.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public abstract class XRibbonElement : StackPanel, IRibbonElement, IToolTipElement, IAccessibleItem
+    public abstract partial class XRibbonElement : StackPanel, IRibbonElement, IToolTipElement, IAccessibleItem
     {
         #region Constructor
 

@@ -44,6 +44,18 @@ namespace C1.Win.Ribbon
             get { return _button; }
         }
 
+        /// <summary>The button's text (what a combo box's edit shows when the button is picked).</summary>
+        internal string Text
+        {
+            get { return _label.Text; }
+        }
+
+        /// <summary>Whether the button can be picked in a list: it is shown and enabled.</summary>
+        internal bool IsSelectable
+        {
+            get { return Visible && Enabled; }
+        }
+
         internal void Update(System.Drawing.Image image, string text)
         {
             _image.Image = image;

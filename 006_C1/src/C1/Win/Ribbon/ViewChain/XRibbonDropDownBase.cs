@@ -141,6 +141,38 @@ namespace C1.Win.Ribbon
             }
         }
 
+        private ButtonElement _dropDownButton;
+
+        /// <summary>
+        /// The button an edit box shows at its right (a combo box, a date picker): a click drops the pane down or
+        /// closes it. It is the element's arrow part.
+        /// </summary>
+        internal ButtonElement DropDownButton
+        {
+            get
+            {
+                if (_dropDownButton == null)
+                {
+                    _dropDownButton = new ButtonElement();
+                    _dropDownButton.Click += (s, e) => PerformDropDown();
+                    _dropPart = _dropDownButton;
+                }
+                return _dropDownButton;
+            }
+        }
+
+        /// <summary>Drops the pane down, or closes it when it is down.</summary>
+        internal void PerformDropDown()
+        {
+            IsDroppedDown = !IsDroppedDown;
+        }
+
+        /// <summary>Whether the element ignores its edit box's focus changes: while its control initializes.</summary>
+        internal bool Suspended
+        {
+            get { return RibbonItem != null && RibbonItem.Initializing; }
+        }
+
         /// <summary>The drop-down arrow part (the element itself when it has none).</summary>
         internal Element DropDown
         {

@@ -52,6 +52,18 @@ namespace C1.Win.Ribbon
             get { return (this[XGroupStyles.GroupLabelText].Font ?? System.Windows.Forms.Control.DefaultFont).Height; }
         }
 
+        /// <summary>Gets the height of a line of an item's text.</summary>
+        internal int TextHeight
+        {
+            get { return (this[XCommonStyles.NormalText].Font ?? System.Windows.Forms.Control.DefaultFont).Height; }
+        }
+
+        /// <summary>Gets the height of an item in the simplified view's one row, in device pixels.</summary>
+        internal int SimplifiedItemHeight
+        {
+            get { return ((ISupportDpi)_ribbon).LogicalToDeviceUnits(RibbonStyle.ConstSet[StyleConst.SmallItemHeight]); }
+        }
+
         /// <summary>
         /// Drops the styles made so far; the next look-up makes them again from the current settings.
         /// </summary>
