@@ -63,7 +63,7 @@ internal class DropDownPanel : ContainerStateData
             headers = _layout.ItemsSeparator.Height
                 + _layout.ExtraItemsPanel.Height;
         }
-        if (_comboBox.AllowResize)
+        if (_comboBox.IsResizable)
             headers += _layout.GripPanel.Height;
 
         int bestH = _comboBox.GetItemsHeight();
@@ -144,7 +144,7 @@ internal class DropDownPanel : ContainerStateData
         }
 
         // Adjust scroll bars
-        if ((height - headers - border) < bestH || _comboBox.AllowResize)
+        if ((height - headers - border) < bestH || _comboBox.IsResizable)
         {
             svp.ForceScrollBars = true;
             // Adjust the width by the added vertical scroll bar.
@@ -198,7 +198,7 @@ internal class DropDownPanel : ContainerStateData
             }
 
             // Adjust horizontal position
-            switch (_comboBox.ItemAlignment)
+            switch (_comboBox.Alignment)
             {
                 case DropDownAlignment.Default:
                 case DropDownAlignment.Left: left = !rtl ? r.X : r.Right - width; break;

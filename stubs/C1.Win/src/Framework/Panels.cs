@@ -619,6 +619,9 @@ namespace C1.Framework
         public ScrollBarElement ScrollBarHorizontal => _hbar;
         public ElementList Items => _view.Children;
 
+        /// <summary>How far the window is scrolled.</summary>
+        public Point ScrollPosition { get => _view.ScrollPosition; set => _view.ScrollPosition = value; }
+
         /// <summary>Scrolls the window so that the box (relative to this panel) shows.</summary>
         public void ScrollIntoView(Rectangle r)
         {

@@ -2018,7 +2018,7 @@ namespace C1.Win.Ribbon
                 MenuDropDownHost xPopup = this.PopupHost as MenuDropDownHost;
                 if( xPopup != null )
                 {
-                    xPopup.SelectElement( this );
+                    xPopup.Select( this );
                     return;
                 }
 

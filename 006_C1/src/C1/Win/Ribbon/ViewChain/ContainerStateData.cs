@@ -224,6 +224,17 @@ internal class ContainerStateData : Form
         /// <summary>The popup window holding this view.</summary>
         internal Control OwnerControl { get { return Parent; } }
 
+        /// <summary>The list UI automation reads for the view's items (made by <see cref="InitializeList"/>), or null.</summary>
+        protected C1.Win.Accessibility.Items.UiaList _accessibleItems;
+
         protected virtual void InitializeList() { }
+
+        /// <summary>The view lists its items to UI automation when it is first asked for them.</summary>
+        protected override AccessibleObject CreateAccessibilityInstance()
+        {
+            if (_accessibleItems == null)
+                InitializeList();
+            return base.CreateAccessibilityInstance();
+        }
     }
 }

@@ -122,7 +122,7 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>The combo box as UI automation lists it (its list's items go under it).</summary>
-        internal UiaItemContainer AccessibleItem
+        internal override UiaItem AccessibleItem
         {
             get { return _accessibleItem ??= new UiaItemContainer(null, Ribbon, Text); }
         }
@@ -300,6 +300,24 @@ namespace C1.Win.Ribbon
         internal override ElementList GetItemList(ItemListType listType)
         {
             return listType == ItemListType.ExtraItems ? _extra.Children : _items.Children;
+        }
+    }
+
+    /// <summary>A combo box listing the fonts installed on the machine (its list has no drop-down arrow of its own).</summary>
+    public class RibbonFontComboBox : RibbonComboBox
+    {
+        /// <summary>The list holds a button for each installed font family, in the order the system gives them.</summary>
+        internal override Element CreateElement()
+        {
+            if (Items.Count == 0)
+            {
+                using (System.Drawing.Text.InstalledFontCollection fonts = new System.Drawing.Text.InstalledFontCollection())
+                {
+                    foreach (System.Drawing.FontFamily family in fonts.Families)
+                        Items.Add(new RibbonButton { Text = family.Name });
+                }
+            }
+            return base.CreateElement();
         }
     }
 }

@@ -29,6 +29,14 @@ namespace C1.Win.Ribbon
             get { return Text; }
         }
 
+        private C1.Win.Accessibility.UiaItem _accessibleItem;
+
+        /// <summary>The item as UI automation lists it.</summary>
+        internal virtual C1.Win.Accessibility.UiaItem AccessibleItem
+        {
+            get { return _accessibleItem ??= new C1.Win.Accessibility.UiaItem(null, Ribbon, Text); }
+        }
+
         /// <summary>Gets one of the item's child lists; an item without children has none.</summary>
         internal virtual RibbonItemCollectionBase GetItems(ItemListType list)
         {

@@ -23,6 +23,9 @@ namespace C1.Win.Ribbon
 
         /// <summary>Gets or sets the colour of the item's text.</summary>
         public Color ForeColor { get; set; }
+
+        /// <summary>Gets or sets the colour of the text in the item's edit box.</summary>
+        public Color ForeColorEditor { get; set; }
     }
 
     public abstract partial class RibbonControl
