@@ -105,7 +105,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 			return;
 		}
 		UpdateCalendar(true);
-		((XRibbonDropDownBase)Owner).DropDownHost.UpdateLayout();
+		((XRibbonDropDownBase)Owner).DropDownHost.UpdateContent();
 	}
 
 	/// <summary>
@@ -307,7 +307,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 		// their widths.
 		if (isMarginUpdated == true)
 		{
-			foreach (Element column in Columns)
+			foreach (GridColumn column in Columns)
 			{
 				column.AutoWidth = true;
 			}
@@ -429,7 +429,7 @@ internal class CalendarPanel : GridPanel, IAccessibleItem
 		{
 			_displayedMonth = shiftYears ? _displayedMonth.AddYears(direction) : _displayedMonth.AddMonths(direction);
 			UpdateCalendar(false);
-			((XRibbonDropDownBase)Owner).DropDownHost.UpdateLayout();
+			((XRibbonDropDownBase)Owner).DropDownHost.UpdateContent();
 		}
 	}
 

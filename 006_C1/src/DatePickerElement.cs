@@ -595,12 +595,12 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
         if (_ha == HorizontalAlignment.Center)
         {
             ts = ts.Clone();
-            ts.HorizontalAlignment = Alignment.Center;
+            ts.HorizontalAlignment = C1.Framework.Alignment.Center;
         }
         else if (_ha == HorizontalAlignment.Right)
         {
             ts = ts.Clone();
-            ts.HorizontalAlignment = Alignment.Trailing;
+            ts.HorizontalAlignment = C1.Framework.Alignment.Far;
         }
 
         _ti.Style = ts;
@@ -850,7 +850,7 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
     internal override void OnDeactivate()
     {
         UnselectCurrentSection(true);
-        CalendarPane.Calendar.UpdateSelection(true);
+        CalendarPane.Calendar.UpdateCalendar(true);
         base.OnDeactivate();
     }
 
@@ -1189,7 +1189,7 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
     {
         if (IsDroppedDown)
         {
-            CalendarPane.Calendar.UpdateSelection(true);
+            CalendarPane.Calendar.UpdateCalendar(true);
             DropDownHost.UpdateContent();
         }
     }
