@@ -108,7 +108,7 @@ using C1.Win.Ribbon;
 		{
 			get
 			{
-				return Gallery.ab;
+				return Gallery.ItemElements;
 			}
 		}
 
@@ -267,7 +267,7 @@ using C1.Win.Ribbon;
         // updates the filter button if visible
 		internal void RefreshItemHost()
 		{
-			ItemHost.c();
+			ItemHost.RefreshItems();
 		}
 
         // returns a list of this pane's items
@@ -276,7 +276,7 @@ using C1.Win.Ribbon;
             // Gallery items are added as they are, while extra items are filtered to visible ones
             // only.
             ArrayList items = new ArrayList();
-            items.AddRange(Gallery.ab);
+            items.AddRange(Gallery.ItemElements);
             RibbonUtil.CollectVisibleElements(items, this.GetItemList(ItemListType.ExtraItems));
             return items;
         }
@@ -333,25 +333,25 @@ using C1.Win.Ribbon;
 				{
 					// Border is one logical pixel scaled to device units, so it stays one pixel
 					// wide at 96 DPI and two at 192 DPI.
-					style.Border = this.cd_.LogicalToDeviceUnits(1);
+					style.Border = this.OwnerItem.LogicalToDeviceUnits(1);
 
 					StyleColor borderColor;
 					if (e.IsPressed == true)
 					{
 						borderColor = StyleColor.ScrollBarButtonPressedBorder;
-						style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarButtonPressed);
+						style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarButtonPressed);
 					}
 					else
 					{
 						if (e.IsHot == true)
 						{
 							borderColor = StyleColor.ScrollBarButtonHotBorder;
-							style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarButtonHot);
+							style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarButtonHot);
 						}
 						else
 						{
 							borderColor = StyleColor.ScrollBarButtonBorder;
-							style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarButton);
+							style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarButton);
 						}
 					}
 					style.BorderBrush = ribbon.ColorSet.GetBrush(borderColor);
@@ -361,25 +361,25 @@ using C1.Win.Ribbon;
 			{
 				if (e.IsEnabled == true)
 				{
-					style.Border = this.cd_.LogicalToDeviceUnits(1);
+					style.Border = this.OwnerItem.LogicalToDeviceUnits(1);
 
 					StyleColor borderColor;
 					if (e.IsPressed == true)
 					{
 						borderColor = StyleColor.ScrollBarThumbPressedBorder;
-						style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarThumbPressed);
+						style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarThumbPressed);
 					}
 					else
 					{
 						if (e.IsHot == true)
 						{
 							borderColor = StyleColor.ScrollBarThumbHotBorder;
-							style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarThumbHot);
+							style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarThumbHot);
 						}
 						else
 						{
 							borderColor = StyleColor.ScrollBarThumbBorder;
-							style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarThumb);
+							style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarThumb);
 						}
 					}
 					style.BorderBrush = ribbon.ColorSet.GetBrush(borderColor);
@@ -391,7 +391,7 @@ using C1.Win.Ribbon;
 				// to scroll.
 				if (this.ScrollBarHost.ScrollBarVertical.Thumb.IsEnabled == true)
 				{
-					style.BackBrushProvider = ribbon.BrushSet.b(StyleBrush.ScrollBarTrack);
+					style.BackBrushProvider = ribbon.BrushSet.CreateProvider(StyleBrush.ScrollBarTrack);
 				}
 			}
 			else if (name == "GripHandle")
@@ -444,7 +444,7 @@ using C1.Win.Ribbon;
 			}
 
 			// control panel
-			if (this.gallery.gk_ == false)
+			if (this.gallery.HasControlPanel == false)
 			{
 				this.controlPanel.Visible = false;
 				this.filterSeparator.Visible = false;
@@ -456,7 +456,7 @@ using C1.Win.Ribbon;
 				this.controlButtonPanel.ApplyStyle2(styleSet);
 				
 				this.filterSeparator.Style = styleSet[XDropDownStyles.PanelSeparator];
-				this.filterSeparator.Height = this.cd_.LogicalToDeviceUnits(3);
+				this.filterSeparator.Height = this.OwnerItem.LogicalToDeviceUnits(3);
 				this.filterSeparator.Visible = true;
 			}
 
@@ -472,7 +472,7 @@ using C1.Win.Ribbon;
 				this.extraItemPanel.Visible = true;
 
 				this.controlSeparator.Style = styleSet[XDropDownStyles.PanelSeparator];
-				this.controlSeparator.Height = this.cd_.LogicalToDeviceUnits(3);
+				this.controlSeparator.Height = this.OwnerItem.LogicalToDeviceUnits(3);
 				this.controlSeparator.Visible = true;
 
 				// styling
@@ -485,7 +485,7 @@ using C1.Win.Ribbon;
 			}
 
 			// grip panel
-			if (this.gallery.eq_ == false)
+			if (this.gallery.IsResizable == false)
 				this.topGripPanel.Visible = false;
 			else
 			{
@@ -534,8 +534,8 @@ using C1.Win.Ribbon;
 
 				// The flag is cleared even when there is no item to scroll to, so it never remains
 				// pending.
-				if (this.gallery.aa != null)
-					this.Scroller.ScrollIntoView(this.gallery.aa);
+				if (this.gallery.SelectedElement != null)
+					this.Scroller.ScrollIntoView(this.gallery.SelectedElement);
 			}
 
 			// calculate scrollbar button size here b/c cannot be done in UpdateStyle, and can't do in OnSizeChanged b/c control size is always (0,0), not assigned yes.
@@ -550,13 +550,13 @@ using C1.Win.Ribbon;
             base.Render(g, clipRectangle);
 
 			// set focust to focus wanted item's (item wants focus)
-            if (this.widthToFocus == true && this.gallery.gr_ == true)
+            if (this.widthToFocus == true && this.gallery.HasItemsPanel == true)
             {
                 this.widthToFocus = false;
 
-                object itemToFocus = this.gallery.gs_;
+                object itemToFocus = this.gallery.ItemToFocus;
                 // try setting focus to gallery items (but if failed, try it to Ribbon-Panel (may not be, but...))
-                if (itemToFocus != null && this.gallery.gq_.FocusItem(itemToFocus) == false)
+                if (itemToFocus != null && this.gallery.ItemsPanel.FocusItem(itemToFocus) == false)
                 {
                     Control c = itemToFocus as Control;
                     if (c != null)
@@ -624,7 +624,7 @@ using C1.Win.Ribbon;
 					this.viewHeight = owner.ScrollBarHost.ContentElement.Height;
 
                     // Flag held for the whole drag and cleared on mouse up.
-                    dd.ma_ = true;
+                    dd.IsResizing = true;
 					this.capture = true;
 				}
 			}
@@ -641,8 +641,8 @@ using C1.Win.Ribbon;
 
 				if (dd != null)
 				{
-                    dd.ma_ = false;
-					dd.t();	// causes layout update
+                    dd.IsResizing = false;
+					dd.UpdateContent();	// causes layout update
 				}
 
 				this.capture = false;
@@ -721,10 +721,10 @@ using C1.Win.Ribbon;
 
 					// common
 					owner.ScrollBarHost.Width = this.scrollBarWidth + xDelta;
-					// The content width follows the drag; content height only does so when gr_ is
-					// set.
+					// The content width follows the drag; content height only does so when the gallery hosts
+					// an items panel.
 					owner.ScrollBarHost.ContentElement.Width = this.viewWidth + xDelta;
-                    if (owner.Gallery.gr_ == true)
+                    if (owner.Gallery.HasItemsPanel == true)
 						owner.ScrollBarHost.ContentElement.Height = this.viewHeight + yDelta;
 					// Width -1 makes the pane recompute its width from its children.
 					owner.Width = -1;

@@ -25,6 +25,7 @@ internal class GalleryPopupController : ContainerStateData
 
 	private XRibbonElement _current_item;
 	private bool _width_captured;
+	private bool _suppress_current_item_scrolling;
 
 	public GalleryPopupController(XRibbonGallery gallery)
 		: base(gallery)
@@ -67,16 +68,16 @@ internal class GalleryPopupController : ContainerStateData
 					}
 					else if (_current_item is XRibbonSplitButton)
 					{
-						XRibbonElement.SetHotWithoutEvents(((XRibbonSplitButton)_current_item).MainButtonElement, true);
+						XRibbonElement.SetHotWithoutEvents(((XRibbonSplitButton)_current_item).SplitButton, true);
 					}
 					else if (_current_item is RibbonComboBoxElement)
 					{
-						XRibbonElement.SetHotWithoutEvents(((RibbonComboBoxElement)_current_item).ElementContent, true);
+						XRibbonElement.SetHotWithoutEvents(((RibbonComboBoxElement)_current_item)._dropPart, true);
 						((RibbonComboBoxElement)_current_item).ImageRow.IsHot = true;
 					}
 					else if (_current_item is XRibbonDropDownBase)
 					{
-						XRibbonElement.SetHotWithoutEvents(((XRibbonDropDownBase)_current_item).ElementContent, true);
+						XRibbonElement.SetHotWithoutEvents(((XRibbonDropDownBase)_current_item)._dropPart, true);
 					}
 				}
 				_suppress_current_item_scrolling = false;
@@ -277,7 +278,7 @@ internal class GalleryPopupController : ContainerStateData
 		}
 		else
 		{
-			switch (gallery.DropDownAlignment)
+			switch (gallery.Alignment)
 			{
 				case DropDownAlignment.Default:
 					if (!rightToLeft)
@@ -492,7 +493,7 @@ internal class GalleryPopupController : ContainerStateData
 							else if (_current_item is XRibbonDropDownBase)
 							{
 								XRibbonDropDownBase dropDown = (XRibbonDropDownBase)_current_item;
-								dropDown.OpenDropDown();
+								dropDown.ShowDropDown();
 
 								RibbonDropDownNavigator popup = dropDown.DropDownHost as RibbonDropDownNavigator;
 								if (popup != null && popup.Visible && popup.NavigableElements.Count > 0)
@@ -520,7 +521,7 @@ internal class GalleryPopupController : ContainerStateData
 							else if (_current_item is XRibbonDropDownBase)
 							{
 								XRibbonDropDownBase dropDown = (XRibbonDropDownBase)_current_item;
-								dropDown.OpenDropDown();
+								dropDown.ShowDropDown();
 
 								RibbonDropDownNavigator popup = dropDown.DropDownHost as RibbonDropDownNavigator;
 								if (popup != null && popup.Visible && popup.NavigableElements.Count > 0)
@@ -586,7 +587,7 @@ internal class GalleryPopupController : ContainerStateData
 		// Only printable characters above space are tried as mnemonics.
 		if (!e.Handled && !_disable_key_handling && e.KeyChar > ' ')
 		{
-			IMnemonicElement item = Element.FindMnemonic(_pane, e.KeyChar);
+			IMnemonicElement item = System.Linq.Enumerable.FirstOrDefault(RibbonUtil.FindMnemonicElements(_pane, e.KeyChar));
 			if (item != null)
 			{
 				ResetActiveElement();
@@ -809,16 +810,16 @@ internal class GalleryPopupController : ContainerStateData
 			else if (_current_item is XRibbonSplitButton)
 			{
 				XRibbonSplitButton xsbutton = (XRibbonSplitButton)_current_item;
-				XRibbonElement.SetHotWithoutEvents(xsbutton.MainButtonElement, false);
-				XRibbonElement.SetHotWithoutEvents(xsbutton.ElementContent, false);
+				XRibbonElement.SetHotWithoutEvents(xsbutton.SplitButton, false);
+				XRibbonElement.SetHotWithoutEvents(xsbutton._dropPart, false);
 				if (xsbutton.IsInGalleryLayout)
-					xsbutton.DropDownButtonElement.IsHot = false;
+					xsbutton._drop.IsHot = false;
 			}
 			else if (_current_item is RibbonComboBoxElement)
 			{
 				RibbonComboBoxElement xcombo = (RibbonComboBoxElement)_current_item;
 				XRibbonElement.SetHotWithoutEvents(xcombo, false);
-				XRibbonElement.SetHotWithoutEvents(xcombo.ElementContent, false);
+				XRibbonElement.SetHotWithoutEvents(xcombo._dropPart, false);
 				if (xcombo.IsInGalleryLayout)
 				{
 					xcombo.ImageRow.IsHot = false;
@@ -828,14 +829,14 @@ internal class GalleryPopupController : ContainerStateData
 			else if (_current_item is XRibbonMenu)
 			{
 				XRibbonMenu xmenu = (XRibbonMenu)_current_item;
-				XRibbonElement.SetHotWithoutEvents(xmenu.ElementContent, false);
+				XRibbonElement.SetHotWithoutEvents(xmenu._dropPart, false);
 				if (xmenu.IsInGalleryLayout)
 					xmenu.ImageElement.IsHot = false;
 			}
 			else if (_current_item is XRibbonGallery)
 			{
 				XRibbonGallery xgallery = (XRibbonGallery)_current_item;
-				XRibbonElement.SetHotWithoutEvents(xgallery.ElementContent, false);
+				XRibbonElement.SetHotWithoutEvents(xgallery._dropPart, false);
 				if (xgallery.IsInGalleryLayout)
 					xgallery.ImageElement.IsHot = false;
 			}

@@ -579,13 +579,13 @@ namespace C1.Win.Ribbon
         {
             foreach (var child in ContentPanel.Children)
             {
-                (child as XRibbonGallery)?.c();
+                (child as XRibbonGallery)?.RefreshItems();
             }
         }
         internal List<XRibbonGallery> GetGalleries()
         {
-            // Only galleries whose z is positive are returned.
-            return ContentPanel.Children.OfType<XRibbonGallery>().Where(gallery => gallery.z > 0).ToList();
+            // Only galleries that show items in the ribbon are returned.
+            return ContentPanel.Children.OfType<XRibbonGallery>().Where(gallery => gallery.VisibleItemCount > 0).ToList();
         }
         /// <summary>
         /// Resets the cached list of group widths for each 
