@@ -147,7 +147,7 @@ namespace C1.Win.Ribbon
     /// <summary>
     /// The groups of a <see cref="RibbonTab"/>.
     /// </summary>
-    public class RibbonGroupCollection : RibbonCollection<RibbonGroup>
+    public partial class RibbonGroupCollection : RibbonCollection<RibbonGroup>
     {
         internal RibbonGroupCollection(IRibbonItem owner)
             : base(owner)
