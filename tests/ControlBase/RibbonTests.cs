@@ -44,7 +44,7 @@ namespace Tests.ControlBase
             }
         }
 
-        private static Element View(RibbonItem item) => (Element)typeof(RibbonItem).GetProperty("XRibbonElement", Inner).GetValue(item);
+        private static Element View(RibbonItem item) => (Element)typeof(RibbonItem).GetProperty("BarElement", Inner).GetValue(item);
 
         private static (Host, RibbonTab, RibbonTab, RibbonGroup, RibbonGroup, RibbonButton) Build()
         {

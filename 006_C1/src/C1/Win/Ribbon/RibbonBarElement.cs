@@ -35,7 +35,7 @@ namespace C1.Win.Ribbon
             _qat = new RibbonQat(this);
             _qat.SetOwner(owner);
             Style = new Style { BackColor = Color.FromArgb(0xDF, 0xE9, 0xF5), HorizontalAlignment = Alignment.Stretch };
-            Children.Add(_qat.XRibbonElement);
+            Children.Add(_qat.BarElement);
             Children.Add(_tabRow);
             Children.Add(_groupRow);
         }
@@ -50,7 +50,7 @@ namespace C1.Win.Ribbon
         /// </summary>
         internal void OnQatChanged()
         {
-            Element row = _qat.XRibbonElement;
+            Element row = _qat.BarElement;
             Children.Remove(row);
             Children.Insert(_qat.BelowRibbon ? Children.Count : 0, row);
             Relayout();
@@ -85,13 +85,13 @@ namespace C1.Win.Ribbon
                 }
                 RibbonTab old = _selectedTab;
                 _selectedTab = value;
-                if (old != null && old.HasElement)
+                if (old != null && old.HasBarElement)
                 {
-                    old.UpdateElement();
+                    old.UpdateBarElement();
                 }
                 if (value != null)
                 {
-                    value.UpdateElement();
+                    value.UpdateBarElement();
                 }
                 ShowGroups();
             }
@@ -105,15 +105,15 @@ namespace C1.Win.Ribbon
             _tabRow.Children.Clear();
             foreach (RibbonTab tab in _tabs)
             {
-                _tabRow.Children.Add(tab.XRibbonElement);
+                _tabRow.Children.Add(tab.BarElement);
             }
             if (_selectedTab == null || !_tabs.Contains(_selectedTab) || !_selectedTab.Visible)
             {
                 RibbonTab old = _selectedTab;
                 _selectedTab = null;
-                if (old != null && old.HasElement)
+                if (old != null && old.HasBarElement)
                 {
-                    old.UpdateElement();
+                    old.UpdateBarElement();
                 }
                 SelectedTab = FirstVisibleTab(null);
             }
@@ -158,7 +158,7 @@ namespace C1.Win.Ribbon
             {
                 foreach (RibbonGroup group in _selectedTab.Groups)
                 {
-                    _groupRow.Children.Add(group.XRibbonElement);
+                    _groupRow.Children.Add(group.BarElement);
                 }
             }
             Relayout();
@@ -169,7 +169,7 @@ namespace C1.Win.Ribbon
         /// </summary>
         private void Relayout()
         {
-            _qat.UpdateElement();
+            _qat.UpdateBarElement();
             SetDirty();
             XView view = HostControl as XView;
             if (view != null)

@@ -35,13 +35,24 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
-            return new RibbonBarButton(this);
+            return new XRibbonButton(this);
         }
 
         internal override void UpdateElement()
         {
             base.UpdateElement();
-            ((RibbonBarButton)XRibbonElement).Update(SmallImage, Text);
+            ((XRibbonButton)XRibbonElement).Update(SmallImage, Text);
+        }
+
+        internal override Element CreateBarElement()
+        {
+            return new RibbonBarButton(this);
+        }
+
+        internal override void UpdateBarElement()
+        {
+            base.UpdateBarElement();
+            ((RibbonBarButton)BarElement).Update(SmallImage, Text);
         }
     }
 

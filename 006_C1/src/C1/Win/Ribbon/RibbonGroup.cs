@@ -71,20 +71,25 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
+            return new XRibbonGroup(this);
+        }
+
+        internal override Element CreateBarElement()
+        {
             return new RibbonGroupElement(this);
         }
 
-        internal override void UpdateElement()
+        internal override void UpdateBarElement()
         {
-            base.UpdateElement();
-            ((RibbonGroupElement)XRibbonElement).Update();
+            base.UpdateBarElement();
+            ((RibbonGroupElement)BarElement).Update();
         }
 
         internal override void OnTreeChanged(bool structure)
         {
-            if (structure && HasElement)
+            if (structure && HasBarElement)
             {
-                ((RibbonGroupElement)XRibbonElement).Update();
+                ((RibbonGroupElement)BarElement).Update();
             }
             base.OnTreeChanged(structure);
         }
@@ -123,7 +128,8 @@ namespace C1.Win.Ribbon
             _itemsPanel.Children.Clear();
             foreach (RibbonItem item in _group.Items)
             {
-                _itemsPanel.Children.Add(item.XRibbonElement);
+                if (item.BarElement != null)
+                    _itemsPanel.Children.Add(item.BarElement);
             }
             SetDirty();
         }

@@ -14,6 +14,7 @@ namespace C1.Win.Ribbon
     {
         private IRibbonItem _owner;
         private Element _element;
+        private Element _barElement;
         private string _name = string.Empty;
         private string _text = string.Empty;
         private string _toolTip = string.Empty;
@@ -172,7 +173,7 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// The element that shows the item, built on first use.
+        /// The element that shows the item in the ribbon's view, built on first use.
         /// </summary>
         internal Element XRibbonElement
         {
@@ -201,11 +202,48 @@ namespace C1.Win.Ribbon
         {
             _element.Enabled = _enabled;
             _element.Visible = _visible;
-            _element.ToolTip = _toolTip;
         }
 
         /// <summary>
-        /// Shows a changed value: the element takes the item's state, and the tree above it is laid
+        /// The element that shows the item in the plain bar view (<see cref="RibbonBarElement"/>), built on first use;
+        /// null for the items that view doesn't show.
+        /// </summary>
+        internal Element BarElement
+        {
+            get
+            {
+                if (_barElement == null)
+                {
+                    _barElement = CreateBarElement();
+                    if (_barElement != null)
+                        UpdateBarElement();
+                }
+                return _barElement;
+            }
+        }
+
+        internal bool HasBarElement
+        {
+            get { return _barElement != null; }
+        }
+
+        internal virtual Element CreateBarElement()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Copies the item's state to its bar element.
+        /// </summary>
+        internal virtual void UpdateBarElement()
+        {
+            _barElement.Enabled = _enabled;
+            _barElement.Visible = _visible;
+            _barElement.ToolTip = _toolTip;
+        }
+
+        /// <summary>
+        /// Shows a changed value: the elements take the item's state, and the tree above them is laid
         /// out again (rebuilt when the set of shown parts changed).
         /// </summary>
         internal void OnChanged(bool structure)
@@ -214,6 +252,11 @@ namespace C1.Win.Ribbon
             {
                 UpdateElement();
                 _element.SetDirty();
+            }
+            if (_barElement != null)
+            {
+                UpdateBarElement();
+                _barElement.SetDirty();
             }
             OnTreeChanged(structure);
         }
@@ -236,6 +279,11 @@ namespace C1.Win.Ribbon
             {
                 _element.Dispose();
                 _element = null;
+            }
+            if (disposing && _barElement != null)
+            {
+                _barElement.Dispose();
+                _barElement = null;
             }
             base.Dispose(disposing);
         }

@@ -70,6 +70,17 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
+            return new XRibbonQat(this);
+        }
+
+        internal override void UpdateElement()
+        {
+            base.UpdateElement();
+            ((XRibbonQat)XRibbonElement).RefreshItems();
+        }
+
+        internal override Element CreateBarElement()
+        {
             return new RowPanel(RibbonBarElement.RowStyle);
         }
 
@@ -77,10 +88,10 @@ namespace C1.Win.Ribbon
         /// Shows one button per linked item, in the item's current state; a click on it clicks
         /// the item. The buttons are built again only when the list of links changed.
         /// </summary>
-        internal override void UpdateElement()
+        internal override void UpdateBarElement()
         {
-            base.UpdateElement();
-            ElementList row = XRibbonElement.Children;
+            base.UpdateBarElement();
+            ElementList row = BarElement.Children;
             bool same = row.Count == _items.Count;
             for (int i = 0; same && i < row.Count; i++)
             {
@@ -109,13 +120,18 @@ namespace C1.Win.Ribbon
                 link.Visible = item.Visible;
                 link.ToolTip = item.Text;
             }
-            XRibbonElement.Visible = Visible && _items.Count > 0;
+            BarElement.Visible = Visible && _items.Count > 0;
         }
 
         internal override void OnTreeChanged(bool structure)
         {
-            UpdateElement();
-            _bar.OnQatChanged();
+            if (HasElement)
+                UpdateElement();
+            if (_bar != null)
+            {
+                UpdateBarElement();
+                _bar.OnQatChanged();
+            }
         }
     }
 }

@@ -79,11 +79,11 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// The tab's header element in the tab row.
+        /// The tab's header element in the ribbon's tab row.
         /// </summary>
-        internal ButtonElement XRibbonTab
+        internal XRibbonTab XRibbonTab
         {
-            get { return (ButtonElement)XRibbonElement; }
+            get { return (XRibbonTab)XRibbonElement; }
         }
 
         /// <summary>
@@ -100,14 +100,19 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
+            return new XRibbonTab(this);
+        }
+
+        internal override Element CreateBarElement()
+        {
             return new RibbonBarButton(this);
         }
 
-        internal override void UpdateElement()
+        internal override void UpdateBarElement()
         {
-            base.UpdateElement();
-            ((RibbonBarButton)XRibbonElement).Update(null, Text);
-            XRibbonElement.Style = Selected ? RibbonBarElement.SelectedTabStyle : RibbonBarElement.TabStyle;
+            base.UpdateBarElement();
+            ((RibbonBarButton)BarElement).Update(null, Text);
+            BarElement.Style = Selected ? RibbonBarElement.SelectedTabStyle : RibbonBarElement.TabStyle;
         }
 
         internal override void OnTreeChanged(bool structure)

@@ -502,7 +502,7 @@ namespace C1.Win.Ribbon
                 // Only items before this one are counted, so hidden or non-key-tip items do not
                 // use up a number.
                 if ((object)_CI_ == (object)_IT_) break;
-                XRibbonElement _XCI_ = _CI_.XRibbonElement;
+                XRibbonElement _XCI_ = _CI_.XRibbonElement as XRibbonElement;
                 if ((_XCI_ is IKeyTipItem) &&
                     _XCI_.Visible)
                 {

@@ -225,14 +225,21 @@ internal class ContainerStateData : Form
         internal Control OwnerControl { get { return Parent; } }
 
         /// <summary>The list UI automation reads for the view's items (made by <see cref="InitializeList"/>), or null.</summary>
-        protected C1.Win.Accessibility.Items.UiaList _accessibleItems;
+        protected C1.Win.Accessibility.Items.UiaList _accessibleItems
+        {
+            get { return (C1.Win.Accessibility.Items.UiaList)_accessibleList; }
+            set { _accessibleList = value; }
+        }
+
+        // typed object: the automation types load only where UI automation is installed (not under Mono)
+        private object _accessibleList;
 
         protected virtual void InitializeList() { }
 
         /// <summary>The view lists its items to UI automation when it is first asked for them.</summary>
         protected override AccessibleObject CreateAccessibilityInstance()
         {
-            if (_accessibleItems == null)
+            if (_accessibleList == null)
                 InitializeList();
             return base.CreateAccessibilityInstance();
         }

@@ -29,7 +29,7 @@ namespace C1.Win.Ribbon
         private readonly RibbonItemCollection _items;
         private readonly RibbonItemCollection _menuItems;
         private readonly ComboIndexNotifier _notifier;
-        private UiaItemContainer _accessibleItem;
+        private object _accessibleItem; // typed object: the automation types load only where UI automation is installed
         private int _selectedIndex = -1;
 
         /// <summary>Occurs when another item of the list is picked.</summary>
@@ -122,9 +122,9 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>The combo box as UI automation lists it (its list's items go under it).</summary>
-        internal override UiaItem AccessibleItem
+        internal new UiaItem AccessibleItem
         {
-            get { return _accessibleItem ??= new UiaItemContainer(null, Ribbon, Text); }
+            get { return (UiaItem)(_accessibleItem ??= new UiaItemContainer(null, Ribbon, Text)); }
         }
 
         internal void SetSelectedIndexCore(int index)

@@ -29,12 +29,13 @@ namespace C1.Win.Ribbon
             get { return Text; }
         }
 
-        private C1.Win.Accessibility.UiaItem _accessibleItem;
+        // typed object: the automation types load only where UI automation is installed (not under Mono)
+        private object _accessibleItem;
 
         /// <summary>The item as UI automation lists it.</summary>
-        internal virtual C1.Win.Accessibility.UiaItem AccessibleItem
+        internal C1.Win.Accessibility.UiaItem AccessibleItem
         {
-            get { return _accessibleItem ??= new C1.Win.Accessibility.UiaItem(null, Ribbon, Text); }
+            get { return (C1.Win.Accessibility.UiaItem)(_accessibleItem ??= new C1.Win.Accessibility.UiaItem(null, Ribbon, Text)); }
         }
 
         /// <summary>Gets one of the item's child lists; an item without children has none.</summary>
