@@ -488,13 +488,13 @@ internal class TrackBarElement : XRibbonElement
 
 	private void OnButtonMouseDown(object sender, MouseEventArgs e)
 	{
-		TrackBar.d(e);
+		TrackBar.OnMouseInput(e);
 	}
 
 	private void OnRightButtonClick(object sender, EventArgs e)
 	{
 		RibbonTrackBar ribbon = TrackBar;
-		if (ribbon.b())
+		if (ribbon.IsAtMaximum())
 		{
 			return;
 		}
@@ -509,14 +509,14 @@ internal class TrackBarElement : XRibbonElement
 		if (ribbon.Value != value)
 		{
 			ribbon.Value = value;
-			ribbon.e();
+			ribbon.OnScroll();
 		}
 	}
 
 	private void OnLeftButtonClick(object sender, EventArgs e)
 	{
 		RibbonTrackBar ribbon = TrackBar;
-		if (ribbon.a())
+		if (ribbon.IsAtMinimum())
 		{
 			return;
 		}
@@ -532,7 +532,7 @@ internal class TrackBarElement : XRibbonElement
 		if (value >= ribbon.Minimum && ribbon.Value != value)
 		{
 			ribbon.Value = value;
-			ribbon.e();
+			ribbon.OnScroll();
 		}
 	}
 	#endregion
@@ -592,7 +592,7 @@ internal class TrackBarElement : XRibbonElement
 
 			if (e.Button == MouseButtons.Left)
 			{
-				_owner.TrackBar.d(e);
+				_owner.TrackBar.OnMouseInput(e);
 			}
 		}
 
@@ -656,7 +656,7 @@ internal class TrackBarElement : XRibbonElement
 			base.OnMouseUp(e);
 			if (e.Button == MouseButtons.Left)
 			{
-				_owner.TrackBar.d(e);
+				_owner.TrackBar.OnMouseInput(e);
 			}
 		}
 
@@ -728,7 +728,7 @@ internal class TrackBarElement : XRibbonElement
 					if (item.Value != vv)
 					{
 						item.Value = vv;
-						item.e();
+						item.OnScroll();
 					}
 				}
 			}

@@ -108,7 +108,6 @@ namespace C1.Win.Ribbon
         internal virtual void OnEnterElement() { }
         internal virtual void OnLeaveElement() { }
         internal virtual Control GetInputControl() { return null; }
-        protected virtual void RescaleConstantsForDpi(int oldDpi, int newDpi) { }
 
         /// <summary>Opens the popup under the element, or closes it.</summary>
         internal bool IsDroppedDown

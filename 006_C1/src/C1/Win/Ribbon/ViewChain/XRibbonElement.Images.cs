@@ -27,6 +27,9 @@ namespace C1.Win.Ribbon
             icon.Visible = !icon.IsDefaultImage;
         }
 
+        /// <summary>The element's sizes in device pixels are made again for a screen of another resolution.</summary>
+        protected virtual void RescaleConstantsForDpi(int oldDpi, int newDpi) { }
+
         /// <summary>In the simplified view's one row an item shows its icon at the small size.</summary>
         internal void ApplySimplifiedLayout()
         {
