@@ -107,14 +107,14 @@ internal class ControlHostItemElement : XRibbonElement
 				// Kill old state
 				if (tooltipView != _tooltipView && _tooltipView != null)
 				{
-					_tooltipView.EffectiveTooltip.SetToolTipInt(HostedControl, null);
+					_tooltipView.EffectiveTooltip.SetToolTip(HostedControl, null);
 					_tooltipView = null;
 				}
 
 				// Set new state
 				if (tooltipView != null)
 				{
-					tooltipView.EffectiveTooltip.SetToolTipInt(HostedControl, value);
+					tooltipView.EffectiveTooltip.SetToolTip(HostedControl, value);
 					// A view is remembered only for non-empty text, so an empty tooltip leaves
 					// nothing to clear later.
 					if (!string.IsNullOrEmpty(value))
@@ -271,13 +271,13 @@ internal class ControlHostItemElement : XRibbonElement
 		{
 			if (_tooltipView != null)
 			{
-				_tooltipView.EffectiveTooltip.SetToolTipInt(HostedControl, null);
+				_tooltipView.EffectiveTooltip.SetToolTip(HostedControl, null);
 				_tooltipView = null;
 			}
 			XView tooltipView = this.HostControl as XView;
 			if (tooltipView != null)
 			{
-				tooltipView.EffectiveTooltip.SetToolTipInt(this.HostedControl, this.ToolTip);
+				tooltipView.EffectiveTooltip.SetToolTip(this.HostedControl, this.ToolTip);
 				_tooltipView = tooltipView;
 			}
 		}
