@@ -7,6 +7,12 @@ namespace C1.Framework
 {
     public partial class CheckButtonElement
     {
+        /// <summary>The check state the button shows (checked or unchecked).</summary>
+        public System.Windows.Forms.CheckState CheckState
+        {
+            get { return Checked ? System.Windows.Forms.CheckState.Checked : System.Windows.Forms.CheckState.Unchecked; }
+        }
+
         /// <summary>The check glyph for a state; this element draws none.</summary>
         public virtual Image GetCheckboxImage(CheckBoxState state)
         {

@@ -9,11 +9,6 @@ namespace C1.Framework
 {
     public class RadioButtonElement : CheckButtonElement, IToolTipElement
     {
-        public CheckState CheckState
-        {
-            get { return Checked ? CheckState.Checked : CheckState.Unchecked; }
-        }
-
         /// <summary>A click checks the button (a checked one stays checked).</summary>
         protected override void OnClick()
         {

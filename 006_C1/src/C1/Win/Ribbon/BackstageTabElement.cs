@@ -464,9 +464,9 @@ namespace C1.Win.Ribbon
 
 				case "MenuItem":
 					if (IsHot)
-						style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProviderFromEnum(StyleBrush.AppMenuHotItem);
+						style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.AppMenuHotItem);
 					else if (IsSelected2)
-						style.BackBrushProvider = ribbonStyle.BrushSet.GetBrushProviderFromEnum(StyleBrush.AppMenuPressedItem);
+						style.BackBrushProvider = ribbonStyle.BrushSet.CreateProvider(StyleBrush.AppMenuPressedItem);
 					return true;
 
 				case "MenuToggleImageCell":
@@ -543,7 +543,7 @@ namespace C1.Win.Ribbon
 
 			_text.Style = styleSet[XMenuStyles.LabelText];
 
-			_text.Height = _text.Style.InflateHeight(styleSet.NormalHeight);
+			_text.Height = _text.Style.InflateHeight(styleSet.TextHeight);
 
 			_arrowPanel.Style = styleSet[XMenuStyles.SubmenuArrowCell];
 			_arrowPanel.Size = _arrowPanel.Style.Inflate(ribbonStyle.GlyphSet.GetSize(StyleGlyph.SubmenuArrow));
