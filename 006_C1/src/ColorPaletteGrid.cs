@@ -415,6 +415,7 @@ internal class ColorPaletteGrid : GridPanel
 		private Color _color;
 		private bool _highlightVertical;
 		private bool _highlightHorizontal;
+		private string _toolTipText;
 		internal ColorSwatch(ColorPaletteGrid owner, Color color, string toolTipText, int size, bool highlightVertical, bool highlightHorizontal)
 		{
 			_owner = owner;

@@ -205,8 +205,11 @@ namespace C1.Framework
         public bool RightToLeft
         {
             get => _rightToLeft;
-            set { if (_rightToLeft != value) { _rightToLeft = value; SetDirty(); } }
+            set { if (_rightToLeft != value) { _rightToLeft = value; SetDirty(); OnRightToLeftChanged(); } }
         }
+
+        /// <summary>Called when <see cref="RightToLeft"/> changed.</summary>
+        protected virtual void OnRightToLeftChanged() { }
 
         /// <summary>Marks this element and its parents for layout again.</summary>
         public void SetDirty() => SetDirty(true, true);

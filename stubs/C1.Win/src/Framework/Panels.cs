@@ -284,9 +284,17 @@ namespace C1.Framework
         public int ColSpan { get; set; } = 1;
     }
 
-    public class GridColumnCollection : List<GridColumn> { }
+    public class GridColumnCollection : List<GridColumn>
+    {
+        /// <summary>Adds an automatic column; returns its index.</summary>
+        public int Add() { Add(new GridColumn()); return Count - 1; }
+    }
 
-    public class GridRowCollection : List<GridRow> { }
+    public class GridRowCollection : List<GridRow>
+    {
+        /// <summary>Adds an automatic row; returns its index.</summary>
+        public int Add() { Add(new GridRow()); return Count - 1; }
+    }
 
     /// <summary>Places elements in cells of rows and columns; a cell may span several of each.</summary>
     public class GridPanel : BasePanel
@@ -306,6 +314,10 @@ namespace C1.Framework
 
         /// <summary>The rows; a row is a child element of the panel once the panel is laid out.</summary>
         public GridRowCollection Rows { get; } = new GridRowCollection();
+
+        /// <summary>The rows and columns, as the panels derived from the grid name them.</summary>
+        protected GridRowCollection _rows => Rows;
+        protected GridColumnCollection _cols => Columns;
 
         /// <summary>Whether all automatic columns get the width of the widest of them.</summary>
         public bool UniformColumnWidths { get; set; }
