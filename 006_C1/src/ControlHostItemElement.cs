@@ -210,7 +210,7 @@ internal class ControlHostItemElement : XRibbonElement
 				}
 				// The popup height is the medium item height less one scaled pixel at the top and
 				// bottom.
-				Height = RibbonItem.LogicalToDeviceUnits( RibbonStyle.ConstSet[ StyleConst.MediumItemHeight ] )
+				Height = RibbonItem.LogicalToDeviceUnits( ActiveRibbonStyle.ConstSet[ StyleConst.MediumItemHeight ] )
 					- ( 2 * RibbonItem.LogicalToDeviceUnits( 1 ) );
 				if( !IsRefreshSuppressed )
 				{

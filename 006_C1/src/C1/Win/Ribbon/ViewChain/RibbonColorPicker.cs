@@ -128,7 +128,7 @@ internal class PaletteHost : C1.Win.Ribbon.XRibbonDropDownPane
         C1.Win.Ribbon.RibbonColorPicker picker = (C1.Win.Ribbon.RibbonColorPicker)owner.RibbonItem;
         _grid.ColorPalette = picker.Palette;
         _grid.SelectedColor = picker.Color;
-        _grid.Rebuild(owner.RibbonStyle);
+        _grid.Rebuild(owner.ActiveRibbonStyle);
     }
 
     /// <summary>The picker's item (what the swatches scale their sizes with).</summary>

@@ -270,16 +270,6 @@ namespace C1.Win.Ribbon
             get { return RibbonItem.Owner is RibbonMenu; }
         }
 
-        internal bool IsRightToLeft
-        {
-            get { return RibbonItem.RibbonControl != null && RibbonItem.RibbonControl.RightToLeft == System.Windows.Forms.RightToLeft.Yes; }
-        }
-
-        internal RibbonStyle ActiveRibbonStyle
-        {
-            get { return RibbonItem.RibbonControl != null ? RibbonItem.RibbonControl.RibbonStyle : new RibbonStyle(); }
-        }
-
         /// <summary>The tallest the pane opens to, in logical pixels.</summary>
         internal int MaxDropDownHeight
         {

@@ -27,18 +27,6 @@ namespace C1.Win.Ribbon
             icon.Visible = !icon.IsDefaultImage;
         }
 
-        private static readonly RibbonStyle DefaultRibbonStyle = new RibbonStyle();
-
-        /// <summary>The settings of the control the element's item is on (the default settings while it is on none).</summary>
-        internal RibbonStyle RibbonStyle
-        {
-            get
-            {
-                RibbonControl control = RibbonItem != null ? RibbonItem.RibbonControl : null;
-                return control != null ? control.RibbonStyle : DefaultRibbonStyle;
-            }
-        }
-
         /// <summary>The element's sizes in device pixels are made again for a screen of another resolution.</summary>
         protected virtual void RescaleConstantsForDpi(int oldDpi, int newDpi) { }
 
