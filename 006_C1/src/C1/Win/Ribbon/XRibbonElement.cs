@@ -1053,7 +1053,7 @@ namespace C1.Win.Ribbon
                             ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(ribbonGroup.RibbonItem, false, false, HostControl.PointToScreen(e.Location), HostControl);
                             return;
                         }
-                        if (CanBeAddedToQat || RibbonItem is RibbonQatGroupButton)
+                        if ((CanBeAddedToQat && (!(RibbonItem is RibbonItem) || ((RibbonItem)RibbonItem).CanBeAddedToQat)) || RibbonItem is RibbonQatGroupButton)
                         {
                             // No owner control is passed here, unlike the two calls above.
                             ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(RibbonItem, IsHostedInQAT, false, HostControl.PointToScreen(e.Location), null);

@@ -29,6 +29,16 @@ namespace C1.Win.Ribbon
             get { return Text; }
         }
 
+        /// <summary>Gets or sets whether the user may put the item on the quick access toolbar (from its context menu).</summary>
+        [System.ComponentModel.DefaultValue(true)]
+        public bool CanBeAddedToQat { get; set; } = true;
+
+        /// <summary>Gets the control the item is on (the ribbon or the status bar), or null.</summary>
+        internal System.Windows.Forms.Control OwnerControl
+        {
+            get { return ((IRibbonItem)this).RibbonControl; }
+        }
+
         // typed object: the automation types load only where UI automation is installed (not under Mono)
         private object _accessibleItem;
 
