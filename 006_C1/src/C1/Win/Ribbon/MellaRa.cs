@@ -8,13 +8,14 @@ namespace C1.Win.Ribbon
 {
     /// <summary>
     /// The ribbon control: a row of tabs docked at the top of a form, each tab showing its groups
-    /// of buttons.
+    /// of buttons (laid out by the view chain's <see cref="RibbonLayout"/>).
     /// </summary>
     [ToolboxItem(true)]
     [LicenseProvider(typeof(LicenseProvider))]
     public partial class MellaRa : RibbonControl, IRibbonItem, IRibbonControl, ISupportInitialize, ISupportDpi
     {
-        private readonly RibbonBarElement _bar;
+        private readonly RibbonTabCollection _tabs;
+        private readonly RibbonQat _qat;
         private int _initializing;
 
         /// <summary>
@@ -25,10 +26,12 @@ namespace C1.Win.Ribbon
         {
             // The license is validated before any state is built.
             C1.Util.Licensing.ProviderInfo.Validate(typeof(MellaRa), this);
-            _bar = new RibbonBarElement(this);
+            _tabs = new RibbonTabCollection(this);
+            _qat = new RibbonQat(null);
+            _qat.SetOwner(this);
             Dock = DockStyle.Top;
             AutoSizeElement = AutoSizeElement.Width;
-            Element = _bar;
+            Element = new RibbonLayout(this);
         }
 
         /// <summary>
@@ -37,7 +40,7 @@ namespace C1.Win.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RibbonTabCollection Tabs
         {
-            get { return _bar.Tabs; }
+            get { return _tabs; }
         }
 
         /// <summary>
@@ -46,7 +49,7 @@ namespace C1.Win.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RibbonQat Qat
         {
-            get { return _bar.Qat; }
+            get { return _qat; }
         }
 
         /// <summary>
@@ -55,8 +58,12 @@ namespace C1.Win.Ribbon
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public RibbonTab SelectedTab
         {
-            get { return _bar.SelectedTab; }
-            set { _bar.SelectedTab = value; }
+            get
+            {
+                XRibbonTab tab = LayoutRoot.SelectedTab;
+                return tab != null ? tab.TabItem : null;
+            }
+            set { LayoutRoot.SelectedTab = value != null && _tabs.Contains(value) ? value.XRibbonTab : null; }
         }
 
         /// <summary>
@@ -64,7 +71,15 @@ namespace C1.Win.Ribbon
         /// </summary>
         internal void SelectFirstVisibleTab(RibbonTab except)
         {
-            SelectedTab = _bar.FirstVisibleTab(except);
+            foreach (RibbonTab tab in _tabs)
+            {
+                if (tab != except && tab.Visible)
+                {
+                    SelectedTab = tab;
+                    return;
+                }
+            }
+            SelectedTab = null;
         }
 
         /// <summary>
@@ -73,10 +88,33 @@ namespace C1.Win.Ribbon
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
-            if (_bar != null && Height != _bar.Height && _bar.Height > 0)
+            Element layout = Element;
+            if (layout != null && Height != layout.Height && layout.Height > 0)
             {
-                Height = _bar.Height;
+                Height = layout.Height;
             }
+        }
+
+        /// <summary>
+        /// The tab headers show the tabs' elements in order, the pages are built again, and a tab is selected
+        /// (unless the ribbon is minimized).
+        /// </summary>
+        internal void OnTabsChanged()
+        {
+            if (_initializing > 0)
+            {
+                return;
+            }
+            ElementList headers = TabHeaderPanel.MainTabPanel.Children;
+            headers.Clear();
+            foreach (RibbonTab tab in _tabs)
+            {
+                headers.Add(tab.XRibbonElement);
+                tab.RefreshGroups();
+            }
+            LayoutRoot.RebuildPages();
+            LayoutRoot.EnsureTabSelection();
+            UpdateState(false, true);
         }
 
         void ISupportInitialize.BeginInit()
@@ -88,7 +126,7 @@ namespace C1.Win.Ribbon
         {
             if (--_initializing == 0)
             {
-                _bar.OnTabsChanged();
+                OnTabsChanged();
             }
         }
 

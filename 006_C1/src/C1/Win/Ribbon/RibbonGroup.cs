@@ -71,7 +71,12 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
-            return new XRibbonGroup(this);
+            XRibbonGroup group = new XRibbonGroup(this);
+            foreach (RibbonItem item in Items)
+            {
+                group.ContentPanel.Children.Add(item.XRibbonElement);
+            }
+            return group;
         }
 
         internal override Element CreateBarElement()
@@ -90,6 +95,16 @@ namespace C1.Win.Ribbon
             if (structure && HasBarElement)
             {
                 ((RibbonGroupElement)BarElement).Update();
+            }
+            if (structure && HasElement)
+            {
+                // the group's view shows the elements of its items, in order
+                ElementList content = ((XRibbonGroup)XRibbonElement).ContentPanel.Children;
+                content.Clear();
+                foreach (RibbonItem item in Items)
+                {
+                    content.Add(item.XRibbonElement);
+                }
             }
             base.OnTreeChanged(structure);
         }

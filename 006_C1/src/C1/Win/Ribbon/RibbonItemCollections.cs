@@ -168,6 +168,15 @@ namespace C1.Win.Ribbon
             _bar = bar;
         }
 
+        private readonly MellaRa _ribbon;
+
+        /// <summary>The tabs of the ribbon, shown in its layout's tab row.</summary>
+        internal RibbonTabCollection(MellaRa ribbon)
+            : base(ribbon)
+        {
+            _ribbon = ribbon;
+        }
+
         /// <summary>The tabs of a contextual tab group (not in the ribbon's own row).</summary>
         internal RibbonTabCollection(IRibbonItem owner)
             : base(owner)
@@ -185,6 +194,10 @@ namespace C1.Win.Ribbon
             if (_bar != null)
             {
                 _bar.OnTabsChanged();
+            }
+            else if (_ribbon != null)
+            {
+                _ribbon.OnTabsChanged();
             }
             else
             {

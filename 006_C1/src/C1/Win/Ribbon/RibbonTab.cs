@@ -100,7 +100,29 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
-            return new XRibbonTab(this);
+            XRibbonTab tab = new XRibbonTab(this);
+            foreach (RibbonGroup group in _groups)
+            {
+                tab.Groups.Add(group.XRibbonGroup);
+            }
+            return tab;
+        }
+
+        /// <summary>
+        /// The tab's view takes the elements of its groups again and, on a ribbon, lays its page out with them.
+        /// </summary>
+        internal void RefreshGroups()
+        {
+            XRibbonTab tab = XRibbonTab;
+            tab.Groups.Clear();
+            foreach (RibbonGroup group in _groups)
+            {
+                tab.Groups.Add(group.XRibbonGroup);
+            }
+            if (((IRibbonItem)this).RibbonControl is MellaRa)
+            {
+                tab.RefreshGroups();
+            }
         }
 
         internal override Element CreateBarElement()
@@ -120,6 +142,10 @@ namespace C1.Win.Ribbon
             if (_bar != null)
             {
                 _bar.OnTabChanged(this, structure);
+            }
+            else if (structure && HasElement)
+            {
+                RefreshGroups();
             }
         }
     }
