@@ -13,8 +13,8 @@ namespace Tests.ControlBase
     {
         private const BindingFlags Inner = BindingFlags.Instance | BindingFlags.NonPublic;
 
-        // The ribbon's element tree (what the licensed control hosts), in a plain view that
-        // passes mouse clicks on to it.
+        // The plain bar view of the ribbon's items (the licensed control itself can't be built
+        // here), in a view that passes mouse clicks on to it.
         private class Host : XView
         {
             public readonly Element Bar = (Element)Activator.CreateInstance(

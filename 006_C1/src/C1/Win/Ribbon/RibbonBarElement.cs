@@ -4,8 +4,9 @@ using C1.Framework;
 namespace C1.Win.Ribbon
 {
     /// <summary>
-    /// The ribbon's element tree: the quick access toolbar, the row of tab headers and the groups
-    /// of the selected tab. It holds the tabs and the selection, so the ribbon control only hosts it.
+    /// A plain view of ribbon items: the quick access toolbar, the row of tab headers and the groups
+    /// of the selected tab, shown through the items' bar elements. It holds its tabs and the selection,
+    /// so any view can host it (the ribbon control itself is laid out by the view chain's RibbonLayout).
     /// </summary>
     internal class RibbonBarElement : ColumnPanel
     {
