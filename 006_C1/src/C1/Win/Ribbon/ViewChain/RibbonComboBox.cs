@@ -150,13 +150,18 @@ namespace C1.Win.Ribbon
 
         internal override ElementList GetElements(ItemListType list)
         {
-            DropDownLayout pane = ((RibbonComboBoxElement)XRibbonElement).DropDownPane;
+            DropDownLayout pane = (DropDownLayout)((XRibbonDropDownBase)XRibbonElement).DropDownPane;
             return list == ItemListType.Items ? pane.Items : list == ItemListType.ExtraItems ? pane.FooterItems : null;
         }
 
+        /// <summary>The element, with its list pane built and showing the items' elements.</summary>
         internal override Element CreateElement()
         {
-            return new RibbonComboBoxElement(this);
+            RibbonComboBoxElement element = new RibbonComboBoxElement(this);
+            DropDownLayout pane = (DropDownLayout)((XRibbonDropDownBase)element).DropDownPane;
+            Fill(pane.Items, _items);
+            Fill(pane.FooterItems, _menuItems);
+            return element;
         }
 
         /// <summary>The list shows the elements of the items, the footer those of the menu items.</summary>
