@@ -284,9 +284,17 @@ namespace C1.Framework
         public int ColSpan { get; set; } = 1;
     }
 
-    public class GridColumnCollection : List<GridColumn> { }
+    public class GridColumnCollection : List<GridColumn>
+    {
+        /// <summary>Adds an automatic column; returns its index.</summary>
+        public int Add() { Add(new GridColumn()); return Count - 1; }
+    }
 
-    public class GridRowCollection : List<GridRow> { }
+    public class GridRowCollection : List<GridRow>
+    {
+        /// <summary>Adds an automatic row; returns its index.</summary>
+        public int Add() { Add(new GridRow()); return Count - 1; }
+    }
 
     /// <summary>Places elements in cells of rows and columns; a cell may span several of each.</summary>
     public class GridPanel : BasePanel
@@ -306,6 +314,10 @@ namespace C1.Framework
 
         /// <summary>The rows; a row is a child element of the panel once the panel is laid out.</summary>
         public GridRowCollection Rows { get; } = new GridRowCollection();
+
+        /// <summary>The rows and columns, as the panels derived from the grid name them.</summary>
+        protected GridRowCollection _rows => Rows;
+        protected GridColumnCollection _cols => Columns;
 
         /// <summary>Whether all automatic columns get the width of the widest of them.</summary>
         public bool UniformColumnWidths { get; set; }
@@ -618,6 +630,17 @@ namespace C1.Framework
         public ScrollBarElement ScrollBarVertical => _bar;
         public ScrollBarElement ScrollBarHorizontal => _hbar;
         public ElementList Items => _view.Children;
+
+        /// <summary>How far the window is scrolled.</summary>
+        public Point ScrollPosition { get => _view.ScrollPosition; set => _view.ScrollPosition = value; }
+
+        /// <summary>Scrolls the window so that the box (relative to this panel) shows.</summary>
+        public void ScrollIntoView(Rectangle r)
+        {
+            Rectangle v = _view.GetBounds(this);
+            r.Offset(-v.X, -v.Y);
+            _view.ScrollIntoView(r);
+        }
 
         /// <summary>The bars that may show; each shows only while its direction has something to scroll.</summary>
         public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;

@@ -43,17 +43,29 @@ namespace C1.Win.Ribbon
             base.UpdateElement();
             ((XRibbonButton)XRibbonElement).Update(SmallImage, Text);
         }
+
+        internal override Element CreateBarElement()
+        {
+            return new RibbonBarButton(this);
+        }
+
+        internal override void UpdateBarElement()
+        {
+            base.UpdateBarElement();
+            ((RibbonBarButton)BarElement).Update(SmallImage, Text);
+        }
     }
 
     /// <summary>
-    /// The element of a <see cref="RibbonButton"/>: a clickable row of its image and text.
+    /// The element RibbonBarElement draws for a <see cref="RibbonButton"/> (and a tab, a toolbar link): a clickable row of its
+    /// image and text. (XRibbonButton is the button's element in the ribbon's view chain.)
     /// </summary>
-    internal class XRibbonButton : ButtonElement
+    internal class RibbonBarButton : ButtonElement
     {
         private readonly ImageElement _image = new ImageElement();
         private readonly TextElement _text = new TextElement();
 
-        internal XRibbonButton(RibbonItem item)
+        internal RibbonBarButton(RibbonItem item)
         {
             RibbonItem = item;
             Style = RibbonBarElement.ItemStyle;

@@ -71,20 +71,40 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
+            XRibbonGroup group = new XRibbonGroup(this);
+            foreach (RibbonItem item in Items)
+            {
+                group.ContentPanel.Children.Add(item.XRibbonElement);
+            }
+            return group;
+        }
+
+        internal override Element CreateBarElement()
+        {
             return new RibbonGroupElement(this);
         }
 
-        internal override void UpdateElement()
+        internal override void UpdateBarElement()
         {
-            base.UpdateElement();
-            ((RibbonGroupElement)XRibbonElement).Update();
+            base.UpdateBarElement();
+            ((RibbonGroupElement)BarElement).Update();
         }
 
         internal override void OnTreeChanged(bool structure)
         {
+            if (structure && HasBarElement)
+            {
+                ((RibbonGroupElement)BarElement).Update();
+            }
             if (structure && HasElement)
             {
-                ((RibbonGroupElement)XRibbonElement).Update();
+                // the group's view shows the elements of its items, in order
+                ElementList content = ((XRibbonGroup)XRibbonElement).ContentPanel.Children;
+                content.Clear();
+                foreach (RibbonItem item in Items)
+                {
+                    content.Add(item.XRibbonElement);
+                }
             }
             base.OnTreeChanged(structure);
         }
@@ -123,7 +143,8 @@ namespace C1.Win.Ribbon
             _itemsPanel.Children.Clear();
             foreach (RibbonItem item in _group.Items)
             {
-                _itemsPanel.Children.Add(item.XRibbonElement);
+                if (item.BarElement != null)
+                    _itemsPanel.Children.Add(item.BarElement);
             }
             SetDirty();
         }

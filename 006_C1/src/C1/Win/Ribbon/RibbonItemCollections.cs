@@ -147,7 +147,7 @@ namespace C1.Win.Ribbon
     /// <summary>
     /// The groups of a <see cref="RibbonTab"/>.
     /// </summary>
-    public class RibbonGroupCollection : RibbonCollection<RibbonGroup>
+    public partial class RibbonGroupCollection : RibbonCollection<RibbonGroup>
     {
         internal RibbonGroupCollection(IRibbonItem owner)
             : base(owner)
@@ -168,6 +168,15 @@ namespace C1.Win.Ribbon
             _bar = bar;
         }
 
+        private readonly MellaRa _ribbon;
+
+        /// <summary>The tabs of the ribbon, shown in its layout's tab row.</summary>
+        internal RibbonTabCollection(MellaRa ribbon)
+            : base(ribbon)
+        {
+            _ribbon = ribbon;
+        }
+
         /// <summary>The tabs of a contextual tab group (not in the ribbon's own row).</summary>
         internal RibbonTabCollection(IRibbonItem owner)
             : base(owner)
@@ -185,6 +194,10 @@ namespace C1.Win.Ribbon
             if (_bar != null)
             {
                 _bar.OnTabsChanged();
+            }
+            else if (_ribbon != null)
+            {
+                _ribbon.OnTabsChanged();
             }
             else
             {

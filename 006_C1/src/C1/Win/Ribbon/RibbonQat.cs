@@ -11,6 +11,8 @@ namespace C1.Win.Ribbon
     public partial class RibbonQat : RibbonItem
     {
         private readonly RibbonQatItemCollection _items;
+        private readonly RibbonQatItemCollection _menuItems;
+        private readonly RibbonItemCollection _customMenuButtons;
         private readonly RibbonBarElement _bar;
         private bool _belowRibbon;
 
@@ -18,6 +20,26 @@ namespace C1.Win.Ribbon
         {
             _bar = bar;
             _items = new RibbonQatItemCollection(this);
+            _menuItems = new RibbonQatItemCollection(this);
+            _customMenuButtons = new RibbonItemCollection(this);
+        }
+
+        /// <summary>
+        /// Gets the items offered in the toolbar's menu, where the user puts them on the toolbar or takes them off.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonQatItemCollection MenuItems
+        {
+            get { return _menuItems; }
+        }
+
+        /// <summary>
+        /// Gets the buttons of the toolbar's menu that run commands of their own (shown under its items).
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonItemCollection CustomMenuButtons
+        {
+            get { return _customMenuButtons; }
         }
 
         /// <summary>
@@ -48,6 +70,17 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
+            return new XRibbonQat(this);
+        }
+
+        internal override void UpdateElement()
+        {
+            base.UpdateElement();
+            ((XRibbonQat)XRibbonElement).RefreshItems();
+        }
+
+        internal override Element CreateBarElement()
+        {
             return new RowPanel(RibbonBarElement.RowStyle);
         }
 
@@ -55,14 +88,14 @@ namespace C1.Win.Ribbon
         /// Shows one button per linked item, in the item's current state; a click on it clicks
         /// the item. The buttons are built again only when the list of links changed.
         /// </summary>
-        internal override void UpdateElement()
+        internal override void UpdateBarElement()
         {
-            base.UpdateElement();
-            ElementList row = XRibbonElement.Children;
+            base.UpdateBarElement();
+            ElementList row = BarElement.Children;
             bool same = row.Count == _items.Count;
             for (int i = 0; same && i < row.Count; i++)
             {
-                same = ((XRibbonButton)row[i]).RibbonItem == _items[i];
+                same = ((RibbonBarButton)row[i]).RibbonItem == _items[i];
             }
             if (!same)
             {
@@ -74,7 +107,7 @@ namespace C1.Win.Ribbon
                 }
                 foreach (RibbonItem item in _items)
                 {
-                    row.Add(new XRibbonButton(item));
+                    row.Add(new RibbonBarButton(item));
                 }
             }
             for (int i = 0; i < row.Count; i++)
@@ -82,18 +115,23 @@ namespace C1.Win.Ribbon
                 RibbonItem item = _items[i];
                 RibbonButton button = item as RibbonButton;
                 Element link = row[i];
-                ((XRibbonButton)link).Update(button != null ? button.SmallImage : null, button != null && button.SmallImage != null ? string.Empty : item.Text);
+                ((RibbonBarButton)link).Update(button != null ? button.SmallImage : null, button != null && button.SmallImage != null ? string.Empty : item.Text);
                 link.Enabled = item.Enabled;
                 link.Visible = item.Visible;
                 link.ToolTip = item.Text;
             }
-            XRibbonElement.Visible = Visible && _items.Count > 0;
+            BarElement.Visible = Visible && _items.Count > 0;
         }
 
         internal override void OnTreeChanged(bool structure)
         {
-            UpdateElement();
-            _bar.OnQatChanged();
+            if (HasElement)
+                UpdateElement();
+            if (_bar != null)
+            {
+                UpdateBarElement();
+                _bar.OnQatChanged();
+            }
         }
     }
 }

@@ -11,6 +11,11 @@ namespace C1.Win.Ribbon
     {
         private readonly RibbonGroupCollection _groups;
         private RibbonBarElement _bar;
+        private bool _checked;
+        private bool _disposed;
+
+        /// <summary>Occurs when the tab's header is double-clicked.</summary>
+        public event System.EventHandler DoubleClick;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RibbonTab"/> class.
@@ -34,7 +39,37 @@ namespace C1.Win.Ribbon
         /// </summary>
         internal bool Selected
         {
-            get { return _bar != null && _bar.SelectedTab == this; }
+            get { return _bar != null ? _bar.SelectedTab == this : _checked; }
+        }
+
+        /// <summary>The tab's header was checked: the tab is the selected one.</summary>
+        internal void OnSelected()
+        {
+            _checked = true;
+        }
+
+        /// <summary>The tab's header was unchecked.</summary>
+        internal void OnDeselected()
+        {
+            _checked = false;
+        }
+
+        /// <summary>Whether the tab was disposed (a click handler may remove it before its double click).</summary>
+        internal bool IsDisposed
+        {
+            get { return _disposed; }
+        }
+
+        /// <summary>Raises <see cref="DoubleClick"/>.</summary>
+        internal void OnDoubleClick()
+        {
+            DoubleClick?.Invoke(this, System.EventArgs.Empty);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            _disposed = true;
+            base.Dispose(disposing);
         }
 
         internal RibbonBarElement Bar
@@ -44,11 +79,11 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
-        /// The tab's header element in the tab row.
+        /// The tab's header element in the ribbon's tab row.
         /// </summary>
-        internal ButtonElement XRibbonTab
+        internal XRibbonTab XRibbonTab
         {
-            get { return (ButtonElement)XRibbonElement; }
+            get { return (XRibbonTab)XRibbonElement; }
         }
 
         /// <summary>
@@ -65,14 +100,41 @@ namespace C1.Win.Ribbon
 
         internal override Element CreateElement()
         {
-            return new XRibbonButton(this);
+            XRibbonTab tab = new XRibbonTab(this);
+            foreach (RibbonGroup group in _groups)
+            {
+                tab.Groups.Add(group.XRibbonGroup);
+            }
+            return tab;
         }
 
-        internal override void UpdateElement()
+        /// <summary>
+        /// The tab's view takes the elements of its groups again and, on a ribbon, lays its page out with them.
+        /// </summary>
+        internal void RefreshGroups()
         {
-            base.UpdateElement();
-            ((XRibbonButton)XRibbonElement).Update(null, Text);
-            XRibbonElement.Style = Selected ? RibbonBarElement.SelectedTabStyle : RibbonBarElement.TabStyle;
+            XRibbonTab tab = XRibbonTab;
+            tab.Groups.Clear();
+            foreach (RibbonGroup group in _groups)
+            {
+                tab.Groups.Add(group.XRibbonGroup);
+            }
+            if (((IRibbonItem)this).RibbonControl is MellaRa)
+            {
+                tab.RefreshGroups();
+            }
+        }
+
+        internal override Element CreateBarElement()
+        {
+            return new RibbonBarButton(this);
+        }
+
+        internal override void UpdateBarElement()
+        {
+            base.UpdateBarElement();
+            ((RibbonBarButton)BarElement).Update(null, Text);
+            BarElement.Style = Selected ? RibbonBarElement.SelectedTabStyle : RibbonBarElement.TabStyle;
         }
 
         internal override void OnTreeChanged(bool structure)
@@ -80,6 +142,10 @@ namespace C1.Win.Ribbon
             if (_bar != null)
             {
                 _bar.OnTabChanged(this, structure);
+            }
+            else if (structure && HasElement)
+            {
+                RefreshGroups();
             }
         }
     }

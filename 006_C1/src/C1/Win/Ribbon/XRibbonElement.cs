@@ -14,7 +14,7 @@ namespace C1.Win.Ribbon
     /// Provides the BaseClass for all child elements of XRibbon.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public abstract class XRibbonElement : StackPanel, IRibbonElement, IToolTipElement, IAccessibleItem
+    public abstract partial class XRibbonElement : StackPanel, IRibbonElement, IToolTipElement, IAccessibleItem
     {
         #region Constructor
 
@@ -1053,7 +1053,7 @@ namespace C1.Win.Ribbon
                             ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(ribbonGroup.RibbonItem, false, false, HostControl.PointToScreen(e.Location), HostControl);
                             return;
                         }
-                        if (CanBeAddedToQat || RibbonItem is RibbonQatGroupButton)
+                        if ((CanBeAddedToQat && (!(RibbonItem is RibbonItem) || ((RibbonItem)RibbonItem).CanBeAddedToQat)) || RibbonItem is RibbonQatGroupButton)
                         {
                             // No owner control is passed here, unlike the two calls above.
                             ribbon.LayoutRoot.MinimizedDropDown.ShowItemContextMenu(RibbonItem, IsHostedInQAT, false, HostControl.PointToScreen(e.Location), null);

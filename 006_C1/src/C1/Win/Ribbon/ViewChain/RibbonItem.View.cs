@@ -29,6 +29,25 @@ namespace C1.Win.Ribbon
             get { return Text; }
         }
 
+        /// <summary>Gets or sets whether the user may put the item on the quick access toolbar (from its context menu).</summary>
+        [System.ComponentModel.DefaultValue(true)]
+        public bool CanBeAddedToQat { get; set; } = true;
+
+        /// <summary>Gets the control the item is on (the ribbon or the status bar), or null.</summary>
+        internal System.Windows.Forms.Control OwnerControl
+        {
+            get { return ((IRibbonItem)this).RibbonControl; }
+        }
+
+        // typed object: the automation types load only where UI automation is installed (not under Mono)
+        private object _accessibleItem;
+
+        /// <summary>The item as UI automation lists it.</summary>
+        internal C1.Win.Accessibility.UiaItem AccessibleItem
+        {
+            get { return (C1.Win.Accessibility.UiaItem)(_accessibleItem ??= new C1.Win.Accessibility.UiaItem(null, Ribbon, Text)); }
+        }
+
         /// <summary>Gets one of the item's child lists; an item without children has none.</summary>
         internal virtual RibbonItemCollectionBase GetItems(ItemListType list)
         {
@@ -58,6 +77,13 @@ namespace C1.Win.Ribbon
         internal ArrayList GetInnerList()
         {
             return new ArrayList(this);
+        }
+
+        /// <summary>Whether the list holds the item (an element knows its item as an <see cref="IRibbonItem"/>).</summary>
+        internal bool Contains(IRibbonItem item)
+        {
+            RibbonItem ribbonItem = item as RibbonItem;
+            return ribbonItem != null && Contains(ribbonItem);
         }
     }
 

@@ -12,10 +12,10 @@ namespace C1.Win.Ribbon
     /// </summary>
     internal class XStyleSet
     {
-        private readonly MellaRa _ribbon;
+        private readonly RibbonControl _ribbon;
         private readonly Dictionary<Enum, Style> _styles = new Dictionary<Enum, Style>();
 
-        internal XStyleSet(MellaRa ribbon)
+        internal XStyleSet(RibbonControl ribbon)
         {
             _ribbon = ribbon;
         }
@@ -50,6 +50,18 @@ namespace C1.Win.Ribbon
         internal int GroupLabelHeight
         {
             get { return (this[XGroupStyles.GroupLabelText].Font ?? System.Windows.Forms.Control.DefaultFont).Height; }
+        }
+
+        /// <summary>Gets the height of a line of an item's text.</summary>
+        internal int TextHeight
+        {
+            get { return (this[XCommonStyles.NormalText].Font ?? System.Windows.Forms.Control.DefaultFont).Height; }
+        }
+
+        /// <summary>Gets the height of an item in the simplified view's one row, in device pixels.</summary>
+        internal int SimplifiedItemHeight
+        {
+            get { return ((ISupportDpi)_ribbon).LogicalToDeviceUnits(RibbonStyle.ConstSet[StyleConst.SmallItemHeight]); }
         }
 
         /// <summary>
