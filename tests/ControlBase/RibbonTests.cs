@@ -136,6 +136,30 @@ namespace Tests.ControlBase
             }
         }
 
+        // Taking an item off the quick access toolbar removes only its link: the item stays in
+        // its group, shown there, and a click on it still raises its Click.
+        [Fact]
+        public void RemovingAnItemFromTheQuickAccessToolbarLeavesItInItsGroup()
+        {
+            var (host, home, view, clipboard, font, zoom) = Build();
+            using (host)
+            {
+                RibbonItem cut = clipboard.Items[0];
+                int clicks = 0;
+                cut.Click += (o, e) => clicks++;
+                host.Qat.Items.Add(cut);
+                host.PerformElementLayout();
+                typeof(RibbonTab).Assembly.GetType("C1.Win.Ribbon.RibbonUtil")
+                    .GetMethod("DetachItemFromQat", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { host.Qat, cut });
+                host.PerformElementLayout();
+                Assert.Empty(host.Qat.Items);
+                Assert.Same(cut, clipboard.Items[0]);
+                host.ClickOn(cut);
+                Assert.Equal(1, clicks);
+            }
+        }
+
         // Without a licence key the ribbon is not built: the licence manager shows its message
         // (dismissed here as a user would) and the constructor throws.
         [Fact]

@@ -357,22 +357,18 @@ namespace C1.Win.Ribbon
             int _R_ = _QC_.IndexOf(_RG_);
             if (_R_ >= 0)
             {
-                RibbonItem _I_ = _QC_[_R_];
-                // The entry is detached before it is removed and disposed, so disposing it does
-                // not affect the source group.
-                _I_.Detach();
+                // The toolbar holds a link to the group itself: its toolbar copies are released
+                // and the link is removed; the group stays alive in its tab.
+                _QC_[_R_].Detach();
                 _QC_.RemoveAt(_R_);
-                _I_.Dispose();
             }
             // A group can appear in both the toolbar and its menu, so both lists are cleared.
             _QC_ = _Qa_.MenuItems;
             _R_ = _QC_.IndexOf(_RG_);
             if (_R_ >= 0)
             {
-                RibbonItem _I_ = _QC_[_R_];
-                _I_.Detach();
+                _QC_[_R_].Detach();
                 _QC_.RemoveAt(_R_);
-                _I_.Dispose();
             }
         }
 
@@ -408,19 +404,15 @@ namespace C1.Win.Ribbon
             int _R_ = ((RibbonItemCollectionBase)_QC_).IndexOf(_RI_);
             if (_R_ >= 0)
             {
-                RibbonItem _I_ = _QC_[_R_];
-                _I_.Detach();
+                _QC_[_R_].Detach();
                 _QC_.RemoveAt(_R_);
-                _I_.Dispose();
             }
             _QC_ = _Qa_.MenuItems;
             _R_ = ((RibbonItemCollectionBase)_QC_).IndexOf(_RI_);
             if (_R_ >= 0)
             {
-                RibbonItem _I_ = _QC_[_R_];
-                _I_.Detach();
+                _QC_[_R_].Detach();
                 _QC_.RemoveAt(_R_);
-                _I_.Dispose();
             }
         }
 
