@@ -27,7 +27,7 @@ class BottomToolBarFloatieProvider : RibbonFloatieActions
         ((Element)this._toolBar.XRibbonElement).HitTestable = false;
     }
 
-    internal override Element HostElement
+    internal override Element Element
     {
         get { return this._toolBar.XRibbonElement; }
     }
@@ -429,7 +429,7 @@ class ConfigToolBarFloatieProvider : RibbonFloatieActions
         ((Element)this._toolBar.XRibbonElement).HitTestable = false;
     }
 
-    internal override Element HostElement
+    internal override Element Element
     {
         get { return this._toolBar.XRibbonElement; }
     }

@@ -307,7 +307,7 @@ internal class RibbonTopToolBarFloatie : RibbonFloatieActions {
 		this._ribbon.XRibbonElement.HitTestable = false;
 	}
 
-	internal override Element RibbonElement {
+	internal override Element Element {
 		get {
 			return this._ribbon.XRibbonElement;
 		}

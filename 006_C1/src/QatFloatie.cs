@@ -26,7 +26,7 @@ internal class QatFloatie : RibbonFloatieActions
     /// The element the base popup logic works with is the toolbar's own element, not that of a
     /// single item.
     /// </summary>
-    internal override C1.Framework.Element RibbonElement
+    internal override C1.Framework.Element Element
     {
         get
         {

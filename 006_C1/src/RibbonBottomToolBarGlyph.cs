@@ -39,7 +39,7 @@ internal class RibbonBottomToolBarGlyph : Glyph
 		// Looks at most two owner levels up from the selected item; deeper nesting yields no
 		// toolbar.
 		IRibbonItem owner = null;
-		if (helper.SelectedItem != null && helper.DesignState == default(hl))
+		if (helper.SelectedItem != null && helper.DesignState == DesignStateKind.Item)
 		{
 			owner = helper.SelectedItem.Owner;
 			if (owner != null && !(owner is RibbonBottomToolBar))

@@ -22,7 +22,7 @@ class RibbonTabDesigner : RibbonFloatieActions
 	{
 		_rt = rt;
 	}
-	internal override C1.Framework.Element RibbonElement
+	internal override C1.Framework.Element Element
 	{
 		get
 		{
@@ -249,7 +249,7 @@ class RibbonContextualTabGroupDesigner : RibbonFloatieActions
 	{
 		_tg = tg;
 	}
-	internal override C1.Framework.Element RibbonElement
+	internal override C1.Framework.Element Element
 	{
 		get
 		{

@@ -38,7 +38,7 @@ internal class RibbonConfigToolBarGlyph : Glyph
 		// Only the selected item's owner or its owner's owner count; otherwise there is no
 		// toolbar.
 		IRibbonItem owner = null;
-		if (helper.SelectedItem != null && helper.DesignState == default(hl))
+		if (helper.SelectedItem != null && helper.DesignState == DesignStateKind.Item)
 		{
 			owner = helper.SelectedItem.Owner;
 			if (owner != null && !(owner is RibbonConfigToolBar))

@@ -1,7 +1,7 @@
 using System;
 
 
-using System.Windows.Forms;using C1.Util.Localization;
+using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
@@ -200,11 +200,11 @@ internal class RibbonDesignGlyph : Glyph
         {
             // A status bar has no single element to frame; only its left or right pane area is
             // framed, picked by the current design state. With any other state nothing is framed.
-            if (helper.DesignState == gh.h)
+            if (helper.DesignState == DesignStateKind.StatusBarLeft)
             {
                 el = sb.XStatusBar.LeftPaneArea;
             }
-            else if (helper.DesignState == gh.i)
+            else if (helper.DesignState == DesignStateKind.StatusBarRight)
             {
                 el = sb.XStatusBar.RightPaneArea;
             }
@@ -248,9 +248,9 @@ internal class RibbonDesignGlyph : Glyph
         #endregion
 
         IRibbonItem hitItem = null;
-        gh hitArea = gh.a;
+        DesignStateKind hitArea = DesignStateKind.None;
         IRibbonItem oldItem = helper.SelectedItem;
-        gh hotArea = helper.DesignState;
+        DesignStateKind hotArea = helper.DesignState;
         string itemText = null;
         Cursor cursor = null;
         XView view = helper.DesignView;
@@ -319,7 +319,7 @@ internal class RibbonDesignGlyph : Glyph
                     RibbonContextualTabGroup group = (RibbonContextualTabGroup)hitItem;
                     if (found && helper.IsCursorOverContextualGroup(group.XTabGroup))
                     {
-                        hitArea = gh.d;
+                        hitArea = DesignStateKind.ContextTabCaption;
                         itemText = DesignStrings.MiscStrings.EditContextTabCaption;
                         cursor = Cursors.IBeam;
                     }
@@ -341,7 +341,7 @@ internal class RibbonDesignGlyph : Glyph
                     }
                     else if (found && helper.IsCursorOverTab(((RibbonTab)hitItem).XRibbonTab))
                     {
-                        hitArea = gh.b;
+                        hitArea = DesignStateKind.TabCaption;
                         itemText = DesignStrings.MiscStrings.EditTabCaption;
                         cursor = Cursors.IBeam;
                     }
@@ -358,7 +358,7 @@ internal class RibbonDesignGlyph : Glyph
                     // can't be edited from here.
                     if (found && qatItem == null && helper.IsCursorOverGroupLabel(rg.XRibbonGroup))
                     {
-                        hitArea = gh.c;
+                        hitArea = DesignStateKind.GroupCaption;
                         itemText = DesignStrings.MiscStrings.EditGroupCaption;
                         cursor = Cursors.IBeam;
                     }
@@ -373,19 +373,19 @@ internal class RibbonDesignGlyph : Glyph
                     RibbonItem ri = (RibbonItem)hitItem;
                     if (found && helper.IsCursorOverLabel(ri.XRibbonElement))
                     {
-                        hitArea = gh.e;
+                        hitArea = DesignStateKind.ItemLabel;
                         itemText = DesignStrings.MiscStrings.EditItemLabel;
                         cursor = Cursors.IBeam;
                     }
                     else if (found && helper.IsCursorOverText(ri.XRibbonElement))
                     {
-                        hitArea = gh.f;
+                        hitArea = DesignStateKind.ItemText;
                         itemText = DesignStrings.MiscStrings.EditItemText;
                         cursor = Cursors.IBeam;
                     }
                     else if (found && helper.IsCursorOverCheckBox(ri.XRibbonElement))
                     {
-                        hitArea = gh.g;
+                        hitArea = DesignStateKind.CheckBox;
                         itemText = DesignStrings.MiscStrings.ModifyStateOfCheckBox;
                         cursor = Cursors.Arrow;
                     }
@@ -403,7 +403,7 @@ internal class RibbonDesignGlyph : Glyph
             }
 
             // hot status bar
-            if (helper.RibbonControl is C1StatusBar && hitArea == gh.a)
+            if (helper.RibbonControl is C1StatusBar && hitArea == DesignStateKind.None)
             {
                 bool paneHit = false, rightPane = false, fromItem = false;
                 if (helper.IsCursorOverGlyph(helper.ExtraGlyph))
@@ -435,12 +435,12 @@ internal class RibbonDesignGlyph : Glyph
                     hitItem = (IRibbonItem)helper.RibbonControl;
                     if (!rightPane)
                     {
-                        hitArea = gh.h;
+                        hitArea = DesignStateKind.StatusBarLeft;
                         itemText = DesignStrings.MiscStrings.SbLeftPaneItems;
                     }
                     else
                     {
-                        hitArea = gh.i;
+                        hitArea = DesignStateKind.StatusBarRight;
                         itemText = DesignStrings.MiscStrings.SbRightPaneItems;
                     }
                     // The refresh is left pending only when the pane came from the pane area, not
@@ -452,7 +452,7 @@ internal class RibbonDesignGlyph : Glyph
 
             // If no area is hot yet, a container glyph under the cursor makes its container the
             // hot item. Glyphs are checked in the order shown and the first match wins.
-            if (hitArea == gh.a)
+            if (hitArea == DesignStateKind.None)
             {
                 RibbonItemContainer container = null;
                 if (helper.IsCursorOverGlyph(helper.SecondaryGlyph))

@@ -28,7 +28,7 @@ internal abstract class RibbonGroupDesignerBase : RibbonFloatieActions
         group = c;
     }
 
-    internal override Element DesignElement
+    internal override Element Element
     {
         get { return group.XRibbonGroup; }
     }

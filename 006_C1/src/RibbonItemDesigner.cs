@@ -50,7 +50,7 @@ internal class RibbonItemDesigner : RibbonFloatieActions
 	/// <summary>
 	/// Returns the ribbon item.
 	/// </summary>
-	internal override Element DesignElement { get { return Item.XRibbonElement; } }
+	internal override Element Element { get { return Item.XRibbonElement; } }
 
 	/// <summary>
 	/// Returns the <see cref="RibbonItem"/> bound up with this <see cref="RibbonItemDesigner"/>.

@@ -28,7 +28,7 @@ class TextFloatieForm : FloatieForm
     }
 
     /// <summary>
-    /// The item must be set before LoadValues runs; the parameterless constructor leaves it null.
+    /// The item must be set before PopulateProperties runs; the parameterless constructor leaves it null.
     /// </summary>
     public TextFloatieForm(RibbonItem itm)
         : this()
@@ -37,7 +37,7 @@ class TextFloatieForm : FloatieForm
     }
 
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         PropertyDescriptor pd = DesignerUtils.GetProperty(_item, "Text");
 
@@ -302,7 +302,7 @@ class RadioButtonFloatieForm : FloatieForm
     }
 
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Set while the controls are filled from the button, so the programmatic TextChanged and
         // CheckedChanged events neither mark a pending edit nor write values back through the
@@ -547,7 +547,7 @@ class ToggleButtonFloatieForm : FloatieForm
         _toggleButton = toggleButton;
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Keeps the load from writing each value straight back to the button, since all four
         // controls raise change events while they are filled.
@@ -583,7 +583,7 @@ class ToggleButtonFloatieForm : FloatieForm
 
     /// <summary>
     /// Setting CanDepress may affect Pressed on the button, but the Pressed box is only refreshed
-    /// the next time LoadValues runs.
+    /// the next time PopulateProperties runs.
     /// </summary>
     private void chkCanDepress_CheckedChanged(object sender, EventArgs e)
     {

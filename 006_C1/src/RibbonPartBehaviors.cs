@@ -735,6 +735,9 @@ internal abstract partial class RibbonFloatieActions : IFloatieHost, IDisposable
 	internal ToolStripMenuItem deleteMenuItem;
 
 	#region Public methods
+	/// <summary>The element of the part the floatie stands for.</summary>
+	internal abstract C1.Framework.Element Element { get; }
+
 	internal abstract bool IsInsideOwner();
 
 	internal abstract Point GetFloatiePosition();

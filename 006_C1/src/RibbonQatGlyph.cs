@@ -37,7 +37,7 @@ internal class RibbonQatGlyph : Glyph
 	{
 		// Searches two owner levels at most for the QAT.
 		IRibbonItem owner = null;
-		if (helper.SelectedItem != null && helper.DesignState == default(hl))
+		if (helper.SelectedItem != null && helper.DesignState == DesignStateKind.Item)
 		{
 			owner = helper.SelectedItem.Owner;
 			if (owner != null && !(owner is RibbonQat))

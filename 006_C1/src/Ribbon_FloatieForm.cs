@@ -37,7 +37,7 @@ internal class ColorFloatieEditor : FloatieForm
         _labelFormat.Text = MiscStrings.ContextualColor;
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Suppresses SelectedIndexChanged while the combo is filled, so loading does not write the
         // value back through the designer.
@@ -48,12 +48,12 @@ internal class ColorFloatieEditor : FloatieForm
         _isLoading = false;
     }
 
-    protected override bool HasStoredValue()
+    protected override bool IsResetAvailable()
     {
         return this.CheckCanWrite("Color");
     }
 
-    protected override void ResetValue()
+    protected override void ResetProperties()
     {
         this.UseDesigner("Color");
     }
@@ -196,7 +196,7 @@ internal class ComboTextFloatie : FloatieForm
         _riRibbonItem = ribbonItem;
     }
 
-    internal override void BindProperties(RibbonDesignHelper host)
+    internal override void AttachOwner(RibbonDesignHelper host)
     {
         _pdWidth = host.FindProperty(_riRibbonItem, "TextAreaWidth");
         _pdTextAlign = host.FindProperty(_riRibbonItem, "TextAlign");
@@ -213,10 +213,10 @@ internal class ComboTextFloatie : FloatieForm
             this.chkEditable.Visible = false;
         }
         _pdEnabled = host.FindProperty(_riRibbonItem, "Enabled");
-        base.BindProperties(host);
+        base.AttachOwner(host);
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Set while the controls are filled so their change handlers do not write the same values
         // back.
@@ -531,7 +531,7 @@ internal class TextSettingsFloatie:FloatieForm
         _riRibbonItem = ribbonItem;
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Label, Text and CueBanner are read through the concrete item types. For any other item
         // type, those three boxes keep whatever text they already held.

@@ -34,7 +34,7 @@ class StatusBarPaneFloatie : RibbonFloatieActions
     /// <summary>
     /// Chooses the right or left pane area according to the side fixed at construction.
     /// </summary>
-    internal override C1.Framework.Element PaneArea
+    internal override C1.Framework.Element Element
     {
         get
         {

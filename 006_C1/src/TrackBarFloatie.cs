@@ -15,7 +15,7 @@ internal class TrackBarFloatie : FloatieForm
 		this.trackBar = trackBar;
 	}
 
-	protected override void LoadFromTrackBar()
+	protected override void PopulateProperties()
 	{
 		// While this is set, changes neither mark the panel dirty nor write Enabled back.
 		this.loading = true;
@@ -117,7 +117,7 @@ internal class TrackBarFloatie : FloatieForm
 		}
 		// Reloading shows the clamped values, or whatever the track bar kept after a failed set.
 		// The loading flag stops this from marking the panel dirty again.
-		this.LoadFromTrackBar();
+		this.PopulateProperties();
 	}
 
 	protected override void Dispose(bool disposing)

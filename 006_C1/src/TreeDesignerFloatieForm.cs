@@ -363,7 +363,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 	/// or removed afterwards are not picked up. The QAT is placed first or last to match its
 	/// position above or below the ribbon.
 	/// </summary>
-	protected override void RefreshTree()
+	protected override void PopulateProperties()
 	{
 		TreeNodeCollection nodes = this.elementsTree.Nodes;
 
