@@ -79,7 +79,7 @@ internal class RibbonDesignBehavior : Behavior
 			if ((button & MouseButtons.Left) == MouseButtons.Left)
 			{
 				RibbonItem ir = item as RibbonItem;
-				if ((ir != null && !(ir.ItemOwner is RibbonQat) && ir.XRibbonElement.IsDraggable)
+				if ((ir != null && !(ir.ItemOwner is RibbonQat) && ir.XRibbonElement is XRibbonElement ixe && ixe.IsDraggable)
 					|| item is RibbonTab || item is RibbonGroup)
 				{
 					// Starting point for the drag-size threshold checked in OnMouseMove.
@@ -289,7 +289,7 @@ internal class RibbonDesignBehavior : Behavior
 				{
 					// To drag from a group to another group, we need some pixels to start the drag operation
 					// Otherwise, two groups will keep exchange the child items back and forth.
-					if ((pr != null && !(pr.ItemOwner is RibbonQat) && pr.XRibbonElement.IsDraggable)
+					if ((pr != null && !(pr.ItemOwner is RibbonQat) && pr.XRibbonElement is XRibbonElement pxe && pxe.IsDraggable)
 						|| (item is RibbonTab && !(item.Owner is RibbonContextualTabGroup))
 						|| (item is RibbonGroup))
 					{
@@ -427,7 +427,7 @@ internal class RibbonDesignBehavior : Behavior
 						}
 
 						if (owner is C1StatusBar
-							|| (owner is RibbonItem && ((RibbonItem)owner).XRibbonElement.CanAcceptDrop(pr.XRibbonElement)))
+							|| (owner is RibbonItem && ((RibbonItem)owner).XRibbonElement is XRibbonElement oxe && oxe.CanAcceptDrop((XRibbonElement)pr.XRibbonElement)))
 						{
 							IRibbonItem prevOwner = pr.ItemOwner;
 							ItemListType curType = ItemListType.Items;
@@ -613,7 +613,7 @@ internal class RibbonDesignBehavior : Behavior
 						// The drop target must be a group or a container whose element accepts the
 						// dragged element.
 						if (target is RibbonGroup || 
-							(target is RibbonItem && ((RibbonItem)target).XRibbonElement.CanAcceptDrop(pr.XRibbonElement)))
+							(target is RibbonItem && ((RibbonItem)target).XRibbonElement is XRibbonElement txe && txe.CanAcceptDrop((XRibbonElement)pr.XRibbonElement)))
 						{
 							RibbonItemCollection ic = (RibbonItemCollection)target.GetItems(ItemListType.Items);
 							i = ic.IndexOfRef(sitem);

@@ -166,7 +166,7 @@ internal class RibbonDesignGlyph : Glyph
             }
             else if (hotItem is RibbonItem)
             {
-                XRibbonElement re = ((RibbonItem)hotItem).XRibbonElement;
+                XRibbonElement re = ((RibbonItem)hotItem).XRibbonElement as XRibbonElement;
                 if (helper.IsCursorOverLabel(re))
                 {
                     Rectangle r = re.GetLabelRect(view);
@@ -371,19 +371,19 @@ internal class RibbonDesignGlyph : Glyph
                 else if (hitItem is RibbonItem)
                 {
                     RibbonItem ri = (RibbonItem)hitItem;
-                    if (found && helper.IsCursorOverLabel(ri.XRibbonElement))
+                    if (found && helper.IsCursorOverLabel(ri.XRibbonElement as XRibbonElement))
                     {
                         hitArea = DesignStateKind.ItemLabel;
                         itemText = DesignStrings.MiscStrings.EditItemLabel;
                         cursor = Cursors.IBeam;
                     }
-                    else if (found && helper.IsCursorOverText(ri.XRibbonElement))
+                    else if (found && helper.IsCursorOverText(ri.XRibbonElement as XRibbonElement))
                     {
                         hitArea = DesignStateKind.ItemText;
                         itemText = DesignStrings.MiscStrings.EditItemText;
                         cursor = Cursors.IBeam;
                     }
-                    else if (found && helper.IsCursorOverCheckBox(ri.XRibbonElement))
+                    else if (found && helper.IsCursorOverCheckBox(ri.XRibbonElement as XRibbonElement))
                     {
                         hitArea = DesignStateKind.CheckBox;
                         itemText = DesignStrings.MiscStrings.ModifyStateOfCheckBox;
@@ -408,7 +408,7 @@ internal class RibbonDesignGlyph : Glyph
                 bool paneHit = false, rightPane = false, fromItem = false;
                 if (helper.IsCursorOverGlyph(helper.ExtraGlyph))
                 {
-                    rightPane = helper.ExtraGlyph.h;
+                    rightPane = helper.ExtraGlyph.InRightPane;
                     paneHit = true;
                 }
                 else if (hitItem == null)
@@ -457,27 +457,27 @@ internal class RibbonDesignGlyph : Glyph
                 RibbonItemContainer container = null;
                 if (helper.IsCursorOverGlyph(helper.SecondaryGlyph))
                 {
-                    container = helper.SecondaryGlyph.e;
+                    container = helper.SecondaryGlyph.CurrentGroup;
                 }
                 else if (helper.IsCursorOverGlyph(helper.PrimaryGlyph))
                 {
-                    container = helper.PrimaryGlyph.e;
+                    container = helper.PrimaryGlyph.CurrentToolBar;
                 }
                 else if (helper.IsCursorOverGlyph(helper.GroupGlyph))
                 {
-                    container = helper.GroupGlyph.e;
+                    container = helper.GroupGlyph.Qat;
                 }
                 else if (helper.IsCursorOverGlyph(helper.PaneGlyph))
                 {
-                    container = helper.PaneGlyph.e;
+                    container = helper.PaneGlyph.CurrentTopToolBar;
                 }
                 else if (helper.IsCursorOverGlyph(helper.ContainerGlyph))
                 {
-                    container = helper.ContainerGlyph.e;
+                    container = helper.ContainerGlyph.BottomToolBar;
                 }
                 else if (helper.IsCursorOverGlyph(helper.ToolBarGlyph))
                 {
-                    container = helper.ToolBarGlyph.e;
+                    container = helper.ToolBarGlyph.ConfigToolBar;
                 }
 
                 // Only containers that are ribbon items can be hot; any other container is
@@ -499,37 +499,37 @@ internal class RibbonDesignGlyph : Glyph
             helper.DesignState = hitArea;
             if (helper.SecondaryGlyph != null)
             {
-                helper.SecondaryGlyph.a();
+                helper.SecondaryGlyph.ApplyGroup();
             }
 
             if (helper.PrimaryGlyph != null)
             {
-                helper.PrimaryGlyph.a();
+                helper.PrimaryGlyph.ApplyToolBar();
             }
 
             if (helper.GroupGlyph != null)
             {
-                helper.GroupGlyph.a();
+                helper.GroupGlyph.ApplyQat();
             }
 
             if (helper.ToolBarGlyph != null)
             {
-                helper.ToolBarGlyph.a();
+                helper.ToolBarGlyph.ApplyConfigToolBar();
             }
 
             if (helper.PaneGlyph != null)
             {
-                helper.PaneGlyph.a();
+                helper.PaneGlyph.ApplyTopToolBar();
             }
 
             if (helper.ContainerGlyph != null)
             {
-                helper.ContainerGlyph.a();
+                helper.ContainerGlyph.ApplyBottomToolBar();
             }
 
             if (helper.ExtraGlyph != null)
             {
-                helper.ExtraGlyph.a();
+                helper.ExtraGlyph.ApplyPaneState();
             }
 
             // The old item is repainted so its hot frame is erased; the new item is repainted to

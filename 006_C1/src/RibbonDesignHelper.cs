@@ -1292,7 +1292,7 @@ internal class RibbonDesignHelper
 		// The changing and changed notifications bracket the clear, so the designer records it as
 		// one property change of Items.
 		NotifyChanging(group, pd);
-		group.Items.ClearAndDisposeItemsDirect();
+		group.Items.ClearAndDispose();
 		NotifyChanged(group, pd);
 	}
 
@@ -1307,7 +1307,7 @@ internal class RibbonDesignHelper
 
 		// Same bracket as for group items, here around the Groups collection.
 		NotifyChanging(tab, pd);
-		tab.Groups.ClearAndDisposeGroups();
+		tab.Groups.ClearAndDispose();
 		NotifyChanged(tab, pd);
 	}
 
@@ -1322,7 +1322,7 @@ internal class RibbonDesignHelper
 
 		// Same bracket as for group items, here around the Tabs collection.
 		NotifyChanging(tabGroup, pd);
-		tabGroup.Tabs.ClearAndDisposeTabs();
+		tabGroup.Tabs.ClearAndDispose();
 		NotifyChanged(tabGroup, pd);
 	}
 	

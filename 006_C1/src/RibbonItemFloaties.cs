@@ -21,7 +21,7 @@ class TextFloatieForm : FloatieForm
     {
         InitializeComponent();
 
-        this._labelTitle.Text = MiscStrings.TextSettings;
+        this.captionLabel.Text = MiscStrings.TextSettings;
         this.labelText.Text = MiscStrings.TextColon;
         this.labelDescription.Text = MiscStrings.DescriptionColon;
         this.labelToolTip.Text = MiscStrings.ToolTipColon;
@@ -112,7 +112,7 @@ class TextFloatieForm : FloatieForm
         }
         catch (InvalidOperationException exc)
         {
-            DesignerUtils.Util.ShowError(exc);
+            floatieOwner.RibbonHost.ShowError(exc);
             return;
         }
 
@@ -154,31 +154,31 @@ class TextFloatieForm : FloatieForm
         this.txtItemDescription = new System.Windows.Forms.TextBox();
         this.labelToolTip = new System.Windows.Forms.Label();
         this.txtItemToolTip = new System.Windows.Forms.TextBox();
-        this._panelTitle.SuspendLayout();
-        this._panelContainer.SuspendLayout();
+        this.captionPanel.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.groupBox2.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _panelTitle
+        // captionPanel
         // 
-        this._panelTitle.Size = new System.Drawing.Size(380, 19);
+        this.captionPanel.Size = new System.Drawing.Size(380, 19);
         // 
-        // _panelContainer
+        // contentPanel
         // 
-        this._panelContainer.Controls.Add(this.groupBox2);
-        this._panelContainer.Size = new System.Drawing.Size(380, 149);
-        this._panelContainer.TabIndex = 0;
-        this._panelContainer.Controls.SetChildIndex(this._buttonPin, 0);
-        this._panelContainer.Controls.SetChildIndex(this.groupBox2, 0);
+        this.contentPanel.Controls.Add(this.groupBox2);
+        this.contentPanel.Size = new System.Drawing.Size(380, 149);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+        this.contentPanel.Controls.SetChildIndex(this.groupBox2, 0);
         // 
-        // _buttonPin
+        // resetLink
         // 
-        this._buttonPin.Visible = false;
+        this.resetLink.Visible = false;
         // 
-        // _labelTitle
+        // captionLabel
         // 
-        this._labelTitle.Size = new System.Drawing.Size(362, 15);
-        this._labelTitle.TabIndex = 1;
+        this.captionLabel.Size = new System.Drawing.Size(362, 15);
+        this.captionLabel.TabIndex = 1;
         // 
         // groupBox2
         // 
@@ -255,9 +255,9 @@ class TextFloatieForm : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(380, 168);
         this.Name = "TextFloatieForm";
-        this._panelTitle.ResumeLayout(false);
-        this._panelContainer.ResumeLayout(false);
-        this._panelContainer.PerformLayout();
+        this.captionPanel.ResumeLayout(false);
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.groupBox2.ResumeLayout(false);
         this.groupBox2.PerformLayout();
         this.ResumeLayout(false);
@@ -291,7 +291,7 @@ class RadioButtonFloatieForm : FloatieForm
     public RadioButtonFloatieForm()
     {
         InitializeComponent();
-        this._labelTitle.Text = MiscStrings.Miscellaneous;
+        this.captionLabel.Text = MiscStrings.Miscellaneous;
         this.groupBox1.Text = MiscStrings.Properties;
     }
 
@@ -418,30 +418,30 @@ class RadioButtonFloatieForm : FloatieForm
         this.label1 = new System.Windows.Forms.Label();
         this.chkPressed = new System.Windows.Forms.CheckBox();
         this.chkEnabled = new System.Windows.Forms.CheckBox();
-        this._panelTitle.SuspendLayout();
-        this._panelContainer.SuspendLayout();
+        this.captionPanel.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.groupBox1.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _panelTitle
+        // captionPanel
         // 
-        this._panelTitle.Size = new System.Drawing.Size(224, 19);
+        this.captionPanel.Size = new System.Drawing.Size(224, 19);
         // 
-        // _panelContainer
+        // contentPanel
         // 
-        this._panelContainer.Controls.Add(this.groupBox1);
-        this._panelContainer.Size = new System.Drawing.Size(224, 139);
-        this._panelContainer.Controls.SetChildIndex(this._buttonPin, 0);
-        this._panelContainer.Controls.SetChildIndex(this.groupBox1, 0);
+        this.contentPanel.Controls.Add(this.groupBox1);
+        this.contentPanel.Size = new System.Drawing.Size(224, 139);
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+        this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
         // 
-        // _buttonPin
+        // resetLink
         // 
-        this._buttonPin.Visible = false;
+        this.resetLink.Visible = false;
         // 
-        // _labelTitle
+        // captionLabel
         // 
-        this._labelTitle.Size = new System.Drawing.Size(206, 15);
-        this._labelTitle.TabIndex = 1;
+        this.captionLabel.Size = new System.Drawing.Size(206, 15);
+        this.captionLabel.TabIndex = 1;
         // 
         // groupBox1
         // 
@@ -503,9 +503,9 @@ class RadioButtonFloatieForm : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(224, 135);
         this.Name = "RadioButtonFloatieForm";
-        this._panelTitle.ResumeLayout(false);
-        this._panelContainer.ResumeLayout(false);
-        this._panelContainer.PerformLayout();
+        this.captionPanel.ResumeLayout(false);
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.groupBox1.ResumeLayout(false);
         this.groupBox1.PerformLayout();
         this.ResumeLayout(false);
@@ -537,7 +537,7 @@ class ToggleButtonFloatieForm : FloatieForm
     public ToggleButtonFloatieForm()
     {
         InitializeComponent();
-        this._labelTitle.Text = MiscStrings.Miscellaneous;
+        this.captionLabel.Text = MiscStrings.Miscellaneous;
         this.groupBox1.Text = MiscStrings.Properties;
     }
 
@@ -676,30 +676,30 @@ class ToggleButtonFloatieForm : FloatieForm
         this.chkCanDepress = new System.Windows.Forms.CheckBox();
         this.chkPressed = new System.Windows.Forms.CheckBox();
         this.chkEnabled = new System.Windows.Forms.CheckBox();
-        this._panelTitle.SuspendLayout();
-        this._panelContainer.SuspendLayout();
+        this.captionPanel.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.groupBox1.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _panelTitle
+        // captionPanel
         // 
-        this._panelTitle.Size = new System.Drawing.Size(224, 19);
+        this.captionPanel.Size = new System.Drawing.Size(224, 19);
         // 
-        // _panelContainer
+        // contentPanel
         // 
-        this._panelContainer.Controls.Add(this.groupBox1);
-        this._panelContainer.Size = new System.Drawing.Size(224, 139);
-        this._panelContainer.Controls.SetChildIndex(this._buttonPin, 0);
-        this._panelContainer.Controls.SetChildIndex(this.groupBox1, 0);
+        this.contentPanel.Controls.Add(this.groupBox1);
+        this.contentPanel.Size = new System.Drawing.Size(224, 139);
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+        this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
         // 
-        // _buttonPin
+        // resetLink
         // 
-        this._buttonPin.Visible = false;
+        this.resetLink.Visible = false;
         // 
-        // _labelTitle
+        // captionLabel
         // 
-        this._labelTitle.Size = new System.Drawing.Size(206, 15);
-        this._labelTitle.TabIndex = 1;
+        this.captionLabel.Size = new System.Drawing.Size(206, 15);
+        this.captionLabel.TabIndex = 1;
         // 
         // groupBox1
         // 
@@ -773,9 +773,9 @@ class ToggleButtonFloatieForm : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(224, 158);
         this.Name = "ToggleButtonFloatieForm";
-        this._panelTitle.ResumeLayout(false);
-        this._panelContainer.ResumeLayout(false);
-        this._panelContainer.PerformLayout();
+        this.captionPanel.ResumeLayout(false);
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.groupBox1.ResumeLayout(false);
         this.groupBox1.PerformLayout();
         this.ResumeLayout(false);

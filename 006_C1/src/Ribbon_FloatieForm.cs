@@ -88,7 +88,7 @@ internal class ColorFloatieEditor : FloatieForm
         this.cbContextualColor = new System.Windows.Forms.ComboBox();
         this.label1 = new System.Windows.Forms.Label();
         this._buttons.SuspendLayout();
-        this._pnlContent.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.groupBox1.SuspendLayout();
         this.SuspendLayout();
         // 
@@ -96,18 +96,18 @@ internal class ColorFloatieEditor : FloatieForm
         // 
         this._buttons.Size = new System.Drawing.Size(256, 19);
         // 
-        // _pnlContent
+        // contentPanel
         // 
-        this._pnlContent.Controls.Add(this.groupBox1);
-        this._pnlContent.Size = new System.Drawing.Size(256, 76);
-        this._pnlContent.TabIndex = 0;
-        this._pnlContent.Controls.SetChildIndex(this._labelHeadline, 0);
-        this._pnlContent.Controls.SetChildIndex(this.groupBox1, 0);
+        this.contentPanel.Controls.Add(this.groupBox1);
+        this.contentPanel.Size = new System.Drawing.Size(256, 76);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.captionLabel, 0);
+        this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
         // 
-        // _labelHeadline
+        // captionLabel
         // 
-        this._labelHeadline.Location = new System.Drawing.Point(3, 112);
-        this._labelHeadline.Visible = false;
+        this.captionLabel.Location = new System.Drawing.Point(3, 112);
+        this.captionLabel.Visible = false;
         // 
         // _labelFormat
         // 
@@ -148,8 +148,8 @@ internal class ColorFloatieEditor : FloatieForm
         this.ClientSize = new System.Drawing.Size(256, 95);
         this.Name = "ColorsFloatieForm";
         this._buttons.ResumeLayout(false);
-        this._pnlContent.ResumeLayout(false);
-        this._pnlContent.PerformLayout();
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.groupBox1.ResumeLayout(false);
         this.groupBox1.PerformLayout();
         this.ResumeLayout(false);
@@ -337,7 +337,7 @@ internal class ComboTextFloatie : FloatieForm
         this.chkEditable = new System.Windows.Forms.CheckBox();
         this.chkEnabled = new System.Windows.Forms.CheckBox();
         this._buttons.SuspendLayout();
-        this._pnlContent.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.group.SuspendLayout();
         ((System.ComponentModel.ISupportInitialize)(this.numTextAreaWidth)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.numMaxLength)).BeginInit();
@@ -347,17 +347,17 @@ internal class ComboTextFloatie : FloatieForm
         // 
         this._buttons.Size = new System.Drawing.Size(310, 19);
         // 
-        // _pnlContent
+        // contentPanel
         // 
-        this._pnlContent.Controls.Add(this.group);
-        this._pnlContent.Size = new System.Drawing.Size(310, 144);
-        this._pnlContent.TabIndex = 0;
-        this._pnlContent.Controls.SetChildIndex(this._labelHeadline, 0);
-        this._pnlContent.Controls.SetChildIndex(this.group, 0);
+        this.contentPanel.Controls.Add(this.group);
+        this.contentPanel.Size = new System.Drawing.Size(310, 144);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.captionLabel, 0);
+        this.contentPanel.Controls.SetChildIndex(this.group, 0);
         // 
-        // _labelHeadline
+        // captionLabel
         // 
-        this._labelHeadline.Visible = false;
+        this.captionLabel.Visible = false;
         // 
         // _labelFormat
         // 
@@ -488,8 +488,8 @@ internal class ComboTextFloatie : FloatieForm
         this.ClientSize = new System.Drawing.Size(310, 163);
         this.Name = "ComboEditMiscFloatieForm";
         this._buttons.ResumeLayout(false);
-        this._pnlContent.ResumeLayout(false);
-        this._pnlContent.PerformLayout();
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.group.ResumeLayout(false);
         this.group.PerformLayout();
         ((System.ComponentModel.ISupportInitialize)(this.numTextAreaWidth)).EndInit();
@@ -625,7 +625,7 @@ internal class TextSettingsFloatie:FloatieForm
         }
         catch (InvalidOperationException ex)
         {
-            DesignerUtils.RibbonHost.ShowError(ex);
+            floatieOwner.RibbonHost.ShowError(ex);
             return;
         }
 
@@ -675,7 +675,7 @@ internal class TextSettingsFloatie:FloatieForm
         this.labelCue = new System.Windows.Forms.Label();
         this.txtItemCue = new TextBox();
         this._buttons.SuspendLayout();
-        this._pnlContent.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.group.SuspendLayout();
         this.SuspendLayout();
         // 
@@ -683,17 +683,17 @@ internal class TextSettingsFloatie:FloatieForm
         // 
         this._buttons.Size = new System.Drawing.Size(380, 19);
         // 
-        // _pnlContent
+        // contentPanel
         // 
-        this._pnlContent.Controls.Add(this.group);
-        this._pnlContent.Size = new System.Drawing.Size(380, 187);
-        this._pnlContent.TabIndex = 0;
-        this._pnlContent.Controls.SetChildIndex(this._labelHeadline, 0);
-        this._pnlContent.Controls.SetChildIndex(this.group, 0);
+        this.contentPanel.Controls.Add(this.group);
+        this.contentPanel.Size = new System.Drawing.Size(380, 187);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.captionLabel, 0);
+        this.contentPanel.Controls.SetChildIndex(this.group, 0);
         // 
-        // _labelHeadline
+        // captionLabel
         // 
-        this._labelHeadline.Visible = false;
+        this.captionLabel.Visible = false;
         // 
         // _labelFormat
         // 
@@ -796,8 +796,8 @@ internal class TextSettingsFloatie:FloatieForm
         this.ClientSize = new System.Drawing.Size(380, 206);
         this.Name = "TextFloatieForm";
         this._buttons.ResumeLayout(false);
-        this._pnlContent.ResumeLayout(false);
-        this._pnlContent.PerformLayout();
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.group.ResumeLayout(false);
         this.group.PerformLayout();
         this.ResumeLayout(false);

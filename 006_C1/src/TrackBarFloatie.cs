@@ -44,7 +44,7 @@ internal class TrackBarFloatie : FloatieForm
 		if (!this.loading)
 		{
 			// Enabled is written at once rather than waiting for ApplyChanges.
-			DesignerUtils.ak(trackBar, "Enabled").SetValue(trackBar, this.chkEnabled.Checked);
+			DesignerUtils.GetProperty(trackBar, "Enabled").SetValue(trackBar, this.chkEnabled.Checked);
 		}
 	}
 
@@ -102,18 +102,18 @@ internal class TrackBarFloatie : FloatieForm
 		}
 		try
 		{
-			DesignerUtils.ak(trackBar, "Minimum").SetValue(trackBar, minimum);
-			DesignerUtils.ak(trackBar, "Maximum").SetValue(trackBar, maximum);
-			DesignerUtils.ak(trackBar, "Value").SetValue(trackBar, value);
-			DesignerUtils.ak(trackBar, "StepFrequency").SetValue(trackBar, (int)this.stepUpDown.Value);
-			DesignerUtils.ak(trackBar, "TickFrequency").SetValue(trackBar, (int)this.tickUpDown.Value);
-			DesignerUtils.ak(trackBar, "Width").SetValue(trackBar, (int)this.widthUpDown.Value);
-			DesignerUtils.ak(trackBar, "ButtonPressDelay").SetValue(trackBar, (int)this.delayUpDown.Value);
-			DesignerUtils.ak(trackBar, "ButtonPressInterval").SetValue(trackBar, (int)this.intervalUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "Minimum").SetValue(trackBar, minimum);
+			DesignerUtils.GetProperty(trackBar, "Maximum").SetValue(trackBar, maximum);
+			DesignerUtils.GetProperty(trackBar, "Value").SetValue(trackBar, value);
+			DesignerUtils.GetProperty(trackBar, "StepFrequency").SetValue(trackBar, (int)this.stepUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "TickFrequency").SetValue(trackBar, (int)this.tickUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "Width").SetValue(trackBar, (int)this.widthUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "ButtonPressDelay").SetValue(trackBar, (int)this.delayUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "ButtonPressInterval").SetValue(trackBar, (int)this.intervalUpDown.Value);
 		}
 		catch (Exception ex)
 		{
-			DesignerUtils.by.ShowError(ex);
+			floatieOwner.RibbonHost.ShowError(ex);
 		}
 		// Reloading shows the clamped values, or whatever the track bar kept after a failed set.
 		// The loading flag stops this from marking the panel dirty again.

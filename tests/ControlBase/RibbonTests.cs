@@ -160,6 +160,33 @@ namespace Tests.ControlBase
             }
         }
 
+        // Radio buttons of one group (same toggle group name, or one toggle group): pressing one
+        // releases the others; toggle buttons with another name keep their state.
+        [Fact]
+        public void PressingARadioButtonReleasesTheOthersOfItsGroup()
+        {
+            var group = new RibbonGroup();
+            var a = new RibbonRadioButton();
+            var b = new RibbonRadioButton();
+            var other = new RibbonToggleButton { ToggleGroupName = "x" };
+            group.Items.Add(a);
+            group.Items.Add(b);
+            group.Items.Add(other);
+            a.Pressed = true;
+            other.Pressed = true;
+            b.Pressed = true;
+            Assert.False(a.Pressed);
+            Assert.True(other.Pressed);
+            var toggles = new RibbonToggleGroup();
+            var c = new RibbonToggleButton();
+            var d = new RibbonToggleButton();
+            toggles.Items.Add(c);
+            toggles.Items.Add(d);
+            c.Pressed = true;
+            d.Pressed = true;
+            Assert.False(c.Pressed);
+        }
+
         // Without a licence key the ribbon is not built: the licence manager shows its message
         // (dismissed here as a user would) and the constructor throws.
         [Fact]

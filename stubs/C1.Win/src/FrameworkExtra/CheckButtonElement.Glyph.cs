@@ -1,4 +1,4 @@
-// Stand-in (C1.Framework element engine): a check button's hooks for its check glyph and its checked change
+// Stand-in (C1.Framework element engine): a check button's hooks for its check glyph and its checked change, and which child shows the glyph
 // (the ribbon's toggle buttons and tab headers override them).
 using System.Drawing;
 using System.Windows.Forms.VisualStyles;
@@ -12,6 +12,9 @@ namespace C1.Framework
         {
             get { return Checked ? System.Windows.Forms.CheckState.Checked : System.Windows.Forms.CheckState.Unchecked; }
         }
+
+        /// <summary>The index, among the button's children, of the child that shows the check glyph.</summary>
+        public int CheckBoxIndex { get; set; }
 
         /// <summary>The check glyph for a state; this element draws none.</summary>
         public virtual Image GetCheckboxImage(CheckBoxState state)

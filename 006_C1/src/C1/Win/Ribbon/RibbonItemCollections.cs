@@ -70,6 +70,8 @@ namespace C1.Win.Ribbon
         {
             T item = this[index];
             base.RemoveItem(index);
+            if (!_links && !HoldQatItems)
+                TakeOffQat(item);
             Own(item, false);
             OnListChanged();
         }
@@ -85,6 +87,46 @@ namespace C1.Win.Ribbon
             }
             base.ClearItems();
             OnListChanged();
+        }
+
+        /// <summary>
+        /// While set, parts removed from the list stay on the quick access toolbar (the designer sets it while it
+        /// moves a part from one place to another).
+        /// </summary>
+        internal bool HoldQatItems { get; set; }
+
+        /// <summary>Gets the index of this very part (not of an equal one), or -1.</summary>
+        internal int IndexOfRef(T item)
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                if (ReferenceEquals(this[i], item))
+                    return i;
+            }
+            return -1;
+        }
+
+        /// <summary>Removes this very part, if the list holds it.</summary>
+        internal void RemoveRef(T item)
+        {
+            int i = IndexOfRef(item);
+            if (i >= 0)
+                RemoveAt(i);
+        }
+
+        /// <summary>Removes all parts and disposes them.</summary>
+        internal void ClearAndDispose()
+        {
+            T[] items = new T[Count];
+            CopyTo(items, 0);
+            Clear();
+            foreach (T item in items)
+                item.Dispose();
+        }
+
+        /// <summary>Takes a part removed from the list off the ribbon's quick access toolbar.</summary>
+        internal virtual void TakeOffQat(T item)
+        {
         }
 
         internal virtual void Own(T item, bool owned)
@@ -119,6 +161,11 @@ namespace C1.Win.Ribbon
             : base(owner, links)
         {
         }
+
+        internal override void TakeOffQat(RibbonItem item)
+        {
+            RemoveItemFromQat(item);
+        }
     }
 
     /// <summary>
@@ -152,6 +199,11 @@ namespace C1.Win.Ribbon
         internal RibbonGroupCollection(IRibbonItem owner)
             : base(owner)
         {
+        }
+
+        internal override void TakeOffQat(RibbonGroup group)
+        {
+            RemoveGroupFromQat(group);
         }
     }
 

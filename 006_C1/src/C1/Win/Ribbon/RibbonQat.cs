@@ -8,7 +8,7 @@ namespace C1.Win.Ribbon
     /// The ribbon's quick access toolbar: a row of links to items of the ribbon's groups, above
     /// the tabs or below the groups. A click on a link clicks the item.
     /// </summary>
-    public partial class RibbonQat : RibbonItem
+    public partial class RibbonQat : RibbonItemContainer
     {
         private readonly RibbonQatItemCollection _items;
         private readonly RibbonQatItemCollection _menuItems;
@@ -46,7 +46,12 @@ namespace C1.Win.Ribbon
         /// Gets the items linked into the toolbar.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        public RibbonQatItemCollection Items
+        public new RibbonQatItemCollection Items
+        {
+            get { return _items; }
+        }
+
+        internal override RibbonItemCollectionBase ContainerItems
         {
             get { return _items; }
         }

@@ -10,7 +10,7 @@ namespace C1.Win.Ribbon
     /// </summary>
     [ToolboxItem(true)]
     [LicenseProvider(typeof(LicenseProvider))]
-    public class C1StatusBar : RibbonControl, IRibbonItem, ISupportInitialize
+    public partial class C1StatusBar : RibbonControl, IRibbonItem, ISupportInitialize
     {
         private readonly PaneItemCollection _left;
         private readonly PaneItemCollection _right;

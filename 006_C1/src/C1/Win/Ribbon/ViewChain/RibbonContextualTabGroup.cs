@@ -37,6 +37,12 @@ namespace C1.Win.Ribbon
             }
         }
 
+        /// <summary>The element that shows the group's header above its tabs.</summary>
+        internal XRibbonContextualTabGroup XTabGroup
+        {
+            get { return (XRibbonContextualTabGroup)XRibbonElement; }
+        }
+
         internal override Element CreateElement()
         {
             XRibbonContextualTabGroup element = new XRibbonContextualTabGroup(this);

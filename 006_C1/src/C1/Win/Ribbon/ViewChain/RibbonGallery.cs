@@ -128,12 +128,6 @@ namespace C1.Win.Ribbon
         /// <summary>Occurs when the item is right-clicked, with the pointer's screen position.</summary>
         public event MouseEventHandler ShowContextMenu;
 
-        /// <summary>Gets the gallery that holds the item.</summary>
-        internal IRibbonItem ItemOwner
-        {
-            get { return ((IRibbonItem)this).Owner; }
-        }
-
         internal void OnShowContextMenu(MouseEventArgs e)
         {
             ShowContextMenu?.Invoke(this, e);

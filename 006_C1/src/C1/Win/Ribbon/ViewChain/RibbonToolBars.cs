@@ -13,9 +13,23 @@ namespace C1.Win.Ribbon
     }
 
     /// <summary>
+    /// An item that holds items of its own (a toolbar, the quick access toolbar).
+    /// </summary>
+    public abstract class RibbonItemContainer : RibbonItem
+    {
+        /// <summary>Gets the items the container holds.</summary>
+        public RibbonItemCollectionBase Items
+        {
+            get { return ContainerItems; }
+        }
+
+        internal abstract RibbonItemCollectionBase ContainerItems { get; }
+    }
+
+    /// <summary>
     /// An item that holds a row of items: the base of the ribbon's toolbars.
     /// </summary>
-    public abstract class RibbonToolBarBase : RibbonItem
+    public abstract class RibbonToolBarBase : RibbonItemContainer
     {
         private readonly RibbonItemCollection _items;
 
@@ -26,7 +40,12 @@ namespace C1.Win.Ribbon
 
         /// <summary>Gets the items of the toolbar.</summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        public RibbonItemCollection Items
+        public new RibbonItemCollection Items
+        {
+            get { return _items; }
+        }
+
+        internal override RibbonItemCollectionBase ContainerItems
         {
             get { return _items; }
         }

@@ -1,0 +1,211 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Windows.Forms.VisualStyles;
+using C1.Framework;
+
+namespace C1.Win.Ribbon
+{
+    public partial interface IRibbonItem
+    {
+        /// <summary>The element that shows the item (for a control, its root element).</summary>
+        Element ThisElement { get; }
+    }
+
+    public abstract partial class RibbonItem
+    {
+        private string _description = string.Empty;
+
+        Element IRibbonItem.ThisElement
+        {
+            get { return XRibbonElement; }
+        }
+
+        /// <summary>Gets the part that holds the item (its group, menu, toolbar or gallery).</summary>
+        internal IRibbonItem ItemOwner
+        {
+            get { return ((IRibbonItem)this).Owner; }
+        }
+
+        /// <summary>Gets or sets the item's description.</summary>
+        [DefaultValue("")]
+        public string Description
+        {
+            get { return _description; }
+            set { _description = value ?? string.Empty; }
+        }
+
+        /// <summary>
+        /// Empties the item's child lists (their own children first) as designer changes, each bracketed by the
+        /// designer's change notifications; the removed items are disposed.
+        /// </summary>
+        internal void ClearCollectionsOnDesignSurface(IRibbonClientDesigner designer)
+        {
+            foreach (ItemListType list in new[] { ItemListType.Items, ItemListType.RightPaneItems, ItemListType.ExtraItems })
+            {
+                RibbonItemCollectionBase items = GetItems(list);
+                if (items == null || items.Count == 0)
+                    continue;
+                foreach (RibbonItem item in items)
+                    item.ClearCollectionsOnDesignSurface(designer);
+                PropertyDescriptor pd = TypeDescriptor.GetProperties(this)[list.ToString()];
+                if (designer != null && pd != null && !designer.Changing(this, pd))
+                    continue;
+                items.ClearAndDispose();
+                if (designer != null && pd != null)
+                    designer.Changed(this, pd);
+            }
+        }
+
+        /// <summary>
+        /// Creates the item that an XML node describes: the node's "type" attribute names the item's class (a ribbon
+        /// item class of this assembly), its "id" the item's name, and "text" its text.
+        /// </summary>
+        internal static RibbonItem Create(System.Xml.XmlNode node, IRibbonControl control)
+        {
+            string typeName = XmlUtil.Read(node, "type", string.Empty);
+            Type type = typeName.Length > 0 ? typeof(RibbonItem).Assembly.GetType(typeof(RibbonItem).Namespace + "." + typeName) : null;
+            if (type == null || !typeof(RibbonItem).IsAssignableFrom(type) || type.IsAbstract)
+                return null;
+            RibbonItem item = (RibbonItem)Activator.CreateInstance(type);
+            item.Name = XmlUtil.Read(node, "id", string.Empty);
+            item.Text = XmlUtil.Read(node, "text", item.Text);
+            return item;
+        }
+    }
+
+    public abstract partial class XRibbonElement
+    {
+        /// <summary>
+        /// Lays the item's text out on one line before it is edited in place; the elements of this view show their
+        /// text on one line already, so there is nothing to change.
+        /// </summary>
+        internal void UnwrapText()
+        {
+        }
+    }
+
+    public partial class RibbonGroup
+    {
+        /// <summary>Gets the tab the group stands in, or null.</summary>
+        internal RibbonTab TabDirect
+        {
+            get { return ((IRibbonItem)this).Owner as RibbonTab; }
+        }
+    }
+
+    public partial class MellaRa
+    {
+        Element IRibbonItem.ThisElement
+        {
+            get { return Element; }
+        }
+    }
+
+    public partial class C1StatusBar
+    {
+        Element IRibbonItem.ThisElement
+        {
+            get { return XStatusBar; }
+        }
+    }
+
+    /// <summary>
+    /// A check box: a click checks or unchecks it.
+    /// </summary>
+    public class RibbonCheckBox : RibbonItem
+    {
+        private bool _checked;
+
+        /// <summary>Occurs when <see cref="Checked"/> changes.</summary>
+        public event EventHandler CheckedChanged;
+
+        /// <summary>Gets or sets whether the box is checked.</summary>
+        [DefaultValue(false)]
+        public bool Checked
+        {
+            get { return _checked; }
+            set
+            {
+                if (_checked == value)
+                    return;
+                _checked = value;
+                if (HasElement)
+                    ((XRibbonCheckBox)XRibbonElement).CheckButton.Checked = value;
+                CheckedChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        internal override Element CreateElement()
+        {
+            return new XRibbonCheckBox(this);
+        }
+
+        internal override void UpdateElement()
+        {
+            XRibbonCheckBox e = (XRibbonCheckBox)XRibbonElement;
+            e.Update(Text);
+            e.CheckButton.Checked = _checked;
+        }
+    }
+
+    /// <summary>
+    /// The element of a <see cref="RibbonCheckBox"/>: its button (<see cref="CheckButton"/>) shows the check glyph
+    /// (child <see cref="CheckButtonElement.CheckBoxIndex"/>) and the text.
+    /// </summary>
+    public class XRibbonCheckBox : XRibbonElement
+    {
+        private readonly Button _button = new Button();
+        private readonly ImageElement _glyph = new ImageElement();
+        private readonly LabelElement _label;
+
+        internal XRibbonCheckBox(IRibbonItem item)
+            : base(item)
+        {
+            _label = new LabelElement(this);
+            _button.Children.Add(_glyph);
+            _button.Children.Add(_label);
+            _button.CheckBoxIndex = 0;
+            Children.Add(_button);
+            _glyph.Image = _button.GetCheckboxImage(CheckBoxState.UncheckedNormal);
+        }
+
+        /// <summary>The clickable part.</summary>
+        internal CheckButtonElement CheckButton
+        {
+            get { return _button; }
+        }
+
+        internal void Update(string text)
+        {
+            _label.Text = text;
+            Invalidate();
+        }
+
+        private sealed class Button : CheckButtonElement
+        {
+            public override Image GetCheckboxImage(CheckBoxState state)
+            {
+                Bitmap bmp = new Bitmap(13, 13);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    CheckBoxRenderer.DrawCheckBox(g, Point.Empty, state);
+                }
+                return bmp;
+            }
+
+            protected override void OnCheckedChanged()
+            {
+                XRibbonCheckBox owner = (XRibbonCheckBox)Parent;
+                Image old = owner._glyph.Image;
+                owner._glyph.Image = GetCheckboxImage(Checked ? CheckBoxState.CheckedNormal : CheckBoxState.UncheckedNormal);
+                if (old != null)
+                    old.Dispose();
+                RibbonCheckBox item = owner.RibbonItem as RibbonCheckBox;
+                if (item != null)
+                    item.Checked = Checked;
+            }
+        }
+    }
+}
