@@ -15,7 +15,6 @@ namespace C1.Win.Ribbon.Design
 	using C1.Framework;
 	using C1.Util.Design;
 	using C1.Win.Localization.Design;
-	using C1.Win.Ribbon.Localization.Design.RibbonBar;
 	using static C1.Win.Ribbon.Localization.DesignStrings;
 	using C1.Win.Ribbon.Localization;
 	using Scc = System.ComponentModel.Container;

@@ -54,6 +54,21 @@ namespace C1.Win.Ribbon
             }
         }
 
+        /// <summary>Links the ribbon to a backstage view (null unlinks this view from it).</summary>
+        internal void SetBackstageView(MellaRa ribbon, C1BackstageView view)
+        {
+            if (view != null)
+                view.Owner = ribbon;
+            else if (_owner == ribbon)
+                Owner = null;
+        }
+
+        /// <summary>Shows the product's about box.</summary>
+        internal void ShowAboutBox()
+        {
+            C1.Util.Licensing.ProviderInfo.ShowAboutBox(this);
+        }
+
         /// <summary>The application button's element that opens the view.</summary>
         internal AppButtonDropDown DropDownElement
         {
