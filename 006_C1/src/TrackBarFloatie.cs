@@ -7,7 +7,7 @@ internal class TrackBarFloatie : FloatieForm
 	public TrackBarFloatie()
 	{
 		InitializeComponent();
-		bdb.Text = MiscStrings.Miscellaneous;
+		captionLabel.Text = MiscStrings.Miscellaneous;
 	}
 
 	public TrackBarFloatie(RibbonTrackBar trackBar) : this()
@@ -149,8 +149,8 @@ internal class TrackBarFloatie : FloatieForm
 		this.minimumUpDown = new System.Windows.Forms.NumericUpDown();
 		this.label1 = new System.Windows.Forms.Label();
 		this.chkEnabled = new System.Windows.Forms.CheckBox();
-		this.bcy.SuspendLayout();
-		this.bcz.SuspendLayout();
+		this.captionPanel.SuspendLayout();
+		this.contentPanel.SuspendLayout();
 		this.groupBox1.SuspendLayout();
 		((System.ComponentModel.ISupportInitialize)this.widthUpDown).BeginInit();
 		((System.ComponentModel.ISupportInitialize)this.intervalUpDown).BeginInit();
@@ -161,15 +161,15 @@ internal class TrackBarFloatie : FloatieForm
 		((System.ComponentModel.ISupportInitialize)this.maximumUpDown).BeginInit();
 		((System.ComponentModel.ISupportInitialize)this.minimumUpDown).BeginInit();
 		this.SuspendLayout();
-		this.bcy.Size = new System.Drawing.Size(346, 19);
-		this.bcz.Controls.Add(this.groupBox1);
-		this.bcz.Size = new System.Drawing.Size(346, 191);
-		this.bcz.TabIndex = 0;
-		this.bcz.Controls.SetChildIndex(this.bda, 0);
-		this.bcz.Controls.SetChildIndex(this.groupBox1, 0);
-		this.bda.Visible = false;
-		this.bdb.Size = new System.Drawing.Size(328, 15);
-		this.bdb.TabIndex = 0;
+		this.captionPanel.Size = new System.Drawing.Size(346, 19);
+		this.contentPanel.Controls.Add(this.groupBox1);
+		this.contentPanel.Size = new System.Drawing.Size(346, 191);
+		this.contentPanel.TabIndex = 0;
+		this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+		this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
+		this.resetLink.Visible = false;
+		this.captionLabel.Size = new System.Drawing.Size(328, 15);
+		this.captionLabel.TabIndex = 0;
 		this.groupBox1.Controls.Add(this.widthUpDown);
 		this.groupBox1.Controls.Add(this.label8);
 		this.groupBox1.Controls.Add(this.intervalUpDown);
@@ -400,9 +400,9 @@ internal class TrackBarFloatie : FloatieForm
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		base.ClientSize = new System.Drawing.Size(346, 210);
 		base.Name = "TrackBarFloatieForm";
-		this.bcy.ResumeLayout(false);
-		this.bcz.ResumeLayout(false);
-		this.bcz.PerformLayout();
+		this.captionPanel.ResumeLayout(false);
+		this.contentPanel.ResumeLayout(false);
+		this.contentPanel.PerformLayout();
 		this.groupBox1.ResumeLayout(false);
 		this.groupBox1.PerformLayout();
 		((System.ComponentModel.ISupportInitialize)this.widthUpDown).EndInit();

@@ -28,12 +28,12 @@ internal class TreeDesignerFloatieForm : FloatieForm
 	{
 		InitializeComponent();
 
-		this.bdb.Text = DesignStrings.MiscStrings.HideShowItems;
+		this.captionLabel.Text = DesignStrings.MiscStrings.HideShowItems;
 	}
 
 	public TreeDesignerFloatieForm(MellaRa ribbon) : this()
 	{
-		bcp = ribbon;
+		targetComponent = ribbon;
 
 		this.ribbon = ribbon;
 
@@ -82,7 +82,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		nodes.Add(node);
 
 		//Check
-		if (tabGroup == bco.SelectedItem)
+		if (tabGroup == floatieOwner.SelectedItem)
 		{
 			nodeToSelect = node;
 		}
@@ -115,7 +115,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		nodes.Add(node);
 
 		//Check
-		if (tab == bco.SelectedItem)
+		if (tab == floatieOwner.SelectedItem)
 		{
 			nodeToSelect = node;
 		}
@@ -145,7 +145,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		nodes.Add(node);
 
 		//Check
-		if (group == bco.SelectedItem)
+		if (group == floatieOwner.SelectedItem)
 		{
 			nodeToSelect = node;
 		}
@@ -271,7 +271,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		nodes.Add(node);
 
 		//Check
-		if (item == bco.SelectedItem)
+		if (item == floatieOwner.SelectedItem)
 		{
 			nodeToSelect = node;
 		}
@@ -445,7 +445,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 	private void ToggleVisibility(TreeNode node)
 	{
 		Component component = (Component)node.Tag;
-		PropertyDescriptor property = bco.FindProperty(component, "Visible");
+		PropertyDescriptor property = floatieOwner.FindProperty(component, "Visible");
 
 		try
 		{
@@ -453,11 +453,11 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		}
 		catch (Exception ex)
 		{
-			bco.RibbonHost.ShowError(ex);
+			floatieOwner.RibbonHost.ShowError(ex);
 			return;
 		}
 
-		ff();
+		RefreshState();
 
 		// Setting SelectedNode raises AfterSelect, which selects the item; when the node is
 		// already selected no event fires, so SelectItem is called directly.
@@ -480,7 +480,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		}
 
 		// Cleared first so a hidden element leaves nothing selected.
-		bco.SelectedItem = null;
+		floatieOwner.SelectedItem = null;
 
 		if (item is RibbonQat ||
 			item is RibbonApplicationMenu ||
@@ -490,7 +490,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		{
 			if (((RibbonItem)item).Visible)
 			{
-				bco.SelectedItem = (IRibbonItem)item;
+				floatieOwner.SelectedItem = (IRibbonItem)item;
 			}
 		}
 		else if (item is RibbonContextualTabGroup)
@@ -498,7 +498,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 			RibbonContextualTabGroup tabGroup = (RibbonContextualTabGroup)item;
 			if (tabGroup.Visible)
 			{
-				bco.SelectedItem = tabGroup;
+				floatieOwner.SelectedItem = tabGroup;
 			}
 		}
 		else
@@ -521,7 +521,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 
 				if (element.IsVisible)
 				{
-					bco.SelectedItem = ((IRibbonElement)element).RibbonItem;
+					floatieOwner.SelectedItem = ((IRibbonElement)element).RibbonItem;
 				}
 
 				tabElement = element.OwnerTab;
@@ -534,7 +534,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 
 				if (group.XRibbonGroup.IsVisible)
 				{
-					bco.SelectedItem = group;
+					floatieOwner.SelectedItem = group;
 				}
 			}
 			else if (item is RibbonTab)
@@ -544,7 +544,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 
 				if (tabElement.IsVisible)
 				{
-					bco.SelectedItem = tab;
+					floatieOwner.SelectedItem = tab;
 				}
 			}
 
@@ -557,7 +557,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 			}
 		}
 
-		bco.BehaviorService.Invalidate();
+		floatieOwner.BehaviorService.Invalidate();
 	}
 
 	private void ElementsTree_AfterSelect(object sender, TreeViewEventArgs e)
@@ -574,7 +574,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 	/// </summary>
 	private Rectangle GetSizeGripBounds()
 	{
-		Rectangle clientRect = this.bcz.ClientRectangle;
+		Rectangle clientRect = this.contentPanel.ClientRectangle;
 		return new Rectangle(clientRect.Right - 16, clientRect.Bottom - 16, 14, 15);
 	}
 
@@ -583,7 +583,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		Rectangle gripBounds = GetSizeGripBounds();
 		if (e.ClipRectangle.IntersectsWith(gripBounds))
 		{
-			ControlPaint.DrawSizeGrip(e.Graphics, bcz.BackColor, gripBounds);
+			ControlPaint.DrawSizeGrip(e.Graphics, contentPanel.BackColor, gripBounds);
 		}
 	}
 
@@ -622,8 +622,8 @@ internal class TreeDesignerFloatieForm : FloatieForm
 
 			this.Size = new Size(e.Location.X + this.resizeOffsetX, e.Location.Y + this.resizeOffsetY);
 
-			bcz.Invalidate(oldGripBounds);
-			bcz.Invalidate(GetSizeGripBounds());
+			contentPanel.Invalidate(oldGripBounds);
+			contentPanel.Invalidate(GetSizeGripBounds());
 		}
 	}
 
@@ -670,31 +670,31 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		this.components = new System.ComponentModel.Container();
 		this.elementsTree = new TreeView();
 		this.imageList = new ImageList(this.components);
-		this.bcy.SuspendLayout();
-		this.bcz.SuspendLayout();
+		this.captionPanel.SuspendLayout();
+		this.contentPanel.SuspendLayout();
 		this.SuspendLayout();
 		// 
-		// bcy
+		// captionPanel
 		// 
-		this.bcy.Size = new System.Drawing.Size(306, 19);
+		this.captionPanel.Size = new System.Drawing.Size(306, 19);
 		// 
-		// bcz
+		// contentPanel
 		// 
-		this.bcz.Controls.Add(this.elementsTree);
-		this.bcz.Size = new System.Drawing.Size(306, 243);
-		this.bcz.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ClientPanel_MouseDown);
-		this.bcz.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ClientPanel_MouseMove);
-		this.bcz.Paint += new System.Windows.Forms.PaintEventHandler(this.ClientPanel_Paint);
-		this.bcz.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ClientPanel_MouseUp);
-		this.bcz.Controls.SetChildIndex(this.bda, 0);
-		this.bcz.Controls.SetChildIndex(this.elementsTree, 0);
+		this.contentPanel.Controls.Add(this.elementsTree);
+		this.contentPanel.Size = new System.Drawing.Size(306, 243);
+		this.contentPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ClientPanel_MouseDown);
+		this.contentPanel.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ClientPanel_MouseMove);
+		this.contentPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.ClientPanel_Paint);
+		this.contentPanel.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ClientPanel_MouseUp);
+		this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+		this.contentPanel.Controls.SetChildIndex(this.elementsTree, 0);
 		// 
-		// bda
+		// resetLink
 		// 
-		this.bda.Location = new System.Drawing.Point(3, 155);
-		this.bda.TabIndex = 1;
-		this.bda.Visible = false;
-		this.bdb.Size = new System.Drawing.Size(288, 15);
+		this.resetLink.Location = new System.Drawing.Point(3, 155);
+		this.resetLink.TabIndex = 1;
+		this.resetLink.Visible = false;
+		this.captionLabel.Size = new System.Drawing.Size(288, 15);
 		// 
 		// elementsTree
 		// 
@@ -726,9 +726,9 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.ClientSize = new System.Drawing.Size(366, 262);
 		this.Name = "TreeDesignerFloatieForm";
-		this.bcy.ResumeLayout(false);
-		this.bcz.ResumeLayout(false);
-		this.bcz.PerformLayout();
+		this.captionPanel.ResumeLayout(false);
+		this.contentPanel.ResumeLayout(false);
+		this.contentPanel.PerformLayout();
 		this.ResumeLayout(false);
 	}
 	#endregion 

@@ -35,5 +35,17 @@ namespace Tests.ControlBase
             Assert.Equal(20, bar.Value);
             Assert.Equal(4, scrolls);
         }
+
+        // The step buttons repeat with the track bar's press delay and interval, set before or after
+        // its element is built.
+        [Fact]
+        public void StepButtonsRepeatWithTheBarsTiming()
+        {
+            var bar = new RibbonTrackBar { ButtonPressDelay = 900 };
+            var plus = (RepeatButtonElement)StepButton(bar, "_rightButton");
+            bar.ButtonPressInterval = 40;
+            Assert.Equal(900, plus.Delay);
+            Assert.Equal(40, ((RepeatButtonElement)StepButton(bar, "_leftButton")).Interval);
+        }
     }
 }

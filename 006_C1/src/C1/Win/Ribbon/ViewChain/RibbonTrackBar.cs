@@ -107,9 +107,57 @@ namespace C1.Win.Ribbon
             MouseInput?.Invoke(this, e);
         }
 
+        private int _width;
+        private int _buttonPressDelay = 500;
+        private int _buttonPressInterval = 150;
+
+        /// <summary>Gets or sets the width of the track in logical pixels (0: the width the element takes by itself).</summary>
+        [DefaultValue(0)]
+        public int Width
+        {
+            get { return _width; }
+            set
+            {
+                _width = value;
+                if (HasElement && value > 0)
+                    ((TrackBarElement)XRibbonElement).TrackWidth = value;
+            }
+        }
+
+        /// <summary>Gets or sets the time in milliseconds a step button is held before it repeats.</summary>
+        [DefaultValue(500)]
+        public int ButtonPressDelay
+        {
+            get { return _buttonPressDelay; }
+            set
+            {
+                _buttonPressDelay = value;
+                if (HasElement)
+                    ((TrackBarElement)XRibbonElement).ButtonDelay = value;
+            }
+        }
+
+        /// <summary>Gets or sets the time in milliseconds between the repeats of a held step button.</summary>
+        [DefaultValue(150)]
+        public int ButtonPressInterval
+        {
+            get { return _buttonPressInterval; }
+            set
+            {
+                _buttonPressInterval = value;
+                if (HasElement)
+                    ((TrackBarElement)XRibbonElement).ButtonInterval = value;
+            }
+        }
+
         internal override Element CreateElement()
         {
-            return new TrackBarElement(this);
+            TrackBarElement element = new TrackBarElement(this);
+            element.ButtonDelay = _buttonPressDelay;
+            element.ButtonInterval = _buttonPressInterval;
+            if (_width > 0)
+                element.TrackWidth = _width;
+            return element;
         }
     }
 }
