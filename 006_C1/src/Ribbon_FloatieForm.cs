@@ -22,7 +22,7 @@ internal class ColorFloatieEditor : FloatieForm
     public ColorFloatieEditor(Component c)
         : this()
     {
-        _component = c;
+        targetComponent = c;
         if (c is MellaRa)
         {
             return;
@@ -34,7 +34,7 @@ internal class ColorFloatieEditor : FloatieForm
 
     internal override void UpdateCaption()
     {
-        _labelFormat.Text = MiscStrings.ContextualColor;
+        captionLabel.Text = MiscStrings.ContextualColor;
     }
 
     protected override void PopulateProperties()
@@ -44,18 +44,18 @@ internal class ColorFloatieEditor : FloatieForm
         _isLoading = true;
         // The stored value is used directly as an index, so it must fall within the list (0 to 6
         // here).
-        this.cbContextualColor.SelectedIndex = (int)GetValue("Color");           
+        this.cbContextualColor.SelectedIndex = (int)GetPropertyValue("Color");           
         _isLoading = false;
     }
 
     protected override bool IsResetAvailable()
     {
-        return this.CheckCanWrite("Color");
+        return this.CanResetProperty("Color");
     }
 
     protected override void ResetProperties()
     {
-        this.UseDesigner("Color");
+        this.ResetProperty("Color");
     }
 
     private void cbRibbonStyle_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -87,31 +87,31 @@ internal class ColorFloatieEditor : FloatieForm
         this.groupBox1 = new System.Windows.Forms.GroupBox();
         this.cbContextualColor = new System.Windows.Forms.ComboBox();
         this.label1 = new System.Windows.Forms.Label();
-        this._buttons.SuspendLayout();
+        this.captionPanel.SuspendLayout();
         this.contentPanel.SuspendLayout();
         this.groupBox1.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _buttons
+        // captionPanel
         // 
-        this._buttons.Size = new System.Drawing.Size(256, 19);
+        this.captionPanel.Size = new System.Drawing.Size(256, 19);
         // 
         // contentPanel
         // 
         this.contentPanel.Controls.Add(this.groupBox1);
         this.contentPanel.Size = new System.Drawing.Size(256, 76);
         this.contentPanel.TabIndex = 0;
-        this.contentPanel.Controls.SetChildIndex(this.captionLabel, 0);
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
         this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
+        // 
+        // resetLink
+        // 
+        this.resetLink.Location = new System.Drawing.Point(3, 112);
+        this.resetLink.Visible = false;
         // 
         // captionLabel
         // 
-        this.captionLabel.Location = new System.Drawing.Point(3, 112);
-        this.captionLabel.Visible = false;
-        // 
-        // _labelFormat
-        // 
-        this._labelFormat.Size = new System.Drawing.Size(238, 15);
+        this.captionLabel.Size = new System.Drawing.Size(238, 15);
         // 
         // groupBox1
         // 
@@ -147,7 +147,7 @@ internal class ColorFloatieEditor : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(256, 95);
         this.Name = "ColorsFloatieForm";
-        this._buttons.ResumeLayout(false);
+        this.captionPanel.ResumeLayout(false);
         this.contentPanel.ResumeLayout(false);
         this.contentPanel.PerformLayout();
         this.groupBox1.ResumeLayout(false);
@@ -182,7 +182,7 @@ internal class ComboTextFloatie : FloatieForm
     {
         this.InitializeComponent();
 
-        _labelFormat.Text = MiscStrings.Miscellaneous;
+        captionLabel.Text = MiscStrings.Miscellaneous;
         this.group.Text = MiscStrings.Properties;            
 
         this.lblTextAreaWidth.Text = MiscStrings.TextAreaWidth;
@@ -336,33 +336,33 @@ internal class ComboTextFloatie : FloatieForm
         this.numMaxLength = new System.Windows.Forms.NumericUpDown();
         this.chkEditable = new System.Windows.Forms.CheckBox();
         this.chkEnabled = new System.Windows.Forms.CheckBox();
-        this._buttons.SuspendLayout();
+        this.captionPanel.SuspendLayout();
         this.contentPanel.SuspendLayout();
         this.group.SuspendLayout();
         ((System.ComponentModel.ISupportInitialize)(this.numTextAreaWidth)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.numMaxLength)).BeginInit();
         this.SuspendLayout();
         // 
-        // _buttons
+        // captionPanel
         // 
-        this._buttons.Size = new System.Drawing.Size(310, 19);
+        this.captionPanel.Size = new System.Drawing.Size(310, 19);
         // 
         // contentPanel
         // 
         this.contentPanel.Controls.Add(this.group);
         this.contentPanel.Size = new System.Drawing.Size(310, 144);
         this.contentPanel.TabIndex = 0;
-        this.contentPanel.Controls.SetChildIndex(this.captionLabel, 0);
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
         this.contentPanel.Controls.SetChildIndex(this.group, 0);
+        // 
+        // resetLink
+        // 
+        this.resetLink.Visible = false;
         // 
         // captionLabel
         // 
-        this.captionLabel.Visible = false;
-        // 
-        // _labelFormat
-        // 
-        this._labelFormat.Size = new System.Drawing.Size(292, 15);
-        this._labelFormat.TabIndex = 0;
+        this.captionLabel.Size = new System.Drawing.Size(292, 15);
+        this.captionLabel.TabIndex = 0;
         // 
         // group
         // 
@@ -487,7 +487,7 @@ internal class ComboTextFloatie : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(310, 163);
         this.Name = "ComboEditMiscFloatieForm";
-        this._buttons.ResumeLayout(false);
+        this.captionPanel.ResumeLayout(false);
         this.contentPanel.ResumeLayout(false);
         this.contentPanel.PerformLayout();
         this.group.ResumeLayout(false);
@@ -519,7 +519,7 @@ internal class TextSettingsFloatie:FloatieForm
     {
         InitializeComponent();
 
-        _labelFormat.Text = MiscStrings.TextSettings;
+        captionLabel.Text = MiscStrings.TextSettings;
         this.labelLabel.Text = MiscStrings.LabelColon;
         this.labelText.Text = MiscStrings.TextColon;
         this.labelToolTip.Text = MiscStrings.ToolTipColon;
@@ -674,31 +674,31 @@ internal class TextSettingsFloatie:FloatieForm
         this.txtItemToolTip = new System.Windows.Forms.TextBox();
         this.labelCue = new System.Windows.Forms.Label();
         this.txtItemCue = new TextBox();
-        this._buttons.SuspendLayout();
+        this.captionPanel.SuspendLayout();
         this.contentPanel.SuspendLayout();
         this.group.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _buttons
+        // captionPanel
         // 
-        this._buttons.Size = new System.Drawing.Size(380, 19);
+        this.captionPanel.Size = new System.Drawing.Size(380, 19);
         // 
         // contentPanel
         // 
         this.contentPanel.Controls.Add(this.group);
         this.contentPanel.Size = new System.Drawing.Size(380, 187);
         this.contentPanel.TabIndex = 0;
-        this.contentPanel.Controls.SetChildIndex(this.captionLabel, 0);
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
         this.contentPanel.Controls.SetChildIndex(this.group, 0);
+        // 
+        // resetLink
+        // 
+        this.resetLink.Visible = false;
         // 
         // captionLabel
         // 
-        this.captionLabel.Visible = false;
-        // 
-        // _labelFormat
-        // 
-        this._labelFormat.Size = new System.Drawing.Size(362, 15);
-        this._labelFormat.TabIndex = 1;
+        this.captionLabel.Size = new System.Drawing.Size(362, 15);
+        this.captionLabel.TabIndex = 1;
         // 
         // group
         // 
@@ -795,7 +795,7 @@ internal class TextSettingsFloatie:FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(380, 206);
         this.Name = "TextFloatieForm";
-        this._buttons.ResumeLayout(false);
+        this.captionPanel.ResumeLayout(false);
         this.contentPanel.ResumeLayout(false);
         this.contentPanel.PerformLayout();
         this.group.ResumeLayout(false);
