@@ -28,5 +28,17 @@ namespace Tests.ControlBase
             Assert.Equal(0, combo.SelectedIndex);
             Assert.Equal(2, changes);
         }
+
+        // The label shows beside the edit box (set before or after the element is built), and the
+        // cue banner is the box's greyed hint.
+        [Fact]
+        public void LabelAndCueBannerReachTheEditBox()
+        {
+            var combo = new RibbonComboBox { Label = "Size:" };
+            object element = typeof(RibbonItem).GetProperty("XRibbonElement", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(combo);
+            combo.CueBanner = "pick a size";
+            Assert.Equal("Size:", element.GetType().GetProperty("Label", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(element));
+            Assert.Equal("pick a size", element.GetType().GetProperty("CueText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(element));
+        }
     }
 }

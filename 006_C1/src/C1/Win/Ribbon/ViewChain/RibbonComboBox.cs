@@ -154,10 +154,41 @@ namespace C1.Win.Ribbon
             return list == ItemListType.Items ? pane.Items : list == ItemListType.ExtraItems ? pane.FooterItems : null;
         }
 
+        private string _label = string.Empty;
+        private string _cueBanner = string.Empty;
+
+        /// <summary>Gets or sets the text shown beside the edit box.</summary>
+        [DefaultValue("")]
+        public string Label
+        {
+            get { return _label; }
+            set
+            {
+                _label = value ?? string.Empty;
+                if (HasElement)
+                    ((RibbonComboBoxElement)XRibbonElement).Label = _label;
+            }
+        }
+
+        /// <summary>Gets or sets the text shown greyed in the edit box while it is empty.</summary>
+        [DefaultValue("")]
+        public string CueBanner
+        {
+            get { return _cueBanner; }
+            set
+            {
+                _cueBanner = value ?? string.Empty;
+                if (HasElement)
+                    ((RibbonComboBoxElement)XRibbonElement).CueText = _cueBanner;
+            }
+        }
+
         /// <summary>The element, with its list pane built and showing the items' elements.</summary>
         internal override Element CreateElement()
         {
             RibbonComboBoxElement element = new RibbonComboBoxElement(this);
+            element.Label = _label;
+            element.CueText = _cueBanner;
             DropDownLayout pane = (DropDownLayout)((XRibbonDropDownBase)element).DropDownPane;
             Fill(pane.Items, _items);
             Fill(pane.FooterItems, _menuItems);

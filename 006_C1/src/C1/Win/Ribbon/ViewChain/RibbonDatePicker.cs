@@ -74,6 +74,35 @@ namespace C1.Win.Ribbon
             }
         }
 
+        private string _label = string.Empty;
+        private string _cueBanner = string.Empty;
+
+        /// <summary>Gets or sets the text shown beside the edit box.</summary>
+        [DefaultValue("")]
+        public string Label
+        {
+            get { return _label; }
+            set
+            {
+                _label = value ?? string.Empty;
+                foreach (DatePickerElement picker in Elements)
+                    picker.Label = _label;
+            }
+        }
+
+        /// <summary>Gets or sets the text shown greyed in the edit box while it holds no date.</summary>
+        [DefaultValue("")]
+        public string CueBanner
+        {
+            get { return _cueBanner; }
+            set
+            {
+                _cueBanner = value ?? string.Empty;
+                foreach (DatePickerElement picker in Elements)
+                    picker.Placeholder = _cueBanner;
+            }
+        }
+
         /// <summary>The elements that show the item (its own and its toolbar copies).</summary>
         private System.Collections.Generic.IEnumerable<DatePickerElement> Elements
         {
@@ -132,6 +161,8 @@ namespace C1.Win.Ribbon
             DatePickerElement picker = new DatePickerElement(this);
             picker.DateFormat = _format;
             picker.SetDate(_value, _valueIsNull);
+            picker.Label = _label;
+            picker.Placeholder = _cueBanner;
             return picker;
         }
     }
