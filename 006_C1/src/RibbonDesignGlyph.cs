@@ -1,7 +1,7 @@
 using System;
 
 
-using System.Windows.Forms;using C1.Util.Localization;
+using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
@@ -166,7 +166,7 @@ internal class RibbonDesignGlyph : Glyph
             }
             else if (hotItem is RibbonItem)
             {
-                XRibbonElement re = ((RibbonItem)hotItem).XRibbonElement;
+                XRibbonElement re = ((RibbonItem)hotItem).XRibbonElement as XRibbonElement;
                 if (helper.IsCursorOverLabel(re))
                 {
                     Rectangle r = re.GetLabelRect(view);
@@ -200,11 +200,11 @@ internal class RibbonDesignGlyph : Glyph
         {
             // A status bar has no single element to frame; only its left or right pane area is
             // framed, picked by the current design state. With any other state nothing is framed.
-            if (helper.DesignState == gh.h)
+            if (helper.DesignState == DesignStateKind.StatusBarLeft)
             {
                 el = sb.XStatusBar.LeftPaneArea;
             }
-            else if (helper.DesignState == gh.i)
+            else if (helper.DesignState == DesignStateKind.StatusBarRight)
             {
                 el = sb.XStatusBar.RightPaneArea;
             }
@@ -248,9 +248,9 @@ internal class RibbonDesignGlyph : Glyph
         #endregion
 
         IRibbonItem hitItem = null;
-        gh hitArea = gh.a;
+        DesignStateKind hitArea = DesignStateKind.None;
         IRibbonItem oldItem = helper.SelectedItem;
-        gh hotArea = helper.DesignState;
+        DesignStateKind hotArea = helper.DesignState;
         string itemText = null;
         Cursor cursor = null;
         XView view = helper.DesignView;
@@ -319,7 +319,7 @@ internal class RibbonDesignGlyph : Glyph
                     RibbonContextualTabGroup group = (RibbonContextualTabGroup)hitItem;
                     if (found && helper.IsCursorOverContextualGroup(group.XTabGroup))
                     {
-                        hitArea = gh.d;
+                        hitArea = DesignStateKind.ContextTabCaption;
                         itemText = DesignStrings.MiscStrings.EditContextTabCaption;
                         cursor = Cursors.IBeam;
                     }
@@ -341,7 +341,7 @@ internal class RibbonDesignGlyph : Glyph
                     }
                     else if (found && helper.IsCursorOverTab(((RibbonTab)hitItem).XRibbonTab))
                     {
-                        hitArea = gh.b;
+                        hitArea = DesignStateKind.TabCaption;
                         itemText = DesignStrings.MiscStrings.EditTabCaption;
                         cursor = Cursors.IBeam;
                     }
@@ -358,7 +358,7 @@ internal class RibbonDesignGlyph : Glyph
                     // can't be edited from here.
                     if (found && qatItem == null && helper.IsCursorOverGroupLabel(rg.XRibbonGroup))
                     {
-                        hitArea = gh.c;
+                        hitArea = DesignStateKind.GroupCaption;
                         itemText = DesignStrings.MiscStrings.EditGroupCaption;
                         cursor = Cursors.IBeam;
                     }
@@ -371,21 +371,21 @@ internal class RibbonDesignGlyph : Glyph
                 else if (hitItem is RibbonItem)
                 {
                     RibbonItem ri = (RibbonItem)hitItem;
-                    if (found && helper.IsCursorOverLabel(ri.XRibbonElement))
+                    if (found && helper.IsCursorOverLabel(ri.XRibbonElement as XRibbonElement))
                     {
-                        hitArea = gh.e;
+                        hitArea = DesignStateKind.ItemLabel;
                         itemText = DesignStrings.MiscStrings.EditItemLabel;
                         cursor = Cursors.IBeam;
                     }
-                    else if (found && helper.IsCursorOverText(ri.XRibbonElement))
+                    else if (found && helper.IsCursorOverText(ri.XRibbonElement as XRibbonElement))
                     {
-                        hitArea = gh.f;
+                        hitArea = DesignStateKind.ItemText;
                         itemText = DesignStrings.MiscStrings.EditItemText;
                         cursor = Cursors.IBeam;
                     }
-                    else if (found && helper.IsCursorOverCheckBox(ri.XRibbonElement))
+                    else if (found && helper.IsCursorOverCheckBox(ri.XRibbonElement as XRibbonElement))
                     {
-                        hitArea = gh.g;
+                        hitArea = DesignStateKind.CheckBox;
                         itemText = DesignStrings.MiscStrings.ModifyStateOfCheckBox;
                         cursor = Cursors.Arrow;
                     }
@@ -403,12 +403,12 @@ internal class RibbonDesignGlyph : Glyph
             }
 
             // hot status bar
-            if (helper.RibbonControl is C1StatusBar && hitArea == gh.a)
+            if (helper.RibbonControl is C1StatusBar && hitArea == DesignStateKind.None)
             {
                 bool paneHit = false, rightPane = false, fromItem = false;
                 if (helper.IsCursorOverGlyph(helper.ExtraGlyph))
                 {
-                    rightPane = helper.ExtraGlyph.h;
+                    rightPane = helper.ExtraGlyph.InRightPane;
                     paneHit = true;
                 }
                 else if (hitItem == null)
@@ -435,12 +435,12 @@ internal class RibbonDesignGlyph : Glyph
                     hitItem = (IRibbonItem)helper.RibbonControl;
                     if (!rightPane)
                     {
-                        hitArea = gh.h;
+                        hitArea = DesignStateKind.StatusBarLeft;
                         itemText = DesignStrings.MiscStrings.SbLeftPaneItems;
                     }
                     else
                     {
-                        hitArea = gh.i;
+                        hitArea = DesignStateKind.StatusBarRight;
                         itemText = DesignStrings.MiscStrings.SbRightPaneItems;
                     }
                     // The refresh is left pending only when the pane came from the pane area, not
@@ -452,32 +452,32 @@ internal class RibbonDesignGlyph : Glyph
 
             // If no area is hot yet, a container glyph under the cursor makes its container the
             // hot item. Glyphs are checked in the order shown and the first match wins.
-            if (hitArea == gh.a)
+            if (hitArea == DesignStateKind.None)
             {
                 RibbonItemContainer container = null;
                 if (helper.IsCursorOverGlyph(helper.SecondaryGlyph))
                 {
-                    container = helper.SecondaryGlyph.e;
+                    container = helper.SecondaryGlyph.CurrentGroup;
                 }
                 else if (helper.IsCursorOverGlyph(helper.PrimaryGlyph))
                 {
-                    container = helper.PrimaryGlyph.e;
+                    container = helper.PrimaryGlyph.CurrentToolBar;
                 }
                 else if (helper.IsCursorOverGlyph(helper.GroupGlyph))
                 {
-                    container = helper.GroupGlyph.e;
+                    container = helper.GroupGlyph.Qat;
                 }
                 else if (helper.IsCursorOverGlyph(helper.PaneGlyph))
                 {
-                    container = helper.PaneGlyph.e;
+                    container = helper.PaneGlyph.CurrentTopToolBar;
                 }
                 else if (helper.IsCursorOverGlyph(helper.ContainerGlyph))
                 {
-                    container = helper.ContainerGlyph.e;
+                    container = helper.ContainerGlyph.BottomToolBar;
                 }
                 else if (helper.IsCursorOverGlyph(helper.ToolBarGlyph))
                 {
-                    container = helper.ToolBarGlyph.e;
+                    container = helper.ToolBarGlyph.ConfigToolBar;
                 }
 
                 // Only containers that are ribbon items can be hot; any other container is
@@ -499,37 +499,37 @@ internal class RibbonDesignGlyph : Glyph
             helper.DesignState = hitArea;
             if (helper.SecondaryGlyph != null)
             {
-                helper.SecondaryGlyph.a();
+                helper.SecondaryGlyph.ApplyGroup();
             }
 
             if (helper.PrimaryGlyph != null)
             {
-                helper.PrimaryGlyph.a();
+                helper.PrimaryGlyph.ApplyToolBar();
             }
 
             if (helper.GroupGlyph != null)
             {
-                helper.GroupGlyph.a();
+                helper.GroupGlyph.ApplyQat();
             }
 
             if (helper.ToolBarGlyph != null)
             {
-                helper.ToolBarGlyph.a();
+                helper.ToolBarGlyph.ApplyConfigToolBar();
             }
 
             if (helper.PaneGlyph != null)
             {
-                helper.PaneGlyph.a();
+                helper.PaneGlyph.ApplyTopToolBar();
             }
 
             if (helper.ContainerGlyph != null)
             {
-                helper.ContainerGlyph.a();
+                helper.ContainerGlyph.ApplyBottomToolBar();
             }
 
             if (helper.ExtraGlyph != null)
             {
-                helper.ExtraGlyph.a();
+                helper.ExtraGlyph.ApplyPaneState();
             }
 
             // The old item is repainted so its hot frame is erased; the new item is repainted to

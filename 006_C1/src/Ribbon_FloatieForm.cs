@@ -22,7 +22,7 @@ internal class ColorFloatieEditor : FloatieForm
     public ColorFloatieEditor(Component c)
         : this()
     {
-        _component = c;
+        targetComponent = c;
         if (c is MellaRa)
         {
             return;
@@ -34,28 +34,28 @@ internal class ColorFloatieEditor : FloatieForm
 
     internal override void UpdateCaption()
     {
-        _labelFormat.Text = MiscStrings.ContextualColor;
+        captionLabel.Text = MiscStrings.ContextualColor;
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Suppresses SelectedIndexChanged while the combo is filled, so loading does not write the
         // value back through the designer.
         _isLoading = true;
         // The stored value is used directly as an index, so it must fall within the list (0 to 6
         // here).
-        this.cbContextualColor.SelectedIndex = (int)GetValue("Color");           
+        this.cbContextualColor.SelectedIndex = (int)GetPropertyValue("Color");           
         _isLoading = false;
     }
 
-    protected override bool HasStoredValue()
+    protected override bool IsResetAvailable()
     {
-        return this.CheckCanWrite("Color");
+        return this.CanResetProperty("Color");
     }
 
-    protected override void ResetValue()
+    protected override void ResetProperties()
     {
-        this.UseDesigner("Color");
+        this.ResetProperty("Color");
     }
 
     private void cbRibbonStyle_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -87,31 +87,31 @@ internal class ColorFloatieEditor : FloatieForm
         this.groupBox1 = new System.Windows.Forms.GroupBox();
         this.cbContextualColor = new System.Windows.Forms.ComboBox();
         this.label1 = new System.Windows.Forms.Label();
-        this._buttons.SuspendLayout();
-        this._pnlContent.SuspendLayout();
+        this.captionPanel.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.groupBox1.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _buttons
+        // captionPanel
         // 
-        this._buttons.Size = new System.Drawing.Size(256, 19);
+        this.captionPanel.Size = new System.Drawing.Size(256, 19);
         // 
-        // _pnlContent
+        // contentPanel
         // 
-        this._pnlContent.Controls.Add(this.groupBox1);
-        this._pnlContent.Size = new System.Drawing.Size(256, 76);
-        this._pnlContent.TabIndex = 0;
-        this._pnlContent.Controls.SetChildIndex(this._labelHeadline, 0);
-        this._pnlContent.Controls.SetChildIndex(this.groupBox1, 0);
+        this.contentPanel.Controls.Add(this.groupBox1);
+        this.contentPanel.Size = new System.Drawing.Size(256, 76);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+        this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
         // 
-        // _labelHeadline
+        // resetLink
         // 
-        this._labelHeadline.Location = new System.Drawing.Point(3, 112);
-        this._labelHeadline.Visible = false;
+        this.resetLink.Location = new System.Drawing.Point(3, 112);
+        this.resetLink.Visible = false;
         // 
-        // _labelFormat
+        // captionLabel
         // 
-        this._labelFormat.Size = new System.Drawing.Size(238, 15);
+        this.captionLabel.Size = new System.Drawing.Size(238, 15);
         // 
         // groupBox1
         // 
@@ -147,9 +147,9 @@ internal class ColorFloatieEditor : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(256, 95);
         this.Name = "ColorsFloatieForm";
-        this._buttons.ResumeLayout(false);
-        this._pnlContent.ResumeLayout(false);
-        this._pnlContent.PerformLayout();
+        this.captionPanel.ResumeLayout(false);
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.groupBox1.ResumeLayout(false);
         this.groupBox1.PerformLayout();
         this.ResumeLayout(false);
@@ -182,7 +182,7 @@ internal class ComboTextFloatie : FloatieForm
     {
         this.InitializeComponent();
 
-        _labelFormat.Text = MiscStrings.Miscellaneous;
+        captionLabel.Text = MiscStrings.Miscellaneous;
         this.group.Text = MiscStrings.Properties;            
 
         this.lblTextAreaWidth.Text = MiscStrings.TextAreaWidth;
@@ -196,7 +196,7 @@ internal class ComboTextFloatie : FloatieForm
         _riRibbonItem = ribbonItem;
     }
 
-    internal override void BindProperties(RibbonDesignHelper host)
+    internal override void AttachOwner(RibbonDesignHelper host)
     {
         _pdWidth = host.FindProperty(_riRibbonItem, "TextAreaWidth");
         _pdTextAlign = host.FindProperty(_riRibbonItem, "TextAlign");
@@ -213,10 +213,10 @@ internal class ComboTextFloatie : FloatieForm
             this.chkEditable.Visible = false;
         }
         _pdEnabled = host.FindProperty(_riRibbonItem, "Enabled");
-        base.BindProperties(host);
+        base.AttachOwner(host);
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Set while the controls are filled so their change handlers do not write the same values
         // back.
@@ -336,33 +336,33 @@ internal class ComboTextFloatie : FloatieForm
         this.numMaxLength = new System.Windows.Forms.NumericUpDown();
         this.chkEditable = new System.Windows.Forms.CheckBox();
         this.chkEnabled = new System.Windows.Forms.CheckBox();
-        this._buttons.SuspendLayout();
-        this._pnlContent.SuspendLayout();
+        this.captionPanel.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.group.SuspendLayout();
         ((System.ComponentModel.ISupportInitialize)(this.numTextAreaWidth)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.numMaxLength)).BeginInit();
         this.SuspendLayout();
         // 
-        // _buttons
+        // captionPanel
         // 
-        this._buttons.Size = new System.Drawing.Size(310, 19);
+        this.captionPanel.Size = new System.Drawing.Size(310, 19);
         // 
-        // _pnlContent
+        // contentPanel
         // 
-        this._pnlContent.Controls.Add(this.group);
-        this._pnlContent.Size = new System.Drawing.Size(310, 144);
-        this._pnlContent.TabIndex = 0;
-        this._pnlContent.Controls.SetChildIndex(this._labelHeadline, 0);
-        this._pnlContent.Controls.SetChildIndex(this.group, 0);
+        this.contentPanel.Controls.Add(this.group);
+        this.contentPanel.Size = new System.Drawing.Size(310, 144);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+        this.contentPanel.Controls.SetChildIndex(this.group, 0);
         // 
-        // _labelHeadline
+        // resetLink
         // 
-        this._labelHeadline.Visible = false;
+        this.resetLink.Visible = false;
         // 
-        // _labelFormat
+        // captionLabel
         // 
-        this._labelFormat.Size = new System.Drawing.Size(292, 15);
-        this._labelFormat.TabIndex = 0;
+        this.captionLabel.Size = new System.Drawing.Size(292, 15);
+        this.captionLabel.TabIndex = 0;
         // 
         // group
         // 
@@ -487,9 +487,9 @@ internal class ComboTextFloatie : FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(310, 163);
         this.Name = "ComboEditMiscFloatieForm";
-        this._buttons.ResumeLayout(false);
-        this._pnlContent.ResumeLayout(false);
-        this._pnlContent.PerformLayout();
+        this.captionPanel.ResumeLayout(false);
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.group.ResumeLayout(false);
         this.group.PerformLayout();
         ((System.ComponentModel.ISupportInitialize)(this.numTextAreaWidth)).EndInit();
@@ -519,7 +519,7 @@ internal class TextSettingsFloatie:FloatieForm
     {
         InitializeComponent();
 
-        _labelFormat.Text = MiscStrings.TextSettings;
+        captionLabel.Text = MiscStrings.TextSettings;
         this.labelLabel.Text = MiscStrings.LabelColon;
         this.labelText.Text = MiscStrings.TextColon;
         this.labelToolTip.Text = MiscStrings.ToolTipColon;
@@ -531,7 +531,7 @@ internal class TextSettingsFloatie:FloatieForm
         _riRibbonItem = ribbonItem;
     }
 
-    protected override void LoadValues()
+    protected override void PopulateProperties()
     {
         // Label, Text and CueBanner are read through the concrete item types. For any other item
         // type, those three boxes keep whatever text they already held.
@@ -625,7 +625,7 @@ internal class TextSettingsFloatie:FloatieForm
         }
         catch (InvalidOperationException ex)
         {
-            DesignerUtils.RibbonHost.ShowError(ex);
+            floatieOwner.RibbonHost.ShowError(ex);
             return;
         }
 
@@ -674,31 +674,31 @@ internal class TextSettingsFloatie:FloatieForm
         this.txtItemToolTip = new System.Windows.Forms.TextBox();
         this.labelCue = new System.Windows.Forms.Label();
         this.txtItemCue = new TextBox();
-        this._buttons.SuspendLayout();
-        this._pnlContent.SuspendLayout();
+        this.captionPanel.SuspendLayout();
+        this.contentPanel.SuspendLayout();
         this.group.SuspendLayout();
         this.SuspendLayout();
         // 
-        // _buttons
+        // captionPanel
         // 
-        this._buttons.Size = new System.Drawing.Size(380, 19);
+        this.captionPanel.Size = new System.Drawing.Size(380, 19);
         // 
-        // _pnlContent
+        // contentPanel
         // 
-        this._pnlContent.Controls.Add(this.group);
-        this._pnlContent.Size = new System.Drawing.Size(380, 187);
-        this._pnlContent.TabIndex = 0;
-        this._pnlContent.Controls.SetChildIndex(this._labelHeadline, 0);
-        this._pnlContent.Controls.SetChildIndex(this.group, 0);
+        this.contentPanel.Controls.Add(this.group);
+        this.contentPanel.Size = new System.Drawing.Size(380, 187);
+        this.contentPanel.TabIndex = 0;
+        this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+        this.contentPanel.Controls.SetChildIndex(this.group, 0);
         // 
-        // _labelHeadline
+        // resetLink
         // 
-        this._labelHeadline.Visible = false;
+        this.resetLink.Visible = false;
         // 
-        // _labelFormat
+        // captionLabel
         // 
-        this._labelFormat.Size = new System.Drawing.Size(362, 15);
-        this._labelFormat.TabIndex = 1;
+        this.captionLabel.Size = new System.Drawing.Size(362, 15);
+        this.captionLabel.TabIndex = 1;
         // 
         // group
         // 
@@ -795,9 +795,9 @@ internal class TextSettingsFloatie:FloatieForm
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(380, 206);
         this.Name = "TextFloatieForm";
-        this._buttons.ResumeLayout(false);
-        this._pnlContent.ResumeLayout(false);
-        this._pnlContent.PerformLayout();
+        this.captionPanel.ResumeLayout(false);
+        this.contentPanel.ResumeLayout(false);
+        this.contentPanel.PerformLayout();
         this.group.ResumeLayout(false);
         this.group.PerformLayout();
         this.ResumeLayout(false);

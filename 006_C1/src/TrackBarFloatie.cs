@@ -7,7 +7,7 @@ internal class TrackBarFloatie : FloatieForm
 	public TrackBarFloatie()
 	{
 		InitializeComponent();
-		bdb.Text = MiscStrings.Miscellaneous;
+		captionLabel.Text = MiscStrings.Miscellaneous;
 	}
 
 	public TrackBarFloatie(RibbonTrackBar trackBar) : this()
@@ -15,7 +15,7 @@ internal class TrackBarFloatie : FloatieForm
 		this.trackBar = trackBar;
 	}
 
-	protected override void LoadFromTrackBar()
+	protected override void PopulateProperties()
 	{
 		// While this is set, changes neither mark the panel dirty nor write Enabled back.
 		this.loading = true;
@@ -44,7 +44,7 @@ internal class TrackBarFloatie : FloatieForm
 		if (!this.loading)
 		{
 			// Enabled is written at once rather than waiting for ApplyChanges.
-			DesignerUtils.ak(trackBar, "Enabled").SetValue(trackBar, this.chkEnabled.Checked);
+			DesignerUtils.GetProperty(trackBar, "Enabled").SetValue(trackBar, this.chkEnabled.Checked);
 		}
 	}
 
@@ -102,22 +102,22 @@ internal class TrackBarFloatie : FloatieForm
 		}
 		try
 		{
-			DesignerUtils.ak(trackBar, "Minimum").SetValue(trackBar, minimum);
-			DesignerUtils.ak(trackBar, "Maximum").SetValue(trackBar, maximum);
-			DesignerUtils.ak(trackBar, "Value").SetValue(trackBar, value);
-			DesignerUtils.ak(trackBar, "StepFrequency").SetValue(trackBar, (int)this.stepUpDown.Value);
-			DesignerUtils.ak(trackBar, "TickFrequency").SetValue(trackBar, (int)this.tickUpDown.Value);
-			DesignerUtils.ak(trackBar, "Width").SetValue(trackBar, (int)this.widthUpDown.Value);
-			DesignerUtils.ak(trackBar, "ButtonPressDelay").SetValue(trackBar, (int)this.delayUpDown.Value);
-			DesignerUtils.ak(trackBar, "ButtonPressInterval").SetValue(trackBar, (int)this.intervalUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "Minimum").SetValue(trackBar, minimum);
+			DesignerUtils.GetProperty(trackBar, "Maximum").SetValue(trackBar, maximum);
+			DesignerUtils.GetProperty(trackBar, "Value").SetValue(trackBar, value);
+			DesignerUtils.GetProperty(trackBar, "StepFrequency").SetValue(trackBar, (int)this.stepUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "TickFrequency").SetValue(trackBar, (int)this.tickUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "Width").SetValue(trackBar, (int)this.widthUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "ButtonPressDelay").SetValue(trackBar, (int)this.delayUpDown.Value);
+			DesignerUtils.GetProperty(trackBar, "ButtonPressInterval").SetValue(trackBar, (int)this.intervalUpDown.Value);
 		}
 		catch (Exception ex)
 		{
-			DesignerUtils.by.ShowError(ex);
+			floatieOwner.RibbonHost.ShowError(ex);
 		}
 		// Reloading shows the clamped values, or whatever the track bar kept after a failed set.
 		// The loading flag stops this from marking the panel dirty again.
-		this.LoadFromTrackBar();
+		this.PopulateProperties();
 	}
 
 	protected override void Dispose(bool disposing)
@@ -149,8 +149,8 @@ internal class TrackBarFloatie : FloatieForm
 		this.minimumUpDown = new System.Windows.Forms.NumericUpDown();
 		this.label1 = new System.Windows.Forms.Label();
 		this.chkEnabled = new System.Windows.Forms.CheckBox();
-		this.bcy.SuspendLayout();
-		this.bcz.SuspendLayout();
+		this.captionPanel.SuspendLayout();
+		this.contentPanel.SuspendLayout();
 		this.groupBox1.SuspendLayout();
 		((System.ComponentModel.ISupportInitialize)this.widthUpDown).BeginInit();
 		((System.ComponentModel.ISupportInitialize)this.intervalUpDown).BeginInit();
@@ -161,15 +161,15 @@ internal class TrackBarFloatie : FloatieForm
 		((System.ComponentModel.ISupportInitialize)this.maximumUpDown).BeginInit();
 		((System.ComponentModel.ISupportInitialize)this.minimumUpDown).BeginInit();
 		this.SuspendLayout();
-		this.bcy.Size = new System.Drawing.Size(346, 19);
-		this.bcz.Controls.Add(this.groupBox1);
-		this.bcz.Size = new System.Drawing.Size(346, 191);
-		this.bcz.TabIndex = 0;
-		this.bcz.Controls.SetChildIndex(this.bda, 0);
-		this.bcz.Controls.SetChildIndex(this.groupBox1, 0);
-		this.bda.Visible = false;
-		this.bdb.Size = new System.Drawing.Size(328, 15);
-		this.bdb.TabIndex = 0;
+		this.captionPanel.Size = new System.Drawing.Size(346, 19);
+		this.contentPanel.Controls.Add(this.groupBox1);
+		this.contentPanel.Size = new System.Drawing.Size(346, 191);
+		this.contentPanel.TabIndex = 0;
+		this.contentPanel.Controls.SetChildIndex(this.resetLink, 0);
+		this.contentPanel.Controls.SetChildIndex(this.groupBox1, 0);
+		this.resetLink.Visible = false;
+		this.captionLabel.Size = new System.Drawing.Size(328, 15);
+		this.captionLabel.TabIndex = 0;
 		this.groupBox1.Controls.Add(this.widthUpDown);
 		this.groupBox1.Controls.Add(this.label8);
 		this.groupBox1.Controls.Add(this.intervalUpDown);
@@ -400,9 +400,9 @@ internal class TrackBarFloatie : FloatieForm
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		base.ClientSize = new System.Drawing.Size(346, 210);
 		base.Name = "TrackBarFloatieForm";
-		this.bcy.ResumeLayout(false);
-		this.bcz.ResumeLayout(false);
-		this.bcz.PerformLayout();
+		this.captionPanel.ResumeLayout(false);
+		this.contentPanel.ResumeLayout(false);
+		this.contentPanel.PerformLayout();
 		this.groupBox1.ResumeLayout(false);
 		this.groupBox1.PerformLayout();
 		((System.ComponentModel.ISupportInitialize)this.widthUpDown).EndInit();

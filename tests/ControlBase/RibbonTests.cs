@@ -136,6 +136,57 @@ namespace Tests.ControlBase
             }
         }
 
+        // Taking an item off the quick access toolbar removes only its link: the item stays in
+        // its group, shown there, and a click on it still raises its Click.
+        [Fact]
+        public void RemovingAnItemFromTheQuickAccessToolbarLeavesItInItsGroup()
+        {
+            var (host, home, view, clipboard, font, zoom) = Build();
+            using (host)
+            {
+                RibbonItem cut = clipboard.Items[0];
+                int clicks = 0;
+                cut.Click += (o, e) => clicks++;
+                host.Qat.Items.Add(cut);
+                host.PerformElementLayout();
+                typeof(RibbonTab).Assembly.GetType("C1.Win.Ribbon.RibbonUtil")
+                    .GetMethod("DetachItemFromQat", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { host.Qat, cut });
+                host.PerformElementLayout();
+                Assert.Empty(host.Qat.Items);
+                Assert.Same(cut, clipboard.Items[0]);
+                host.ClickOn(cut);
+                Assert.Equal(1, clicks);
+            }
+        }
+
+        // Radio buttons of one group (same toggle group name, or one toggle group): pressing one
+        // releases the others; toggle buttons with another name keep their state.
+        [Fact]
+        public void PressingARadioButtonReleasesTheOthersOfItsGroup()
+        {
+            var group = new RibbonGroup();
+            var a = new RibbonRadioButton();
+            var b = new RibbonRadioButton();
+            var other = new RibbonToggleButton { ToggleGroupName = "x" };
+            group.Items.Add(a);
+            group.Items.Add(b);
+            group.Items.Add(other);
+            a.Pressed = true;
+            other.Pressed = true;
+            b.Pressed = true;
+            Assert.False(a.Pressed);
+            Assert.True(other.Pressed);
+            var toggles = new RibbonToggleGroup();
+            var c = new RibbonToggleButton();
+            var d = new RibbonToggleButton();
+            toggles.Items.Add(c);
+            toggles.Items.Add(d);
+            c.Pressed = true;
+            d.Pressed = true;
+            Assert.False(c.Pressed);
+        }
+
         // Without a licence key the ribbon is not built: the licence manager shows its message
         // (dismissed here as a user would) and the constructor throws.
         [Fact]
