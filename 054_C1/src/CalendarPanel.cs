@@ -62,14 +62,14 @@ internal class CalendarPanel : GridPanel
         // The selected date is set when it differs from today or when time is disregarded.
         // Otherwise the selection is already today, and only the shown month is moved back to it
         // before the layout is redone.
-        if (_cal.DisregardTime || _cal.SelectedDate != today)
+        if (_cal.IsNull || _cal.DateValue != today)
         {
-            _cal.SelectedDate = today;
+            _cal.DateValue = today;
             return;
         }
 
         BuildGrid(true);
-        _cal.Popup.UpdateLayout();
+        _cal.Popup.ContentView.PerformElementLayout();
     }
 
     internal void BuildGrid(bool panedate)
@@ -77,7 +77,7 @@ internal class CalendarPanel : GridPanel
         // update data
         if (panedate)
         {
-            _paneDate = _cal.SelectedDate;
+            _paneDate = _cal.DateValue;
 
             // The year is kept within 2..9998 because the grid starts up to 6 days before the 1st
             // and ends up to 41 days after it, and the step buttons add a month or a year. This
@@ -91,7 +91,7 @@ internal class CalendarPanel : GridPanel
         _monthBar.Caption.UpdateText();
 
         var selectedDate = _paneDate;
-        var info = _cal.FormatInfo;
+        var info = _cal.DateFormat;
 
         // draw day-of-week headers
         var dt = new DateTime(selectedDate.Year, selectedDate.Month, 1);
@@ -151,11 +151,11 @@ internal class CalendarPanel : GridPanel
                 // default background.
                 if (element.Children[0].IsPressed)
                 {
-                    style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarPressedDay);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarPressedDay);
                 }
                 else if (element.IsHot)
                 {
-                    style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarHotDay);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarHotDay);
                 }
                 break;
             case "DayCellFocused":
@@ -167,15 +167,15 @@ internal class CalendarPanel : GridPanel
                     {
                         style.Border = new Thickness(1, 1, 1, 1);
                         style.BorderBrush = set.GetBrush(StyleColor.CalendarHotToggledBorder);
-                        style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarHotDay);
+                        style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarHotDay);
                     }
                     else
                     {
-                        style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarToggledDay);
+                        style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarToggledDay);
                     }
                     break;
                 }
-                style.BackBrushProvider = inputStyle.BrushSet.GetProvider(StyleBrush.CalendarPressedDay);
+                style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(StyleBrush.CalendarPressedDay);
                 break;
             default:
                 // false means this panel supplies no values for that style name.
@@ -198,7 +198,7 @@ internal class CalendarPanel : GridPanel
             Columns[c].AutoWidth = true;
         }
 
-        DateTime curday = _cal.SelectedDate;
+        DateTime curday = _cal.DateValue;
         DateTime today = DateTime.Now.Date;
 
         for (int r = 2; r < 2 + 6; r++)
@@ -215,7 +215,7 @@ internal class CalendarPanel : GridPanel
                 {
                     day.Style = set[XCalendarStyles.DayTrail];
                 }
-                else if (weekday == today && _cal.ShowTodayCircle)
+                else if (weekday == today && _cal.InputDatePicker.ShowTodayCircle)
                 {
                     day.Style = set[XCalendarStyles.DayToday];
                 }
@@ -238,7 +238,7 @@ internal class CalendarPanel : GridPanel
         }
 
         // The today strip is shown only together with the today mark on the grid.
-        if (_cal.ShowTodayCircle)
+        if (_cal.InputDatePicker.ShowTodayCircle)
         {
             _bottomPane.Visible = true;
             _bottomPane.Style = set[XCalendarStyles.BottomCell];
@@ -254,7 +254,7 @@ internal class CalendarPanel : GridPanel
     {
         // The style is cloned so that setting the panel font does not change the shared style.
         Style = input[CalendarStyles.PaneGrid].Clone();
-        var c1input = input._BrataRel;
+        var c1input = input.Panel;
         if (c1input != null) { Style.Font = c1input.Font; }
 
         _monthBar.Style = input[CalendarStyles.Header];
@@ -266,7 +266,7 @@ internal class CalendarPanel : GridPanel
             Columns[c].AutoWidth = true;
         }
 
-        DateTime curday = _cal.SelectedDate;
+        DateTime curday = _cal.DateValue;
         DateTime today = DateTime.Now.Date;
 
         for (int r = 2; r < 2 + 6; r++)
@@ -281,7 +281,7 @@ internal class CalendarPanel : GridPanel
                 {
                     day.Style = input[CalendarStyles.DayTrail];
                 }
-                else if (weekday == today && _cal.ShowTodayCircle)
+                else if (weekday == today && _cal.InputDatePicker.ShowTodayCircle)
                 {
                     day.Style = input[CalendarStyles.DayToday];
                 }
@@ -301,7 +301,7 @@ internal class CalendarPanel : GridPanel
             }
         }
 
-        if (_cal.ShowTodayCircle)
+        if (_cal.InputDatePicker.ShowTodayCircle)
         {
             _bottomPane.Visible = true;
             _bottomPane.Style = input[CalendarStyles.BottomCell];
@@ -348,7 +348,7 @@ internal class CalendarPanel : GridPanel
                 AddYearsToSelectedDate(1);
                 break;
             case Keys.Enter:
-                _cal.InvokeEnterEvent();
+                _cal.ClosePopup();
                 break;
             case Keys.Escape:
                 _cal.InvokeExitEvent();
@@ -392,34 +392,34 @@ internal class CalendarPanel : GridPanel
             // false keeps the pane on the stepped month rather than resetting it to the selected
             // date, so browsing does not change the selection.
             BuildGrid(false);
-            _cal.Popup.UpdateLayout();
+            _cal.Popup.ContentView.PerformElementLayout();
         }
     }
 
     private void AddDays(int days)
     {
-        var date = _cal.SelectedDate;
+        var date = _cal.DateValue;
         if (CanAdd(date, days))
         {
-            _cal.SelectedDate = date.AddDays(days);
+            _cal.DateValue = date.AddDays(days);
         }
     }
 
     private void AddMonths(int months)
     {
-        var date = _cal.SelectedDate;
+        var date = _cal.DateValue;
         if (CanAdd(date, months))
         {
-            _cal.SelectedDate = date.AddMonths(months);
+            _cal.DateValue = date.AddMonths(months);
         }
     }
 
     private void AddYearsToSelectedDate(int years)
     {
-        var date = _cal.SelectedDate;
+        var date = _cal.DateValue;
         if (CanAdd(date, years))
         {
-            _cal.SelectedDate = date.AddYears(years);
+            _cal.DateValue = date.AddYears(years);
         }
     }
 
@@ -461,10 +461,10 @@ internal class CalendarPanel : GridPanel
             _nextYearButton = new YearButton(cal, +1);
             _barText = new CaptionElement(cal);
 
-            _prevMonthButton.ToolTipText = DesignStrings.Misc.PreviousMonth;
-            _nextMonthButton.ToolTipText = DesignStrings.Misc.NextMonth;
-            _prevYearButton.ToolTipText = DesignStrings.Misc.PreviousYear;
-            _nextYearButton.ToolTipText = DesignStrings.Misc.NextYear;
+            _prevMonthButton.ToolTip = DesignStrings.Misc.PreviousMonth;
+            _nextMonthButton.ToolTip = DesignStrings.Misc.NextMonth;
+            _prevYearButton.ToolTip = DesignStrings.Misc.PreviousYear;
+            _nextYearButton.ToolTip = DesignStrings.Misc.NextYear;
 
             Children.Add(_prevYearButton);
             Children.Add(_prevMonthButton);
@@ -488,7 +488,7 @@ internal class CalendarPanel : GridPanel
             _maxMString = "";
             Style style = RenderStyle;
             Size maxsize = Size.Empty;
-            var info = _grid._cal.FormatInfo;
+            var info = _grid._cal.DateFormat;
             for (int m = 1; m <= 12; m++)
             {
                 var s = new DateTime(_grid._paneDate.Year, m, 10).ToString("Y", info);
@@ -560,7 +560,7 @@ internal class CalendarPanel : GridPanel
             foreach (Element ele in this.Children)
             {
                 // Every child is flagged for first layout before positions are recomputed.
-                ele.SetFlags(ElementFlags.FirstLayout, true);
+                ele.SetDirty();
             }
 
             bool hasnext = true;
@@ -755,7 +755,7 @@ internal class CalendarPanel : GridPanel
         internal void ApplyCoreStyle(StyleHost.StyleSet input)
         {
             Style = input[CoreStyles.ImageCell];
-            Size = input.GetImageSetSubSize(16, 13);
+            Size = input.ScaleSize(16, 13);
             if (_delta < 0)
             {
                 _glyph.Style = input[CalendarStyles.PrevMonth];
@@ -766,7 +766,7 @@ internal class CalendarPanel : GridPanel
             }
             // The glyph takes its size from the style's back image scaled for the image set. This
             // requires the style to have a BackImage.
-            _glyph.Size = input.ScaleImageSize(_glyph.Style.BackImage.Size);
+            _glyph.Size = input.ScaleSize(_glyph.Style.BackImage.Size);
         }
 
         protected override void OnClick()
@@ -854,7 +854,7 @@ internal class CalendarPanel : GridPanel
         internal void ApplyCoreStyle(StyleHost.StyleSet input)
         {
             Style = input[CoreStyles.ImageCell];
-            Size = input.GetImageSetSubSize(19, 13);
+            Size = input.ScaleSize(19, 13);
             if (_delta < 0)
             {
                 _glyph.Style = input[CalendarStyles.PrevYear];
@@ -863,7 +863,7 @@ internal class CalendarPanel : GridPanel
             {
                 _glyph.Style = input[CalendarStyles.NextYear];
             }
-            _glyph.Size = input.ScaleImageSize(_glyph.Style.BackImage.Size);
+            _glyph.Size = input.ScaleSize(_glyph.Style.BackImage.Size);
         }
 
         protected override void OnClick()
@@ -893,7 +893,7 @@ internal class CalendarPanel : GridPanel
         internal void UpdateText()
         {
             // The caption always shows the pane month, not the selected date.
-            Text = _grid._paneDate.ToString("Y", _grid._cal.FormatInfo);
+            Text = _grid._paneDate.ToString("Y", _grid._cal.DateFormat);
         }
     }
 
@@ -934,8 +934,8 @@ internal class CalendarPanel : GridPanel
             if ((date.Year > 2 && date.Year < 9998) || date.Month == _grid._paneDate.Month)
             {
                 var cal = _grid.Calendar;
-                cal.SelectedDate = date;
-                cal.InvokeEnterEvent();
+                cal.DateValue = date;
+                cal.ClosePopup();
             }
         }
     }
@@ -977,7 +977,7 @@ internal class CalendarPanel : GridPanel
             _demoBox.Size = set.MakeSize(24, 15);
             _textDemo.Style = set[XCalendarStyles.TodayDemoText];
 
-            var format = _grid._cal.TodayFormat;
+            var format = _grid._cal.InputDatePicker.TodayFormat;
             var now = DateTime.Now.Date;
             // An empty TodayFormat falls back to the culture's short date pattern.
             format = format.Length == 0 
@@ -990,10 +990,10 @@ internal class CalendarPanel : GridPanel
         {
             Style = input[CalendarStyles.TodayDemo];
             _demoBox.Style = input[CalendarStyles.DayToday];
-            _demoBox.Size = input.GetImageSetSubSize(24, 15);
-            // The native scheme uses the inner text style, and other schemes use the outer text
+            _demoBox.Size = input.ScaleSize(24, 15);
+            // The native looks (System, Windows7) use the inner text style, the others the outer text
             // style.
-            if (input.Scheme == ColorScheme.Native)
+            if (!input.Theme.HasNewLook)
             {
                 _textDemo.Style = input[CoreStyles.InnerText];
             }
@@ -1002,7 +1002,7 @@ internal class CalendarPanel : GridPanel
                 _textDemo.Style = input[CoreStyles.OuterText];
             }
 
-            var format = _grid._cal.TodayFormat;
+            var format = _grid._cal.InputDatePicker.TodayFormat;
             var now = DateTime.Now.Date;
             format = format.Length == 0
                 ? now.ToShortDateString()

@@ -525,7 +525,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
             case "CollapsingGlyph":
                 {
                     StyleGlyph styleGlyph = _isToggled ? StyleGlyph.Collapsed : StyleGlyph.Expanded;
-                    StyleColor col = IsEnabled ? StyleColor.IconColored : StyleColor.IconStandard;
+                    StyleColor col = IsEnabled ? StyleColor.HeaderGlyph : StyleColor.HeaderGlyphDisabled;
                     style.BackImage = inputStyle.GlyphSet.GetColored(styleGlyph, colors[col], style.RightToLeft);
                 }
                 break;
@@ -548,7 +548,7 @@ internal class GroupHeaderElement : XInputElement, IImageOptions, IBrushProvider
                 // Without a custom colour, the background comes from the theme brush set, which
                 // differs in menu mode.
                 if (_backBrush == null)
-                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(IsPointerDriven ? StyleBrush.GroupBarBackground : StyleBrush.PanelBackground2);
+                    style.BackBrushProvider = inputStyle.BrushSet.GetBrushProvider(IsPointerDriven ? StyleBrush.MenuHeader : StyleBrush.GroupHeader);
                 else
                     style.BackBrushProvider = this;
                 break;

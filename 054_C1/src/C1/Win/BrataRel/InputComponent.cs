@@ -238,6 +238,15 @@ namespace C1.Win.BrataRel
 			set { Text = value == null || value == DBNull.Value ? string.Empty : value.ToString(); }
 		}
 
+		/// <summary>Occurs when the value the component shows from its data source changes.</summary>
+		public event EventHandler BoundValueChanged;
+
+		/// <summary>Raises <see cref="BoundValueChanged"/>.</summary>
+		internal void RaiseBoundValueChanged(EventArgs e)
+		{
+			BoundValueChanged?.Invoke(this, e);
+		}
+
 		/// <summary>The data source the component is bound to.</summary>
 		[C1Category("Data")]
 		[DefaultValue(null)]
@@ -282,6 +291,42 @@ namespace C1.Win.BrataRel
 		public ControlBindingsCollection DataBindings
 		{
 			get { return _dataBindings ?? (_dataBindings = new ControlBindingsCollection(this)); }
+		}
+
+		/// <summary>The data bindings when any were asked for, else null.</summary>
+		internal ControlBindingsCollection BindingsCollection
+		{
+			get { return _dataBindings; }
+		}
+
+		/// <summary>Whether one of the data bindings is bound to its source.</summary>
+		internal bool HasActiveBinding
+		{
+			get
+			{
+				if (_dataBindings == null)
+					return false;
+				foreach (Binding binding in _dataBindings)
+					if (binding.IsBinding)
+						return true;
+				return false;
+			}
+		}
+
+		/// <summary>Whether the contents can't be changed: the panel is read-only (components with a read-only setting of their own add it).</summary>
+		internal virtual bool IsReadOnly
+		{
+			get { return InputPanel != null && InputPanel.ReadOnly; }
+		}
+
+		/// <summary>Writes the component's bound values back to their sources (the bindings that update on a property change).</summary>
+		internal void UpdateDataSource()
+		{
+			if (_dataBindings == null)
+				return;
+			foreach (Binding binding in _dataBindings)
+				if (binding.IsBinding && binding.DataSourceUpdateMode == DataSourceUpdateMode.OnPropertyChanged)
+					binding.WriteValue();
 		}
 
 		/// <summary>The binding context of the component: its own one, else the panel's.</summary>
@@ -449,6 +494,29 @@ namespace C1.Win.BrataRel
 		public virtual bool HorizontallySizable
 		{
 			get { return true; }
+		}
+
+		/// <summary>Set while a radio button's checked state is set without unchecking the rest of its group.</summary>
+		internal bool _flag_SkipHandlingChecked;
+
+		/// <summary>Whether the component can be resized vertically in the designer.</summary>
+		[Browsable(false)]
+		public virtual bool VerticallySizable
+		{
+			get { return true; }
+		}
+
+		/// <summary>Gives the component and its inner element their natural size again.</summary>
+		internal void ResetSize()
+		{
+			_width = -1;
+			_height = -1;
+			if (_element != null)
+			{
+				_element.ElementWidth = -1;
+				_element.ElementHeight = -1;
+			}
+			ApplyPanelLayout();
 		}
 
 		/// <summary>The space around the content of the component.</summary>
@@ -866,6 +934,7 @@ namespace C1.Win.BrataRel
 			{
 				case "label": return new InputLabel();
 				case "textBox": return new InputTextBox();
+				case "numericBox": return new InputNumericBox();
 				case "maskedTextBox": return new InputMaskedTextBox();
 				case "checkBox": return new InputCheckBox();
 				case "button": return new InputButton();
@@ -875,10 +944,16 @@ namespace C1.Win.BrataRel
 				case "htmlLabel": return new InputHtmlLabel();
 				case "dataNavigator": return new InputDataNavigator();
 				case "flowPanel": return new InputFlowPanel();
+				case "gridPanel": return new InputGridPanel();
 				case "separator": return new InputSeparator();
 				case "image": return new InputImage();
 				case "progressBar": return new InputProgressBar();
 				case "option": return new InputOption();
+				case "trackBar": return new InputTrackBar();
+				case "timePicker": return new InputTimePicker();
+				case "datePicker": return new InputDatePicker();
+				case "radioButton": return new InputRadioButton();
+				case "splitButton": return new InputSplitButton();
 			}
 			if (panel != null)
 			{
