@@ -439,7 +439,7 @@ internal class DropDownContainer : Form, IComboBoxHost
 		// Lets the hosted list end its own state when the popup hides.
 		if (!Visible && _control is C1.Win.CybeLor.ListBase.Frame)
 		{
-			((_control as C1.Win.CybeLor.ListBase.Frame)).OnParentFormDeactivated();
+			((_control as C1.Win.CybeLor.ListBase.Frame)).OnContainerChanged(this, EventArgs.Empty);
 		}
 	}
 

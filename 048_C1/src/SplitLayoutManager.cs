@@ -85,6 +85,13 @@ internal class SplitLayoutManager
 			((View)o).InvalidateCellFor(index, col);
 		}
 	}
+	internal void InvalidateCurrentCell(C1DataColumn col)
+	{
+		foreach (object o in splits)
+		{
+			((View)o).InvalidateCurrentRowCell(col);
+		}
+	}
 	internal void NotifyItemRemoved(int index)
 	{
 		// propagate to all views

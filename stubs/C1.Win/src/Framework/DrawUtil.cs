@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace C1.Framework
 {
-    public static class DrawUtil
+    public static partial class DrawUtil
     {
         /// <summary>The outline of a rectangle with rounded corners; <paramref name="forBorder"/> shrinks it by one
         /// pixel on the right and bottom so a pen of width 1 stays inside.</summary>

@@ -947,7 +947,7 @@ namespace C1.Win.CybeLor
                         r = StyleContext.Adjust(r, margin); //padding
 
                         if ((cdFlags & DrawCellFlags.Content) != 0)
-                            data.Context.ea(Attributes, g, r, (string)null, image);
+                            data.Context.DrawString(Attributes, g, r, (string)null, image);
 
                         return;
                     }
@@ -1203,7 +1203,7 @@ namespace C1.Win.CybeLor
                     C1.Win.CybeLor.ListBase.CybeLorBase grid = this.frame as C1.Win.CybeLor.ListBase.CybeLorBase;
                     if (grid != null)
                     {
-                        if (!grid.IsFontChanging && !((ListBase.Frame)grid).cr_)
+                        if (!grid.IsFontChanging && !((ListBase.Frame)grid).m_serializing)
                             grid.ResetDimensions();
                     }
 
@@ -1319,7 +1319,7 @@ namespace C1.Win.CybeLor
                 // frame is null for a style built with the public constructor, hence the check
                 // before frame.ei().
                 if (frame != null)
-                    frame.ei();
+                    frame.saveImages();
             }
         }
         
@@ -1400,7 +1400,7 @@ namespace C1.Win.CybeLor
                 Attributes.RemoveAttribute(AttributeFlags.ForegroundImage);
                 NotifyAttrChange(AttributeFlags.ForegroundImage);
                 if (frame != null)
-                    frame.ei();
+                    frame.saveImages();
             }
         }
 
@@ -1651,7 +1651,7 @@ namespace C1.Win.CybeLor
                 if (Attributes.HasAttribute(AttributeFlags.BackgroundImage))
                 {
                     Image img = (Image)Attributes.GetAttribute(AttributeFlags.BackgroundImage);
-                    _backimgIdx = frame.atl.a(img);
+                    _backimgIdx = frame.ImageItems.Add(img);
                 }
                 return _backimgIdx;
             }
@@ -1675,7 +1675,7 @@ namespace C1.Win.CybeLor
                 if (Attributes.HasAttribute(AttributeFlags.ForegroundImage))
                 {
                     Image img = (Image)Attributes.GetAttribute(AttributeFlags.ForegroundImage);
-                    _forimgIdx = frame.atl.a(img);
+                    _forimgIdx = frame.ImageItems.Add(img);
                 }
                 return _forimgIdx;
             }
@@ -1702,12 +1702,12 @@ namespace C1.Win.CybeLor
             this.borders = new CellBorders(this.Attributes);
             this.borders.BorderModified += new BorderChangedHandler(OnBordersChanged);
             // Index 0 means no image and is never restored, and an index at or past
-            // frame.atl.Count is ignored. Example: with 3 images, index 2 is restored and 3 is
+            // frame.ImageItems.Count is ignored. Example: with 3 images, index 2 is restored and 3 is
             // skipped. The images go through the properties, so each one raises Modified.
-            if (_forimgIdx > 0 && frame.atl != null && _forimgIdx < frame.atl.Count)
-                this.ForegroundImage = (Image)frame.atl[_forimgIdx];
-            if (_backimgIdx > 0 && frame.atl != null && _backimgIdx < frame.atl.Count)
-                this.BackgroundImage = (Image)frame.atl[_backimgIdx];
+            if (_forimgIdx > 0 && frame.ImageItems != null && _forimgIdx < frame.ImageItems.Count)
+                this.ForegroundImage = (Image)frame.ImageItems[_forimgIdx];
+            if (_backimgIdx > 0 && frame.ImageItems != null && _backimgIdx < frame.ImageItems.Count)
+                this.BackgroundImage = (Image)frame.ImageItems[_backimgIdx];
         }
 
         #endregion

@@ -101,7 +101,8 @@ namespace C1.Win.CybeLor {
             ApplyStyleTheme(helper, HighLightRowStyle, "GaldaTia\\Styles\\HighLightRow\\");
             ApplyStyleTheme(helper, OddRowStyle, "GaldaTia\\Styles\\OddRow\\");
             ApplyStyleTheme(helper, SelectedStyle, "GaldaTia\\Styles\\Selected\\");            
-            ApplyVisualStyle();
+            OnVisualStyleChanged(EventArgs.Empty);
+            Invalidate();
         }
 
         void ResetDefaultFont()
@@ -141,7 +142,7 @@ namespace C1.Win.CybeLor {
 
         static GradientModeEnum ToGradientModeEnum(float value)
         {
-            switch (GradientModeConverter.GradientModeFromFloat(value))
+            switch (GradientConverter.ToGradientMode(value))
             {
                 case Win.C1Themes.Shared.GradientMode.DiagonalDown: return GradientModeEnum.ForwardDiagonal;
                 case Win.C1Themes.Shared.GradientMode.DiagonalUp: return GradientModeEnum.BackwardDiagonal;
@@ -158,32 +159,32 @@ namespace C1.Win.CybeLor {
             self.Reset();
 
             // <Background>
-            BackgroundValue backgnd = BackgroundLookup.GetValue(scheme, path + "Background", null);
+            object backgnd = StyleValueLoader.GetValue(scheme, path + "Background", null);
             if (backgnd is SolidBackground)
             {
                 // solid
                 self.BackColor = ((SolidBackground)backgnd).Color;
                 self.GradientMode = GradientModeEnum.None;
             }
-            else if (backgnd is GradientBackground)
+            else if (backgnd is LinearGradientBackground)
             {
                 // gradient
-                GradientBackground grad = (GradientBackground)backgnd;
-                self.GammaCorrection = grad.Gamma;
-                self.GradientMode = ToGradientModeEnum(grad.Angle);
-                self.BackColor = grad.Color1;
-                self.BackColor2 = grad.Color2;
+                LinearGradientBackground grad = (LinearGradientBackground)backgnd;
+                self.GammaCorrection = grad.GammaCorrection;
+                self.GradientMode = ToGradientModeEnum(grad.Type);
+                self.BackColor = grad.StartColor;
+                self.BackColor2 = grad.EndColor;
             }
-            else if (backgnd is MultiColorGradient)
+            else if (backgnd is MultiColorGradientBackground)
             {
                 // gradient2
-                MultiColorGradient grad = (MultiColorGradient)backgnd;
-                self.GammaCorrection = grad.Gamma;
-                self.GradientMode = ToGradientModeEnum(grad.Angle);
+                MultiColorGradientBackground grad = (MultiColorGradientBackground)backgnd;
+                self.GammaCorrection = grad.GammaCorrection;
+                self.GradientMode = ToGradientModeEnum(grad.Type);
                 // Only the first and last colors of a multi-color gradient are kept, since a Style
                 // holds two background colors; a one-color set gives the same color twice.
-                self.BackColor = grad.Bounds.Colors[0];
-                self.BackColor2 = grad.Bounds.Colors[grad.Bounds.Colors.Length-1];
+                self.BackColor = grad.GradientStops.Colors[0];
+                self.BackColor2 = grad.GradientStops.Colors[grad.GradientStops.Colors.Length-1];
             }
             else if (backgnd is ColorBackground)
             {
@@ -192,13 +193,13 @@ namespace C1.Win.CybeLor {
                 self.GradientMode = GradientModeEnum.None;
                 self.BackColor = pbar.Color;
             }
-            else if (backgnd is ColorArrayBackground)
+            else if (backgnd is PatternBackground)
             {
                 // progress2
-                ColorArrayBackground pchunk = (ColorArrayBackground)backgnd;
+                PatternBackground pchunk = (PatternBackground)backgnd;
                 self.GradientMode = GradientModeEnum.None;
                 // Only the first color of the color set is used.
-                self.BackColor = pchunk.ColorSet.Colors[0];
+                self.BackColor = pchunk.GradientStops.Colors[0];
             }
             else
             {
@@ -209,7 +210,7 @@ namespace C1.Win.CybeLor {
 
             // Older theme formats keep the image and its scaling under Background, while Barite
             // and newer put BackImage directly under the style path.
-            if (scheme.FormatVersion < ThemeFormat.Barite)
+            if (scheme.FormatVersion < DefaultThemeInfo.BackImageFormatVersion)
             {
                 if (scheme.HasValue(path + "Background\\" + "BackgroundImage"))
                 {
@@ -568,14 +569,14 @@ namespace C1.Win.CybeLor {
         [C1Description("CybeLor.LoadLayout2", "Loads a saved layout from the given stream")]
         public void LoadLayout(System.IO.Stream stream)
         {
-            // _deserializing stays true during Deserialize and is not cleared if Deserialize
-            // throws.
-            _deserializing = true;
+            // IsPropBagLocked stays true during Deserialize, so the PropBag setter takes the loaded
+            // value; it is not cleared if Deserialize throws.
+            IsPropBagLocked = true;
             disableCollectionChanged = false;
 
             // Existing layout items are cleared so the loaded layout replaces them and is not
             // merged with them.
-            this.layoutItems.Clear();
+            this.ImageItems.Clear();
 
             // Footers off and headers on are the values assumed when the XML leaves these
             // properties out.
@@ -591,14 +592,14 @@ namespace C1.Win.CybeLor {
             reader.MoveToContent();
             serializer.Deserialize(reader, this, typeof(CybeLor), null);
 
-            _deserializing = false;
+            IsPropBagLocked = false;
 
             // The document structure is rebuilt only after deserializing ends, so the new splits
             // and columns are laid out from the loaded values.
             InitializeLayout();
-            loadedlay = true;
+            IsLayoutLoaded = true;
 
-            _updateFirstCol(0, null, null);
+            BuildRelationColumns(0, null, null);
             SetUpDataInfo();
             // A built-in visual style in the loaded layout is applied again through
             // ThemeChanged(null), which resets the styles and then reassigns VisualStyle.
@@ -792,7 +793,7 @@ namespace C1.Win.CybeLor {
                 // The highlighted row is read before HandleMouseMove changes it, so the event gets
                 // the old and new rows.
                 int lastRowIndex = view.HighlightRow;
-                int currIndex = view.HandleMouseMove(new Point(e.X, e.Y), this.hotTrackMode);
+                int currIndex = view.HandleMouseMove(new Point(e.X, e.Y), this._hotTracking);
                 HotTrackingChanged(lastRowIndex, currIndex);
             }
         }
@@ -966,7 +967,7 @@ namespace C1.Win.CybeLor {
                         // SelectionChanged is raised by hand because the index did not change.
                         if (initSelIndex == this.SelectedIndex)
                         {
-                            this.OnSelectionChanged();
+                            this.OnSelectionChanged(EventArgs.Empty);
                         }
                     }
                 }
@@ -1066,16 +1067,24 @@ namespace C1.Win.CybeLor {
             int matchIndex = this.SearchEntry(searchStr, this.matchColMode, this.matchCompareMode, repeatSearch, true);
             if (matchIndex >= 0)
             {
-                this.DoSelect(currentIndex, matchIndex);
+                this.ChangeSelectedRow(currentIndex, matchIndex);
             }
+        }
+
+        // A column name may be given in double quotes.
+        private string RemoveQuotes(string name)
+        {
+            name = name.Trim();
+            if (name.Length >= 2 && name[0] == '"' && name[name.Length - 1] == '"')
+                name = name.Substring(1, name.Length - 2);
+            return name;
         }
 
         private int GetMatchIndex(string searchStr, string colName, int startIndex, MatchCompareEnum searchMode, bool ignoreCase)
         {
             // With an array data source the column name is not needed; _Prop stays null and
             // GetColText is given null.
-            bool bIsCollection = ((this.dataInfo != null) &&
-                                  (this.dataInfo.DataSource is System.Array));
+            bool bIsCollection = this.DataSourceObject is System.Array;
 
             if (searchStr == null)
                 return -1;
@@ -1098,8 +1107,8 @@ namespace C1.Win.CybeLor {
 
                 // Names are matched case-insensitively against the first set of property
                 // descriptors only.
-                if (this.PropertyDescriptors.Count > 0)
-                    _Prop = ((PropertyDescriptorCollection)this.PropertyDescriptors[0]).Find(colName, true);
+                if (this.DescriptorLists.Count > 0)
+                    _Prop = ((PropertyDescriptorCollection)this.DescriptorLists[0]).Find(colName, true);
                 if (_Prop == null)
                     return -1;
             }
@@ -1115,7 +1124,7 @@ namespace C1.Win.CybeLor {
             // here.
             for (int i = startIndex; i < rcount; i++)
             {
-                string currStr = this.GetColText(i, _Prop).ToString();
+                string currStr = this.GetPropertyValue(i, _Prop).ToString();
                 if (ignoreCase)
                     currStr = currStr.ToUpper(System.Globalization.CultureInfo.InvariantCulture);
 
@@ -1250,7 +1259,7 @@ namespace C1.Win.CybeLor {
         /// </summary>
         private int Find(string searchTerm, string colName, MatchCompareEnum compareMode, bool skipCurrent, bool startWithFirstCol, bool ignoreCase)
         {
-            if (!((this.dataInfo != null) && (this.dataInfo.DataSource is System.Array)))
+            if (!(this.DataSourceObject is System.Array))
             {
                 if (colName == null || colName.Trim().Length == 0)
                     return -1;

@@ -174,7 +174,7 @@ namespace C1.Win.CybeLor {
         }
         internal void NotifyRelation(bool select) {
             // Needs an attached frame.
-            this.frame.aqv.l(this, select);
+            this.frame.Layout.SetColumnVisibility(this, select);
         }
 
 
@@ -253,7 +253,7 @@ namespace C1.Win.CybeLor {
                     if(this.frame != null) {
                         // Rebinds only when attached to a frame; an unattached column keeps its
                         // old descriptor.
-                        this.propertyDescriptor = this.frame.e(this);
+                        this.propertyDescriptor = this.frame.FindPropertyDescriptor(this);
                     }
                     this.OnColumnChanged();
                 }
@@ -402,7 +402,7 @@ namespace C1.Win.CybeLor {
             // Needs an attached frame; the display is refreshed after the new indicator is stored.
             set {
                 this.sortIndicator = value;
-                this.frame.aqv.e(this);
+                this.frame.Layout.NotifyColumnAdded(this);
             }
         }
 
@@ -465,14 +465,14 @@ namespace C1.Win.CybeLor {
 		/// Refreshes the display of the column.
 		/// </summary>
 		public void Refresh() {
-            this.frame.aqv.e(this);
+            this.frame.Layout.NotifyColumnAdded(this);
         }
         
         /// <summary>
 		/// Refreshes the current cell of the column.
 		/// </summary>
 		public void RefreshCell() {
-            this.frame.aqv.f(this);
+            this.frame.Layout.InvalidateCurrentCell(this);
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace C1.Win.CybeLor {
 		/// </summary>
 		/// <param name="row">The cell's row position within the data view.</param>
 		public void RefreshCell(int row) {
-            this.frame.aqv.g(row, this);
+            this.frame.Layout.NotifyColumnInserted(row, this);
         }
 
         /// <summary>

@@ -81,9 +81,9 @@ namespace C1.Win.CybeLor
 		/// </summary>
 		internal C1DisplayColumn()
 		{
-			this.headingStyle = new Style(null);
-			this.style = new Style(null);
-			this.footerStyle = new Style(null);
+			this.headingStyle = new Style((ListBase.Frame)null);
+			this.style = new Style((ListBase.Frame)null);
+			this.footerStyle = new Style((ListBase.Frame)null);
 
 			// While m_serializing is true, DCIdx returns -1 rather than touching OwnerView, which
 			// is still null here.
@@ -108,7 +108,7 @@ namespace C1.Win.CybeLor
 			this.HookEvents();
 			this.dataColumnSource = column;
 			// A nonzero host value overrides the default width of 100; zero keeps 100.
-			int defaultWidth = this.OwnerView.Host.arq;
+			int defaultWidth = this.OwnerView.Host is ListBase.CybeLorBase grid ? grid.DefColWidth : 0;
 			if(defaultWidth != 0)
 			{
 				this.extent.Width = defaultWidth;

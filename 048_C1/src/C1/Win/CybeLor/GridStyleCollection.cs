@@ -47,13 +47,13 @@ namespace C1.Win.CybeLor
 			{
 				ws.frame = frame;
 				StyleContext context = frame.StyleTable;
-                // A name that is already registered gets a fresh shared key, so the new style does
-                // not share attributes with the existing one.
-                if (context.IsRegistered(ws.Name))
+                // A name that is already in the table gets an unused one, so the new style does
+                // not replace the existing one.
+                if (context.Contains(ws.Name))
                 {
-                    ws.Attributes.SharedKey = context.NewId();
+                    ws.Attributes.Name = context.GetUnusedStyleName();
                 }
-				context.Register(ws.Attributes);
+				context.Add(ws.Attributes);
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace C1.Win.CybeLor
 				throw new ArgumentException("Can not remove built in Style");
 			// The name stays in stylesByName, so indexing by that name still returns the removed
 			// style and adding the name again throws.
-			frame.StyleTable.Unregister(ws.Name);
+			frame.StyleTable.Remove(ws.Name);
 			base.RemoveAt(index);
 		}
 	}

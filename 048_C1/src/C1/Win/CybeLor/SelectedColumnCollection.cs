@@ -43,7 +43,7 @@ namespace C1.Win.CybeLor
 				dc.selected = false;
 				// The view is notified per column after its flag is cleared. notifyChanges is
 				// turned off during the base clear so the data-column clear path is skipped.
-				frame.ViewController.OnSelectionChanged(dc);
+				frame.Layout.NotifyColumnAdded(dc);
 			}
 			notifyChanges = false;
 			base.Clear();
@@ -55,7 +55,7 @@ namespace C1.Win.CybeLor
 		{
 			this[index].selected = false;
 			C1DataColumn dc = this[index];
-			frame.ViewController.OnSelectionChanged(dc);
+			frame.Layout.NotifyColumnAdded(dc);
 			notifyChanges = false;
 			// notifyChanges is turned off so the base removal does not report a data column
 			// removal.
@@ -74,7 +74,7 @@ namespace C1.Win.CybeLor
 			// The selected flag is set before the view is notified so handlers see the new state.
 			// The base Add is bypassed, so DisplayIndex is left unchanged.
 			dc.selected = true;
-			frame.ViewController.OnSelectionChanged(dc);
+			frame.Layout.NotifyColumnAdded(dc);
 			return InnerList.Add(dc);
 		}
 		
@@ -82,7 +82,7 @@ namespace C1.Win.CybeLor
 		public override void Insert(int index, C1DataColumn dc)
 		{
 			dc.selected = true;
-			frame.ViewController.OnSelectionChanged(dc);
+			frame.Layout.NotifyColumnAdded(dc);
 			notifyChanges = false;
 			base.Insert(index, dc);
 			notifyChanges = true;

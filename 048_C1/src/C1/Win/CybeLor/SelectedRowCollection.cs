@@ -63,7 +63,7 @@ namespace C1.Win.CybeLor
 				for( int l=0; l<removed.Count; l++ )
 				{
 					int row = (int)removed[l];
-					_frame._list.__onSelectedRowsChanged(row);
+					_frame.Layout.NotifyItemRemoved(row);
 				}
 			}
 		}
@@ -85,7 +85,7 @@ namespace C1.Win.CybeLor
 			int row = this[index];
 			base.RemoveAt (index);
 			if( !_frame.IsUpdating && _add )
-				_frame._list.__onSelectedRowsChanged(row);
+				_frame.Layout.NotifyItemRemoved(row);
 		}
 
 		internal int AddSilently(int row, bool state)
@@ -109,7 +109,7 @@ namespace C1.Win.CybeLor
 
 			int result = InnerList.Add(row);
 			if( !_frame.IsUpdating && _add )
-				_frame._list.__onSelectedRowsChanged(row);
+				_frame.Layout.NotifyItemRemoved(row);
 			return result;
 		}
 
@@ -131,7 +131,7 @@ namespace C1.Win.CybeLor
 
 			InnerList.Insert(index, row);
 			if( !_frame.IsUpdating && _add )
-				_frame._list.__onSelectedRowsChanged(row);
+				_frame.Layout.NotifyItemRemoved(row);
 		}
 
 		/// <summary>

@@ -834,7 +834,7 @@ namespace C1.Win.CybeLor
 			// An index of 0 means no image, so the image at position 0 of the frame's images can
 			// never be restored this way.
 			if (this.imgIdx != 0)
-				this._displayValue = frame.PropImages[this.imgIdx];
+				this._displayValue = frame.ImageItems[this.imgIdx];
 		}
 
 		///<exclude/> 
@@ -902,7 +902,7 @@ namespace C1.Win.CybeLor
 				Image img = this._displayValue as Image;
 				if (img != null)
 				{
-					this.imgIdx = this.owner.column.frame.PropImages.IndexOfImage(img);
+					this.imgIdx = this.owner.column.frame.ImageItems.IndexOfImage(img);
 				}
 				return this.imgIdx;
 			}

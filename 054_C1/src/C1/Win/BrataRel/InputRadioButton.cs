@@ -28,7 +28,7 @@ namespace C1.Win.BrataRel
 
 		internal override void CreateElement()
 		{
-			this.XInputElement = new RadioButtonElement(this);
+			this.XInputElement = new global::RadioButtonElement(this);
 		}
 
 		/// <summary>The kind of this component in the designer.</summary>
@@ -171,9 +171,9 @@ namespace C1.Win.BrataRel
 				this.Element.ApplyStyles(panel.PointerState);
 		}
 
-		private RadioButtonElement Element
+		private global::RadioButtonElement Element
 		{
-			get { return (RadioButtonElement)this.XInputElement; }
+			get { return (global::RadioButtonElement)this.XInputElement; }
 		}
 	}
 }

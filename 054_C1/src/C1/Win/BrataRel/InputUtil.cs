@@ -44,7 +44,8 @@ namespace C1.Win.BrataRel
             IntPtr hdc = Win32.CreateIC("DISPLAY", IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
             var dpiX = Win32.GetDeviceCaps(hdc, 0x58); // LOGPIXELSX
             var dpiY = Win32.GetDeviceCaps(hdc, 0x5a); // LOGPIXELSY
-            Win32.DeleteDC(hdc);
+            if (hdc != IntPtr.Zero)
+                Win32.DeleteDC(hdc);
             // The mean of horizontal and vertical DPI divided by 96 gives the scale factor; for
             // example, 144 DPI on both axes gives 1.5.
             _dpiK = (dpiX + dpiY) / (96f * 2f);

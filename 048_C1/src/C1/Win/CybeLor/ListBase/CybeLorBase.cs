@@ -249,7 +249,7 @@ namespace C1.Win.CybeLor.ListBase
 			base.InitializeStyles();
 		}
 
-		internal override void EnsureDefaultColumns()
+		internal override void InitializeLayout()
 		{
 			// With nothing bound during initialization, two empty columns with display indexes 0
 			// and 1 are added before the base fills in its defaults.
@@ -262,7 +262,7 @@ namespace C1.Win.CybeLor.ListBase
 				c1dc1.DisplayIndex = 1;
 				Columns.Add(c1dc1);
 			}
-			base.EnsureDefaultColumns();
+			base.InitializeLayout();
 		}
 
 		internal override void OnCurrentRowChanged(int row)

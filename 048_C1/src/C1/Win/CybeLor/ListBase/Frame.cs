@@ -116,7 +116,6 @@ namespace C1.Win.CybeLor.ListBase
 
 		internal abstract View GetActiveView();
 		internal abstract View GetActiveView(View view);
-		internal virtual void EnsureDefaultColumns() { }
 		internal virtual void ApplyPendingSelection() { }
 		internal virtual void CheckBalance() { }
 		public abstract void SuspendBinding();
@@ -364,6 +363,15 @@ namespace C1.Win.CybeLor.ListBase
 			// Cleared here and set again near the end of EndInit; RebindIfChanged and
 			// OnVisibleChanged check it.
 			this.IsInitialized = false;
+			this.isInitializing = true;
+		}
+
+		// Set from BeginInit to EndInit.
+		private bool isInitializing;
+
+		internal bool IsInitializing()
+		{
+			return this.isInitializing;
 		}
 
 		protected override void OnBindingContextChanged(EventArgs e)
@@ -431,6 +439,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		public virtual void EndInit()
 		{
+			this.isInitializing = false;
 			// Initialize rects
 			this.UpdateCaptionArea();
 
@@ -630,7 +639,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 		}
 
-		private void OnContainerChanged(System.Object sender, EventArgs e)
+		internal void OnContainerChanged(System.Object sender, EventArgs e)
 		{
 			// Any move, click, resize or focus loss of the container resets the layout.
 			this.Layout.ResetLayout();

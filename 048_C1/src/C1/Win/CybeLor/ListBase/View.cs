@@ -5060,8 +5060,8 @@ namespace C1.Win.CybeLor.ListBase
 			Rows.Insert(newrow, sheetr);
 			if (Rows.Count == 1 && Host.SelectedRows.Count > 0 )
 			{
-				Host.aqv.ax(0);
-				Host.dj(EventArgs.Empty);
+				Host.Layout.NotifyItemRemoved(0);
+				Host.OnSelectionChanged(EventArgs.Empty);
 			}
 
 			RecalculateLayout();

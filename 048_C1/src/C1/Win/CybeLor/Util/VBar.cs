@@ -112,8 +112,8 @@ namespace C1.Win.CybeLor.Util
 			if(_ownerView != null)
 			{
 				_ownerView.OnVerticalScroll(e);
-				if (_ownerView.Host != null && _ownerView.Host._binderEx != null)
-					_ownerView.Host._binderEx.BoundControlScrolled();
+				if (_ownerView.Host != null && _ownerView.Host.DataSourceAdapter != null)
+					_ownerView.Host.DataSourceAdapter.BoundControlScrolled();
 			}
 		}
 
@@ -285,8 +285,8 @@ namespace C1.Win.CybeLor.Util
 					// VScrollBar throws ArgumentOutOfRangeException if value is above Maximum.
 					// Unlike OnScroll, this assumes Host is non-null.
 					_scrollBar.Value = value;
-					if (_ownerView.Host._binderEx != null)
-						_ownerView.Host._binderEx.BoundControlScrolled();
+					if (_ownerView.Host.DataSourceAdapter != null)
+						_ownerView.Host.DataSourceAdapter.BoundControlScrolled();
 				}
 			}
 		}

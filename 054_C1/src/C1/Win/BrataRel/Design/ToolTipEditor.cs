@@ -11,7 +11,6 @@ using C1.Win.BrataRel.Design;
 using C1.Win.BrataRel.Localization;
 using C1.Win.C1SuperTooltip;
 using C1.Win.C1SuperTooltip.Design;
-using C1.Win.Design;
 
 namespace C1.Win.BrataRel.Design
 {
@@ -107,7 +106,7 @@ namespace C1.Win.BrataRel.Design
 			}
 			// Tooltips cannot be edited while the IDE debugger is running; the user is told and
 			// the value is kept.
-			if (DesignUtil.InDebugMode(host))
+			if (InputPanelDesignContext.IsDebugMode(host))
 			{
 				System.Windows.Forms.MessageBox.Show(
 					string.Format(DesignStrings.Misc.PropertyFrozen, attributes),
