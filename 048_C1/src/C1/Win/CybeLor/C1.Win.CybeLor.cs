@@ -776,6 +776,9 @@ namespace C1.Win.CybeLor {
             }
         }
 
+        // Set by the drop-down list of a C1Combo.
+        internal bool isDropDown;
+
         internal ListBoxView GetListBoxView()
         {
             return Layout.FocusedView as ListBoxView;

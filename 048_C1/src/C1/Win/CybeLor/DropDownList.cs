@@ -35,7 +35,7 @@ namespace C1.Win.CybeLor
 			// default value for C1Combo - don't receive it from BaseList
 			this.Font = _combo.Font;
 			// Marks this list as a combo drop-down for the base list code.
-			this._combolist = true;
+			this.isDropDown = true;
 		}
 
 		internal override bool IsDesignTimeLayout()
@@ -75,7 +75,7 @@ namespace C1.Win.CybeLor
 
 		internal int GetDisplayedItemCount()
 		{
-			return _view.GetDisplayedRowCount();
+			return this.Layout.GetTotalWidth();
 		}
 
 		internal void ForwardMouseWheel(MouseEventArgs e)
@@ -120,7 +120,7 @@ namespace C1.Win.CybeLor
 
 				// A click over a scroll bar is sent to that bar as WM_LBUTTONDOWN and the list
 				// takes capture, so the click scrolls instead of selecting a row.
-				foreach (Split split in _view.Sides)
+				foreach (Split split in this.Splits)
 				{
 					if (split == null)
 						continue;
@@ -163,7 +163,7 @@ namespace C1.Win.CybeLor
 			Point pt = new Point(e.X, e.Y);
 			pt = PointToScreen(pt);
 
-			foreach (Split split in _view.Sides)
+			foreach (Split split in this.Splits)
 			{
 				if (split == null)
 					continue;

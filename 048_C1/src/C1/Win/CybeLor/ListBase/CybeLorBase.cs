@@ -1086,7 +1086,7 @@ namespace C1.Win.CybeLor.ListBase
 						// one.
 						if (value == FlatModeEnum.System)
 						{
-							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)_buttonImages[global::ImageKeys.ScrollBarThumb];
+							System.Drawing.Bitmap thumb = (System.Drawing.Bitmap)ImageTable[global::ImageKeys.ScrollBarThumb];
 							int tw = thumb.Width;
 							int th = thumb.Height;
 							System.Drawing.Bitmap normalThumb = new System.Drawing.Bitmap(tw, th);
@@ -1094,14 +1094,14 @@ namespace C1.Win.CybeLor.ListBase
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), true);
 							}
-							_buttonImages[global::ImageKeys.ScrollBarThumb] = normalThumb;
+							ImageTable[global::ImageKeys.ScrollBarThumb] = normalThumb;
 
 							System.Drawing.Bitmap flatThumb = new System.Drawing.Bitmap(tw, th);
 							using (Graphics graphics = System.Drawing.Graphics.FromImage(flatThumb))
 							{
 								_scrollPainter.DrawScrollThumb(graphics, new System.Drawing.Rectangle(0, 0, tw, th), false);
 							}
-							_buttonImages[global::ImageKeys.ScrollBarButton] = flatThumb;
+							ImageTable[global::ImageKeys.ScrollBarButton] = flatThumb;
 						}
 						else if (FlatMode == FlatModeEnum.System)
 						{
@@ -3032,7 +3032,7 @@ namespace C1.Win.CybeLor.ListBase
 			Layout.AllowVerticalSplit = AllowVerticalSplitting;
 			Layout.LayoutSplits(ClientArea);
 			Layout.RecalcLayoutDimensions();
-			Layout.RefreshVerticalSplits();
+			Layout.RefreshSplits();
 			Invalidate();
 		}
 
@@ -3094,7 +3094,7 @@ namespace C1.Win.CybeLor.ListBase
 			Layout.AllowHorizontalSplit = AllowHorizontalSplitting;
 			Layout.LayoutSplits(ClientArea);
 			Layout.RecalcLayoutDimensions();
-			Layout.RefreshHorizontalSplits();
+			Layout.RefreshSplits();
 			Invalidate();
 		}
 
