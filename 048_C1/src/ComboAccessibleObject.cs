@@ -41,13 +41,13 @@ internal class ComboAccessibleObject : System.Windows.Forms.Control.ControlAcces
 			case 0:	// edit
 				// The child order is edit, arrow, popup, which differs from the order in the
 				// GetChildCount summary.
-				return Combo.edit.AccessibilityObject;
+				return Combo.EditorControl.AccessibilityObject;
 			case 1:	// combo arrow
 				// A new object is built on each call, so callers cannot rely on getting the same
 				// instance back.
 				return new DropButtonAccessibleObject(this);
 			case 2:	// popup list
-				return Combo.list.AccessibilityObject;
+				return Combo._dropDownList.AccessibilityObject;
 			default:
 				// An index outside 0 to 2 returns null, not an exception.
 				return null;
@@ -61,10 +61,10 @@ internal class ComboAccessibleObject : System.Windows.Forms.Control.ControlAcces
 	{
 		// The edit is checked before the list, so it wins if both report focus. If neither is
 		// focused, the result is null.
-		if (Combo.edit.Focused)
-			return Combo.edit.AccessibilityObject;
-		if (Combo.list.Focused)
-			return Combo.list.AccessibilityObject;
+		if (Combo.EditorControl.Focused)
+			return Combo.EditorControl.AccessibilityObject;
+		if (Combo._dropDownList.Focused)
+			return Combo._dropDownList.AccessibilityObject;
 
 		return null;
 	}

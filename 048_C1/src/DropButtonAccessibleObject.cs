@@ -52,7 +52,7 @@ internal class DropButtonAccessibleObject : AccessibleObject
 	{
 		get
 		{
-			Rectangle rectBtn = Combo.GetDropButtonRectangle();
+			Rectangle rectBtn = Combo.GetButtonRectangle();
 			// GetDropButtonRectangle is in client coordinates, but accessibility bounds must be in
 			// screen coordinates.
 			return Combo.RectangleToScreen(rectBtn);

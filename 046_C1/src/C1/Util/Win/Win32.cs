@@ -346,6 +346,17 @@ namespace C1.Util.Win
 		[DllImport("user32.dll", CharSet = CharSet.Auto)]
 		public static extern int SetWindowLong(IntPtr hWnd, int index, int value);
 
+		[DllImport("user32.dll", EntryPoint = "SetWindowLongPtr")]
+		private static extern IntPtr SetWindowLongPtr64(IntPtr hWnd, int index, IntPtr value);
+
+		/// <summary>A window long that holds a handle (SetWindowLongPtr in a 64-bit process).</summary>
+		public static IntPtr SetWindowLong(IntPtr hWnd, int index, IntPtr value)
+		{
+			if (IntPtr.Size == 8)
+				return SetWindowLongPtr64(hWnd, index, value);
+			return new IntPtr(SetWindowLong(hWnd, index, value.ToInt32()));
+		}
+
 		[DllImport("user32.dll", CharSet = CharSet.Auto)]
 		public static extern bool SetWindowText(IntPtr hWnd, string text);
 

@@ -2288,11 +2288,11 @@ namespace C1.Win.CybeLor
         {
             get
             {
-                        return _dropDownList.RowTracking;
+                        return _dropDownList.HotTracking;
             }
             set
             {
-                        _dropDownList.RowTracking = value;
+                        _dropDownList.HotTracking = value;
             }
        }
 
@@ -2372,7 +2372,7 @@ namespace C1.Win.CybeLor
             {
                 // Valid values run from -1, meaning none, to the bookmark count minus one; with 10
                 // rows, 10 throws.
-                if (value < -1 || value >= _dropDownList.GetBookmarkCount())
+                if (value < -1 || value >= _dropDownList.GetRowCount())
                     throw new ArgumentOutOfRangeException();
 
                 _dropDownList.SelectedIndex = value;
@@ -2894,7 +2894,7 @@ namespace C1.Win.CybeLor
 			// get OwnerDraw.
 			if (_dropDownList != null && Parent != null)
 			{
-				_dropDownList.InitializeListManger();
+				_dropDownList.RebindIfChanged();
 
                 UpdateChildrenDrawMode();
 			}
@@ -5227,9 +5227,9 @@ namespace C1.Win.CybeLor
                 // names a column. With no DisplayMember, column 0 is used.
                 string member = GetLastSegment(DisplayMember);
                 if (member != null && member.Length > 0)
-                    return _dropDownList.GetCellText(index, member);
+                    return _dropDownList.GetItemText(index, member);
 
-                return _dropDownList.GetCellText(index, 0);
+                return _dropDownList.GetItemText(index, 0);
             }
             catch
             {
@@ -5263,7 +5263,7 @@ namespace C1.Win.CybeLor
             ThemeReader reader = new ThemeReader(theme);
             // If the theme names a visual style, that style is applied and no individual theme
             // values are read.
-            VisualStyle themeStyle = reader.GetValue<VisualStyle>(@"GaldaTia\VisualStyle", VisualStyle.Custom);
+            VisualStyle themeStyle = reader.GetEnum<VisualStyle>(@"GaldaTia\VisualStyle", VisualStyle.Custom);
             if (themeStyle != VisualStyle.Custom)
             {
                 this.ApplyVS(themeStyle);
@@ -5306,15 +5306,11 @@ namespace C1.Win.CybeLor
             // editor specific properties
             this.FlatStyle = FlatModeEnum.Flat;
             this.EditorForeColor = reader.GetColor(@"C1Input\C1TextBox\Default\ForeColor", SystemColors.WindowText);
-            BackgroundValue editorBackground = reader.GetBackground(@"C1Input\C1TextBox\Default\Background", null);
+            // Only a solid background yields an editor color. Other backgrounds leave
+            // EditorBackColor unchanged.
+            var editorBackground = StyleValueLoader.GetValue(reader, @"C1Input\C1TextBox\Default\Background", null) as SolidBackground;
             if (editorBackground != null)
-            {
-                // Only a solid background yields an editor color; it is read from a brush made
-                // over a 1x1 area. Other backgrounds leave EditorBackColor unchanged.
-                var editorBackgroundBrush = editorBackground.CreateBrush(new Rectangle(0, 0, 1, 1)) as SolidBrush;
-                if (editorBackgroundBrush != null)
-                    this.EditorBackColor = editorBackgroundBrush.Color;
-            }
+                this.EditorBackColor = editorBackground.Color;
 
             this.BorderStyle = BorderStyle.FixedSingle;
 
@@ -5380,11 +5376,11 @@ namespace C1.Win.CybeLor
 
             // The default button background falls back to the calendar background when the theme
             // has no button background.
-            var defaultBackground = reader.GetBackground(dbgDefBackgroundPath, null) as SolidBackground;
+            var defaultBackground = StyleValueLoader.GetValue(reader, dbgDefBackgroundPath, null) as SolidBackground;
             if (defaultBackground != null) buttons.DefaultState.BackColor = defaultBackground.Color;
             else
             {
-                var calendarBackground = reader.GetBackground(CS_Background, null) as SolidBackground;
+                var calendarBackground = StyleValueLoader.GetValue(reader, CS_Background, null) as SolidBackground;
                 if (calendarBackground != null) buttons.DefaultState.BackColor = calendarBackground.Color;
             }
 
@@ -5401,19 +5397,19 @@ namespace C1.Win.CybeLor
             // thickness, which also defaults to 1.
             buttons.DefaultState.Margin = (C1.Framework.Thickness)1;
 
-            var hotBackground = reader.GetBackground(dbgHotBackgroundPath, null) as SolidBackground;
+            var hotBackground = StyleValueLoader.GetValue(reader, dbgHotBackgroundPath, null) as SolidBackground;
             buttons.HotState.BackColor = hotBackground != null ? hotBackground.Color : c;
             buttons.HotState.ForeColor = reader.GetColor(dbgHotArrowColorPath, SystemColors.ControlText);
             buttons.HotState.BorderColor = reader.GetColor(dbgHotBorderColorPath, buttons.HotState.ForeColor);
             buttons.HotState.Margin = (C1.Framework.Thickness)1;
 
-            var hotPressedBackground = reader.GetBackground(dbgHotPressedBackgroundPath, null) as SolidBackground;
+            var hotPressedBackground = StyleValueLoader.GetValue(reader, dbgHotPressedBackgroundPath, null) as SolidBackground;
             buttons.SelectedState.BackColor = hotPressedBackground != null ? hotPressedBackground.Color : c;
             buttons.SelectedState.ForeColor = reader.GetColor(dbgHotPressedArrowColorPath, SystemColors.ControlText);
             buttons.SelectedState.BorderColor = reader.GetColor(dbgHotPressedBorderColorPath, buttons.SelectedState.ForeColor);
             buttons.SelectedState.Margin = (C1.Framework.Thickness)1;
 
-            var disabledBackground = reader.GetBackground(dbgDisabledBackgroundPath, null) as SolidBackground;
+            var disabledBackground = StyleValueLoader.GetValue(reader, dbgDisabledBackgroundPath, null) as SolidBackground;
             buttons.DisabledState.BackColor = disabledBackground != null ? disabledBackground.Color : c;
             buttons.DisabledState.ForeColor = reader.GetColor(dbgDisabledArrowColorPath, SystemColors.ControlText);
             buttons.DisabledState.BorderColor = reader.GetColor(dbgDisabledBorderColorPath, buttons.DisabledState.ForeColor);
@@ -5425,7 +5421,7 @@ namespace C1.Win.CybeLor
             buttons.DisabledState.Margin = (C1.Framework.Thickness)reader.GetThickness(dbgDisabledBorderThicknessPath, new Padding(1));
 
             // other
-            buttons.Glyph = reader.GetImage(@"BrataRel\Elements\Miscellaneous\ArrowDownGlyph", null);
+            buttons.BaseImage = reader.GetImage(@"BrataRel\Elements\Miscellaneous\ArrowDownGlyph", null);
             this.Colors.OuterBorder.Color = reader.GetColor(underlineDefaultColorPath, Color.Transparent);
             this.Colors.SecondBorder.Color = reader.GetColor(underlineHotColorPath, Color.Transparent);
             this.Colors.ThirdBorder.Color = reader.GetColor(underlineFocusedColorPath, Color.Transparent);

@@ -1979,9 +1979,9 @@ namespace C1.Win.CybeLor
                     scheme = new ColorScheme();
                 else
                 {
-                    scheme = new ColorScheme(Images.DefaultState.BorderColor,
+                    scheme = new ColorScheme(Images.DefaultState.ForeColor,
                         Images.DefaultState.BackColor,
-                        Images.DefaultState.GradientColor);
+                        Images.DefaultState.BorderColor);
                 }
                 FlatButtonPainter.DrawFlatComboButton(g, _flatMode, _buttonRect, state, scheme);
             }

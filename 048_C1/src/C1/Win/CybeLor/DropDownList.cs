@@ -73,6 +73,16 @@ namespace C1.Win.CybeLor
 			base.CheckBalance();
 		}
 
+		// C1Combo.AutoSelect.
+		internal bool autoSelect;
+
+		// Selects the row at the data source's current position.
+		internal void SelectCurrentPosition()
+		{
+			if (this.ListBinding != null)
+				this.OnCurrentRowChanged(this.CurrentRowIndex);
+		}
+
 		internal int GetDisplayedItemCount()
 		{
 			return this.Layout.GetTotalWidth();
