@@ -284,18 +284,18 @@ internal class ListPrinter
         if (document == null)
         {
             document = new C1.TalreNex.C1PrintDocument();
-            document.dg = q.j_;
+            document.MeasurementDevice = C1.TalreNex.MeasurementDeviceEnum.Screen;
             document.TagOpenParen = "@@@[";
             document.TagCloseParen = "]@@@";
         }
         else
         {
-            document.t();
+            document.ClearDocument();
         }
         document.PageLayout.PageSettings = new C1.TalreNex.C1PageSettings();
         AssignPageSettings(document.PageLayout.PageSettings, PrintSettings.PageSettings);
         RenderTable renderTable = CreateTable();
-        renderTable.bm = false;
+        renderTable.Clip = false;
         LayoutColumns(renderTable);
         InitCellSpans();
         // In the first pass isFinalPass is false, so nothing is written into the table. The loop
@@ -364,7 +364,7 @@ internal class ListPrinter
             MessageBox.Show(Grid, text, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
         // The table is attached to the body only after all passes and any trimming are complete.
-        document.Body.g.c(renderTable);
+        document.Body.Children.Add(renderTable);
         return document;
     }
 
@@ -556,7 +556,7 @@ internal class ListPrinter
 
     private bool UsesSinglePageWidth()
     {
-        if (PrintSettings.PageBreak == C1.Win.CybeLor.PrintInfo.PageBreaksEnum.Never && Grid.DataView == C1.Win.CybeLor.DataViewEnum.Normal && !PrintSettings.RepeatColumnFooters)
+        if (PrintSettings.PageBreak == C1.Win.CybeLor.PrintInfo.PageBreaksEnum.FitIntoArea && Grid.DataView == C1.Win.CybeLor.DataViewEnum.Normal && !PrintSettings.RepeatColumnFooters)
         {
             return true;
         }
@@ -631,21 +631,21 @@ internal class ListPrinter
     /// </summary>
     private void EnsureDictionaryImage(string key)
     {
-        if (document.Dictionary.c(key) == -1)
+        if (document.Dictionary.IndexOfName(key) == -1)
         {
             switch (key)
             {
                 case ".Checked.":
-                    document.Dictionary.a(new C1.TalreNex.DictionaryImage(".Checked.", checkedImage));
+                    document.Dictionary.Add(new C1.TalreNex.DictionaryImage(".Checked.", checkedImage));
                     break;
                 case ".Unchecked.":
-                    document.Dictionary.a(new C1.TalreNex.DictionaryImage(".Unchecked.", uncheckedImage));
+                    document.Dictionary.Add(new C1.TalreNex.DictionaryImage(".Unchecked.", uncheckedImage));
                     break;
                 case ".GroupOpened.":
-                    document.Dictionary.a(new C1.TalreNex.DictionaryImage(".GroupOpened.", groupOpenedImage));
+                    document.Dictionary.Add(new C1.TalreNex.DictionaryImage(".GroupOpened.", groupOpenedImage));
                     break;
                 case ".GroupClosed.":
-                    document.Dictionary.a(new C1.TalreNex.DictionaryImage(".GroupClosed.", groupClosedImage));
+                    document.Dictionary.Add(new C1.TalreNex.DictionaryImage(".GroupClosed.", groupClosedImage));
                     break;
             }
         }
@@ -657,7 +657,7 @@ internal class ListPrinter
         switch (Grid.DataView)
         {
             case C1.Win.CybeLor.DataViewEnum.Normal:
-                if (PrintSettings.PageBreak == C1.Win.CybeLor.PrintInfo.PageBreaksEnum.Never)
+                if (PrintSettings.PageBreak == C1.Win.CybeLor.PrintInfo.PageBreaksEnum.FitIntoArea)
                 {
                     renderTable.Width = new C1.TalreNex.Unit("100%parent");
                     break;
@@ -1147,12 +1147,12 @@ internal class ListPrinter
         renderImage.Name = NextName();
         if (string.IsNullOrEmpty(imageKey))
         {
-            renderImage.c = image;
+            renderImage.Picture = image;
         }
         else
         {
             EnsureDictionaryImage(imageKey);
-            renderImage.d = imageKey;
+            renderImage.ImagePath = imageKey;
         }
         renderImage.Style.ImageAlign = imageAlign;
         RenderArea renderArea = new RenderArea();
@@ -1395,12 +1395,12 @@ internal class ListPrinter
         if (PrintSettings.OwnerDrawPageHeader)
         {
             C1.Win.GaldaTia.C1OwnerDrawPrint ownerDrawPrint = new C1.Win.GaldaTia.C1OwnerDrawPrint(document);
-            ownerDrawPrint.a((float)((double)PrintSettings.PageHeaderHeight / 100.0));
-            ownerDrawPrint.b();
+            ownerDrawPrint.SetHeightInch((float)((double)PrintSettings.PageHeaderHeight / 100.0));
+            ownerDrawPrint.CreateRenderArea();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
             Grid.RaiseOwnerDrawPageHeader(args);
-            ownerDrawPrint.c();
-            return ownerDrawPrint.d();
+            ownerDrawPrint.Reset();
+            return ownerDrawPrint.GetRenderObject();
         }
         RenderArea renderArea = new RenderArea(document);
         renderArea.Name = "pageHeader";
@@ -1471,12 +1471,12 @@ internal class ListPrinter
         if (PrintSettings.OwnerDrawPageFooter)
         {
             C1.Win.GaldaTia.C1OwnerDrawPrint ownerDrawPrint = new C1.Win.GaldaTia.C1OwnerDrawPrint(document);
-            ownerDrawPrint.a((float)((double)PrintSettings.PageFooterHeight / 100.0));
-            ownerDrawPrint.b();
+            ownerDrawPrint.SetHeightInch((float)((double)PrintSettings.PageFooterHeight / 100.0));
+            ownerDrawPrint.CreateRenderArea();
             C1.Win.CybeLor.OwnerDrawPageEventArgs args = new C1.Win.CybeLor.OwnerDrawPageEventArgs(ownerDrawPrint);
             Grid.RaiseOwnerDrawPageFooter(args);
-            ownerDrawPrint.c();
-            return ownerDrawPrint.d();
+            ownerDrawPrint.Reset();
+            return ownerDrawPrint.GetRenderObject();
         }
         RenderArea renderArea = new RenderArea(document);
         renderArea.Name = "pageFooter";

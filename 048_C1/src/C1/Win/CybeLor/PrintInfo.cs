@@ -817,7 +817,7 @@ namespace C1.Win.CybeLor {
 		}
 		private PrintInfo.ActionFlags ShowOptionsDialogInternal(ref object objectType, ActionFlags flags, ref string outputFileName){
 			// get form
-			Type FormType = C1.Util.FindTypeByName.Find(this.PrintOptionsFormClassName);
+			Type FormType = C1.Win.GaldaTia.FindTypeByName.Find(this.PrintOptionsFormClassName);
 			if (FormType == null)
 				throw new ArgumentException(String.Format(C1.Win.CybeLor.Localization.Strings.CouldNotFindType, PrintOptionsFormClassName));
 			if (typeof(PrintOptionsForm).IsAssignableFrom(FormType) == false)
@@ -828,16 +828,16 @@ namespace C1.Win.CybeLor {
 
 			// set Expose form properties
 			form.Exporter = objectType;
-			form.SetExportDocument = new PrintInfo.SetExportDocumentHandler(this.PrintingMessageRemoval);
+			form.SetExportDocument = new C1.Win.GaldaTia.PrintInfo.ExportDocumentHandler(this.PrintingMessageRemoval);
 			form.OutputFileName = outputFileName;
 			// The dialog starts with both Print and Preview selected; ActionMask, taken from the
 			// caller's flags, limits which actions the user may actually choose.
-			form.Action = ActionFlags.Print | ActionFlags.Preview;
-			form.ActionMask = flags;
-			form.RowHeight = VarRowHeight;
-			form.PageBreaks = PageBreak;
-			form.FillEmpty = FillAreaWidth;
-			form.WrapText = WrapText;
+			form.Action = C1.Win.GaldaTia.PrintInfo.ActionFlags.Print | C1.Win.GaldaTia.PrintInfo.ActionFlags.Preview;
+			form.ActionMask = (C1.Win.GaldaTia.PrintInfo.ActionFlags)flags;
+			form.RowHeight = (C1.Win.GaldaTia.PrintInfo.RowHeightEnum)VarRowHeight;
+			form.PageBreaks = (C1.Win.GaldaTia.PrintInfo.PageBreaksEnum)PageBreak;
+			form.FillEmpty = (C1.Win.GaldaTia.PrintInfo.FillEmptyEnum)FillAreaWidth;
+			form.WrapText = (C1.Win.GaldaTia.PrintInfo.WrapTextEnum)WrapText;
 			form.m_chkColFooter.Checked = _printColFooter;
 			form.m_chkColHeader.Checked = _printCaptionHeader;
 			form.m_chkUseGridColors.Checked = _useColors;
@@ -896,12 +896,12 @@ namespace C1.Win.CybeLor {
 			_pageFooterHeight = (int)form.m_numFooterHeight.Value;
 			_pageHeaderHeight = (int)form.m_numHeaderHeight.Value;
 			_rowMaxHeight = (int)form.m_numMaxRowHeight.Value;
-			WrapText = form.WrapText;
-			FillAreaWidth = form.FillEmpty;
-			PageBreak = form.PageBreaks;
-			VarRowHeight = form.RowHeight;
+			WrapText = (WrapTextEnum)form.WrapText;
+			FillAreaWidth = (FillEmptyEnum)form.FillEmpty;
+			PageBreak = (PageBreaksEnum)form.PageBreaks;
+			VarRowHeight = (RowHeightEnum)form.RowHeight;
 			
-			ActionFlags retval = form.Action;
+			ActionFlags retval = (ActionFlags)form.Action;
 			form.Dispose();
 
 			// apply output formatting changes
