@@ -195,7 +195,7 @@ internal class ExportEngine
 		MemoryStream ms = new MemoryStream();
 		doc.LongOperation += new LongOperationEventHandler(this._longOpPreparing);
         printInfo.SetProgressText(Strings.PreparingDocument);
-		doc.Save(ms);
+		doc.SaveToStream(ms);
 		doc.LongOperation -= new LongOperationEventHandler(this._longOpPreparing);
 		ms.Position = 0;
 		return ms;

@@ -591,7 +591,7 @@ namespace C1.Win.CybeLor {
 			saveDlg.FileName = sFileName;
 			saveDlg.Title = Strings.ExportToEtc;
 			
-			saveDlg.Filter = ExportEngine.FilterString(exportFormats);
+			saveDlg.Filter = ExportEngine.GetExportFilterFor(exportFormats);
 
 			// Formats are matched by reference, so FilterIndex is preselected only when
 			// eFormatType is one of the objects in exportFormats; FilterIndex is 1-based, so index
@@ -621,9 +621,9 @@ namespace C1.Win.CybeLor {
 
 			if( ExportEngine.IsAvailable ){
 				if(id!=null && id.Length>0)
-					return ExportEngine.FindProviders(id);
+					return ExportEngine.GetExportProvidersByExtension(id);
 				else
-					return ExportEngine.GetAllProviders();
+					return ExportEngine.GetExportProviders();
 			}
 
 			return new List<object>();
@@ -759,8 +759,8 @@ namespace C1.Win.CybeLor {
 		internal void InitStyles(){
 			// Header and footer styles start from the grid's even-row style and are attached to
 			// the grid.
-			this.pageHeaderStyle = new Style(grid.GetEvenRowStyle(null), (Frame)grid);
-			this.pageFooterStyle = new Style(grid.GetEvenRowStyle(null), (Frame)grid);
+			this.pageHeaderStyle = new Style(grid.EvenRowStyle);
+			this.pageFooterStyle = new Style(grid.EvenRowStyle);
 		}
 
 	    internal void ApplyStyles(CybeLor list){
@@ -811,7 +811,7 @@ namespace C1.Win.CybeLor {
 		/// </summary>
 		private void PrintingMessageRemoval(object printcompleted){
 			if( this.CheckProxy()){
-				this._triggerProxy.SetDocument(printcompleted, this.FromStaticDialog(Int32.MaxValue, Int32.MaxValue));
+				this._triggerProxy.AssignDocument(printcompleted, this.FromStaticDialog(Int32.MaxValue, Int32.MaxValue));
 				CloseProgressForm();
 			}
 		}
@@ -906,7 +906,7 @@ namespace C1.Win.CybeLor {
 
 			// apply output formatting changes
 			if (objectType != null && CompareCandidate(optionsHolder) && CheckProxy() )
-				_triggerProxy.SetDocument(objectType, null);
+				_triggerProxy.AssignDocument(objectType, null);
 			
 			// done!
 			return retval;
@@ -941,7 +941,7 @@ namespace C1.Win.CybeLor {
 			if(!CheckProxy())
 				return;
 
-			List<object> providers = ExportEngine.FindProviders(format);
+			List<object> providers = ExportEngine.GetExportProvidersByExtension(format);
 			// Exactly one provider must match the format; finding none, or finding more than one,
 			// is treated as an error, not as a choice for the user.
 			if(providers == null || providers.Count != 1)
@@ -976,7 +976,7 @@ namespace C1.Win.CybeLor {
 				if(exporter.GetType().GetProperty("Document").GetValue(exporter, null) == null) {
 					C1PrintDocument doc = this.FromStaticDialog(maxPageCount, pagesPerSheet);
 					if(doc != null)
-						this._triggerProxy.SetDocument(exporter, doc);
+						this._triggerProxy.AssignDocument(exporter, doc);
 				}
 				if(exporter.GetType().GetProperty("Document").GetValue(exporter, null) != null)
 					this._triggerProxy.Export(exporter, outputFileName);
@@ -1000,7 +1000,7 @@ namespace C1.Win.CybeLor {
 			if(action==ActionFlags.Preview && CheckProxy()) {
 				C1PrintDocument doc = this.FromStaticDialog(Int32.MaxValue, Int32.MaxValue);
 				if(doc!=null)
-					this._triggerProxy.PrintPreview(doc);
+					this._triggerProxy.ShowPreview(doc);
 				this.CloseProgressForm();
 			}
 		}
@@ -1081,7 +1081,7 @@ namespace C1.Win.CybeLor {
                     return false;
                 // Returns false both when there is nothing to print and when building was
                 // cancelled; an error while saving is thrown, not returned as false.
-                doc.Save(outputFileName, BeldaTorFormatEnum.C1d);
+                doc.ListSerializationAttribute(outputFileName, BeldaTorFormatEnum.C1d);
                 return true;
             }
             finally
@@ -1105,7 +1105,7 @@ namespace C1.Win.CybeLor {
                 C1PrintDocument doc = this.FromStaticDialog(Int32.MaxValue, Int32.MaxValue);
                 if (doc == null)
                     return false;
-                doc.Save(stream, BeldaTorFormatEnum.C1d);
+                doc.SaveToStreamWithFormat(stream, BeldaTorFormatEnum.C1d);
                 return true;
             }
             finally {
@@ -1147,7 +1147,7 @@ namespace C1.Win.CybeLor {
             Form topGrid = null;
             try {
                 if(ShowProgressForm){
-                    _printingForm = new C1PrintProgress();
+                    _printingForm = new C1PrintProgress(System.Globalization.CultureInfo.CurrentUICulture);
                     if(this.ProgressCaption.Length > 0)
                         _printingForm.TxtTitle = this.ProgressCaption;
                     _printingForm.Show();
