@@ -90,7 +90,7 @@ namespace C1.Win.CybeLor
 			}
 			else
 			{
-				Type _newform = FindTypeByName.Find(previewFormName);
+				Type _newform = C1.Win.GaldaTia.FindTypeByName.Find(previewFormName);
 				if(_newform == null)
 					throw new ArgumentException(string.Format("Could not find preview form type {0}.", previewFormName));
 				else if(!PrintForm.GetFormType().IsAssignableFrom(_newform))

@@ -3473,6 +3473,11 @@ namespace C1.Win.CybeLor.ListBase
 			RaiseCancelEvent(CybeLorBase.EventSelChange, e);
 		}
 
+		internal override bool HasSelChangeHandlers()
+		{
+			return Events[CybeLorBase.EventSelChange] != null;
+		}
+
 		/// <summary>
 		/// Occurs whenever a Split changes focus.
 		/// </summary>

@@ -4267,6 +4267,12 @@ namespace C1.Win.CybeLor.ListBase
 		{
 		}
 
+		// Whether SelChange has handlers; a view copies the selection for them to cancel.
+		internal virtual bool HasSelChangeHandlers()
+		{
+			return false;
+		}
+
 		internal bool IsSplitting()
 		{
 			return false;

@@ -5777,7 +5777,7 @@ namespace C1.Win.CybeLor.ListBase
 						bool weg = true;
 						string v = string.Empty;
 
-						if ( !ReadOnlyCell && !Host.bv() && this.IsNewRow(CurrentRow) )
+						if ( !ReadOnlyCell && !Host.IsNewRowPending && this.IsNewRow(CurrentRow) )
 						{
 							if ( !Host.AddNewRecord() )
 								return false;
@@ -5875,7 +5875,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		internal void SaveSelectionState()
 		{
-			if ( Host.co() )
+			if ( Host.HasSelChangeHandlers() )
 			{
 				SavedCheckState = Host.IsSelectionStored;
 
@@ -5898,7 +5898,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal bool RestoreSelectionState()
 		{
 			bool cancelled = false;
-			if ( Host.co() )
+			if ( Host.HasSelChangeHandlers() )
 			{
 				CancelEventArgs args = new CancelEventArgs();
 				Host.RaiseSelChange(args);
