@@ -4723,7 +4723,7 @@ namespace C1.Win.CybeLor.ListBase
 		}
 
 		/// <summary>
-		/// At the first column, the key moves to another pane, and with Host.atg set it wraps to
+		/// At the first column, the key moves to another pane, and under GridNavigation it wraps to
 		/// the previous row. Tab skips the selection update.
 		/// </summary>
 		protected virtual bool keyLeft(char key, bool eval)
@@ -4737,7 +4737,7 @@ namespace C1.Win.CybeLor.ListBase
 				View other = Host.Layout.PreviousView(this);
 				if ( other == null )
 				{
-					if ( !Host.atg || CurrentRow == 0 )
+					if ( Host.TabAction != TabActionEnum.GridNavigation || CurrentRow == 0 )
 						return false;
 				}
 
@@ -4822,7 +4822,7 @@ namespace C1.Win.CybeLor.ListBase
 				View other = Host.Layout.NextView(this);
 				if ( other == null )
 				{
-					if ( !Host.atg || CurrentRow == this.RowCount - 1 )
+					if ( Host.TabAction != TabActionEnum.GridNavigation || CurrentRow == this.RowCount - 1 )
 						return false;
 				}
 
