@@ -363,15 +363,15 @@ namespace C1.Win.CybeLor.ListBase
 			// Cleared here and set again near the end of EndInit; RebindIfChanged and
 			// OnVisibleChanged check it.
 			this.IsInitialized = false;
-			this.isInitializing = true;
+			this.bInit = true;
 		}
 
-		// Set from BeginInit to EndInit.
-		private bool isInitializing;
+		// Set from BeginInit to EndInit (C1Combo sets it on its drop-down list too).
+		internal bool bInit;
 
 		internal bool IsInitializing()
 		{
-			return this.isInitializing;
+			return this.bInit;
 		}
 
 		protected override void OnBindingContextChanged(EventArgs e)
@@ -439,7 +439,7 @@ namespace C1.Win.CybeLor.ListBase
 		/// </summary>
 		public virtual void EndInit()
 		{
-			this.isInitializing = false;
+			this.bInit = false;
 			// Initialize rects
 			this.UpdateCaptionArea();
 
