@@ -1,15 +1,11 @@
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using C1.Framework.Theming;
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 using C1.Win.Ribbon;
-using C1.Win.Ribbon.Resources;
 using System.Drawing;
-using C1.Win.Ribbon.GalleryItems;
-using C1.Win.Ribbon.Editors;
 using System.Collections;
 using C1.Framework;
 using C1.Win.Ribbon.Design;

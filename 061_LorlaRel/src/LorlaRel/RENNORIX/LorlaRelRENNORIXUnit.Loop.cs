@@ -34,7 +34,6 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_HelpEvent (object _sender, DRAROVEL_HelpEventArgs _e);
 
-    public delegate void DRAROVEL_HierarchyGroupEvent (object _sender, DRAROVEL_HierarchyGroupEventArgs _e);
 
     /// <summary>
     /// val and Iter are references shared between copies of this iterator state.
@@ -86,15 +85,11 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_NodeHeuristicCostEvent (object _sender, DRAROVEL_NodeHeuristicCostEventArgs _e);
 
-    public delegate void DRAROVEL_OnNodeEvent (DRAROVEL_OSMNode _node);
 
-    public delegate void DRAROVEL_OnRelationEvent (DRAROVEL_OSMRelation _relation);
 
-    public delegate void DRAROVEL_OnWayEvent (DRAROVEL_OSMWay _way);
 
     public delegate void DRAROVEL_PaintEvent (object _sender, DRAROVEL_PaintEventArgs _e);
 
-    public delegate void DRAROVEL_PaintExceptionEvent (object _sender, DRAROVEL_PaintExceptionEventArgs _e);
 
     public delegate void DRAROVEL_PipelineOperationEvent (DRAROVEL_PipelineOperationAbstract _operation);
 
@@ -104,7 +99,6 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public delegate void DRAROVEL_QuadTreeForEachItemEvent (DRAROVEL_QuadTreeItem _itm, object _data, ref bool _abort);
 
-    public delegate void DRAROVEL_ReadWriteEvent (object _sender, DRAROVEL_ReadWriteEventArgs _e);
 
     /// <summary>
     /// RecordNumber is 64-bit while ContentLength is 32-bit. Contents is a reference, shared by
@@ -170,7 +164,6 @@ namespace LorlaRel.RENNORIX
 
     public delegate void DRAROVEL_RendererEvent (object _sender, DRAROVEL_RendererEventArgs _e);
 
-    public delegate void DRAROVEL_SetUpEvent (object _sender, DRAROVEL_SetUpEventArgs _e);
 
     public delegate void DRAROVEL_ShapeEvent (object _sender, DRAROVEL_ShapeEventArgs _e);
 

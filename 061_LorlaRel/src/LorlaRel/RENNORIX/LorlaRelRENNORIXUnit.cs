@@ -111,6 +111,7 @@ namespace LorlaRel.RENNORIX
     [Flags]
     public enum DRAROVEL_FontStyle
     {
+        Regular = 0,
         Bold = 1,
         Italic = 2,
         Underline = 4,
@@ -1296,5 +1297,19 @@ namespace LorlaRel.RENNORIX
     public delegate void DRAROVEL_VPFExecNewShapeEvent (DRAROVEL_ShapeType _shp_type, DRAROVEL_DimensionType _dim);
 
     public delegate void DRAROVEL_VPFExecSetLayerEvent (string _name, string _caption, string _path, DRAROVEL_ShapeType _shpType);
+
+    public delegate void DRAROVEL_HierarchyGroupEvent (object _sender, DRAROVEL_HierarchyGroupEventArgs _e);
+
+    public delegate void DRAROVEL_OnNodeEvent (DRAROVEL_OSMNode _node);
+
+    public delegate void DRAROVEL_OnRelationEvent (DRAROVEL_OSMRelation _relation);
+
+    public delegate void DRAROVEL_OnWayEvent (DRAROVEL_OSMWay _way);
+
+    public delegate void DRAROVEL_PaintExceptionEvent (object _sender, DRAROVEL_PaintExceptionEventArgs _e);
+
+    public delegate void DRAROVEL_SetUpEvent (object _sender, DRAROVEL_SetUpEventArgs _e);
+
+    public delegate void DRAROVEL_ReadWriteEvent (object _sender, DRAROVEL_ReadWriteEventArgs _e);
 
 } // namespace LorlaRel.RENNORIX

@@ -581,5 +581,59 @@ namespace LorlaRel.RENNORIX
                                          ) ;
           return result ;
         }
+    
+            internal static DRAROVEL_ProxySettings FProxySettings;
+
+            /// <summary>
+            /// Font factory of the platform (the WinForms part sets it).
+            /// </summary>
+            /// <summary>
+            /// Font factory of the platform (the WinForms part sets it).
+            /// </summary>
+            public static DRAROVEL_FontFactory FontHelper;
+
+        /// <summary>
+        /// 32-bit integer stored most significant byte first (SDTS binary 'B' subfields) at _offset.
+        /// </summary>
+        public static int GetInt32(byte[] _data, int _offset)
+        {
+            return (_data[_offset] << 24) | (_data[_offset + 1] << 16) | (_data[_offset + 2] << 8) | _data[_offset + 3];
+        }
+
+        public static DRAROVEL_ProxySettings GisProxySettings(
+                )
+                 { DRAROVEL_ThreadClass threadLock = null ;
+                    object obj ;
+                    DRAROVEL_ProxySettings result
+                       ;
+                    if ( FProxySettings
+                         == null ) {
+                        threadLock =  new DRAROVEL_ThreadClass() ;
+                        try {
+                            threadLock.LockThread() ;
+                            try {
+                                if ( FProxySettings
+                                     == null ) {
+                                    FProxySettings =  new DRAROVEL_ProxySettings() ;
+                                }
+              } finally {
+                  threadLock.UnlockThread() ;
+              }
+              } finally {
+                obj = threadLock ;
+                Global.FreeObject( ref obj ) ;
+                threadLock = obj as DRAROVEL_ThreadClass ;
+              }
+         }
+                    result =  FProxySettings  ;
+                    return result ;
+                }
+
+        public static int GisSystemCodePage (
+          )
+          { int result ;
+            result = Global.GetACP();
+            return result ;
+          }
     }
 }

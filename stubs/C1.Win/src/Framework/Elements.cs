@@ -103,7 +103,7 @@ namespace C1.Framework
     }
 
     /// <summary>A stack that can be clicked: it takes the mouse, shows the hot and pressed states and raises Click.</summary>
-    public class ButtonElement : StackPanel
+    public partial class ButtonElement : StackPanel
     {
         public ButtonElement() { HitTestable = true; Orientation = Orientation.Horizontal; }
         public ButtonElement(Style style) : base(style, true) { HitTestable = true; }
@@ -168,7 +168,7 @@ namespace C1.Framework
     }
 
     /// <summary>A button that keeps a checked state, toggled by a click.</summary>
-    public class CheckButtonElement : ButtonElement
+    public partial class CheckButtonElement : ButtonElement
     {
         private bool _checked;
 
@@ -183,7 +183,7 @@ namespace C1.Framework
 
         public event EventHandler CheckedChanged;
 
-        protected virtual void OnCheckedChanged(EventArgs e) { CheckedChanged?.Invoke(this, e); }
+        protected virtual void OnCheckedChanged(EventArgs e) { OnCheckedChanged(); CheckedChanged?.Invoke(this, e); }
 
         protected override void OnClick()
         {

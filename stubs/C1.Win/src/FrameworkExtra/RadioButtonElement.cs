@@ -9,18 +9,9 @@ namespace C1.Framework
 {
     public class RadioButtonElement : CheckButtonElement, IToolTipElement
     {
-        /// <summary>The text of the button's tool tip.</summary>
-        public string ToolTipText { get; set; }
-
         public CheckState CheckState
         {
             get { return Checked ? CheckState.Checked : CheckState.Unchecked; }
-        }
-
-        /// <summary>Acts as a click with the mouse.</summary>
-        public void PerformClick()
-        {
-            OnClick();
         }
 
         /// <summary>A click checks the button (a checked one stays checked).</summary>
@@ -44,12 +35,7 @@ namespace C1.Framework
                     }
                 }
             }
-            OnCheckedChanged();
             base.OnCheckedChanged(e);
-        }
-
-        protected virtual void OnCheckedChanged()
-        {
         }
 
         /// <summary>The outline the border is drawn along: the bounds inside the border's width.</summary>

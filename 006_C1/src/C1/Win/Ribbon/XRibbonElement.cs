@@ -1040,7 +1040,7 @@ namespace C1.Win.Ribbon
                 {
                     if (ribbon.AllowContextMenu)
                     {
-                        if (this is RibbonApplicationMenu2)
+                        if (this is AppButtonDropDown)
                         {
                             // The application-menu button and group buttons get the ribbon's own
                             // item context menu and skip OnShowContextMenu.
@@ -1692,7 +1692,7 @@ namespace C1.Win.Ribbon
         #endregion
 
         /// <summary>
-        /// True when the nearest visible sibling on either side is a PaletteHost. Hidden siblings
+        /// True when the nearest visible sibling on either side is a separator (RibbonSeparator2). Hidden siblings
         /// are skipped in both directions.
         /// </summary>
         internal bool IsAdjacentToSeparator
@@ -1716,8 +1716,8 @@ namespace C1.Win.Ribbon
                         j++;
                     } while ((j < children.Count) && (((Element)children[j]).Visible == false));
 
-                    if (((i >= 0) && (children[i] is PaletteHost))
-                        || ((j < children.Count) && (children[j] is PaletteHost)))
+                    if (((i >= 0) && (children[i] is RibbonSeparator2))
+                        || ((j < children.Count) && (children[j] is RibbonSeparator2)))
                     {
                         return true;
                     }
@@ -1875,7 +1875,7 @@ namespace C1.Win.Ribbon
                                     // The drop-down opens only after every popup stacked above
                                     // this element's own popup host has closed, and not while the
                                     // split part is pressed.
-                                    if (!xsb.IsDroppedDown && ClosePopupsAbove(element) && !xsb.SplitElement.MouseDown)
+                                    if (!xsb.IsDroppedDown && ClosePopupsAbove(element) && !xsb.SplitButton.MouseDown)
                                     {
                                         xsb.ShowDropDown();
                                     }
