@@ -900,7 +900,7 @@ internal class MultiLineColumnSplit : Split
 	{
 		get
 		{
-			return ((CybeLor)Host).dm_;
+			return ((CybeLor)Host).RowSubDividerGrid;
 		}
 	}
 	

@@ -158,6 +158,12 @@ namespace C1.Win.CybeLor
 			set { DefaultRecordWidth = value; }
 		}
 
+		/// <summary>Whether the split lays out a filter bar under its column headers; the list has no setting that turns it on.</summary>
+		internal bool FilterBarOn;
+
+		/// <summary>The filter bar's area, laid out under the column headers while <see cref="FilterBarOn"/>.</summary>
+		internal Rectangle FilterBarBounds;
+
 		/// <summary>
 		/// Finds the column whose filter cell holds the point; a split without a filter bar has none.
 		/// </summary>
