@@ -238,8 +238,8 @@ internal class CybeLorDesigner : System.Windows.Forms.Design.ControlDesigner
 				p = grid.PointToScreen(p);
 				// The scroll bar's list box has its own client coordinates, so the point goes back
 				// to screen first.
-				p = split1.HorizontalScrollBar.m_listBox.PointToClient(p);
-				if(split1.HorizontalScrollBar.m_listBox.ClientRectangle.Contains(p))
+				p = split1.HorizontalScrollBar.ScrollBar.PointToClient(p);
+				if(split1.HorizontalScrollBar.ScrollBar.ClientRectangle.Contains(p))
 					return true;
 			}
 		}
@@ -253,7 +253,7 @@ internal class CybeLorDesigner : System.Windows.Forms.Design.ControlDesigner
 		{
 			m_genFields.Enabled = grid.DataSource != null;
 			// Clear Fields is offered only after the layout has been modified.
-			m_revrtAll.Enabled = grid.Layout == LayoutEnum.Modified;
+			m_revrtAll.Enabled = grid.LayoutState == LayoutEnum.Modified;
 		}
 	}
 

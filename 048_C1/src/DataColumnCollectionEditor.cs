@@ -60,7 +60,7 @@ internal class DataColumnCollectionEditor : CollectionEditor
         ignore = true;
         if (ignore && frame != null)
         {
-            frame._layoutMode = LayoutEnum.Modified;
+            frame.LayoutState = LayoutEnum.Modified;
         }
 
         // Throws if the property browser was not found among the top-level controls.

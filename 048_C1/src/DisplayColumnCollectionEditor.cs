@@ -73,8 +73,8 @@ internal class DisplayColumnCollectionEditor : CollectionEditor
 
 			if (column != null && column.OwnerView != null)
 			{
-				column.OwnerView.InvalidateAndRecalcSize();
-				column.OwnerView.InvalidateList();
+				column.OwnerView.RecalculateLayout();
+				column.OwnerView.InvalidateHost();
 			}
 		}
 	}

@@ -382,7 +382,7 @@ namespace C1.Win.CybeLor {
             set {
                 // Under the condition checked here the frame is prepared before the text is
                 // written.
-                if(this.frame.Layout.FocusedView.hc())
+                if(this.frame.Layout.FocusedView.IsNewRowCurrent())
                     this.frame.AddNewRecord();
                 this.frame.SetCellValue(this, value);
             }
@@ -421,7 +421,7 @@ namespace C1.Win.CybeLor {
                 
             }
             set {
-                if(this.frame.Layout.FocusedView.hc())
+                if(this.frame.Layout.FocusedView.IsNewRowCurrent())
                     this.frame.AddNewRecord();
                 // The value is stored as its string form, so a null value throws here.
                 this.frame.SetCellValue(this, value.ToString());

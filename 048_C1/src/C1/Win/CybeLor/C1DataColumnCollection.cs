@@ -147,6 +147,12 @@ namespace C1.Win.CybeLor
 		}
 		
 		///<exclude/>
+		public void Remove(C1DataColumn dc)
+		{
+			RemoveAt(IndexOf(dc));
+		}
+		
+		///<exclude/>
 		public virtual void Insert(int index, C1DataColumn dc)
 		{
 			InnerList.Insert(index, dc);

@@ -1382,4 +1382,17 @@ internal class ColumnSelectionHandler
 		this.anchorColumn = null;
 		this.selectedColumns.Clear();
 	}
+
+	/// <summary>
+	/// Drops the list's typed search text, so the next key starts a new search.
+	/// </summary>
+	internal void CancelIncrementalSearch()
+	{
+		C1.Win.CybeLor.CybeLor list = this.view.Host as C1.Win.CybeLor.CybeLor;
+		if (list != null)
+		{
+			list.searchText = System.String.Empty;
+			list.repeatSearch = false;
+		}
+	}
 }

@@ -100,6 +100,12 @@ namespace C1.Win.CybeLor
 		}
 		
 		///<exclude/>
+		public void Remove(string name)
+		{
+			RemoveAt(IndexOf(this[name]));
+		}
+
+		///<exclude/>
 		public new void RemoveAt(int index)
 		{
 			Style ws = this[index];

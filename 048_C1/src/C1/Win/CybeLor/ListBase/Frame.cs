@@ -3485,7 +3485,7 @@ namespace C1.Win.CybeLor.ListBase
 			Invalidate();
 		}
 
-		internal void RefreshLayoutState()
+		internal void RefreshColumns()
 		{
 			this.SelectedColumns.Clear();
 			this.SelectedRows.Clear();

@@ -7181,7 +7181,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			get
 			{
-				return Host != null && Host.eh();
+				return Host != null && Host.IsInitialized;
 			}
 		}
 
