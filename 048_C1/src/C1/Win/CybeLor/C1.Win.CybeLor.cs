@@ -828,7 +828,7 @@ namespace C1.Win.CybeLor {
                     }
                 }
             }
-            this.grView.EnsureUpdated();
+            this.Layout.RecalcLayoutDimensions();
         }
 
         /// <summary>

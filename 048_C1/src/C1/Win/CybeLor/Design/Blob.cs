@@ -11,6 +11,7 @@ using System.Collections;
 
 using C1.Win.GaldaTia.Util.Xml.Serialization;
 using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
+using AlignImageEnum = C1.Win.GaldaTia.Styles.AlignImageEnum;
 using C1.Win.CybeLor.ListBase;
 
 
@@ -499,7 +500,7 @@ namespace C1.Win.CybeLor.Design
 			// Re-initializes only a control that was already initialized; otherwise its own
 			// initialization will pick up the new state.
 			if (m_owner.IsInitialized)
-				m_owner.init();
+				m_owner.InitializeLayout();
 		}
 
 		internal string Props
