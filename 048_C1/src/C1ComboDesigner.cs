@@ -105,7 +105,7 @@ internal class C1ComboDesigner : System.Windows.Forms.Design.ControlDesigner
 			DropDownList dc = combo._dropDownList as DropDownList;
 			if(dc != null)
 			{
-				dc.AutoGenerateFields();
+				dc.RebuildColumns();
 			}
 
 			// Verb state is refreshed even when no fields were generated, so the menu matches the

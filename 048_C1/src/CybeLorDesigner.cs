@@ -312,7 +312,7 @@ internal class CybeLorDesigner : System.Windows.Forms.Design.ControlDesigner
 		CybeLor grid = Control as CybeLor;
 		if(grid != null)
 		{
-			grid.AutoGenerateFields(); 
+			grid.RebuildColumns(); 
 			UpdateVerbState();
 			NotifyPropBagChanged();
 		}

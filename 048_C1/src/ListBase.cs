@@ -87,12 +87,12 @@ internal class ViewAccessibility : AccessibleObject
 
     private ListBase.View GetNextView()
     {
-        // Sets ate while asking for the neighbouring pane, then restores the old value, so the
+        // Sets IsTabAdvancing while asking for the neighbouring pane, then restores the old value, so the
         // flag is changed only for this one call.
-        bool oldc = OwnerList.ate;
-        OwnerList.ate = true;
+        bool oldc = OwnerList.IsTabAdvancing;
+        OwnerList.IsTabAdvancing = true;
         ListBase.View NextSplit = OwnerList.Layout.NextView(view);
-        OwnerList.ate = oldc;
+        OwnerList.IsTabAdvancing = oldc;
 
         // A null result, or getting the same pane back, both mean there is no neighbour.
         if (NextSplit == null || NextSplit == this.view)
@@ -103,11 +103,11 @@ internal class ViewAccessibility : AccessibleObject
 
     private ListBase.View GetPreviousView()
     {
-        // Uses the same save, set and restore of ate as GetNextView.
-        bool oldc = OwnerList.ate;
-        OwnerList.ate = true;
+        // Uses the same save, set and restore of IsTabAdvancing as GetNextView.
+        bool oldc = OwnerList.IsTabAdvancing;
+        OwnerList.IsTabAdvancing = true;
         ListBase.View NextSplit = OwnerList.Layout.PreviousView(view);
-        OwnerList.ate = oldc;
+        OwnerList.IsTabAdvancing = oldc;
 
         if (NextSplit == null || NextSplit == this.view)
             return null;

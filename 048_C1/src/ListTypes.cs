@@ -137,3 +137,12 @@ internal enum ImageKeys
 	ScrollBarThumb,
 	ScrollBarButton,
 }
+
+/// <summary>How a click on a row of a list chooses that row.</summary>
+internal enum DropDownOptionEnum
+{
+	/// <summary>A click chooses the row.</summary>
+	SetByClick,
+	/// <summary>A click leaves the chosen row as it is.</summary>
+	None,
+}

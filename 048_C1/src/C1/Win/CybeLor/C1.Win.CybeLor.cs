@@ -503,9 +503,9 @@ namespace C1.Win.CybeLor {
             base.InitializeLayout();
             // Places the current split at the first column and row so a reloaded structure shows
             // from the top-left.
-            MyView.MyCurSplit.IfLeftCol = FirstCol;
-            MyView.MyCurSplit.IfTopRow = FirstRow;
-            MyView.EnsureUpdated();
+            FocusedSplit.SetScrollLeft(0);
+            FocusedSplit.ScrollToOffset(0);
+            Layout.RecalcLayoutDimensions();
             Invalidate();
         }
 
@@ -572,7 +572,7 @@ namespace C1.Win.CybeLor {
             // IsPropBagLocked stays true during Deserialize, so the PropBag setter takes the loaded
             // value; it is not cleared if Deserialize throws.
             IsPropBagLocked = true;
-            disableCollectionChanged = false;
+            IgnoreListChanges = false;
 
             // Existing layout items are cleared so the loaded layout replaces them and is not
             // merged with them.
@@ -600,7 +600,7 @@ namespace C1.Win.CybeLor {
             IsLayoutLoaded = true;
 
             BuildRelationColumns(0, null, null);
-            SetUpDataInfo();
+            RefreshLayout();
             // A built-in visual style in the loaded layout is applied again through
             // ThemeChanged(null), which resets the styles and then reassigns VisualStyle.
             if (VisualStyle != VisualStyle.Custom)
@@ -644,7 +644,7 @@ namespace C1.Win.CybeLor {
         [C1Description("CybeLor.SaveLayout", "Saves the grids layout to the given stream")]
         public void SaveLayout(System.IO.Stream stream, bool defaultValues)
         {
-            _layoutSaving = true;
+            IsDataSourceHidden = true;
 
             C1.Win.GaldaTia.Util.Xml.Serialization.Serializer serializer = new C1.Win.GaldaTia.Util.Xml.Serialization.Serializer();
             serializer.Formatting = System.Xml.Formatting.Indented;
@@ -660,7 +660,7 @@ namespace C1.Win.CybeLor {
             // caller's stream stays open.
             xr.Flush();
 
-            _layoutSaving = false;
+            IsDataSourceHidden = false;
         }
 
         /// <summary>
@@ -778,6 +778,9 @@ namespace C1.Win.CybeLor {
 
         // Set by the drop-down list of a C1Combo.
         internal bool isDropDown;
+
+        // Whether a click on a row chooses it (the list's only option so far).
+        internal DropDownOptionEnum DropDownOption = DropDownOptionEnum.SetByClick;
 
         internal ListBoxView GetListBoxView()
         {
@@ -922,8 +925,8 @@ namespace C1.Win.CybeLor {
 
         protected override void OnClick(EventArgs e)
         {
-            // With TrackForeColor set, all list click handling is skipped.
-            if (TrackForeColor)
+            // A click from a press without the left button skips all list click handling.
+            if (RightButtonPressed)
             {
                 base.OnClick(e);
                 return;
@@ -931,10 +934,11 @@ namespace C1.Win.CybeLor {
             System.Drawing.Point p = Control.MousePosition;
             p = PointToClient(p);
 
-            // In drop-down mode a click opens the popup instead of selecting.
+            // In drop-down mode the row was chosen on mouse-up; the click handles only headers
+            // and footers.
             if (isDropDown)
             {
-                PopupListBox(p);
+                ProcessHeaderClick(p);
                 return;
             }
             if (DropDownOption != DropDownOptionEnum.SetByClick)

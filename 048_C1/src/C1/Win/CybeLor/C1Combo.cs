@@ -837,7 +837,7 @@ namespace C1.Win.CybeLor
             set
             {
                 _dropDownList.Caption = value;
-                _dropDownList.CaptionRect = Rectangle.Empty;
+                _dropDownList.PreviousClientArea = Rectangle.Empty;
             }
         }
 
@@ -2193,7 +2193,7 @@ namespace C1.Win.CybeLor
                 // Required so the design time columns will be serialized when the control is loaded. 
                 if (DesignMode)
                 {
-                    _dropDownList._saveColumns	= true;
+                    _dropDownList.HasLayoutChanges = true;
                 }
                 return _dropDownList.PropBag;
 			}
@@ -2202,7 +2202,7 @@ namespace C1.Win.CybeLor
 				_dropDownList.PropBag = value;
 				// The stored caption rectangle is cleared after loading a layout, as it is when
 				// Caption changes.
-				_dropDownList.CaptionRect = Rectangle.Empty;
+				_dropDownList.PreviousClientArea = Rectangle.Empty;
 			}
         }
 
@@ -4368,9 +4368,9 @@ namespace C1.Win.CybeLor
 				// Any multi-row selection in the list is cleared on every close-up.
 				_dropDownList.SelectedIndices.Clear();
 
-				// The drop-down stays open while the list's sort popup is shown and asks for
-				// closing to be postponed.
-				if (_dropDownList.onlySortPopup != null && _dropDownList.onlySortPopup.Visible && _dropDownList.onlySortPopup.postpone_closing)
+				// The drop-down stays open while the list's cell tip is shown and pinned (it takes
+				// the focus for a moment).
+				if (_dropDownList.CellTip != null && _dropDownList.CellTip.Visible && _dropDownList.CellTip.IsPinned)
 					return;
 			}
 

@@ -374,8 +374,8 @@ namespace C1.Win.CybeLor {
 		public string Text {
             get {
                 // A pending edit value takes precedence over the stored cell text.
-                if(this.frame.arp != null)
-                    return this.frame.arp.a;
+                if(this.frame.CachedLayout != null)
+                    return this.frame.CachedLayout.First;
                 else
                     return this.frame.GetCellText(this);
             }
@@ -414,8 +414,8 @@ namespace C1.Win.CybeLor {
         [C1Description("C1DataColumn.Value", "Sets or retrieves the value of the current cell.")]
 		public object Value {
             get {
-                if(this.frame.arp != null)
-                    return this.frame.arp.b;
+                if(this.frame.CachedLayout != null)
+                    return this.frame.CachedLayout.Second;
                 else
                     return this.frame.GetCurrentCellValue(this);
                 

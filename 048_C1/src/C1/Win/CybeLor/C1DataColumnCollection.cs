@@ -110,7 +110,7 @@ namespace C1.Win.CybeLor
             {
                 frame.Layout.ClearDisplayColumns();
                 if (clearUIColumns)
-                    (frame as C1.Win.CybeLor.ListBase.CybeLorBase).MainView.Columns.Clear();
+                    (frame as C1.Win.CybeLor.ListBase.CybeLorBase).FocusedSplit.DisplayColumns.Clear();
             }
             base.Clear();
         }

@@ -62,16 +62,19 @@ namespace C1.Win.CybeLor
 			return base.GetService(service);
 		}
 
-		internal override void CheckBalance()
+		internal override void NotifyDesignerChanged()
 		{
 			if (_combo != null)
 			{
-				_combo.CheckBalance();
+				_combo.NotifyComponentChanged();
 				return;
 			}
 
-			base.CheckBalance();
+			base.NotifyDesignerChanged();
 		}
+
+		// Asks the combo to show the current item's text again.
+		internal event EventHandler RefreshTextRequested;
 
 		// C1Combo.AutoSelect.
 		internal bool autoSelect;
@@ -109,6 +112,9 @@ namespace C1.Win.CybeLor
 			base.OnListCountChanged();
 			// Drop-down height is owned by the combo and reapplied whenever the row count changes.
 			Height = _combo.DropDownHeight;
+			// Rows added or removed can change the text of the item at the current index.
+			if (RefreshTextRequested != null)
+				RefreshTextRequested(this, EventArgs.Empty);
 		}
 
 		// fire OnChange envents to let combo boxes know

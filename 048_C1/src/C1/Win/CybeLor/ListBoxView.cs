@@ -572,7 +572,8 @@ namespace C1.Win.CybeLor
         if (row > RowCount - 1 || col > ColumnCount - 1)
             return;
 
-        if (Host.ListBoxMode)
+        // At design time a click on a cell selects its column.
+        if (Host.IsDesignTimeLayout())
         {
             if (row < 0 || col < 0)
                 return;
@@ -699,7 +700,9 @@ namespace C1.Win.CybeLor
         bool onCheckbox = HitTestRow(p, out row);
         if (row >= 0 & onCheckbox)
         {
-            if (Host.RowTrackingMode)
+            // In a combo's drop-down list (its host has an owner control) the row under the
+            // pointer becomes the selected row.
+            if (Host.OwnerControl != null)
             {
                 // handle tracking mode
                 if (isRowTracking)

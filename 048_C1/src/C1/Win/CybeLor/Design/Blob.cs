@@ -487,12 +487,11 @@ namespace C1.Win.CybeLor.Design
 			m_owner.Splits.colCount = blob.m_splitColCount;
 			m_owner.Splits.rowCount = blob.m_splitRowCount;
 			m_owner.GridStyles = blob.m_namedStyles;
-			// The horizontal scroller is pointed back at the owner, since the split collection has
-			// just been replaced.
-			m_owner.m_hScroller.rfgwObj = m_owner;
+			// The split collection is pointed back at the owner, since it has just been replaced.
+			m_owner.Splits.owner = m_owner;
 			m_owner.LayoutState = blob.m_layout;
-			if (m_owner.m_recSelWidth == blob.m_defRecSelWidth)
-				m_owner.m_recSelWidth = SystemInformation.VerticalScrollBarWidth;
+			if (m_owner.ScrollBarWidth == blob.m_defRecSelWidth)
+				m_owner.ScrollBarWidth = SystemInformation.VerticalScrollBarWidth;
 			// A null column collection in the blob keeps the owner's existing columns.
 			if (blob.m_dataCol != null)
 				m_owner.Columns = blob.m_dataCol;

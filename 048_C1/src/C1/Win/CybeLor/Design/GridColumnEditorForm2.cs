@@ -129,18 +129,18 @@ namespace C1.Win.CybeLor.Design
             this._showColFooter = list.ColumnFooters;
             _cybeLor.DataView = _cybeLorUser.DataView;
             _cybeLor.ItemHeight = _cybeLorUser.ItemHeight;
-            // While _loading is set, assigning images, PropBag and caption fills the preview
-            // without laying it out for each step; it is cleared before init() builds the layout.
-            _cybeLor._loading = true;
+            // While IsPropBagLocked is set, the preview takes the PropBag although it is already
+            // initialized; it is cleared before InitializeLayout builds the layout.
+            _cybeLor.IsPropBagLocked = true;
             // saveImages is called before cloning so the cloned image collection reflects the
             // user's current images.
             list.saveImages();
-            _cybeLor._collImages = list._collImages.Clone();
+            _cybeLor.ImageItems = list.ImageItems.Clone();
             _cybeLor.PropBag = list.PropBag;
             _cybeLor.Caption = list.Caption;
             // Columns created from the PropBag must be attached to the preview list, or they would
             // still refer to no frame or to the user's list.
-            foreach (C1DataColumn dc in _cybeLor._columnList)
+            foreach (C1DataColumn dc in _cybeLor.Columns)
             {
                 dc.AttachFrame(_cybeLor);
             }
@@ -148,16 +148,15 @@ namespace C1.Win.CybeLor.Design
             _cybeLor.ColumnFooters = _cybeLorUser.ColumnFooters;
 
             _cybeLor.AllowColSelect = true;
-            _cybeLor._loading = false;
-            _cybeLor._initialLayoutState = _cybeLorUser._layoutState;
+            _cybeLor.IsPropBagLocked = false;
+            _cybeLor.LayoutState = _cybeLorUser.LayoutState;
             // Spring mode is turned off in the preview so resizing columns here takes effect as
             // typed; the original setting is kept in _spring and restored on OK.
             _cybeLor.SpringMode = false;
-            _cybeLor.init();
-            _cybeLor._loaded = true;
-            // Rows are reset with the footer height after init so every split makes room for
-            // footers when ColumnFooters is on.
-            int h = _cybeLor.GetFooterHeight();
+            _cybeLor.InitializeLayout();
+            _cybeLor.IsLayoutLoaded = true;
+            // Rows are reset to the list's row count after init so every split shows them all.
+            int h = _cybeLor.GetRowCount();
             foreach (Split split in _cybeLor.Splits)
                 split.ResetRows(h);
 
@@ -435,7 +434,7 @@ namespace C1.Win.CybeLor.Design
 
             // Column info is cached, so the cache must be invalidated before the new display
             // column's index is looked up.
-            _cybeLor._viewCache.InvalidateColInfo();
+            _cybeLor.Layout.RefreshSplits();
 
 			C1DisplayColumn dc = _cybeLor.FocusedSplit.DisplayColumns[col];
 			int dcIdx = _cybeLor.FocusedSplit.DisplayColumns.IndexOf(dc);
@@ -694,40 +693,41 @@ namespace C1.Win.CybeLor.Design
             C1.Util.Win.Win32.LockWindowUpdate(this._cybeLorUser.Handle);
             _cybeLorUser.DataView = _cybeLor.DataView;
 
-			// The steps mirror init() in the opposite direction: images, PropBag, caption and
-			// column frames are copied while _loading is set, then the layout is rebuilt.
-			_cybeLorUser._loading = true;
+			// The steps mirror the constructor's copy in the opposite direction: images, PropBag, caption and
+			// column frames are copied while IsPropBagLocked is set, then the layout is rebuilt.
+			_cybeLorUser.IsPropBagLocked = true;
 		
 			// Child controls are removed before the new layout is loaded.
 			_cybeLorUser.Controls.Clear();
             _cybeLor.saveImages();
-            _cybeLorUser._collImages = _cybeLor._collImages.Clone();
+            _cybeLorUser.ImageItems = _cybeLor.ImageItems.Clone();
             _cybeLorUser.PropBag = _cybeLor.PropBag;
 			_cybeLorUser.Caption = _cybeLor.Caption;
-			foreach(C1DataColumn col in _cybeLorUser._columnList)
+			foreach(C1DataColumn col in _cybeLorUser.Columns)
 				col.AttachFrame(_cybeLorUser);
 
 			_cybeLorUser.ColumnHeaders = _cybeLor.ColumnHeaders;
 			_cybeLorUser.ColumnFooters = _cybeLor.ColumnFooters;
-			_cybeLorUser._loading = false;
+			_cybeLorUser.IsPropBagLocked = false;
 			_cybeLorUser.ItemHeight = _cybeLor.ItemHeight;
 	
 			// fire layout event
 			if (!_cybeLorUser.IsInitializing())
-				_cybeLorUser.OnLayoutChanged(true);
+				_cybeLorUser.RefreshColumns();
 			else
-				_cybeLorUser._viewCache.RefreshCaches(2);
+				_cybeLorUser.Layout.RefreshSplits();
 			_cybeLorUser.Width = _oldWidth;
 
-            // The layout state is copied before init() so the rebuild uses the edited layout;
-            // SpringMode is restored last so the edited widths are in place when it is turned back
-            // on.
-            _cybeLorUser._viewCache.CopyLayoutState(_cybeLor._layoutState, _cybeLorUser._layoutState);
-			_cybeLorUser.init();
+            // The layout state is copied before InitializeLayout() so the rebuild uses the edited
+            // layout; SpringMode is restored last so the edited widths are in place when it is
+            // turned back on.
+            _cybeLorUser.LayoutState = _cybeLor.LayoutState;
+			_cybeLorUser.InitializeLayout();
             _cybeLorUser.SpringMode = _spring;
 
             if (_spring)
-                _cybeLorUser._viewCache.ResetDisplayWidth();
+                foreach (Split split in _cybeLorUser.Splits)
+                    split.UpdateSizeRatios();
 
             C1.Util.Win.Win32.LockWindowUpdate((IntPtr)0);
         }

@@ -108,6 +108,9 @@ namespace C1.Win.CybeLor.ListBase
 		private bool						processMsgError;
 		// HoldFields keeps the column layout over the next rebind.
 		private bool						holdFields;
+		// A filter's pending row; nothing in the list filters yet, so _filtering stays false.
+		private bool						_filtering;
+		private int							FilterIndex = -1;
 		/// <summary>
 		/// Initial heights.
 		/// </summary>
@@ -1130,6 +1133,50 @@ namespace C1.Win.CybeLor.ListBase
 							break;
 					}
 					Invalidate();
+				}
+			}
+		}
+
+		// Paints the scroll bar pieces behind the flat styles' images.
+		private readonly ScrollPainter _scrollPainter = new ScrollPainter();
+
+		/// <summary>Draws the flat scroll button image, a square of the scroll bar's width.</summary>
+		private void DrawScrollButtons()
+		{
+			ImageTable[global::ImageKeys.ScrollBarButton] = _scrollPainter.CreateImage(false);
+		}
+
+		/// <summary>Draws the flat scroll thumb image, a square of the scroll bar's width.</summary>
+		private void DrawScrollThumb()
+		{
+			ImageTable[global::ImageKeys.ScrollBarThumb] = _scrollPainter.CreateImage(false);
+		}
+
+		/// <summary>
+		/// Draws a scroll bar thumb: themed by the visual style where it has one, else as a raised
+		/// button; flat as a filled box with a dark border.
+		/// </summary>
+		private class ScrollPainter
+		{
+			internal Bitmap CreateImage(bool themed)
+			{
+				int w = SystemInformation.VerticalScrollBarWidth;
+				Bitmap image = new Bitmap(w, w);
+				using (Graphics g = Graphics.FromImage(image))
+					DrawScrollThumb(g, new Rectangle(0, 0, w, w), themed);
+				return image;
+			}
+
+			internal void DrawScrollThumb(Graphics g, Rectangle r, bool themed)
+			{
+				if (themed && System.Windows.Forms.VisualStyles.VisualStyleRenderer.IsSupported)
+					System.Windows.Forms.ScrollBarRenderer.DrawVerticalThumb(g, r, System.Windows.Forms.VisualStyles.ScrollBarState.Normal);
+				else if (themed)
+					ControlPaint.DrawButton(g, r, ButtonState.Normal);
+				else
+				{
+					g.FillRectangle(SystemBrushes.Control, r);
+					g.DrawRectangle(SystemPens.ControlDark, r.X, r.Y, r.Width - 1, r.Height - 1);
 				}
 			}
 		}
@@ -2405,7 +2452,7 @@ namespace C1.Win.CybeLor.ListBase
 					// go back to the start.
 					this.ListBinding.ResumeBinding();
 					this.addItemTable.AcceptChanges();
-					this.ReReadCaches();
+					this.RebuildFromSource();
 					this.VScrollBar.Value = 0;
 					this.HScrollBar.Value = 0;
 				}
@@ -2689,7 +2736,7 @@ namespace C1.Win.CybeLor.ListBase
 		{
 			// Focus handling and column deselection happen before the column is looked up, even
 			// when no sort follows.
-			AfterLostFocus();
+			Layout.ResetLayout();
 			ClearSelCols();	
 			
 			C1DataColumn c = Columns[col];	// Get reference to column	
@@ -2722,7 +2769,7 @@ namespace C1.Win.CybeLor.ListBase
 		[C1Description("CybeLorBase.Sort", "Sorts a specific column for the control.")]
 		public void Sort(string colName, SortDirEnum dir)
 		{
-			AfterLostFocus();
+			Layout.ResetLayout();
 			ClearSelCols();	
 			
 			C1DataColumn c = Columns[colName];	// Get reference to column	
@@ -4147,7 +4194,7 @@ namespace C1.Win.CybeLor.ListBase
 					}
 				}
 				// Initialize and recalculation run once, after every split has been replaced.
-				Initialize(true);
+				Layout.UpdateBorders();
 				Layout.RecalcLayoutDimensions();
 		}
 

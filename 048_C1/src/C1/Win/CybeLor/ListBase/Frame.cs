@@ -117,7 +117,6 @@ namespace C1.Win.CybeLor.ListBase
 		internal abstract View GetActiveView();
 		internal abstract View GetActiveView(View view);
 		internal virtual void ApplyPendingSelection() { }
-		internal virtual void CheckBalance() { }
 		public abstract void SuspendBinding();
 		public abstract void ResumeBinding();
 
@@ -1079,7 +1078,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 		}
 
-		private void RefreshLayout()
+		internal void RefreshLayout()
 		{
 			if (IsUpdating)
 				return;

@@ -670,7 +670,7 @@ namespace C1.Win.CybeLor.ListBase
 		}
 
 		/// <summary>
-		/// Works only when the pane is sized and Host.apq is set. The new width is the new client
+		/// Works only when the pane is sized and the host is initialized. The new width is the new client
 		/// width less the record selector, divided by the data width saved in UpdateSizeRatios,
 		/// times the sizable total, times the column's share. For example, saved width 400, new
 		/// width 600, total 400 and share 0.25 give 150. A result below MinWidth leaves that column
@@ -679,7 +679,7 @@ namespace C1.Win.CybeLor.ListBase
 		internal void ResizeColumnsProportionally(Rectangle oldRect, Rectangle newRect)
 		{
 			if (!IsSized) return;
-			if (!Host.apq) return;
+			if (!Host.IsInitialized) return;
 
 			int width = newRect.Width - RecordSelectorWidth2;
 			for (int i = 0; i < ColumnCount; i++)
@@ -1643,7 +1643,8 @@ namespace C1.Win.CybeLor.ListBase
 				highlighted = true;
 			}
 
-			if ( Host.atp )
+			// A combo's drop-down list (its host has an owner control) marks rows by selection.
+			if ( Host.OwnerControl != null )
 			{
 				// While any row is selected, the current row is not drawn as current.
 				if ( Host.SelectedRows.Count > 0 )
@@ -3545,7 +3546,7 @@ namespace C1.Win.CybeLor.ListBase
 
 		/// <summary>
 		/// Frozen columns never scroll. The last visible column is aligned to the right edge only
-		/// when Host.atd is 0.
+		/// while the host is not inside BeginUpdate/EndUpdate.
 		/// </summary>
 		internal void EnsureColumnVisible(int col)
 		{
@@ -3561,7 +3562,7 @@ namespace C1.Win.CybeLor.ListBase
 
 			if ( col == this.GetLastVisibleColumn() )
 			{
-				if ( Host.atd == 0 )
+				if ( !Host.IsUpdating )
 				{
 					this.ScrollToColumnRightEdge(this.GetLastVisibleColumn());
 				}
@@ -5618,17 +5619,17 @@ namespace C1.Win.CybeLor.ListBase
 				ztt.ShowTipAdjusted(a_1.CellTip, pos, st.Attributes, va.Size, hnd, Host.RightToLeft == RightToLeft.Yes);
 
 				ztt.Show();
-				if ( Host.g != null )
+				if ( Host.OwnerControl != null )
 				{
 					ztt.BringToFront();
 
-					bool b = Host.g.Focused;
+					bool b = Host.OwnerControl.Focused;
 					ztt.IsPinned = true;
 					ztt.Focus();
 					ztt.IsPinned = false;
-					if ( b ) Host.g.Focus();
+					if ( b ) Host.OwnerControl.Focus();
 
-					if ( Host.atp && Host.Focused )
+					if ( Host.Focused )
 					{
 						ztt.Focus();
 					}
