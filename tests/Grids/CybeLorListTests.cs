@@ -7,20 +7,24 @@ namespace Tests.Grids
 {
     public class CybeLorListTests
     {
-        [Fact]
-        public void ListBoundToATableSelectsAnItemByItsText()
+        private static DataTable Fruits()
         {
             var table = new DataTable();
             table.Columns.Add("Name");
             table.Rows.Add("pear");
             table.Rows.Add("apple");
             table.Rows.Add("fig");
+            return table;
+        }
 
+        [Fact]
+        public void ListBoundToATableSelectsAnItemByItsText()
+        {
             using (var form = new Form())
             {
                 var list = new CybeLor::C1.Win.CybeLor.CybeLor();
                 form.Controls.Add(list);
-                list.DataSource = table;
+                list.DataSource = Fruits();
                 list.DisplayMember = "Name";
                 form.CreateControl();
 
@@ -30,6 +34,26 @@ namespace Tests.Grids
 
                 list.SelectedIndex = list.FindStringExact("fig");
                 Assert.Equal("fig", list.SelectedText);
+            }
+        }
+
+        [Fact]
+        public void ComboTextSelectsTheMatchingItem()
+        {
+            using (var form = new Form())
+            {
+                var combo = new CybeLor::C1.Win.CybeLor.C1Combo();
+                form.Controls.Add(combo);
+                combo.DataSource = Fruits();
+                combo.DisplayMember = "Name";
+                form.CreateControl();
+
+                combo.Text = "fig";
+                Assert.Equal(2, combo.SelectedIndex);
+                combo.Text = "plum";
+                Assert.Equal(-1, combo.SelectedIndex);
+                combo.SelectedIndex = 1;
+                Assert.Equal("apple", combo.Text);
             }
         }
     }
