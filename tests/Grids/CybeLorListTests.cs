@@ -7,24 +7,20 @@ namespace Tests.Grids
 {
     public class CybeLorListTests
     {
-        private static DataTable Fruits()
+        [Fact]
+        public void ListBoundToATableSelectsAnItemByItsText()
         {
             var table = new DataTable();
             table.Columns.Add("Name");
             table.Rows.Add("pear");
             table.Rows.Add("apple");
             table.Rows.Add("fig");
-            return table;
-        }
 
-        [Fact]
-        public void ListBoundToATableSelectsAnItemByItsText()
-        {
             using (var form = new Form())
             {
                 var list = new CybeLor::C1.Win.CybeLor.CybeLor();
                 form.Controls.Add(list);
-                list.DataSource = Fruits();
+                list.DataSource = table;
                 list.DisplayMember = "Name";
                 form.CreateControl();
 
@@ -38,22 +34,28 @@ namespace Tests.Grids
         }
 
         [Fact]
-        public void ComboTextSelectsTheMatchingItem()
+        public void ComboFilledItemByItemSelectsByTextAndShowsTheSelectedItem()
         {
             using (var form = new Form())
             {
                 var combo = new CybeLor::C1.Win.CybeLor.C1Combo();
                 form.Controls.Add(combo);
-                combo.DataSource = Fruits();
-                combo.DisplayMember = "Name";
-                form.CreateControl();
+                combo.DataMode = CybeLor::C1.Win.CybeLor.DataModeEnum.AddItem;
+                combo.AddItem("pear");
+                combo.AddItem("apple");
+                combo.AddItem("fig");
+                form.Show();
 
-                combo.Text = "fig";
-                Assert.Equal(2, combo.SelectedIndex);
+                Assert.Equal(3, combo.ListCount);
+                combo.Text = "apple";
+                Assert.Equal(1, combo.SelectedIndex);
                 combo.Text = "plum";
                 Assert.Equal(-1, combo.SelectedIndex);
-                combo.SelectedIndex = 1;
-                Assert.Equal("apple", combo.Text);
+                combo.SelectedIndex = 2;
+                Assert.Equal("fig", combo.Text);
+
+                combo.ClearItems();
+                Assert.Equal(0, combo.ListCount);
             }
         }
     }

@@ -79,7 +79,7 @@ namespace C1.Win.CybeLor
 		}
 
 		/// <summary>Gets or sets the row shown at the top of the split.</summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int FirstRow
 		{
 			get { return GetTopRow(); }
@@ -87,7 +87,7 @@ namespace C1.Win.CybeLor
 		}
 
 		/// <summary>Gets or sets the leftmost column shown in the split.</summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int LeftCol
 		{
 			get { return GetFirstVisibleColumn(); }
@@ -98,7 +98,7 @@ namespace C1.Win.CybeLor
 		/// Gets whether the current cell is in view; setting it to true scrolls the current cell into
 		/// view.
 		/// </summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public bool CurrentCellVisible
 		{
 			get
@@ -138,7 +138,7 @@ namespace C1.Win.CybeLor
 		/// <summary>
 		/// Gets the columns that this split shows.
 		/// </summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public C1DisplayColumnCollection DisplayColumns
 		{
 			get { return DisplayColumns2; }

@@ -34,7 +34,10 @@ namespace C1.Win.CybeLor.Design
 				// margins part has four comma-separated numbers.
 				str = toString(bo.BorderType);
 				str += "," + toString(bo.GetColor());
-				str += "," + toString(bo.GetMargins());
+				// The margins are written by hand: a Margins converter may join them with ';',
+				// which would end the style entry early.
+				System.Drawing.Printing.Margins m = bo.GetMargins();
+				str += "," + m.Left + "," + m.Right + "," + m.Top + "," + m.Bottom;
 			}
 			return str;
 		}
@@ -120,7 +123,9 @@ namespace C1.Win.CybeLor.Design
 			Color color = Color.Empty;
 			val = createBorderColor(str.Substring(i + 1), out color);
 			
-			System.Drawing.Printing.Margins bw = (System.Drawing.Printing.Margins)fromString(val, typeof(System.Drawing.Printing.Margins));
+			string[] widths = val.Split(',');
+			System.Drawing.Printing.Margins bw = new System.Drawing.Printing.Margins(int.Parse(widths[0], CultureInfo.InvariantCulture),
+				int.Parse(widths[1], CultureInfo.InvariantCulture), int.Parse(widths[2], CultureInfo.InvariantCulture), int.Parse(widths[3], CultureInfo.InvariantCulture));
 			BorderBase border = null;
 			// Only Flat and the two Bevel kinds use the parsed color and widths; the other types
 			// are created with their defaults, and an unlisted type gives null.
@@ -499,7 +504,7 @@ namespace C1.Win.CybeLor.Design
 			// Re-initializes only a control that was already initialized; otherwise its own
 			// initialization will pick up the new state.
 			if (m_owner.IsInitialized)
-				m_owner.InitializeLayout();
+				m_owner.DetachLayout();
 		}
 
 		internal string Props

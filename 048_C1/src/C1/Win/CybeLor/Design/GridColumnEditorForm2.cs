@@ -130,7 +130,7 @@ namespace C1.Win.CybeLor.Design
             _cybeLor.DataView = _cybeLorUser.DataView;
             _cybeLor.ItemHeight = _cybeLorUser.ItemHeight;
             // While IsPropBagLocked is set, the preview takes the PropBag although it is already
-            // initialized; it is cleared before InitializeLayout builds the layout.
+            // initialized; it is cleared before DetachLayout attaches the layout.
             _cybeLor.IsPropBagLocked = true;
             // saveImages is called before cloning so the cloned image collection reflects the
             // user's current images.
@@ -153,7 +153,7 @@ namespace C1.Win.CybeLor.Design
             // Spring mode is turned off in the preview so resizing columns here takes effect as
             // typed; the original setting is kept in _spring and restored on OK.
             _cybeLor.SpringMode = false;
-            _cybeLor.InitializeLayout();
+            _cybeLor.DetachLayout();
             _cybeLor.IsLayoutLoaded = true;
             // Rows are reset to the list's row count after init so every split shows them all.
             int h = _cybeLor.GetRowCount();
@@ -718,11 +718,11 @@ namespace C1.Win.CybeLor.Design
 				_cybeLorUser.Layout.RefreshSplits();
 			_cybeLorUser.Width = _oldWidth;
 
-            // The layout state is copied before InitializeLayout() so the rebuild uses the edited
+            // The layout state is copied before DetachLayout() so the rebuild uses the edited
             // layout; SpringMode is restored last so the edited widths are in place when it is
             // turned back on.
             _cybeLorUser.LayoutState = _cybeLor.LayoutState;
-			_cybeLorUser.InitializeLayout();
+			_cybeLorUser.DetachLayout();
             _cybeLorUser.SpringMode = _spring;
 
             if (_spring)

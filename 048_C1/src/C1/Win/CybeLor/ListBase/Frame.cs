@@ -2670,6 +2670,8 @@ namespace C1.Win.CybeLor.ListBase
 				case ListChangedType.ItemDeleted:
 					this.Layout.NotifyItemChanged(e.NewIndex);
 					break;
+				case ListChangedType.PropertyDescriptorAdded:
+				case ListChangedType.PropertyDescriptorDeleted:
 				case ListChangedType.PropertyDescriptorChanged:
 					// RebuildColumns resets LayoutState, so it is saved and restored. A modified
 					// layout only reloads the descriptors and keeps its columns.
