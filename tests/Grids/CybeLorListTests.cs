@@ -1,5 +1,8 @@
 extern alias CybeLor;
+using System.ComponentModel;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -56,6 +59,40 @@ namespace Tests.Grids
 
                 combo.ClearItems();
                 Assert.Equal(0, combo.ListCount);
+            }
+        }
+
+        [Fact]
+        public void SavedLayoutRestoresCaptionsAndSplitStylesInAnotherList()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Columns.Add("Size", typeof(int));
+            table.Rows.Add("pear", 3);
+
+            using (var form = new Form())
+            {
+                var list = new CybeLor::C1.Win.CybeLor.CybeLor();
+                form.Controls.Add(list);
+                list.DataSource = table;
+                list.Caption = "Fruits";
+                list.Columns[1].Caption = "Weight";
+                list.Splits[0].Style.BackColor = Color.Red;
+                var layout = new MemoryStream();
+                list.SaveLayout(layout);
+                layout.Position = 0;
+
+                var other = new CybeLor::C1.Win.CybeLor.CybeLor();
+                ((ISupportInitialize)other).BeginInit();
+                form.Controls.Add(other);
+                other.DataSource = table;
+                ((ISupportInitialize)other).EndInit();
+                other.LoadLayout(layout);
+
+                Assert.Equal("Fruits", other.Caption);
+                Assert.Equal("Weight", other.Splits[0].DisplayColumns[1].DataColumn.Caption);
+                Assert.Equal(Color.Red, other.Splits[0].Style.BackColor);
+                Assert.Equal("pear", other.GetItemText(0, 0));
             }
         }
     }

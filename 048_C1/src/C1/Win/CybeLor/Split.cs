@@ -144,6 +144,29 @@ namespace C1.Win.CybeLor
 			get { return DisplayColumns2; }
 		}
 
+		// The split's styles as a layout stores them (each is named in the layout's style table,
+		// so a loaded split finds them again when it is attached to its list).
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style Style { get { return CellStyle; } set { CellStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style HeadingStyle { get { return BaseStyle; } set { BaseStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style FooterStyle { get { return FooterStyle2; } set { FooterStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style InactiveStyle { get { return DisabledCellStyle; } set { DisabledCellStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style HighLightRowStyle { get { return CurrentCellStyle; } set { CurrentCellStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style SelectedStyle { get { return SelectedRowStyle; } set { SelectedRowStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style EvenRowStyle { get { return EvenRowStyle2; } set { EvenRowStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style OddRowStyle { get { return OddRowStyle2; } set { OddRowStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style RecordSelectorStyle { get { return RecordSelectorStyle2; } set { RecordSelectorStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style GroupStyle { get { return SpecialStyle; } set { SpecialStyle = value; } }
+
 		/// <summary>The columns as a layout stores them.</summary>
 		internal virtual C1DisplayColumnCollection internalCols
 		{

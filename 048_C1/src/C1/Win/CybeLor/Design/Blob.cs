@@ -501,9 +501,9 @@ namespace C1.Win.CybeLor.Design
 			if (blob.m_dataCol != null)
 				m_owner.Columns = blob.m_dataCol;
 
-			// Re-initializes only a control that was already initialized; otherwise its own
-			// initialization will pick up the new state.
-			if (m_owner.IsInitialized)
+			// Attaches the loaded layout at once, except between BeginInit and EndInit, where
+			// EndInit picks up the new state.
+			if (!m_owner.IsInitializing())
 				m_owner.DetachLayout();
 		}
 

@@ -439,6 +439,9 @@ namespace C1.Win.CybeLor.ListBase
 		public virtual void EndInit()
 		{
 			this.bInit = false;
+			// A layout loaded during initialization replaced the splits; they are attached now.
+			if (this.Layout.splits != this.Splits)
+				this.DetachLayout();
 			// Initialize rects
 			this.UpdateCaptionArea();
 
