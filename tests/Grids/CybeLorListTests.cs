@@ -95,5 +95,31 @@ namespace Tests.Grids
                 Assert.Equal("pear", other.GetItemText(0, 0));
             }
         }
+
+        [Fact]
+        public void ListExportsAllOrSelectedRowsAsDelimitedText()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Columns.Add("Size", typeof(int));
+            table.Rows.Add("pear", 3);
+            table.Rows.Add("fig", 2);
+            string file = Path.GetTempFileName();
+
+            using (var form = new Form())
+            {
+                var list = new CybeLor::C1.Win.CybeLor.CybeLor();
+                form.Controls.Add(list);
+                list.DataSource = table;
+                form.CreateControl();
+                list.SelectedIndex = 1;
+
+                list.ExportToDelimitedFile(file, CybeLor::C1.Win.CybeLor.RowSelectorEnum.AllRows, ";", "", "", true);
+                Assert.Equal(new[] { "Name;Size", "pear;3", "fig;2" }, File.ReadAllLines(file));
+                list.ExportToDelimitedFile(file, CybeLor::C1.Win.CybeLor.RowSelectorEnum.SelectedRows, ",", "'", "'", false);
+                Assert.Equal(new[] { "'fig','2'" }, File.ReadAllLines(file));
+            }
+            File.Delete(file);
+        }
     }
 }
