@@ -121,5 +121,43 @@ namespace Tests.Grids
             }
             File.Delete(file);
         }
+
+        private class TypedList : CybeLor::C1.Win.CybeLor.CybeLor
+        {
+            public void Type(string keys)
+            {
+                foreach (char c in keys)
+                    OnKeyPress(new KeyPressEventArgs(c));
+            }
+        }
+
+        [Fact]
+        public void TypedKeysSelectTheNextItemByFirstLetterOrByPrefix()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            foreach (string name in new[] { "pear", "apple", "fig", "apricot" })
+                table.Rows.Add(name);
+
+            using (var form = new Form())
+            {
+                var list = new TypedList();
+                form.Controls.Add(list);
+                list.DataSource = table;
+                form.Show();
+
+                list.MatchEntry = CybeLor::C1.Win.CybeLor.MatchEntryEnum.Standard;
+                list.Type("f");
+                Assert.Equal(2, list.SelectedIndex);
+                list.Type("a");
+                Assert.Equal(3, list.SelectedIndex);
+                list.Type("a");
+                Assert.Equal(1, list.SelectedIndex);
+
+                list.MatchEntry = CybeLor::C1.Win.CybeLor.MatchEntryEnum.Extended;
+                list.Type("apr");
+                Assert.Equal(3, list.SelectedIndex);
+            }
+        }
     }
 }
