@@ -87,8 +87,8 @@ internal class ViewAccessibility : AccessibleObject
 
     private ListBase.View GetNextView()
     {
-        // Sets IsTabAdvancing while asking for the neighbouring pane, then restores the old value, so the
-        // flag is changed only for this one call.
+        // Sets IsTabAdvancing while asking for the neighbouring pane, then restores the old value,
+        // so the flag is changed only for this one call.
         bool oldc = OwnerList.IsTabAdvancing;
         OwnerList.IsTabAdvancing = true;
         ListBase.View NextSplit = OwnerList.Layout.NextView(view);

@@ -693,8 +693,9 @@ namespace C1.Win.CybeLor.Design
             C1.Util.Win.Win32.LockWindowUpdate(this._cybeLorUser.Handle);
             _cybeLorUser.DataView = _cybeLor.DataView;
 
-			// The steps mirror the constructor's copy in the opposite direction: images, PropBag, caption and
-			// column frames are copied while IsPropBagLocked is set, then the layout is rebuilt.
+			// The steps mirror the constructor's copy in the opposite direction: images, PropBag,
+			// caption and column frames are copied while IsPropBagLocked is set, then the layout
+			// is rebuilt.
 			_cybeLorUser.IsPropBagLocked = true;
 		
 			// Child controls are removed before the new layout is loaded.
