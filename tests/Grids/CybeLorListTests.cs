@@ -159,5 +159,33 @@ namespace Tests.Grids
                 Assert.Equal(3, list.SelectedIndex);
             }
         }
+
+        [Fact]
+        public void SpringModeWidensTheColumnsInProportionWhenTheListGrows()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Columns.Add("Kind");
+            table.Rows.Add("pear", "fruit");
+
+            using (var form = new Form())
+            {
+                var list = new CybeLor::C1.Win.CybeLor.CybeLor();
+                ((ISupportInitialize)list).BeginInit();
+                list.Size = new Size(300, 200);
+                form.Controls.Add(list);
+                list.DataSource = table;
+                list.SpringMode = true;
+                ((ISupportInitialize)list).EndInit();
+                form.Show();
+                var columns = list.Splits[0].DisplayColumns;
+                int before = columns[0].Width;
+
+                list.Width = 600;
+
+                Assert.Equal(columns[0].Width, columns[1].Width);
+                Assert.True(columns[0].Width > before * 19 / 10, before + " -> " + columns[0].Width);
+            }
+        }
     }
 }
