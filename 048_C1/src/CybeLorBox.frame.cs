@@ -399,7 +399,14 @@ internal class DropDownContainer : Form, IComboBoxHost
 		{
 			// Detached from any parent window at run time so the popup is not shown in the
 			// taskbar.
-			Win32.SetParent(Handle, IntPtr.Zero);
+			// Where the window API is missing (Mono off Windows) the popup keeps its parent.
+			try
+			{
+				Win32.SetParent(Handle, IntPtr.Zero);
+			}
+			catch (EntryPointNotFoundException)
+			{
+			}
 
 			if (HasFlag(DropDownFlags.ActivatesOwner))
 			{

@@ -37,7 +37,7 @@ namespace Tests.Grids
         }
 
         [Fact]
-        public void ComboFilledItemByItemSelectsByTextAndShowsTheSelectedItem()
+        public void ComboFilledItemByItemSelectsByTextShowsTheSelectedItemAndDropsDown()
         {
             using (var form = new Form())
             {
@@ -56,6 +56,9 @@ namespace Tests.Grids
                 Assert.Equal(-1, combo.SelectedIndex);
                 combo.SelectedIndex = 2;
                 Assert.Equal("fig", combo.Text);
+                combo.DroppedDown = true;
+                Assert.True(combo.DroppedDown);
+                combo.DroppedDown = false;
 
                 combo.ClearItems();
                 Assert.Equal(0, combo.ListCount);

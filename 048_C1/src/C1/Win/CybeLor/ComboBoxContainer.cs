@@ -1715,7 +1715,14 @@ namespace C1.Win.CybeLor
                 dropDownForm.ShowAt(GetPopupLocation());
                 // Index -8 is passed to SetWindowLong together with this control's handle. This
                 // ties the popup window to this control's window.
-                Win32.SetWindowLong(dropDownForm.Handle, -8, Handle);
+                // Where the window API is missing (Mono off Windows) the popup stays unowned.
+                try
+                {
+                    Win32.SetWindowLong(dropDownForm.Handle, -8, Handle);
+                }
+                catch (EntryPointNotFoundException)
+                {
+                }
                 // DroppedDown becomes true only after the form is shown. If an exception is thrown
                 // earlier, the state stays closed.
                 _isDroppedDown = true;
