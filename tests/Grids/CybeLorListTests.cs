@@ -6,6 +6,10 @@ using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
+// libgdiplus measures text through pango, which is not safe across threads: this area's WinForms
+// tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.Grids
 {
     public class CybeLorListTests
@@ -188,6 +192,47 @@ namespace Tests.Grids
 
                 Assert.Equal(columns[0].Width, columns[1].Width);
                 Assert.True(columns[0].Width > before * 19 / 10, before + " -> " + columns[0].Width);
+            }
+        }
+
+        private class ClickedList : CybeLor::C1.Win.CybeLor.CybeLor
+        {
+            public void ClickRow(int row)
+            {
+                var p = new Point(40, RowTop(row) + 3);
+                Cursor.Position = PointToScreen(p);
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                OnClick(System.EventArgs.Empty);
+            }
+        }
+
+        [Fact]
+        public void ClicksSelectOneRowOrToggleRowsInMultiSimpleMode()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            foreach (string name in new[] { "pear", "apple", "fig" })
+                table.Rows.Add(name);
+
+            using (var form = new Form())
+            {
+                var list = new ClickedList();
+                list.Size = new Size(200, 150);
+                form.Controls.Add(list);
+                list.DataSource = table;
+                form.Show();
+
+                list.ClickRow(2);
+                Assert.Equal(2, list.SelectedIndex);
+
+                list.SelectionMode = CybeLor::C1.Win.CybeLor.SelectionModeEnum.MultiSimple;
+                list.ClickRow(0);
+                list.ClickRow(1);
+                Assert.Equal(3, list.SelectedIndices.Count);
+                list.ClickRow(0);
+                Assert.Equal(2, list.SelectedIndices.Count);
+                Assert.False(list.GetSelected(0));
             }
         }
     }

@@ -2452,7 +2452,7 @@ namespace C1.Win.CybeLor.ListBase
 					// go back to the start.
 					this.ListBinding.ResumeBinding();
 					this.addItemTable.AcceptChanges();
-					this.RebuildFromSource();
+					this.Layout.RefreshSplits();
 					this.VScrollBar.Value = 0;
 					this.HScrollBar.Value = 0;
 				}
