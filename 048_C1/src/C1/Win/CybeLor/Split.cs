@@ -79,7 +79,7 @@ namespace C1.Win.CybeLor
 		}
 
 		/// <summary>Gets or sets the row shown at the top of the split.</summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int FirstRow
 		{
 			get { return GetTopRow(); }
@@ -87,7 +87,7 @@ namespace C1.Win.CybeLor
 		}
 
 		/// <summary>Gets or sets the leftmost column shown in the split.</summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int LeftCol
 		{
 			get { return GetFirstVisibleColumn(); }
@@ -98,7 +98,7 @@ namespace C1.Win.CybeLor
 		/// Gets whether the current cell is in view; setting it to true scrolls the current cell into
 		/// view.
 		/// </summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public bool CurrentCellVisible
 		{
 			get
@@ -138,11 +138,34 @@ namespace C1.Win.CybeLor
 		/// <summary>
 		/// Gets the columns that this split shows.
 		/// </summary>
-		[Browsable(false)]
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public C1DisplayColumnCollection DisplayColumns
 		{
 			get { return DisplayColumns2; }
 		}
+
+		// The split's styles as a layout stores them (each is named in the layout's style table,
+		// so a loaded split finds them again when it is attached to its list).
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style Style { get { return CellStyle; } set { CellStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style HeadingStyle { get { return BaseStyle; } set { BaseStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style FooterStyle { get { return FooterStyle2; } set { FooterStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style InactiveStyle { get { return DisabledCellStyle; } set { DisabledCellStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style HighLightRowStyle { get { return CurrentCellStyle; } set { CurrentCellStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style SelectedStyle { get { return SelectedRowStyle; } set { SelectedRowStyle = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style EvenRowStyle { get { return EvenRowStyle2; } set { EvenRowStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style OddRowStyle { get { return OddRowStyle2; } set { OddRowStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style RecordSelectorStyle { get { return RecordSelectorStyle2; } set { RecordSelectorStyle2 = value; } }
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+		internal Style GroupStyle { get { return SpecialStyle; } set { SpecialStyle = value; } }
 
 		/// <summary>The columns as a layout stores them.</summary>
 		internal virtual C1DisplayColumnCollection internalCols

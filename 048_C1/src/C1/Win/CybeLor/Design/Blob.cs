@@ -34,7 +34,10 @@ namespace C1.Win.CybeLor.Design
 				// margins part has four comma-separated numbers.
 				str = toString(bo.BorderType);
 				str += "," + toString(bo.GetColor());
-				str += "," + toString(bo.GetMargins());
+				// The margins are written by hand: a Margins converter may join them with ';',
+				// which would end the style entry early.
+				System.Drawing.Printing.Margins m = bo.GetMargins();
+				str += "," + m.Left + "," + m.Right + "," + m.Top + "," + m.Bottom;
 			}
 			return str;
 		}
@@ -120,7 +123,9 @@ namespace C1.Win.CybeLor.Design
 			Color color = Color.Empty;
 			val = createBorderColor(str.Substring(i + 1), out color);
 			
-			System.Drawing.Printing.Margins bw = (System.Drawing.Printing.Margins)fromString(val, typeof(System.Drawing.Printing.Margins));
+			string[] widths = val.Split(',');
+			System.Drawing.Printing.Margins bw = new System.Drawing.Printing.Margins(int.Parse(widths[0], CultureInfo.InvariantCulture),
+				int.Parse(widths[1], CultureInfo.InvariantCulture), int.Parse(widths[2], CultureInfo.InvariantCulture), int.Parse(widths[3], CultureInfo.InvariantCulture));
 			BorderBase border = null;
 			// Only Flat and the two Bevel kinds use the parsed color and widths; the other types
 			// are created with their defaults, and an unlisted type gives null.
@@ -487,20 +492,19 @@ namespace C1.Win.CybeLor.Design
 			m_owner.Splits.colCount = blob.m_splitColCount;
 			m_owner.Splits.rowCount = blob.m_splitRowCount;
 			m_owner.GridStyles = blob.m_namedStyles;
-			// The horizontal scroller is pointed back at the owner, since the split collection has
-			// just been replaced.
-			m_owner.m_hScroller.rfgwObj = m_owner;
+			// The split collection is pointed back at the owner, since it has just been replaced.
+			m_owner.Splits.owner = m_owner;
 			m_owner.LayoutState = blob.m_layout;
-			if (m_owner.m_recSelWidth == blob.m_defRecSelWidth)
-				m_owner.m_recSelWidth = SystemInformation.VerticalScrollBarWidth;
+			if (m_owner.ScrollBarWidth == blob.m_defRecSelWidth)
+				m_owner.ScrollBarWidth = SystemInformation.VerticalScrollBarWidth;
 			// A null column collection in the blob keeps the owner's existing columns.
 			if (blob.m_dataCol != null)
 				m_owner.Columns = blob.m_dataCol;
 
-			// Re-initializes only a control that was already initialized; otherwise its own
-			// initialization will pick up the new state.
-			if (m_owner.IsInitialized)
-				m_owner.InitializeLayout();
+			// Attaches the loaded layout at once, except between BeginInit and EndInit, where
+			// EndInit picks up the new state.
+			if (!m_owner.IsInitializing())
+				m_owner.DetachLayout();
 		}
 
 		internal string Props

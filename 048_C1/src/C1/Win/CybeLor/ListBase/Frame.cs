@@ -117,7 +117,6 @@ namespace C1.Win.CybeLor.ListBase
 		internal abstract View GetActiveView();
 		internal abstract View GetActiveView(View view);
 		internal virtual void ApplyPendingSelection() { }
-		internal virtual void CheckBalance() { }
 		public abstract void SuspendBinding();
 		public abstract void ResumeBinding();
 
@@ -440,6 +439,9 @@ namespace C1.Win.CybeLor.ListBase
 		public virtual void EndInit()
 		{
 			this.bInit = false;
+			// A layout loaded during initialization replaced the splits; they are attached now.
+			if (this.Layout.splits != this.Splits)
+				this.DetachLayout();
 			// Initialize rects
 			this.UpdateCaptionArea();
 
@@ -1079,7 +1081,7 @@ namespace C1.Win.CybeLor.ListBase
 			}
 		}
 
-		private void RefreshLayout()
+		internal void RefreshLayout()
 		{
 			if (IsUpdating)
 				return;
@@ -2671,6 +2673,8 @@ namespace C1.Win.CybeLor.ListBase
 				case ListChangedType.ItemDeleted:
 					this.Layout.NotifyItemChanged(e.NewIndex);
 					break;
+				case ListChangedType.PropertyDescriptorAdded:
+				case ListChangedType.PropertyDescriptorDeleted:
 				case ListChangedType.PropertyDescriptorChanged:
 					// RebuildColumns resets LayoutState, so it is saved and restored. A modified
 					// layout only reloads the descriptors and keeps its columns.
