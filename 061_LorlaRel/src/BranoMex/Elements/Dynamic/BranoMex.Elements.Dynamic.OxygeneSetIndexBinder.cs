@@ -1,6 +1,6 @@
 namespace BranoMex.Elements.Dynamic
 {
-    using Properties;
+    using BranoMex.Oxygene.Dynamic;
     using global::System;
     using global::System.Collections;
     using global::System.Collections.Generic;
@@ -18,6 +18,14 @@ namespace BranoMex.Elements.Dynamic
         private OxygeneBinderFlags BinderFlags;
         private Type[] TypeArguments = null;
         private string MemberName;
+
+        public OxygeneSetIndexBinder(OxygeneBinderFlags aFlags, string aName, OxygeneArgument[] aArgs, Type[] aTypeArgs)
+            : base(new CallInfo(aArgs != null ? aArgs.Length : 0))
+        {
+            BinderFlags = aFlags;
+            MemberName = aName;
+            TypeArguments = aTypeArgs;
+        }
 
         public override DynamicMetaObject FallbackSetIndex(DynamicMetaObject target, DynamicMetaObject[] indexes, DynamicMetaObject value, DynamicMetaObject errorSuggestion)
         {
@@ -43,7 +51,7 @@ namespace BranoMex.Elements.Dynamic
                 var defaultMember = attributes.FirstOrDefault();
                 if (defaultMember == null)
                 {
-                    return OxygeneInvokeMemberBinder.Failure(target, indexes, errorSuggestion, BranoMex.Elements.Dynamic.Properties.Resources.strNoDefaultProperty);
+                    return OxygeneInvokeMemberBinder.Failure(target, indexes, errorSuggestion, BranoMex.Oxygene.Dynamic.Properties.Resources.strNoDefaultProperty);
                 }
                 MemberName = defaultMember.MemberName;
             }
@@ -77,13 +85,13 @@ namespace BranoMex.Elements.Dynamic
                     var defaultMember = attributes.FirstOrDefault();
                     if (defaultMember == null)
                     {
-                        return OxygeneInvokeMemberBinder.Failure(target, indexes, errorSuggestion, string.Format(BranoMex.Elements.Dynamic.Properties.Resources.strInvalidIndexedFieldType, field.FieldType, targetType));
+                        return OxygeneInvokeMemberBinder.Failure(target, indexes, errorSuggestion, string.Format(BranoMex.Oxygene.Dynamic.Properties.Resources.strInvalidIndexedFieldType, field.FieldType, targetType));
                     }
                     var accessors = OxygeneInvokeMemberBinder.GetIndexedPropertAccessors(field.FieldType, defaultMember.MemberName, true, staticOnly);
                     var match = OxygeneInvokeMemberBinder.FindMatch(TypeArguments, accessors, args);
                     if (match == null)
                     {
-                        return OxygeneInvokeMemberBinder.Failure(target, null, errorSuggestion, BranoMex.Elements.Dynamic.Properties.Resources.strNoOverloadWithTheseParameters);
+                        return OxygeneInvokeMemberBinder.Failure(target, null, errorSuggestion, BranoMex.Oxygene.Dynamic.Properties.Resources.strNoOverloadWithTheseParameters);
                     }
                     // The setter call is built on the field expression, so the write goes through
                     // the object held in the field.
@@ -98,12 +106,12 @@ namespace BranoMex.Elements.Dynamic
                 var accessors = OxygeneInvokeMemberBinder.GetIndexedPropertAccessors(targetType, MemberName, true, staticOnly);
                 if (accessors == null)
                 {
-                    return OxygeneInvokeMemberBinder.Failure(target, args, errorSuggestion, string.Format(BranoMex.Elements.Dynamic.Properties.Resources.strNoIndexedProperties, targetType));
+                    return OxygeneInvokeMemberBinder.Failure(target, args, errorSuggestion, string.Format(BranoMex.Oxygene.Dynamic.Properties.Resources.strNoIndexedProperties, targetType));
                 }
                 var match = OxygeneInvokeMemberBinder.FindMatch(TypeArguments, accessors, args);
                 if (match == null)
                 {
-                    return OxygeneInvokeMemberBinder.Failure(target, indexes, errorSuggestion, BranoMex.Elements.Dynamic.Properties.Resources.strNoOverloadWithTheseParameters);
+                    return OxygeneInvokeMemberBinder.Failure(target, indexes, errorSuggestion, BranoMex.Oxygene.Dynamic.Properties.Resources.strNoOverloadWithTheseParameters);
                 }
                 // Instance setters run on the target converted to its runtime type.
                 var lExpr = OxygeneInvokeMemberBinder.BuildExpressionFromMatches(() => Expression.Convert(target.Expression, target.LimitType), match, staticOnly);

@@ -1,6 +1,6 @@
 namespace BranoMex.Elements.Dynamic
 {
-    using Properties;
+    using BranoMex.Oxygene.Dynamic;
     using global::System;
     using global::System.Dynamic;
     using global::System.Linq.Expressions;
@@ -52,7 +52,7 @@ namespace BranoMex.Elements.Dynamic
                         Expression = Expression.UnaryPlus(Expression);
                         break;
                     default:
-                        throw new OxygeneBinderException(BranoMex.Elements.Dynamic.Properties.Resources.strInvalidOperator);
+                        throw new OxygeneBinderException(BranoMex.Oxygene.Dynamic.Properties.Resources.strInvalidOperator);
                 }
                 // Value-type results are boxed because the dynamic call site expects an object.
                 if (Expression.Type.IsValueType)

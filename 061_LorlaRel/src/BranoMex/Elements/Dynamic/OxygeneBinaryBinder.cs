@@ -1,11 +1,13 @@
 namespace BranoMex.Elements.Dynamic
 {
-    using System;
-    using System.Dynamic;
-    using System.Linq;
-    using System.Linq.Expressions;
-    using System.Text;
-    using System.Reflection;
+    using BranoMex.Oxygene.Dynamic;
+    using Properties = BranoMex.Oxygene.Dynamic.Properties;
+    using global::System;
+    using global::System.Dynamic;
+    using global::System.Linq;
+    using global::System.Linq.Expressions;
+    using global::System.Text;
+    using global::System.Reflection;
 
     /// <summary>
     /// Binds binary operators for dynamic values. Any failure becomes a thrown exception inside the
@@ -24,7 +26,7 @@ namespace BranoMex.Elements.Dynamic
         /// Example: Int16 with UInt32 gives ranks 2 and 3, the higher rank 3 wins, and the right
         /// operand is unsigned, so the result is UInt32.
         /// </summary>
-        private static System.Type PromoteTypes(System.Type left, System.Type right)
+        private static Type PromoteTypes(Type left, Type right)
         {
             // This is checked before the rank tables, so identical types, and a base type paired
             // with a derived type, resolve without needing a TypeCode.
@@ -190,13 +192,13 @@ namespace BranoMex.Elements.Dynamic
             var expr = target.Expression;
             // This variable is definitely assigned on every path that reaches the post-switch
             // checks, because every other case returns or throws.
-            System.Type type;
+            Type type;
 
             try
             {
-                System.Type type1 = target.LimitType;
-                System.Type type2 = arg.LimitType;
-                System.Type promAs = null;
+                Type type1 = target.LimitType;
+                Type type2 = arg.LimitType;
+                Type promAs = null;
                 switch (Operation)
                 {
                     case ExpressionType.Add:
@@ -399,8 +401,8 @@ namespace BranoMex.Elements.Dynamic
                     // this bind to that exact Type object, so a different type operand causes a
                     // rebind.
                     case ExpressionType.TypeIs:
-                        if (arg.Value is System.Type)
-                            return new DynamicMetaObject(Expression.TypeIs(target.Expression, arg.Value as System.Type), OxygeneBinder.Restrict(null, target).Merge(BindingRestrictions.GetInstanceRestriction(arg.Expression, arg.Value)));
+                        if (arg.Value is Type)
+                            return new DynamicMetaObject(Expression.TypeIs(target.Expression, arg.Value as Type), OxygeneBinder.Restrict(null, target).Merge(BindingRestrictions.GetInstanceRestriction(arg.Expression, arg.Value)));
                         // Unlike the other error paths, this throws while binding, so the catch
                         // below turns it into an exception raised when the expression runs.
                         throw new OxygeneBinderException(Properties.Resources.strInvalidOperator);

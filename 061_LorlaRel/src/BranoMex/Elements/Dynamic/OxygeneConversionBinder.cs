@@ -1,8 +1,9 @@
 namespace BranoMex.Elements.Dynamic
 {
-    using System;
-    using System.Dynamic;
-    using System.Linq.Expressions;
+    using BranoMex.Oxygene.Dynamic;
+    using global::System;
+    using global::System.Dynamic;
+    using global::System.Linq.Expressions;
 
     /// <summary>
     /// Binds conversions of dynamic values to the binder's target type, through the shared

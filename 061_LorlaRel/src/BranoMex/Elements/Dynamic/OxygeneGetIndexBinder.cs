@@ -1,14 +1,14 @@
 namespace BranoMex.Elements.Dynamic
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Dynamic;
-    using System.Linq;
-    using System.Linq.Expressions;
-    using System.Reflection;
-    using System.Text;
-    using ExpressionExtensions = BranoMex.Elements.Dynamic.ExpressionExtensions;
-    using Properties = BranoMex.Elements.Dynamic.Properties;
+    using BranoMex.Oxygene.Dynamic;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Dynamic;
+    using global::System.Linq;
+    using global::System.Linq.Expressions;
+    using global::System.Reflection;
+    using global::System.Text;
+    using Properties = BranoMex.Oxygene.Dynamic.Properties;
 
     /// <summary>
     /// Provides a binder between a dynamic member access implemented by an object and the dynamic language runtime implemented by Oxygene. For more information see <see cref="DynamicObject"/>.
@@ -18,6 +18,14 @@ namespace BranoMex.Elements.Dynamic
 		private OxygeneBinderFlags flags;
 		private Type[] typeArgs;
 		private string propertyName;
+
+        public OxygeneGetIndexBinder(OxygeneBinderFlags aFlags, string aName, OxygeneArgument[] aArgs, Type[] aTypeArgs)
+            : base(new CallInfo(aArgs != null ? aArgs.Length : 0))
+        {
+            flags = aFlags;
+            propertyName = aName;
+            typeArgs = aTypeArgs;
+        }
 
         /// <override/>
         public override DynamicMetaObject FallbackGetIndex(DynamicMetaObject target, DynamicMetaObject[] indexes, DynamicMetaObject errorSuggestion)

@@ -1,15 +1,15 @@
 namespace BranoMex.Elements.Dynamic
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Dynamic;
-    using System.Linq;
-    using System.Linq.Expressions;
-    using System.Reflection;
-    using System.Text;
+    using BranoMex.Oxygene.Dynamic;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Dynamic;
+    using global::System.Linq;
+    using global::System.Linq.Expressions;
+    using global::System.Reflection;
+    using global::System.Text;
 
-    using ExpressionExtensions = BranoMex.Elements.Dynamic.ExpressionExtensions;
-    using Properties = BranoMex.Elements.Dynamic.Properties;
+    using Properties = BranoMex.Oxygene.Dynamic.Properties;
 
     /// <summary>
     /// Object that performs the dynamic binding associated to a set member operation for an <see cref="IDynamicMetaObjectProvider">object</see>. For more information see <see cref="DynamicObject" />.

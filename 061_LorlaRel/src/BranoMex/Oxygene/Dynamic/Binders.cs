@@ -249,6 +249,14 @@ namespace BranoMex.Oxygene.Dynamic
     private Type[] _typeArgs;
     private string tmemberName;
 
+    public OxygeneGetIndexBinder (OxygeneBinderFlags aFlags, string aName, OxygeneArgument[] aArgs, Type[] aTypeArgs)
+      : base(new CallInfo(aArgs != null ? aArgs.Length : 0))
+    {
+      this._flags = aFlags;
+      this.tmemberName = aName;
+      this._typeArgs = aTypeArgs;
+    }
+
     public override DynamicMetaObject FallbackGetIndex (DynamicMetaObject target, DynamicMetaObject[] indexes, DynamicMetaObject errorSuggestion)
     {
       var inStatic = (this._flags & OxygeneBinderFlags.IsTypeRef) != 0;
@@ -261,8 +269,7 @@ namespace BranoMex.Oxygene.Dynamic
         type = (Type)target.Value; 
 
       var methods = default(List<MethodBase>);
-      // tmemberName is never assigned before this point on a new binder, so the default member of
-      // the type is used whenever it is still empty.
+      // Without a member name (a bare index on the value) the default member of the type is used.
       if (String.IsNullOrEmpty(tmemberName)) {
         var dm = type.GetCustomAttributes(typeof(DefaultMemberAttribute), true) as DefaultMemberAttribute[];
         var d = dm.FirstOrDefault();

@@ -3,8 +3,10 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System;
 using BranoMex.Oxygene.Dynamic.Properties;
+using BranoMex.Elements.Dynamic;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Runtime.CompilerServices;
 
 namespace BranoMex.Oxygene.Dynamic
 {

@@ -18,6 +18,14 @@ namespace BranoMex.Oxygene.Dynamic
         internal Type[] fTypeArgs;
         internal String fName;
 
+        public OxygeneInvokeMemberBinder(OxygeneBinderFlags aFlags, String aName, Int32 aCount, Type[] aTypeArgs)
+            : base(aName, true, new CallInfo(aCount))
+        {
+            fFlags = aFlags;
+            fName = aName;
+            fTypeArgs = aTypeArgs;
+        }
+
         #region Static Version
 
         static internal List<MethodBase> GetIndexedPropertAccessors(Type aType, String aName, Boolean aSet, Boolean aStatic)
