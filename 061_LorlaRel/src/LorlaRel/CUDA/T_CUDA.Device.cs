@@ -5,6 +5,8 @@ using System.Runtime.InteropServices;
 
 namespace LorlaRel.CUDA
 {
+	using DRAROVEL_CUDADeviceInfo = LorlaRel.RENNORIX.CUDA.DRAROVEL_CUDADeviceInfo;
+	using __Global = LorlaRel.RENNORIX.CUDA.__Global;
 	internal class T_cuDevice : DRAROVEL_ObjectDisposable
 	{
 		internal IntPtr          iDevice;

@@ -178,7 +178,7 @@ public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     // cudaError is shared by every object in this file and overwritten by each driver call that
     // assigns it. It describes the most recent such call, which need not be one made by this
     // instance.
-    Result = __Global.cudaError;
+    Result = LorlaRel.RENNORIX.CUDA.__Global.cudaError;
     return Result;
   }
 
@@ -189,7 +189,7 @@ public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     string name ;
     name = null;
     // name stays null if the driver supplies no text for the code.
-    __Global.cuGetErrorName( __Global.cudaError, ref name );
+    LorlaRel.RENNORIX.CUDA.__Global.cuGetErrorName( LorlaRel.RENNORIX.CUDA.__Global.cudaError, ref name );
     Result = name;
     return Result;
   }
@@ -200,7 +200,7 @@ public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     string Result = default( string );
     string name ;
     name = null;
-    __Global.cuGetErrorString( __Global.cudaError, ref name );
+    LorlaRel.RENNORIX.CUDA.__Global.cuGetErrorString( LorlaRel.RENNORIX.CUDA.__Global.cudaError, ref name );
     Result = name;
     return Result;
   }
@@ -217,13 +217,13 @@ public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     // A T_cuProgram object exists even when the module fails to load, so it is freed here on
     // error.
     oProgram = new T_cuProgram( _source );
-    if( __Global.cudaError != 0 ) {
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) {
       LorlaRel.RTL.__Global.FreeObject( ref oProgram ); return Result;
     }
     // CreateKernel returns an object even when the function lookup fails, which is why both the
     // kernel and the program are freed.
     kernel = (oProgram as T_cuProgram).CreateKernel( _kernel );
-    if( __Global.cudaError != 0 ) {
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) {
       LorlaRel.RTL.__Global.FreeObject( ref oProgram );
       obj = kernel;
       LorlaRel.RTL.__Global.FreeObject( ref obj ); return Result;
@@ -251,7 +251,7 @@ public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
       return Result;
     }
     kernel = (oProgram as T_cuProgram ).CreateKernel( _kernel );
-    if( __Global.cudaError != 0 ) {
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) {
       obj = kernel;
       LorlaRel.RTL.__Global.FreeObject( ref obj ); return Result;
     }
@@ -270,7 +270,7 @@ public class DRAROVEL_CUDAProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
    public DRAROVEL_CUDAProgram(
     
   ) {
-    if( !__Global.GisCUDAEngine().Available ) {
+    if( !LorlaRel.RENNORIX.CUDA.__Global.GisCUDAEngine().Available ) {
       throw new LorlaRel.RENNORIX.EGIS_Exception(
 LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_NVCUDA_NOT_AVAILABLE ) ,
 "",
@@ -678,8 +678,8 @@ internal class T_cuBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     o = null ;
     __RESERVED__ = 0;
     
-    __Global.cudaError = __Global.cuMemAlloc(out iBuffer, _size);
-    if( __Global.cudaError != 0 ) return;
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuMemAlloc(out iBuffer, _size);
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) return;
     
     // A zero source pointer means an output-only buffer. A zero-filled host array is pinned and
     // copied so the device memory starts as zeros rather than as leftover contents.
@@ -696,7 +696,7 @@ internal class T_cuBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     
     // The error code left after construction comes from this copy. SetArgument checks it and
     // disposes the buffer on failure.
-    __Global.cudaError = __Global.cuMemcpyHtoD(iBuffer, ptr, _size);
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuMemcpyHtoD(iBuffer, ptr, _size);
     if( _buf == IntPtr.Zero ) {
       dptr.Free();
     }
@@ -735,7 +735,7 @@ internal class T_cuBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     // Only the owning buffer frees the device memory. Freeing it from a clone as well would
     // release it twice.
     if( !bClone ) {
-      __Global.cuMemFree( iBuffer );
+      LorlaRel.RENNORIX.CUDA.__Global.cuMemFree( iBuffer );
     }
     base.doDestroy();
   }
@@ -745,7 +745,7 @@ internal class T_cuBuffer : LorlaRel.RTL.DRAROVEL_ObjectDisposable
      IntPtr _buf
    ) {
     
-    __Global.cudaError = __Global.cuMemcpyDtoH( _buf, iBuffer, _size );
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuMemcpyDtoH( _buf, iBuffer, _size );
   }
 
 #endregion //public
@@ -811,7 +811,7 @@ internal class T_cuKernel : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     
     // The arrays below are set up even if the lookup fails, so the object can always be disposed.
     // The caller decides from the error code.
-    __Global.cudaError = __Global.cuModuleGetFunction(out pKernel, _mod, _name );
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuModuleGetFunction(out pKernel, _mod, _name );
     oParamList = new LorlaRel.RTL.TList<T_cuBuffer>();
     System.Array.Resize(ref GridDimensions, 3);
     System.Array.Resize(ref BlockDimensions, 3);
@@ -873,7 +873,7 @@ internal class T_cuKernel : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     // The new buffer is allocated before the old one is removed, so a failed allocation leaves the
     // previous argument for this index in place.
     buf = new T_cuBuffer( (uint)_size, _data, _idx );
-    if( __Global.cudaError != 0 ) {
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) {
       obj = buf;
       LorlaRel.RTL.__Global.FreeObject( ref obj ); return Result;
     }
@@ -969,14 +969,14 @@ internal class T_cuKernel : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     // gives 64 blocks of 256, which is 16384 threads. Unset dimensions stay 1, so a kernel with no
     // layout set runs a single thread. The call uses no dynamic shared memory, the default stream
     // and no extra options.
-    __Global.cudaError = __Global.cuLaunchKernel(pKernel, (uint)GridDimensions[0], (uint)GridDimensions[1],
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuLaunchKernel(pKernel, (uint)GridDimensions[0], (uint)GridDimensions[1],
       (uint)GridDimensions[2], (uint)BlockDimensions[0], (uint)BlockDimensions[1], (uint)BlockDimensions[2],
       0, IntPtr.Zero, dptr.AddrOfPinnedObject(), IntPtr.Zero);
     // The launch is asynchronous. Synchronizing makes the results ready for ReadArgument and turns
     // faults raised during execution into the error code here. It is skipped when the launch
     // itself failed, so that error is kept.
-    if( __Global.cudaError == 0 ) {
-      __Global.cudaError = __Global.cuCtxSynchronize();
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError == 0 ) {
+      LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuCtxSynchronize();
     }
     // The handles are released only after the launch call has returned, whether it succeeded or
     // not.
@@ -984,7 +984,7 @@ internal class T_cuKernel : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     for(i = 0 ; i <= oParamList.Count - 1; i++) {
       cargs[i].Free();
     }
-    if( __Global.cudaError != 0 ) {
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) {
       return Result;
     }
     Result = true;
@@ -1035,8 +1035,8 @@ internal class T_cuProgram : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     // cuModuleLoadData expects a module image such as PTX text or a cubin, not CUDA C source, so
     // the text passed to LoadFromString or LoadFromFile must already be compiled. On failure
     // bLoaded stays false and the object can still be disposed.
-    __Global.cudaError = __Global.cuModuleLoadData( out pModule, _img );
-    if( __Global.cudaError != 0 ) {
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuModuleLoadData( out pModule, _img );
+    if( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 ) {
      return;
     }
     bLoaded = true;
@@ -1091,8 +1091,8 @@ internal class T_cuContext : LorlaRel.RTL.DRAROVEL_ObjectDisposable
     
     // cuCtxCreate also makes the new context current on the calling thread. Driver calls from
     // another thread need it made current there.
-    __Global.cudaError = __Global.cuCtxCreate(out pContext, 0, _dev);
-    __Global.cudaError = __Global.cuCtxGetApiVersion( pContext, out FAPIVersion );
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuCtxCreate(out pContext, 0, _dev);
+    LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuCtxGetApiVersion( pContext, out FAPIVersion );
 }
 
 
@@ -1104,7 +1104,7 @@ internal class T_cuContext : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   )
   {
     // Destroying the context invalidates every module, function and device buffer created in it.
-    __Global.cuCtxDestroy(pContext);
+    LorlaRel.RENNORIX.CUDA.__Global.cuCtxDestroy(pContext);
     base.doDestroy();
   }
 

@@ -19,7 +19,7 @@ namespace LorlaRel.XML
         protected internal bool bReadLineOnly ;
         protected internal bool bPreserveWhiteSpace ;
 
-        protected internal override ISAXLocator_ Locator { get { return FLocator; } }
+        protected internal override ISAXLocator_ fget_Locator() { return FLocator; }
 
         /// <summary>
         /// Characters above 0x20 return at once. Only tab, CR, LF and space count as whitespace.

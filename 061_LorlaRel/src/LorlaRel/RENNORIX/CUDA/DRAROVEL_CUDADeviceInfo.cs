@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX.CUDA
 		{
 			String sname ;
 
-			sname = (FCuDev as pZN).Name;
+			sname = (FCuDev as LorlaRel.CUDA.T_cuDevice).Name;
 
 			return sname ;
 
@@ -36,7 +36,7 @@ namespace LorlaRel.RENNORIX.CUDA
 		{
 			nuint imem ;
 
-			imem = (FCuDev as pZN).PIn();
+			imem = (FCuDev as LorlaRel.CUDA.T_cuDevice).TotalMemory;
 
 			return imem ;
 
@@ -48,8 +48,8 @@ namespace LorlaRel.RENNORIX.CUDA
 		{
 			uint iver ;
 
-			// The version comes from the object returned by FI9.
-			iver = (FCuDev as pZN).FI9().sIl();
+			// The version comes from the device's context.
+			iver = (FCuDev as LorlaRel.CUDA.T_cuDevice).Context.APIVersion;
 
 			return iver ;
 
@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX.CUDA
 							  )
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 		}
 
 

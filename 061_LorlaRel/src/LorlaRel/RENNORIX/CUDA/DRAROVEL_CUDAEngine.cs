@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX.CUDA
 		{
 			int count ;
 			IntPtr dev ;
-			pZN dev_cu ;
+			LorlaRel.CUDA.T_cuDevice dev_cu ;
 			DRAROVEL_CUDADeviceInfo dev_info ;
 			int i ;
 
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX.CUDA
 			}
 
 			// list of devices
-			__Global.cudaDevices = new TList<pZN>() ;
+			__Global.cudaDevices = new TList<LorlaRel.CUDA.T_cuDevice>() ;
 			FDevices = new TList<DRAROVEL_CUDADeviceInfo>() ;
 
 			for( i = 0 ; i < count; i++ )
@@ -92,14 +92,14 @@ namespace LorlaRel.RENNORIX.CUDA
 				// query device
 				__Global.cuDeviceGet( out dev, i ) ;
 
-				dev_cu = new pZN( dev ) ;
+				dev_cu = new LorlaRel.CUDA.T_cuDevice( dev ) ;
 
 				// query extra info
 				dev_info = new DRAROVEL_CUDADeviceInfo() ;
 				dev_info.FCuDev = dev_cu ;
 
 				// Device and info objects refer to each other.
-				dev_cu.QIa = dev_info ;
+				dev_cu.oDeviceInfo = dev_info ;
 
 				// store device
 				__Global.cudaDevices.Add( dev_cu ) ;
@@ -190,7 +190,7 @@ namespace LorlaRel.RENNORIX.CUDA
 							  )
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 		}
 
 		#region Destructor

@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX.CUDA
     internal static DRAROVEL_CUDAEngine cudaEngine ;
     internal static DRAROVEL_CUDADeviceInfo cudaDefaultDevice ;
     internal static DRAROVEL_CUDADeviceInfo cudaActiveDevice ;
-    internal static TList<Internal.pZN> cudaDevices ;
+    internal static TList<LorlaRel.CUDA.T_cuDevice> cudaDevices ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall,
                 EntryPoint = "cuGetErrorName"), SuppressUnmanagedCodeSecurity ]
@@ -55,7 +55,7 @@ namespace LorlaRel.RENNORIX.CUDA
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuDeviceGetAttribute"), SuppressUnmanagedCodeSecurity ]
     internal static extern Int32 cuDeviceGetAttribute( out Int32 _pi,
-                                                       Internal.JNi _attrib,
+                                                       LorlaRel.CUDA.CUdevice_attribute _attrib,
                                                        IntPtr _dev ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
@@ -102,7 +102,7 @@ namespace LorlaRel.RENNORIX.CUDA
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxGetCacheConfig"), SuppressUnmanagedCodeSecurity ]
-    internal static extern  Int32 cuCtxGetCacheConfig( out Internal.nNR _config ) ;
+    internal static extern  Int32 cuCtxGetCacheConfig( out LorlaRel.CUDA.CUfunc_cache _config ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxGetCurrent"), SuppressUnmanagedCodeSecurity ]
@@ -119,11 +119,11 @@ namespace LorlaRel.RENNORIX.CUDA
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxGetLimit"), SuppressUnmanagedCodeSecurity ]
     internal extern static Int32 cuCtxGetLimit( out UIntPtr _pvalue,
-                                                Internal.jNy _limit ) ;
+                                                LorlaRel.CUDA.CUlimit _limit ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxGetSharedMemConfig"), SuppressUnmanagedCodeSecurity ]
-    internal static extern  Int32 cuCtxGetSharedMemConfig( out Internal.SNo _pConfig ) ;
+    internal static extern  Int32 cuCtxGetSharedMemConfig( out LorlaRel.CUDA.CUsharedconfig _pConfig ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxGetStreamPriorityRange"), SuppressUnmanagedCodeSecurity ]
@@ -140,7 +140,7 @@ namespace LorlaRel.RENNORIX.CUDA
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxSetCacheConfig"), SuppressUnmanagedCodeSecurity ]
-    internal static extern Int32 cuCtxSetCacheConfig( Internal.nNR _config ) ;
+    internal static extern Int32 cuCtxSetCacheConfig( LorlaRel.CUDA.CUfunc_cache _config ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxSetCurrent"), SuppressUnmanagedCodeSecurity ]
@@ -148,12 +148,12 @@ namespace LorlaRel.RENNORIX.CUDA
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxSetLimit"), SuppressUnmanagedCodeSecurity ]
-    internal static extern Int32 cuCtxSetLimit( Internal.jNy _limit,
+    internal static extern Int32 cuCtxSetLimit( LorlaRel.CUDA.CUlimit _limit,
                                                 UIntPtr _value ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxSetSharedMemConfig"), SuppressUnmanagedCodeSecurity ]
-    internal static extern Int32 cuCtxSetSharedMemConfig( Internal.SNo _config ) ;
+    internal static extern Int32 cuCtxSetSharedMemConfig( LorlaRel.CUDA.CUsharedconfig _config ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, 
                 EntryPoint = "cuCtxSynchronize"), SuppressUnmanagedCodeSecurity ]
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX.CUDA
     unsafe internal static extern Int32 cuModuleLoadDataEx( out IntPtr _module, 
                                                             String _image,
                                                             UInt32 _numOptions,
-                                                            Internal.uNq* _options,
+                                                            LorlaRel.CUDA.CUjit_option* _options,
                                                             void* _optionValues ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
@@ -276,7 +276,7 @@ namespace LorlaRel.RENNORIX.CUDA
     static __Global()
     {
        avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi() ;
-     Internal.cc6.VTki();
+     global::Internal.cc6.VTki();
       cudaAvailable = false ;
       cudaInitialized = false ;
       cudaEnabled = false ;

@@ -17,6 +17,13 @@ namespace LorlaRel.RENNORIX.OpenCL
         /// </summary>
         public const String OPENCL_LIB = @"OpenCL.dll";
 
+        /// <summary>
+        /// OpenCL status of a call that succeeded (oclError), and the clGetKernelInfo query of a
+        /// kernel's argument count.
+        /// </summary>
+        internal const int  CL_SUCCESS = 0;
+        internal const uint CL_KERNEL_NUM_ARGS = 0x1191;
+
         #region Internal
 
         /// <summary>
@@ -33,9 +40,9 @@ namespace LorlaRel.RENNORIX.OpenCL
         internal static DRAROVEL_OpenCLEngine oclEngine;
         internal static DRAROVEL_OpenCLDeviceInfo oclDefaultDevice;
         internal static DRAROVEL_OpenCLDeviceInfo oclActiveDevice;
-        internal static Internal.DRAROVEL_OpenCLPlatformList oclPlatforms ;
+        internal static Internal.oclPlatformList oclPlatforms ;
 
-        internal static Internal.DRAROVEL_OpenCLBinaries oclBinaries;
+        internal static Internal.oclBinaryCache oclBinaries;
         #endregion
 
         #region P/Invoke
@@ -1705,9 +1712,9 @@ namespace LorlaRel.RENNORIX.OpenCL
         /// </summary>
         static  __Global()
         {
-            // The static constructor runs once, and Internal.DRAROVEL_Utils.GisDllPath is called
+            // The static constructor runs once, and DRAROVEL_Utils.GisDllPath is called
             // before the flags are reset.
-            Internal.DRAROVEL_Utils.GisDllPath();
+            DRAROVEL_Utils.GisDllPath();
 
             // These values equal the field defaults. Nothing counts as available until loadOpenCL
             // runs.
@@ -1738,7 +1745,7 @@ namespace LorlaRel.RENNORIX.OpenCL
         {
         }
 
-        internal static void initOpenCL(Internal.DRAROVEL_Version _ver, bool _dpr)
+        internal static void initOpenCL(LorlaRel.OpenCL.T_OpenCLVersion _ver, bool _dpr)
         {
         }
     }

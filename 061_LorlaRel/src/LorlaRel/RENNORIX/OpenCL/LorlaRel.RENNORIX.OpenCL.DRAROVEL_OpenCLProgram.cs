@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX.OpenCL
             __Global.oclError =  __Global.clGetKernelInfo(
                         kernel.krnHandl, 
                         __Global.CL_KERNEL_NUM_ARGS,
-                        4, 
+                        (IntPtr)4, 
                         vptr, 
                         out param
                    );

@@ -1,0 +1,13 @@
+using System;
+
+namespace LorlaRel.RENNORIX.Internal
+{
+    /// <summary>
+    /// Native OpenCL <c>cl_device_id</c>, as passed to and from the imports of
+    /// LorlaRel.RENNORIX.OpenCL.__Global; an opaque pointer-sized handle.
+    /// </summary>
+    internal struct DRAROVEL_OpenCLDeviceID
+    {
+        public IntPtr handle;
+    }
+}

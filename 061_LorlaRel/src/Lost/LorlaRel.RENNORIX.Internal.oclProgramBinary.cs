@@ -1,0 +1,18 @@
+// Stand-in: the OpenCL device wrapper of the kernel (OpenCL.dll and a device are not part of this
+// build). The platform list finds no platform, so DRAROVEL_OpenCLEngine reports OpenCL unavailable
+// and the kernel takes its CPU path; device operations set oclError to CL_DEVICE_NOT_AVAILABLE.
+namespace LorlaRel.RENNORIX.Internal
+{
+    /// <summary>
+    /// The compiled binary of a program, kept by oclBinaryCache under the kernel's name.
+    /// </summary>
+    internal class oclProgramBinary
+    {
+        internal readonly oclProgram Program;
+
+        internal oclProgramBinary(oclProgram _program)
+        {
+            Program = _program;
+        }
+    }
+}
