@@ -19,9 +19,6 @@ namespace LorlaRel.RENNORIX
     using Font = System.Drawing.Font;
     using System.Diagnostics.CodeAnalysis;
     using LorlaRel.RENNORIX.WPF;
-    using Polyline = LorlaRel.RENNORIX.Polyline;
-    using Polygon = LorlaRel.RENNORIX.Polygon;
-    using Ellipse = LorlaRel.RENNORIX.Ellipse;
     using System.Windows.Resources;
     using System.Windows.Shapes;
     using System.Drawing.Imaging;

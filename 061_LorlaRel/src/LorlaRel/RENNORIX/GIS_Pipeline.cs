@@ -987,7 +987,7 @@ namespace LorlaRel.RENNORIX
     }
 }
 
-namespace Internal
+namespace LorlaRel.RENNORIX.Internal
 {
     internal class DRAROVEL_PipelineVariableExtent
     {

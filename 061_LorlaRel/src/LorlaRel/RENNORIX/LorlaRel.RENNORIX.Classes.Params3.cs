@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX
         foffsetposition = DRAROVEL_OffsetPosition.DownRight ;
 
         ffont           = null;
-        // Font defaults go through the property setters, which route through TK2V like any later
+        // Font defaults go through the property setters, which route through CreateNew like any later
         // edit.
         FontName        = "Arial";
         FontStyle       = DRAROVEL_FontStyle.Regular;
@@ -146,13 +146,13 @@ namespace LorlaRel.RENNORIX
       ///<inheritdoc/>
       public override void Assign( LorlaRel.RTL.TPersistent _source )
       {
-        // The assignment lands on whatever TK2V returns, so while editing it fills the working
+        // The assignment lands on whatever CreateNew returns, so while editing it fills the working
         // copy and leaves this instance untouched.
-        var objp = TK2V() as DRAROVEL_ParamsLabel;
-        objp.mK2h( _source );
+        var objp = CreateNew() as DRAROVEL_ParamsLabel;
+        objp.AssignInternal( _source );
      }
 
-      internal override void mK2h( LorlaRel.RTL.TPersistent _source )
+      internal override void AssignInternal( LorlaRel.RTL.TPersistent _source )
       {
         var _this = this ;
         LorlaRel.RTL.TPersistent src ;
@@ -182,7 +182,7 @@ namespace LorlaRel.RENNORIX
             frotatetext   = lbl.RotateAsText ;
             DRAROVEL_ParamsField.assignEx( this, ref frotateex, lbl.frotateex ) ;
             // Font values go through the property setters rather than raw fields, so they follow
-            // the same TK2V and Touch path as any other edit.
+            // the same CreateNew and Touch path as any other edit.
             _this.FontName  = lbl.FontName ;
             _this.FontSize  = lbl.FontSize ;
             ffontsizetext = lbl.FontSizeAsText ;
@@ -199,7 +199,7 @@ namespace LorlaRel.RENNORIX
           }
           // The base part is copied even when the source is not a label, so common feature
           // settings still transfer from other parameter types.
-          base.mK2h( src ) ;
+          base.AssignInternal( src ) ;
         }
         finally
         {
@@ -212,7 +212,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Visible(bool a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         // Setting an equal value returns early, so Touch runs only on a real change.
         if ( _this.fvisible == a ) return;
         _this.fvisible = a ;
@@ -221,7 +221,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Allocator(bool a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fallocator == a ) return;
         _this.fallocator = a ;
         _this.Touch()     ;
@@ -229,7 +229,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Duplicates(bool a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fduplicates == a ) return;
         _this.fduplicates = a ;
         _this.Touch()     ;
@@ -237,7 +237,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Field(string a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         String _val = a;
         // The name is denormalized before the comparison, so an input that differs only in SQL
         // quoting counts as unchanged.
@@ -254,7 +254,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Value(string a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fmyvalue == a ) return;
         _this.fmyvalue = a ;
         // Setting Value always clears Field. The one exception is a Value equal to the current
@@ -266,7 +266,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Alignment(DRAROVEL_LabelAlignment a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.falignment == a ) return;
         _this.falignment = a ;
         _this.Touch()     ;
@@ -283,7 +283,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Position(DRAROVEL_LabelPosition a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fposition == a ) return;
         _this.fposition = a ;
         // Clearing the stored text makes PositionAsText rebuild from the enum instead of returning
@@ -306,7 +306,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Height(int a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fheight == a ) return;
         _this.fheight = a ;
         _this.fheighttext = ""  ;
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Width(int a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fwidth == a ) return;
         _this.fwidth = a ;
         _this.fwidthtext = ""    ;
@@ -331,7 +331,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Rotate(double a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.frotate == a ) return;
         _this.frotate = a ;
         // A fixed rotation drops any field-driven rotation expression, so the plain value wins
@@ -349,7 +349,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_FontName(string a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.ffontname == a ) return;
         _this.ffontname = a ;
         _this.Touch()     ;
@@ -364,7 +364,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_FontSize(int a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         // Unlike Rotate and FontColor, a fixed size leaves ffontsizeex in place and clears only
         // the stored text.
         if ( _this.ffontsize == a ) return;
@@ -381,7 +381,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_FontStyle(DRAROVEL_FontStyle a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.ffontstyle == a ) return;
         _this.ffontstyle = a ;
         _this.Touch()     ;
@@ -396,7 +396,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_FontColor(DRAROVEL_Color a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.ffontcolor == a ) return;
         // A fixed colour likewise frees the colour expression, before the new value is stored.
         freeObject( ref _this.ffontcolorex ) ;
@@ -422,7 +422,7 @@ namespace LorlaRel.RENNORIX
           // Position is assigned first because its setter clears fpositiontext. The raw text is
           // stored after it so it is not wiped.
           _this.Position = value;
-          var _that = TK2V() as DRAROVEL_ParamsLabel;
+          var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fpositiontext != a )
           {
           _that.fpositiontext =  a;
@@ -476,7 +476,7 @@ namespace LorlaRel.RENNORIX
           // FontSize is assigned even when an expression was parsed; the size setter does not free
           // ffontsizeex.
           _this.FontSize = value;
-          var _that = TK2V() as DRAROVEL_ParamsLabel;
+          var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.ffontsizetext != a )
           {
           _that.ffontsizetext =  a;
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX
           // Height and width text have no field expression; XV8 parses only into the integer.
           __Global.XV8( this, a, ref value) ;
           _this.Height = value;
-          var _that = TK2V() as DRAROVEL_ParamsLabel;
+          var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fheighttext != a )
           {
           _that.fheighttext =  a;
@@ -533,7 +533,7 @@ namespace LorlaRel.RENNORIX
         {
           __Global.XV8( this, a, ref value) ;
           _this.Width = value;
-          var _that = TK2V() as DRAROVEL_ParamsLabel;
+          var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fwidthtext != a )
           {
           _that.fwidthtext =  a;
@@ -563,7 +563,7 @@ namespace LorlaRel.RENNORIX
           // As with colour, assigning Rotate would free the freshly parsed frotateex, so it only
           // happens when no expression came out.
           if (IsNull(frotateex)) _this.Rotate = value;
-          var _that = TK2V() as DRAROVEL_ParamsLabel;
+          var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.frotatetext != a )
           {
           _that.frotatetext =  a;
@@ -586,7 +586,7 @@ namespace LorlaRel.RENNORIX
 
       internal void fset_Shield(DRAROVEL_SymbolAbstract a)
       {
-        var _this = TK2V() as DRAROVEL_ParamsLabel;
+        var _this = CreateNew() as DRAROVEL_ParamsLabel;
         if ( _this.fshield == a ) return;
         _this.fshield = a ;
         _this.Touch()     ;
@@ -623,7 +623,7 @@ namespace LorlaRel.RENNORIX
       /// change goes into one working copy held in labeledit. That copy is created on first use and
       /// parented to the same object. Otherwise the label itself is returned.
       /// </summary>
-      internal override DRAROVEL_ParamsVector TK2V()
+      internal override DRAROVEL_ParamsVector CreateNew()
       {
         var _this = this ;
         DRAROVEL_ParamsVector result;

@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX
 
 	
 	/// <summary>
-	/// Thematic render settings for a vector layer. Every setter writes through _getParams(), so a
+	/// Thematic render settings for a vector layer. Every setter writes through CreateNew(), so a
 	/// change can land in a section-specific copy rather than in this instance. Every real change
 	/// ends with Touch().
 	/// </summary>
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
 			 string _expression
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if (lpar.expressionObj !=null)
 			{
@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
 		{
 			ChartItem item = default( ChartItem ) ;
 
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			// An identical string does nothing, so the query list is not rebuilt and Touch() is
 			// not called.
@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
 			 double _minv
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.minVal == _minv  )
 				return ;
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 			 double _maxv
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.maxVal == _maxv  )
 				return ;
@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX
 			 int _zones
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.zones == _zones  )
 				return ;
@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX
 			 double _minv
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.minValEx == _minv  )
 				return ;
@@ -226,7 +226,7 @@ namespace LorlaRel.RENNORIX
 			 double _maxv
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.maxValEx == _maxv  )
 				return ;
@@ -239,7 +239,7 @@ namespace LorlaRel.RENNORIX
 			 int _zones
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.zonesEx == _zones  )
 				return ;
@@ -256,7 +256,7 @@ namespace LorlaRel.RENNORIX
 			 int _size
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.sizeDefault == _size  )
 				return ;
@@ -297,7 +297,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
 				lpar2.SizeDefault = size;
-				lpar = (DRAROVEL_ParamsRender)_getParams() ;
+				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
 				if ( lpar.sizeDefaultAsText != _size  )
 				{
@@ -324,7 +324,7 @@ namespace LorlaRel.RENNORIX
 			 DRAROVEL_Color _clr
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.colorDefault.ARGB == _clr.ARGB  )
 				return ;
@@ -376,7 +376,7 @@ namespace LorlaRel.RENNORIX
 			 int _size
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.startSize == _size  )
 				return ;
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
 				lpar2.StartSize = size;
-				lpar = (DRAROVEL_ParamsRender)_getParams() ;
+				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
 				if ( lpar.startSizeAsText != _size  )
 				{
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX
 			 int _size
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.endSize == _size  )
 				return ;
@@ -473,7 +473,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
 				lpar2.EndSize = size;
-				lpar = (DRAROVEL_ParamsRender)_getParams() ;
+				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
 				if ( lpar.endSizeAsText != _size  )
 				{
@@ -495,7 +495,7 @@ namespace LorlaRel.RENNORIX
 			 DRAROVEL_Color _clr
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.startColor.ARGB == _clr.ARGB  )
 				return ;
@@ -542,7 +542,7 @@ namespace LorlaRel.RENNORIX
 			 DRAROVEL_Color _clr
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.endColor.ARGB == _clr.ARGB  )
 				return ;
@@ -592,7 +592,7 @@ namespace LorlaRel.RENNORIX
 			 int _size
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.startSizeEx == _size  )
 				return ;
@@ -627,7 +627,7 @@ namespace LorlaRel.RENNORIX
 			try
 			{
 				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
-				lpar = (DRAROVEL_ParamsRender)_getParams() ;
+				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
 				if ( lpar.startSizeExAsText != _size  )
 				{
@@ -653,7 +653,7 @@ namespace LorlaRel.RENNORIX
 			 int _size
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.endSizeEx == _size  )
 				return ;
@@ -689,7 +689,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
 				lpar2.EndSizeEx = size;
-				lpar = (DRAROVEL_ParamsRender)_getParams() ;
+				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
 				if ( lpar.endSizeExAsText != _size  )
 				{
@@ -711,7 +711,7 @@ namespace LorlaRel.RENNORIX
 			 DRAROVEL_Color _clr
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.startColorEx.ARGB == _clr.ARGB  )
 				return ;
@@ -758,7 +758,7 @@ namespace LorlaRel.RENNORIX
 			 DRAROVEL_Color _clr
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.endColorEx.ARGB == _clr.ARGB  )
 				return ;
@@ -805,7 +805,7 @@ namespace LorlaRel.RENNORIX
 			 int _round
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams() ;
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 
 			if ( lpar.round == _round  )
 				return ;
@@ -829,7 +829,7 @@ namespace LorlaRel.RENNORIX
 			else
 				ib = _ib;
 
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams();
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew();
 
 			if (lpar.interpolationBase == ib)
 				return;
@@ -842,7 +842,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ColorInterpolationMode _colormode
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams();
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew();
 
 			if (lpar.colorInterpolationMode == _colormode)
 				return;
@@ -859,7 +859,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ColorMap[] _ramp
 		)
 		{
-			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)_getParams();
+			DRAROVEL_ParamsRender lpar = (DRAROVEL_ParamsRender)CreateNew();
 			lpar.colorRamp = _ramp;
 			lpar.Touch();
 		}
@@ -873,7 +873,7 @@ namespace LorlaRel.RENNORIX
 		/// object into tpar.match and parents the clone to the section. Later writes reuse that
 		/// clone. Otherwise edits go straight to this object.
 		/// </summary>
-		internal override DRAROVEL_ParamsVector _getParams(
+		internal override DRAROVEL_ParamsVector CreateNew(
 		)
 		{
 			DRAROVEL_ParamsVector vv ;
@@ -903,7 +903,7 @@ namespace LorlaRel.RENNORIX
 		/// are rebuilt here and not shared. The other values are written straight to the fields,
 		/// which skips Touch() for them. ColorRamp shares the source's array.
 		/// </summary>
-		internal override void _assign(
+		internal override void AssignInternal(
 			LorlaRel.RTL.TPersistent _source
 		)
 		{
@@ -949,7 +949,7 @@ namespace LorlaRel.RENNORIX
 
 				// Base settings are copied after the render-specific ones, and also for sources
 				// that are not DRAROVEL_ParamsRender.
-				base._assign( src ) ;
+				base.AssignInternal( src ) ;
 			}
 			finally
 			{
@@ -1029,8 +1029,8 @@ namespace LorlaRel.RENNORIX
 			LorlaRel.RTL.TPersistent _source
 		)
 		{
-			var par = (DRAROVEL_ParamsRender)(this._getParams());
-			par._assign( _source ) ;
+			var par = (DRAROVEL_ParamsRender)(this.CreateNew());
+			par.AssignInternal( _source ) ;
 		}
 
 		/// <summary>
@@ -1038,7 +1038,7 @@ namespace LorlaRel.RENNORIX
 		/// setting unchanged. Project files store plain numbers and colours. Legend files use the
 		/// text forms, which can keep the exact text written, and they also carry the interpolation
 		/// settings and colour ramp. Values go through the properties, so each change calls Touch()
-		/// on the target returned by _getParams().
+		/// on the target returned by CreateNew().
 		/// </summary>
 		public override void LoadFromConfig(
 			  LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _cfg

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX {
     #region fields
 
     /// <summary>
-    /// Chart settings are edited through prepareParams, so when the parent section belongs to a
+    /// Chart settings are edited through CreateNew, so when the parent section belongs to a
     /// shape, any change goes to a per-shape copy and the shared chart stays as it is.
     /// </summary>
     internal DRAROVEL_ChartStyle FStyle ;
@@ -97,10 +97,10 @@ namespace LorlaRel.RENNORIX {
 
     internal void fset_Style( DRAROVEL_ChartStyle _value )
     {
-      // The change goes to the object prepareParams returns, which may be a copy rather than this
+      // The change goes to the object CreateNew returns, which may be a copy rather than this
       // object. Reading FStyle from this object after the call can therefore still show the old
       // value.
-      DRAROVEL_ParamsChart prm = prepareParams() as DRAROVEL_ParamsChart ;
+      DRAROVEL_ParamsChart prm = CreateNew() as DRAROVEL_ParamsChart ;
       if ( prm.FStyle == _value )
         return ;
       prm.FStyle = _value ;
@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX {
 
     internal void fset_Size( int _value )
     {
-      DRAROVEL_ParamsChart prm = prepareParams() as DRAROVEL_ParamsChart ;
+      DRAROVEL_ParamsChart prm = CreateNew() as DRAROVEL_ParamsChart ;
       if ( prm.FSize == _value )
         return ;
       prm.FSize = _value ;
@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX {
       ValuesParseState state = new ValuesParseState() ;
       bool             valid = false ;
 
-      state.prm = prepareParams() as DRAROVEL_ParamsChart ;
+      state.prm = CreateNew() as DRAROVEL_ParamsChart ;
       DRAROVEL_ParamsChart prm = state.prm ;
       if ( prm.Values == _value )
         return ;
@@ -185,7 +185,7 @@ namespace LorlaRel.RENNORIX {
     {
       ColorsParseState state = new ColorsParseState() ;
 
-      state.prm = prepareParams() as DRAROVEL_ParamsChart ;
+      state.prm = CreateNew() as DRAROVEL_ParamsChart ;
       DRAROVEL_ParamsChart prm = state.prm ;
       if ( prm.Colors == _value )
         return ;
@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX {
       LegendParseState state = new LegendParseState() ;
       bool             valid = false ;
 
-      DRAROVEL_ParamsChart prm = prepareParams() as DRAROVEL_ParamsChart ;
+      DRAROVEL_ParamsChart prm = CreateNew() as DRAROVEL_ParamsChart ;
       if ( prm.Legend == _value )
         return ;
 
@@ -261,8 +261,8 @@ namespace LorlaRel.RENNORIX {
         // Size and the text stay as they were.
         __Global.parseParamSize( this, _value, ref size ) ;
         Size = size ;
-        DRAROVEL_ParamsChart prm = prepareParams() as DRAROVEL_ParamsChart ;
-        // The text is stored on the object prepareParams returns, so it lands in the same place as
+        DRAROVEL_ParamsChart prm = CreateNew() as DRAROVEL_ParamsChart ;
+        // The text is stored on the object CreateNew returns, so it lands in the same place as
         // the Size change.
         if ( prm.FSizeAsText != _value ) {
           prm.FSizeAsText = _value ;
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX {
     /// section.FChart and links the clone back to the section. Later calls return that same clone.
     /// Without a shape the object edits itself.
     /// </summary>
-    internal override DRAROVEL_ParamsVector prepareParams()
+    internal override DRAROVEL_ParamsVector CreateNew()
     {
       if ( FParent != null &&
            ( FParent as DRAROVEL_ParamsSectionVector ).FShape != null
@@ -369,7 +369,7 @@ namespace LorlaRel.RENNORIX {
       return this ;
     }
 
-    internal override void assignInternal( LorlaRel.RTL.TPersistent _source )
+    internal override void AssignInternal( LorlaRel.RTL.TPersistent _source )
     {
       LorlaRel.RTL.TPersistent src ;
 
@@ -394,7 +394,7 @@ namespace LorlaRel.RENNORIX {
         }
         // The base part is assigned even when the source is not a chart, so common feature
         // settings are still copied.
-        base.assignInternal( src ) ;
+        base.AssignInternal( src ) ;
       }
       finally {
         if ( src != _source ) {
@@ -448,10 +448,10 @@ namespace LorlaRel.RENNORIX {
     /// </summary>
     public override void Assign( LorlaRel.RTL.TPersistent _source )
     {
-      // Assign also goes through prepareParams, so it writes to the per-shape copy when there is
+      // Assign also goes through CreateNew, so it writes to the per-shape copy when there is
       // one.
-      DRAROVEL_ParamsChart prm = prepareParams() as DRAROVEL_ParamsChart ;
-      prm.assignInternal( _source ) ;
+      DRAROVEL_ParamsChart prm = CreateNew() as DRAROVEL_ParamsChart ;
+      prm.AssignInternal( _source ) ;
     }
 
     /// <summary>

@@ -26,23 +26,23 @@ namespace LorlaRel.RENNORIX
         /// The layer's statistics setting overrides the local one whenever both the layer and its
         /// statistics object exist.
         /// </summary>
-        internal override bool IsBesselCorrectionEnforced() { 
+        internal override bool getUseBesselCorrection() { 
             var lv = oLayer as DRAROVEL_Layer;
             if ( ( lv!=null ) && ( lv.Statistics!=null ) )
                 return lv.Statistics.UseBesselCorrection ;
             else
-                return base.IsBesselCorrectionEnforced() ;
+                return base.getUseBesselCorrection() ;
         }
 
         /// <summary>
         /// When the layer's statistics object exists, the override is ignored and its setting wins.
         /// </summary>
-        internal override void OverrideBesselCorrectionEnforced( bool _value ) { 
+        internal override void setUseBesselCorrection( bool _value ) { 
             var lv = oLayer as DRAROVEL_Layer;
             if ( ( lv!=null ) && ( lv.Statistics!=null ) )
                 return ;
 			else
-                base.OverrideBesselCorrectionEnforced( _value ) ;
+                base.setUseBesselCorrection( _value ) ;
         }
 
         /// <summary>

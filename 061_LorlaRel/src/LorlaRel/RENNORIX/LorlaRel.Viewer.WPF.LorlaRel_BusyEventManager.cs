@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
 	} 
 } // end of namespace LorlaRel.RENNORIX
 
-namespace Internal
+namespace LorlaRel.RENNORIX.Internal
 {
 	using System;
 	using LorlaRel.RTL;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
-using GisState = LorlaRel.RENNORIX.DRAROVEL_ViewerState;
 using LorlaRel.RTL;
 namespace LorlaRel.RENNORIX
 {

@@ -1036,6 +1036,9 @@ namespace LorlaRel.RENNORIX
                 InitializeResourceStrings(ref utils) ;
             else
                 nSH(ref utils) ;
+
+            if (LocalizedNotification != null)
+                LocalizedNotification.Notify() ;
         }
 
         /// <summary>
