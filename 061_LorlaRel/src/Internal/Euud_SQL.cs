@@ -1,3 +1,4 @@
+using LorlaRel.RENNORIX.Internal;
 namespace Internal
 {
     using system = global::System;

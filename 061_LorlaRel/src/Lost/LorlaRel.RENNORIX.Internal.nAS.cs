@@ -1,0 +1,10 @@
+namespace LorlaRel.RENNORIX.Internal
+{
+    /// <summary>
+    ///   Code of an SQL parameter entry (IAv): an entry built from it gets tag 7 and the code as an
+    ///   integer (__Global.kNq). The codes themselves are lost with the code that passed them.
+    /// </summary>
+    internal enum nAS
+    {
+    }
+}
