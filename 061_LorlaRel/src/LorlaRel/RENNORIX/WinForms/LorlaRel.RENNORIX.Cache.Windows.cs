@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </summary>
 		T_BrushCacheBitmap[] table ;
 
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			int i;
 			// Slots for styles never requested still hold a null Bitmap, hence the check.
