@@ -12,19 +12,6 @@ namespace LorlaRel.RENNORIX.WinForms
 	{
 		#region internal
 
-			internal bool fget_KeepScale(
-				)
-			{
-				return FKeepScale;
-			}
-
-			internal void fset_KeepScale(
-					bool _value
-				)
-			{
-				FKeepScale = _value;
-			}
-
 			internal int fget_MinZoomSize(
 				)
 			{

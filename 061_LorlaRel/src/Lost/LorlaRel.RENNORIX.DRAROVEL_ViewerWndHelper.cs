@@ -1,0 +1,398 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using LorlaRel.RTL;
+
+namespace LorlaRel.RENNORIX
+{
+    /// <summary>
+    /// Gesture and update helper of a viewer window. While the user drags or zooms, the helper
+    /// moves the displayed extent (ActualExtent) over the last drawn map (OriginalRect, shown in
+    /// ScaledRect) and transforms between screen and map by it; UpdateDelayed then starts a run
+    /// that draws the new extent (the window's run event), and the window's synchronize event
+    /// Resets the helper to the finished run. A press without movement ends as a tap: the simple
+    /// event reads GestureState.DownCount (1 single, 2 double, 3 long).
+    /// </summary>
+    public class DRAROVEL_ViewerWndHelper : DRAROVEL_ObjectDisposable
+    {
+        private const int UPDATE_DELAY = 250;      // ms from the last request to the update run
+        private const int DOUBLE_TAP_TIME = 500;   // ms between two presses of a double tap
+        private const int LONG_TAP_TIME = 800;     // ms a press is held for a long tap
+        private const double TAP_DISTANCE = 4;     // pixels a tap may move
+
+        private readonly IGIS_Viewer FViewer;
+        private readonly DRAROVEL_ViewerWndHelperRunEvent FOnRun;
+        private readonly DRAROVEL_ViewerWndHelperSynchronizeEvent FOnSynchronize;
+        private readonly DRAROVEL_ViewerWndHelperSimpleEvent FOnSimple;
+        private readonly object FLock = new object();
+
+        private DRAROVEL_GestureState FGestureState;
+        private bool FGestureActive;
+        private long FLastDownTime;
+        private DRAROVEL_Extent FOriginalExtent;
+        private DRAROVEL_Extent FActualExtent;
+        private DRAROVEL_Extent FDownExtent;
+        private int FWidth;
+        private int FHeight;
+        private bool FChanged;
+        private Timer FTimer;
+        private DRAROVEL_ViewerWndHelperRun FRun;
+
+        /// <summary>
+        /// Scale is kept on resize by the window (it copies its KeepScale here).
+        /// </summary>
+        public bool KeepScale;
+
+        public DRAROVEL_ViewerWndHelper(IGIS_Viewer _viewer,
+                                        DRAROVEL_ViewerWndHelperRunEvent _run,
+                                        DRAROVEL_ViewerWndHelperSynchronizeEvent _synchronize,
+                                        DRAROVEL_ViewerWndHelperSimpleEvent _simple)
+            : base()
+        {
+            FViewer = _viewer;
+            FOnRun = _run;
+            FOnSynchronize = _synchronize;
+            FOnSimple = _simple;
+        }
+
+        protected internal override void doDestroy()
+        {
+            UpdateCancel();
+            base.doDestroy();
+        }
+
+        public DRAROVEL_GestureState GestureState { get { return FGestureState; } }
+
+        public Rectangle OriginalRect { get { return new Rectangle(0, 0, FWidth, FHeight); } }
+
+        public DRAROVEL_Extent ActualExtent()
+        {
+            return FActualExtent;
+        }
+
+        #region state
+
+        /// <summary>
+        /// Starts again from a drawn map: its extent and size.
+        /// </summary>
+        public void Reset(DRAROVEL_Extent _extent, int _width, int _height)
+        {
+            FOriginalExtent = _extent;
+            FActualExtent = _extent;
+            FWidth = _width;
+            FHeight = _height;
+            FChanged = false;
+        }
+
+        public void Reset(DRAROVEL_ViewerWndHelperRun _run)
+        {
+            Reset(_run.Extent, _run.Width, _run.Height);
+        }
+
+        /// <summary>
+        /// Hands the extent that the gestures reached to the viewer.
+        /// </summary>
+        public void SetVisibleExtent()
+        {
+            if (!FChanged)
+                return;
+            FChanged = false;
+            FViewer.VisibleExtent = FActualExtent;
+        }
+
+        public void DoFullExtent()
+        {
+            FActualExtent = FViewer.Extent;
+            FChanged = false;
+        }
+
+        #endregion
+
+        #region transformations by the displayed extent
+
+        private double resolution()
+        {
+            return FWidth > 0 ? (FActualExtent.XMax - FActualExtent.XMin) / FWidth : 1;
+        }
+
+        public DRAROVEL_Point ScreenToMapEx(DRAROVEL_Point _pt)
+        {
+            double res = resolution();
+            return new DRAROVEL_Point(FActualExtent.XMin + _pt.X * res, FActualExtent.YMax - _pt.Y * res);
+        }
+
+        public DRAROVEL_Point MapToScreenEx(DRAROVEL_Point _ptg)
+        {
+            double res = resolution();
+            return new DRAROVEL_Point((_ptg.X - FActualExtent.XMin) / res, (FActualExtent.YMax - _ptg.Y) / res);
+        }
+
+        public DRAROVEL_Point ScreenToMap(Point _pt)
+        {
+            return ScreenToMapEx(new DRAROVEL_Point(_pt.X, _pt.Y));
+        }
+
+        public Point MapToScreen(DRAROVEL_Point _ptg)
+        {
+            DRAROVEL_Point pt = MapToScreenEx(_ptg);
+            return new Point((int)Math.Round(pt.X), (int)Math.Round(pt.Y));
+        }
+
+        public DRAROVEL_Point3D ScreenToMap3D(Point _pt)
+        {
+            DRAROVEL_Point ptg = ScreenToMap(_pt);
+            DRAROVEL_Point3D res = new DRAROVEL_Point3D();
+            res.X = ptg.X;
+            res.Y = ptg.Y;
+            return res;
+        }
+
+        public Point MapToScreen3D(DRAROVEL_Point3D _ptg)
+        {
+            return MapToScreen(new DRAROVEL_Point(_ptg.X, _ptg.Y));
+        }
+
+        public DRAROVEL_Extent ScreenToMapRect(Rectangle _rct)
+        {
+            DRAROVEL_Point a = ScreenToMap(new Point(_rct.Left, _rct.Bottom));
+            DRAROVEL_Point b = ScreenToMap(new Point(_rct.Right, _rct.Top));
+            return new DRAROVEL_Extent(a.X, a.Y, b.X, b.Y);
+        }
+
+        public Rectangle MapToScreenRect(DRAROVEL_Extent _rct)
+        {
+            Point a = MapToScreen(new DRAROVEL_Point(_rct.XMin, _rct.YMax));
+            Point b = MapToScreen(new DRAROVEL_Point(_rct.XMax, _rct.YMin));
+            return Rectangle.FromLTRB(a.X, a.Y, b.X, b.Y);
+        }
+
+        /// <summary>
+        /// Where the last drawn map lies on the screen for the displayed extent; _scale scales the
+        /// rectangle (1 for screen pixels).
+        /// </summary>
+        public Rectangle ScaledRect(float _scale)
+        {
+            Rectangle r = MapToScreenRect(FOriginalExtent);
+            return Rectangle.FromLTRB((int)Math.Round(r.Left * _scale), (int)Math.Round(r.Top * _scale),
+                                      (int)Math.Round(r.Right * _scale), (int)Math.Round(r.Bottom * _scale));
+        }
+
+        #endregion
+
+        #region gestures
+
+        private static long now()
+        {
+            return DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
+        }
+
+        private void setButtons(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
+                                bool _middle, bool _touch, bool _pen)
+        {
+            FGestureState.Shift = _shift;
+            FGestureState.Alt = _alt;
+            FGestureState.Ctrl = _ctrl;
+            FGestureState.Left = _left;
+            FGestureState.Right = _right;
+            FGestureState.Middle = _middle;
+            FGestureState.Touch = _touch;
+            FGestureState.Pen = _pen;
+        }
+
+        public bool GestureActive()
+        {
+            return FGestureActive && FGestureState.GestureCnt > 0;
+        }
+
+        public void GestureMouseDown(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
+                                     bool _middle, bool _touch, bool _pen, int _x, int _y)
+        {
+            long t = now();
+            // A second press soon after the first, near it, makes a double tap.
+            bool second = (t - FLastDownTime <= DOUBLE_TAP_TIME) && (FGestureState.DownCount == 1) &&
+                          (Math.Abs(_x - FGestureState.DownX) <= TAP_DISTANCE) &&
+                          (Math.Abs(_y - FGestureState.DownY) <= TAP_DISTANCE);
+            setButtons(_shift, _alt, _ctrl, _left, _right, _middle, _touch, _pen);
+            FGestureState.DownX = _x;
+            FGestureState.DownY = _y;
+            FGestureState.DownTime = t;
+            FGestureState.DownCount = second ? 2u : 1u;
+            FGestureState.MoveDelta = 0;
+            FGestureState.GestureCnt = 0;
+            FLastDownTime = t;
+            FDownExtent = FActualExtent;
+            FGestureActive = true;
+        }
+
+        public void GestureMouseMove(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
+                                     bool _middle, bool _touch, bool _pen, int _x, int _y)
+        {
+            if (!FGestureActive)
+                return;
+            setButtons(_shift, _alt, _ctrl, _left, _right, _middle, _touch, _pen);
+            double d = Math.Max(Math.Abs(_x - FGestureState.DownX), Math.Abs(_y - FGestureState.DownY));
+            if (d > FGestureState.MoveDelta)
+                FGestureState.MoveDelta = d;
+        }
+
+        public void GestureMouseUp(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
+                                   bool _middle, bool _touch, bool _pen, int _x, int _y)
+        {
+            if (!FGestureActive)
+                return;
+            GestureMouseMove(_shift, _alt, _ctrl, _left, _right, _middle, _touch, _pen, _x, _y);
+            // A single press held in place makes a long tap.
+            if ((FGestureState.DownCount == 1) && (now() - FGestureState.DownTime >= LONG_TAP_TIME))
+                FGestureState.DownCount = 3;
+        }
+
+        /// <summary>
+        /// Ends the gesture; a press that did not move and started no drag or zoom is a tap.
+        /// </summary>
+        public void GestureEnd(bool _animate)
+        {
+            if (!FGestureActive)
+                return;
+            FGestureActive = false;
+            if ((FGestureState.GestureCnt == 0) && (FGestureState.MoveDelta <= TAP_DISTANCE) && (FOnSimple != null))
+                FOnSimple(this);
+        }
+
+        /// <summary>
+        /// Moves the displayed extent by the pixels the pointer travelled since the press (start
+        /// minus current).
+        /// </summary>
+        public void DoDrag(int _dx, int _dy)
+        {
+            UpdateCancel();
+            FGestureState.GestureCnt++;
+            double res = FWidth > 0 ? (FDownExtent.XMax - FDownExtent.XMin) / FWidth : 1;
+            FActualExtent = new DRAROVEL_Extent(FDownExtent.XMin + _dx * res, FDownExtent.YMin - _dy * res,
+                                                FDownExtent.XMax + _dx * res, FDownExtent.YMax - _dy * res);
+            FChanged = true;
+        }
+
+        /// <summary>
+        /// Zooms the displayed extent by _zoom (above 1 zooms in) around the screen point, which
+        /// keeps its map position.
+        /// </summary>
+        public void DoZoom(int _x, int _y, double _zoom, bool _animate, bool _final)
+        {
+            if (_zoom <= 0)
+                return;
+            UpdateCancel();
+            FGestureState.GestureCnt++;
+            DRAROVEL_Point p = ScreenToMap(new Point(_x, _y));
+            FActualExtent = new DRAROVEL_Extent(p.X - (p.X - FActualExtent.XMin) / _zoom,
+                                                p.Y - (p.Y - FActualExtent.YMin) / _zoom,
+                                                p.X + (FActualExtent.XMax - p.X) / _zoom,
+                                                p.Y + (FActualExtent.YMax - p.Y) / _zoom);
+            FChanged = true;
+        }
+
+        /// <summary>
+        /// Zooms to the screen window between the two corners.
+        /// </summary>
+        public void DoZoom(int _x1, int _y1, int _x2, int _y2)
+        {
+            if ((_x1 == _x2) || (_y1 == _y2))
+                return;
+            UpdateCancel();
+            FGestureState.GestureCnt++;
+            FActualExtent = ScreenToMapRect(Rectangle.FromLTRB(Math.Min(_x1, _x2), Math.Min(_y1, _y2),
+                                                               Math.Max(_x1, _x2), Math.Max(_y1, _y2)));
+            FChanged = true;
+        }
+
+        /// <summary>
+        /// Ends a drag or zoom; the displayed extent already stands where the gesture left it, so
+        /// no animation is run.
+        /// </summary>
+        public void FitScreenAnimation()
+        {
+        }
+
+        #endregion
+
+        #region updates
+
+        /// <summary>
+        /// Starts an update run after a short delay; a further request within the delay restarts it.
+        /// </summary>
+        public void UpdateDelayed()
+        {
+            lock (FLock)
+            {
+                if (FTimer == null)
+                    FTimer = new Timer(_ => run(), null, UPDATE_DELAY, Timeout.Infinite);
+                else
+                    FTimer.Change(UPDATE_DELAY, Timeout.Infinite);
+            }
+        }
+
+        private void run()
+        {
+            DRAROVEL_ViewerWndHelperRun r;
+            lock (FLock)
+            {
+                if (FRun != null)
+                    FRun.Break();
+                r = new DRAROVEL_ViewerWndHelperRun(synchronize);
+                FRun = r;
+            }
+            try
+            {
+                if (FOnRun != null)
+                    FOnRun(this, r);
+            }
+            finally
+            {
+                lock (FLock)
+                {
+                    if (FRun == r)
+                        FRun = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Drops a pending update and breaks the running one.
+        /// </summary>
+        public void UpdateCancel()
+        {
+            UpdateCancelOptional();
+        }
+
+        /// <summary>
+        /// As UpdateCancel; true when there was an update to cancel.
+        /// </summary>
+        public bool UpdateCancelOptional()
+        {
+            bool res = false;
+            lock (FLock)
+            {
+                if (FTimer != null)
+                {
+                    FTimer.Dispose();
+                    FTimer = null;
+                    res = true;
+                }
+                if (FRun != null)
+                {
+                    FRun.Break();
+                    FRun = null;
+                    res = true;
+                }
+            }
+            return res;
+        }
+
+        private void synchronize(DRAROVEL_ViewerWndHelperRun _run, bool _final)
+        {
+            if (FOnSynchronize != null)
+                FOnSynchronize(this, _run, _final);
+        }
+
+        #endregion
+    }
+}
