@@ -1,5 +1,5 @@
 // Stand-in: entry hooks that the protected build inserted beside the obfuscator's runtime calls
-// (cc6.VTki, v4J.C3EQ, kQ2.HaEH: no arguments, no result). Their bodies are not in the tree; here they do nothing.
+// (cc6.VTki, v4J.C3EQ, kQ2.HaEH, mbd.rbKt, UXQ.Whz0, wdr.Amo9, Lnx.NKhY: no arguments, no result). Their bodies are not in the tree; here they do nothing.
 // They are not the licence check: DRAROVEL_LicenseManager stays in force.
 
 namespace Internal
@@ -29,5 +29,41 @@ namespace Internal
     {
         /// <summary>Hook; does nothing here.</summary>
         public static void HaEH() { }
+    }
+
+    /// <summary>
+    /// Stand-in for a protection entry hook.
+    /// </summary>
+    public static class mbd
+    {
+        /// <summary>Hook; does nothing here.</summary>
+        public static void rbKt() { }
+    }
+
+    /// <summary>
+    /// Stand-in for a protection entry hook.
+    /// </summary>
+    public static class UXQ
+    {
+        /// <summary>Hook; does nothing here.</summary>
+        public static void Whz0() { }
+    }
+
+    /// <summary>
+    /// Stand-in for a protection entry hook.
+    /// </summary>
+    public static class wdr
+    {
+        /// <summary>Hook; does nothing here.</summary>
+        public static void Amo9() { }
+    }
+
+    /// <summary>
+    /// Stand-in for a protection entry hook.
+    /// </summary>
+    public static class Lnx
+    {
+        /// <summary>Hook; does nothing here.</summary>
+        public static void NKhY() { }
     }
 }
