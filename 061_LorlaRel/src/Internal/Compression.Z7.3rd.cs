@@ -14,6 +14,37 @@ namespace Internal {
     private int[] alphaTo;
 
     /// <summary>
+    /// Fills the GF(2^symbolBits) tables from the field's primitive polynomial, whose lower
+    /// symbolBits coefficients are given highest bit first (bit symbolBits-1 is x^0; 184 is
+    /// x^8+x^4+x^3+x^2+1). alphaTo maps a power of alpha to polynomial form and indexOf back;
+    /// the log of zero is -1.
+    /// </summary>
+    internal void hpgX(uint polynomial)
+    {
+      int mask = 1;
+      alphaTo[symbolBits] = 0;
+      for (int i = 0; i < symbolBits; i++)
+      {
+        alphaTo[i] = mask;
+        indexOf[alphaTo[i]] = i;
+        if (((polynomial >> (symbolBits - 1 - i)) & 1) != 0)
+          alphaTo[symbolBits] ^= mask;
+        mask <<= 1;
+      }
+      indexOf[alphaTo[symbolBits]] = symbolBits;
+      mask >>= 1;
+      for (int i = symbolBits + 1; i < codeLength; i++)
+      {
+        if (alphaTo[i - 1] >= mask)
+          alphaTo[i] = alphaTo[symbolBits] ^ ((alphaTo[i - 1] ^ mask) << 1);
+        else
+          alphaTo[i] = alphaTo[i - 1] << 1;
+        indexOf[alphaTo[i]] = i;
+      }
+      indexOf[0] = -1;
+    }
+
+    /// <summary>
     /// Builds the generator polynomial with roots alpha^1..alpha^parity, kept in log form
     /// afterwards so encoding can add exponents; generator[0] starts at 2, which is alpha in
     /// polynomial form.

@@ -5,6 +5,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.Windows;
 using LorlaRel.RTL;
+using static LorlaRel.RTL.__Global;
 using System.Diagnostics.CodeAnalysis;
 using GisHelpers = LorlaRel.RENNORIX.__Global;
 using LorlaRel.RENNORIX;
@@ -55,7 +56,7 @@ namespace Internal
              // AddContour and DeleteContour.
              for( i = 0; i < FCount; i++ )
              FreeObjectNotNil( FContours[i] ) ;
-             FreeObject( FContours ) ;
+             { object obj = FContours ; FreeObject( ref obj ) ; FContours = (TList<ContourSegment>)obj ; }
 
             base.doDestroy();
         }

@@ -5,6 +5,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.Windows;
 using LorlaRel.RTL;
+using static LorlaRel.RTL.__Global;
 using System.Diagnostics.CodeAnalysis;
 using GisHelpers = LorlaRel.RENNORIX.__Global;
 using LorlaRel.RENNORIX;

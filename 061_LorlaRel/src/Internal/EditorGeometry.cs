@@ -54,7 +54,7 @@ namespace Internal
 
 			// Sqrt is skipped when the squared distance is exactly zero, and 0 is returned.
 			if ( sq != 0 )
-				return __Global.Sqrt( sq ) ;
+				return (Single)__Global.Sqrt( sq ) ;
 			else
 				return sq ;
 		}
@@ -71,7 +71,7 @@ namespace Internal
 				 ) ;
 
 			if ( sq != 0 )
-				return __Global.Sqrt( sq ) ;
+				return (Single)__Global.Sqrt( sq ) ;
 			else
 				return sq ;
 		}

@@ -40,7 +40,7 @@ namespace Internal {
         public static double Distance( LorlaRel.RENNORIX.DRAROVEL_Point _ptA , LorlaRel.RENNORIX.DRAROVEL_Point _ptB ) {
             double res = DistanceSquared(  _ptA, _ptB ) ;
             if ( res != 0 ) {
-                res = LorlaRel.RTL.__Global.Sqrt( res ) ;
+                res = (float)LorlaRel.RTL.__Global.Sqrt( res ) ;
             }
 
             return res ;
@@ -54,7 +54,7 @@ namespace Internal {
             float res = (float)( LorlaRel.RTL.__Global.Sqr( 0.0 + ( _ptB ).X - ( _ptA ).X ) + LorlaRel.RTL.__Global.Sqr( 0.0 + ( _ptB ).Y - 
             ( _ptA ).Y ) ) ;
             if ( res != 0 ) {
-                res = LorlaRel.RTL.__Global.Sqrt( res ) ;
+                res = (float)LorlaRel.RTL.__Global.Sqrt( res ) ;
             }
 
             return res ;
