@@ -6,7 +6,6 @@ namespace LorlaRel.RENNORIX
     
     using LorlaRel.RTL;
     
-    using RTLTypes               = LorlaRel.RTL.Types;
     using System;
     using WindowsStreamReader    = System.IO.StreamReader;
     using WindowsStreamWriter    = System.IO.StreamWriter;

@@ -1,4 +1,5 @@
 using System;
+using LorlaRel.RTL;
 using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 
