@@ -642,6 +642,44 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
+			/// <summary>
+		/// State of one Prepare call, shared by its matching and custom-add helpers.
+		/// </summary>
+		internal struct JL5
+		{
+			public int _projection ;
+			public DRAROVEL_CSProjParameters _parameters ;
+			public DRAROVEL_CSProjectedCoordinateSystemList gu ;
+			public bool _reversed ;
+			public int _area ;
+			public int geogcs ;
+			public int projection ;
+			public int units ;
+			public string wkt ;
+			public int i ;
+		}
+
+		/// <summary>
+		/// State handed to the builders of a group of predefined systems.
+		/// </summary>
+		internal struct XLw
+		{
+			public DRAROVEL_CSProjParameters _pp ;
+			public DRAROVEL_CSProjectedCoordinateSystemList _cs ;
+		}
+
+		internal struct rLz
+		{
+			public DRAROVEL_CSProjParameters _pp ;
+			public DRAROVEL_CSProjectedCoordinateSystemList _cs ;
+		}
+
+		internal struct C9J
+		{
+			public DRAROVEL_CSProjParameters _pp ;
+			public DRAROVEL_CSProjectedCoordinateSystemList _cs ;
+		}
+
 	}
 
 }

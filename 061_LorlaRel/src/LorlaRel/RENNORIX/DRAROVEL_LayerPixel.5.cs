@@ -662,7 +662,7 @@ namespace LorlaRel.RENNORIX
                 }
             }
             // weighted value of the current line; -99999 when no data prevails
-            internal static Single weightedValue(ref DRAROVEL_LayerPixel.ResampleContext ctx,Int32 count,Internal.Lnh[] contributors)
+            internal static Single weightedValue(ref DRAROVEL_LayerPixel.ResampleContext ctx,Int32 count,TGridContributor[] contributors)
             {
                 var sum=(Single)(0);
                 var validWeight=(Single)(0);
@@ -670,8 +670,8 @@ namespace LorlaRel.RENNORIX
                 for(var i=0;i<=count-1;i++)
                 {
                     // Each weight is also left in ctx.weight.
-                    ctx.weight=contributors[i].m5kN;
-                    var pixel=(Int32)(contributors[i].j5kT);
+                    ctx.weight=contributors[i].weight;
+                    var pixel=(Int32)(contributors[i].pixel_idx);
                     // Contributors with a negative index are ignored.
                     if(pixel>=0)
                     {

@@ -30,14 +30,14 @@ namespace LorlaRel.RENNORIX
 			#region property functions
 
 			/// <summary>
-			/// Each setter writes through GetRef so that, while a feature lock is active, changes
+			/// Each setter writes through CreateNew so that, while a feature lock is active, changes
 			/// land on the locked copy; equal values return early and do not call Touch.
 			/// </summary>
 			internal void psetSymbol(
 				DRAROVEL_SymbolAbstract _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.symbol == _value ) return ;
 
@@ -49,7 +49,7 @@ namespace LorlaRel.RENNORIX
 				int _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.symbolSize == _value ) return ;
 
@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX
 				double _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.symbolRotate == _value ) return ;
 
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
 				int _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.symbolGap == _value ) return ;
 
@@ -108,7 +108,7 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_SymbolAbstract _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.outlineSymbol == _value ) return ;
 
@@ -124,7 +124,7 @@ namespace LorlaRel.RENNORIX
 				int _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.outlineSymbolGap == _value ) return ;
 
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX
 				double _value
 			)
 			{
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 
 				if ( self.outlineSymbolRotate == _value ) return ;
 
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
 
 			#region property overrides
 
-			internal override string pgetPattern(
+			internal override string fget_PatternAsText(
 			)
 			{
 				DRAROVEL_ParamsArea self = this ;
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 					   ) ;
 			}
 
-			internal override void psetPattern(
+			internal override void fset_PatternAsText(
 				string _value
 			)
 			{
@@ -201,7 +201,7 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			internal override string pgetOutlineStyle(
+			internal override string fget_OutlineStyleAsText(
 			)
 			{
 				DRAROVEL_ParamsArea self = this ;
@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
 					   ) ;
 			}
 
-			internal override void psetOutlineStyle(
+			internal override void fset_OutlineStyleAsText(
 				string _value
 			)
 			{
@@ -234,10 +234,10 @@ namespace LorlaRel.RENNORIX
 						self.OutlineStyle = tmp_style ;
 					}
 
-					// The text form is stored on the object returned by GetRef, which is the
+					// The text form is stored on the object returned by CreateNew, which is the
 					// per-feature locked copy while a lock is active, so a locked feature's style
 					// text never overwrites the shared layer parameters.
-					DRAROVEL_ParamsArea tmp = ( DRAROVEL_ParamsArea )this.GetRef() ;
+					DRAROVEL_ParamsArea tmp = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 					if ( tmp.outlineStyleAsText != _value )
 					{
 						// set in proper place
@@ -251,7 +251,7 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			internal override string  pgetOutlinePattern(
+			internal override string  fget_OutlinePatternAsText(
 			)
 			{
 				DRAROVEL_ParamsArea d = this ;
@@ -260,7 +260,7 @@ namespace LorlaRel.RENNORIX
 				return __Global.PatternToStrOrSymbol( null, outlinePatternEx, d.OutlinePattern ) ;
 			}
 
-			internal override void psetOutlinePattern(
+			internal override void fset_OutlinePatternAsText(
 				string _value
 			)
 			{
@@ -318,7 +318,7 @@ namespace LorlaRel.RENNORIX
 							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
 							self.SymbolSize = tmp_int ;
 
-							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 							if ( lock_pending.symbolSizeEx != value )
 							{
 								// set in proper place
@@ -355,7 +355,7 @@ namespace LorlaRel.RENNORIX
 							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
 							self.SymbolGap = tmp_int ;
 
-							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 							if ( lock_pending.symbolGapEx != value )
 							{
 								// set in proper place
@@ -400,7 +400,7 @@ namespace LorlaRel.RENNORIX
 								self.SymbolRotate = tmp_double ;
 							}
 
-							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 							if ( lock_pending.symbolRotateAsText != value )
 							{
 								// set in proper place
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX
 							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
 							self.OutlineSymbolGap = tmp_int ;
 
-							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 							if ( lock_pending.outlineSymbolGapEx != value )
 							{
 								// set in proper place
@@ -479,7 +479,7 @@ namespace LorlaRel.RENNORIX
 							 ) ;
 							self.OutlineSymbolRotate = tmp_double ;
 
-							lock_pending         = ( DRAROVEL_ParamsArea )this.GetRef() ;
+							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
 							if ( lock_pending.outlineSymbolRotateEx != value )
 							{
 								// set in proper place
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX
 			/// With a lock it is the section's lockArea, created lazily on first write as a copy of
 			/// this object and parented to the lock section, so later writes reuse the same copy.
 			/// </summary>
-			internal override DRAROVEL_ParamsVector GetRef(
+			internal override DRAROVEL_ParamsVector CreateNew(
 			)
 			{
 				DRAROVEL_ParamsArea self = this ;
@@ -544,7 +544,7 @@ namespace LorlaRel.RENNORIX
 			/// are read through the AsText properties so text and field-bound forms are copied
 			/// along with the numbers.
 			/// </summary>
-			internal override void assign (
+			internal override void AssignInternal (
 				TPersistent _source
 			)
 			{
@@ -579,7 +579,7 @@ namespace LorlaRel.RENNORIX
 					// The base class copies the shared feature settings, such as colour, pattern
 					// and outline width, after the area-specific fields, for any TPersistent
 					// source.
-					base.assign( s );
+					base.AssignInternal( s );
 				}
 				finally
 				{
@@ -657,8 +657,8 @@ namespace LorlaRel.RENNORIX
 			{
 				// Assign is redirected to the locked copy when a lock is active, like the
 				// individual setters.
-				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.GetRef() ;
-				self.assign( _source ) ;
+				DRAROVEL_ParamsArea self = ( DRAROVEL_ParamsArea )this.CreateNew() ;
+				self.AssignInternal( _source ) ;
 			}
 
 			/// <inheritdoc />

@@ -53,9 +53,9 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_ShowLegend( bool a )
 		{
-			// Writes go to the object returned by TK2V, while reads use this object; each setter
+			// Writes go to the object returned by CreateNew, while reads use this object; each setter
 			// follows this pattern.
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			// Nothing changes and Touch is not called when the value is the same.
 			if( fThis.FShowLegend == a ) return ;
 			fThis.FShowLegend = a ;
@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_SmartSize( int a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FSmartSize == a ) return ;
 			// Setting a fixed value drops any field binding, so the value no longer comes from a
 			// field, and it clears the stored text so the text getter rebuilds it from the number.
@@ -92,7 +92,7 @@ namespace LorlaRel.RENNORIX
 			   // The number is stored only when the text does not bind to a field; a bound field
 			   // supplies the value instead.
 			   if( FSmartSizeField == null ) fThis.SmartSize = count_ ;
-			   params_ = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   // The original text is kept as typed after the numeric setter has cleared it, so
 			   // the text getter returns what was set. The order matters: setting the number after
 			   // this would erase the text.
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_Color ( DRAROVEL_Color a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			// Colours are compared by ARGB value only.
 			if( fThis.FColor.ARGB ==  a.ARGB ) return ;
 			object obj_ = fThis.FColorField ;
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
 			// The previous bitmap is always freed. A null value leaves no bitmap and returns
 			// before Touch. Any other value is copied into a new bitmap, so the caller keeps
 			// ownership of its own object.
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( a != fThis.FBitmap )
 			{
 			   object obj_ = fThis.FBitmap ;
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_Pattern( DRAROVEL_BrushStyle a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FPattern == a ) return ;
 			fThis.FPattern = a ;
 			fThis.Touch() ;
@@ -300,7 +300,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OutlineStyle( DRAROVEL_PenStyle a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOutlineStyle == a ) return ;
 			object obj_ = fThis.FOutlineStyleField ;
 			LorlaRel.RTL.__Global.FreeObject( ref obj_ ) ;
@@ -326,7 +326,7 @@ namespace LorlaRel.RENNORIX
 			   // stored text is then kept so it reads back unchanged.
 			   __Global.YV9 ( l57F ,  this ,  _value ,  ref symbol_ ,  ref outlinestyle_ ,  ref FOutlineStyleField ,  false ) ;
 			   if( FOutlineStyleField == null ) fThis.OutlineStyle = outlinestyle_ ;
-			   params_ = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOutlineStyleAsText != _value ) {
 			      params_.FOutlineStyleAsText = _value ;
 			      params_.Touch() ;
@@ -374,7 +374,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OutlineWidth( int a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOutlineWidth == a ) return ;
 			object obj_ = fThis.FOutlineWidthField ;
 			LorlaRel.RTL.__Global.FreeObject( ref obj_ ) ;
@@ -397,7 +397,7 @@ namespace LorlaRel.RENNORIX
 			try {
 			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FOutlineWidthField ) ;
 			   if( FOutlineWidthField == null ) fThis.OutlineWidth = count_ ;
-			   params_ = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOutlineWidthAsText != a ) {
 			      params_.FOutlineWidthAsText = a ;
 			      params_.Touch() ;
@@ -438,7 +438,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OutlineColor( DRAROVEL_Color a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOutlineColor.ARGB ==  a.ARGB ) return ;
 			object obj_ = fThis.FOutlineColorField ;
 			LorlaRel.RTL.__Global.FreeObject( ref obj_ ) ;
@@ -480,7 +480,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OutlineBackcolor( DRAROVEL_Color a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOutlineBackcolor.ARGB ==  a.ARGB ) return ;
 			fThis.FOutlineBackcolor = a ;
 			fThis.Touch() ;
@@ -506,7 +506,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OutlineBitmap ( DRAROVEL_Bitmap a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			// This works the same way as fset_Bitmap: it frees the old bitmap and keeps a private
 			// copy, and a null value returns before Touch.
 			if( a != fThis.FOutlineBitmap )
@@ -545,7 +545,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OutlinePattern( DRAROVEL_BrushStyle a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOutlinePattern == a ) return ;
 			fThis.FOutlinePattern = a ;
 			fThis.Touch() ;
@@ -614,7 +614,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OffsetX( int a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOffsetX == a ) return ;
 			object obj_ = fThis.FOffsetXField ;
 			LorlaRel.RTL.__Global.FreeObject( ref obj_ ) ;
@@ -637,7 +637,7 @@ namespace LorlaRel.RENNORIX
 			try {
 			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FOffsetXField ) ;
 			   if( FOffsetXField == null ) fThis.OffsetX = count_ ;
-			   params_ = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOffsetXAsText != a ) {
 			      params_.FOffsetXAsText = a ;
 			      params_.Touch() ;
@@ -682,7 +682,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OffsetY( int a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOffsetY == a ) return ;
 			object obj_ = fThis.FOffsetYField ;
 			LorlaRel.RTL.__Global.FreeObject( ref obj_ ) ;
@@ -705,7 +705,7 @@ namespace LorlaRel.RENNORIX
 			try {
 			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FOffsetYField ) ;
 			   if( FOffsetYField == null ) fThis.OffsetY = count_ ;
-			   params_ = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOffsetYAsText != a ) {
 			      params_.FOffsetYAsText = a ;
 			      params_.Touch() ;
@@ -735,7 +735,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal void fset_OffsetPosition( DRAROVEL_OffsetPosition a )
 		{
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			if( fThis.FOffsetPosition == a ) return ;
 			fThis.FOffsetPosition = a ;
 			fThis.Touch() ;
@@ -745,7 +745,7 @@ namespace LorlaRel.RENNORIX
 		/// default object, which resets this one to defaults; that temporary object is freed in the
 		/// finally block.
 		/// </summary>
-		internal override void mK2h( LorlaRel.RTL.TPersistent _source )
+		internal override void AssignInternal( LorlaRel.RTL.TPersistent _source )
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
 			LorlaRel.RTL.TPersistent source_ ;
@@ -794,7 +794,7 @@ namespace LorlaRel.RENNORIX
 				}
 				// The base class copy runs after this class's fields, and it runs even when the
 				// source is of another type.
-				base.mK2h ( source_ ) ;
+				base.AssignInternal ( source_ ) ;
 			} finally {
 				 // Only the temporary default object is freed, never the caller's source.
 				 if( source_ != _source ) {
@@ -877,9 +877,9 @@ namespace LorlaRel.RENNORIX
 		}
 		public override void Assign( LorlaRel.RTL.TPersistent _source )
 		{
-			// The copy goes into the object returned by TK2V, just as the setters do.
-			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) TK2V() ;
-		   fThis.mK2h( _source ) ;
+			// The copy goes into the object returned by CreateNew, just as the setters do.
+			DRAROVEL_ParamsFeature fThis = ( DRAROVEL_ParamsFeature ) CreateNew() ;
+		   fThis.AssignInternal( _source ) ;
 		}
 		/// <summary>
 		/// Scales a size by a factor for output. The rules are in jk.

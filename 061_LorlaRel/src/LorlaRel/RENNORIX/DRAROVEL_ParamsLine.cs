@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         private void setStyle( DRAROVEL_PenStyle _value )
         {
-            var obj = ( DRAROVEL_ParamsLine ) TK2V();
+            var obj = ( DRAROVEL_ParamsLine ) CreateNew();
             // An unchanged value returns early and does not call Touch, so repeated assignments do
             // not mark the parameters as modified.
             if ( obj.linestyle == _value )
@@ -61,12 +61,12 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// The write goes to the object returned by TK2V, which may be a value-section copy rather
+        /// The write goes to the object returned by CreateNew, which may be a value-section copy rather
         /// than this instance.
         /// </summary>
         private void setSymbol( DRAROVEL_SymbolAbstract _value )
         {
-            var obj = ( DRAROVEL_ParamsLine ) TK2V();
+            var obj = ( DRAROVEL_ParamsLine ) CreateNew();
             if ( obj.symbol == _value )
                return;
             obj.symbol = _value;
@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX
 
         private void setSymbolGap( int _value )
         {
-            var obj = ( DRAROVEL_ParamsLine ) TK2V();
+            var obj = ( DRAROVEL_ParamsLine ) CreateNew();
             if ( obj.symbolgap == _value )
                return;
             obj.symbolgap = _value;
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         private void setSymbolRotate( double _value )
         {
-            var obj = ( DRAROVEL_ParamsLine ) TK2V();
+            var obj = ( DRAROVEL_ParamsLine ) CreateNew();
             if ( obj.symbolrotate == _value )
                return;
             obj.symbolrotate = _value; freeObject( ref obj.symbolrotateEx );
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
                 prms.Style  = sty;
              // The text is stored last, after Symbol and Style are assigned, because those setters
              // clear linestyleString.
-             var obj = ( DRAROVEL_ParamsLine ) TK2V();
+             var obj = ( DRAROVEL_ParamsLine ) CreateNew();
              // Touch is only called when the text really changes.
              if ( obj.linestyleString != _value )
              {
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         private void setWidth( int _value )
         {
-            var obj = ( DRAROVEL_ParamsLine ) TK2V();
+            var obj = ( DRAROVEL_ParamsLine ) CreateNew();
             if ( obj.width == _value )
                return;
             obj.width = _value; freeObject( ref obj.widthEx );
@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
                if ( widthEx == null )
                   prms.Width = val;
              // The text is written after Width because setWidth clears widthString.
-             var obj = ( DRAROVEL_ParamsLine ) TK2V();
+             var obj = ( DRAROVEL_ParamsLine ) CreateNew();
              if ( obj.widthString != _value )
              {
                  obj.widthString = _value ; obj.Touch();
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX
                // setSymbolGap clears symbolgapString, so this must come before the text assignment
                // below.
                prms.SymbolGap = val;
-             var obj = ( DRAROVEL_ParamsLine ) TK2V();
+             var obj = ( DRAROVEL_ParamsLine ) CreateNew();
              if ( obj.symbolgapString != _value )
              {
                  obj.symbolgapString = _value ; obj.Touch();
@@ -287,7 +287,7 @@ namespace LorlaRel.RENNORIX
                if ( symbolrotateEx == null )
                   prms.SymbolRotate = val;
              // The text goes last because setSymbolRotate clears symbolrotateString.
-             var obj = ( DRAROVEL_ParamsLine ) TK2V();
+             var obj = ( DRAROVEL_ParamsLine ) CreateNew();
              if ( obj.symbolrotateString != _value )
              {
                  obj.symbolrotateString = _value ; obj.Touch();
@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX
           }
         }
 
-        internal override DRAROVEL_ParamsVector TK2V()
+        internal override DRAROVEL_ParamsVector CreateNew()
         {
           var prms = this;
 
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX
         /// Copies every line setting from the source, then lets the base class copy the shared
         /// feature settings. A null source resets to the defaults of a fresh instance.
         /// </summary>
-        internal override void doAssign(
+        internal override void AssignInternal(
                          TPersistent _source
                         )
         {
@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX
             try
             {
                 // A source of another parameter type copies no line-specific fields but still
-                // passes through base.doAssign.
+                // passes through base.AssignInternal.
                 if ( obj is DRAROVEL_ParamsLine )
                 {
                       // Values are read through the public getters, so the stored text and values
@@ -367,7 +367,7 @@ namespace LorlaRel.RENNORIX
                       symbolrotateString = ( ( DRAROVEL_ParamsLine ) obj ).SymbolRotateAsText;
                       DRAROVEL_ParamsField.assignEx( this, ref symbolrotateEx, ( ( DRAROVEL_ParamsLine ) obj ).symbolrotateEx );
                 }
-                base.doAssign( obj );
+                base.AssignInternal( obj );
             }
             finally
             {
@@ -429,10 +429,10 @@ namespace LorlaRel.RENNORIX
                                       TPersistent _source
                                     )
         {
-            // Assign goes through TK2V so that copying into a section with a value section updates
+            // Assign goes through CreateNew so that copying into a section with a value section updates
             // that section's copy, not the shared instance.
-            var obj = TK2V();
-            obj.doAssign( _source );
+            var obj = CreateNew();
+            obj.AssignInternal( _source );
         }
 
         /// <inheritdoc/>

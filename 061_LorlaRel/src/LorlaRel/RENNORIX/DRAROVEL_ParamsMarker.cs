@@ -26,7 +26,7 @@ namespace LorlaRel.RENNORIX
 
         internal void fset_Symbol (DRAROVEL_SymbolAbstract a)
         {
-            DRAROVEL_ParamsMarker obj = TK2V() as DRAROVEL_ParamsMarker ;
+            DRAROVEL_ParamsMarker obj = CreateNew() as DRAROVEL_ParamsMarker ;
             if ( obj.FSymbol == a )
                 return ;
 
@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
         }
         internal void fset_Style (DRAROVEL_MarkerStyle a)
         {
-            DRAROVEL_ParamsMarker obj = TK2V() as DRAROVEL_ParamsMarker ;
+            DRAROVEL_ParamsMarker obj = CreateNew() as DRAROVEL_ParamsMarker ;
             if ( obj.FStyle == a )
                 return ;
 
@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal void fset_SymbolRotate (double _value)
         {
-            DRAROVEL_ParamsMarker obj = TK2V() as DRAROVEL_ParamsMarker ;
+            DRAROVEL_ParamsMarker obj = CreateNew() as DRAROVEL_ParamsMarker ;
             if ( obj.FSymbolRotate == _value )
                 return ;
 
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal void fset_Size (int a)
         {
-            DRAROVEL_ParamsMarker obj = TK2V() as DRAROVEL_ParamsMarker ;
+            DRAROVEL_ParamsMarker obj = CreateNew() as DRAROVEL_ParamsMarker ;
             if ( obj.FSize == a )
                 return ;
 
@@ -163,11 +163,11 @@ namespace LorlaRel.RENNORIX
                 if ( FSizeEx == null )
                     obj.Size = size ;
 
-                // The text is stored on this and, separately, on the TK2V target, and those two
+                // The text is stored on this and, separately, on the CreateNew target, and those two
                 // can be different objects. Touch runs only when the target's text actually
                 // changes.
                 FSizeAsText = a ;
-                obj1 = TK2V() as DRAROVEL_ParamsMarker ;
+                obj1 = CreateNew() as DRAROVEL_ParamsMarker ;
                 if ( obj1.FSizeAsText != a )
                 {
                     obj1.FSizeAsText = a ;
@@ -203,7 +203,7 @@ namespace LorlaRel.RENNORIX
                 if ( FSymbolRotateEx == null )
                     obj.SymbolRotate = rotate ;
 
-                obj1 = TK2V() as DRAROVEL_ParamsMarker ;
+                obj1 = CreateNew() as DRAROVEL_ParamsMarker ;
                 if ( obj1.FSymbolRotateAsText != a )
                 {
                     obj1.FSymbolRotateAsText = a ;
@@ -222,7 +222,7 @@ namespace LorlaRel.RENNORIX
         /// it to the section. Later calls reuse that copy. Getters read from this, so a write made
         /// through this method can differ from what the getters then return.
         /// </summary>
-        internal override DRAROVEL_ParamsVector TK2V(){
+        internal override DRAROVEL_ParamsVector CreateNew(){
             DRAROVEL_ParamsMarker self = this ;
             DRAROVEL_ParamsSectionVector section ;
             DRAROVEL_ParamsVector result;
@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX
         /// That temporary object is freed in finally, and only because it is not the caller's
         /// object.
         /// </summary>
-        internal override void mK2h ( TPersistent _source )
+        internal override void AssignInternal ( TPersistent _source )
         {
             TPersistent Obj = null ;
             if (_source == null)
@@ -278,7 +278,7 @@ namespace LorlaRel.RENNORIX
                 }
 
                 // The base copy runs after the marker fields, and it runs for every source type.
-                base.mK2h ( Obj ) ;
+                base.AssignInternal ( Obj ) ;
             }
             finally
             {
@@ -388,8 +388,8 @@ namespace LorlaRel.RENNORIX
         public override void Assign  ( TPersistent  _source )
         {
             DRAROVEL_ParamsMarker obj ;
-            obj = TK2V() as DRAROVEL_ParamsMarker ;
-            obj.mK2h( _source ) ;
+            obj = CreateNew() as DRAROVEL_ParamsMarker ;
+            obj.AssignInternal( _source ) ;
         }
 
         /// <inheritdoc/>

@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX
     /// Abstract printing class. Used internally and for Pdf driver.
     /// </summary>
     public abstract class DRAROVEL_PrintManagerAbstract
-        : LorlaRel.RTL.DRAROVEL_UncountedInterfacedObject
+        : DRAROVEL_UncountedInterfacedObject
     {
         /// <summary>
         /// These metadata-driven options are read once, in the constructor.
