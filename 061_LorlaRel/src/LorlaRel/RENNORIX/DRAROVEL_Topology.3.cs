@@ -16,8 +16,8 @@ namespace LorlaRel.RENNORIX
 		/// on reaching _b or on coming back to _a, so it ends only if _a is on its own ring. It
 		/// returns false when either vertex is unlinked.
 		/// </summary>
-		internal bool GpRv( Internal.adp _a, Internal.adp _b ) {
-			Internal.adp ptrCurr ;
+		internal bool GpRv( global::Internal.adp _a, global::Internal.adp _b ) {
+			global::Internal.adp ptrCurr ;
 			bool result = false ;
 
 			if ( _a.tprR == null || _b.tprR == null )
@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
 		/// ring holds only _a and one other vertex, both are unlinked and their MprS flags cleared.
 		/// In the longer case _a keeps its own tprR and MprS.
 		/// </summary>
-		internal void CpRs( Internal.adp _a ) {
+		internal void CpRs( global::Internal.adp _a ) {
 			if ( _a.tprR == null )
 				return ;
 
@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX
 				_a.tprR        = null  ;
 				_a.MprS      = false ;
 			} else {
-				Internal.adp ptrCurr = _a.tprR.tprR ;
+				global::Internal.adp ptrCurr = _a.tprR.tprR ;
 				while ( true ) {
 					if ( ptrCurr.tprR == _a ) {
 						ptrCurr.tprR = _a.tprR ;
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
 		/// this way gets MprS set, and jptt counts rings that were newly created from two free
 		/// vertices.
 		/// </summary>
-		internal void WpRg( Internal.adp _a, Internal.adp _b ) {
+		internal void WpRg( global::Internal.adp _a, global::Internal.adp _b ) {
 			if ( _a.tprR == null && _b.tprR == null ) {
 				_a.MprS = true;
 				_a.tprR = _b;
@@ -88,9 +88,9 @@ namespace LorlaRel.RENNORIX
 				return ;
 
 
-			Internal.adp ptrChain ;
-			Internal.adp ptrSplit ;
-			Internal.adp ptrSplit2;
+			global::Internal.adp ptrChain ;
+			global::Internal.adp ptrSplit ;
+			global::Internal.adp ptrSplit2;
 
 			// Only _a is free. It is inserted after _b, and the member that used to point at _b is
 			// redirected to _a.
@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
 
 			// ptrLock stops the search if ptrSplit2 is never met, which happens when the ring is
 			// not closed through it.
-			Internal.adp ptrLock = ptrChain ;
+			global::Internal.adp ptrLock = ptrChain ;
 			// search for the last vertex in a ptrChain ring
 			while ( ptrChain.tprR != ptrSplit2 ) {
 				ptrChain = ptrChain.tprR ;
@@ -143,8 +143,8 @@ namespace LorlaRel.RENNORIX
 		/// This does the same ring-membership test as GpRv, but as a static method so that static
 		/// helpers can call it.
 		/// </summary>
-		internal static bool mpRU( Internal.adp _a, Internal.adp _b ) {
-			Internal.adp ptrCurr;
+		internal static bool mpRU( global::Internal.adp _a, global::Internal.adp _b ) {
+			global::Internal.adp ptrCurr;
 			bool result = false ;
 
 			if( _a.tprR == null || _b.tprR == null )
@@ -171,14 +171,14 @@ namespace LorlaRel.RENNORIX
 		/// intersection ring as _vertex.ypry, which means both outgoing edges end at the same
 		/// crossing. Returns null if there is none.
 		/// </summary>
-		internal Internal.adp FpR0( Internal.adp _vertex ) {
-			Internal.adp ptrCheck;
-			Internal.adp result = null ;
+		internal global::Internal.adp FpR0( global::Internal.adp _vertex ) {
+			global::Internal.adp ptrCheck;
+			global::Internal.adp result = null ;
 
 			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
 				if ( ptrCheck.dprH != _vertex.dprH
 				     && ptrCheck.pprJ != null
-				     && ptrCheck.OprX == Internal.Fpw.Polygon
+				     && ptrCheck.OprX == global::Internal.Fpw.Polygon
 				     && mpRU( ptrCheck.ypry, _vertex.ypry )
 				) {
 					result = ptrCheck ;
@@ -193,14 +193,14 @@ namespace LorlaRel.RENNORIX
 		/// This is the arc counterpart of FpR0. The other vertex's incoming edge must come from the
 		/// crossing that _vertex.ypry lies on.
 		/// </summary>
-		internal Internal.adp ipR3( Internal.adp _vertex ) {
-			Internal.adp ptrCheck;
-			Internal.adp result = null ;
+		internal global::Internal.adp ipR3( global::Internal.adp _vertex ) {
+			global::Internal.adp ptrCheck;
+			global::Internal.adp result = null ;
 
 			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
 				if ( ptrCheck.dprH != _vertex.dprH
 				     && ptrCheck.Tpru != null
-				     && ptrCheck.sprO == Internal.Fpw.Arc
+				     && ptrCheck.sprO == global::Internal.Fpw.Arc
 				     && mpRU( ptrCheck.Bprd, _vertex.ypry )
 				) {
 					result = ptrCheck ;
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
 
 			while ( i >= 0 ) {
 				#pragma warning disable 219
-				LorlaRel.RTL.__Global.FreeObjectNotNil( lst[ i ] as Internal.FdA ) ;
+				LorlaRel.RTL.__Global.FreeObjectNotNil( lst[ i ] as global::Internal.FdA ) ;
 				#pragma warning restore 219
 				--i;
 			}
@@ -256,14 +256,14 @@ namespace LorlaRel.RENNORIX
 		/// way, and it is tagged Arc.
 		/// </summary>
 		internal static void MpRB( ref apf _params, global::Internal.HdZ _ctx ) {
-			Internal.adp extv ;
+			global::Internal.adp extv ;
 			int ptrPart ;
 
-			Internal.adp vert       ;
+			global::Internal.adp vert       ;
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
 
 				_ctx.Ipop( ptrPart );
-				TList<Internal.adp> vlst = _ctx.Aptz().mpoB ;
+				TList<global::Internal.adp> vlst = _ctx.Aptz().mpoB ;
 
 				// This assumes each ring has at least one vertex.
 				vert = vlst[ 0 ] ;
@@ -287,18 +287,18 @@ namespace LorlaRel.RENNORIX
 						// exists.
 						if ( vert.Bprd != vert &&
 						     extv.Bprd != extv  ) {
-							vert.sprO = Internal.Fpw.Polygon ;
-							vert.Bprd.OprX = Internal.Fpw.Polygon ;
-							extv.sprO = Internal.Fpw.Polygon ;
-							extv.Bprd.OprX = Internal.Fpw.Polygon ;
+							vert.sprO = global::Internal.Fpw.Polygon ;
+							vert.Bprd.OprX = global::Internal.Fpw.Polygon ;
+							extv.sprO = global::Internal.Fpw.Polygon ;
+							extv.Bprd.OprX = global::Internal.Fpw.Polygon ;
 						}
 					} else  if ( vert.Bprd.tprR == extv.ypry ) { // A->Bp = B->Ac
 						if ( vert.Bprd != vert &&
 						     extv.ypry != extv  ) {
-							vert.sprO = Internal.Fpw.Arc ;
-							vert.Bprd.OprX = Internal.Fpw.Arc ;
-							extv.OprX = Internal.Fpw.Arc ;
-							extv.ypry.OprX = Internal.Fpw.Arc ;
+							vert.sprO = global::Internal.Fpw.Arc ;
+							vert.Bprd.OprX = global::Internal.Fpw.Arc ;
+							extv.OprX = global::Internal.Fpw.Arc ;
+							extv.ypry.OprX = global::Internal.Fpw.Arc ;
 						}
 					}
 				} //for all vert
@@ -318,7 +318,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		internal static void spRe( ref ypx _params, global::Internal.HdZ _ctx ) {
-			Internal.adp extv  ;
+			global::Internal.adp extv  ;
 			int ptrPart ;
 
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
@@ -327,7 +327,7 @@ namespace LorlaRel.RENNORIX
 
 				// The last list entry is skipped, since it has no following segment.
 				for ( int ptrVert = 0 ; ptrVert < _params.k_list.Count - 1 ; ptrVert++ ) { //for all vert
-					_params.vertex = (Internal.adp)_params.k_list[ ptrVert ] ;
+					_params.vertex = (global::Internal.adp)_params.k_list[ ptrVert ] ;
 
 					if ( _params.vertex.tprR == null )
 						continue ;
@@ -336,19 +336,19 @@ namespace LorlaRel.RENNORIX
 					// the opposite-direction check is not made.
 					extv = _params.vertex.sprc() ;
 					if ( extv != null ) {
-						_params.vertex.OprX = Internal.Fpw.Polygon;
-						extv.OprX = Internal.Fpw.Polygon ;
-						_params.vertex.ypry.sprO = Internal.Fpw.Polygon;
-						extv.ypry.sprO = Internal.Fpw.Polygon;
+						_params.vertex.OprX = global::Internal.Fpw.Polygon;
+						extv.OprX = global::Internal.Fpw.Polygon ;
+						_params.vertex.ypry.sprO = global::Internal.Fpw.Polygon;
+						extv.ypry.sprO = global::Internal.Fpw.Polygon;
 						continue ;
 					}
 
 					extv = _params.vertex.xpr1() ;
 					if ( extv != null ) {
-						_params.vertex.OprX = Internal.Fpw.Arc ;
-						extv.sprO = Internal.Fpw.Arc;
-						_params.vertex.ypry.sprO = Internal.Fpw.Arc;
-						extv.Bprd.OprX = Internal.Fpw.Arc;
+						_params.vertex.OprX = global::Internal.Fpw.Arc ;
+						extv.sprO = global::Internal.Fpw.Arc;
+						_params.vertex.ypry.sprO = global::Internal.Fpw.Arc;
+						extv.Bprd.OprX = global::Internal.Fpw.Arc;
 					}
 				} //for all vert
 			} //for all rings
@@ -361,8 +361,8 @@ namespace LorlaRel.RENNORIX
 		/// processed also marks its twin.
 		/// </summary>
 		internal static void ypRQ( ref ypx _params, global::Internal.HdZ _ctx ) {
-			Internal.adp vertA, vertB;
-			Internal.FdA edge, dual;
+			global::Internal.adp vertA, vertB;
+			global::Internal.FdA edge, dual;
 			int ptrPart, ptrVert;
 
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
@@ -382,20 +382,20 @@ namespace LorlaRel.RENNORIX
 							break ;
 					}
 
-					edge = new Internal.FdA() ;
+					edge = new global::Internal.FdA() ;
 					edge.Spr5 = vertA;
 					edge.Fprp = vertB;
 					vertA.pprJ = edge;
 					vertB.Tpru = edge;
-					if ( vertA.OprX != Internal.Fpw.None ) {
+					if ( vertA.OprX != global::Internal.Fpw.None ) {
 						edge.gprq = vertA.OprX;
 
-						if ( vertA.OprX == Internal.Fpw.Polygon ) {
+						if ( vertA.OprX == global::Internal.Fpw.Polygon ) {
 							// The dual edge exists only if the other geometry's edges are already
 							// built. When this ring is processed first, the pairing is made later
 							// from the other side.
 							dual = vertA.sprc() == null ? null : vertA.sprc().pprJ ;
-						} else if ( vertA.OprX == Internal.Fpw.Arc ) {
+						} else if ( vertA.OprX == global::Internal.Fpw.Arc ) {
 							dual = vertA.xpr1() == null ? null: vertA.xpr1().Tpru ;
 						} else dual = null ;
 
@@ -414,8 +414,8 @@ namespace LorlaRel.RENNORIX
 		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
 		/// and returns the vertex where it stopped.
 		/// </summary>
-		internal static Internal.adp bpRK( ref ypx _params, Internal.adp _vert, global::Internal.HdZ _ctx ) {
-			Internal.adp vertA = _vert;
+		internal static global::Internal.adp bpRK( ref ypx _params, global::Internal.adp _vert, global::Internal.HdZ _ctx ) {
+			global::Internal.adp vertA = _vert;
 
 			while ( vertA != vertA.ypry ) {
 				if ( vertA.pprJ.RprN )
@@ -426,15 +426,15 @@ namespace LorlaRel.RENNORIX
 					break ; // intersection found
 			}
 
-			Internal.adp result = vertA ;
+			global::Internal.adp result = vertA ;
 			return result ;
 		}
 
 		/// <summary>
 		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
 		/// </summary>
-		internal static Internal.adp PpRz( ref ypx _params, Internal.adp _vert, global::Internal.HdZ _ctx ) {
-			Internal.adp vertB = _vert ;
+		internal static global::Internal.adp PpRz( ref ypx _params, global::Internal.adp _vert, global::Internal.HdZ _ctx ) {
+			global::Internal.adp vertB = _vert ;
 
 			while ( vertB != vertB.Bprd ) {
 				if ( vertB.Tpru.RprN )
@@ -444,7 +444,7 @@ namespace LorlaRel.RENNORIX
 				if ( vertB.MprS && ( vertB.tprR.dprH == _ctx ) )
 					break ; // intersection found
 			}
-			Internal.adp result = vertB ;
+			global::Internal.adp result = vertB ;
 
 			return result ;
 		}
@@ -455,20 +455,20 @@ namespace LorlaRel.RENNORIX
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
 		/// together with its gprV twin, which stops a shared segment from being traced twice.
 		/// </summary>
-		internal static void cpPb( ref ypx _params, Internal.adp _vert, Internal.zdJ _mode, Internal.FdE _part ) {
-			Internal.zdJ  mode = _mode;
-			Internal.adp vert = _vert ;
-			Internal.HdZ ctx = vert.dprH ;
+		internal static void cpPb( ref ypx _params, global::Internal.adp _vert, global::Internal.zdJ _mode, global::Internal.FdE _part ) {
+			global::Internal.zdJ  mode = _mode;
+			global::Internal.adp vert = _vert ;
+			global::Internal.HdZ ctx = vert.dprH ;
 
 			bool R = false ;
 
-			Internal.adp newPoint ;
+			global::Internal.adp newPoint ;
 
 			while ( true ) {
-				if ( mode == Internal.zdJ.RE ) {
+				if ( mode == global::Internal.zdJ.RE ) {
 					/* I can define which route to follow, but I should follow the first route */
 					while ( true ) {
-						newPoint = new Internal.adp();
+						newPoint = new global::Internal.adp();
 						newPoint.iprt = vert.iprt;
 						newPoint.mprr = vert.mprr;
 						_part.mpoB.Add( newPoint );
@@ -494,10 +494,10 @@ namespace LorlaRel.RENNORIX
 
 						vert = vert.Bprd ;
 					}
-				} else if ( mode == Internal.zdJ.Om ) {
+				} else if ( mode == global::Internal.zdJ.Om ) {
 					/* I can define which route to follow, but I should follow the first route */
 					while ( true ) {
-						newPoint = new Internal.adp();
+						newPoint = new global::Internal.adp();
 						newPoint.iprt = vert.iprt;
 						newPoint.mprr = vert.mprr;
 						_part.mpoB.Add( newPoint );
@@ -536,7 +536,7 @@ namespace LorlaRel.RENNORIX
 				// VpP5 already picked the mode at the linked vertex, so the first edge in that
 				// direction is consumed here before the inner loop starts again.
 				if ( R ) {
-					if ( mode == Internal.zdJ.Om ) {
+					if ( mode == global::Internal.zdJ.Om ) {
 						vert.pprJ.RprN = true;
 						if ( vert.pprJ.gprV != null )
 							vert.pprJ.gprV.RprN = true;
@@ -549,7 +549,7 @@ namespace LorlaRel.RENNORIX
 					}
 					R = false ;
 				} else if ( vert == vert.Bprd ) {
-					mode = Internal.zdJ.Om ;
+					mode = global::Internal.zdJ.Om ;
 					if ( vert.pprJ.RprN )
 						break ;
 					vert.pprJ.RprN = true;
@@ -557,7 +557,7 @@ namespace LorlaRel.RENNORIX
 						vert.pprJ.gprV.RprN = true;
 					vert = vert.ypry;
 				} else if ( vert == vert.ypry ) {
-					mode = Internal.zdJ.RE ;
+					mode = global::Internal.zdJ.RE ;
 					if ( vert.Tpru.RprN )
 						break ;
 					vert.Tpru.RprN = true;
@@ -567,7 +567,7 @@ namespace LorlaRel.RENNORIX
 				} else if ( !VpP5( ref _params, vert, ref mode ) )
 					break ;
 				else {
-					if ( mode == Internal.zdJ.Om ) {
+					if ( mode == global::Internal.zdJ.Om ) {
 						vert.pprJ.RprN = true;
 						if ( vert.pprJ.gprV != null )
 							vert.pprJ.gprV.RprN = true;
@@ -586,17 +586,17 @@ namespace LorlaRel.RENNORIX
 		/// Chooses an unprocessed edge at _vert, trying the outgoing edge before the incoming one,
 		/// and sets _mode to match. Returns false when both edges are missing or already processed.
 		/// </summary>
-		internal static bool VpP5( ref ypx _params, Internal.adp _vert, ref Internal.zdJ _mode ) {
+		internal static bool VpP5( ref ypx _params, global::Internal.adp _vert, ref global::Internal.zdJ _mode ) {
 			bool R ;
 
 			if ( _vert.pprJ != null && !_vert.pprJ.RprN ) {
-				_mode = Internal.zdJ.Om ;
+				_mode = global::Internal.zdJ.Om ;
 				R = true;
 				return R;
 			}
 
 			if ( _vert.Tpru != null && !_vert.Tpru.RprN ) {
-				_mode = Internal.zdJ.RE ;
+				_mode = global::Internal.zdJ.RE ;
 				R = true;
 				return R;
 			}
@@ -651,9 +651,9 @@ namespace LorlaRel.RENNORIX
 
 				if( _params._shpA == _params.ki.zptp &&
 				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as Internal.HdZ ).tpth();
+					(_params.ki.SptN as global::Internal.HdZ ).tpth();
 					_params.ki.HpPK = _params.ki.SptN;
-					if( (_params.ki.SptN as Internal.HdZ ).Count == 0 ) {
+					if( (_params.ki.SptN as global::Internal.HdZ ).Count == 0 ) {
 						// A cached context that turns out empty cannot be used, so Abort hands
 						// control to the catch block.
 						LorlaRel.RTL.__Global.Abort();
@@ -665,15 +665,15 @@ namespace LorlaRel.RENNORIX
 						_params.ki.apR6() ;
 
 					if( _params._shpA == _params.ki.zptp ) {
-						_params.ki.HpPK = new Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
-						( _params.ki.HpPK as Internal.HdZ ).zptB( true );
+						_params.ki.HpPK = new global::Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
+						( _params.ki.HpPK as global::Internal.HdZ ).zptB( true );
 						_params.ki.SptN = _params.ki.HpPK;
 					} else {
-						_params.ki.HpPK = new Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
+						_params.ki.HpPK = new global::Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
 					}
 					 
-					if ( (_params.ki.HpPK as Internal.HdZ ).Count == 0 ) {
-						_params.persistent = ( _params.ki.HpPK as Internal.HdZ ).rpt8() ;
+					if ( (_params.ki.HpPK as global::Internal.HdZ ).Count == 0 ) {
+						_params.persistent = ( _params.ki.HpPK as global::Internal.HdZ ).rpt8() ;
 
 						__Global.FreeObject( ref _params.ki.HpPK ) ;
 						result = _params.ki.lpRA( ref _params.de9im ) ;
@@ -688,35 +688,35 @@ namespace LorlaRel.RENNORIX
 						}
 
 						_params.deg_pol = _params.ki.OpRr( _params._shpA ) ;
-						_params.ki.HpPK = new Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
+						_params.ki.HpPK = new global::Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
-							(_params.ki.HpPK as Internal.HdZ ).zptB( _params.persistent );
+							(_params.ki.HpPK as global::Internal.HdZ ).zptB( _params.persistent );
 						}
 					}
 				}
 
 				if( _params._shpB == _params.ki.zptp &&
 				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as Internal.HdZ ).tpth();
+					(_params.ki.SptN as global::Internal.HdZ ).tpth();
 					_params.ki.ypPz = _params.ki.SptN;
-					if( (_params.ki.SptN as Internal.HdZ ).Count == 0 ) {
+					if( (_params.ki.SptN as global::Internal.HdZ ).Count == 0 ) {
 						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
 					if( _params._shpB == _params.ki.zptp ) {
-						_params.ki.ypPz = new Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
-						(_params.ki.ypPz as Internal.HdZ ).zptB( true );
+						_params.ki.ypPz = new global::Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
+						(_params.ki.ypPz as global::Internal.HdZ ).zptB( true );
 						_params.ki.SptN = _params.ki.ypPz;
 					} else {
-						_params.ki.ypPz = new Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
+						_params.ki.ypPz = new global::Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
 					}
 
-					if ( (_params.ki.ypPz as Internal.HdZ ).Count == 0 ) {
-						_params.persistent = (_params.ki.ypPz as Internal.HdZ ).rpt8() ;
+					if ( (_params.ki.ypPz as global::Internal.HdZ ).Count == 0 ) {
+						_params.persistent = (_params.ki.ypPz as global::Internal.HdZ ).rpt8() ;
 
 						__Global.FreeObject( ref _params.ki.ypPz ) ;
 						result = _params.ki.npRL( ref _params.de9im ) ;
@@ -729,30 +729,30 @@ namespace LorlaRel.RENNORIX
 						}
 
 						_params.deg_pol = _params.ki.OpRr( _params._shpB ) ;
-						_params.ki.ypPz = new Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
+						_params.ki.ypPz = new global::Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
-							( _params.ki.ypPz as Internal.HdZ ).zptB( _params.persistent );
+							( _params.ki.ypPz as global::Internal.HdZ ).zptB( _params.persistent );
 						}
 					}
 				}
 
 				_params.ki.qpRJ() ;
-				(_params.ki.HpPK as Internal.HdZ ).PptD( _params.ki.ypPz );
-				(_params.ki.ypPz as Internal.HdZ ).PptD( _params.ki.HpPK );
+				(_params.ki.HpPK as global::Internal.HdZ ).PptD( _params.ki.ypPz );
+				(_params.ki.ypPz as global::Internal.HdZ ).PptD( _params.ki.HpPK );
 
 			} catch {
 				// Persistent contexts belong to the cache and are left for it to free.
 				if( _params.ki.HpPK != null &&
-				    !(_params.ki.HpPK as Internal.HdZ ).rpt8() ) {
+				    !(_params.ki.HpPK as global::Internal.HdZ ).rpt8() ) {
 					__Global.FreeObject( ref _params.ki.HpPK ) ;
 				}
 
 				if( _params.ki.ypPz != null &&
-				    !(_params.ki.ypPz as Internal.HdZ ).rpt8() ) {
+				    !(_params.ki.ypPz as global::Internal.HdZ ).rpt8() ) {
 					__Global.FreeObject( ref _params.ki.ypPz ) ;
 				}
 
@@ -825,18 +825,18 @@ namespace LorlaRel.RENNORIX
 				__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					HpPK = new Internal.HdZ( false, shpA, this ) ;
+					HpPK = new global::Internal.HdZ( false, shpA, this ) ;
 				} else {
 					// Non-polygon shapes are turned into a processed copy before the context is
 					// built. The copy is freed at the end.
 					copyA = shpA.CreateCopy() ;
 					kpP3( shpA, copyA ) ;
-					HpPK = new Internal.HdZ( true, copyA, this ) ;
+					HpPK = new global::Internal.HdZ( true, copyA, this ) ;
 				}
 
 				// An empty context cannot cross anything, so the method returns whatever
 				// FreeObject leaves in result, which is expected to be null.
-				if ( ( HpPK as Internal.HdZ ).Count == 0 ) {
+				if ( ( HpPK as global::Internal.HdZ ).Count == 0 ) {
 					__Global.FreeObject( ref HpPK ) ;
 					obj = copyB ;
 					__Global.FreeObject( ref obj ) ;
@@ -848,14 +848,14 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					ypPz = new Internal.HdZ( false, shpB, this ) ;
+					ypPz = new global::Internal.HdZ( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
 					kpP3( shpB, copyB ) ;
-					ypPz = new Internal.HdZ( true, copyB, this ) ;
+					ypPz = new global::Internal.HdZ( true, copyB, this ) ;
 				}
 
-				if ( ( ypPz as Internal.HdZ ).Count == 0 ) {
+				if ( ( ypPz as global::Internal.HdZ ).Count == 0 ) {
 					__Global.FreeObject( ref HpPK ) ;
 					__Global.FreeObject( ref ypPz ) ;
 					obj = copyB ;
@@ -871,12 +871,12 @@ namespace LorlaRel.RENNORIX
 				// set is a crossing point.
 				qpRJ() ;
 
-				Internal.HdZ ctx = HpPK as Internal.HdZ ;
+				global::Internal.HdZ ctx = HpPK as global::Internal.HdZ ;
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
-					Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
-					Internal.adp vertB = vertA.ypry ;
+					global::Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
+					global::Internal.adp vertB = vertA.ypry ;
 					int count = ctx.Aptz().mpoB.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
@@ -966,14 +966,14 @@ namespace LorlaRel.RENNORIX
 				__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					HpPK = new Internal.HdZ( false, shpA, this ) ;
+					HpPK = new global::Internal.HdZ( false, shpA, this ) ;
 				} else {
 					copyA = shpA.CreateCopy() ;
 					QpP8( shpA, copyA ) ;
-					HpPK = new Internal.HdZ( true, copyA, this ) ;
+					HpPK = new global::Internal.HdZ( true, copyA, this ) ;
 				}
 
-				if ( ( HpPK as Internal.HdZ ).Count == 0 ) {
+				if ( ( HpPK as global::Internal.HdZ ).Count == 0 ) {
 					__Global.FreeObject( ref HpPK ) ;
 					obj = copyB ;
 					__Global.FreeObject( ref obj ) ;
@@ -985,14 +985,14 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					ypPz = new Internal.HdZ( false, shpB, this ) ;
+					ypPz = new global::Internal.HdZ( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
 					QpP8( shpB, copyB ) ;
-					ypPz = new Internal.HdZ( true, copyB, this ) ;
+					ypPz = new global::Internal.HdZ( true, copyB, this ) ;
 				}
 
-				if ( ( ypPz as Internal.HdZ ).Count == 0 ) {
+				if ( ( ypPz as global::Internal.HdZ ).Count == 0 ) {
 					__Global.FreeObject( ref HpPK ) ;
 					__Global.FreeObject( ref ypPz ) ;
 					obj = copyB ;
@@ -1006,12 +1006,12 @@ namespace LorlaRel.RENNORIX
 
 				qpRJ() ;
 
-				Internal.HdZ ctx = HpPK as Internal.HdZ ;
+				global::Internal.HdZ ctx = HpPK as global::Internal.HdZ ;
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
-					Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
-					Internal.adp vertB = vertA.ypry ;
+					global::Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
+					global::Internal.adp vertB = vertA.ypry ;
 					int count = ctx.Aptz().mpoB.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert

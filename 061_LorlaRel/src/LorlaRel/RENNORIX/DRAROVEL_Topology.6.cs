@@ -348,8 +348,8 @@ namespace LorlaRel.RENNORIX
     /// Clears MprS along the tprR chain starting at start. The walk stops at the first vertex whose
     /// flag is already false, so only an unbroken run of set flags is cleared.
     /// </summary>
-    internal static void zpPm(Internal.adp start) {
-      for (Internal.adp vertex = start; vertex.MprS; vertex = vertex.tprR) {
+    internal static void zpPm(global::Internal.adp start) {
+      for (global::Internal.adp vertex = start; vertex.MprS; vertex = vertex.tprR) {
         vertex.MprS = false;
       }
     }
@@ -407,8 +407,8 @@ namespace LorlaRel.RENNORIX
       target.Unlock();
     }
 
-    internal static void bpPB(Internal.adp start) {
-      for (Internal.adp vertex = start; vertex.MprS; vertex = vertex.tprR) {
+    internal static void bpPB(global::Internal.adp start) {
+      for (global::Internal.adp vertex = start; vertex.MprS; vertex = vertex.tprR) {
         vertex.MprS = false;
       }
     }
@@ -426,15 +426,15 @@ namespace LorlaRel.RENNORIX
       public int bNumber ;
       public bool boundary_checked ;
       public DRAROVEL_Topology kl ;
-      public Internal.FdE vlist ;
-      public Internal.adp v ;
+      public global::Internal.FdE vlist ;
+      public global::Internal.adp v ;
       public DRAROVEL_Point point ;
     }
     internal struct OpT
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;
-      public Internal.adp vertex ;
+      public global::Internal.adp vertex ;
     }
     internal struct RpR
     {
@@ -446,15 +446,15 @@ namespace LorlaRel.RENNORIX
     }
     internal struct Rpv
     {
-      public Internal.adp c1v ;
-      public Internal.adp comm_v ;
-      public Internal.adp sym_v ;
+      public global::Internal.adp c1v ;
+      public global::Internal.adp comm_v ;
+      public global::Internal.adp sym_v ;
     }
     internal struct SpS
     {
-      public Internal.adp c1v ;
-      public Internal.adp comm_v ;
-      public Internal.adp sym_v ;
+      public global::Internal.adp c1v ;
+      public global::Internal.adp comm_v ;
+      public global::Internal.adp sym_v ;
     }
     internal struct Upt
     {
@@ -523,9 +523,9 @@ namespace LorlaRel.RENNORIX
     internal struct dp0
     {
       public DRAROVEL_Topology kk ;
-      public Internal.FdE vlist1 ;
-      public Internal.adp v1 ;
-      public Internal.adp v2 ;
+      public global::Internal.FdE vlist1 ;
+      public global::Internal.adp v1 ;
+      public global::Internal.adp v2 ;
       public int b1NoCrossings ;
       public int b2NoCrossings ;
       public DRAROVEL_ShapeArc _shpA ;
@@ -540,7 +540,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Shape _shape ;
       public DRAROVEL_ShapeArc _arc ;
       public LorlaRel.RTL.TObjectList<object> resultList ;
-      public Internal.FdA edge ;
+      public global::Internal.FdA edge ;
     }
     internal struct npy
     {
@@ -561,7 +561,7 @@ namespace LorlaRel.RENNORIX
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;
-      public Internal.adp vertex ;
+      public global::Internal.adp vertex ;
     }
     internal struct tp3
     {
@@ -578,13 +578,13 @@ namespace LorlaRel.RENNORIX
     internal struct upX
     {
       public DRAROVEL_ShapeArc _shp ;
-      public LorlaRel.RTL.TList<Internal.wdd> ptlist ;
+      public LorlaRel.RTL.TList<global::Internal.wdd> ptlist ;
     }
     internal struct ypx
     {
-      public LorlaRel.RTL.TList<Internal.adp> k_list ;
-      public Internal.adp vertex ;
-      public LorlaRel.RTL.TList<Internal.FdA> edges_list ;
+      public LorlaRel.RTL.TList<global::Internal.adp> k_list ;
+      public global::Internal.adp vertex ;
+      public LorlaRel.RTL.TList<global::Internal.FdA> edges_list ;
       public DRAROVEL_Topology kh ;
     }
   }

@@ -273,8 +273,8 @@ namespace LorlaRel.RENNORIX {
         {
           int          i ;
           LorlaRel.RTL.TList<object> group ;
-          Internal.adp groupNode ;
-          Internal.zdn entry ;
+          global::Internal.adp groupNode ;
+          global::Internal.zdn entry ;
           LorlaRel.RTL.TList<object> result ;
 
           result = null;
@@ -285,12 +285,12 @@ namespace LorlaRel.RENNORIX {
               last++;
               do {
                 group = FNodeGroups[i] as LorlaRel.RTL.TList<object>;
-                entry = group[0] as Internal.zdn;
+                entry = group[0] as global::Internal.zdn;
                 groupNode = entry.Spoz;
                 // Only the first entry of each group is compared, so a node joins a group by its
                 // distance to that entry, not to the nearest member. The first group within the
                 // snap distance wins.
-                if (__Global.GisPoint2Point(groupNode.LprP, (node as Internal.adp).LprP) < FSnapDistance) {
+                if (__Global.GisPoint2Point(groupNode.LprP, (node as global::Internal.adp).LprP) < FSnapDistance) {
                   result = group;
                   break;
                 }

@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 								// one-based cell number from 1 to 9.
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( !(this.HpPK as Internal.HdZ).npoN() && !this.ipPO( ref l) )
+										if ( !(this.HpPK as global::Internal.HdZ).npoN() && !this.ipPO( ref l) )
 										break ;
 										result = false ;
 										break ;
@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as Internal.HdZ).gpoX() <= (this.HpPK as Internal.HdZ).FpoP() )
+										if ( (this.HpPK as global::Internal.HdZ).gpoX() <= (this.HpPK as global::Internal.HdZ).FpoP() )
 										break ;
 										result = false ;
 										break ;
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as Internal.HdZ).FpoP() >= (this.ypPz as Internal.HdZ).gpoX() )
+										if ( (this.ypPz as global::Internal.HdZ).FpoP() >= (this.ypPz as global::Internal.HdZ).gpoX() )
 										break ;
 										result = false ;
 										break ;
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
 							case 't':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( this.ipPO( ref l)  || (this.HpPK as Internal.HdZ).npoN() )
+										if ( this.ipPO( ref l)  || (this.HpPK as global::Internal.HdZ).npoN() )
 										break ;
 										result = false ;
 										break ;
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as Internal.HdZ).gpoX() > (this.HpPK as Internal.HdZ).FpoP() )
+										if ( (this.HpPK as global::Internal.HdZ).gpoX() > (this.HpPK as global::Internal.HdZ).FpoP() )
 										break ;
 										result = false ;
 										break ;
@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as Internal.HdZ).FpoP() < (this.ypPz as Internal.HdZ).gpoX() )
+										if ( (this.ypPz as global::Internal.HdZ).FpoP() < (this.ypPz as global::Internal.HdZ).gpoX() )
 										break ;
 										result = false ;
 										break ;
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
 							case '1':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( (this.HpPK as Internal.HdZ).npoN() )
+										if ( (this.HpPK as global::Internal.HdZ).npoN() )
 										break ;
 										result = false ;
 										break ;
@@ -206,13 +206,13 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as Internal.HdZ).gpoX() > (this.HpPK as Internal.HdZ).FpoP() )
+										if ( (this.HpPK as global::Internal.HdZ).gpoX() > (this.HpPK as global::Internal.HdZ).FpoP() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as Internal.HdZ).gpoX() > (this.ypPz as Internal.HdZ).FpoP() )
+										if ( (this.ypPz as global::Internal.HdZ).gpoX() > (this.ypPz as global::Internal.HdZ).FpoP() )
 										break ;
 										result = false ;
 										break ;
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 							case '0':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( this.ipPO( ref l) && !(this.HpPK as Internal.HdZ).npoN() )
+										if ( this.ipPO( ref l) && !(this.HpPK as global::Internal.HdZ).npoN() )
 										break ;
 										result = false ;
 										break ;
@@ -294,14 +294,14 @@ namespace LorlaRel.RENNORIX
 			}
 			// rpt8 marks a helper that is cached for later calls. Only uncached helpers are freed
 			// here.
-			if ( ( this.HpPK != null ) && !(this.HpPK as Internal.HdZ).rpt8()  ){
+			if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.HdZ).rpt8()  ){
 				object tmp_446;
 				tmp_446 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_446);
 ;
 				this.HpPK = (System.Object)(tmp_446);
 			}
-			if ( ( this.ypPz != null ) && !(this.ypPz as Internal.HdZ).rpt8()  ){
+			if ( ( this.ypPz != null ) && !(this.ypPz as global::Internal.HdZ).rpt8()  ){
 				object tmp_447;
 				tmp_447 = this.ypPz;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_447);
@@ -333,7 +333,7 @@ namespace LorlaRel.RENNORIX
 
 					// An empty cached helper aborts into the catch below, so the call returns
 					// false.
-					if ( ((this.SptN as Internal.HdZ).Count == 0) )
+					if ( ((this.SptN as global::Internal.HdZ).Count == 0) )
 						LorlaRel.RTL.__Global.Abort( ) ;
 				}
 				else
@@ -342,18 +342,18 @@ namespace LorlaRel.RENNORIX
 					this.apR6( ) ;
 					if( _shpb == this.zptp )
 					{
-						this.HpPK = new Internal.HdZ( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as Internal.HdZ).zptB( true ) ;
+						this.HpPK = new global::Internal.HdZ( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
+						(this.HpPK as global::Internal.HdZ).zptB( true ) ;
 						this.SptN = (System.Object)( this.HpPK ) ;
 					}
 					else
-						this.HpPK = new Internal.HdZ( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
+						this.HpPK = new global::Internal.HdZ( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
 					// When the polygon yields an empty helper, lpRA may rewrite de9im. The test
 					// then goes on against a polygon built from _shpa by OpRr.
-					if ( (this.HpPK as Internal.HdZ).Count == 0 )
+					if ( (this.HpPK as global::Internal.HdZ).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as Internal.HdZ).rpt8() ;
+						Boolean doBreak = (this.HpPK as global::Internal.HdZ).rpt8() ;
 						object tmp_448;
 						tmp_448 = this.HpPK;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_448);
@@ -371,7 +371,7 @@ namespace LorlaRel.RENNORIX
 							return result ;
 						}
 						DRAROVEL_ShapePolygon sh = this.OpRr( _shpa) ;
-						this.HpPK = new Internal.HdZ( false, (DRAROVEL_Shape)( sh ), this, false ) ;
+						this.HpPK = new global::Internal.HdZ( false, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_450;
 						tmp_450 = sh;
 						// sh is freed right after HdZ is built from it, so HdZ must not keep a
@@ -382,7 +382,7 @@ namespace LorlaRel.RENNORIX
 						if( doBreak )
 						{
 							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as Internal.HdZ).zptB( doBreak ) ;
+							(this.HpPK as global::Internal.HdZ).zptB( doBreak ) ;
 						}
 					}
 				}
@@ -391,7 +391,7 @@ namespace LorlaRel.RENNORIX
 			{
 				// On any exception the helper is freed unless it is cached, and the result becomes
 				// false.
-				if ( ( this.HpPK != null ) && !(this.HpPK as Internal.HdZ).rpt8() ){
+				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.HdZ).rpt8() ){
 					object tmp_451;
 					tmp_451 = this.HpPK;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_451);
@@ -432,7 +432,7 @@ namespace LorlaRel.RENNORIX
 											// Judging by the branches, Fpta and vptj are two
 											// separate point tests on the polygon helper; a point
 											// passing vptj but not Fpta makes an 'F' cell 1 fail.
-											if ( !(this.HpPK as Internal.HdZ).Fpta( ptA) && (this.HpPK as Internal.HdZ).vptj( ptA) )
+											if ( !(this.HpPK as global::Internal.HdZ).Fpta( ptA) && (this.HpPK as global::Internal.HdZ).vptj( ptA) )
 											{
 												result = false ;
 												break;
@@ -450,7 +450,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as Internal.HdZ).Fpta( ptA) )
+											if ( (this.HpPK as global::Internal.HdZ).Fpta( ptA) )
 											{
 												result = false ;
 												break;
@@ -468,7 +468,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as Internal.HdZ).vptj( ptA) && !(this.HpPK as Internal.HdZ).Fpta( ptA))	
+											if ( !(this.HpPK as global::Internal.HdZ).vptj( ptA) && !(this.HpPK as global::Internal.HdZ).Fpta( ptA))	
 											{
 												result = false ;
 												break;
@@ -503,7 +503,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as Internal.HdZ).vptj( ptA)  && !(this.HpPK as Internal.HdZ).Fpta( ptA) )	
+											if ( (this.HpPK as global::Internal.HdZ).vptj( ptA)  && !(this.HpPK as global::Internal.HdZ).Fpta( ptA) )	
 											{
 												result = true ;
 												break;
@@ -522,7 +522,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as Internal.HdZ).Fpta( ptA) )	
+											if ( (this.HpPK as global::Internal.HdZ).Fpta( ptA) )	
 											{
 												result = true ;
 												break;
@@ -541,7 +541,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as Internal.HdZ).Fpta( ptA) && !(this.HpPK as Internal.HdZ).vptj( ptA))	
+											if ( !(this.HpPK as global::Internal.HdZ).Fpta( ptA) && !(this.HpPK as global::Internal.HdZ).vptj( ptA))	
 											{
 												result = true ;
 												break;
@@ -595,7 +595,7 @@ namespace LorlaRel.RENNORIX
 			}}
 			// No null check is made here, so HpPK must be non-null on every path that reaches this
 			// line.
-			if ( !(this.HpPK as Internal.HdZ).rpt8() ){
+			if ( !(this.HpPK as global::Internal.HdZ).rpt8() ){
 				object tmp_454;
 				tmp_454 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_454);
@@ -628,7 +628,7 @@ namespace LorlaRel.RENNORIX
 				{
 					this.HpPK = (System.Object)( this.SptN );
 
-					if ( ((this.SptN as Internal.HdZ).Count == 0) )
+					if ( ((this.SptN as global::Internal.HdZ).Count == 0) )
 						LorlaRel.RTL.__Global.Abort( ) ;
 				}
 				else
@@ -636,16 +636,16 @@ namespace LorlaRel.RENNORIX
 					this.apR6( ) ;
 					if( _shpb == this.zptp )
 					{
-						this.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as Internal.HdZ).zptB( true ) ;
+						this.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
+						(this.HpPK as global::Internal.HdZ).zptB( true ) ;
 						this.SptN = (System.Object)( this.HpPK ) ;
 					}
 					else
-						this.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)( _shpb ), this, false) ;
+						this.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
-					if ( (this.HpPK as Internal.HdZ).Count == 0 )
+					if ( (this.HpPK as global::Internal.HdZ).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as Internal.HdZ).rpt8() ;
+						Boolean doBreak = (this.HpPK as global::Internal.HdZ).rpt8() ;
 						object tmp_455;
 						tmp_455 = this.HpPK;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_455);
@@ -662,7 +662,7 @@ namespace LorlaRel.RENNORIX
 						}
 						DRAROVEL_ShapeArc sh = this.HpRH( _shpa) ;
 
-						this.HpPK = new Internal.HdZ( true, (DRAROVEL_Shape)( sh ), this, false ) ;
+						this.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_457;
 						tmp_457 = sh;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_457);
@@ -671,14 +671,14 @@ namespace LorlaRel.RENNORIX
 						if( doBreak )
 						{
 							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as Internal.HdZ).zptB( doBreak ) ;
+							(this.HpPK as global::Internal.HdZ).zptB( doBreak ) ;
 						}
 					}
 				}
 			}
 			catch ( Exception )
 			{
-				if ( ( this.HpPK != null ) && !(this.HpPK as Internal.HdZ).rpt8() ){
+				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.HdZ).rpt8() ){
 					object tmp_458;
 					tmp_458 = this.HpPK;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_458);
@@ -718,7 +718,7 @@ namespace LorlaRel.RENNORIX
 											// a multipart point shape contributes one point per
 											// part.
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as Internal.HdZ).Fpta(arg.point)  && !this.BpPr( ref arg) )
+											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !this.BpPr( ref arg) )
 											{
 												result = false ;
 												break;
@@ -754,7 +754,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as Internal.HdZ).Fpta(arg.point) )
+											if ( !(this.HpPK as global::Internal.HdZ).Fpta(arg.point) )
 											{
 												result = false ;
 												break;
@@ -794,7 +794,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as Internal.HdZ).Fpta(arg.point)  && !this.BpPr( ref arg) )
+											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !this.BpPr( ref arg) )
 											{
 												result = true ;
 												break;
@@ -832,7 +832,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as Internal.HdZ).Fpta(arg.point) )
+											if ( !(this.HpPK as global::Internal.HdZ).Fpta(arg.point) )
 											{
 												result = true ;
 												break;
@@ -915,7 +915,7 @@ namespace LorlaRel.RENNORIX
 				}
 				while (!( i == stop ));
 			}}
-			if ( !(this.HpPK as Internal.HdZ).rpt8() ){
+			if ( !(this.HpPK as global::Internal.HdZ).rpt8() ){
 				object tmp_459;
 				tmp_459 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_459);
@@ -1271,7 +1271,7 @@ namespace LorlaRel.RENNORIX
 		public  DRAROVEL_Topology()
 		{
 			// The static call runs before any field is set.
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			this.epPQ = LorlaRel.RENNORIX.__Global.oOa ;
 			this.Upt6 = false ;

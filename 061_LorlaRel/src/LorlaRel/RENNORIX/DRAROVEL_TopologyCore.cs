@@ -20,8 +20,8 @@ namespace LorlaRel.RENNORIX
 			int i, i1, i2, i3;
 			double pd1, pd2, df2, df3, pdm, dss, des, dse, dee, dl1, dr1, dl2, dr2;
 			ushort ops;
-			Internal.adp itri, itrr, prtr, prtrr, pndt, pnd, pndr;
-			Internal.FdE itr, otr;
+			global::Internal.adp itri, itrr, prtr, prtrr, pndt, pnd, pndr;
+			global::Internal.FdE itr, otr;
 
 			bool changedly;
 			object tmp;
@@ -35,12 +35,12 @@ namespace LorlaRel.RENNORIX
 
 			changedly = false;
 			if (
-				(((Internal.HdZ)HpPK).Extent.YMin > ((Internal.HdZ)ypPz).Extent.YMin) &&
-				(((Internal.HdZ)HpPK).Extent.YMax < ((Internal.HdZ)ypPz).Extent.YMax) &&
-				(((Internal.HdZ)HpPK).Extent.XMin > ((Internal.HdZ)ypPz).Extent.XMin) &&
-				(((Internal.HdZ)HpPK).Extent.XMax < ((Internal.HdZ)ypPz).Extent.XMax) ||
-				(((Internal.HdZ)HpPK).Hpte() > ((Internal.HdZ)ypPz).Hpte()) ||
-				(((Internal.HdZ)HpPK).Count < ((Internal.HdZ)ypPz).Count)
+				(((global::Internal.HdZ)HpPK).Extent.YMin > ((global::Internal.HdZ)ypPz).Extent.YMin) &&
+				(((global::Internal.HdZ)HpPK).Extent.YMax < ((global::Internal.HdZ)ypPz).Extent.YMax) &&
+				(((global::Internal.HdZ)HpPK).Extent.XMin > ((global::Internal.HdZ)ypPz).Extent.XMin) &&
+				(((global::Internal.HdZ)HpPK).Extent.XMax < ((global::Internal.HdZ)ypPz).Extent.XMax) ||
+				(((global::Internal.HdZ)HpPK).Hpte() > ((global::Internal.HdZ)ypPz).Hpte()) ||
+				(((global::Internal.HdZ)HpPK).Count < ((global::Internal.HdZ)ypPz).Count)
 			   )
 			{
 
@@ -60,23 +60,23 @@ namespace LorlaRel.RENNORIX
 
 			// Progress is scaled against the shape count of the walked layer, while cno
 			// accumulates vertex counts, so the reported fraction is only approximate.
-			noperations = ((Internal.HdZ)HpPK).Count;
+			noperations = ((global::Internal.HdZ)HpPK).Count;
 
-			nshp = ((Internal.HdZ)HpPK).Hpte() - 1;
+			nshp = ((global::Internal.HdZ)HpPK).Hpte() - 1;
 			for (i = 0; i <= nshp; i++) // for each shape of this layer
 			{
-				((Internal.HdZ)HpPK).Ipop(i);
-				itr = ((Internal.HdZ)HpPK).wpon[i];
+				((global::Internal.HdZ)HpPK).Ipop(i);
+				itr = ((global::Internal.HdZ)HpPK).wpon[i];
 
 				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
 				// the four tests are independent rejections on each side.
-				if (itr.apo3.YMin > ((Internal.HdZ)ypPz).Extent.YMax + FptR)
+				if (itr.apo3.YMin > ((global::Internal.HdZ)ypPz).Extent.YMax + FptR)
 					continue;
-				if (itr.apo3.YMax < ((Internal.HdZ)ypPz).Extent.YMin - FptR)
+				if (itr.apo3.YMax < ((global::Internal.HdZ)ypPz).Extent.YMin - FptR)
 					continue;
-				if (itr.apo3.XMin > ((Internal.HdZ)ypPz).Extent.XMax + FptR)
+				if (itr.apo3.XMin > ((global::Internal.HdZ)ypPz).Extent.XMax + FptR)
 					continue;
-				if (itr.apo3.XMax < ((Internal.HdZ)ypPz).Extent.XMin - FptR)
+				if (itr.apo3.XMax < ((global::Internal.HdZ)ypPz).Extent.XMin - FptR)
 					continue;
 
 				// The per-segment extents in Kpoi are built lazily and must exist before Kpoi is
@@ -116,28 +116,28 @@ namespace LorlaRel.RENNORIX
 							itrr = itri.ypry;
 						}
 
-						if (itr.Kpoi[i1].YMin > ((Internal.HdZ)ypPz).Extent.YMax)
+						if (itr.Kpoi[i1].YMin > ((global::Internal.HdZ)ypPz).Extent.YMax)
 							break;
-						if (itr.Kpoi[i1].YMax < ((Internal.HdZ)ypPz).Extent.YMin)
+						if (itr.Kpoi[i1].YMax < ((global::Internal.HdZ)ypPz).Extent.YMin)
 							break;
-						if (itr.Kpoi[i1].XMin > ((Internal.HdZ)ypPz).Extent.XMax)
+						if (itr.Kpoi[i1].XMin > ((global::Internal.HdZ)ypPz).Extent.XMax)
 							break;
-						if (itr.Kpoi[i1].XMax < ((Internal.HdZ)ypPz).Extent.XMin)
+						if (itr.Kpoi[i1].XMax < ((global::Internal.HdZ)ypPz).Extent.XMin)
 							break;
 
 						// rc is the segment's bounding box grown by FptR; each side is tested as
 						// soon as it is computed so that a reject costs as little as possible.
 						rc.YMin = LorlaRel.RTL.__Global.Min(itri.LprP.Y, itrr.LprP.Y) - FptR;
-						if (((Internal.HdZ)ypPz).Extent.YMax < rc.YMin)
+						if (((global::Internal.HdZ)ypPz).Extent.YMax < rc.YMin)
 							continue;
 						rc.YMax = LorlaRel.RTL.__Global.Max(itri.LprP.Y, itrr.LprP.Y) + FptR;
-						if (((Internal.HdZ)ypPz).Extent.YMin > rc.YMax)
+						if (((global::Internal.HdZ)ypPz).Extent.YMin > rc.YMax)
 							continue;
 						rc.XMin = LorlaRel.RTL.__Global.Min(itri.LprP.X, itrr.LprP.X) - FptR;
-						if (((Internal.HdZ)ypPz).Extent.XMax < rc.XMin)
+						if (((global::Internal.HdZ)ypPz).Extent.XMax < rc.XMin)
 							continue;
 						rc.XMax = LorlaRel.RTL.__Global.Max(itri.LprP.X, itrr.LprP.X) + FptR;
-						if (((Internal.HdZ)ypPz).Extent.XMin > rc.XMax)
+						if (((global::Internal.HdZ)ypPz).Extent.XMin > rc.XMax)
 							continue;
 
 						// update progress
@@ -166,15 +166,15 @@ namespace LorlaRel.RENNORIX
 						// searches nodes for each cross-section
 						itrn = itrin;
 
-						nrshp = ((Internal.HdZ)ypPz).Hpte() - 1;
+						nrshp = ((global::Internal.HdZ)ypPz).Hpte() - 1;
 						for (i2 = itrn; i2 <= nrshp; i2++) // for each shape in other layer
 						{
 							itrin = i2;
-							((Internal.HdZ)ypPz).Ipop(i2);
-							otr = ((Internal.HdZ)ypPz).wpon[i2];
+							((global::Internal.HdZ)ypPz).Ipop(i2);
+							otr = ((global::Internal.HdZ)ypPz).wpon[i2];
 
 							// fast checking if above not coincide
-							if (((Internal.HdZ)ypPz).Hpte() > 1)
+							if (((global::Internal.HdZ)ypPz).Hpte() > 1)
 							{
 								if (itr.apo3.YMin > otr.apo3.YMax + FptR)
 									continue;
@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX
 										prt++;
 									else if ((prtr.LprP.Y > rc.YMax) && (prtrr.LprP.Y > rc.YMax))
 										prt++;
-									else if ((prtr.OprX != Internal.Fpw.UnknownTopoNode) && (itri.OprX != Internal.Fpw.UnknownTopoNode))
+									else if ((prtr.OprX != global::Internal.Fpw.UnknownTopoNode) && (itri.OprX != global::Internal.Fpw.UnknownTopoNode))
 										prt++;
 									else
 									{
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX
 										// EE; the continue skips a pair already marked EE.
 										if ((dse < QptP) && (des < QptP))
 										{
-											if (itri.OprX == Internal.Fpw.CommonTopoNodeEE)
+											if (itri.OprX == global::Internal.Fpw.CommonTopoNodeEE)
 												continue;
 											WpRg(itri, prtrr);
 											WpRg(itrr, prtr);
@@ -258,10 +258,10 @@ namespace LorlaRel.RENNORIX
 											itri.Dpro = prtrr.Dpro;
 											itrr.Dpro = prtr.Dpro;
 
-											itri.OprX = Internal.Fpw.CommonTopoNodeEE;
-											itrr.sprO = Internal.Fpw.CommonTopoNodeEE;
-											prtr.OprX = Internal.Fpw.CommonTopoNodeEE;
-											prtrr.sprO = Internal.Fpw.CommonTopoNodeEE;
+											itri.OprX = global::Internal.Fpw.CommonTopoNodeEE;
+											itrr.sprO = global::Internal.Fpw.CommonTopoNodeEE;
+											prtr.OprX = global::Internal.Fpw.CommonTopoNodeEE;
+											prtrr.sprO = global::Internal.Fpw.CommonTopoNodeEE;
 
 											break;
 										}
@@ -273,7 +273,7 @@ namespace LorlaRel.RENNORIX
 										// meets end; marked DD in the same way.
 										if ((dss < QptP) && (dee < QptP))
 										{
-											if (itri.OprX == Internal.Fpw.CommonTopoNodeDD)
+											if (itri.OprX == global::Internal.Fpw.CommonTopoNodeDD)
 												continue;
 											WpRg(itri, prtr);
 											WpRg(itrr, prtrr);
@@ -283,10 +283,10 @@ namespace LorlaRel.RENNORIX
 											itrr.LprP = prtrr.LprP;
 											itrr.Dpro = prtrr.Dpro;
 
-											itri.OprX = Internal.Fpw.CommonTopoNodeDD;
-											itrr.sprO = Internal.Fpw.CommonTopoNodeDD;
-											prtr.OprX = Internal.Fpw.CommonTopoNodeDD;
-											prtrr.sprO = Internal.Fpw.CommonTopoNodeDD;
+											itri.OprX = global::Internal.Fpw.CommonTopoNodeDD;
+											itrr.sprO = global::Internal.Fpw.CommonTopoNodeDD;
+											prtr.OprX = global::Internal.Fpw.CommonTopoNodeDD;
+											prtrr.sprO = global::Internal.Fpw.CommonTopoNodeDD;
 
 											break;
 										}
@@ -561,13 +561,13 @@ namespace LorlaRel.RENNORIX
 													// one step so the loop revisits the shortened run.
 													if (!(itri.Bprd == itri) && !(itrr == itrr.ypry) && this.GpRv(pndt, itri.Bprd))
 													{
-														if (itri.sprO == Internal.Fpw.UnknownTopoNode)
+														if (itri.sprO == global::Internal.Fpw.UnknownTopoNode)
 														{
 															if (itri.tprR != null)
 																this.CpRs(itri);
 															itri = itri.Bprd;
 															tmp = itrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.adp)tmp;
 															itrr.Bprd = itri;
 															itri.ypry = itrr;
 
@@ -581,7 +581,7 @@ namespace LorlaRel.RENNORIX
 																	this.CpRs(itrr);
 																itrr = itrr.ypry;
 																tmp = itrr.Bprd;
-																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (Internal.adp)tmp;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.adp)tmp;
 																itrr.Bprd = itri;
 																itri.ypry = itrr;
 
@@ -616,7 +616,7 @@ namespace LorlaRel.RENNORIX
 														{
 															itrr = itrr.ypry;
 															tmp = itrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.adp)tmp;
 															itrr.Bprd = itri;
 															itri.ypry = itrr;
 
@@ -628,7 +628,7 @@ namespace LorlaRel.RENNORIX
 														{
 															itri = itri.Bprd;
 															tmp = itri.ypry;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.ypry = (Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.ypry = (global::Internal.adp)tmp;
 															itri.ypry = itrr;
 															itrr.Bprd = itri;
 
@@ -706,7 +706,7 @@ namespace LorlaRel.RENNORIX
 
 												if (pnd == null)
 												{
-													pnd = new Internal.adp();
+													pnd = new global::Internal.adp();
 													pnd.iprt = p;
 													m3.Z = itri.mprr.Z;
 													m3.M = itri.mprr.M;
@@ -730,7 +730,7 @@ namespace LorlaRel.RENNORIX
 
 													pnd.LprP = pnd.iprt;
 													pnd.Dpro = pnd.mprr;
-													pnd.dprH = (Internal.HdZ)HpPK;
+													pnd.dprH = (global::Internal.HdZ)HpPK;
 													pnd.Bprd = itri;
 													pnd.ypry = itrr;
 													itri.ypry = pnd;
@@ -739,10 +739,10 @@ namespace LorlaRel.RENNORIX
 													// so the node is appended at the end rather than
 													// inserted at the front.
 													if (nnext != 0)
-														((Internal.HdZ)HpPK).Aptz().mpoB.Insert(nnext, pnd);
+														((global::Internal.HdZ)HpPK).Aptz().mpoB.Insert(nnext, pnd);
 													else
-														((Internal.HdZ)HpPK).Aptz().mpoB.Add(pnd);
-													((Internal.HdZ)HpPK).Aptz().bpo2(FptR, nnext);
+														((global::Internal.HdZ)HpPK).Aptz().mpoB.Add(pnd);
+													((global::Internal.HdZ)HpPK).Aptz().bpo2(FptR, nnext);
 													brb = false;
 												}
 											}
@@ -765,13 +765,13 @@ namespace LorlaRel.RENNORIX
 
 													if (!(prtr.Bprd == prtr) && !(prtrr == prtrr.ypry) && this.GpRv(pndt, prtr.Bprd))
 													{
-														if (prtr.sprO == Internal.Fpw.UnknownTopoNode)
+														if (prtr.sprO == global::Internal.Fpw.UnknownTopoNode)
 														{
 															if (prtr.tprR != null)
 																this.CpRs(prtr);
 															prtr = prtr.Bprd;
 															tmp = prtrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.adp)tmp;
 															prtrr.Bprd = prtr;
 															prtr.ypry = prtrr;
 
@@ -785,7 +785,7 @@ namespace LorlaRel.RENNORIX
 																	this.CpRs(prtrr);
 																prtrr = prtrr.ypry;
 																tmp = prtrr.Bprd;
-																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (Internal.adp)tmp;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.adp)tmp;
 																prtrr.Bprd = prtr;
 																prtr.ypry = prtrr;
 
@@ -819,7 +819,7 @@ namespace LorlaRel.RENNORIX
 														{
 															prtrr = prtrr.ypry;
 															tmp = prtrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.adp)tmp;
 															prtrr.Bprd = prtr;
 															prtr.ypry = prtrr;
 
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
 														{
 															prtr = prtr.Bprd;
 															tmp = prtr.ypry;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.ypry = (Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.ypry = (global::Internal.adp)tmp;
 															prtr.ypry = prtrr;
 															prtrr.Bprd = prtr;
 
@@ -909,22 +909,22 @@ namespace LorlaRel.RENNORIX
 												// coordinates at the shared node.
 												if (pndr == null)
 												{
-													pndr = new Internal.adp();
+													pndr = new global::Internal.adp();
 													pndr.iprt = pnd.iprt;
 													pndr.mprr = pnd.mprr;
 													pndr.mprr.Z = pnd.Dpro.Z;
 													pndr.mprr.M = pnd.Dpro.M;
 													pndr.LprP = pnd.LprP;
 													pndr.Dpro = pnd.Dpro;
-													pndr.dprH = (Internal.HdZ)ypPz;
+													pndr.dprH = (global::Internal.HdZ)ypPz;
 													pndr.Bprd = prtr;
 													pndr.ypry = prtrr;
 													prtr.ypry = pndr;
 													prtrr.Bprd = pndr;
 													if (nrnext != 0)
-														((Internal.HdZ)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
+														((global::Internal.HdZ)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
 													else
-														((Internal.HdZ)ypPz).Aptz().mpoB.Add(pndr);
+														((global::Internal.HdZ)ypPz).Aptz().mpoB.Add(pndr);
 													otr.bpo2(FptR, nrnext);
 													brb = false;
 												}
@@ -981,8 +981,8 @@ namespace LorlaRel.RENNORIX
 				UptH = 0;
 			}
 
-			((Internal.HdZ)ypPz).yptk();
-			((Internal.HdZ)HpPK).yptk();
+			((global::Internal.HdZ)ypPz).yptk();
+			((global::Internal.HdZ)HpPK).yptk();
 
 			if (changedly)
 			{
@@ -1001,8 +1001,8 @@ namespace LorlaRel.RENNORIX
 			switch (Lptc)
 			{
 				case DRAROVEL_TopologyCombineType.ExtentOfOtherLayer:
-					if ((((Internal.FdA)_base).gprq == Internal.Fpw.Dangle) ||
-						(((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeDD)
+					if ((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.Dangle) ||
+						(((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeDD)
 					   )
 					{
 						n = 0;
@@ -1010,8 +1010,8 @@ namespace LorlaRel.RENNORIX
 					}
 					break;
 				case DRAROVEL_TopologyCombineType.ExtentOfThisLayer:
-					if ((((Internal.FdA)_base).gprq == Internal.Fpw.CellUl) ||
-						(((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeDD)
+					if ((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CellUl) ||
+						(((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeDD)
 					   )
 					{
 						n = 0;
@@ -1021,17 +1021,17 @@ namespace LorlaRel.RENNORIX
 				// For both layers, the node class is checked together with its owning layer, so
 				// that EE nodes are kept only on the layer whose branch matches.
 				case DRAROVEL_TopologyCombineType.ExtentOfBothLayers:
-					if (((((Internal.FdA)_base).gprq == Internal.Fpw.Dangle) ||
-						 (((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeEE)) &&
-						(((Internal.FdA)_base).Spr5.dprH == HpPK)
+					if (((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.Dangle) ||
+						 (((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
+						(((global::Internal.FdA)_base).Spr5.dprH == HpPK)
 					   )
 					{
 						n = 0;
 						Result = true;
 					}
-					else if (((((Internal.FdA)_base).gprq == Internal.Fpw.CellUl) ||
-							  (((Internal.FdA)_base).gprq == Internal.Fpw.CommonTopoNodeEE)) &&
-						(((Internal.FdA)_base).Spr5.dprH == ypPz)
+					else if (((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CellUl) ||
+							  (((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
+						(((global::Internal.FdA)_base).Spr5.dprH == ypPz)
 						)
 					{
 						n = 1;
@@ -1040,12 +1040,12 @@ namespace LorlaRel.RENNORIX
 					break;
 				// Any node class other than Dangle or CellUl is rejected for the common area.
 				case DRAROVEL_TopologyCombineType.CommonAreaOfBothLayers:
-					if (((Internal.FdA)_base).gprq == Internal.Fpw.Dangle)
+					if (((global::Internal.FdA)_base).gprq == global::Internal.Fpw.Dangle)
 					{
 						n = 0;
 						Result = true;
 					}
-					else if (((Internal.FdA)_base).gprq == Internal.Fpw.CellUl)
+					else if (((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CellUl)
 					{
 						n = 1;
 						Result = true;
