@@ -7,7 +7,6 @@
     using global::System.Threading;
     using global::System.Threading.Tasks;
     using global::LorlaRel.RTL;
-    using global::LorlaRel.DELPHI;
 
 namespace LorlaRel.RENNORIX
 {
@@ -36,7 +35,7 @@ namespace LorlaRel.RENNORIX
                 }
                 else
                     if ( ( frame._field != null ) && !LorlaRel.RTL.__Global.IsStringEmpty( frame._field.Field ) ) {
-                        result = "FIELD:" + ESx(ref frame) ;
+                        result = "FIELD:" + frame._field.Field + ":" + FieldToText(ref frame) ;
                     }
                     else
                         if ( frame._size == GIS_RENDER_SIZE ) {
@@ -45,7 +44,7 @@ namespace LorlaRel.RENNORIX
                             result = GIS_PARAMTXT_TYPE_RENDERER ;
                         }
                         else {
-                            result = "SIZE:" + SSk(ref frame) ;
+                            result = "SIZE:" + SizeToText(ref frame) ;
                         }
                 return result ;
 
@@ -103,8 +102,8 @@ namespace LorlaRel.RENNORIX
                         tkn = (DRAROVEL_Tokenizer)__o ;
                     }
                 }
-                if ( FSn(ref frame, GIS_PARAMTXT_TYPE_SIZE ) ) {
-                    size = BSZ(ref frame, frame.sval1) ;
+                if ( IsType(ref frame, GIS_PARAMTXT_TYPE_SIZE ) ) {
+                    size = ParseSize(ref frame, frame.sval1) ;
                     // A literal size replaces any field binding. The old field object is freed and
                     // the reference returned through `field` is whatever FreeObject leaves behind.
                     object __o = frame._field;
@@ -112,7 +111,7 @@ namespace LorlaRel.RENNORIX
                     frame._field = (DRAROVEL_ParamsField)__o ;
                 }
                 else
-                    if ( FSn(ref frame, GIS_PARAMTXT_TYPE_RENDERER ) ) {
+                    if ( IsType(ref frame, GIS_PARAMTXT_TYPE_RENDERER ) ) {
                         // "RENDERER" sets the sentinel size and frees the field, the same way the
                         // SIZE branch does.
                         size = GIS_RENDER_SIZE ;
@@ -121,8 +120,8 @@ namespace LorlaRel.RENNORIX
                         frame._field = (DRAROVEL_ParamsField)__o ;
                     }
                     else
-                        if ( FSn(ref frame, GIS_PARAMTXT_TYPE_FIELD ) ) {
-                            TSw(ref frame) ;
+                        if ( IsType(ref frame, GIS_PARAMTXT_TYPE_FIELD ) ) {
+                            ApplySizeField(ref frame) ;
                         }
                         else {
                             LorlaRel.RTL.__Global.Abort() ;
@@ -179,11 +178,11 @@ namespace LorlaRel.RENNORIX
                 else
                     if ( ( frame._field != null ) && !LorlaRel.RTL.__Global.IsStringEmpty( frame._field.Field ) ) {
                         result = "FIELD:" + frame._field.Field + ":" +
-                                 US4(ref frame)
+                                 FieldToMeterText(ref frame)
                                 ;
                     }
                     else {
-                        result = "SIZE:" + oS9(ref frame) ;
+                        result = "SIZE:" + SizeToMeterText(ref frame) ;
                     }
                 return result ;
 
@@ -236,15 +235,15 @@ namespace LorlaRel.RENNORIX
                         tkn = (DRAROVEL_Tokenizer)__o ;
                     }
                 }
-                if ( NS7(ref frame, GIS_PARAMTXT_TYPE_SIZE ) ) {
-                    size = SSj(ref frame, frame.sval1) ;
+                if ( IsType(ref frame, GIS_PARAMTXT_TYPE_SIZE ) ) {
+                    size = ParseDistance(ref frame, frame.sval1) ;
                     object __o = frame._field;
                     LorlaRel.RTL.__Global.FreeObject(ref __o);
                     frame._field = (DRAROVEL_ParamsField)__o ;
                 }
                 else
-                    if ( NS7(ref frame, GIS_PARAMTXT_TYPE_FIELD ) ) {
-                        nSa(ref frame) ;
+                    if ( IsType(ref frame, GIS_PARAMTXT_TYPE_FIELD ) ) {
+                        ApplyDistanceField(ref frame) ;
                     }
                     else {
                         LorlaRel.RTL.__Global.Abort() ;
@@ -279,7 +278,7 @@ namespace LorlaRel.RENNORIX
                         result = "FIELD:" + field.Field + ":" + LorlaRel.RTL.__Global.DotFloatToStr( (double)(field.Factor) ) + " " + GIS_PARAMTXT_ROTATION_RAD ;
                     }
                     else {
-                        result = "ANGLE:" + uSD(ref frame) ;
+                        result = "ANGLE:" + RotationToText(ref frame) ;
                     }
                 return result ;
 
@@ -331,11 +330,11 @@ namespace LorlaRel.RENNORIX
                         tkn = (DRAROVEL_Tokenizer)__o ;
                     }
                 }
-                if ( tSv(ref frame, GIS_PARAMTXT_TYPE_ANGLE ) ) {
+                if ( IsType(ref frame, GIS_PARAMTXT_TYPE_ANGLE ) ) {
                     // Any exception while reading the angle value is swallowed. In that case value
                     // keeps its earlier content and the field is not freed.
                     try {
-                        value = XS2(ref frame, frame.sval1) ;
+                        value = ParseRotation(ref frame, frame.sval1) ;
                         object __o = frame._field;
                         LorlaRel.RTL.__Global.FreeObject(ref __o);
                         frame._field = (DRAROVEL_ParamsField)__o ;
@@ -344,8 +343,8 @@ namespace LorlaRel.RENNORIX
                     }
                 }
                 else
-                    if ( tSv(ref frame, GIS_PARAMTXT_TYPE_FIELD ) ) {
-                        ESF(ref frame) ;
+                    if ( IsType(ref frame, GIS_PARAMTXT_TYPE_FIELD ) ) {
+                        ApplyRotationField(ref frame) ;
                     }
                     else {
                         LorlaRel.RTL.__Global.Abort() ;

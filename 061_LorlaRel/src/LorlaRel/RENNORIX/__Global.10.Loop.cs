@@ -558,8 +558,8 @@ namespace LorlaRel.RENNORIX
             __Global.fW ctx = default(__Global.fW);
             ctx.avg = LorlaRel.RENNORIX.Internal.xNs<int>.Average;
             ctx.data = LorlaRel.RENNORIX.Internal.xNs<int>.Data;
-            double d1 = gSg(ref ctx, a_1);
-            double d2 = gSg(ref ctx, a_2);
+            double d1 = SquaredDistanceToMean(ref ctx, a_1);
+            double d2 = SquaredDistanceToMean(ref ctx, a_2);
             double dd = (d1 - d2);
             Int64 iD;
 

@@ -176,7 +176,7 @@ namespace LorlaRel.RENNORIX
 
       // SYMBOL and CODE are recognised only when withField is true. Otherwise such a line falls
       // through the other branches and ends in Abort.
-      if ( withField && ASG( ref state, "SYMBOL" ) )
+      if ( withField && IsType( ref state, "SYMBOL" ) )
       {
         if ( cfg != null )
           symb = ParamSymbol( cfg.AbsolutePath( tparams ), null );
@@ -185,7 +185,7 @@ namespace LorlaRel.RENNORIX
 
         { object para1 = field; LorlaRel.RTL.__Global.FreeObject( ref para1 ); field = (DRAROVEL_ParamsField)para1; };
       }
-      else if ( withField && ASG( ref state, GIS_PARAMTXT_TYPE_CODE ) )
+      else if ( withField && IsType( ref state, GIS_PARAMTXT_TYPE_CODE ) )
       {
         // '&' is added if missing, to match how YV4 writes CODE lines.
         if ( tparams[0] == '&' )
@@ -194,13 +194,13 @@ namespace LorlaRel.RENNORIX
           symb = ParamSymbol( "&" + tparams, null );
         { object para1 = field; LorlaRel.RTL.__Global.FreeObject( ref para1 ); field = (DRAROVEL_ParamsField)para1; };
       }
-      else if ( ASG( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
       {
         symb = null;
         stock = ParamPen( tparams, DRAROVEL_PenStyle.Solid );
         { object para1 = field; LorlaRel.RTL.__Global.FreeObject( ref para1 ); field = (DRAROVEL_ParamsField)para1; };
       }
-      else if ( ASG( ref state, GIS_PARAMTXT_TYPE_FIELD ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_FIELD ) )
       {
         // An existing field object is reused, and only its name is replaced.
         if ( field == null )
@@ -249,14 +249,14 @@ namespace LorlaRel.RENNORIX
       UVh( src, ref state.stype, ref tparams );
 
       // SYMBOL is accepted only when withField is true. Any type other than STOCK ends in Abort.
-      if ( withField && XSW( ref state, "SYMBOL" ) )
+      if ( withField && IsType( ref state, "SYMBOL" ) )
       {
         if ( cfg != null )
           symb = ParamSymbol( cfg.AbsolutePath( tparams ), null );
         else
           symb = ParamSymbol( tparams, null );
       }
-      else if ( XSW( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
       {
         symb = null;
         stock = ParamMarker( tparams, DRAROVEL_MarkerStyle.Cross );
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
       tparams = null;
       UVh( src, ref state.stype, ref tparams );
 
-      if ( withField && hSE( ref state, "SYMBOL" ) )
+      if ( withField && IsType( ref state, "SYMBOL" ) )
       {
         if ( cfg != null )
           symb = ParamSymbol( cfg.AbsolutePath( tparams ), null );
@@ -325,14 +325,14 @@ namespace LorlaRel.RENNORIX
           symb = ParamSymbol( tparams, null );
         bitmap = null;
       }
-      else if ( withField && hSE( ref state, "HATCH" ) )
+      else if ( withField && IsType( ref state, "HATCH" ) )
       {
         // HATCH passes the whole source line, type prefix included, to ParamSymbol, not just the
         // params.
         symb = ParamSymbol( src, null );
         bitmap = null;
       }
-      else if ( hSE( ref state, GIS_PARAMTXT_TYPE_TEXTURE ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_TEXTURE ) )
       {
         symb = null;
         // Texture paths are resolved against the configuration location when cfg is present.
@@ -341,7 +341,7 @@ namespace LorlaRel.RENNORIX
         else
           bitmap = ParamBitmap( tparams, null );
       }
-      else if ( hSE( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
       {
         symb = null;
         bitmap = null;
@@ -385,7 +385,7 @@ namespace LorlaRel.RENNORIX
       tparams = null;
       UVh( src, ref state.stype, ref tparams );
 
-      if ( oSY( ref state, "SYMBOL" ) )
+      if ( IsType( ref state, "SYMBOL" ) )
       {
         if ( cfg != null )
           symb = ParamSymbol( cfg.AbsolutePath( tparams ), null );
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
       // FVw is used instead of UVh so that a FIELD line keeps its unit as the third token.
       FVw( src, ref state.stype, ref svalue, ref funit );
 
-      if ( lSI( ref state, GIS_PARAMTXT_TYPE_ARGB ) )
+      if ( IsType( ref state, GIS_PARAMTXT_TYPE_ARGB ) )
       {
         // The "$" prefix makes StrToInt read hex. More than 6 digits, such as "80FF0000", is read
         // as ARGB. Six or fewer, such as "FF0000", is read as RGB.
@@ -455,12 +455,12 @@ namespace LorlaRel.RENNORIX
                            );
         { object para1 = field; LorlaRel.RTL.__Global.FreeObject( ref para1 ); field = (DRAROVEL_ParamsField)para1; };
       }
-      else if ( lSI( ref state, GIS_PARAMTXT_TYPE_RENDERER ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_RENDERER ) )
       {
         color = DRAROVEL_Color.RenderColor;
         { object para1 = field; LorlaRel.RTL.__Global.FreeObject( ref para1 ); field = (DRAROVEL_ParamsField)para1; };
       }
-      else if ( lSI( ref state, GIS_PARAMTXT_TYPE_FIELD ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_FIELD ) )
       {
         // An existing field object is reused, and both its name and its unit are replaced.
         if ( field == null )
@@ -506,13 +506,13 @@ namespace LorlaRel.RENNORIX
       tparams = null;
       UVh( src, ref state.stype, ref tparams );
 
-      if ( QSf( ref state, GIS_PARAMTXT_TYPE_FIELD ) )
+      if ( IsType( ref state, GIS_PARAMTXT_TYPE_FIELD ) )
       {
         if ( field == null )
           field = new DRAROVEL_ParamsField( prms );
         field.Field = tparams;
       }
-      else if ( QSf( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_STOCK ) )
       {
         // The current position is passed as the fallback for ParamPosition.
         position = ParamPosition( tparams, position );
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX
       svalue = null;
       UVh( src, ref state.stype, ref svalue );
 
-      if ( KSC( ref state, GIS_PARAMTXT_TYPE_ARGB ) )
+      if ( IsType( ref state, GIS_PARAMTXT_TYPE_ARGB ) )
       {
         // The hex digits follow the same length rule as sVv: more than 6 means ARGB, and 6 or
         // fewer means RGB.
@@ -659,7 +659,7 @@ namespace LorlaRel.RENNORIX
                            ( UInt32 ) LorlaRel.RTL.__Global.StrToInt( "$" + svalue )
                            );
       }
-      else if ( KSC( ref state, GIS_PARAMTXT_TYPE_RENDERER ) )
+      else if ( IsType( ref state, GIS_PARAMTXT_TYPE_RENDERER ) )
       {
         color = DRAROVEL_Color.RenderColor;
       }

@@ -1,0 +1,12 @@
+namespace LorlaRel.RENNORIX.Internal
+{
+  /// <summary>
+  /// Rows and their average row that __Global.CompareByAverageDistance reads while a list of row
+  /// indexes is sorted.
+  /// </summary>
+  internal static class xNs<T>
+  {
+    public static double[][] Data ;
+    public static double[] Average ;
+  }
+}

@@ -1,0 +1,11 @@
+namespace LorlaRel.RENNORIX
+{
+  public static partial class __Global
+  {
+    /// <summary>State of the colour decoder: the type part of the line.</summary>
+    internal struct eF
+    {
+      public string stype ;
+    }
+  }
+}

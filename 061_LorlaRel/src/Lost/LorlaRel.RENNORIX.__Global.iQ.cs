@@ -1,0 +1,11 @@
+namespace LorlaRel.RENNORIX
+{
+  public static partial class __Global
+  {
+    /// <summary>State of the area-pattern decoder: the type part of the line.</summary>
+    internal struct iQ
+    {
+      public string stype ;
+    }
+  }
+}
