@@ -1472,7 +1472,7 @@ namespace LorlaRel.RENNORIX
         public override DRAROVEL_Layer.MetaClass GetMetaClass() { return MetaClass.Instance; }
         #region "inline"
 
-        internal static byte adjBrightCont(ref DRAROVEL_LayerPixel.BrightnessContext _this, int C, int B, int Cont)
+        internal static byte adjBrightCont(ref DRAROVEL_LayerPixel.RgbContext _this, int C, int B, int Cont)
     {
         int v ;
 
@@ -1490,18 +1490,18 @@ namespace LorlaRel.RENNORIX
         return ( byte )(
               ( v < 0 ) ? ( byte )1 : ( ( v > 255 ) ? ( byte )255 : ( byte )v ))   ;
     }
-internal static void adjust(ref DRAROVEL_LayerPixel.ZoneContext _this)
+internal static void adjust(ref DRAROVEL_LayerPixel.MapZoneContext _this)
 		{
 			  // c is the largest value a band of bitsPerBand[0] bits can hold, shifted by
 			  // wordShift: 12 bits and a shift of 4 give 0xFFF >> 4 = 255.
-			  uint c = (uint)( ( 0xFFFF ) >> (int)(16 - _this.me.bitsPerBand[ 0 ] ) >> _this.me.wordShift );
+			  uint c = (uint)( ( 0xFFFF ) >> (int)(16 - _this.self.bitsPerBand[ 0 ] ) >> _this.self.wordShift );
 				// Only a zone whose range contains that maximum is rescaled to the 8-bit range;
 				// other zones are left as they are.
 				if( ( ( _this.mzone.X.Start <= c ) &&
 				      ( _this.mzone.X.Stop > c ) ) )
 			   {
-				  _this.mzone.X.Start = _this.mzone.X.Start >> _this.me.wordShift & 0xFF;
-				  _this.mzone.X.Stop = _this.mzone.X.Stop >> _this.me.wordShift & 0xFF;
+				  _this.mzone.X.Start = _this.mzone.X.Start >> _this.self.wordShift & 0xFF;
+				  _this.mzone.X.Stop = _this.mzone.X.Stop >> _this.self.wordShift & 0xFF;
 			   }
 
             return;
