@@ -21,13 +21,13 @@ using System;
         /// chosen from table2's name.
         /// </summary>
         internal void WVtb(
-            vrc row
+            VPFFeature row
         ) {
             ArW self = this;
-            string table1_name = row.MVXh("table1").BVXL();
-            string table1_key = row.MVXh("table1_key").BVXL();
-            string table2_name = row.MVXh("table2").BVXL();
-            string table2_key = row.MVXh("table2_key").BVXL();
+            string table1_name = row.GetAttr("table1").BVXL();
+            string table1_key = row.GetAttr("table1_key").BVXL();
+            string table2_name = row.GetAttr("table2").BVXL();
+            string table2_key = row.GetAttr("table2_key").BVXL();
 
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table1_name;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
@@ -144,8 +144,8 @@ using System;
                             i <= loopTo;
                             i++
                         ) {
-                            vrc row = rows[i] as vrc;
-                            string feature_class = LorlaRel.RTL.__Global.Trim(row.MVXh("feature_class").BVXL());
+                            VPFFeature row = rows[i] as VPFFeature;
+                            string feature_class = LorlaRel.RTL.__Global.Trim(row.GetAttr("feature_class").BVXL());
                             // Only rows whose trimmed feature_class equals this class name are
                             // used.
                             if (OVtX() == feature_class) {

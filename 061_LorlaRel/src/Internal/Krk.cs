@@ -41,7 +41,7 @@ using System;
                         i <= loopTo;
                         i++
                     ) {
-                        vrc catRow = rows[i] as vrc;
+                        VPFFeature catRow = rows[i] as VPFFeature;
                         Wre coverage = new Wre(this, catRow, LorlaRel.RENNORIX.__Global.GetPathDirSep(libraryPath));
                         coverages.Add(coverage);
 
@@ -79,9 +79,9 @@ using System;
                     i <= loopTo;
                     i++
                 ) {
-                    vrc row = rows[i] as vrc;
-                    string tile_id = row.MVXh("id").BVXL();
-                    string tile_name = row.MVXh("tile_name").BVXL();
+                    VPFFeature row = rows[i] as VPFFeature;
+                    string tile_id = row.GetAttr("id").BVXL();
+                    string tile_name = row.GetAttr("tile_name").BVXL();
                     tileNames.set_Values(
                         tile_id,
                         tile_name
@@ -171,15 +171,15 @@ using System;
         }
 
         public Krk(
-            vrc latRow,
+            VPFFeature latRow,
             string path
         ) {
             cc6.VTki();
-            xMin = latRow.MVXh("xmin").zVXH();
-            yMin = latRow.MVXh("ymin").zVXH();
-            xMax = latRow.MVXh("xmax").zVXH();
-            yMax = latRow.MVXh("ymax").zVXH();
-            libraryName = latRow.MVXh("library_name").BVXL();
+            xMin = latRow.GetAttr("xmin").zVXH();
+            yMin = latRow.GetAttr("ymin").zVXH();
+            xMax = latRow.GetAttr("xmax").zVXH();
+            yMax = latRow.GetAttr("ymax").zVXH();
+            libraryName = latRow.GetAttr("library_name").BVXL();
             // path must already end with a separator, because the library name is appended
             // directly.
             libraryPath = path + libraryName;
@@ -203,33 +203,33 @@ using System;
                 orM LibHdrTable = new orM(sFileLHT);
                 try {
                     LibHdrTable.HVRr();
-                    vrc RowLHT = LibHdrTable.wVRP();
+                    VPFFeature RowLHT = LibHdrTable.wVRP();
                     try {
-                        if (RowLHT.tVXw("xmin")) {
-                            xMin = RowLHT.MVXh("xmin").zVXH();
+                        if (RowLHT.IsAttr("xmin")) {
+                            xMin = RowLHT.GetAttr("xmin").zVXH();
                         } else {
                             xMin = -180;
                         }
 
-                        if (RowLHT.tVXw("ymin")) {
-                            yMin = RowLHT.MVXh("ymin").zVXH();
+                        if (RowLHT.IsAttr("ymin")) {
+                            yMin = RowLHT.GetAttr("ymin").zVXH();
                         } else {
                             yMin = -90;
                         }
 
-                        if (RowLHT.tVXw("xmax")) {
-                            xMax = RowLHT.MVXh("xmax").zVXH();
+                        if (RowLHT.IsAttr("xmax")) {
+                            xMax = RowLHT.GetAttr("xmax").zVXH();
                         } else {
                             xMax = 180;
                         }
 
-                        if (RowLHT.tVXw("ymax")) {
-                            yMax = RowLHT.MVXh("ymax").zVXH();
+                        if (RowLHT.IsAttr("ymax")) {
+                            yMax = RowLHT.GetAttr("ymax").zVXH();
                         } else {
                             yMax = 90;
                         }
 
-                        libraryName = RowLHT.MVXh("library_name").BVXL();
+                        libraryName = RowLHT.GetAttr("library_name").BVXL();
                     } finally {
                         object obj = RowLHT;
                         LorlaRel.RTL.__Global.FreeObject(ref obj);

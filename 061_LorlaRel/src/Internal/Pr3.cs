@@ -8,28 +8,28 @@ using System;
     internal class Pr3 : Trf {
         public override void dKCC(
             grg Coverage,
-            vrc feature
+            VPFFeature feature
         ) {
-            int edg_id = feature.MVXh("edg_id").EVXu();
+            int edg_id = feature.GetAttr("edg_id").EVXu();
             string path = Coverage.FVP1().kVtN();
             string Path2 = path;
             // When "edg" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "edg")) {
-                string tile_id = feature.MVXh("tile_id").BVXL();
+                string tile_id = feature.GetAttr("tile_id").BVXL();
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.FVP1().Coverage.DVR3().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "edg";
             orM edgeTbl = Coverage.FVP1().GVto().eVRx(table);
-            vrc row = edgeTbl.VVRo("id", edg_id);
+            VPFFeature row = edgeTbl.VVRo("id", edg_id);
             try {
-                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.MVXh("coordinates").bVXG();
-                feature.AVXn(xy);
+                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinates").bVXG();
+                feature.AssignPointCoords(xy);
             } finally {
                 object obj = row;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
             }
-            feature.BVX9(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Arc);
+            feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Arc);
         }
 
         public Pr3() {

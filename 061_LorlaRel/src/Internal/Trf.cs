@@ -6,9 +6,9 @@ namespace Internal
     internal class Trf {
         public virtual void dKCC(
             grg Coverage,
-            vrc feature
+            VPFFeature feature
         ) {
-            feature.BVX9(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Unknown);
+            feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Unknown);
         }
 
         public Trf() {

@@ -8,29 +8,29 @@ using System;
     internal class Urx : Trf {
         public override void dKCC(
             grg Coverage,
-            vrc feature
+            VPFFeature feature
         ) {
-            int node_id = feature.MVXh("end_id").EVXu();
+            int node_id = feature.GetAttr("end_id").EVXu();
             string path = Coverage.FVP1().kVtN();
 
             string Path2 = path;
             // When "end" is not in the coverage folder, the tiled layout is assumed, and the
             // folder comes from tile_id through the library's tile map.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "end")) {
-                string tile_id = feature.MVXh("tile_id").BVXL();
+                string tile_id = feature.GetAttr("tile_id").BVXL();
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.FVP1().Coverage.DVR3().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "end";
             orM endCLASS = Coverage.FVP1().GVto().eVRx(table);
-            vrc row = endCLASS.VVRo("id", node_id);
+            VPFFeature row = endCLASS.VVRo("id", node_id);
             try {
-                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.MVXh("coordinate").bVXG();
-                feature.AVXn(xy);
+                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinate").bVXG();
+                feature.AssignPointCoords(xy);
             } finally {
                 object obj = row;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
             }
-            feature.BVX9(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
+            feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
         }
 
         public Urx() {

@@ -9,13 +9,13 @@ namespace Internal {
 	/// the start edge or reaches an id of zero or less.
 	/// </summary>
 	internal class VpfFacePolygonBuilder : Trf {
-		private static void freeRecord(ref vrc _record) {
+		private static void freeRecord(ref VPFFeature _record) {
 			object obj = _record;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
-			_record = obj as vrc;
+			_record = obj as VPFFeature;
 		}
 
-		public override void dKCC(grg owner, vrc feature) {
+		public override void dKCC(grg owner, VPFFeature feature) {
 			int faceId, nextEdge;
 			bool reversed = false;
 			string basePath, dirPath, tileId, edgePath;
@@ -24,10 +24,10 @@ namespace Internal {
 			orM faceTable;
 			string ringPath;
 			orM ringTable;
-			vrc faceRecord;
+			VPFFeature faceRecord;
 			DRAROVEL_Point3DList points;
 			int ringId, startEdge, edgeId, lastNode;
-			vrc edgeRecord, neighbourRecord, ringRecord;
+			VPFFeature edgeRecord, neighbourRecord, ringRecord;
 			int leftFace, rightFace, startNode, endNode, leftEdge, rightEdge;
 			bool addPoints;
 			int leftStartNode, rightStartNode;
@@ -37,13 +37,13 @@ namespace Internal {
 			DRAROVEL_Point3D point = new DRAROVEL_Point3D();
 			DRAROVEL_Point3D lastPoint = __Global.GisPoint3D(0, 0, 0, 0);
 			parts = null;
-			faceId = feature.MVXh("fac_id").EVXu();
+			faceId = feature.GetAttr("fac_id").EVXu();
 			basePath = owner.FVP1().kVtN();
 			dirPath = basePath;
 			// When the base directory has no "fac" table, the tables are assumed to be under a
 			// tile subdirectory resolved from the feature's "tile_id".
 			if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac")) {
-				tileId = feature.MVXh("tile_id").BVXL();
+				tileId = feature.GetAttr("tile_id").BVXL();
 				dirPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + LorlaRel.RTL.__Global.Trim(owner.FVP1().Coverage.DVR3().AVPj(tileId));
 			}
 			edgePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "edg";
@@ -59,12 +59,12 @@ namespace Internal {
 			faceTable.BVR6(faceId);
 			faceRecord = faceTable.wVRP();
 			if (faceRecord != null) {
-				if (faceRecord.MVXh("id").EVXu() == faceId) {
+				if (faceRecord.GetAttr("id").EVXu() == faceId) {
 					points = new DRAROVEL_Point3DList();
-					ringId = faceRecord.MVXh("ring_ptr").EVXu();
+					ringId = faceRecord.GetAttr("ring_ptr").EVXu();
 					ringRecord = ringTable.VVRo("id", ringId);
 					try {
-						startEdge = ringRecord.MVXh("start_edge").EVXu();
+						startEdge = ringRecord.GetAttr("start_edge").EVXu();
 					}
 					finally {
 						freeRecord(ref ringRecord);
@@ -77,12 +77,12 @@ namespace Internal {
 					while (edgeId > 0) {
 						edgeRecord = edgeTable.VVRo("id", edgeId);
 						try {
-							leftFace = edgeRecord.MVXh("left_face").AVXd().nVOe();
-							rightFace = edgeRecord.MVXh("right_face").AVXd().nVOe();
-							startNode = edgeRecord.MVXh("start_node").EVXu();
-							endNode = edgeRecord.MVXh("end_node").EVXu();
-							leftEdge = edgeRecord.MVXh("left_edge").AVXd().nVOe();
-							rightEdge = edgeRecord.MVXh("right_edge").AVXd().nVOe();
+							leftFace = edgeRecord.GetAttr("left_face").AVXd().nVOe();
+							rightFace = edgeRecord.GetAttr("right_face").AVXd().nVOe();
+							startNode = edgeRecord.GetAttr("start_node").EVXu();
+							endNode = edgeRecord.GetAttr("end_node").EVXu();
+							leftEdge = edgeRecord.GetAttr("left_edge").AVXd().nVOe();
+							rightEdge = edgeRecord.GetAttr("right_edge").AVXd().nVOe();
 							addPoints = true;
 							// An edge with this face on both sides contributes no points; only the
 							// travel direction and last node are updated so the walk can continue
@@ -99,10 +99,10 @@ namespace Internal {
 								}
 								else if (lastNode == -1) {
 									neighbourRecord = edgeTable.VVRo("id", leftEdge);
-									leftStartNode = neighbourRecord.MVXh("start_node").EVXu();
+									leftStartNode = neighbourRecord.GetAttr("start_node").EVXu();
 									freeRecord(ref neighbourRecord);
 									neighbourRecord = edgeTable.VVRo("id", rightEdge);
-									rightStartNode = neighbourRecord.MVXh("start_node").EVXu();
+									rightStartNode = neighbourRecord.GetAttr("start_node").EVXu();
 									freeRecord(ref neighbourRecord);
 									if (leftStartNode == endNode) {
 										reversed = true;
@@ -122,7 +122,7 @@ namespace Internal {
 								reversed = true;
 								lastNode = startNode;
 							}
-							coords = edgeRecord.MVXh("coordinates").bVXG();
+							coords = edgeRecord.GetAttr("coordinates").bVXG();
 							if (addPoints) {
 								// The do-while loops use an exclusive limit: reversed runs from
 								// Count-1 down to 0, forward from 0 up to Count-1. An empty
@@ -208,8 +208,8 @@ namespace Internal {
 				}
 				freeRecord(ref faceRecord);
 			}
-			feature.dVX4(parts);
-			feature.BVX9(DRAROVEL_ShapeType.Polygon);
+			feature.AssignLineCoords(parts);
+			feature.SetFeatType(DRAROVEL_ShapeType.Polygon);
 		}
 	}
 }

@@ -17,17 +17,17 @@ namespace Internal
         * @param coverageRecord coverage table record
         * @param coverageDir Path to the coverage directory
         */
-        public Wre(Krk builder, vrc coverageRecord, string coverageDir) :
+        public Wre(Krk builder, VPFFeature coverageRecord, string coverageDir) :
   base()
         {
             featureClasses = new TObjectList<object>();
             featureTypes = new TObjectList<object>();
             // The coverage record must provide level, description and coverage_name columns.
-            level = coverageRecord.MVXh("level").EVXu();
+            level = coverageRecord.GetAttr("level").EVXu();
             this.builder = builder;
-            description = coverageRecord.MVXh("description").BVXL();
+            description = coverageRecord.GetAttr("description").BVXL();
             path = LorlaRel.RENNORIX.__Global.GetPathDirSep(coverageDir) +
-            coverageRecord.MVXh("coverage_name").BVXL();
+            coverageRecord.GetAttr("coverage_name").BVXL();
             // Feature classes must be read first because feature types are matched against them.
             readFeatureClasses();
             readFeatureTypes();
@@ -115,7 +115,7 @@ namespace Internal
             string dirPath;
             TObjectList<object> tblFeatures;
             int i;
-            vrc tblFeature;
+            VPFFeature tblFeature;
             string featureName;
             int last;
             object obj;
@@ -137,11 +137,11 @@ namespace Internal
                             last++;
                             do
                             {
-                                tblFeature = tblFeatures[i] as vrc;
+                                tblFeature = tblFeatures[i] as VPFFeature;
                                 // Names are trimmed because text columns are fixed width and
                                 // padded.
                                 featureName = LorlaRel.RTL.__Global.Trim(
-                                    tblFeature.MVXh("feature_class").BVXL());
+                                    tblFeature.GetAttr("feature_class").BVXL());
                                 featureClass = new ArW(this, featureName,
                                     path);
                                 featureClasses.Add(featureClass);
@@ -175,7 +175,7 @@ namespace Internal
             string dirPath;
             TObjectList<object> tblFeatures;
             int i, j;
-            vrc tblFeature;
+            VPFFeature tblFeature;
             string attribute, tableName, typeName;
             ArW featureClass;
             grg featureType;
@@ -198,10 +198,10 @@ namespace Internal
                             last++;
                             do
                             {
-                                tblFeature = tblFeatures[i] as vrc;
+                                tblFeature = tblFeatures[i] as VPFFeature;
                                 attribute =
                                     LorlaRel.RTL.__Global.LowerCase(LorlaRel.RTL.__Global.Trim(
-                                        tblFeature.MVXh("attribute").BVXL()));
+                                        tblFeature.GetAttr("attribute").BVXL()));
                                 isPresent = true;
                                 int keyLast = 1;
                                 j = 0;
@@ -222,7 +222,7 @@ namespace Internal
                                 if (!(isPresent))
                                 {
                                     tableName = LorlaRel.RTL.__Global.Trim(
-                                        tblFeature.MVXh("table").BVXL());
+                                        tblFeature.GetAttr("table").BVXL());
                                     // The type name is the table name up to its first '.'. For
                                     // "road.lft" it is "road".
                                     typeName = LorlaRel.RTL.__Global.Copy(tableName,

@@ -9,28 +9,28 @@ using System;
     internal class YrG : Trf {
         public override void dKCC(
             grg Coverage,
-            vrc feature
+            VPFFeature feature
         ) {
-            int txt_id = feature.MVXh("txt_id").EVXu();
+            int txt_id = feature.GetAttr("txt_id").EVXu();
             string path = Coverage.FVP1().kVtN();
             string Path2 = path;
             // When "txt" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt")) {
-                string tile_id = feature.MVXh("tile_id").BVXL();
+                string tile_id = feature.GetAttr("tile_id").BVXL();
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.FVP1().Coverage.DVR3().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt";
             orM txtTbl = Coverage.FVP1().GVto().eVRx(table);
-            vrc row = txtTbl.VVRo("id", txt_id);
+            VPFFeature row = txtTbl.VVRo("id", txt_id);
             try {
-                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.MVXh("shape_line").bVXG();
-                feature.AVXn(xy);
+                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("shape_line").bVXG();
+                feature.AssignPointCoords(xy);
             } finally {
                 object obj = row;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
             }
-            feature.BVX9(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
+            feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
         }
 
         public YrG() {

@@ -15,13 +15,13 @@ namespace Internal
          * @param featureClass owning feature class
          * @param row record of the 'char.vdt' table
          */
-        public grg(ArW featureClass, vrc row) :
+        public grg(ArW featureClass, VPFFeature row) :
   base()
         {
             this.featureClass = featureClass;
-            categoryValue = LorlaRel.RTL.__Global.Trim(row.MVXh("value").BVXL());
-            tableName = LorlaRel.RTL.__Global.Trim(row.MVXh("table").BVXL());
-            description = LorlaRel.RTL.__Global.Trim(row.MVXh("description").BVXL());
+            categoryValue = LorlaRel.RTL.__Global.Trim(row.GetAttr("value").BVXL());
+            tableName = LorlaRel.RTL.__Global.Trim(row.GetAttr("table").BVXL());
+            description = LorlaRel.RTL.__Global.Trim(row.GetAttr("description").BVXL());
             string name;
             name = description;
             string ext;
@@ -100,7 +100,7 @@ namespace Internal
             {
                 while (reader.mVP6())
                 {
-                    vrc feature;
+                    VPFFeature feature;
                     feature = reader.eVPd();
                     count++;
                     // The layer is created on the first feature only, so feature types without
@@ -113,7 +113,7 @@ namespace Internal
                          (GetFeatureClass().Coverage.Name + "\\" + tableName),
                          shapeType);
                     }
-                    feature.SVX7(file);
+                    feature.Flush(file);
                 }
             }
             finally

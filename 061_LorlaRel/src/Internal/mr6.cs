@@ -9,8 +9,8 @@ using System;
     internal class mr6 : LorlaRel.RTL.DRAROVEL_Object {
         private bool found;
         private bool firstCall;
-        private vrc resultFeature;
-        private vrc currentFeature;
+        private VPFFeature resultFeature;
+        private VPFFeature currentFeature;
         private grg layer;
 
         /// <summary>
@@ -19,7 +19,7 @@ using System;
         /// </summary>
         internal void aVPH(
             orM fceClass,
-            vrc feature
+            VPFFeature feature
         ) {
             LorlaRel.RTL.TObjectList<object> ref0 = tVPA(
                 fceClass,
@@ -27,15 +27,15 @@ using System;
             );
             try {
                 // Clears what a previous match left, so results from two matches never mix.
-                resultFeature.sVXM();
-                resultFeature.KVXj(feature);
+                resultFeature.Clear();
+                resultFeature.Merge(feature);
                 int loopTo0 = ref0.Count - 1;
                 for (
                     int i = 0;
                     i <= loopTo0;
                     i++
                 ) {
-                    resultFeature.KVXj(ref0[i] as vrc);
+                    resultFeature.Merge(ref0[i] as VPFFeature);
                 }
 
                 layer.FVP1().vVtP().dKCC(layer, resultFeature);
@@ -55,7 +55,7 @@ using System;
         /// </summary>
         internal LorlaRel.RTL.TObjectList<object> tVPA(
             orM fceClass,
-            vrc feature
+            VPFFeature feature
         ) {
             LorlaRel.RTL.TObjectList<object> Result = new LorlaRel.RTL.TObjectList<object>();
             int loopTo = layer.FVP1().gVtS().Count - 1;
@@ -70,12 +70,12 @@ using System;
                 orM fceTo = vVPL(rel.sVtG);
 
                 if ((fceFrom != null) && (fceTo != null) && (rel.nVty != null) && (rel.sVtG != null)) {
-                    Mrs fldPrimary = feature.MVXh(rel.nVty.Name);
+                    Mrs fldPrimary = feature.GetAttr(rel.nVty.Name);
                     if (fldPrimary != null) {
                         int featurePrimaryKey = fldPrimary.EVXu();
 
                         if (fceTo != fceClass) {
-                            vrc tmpFeature = fceTo.VVRo(rel.sVtG.Name, featurePrimaryKey);
+                            VPFFeature tmpFeature = fceTo.VVRo(rel.sVtG.Name, featurePrimaryKey);
                             if (tmpFeature != null) {
                                 Result.Add(tmpFeature);
                             }
@@ -115,10 +115,10 @@ using System;
         /// resultFeature is cleared before it is freed, which matches the way aVPH refills it.
         /// </summary>
         protected internal override void doDestroy() {
-            resultFeature.sVXM();
+            resultFeature.Clear();
             object obj = resultFeature;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            resultFeature = (vrc)obj;
+            resultFeature = (VPFFeature)obj;
             base.doDestroy();
         }
 
@@ -129,7 +129,7 @@ using System;
             layer = vectorLayer;
             found = true;
             firstCall = true; // = first call
-            resultFeature = new vrc();
+            resultFeature = new VPFFeature();
             currentFeature = null;
         }
 
@@ -172,7 +172,7 @@ using System;
                     // Tries the candidate code field names in order and uses the first one the row
                     // actually has.
                     while ((fieldInfo == null) && (fieldNo < (LorlaRel.RENNORIX.__Global.yR7 == null ? 0 : LorlaRel.RENNORIX.__Global.yR7.Length))) {
-                        fieldInfo = currentFeature.MVXh(LorlaRel.RENNORIX.__Global.yR7[fieldNo]);
+                        fieldInfo = currentFeature.GetAttr(LorlaRel.RENNORIX.__Global.yR7[fieldNo]);
                         fieldNo++;
                     }
 
@@ -190,7 +190,7 @@ using System;
                 // already put its contents into resultFeature.
                 object obj = currentFeature;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                currentFeature = (vrc)obj;
+                currentFeature = (VPFFeature)obj;
             }
             return true;
         }
@@ -206,7 +206,7 @@ using System;
         /// <summary>
         /// Sets firstCall again so the next mVP6 call runs a new scan.
         /// </summary>
-        public vrc eVPd() {
+        public VPFFeature eVPd() {
             firstCall = true;
             return resultFeature;
         }

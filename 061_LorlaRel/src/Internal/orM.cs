@@ -212,10 +212,10 @@ namespace Internal
         /**
         * Read next record from a VPF file and returns a feature reference.
         */
-        public vrc ReadRecord()
+        public VPFFeature ReadRecord()
         {
             CrF tableColumn;
-            vrc result = new vrc();
+            VPFFeature result = new VPFFeature();
 
             int last = columns.Count - 1;
             for (int i = 0; i <= last; i++)
@@ -245,7 +245,7 @@ namespace Internal
         */
         public TObjectList<object> ReadAll()
         {
-            vrc feature;
+            VPFFeature feature;
             TObjectList<object> result = new TObjectList<object>(true);
             MoveTo(1);
             feature = ReadRecord();
@@ -271,12 +271,12 @@ namespace Internal
         * @param pkColumn Column name for primary key.
         * @param val primary key value to read.
         */
-        public vrc FindRecord(String pkColumn, int val)
+        public VPFFeature FindRecord(String pkColumn, int val)
         {
             String pk;
             Mrs tmpVal;
-            vrc tabScan;
-            vrc result = null;
+            VPFFeature tabScan;
+            VPFFeature result = null;
             // The fast path assumes the first column is the primary key and that key values equal
             // 1-based record numbers.
             pk = (columns[0] as CrF).Name;
@@ -284,7 +284,7 @@ namespace Internal
             {
                 MoveTo(val);
                 result = ReadRecord();
-                tmpVal = result.MVXh(pkColumn);
+                tmpVal = result.GetAttr(pkColumn);
                 // If the record at that position does not carry the requested key, the fast result
                 // is discarded and a full scan follows.
                 if (tmpVal == null || !(tmpVal.EVXu() == val))
@@ -298,7 +298,7 @@ namespace Internal
                 tabScan = ReadRecord();
                 while (tabScan != null)
                 {
-                    if (tabScan.MVXh(pkColumn).EVXu() == val)
+                    if (tabScan.GetAttr(pkColumn).EVXu() == val)
                     {
                         result = tabScan;
                         break;
@@ -309,7 +309,7 @@ namespace Internal
                         // record is returned to the caller, who then owns it.
                         object obj = tabScan;
                         LorlaRel.RTL.__Global.FreeObject(ref obj);
-                        tabScan = (vrc)obj;
+                        tabScan = (VPFFeature)obj;
                     }
                     if (CanReadNext())
                     {

@@ -52,7 +52,7 @@ using System;
                             i <= loopTo;
                             i++
                         ) {
-                            vrc latRow = rows[i] as vrc;
+                            VPFFeature latRow = rows[i] as VPFFeature;
                             Krk library = new Krk(
                                 latRow,
                                 path
