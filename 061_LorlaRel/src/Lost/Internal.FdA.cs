@@ -1,16 +1,16 @@
 namespace Internal
 {
   /// <summary>
-  /// Edge of the topology graph, written from its callers: the segment from Spr5 to Fprp (the
-  /// start vertex's pprJ and the end vertex's Tpru), its class gprq, the edge of the other
-  /// structure that runs along it (gprV) and whether an outline walk has used it (RprN).
+  /// Edge of a topology graph, written from DRAROVEL_Topology's use: it runs from Spr5 to Fprp,
+  /// carries the class of its segment (gprq), the edge of the other graph that covers the same
+  /// segment (gprV, for shared segments) and the mark that a walk has emitted it (RprN).
   /// </summary>
-  internal class FdA : LorlaRel.RTL.DRAROVEL_Object
+  internal class FdA
   {
-    internal adp Spr5;
-    internal adp Fprp;
-    internal Fpw gprq;
-    internal FdA gprV;
-    internal bool RprN;
+    internal adp Spr5 ;
+    internal adp Fprp ;
+    internal Fpw gprq ;
+    internal FdA gprV ;
+    internal bool RprN ;
   }
 }

@@ -1,63 +1,76 @@
-using LorlaRel.RENNORIX;
-
 namespace Internal
 {
   /// <summary>
-  /// Vertex of a topology ring (HdZ/FdE), written from its callers. The vertices of a part form a
-  /// ring through ypry (next) and Bprd (previous); an open line ends with a vertex whose ypry is
-  /// itself. iprt/mprr hold the source position, LprP/Dpro the working (snapped) one. A marked
-  /// vertex (MprS) lies on a crossing or touch with another ring and is paired with the vertex at
-  /// the same place there through tprR.
+  /// Vertex of a topology ring built by HdZ and walked by DRAROVEL_Topology, written from its
+  /// callers. Vertices are linked forward (ypry) and backward (Bprd) within their part; an open
+  /// part's end vertices link to themselves. Vertices of several graphs lying at one point are
+  /// linked in a circular list through tprR and are marked shared (MprS).
   /// </summary>
-  internal class adp : LorlaRel.RTL.DRAROVEL_Object
+  internal class adp
   {
-    internal DRAROVEL_Point iprt;
-    internal DRAROVEL_Point LprP;
-    internal DRAROVEL_Point3D mprr;
-    internal DRAROVEL_Point3D Dpro;
-    internal adp ypry;
-    internal adp Bprd;
-    internal adp tprR;
-    internal bool MprS;
-    /// <summary>Class of the segment that starts here.</summary>
-    internal Fpw OprX;
-    /// <summary>Class of the segment that ends here.</summary>
-    internal Fpw sprO;
-    /// <summary>Structure the vertex belongs to.</summary>
-    internal HdZ dprH;
-    /// <summary>Edge that starts here (pprJ) and edge that ends here (Tpru).</summary>
-    internal FdA pprJ;
-    internal FdA Tpru;
-    /// <summary>Nodes of all vertices at this place, and this vertex's leaving and arriving node.</summary>
-    internal LorlaRel.RTL.TList<object> KprA;
-    internal zdn FprL;
-    internal zdn apr6;
+    /// <summary>Position in the graph.</summary>
+    internal LorlaRel.RENNORIX.DRAROVEL_Point LprP ;
+    /// <summary>Point as read from the shape or cut from a segment.</summary>
+    internal LorlaRel.RENNORIX.DRAROVEL_Point iprt ;
+    /// <summary>3D point (Z, M) that goes with LprP.</summary>
+    internal LorlaRel.RENNORIX.DRAROVEL_Point3D Dpro ;
+    /// <summary>3D point (Z, M) that goes with iprt.</summary>
+    internal LorlaRel.RENNORIX.DRAROVEL_Point3D mprr ;
+    internal adp ypry ;
+    internal adp Bprd ;
+    internal adp tprR ;
+    internal bool MprS ;
+    /// <summary>Class of the segment leaving this vertex (to ypry).</summary>
+    internal Fpw OprX ;
+    /// <summary>Class of the segment arriving at this vertex (from Bprd).</summary>
+    internal Fpw sprO ;
+    /// <summary>Topology structure the vertex belongs to.</summary>
+    internal HdZ dprH ;
+    /// <summary>Edge leaving forward, walked with direction 0.</summary>
+    internal FdA pprJ ;
+    /// <summary>Edge leaving backward, walked with direction 1.</summary>
+    internal FdA Tpru ;
+    /// <summary>Sorted list of the nodes at this shared point (zdn).</summary>
+    internal LorlaRel.RTL.TList<object> KprA ;
+    /// <summary>Outgoing node of this vertex in KprA.</summary>
+    internal zdn FprL ;
+    /// <summary>Incoming node of this vertex in KprA.</summary>
+    internal zdn apr6 ;
 
     /// <summary>
-    /// Partner vertex when the segment from here to ypry is shared with the partner's ring in the
-    /// same direction (the partner's next vertex is the next vertex's partner); otherwise null.
+    /// Vertex of another structure at this point whose next vertex lies where this one's next
+    /// vertex lies: the segment to ypry is shared and followed in the same direction. Null when
+    /// there is none.
     /// </summary>
     internal adp sprc()
     {
-      if ( ( tprR == null ) || ( ypry == null ) || ( (object) ypry == (object) this ) || ( ypry.tprR == null ) )
-        return null;
-      if ( ( (object) tprR.ypry != (object) tprR ) && ( (object) tprR.ypry == (object) ypry.tprR ) )
-        return tprR;
-      return null;
+      for ( var v = tprR; ( v != null ) && ( (object)v != (object)this ); v = v.tprR )
+      {
+        if ( ( (object)v.dprH != (object)dprH ) && ( v.ypry != null ) && samePlace( v.ypry, ypry ) )
+          return v ;
+      }
+      return null ;
     }
 
     /// <summary>
-    /// Partner vertex when the segment from here to ypry is shared with the partner's ring in the
-    /// opposite direction (the partner's previous vertex is the next vertex's partner); otherwise
-    /// null.
+    /// Vertex of another structure at this point whose previous vertex lies where this one's next
+    /// vertex lies: the segment to ypry is shared and followed in the opposite direction. Null
+    /// when there is none.
     /// </summary>
     internal adp xpr1()
     {
-      if ( ( tprR == null ) || ( ypry == null ) || ( (object) ypry == (object) this ) || ( ypry.tprR == null ) )
-        return null;
-      if ( ( tprR.Bprd != null ) && ( (object) tprR.Bprd != (object) tprR ) && ( (object) tprR.Bprd == (object) ypry.tprR ) )
-        return tprR;
-      return null;
+      for ( var v = tprR; ( v != null ) && ( (object)v != (object)this ); v = v.tprR )
+      {
+        if ( ( (object)v.dprH != (object)dprH ) && ( v.Bprd != null ) && samePlace( v.Bprd, ypry ) )
+          return v ;
+      }
+      return null ;
+    }
+
+    private static bool samePlace( adp _a, adp _b )
+    {
+      if ( ( _a == null ) || ( _b == null ) ) return false ;
+      return ( _a.LprP.X == _b.LprP.X ) && ( _a.LprP.Y == _b.LprP.Y ) ;
     }
   }
 }

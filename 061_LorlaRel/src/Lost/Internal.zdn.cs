@@ -1,14 +1,14 @@
 namespace Internal
 {
   /// <summary>
-  /// Node of the topology graph at a vertex, written from its callers: the vertex (Spoz), whether
-  /// the outline leaves or arrives there (apoK) and the angle used to order the nodes around the
-  /// place (vprb).
+  /// Node of a shared topology vertex, written from DRAROVEL_Topology's use: each shared vertex
+  /// (adp.MprS) gets an outgoing and an incoming node, kept in the vertex's sorted node list.
   /// </summary>
-  internal class zdn : LorlaRel.RTL.DRAROVEL_Object
+  internal class zdn
   {
-    internal adp Spoz;
-    internal Ppz apoK;
-    internal double vprb;
+    /// <summary>Node kind.</summary>
+    internal Ppz apoK ;
+    /// <summary>Vertex of the node.</summary>
+    internal adp Spoz ;
   }
 }
