@@ -49,9 +49,9 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         shp, newarc ;
       double
         dist, len, dx, dy ;
-      LorlaRel.RTL.TList<Internal.FdK>[]
+      LorlaRel.RTL.TList<global::Internal.FdK>[]
         snaps ;
-      Internal.FdK
+      global::Internal.FdK
         snap ;
       object
         obj ;
@@ -66,8 +66,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
       lnend   = default( DRAROVEL_Line ) ;
       lnseg   = default( DRAROVEL_Line ) ;
       crossed = new bool[ 2 ] ;
-      snaps   = new LorlaRel.RTL.TList<Internal.FdK>[ 2 ] ;
-      snap    = default( Internal.FdK ) ;
+      snaps   = new LorlaRel.RTL.TList<global::Internal.FdK>[ 2 ] ;
+      snap    = default( global::Internal.FdK ) ;
 
       result = null ;
 
@@ -87,8 +87,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       lst = new LorlaRel.RTL.TList<DRAROVEL_ShapeArc>() ;
 
-      snaps[ 0 ] = new LorlaRel.RTL.TList<Internal.FdK>() ;
-      snaps[ 1 ] = new LorlaRel.RTL.TList<Internal.FdK>() ;
+      snaps[ 0 ] = new LorlaRel.RTL.TList<global::Internal.FdK>() ;
+      snaps[ 1 ] = new LorlaRel.RTL.TList<global::Internal.FdK>() ;
 
       // Collect only live arcs from other shapes whose extents overlap the arc's extent; the arc
       // itself is matched by Uid and Layer and skipped.
@@ -319,7 +319,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         work ;
       DRAROVEL_Point
         pthit, ptcross ;
-      Internal.wdd
+      global::Internal.wdd
         pt ;
       LorlaRel.RTL.TList<DRAROVEL_Shape>
         lst ;
@@ -390,7 +390,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       numparts = work._shp.GetNumParts() ;
 
-      work.ptlist = new LorlaRel.RTL.TList<Internal.wdd>() ;
+      work.ptlist = new LorlaRel.RTL.TList<global::Internal.wdd>() ;
 
       // Flatten every part into one list; the first point of each part carries IprE to mark a part
       // start, and both first and last points are marked as split points in bprW.
@@ -398,14 +398,14 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
         partsize = work._shp.GetPartSize( j ) ;
 
-        pt = new Internal.wdd() ;
+        pt = new global::Internal.wdd() ;
         pt.dprG = work._shp.GetPoint( j, 0 ) ;
         pt.bprW = true ;
         pt.IprE = true ;
         work.ptlist.Add( pt ) ;
 
         for( var i = 1; i <= partsize - 1; i++ ) {
-          pt = new Internal.wdd() ;
+          pt = new global::Internal.wdd() ;
           pt.dprG = work._shp.GetPoint( j, i ) ;
 
           if( i == partsize - 1 ) {
@@ -495,7 +495,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                     // A new split point is inserted after idx; idx is not advanced, so the
                     // shortened segment up to the new point is tested again against the same other
                     // segment.
-                    pt = new Internal.wdd() ;
+                    pt = new global::Internal.wdd() ;
                     pt.dprG = pthit ;
                     pt.bprW = true ;
                     changed  = true ;
@@ -528,7 +528,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       obj = work.ptlist ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      work.ptlist = (LorlaRel.RTL.TList<Internal.wdd>)obj ;
+      work.ptlist = (LorlaRel.RTL.TList<global::Internal.wdd>)obj ;
 
       return result ;
     }

@@ -15,48 +15,48 @@ namespace LorlaRel.RENNORIX
 	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 	{
 		 internal static void ppPG( ref kpj state ) {
-			  Internal.FdA edge;
-			  Internal.adp sym, lsym;
+			  global::Internal.FdA edge;
+			  global::Internal.adp sym, lsym;
 			  int nonodes, li;
 			  int si;
 			  {
-					int stop = ((state.km.HpPK as Internal.HdZ)).Hpte() - 1;
+					int stop = ((state.km.HpPK as global::Internal.HdZ)).Hpte() - 1;
 					si = 0;
 					if ((si <= stop)) {
-						 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( si );
-							  sym = (state.km.HpPK as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
-							  lsym = sym.ypry as Internal.adp;
-							  nonodes = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count - 1;
+						 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( si );
+							  sym = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+							  lsym = sym.ypry as global::Internal.adp;
+							  nonodes = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count - 1;
 							  {
 									int stop1 = nonodes;
 									li = 0;
 									if ((li <= stop1)) {
 										 do  {	if ((li > 0)) {
 												  sym = lsym;
-												  lsym = sym.ypry as Internal.adp;
+												  lsym = sym.ypry as global::Internal.adp;
 												  if ((sym == lsym)) {
 														break;
 												  }
 											  }
-											  edge = new Internal.FdA();
-											  edge.Spr5 = sym as Internal.adp;
-											  edge.Fprp = lsym as Internal.adp;
+											  edge = new global::Internal.FdA();
+											  edge.Spr5 = sym as global::Internal.adp;
+											  edge.Fprp = lsym as global::Internal.adp;
 											  sym.pprJ = edge;
 											  lsym.Tpru = edge;
-											  if ((sym.OprX == Internal.Fpw.TW)) {
-													edge.gprq = Internal.Fpw.TW;
+											  if ((sym.OprX == global::Internal.Fpw.TW)) {
+													edge.gprq = global::Internal.Fpw.TW;
 											  }
-											  else if ((sym.OprX == Internal.Fpw.TY)) {	 edge.gprq = Internal.Fpw.TW;
-													sym.OprX = Internal.Fpw.TW;
-													lsym.sprO = Internal.Fpw.TW;
+											  else if ((sym.OprX == global::Internal.Fpw.TY)) {	 edge.gprq = global::Internal.Fpw.TW;
+													sym.OprX = global::Internal.Fpw.TW;
+													lsym.sprO = global::Internal.Fpw.TW;
 											  }
-											  else if ((sym.OprX == Internal.Fpw.TX)) {	 edge.gprq = Internal.Fpw.TTT;
-													sym.OprX = Internal.Fpw.TTT;
-													lsym.sprO = Internal.Fpw.TTT;
+											  else if ((sym.OprX == global::Internal.Fpw.TX)) {	 edge.gprq = global::Internal.Fpw.TTT;
+													sym.OprX = global::Internal.Fpw.TTT;
+													lsym.sprO = global::Internal.Fpw.TTT;
 											  }
-											  else {	 edge.gprq = Internal.Fpw.TTT;
-													sym.OprX = Internal.Fpw.TTT;
-													lsym.sprO = Internal.Fpw.TTT;
+											  else {	 edge.gprq = global::Internal.Fpw.TTT;
+													sym.OprX = global::Internal.Fpw.TTT;
+													lsym.sprO = global::Internal.Fpw.TTT;
 											  }
 											  state.km.bptO.Add(edge);
 											  li++;
@@ -71,11 +71,11 @@ namespace LorlaRel.RENNORIX
 		 internal static void rpPW( ref kpj state ) {
 			  SpS empty = default(SpS);
 			  SpS param = empty;
-			  Internal.adp sym, fsym, nsym, psym;
+			  global::Internal.adp sym, fsym, nsym, psym;
 			  int nonodes, li, lj, lpos, si;
 			  Internal.gp5 side;
 			  double llowdx,llowdy,lmargin,lhighdx;
-			  nonodes = (state.km.ypPz as Internal.HdZ).Hpte();
+			  nonodes = (state.km.ypPz as global::Internal.HdZ).Hpte();
 			  // The offsets are the base value FptR scaled by 10000 and 9876. Because the factors
 			  // differ, the copy is shifted by different amounts in X and Y.
 			  lmargin = state.km.FptR * 10000 ;
@@ -89,12 +89,12 @@ namespace LorlaRel.RENNORIX
 						 // For each contour, make a reversed copy shifted by the offset and link
 						 // it into a closed ring. Shared vertices are split against the contours
 						 // in HpPK.
-						 do  {	 (( state.km.ypPz as Internal.HdZ )).Ipop( si );
-							  li = (state.km.ypPz as Internal.HdZ).Aptz().mpoB.Count;
-							  fsym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
-							  fsym.sprO = Internal.Fpw.TTT;
-							  nsym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[li - 1] as Internal.adp;
-							  nsym.OprX = Internal.Fpw.TTT;
+						 do  {	 (( state.km.ypPz as global::Internal.HdZ )).Ipop( si );
+							  li = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB.Count;
+							  fsym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+							  fsym.sprO = global::Internal.Fpw.TTT;
+							  nsym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[li - 1] as global::Internal.adp;
+							  nsym.OprX = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its Bprd neighbour.
 							  if ((nsym.LprP.X < nsym.Bprd.LprP.X )) {
@@ -115,11 +115,11 @@ namespace LorlaRel.RENNORIX
 									llowdx = lmargin ;
 									llowdy = -( lhighdx );
 							  }
-							  state.edge = new Internal.FdA();
+							  state.edge = new global::Internal.FdA();
 							  state.km.bptO.Add( state.edge );
-							  state.edge.gprq = Internal.Fpw.TTT;
+							  state.edge.gprq = global::Internal.Fpw.TTT;
 							  state.edge.gprV = null   ;
-							  state.edge.Spr5 = nsym as Internal.adp;
+							  state.edge.Spr5 = nsym as global::Internal.adp;
 							  nsym.pprJ = state.edge;
 							  psym = nsym;
 							  {
@@ -129,25 +129,25 @@ namespace LorlaRel.RENNORIX
 									int stop2 = 0;
 									lj = li - 1;
 									if ((lj >= stop2))
-										 do  {	 sym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[lj] as Internal.adp;
-											  param.sym_v = new Internal.adp();
+										 do  {	 sym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[lj] as global::Internal.adp;
+											  param.sym_v = new global::Internal.adp();
 											  param.sym_v.Tpru = state.edge ;
 											  param.sym_v.sprO = state.edge.gprq ;
-											  state.edge.Fprp = param.sym_v as Internal.adp;
-											  psym.ypry = param.sym_v as Internal.adp;
-											  state.edge = new Internal.FdA();
+											  state.edge.Fprp = param.sym_v as global::Internal.adp;
+											  psym.ypry = param.sym_v as global::Internal.adp;
+											  state.edge = new global::Internal.FdA();
 											  state.km.bptO.Add( state.edge );
 											  if ((lj == 0)) {
-													state.edge.gprq = Internal.Fpw.TTT;
+													state.edge.gprq = global::Internal.Fpw.TTT;
 											  }
 											  else {
 													state.edge.gprq = sym.sprO;
 											  }
 											  state.edge.gprV = null   ;
-											  state.edge.Spr5 = param.sym_v as Internal.adp;
+											  state.edge.Spr5 = param.sym_v as global::Internal.adp;
 											  param.sym_v.pprJ = state.edge;
 											  param.sym_v.OprX = state.edge.gprq;
-											  (state.km.ypPz as Internal.HdZ).Aptz().mpoB.Add( param.sym_v );
+											  (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB.Add( param.sym_v );
 											  param.sym_v.dprH = sym.dprH;
 											  param.sym_v.Bprd = psym;
 											  param.sym_v.MprS = sym.MprS;
@@ -164,13 +164,13 @@ namespace LorlaRel.RENNORIX
 													// exactly one partner vertex. Otherwise the loop
 													// below walks the whole ring of partners.
 													if ((sym == sym.tprR.tprR )) {
-														 lpos = 0;	param.comm_v = sym.tprR as Internal.adp;
+														 lpos = 0;	param.comm_v = sym.tprR as global::Internal.adp;
 														 {
-															  int stop3 = (state.km.HpPK as Internal.HdZ).Hpte() - 1;
+															  int stop3 = (state.km.HpPK as global::Internal.HdZ).Hpte() - 1;
 															  li = 0;
 															  if ((li <= stop3))
-																	 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( li );
-																		  lpos = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+																	 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( li );
+																		  lpos = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
 																		  if ((lpos >= 0 )) {
 																				break;
 																		  }
@@ -178,34 +178,34 @@ namespace LorlaRel.RENNORIX
 																	 } while (!( li > stop3)) ;
 														 }
 														 if ((lpos >= 0 )) {
-															  if (( sym.OprX == Internal.Fpw.TW ) && ( (sym.sprO == Internal.Fpw.TTT ) || ( sym.sprO == Internal.Fpw.TX ) || ( sym.sprO == Internal.Fpw.TY ) )
+															  if (( sym.OprX == global::Internal.Fpw.TW ) && ( (sym.sprO == global::Internal.Fpw.TTT ) || ( sym.sprO == global::Internal.Fpw.TX ) || ( sym.sprO == global::Internal.Fpw.TY ) )
 	){
 																	npPE(ref state,ref param);
 																	param.comm_v.Bprd.ypry = param.c1v;
 																	param.c1v.Bprd = param.comm_v.Bprd ;
-																	param.c1v.ypry = param.comm_v as Internal.adp ;
-																	param.comm_v.Bprd = param.c1v as Internal.adp ;
-																	param.comm_v.sprO = Internal.Fpw.TW ;
-																	param.c1v.OprX = Internal.Fpw.TW ;
-																	(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
+																	param.c1v.ypry = param.comm_v as global::Internal.adp ;
+																	param.comm_v.Bprd = param.c1v as global::Internal.adp ;
+																	param.comm_v.sprO = global::Internal.Fpw.TW ;
+																	param.c1v.OprX = global::Internal.Fpw.TW ;
+																	(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
-															  else if ( ( sym.sprO == Internal.Fpw.TW ) && ( (sym.OprX == Internal.Fpw.TTT ) || ( sym.OprX == Internal.Fpw.TX ) || ( sym.OprX == Internal.Fpw.TY ) )
+															  else if ( ( sym.sprO == global::Internal.Fpw.TW ) && ( (sym.OprX == global::Internal.Fpw.TTT ) || ( sym.OprX == global::Internal.Fpw.TX ) || ( sym.OprX == global::Internal.Fpw.TY ) )
 	){
 																	npPE(ref state,ref param);
-																	param.c1v.Bprd = param.comm_v as Internal.adp ;
+																	param.c1v.Bprd = param.comm_v as global::Internal.adp ;
 																	param.c1v.ypry = param.comm_v.ypry;
-																	param.comm_v.ypry.Bprd = param.c1v as Internal.adp ;
-																	param.comm_v.ypry = param.c1v as Internal.adp ;
-																	param.comm_v.OprX = Internal.Fpw.TW ;
-																	param.c1v.sprO = Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count-1 )) {
-																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.adp ;
+																	param.comm_v.ypry = param.c1v as global::Internal.adp ;
+																	param.comm_v.OprX = global::Internal.Fpw.TW ;
+																	param.c1v.sprO = global::Internal.Fpw.TW ;
+																	if (( lpos == (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
 																	}
 															  }
-															  else if ((sym.sprO == Internal.Fpw.TW ) && (sym.OprX == Internal.Fpw.TW )) {
+															  else if ((sym.sprO == global::Internal.Fpw.TW ) && (sym.OprX == global::Internal.Fpw.TW )) {
 																	param.sym_v.MprS = false;
 																	sym.MprS = false;
 																	sym.tprR.MprS = false    ;
@@ -215,7 +215,7 @@ namespace LorlaRel.RENNORIX
 															  }
 														 }
 														 else {
-															  psym = param.sym_v as Internal.adp;
+															  psym = param.sym_v as global::Internal.adp;
 															  sym.MprS = false   ;
 															  sym.tprR = null   ;
 														 }
@@ -223,13 +223,13 @@ namespace LorlaRel.RENNORIX
 													else {
 														 nsym = sym;
 														 do  {
-															  lpos = 0;	param.comm_v = sym.tprR as Internal.adp;
+															  lpos = 0;	param.comm_v = sym.tprR as global::Internal.adp;
 															  {
-																	int stop4 = (state.km.HpPK as Internal.HdZ).Hpte() - 1;
+																	int stop4 = (state.km.HpPK as global::Internal.HdZ).Hpte() - 1;
 																	li = 0;
 																	if ((li <= stop4))
-																		 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( li );
-																			  lpos = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+																		 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( li );
+																			  lpos = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
 																			  if ((lpos >= 0 )) {
 																					break;
 																			  }
@@ -237,39 +237,39 @@ namespace LorlaRel.RENNORIX
 																		 } while (!( li > stop4)) ;
 															  }
 															  if ((lpos < 0 )) {
-																	psym = param.sym_v as Internal.adp;
+																	psym = param.sym_v as global::Internal.adp;
 																	sym.MprS = false   ;
 																	sym.tprR = null   ;
 																	break;
 															  }
-															  side = (state.km.HpPK as Internal.HdZ).Aptz().opoM( param.comm_v, nsym  ) ;
+															  side = (state.km.HpPK as global::Internal.HdZ).Aptz().opoM( param.comm_v, nsym  ) ;
 															  if ((side == Internal.gp5.T3 )) {
 																	npPE(ref state,ref param);
 																	param.comm_v.Bprd.ypry = param.c1v;
 																	param.c1v.Bprd = param.comm_v.Bprd ;
-																	param.c1v.ypry = param.comm_v as Internal.adp ;
-																	param.comm_v.Bprd = param.c1v as Internal.adp ;
-																	param.comm_v.sprO = Internal.Fpw.TW ;
-																	param.c1v.OprX = Internal.Fpw.TW ;
-																	(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
+																	param.c1v.ypry = param.comm_v as global::Internal.adp ;
+																	param.comm_v.Bprd = param.c1v as global::Internal.adp ;
+																	param.comm_v.sprO = global::Internal.Fpw.TW ;
+																	param.c1v.OprX = global::Internal.Fpw.TW ;
+																	(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.gp5.T2 )) {
 																	npPE(ref state,ref param);
-																	param.c1v.Bprd = param.comm_v as Internal.adp ;
+																	param.c1v.Bprd = param.comm_v as global::Internal.adp ;
 																	param.c1v.ypry = param.comm_v.ypry;
-																	param.comm_v.ypry.Bprd = param.c1v as Internal.adp ;
-																	param.comm_v.ypry = param.c1v as Internal.adp ;
-																	param.comm_v.OprX = Internal.Fpw.TW ;
-																	param.c1v.sprO = Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count-1 )) {
-																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.adp ;
+																	param.comm_v.ypry = param.c1v as global::Internal.adp ;
+																	param.comm_v.OprX = global::Internal.Fpw.TW ;
+																	param.c1v.sprO = global::Internal.Fpw.TW ;
+																	if (( lpos == (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else {
-																	if ((nsym.sprO == Internal.Fpw.TW ) && (nsym.OprX == Internal.Fpw.TW )) {
+																	if ((nsym.sprO == global::Internal.Fpw.TW ) && (nsym.OprX == global::Internal.Fpw.TW )) {
 																		 param.sym_v.MprS = false;
 																		 sym.MprS = false;
 																		 sym.tprR.MprS = false    ;
@@ -280,7 +280,7 @@ namespace LorlaRel.RENNORIX
 																		 break;
 																	}
 															  }
-															  if ((param.comm_v.tprR == nsym as Internal.adp )) {
+															  if ((param.comm_v.tprR == nsym as global::Internal.adp )) {
 																	{ break; }
 															  }
 															  else {
@@ -289,15 +289,15 @@ namespace LorlaRel.RENNORIX
 														 } while (true) ;
 													}
 											  }
-											  psym = param.sym_v as Internal.adp;
+											  psym = param.sym_v as global::Internal.adp;
 											  lj--;
 										 } while (!( lj < stop2)) ;
 							  }
 							  // Close the ring of copies back to the first vertex, so that every
 							  // edge has both ends set.
-							  state.edge.Fprp = fsym as Internal.adp;
-							  psym.ypry = fsym as Internal.adp;
-							  fsym.Bprd = psym as Internal.adp;
+							  state.edge.Fprp = fsym as global::Internal.adp;
+							  psym.ypry = fsym as global::Internal.adp;
+							  fsym.Bprd = psym as global::Internal.adp;
 							  fsym.Tpru = state.edge;
 								si++;
 						 } while (!( si > stop)) ;
@@ -308,7 +308,7 @@ namespace LorlaRel.RENNORIX
 		 /// Make the split vertex c1v at the copy's position, keeping dprH from the partner vertex.
 		 /// </summary>
 		 internal static void npPE( ref kpj state,ref SpS param ) {
-			  param.c1v = new Internal.adp();
+			  param.c1v = new global::Internal.adp();
 			  param.c1v.dprH = param.comm_v.dprH;
 			  param.c1v.iprt = param.sym_v.iprt;
 			  param.c1v.mprr = param.sym_v.mprr;
@@ -318,7 +318,7 @@ namespace LorlaRel.RENNORIX
 			  vpPy( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void vpPY( ref kpj state,ref Rpv param ) {
-			  param.c1v = new Internal.adp();
+			  param.c1v = new global::Internal.adp();
 			  param.c1v.dprH = param.comm_v.dprH;
 			  param.c1v.iprt = param.sym_v.iprt;
 			  param.c1v.mprr = param.sym_v.mprr;
@@ -330,46 +330,46 @@ namespace LorlaRel.RENNORIX
 		 internal static void NpPI( ref kpj state ) {
 			  Rpv empty = default(Rpv);
 			  Rpv param = empty;
-			  Internal.adp sym, userSym;
-			  Internal.adp lsym_first;
-			  Internal.adp lsym_prev;
+			  global::Internal.adp sym, userSym;
+			  global::Internal.adp lsym_first;
+			  global::Internal.adp lsym_prev;
 			  int nonodes, lpos;
 			  int li;
-			  Internal.FdE space;
-			  Internal.FdA rleft_edge;
-			 (state.km.ypPz as Internal.HdZ).Ipop( 0 );
-			  nonodes = (state.km.ypPz as Internal.HdZ).Aptz().mpoB.Count;
-			  space = new Internal.FdE();
+			  global::Internal.FdE space;
+			  global::Internal.FdA rleft_edge;
+			 (state.km.ypPz as global::Internal.HdZ).Ipop( 0 );
+			  nonodes = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB.Count;
+			  space = new global::Internal.FdE();
 			  space.mpoB.Capacity = nonodes;
-			  userSym = (state.km.ypPz as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
-			  sym = userSym as Internal.adp;
+			  userSym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+			  sym = userSym as global::Internal.adp;
 			  lsym_prev = null;
 			  lsym_first = null;
 			  rleft_edge = null   ;
 			  do  {
-					state.edge = new Internal.FdA();
+					state.edge = new global::Internal.FdA();
 					state.km.bptO.Add( state.edge );
 					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
 					// both the source and the edge.
-					if ((sym.sprO == Internal.Fpw.TX )) {
-						 state.edge.gprq = Internal.Fpw.TY;
+					if ((sym.sprO == global::Internal.Fpw.TX )) {
+						 state.edge.gprq = global::Internal.Fpw.TY;
 					}
-					else if ((sym.sprO == Internal.Fpw.TY )) {
-						 sym.sprO = Internal.Fpw.TTT;
-						 state.edge.gprq = Internal.Fpw.TTT;
+					else if ((sym.sprO == global::Internal.Fpw.TY )) {
+						 sym.sprO = global::Internal.Fpw.TTT;
+						 state.edge.gprq = global::Internal.Fpw.TTT;
 					}
 					else {
 						 state.edge.gprq = sym.sprO;
 					}
-					param.sym_v = new Internal.adp();
+					param.sym_v = new global::Internal.adp();
 					param.sym_v.pprJ = state.edge ;
 					param.sym_v.OprX = state.edge.gprq;
-					state.edge.Spr5 = param.sym_v as Internal.adp;
+					state.edge.Spr5 = param.sym_v as global::Internal.adp;
 					if ((lsym_prev != null )) {
-						 lsym_prev.ypry = param.sym_v as Internal.adp;
-						 rleft_edge.Fprp = param.sym_v as Internal.adp;
+						 lsym_prev.ypry = param.sym_v as global::Internal.adp;
+						 rleft_edge.Fprp = param.sym_v as global::Internal.adp;
 						 param.sym_v.sprO = rleft_edge.gprq;
-						 param.sym_v.Bprd = lsym_prev as Internal.adp;
+						 param.sym_v.Bprd = lsym_prev as global::Internal.adp;
 						 param.sym_v.Tpru = rleft_edge;
 					}
 					else {
@@ -386,13 +386,13 @@ namespace LorlaRel.RENNORIX
 					param.sym_v.LprP.X = param.sym_v.LprP.X + (state.km.FptR * 10000);
 					param.sym_v.Dpro.X = param.sym_v.LprP.X;
 					if ((sym.MprS )) {
-						 li = 0;	param.comm_v = sym.tprR as Internal.adp;
+						 li = 0;	param.comm_v = sym.tprR as global::Internal.adp;
 						 {
-							  int stop = (state.km.HpPK as Internal.HdZ).Hpte() - 1;
+							  int stop = (state.km.HpPK as global::Internal.HdZ).Hpte() - 1;
 							  lpos = 0;
 							  if ((lpos <= stop))
-									do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( lpos );
-										 li = (state.km.HpPK as Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+									do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( lpos );
+										 li = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
 										 if ((li >= 0 )) {
 											  break;
 										 }
@@ -403,92 +403,92 @@ namespace LorlaRel.RENNORIX
 						 // being shared. The continue jumps straight to the loop test and skips
 						 // the advance below, so sym is not moved on.
 						 if ((li < 0 )) {
-							  lsym_prev = param.sym_v as Internal.adp;
+							  lsym_prev = param.sym_v as global::Internal.adp;
 							  sym.MprS = false   ;
 							  sym.tprR = null   ;
 							  continue;
 						 }
-						 if ((( ( sym.OprX == Internal.Fpw.TW ) && !( sym.sprO == Internal.Fpw.TW ) ) || ( ( sym.OprX == Internal.Fpw.TX ) &&
-(sym.sprO == Internal.Fpw.TTT ) ) )) {
+						 if ((( ( sym.OprX == global::Internal.Fpw.TW ) && !( sym.sprO == global::Internal.Fpw.TW ) ) || ( ( sym.OprX == global::Internal.Fpw.TX ) &&
+(sym.sprO == global::Internal.Fpw.TTT ) ) )) {
 							  vpPY(ref state,ref param);
 							  param.comm_v.Bprd.ypry = param.c1v;
 							  param.c1v.Bprd = param.comm_v.Bprd ;
-							  param.c1v.ypry = param.comm_v as Internal.adp ;
-							  param.comm_v.Bprd = param.c1v as Internal.adp ;
-							  param.comm_v.sprO = Internal.Fpw.TW ;
-							  param.c1v.OprX = Internal.Fpw.TW ;
+							  param.c1v.ypry = param.comm_v as global::Internal.adp ;
+							  param.comm_v.Bprd = param.c1v as global::Internal.adp ;
+							  param.comm_v.sprO = global::Internal.Fpw.TW ;
+							  param.c1v.OprX = global::Internal.Fpw.TW ;
 							  param.c1v.Tpru = param.comm_v.Tpru;
-							  param.c1v.Tpru.Fprp = param.c1v as Internal.adp ;
+							  param.c1v.Tpru.Fprp = param.c1v as global::Internal.adp ;
 							  param.comm_v.Tpru = null   ;
-							  (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( li,param.c1v );
+							  (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( li,param.c1v );
 						 }
-						 else if ((( ( sym.sprO == Internal.Fpw.TW ) && !( sym.OprX == Internal.Fpw.TW ) ) || ( ( sym.sprO == Internal.Fpw.TX ) &&
-(sym.OprX == Internal.Fpw.TTT ) ) )) {
+						 else if ((( ( sym.sprO == global::Internal.Fpw.TW ) && !( sym.OprX == global::Internal.Fpw.TW ) ) || ( ( sym.sprO == global::Internal.Fpw.TX ) &&
+(sym.OprX == global::Internal.Fpw.TTT ) ) )) {
 							  vpPY(ref state,ref param);
-							  param.c1v.Bprd = param.comm_v as Internal.adp ;
+							  param.c1v.Bprd = param.comm_v as global::Internal.adp ;
 							  param.c1v.ypry = param.comm_v.ypry;
-							  param.comm_v.ypry.Bprd = param.c1v as Internal.adp ;
-							  param.comm_v.ypry = param.c1v as Internal.adp ;
+							  param.comm_v.ypry.Bprd = param.c1v as global::Internal.adp ;
+							  param.comm_v.ypry = param.c1v as global::Internal.adp ;
 							  param.c1v.pprJ = param.comm_v.pprJ;
-							  param.c1v.pprJ.Spr5 = param.c1v as Internal.adp ;
+							  param.c1v.pprJ.Spr5 = param.c1v as global::Internal.adp ;
 							  param.comm_v.pprJ = null   ;
-							  param.comm_v.OprX = Internal.Fpw.TW ;
-							  param.c1v.sprO = Internal.Fpw.TW ;
-							  if ((li == (state.km.HpPK as Internal.HdZ).Aptz().mpoB.Count-1 )) {
-									(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+							  param.comm_v.OprX = global::Internal.Fpw.TW ;
+							  param.c1v.sprO = global::Internal.Fpw.TW ;
+							  if ((li == (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count-1 )) {
+									(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Add( param.c1v );
 							  }
 							  else {
-									(state.km.HpPK as Internal.HdZ).Aptz().mpoB.Insert( li+1,param.c1v );
+									(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( li+1,param.c1v );
 							  }
 						 }
-						 else if ((sym.sprO == Internal.Fpw.TW ) && (sym.OprX == Internal.Fpw.TW )) {
+						 else if ((sym.sprO == global::Internal.Fpw.TW ) && (sym.OprX == global::Internal.Fpw.TW )) {
 							  param.sym_v.MprS = false;
 							  sym.MprS = false;
 							  sym.tprR.MprS = false    ;
 						 }
 					}
-					lsym_prev = param.sym_v as Internal.adp;
+					lsym_prev = param.sym_v as global::Internal.adp;
 					rleft_edge = state.edge;
 					sym = sym.Bprd;
 					nonodes--;
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
 					}
-					if ((sym == (state.km.ypPz as Internal.HdZ).Aptz().mpoB[0] as Internal.adp )) {
+					if ((sym == (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp )) {
 						 break;
 					}
 			  } while (!( sym == userSym )) ;
 			  // Close the copied ring, so that the last edge ends at the first copy.
 			  state.edge.Fprp = lsym_first;
 			  param.sym_v.ypry = lsym_first;
-			  lsym_first.Bprd = param.sym_v as Internal.adp;
+			  lsym_first.Bprd = param.sym_v as global::Internal.adp;
 			  lsym_first.Tpru = state.edge;
 			  lsym_first.sprO = state.edge.gprq;
 			  KpPC(ref state,ref param);
-			 (state.km.ypPz as Internal.HdZ).Eptw( space   );
-			  space.tpom = -( (state.km.ypPz as Internal.HdZ).Aptz().tpom );
-			  space.Hpo8 = (state.km.ypPz as Internal.HdZ).Aptz() as Internal.gpk;
+			 (state.km.ypPz as global::Internal.HdZ).Eptw( space   );
+			  space.tpom = -( (state.km.ypPz as global::Internal.HdZ).Aptz().tpom );
+			  space.Hpo8 = (state.km.ypPz as global::Internal.HdZ).Aptz() as Internal.gpk;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
 		 /// </summary>
 		 internal static void KpPC( ref kpj state,ref Rpv param ) {
-			  Internal.adp psym, sym;
+			  global::Internal.adp psym, sym;
 			  int li;
 			  {
-					int stop = (state.km.HpPK as Internal.HdZ).tpo6 - 1;
+					int stop = (state.km.HpPK as global::Internal.HdZ).tpo6 - 1;
 					li = 0;
 					if ((li <= stop)) {
-						 do  {	 (( state.km.HpPK as Internal.HdZ )).Ipop( li );
-							  sym = (state.km.HpPK as Internal.HdZ).Aptz().mpoB[0] as Internal.adp;
-							  psym = sym as Internal.adp;
-							  do  {	if (!( sym.sprO == Internal.Fpw.TX ) && ! ( sym.sprO == Internal.Fpw.TY ) ) {
+						 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( li );
+							  sym = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+							  psym = sym as global::Internal.adp;
+							  do  {	if (!( sym.sprO == global::Internal.Fpw.TX ) && ! ( sym.sprO == global::Internal.Fpw.TY ) ) {
 									  if ((sym.pprJ != null )) {
-											sym.OprX = Internal.Fpw.TTT;
+											sym.OprX = global::Internal.Fpw.TTT;
 									  }
 									  if ((sym.Tpru != null )) {
-											sym.sprO = Internal.Fpw.TTT;
-											sym.Tpru.gprq = Internal.Fpw.TTT;
+											sym.sprO = global::Internal.Fpw.TTT;
+											sym.Tpru.gprq = global::Internal.Fpw.TTT;
 									  }
 								 }
 								 sym = sym.Bprd;
@@ -525,7 +525,7 @@ namespace LorlaRel.RENNORIX
 					int stop = 0;
 					li = state.km.bptO.Count - 1;
 					if ((li >= stop))
-						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.km.bptO[li] as Internal.FdA   );
+						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.km.bptO[li] as global::Internal.FdA   );
 							  li--;
 						 } while (!( li < stop)) ;
 			  }

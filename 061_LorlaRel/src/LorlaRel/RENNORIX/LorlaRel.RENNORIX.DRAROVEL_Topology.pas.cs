@@ -10,11 +10,11 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            Internal.zdn outNode, inNode;
+            global::Internal.zdn outNode, inNode;
             int vertexIndex, partIndex;
-            Internal.adp vertex;
+            global::Internal.adp vertex;
 
-            int partLast = (builder as Internal.HdZ).Hpte(
+            int partLast = (builder as global::Internal.HdZ).Hpte(
             ) - 1;
             partIndex = default;
             if (partIndex <= partLast)
@@ -22,10 +22,10 @@ namespace LorlaRel.RENNORIX
                 partLast++;
                 do
                 {
-                    (builder as Internal.HdZ).Ipop(
+                    (builder as global::Internal.HdZ).Ipop(
                         partIndex
                     );
-                    int vertexLast = (builder as Internal.HdZ).Aptz(
+                    int vertexLast = (builder as global::Internal.HdZ).Aptz(
                     ).mpoB.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
@@ -33,22 +33,22 @@ namespace LorlaRel.RENNORIX
                         vertexLast++;
                         do
                         {
-                            vertex = (builder as Internal.HdZ).Aptz(
+                            vertex = (builder as global::Internal.HdZ).Aptz(
                             ).mpoB[vertexIndex];
                             if (vertex.MprS)
                             {
                                 ppt1 = self.dpRu(
                                     vertex
                                 );
-                                outNode = new Internal.zdn(
+                                outNode = new global::Internal.zdn(
                                 );
-                                inNode = new Internal.zdn(
+                                inNode = new global::Internal.zdn(
                                 );
                                 // The node kind decides which neighbour EpRE measures: kind 0 uses
                                 // Bprd, kind 1 uses ypry. LpRW also reads it: kind 1 leaves
                                 // forward through pprJ and kind 0 leaves backward through Tpru.
-                                outNode.apoK = (Internal.Ppz)0;
-                                inNode.apoK = (Internal.Ppz)1;
+                                outNode.apoK = (global::Internal.Ppz)0;
+                                inNode.apoK = (global::Internal.Ppz)1;
                                 outNode.Spoz = vertex;
                                 inNode.Spoz = vertex;
                                 // KprA, FprL and apr6 are set before the nodes go into the list,
@@ -86,33 +86,33 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            Internal.adp current = startVertex as Internal.adp;
-            Internal.adp added;
-            Internal.adp previous = null;
-            Internal.adp first = null;
+            global::Internal.adp current = startVertex as global::Internal.adp;
+            global::Internal.adp added;
+            global::Internal.adp previous = null;
+            global::Internal.adp first = null;
             object vertexRef;
             bool found;
-            Internal.FdE ring;
+            global::Internal.FdE ring;
             int dir = direction;
 
             // The box starts as the start vertex's LprP point and then grows with each later
             // copy's iprt point.
-            ring = contour as Internal.FdE;
-            ring.apo3.XMin = (startVertex as Internal.adp).LprP.X;
-            ring.apo3.YMin = (startVertex as Internal.adp).LprP.Y;
-            ring.apo3.XMax = (startVertex as Internal.adp).LprP.X;
-            ring.apo3.YMax = (startVertex as Internal.adp).LprP.Y;
-            Internal.FdA edge;
+            ring = contour as global::Internal.FdE;
+            ring.apo3.XMin = (startVertex as global::Internal.adp).LprP.X;
+            ring.apo3.YMin = (startVertex as global::Internal.adp).LprP.Y;
+            ring.apo3.XMax = (startVertex as global::Internal.adp).LprP.X;
+            ring.apo3.YMax = (startVertex as global::Internal.adp).LprP.Y;
+            global::Internal.FdA edge;
             int lastIndex;
             // Area terms are measured from the start point and not from the origin. This keeps the
             // numbers small and gives the same signed sum.
-            double originX = (startVertex as Internal.adp).LprP.X;
-            double originY = (startVertex as Internal.adp).LprP.Y;
+            double originX = (startVertex as global::Internal.adp).LprP.X;
+            double originY = (startVertex as global::Internal.adp).LprP.Y;
             for(;;)
             {
                 // Each step adds a new vertex object, so the traced ring never shares vertices
                 // with the input graphs.
-                added = new Internal.adp(
+                added = new global::Internal.adp(
                 );
                 added.LprP = current.LprP;
                 added.Dpro = current.Dpro;
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
                 added.mprr = current.mprr;
                 added.mprr.Z = added.Dpro.Z;
                 added.mprr.M = added.Dpro.M;
-                (contour as Internal.FdE).mpoB.Add(
+                (contour as global::Internal.FdE).mpoB.Add(
                     added
                 );
 
@@ -156,7 +156,7 @@ namespace LorlaRel.RENNORIX
                     }
                     previous.ypry = added;
                     added.Bprd = previous;
-                    (contour as Internal.FdE).tpom += (previous.iprt.X - originX) *
+                    (contour as global::Internal.FdE).tpom += (previous.iprt.X - originX) *
                         (added.iprt.Y - originY) - (previous.iprt.Y - originY) * (added.iprt.X - originX);
                 }
                 previous = added;
@@ -185,8 +185,8 @@ namespace LorlaRel.RENNORIX
                 // same segment. Marking the partner as well keeps the shared segment from being
                 // traced a second time from the other input.
                 edge.RprN = true;
-                if (((edge.gprq == (Internal.Fpw)3) ||
-                   (edge.gprq == (Internal.Fpw)4)) &&
+                if (((edge.gprq == (global::Internal.Fpw)3) ||
+                   (edge.gprq == (global::Internal.Fpw)4)) &&
                     (edge.gprV != null))
                 {
                     edge.gprV.RprN = true;
@@ -200,9 +200,9 @@ namespace LorlaRel.RENNORIX
                         ref vertexRef,
                         ref dir
                     );
-                    if ((object)current != (object)(vertexRef as Internal.adp))
+                    if ((object)current != (object)(vertexRef as global::Internal.adp))
                     {
-                        current = vertexRef as Internal.adp;
+                        current = vertexRef as global::Internal.adp;
                     }
                     if (!found)
                     {
@@ -219,22 +219,22 @@ namespace LorlaRel.RENNORIX
                 {
                     added.Bprd.ypry = first;
                     first.Bprd = added.Bprd;
-                    lastIndex = (contour as Internal.FdE).mpoB.Count - 1;
-                    (contour as Internal.FdE).mpoB.RemoveAt(
+                    lastIndex = (contour as global::Internal.FdE).mpoB.Count - 1;
+                    (contour as global::Internal.FdE).mpoB.RemoveAt(
                         lastIndex
                     );
                     object freed = added;
                     LorlaRel.RTL.__Global.FreeObject(
                         ref freed
                     );
-                    added = (Internal.adp)freed;
+                    added = (global::Internal.adp)freed;
                 }
             }
             else
             {
                 added.ypry = first;
                 first.Bprd = added;
-                (contour as Internal.FdE).tpom += (added.iprt.X - originX) *
+                (contour as global::Internal.FdE).tpom += (added.iprt.X - originX) *
                     (first.iprt.Y - originY) - (added.iprt.Y - originY) * (first.iprt.X - originX);
             }
         }
@@ -253,9 +253,9 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            Internal.zdn node, candidate;
-            Internal.adp current = vertex as Internal.adp;
-            Internal.adp next;
+            global::Internal.zdn node, candidate;
+            global::Internal.adp current = vertex as global::Internal.adp;
+            global::Internal.adp next;
             int dir, startDir, index;
             LorlaRel.RTL.TList<object> nodes = current.KprA;
             int count = nodes.Count;
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
                 {
                     index = count - 1;
                 }
-                candidate = nodes[index] as Internal.zdn;
+                candidate = nodes[index] as global::Internal.zdn;
             }
             else
             {
@@ -285,10 +285,10 @@ namespace LorlaRel.RENNORIX
                 {
                     index = count - 1;
                 }
-                candidate = nodes[index] as Internal.zdn;
+                candidate = nodes[index] as global::Internal.zdn;
             }
             int steps;
-            Internal.FdA edge;
+            global::Internal.FdA edge;
             bool found = false;
             steps = 0;
             do
@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX
                 next = candidate.Spoz;
                 // A kind 1 node leaves forward through pprJ with direction 0. A kind 0 node leaves
                 // backward through Tpru with direction 1.
-                if (candidate.apoK == (Internal.Ppz)1)
+                if (candidate.apoK == (global::Internal.Ppz)1)
                 {
                     dir = 0;
                     edge = next.pprJ;
@@ -331,7 +331,7 @@ namespace LorlaRel.RENNORIX
                 {
                     index = 0;
                 }
-                candidate = nodes[index] as Internal.zdn;
+                candidate = nodes[index] as global::Internal.zdn;
                 steps++;
                 // Stops after more than Count steps, so every node is tried at least once. The
                 // loop then ends with false, which also covers a list where nothing fits.
@@ -353,8 +353,8 @@ namespace LorlaRel.RENNORIX
         {
 
             int index;
-            Internal.zdn node;
-            Internal.adp vertex, neighbour;
+            global::Internal.zdn node;
+            global::Internal.adp vertex, neighbour;
             double dx, dy, angle;
             int last = nodes.Count - 1;
             index = default;
@@ -363,9 +363,9 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    node = nodes[index] as Internal.zdn;
+                    node = nodes[index] as global::Internal.zdn;
                     vertex = node.Spoz;
-                    if (node.apoK == (Internal.Ppz)0)
+                    if (node.apoK == (global::Internal.Ppz)0)
                     {
                         neighbour = vertex.Bprd;
                     }
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX
                             angle += 6.283185307179586;
                         }
                     }
-                    (nodes[index] as Internal.zdn).vprb = angle;
+                    (nodes[index] as global::Internal.zdn).vprb = angle;
                     index++;
                 } while (index != last);
             }
@@ -428,17 +428,17 @@ namespace LorlaRel.RENNORIX
             {
                 bptO = new LorlaRel.RTL.TList<object>(
                 );
-                bptO.Capacity = (HpPK as Internal.HdZ).Count + (ypPz as Internal.HdZ).Count;
+                bptO.Capacity = (HpPK as global::Internal.HdZ).Count + (ypPz as global::Internal.HdZ).Count;
             }
 
             int vertexIndex, partIndex;
-            Internal.Fpw state;
-            Internal.adp current, next, other, after;
+            global::Internal.Fpw state;
+            global::Internal.adp current, next, other, after;
             DRAROVEL_Point probe;
-            Internal.FdA edge;
+            global::Internal.FdA edge;
             bool matched;
             DRAROVEL_BusyEventArgs args;
-            int partLast = (subject as Internal.HdZ).Hpte(
+            int partLast = (subject as global::Internal.HdZ).Hpte(
             ) - 1;
             partIndex = default;
             if (partIndex <= partLast)
@@ -446,15 +446,15 @@ namespace LorlaRel.RENNORIX
                 partLast++;
                 do
                 {
-                    (subject as Internal.HdZ).Ipop(
+                    (subject as global::Internal.HdZ).Ipop(
                         partIndex
                     );
 
-                    current = (subject as Internal.HdZ).Aptz(
+                    current = (subject as global::Internal.HdZ).Aptz(
                     ).mpoB[0];
                     next = current.ypry;
-                    state = (Internal.Fpw)0;
-                    int vertexLast = (subject as Internal.HdZ).Aptz(
+                    state = (global::Internal.Fpw)0;
+                    int vertexLast = (subject as global::Internal.HdZ).Aptz(
                     ).mpoB.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
@@ -506,7 +506,7 @@ namespace LorlaRel.RENNORIX
                                     break;
                                 }
                             }
-                            edge = new Internal.FdA(
+                            edge = new global::Internal.FdA(
                             );
                             bptO.Add(
                                 (object)edge
@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX
                             next.Tpru = edge;
                             // OprX may already have been set while an earlier part was handled,
                             // through the partner link below. Then it is kept as it is.
-                            if (current.OprX == (Internal.Fpw)0)
+                            if (current.OprX == (global::Internal.Fpw)0)
                             {
                                 matched = false;
                                 // The overlap test needs both ends to be shared with the other
@@ -532,14 +532,14 @@ namespace LorlaRel.RENNORIX
                                             current
                                         ))
                                     {
-                                        current.OprX = (Internal.Fpw)3;
-                                        next.sprO = (Internal.Fpw)3;
+                                        current.OprX = (global::Internal.Fpw)3;
+                                        next.sprO = (global::Internal.Fpw)3;
                                         other = current.tprR;
                                         for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
                                         {
                                         }
-                                        other.OprX = (Internal.Fpw)3;
-                                        other.ypry.sprO = (Internal.Fpw)3;
+                                        other.OprX = (global::Internal.Fpw)3;
+                                        other.ypry.sprO = (global::Internal.Fpw)3;
                                         matched = true;
                                     }
                                     else if (mpRU(
@@ -547,14 +547,14 @@ namespace LorlaRel.RENNORIX
                                                  current
                                              ))
                                     {
-                                        current.OprX = (Internal.Fpw)4;
-                                        next.sprO = (Internal.Fpw)4;
+                                        current.OprX = (global::Internal.Fpw)4;
+                                        next.sprO = (global::Internal.Fpw)4;
                                         other = current.tprR;
                                         for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
                                         {
                                         }
-                                        other.sprO = (Internal.Fpw)4;
-                                        other.Bprd.OprX = (Internal.Fpw)4;
+                                        other.sprO = (global::Internal.Fpw)4;
+                                        other.Bprd.OprX = (global::Internal.Fpw)4;
                                         matched = true;
                                     }
                                     else if (mpRU(
@@ -562,14 +562,14 @@ namespace LorlaRel.RENNORIX
                                                  current.tprR.Bprd
                                              ))
                                     {
-                                        current.OprX = (Internal.Fpw)4;
-                                        next.sprO = (Internal.Fpw)4;
+                                        current.OprX = (global::Internal.Fpw)4;
+                                        next.sprO = (global::Internal.Fpw)4;
                                         other = current.tprR;
                                         for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
                                         {
                                         }
-                                        other.sprO = (Internal.Fpw)4;
-                                        other.Bprd.OprX = (Internal.Fpw)4;
+                                        other.sprO = (global::Internal.Fpw)4;
+                                        other.Bprd.OprX = (global::Internal.Fpw)4;
                                         matched = true;
                                     }
                                 }
@@ -579,7 +579,7 @@ namespace LorlaRel.RENNORIX
                                     // carries over unchanged. No new point test is needed until a
                                     // shared vertex is reached.
                                     if ((!current.MprS) &&
-                                        (current.sprO != (Internal.Fpw)0))
+                                        (current.sprO != (global::Internal.Fpw)0))
                                     {
                                         state = current.sprO;
                                     }
@@ -620,17 +620,17 @@ namespace LorlaRel.RENNORIX
                                         // Besides setting the state, the test records on subject
                                         // whether any edge was found inside (IpoG) or outside
                                         // (VpoW).
-                                        if ((clip as Internal.HdZ).vptj(
+                                        if ((clip as global::Internal.HdZ).vptj(
                                                 probe
                                             ))
                                         {
-                                            state = (Internal.Fpw)1;
-                                            (subject as Internal.HdZ).IpoG = true;
+                                            state = (global::Internal.Fpw)1;
+                                            (subject as global::Internal.HdZ).IpoG = true;
                                         }
                                         else
                                         {
-                                            state = (Internal.Fpw)2;
-                                            (subject as Internal.HdZ).VpoW = true;
+                                            state = (global::Internal.Fpw)2;
+                                            (subject as global::Internal.HdZ).VpoW = true;
                                         }
                                     }
 
@@ -645,7 +645,7 @@ namespace LorlaRel.RENNORIX
                             // and LpRk uses it to tell shared edges apart.
                             if (current.tprR != null)
                             {
-                                if (edge.gprq == (Internal.Fpw)3)
+                                if (edge.gprq == (global::Internal.Fpw)3)
                                 {
                                     other = FpR0(
                                         current
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX
                                         edge.gprV = other.pprJ;
                                     }
                                 }
-                                else if (edge.gprq == (Internal.Fpw)4)
+                                else if (edge.gprq == (global::Internal.Fpw)4)
                                 {
                                     other = ipR3(
                                         current
@@ -699,7 +699,7 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     LorlaRel.RTL.__Global.FreeObjectNotNil(
-                        nodes[index] as Internal.zdn
+                        nodes[index] as global::Internal.zdn
                     );
                     index--;
                 } while (index != stop);
@@ -722,7 +722,7 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            Internal.HdZ output;
+            global::Internal.HdZ output;
             DRAROVEL_Shape result = null;
             if (first.GetPartSize(
                     0
@@ -769,7 +769,7 @@ namespace LorlaRel.RENNORIX
             upt5 = second;
             self.apR6(
             );
-            HpPK = new Internal.HdZ(
+            HpPK = new global::Internal.HdZ(
                 false,
                 (DRAROVEL_Shape)first,
                 this
@@ -777,7 +777,7 @@ namespace LorlaRel.RENNORIX
             object temp;
             // The builder may drop every part, for example degenerate ones, even when part 0
             // passed the size check. This is handled like an empty first shape.
-            if ((HpPK as Internal.HdZ).Count == 0)
+            if ((HpPK as global::Internal.HdZ).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -796,14 +796,14 @@ namespace LorlaRel.RENNORIX
                     return result;
                 }
             }
-            ypPz = new Internal.HdZ(
+            ypPz = new global::Internal.HdZ(
                 false,
                 (DRAROVEL_Shape)second,
                 this
             );
             // Both builders are freed before returning the copy, so none of them outlive this
             // call.
-            if ((ypPz as Internal.HdZ).Count == 0)
+            if ((ypPz as global::Internal.HdZ).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -827,7 +827,7 @@ namespace LorlaRel.RENNORIX
                 HpPK,
                 ypPz,
                 combineType
-            ) as Internal.HdZ;
+            ) as global::Internal.HdZ;
             temp = ypPz;
             // The builders are freed right after wpRf, because the output holds only its own new
             // vertex copies.
@@ -884,7 +884,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                output = (Internal.HdZ)temp;
+                output = (global::Internal.HdZ)temp;
             }
             return result;
         }
@@ -903,15 +903,15 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            Internal.FdE contour;
+            global::Internal.FdE contour;
             int index, reverseIndex;
-            Internal.FdA edge;
+            global::Internal.FdA edge;
             int direction = 0;
             object savedSubject = HpPK;
             object savedClip = ypPz;
             HpPK = subject;
             ypPz = clip;
-            Internal.HdZ output;
+            global::Internal.HdZ output;
             object result = null;
 
             self.qpRJ(
@@ -953,7 +953,7 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            result = new Internal.HdZ(
+            result = new global::Internal.HdZ(
             );
             Lptc = combineType;
             UptS = new LorlaRel.RTL.TList<object>(
@@ -996,11 +996,11 @@ namespace LorlaRel.RENNORIX
                     index++;
                 } while (index != last);
             }
-            UptT = (HpPK as Internal.HdZ).gpt9(
-                ypPz as Internal.HdZ
+            UptT = (HpPK as global::Internal.HdZ).gpt9(
+                ypPz as global::Internal.HdZ
             );
 
-            contour = new Internal.FdE(
+            contour = new global::Internal.FdE(
             );
             last = bptO.Count - 1;
             index = default;
@@ -1009,7 +1009,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    edge = bptO[index] as Internal.FdA;
+                    edge = bptO[index] as global::Internal.FdA;
                     if (edge.RprN)
                     {
                     }
@@ -1052,14 +1052,14 @@ namespace LorlaRel.RENNORIX
                             {
                                 // The first kept ring sets the result's extent. Each later ring
                                 // only widens it.
-                                if ((result as Internal.HdZ).Hpte(
+                                if ((result as global::Internal.HdZ).Hpte(
                                     ) == 0)
                                 {
-                                    (result as Internal.HdZ).dpoJ = contour.apo3;
+                                    (result as global::Internal.HdZ).dpoJ = contour.apo3;
                                 }
                                 else
                                 {
-                                    output = result as Internal.HdZ;
+                                    output = result as global::Internal.HdZ;
                                     if (output.dpoJ.XMin > contour.apo3.XMin)
                                     {
                                         output.dpoJ.XMin = contour.apo3.XMin;
@@ -1079,14 +1079,14 @@ namespace LorlaRel.RENNORIX
                                 }
 
                                 contour.vpo7(
-                                    result as Internal.HdZ
+                                    result as global::Internal.HdZ
                                 );
-                                (result as Internal.HdZ).Eptw(
+                                (result as global::Internal.HdZ).Eptw(
                                     contour
                                 );
                                 // A new contour is made only after one has been handed to the
                                 // result, so a kept ring is never cleared afterwards.
-                                contour = new Internal.FdE(
+                                contour = new global::Internal.FdE(
                                 );
                             }
                             else
@@ -1125,7 +1125,7 @@ namespace LorlaRel.RENNORIX
             );
             UptS = (LorlaRel.RTL.TList<object>)temp;
 
-            (UptT as Internal.HdZ).Cptl(
+            (UptT as global::Internal.HdZ).Cptl(
             );
             temp = UptT;
             LorlaRel.RTL.__Global.FreeObject(
@@ -1138,14 +1138,14 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                contour = (Internal.FdE)temp;
+                contour = (global::Internal.FdE)temp;
             }
 
             XpRm(
             );
 
             // tpo6 equal to 0 means no ring was kept, so the result is freed and null is returned.
-            if ((result as Internal.HdZ).tpo6 == 0)
+            if ((result as global::Internal.HdZ).tpo6 == 0)
             {
                 temp = result;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1155,19 +1155,19 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                (result as Internal.HdZ).Upox = true;
-                (result as Internal.HdZ).jpoh = (HpPK as Internal.HdZ
+                (result as global::Internal.HdZ).Upox = true;
+                (result as global::Internal.HdZ).jpoh = (HpPK as global::Internal.HdZ
                                             ).jpoh;
-                (result as Internal.HdZ).jpow = (HpPK as Internal.HdZ).
+                (result as global::Internal.HdZ).jpow = (HpPK as global::Internal.HdZ).
                     jpow;
-                (result as Internal.HdZ).wpon.Sort(
-                    new System.Comparison<Internal.FdE>(
+                (result as global::Internal.HdZ).wpon.Sort(
+                    new System.Comparison<global::Internal.FdE>(
                         __Global.Xd
                     )
                 );
                 if (OptJ)
                 {
-                    (result as Internal.HdZ).iptI(
+                    (result as global::Internal.HdZ).iptI(
                     );
                 }
             }
@@ -1193,7 +1193,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology self = this;
             DRAROVEL_Topology.WpW state;
             int index, reverseIndex;
-            Internal.FdA edge;
+            global::Internal.FdA edge;
             bool include;
             int inPart;
 
@@ -1239,13 +1239,13 @@ namespace LorlaRel.RENNORIX
             upt5 = polygon;
             self.apR6(
             );
-            HpPK = new Internal.HdZ(
+            HpPK = new global::Internal.HdZ(
                 true,
                 jptb,
                 this
             );
             object temp;
-            if ((HpPK as Internal.HdZ).Count == 0)
+            if ((HpPK as global::Internal.HdZ).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1255,12 +1255,12 @@ namespace LorlaRel.RENNORIX
                 result = null;
                 return result;
             }
-            ypPz = new Internal.HdZ(
+            ypPz = new global::Internal.HdZ(
                 false,
                 (DRAROVEL_Shape)polygon,
                 this
             );
-            if ((ypPz as Internal.HdZ).Count == 0)
+            if ((ypPz as global::Internal.HdZ).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1323,17 +1323,17 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    edge = bptO[index] as Internal.FdA;
+                    edge = bptO[index] as global::Internal.FdA;
                     DRAROVEL_TopologyCombineType mode = combineType;
                     switch (mode)
                     {
                         // Intersection keeps every edge that is not outside (state 2). That
                         // includes edges lying on the polygon boundary.
                         case DRAROVEL_TopologyCombineType.Intersection:
-                            include = edge.gprq != (Internal.Fpw)2;
+                            include = edge.gprq != (global::Internal.Fpw)2;
                             break;
                         case DRAROVEL_TopologyCombineType.Difference:
-                            include = edge.gprq == (Internal.Fpw)2;
+                            include = edge.gprq == (global::Internal.Fpw)2;
                             break;
                         default:
                             include = false;
@@ -1389,9 +1389,9 @@ namespace LorlaRel.RENNORIX
                 last--;
                 do
                 {
-                    edge = bptO[reverseIndex] as Internal.FdA;
+                    edge = bptO[reverseIndex] as global::Internal.FdA;
                     LorlaRel.RTL.__Global.FreeObjectNotNil(
-                        bptO[reverseIndex] as Internal.FdA
+                        bptO[reverseIndex] as global::Internal.FdA
                     );
                     reverseIndex--;
                 } while (reverseIndex != last);
@@ -1434,7 +1434,7 @@ namespace LorlaRel.RENNORIX
 
             DRAROVEL_Topology self = this;
             DRAROVEL_Topology.apf state;
-            Internal.HdZ output, firstBuilder, secondBuilder;
+            global::Internal.HdZ output, firstBuilder, secondBuilder;
 
             var initial = new DRAROVEL_Topology.apf();
             state = initial;
@@ -1474,7 +1474,7 @@ namespace LorlaRel.RENNORIX
             upt5 = second;
             self.apR6(
             );
-            firstBuilder = new Internal.HdZ(
+            firstBuilder = new global::Internal.HdZ(
                 true,
                 (DRAROVEL_Shape)first,
                 this
@@ -1486,7 +1486,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                firstBuilder = (Internal.HdZ)temp;
+                firstBuilder = (global::Internal.HdZ)temp;
                 if ((combineType ==
                      DRAROVEL_TopologyCombineType.SymmetricalDifference) ||
                     (combineType == DRAROVEL_TopologyCombineType.Union))
@@ -1513,7 +1513,7 @@ namespace LorlaRel.RENNORIX
                 result = state.res;
                 return result;
             }
-            secondBuilder = new Internal.HdZ(
+            secondBuilder = new global::Internal.HdZ(
                 true,
                 (DRAROVEL_Shape)second,
                 this
@@ -1524,12 +1524,12 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                firstBuilder = (Internal.HdZ)temp;
+                firstBuilder = (global::Internal.HdZ)temp;
                 temp = secondBuilder;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                secondBuilder = (Internal.HdZ)temp;
+                secondBuilder = (global::Internal.HdZ)temp;
                 if (combineType != DRAROVEL_TopologyCombineType.Intersection)
                 {
                     state.res = new DRAROVEL_ShapeArc(
@@ -1561,7 +1561,7 @@ namespace LorlaRel.RENNORIX
                 firstBuilder,
                 secondBuilder,
                 combineType
-            ) as Internal.HdZ;
+            ) as global::Internal.HdZ;
             if (output != null)
             {
                 result = new DRAROVEL_ShapeArc(
@@ -1594,7 +1594,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                output = (Internal.HdZ)temp;
+                output = (global::Internal.HdZ)temp;
                 result.Unlock(
                 );
             }
@@ -1633,12 +1633,12 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology self = this;
             DRAROVEL_Topology.ypx state;
             int index, reverseIndex;
-            Internal.adp start, link;
-            Internal.HdZ output;
-            Internal.FdE contour;
-            Internal.zdJ direction;
-            Internal.FdA edge;
-            Internal.HdZ owner;
+            global::Internal.adp start, link;
+            global::Internal.HdZ output;
+            global::Internal.FdE contour;
+            global::Internal.zdJ direction;
+            global::Internal.FdA edge;
+            global::Internal.HdZ owner;
             int steps;
 
             var initial = new DRAROVEL_Topology.ypx();
@@ -1651,20 +1651,20 @@ namespace LorlaRel.RENNORIX
             Lptc = combineType;
             self.qpRJ(
             );
-            state.edges_list = new LorlaRel.RTL.TList<Internal.FdA>(
+            state.edges_list = new LorlaRel.RTL.TList<global::Internal.FdA>(
             );
-            state.edges_list.Capacity = (HpPK as Internal.HdZ).Count + (ypPz as Internal.HdZ).Count;
+            state.edges_list.Capacity = (HpPK as global::Internal.HdZ).Count + (ypPz as global::Internal.HdZ).Count;
             spRe(
                 ref state,
-                HpPK as Internal.HdZ
+                HpPK as global::Internal.HdZ
             );
             ypRQ(
                 ref state,
-                HpPK as Internal.HdZ
+                HpPK as global::Internal.HdZ
             );
             ypRQ(
                 ref state,
-                ypPz as Internal.HdZ
+                ypPz as global::Internal.HdZ
             );
 
             int last;
@@ -1744,7 +1744,7 @@ namespace LorlaRel.RENNORIX
                     break;
             }
 
-            output = new Internal.HdZ(
+            output = new global::Internal.HdZ(
             );
             contour = null;
             last = state.edges_list.Count - 1;
@@ -1760,13 +1760,13 @@ namespace LorlaRel.RENNORIX
                     }
                     else
                     {
-                        direction = (Internal.zdJ)0;
+                        direction = (global::Internal.zdJ)0;
 
                         state.vertex = edge.Spr5;
                         owner = state.vertex.dprH;
                         if (contour == null)
                         {
-                            contour = new Internal.FdE(
+                            contour = new global::Internal.FdE(
                             );
                         }
 
@@ -1802,7 +1802,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     break;
                                 }
-                                direction = (Internal.zdJ)1;
+                                direction = (global::Internal.zdJ)1;
                             }
                             else if ((link.Tpru != null) &&
                                      (link.pprJ == null) &&
@@ -1825,7 +1825,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     break;
                                 }
-                                direction = (Internal.zdJ)0;
+                                direction = (global::Internal.zdJ)0;
                             }
                             else
                             {
@@ -1860,7 +1860,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                contour = (Internal.FdE)temp;
+                contour = (global::Internal.FdE)temp;
             }
 
             last = 0;
@@ -1880,7 +1880,7 @@ namespace LorlaRel.RENNORIX
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            state.edges_list = (LorlaRel.RTL.TList<Internal.FdA>)temp;
+            state.edges_list = (LorlaRel.RTL.TList<global::Internal.FdA>)temp;
 
             if (output.tpo6 > 0)
             {
@@ -1892,7 +1892,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                output = (Internal.HdZ)temp;
+                output = (global::Internal.HdZ)temp;
             }
 
             temp = HpPK;

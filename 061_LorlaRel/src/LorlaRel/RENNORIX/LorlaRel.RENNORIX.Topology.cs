@@ -95,11 +95,11 @@ namespace LorlaRel.RENNORIX
 						break;
 				}
 				jptb = polyShp;
-				HpPK = new LorlaRel.RENNORIX.Internal.HdZ(false, polyShp, this);
-				if ((HpPK as LorlaRel.RENNORIX.Internal.HdZ).Count == 0)
+				HpPK = new global::Internal.HdZ(false, polyShp, this);
+				if ((HpPK as global::Internal.HdZ).Count == 0)
 				{
 					// polygon is empty
-					(HpPK as LorlaRel.RENNORIX.Internal.HdZ).Dispose();
+					(HpPK as global::Internal.HdZ).Dispose();
 					HpPK = null;
 					goto SplitByArcExit;
 				}
@@ -145,16 +145,16 @@ namespace LorlaRel.RENNORIX
 				// and tried as a polygon; if Aptz returns null it is rebuilt as an open line.
 				if (aArcShp.GetNumParts() == 1 && dist <= WpPe)
 				{
-					ypPz = new LorlaRel.RENNORIX.Internal.HdZ(false, aArcShp, this);
-					if ((ypPz as LorlaRel.RENNORIX.Internal.HdZ).Aptz() == null)
+					ypPz = new global::Internal.HdZ(false, aArcShp, this);
+					if ((ypPz as global::Internal.HdZ).Aptz() == null)
 					{
-						(ypPz as LorlaRel.RENNORIX.Internal.HdZ).Dispose();
+						(ypPz as global::Internal.HdZ).Dispose();
 						ypPz = null;
-						ypPz = new LorlaRel.RENNORIX.Internal.HdZ(true, aArcShp, this);
+						ypPz = new global::Internal.HdZ(true, aArcShp, this);
 					}
 				}
 				else
-					ypPz = new LorlaRel.RENNORIX.Internal.HdZ(true, aArcShp, this);
+					ypPz = new global::Internal.HdZ(true, aArcShp, this);
 				// The unioned arc was only needed to build ypPz and is freed at once; the caller's
 				// arc is never freed here.
 				if (aArcShp != context._arc)
@@ -162,32 +162,32 @@ namespace LorlaRel.RENNORIX
 				Lptc = DRAROVEL_TopologyCombineType.Difference;
 				UptS = new LorlaRel.RTL.TList<object>();
 				qpRJ();
-				TpRY(ypPz as LorlaRel.RENNORIX.Internal.HdZ, HpPK as LorlaRel.RENNORIX.Internal.HdZ);
+				TpRY(ypPz as global::Internal.HdZ, HpPK as global::Internal.HdZ);
 				// TpRY runs in both directions only when ypPz is in polygon mode.
-				if ((ypPz as LorlaRel.RENNORIX.Internal.HdZ).Upox)
+				if ((ypPz as global::Internal.HdZ).Upox)
 				{
-					TpRY(HpPK as LorlaRel.RENNORIX.Internal.HdZ, ypPz as LorlaRel.RENNORIX.Internal.HdZ);
+					TpRY(HpPK as global::Internal.HdZ, ypPz as global::Internal.HdZ);
 				}
 				// Nothing to split, so the result is one copy of the input and every working
 				// structure is released.
-				if (!(ypPz as LorlaRel.RENNORIX.Internal.HdZ).Upox &&
-					(jptt == 0 || !(ypPz as LorlaRel.RENNORIX.Internal.HdZ).ypoc()))
+				if (!(ypPz as global::Internal.HdZ).Upox &&
+					(jptt == 0 || !(ypPz as global::Internal.HdZ).ypoc()))
 				{
 					context.resultList = new TObjectList<Object>(true);
 					context.resultList.Add(context._shape.CreateCopy());
 					YpPf(ref context);
 					BpPx(ref context);
-					(HpPK as LorlaRel.RENNORIX.Internal.HdZ).Dispose();
+					(HpPK as global::Internal.HdZ).Dispose();
 					HpPK = null;
-					(ypPz as LorlaRel.RENNORIX.Internal.HdZ).Dispose();
+					(ypPz as global::Internal.HdZ).Dispose();
 					ypPz = null;
 					goto SplitByArcExit;
 				}
 				TObjectList<Object> rezList;
 				rezList = new TObjectList<Object>(true);
-				TObjectList<LorlaRel.RENNORIX.Internal.FdE> noneList;
-				noneList = new TObjectList<LorlaRel.RENNORIX.Internal.FdE>(false);
-				if ((ypPz as LorlaRel.RENNORIX.Internal.HdZ).Upox)
+				TObjectList<global::Internal.FdE> noneList;
+				noneList = new TObjectList<global::Internal.FdE>(false);
+				if ((ypPz as global::Internal.HdZ).Upox)
 				{
 					// check arc in polygon
 					NpPI(ref context);
@@ -198,21 +198,21 @@ namespace LorlaRel.RENNORIX
 					rpPW(ref context);
 					ppPG(ref context);
 				}
-				YpRy(HpPK as LorlaRel.RENNORIX.Internal.HdZ);
-				YpRy(ypPz as LorlaRel.RENNORIX.Internal.HdZ);
+				YpRy(HpPK as global::Internal.HdZ);
+				YpRy(ypPz as global::Internal.HdZ);
 				// prepare items on the lists for retopology
 				for (i = 0; i <= UptS.Count - 1; i++)
 					EpRE(UptS[i] as LorlaRel.RTL.TList<object>);
 				for (i = 0; i <= UptS.Count - 1; i++)
 					(UptS[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
 				// find items to split
-				UptT = (HpPK as LorlaRel.RENNORIX.Internal.HdZ).gpt9(ypPz as LorlaRel.RENNORIX.Internal.HdZ);
-				LorlaRel.RENNORIX.Internal.FdE parts;
-				parts = new LorlaRel.RENNORIX.Internal.FdE();
+				UptT = (HpPK as global::Internal.HdZ).gpt9(ypPz as global::Internal.HdZ);
+				global::Internal.FdE parts;
+				parts = new global::Internal.FdE();
 				for (i = 0; i <= bptO.Count - 1; i++)
 				{
 					// check edges to split
-					context.edge = bptO[i] as LorlaRel.RENNORIX.Internal.FdA;
+					context.edge = bptO[i] as global::Internal.FdA;
 					if (context.edge.RprN)
 						continue;
 					if (ipRd(context.edge, ref edgeDir))
@@ -230,8 +230,8 @@ namespace LorlaRel.RENNORIX
 						if (OptJ)
 						{
 							// preclean edges to split
-							LorlaRel.RENNORIX.Internal.HdZ polyParts;
-							polyParts = new LorlaRel.RENNORIX.Internal.HdZ();
+							global::Internal.HdZ polyParts;
+							polyParts = new global::Internal.HdZ();
 							polyParts.Upox = true;
 							polyParts.dpoJ = parts.apo3;
 							polyParts.Eptw(parts);
@@ -251,8 +251,8 @@ namespace LorlaRel.RENNORIX
 									{
 										if (parts.tpom < 0)
 										{
-											LorlaRel.RENNORIX.Internal.HdZ polyTmp;
-											polyTmp = new LorlaRel.RENNORIX.Internal.HdZ();
+											global::Internal.HdZ polyTmp;
+											polyTmp = new global::Internal.HdZ();
 											polyTmp.dpoJ = parts.apo3;
 											polyTmp.Eptw(parts);
 											rezList.Add(polyTmp);
@@ -276,8 +276,8 @@ namespace LorlaRel.RENNORIX
 						{
 							if (parts.tpom < 0)
 							{
-								LorlaRel.RENNORIX.Internal.HdZ tmpHdZ;
-								tmpHdZ = new LorlaRel.RENNORIX.Internal.HdZ();
+								global::Internal.HdZ tmpHdZ;
+								tmpHdZ = new global::Internal.HdZ();
 								tmpHdZ.Upox = true;
 								tmpHdZ.dpoJ = parts.apo3;
 								tmpHdZ.Eptw(parts);
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
 							}
 							else
 								noneList.Add(parts);
-							parts = new LorlaRel.RENNORIX.Internal.FdE();
+							parts = new global::Internal.FdE();
 						}
 						else
 							parts.Spoa();
@@ -299,11 +299,11 @@ namespace LorlaRel.RENNORIX
 				// vertices, whether they fall inside (vptj) or on the boundary (Fpta).
 				for (int r2 = 0; r2 <= noneList.Count - 1; r2++)
 				{
-					parts = noneList[r2] as LorlaRel.RENNORIX.Internal.FdE;
+					parts = noneList[r2] as global::Internal.FdE;
 					for (int r3 = 0; r3 <= rezList.Count - 1; r3++)
 					{
-						LorlaRel.RENNORIX.Internal.HdZ polyParts;
-						polyParts = rezList[r3] as LorlaRel.RENNORIX.Internal.HdZ;
+						global::Internal.HdZ polyParts;
+						polyParts = rezList[r3] as global::Internal.HdZ;
 						bool fl;
 						fl = true;
 						for (int r1 = 0; r1 <= parts.mpoB.Count - 1; r1++)
@@ -321,8 +321,8 @@ namespace LorlaRel.RENNORIX
 				noneList.Free();
 				for (int r1 = 0; r1 <= rezList.Count - 1; r1++)
 				{
-					LorlaRel.RENNORIX.Internal.HdZ polyParts;
-					polyParts = rezList[r1] as LorlaRel.RENNORIX.Internal.HdZ;
+					global::Internal.HdZ polyParts;
+					polyParts = rezList[r1] as global::Internal.HdZ;
 					DRAROVEL_ShapePolygon polySplit;
 					// Each result starts as a copy of polyShp with its lock chosen by the same
 					// rule used for the multipoint extent, and hptZ then writes the piece's
@@ -345,12 +345,12 @@ namespace LorlaRel.RENNORIX
 					FpRI(ppt1);
 				}
 				UptS.Free();
-				((UptT) as LorlaRel.RENNORIX.Internal.HdZ).Cptl();
-				(UptT as LorlaRel.RENNORIX.Internal.HdZ).Free();
+				((UptT) as global::Internal.HdZ).Cptl();
+				(UptT as global::Internal.HdZ).Free();
 				UptT = null;
-				(HpPK as LorlaRel.RENNORIX.Internal.HdZ).Free();
+				(HpPK as global::Internal.HdZ).Free();
 				HpPK = null;
-				(ypPz as LorlaRel.RENNORIX.Internal.HdZ).Free();
+				(ypPz as global::Internal.HdZ).Free();
 				ypPz = null;
 				BpPx(ref context);
 				if (context._shape.ShapeType == DRAROVEL_ShapeType.MultiPoint)
@@ -520,10 +520,10 @@ namespace LorlaRel.RENNORIX
 					upt5 = null;
 					apR6();
 					epPQ = true;
-					HpPK = new LorlaRel.RENNORIX.Internal.HdZ(false, _shp, this);
+					HpPK = new global::Internal.HdZ(false, _shp, this);
 				}
-				LorlaRel.RENNORIX.Internal.HdZ polyTree;
-				polyTree = HpPK as LorlaRel.RENNORIX.Internal.HdZ;
+				global::Internal.HdZ polyTree;
+				polyTree = HpPK as global::Internal.HdZ;
 				if (polyTree.tpo6 <= _part)
 				{
 					// should never happen, but...
@@ -531,13 +531,13 @@ namespace LorlaRel.RENNORIX
 				}
 				for (int r1 = 0; r1 <= polyTree.tpo6 - 1; r1++)
 				{
-					LorlaRel.RENNORIX.Internal.FdE onePart;
+					global::Internal.FdE onePart;
 					onePart = polyTree.wpon[r1];
 					if (onePart.Rpoe == _part)
 					{
 						if (onePart.Hpo8 != null)
 						{
-							LorlaRel.RENNORIX.Internal.FdE parentPart;
+							global::Internal.FdE parentPart;
 							parentPart = onePart.Hpo8;
 							_parentPart = parentPart.Rpoe;
 							if (onePart.tpom < 0)
@@ -591,7 +591,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Shape origArc;
 			origArc = upt5;
 			DRAROVEL_Shape result;
-			LorlaRel.RENNORIX.Internal.HdZ shp;
+			global::Internal.HdZ shp;
 			int r3;
 			int ext;
 			DRAROVEL_Lock savLock;
@@ -605,12 +605,12 @@ namespace LorlaRel.RENNORIX
 				apR6();
 				if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)
 				{
-					shp = new LorlaRel.RENNORIX.Internal.HdZ(false, _shp, this, false, Wptu);
+					shp = new global::Internal.HdZ(false, _shp, this, false, Wptu);
 					ext = 1;
 				}
 				else if (_shp.ShapeType == DRAROVEL_ShapeType.Arc)
 				{
-					shp = new LorlaRel.RENNORIX.Internal.HdZ(true, _shp, this, false, Wptu);
+					shp = new global::Internal.HdZ(true, _shp, this, false, Wptu);
 					ext = 0;
 				}
 				else

@@ -14,8 +14,8 @@ namespace LorlaRel.RENNORIX {
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
-			HpPK = new Internal.HdZ( false , _shpB , this );
-			state.vertex = new Internal.adp();
+			HpPK = new global::Internal.HdZ( false , _shpB , this );
+			state.vertex = new global::Internal.adp();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
 				int partSize = _shpA.GetPartSize( part );
@@ -31,21 +31,21 @@ namespace LorlaRel.RENNORIX {
 					// vptj is tried first. A hit counts as inside for Intersection and drops the
 					// vertex for Difference without calling Spt4. A miss falls back to Spt4 within
 					// tolerance WpPe.
-					bool hit = ( HpPK as Internal.HdZ ).vptj( state.vertex.iprt );
+					bool hit = ( HpPK as global::Internal.HdZ ).vptj( state.vertex.iprt );
 					if(hit) {
 						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
 					}
 					else if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
+						if(( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
 					}
-					else if(!( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
+					else if(!( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
 				}
 			}
 			// FreeObject takes the reference by ref and may replace it, so its result is written
 			// back to the field.
 			object obj = state.vertex;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
-			state.vertex = (Internal.adp) obj;
+			state.vertex = (global::Internal.adp) obj;
 			obj = HpPK;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
 			HpPK = obj;
@@ -70,8 +70,8 @@ namespace LorlaRel.RENNORIX {
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
-			HpPK = new Internal.HdZ( true , _shpB , this );
-			state.vertex = new Internal.adp();
+			HpPK = new global::Internal.HdZ( true , _shpB , this );
+			state.vertex = new global::Internal.adp();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
 				int partSize = _shpA.GetPartSize( part );
@@ -85,14 +85,14 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.iprt = _shpA.GetPoint( part , point );
 					state.vertex.LprP = state.vertex.iprt;
 					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+						if(( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
 					}
-					else if(!( HpPK as Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+					else if(!( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
 				}
 			}
 			object obj = state.vertex;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
-			state.vertex = (Internal.adp) obj;
+			state.vertex = (global::Internal.adp) obj;
 			obj = HpPK;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
 			HpPK = obj;
@@ -393,8 +393,8 @@ namespace LorlaRel.RENNORIX {
 			// outright.
 			bool result = TpPN( ref state );
 			if(result) {
-				Internal.HdZ chopA = HpPK as Internal.HdZ;
-				Internal.HdZ chopB = ypPz as Internal.HdZ;
+				global::Internal.HdZ chopA = HpPK as global::Internal.HdZ;
+				global::Internal.HdZ chopB = ypPz as global::Internal.HdZ;
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				// The loop stops at the first cell that fails, so later cells are not evaluated.
 				for(int idx = 0; idx <= last && result; idx++) {
@@ -499,12 +499,12 @@ namespace LorlaRel.RENNORIX {
 			object obj;
 			// Helpers for which rpt8 returns true are kept. All others are freed here, on success
 			// and failure alike.
-			if(HpPK != null && !( HpPK as Internal.HdZ ).rpt8()) {
+			if(HpPK != null && !( HpPK as global::Internal.HdZ ).rpt8()) {
 				obj = HpPK;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				HpPK = obj;
 			}
-			if(ypPz != null && !( ypPz as Internal.HdZ ).rpt8()) {
+			if(ypPz != null && !( ypPz as global::Internal.HdZ ).rpt8()) {
 				obj = ypPz;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				ypPz = obj;
@@ -519,8 +519,8 @@ namespace LorlaRel.RENNORIX {
 			state.de9im = _de9im;
 			bool result = PpP1( ref state );
 			if(result) {
-				Internal.HdZ chopA = HpPK as Internal.HdZ;
-				Internal.HdZ chopB = ypPz as Internal.HdZ;
+				global::Internal.HdZ chopA = HpPK as global::Internal.HdZ;
+				global::Internal.HdZ chopB = ypPz as global::Internal.HdZ;
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				for(int idx = 0; idx <= last && result; idx++) {
 					char code = state.de9im[idx];
@@ -553,14 +553,14 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(LpPT( ref state , edge )) continue;
-									Internal.FdE track = chopA.wpon[edge];
-									Internal.adp vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Inside) {
+									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Inside) {
+									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
 									}
@@ -576,14 +576,14 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(LpPT( ref state , edge )) continue;
-									Internal.FdE track = chopA.wpon[edge];
-									Internal.adp vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Outside) {
+									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Outside) {
+									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
 									}
@@ -622,14 +622,14 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(LpPT( ref state , edge )) continue;
-									Internal.FdE track = chopA.wpon[edge];
-									Internal.adp vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Inside) {
+									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Inside) {
+									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
 									}
@@ -644,14 +644,14 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(LpPT( ref state , edge )) continue;
-									Internal.FdE track = chopA.wpon[edge];
-									Internal.adp vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == Internal.Fpw.Outside) {
+									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.adp vertex = track.mpoB[0];
+									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
 										result = true;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == Internal.Fpw.Outside) {
+									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Outside) {
 										result = true;
 										break;
 									}
@@ -683,12 +683,12 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			object obj;
-			if(HpPK != null && !( HpPK as Internal.HdZ ).rpt8()) {
+			if(HpPK != null && !( HpPK as global::Internal.HdZ ).rpt8()) {
 				obj = HpPK;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				HpPK = obj;
 			}
-			if(ypPz != null && !( ypPz as Internal.HdZ ).rpt8()) {
+			if(ypPz != null && !( ypPz as global::Internal.HdZ ).rpt8()) {
 				obj = ypPz;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				ypPz = obj;
