@@ -249,7 +249,7 @@ namespace LorlaRel.RTL
 			/// See SAX API Reference for more details.
 			/// </para>
 			/// </summary>
-			public void StartElement(string _uri,string _lname,string _qname,LorlaRel.RTL.XML.IVBSAXAttributes _attribs)
+			public void StartElement(string _uri,string _lname,string _qname,LorlaRel.XML.IVBSAXAttributes _attribs)
 			{
 				DRAROVEL_SAXWriter self=this;
 				// Any start tag still open belongs to the parent and gets its ">" before the child

@@ -1,4 +1,5 @@
 using System;
+using LorlaRel.XML;
 namespace LorlaRel.RTL.XML
 {
     /// <summary>
