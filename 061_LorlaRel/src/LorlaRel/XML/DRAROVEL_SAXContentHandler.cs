@@ -1,5 +1,6 @@
 namespace LorlaRel.XML
 {
+    using System;
     using System.Collections.Generic;
     using LorlaRel.RTL;
     using LorlaRel.RENNORIX;
@@ -1040,7 +1041,7 @@ namespace LorlaRel.XML
         /// </summary>
         public void LoadFromFile(string _path)
         {
-            DRAROVEL_FileStream oFIn = new DRAROVEL_FileStream(_path, (uint)DRAROVEL_SharedMode.gisOptRead) ;
+            DRAROVEL_FileStream oFIn = new DRAROVEL_FileStream(_path, 0x20u /* read, deny write */) ;
             try {
                 sPath = _path;
                 LoadFromStream( oFIn );
@@ -1073,7 +1074,7 @@ namespace LorlaRel.XML
                     // Runs after detection whether or not it succeeded, so parsing that follows
                     // encoding detection always reads in buffer mode.
                     bReadLineOnly = false;
-                    dr.Dispose();
+                    LorlaRel.RTL.__Global.FreeObject(ref dr);
                 }
             }
             else 
@@ -1784,7 +1785,7 @@ namespace LorlaRel.XML
             else if ( _state.tmp[0] == '#' ) 
             {
                 var t = Copy(_state.tmp, 1, ( _state.tmp != null ? _state.tmp.Length : 0 ) - 1 ) ;
-                if (TryStrToInt(t, out _state.cer) )
+                if (TryStrToInt(t, ref _state.cer) )
                     Result = new string( (char)_state.cer, 1 );
                 else
                 {
