@@ -51,7 +51,7 @@ public static class __Global
   [System.Security.SuppressUnmanagedCodeSecurity]
   internal static extern int ChoosePixelFormat(
    IntPtr _dc,
-   ref global::LorlaRel.RENNORIX.SkiaSharp.Internal.gHC _pfd
+   ref DRAROVEL_PixelFormatDescriptor _pfd
   )
   ;
   [System.Runtime.InteropServices.DllImport( "gdi32.dll",
@@ -62,7 +62,7 @@ public static class __Global
   internal static extern bool SetPixelFormat(
    IntPtr _dc,
    int _fmt,
-   ref global::LorlaRel.RENNORIX.SkiaSharp.Internal.gHC _pfd
+   ref DRAROVEL_PixelFormatDescriptor _pfd
   )
   ;
   [System.Runtime.InteropServices.DllImport( "gdi32.dll",

@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
     ///   For internal usage.
     /// </summary>
     #pragma warning disable 1591
-    public SkiaSharp.DRAROVEL_OpenGLConnection
+    public DRAROVEL_OpenGLConnection
                        OpenGL ;
     public global::SkiaSharp.SKSurface
                        Surface ;
@@ -98,9 +98,9 @@ namespace LorlaRel.RENNORIX.SkiaSharp
       {
         Image = null;
         GISBitmap = null;
-        if (_openGL != null && !(_openGL is SkiaSharp.DRAROVEL_OpenGLConnection))
+        if (_openGL != null && !(_openGL is DRAROVEL_OpenGLConnection))
           return;
-        OpenGL = _openGL as SkiaSharp.DRAROVEL_OpenGLConnection;
+        OpenGL = _openGL as DRAROVEL_OpenGLConnection;
         if (_openGL != null)
           OpenGL.CreateRendererCanvas(_width, _height, ref Surface, ref Canvas);
         else
@@ -132,9 +132,9 @@ namespace LorlaRel.RENNORIX.SkiaSharp
         // below.
         Image = _bitmap.GetData(__Global.BitmapFactorySkia(), null) as global::SkiaSharp.SKImage;
         GISBitmap = _bitmap;
-        if (_openGL != null && !(_openGL is SkiaSharp.DRAROVEL_OpenGLConnection))
+        if (_openGL != null && !(_openGL is DRAROVEL_OpenGLConnection))
           return;
-        OpenGL = _openGL as SkiaSharp.DRAROVEL_OpenGLConnection;
+        OpenGL = _openGL as DRAROVEL_OpenGLConnection;
         if (_openGL != null)
           OpenGL.CreateRendererCanvas(Image.Width, Image.Height, ref Surface, ref Canvas);
         else
