@@ -12,7 +12,6 @@ using System.Windows.Media.Media3D;
 using System.Windows;
 using System.Windows.Media;
 using Point = System.Windows.Point;
-using Point64 = LorlaRel.RENNORIX.WPF.Point64;
 using PointD = System.Windows.Point;
 using Rectangle = System.Drawing.Rectangle;
 using System.Windows.Threading;

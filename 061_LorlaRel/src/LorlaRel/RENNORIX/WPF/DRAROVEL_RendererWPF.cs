@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Point = System.Windows.Point;
-using Point64 = LorlaRel.RENNORIX.WPF.Point64;
 using PointD = System.Windows.Point;
 using Rectangle = System.Drawing.Rectangle;
 using System.Windows.Threading;
