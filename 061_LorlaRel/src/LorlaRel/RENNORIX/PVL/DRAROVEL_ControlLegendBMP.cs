@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region Constructors
 
         /// <inheritdoc/>
-        public override DRAROVEL_PvlModalForm.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
         {
             return MetaClass.Instance;
         }

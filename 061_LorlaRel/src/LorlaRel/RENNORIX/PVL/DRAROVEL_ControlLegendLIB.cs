@@ -256,7 +256,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region RTTI
 
             /// <inheritdoc/>			
-            public override DRAROVEL_PvlModalForm.MetaClass GetMetaClass()
+            public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
             {
                 return DRAROVEL_ControlLegendLIB.MetaClass.Instance;
             }

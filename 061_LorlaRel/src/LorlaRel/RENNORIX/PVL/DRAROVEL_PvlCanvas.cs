@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <summary>
 		/// Platform-specific control.
 		/// </summary>
-		internal override PVL.IGIS_PvlCanvas PlatformControl {
+		internal new PVL.IGIS_PvlCanvas PlatformControl {
 			get {
 				// A direct cast, so a platform object of the wrong type throws
 				// InvalidCastException on first use rather than yielding null.

@@ -51,7 +51,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         // Actual interface of IGIS_PvlControl
-        internal override IGIS_PvlEdit PlatformControl
+        internal new IGIS_PvlEdit PlatformControl
         {
           // Re-casts on each access; nothing is cached.
           get

@@ -46,8 +46,8 @@ namespace LorlaRel.RENNORIX.PVL {
         internal IGIS_PvlGrid g_Platform;
         internal bool lReadOnly;
         internal Int32 iUpdateCount;
-        internal DRAROVEL_PVlGridRow[] arRows;
-        internal DRAROVEL_PVlGridColumn[] arColumns;
+        internal DRAROVEL_PvlGridRow[] arRows;
+        internal DRAROVEL_PvlGridColumn[] arColumns;
         internal DRAROVEL_PVlGridHeader eColumnsHeader;
         internal DRAROVEL_PVlGridHeader eRowsHeader;
         internal int iDefaultColumnsWidth;
@@ -100,8 +100,8 @@ namespace LorlaRel.RENNORIX.PVL {
 
             // Column slot 0 always exists so the row header has a width, even with no data
             // columns.
-            System.Array.Resize<DRAROVEL_PVlGridColumn>( ref arColumns, 1 ) ;
-            arColumns[0] = new DRAROVEL_PVlGridColumn( this );
+            System.Array.Resize<DRAROVEL_PvlGridColumn>( ref arColumns, 1 ) ;
+            arColumns[0] = new DRAROVEL_PvlGridColumn( this );
         }
 
         protected internal override void doDestroy(
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX.PVL {
 
         #region properties internal
 
-        internal override IGIS_PvlGrid PlatformControl {
+        internal new IGIS_PvlGrid PlatformControl {
             get {
                 return getPlatformGrid();
             }
@@ -173,18 +173,18 @@ namespace LorlaRel.RENNORIX.PVL {
                           j++ ) {
                         object p0 = arColumns[ j ];
                         LorlaRel.RTL.__Global.FreeObject( ref p0 ) ;
-                        arColumns[ j ] = (DRAROVEL_PVlGridColumn)p0;
+                        arColumns[ j ] = (DRAROVEL_PvlGridColumn)p0;
                     }
                     // The array holds one slot more than _cols because of header column 0.
                     var l1 = _cols + 1;
-                    System.Array.Resize<DRAROVEL_PVlGridColumn>( ref arColumns, l1 ) ;
+                    System.Array.Resize<DRAROVEL_PvlGridColumn>( ref arColumns, l1 ) ;
                     var l2 = LorlaRel.RTL.__Global.Max( 1, _cols );
                     // Only the newly added slots are created; existing columns keep their widths
                     // and captions.
                     for ( int j = c0 + 1;
                           j <= l2;
                           j++ ) {
-                        arColumns[ j ] = new DRAROVEL_PVlGridColumn( this );
+                        arColumns[ j ] = new DRAROVEL_PvlGridColumn( this );
                         arColumns[ j ].vNla = __Global.CNWQ(j);
                     }
                 }
@@ -199,13 +199,13 @@ namespace LorlaRel.RENNORIX.PVL {
                           j++ ) {
                         object p0 = arRows[ j ];
                         LorlaRel.RTL.__Global.FreeObject( ref p0 ) ;
-                        arRows[ j ] = (DRAROVEL_PVlGridRow)p0;
+                        arRows[ j ] = (DRAROVEL_PvlGridRow)p0;
                     }
-                    System.Array.Resize<DRAROVEL_PVlGridRow>( ref arRows, _rows ) ;
+                    System.Array.Resize<DRAROVEL_PvlGridRow>( ref arRows, _rows ) ;
                     for ( int j = c1;
                           j < _rows;
                           j++ ) {
-                        arRows[ j ] = new DRAROVEL_PVlGridRow( this );
+                        arRows[ j ] = new DRAROVEL_PvlGridRow( this );
                     }
                 }                
 
@@ -228,16 +228,16 @@ namespace LorlaRel.RENNORIX.PVL {
         }
 
         /// <inheritdoc/>
-        public DRAROVEL_PVlGridRow AddRow(
+        public DRAROVEL_PvlGridRow AddRow(
         ) {
 
             var l0 = arRows == null ? 0 : arRows.Length;
             var _size = l0 + 1;
 
             // resize array
-            System.Array.Resize<DRAROVEL_PVlGridRow>(ref arRows, _size ) ;
+            System.Array.Resize<DRAROVEL_PvlGridRow>(ref arRows, _size ) ;
 
-            arRows[ arRows == null ? 0 : arRows.Length - 1 ] = new DRAROVEL_PVlGridRow( this );
+            arRows[ arRows == null ? 0 : arRows.Length - 1 ] = new DRAROVEL_PvlGridRow( this );
             var res = arRows[ arRows == null ? 0 : arRows.Length - 1 ] ;
 
             // Inside BeginUpdate/EndUpdate the layout is deferred; EndUpdate realigns once at the
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX.PVL {
         }
 
         /// <inheritdoc/>
-        public DRAROVEL_PVlGridColumn AddColumn(
+        public DRAROVEL_PvlGridColumn AddColumn(
         ) {
 
             var l0 = arColumns == null ? 0 : arColumns.Length;
@@ -261,9 +261,9 @@ namespace LorlaRel.RENNORIX.PVL {
 
             // resize array
 
-            System.Array.Resize<DRAROVEL_PVlGridColumn>(ref arColumns, _size ) ;
+            System.Array.Resize<DRAROVEL_PvlGridColumn>(ref arColumns, _size ) ;
 
-            arColumns[ arColumns == null ? 0 : arColumns.Length - 1 ] = new DRAROVEL_PVlGridColumn( this );
+            arColumns[ arColumns == null ? 0 : arColumns.Length - 1 ] = new DRAROVEL_PvlGridColumn( this );
             var res = arColumns[ arColumns == null ? 0 : arColumns.Length - 1 ] ;
 
             var l1 = arColumns == null ? 0 : arColumns.Length;
@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX.PVL {
 
             object p0 = arRows[ _row - 1 ];
             LorlaRel.RTL.__Global.FreeObject( ref p0 ) ;
-            arRows[ _row - 1 ] = (DRAROVEL_PVlGridRow)p0;
+            arRows[ _row - 1 ] = (DRAROVEL_PvlGridRow)p0;
 
             // Later rows move down one slot to close the gap; the last slot then becomes the
             // duplicate that the resize cuts off.
@@ -308,7 +308,7 @@ namespace LorlaRel.RENNORIX.PVL {
             var _size = l0 - 1;
 
             // finally resize array
-            System.Array.Resize<DRAROVEL_PVlGridRow>(ref arRows, _size ) ;
+            System.Array.Resize<DRAROVEL_PvlGridRow>(ref arRows, _size ) ;
 
             // The visible range is rebuilt after removing the row.
             ScrollToActiveCell();
@@ -1248,18 +1248,18 @@ namespace LorlaRel.RENNORIX.PVL {
 
 
 
-        internal DRAROVEL_PVlGridColumn getColumn(
+        internal DRAROVEL_PvlGridColumn getColumn(
             int _index
         ) {
-            DRAROVEL_PVlGridColumn res = arColumns[ _index ];
+            DRAROVEL_PvlGridColumn res = arColumns[ _index ];
             return res;
         }
 
-        internal DRAROVEL_PVlGridRow getRow(
+        internal DRAROVEL_PvlGridRow getRow(
             int _index
         ) {
             // Rows are addressed 1-based.
-            DRAROVEL_PVlGridRow res = arRows[ _index - 1 ];
+            DRAROVEL_PvlGridRow res = arRows[ _index - 1 ];
             return res;
         }
 
@@ -1590,7 +1590,7 @@ namespace LorlaRel.RENNORIX.PVL {
 
         /// <inheritdoc/>
         [System.Runtime.CompilerServices.IndexerName("Column")]
-        public DRAROVEL_PVlGridColumn this[int _index] {
+        public DRAROVEL_PvlGridColumn this[int _index] {
             get {
                 return getColumn( _index );
             }
@@ -1598,7 +1598,7 @@ namespace LorlaRel.RENNORIX.PVL {
 
         /// <inheritdoc/>
         [System.Runtime.CompilerServices.SpecialName]
-        public LorlaRel.RENNORIX.PVL.DRAROVEL_PVlGridRow get_Row(
+        public LorlaRel.RENNORIX.PVL.DRAROVEL_PvlGridRow get_Row(
             int _index
         ) {
             return getRow(_index);

@@ -150,7 +150,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <summary>
 		/// Platform-specific control.
 		/// </summary>
-		internal override PVL.IGIS_PvlGroupBox PlatformControl {
+		internal new PVL.IGIS_PvlGroupBox PlatformControl {
 			get {
 				return (IGIS_PvlGroupBox)this.oPlatform;
 			}

@@ -51,7 +51,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         // Actual interface of IGIS_PvlControl
-        internal override IGIS_PvlIconButton PlatformControl
+        internal new IGIS_PvlIconButton PlatformControl
         {
           get
           {

@@ -50,7 +50,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         // Actual interface of IGIS_PvlControl
-        internal override IGIS_PvlLabel PlatformControl
+        internal new IGIS_PvlLabel PlatformControl
         {
           // This re-casts on each access instead of caching the result.
           get

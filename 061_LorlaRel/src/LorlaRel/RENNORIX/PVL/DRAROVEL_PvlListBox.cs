@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <summary>
 		/// Platform-specific control.
 		/// </summary>
-		internal override PVL.IGIS_PvlListBox PlatformControl {
+		internal new PVL.IGIS_PvlListBox PlatformControl {
 			get {
 				return (IGIS_PvlListBox)this.oPlatform;
 			}

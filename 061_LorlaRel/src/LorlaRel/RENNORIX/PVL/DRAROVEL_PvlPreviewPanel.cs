@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <summary>
 		/// Platform-specific control.
 		/// </summary>
-		internal override PVL.IGIS_PvlPreviewPanel PlatformControl {
+		internal new PVL.IGIS_PvlPreviewPanel PlatformControl {
 			get {
 				return (IGIS_PvlPreviewPanel)this.oPlatform;
 			}

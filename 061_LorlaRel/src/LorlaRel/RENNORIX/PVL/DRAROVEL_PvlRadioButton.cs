@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX.PVL {
             return ( IGIS_PvlRadioButton )oPlatform;
         }
 
-        internal override IGIS_PvlRadioButton PlatformControl {
+        internal new IGIS_PvlRadioButton PlatformControl {
             get {
                 var c = this;
                 return c.getPlatformRadioButton();

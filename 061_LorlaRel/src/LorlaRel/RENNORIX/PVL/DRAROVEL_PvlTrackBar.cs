@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <summary>
 		/// Platform-specific control.
 		/// </summary>
-		internal override PVL.IGIS_PvlTrackBar PlatformControl {
+		internal new PVL.IGIS_PvlTrackBar PlatformControl {
 			get {
 				return (IGIS_PvlTrackBar)this.oPlatform;
 			}

@@ -663,16 +663,16 @@ namespace LorlaRel.RENNORIX.PVL
     ) => fget_Items(
     );
 
-    protected internal LorlaRel.RTL.DRAROVEL_LabelsAreaAbstract fget_LabelsReg(
+    protected internal LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract fget_LabelsReg(
     ) {
-      LorlaRel.RTL.DRAROVEL_LabelsAreaAbstract retValue;
+      LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract retValue;
 
       retValue = PlatformViewer.fget_LabelsReg(
       );
 
       return retValue;
     }
-    LorlaRel.RTL.DRAROVEL_LabelsAreaAbstract global::LorlaRel.RENNORIX.IGIS_Viewer.fget_LabelsReg(
+    LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract global::LorlaRel.RENNORIX.IGIS_Viewer.fget_LabelsReg(
     ) => fget_LabelsReg(
     );
 
@@ -3085,7 +3085,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Last Labels Registry active in Paint function.
     /// </summary>
-    public LorlaRel.RTL.DRAROVEL_LabelsAreaAbstract LabelsReg
+    public LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract LabelsReg
     {
       get
       {

@@ -1163,7 +1163,7 @@ namespace LorlaRel.RENNORIX.PVL {
             return ( IGIS_PvlButton )oPlatform;
         }
 
-        internal override IGIS_PvlButton PlatformControl {
+        internal new IGIS_PvlButton PlatformControl {
             get {
                 var c = this;
                 return c.getPlatformButton();
