@@ -729,6 +729,11 @@ namespace Internal
 	abstract internal partial class TValidator<T> : LorlaRel.RENNORIX.PVL.IGIS_Validator<T>  {
 		private IValidatorControl fOwner ;
         private LorlaRel.RENNORIX.PVL.DRAROVEL_ValidationMethod<T> fValidationMethod;
+
+		/// <summary>
+		/// True when the owner's text is valid; each validator kind decides.
+		/// </summary>
+		protected internal abstract Boolean fget_IsValid();
 		/// <summary>
 		/// Replaces the control's own change handler. It re-validates first and then forwards to
 		/// the handler stored in the owner (ChangeEvent), so user handlers see the highlighted
@@ -827,6 +832,26 @@ namespace Internal
 		private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl fControl ;
 		private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fChangeEvent ;
 		private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlKeyPressEvent fKeyPressEvent ;
+
+		// What each kind of validated control does with its events, text and alarm colours.
+		protected internal abstract LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_OnChange();
+		protected internal abstract void fset_OnChange(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent value);
+		protected internal abstract LorlaRel.RENNORIX.PVL.DRAROVEL_PvlKeyPressEvent fget_OnKeyPress();
+		protected internal abstract void fset_OnKeyPress(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlKeyPressEvent value);
+		protected internal abstract String getText();
+		protected internal abstract void setText(String value);
+		protected internal abstract void setFontAlarm();
+		protected internal abstract void setFontDefault();
+		protected internal abstract void setBackgroundAlarm();
+		protected internal abstract void setBackgroundDefault();
+
+		void IValidatorControl.fset_OnKeyPress(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlKeyPressEvent value) { fset_OnKeyPress(value); }
+		String IValidatorControl.getText() { return getText(); }
+		void IValidatorControl.setText(String value) { setText(value); }
+		void IValidatorControl.setFontAlarm() { setFontAlarm(); }
+		void IValidatorControl.setFontDefault() { setFontDefault(); }
+		void IValidatorControl.setBackgroundAlarm() { setBackgroundAlarm(); }
+		void IValidatorControl.setBackgroundDefault() { setBackgroundDefault(); }
 		internal LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl getControl() {
 			LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl result = fControl;
 			return result;
