@@ -121,58 +121,58 @@ namespace LorlaRel.RENNORIX.PVL
     }
 
     /// <summary>
-    /// Internal helpers that expose event slots and the control of a K7N instance. The OnChange and
+    /// Internal helpers that expose event slots and the control of a TValidatorControl. The OnChange and
     /// OnKeyPress pairs use different members from the handler pairs, so do not treat them as
     /// interchangeable.
     /// </summary>
     internal class PvlControlAccessors
     {
-        public static DRAROVEL_PvlControl GetControl(Internal.K7N self)
+        public static DRAROVEL_PvlControl GetControl(global::Internal.TValidatorControl self)
         {
-            return self.PKM3();
+            return self.getControl();
         }
 
-        public static DRAROVEL_PvlEvent GetOnChange(Internal.K7N self)
+        public static DRAROVEL_PvlEvent GetOnChange(global::Internal.TValidatorControl self)
         {
             return self.fget_OnChange();
         }
 
-        public static void SetOnChange(Internal.K7N self, DRAROVEL_PvlEvent value)
+        public static void SetOnChange(global::Internal.TValidatorControl self, DRAROVEL_PvlEvent value)
         {
             self.fset_OnChange(value);
         }
 
-        public static DRAROVEL_PvlKeyPressEvent GetOnKeyPress(Internal.K7N self)
+        public static DRAROVEL_PvlKeyPressEvent GetOnKeyPress(global::Internal.TValidatorControl self)
         {
             return self.fget_OnKeyPress();
         }
 
-        public static void SetOnKeyPress(Internal.K7N self, DRAROVEL_PvlKeyPressEvent value)
+        public static void SetOnKeyPress(global::Internal.TValidatorControl self, DRAROVEL_PvlKeyPressEvent value)
         {
             self.fset_OnKeyPress(value);
         }
 
         /// <summary>
-        /// This reads through tKMs, not fget_OnChange, so it can differ from GetOnChange.
+        /// This reads through getChangeEvent, not fget_OnChange, so it can differ from GetOnChange.
         /// </summary>
-        public static DRAROVEL_PvlEvent GetChangeHandler(Internal.K7N self)
+        public static DRAROVEL_PvlEvent GetChangeHandler(global::Internal.TValidatorControl self)
         {
-            return self.tKMs();
+            return self.getChangeEvent();
         }
 
-        public static void SetChangeHandler(Internal.K7N self, DRAROVEL_PvlEvent value)
+        public static void SetChangeHandler(global::Internal.TValidatorControl self, DRAROVEL_PvlEvent value)
         {
-            self.gKMT(value);
+            self.setChangeEvent(value);
         }
 
-        public static DRAROVEL_PvlKeyPressEvent GetKeyPressHandler(Internal.K7N self)
+        public static DRAROVEL_PvlKeyPressEvent GetKeyPressHandler(global::Internal.TValidatorControl self)
         {
-            return self.UKMx();
+            return self.getKeyPressEvent();
         }
 
-        public static void SetKeyPressHandler(Internal.K7N self, DRAROVEL_PvlKeyPressEvent value)
+        public static void SetKeyPressHandler(global::Internal.TValidatorControl self, DRAROVEL_PvlKeyPressEvent value)
         {
-            self.SKMp(value);
+            self.setKeyPressEvent(value);
         }
     }
 }
