@@ -915,7 +915,7 @@ namespace LorlaRel.RENNORIX.PVL
         #endregion
 
         /// <inheritdoc/>
-        public override void DoRedraw()
+        protected internal override void DoRedraw()
         {
             DRAROVEL_PvlPreviewPanelNative self = this;
             self.doUpdateStyle();

@@ -508,7 +508,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 		#pragma warning restore 168, 108
 
-		public override void DoRedraw()
+		protected internal override void DoRedraw()
 		{
 			base.DoRedraw();
 

@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region Overrieds
 
         /// <inheritdoc/>
-        public override void DoInitForm()
+        protected internal override void DoInitForm()
         {
             Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGBITMAP);
 
@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX.PVL
 
         }
         /// <inheritdoc/>
-        public override void DoInitControls()
+        protected internal override void DoInitControls()
         {
             int thght;
 

@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region Buttons
 
 
-        public override void doPlaceButtons()
+        protected internal override void doPlaceButtons()
         {
             base.doPlaceButtons();
 
@@ -258,7 +258,7 @@ namespace LorlaRel.RENNORIX.PVL
 
         #endregion
 
-        public override void DoResize()
+        protected internal override void DoResize()
         {
             base.DoResize();
 

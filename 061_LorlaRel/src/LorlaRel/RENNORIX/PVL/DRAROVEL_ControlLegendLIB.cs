@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region DoInitForm
 
             /// <inheritdoc/>
-            public override void DoInitForm (
+            protected internal override void DoInitForm (
             )
             {
                 var LForm  = this;
@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region DoInitControls
 
             /// <inheritdoc/>
-            public override void DoInitControls (
+            protected internal override void DoInitControls (
             )
             {
                 var LForm  = this;
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region DoRedraw
 
             /// <inheritdoc/>
-            public override void DoRedraw (
+            protected internal override void DoRedraw (
             )
             {
                 lstSymbols.DoRedraw();

@@ -154,7 +154,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region DoInitForm
 
             /// <inheritdoc/>
-            public override void DoInitForm (
+            protected internal override void DoInitForm (
             )
             {
                 var LForm  = this;
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region DoInitControls
 
             /// <inheritdoc/>
-            public override void DoInitControls (
+            protected internal override void DoInitControls (
             )
             {
                 var LL = this;
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX.PVL
         #region DoRedraw
 
             /// <inheritdoc/>
-            public override void DoRedraw (
+            protected internal override void DoRedraw (
             )
             {
                 var LL = this;

@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX.PVL
 			iHeight = imgView.Height;
 		}
 
-		public override void DoRedraw()
+		protected internal override void DoRedraw()
 		{
 			imgView.DoRedraw();
 			CalculateImage();

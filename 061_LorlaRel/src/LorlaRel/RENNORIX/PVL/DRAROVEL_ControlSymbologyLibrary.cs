@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override void doPlaceButtons()          {
+        protected internal override void doPlaceButtons()          {
             base.doPlaceButtons();
 
             BtnOK.Place( 0, 20, null, -Context.HMargin, null, ClientHeight - BtnCancel.Height - Context.VMargin) ;
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override void DoRedraw()
+        protected internal override void DoRedraw()
         {
             symbolList.DoRedraw();
         }

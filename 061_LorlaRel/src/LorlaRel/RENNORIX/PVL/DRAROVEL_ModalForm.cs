@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override void DoInitForm()
+        protected internal override void DoInitForm()
         {
             var bh_3 = this;
             bh_3.ModalInstance.DoInitForm();
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override void DoInitControls()
+        protected internal override void DoInitControls()
         {
             var bh_3 = this;
             bh_3.ModalInstance.DoInitControls();

@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.Checked"/>
-        protected internal new bool fget_Checked()
+        protected internal virtual new bool fget_Checked()
         { return PlatformControl.fget_Checked()  ; }
         /// <summary>
         /// The explicit interface forms let the platform layer call back through IGIS_PvlCheckBox
@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.Checked"/>
-        protected internal new void fset_Checked( bool _value )
+        protected internal virtual new void fset_Checked( bool _value )
         { PlatformControl.fset_Checked( _value ) ; }
         /// <summary>
         /// Setting Checked is passed straight on; whether OnChange fires for a programmatic change
@@ -72,14 +72,14 @@ namespace LorlaRel.RENNORIX.PVL
         { fset_OnChange( _value ) ; }
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.Caption"/>
-        protected internal new string fget_Caption()
+        protected internal virtual new string fget_Caption()
         { return PlatformControl.fget_Caption() ; }
         string IGIS_PvlCheckBox.fget_Caption()
         { return fget_Caption() ; }
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.Caption"/>
-        protected internal new void fset_Caption( string _value )
+        protected internal virtual new void fset_Caption( string _value )
         { PlatformControl.fset_Caption( _value ) ; }
         /// <summary>
         /// Caption is not cached; a null or empty value reaches the native control as given.
@@ -89,14 +89,14 @@ namespace LorlaRel.RENNORIX.PVL
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.FontSize"/>
-        protected internal new int fget_FontSize()
+        protected internal virtual new int fget_FontSize()
         { return PlatformControl.fget_FontSize() ; }
         int IGIS_PvlCheckBox.fget_FontSize()
         { return fget_FontSize() ; }
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.FontSize"/>
-        protected internal new void fset_FontSize( int _value )
+        protected internal virtual new void fset_FontSize( int _value )
         { PlatformControl.fset_FontSize( _value ) ; }
         /// <summary>
         /// The size is passed through unchanged, with no range check; zero or negative values go to
@@ -107,27 +107,27 @@ namespace LorlaRel.RENNORIX.PVL
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.FontStyle"/>
-        protected internal new DRAROVEL_FontStyle fget_FontStyle()
+        protected internal virtual new DRAROVEL_FontStyle fget_FontStyle()
         { return PlatformControl.fget_FontStyle() ; }
         DRAROVEL_FontStyle IGIS_PvlCheckBox.fget_FontStyle()
         { return fget_FontStyle() ; }
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.FontStyle"/>
-        protected internal new void fset_FontStyle( DRAROVEL_FontStyle _value )
+        protected internal virtual new void fset_FontStyle( DRAROVEL_FontStyle _value )
         { PlatformControl.fset_FontStyle( _value ) ;}
         void IGIS_PvlCheckBox.fset_FontStyle( DRAROVEL_FontStyle _value )
         {fset_FontStyle(_value) ; }
 
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.FontFamily"/>
-        protected internal new string fget_FontFamily()
+        protected internal virtual new string fget_FontFamily()
         { return PlatformControl.fget_FontFamily() ; }
         string IGIS_PvlCheckBox.fget_FontFamily()
         { return fget_FontFamily() ; }
 
         /// <inheritdoc cref="IGIS_PvlCheckBox.FontFamily"/>
-        protected internal new void fset_FontFamily( string _value )
+        protected internal virtual new void fset_FontFamily( string _value )
         { PlatformControl.fset_FontFamily( _value ) ; }
         void IGIS_PvlCheckBox.fset_FontFamily( string _value )
         { fset_FontFamily( _value ) ; }

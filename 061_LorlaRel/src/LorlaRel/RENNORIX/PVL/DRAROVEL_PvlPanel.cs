@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <summary>
         ///   Scrollable.
         /// </summary>
-        protected internal bool fget_Scrollable() {
+        protected internal virtual bool fget_Scrollable() {
           return PlatformControl.fget_Scrollable();
         }
 
@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <summary>
         ///   Scrollable.
         /// </summary>
-        protected internal void fset_Scrollable( bool _value ) {
+        protected internal virtual void fset_Scrollable( bool _value ) {
           PlatformControl.fset_Scrollable( _value );
         }
 

@@ -53,70 +53,70 @@ namespace LorlaRel.RENNORIX.PVL {
 		string IGIS_PvlPreviewPanel.fget_Caption() {
 			return PlatformControl.fget_Caption() ;
 		}
-		protected internal string fget_Caption() {
+		protected internal virtual string fget_Caption() {
 			return PlatformControl.fget_Caption() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_Caption( string _value ) {
 			PlatformControl.fset_Caption( _value);
 		}
-		protected internal void fset_Caption( string _value ) {
+		protected internal virtual void fset_Caption( string _value ) {
 			PlatformControl.fset_Caption( _value );
 		}
 
 		int IGIS_PvlPreviewPanel.fget_FontSize() {
 			return PlatformControl.fget_FontSize() ;
 		}
-		protected internal int fget_FontSize() {
+		protected internal virtual int fget_FontSize() {
 			return PlatformControl.fget_FontSize() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_FontSize( int _value ) {
 			PlatformControl.fset_FontSize( _value);
 		}
-		protected internal void fset_FontSize( int _value ) {
+		protected internal virtual void fset_FontSize( int _value ) {
 			PlatformControl.fset_FontSize( _value );
 		}
 
 		DRAROVEL_FontStyle IGIS_PvlPreviewPanel.fget_FontStyle() {
 			return PlatformControl.fget_FontStyle() ;
 		}
-		protected internal DRAROVEL_FontStyle fget_FontStyle() {
+		protected internal virtual DRAROVEL_FontStyle fget_FontStyle() {
 			return PlatformControl.fget_FontStyle() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_FontStyle( DRAROVEL_FontStyle _value ) {
 			PlatformControl.fset_FontStyle( _value);
 		}
-		protected internal void fset_FontStyle( DRAROVEL_FontStyle _value ) {
+		protected internal virtual void fset_FontStyle( DRAROVEL_FontStyle _value ) {
 			PlatformControl.fset_FontStyle( _value );
 		}
 
 		string IGIS_PvlPreviewPanel.fget_FontFamily() {
 			return PlatformControl.fget_FontFamily() ;
 		}
-		protected internal string fget_FontFamily() {
+		protected internal virtual string fget_FontFamily() {
 			return PlatformControl.fget_FontFamily() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_FontFamily( string _value ) {
 			PlatformControl.fset_FontFamily( _value);
 		}
-		protected internal void fset_FontFamily( string _value ) {
+		protected internal virtual void fset_FontFamily( string _value ) {
 			PlatformControl.fset_FontFamily( _value );
 		}
 
 		bool IGIS_PvlPreviewPanel.fget_Border() {
 			return PlatformControl.fget_Border() ;
 		}
-		protected internal bool fget_Border() {
+		protected internal virtual bool fget_Border() {
 			return PlatformControl.fget_Border() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_Border( bool _value ) {
 			PlatformControl.fset_Border( _value);
 		}
-		protected internal void fset_Border( bool _value ) {
+		protected internal virtual void fset_Border( bool _value ) {
 			PlatformControl.fset_Border( _value );
 		}
 
@@ -127,28 +127,28 @@ namespace LorlaRel.RENNORIX.PVL {
 		DRAROVEL_Bitmap IGIS_PvlPreviewPanel.fget_Bitmap() {
 			return PlatformControl.fget_Bitmap() ;
 		}
-		protected internal DRAROVEL_Bitmap fget_Bitmap() {
+		protected internal virtual DRAROVEL_Bitmap fget_Bitmap() {
 			return PlatformControl.fget_Bitmap() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_Bitmap( DRAROVEL_Bitmap _value ) {
 			PlatformControl.fset_Bitmap( _value);
 		}
-		protected internal void fset_Bitmap( DRAROVEL_Bitmap _value ) {
+		protected internal virtual void fset_Bitmap( DRAROVEL_Bitmap _value ) {
 			PlatformControl.fset_Bitmap( _value );
 		}
 
 		DRAROVEL_Color IGIS_PvlPreviewPanel.fget_Color() {
 			return PlatformControl.fget_Color() ;
 		}
-		protected internal DRAROVEL_Color fget_Color() {
+		protected internal virtual DRAROVEL_Color fget_Color() {
 			return PlatformControl.fget_Color() ;
 		}
 
 		void IGIS_PvlPreviewPanel.fset_Color( DRAROVEL_Color _value ) {
 			PlatformControl.fset_Color( _value);
 		}
-		protected internal void fset_Color( DRAROVEL_Color _value ) {
+		protected internal virtual void fset_Color( DRAROVEL_Color _value ) {
 			PlatformControl.fset_Color( _value );
 		}
 
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// Forces repaint.
 		/// </summary>
 
-		public void Invalidate() {
+		public virtual void Invalidate() {
 			// Asks the native control to repaint, for example after the bitmap or colour changed.
 			PlatformControl.Invalidate();
 		}

@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <returns>
         ///   List of all ListBox items.
         /// </returns>
-        protected internal TList<string> fget_ItemList(
+        protected internal virtual TList<string> fget_ItemList(
                                )
         {
           // The list comes straight from the platform, so whether it is a fresh copy or shared
@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX.PVL
         ///   Number of Items in the list.
         ///
         /// </returns>
-        protected internal int fget_ItemsCount(
+        protected internal virtual int fget_ItemsCount(
                                )
         {
           // The cast to int keeps the public count typed as int whatever numeric type the platform
@@ -101,7 +101,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <returns>
         ///   item
         /// </returns>
-        protected internal string fget_Item(
+        protected internal virtual string fget_Item(
                                int _idx
                               )
         {
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <returns>
         ///   Index of currently selected item or -1 if no item selected
         /// </returns>
-        protected internal int fget_ItemIndex(
+        protected internal virtual int fget_ItemIndex(
                                )
         {
           // The -1 for "nothing selected" comes from the platform, and this wrapper passes it
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <param name="_value">
         ///   selected item index
         /// </param>
-        protected internal void fset_ItemIndex(
+        protected internal virtual void fset_ItemIndex(
                                int _value
                               )
         {
@@ -344,7 +344,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <summary>
         ///   Lock update of a list until EndUpdate.
         /// </summary>
-public void BeginUpdate
+public virtual void BeginUpdate
             (
             )
         {
@@ -358,7 +358,7 @@ public void BeginUpdate
         /// <summary>
         ///   Unlock update after BeginUpdate.
         /// </summary>
-public void EndUpdate
+public virtual void EndUpdate
             (
             )
         {
@@ -371,7 +371,7 @@ public void EndUpdate
         /// <summary>
         ///   Clears a list ot items.
         /// </summary>
-public void ItemsClear
+public virtual void ItemsClear
             (
             )
         {
@@ -388,7 +388,7 @@ public void ItemsClear
         /// <param name="_item">
         ///   item to be inserted
         /// </param>
-public void ItemsAdd
+public virtual void ItemsAdd
 
             (
               string _item

@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX.PVL
 		/// <returns>
 		/// See ancestor method for more details.
 		/// </returns>
-		protected internal DRAROVEL_PvlModalButton fget_btnNext()
+		protected internal virtual DRAROVEL_PvlModalButton fget_btnNext()
 		{
 			#region -> statement
 
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX.PVL
 		/// <returns>
 		/// See ancestor method for more details.
 		/// </returns>
-		protected internal DRAROVEL_PvlModalButton fget_btnPrevious()
+		protected internal virtual DRAROVEL_PvlModalButton fget_btnPrevious()
 		{
 			#region -> statement
 

@@ -259,7 +259,7 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 
 		/// <inheritdoc/>
-		override public void DoInitForm()
+		protected internal override void DoInitForm()
 		{
 			var wizardInstance = WizardInstance;
 			wizardInstance.DoInitForm();
@@ -359,7 +359,7 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 
 		/// <inheritdoc/>
-		override public void DoInitControls()
+		protected internal override void DoInitControls()
 		{
 			var wizardInstance = WizardInstance;
 

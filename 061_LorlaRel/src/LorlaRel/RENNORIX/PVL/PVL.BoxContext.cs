@@ -177,7 +177,7 @@ namespace LorlaRel.RENNORIX.PVL {
 			base.doDestroy();
 		}
 
-		internal string fget_Name() {
+		protected internal virtual string fget_Name() {
 			string result;
 			result = oForm.fget_Name();
 			return result;
@@ -185,13 +185,13 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		string IGIS_PvlForm.fget_Name() { return fget_Name(); }
 
-		internal void fset_Name(string _value){
+		protected internal virtual void fset_Name(string _value){
 			oForm.fset_Name(_value);
 		}
 		/// <inheritdoc/>
 		void IGIS_PvlForm.fset_Name(string _value) { fset_Name(_value); }
 
-		internal string fget_Caption() {
+		protected internal virtual string fget_Caption() {
 			string result;
 			result = oForm.fget_Caption();
 			return result;
@@ -199,7 +199,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		string IGIS_PvlForm.fget_Caption() { return fget_Caption(); }
 
-		internal void fset_Caption(string _value){
+		protected internal virtual void fset_Caption(string _value){
 			oForm.fset_Caption(_value);
 		}
 		/// <inheritdoc/>
@@ -275,7 +275,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		void IGIS_PvlForm.fset_Width(int _value) { fset_Width(_value); }
 
-		internal int fget_ClientHeight() {
+		protected internal virtual int fget_ClientHeight() {
 			int result;
 			result = oForm.fget_ClientHeight();
 			return result;
@@ -283,13 +283,13 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		int IGIS_PvlForm.fget_ClientHeight() { return fget_ClientHeight(); }
 
-		internal void fset_ClientHeight(int _value){
+		protected internal virtual void fset_ClientHeight(int _value){
 			oForm.fset_ClientHeight(_value);
 		}
 		/// <inheritdoc/>
 		void IGIS_PvlForm.fset_ClientHeight(int _value) { fset_ClientHeight(_value); }
 
-		internal int fget_ClientWidth() {
+		protected internal virtual int fget_ClientWidth() {
 			int result;
 			result = oForm.fget_ClientWidth();
 			return result;
@@ -297,7 +297,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		int IGIS_PvlForm.fget_ClientWidth() { return fget_ClientWidth(); }
 
-		internal void fset_ClientWidth(int _value){
+		protected internal virtual void fset_ClientWidth(int _value){
 			oForm.fset_ClientWidth(_value);
 		}
 		/// <inheritdoc/>
@@ -331,7 +331,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		void IGIS_PvlForm.fset_MinWidth(int _value) { fset_MinWidth(_value); }
 
-		internal bool fget_RightToLeft() {
+		protected internal virtual bool fget_RightToLeft() {
 			bool result;
 			result = oForm.fget_RightToLeft();
 			return result;
@@ -347,7 +347,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		bool IGIS_PvlForm.fget_Visible() { return fget_Visible(); }
 
-		internal int fget_PPI() {
+		protected internal virtual int fget_PPI() {
 			int result;
 			result = oForm.fget_PPI();
 			return result;
@@ -355,7 +355,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		int IGIS_PvlForm.fget_PPI() { return fget_PPI(); }
 
-		internal float fget_PPIFix() {
+		protected internal virtual float fget_PPIFix() {
 			float result;
 			result = oForm.fget_PPIFix();
 			return result;
@@ -363,7 +363,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// <inheritdoc/>
 		float IGIS_PvlForm.fget_PPIFix() { return fget_PPIFix(); }
 
-		internal float fget_CanvasScale() {
+		protected internal virtual float fget_CanvasScale() {
 			float result;
 			result = oForm.fget_CanvasScale();
 			return result;
