@@ -226,7 +226,7 @@ namespace LorlaRel.RENNORIX
 			}
 
 			object obj = lst ;
-			__Global.FreeObject( ref obj ) ;
+			LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			bptO  = obj as TList<object> ;
 		}
 
@@ -675,7 +675,7 @@ namespace LorlaRel.RENNORIX
 					if ( (_params.ki.HpPK as global::Internal.HdZ ).Count == 0 ) {
 						_params.persistent = ( _params.ki.HpPK as global::Internal.HdZ ).rpt8() ;
 
-						__Global.FreeObject( ref _params.ki.HpPK ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
 						result = _params.ki.lpRA( ref _params.de9im ) ;
 						if ( !result ) {
 							// A persistent cache that failed would go stale, so the cache is
@@ -690,7 +690,7 @@ namespace LorlaRel.RENNORIX
 						_params.deg_pol = _params.ki.OpRr( _params._shpA ) ;
 						_params.ki.HpPK = new global::Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
-						__Global.FreeObject( ref obj ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
@@ -718,7 +718,7 @@ namespace LorlaRel.RENNORIX
 					if ( (_params.ki.ypPz as global::Internal.HdZ ).Count == 0 ) {
 						_params.persistent = (_params.ki.ypPz as global::Internal.HdZ ).rpt8() ;
 
-						__Global.FreeObject( ref _params.ki.ypPz ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
 						result = _params.ki.npRL( ref _params.de9im ) ;
 						if ( !result ) {
 							if ( _params.persistent ) {
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX
 						_params.deg_pol = _params.ki.OpRr( _params._shpB ) ;
 						_params.ki.ypPz = new global::Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
-						__Global.FreeObject( ref obj ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
@@ -748,12 +748,12 @@ namespace LorlaRel.RENNORIX
 				// Persistent contexts belong to the cache and are left for it to free.
 				if( _params.ki.HpPK != null &&
 				    !(_params.ki.HpPK as global::Internal.HdZ ).rpt8() ) {
-					__Global.FreeObject( ref _params.ki.HpPK ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
 				}
 
 				if( _params.ki.ypPz != null &&
 				    !(_params.ki.ypPz as global::Internal.HdZ ).rpt8() ) {
-					__Global.FreeObject( ref _params.ki.ypPz ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
 				}
 
 				result = false;
@@ -822,7 +822,7 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 				obj = shpPoint ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
 					HpPK = new global::Internal.HdZ( false, shpA, this ) ;
@@ -837,13 +837,13 @@ namespace LorlaRel.RENNORIX
 				// An empty context cannot cross anything, so the method returns whatever
 				// FreeObject leaves in result, which is expected to be null.
 				if ( ( HpPK as global::Internal.HdZ ).Count == 0 ) {
-					__Global.FreeObject( ref HpPK ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
 					obj = copyB ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = result ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					return obj as DRAROVEL_PointList ;
 				}
 
@@ -856,14 +856,14 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( ( ypPz as global::Internal.HdZ ).Count == 0 ) {
-					__Global.FreeObject( ref HpPK ) ;
-					__Global.FreeObject( ref ypPz ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
 					obj = copyB ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = result ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					return obj as DRAROVEL_PointList ;
 				}
 
@@ -892,18 +892,18 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				__Global.FreeObject( ref HpPK ) ;
-				__Global.FreeObject( ref ypPz ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
 				obj = copyB ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 				obj = copyA ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			}
 
 			// An empty result is freed, matching the documented null return.
 			if ( result.Count == 0 ) {
 				obj = result ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 				result = obj as DRAROVEL_PointList ;
 			}
 
@@ -963,7 +963,7 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 				obj = shpPoint ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
 					HpPK = new global::Internal.HdZ( false, shpA, this ) ;
@@ -974,13 +974,13 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( ( HpPK as global::Internal.HdZ ).Count == 0 ) {
-					__Global.FreeObject( ref HpPK ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
 					obj = copyB ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = result ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					return obj as DRAROVEL_Point3DList ;
 				}
 
@@ -993,14 +993,14 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( ( ypPz as global::Internal.HdZ ).Count == 0 ) {
-					__Global.FreeObject( ref HpPK ) ;
-					__Global.FreeObject( ref ypPz ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
 					obj = copyB ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = result ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					return obj as DRAROVEL_Point3DList ;
 				}
 
@@ -1027,17 +1027,17 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				__Global.FreeObject( ref HpPK ) ;
-				__Global.FreeObject( ref ypPz ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
 				obj = copyB ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 				obj = copyA ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			}
 
 			if ( result.Count == 0 ) {
 				obj = result ;
-				__Global.FreeObject( ref obj ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 				result = obj as DRAROVEL_Point3DList ;
 			}
 

@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         obj = sb;
-        __Global.FreeObject(ref obj);
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
         sb = (StringBuilder)obj;
       }
       sb = new System.Text.StringBuilder(result);
@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         obj = sb;
-        __Global.FreeObject(ref obj);
+        LorlaRel.RTL.__Global.FreeObject(ref obj);
         sb = (StringBuilder)obj;
       }
       // Scans back from the last cell to the last character that is not '*'. If every cell is '*',
