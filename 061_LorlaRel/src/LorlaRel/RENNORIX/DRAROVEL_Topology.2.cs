@@ -932,18 +932,18 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Convex hull of a whole layer. Each hull call below uses a new Internal.idD that is given
-        /// this instance as Xprg and is freed in finally, even when the build throws.
+        /// Convex hull of a whole layer. Each hull call below uses a new T_hullBuilder that is given
+        /// this instance as GIS_Topology and is freed in finally, even when the build throws.
         /// </summary>
         public DRAROVEL_ShapePolygon ConvexHull(
                                             DRAROVEL_LayerVector _layer
                                            )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.ipr4( _layer );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConvexHull( _layer );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -953,11 +953,11 @@ namespace LorlaRel.RENNORIX
                                             DRAROVEL_Shape _shape
                                            )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.Qpr9( _shape );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConvexHull( _shape );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -968,11 +968,11 @@ namespace LorlaRel.RENNORIX
                                             DRAROVEL_Shape _shape2
                                            )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.Jprj( _shape1, _shape2 );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConvexHull( _shape1, _shape2 );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -984,11 +984,11 @@ namespace LorlaRel.RENNORIX
                                             bool _fix
                                            )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.QprM( _shape1, _shape2, _fix );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConvexHull( _shape1, _shape2, _fix );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -999,11 +999,11 @@ namespace LorlaRel.RENNORIX
                                              double _alpha
                                             )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.Qpra( _layer,_alpha );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConcaveHull( _layer,_alpha );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -1014,11 +1014,11 @@ namespace LorlaRel.RENNORIX
                                              double _alpha
                                             )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.Rpr7( _shape,_alpha );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConcaveHull( _shape,_alpha );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -1030,11 +1030,11 @@ namespace LorlaRel.RENNORIX
                                              double _alpha
                                             )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.jprD( _shape1, _shape2,_alpha );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConcaveHull( _shape1, _shape2,_alpha );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>
@@ -1047,11 +1047,11 @@ namespace LorlaRel.RENNORIX
                                              bool _fix
                                             )
         {
-            Internal.idD builder = new Internal.idD();
+            T_hullBuilder builder = new T_hullBuilder();
             try {
-                 builder.Xprg = this;
-                 return builder.Vpr2( _shape1, _shape2,_alpha, _fix );
-            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (Internal.idD)FreeObj; }
+                 builder.GIS_Topology = this;
+                 return builder.ConcaveHull( _shape1, _shape2,_alpha, _fix );
+            } finally { Object FreeObj = builder;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);builder = (T_hullBuilder)FreeObj; }
         }
 
         /// <summary>

@@ -67,6 +67,19 @@ namespace LorlaRel.RENNORIX {
           // test is a strict less-than.
           QptP = FptR * 0.9;
         }
+        /// <summary>
+        /// Run before an operation builds its graphs: frees the graphs the previous one left in
+        /// HpPK and ypPz, except the one kept as the cache SptN, so that the new ones can be built.
+        /// </summary>
+        internal void apR6()
+        {
+          if ( ( HpPK != null ) && ( HpPK != SptN ) )
+            LorlaRel.RTL.__Global.FreeObject( ref HpPK );
+          HpPK = null;
+          if ( ( ypPz != null ) && ( ypPz != SptN ) )
+            LorlaRel.RTL.__Global.FreeObject( ref ypPz );
+          ypPz = null;
+        }
         internal void PpRt
         (
            DRAROVEL_Shape target,

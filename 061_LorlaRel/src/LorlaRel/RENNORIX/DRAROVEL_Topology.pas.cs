@@ -38,7 +38,7 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Tests two arcs against a nine-character pattern. Character i stands for matrix cell i+1,
-		/// read row by row. KpPt fills l and the helper objects first; a false result there skips
+		/// read row by row. CATGIS_RENNORIX11_CrossingOverlay_1_Execute fills l and the helper objects first; a false result there skips
 		/// the pattern loop. HpPK and ypPz are freed afterwards unless rpt8 reports them as kept.
 		/// </summary>
 		internal bool MpRa( 
@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX
 			l._shpA = _shpa;
 			l._shpB = _shpb;
 			l.de9im = _de9im;
-			Boolean result = this.KpPt( ref l) ;
+			Boolean result = CATGIS_RENNORIX11_CrossingOverlay_1_Execute( ref l) ;
 			if ( result ){
 				// For a standard nine-character pattern the loop runs i from 0 to last; with last
 				// = 8 the cells checked are 1 to 9.
@@ -74,13 +74,13 @@ namespace LorlaRel.RENNORIX
 								// one-based cell number from 1 to 9.
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( !(this.HpPK as global::Internal.HdZ).npoN() && !this.ipPO( ref l) )
+										if ( !(this.HpPK as global::Internal.HdZ).npoN() && !HasInnerCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 2: {
-										if ( !this.lpPX( ref l, this.ypPz, this.HpPK) )
+										if ( !HasOpenEndCrossing( ref l, this.ypPz, this.HpPK) )
 										break ;
 										result = false ;
 										break ;
@@ -92,7 +92,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 4: {
-										if ( !this.lpPX( ref l, this.HpPK, this.ypPz) )
+										if ( !HasOpenEndCrossing( ref l, this.HpPK, this.ypPz) )
 										break ;
 										result = false ;
 										break ;
@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 5: {
-										if ( !this.ppPR( ref l) )
+										if ( !HasOpenEndToOpenEndCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
@@ -133,13 +133,13 @@ namespace LorlaRel.RENNORIX
 							case 't':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( this.ipPO( ref l)  || (this.HpPK as global::Internal.HdZ).npoN() )
+										if ( HasInnerCrossing( ref l)  || (this.HpPK as global::Internal.HdZ).npoN() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 2: {
-										if ( this.lpPX( ref l, this.ypPz, this.HpPK) )
+										if ( HasOpenEndCrossing( ref l, this.ypPz, this.HpPK) )
 										break ;
 										result = false ;
 										break ;
@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 4: {
-										if ( this.lpPX( ref l, this.HpPK, this.ypPz) )
+										if ( HasOpenEndCrossing( ref l, this.HpPK, this.ypPz) )
 										break ;
 										result = false ;
 										break ;
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 5: {
-										if ( this.ppPR( ref l) )
+										if ( HasOpenEndToOpenEndCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
@@ -182,7 +182,7 @@ namespace LorlaRel.RENNORIX
 									}
 									case 9: {
 										// This tests the caller's original string, not l.de9im, so
-										// KpPt's ref argument may have altered the copy.
+										// CATGIS_RENNORIX11_CrossingOverlay_1_Execute's ref argument may have altered the copy.
 										if ( _de9im[i] != '1' )
 										break ;
 										result = false ;
@@ -227,13 +227,13 @@ namespace LorlaRel.RENNORIX
 							case '0':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( this.ipPO( ref l) && !(this.HpPK as global::Internal.HdZ).npoN() )
+										if ( HasInnerCrossing( ref l) && !(this.HpPK as global::Internal.HdZ).npoN() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 2: {
-										if ( this.lpPX( ref l, this.ypPz, this.HpPK) )
+										if ( HasOpenEndCrossing( ref l, this.ypPz, this.HpPK) )
 										break ;
 										result = false ;
 										break ;
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 4: {
-										if ( this.lpPX( ref l, this.HpPK, this.ypPz) )
+										if ( HasOpenEndCrossing( ref l, this.HpPK, this.ypPz) )
 										break ;
 										result = false ;
 										break ;
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 5: {
-										if ( this.ppPR( ref l) )
+										if ( HasOpenEndToOpenEndCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
@@ -689,7 +689,7 @@ namespace LorlaRel.RENNORIX
 			}
 			if ( !result ) return result;
 
-			// xpPo fills the boundary fields of arg lazily, once, the first time cell 8 needs
+			// CountBoundaryPoints fills the boundary fields of arg lazily, once, the first time cell 8 needs
 			// them.
 			arg.boundary_checked = false;
 			Boolean done = false ;
@@ -718,7 +718,7 @@ namespace LorlaRel.RENNORIX
 											// a multipart point shape contributes one point per
 											// part.
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !this.BpPr( ref arg) )
+											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = false ;
 												break;
@@ -736,7 +736,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( this.BpPr( ref arg) )
+											if ( IsPointOnBoundary( ref arg) )
 											{
 												result = false ;
 												break;
@@ -771,7 +771,7 @@ namespace LorlaRel.RENNORIX
 								}
 								case 8: {
 									if ( !arg.boundary_checked )
-										this.xpPo( ref arg );
+										CountBoundaryPoints( ref arg );
 									if ( arg.bNumber <= 0 )
 										break ;
 									result = false ;
@@ -794,7 +794,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !this.BpPr( ref arg) )
+											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = true ;
 												break;
@@ -813,7 +813,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( this.BpPr( ref arg) )
+											if ( IsPointOnBoundary( ref arg) )
 											{
 												result = true ;
 												break;
@@ -859,7 +859,7 @@ namespace LorlaRel.RENNORIX
 								}
 								case 8: {
 									if ( !arg.boundary_checked )
-										this.xpPo( ref arg );
+										CountBoundaryPoints( ref arg );
 									// If bNumber is 0 there are no boundary points, so a non-empty
 									// cell fails at once.
 									if ( arg.bNumber == 0 ){
@@ -874,7 +874,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !this.SpPH( ref arg) )
+											if ( !IsPointAtAllEnds( ref arg) )
 											{
 												result = true ;
 												break;
