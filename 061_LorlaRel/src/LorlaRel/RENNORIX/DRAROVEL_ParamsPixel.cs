@@ -93,10 +93,10 @@ namespace LorlaRel.RENNORIX
 			if (FShowLegend == a)
 				return;
 			FShowLegend = a;
-			// The owning section is touched before this instance whenever T57g is set. Every other
+			// The owning section is touched before this instance whenever parent is set. Every other
 			// setter follows the same order.
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -110,8 +110,8 @@ namespace LorlaRel.RENNORIX
 				FPage = 0;
 			else
 				FPage = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -129,8 +129,8 @@ namespace LorlaRel.RENNORIX
 				FRedBand = -1;
 			else
 				FRedBand = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -144,8 +144,8 @@ namespace LorlaRel.RENNORIX
 				FGreenBand = -1;
 			else
 				FGreenBand = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -159,8 +159,8 @@ namespace LorlaRel.RENNORIX
 				FBlueBand = -1;
 			else
 				FBlueBand = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -174,8 +174,8 @@ namespace LorlaRel.RENNORIX
 				FAlphaBand = -1;
 			else
 				FAlphaBand = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -189,8 +189,8 @@ namespace LorlaRel.RENNORIX
 				FGridBand = -1;
 			else
 				FGridBand = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -201,8 +201,8 @@ namespace LorlaRel.RENNORIX
 			if (FGridNoValue == a)
 				return;
 			FGridNoValue = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -212,8 +212,8 @@ namespace LorlaRel.RENNORIX
 			if (FGridShadow == a)
 				return;
 			FGridShadow = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -223,8 +223,8 @@ namespace LorlaRel.RENNORIX
 			if (FGridShadowAngle == a)
 				return;
 			FGridShadowAngle = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -234,8 +234,8 @@ namespace LorlaRel.RENNORIX
 			if (FGridSmoothColors == a)
 				return;
 			FGridSmoothColors = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -252,8 +252,8 @@ namespace LorlaRel.RENNORIX
 				FRed = -100;
 			else
 				FRed = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -269,8 +269,8 @@ namespace LorlaRel.RENNORIX
 				FGreen = -100;
 			else
 				FGreen = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -286,8 +286,8 @@ namespace LorlaRel.RENNORIX
 				FBlue = -100;
 			else
 				FBlue = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -306,8 +306,8 @@ namespace LorlaRel.RENNORIX
 			else
 				FBrightness = a;
 
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -324,8 +324,8 @@ namespace LorlaRel.RENNORIX
 				FContrast = -100;
 			else
 				FContrast = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -336,8 +336,8 @@ namespace LorlaRel.RENNORIX
 			if (FContrastEnhanced == a)
 				return;
 			FContrastEnhanced = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -347,8 +347,8 @@ namespace LorlaRel.RENNORIX
 			if (FInversion == a)
 				return;
 			FInversion = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -358,8 +358,8 @@ namespace LorlaRel.RENNORIX
 			if (FGrayScale == a)
 				return;
 			FGrayScale = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -369,15 +369,15 @@ namespace LorlaRel.RENNORIX
 			if (FHistogram == a)
 				return;
 			FHistogram = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
 		internal void fset_HistogramPath(
 		  string a)
 		{
-			// This setter touches only this instance. The section held in T57g is not touched.
+			// This setter touches only this instance. The section held in parent is not touched.
 			if (FHistogramPath == a)
 				return;
 			FHistogramPath = a;
@@ -390,8 +390,8 @@ namespace LorlaRel.RENNORIX
 			if (FMinHeightThreshold == a)
 				return;
 			FMinHeightThreshold = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -402,8 +402,8 @@ namespace LorlaRel.RENNORIX
 			if (FMaxHeightThreshold == a)
 				return;
 			FMaxHeightThreshold = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -414,8 +414,8 @@ namespace LorlaRel.RENNORIX
 			if (FAntialias == a)
 				return;
 			FAntialias = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
@@ -432,8 +432,8 @@ namespace LorlaRel.RENNORIX
 			RTL.__Global.FreeObject(ref old_image);
 			FLegendImage = (DRAROVEL_Bitmap)old_image;
 			FLegendImage = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 		}
 
@@ -443,8 +443,8 @@ namespace LorlaRel.RENNORIX
 			// There is no equality check here, so assigning the same array again still touches the
 			// section and this instance.
 			FColorRamp = a;
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -466,8 +466,8 @@ namespace LorlaRel.RENNORIX
 		internal void doGrayMapZonesChange(
 		  object a)
 		{
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 
 			Touch();
 		}
@@ -475,40 +475,40 @@ namespace LorlaRel.RENNORIX
 		internal void doRedMapZonesChange(
 		  object a)
 		{
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
 		internal void doGreenMapZonesChange(
 		  object a)
 		{
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
 		internal void doBlueMapZonesChange(
 		  object a)
 		{
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
 		internal void doFullRGBMapZonesChange(
 		  object a)
 		{
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
 		internal void doAltitudeMapZonesChange(
 		  object a)
 		{
-			if (T57g != null)
-			 ((DRAROVEL_ParamsSection)T57g).Touch();
+			if (parent != null)
+			 ((DRAROVEL_ParamsSection)parent).Touch();
 			Touch();
 		}
 
