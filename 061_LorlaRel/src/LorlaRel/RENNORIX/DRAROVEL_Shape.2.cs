@@ -1459,7 +1459,7 @@ namespace LorlaRel.RENNORIX
 			
 			// The Extent lock is taken only when no lock is held yet, so AppendGeometry works
 			// inside a caller's lock without unlocking it early.
-			Boolean noneLock =  ( E5wO == DRAROVEL_Lock.None ) ;
+			Boolean noneLock =  ( FLock == DRAROVEL_Lock.None ) ;
 			if (noneLock) {
 				Lock(DRAROVEL_Lock.Extent) ;
 			}

@@ -3,6 +3,12 @@ namespace LorlaRel.RENNORIX
 	public abstract partial class DRAROVEL_Shape : DRAROVEL_ShapeAbstract
 	{
 		/// <summary>
+		/// Set when the geometry changed while the shape was locked; Unlock then recalculates the
+		/// extent. Lock clears it.
+		/// </summary>
+		internal bool FLockChanged ;
+
+		/// <summary>
 		/// Maps a virtual field id to a computed attribute. An empty shape yields 0 for coordinate,
 		/// extent, Z/M and centroid values. An unknown id returns the unassigned value. When _cs is
 		/// true, area and length come from AreaCS/LengthCS instead of Area/Length.
@@ -114,7 +120,7 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_Shape ( DRAROVEL_Shape _source , DRAROVEL_Bytes _ptr , bool _mapped , long _uid , DRAROVEL_LayerVector _layer ) : this ( _source , _ptr , _mapped , _uid , _layer , DRAROVEL_DimensionType . Unknown ) { }
 		public DRAROVEL_Shape ( DRAROVEL_Shape _source , DRAROVEL_Bytes _ptr , bool _mapped , long _uid , DRAROVEL_LayerVector _layer , DRAROVEL_DimensionType _dim )
 		{
-			FLockLevel = DRAROVEL_Lock . None ;
+			FLock = DRAROVEL_Lock . None ;
 			indexDist2PartCS = - 1 ;
 			FIsMapped = false ;
 			FIsEditable = false ;
@@ -334,10 +340,10 @@ namespace LorlaRel.RENNORIX
 			int partIdx = 0 ;
 			DRAROVEL_Point ptSnap ;
 			DRAROVEL_Shape found , copy ;
-			if ( ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) ptg = self . Layer . Unproject ( _ptg ) ;
+			if ( ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) ptg = self . Layer . Unproject ( _ptg ) ;
 			else ptg = _ptg ;
 			if ( _layer != null ) {
-				    if ( ( __Global . GisLockGreaterThanEqual ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) ptSnap = self . Layer . Project ( _ptg ) ;
+				    if ( ( __Global . GisLockGreaterThanEqual ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) ptSnap = self . Layer . Project ( _ptg ) ;
 				    else ptSnap = _ptg ;
 				    found = _layer . LocateEx ( ptSnap , _prec , - 1 , ref dist , ref partIdx , ref ptSnap ) ;
 				    if ( found != null ) {
@@ -346,8 +352,8 @@ namespace LorlaRel.RENNORIX
 					    ptg = self . Layer . Unproject ( ptSnap ) ;
 				    }
 			    }
-			DRAROVEL_Lock oldLock = FLockLevel ;
-			if ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) FLockLevel = DRAROVEL_Lock . Projection ;
+			DRAROVEL_Lock oldLock = FLock ;
+			if ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) FLock = DRAROVEL_Lock . Projection ;
 			try {
 				    if ( ! self . IsEmpty ) {
 					    // No work is done when the centroid is already at the target.
@@ -407,7 +413,7 @@ namespace LorlaRel.RENNORIX
 				    }
 				    finally { object obj = copy ; LorlaRel . RTL . __Global . FreeObject ( ref obj ) ; copy = (DRAROVEL_Shape) obj ; }
 			    }
-			finally { FLockLevel = oldLock ; }
+			finally { FLock = oldLock ; }
 		}
 		/// <summary>
 		/// A lock can only be raised or kept; a lower level is ignored. Raising it clears the
@@ -415,8 +421,8 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public virtual void Lock ( DRAROVEL_Lock _lock )
 		{
-			if ( __Global . GisLockGreaterThanEqual ( _lock , FLockLevel ) ) {
-				FLockLevel = _lock ;
+			if ( __Global . GisLockGreaterThanEqual ( _lock , FLock ) ) {
+				FLock = _lock ;
 				FLockChanged = false ;
 			}
 		}
@@ -435,19 +441,19 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Extent3D ext3D ;
 			rec = new DRAROVEL_Shape . T_ExtentRecalc (  ) ;
 			rec . Owner = this ;
-			if ( FLockLevel == DRAROVEL_Lock . None ) return ;
+			if ( FLock == DRAROVEL_Lock . None ) return ;
 			self . checkEditable (  ) ;
-			if ( FLockLevel == DRAROVEL_Lock . Internal2 ) {
+			if ( FLock == DRAROVEL_Lock . Internal2 ) {
 				if ( FLockChanged ) recalcExtent ( ref rec ) ;
 				FLockChanged = false ;
 				return ;
 			}
 			try {
-				oldLock = FLockLevel ;
+				oldLock = FLock ;
 				if ( FLockChanged ) {
 					if ( ! self . IsMapped ) {
 						if ( ! self . IsEmpty ) {
-							FLockLevel = DRAROVEL_Lock . Projection ;
+							FLock = DRAROVEL_Lock . Projection ;
 							// The old extent must be read from the parts header before
 							// recalcExtent overwrites it.
 							oldExt . XMin = FParts . ReadDouble ( 0 ) ;
@@ -466,7 +472,7 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 			}
-			finally { FLockLevel = DRAROVEL_Lock . None ; FLockChanged = false ; }
+			finally { FLock = DRAROVEL_Lock . None ; FLockChanged = false ; }
 		}
 		public virtual bool AddPointBearing ( double _bearing , double _distance )
 		{
@@ -572,7 +578,7 @@ namespace LorlaRel.RENNORIX
 				res . Y = FPoints . ReadDouble ( offset + 8 ) ;
 				// Coordinates are stored unprojected. They are projected on read unless the lock
 				// is at Projection or higher.
-				if ( ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project_Ref ( ref res ) ;
+				if ( ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project_Ref ( ref res ) ;
 			}
 			return res ;
 		}
@@ -593,7 +599,7 @@ namespace LorlaRel.RENNORIX
 				else pt3D . Z = 0 ;
 				if ( ( ( FDimension == DRAROVEL_DimensionType . XYM ) || ( FDimension == DRAROVEL_DimensionType . XYZM ) ) ) pt3D . M = FPointsM . ReadDouble ( offset * 8 ) ;
 				else pt3D . M = 0 ;
-				if ( ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project3D_Ref ( ref pt3D ) ;
+				if ( ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project3D_Ref ( ref pt3D ) ;
 				_x = pt3D . X ;
 				_y = pt3D . Y ;
 			}
@@ -601,7 +607,7 @@ namespace LorlaRel.RENNORIX
 				offset = ( FParts . ReadInt32 ( 40 + _part * 4 ) + _pos ) * 16 ;
 				pt . X = FPoints . ReadDouble ( offset + 0 ) ;
 				pt . Y = FPoints . ReadDouble ( offset + 8 ) ;
-				if ( ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project_Ref ( ref pt ) ;
+				if ( ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project_Ref ( ref pt ) ;
 				_x = pt . X ;
 				_y = pt . Y ;
 			}
@@ -620,16 +626,16 @@ namespace LorlaRel.RENNORIX
 				else res . Z = 0 ;
 				if ( ( ( FDimension == DRAROVEL_DimensionType . XYM ) || ( FDimension == DRAROVEL_DimensionType . XYZM ) ) ) res . M = FPointsM . ReadDouble ( offset * 8 ) ;
 				else res . M = 0 ;
-				if ( ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project3D_Ref ( ref res ) ;
+				if ( ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project3D_Ref ( ref res ) ;
 			}
 			else {
 				// The lock is raised temporarily so GetPoint returns raw coordinates. The point is
 				// then projected exactly once, in 3D, below.
-				oldLock = FLockLevel ;
-				FLockLevel = DRAROVEL_Lock . Projection ;
+				oldLock = FLock ;
+				FLock = DRAROVEL_Lock . Projection ;
 				res = __Global . GisPoint3DFrom2D ( GetPoint ( _part , _pos ) ) ;
-				FLockLevel = oldLock ;
-				if ( ( __Global . GisLockLessThan ( FLockLevel , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project3D_Ref ( ref res ) ;
+				FLock = oldLock ;
+				if ( ( __Global . GisLockLessThan ( FLock , DRAROVEL_Lock . Projection ) ) && ( self . Layer != null ) ) self . Layer . Project3D_Ref ( ref res ) ;
 			}
 			return res ;
 		}

@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
       object obj;
       // The shape is locked only if the caller has not already locked it. In that case the result
       // is also projected through the layer at the end.
-      bool lck = FLockLevel == DRAROVEL_Lock.None;
+      bool lck = FLock == DRAROVEL_Lock.None;
       if (lck)
         Lock(DRAROVEL_Lock.Internal);
       try

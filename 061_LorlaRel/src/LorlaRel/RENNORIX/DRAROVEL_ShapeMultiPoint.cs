@@ -332,12 +332,12 @@ namespace LorlaRel.RENNORIX
             var ptg_ = _ptg ;
             // Points are stored unprojected in layer space. Below the Projection lock, input is
             // taken as projected and converted back. GetPoint reverses this.
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
               Layer.Unproject_Ref(ref ptg_);
 
             // The stored extent grows only when no lock is held. Locked callers are expected to
             // set the extent themselves.
-            if ( mustLock == DRAROVEL_Lock.None )
+            if ( FLock == DRAROVEL_Lock.None )
               setExtentByPoint(ptg_);
 
             // get the access to points
@@ -367,10 +367,10 @@ namespace LorlaRel.RENNORIX
             FIsFixed = false   ;
 
             var ptg_ = _ptg ;
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
               Layer.Unproject3D_Ref(ref ptg_);
 
-            if ( mustLock == DRAROVEL_Lock.None )
+            if ( FLock == DRAROVEL_Lock.None )
               setExtentByPoint3D(ptg_);
 
             // get the access to points
@@ -445,7 +445,7 @@ namespace LorlaRel.RENNORIX
             ptg.X = FPoints.ReadDouble( _pos * 16  ) ;
             ptg.Y = FPoints.ReadDouble( _pos * 16 + 8 ) ;
 
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
               Layer.Project_Ref(ref ptg);
           }
 
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
             ptg.X = FPoints.ReadDouble( _pos * 16  ) ;
             ptg.Y = FPoints.ReadDouble( _pos * 16 + 8 ) ;
 
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
               Layer.Project_Ref(ref ptg);
 
             _x = ptg.X ;
@@ -515,7 +515,7 @@ namespace LorlaRel.RENNORIX
                 break;
             }
 
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
                 Layer.Project3D_Ref( ref ptg ) ;
           }
           else
@@ -523,12 +523,12 @@ namespace LorlaRel.RENNORIX
             // Raising the lock to Projection makes GetPoint return the stored, unprojected value.
             // Projection is then done once, in 3D, below. Without this the point would be
             // projected twice. The previous lock is restored right after.
-            lckMode = mustLock ;
-            mustLock = DRAROVEL_Lock.Projection ;
+            lckMode = FLock ;
+            FLock = DRAROVEL_Lock.Projection ;
             ptg = __Global.GisPoint3DFrom2D ( GetPoint( _part, _pos) );
-            mustLock = lckMode ;
+            FLock = lckMode ;
 
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && (Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && (Layer != null ) )
                 Layer.Project3D_Ref( ref ptg );
           }
 
@@ -915,11 +915,11 @@ namespace LorlaRel.RENNORIX
             // Only the stored slot is overwritten and the count is unchanged. _pos must address an
             // existing point.
             var ptgUpdate_ = _ptg ;
-            if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+            if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
                Layer.Unproject_Ref( ref ptgUpdate_ );
             // The stored extent is only grown here, never shrunk, so moving a point inward leaves
             // the old extent.
-            if ( mustLock == DRAROVEL_Lock.None ) 
+            if ( FLock == DRAROVEL_Lock.None ) 
               setExtentByPoint(ptgUpdate_);
             int numPt0 = _pos*16;
             FPoints.WriteDouble( numPt0  , ptgUpdate_.X ) ;
@@ -941,10 +941,10 @@ namespace LorlaRel.RENNORIX
               FIsFixed = false   ;
               var ptgUpdate3D_ = _ptg ;
 
-              if( __Global.GisLockLessThan( mustLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+              if( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
                 Layer.Unproject3D_Ref( ref ptgUpdate3D_ );
 
-              if ( mustLock == DRAROVEL_Lock.None )
+              if ( FLock == DRAROVEL_Lock.None )
                 setExtentByPoint3D(ptgUpdate3D_);
 
               int numPt0 = _pos*16;

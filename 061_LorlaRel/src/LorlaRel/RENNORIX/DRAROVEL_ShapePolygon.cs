@@ -593,7 +593,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			else {
 				result = __Global.GisPoint((shp.Extent.XMin + shp.Extent.XMax)/2, (shp.Extent.YMin + shp.Extent.YMax)/2);
-				if (shp.Layer != null && __Global.GisLockLessThan(GisLock, DRAROVEL_Lock.Projection))
+				if (shp.Layer != null && __Global.GisLockLessThan(FLock, DRAROVEL_Lock.Projection))
 					shp.Layer.Project_Ref(ref result);
 			}
 			return result;
@@ -612,7 +612,7 @@ namespace LorlaRel.RENNORIX {
 			DRAROVEL_Extent exout = new DRAROVEL_Extent();
 			// The shape is locked while searching so points stay in layer units, and the result is
 			// projected only once at the end.
-			bool _unlock = (GisLock==DRAROVEL_Lock.None);
+			bool _unlock = (FLock==DRAROVEL_Lock.None);
 			if (_unlock) Lock(DRAROVEL_Lock.Internal);
 			try {
 				pmid = Centroid();
@@ -788,10 +788,10 @@ namespace LorlaRel.RENNORIX {
 			p0 = new DRAROVEL_Point();
 			ecs = __Global.CSProjectedCoordinateSystemList().Prepare(-1, "Cylindrical_Equal_Area_on_" + gcs.WKT, gcs.EPSG, 9001, 810012, __Global.CSProjectedCoordinateSystemList().DefaultParams(810012));
 			dist = 0.0;
-			origLock = GisLock;
+			origLock = FLock;
 			// Projection lock makes GetPoint return raw layer coordinates, which FromCS expects as
 			// input in pcs.
-			GisLock = DRAROVEL_Lock.Projection;
+			FLock = DRAROVEL_Lock.Projection;
 			bool first = true;
 			try {
 				for (part = 0; part <= GetNumParts() - 1; part++) {
@@ -819,7 +819,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			finally
 			{
-				GisLock = origLock;
+				FLock = origLock;
 			}
 			return dist;
 		}
@@ -863,8 +863,8 @@ namespace LorlaRel.RENNORIX {
 			else if (cs is DRAROVEL_CSGeographicCoordinateSystem) ell = (cs as DRAROVEL_CSGeographicCoordinateSystem).Datum.Ellipsoid;
 			else return result;
 			result = 0;
-			orig_lock = GisLock;
-			if (!isTransform) GisLock = DRAROVEL_Lock.Projection;
+			orig_lock = FLock;
+			if (!isTransform) FLock = DRAROVEL_Lock.Projection;
 			try {
 				for (int part = 0; part <= GetNumParts() - 1; part++) {
 					cnt = GetPartSize(part);
@@ -881,7 +881,7 @@ namespace LorlaRel.RENNORIX {
 					}
 				}
 			} finally {
-				GisLock = orig_lock;
+				FLock = orig_lock;
 			}
 			return result;
 		}
@@ -924,8 +924,8 @@ namespace LorlaRel.RENNORIX {
 			// unlike LengthCS, which returns -1.
 			if ((_part >= GetNumParts()) || (_part < 0)) return result;
 			result = 0;
-			orig_lock = GisLock;
-			if (!isTransform) GisLock = DRAROVEL_Lock.Projection;
+			orig_lock = FLock;
+			if (!isTransform) FLock = DRAROVEL_Lock.Projection;
 			try {
 				p = cs.ToWGS(GetPoint(_part, 0));
 				cnt = GetPartSize(_part) - 1;
@@ -940,7 +940,7 @@ namespace LorlaRel.RENNORIX {
 					result += ell.Distance(p1, p);
 				}
 			} finally {
-				GisLock = orig_lock;
+				FLock = orig_lock;
 			}
 			return result;
 		}
@@ -1255,7 +1255,7 @@ namespace LorlaRel.RENNORIX {
 			else {
 				try {
 					DRAROVEL_Point pt = _ptg;
-					if (__Global.GisLockLessThan(GisLock, DRAROVEL_Lock.Projection) && shp.Layer != null)
+					if (__Global.GisLockLessThan(FLock, DRAROVEL_Lock.Projection) && shp.Layer != null)
 						shp.Layer.Unproject_Ref(ref pt);
 					this.setPoint(_part, _pos, pt);
 				}
@@ -1270,7 +1270,7 @@ namespace LorlaRel.RENNORIX {
 			if (FShape3D) {
 				try {
 					DRAROVEL_Point3D pt = _ptg;
-					if (__Global.GisLockLessThan(GisLock, DRAROVEL_Lock.Projection) && shp.Layer != null)
+					if (__Global.GisLockLessThan(FLock, DRAROVEL_Lock.Projection) && shp.Layer != null)
 						shp.Layer.Unproject3D_Ref(ref pt);
 					this.setPoint3D(_part, _pos, pt);
 				}
@@ -1292,7 +1292,7 @@ namespace LorlaRel.RENNORIX {
 			FIsFixed = false;
 			try {
 				DRAROVEL_Point pt = _ptg ;
-				if ( __Global.GisLockLessThan( GisLock, DRAROVEL_Lock.Projection) && _shp.Layer != null )
+				if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection) && _shp.Layer != null )
 					_shp.Layer.Unproject_Ref( ref pt ) ;
 				DRAROVEL_Point p ;
 				int p_index = GetNumParts()-1 ;
@@ -1300,24 +1300,24 @@ namespace LorlaRel.RENNORIX {
 					// On an empty part, with no lock, the point is written twice so it acts as
 					// both the first point and the closing point.
 					setPoint( p_index , -1, pt ) ;
-					if ( GisLock == DRAROVEL_Lock.None ) {
+					if ( FLock == DRAROVEL_Lock.None ) {
 						// set direction
 						setPoint( p_index , -1, pt ) ;
 					}
 					return;
 				}
-				DRAROVEL_Lock orgLock = GisLock ;
+				DRAROVEL_Lock orgLock = FLock ;
 				// The first point is read raw so that it can be compared with the already
 				// unprojected pt.
-				GisLock = DRAROVEL_Lock.Projection;
+				FLock = DRAROVEL_Lock.Projection;
 				p = GetPoint(p_index, 0) ;
-				GisLock = orgLock ;
-				if ( GisLock == DRAROVEL_Lock.None || !in_edit )
+				FLock = orgLock ;
+				if ( FLock == DRAROVEL_Lock.None || !in_edit )
 					FParts.Dec( 36 ) ;
 				setPoint( p_index , -1, pt ) ;
 				// The closing copy is re-added only when unlocked and when the new point differs
 				// from the first. Under a lock the caller stays responsible for closing the ring.
-				if ( GisLock == DRAROVEL_Lock.None && !__Global.GisIsSamePoint( p, pt ) ) {
+				if ( FLock == DRAROVEL_Lock.None && !__Global.GisIsSamePoint( p, pt ) ) {
 					// set direction
 					setPoint( p_index , -1, p ) ;
 				}
@@ -1335,26 +1335,26 @@ namespace LorlaRel.RENNORIX {
 				FIsFixed = false;
 				try {
 					DRAROVEL_Point3D pt = _ptg ;
-					if ( __Global.GisLockLessThan( GisLock, DRAROVEL_Lock.Projection) && _shp.Layer != null )
+					if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection) && _shp.Layer != null )
 						_shp.Layer.Unproject3D_Ref( ref pt ) ;
 					DRAROVEL_Point3D p ;
 					int p_index = GetNumParts()-1 ;
 					if ( GetPartSize( p_index ) == 0 ) {
 						setPoint3D( p_index , -1, pt ) ;
-						if ( GisLock == DRAROVEL_Lock.None ) {
+						if ( FLock == DRAROVEL_Lock.None ) {
 							// set direction
 							setPoint3D( p_index , -1, pt ) ;
 						}
 						return;
 					}
-					DRAROVEL_Lock orgLock = GisLock ;
-					GisLock = DRAROVEL_Lock.Projection;
+					DRAROVEL_Lock orgLock = FLock ;
+					FLock = DRAROVEL_Lock.Projection;
 					p = GetPoint3D(p_index, 0);
-					GisLock = orgLock ;
-					if ( GisLock == DRAROVEL_Lock.None || !in_edit )
+					FLock = orgLock ;
+					if ( FLock == DRAROVEL_Lock.None || !in_edit )
 						FParts.Dec( 36 ) ;
 					setPoint3D( p_index , -1, pt ) ;
-					if ( GisLock == DRAROVEL_Lock.None && !__Global.GisIsSamePoint3D( p, pt ) ) {
+					if ( FLock == DRAROVEL_Lock.None && !__Global.GisIsSamePoint3D( p, pt ) ) {
 						// set direction
 						setPoint3D( p_index , -1, p ) ;
 					}
