@@ -806,9 +806,9 @@ namespace LorlaRel.RENNORIX
             // The reader object is created on the first call only. Repeated calls reopen the same
             // instance, and Path is not read again.
             if (fl == null)
-                fl = new Internal.vbO(name);
+                fl = new TLAS_Reader(name);
             // Every other member casts fl without a null check, so Open must run first.
-            return ((Internal.vbO)fl).WpKy();
+            return ((TLAS_Reader)fl).Open();
         }
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_extent">extent for operations </param>
         public void MoveFirst(int _cursor, DRAROVEL_Extent _extent)
         {
-            ((Internal.vbO)fl).kpKG(_cursor, _extent);
+            ((TLAS_Reader)fl).MoveFirst(_cursor, _extent);
         }
 
         /// <summary>
@@ -828,7 +828,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>true if moved</returns>
         public bool MoveNext(int _cursor)
         {
-            return ((Internal.vbO)fl).dpKW(_cursor);
+            return ((TLAS_Reader)fl).MoveNext(_cursor);
         }
 
         /// <summary>
@@ -838,7 +838,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point at cursor position</returns>
         public DRAROVEL_Point3D GetPoint( int _cursor )
         {
-            return ((Internal.vbO)fl).ApKE(_cursor);
+            return ((TLAS_Reader)fl).GetPoint(_cursor);
         }
 
         /// <summary>
@@ -849,7 +849,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>true if success</returns>
         public bool LocatePoint(int _cursor, Int64 _uid)
         {
-            return ((Internal.vbO)fl).ppKY(_cursor, _uid);
+            return ((TLAS_Reader)fl).LocatePoint(_cursor, _uid);
         }
 
         /// <summary>
@@ -858,7 +858,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>Extent</returns>
         public DRAROVEL_Extent3D Extent()
         {
-            return ((Internal.vbO)fl).rpKI();
+            return ((TLAS_Reader)fl).GetExtent();
         }
         
         /// <summary>
@@ -867,7 +867,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>CS</returns>
         public DRAROVEL_CSCoordinateSystem CS()
         {
-            return ((Internal.vbO)fl).dpKC();
+            return ((TLAS_Reader)fl).GetCS();
         }
 
         /// <summary>
@@ -877,7 +877,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>true if end of file</returns>
         public bool Eof(int _cursor)
         {
-            return ((Internal.vbO)fl).lpKf(_cursor);
+            return ((TLAS_Reader)fl).GetEof(_cursor);
         }
 
         /// <summary>
@@ -886,7 +886,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_cursor">cursor number (0-3)</param>
         public void CursorOpen(int _cursor)
         {
-            ((Internal.vbO)fl).lpKJ(_cursor);
+            ((TLAS_Reader)fl).CursorOpen(_cursor);
         }
 
         /// <summary>
@@ -895,7 +895,7 @@ namespace LorlaRel.RENNORIX
         /// <param name="_cursor">cursor number (0-3)</param>
         public void CursorClose(int _cursor)
         {
-            ((Internal.vbO)fl).XpKd(_cursor);
+            ((TLAS_Reader)fl).CursorClose(_cursor);
         }
 
         /// <summary>
@@ -904,7 +904,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>information</returns>
         public string GetInfo()
         {
-            return ((Internal.vbO)fl).RpKx();
+            return ((TLAS_Reader)fl).GetInfo();
         }
 
         /// <summary>
@@ -913,7 +913,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>true if point has color</returns>
         public bool HasPointColor()
         {
-            return ((Internal.vbO)fl).FpKw();
+            return ((TLAS_Reader)fl).HasPointColor();
         }
 
         /// <summary>
@@ -923,7 +923,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point information</returns>
         public string GetPointInfo(int _cursor)
         {
-            return ((Internal.vbO)fl).EpKl(_cursor);
+            return ((TLAS_Reader)fl).GetPointInfo(_cursor);
         }
 
         /// <summary>
@@ -932,7 +932,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point count</returns>
         public int GetPointsCount()
         {
-            return ((Internal.vbO)fl).upKk();
+            return ((TLAS_Reader)fl).GetPointsCount();
         }
 
         /// <summary>
@@ -942,7 +942,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point index</returns>
         public Int64 GetPointIndex(int _cursor)
         {
-            return ((Internal.vbO)fl).ApKZ(_cursor);
+            return ((TLAS_Reader)fl).GetPointIndex(_cursor);
         }
 
         /// <summary>
@@ -952,7 +952,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point color</returns>
         public UInt32 GetPointColor(int _cursor)
         {
-            return ((Internal.vbO)fl).XpKh(_cursor);
+            return ((TLAS_Reader)fl).GetPointColor(_cursor);
         }
 
         /// <summary>
@@ -962,7 +962,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point classification</returns>
         public UInt32 GetPointClassification(int _cursor)
         {
-            return ((Internal.vbO)fl).cpKn(_cursor);
+            return ((TLAS_Reader)fl).GetPointClassification(_cursor);
         }
 
         /// <summary>
@@ -972,7 +972,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>point intencity</returns>
         public UInt16 GetPointIntensity(int _cursor)
         {
-            return ((Internal.vbO)fl).OpK4(_cursor);
+            return ((TLAS_Reader)fl).GetPointIntensity(_cursor);
         }
 
         /// <summary>
@@ -982,7 +982,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>return number</returns>        
         public byte GetPointReturnNumber(int _cursor)
         {
-            return ((Internal.vbO)fl).dpK9(_cursor);
+            return ((TLAS_Reader)fl).GetPointReturnNumber(_cursor);
         }
 
         /// <summary>
@@ -992,7 +992,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>number of returns</returns>
         public byte GetPointNumberOfReturns(int _cursor)
         {
-            return ((Internal.vbO)fl).lpKj(_cursor);
+            return ((TLAS_Reader)fl).GetPointNumberOfReturns(_cursor);
         }
 
         /// <summary>
@@ -1002,7 +1002,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>scan direction: 0 - left->right, 1 - right->left</returns>
         public byte GetPointScanDirectionFlag(int _cursor)
         {
-            return ((Internal.vbO)fl).wpKM(_cursor);
+            return ((TLAS_Reader)fl).GetPointScanDirectionFlag(_cursor);
         }
 
         /// <summary>
@@ -1012,7 +1012,7 @@ namespace LorlaRel.RENNORIX
         /// <returns>0/1</returns>
         public byte GetPointEdgeOfFlightLine(int _cursor)
         {
-            return ((Internal.vbO)fl).KpKa(_cursor);
+            return ((TLAS_Reader)fl).GetPointEdgeOfFlightLine(_cursor);
         }
 
         /// <summary>
@@ -1022,7 +1022,7 @@ namespace LorlaRel.RENNORIX
         /// <returns> value (-90..90)</returns>
         public Int16 GetPointScanAngleRank(int _cursor)
         {
-            return ((Internal.vbO)fl).NpK7(_cursor);
+            return ((TLAS_Reader)fl).GetPointScanAngleRank(_cursor);
         }
 
         /// <summary>
@@ -1032,17 +1032,17 @@ namespace LorlaRel.RENNORIX
         /// <returns>point gps time</returns>
         public double GetPointGPSTime(int _cursor)
         {
-            return ((Internal.vbO)fl).KpKD(_cursor);
+            return ((TLAS_Reader)fl).GetPointGPSTime(_cursor);
         }
 
         public byte GetPointClassificationFlag(int _cursor)
         {
-            return ((Internal.vbO)fl).YpK2(_cursor);
+            return ((TLAS_Reader)fl).GetPointClassificationFlag(_cursor);
         }
 
         public Byte GetPointScannerChannel(int _cursor)
         {
-            return ((Internal.vbO)fl).BpKF(_cursor);
+            return ((TLAS_Reader)fl).GetPointScannerChannel(_cursor);
         }
 
         public bool PreRecognize()

@@ -1336,15 +1336,15 @@ namespace LorlaRel.RENNORIX
 			// Repeated calls for the same shape return at once, so the joined source stays on the
 			// record already found. LastUid is reset to -1 on every failure path so a retry does a
 			// real lookup.
-			if ( tmSourceID == layer.M5ZE.LastUid )
+			if ( tmSourceID == layer.JoinCursor.LastUid )
 				return resValue ;
 
-			layer.M5ZE.LastUid = tmSourceID ;
+			layer.JoinCursor.LastUid = tmSourceID ;
 
-			if ( !layer.M5ZE.Active )
+			if ( !layer.JoinCursor.Active )
 			{
 				resValue = false ;
-				layer.M5ZE.LastUid = -1 ;
+				layer.JoinCursor.LastUid = -1 ;
 				return resValue ;
 			}
 
@@ -1363,14 +1363,14 @@ namespace LorlaRel.RENNORIX
 						// The schema row for the foreign column is looked up once and cached on
 						// the layer. If no column name matches JoinForeign, it stays null and the
 						// lookup is repeated on the next call.
-						if ( layer.M5ZE.ForeignRowNET == null )
+						if ( layer.JoinCursor.ForeignRowNET == null )
 						{
 							int rowCount = l_var.dr.GetSchemaTable().Rows.Count ;
 							for ( i = 0 ; i < rowCount ; i++ )
 							{
 								if ( l_var.dr.GetSchemaTable().Rows[i]["ColumnName"].ToString() == layer.JoinForeign )
 								{
-									layer.M5ZE.ForeignRowNET = l_var.dr.GetSchemaTable().Rows[i] ;
+									layer.JoinCursor.ForeignRowNET = l_var.dr.GetSchemaTable().Rows[i] ;
 									break ;
 								}
 							}
@@ -1378,16 +1378,16 @@ namespace LorlaRel.RENNORIX
 
 						// A negative Primary means the primary join field has not been bound yet.
 						// It is bound once per layer and reused afterwards.
-						if ( layer.M5ZE.Primary < 0 )
-							layer.M5ZE.Primary = layer.bindField( layer.JoinPrimary, _cursor ) ;
+						if ( layer.JoinCursor.Primary < 0 )
+							layer.JoinCursor.Primary = layer.bindField( layer.JoinPrimary, _cursor ) ;
 
-						l_var.p_uid = layer.getBindedField( this, layer.M5ZE.Primary, _cursor ) ;
+						l_var.p_uid = layer.getBindedField( this, layer.JoinCursor.Primary, _cursor ) ;
 
-						if ( layer.M5ZE.Reset )
+						if ( layer.JoinCursor.Reset )
 							a5hw( ref l_var, true ) ;
 						// A positive comparison of the previous key against the current key means
 						// the keys went backwards, so the scan is rewound before searching.
-						if ( z5hh( ref l_var, layer.M5ZE.Prev, l_var.p_uid ) > 0 )
+						if ( z5hh( ref l_var, layer.JoinCursor.Prev, l_var.p_uid ) > 0 )
 							a5hw( ref l_var, false ) ;
 
 						// beof stays true unless the loop stops on a row whose key is not below
@@ -1396,7 +1396,7 @@ namespace LorlaRel.RENNORIX
 						while ( l_var.dr.NextResult() )
 						{
 							l_var.beof = false ;
-							l_var.f_uid = __Global.ConvertNETFieldCP( l_var.dr, layer.M5ZE.ForeignRowNET, layer.JoinCodePage ) ;
+							l_var.f_uid = __Global.ConvertNETFieldCP( l_var.dr, layer.JoinCursor.ForeignRowNET, layer.JoinCodePage ) ;
 
 							if ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
 								break ;
@@ -1404,21 +1404,21 @@ namespace LorlaRel.RENNORIX
 							l_var.dr.Read() ;
 							l_var.beof = true ;
 						}
-						layer.M5ZE.Prev = l_var.p_uid ;
+						layer.JoinCursor.Prev = l_var.p_uid ;
 
 						// A match needs an exact key comparison of zero. A greater foreign key
 						// means the primary key is missing from the sorted source.
 						if ( l_var.beof || ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) != 0 ) )
 						{
 							resValue = false ;
-							layer.M5ZE.LastUid = -1 ;
+							layer.JoinCursor.LastUid = -1 ;
 							return resValue ;
 						}
 					}
 					catch ( Exception )
 					{
 						resValue = false ;
-						layer.M5ZE.Active = false ;
+						layer.JoinCursor.Active = false ;
 					}
 				}
 				else if ( layer.JoinNET is DataTable )
@@ -1426,47 +1426,47 @@ namespace LorlaRel.RENNORIX
 					l_var.dt = (DataTable)layer.JoinNET ;
 					try
 					{
-						if ( layer.M5ZE.ForeignColNET == null )
-							layer.M5ZE.ForeignColNET = l_var.dt.Columns[layer.JoinForeign] ;
+						if ( layer.JoinCursor.ForeignColNET == null )
+							layer.JoinCursor.ForeignColNET = l_var.dt.Columns[layer.JoinForeign] ;
 
-						if ( layer.M5ZE.Primary < 0 )
-							layer.M5ZE.Primary = layer.bindField( layer.JoinPrimary, _cursor ) ;
+						if ( layer.JoinCursor.Primary < 0 )
+							layer.JoinCursor.Primary = layer.bindField( layer.JoinPrimary, _cursor ) ;
 
-						l_var.p_uid = layer.getBindedField( this, layer.M5ZE.Primary, _cursor ) ;
+						l_var.p_uid = layer.getBindedField( this, layer.JoinCursor.Primary, _cursor ) ;
 
-						if ( layer.M5ZE.Reset )
+						if ( layer.JoinCursor.Reset )
 							a5hw( ref l_var, true ) ;
-						if ( z5hh( ref l_var, layer.M5ZE.Prev, l_var.p_uid ) > 0 )
+						if ( z5hh( ref l_var, layer.JoinCursor.Prev, l_var.p_uid ) > 0 )
 							a5hw( ref l_var, false ) ;
 
 						// RowNET is the persisted row index into the DataTable. Reaching
 						// Rows.Count ends the scan with beof still true.
-						while ( layer.M5ZE.RowNET != l_var.dt.Rows.Count )
+						while ( layer.JoinCursor.RowNET != l_var.dt.Rows.Count )
 						{
 							l_var.beof = false ;
-							l_var.f_uid = __Global.ConvertNETFieldCP( l_var.dt.Rows[layer.M5ZE.RowNET],
-							                                          layer.M5ZE.ForeignColNET,
+							l_var.f_uid = __Global.ConvertNETFieldCP( l_var.dt.Rows[layer.JoinCursor.RowNET],
+							                                          layer.JoinCursor.ForeignColNET,
 							                                          layer.JoinCodePage ) ;
 
 							if ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
 								break ;
 
-							layer.M5ZE.RowNET = layer.M5ZE.RowNET + 1 ;
+							layer.JoinCursor.RowNET = layer.JoinCursor.RowNET + 1 ;
 							l_var.beof = true ;
 						}
-						layer.M5ZE.Prev = l_var.p_uid ;
+						layer.JoinCursor.Prev = l_var.p_uid ;
 
 						if ( l_var.beof || ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) != 0 ) )
 						{
 							resValue = false ;
-							layer.M5ZE.LastUid = -1 ;
+							layer.JoinCursor.LastUid = -1 ;
 							return resValue ;
 						}
 					}
 					catch ( Exception )
 					{
 						resValue = false ;
-						layer.M5ZE.Active = false ;
+						layer.JoinCursor.Active = false ;
 					}
 				}
 			}
@@ -1476,9 +1476,9 @@ namespace LorlaRel.RENNORIX
 			if ( !rUpdated )
 			{
 				resValue = false ;
-				layer.M5ZE.LastUid = -1 ;
-				layer.M5ZE.Active = false ;
-				layer.M5ZE.RowNET = 0 ;
+				layer.JoinCursor.LastUid = -1 ;
+				layer.JoinCursor.Active = false ;
+				layer.JoinCursor.RowNET = 0 ;
 				return resValue ;
 			}
 
