@@ -41,7 +41,7 @@ namespace LorlaRel.RENNORIX {
         /// list untouched.
         /// </summary>
         internal void parseService(string _url) {
-            Internal.DRAROVEL_ArcGISRestJSON rest = new Internal.DRAROVEL_ArcGISRestJSON();
+            global::Internal.DRAROVEL_ArcGISRestJSON rest = new global::Internal.DRAROVEL_ArcGISRestJSON();
             try {
                 LorlaRel.RTL.TStringList ids = new LorlaRel.RTL.TStringList();
                 try {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using LorlaRel.RTL;
 
-using _TGxReader  = Internal.ArcGISRestReader;
+using _TGxReader  = global::Internal.ArcGISRestReader;
 
 #pragma warning disable 1591
 #pragma warning disable 1574

@@ -465,7 +465,7 @@ namespace LorlaRel.RENNORIX
 			)
 			{
 				avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 
 				doCreate( _layer ) ;
 
@@ -909,7 +909,7 @@ namespace LorlaRel.RENNORIX
 			)
 			{
 				avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 
 				doCreate( _layer ) ;
 

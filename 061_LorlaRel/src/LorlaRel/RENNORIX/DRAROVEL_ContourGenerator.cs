@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
             FMinSize            = 0 ;
             FCustomNoData       = false ;
             FSmoothen           = false ;
-            FSmoothFactor       = Internal.ContourGeneratorDefaults.DEFAULT_SMOOTH_FACTOR ;
+            FSmoothFactor       = global::Internal.ContourGeneratorDefaults.DEFAULT_SMOOTH_FACTOR ;
             maxContourValue     = 0 ;
 
             busyEventManager    = new DRAROVEL_BusyEventManager( this ) ;
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX
         internal bool generatePolylines( DRAROVEL_LayerPixel _src, DRAROVEL_LayerVector _dst, string _fld )
         {
             Internal.vNf            prm       = default( Internal.vNf ) ;
-            Internal.INT            gen       ;
+            global::Internal.INT            gen       ;
             int                     width     , height    ;
             int                     row ;
             bool                    stop ;
@@ -362,7 +362,7 @@ namespace LorlaRel.RENNORIX
                 prm.iES[ 5 ]            = -( lp.Extent.YMax - lp.Extent.YMin ) / lp.BitHeight ;
                 width = lp.BitWidth ;
                 height = lp.BitHeight ;
-                gen                     = new Internal.INT( width, height, new Internal.oNx( __Global.nNV ), prm ) ;
+                gen                     = new global::Internal.INT( width, height, new Internal.oNx( __Global.nNV ), prm ) ;
                 try
                 {
                     // Fixed levels take priority over interval and base whenever at least one is

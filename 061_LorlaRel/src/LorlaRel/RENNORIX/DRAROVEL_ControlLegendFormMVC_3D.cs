@@ -276,7 +276,7 @@ namespace LorlaRel.RENNORIX
         ) : base( _parent )
         {
             // Runs before any list is created or filled.
-            Internal.cc6.VTki() ;
+            global::Internal.cc6.VTki() ;
 
             FHasPreview          = false ;
 

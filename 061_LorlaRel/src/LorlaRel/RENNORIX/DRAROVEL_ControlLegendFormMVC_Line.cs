@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ControlLegendFormMVC _parent
         ) : base( _parent )
         {
-            Internal.cc6.VTki() ;
+            global::Internal.cc6.VTki() ;
 
             FHasPreview          = true ;
 

@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
         ) : base( _parent )
         {
             // Runs before the lists are created and filled.
-            Internal.cc6.VTki() ;
+            global::Internal.cc6.VTki() ;
 
             FHasPreview          = false ;
 

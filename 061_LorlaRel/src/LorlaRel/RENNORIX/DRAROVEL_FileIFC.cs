@@ -128,8 +128,8 @@ namespace LorlaRel.RENNORIX {
             // The progress callback is static and finds its file through this field, so only one
             // file can report progress at a time; a later Open redirects progress to the newer
             // file.
-            Internal.IfcProgress.Current = this ;
-            assert( LorlaRel.IFC.Reader.DRAROVEL_IfcWrapper.ifc_open( FHandle, _file, Internal.IfcProgress.DoProgress ) ) ;
+            global::Internal.IfcProgress.Current = this ;
+            assert( LorlaRel.IFC.Reader.DRAROVEL_IfcWrapper.ifc_open( FHandle, _file, global::Internal.IfcProgress.DoProgress ) ) ;
         }
 
         /// <summary>

@@ -730,7 +730,7 @@ namespace LorlaRel.RENNORIX
       /// </param>
       public DRAROVEL_FileTAB( String _path, Boolean _write )
       {
-        Internal.cc6.VTki(  ) ;
+        global::Internal.cc6.VTki(  ) ;
         lines = new LorlaRel.RTL.TStringList() ;
         sectionLines = new LorlaRel.RTL.TStringList() ;
         path = _path ;

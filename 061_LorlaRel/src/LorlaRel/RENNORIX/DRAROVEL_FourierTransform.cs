@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
         ) : base(
         )
         {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
 
             mode            = 0 ;
             // Shifting is on by default. Changing it between a forward run and Invert makes the

@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX
 
         public DRAROVEL_HatchHelper()
         {
-            Internal.mbd.rbKt();
+            global::Internal.mbd.rbKt();
             HatchData = null;
         }
 

@@ -504,7 +504,7 @@ __kernel void hillshade(
     {
       // Must run before the busy manager is created. It is repeated in every constructor in this
       // library.
-      Internal.cc6.VTki();
+      global::Internal.cc6.VTki();
       
         
       FBusyEventManager = new DRAROVEL_BusyEventManager ( this  ) ;

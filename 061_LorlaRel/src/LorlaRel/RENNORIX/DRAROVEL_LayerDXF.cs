@@ -4308,7 +4308,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public DRAROVEL_LayerDXF(  )
 		{
-			Internal.cc6.VTki(  ) ;
+			global::Internal.cc6.VTki(  ) ;
 			ocsMatrix = new double [ 4, 4 ] ;
 			blockMatrix = new double [ 4, 4 ] ;
 			FSubType |= 7;
@@ -4689,7 +4689,7 @@ namespace LorlaRel.RENNORIX
 			/// <summary>
 			///   Reserved for internal use.
 			/// </summary>
-			protected internal MetaClass() { Internal.cc6.VTki(  ) ; }
+			protected internal MetaClass() { global::Internal.cc6.VTki(  ) ; }
 
 			#region ActualType
 			/// <inheritdoc/>

@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
                         var sR = new StreamReader(sgStream);
                         try
 						{
-                            var p3df = new Internal.IfcJsonReader();
+                            var p3df = new global::Internal.IfcJsonReader();
                             try
                             {
                                 FIfcProject = p3df.ParseElement<DRAROVEL_IfcElement>(sR);

@@ -602,7 +602,7 @@ namespace LorlaRel.RENNORIX
 
 					if ((wmts as Internal.WmtsClient).GetLayer().Style.Count > 0)
 					{
-						Internal.WmtsStyle style2 = (wmts as Internal.WmtsClient).GetLayer().Style[0];
+						global::Internal.WmtsStyle style2 = (wmts as Internal.WmtsClient).GetLayer().Style[0];
 						style = style2.Identifier;
 
 						if (style2.GetLegendUrls().Count > 0)

@@ -16,7 +16,7 @@ public class DRAROVEL_Logger
 // The logging methods are static and share one instance held in __Global. An instance of this
 // class adds no separate log.
 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-		Internal.cc6.VTki();
+		global::Internal.cc6.VTki();
 	}
 	/// <summary>
 	/// Every accessor below creates the shared log on first use. Any of them may therefore be

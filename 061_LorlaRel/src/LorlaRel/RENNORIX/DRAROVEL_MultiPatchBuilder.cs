@@ -41,7 +41,7 @@ namespace LorlaRel.RENNORIX
     :
         base()
     {
-        Internal.cc6.VTki();
+        global::Internal.cc6.VTki();
 
         fMesh = new Internal.Hp6();
     }

@@ -306,7 +306,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_PixelFilterMorphological()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             var self = this;
 
             // The default custom mask is a 3x3 with only the centre cell set.

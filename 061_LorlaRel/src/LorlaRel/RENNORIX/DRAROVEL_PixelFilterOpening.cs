@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_PixelFilterOpening()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             // Makes the base filter call procCompound instead of scanning blocks through
             // procBlock.
             bCompound = true;

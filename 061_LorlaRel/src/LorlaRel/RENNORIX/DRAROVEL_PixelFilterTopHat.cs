@@ -100,7 +100,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_PixelFilterTopHat()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             this.bCompound = true;
         }
 

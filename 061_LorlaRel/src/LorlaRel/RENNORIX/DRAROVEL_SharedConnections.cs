@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
             RTL.TStrings _params
         )
         {
-            Internal.SharedConnectionItem    connection   ;
+            global::Internal.SharedConnectionItem    connection   ;
             ADODB._Connection result =  null;
             int    i            ;
             String key          ;
@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX
                 {
                     // The key check below assumes every element is a SharedConnectionItem; any
                     // other object in the list would give null here.
-                    connection = this[i] as Internal.SharedConnectionItem;
+                    connection = this[i] as global::Internal.SharedConnectionItem;
                     if( connection.Key != key )
                         continue;
 
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
                 if( !found )
                 {
                     // add new connection
-                    connection = new Internal.SharedConnectionItem();
+                    connection = new global::Internal.SharedConnectionItem();
                     connection.Key            = key;
                     connection.UsageCount     = 1;
                     // The usage count starts at 1 for the caller that opens the connection. Each
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX
                         // object, and the exception is rethrown. The caller never receives null
                         // from a failed open.
                         RTL.__Global.FreeObject( ref item );
-                        connection = (Internal.SharedConnectionItem)item;
+                        connection = (global::Internal.SharedConnectionItem)item;
                         DRAROVEL_Logger.AsTrace("SharedConnections.OpenADO", "open failed" );
                         throw;
                     }
@@ -274,7 +274,7 @@ namespace LorlaRel.RENNORIX
             ADODB._Connection _conn
         )
         {
-            Internal.SharedConnectionItem conn  ;
+            global::Internal.SharedConnectionItem conn  ;
             int i              ;
 
             // When __Global.mov is null, close requests return without touching the pool or the
@@ -289,7 +289,7 @@ namespace LorlaRel.RENNORIX
 
                 for (i = 0; i <= this.Count - 1; i++)
                 {
-                    conn = this[i] as Internal.SharedConnectionItem;
+                    conn = this[i] as global::Internal.SharedConnectionItem;
 
                     // Matching is by reference to the connection object that OpenADO returned, not
                     // by key, so each close releases the exact instance it was given.
@@ -307,7 +307,7 @@ namespace LorlaRel.RENNORIX
                         // and then removed from the list. Deleting at index i is safe here because
                         // the loop breaks right after.
                         RTL.__Global.FreeObject( ref item );
-                        conn = (Internal.SharedConnectionItem)item;
+                        conn = (global::Internal.SharedConnectionItem)item;
                         this.Delete( i );
                     }
                     break;
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_AnyConnection.MetaClass _class
         )
         {
-            Internal.SharedConnectionItem    connection   ;
+            global::Internal.SharedConnectionItem    connection   ;
             DRAROVEL_AnyConnection result =  null;
             int    i            ;
             String key          ;
@@ -380,7 +380,7 @@ namespace LorlaRel.RENNORIX
                 found = false;
                 for (i = 0; i <= this.Count - 1; i++)
                 {
-                    connection = this[i] as Internal.SharedConnectionItem;
+                    connection = this[i] as global::Internal.SharedConnectionItem;
                     if( connection.Key != key )
                         continue;
 
@@ -400,7 +400,7 @@ namespace LorlaRel.RENNORIX
                     // add new connection
 
                     // create instance of DRAROVEL_AnyConnection
-                    connection = new Internal.SharedConnectionItem();
+                    connection = new global::Internal.SharedConnectionItem();
                     connection.Key = key;
                     connection.UsageCount = 1;
                     // The meta class builds the concrete DRAROVEL_AnyConnection. A meta class whose
@@ -429,7 +429,7 @@ namespace LorlaRel.RENNORIX
                         result = null;
                         object item = connection;
                         RTL.__Global.FreeObject( ref item );
-                        connection = (Internal.SharedConnectionItem)item;
+                        connection = (global::Internal.SharedConnectionItem)item;
                         throw;
                     }
                 }
@@ -453,7 +453,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_AnyConnection _conn
             )
         {
-            Internal.SharedConnectionItem conn = null ;
+            global::Internal.SharedConnectionItem conn = null ;
             int i              ;
 
             if( __Global.mov == null )
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX
 
                 for (i = 0; i <= this.Count - 1; i++)
                 {
-                    conn = this[i] as Internal.SharedConnectionItem;
+                    conn = this[i] as global::Internal.SharedConnectionItem;
 
                     // Reference comparison here as well. A connection made outside OpenAny is
                     // never found, so it is neither counted nor freed.
@@ -479,7 +479,7 @@ namespace LorlaRel.RENNORIX
                     if ( conn.UsageCount <= 0 ) {
                         object item = conn;
                         RTL.__Global.FreeObject( ref item );
-                        conn = (Internal.SharedConnectionItem)item;
+                        conn = (global::Internal.SharedConnectionItem)item;
                         this.Delete( i );
                     }
                     break;
@@ -515,7 +515,7 @@ namespace LorlaRel.RENNORIX
             )
         {
             ConnectionInfo  obj        ;
-            Internal.SharedConnectionItem    connection ;
+            global::Internal.SharedConnectionItem    connection ;
             System.Data.Common.DbConnection result = null ;
             int         i          ;
             String      key        ;
@@ -541,7 +541,7 @@ namespace LorlaRel.RENNORIX
                 found = false;
                 for (i = 0; i <= this.Count - 1; i++)
                 {
-                    connection = this[i] as Internal.SharedConnectionItem;
+                    connection = this[i] as global::Internal.SharedConnectionItem;
                     if( connection.Key  != key )
                         continue;
 
@@ -558,7 +558,7 @@ namespace LorlaRel.RENNORIX
                 if( !found )
                 {
                     // add new connection
-                    connection = new Internal.SharedConnectionItem();
+                    connection = new global::Internal.SharedConnectionItem();
                     connection.Key            = key;
                     connection.UsageCount     = 1;
                     try
@@ -577,7 +577,7 @@ namespace LorlaRel.RENNORIX
                         result = null;
                         object item = connection;
                         RTL.__Global.FreeObject( ref item );
-                        connection = (Internal.SharedConnectionItem)item;
+                        connection = (global::Internal.SharedConnectionItem)item;
                         DRAROVEL_Logger.AsTrace("SharedConnections.OpenADONET", obj._provider );
                         throw;
                     }
@@ -602,7 +602,7 @@ namespace LorlaRel.RENNORIX
             System.Data.Common.DbConnection _conn
             )
         {
-            Internal.SharedConnectionItem conn = null;
+            global::Internal.SharedConnectionItem conn = null;
             int i              ;
 
             if( __Global.mov == null )
@@ -615,7 +615,7 @@ namespace LorlaRel.RENNORIX
 
                 for (i = 0; i <= this.Count - 1; i++)
                 {
-                    conn = this[i] as Internal.SharedConnectionItem;
+                    conn = this[i] as global::Internal.SharedConnectionItem;
 
                     if ( conn.NetConnection != _conn )
                         continue;
@@ -626,7 +626,7 @@ namespace LorlaRel.RENNORIX
                     if ( conn.UsageCount <= 0) {
                         object item = conn;
                         RTL.__Global.FreeObject( ref item );
-                        conn = (Internal.SharedConnectionItem)item;
+                        conn = (global::Internal.SharedConnectionItem)item;
                         this.Delete( i );
                     }
                     break;

@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
 	  /// <summary>
 	  ///   Self registration method for native Modules binded to the kernel
 	  /// </summary>
-    public static void SelfRegisterPipeline() { __Global.RegisterPipeline("SlopeMap", Internal.PipelineSlopeMap.MetaClass.Instance); }
+    public static void SelfRegisterPipeline() { __Global.RegisterPipeline("SlopeMap", global::Internal.PipelineSlopeMap.MetaClass.Instance); }
   } // Unit_GisSlopeMap
   #endregion
 }
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
     public void Generate(
     )
     {
-      Internal.SlopeMapGenerator gen;
+      global::Internal.SlopeMapGenerator gen;
 
       // The OpenCL generator is used only when the engine is both available and enabled; otherwise
       // the CPU generator runs.
@@ -173,7 +173,7 @@ namespace LorlaRel.RENNORIX
         )
         gen = new Internal.xEf();
       else
-        gen = new Internal.SlopeMapGeneratorCpu();
+        gen = new global::Internal.SlopeMapGeneratorCpu();
       // The generator is freed even when generation throws. In that case the ramp is not added.
       try
       {
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
       {
         object obj = gen;
         LorlaRel.RTL.__Global.FreeObject( ref obj );
-        gen = (Internal.SlopeMapGenerator)obj;
+        gen = (global::Internal.SlopeMapGenerator)obj;
       }
 
       // The ramp is added only after generation has returned normally.

@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             // Both setup calls run before any field is assigned. Every constructor in these files
             // uses the same order.
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             lastLayer = null;
             // The engine is created once per query object. Every public method relies on it being
             // non-null and of type LAz.

@@ -216,7 +216,7 @@ namespace LorlaRel.RENNORIX {
     protected internal DRAROVEL_StyleRendererAbstract() {
       // Base constructor of the renderer hierarchy; the class can only be built through derived
       // classes.
-      Internal.mbd.rbKt();
+      global::Internal.mbd.rbKt();
     }
   }
 }

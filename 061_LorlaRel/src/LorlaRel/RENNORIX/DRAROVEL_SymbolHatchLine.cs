@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_SymbolHatchLine( string _name )
             : base ( _name )
         {
-          Internal.mbd.rbKt();
+          global::Internal.mbd.rbKt();
 
           jt9D = _name;
 
