@@ -446,7 +446,7 @@ namespace LorlaRel.RENNORIX
             // The registry is re-sorted after every addition so that scans in GisCreateLayer see
             // drivers in priority order, and the higher-priority one wins for a shared extension.
             lstRegisteredLayers.Add(newrl);
-            lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(HTw));
+            lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(CompareRegisteredLayers));
             // have to be immediatly sorted to replace files with same extensions
 
 
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
                 lstRegisteredLayers = new LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_RegistredLayer>(true);
 
             lstRegisteredLayers.Add(newrl);
-            lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(HTw));
+            lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(CompareRegisteredLayers));
             // have to be immediatly sorted to replace files with same extensions
 
 
@@ -905,7 +905,7 @@ namespace LorlaRel.RENNORIX
                 lstRegisteredLayers = new LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_RegistredLayer>(true);
 
             lstRegisteredLayers.Add(newrl);
-            lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(HTw));
+            lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(CompareRegisteredLayers));
             // have to be immediatly sorted to replace files with same extensions
 
 
@@ -1009,7 +1009,7 @@ namespace LorlaRel.RENNORIX
                         rl.Priority = _priority;
                 }
 
-                lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(HTw));
+                lstRegisteredLayers.Sort(new LorlaRel.RTL.TListSortCompare(CompareRegisteredLayers));
             }
         }
 
