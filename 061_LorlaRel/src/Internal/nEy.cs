@@ -311,6 +311,79 @@ namespace Internal
 	
         } // VWgj
 
+        /// <summary>
+        /// Length of the literal run that a tag byte opens (R2007 compression): the tag plus 8;
+        /// the tag 15 (length 23) is followed by a byte that adds to it and, when that byte is
+        /// 0xFF, by 16-bit little-endian words that add until one is below 0xFFFF.
+        /// </summary>
+        internal static uint uWgB(byte[] aSrc, byte bTag, ref uint iSrcCurr)
+        {
+            uint length = (uint)bTag + 8;
+            if (length == 0x17)
+            {
+                uint n = aSrc[iSrcCurr]; iSrcCurr++;
+                length += n;
+                if (n == 0xFF)
+                {
+                    do
+                    {
+                        n = (uint)(aSrc[iSrcCurr] | (aSrc[iSrcCurr + 1] << 8));
+                        iSrcCurr += 2;
+                        length += n;
+                    } while (n == 0xFFFF);
+                }
+            }
+            return length;
+        }
+
+        /// <summary>
+        /// Reads a match instruction (R2007 compression) from its tag and the bytes after it:
+        /// the distance back (dwMatchPos) and the length (dwCurrLen) of the copy. bTag ends as
+        /// the instruction's last byte, whose low 3 bits give the literal run that follows.
+        /// </summary>
+        internal static void bWgm(byte[] aSrc, ref uint iSrcCurr, ref byte bTag, ref uint dwMatchPos, ref uint dwCurrLen)
+        {
+            switch (bTag >> 4)
+            {
+                case 0:
+                    dwCurrLen = (uint)(bTag & 0x0F) + 0x13;
+                    dwMatchPos = aSrc[iSrcCurr]; iSrcCurr++;
+                    bTag = aSrc[iSrcCurr]; iSrcCurr++;
+                    dwCurrLen += (uint)((bTag >> 3) & 0x10);
+                    dwMatchPos += (uint)((bTag & 0x78) << 5) + 1;
+                    break;
+                case 1:
+                    dwCurrLen = (uint)(bTag & 0x0F) + 3;
+                    dwMatchPos = aSrc[iSrcCurr]; iSrcCurr++;
+                    bTag = aSrc[iSrcCurr]; iSrcCurr++;
+                    dwMatchPos += (uint)((bTag & 0xF8) << 5) + 1;
+                    break;
+                case 2:
+                    dwMatchPos = (uint)(aSrc[iSrcCurr] | (aSrc[iSrcCurr + 1] << 8));
+                    iSrcCurr += 2;
+                    dwCurrLen = (uint)(bTag & 7);
+                    if ((bTag & 8) == 0)
+                    {
+                        bTag = aSrc[iSrcCurr]; iSrcCurr++;
+                        dwCurrLen += (uint)(bTag & 0xF8);
+                    }
+                    else
+                    {
+                        dwMatchPos++;
+                        dwCurrLen += (uint)(aSrc[iSrcCurr] << 3); iSrcCurr++;
+                        bTag = aSrc[iSrcCurr]; iSrcCurr++;
+                        dwCurrLen += (uint)((bTag & 0xF8) << 8) + 0x100;
+                    }
+                    break;
+                default:
+                    dwCurrLen = (uint)(bTag >> 4);
+                    dwMatchPos = (uint)(bTag & 0x0F);
+                    bTag = aSrc[iSrcCurr]; iSrcCurr++;
+                    dwMatchPos += (uint)((bTag & 0xF8) << 1) + 1;
+                    break;
+            }
+        }
+
         #region reference implementation
         /// <summary>
         /// Decompresses the source into the destination.
