@@ -8,6 +8,24 @@ namespace LorlaRel.RENNORIX
 	public partial class DRAROVEL_LayerPixel : DRAROVEL_Layer
 	{
 		/// <summary>
+		/// Fills _grid with the layer's values for _extent (see getGridData); layers that read their
+		/// data elsewhere override it.
+		/// </summary>
+		public virtual bool GetGrid( DRAROVEL_Extent _extent, float[][] _grid )
+		{
+			return getGridData( _extent, _grid ) ;
+		}
+
+		/// <summary>
+		/// Renders _extent into the ARGB array _bitmap of _width x _height (see getBitmapData);
+		/// layers that read their data elsewhere override it.
+		/// </summary>
+		public virtual bool GetBitmap( DRAROVEL_Extent _extent, int[] _bitmap, int _width, int _height )
+		{
+			return getBitmapData( _extent, _bitmap, _width, _height ) ;
+		}
+
+		/// <summary>
 		/// Fills _grid with values for _extent, row 0 at the top (YMax). Cells outside the layer
 		/// and cells whose source value is -99999 keep what _grid already held, so callers pre-fill
 		/// it (setNoDataTable). Returns true for empty or non-overlapping extents and when the
