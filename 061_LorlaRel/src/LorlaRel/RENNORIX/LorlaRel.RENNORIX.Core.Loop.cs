@@ -447,27 +447,27 @@ namespace LorlaRel.RENNORIX
                 return al;
             }
 
-            if ( CompareIniParams( _value, GIS_INI_PARAM_ALIGNMENT_SINGLE     )
+            if ( ParamEquals( _value, GIS_INI_PARAM_ALIGNMENT_SINGLE     )
             )
             {
                 al  = DRAROVEL_LabelAlignment.Single ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_ALIGNMENT_LEFTJUSTIFY )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_ALIGNMENT_LEFTJUSTIFY )
             )
             {
                 al  = DRAROVEL_LabelAlignment.LeftJustify ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_ALIGNMENT_CENTER      )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_ALIGNMENT_CENTER      )
             )
             {
                 al  = DRAROVEL_LabelAlignment.Center ;
             }
-            else if (  CompareIniParams( _value, GIS_INI_PARAM_ALIGNMENT_RIGHTJUSTIFY )
+            else if (  ParamEquals( _value, GIS_INI_PARAM_ALIGNMENT_RIGHTJUSTIFY )
             )
             {
                 al  = DRAROVEL_LabelAlignment.RightJustify ;
             }
-            else if (  CompareIniParams( _value, GIS_INI_PARAM_ALIGNMENT_FOLLOW     )
+            else if (  ParamEquals( _value, GIS_INI_PARAM_ALIGNMENT_FOLLOW     )
             )
             {
                 al  = DRAROVEL_LabelAlignment.Follow ;
@@ -519,11 +519,11 @@ namespace LorlaRel.RENNORIX
                 return mu;
             }
 
-            if ( CompareIniParams( _value, GIS_INI_MULTIUSER_MODE_SINGLE ) )
+            if ( ParamEquals( _value, GIS_INI_MULTIUSER_MODE_SINGLE ) )
             {
                 mu  = DRAROVEL_MultiUser.SingleUser ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_MULTIUSER_MODE_MULTI  ) )
+            else if ( ParamEquals( _value, GIS_INI_MULTIUSER_MODE_MULTI  ) )
             {
                 mu  = DRAROVEL_MultiUser.MultiUser ;
             }
@@ -581,69 +581,69 @@ namespace LorlaRel.RENNORIX
 
             // Named colors are checked first; anything else, including numeric forms, goes to
             // CreateColorFromIni, which also decides the result for bad text.
-            if ( CompareIniParams( _value, GIS_INI_PARAM_COLOR_AQUA    ) ) v = DRAROVEL_Color.Aqua ;
+            if ( ParamEquals( _value, GIS_INI_PARAM_COLOR_AQUA    ) ) v = DRAROVEL_Color.Aqua ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_GRAY    )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_GRAY    )
             )
                 v = DRAROVEL_Color.Gray ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_NAVY    )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_NAVY    )
             )
                 v = DRAROVEL_Color.Navy ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_SILVER  )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_SILVER  )
             )
                 v = DRAROVEL_Color.Silver ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_BLACK   )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_BLACK   )
             )
                 v = DRAROVEL_Color.Black ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_GREEN   )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_GREEN   )
             )
                 v = DRAROVEL_Color.Green ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_OLIVE   )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_OLIVE   )
             )
                 v = DRAROVEL_Color.Olive ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_TEAL    )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_TEAL    )
             )
                 v = DRAROVEL_Color.Teal ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_BLUE    )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_BLUE    )
             )
                 v = DRAROVEL_Color.Blue ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_LIME    )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_LIME    )
             )
                 v = DRAROVEL_Color.Lime ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_PURPLE  )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_PURPLE  )
             )
                 v = DRAROVEL_Color.Purple ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_WHITE   )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_WHITE   )
             )
                 v = DRAROVEL_Color.White ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_FUCHSIA )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_FUCHSIA )
             )
                 v = DRAROVEL_Color.Fuchsia ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_MAROON  )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_MAROON  )
             )
                 v = DRAROVEL_Color.Maroon ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_COLOR_RED     )
+               ParamEquals( _value, GIS_INI_PARAM_COLOR_RED     )
             )
                 v = DRAROVEL_Color.Red ;
             else if (
-                CompareIniParams( _value, GIS_INI_PARAM_COLOR_YELLOW  )
+                ParamEquals( _value, GIS_INI_PARAM_COLOR_YELLOW  )
             )
                 v = DRAROVEL_Color.Yellow ;
             else if (
-               CompareIniParams( _value, GIS_INI_PARAM_RENDER   )
+               ParamEquals( _value, GIS_INI_PARAM_RENDER   )
             )
                 v = DRAROVEL_Color.RenderColor ;
             else
@@ -700,11 +700,11 @@ namespace LorlaRel.RENNORIX
                 return cs;
             }
 
-            if ( CompareIniParams( _value, GIS_INI_PARAM_CHART_PIE ) )
+            if ( ParamEquals( _value, GIS_INI_PARAM_CHART_PIE ) )
             {
                 cs = DRAROVEL_ChartStyle.Pie ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_CHART_BAR ) )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_CHART_BAR ) )
             {
                 cs = DRAROVEL_ChartStyle.Bar ;
             }
@@ -751,15 +751,15 @@ namespace LorlaRel.RENNORIX
                 return dm;
             }
 
-            if ( CompareIniParams( _value, GIS_INI_PARAM_DORMANT_OFF ) )
+            if ( ParamEquals( _value, GIS_INI_PARAM_DORMANT_OFF ) )
             {
                 dm = DRAROVEL_LayerDormantMode.Off ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_DORMANT_STANDARD ) )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_DORMANT_STANDARD ) )
             {
                 dm = DRAROVEL_LayerDormantMode.Standard ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_DORMANT_AGRESSIVE ) )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_DORMANT_AGRESSIVE ) )
             {
                 dm = DRAROVEL_LayerDormantMode.Agressive ;
             }
@@ -827,18 +827,18 @@ namespace LorlaRel.RENNORIX
 
                     // A normal token clears every flag and stops, so flags given before it are
                     // dropped.
-                    if ( CompareIniParams( item, GIS_INI_PARAM_FONTSTYLE_NORMAL ) )
+                    if ( ParamEquals( item, GIS_INI_PARAM_FONTSTYLE_NORMAL ) )
                     {
                         val = 0 ;
                         break;
                     }
-                    else if ( CompareIniParams( item, GIS_INI_PARAM_FONTSTYLE_BOLD ) )
+                    else if ( ParamEquals( item, GIS_INI_PARAM_FONTSTYLE_BOLD ) )
                         val |= DRAROVEL_FontStyle.Bold ;
-                    else if ( CompareIniParams( item, GIS_INI_PARAM_FONTSTYLE_ITALIC ) )
+                    else if ( ParamEquals( item, GIS_INI_PARAM_FONTSTYLE_ITALIC ) )
                         val |= DRAROVEL_FontStyle.Italic ;
-                    else if ( CompareIniParams( item, GIS_INI_PARAM_FONTSTYLE_UNDERLINE ) )
+                    else if ( ParamEquals( item, GIS_INI_PARAM_FONTSTYLE_UNDERLINE ) )
                         val |= DRAROVEL_FontStyle.Underline ;
-                    else if ( CompareIniParams( item, GIS_INI_PARAM_FONTSTYLE_STRIKEOUT ) )
+                    else if ( ParamEquals( item, GIS_INI_PARAM_FONTSTYLE_STRIKEOUT ) )
                         val |= DRAROVEL_FontStyle.StrikeOut ;
                     else
                          val = _default ;
@@ -908,7 +908,7 @@ namespace LorlaRel.RENNORIX
             }
 
             // The render keyword maps to the GIS_RENDER_SIZE marker value, not to a parsed number.
-            if ( CompareIniParams( _value, GIS_INI_PARAM_RENDER ) )
+            if ( ParamEquals( _value, GIS_INI_PARAM_RENDER ) )
             {
                 i = GIS_RENDER_SIZE ;
             }
@@ -936,35 +936,35 @@ namespace LorlaRel.RENNORIX
             // The first four marker keywords are literal upper-case strings, while the triangle
             // ones come from constants; ConstructParamMarker writes the same strings so a round
             // trip matches.
-            if ( CompareIniParams( _value, "BOX"     )  )
+            if ( ParamEquals( _value, "BOX"     )  )
             {
                 se = DRAROVEL_MarkerStyle.Box ;
             }
-            else if ( CompareIniParams( _value, "CIRCLE"     )  )
+            else if ( ParamEquals( _value, "CIRCLE"     )  )
             {
                 se = DRAROVEL_MarkerStyle.Circle ;
             }
-            else if ( CompareIniParams( _value, "CROSS"     )  )
+            else if ( ParamEquals( _value, "CROSS"     )  )
             {
                 se = DRAROVEL_MarkerStyle.Cross ;
             }
-            else if ( CompareIniParams( _value, "DIAGCROSS"     )  )
+            else if ( ParamEquals( _value, "DIAGCROSS"     )  )
             {
                 se = DRAROVEL_MarkerStyle.DiagCross ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_MARKER_TRIANGLEUP)  )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_MARKER_TRIANGLEUP)  )
             {
                 se = DRAROVEL_MarkerStyle.TriangleUp ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_MARKER_TRIANGLEDOWN)  )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_MARKER_TRIANGLEDOWN)  )
             {
                 se = DRAROVEL_MarkerStyle.TriangleDown ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_MARKER_TRIANGLELEFT)  )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_MARKER_TRIANGLELEFT)  )
             {
                 se = DRAROVEL_MarkerStyle.TriangleLeft ;
             }
-            else if ( CompareIniParams( _value, GIS_INI_PARAM_MARKER_TRIANGLERIGHT)  )
+            else if ( ParamEquals( _value, GIS_INI_PARAM_MARKER_TRIANGLERIGHT)  )
             {
                 se = DRAROVEL_MarkerStyle.TriangleRight ;
             }

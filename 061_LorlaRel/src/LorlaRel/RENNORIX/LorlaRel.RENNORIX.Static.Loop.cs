@@ -46,10 +46,10 @@ namespace LorlaRel.RENNORIX
       acc  = new StringBuilder() ;
       try
         {
-          // Index starts at -1 so the first WSs call returns the first character. The loop stops
+          // Index starts at -1 so the first NextChar call returns the first character. The loop stops
           // at a 0 char, so a NUL ends the expansion.
           exp.i  = -1 ;
-          c      =  WSs ( ref exp ) ;
+          c      =  NextChar( ref exp ) ;
           while ( c != 0 ) {
             switch ( state ) {
               case 0  :
@@ -61,30 +61,30 @@ namespace LorlaRel.RENNORIX
                     // or "!" would affect the next placeholder.
                     done = false ;
                     state = 5;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                     xml = false ;
                     continue ;
                   }
                 else
                   sb.Append( c ) ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                 continue;
               // Any other character switches to state 10 without being consumed, so it becomes the
               // first letter of a bare name.
               case 5: /* wait for '[' or '"' or space (skip space) */
                 if ( c == ' ' )
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                 else
                 if ( c == '[' )
                   {
                     state = 6;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                   }
                 else
                 if ( c == '"' )
                   {
                     state = 7;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                   }
                 else
                   state = 10 ;
@@ -93,24 +93,24 @@ namespace LorlaRel.RENNORIX
                 if ( c == ']' )
                   {
                     state = 10;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                   }
                 else
                   {
                     dic.Append( c ) ;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                   }
                 continue;
               case 7: /* wait for '"' */
                 if ( c == '"' )
                   {
                     state = 10;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                   }
                 else
                   {
                     dic.Append( c ) ;
-                    c = WSs( ref exp ) ;
+                    c = NextChar( ref exp ) ;
                   }
                 continue;
               // This collects the name and its modifiers in any order until ':' or '}'. Characters
@@ -118,22 +118,22 @@ namespace LorlaRel.RENNORIX
               case 10:/* start analizing */
                 if ( c == ':' ) {
                   state = 20;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 else
                 if ( c == '!' ) {
                   xml = true ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 else
                 if ( c == '(' ) {
                   state = 15;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 else
                 if ( c == '{' ) {
                   state = 17 ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 else
                 if ( c == '}' ) {
@@ -143,18 +143,18 @@ namespace LorlaRel.RENNORIX
                   }
                 else {
                   dic.Append( c ) ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 continue;
               case 15: /* wait for ')' */
                 if ( c == ')' ) {
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   state = 10;
                   }
                 else
                   {
                   acc.Append( c ) ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 continue;
               // The text between the inner braces is evaluated as an SQL expression on the shape.
@@ -172,11 +172,11 @@ namespace LorlaRel.RENNORIX
                   // is skipped for this placeholder.
                   done  = true ;
                   state = 10;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 else {
                   sql.Append( c ) ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 continue;
               // Everything after ':' up to '}' is the format string, so a format cannot contain
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
                 else
                   {
                   fmt.Append( c ) ;
-                  c = WSs( ref exp ) ;
+                  c = NextChar( ref exp ) ;
                   }
                 continue;
               case 30: /* process it */
@@ -245,7 +245,7 @@ namespace LorlaRel.RENNORIX
             dic.Length = 0 ;
             acc.Length = 0 ;
 
-            c= WSs( ref exp ) ;
+            c= NextChar( ref exp ) ;
           } // while
           result = sb.ToString() ;
       } finally {

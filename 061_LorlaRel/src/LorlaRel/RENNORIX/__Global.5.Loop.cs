@@ -27,6 +27,16 @@ namespace LorlaRel.RENNORIX
 
 
         /// <summary>
+        /// True when a parameter value is the given keyword, compared without regard to case.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_param">keyword</param>
+        internal static bool ParamEquals(string _value, string _param)
+        {
+            return LorlaRel.RTL.__Global.CompareText( _value, _param ) == 0;
+        }
+
+        /// <summary>
         /// Name into parameters.
         /// </summary>
         /// <param name="_value">param value</param>
