@@ -4,11 +4,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  WMTS Style section content class.
 /// </summary>
-internal class WmtsStyle : Internal.r8x {
+internal class WmtsStyle : Internal.T_WMTSItem {
 
 private string identifier ;
 
@@ -42,7 +41,7 @@ public void Parse(
     if ( node == null ) {
         return ;
     }
-    isDefault = LorlaRel.RTL.__Global.VarToString( zNM8(node, "isDefault"   ) ) == "true";
+    isDefault = LorlaRel.RTL.__Global.VarToString( GetAttribute(node, "isDefault"   ) ) == "true";
     stop = node.ChildNodes.Count - 1 ;
     for( i=0 ; i<=stop ; i++ ) {
         it = node.ChildNodes[ i ] ;

@@ -3,11 +3,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  WMTS Service Identification section content class.
 /// </summary>
-internal class WmtsServiceIdentification : Internal.r8x {
+internal class WmtsServiceIdentification : Internal.T_WMTSItem {
 
 private string title ;
 
@@ -27,10 +26,10 @@ public void Parse(
     if ( node == null ) {
         return;
     }
-    title = bNMR(node, "ows:Title");
-    abstractInfo = bNMR(node, "ows:Abstract");
-    serviceType = bNMR(node, "ows:ServiceType");
-    serviceTypeVersion = bNMR(node, "ows:ServiceTypeVersion");
+    title = GetNodeText(node, "ows:Title");
+    abstractInfo = GetNodeText(node, "ows:Abstract");
+    serviceType = GetNodeText(node, "ows:ServiceType");
+    serviceTypeVersion = GetNodeText(node, "ows:ServiceTypeVersion");
 }
 
 /// <summary>

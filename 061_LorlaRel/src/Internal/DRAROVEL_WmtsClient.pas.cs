@@ -10,12 +10,12 @@ namespace Internal
 	/// <summary>
 	/// WMTS operations metadata.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientOperationsMetadata : mVg
+	internal class DRAROVEL_WmtsClientOperationsMetadata : T_WMTSItem
 	{
 		/// <summary>
 		/// Operation metadata list.
 		/// </summary>
-		internal TDictionary<String, TList<FVD>> FOperations;
+		internal TDictionary<String, TList<T_WMTSOperationDCP>> FOperations;
 
 		/// <summary>
 		/// Creates instance of DRAROVEL_WmtsClientOperationsMetadata.
@@ -25,7 +25,7 @@ namespace Internal
 		{
 			// Operation names are looked up case-insensitively, so "GetTile" and "gettile" refer
 			// to the same entry.
-			FOperations = new TDictionary<String, TList<FVD>>( StringComparer.OrdinalIgnoreCase ) ;
+			FOperations = new TDictionary<String, TList<T_WMTSOperationDCP>>( StringComparer.OrdinalIgnoreCase ) ;
 		}
 
 		/// <summary>
@@ -43,30 +43,30 @@ namespace Internal
 				var _opNode = _node.ChildNodes[ _io ];
 				if ( _opNode.NodeName != "ows:Operation" )
 					continue;
-				var _name = VarToString( vpl4( _opNode, "name" ) ) ;
+				var _name = VarToString( GetAttribute( _opNode, "name" ) ) ;
 				// Assumes every ows:Operation has DCP/HTTP; when a named child is missing the
 				// lookup result is used directly and the whole read can fail.
 				var _http = _opNode.ChildNodes[ "ows:DCP" ].ChildNodes[ "ows:HTTP" ];
-				TList<FVD> _linkList;
-				_linkList = new TList<FVD>();
+				TList<T_WMTSOperationDCP> _linkList;
+				_linkList = new TList<T_WMTSOperationDCP>();
 				for ( int _iu = 0; ( _iu <= _http.ChildNodes.Count - 1 ); _iu++ )
 				{
 					var _gtGet = _http.ChildNodes[ _iu ];
 					if ( _gtGet.NodeType != TNodeType.ntElement )
 						continue;
-					FVD _metadata = new FVD();
+					T_WMTSOperationDCP _metadata = new T_WMTSOperationDCP();
 					// An endpoint without a Constraint/AllowedValues/Value chain throws here, and
 					// only that endpoint is dropped; the operation still gets its list, which can
 					// be empty.
 					try
 					{
-						_metadata.iplU( VarToString( vpl4( _gtGet, "xlink:href" ) ) ) ;
-						_metadata.qplA( _gtGet.ChildNodes[ "ows:Constraint" ].ChildNodes[ "ows:AllowedValues" ].ChildNodes[ "ows:Value" ].Text ) ;
+						_metadata.Href = VarToString( GetAttribute( _gtGet, "xlink:href" ) ) ;
+						_metadata.Constraint = _gtGet.ChildNodes[ "ows:Constraint" ].ChildNodes[ "ows:AllowedValues" ].ChildNodes[ "ows:Value" ].Text ;
 						_linkList.Add( _metadata );
 					}
 					catch (	Exception )
 					{
-						_metadata.Dispose(); _metadata = default( FVD );
+						_metadata = default( T_WMTSOperationDCP );
 					}
 				}
 				// Dictionary Add fails on a repeated operation name, compared case-insensitively,
@@ -78,7 +78,7 @@ namespace Internal
 		/// <summary>
 		///   Available operations
 		/// </summary>
-		public TDictionary<String, TList<FVD>> Operations( )
+		public TDictionary<String, TList<T_WMTSOperationDCP>> Operations( )
 		{
 			return FOperations;
 		}
@@ -87,7 +87,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS Dimension.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientDimension : mVg
+	internal class DRAROVEL_WmtsClientDimension : T_WMTSItem
 	{
 		/// <summary>
 		/// Layer Identifier.
@@ -262,7 +262,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS legend.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientLegend : mVg
+	internal class DRAROVEL_WmtsClientLegend : T_WMTSItem
 	{
 		/// <summary>
 		/// Legend Format.
@@ -302,14 +302,14 @@ namespace Internal
 		/// </param>
 		public void ReadXML (IXMLNode _node)
 		{
-			FFormat = VarToString( vpl4( _node, "format" ) ) ;
-			FTemplateURL = VarToString( vpl4( _node, "xlink:href" ) ) ;
+			FFormat = VarToString( GetAttribute( _node, "format" ) ) ;
+			FTemplateURL = VarToString( GetAttribute( _node, "xlink:href" ) ) ;
 			// A missing attribute is passed through the Var conversions unchecked, so an absent
 			// scale or size may throw; the style reader catches that and keeps a null legend.
-			FMinScale = VarToDouble( vpl4( _node, "minScale" ) ) ;
-			FMaxScale = VarToDouble( vpl4( _node, "maxScale" ) ) ;
-			FWidth = VarToInt32( vpl4( _node, "width" ) ) ;
-			FHeight = VarToInt32( vpl4( _node, "height" ) ) ;
+			FMinScale = VarToDouble( GetAttribute( _node, "minScale" ) ) ;
+			FMaxScale = VarToDouble( GetAttribute( _node, "maxScale" ) ) ;
+			FWidth = VarToInt32( GetAttribute( _node, "width" ) ) ;
+			FHeight = VarToInt32( GetAttribute( _node, "height" ) ) ;
 		}
 
 		/// <summary>
@@ -324,7 +324,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS Style.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientStyle : mVg
+	internal class DRAROVEL_WmtsClientStyle : T_WMTSItem
 	{
 		/// <summary>
 		/// Style Identifier.
@@ -372,7 +372,7 @@ namespace Internal
 				return ;
 			// Only the exact lowercase text "true" marks the default style; "1" or "TRUE" leave it
 			// false.
-			FDefault = ( VarToString( vpl4( _node, "isDefault" ) ) ==  "true" ) ;
+			FDefault = ( VarToString( GetAttribute( _node, "isDefault" ) ) ==  "true" ) ;
 			for ( int _iu = 0; ( _iu <= _node.ChildNodes.Count - 1 ); _iu++ )
 			{
 				var _style = _node.ChildNodes[ _iu ];
@@ -459,7 +459,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS Matrix limits.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientTileMatrixLimits : mVg
+	internal class DRAROVEL_WmtsClientTileMatrixLimits : T_WMTSItem
 	{
 		/// <summary>
 		/// Matrix identifier.
@@ -571,7 +571,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS link.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientTileMatrixSetLink : mVg
+	internal class DRAROVEL_WmtsClientTileMatrixSetLink : T_WMTSItem
 	{
        
 		/// <summary>
@@ -656,7 +656,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS Layer.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientLayer : mVg
+	internal class DRAROVEL_WmtsClientLayer : T_WMTSItem
 	{
 		/// <summary>
 		/// Layer Identifier.
@@ -758,13 +758,13 @@ namespace Internal
 						// Corners are split on a single space and applied only when exactly two
 						// tokens result; otherwise that corner keeps its GisNoWorld value, so a
 						// malformed corner leaves a half-set extent.
-						_tkn.Execute( Apl3( _l, "ows:LowerCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:LowerCorner" ), ' ' ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FWGS84BoundingBox.XMin = DotStrToFloat( _tkn.Result[ 0 ] );
 							FWGS84BoundingBox.YMin = DotStrToFloat( _tkn.Result[ 1 ] );
 						}
-						_tkn.Execute( Apl3( _l, "ows:UpperCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:UpperCorner" ), ' ' ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FWGS84BoundingBox.XMax = DotStrToFloat( _tkn.Result[ 0 ] );
@@ -781,13 +781,13 @@ namespace Internal
 					DRAROVEL_Tokenizer _tkn = new DRAROVEL_Tokenizer();
 					try
 					{
-						_tkn.Execute( Apl3( _l, "ows:LowerCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:LowerCorner" ), ' ' ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FBoundingBox.XMin = DotStrToFloat( _tkn.Result[ 0 ] );
 							FBoundingBox.YMin = DotStrToFloat( _tkn.Result[ 1 ] );
 						}
-						_tkn.Execute( Apl3( _l, "ows:UpperCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:UpperCorner" ), ' ' ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FBoundingBox.XMax = DotStrToFloat( _tkn.Result[ 0 ] );
@@ -852,7 +852,7 @@ namespace Internal
 					// Stored as "format|template", for example
 					// "image/png|{TileMatrix}/{TileRow}/{TileCol}.png"; readers must split on the
 					// first '|' to separate the two parts.
-					FResourceURL.Add( VarToString( vpl4( _l, "format" ) ) + "|" + VarToString( vpl4( _l, "template" ) ) ) ;
+					FResourceURL.Add( VarToString( GetAttribute( _l, "format" ) ) + "|" + VarToString( GetAttribute( _l, "template" ) ) ) ;
 				}
 			}
 		}
@@ -995,7 +995,7 @@ namespace Internal
 	/// <summary>
 	/// TileMatrix.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientTileMatrix : mVg
+	internal class DRAROVEL_WmtsClientTileMatrix : T_WMTSItem
 	{
 		/// <summary>
 		/// Matrix identifier.
@@ -1196,7 +1196,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS matrix tile set.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientTileMatrixSet : mVg
+	internal class DRAROVEL_WmtsClientTileMatrixSet : T_WMTSItem
 	{
 		/// <summary>
 		/// Matrix Identifier.
@@ -1328,7 +1328,7 @@ namespace Internal
 	/// <summary>
 	/// WMTS Contents.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientContents : mVg
+	internal class DRAROVEL_WmtsClientContents : T_WMTSItem
 	{
 		/// <summary>
 		/// Layer array.
@@ -1420,17 +1420,17 @@ namespace Internal
 	/// <summary>
 	/// WMTS Capabilities.
 	/// </summary>
-	internal class DRAROVEL_WmtsClientCapabilities : mVg
+	internal class DRAROVEL_WmtsClientCapabilities : T_WMTSItem
 	{
 		/// <summary>
 		/// Service Identification.
 		/// </summary>
-		internal MVq FServiceIdentification;
+		internal T_WMTSServiceIdentification FServiceIdentification;
 
 		/// <summary>
 		/// Service Provider.
 		/// </summary>
-		internal DVT FServiceProvider;
+		internal T_WMTSServiceProvider FServiceProvider;
 
 		/// <summary>
 		/// Operations Metadata.
@@ -1448,8 +1448,8 @@ namespace Internal
 		public DRAROVEL_WmtsClientCapabilities()
 			:base()
 		{
-			FServiceIdentification = new MVq();
-			FServiceProvider = new DVT();
+			FServiceIdentification = new T_WMTSServiceIdentification();
+			FServiceProvider = new T_WMTSServiceProvider();
 			FOperationsMetadata = new DRAROVEL_WmtsClientOperationsMetadata();
 			FContents = new DRAROVEL_WmtsClientContents();
 		}
@@ -1468,9 +1468,9 @@ namespace Internal
 			{
 				var _c = _node.ChildNodes[ _iu ];
 				if ( _c.NodeName == "ows:ServiceIdentification" )
-					FServiceIdentification.gplf( _c ) ;
+					FServiceIdentification.Parse( _c ) ;
 				else if ( _c.NodeName == "ows:ServiceProvider" )
-					FServiceProvider.ipl7( _c ) ;
+					FServiceProvider.Parse( _c ) ;
 				else if ( _c.NodeName == "ows:OperationsMetadata" )
 					FOperationsMetadata.ReadXML( _c ) ;
 				else if ( _c.NodeName == "Contents" )
@@ -1481,7 +1481,7 @@ namespace Internal
 		/// <summary>
 		/// Service Identification.
 		/// </summary>
-		public MVq ServiceIdentification
+		public T_WMTSServiceIdentification ServiceIdentification
 		{
 			get
 			{
@@ -1492,7 +1492,7 @@ namespace Internal
 		/// <summary>
 		/// Service Provider.
 		/// </summary>
-		public DVT ServiceProvider( )
+		public T_WMTSServiceProvider ServiceProvider( )
 		{
 			return FServiceProvider;
 		}

@@ -3,11 +3,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  WMTS Service Provider section content class.
 /// </summary>
-internal class WmtsServiceProvider : Internal.r8x {
+internal class WmtsServiceProvider : Internal.T_WMTSItem {
 
 private string providerName ;
 
@@ -26,9 +25,9 @@ public void Parse(
     if ( node == null ) {
         return;
     }
-    providerName = bNMR(node, "ows:ProviderName");
-    providerSite = LorlaRel.RTL.__Global.VarToString( mNMn(node, "ows:ProviderSite", "xlink:href") );
-    individualName = bNMR(node.ChildNodes.FindNode("ows:ServiceContact"), "ows:IndividualName");
+    providerName = GetNodeText(node, "ows:ProviderName");
+    providerSite = LorlaRel.RTL.__Global.VarToString( GetChildAttribute(node, "ows:ProviderSite", "xlink:href") );
+    individualName = GetNodeText(node.ChildNodes.FindNode("ows:ServiceContact"), "ows:IndividualName");
 }
 
 public WmtsServiceProvider(

@@ -11,7 +11,7 @@ namespace Internal {
   /// Base class for the readers. It gives helpers that read a child's text or an attribute, and
   /// every section reader inherits them.
   /// </summary>
-  internal class T_WMTSItem {
+  internal class T_WMTSItem : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
     protected internal string GetNodeText( LorlaRel.RTL.XML.IXMLNode _node,
                                      string _name
                                    ) {

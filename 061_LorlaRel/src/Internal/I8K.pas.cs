@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 /// A single HTTP endpoint of an operation, made of its URL and the encoding allowed by its
 /// constraint.

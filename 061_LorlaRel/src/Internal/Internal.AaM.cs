@@ -8,7 +8,7 @@ namespace Internal {    using LorlaRel.RTL;
      /// <summary>
      /// Keeps aa7 items that can be looked up by name.
      /// </summary>
-     internal class T_OpenCLNamedList : LorlaRel .RENNORIX .DRAROVEL_ObjectDisposable     {
+     internal class T_OpenCLNamedList : LorlaRel .RTL .DRAROVEL_ObjectDisposable     {
         private LorlaRel.RTL.TList<aa7> FItems ;
          /// <summary>
          /// Linear search returning the first item whose name equals a, or -1; with duplicate names

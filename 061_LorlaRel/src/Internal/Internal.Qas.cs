@@ -11,7 +11,7 @@ namespace Internal {    using LorlaRel.RTL;
      /// Wraps one OpenCL platform: reads its profile, version, name, vendor and extension list once
      /// in the constructor and builds one UaO per device it reports.
      /// </summary>
-     internal class T_OpenCLPlatform : LorlaRel .RENNORIX .DRAROVEL_ObjectDisposable     {
+     internal class T_OpenCLPlatform : LorlaRel .RTL .DRAROVEL_ObjectDisposable     {
         private const uint  CL_PLATFORM_PROFILE    = 0x0900 ;
         private const uint  CL_PLATFORM_VERSION    = 0x0901 ;
         private const uint  CL_PLATFORM_NAME       = 0x0902 ;

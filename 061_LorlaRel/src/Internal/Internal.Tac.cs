@@ -11,7 +11,7 @@ namespace Internal {    using LorlaRel.RTL;
      /// Enumerates every OpenCL platform on the machine and owns the T_OpenCLPlatform objects built
      /// for them.
      /// </summary>
-     internal class T_OpenCLPlatforms : LorlaRel .RENNORIX .DRAROVEL_ObjectDisposable     {
+     internal class T_OpenCLPlatforms : LorlaRel .RTL .DRAROVEL_ObjectDisposable     {
         private uint FPlatformsCount ;
         private T_OpenCLPlatform [ ] FPlatforms ;
          internal T_OpenCLPlatform getPlatform( int  a )

@@ -5,7 +5,7 @@ using LorlaRel.RTL ;
 using LorlaRel.RENNORIX ;
 
 namespace Internal {
-    internal class WMTSLayer : r8x      {
+    internal class WMTSLayer : T_WMTSItem      {
         private string FIdentifier;
         private string FTitle;
         private string FAbstract;
@@ -14,17 +14,17 @@ namespace Internal {
         private LorlaRel.RTL.TStringList FFormats;
         private LorlaRel.RTL.TStringList FInfoFormats;
         private LorlaRel.RTL.TStringList FResourceURL;
-        private LorlaRel.RTL.TList<C8R> FStyle;
-        private LorlaRel.RTL.TList<N89> FTileMatrixSetLink;
-        private LorlaRel.RTL.TList<f8b> FDimensions;
+        private LorlaRel.RTL.TList<WmtsStyle> FStyle;
+        private LorlaRel.RTL.TList<WmtsTileMatrixSetLimits> FTileMatrixSetLink;
+        private LorlaRel.RTL.TList<T_WMTSDimension> FDimensions;
 
         public WMTSLayer()   {
             FFormats = new LorlaRel.RTL.TStringList();
             FInfoFormats = new LorlaRel.RTL.TStringList();
             FResourceURL = new LorlaRel.RTL.TStringList();
-            FTileMatrixSetLink = new LorlaRel.RTL.TList<N89>();
-            FStyle = new LorlaRel.RTL.TList<C8R>();
-            FDimensions = new LorlaRel.RTL.TList<f8b>();
+            FTileMatrixSetLink = new LorlaRel.RTL.TList<WmtsTileMatrixSetLimits>();
+            FStyle = new LorlaRel.RTL.TList<WmtsStyle>();
+            FDimensions = new LorlaRel.RTL.TList<T_WMTSDimension>();
 
             // Both extents start as the no-world marker so the BoundingBox branch in Parse can
             // tell whether one has been read yet.
@@ -44,9 +44,9 @@ namespace Internal {
 
             LorlaRel.RTL.XML.IXMLNode node;
             DRAROVEL_Tokenizer tokenizer;
-            C8R style;
-            f8b dimension;
-            N89 link;
+            WmtsStyle style;
+            T_WMTSDimension dimension;
+            WmtsTileMatrixSetLimits link;
             object obj;
 
             for ( int i = 0; i <= parent.ChildNodes.Count - 1 ; i++ )  {
@@ -61,7 +61,7 @@ namespace Internal {
                 } else if ( node.NodeName == "ows:WGS84BoundingBox" )  {
                     tokenizer = new DRAROVEL_Tokenizer(  );
                     try {
-                        tokenizer.Execute( bNMR( node, "ows:LowerCorner" ), new char[]{ ' ' } );
+                        tokenizer.Execute( GetNodeText( node, "ows:LowerCorner" ), new char[]{ ' ' } );
                         // A corner must split into exactly two tokens on single spaces; any other
                         // count leaves that corner at its GisNoWorld value, so a box can end up
                         // half filled.
@@ -70,7 +70,7 @@ namespace Internal {
                             FWGS84BoundingBox.YMin = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[1] ) ;
                         }
 
-                        tokenizer.Execute( bNMR( node, "ows:UpperCorner" ), new char[]{ ' ' } );
+                        tokenizer.Execute( GetNodeText( node, "ows:UpperCorner" ), new char[]{ ' ' } );
                         if ( tokenizer.Result.Count == 2 )   {
                             FWGS84BoundingBox.XMax = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[0] ) ;
                             FWGS84BoundingBox.YMax = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[1] ) ;
@@ -86,13 +86,13 @@ namespace Internal {
                     if ( LorlaRel.RENNORIX.__Global.GisIsNoWorld( FBoundingBox ) )   {
                         tokenizer = new DRAROVEL_Tokenizer(  );
                         try {
-                            tokenizer.Execute( bNMR( node, "ows:LowerCorner" ), new char[]{ ' ' } );
+                            tokenizer.Execute( GetNodeText( node, "ows:LowerCorner" ), new char[]{ ' ' } );
                             if ( tokenizer.Result.Count == 2 )   {
                                 FBoundingBox.XMin = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[0] ) ;
                                 FBoundingBox.YMin = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[1] ) ;
                             }
 
-                            tokenizer.Execute( bNMR( node, "ows:UpperCorner" ), new char[]{ ' ' } );
+                            tokenizer.Execute( GetNodeText( node, "ows:UpperCorner" ), new char[]{ ' ' } );
                             if ( tokenizer.Result.Count == 2 )   {
                                 FBoundingBox.XMax = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[0] ) ;
                                 FBoundingBox.YMax = LorlaRel.RTL.__Global.DotStrToFloat( tokenizer.Result[1] ) ;
@@ -104,13 +104,13 @@ namespace Internal {
                         }
                     }
                 } else if ( node.NodeName == "Style" )  {
-                    style = new C8R(  );
+                    style = new WmtsStyle(  );
                     try {
-                        style.HNsw( node );
+                        style.Parse( node );
                     } catch (System.Exception) {
                         obj = style;
                         LorlaRel.RTL.__Global.FreeObject( ref obj );
-                        style = (C8R)obj;
+                        style = (WmtsStyle)obj;
                     }
 
                     // The style is added whether or not HNsw threw, so after a failure the list
@@ -118,13 +118,13 @@ namespace Internal {
                     // style.
                     FStyle.Add( style );
                 } else if ( node.NodeName == "Dimension" )  {
-                    dimension = new f8b(  );
+                    dimension = new T_WMTSDimension(  );
                     try {
-                        dimension.SNsi( node );
+                        dimension.Parse( node );
                     } catch (System.Exception) {
                         obj = dimension;
                         LorlaRel.RTL.__Global.FreeObject( ref obj );
-                        dimension = (f8b)obj;
+                        dimension = (T_WMTSDimension)obj;
                     }
 
                     // As with styles, a dimension is added even after its parse failed and it was
@@ -138,13 +138,13 @@ namespace Internal {
                     link = null;
                     for ( int j = 0; j <= node.ChildNodes.Count - 1 ; j++ )  {
                         if ( node.ChildNodes[ j ].NodeName == "TileMatrixSet" )  {
-                            link = new N89(  );
+                            link = new WmtsTileMatrixSetLimits(  );
                             try {
-                                link.CNsZ( node.ChildNodes[ j ] );
+                                link.Parse( node.ChildNodes[ j ] );
                             } catch (System.Exception) {
                                 obj = link;
                                 LorlaRel.RTL.__Global.FreeObject( ref obj );
-                                link = (N89)obj;
+                                link = (WmtsTileMatrixSetLimits)obj;
                             }
 
                             // A link is appended even when its parse failed, in which case
@@ -156,7 +156,7 @@ namespace Internal {
                             // this same link element; limits that appear before any TileMatrixSet
                             // are ignored because link is still null.
                             if ( link != null )   {
-                                link.CNsZ( node.ChildNodes[ j ] );
+                                link.Parse( node.ChildNodes[ j ] );
                             }
                         }
                     }
@@ -164,7 +164,7 @@ namespace Internal {
                     // Each entry is stored as "format|template", for example
                     // "image/png|{TileMatrix}/{TileRow}/{TileCol}.png", and must be split on the
                     // first bar by readers.
-                    FResourceURL.Add( LorlaRel.RTL.__Global.VarToString( zNM8( node, "format" ) ) + "|" + LorlaRel.RTL.__Global.VarToString( zNM8( node, "template" ) ) );
+                    FResourceURL.Add( LorlaRel.RTL.__Global.VarToString( GetAttribute( node, "format" ) ) + "|" + LorlaRel.RTL.__Global.VarToString( GetAttribute( node, "template" ) ) );
                 }
             }
         }
@@ -238,23 +238,23 @@ namespace Internal {
             get {return  FResourceURL ; }
         }
 
-        public LorlaRel.RTL.TList<C8R> Style
+        public LorlaRel.RTL.TList<WmtsStyle> Style
         {
             get {return  FStyle ; }
         }
 
-        public LorlaRel.RTL.TList<N89> TileMatrixSetLink
+        public LorlaRel.RTL.TList<WmtsTileMatrixSetLimits> TileMatrixSetLink
         {
             get {return  FTileMatrixSetLink ; }
         }
 
-        public LorlaRel.RTL.TList<f8b> Dimensions
+        public LorlaRel.RTL.TList<T_WMTSDimension> Dimensions
         {
             get {return  FDimensions ; }
         }
     }
 
-    internal class WMTSTileMatrix : r8x      {
+    internal class WMTSTileMatrix : T_WMTSItem      {
         private string FIdentifier;
         private string FTitle;
         private string FAbstract;
@@ -365,7 +365,7 @@ namespace Internal {
         }
     }
 
-    internal class WMTSTileMatrixSet : r8x      {
+    internal class WMTSTileMatrixSet : T_WMTSItem      {
         private string FIdentifier;
         private string FTitle;
         private string FAbstract;
@@ -437,7 +437,7 @@ namespace Internal {
         }
     }
 
-    internal class WMTSContents : r8x      {
+    internal class WMTSContents : T_WMTSItem      {
         private LorlaRel.RTL.TList<WMTSLayer> FLayers;
         private LorlaRel.RTL.TList<WMTSTileMatrixSet> FTileMatrixSet;
 
@@ -496,16 +496,16 @@ namespace Internal {
         }
     }
 
-    internal class WMTSCapabilities : r8x      {
-        private C8k FServiceIdentification;
-        private F82 FServiceProvider;
-        private m8H FOperationsMetadata;
+    internal class WMTSCapabilities : T_WMTSItem      {
+        private WmtsServiceIdentification FServiceIdentification;
+        private WmtsServiceProvider FServiceProvider;
+        private WmtsOperationsMetadata FOperationsMetadata;
         private WMTSContents FContents;
 
         public WMTSCapabilities()   {
-            FServiceIdentification = new C8k();
-            FServiceProvider = new F82();
-            FOperationsMetadata = new m8H();
+            FServiceIdentification = new WmtsServiceIdentification();
+            FServiceProvider = new WmtsServiceProvider();
+            FOperationsMetadata = new WmtsOperationsMetadata();
             FContents = new WMTSContents();
         }
 
@@ -524,28 +524,28 @@ namespace Internal {
                 node = parent.ChildNodes[ i ];
 
                 if ( node.NodeName == "ows:ServiceIdentification" )  {
-                    FServiceIdentification.KNMa( node );
+                    FServiceIdentification.Parse( node );
                 } else if ( node.NodeName == "ows:ServiceProvider" )  {
-                    FServiceProvider.ANMY( node );
+                    FServiceProvider.Parse( node );
                 } else if ( node.NodeName == "ows:OperationsMetadata" )  {
-                    FOperationsMetadata.lNMU( node );
+                    FOperationsMetadata.Parse( node );
                 } else if ( node.NodeName == "Contents" )  {
                     FContents.Parse( node );
                 }
             }
         }
 
-        public C8k ServiceIdentification
+        public WmtsServiceIdentification ServiceIdentification
         {
             get {return  FServiceIdentification ; }
         }
 
-        public F82 ServiceProvider
+        public WmtsServiceProvider ServiceProvider
         {
             get {return  FServiceProvider ; }
         }
 
-        public m8H OperationsMetadata
+        public WmtsOperationsMetadata OperationsMetadata
         {
             get {return  FOperationsMetadata ; }
         }

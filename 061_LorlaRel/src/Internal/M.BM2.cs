@@ -12,7 +12,7 @@ namespace Internal
 	/// wMx built for that device; the factory methods below hand its pjz to each new object.
 	/// </summary>
 	internal class BM2 :
-		RENNORIX.DRAROVEL_ObjectDisposable
+		LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
     internal IntPtr
       deviceId;

@@ -4,11 +4,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  WMTS TileMatrixSetLimits section content class.
 /// </summary>
-internal class WmtsTileMatrixSetLimits : Internal.r8x {
+internal class WmtsTileMatrixSetLimits : Internal.T_WMTSItem {
 
 private string tileMatrixSet ;
 

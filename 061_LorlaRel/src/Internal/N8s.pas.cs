@@ -3,11 +3,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  WMTS LegendURL content class.
 /// </summary>
-internal class WmtsLegendUrl : Internal.r8x {
+internal class WmtsLegendUrl : Internal.T_WMTSItem {
 
 private string format ;
 
@@ -29,12 +28,12 @@ public void Parse(
       LorlaRel.RTL.XML.IXMLNode node
     )
 {
-    format = LorlaRel.RTL.__Global.VarToString( zNM8(node, "format")   );
-    url = LorlaRel.RTL.__Global.VarToString( zNM8(node, "xlink:href"));
-    minScale = LorlaRel.RTL.__Global.VarToDouble( zNM8(node, "minScale") );
-    maxScale = LorlaRel.RTL.__Global.VarToDouble( zNM8(node, "maxScale") );
-    width = LorlaRel.RTL.__Global.VarToInt32 ( zNM8(node, "width")    );
-    height = LorlaRel.RTL.__Global.VarToInt32 ( zNM8(node, "height")   );
+    format = LorlaRel.RTL.__Global.VarToString( GetAttribute(node, "format")   );
+    url = LorlaRel.RTL.__Global.VarToString( GetAttribute(node, "xlink:href"));
+    minScale = LorlaRel.RTL.__Global.VarToDouble( GetAttribute(node, "minScale") );
+    maxScale = LorlaRel.RTL.__Global.VarToDouble( GetAttribute(node, "maxScale") );
+    width = LorlaRel.RTL.__Global.VarToInt32 ( GetAttribute(node, "width")    );
+    height = LorlaRel.RTL.__Global.VarToInt32 ( GetAttribute(node, "height")   );
 }
 
 /// <summary>

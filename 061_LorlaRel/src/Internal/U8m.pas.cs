@@ -3,11 +3,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  TileMatrixLimits content class.
 /// </summary>
-internal class WmtsTileMatrixLimits : Internal.r8x {
+internal class WmtsTileMatrixLimits : Internal.T_WMTSItem {
 
 private string tileMatrix ;
 

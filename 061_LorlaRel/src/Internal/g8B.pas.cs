@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 /// Cache of web map tiles keyed by "level:row:column", or by URL when the level is negative. Tiles
 /// are also chained in a doubly linked list ordered by recency of request, so the oldest can be

@@ -5,11 +5,10 @@ using System.Runtime.CompilerServices ;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 using p = LorlaRel.RENNORIX;
-using Res = LorlaRel.RTL.Res;
 /// <summary>
 ///  WMTS Service OperationsMetadata section content class.
 /// </summary>
-internal class WmtsOperationsMetadata : Internal.r8x {
+internal class WmtsOperationsMetadata : Internal.T_WMTSItem {
 
 private LorlaRel.RTL.TDictionary<string,LorlaRel.RTL.TList<Internal.WmtsOperationEndpoint>> operations ;
 
@@ -47,7 +46,7 @@ public void Parse(
     for( i=0 ; i<=stop ; i++ ) {
         it = node.ChildNodes[ i ] ;
         if ( it.NodeName == "ows:Operation" ) {
-            name = LorlaRel.RTL.__Global.VarToString( zNM8( it, "name") );
+            name = LorlaRel.RTL.__Global.VarToString( GetAttribute( it, "name") );
             // An operation without DCP/HTTP children is not caught here, so it fails the whole
             // parse.
             http = it.ChildNodes["ows:DCP"].ChildNodes["ows:HTTP"];
@@ -61,7 +60,7 @@ public void Parse(
                 tmp = new Internal.WmtsOperationEndpoint();
                 try
                 {
-                    tmp.setUrl( LorlaRel.RTL.__Global.VarToString( zNM8(it, "xlink:href") ) );
+                    tmp.setUrl( LorlaRel.RTL.__Global.VarToString( GetAttribute(it, "xlink:href") ) );
                     tmp.setEncoding( it.ChildNodes["ows:Constraint"].ChildNodes["ows:AllowedValues"].ChildNodes["ows:Value"].Text );
 
                     list.Add(tmp);
