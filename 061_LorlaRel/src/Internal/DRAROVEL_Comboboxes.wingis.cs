@@ -15,7 +15,7 @@ namespace Internal
   internal class mAh : DRAROVEL_PvlCustomBitmapComboBox
    {
      public mAh(
-       JAm _ctx
+       PvlContextWinForms _ctx
      ) : base (
        _ctx
      )

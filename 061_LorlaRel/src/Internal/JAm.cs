@@ -13,11 +13,11 @@ namespace Internal
     /// </summary>
     internal class WinFormsRadioButton : PVL.DRAROVEL_PvlRadioButton
     {
-      public WinFormsRadioButton(JAm _parent) : base(_parent)
+      public WinFormsRadioButton(PvlContextWinForms _parent) : base(_parent)
       {
         // Registers this control with the parent's context before the native control exists, so
         // registration must not depend on oControl.
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.RadioButton();
         (this.NativeControl as System.Windows.Forms.RadioButton).Text = "for height calculations";
         (this.NativeControl as System.Windows.Forms.RadioButton).Size = (this.NativeControl as System.Windows.Forms.RadioButton).PreferredSize;
@@ -191,9 +191,9 @@ namespace Internal
     /// </summary>
     internal class WinFormsCheckBox : PVL.DRAROVEL_PvlCheckBox
     {
-      public WinFormsCheckBox(JAm _parent) : base(_parent)
+      public WinFormsCheckBox(PvlContextWinForms _parent) : base(_parent)
       {
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.CheckBox();
         (this.NativeControl as System.Windows.Forms.CheckBox).Text = "for height calculations";
         (this.NativeControl as System.Windows.Forms.CheckBox).Size = (this.NativeControl as System.Windows.Forms.CheckBox).PreferredSize;
@@ -351,9 +351,9 @@ namespace Internal
 
     internal class WinFormsOptionDialog : PVL.DRAROVEL_PvlOptionDialog
     {
-      public WinFormsOptionDialog(JAm _parent) : base(_parent)
+      public WinFormsOptionDialog(PvlContextWinForms _parent) : base(_parent)
       {
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.initControl();
       }
 
@@ -385,9 +385,9 @@ namespace Internal
       /// No native parent is assigned. The parent control is kept only as the owner window when the
       /// dialog is shown.
       /// </summary>
-      public WinFormsOpenDialog(JAm _parent) : base(_parent)
+      public WinFormsOpenDialog(PvlContextWinForms _parent) : base(_parent)
       {
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.OpenFileDialog();
         this.FWNDDesktop = _parent.oParent as System.Windows.Forms.Control;
         this.initControl();
@@ -590,9 +590,9 @@ namespace Internal
     {
       protected PVL.DRAROVEL_PvlEvent FOnNodeDblClick;
 
-      public WinFormsTree(JAm _parent) : base(_parent)
+      public WinFormsTree(PvlContextWinForms _parent) : base(_parent)
       {
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.TreeView();
         (this.NativeControl as System.Windows.Forms.Control).Parent = _parent.oParent as System.Windows.Forms.Control;
         (this.NativeControl as System.Windows.Forms.TreeView).Click += new System.EventHandler(this.doClickHandler);
@@ -673,9 +673,9 @@ namespace Internal
     /// </summary>
     internal class WinFormsPanel : PVL.DRAROVEL_PvlPanel
     {
-      public WinFormsPanel(JAm _parent) : base(_parent)
+      public WinFormsPanel(PvlContextWinForms _parent) : base(_parent)
       {
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.Panel();
         (this.NativeControl as System.Windows.Forms.Panel).BorderStyle = System.Windows.Forms.BorderStyle.None;
         (this.NativeControl as System.Windows.Forms.Control).Parent = _parent.oParent as System.Windows.Forms.Control;
@@ -745,9 +745,9 @@ namespace Internal
     /// </summary>
     internal class WinFormsPages : PVL.DRAROVEL_PvlPages
     {
-      public WinFormsPages(JAm _parent) : base(_parent)
+      public WinFormsPages(PvlContextWinForms _parent) : base(_parent)
       {
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.Panel();
         (this.NativeControl as System.Windows.Forms.Panel).BorderStyle = System.Windows.Forms.BorderStyle.None;
         (this.NativeControl as System.Windows.Forms.Control).Parent = _parent.oParent as System.Windows.Forms.Control;
@@ -763,10 +763,10 @@ namespace Internal
     internal class WinFormsGroupBox : PVL.DRAROVEL_PvlGroupBox
     {
       private bool FFirstAdd;
-      public WinFormsGroupBox(JAm _parent) : base(_parent)
+      public WinFormsGroupBox(PvlContextWinForms _parent) : base(_parent)
       {
         this.FFirstAdd = true;
-        _parent.td1d.cd13(this);
+        _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.GroupBox();
         this.initControl();
         (this.NativeControl as System.Windows.Forms.Control).Parent = _parent.oParent as System.Windows.Forms.Control;

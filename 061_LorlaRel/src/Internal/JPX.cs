@@ -112,11 +112,11 @@ namespace Internal
 			_self.kdtX(_sender);
 		}
 
-		public JPX( JAm _base) : base (_base)
+		public JPX( PvlContextWinForms _base) : base (_base)
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.J9HqykjO3O3kTS04fa();v4J.C3EQ();
 			var _self = this;
-			_base.td1d.cd13(this);
+			_base.controlHost.AddControl(this);
 			oControl = new System.Windows.Forms.ListBox();
 			(oControl as System.Windows.Forms.ListBox).Click += new System.EventHandler(tdtg);
 			(oControl as System.Windows.Forms.ListBox).BorderStyle = System.Windows.Forms.BorderStyle.None;

@@ -4,9 +4,9 @@ using System.Linq;
 namespace Internal {
     internal class PvlColorComboBoxWin : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorComboBox {
         private string lastValue;
-        public PvlColorComboBoxWin(JAm a) : base(a) {
-            a.td1d.cd13(this);
-            a.td1d.cd13(this);
+        public PvlColorComboBoxWin(PvlContextWinForms a) : base(a) {
+            a.controlHost.AddControl(this);
+            a.controlHost.AddControl(this);
             oControl = new System.Windows.Forms.ComboBox();
             ((System.Windows.Forms.ComboBox)oControl).IntegralHeight = false;
             ((System.Windows.Forms.ComboBox)oControl).DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;

@@ -20,7 +20,7 @@ namespace Internal
         /// <param name="_parent">
         /// Parent control
         /// </param>
-        public T_PvlColorRampComboBox ( JAm _parent
+        public T_PvlColorRampComboBox ( PvlContextWinForms _parent
                    ) : base ( _parent )
         {
             // The call is made first, before any state is set.
@@ -28,7 +28,7 @@ namespace Internal
 
             // Registers this wrapper with the parent before the native control exists, so the
             // parent knows of it even if creation below fails.
-            _parent.td1d.cd13( this );
+            _parent.controlHost.AddControl( this );
             oControl = new System.Windows.Forms.ComboBox();
             ((System.Windows.Forms.ComboBox)oControl).IntegralHeight = false ;
             ((System.Windows.Forms.ComboBox)oControl).DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList ;

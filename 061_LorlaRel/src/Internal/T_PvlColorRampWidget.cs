@@ -19,14 +19,14 @@ namespace Internal
         /// <param name="_parent">
         /// Parent control
         /// </param>
-        public T_PvlColorRampWidget ( JAm _parent
+        public T_PvlColorRampWidget ( PvlContextWinForms _parent
                    ) : base ( _parent )
         {
             // The call is made first, before any state is set.
             v4J.C3EQ();
 
             // Registers with the parent before the panel is created.
-            _parent.td1d.cd13( this );
+            _parent.controlHost.AddControl( this );
             oControl = new System.Windows.Forms.Panel();
 
             ((System.Windows.Forms.Control)oControl).Parent = _parent.oParent as System.Windows.Forms.Control ;

@@ -16,13 +16,13 @@ namespace Internal
         /// <param name="_parent">
         /// Parent control
         /// </param>
-        public T_PvlComboBox ( JAm _parent
+        public T_PvlComboBox ( PvlContextWinForms _parent
                    ) : base ( _parent )
         {
             // The call is made first, before any state is set.
             v4J.C3EQ();
 
-            _parent.td1d.cd13( this );
+            _parent.controlHost.AddControl( this );
             // DropDownList allows only listed values. DrawMode stays Normal, so the DrawItem
             // handler attached below is not called unless DrawMode is changed.
             oControl = new System.Windows.Forms.ComboBox();

@@ -16,13 +16,13 @@ namespace Internal
         /// <param name="_parent">
         /// Parent control
         /// </param>
-        public T_PvlComboEdit ( JAm _parent
+        public T_PvlComboEdit ( PvlContextWinForms _parent
                    ) : base ( _parent )
         {
             // The call is made first, before any state is set.
             v4J.C3EQ();
 
-            _parent.td1d.cd13( this );
+            _parent.controlHost.AddControl( this );
             // An editable drop-down: typed text auto-completes from the list items.
             oControl = new System.Windows.Forms.ComboBox();
             ((System.Windows.Forms.ComboBox)oControl).DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed ;

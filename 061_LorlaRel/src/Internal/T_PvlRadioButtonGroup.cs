@@ -16,7 +16,7 @@ namespace Internal
         /// <param name="_parent">
         /// Parent control
         /// </param>
-        public T_PvlRadioButtonGroup ( JAm _parent
+        public T_PvlRadioButtonGroup ( PvlContextWinForms _parent
                    ) : base (  )
         {
             // The call is made first, before any state is set.
@@ -36,7 +36,7 @@ namespace Internal
         LorlaRel .RENNORIX .PVL .DRAROVEL_PvlRadioButton result ;
         
         // Each new button gets the group's context and is linked back to this group.
-        result = new mA5( oContext as JAm ) ;
+        result = new mA5( oContext as PvlContextWinForms ) ;
         result .Group = this;
 
         return result;

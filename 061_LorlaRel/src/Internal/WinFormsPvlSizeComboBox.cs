@@ -6,9 +6,9 @@ using LorlaRel.RTL;
 namespace Internal
 {
   internal class WinFormsPvlSizeComboBox : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlSizeComboBox {
-    public WinFormsPvlSizeComboBox(JAm context):base(context) {
-      context.td1d.cd13(this);
-      context.td1d.cd13(this);
+    public WinFormsPvlSizeComboBox(PvlContextWinForms context):base(context) {
+      context.controlHost.AddControl(this);
+      context.controlHost.AddControl(this);
       // Owner-drawn combo box; each item is a "|"-separated string of marker+type, description and
       // value, and every handler below indexes those three tokens directly.
       oControl=new ComboBox();

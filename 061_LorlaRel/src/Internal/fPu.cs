@@ -223,11 +223,11 @@ namespace Internal
 			}
 		}
 
-		public fPu( JAm _base) : base (_base)
+		public fPu( PvlContextWinForms _base) : base (_base)
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.J9HqykjO3O3kTS04fa();v4J.C3EQ();
 			var _self = this;
-			_base.td1d.cd13(this);
+			_base.controlHost.AddControl(this);
 			// The panel must exist before the children are parented to it and before initControl
 			// runs.
 			oControl = new System.Windows.Forms.Panel();

@@ -149,11 +149,11 @@ namespace Internal
 			_self.hdt6(_sender);
 		}
 
-		public zPV( JAm _base) : base (_base)
+		public zPV( PvlContextWinForms _base) : base (_base)
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.J9HqykjO3O3kTS04fa();v4J.C3EQ();
 			var _self = this;
-			_base.td1d.cd13(this);
+			_base.controlHost.AddControl(this);
 			oControl = new System.Windows.Forms.ListView();
 			(oControl as System.Windows.Forms.ListView).Click += new System.EventHandler(edth);
 			(oControl as System.Windows.Forms.ListView).BorderStyle = System.Windows.Forms.BorderStyle.None;
