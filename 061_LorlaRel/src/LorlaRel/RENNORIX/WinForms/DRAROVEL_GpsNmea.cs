@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX.WinForms
             }
             else
             {
-                return ( (Internal.GpsSerialPort)comPort ).Active ;
+                return ( (T_comPort)comPort ).Active ;
             }
         }
 
@@ -142,14 +142,14 @@ namespace LorlaRel.RENNORIX.WinForms
             }
             else
             {
-                ( comPort as Internal.GpsSerialPort ).TimeOut = timeout ;
+                ( comPort as T_comPort ).TimeOut = timeout ;
 
-                if ( ( comPort as Internal.GpsSerialPort ).Active == _val )
+                if ( ( comPort as T_comPort ).Active == _val )
                 {
                     return ;
                 }
 
-                ( comPort as Internal.GpsSerialPort ).Active = _val ;
+                ( comPort as T_comPort ).Active = _val ;
             }
 
             // A new session must let RMC and GSA supply position again until a GGA sentence shows
@@ -177,7 +177,7 @@ namespace LorlaRel.RENNORIX.WinForms
             }
             else
             {
-                return ( comPort as Internal.GpsSerialPort ).GetCom() ;
+                return ( comPort as T_comPort ).Com ;
             }
         }
         internal protected  void fset_Com(
@@ -204,7 +204,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 releaseObject( ref watcher ) ;
 
-                ( comPort as Internal.GpsSerialPort ).SetCom( _val );
+                ( comPort as T_comPort ).Com = _val;
             }
 
                 // Reactivating the system source creates a new watcher, because the old one was
@@ -221,7 +221,7 @@ namespace LorlaRel.RENNORIX.WinForms
             }
             else
             {
-                return ( comPort as Internal.GpsSerialPort ).GetBaudRate() ;
+                return ( comPort as T_comPort ).BaudRate ;
             }
         }
 
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX.WinForms
             }
             else
             {
-                ( comPort as Internal.GpsSerialPort ).SetBaudRate( _val ) ;
+                ( comPort as T_comPort ).BaudRate = _val ;
             }
         }
 
@@ -1188,9 +1188,9 @@ namespace LorlaRel.RENNORIX.WinForms
             satellites   = 0 ;
 
             // The default baud rate of 4800 is the usual NMEA 0183 rate.
-            comPort = new Internal.GpsSerialPort() ;
-            ( comPort as Internal.GpsSerialPort ).SetBaudRate( 4800 ) ;
-            ( comPort as Internal.GpsSerialPort ).OnReceive += rxChar ;
+            comPort = new T_comPort() ;
+            ( comPort as T_comPort ).BaudRate = 4800 ;
+            ( comPort as T_comPort ).RXCharEvent += rxChar ;
 
             watcher      = null ;
             useSystemGps = false ;
@@ -1206,10 +1206,10 @@ namespace LorlaRel.RENNORIX.WinForms
             // tick reaches freed buffers or labels.
             Active = false ;
 
-            ( comPort as Internal.GpsSerialPort ).OnReceive -= rxChar ;
+            ( comPort as T_comPort ).RXCharEvent -= rxChar ;
             // The receive handler is detached before the port is freed, so late data cannot call
             // into a control that is being destroyed.
-            FreeObjectNotNil( comPort as Internal.GpsSerialPort ) ;
+            FreeObjectNotNil( comPort as T_comPort ) ;
 
             releaseObject( ref tokens  ) ;
             releaseObject( ref message ) ;
