@@ -6,29 +6,22 @@ using LorlaRel.RTL;
 namespace LorlaRel.RENNORIX
 {
     /// <summary>
-    /// Gesture and update helper of a viewer window. While the user drags or zooms, the helper
+    /// Gesture and update helper of a viewer window (its gestures as DRAROVEL_GestureHelper). While
+    /// the user drags or zooms, the helper
     /// moves the displayed extent (ActualExtent) over the last drawn map (OriginalRect, shown in
     /// ScaledRect) and transforms between screen and map by it; UpdateDelayed then starts a run
     /// that draws the new extent (the window's run event), and the window's synchronize event
-    /// Resets the helper to the finished run. A press without movement ends as a tap: the simple
-    /// event reads GestureState.DownCount (1 single, 2 double, 3 long).
+    /// Resets the helper to the finished run; a tap goes to the window's simple event.
     /// </summary>
-    public class DRAROVEL_ViewerWndHelper : DRAROVEL_ObjectDisposable
+    public class DRAROVEL_ViewerWndHelper : DRAROVEL_GestureHelper
     {
         private const int UPDATE_DELAY = 250;      // ms from the last request to the update run
-        private const int DOUBLE_TAP_TIME = 500;   // ms between two presses of a double tap
-        private const int LONG_TAP_TIME = 800;     // ms a press is held for a long tap
-        private const double TAP_DISTANCE = 4;     // pixels a tap may move
 
         private readonly IGIS_Viewer FViewer;
         private readonly DRAROVEL_ViewerWndHelperRunEvent FOnRun;
         private readonly DRAROVEL_ViewerWndHelperSynchronizeEvent FOnSynchronize;
-        private readonly DRAROVEL_ViewerWndHelperSimpleEvent FOnSimple;
         private readonly object FLock = new object();
 
-        private DRAROVEL_GestureState FGestureState;
-        private bool FGestureActive;
-        private long FLastDownTime;
         private DRAROVEL_Extent FOriginalExtent;
         private DRAROVEL_Extent FActualExtent;
         private DRAROVEL_Extent FDownExtent;
@@ -47,12 +40,11 @@ namespace LorlaRel.RENNORIX
                                         DRAROVEL_ViewerWndHelperRunEvent _run,
                                         DRAROVEL_ViewerWndHelperSynchronizeEvent _synchronize,
                                         DRAROVEL_ViewerWndHelperSimpleEvent _simple)
-            : base()
+            : base(_viewer, _simple == null ? null : new DRAROVEL_GestureHelperSimpleEvent(_simple))
         {
             FViewer = _viewer;
             FOnRun = _run;
             FOnSynchronize = _synchronize;
-            FOnSimple = _simple;
         }
 
         protected internal override void doDestroy()
@@ -60,8 +52,6 @@ namespace LorlaRel.RENNORIX
             UpdateCancel();
             base.doDestroy();
         }
-
-        public DRAROVEL_GestureState GestureState { get { return FGestureState; } }
 
         public Rectangle OriginalRect { get { return new Rectangle(0, 0, FWidth, FHeight); } }
 
@@ -181,81 +171,12 @@ namespace LorlaRel.RENNORIX
 
         #region gestures
 
-        private static long now()
-        {
-            return DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
-        }
-
-        private void setButtons(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                bool _middle, bool _touch, bool _pen)
-        {
-            FGestureState.Shift = _shift;
-            FGestureState.Alt = _alt;
-            FGestureState.Ctrl = _ctrl;
-            FGestureState.Left = _left;
-            FGestureState.Right = _right;
-            FGestureState.Middle = _middle;
-            FGestureState.Touch = _touch;
-            FGestureState.Pen = _pen;
-        }
-
-        public bool GestureActive()
-        {
-            return FGestureActive && FGestureState.GestureCnt > 0;
-        }
-
-        public void GestureMouseDown(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                     bool _middle, bool _touch, bool _pen, int _x, int _y)
-        {
-            long t = now();
-            // A second press soon after the first, near it, makes a double tap.
-            bool second = (t - FLastDownTime <= DOUBLE_TAP_TIME) && (FGestureState.DownCount == 1) &&
-                          (Math.Abs(_x - FGestureState.DownX) <= TAP_DISTANCE) &&
-                          (Math.Abs(_y - FGestureState.DownY) <= TAP_DISTANCE);
-            setButtons(_shift, _alt, _ctrl, _left, _right, _middle, _touch, _pen);
-            FGestureState.DownX = _x;
-            FGestureState.DownY = _y;
-            FGestureState.DownTime = t;
-            FGestureState.DownCount = second ? 2u : 1u;
-            FGestureState.MoveDelta = 0;
-            FGestureState.GestureCnt = 0;
-            FLastDownTime = t;
-            FDownExtent = FActualExtent;
-            FGestureActive = true;
-        }
-
-        public void GestureMouseMove(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                     bool _middle, bool _touch, bool _pen, int _x, int _y)
-        {
-            if (!FGestureActive)
-                return;
-            setButtons(_shift, _alt, _ctrl, _left, _right, _middle, _touch, _pen);
-            double d = Math.Max(Math.Abs(_x - FGestureState.DownX), Math.Abs(_y - FGestureState.DownY));
-            if (d > FGestureState.MoveDelta)
-                FGestureState.MoveDelta = d;
-        }
-
-        public void GestureMouseUp(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                   bool _middle, bool _touch, bool _pen, int _x, int _y)
-        {
-            if (!FGestureActive)
-                return;
-            GestureMouseMove(_shift, _alt, _ctrl, _left, _right, _middle, _touch, _pen, _x, _y);
-            // A single press held in place makes a long tap.
-            if ((FGestureState.DownCount == 1) && (now() - FGestureState.DownTime >= LONG_TAP_TIME))
-                FGestureState.DownCount = 3;
-        }
-
         /// <summary>
-        /// Ends the gesture; a press that did not move and started no drag or zoom is a tap.
+        /// A drag starts from the extent shown at the press.
         /// </summary>
-        public void GestureEnd(bool _animate)
+        protected override void doGestureStart()
         {
-            if (!FGestureActive)
-                return;
-            FGestureActive = false;
-            if ((FGestureState.GestureCnt == 0) && (FGestureState.MoveDelta <= TAP_DISTANCE) && (FOnSimple != null))
-                FOnSimple(this);
+            FDownExtent = FActualExtent;
         }
 
         /// <summary>
