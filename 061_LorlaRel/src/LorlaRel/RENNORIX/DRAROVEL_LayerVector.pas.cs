@@ -934,6 +934,111 @@ namespace LorlaRel.RENNORIX
             }
 
             /// <summary>
+            /// Records the filter of a walk in the cursor state, as cursorFirst and the layers that
+            /// walk their own records read it back (isInScope, curSkipDeleted): the extent as given
+            /// (curRawExtent) and in the layer's system (curExtent, unprojected when _viewerCS is
+            /// set), the attribute query, prepared, the relation shape with its DE-9IM pattern and a
+            /// topology to test it; the walk over Items starts before the first shape.
+            /// </summary>
+            protected internal void cursorFirstInternal (
+                                                        int _cursor,
+                                                        bool _viewerCS,
+                                                        DRAROVEL_Extent _extent,
+                                                        string _query,
+                                                        DRAROVEL_Shape _shape,
+                                                        string _de9im,
+                                                        bool _skipDeleted
+                                                        )
+            {
+                cursorState[_cursor].curRawExtent = _extent ;
+                if ( _viewerCS && !GisIsWholeWorld( _extent ) && !GisIsNoWorld( _extent ) )
+                   cursorState[_cursor].curExtent = UnprojectExtent( _extent ) ;
+                else
+                   cursorState[_cursor].curExtent = _extent ;
+                cursorState[_cursor].curQuery = _query ;
+                if ( !IsStringEmpty( _query ) )
+                   cursorState[_cursor].curSqlQuery.Prepare( _query ) ;
+                cursorState[_cursor].curRelShape = _shape ;
+                cursorState[_cursor].curDE9IM = _de9im ;
+                if ( ( _shape != null ) && ( cursorState[_cursor].curTopology == null ) )
+                   cursorState[_cursor].curTopology = new DRAROVEL_Topology() ;
+                cursorState[_cursor].curSkipDeleted = _skipDeleted ;
+                cursorState[_cursor].curShape = null ;
+                cursorState[_cursor].curPos = -1 ;
+            }
+
+            /// <summary>
+            /// Moves the walk over Items one shape on; past the last one the cursor is at its end.
+            /// </summary>
+            protected internal void cursorNextInternal (
+                                                       int _cursor
+                                                       )
+            {
+                cursorState[_cursor].curPos++ ;
+                if ( ( Items != null ) && ( cursorState[_cursor].curPos < Items.Count ) )
+                   cursorState[_cursor].curShape = Items[ (int)cursorState[_cursor].curPos ] ;
+                else
+                   cursorState[_cursor].curShape = null ;
+            }
+
+            /// <summary>
+            /// True when the walk over Items has passed the last shape.
+            /// </summary>
+            protected internal bool cursorEofInternal (
+                                                      int _cursor
+                                                      )
+            {
+                return ( Items == null ) || ( cursorState[_cursor].curPos >= Items.Count ) ;
+            }
+
+            /// <summary>
+            /// Shape the walk over Items stands on, or null.
+            /// </summary>
+            protected internal DRAROVEL_Shape cursorShapeInternal (
+                                                                  int _cursor
+                                                                  )
+            {
+                return cursorState[_cursor].curShape ;
+            }
+
+            /// <summary>
+            /// Ends the walk: the cursor stands at its end with no current shape.
+            /// </summary>
+            protected internal void i5kw (
+                                         int _cursor
+                                         )
+            {
+                cursorState[_cursor].curShape = null ;
+                cursorState[_cursor].curPos = ( Items != null ) ? Items.Count : 0 ;
+            }
+
+            /// <summary>
+            /// Whether a shape passes the filter recorded by cursorFirstInternal: visible in the
+            /// cursor extent, accepted by the attribute query and, with a relation shape, in the
+            /// DE-9IM relation to it. The deleted flag is left to the caller.
+            /// </summary>
+            protected internal bool isInScope (
+                                              DRAROVEL_Shape _shape,
+                                              int _cursor
+                                              )
+            {
+                if ( !isShapeVisible( _shape, cursorState[_cursor].curExtent, _cursor ) )
+                   return false ;
+                if ( !IsStringEmpty( cursorState[_cursor].curQuery )
+                     && !cursorState[_cursor].curSqlQuery.ParseAsBoolean( _shape, false, _cursor )
+                ) {
+                   return false ;
+                }
+                if ( cursorState[_cursor].curRelShape != null )
+                   return ( cursorState[_cursor].curTopology as DRAROVEL_Topology ).Relate(
+                              cursorState[_cursor].curRelShape,
+                              _shape,
+                              cursorState[_cursor].curDE9IM
+                          ) ;
+                return true ;
+            }
+
+            /// <summary>
             /// Java style enumeration support.
             /// </summary>
             /// <param name="_cursor">
@@ -2304,22 +2409,22 @@ namespace LorlaRel.RENNORIX
             // XYZM is checked first, then XYM, then XYZ. Only the XYM case places shapes on the
             // DEM with the lowest basement.
             if ( ( DRAROVEL_DimensionType.XYZM  & SupportedDimensions ) != 0 ) {
-               View3DMode = DRAROVEL_3DLayerType.Shapes;
-               Params.v3D.setAltitude(DRAROVEL_3DGroundType.AboveZero) ;
+               fset_View3DMode( DRAROVEL_3DLayerType.Shapes );
+               Params.Ground = DRAROVEL_3DGroundType.AboveZero ;
 
-               Params.v3D.BasementType = DRAROVEL_3DBasementType.Off;
+               Params.Basement = DRAROVEL_3DBasementType.Off;
             } else if ( ( DRAROVEL_DimensionType.XYM & SupportedDimensions ) != 0 ) {
-               View3DMode = DRAROVEL_3DLayerType.Shapes;
-               Params.v3D.setAltitude(DRAROVEL_3DGroundType.OnDem) ;
-               Params.v3D.BasementType = DRAROVEL_3DBasementType.Lowest;
+               fset_View3DMode( DRAROVEL_3DLayerType.Shapes );
+               Params.Ground = DRAROVEL_3DGroundType.OnDem ;
+               Params.Basement = DRAROVEL_3DBasementType.Lowest;
             } else if ( ( DRAROVEL_DimensionType.XYZ & SupportedDimensions ) != 0 ) {
-               View3DMode = DRAROVEL_3DLayerType.Shapes;
-               Params.v3D.setAltitude(DRAROVEL_3DGroundType.AboveZero) ;
-            Params.v3D.BasementType = DRAROVEL_3DBasementType.Off;
+               fset_View3DMode( DRAROVEL_3DLayerType.Shapes );
+               Params.Ground = DRAROVEL_3DGroundType.AboveZero ;
+            Params.Basement = DRAROVEL_3DBasementType.Off;
             } else {
-               View3DMode = DRAROVEL_3DLayerType.Off;
-               Params.v3D.setAltitude(DRAROVEL_3DGroundType.OnDem) ;
-               Params.v3D.BasementType = DRAROVEL_3DBasementType.Off;
+               fset_View3DMode( DRAROVEL_3DLayerType.Off );
+               Params.Ground = DRAROVEL_3DGroundType.OnDem ;
+               Params.Basement = DRAROVEL_3DBasementType.Off;
             }
             if ( !is_modified )
                ParamsList.ResetSerial(  ) ;
