@@ -43,7 +43,7 @@ namespace LorlaRel.RENNORIX
 		 return DRAROVEL_ConfigIni.MetaClass.Instance; 
 		}
 
-		internal LorlaRel.RTL.DRAROVEL_IniFile FIni;
+		internal LorlaRel.RTL.TIniFile FIni;
 		internal string FLockedText;
 		internal int FSectionCount;
 		internal int FSubSectionCount;
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 			try {
 				for (_i=0;  _i<= 999999; _i++) {
 					_section = getSectionName( FLayerNo, _i);
-					if( FIni.TestSection( _section)) {
+					if( FIni.SectionExists( _section)) {
 						FSectionCount++;
 					}
 					else {
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 			try {
 				for (_i=0;  _i<= 999999; _i++) {
 					_section = getGroupSectionName( FLayerNo, _i);
-					if( FIni.TestSection( _section)) {
+					if( FIni.SectionExists( _section)) {
 						FSectionCount++;
 					}
 					else {
@@ -585,7 +585,7 @@ namespace LorlaRel.RENNORIX
 			object _obj;
 			_obj = FIni;
 			LorlaRel.RTL.__Global.FreeObject( ref _obj );
-			FIni = (LorlaRel.RTL.DRAROVEL_IniFile)_obj;
+			FIni = (LorlaRel.RTL.TIniFile)_obj;
 			base.doDestroy();
 		}
 		/// <summary>
@@ -600,7 +600,7 @@ namespace LorlaRel.RENNORIX
 			WriteFull = false;
 			FConfigFormat = DRAROVEL_ConfigFormat.Ini;
 
-			FIni = new LorlaRel.RTL.DRAROVEL_IniFile( 	__Global.GetPathAbsolute( "", _path));
+			FIni = new LorlaRel.RTL.TIniFile( 	__Global.GetPathAbsolute( "", _path));
 			FConfigPath = __Global.GetPathAbsolute( "", _path);
 			FSectionCount = 0;
 			Section = "";
@@ -620,8 +620,8 @@ namespace LorlaRel.RENNORIX
 			_path = FIni.FileName;
 			_obj = FIni;
 			LorlaRel.RTL.__Global.FreeObject( ref _obj );
-			FIni = (LorlaRel.RTL.DRAROVEL_IniFile)_obj;
-			FIni = new LorlaRel.RTL.DRAROVEL_IniFile( _path);
+			FIni = (LorlaRel.RTL.TIniFile)_obj;
+			FIni = new LorlaRel.RTL.TIniFile( _path);
 		}
 
 		/// <summary>
@@ -916,7 +916,7 @@ namespace LorlaRel.RENNORIX
 			__self.IniObj.GetStrings( _list);
 		}
 		
-		public DRAROVEL_IniFile IniObj
+		public TIniFile IniObj
 		{
 			get { return FIni; }
 		}

@@ -4423,7 +4423,7 @@ namespace LorlaRel.RENNORIX
                                                 )
         {
             DRAROVEL_LayerVector l_vec;
-            DRAROVEL_IniFile i_ini ;
+            TIniFile i_ini ;
             TStringList sl;
             int i;
             String tf1;
@@ -4446,7 +4446,7 @@ namespace LorlaRel.RENNORIX
 
             // The current file is read and its sorted text kept for comparison with the new
             // content.
-            i_ini = new DRAROVEL_IniFile( l_vec.PathFLD );
+            i_ini = new TIniFile( l_vec.PathFLD );
             sl = new TStringList();
             try {
                 i_ini.GetStrings( sl );
@@ -4458,7 +4458,7 @@ namespace LorlaRel.RENNORIX
                 i_ini.Free(  ) ;
             }
 
-            i_ini = new DRAROVEL_IniFile( __Global.GetTemporaryName( l_vec.PathFLD ) );
+            i_ini = new TIniFile( __Global.GetTemporaryName( l_vec.PathFLD ) );
             try {
                 dirty = false;
                 for ( i = 0; i <= l_vec.Fields.Count - 1; i++) {
@@ -4557,14 +4557,14 @@ namespace LorlaRel.RENNORIX
                                                )
         {
             DRAROVEL_LayerVector l_vec;
-            DRAROVEL_IniFile i_ini ;
+            TIniFile i_ini ;
             int i;
             string s ;
 
             l_vec = this;
 
             if( !IsEmbeddedSQLPath(l_vec.Path) && __Global.SafeFileExists( l_vec.PathFLD ) ) {
-                i_ini = new DRAROVEL_IniFile(l_vec.PathFLD);
+                i_ini = new TIniFile(l_vec.PathFLD);
                 try {
                     for ( i = 0; i <= l_vec.Fields.Count - 1; i++) {
 
