@@ -210,7 +210,7 @@ namespace Internal
                         averages[j] = this.ComponentAverage(j);
                     }
                 
-					var comparisonDelegate = new Comparison<int>(LorlaRel.RENNORIX.__Global.Bby);
+					var comparisonDelegate = new Comparison<int>(LorlaRel.RENNORIX.__Global.CompareByAverageDistance);
 					var genericComparer = new GenericComparer<int>(comparisonDelegate, inputSet, averages);
                     // The object indices are sorted by the supplied comparison over the input and
                     // the per-dimension averages. Starting centroids are then picked from that
