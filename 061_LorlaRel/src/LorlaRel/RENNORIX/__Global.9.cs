@@ -39,6 +39,86 @@ namespace LorlaRel.RENNORIX
         #region Direct3D 11
 
         /// <summary>
+        /// Difference of two points: the vector from inV2 to inV1.
+        /// </summary>
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 xqr(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inV1,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inV2)
+        {
+            _result.X = inV1.X - inV2.X;
+            _result.Y = inV1.Y - inV2.Y;
+            _result.Z = inV1.Z - inV2.Z;
+            return _result;
+        }
+
+        /// <summary>
+        /// Vector scaled to length 1; a zero vector stays zero.
+        /// </summary>
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 NqL(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inV)
+        {
+            float len = (float)System.Math.Sqrt(inV.X * inV.X + inV.Y * inV.Y + inV.Z * inV.Z);
+            if (len > 0)
+            {
+                _result.X = inV.X / len;
+                _result.Y = inV.Y / len;
+                _result.Z = inV.Z / len;
+            }
+            else
+                _result = inV;
+            return _result;
+        }
+
+        /// <summary>
+        /// Cross product inV1 x inV2.
+        /// </summary>
+        internal static global::SharpDX.Mathematics.Interop.RawVector3 KqH(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inV1,
+                                                                 global::SharpDX.Mathematics.Interop.RawVector3 inV2)
+        {
+            float x = inV1.Y * inV2.Z - inV1.Z * inV2.Y;
+            float y = inV1.Z * inV2.X - inV1.X * inV2.Z;
+            float z = inV1.X * inV2.Y - inV1.Y * inV2.X;
+            _result.X = x;
+            _result.Y = y;
+            _result.Z = z;
+            return _result;
+        }
+
+        /// <summary>
+        /// Dot product of two vectors.
+        /// </summary>
+        internal static float eqA(global::SharpDX.Mathematics.Interop.RawVector3 inV1,
+                                  global::SharpDX.Mathematics.Interop.RawVector3 inV2)
+        {
+            return inV1.X * inV2.X + inV1.Y * inV2.Y + inV1.Z * inV2.Z;
+        }
+
+        /// <summary>
+        /// Matrix product inM1 * inM2 (row vectors: a point goes through inM1 first).
+        /// </summary>
+        internal static global::SharpDX.Matrix oqy(out global::SharpDX.Matrix _result,
+                                         global::SharpDX.Matrix inM1,
+                                         global::SharpDX.Matrix inM2)
+        {
+            global::SharpDX.Matrix.Multiply(ref inM1, ref inM2, out _result);
+            return _result;
+        }
+
+        /// <summary>
+        /// Inverse of a matrix; its determinant is written to _determinant[0] when an array is given.
+        /// </summary>
+        internal static global::SharpDX.Matrix aqG(out global::SharpDX.Matrix _result,
+                                         float[] _determinant,
+                                         global::SharpDX.Matrix inM)
+        {
+            if (_determinant != null && _determinant.Length > 0)
+                _determinant[0] = inM.Determinant();
+            global::SharpDX.Matrix.Invert(ref inM, out _result);
+            return _result;
+        }
+
+        /// <summary>
         /// Transforms a point by a full 4x4 matrix, with perspective divide.
         /// </summary>
         internal static global::SharpDX.Mathematics.Interop.RawVector3 gqI(out global::SharpDX.Mathematics.Interop.RawVector3 _result,
