@@ -45,9 +45,9 @@ namespace LorlaRel.RENNORIX
         {
             if ( (oQry is not null) && (oQry.Query == _value ) ) return;
 
-            oQry = DRAROVEL_Utils.GisFree<DRAROVEL_SqlQuery>(oQry);
+            LorlaRel.RTL.__Global.FreeObject( ref oQry );
 
-            if ( !DRAROVEL_Utils.IsStringEmpty( _value ) )
+            if ( !LorlaRel.RTL.__Global.IsStringEmpty( _value ) )
             {
                 oQry = new DRAROVEL_SqlQuery();
                 // Prepare runs before Touch, so the serial changes only after the query was
@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX
                     res = oRender;
                 }
             }
-            res.oOwner = this;
+            res.owner = this;
 
             return res;
         }
@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX
                     res = oLine;
                 }
             }
-            res.oOwner = this;
+            res.owner = this;
             return res;
         }
 
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
                     res = oArea;
                 }
             }
-            res.oOwner = this;
+            res.owner = this;
             return res;
         }
 
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
                     res = oMarker;
                 }
             }
-            res.oOwner = this;
+            res.owner = this;
             return res;
         }
 
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX
                     res = oLabels;
                 }
             }
-            res.oOwner = this;
+            res.owner = this;
             return res;
         }
 
@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
                     res = oChart;
                 }
             }
-            res.oOwner = this;
+            res.owner = this;
             return res;
         }
 
@@ -368,26 +368,26 @@ namespace LorlaRel.RENNORIX
                 {
                     // Query and Render are copied only when this set is not locked to a shape. A
                     // shape-local set keeps its own values for these two.
-                    if (oLocker is null)
+                    if (G5Ub is null)
                     {
                         Query = (src as DRAROVEL_ParamsSectionVector).Query;
-                        Render.assignInternal(
+                        Render.AssignInternal(
                              (src as DRAROVEL_ParamsSectionVector).Render
                         );
                     }
-                    Line.assignInternal(
+                    Line.AssignInternal(
                          (src as DRAROVEL_ParamsSectionVector).Line
                     );
-                    Area.assignInternal(
+                    Area.AssignInternal(
                          (src as DRAROVEL_ParamsSectionVector).Area
                     );
-                    Marker.assignInternal(
+                    Marker.AssignInternal(
                          (src as DRAROVEL_ParamsSectionVector).Marker
                     );
-                    Labels.assignInternal(
+                    Labels.AssignInternal(
                          (src as DRAROVEL_ParamsSectionVector).Labels
                     );
-                    Chart.assignInternal(
+                    Chart.AssignInternal(
                          (src as DRAROVEL_ParamsSectionVector).Chart
                     );
                     eGround = (src as DRAROVEL_ParamsSectionVector).Ground;
@@ -408,7 +408,7 @@ namespace LorlaRel.RENNORIX
                 // Only the temporary default created for a null source is freed; a caller's source
                 // is never freed here.
                 if (src != _source)
-                    src = DRAROVEL_Utils.GisFree<TPersistent>( src );
+                    LorlaRel.RTL.__Global.FreeObject( ref src );
             }
         }
 
@@ -420,31 +420,31 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal DRAROVEL_ParamsSectionVector getLocalParams()
         {
-            if ( oLocker is null )
+            if ( G5Ub is null )
                 return this;
-            else if ( ( oLocker as DRAROVEL_Shape ).LocalParams )
+            else if ( ( G5Ub as DRAROVEL_Shape ).LocalParams )
                 return this;
             else {
                 // The clone must be filled from this before its locker is set, so that t_assign
-                // still sees a null oLocker and copies Query and Render too.
+                // still sees a null G5Ub and copies Query and Render too.
                 DRAROVEL_ParamsSectionVector new_par = new DRAROVEL_ParamsSectionVector() ;
                 new_par.t_assign( this );
-                new_par.oLocker = oLocker;
-                (oLocker as DRAROVEL_Shape).SetParamsInternal(new_par);
+                new_par.G5Ub = G5Ub;
+                (G5Ub as DRAROVEL_Shape).SetParamsInternal(new_par);
                 return new_par;
             }
         }
 
         protected internal override void doDestroy()
         {
-            oQry = DRAROVEL_Utils.GisFree<DRAROVEL_SqlQuery>(oQry);
-            oRender = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsRender>(oRender);
-            oLine = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsLine>(oLine);
-            oArea = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsArea>(oArea);
-            oMarker = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsMarker>(oMarker);
-            oLabels = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsLabel>(oLabels);
-            oChart = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsChart>(oChart);
-            oFalseField = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsField>(oFalseField);
+            LorlaRel.RTL.__Global.FreeObject( ref oQry );
+            LorlaRel.RTL.__Global.FreeObject( ref oRender );
+            LorlaRel.RTL.__Global.FreeObject( ref oLine );
+            LorlaRel.RTL.__Global.FreeObject( ref oArea );
+            LorlaRel.RTL.__Global.FreeObject( ref oMarker );
+            LorlaRel.RTL.__Global.FreeObject( ref oLabels );
+            LorlaRel.RTL.__Global.FreeObject( ref oChart );
+            LorlaRel.RTL.__Global.FreeObject( ref oFalseField );
             base.doDestroy();
         }
 
@@ -691,7 +691,7 @@ namespace LorlaRel.RENNORIX
                 Chart.SaveToConfig(_cfg);
             }
             finally {
-                _def = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsSectionVector>(_def);
+                LorlaRel.RTL.__Global.FreeObject( ref _def );
             }
         }
 
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX
         {
             if ( _src is null )
             {
-                _dst = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsField>( _dst );
+                LorlaRel.RTL.__Global.FreeObject( ref _dst );
                 return ;
             }
 
@@ -1012,9 +1012,9 @@ namespace LorlaRel.RENNORIX
 
             // The old field is always freed. If the read field name is empty, _dst stays null and
             // _astext is kept, so an empty key removes any field binding.
-            _dst = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsField>(_dst);
+            LorlaRel.RTL.__Global.FreeObject( ref _dst );
 
-            if (!DRAROVEL_Utils.IsStringEmpty(field))
+            if (!LorlaRel.RTL.__Global.IsStringEmpty(field))
             {
                 _dst = new DRAROVEL_ParamsField(_parent);
                 _dst.Field = field;
@@ -1222,13 +1222,13 @@ namespace LorlaRel.RENNORIX
         {
             // Assigning UserObject frees the previous object, even when the same instance is
             // assigned again; the params object owns it.
-            oUserObject = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsUserObject>(oUserObject ) ;
+            LorlaRel.RTL.__Global.FreeObject( ref oUserObject ) ;
             oUserObject = _value ;
         }
 
         protected internal virtual void doDestroy  (  )
         {
-            oUserObject = DRAROVEL_Utils.GisFree<DRAROVEL_ParamsUserObject>(oUserObject ) ;
+            LorlaRel.RTL.__Global.FreeObject( ref oUserObject ) ;
         }
 
         /// <summary>
