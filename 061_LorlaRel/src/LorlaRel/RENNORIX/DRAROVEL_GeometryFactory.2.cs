@@ -132,27 +132,27 @@ namespace LorlaRel.RENNORIX
                     case DRAROVEL_DimensionType.XY:
                     case DRAROVEL_DimensionType.XYLow:
                         p_res += Format("[%s,%s]",
-                                    new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d)});
+                                    new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d)});
                         break;
                     case DRAROVEL_DimensionType.XYZ:
                         p_res += Format("[%s,%s,%s]",
-                                        new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d),
-                             DotStr(ptg.Z, d)});
+                                        new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d)});
                         break;
                     case DRAROVEL_DimensionType.XYM:
                         p_res += Format("[%s,%s,%s]",
-                                        new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d),
-                             DotStr(ptg.M, d)});
+                                        new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)});
                         break;
                     case DRAROVEL_DimensionType.XYZM:
                         p_res += Format("[%s,%s,%s,%s]",
-                                        new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d),
-                             DotStr(ptg.Z, d),
-                             DotStr(ptg.M, d)});
+                                        new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)});
                         break;
                 }
 
@@ -264,16 +264,16 @@ namespace LorlaRel.RENNORIX
                             case DRAROVEL_DimensionType.XYLow:
                                 p = _shp.GetPoint(i, j);
                                 sb.Append(Format("%s %s",
-                                            new object[]{ DotStr(p.X, d),
-                                 DotStr(p.Y, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(p.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(p.Y, d)}
                                 ));
                                 break;
                             case DRAROVEL_DimensionType.XYZ:
                                 ptg = _shp.GetPoint3D(i, j);
                                 sb.Append(Format("%s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d)}
                                 ));
                                 break;
                             // For XYM the third number is M; the M tag in the keyword tells the
@@ -281,18 +281,18 @@ namespace LorlaRel.RENNORIX
                             case DRAROVEL_DimensionType.XYM:
                                 ptg = _shp.GetPoint3D(i, j);
                                 sb.Append(Format("%s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.M, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)}
                                 ));
                                 break;
                             case DRAROVEL_DimensionType.XYZM:
                                 ptg = _shp.GetPoint3D(i, j);
                                 sb.Append(Format("%s %s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d),
-                                 DotStr(ptg.M, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)}
                                 ));
                                 break;
                         }
@@ -438,23 +438,23 @@ namespace LorlaRel.RENNORIX
                         {
                             case DRAROVEL_DimensionType.XYZ:
                                 sb.Append(Format("%s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d)}
                                 ));
                                 break;
                             case DRAROVEL_DimensionType.XYZM:
                                 sb.Append(Format("%s %s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d),
-                                 DotStr(ptg.M, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)}
                                 ));
                                 break;
                             default:
                                 sb.Append(Format("%s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d)}
                                 ));
                                 break;
                         }

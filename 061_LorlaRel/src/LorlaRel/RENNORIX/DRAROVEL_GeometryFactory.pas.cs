@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX {
                                         // Only the first vertex of part 0 is written. For example,
                                         // X=1.5 and Y=2 give "POINT(1.5 2)", with digits from
                                         // decimalPrecision.
-                                        sl += LorlaRel.RTL.__Global.Format("(%s %s)", formatCoordinate(__lv1.X,precision), formatCoordinate(__lv1.Y,precision))     ;
+                                        sl += LorlaRel.RTL.__Global.Format("(%s %s)", LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv1.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv1.Y,precision))     ;
                                     }
 						break ;
 						case DRAROVEL_DimensionType.XYZ:
@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX {
 									else
                                     {
                                         var __lv2 = _shp.GetPoint3D( 0, 0 );
-                                        sl += LorlaRel.RTL.__Global.Format("(%s %s %s)", formatCoordinate(__lv2.X,precision), formatCoordinate(__lv2.Y,precision), formatCoordinate(__lv2.Z,precision));
+                                        sl += LorlaRel.RTL.__Global.Format("(%s %s %s)", LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv2.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv2.Y,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv2.Z,precision));
                                     }
 										
                         break ;
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX {
                                         // For XYM the third number written is M, not Z, so the
                                         // order matches the "M" suffix.
                                         var __lv3 = _shp.GetPoint3D( 0, 0 ) ;
-                                        sl += LorlaRel.RTL.__Global.Format("(%s %s %s)", formatCoordinate(__lv3.X,precision), formatCoordinate(__lv3.Y,precision), formatCoordinate(__lv3.M,precision));
+                                        sl += LorlaRel.RTL.__Global.Format("(%s %s %s)", LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv3.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv3.Y,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv3.M,precision));
                                     }
 						break ;
 						case DRAROVEL_DimensionType.XYZM:
@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX {
                                     {
                                         var __lv4 = _shp.GetPoint3D( 0, 0 ) ;
                                         sl += LorlaRel.RTL.__Global.Format("(%s %s %s %s)",
-                                                        formatCoordinate(__lv4.X,precision), formatCoordinate(__lv4.Y,precision), formatCoordinate(__lv4.Z,precision), formatCoordinate(__lv4.M,precision));
+                                                        LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.Y,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.Z,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.M,precision));
                                     }
 						                break ;
 					}
@@ -256,21 +256,21 @@ namespace LorlaRel.RENNORIX {
 					{
 						case DRAROVEL_DimensionType.XYZ :
 							bratetor = LorlaRel.RTL.__Global.Format( "%s %s %s",
-											formatCoordinate( ptg.X, precision ),
-											formatCoordinate( ptg.Y, precision ),
-											formatCoordinate( ptg.Z, precision )
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.X, precision ),
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.Y, precision ),
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.Z, precision )
 										  ) ;
 										  break ;
 						case DRAROVEL_DimensionType.XYZM :
 							bratetor = LorlaRel.RTL.__Global.Format( "%s %s %s %s",
-											formatCoordinate( ptg.X, precision ),
-											formatCoordinate( ptg.Y, precision ),
-											formatCoordinate( ptg.Z, precision ),
-											formatCoordinate( ptg.M, precision )
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.X, precision ),
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.Y, precision ),
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.Z, precision ),
+											LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.M, precision )
 										  ) ;
 										  break ;
 						default: 
-							bratetor = LorlaRel.RTL.__Global.Format("%s %s", formatCoordinate(ptg.X,precision), formatCoordinate(ptg.Y,precision)) ;
+							bratetor = LorlaRel.RTL.__Global.Format("%s %s", LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y,precision)) ;
 							break ;
 					}
 
@@ -667,30 +667,30 @@ namespace LorlaRel.RENNORIX {
                     case DRAROVEL_DimensionType.Unknown:
                     case DRAROVEL_DimensionType.XY:
 						sl = LorlaRel.RTL.__Global.Format( "{\"type\":\"Point\",\"coordinates\":[%s,%s]}",
-						                        formatCoordinate( ptg.X, precision ),
-						                        formatCoordinate( ptg.Y, precision )
+						                        LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.X, precision ),
+						                        LorlaRel.RTL.__Global.DotFloatToStrPrec( ptg.Y, precision )
 											 ) ;
 					break ;
 					case DRAROVEL_DimensionType.XYZ:
 						sl = LorlaRel.RTL.__Global.Format("{\"type\":\"Point\",\"coordinates\":[%s,%s,%s]}",
-						                         formatCoordinate(ptg.X, precision),
-						                         formatCoordinate(ptg.Y, precision),
-						                         formatCoordinate(ptg.Z, precision));
+						                         LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, precision),
+						                         LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, precision),
+						                         LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, precision));
 					break ;
 					case DRAROVEL_DimensionType.XYM:
 						// In JSON, XYM writes M as the third coordinate, so the output has the
 						// same form as XYZ and the two cannot be told apart.
 						sl = LorlaRel.RTL.__Global.Format("{\"type\":\"Point\",\"coordinates\":[%s,%s,%s]}",
-							                      formatCoordinate(ptg.X, precision),
-							                      formatCoordinate(ptg.Y, precision),
-							                      formatCoordinate(ptg.M, precision));
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, precision),
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, precision),
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, precision));
 					break ;
 					case DRAROVEL_DimensionType.XYZM:
 						sl = LorlaRel.RTL.__Global.Format("{\"type\":\"Point\",\"coordinates\":[%s,%s,%s,%s]}",
-							                      formatCoordinate(ptg.X, precision),
-							                      formatCoordinate(ptg.Y, precision),
-							                      formatCoordinate(ptg.Z, precision),
-							                      formatCoordinate(ptg.M, precision));
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, precision),
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, precision),
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, precision),
+							                      LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, precision));
 						break;
 				}
 			#endregion body
@@ -777,19 +777,19 @@ namespace LorlaRel.RENNORIX {
 								var __lv1 = _shp.GetPoint( 0, i ) ;
 								// Points are written bare, without parentheses. For example, two
 								// XY points give "MULTIPOINT(1 2,3 4)".
-								sl += LorlaRel.RTL.__Global.Format("%s %s",                    formatCoordinate(__lv1.X,precision), formatCoordinate(__lv1.Y,precision)); 
+								sl += LorlaRel.RTL.__Global.Format("%s %s",                    LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv1.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv1.Y,precision)); 
 							break ;
 							case DRAROVEL_DimensionType.XYZ:
 								var __lv2 = _shp.GetPoint3D( 0, i ) ;
-								sl += LorlaRel.RTL.__Global.Format("%s %s %s",                 formatCoordinate(__lv2.X,precision), formatCoordinate(__lv2.Y,precision), formatCoordinate(__lv2.Z,precision)); 
+								sl += LorlaRel.RTL.__Global.Format("%s %s %s",                 LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv2.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv2.Y,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv2.Z,precision)); 
 							break ;
 							case DRAROVEL_DimensionType.XYM:
 								var __lv3 = _shp.GetPoint3D( 0, i ) ;
-								sl += LorlaRel.RTL.__Global.Format("%s %s %s",                 formatCoordinate(__lv3.X,precision), formatCoordinate(__lv3.Y,precision), formatCoordinate(__lv3.M,precision)); 
+								sl += LorlaRel.RTL.__Global.Format("%s %s %s",                 LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv3.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv3.Y,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv3.M,precision)); 
 							break ;
 							case DRAROVEL_DimensionType.XYZM:
 								var __lv4 = _shp.GetPoint3D( 0, i ) ;
-								sl += LorlaRel.RTL.__Global.Format("%s %s %s %s",              formatCoordinate(__lv4.X,precision), formatCoordinate(__lv4.Y,precision), formatCoordinate(__lv4.Z,precision), formatCoordinate(__lv4.M,precision)); 
+								sl += LorlaRel.RTL.__Global.Format("%s %s %s %s",              LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.Y,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.Z,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv4.M,precision)); 
 							break ;
 						}
 						// A comma goes between points only, never after the last one.
@@ -920,7 +920,7 @@ namespace LorlaRel.RENNORIX {
 					{
 						// Only X and Y are written, whatever the shape's dimension.
 						ptg = _shp.GetPoint( 0, i );
-						sl += LorlaRel.RTL.__Global.Format("<gml:Point><gml:pos>%s %s</gml:pos></gml:Point>", formatCoordinate(ptg.X, precision), formatCoordinate(ptg.Y, precision));
+						sl += LorlaRel.RTL.__Global.Format("<gml:Point><gml:pos>%s %s</gml:pos></gml:Point>", LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, precision));
 					}
 
 					sl = sl + "</gml:pointMembers></gml:MultiPoint>";
