@@ -12,6 +12,33 @@ namespace LorlaRel.RENNORIX
     public partial class DRAROVEL_GeometryFactory
     {
         /// <summary>
+        /// Copies _count bytes of _src into the binary buffer _dst at _off and moves _off past
+        /// them, as the WKB, EWKB, GDO and variant writers fill their presized buffers.
+        /// </summary>
+        internal static void __MEMCPY( ref byte[] _dst, ref int _off, byte[] _src, uint _count )
+        {
+            System.Array.Copy( _src, 0, _dst, _off, (int)_count );
+            _off += (int)_count;
+        }
+
+        /// <summary>
+        /// Writes a 32-bit integer of the GDO blob (its magic words and counts) at _off and moves
+        /// _off past it.
+        /// </summary>
+        internal static void __GDO_MEMCPYINT32( ref byte[] _dst, ref int _off, long _value )
+        {
+            __MEMCPY( ref _dst, ref _off, System.BitConverter.GetBytes( (uint)_value ), 4 );
+        }
+
+        /// <summary>
+        /// Writes a coordinate of the GDO blob (an 8-byte double) at _off and moves _off past it.
+        /// </summary>
+        internal static void __GDO_MEMCPYDOUBLE32( ref byte[] _dst, ref int _off, double _value )
+        {
+            __MEMCPY( ref _dst, ref _off, System.BitConverter.GetBytes( _value ), 8 );
+        }
+
+        /// <summary>
         /// Writes the multipoint as a raw byte array in this order: part table, XY points, then the
         /// Z block, then the M block. Each block is a min double, a max double and the values.
         /// Returns without touching _var when the shape is empty.

@@ -378,17 +378,17 @@ namespace LorlaRel.RENNORIX {
 
 					byte[] arr = _ewkb as byte[] ;
 					int moveArr = 0;
-					__Global.Move( ref arr, ref moveArr, la, 1);
+					__MEMCPY( ref arr, ref moveArr, la, 1 );
 
 					if( cs > 0 ) {
 						// 0x20000000 is the extended-WKB flag that says an SRID follows the type
 						// word. It must be set before the type is written.
 						cst |= 0x20000000 ;
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cs ), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cs ), 4 );
 					}
 					else {
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
 					}
 
 					// An empty shape keeps only the header. The coordinate bytes the size already
@@ -401,27 +401,27 @@ namespace LorlaRel.RENNORIX {
 							// Each ordinate is an 8-byte double, written in the same order as the
 							// dimension suffix: X, Y, then Z and/or M.
 							var __lv1 = _shp.GetPoint( 0, 0 ) ;
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.X), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.Y), 8) ;
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.X), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.Y), 8 ) ;
 						break ;
 						case DRAROVEL_DimensionType.XYZ:
 							var __lv2 = _shp.GetPoint3D( 0, 0 ) ;
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.X), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Y), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Z), 8);
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.X), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Y), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Z), 8 );
 						break ;
 						case DRAROVEL_DimensionType.XYM:
 							var __lv3 = _shp.GetPoint3D( 0, 0 ) ;
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.X), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.Y), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.M), 8);
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.X), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.Y), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.M), 8 );
 						break ;
 						case DRAROVEL_DimensionType.XYZM:
 							var __lv4 = _shp.GetPoint3D( 0, 0 ) ;
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.X), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Y), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Z), 8);
-							__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.M), 8);
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.X), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Y), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Z), 8 );
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.M), 8 );
 						break ;
 					}
 				}
@@ -504,16 +504,16 @@ namespace LorlaRel.RENNORIX {
 
 					// These four header values are written verbatim. Their order must not change.
 					ds = 265486272;
-					__Global.Move( ref arr, ref moveArr, ds );
+					__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 
 					ds = 298814652;
-					__Global.Move( ref arr, ref moveArr, ds );
+					__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 
 					ds = 581291;
-					__Global.Move( ref arr, ref moveArr, ds );
+					__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 
 					ds = 1773601078;
-					__Global.Move( ref arr, ref moveArr, ds );
+					__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 
 					switch( _shp.Dimension )
 					{
@@ -526,24 +526,24 @@ namespace LorlaRel.RENNORIX {
 							  // every record holds exactly three ordinates.
 							  if( _shp.Dimension == DRAROVEL_DimensionType.XYM )
 							  {
-								__Global.MoveD( ref arr, ref moveArr, _pnt.X );
-								__Global.MoveD( ref arr, ref moveArr, _pnt.Y );
-								__Global.MoveD( ref arr, ref moveArr, _pnt.M );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.X ) ), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.Y ) ), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.M ) ), 8 );
 							  }
 							  else
 							  {
-								 __Global.MoveD( ref arr, ref moveArr, _pnt.X );
-								 __Global.MoveD( ref arr, ref moveArr, _pnt.Y );
-								 __Global.MoveD( ref arr, ref moveArr, _pnt.Z );
+								 __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.X ) ), 8 );
+								 __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.Y ) ), 8 );
+								 __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.Z ) ), 8 );
 							  }
 						  }
 						  break;
 						  default:
 							   DRAROVEL_Point __pnt = _shp.GetPoint( 0, 0 ) ;
-								__Global.Move( ref arr, ref moveArr, __pnt );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __pnt.X ), 8 ); __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __pnt.Y ), 8 );
 								// For 2D shapes a 0 is written as the third ordinate, which keeps
 								// the record at the full 40 bytes.
-								__Global.MoveD( ref arr, ref moveArr, 0 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( 0 ) ), 8 );
 							break;
 					}
 
@@ -598,14 +598,14 @@ namespace LorlaRel.RENNORIX {
 				try
 				{
 					// The raw X/Y point block is copied first. Z comes next and M comes last.
-					__Global.Move( ref arr, ref moveArr, _shp.Points, (uint)_shp.PointsSize );
+					__MEMCPY( ref arr, ref moveArr, _shp.Points, (uint)_shp.PointsSize );
 
 					switch ( _shp.Dimension )
 					{
 						case DRAROVEL_DimensionType.XYZ :
 						case DRAROVEL_DimensionType.XYZM:
 							__val = _shp.GetPoint3D( 0, 0 ).Z ;
-							__Global.Move(ref arr, ref moveArr, BitConverter.GetBytes( __val ), 8);
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __val ), 8 );
 						break ;
 					}
 
@@ -614,7 +614,7 @@ namespace LorlaRel.RENNORIX {
 						case DRAROVEL_DimensionType.XYM  :
 						case DRAROVEL_DimensionType.XYZM :
 							__val = _shp.GetPoint3D( 0, 0 ).M ;
-							__Global.Move(ref arr, ref moveArr, BitConverter.GetBytes( __val ), 8);
+							__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __val ), 8 );
 						break ;
 						default                      :
 							switch ( _shp.Dimension )
@@ -624,7 +624,7 @@ namespace LorlaRel.RENNORIX {
 									// XYZ has no M, so 0.0 fills the M slot. This keeps the
 									// Z-then-M layout the same as in XYZM.
 									__val = 0.0 ;
-									__Global.Move(ref arr, ref moveArr, BitConverter.GetBytes( __val ), 8);
+									__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __val ), 8 );
 								break ;
 							}
 						break ;
@@ -1025,19 +1025,19 @@ namespace LorlaRel.RENNORIX {
 					int moveArr = 0;
 					
 					la[0] =  01;
-					__Global.Move( ref arr, ref moveArr, la, 1);
+					__MEMCPY( ref arr, ref moveArr, la, 1 );
 
 					if( cs > 0 ) {
 						cst |= 0x20000000 ;
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cs ), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cs ), 4 );
 						// The point count follows the SRID, giving the layout order, type, SRID,
 						// count.
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(sz ), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(sz ), 4 );
 					}
 					else {
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(sz ), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(sz ), 4 );
 					}
 
 					// An empty shape keeps only the header and count. The size reserved for the
@@ -1066,34 +1066,34 @@ namespace LorlaRel.RENNORIX {
 						}
 
 						// The same byte-order marker is repeated for every nested point.
-						__Global.Move( ref arr, ref moveArr, la, 1);
-						__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
+						__MEMCPY( ref arr, ref moveArr, la, 1 );
+						__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(cst), 4 );
 
 						switch( _shp.Dimension )
 						{
 							default:
 								var __lv1 = _shp.GetPoint( 0, (int)i ) ;
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.X), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.Y), 8);
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.X), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv1.Y), 8 );
 							break ;
 							case DRAROVEL_DimensionType.XYZ:
 								var __lv2 = _shp.GetPoint3D( 0, (int)i ) ;
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.X), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Y), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Z), 8);
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.X), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Y), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv2.Z), 8 );
 							break ;
 							case DRAROVEL_DimensionType.XYM:
 								var __lv3 = _shp.GetPoint3D( 0, (int)i ) ;
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.X), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.Y), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.M), 8);
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.X), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.Y), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv3.M), 8 );
 							break ;
 							case DRAROVEL_DimensionType.XYZM:
 								var __lv4 = _shp.GetPoint3D( 0, (int)i ) ;
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.X), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Y), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Z), 8);
-								__Global.Move( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.M), 8);
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.X), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Y), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.Z), 8 );
+								__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes(__lv4.M), 8 );
 							break ;
 						}
 
@@ -1180,29 +1180,29 @@ namespace LorlaRel.RENNORIX {
 						  // This first header value differs from the single-point one. The next
 						  // three values are the same.
 						  ds = 265486278;
-						  __Global.Move( ref arr, ref moveArr, ds );
+						  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 						  ds = 298814652;
-						  __Global.Move( ref arr, ref moveArr, ds );
+						  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 						  ds = 581291;
-						  __Global.Move( ref arr, ref moveArr, ds );
+						  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 						  ds = 1773601078;
-						  __Global.Move( ref arr, ref moveArr, ds );
+						  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 						  ds = sz;
-						  __Global.Move( ref arr, ref moveArr, ds );
+						  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 
 						  for( UInt32 i=0; i<=sz-1; i++ ) {
 							  // Each point is written as a length-prefixed record that uses the
 							  // same 40-byte layout as GisExportPointToGDO.
 							  ds = 40;
-							  __Global.Move( ref arr, ref moveArr, ds );
+							  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 							  ds = 265486272;
-							  __Global.Move( ref arr, ref moveArr, ds );
+							  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 							  ds = 298814652;
-							  __Global.Move( ref arr, ref moveArr, ds );
+							  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 							  ds = 581291;
-							  __Global.Move( ref arr, ref moveArr, ds );
+							  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 							  ds = 1773601078;
-							  __Global.Move( ref arr, ref moveArr, ds );
+							  __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( ds ), 4 );
 
 							  switch( _shp.Dimension ) {
 								  case DRAROVEL_DimensionType.XYZ :
@@ -1213,22 +1213,22 @@ namespace LorlaRel.RENNORIX {
 									  // slot and XYZM drops M.
 									  if( _shp.Dimension == DRAROVEL_DimensionType.XYM )
 									  {
-										__Global.MoveD( ref arr, ref moveArr, _pnt.X );
-										__Global.MoveD( ref arr, ref moveArr, _pnt.Y );
-										__Global.MoveD( ref arr, ref moveArr, _pnt.M );
+										__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.X ) ), 8 );
+										__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.Y ) ), 8 );
+										__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.M ) ), 8 );
 									  }
 									  else
 									  {
-										 __Global.MoveD( ref arr, ref moveArr, _pnt.X );
-										 __Global.MoveD( ref arr, ref moveArr, _pnt.Y );
-										 __Global.MoveD( ref arr, ref moveArr, _pnt.Z );
+										 __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.X ) ), 8 );
+										 __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.Y ) ), 8 );
+										 __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( _pnt.Z ) ), 8 );
 									  }
 
 								  break ;
 								  default:
 									   DRAROVEL_Point __pnt = _shp.GetPoint( 0, (int)i );
-										__Global.Move( ref arr, ref moveArr, __pnt );
-										__Global.MoveD( ref arr, ref moveArr, 0 );
+										__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __pnt.X ), 8 ); __MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( __pnt.Y ), 8 );
+										__MEMCPY( ref arr, ref moveArr, BitConverter.GetBytes( (double)( 0 ) ), 8 );
 								break;
 							  }
 
