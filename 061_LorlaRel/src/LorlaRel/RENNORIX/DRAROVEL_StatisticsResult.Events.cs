@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
 			double[] parms;
 			int      i      ;
 
-			Percentile.Result.Clear();
+			Percentile.lst.Clear();
 
 			parms = getPercentileParams();
 
@@ -283,7 +283,7 @@ namespace LorlaRel.RENNORIX
 			if( parms != null ) {
 				for( i = 0; i < parms.Length ; i++) {
 
-					Percentile.Result.Add( calculatePercentile( parms[i] ) );
+					Percentile.lst.Add( calculatePercentile( parms[i] ) );
 				}
 			}
 		}
@@ -381,7 +381,7 @@ namespace LorlaRel.RENNORIX
 				cnt = Math.Min( cnt, fListValues.Count ) ;
 			}
 
-			Sample.Result.Clear() ;
+			Sample.lst.Clear() ;
 
 			XBusyEvent.StartEvent( "Sample", prms.size, null ) ;
 			try {
@@ -391,15 +391,15 @@ namespace LorlaRel.RENNORIX
 				try {
 					while ( sampler.Next() ) {
 						if ( XBusyEvent.PushEvent() ) {
-							Sample.Result.Clear() ;
+							Sample.lst.Clear() ;
 							abort = true ;
 							break ;
 						}
 
 						if ( use_strings )
-							Sample.Result.Add( prms.strings_arr[ sampler.Index() ] ) ;
+							Sample.lst.Add( prms.strings_arr[ sampler.Index() ] ) ;
 						else
-							Sample.Result.Add( fListValues[ sampler.Index() ] ) ;
+							Sample.lst.Add( fListValues[ sampler.Index() ] ) ;
 					}
 				}
 				finally {
@@ -449,17 +449,17 @@ namespace LorlaRel.RENNORIX
 			minority = double.NaN ;
 			variety  = 0 ;
 
-			if ( Unique.fRequested )
-				Unique.Result.Clear() ;
+			if ( Unique.requested )
+				Unique.lst.Clear() ;
 
 			list_cnt = fListValues.Count ;
 			if ( list_cnt > 0 ) {
 				recalculateSortedFlag() ;
 
 				val = fListValues[0] ;
-				if ( Unique.fRequested && ( Unique.Result.Count < _size ) )
-					Unique.Result.Add( val ) ;
-				if ( Variety.fRequested )
+				if ( Unique.requested && ( Unique.lst.Count < _size ) )
+					Unique.lst.Add( val ) ;
+				if ( Variety.requested )
 					variety++ ;
 
 				cnt      = 1 ;
@@ -508,9 +508,9 @@ namespace LorlaRel.RENNORIX
 
 							val = fListValues[idx] ;
 							cnt = 1 ;
-							if ( Unique.fRequested && ( Unique.Result.Count < _size ) )
-								Unique.Result.Add( val ) ;
-							if ( Variety.fRequested )
+							if ( Unique.requested && ( Unique.lst.Count < _size ) )
+								Unique.lst.Add( val ) ;
+							if ( Variety.requested )
 								variety++ ;
 						}
 						else
@@ -522,25 +522,25 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			if ( Unique.fRequested )
-				Unique.fCalculated = true ;
+			if ( Unique.requested )
+				Unique.calculated = true ;
 
 			XBusyEvent.PushEvent() ;
-			if ( Variety.fRequested ) {
-				Variety.fValue      = variety ;
-				Variety.fCalculated = true ;
+			if ( Variety.requested ) {
+				Variety.value      = variety ;
+				Variety.calculated = true ;
 			}
 
 			XBusyEvent.PushEvent() ;
-			if ( Majority.fRequested ) {
-				Majority.fValue      = majority ;
-				Majority.fCalculated = true ;
+			if ( Majority.requested ) {
+				Majority.value      = majority ;
+				Majority.calculated = true ;
 			}
 
 			XBusyEvent.PushEvent() ;
-			if ( Minority.fRequested ) {
-				Minority.fValue      = minority ;
-				Minority.fCalculated = true ;
+			if ( Minority.requested ) {
+				Minority.value      = minority ;
+				Minority.calculated = true ;
 			}
 
 			return abort ;
@@ -562,8 +562,8 @@ namespace LorlaRel.RENNORIX
 			bool   majority_tie, minority_tie ;
 			bool   abort = false ;
 
-			if ( Unique.fRequested )
-				Unique.Result.Clear() ;
+			if ( Unique.requested )
+				Unique.lst.Clear() ;
 
 			max_cnt      = 0 ;
 			min_cnt      = int.MaxValue ;
@@ -584,8 +584,8 @@ namespace LorlaRel.RENNORIX
 						key = pair.Key ;
 						cnt = pair.Value ;
 
-						if ( Unique.fRequested && ( Unique.Result.Count < _size ) )
-							Unique.Result.Add( key ) ;
+						if ( Unique.requested && ( Unique.lst.Count < _size ) )
+							Unique.lst.Add( key ) ;
 
 						if ( Majority.Requested ) {
 							if ( cnt > max_cnt ) {
@@ -613,30 +613,30 @@ namespace LorlaRel.RENNORIX
 			}
 
 			if ( Unique.Requested )
-				Unique.fCalculated = true ;
+				Unique.calculated = true ;
 
 			XBusyEvent.PushEvent() ;
-			if ( Variety.fRequested ) {
-				Variety.fValue      = fOccuranceDictionary.Count ;
-				Variety.fCalculated = true ;
+			if ( Variety.requested ) {
+				Variety.value      = fOccuranceDictionary.Count ;
+				Variety.calculated = true ;
 			}
 
 			XBusyEvent.PushEvent() ;
-			if ( Majority.fRequested ) {
-				Majority.fCalculated = true ;
+			if ( Majority.requested ) {
+				Majority.calculated = true ;
 				if ( majority_tie )
-					Majority.fValue = LorlaRel.RTL.__Global.NullVar() ;
+					Majority.value = LorlaRel.RTL.__Global.NullVar() ;
 				else
-					Majority.fValue = majority ;
+					Majority.value = majority ;
 			}
 
 			XBusyEvent.PushEvent() ;
-			if ( Minority.fRequested ) {
-				Minority.fCalculated = true ;
+			if ( Minority.requested ) {
+				Minority.calculated = true ;
 				if ( minority_tie )
-					Minority.fValue = LorlaRel.RTL.__Global.NullVar() ;
+					Minority.value = LorlaRel.RTL.__Global.NullVar() ;
 				else
-					Minority.fValue = minority ;
+					Minority.value = minority ;
 			}
 
 			return abort ;
@@ -680,14 +680,14 @@ namespace LorlaRel.RENNORIX
 			try {
 				abort = XBusyEvent.PushEvent() ;
 				if ( Count.Requested ) {
-					Count.fValue      = (int)LorlaRel.RTL.__Global.RoundS( fValuesCount / fWeight ) ;
-					Count.fCalculated = true ;
+					Count.value      = (int)LorlaRel.RTL.__Global.RoundS( fValuesCount / fWeight ) ;
+					Count.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( CountMissings.Requested ) {
-					CountMissings.fValue      = (int)LorlaRel.RTL.__Global.RoundS( fMissingCount / fWeight ) ;
-					CountMissings.fCalculated = true ;
+					CountMissings.value      = (int)LorlaRel.RTL.__Global.RoundS( fMissingCount / fWeight ) ;
+					CountMissings.calculated = true ;
 				}
 
 				if ( fValuesCount == 0 )
@@ -695,63 +695,63 @@ namespace LorlaRel.RENNORIX
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Sum.Requested ) {
-					Sum.fValue      = fSumValue / fWeight ;
-					Sum.fCalculated = true ;
+					Sum.value      = fSumValue / fWeight ;
+					Sum.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Average.Requested ) {
-					Average.fValue      = fValue ;
-					Average.fCalculated = true ;
+					Average.value      = fValue ;
+					Average.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Variance.Requested ) {
-					Variance.fValue      = calculateVariance() ;
-					Variance.fCalculated = true ;
+					Variance.value      = calculateVariance() ;
+					Variance.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( StandardDeviation.Requested ) {
-					StandardDeviation.fValue      = calculateStandardDeviation() ;
-					StandardDeviation.fCalculated = true ;
+					StandardDeviation.value      = calculateStandardDeviation() ;
+					StandardDeviation.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Max.Requested ) {
-					Max.fValue      = fMaxValue ;
-					Max.fCalculated = true ;
+					Max.value      = fMaxValue ;
+					Max.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Min.Requested ) {
-					Min.fValue      = fMinValue ;
-					Min.fCalculated = true ;
+					Min.value      = fMinValue ;
+					Min.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Range.Requested ) {
-					Range.fValue      = calculateRange() ;
-					Range.fCalculated = true ;
+					Range.value      = calculateRange() ;
+					Range.calculated = true ;
 				}
 
 				if ( Sample.Requested ) {
 					abort = calculateSample() ;
-					Sample.fCalculated = true ;
+					Sample.calculated = true ;
 				}
 				else
 					abort = XBusyEvent.PushEvent() ;
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Median.Requested ) {
-					Median.fValue      = calculateMedian() ;
-					Median.fCalculated = true ;
+					Median.value      = calculateMedian() ;
+					Median.calculated = true ;
 				}
 
 				abort = XBusyEvent.PushEvent() ;
 				if ( Percentile.Requested ) {
 					doCalculatePercentile() ;
-					Percentile.fCalculated = true ;
+					Percentile.calculated = true ;
 				}
 
 				if ( Unique.Requested || Variety.Requested ||
@@ -804,37 +804,37 @@ namespace LorlaRel.RENNORIX
 								  )
 		{
 			if ( !fAverage.Calculated )
-				fAverage.fRequested = fAverage.fRequested || _functions.Average ;
+				fAverage.requested = fAverage.requested || _functions.Average ;
 			if ( !fCount.Calculated )
-				fCount.fRequested = fCount.fRequested || _functions.Count ;
+				fCount.requested = fCount.requested || _functions.Count ;
 			if ( !fCountMissing.Calculated )
-				fCountMissing.fRequested = fCountMissing.fRequested || _functions.CountMissings ;
+				fCountMissing.requested = fCountMissing.requested || _functions.CountMissings ;
 			if ( !fMajority.Calculated )
-				fMajority.fRequested = fMajority.fRequested || _functions.Majority ;
+				fMajority.requested = fMajority.requested || _functions.Majority ;
 			if ( !fMax.Calculated )
-				fMax.fRequested = fMax.fRequested || _functions.Max ;
+				fMax.requested = fMax.requested || _functions.Max ;
 			if ( !fMedian.Calculated )
-				fMedian.fRequested = fMedian.fRequested || _functions.Median ;
+				fMedian.requested = fMedian.requested || _functions.Median ;
 			if ( !fMin.Calculated )
-				fMin.fRequested = fMin.fRequested || _functions.Min ;
+				fMin.requested = fMin.requested || _functions.Min ;
 			if ( !fMinority.Calculated )
-				fMinority.fRequested = fMinority.fRequested || _functions.Minority ;
+				fMinority.requested = fMinority.requested || _functions.Minority ;
 			if ( !fPercentile.Calculated )
-				fPercentile.fRequested = fPercentile.fRequested || _functions.Percentile ;
+				fPercentile.requested = fPercentile.requested || _functions.Percentile ;
 			if ( !fRange.Calculated )
-				fRange.fRequested = fRange.fRequested || _functions.Range ;
+				fRange.requested = fRange.requested || _functions.Range ;
 			if ( !fSample.Calculated )
-				fSample.fRequested = fSample.fRequested || _functions.Sample ;
+				fSample.requested = fSample.requested || _functions.Sample ;
 			if ( !fStandardDeviation.Calculated )
-				fStandardDeviation.fRequested = fStandardDeviation.fRequested || _functions.StandardDeviation ;
+				fStandardDeviation.requested = fStandardDeviation.requested || _functions.StandardDeviation ;
 			if ( !fSum.Calculated )
-				fSum.fRequested = fSum.fRequested || _functions.Sum ;
+				fSum.requested = fSum.requested || _functions.Sum ;
 			if ( !fUnique.Calculated )
-				fUnique.fRequested = fUnique.fRequested || _functions.Unique ;
+				fUnique.requested = fUnique.requested || _functions.Unique ;
 			if ( !fVariance.Calculated )
-				fVariance.fRequested = fVariance.fRequested || _functions.Variance ;
+				fVariance.requested = fVariance.requested || _functions.Variance ;
 			if ( !fVariety.Calculated )
-				fVariety.fRequested = fVariety.fRequested || _functions.Variety ;
+				fVariety.requested = fVariety.requested || _functions.Variety ;
 
 			prepareFlags() ;
 		}
