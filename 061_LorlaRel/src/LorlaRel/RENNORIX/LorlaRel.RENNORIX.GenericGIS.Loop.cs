@@ -48,31 +48,31 @@ namespace LorlaRel.RENNORIX
             Boolean _basictypes
         )
         {
-            ContentTypeMatcher matcher = new ContentTypeMatcher();
+            __Global.Vn matcher = new __Global.Vn();
             matcher._content = _content;
 
             if (_basictypes)
             {
-                if (IsContentType(ref matcher,GIS_CONTENTTYPE_GIF))
+                if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_GIF))
                     return DRAROVEL_ContentType.Gif;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_JPEG))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_JPEG))
                     return DRAROVEL_ContentType.Jpg;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_JPG))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_JPG))
                     return DRAROVEL_ContentType.Jpg;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_PNG24))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_PNG24))
                     return DRAROVEL_ContentType.Png;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_PNG))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_PNG))
                     return DRAROVEL_ContentType.Png;
                 else if (
-                    IsContentTypeSuffix(ref matcher,GIS_CONTENTTYPE_BINARY)
+                    ContentContains(ref matcher,GIS_CONTENTTYPE_BINARY)
                     )
                     return DRAROVEL_ContentType.Binary;
                 else if (
-                    IsContentTypeSuffix(ref matcher,GIS_CONTENTTYPE_BINARY2)
+                    ContentContains(ref matcher,GIS_CONTENTTYPE_BINARY2)
                     )
                     return DRAROVEL_ContentType.Binary;
                 else if (
-                    IsContentTypeSuffix(ref matcher,GIS_CONTENTTYPE_BINARY3)
+                    ContentContains(ref matcher,GIS_CONTENTTYPE_BINARY3)
                     )
                     return DRAROVEL_ContentType.Binary;
                 else
@@ -80,26 +80,26 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                if (IsContentType(ref matcher,GIS_CONTENTTYPE_GIF))
+                if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_GIF))
                     return DRAROVEL_ContentType.Gif;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_JPEG))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_JPEG))
                     return DRAROVEL_ContentType.Jpg;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_JPG))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_JPG))
                     return DRAROVEL_ContentType.Jpg;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_PNG24))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_PNG24))
                     return DRAROVEL_ContentType.Png24;
-                else if (IsContentType(ref matcher,GIS_CONTENTTYPE_PNG))
+                else if (ContentStartsWith(ref matcher,GIS_CONTENTTYPE_PNG))
                     return DRAROVEL_ContentType.Png;
                 else if (
-                    IsContentTypeSuffix(ref matcher,GIS_CONTENTTYPE_BINARY)
+                    ContentContains(ref matcher,GIS_CONTENTTYPE_BINARY)
                     )
                     return DRAROVEL_ContentType.Binary;
                 else if (
-                    IsContentTypeSuffix(ref matcher,GIS_CONTENTTYPE_BINARY2)
+                    ContentContains(ref matcher,GIS_CONTENTTYPE_BINARY2)
                     )
                     return DRAROVEL_ContentType.Binary;
                 else if (
-                    IsContentTypeSuffix(ref matcher,GIS_CONTENTTYPE_BINARY3)
+                    ContentContains(ref matcher,GIS_CONTENTTYPE_BINARY3)
                     )
                     return DRAROVEL_ContentType.Binary;
                 else
@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX
             int Exec;
             String ystr;
             int ylen;
-            DateTimeWriter writer = new DateTimeWriter();
+            __Global.QA writer = new __Global.QA();
             String result = "";
 
             // A negative format selector is treated as 0, which writes the date only.
@@ -166,9 +166,9 @@ namespace LorlaRel.RENNORIX
                 }
                 writer.sb.Append(ystr);
                 writer.sb.Append('-');
-                writer.sb.Append(TwoDigits(ref writer, month));
+                writer.sb.Append(PadTwoDigits(ref writer, month));
                 writer.sb.Append('-');
-                writer.sb.Append(TwoDigits(ref writer, day));
+                writer.sb.Append(PadTwoDigits(ref writer, day));
 
                 if (Exec == 0)
                 {
@@ -180,13 +180,13 @@ namespace LorlaRel.RENNORIX
 
                 DecodeTime(_dtm,out hour,out min,out sec,out msec);
 
-                writer.sb.Append(TwoDigits(ref writer, hour));
+                writer.sb.Append(PadTwoDigits(ref writer, hour));
                 writer.sb.Append(':');
-                writer.sb.Append(TwoDigits(ref writer, min));
+                writer.sb.Append(PadTwoDigits(ref writer, min));
                 if (Exec > 1)
                 {
                     writer.sb.Append(':');
-                    writer.sb.Append(TwoDigits(ref writer, sec));
+                    writer.sb.Append(PadTwoDigits(ref writer, sec));
                 }
                 if (Exec > 2)
                 {
@@ -216,9 +216,9 @@ namespace LorlaRel.RENNORIX
                             writer.sb.Append('+');
                         else
                             writer.sb.Append('-');
-                        writer.sb.Append(TwoDigits(ref writer, tb));
+                        writer.sb.Append(PadTwoDigits(ref writer, tb));
                         writer.sb.Append(':');
-                        writer.sb.Append(TwoDigits(ref writer, Abs(tzb) % 60));
+                        writer.sb.Append(PadTwoDigits(ref writer, Abs(tzb) % 60));
                     }
                 }
 
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
             String _str
         )
         {
-            DateTimeReader reader = new DateTimeReader();
+            __Global.Mp reader = new __Global.Mp();
             ushort year, month, day, hour, min, sec, msec;
             bool calc_tz;
             bool finished;
@@ -306,33 +306,33 @@ namespace LorlaRel.RENNORIX
                         {
                             case 0:
                                 {
-                                    ReadDigits(ref reader, 3);
+                                    AppendDateChar(ref reader, 3);
                                     if (reader.i == reader.last)
                                         return default_val;
                                 }
                                 break;
                             case 1:
                                 {
-                                    if (!ReadSeparator(ref reader, '-', ref year))
+                                    if (!ReadDatePart(ref reader, '-', ref year))
                                         return default_val;
                                 }
                                 break;
                             case 2:
                                 {
-                                    ReadDigits(ref reader, 6);
+                                    AppendDateChar(ref reader, 6);
                                     if (reader.i == reader.last)
                                         return default_val;
                                 }
                                 break;
                             case 3:
                                 {
-                                    if (!ReadSeparator(ref reader, '-', ref month))
+                                    if (!ReadDatePart(ref reader, '-', ref month))
                                         return default_val;
                                 }
                                 break;
                             case 4:
                                 {
-                                    ReadDigits(ref reader, 9);
+                                    AppendDateChar(ref reader, 9);
                                     if (reader.i == reader.last)
                                     {
                                         // Reaching the end with exactly eight characters read
@@ -351,27 +351,27 @@ namespace LorlaRel.RENNORIX
                                 break;
                             case 5:
                                 {
-                                    if (!(ReadSeparator(ref reader, 'T', ref day) ||
-                                          ReadSeparator(ref reader, ' ', ref day)))
+                                    if (!(ReadDatePart(ref reader, 'T', ref day) ||
+                                          ReadDatePart(ref reader, ' ', ref day)))
                                         return default_val;
                                 }
                                 break;
                             case 6:
                                 {
-                                    ReadDigits(ref reader, 12);
+                                    AppendDateChar(ref reader, 12);
                                     if (reader.i == reader.last)
                                         return default_val;
                                 }
                                 break;
                             case 7:
                                 {
-                                    if (!ReadSeparator(ref reader, ':', ref hour))
+                                    if (!ReadDatePart(ref reader, ':', ref hour))
                                         return default_val;
                                 }
                                 break;
                             case 8:
                                 {
-                                    ReadDigits(ref reader, 15);
+                                    AppendDateChar(ref reader, 15);
                                     if (reader.i == reader.last)
                                     {
                                         if ((reader.i - reader.j) == 14)
@@ -388,17 +388,17 @@ namespace LorlaRel.RENNORIX
                                 break;
                             case 9:
                                 {
-                                    if (!ReadSeparator(ref reader, ':', ref min))
+                                    if (!ReadDatePart(ref reader, ':', ref min))
                                     {
-                                        if (ReadSeparator(ref reader, '+', ref min) ||
-                                            ReadSeparator(ref reader, '-', ref min))
+                                        if (ReadDatePart(ref reader, '+', ref min) ||
+                                            ReadDatePart(ref reader, '-', ref min))
                                         {
                                             // After '+' or '-' state 13 collects the whole offset
                                             // text, which calc_tz checks after the loop.
                                             reader.stt = 13;
                                             calc_tz = true;
                                         }
-                                        else if (ReadSeparator(ref reader, 'Z', ref min))
+                                        else if (ReadDatePart(ref reader, 'Z', ref min))
                                             finished = true;
                                         else
                                             return default_val;
@@ -407,7 +407,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                             case 10:
                                 {
-                                    ReadDigits(ref reader, 18);
+                                    AppendDateChar(ref reader, 18);
                                     if (reader.i == reader.last)
                                     {
                                         if ((reader.i - reader.j) == 17)
@@ -424,15 +424,15 @@ namespace LorlaRel.RENNORIX
                                 break;
                             case 11:
                                 {
-                                    if (!ReadSeparator(ref reader, '.', ref sec))
+                                    if (!ReadDatePart(ref reader, '.', ref sec))
                                     {
-                                        if (ReadSeparator(ref reader, '+', ref sec) ||
-                                            ReadSeparator(ref reader, '-', ref sec))
+                                        if (ReadDatePart(ref reader, '+', ref sec) ||
+                                            ReadDatePart(ref reader, '-', ref sec))
                                         {
                                             reader.stt = 13;
                                             calc_tz = true;
                                         }
-                                        else if (ReadSeparator(ref reader, 'Z', ref sec))
+                                        else if (ReadDatePart(ref reader, 'Z', ref sec))
                                             finished = true;
                                         else
                                             return default_val;
@@ -451,7 +451,7 @@ namespace LorlaRel.RENNORIX
                                         {
                                             msec = (ushort)reader.v;
                                             if (msec > 999)
-                                                msec = ReadMilliseconds(ref reader, reader.sb.ToString());
+                                                msec = cSb(ref reader, reader.sb.ToString());
                                             finished = true;
                                         }
                                         else
@@ -464,7 +464,7 @@ namespace LorlaRel.RENNORIX
                                         {
                                             // An offset sign ends the fraction, and the buffer is
                                             // cleared so that state 13 collects only the offset.
-                                            msec = ReadMilliseconds(ref reader, reader.sb.ToString());
+                                            msec = cSb(ref reader, reader.sb.ToString());
                                             reader.sb.Length = 0;
                                             calc_tz = true;
                                             reader.stt += 1;
