@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX
 			public static int ReadSQLParamsFromPath(string _path, TStrings _lst, bool _nofile)
 			{
 				int result = 0;
-				var _Utilities = new ReadSQLParamsFromPathState();
+				var _Utilities = new __Global.gL();
 
 				string sPath = GisAliasList().Resolve(_path);
 				result = 0;
@@ -292,9 +292,9 @@ namespace LorlaRel.RENNORIX
 					{
 						_Utilities.ext = GetFileExt(sPath);
 
-						if (ReadSQLParamsFromPath_IsExt(ref _Utilities, GIS_TTKLS_EXT) ||
-							ReadSQLParamsFromPath_IsExt(ref _Utilities, GIS_TTKPS_EXT) ||
-							ReadSQLParamsFromPath_IsExt(ref _Utilities, GIS_TTKLAYER_EXT)
+						if (IsExtension(ref _Utilities, GIS_TTKLS_EXT) ||
+							IsExtension(ref _Utilities, GIS_TTKPS_EXT) ||
+							IsExtension(ref _Utilities, GIS_TTKLAYER_EXT)
 							)
 						{
 							sPath = GetPathAbsolute("", sPath);
@@ -515,7 +515,7 @@ namespace LorlaRel.RENNORIX
 			{
 				string result = "";
 				
-				var _Env = new GetSQLDialectState();
+				var _Env = new __Global.T9();
 				_Env._dialect = _dialect;
 
 				// A dialect file in the common files directory overrides the built-in template
@@ -524,35 +524,35 @@ namespace LorlaRel.RENNORIX
 				if (!LorlaRel.RTL.__Global.IsStringEmpty(result))
 					return result;
 
-				if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MSJET))
+				if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MSJET))
 					result = GIS_SQL_DIALECT_MSJET;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MSSQL))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MSSQL))
 					result = GIS_SQL_DIALECT_MSSQL;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MSSQLCE))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MSSQLCE))
 					result = GIS_SQL_DIALECT_MSSQLCE;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_INTERBASE))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_INTERBASE))
 					result = GIS_SQL_DIALECT_INTERBASE;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MYSQL))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_MYSQL))
 					result = GIS_SQL_DIALECT_MYSQL;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_DB2))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_DB2))
 					result = GIS_SQL_DIALECT_DB2;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_ORACLE))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_ORACLE))
 					result = GIS_SQL_DIALECT_ORACLE;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_INFORMIX))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_INFORMIX))
 					result = GIS_SQL_DIALECT_INFORMIX;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_ADVANTAGE))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_ADVANTAGE))
 					result = GIS_SQL_DIALECT_ADVANTAGE;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_SAPDB))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_SAPDB))
 					result = GIS_SQL_DIALECT_SAPDB;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_POSTGRESQL))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_POSTGRESQL))
 					result = GIS_SQL_DIALECT_POSTGRESQL;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_BLACKFISHSQL))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_BLACKFISHSQL))
 					result = GIS_SQL_DIALECT_BLACKFISHSQL;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_SQLITE))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_SQLITE))
 					result = GIS_SQL_DIALECT_SQLITE;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_SYBASE))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_SYBASE))
 					result = GIS_SQL_DIALECT_SYBASE;
-				else if (GetSQLDialect_IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_INTERSYSTEMS))
+				else if (IsDialect(ref _Env, GIS_SQL_DIALECT_NAME_INTERSYSTEMS))
 					result = GIS_SQL_DIALECT_INTERSYSTEMS;
 				else
 					throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNSUPPORTEDDIALECT), _Env._dialect, 0);
