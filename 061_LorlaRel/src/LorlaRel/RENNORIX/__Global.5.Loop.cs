@@ -244,54 +244,55 @@ namespace LorlaRel.RENNORIX
         /// <returns>param value as string</returns>
         public static string ConstructParamPosition(DRAROVEL_LabelPosition _value)
         {
-            // Flags are written in fixed order, joined by Separate; a value with no recognised
+            // Flags are written in fixed order, joined by mSq; a value with no recognised
             // flag produces an empty string, which ParamPosition reads as _default.
-            string result = "";
+            __Global.yD frame = new __Global.yD();
+            frame.res = "";
 
             // ANY is never written back; a position set read from ANY is stored as its individual
             // names.
             if ( ( DRAROVEL_LabelPosition.UpLeft & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_UPLEFT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_UPLEFT );
             }
             if ( ( DRAROVEL_LabelPosition.UpCenter & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_UPCENTER );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_UPCENTER );
             }
             if ( ( DRAROVEL_LabelPosition.UpRight & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_UPRIGHT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_UPRIGHT );
             }
             if ( ( DRAROVEL_LabelPosition.MiddleLeft & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLELEFT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_MIDDLELEFT );
             }
             if ( ( DRAROVEL_LabelPosition.MiddleCenter & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLECENTER );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_MIDDLECENTER );
             }
             if ( ( DRAROVEL_LabelPosition.MiddleRight & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLERIGHT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_MIDDLERIGHT );
             }
             if ( ( DRAROVEL_LabelPosition.DownLeft & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNLEFT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_DOWNLEFT );
             }
             if ( ( DRAROVEL_LabelPosition.DownCenter & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNCENTER );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_DOWNCENTER );
             }
             if ( ( DRAROVEL_LabelPosition.DownRight & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNRIGHT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_DOWNRIGHT );
             }
             if ( ( DRAROVEL_LabelPosition.Flow & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_FLOW );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_FLOW );
             }
 
-            return result;
+            return frame.res;
 
         }
 
