@@ -298,7 +298,7 @@ namespace LorlaRel.RENNORIX
 			empty = default(__Global.yM);
 			parts = empty;
 			number = null;
-			iV0(text, ref number, ref parts.s2);
+			SplitUnit(text, ref number, ref parts.s2);
 			Int32 result = 0;
 			// With no recognised unit, the size defaults to -1, which means 1 px. "HAIR" gives 1
 			// twip.
@@ -426,7 +426,7 @@ namespace LorlaRel.RENNORIX
 			empty = default(__Global.og);
 			parts = empty;
 			number = null;
-			iV0(text, ref number, ref parts.s2);
+			SplitUnit(text, ref number, ref parts.s2);
 			Double result = 0;
 			// Distances are returned in metres. For example, "3 ft" gives 3 * 0.3048 = 0.9144.
 			state.dval = 1;

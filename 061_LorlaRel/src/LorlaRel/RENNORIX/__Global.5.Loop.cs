@@ -509,6 +509,31 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Splits a "value unit" text (e.g. "10 px", "2.5 cm"; a unit written without the space,
+        /// "10px", is split where its trailing letters begin) into the value and the unit; a text
+        /// without a unit gives an empty unit.
+        /// </summary>
+        /// <param name="_text">text</param>
+        /// <param name="_value">value part</param>
+        /// <param name="_unit">unit part</param>
+        internal static void SplitUnit(string _text, ref string _value, ref string _unit)
+        {
+            string s = LorlaRel.RTL.__Global.Trim( _text ?? "" );
+            int i = s.IndexOf( ' ' );
+            if ( i >= 0 )
+            {
+                _value = s.Substring( 0, i );
+                _unit  = LorlaRel.RTL.__Global.Trim( s.Substring( i + 1 ) );
+                return;
+            }
+            i = s.Length;
+            while ( ( i > 0 ) && System.Char.IsLetter( s[ i - 1 ] ) )
+                i--;
+            _value = s.Substring( 0, i );
+            _unit  = s.Substring( i );
+        }
+
+        /// <summary>
         /// Split text parameter
         /// </summary>
         /// <param name="_text">param text</param>
