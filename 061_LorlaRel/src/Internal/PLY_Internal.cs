@@ -291,6 +291,57 @@ namespace Internal
             }
         }
 
+        /// <summary>
+        /// Reads one binary value of the given type at the current position, in the byte order
+        /// of the file's format (big-endian for binary_big_endian), into the ctype buffer. A type
+        /// the header did not name cannot be read and is a format error.
+        /// </summary>
+        internal double getValue(PLY_Type type)
+        {
+            int size;
+            switch (type)
+            {
+                case PLY_Type.ctype_char:
+                case PLY_Type.ctype_uchar:
+                    size = 1;
+                    break;
+                case PLY_Type.ctype_short:
+                case PLY_Type.ctype_ushort:
+                    size = 2;
+                    break;
+                case PLY_Type.ctype_int:
+                case PLY_Type.ctype_uint:
+                case PLY_Type.ctype_float:
+                    size = 4;
+                    break;
+                case PLY_Type.ctype_double:
+                    size = 8;
+                    break;
+                default:
+                    throw new EGIS_Exception(
+                        RENNORIX.__Global._rsrc(RENNORIX.__Global.GIS_RS_ERR_LAYERBADFORMAT ) +
+                        "; " + line,
+                        fs.Path,
+                        0
+                        );
+            }
+            checkCount( size, fs.Size - fs.Position ) ;
+            fs.Read( ctype, 0, size ) ;
+            if ( ( format == PLY_DataFormat.plyBinaryReversed ) == System.BitConverter.IsLittleEndian )
+                System.Array.Reverse( ctype, 0, size ) ;
+            switch (type)
+            {
+                case PLY_Type.ctype_char:   return (sbyte)ctype[0];
+                case PLY_Type.ctype_uchar:  return ctype[0];
+                case PLY_Type.ctype_short:  return System.BitConverter.ToInt16( ctype, 0 );
+                case PLY_Type.ctype_ushort: return System.BitConverter.ToUInt16( ctype, 0 );
+                case PLY_Type.ctype_int:    return System.BitConverter.ToInt32( ctype, 0 );
+                case PLY_Type.ctype_uint:   return System.BitConverter.ToUInt32( ctype, 0 );
+                case PLY_Type.ctype_float:  return System.BitConverter.ToSingle( ctype, 0 );
+                default:                    return System.BitConverter.ToDouble( ctype, 0 );
+            }
+        }
+
         internal PLY_Property parseProperty(string line)
         {
             var one = this;
