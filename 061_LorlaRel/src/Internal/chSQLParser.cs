@@ -737,7 +737,7 @@ internal class LineSymbolParser
       return;
     }
 
-    int _l, _i;
+    int _l, _i = 0;
 
     ch = a.tmp[LorlaRel.RTL.__Global.StringLast(a.tmp)];
 
@@ -765,7 +765,7 @@ internal class LineSymbolParser
     }
 
     a.tmp = LorlaRel.RTL.__Global.Copy(a.tmp, 0, _l);
-    if (!LorlaRel.RTL.__Global.TryStrToInt(a.tmp, out _i))
+    if (!LorlaRel.RTL.__Global.TryStrToInt(a.tmp, ref _i))
       raiseError(ref a);
 
     a.anov++;
