@@ -82,7 +82,7 @@ internal class GisLogger : DRAROVEL_Object
         _s = FormatMessage(ref entry);
         Warnings.Add(_s);
         break;
-      case DRAROVEL_LoggerType.Info:
+      case DRAROVEL_LoggerType.Message:
         entry.msg_type = "";
         _s = FormatMessage(ref entry);
         break;
