@@ -12,6 +12,33 @@ namespace LorlaRel.RENNORIX
     public partial class DRAROVEL_GeometryFactory
     {
         /// <summary>
+        /// Copies _count bytes of _src into the binary buffer _dst at _off and moves _off past
+        /// them, as the WKB, EWKB, GDO and variant writers fill their presized buffers.
+        /// </summary>
+        internal static void __MEMCPY( ref byte[] _dst, ref int _off, byte[] _src, uint _count )
+        {
+            System.Array.Copy( _src, 0, _dst, _off, (int)_count );
+            _off += (int)_count;
+        }
+
+        /// <summary>
+        /// Writes a 32-bit integer of the GDO blob (its magic words and counts) at _off and moves
+        /// _off past it.
+        /// </summary>
+        internal static void __GDO_MEMCPYINT32( ref byte[] _dst, ref int _off, long _value )
+        {
+            __MEMCPY( ref _dst, ref _off, System.BitConverter.GetBytes( (uint)_value ), 4 );
+        }
+
+        /// <summary>
+        /// Writes a coordinate of the GDO blob (an 8-byte double) at _off and moves _off past it.
+        /// </summary>
+        internal static void __GDO_MEMCPYDOUBLE32( ref byte[] _dst, ref int _off, double _value )
+        {
+            __MEMCPY( ref _dst, ref _off, System.BitConverter.GetBytes( _value ), 8 );
+        }
+
+        /// <summary>
         /// Writes the multipoint as a raw byte array in this order: part table, XY points, then the
         /// Z block, then the M block. Each block is a min double, a max double and the values.
         /// Returns without touching _var when the shape is empty.
@@ -132,27 +159,27 @@ namespace LorlaRel.RENNORIX
                     case DRAROVEL_DimensionType.XY:
                     case DRAROVEL_DimensionType.XYLow:
                         p_res += Format("[%s,%s]",
-                                    new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d)});
+                                    new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d)});
                         break;
                     case DRAROVEL_DimensionType.XYZ:
                         p_res += Format("[%s,%s,%s]",
-                                        new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d),
-                             DotStr(ptg.Z, d)});
+                                        new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d)});
                         break;
                     case DRAROVEL_DimensionType.XYM:
                         p_res += Format("[%s,%s,%s]",
-                                        new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d),
-                             DotStr(ptg.M, d)});
+                                        new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)});
                         break;
                     case DRAROVEL_DimensionType.XYZM:
                         p_res += Format("[%s,%s,%s,%s]",
-                                        new object[]{ DotStr(ptg.X, d),
-                             DotStr(ptg.Y, d),
-                             DotStr(ptg.Z, d),
-                             DotStr(ptg.M, d)});
+                                        new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d),
+                             LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)});
                         break;
                 }
 
@@ -264,16 +291,16 @@ namespace LorlaRel.RENNORIX
                             case DRAROVEL_DimensionType.XYLow:
                                 p = _shp.GetPoint(i, j);
                                 sb.Append(Format("%s %s",
-                                            new object[]{ DotStr(p.X, d),
-                                 DotStr(p.Y, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(p.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(p.Y, d)}
                                 ));
                                 break;
                             case DRAROVEL_DimensionType.XYZ:
                                 ptg = _shp.GetPoint3D(i, j);
                                 sb.Append(Format("%s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d)}
                                 ));
                                 break;
                             // For XYM the third number is M; the M tag in the keyword tells the
@@ -281,18 +308,18 @@ namespace LorlaRel.RENNORIX
                             case DRAROVEL_DimensionType.XYM:
                                 ptg = _shp.GetPoint3D(i, j);
                                 sb.Append(Format("%s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.M, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)}
                                 ));
                                 break;
                             case DRAROVEL_DimensionType.XYZM:
                                 ptg = _shp.GetPoint3D(i, j);
                                 sb.Append(Format("%s %s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d),
-                                 DotStr(ptg.M, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)}
                                 ));
                                 break;
                         }
@@ -438,23 +465,23 @@ namespace LorlaRel.RENNORIX
                         {
                             case DRAROVEL_DimensionType.XYZ:
                                 sb.Append(Format("%s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d)}
                                 ));
                                 break;
                             case DRAROVEL_DimensionType.XYZM:
                                 sb.Append(Format("%s %s %s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d),
-                                 DotStr(ptg.Z, d),
-                                 DotStr(ptg.M, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Z, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.M, d)}
                                 ));
                                 break;
                             default:
                                 sb.Append(Format("%s %s",
-                                            new object[]{ DotStr(ptg.X, d),
-                                 DotStr(ptg.Y, d)}
+                                            new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
+                                 LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d)}
                                 ));
                                 break;
                         }
