@@ -459,6 +459,62 @@ namespace LorlaRel.RENNORIX.SharpDX
             iDataRT = null;
         }
 
+        /// <summary>
+        /// Copies the WIC bitmap into an int buffer, one int per pixel in row-major order and
+        /// un-premultiplied, in the layout UnlockPixels writes back: rows bottom-up for a non-native
+        /// line order, red and blue as UnlockPixels places them for a native or converted format. A
+        /// buffer shorter than Width * Height is replaced. Only a writable lock is written back.
+        /// </summary>
+        public override void LockPixels( ref int[] _pixels, bool _writable, DRAROVEL_BitmapFormat _format, DRAROVEL_BitmapLinesOrder _order )
+        {
+            DRAROVEL_BitmapSharpDX me = this;
+            int w = me.Width;
+            int h = me.Height;
+            if ( ( _pixels == null ) || ( _pixels.Length < w * h ) )
+                _pixels = new int[w * h];
+            bool dynFmt = !( ( _format == DRAROVEL_BitmapFormat.Native ) || ( _format == DRAROVEL_Bitmap.NativeFormat() ) );
+            bool ddynLo = !( ( _order == DRAROVEL_BitmapLinesOrder.Native ) || ( _order == DRAROVEL_Bitmap.NativeLineOrder() ) );
+            global::SharpDX.WIC.BitmapLock bl = iData.Lock( global::SharpDX.WIC.BitmapLockFlags.Read ) ;
+            try
+            {
+                int st = bl.Stride;
+                DataRectangle dre = bl.Data;
+                if ( dre.DataPointer != IntPtr.Zero )
+                {
+                    byte[] data = new Byte[bl.Size.Height * st] ;
+                    Marshal.Copy( dre.DataPointer, data, 0, bl.Size.Height * st ) ;
+                    int g = 0;
+                    for ( int y = 0 ; y < h ; y++ )
+                    {
+                        int o = ( ddynLo ? h - 1 - y : y ) * st;
+                        for ( int x = 0 ; x < w ; x++ )
+                        {
+                            int p = o + x * 4;
+                            int a = data[p + 3];
+                            int high = dynFmt ? data[p + 0] : data[p + 2];
+                            int mid = data[p + 1];
+                            int low = dynFmt ? data[p + 2] : data[p + 0];
+                            if ( me.Premultiplied && ( a != 255 ) && ( a != 0 ) )
+                            {
+                                high = Math.Min( 255, high * 255 / a ) ;
+                                mid = Math.Min( 255, mid * 255 / a ) ;
+                                low = Math.Min( 255, low * 255 / a ) ;
+                            }
+                            _pixels[g++] = ( a << 24 ) | ( high << 16 ) | ( mid << 8 ) | low ;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                ( bl as IDisposable )?.Dispose();
+            }
+            iDataLock = _pixels;
+            iLocked = _writable;
+            iFormat = _format;
+            iLinesOrder = _order;
+        }
+
         /// <inheritdoc/>
         public override void UnlockPixels()
         {

@@ -260,6 +260,51 @@ namespace LorlaRel.RENNORIX.SkiaSharp {
      }
 
      /// <summary>
+     /// Hands out the pixels, one int per pixel and un-premultiplied, in the layout UnlockPixels
+     /// reads back: 0xAARRGGBB for Native and ARGB (red and blue swapped for any other format),
+     /// rows top-down for Native and Down (bottom-up for any other order). A buffer shorter than
+     /// Width * Height is replaced.
+     /// </summary>
+     public override void LockPixels(ref int[] _pixels, bool _writable, DRAROVEL_BitmapFormat _format, DRAROVEL_BitmapLinesOrder _order) {
+                int width  = FImage.Width ;
+                int height = FImage.Height ;
+                if ( _pixels == null || _pixels.Length < width * height )
+                  _pixels = new int[ width * height ] ;
+
+                bool swapBytes = !( _format == DRAROVEL_BitmapFormat.Native || _format == DRAROVEL_BitmapFormat.ARGB ) ;
+                bool swapHorz  = !( _order == DRAROVEL_BitmapLinesOrder.Native || _order == DRAROVEL_BitmapLinesOrder.Down ) ;
+
+                SKPixmap pixmap = FImage.PeekPixels();
+                IntPtr ptr = pixmap != null ? pixmap.GetPixels() : IntPtr.Zero ;
+                if ( ptr != IntPtr.Zero ) {
+                  byte[] barr = new byte[ pixmap.BytesSize ];
+                  Marshal.Copy( ptr, barr, 0, pixmap.BytesSize );
+                  int i = 0 ;
+                  for ( int y = 0 ; y < height ; y++ ) {
+                    int row = swapHorz ? height - 1 - y : y ;
+                    for ( int x = 0 ; x < width ; x++ ) {
+                      int rowPos = row * pixmap.RowBytes + x * 4;
+                      int alpha = barr[ rowPos + 3 ];
+                      int low   = swapBytes ? barr[ rowPos + 2 ] : barr[ rowPos + 0 ];
+                      int mid   = barr[ rowPos + 1 ];
+                      int high  = swapBytes ? barr[ rowPos + 0 ] : barr[ rowPos + 2 ];
+                      if ( this.Premultiplied && alpha != 255 && alpha != 0 ) {
+                        low  = Math.Min( 255, low  * 255 / alpha );
+                        mid  = Math.Min( 255, mid  * 255 / alpha );
+                        high = Math.Min( 255, high * 255 / alpha );
+                      }
+                      _pixels[ i++ ] = ( alpha << 24 ) | ( high << 16 ) | ( mid << 8 ) | low ;
+                    }
+                  }
+                }
+
+                FPixels     = _pixels ;
+                FWritable   = _writable ;
+                FFormat     = _format ;
+                FLinesOrder = _order ;
+     }
+
+     /// <summary>
      /// Writes the locked int buffer back into the image's pixels, then always releases FPixels.
      /// Calling it again without a new lock returns at once.
      /// </summary>
