@@ -8,7 +8,6 @@ using LorlaRel.RENNORIX ;
 using Forms = System.Windows.Forms ;
 using Imaging = System.Drawing.Imaging ;
 using SD = System.Drawing ;
-using CH = LorlaRel.RENNORIX.WPF.Internal;
 using WF = System.Windows.Forms;
 
 namespace LorlaRel.RENNORIX.WPF
