@@ -38,7 +38,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         // Actual interface of IGIS_PvlControl
-        internal override IGIS_PvlSVGList PlatformControl
+        internal new IGIS_PvlSVGList PlatformControl
         {
           // Each access re-casts oPlatform, so a platform object swapped later is picked up
           // without caching.
