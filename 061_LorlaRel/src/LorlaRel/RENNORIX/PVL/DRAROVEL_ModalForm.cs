@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Implementation of modal form.
     /// </summary>
-    public class DRAROVEL_ModalForm : DRAROVEL_PvlModalForm
+    public class DRAROVEL_ModalForm : DRAROVEL_PvlInternalFormAbstract
     {
         internal DRAROVEL_PvlModalButton oBtnOK;
         internal DRAROVEL_PvlModalButton oBtnCancel;
@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal override void DoInitForm()
+        public override void DoInitForm()
         {
             var bh_3 = this;
             bh_3.ModalInstance.DoInitForm();
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal override void DoInitControls()
+        public override void DoInitControls()
         {
             var bh_3 = this;
             bh_3.ModalInstance.DoInitControls();
@@ -457,7 +457,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlGenericFormAbstract.MetaClass GetMetaClass()
         {
             // Gives the MetaClass of this derived type, so factory code creates a DRAROVEL_ModalForm.
             return MetaClass.Instance;
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <summary>
         ///   The meta class instances.
         /// </summary>
-        public class MetaClass : DRAROVEL_PvlModalForm.MetaClass
+        public new class MetaClass : DRAROVEL_PvlInternalFormAbstract.MetaClass
         {
             public static readonly DRAROVEL_ModalForm.MetaClass Instance;
 
