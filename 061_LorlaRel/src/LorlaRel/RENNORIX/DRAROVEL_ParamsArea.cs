@@ -113,9 +113,9 @@ namespace LorlaRel.RENNORIX
 				if ( self.outlineSymbol == _value ) return ;
 
 				self.outlineSymbol = _value ;
-				// Changing the outline symbol clears outlineStyleAsText, so the next OutlineStyle
+				// Changing the outline symbol clears FOutlineStyleAsText, so the next OutlineStyle
 				// read is rebuilt from the new symbol rather than from text naming the old one.
-				self.outlineStyleAsText = "" ;
+				self.FOutlineStyleAsText = "" ;
 
 				self.Touch() ;
 			}
@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_ParamsArea self = this ;
 				return __Global.PenToStrOrSymbol(
-						self.OutlineSymbol, outlineStyleAsText, self.OutlineStyle, outlineStyleEx
+						self.OutlineSymbol, FOutlineStyleAsText, self.OutlineStyle, FOutlineStyleField
 					   ) ;
 			}
 
@@ -221,15 +221,15 @@ namespace LorlaRel.RENNORIX
 				{
 					__Global.StrToPenOrSymbol(
 						lock_cfg, this,
-						_value, ref tmp_symbol, ref tmp_style, ref outlineStyleEx,
+						_value, ref tmp_symbol, ref tmp_style, ref FOutlineStyleField,
 						true
 					) ;
 
 					self.OutlineSymbol = tmp_symbol ;
-					// When the style text resolves to a field expression, outlineStyleEx is
+					// When the style text resolves to a field expression, FOutlineStyleField is
 					// non-null and the plain pen style is left unchanged; the expression takes
 					// precedence at draw time.
-					if ( outlineStyleEx == null )
+					if ( FOutlineStyleField == null )
 					{
 						self.OutlineStyle = tmp_style ;
 					}
@@ -238,10 +238,10 @@ namespace LorlaRel.RENNORIX
 					// per-feature locked copy while a lock is active, so a locked feature's style
 					// text never overwrites the shared layer parameters.
 					DRAROVEL_ParamsArea tmp = ( DRAROVEL_ParamsArea )this.CreateNew() ;
-					if ( tmp.outlineStyleAsText != _value )
+					if ( tmp.FOutlineStyleAsText != _value )
 					{
 						// set in proper place
-						tmp.outlineStyleAsText = _value ;
+						tmp.FOutlineStyleAsText = _value ;
 						tmp.Touch() ;
 					}
 				}
@@ -626,9 +626,9 @@ namespace LorlaRel.RENNORIX
 							symbolRotateAsText    = ""                ;
 							//--
 							outlineStyleDef        = DRAROVEL_PenStyle.Solid ;
-							outlineStyleAsText     = ""                ;
+							FOutlineStyleAsText     = ""                ;
 							outlineWidthDef        = 1                 ;
-							outlineWidthAsText     = ""                ;
+							FOutlineWidthAsText     = ""                ;
 							outlineColorDef        = DRAROVEL_Color.Gray ;
 							// The outline back colour starts as DRAROVEL_Color.Crazy, the same value
 							// the constructor sets for outlineBackColorDef.
@@ -640,9 +640,9 @@ namespace LorlaRel.RENNORIX
 							outlineSymbolRotate    = 0.0               ;
 							//--
 							offsetX                = 0                 ;
-							offsetXAsText          = ""                ;
+							FOffsetXAsText          = ""                ;
 							offsetY                = 0                 ;
-							offsetYAsText          = ""                ;
+							FOffsetYAsText          = ""                ;
 							offsetPosition         = 	DRAROVEL_OffsetPosition.DownRight;
 
 			}
@@ -687,7 +687,7 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 
 					DRAROVEL_ParamsField.readFromConfig(
-						this, ref colorEx, _cfg, "Area.ColorEx", colorEx, ref tmp_string
+						this, ref FColorField, _cfg, "Area.ColorEx", FColorField, ref tmp_string
 					) ;
 
 					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_Bitmap ),
@@ -723,7 +723,7 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 
 					DRAROVEL_ParamsField.readFromConfig(
-						this, ref outlineStyleEx, _cfg, "Area.OutlineStyleEx", outlineStyleEx, ref tmp_string
+						this, ref FOutlineStyleField, _cfg, "Area.OutlineStyleEx", FOutlineStyleField, ref tmp_string
 					) ;
 
 					root.OutlineWidth            = cfg.ReadInteger( "Area.OutlineWidth",
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 
 					DRAROVEL_ParamsField.readFromConfig(
-						this, ref outlineWidthEx, _cfg, "Area.OutlineWidthEx", outlineWidthEx, ref outlineWidthAsText
+						this, ref FOutlineWidthField, _cfg, "Area.OutlineWidthEx", FOutlineWidthField, ref FOutlineWidthAsText
 					) ;
 
 					root.OffsetX                 = cfg.ReadInteger( "Area.OffsetX",
@@ -739,7 +739,7 @@ namespace LorlaRel.RENNORIX
 																 ) ;
 
 					DRAROVEL_ParamsField.readFromConfig(
-						this, ref offsetXEx, _cfg, "Area.OffsetXEx", offsetXEx, ref offsetXAsText
+						this, ref FOffsetXField, _cfg, "Area.OffsetXEx", FOffsetXField, ref FOffsetXAsText
 					) ;
 
 					root.OffsetY                 = cfg.ReadInteger( "Area.OffsetY",
@@ -747,7 +747,7 @@ namespace LorlaRel.RENNORIX
 																 ) ;
 
 					DRAROVEL_ParamsField.readFromConfig(
-						this, ref offsetYEx, _cfg, "Area.OffsetYEx", offsetYEx, ref offsetYAsText
+						this, ref FOffsetYField, _cfg, "Area.OffsetYEx", FOffsetYField, ref FOffsetYAsText
 					) ;
 
 					root.OffsetPosition          = cfg.ReadOffsetPosition ( "Area.OffsetPosition",
@@ -759,7 +759,7 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 
 					DRAROVEL_ParamsField.readFromConfig(
-						this, ref outlineColorEx, _cfg, "Area.OutlineColorEx", outlineColorEx, ref tmp_string
+						this, ref FOutlineColorField, _cfg, "Area.OutlineColorEx", FOutlineColorField, ref tmp_string
 					) ;
 
 					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_OutlineBitmap ),
@@ -788,26 +788,26 @@ namespace LorlaRel.RENNORIX
 
 					// The current SmartSize field name serves as the default, so a config without
 					// the key keeps an existing binding.
-					if ( smartSizeEx != null )
-						field = cfg.ReadString( "Area.SmartSizeEx.Field",
-							                    smartSizeEx.FField
+					if ( FSmartSizeField != null )
+						field = cfg.ReadString( "Area.FSmartSizeField.Field",
+							                    FSmartSizeField.FField
 						                      ) ;
 					else
-						field = cfg.ReadString( "Area.SmartSizeEx.Field",
+						field = cfg.ReadString( "Area.FSmartSizeField.Field",
 							                    ""
 						                      ) ;
 					// The old binding is always freed and rebuilt only when the field name is not
 					// empty, so an empty name removes field-driven smart size.
-					object d = smartSizeEx ; LorlaRel.RTL.__Global.FreeObject( ref d ) ; smartSizeEx = ( DRAROVEL_ParamsField )d ;
+					object d = FSmartSizeField ; LorlaRel.RTL.__Global.FreeObject( ref d ) ; FSmartSizeField = ( DRAROVEL_ParamsField )d ;
 					if ( !LorlaRel.RTL.__Global.IsStringEmpty( field ) )
 					{
-                        smartSizeEx          = new DRAROVEL_ParamsField( this ) ;
-                        smartSizeEx.Field    = field                          ;
+                        FSmartSizeField          = new DRAROVEL_ParamsField( this ) ;
+                        FSmartSizeField.Field    = field                          ;
                         // Only a non-scalable binding with factor 1 is recreated here;
                         // SaveToConfig writes the field only in that same case, so load and save
                         // stay symmetric.
-                        smartSizeEx.Scalable = false                          ;
-                        smartSizeEx.Factor   = 1                              ;
+                        FSmartSizeField.Scalable = false                          ;
+                        FSmartSizeField.Factor   = 1                              ;
 					}
 
 					root.ShowLegend              = cfg.ReadBoolean( "Area.ShowLegend",
@@ -928,7 +928,7 @@ namespace LorlaRel.RENNORIX
 									 def.Color
 								   ) ;
 
-					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.ColorEx", colorEx ) ;
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.ColorEx", FColorField ) ;
 
 					cfg.WriteBitmap( "Area.Bitmap",
 									 root.Bitmap,
@@ -967,28 +967,28 @@ namespace LorlaRel.RENNORIX
 									 def.OutlineStyle
 								   ) ;
 
-					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineStyleEx", outlineStyleEx ) ;
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineStyleEx", FOutlineStyleField ) ;
 
 					cfg.WriteInteger ( "Area.OutlineWidth",
 									 __Global.ToInt32( root.OutlineWidth ),
 									 def.OutlineWidth
 								   ) ;
 
-					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineWidthEx", outlineWidthEx ) ;
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineWidthEx", FOutlineWidthField ) ;
 
 					cfg.WriteInteger ( "Area.OffsetX",
 									 __Global.ToInt32( root.OffsetX ),
 									 def.OffsetX
 								   ) ;
 
-					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetXEx", offsetXEx ) ;
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetXEx", FOffsetXField ) ;
 
 					cfg.WriteInteger ( "Area.OffsetY",
 									 __Global.ToInt32( root.OffsetY ),
 									 def.OffsetY
 								   ) ;
 
-					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetYEx", offsetYEx ) ;
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetYEx", FOffsetYField ) ;
 
 					cfg.WriteOffsetPosition ( "Area.OffsetPosition",
 									 root.OffsetPosition,
@@ -1000,7 +1000,7 @@ namespace LorlaRel.RENNORIX
 									 def.OutlineColor
 								   ) ;
 
-					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineColorEx", outlineColorEx ) ;
+					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineColorEx", FOutlineColorField ) ;
 
 					cfg.WriteBitmap( "Area.OutlineBitmap",
 									 root.OutlineBitmap,
@@ -1035,11 +1035,11 @@ namespace LorlaRel.RENNORIX
 					// Any other binding, scalable or with a factor other than 1, is not written in
 					// the binary format.
 					if(
-						( ( smartSizeEx != null ) && ( smartSizeEx.Scalable == false ) ) &&
-						( smartSizeEx.Factor == 1                                      )
+						( ( FSmartSizeField != null ) && ( FSmartSizeField.Scalable == false ) ) &&
+						( FSmartSizeField.Factor == 1                                      )
 					)
-						cfg.WriteString( "Area.SmartSizeEx.Field",
-							             smartSizeEx.Field,
+						cfg.WriteString( "Area.FSmartSizeField.Field",
+							             FSmartSizeField.Field,
 							             ""
 							           ) ;
 

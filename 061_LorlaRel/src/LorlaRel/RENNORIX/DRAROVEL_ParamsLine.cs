@@ -383,11 +383,11 @@ namespace LorlaRel.RENNORIX
         protected internal override void doDestroy()
         {
             freeObject( ref linestyleEx );
-            freeObject( ref colorEx );
+            freeObject( ref FColorField );
             freeObject( ref widthEx );
             freeObject( ref symbolrotateEx );
-            freeObject( ref outlinestyleEx );
-            freeObject( ref outlinecolorEx );
+            freeObject( ref FOutlineStyleField );
+            freeObject( ref FOutlineColorField );
 
             base.doDestroy();
         }
@@ -409,16 +409,16 @@ namespace LorlaRel.RENNORIX
             symbolrotate         = 0d                        ;
             symbolrotateString   = ""                        ;
             outlinestyle         = DRAROVEL_PenStyle.Solid       ;
-            outlinestyleString   = ""                        ;
+            FOutlineStyleAsText   = ""                        ;
             outlinewidth         = 0                         ;
-            outlinewidthString   = ""                        ;
+            FOutlineWidthAsText   = ""                        ;
             outlinecolor         = DRAROVEL_Color.Gray           ;
             outlinetransparency  = DRAROVEL_Color.Crazy          ;
             outlinebrushstyle    = DRAROVEL_BrushStyle.Solid     ;
             offsetx              = 0                         ;
-            offsetxString        = ""                        ;
+            FOffsetXAsText        = ""                        ;
             offsety              = 0                         ;
-            offsetyString        = ""                        ;
+            FOffsetYAsText        = ""                        ;
             offsetposition       = DRAROVEL_OffsetPosition.DownRight;
             // An internal index of -1 marks this instance as not yet placed in a list.
             internalIndex        = -1                        ;
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX
                                            prms.Color              );
               // Only the binding is kept for colors. The text passed out lands in the local fld,
               // which is discarded.
-              DRAROVEL_ParamsField.readFromConfig( this, ref colorEx, _cfg, "Line.ColorEx", colorEx, ref fld );
+              DRAROVEL_ParamsField.readFromConfig( this, ref FColorField, _cfg, "Line.ColorEx", FColorField, ref fld );
               __Global.CfgReadBitmapInfo ( cfg,
                                             new GisLoadBitmapInfo( loadBitmap ),
                                             "Line.Bitmap",
@@ -488,15 +488,15 @@ namespace LorlaRel.RENNORIX
               prms.OutlineStyle          =
                         cfg.ReadPen     ( "Line.OutlineStyle",
                                            prms.OutlineStyle       );
-              DRAROVEL_ParamsField.readFromConfig( this, ref outlinestyleEx, _cfg, "Line.OutlineStyleEx", outlinestyleEx, ref outlinestyleString );
+              DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineStyleField, _cfg, "Line.OutlineStyleEx", FOutlineStyleField, ref FOutlineStyleAsText );
               prms.OutlineWidth          =
                         cfg.ReadInteger ( "Line.OutlineWidth",
                                            prms.OutlineWidth       );
-              DRAROVEL_ParamsField.readFromConfig( this, ref outlinewidthEx, _cfg, "Line.OutlineWidthEx", outlinewidthEx, ref outlinewidthString );
+              DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineWidthField, _cfg, "Line.OutlineWidthEx", FOutlineWidthField, ref FOutlineWidthAsText );
               prms.OutlineColor          =
                         cfg.ReadColor   ( "Line.OutlineColor",
                                            prms.OutlineColor       );
-              DRAROVEL_ParamsField.readFromConfig( this, ref outlinecolorEx, _cfg, "Line.OutlineColorEx", outlinecolorEx, ref fld );
+              DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineColorField, _cfg, "Line.OutlineColorEx", FOutlineColorField, ref fld );
               __Global.CfgReadBitmapInfo ( cfg,
                                             new GisLoadBitmapInfo( loadOBitmap ),
                                             "Line.OutlineBitmap",
@@ -515,29 +515,29 @@ namespace LorlaRel.RENNORIX
 
               // The current field name is the default, so a config without the key keeps the
               // existing smart-size field.
-              if ( SmartSizeEx != null )
+              if ( FSmartSizeField != null )
                ssfld =
-                        cfg.ReadString   ( "Line.SmartSizeEx.Field",
-                                           SmartSizeEx.Field
+                        cfg.ReadString   ( "Line.FSmartSizeField.Field",
+                                           FSmartSizeField.Field
                                           );
               else
                   ssfld =
-                        cfg.ReadString   ( "Line.SmartSizeEx.Field",
+                        cfg.ReadString   ( "Line.FSmartSizeField.Field",
                                            ""
                                           );
 
               // The old binding is always freed and rebuilt only when a field name is present. An
-              // empty name leaves SmartSizeEx null.
-              freeObject( ref SmartSizeEx );
+              // empty name leaves FSmartSizeField null.
+              freeObject( ref FSmartSizeField );
 
               if ( !LorlaRel.RTL.__Global.IsStringEmpty( ssfld ) )
               {
-                SmartSizeEx = new DRAROVEL_ParamsField( this );
-                SmartSizeEx.Field = ssfld;
+                FSmartSizeField = new DRAROVEL_ParamsField( this );
+                FSmartSizeField.Field = ssfld;
                 // A non-scalable binding with factor 1 is the only form SaveToConfig writes back
                 // under this key.
-                SmartSizeEx.Scalable = false;
-                SmartSizeEx.Factor = 1;
+                FSmartSizeField.Scalable = false;
+                FSmartSizeField.Factor = 1;
               }
               prms.ShowLegend            =
                         cfg.ReadBoolean  ( "Line.ShowLegend",
@@ -545,11 +545,11 @@ namespace LorlaRel.RENNORIX
               prms.OffsetX               =
                         cfg.ReadInteger ( "Line.OffsetX",
                                            prms.OffsetX            );
-              DRAROVEL_ParamsField.readFromConfig( this, ref offsetxEx, _cfg, "Line.OffsetXEx", offsetxEx, ref offsetxString );
+              DRAROVEL_ParamsField.readFromConfig( this, ref FOffsetXField, _cfg, "Line.OffsetXEx", FOffsetXField, ref FOffsetXAsText );
               prms.OffsetY               =
                         cfg.ReadInteger ( "Line.OffsetY",
                                            prms.OffsetY            );
-              DRAROVEL_ParamsField.readFromConfig( this, ref offsetyEx, _cfg, "Line.OffsetYEx", offsetyEx, ref offsetyString );
+              DRAROVEL_ParamsField.readFromConfig( this, ref FOffsetYField, _cfg, "Line.OffsetYEx", FOffsetYField, ref FOffsetYAsText );
               prms.OffsetPosition        =
                         cfg.ReadOffsetPosition( "Line.OffsetPosition",
                                            prms.OffsetPosition          );
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX
                                     prms.Color,
                                     line.Color
                                   );
-                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.ColorEx", colorEx );
+                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.ColorEx", FColorField );
                  cfg.WriteBitmap  ( "Line.Bitmap",
                                     prms.Bitmap,
                                     line.Bitmap
@@ -673,22 +673,22 @@ namespace LorlaRel.RENNORIX
                                     prms.OutlineStyle,
                                     line.OutlineStyle
                                   );
-                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineStyleEx", outlinestyleEx );
+                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineStyleEx", FOutlineStyleField );
                  cfg.WriteInteger ( "Line.OutlineWidth",
                                     __Global.ToInteger( prms.OutlineWidth ),
                                     line.OutlineWidth
                                   );
-                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineWidthEx", outlinewidthEx );
+                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineWidthEx", FOutlineWidthField );
                  cfg.WriteInteger ( "Line.OffsetX",
                                     __Global.ToInteger( prms.OffsetX ),
                                     line.OffsetX
                                   );
-                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetXEx", offsetxEx );
+                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetXEx", FOffsetXField );
                  cfg.WriteInteger ( "Line.OffsetY",
                                     __Global.ToInteger( prms.OffsetY ),
                                     line.OffsetY
                                   );
-                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetYEx", offsetyEx );
+                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetYEx", FOffsetYField );
                  cfg.WriteOffsetPosition ( "Line.OffsetPosition",
                                             prms.OffsetPosition,
                                             line.OffsetPosition
@@ -697,7 +697,7 @@ namespace LorlaRel.RENNORIX
                                     prms.OutlineColor,
                                     line.OutlineColor
                                   );
-                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineColorEx", outlinecolorEx );
+                 DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineColorEx", FOutlineColorField );
                  cfg.WriteBitmap  ( "Line.OutlineBitmap",
                                     prms.OutlineBitmap,
                                     line.OutlineBitmap
@@ -713,11 +713,11 @@ namespace LorlaRel.RENNORIX
                  // The field name is written only for the form that LoadFromConfig rebuilds:
                  // non-scalable with factor 1. Other smart-size bindings are not saved under this
                  // key.
-                 if ( ( SmartSizeEx != null ) && ( !SmartSizeEx.Scalable ) &&
-                    ( SmartSizeEx.Factor == 1 )
+                 if ( ( FSmartSizeField != null ) && ( !FSmartSizeField.Scalable ) &&
+                    ( FSmartSizeField.Factor == 1 )
                     )
-                 cfg.WriteString  ( "Line.SmartSizeEx.Field",
-                                    SmartSizeEx.Field,
+                 cfg.WriteString  ( "Line.FSmartSizeField.Field",
+                                    FSmartSizeField.Field,
                                     ""
                                    );
                  cfg.WriteBoolean ( "Line.ShowLegend",

@@ -455,9 +455,9 @@ namespace LorlaRel.RENNORIX
                 // The current binding's D574 is the fallback, so a missing key keeps the existing
                 // field name.
                 if ( K5FF  != null )
-                    p = CFG.ReadString ( "Marker.SmartSizeEx.Field", K5FF.D574 ) ;
+                    p = CFG.ReadString ( "Marker.FSmartSizeField.Field", K5FF.D574 ) ;
                 else
-                    p = CFG.ReadString ( "Marker.SmartSizeEx.Field", ""  ) ;
+                    p = CFG.ReadString ( "Marker.FSmartSizeField.Field", ""  ) ;
 
                 // The old SmartSize binding is always freed, so an empty field name leaves
                 // SmartSize with no binding.
@@ -565,7 +565,7 @@ namespace LorlaRel.RENNORIX
                          ( K5FF.Factor== 1 )
                        )
                     {
-                        CFG.WriteString ( "Marker.SmartSizeEx.Field", K5FF.Field, "" ) ;
+                        CFG.WriteString ( "Marker.FSmartSizeField.Field", K5FF.Field, "" ) ;
                     }
 
                     CFG.WriteBoolean ( "Marker.ShowLegend", obj.ShowLegend, def.ShowLegend ) ;
