@@ -261,7 +261,7 @@ namespace LorlaRel.RENNORIX
             if ((Pos("://", sTemp) >= 0 || Pos("\r", sTemp) >= 0 || Pos(":", sTemp) >= 0)
                   || IsEmbeddedSQLPath(sTemp)) {
                 if (Pos(":", sTemp) == 1) {
-                    return NormalizePath(sTemp);
+                    return NormalizeDirSeparators(sTemp);
                 }
 
                 return sTemp;
@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX
                 sParam = "";
             }
 
-            sTemp = NormalizePath(sTemp);
+            sTemp = NormalizeDirSeparators(sTemp);
 
             // A separator at index 0 means the path is rooted on the current drive. It is expanded
             // on its own, without _dir.
@@ -290,7 +290,7 @@ namespace LorlaRel.RENNORIX
                 return sResult;
             }
 
-            sDir = NormalizePath(_dir);
+            sDir = NormalizeDirSeparators(_dir);
             if (sDir != "") {
                 // Both separator kinds are accepted as an existing trailing separator. Only if
                 // neither is there is the platform separator added.
@@ -420,6 +420,38 @@ namespace LorlaRel.RENNORIX
             }
 
             return sResult;
+        }
+
+        internal static DRAROVEL_ThreadClass currentDirLock;
+
+        /// <summary>
+        /// Lock held by ChangeDir until RestoreDir, so that one thread at a time works with a
+        /// changed current directory; created on first use.
+        /// </summary>
+        internal static DRAROVEL_ThreadClass CurrentDirLock() {
+            if (currentDirLock == null)
+                currentDirLock = new DRAROVEL_ThreadClass();
+            return currentDirLock;
+        }
+
+        /// <summary>
+        /// Drive part of a path: "C:" for "C:\dir\file", "\\server\share" for a UNC path, empty
+        /// otherwise.
+        /// </summary>
+        internal static string GetPathDrive(string _path) {
+            if (IsStringEmpty(_path))
+                return "";
+            if (_path.Length >= 2 && _path[1] == ':')
+                return _path.Substring(0, 2);
+            if (_path.Length > 2 && (_path[0] == '\\' || _path[0] == '/') && _path[1] == _path[0]) {
+                // the server name and the share name follow the leading pair of separators
+                int sep = _path.IndexOfAny(new char[] { '\\', '/' }, 2);
+                if (sep < 0)
+                    return _path;
+                sep = _path.IndexOfAny(new char[] { '\\', '/' }, sep + 1);
+                return sep < 0 ? _path : _path.Substring(0, sep);
+            }
+            return "";
         }
 
         /// <summary>Changes the current work dir to the directory part of the file path. </summary>
@@ -759,6 +791,15 @@ namespace LorlaRel.RENNORIX
             result = sTemp + "~tmp";
             return result;
         }
+
+        [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+        internal static extern nint LoadLibrary(string lpFileName);
+
+        [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+        internal static extern nint LoadLibraryEx(string lpFileName, nint hFile, uint dwFlags);
+
+        [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+        internal static extern uint GetShortPathName(string lpszLongPath, StringBuilder lpszShortPath, uint cchBuffer);
 
         public static nint LoadLibraryWithinHinstance(string _fileName) {
             string path;
