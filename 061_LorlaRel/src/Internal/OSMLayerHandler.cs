@@ -168,7 +168,7 @@ namespace Internal
 		{
 			object obj = this.ignoredTags;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
-			this.ignoredTags = (nVT)obj;
+			this.ignoredTags = (OsmTagFilter)obj;
 			base.doDestroy();
 		}
 
@@ -190,7 +190,7 @@ namespace Internal
 				bool flag = false;
 				for (int i = 0; i <= node.attrs.Count - 1; i++)
 				{
-					if (!this.ignoredTags.sVaV(node.attrs[i].Key))
+					if (!this.ignoredTags.IsIgnored(node.attrs[i].Key))
 					{
 						flag = true;
 						break;
@@ -350,11 +350,11 @@ namespace Internal
 		public OSMLayerHandler(DRAROVEL_LayerOSM osmLayer)
 		{
 			this.layer = osmLayer;
-			this.ignoredTags = new nVT();
+			this.ignoredTags = new OsmTagFilter();
 		}
 
 		private DRAROVEL_LayerOSM layer;
 
-		private nVT ignoredTags;
+		private OsmTagFilter ignoredTags;
 	}
 }

@@ -13,7 +13,7 @@ namespace Internal
 			: base()
 		{
 			oLayer = A;
-			oTagList = new nVT();
+			oTagList = new OsmTagFilter();
 		}
 
 		public override void StartElement(
@@ -149,7 +149,7 @@ namespace Internal
 					// the list the handler holds.
 					for( U = 0 ; U <= oLayer.FVMs.Count - 1 ; U++ )
 					{
-						if( !oTagList.sVaV( oLayer.FVMs[ U ].jVMx ) )
+						if( !oTagList.IsIgnored( oLayer.FVMs[ U ].jVMx ) )
 						{
 							K = true;
 							break;
@@ -320,6 +320,6 @@ namespace Internal
 		}
 
 		private DRAROVEL_LayerOSM   oLayer;
-		private nVT             oTagList;
+		private OsmTagFilter             oTagList;
 	};
 }
