@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
         {
             // Returns the parent's live section object, not the copy held here, so edits through
             // it bypass Write.
-            DRAROVEL_ParamsSection _result = oParent.nNO4;
+            DRAROVEL_ParamsSection _result = oParent.currentSection;
             return _result;
         }
 
@@ -322,11 +322,11 @@ namespace LorlaRel.RENNORIX
             // A blank read, a missing current section, or XNOa set all fall back to wNOh.Params as
             // the source of values.
             if( _blank )
-                ps = oParent.wNOh.Params ;
-            else if( ( oParent.nNO4 != null ) && !oParent.XNOa )
-                ps = oParent.nNO4 ;
+                ps = oParent.layer.Params ;
+            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+                ps = oParent.currentSection ;
             else
-                ps = oParent.wNOh.Params ;
+                ps = oParent.layer.Params ;
 
             FNormalizedZ.Add( ps.NormalizedZ );
             FScaleZ.Add( ps.ScaleZ );
@@ -438,15 +438,15 @@ namespace LorlaRel.RENNORIX
 
                 // Entry i goes to section i, so the lists must hold exactly SectionCount items at
                 // this point.
-                oParent.nNO4.NormalizedZ              = FNormalizedZ[i];
-                oParent.nNO4.ScaleZ                   = FScaleZ[i];
-                oParent.nNO4.FalseZAsText             = FFalseZ[i];
+                oParent.currentSection.NormalizedZ              = FNormalizedZ[i];
+                oParent.currentSection.ScaleZ                   = FScaleZ[i];
+                oParent.currentSection.FalseZAsText             = FFalseZ[i];
                 if( oParent.IsVector ) {
-                    (oParent.nNO4 as DRAROVEL_ParamsSectionVector).NormalizedM   = FNormalizedM[i];
-                    (oParent.nNO4 as DRAROVEL_ParamsSectionVector).ScaleM        = FScaleM[i];
-                    (oParent.nNO4 as DRAROVEL_ParamsSectionVector).FalseMAsText  = FFalseM[i];
-                    (oParent.nNO4 as DRAROVEL_ParamsSectionVector).Ground        = FAdjustZ[i];
-                    (oParent.nNO4 as DRAROVEL_ParamsSectionVector).Basement      = FAdjustBasement[i];
+                    (oParent.currentSection as DRAROVEL_ParamsSectionVector).NormalizedM   = FNormalizedM[i];
+                    (oParent.currentSection as DRAROVEL_ParamsSectionVector).ScaleM        = FScaleM[i];
+                    (oParent.currentSection as DRAROVEL_ParamsSectionVector).FalseMAsText  = FFalseM[i];
+                    (oParent.currentSection as DRAROVEL_ParamsSectionVector).Ground        = FAdjustZ[i];
+                    (oParent.currentSection as DRAROVEL_ParamsSectionVector).Basement      = FAdjustBasement[i];
                 }
             }
         }

@@ -85,12 +85,12 @@ namespace LorlaRel.RENNORIX
             // Blank sections take the layer's own Params; otherwise nNO4 is used unless it is null
             // or XNOa is set.
             if ( _blank )
-                section = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
+                section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
             else
-            if ( oParent.nNO4 != null && oParent.XNOa == false)
-                section = oParent.nNO4 as DRAROVEL_ParamsSectionVector ;
+            if ( oParent.currentSection != null && oParent.XNOa == false)
+                section = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
-                section = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
+                section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
 
             // The new entry is appended but then addressed by SectionIndex, which matches only
             // while SectionIndex equals the previous count.
@@ -157,7 +157,7 @@ namespace LorlaRel.RENNORIX
             for ( i = 0 ; i <= ( oParent.SectionCount - 1 ) ; i ++  )
             {
                 oParent.SectionIndex = i ;
-                SectionWrite( oParent.nNO4 );
+                SectionWrite( oParent.currentSection );
             }
         }
 

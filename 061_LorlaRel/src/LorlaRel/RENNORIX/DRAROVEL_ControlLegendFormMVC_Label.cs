@@ -79,12 +79,12 @@ namespace LorlaRel.RENNORIX
             // Blank reads take the layer's Params; otherwise nNO4 is used unless it is null or
             // XNOa is set.
             if ( _blank )
-                section = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
+                section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
             else
-            if ( oParent.nNO4 != null && oParent.XNOa == false)
-                section = oParent.nNO4 as DRAROVEL_ParamsSectionVector ;
+            if ( oParent.currentSection != null && oParent.XNOa == false)
+                section = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
-                section = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
+                section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
 
             // The appended entry is found again through SectionIndex, which must equal its
             // position.
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
             for ( i = 0 ; i <= ( oParent.SectionCount - 1 ) ; i ++  )
             {
                 oParent.SectionIndex = i ;
-                SectionWrite( oParent.nNO4 );
+                SectionWrite( oParent.currentSection );
             }
         }
 

@@ -53,11 +53,11 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ParamsSectionVector ps ;
 
             if( _blank )
-                ps = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
-            else if( ( oParent.nNO4 != null ) && !oParent.XNOa )
-                ps = oParent.nNO4 as DRAROVEL_ParamsSectionVector ;
+                ps = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
+            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+                ps = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
-                ps = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
+                ps = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
 
             // Assign copies values into a new object so dialog edits stay apart from the layer's
             // line until Write; entries must be read in index order.
@@ -102,7 +102,7 @@ namespace LorlaRel.RENNORIX
 
             for( int i = 0 ; i < oParent.SectionCount ; i++ ){
                 oParent.SectionIndex        = i ;
-                SectionWrite( oParent.nNO4 ) ;
+                SectionWrite( oParent.currentSection ) ;
             }
         }
 

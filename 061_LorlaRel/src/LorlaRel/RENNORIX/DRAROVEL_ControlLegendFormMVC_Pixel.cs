@@ -101,12 +101,12 @@ namespace LorlaRel.RENNORIX
 
             // Uses the pixel section type; a section of another type makes the cast null.
             if ( _blank )
-                section = oParent.wNOh.Params as DRAROVEL_ParamsSectionPixel ;
+                section = oParent.layer.Params as DRAROVEL_ParamsSectionPixel ;
             else
-            if ( oParent.nNO4 != null && oParent.XNOa == false)
-                section = oParent.nNO4 as DRAROVEL_ParamsSectionPixel ;
+            if ( oParent.currentSection != null && oParent.XNOa == false)
+                section = oParent.currentSection as DRAROVEL_ParamsSectionPixel ;
             else
-                section = oParent.wNOh.Params as DRAROVEL_ParamsSectionPixel ;
+                section = oParent.layer.Params as DRAROVEL_ParamsSectionPixel ;
 
             // The appended entry must sit at SectionIndex.
             oParamsPixel.Add( new DRAROVEL_ParamsPixel() );
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
             for ( i = 0 ; i <= ( oParent.SectionCount - 1 ) ; i ++  )
             {
                 oParent.SectionIndex = i ;
-                SectionWrite( oParent.nNO4 );
+                SectionWrite( oParent.currentSection );
             }
         }
 

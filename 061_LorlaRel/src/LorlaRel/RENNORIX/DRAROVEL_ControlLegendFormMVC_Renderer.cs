@@ -55,11 +55,11 @@ namespace LorlaRel.RENNORIX
             // Every branch casts to the vector section type; a non-vector section gives null and
             // ps.Render throws.
             if( _blank )
-                ps = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
-            else if( ( oParent.nNO4 != null ) && !oParent.XNOa )
-                ps = oParent.nNO4 as DRAROVEL_ParamsSectionVector ;
+                ps = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
+            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+                ps = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
-                ps = oParent.wNOh.Params as DRAROVEL_ParamsSectionVector ;
+                ps = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
 
             // A new object is added and then filled with Assign, so the stored copy is separate
             // from the section's own renderer; the index used is SectionIndex, so reads must come
@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
                 // SectionWrite reads the entry at SectionIndex, so the index must be set to i
                 // first.
                 oParent.SectionIndex        = i ;
-                SectionWrite( oParent.nNO4 ) ;
+                SectionWrite( oParent.currentSection ) ;
             }
         }
 

@@ -188,11 +188,11 @@ namespace LorlaRel.RENNORIX
             // A blank read, no current section, or XNOa set all take values from wNOh.Params
             // instead of the live section.
             if( _blank )
-                ps = oParent.wNOh.Params ;
-            else if( ( oParent.nNO4 != null ) && !oParent.XNOa )
-                ps = oParent.nNO4 ;
+                ps = oParent.layer.Params ;
+            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+                ps = oParent.currentSection ;
             else
-                ps = oParent.wNOh.Params ;
+                ps = oParent.layer.Params ;
 
             FVisible.Add( ps.Visible ) ;
             FMinScale.Add( ps.MinScale ) ;
@@ -268,12 +268,12 @@ namespace LorlaRel.RENNORIX
                 // Setting SectionIndex makes nNO4 point at section i before its properties are
                 // assigned.
                 oParent.SectionIndex        = i ;
-                oParent.nNO4.Visible        = FVisible[i];
-                oParent.nNO4.MinScale       = FMinScale[i];
-                oParent.nNO4.MaxScale       = FMaxScale[i];
+                oParent.currentSection.Visible        = FVisible[i];
+                oParent.currentSection.MinScale       = FMinScale[i];
+                oParent.currentSection.MaxScale       = FMaxScale[i];
                 if( oParent.IsVector )
-                    (oParent.nNO4 as DRAROVEL_ParamsSectionVector).Query = FQuery[i] ;
-                oParent.nNO4.Legend         = FLegend[i];
+                    (oParent.currentSection as DRAROVEL_ParamsSectionVector).Query = FQuery[i] ;
+                oParent.currentSection.Legend         = FLegend[i];
             }
         }
 
