@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Join support structure.
         /// </summary>
-        internal T_rJoin FJoin ;
+        internal T_rJoin JoinCursor ;
 
         /// <summary>
         /// LockedRender support structure.
@@ -366,9 +366,9 @@ namespace LorlaRel.RENNORIX
                 FJoinNET = _value ;
                 // Any change of source marks the join active and not reset, and moves the row
                 // pointer back to 0.
-                FJoin.Active = true ;
-                FJoin.Reset = false ;
-                FJoin.RowNET = 0 ;
+                JoinCursor.Active = true ;
+                JoinCursor.Reset = false ;
+                JoinCursor.RowNET = 0 ;
             }
 
             protected internal void fset_JoinPrimary (
@@ -378,8 +378,8 @@ namespace LorlaRel.RENNORIX
                 // Changing a key field re-activates the join the same way but leaves the row
                 // pointer where it is.
                 FJoinPrimary = _value ;
-                FJoin.Active = true ;
-                FJoin.Reset = false ;
+                JoinCursor.Active = true ;
+                JoinCursor.Reset = false ;
             }
 
             protected internal void fset_JoinForeign (
@@ -387,8 +387,8 @@ namespace LorlaRel.RENNORIX
                                                      )
             {
                 FJoinForeign = _value ;
-                FJoin.Active = true ;
-                FJoin.Reset = false ;
+                JoinCursor.Active = true ;
+                JoinCursor.Reset = false ;
             }
 
         #endregion properties internal
@@ -1799,11 +1799,11 @@ namespace LorlaRel.RENNORIX
                       if ( rci != null ) {
                          // The cache array grows to length index + 1 when it is too short, and the
                          // matched schema row is kept so getBindedField can read the column later.
-                         if ( ( FJoin.FieldsRowsNET != null ? FJoin.FieldsRowsNET.Length : 0 ) - 1 < Result + 1 ) {
+                         if ( ( JoinCursor.FieldsRowsNET != null ? JoinCursor.FieldsRowsNET.Length : 0 ) - 1 < Result + 1 ) {
                                 i = Result + 1;
-                                System.Array.Resize( ref FJoin.FieldsRowsNET, i );
+                                System.Array.Resize( ref JoinCursor.FieldsRowsNET, i );
                          }
-                            FJoin.FieldsRowsNET[Result] = rci;
+                            JoinCursor.FieldsRowsNET[Result] = rci;
                             // Example: the fourth reader column (index 3) binds as 10003.
                             Result = Result + 10000;
                       }
@@ -1819,11 +1819,11 @@ namespace LorlaRel.RENNORIX
                       // index.
                       if ( Result >= 0 ) cci = rtb.Columns[s];
                       if ( cci != null ) {
-                         if ( ( FJoin.FieldsColsNET != null ? FJoin.FieldsColsNET.Length : 0 ) - 1 < Result + 1 ) {
+                         if ( ( JoinCursor.FieldsColsNET != null ? JoinCursor.FieldsColsNET.Length : 0 ) - 1 < Result + 1 ) {
                              i = Result + 1;
-                             System.Array.Resize( ref FJoin.FieldsColsNET, i );
+                             System.Array.Resize( ref JoinCursor.FieldsColsNET, i );
                          }
-                         FJoin.FieldsColsNET[Result] = cci;
+                         JoinCursor.FieldsColsNET[Result] = cci;
                          // DataTable columns use the same encoding, so column 0 binds as 10000.
                          Result = Result + 10000;
                       }
@@ -1932,7 +1932,7 @@ namespace LorlaRel.RENNORIX
                 }
                 else {
                     // Join columns are read only when n5hR returns true for the shape. For a
-                    // DataTable the value comes from whichever row FJoin.RowNET currently names.
+                    // DataTable the value comes from whichever row JoinCursor.RowNET currently names.
                     virt_idx = _field - 10000;
                     if ( shp.n5hR() ) {
                        fldjoin = false;
@@ -1941,15 +1941,15 @@ namespace LorlaRel.RENNORIX
                            if ( JoinNET is System.Data.IDataReader ) {
                                Result = __Global.ConvertNETFieldCP(
                                                    JoinNET as System.Data.IDataReader,
-                                                   FJoin.FieldsRowsNET[virt_idx],
+                                                   JoinCursor.FieldsRowsNET[virt_idx],
                                                    JoinCodePage
                                                  )
                                                  ;
                            } else if ( JoinNET is System.Data.DataTable ) {
                                Result = __Global.ConvertNETFieldCP(
                                                        ( JoinNET as System.Data.DataTable
-                                                       ).Rows[FJoin.RowNET],
-                                                       FJoin.FieldsColsNET[virt_idx],
+                                                       ).Rows[JoinCursor.RowNET],
+                                                       JoinCursor.FieldsColsNET[virt_idx],
                                                        JoinCodePage
                                                  );
                         }
