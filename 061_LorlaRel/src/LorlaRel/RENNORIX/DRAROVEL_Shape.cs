@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX
 				// Aggregation data is read only when Tag holds this marker and TagPointer is a
 				// DRAROVEL_DynamicAggregatorValue. Otherwise the count is -1 and the value and uid
 				// list are null.
-				case 100024 : if ( ( self . TagPointer != null ) && ( self . Tag == 32916184 ) && ( self . TagPointer is DRAROVEL_DynamicAggregatorValue ) ) {
+				case 100024 : if ( ( self . TagPointer != null ) && ( self . Tag == ( System . IntPtr ) 32916184 ) && ( self . TagPointer is DRAROVEL_DynamicAggregatorValue ) ) {
 						long [ ] uids = ( self . TagPointer as DRAROVEL_DynamicAggregatorValue ) . Uids ;
 						int len ;
 						if ( uids != null ) len = ( (System.Array) uids ) . Length ;
@@ -72,11 +72,11 @@ namespace LorlaRel.RENNORIX
 						res = len - 1 + 1 ;
 					}
 				else res = - 1 ; break;
-				case 100025 : if ( ( self . TagPointer != null ) && ( self . Tag == 32916184 ) && ( self . TagPointer is DRAROVEL_DynamicAggregatorValue ) ) res = ( self . TagPointer as DRAROVEL_DynamicAggregatorValue ) . Value ;
+				case 100025 : if ( ( self . TagPointer != null ) && ( self . Tag == ( System . IntPtr ) 32916184 ) && ( self . TagPointer is DRAROVEL_DynamicAggregatorValue ) ) res = ( self . TagPointer as DRAROVEL_DynamicAggregatorValue ) . Value ;
 				else res = LorlaRel . RTL . __Global . NullVar (  ) ; break;
 				// Uids are joined with ';' and no trailing separator, e.g. {7, 12, 30} becomes
 				// "7;12;30". An empty array gives an empty string, not null.
-				case 100026 : if ( ( self . TagPointer != null ) && ( self . Tag == 32916184 ) && ( self . TagPointer is DRAROVEL_DynamicAggregatorValue ) ) {
+				case 100026 : if ( ( self . TagPointer != null ) && ( self . Tag == ( System . IntPtr ) 32916184 ) && ( self . TagPointer is DRAROVEL_DynamicAggregatorValue ) ) {
 					sb = new System . Text . StringBuilder (  ) ;
 					try {
 						long [ ] uids = ( self . TagPointer as DRAROVEL_DynamicAggregatorValue ) . Uids ;
@@ -254,7 +254,7 @@ namespace LorlaRel.RENNORIX
 				FIsDeleted = false ;
 				FIsFixed = false ;
 				FIsHidden = false ;
-				self . Tag = 0 ;
+				self . Tag = System . IntPtr . Zero ;
 			}
 			DRAROVEL_Shape shp ;
 			DRAROVEL_DimensionType dim = FDimension ;
@@ -283,7 +283,7 @@ namespace LorlaRel.RENNORIX
 			}
 			// TagInternal is always cleared, even when Tag and TagPointer were copied from the
 			// source.
-			self . TagInternal = 0 ;
+			self . TagInternal = System . IntPtr . Zero ;
 		}
 		/// <summary>
 		/// When _truncate is set, the shape is first clipped to _extent, and a null clip result
