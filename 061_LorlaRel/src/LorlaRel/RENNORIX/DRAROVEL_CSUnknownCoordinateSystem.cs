@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
 			// Extents arrive in radians and leave in degrees, and only the four bounds are
 			// converted. A WGS extent with XMin = Pi becomes 180 here. Points, by contrast, pass
 			// through ToGeocs and FromGeocs unchanged.
-			DRAROVEL_Extent result = LorlaRel.RTL.__Global.GisExtent(
+			DRAROVEL_Extent result = __Global.GisExtent(
 				LorlaRel.RTL.__Global.RadToDeg( _extent.XMin ), LorlaRel.RTL.__Global.RadToDeg( _extent.YMin ),
 				LorlaRel.RTL.__Global.RadToDeg( _extent.XMax ), LorlaRel.RTL.__Global.RadToDeg( _extent.YMax )
 			);
@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX
 			// This is the inverse of ExtentFromWGS, turning degrees into radians bound by bound,
 			// so 90 becomes Pi/2. A round trip through both methods returns the extent within
 			// floating-point rounding.
-			DRAROVEL_Extent result = LorlaRel.RTL.__Global.GisExtent(
+			DRAROVEL_Extent result = __Global.GisExtent(
 				LorlaRel.RTL.__Global.DegToRad( _extent.XMin ), LorlaRel.RTL.__Global.DegToRad( _extent.YMin ),
 				LorlaRel.RTL.__Global.DegToRad( _extent.XMax ), LorlaRel.RTL.__Global.DegToRad( _extent.YMax )
 			);
