@@ -277,9 +277,9 @@ namespace LorlaRel.RENNORIX
             global::Internal.SharedConnectionItem conn  ;
             int i              ;
 
-            // When __Global.mov is null, close requests return without touching the pool or the
+            // When __Global.SoF (the shared instance) is null, close requests return without touching the pool or the
             // counts. This check runs before the lock is taken.
-            if( __Global.mov == null )
+            if( __Global.SoF == null )
                 return;
 
             __Global.op7().Enter();
@@ -456,7 +456,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.SharedConnectionItem conn = null ;
             int i              ;
 
-            if( __Global.mov == null )
+            if( __Global.SoF == null )
                 return;
 
             __Global.op7().Enter();
@@ -605,7 +605,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.SharedConnectionItem conn = null;
             int i              ;
 
-            if( __Global.mov == null )
+            if( __Global.SoF == null )
                 return;
 
             __Global.op7().Enter();
@@ -745,9 +745,9 @@ namespace Internal
         {
             if( AdoConnection != null )
             {
-                // The ADO object is released through kpD rather than Close. After that the field
+                // The ADO object is released as a COM interface (ReleaseInterface) rather than closed. After that the field
                 // is cleared so a repeated destroy skips it.
-                __Global.kpD(AdoConnection);
+                LorlaRel.RTL.__Global.ReleaseInterface( ref AdoConnection );
                 AdoConnection = null;
             }
 
