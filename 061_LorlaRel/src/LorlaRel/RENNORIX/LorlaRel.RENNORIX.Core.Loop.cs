@@ -186,6 +186,8 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_FieldType tp;
 
             string value = _value;
+            __Global.zh frame = new __Global.zh() ;
+            frame._value = value ;
 
             // empty are always strings
             if ( LorlaRel.RTL.__Global.IsStringEmpty( _value ) )
@@ -291,7 +293,7 @@ namespace LorlaRel.RENNORIX
                     // such as "2020-01-02", or else the value is text.
                     if ( !negative )
                     {
-                        if ( IsCSVDate( ref value ) )
+                        if ( ySp( ref frame ) )
                             tp = DRAROVEL_FieldType.Date ;
                         else
                             tp = DRAROVEL_FieldType.String ;
@@ -305,7 +307,7 @@ namespace LorlaRel.RENNORIX
                 // date recognition
                 if ( c == '/' )
                 {
-                    if ( IsCSVDate( ref value ) )
+                    if ( ySp( ref frame ) )
                         tp = DRAROVEL_FieldType.Date ;
                     else
                         tp = DRAROVEL_FieldType.String ;
@@ -322,7 +324,7 @@ namespace LorlaRel.RENNORIX
                     // may still turn out to be a date.
                     if ( sign || negative )
                     {
-                        if ( IsCSVDate( ref value ) )
+                        if ( ySp( ref frame ) )
                             tp = DRAROVEL_FieldType.Date ;
                         else
                             tp = DRAROVEL_FieldType.String ;
@@ -580,7 +582,7 @@ namespace LorlaRel.RENNORIX
             }
 
             // Named colors are checked first; anything else, including numeric forms, goes to
-            // CreateColorFromIni, which also decides the result for bad text.
+            // zSV, which also decides the result for bad text.
             if ( ParamEquals( _value, GIS_INI_PARAM_COLOR_AQUA    ) ) v = DRAROVEL_Color.Aqua ;
             else if (
                ParamEquals( _value, GIS_INI_PARAM_COLOR_GRAY    )
@@ -647,7 +649,10 @@ namespace LorlaRel.RENNORIX
             )
                 v = DRAROVEL_Color.RenderColor ;
             else
-                v = CreateColorFromIni( _value, _default ) ;
+            {
+                __Global.Rl frame = new __Global.Rl() ;
+                v = zSV( ref frame, _value, _default ) ;
+            }
 
             t = v ;
             return t ;
@@ -859,7 +864,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             string s ;
-            string res ;
+            __Global.tb frame = new __Global.tb() ;
 
             // A style of 0 is written as the normal keyword, never as an empty string.
             if (_value == 0)
@@ -870,21 +875,21 @@ namespace LorlaRel.RENNORIX
 
             // Flags are written in a fixed order (bold, italic, underline, strikeout), so the same
             // style always gives the same text.
-            res = "";
+            frame.res = "";
 
             if (((DRAROVEL_FontStyle.Bold) & (_value)) != 0)
-                AppendFontStyleParam(ref res, GIS_INI_PARAM_FONTSTYLE_BOLD);
+                fSN(ref frame, GIS_INI_PARAM_FONTSTYLE_BOLD);
 
             if (((DRAROVEL_FontStyle.Italic) & (_value)) != 0)
-                AppendFontStyleParam(ref res, GIS_INI_PARAM_FONTSTYLE_ITALIC);
+                fSN(ref frame, GIS_INI_PARAM_FONTSTYLE_ITALIC);
 
             if (((DRAROVEL_FontStyle.Underline) & (_value)) != 0)
-                AppendFontStyleParam(ref res, GIS_INI_PARAM_FONTSTYLE_UNDERLINE);
+                fSN(ref frame, GIS_INI_PARAM_FONTSTYLE_UNDERLINE);
 
             if (((DRAROVEL_FontStyle.StrikeOut) & (_value)) != 0)
-                AppendFontStyleParam(ref res, GIS_INI_PARAM_FONTSTYLE_STRIKEOUT);
+                fSN(ref frame, GIS_INI_PARAM_FONTSTYLE_STRIKEOUT);
 
-            s = res;
+            s = frame.res;
             return s ;
         }
 
