@@ -21,23 +21,23 @@ namespace LorlaRel.RENNORIX
 						   ref double _c,
 						   ref double _l)
         {
-			Internal.zdY rgbValue = new Internal.zdY();
-			Internal.mdQ midValue = new Internal.mdQ();
-			Internal.sdm hclValue = new Internal.sdm();
+			global::Internal.TColorRGB rgbValue = new global::Internal.TColorRGB();
+			global::Internal.TColorLab midValue = new global::Internal.TColorLab();
+			global::Internal.TColorHCL hclValue = new global::Internal.TColorHCL();
 
 			// The stored HCL values are in degrees (0..360) and 0..100 scales; they are divided
 			// here into the 0..1 ranges the parameters document.
 			_a = (uint)this.A / 255.0;
-			rgbValue.tpAw = (uint)this.R;
-			rgbValue.xpAn = (uint)this.G;
-			rgbValue.HpA4 = (uint)this.B;
+			rgbValue.R = (uint)this.R;
+			rgbValue.G = (uint)this.G;
+			rgbValue.B = (uint)this.B;
 
-			midValue = Internal.fdF.npA0(rgbValue);
-			hclValue = Internal.fdF.IpAi(midValue);
+			midValue = global::Internal.fdF.rbgToLab(rgbValue);
+			hclValue = global::Internal.fdF.labToHcl(midValue);
 
-			_h = hclValue.EpA7 / 360.0;
-			_c = hclValue.qpAD / 100.0;
-			_l = hclValue.OpA2 / 100.0; 
+			_h = hclValue.H / 360.0;
+			_c = hclValue.C / 100.0;
+			_l = hclValue.L / 100.0; 
         }
 
 
@@ -54,27 +54,27 @@ namespace LorlaRel.RENNORIX
 										  double _l)
         {
 			DRAROVEL_Color color;
-			Internal.zdY rgbValue = new Internal.zdY();
-			Internal.mdQ midValue = new Internal.mdQ();
-		    Internal.sdm hclValue = new Internal.sdm();
+			global::Internal.TColorRGB rgbValue = new global::Internal.TColorRGB();
+			global::Internal.TColorLab midValue = new global::Internal.TColorLab();
+		    global::Internal.TColorHCL hclValue = new global::Internal.TColorHCL();
 
 			// This reverses the scaling in ToAHCL: 0..1 inputs go back to degrees and 0..100
 			// before the conversion.
-			hclValue.EpA7 = _h * 360.0;
-			hclValue.qpAD = _c * 100.0;
-			hclValue.OpA2 = _l * 100.0;
+			hclValue.H = _h * 360.0;
+			hclValue.C = _c * 100.0;
+			hclValue.L = _l * 100.0;
 
-			midValue = Internal.fdF.spA8(hclValue);
+			midValue = global::Internal.fdF.hclToLab(hclValue);
 		
-			rgbValue = Internal.fdF.xpAB(midValue);
+			rgbValue = global::Internal.fdF.labToRgb(midValue);
 
 			// The converted channels can fall outside 0..255 for HCL values with no RGB match, so
 			// they are clamped. Alpha is not clamped: _a outside 0..1 is cast to byte without
 			// limits.
 			color = FromARGB((byte)LorlaRel.RTL.__Global.RoundS(_a *  255.0),
-			               (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.tpAw))),
-						   (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.xpAn))),
-						   (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.HpA4))));
+			               (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.R))),
+						   (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.G))),
+						   (byte)LorlaRel.RTL.__Global.Max((long)0, LorlaRel.RTL.__Global.Min((long)255, LorlaRel.RTL.__Global.RoundS(rgbValue.B))));
             return color;
         }
 
@@ -98,16 +98,16 @@ namespace LorlaRel.RENNORIX
 			// The longer prefixes are tested first, because "rgba" also starts with "rgb" and
 			// "hsla" with "hsl". If a prefixed parse fails, the text still falls through to the
 			// general parse.
-			if ( _value.StartsWith( "rgba" ) && __Global.CssFunctionToColor( _value, Internal.wdO.GIS_CSS_RGBA, ref color ) )
+			if ( _value.StartsWith( "rgba" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_RGBA, ref color ) )
 				return color ; 
 			
-			if ( _value.StartsWith( "rgb" ) && __Global.CssFunctionToColor( _value, Internal.wdO.GIS_CSS_RGB, ref color ) )
+			if ( _value.StartsWith( "rgb" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_RGB, ref color ) )
 				return color ; 
 			
-			if ( _value.StartsWith( "hsla" ) && __Global.CssFunctionToColor( _value, Internal.wdO.GIS_CSS_HSLA, ref color ) )
+			if ( _value.StartsWith( "hsla" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_HSLA, ref color ) )
 				return color ; 
 			
-			if ( _value.StartsWith( "hsl" ) && __Global.CssFunctionToColor( _value, Internal.wdO.GIS_CSS_HSL, ref color ) )
+			if ( _value.StartsWith( "hsl" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_HSL, ref color ) )
 				return color ; 
 
 			// Anything without a functional prefix, such as hex or named colors, is handled by
