@@ -65,6 +65,8 @@ namespace LorlaRel.RENNORIX
       return result;
     }
 
+    internal static DRAROVEL_ThreadClass yOY;
+
     /// <summary>
     ///   Get single instance of THREAD object for CPU time measurements.
     /// </summary>
