@@ -283,32 +283,24 @@ namespace LorlaRel.RENNORIX
 					gp6.X = p3.X; gp6.Y = p3.Y ;
 
                     parr = new System.Drawing.Point[] { t1, t2, _center };
-                    _canvas.CanvasPolygon32(parr);
+                    _canvas.CanvasDrawPolygon(parr);
 
                     garr = new System.Drawing.Point[] { p1, p2, p3, p6, p5, p4 };
-                    _canvas.CanvasPolygon32(garr);
+                    _canvas.CanvasDrawPolygon(garr);
 
 					_canvas.CanvasBrush.Style = DRAROVEL_BrushStyle.Clear ;
 		  					
-					_canvas.CanvasMoveTo( t1.X, t1.Y ) ;
-					_canvas.CanvasLineTo( p6.X, p6.Y ) ;
-					_canvas.CanvasMoveTo( t1.X, t1.Y ) ;
-					_canvas.CanvasLineTo( p1.X, p1.Y ) ;
-					_canvas.CanvasMoveTo( t2.X, t2.Y ) ;
-					_canvas.CanvasLineTo( p3.X, p3.Y ) ;
-					_canvas.CanvasMoveTo( t2.X, t2.Y ) ;
-					_canvas.CanvasLineTo( p6.X, p6.Y ) ;
+					_canvas.CanvasDrawLine( t1.X, t1.Y, p6.X, p6.Y ) ;
+					_canvas.CanvasDrawLine( t1.X, t1.Y, p1.X, p1.Y ) ;
+					_canvas.CanvasDrawLine( t2.X, t2.Y, p3.X, p3.Y ) ;
+					_canvas.CanvasDrawLine( t2.X, t2.Y, p6.X, p6.Y ) ;
 		  					
-					_canvas.CanvasArc( p1.X, p1.Y, p3.X, p3.Y, p2.X, p2.Y, p5.X, p5.Y) ;
+					_canvas.CanvasDrawArc( p1.X, p1.Y, p3.X - p1.X, p3.Y - p1.Y, p2.X, p2.Y, p5.X, p5.Y ) ;
 		  					
-					_canvas.CanvasMoveTo( p6.X, p6.Y ) ;
-					_canvas.CanvasLineTo( gp6.X- 10, gp6.Y- 10) ;
-					_canvas.CanvasMoveTo( p1.X, p1.Y ) ;
-					_canvas.CanvasLineTo( gp4.X+ 10, gp4.Y+ 10) ;
-					_canvas.CanvasMoveTo( p3.X, p3.Y ) ;
-					_canvas.CanvasLineTo( gp6.X- 10, gp6.Y- 10) ;
-					_canvas.CanvasMoveTo( p6.X, p6.Y ) ;
-					_canvas.CanvasLineTo( gp6.X- 10, gp6.Y- 10) ;
+					_canvas.CanvasDrawLine( p6.X, p6.Y, gp6.X- 10, gp6.Y- 10 ) ;
+					_canvas.CanvasDrawLine( p1.X, p1.Y, gp4.X+ 10, gp4.Y+ 10 ) ;
+					_canvas.CanvasDrawLine( p3.X, p3.Y, gp6.X- 10, gp6.Y- 10 ) ;
+					_canvas.CanvasDrawLine( p6.X, p6.Y, gp6.X- 10, gp6.Y- 10 ) ;
 		  					
 					// The next slice begins where this one ended; a missing value leaves the angle
 					// unchanged.
@@ -331,7 +323,7 @@ namespace LorlaRel.RENNORIX
 					// below it by the same scale. With minmax 40, size 40 and value 30 the bar
 					// starts 30 pixels above the baseline and is 30 pixels tall.
 					var barSize = new Size( bar_width, (int)LorlaRel.RTL.__Global.RoundS( Math.Abs(tmp) / minmax * _size )) ;
-					_canvas.CanvasDrawRect( pt_bar.X, pt_bar.Y, pt_bar.X+barSize.Width, pt_bar.Y+barSize.Height) ;
+					_canvas.CanvasDrawRectangle( LorlaRel.RTL.__Global.Rect( pt_bar.X, pt_bar.Y, pt_bar.X+barSize.Width, pt_bar.Y+barSize.Height ) ) ;
 					bar_id++ ;
 				  break ;
 				}
@@ -538,32 +530,24 @@ namespace LorlaRel.RENNORIX
 							gp6.X = p3.X; gp6.Y = p3.Y ;
 
                             parr = new System.Drawing.Point[] { t1, t2, _center };
-                            _canvas.CanvasPolygon32(parr);
+                            _canvas.CanvasDrawPolygon(parr);
 
                             garr = new System.Drawing.Point[] { p1, p2, p3, p6, p5, p4 };
-                            _canvas.CanvasPolygon32(garr);
+                            _canvas.CanvasDrawPolygon(garr);
 
 							_canvas.CanvasBrush.Style = DRAROVEL_BrushStyle.Clear ;
 
-							_canvas.CanvasMoveTo( t1.X, t1.Y ) ;
-							_canvas.CanvasLineTo( p6.X, p6.Y ) ;
-							_canvas.CanvasMoveTo( t1.X, t1.Y ) ;
-							_canvas.CanvasLineTo( p1.X, p1.Y ) ;
-							_canvas.CanvasMoveTo( t2.X, t2.Y ) ;
-							_canvas.CanvasLineTo( p3.X, p3.Y ) ;
-							_canvas.CanvasMoveTo( t2.X, t2.Y ) ;
-							_canvas.CanvasLineTo( p6.X, p6.Y ) ;
+							_canvas.CanvasDrawLine( t1.X, t1.Y, p6.X, p6.Y ) ;
+							_canvas.CanvasDrawLine( t1.X, t1.Y, p1.X, p1.Y ) ;
+							_canvas.CanvasDrawLine( t2.X, t2.Y, p3.X, p3.Y ) ;
+							_canvas.CanvasDrawLine( t2.X, t2.Y, p6.X, p6.Y ) ;
                           
-							_canvas.CanvasArc( p1.X, p1.Y, p3.X, p3.Y, p2.X, p2.Y, p5.X, p5.Y) ;
+							_canvas.CanvasDrawArc( p1.X, p1.Y, p3.X - p1.X, p3.Y - p1.Y, p2.X, p2.Y, p5.X, p5.Y ) ;
 
-							_canvas.CanvasMoveTo( p6.X, p6.Y ) ;
-							_canvas.CanvasLineTo( gp6.X- 10, gp6.Y- 10) ;
-							_canvas.CanvasMoveTo( p1.X, p1.Y ) ;
-							_canvas.CanvasLineTo( gp4.X+ 10, gp4.Y+ 10) ;
-							_canvas.CanvasMoveTo( p3.X, p3.Y ) ;
-							_canvas.CanvasLineTo( gp6.X- 10, gp6.Y- 10) ;
-							_canvas.CanvasMoveTo( p6.X, p6.Y) ;
-							_canvas.CanvasLineTo( gp6.X- 10, gp6.Y- 10) ;
+							_canvas.CanvasDrawLine( p6.X, p6.Y, gp6.X- 10, gp6.Y- 10 ) ;
+							_canvas.CanvasDrawLine( p1.X, p1.Y, gp4.X+ 10, gp4.Y+ 10 ) ;
+							_canvas.CanvasDrawLine( p3.X, p3.Y, gp6.X- 10, gp6.Y- 10 ) ;
+							_canvas.CanvasDrawLine( p6.X, p6.Y, gp6.X- 10, gp6.Y- 10 ) ;
 
 							angle_last = angle ;
 						}
@@ -586,8 +570,7 @@ namespace LorlaRel.RENNORIX
 							pt_bar.X = (int)(_center.X - _size/2 + (bar_id ) * (bar_width + bar_gap)) ;
 							var barSize = new Size( bar_width,
 											(int)LorlaRel.RTL.__Global.RoundS( Math.Abs(tmp) / minmax * _size )) ;
-							_canvas.CanvasDrawRect( pt_bar.X, pt_bar.Y,
-													pt_bar.X+barSize.Width, pt_bar.Y+barSize.Height) ;
+							_canvas.CanvasDrawRectangle( LorlaRel.RTL.__Global.Rect( pt_bar.X, pt_bar.Y, pt_bar.X+barSize.Width, pt_bar.Y+barSize.Height ) ) ;
 						}
 						bar_id++ ;
 
