@@ -256,6 +256,12 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ViewerWndHelperRun r;
             lock (FLock)
             {
+                // The pending request is now running.
+                if (FTimer != null)
+                {
+                    FTimer.Dispose();
+                    FTimer = null;
+                }
                 if (FRun != null)
                     FRun.Break();
                 r = new DRAROVEL_ViewerWndHelperRun(synchronize);
