@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX.CUDA
 							  )
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			// Creating a program requires a working driver; it throws otherwise.
 			if ( !__Global.GisCUDAEngine().Available)

@@ -74,7 +74,7 @@ public class DRAROVEL_CanvasInternal : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	}
 	public DRAROVEL_CanvasInternal(System.Drawing.Graphics _canvas)
 	{
-		Internal.cc6.VTki();
+		global::Internal.cc6.VTki();
 		basemap = null;
 		graphics = _canvas;
 		ownsGraphics = false;
@@ -82,7 +82,7 @@ public class DRAROVEL_CanvasInternal : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	}
 	public DRAROVEL_CanvasInternal(System.Drawing.Image _basemap)
 	{
-		Internal.cc6.VTki();
+		global::Internal.cc6.VTki();
 		basemap = _basemap;
 		graphics = System.Drawing.Graphics.FromImage(basemap);
 		ownsGraphics = true;

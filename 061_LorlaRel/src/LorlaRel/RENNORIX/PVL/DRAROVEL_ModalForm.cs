@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX.PVL
         ) : base(_owner, _self)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.VT0LXwSZPKJ6joXXZh();
-            Internal.wdr.Amo9();
+            global::Internal.wdr.Amo9();
 
             // The owner window is resolved by owner type: another modal form gives its window, a
             // wizard gives its wizard window, and anything else is used directly as a Control,
@@ -476,13 +476,13 @@ namespace LorlaRel.RENNORIX.PVL
             protected internal MetaClass()
             {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.VT0LXwSZPKJ6joXXZh();
-                Internal.wdr.Amo9();
+                global::Internal.wdr.Amo9();
             }
 
             /// <inheritdoc/>
             static MetaClass() {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.VT0LXwSZPKJ6joXXZh();
-                Internal.wdr.Amo9();
+                global::Internal.wdr.Amo9();
                 // One shared instance, created once by the static constructor.
                 Instance = new DRAROVEL_ModalForm.MetaClass();
             }

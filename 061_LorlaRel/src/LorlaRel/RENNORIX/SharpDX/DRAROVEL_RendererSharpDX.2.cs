@@ -289,7 +289,7 @@ public partial class DRAROVEL_RendererSharpDX : DRAROVEL_RendererAbstract {
   public DRAROVEL_RendererSharpDX(
   ) {
     avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi (   ) ;
-    Internal.cc6.VTki (   ) ;
+    global::Internal.cc6.VTki (   ) ;
     BN6q = new global::SharpDX.Direct2D1.Factory() ;
     lN6V = true ;
     global::SharpDX.Direct3D10.ResourceOptionFlags optionFlags ;

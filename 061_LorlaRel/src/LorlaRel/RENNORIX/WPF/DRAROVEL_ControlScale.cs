@@ -824,7 +824,7 @@ namespace LorlaRel.RENNORIX.WPF
             {
 
                 // Runs before the design-mode flag and the licence check.
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
 
                 // This global flag records design mode, so the last control built sets it for
                 // every control.

@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX.WPF
         public DRAROVEL_Control3D()
         {
             gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             // The design-mode flag is recorded here, before the hosted control is built, because
             // the check below depends on it.
             LorlaRel.RENNORIX.__Global.le9SqrAZvawtICLF = DesignerProperties.GetIsInDesignMode(this);

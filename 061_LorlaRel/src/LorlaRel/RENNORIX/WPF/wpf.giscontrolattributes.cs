@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX.WPF
         public DRAROVEL_ControlAttributes()
         {
             gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             LorlaRel.RENNORIX.__Global.le9SqrAZvawtICLF = DesignerProperties.GetIsInDesignMode(this);
 
             // Each name can be registered only once per owner type. When a second instance is

@@ -205,7 +205,7 @@ namespace LorlaRel.RENNORIX.WinForms {
     public DRAROVEL_CSAbstractListHelper(
        System.Windows.Forms.ComboBox _combobox, DRAROVEL_CSAbstractList _wktlist
     ) : base() {
-      Internal.cc6.VTki();
+      global::Internal.cc6.VTki();
 
       FShowUnitsLinear  = true;
       FShowUnitsAngular = true;

@@ -212,7 +212,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public DRAROVEL_ColorRampComboBox()
 			:base()
 		{
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
 
 			this.DrawMode = DrawMode.OwnerDrawFixed;
 			this.DropDownStyle = ComboBoxStyle.DropDownList;

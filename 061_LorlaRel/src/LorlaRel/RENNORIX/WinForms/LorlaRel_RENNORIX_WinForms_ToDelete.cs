@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         }
         public T_FocusControl(
               )  {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             isMouseDown = false ;
         }
         /// <summary>
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
         public T_TemplatePanel(
               )  {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             DoubleBuffered = true ;
             ResizeRedraw = true ;
             controlParent = null;

@@ -461,7 +461,7 @@ namespace LorlaRel.RENNORIX.WinForms
             public T_ControlPrintTemplate(  )  : base()
             {
                 // Must run before any other construction step.
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
 
                 Text       = "";
                 BackColor  = Color.Gray;

@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX.WinForms
             base()
         { 
            // Must run before the element is stored.
-           Internal.cc6.VTki();
+           global::Internal.cc6.VTki();
            this.mElement = _element ;
         }
         #endregion .ctor

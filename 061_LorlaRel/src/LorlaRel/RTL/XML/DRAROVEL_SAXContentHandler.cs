@@ -999,7 +999,7 @@ namespace LorlaRel.RTL.XML
         {
             // A locator is created that points back to this handler, so fget_Locator is not null
             // once this constructor has run.
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             locator = new Internal.ndj();
             ( locator as Internal.ndj ).spdO = this;
             columnNo = 0;
