@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </summary>
 		T_BrushCacheBitmap[] table ;
 
-		protected internal override void doDestroy()
+		protected override void doDestroy()
 		{
 			int i;
 			// Slots for styles never requested still hold a null Bitmap, hence the check.

@@ -1,0 +1,10 @@
+namespace LorlaRel.RENNORIX.Internal
+{
+    /// <summary>
+    /// Auxiliary drawing object of a GDI+ canvas (DRAROVEL_CanvasInternal creates it with the
+    /// canvas and frees it with it; nothing else reads it).
+    /// </summary>
+    internal class OPt : LorlaRel.RTL.DRAROVEL_ObjectDisposable
+    {
+    }
+}
