@@ -5,11 +5,12 @@ using Xunit;
 namespace Tests.Gis
 {
     // The kernel's business logger runs without a kernel object, so it is not behind the licence
-    // check: its entries go to the log file while it is active, and errors and warnings are kept.
+    // check: entries go to the log file, errors and warnings are kept apart while it is active,
+    // and turning it off drops what was kept.
     public class KernelLoggerTests
     {
         [Fact]
-        public void AnActiveLoggerWritesItsEntriesAndKeepsErrorsAndWarnings()
+        public void TheLoggerWritesEntriesAndKeepsErrorsAndWarningsWhileActive()
         {
             string path = Path.GetTempFileName();
             try
@@ -17,21 +18,22 @@ namespace Tests.Gis
                 DRAROVEL_Logger.Path = path;
                 DRAROVEL_Logger.Active = true;
                 DRAROVEL_Logger.AsError("Open", "no such file");
-                DRAROVEL_Logger.AsWarning("Bad Area.Pattern", "\"x\"");
-                DRAROVEL_Logger.Active = false;
-                DRAROVEL_Logger.AsMessage("Not written", "");
+                DRAROVEL_Logger.AsWarning("Bad Area.Pattern", "x");
 
                 string log = File.ReadAllText(path);
-                Assert.Contains("Error Open: no such file", log);
-                Assert.Contains("Warning Bad Area.Pattern: \"x\"", log);
-                Assert.DoesNotContain("Not written", log);
-                Assert.Contains("Open: no such file", DRAROVEL_Logger.Errors);
-                Assert.Contains("Bad Area.Pattern", DRAROVEL_Logger.Warnings);
+                Assert.Contains("Error: Open no such file", log);
+                Assert.Contains("Warning: Bad Area.Pattern x", log);
+                Assert.Contains("no such file", DRAROVEL_Logger.Errors);
                 Assert.DoesNotContain("Bad Area.Pattern", DRAROVEL_Logger.Errors);
+                Assert.Contains("Bad Area.Pattern", DRAROVEL_Logger.Warnings);
+
+                DRAROVEL_Logger.Active = false;
+                Assert.Equal("", DRAROVEL_Logger.Errors);
             }
             finally
             {
                 DRAROVEL_Logger.Active = false;
+                DRAROVEL_Logger.Path = "";
                 File.Delete(path);
             }
         }

@@ -3,6 +3,6 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>The shared log of DRAROVEL_Logger, created on its first use.</summary>
-    internal static Internal.eAE xOk ;
+    internal static global::Internal.GisLogger xOk ;
   }
 }

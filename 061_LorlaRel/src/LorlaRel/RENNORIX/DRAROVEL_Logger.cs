@@ -27,7 +27,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Active
 
 		bool result;
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
 		result = __Global.xOk.Active;
 		return result;
 		#endregion
@@ -36,7 +36,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 	{
 		#region Body method Active
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
 		__Global.xOk.Active = value;
 		#endregion
 	}
@@ -45,8 +45,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Debug
 		bool result;
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		result = __Global.xOk.H5aD();
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		result = __Global.xOk.IsDebugging();
 		return result;
 		#endregion
 	}
@@ -55,8 +55,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Warnings
 		string result;
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		result = __Global.xOk.v5a0.Text ;
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		result = __Global.xOk.Warnings.Text ;
 		return result;
 		#endregion
 	}
@@ -65,8 +65,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Errors
 		string result;
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		result = __Global.xOk.N5a3.Text ;
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		result = __Global.xOk.Errors.Text ;
 		return result;
 		#endregion
 	}
@@ -75,7 +75,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Path
 		string result;
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
 		result = __Global.xOk.Path;
 		return result;
 		#endregion
@@ -88,7 +88,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 	{
 		#region Body method Path
 
-		if (__Global.xOk==null) {__Global.xOk=new Internal.eAE();
+		if (__Global.xOk==null) {__Global.xOk=new global::Internal.GisLogger();
 		string status = __Global.xOk.Path;
 
 		__Global.xOk.Path = value;
@@ -114,8 +114,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 		// Each level passes the same title and description and differs only in the type tag.
 		// Whether anything is written is decided inside the shared log.
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		__Global.xOk.c5aw(DRAROVEL_LoggerType.Error,_title,_desc);
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		__Global.xOk.Log(DRAROVEL_LoggerType.Error,_title,_desc);
 		#endregion
 	}
 
@@ -133,8 +133,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 	{
 		#region Body method AsWarning
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		__Global.xOk.c5aw(DRAROVEL_LoggerType.Warning,_title,_desc);
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		__Global.xOk.Log(DRAROVEL_LoggerType.Warning,_title,_desc);
 		#endregion
 	}
 
@@ -152,8 +152,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 	{
 		#region Body method AsMessage
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		__Global.xOk.c5aw(DRAROVEL_LoggerType.Message,_title,_desc);
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		__Global.xOk.Log(DRAROVEL_LoggerType.Message,_title,_desc);
 		#endregion
 	}
 
@@ -171,8 +171,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 	{
 		#region Body method AsTrace
 
-		if (__Global.xOk==null) __Global.xOk=new Internal.eAE();
-		__Global.xOk.c5aw(DRAROVEL_LoggerType.Trace,_title,_desc);
+		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
+		__Global.xOk.Log(DRAROVEL_LoggerType.Trace,_title,_desc);
 		#endregion
 	}
 
