@@ -368,16 +368,16 @@ namespace LorlaRel.RENNORIX
                     // Fixed levels take priority over interval and base whenever at least one is
                     // set.
                     if ( FixedLevelCount > 0 )
-                        gen.rEJ( FixedLevelCount, FixedLevels ) ;
+                        gen.SetGridValuesA( FixedLevelCount, FixedLevels ) ;
                     else
-                        gen.EEu( ContourInterval, ContourBase ) ;
+                        gen.SetGridSizes( ContourInterval, ContourBase ) ;
 
                     // The no-data value must be set before any row is fed to the generator, so
                     // that those cells are left out of the contours.
                     if ( CustomNoData )
-                        gen.HE6( NoDataValue ) ;
+                        gen.SetGridNoData( NoDataValue ) ;
                     else
-                        gen.HE6( lp.NoDataValue ) ;
+                        gen.SetGridNoData( lp.NoDataValue ) ;
 
                     stop           = false ;
                     abort          = false ;
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     // Every row of the locked chunk is fed in top-to-bottom order;
                                     // the generator expects rows in sequence.
-                                    stop = gen.mEd( lck.Grid[ y ] ) ;
+                                    stop = gen.ScanGrid( lck.Grid[ y ] ) ;
                                 }
                             }
                             finally {
@@ -436,7 +436,7 @@ namespace LorlaRel.RENNORIX
                         while ( ( row < height ) && ( !stop ) )
                         {
                             lp.ReadGridLine( ref line, row, 0, width ) ;
-                            stop = gen.mEd( line ) ;
+                            stop = gen.ScanGrid( line ) ;
 
                             row = row + 1 ;
                             abort = busyEventManager.PushEvent();
@@ -446,7 +446,7 @@ namespace LorlaRel.RENNORIX
                     }
                     // The highest contour value reached is kept because getLevelCount needs it
                     // when no fixed levels are set.
-                    maxContourValue = gen.NEy() ;
+                    maxContourValue = gen.getMaxY() ;
                 }
                 finally
                 {

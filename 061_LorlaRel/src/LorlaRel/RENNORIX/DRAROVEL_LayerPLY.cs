@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
 	{
 		internal struct TParseContext  // T
 		{
-			public Internal.MVi velem;           // T
+			public global::Internal.PLY_Element velem;           // T
 			public int xindex;                      // T
 			public int yindex;                      // T
 			public int zindex;                      // T
@@ -32,11 +32,11 @@ namespace LorlaRel.RENNORIX
 			public double scaley;                   // T
 			public double scalez;                   // T
 			public bool must_scale;                 // T
-			public Internal.MVi felem;           // T
+			public global::Internal.PLY_Element felem;           // T
 			public bool has_tcoord;                 // T
 			public int tindex;                      // T
 			public DRAROVEL_PartType ptype;             // T
-			public Internal.RVy ply;             // T
+			public global::Internal.PLY_Internal ply;             // T
 			public DRAROVEL_ShapeMultiPatch mshp;       // T
 		}
 
@@ -87,7 +87,7 @@ namespace LorlaRel.RENNORIX
 		{                                               // T
 			var sctx  = new TParseContext();                      // T
 			sctx.nx = this;                             // T
-			sctx.ply = _reader as Internal.RVy;                 // T
+			sctx.ply = _reader as global::Internal.PLY_Internal;                 // T
 			sctx.xindex = 0;                            // T
 			sctx.yindex = 0;                            // T
 			sctx.zindex = 0;                            // T
@@ -104,24 +104,24 @@ namespace LorlaRel.RENNORIX
 			sctx.has_colors = false;                    // T
 			sctx.must_scale = false;                    // T
 
-			if( sctx.ply.AVDC!= null )                  // T
+			if( sctx.ply.elements!= null )                  // T
 			{                                           // T
 				foreach( var elem in                    // T
-					sctx.ply.AVDC
+					sctx.ply.elements
 				   )                                    // T
 				{                                       // T
-					if( elem.lVDT == "vertex" )         // T
+					if( elem.name == "vertex" )         // T
 					{                                   // T
 						parseVertexElement( ref sctx, elem );         // T
-						if( sctx.ply.AVDC.Count == 1 )  // T
+						if( sctx.ply.elements.Count == 1 )  // T
 						{                               // T
 							buildPoints( ref sctx );           // T
 						}                               // T
 					}                                   // T
-					else if( elem.lVDT == "face" )      // T
+					else if( elem.name == "face" )      // T
 					{                                   // T
 						parseFaceElement( ref sctx, elem );         // T
-						if( sctx.felem.DVDc == 0 || FAsPointCloud )  // T
+						if( sctx.felem.count == 0 || FAsPointCloud )  // T
 						{                               // T
 							buildPointCloud( ref sctx );           // T
 						}                               // T
@@ -131,14 +131,14 @@ namespace LorlaRel.RENNORIX
 							loadTexture( ref sctx );           // T
 						}                               // T
 					}                                   // T
-					else if( elem.lVDT == "tristrips" ) // T
+					else if( elem.name == "tristrips" ) // T
 					{                                   // T
 						parseFaceElement( ref sctx, elem );         // T
 						convertTristrips( ref sctx, elem );         // T
 						buildMultiPatch( ref sctx, elem );         // T
 						loadTexture( ref sctx );               // T
 					}                                   // T
-					else if( elem.lVDT == "range_grid" )  // T
+					else if( elem.name == "range_grid" )  // T
 					{                                   // T
 						parseFaceElement( ref sctx, elem );         // T
 						convertRangeGrid( ref sctx, elem );         // T
@@ -240,16 +240,16 @@ namespace LorlaRel.RENNORIX
 				Lock();                                 // T
 				try                                     // T
 				{                                       // T
-					var plyi = new Internal.RVy( Path,  // T
+					var plyi = new global::Internal.PLY_Internal( Path,  // T
 					                       this  );     // T
 
 					try                                 // T
 					{
-						plyi.JVDu();                    // T
+						plyi.parseFile();                    // T
 						readBoxFile();                         // T
 						buildShapes( plyi );                   // T
 						FFileInfo = "PLY Polygon File Format\r\n" + // T
-									plyi.YVDx.Text; // T
+									plyi.comments.Text; // T
 					}                                   // T
 					finally
 					{                                   // T
@@ -365,58 +365,58 @@ namespace LorlaRel.RENNORIX
 
 		internal static void parseVertexElement(                                 // T
 			ref TParseContext _ctx,                                 // T
-			Internal.MVi _elem                         // T
+			global::Internal.PLY_Element _elem                         // T
 		)                                               // T
 		{                                               // T
 			_ctx.velem = _elem;                                // T
 
 			int idx = 0;                                // T
-			if( _ctx.velem.OVD1 != null )                  // T
+			if( _ctx.velem.properties != null )                  // T
 			{                                           // T
 				foreach( var e in                       // T
-					_ctx.velem.OVD1
+					_ctx.velem.properties
 				   )                                    // T
 				{                                       // T
-					if( e.BVDb == new string('x',1) )     // T
+					if( e.name == new string('x',1) )     // T
 					{                                   // T
 						_ctx.xindex = idx;                 // T
 					}                                   // T
-					else if( e.BVDb == new string('y',1) )  // T
+					else if( e.name == new string('y',1) )  // T
 					{                                   // T
 						_ctx.yindex = idx;                 // T
 					}                                   // T
-					else if( e.BVDb == new string('z',1) )  // T
+					else if( e.name == new string('z',1) )  // T
 					{                                   // T
 						_ctx.zindex = idx;                 // T
 					}                                   // T
-					else if( e.BVDb == "nx" )           // T
+					else if( e.name == "nx" )           // T
 					{                                   // T
 						_ctx.nxindex = idx;                // T
 					}                                   // T
-					else if( e.BVDb == "ny" )           // T
+					else if( e.name == "ny" )           // T
 					{                                   // T
 						_ctx.nyindex = idx;                // T
 					}                                   // T
-					else if( e.BVDb == "nz" )           // T
+					else if( e.name == "nz" )           // T
 					{                                   // T
 						_ctx.nzindex = idx;                // T
 					}                                   // T
-					else if( e.BVDb == "red" ||         // T
-							 e.BVDb == "diffuse_red" )  // T
+					else if( e.name == "red" ||         // T
+							 e.name == "diffuse_red" )  // T
 					{                                   // T
 						_ctx.rindex = idx;                 // T
 					}                                   // T
-					else if( e.BVDb == "green" ||       // T
-							 e.BVDb == "diffuse_green"  )  // T
+					else if( e.name == "green" ||       // T
+							 e.name == "diffuse_green"  )  // T
 					{                                   // T
 						_ctx.gindex = idx;                 // T
 					}                                   // T
-					else if( e.BVDb == "blue" ||        // T
-							 e.BVDb == "diffuse_blue"  )  // T
+					else if( e.name == "blue" ||        // T
+							 e.name == "diffuse_blue"  )  // T
 					{                                   // T
 						_ctx.bindex = idx;                 // T
 					}                                   // T
-					else if( e.BVDb == "alpha" )         // T
+					else if( e.name == "alpha" )         // T
 					{                                   // T
 						_ctx.aindex = idx;                 // T
 					}                                   // T
@@ -446,45 +446,45 @@ namespace LorlaRel.RENNORIX
 			_ctx.vbbox.ZMax = -3.4e38;                     // T
 
 			for( int i = 0;                             // T
-				 i <= _ctx.velem.DVDc - 1;                 // T
+				 i <= _ctx.velem.count - 1;                 // T
 				 i++                                    // T
 			   )                                        // T
 			{                                           // T
-				if( _ctx.velem.sVDS[ i ][ _ctx.xindex ] <     // T
+				if( _ctx.velem.data[ i ][ _ctx.xindex ] <     // T
 					_ctx.vbbox.XMin )                      // T
 				{                                       // T
 					_ctx.vbbox.XMin =                      // T
-						_ctx.velem.sVDS[ i ][ _ctx.xindex ];  // T
+						_ctx.velem.data[ i ][ _ctx.xindex ];  // T
 				}                                       // T
-				if( _ctx.velem.sVDS[ i ][ _ctx.xindex ] >     // T
+				if( _ctx.velem.data[ i ][ _ctx.xindex ] >     // T
 					_ctx.vbbox.XMax )                      // T
 				{                                       // T
 					_ctx.vbbox.XMax =                      // T
-						_ctx.velem.sVDS[ i ][ _ctx.xindex ];  // T
+						_ctx.velem.data[ i ][ _ctx.xindex ];  // T
 				}                                       // T
-				if( _ctx.velem.sVDS[ i ][ _ctx.yindex ] <     // T
+				if( _ctx.velem.data[ i ][ _ctx.yindex ] <     // T
 					_ctx.vbbox.YMin )                      // T
 				{                                       // T
 					_ctx.vbbox.YMin =                      // T
-						_ctx.velem.sVDS[ i ][ _ctx.yindex ];  // T
+						_ctx.velem.data[ i ][ _ctx.yindex ];  // T
 				}                                       // T
-				if( _ctx.velem.sVDS[ i ][ _ctx.yindex ] >     // T
+				if( _ctx.velem.data[ i ][ _ctx.yindex ] >     // T
 					_ctx.vbbox.YMax )                      // T
 				{                                       // T
 					_ctx.vbbox.YMax =                      // T
-						_ctx.velem.sVDS[ i ][ _ctx.yindex ];  // T
+						_ctx.velem.data[ i ][ _ctx.yindex ];  // T
 				}                                       // T
-				if( _ctx.velem.sVDS[ i ][ _ctx.zindex ] <     // T
+				if( _ctx.velem.data[ i ][ _ctx.zindex ] <     // T
 					_ctx.vbbox.ZMin )                      // T
 				{                                       // T
 					_ctx.vbbox.ZMin =                      // T
-						_ctx.velem.sVDS[ i ][ _ctx.zindex ];  // T
+						_ctx.velem.data[ i ][ _ctx.zindex ];  // T
 				}                                       // T
-				if( _ctx.velem.sVDS[ i ][ _ctx.zindex ] >     // T
+				if( _ctx.velem.data[ i ][ _ctx.zindex ] >     // T
 					_ctx.vbbox.ZMax )                      // T
 				{                                       // T
 					_ctx.vbbox.ZMax =                      // T
-						_ctx.velem.sVDS[ i ][ _ctx.zindex ];  // T
+						_ctx.velem.data[ i ][ _ctx.zindex ];  // T
 				}                                       // T
 			}                                           // T
 
@@ -518,30 +518,30 @@ namespace LorlaRel.RENNORIX
 
 		internal static void parseFaceElement(                                 // T
 			ref TParseContext _ctx,                                 // T
-			Internal.MVi _elem                         // T
+			global::Internal.PLY_Element _elem                         // T
 		)                                               // T
 		{                                               // T
 			_ctx.felem = _elem;                                // T
 
-			if( _ctx.felem.OVD1 != null )                  // T
+			if( _ctx.felem.properties != null )                  // T
 			{                                           // T
 				foreach( var e in                       // T
-					_ctx.felem.OVD1
+					_ctx.felem.properties
 				   )                                    // T
 				{                                       // T
-					if( e.BVDb == "texcoord" )         // T
+					if( e.name == "texcoord" )         // T
 					{                                   // T
 						_ctx.has_tcoord = true;            // T
-						_ctx.tindex = e.UVDV;              // T
+						_ctx.tindex = e.offset;              // T
 					}                                   // T
-					else if( e.BVDb == "vertex_indices"  ||  // T
-							 e.BVDb == "vertex_index"       )  // T
+					else if( e.name == "vertex_indices"  ||  // T
+							 e.name == "vertex_index"       )  // T
 					{                                   // T
-						if( _ctx.felem.lVDT == "tristrips" )  // T
+						if( _ctx.felem.name == "tristrips" )  // T
 						{
 							_ctx.ptype = DRAROVEL_PartType.Triangle;  // T
 						}                               // T
-						else if( e.lVDq > 3 )           // T
+						else if( e.length > 3 )           // T
 						{                               // T
 							_ctx.ptype = DRAROVEL_PartType.Ring;  // T
 						}                                   // T
@@ -561,7 +561,7 @@ namespace LorlaRel.RENNORIX
 			_ctx.nx.Params.Marker.Size = 20 ;           // T
 
 			for( int idx = 0;                           // T
-				 idx <= _ctx.velem.DVDc - 1;               // T
+				 idx <= _ctx.velem.count - 1;               // T
 				 idx++                                  // T
 			   )                                        // T
 			{                                           // T
@@ -574,19 +574,19 @@ namespace LorlaRel.RENNORIX
 				byte cg = 0;                            // T
 				byte cb = 0;                            // T
 
-				var pt = DRAROVEL_Utils.GisPoint3D(_ctx.velem.sVDS[ idx ][ _ctx.xindex ], _ctx.velem.sVDS[ idx ][ _ctx.yindex ], _ctx.velem.sVDS[ idx ][ _ctx.zindex ], 0.0);  // T
+				var pt = DRAROVEL_Utils.GisPoint3D(_ctx.velem.data[ idx ][ _ctx.xindex ], _ctx.velem.data[ idx ][ _ctx.yindex ], _ctx.velem.data[ idx ][ _ctx.zindex ], 0.0);  // T
 				if( _ctx.must_scale )                      // T
                     pt = GisPoint3D(pt.X + _ctx.nx.FBoxOffset.X, pt.Y + _ctx.nx.FBoxOffset.Y, pt.Z + _ctx.nx.FBoxOffset.Z);
 				pnt.AddPoint3D( pt );	                        // T
 
 				if( _ctx.has_colors )                      // T
 				{                                       // T
-					cr = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.rindex ]);  // T
-					cg = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.gindex ]);  // T
-					cb = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.bindex ]);  // T
+					cr = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.rindex ]);  // T
+					cg = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.gindex ]);  // T
+					cb = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.bindex ]);  // T
 					if( _ctx.aindex != -1 )                // T
 					{                                   // T
-						ca = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.aindex ]);  // T
+						ca = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.aindex ]);  // T
 					}                                   // T
 					else                                // T
 					{                                   // T
@@ -609,7 +609,7 @@ namespace LorlaRel.RENNORIX
 			pnt.AddPart();                              // T
 
 			for( int idx = 0;                           // T
-				 idx <= _ctx.velem.DVDc - 1;               // T
+				 idx <= _ctx.velem.count - 1;               // T
 				 idx++                                  // T
 			   )                                        // T
 			{                                           // T
@@ -618,18 +618,18 @@ namespace LorlaRel.RENNORIX
 				byte cg = 0;                            // T
 				byte cb = 0;                            // T
 
-				var pt = DRAROVEL_Utils.GisPoint3D(_ctx.velem.sVDS[ idx ][ _ctx.xindex ], _ctx.velem.sVDS[ idx ][ _ctx.yindex ], _ctx.velem.sVDS[ idx ][ _ctx.zindex ], 0.0);  // T
+				var pt = DRAROVEL_Utils.GisPoint3D(_ctx.velem.data[ idx ][ _ctx.xindex ], _ctx.velem.data[ idx ][ _ctx.yindex ], _ctx.velem.data[ idx ][ _ctx.zindex ], 0.0);  // T
 				if( _ctx.must_scale )                      // T
                     pt = GisPoint3D( pt.X + _ctx.nx.FBoxOffset.X, pt.Y + _ctx.nx.FBoxOffset.Y, pt.Z + _ctx.nx.FBoxOffset.Z );  // T
 
 				if( _ctx.has_colors )                      // T
 				{                                       // T
-					cr = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.rindex ]);  // T
-					cg = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.gindex ]);  // T
-					cb = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.bindex ]);  // T
+					cr = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.rindex ]);  // T
+					cg = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.gindex ]);  // T
+					cb = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.bindex ]);  // T
 					if( _ctx.aindex != -1 )                // T
 					{                                   // T
-						ca = (byte)TruncS(_ctx.velem.sVDS[ idx ][ _ctx.aindex ]);  // T
+						ca = (byte)TruncS(_ctx.velem.data[ idx ][ _ctx.aindex ]);  // T
 					}                                   // T
 					else                                // T
 					{                                   // T
@@ -650,7 +650,7 @@ namespace LorlaRel.RENNORIX
 		)                                               // T
 		{                                               // T
 			foreach( var iline in                       // T
-				_ctx.ply.YVDx
+				_ctx.ply.comments
 			   )                                        // T
 			{                                           // T
 				if( DTh( iline, "TextureFile" ) )    // T
@@ -733,7 +733,7 @@ namespace LorlaRel.RENNORIX
 
 		internal static void buildMultiPatch(                         // T
 			ref TParseContext _ctx,
-			Internal.MVi _elem                        // T
+			global::Internal.PLY_Element _elem                        // T
 		)                                               // T
 		{                                               // T
 			_ctx.mshp = (DRAROVEL_ShapeMultiPatch)_ctx.nx.CreateShape
@@ -747,25 +747,25 @@ namespace LorlaRel.RENNORIX
 			{                                           // T
 				_ctx.mshp.HasTextures = true;              // T
 				_ctx.mshp.Textures.Resize( 1,              // T
-					(24/2) * _elem.DVDc, 2 );               // T
+					(24/2) * _elem.count, 2 );               // T
 				_ctx.mshp.Textures.SetPartOffset( 0, 0 );  // T
 			}                                           // T
 
 			if( _ctx.has_normals )                         // T
 			{                                           // T
 				_ctx.mshp.HasNormals = true;               // T
-				_ctx.mshp.Normals.Resize( _ctx.velem.DVDc );  // T
+				_ctx.mshp.Normals.Resize( _ctx.velem.count );  // T
 
 				for( int idx = 0;                       // T
-					 idx <= _ctx.velem.DVDc - 1;           // T
+					 idx <= _ctx.velem.count - 1;           // T
 					 idx++                              // T
 				   )                                    // T
 				{                                       // T
 					_ctx.mshp.Normals[ idx ] =             // T
 						GisSingleVector(                // T
-							(float)_ctx.velem.sVDS[ idx ][ _ctx.nxindex ],  // T
-							(float)_ctx.velem.sVDS[ idx ][ _ctx.nyindex ],  // T
-							(float)_ctx.velem.sVDS[ idx ][ _ctx.nzindex ] );  // T
+							(float)_ctx.velem.data[ idx ][ _ctx.nxindex ],  // T
+							(float)_ctx.velem.data[ idx ][ _ctx.nyindex ],  // T
+							(float)_ctx.velem.data[ idx ][ _ctx.nzindex ] );  // T
 				}                                       // T
 			}                                           // T
 
@@ -773,7 +773,7 @@ namespace LorlaRel.RENNORIX
 			{                                           // T
 				_ctx.mshp.HasVertexColors = true;          // T
 				_ctx.mshp.VertexColors.Resize( 1,          // T
-					_elem.DVDc * 3 );                       // T
+					_elem.count * 3 );                       // T
 				_ctx.mshp.VertexColors.SetPartOffset( 0, 0 );  // T
 			}                                           // T
 
@@ -788,30 +788,30 @@ namespace LorlaRel.RENNORIX
 			int cidx = 0;                              // T
 
 			for( int idx = 0;                           // T
-				 idx <= (_elem.DVDc) - 1;          // T
+				 idx <= (_elem.count) - 1;          // T
 				 idx++                                  // T
 			   )                                        // T
 			{                                           // T
 				int fcnt = 0;                           // T
-				if( _elem.OVD1 != null )                    // T
+				if( _elem.properties != null )                    // T
 				{                                       // T
 					foreach( var elem in                // T
-						_elem.OVD1
+						_elem.properties
 					   )                                  // T
 					{                                   // T
-						if( elem.BVDb  == "vertex_indices"  ||  // T
-							elem.BVDb == "vertex_index")  // T
+						if( elem.name  == "vertex_indices"  ||  // T
+							elem.name == "vertex_index")  // T
 						{                               // T
 							for( int iidx = 0;          // T
-								 iidx <= elem.lVDq - 1;  // T
+								 iidx <= elem.length - 1;  // T
 								 iidx++                 // T
 							   )                        // T
 							{                           // T
-								fcnt = (int)(TruncS(_elem.sVDS[ idx ][ iidx ]));  // T
+								fcnt = (int)(TruncS(_elem.data[ idx ][ iidx ]));  // T
 								if( fcnt >= 0 &&         // T
-									fcnt < _ctx.velem.sVDS.Length )  // T
+									fcnt < _ctx.velem.data.Length )  // T
 								{                       // T
-									var pt = DRAROVEL_Utils.GisPoint3D(_ctx.velem.sVDS[ fcnt ][ _ctx.xindex ], _ctx.velem.sVDS[ fcnt ][ _ctx.yindex ], _ctx.velem.sVDS[ fcnt ][ _ctx.zindex ], 0.0);  // T
+									var pt = DRAROVEL_Utils.GisPoint3D(_ctx.velem.data[ fcnt ][ _ctx.xindex ], _ctx.velem.data[ fcnt ][ _ctx.yindex ], _ctx.velem.data[ fcnt ][ _ctx.zindex ], 0.0);  // T
 									if( _ctx.must_scale )  // T
 										pt = GisPoint3D(pt.X + _ctx.nx.FBoxOffset.X, pt.Y + _ctx.nx.FBoxOffset.Y, pt.Z + _ctx.nx.FBoxOffset.Z);  // T
 
@@ -826,19 +826,19 @@ namespace LorlaRel.RENNORIX
 
 										if( _ctx.rindex >= 0 )  // T
 										{                       // T
-											cr = (byte)TruncS(_ctx.velem.sVDS[ fcnt ][ _ctx.rindex ]);  // T
+											cr = (byte)TruncS(_ctx.velem.data[ fcnt ][ _ctx.rindex ]);  // T
 										}                       // T
 										if( _ctx.gindex >= 0 )  // T
 										{                       // T
-											cg = (byte)TruncS(_ctx.velem.sVDS[ fcnt ][ _ctx.gindex ]);  // T
+											cg = (byte)TruncS(_ctx.velem.data[ fcnt ][ _ctx.gindex ]);  // T
 										}                       // T
 										if( _ctx.bindex >= 0 )  // T
 										{                       // T
-											cb = (byte)TruncS(_ctx.velem.sVDS[ fcnt ][ _ctx.bindex ]);  // T
+											cb = (byte)TruncS(_ctx.velem.data[ fcnt ][ _ctx.bindex ]);  // T
 										}                       // T
 										if( _ctx.aindex >= 0 )  // T
 										{                       // T
-											ca = (byte)TruncS(_ctx.velem.sVDS[ fcnt ][ _ctx.aindex ]);  // T
+											ca = (byte)TruncS(_ctx.velem.data[ fcnt ][ _ctx.aindex ]);  // T
 										}                       // T
 
 										_ctx.mshp.VertexColors.SetVertexColor(
@@ -851,10 +851,10 @@ namespace LorlaRel.RENNORIX
 								}                           // T
 							}                               // T
 						}                                   // T
-						else if( elem.BVDb == "texcoord" )  // T
+						else if( elem.name == "texcoord" )  // T
 						{                                   // T
 							for( int iidx = 0;              // T
-								 iidx <= elem.lVDq - 1;  // T
+								 iidx <= elem.length - 1;  // T
 								 iidx++                 // T
 							   )                            // T
 							{                               // T
@@ -862,14 +862,14 @@ namespace LorlaRel.RENNORIX
 								{                           // T
 									_ctx.mshp.Textures.SetTextureCoord(  // T
 										tidx,                // T
-										(float)_elem.sVDS[ idx ][ _ctx.tindex + iidx ]  // T
+										(float)_elem.data[ idx ][ _ctx.tindex + iidx ]  // T
 									);                      // T
 								}                           // T
 								else                        // T
 								{                           // T
 									_ctx.mshp.Textures.SetTextureCoord(  // T
 										tidx,                // T
-										(float)(1.0 - _elem.sVDS[ idx ][ _ctx.tindex + iidx ])  // T
+										(float)(1.0 - _elem.data[ idx ][ _ctx.tindex + iidx ])  // T
 									);                      // T
 								}                           // T
 								++tidx;                     // T
@@ -884,7 +884,7 @@ namespace LorlaRel.RENNORIX
 
 		internal static void convertTristrips(                             // T
 			ref TParseContext _ctx,                                 // T
-			Internal.MVi _elem                         // T
+			global::Internal.PLY_Element _elem                         // T
 		)                                               // T
 		{                                               // T
 			int result;                                 // T
@@ -892,21 +892,21 @@ namespace LorlaRel.RENNORIX
 			int idx;                                    // T
 			int iidx;                                   // T
 			double[][] darr = null;                     // T
-			if( _elem.OVD1 != null )                        // T
+			if( _elem.properties != null )                        // T
 			{                                           // T
-				foreach( var elem in _elem.OVD1            // T
+				foreach( var elem in _elem.properties            // T
 					   )                                // T
 				{                                       // T
-					if( elem.BVDb == "vertex_indices" ||    // T
-						elem.BVDb == "vertex_index")    // T
+					if( elem.name == "vertex_indices" ||    // T
+						elem.name == "vertex_index")    // T
 					{                                   // T
 						cnt = 0;                        // T
 						result = 0;                     // T
 						for( var ii = 0;                // T
-								ii <= elem.lVDq - 1;      // T
+								ii <= elem.length - 1;      // T
 								++ii )                      // T
 						{                               // T
-							idx = (int)TruncS(_elem.sVDS[ 0 ][ ii ]);  // T
+							idx = (int)TruncS(_elem.data[ 0 ][ ii ]);  // T
 							if( idx == -1 )             // T
 							{                           // T
 								result = 0;             // T
@@ -926,10 +926,10 @@ namespace LorlaRel.RENNORIX
 						iidx = 0;                       // T
 						result = 0;                     // T
 						for( var ii = 0;                // T
-								ii <= elem.lVDq - 1;      // T
+								ii <= elem.length - 1;      // T
 								++ii )                      // T
 						{                               // T
-							if( _elem.sVDS[ 0 ][ ii ] == -1.0 )  // T
+							if( _elem.data[ 0 ][ ii ] == -1.0 )  // T
 							{                           // T
 								result = 0;             // T
 							}                           // T
@@ -941,22 +941,22 @@ namespace LorlaRel.RENNORIX
 									Array.Resize(ref darr[ iidx ] , 3);  // T
 									if( (result % 2) > 0 )  // T
 									{                   // T
-										darr[ iidx ][ 0 ] = _elem.sVDS[ 0 ][ ii - 2 ];  // T
-										darr[ iidx ][ 1 ] = _elem.sVDS[ 0 ][ ii - 1 ];  // T
+										darr[ iidx ][ 0 ] = _elem.data[ 0 ][ ii - 2 ];  // T
+										darr[ iidx ][ 1 ] = _elem.data[ 0 ][ ii - 1 ];  // T
 									}                   // T
 									else                // T
 									{                   // T
-										darr[ iidx ][ 0 ] = _elem.sVDS[ 0 ][ ii - 1 ];  // T
-										darr[ iidx ][ 1 ] = _elem.sVDS[ 0 ][ ii - 2 ];  // T
+										darr[ iidx ][ 0 ] = _elem.data[ 0 ][ ii - 1 ];  // T
+										darr[ iidx ][ 1 ] = _elem.data[ 0 ][ ii - 2 ];  // T
 									}                   // T
 									darr[ iidx ][ 2 ] =  // T
-										_elem.sVDS[ 0 ][ ii ];  // T
+										_elem.data[ 0 ][ ii ];  // T
 									++iidx;             // T
 								}                       // T
 							}                           // T
 						}                               // T
-						_elem.sVDS = darr;              // T
-						_elem.DVDc = cnt;               // T
+						_elem.data = darr;              // T
+						_elem.count = cnt;               // T
 
 						elem.jV7z( 3 );             // T
 					}                                   // T
@@ -966,7 +966,7 @@ namespace LorlaRel.RENNORIX
 
 		internal static void convertRangeGrid(                             // T
 			ref TParseContext _ctx,                                 // T
-			Internal.MVi _elem                         // T
+			global::Internal.PLY_Element _elem                         // T
 		)                                               // T
 		{                                               // T
 			var result1 = false;                        // T
@@ -984,30 +984,30 @@ namespace LorlaRel.RENNORIX
 			int width;                                  // T
 			int hight;                                  // T
 			int[] i_data = null;                          // T
-			if( _elem.OVD1 != null )                        // T
+			if( _elem.properties != null )                        // T
 			{                                           // T
-				foreach( var elem in _elem.OVD1            // T
+				foreach( var elem in _elem.properties            // T
 					   )                                // T
 				{                                       // T
-					if( elem.BVDb == "vertex_indices" ||    // T
-						elem.BVDb == "vertex_index")    // T
+					if( elem.name == "vertex_indices" ||    // T
+						elem.name == "vertex_index")    // T
 					{                                   // T
 						width = (int)TruncS(_ctx.ply.gVDJ( "num_cols" ));  // T
 						hight = (int)TruncS(_ctx.ply.gVDJ( "num_rows" ));  // T
 						Array.Resize(ref i_data , width * hight);  // T
 						for( var ii = 0;                // T
-								ii <= _elem.DVDc - 1 &&       // T
+								ii <= _elem.count - 1 &&       // T
 								ii < i_data.Length;           // T
 								++ii )                      // T
 						{                               // T
-							if( _elem.sVDS[ ii ][ 0 ] == 0 )  // T
+							if( _elem.data[ ii ][ 0 ] == 0 )  // T
 							{                           // T
 								i_data[ ii ] = -1;       // T
 							}                           // T
 							else                        // T
 							{                           // T
 								i_data[ ii ] =           // T
-									(int)TruncS(_elem.sVDS[ ii ][ 0 ]);  // T
+									(int)TruncS(_elem.data[ ii ][ 0 ]);  // T
 							}                           // T
 						}                               // T
 
@@ -1085,8 +1085,8 @@ namespace LorlaRel.RENNORIX
 						}                           // T
 
 						Array.Resize(ref darr , j);
-						_elem.sVDS = darr;              // T
-						_elem.DVDc = j;                 // T
+						_elem.data = darr;              // T
+						_elem.count = j;                 // T
 
 						elem.jV7z( 3 );             // T
 					}                                   // T
