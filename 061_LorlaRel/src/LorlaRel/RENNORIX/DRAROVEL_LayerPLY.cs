@@ -160,7 +160,7 @@ namespace LorlaRel.RENNORIX
 				) +                                     // T
 				  GetFileNameNoExt( Path ) +            // T
 				  ".box";                               // T
-			if( !SafeFileExists( path ) )               // T
+			if( !__Global.SafeFileExists( path ) )               // T
 			{                                           // T
 				return;                                 // T
 			}                                           // T
@@ -207,12 +207,12 @@ namespace LorlaRel.RENNORIX
 				}                                       // T
 				finally                                 // T
 				{                                       // T
-					FreeObject( tkn );                  // T
+					FreeObjectNotNil( tkn );                  // T
 				}                                       // T
 			}                                           // T
 			finally                                     // T
 			{                                           // T
-				FreeObject( box );                      // T
+				FreeObjectNotNil( box );                      // T
 			}                                           // T
 		}                                               // T
 
@@ -232,7 +232,7 @@ namespace LorlaRel.RENNORIX
             FSupportedDimensions = DRAROVEL_DimensionType.XYZM | DRAROVEL_DimensionType.XYZ;
 			FUnSupportedOperations |= DRAROVEL_OperationType.Select | DRAROVEL_OperationType.Edit;
 				
-			if( !IsStringEmpty( Path ) && SafeFileExists( Path ) )  // T
+			if( !IsStringEmpty( Path ) && __Global.SafeFileExists( Path ) )  // T
 			{                                           // T
 				RaiseBusyPrepare( this,                 // T
 					Format( _rsrc( GIS_RS_BUSY_READ ), new object[] { Name } )  // T
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
 					}                                   // T
 					finally
 					{                                   // T
-						FreeObject( plyi );              // T
+						FreeObjectNotNil( plyi );              // T
 					}                                   // T
 				}                                       // T
 				finally                                 // T
@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX
 					RaiseBusyRelease( this );           // T
 				}                                       // T
 			}                                           // T
-			if( SafeFileExists( Path ) )                // T
+			if( __Global.SafeFileExists( Path ) )                // T
 			{
 				FAge = GisFileAge( Path );
 			}
@@ -313,7 +313,7 @@ namespace LorlaRel.RENNORIX
 			}
 			finally
 			{
-				FreeObject(shp);
+				FreeObjectNotNil( shp );
 			}
 
 			return result;
@@ -667,7 +667,7 @@ namespace LorlaRel.RENNORIX
 						GetFilePath( _ctx.nx.Path ) +      // T
 						Trim( v );                      // T
 
-					if( SafeFileExists(path) )           // T
+					if( __Global.SafeFileExists(path) )           // T
 					{                                   // T
 						_ctx.mshp.HasMaterials = true;     // T
 						_ctx.mshp.Materials.Resize( 1 );   // T
@@ -721,7 +721,7 @@ namespace LorlaRel.RENNORIX
 						}                               // T
 						finally                         // T
 						{                               // T
-							FreeObject( bmp );          // T
+							FreeObjectNotNil( bmp );          // T
 						}                               // T
 						mtl.HasTextureMap = true;       // T
 
