@@ -35,9 +35,9 @@ namespace LorlaRel.RENNORIX
             // An azimuth between 0 and 45 degrees is replaced by 45 degrees when beta is computed,
             // so beta is 22.5 degrees in that case.
             if (fPA > 0 && fPA < Math.PI / 4)
-                beta = 0.5 * (HalfPI - RTL.__Global.DegToRad(45));
+                beta = 0.5 * (( System.Math.PI / 2 ) - RTL.__Global.DegToRad(45));
             else
-                beta = 0.5 * (HalfPI - fPA);
+                beta = 0.5 * (( System.Math.PI / 2 ) - fPA);
 
             // For beta near zero, cot^2(beta) ln(cos beta) tends to -0.5, so that limit is used
             // instead of dividing by tan(beta) near zero.
@@ -51,20 +51,20 @@ namespace LorlaRel.RENNORIX
                 fHalfCscBeta = fHalfCscBeta * fHalfCscBeta * Math.Log(Math.Cos(beta));
             }
 
-            if (Math.Abs(Math.Abs(fPhi0) - HalfPI) < 1.0e-7)
+            if (Math.Abs(Math.Abs(FLat0) - ( System.Math.PI / 2 )) < 1.0e-7)
             {
-                if (fPhi0 < 0)
+                if (FLat0 < 0)
                 {
-                    fTa = -HalfPI;
+                    fTa = -( System.Math.PI / 2 );
                     fMode = 1;
                 }
                 else
                 {
-                    fTa = HalfPI;
+                    fTa = ( System.Math.PI / 2 );
                     fMode = 0;
                 }
             }
-            else if (Math.Abs(fPhi0) < 1.0e-7)
+            else if (Math.Abs(FLat0) < 1.0e-7)
             {
                 fMode = 2;
             }
@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
             {
                 fMode = 3;
                 // In the oblique aspect fPBeta holds sin(phi0) and fSigma holds cos(phi0).
-                RTL.__Global.SinCos(fPhi0, ref fPBeta, ref fSigma);
+                RTL.__Global.SinCos(FLat0, ref fPBeta, ref fSigma);
             }
         }
 
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX
                     // degrees plus tolerance.
                     phi = Math.Abs(fTa - phi);
 
-                    if (phi - 1.0e-7 > HalfPI)
+                    if (phi - 1.0e-7 > ( System.Math.PI / 2 ))
                     {
                         FError = 100;
                         projectPost(ref _coords, 1.7e+308, 1.7e+308);

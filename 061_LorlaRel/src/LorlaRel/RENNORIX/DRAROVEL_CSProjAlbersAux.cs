@@ -59,32 +59,32 @@ namespace LorlaRel.RENNORIX
             // least 1e-10 rad.
             bool ensec = Math.Abs(fPhi1 - fPhi2) >= 1.0e-10;
 
-            if (es != 0)
+            if (FEccentricitySq != 0)
             {
-                fApa = avp(es);
-                double m1 = msfnz(sinphi, cosphi, es);
-                double q1 = qsfnz(sinphi, ecc, oneEs);
+                fApa = avp(FEccentricitySq);
+                double m1 = msfnz(sinphi, cosphi, FEccentricitySq);
+                double q1 = qsfnz(sinphi, FEccentricity, FOneEs);
 
                 if (ensec)
                 {
                     // This overwrites sinphi and cosphi with values for phi2; m1 and q1 were
                     // already taken from phi1, so the order matters.
                     RTL.__Global.SinCos(fPhi2, ref sinphi, ref cosphi);
-                    double m2 = msfnz(sinphi, cosphi, es);
-                    double q2 = qsfnz(sinphi, ecc, oneEs);
+                    double m2 = msfnz(sinphi, cosphi, FEccentricitySq);
+                    double q2 = qsfnz(sinphi, FEccentricity, FOneEs);
                     fN = (m1 * m1 - m2 * m2) / (q2 - q1);
                 }
 
                 // This is q at the pole, used by Unproject3D_Ref to tell when |arg| has reached
                 // the polar limit.
-                fE_1 = 1 - 0.5 * oneEs * Math.Log((1 - ecc) / (1 +
-                       ecc)) / ecc;
+                fE_1 = 1 - 0.5 * FOneEs * Math.Log((1 - FEccentricity) / (1 +
+                       FEccentricity)) / FEccentricity;
                 fC = m1 * m1 + fN * q1;
                 fRoa = 1 / fN;
                 // Rho0 is the radius of the latitude of origin, and y is measured from it so that
                 // the origin maps to y = 0.
-                fRho0 = fRoa * Math.Sqrt(fC - fN * qsfnz(Math.Sin(fPhi0),
-                                              ecc, oneEs));
+                fRho0 = fRoa * Math.Sqrt(fC - fN * qsfnz(Math.Sin(FLat0),
+                                              FEccentricity, FOneEs));
             }
             else
             {
@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX
                 fQ0 = fN + fN;
                 fC = cosphi * cosphi + fQ0 * sinphi;
                 fRoa = 1 / fN;
-                fRho0 = fRoa * Math.Sqrt(fC - fQ0 * Math.Sin(fPhi0));
+                fRho0 = fRoa * Math.Sqrt(fC - fQ0 * Math.Sin(FLat0));
             }
             set_Validity(FParameters.CentralMeridian,
                          3.141418120664594, 0, 1.570621793869697);
@@ -153,9 +153,9 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                if (es != 0)
+                if (FEccentricitySq != 0)
                 {
-                    x = fC - fN * qsfnz(Math.Sin(phi), ecc, oneEs);
+                    x = fC - fN * qsfnz(Math.Sin(phi), FEccentricity, FOneEs);
                 }
                 else
                 {
@@ -208,14 +208,14 @@ namespace LorlaRel.RENNORIX
                     yy = -yy;
                 }
                 arg = rho / fRoa;
-                if (es != 0)
+                if (FEccentricitySq != 0)
                 {
                     arg = (fC - arg * arg) / fN;
                     // Near |q| equal to the polar q the inverse series does not converge, so the
                     // latitude is snapped to plus or minus 90 degrees instead.
                     if (Math.Abs(fE_1 - Math.Abs(arg)) > 1.0e-7)
                     {
-                        phi = auth(arg, ecc, oneEs);
+                        phi = auth(arg, FEccentricity, FOneEs);
                         // Auth signals failure with a value above 3.4e38.
                         if (phi > 3.4e+38)
                         {
@@ -333,9 +333,9 @@ namespace LorlaRel.RENNORIX
             // This variant forces the second parallel to a pole of the same sign before the Albers
             // setup runs, so n is derived with one parallel at plus or minus 90 degrees.
             if (FParameters.StandardParallel_2 < 0)
-                FParameters.StandardParallel_2 = -HalfPI;
+                FParameters.StandardParallel_2 = -( System.Math.PI / 2 );
             else
-                FParameters.StandardParallel_2 = HalfPI;
+                FParameters.StandardParallel_2 = ( System.Math.PI / 2 );
 
             // This must run after the parallel is overwritten, since base.datumChanged reads
             // StandardParallel_2.
@@ -361,7 +361,7 @@ namespace LorlaRel.RENNORIX
 
             // These defaults are passed through datumChanged, so StandardParallel_2 = 0 becomes
             // +90 degrees.
-            FParameters.StandardParallel_1 = HalfPI;
+            FParameters.StandardParallel_1 = ( System.Math.PI / 2 );
             FParameters.StandardParallel_2 = 0;
             datumChanged();
         }

@@ -31,13 +31,13 @@ namespace LorlaRel.RENNORIX
 
             // The aspect is taken from the latitude of origin: 0 is the north pole, 1 the south
             // pole, 2 equatorial and 3 oblique. The tolerance is 1e-10 rad.
-            if (Math.Abs(Math.Abs(fPhi0) - HalfPI) < 1.0e-10)
+            if (Math.Abs(Math.Abs(FLat0) - ( System.Math.PI / 2 )) < 1.0e-10)
             {
-                fM = (fPhi0 < 0) ? 1 : 0;
-                fSinAlpha = (fPhi0 < 0) ? -1 : 1;
+                fM = (FLat0 < 0) ? 1 : 0;
+                fSinAlpha = (FLat0 < 0) ? -1 : 1;
                 fCosAlpha = 0;
             }
-            else if (Math.Abs(fPhi0) < 1.0e-10)
+            else if (Math.Abs(FLat0) < 1.0e-10)
             {
                 fM = 2;
                 fSinAlpha = 0;
@@ -46,30 +46,30 @@ namespace LorlaRel.RENNORIX
             else
             {
                 fM = 3;
-                RTL.__Global.SinCos(fPhi0, ref fSinAlpha, ref fCosAlpha);
+                RTL.__Global.SinCos(FLat0, ref fSinAlpha, ref fCosAlpha);
             }
 
-            if (es != 0)
+            if (FEccentricitySq != 0)
             {
-                fApa = avp(es);
+                fApa = avp(FEccentricitySq);
 
                 switch (fM)
                 {
                     case 0:
                         // In polar aspects fQP is the meridian distance to the pole, and rho is
                         // measured from it.
-                        fQP = mlfn(HalfPI, 1, 0, fApa);
+                        fQP = mlfn(( System.Math.PI / 2 ), 1, 0, fApa);
                         break;
                     case 1:
-                        fQP = mlfn(-HalfPI, -1, 0, fApa);
+                        fQP = mlfn(-( System.Math.PI / 2 ), -1, 0, fApa);
                         break;
                     case 2:
                     case 3:
                         // On the ellipsoid in equatorial and oblique aspects, fD is the
                         // prime-vertical radius factor at the origin. fC and fG are coefficients
                         // for the geodesic series that Project and Unproject use.
-                        fD = 1 / Math.Sqrt(1 - es * fSinAlpha * fSinAlpha);
-                        fC = ecc / Math.Sqrt(oneEs);
+                        fD = 1 / Math.Sqrt(1 - FEccentricitySq * fSinAlpha * fSinAlpha);
+                        fC = FEccentricity / Math.Sqrt(FOneEs);
                         fG = fSinAlpha * fC;
                         // Fg must be taken from fC before fC is multiplied by cos(alpha).
                         fC *= fCosAlpha;
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
                 return;
             }
 
-            if (es != 0)
+            if (FEccentricitySq != 0)
             {
                 coslam = Math.Cos(lam);
                 RTL.__Global.SinCos(phi, ref sinc_, ref cosc_);
@@ -199,7 +199,7 @@ namespace LorlaRel.RENNORIX
                     case MODE_OBLIQ:
                         // The origin itself is returned as (0, 0), because the azimuth there is
                         // undefined.
-                        if (Math.Abs(lam) < 1e-10 && Math.Abs(phi - fPhi0) < 1e-10)
+                        if (Math.Abs(lam) < 1e-10 && Math.Abs(phi - FLat0) < 1e-10)
                         {
                             x = 0;
                             y = 0;
@@ -207,8 +207,8 @@ namespace LorlaRel.RENNORIX
                         }
                         // T is the geocentric-corrected latitude of the point relative to the
                         // origin's normal, and tmp3 is the azimuth from the origin.
-                        t = Math.Atan2(oneEs * sinc_ + es * fD * fSinAlpha *
-                             Math.Sqrt(1 - es * sinc_ * sinc_), cosc_);
+                        t = Math.Atan2(FOneEs * sinc_ + FEccentricitySq * fD * fSinAlpha *
+                             Math.Sqrt(1 - FEccentricitySq * sinc_ * sinc_), cosc_);
                         RTL.__Global.SinCos(t, ref tmp1, ref tmp2);
                         tmp3 = Math.Atan2(Math.Sin(lam) * tmp2, fCosAlpha * tmp1 - fSinAlpha *
                                    coslam * tmp2);
@@ -287,13 +287,13 @@ namespace LorlaRel.RENNORIX
                         }
                         // After the flip, phi = 90 degrees is the opposite pole, which would map
                         // to a whole circle, so it is rejected.
-                        if (Math.Abs(phi - HalfPI) < 1.0e-10)
+                        if (Math.Abs(phi - ( System.Math.PI / 2 )) < 1.0e-10)
                         {
                             FError = 100;
                             projectPost(ref _coords, 1.7e+308, 1.7e+308);
                             return;
                         }
-                        y = HalfPI + phi;
+                        y = ( System.Math.PI / 2 ) + phi;
                         x = y * Math.Sin(lam);
                         y *= coslam;
                         break;
@@ -327,14 +327,14 @@ namespace LorlaRel.RENNORIX
             double psi;
             unprojectPre(_coords, ref x, ref y);
 
-            if (es != 0)
+            if (FEccentricitySq != 0)
             {
                 c = RTL.__Global.Hypot(x, y);
                 if (c < 1e-10)
                 {
                     // A radius under 1e-10 is the projection centre, which maps back to the origin
                     // latitude and zero longitude.
-                    lat = fPhi0;
+                    lat = FLat0;
                     pp = 0;
                 }
                 else if ((fM == 2) || (fM == 3)) /* if oblique/equatorial */
@@ -342,7 +342,7 @@ namespace LorlaRel.RENNORIX
                     azi_ = Math.Atan2(x, y);
                     cosz = Math.Cos(azi_);
                     tmp3 = fCosAlpha * cosz;
-                    tmp5 = es * tmp3 / oneEs;
+                    tmp5 = FEccentricitySq * tmp3 / FOneEs;
                     t = -tmp5 * tmp3;
                     tmp5 = tmp5 * 3 * (1 - t) * fSinAlpha;
                     tmp1 = c / fD;
@@ -360,23 +360,23 @@ namespace LorlaRel.RENNORIX
                     }
                     else if (Math.Abs(t - Math.PI / 2) < 0)
                     {
-                        lat = HalfPI;
+                        lat = ( System.Math.PI / 2 );
                     }
                     else
                     {
-                        lat = Math.Atan((1 - es * tmp4 * fSinAlpha / Math.Sin(psi)) *
-                              Math.Tan(psi) / oneEs);
+                        lat = Math.Atan((1 - FEccentricitySq * tmp4 * fSinAlpha / Math.Sin(psi)) *
+                              Math.Tan(psi) / FOneEs);
                     }
                 }
                 else
                 {
                     if (fM == 0)
                     {
-                        lat = invMlfn(fQP - c, es, fApa);
+                        lat = invMlfn(fQP - c, FEccentricitySq, fApa);
                     }
                     else
                     {
-                        lat = invMlfn(fQP + c, es, fApa);
+                        lat = invMlfn(fQP + c, FEccentricitySq, fApa);
                     }
                     // InvMlfn signals failure with a value above 3.4e38.
                     if (lat > 3.4e+38)
@@ -413,7 +413,7 @@ namespace LorlaRel.RENNORIX
                 }
                 else if (tmp4 < 1e-10)
                 {
-                    lat = fPhi0;
+                    lat = FLat0;
                     pp = 0;
                     unprojectPost(ref _coords, pp, lat);
                     return;
@@ -449,12 +449,12 @@ namespace LorlaRel.RENNORIX
                 {
                     // In polar aspects the radius is the angular distance from the pole. For
                     // example, radius 0.5 gives latitude 90 degrees minus 0.5 rad.
-                    lat = HalfPI - tmp4;
+                    lat = ( System.Math.PI / 2 ) - tmp4;
                     pp = Math.Atan2(x, -y);
                 }
                 else
                 {
-                    lat = tmp4 - HalfPI;
+                    lat = tmp4 - ( System.Math.PI / 2 );
                     pp = Math.Atan2(x, y);
                 }
             }

@@ -61,7 +61,7 @@ namespace LorlaRel.RENNORIX
 
                     // The coefficients are built before any eqDmlf call below, because those calls
                     // read FEn.
-                    FEn = eqEnf( FEcc ) ;
+                    FEn = eqEnf( FEccentricity ) ;
                     LorlaRel.RTL.__Global.SinCos( FLat1, ref sinPhi, ref cosPhi ) ;
                     // With a single parallel, or two equal ones, the cone constant is the sine of
                     // that parallel. For example, a parallel of 30 degrees gives 0.5.
@@ -70,19 +70,19 @@ namespace LorlaRel.RENNORIX
                     // is the two-parallel secant cone constant computed.
                     bool rj = Math.Abs( FLat1 - FLat2 ) >= 1.0e-10 ;
 
-                    if( FEcc > 0 )
+                    if( FEccentricity > 0 )
                     {
                         double m1,m2,rh1,rh2 ;
 
                         // sinPhi and cosPhi still belong to FLat1 here. Line 200 overwrites them
                         // for FLat2, so the FLat1 values must be used first.
                         m1 = eqDmlf( FLat1, sinPhi, cosPhi, FEn ) ;
-                        rh1 = eqRhf( sinPhi, cosPhi, FEcc ) ;
+                        rh1 = eqRhf( sinPhi, cosPhi, FEccentricity ) ;
                         if( rj )
                         {
                             LorlaRel.RTL.__Global.SinCos( FLat2, ref sinPhi, ref cosPhi ) ;
                             m2 = eqDmlf( FLat2, sinPhi, cosPhi, FEn ) ;
-                            rh2 = eqRhf( sinPhi, cosPhi, FEcc ) ;
+                            rh2 = eqRhf( sinPhi, cosPhi, FEccentricity ) ;
                             // The secant cone constant is the change in radius divided by the
                             // change in arc length between the two parallels.
                             FCosR = ( rh1 - rh2 ) / ( m2 - m1 ) ;
@@ -170,7 +170,7 @@ namespace LorlaRel.RENNORIX
                     }
 
                     double rho ;
-                    if( FEcc != 0.0 )
+                    if( FEccentricity != 0.0 )
                     {
                         // The radius shrinks as the meridional arc of t grows toward the apex.
                         rho = FSDMF - eqDmlf( t, Math.Sin( t ), Math.Cos( t ), FEn ) ;
@@ -222,11 +222,11 @@ namespace LorlaRel.RENNORIX
                         }
 
                         t = FSDMF - r ;
-                        if( FEcc != 0.0 )
+                        if( FEccentricity != 0.0 )
                         {
                             // eqPhifv inverts the meridional arc back to latitude. A value above
                             // 3.4e38 signals that it could not.
-                            t = eqPhifv( t, FEcc, FEn ) ;
+                            t = eqPhifv( t, FEccentricity, FEn ) ;
                         }
                         // Dividing by FCosR undoes the forward scaling of longitude.
                         l = Math.Atan2( x, y ) / FCosR ;

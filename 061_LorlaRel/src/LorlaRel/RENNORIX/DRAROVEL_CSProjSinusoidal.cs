@@ -40,10 +40,10 @@ namespace LorlaRel.RENNORIX
                     // the spherical case.
                     if( FIsSin )
                     {
-                        FEcc = 0.0 ;
+                        FEccentricity = 0.0 ;
                     }
-                    FEn = eqEnf( FEcc ) ;
-                    if( FEcc == 0.0 )
+                    FEn = eqEnf( FEccentricity ) ;
+                    if( FEccentricity == 0.0 )
                     {
                         // With the defaults FNP = 0 and FM = 1, this gives FR = 1 and FC = 1.
                         FR = Math.Sqrt( ( FNP + 1.0 ) / FM ) ;
@@ -111,13 +111,13 @@ namespace LorlaRel.RENNORIX
                         return ;
                     }
 
-                    if( FEcc != 0.0 )
+                    if( FEccentricity != 0.0 )
                     {
                         LorlaRel.RTL.__Global.SinCos( t, ref sVar, ref sVar2 ) ;
                         y = eqDmlf( t, sVar, sVar2, FEn ) ;
                         // On the ellipsoid, x is longitude times the parallel radius, cos(t) /
                         // sqrt(1 - FEcc·sin²(t)).
-                        x = l * sVar2 / ( Math.Sqrt( 1.0 - FEcc * sVar * sVar ) ) ;
+                        x = l * sVar2 / ( Math.Sqrt( 1.0 - FEccentricity * sVar * sVar ) ) ;
                     }
                     else
                     {
@@ -177,9 +177,9 @@ namespace LorlaRel.RENNORIX
 
                     unprojectPre( _coords, ref x, ref y ) ;
 
-                    if( FEcc != 0.0 )
+                    if( FEccentricity != 0.0 )
                     {
-                        t = eqPhifv( y, FEcc, FEn ) ;
+                        t = eqPhifv( y, FEccentricity, FEn ) ;
                         // A value above 3.4e38 from eqPhifv means the arc could not be inverted.
                         if( t > 3.4e38 )
                         {
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
                         if( sl0 < Math.PI/2 )
                         {
                             double sVar = Math.Sin(t) ;
-                            l = x * Math.Sqrt(1.0 - FEcc * sVar * sVar ) / Math.Cos( t ) ;
+                            l = x * Math.Sqrt(1.0 - FEccentricity * sVar * sVar ) / Math.Cos( t ) ;
                         }
                         else if( sl0 - 1.0E-10 < Math.PI/2 )
                         {

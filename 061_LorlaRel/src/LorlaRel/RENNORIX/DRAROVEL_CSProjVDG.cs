@@ -53,7 +53,7 @@ namespace LorlaRel.RENNORIX
             base.datumChanged();
             // Validity is centred on the central meridian and stops SPAN_DELTA short of ±180 and
             // ±90 degrees, where the formulas become singular.
-            set_Validity(FParameters.CentralMeridian, Global.DegToRad(180) - SPAN_DELTA, 0, Global.DegToRad(90) - SPAN_DELTA);
+            set_Validity(FParameters.CentralMeridian, LorlaRel.RTL.__Global.DegToRad(180) - SPAN_DELTA, 0, LorlaRel.RTL.__Global.DegToRad(90) - SPAN_DELTA);
         }
 
         // <summary>
@@ -107,7 +107,7 @@ namespace LorlaRel.RENNORIX
 
             // ct is the latitude as a fraction of a quarter turn, so it lies in 0..1 for valid
             // input. For example, 45 degrees gives 0.5.
-            ct = Global.Abs( y1/DRAROVEL_Constant.HALF_PI );
+            ct = LorlaRel.RTL.__Global.Abs( y1/( System.Math.PI / 2 ) );
             // Values just above 1 within LOOSE_EPSILON are rounding noise and are clamped to 1
             // below. Anything further out sets FError to 100 and returns the failure marker.
             if ( ct - LOOSE_EPSILON > 1 ) {
@@ -120,39 +120,39 @@ namespace LorlaRel.RENNORIX
             }
             // On the equator the general formula divides by ct and by (ct + g - 1), both of which
             // vanish. So the plane case maps longitude straight to x with y = 0.
-            if ( Global.Abs( y1 ) <= LOOSE_EPSILON ) {          /* Plane */
+            if ( LorlaRel.RTL.__Global.Abs( y1 ) <= LOOSE_EPSILON ) {          /* Plane */
                 x    = x1 ;
                 y    = 0 ;
             }
-            else if ( Global.Abs( x1 ) <= LOOSE_EPSILON ||
-                      Global.Abs( ct - 1 ) < LOOSE_EPSILON ) {  /* Meridian */
+            else if ( LorlaRel.RTL.__Global.Abs( x1 ) <= LOOSE_EPSILON ||
+                      LorlaRel.RTL.__Global.Abs( ct - 1 ) < LOOSE_EPSILON ) {  /* Meridian */
                 x    = 0 ;
-                y    = DRAROVEL_Constant.PI * Global.Tan( .5 * Global.ArcSin( ct ) );
+                y    = System.Math.PI * LorlaRel.RTL.__Global.Tan( .5 * LorlaRel.RTL.__Global.ArcSin( ct ) );
                 if ( y1 < 0 )
                     y = -y ;
             } else {
                 // theta depends only on longitude and is 0 at x1 = ±PI, the outer boundary
                 // meridian. The sign is dropped here and restored after x is computed.
-                theta = 0.5 * Global.Abs( ( DRAROVEL_Constant.PI/x1 -
-                                      x1/(DRAROVEL_Constant.PI) ) ) ;
+                theta = 0.5 * LorlaRel.RTL.__Global.Abs( ( System.Math.PI/x1 -
+                                      x1/(System.Math.PI) ) ) ;
                 st     = theta * theta ;
                 // g = sqrt(1 - ct^2) / (ct + g - 1). The reused variables ct and g change meaning
                 // from this point on, so the order of these assignments must be kept.
-                g      = Global.Sqrt( 1 - ct * ct );
+                g      = LorlaRel.RTL.__Global.Sqrt( 1 - ct * ct );
                 g      = g/(ct + g - 1);
                 g2     = g * g;
                 ct     = g * ( 2.0/ct - 1 );
                 ct     = ct * ct;
                 x      = g - ct ;
                 g      = ct + st ;
-                x      = DRAROVEL_Constant.PI * ( theta * x + Global.Sqrt( st * x * x - g *
+                x      = System.Math.PI * ( theta * x + LorlaRel.RTL.__Global.Sqrt( st * x * x - g *
                                        ( g2 - ct ) ) )/g ;
                 if ( x1 < 0 )
                     x    = -x ;
                 // y is derived from the already scaled x. Small negative results within
                 // LOOSE_EPSILON are rounding noise and are zeroed. Larger negative results are
                 // treated as a failure, because taking their square root would give NaN.
-                y      = Global.Abs( x/DRAROVEL_Constant.PI ) ;
+                y      = LorlaRel.RTL.__Global.Abs( x/System.Math.PI ) ;
                 y      = 1- y * (y + 2 * theta) ;
                 if ( y < -LOOSE_EPSILON ) {
                     FError = 100 ;
@@ -163,10 +163,10 @@ namespace LorlaRel.RENNORIX
                     y = 0 ;
                 }
                 else if ( y1 < 0 ) {
-                    y = -Global.Sqrt( y ) * DRAROVEL_Constant.PI ;
+                    y = -LorlaRel.RTL.__Global.Sqrt( y ) * System.Math.PI ;
                 }
                 else {
-                    y = Global.Sqrt( y ) * DRAROVEL_Constant.PI ;
+                    y = LorlaRel.RTL.__Global.Sqrt( y ) * System.Math.PI ;
                 }
             }
 
@@ -186,20 +186,20 @@ namespace LorlaRel.RENNORIX
             unprojectPre( _coords, ref x1, ref y1 ) ;
 
             xx = x1 * x1;
-            c3 = Global.Abs( y1 ) ;
+            c3 = LorlaRel.RTL.__Global.Abs( y1 ) ;
             // With y1 near 0 the point lies on the equator, so lambda here is 0. Latitude and
             // longitude are passed as (phi, lambda), the same order as the general path below.
             if ( c3 < LOOSE_EPSILON ) {
                 lambda = 0 ;
-                a2     = xx * xx + 2 * DRAROVEL_Constant.PI * DRAROVEL_Constant.PI *
-                         ( xx + DRAROVEL_Constant.HALF_PI * DRAROVEL_Constant.PI ) ;
+                a2     = xx * xx + 2 * System.Math.PI * System.Math.PI *
+                         ( xx + ( System.Math.PI / 2 ) * System.Math.PI ) ;
                 // For x1 = 0 the expression below would divide by zero, and the origin maps to 0
                 // anyway.
-                if ( Global.Abs( x1 ) <= LOOSE_EPSILON )
+                if ( LorlaRel.RTL.__Global.Abs( x1 ) <= LOOSE_EPSILON )
                     phi = 0 ;
                 else
-                    phi = 0.5 * ( xx - DRAROVEL_Constant.PI*DRAROVEL_Constant.PI +
-                                  Global.Sqrt( a2 ) )/x1 ;
+                    phi = 0.5 * ( xx - System.Math.PI*System.Math.PI +
+                                  LorlaRel.RTL.__Global.Sqrt( a2 ) )/x1 ;
                 unprojectPost( ref _coords, phi, lambda ) ;
                 return ;
             }
@@ -210,16 +210,16 @@ namespace LorlaRel.RENNORIX
             yy    = y1 * y1 ;
             d7c1  = xx + yy ;
             d2    = d7c1 * d7c1 ;
-            c1    = -DRAROVEL_Constant.PI * c3 * ( d7c1 + DRAROVEL_Constant.PI * DRAROVEL_Constant.PI ) ;
-            d7c1sph3 = DRAROVEL_Constant.PI * c3 ;
-            c2    = d2 + 2 * DRAROVEL_Constant.PI * ( c3  * d7c1 + DRAROVEL_Constant.PI * ( yy +
-                               DRAROVEL_Constant.PI*( c3 + DRAROVEL_Constant.HALF_PI ) ) ) ;
-            c3    = c1 + DRAROVEL_Constant.PI * DRAROVEL_Constant.PI * ( d7c1 - 3 * yy ) ;
+            c1    = -System.Math.PI * c3 * ( d7c1 + System.Math.PI * System.Math.PI ) ;
+            d7c1sph3 = System.Math.PI * c3 ;
+            c2    = d2 + 2 * System.Math.PI * ( c3  * d7c1 + System.Math.PI * ( yy +
+                               System.Math.PI*( c3 + ( System.Math.PI / 2 ) ) ) ) ;
+            c3    = c1 + System.Math.PI * System.Math.PI * ( d7c1 - 3 * yy ) ;
             c3    = c3/c2 ;
             a1    = c1/c2 - .3333333333333333333333333333333 * c3 * c3 ;
             // d = 2 * sqrt(-a1/3) needs a1 <= 0. A positive a1 yields NaN, which then fails the
             // range test below.
-            d     = 2 * Global.Sqrt( -.3333333333333333333333333333333 * a1 ) ;
+            d     = 2 * LorlaRel.RTL.__Global.Sqrt( -.3333333333333333333333333333333 * a1 ) ;
             a0    = 0.074074074074074074074074074074074 *
                     c3 * c3 * c3 + ( d7c1sph3 * d7c1sph3 - .3333333333333333333333333333333 *
                      c3 * c1 ) / c2 ;
@@ -227,40 +227,40 @@ namespace LorlaRel.RENNORIX
             // ArcCos is defined only on [-1, 1]. Values up to LOOSE_EPSILON beyond that range are
             // snapped to the end angles, 0 for +1 and PI for -1, and anything further out is
             // rejected with FError 100.
-            a2    = Global.Abs(d7c1sph3) ;
+            a2    = LorlaRel.RTL.__Global.Abs(d7c1sph3) ;
             if ( a2 - LOOSE_EPSILON <= 1 ) {
                 if ( a2 > 1 )
                     if ( d7c1sph3 > 0 )
                         d7c1sph3 = 0 ;
                     else
-                        d7c1sph3 = DRAROVEL_Constant.PI ;
+                        d7c1sph3 = System.Math.PI ;
                 else
                     {
-                    d7c1sph3 = Global.ArcCos( d7c1sph3 );
+                    d7c1sph3 = LorlaRel.RTL.__Global.ArcCos( d7c1sph3 );
                     }
                 // The root used is the one at angle/3 + 4*PI/3. Picking another branch would give
                 // a different latitude.
-                lambda = DRAROVEL_Constant.PI * ( d * Global.Cos( d7c1sph3 *
-                           .3333333333333333333333333333333 + 4 * DRAROVEL_Constant.PI / 3 ) - .333333333333333333333333333333333*c3 ) ;
+                lambda = System.Math.PI * ( d * LorlaRel.RTL.__Global.Cos( d7c1sph3 *
+                           .3333333333333333333333333333333 + 4 * System.Math.PI / 3 ) - .333333333333333333333333333333333*c3 ) ;
                 // The cubic is solved with |y1|, so the sign of y1 is restored afterwards.
                 if ( y1 < 0 )
                     lambda = -lambda ;
                 // a2 is the discriminant for the longitude. When it is not positive, its square
                 // root is left out rather than producing NaN.
-                a2     = d2 + 2 * DRAROVEL_Constant.PI * DRAROVEL_Constant.PI * ( xx - yy +
-                                                        DRAROVEL_Constant.HALF_PI * DRAROVEL_Constant.PI ) ;
+                a2     = d2 + 2 * System.Math.PI * System.Math.PI * ( xx - yy +
+                                                        ( System.Math.PI / 2 ) * System.Math.PI ) ;
                 // On the central meridian the longitude is 0 and the division by x1 is avoided.
-                if ( Global.Abs( x1) < LOOSE_EPSILON )
+                if ( LorlaRel.RTL.__Global.Abs( x1) < LOOSE_EPSILON )
                     phi     = 0 ;
                 else
                     {
                     if ( a2 <= 0 ) {
-                        phi     = 0.5 * ( d7c1 - DRAROVEL_Constant.PI*DRAROVEL_Constant.PI )/x1 ;
+                        phi     = 0.5 * ( d7c1 - System.Math.PI*System.Math.PI )/x1 ;
                     }
                     else
                         {
-                        phi     = 0.5 * ( d7c1 - DRAROVEL_Constant.PI*DRAROVEL_Constant.PI +
-                                 Global.Sqrt( a2 ) )/x1 ;
+                        phi     = 0.5 * ( d7c1 - System.Math.PI*System.Math.PI +
+                                 LorlaRel.RTL.__Global.Sqrt( a2 ) )/x1 ;
                         }
                     }
             }
@@ -387,42 +387,42 @@ namespace LorlaRel.RENNORIX
 
             // 0.6366197723675814 is 2/PI, so ct is |latitude| as a fraction of 90 degrees. For
             // example, 45 degrees gives ct = 0.5 and bot = sqrt(0.75) = 0.866.
-            ct = Global.Abs( .6366197723675814*y1 ) ;
+            ct = LorlaRel.RTL.__Global.Abs( .6366197723675814*y1 ) ;
             // Negative values from rounding near the poles are clamped to 0 so that Sqrt never
             // sees them.
             bot = 1 - ct * ct ;                     /* Bottom */
             if ( bot < 0 )                        /* Bottom < 0 */
                 bot = 0 ;
             else
-                bot = Global.Sqrt( bot ) ;/* bottom = sqrt( bottom ) */
+                bot = LorlaRel.RTL.__Global.Sqrt( bot ) ;/* bottom = sqrt( bottom ) */
             // On the central meridian al would divide by zero. With the example above this branch
             // gives y = PI * 0.5 / 1.866 = 0.842.
-            if ( Global.Abs( x1 ) < LOOSE_EPSILON ) {         /* x == 0 */
+            if ( LorlaRel.RTL.__Global.Abs( x1 ) < LOOSE_EPSILON ) {         /* x == 0 */
                 x    = 0 ;
                 if ( y1 < 0 )
-                    y = DRAROVEL_Constant.PI*-ct/(1+bot) ;
+                    y = System.Math.PI*-ct/(1+bot) ;
                 else
-                    y = DRAROVEL_Constant.PI*ct/(1+bot) ;
+                    y = System.Math.PI*ct/(1+bot) ;
             }
             else {
                 // al is 0 at x1 = ±PI and grows without bound toward the central meridian. The
                 // sign is restored at the end.
-                al    = .5 * Global.Abs( DRAROVEL_Constant.PI/x1-x1/DRAROVEL_Constant.PI ) ;
+                al    = .5 * LorlaRel.RTL.__Global.Abs( System.Math.PI/x1-x1/System.Math.PI ) ;
                 // FMode selects the formula: 0 in this class, and 1 set by the derived class
                 // DRAROVEL_CSProjVanDerGrinten_III.
                 if ( FMode == 1 ) {
                     a    = ct/( 1 + bot ) ;
-                    x    = DRAROVEL_Constant.PI*( Global.Sqrt( al*al + 1 - a * a ) - al);
-                    y    = DRAROVEL_Constant.PI*a ;
+                    x    = System.Math.PI*( LorlaRel.RTL.__Global.Sqrt( al*al + 1 - a * a ) - al);
+                    y    = System.Math.PI*a ;
                 }
                 else
                     {
-                    a    = ( bot * Global.Sqrt( 1 + al * al ) - al*bot*bot)/( 1 + al * al
+                    a    = ( bot * LorlaRel.RTL.__Global.Sqrt( 1 + al * al ) - al*bot*bot)/( 1 + al * al
                        * ct * ct ) ;
-                    x    = DRAROVEL_Constant.PI*a ;
+                    x    = System.Math.PI*a ;
                     // The 1e-10 keeps the radicand from going slightly negative through rounding
                     // near the boundary.
-                    y    = DRAROVEL_Constant.PI*Global.Sqrt( 1 - a * ( a+2*al )+1e-10 ) ;
+                    y    = System.Math.PI*LorlaRel.RTL.__Global.Sqrt( 1 - a * ( a+2*al )+1e-10 ) ;
                     }
                 // Both formulas work on absolute values, so the signs of longitude and latitude
                 // are restored here.
@@ -638,13 +638,13 @@ namespace LorlaRel.RENNORIX
 
             // On the equator the general formula divides by rx = 0, so longitude maps straight to
             // x.
-            if ( Global.Abs( y1 ) < LOOSE_EPSILON ) {      /* latitude = 0 */
+            if ( LorlaRel.RTL.__Global.Abs( y1 ) < LOOSE_EPSILON ) {      /* latitude = 0 */
                 x  = x1 ;
                 y  = 0 ;
             }
-            else if (   Global.Abs( x1 ) < LOOSE_EPSILON ||          /* X Zero */
-                        Global.Abs( Global.Abs( y1 )-
-                            DRAROVEL_Constant.PI/2 ) < LOOSE_EPSILON ) { /* Y Radians */
+            else if (   LorlaRel.RTL.__Global.Abs( x1 ) < LOOSE_EPSILON ||          /* X Zero */
+                        LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( y1 )-
+                            System.Math.PI/2 ) < LOOSE_EPSILON ) { /* Y Radians */
                 x  = 0 ;
                 y  = y1 ;
             }
@@ -652,7 +652,7 @@ namespace LorlaRel.RENNORIX
                 // al is |latitude| scaled by 2/PI into 0..1. The expression for t has the factor
                 // (al - 1) in its denominator, which is why the poles are handled separately
                 // above.
-                al = .6366197723675814*Global.Abs( y1 ) ;
+                al = .6366197723675814*LorlaRel.RTL.__Global.Abs( y1 ) ;
                 rx = al * al ;
                 t  = .5*( al*( 8 - al*( 2+rx ) ) - 5 )/( rx*( al-1 )) ;
                 rn = t * t ;
@@ -660,10 +660,10 @@ namespace LorlaRel.RENNORIX
                 // 2 exactly where the scaled longitude is 1, at x1 = ±PI/2.
                 cx = .6366197723675814 * x1 ;
                 cx = cx+1/cx ;
-                cx = Global.Sqrt( cx * cx - 4 ) ;
+                cx = LorlaRel.RTL.__Global.Sqrt( cx * cx - 4 ) ;
                 // Inside ±PI/2 longitude the root changes sign, so that x follows the inner
                 // branch.
-                if ( Global.Abs( x1 )-DRAROVEL_Constant.PI/2 < 0 )                 /* Absolute X < Pi.2 */
+                if ( LorlaRel.RTL.__Global.Abs( x1 )-System.Math.PI/2 < 0 )                 /* Absolute X < Pi.2 */
                     cx = -cx ;
                 e  = cx * cx ;
                 f  = al+t ;
@@ -672,9 +672,9 @@ namespace LorlaRel.RENNORIX
                 g  = f*( rx + rn*e - 1 ) +( 1-rx )*( rx*( t3*t3+4*rn )+rn*( 12*al*t
                                                       +4*rn ) ) ;
                 // Negative g from rounding would produce NaN here, because no clamp is applied.
-                f  = ( cx * ( f + rn - 1 ) + 2 * Global.Sqrt( g ) )/( 4 * f +e ) ;
-                x  = DRAROVEL_Constant.PI/2*f ;
-                y  = DRAROVEL_Constant.PI/2*Global.Sqrt( 1 + cx * Global.Abs( f ) - f * f ) ;
+                f  = ( cx * ( f + rn - 1 ) + 2 * LorlaRel.RTL.__Global.Sqrt( g ) )/( 4 * f +e ) ;
+                x  = System.Math.PI/2*f ;
+                y  = System.Math.PI/2*LorlaRel.RTL.__Global.Sqrt( 1 + cx * LorlaRel.RTL.__Global.Abs( f ) - f * f ) ;
                 if ( x1 < 0 )
                     x = -x ;
                 if ( y1 < 0 )
@@ -743,8 +743,8 @@ namespace LorlaRel.RENNORIX
         protected internal override void datumChanged()
         {
             base.datumChanged();
-            set_Validity(FParameters.CentralMeridian, Global.DegToRad(180) - SPAN_DELTA,
-                0, Global.DegToRad(90) - SPAN_DELTA);
+            set_Validity(FParameters.CentralMeridian, LorlaRel.RTL.__Global.DegToRad(180) - SPAN_DELTA,
+                0, LorlaRel.RTL.__Global.DegToRad(90) - SPAN_DELTA);
         }
 
         // <summary>
@@ -789,8 +789,8 @@ namespace LorlaRel.RENNORIX
 
             // Latitude is replaced by an auxiliary angle before x and y are formed. Both lines
             // below use the replaced value, not the geographic latitude.
-            y1             = O5RD( (0.88022) * Global.Sin( 0.8855 * y1 ) );
-            double x = ( 0.92483 ) * x1 * Global.Cos( y1 );
+            y1             = O5RD( (0.88022) * LorlaRel.RTL.__Global.Sin( 0.8855 * y1 ) );
+            double x = ( 0.92483 ) * x1 * LorlaRel.RTL.__Global.Cos( y1 );
             double y = ( 1.387250 ) * y1;
 
             projectPost( ref _coords, x, y ) ;
@@ -808,10 +808,10 @@ namespace LorlaRel.RENNORIX
             // The inverse divides by cos(lat). A result of lat at ±PI/2 would divide by zero, and
             // the validity span ends SPAN_DELTA short of that.
             lat            = y1 / (1.387250);
-            lon            = x1 / ((0.924830) * Global.Cos(lat));
+            lon            = x1 / ((0.924830) * LorlaRel.RTL.__Global.Cos(lat));
             // The auxiliary angle is converted back to latitude last, because lon above used the
             // auxiliary value. unprojectPost receives longitude first here.
-            lat            = O5RD( ( Global.Sin( lat ) / (0.88022) ) ) / 0.8855;
+            lat            = O5RD( ( LorlaRel.RTL.__Global.Sin( lat ) / (0.88022) ) ) / 0.8855;
 
             unprojectPost( ref _coords, lon, lat ) ;
         }
@@ -881,9 +881,9 @@ namespace LorlaRel.RENNORIX
             LatiTS = FParameters.StandardParallel_1;
             // FCx rescales x so that the chosen parallel keeps true scale. For example, a standard
             // parallel of 0 gives FCx = 1.
-            FCx = Global.Cos( LatiTS ) / Global.Cos( 2 * LatiTS / 3 );
-            set_Validity(FParameters.CentralMeridian, Global.DegToRad(180) - SPAN_DELTA,
-                0, Global.DegToRad(90) - SPAN_DELTA);
+            FCx = LorlaRel.RTL.__Global.Cos( LatiTS ) / LorlaRel.RTL.__Global.Cos( 2 * LatiTS / 3 );
+            set_Validity(FParameters.CentralMeridian, LorlaRel.RTL.__Global.DegToRad(180) - SPAN_DELTA,
+                0, LorlaRel.RTL.__Global.DegToRad(90) - SPAN_DELTA);
         }
 
         // <summary>
@@ -929,7 +929,7 @@ namespace LorlaRel.RENNORIX
 
             // Only x depends on the standard parallel, while y is the latitude itself. For this
             // reason the inverse simply copies y1.
-            double x = FCx * x1 * Global.Cos(2.0 / 3 * y1);
+            double x = FCx * x1 * LorlaRel.RTL.__Global.Cos(2.0 / 3 * y1);
             double y = y1;
 
             projectPost( ref _coords, x, y ) ;
@@ -946,7 +946,7 @@ namespace LorlaRel.RENNORIX
             lat    = y1;
             // The inverse expects FCx and cos(2/3 * lat) to be nonzero. |lat| < 90 degrees keeps
             // cos(2/3 * lat) above 0.5.
-            lon    = x1 / (FCx * Global.Cos(2.0 / 3 * lat));
+            lon    = x1 / (FCx * LorlaRel.RTL.__Global.Cos(2.0 / 3 * lat));
 
             unprojectPost( ref _coords, lon, lat ) ;
         }
@@ -1010,8 +1010,8 @@ namespace LorlaRel.RENNORIX
         protected internal override void datumChanged()
         {
             base.datumChanged();
-            set_Validity(FParameters.CentralMeridian, Global.DegToRad(180) - SPAN_DELTA,
-                0, Global.DegToRad(90) - SPAN_DELTA);
+            set_Validity(FParameters.CentralMeridian, LorlaRel.RTL.__Global.DegToRad(180) - SPAN_DELTA,
+                0, LorlaRel.RTL.__Global.DegToRad(90) - SPAN_DELTA);
         }
 
         // <summary>
@@ -1062,15 +1062,15 @@ namespace LorlaRel.RENNORIX
 
             // The latitude is compressed and the longitude divided by 3 before the azimuthal step.
             // The result ends up as a reduced, stretched view of a hemisphere.
-            y2 = 0.90630778703664993 * Global.Sin( y1 );
-            theta = Global.ArcSin( y2 );
+            y2 = 0.90630778703664993 * LorlaRel.RTL.__Global.Sin( y1 );
+            theta = LorlaRel.RTL.__Global.ArcSin( y2 );
             x1  = x1 / (3.0);
 
-            ct = Global.Cos( theta );
-            x  = 2.66723 * ct * Global.Sin( x1 );
+            ct = LorlaRel.RTL.__Global.Cos( theta );
+            x  = 2.66723 * ct * LorlaRel.RTL.__Global.Sin( x1 );
             // al is 1/sqrt((1 + cos c)/2) with c being the central angle. It is 1 at the origin
             // and grows toward the edges. For example, theta = 0 and x1 = 0 give al = 1.
-            al = 1 / Global.Sqrt( 0.5 * ( 1 + ct * Global.Cos ( x1 ) ) );
+            al = 1 / LorlaRel.RTL.__Global.Sqrt( 0.5 * ( 1 + ct * LorlaRel.RTL.__Global.Cos ( x1 ) ) );
             // The y result is built in y2, which up to this point held the compressed sine of
             // latitude.
             y2 = y2 * ( 1.24104 * al );
@@ -1142,9 +1142,9 @@ namespace LorlaRel.RENNORIX
             base.datumChanged();
             // It is cached so that each projected point does not call Cos again. The value must be
             // refreshed whenever the standard parallel changes.
-            FCosLat1     = Global.Cos( FParameters.StandardParallel_1 );
-            set_Validity(FParameters.CentralMeridian, Global.DegToRad(180) - SPAN_DELTA,
-                0, Global.DegToRad(90) - SPAN_DELTA);
+            FCosLat1     = LorlaRel.RTL.__Global.Cos( FParameters.StandardParallel_1 );
+            set_Validity(FParameters.CentralMeridian, LorlaRel.RTL.__Global.DegToRad(180) - SPAN_DELTA,
+                0, LorlaRel.RTL.__Global.DegToRad(90) - SPAN_DELTA);
         }
 
         // <summary>
@@ -1190,7 +1190,7 @@ namespace LorlaRel.RENNORIX
 
             // x averages the cosine of the standard parallel and the cosine of the latitude. For
             // example, a standard parallel of 0 on the equator gives x = x1.
-            double x = ( x1 * 0.5) * (FCosLat1 + Global.Cos( y1 ));
+            double x = ( x1 * 0.5) * (FCosLat1 + LorlaRel.RTL.__Global.Cos( y1 ));
             double y = ( y1 );
 
             projectPost( ref _coords, x, y ) ;
@@ -1207,7 +1207,7 @@ namespace LorlaRel.RENNORIX
             lat     = y1;
             // The denominator reaches 0 only if both cosines are 0, which means a standard
             // parallel and a latitude at the poles.
-            lon     = 2 * x1 / (FCosLat1 + Global.Cos( lat ));
+            lon     = 2 * x1 / (FCosLat1 + LorlaRel.RTL.__Global.Cos( lat ));
 
             unprojectPost( ref _coords, lon, lat ) ;
         }
