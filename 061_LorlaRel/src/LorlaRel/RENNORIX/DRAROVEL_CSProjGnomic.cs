@@ -21,11 +21,11 @@ namespace LorlaRel.RENNORIX
       {
          base.datumChanged();
 
-         // S5Pq within 1e-10 of plus or minus pi/2 counts as polar, so a latitude of origin off by
+         // FLat0 within 1e-10 of plus or minus pi/2 counts as polar, so a latitude of origin off by
          // rounding still gets a polar aspect.
-         if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
+         if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(FLat0) - Math.PI / 2.0) < 1e-10)
          {
-            if (S5Pq < 0.0)
+            if (FLat0 < 0.0)
             {
                mode = 1;
             }
@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
             }
          }
          else 
-            if (LorlaRel.RTL.__Global.Abs(S5Pq) < 1e-10)
+            if (LorlaRel.RTL.__Global.Abs(FLat0) < 1e-10)
             {
                mode = 2; /* equatorial plane */
             }
@@ -44,7 +44,7 @@ namespace LorlaRel.RENNORIX
                mode = 3;
                // Sine and cosine of the origin are only computed for the oblique aspect; the other
                // modes never read sinph0 or cosph0.
-               LorlaRel.RTL.__Global.SinCos(S5Pq, ref sinph0, ref cosph0);
+               LorlaRel.RTL.__Global.SinCos(FLat0, ref sinph0, ref cosph0);
             }
 
          set_Validity(FParameters.CentralMeridian, 1.0470230182713982, FParameters.LatitudeOfOrigin, 1.0470230182713982) ;
@@ -177,7 +177,7 @@ namespace LorlaRel.RENNORIX
       // maps back to the latitude of origin.
       if (LorlaRel.RTL.__Global.Abs(rh) <= 1e-10)
       {
-        phi = S5Pq;
+        phi = FLat0;
         lam = 0.0;
       }
       else

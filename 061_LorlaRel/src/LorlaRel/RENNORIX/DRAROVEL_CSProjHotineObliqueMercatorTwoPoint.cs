@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX
 		internal double cosRot;
 		/// <summary>
 		/// Distance along the centre line from the natural origin to the projection centre. Its
-		/// sign follows the hemisphere of S5Pq.
+		/// sign follows the hemisphere of FLat0.
 		/// </summary>
 		internal double uOffset;
 		/// <summary>
@@ -91,18 +91,18 @@ namespace LorlaRel.RENNORIX
 			double temp = 0;
 			base.datumChanged();
 
-			F5Pc = FParameters.ScaleFactor;
+			FK0 = FParameters.ScaleFactor;
 			// The two modes read different parameter sets. The fields of the mode not chosen keep
 			// whatever values they already held.
 			if( useAzimuth )
 			{
 				lonC	= FParameters.LongitudeOfCenter;
-				S5Pq		= FParameters.LatitudeOfCenter;
+				FLat0		= FParameters.LatitudeOfCenter;
 				alpha		= FParameters.Azimuth;
 			}
 			else
 			{
-				S5Pq		= FParameters.LatitudeOfOrigin;
+				FLat0		= FParameters.LatitudeOfOrigin;
 				lonPoint1		= FParameters.LongitudeOfPoint_1;
 				latPoint1		= FParameters.LatitudeOfPoint_1;
 				lonPoint2		= FParameters.LongitudeOfPoint_2;
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX
 			if ( LorlaRel.RTL.__Global.Abs( latPoint1 - latPoint2 ) <= LorlaRel.RTL.__Global.EPS10 ||
 				  con <= LorlaRel.RTL.__Global.EPS10 ||
 				  LorlaRel.RTL.__Global.Abs( con - LorlaRel.RTL.__Global.HALFPI ) <= LorlaRel.RTL.__Global.EPS10 ||
-				  LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( S5Pq ) - LorlaRel.RTL.__Global.HALFPI ) <= LorlaRel.RTL.__Global.EPS10 ||
+				  LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( FLat0 ) - LorlaRel.RTL.__Global.HALFPI ) <= LorlaRel.RTL.__Global.EPS10 ||
 				  LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( latPoint2 ) - LorlaRel.RTL.__Global.HALFPI ) <= LorlaRel.RTL.__Global.EPS10 )
 			{
 				FError = 101;
@@ -124,24 +124,24 @@ namespace LorlaRel.RENNORIX
 				return;
 			}
 
-			if( O5Rz > 0 )
+			if( FEccentricitySq > 0 )
 				com = LorlaRel.RTL.__Global.Sqrt(H5P5);
 			else
 				com = 1.0f;
 
 			// At an equatorial centre latitude the general formulas collapse, and fixed values B =
 			// 1/com and E = 1 are used instead.
-			if ( LorlaRel.RTL.__Global.Abs( S5Pq ) > LorlaRel.RTL.__Global.EPS7 ) {
-				LorlaRel.RTL.__Global.SinCos( S5Pq, ref D, ref cosphi );
-				if ( O5Rz != 0 ) {
-					con = 1.0 - O5Rz * D*D;
+			if ( LorlaRel.RTL.__Global.Abs( FLat0 ) > LorlaRel.RTL.__Global.EPS7 ) {
+				LorlaRel.RTL.__Global.SinCos( FLat0, ref D, ref cosphi );
+				if ( FEccentricitySq != 0 ) {
+					con = 1.0 - FEccentricitySq * D*D;
 					bConst = cosphi*cosphi;
-					bConst = LorlaRel.RTL.__Global.Sqrt( 1.0 + O5Rz *bConst*bConst/H5P5 );
-					arB = bConst*F5Pc*com/con;
+					bConst = LorlaRel.RTL.__Global.Sqrt( 1.0 + FEccentricitySq *bConst*bConst/H5P5 );
+					arB = bConst*FK0*com/con;
 					temp = bConst*com/(cosphi*LorlaRel.RTL.__Global.Sqrt(con));
 				} else {
 					bConst = 1;
-					arB = F5Pc;
+					arB = FK0;
 					temp = 1/cosphi;
 				}
 				q = temp*temp - 1.0;
@@ -150,19 +150,19 @@ namespace LorlaRel.RENNORIX
 					q = 0;
 				else {
 					q = LorlaRel.RTL.__Global.Sqrt( q );
-					if ( S5Pq < 0 )
+					if ( FLat0 < 0 )
 						q = -q;
 				}
 				q += temp;
 				eConst = q;
-				if ( O5Rz != 0 )
-					eConst *= LorlaRel.RTL.__Global.Power( p.K5R7( S5Pq, D, C5RK ), bConst );
+				if ( FEccentricitySq != 0 )
+					eConst *= LorlaRel.RTL.__Global.Power( p.K5R7( FLat0, D, FEccentricity ), bConst );
 				else
-					eConst *= Math.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - S5Pq) );
+					eConst *= Math.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - FLat0) );
 			}
 			else {
 				bConst = 1 / com;
-				arB = F5Pc;
+				arB = FK0;
 				q = 1.0;
 				temp = 1.0;
 				eConst = 1.0;
@@ -172,9 +172,9 @@ namespace LorlaRel.RENNORIX
 				S5PV = lonC - LorlaRel.RTL.__Global.ArcSin( 0.5 * (q - 1.0 / q) * Math.Tan( gamma0 ) ) / bConst;
 			} else {
 				double lamp, lam1;
-				if ( O5Rz != 0 ) {
-					lamp = LorlaRel.RTL.__Global.Power( p.K5R7( latPoint1, LorlaRel.RTL.__Global.Sin( latPoint1 ), C5RK ), bConst );
-					lam1 = LorlaRel.RTL.__Global.Power( p.K5R7( latPoint2, LorlaRel.RTL.__Global.Sin( latPoint2 ), C5RK ), bConst );
+				if ( FEccentricitySq != 0 ) {
+					lamp = LorlaRel.RTL.__Global.Power( p.K5R7( latPoint1, LorlaRel.RTL.__Global.Sin( latPoint1 ), FEccentricity ), bConst );
+					lam1 = LorlaRel.RTL.__Global.Power( p.K5R7( latPoint2, LorlaRel.RTL.__Global.Sin( latPoint2 ), FEccentricity ), bConst );
 				} else {
 					lamp = LorlaRel.RTL.__Global.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - latPoint1) );
 					lam1 = LorlaRel.RTL.__Global.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - latPoint2) );
@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX
 			LorlaRel.RTL.__Global.SinCos( alpha, ref sinRot, ref cosRot );
 			// For example, with temp = 1 the square root is 0, so uOffset = 0.
 			uOffset = LorlaRel.RTL.__Global.Abs( arB*LorlaRel.RTL.__Global.ArcTan( LorlaRel.RTL.__Global.Sqrt( temp*temp - 1 )/cosRot )/bConst );
-			if ( S5Pq < 0 )
+			if ( FLat0 < 0 )
 				uOffset = -uOffset;
 			// A rectification angle that differs from the azimuth replaces the rotation computed
 			// from alpha.
@@ -209,7 +209,7 @@ namespace LorlaRel.RENNORIX
 
 			// The valid area is 59.99 degrees around the centre, clipped to the range -89.99 to
 			// 89.99 degrees of latitude.
-			p.set_Validity(S5PV, LorlaRel.RTL.__Global.DegToRad(59.99), S5Pq, LorlaRel.RTL.__Global.DegToRad(59.99), LorlaRel.RTL.__Global.DegToRad(-89.99), LorlaRel.RTL.__Global.DegToRad(89.99));
+			p.set_Validity(S5PV, LorlaRel.RTL.__Global.DegToRad(59.99), FLat0, LorlaRel.RTL.__Global.DegToRad(59.99), LorlaRel.RTL.__Global.DegToRad(-89.99), LorlaRel.RTL.__Global.DegToRad(89.99));
 		}
 
 		#region constructors
@@ -281,8 +281,8 @@ namespace LorlaRel.RENNORIX
 				}
 				di = arB * latitude / bConst;
 			} else {
-				if ( O5Rz != 0 )
-					k = eConst / LorlaRel.RTL.__Global.Power( p.K5R7( latitude, LorlaRel.RTL.__Global.Sin( latitude ), C5RK ), bConst );
+				if ( FEccentricitySq != 0 )
+					k = eConst / LorlaRel.RTL.__Global.Power( p.K5R7( latitude, LorlaRel.RTL.__Global.Sin( latitude ), FEccentricity ), bConst );
 				else
 					k = eConst / LorlaRel.RTL.__Global.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - latitude) );
 				c = .5 * (k - 1.0 / k);
@@ -350,8 +350,8 @@ namespace LorlaRel.RENNORIX
 					longitude = LorlaRel.RTL.__Global.HALFPI;
 			} else {
 				longitude = eConst / LorlaRel.RTL.__Global.Sqrt( ( 1.0 + temp ) / ( 1.0 - temp ) );
-				if ( O5Rz != 0 ) {
-					longitude = p.l5RU( LorlaRel.RTL.__Global.Power( longitude, 1.0 / bConst ), C5RK );
+				if ( FEccentricitySq != 0 ) {
+					longitude = p.l5RU( LorlaRel.RTL.__Global.Power( longitude, 1.0 / bConst ), FEccentricity );
 					// An overflowing iterative result is treated as a failure rather than returned
 					// as a coordinate.
 					if( longitude > 3.4e+38 ) {

@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX {
 				FParameters.Azimuth = LorlaRel.RTL.__Global.DegToRad(30.28813975277778);
 			}
 
-			F5Pc = FParameters.ScaleFactor;
+			FK0 = FParameters.ScaleFactor;
 			FPseudoParallel = FParameters.PseudoStandardParallel_1;
 			FAzimuth = FParameters.Azimuth;
 			FLonCenter = FParameters.LongitudeOfCenter;
@@ -93,13 +93,13 @@ namespace LorlaRel.RENNORIX {
 			// FAlpha, FU0, FG and FK are the sphere-from-ellipsoid constants at the centre
 			// latitude; they depend only on parameters and ellipsoid, so they are computed once
 			// here and reused by every point.
-			FAlpha = LorlaRel.RTL.__Global.Sqrt(1 + O5Rz * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Cos(FLatCenter), 4) / (1 - O5Rz));
+			FAlpha = LorlaRel.RTL.__Global.Sqrt(1 + FEccentricitySq * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Cos(FLatCenter), 4) / (1 - FEccentricitySq));
 			LorlaRel.RTL.__Global.SinCos( FLatCenter, ref FSinLatCenter, ref FCosLatCenter);
 			FU0 = LorlaRel.RTL.__Global.ArcSin(FSinLatCenter / FAlpha);
-			FG = LorlaRel.RTL.__Global.Power((1 + C5RK * FSinLatCenter) / (1 - C5RK * FSinLatCenter),
-				FAlpha * C5RK / 2);
+			FG = LorlaRel.RTL.__Global.Power((1 + FEccentricity * FSinLatCenter) / (1 - FEccentricity * FSinLatCenter),
+				FAlpha * FEccentricity / 2);
 			FK = LorlaRel.RTL.__Global.Tan(FU0 / 2 + Math.PI / 4) / LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(FLatCenter / 2 + Math.PI / 4), FAlpha) * FG;
-			FRadiusFactor = LorlaRel.RTL.__Global.Sqrt(1 - O5Rz) / (1 - O5Rz * FSinLatCenter * FSinLatCenter);
+			FRadiusFactor = LorlaRel.RTL.__Global.Sqrt(1 - FEccentricitySq) / (1 - FEccentricitySq * FSinLatCenter * FSinLatCenter);
 			FN = LorlaRel.RTL.__Global.Sin(FPseudoParallel);
 
 			// Zero pseudo standard parallel would make FN zero and divide by tan(0) in FRo0; the
@@ -111,9 +111,9 @@ namespace LorlaRel.RENNORIX {
 			}
 
 			// FRo0 is the cone radius at the pseudo standard parallel, scaled by the scale factor
-			// stored in F5Pc; for 78.5° tan is about 4.92, so FRo0 is about 0.2 in ellipsoid
+			// stored in FK0; for 78.5° tan is about 4.92, so FRo0 is about 0.2 in ellipsoid
 			// units.
-			FRo0 = F5Pc * FRadiusFactor /
+			FRo0 = FK0 * FRadiusFactor /
 					LorlaRel.RTL.__Global.Tan(FPseudoParallel);
 
 			// Validity window centred near 17° east, 49° north with about 0.174 radians (roughly
@@ -186,8 +186,8 @@ namespace LorlaRel.RENNORIX {
 			}
 
 			esin = LorlaRel.RTL.__Global.Sin(lat);
-			lat_g = LorlaRel.RTL.__Global.Power((1+C5RK*esin)/(1-C5RK*esin),
-				FAlpha * C5RK / 2);
+			lat_g = LorlaRel.RTL.__Global.Power((1+FEccentricity*esin)/(1-FEccentricity*esin),
+				FAlpha * FEccentricity / 2);
 			lat_u = 2 * ( LorlaRel.RTL.__Global.ArcTan( FK * LorlaRel.RTL.__Global.Power(LorlaRel.RTL.__Global.Tan(lat / 2 + Math.PI / 4), FAlpha) / lat_g) - Math.PI / 4);
 			LorlaRel.RTL.__Global.SinCos( lat_u, ref sin_u, ref cos_u);
 			lon_v = FAlpha * (FLonCenter - lon);
@@ -317,8 +317,8 @@ namespace LorlaRel.RENNORIX {
 			// 1e-12 radians.
 			while (iter > 0) {
 				iter--;  //for safety!
-				esin = C5RK * LorlaRel.RTL.__Global.Sin(phi);
-				lat = 2 * ( LorlaRel.RTL.__Global.ArcTan( factor * LorlaRel.RTL.__Global.Power((1 + esin) / (1 - esin), 0.5 * C5RK)) - Math.PI / 4);
+				esin = FEccentricity * LorlaRel.RTL.__Global.Sin(phi);
+				lat = 2 * ( LorlaRel.RTL.__Global.ArcTan( factor * LorlaRel.RTL.__Global.Power((1 + esin) / (1 - esin), 0.5 * FEccentricity)) - Math.PI / 4);
 
 				if ( LorlaRel.RTL.__Global.Abs(phi - lat) < 1e-12 ) {
 					break;
@@ -756,7 +756,7 @@ namespace LorlaRel.RENNORIX {
 			FBaconStyle = true;
 			FOrteliusStyle = false;
 			// Zero eccentricity squared forces a sphere, matching FIsEllipsoid = false.
-			O5Rz = 0;
+			FEccentricitySq = 0;
 
 			datumChanged();
 		}
@@ -908,7 +908,7 @@ namespace LorlaRel.RENNORIX {
 
 			FBaconStyle = false;
 			FOrteliusStyle = false;
-			O5Rz = 0;
+			FEccentricitySq = 0;
 
 			datumChanged();
 		}
@@ -1009,7 +1009,7 @@ namespace LorlaRel.RENNORIX {
 
 			FBaconStyle = false;
 			FOrteliusStyle = true;
-			O5Rz = 0;
+			FEccentricitySq = 0;
 
 			datumChanged();
 		}

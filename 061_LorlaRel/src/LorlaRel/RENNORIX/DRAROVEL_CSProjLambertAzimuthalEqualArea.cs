@@ -34,10 +34,10 @@ namespace LorlaRel.RENNORIX
 
       double t;
 
-      t = Math.Abs(S5Pq);
+      t = Math.Abs(FLat0);
       if (LorlaRel.RTL.__Global.Abs(t - HALFPI) < EPS10)
       {
-        if (S5Pq < 0.0)
+        if (FLat0 < 0.0)
         {
           mode = 1;                    /* South Pole case */
         }
@@ -55,16 +55,16 @@ namespace LorlaRel.RENNORIX
         mode = 3;
       }
 
-      // A nonzero O5Rz takes the ellipsoidal formulas; zero takes the spherical ones, and each
+      // A nonzero FEccentricitySq takes the ellipsoidal formulas; zero takes the spherical ones, and each
       // branch fills only the fields its projection code reads.
-      if (O5Rz != 0.0)
+      if (FEccentricitySq != 0.0)
       {         /* ellipsoid */
-        C5RK = Math.Sqrt(O5Rz);
+        FEccentricity = Math.Sqrt(FEccentricitySq);
         // qp is I5Rw evaluated at sin 90 degrees, the pole value that every later q is compared
         // against.
-        qp = I5Rw(RP, C5RK, H5P5);
-        mmf = 0.5 / (1.0 - O5Rz );
-        apa = S5Rs(O5Rz);
+        qp = I5Rw(RP, FEccentricity, H5P5);
+        mmf = 0.5 / (1.0 - FEccentricitySq );
+        apa = S5Rs(FEccentricitySq);
         switch (mode)
         {
           case 0:
@@ -82,11 +82,11 @@ namespace LorlaRel.RENNORIX
           case 3:
             rq = Math.Sqrt(0.5 * qp);
 
-            t = Math.Sin(S5Pq);
+            t = Math.Sin(FLat0);
             // sinb1 is the authalic-latitude sine of the origin, q at the origin divided by qp.
-            sinb1 = I5Rw(t, C5RK, H5P5) / qp;
+            sinb1 = I5Rw(t, FEccentricity, H5P5) / qp;
             cosb1 = Math.Sqrt(1.0 - sinb1 * sinb1);
-            dd = Math.Cos(S5Pq) / (Math.Sqrt(1.0 - O5Rz * t * t) *
+            dd = Math.Cos(FLat0) / (Math.Sqrt(1.0 - FEccentricitySq * t * t) *
                 rq * cosb1);
             xmf = rq;
             ymf = xmf / dd;
@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX
       }
       else if (mode == 3)
       {
-        LorlaRel.RTL.__Global.SinCos(S5Pq, ref sinph0, ref cosph0);
+        LorlaRel.RTL.__Global.SinCos(FLat0, ref sinph0, ref cosph0);
       }
 
       switch (mode)
@@ -167,11 +167,11 @@ namespace LorlaRel.RENNORIX
         return;
       }
 
-      if (O5Rz != 0.0)
+      if (FEccentricitySq != 0.0)
       {
         LorlaRel.RTL.__Global.SinCos(lam, ref sinlam, ref coslam);
         sinphi = Math.Sin(phi);
-        q = I5Rw(sinphi, C5RK, H5P5);
+        q = I5Rw(sinphi, FEccentricity, H5P5);
         if (mode == 3 || mode == 2)
         {
           sinb = q / qp;
@@ -290,8 +290,8 @@ namespace LorlaRel.RENNORIX
             {
               coslam = -coslam;
             }
-            // For a polar aspect, phi equal to -S5Pq is the opposite pole and cannot be projected.
-            if (LorlaRel.RTL.__Global.Abs(phi + S5Pq) < EPS10)
+            // For a polar aspect, phi equal to -FLat0 is the opposite pole and cannot be projected.
+            if (LorlaRel.RTL.__Global.Abs(phi + FLat0) < EPS10)
             {
               FError = 100;
               projectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -339,7 +339,7 @@ namespace LorlaRel.RENNORIX
 
       unprojectPre(_coords, ref eX, ref eY);
 
-      if (O5Rz != 0.0)
+      if (FEccentricitySq != 0.0)
       {
 
         switch (mode)
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX
             if (rh < EPS10)
             {
               __oPar2 = 0.0;
-              __oPar1 = S5Pq;
+              __oPar1 = FLat0;
               unprojectPost(ref _coords, __oPar2, __oPar1);
 
               return;
@@ -365,7 +365,7 @@ namespace LorlaRel.RENNORIX
             if (cDlon > 1.0)
             {
               __oPar2 = 0.0;
-              __oPar1 = S5Pq;
+              __oPar1 = FLat0;
               unprojectPost(ref _coords, __oPar2, __oPar1);
               return;
             }
@@ -394,7 +394,7 @@ namespace LorlaRel.RENNORIX
             if (rh == 0.0)
             {
               __oPar2 = 0.0;
-              __oPar1 = S5Pq;
+              __oPar1 = FLat0;
               unprojectPost(ref _coords, __oPar2, __oPar1);
               return;
             }
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
           case 3:
             if (LorlaRel.RTL.__Global.Abs(rh) <= EPS10)
             {
-              __oPar1 = S5Pq;
+              __oPar1 = FLat0;
             }
             else
             {

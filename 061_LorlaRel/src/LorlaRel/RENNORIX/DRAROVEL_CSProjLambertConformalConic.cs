@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
         
         base.datumChanged();
 
-        F5Pc = FParameters.ScaleFactor;
+        FK0 = FParameters.ScaleFactor;
         phi1 = FParameters.StandardParallel_1;
         phi2 = FParameters.StandardParallel_2;
 
@@ -46,32 +46,32 @@ namespace LorlaRel.RENNORIX
         if(LorlaRel.RTL.__Global.Abs(phi1 - phi2) >= 1e-10) 
           secant = true;
 
-        if (O5Rz != 0.0)
+        if (FEccentricitySq != 0.0)
         { /* ellipsoid */
-          C5RK = Math.Sqrt(O5Rz);
+          FEccentricity = Math.Sqrt(FEccentricitySq);
 
-          ml1 = p5Ra(s, c, O5Rz);
-          m2 = K5R7(phi1, s, C5RK);
+          ml1 = p5Ra(s, c, FEccentricitySq);
+          m2 = K5R7(phi1, s, FEccentricity);
           if (secant)
           {      /* secant cone */
             
             s = Math.Sin(phi2);
             // With two parallels, n is the log ratio of the m values divided by the log ratio of
             // the t values at the two parallels.
-            coneN = Math.Log(ml1 / p5Ra(s, Math.Cos(phi2), O5Rz));
-            coneN /= Math.Log(m2 / K5R7(phi2, s, C5RK));
+            coneN = Math.Log(ml1 / p5Ra(s, Math.Cos(phi2), FEccentricitySq));
+            coneN /= Math.Log(m2 / K5R7(phi2, s, FEccentricity));
           }
           rho0 = ml1 * Math.Pow(m2, -coneN) / coneN;
           coneC = rho0;
           // A polar origin sits at the cone apex, so rho0 is 0 rather than a power of a vanishing
           // or infinite term.
-          if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
+          if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(FLat0) - Math.PI / 2.0) < 1e-10)
           {
             rho0 = 0.0;
           }
           else
           {
-            rho0 *= Math.Pow(K5R7(S5Pq, Math.Sin(S5Pq), C5RK), coneN);
+            rho0 *= Math.Pow(K5R7(FLat0, Math.Sin(FLat0), FEccentricity), coneN);
           }
         }
         else
@@ -84,13 +84,13 @@ namespace LorlaRel.RENNORIX
                             Math.Tan(Math.PI / 4.0 + 0.5 * phi1));
           }
           coneC = c * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * phi1), coneN) / coneN;
-          if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - Math.PI / 2.0) < 1e-10)
+          if (LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(FLat0) - Math.PI / 2.0) < 1e-10)
           {
             rho0 = 0.0;
           }
           else
           {
-            rho0 = coneC * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * S5Pq), -coneN);
+            rho0 = coneC * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * FLat0), -coneN);
           }
         }
 
@@ -155,11 +155,11 @@ namespace LorlaRel.RENNORIX
       }
       else
       {
-        rh = O5Rz != 0.0 ? coneC * Math.Pow(K5R7(phi, Math.Sin(phi), C5RK), coneN) : coneC * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * phi), -coneN);
+        rh = FEccentricitySq != 0.0 ? coneC * Math.Pow(K5R7(phi, Math.Sin(phi), FEccentricity), coneN) : coneC * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * phi), -coneN);
       }
       lam *= coneN;
-      double x = xSign * F5Pc * (rh * Math.Sin(lam)) ;
-      double y = F5Pc * (rho0 - rh * Math.Cos(lam));
+      double x = xSign * FK0 * (rh * Math.Sin(lam)) ;
+      double y = FK0 * (rho0 - rh * Math.Cos(lam));
 
       projectPost(ref _coords, x, y); 
     }
@@ -179,8 +179,8 @@ namespace LorlaRel.RENNORIX
 
       unprojectPre(_coords, ref __oPar1, ref __oPar2);
 
-      __oPar1 /= F5Pc;
-      __oPar2 /= F5Pc;
+      __oPar1 /= FK0;
+      __oPar2 /= FK0;
 
       __oPar2 = rho0 - __oPar2;
       double rh = LorlaRel.RTL.__Global.Hypot(__oPar1, __oPar2);
@@ -194,9 +194,9 @@ namespace LorlaRel.RENNORIX
           __oPar1 = -__oPar1;
           __oPar2 = -__oPar2;
         }
-        if (O5Rz != 0.0)
+        if (FEccentricitySq != 0.0)
         {
-          lam = l5RU(Math.Pow(rh / coneC, 1.0/coneN), C5RK);
+          lam = l5RU(Math.Pow(rh / coneC, 1.0/coneN), FEccentricity);
           // l5RU gives a huge value when it cannot converge; that is reported as error 100.
           if (lam > 3.4e+38)
           {

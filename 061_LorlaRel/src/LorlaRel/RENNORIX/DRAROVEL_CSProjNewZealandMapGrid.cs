@@ -166,9 +166,9 @@ namespace LorlaRel.RENNORIX
 			}
 
 
-			// The offset from S5Pq is scaled before the series is evaluated; the inverse scales by
-			// 0.484813681109536, so that S5Pq plus the offset times that factor undoes this step.
-			x = (x - S5Pq) * 2.0626480624709633;
+			// The offset from FLat0 is scaled before the series is evaluated; the inverse scales by
+			// 0.484813681109536, so that FLat0 plus the offset times that factor undoes this step.
+			x = (x - FLat0) * 2.0626480624709633;
 
 			/* Clenshaw summation */
 			c.r = coefTpsi[9];
@@ -236,9 +236,9 @@ namespace LorlaRel.RENNORIX
 				for( i = 7; i >= 0; i-- ) {
 					longitude = coefTphi[i] + c.r * longitude;
 				};
-				// The inverse of the forward scaling: latitude = S5Pq + c.r * sum, with
+				// The inverse of the forward scaling: latitude = FLat0 + c.r * sum, with
 				// 0.484813681109536 as the factor.
-				longitude = S5Pq + c.r * longitude * 0.484813681109536;
+				longitude = FLat0 + c.r * longitude * 0.484813681109536;
 			} else {
 				FError = 100;
 				p.unprojectPost( ref _coords, 1.7e+308, 1.7e+308 );

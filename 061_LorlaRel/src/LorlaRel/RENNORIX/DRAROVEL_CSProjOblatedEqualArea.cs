@@ -32,8 +32,8 @@ namespace LorlaRel.RENNORIX
 				d5RB = false ;
 				return  ;
 			}
-			// S5Pq is used as the latitude of origin for the azimuthal distance and direction.
-			LorlaRel.RTL.__Global.SinCos( S5Pq, ref sinLat0, ref cosLat0 ) ;
+			// FLat0 is used as the latitude of origin for the azimuthal distance and direction.
+			LorlaRel.RTL.__Global.SinCos( FLat0, ref sinLat0, ref cosLat0 ) ;
 			recipY = 1d / yScale ;
 			recipX = 1d / xScale ;
 			// Precomputed because the forward and inverse divide by the scales inside every trig

@@ -90,10 +90,10 @@ namespace LorlaRel.RENNORIX
 			if ( cosLon < 0d )  {
 				x += 3.141592653589793 ;
 			}
-			// Both axes use F5Pc; x is divided and y multiplied, the usual equal-area balance for
+			// Both axes use FK0; x is divided and y multiplied, the usual equal-area balance for
 			// a cylindrical projection.
-			x /= F5Pc ;
-			temp = F5Pc * ( sinPoleLat * LorlaRel.RTL.__Global.Sin( lat ) - cosPoleLat * LorlaRel.RTL.__Global.Cos( lat ) * temp ) ;
+			x /= FK0 ;
+			temp = FK0 * ( sinPoleLat * LorlaRel.RTL.__Global.Sin( lat ) - cosPoleLat * LorlaRel.RTL.__Global.Cos( lat ) * temp ) ;
 			self.projectPost( ref _coords, x, temp ) ;
 		}
 		public override void Unproject3D_Ref( ref DRAROVEL_Point3D _coords )  {
@@ -102,8 +102,8 @@ namespace LorlaRel.RENNORIX
 			double x = 0d ;
 			double y = 0d ;
 			self.unprojectPre( _coords, ref x, ref y ) ;
-			y *= F5Pc ;
-			x /= F5Pc ;
+			y *= FK0 ;
+			x /= FK0 ;
 			// Assumes |y| <= 1 after scaling; larger values make Sqrt return NaN.
 			cosT = LorlaRel.RTL.__Global.Sqrt( 1d - y * y ) ;
 			sinX = LorlaRel.RTL.__Global.Sin( x ) ;

@@ -76,9 +76,9 @@ namespace LorlaRel.RENNORIX
 
             base.datumChanged();
 
-            F5Pc = FParameters.ScaleFactor;
+            FK0 = FParameters.ScaleFactor;
             // This must precede SinCos, since it produces conformalLatOrigin.
-            computeConstants(C5RK, S5Pq, ref conformalLatOrigin, ref _F1);
+            computeConstants(FEccentricity, FLat0, ref conformalLatOrigin, ref _F1);
             SinCos(conformalLatOrigin, ref sinConformalLatOrigin, ref cosConformalLatOrigin);
             doubleRadius = 2 * _F1;
 
@@ -158,7 +158,7 @@ namespace LorlaRel.RENNORIX
             SinCos(dz, ref z, ref h);
             C = Cos(dh);
             // The scale factor is applied here and divided out again at the start of unprojection.
-            m = F5Pc * doubleRadius / (1 + sinConformalLatOrigin * z + cosConformalLatOrigin * h * C);
+            m = FK0 * doubleRadius / (1 + sinConformalLatOrigin * z + cosConformalLatOrigin * h * C);
 
             double __fvar1 = m * h * Sin(dh);;
             double __fvar2 = m * (cosConformalLatOrigin * z - sinConformalLatOrigin * h * C);;
@@ -247,8 +247,8 @@ namespace LorlaRel.RENNORIX
             {
                 unprojectPre(context._coords, ref dv, ref dp);
 
-                dv /= F5Pc;
-                dp /= F5Pc;
+                dv /= FK0;
+                dp /= FK0;
                 G = Hypot(dv, dp);
 
                 // A zero distance is the projection origin. That case skips the division by G and

@@ -34,21 +34,21 @@ namespace LorlaRel.RENNORIX
             // A latitude of origin within 1e-10 of ±π/2 is treated as a pole, so the oblique
             // formulas are never used with cosph0 near zero.
             if (
-                LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(S5Pq) - __Global.PI_2) <= 1e-10
+                LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(FLat0) - __Global.PI_2) <= 1e-10
             )
             {
-                if (S5Pq < 0)
+                if (FLat0 < 0)
                     mode = 1;
                 else
                     mode = 0;
             }
             else if (
-                LorlaRel.RTL.__Global.Abs(S5Pq) > 1e-10
+                LorlaRel.RTL.__Global.Abs(FLat0) > 1e-10
             )
             {
                 // sinph0 and cosph0 are set only in oblique mode; the other modes never read them.
                 mode = 3;
-                LorlaRel.RTL.__Global.SinCos(S5Pq, ref sinph0, ref cosph0);
+                LorlaRel.RTL.__Global.SinCos(FLat0, ref sinph0, ref cosph0);
             }
             else
             {
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 
                     // A point more than π/2 in latitude from the pole (plus 1e-10) is behind the
                     // globe.
-                    if (LorlaRel.RTL.__Global.Abs(phi - S5Pq) > (__Global.PI_2 + (1e-10)))
+                    if (LorlaRel.RTL.__Global.Abs(phi - FLat0) > (__Global.PI_2 + (1e-10)))
                     {
                         FError = 100; // outside of projection boundary
                         projectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -212,7 +212,7 @@ namespace LorlaRel.RENNORIX
             // returned.
             if (LorlaRel.RTL.__Global.Abs(rh) <= 1e-10)
             {
-                phi = S5Pq;
+                phi = FLat0;
                 lam = 0;
             }
             else

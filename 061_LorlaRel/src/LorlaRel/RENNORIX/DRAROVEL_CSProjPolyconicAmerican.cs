@@ -15,18 +15,18 @@ namespace LorlaRel.RENNORIX
         protected internal override void datumChanged()
         {
             base.datumChanged();
-            // A non-zero O5Rz takes the ellipsoidal formulas, which need the en coefficients; with
+            // A non-zero FEccentricitySq takes the ellipsoidal formulas, which need the en coefficients; with
             // zero the sphere formulas are used and ml0 is just the negated origin latitude.
-            if (O5Rz != 0)
+            if (FEccentricitySq != 0)
             {
-                en = N5R9(O5Rz);
-                ml0 = H5Rj(S5Pq, LorlaRel.RTL.__Global.Sin(S5Pq), LorlaRel.RTL.__Global.Cos(S5Pq), en);
+                en = N5R9(FEccentricitySq);
+                ml0 = H5Rj(FLat0, LorlaRel.RTL.__Global.Sin(FLat0), LorlaRel.RTL.__Global.Cos(FLat0), en);
             }            
             else
             {
                 // The sign of ml0 differs between branches: the ellipsoid path subtracts it and
                 // the sphere path adds it.
-                ml0 = -S5Pq;
+                ml0 = -FLat0;
             }
 
             // Longitude is valid up to 1.0470230182713982 rad on each side of the central
@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
                 return;
             }
 
-            if (O5Rz != 0)
+            if (FEccentricitySq != 0)
             {
                 // On the equator the cones become a straight line, so x is simply the longitude
                 // and y is the offset from the origin latitude.
@@ -101,7 +101,7 @@ namespace LorlaRel.RENNORIX
                 // Dividing by sinph is safe because the equator was handled above; ml is forced to
                 // 0 where cos is near zero, at the poles.
                 if (LorlaRel.RTL.__Global.Abs(cosph) > (1e-10))
-                    ml = p5Ra(sinph, cosph, O5Rz) / sinph;
+                    ml = p5Ra(sinph, cosph, FEccentricitySq) / sinph;
                 else
                     ml = 0;
                 // Scales the longitude by the sine of latitude to give the angle around the cone;
@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
                 double E = lam * LorlaRel.RTL.__Global.Sin(phi);
 
                 vx = LorlaRel.RTL.__Global.Sin(E) * cot;
-                vy = phi - S5Pq + cot * (1 - LorlaRel.RTL.__Global.Cos(E));
+                vy = phi - FLat0 + cot * (1 - LorlaRel.RTL.__Global.Cos(E));
             }
 
             projectPost(ref _coords, vx, vy);
@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
 
             unprojectPre(_coords, ref lam, ref phi);
 
-            if (O5Rz != 0)
+            if (FEccentricitySq != 0)
             {
                 // The northing is turned back into meridian distance measured from the equator by
                 // adding ml0.
@@ -173,12 +173,12 @@ namespace LorlaRel.RENNORIX
                             unprojectPost(ref _coords, 1.7e+308, 1.7e+308);
                             return;
                         }
-                        tmp_r = LorlaRel.RTL.__Global.Sqrt(1.0 - O5Rz * s2s * s2s);
+                        tmp_r = LorlaRel.RTL.__Global.Sqrt(1.0 - FEccentricitySq * s2s * s2s);
                         B = s2s * tmp_r / sc;
                         mlp = H5Rj(lp, s2s, sc, en);
                         C = mlp * mlp + ml;
                         tmp_r = H5P5 / (tmp_r * tmp_r * tmp_r);
-                        dphi = (mlp + mlp + B * C - 2 * phi * (B * mlp + 1)) / (O5Rz * E * (C - 2 * phi * mlp) / B + 2 * (phi - mlp) * (B * tmp_r - 1 / E) - tmp_r - tmp_r);
+                        dphi = (mlp + mlp + B * C - 2 * phi * (B * mlp + 1)) / (FEccentricitySq * E * (C - 2 * phi * mlp) / B + 2 * (phi - mlp) * (B * tmp_r - 1 / E) - tmp_r - tmp_r);
                         lp += dphi;
                         if (LorlaRel.RTL.__Global.Abs(dphi) <= (1e-12))
                             break;
@@ -194,13 +194,13 @@ namespace LorlaRel.RENNORIX
                     B = LorlaRel.RTL.__Global.Sin(lp);
                     // Recovers longitude from the converged latitude, including the ellipsoid
                     // correction term.
-                    phip = LorlaRel.RTL.__Global.ArcSin(lam * LorlaRel.RTL.__Global.Tan(lp) * LorlaRel.RTL.__Global.Sqrt(1.0 - O5Rz * B * B)) / LorlaRel.RTL.__Global.Sin(lp);
+                    phip = LorlaRel.RTL.__Global.ArcSin(lam * LorlaRel.RTL.__Global.Tan(lp) * LorlaRel.RTL.__Global.Sqrt(1.0 - FEccentricitySq * B * B)) / LorlaRel.RTL.__Global.Sin(lp);
                     phi = lp;
                 }
             }
             else
             {
-                phi = S5Pq + phi;
+                phi = FLat0 + phi;
                 if (LorlaRel.RTL.__Global.Abs(phi) <= (1e-10))
                 {
                     phip = lam;
