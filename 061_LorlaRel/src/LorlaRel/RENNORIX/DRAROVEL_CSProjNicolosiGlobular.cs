@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX {
             FSubtype = DRAROVEL_CSProjType.Pseudocylindrical;
             // Only the central meridian is a parameter, and FIsRevertible is false, so no inverse
             // is provided.
-            FParametersSet = DRAROVEL_CSProjParametersSet.Centralmeridian;
+            FParametersSet = DRAROVEL_CSProjParametersSet.CentralMeridian;
             FIsPureCylindrical = false;
             FIsRevertible = false;
             FIsEllipsoid = false;
