@@ -81,20 +81,20 @@ namespace LorlaRel.RENNORIX
 
         // Label background defaults to yellow with a clear brush and clear outline, so no box is
         // painted until a pattern is set.
-        fcolor          = DRAROVEL_Color.Yellow      ;
-        fpattern        = DRAROVEL_BrushStyle.Clear ;
-        foutlinestyle   = DRAROVEL_PenStyle.Clear;
+        FColor          = DRAROVEL_Color.Yellow      ;
+        FPattern        = DRAROVEL_BrushStyle.Clear ;
+        FOutlineStyle   = DRAROVEL_PenStyle.Clear;
         z5F3            = "";
-        foutlinewidth   = 1;
-        foutlinewidthtext = "";
-        foutlinecolor   = DRAROVEL_Color.Black;
-        foutlinebitmap  = DRAROVEL_Color.Crazy;
-        foutlinepattern = DRAROVEL_BrushStyle.Solid;
-        foffsetx        = 0 ;
-        foffsetxtext    = "";
-        foffsety        = 0;
-        foffsetytext    = "";
-        foffsetposition = DRAROVEL_OffsetPosition.DownRight ;
+        FOutlineWidth   = 1;
+        FOutlineWidthAsText = "";
+        FOutlineColor   = DRAROVEL_Color.Black;
+        FOutlineBackcolor = DRAROVEL_Color.Crazy;
+        FOutlinePattern = DRAROVEL_BrushStyle.Solid;
+        FOffsetX        = 0 ;
+        FOffsetXAsText    = "";
+        FOffsetY        = 0;
+        FOffsetYAsText    = "";
+        FOffsetPosition = DRAROVEL_OffsetPosition.DownRight ;
 
         ffont           = null;
         // Font defaults go through the property setters, which route through CreateNew like any later
@@ -245,7 +245,7 @@ namespace LorlaRel.RENNORIX
         if ( _this.ffield == _val ) return;
         _this.ffield = _val    ;
         // Value is derived from Field: "NAME" gives "{NAME}". An empty field gives an empty Value.
-        if (!IsStringEmpty(_this.ffield))
+        if (!LorlaRel.RTL.__Global.IsStringEmpty(_this.ffield))
           _this.fmyvalue =  "{"+_this.ffield+"}"  ;
         else
           _this.fmyvalue =  ""  ;
@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX
       {
         // The font object is created lazily on first read and back-linked through N5sk. doDestroy
         // frees it.
-        if (IsNull(ffont))
+        if (( ffont == null ))
         {
           ffont = new DRAROVEL_ParamsLabelFont();
           ffont.N5sk = this;
@@ -451,7 +451,7 @@ namespace LorlaRel.RENNORIX
           __Global.sVv( this, a, ref value, ref ffontcolorex) ;
           // The fixed colour is applied only when parsing produced no expression. fset_FontColor
           // would free the expression just built.
-          if (IsNull(ffontcolorex)) _this.FontColor = value;
+          if (( ffontcolorex == null )) _this.FontColor = value;
         }
         catch( Exception )
         {
@@ -562,7 +562,7 @@ namespace LorlaRel.RENNORIX
           __Global.JVQ( this, a, ref value, ref frotateex) ;
           // As with colour, assigning Rotate would free the freshly parsed frotateex, so it only
           // happens when no expression came out.
-          if (IsNull(frotateex)) _this.Rotate = value;
+          if (( frotateex == null )) _this.Rotate = value;
           var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.frotatetext != a )
           {
@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX
       {
         // True only when an expression exists and names a non-empty field. An expression without a
         // field counts as direct.
-        var result = !IsNull(frotateex) && !IsStringEmpty( frotateex.Field ) ;
+        var result = !( frotateex == null ) && !LorlaRel.RTL.__Global.IsStringEmpty( frotateex.Field ) ;
         return result;
       }
 
@@ -627,11 +627,11 @@ namespace LorlaRel.RENNORIX
       {
         var _this = this ;
         DRAROVEL_ParamsVector result;
-        if (!IsNull(_vector) &&
-          !IsNull((_vector as DRAROVEL_ParamsSectionVector).feditinglayer)) 
+        if (!( _vector == null ) &&
+          !( (_vector as DRAROVEL_ParamsSectionVector).feditinglayer == null )) 
         {
           var w = _this.v575() ;
-          if ( IsNull( w.labeledit ) )
+          if ( ( w.labeledit == null ) )
           {
           w.labeledit = _this.CreateCopy() as DRAROVEL_ParamsLabel ;
           w.labeledit.Parent = w;
@@ -683,7 +683,7 @@ namespace LorlaRel.RENNORIX
           // 1000000000, and divisible by 20. For example 240 gives the number "12" with unit "pt".
           if ( _this.FontSize != -268435455 && GisRtl.__Global.Abs( _this.FontSize ) < 1000000000 && ( _this.FontSize % 20 ) == 0 )
           {
-            if ( !IsNull( ffontsizeex ) && !IsStringEmpty( ffontsizeex.Field ) )
+            if ( !( ffontsizeex == null ) && !LorlaRel.RTL.__Global.IsStringEmpty( ffontsizeex.Field ) )
             {
             // A negative expression factor is written as a px directive with the sign removed, and
             // a positive one as twips.
@@ -707,35 +707,35 @@ namespace LorlaRel.RENNORIX
           _this.Rotate = pc.ReadFloat( "Label.Rotate", _this.Rotate );
           DRAROVEL_ParamsField.readFromConfig( this, ref frotateex, _cfg, "Label.RotateEx", frotateex, ref frotatetext ) ;
           _this.Color = pc.ReadColor( "Label.Color", _this.Color );
-          DRAROVEL_ParamsField.readFromConfig( this, ref fcolorex, _cfg, "Label.ColorEx", fcolorex, ref v ) ;
+          DRAROVEL_ParamsField.readFromConfig( this, ref FColorField, _cfg, "Label.ColorEx", FColorField, ref v ) ;
           __Global.cVC( _cfg, readBitmapEvent, "Label.Bitmap", _this.Bitmap );
           _this.Pattern = pc.ReadPattern( "Label.Pattern", _this.Pattern );
           _this.OutlineStyle = pc.ReadPen( "Label.OutlineStyle", _this.OutlineStyle );
           _this.OutlineWidth = pc.ReadInteger( "Label.OutlineWidth", _this.OutlineWidth );
-          DRAROVEL_ParamsField.readFromConfig( this, ref foutlinewidthex, _cfg, "Label.OutlineWidthEx", foutlinewidthex, ref foutlinewidthtext ) ;
+          DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineWidthField, _cfg, "Label.OutlineWidthEx", FOutlineWidthField, ref FOutlineWidthAsText ) ;
           _this.OffsetX = pc.ReadInteger( "Label.OffsetX", _this.OffsetX );
-          DRAROVEL_ParamsField.readFromConfig( this, ref foffsetxex, _cfg, "Label.OffsetXEx", foffsetxex, ref foffsetxtext ) ;
+          DRAROVEL_ParamsField.readFromConfig( this, ref FOffsetXField, _cfg, "Label.OffsetXEx", FOffsetXField, ref FOffsetXAsText ) ;
           _this.OffsetY = pc.ReadInteger( "Label.OffsetY", _this.OffsetY );
-          DRAROVEL_ParamsField.readFromConfig( this, ref foffsetyex, _cfg, "Label.OffsetYEx", foffsetyex, ref foffsetytext ) ;
+          DRAROVEL_ParamsField.readFromConfig( this, ref FOffsetYField, _cfg, "Label.OffsetYEx", FOffsetYField, ref FOffsetYAsText ) ;
           _this.OffsetPosition = pc.ReadOffsetPosition( "Label.OffsetPosition", _this.OffsetPosition );
           _this.OutlineColor = pc.ReadColor( "Label.OutlineColor", _this.OutlineColor );
-          DRAROVEL_ParamsField.readFromConfig( this, ref foutlinecolorex, _cfg, "Label.OutlineColorEx", foutlinecolorex, ref v ) ;
+          DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineColorField, _cfg, "Label.OutlineColorEx", FOutlineColorField, ref v ) ;
           __Global.cVC( _cfg, readOutlineBitmapEvent, "Label.OutlineBitmap", _this.OutlineBitmap );
           _this.OutlinePattern = pc.ReadPattern( "Label.OutlinePattern", _this.OutlinePattern );
           _this.SmartSize = pc.ReadInteger( "Label.SmartSize", _this.SmartSize );
-          if ( !IsNull( fsmartsizeex ) )
-            s = pc.ReadString( "Label.SmartSizeEx.Field", fsmartsizeex.Field ) ;
+          if ( !( FSmartSizeField == null ) )
+            s = pc.ReadString( "Label.SmartSizeEx.Field", FSmartSizeField.Field ) ;
           else
             s = pc.ReadString( "Label.SmartSizeEx.Field", "" ) ;
           // The old smart-size expression is always dropped. It is rebuilt only for a non-empty
           // field name, with Scalable false and Factor 1.
-          freeObject( ref fsmartsizeex ) ;
-          if ( !IsStringEmpty( s ) ) 
+          freeObject( ref FSmartSizeField ) ;
+          if ( !LorlaRel.RTL.__Global.IsStringEmpty( s ) ) 
           {
-            fsmartsizeex = new DRAROVEL_ParamsField( this );
-            fsmartsizeex.Field = s;
-            fsmartsizeex.Scalable = false ;
-            fsmartsizeex.Factor = 1 ;
+            FSmartSizeField = new DRAROVEL_ParamsField( this );
+            FSmartSizeField.Field = s;
+            FSmartSizeField.Scalable = false ;
+            FSmartSizeField.Factor = 1 ;
           }
           _this.ShowLegend = pc.ReadBoolean( "Label.ShowLegend", _this.ShowLegend ) ;
         }
@@ -814,26 +814,26 @@ namespace LorlaRel.RENNORIX
           pc.WriteFloat( "Label.Rotate", _this.Rotate, seed.Rotate );
           DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.RotateEx", frotateex ) ;
           pc.WriteColor( "Label.Color", _this.Color, seed.Color );
-          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.ColorEx", fcolorex ) ;
+          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.ColorEx", FColorField ) ;
           pc.WriteBitmap( "Label.Bitmap", _this.Bitmap, seed.Bitmap );
           pc.WritePattern( "Label.Pattern", _this.Pattern, seed.Pattern );
           pc.WritePen( "Label.OutlineStyle", _this.OutlineStyle, seed.OutlineStyle );
           pc.WriteInteger( "Label.OutlineWidth", __Global.TVZ(_this.OutlineWidth), seed.OutlineWidth );
-          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OutlineWidthEx", foutlinewidthex ) ;
+          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OutlineWidthEx", FOutlineWidthField ) ;
           pc.WriteInteger( "Label.OffsetX", __Global.TVZ(_this.OffsetX), seed.OffsetX );
-          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OffsetXEx", foffsetxex ) ;
+          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OffsetXEx", FOffsetXField ) ;
           pc.WriteInteger( "Label.OffsetY", __Global.TVZ(_this.OffsetY), seed.OffsetY );
-          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OffsetYEx", foffsetyex ) ;
+          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OffsetYEx", FOffsetYField ) ;
           pc.WriteOffsetPosition( "Label.OffsetPosition", _this.OffsetPosition, seed.OffsetPosition );
           pc.WriteColor( "Label.OutlineColor", _this.OutlineColor, seed.OutlineColor );
-          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OutlineColorEx", foutlinecolorex ) ;
+          DRAROVEL_ParamsField.writeToConfig( _cfg, "Label.OutlineColorEx", FOutlineColorField ) ;
           pc.WriteBitmap( "Label.OutlineBitmap", _this.OutlineBitmap, seed.OutlineBitmap );
           pc.WritePattern( "Label.OutlinePattern", _this.OutlinePattern, seed.OutlinePattern );
           pc.WriteInteger( "Label.SmartSize", __Global.TVZ(_this.SmartSize), seed.SmartSize );
           // The smart-size field is written only in the shape that LoadFromConfig rebuilds (not
           // scalable, factor 1), so other expressions do not round-trip under this key.
-          if ( !IsNull( fsmartsizeex ) && !fsmartsizeex.Scalable && fsmartsizeex.Factor == 1 )
-            pc.WriteString( "Label.SmartSizeEx.Field", fsmartsizeex.Field, "" );
+          if ( !( FSmartSizeField == null ) && !FSmartSizeField.Scalable && FSmartSizeField.Factor == 1 )
+            pc.WriteString( "Label.SmartSizeEx.Field", FSmartSizeField.Field, "" );
           pc.WriteBoolean( "Label.ShowLegend", _this.ShowLegend, seed.ShowLegend ) ;
         }
 
