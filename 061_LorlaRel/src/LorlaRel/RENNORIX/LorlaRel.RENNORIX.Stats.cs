@@ -860,37 +860,37 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
 						if ( dStatisticResults.TryGetValue(sname ,out statistic))
 					        if ( oGlobalAvailableStatisticList.Contains( sname ) ) {
 								if ( ( !statistic.Average.Calculated ) && ( statistic.Average.Requested == true ) )
-					    	        statistic.Average.Calculated = false ;
+					    	        statistic.Average.calculated = false ;
 								if ( ( !statistic.Count.Calculated ) && ( statistic.Count.Requested == true ) )
-					    	        statistic.Count.Calculated = false ;
+					    	        statistic.Count.calculated = false ;
 								if ( ( !statistic.CountMissings.Calculated ) && ( statistic.CountMissings.Requested == true ) )
-					    	        statistic.CountMissings.Calculated = false ;
+					    	        statistic.CountMissings.calculated = false ;
 								if ( ( !statistic.Majority.Calculated ) && ( statistic.Majority.Requested == true ) )
-					    	        statistic.Majority.Calculated = false ;
+					    	        statistic.Majority.calculated = false ;
 								if ( ( !statistic.Max.Calculated ) && ( statistic.Max.Requested == true ) )
-					    	        statistic.Max.Calculated = false ;
+					    	        statistic.Max.calculated = false ;
 								if ( ( !statistic.Median.Calculated ) && ( statistic.Median.Requested == true ) )
-					    	        statistic.Median.Calculated = false ;
+					    	        statistic.Median.calculated = false ;
 								if ( ( !statistic.Min.Calculated ) && ( statistic.Min.Requested == true ) )
-					    	        statistic.Min.Calculated = false ;
+					    	        statistic.Min.calculated = false ;
 								if ( ( !statistic.Minority.Calculated ) && ( statistic.Minority.Requested == true ) )
-					    	        statistic.Minority.Calculated = false ;
+					    	        statistic.Minority.calculated = false ;
 								if ( ( !statistic.Percentile.Calculated ) && ( statistic.Percentile.Requested == true ) )
-					    	        statistic.Percentile.Calculated = false ;
+					    	        statistic.Percentile.calculated = false ;
 								if ( ( !statistic.Range.Calculated ) && ( statistic.Range.Requested == true ) )
-					    	        statistic.Range.Calculated = false ;
+					    	        statistic.Range.calculated = false ;
 								if ( ( !statistic.Sample.Calculated ) && ( statistic.Sample.Requested == true ) )
-					    	        statistic.Sample.Calculated = false ;
+					    	        statistic.Sample.calculated = false ;
 								if ( ( !statistic.StandardDeviation.Calculated ) && ( statistic.StandardDeviation.Requested == true ) )
-					    	        statistic.StandardDeviation.Calculated = false ;
+					    	        statistic.StandardDeviation.calculated = false ;
 								if ( ( !statistic.Sum.Calculated ) && ( statistic.Sum.Requested == true ) )
-					    	        statistic.Sum.Calculated = false ;
+					    	        statistic.Sum.calculated = false ;
 								if ( ( !statistic.Unique.Calculated ) && ( statistic.Unique.Requested == true ) )
-					    	        statistic.Unique.Calculated = false ;
+					    	        statistic.Unique.calculated = false ;
 								if ( ( !statistic.Variance.Calculated ) && ( statistic.Variance.Requested == true ) )
-					    	        statistic.Variance.Calculated = false ;
+					    	        statistic.Variance.calculated = false ;
 								if ( ( !statistic.Variety.Calculated ) && ( statistic.Variety.Requested == true ) )
-					    	        statistic.Variety.Calculated = false ;
+					    	        statistic.Variety.calculated = false ;
 					        }
 							else {
 								object oObj = statistic;
