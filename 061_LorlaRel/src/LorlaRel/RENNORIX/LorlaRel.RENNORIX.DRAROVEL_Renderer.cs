@@ -250,7 +250,7 @@ namespace LorlaRel.RENNORIX {
 
     internal string fget_SizeAsText()
     {
-      return __Global.paramSizeAsText( FSizeAsText, Size, null ) ;
+      return __Global.ConstructParamSize( FSizeAsText, Size, null ) ;
     }
 
     internal void fset_SizeAsText( string _value )
@@ -259,7 +259,7 @@ namespace LorlaRel.RENNORIX {
       try {
         // Size is only assigned once parsing succeeds. On failure the warning is logged and both
         // Size and the text stay as they were.
-        __Global.parseParamSize( this, _value, ref size ) ;
+        __Global.ParseParamSizeOnly( this, _value, ref size ) ;
         Size = size ;
         DRAROVEL_ParamsChart prm = CreateNew() as DRAROVEL_ParamsChart ;
         // The text is stored on the object CreateNew returns, so it lands in the same place as
@@ -791,7 +791,7 @@ namespace LorlaRel.RENNORIX {
 
     internal string fget_FalseZAsText()
     {
-      return __Global.paramFloatAsText( FFalseZAsText, FalseZ, FFalseZEx ) ;
+      return __Global.ConstructParamFloatSize( FFalseZAsText, FalseZ, FFalseZEx ) ;
     }
 
     internal virtual void fset_FalseZAsText( string _value )
@@ -800,7 +800,7 @@ namespace LorlaRel.RENNORIX {
       try {
         // The parsed value may also be a field reference, stored in FFalseZEx. This is evaluated
         // per shape by fget_FalseZ.
-        __Global.parseParamFloat( this, _value, ref val, ref FFalseZEx ) ;
+        __Global.ParseParamFloatSize( this, _value, ref val, ref FFalseZEx ) ;
         // FalseZ is assigned before the text, because its setter clears FFalseZAsText. Reversing
         // the order would lose the text.
         FalseZ = val ;
