@@ -276,7 +276,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.SIntToStr( this.sizeDefaultAsText , lpar.SizeDefault  ) ;
+			string retValue = __Global.ConstructParamSize( this.sizeDefaultAsText, lpar.SizeDefault, null ) ;
 			return retValue ;
 		}
 
@@ -295,7 +295,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
+				__Global.ParseParamSizeOnly( this, _size, ref size ) ;
 				lpar2.SizeDefault = size;
 				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
@@ -339,7 +339,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.ColorToStr( lpar.ColorDefault , null ) ;
+			string retValue = __Global.ConstructParamColor( lpar.ColorDefault ) ;
 			return retValue ;
 		}
 
@@ -357,7 +357,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.StrTryStrToColor( _color, ref clr ) ;
+				clr = __Global.ParamColor( _color, clr ) ;
 				lpar2.ColorDefault = clr;
 			}
 			catch ( Exception )
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.SIntToStr( this.startSizeAsText , lpar.StartSize  ) ;
+			string retValue = __Global.ConstructParamSize( this.startSizeAsText, lpar.StartSize, null ) ;
 			return retValue ;
 		}
 
@@ -410,7 +410,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
+				__Global.ParseParamSizeOnly( this, _size, ref size ) ;
 				lpar2.StartSize = size;
 				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
@@ -453,7 +453,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.SIntToStr( this.endSizeAsText , lpar.EndSize  ) ;
+			string retValue = __Global.ConstructParamSize( this.endSizeAsText, lpar.EndSize, null ) ;
 			return retValue ;
 		}
 
@@ -471,7 +471,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
+				__Global.ParseParamSizeOnly( this, _size, ref size ) ;
 				lpar2.EndSize = size;
 				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
@@ -510,7 +510,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.ColorToStr( lpar.StartColor , null ) ;
+			string retValue = __Global.ConstructParamColor( lpar.StartColor ) ;
 			return retValue ;
 		}
 
@@ -526,7 +526,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.StrTryStrToColor( _color, ref clr ) ;
+				clr = __Global.ParamColor( _color, clr ) ;
 				lpar2.StartColor = clr;
 			}
 			catch ( Exception )
@@ -557,7 +557,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.ColorToStr( lpar.EndColor , null ) ;
+			string retValue = __Global.ConstructParamColor( lpar.EndColor ) ;
 			return retValue ;
 		}
 
@@ -573,7 +573,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.StrTryStrToColor( _color, ref clr ) ;
+				clr = __Global.ParamColor( _color, clr ) ;
 				lpar2.EndColor = clr;
 			}
 			catch ( Exception )
@@ -608,7 +608,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.SIntToStr( this.startSizeExAsText , lpar.StartSizeEx  ) ;
+			string retValue = __Global.ConstructParamSize( this.startSizeExAsText, lpar.StartSizeEx, null ) ;
 			return retValue ;
 		}
 
@@ -626,7 +626,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
+				__Global.ParseParamSizeOnly( this, _size, ref size ) ;
 				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
 				if ( lpar.startSizeExAsText != _size  )
@@ -669,7 +669,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.SIntToStr( this.endSizeExAsText , lpar.EndSizeEx  ) ;
+			string retValue = __Global.ConstructParamSize( this.endSizeExAsText, lpar.EndSizeEx, null ) ;
 			return retValue ;
 		}
 
@@ -687,7 +687,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.SIntTryStrToInt( this, _size, ref size ) ;
+				__Global.ParseParamSizeOnly( this, _size, ref size ) ;
 				lpar2.EndSizeEx = size;
 				lpar = (DRAROVEL_ParamsRender)CreateNew() ;
 				
@@ -726,7 +726,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.ColorToStr( lpar.StartColorEx , null ) ;
+			string retValue = __Global.ConstructParamColor( lpar.StartColorEx ) ;
 			return retValue ;
 		}
 
@@ -742,7 +742,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.StrTryStrToColor( _color, ref clr ) ;
+				clr = __Global.ParamColor( _color, clr ) ;
 				lpar2.StartColorEx = clr;
 			}
 			catch ( Exception )
@@ -773,7 +773,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsRender lpar = this ;
 			
-			string retValue = LorlaRel.RENNORIX.DRAROVEL_Utils.ColorToStr( lpar.EndColorEx , null ) ;
+			string retValue = __Global.ConstructParamColor( lpar.EndColorEx ) ;
 			return retValue ;
 		}
 
@@ -789,7 +789,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				DRAROVEL_Utils.StrTryStrToColor( _color, ref clr ) ;
+				clr = __Global.ParamColor( _color, clr ) ;
 				lpar2.EndColorEx = clr;
 			}
 			catch ( Exception )
