@@ -228,16 +228,16 @@ namespace LorlaRel.RENNORIX
 					Boolean known = true;
 					switch (DecodeContentType(FileWCS.ImageFormats[ii], false))
 					{
-						case ContentType.Gif:
+						case DRAROVEL_ContentType.Gif:
 							format = "image/gif";
 							break;
-						case ContentType.Jpg:
+						case DRAROVEL_ContentType.Jpg:
 							format = "image/jpeg";
 							break;
-						case ContentType.Png:
+						case DRAROVEL_ContentType.Png:
 							format = "image/png";
 							break;
-						case ContentType.Png24:
+						case DRAROVEL_ContentType.Png24:
 							format = "image/png; mode=24bit";
 							break;
 						default:
@@ -257,16 +257,16 @@ namespace LorlaRel.RENNORIX
 			{
 				switch (DecodeContentType(FileWCS.PredefinedFormat, false))
 				{
-					case ContentType.Gif:
+					case DRAROVEL_ContentType.Gif:
 						format = "image/gif";
 						break;
-					case ContentType.Jpg:
+					case DRAROVEL_ContentType.Jpg:
 						format = "image/jpeg";
 						break;
-					case ContentType.Png:
+					case DRAROVEL_ContentType.Png:
 						format = "image/png";
 						break;
-					case ContentType.Png24:
+					case DRAROVEL_ContentType.Png24:
 						format = "image/png; mode=24bit";
 						break;
 					default:
@@ -319,13 +319,13 @@ namespace LorlaRel.RENNORIX
 				if (cov != null &&
 					cov.CRS.Count > 0)
 				{
-					using (DRAROVEL_Tokenizer strtok = new DRAROVEL_Tokenizer())
 					{
+						DRAROVEL_Tokenizer strtok = new DRAROVEL_Tokenizer();
 						using (TStringList strlst = new TStringList())
 						{
 							strlst.Text = cov.CRS[0];
 							if (strlst.Count > 0)
-								strtok.Execute(strlst[0], ':');
+								strtok.Execute(strlst[0], new char[] { ':' });
 						}
 						if (strtok.Result.Count > 1)
 						{
@@ -350,8 +350,8 @@ namespace LorlaRel.RENNORIX
 			// applies the forced CRS, else the service default CRS.
 			if (FCS is DRAROVEL_CSUnknownCoordinateSystem)
 			{
-				using (DRAROVEL_Tokenizer strtok = new DRAROVEL_Tokenizer())
 				{
+					DRAROVEL_Tokenizer strtok = new DRAROVEL_Tokenizer();
 					Boolean found = false;
 					if (IsStringEmpty(FileWCS.ForcedCRS))
 					{
@@ -370,7 +370,7 @@ namespace LorlaRel.RENNORIX
 							}
 							else
 							{
-								strtok.Execute(strTemp, ':');
+								strtok.Execute(strTemp, new char[] { ':' });
 								if (strtok.Result.Count > 1)
 								{
 									try
@@ -400,7 +400,7 @@ namespace LorlaRel.RENNORIX
 					}
 					else
 					{
-						strtok.Execute(FileWCS.ForcedCRS, ':');
+						strtok.Execute(FileWCS.ForcedCRS, new char[] { ':' });
 						if (strtok.Result.Count > 1)
 						{
 							try
@@ -419,7 +419,7 @@ namespace LorlaRel.RENNORIX
 					// aborted.
 					if (!found)
 					{
-						strtok.Execute(FileWCS.DefaultCRS, ':');
+						strtok.Execute(FileWCS.DefaultCRS, new char[] { ':' });
 						if (strtok.Result.Count > 1)
 						{
 							FCS = DRAROVEL_CSFactory.ByEPSG(StrToInt(strtok.Result[1]));
@@ -614,13 +614,13 @@ namespace LorlaRel.RENNORIX
 							{
 								switch (DecodeContentType(resp.ContentType, true))
 								{
-									case ContentType.Gif:
+									case DRAROVEL_ContentType.Gif:
 										tmpLayer = new DRAROVEL_LayerGIF();
 										break;
-									case ContentType.Jpg:
+									case DRAROVEL_ContentType.Jpg:
 										tmpLayer = new DRAROVEL_LayerJPG();
 										break;
-									case ContentType.Png:
+									case DRAROVEL_ContentType.Png:
 										tmpLayer = new DRAROVEL_LayerPNG();
 										break;
 									default:
