@@ -1510,4 +1510,49 @@ namespace LorlaRel.RENNORIX
             DLLLoaded = false;
         }
     } //T_LASZipLib
+
+    public static partial class __Global
+    {
+        /// <summary>
+        /// Number of open LAS readers; the LASzip library is released when the last one closes.
+        /// </summary>
+        internal static int FLASInstanceCount;
+
+        /// <summary>
+        /// ARGB colour (opaque) of a LAS point colour. LAS channels are 16-bit; files that write
+        /// them 8-bit (no channel above 255) are taken as they are, others are scaled down.
+        /// </summary>
+        internal static uint convertLASColor(ushort _red, ushort _green, ushort _blue)
+        {
+            int shift = (_red > 255 || _green > 255 || _blue > 255) ? 8 : 0;
+            uint r = (uint)(_red >> shift) & 0xFF;
+            uint g = (uint)(_green >> shift) & 0xFF;
+            uint b = (uint)(_blue >> shift) & 0xFF;
+            return 0xFF000000 | (r << 16) | (g << 8) | b;
+        }
+
+        /// <summary>
+        /// Text of a zero-terminated ANSI string returned by the LASzip library; empty for none.
+        /// </summary>
+        internal static string asLASString(IntPtr _ptr)
+        {
+            if (_ptr == IntPtr.Zero)
+                return "";
+            return Marshal.PtrToStringAnsi(_ptr) ?? "";
+        }
+
+        /// <summary>
+        /// Text of a record that holds a zero-terminated UTF-8 string (the WKT records of a LAS
+        /// file); the text ends at the first zero byte.
+        /// </summary>
+        internal static string decodeString(byte[] _bytes)
+        {
+            if (_bytes == null)
+                return "";
+            int len = Array.IndexOf(_bytes, (byte)0);
+            if (len < 0)
+                len = _bytes.Length;
+            return System.Text.Encoding.UTF8.GetString(_bytes, 0, len);
+        }
+    }
 }
