@@ -12,9 +12,6 @@ using System.Drawing ;
 using System.Drawing.Imaging ;
 
 using LorlaRel.RTL ;
-using Lnx = LorlaRel.RTL.GisLngXor ;
-using GisFuncs = LorlaRel.RTL.GisFuncs ;
-using GisTypeFunctions = LorlaRel.RTL.GisTypeFunctions ;
 
 namespace Internal {
   internal partial class cWL : LorlaRel.RTL.DRAROVEL_ObjectDisposable  {

@@ -1,6 +1,5 @@
 namespace Internal {
 	using System;
-	using VB = LorlaRel.RTL.VB;
 	using System.Drawing;
 	using System.Windows.Forms;
 	using Compatibility;
