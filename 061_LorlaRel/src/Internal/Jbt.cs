@@ -1,3 +1,4 @@
+using LorlaRel.RENNORIX.Internal;
 using System ;
 using System .Xml ;
 using System .Data ;
