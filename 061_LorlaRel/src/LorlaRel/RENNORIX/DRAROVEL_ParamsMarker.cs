@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
         }
 #endregion
         /// <summary>
-        /// Setters write to the object returned here, not always to this. When owner and its G5Ub
+        /// Setters write to the object returned here, not always to this. When owner and its FShape
         /// are both set, the first call creates a copy, stores it in the section's V57y and parents
         /// it to the section. Later calls reuse that copy. Getters read from this, so a write made
         /// through this method can differ from what the getters then return.
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ParamsSectionVector section ;
             DRAROVEL_ParamsVector result;
             if ( ( owner != null ) &&
-                 ( ( owner as DRAROVEL_ParamsSectionVector ).G5Ub != null )
+                 ( ( owner as DRAROVEL_ParamsSectionVector ).FShape != null )
                )
             {
                 section = self.v575();

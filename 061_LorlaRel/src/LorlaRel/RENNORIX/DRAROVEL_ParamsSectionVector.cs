@@ -223,8 +223,8 @@ namespace LorlaRel.RENNORIX
         internal override void fset_NormalizedZ(DRAROVEL_3DNormalizationType _value)
         {
             var obj = getLocalParams();
-            if ( _value == obj.eNormalizeZ ) return ;
-            obj.eNormalizeZ = _value;
+            if ( _value == obj.FNormalizedZ ) return ;
+            obj.FNormalizedZ = _value;
             obj.Touch (  ) ;
         }
 
@@ -247,8 +247,8 @@ namespace LorlaRel.RENNORIX
         internal override void fset_ScaleZ(double _value)
         {
             var obj = getLocalParams();
-            if ( _value == obj.dScaleZ ) return;
-            obj.dScaleZ = _value;
+            if ( _value == obj.FScaleZ ) return;
+            obj.FScaleZ = _value;
             obj.Touch(  ) ;
         }
 
@@ -258,9 +258,9 @@ namespace LorlaRel.RENNORIX
         internal override void fset_FalseZ(double _value)
         {
             var obj = getLocalParams();
-            if ( _value == obj.dFalseZ ) return;
-            obj.dFalseZ = _value;
-            obj.sFalseZ = "";
+            if ( _value == obj.FFalseZ ) return;
+            obj.FFalseZ = _value;
+            obj.FFalseZAsText = "";
             obj.Touch(  ) ;
         }
 
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Same flow as fset_FalseMAsText: sFalseZ is assigned after FalseZ because the FalseZ
+        /// Same flow as fset_FalseMAsText: FFalseZAsText is assigned after FalseZ because the FalseZ
         /// setter clears it.
         /// </summary>
         internal override void fset_FalseZAsText(string _value)
@@ -293,9 +293,9 @@ namespace LorlaRel.RENNORIX
             var obj = getLocalParams();
             double tmp = obj.FalseZ;
             try {
-                __Global.GetNumericParam( this, _value, ref tmp, ref obj.oFalseZField ) ;
+                __Global.GetNumericParam( this, _value, ref tmp, ref obj.FFalseZEx ) ;
                 obj.FalseZ = tmp;
-                obj.sFalseZ = _value;
+                obj.FFalseZAsText = _value;
             }
             catch (Exception ) {
                 DRAROVEL_Logger.AsWarning("Bad FalseZ", "\"" + _value + "\"") ;
@@ -368,7 +368,7 @@ namespace LorlaRel.RENNORIX
                 {
                     // Query and Render are copied only when this set is not locked to a shape. A
                     // shape-local set keeps its own values for these two.
-                    if (G5Ub is null)
+                    if (FShape is null)
                     {
                         Query = (src as DRAROVEL_ParamsSectionVector).Query;
                         Render.AssignInternal(
@@ -420,17 +420,17 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal DRAROVEL_ParamsSectionVector getLocalParams()
         {
-            if ( G5Ub is null )
+            if ( FShape is null )
                 return this;
-            else if ( ( G5Ub as DRAROVEL_Shape ).LocalParams )
+            else if ( ( FShape as DRAROVEL_Shape ).LocalParams )
                 return this;
             else {
                 // The clone must be filled from this before its locker is set, so that t_assign
-                // still sees a null G5Ub and copies Query and Render too.
+                // still sees a null FShape and copies Query and Render too.
                 DRAROVEL_ParamsSectionVector new_par = new DRAROVEL_ParamsSectionVector() ;
                 new_par.t_assign( this );
-                new_par.G5Ub = G5Ub;
-                (G5Ub as DRAROVEL_Shape).SetParamsInternal(new_par);
+                new_par.FShape = FShape;
+                (FShape as DRAROVEL_Shape).SetParamsInternal(new_par);
                 return new_par;
             }
         }

@@ -11,8 +11,8 @@ namespace LorlaRel.RENNORIX {
           object result ;
           // A parent that is not a DRAROVEL_ParamsSection gives a null cast here, so such a parent is
           // only safe when it is null.
-          if ( parent != null && ( parent as DRAROVEL_ParamsSection ).G5Ub != null ) {
-            result = (( parent as DRAROVEL_ParamsSection ).G5Ub) ;
+          if ( parent != null && ( parent as DRAROVEL_ParamsSection ).FShape != null ) {
+            result = (( parent as DRAROVEL_ParamsSection ).FShape) ;
             return result ;
           }
           result = null ;
