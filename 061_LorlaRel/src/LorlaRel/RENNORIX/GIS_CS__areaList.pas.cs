@@ -226,6 +226,19 @@ namespace LorlaRel.RENNORIX
 
         #endregion RC_A
 
+        /// <summary>
+        /// Adds the areas known by code and resource name only (Load_2_1), after the areas of
+        /// Load_1.
+        /// </summary>
+        internal static void Load_2(
+            DRAROVEL_CSAreaList _cs
+        )
+        {
+              DRAROVEL_CSAreaList.MLD a = new DRAROVEL_CSAreaList.MLD() ;
+              a._cs = _cs ;
+              DRAROVEL_CSAreaList.Load_2_1(ref a);
+        }
+
 
         #region RC_A8E
 
