@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.SkiaSharp;
+using T_CanvasEncapsulation = LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation;
 
 namespace Internal {
 
