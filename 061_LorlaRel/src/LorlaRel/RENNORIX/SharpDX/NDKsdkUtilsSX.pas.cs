@@ -177,7 +177,7 @@ namespace LorlaRel.RENNORIX.SharpDX
             // Only the temporary clone is freed. The caller's bitmap is never released here.
             if ( _bmp.PixelFormat != PixelFormat.Format32bppPArgb ) {
                 object luObj = luBitmap ;
-                __Global.FreeObject( ref luObj );
+                LorlaRel.RTL.__Global.FreeObject( ref luObj );
                 luBitmap = (System.Drawing.Bitmap)luObj ;
             }
             SD1.Bitmap Layout = CreateBitmap(
@@ -219,6 +219,46 @@ namespace LorlaRel.RENNORIX.SharpDX
                                                 new SDX.Size2( Convert.ToInt32( _size.X ),
                                                                Convert.ToInt32( _size.Y ) ),
                                                 Props );
+
+            return Bitmap;
+        }
+
+        /// <summary>
+        ///   Create a bitmap of size from premultiplied B8G8R8A8 bytes.
+        /// </summary>
+        /// <param name="_target">
+        ///   render context target
+        /// </param>
+        /// <param name="_size">
+        ///   resulting bitmap size
+        /// </param>
+        /// <param name="_data">
+        ///   pixel bytes, rows _pitch bytes apart
+        /// </param>
+        /// <param name="_pitch">
+        ///   bytes per row; 0 for four bytes per pixel
+        /// </param>
+        /// <param name="_opaque">
+        ///   if true, the alpha bytes are ignored and the bitmap is opaque
+        /// </param>
+        /// <returns>
+        ///   new bitmap holding the bytes
+        /// </returns>
+        public static SD1.Bitmap CreateBitmap(
+            SD1.RenderTarget _target,
+            System.Drawing.Point  _size,
+            byte[] _data,
+            int _pitch,
+            bool _opaque
+        )
+        {
+            SD1.BitmapProperties Props = new SD1.BitmapProperties( new SD1.PixelFormat( SDX.DXGI.Format.B8G8R8A8_UNorm,
+                                                                                        _opaque ? SD1.AlphaMode.Ignore : SD1.AlphaMode.Premultiplied ) );
+            int pitch = _pitch != 0 ? _pitch : 4 * _size.X;
+            SD1.Bitmap Bitmap = new SD1.Bitmap( _target,
+                                                new SDX.Size2( _size.X, _size.Y ),
+                                                Props );
+            Bitmap.CopyFromMemory( _data, pitch );
 
             return Bitmap;
         }
@@ -336,7 +376,7 @@ namespace LorlaRel.RENNORIX.SharpDX
             }
             finally {
                 object luObj = luRT ;
-                __Global.FreeObject( ref luObj );
+                LorlaRel.RTL.__Global.FreeObject( ref luObj );
                 luRT = (SD1.BitmapRenderTarget)luObj ;
             }
         }
