@@ -1233,8 +1233,8 @@ namespace LorlaRel.RENNORIX
                             bts = new LorlaRel.RTL.TObjectList<DRAROVEL_LayerPixel>();
                         bts.Add(outBitmap);
                     }
-                    el.bitWidth = loc;
-                    el.bitHeight = cnt;
+                    el.bitmap_width = loc;
+                    el.bitmap_height = cnt;
                 }
 
                 pixelSize = (r.XMax - r.XMin) / FBitWidth;
@@ -1256,8 +1256,8 @@ namespace LorlaRel.RENNORIX
                 // take whole layer
                 if (cnd && !IsTiled && (Math.Abs(pixelSize - nx) < px))
                 {
-                    el.bitWidth = FBitWidth;
-                    el.bitHeight = FBitHeight;
+                    el.bitmap_width = FBitWidth;
+                    el.bitmap_height = FBitHeight;
                 } else
                 if (outBitmap == null)
                 {
@@ -1302,8 +1302,8 @@ namespace LorlaRel.RENNORIX
                         bts = new LorlaRel.RTL.TObjectList<DRAROVEL_LayerPixel>();
                     bts.Add(outBitmap);
 
-                    el.bitWidth = loc;
-                    el.bitHeight = cnt;
+                    el.bitmap_width = loc;
+                    el.bitmap_height = cnt;
                 }
 
                 if (outBitmap == null)
@@ -1351,8 +1351,8 @@ namespace LorlaRel.RENNORIX
                             bts = new LorlaRel.RTL.TObjectList<DRAROVEL_LayerPixel>();
                         bts.Add(outBitmap);
 
-                        el.bitWidth = loc;
-                        el.bitHeight = cnt;
+                        el.bitmap_width = loc;
+                        el.bitmap_height = cnt;
                     }
                 }
 
@@ -1361,12 +1361,12 @@ namespace LorlaRel.RENNORIX
                                                 this.CS);
                 // The raster rectangle is clipped to the lock's bitmap size. Rect receives right
                 // and bottom as inclusive limits, hence the minus one.
-                if (rct.Right > el.bitWidth)
-                    ix = el.bitWidth;
+                if (rct.Right > el.bitmap_width)
+                    ix = el.bitmap_width;
                 else
                     ix = rct.Right;
-                if (rct.Bottom > el.bitHeight)
-                    iy = el.bitHeight;
+                if (rct.Bottom > el.bitmap_height)
+                    iy = el.bitmap_height;
                 else
                     iy = rct.Bottom;
 
@@ -1611,15 +1611,15 @@ namespace LorlaRel.RENNORIX
                        FloorS((extd.YMax + 0.1 * ny) / ny) - FloorS((extd.YMin + 0.1 * ny) / ny));
 
             // prepare DRAROVEL_LayerPixelLock class
-            el.bitWidth = loc;
-            el.bitHeight = cnt;
+            el.bitmap_width = loc;
+            el.bitmap_height = cnt;
             el.extLock = extd;
-            if (rct.Right > el.bitWidth)
-                ix = el.bitWidth;
+            if (rct.Right > el.bitmap_width)
+                ix = el.bitmap_width;
             else
                 ix = rct.Right;
-            if (rct.Bottom > el.bitHeight)
-                iy = el.bitHeight;
+            if (rct.Bottom > el.bitmap_height)
+                iy = el.bitmap_height;
             else
                 iy = rct.Bottom;
 
@@ -1635,9 +1635,9 @@ namespace LorlaRel.RENNORIX
             el.bitmap = this.oBitmap;
 
             el.isTile = true;
-            el.tileInfo.Level = _tilelevel;
-            el.tileInfo.Row = _tilerow;
-            el.tileInfo.Column = _tilecolumn;
+            el.tile_info.Level = _tilelevel;
+            el.tile_info.Row = _tilerow;
+            el.tile_info.Column = _tilecolumn;
             return el;
         }
 
