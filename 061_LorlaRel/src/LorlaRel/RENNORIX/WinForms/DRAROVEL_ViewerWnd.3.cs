@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             // During a non-tiled paint the press is dropped and any pending optional update is
             // cancelled, so input does not change the view mid-paint.
             if ( !TiledPaint && InPaint ) {
-                GestureHelper.UpdateCancelOptional();
+                fWndHelper.UpdateCancelOptional();
                 return;
             }
 
@@ -45,14 +45,14 @@ namespace LorlaRel.RENNORIX.WinForms {
                 return;
 
             // if gesture is active ignore it due to glitches
-            if ( GestureHelper.GestureActive() )
+            if ( fWndHelper.GestureActive() )
                 return;
 
             PreparePointerTime();
 
             // A successful cancel of a pending update consumes this press; with tiled paint no
             // cancel is attempted here.
-            if ( !TiledPaint && GestureHelper.UpdateCancelOptional() )
+            if ( !TiledPaint && fWndHelper.UpdateCancelOptional() )
                 return;
 
             int x = _e.X;
@@ -63,10 +63,10 @@ namespace LorlaRel.RENNORIX.WinForms {
             // 3D view handles the press itself and always returns, so none of the 2D drag flags
             // below are set while View3D is true.
             if ( View3D ) {
-                if ( viewer3d_.Mode == DRAROVEL_Viewer3DMode.Select ) {
+                if ( FViewer3D.Mode == DRAROVEL_Viewer3DMode.Select ) {
                     // Each flag is true when its key or button is held now, read from the global
                     // state rather than from the event arguments.
-                    GestureHelper.GestureMouseDown(
+                    fWndHelper.GestureMouseDown(
                         ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift )
                         == 0 ) == false,
                         ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Alt )
@@ -87,7 +87,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 } else {
                     if ( _e.Button == button ) {
                         // Coordinates are narrowed to short; values outside -32768 to 32767 wrap.
-                        viewer3d_.DoMouseDown( ( short )x, ( short )y );
+                        FViewer3D.DoMouseDown( ( short )x, ( short )y );
                     }
                 }
 
@@ -101,7 +101,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             // The gesture helper is fed every press, even from a button other than the configured
             // one; the button filter below only controls the drag modes.
-            GestureHelper.GestureMouseDown(
+            fWndHelper.GestureMouseDown(
                 ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift )
                 == 0 ) == false,
                 ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Alt )
@@ -155,7 +155,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 case DRAROVEL_ViewerMode.Edit:
                     // An edit drag starts only for the first contact, so a second finger does not
                     // begin another editing operation.
-                    if ( GestureHelper.GestureState.DownCount == 1 ) {
+                    if ( fWndHelper.GestureState.DownCount == 1 ) {
                         FEditingDragging = true;
                         ChangeCursor3Helper( x, y );
 
@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             DRAROVEL_PointerMode pmode = PointerModeHelper();
 
-            GestureHelper.GestureMouseMove(
+            fWndHelper.GestureMouseMove(
                 ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift )
                 == 0 ) == false,
                 ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Alt )
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                         // The drag offset is start minus current, so moving the pointer right by
                         // 10 pixels passes -10 as the X delta.
-                        GestureHelper.DoDrag(
+                        fWndHelper.DoDrag(
                             FStartPosition.X - x,
                             FStartPosition.Y - y
                             );
@@ -365,7 +365,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                             // The zoom stays anchored at the press position, not at the current
                             // pointer.
-                            GestureHelper.DoZoom(
+                            fWndHelper.DoZoom(
                                 FStartPosition.X,
                                 FStartPosition.Y,
                                 z,
@@ -449,12 +449,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                 // 3D handles the release and always returns before the 2D drag handling.
                 if ( View3D ) {
-                    if ( viewer3d_.Mode == DRAROVEL_Viewer3DMode.Select ) {
+                    if ( FViewer3D.Mode == DRAROVEL_Viewer3DMode.Select ) {
                         // mouse end fired only when fist finger on screen is released
-                        if ( GestureHelper.GestureState.GestureCnt > 0 )
+                        if ( fWndHelper.GestureState.GestureCnt > 0 )
                             return;
 
-                        GestureHelper.GestureMouseUp(
+                        fWndHelper.GestureMouseUp(
                             ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift )
                             == 0 ) == false,
                             ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Alt )
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                             x,
                             y
                         );
-                        GestureHelper.GestureEnd(
+                        fWndHelper.GestureEnd(
                             true     // always start animation
                             );
                     } else {
@@ -505,8 +505,8 @@ namespace LorlaRel.RENNORIX.WinForms {
                             zoomDragging = false;
                             // Panning ends with the fit animation and a deferred update rather
                             // than an immediate repaint.
-                            GestureHelper.FitScreenAnimation();
-                            GestureHelper.UpdateDelayed();
+                            fWndHelper.FitScreenAnimation();
+                            fWndHelper.UpdateDelayed();
 
                             break;
 
@@ -522,13 +522,13 @@ namespace LorlaRel.RENNORIX.WinForms {
                                 // The window is given by the press point and the last accepted
                                 // move point, not the release point, because of the minimum size
                                 // check on move.
-                                GestureHelper.DoZoom(
+                                fWndHelper.DoZoom(
                                     FStartPosition.X,
                                     FStartPosition.Y,
                                     FFirstZoomPoint.X,
                                     FFirstZoomPoint.Y
                                 );
-                                GestureHelper.UpdateDelayed();
+                                fWndHelper.UpdateDelayed();
                             }
 
                             break;
@@ -538,8 +538,8 @@ namespace LorlaRel.RENNORIX.WinForms {
                                 return;
 
                             zoomWindowDragging = false;
-                            GestureHelper.FitScreenAnimation();
-                            GestureHelper.UpdateDelayed();
+                            fWndHelper.FitScreenAnimation();
+                            fWndHelper.UpdateDelayed();
 
                             break;
 
@@ -558,7 +558,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                 // Reached only when the switch did not return, so each completed release ends the
                 // gesture with animation.
-                GestureHelper.GestureMouseUp(
+                fWndHelper.GestureMouseUp(
                     ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift )
                     == 0 ) == false,
                     ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Alt )
@@ -576,7 +576,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                     x,
                     y
                 );
-                GestureHelper.GestureEnd(
+                fWndHelper.GestureEnd(
                     true
                     );
             } finally {
@@ -607,7 +607,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         protected override void OnPaint( System.Windows.Forms.PaintEventArgs _e ) {
             // Painting is skipped unless the inner viewer still has this control as its parent, so
             // nothing is drawn while the viewer is reparented to another host.
-            if ( !object.ReferenceEquals( mergedControl.Parent, this ) )
+            if ( !object.ReferenceEquals( fGIS_IView.Parent, this ) )
                 return;
 
             // Reentry guard: a paint raised while another paint is still running on this control
@@ -625,7 +625,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                         return;
 
                     if ( View3D ) {
-                        viewer3d_.ControlRepaint();
+                        FViewer3D.ControlRepaint();
                         return;
                     }
 
@@ -674,12 +674,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             // KeepScale is copied to the helper on every resize so scale handling follows the
             // current setting.
-            GestureHelper.KeepScale = KeepScale;
+            fWndHelper.KeepScale = KeepScale;
 
-            GestureHelper.UpdateCancel();
+            fWndHelper.UpdateCancel();
             Invalidate();
             if ( !IsEmpty ) {
-                GestureHelper.UpdateDelayed();
+                fWndHelper.UpdateDelayed();
             }
 
             base.OnResize( _e );
@@ -803,7 +803,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             paintOperationStackLevel = 0;
 
             // The inner viewer is created before any call that reaches it.
-            mergedControl = new LorlaRel.RENNORIX.DRAROVEL_Viewer( this as LorlaRel.RTL.IGIS_ViewerParent );
+            fGIS_IView = new LorlaRel.RENNORIX.DRAROVEL_Viewer( this as LorlaRel.RTL.IGIS_ViewerParent );
             // The property is set to true and then to false, so both setters run; the final value
             // is false.
             IncrementalPaint = true;
@@ -924,17 +924,17 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 
             // The gesture helper needs the inner viewer, so it is created after it.
-            GestureHelper = new DRAROVEL_ViewerWndHelper(
-                mergedControl, helperRun,
-                helperSynchronize, helperSimple );
+            fWndHelper = new DRAROVEL_ViewerWndHelper(
+                fGIS_IView, UpdateHandler,
+                SynchronizeHandler, DoTap );
 
-            basemapHelper = new DRAROVEL_BasemapHelper( this as IGIS_Viewer, new DRAROVEL_ViewerBmp() );
-            tilerHlp = null;
+            FBasemaphelper = new DRAROVEL_BasemapHelper( this as IGIS_Viewer, new DRAROVEL_ViewerBmp() );
+            fTilerHelper = null;
 
             tilerHlpLocked = false;
 
-            graticuleHelper = new DRAROVEL_GraticuleHelper( mergedControl );
-            FGraticule = graticuleHelper;
+            fGraticuleHelper = new DRAROVEL_GraticuleHelper( fGIS_IView );
+            fGraticule = fGraticuleHelper;
 
 
             forcedGestureDrag = false;
@@ -1027,9 +1027,9 @@ namespace LorlaRel.RENNORIX.WinForms {
                 object o;
 
                 if ( View3D ) {
-                    o = viewer3d_;
+                    o = FViewer3D;
                     LorlaRel.RTL.__Global.FreeObject( ref o );
-                    viewer3d_ = ( IGIS_Viewer3D )o;
+                    FViewer3D = ( IGIS_Viewer3D )o;
                 }
 
                 if ( cursorPanning != null ) { o = cursorPanning; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorPanning = ( System.Windows.Forms.Cursor )o; };
@@ -1059,16 +1059,16 @@ namespace LorlaRel.RENNORIX.WinForms {
                 o = rtcProjMarker; LorlaRel.RTL.__Global.FreeObject( ref o ); rtcProjMarker = ( DRAROVEL_RendererContext )o;
 
 
-                o = basemapHelper; LorlaRel.RTL.__Global.FreeObject( ref o ); basemapHelper = ( DRAROVEL_BasemapHelper )o;
-                o = tilerHlp; LorlaRel.RTL.__Global.FreeObject( ref o ); tilerHlp = ( DRAROVEL_TilerHelper )o;
+                o = FBasemaphelper; LorlaRel.RTL.__Global.FreeObject( ref o ); FBasemaphelper = ( DRAROVEL_BasemapHelper )o;
+                o = fTilerHelper; LorlaRel.RTL.__Global.FreeObject( ref o ); fTilerHelper = ( DRAROVEL_TilerHelper )o;
 
-                o = graticuleHelper; LorlaRel.RTL.__Global.FreeObject( ref o ); graticuleHelper = ( DRAROVEL_GraticuleHelper )o;
-                o = FGraticule; LorlaRel.RTL.__Global.FreeObject( ref o ); FGraticule = ( DRAROVEL_Graticule )o;
+                o = fGraticuleHelper; LorlaRel.RTL.__Global.FreeObject( ref o ); fGraticuleHelper = ( DRAROVEL_GraticuleHelper )o;
+                o = fGraticule; LorlaRel.RTL.__Global.FreeObject( ref o ); fGraticule = ( DRAROVEL_Graticule )o;
 
                 // The gesture helper and the other helpers built on the inner viewer are freed
                 // before it.
-                o = GestureHelper; LorlaRel.RTL.__Global.FreeObject( ref o ); GestureHelper = ( DRAROVEL_ViewerWndHelper )o;
-                o = mergedControl; LorlaRel.RTL.__Global.FreeObject( ref o ); mergedControl = ( DRAROVEL_Viewer )o;
+                o = fWndHelper; LorlaRel.RTL.__Global.FreeObject( ref o ); fWndHelper = ( DRAROVEL_ViewerWndHelper )o;
+                o = fGIS_IView; LorlaRel.RTL.__Global.FreeObject( ref o ); fGIS_IView = ( DRAROVEL_Viewer )o;
 
                 o = paintBuffer; LorlaRel.RTL.__Global.FreeObject( ref o ); paintBuffer = ( DRAROVEL_Bitmap )o;
 
@@ -1083,7 +1083,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   Get the time of the last change. Can be use as a faster alternative on the SyncObj.
         /// </summary>
         public long ChangeHash() {
-            long retHash = mergedControl.ChangeHash();
+            long retHash = fGIS_IView.ChangeHash();
 
             return retHash;
         }
@@ -1095,7 +1095,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   IGIS_Subscribe object.
         /// </param>
         public void Subscribe( global::LorlaRel.RENNORIX.IGIS_Subscribe _control ) {
-            mergedControl.Subscribe( _control );
+            fGIS_IView.Subscribe( _control );
         }
 
         /// <summary>
@@ -1105,7 +1105,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   IGIS_Subscribe object.
         /// </param>
         public void UnSubscribe( global::LorlaRel.RENNORIX.IGIS_Subscribe _control ) {
-            mergedControl.UnSubscribe( _control );
+            fGIS_IView.UnSubscribe( _control );
         }
 
         /// <summary>
@@ -1121,7 +1121,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             int _event,
             object _context
         ) {
-            mergedControl.NotifySubscribers( _event, _context );
+            fGIS_IView.NotifySubscribers( _event, _context );
         }
 
         /// <summary>
@@ -1138,7 +1138,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   (E.g. broken component)
         /// </returns>
         public bool NotifyPaintException( string _message, System.Exception _exception ) {
-            bool ret = mergedControl.NotifyPaintException( _message, _exception );
+            bool ret = fGIS_IView.NotifyPaintException( _message, _exception );
             return ret;
         }
 
@@ -1146,14 +1146,14 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///  For internal use.
         /// </summary>
         public void Lock() {
-            mergedControl.Lock();
+            fGIS_IView.Lock();
         }
 
         /// <summary>
         ///  For internal use.
         /// </summary>
         public void Unlock() {
-            mergedControl.Unlock();
+            fGIS_IView.Unlock();
         }
 
         /// <summary>
@@ -1163,14 +1163,14 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   redraw flag;
         /// </param>
         public void Unlock( bool _redraw ) {
-            mergedControl.Unlock( _redraw );
+            fGIS_IView.Unlock( _redraw );
         }
 
         /// <summary>
         /// For internal use.
         /// </summary>
         public void Interrupt() {
-            mergedControl.Interrupt();
+            fGIS_IView.Interrupt();
         }
 
         /// <summary>
@@ -1180,7 +1180,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// True if interrupted, false otherwise.
         /// </returns>
         public bool Interrupted() {
-            bool ret = mergedControl.Interrupted();
+            bool ret = fGIS_IView.Interrupted();
             return ret;
         }
 
@@ -1191,7 +1191,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// True if hourglass is active, false otherwise.
         /// </returns>
         public bool HourglassActive() {
-            bool ret = mergedControl.HourglassActive();
+            bool ret = fGIS_IView.HourglassActive();
             return ret;
         }
 
@@ -1199,14 +1199,14 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// For internal use.
         /// </summary>
         public void HourglassPrepare() {
-            mergedControl.HourglassPrepare();
+            fGIS_IView.HourglassPrepare();
         }
 
         /// <summary>
         /// For internal use.
         /// </summary>
         public void HourglassRelease() {
-            mergedControl.HourglassRelease();
+            fGIS_IView.HourglassRelease();
         }
 
         /// <summary>
@@ -1216,7 +1216,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///  True if hourglass has changed its state.
         /// </returns>
         public bool HourglassShake() {
-            bool ret = mergedControl.HourglassShake();
+            bool ret = fGIS_IView.HourglassShake();
             return ret;
         }
 
@@ -1224,7 +1224,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///  For internal use.
         /// </summary>
         public void HourglassRestart() {
-            mergedControl.HourglassRestart();
+            fGIS_IView.HourglassRestart();
         }
 
         /// <summary>
@@ -1240,7 +1240,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             object _sender,
             string _text
         ) {
-            mergedControl.BusyPrepare( _sender, _text );
+            fGIS_IView.BusyPrepare( _sender, _text );
         }
 
         /// <summary>
@@ -1252,7 +1252,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public void BusyRelease(
             object _sender
         ) {
-            mergedControl.BusyRelease( _sender );
+            fGIS_IView.BusyRelease( _sender );
         }
 
         /// <summary>
@@ -1276,7 +1276,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             long _end,
             ref bool _abort
             ) {
-            mergedControl.BusyShake( _sender, _pos, _end, ref _abort );
+            fGIS_IView.BusyShake( _sender, _pos, _end, ref _abort );
         }
 
         /// <summary>
@@ -1292,7 +1292,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             object _sender,
             DRAROVEL_BusyEventArgs _e
         ) {
-            mergedControl.RaiseBusyEvent( _sender, _e );
+            fGIS_IView.RaiseBusyEvent( _sender, _e );
         }
 
         /// <summary>
@@ -1308,7 +1308,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             object _sender,
             DRAROVEL_HelpEventArgs _e
         ) {
-            mergedControl.RaiseHelpEvent( _sender, _e );
+            fGIS_IView.RaiseHelpEvent( _sender, _e );
         }
 
         /// <summary>
@@ -1318,7 +1318,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   BusyEvent procedure
         /// </returns>
         public global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent AssignedBusyEvent() {
-            LorlaRel.RTL.DRAROVEL_BusyEvent ret = mergedControl.AssignedBusyEvent();
+            LorlaRel.RTL.DRAROVEL_BusyEvent ret = fGIS_IView.AssignedBusyEvent();
             return ret;
         }
 
@@ -1329,7 +1329,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   HelpEvent procedure
         /// </returns>
         public global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent AssignedHelpEvent() {
-            LorlaRel.RTL.DRAROVEL_HelpEvent ret = mergedControl.AssignedHelpEvent();
+            LorlaRel.RTL.DRAROVEL_HelpEvent ret = fGIS_IView.AssignedHelpEvent();
             return ret;
         }
 
@@ -1340,7 +1340,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// Memory object containing old state.
         /// </returns>
         public object StorePaintState() {
-            object ret = mergedControl.StorePaintState();
+            object ret = fGIS_IView.StorePaintState();
             return ret;
         }
 
@@ -1351,21 +1351,21 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// Memory object containing old state.
         /// </param>
         public void RestorePaintState( ref object _state ) {
-            mergedControl.RestorePaintState( ref _state );
+            fGIS_IView.RestorePaintState( ref _state );
         }
 
         /// <summary>
         ///   For internal use.
         /// </summary>
         public void BeginPaintInternal() {
-            mergedControl.BeginPaintInternal();
+            fGIS_IView.BeginPaintInternal();
         }
 
         /// <summary>
         ///  For internal use.
         /// </summary>
         public void EndPaintInternal() {
-            mergedControl.EndPaintInternal();
+            fGIS_IView.EndPaintInternal();
         }
 
         /// <summary>
@@ -1380,7 +1380,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public bool SynchronizePaint(
            bool _interrupt
         ) {
-            bool ret = mergedControl.SynchronizePaint( _interrupt );
+            bool ret = fGIS_IView.SynchronizePaint( _interrupt );
             return ret;
         }
 
@@ -1388,22 +1388,22 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   For internal use.
         /// </summary>
         public void ReParentLock() {
-            mergedControl.ReParentLock();
+            fGIS_IView.ReParentLock();
 
             // The tiler is suspended together with the inner viewer lock while reparenting, and
             // resumed in ReParentUnlock.
-            if ( tilerHlp != null )
-                tilerHlp.Suspend( true );
+            if ( fTilerHelper != null )
+                fTilerHelper.Suspend( true );
         }
 
         /// <summary>
         ///   For internal use.
         /// </summary>
         public void ReParentUnlock() {
-            mergedControl.ReParentUnlock();
+            fGIS_IView.ReParentUnlock();
 
-            if ( tilerHlp != null )
-                tilerHlp.Continue();
+            if ( fTilerHelper != null )
+                fTilerHelper.Continue();
         }
 
         /// <summary>
@@ -1418,7 +1418,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public global::LorlaRel.RENNORIX.IGIS_ViewerParent ReParent(
             global::LorlaRel.RENNORIX.IGIS_ViewerParent _parent
         ) {
-            LorlaRel.RTL.IGIS_ViewerParent ret = mergedControl.ReParent( _parent );
+            LorlaRel.RTL.IGIS_ViewerParent ret = fGIS_IView.ReParent( _parent );
             return ret;
         }
 
@@ -1436,7 +1436,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ) {
             IGIS_Viewer ret;
 
-            ret = mergedControl.AttachLayer( _layer );
+            ret = fGIS_IView.AttachLayer( _layer );
 
             return ret;
         }
@@ -1451,7 +1451,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public void Open(
             string _path
         ) {
-            mergedControl.Open( _path );
+            fGIS_IView.Open( _path );
         }
 
         /// <summary>
@@ -1469,7 +1469,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             string _path,
             bool _strict
         ) {
-            mergedControl.Open( _path, _strict );
+            fGIS_IView.Open( _path, _strict );
         }
 
         /// <summary>
@@ -1485,7 +1485,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _configFile,
             string _path
         ) {
-            mergedControl.OpenEx( _configFile, _path );
+            fGIS_IView.OpenEx( _configFile, _path );
         }
 
         /// <summary>
@@ -1506,7 +1506,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             string _path,
             bool _strict
         ) {
-            mergedControl.OpenEx( _configFile, _path, _strict );
+            fGIS_IView.OpenEx( _configFile, _path, _strict );
         }
 
         /// <summary>
@@ -1516,12 +1516,12 @@ namespace LorlaRel.RENNORIX.WinForms {
         public void Close() {
             if ( View3D ) {
                 // A busy 3D viewer stops Close altogether, and the 2D layers stay open.
-                if ( ( viewer3d_ as DRAROVEL_Viewer3DBase ).IsBusy ) return;
+                if ( ( FViewer3D as DRAROVEL_Viewer3DBase ).IsBusy ) return;
 
                 object o;
-                o = viewer3d_;
+                o = FViewer3D;
                 LorlaRel.RTL.__Global.FreeObject( ref o );
-                viewer3d_ = ( IGIS_Viewer3D )o;
+                FViewer3D = ( IGIS_Viewer3D )o;
             }
 
             // Closing goes ahead only once the pending paint is synchronized without interruption;
@@ -1529,8 +1529,8 @@ namespace LorlaRel.RENNORIX.WinForms {
             if ( !SynchronizePaint( false ) )
                 return;
 
-            if ( mergedControl != null )
-                mergedControl.Close();
+            if ( fGIS_IView != null )
+                fGIS_IView.Close();
         }
 
         /// <summary>
@@ -1538,7 +1538,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         ///<exception cref="LorlaRel.RENNORIX.EGIS_Exception">See exception description.</exception>
         public void ReadConfig() {
-            mergedControl.ReadConfig();
+            fGIS_IView.ReadConfig();
         }
 
         /// <summary>
@@ -1546,7 +1546,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         ///<exception cref="LorlaRel.RENNORIX.EGIS_Exception">See exception description.</exception>
         public void RereadConfig() {
-            mergedControl.RereadConfig();
+            fGIS_IView.RereadConfig();
         }
 
         /// <summary>
@@ -1554,7 +1554,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         ///<exception cref="LorlaRel.RENNORIX.EGIS_Exception">See exception description.</exception>
         public void WriteConfig() {
-            mergedControl.WriteConfig();
+            fGIS_IView.WriteConfig();
         }
 
         /// <summary>
@@ -1567,7 +1567,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public void Add(
             DRAROVEL_LayerAbstract _layer
         ) {
-            mergedControl.Add( _layer );
+            fGIS_IView.Add( _layer );
         }
 
         /// <summary>
@@ -1584,7 +1584,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ) {
             LorlaRel.RENNORIX.DRAROVEL_LayerAbstract ret;
 
-            ret = mergedControl.Get( _name );
+            ret = fGIS_IView.Get( _name );
 
             return ret;
         }

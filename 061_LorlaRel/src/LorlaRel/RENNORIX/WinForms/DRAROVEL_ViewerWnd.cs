@@ -75,6 +75,9 @@ namespace LorlaRel.RENNORIX.WinForms
         internal int FMouseDm;
         internal DRAROVEL_ViewerMode fMode;
         internal DRAROVEL_Viewer3DMode FViewer3DMode;
+        internal IGIS_Viewer3D FViewer3D;
+        internal bool tilerHlpLocked;
+        internal bool forcedGestureDrag;
         internal MouseButtons FMouseDragMouseDown;
         internal bool FClear;
         internal bool FForceDirect2D;
