@@ -523,7 +523,7 @@ namespace LorlaRel.RENNORIX
     ///   true if section found, false otherwise
     /// </returns>
     public abstract bool SetSection(
-      int _index, bool _force
+      int _index, bool _force = false
     )  ;
 
     /// <summary>
@@ -539,7 +539,7 @@ namespace LorlaRel.RENNORIX
     ///   true if section found, false otherwise
     /// </returns>
     public abstract bool SetSubSection(
-      int _index, bool _force
+      int _index, bool _force = false
     )  ;
 
     /// <summary>

@@ -2259,8 +2259,8 @@ namespace LorlaRel.RENNORIX
                     {
                         cfg.SetSubLayer(ll.SubLayers[i]);
                         cfg.SetSubSection(0);
-                        ((ll.SubLayers[i] as DRAROVEL_Layer).applyConfigOptions(ll.ConfigFile));
-                        ((ll.SubLayers[i] as DRAROVEL_Layer).ParamsList.LoadFromConfig(ll.ConfigFile, true));
+                        (ll.SubLayers[i] as DRAROVEL_Layer).applyConfigOptions(ll.ConfigFile);
+                        (ll.SubLayers[i] as DRAROVEL_Layer).ParamsList.LoadFromConfig(ll.ConfigFile, true);
                     }
             }
 
