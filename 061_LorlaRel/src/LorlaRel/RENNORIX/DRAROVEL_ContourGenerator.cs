@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
             FMinSize            = 0 ;
             FCustomNoData       = false ;
             FSmoothen           = false ;
-            FSmoothFactor       = Internal.ContourGeneratorDefaults.DEFAULT_SMOOTH_FACTOR ;
+            FSmoothFactor       = global::Internal.ContourGeneratorDefaults.DEFAULT_SMOOTH_FACTOR ;
             maxContourValue     = 0 ;
 
             busyEventManager    = new DRAROVEL_BusyEventManager( this ) ;
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX
         internal bool generatePolylines( DRAROVEL_LayerPixel _src, DRAROVEL_LayerVector _dst, string _fld )
         {
             Internal.vNf            prm       = default( Internal.vNf ) ;
-            Internal.INT            gen       ;
+            global::Internal.INT            gen       ;
             int                     width     , height    ;
             int                     row ;
             bool                    stop ;
@@ -362,22 +362,22 @@ namespace LorlaRel.RENNORIX
                 prm.iES[ 5 ]            = -( lp.Extent.YMax - lp.Extent.YMin ) / lp.BitHeight ;
                 width = lp.BitWidth ;
                 height = lp.BitHeight ;
-                gen                     = new Internal.INT( width, height, new Internal.oNx( __Global.nNV ), prm ) ;
+                gen                     = new global::Internal.INT( width, height, new Internal.oNx( __Global.nNV ), prm ) ;
                 try
                 {
                     // Fixed levels take priority over interval and base whenever at least one is
                     // set.
                     if ( FixedLevelCount > 0 )
-                        gen.rEJ( FixedLevelCount, FixedLevels ) ;
+                        gen.SetGridValuesA( FixedLevelCount, FixedLevels ) ;
                     else
-                        gen.EEu( ContourInterval, ContourBase ) ;
+                        gen.SetGridSizes( ContourInterval, ContourBase ) ;
 
                     // The no-data value must be set before any row is fed to the generator, so
                     // that those cells are left out of the contours.
                     if ( CustomNoData )
-                        gen.HE6( NoDataValue ) ;
+                        gen.SetGridNoData( NoDataValue ) ;
                     else
-                        gen.HE6( lp.NoDataValue ) ;
+                        gen.SetGridNoData( lp.NoDataValue ) ;
 
                     stop           = false ;
                     abort          = false ;
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     // Every row of the locked chunk is fed in top-to-bottom order;
                                     // the generator expects rows in sequence.
-                                    stop = gen.mEd( lck.Grid[ y ] ) ;
+                                    stop = gen.ScanGrid( lck.Grid[ y ] ) ;
                                 }
                             }
                             finally {
@@ -436,7 +436,7 @@ namespace LorlaRel.RENNORIX
                         while ( ( row < height ) && ( !stop ) )
                         {
                             lp.ReadGridLine( ref line, row, 0, width ) ;
-                            stop = gen.mEd( line ) ;
+                            stop = gen.ScanGrid( line ) ;
 
                             row = row + 1 ;
                             abort = busyEventManager.PushEvent();
@@ -446,7 +446,7 @@ namespace LorlaRel.RENNORIX
                     }
                     // The highest contour value reached is kept because getLevelCount needs it
                     // when no fixed levels are set.
-                    maxContourValue = gen.NEy() ;
+                    maxContourValue = gen.getMaxY() ;
                 }
                 finally
                 {

@@ -27,6 +27,16 @@ namespace LorlaRel.RENNORIX
 
 
         /// <summary>
+        /// True when a parameter value is the given keyword, compared without regard to case.
+        /// </summary>
+        /// <param name="_value">param value</param>
+        /// <param name="_param">keyword</param>
+        internal static bool ParamEquals(string _value, string _param)
+        {
+            return LorlaRel.RTL.__Global.CompareText( _value, _param ) == 0;
+        }
+
+        /// <summary>
         /// Name into parameters.
         /// </summary>
         /// <param name="_value">param value</param>
@@ -234,54 +244,55 @@ namespace LorlaRel.RENNORIX
         /// <returns>param value as string</returns>
         public static string ConstructParamPosition(DRAROVEL_LabelPosition _value)
         {
-            // Flags are written in fixed order, joined by Separate; a value with no recognised
+            // Flags are written in fixed order, joined by mSq; a value with no recognised
             // flag produces an empty string, which ParamPosition reads as _default.
-            string result = "";
+            __Global.yD frame = new __Global.yD();
+            frame.res = "";
 
             // ANY is never written back; a position set read from ANY is stored as its individual
             // names.
             if ( ( DRAROVEL_LabelPosition.UpLeft & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_UPLEFT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_UPLEFT );
             }
             if ( ( DRAROVEL_LabelPosition.UpCenter & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_UPCENTER );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_UPCENTER );
             }
             if ( ( DRAROVEL_LabelPosition.UpRight & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_UPRIGHT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_UPRIGHT );
             }
             if ( ( DRAROVEL_LabelPosition.MiddleLeft & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLELEFT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_MIDDLELEFT );
             }
             if ( ( DRAROVEL_LabelPosition.MiddleCenter & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLECENTER );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_MIDDLECENTER );
             }
             if ( ( DRAROVEL_LabelPosition.MiddleRight & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_MIDDLERIGHT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_MIDDLERIGHT );
             }
             if ( ( DRAROVEL_LabelPosition.DownLeft & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNLEFT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_DOWNLEFT );
             }
             if ( ( DRAROVEL_LabelPosition.DownCenter & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNCENTER );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_DOWNCENTER );
             }
             if ( ( DRAROVEL_LabelPosition.DownRight & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_DOWNRIGHT );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_DOWNRIGHT );
             }
             if ( ( DRAROVEL_LabelPosition.Flow & _value ) != 0 )
             {
-                Separate( ref result, GIS_INI_PARAM_POSITION_FLOW );
+                mSq( ref frame, GIS_INI_PARAM_POSITION_FLOW );
             }
 
-            return result;
+            return frame.res;
 
         }
 
@@ -495,6 +506,31 @@ namespace LorlaRel.RENNORIX
 
             }
 
+        }
+
+        /// <summary>
+        /// Splits a "value unit" text (e.g. "10 px", "2.5 cm"; a unit written without the space,
+        /// "10px", is split where its trailing letters begin) into the value and the unit; a text
+        /// without a unit gives an empty unit.
+        /// </summary>
+        /// <param name="_text">text</param>
+        /// <param name="_value">value part</param>
+        /// <param name="_unit">unit part</param>
+        internal static void SplitUnit(string _text, ref string _value, ref string _unit)
+        {
+            string s = LorlaRel.RTL.__Global.Trim( _text ?? "" );
+            int i = s.IndexOf( ' ' );
+            if ( i >= 0 )
+            {
+                _value = s.Substring( 0, i );
+                _unit  = LorlaRel.RTL.__Global.Trim( s.Substring( i + 1 ) );
+                return;
+            }
+            i = s.Length;
+            while ( ( i > 0 ) && System.Char.IsLetter( s[ i - 1 ] ) )
+                i--;
+            _value = s.Substring( 0, i );
+            _unit  = s.Substring( i );
         }
 
         /// <summary>

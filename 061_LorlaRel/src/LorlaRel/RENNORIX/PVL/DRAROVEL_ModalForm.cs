@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// <summary>
     ///   Implementation of modal form.
     /// </summary>
-    public class DRAROVEL_ModalForm : DRAROVEL_PvlModalForm
+    public class DRAROVEL_ModalForm : DRAROVEL_PvlInternalFormAbstract
     {
         internal DRAROVEL_PvlModalButton oBtnOK;
         internal DRAROVEL_PvlModalButton oBtnCancel;
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX.PVL
         ) : base(_owner, _self)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.VT0LXwSZPKJ6joXXZh();
-            Internal.wdr.Amo9();
+            global::Internal.wdr.Amo9();
 
             // The owner window is resolved by owner type: another modal form gives its window, a
             // wizard gives its wizard window, and anything else is used directly as a Control,
@@ -457,7 +457,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlGenericFormAbstract.MetaClass GetMetaClass()
         {
             // Gives the MetaClass of this derived type, so factory code creates a DRAROVEL_ModalForm.
             return MetaClass.Instance;
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <summary>
         ///   The meta class instances.
         /// </summary>
-        public class MetaClass : DRAROVEL_PvlModalForm.MetaClass
+        public new class MetaClass : DRAROVEL_PvlInternalFormAbstract.MetaClass
         {
             public static readonly DRAROVEL_ModalForm.MetaClass Instance;
 
@@ -476,13 +476,13 @@ namespace LorlaRel.RENNORIX.PVL
             protected internal MetaClass()
             {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.VT0LXwSZPKJ6joXXZh();
-                Internal.wdr.Amo9();
+                global::Internal.wdr.Amo9();
             }
 
             /// <inheritdoc/>
             static MetaClass() {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.VT0LXwSZPKJ6joXXZh();
-                Internal.wdr.Amo9();
+                global::Internal.wdr.Amo9();
                 // One shared instance, created once by the static constructor.
                 Instance = new DRAROVEL_ModalForm.MetaClass();
             }
