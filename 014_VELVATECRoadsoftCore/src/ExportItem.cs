@@ -7,7 +7,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Entity;
 
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Common.DB.DAO;
 
 using Action = DALRINOR.Entity.Action;

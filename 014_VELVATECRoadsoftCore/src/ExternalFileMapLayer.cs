@@ -13,7 +13,7 @@ namespace VELVATEC.Roadsoft.Core {
     using System.Diagnostics;
     using System.IO;
     using LorlaRel.RENNORIX;
-    using VELVATEC.Common.DB.DALUtils;
+    using static VELVATEC.Common.DB.DALUtils;
     using VELVATEC.Roadsoft.Shared;
     using VELVATEC.Tatuk;
     /// <summary>

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
 using DALRINOR.Common;
-using DALRINOR.Common.IO;
 using DALRINOR.Common.Utils;
 using DALRINOR.DockPanelSuite;
 using DALRINOR.Common.Extensions;

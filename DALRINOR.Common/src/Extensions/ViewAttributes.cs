@@ -360,7 +360,7 @@ namespace DALRINOR.Common.Extensions.PCL
 	/// Puts a list in order by this property: its direction, and its place (Order) among the
 	/// properties sorted by.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
 	public class SortAttribute : Attribute
 	{
 		public SortAttribute(System.ComponentModel.ListSortDirection direction, int order)
