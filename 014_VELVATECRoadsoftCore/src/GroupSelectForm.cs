@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using VELVATEC.Roadsoft.Shared.Linq;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using DALRINOR.Common.Functions;
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms.BindingLists;
 using DALRINOR.Entity.Storage;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Roadsoft.Shared.Linq;
 using static DALRINOR.WinForms.Controls.Utilities;
 
 namespace VELVATEC.Roadsoft.Core.Forms

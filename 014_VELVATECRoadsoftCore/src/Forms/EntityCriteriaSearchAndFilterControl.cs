@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.PCL;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage;
 using DALRINOR.SmartPropertyGrid;

@@ -4,15 +4,11 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.PCL.DAL;
-using DALRINOR.Common.PCL.Events;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.Core;
-using VELVATEC.Roadsoft.Shared.Linq;
 using static DALRINOR.WinForms.Controls.Utilities;
 
 namespace VELVATEC.Roadsoft.Core.Forms

@@ -76,6 +76,11 @@ namespace DALRINOR.Common.DB.PCL
 	public interface IUserInfo
 	{
 		int ID { get; }
+
+		/// <summary>
+		/// The session of this sign-in (the key of its row in dbo.UserSessions).
+		/// </summary>
+		Guid SessionID { get; }
 	}
 
 	/// <summary>
