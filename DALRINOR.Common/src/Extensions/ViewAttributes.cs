@@ -80,6 +80,9 @@ namespace DALRINOR.Common.Extensions.PCL
 		CheckedTreeView,
 		CalendarDate,
 		AssetAssociation,
+		Map,
+		ObjectComboBox,
+		Header,
 		None = Default,
 
 		// The views a property is shown in; combined with | and with one editor kind above.
