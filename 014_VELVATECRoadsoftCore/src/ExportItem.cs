@@ -5,12 +5,9 @@ using System.Xml.Serialization;
 
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.WinForms;
-using DALRINOR.Entity;
 
 using static VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Common.DB.DAO;
 
-using Action = DALRINOR.Entity.Action;
 
 namespace VELVATEC.Roadsoft.Core
 {
