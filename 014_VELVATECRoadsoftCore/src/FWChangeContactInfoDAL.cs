@@ -3,7 +3,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Roadsoft.Shared.OM;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

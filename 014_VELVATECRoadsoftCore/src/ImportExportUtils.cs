@@ -20,7 +20,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
-using static DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {
