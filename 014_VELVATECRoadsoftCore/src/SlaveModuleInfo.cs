@@ -122,11 +122,10 @@ public class SlaveModuleInfo : ISlaveModuleInfo
   #region Overrides of object
 
   /// <summary>
-  /// Uses case-sensitive string hashes while equality ignores case, so "Signs" and "signs" compare
-  /// equal but can hash differently; Name or TTKLayerName null throws here.
+  /// Hashes the names ignoring case, as Equals compares them; Name or TTKLayerName null throws here.
   /// </summary>
   public override int GetHashCode() =>
-    ID.GetHashCode() ^ Name.GetHashCode() ^ TTKLayerName.GetHashCode();
+    ID.GetHashCode() ^ StringComparer.OrdinalIgnoreCase.GetHashCode(Name) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(TTKLayerName);
 
   public override string ToString()
   {
