@@ -33,13 +33,16 @@ namespace DALRINOR.Common.PCL
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		public string Label { get; }
+		public string Label { get; set; }
 		public string PropertyName { get; }
 		public string Description { get; }
 		public ViewType ViewType { get; }
 		public float Position { get; }
 		public double ColumnSpan { get; }
 		public IList<ValidationAttribute> Attributes { get; }
+
+		/// <summary>Whether the value passes every validation attribute of the property.</summary>
+		public bool IsValid => Attributes.All(attribute => attribute.IsValid(ValueAsObject));
 
 		/// <summary>The value; setting a different one raises PropertyChanged.</summary>
 		public object ValueAsObject
@@ -54,6 +57,9 @@ namespace DALRINOR.Common.PCL
 
 				_Value = value;
 				OnPropertyChanged(nameof(ValueAsObject));
+				// The typed classes show the value as Value; its validity follows it.
+				OnPropertyChanged("Value");
+				OnPropertyChanged(nameof(IsValid));
 			}
 		}
 
@@ -78,6 +84,10 @@ namespace DALRINOR.Common.PCL
 			IEnumerable<ValidationAttribute> attributes = null, double columnSpan = 1)
 			: this(label, label, description, viewType, position, attributes, columnSpan) { }
 
+		/// <summary>A choice (a combo box) that stands for no property of a model: its name is its label.</summary>
+		public ObjectPropertyInstance(string label, string description, IEnumerable<ValidationAttribute> validationAttributes = null)
+			: this(label, label, description, ViewType.ComboBox, 0, validationAttributes) { }
+
 		public object Value { get => ValueAsObject; set => ValueAsObject = value; }
 		/// <summary>The choices of a picker.</summary>
 		public System.Collections.IEnumerable ValueOptions { get; set; }
@@ -94,6 +104,10 @@ namespace DALRINOR.Common.PCL
 			IEnumerable<ValidationAttribute> attributes, double columnSpan = 1)
 			: base(label, propertyName, description, viewType, position, attributes, columnSpan) { }
 
+		/// <summary>A text that stands for no property of a model: its name is its label.</summary>
+		public StringPropertyInstance(string label, string description, IEnumerable<ValidationAttribute> validationAttributes = null)
+			: this(label, label, description, ViewType.String, 0, validationAttributes) { }
+
 		public string Value { get => ValueAsObject as string; set => ValueAsObject = value; }
 	}
 
@@ -105,6 +119,10 @@ namespace DALRINOR.Common.PCL
 		public DateTimePropertyInstance(string label, string propertyName, string description, ViewType viewType, float position,
 			IEnumerable<ValidationAttribute> attributes, double columnSpan = 1)
 			: base(label, propertyName, description, viewType, position, attributes, columnSpan) { }
+
+		/// <summary>A date that stands for no property of a model: its name is its label.</summary>
+		public DateTimePropertyInstance(string label, string description, IEnumerable<ValidationAttribute> validationAttributes = null)
+			: this(label, label, description, ViewType.Date, 0, validationAttributes) { }
 
 		public DateTime? Value { get => ValueAsObject as DateTime?; set => ValueAsObject = value; }
 	}
