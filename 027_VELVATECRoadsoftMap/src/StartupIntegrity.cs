@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Extensions;
-using DALRINOR.Common.IO;
 using DALRINOR.Common.Utils;
 using DALRINOR.DockPanelSuite;
 using DALRINOR.Entity.Storage.TSQL;
