@@ -22,7 +22,6 @@ using DALRINOR.Entity;
 using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.MapComponent;
 using DALRINOR.Roadsoft.Shared.PCL;
-using ICSharpCode.SharpZipLib.Checksums;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 using VELVATEC.Common.DB;
