@@ -1,7 +1,7 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using System.Linq;
 using System.Windows.Forms;
@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using VELVATEC.Roadsoft.Shared.Linq;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -80,6 +80,9 @@ namespace DALRINOR.Common.Extensions.PCL
 		CheckedTreeView,
 		CalendarDate,
 		AssetAssociation,
+		Map,
+		ObjectComboBox,
+		Header,
 		None = Default,
 
 		// The views a property is shown in; combined with | and with one editor kind above.
@@ -360,7 +363,7 @@ namespace DALRINOR.Common.Extensions.PCL
 	/// Puts a list in order by this property: its direction, and its place (Order) among the
 	/// properties sorted by.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
 	public class SortAttribute : Attribute
 	{
 		public SortAttribute(System.ComponentModel.ListSortDirection direction, int order)
