@@ -4,6 +4,8 @@ using C1.Util.DX;
 using C1.Util.DX.Direct2D;
 using C1.Util.DX.DXGI;
 using C1.Util.DX.WIC;
+using Bitmap = C1.Util.DX.Direct2D.Bitmap;
+using PixelFormat = C1.Util.DX.Direct2D.PixelFormat;
 
 internal class DxScrollViewer : ElementBase
 {
@@ -55,12 +57,12 @@ internal class DxScrollViewer : ElementBase
   //
   static DxScrollViewer()
   {
-    PixelFormat premultiplied = new PixelFormat(Format.B8G8R8A8_UNORM, AlphaMode.PREMULTIPLIED);
-    TargetBitmapProperties = new BitmapProperties1(premultiplied, 96f, 96f, BitmapOptions.TARGET);
-    TileBitmapProperties = new BitmapProperties1(premultiplied, 96f, 96f, BitmapOptions.NONE);
-    PixelFormat opaque = new PixelFormat(Format.B8G8R8A8_UNORM, AlphaMode.IGNORE);
-    OpaqueTargetBitmapProperties = new BitmapProperties1(opaque, 96f, 96f, BitmapOptions.TARGET | BitmapOptions.GDI_COMPATIBLE);
-    OpaqueTileBitmapProperties = new BitmapProperties1(opaque, 96f, 96f, BitmapOptions.NONE);
+    PixelFormat premultiplied = new PixelFormat(Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied);
+    TargetBitmapProperties = new BitmapProperties1(premultiplied, 96f, 96f, BitmapOptions.Target);
+    TileBitmapProperties = new BitmapProperties1(premultiplied, 96f, 96f, BitmapOptions.None);
+    PixelFormat opaque = new PixelFormat(Format.B8G8R8A8_UNorm, AlphaMode.Ignore);
+    OpaqueTargetBitmapProperties = new BitmapProperties1(opaque, 96f, 96f, BitmapOptions.Target | BitmapOptions.GdiCompatible);
+    OpaqueTileBitmapProperties = new BitmapProperties1(opaque, 96f, 96f, BitmapOptions.None);
   }
   //
   public DxScrollViewer()
@@ -903,7 +905,7 @@ internal class DxScrollViewer : ElementBase
     // the child is redrawn on the next pass.
     if (!_tileRect.Contains(area) && !UpdateTiles(ref area))
     {
-      Host.IsCompatible = true;
+      Host.AntialiasEnabled = true;
       Child.Invalidate();
       return;
     }
@@ -958,7 +960,7 @@ internal class DxScrollViewer : ElementBase
             if (tileRight > 0)
               tileWidth -= tileRight;
             source.Width = tileWidth;
-            target.DrawBitmap(_tiles[row][column], new RectF(leftBmPos, topPos, tileWidth, tileHeight), 1f, BitmapInterpolationMode.NEAREST_NEIGHBOR, source);
+            target.DrawBitmap(_tiles[row][column], new RectF(leftBmPos, topPos, tileWidth, tileHeight), 1f, BitmapInterpolationMode.NearestNeighbor, source);
             leftBmPos += tileWidth;
           }
         }
@@ -1197,7 +1199,7 @@ internal class DxScrollViewer : ElementBase
   private Bitmap1 RenderToBitmap(RectL area)
   {
     IGraphicsContext host = Host;
-    DeviceContext bitmapDeviceContext = DeviceContext.Create(host.Device, DeviceContextOptions.NONE);
+    DeviceContext bitmapDeviceContext = DeviceContext.Create(host.Device, DeviceContextOptions.None);
     bitmapDeviceContext.SetTextRenderingParams(host.TextRenderingParams);
     // The child draws relative to the area origin, so the area lands at the bitmap's top-left.
     float left = -Child.OffsetX - area.Left;
@@ -1456,7 +1458,7 @@ internal class DxScrollViewer : ElementBase
         e.Handled = StepZoomAt(e.WheelDelta > 0, e.HorizontalScale, e.VerticalScale, ref zoomPivot);
       }
     }
-    else if (e.Target == InputAction.MouseDown && e.MiddlePressed && BeginFling(e))
+    else if (e.Target == InputAction.Press && e.MiddlePressed && BeginFling(e))
     {
       e.Handled = true;
     }
@@ -1538,7 +1540,7 @@ internal class DxScrollViewer : ElementBase
       Matrix3x2 scaleMatrix = Matrix3x2.Scale(scale);
       Matrix3x2 translationMatrix = Matrix3x2.Translation(left + x, top + y);
       target.Transform = Matrix3x2.Multiply(ref scaleMatrix, ref translationMatrix);
-      target.DrawImage(effect.Image, Point2F.Empty, InterpolationMode.LINEAR, CompositeMode.SOURCE_OVER);
+      target.DrawImage(effect.Image, Point2F.Empty, C1.Util.DX.Direct2D.InterpolationMode.Linear, CompositeMode.SourceOver);
       target.Transform = oldMatrix;
     }
   }
@@ -1549,7 +1551,7 @@ internal class DxScrollViewer : ElementBase
     //
     if (host != null)
     {
-      _style = (ViewerStyle)host.StrokeStyleSettings.GetOrCreate(ViewerStyleKey,
+      _style = (ViewerStyle)host.StrokeStyleSettings.GetOrAddItem(ViewerStyleKey,
         () => new ViewerStyle());
       return;
     }
@@ -1633,7 +1635,7 @@ internal class DxScrollViewer : ElementBase
     bool hasWidth = width > 0f;
     bool hasHeight = height > 0f;
     bool isRtl = IsRightToLeft;
-    Padding.GetScaled(out _paddingLeft, out _paddingTop, out _paddingRight, out _paddingBottom, scale, isRtl);
+    Padding.GetScaledValues(out _paddingLeft, out _paddingTop, out _paddingRight, out _paddingBottom, scale, isRtl);
     float paddingWidth = _paddingLeft + _paddingRight;
     float paddingHeight = _paddingTop + _paddingBottom;
     _extentWidth = paddingWidth;

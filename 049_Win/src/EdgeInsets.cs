@@ -27,7 +27,7 @@ internal class EdgeInsets
 			if (_top != value)
 			{
 				_top = value;
-				_element.InvalidateLayout();
+				_element.InvalidateArrange();
 			}
 		}
 	}
@@ -39,7 +39,7 @@ internal class EdgeInsets
 			if (_right != value)
 			{
 				_right = value;
-				_element.InvalidateLayout();
+				_element.InvalidateArrange();
 			}
 		}
 	}
@@ -51,7 +51,7 @@ internal class EdgeInsets
 			if (_left != value)
 			{
 				_left = value;
-				_element.InvalidateLayout();
+				_element.InvalidateArrange();
 			}
 		}
 	}
@@ -63,7 +63,7 @@ internal class EdgeInsets
 			if (_bottom != value)
 			{
 				_bottom = value;
-				_element.InvalidateLayout();
+				_element.InvalidateArrange();
 			}
 		}
 	}
@@ -90,7 +90,7 @@ internal class EdgeInsets
 			_right = val;
 			_bottom = val;
 
-			_element.InvalidateLayout();
+			_element.InvalidateArrange();
 		}
 	}
 
@@ -106,7 +106,7 @@ internal class EdgeInsets
 			_right = valWidth;
 			_bottom = valHeight;
 
-			_element.InvalidateLayout();
+			_element.InvalidateArrange();
 		}
 	}
 
@@ -122,7 +122,7 @@ internal class EdgeInsets
 			_right = valRight;
 			_bottom = valBottom;
 
-			_element.InvalidateLayout();
+			_element.InvalidateArrange();
 		}
 	}
 

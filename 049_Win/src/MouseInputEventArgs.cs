@@ -32,7 +32,7 @@ internal class MouseInputEventArgs : EventArgs
 	/// </summary>
 	internal MouseInputEventArgs(long timestamp, MouseEventArgs e)
 	{
-		this.action = MouseAction.Move;
+		this.action = MouseAction.Mouse;
 		this.timestamp = timestamp;
 		Keys modifiers = Control.ModifierKeys;
 		this.modifiersKeyMask = CommandId.None;
@@ -84,7 +84,7 @@ internal class MouseInputEventArgs : EventArgs
 	{
 		get
 		{
-			return this.action == MouseAction.Release;
+			return this.action == MouseAction.Touch;
 		}
 	}
 
@@ -92,7 +92,7 @@ internal class MouseInputEventArgs : EventArgs
 	{
 		get
 		{
-			return this.action == MouseAction.Press;
+			return this.action == MouseAction.Pen;
 		}
 	}
 
@@ -100,7 +100,7 @@ internal class MouseInputEventArgs : EventArgs
 	{
 		get
 		{
-			return this.action == MouseAction.Move;
+			return this.action == MouseAction.Mouse;
 		}
 	}
 

@@ -73,14 +73,17 @@ namespace C1.Util.DX
     }
 
     /// <summary>Integer rectangle by its edges.</summary>
+    /// <summary>A rectangle in whole pixels: position and size.</summary>
     public struct RectL
     {
-        public RectL(int left, int top, int right, int bottom)
+        public static readonly RectL Empty = new RectL();
+
+        public RectL(int x, int y, int width, int height)
         {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
         }
 
         public RectL(int width, int height)
@@ -88,27 +91,54 @@ namespace C1.Util.DX
         {
         }
 
-        public int Left { get; set; }
+        public int X { get; set; }
 
-        public int Top { get; set; }
+        public int Y { get; set; }
 
-        public int Right { get; set; }
+        public int Width { get; set; }
 
-        public int Bottom { get; set; }
+        public int Height { get; set; }
 
-        public int Width
+        /// <summary>The left edge; moving it keeps the opposite edge.</summary>
+        public int Left
         {
-            get { return Right - Left; }
+            get { return X; }
+            set { Width += X - value; X = value; }
         }
 
-        public int Height
+        /// <summary>The top edge; moving it keeps the opposite edge.</summary>
+        public int Top
         {
-            get { return Bottom - Top; }
+            get { return Y; }
+            set { Height += Y - value; Y = value; }
+        }
+
+        public int Right
+        {
+            get { return X + Width; }
+            set { Width = value - X; }
+        }
+
+        public int Bottom
+        {
+            get { return Y + Height; }
+            set { Height = value - Y; }
         }
 
         public bool HasSpace
         {
-            get { return Right > Left && Bottom > Top; }
+            get { return Width > 0 && Height > 0; }
+        }
+
+        /// <summary>Gets whether the rectangle holds the whole of the other one.</summary>
+        public bool Contains(RectL other)
+        {
+            return other.X >= X && other.Y >= Y && other.Right <= Right && other.Bottom <= Bottom;
+        }
+
+        public bool IntersectsWith(RectL other)
+        {
+            return other.X < Right && X < other.Right && other.Y < Bottom && Y < other.Bottom;
         }
     }
 }

@@ -65,6 +65,31 @@ namespace C1.Util.DX
         {
             return new ColorF(System.Drawing.Color.FromArgb(r, g, b));
         }
+
+        public bool IsTransparent
+        {
+            get { return A == 0f; }
+        }
+
+        public static bool operator ==(ColorF a, ColorF b)
+        {
+            return a.R == b.R && a.G == b.G && a.B == b.B && a.A == b.A;
+        }
+
+        public static bool operator !=(ColorF a, ColorF b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ColorF && this == (ColorF)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return R.GetHashCode() ^ G.GetHashCode() * 3 ^ B.GetHashCode() * 7 ^ A.GetHashCode() * 11;
+        }
     }
 }
 

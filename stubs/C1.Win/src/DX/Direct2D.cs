@@ -67,10 +67,16 @@ namespace C1.Util.DX.Direct2D
     }
 
     /// <summary>Draws into a GDI+ bitmap or window surface (the render target of this stand-in).</summary>
-    public class DeviceContext : ComObject
+    public partial class DeviceContext : ComObject
     {
         private Bitmap1 target;
         private Graphics drawing;
+
+        /// <summary>The GDI+ drawing open between BeginDraw and EndDraw, or null.</summary>
+        internal Graphics Drawing
+        {
+            get { return drawing; }
+        }
 
         /// <summary>Text is not drawn through this context, so the parameters are not kept.</summary>
         public void SetTextRenderingParams(DirectWrite.RenderingParams renderingParams)
@@ -139,7 +145,7 @@ namespace C1.Util.DX.Direct2D
     }
 
     /// <summary>A 32 bpp bitmap (B8G8R8A8 layout in memory, as GDI+ keeps it).</summary>
-    public class Bitmap1 : ComObject
+    public partial class Bitmap1 : ComObject
     {
         private BitmapData _mapped;
 
@@ -238,7 +244,7 @@ namespace C1.Util.DX.Direct2D
     }
 
     /// <summary>A drawable bitmap: a GDI+ 32 bpp premultiplied bitmap here.</summary>
-    public class Bitmap : ComObject
+    public partial class Bitmap : ComObject
     {
         internal Bitmap(System.Drawing.Bitmap image, BitmapProperties properties)
         {
@@ -260,7 +266,7 @@ namespace C1.Util.DX.Direct2D
         }
     }
 
-    public class SolidColorBrush : ComObject
+    public partial class SolidColorBrush : ComObject
     {
         internal SolidColorBrush(ColorF color)
         {
@@ -268,5 +274,10 @@ namespace C1.Util.DX.Direct2D
         }
 
         internal ColorF Color { get; private set; }
+
+        public void SetColor(ColorF color)
+        {
+            Color = color;
+        }
     }
 }

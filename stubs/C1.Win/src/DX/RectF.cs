@@ -1,4 +1,5 @@
-// Stand-in for C1.Util.DX.RectF of the vendor's DirectX wrappers: a rectangle in floats (left, top, width, height).
+// Stand-in for C1.Util.DX.RectF of the vendor's DirectX wrappers: a rectangle in floats, kept as its four edges
+// (left, top, right, bottom) the way Direct2D keeps it; the constructor takes left, top, width and height.
 namespace C1.Util.DX
 {
     public struct RectF
@@ -9,8 +10,8 @@ namespace C1.Util.DX
         {
             Left = left;
             Top = top;
-            Width = width;
-            Height = height;
+            Right = left + width;
+            Bottom = top + height;
         }
 
         public RectF(float width, float height)
@@ -22,18 +23,34 @@ namespace C1.Util.DX
 
         public float Top { get; set; }
 
-        public float Width { get; set; }
+        public float Right { get; set; }
 
-        public float Height { get; set; }
+        public float Bottom { get; set; }
 
-        public float Right
+        /// <summary>The left edge; moving it keeps the width.</summary>
+        public float X
         {
-            get { return Left + Width; }
+            get { return Left; }
+            set { Right += value - Left; Left = value; }
         }
 
-        public float Bottom
+        /// <summary>The top edge; moving it keeps the height.</summary>
+        public float Y
         {
-            get { return Top + Height; }
+            get { return Top; }
+            set { Bottom += value - Top; Top = value; }
+        }
+
+        public float Width
+        {
+            get { return Right - Left; }
+            set { Right = Left + value; }
+        }
+
+        public float Height
+        {
+            get { return Bottom - Top; }
+            set { Bottom = Top + value; }
         }
 
         /// <summary>
@@ -42,6 +59,36 @@ namespace C1.Util.DX
         public bool HasSpace
         {
             get { return Width > 0 && Height > 0; }
+        }
+
+        public void Offset(float dx, float dy)
+        {
+            Left += dx;
+            Right += dx;
+            Top += dy;
+            Bottom += dy;
+        }
+
+        public void Scale(float factor)
+        {
+            Left *= factor;
+            Top *= factor;
+            Right *= factor;
+            Bottom *= factor;
+        }
+
+        /// <summary>Cuts the rectangle to the other one (with no check for an empty result).</summary>
+        public void IntersectFast(ref RectF other)
+        {
+            if (other.Left > Left) Left = other.Left;
+            if (other.Top > Top) Top = other.Top;
+            if (other.Right < Right) Right = other.Right;
+            if (other.Bottom < Bottom) Bottom = other.Bottom;
+        }
+
+        public bool Contains(float x, float y)
+        {
+            return x >= Left && x < Right && y >= Top && y < Bottom;
         }
     }
 }

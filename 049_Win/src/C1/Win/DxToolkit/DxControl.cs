@@ -19,6 +19,8 @@ using WIC = C1.Util.DX.WIC;
 
 namespace C1.Win.DxToolkit
 {
+	using Bitmap = C1.Util.DX.Direct2D.Bitmap;
+
 	/// <summary>
 	/// Single buffered control that supports both DirectX and GDI+ drawing.  Use this as a base class
 	/// when you want to implement an advanced custom drawing control.
@@ -92,7 +94,7 @@ namespace C1.Win.DxToolkit
 		private ViewElement keyboardElement;
 		private MouseButtons pressedButtons;
 		private bool pressedState;
-		private static PixelFormat premultipliedFormat = new PixelFormat(DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied);
+		private static PixelFormat premultipliedFormat = new PixelFormat(DXGI.Format.B8G8R8A8_UNorm, DXGI.AlphaMode.Premultiplied);
 
 		private bool needsMeasure = true;
 		private bool needsLayout = true;
@@ -160,7 +162,7 @@ namespace C1.Win.DxToolkit
 
 				this.d2dFactory.GetDesktopDpi(out dpiX, out dpiY);
 				this.touchProcessor.SetDpi(dpiX, dpiY);
-				DisplayScale.a(dpiX, dpiY);
+				DisplayScale.SetDpi(dpiX, dpiY);
 
 				this.d2dFactory.Dispose();
 
@@ -222,7 +224,7 @@ namespace C1.Win.DxToolkit
 				// field and exits once it no longer matches.
 				this.updateThread = null;
 			}
-			this.root.bv = false;
+			this.root.IsLive = false;
 			// Runs only after the update thread has been asked to stop, so no frame is presented
 			// on a disposed swap chain.
 			this.DiscardDeviceResources();
@@ -365,14 +367,14 @@ namespace C1.Win.DxToolkit
 			}
 		}
 
-		Animation IGraphicsContext.CreateBrush(ViewElement element, int id)
+		Animation IGraphicsContext.FindAnimation(ViewElement element, int id)
 		{
 			// Searches from the end, so the most recently returned animation for this element and
 			// id is handed out. Returns null when none is pooled.
 			for (int i = this.animations.Count - 1; i >= 0; i--)
 			{
 				Animation animation = this.animations[i];
-				if (animation.b_ == element && animation.e == id)
+				if (animation.Owner == element && animation.Id == id)
 				{
 					this.animations.RemoveAt(i);
 					return animation;
@@ -381,7 +383,7 @@ namespace C1.Win.DxToolkit
 			return null;
 		}
 
-		void IGraphicsContext.ReleaseHandle(Animation animation)
+		void IGraphicsContext.StartAnimation(Animation animation)
 		{
 			this.animations.Add(animation);
 		}
@@ -466,13 +468,13 @@ namespace C1.Win.DxToolkit
 
 		void IGraphicsContext.ApplyState(RedrawKind kind)
 		{
-			if (kind == RedrawKind.b)
+			if (kind == RedrawKind.Redraw)
 			{
 				this.RequestRedraw();
 			}
-			else if (kind == RedrawKind.c)
+			else if (kind == RedrawKind.Layout)
 			{
-				this.root.l();
+				this.root.InvalidateArrange();
 			}
 		}
 
@@ -480,7 +482,7 @@ namespace C1.Win.DxToolkit
 		{
 			get
 			{
-				return this.root.aw;
+				return this.root.IsRightToLeft;
 			}
 		}
 
@@ -554,9 +556,9 @@ namespace C1.Win.DxToolkit
 			// premultipliedFormat, and it keeps the image's own DPI.
 			WIC.BitmapFrameDecode frame = decoder.GetFrame(0);
 			WIC.FormatConverter converter = WIC.FormatConverter.Create(this.wicFactory);
-			converter.Initialize(frame, WIC.PixelFormat.Format32bppPBGRA, WIC.BitmapDitherType.None, null, 0, WIC.BitmapPaletteType.Custom);
-			double dpiX, dpiY;
-			converter.GetResolution(out dpiX, out dpiY);
+			converter.Initialize(frame, WIC.PixelFormat.Format32bppPBGRA, WIC.BitmapDitherType.None, null, 0, WIC.PaletteType.Custom);
+			double dpiX = 0, dpiY = 0;
+			converter.GetResolution(ref dpiX, ref dpiY);
 			Bitmap bitmap = this.deviceContext.CreateBitmapFromWicBitmap(converter, new BitmapProperties(DxControl.premultipliedFormat, (float)dpiX, (float)dpiY));
 			converter.Dispose();
 			frame.Dispose();
@@ -598,11 +600,11 @@ namespace C1.Win.DxToolkit
 			this.panMoved = false;
 			if (this.pressedElement != null)
 			{
-				this.pressedElement.g = false;
+				this.pressedElement.IsPressed = false;
 			}
 			if (this.hoverElement != null)
 			{
-				this.hoverElement.e = false;
+				this.hoverElement.IsHovered = false;
 			}
 			// A null viewer ends panning, and capture is released only if panning had taken it.
 			// Clearing the pressed and hover flags keeps elements from staying highlighted while
@@ -862,20 +864,20 @@ namespace C1.Win.DxToolkit
 		/// <returns>Bounding rectangle for this element.</returns>
 		internal bool ComputeBounds(ViewElement element, bool clip, out RectF bounds)
 		{
-			// Example: element bs at (5,5) inside a parent whose bs is at (100,20) gives (105,25).
+			// Example: element LayoutRect at (5,5) inside a parent whose LayoutRect is at (100,20) gives (105,25).
 			// With clip set, each step is intersected with the parent rectangle, and the method
 			// returns false with empty bounds once nothing is left.
 			bounds = RectF.Empty;
-			// Also returns false with empty bounds whenever element.bk is true.
-			if (element.bk)
+			// Also returns false with empty bounds whenever element.IsCollapsed is true.
+			if (element.IsCollapsed)
 			{
 				return false;
 			}
 
-			RectF result = element.bs;
-			for (ViewElement parent = element.b; parent != null; parent = parent.b)
+			RectF result = element.LayoutRect;
+			for (ViewElement parent = element.Parent; parent != null; parent = parent.Parent)
 			{
-				RectF value = parent.bs;
+				RectF value = parent.LayoutRect;
 				result.Offset(value.Left, value.Top);
 				if (clip)
 				{
@@ -939,7 +941,7 @@ namespace C1.Win.DxToolkit
 				this.textRenderingParams = DWrite.RenderingParams.Create(this.dwriteFactory, r.GetGamma(), r.GetEnhancedContrast(), r.GetClearTypeLevel(), r.GetPixelGeometry(), DWrite.RenderingMode.Natural);
 				r.Dispose();
 
-				var pixelFormat = new PixelFormat(DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Ignore);
+				var pixelFormat = new PixelFormat(DXGI.Format.B8G8R8A8_UNorm, DXGI.AlphaMode.Ignore);
 				// The target is the swap chain backbuffer, so it cannot be drawn as a source
 				// bitmap.
 				var bitmapOptions = BitmapOptions.Target | BitmapOptions.CannotDraw;
@@ -948,7 +950,7 @@ namespace C1.Win.DxToolkit
 					bitmapOptions |= BitmapOptions.GdiCompatible;
 				}
 
-				this.targetBitmapProperties = new BitmapProperties1(pixelFormat, DisplayScale.k, DisplayScale.k, bitmapOptions);
+				this.targetBitmapProperties = new BitmapProperties1(pixelFormat, DisplayScale.Dpi, DisplayScale.Dpi, bitmapOptions);
 			}
 		}
 
@@ -963,7 +965,7 @@ namespace C1.Win.DxToolkit
 			if (this.wicFactory != null)
 			{
 				this.independentCache.DisposeAll();
-				this.root.ab();
+				this.root.ReleaseResources();
 
 				this.changeBatcher.StopAll();
 
@@ -1090,9 +1092,9 @@ namespace C1.Win.DxToolkit
 			{
 				this.touchProcessor.CompleteAll();
 				this.deviceCache.DisposeAll();
-				if (this.root.bv)
+				if (this.root.IsLive)
 				{
-					this.root.bc();
+					this.root.ResetTiles();
 				}
 				this.changeBatcher.StartAll();
 
@@ -1342,7 +1344,7 @@ namespace C1.Win.DxToolkit
 				for (int i = this.animations.Count - 1; i >= 0; i--)
 				{
 					Animation animation = this.animations[i];
-					if (animation.c(timestamp))
+					if (animation.Step(timestamp))
 					{
 						this.animations.RemoveAt(i);
 						// When a scroll animation ends, the content has moved under a still
@@ -1417,9 +1419,9 @@ namespace C1.Win.DxToolkit
 					throw new ApplicationException("Layout loop exceeded 10 iterations.");
 				}
 				this.needsLayout = false;
-				// If root.bv is false, layout stops with needsLayout already cleared.
+				// If root.IsLive is false, layout stops with needsLayout already cleared.
 				// OnSizeChanged and SetAntialias set it again later.
-				if (!csRoot.bv)
+				if (!csRoot.IsLive)
 				{
 					return;
 				}
@@ -1432,28 +1434,28 @@ namespace C1.Win.DxToolkit
 					float availableWidth = (float)this.Width;
 					float availableHeight = (float)this.Height;
 
-					if (availableWidth < MathHelper.a(((ViewElement)csRoot).bc * DisplayScale.pz) || availableHeight < MathHelper.a(((ViewElement)csRoot).bd * DisplayScale.pz))
+					if (availableWidth < MathHelper.Snap(csRoot.MinWidth * DisplayScale.Factor) || availableHeight < MathHelper.Snap(csRoot.MinHeight * DisplayScale.Factor))
 					{
-						csRoot.h();
+						csRoot.ResetArrange();
 					}
-					else if (csRoot.bp == availableWidth && csRoot.bq == availableHeight)
+					else if (csRoot.ActualWidth == availableWidth && csRoot.ActualHeight == availableHeight)
 					{
-						csRoot.bd(DisplayScale.pz);
+						csRoot.ApplyScale(DisplayScale.Factor);
 					}
 					else
 					{
-						csRoot.bd(ref availableWidth, ref availableHeight, DisplayScale.pz);
-						// bd writes the measured size back through the ref arguments, and that
+						csRoot.ArrangeContent(ref availableWidth, ref availableHeight, DisplayScale.Factor);
+						// ArrangeContent writes the measured size back through the ref arguments, and that
 						// size becomes the root rectangle.
-						csRoot.bs = new RectF(availableWidth, availableHeight);
+						csRoot.LayoutRect = new RectF(availableWidth, availableHeight);
 					}
 				}
-				else if (!csRoot.bk)
+				else if (!csRoot.IsCollapsed)
 				{
-					csRoot.bd(DisplayScale.pz);
+					csRoot.ApplyScale(DisplayScale.Factor);
 				}
 
-				if (csRoot.be())
+				if (csRoot.FinishPendingScroll())
 				{
 					this.HoverTick(num);
 				}
@@ -1468,31 +1470,31 @@ namespace C1.Win.DxToolkit
 			// The control is opaque, so every frame must clear to BackColor before the root draws.
 			renderTarget.Clear(new ColorF(this.BackColor));
 			LayoutContainer csRoot = this.root;
-			if (!csRoot.bk)
+			if (!csRoot.IsCollapsed)
 			{
-				csRoot.bg(0, 0, csRoot.bs);
+				csRoot.DrawContent(0, 0, csRoot.LayoutRect);
 			}
 			return renderTarget.EndDraw(true);
 		}
 
 		private ITouchDestination HitTestTouch(int x, int y)
 		{
-			if (!this.root.bk)
+			if (!this.root.IsCollapsed)
 			{
-				if (this.root.bs.Contains(x, y))
+				if (this.root.LayoutRect.Contains(x, y))
 				{
 					// hitTestingTouch is true only during the hit test; elements read it through
 					// IsDrawing.
 					this.hitTestingTouch = true;
-					var element = this.root.v(x, y);
+					var element = this.root.HitTest(x, y);
 					this.hitTestingTouch = false;
-					// Returns the nearest ancestor that is an ITouchDestination with dc set,
+					// Returns the nearest ancestor that is an ITouchDestination with IsPressable set,
 					// otherwise the control itself. Points outside the root, or any point when
-					// root.bk is true, give null.
-					for (; element != null; element = element.b)
+					// root.IsCollapsed is true, give null.
+					for (; element != null; element = element.Parent)
 					{
 						var destination = element as ITouchDestination;
-						if (destination != null && element.dc)
+						if (destination != null && element.IsPressable)
 						{
 							return destination;
 						}
@@ -1564,25 +1566,25 @@ namespace C1.Win.DxToolkit
 				this.Focus();
 				if (this.hoverElement != null)
 				{
-					this.hoverElement.e = false;
+					this.hoverElement.IsHovered = false;
 				}
 			}
 			this.hitTestingTouch = true;
-			var element = this.root.v(e.X, e.Y);
+			var element = this.root.HitTest(e.X, e.Y);
 			this.hitTestingTouch = false;
-			for (; element != null && !element.dc; element = element.b)
+			for (; element != null && !element.IsPressable; element = element.Parent)
 			{
 			}
 			if (element != null)
 			{
-				element.g = true;
+				element.IsPressed = true;
 				RectF bounds;
 				this.ComputeBounds(element, false, out bounds);
-				var args = new MouseInputEventArgs(MouseAction.c, e.X, e.Y, timestamp, true, false);
-				args.Target = InputAction.e;
+				var args = new MouseInputEventArgs(MouseAction.Touch, e.X, e.Y, timestamp, true, false);
+				args.Target = InputAction.Press;
 				args.HorizontalScale = e.X - bounds.Left;
 				args.VerticalScale = e.Y - bounds.Top;
-				element.bm(args);
+				element.HandlePointerInput(args);
 			}
 		}
 
@@ -1595,20 +1597,20 @@ namespace C1.Win.DxToolkit
 				this.Focus();
 				if (this.hoverElement != null)
 				{
-					this.hoverElement.e = false;
+					this.hoverElement.IsHovered = false;
 				}
 			}
 			// If an element is already pressed, it receives the event with the flag set. Otherwise
-			// a fresh hit test picks the nearest ancestor for which dc is true, and ClickCount is
+			// a fresh hit test picks the nearest ancestor for which IsPressable is true, and ClickCount is
 			// 0.
 			ViewElement element = this.pressedElement;
 			bool zeroSize = true;
 			if (element == null)
 			{
 				this.hitTestingTouch = !e.FromPen;
-				element = this.root.v(e.X, e.Y);
+				element = this.root.HitTest(e.X, e.Y);
 				this.hitTestingTouch = false;
-				for (; element != null && !element.dc; element = element.b)
+				for (; element != null && !element.IsPressable; element = element.Parent)
 				{
 				}
 				zeroSize = false;
@@ -1617,15 +1619,15 @@ namespace C1.Win.DxToolkit
 			{
 				RectF bounds;
 				this.ComputeBounds(element, false, out bounds);
-				MouseInputEventArgs args = new MouseInputEventArgs(e.FromPen ? MouseAction.b : MouseAction.c, e.X, e.Y, timestamp, zeroSize, false);
-				args.Target = InputAction.d;
+				MouseInputEventArgs args = new MouseInputEventArgs(e.FromPen ? MouseAction.Pen : MouseAction.Touch, e.X, e.Y, timestamp, zeroSize, false);
+				args.Target = InputAction.Hold;
 				args.HorizontalScale = e.X - bounds.Left;
 				args.VerticalScale = e.Y - bounds.Top;
 				if (!zeroSize)
 				{
 					args.ClickCount = 0;
 				}
-				element.bm(args);
+				element.HandlePointerInput(args);
 				// The element decides through MiddleButtonState whether press-and-hold is allowed
 				// for this contact.
 				e.AllowPressAndHold = args.MiddleButtonState;
@@ -1643,19 +1645,19 @@ namespace C1.Win.DxToolkit
 				this.ComputeBounds(element, false, out bounds);
 				var x = e.X - bounds.Left;
 				var y = e.Y - bounds.Top;
-				var args = new MouseInputEventArgs(MouseAction.c, e.X, e.Y, timestamp, true, false);
-				args.Target = InputAction.f;
+				var args = new MouseInputEventArgs(MouseAction.Touch, e.X, e.Y, timestamp, true, false);
+				args.Target = InputAction.Release;
 				args.HorizontalScale = x;
 				args.VerticalScale = y;
-				element.bm(args);
+				element.HandlePointerInput(args);
 				// The same args object is reused for the click, so Handled is reset to keep a
 				// handled release from hiding the click.
-				element.g = false;
-				args.Target = InputAction.a;
+				element.IsPressed = false;
+				args.Target = InputAction.Click;
 				args.HorizontalScale = x;
 				args.VerticalScale = y;
 				args.Handled = false;
-				element.bm(args);
+				element.HandlePointerInput(args);
 			}
 			// Set even when nothing was pressed, so the Click that Windows Forms raises for the
 			// touch is swallowed in OnClick. The next mouse down resets it.
@@ -1673,18 +1675,18 @@ namespace C1.Win.DxToolkit
 				this.ComputeBounds(element, false, out bounds);
 				var x = e.X - bounds.Left;
 				var y = e.Y - bounds.Top;
-				var args = new MouseInputEventArgs(MouseAction.c, e.X, e.Y, timestamp, true, false);
-				args.Target = InputAction.f;
+				var args = new MouseInputEventArgs(MouseAction.Touch, e.X, e.Y, timestamp, true, false);
+				args.Target = InputAction.Release;
 				args.HorizontalScale = x;
 				args.VerticalScale = y;
-				element.bm(args);
-				element.g = false;
+				element.HandlePointerInput(args);
+				element.IsPressed = false;
 				// Unlike a tap, the click is sent with new arguments that have the last flag set.
-				args = new MouseInputEventArgs(MouseAction.c, e.X, e.Y, timestamp, false, true);
-				args.Target = InputAction.a;
+				args = new MouseInputEventArgs(MouseAction.Touch, e.X, e.Y, timestamp, false, true);
+				args.Target = InputAction.Click;
 				args.HorizontalScale = x;
 				args.VerticalScale = y;
-				element.bm(args);
+				element.HandlePointerInput(args);
 			}
 			this.suppressClick = true;
 		}
@@ -1698,12 +1700,12 @@ namespace C1.Win.DxToolkit
 				var timestamp = TouchProcessor.GetTimestamp();
 				Interlocked.Exchange(ref this.lastInputTicks, timestamp);
 				this.ComputeBounds(element, false, out bounds);
-				MouseInputEventArgs args = new MouseInputEventArgs(MouseAction.c, e.X, e.Y, timestamp, true, false);
-				args.Target = InputAction.f;
+				MouseInputEventArgs args = new MouseInputEventArgs(MouseAction.Touch, e.X, e.Y, timestamp, true, false);
+				args.Target = InputAction.Release;
 				args.HorizontalScale = e.X - bounds.Left;
 				args.VerticalScale = e.Y - bounds.Top;
-				element.bm(args);
-				element.g = false;
+				element.HandlePointerInput(args);
+				element.IsPressed = false;
 			}
 			this.suppressClick = true;
 		}
@@ -1719,34 +1721,34 @@ namespace C1.Win.DxToolkit
 				this.ComputeBounds(element, false, out bounds);
 				var x = e.X - bounds.Left;
 				var y = e.Y - bounds.Top;
-				var args = new MouseInputEventArgs(MouseAction.c, e.X, e.Y, timestamp, true, false);
-				args.Target = InputAction.f;
+				var args = new MouseInputEventArgs(MouseAction.Touch, e.X, e.Y, timestamp, true, false);
+				args.Target = InputAction.Release;
 				args.HorizontalScale = x;
 				args.VerticalScale = y;
-				element.bm(args);
-				element.g = false;
-				args.Target = InputAction.b;
+				element.HandlePointerInput(args);
+				element.IsPressed = false;
+				args.Target = InputAction.DoubleClick;
 				args.HorizontalScale = x;
 				args.VerticalScale = y;
 				args.ClickCount = 2;
 				args.Handled = false;
-				element.bm(args);
+				element.HandlePointerInput(args);
 			}
 			this.suppressClick = true;
 		}
 
 		internal virtual void BeginManipulation(TouchManipulation manipulation)
 		{
-			// Manipulation coordinates are scaled by DisplayScale.pz into client pixels before hit
+			// Manipulation coordinates are scaled by DisplayScale.Factor into client pixels before hit
 			// testing.
-			float tx = manipulation.OriginX * DisplayScale.pz;
-			float ty = manipulation.OriginY * DisplayScale.pz;
+			float tx = manipulation.OriginX * DisplayScale.Factor;
+			float ty = manipulation.OriginY * DisplayScale.Factor;
 			this.hitTestingTouch = true;
-			var element = this.root.v(tx, ty);
+			var element = this.root.HitTest(tx, ty);
 			this.hitTestingTouch = false;
 			// The innermost scroll viewer that supports at least one manipulation becomes the
 			// target. The scroll offsets and zoom are recorded as the base for UpdateManipulation.
-			for (; element != null; element = element.b)
+			for (; element != null; element = element.Parent)
 			{
 				var viewer = element as DxScrollViewer;
 				if (viewer != null)
@@ -1814,8 +1816,8 @@ namespace C1.Win.DxToolkit
 						{
 							this.savedTileCache = viewer.UseTileCache;
 							viewer.UseTileCache = false;
-							this.manipulationOriginX = manipulation.OriginX * DisplayScale.pz;
-							this.manipulationOriginY = manipulation.OriginY * DisplayScale.pz;
+							this.manipulationOriginX = manipulation.OriginX * DisplayScale.Factor;
+							this.manipulationOriginY = manipulation.OriginY * DisplayScale.Factor;
 							this.isZooming = true;
 						}
 						viewer.ZoomAt(this.manipulationZoom * this.manipulationScale, this.manipulationOriginX, this.manipulationOriginY, bounds);
@@ -1826,29 +1828,29 @@ namespace C1.Win.DxToolkit
 				{
 					if (viewer.HasVerticalScroll)
 					{
-						// Example: start offset 200, TranslationY 30, DisplayScale.pz 1.5 gives a
+						// Example: start offset 200, TranslationY 30, DisplayScale.Factor 1.5 gives a
 						// requested offset of 200 - 45 = 155. If the viewer clamps the request,
-						// the difference is passed to MathHelper.b as OverpanOffsetY.
-						float offsetY = this.manipulationOriginY - manipulation.Transform.TranslationY * DisplayScale.pz;
+						// the difference is passed to MathHelper.Round as OverpanOffsetY.
+						float offsetY = this.manipulationOriginY - manipulation.Transform.TranslationY * DisplayScale.Factor;
 						viewer.SetVerticalOffset(offsetY);
-						manipulation.OverpanOffsetY = MathHelper.b(viewer.VerticalOffset - offsetY);
+						manipulation.OverpanOffsetY = MathHelper.Round(viewer.VerticalOffset - offsetY);
 					}
 					if (viewer.HasHorizontalScroll)
 					{
-						float offsetX = manipulation.Transform.TranslationX * DisplayScale.pz;
-						// root.aw follows RightToLeft (see OnRightToLeftChanged). With
+						float offsetX = manipulation.Transform.TranslationX * DisplayScale.Factor;
+						// root.IsRightToLeft follows RightToLeft (see OnRightToLeftChanged). With
 						// right-to-left layout the horizontal translation is added instead of
 						// subtracted, and the overpan difference is reversed.
-						if (!this.root.aw)
+						if (!this.root.IsRightToLeft)
 						{
 							offsetX = this.manipulationOriginX - offsetX;
 							viewer.SetHorizontalOffset(offsetX);
-							manipulation.OverpanOffsetX = MathHelper.b(viewer.HorizontalOffset - offsetX);
+							manipulation.OverpanOffsetX = MathHelper.Round(viewer.HorizontalOffset - offsetX);
 							return;
 						}
 						offsetX = this.manipulationOriginX + offsetX;
 						viewer.SetHorizontalOffset(offsetX);
-						manipulation.OverpanOffsetX = MathHelper.b(offsetX - viewer.HorizontalOffset);
+						manipulation.OverpanOffsetX = MathHelper.Round(offsetX - viewer.HorizontalOffset);
 					}
 				}
 			}
@@ -1856,7 +1858,7 @@ namespace C1.Win.DxToolkit
 
 		private void UpdateToolTip()
 		{
-			string text = this.hoverElement != null ? this.hoverElement.bx : string.Empty;
+			string text = this.hoverElement != null ? this.hoverElement.ToolTipText : string.Empty;
 			// The tooltip is pushed only when its text changes. A host set by SetToolTipHost takes
 			// priority over the control's own ToolTip, which is created on first use.
 			if (this.toolTipText != text)
@@ -1888,18 +1890,18 @@ namespace C1.Win.DxToolkit
 			this.lastMouseX = point.X;
 			this.lastMouseY = point.Y;
 			this.hitTestingTouch = false;
-			ViewElement element = this.root.v(point.X, point.Y);
+			ViewElement element = this.root.HitTest(point.X, point.Y);
 			if (element != null)
 			{
-				element.e = true;
+				element.IsHovered = true;
 				RectF bounds;
 				this.ComputeBounds(element, false, out bounds);
-				MouseInputEventArgs args = new MouseInputEventArgs(MouseAction.a, point.X, point.Y, timestamp, false, false);
-				args.Target = InputAction.c;
+				MouseInputEventArgs args = new MouseInputEventArgs(MouseAction.Mouse, point.X, point.Y, timestamp, false, false);
+				args.Target = InputAction.Move;
 				args.HorizontalScale = point.X - bounds.Left;
 				args.VerticalScale = point.Y - bounds.Top;
 				args.ClickCount = 0;
-				element.bm(args);
+				element.HandlePointerInput(args);
 				this.UpdateToolTip();
 				// Sends WM_SETCURSOR so the cursor shape is picked up for the new hover element
 				// without waiting for a mouse move.
@@ -1908,7 +1910,7 @@ namespace C1.Win.DxToolkit
 			}
 			if (this.hoverElement != null)
 			{
-				this.hoverElement.e = false;
+				this.hoverElement.IsHovered = false;
 			}
 		}
 
@@ -1946,27 +1948,27 @@ namespace C1.Win.DxToolkit
 			if (element == null)
 			{
 				this.hitTestingTouch = false;
-				element = this.root.v(e.X, e.Y);
+				element = this.root.HitTest(e.X, e.Y);
 			}
 			if (element != null)
 			{
 				if (this.pressedElement == null)
 				{
-					element.e = true;
+					element.IsHovered = true;
 				}
 				RectF bounds;
 				this.ComputeBounds(element, false, out bounds);
 				MouseInputEventArgs args = new MouseInputEventArgs(timestamp, e);
-				args.Target = InputAction.c;
+				args.Target = InputAction.Move;
 				args.HorizontalScale = e.X - bounds.Left;
 				args.VerticalScale = e.Y - bounds.Top;
 				args.ClickCount = e.Clicks;
-				element.bm(args);
+				element.HandlePointerInput(args);
 				this.UpdateToolTip();
 			}
 			else if (this.hoverElement != null)
 			{
-				this.hoverElement.e = false;
+				this.hoverElement.IsHovered = false;
 			}
 			base.OnMouseMove(e);
 		}
@@ -1987,7 +1989,7 @@ namespace C1.Win.DxToolkit
 		{
 			if (this.hoverElement != null)
 			{
-				this.hoverElement.e = false;
+				this.hoverElement.IsHovered = false;
 			}
 			base.OnMouseLeave(e);
 		}
@@ -2006,11 +2008,11 @@ namespace C1.Win.DxToolkit
 				RectF bounds;
 				this.ComputeBounds(element, false, out bounds);
 				MouseInputEventArgs args = new MouseInputEventArgs(timestamp, e);
-				args.Target = InputAction.g;
+				args.Target = InputAction.MouseWheel;
 				args.HorizontalScale = e.X - bounds.Left;
 				args.VerticalScale = e.Y - bounds.Top;
 				args.ClickCount = e.Clicks;
-				element.bm(args);
+				element.HandlePointerInput(args);
 				if (args.Handled)
 				{
 					HandledMouseEventArgs handledArgs = e as HandledMouseEventArgs;
@@ -2046,25 +2048,25 @@ namespace C1.Win.DxToolkit
 				if (element == null)
 				{
 					this.hitTestingTouch = false;
-					element = this.root.v(e.X, e.Y);
+					element = this.root.HitTest(e.X, e.Y);
 					if (element != null)
 					{
-						element.e = true;
+						element.IsHovered = true;
 						// The element under the cursor gets the hover flag, while the pressed flag
-						// goes to its nearest ancestor for which dc is true.
+						// goes to its nearest ancestor for which IsPressable is true.
 						do
 						{
-							if (element.dc)
+							if (element.IsPressable)
 							{
-								element.g = true;
+								element.IsPressed = true;
 								break;
 							}
-							element = element.b;
+							element = element.Parent;
 						} while (element != null);
 					}
 					else if (this.hoverElement != null)
 					{
-						this.hoverElement.e = false;
+						this.hoverElement.IsHovered = false;
 					}
 				}
 				else
@@ -2073,10 +2075,10 @@ namespace C1.Win.DxToolkit
 					this.ComputeBounds(element, false, out bounds);
 					MouseInputEventArgs releaseArgs = new MouseInputEventArgs(timestamp, e);
 					releaseArgs.SetButtons(this.pressedButtons);
-					releaseArgs.Target = InputAction.f;
+					releaseArgs.Target = InputAction.Release;
 					releaseArgs.HorizontalScale = e.X - bounds.Left;
 					releaseArgs.VerticalScale = e.Y - bounds.Top;
-					element.bm(releaseArgs);
+					element.HandlePointerInput(releaseArgs);
 				}
 				if (element != null)
 				{
@@ -2084,14 +2086,14 @@ namespace C1.Win.DxToolkit
 					this.ComputeBounds(element, false, out bounds);
 					this.pressedButtons = e.Button;
 					MouseInputEventArgs args = new MouseInputEventArgs(timestamp, e);
-					args.Target = InputAction.e;
+					args.Target = InputAction.Press;
 					args.HorizontalScale = e.X - bounds.Left;
 					args.VerticalScale = e.Y - bounds.Top;
 					args.ClickCount = e.Clicks;
-					element.bm(args);
-					// Stored so OnMouseClick can compare element.h at press time with its value at
+					element.HandlePointerInput(args);
+					// Stored so OnMouseClick can compare element.IsDown at press time with its value at
 					// click time.
-					this.pressedState = element.h;
+					this.pressedState = element.IsDown;
 					this.DeviceSurfaces();
 				}
 				base.OnMouseDown(e);
@@ -2132,12 +2134,12 @@ namespace C1.Win.DxToolkit
 					float x = e.X - bounds.Left;
 					float y = e.Y - bounds.Top;
 					MouseInputEventArgs args = new MouseInputEventArgs(timestamp, e);
-					args.Target = InputAction.f;
+					args.Target = InputAction.Release;
 					args.HorizontalScale = x;
 					args.VerticalScale = y;
 					args.ClickCount = e.Clicks;
-					element.bm(args);
-					element.g = false;
+					element.HandlePointerInput(args);
+					element.IsPressed = false;
 					this.UpdateHover(timestamp);
 				}
 			}
@@ -2164,20 +2166,20 @@ namespace C1.Win.DxToolkit
 					float x = e.X - bounds.Left;
 					float y = e.Y - bounds.Top;
 					// A click is sent unless h was true at press time and has since become false.
-					bool raiseClick = !this.pressedState || element.h;
+					bool raiseClick = !this.pressedState || element.IsDown;
 					MouseInputEventArgs args = new MouseInputEventArgs(timestamp, e);
-					args.Target = InputAction.f;
+					args.Target = InputAction.Release;
 					args.HorizontalScale = x;
 					args.VerticalScale = y;
-					element.bm(args);
-					element.g = false;
+					element.HandlePointerInput(args);
+					element.IsPressed = false;
 					if (raiseClick)
 					{
-						args.Target = InputAction.a;
+						args.Target = InputAction.Click;
 						args.HorizontalScale = x;
 						args.VerticalScale = y;
 						args.Handled = false;
-						element.bm(args);
+						element.HandlePointerInput(args);
 					}
 					this.UpdateHover(timestamp);
 				}
@@ -2201,17 +2203,17 @@ namespace C1.Win.DxToolkit
 					float x = e.X - bounds.Left;
 					float y = e.Y - bounds.Top;
 					MouseInputEventArgs args = new MouseInputEventArgs(timestamp, e);
-					args.Target = InputAction.f;
+					args.Target = InputAction.Release;
 					args.HorizontalScale = x;
 					args.VerticalScale = y;
 					args.ClickCount = 2;
-					element.bm(args);
-					element.g = false;
-					args.Target = InputAction.b;
+					element.HandlePointerInput(args);
+					element.IsPressed = false;
+					args.Target = InputAction.DoubleClick;
 					args.HorizontalScale = x;
 					args.VerticalScale = y;
 					args.Handled = false;
-					element.bm(args);
+					element.HandlePointerInput(args);
 					this.UpdateHover(timestamp);
 				}
 				base.OnMouseDoubleClick(e);
@@ -2246,7 +2248,7 @@ namespace C1.Win.DxToolkit
 			if (element != null)
 			{
 				KeyStrokeEventArgs args = new KeyStrokeEventArgs(keyData);
-				element.bi(args);
+				element.QueryCommand(args);
 				if (args.Suppressed)
 				{
 					return true;
@@ -2268,7 +2270,7 @@ namespace C1.Win.DxToolkit
 				if (element != null)
 				{
 					KeyStrokeEventArgs args = new KeyStrokeEventArgs(e.KeyData);
-					element.bj(args);
+					element.ExecuteCommand(args);
 					if (args.Suppressed)
 					{
 						// The element's Handled value decides whether the following KeyPress is
@@ -2290,7 +2292,7 @@ namespace C1.Win.DxToolkit
 				if (element != null)
 				{
 					KeyStrokeEventArgs args = new KeyStrokeEventArgs(e.KeyData);
-					element.bk(args);
+					element.HandleKeyUp(args);
 					if (args.Suppressed)
 					{
 						e.Handled = true;
@@ -2309,7 +2311,7 @@ namespace C1.Win.DxToolkit
 				if (element != null)
 				{
 					CharInputEventArgs args = new CharInputEventArgs(e.KeyChar);
-					element.bl(args);
+					element.HandleCharInput(args);
 					if (args.IsHandled)
 					{
 						e.Handled = true;
@@ -2326,11 +2328,11 @@ namespace C1.Win.DxToolkit
 			{
 				this.CreateDeviceIndependentResources();
 				this.stopUpdating = false;
-				// root.bv is set only for a visible control; OnVisibleChanged sets it when the
+				// root.IsLive is set only for a visible control; OnVisibleChanged sets it when the
 				// control is shown later.
 				if (this.Visible)
 				{
-					this.root.bv = true;
+					this.root.IsLive = true;
 				}
 			}
 			base.OnHandleCreated(e);
@@ -2363,9 +2365,9 @@ namespace C1.Win.DxToolkit
 		{
 			this.sizeChanged = true;
 			this.needsMeasure = true;
-			// needsLayout is set only when root.bv is true. sizeChanged is picked up by
+			// needsLayout is set only when root.IsLive is true. sizeChanged is picked up by
 			// UpdateFrame on the UI thread and keeps a stale frame from being presented.
-			if (this.root.bv)
+			if (this.root.IsLive)
 			{
 				this.needsLayout = true;
 			}
@@ -2375,15 +2377,15 @@ namespace C1.Win.DxToolkit
 
 		protected override void OnRightToLeftChanged(EventArgs e)
 		{
-			this.root.aw = this.RightToLeft == RightToLeft.Yes;
+			this.root.IsRightToLeft = this.RightToLeft == RightToLeft.Yes;
 			base.OnRightToLeftChanged(e);
 		}
 
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged(e);
-			// Applied after base so handlers of EnabledChanged run before root.bu changes.
-			this.root.bu = this.Enabled;
+			// Applied after base so handlers of EnabledChanged run before root.IsEnabled changes.
+			this.root.IsEnabled = this.Enabled;
 		}
 
 		protected override void OnVisibleChanged(EventArgs e)
@@ -2397,7 +2399,7 @@ namespace C1.Win.DxToolkit
 				return;
 			}
 			this.stopUpdating = false;
-			this.root.bv = true;
+			this.root.IsLive = true;
 		}
 
 		protected override void OnParentChanged(EventArgs e)

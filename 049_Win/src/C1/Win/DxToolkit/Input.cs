@@ -201,11 +201,14 @@ internal enum KeyLocation
 	Oem,
 }
 
+/// <summary>
+/// The device a pointer input comes from.
+/// </summary>
 internal enum MouseAction
 {
-	Move,
-	Press,
-	Release,
+	Mouse,
+	Pen,
+	Touch,
 }
 
 /// <summary>
@@ -216,13 +219,9 @@ internal enum InputAction
 	Move,
 	Press,
 	Release,
-	Down,
-	Up,
 	Click,
 	DoubleClick,
 	Hold,
-	Tap,
-	MouseDown,
 	MouseWheel,
 }
 
@@ -240,4 +239,6 @@ internal enum ItemKind
 internal enum RedrawKind
 {
 	Idle,
+	Redraw,
+	Layout,
 }
