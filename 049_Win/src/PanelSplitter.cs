@@ -79,7 +79,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
         DoDrag((int)(manip.OriginX * dpi + 0.5f));
     }
 
-    internal override void HandleMessage(MouseInputEventArgs ctx)
+    internal override void HandlePointerInput(MouseInputEventArgs ctx)
     {
         if (ctx.IsMoveAction == true)
         {
@@ -111,7 +111,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
             }
         }
 
-        base.HandleMessage(ctx);
+        base.HandlePointerInput(ctx);
     }
 
     internal override void DrawContent(float x, float y, RectF rcClip)

@@ -354,7 +354,7 @@ internal class SelectionController : CommandElement
         return null;
     }
 
-    internal override void HandlePointer(MouseInputEventArgs info)
+    internal override void HandlePointerInput(MouseInputEventArgs info)
     {
         C1FlexViewerPane pane = _pane;
 
@@ -624,7 +624,7 @@ internal class SelectionController : CommandElement
                 break;
         }
 
-        base.HandlePointer(info);
+        base.HandlePointerInput(info);
     }
 
     internal override void Paint(float offsetX, float offsetY, RectF clipRect)

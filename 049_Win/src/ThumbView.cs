@@ -111,13 +111,13 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         }
     }
 
-    internal override void HandleMessage(MouseInputEventArgs ctx)
+    internal override void HandlePointerInput(MouseInputEventArgs ctx)
     {
         if (ctx.IsMoveAction == true)
         {
             switch (ctx.Target)
             {
-                case InputAction.Down:
+                case InputAction.Press:
                     // The panel takes focus on any press, not only on a left press. Only a left
                     // press sets the pressed state and marks the event handled.
                     Select();
@@ -128,7 +128,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                     }
                     break;
 
-                case InputAction.Up:
+                case InputAction.Release:
                     if (ctx.LeftPressed == true)
                     {
                         Pressed = false;
@@ -155,7 +155,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                     break;
             }
         }
-        else if (ctx.Target == InputAction.Tap && ctx.LeftPressed == true)
+        else if (ctx.Target == InputAction.Click && ctx.LeftPressed == true)
         {
             ThumbnailSelector selector = Owner as ThumbnailSelector;
             // The keyboard selection is cleared first, so that on touch only the pressed highlight
@@ -184,7 +184,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
             ctx.Handled = true;
         }
 
-        base.HandleMessage(ctx);
+        base.HandlePointerInput(ctx);
     }
 
     internal void SetPageNumberSize(int w, int h)
@@ -1092,14 +1092,14 @@ internal class ThumbnailSelector : ElementPanelBase
         SelectedThumbnailIndex = cc;
     }
 
-    internal override void HandleMessage(MouseInputEventArgs ctx)
+    internal override void HandlePointerInput(MouseInputEventArgs ctx)
     {
         // A press anywhere in the selector gives it focus before the base class handles the event.
-        if (ctx.Target == InputAction.Down)
+        if (ctx.Target == InputAction.Press)
         {
             Select();
         }
 
-        base.HandleMessage(ctx);
+        base.HandlePointerInput(ctx);
     }
 }

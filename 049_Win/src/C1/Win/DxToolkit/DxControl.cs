@@ -893,7 +893,7 @@ namespace C1.Win.DxToolkit
 			return true;
 		}
 
-		internal virtual void HoverTick(int iteration)
+		internal virtual void ApplyLayout(int iteration)
 		{
 			if (MouseButtons == MouseButtons.None && DxControl.IsCursorHidden())
 			{
@@ -1457,7 +1457,7 @@ namespace C1.Win.DxToolkit
 
 				if (csRoot.FinishPendingScroll())
 				{
-					this.HoverTick(num);
+					this.ApplyLayout(num);
 				}
 				num++;
 			}

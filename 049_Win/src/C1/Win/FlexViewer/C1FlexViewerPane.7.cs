@@ -1010,17 +1010,17 @@ namespace C1.Win.FlexViewer
                 get => this.effects[(int)styleEffect];
             }
 
-            internal override BitmapTable GetBitmaps()
+            internal override BitmapTable GetBitmapTable()
             {
                 return this.ScrollDirections;
             }
 
-            internal override ColorTable GetColors()
+            internal override ColorTable GetColorTable()
             {
                 return this.colors;
             }
 
-            internal override EffectTable GetEffects()
+            internal override EffectTable GetEffectTable()
             {
                 return this.effects;
             }

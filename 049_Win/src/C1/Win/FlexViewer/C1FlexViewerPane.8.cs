@@ -10,7 +10,7 @@ namespace C1.Win.FlexViewer
             /// The handler index is the StyleColor value just assigned, so a new color must pair
             /// its enum value with the effect indices that read it.
             /// </summary>
-            protected override void DefineStyles()
+            protected override void Initialize()
             {
                 C1.Util.DX.ColorF foreColor = C1.Util.DX.ColorF.FromArgb(64, 64, 64);
                 C1.Util.DX.ColorF borderColor = C1.Util.DX.ColorF.White;
@@ -20,88 +20,88 @@ namespace C1.Win.FlexViewer
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonForeNormal] = foreColor;
                 // Index 2 is OutlineButtonForeNormal. Effects 0 and 3 are ExpandNormal and
                 // CollapseNormal, the only kinds that read the Normal colors.
-                this.colors.SetChangedHandler(2, delegate(ContextItem style)
+                this.colors.SetInvalidation(2, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 0, 3 });
+                    style.GetEffectTable().Invalidate(new int[] { 0, 3 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonBackNormal] = backNormal;
-                this.colors.SetChangedHandler(0, delegate(ContextItem style)
+                this.colors.SetInvalidation(0, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 0, 3 });
+                    style.GetEffectTable().Invalidate(new int[] { 0, 3 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonBorderNormal] = borderColor;
-                this.colors.SetChangedHandler(1, delegate(ContextItem style)
+                this.colors.SetInvalidation(1, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 0, 3 });
+                    style.GetEffectTable().Invalidate(new int[] { 0, 3 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonForeHot] = foreColor;
                 // Hot colors (indices 3 to 5) feed effects 1 and 4, ExpandHot and CollapseHot.
-                this.colors.SetChangedHandler(5, delegate(ContextItem style)
+                this.colors.SetInvalidation(5, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 1, 4 });
+                    style.GetEffectTable().Invalidate(new int[] { 1, 4 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonBackHot] = backHot;
-                this.colors.SetChangedHandler(3, delegate(ContextItem style)
+                this.colors.SetInvalidation(3, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 1, 4 });
+                    style.GetEffectTable().Invalidate(new int[] { 1, 4 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonBorderHot] = borderColor;
-                this.colors.SetChangedHandler(4, delegate(ContextItem style)
+                this.colors.SetInvalidation(4, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 1, 4 });
+                    style.GetEffectTable().Invalidate(new int[] { 1, 4 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonForePressed] = foreColor;
                 // Pressed colors (indices 6 to 8) feed effects 2 and 5, ExpandPressed and
                 // CollapsePressed.
-                this.colors.SetChangedHandler(8, delegate(ContextItem style)
+                this.colors.SetInvalidation(8, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 2, 5 });
+                    style.GetEffectTable().Invalidate(new int[] { 2, 5 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonBackPressed] = backPressed;
-                this.colors.SetChangedHandler(6, delegate(ContextItem style)
+                this.colors.SetInvalidation(6, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 2, 5 });
+                    style.GetEffectTable().Invalidate(new int[] { 2, 5 });
                 });
                 this[C1.Win.FlexViewer.C1FlexViewerPane.StyleColor.OutlineButtonBorderPressed] = borderColor;
-                this.colors.SetChangedHandler(7, delegate(ContextItem style)
+                this.colors.SetInvalidation(7, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 2, 5 });
+                    style.GetEffectTable().Invalidate(new int[] { 2, 5 });
                 });
                 // Slot 0 holds the glyph strip that every effect samples,
                 // StyleBitmap.OutlineButtons.
-                this.ScrollDirections.SetFactory(0, delegate(IGraphicsContext context, ContextItem style)
+                this.ScrollDirections.SetLoader(0, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return context.LoadBitmap("Glyphs.OutlineButtons.png", C1.Util.DX.WIC.ContainerFormatGuids.Png);
                 });
                 // All six effects crop the same bitmap, so replacing it invalidates every one of
                 // them.
-                this.ScrollDirections.SetChangedHandler(0, delegate(ContextItem style)
+                this.ScrollDirections.SetInvalidation(0, delegate(ContextItem style)
                 {
-                    style.GetEffects().Invalidate(new int[] { 0, 1, 2, 3, 4, 5 });
+                    style.GetEffectTable().Invalidate(new int[] { 0, 1, 2, 3, 4, 5 });
                 });
                 // Effect factory indices follow the StyleEffect values. Each factory rebuilds its
                 // effect from the current bitmap and colors.
-                this.effects.SetFactory(0, delegate(IGraphicsContext context, ContextItem style)
+                this.effects.SetLoader(0, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return ((C1.Win.FlexViewer.C1FlexViewerPane.PaneService)style).CreateEffect(context, C1.Win.FlexViewer.C1FlexViewerPane.StyleEffect.OutlineButtonExpandNormal);
                 });
-                this.effects.SetFactory(1, delegate(IGraphicsContext context, ContextItem style)
+                this.effects.SetLoader(1, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return ((C1.Win.FlexViewer.C1FlexViewerPane.PaneService)style).CreateEffect(context, C1.Win.FlexViewer.C1FlexViewerPane.StyleEffect.OutlineButtonExpandHot);
                 });
-                this.effects.SetFactory(2, delegate(IGraphicsContext context, ContextItem style)
+                this.effects.SetLoader(2, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return ((C1.Win.FlexViewer.C1FlexViewerPane.PaneService)style).CreateEffect(context, C1.Win.FlexViewer.C1FlexViewerPane.StyleEffect.OutlineButtonExpandPressed);
                 });
-                this.effects.SetFactory(3, delegate(IGraphicsContext context, ContextItem style)
+                this.effects.SetLoader(3, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return ((C1.Win.FlexViewer.C1FlexViewerPane.PaneService)style).CreateEffect(context, C1.Win.FlexViewer.C1FlexViewerPane.StyleEffect.OutlineButtonCollapseNormal);
                 });
-                this.effects.SetFactory(4, delegate(IGraphicsContext context, ContextItem style)
+                this.effects.SetLoader(4, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return ((C1.Win.FlexViewer.C1FlexViewerPane.PaneService)style).CreateEffect(context, C1.Win.FlexViewer.C1FlexViewerPane.StyleEffect.OutlineButtonCollapseHot);
                 });
-                this.effects.SetFactory(5, delegate(IGraphicsContext context, ContextItem style)
+                this.effects.SetLoader(5, delegate(IGraphicsContext context, ContextItem style)
                 {
                     return ((C1.Win.FlexViewer.C1FlexViewerPane.PaneService)style).CreateEffect(context, C1.Win.FlexViewer.C1FlexViewerPane.StyleEffect.OutlineButtonCollapsePressed);
                 });
@@ -185,7 +185,7 @@ namespace C1.Win.FlexViewer
         }
 
         /// <summary>
-        /// Values are the indices used by SetChangedHandler in DefineStyles. Renumbering them
+        /// Values are the indices used by SetInvalidation in Initialize. Renumbering them
         /// requires updating those handler indices.
         /// </summary>
         internal enum StyleColor : int
@@ -203,7 +203,7 @@ namespace C1.Win.FlexViewer
 
         /// <summary>
         /// Values are the effect factory indices. Expand kinds are 0 to 2 and collapse kinds 3 to
-        /// 5, matching the invalidation pairs in DefineStyles.
+        /// 5, matching the invalidation pairs in Initialize.
         /// </summary>
         internal enum StyleEffect : int
         {

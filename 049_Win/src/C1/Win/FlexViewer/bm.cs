@@ -339,11 +339,11 @@ internal class OutlineExpandButton : ViewElement
             }
         }
 
-        internal override void HandleCommand(MouseInputEventArgs args)
+        internal override void HandlePointerInput(MouseInputEventArgs args)
         {
             switch (args.Target)
             {
-                case InputAction.e:
+                case InputAction.Press:
                     this.item.d();
                     if ((args.LeftPressed || args.RightPressed) && args.IsMoveAction)
                     {
@@ -352,7 +352,7 @@ internal class OutlineExpandButton : ViewElement
                     }
                     break;
 
-                case InputAction.f:
+                case InputAction.Release:
                     if ((args.LeftPressed || args.RightPressed) && args.IsMoveAction)
                     {
                         this.h = false;
@@ -360,13 +360,13 @@ internal class OutlineExpandButton : ViewElement
                     }
                     break;
 
-                case InputAction.d:
+                case InputAction.Hold:
                     args.MiddleButtonState = true;
                     args.Handled = true;
                     break;
 
-                case InputAction.a:
-                case InputAction.b:
+                case InputAction.Click:
+                case InputAction.DoubleClick:
                     if (args.LeftPressed)
                     {
                         OutlineSelection outline = (OutlineSelection)this.item.b;
@@ -401,10 +401,10 @@ internal class OutlineExpandButton : ViewElement
                     }
                     break;
             }
-            base.HandleCommand(args);
+            base.HandlePointerInput(args);
         }
 
-        internal override void MeasureContent(ref float width, ref float height, float scale)
+        internal override void ArrangeContent(ref float width, ref float height, float scale)
         {
             if (!this.m(ref width, ref height, scale))
             {
@@ -422,7 +422,7 @@ internal class OutlineExpandButton : ViewElement
             }
         }
 
-        internal override void RenderContent(float offsetX, float offsetY, RectF clip)
+        internal override void DrawContent(float offsetX, float offsetY, RectF clip)
         {
             RectF clipRect = this.bs;
             clipRect.Offset(offsetX, offsetY);
@@ -434,14 +434,14 @@ internal class OutlineExpandButton : ViewElement
                 SolidColorBrush solidBrush = parent.DefaultBrush;
                 C1FlexViewerPane.PaneService viewerMetrics = ((C1FlexViewerPane)parent).GetPaneService();
                 // The rectangle is brought back to unscaled units, because
-                // OutlineItem.RenderContent has already set the scale transform before it calls
+                // OutlineItem.DrawContent has already set the scale transform before it calls
                 // this method.
                 clipRect.Scale(1f / this.at);
                 // Pressed takes priority over hot, and hot over normal. A collapse glyph is used
                 // while the item is expanded, and an expand glyph while it is collapsed.
                 IImageEffect styleMetrics = this.item.IsExpanded ? (this.h ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapsePressed] : (this.e ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapseHot] : viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapseNormal])) : (this.h ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandPressed] : (this.e ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandHot] : viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandNormal]));
 
-                // The 4-unit offset matches the padding added in MeasureContent.
+                // The 4-unit offset matches the padding added in ArrangeContent.
                 renderTarget.DrawImage(
                             styleMetrics.Image,
                             new Point2F(clipRect.Left + 4f, clipRect.Top + 4f),
@@ -704,12 +704,12 @@ internal class OutlineItem : am
             }
         }
 
-        internal override void HandleCommand(MouseInputEventArgs args)
+        internal override void HandlePointerInput(MouseInputEventArgs args)
         {
             InputAction eventType = args.Target;
-            if (eventType != InputAction.e)
+            if (eventType != InputAction.Press)
             {
-                if (eventType == InputAction.a)
+                if (eventType == InputAction.Click)
                 {
                     if (args.LeftPressed)
                     {
@@ -728,7 +728,7 @@ internal class OutlineItem : am
                     args.Handled = true;
                 }
             }
-            base.HandleCommand(args);
+            base.HandlePointerInput(args);
         }
 
         internal void Activate()
@@ -742,12 +742,12 @@ internal class OutlineItem : am
             }
         }
 
-        internal override void MeasureContent(ref float width, ref float height, float scale)
+        internal override void ArrangeContent(ref float width, ref float height, float scale)
         {
             // A fixed width with zero height means the caller wants the height for that width.
             // Only in that case is the text wrapped and measured.
             bool horzMeasureOnly = height == 0f && width > 0;
-            base.MeasureContent(ref width, ref height, scale);
+            base.ArrangeContent(ref width, ref height, scale);
             C1FlexViewerPane pane = this.a as C1FlexViewerPane;
             if (this.textLayout != null && pane != null)
             {
@@ -776,7 +776,7 @@ internal class OutlineItem : am
             }
         }
 
-        internal override void RenderContent(float offsetX, float offsetY, RectF clip)
+        internal override void DrawContent(float offsetX, float offsetY, RectF clip)
         {
             RectF clipRect = this.bs;
             clipRect.Offset(offsetX, offsetY);
@@ -884,7 +884,7 @@ internal class OutlineItem : am
                 {
                     // The unscaled original rectangle origin is passed on, because the button
                     // applies its own offset and scaling.
-                    this.expandButton.RenderContent(r.Left, r.Top, clip);
+                    this.expandButton.DrawContent(r.Left, r.Top, clip);
                 }
                 renderTarget.Transform = Matrix3x2.Identity;
                 renderTarget.PopAxisAlignedClip();
@@ -1303,7 +1303,7 @@ internal class OutlineSelection : ViewerPanelBase
 
         internal override void HandleNotification(MouseInputEventArgs args)
         {
-            if (args.Target == InputAction.e)
+            if (args.Target == InputAction.Press)
             {
                 this.d();
             }
