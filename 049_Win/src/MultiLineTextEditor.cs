@@ -33,7 +33,7 @@ internal class MultiLineTextEditor : ParameterEditor
 
 	internal override void OnAttached()
 	{
-		((InputComponent)this.textBox).Height = ((int)(((System.Windows.Forms.Control)this.InputPanel).Font.GetHeight(DisplayScale.pz * 96) + 0.99f)) * 4 + 9;
+		((InputComponent)this.textBox).Height = ((int)(((System.Windows.Forms.Control)this.InputPanel).Font.GetHeight(DisplayScale.Factor * 96) + 0.99f)) * 4 + 9;
 	}
 
 	internal override void SetEditorWidth(int width)

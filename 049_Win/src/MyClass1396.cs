@@ -376,10 +376,10 @@ internal abstract class ParameterEditor
             var p = this.InputPanel;
             if (nullCheckBox != null && nullCheckBoxWidth == 0)
             {
-                // The checkbox width is measured once, scaled down by DisplayScale.pz and rounded;
+                // The checkbox width is measured once, scaled down by DisplayScale.Factor and rounded;
                 // for example, 151 px at a scale of 1.5 gives 101, and the child spacing is added
                 // to that.
-                nullCheckBoxWidth = (int)(p.GetItemBounds(nullCheckBox).Width / DisplayScale.pz + 0.5f);
+                nullCheckBoxWidth = (int)(p.GetItemBounds(nullCheckBox).Width / DisplayScale.Factor + 0.5f);
                 nullCheckBoxWidth += p.ChildSpacing.Width;
             }
             // The prompt takes whatever width the Null checkbox leaves on the shared row.

@@ -328,8 +328,8 @@ internal class PageView : IDisposable
     System.Drawing.Font font = this.viewer.ResolveLoadingPageFont();
     C1.Util.DX.DirectWrite.Factory1 factory = ((IGraphicsContext) this.viewer).TextFactory;
     CultureInfo currentUiCulture = CultureInfo.CurrentUICulture;
-    // Points are scaled by DisplayScale.l / 72. For example, 12 pt at a scale of 96 gives 16.
-    TextFormat textFormat = ((C1.Util.DX.DirectWrite.Factory) factory).CreateTextFormat(font.FontFamily.Name, (C1.Util.DX.DirectWrite.FontCollection) null, font.Bold ? C1.Util.DX.DirectWrite.FontWeight.Bold : C1.Util.DX.DirectWrite.FontWeight.Regular, font.Italic ? C1.Util.DX.DirectWrite.FontStyle.Italic : C1.Util.DX.DirectWrite.FontStyle.Normal, C1.Util.DX.DirectWrite.FontStretch.Normal, font.SizeInPoints * DisplayScale.l / 72f, currentUiCulture.Name);
+    // Points are scaled by DisplayScale.Dpi / 72. For example, 12 pt at a scale of 96 gives 16.
+    TextFormat textFormat = ((C1.Util.DX.DirectWrite.Factory) factory).CreateTextFormat(font.FontFamily.Name, (C1.Util.DX.DirectWrite.FontCollection) null, font.Bold ? C1.Util.DX.DirectWrite.FontWeight.Bold : C1.Util.DX.DirectWrite.FontWeight.Regular, font.Italic ? C1.Util.DX.DirectWrite.FontStyle.Italic : C1.Util.DX.DirectWrite.FontStyle.Normal, C1.Util.DX.DirectWrite.FontStretch.Normal, font.SizeInPoints * DisplayScale.Dpi / 72f, currentUiCulture.Name);
     // The full exception text, including the stack trace, is laid out in the same 90% width box as
     // the loading notice.
     TextLayout1 textLayout = TextLayout1.Create((C1.Util.DX.DirectWrite.Factory) factory, error.ToString(), textFormat, this.pageWidth * 0.9f, this.pageHeight);
@@ -345,7 +345,7 @@ internal class PageView : IDisposable
     System.Drawing.Font font = this.viewer.ResolveLoadingPageFont();
     C1.Util.DX.DirectWrite.Factory1 factory = ((IGraphicsContext) this.viewer).TextFactory;
     CultureInfo currentUiCulture = CultureInfo.CurrentUICulture;
-    TextFormat textFormat = ((C1.Util.DX.DirectWrite.Factory) factory).CreateTextFormat(font.FontFamily.Name, (C1.Util.DX.DirectWrite.FontCollection) null, font.Bold ? C1.Util.DX.DirectWrite.FontWeight.Bold : C1.Util.DX.DirectWrite.FontWeight.Regular, font.Italic ? C1.Util.DX.DirectWrite.FontStyle.Italic : C1.Util.DX.DirectWrite.FontStyle.Normal, C1.Util.DX.DirectWrite.FontStretch.Normal, font.SizeInPoints * DisplayScale.l / 72f, currentUiCulture.Name);
+    TextFormat textFormat = ((C1.Util.DX.DirectWrite.Factory) factory).CreateTextFormat(font.FontFamily.Name, (C1.Util.DX.DirectWrite.FontCollection) null, font.Bold ? C1.Util.DX.DirectWrite.FontWeight.Bold : C1.Util.DX.DirectWrite.FontWeight.Regular, font.Italic ? C1.Util.DX.DirectWrite.FontStyle.Italic : C1.Util.DX.DirectWrite.FontStyle.Normal, C1.Util.DX.DirectWrite.FontStretch.Normal, font.SizeInPoints * DisplayScale.Dpi / 72f, currentUiCulture.Name);
     // The page number is shown 1-based, using the current UI culture, so index 0 shows as page 1.
     string str = string.Format((IFormatProvider) currentUiCulture, this.viewer.MiscStrings.PageLoadingFmt, (object) (this.pageIndex + 1));
     TextLayout1 textLayout = TextLayout1.Create((C1.Util.DX.DirectWrite.Factory) factory, str, textFormat, this.pageWidth * 0.9f, this.pageHeight);

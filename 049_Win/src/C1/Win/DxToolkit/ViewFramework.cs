@@ -512,6 +512,15 @@ internal abstract partial class ViewElement : IDisposable
 		get { return string.Empty; }
 	}
 
+	/// <summary>
+	/// The cursor the host shows over the element (a value of the host's cursor list; 0 is the
+	/// default cursor).
+	/// </summary>
+	internal virtual int CursorKind
+	{
+		get { return 0; }
+	}
+
 	internal virtual bool NeedsPrepare
 	{
 		get { return false; }

@@ -417,7 +417,7 @@ namespace C1.Win.FlexViewer
                 if (zoomMode != value)
                 {
                     zoomMode = value;
-                    documentView.InvalidateLayout();
+                    documentView.InvalidateArrange();
                     OnPropertyChanged("ZoomMode");
                 }
             }

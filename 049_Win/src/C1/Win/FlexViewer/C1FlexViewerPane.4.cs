@@ -884,32 +884,32 @@ namespace C1.Win.FlexViewer
 		{
 			get
 			{
-				switch (base.PanCursor)
+				switch (base.HitState)
 				{
-					case DrawParameters.PanOrigin:
+					case DrawParameters.Both:
 						return Cursors.NoMove2D;
-					case DrawParameters.PanOriginHorizontal:
+					case DrawParameters.Horizontal:
 						return Cursors.NoMoveHoriz;
-					case DrawParameters.PanOriginVertical:
+					case DrawParameters.Vertical:
 						return Cursors.NoMoveVert;
-					case DrawParameters.PanEast:
+					case DrawParameters.Right:
 						return Cursors.PanEast;
-					case DrawParameters.PanNortheast:
+					case DrawParameters.UpRight:
 						return Cursors.PanNE;
-					case DrawParameters.PanNorth:
+					case DrawParameters.Up:
 						return Cursors.PanNorth;
-					case DrawParameters.PanNorthwest:
+					case DrawParameters.UpLeft:
 						return Cursors.PanNW;
-					case DrawParameters.PanSoutheast:
+					case DrawParameters.DownRight:
 						return Cursors.PanSE;
-					case DrawParameters.PanSouth:
+					case DrawParameters.Down:
 						return Cursors.PanSouth;
-					case DrawParameters.PanSouthwest:
+					case DrawParameters.DownLeft:
 						return Cursors.PanSW;
-					case DrawParameters.PanWest:
+					case DrawParameters.Left:
 						return Cursors.PanWest;
 					default:
-						ViewElement element = base.HotElement;
+						ViewElement element = base.HoverTarget;
 						// Outside panning, the cursor follows the hot element's cursor kind.
 						// Setting Cursor replaces only the default entry.
 						FlexViewerCursor cursorKind = element != null ? (FlexViewerCursor)element.CursorKind : FlexViewerCursor.Default;

@@ -51,7 +51,7 @@ namespace C1.Win.FlexViewer
             // The scroll panel width is converted from device pixels to logical units, rounded,
             // and reduced by the group indent on both sides. Editors are resized only when this
             // width actually changes.
-            int width = (int)(inputPanel.GetScrollPanelWidth() / DisplayScale.pz + 0.5f);
+            int width = (int)(inputPanel.GetScrollPanelWidth() / DisplayScale.Factor + 0.5f);
             width -= inputPanel.GroupIndent * 2;
             if (groupIndentWidth != width)
             {

@@ -785,8 +785,8 @@ namespace C1.Win.FlexViewer
 					this.OnPropertyChanged("SplitterColor");
 					// Both the parameter splitter and the outline splitter are invalidated,
 					// because one color covers both.
-					this.paramSplitter.InvalidateLayout();
-					this.outlineSplitter.InvalidateLayout();
+					this.paramSplitter.InvalidateArrange();
+					this.outlineSplitter.InvalidateArrange();
 				}
 			}
 		}
@@ -814,7 +814,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineAreaBackColor = value;
 					// The outline area's fill is pushed directly, so this does not depend on
-					// InvalidateLayout.
+					// InvalidateArrange.
 					this.outlineArea.AreaFillColor = new ColorF(value);
 					this.OnPropertyChanged("OutlineAreaBackColor");
 				}
@@ -848,7 +848,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineLineColor = value;
 					this.OnPropertyChanged("OutlineLineColor");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -876,7 +876,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineBackColorNormal = value;
 					this.OnPropertyChanged("OutlineBackColorNormal");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -904,7 +904,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineBackColorHot = value;
 					this.OnPropertyChanged("OutlineBackColorHot");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -932,7 +932,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineBackColorHotSelected = value;
 					this.OnPropertyChanged("OutlineBackColorHotSelected");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -960,7 +960,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineBackColorSelected = value;
 					this.OnPropertyChanged("OutlineBackColorSelected");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -988,7 +988,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineForeColorNormal = value;
 					this.OnPropertyChanged("OutlineForeColorNormal");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -1016,7 +1016,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineForeColorHot = value;
 					this.OnPropertyChanged("OutlineForeColorHot");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -1044,7 +1044,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineForeColorHotSelected = value;
 					this.OnPropertyChanged("OutlineForeColorHotSelected");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
@@ -1072,7 +1072,7 @@ namespace C1.Win.FlexViewer
 				{
 					this.outlineForeColorSelected = value;
 					this.OnPropertyChanged("OutlineForeColorSelected");
-					this.outlinePresenter.InvalidateLayout();
+					this.outlinePresenter.InvalidateArrange();
 				}
 			}
 		}
