@@ -307,7 +307,7 @@ internal class SelectionController : CommandElement
 
     internal override ViewElement HitTest(float x, float y)
     {
-        if (!this.Visible || this.DisableHitTest)
+        if (!this.IsVisible || this.DisableHitTest)
             return null;
 
         // Grips take priority over the page content under them, but only if their page is laid

@@ -111,7 +111,7 @@ namespace C1.Win.FlexViewer
 			// Only pages from currentPage through lastPageIndex are in documentView.Elements, so
 			// the page index is shifted by currentPage to find its element. The range check above
 			// guarantees the subtraction lands inside the collection.
-			PageRenderer pv = (PageRenderer)((ElementBase)((ElementContainer)documentView).Elements[pgidx - this.currentPage]).Content;
+			PageRenderer pv = (PageRenderer)((ElementBase)((ElementContainer)documentView).Elements[pgidx - this.currentPage]).Child;
 			RectF bounds = pos.bounds;
 			RectF rotated;
 			PageView pg = pv.Page;
@@ -198,7 +198,7 @@ namespace C1.Win.FlexViewer
 			var ph = pageView;
 			float zoomFactor = ph.EffectiveZoom;
 
-			PageRenderer pv = (PageRenderer)((ElementBase)((ElementContainer)documentView).Elements[pgidx - this.currentPage]).Content;
+			PageRenderer pv = (PageRenderer)((ElementBase)((ElementContainer)documentView).Elements[pgidx - this.currentPage]).Child;
 			RectF pr;
 			// The page element has no bounds yet, so the scroll is retried from ApplyLayout after
 			// the next layout pass.
@@ -495,7 +495,7 @@ namespace C1.Win.FlexViewer
 				if (isDrawingOverlay != value)
 				{
 					isDrawingOverlay = value;
-					var ps = (CommandElement)base.RootPanel.Content;
+					var ps = (CommandElement)base.RootLayer.Child;
 					// Near puts the outline columns at 2, 3 and 4, and Far puts them at 9, 10 and
 					// 8. The scrollbar column sits on the outer side in both layouts.
 					bool isNear = outlinePanelAlignmentValue == FlexViewerPanelAlignment.Near;
@@ -528,10 +528,10 @@ namespace C1.Win.FlexViewer
 						// Outline nodes are built lazily the first time the panel is shown with
 						// pages loaded. Resetting savedSplitRatio makes the restore in ApplyLayout
 						// start from the top.
-						if (this.hasPages && ((ElementBase)outlineArea).Content == null)
+						if (this.hasPages && ((ElementBase)outlineArea).Child == null)
 						{
 							RebuildOutlineNodes();
-							((ElementBase)outlineArea).Content = outlinePresenter;
+							((ElementBase)outlineArea).Child = outlinePresenter;
 							savedSplitRatio = 0f;
 						}
 						outlinePresenter.Focus();
@@ -560,7 +560,7 @@ namespace C1.Win.FlexViewer
 					if (shw)
 						ShowOutlines = false;
 					outlinePanelAlignmentValue = value;
-					var ps = (CommandElement)base.RootPanel.Content;
+					var ps = (CommandElement)base.RootLayer.Child;
 					bool isNear = value == FlexViewerPanelAlignment.Near;
 					ps.SetPosition(outlineArea, 0, isNear ? 2 : 9);
 					ps.SetPosition(outlineTree, 0, isNear ? 3 : 10);
@@ -590,7 +590,7 @@ namespace C1.Win.FlexViewer
 					outlinePanelWidthValue = value;
 					if (OutlinePanelVisible)
 					{
-						var ps = (CommandElement)base.RootPanel.Content;
+						var ps = (CommandElement)base.RootLayer.Child;
 						bool isNear = outlinePanelAlignmentValue == FlexViewerPanelAlignment.Near;
 						ps.SetColumnWidth(isNear ? 2 : 9, value);
 					}
@@ -932,7 +932,7 @@ namespace C1.Win.FlexViewer
 		{
 			// The active element is remembered so that regaining focus can restore it through
 			// FocusActivePanel(true).
-			focusedElement = base.ActiveElement;
+			focusedElement = base.FocusTarget;
 			base.OnLostFocus(e);
 		}
 
@@ -1193,7 +1193,7 @@ namespace C1.Win.FlexViewer
 				if (this.isLayoutDirty != value)
 				{
 					this.isLayoutDirty = value;
-					var ps = (CommandElement)base.RootPanel.Content;
+					var ps = (CommandElement)base.RootLayer.Child;
 					bool isNear = this.panelAlignment == FlexViewerPanelAlignment.Near;
 					if (!value)
 					{
@@ -1242,7 +1242,7 @@ namespace C1.Win.FlexViewer
 					if (shw)
 						this.ShowParameters = false;
 					this.panelAlignment = value;
-					var ps = (CommandElement)base.RootPanel.Content;
+					var ps = (CommandElement)base.RootLayer.Child;
 					bool isNear = value == FlexViewerPanelAlignment.Near;
 					ps.SetPosition(this.paramSplitter, 0, isNear ? 1 : ActionSave);
 					ps.SetPosition(this.paramPanel, 0, isNear ? 0 : ActionSearch);
@@ -1271,7 +1271,7 @@ namespace C1.Win.FlexViewer
 					this.paramPanelWidthValue = value;
 					if (this.ParamPanelVisible)
 					{
-						var ps = (CommandElement)base.RootPanel.Content;
+						var ps = (CommandElement)base.RootLayer.Child;
 						bool isNear = this.panelAlignment == FlexViewerPanelAlignment.Near;
 						ps.SetColumnWidth(isNear ? 0 : ActionSearch, value);
 					}

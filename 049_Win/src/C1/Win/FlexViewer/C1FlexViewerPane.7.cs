@@ -483,8 +483,8 @@ namespace C1.Win.FlexViewer
                     {
                         this.ClearRenderQueue();
                         this.thumbGrid.SelectedThumbnailIndex = -1;
-                        this.thumbArea.Visible = false;
-                        this.pageView.Visible = true;
+                        this.thumbArea.IsVisible = false;
+                        this.pageView.IsVisible = true;
                         this.primaryHost.Target = documentView;
                         this.horizontalScroller.Target = documentView;
                         this.pendingLocation = this.lastRequestedLocation;
@@ -495,17 +495,17 @@ namespace C1.Win.FlexViewer
                         // The current document location is saved before the page view is hidden,
                         // so it can be restored when the thumbnail view is left.
                         this.lastRequestedLocation = this.GetCurrentLocation(false);
-                        this.pageView.Visible = false;
-                        this.thumbArea.Visible = true;
+                        this.pageView.IsVisible = false;
+                        this.thumbArea.IsVisible = true;
                         this.primaryHost.Target = thumbGrid;
                         this.horizontalScroller.Target = thumbGrid;
                         // The thumbnail items are built only on the first activation. Later
                         // activations reuse them. The scroll offset restarts at zero together with
                         // the new content.
-                        if (this.thumbArea.Content == null)
+                        if (this.thumbArea.Child == null)
                         {
                             this.PopulatePages();
-                            this.thumbArea.Content = thumbGrid;
+                            this.thumbArea.Child = thumbGrid;
                             this.scrollOffset = 0f;
                         }
 
@@ -538,14 +538,14 @@ namespace C1.Win.FlexViewer
                     // back restores the other axis.
                     if (value == FlexViewerThumbScrollDirection.Vertical)
                     {
-                        this.thumbArea.HorizontalMode = DisplayMode.Normal;
-                        this.thumbArea.VerticalMode = DisplayMode.Full;
+                        this.thumbArea.HorizontalAlignment = DisplayMode.Normal;
+                        this.thumbArea.VerticalAlignment = DisplayMode.Full;
                         this.thumbGrid.Order = SortOrder.Ascending;
                     }
                     else
                     {
-                        this.thumbArea.HorizontalMode = DisplayMode.Full;
-                        this.thumbArea.VerticalMode = DisplayMode.Normal;
+                        this.thumbArea.HorizontalAlignment = DisplayMode.Full;
+                        this.thumbArea.VerticalAlignment = DisplayMode.Normal;
                         this.thumbGrid.Order = SortOrder.Descending;
                     }
 
@@ -711,7 +711,7 @@ namespace C1.Win.FlexViewer
             this.thumbArea = new DxScrollViewer();
             this.thumbArea.BackgroundColor = new C1.Util.DX.ColorF(this.ThumbAreaBackColor);
             this.thumbArea.UseTileCache = true;
-            this.thumbArea.Visible = false;
+            this.thumbArea.IsVisible = false;
             this.thumbArea.ZoomEnabled = false;
             this.thumbArea.OffsetChanged += OnThumbAreaOffsetChanged;
             this.thumbArea.ExtentChanged += OnThumbAreaExtentChanged;
@@ -723,12 +723,12 @@ namespace C1.Win.FlexViewer
             // default mode.
             if (this.scrollDirection == FlexViewerThumbScrollDirection.Vertical)
             {
-                this.thumbArea.VerticalMode = DisplayMode.Full;
+                this.thumbArea.VerticalAlignment = DisplayMode.Full;
                 this.thumbGrid.Order = SortOrder.Ascending;
             }
             else
             {
-                this.thumbArea.HorizontalMode = DisplayMode.Full;
+                this.thumbArea.HorizontalAlignment = DisplayMode.Full;
                 this.thumbGrid.Order = SortOrder.Descending;
             }
 
