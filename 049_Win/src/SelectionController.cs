@@ -307,7 +307,7 @@ internal class SelectionController : CommandElement
 
     internal override ViewElement HitTest(float x, float y)
     {
-        if (!this.Visible || this.DisableHitTest)
+        if (!this.IsVisible || this.DisableHitTest)
             return null;
 
         // Grips take priority over the page content under them, but only if their page is laid
@@ -354,7 +354,7 @@ internal class SelectionController : CommandElement
         return null;
     }
 
-    internal override void HandlePointer(MouseInputEventArgs info)
+    internal override void HandlePointerInput(MouseInputEventArgs info)
     {
         C1FlexViewerPane pane = _pane;
 
@@ -624,7 +624,7 @@ internal class SelectionController : CommandElement
                 break;
         }
 
-        base.HandlePointer(info);
+        base.HandlePointerInput(info);
     }
 
     internal override void Paint(float offsetX, float offsetY, RectF clipRect)
