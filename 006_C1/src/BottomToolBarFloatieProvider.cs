@@ -388,7 +388,7 @@ class BottomToolBarFloatieProvider : RibbonFloatieActions
             // Creation is called with an empty argument array, so it must stand for a
             // parameterless constructor of a RibbonItem type. Any other result would make this
             // cast throw.
-            item = (RibbonItem)dlg.Creation.Invoke(new object[0]);
+            item = (RibbonItem)dlg.SelectedConstructor.Invoke(new object[0]);
         }
         // The dialog is disposed on both paths, before the item is added, because only the created
         // item is needed afterwards.
@@ -774,7 +774,7 @@ class ConfigToolBarFloatieProvider : RibbonFloatieActions
         RibbonItem item = null;
         if (dlg.ShowDialog() == DialogResult.OK)
         {
-            item = (RibbonItem)dlg.Creation.Invoke(new object[0]);
+            item = (RibbonItem)dlg.SelectedConstructor.Invoke(new object[0]);
         }
         // Disposed whether or not an item was created.
         dlg.Dispose();

@@ -279,7 +279,7 @@ internal class RibbonToolBarFloatie : RibbonItemDesigner {
 		if (dlg.ShowDialog() == DialogResult.OK) {
 			// The object the constructor returns is cast to RibbonItem, so the picked type must
 			// derive from it. Otherwise the cast throws before AddElement runs.
-			item = (RibbonItem)dlg.ItemConstructor.Invoke(new object[0]);
+			item = (RibbonItem)dlg.SelectedConstructor.Invoke(new object[0]);
 		}
 		dlg.Dispose();
 		if (item != null) {
@@ -574,7 +574,7 @@ internal class RibbonTopToolBarFloatie : RibbonFloatieActions {
 		if (dlg.ShowDialog() == DialogResult.OK) {
 			// The object the constructor returns is cast to RibbonItem, so the picked type must
 			// derive from it.
-			item = (RibbonItem)dlg.ItemConstructor.Invoke(new object[0]);
+			item = (RibbonItem)dlg.SelectedConstructor.Invoke(new object[0]);
 		}
 		dlg.Dispose();
 		if (item != null) {

@@ -579,7 +579,7 @@ internal abstract class RibbonGroupDesignerBase : RibbonFloatieActions
         ControlHostPickerDialog form = new ControlHostPickerDialog(behavior.DesignerHost, true);
         RibbonItem item = null;
         if (form.ShowDialog() == DialogResult.OK)
-            item = (RibbonItem)form.m.Invoke(new object[0]);
+            item = (RibbonItem)form.SelectedConstructor.Invoke(new object[0]);
 
         form.Dispose();
 

@@ -331,7 +331,7 @@ class StatusBarPaneFloatie : RibbonFloatieActions
         RibbonItem addedItem = null;
         if (editor.ShowDialog() == DialogResult.OK)
         {
-            addedItem = (RibbonItem)editor.m();
+            addedItem = (RibbonItem)editor.SelectedConstructor.Invoke(new object[0]);
         }
         // The dialog is disposed before the add, so the transaction is not opened while the dialog
         // is still alive.

@@ -270,11 +270,20 @@ namespace C1.Win.Ribbon
             }
         }
 
+        private bool _disposed;
+
+        /// <summary>Whether the item was disposed (a designer or click handler may remove it while a pop-up still shows it).</summary>
+        internal bool IsDisposed
+        {
+            get { return _disposed; }
+        }
+
         /// <summary>
         /// Releases the item's element.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            _disposed = true;
             if (disposing && _element != null)
             {
                 _element.Dispose();

@@ -12,7 +12,6 @@ namespace C1.Win.Ribbon
         private readonly RibbonGroupCollection _groups;
         private RibbonBarElement _bar;
         private bool _checked;
-        private bool _disposed;
 
         /// <summary>Occurs when the tab's header is double-clicked.</summary>
         public event System.EventHandler DoubleClick;
@@ -54,22 +53,18 @@ namespace C1.Win.Ribbon
             _checked = false;
         }
 
-        /// <summary>Whether the tab was disposed (a click handler may remove it before its double click).</summary>
-        internal bool IsDisposed
+        /// <summary>
+        /// Gives a tab made by a designer its first text.
+        /// </summary>
+        internal void InitializeNew()
         {
-            get { return _disposed; }
+            Text = "Tab";
         }
 
         /// <summary>Raises <see cref="DoubleClick"/>.</summary>
         internal void OnDoubleClick()
         {
             DoubleClick?.Invoke(this, System.EventArgs.Empty);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            _disposed = true;
-            base.Dispose(disposing);
         }
 
         internal RibbonBarElement Bar

@@ -499,7 +499,7 @@ namespace C1.Win.Ribbon.Design
 					ControlHostPickerDialog rcc = new ControlHostPickerDialog(idh, false);
 					if (rcc.ShowDialog() == DialogResult.OK)
 					{
-						ret = rcc.Ctrl;
+						ret = rcc.CreatedControlHost;
 					}
 					rcc.Dispose();
 				}
@@ -646,7 +646,7 @@ namespace C1.Win.Ribbon.Design
 					ControlHostPickerDialog rcc = new ControlHostPickerDialog(idh, false);
 					if (rcc.ShowDialog() == DialogResult.OK)
 					{
-						ret = rcc.Ctrl;
+						ret = rcc.CreatedControlHost;
 					}
 					rcc.Dispose();
 				}

@@ -13,7 +13,6 @@ namespace C1.Win.Ribbon
     {
         private Control _control;
         private bool _selected;
-        private bool _disposed;
 
         /// <summary>Occurs when the tab is selected or deselected.</summary>
         public event EventHandler SelectedChanged;
@@ -58,12 +57,6 @@ namespace C1.Win.Ribbon
             }
         }
 
-        /// <summary>Whether the tab was disposed (the view then drops it).</summary>
-        internal bool IsDisposed
-        {
-            get { return _disposed; }
-        }
-
         internal override Element CreateElement()
         {
             BackstageTabElement element = new BackstageTabElement(this);
@@ -71,12 +64,6 @@ namespace C1.Win.Ribbon
                 element.HostedControl = _control;
             element.IsSelected2 = _selected;
             return element;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            _disposed = true;
-            base.Dispose(disposing);
         }
     }
 }

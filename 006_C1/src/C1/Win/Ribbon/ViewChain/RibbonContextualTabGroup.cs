@@ -24,6 +24,12 @@ namespace C1.Win.Ribbon
             get { return _tabs; }
         }
 
+        /// <summary>Gives a contextual tab group made by a designer its first text.</summary>
+        internal void InitializeNew()
+        {
+            Text = "Tab Group";
+        }
+
         /// <summary>Gets or sets the colour of the group's header and tabs.</summary>
         [DefaultValue(RibbonTabColor.Orange)]
         public RibbonTabColor Color

@@ -37,6 +37,19 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>
+        /// Gives an item made by a designer its first text, the name of its kind ("Button", "CheckBox"...), before
+        /// it joins <paramref name="items"/> (null where the list is not known yet). Edit boxes, bars, toolbars and
+        /// separators show no text of their own and keep theirs empty.
+        /// </summary>
+        internal void InitializeNew(RibbonItemCollectionBase items)
+        {
+            if (this is RibbonEditBoxBase || this is RibbonProgressBar || this is RibbonItemContainer || this is RibbonSeparator)
+                return;
+            string kind = GetType().Name;
+            Text = kind.StartsWith("Ribbon", StringComparison.Ordinal) && kind.Length > 6 ? kind.Substring(6) : kind;
+        }
+
+        /// <summary>
         /// Empties the item's child lists (their own children first) as designer changes, each bracketed by the
         /// designer's change notifications; the removed items are disposed.
         /// </summary>
