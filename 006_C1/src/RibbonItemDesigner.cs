@@ -487,7 +487,7 @@ internal class RibbonItemDesigner : RibbonFloatieActions
 		popup.Items.Add(misc);
 
 		// ensure that the item can be added to the Qat
-		if (Item.XRibbonElement.CanBeAddedToQat)
+		if (Item.XRibbonElement.CanBeAddedToQat())
 		{
 			AddToQatButton = new ToolStripButton();
 			AddToQatButton.Image = ImageUtil.AddToQat ;

@@ -322,7 +322,7 @@ namespace C1.Win.Ribbon
 
       // Grayed here after the node is built. The node still appears, so its children can be
       // browsed. Separators cannot go to the menu list.
-      if (!item.XRibbonElement.CanBeAddedToQat || (item is RibbonSeparator && _menuMode))
+      if (!item.XRibbonElement.CanBeAddedToQat() || (item is RibbonSeparator && _menuMode))
       {
         node.ForeColor = SystemColors.GrayText;
       }

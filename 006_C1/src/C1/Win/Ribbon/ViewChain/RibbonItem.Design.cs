@@ -99,12 +99,61 @@ namespace C1.Win.Ribbon
         }
     }
 
-    public partial class RibbonGroup
+    public abstract partial class RibbonItem
     {
-        /// <summary>Gets the tab the group stands in, or null.</summary>
+        /// <summary>Gets the group the item stands in (through its toolbars and menus), or null.</summary>
+        internal RibbonGroup GroupDirect
+        {
+            get
+            {
+                IRibbonItem owner = ((IRibbonItem)this).Owner;
+                while (owner != null && !(owner is RibbonGroup))
+                    owner = owner.Owner;
+                return (RibbonGroup)owner;
+            }
+        }
+
+        /// <summary>Gets the tab the item (or group) stands in, or null.</summary>
         internal RibbonTab TabDirect
         {
-            get { return ((IRibbonItem)this).Owner as RibbonTab; }
+            get
+            {
+                IRibbonItem owner = ((IRibbonItem)this).Owner;
+                while (owner != null && !(owner is RibbonTab))
+                    owner = owner.Owner;
+                return (RibbonTab)owner;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The designer's questions to an item's element, for the elements that are no <see cref="XRibbonElement"/>
+    /// (a group's, a tab's, a contextual tab group's).
+    /// </summary>
+    internal static class RibbonElementQueries
+    {
+        /// <summary>Whether an item dropped or pasted on the element joins its items: a group takes any item.</summary>
+        internal static bool CanAcceptDrop(this Element target, Element dropped)
+        {
+            XRibbonElement x = target as XRibbonElement;
+            if (x == null)
+                return target is XRibbonGroup;
+            XRibbonElement d = dropped as XRibbonElement;
+            return d != null && x.CanAcceptDrop(d);
+        }
+
+        /// <summary>Whether the element shows an image the designer can change.</summary>
+        internal static bool SupportsImageProperty(this Element target)
+        {
+            XRibbonElement x = target as XRibbonElement;
+            return x != null && x.SupportsImageProperty();
+        }
+
+        /// <summary>Whether the element's item can be put on the Quick Access Toolbar.</summary>
+        internal static bool CanBeAddedToQat(this Element target)
+        {
+            XRibbonElement x = target as XRibbonElement;
+            return x != null && x.CanBeAddedToQat;
         }
     }
 
