@@ -230,7 +230,7 @@ class RibbonTabDesigner : RibbonFloatieActions
 
 	void tsbText_Click(object sender, System.EventArgs e)
 	{
-		behavior.RibbonHost.ShowFloatieForm(popup, sender as ToolStripItem, new TextFloatieEditor(_rt));
+		behavior.RibbonHost.ShowFloatieForm(popup, sender as ToolStripItem, new TextFloatieForm(_rt));
 	}
 
 	void tsb2_Click(object sender, System.EventArgs e)
@@ -275,7 +275,7 @@ class RibbonContextualTabGroupDesigner : RibbonFloatieActions
 		DesignerTransaction dt = behavior.DesignerHost.CreateTransaction(MiscStrings.Paste);
 		RibbonContextualTabGroup tg = base.CreateContextualTabGroup(node);
 		MellaRa r = (MellaRa)behavior.DesignView;
-		RibbonTabGroupCollection groups = r.ContextualTabGroups;
+		RibbonContextualTabGroupCollection groups = r.ContextualTabGroups;
 		if (!behavior.NotifyChangingByName("ContextualTabGroups"))
 		{
 			tg.Dispose();
@@ -421,7 +421,7 @@ class RibbonContextualTabGroupDesigner : RibbonFloatieActions
 
 	void tsb_Click(object sender, System.EventArgs e)
 	{
-		behavior.RibbonHost.ShowFloatieForm(popup, sender as ToolStripItem, new TextFloatieEditor(_tg));
+		behavior.RibbonHost.ShowFloatieForm(popup, sender as ToolStripItem, new TextFloatieForm(_tg));
 	}
 
 	void tsb2_Click(object sender, System.EventArgs e)

@@ -589,7 +589,7 @@ internal abstract class RibbonGroupDesignerBase : RibbonFloatieActions
 
     private void onShowText(object sender, EventArgs e)
     {
-        behavior.RibbonHost.ShowFloatieForm(popup, sender as ToolStripItem, new TextFloatieEditor(group));
+        behavior.RibbonHost.ShowFloatieForm(popup, sender as ToolStripItem, new TextFloatieForm(group));
     }
 
     private void onShowImage(object sender, EventArgs e)

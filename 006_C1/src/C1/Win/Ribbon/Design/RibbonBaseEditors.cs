@@ -943,7 +943,7 @@ namespace C1.Win.Ribbon.Design
 		#region Overriding MaintainQatItems
 		protected override object SetItems(object editValue, object[] value)
 		{
-			RibbonTabGroupCollection tabGroups = editValue as RibbonTabGroupCollection;
+			RibbonContextualTabGroupCollection tabGroups = editValue as RibbonContextualTabGroupCollection;
 			if (tabGroups == null || tabGroups.HoldQatItems)
 			{
 				return base.SetItems(editValue, value);
