@@ -11,6 +11,14 @@ namespace C1.Win.Ribbon
     {
         Control IRibbonControl.PreviousFocus { get; set; }
 
+        /// <summary>Gets or sets the image list of the items' small images (the designer keeps it with the control).</summary>
+        [System.ComponentModel.DefaultValue(null)]
+        public ImageList SmallImageList { get; set; }
+
+        /// <summary>Gets or sets the image list of the items' large images (the designer keeps it with the control).</summary>
+        [System.ComponentModel.DefaultValue(null)]
+        public ImageList LargeImageList { get; set; }
+
         /// <summary>
         /// Items scale to the resolution of the screen.
         /// </summary>

@@ -209,7 +209,7 @@ namespace C1.Win.Ribbon.Design
 			// one handler.
 			_floatieForm.FormClosed += FloatieFormClosed;
 			_floatieForm.Location = pt;
-			_floatieForm.AttachDesignerHost(_sh);
+			_floatieForm.AttachOwner(_sh);
 			((IFloatieController)this).BeforeShowFloatieForm();
 			_floatieForm.Show();
 		}
@@ -298,7 +298,7 @@ namespace C1.Win.Ribbon.Design
 		/// </summary>
 		internal void CreatePopupFloaties(RibbonDesignHelper sh)
 		{
-			_statusBar.UpdateViewAreaWidth();
+			_statusBar.UpdateState(false, true);
 			if (_floatieOwners != null)
 			{
 				for (int i = 0; i < _floatieOwners.Count; i++)
@@ -333,7 +333,7 @@ namespace C1.Win.Ribbon.Design
 			{
 				foreach (RibbonFloatieActions floatieOwner in _floatieOwners)
 				{
-					if ((object)floatieOwner.XRibbonElement == (object)element)
+					if ((object)floatieOwner.Element == (object)element)
 					{
 						return floatieOwner;
 					}
@@ -367,7 +367,7 @@ namespace C1.Win.Ribbon.Design
 				}
 				else
 				{
-					floatieOwner = new RibbonItemDesigner(item);
+					floatieOwner = new global::RibbonItemDesigner(item);
 				}
 				AddFloatieOwner(floatieOwner);
 				floatieOwner.Attach(_sh);
@@ -410,7 +410,7 @@ namespace C1.Win.Ribbon.Design
 			{
 				for (int i = 0; i < _floatieOwners.Count; i++)
 				{
-					if ((object)_floatieOwners[i].XRibbonElement == (object)element)
+					if ((object)_floatieOwners[i].Element == (object)element)
 					{
 						_floatieOwners[i].Dispose();
 						_floatieOwners.RemoveAt(i);
@@ -433,7 +433,7 @@ namespace C1.Win.Ribbon.Design
 			base.InitializeNewComponent(defaultValues);
 			AddStatusBarPaneFloatieOwner(false);
 			AddStatusBarPaneFloatieOwner(true);
-			_statusBar.UpdateViewAreaWidth();
+			_statusBar.UpdateState(false, true);
 		}
 
 		/// <summary>

@@ -287,7 +287,7 @@ namespace C1.Win.Ribbon.Design
             _floatieForm = form;
             _floatieForm.FormClosed += FloatieFormClosed;
             _floatieForm.Location = p;
-            _floatieForm.CreateBorder(_handler);
+            _floatieForm.AttachOwner(_handler);
 
             (this as IFloatieController).BeforeShowFloatieForm();
             _floatieForm.Show();
@@ -496,7 +496,7 @@ namespace C1.Win.Ribbon.Design
                 }
                 else
                 {
-                    floatieOwner = new RibbonItemDesigner(item);
+                    floatieOwner = new global::RibbonItemDesigner(item);
                 }
 
                 AddFloatieOwner(floatieOwner);

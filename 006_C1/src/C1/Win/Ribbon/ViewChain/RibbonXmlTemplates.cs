@@ -61,9 +61,16 @@ namespace C1.Win.Ribbon
                 else if (value != null && pd.ShouldSerializeValue(this))
                     writer.WriteAttributeString(pd.Name, pd.Converter.ConvertToInvariantString(value));
             }
-            foreach (PropertyDescriptor pd in TemplateLists())
+            SaveLists(this, writer);
+            writer.WriteEndElement();
+        }
+
+        /// <summary>Writes a "list" element for each item list of an item or control that holds items.</summary>
+        internal static void SaveLists(object owner, XmlWriter writer)
+        {
+            foreach (PropertyDescriptor pd in TemplateLists(owner))
             {
-                IList list = (IList)pd.GetValue(this);
+                IList list = (IList)pd.GetValue(owner);
                 if (list == null || list.Count == 0)
                     continue;
                 writer.WriteStartElement("list");
@@ -72,7 +79,6 @@ namespace C1.Win.Ribbon
                     item.Save(writer);
                 writer.WriteEndElement();
             }
-            writer.WriteEndElement();
         }
 
         /// <summary>
@@ -91,11 +97,17 @@ namespace C1.Win.Ribbon
                 else
                     pd.SetValue(this, pd.Converter.ConvertFromInvariantString(node.Attributes[pd.Name].Value));
             }
-            PropertyDescriptorCollection lists = TypeDescriptor.GetProperties(this);
+            LoadLists(this, node, control);
+        }
+
+        /// <summary>Adds to the item lists of an item or control the items its "list" elements hold.</summary>
+        internal static void LoadLists(object owner, XmlNode node, IRibbonControl control)
+        {
+            PropertyDescriptorCollection lists = TypeDescriptor.GetProperties(owner);
             foreach (XmlNode listNode in node.ChildNodes)
             {
                 PropertyDescriptor pd = listNode.Name == "list" ? lists[XmlUtil.Read(listNode, "name", string.Empty)] : null;
-                IList list = pd != null ? pd.GetValue(this) as IList : null;
+                IList list = pd != null && IsItemList(pd.PropertyType) ? pd.GetValue(owner) as IList : null;
                 if (list == null)
                     continue;
                 foreach (XmlNode itemNode in listNode.ChildNodes)
@@ -123,9 +135,9 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>The item lists a template carries; the toolbars' and menus' link lists (the QAT's) only point at other items.</summary>
-        private System.Collections.Generic.IEnumerable<PropertyDescriptor> TemplateLists()
+        private static System.Collections.Generic.IEnumerable<PropertyDescriptor> TemplateLists(object owner)
         {
-            foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(this))
+            foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(owner))
             {
                 if (pd.SerializationVisibility == DesignerSerializationVisibility.Content && IsItemList(pd.PropertyType)
                     && !typeof(RibbonQatItemCollection).IsAssignableFrom(pd.PropertyType))
@@ -141,6 +153,46 @@ namespace C1.Win.Ribbon
                     return true;
             }
             return false;
+        }
+    }
+
+    public partial class C1StatusBar
+    {
+        /// <summary>Writes the panes' items to an XML template file (a "statusBar" element).</summary>
+        internal void Save(string fileName)
+        {
+            using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement("statusBar");
+                RibbonItem.SaveLists(this, writer);
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>
+        /// Reads the panes' items from an XML template file in place of the items they held; false (and the panes
+        /// as they were) when the file holds no status bar template.
+        /// </summary>
+        internal bool Load(string fileName)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            try
+            {
+                doc.Load(fileName);
+            }
+            catch (XmlException)
+            {
+                return false;
+            }
+            XmlNode root = doc.SelectSingleNode("statusBar");
+            if (root == null)
+                return false;
+            LeftPaneItems.ClearAndDispose();
+            RightPaneItems.ClearAndDispose();
+            RibbonItem.LoadLists(this, root, this);
+            RefreshPanes();
+            return true;
         }
     }
 }
