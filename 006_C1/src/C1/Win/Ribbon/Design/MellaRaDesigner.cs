@@ -422,7 +422,7 @@ namespace C1.Win.Ribbon.Design
             {
                 RemoveFloatieOwner(tab.XRibbonTab);
 
-                RibbonFloatieActions floatieOwner = new RibbonTabDesigner(tab);
+                RibbonFloatieActions floatieOwner = new global::RibbonTabDesigner(tab);
                 AddFloatieOwner(floatieOwner);
                 floatieOwner.Attach(_handler);
             }
@@ -634,9 +634,9 @@ namespace C1.Win.Ribbon.Design
         {
             base.InitializeNewComponent(defaultValues);
 
-            // ensure that ConfigToolBarHolder and ApplicationMenuHolder are present
-            _ribbon.EnsureConfigToolBarHolder();
-            _ribbon.EnsureApplicationMenuHolder();
+            // the config toolbar and the application menu are built on first use: build them now
+            GC.KeepAlive(_ribbon.ConfigToolBar);
+            GC.KeepAlive(_ribbon.ApplicationMenu);
 
             CreateInitialLayout();
         }
@@ -1139,11 +1139,11 @@ namespace C1.Win.Ribbon.Design
                 {
                     ar.Add(_ribbon.LargeImageList);
                 }
-                ar.Add(_ribbon.QatHolder);
-                ar.Add(_ribbon.ApplicationMenuHolder);
-                ar.Add(_ribbon.TopToolBarHolder);
-                ar.Add(_ribbon.BottomToolBarHolder);
-                ar.Add(_ribbon.ConfigToolBarHolder);
+                ar.Add(_ribbon.Qat);
+                ar.Add(_ribbon.ApplicationMenu);
+                ar.Add(_ribbon.TopToolBar);
+                ar.Add(_ribbon.BottomToolBar);
+                ar.Add(_ribbon.ConfigToolBar);
                 foreach (RibbonTab tab in _ribbon.Tabs)
                 {
                     if (tab.Site != null)

@@ -59,7 +59,8 @@ internal class GalleryDropDown : XRibbonDropDownBase
 
     /// <summary>
     /// Opens the menu for an item (null: the ribbon itself): adding the item to the quick access
-    /// toolbar or removing it from there, moving the toolbar, minimizing the ribbon.
+    /// toolbar or removing it from there, moving the toolbar, minimizing the ribbon, then the
+    /// ribbon's own context menu items.
     /// </summary>
     /// <param name="item">The item clicked, or null.</param>
     /// <param name="inQat">The item was clicked in the quick access toolbar.</param>
@@ -84,6 +85,8 @@ internal class GalleryDropDown : XRibbonDropDownBase
             () => qat.BelowRibbon = !qat.BelowRibbon));
         if (_ribbon.AllowMinimize)
             items.Add(new ContextMenuCommand(this, Strings.ContextMenu.Minimize, () => _ribbon.LayoutRoot.ToggleMinimized()));
+        foreach (RibbonItem extra in _ribbon.ContextMenuItems)
+            items.Add(extra.XRibbonElement);
         DropDownPane.ApplyStyleSet(_ribbon.LayoutRoot.RibbonStyleSet);
         position = screen;
         Owner = owner;

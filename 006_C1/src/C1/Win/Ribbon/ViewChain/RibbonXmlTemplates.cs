@@ -135,7 +135,7 @@ namespace C1.Win.Ribbon
         }
 
         /// <summary>The item lists a template carries; the toolbars' and menus' link lists (the QAT's) only point at other items.</summary>
-        private static System.Collections.Generic.IEnumerable<PropertyDescriptor> TemplateLists(object owner)
+        internal static System.Collections.Generic.IEnumerable<PropertyDescriptor> TemplateLists(object owner)
         {
             foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(owner))
             {
@@ -192,6 +192,52 @@ namespace C1.Win.Ribbon
             RightPaneItems.ClearAndDispose();
             RibbonItem.LoadLists(this, root, this);
             RefreshPanes();
+            return true;
+        }
+    }
+
+    public partial class MellaRa
+    {
+        /// <summary>Writes the ribbon's tabs, contextual tab groups and item lists to an XML template file (a "ribbon" element).</summary>
+        internal void Save(string fileName)
+        {
+            using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement("ribbon");
+                RibbonItem.SaveLists(this, writer);
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>
+        /// Reads the ribbon's tabs, contextual tab groups and item lists from an XML template file in place of
+        /// those it held; false (and the ribbon as it was) when the file holds no ribbon template.
+        /// </summary>
+        internal bool Load(string fileName)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            try
+            {
+                doc.Load(fileName);
+            }
+            catch (XmlException)
+            {
+                return false;
+            }
+            XmlNode root = doc.SelectSingleNode("ribbon");
+            if (root == null)
+                return false;
+            foreach (PropertyDescriptor pd in RibbonItem.TemplateLists(this))
+            {
+                IList list = (IList)pd.GetValue(this);
+                foreach (IDisposable item in new ArrayList(list))
+                {
+                    list.Remove(item);
+                    item.Dispose();
+                }
+            }
+            RibbonItem.LoadLists(this, root, this);
             return true;
         }
     }
