@@ -167,7 +167,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 
 		bool hasIcon = false;
 
-		RibbonIconItem iconItem = item as RibbonIconItem;
+		RibbonItem iconItem = item;
 		if (iconItem != null)
 		{
 			C1.Framework.C1BitmapIcon icon = iconItem.IconSet.GetNextAvailableIcon(RibbonConst.Ribbon_SmallImageSize) as C1.Framework.C1BitmapIcon;
@@ -191,7 +191,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 			{
 				imageIndex = 2;
 			}
-			else if (item is RibbonColorPicker || item is RibbonColorPickerItem)
+			else if (item is RibbonColorPicker)
 			{
 				imageIndex = 3;
 			}
@@ -207,7 +207,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 			{
 				imageIndex = 6;
 			}
-			else if (item is RibbonDropDownBase)
+			else if (item is RibbonMenu)
 			{
 				imageIndex = 7;
 			}
@@ -504,9 +504,10 @@ internal class TreeDesignerFloatieForm : FloatieForm
 		else
 		{
 			XRibbonTab tabElement = null;
-			if (item is RibbonItem)
+			// A group's and a tab's elements are no item elements: they are taken below.
+			if (item is RibbonItem && ((RibbonItem)item).XRibbonElement is XRibbonElement)
 			{
-				XRibbonElement element = ((RibbonItem)item).XRibbonElement;
+				XRibbonElement element = (XRibbonElement)((RibbonItem)item).XRibbonElement;
 				// Climbs out of nested drop-down panes to the outermost owning element, since
 				// items inside a closed drop-down cannot be selected on the surface themselves.
 				while (true)
@@ -530,7 +531,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 			else if (item is RibbonGroup)
 			{
 				RibbonGroup group = (RibbonGroup)item;
-				tabElement = group.XRibbonGroup.ad;
+				tabElement = group.XRibbonGroup.OwnerTab;
 
 				if (group.XRibbonGroup.IsVisible)
 				{
@@ -552,7 +553,7 @@ internal class TreeDesignerFloatieForm : FloatieForm
 			{
 				if (tabElement.IsVisible)
 				{
-					ribbon.d_.i(tabElement, ribbon.d_.ck);
+					ribbon.SelectedTab = tabElement.TabItem;
 				}
 			}
 		}

@@ -81,6 +81,12 @@ namespace C1.Win.Ribbon
             get { return (XRibbonTab)XRibbonElement; }
         }
 
+        /// <summary>Gets the tab's icons.</summary>
+        internal override C1.Framework.IconSet IconSet
+        {
+            get { return XRibbonTab.Icons; }
+        }
+
         /// <summary>
         /// A click on the tab selects it.
         /// </summary>

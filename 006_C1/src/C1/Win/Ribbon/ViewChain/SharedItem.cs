@@ -56,5 +56,11 @@ namespace C1.Win.Ribbon
         {
             get { return _shared ??= new SharedItem(XRibbonElement as XRibbonElement); }
         }
+
+        /// <summary>Gets the item's icons (a tab's are its element's own).</summary>
+        internal virtual IconSet IconSet
+        {
+            get { return SharedItem.Icons; }
+        }
     }
 }
