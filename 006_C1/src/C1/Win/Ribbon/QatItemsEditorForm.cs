@@ -128,7 +128,7 @@ namespace C1.Win.Ribbon
             RibbonGroup ribbonGroup = item.Item as RibbonGroup;
             if (ribbonGroup != null)
             {
-              list.Add(ribbonGroup.XmlGroup);
+              list.Add(ribbonGroup.XRibbonGroup);
             }
           }
         }
@@ -217,7 +217,7 @@ namespace C1.Win.Ribbon
       int imageIndex = 15;
       bool setImage = false;
 
-      RibbonIconItem icItem = item as RibbonIconItem;
+      RibbonItem icItem = item;
 
       if (icItem != null)
       {
@@ -241,7 +241,7 @@ namespace C1.Win.Ribbon
         {
           imageIndex = 2;
         }
-        else if (item is RibbonColorPicker || item is RibbonColorPickerItem)
+        else if (item is RibbonColorPicker)
         {
           imageIndex = 3;
         }
@@ -257,7 +257,7 @@ namespace C1.Win.Ribbon
         {
           imageIndex = 6;
         }
-        else if (item is RibbonDropDownBase)
+        else if (item is RibbonMenu)
         {
           imageIndex = 7;
         }
@@ -513,7 +513,7 @@ namespace C1.Win.Ribbon
       CheckButtons();
     }
 
-    void listBox1_DrawItem(object sender, DrawItemEventArgs e)
+    void listBox1_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
     {
       // Index is -1 when the list is empty.
       if (e.Index < 0)
