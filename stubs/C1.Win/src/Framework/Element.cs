@@ -129,8 +129,14 @@ namespace C1.Framework
 
         public virtual void Dispose()
         {
+            FinalizeUI();
             if (_children != null)
                 foreach (Element c in _children.ToArray()) c.Dispose();
+        }
+
+        /// <summary>Lets the element take down the parts it built (its children, handlers) as it is disposed.</summary>
+        protected virtual void FinalizeUI()
+        {
         }
         #endregion
 
