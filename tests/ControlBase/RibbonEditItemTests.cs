@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.Ribbon;
@@ -17,6 +19,26 @@ namespace Tests.ControlBase
             box.Text = "typed";
             typeof(TextBox).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyPressEventArgs('\r') });
             Assert.Equal("typed", item.Text);
+        }
+
+        // A number typed into a numeric box is read and kept inside the box's range; text that is no number leaves the value.
+        [Fact]
+        public void NumericBoxReadsTypedNumberIntoItsRange()
+        {
+            var box = new RibbonNumericBox { Maximum = 50 };
+            box.Text = 75.ToString(CultureInfo.CurrentCulture);
+            Assert.Equal(50m, box.Value);
+            box.Text = "abc";
+            Assert.Equal(50m, box.Value);
+        }
+
+        // A time typed into a time picker changes the time of day and keeps the date.
+        [Fact]
+        public void TimePickerTakesTypedTimeOnItsDate()
+        {
+            var picker = new RibbonTimePicker { Value = new DateTime(2020, 5, 6, 1, 2, 0) };
+            picker.Text = new DateTime(2000, 1, 1, 14, 30, 0).ToString("t", CultureInfo.CurrentCulture);
+            Assert.Equal(new DateTime(2020, 5, 6, 14, 30, 0), picker.Value);
         }
 
         // A progress bar keeps its value between its minimum and maximum, also when the range shrinks.
