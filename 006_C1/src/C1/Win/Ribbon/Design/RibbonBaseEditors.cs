@@ -499,7 +499,7 @@ namespace C1.Win.Ribbon.Design
 					ControlHostPickerDialog rcc = new ControlHostPickerDialog(idh, false);
 					if (rcc.ShowDialog() == DialogResult.OK)
 					{
-						ret = rcc.Ctrl;
+						ret = rcc.CreatedControlHost;
 					}
 					rcc.Dispose();
 				}
@@ -646,7 +646,7 @@ namespace C1.Win.Ribbon.Design
 					ControlHostPickerDialog rcc = new ControlHostPickerDialog(idh, false);
 					if (rcc.ShowDialog() == DialogResult.OK)
 					{
-						ret = rcc.Ctrl;
+						ret = rcc.CreatedControlHost;
 					}
 					rcc.Dispose();
 				}
@@ -943,7 +943,7 @@ namespace C1.Win.Ribbon.Design
 		#region Overriding MaintainQatItems
 		protected override object SetItems(object editValue, object[] value)
 		{
-			RibbonTabGroupCollection tabGroups = editValue as RibbonTabGroupCollection;
+			RibbonContextualTabGroupCollection tabGroups = editValue as RibbonContextualTabGroupCollection;
 			if (tabGroups == null || tabGroups.HoldQatItems)
 			{
 				return base.SetItems(editValue, value);
