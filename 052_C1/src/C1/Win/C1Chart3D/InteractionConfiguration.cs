@@ -15,7 +15,7 @@ namespace C1.Win.C1Chart3D
 	/// <summary>
 	/// A collection containing the chart interactivity actions.
 	/// </summary>
-	[Editor(typeof(ActionCollectionEditor), typeof(Design.UITypeEditor))]
+	[Editor(typeof(ActionCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
 	public class ActionCollection : System.Collections.ReadOnlyCollectionBase
 	{
 		private Chart3DView m_view;
