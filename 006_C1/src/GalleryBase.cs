@@ -54,7 +54,7 @@ internal abstract class GalleryBase : IDisposable
 		var icon = sender as GalleryItem2;
 		if (icon != null)
 		{
-			Host.c(IconHelper.a(icon.Icon));
+			Host.SelectIcon(IconHelper.CloneIcon(icon.Icon));
 		}
 	}
 

@@ -242,7 +242,7 @@ internal class RibbonResizeBorders
 		// above it in the z-order. The active state and frame colour are re-read here because the
 		// strip's handle can be created after Show or UpdateColor has already run.
 		Win32.SetWindowLongPtr(sizingHandle.Handle, -8, m_form.Handle);
-		m_fActive = m_form.IsActive;
+		m_fActive = m_form.IsFormActive;
 		m_cFrame = m_form.ResizingFrameColor(m_fActive);
 		if (m_fShown)
 			sizingHandle.UpdateLayeredBitmap(true);

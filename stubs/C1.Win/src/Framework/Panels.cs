@@ -33,6 +33,13 @@ namespace C1.Framework
                 Children[i].Left += dx;
         }
 
+        /// <summary>Gives the panel its parent's size (no parent: the size stays).</summary>
+        protected void SizeToParent()
+        {
+            if (Parent != null)
+                Size = Parent.Size;
+        }
+
         public BasePanel() { }
         public BasePanel(Style style) : base(style) { }
     }

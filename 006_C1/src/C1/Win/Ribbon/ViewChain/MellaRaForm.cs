@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace C1.Win.Ribbon
@@ -16,6 +17,24 @@ namespace C1.Win.Ribbon
         internal bool CanInteract
         {
             get { return Enabled && !IsDisposed && !Disposing; }
+        }
+
+        /// <summary>Gets whether the form's window exists and shows.</summary>
+        internal bool RealizedWindow
+        {
+            get { return IsHandleCreated && Visible; }
+        }
+
+        /// <summary>The colour of the resize frame drawn around the form, as the form is active or not.</summary>
+        internal Color ResizingFrameColor(bool active)
+        {
+            return active ? SystemColors.ActiveBorder : SystemColors.InactiveBorder;
+        }
+
+        /// <summary>Sets the cursor again to the form's own one.</summary>
+        internal void RefreshCursor()
+        {
+            System.Windows.Forms.Cursor.Current = Cursor;
         }
 
         protected override void OnActivated(EventArgs e)
