@@ -21,6 +21,11 @@ namespace DALRINOR.Entity.Storage
          OnCriteriaChanged();
       }
 
+      void IEntityCriteriaApplicator<TProperty>.ApplyCriteria(IEntityCriteriaBuilder<TProperty> builder)
+      {
+         ApplyCriteria((EntityCriteriaBuilder<TProperty>)builder);
+      }
+
       public IEnumerable<T> FilterItems<T>(IEnumerable<T> entities)
       {
          return entities.Where(ent =>

@@ -6,7 +6,7 @@ namespace DALRINOR.Entity.Storage
    /// Holds the criteria items that come from the properties of a bound entity. It is built only
    /// through Initialize.
    /// </summary>
-   public class EntityCriteriaBuilder<TProperty>
+   public class EntityCriteriaBuilder<TProperty> : DALRINOR.Common.Extensions.PCL.IEntityCriteriaBuilder<TProperty>
    {
       private EntityCriteriaBuilder(IEnumerable<EntityCriteriaBuilderItem<TProperty>> items, object boundEntity)
       {

@@ -164,6 +164,8 @@ namespace DALRINOR.Common.DB.PCL
 
 	public interface IEnhancedLookup<out T> : IEnhancedLookup, IEnumerable<T>
 	{
+		/// <summary>The value a new record starts with.</summary>
+		T Default();
 	}
 
 	/// <summary>
@@ -236,6 +238,9 @@ namespace DALRINOR.Common.DB.PCL
 		}
 
 		LookupValue IEnhancedLookup.GetByID(int id) => GetByID(id);
+
+		/// <summary>A plain list starts a new record with its first value; EnhancedLookup says its own.</summary>
+		T IEnhancedLookup<T>.Default() => this.FirstOrDefault();
 
 		public void Refresh()
 		{
@@ -319,7 +324,7 @@ namespace DALRINOR.Common.DB.PCL
 	/// <summary>
 	/// A lookup list whose values can be added, changed and removed.
 	/// </summary>
-	public class EnhancedLookup<T> : Lookup<T> where T : EnhancedLookupValue
+	public class EnhancedLookup<T> : Lookup<T>, IEnhancedLookup<T> where T : EnhancedLookupValue
 	{
 		public EnhancedLookup() { }
 

@@ -39,5 +39,15 @@ namespace DALRINOR.Common.Extensions.PCL
 		string SearchString { get; set; }
 		IEnumerable<T> FilterItems<T>(IEnumerable<T> entities);
 		event EventHandler CriteriaChanged;
+		/// <summary>Filters from now on by the builder's criteria and raises CriteriaChanged.</summary>
+		void ApplyCriteria(IEntityCriteriaBuilder<TProperty> builder);
+	}
+
+	/// <summary>
+	/// The criteria a user can enter for an entity type, as an applicator filters by them (the builder
+	/// itself, EntityCriteriaBuilder, lives in DALRINOR.Entity.Storage).
+	/// </summary>
+	public interface IEntityCriteriaBuilder<TProperty>
+	{
 	}
 }

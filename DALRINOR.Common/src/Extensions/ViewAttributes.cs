@@ -153,7 +153,11 @@ namespace DALRINOR.Common.Extensions.PCL
 	{
 		Value,
 		Range,
-		SearchField
+		SearchField,
+		/// <summary>Value under the name the search-and-filter forms use: a row that picks one value.</summary>
+		SelectValue = Value,
+		/// <summary>SearchField under the name the search-and-filter forms use: a field with no row that the free text searches.</summary>
+		Hidden = SearchField
 	}
 
 	/// <summary>

@@ -76,6 +76,25 @@ namespace VisualHint.SmartPropertyGrid
             return this;
         }
 
+        /// <summary>
+        /// To the last row of the walk: the last sibling, or for a deep walk the last row of the grid (the last
+        /// row under the last root, down its shown children).
+        /// </summary>
+        public PropertyEnumerator MoveLast()
+        {
+            if (!_Deep && Property != null)
+            {
+                Property = Shown(Siblings(Property)).LastOrDefault();
+                return this;
+            }
+
+            var last = Shown(Grid.RootProperties).LastOrDefault();
+            while (last != null && (!_VisibleOnly || last.Expanded) && Shown(last.Children).Any())
+                last = Shown(last.Children).Last();
+            Property = last;
+            return this;
+        }
+
         public PropertyEnumerator Clone() => new PropertyEnumerator(Grid, Property, _Deep, _VisibleOnly);
 
         private IEnumerable<Property> Shown(IEnumerable<Property> rows) => _VisibleOnly ? rows.Where(p => p.Visible) : rows;

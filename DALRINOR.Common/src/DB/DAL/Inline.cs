@@ -34,6 +34,14 @@ namespace DALRINOR.Common.DB.PCL
 
 		public IDBConnectionProvider ConnectionProvider { get; }
 
+		/// <summary>As ExecuteDbTransaction, returning what the work returns.</summary>
+		public static T ExecuteDbTransaction<T>(Func<DbTransaction, T> work, IDBConnectionProvider connectionProvider, DbTransaction outerTransaction = null)
+		{
+			T result = default(T);
+			ExecuteDbTransaction(transaction => { result = work(transaction); }, connectionProvider, outerTransaction);
+			return result;
+		}
+
 		/// <summary>
 		/// Runs the work inside the caller's transaction when one is given; else in a transaction of its own on
 		/// a new connection of the provider, committed when the work ends and rolled back when it throws.

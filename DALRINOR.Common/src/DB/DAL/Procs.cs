@@ -32,6 +32,16 @@ namespace DALRINOR.Common.Extensions.PCL
 		/// </summary>
 		public static DbConnection CreateConnection(this DALRINOR.Common.DB.PCL.IDBConnectionProvider provider, bool autoCommit) => provider.CreateConnection();
 
+		/// <summary>Adds a parameter named name of the given type, with no value yet, to the command.</summary>
+		public static DbParameter AddParameter(this DbCommand command, string name, System.Data.DbType type)
+		{
+			DbParameter parameter = command.CreateParameter();
+			parameter.ParameterName = name;
+			parameter.DbType = type;
+			command.Parameters.Add(parameter);
+			return parameter;
+		}
+
 		/// <summary>Adds a parameter named name with value (DBNull for null) to the command.</summary>
 		public static DbParameter AddParameterWithValue(this DbCommand command, string name, object value)
 		{

@@ -1,0 +1,42 @@
+using DALRINOR.Roadsoft.Shared.PCL;
+
+namespace VELVATEC.Roadsoft.Shared.OM
+{
+	/// <summary>
+	/// A point located along the framework: the PR and milepoint it is at, the framework point (PtID) it is
+	/// measured from with the distance from it, and the framework segment (with its milepoints) that holds it.
+	/// </summary>
+	public class ReferencedPoint
+	{
+		public ReferencedPoint(int referencedShapeUID, PR pr, string ptID, decimal referenceMiles, decimal milepoint, int fwSegID,
+		                       int originalFWSegID, decimal bmp, decimal emp)
+		{
+			ReferencedShapeUID = referencedShapeUID;
+			PR = pr;
+			PtID = ptID;
+			ReferenceMiles = referenceMiles;
+			Milepoint = milepoint;
+			FWSegID = fwSegID;
+			OriginalFWSegID = originalFWSegID;
+			BMP = bmp;
+			EMP = emp;
+		}
+
+		/// <summary>UID of the shape that stands at this point (-1 where none yet).</summary>
+		public int ReferencedShapeUID { get; set; }
+		public PR PR { get; private set; }
+		public string PtID { get; private set; }
+		/// <summary>Distance from PtID; negative where it is measured back from the segment's end.</summary>
+		public decimal ReferenceMiles { get; private set; }
+		public decimal Milepoint { get; private set; }
+		public int FWSegID { get; private set; }
+		public int OriginalFWSegID { get; private set; }
+		public decimal BMP { get; private set; }
+		public decimal EMP { get; private set; }
+
+		public override string ToString()
+		{
+			return string.Format("PR {0} MP {1} ({2} {3:+0.000;-0.000}) FWSeg {4}", (int)PR, Milepoint, PtID, ReferenceMiles, FWSegID);
+		}
+	}
+}
