@@ -9,7 +9,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 {
 	[Table("PRName_View", "dbo", IncludeCustomFieldsTable = false, IncludeSettingsTable = false, InitializeDBContext = false)]
 	[TableInitialization(ReadDataOnly = true, SkipSchemaChanges = true)]
-	public class PR: IEquatable<int>, IEquatable<PR>, INotifyPropertyChanged, IEntityModel, IShapeGroup
+	public class PR: VELVATEC.Roadsoft.Shared.OM.RoadPath, IEquatable<int>, IEquatable<PR>, INotifyPropertyChanged, IEntityModel, IShapeGroup
 	{
 		/// <summary>The route numbers with the given IDs, as the shared DAL reads them.</summary>
 		public static System.Collections.Generic.IEnumerable<PR> RetrivePRs(System.Collections.Generic.IEnumerable<int> ids) => SharedDAL.OM.PR.RetrivePRs(ids);
