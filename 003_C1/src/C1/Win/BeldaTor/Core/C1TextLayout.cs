@@ -102,6 +102,15 @@ namespace C1.Win.BeldaTor.Util
 		}
 
 		/// <summary>
+		/// The distance of the character from the line's start and its width.
+		/// </summary>
+		internal void MeasureChar(Graphics g, int index, out double left, out double width)
+		{
+			left = MeasureRange(g, 0, index);
+			width = MeasureRange(g, index, index + 1);
+		}
+
+		/// <summary>
 		/// The index of the character at a distance from the line's start, or -1 past its end.
 		/// </summary>
 		internal int HitTest(Graphics g, double x)

@@ -25,6 +25,10 @@ namespace C1.Win.BeldaTor
 	/// </summary>
 	public interface IC1HighlightingManager
 	{
+		/// <summary>
+		/// The highlights of the fragment's text, or null when it has none.
+		/// </summary>
+		IList<C1FragmentHighlight> GetFragmentHighlight(RenderFragment fragment);
 	}
 
 	/// <summary>

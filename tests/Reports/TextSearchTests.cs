@@ -1,0 +1,51 @@
+using System.Linq;
+using System.Threading;
+using C1.Win.BeldaTor;
+using Xunit;
+
+namespace Tests.Reports
+{
+	public class TextSearchTests
+	{
+		class ParagraphsSource : BeldaTorSource
+		{
+			protected override BeldaTor CreateDocument()
+			{
+				var doc = new BeldaTor();
+				doc.PageSettings = new C1PageSettings { Width = 400, Height = 300, LeftMargin = 20, TopMargin = 20, RightMargin = 20, BottomMargin = 20 };
+				for (int i = 0; i < 30; i++)
+					doc.Body.Children.Add(new RenderParagraph(i == 25 ? "the Needle here" : "Line " + i + " needles"));
+				return doc;
+			}
+		}
+
+		[Fact]
+		public void WholeWordSearchFindsTheWordsPageAndBox()
+		{
+			var source = new ParagraphsSource();
+			source.Generate();
+			using (var manager = new C1TextSearchManager(source))
+			using (var done = new ManualResetEventSlim())
+			{
+				FindActionCompletedEventArgs result = null;
+				manager.FindActionCompleted += (s, e) => { result = e; done.Set(); };
+				manager.FindStartAsync(0, SearchScope.WholeDocument, new C1FindTextParams("needle", true, false), false);
+				Assert.True(done.Wait(10000));
+
+				C1FoundPosition found = result.Position;
+				C1Page page = source.Document.Pages[found.GetPage().PageIndex];
+				RenderFragment line = page.Fragments.First(f => ((RenderTextFragment)f).GetText() == "the Needle here");
+				Assert.Equal("Needle", found.GetText());
+				var range = (C1TextBlockRange)found.GetFragmentRange(line);
+				Assert.Equal(4, range[0].StartPosition);
+				Assert.True(found.GetStart().PageCoords.GetBounds().Left > line.Bounds.Left);
+				Assert.Equal(line.Bounds.Top, found.GetEnd().PageCoords.GetBounds().Top);
+
+				done.Reset();
+				manager.FindNextAsync(found, false);
+				Assert.True(done.Wait(10000));
+				Assert.Null(result.Position);
+			}
+		}
+	}
+}
