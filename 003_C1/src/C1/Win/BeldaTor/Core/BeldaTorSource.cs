@@ -55,10 +55,74 @@ namespace C1.Win.BeldaTor
 		/// </summary>
 		public void Generate()
 		{
-			BeldaTor doc = CreateDocument();
-			doc.Generate();
-			_document = doc;
+			IsBusy = true;
+			try
+			{
+				OnLongOperation(new LongOperationEventArgs(0, false));
+				BeldaTor doc = CreateDocument();
+				if (PageSettings != null)
+					doc.PageSettings = PageSettings;
+				doc.Generate();
+				_document = doc;
+				OnLongOperation(new LongOperationEventArgs(1, false));
+			}
+			finally
+			{
+				IsBusy = false;
+			}
 			PageCountChanged?.Invoke(this, EventArgs.Empty);
+			PagesLoaded?.Invoke(this, new PagesLoadedEventArgs(0, PageCount));
+		}
+
+		/// <summary>
+		/// Gets or sets the page size and margins that the generated document is laid out with; null
+		/// keeps the document's own.
+		/// </summary>
+		public C1PageSettings PageSettings { get; set; }
+
+		/// <summary>
+		/// Gets or sets whether the document is shown page by page; this source lays it out on pages
+		/// only (see <see cref="Features"/>).
+		/// </summary>
+		public bool Paginated { get; set; } = true;
+
+		/// <summary>
+		/// Gets what this source supports: pages, and text search on them.
+		/// </summary>
+		public virtual BeldaTorSourceFeatures Features { get { return PagedFeatures.Instance; } }
+
+		/// <summary>
+		/// Gets the generated document's title, or null.
+		/// </summary>
+		public string DocumentName { get { return _document != null ? _document.DocumentInfo.Title : null; } }
+
+		/// <summary>
+		/// Gets whether the document is being generated.
+		/// </summary>
+		public bool IsBusy { get; private set; }
+
+		/// <summary>
+		/// Occurs when pages of the document have been made.
+		/// </summary>
+		public event PagesLoadedEventHandler PagesLoaded;
+
+		/// <summary>
+		/// Occurs when the generation starts and when it ends.
+		/// </summary>
+		public event LongOperationEventHandler LongOperation;
+
+		protected virtual void OnLongOperation(LongOperationEventArgs e)
+		{
+			LongOperation?.Invoke(this, e);
+		}
+
+		sealed class PagedFeatures : BeldaTorSourceFeatures
+		{
+			internal static readonly PagedFeatures Instance = new PagedFeatures();
+			public override bool SupportsPaginated { get { return true; } }
+			public override bool SupportsNonPaginated { get { return false; } }
+			public override bool SupportsTextSearchInPaginatedMode { get { return true; } }
+			public override bool SupportsTextSelectionInPaginatedMode { get { return false; } }
 		}
 
 		/// <summary>
@@ -66,4 +130,30 @@ namespace C1.Win.BeldaTor
 		/// </summary>
 		protected abstract BeldaTor CreateDocument();
 	}
+
+	/// <summary>
+	/// The progress of a long operation of a source.
+	/// </summary>
+	public class LongOperationEventArgs : EventArgs
+	{
+		public LongOperationEventArgs(double complete, bool canCancel)
+		{
+			Complete = complete;
+			CanCancel = canCancel;
+		}
+
+		/// <summary>
+		/// The part done, from 0 to 1.
+		/// </summary>
+		public double Complete { get; private set; }
+
+		public bool CanCancel { get; private set; }
+
+		/// <summary>
+		/// Set by a handler to ask a cancellable operation to stop.
+		/// </summary>
+		public bool Cancel { get; set; }
+	}
+
+	public delegate void LongOperationEventHandler(object sender, LongOperationEventArgs e);
 }
