@@ -47,5 +47,19 @@ namespace Tests.Reports
 				Assert.Null(result.Position);
 			}
 		}
+		[Fact]
+		public void HitPointsSelectAWordAndTheTextBetweenThem()
+		{
+			var source = new ParagraphsSource();
+			source.Generate();
+			C1Page page = source.Document.Pages[0];
+			RenderFragment first = page.Fragments[0], second = page.Fragments[1];
+			HitTestInfo a = page.HitTest(null, new C1.Win.Interop.Point(first.Bounds.Left + 1, first.Bounds.Top + 1));
+			HitTestInfo b = page.HitTest(null, new C1.Win.Interop.Point(second.Bounds.Left + 1, second.Bounds.Top + 1));
+
+			Assert.Equal(PageArea.PageBody, a.PageArea);
+			Assert.Equal("Line", source.GetWordDocumentRange(a.TextPosition, null).GetText());
+			Assert.Equal("Line 0 needles" + System.Environment.NewLine + "L", source.GetDocumentRange(b.TextPosition, a.TextPosition, null).GetText());
+		}
 	}
 }

@@ -87,7 +87,7 @@ namespace C1.Win.BeldaTor
 		public bool Paginated { get; set; } = true;
 
 		/// <summary>
-		/// Gets what this source supports: pages, and text search on them.
+		/// Gets what this source supports: pages, and text search and selection on them.
 		/// </summary>
 		public virtual BeldaTorSourceFeatures Features { get { return PagedFeatures.Instance; } }
 
@@ -116,13 +116,45 @@ namespace C1.Win.BeldaTor
 			LongOperation?.Invoke(this, e);
 		}
 
+		/// <summary>
+		/// The text from one character to the other (both included), or null.
+		/// </summary>
+		public BeldaTorRange GetDocumentRange(BeldaTorTextPosition start, BeldaTorTextPosition end, C1.Win.BeldaTor.Util.C1Graphics graphics)
+		{
+			return BeldaTorDocumentRange.Between(_document, start, end);
+		}
+
+		/// <summary>
+		/// The word at the character, or null.
+		/// </summary>
+		public BeldaTorRange GetWordDocumentRange(BeldaTorTextPosition position, C1.Win.BeldaTor.Util.C1Graphics graphics)
+		{
+			return BeldaTorDocumentRange.Word(position);
+		}
+
+		/// <summary>
+		/// All the text of the document, or null when it has none.
+		/// </summary>
+		public BeldaTorRange GetWholeDocumentRange(C1.Win.BeldaTor.Util.C1Graphics graphics)
+		{
+			return _document != null ? BeldaTorDocumentRange.FromPages(_document.Pages) : null;
+		}
+
+		/// <summary>
+		/// All the text of the page, or null when it has none.
+		/// </summary>
+		public BeldaTorRange GetPageDocumentRange(C1Page page, C1.Win.BeldaTor.Util.C1Graphics graphics)
+		{
+			return BeldaTorDocumentRange.FromPages(new[] { page });
+		}
+
 		sealed class PagedFeatures : BeldaTorSourceFeatures
 		{
 			internal static readonly PagedFeatures Instance = new PagedFeatures();
 			public override bool SupportsPaginated { get { return true; } }
 			public override bool SupportsNonPaginated { get { return false; } }
 			public override bool SupportsTextSearchInPaginatedMode { get { return true; } }
-			public override bool SupportsTextSelectionInPaginatedMode { get { return false; } }
+			public override bool SupportsTextSelectionInPaginatedMode { get { return true; } }
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ namespace C1.Win.BeldaTor.Util
 	/// </summary>
 	public class C1Graphics
 	{
-		readonly Graphics _graphics;
+		Graphics _graphics;
 
 		public C1Graphics(Graphics graphics)
 		{
@@ -18,6 +18,21 @@ namespace C1.Win.BeldaTor.Util
 		}
 
 		public Graphics Graphics { get { return _graphics; } }
+
+		/// <summary>
+		/// Points the drawing at another GDI+ graphics.
+		/// </summary>
+		protected void SetGraphics(Graphics graphics)
+		{
+			_graphics = graphics;
+		}
+
+		/// <summary>
+		/// Releases what the drawer holds: the GDI+ graphics belongs to the caller.
+		/// </summary>
+		public virtual void Dispose()
+		{
+		}
 
 		public void FillRectangle(Color color, Rect rect)
 		{

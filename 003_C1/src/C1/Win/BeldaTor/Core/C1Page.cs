@@ -21,6 +21,116 @@ namespace C1.Win.BeldaTor
 			PageIndex = pageIndex;
 			PageWidth = settings.Width;
 			PageHeight = settings.Height;
+			_settings = settings;
+		}
+
+		readonly C1PageSettings _settings;
+
+		/// <summary>
+		/// The page's column in the grid of pages: pages are not split across, so always 0.
+		/// </summary>
+		public int X { get { return 0; } }
+
+		/// <summary>
+		/// The page's row in the grid of pages: its index.
+		/// </summary>
+		public int Y { get { return PageIndex; } }
+
+		/// <summary>
+		/// The page's width with its margins.
+		/// </summary>
+		public double FullWidth { get { return PageWidth; } }
+
+		public double FullHeight { get { return PageHeight; } }
+
+		/// <summary>
+		/// Tells what lies at a point of the page (document units): its area, and on a line of text
+		/// the fragment, the character, its link and tooltip.
+		/// </summary>
+		public HitTestInfo HitTest(C1Graphics graphics, Point pt)
+		{
+			HitTestInfo hti = null;
+			foreach (RenderFragment f in _fragments)
+			{
+				Rect b = f.Bounds;
+				if (pt.X < b.Left || pt.X >= b.Right || pt.Y < b.Top || pt.Y >= b.Bottom)
+					continue;
+				var tf = f as RenderTextFragment;
+				if (tf != null && tf.HasText())
+				{
+					using (GraphicsHolder gh = _document.CreateGraphicsHolder())
+					{
+						hti = tf.HitTest(gh.Graphics, new Point(pt.X - b.Left, pt.Y - b.Top));
+						int index = tf.BuildTextLayout().HitTest(gh.Graphics, pt.X - b.Left);
+						if (index >= 0)
+						{
+							double left, width;
+							tf.BuildTextLayout().MeasureChar(gh.Graphics, index, out left, out width);
+							hti.TextPosition = new FragmentTextPosition(tf, index, new C1CaretCoords(new Point(b.Left + left, b.Top), new Point(b.Left + left, b.Bottom)));
+							hti.IsInsideText = true;
+						}
+					}
+				}
+				else
+					hti = new HitTestInfo { ToolTip = f.RenderObject.ToolTip, Hyperlink = f.RenderObject.Hyperlink };
+				hti.Fragment = f;
+				break;
+			}
+			if (hti == null)
+				hti = new HitTestInfo();
+			hti.PageArea = GetArea(pt);
+			return hti;
+		}
+
+		/// <summary>
+		/// The body, one of the eight margin areas, or none outside the page.
+		/// </summary>
+		PageArea GetArea(Point pt)
+		{
+			if (pt.X < 0 || pt.Y < 0 || pt.X > PageWidth || pt.Y > PageHeight)
+				return PageArea.None;
+			int col = pt.X < _settings.LeftMargin ? 0 : pt.X > PageWidth - _settings.RightMargin ? 2 : 1;
+			int row = pt.Y < _settings.TopMargin ? 0 : pt.Y > PageHeight - _settings.BottomMargin ? 2 : 1;
+			PageArea[,] areas =
+			{
+				{ PageArea.MarginLeftTop, PageArea.MarginTop, PageArea.MarginRightTop },
+				{ PageArea.MarginLeft, PageArea.PageBody, PageArea.MarginRight },
+				{ PageArea.MarginLeftBottom, PageArea.MarginBottom, PageArea.MarginRightBottom },
+			};
+			return areas[row, col];
+		}
+
+		/// <summary>
+		/// A character of a text fragment: equal to another of the same fragment and index.
+		/// </summary>
+		internal sealed class FragmentTextPosition : BeldaTorTextPosition
+		{
+			readonly RenderTextFragment _fragment;
+			readonly C1CaretCoords _coords;
+
+			internal FragmentTextPosition(RenderTextFragment fragment, int index, C1CaretCoords coords)
+			{
+				_fragment = fragment;
+				Index = index;
+				_coords = coords;
+			}
+
+			internal int Index { get; private set; }
+
+			public override C1CaretCoords PageCoords { get { return _coords; } }
+
+			public override RenderFragment RenderFragment { get { return _fragment; } }
+
+			public override bool Equals(object obj)
+			{
+				var other = obj as FragmentTextPosition;
+				return other != null && other._fragment == _fragment && other.Index == Index;
+			}
+
+			public override int GetHashCode()
+			{
+				return _fragment.GetHashCode() ^ Index;
+			}
 		}
 
 		public BeldaTor Document { get { return _document; } }
@@ -42,7 +152,9 @@ namespace C1.Win.BeldaTor
 		/// </summary>
 		public void Draw(C1Graphics graphics, Point offset, Rect? clip, IC1HighlightingManager highlighter, DrawAttrs attrs)
 		{
-			graphics.FillRectangle(attrs.FillColor, new Rect(offset.X, offset.Y, PageWidth, PageHeight));
+			var dx = graphics as C1DXGraphics;
+			Color fill = dx != null && dx.FillColor.HasValue ? ToColor(dx.FillColor.Value) : attrs.FillColor;
+			graphics.FillRectangle(fill, new Rect(offset.X, offset.Y, PageWidth, PageHeight));
 			foreach (RenderFragment f in _fragments)
 			{
 				if (clip.HasValue)
@@ -54,6 +166,11 @@ namespace C1.Win.BeldaTor
 				}
 				f.Draw(graphics, offset);
 			}
+		}
+
+		static Color ToColor(C1.Util.DX.ColorF c)
+		{
+			return Color.FromArgb((int)Math.Round(c.A * 255), (int)Math.Round(c.R * 255), (int)Math.Round(c.G * 255), (int)Math.Round(c.B * 255));
 		}
 
 		/// <summary>

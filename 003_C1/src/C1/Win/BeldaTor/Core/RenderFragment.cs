@@ -21,6 +21,28 @@ namespace C1.Win.BeldaTor
 	{
 		public C1Hyperlink Hyperlink { get; set; }
 		public string ToolTip { get; set; }
+
+		/// <summary>
+		/// The fragment at the point, or null.
+		/// </summary>
+		public RenderFragment Fragment { get; set; }
+
+		/// <summary>
+		/// The character at the point, or null off text.
+		/// </summary>
+		public BeldaTorTextPosition TextPosition { get; set; }
+
+		public bool IsInsideText { get; set; }
+
+		public PageArea PageArea { get; set; }
+
+		/// <summary>
+		/// Whether the other point lies on the same fragment and link (a press and its release).
+		/// </summary>
+		public bool IsSameArea(HitTestInfo other)
+		{
+			return other != null && other.Fragment == Fragment && other.Hyperlink == Hyperlink;
+		}
 	}
 
 	/// <summary>
