@@ -227,9 +227,9 @@ internal class PageView : IDisposable
       // Fallback only: the point is inside the page when it lies within [0, width] x [0, height],
       // edges included.
       if (x >= 0.0 && x <= (double) this.pageWidth && y >= 0.0 && y <= (double) this.pageHeight)
-        hitTestInfo.PageArea = PageArea.PageContent;
+        hitTestInfo.PageArea = PageArea.PageBody;
       else
-        hitTestInfo.PageArea = PageArea.Undefined;
+        hitTestInfo.PageArea = PageArea.None;
     }
     return hitTestInfo;
   }

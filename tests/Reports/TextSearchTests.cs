@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using C1.Win.Interop;
 using System.Threading;
 using C1.Win.BeldaTor;
 using Xunit;
@@ -16,6 +18,23 @@ namespace Tests.Reports
 				for (int i = 0; i < 30; i++)
 					doc.Body.Children.Add(new RenderParagraph(i == 25 ? "the Needle here" : "Line " + i + " needles"));
 				return doc;
+			}
+		}
+
+		class Highlighter : IC1HighlightingManager
+		{
+			readonly C1TextSearchManager _manager;
+
+			public Highlighter(C1TextSearchManager manager)
+			{
+				_manager = manager;
+			}
+
+			public IList<C1FragmentHighlight> GetFragmentHighlight(RenderFragment fragment)
+			{
+				var result = new List<C1FragmentHighlight>();
+				_manager.GetFragmentHighligh(result, fragment, new C1HighlightAttrs { BackColor = System.Drawing.Color.Yellow }, new C1HighlightAttrs { BackColor = System.Drawing.Color.Yellow });
+				return result;
 			}
 		}
 
@@ -40,6 +59,16 @@ namespace Tests.Reports
 				Assert.Equal(4, range[0].StartPosition);
 				Assert.True(found.GetStart().PageCoords.GetBounds().Left > line.Bounds.Left);
 				Assert.Equal(line.Bounds.Top, found.GetEnd().PageCoords.GetBounds().Top);
+
+				// The page draws the match's highlight behind its text.
+				var highlighter = new Highlighter(manager);
+				Rect box = found.GetStart().PageCoords.GetBounds();
+				using (var bmp = new System.Drawing.Bitmap((int)page.PageWidth, (int)page.PageHeight))
+				{
+					using (var g = System.Drawing.Graphics.FromImage(bmp))
+						page.Draw(new C1.Win.BeldaTor.Util.C1Graphics(g), new Point(), null, highlighter, DrawAttrs.Whiten);
+					Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), bmp.GetPixel((int)box.Left + 1, (int)box.Top + 1).ToArgb());
+				}
 
 				done.Reset();
 				manager.FindNextAsync(found, false);

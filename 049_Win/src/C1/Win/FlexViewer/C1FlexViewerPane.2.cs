@@ -1237,13 +1237,13 @@ namespace C1.Win.FlexViewer
           isThumbScrolling = searchUp;
           findParams = new C1FindTextParams(text, matchWholeWord, matchCase);
           int startPageIndex = 0;
-          SearchScope scope = Paginated ? SearchScope.WholeDocument : SearchScope.DocumentView;
+          SearchScope scope = Paginated ? SearchScope.WholeDocument : SearchScope.WholeDocument;
           // The search is limited to the current page only when that option is on and pages exist.
           // _limitedSearchPageIndex records that page, so that Next and Previous can detect a page
           // change.
           if (isSelecting && currentPage2 >= 0 && pageCount > 0)
           {
-            scope = SearchScope.VisiblePortion;
+            scope = SearchScope.SinglePage;
             startPageIndex = currentPage2;
             _limitedSearchPageIndex = startPageIndex;
           }
@@ -1276,7 +1276,7 @@ namespace C1.Win.FlexViewer
             ResetSearch();
             findParams = state;
             _limitedSearchPageIndex = currentPage2;
-            textSearchManager.FindStartAsync(currentPage2, SearchScope.VisiblePortion, state, false);
+            textSearchManager.FindStartAsync(currentPage2, SearchScope.SinglePage, state, false);
             StatusText = MiscStrings.Searching;
           }
         }
@@ -1307,7 +1307,7 @@ namespace C1.Win.FlexViewer
             isThumbScrolling = true;
             findParams = state;
             _limitedSearchPageIndex = currentPage2;
-            textSearchManager.FindStartAsync(currentPage2, SearchScope.VisiblePortion, state, false);
+            textSearchManager.FindStartAsync(currentPage2, SearchScope.SinglePage, state, false);
             StatusText = MiscStrings.Searching;
           }
         }

@@ -164,7 +164,35 @@ namespace C1.Win.BeldaTor
 					if (left > c.Right || top > c.Bottom || left + f.Bounds.Width < c.Left || top + f.Bounds.Height < c.Top)
 						continue;
 				}
-				f.Draw(graphics, offset);
+				IList<C1FragmentHighlight> highlights = highlighter != null ? highlighter.GetFragmentHighlight(f) : null;
+				f.Draw(graphics, offset, () => DrawHighlights(graphics, offset, f, highlights));
+			}
+		}
+
+		/// <summary>
+		/// Fills the back colour of each highlighted character range of a text fragment (found text,
+		/// the selection).
+		/// </summary>
+		static void DrawHighlights(C1Graphics graphics, Point offset, RenderFragment f, IList<C1FragmentHighlight> highlights)
+		{
+			var tf = f as RenderTextFragment;
+			if (tf == null || highlights == null || graphics.Graphics == null)
+				return;
+			C1TextLayout tl = tf.BuildTextLayout();
+			foreach (C1FragmentHighlight h in highlights)
+			{
+				var ranges = h.Range as C1TextBlockRange;
+				if (ranges == null)
+					continue;
+				foreach (C1TextRange r in ranges)
+				{
+					if (r.Length <= 0)
+						continue;
+					double left, width, endLeft, endWidth;
+					tl.MeasureChar(graphics.Graphics, r.StartPosition, out left, out width);
+					tl.MeasureChar(graphics.Graphics, r.EndPosition, out endLeft, out endWidth);
+					graphics.FillRectangle(h.Attrs.BackColor, new Rect(f.Bounds.Left + offset.X + left, f.Bounds.Top + offset.Y, endLeft + endWidth - left, f.Bounds.Height));
+				}
 			}
 		}
 

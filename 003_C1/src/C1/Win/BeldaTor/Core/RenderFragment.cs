@@ -74,12 +74,14 @@ namespace C1.Win.BeldaTor
 		protected abstract void DrawContent(C1Graphics graphics, ref FragmentDrawParams fdp);
 
 		/// <summary>
-		/// Fills the background and draws the content at the fragment's bounds moved by the offset.
+		/// Fills the background, draws the highlights over it and the content at the fragment's bounds
+		/// moved by the offset.
 		/// </summary>
-		internal void Draw(C1Graphics graphics, Point offset)
+		internal void Draw(C1Graphics graphics, Point offset, Action drawHighlights = null)
 		{
 			var fdp = new FragmentDrawParams { ContentBoundsPx = new Rect(Bounds.Left + offset.X, Bounds.Top + offset.Y, Bounds.Width, Bounds.Height) };
 			graphics.FillRectangle(_renderObject.Style.BackColor, fdp.ContentBoundsPx);
+			drawHighlights?.Invoke();
 			DrawContent(graphics, ref fdp);
 		}
 	}
