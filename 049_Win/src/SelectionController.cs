@@ -658,7 +658,7 @@ internal class SelectionController : CommandElement
 
         RectF contentRect;
         PageRenderer pageItem = FindPageAt(x, y);
-        if (pageItem != null && this.TryGetChildBounds(pageItem, false, out contentRect))
+        if (pageItem != null && this.GetBoundsIn(pageItem, false, out contentRect))
         {
             PageView page = pageItem.Page;
 
@@ -784,7 +784,7 @@ internal class SelectionController : CommandElement
         RectF rect;
 
         // adjust start grip bounds
-        if (!_moveStart && _selectionStart.Layout != null && this.TryGetChildBounds(_selectionStart.Layout, false, out rect))
+        if (!_moveStart && _selectionStart.Layout != null && this.GetBoundsIn(_selectionStart.Layout, false, out rect))
         {
             rect.Offset(Left, Top);
 
@@ -825,7 +825,7 @@ internal class SelectionController : CommandElement
         }
 
         // adjust end grip bounds
-        if (!_moveEnd && _selectionEnd.Layout != null && this.TryGetChildBounds(_selectionEnd.Layout, false, out rect))
+        if (!_moveEnd && _selectionEnd.Layout != null && this.GetBoundsIn(_selectionEnd.Layout, false, out rect))
         {
             rect.Offset(Left, Top);
 

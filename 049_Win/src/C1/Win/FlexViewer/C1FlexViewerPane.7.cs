@@ -717,7 +717,7 @@ namespace C1.Win.FlexViewer
             this.thumbArea.ExtentChanged += OnThumbAreaExtentChanged;
             this.thumbArea.Padding.Set(this.thumbAreaPadding.Left, this.thumbAreaPadding.Top, this.thumbAreaPadding.Right, this.thumbAreaPadding.Bottom);
             // The scroll viewer is placed into the host's layout cell 1, 6.
-            host.AddElement(this.thumbArea, 1, 6);
+            host.AddAt(this.thumbArea, 1, 6);
             this.thumbGrid = new ThumbnailSelector(this);
             // Only the scrolling axis is set here. The other axis keeps the scroll viewer's
             // default mode.
