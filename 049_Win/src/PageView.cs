@@ -258,7 +258,7 @@ internal class PageView : IDisposable
       point1 = new Point2F(this.pageWidth, 0.0f);
       point2 = new Point2F(0.0f, this.pageHeight);
       dc.DrawLine(point1, point2, (Brush) brush);
-      ((DisposeBase) brush).Dispose();
+      brush.Dispose();
     }
     graphics.CleanUpContext();
   }
@@ -280,7 +280,7 @@ internal class PageView : IDisposable
         // The DefaultBrush is shared, so its color is overwritten here for the text.
         solidColorBrush.SetColor(colorF);
         ((RenderTarget) dc).DrawTextLayout(new Point2F(this.pageWidth * 0.05f + x, y), (TextLayout) textLayout, (Brush) solidColorBrush, DrawTextOptions.None);
-        ((DisposeBase) textLayout).Dispose();
+        textLayout.Dispose();
       }
     }
     else
@@ -316,7 +316,7 @@ internal class PageView : IDisposable
         brush.SetColor(ColorF.Black);
         TextLayout1 errorLayout = this.CreateErrorLayout(ex);
         ((RenderTarget) dc).DrawTextLayout(new Point2F(this.pageWidth * 0.05f + x, y), (TextLayout) errorLayout, (Brush) brush, DrawTextOptions.None);
-        ((DisposeBase) errorLayout).Dispose();
+        errorLayout.Dispose();
       }
       c1Dxgraphics.CleanUpContext();
       c1Dxgraphics.GdiCompatibleContext = gdiCompatibleContext;
@@ -333,7 +333,7 @@ internal class PageView : IDisposable
     // The full exception text, including the stack trace, is laid out in the same 90% width box as
     // the loading notice.
     TextLayout1 textLayout = TextLayout1.Create((C1.Util.DX.DirectWrite.Factory) factory, error.ToString(), textFormat, this.pageWidth * 0.9f, this.pageHeight);
-    ((DisposeBase) textFormat).Dispose();
+    textFormat.Dispose();
     ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetTextAlignment(C1.Util.DX.DirectWrite.TextAlignment.Center);
     ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetParagraphAlignment(C1.Util.DX.DirectWrite.ParagraphAlignment.Center);
     ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetReadingDirection(this.layout.aw ? C1.Util.DX.DirectWrite.ReadingDirection.RightToLeft : C1.Util.DX.DirectWrite.ReadingDirection.LeftToRight);
@@ -349,7 +349,7 @@ internal class PageView : IDisposable
     // The page number is shown 1-based, using the current UI culture, so index 0 shows as page 1.
     string str = string.Format((IFormatProvider) currentUiCulture, this.viewer.MiscStrings.PageLoadingFmt, (object) (this.pageIndex + 1));
     TextLayout1 textLayout = TextLayout1.Create((C1.Util.DX.DirectWrite.Factory) factory, str, textFormat, this.pageWidth * 0.9f, this.pageHeight);
-    ((DisposeBase) textFormat).Dispose();
+    textFormat.Dispose();
     ((TextFormat) textLayout).SetTextAlignment(C1.Util.DX.DirectWrite.TextAlignment.Center);
     ((TextFormat) textLayout).SetParagraphAlignment(C1.Util.DX.DirectWrite.ParagraphAlignment.Center);
     return textLayout;
