@@ -279,7 +279,7 @@ internal class PageView : IDisposable
         ColorF colorF = new ColorF(this.viewer.LoadingPageForeColor);
         // The DefaultBrush is shared, so its color is overwritten here for the text.
         solidColorBrush.SetColor(colorF);
-        ((RenderTarget) dc).DrawTextLayout(new Point2F(this.pageWidth * 0.05f + x, y), (TextLayout) textLayout, (Brush) solidColorBrush, DrawTextOptions.None);
+        dc.DrawTextLayout(new Point2F(this.pageWidth * 0.05f + x, y), textLayout, solidColorBrush, DrawTextOptions.None);
         textLayout.Dispose();
       }
     }
@@ -315,7 +315,7 @@ internal class PageView : IDisposable
         ((RenderTarget) dc).DrawLine(point1, point2, (Brush) brush);
         brush.SetColor(ColorF.Black);
         TextLayout1 errorLayout = this.CreateErrorLayout(ex);
-        ((RenderTarget) dc).DrawTextLayout(new Point2F(this.pageWidth * 0.05f + x, y), (TextLayout) errorLayout, (Brush) brush, DrawTextOptions.None);
+        dc.DrawTextLayout(new Point2F(this.pageWidth * 0.05f + x, y), errorLayout, brush, DrawTextOptions.None);
         errorLayout.Dispose();
       }
       c1Dxgraphics.CleanUpContext();
