@@ -878,27 +878,27 @@ namespace C1.Win.FlexViewer
       DxScrollViewer activePageView = ThumbViewActive ? thumbArea : pageView;
       if (!activePageView.HasVerticalScroll)
       {
-        primaryHost.Enabled = false;
+        primaryHost.IsEnabled = false;
       }
       else
       {
-        primaryHost.Enabled = true;
-        primaryHost.Range = activePageView.ExtentHeight;
-        primaryHost.LargeChange = activePageView.VerticalViewExtent;
-        primaryHost.SmallChange = activePageView.VerticalPageStep;
+        primaryHost.IsEnabled = true;
+        primaryHost.Maximum = activePageView.ExtentHeight;
+        primaryHost.ViewportSize = activePageView.VerticalViewExtent;
+        primaryHost.LargeChange = activePageView.VerticalPageStep;
         primaryHost.Value = activePageView.VerticalOffset;
       }
 
       if (!activePageView.HasHorizontalScroll)
       {
-        horizontalScroller.Enabled = false;
+        horizontalScroller.IsEnabled = false;
       }
       else
       {
-        horizontalScroller.Enabled = true;
-        horizontalScroller.Range = activePageView.ExtentWidth;
-        horizontalScroller.LargeChange = activePageView.HorizontalViewExtent;
-        horizontalScroller.SmallChange = activePageView.HorizontalPageStep;
+        horizontalScroller.IsEnabled = true;
+        horizontalScroller.Maximum = activePageView.ExtentWidth;
+        horizontalScroller.ViewportSize = activePageView.HorizontalViewExtent;
+        horizontalScroller.LargeChange = activePageView.HorizontalPageStep;
         horizontalScroller.Value = activePageView.HorizontalOffset;
       }
 

@@ -18,7 +18,7 @@ namespace C1.Win.FlexViewer
     {
         #region Constructor and common utilities
 
-        internal static RectF ConvertRect(BeldaTor doc, C1.Win.Interop.Rect r)
+        internal static RectF ConvertRect(C1.Win.BeldaTor.BeldaTor doc, C1.Win.Interop.Rect r)
         {
             double x = r.X, y = r.Y, w = r.Width, h = r.Height;
 
@@ -726,10 +726,10 @@ namespace C1.Win.FlexViewer
         {
             primaryHost = new ThumbnailPanel();
             primaryHost.Focusable = false;
-            primaryHost.ValueChanged += new EventHandler<SizeChangeEventArgs>(OnVerticalScrollValueChanged);
+            primaryHost.ValueChanged += new EventHandler<SizeChangeEventArgs>(OnScrollXChanged);
             horizontalScroller = new HorizontalScrollController();
             horizontalScroller.Focusable = false;
-            horizontalScroller.ValueChanged += new EventHandler<SizeChangeEventArgs>(OnHorizontalScrollValueChanged);
+            horizontalScroller.ValueChanged += new EventHandler<SizeChangeEventArgs>(OnScrollYChanged);
 
             LayoutContainer client = RootContainer;
             client.Margins.SetMargins(outerPadding.Left, outerPadding.Top, outerPadding.Right, outerPadding.Bottom);
@@ -780,8 +780,8 @@ namespace C1.Win.FlexViewer
 			documentView.VerticalSpacing = pageGap.Height;
 			documentView.HorizontalSpacing = pageGap.Width;
 			pageView.Child = documentView;
-			primaryHost.Target = documentView;
-			horizontalScroller.Target = documentView;
+			primaryHost.ScrollTarget = documentView;
+			horizontalScroller.ScrollTarget = documentView;
 		}
 
 		private void ApplyContentAlignment()

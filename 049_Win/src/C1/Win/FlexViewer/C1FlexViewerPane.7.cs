@@ -485,8 +485,8 @@ namespace C1.Win.FlexViewer
                         this.thumbGrid.SelectedThumbnailIndex = -1;
                         this.thumbArea.IsVisible = false;
                         this.pageView.IsVisible = true;
-                        this.primaryHost.Target = documentView;
-                        this.horizontalScroller.Target = documentView;
+                        this.primaryHost.ScrollTarget = documentView;
+                        this.horizontalScroller.ScrollTarget = documentView;
                         this.pendingLocation = this.lastRequestedLocation;
                         this.documentView.Activate();
                     }
@@ -497,8 +497,8 @@ namespace C1.Win.FlexViewer
                         this.lastRequestedLocation = this.GetCurrentLocation(false);
                         this.pageView.IsVisible = false;
                         this.thumbArea.IsVisible = true;
-                        this.primaryHost.Target = thumbGrid;
-                        this.horizontalScroller.Target = thumbGrid;
+                        this.primaryHost.ScrollTarget = thumbGrid;
+                        this.horizontalScroller.ScrollTarget = thumbGrid;
                         // The thumbnail items are built only on the first activation. Later
                         // activations reuse them. The scroll offset restarts at zero together with
                         // the new content.
