@@ -23,7 +23,7 @@ internal class PageRenderer : ViewElement
     {
         get { return _pageItem; }
     }
-    internal override void Draw(float offsetX, float offsetY, C1.Util.DX.RectF clipRect)
+    internal override void DrawContent(float offsetX, float offsetY, C1.Util.DX.RectF clipRect)
     {
         // Adjust item bounds to offset
         C1.Util.DX.RectF br = this.BoundsRect;

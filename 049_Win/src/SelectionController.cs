@@ -153,7 +153,7 @@ internal class SelectionController : CommandElement
     /// Marks which keys this element will consume before they are executed. This needs to agree
     /// with the cases in ExecuteCommand.
     /// </summary>
-    internal override void UpdateCommand(KeyStrokeEventArgs status)
+    internal override void QueryCommand(KeyStrokeEventArgs status)
     {
         switch (status.KeyWithModifiers)
         {
@@ -194,7 +194,7 @@ internal class SelectionController : CommandElement
                 break;
         }
 
-        base.UpdateCommand(status);
+        base.QueryCommand(status);
     }
 
     internal override void ExecuteCommand(KeyStrokeEventArgs info)
@@ -294,15 +294,15 @@ internal class SelectionController : CommandElement
         info.Suppressed = true;
     }
 
-    internal override void Layout(IGraphicsContext owner)
+    internal override void AttachToHost(IGraphicsContext owner)
     {
         // After Dispose the grips are null, so their layout is skipped.
         if (_startGrip != null)
         {
-            _startGrip.Layout(owner);
-            _endGrip.Layout(owner);
+            _startGrip.AttachToHost(owner);
+            _endGrip.AttachToHost(owner);
         }
-        base.Layout(owner);
+        base.AttachToHost(owner);
     }
 
     internal override ViewElement HitTest(float x, float y)
@@ -627,7 +627,15 @@ internal class SelectionController : CommandElement
         base.HandlePointerInput(info);
     }
 
-    internal override void Paint(float offsetX, float offsetY, RectF clipRect)
+    /// <summary>
+    /// The selection grips are drawn over the pages.
+    /// </summary>
+    internal override bool HasOverlay
+    {
+        get { return _hasSelection; }
+    }
+
+    internal override void DrawOverlay(float offsetX, float offsetY, RectF clipRect)
     {
         if (_hasSelection)
         {
@@ -636,11 +644,11 @@ internal class SelectionController : CommandElement
             AdjustGrips();
             if (_selectionStart.Layout != null)
             {
-                _startGrip.DrawGrip(offsetX, offsetY, clipRect);
+                _startGrip.DrawContent(offsetX, offsetY, clipRect);
             }
             if (_selectionEnd.Layout != null)
             {
-                _endGrip.DrawGrip(offsetX, offsetY, clipRect);
+                _endGrip.DrawContent(offsetX, offsetY, clipRect);
             }
         }
     }

@@ -110,7 +110,7 @@ internal class TouchGrip : ViewElement, C1.Win.Touch.ITouchDestination
         e.Handled = true;
     }
 
-    internal override void DrawGrip(float offsetX, float offsetY, C1.Util.DX.RectF clipRect)
+    internal override void DrawContent(float offsetX, float offsetY, C1.Util.DX.RectF clipRect)
     {
         // Adjust item bounds to offset
         C1.Util.DX.RectF br = this.BoundsRect;
