@@ -208,7 +208,11 @@ namespace C1.Win.BeldaTor
 						break;
 				}
 				lock (_lock)
+				{
+					// A search that was cancelled meanwhile leaves the newer search's matches alone.
+					token.ThrowIfCancellationRequested();
 					_found = found;
+				}
 				C1FoundPosition result = found.Find(p => p.GetPage().PageIndex >= startPageIndex);
 				return result == null && wrap && found.Count > 0 ? found[0] : result;
 			});
