@@ -21,6 +21,28 @@ namespace C1.Win.BeldaTor
 	{
 		public C1Hyperlink Hyperlink { get; set; }
 		public string ToolTip { get; set; }
+
+		/// <summary>
+		/// The fragment at the point, or null.
+		/// </summary>
+		public RenderFragment Fragment { get; set; }
+
+		/// <summary>
+		/// The character at the point, or null off text.
+		/// </summary>
+		public BeldaTorTextPosition TextPosition { get; set; }
+
+		public bool IsInsideText { get; set; }
+
+		public PageArea PageArea { get; set; }
+
+		/// <summary>
+		/// Whether the other point lies on the same fragment and link (a press and its release).
+		/// </summary>
+		public bool IsSameArea(HitTestInfo other)
+		{
+			return other != null && other.Fragment == Fragment && other.Hyperlink == Hyperlink;
+		}
 	}
 
 	/// <summary>
@@ -52,12 +74,14 @@ namespace C1.Win.BeldaTor
 		protected abstract void DrawContent(C1Graphics graphics, ref FragmentDrawParams fdp);
 
 		/// <summary>
-		/// Fills the background and draws the content at the fragment's bounds moved by the offset.
+		/// Fills the background, draws the highlights over it and the content at the fragment's bounds
+		/// moved by the offset.
 		/// </summary>
-		internal void Draw(C1Graphics graphics, Point offset)
+		internal void Draw(C1Graphics graphics, Point offset, Action drawHighlights = null)
 		{
 			var fdp = new FragmentDrawParams { ContentBoundsPx = new Rect(Bounds.Left + offset.X, Bounds.Top + offset.Y, Bounds.Width, Bounds.Height) };
 			graphics.FillRectangle(_renderObject.Style.BackColor, fdp.ContentBoundsPx);
+			drawHighlights?.Invoke();
 			DrawContent(graphics, ref fdp);
 		}
 	}
