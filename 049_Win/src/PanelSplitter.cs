@@ -36,7 +36,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
         }
     }
 
-    internal override bool AllowsHitTest
+    internal override bool IsPressable
     {
         get
         {

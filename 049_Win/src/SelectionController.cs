@@ -104,7 +104,7 @@ internal class SelectionController : CommandElement
         get { return true; }
     }
 
-    internal override bool AcceptsPointer
+    internal override bool IsPressable
     {
         get { return true; }
     }

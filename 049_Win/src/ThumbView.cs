@@ -79,7 +79,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         }
     }
 
-    internal override bool AllowsHitTest
+    internal override bool IsPressable
     {
         get
         {
@@ -95,7 +95,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         }
     }
 
-    internal override bool AllowsFocus
+    internal override bool CanFocus
     {
         get
         {
@@ -103,7 +103,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         }
     }
 
-    internal override bool AllowsKeyInput
+    internal override bool AcceptsKeys
     {
         get
         {
@@ -301,9 +301,9 @@ internal class ThumbnailPanel2 : ViewerPanelBase
             ReleaseTextLayout();
         }
 
-        internal override void OnLayoutReset()
+        internal override void ReleaseResources()
         {
-            base.OnLayoutReset();
+            base.ReleaseResources();
             ReleaseTextLayout();
         }
 
@@ -631,7 +631,7 @@ internal class ThumbnailSelector : ElementPanelBase
         }
     }
 
-    internal override bool CanSelect
+    internal override bool IsSelectable
     {
         get
         {
@@ -647,7 +647,7 @@ internal class ThumbnailSelector : ElementPanelBase
         }
     }
 
-    internal override bool AllowsHitTest
+    internal override bool IsPressable
     {
         get
         {
@@ -671,7 +671,7 @@ internal class ThumbnailSelector : ElementPanelBase
         }
     }
 
-    internal override void QueryCommandState(KeyStrokeEventArgs ctx)
+    internal override void QueryCommand(KeyStrokeEventArgs ctx)
     {
         switch (ctx.KeyWithModifiers)
         {

@@ -29,7 +29,7 @@ internal class TouchGrip : ViewElement, C1.Win.Touch.ITouchDestination
         set { _isEndGrip = value; }
     }
 
-    internal override bool AcceptsPointer
+    internal override bool IsPressable
     {
         get { return true; }
     }

@@ -442,6 +442,73 @@ internal abstract partial class ViewElement : IDisposable
 		get { return false; }
 	}
 
+	// Capability flags that the pane's elements set (pressing and hovering are read above and by
+	// the host; these are the element's own, off unless an element turns them on).
+	internal virtual bool CanFocus
+	{
+		get { return false; }
+	}
+
+	internal virtual bool CanHover
+	{
+		get { return false; }
+	}
+
+	internal virtual bool CanDrag
+	{
+		get { return false; }
+	}
+
+	internal virtual bool AcceptsTouch
+	{
+		get { return false; }
+	}
+
+	internal virtual bool AllowsScrolling
+	{
+		get { return false; }
+	}
+
+	internal virtual bool IsSelectable
+	{
+		get { return false; }
+	}
+
+	internal virtual bool CanDragSelection
+	{
+		get { return false; }
+	}
+
+	internal virtual bool IsInteractive
+	{
+		get { return false; }
+	}
+
+	internal virtual bool AcceptsKeys
+	{
+		get { return false; }
+	}
+
+	internal virtual bool CanNavigate
+	{
+		get { return false; }
+	}
+
+	/// <summary>
+	/// Drawing and hit-test layer among siblings (higher lies above).
+	/// </summary>
+	internal virtual int LayerOrder
+	{
+		get { return 0; }
+	}
+
+	/// <summary>
+	/// Marks pointer input that the element has consumed.
+	/// </summary>
+	internal virtual void MarkHandled(MouseInputEventArgs e)
+	{
+	}
+
 	/// <summary>
 	/// The element is under the pointer; the host keeps one hovered element.
 	/// </summary>

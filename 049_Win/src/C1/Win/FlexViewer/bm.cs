@@ -315,7 +315,7 @@ internal class OutlineExpandButton : ViewElement
             }
         }
 
-        internal override bool CanClick
+        internal override bool IsPressable
         {
             get
             {
@@ -488,9 +488,9 @@ internal class OutlineItem : am
             this.ReleaseTextLayout();
         }
 
-        internal override void Detach()
+        internal override void ReleaseResources()
         {
-            base.Detach();
+            base.ReleaseResources();
             this.ReleaseTextLayout();
         }
 
@@ -688,7 +688,7 @@ internal class OutlineItem : am
             }
         }
 
-        internal override bool CanClick
+        internal override bool IsPressable
         {
             get
             {
@@ -985,7 +985,7 @@ internal class OutlineSelection : ViewerPanelBase
             }
         }
 
-        internal override bool CanSelect
+        internal override bool IsSelectable
         {
             get
             {
@@ -1001,7 +1001,7 @@ internal class OutlineSelection : ViewerPanelBase
             }
         }
 
-        internal override bool CanClick
+        internal override bool IsPressable
         {
             get
             {
@@ -1013,7 +1013,7 @@ internal class OutlineSelection : ViewerPanelBase
         /// Claims the keys that ExecuteCommand handles, so they reach this panel. The thumbnail
         /// toggle is claimed only when thumbnails can be shown.
         /// </summary>
-        internal override void UpdateCommandState(KeyStrokeEventArgs args)
+        internal override void QueryCommand(KeyStrokeEventArgs args)
         {
             switch (args.KeyWithModifiers)
             {
@@ -1301,16 +1301,16 @@ internal class OutlineSelection : ViewerPanelBase
             }
         }
 
-        internal override void HandleNotification(MouseInputEventArgs args)
+        internal override void HandlePointerInput(MouseInputEventArgs args)
         {
             if (args.Target == InputAction.Press)
             {
                 this.d();
             }
-            base.HandleNotification(args);
+            base.HandlePointerInput(args);
         }
 
-        internal override void PrepareLayouts(ref float width, ref float height, float scale)
+        internal override void ArrangeContent(ref float width, ref float height, float scale)
         {
             ElementCollection items = this.e;
             // Text layouts are built once per item set, until ReleaseItems or Dispose clears the
