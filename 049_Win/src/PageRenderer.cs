@@ -26,7 +26,7 @@ internal class PageRenderer : ViewElement
     internal override void DrawContent(float offsetX, float offsetY, C1.Util.DX.RectF clipRect)
     {
         // Adjust item bounds to offset
-        C1.Util.DX.RectF br = this.BoundsRect;
+        C1.Util.DX.RectF br = this.LayoutRect;
         br.Offset(offsetX, offsetY);
 
         // Get intersection of item bounds and clip rectangle
@@ -36,7 +36,7 @@ internal class PageRenderer : ViewElement
         // pop of the clip stay paired.
         if (clipRect.HasSpace)
         {
-            IGraphicsContext owner = Owner;
+            IGraphicsContext owner = Host;
             C1FlexViewerPane pane = (C1FlexViewerPane)owner;
             C1.Util.DX.Direct2D.DeviceContext dc = owner.DeviceContext;
 

@@ -85,7 +85,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
         {
             switch (ctx.Target)
             {
-                case InputAction.Down:
+                case InputAction.Press:
                     if (ctx.LeftPressed == true)
                     {
                         StartDrag(ctx.X);
@@ -93,7 +93,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
                     }
                     break;
 
-                case InputAction.Up:
+                case InputAction.Release:
                     if (ctx.LeftPressed == true)
                     {
                         ResetDrag();
@@ -116,13 +116,13 @@ internal class PanelSplitter : ViewElement, ITouchDestination
 
     internal override void DrawContent(float x, float y, RectF rcClip)
     {
-        RectF rc = Position;
+        RectF rc = LayoutRect;
         rc.Offset(x, y);
 
         rcClip.IntersectFast(ref rc);
         if (rcClip.HasSpace == true)
         {
-            var viewer = Control;
+            var viewer = Host;
             C1FlexViewerPane viewerPane = (C1FlexViewerPane)viewer;
 
             // A fully transparent splitter color skips the fill entirely.
@@ -142,7 +142,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
     private void StartDrag(int x)
     {
         _currValue = x;
-        var viewerPane = (C1FlexViewerPane)Control;
+        var viewerPane = (C1FlexViewerPane)Host;
         _originValue = (_panLayout == false) ? viewerPane.OutlinePanelWidth : viewerPane.ParamPanelWidth;
         // The area whose tile cache is disabled depends on whether the thumbnail view is active,
         // so the cache is restored on the same object.
@@ -162,12 +162,12 @@ internal class PanelSplitter : ViewElement, ITouchDestination
 
     private void DoDrag(int x)
     {
-        var viewerPane = (C1FlexViewerPane)Control;
+        var viewerPane = (C1FlexViewerPane)Host;
         // Dividing by Scale turns the pointer's pixel movement into panel-width units. In
         // right-to-left layout the sign is flipped so that dragging toward the panel still shrinks
         // it. For example, with Scale 2 a move of 40 pixels changes the width by 20.
         var offset = (x - _currValue) / Scale;
-        if (RightToLeft == true)
+        if (IsRightToLeft == true)
             offset = -offset;
 
         int wd = viewerPane.Width;
@@ -178,7 +178,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
             // is added. A Far-aligned panel shrinks in that case, so the offset is subtracted. The
             // result is measured from the width captured when the drag started, not from the
             // previous move, so rounding errors do not add up.
-            int nAR = MathHelper.Round((viewerPane.OutlinePanelAlignment == FlexViewerPanelAlignment.Near)
+            int nAR = (int)MathHelper.Round((viewerPane.OutlinePanelAlignment == FlexViewerPanelAlignment.Near)
                                         ? _originValue + offset
                                         : _originValue - offset);
 
@@ -197,7 +197,7 @@ internal class PanelSplitter : ViewElement, ITouchDestination
         }
         else
         {
-            int nAL = MathHelper.Round((viewerPane.ParamPanelAlignment == FlexViewerPanelAlignment.Near)
+            int nAL = (int)MathHelper.Round((viewerPane.ParamPanelAlignment == FlexViewerPanelAlignment.Near)
                                         ? _originValue + offset 
                                         : _originValue - offset);
             if (nAL < 120)

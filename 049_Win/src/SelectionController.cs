@@ -316,7 +316,7 @@ internal class SelectionController : CommandElement
         {
             if (_selectionStart.Layout != null)
             {
-                if (_startGrip.BoundsRect.Contains(x, y))
+                if (_startGrip.LayoutRect.Contains(x, y))
                 {
                     return _startGrip;
                 }
@@ -324,7 +324,7 @@ internal class SelectionController : CommandElement
 
             if (_selectionEnd.Layout != null)
             {
-                if (_endGrip.BoundsRect.Contains(x, y))
+                if (_endGrip.LayoutRect.Contains(x, y))
                 {
                     return _endGrip;
                 }
@@ -344,9 +344,9 @@ internal class SelectionController : CommandElement
             PageRenderer pageItem = (PageRenderer)layoutItem.Item;
             if (pageItem.Visible && !pageItem.DisableHitTest)
             {
-                float pageX = x - layoutItem.Left;
-                float pageY = y - layoutItem.Top;
-                if (pageItem.BoundsRect.Contains(pageX, pageY))
+                float pageX = x - layoutItem.OffsetX;
+                float pageY = y - layoutItem.OffsetY;
+                if (pageItem.LayoutRect.Contains(pageX, pageY))
                     return pageItem;
             }
         }
@@ -661,8 +661,8 @@ internal class SelectionController : CommandElement
     internal void UpdateSelection(bool endSelection, float x, float y)
     {
         // The incoming point is in the parent's coordinates and is made relative to this element.
-        x -= Left;
-        y -= Top;
+        x -= OffsetX;
+        y -= OffsetY;
 
         RectF contentRect;
         PageRenderer pageItem = FindPageAt(x, y);
@@ -679,7 +679,7 @@ internal class SelectionController : CommandElement
 
             if (tp != null)
             {
-                C1FlexViewerPane viewerPane = (C1FlexViewerPane)Owner;
+                C1FlexViewerPane viewerPane = (C1FlexViewerPane)Host;
                 // The dragged end takes the new position and the other end keeps its stored point.
                 // A null range leaves the selection unchanged.
                 BeldaTorRange range = viewerPane.DocumentSource.GetDocumentRange(!endSelection ? tp : _startPoint, !endSelection ? _endPoint : tp, viewerPane.DxGraphics);
@@ -704,7 +704,7 @@ internal class SelectionController : CommandElement
 
     private void AdjustGrips()
     {
-        C1FlexViewerPane pane = (C1FlexViewerPane)Owner;
+        C1FlexViewerPane pane = (C1FlexViewerPane)Host;
 
         BeldaTorRange range = pane.CurrentSelectionRange;
 
@@ -794,7 +794,7 @@ internal class SelectionController : CommandElement
         // adjust start grip bounds
         if (!_moveStart && _selectionStart.Layout != null && this.GetBoundsIn(_selectionStart.Layout, false, out rect))
         {
-            rect.Offset(Left, Top);
+            rect.Offset(OffsetX, OffsetY);
 
             switch (pane.EffectiveRotateView)
             {
@@ -821,7 +821,7 @@ internal class SelectionController : CommandElement
 
             // A grip is two widths wide, centered on the caret, and hangs two widths below the
             // caret point.
-            _startGrip.BoundsRect = new RectF
+            _startGrip.LayoutRect = new RectF
             {
                 Left = (float)startLeft - width,
                 Top = (float)startTop,
@@ -835,7 +835,7 @@ internal class SelectionController : CommandElement
         // adjust end grip bounds
         if (!_moveEnd && _selectionEnd.Layout != null && this.GetBoundsIn(_selectionEnd.Layout, false, out rect))
         {
-            rect.Offset(Left, Top);
+            rect.Offset(OffsetX, OffsetY);
 
             switch (pane.EffectiveRotateView)
             {
@@ -858,7 +858,7 @@ internal class SelectionController : CommandElement
             endLeft = endLeft * zoomScale + rect.Left;
             endTop = endTop * zoomScale + rect.Top;
 
-            _endGrip.BoundsRect = new RectF
+            _endGrip.LayoutRect = new RectF
             {
                 Left = (float)endLeft - width,
                 Top = (float)endTop,

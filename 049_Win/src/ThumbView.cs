@@ -22,8 +22,8 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         this.Spacing = viewerPane.ThumbPageNumSpacing;
 
         PageNumberBox2 pageNumLayout = new PageNumberBox2(this);
-        pageNumLayout.FixedWidth = viewerPane.ThumbPageNumSize.Width;
-        pageNumLayout.FixedHeight = viewerPane.ThumbPageNumSize.Height;
+        pageNumLayout.DesiredWidth = viewerPane.ThumbPageNumSize.Width;
+        pageNumLayout.DesiredHeight = viewerPane.ThumbPageNumSize.Height;
         // Order matters: PageNumberItem and PagePreviewItem read Links[0] and Links[1] by
         // position.
         this.Links.Add(pageNumLayout);
@@ -62,14 +62,14 @@ internal class ThumbnailPanel2 : ViewerPanelBase
     {
         get
         {
-            ThumbnailSelector selector = Owner as ThumbnailSelector;
+            ThumbnailSelector selector = Parent as ThumbnailSelector;
             // Selection is stored on the owning selector by page index. This assumes a thumbnail's
             // index in the selector's links equals its page index.
             return selector != null && selector.SelectedThumbnailIndex == _pageView.PageIndex;
         }
         set
         {
-            ThumbnailSelector selector = Owner as ThumbnailSelector;
+            ThumbnailSelector selector = Parent as ThumbnailSelector;
             // Setting false does nothing; the selection is only changed by selecting another
             // index.
             if (value && selector != null)
@@ -123,7 +123,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                     Select();
                     if (ctx.LeftPressed == true)
                     {
-                        Pressed = true;
+                        IsPressed = true;
                         ctx.Handled = true;
                     }
                     break;
@@ -131,7 +131,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                 case InputAction.Release:
                     if (ctx.LeftPressed == true)
                     {
-                        Pressed = false;
+                        IsPressed = false;
                         ctx.Handled = true;
                     }
                     break;
@@ -141,7 +141,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                     {
                         // Double-clicking closes the thumbnail view before going to the page, so
                         // the page viewer becomes the visible area. Enter and tap do the same.
-                        C1FlexViewerPane viewerPane = (C1FlexViewerPane)Control;
+                        C1FlexViewerPane viewerPane = (C1FlexViewerPane)Host;
                         viewerPane.ShowThumbnails = false;
                         viewerPane.GoToPage(_pageView.PageIndex);
                         ctx.Handled = true;
@@ -157,7 +157,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         }
         else if (ctx.Target == InputAction.Click && ctx.LeftPressed == true)
         {
-            ThumbnailSelector selector = Owner as ThumbnailSelector;
+            ThumbnailSelector selector = Parent as ThumbnailSelector;
             // The keyboard selection is cleared first, so that on touch only the pressed highlight
             // shows and not the selected one.
             if (selector != null)
@@ -165,7 +165,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                 selector.SelectedThumbnailIndex = -1;
             }
 
-            Pressed = true;
+            IsPressed = true;
             // The tap holds the pressed look until the touch clock has advanced 3500000 ticks past
             // the tap's own timestamp. It pumps messages while waiting so the pressed state gets
             // painted, and then navigates. Any reentrant input during this loop is processed
@@ -176,9 +176,9 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                 Application.DoEvents();
             }
             while (TouchProcessor.GetTimestamp() - start < 3500000L);
-            Pressed = false;
+            IsPressed = false;
 
-            C1FlexViewerPane viewerPane = (C1FlexViewerPane)Control;
+            C1FlexViewerPane viewerPane = (C1FlexViewerPane)Host;
             viewerPane.ShowThumbnails = false;
             viewerPane.GoToPage(_pageView.PageIndex);
             ctx.Handled = true;
@@ -190,8 +190,8 @@ internal class ThumbnailPanel2 : ViewerPanelBase
     internal void SetPageNumberSize(int w, int h)
     {
         PageNumberBox2 layout = PageNumberItem;
-        layout.FixedWidth = w;
-        layout.FixedHeight = h;
+        layout.DesiredWidth = w;
+        layout.DesiredHeight = h;
     }
 
     internal void ResetPageNumber()
@@ -209,14 +209,14 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         {
             case FlexViewerRotateView.NoRotation:
             case FlexViewerRotateView.Rotation180:
-                layout.FixedWidth = w;
-                layout.FixedHeight = h;
+                layout.DesiredWidth = w;
+                layout.DesiredHeight = h;
                 break;
 
             case FlexViewerRotateView.Rotation90Clockwise:
             case FlexViewerRotateView.Rotation90CounterClockwise:
-                layout.FixedWidth = h;
-                layout.FixedHeight = w;
+                layout.DesiredWidth = h;
+                layout.DesiredHeight = w;
                 break;
         }
     }
@@ -229,13 +229,13 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         if (hotOrPressed == false && IsCurrentPage == false)
             return;
 
-        RectF rcLink = Position; // link rect in control's coordinates
+        RectF rcLink = LayoutRect; // link rect in control's coordinates
         rcLink.Offset(x, y);
         rcClip.IntersectFast(ref rcLink);
         if (rcClip.HasSpace == false)
             return;
 
-        var viewer = Control;
+        var viewer = Host;
         C1FlexViewerPane viewerPane = (C1FlexViewerPane)viewer;
         DeviceContext dc = viewer.DeviceContext;
         SolidColorBrush brush = viewer.DefaultBrush;
@@ -253,7 +253,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                 brush.SetColor(new ColorF(color));
                 dc.FillRectangle(rcClip, brush);
 
-                if (Pressed == false)
+                if (IsPressed == false)
                 {
                     color = viewerPane.ThumbBackColorHot;
 
@@ -324,13 +324,13 @@ internal class ThumbnailPanel2 : ViewerPanelBase
 
         internal override void DrawContent(float x, float y, RectF rcClip)
         {
-            RectF rc = Position;
+            RectF rc = LayoutRect;
             rc.Offset(x, y);
 
             rcClip.IntersectFast(ref rc);
             if (rcClip.HasSpace == true)
             {
-                var viewer = Control;
+                var viewer = Host;
                 var dc = viewer.DeviceContext;
                 var viewerPane = (C1FlexViewerPane)viewer;
                 SolidColorBrush brush;
@@ -387,7 +387,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                     rc.Scale(1 / scale);
 
                     brush.SetColor(new ColorF(viewerPane.ThumbPageNumForeColor));
-                    _textLayout.SetReadingDirection(RightToLeft ? ReadingDirection.RightToLeft : ReadingDirection.LeftToRight);
+                    _textLayout.SetReadingDirection(IsRightToLeft ? ReadingDirection.RightToLeft : ReadingDirection.LeftToRight);
                     dc.DrawTextLayout(new Point2F(rc.X, rc.Y), _textLayout, brush, DrawTextOptions.None);
                     dc.Transform = Matrix3x2.Identity;
                 }
@@ -411,7 +411,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
             PageView pageView = _thumbView.ViewData;
             float docH = pageView.PageHeight;
             float docW = pageView.PageWidth;
-            RectF rc = Position;
+            RectF rc = LayoutRect;
 
             // The bitmap size is rounded to whole pixels. An empty cell or a zero-sized page
             // produces no bitmap.
@@ -421,7 +421,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
             if (dx == 0 || dy == 0 || docH == 0 || docW == 0)
                 return;
 
-            var viewer = Control;
+            var viewer = Host;
             var viewerPane = (C1FlexViewerPane)viewer;
 
             float scale = 0f;
@@ -485,13 +485,13 @@ internal class ThumbnailPanel2 : ViewerPanelBase
 
         internal override void DrawContent(float x, float y, RectF rcClip)
         {
-            RectF rc = Position;
+            RectF rc = LayoutRect;
             rc.Offset(x, y);
 
             rcClip.IntersectFast(ref rc);
             if (rcClip.HasSpace == true)
             {
-                var viewer = Control;
+                var viewer = Host;
                 C1FlexViewerPane viewerPane = (C1FlexViewerPane)viewer;
                 DeviceContext dc = viewer.DeviceContext;
                 SolidColorBrush brush = viewer.DefaultBrush;
@@ -787,7 +787,7 @@ internal class ThumbnailSelector : ElementPanelBase
                 // clamped by the setter; going below 0 is guarded here.
                 if (cc < 0)
                     SelectedThumbnailIndex = 0;
-                else if (RightToLeft == false)
+                else if (IsRightToLeft == false)
                 {
                     if (vert == false)
                         ScrollLeft(cc);
@@ -804,7 +804,7 @@ internal class ThumbnailSelector : ElementPanelBase
             case CommandId.Right:
                 if (cc < 0)
                     SelectedThumbnailIndex = 0;
-                else if (RightToLeft == false)
+                else if (IsRightToLeft == false)
                 {
                     if (vert == false)
                         ScrollRight(cc);
@@ -846,21 +846,21 @@ internal class ThumbnailSelector : ElementPanelBase
         // current column, then picks the thumbnail in the previous column whose center is closest
         // to the current center. If there is no previous column, the selection stays.
         ElementCollection doc = Links;
-        float x = doc[cc].Left;
-        Point2F ptCenter = doc[cc].Position.Center;
+        float x = doc[cc].OffsetX;
+        Point2F ptCenter = doc[cc].LayoutRect.Center;
         cc--;
 
-        for (; cc >= 0 && doc[cc].Left == x; cc--)
+        for (; cc >= 0 && doc[cc].OffsetX == x; cc--)
             ;
 
         if (cc >= 0)
         {
-            float fXDist = ptCenter.DistanceSquared(doc[cc].Position.Center);
-            x = doc[cc].Left;
+            float fXDist = ptCenter.DistanceSquared(doc[cc].LayoutRect.Center);
+            x = doc[cc].OffsetX;
 
-            for (int i = cc - 1; i >= 0 && doc[i].Left == x; i--)
+            for (int i = cc - 1; i >= 0 && doc[i].OffsetX == x; i--)
             {
-                float fDist = ptCenter.DistanceSquared(doc[i].Position.Center);
+                float fDist = ptCenter.DistanceSquared(doc[i].LayoutRect.Center);
                 if (fXDist > fDist)
                 {
                     fXDist = fDist;
@@ -878,21 +878,21 @@ internal class ThumbnailSelector : ElementPanelBase
     private void ScrollRight(int cc)
     {
         ElementCollection doc = Links;
-        float x = doc[cc].Left;
-        Point2F ptCenter = doc[cc].Position.Center;
+        float x = doc[cc].OffsetX;
+        Point2F ptCenter = doc[cc].LayoutRect.Center;
         cc++;
 
-        for (; cc < doc.Count && doc[cc].Left == x; cc++)
+        for (; cc < doc.Count && doc[cc].OffsetX == x; cc++)
             ;
 
         if (cc < doc.Count)
         {
-            float fXDist = ptCenter.DistanceSquared(doc[cc].Position.Center);
-            x = doc[cc].Left;
+            float fXDist = ptCenter.DistanceSquared(doc[cc].LayoutRect.Center);
+            x = doc[cc].OffsetX;
 
-            for (int i = cc + 1; i < doc.Count && doc[i].Left == x; i++)
+            for (int i = cc + 1; i < doc.Count && doc[i].OffsetX == x; i++)
             {
-                float fDist = ptCenter.DistanceSquared(doc[i].Position.Center);
+                float fDist = ptCenter.DistanceSquared(doc[i].LayoutRect.Center);
                 if (fXDist > fDist)
                 {
                     fXDist = fDist;
@@ -910,21 +910,21 @@ internal class ThumbnailSelector : ElementPanelBase
     private void ScrollUp(int cc)
     {
         ElementCollection doc = Links;
-        float y = doc[cc].Top;
-        Point2F ptCenter = doc[cc].Position.Center;
+        float y = doc[cc].OffsetY;
+        Point2F ptCenter = doc[cc].LayoutRect.Center;
         cc--;
 
-        for (; cc >= 0 && doc[cc].Top == y; cc--)
+        for (; cc >= 0 && doc[cc].OffsetY == y; cc--)
             ;
 
         if (cc >= 0)
         {
-            float fYDist = ptCenter.DistanceSquared(doc[cc].Position.Center);
-            y = doc[cc].Top;
+            float fYDist = ptCenter.DistanceSquared(doc[cc].LayoutRect.Center);
+            y = doc[cc].OffsetY;
 
-            for (int i = cc - 1; i >= 0 && doc[i].Top == y; i--)
+            for (int i = cc - 1; i >= 0 && doc[i].OffsetY == y; i--)
             {
-                float fDist = ptCenter.DistanceSquared(doc[i].Position.Center);
+                float fDist = ptCenter.DistanceSquared(doc[i].LayoutRect.Center);
                 if (fYDist > fDist)
                 {
                     fYDist = fDist;
@@ -939,21 +939,21 @@ internal class ThumbnailSelector : ElementPanelBase
     private void ScrollDown(int cc)
     {
         ElementCollection doc = Links;
-        float y = doc[cc].Top;
-        Point2F ptCenter = doc[cc].Position.Center;
+        float y = doc[cc].OffsetY;
+        Point2F ptCenter = doc[cc].LayoutRect.Center;
         cc++;
 
-        for (; cc < doc.Count && doc[cc].Top == y; cc++)
+        for (; cc < doc.Count && doc[cc].OffsetY == y; cc++)
             ;
 
         if (cc < doc.Count)
         {
-            float fYDist = ptCenter.DistanceSquared(doc[cc].Position.Center);
-            y = doc[cc].Top;
+            float fYDist = ptCenter.DistanceSquared(doc[cc].LayoutRect.Center);
+            y = doc[cc].OffsetY;
 
-            for (int i = cc + 1; i < doc.Count && doc[i].Top == y; i++)
+            for (int i = cc + 1; i < doc.Count && doc[i].OffsetY == y; i++)
             {
-                float fDist = ptCenter.DistanceSquared(doc[i].Position.Center);
+                float fDist = ptCenter.DistanceSquared(doc[i].LayoutRect.Center);
                 if (fYDist > fDist)
                 {
                     fYDist = fDist;
@@ -972,27 +972,27 @@ internal class ThumbnailSelector : ElementPanelBase
         // x1 is the visible width minus the overpan margin. The search walks back until it passes
         // a thumbnail that would not fit on the same screen as the current one, then moves to the
         // first index of that column.
-        float x1 = manip.Width - manip.Scale * _viewer.LinkOverpan.Width;
+        float x1 = manip.ActualWidth - manip.Scale * _viewer.LinkOverpan.Width;
 
-        if (RightToLeft == false)
+        if (IsRightToLeft == false)
         {
-            float y = doc[cc].Right;
+            float y = doc[cc].RightEdge;
             cc--;
 
             for (; cc >= 0; cc--)
             {
-                if (y - doc[cc].Left > x1)
+                if (y - doc[cc].OffsetX > x1)
                     break;
             }
         }
         else
         {
-            float x2 = doc[cc].Left;
+            float x2 = doc[cc].OffsetX;
             cc--;
 
             for (; cc >= 0; cc--)
             {
-                if (doc[cc].Right - x2 > x1)
+                if (doc[cc].RightEdge - x2 > x1)
                     break;
             }
         }
@@ -1002,9 +1002,9 @@ internal class ThumbnailSelector : ElementPanelBase
             cc = 0;
         else
         {
-            float xFind = doc[cc].Left;
+            float xFind = doc[cc].OffsetX;
             cc--;
-            for (; cc >= 0 && doc[cc].Left == xFind; cc--)
+            for (; cc >= 0 && doc[cc].OffsetX == xFind; cc--)
                 ;
             cc++;
         }
@@ -1016,29 +1016,29 @@ internal class ThumbnailSelector : ElementPanelBase
     {
         ElementCollection doc = Links;
         DxScrollViewer manip = _viewer.ThumbArea;
-        float x1 = manip.Width - manip.Scale * _viewer.LinkOverpan.Width;
+        float x1 = manip.ActualWidth - manip.Scale * _viewer.LinkOverpan.Width;
 
-        if (RightToLeft == false)
+        if (IsRightToLeft == false)
         {
-            float x2 = doc[cc].Left;
+            float x2 = doc[cc].OffsetX;
             cc++;
 
             for (; cc < doc.Count; cc++)
             {
                 // Stopping at the first thumbnail that extends beyond one screen is valid. Running
                 // off the end passes Count, which the setter clamps to the last index.
-                if (doc[cc].Right - x2 > x1)
+                if (doc[cc].RightEdge - x2 > x1)
                     break;
             }
         }
         else
         {
-            float x3 = doc[cc].Right;
+            float x3 = doc[cc].RightEdge;
             cc++;
 
             for (; cc < doc.Count; cc++)
             {
-                if (x3 - doc[cc].Left > x1)
+                if (x3 - doc[cc].OffsetX > x1)
                     break;
             }
         }
@@ -1051,13 +1051,13 @@ internal class ThumbnailSelector : ElementPanelBase
         ElementCollection doc = Links;
         DxScrollViewer manip = _viewer.ThumbArea;
         // This is the vertical counterpart of ScrollLeftPage, using rows and the visible height.
-        float y1 = manip.Height - manip.Scale * _viewer.LinkOverpan.Height;
+        float y1 = manip.ActualHeight - manip.Scale * _viewer.LinkOverpan.Height;
         float yFind = doc[cc].Bottom;
         cc--;
 
         for (; cc >= 0; cc--)
         {
-            if (yFind - doc[cc].Top > y1)
+            if (yFind - doc[cc].OffsetY > y1)
                 break;
         }
 
@@ -1065,9 +1065,9 @@ internal class ThumbnailSelector : ElementPanelBase
             cc = 0;
         else
         {
-            yFind = doc[cc].Top;
+            yFind = doc[cc].OffsetY;
             cc--;
-            for (; cc >= 0 && doc[cc].Top == yFind; cc--)
+            for (; cc >= 0 && doc[cc].OffsetY == yFind; cc--)
                 ;
             cc++;
         }
@@ -1079,8 +1079,8 @@ internal class ThumbnailSelector : ElementPanelBase
     {
         ElementCollection doc = Links;
         DxScrollViewer manip = _viewer.ThumbArea;
-        float y1 = manip.Height - manip.Scale * _viewer.LinkOverpan.Height;
-        float yFind = doc[cc].Top;
+        float y1 = manip.ActualHeight - manip.Scale * _viewer.LinkOverpan.Height;
+        float yFind = doc[cc].OffsetY;
         cc++;
 
         for (; cc < doc.Count; cc++)

@@ -49,7 +49,7 @@ internal class TouchGrip : ViewElement, C1.Win.Touch.ITouchDestination
 
         // The bounds and touch origin are captured once at the start. Each later step offsets from
         // these, not from the previous step, so small errors do not add up.
-        _originBoundsRect = this.BoundsRect;
+        _originBoundsRect = this.LayoutRect;
         _originX = manipulation.OriginX * DisplayScale.Factor;
         _originY = manipulation.OriginY * DisplayScale.Factor;
         // Only translation is allowed; rotation and scaling of a grip are not handled.
@@ -69,7 +69,7 @@ internal class TouchGrip : ViewElement, C1.Win.Touch.ITouchDestination
 
     void C1.Win.Touch.ITouchDestination.ProcessManipulation(TouchManipulation manipulation)
     {
-        IGraphicsContext owner = Owner;
+        IGraphicsContext owner = Host;
 
         SelectionController textSelectionItem = Parent as SelectionController;
         if (textSelectionItem != null)
@@ -92,11 +92,11 @@ internal class TouchGrip : ViewElement, C1.Win.Touch.ITouchDestination
                 float deltaX = manipulation.OriginX * DisplayScale.Factor - _originX;
                 float deltaY = manipulation.OriginY * DisplayScale.Factor - _originY;
 
-                this.BoundsRect = RectF.Offset(_originBoundsRect, deltaX, deltaY);
+                this.LayoutRect = RectF.Offset(_originBoundsRect, deltaX, deltaY);
 
                 // The hit point is the top center of the grip, where the drawn tick meets the text
                 // caret.
-                textSelectionItem.UpdateSelection(_isEndGrip, (this.Left + this.Right) / 2, this.Top); // new mouse position in child coordinates                
+                textSelectionItem.UpdateSelection(_isEndGrip, (this.OffsetX + this.RightEdge) / 2, this.OffsetY); // new mouse position in child coordinates                
             }
 
             // The frame is ended on every manipulation step, including the last one, so each move
@@ -113,10 +113,10 @@ internal class TouchGrip : ViewElement, C1.Win.Touch.ITouchDestination
     internal override void DrawContent(float offsetX, float offsetY, C1.Util.DX.RectF clipRect)
     {
         // Adjust item bounds to offset
-        C1.Util.DX.RectF br = this.BoundsRect;
+        C1.Util.DX.RectF br = this.LayoutRect;
         br.Offset(offsetX, offsetY);
 
-        IGraphicsContext owner = Owner;
+        IGraphicsContext owner = Host;
 
         // check if the text selection is out of view
         if (br.Bottom > clipRect.Bottom || br.Top < clipRect.Top)

@@ -212,7 +212,7 @@ namespace C1.Win.FlexViewer
 			// In right-to-left layout the horizontal origin is measured from the right edge of the
 			// page within the document view.
 			if (!this.documentView.IsRightToLeft) x = pr.Left + ph.ContentOriginX;
-			else x = this.documentView.Width - pr.Right + ph.LayoutHelper;
+			else x = this.documentView.ActualWidth - pr.Right + ph.LayoutHelper;
 			float y = pr.Top + ph.ContentOriginY;
 			if (pos.hasTarget)
 			{
@@ -318,10 +318,10 @@ namespace C1.Win.FlexViewer
 			int pos = this.currentPage2 - this.currentPage;
 			if (pos >= count) pos = count - 1;
 
-			float vyTop = ((ViewElement)this.documentView).Top;
-			float vxLeft = this.documentView.Left;
-			float vyBottom = this.pageView.Height;
-			float ph = this.pageView.Width;
+			float vyTop = ((ViewElement)this.documentView).OffsetY;
+			float vxLeft = this.documentView.OffsetX;
+			float vyBottom = this.pageView.ActualHeight;
+			float ph = this.pageView.ActualWidth;
 
 			// Two binary searches over items ordered top to bottom: the first finds the first item
 			// whose bottom lies below the viewport top, the second finds the last item whose top
@@ -353,10 +353,10 @@ namespace C1.Win.FlexViewer
 			if (vis1 == vis2)
 			{
 				ViewElement page = items[vis1];
-				float overlap = Math.Min(page.Right + vxLeft, ph) - Math.Max(page.Left + vxLeft, 0f);
+				float overlap = Math.Min(page.RightEdge + vxLeft, ph) - Math.Max(page.OffsetX + vxLeft, 0f);
 				// A page counts as current when it covers more than half of the viewport or more
 				// than half of its own extent along that axis.
-				if (overlap > ph / 2f || overlap > page.Width / 2f)
+				if (overlap > ph / 2f || overlap > page.ActualWidth / 2f)
 					pos = vis1;
 			}
 			else
@@ -373,7 +373,7 @@ namespace C1.Win.FlexViewer
 					// The loop stops at a later row once a non-adjacent qualifying run exists.
 					// greaterVis2 starts at -2 so that item 0 is never mistaken for the
 					// continuation of a run.
-					if (o.Top == lastTop)
+					if (o.OffsetY == lastTop)
 					{
 						if (greaterVis2 == idx - 1)
 						{
@@ -385,10 +385,10 @@ namespace C1.Win.FlexViewer
 						break;
 					}
 
-					lastTop = o.Top;
+					lastTop = o.OffsetY;
 
 					float overlap = Math.Min(o.Bottom + vyTop, vyBottom) - Math.Max(lastTop + vyTop, 0f);
-					if (overlap > vyBottom / 2f || overlap > o.Height / 2f)
+					if (overlap > vyBottom / 2f || overlap > o.ActualHeight / 2f)
 					{
 						if (greaterVis1 < 0)
 							greaterVis1 = idx;
@@ -404,8 +404,8 @@ namespace C1.Win.FlexViewer
 				if (pos >= greaterVis1 && pos <= greaterVis2)
 				{
 					ViewElement page = items[pos];
-					float overlap = Math.Min(page.Right + vxLeft, ph) - Math.Max(page.Left + vxLeft, 0f);
-					if (overlap > ph / 2f || overlap > page.Width / 2f)
+					float overlap = Math.Min(page.RightEdge + vxLeft, ph) - Math.Max(page.OffsetX + vxLeft, 0f);
+					if (overlap > ph / 2f || overlap > page.ActualWidth / 2f)
 						changePos = true;
 				}
 				if (!changePos)
@@ -413,8 +413,8 @@ namespace C1.Win.FlexViewer
 					for (int idx = greaterVis1; idx <= greaterVis2; idx++)
 					{
 						ViewElement page = items[idx];
-						float overlap = Math.Min(page.Right + vxLeft, ph) - Math.Max(page.Left + vxLeft, 0f);
-						if (overlap > ph / 2f || overlap > page.Width / 2f)
+						float overlap = Math.Min(page.RightEdge + vxLeft, ph) - Math.Max(page.OffsetX + vxLeft, 0f);
+						if (overlap > ph / 2f || overlap > page.ActualWidth / 2f)
 						{
 							pos = idx;
 							break;
@@ -767,7 +767,7 @@ namespace C1.Win.FlexViewer
 			{
 				outlineTree.IsEnabled = true;
 				outlineTree.Maximum = outlineArea.ExtentHeight;
-				outlineTree.ViewportSize = outlineArea.Height;
+				outlineTree.ViewportSize = outlineArea.ActualHeight;
 				outlineTree.LargeChange = outlineArea.VerticalPageStep;
 				outlineTree.Value = outlineArea.VerticalOffset;
 			}
