@@ -51,7 +51,7 @@ internal class PageRenderer : ViewElement
                 dc.FillRectangle(clipRect, br1);
             }
 
-            float zoomScale = ZoomScale;
+            float zoomScale = Scale;
 
             /*  
              * 1. Compute the parent-to-child transform: the transform that maps 

@@ -538,7 +538,7 @@ internal class SelectionController : CommandElement
                         {
                             // The zoom is stored so a zoom gesture ending after the menu opened
                             // does not also open the context menu on Click.
-                            _menuZoomScale = ZoomScale;
+                            _menuZoomScale = Scale;
                             info.MiddleButtonState = true;
                         }
                     }
@@ -550,7 +550,7 @@ internal class SelectionController : CommandElement
                 // context menu
                 if (info.RightPressed)
                 {
-                    if (!info.IsReleaseAction || _menuZoomScale == ZoomScale)
+                    if (!info.IsReleaseAction || _menuZoomScale == Scale)
                     {
                         System.Drawing.Point screenPoint = new System.Drawing.Point(info.X, info.Y);
                         screenPoint = pane.PointToScreen(screenPoint);
@@ -671,8 +671,8 @@ internal class SelectionController : CommandElement
             PageView page = pageItem.Page;
 
             // calculate mouse x/y point in page coordinates
-            x = (x - contentRect.Left) / ZoomScale - (float)_gripOffsetX;
-            y = (y - contentRect.Top) / ZoomScale - (float)_gripOffsetY;
+            x = (x - contentRect.Left) / Scale - (float)_gripOffsetX;
+            y = (y - contentRect.Top) / Scale - (float)_gripOffsetY;
 
             // get text position of the mouse
             BeldaTorTextPosition tp = page.HitTest(x, y).TextPosition;
@@ -786,7 +786,7 @@ internal class SelectionController : CommandElement
             endTop = Unit.Convert(endTop, unit, UnitTypeEnum.Dip);
         }
 
-        float zoomScale = ZoomScale;
+        float zoomScale = Scale;
         float width = GripWidth * DisplayScale.Factor;
 
         RectF rect;

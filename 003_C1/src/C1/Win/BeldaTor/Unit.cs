@@ -51,6 +51,14 @@ namespace C1.Win.BeldaTor
 		}
 
 		/// <summary>
+		/// Converts a value from one unit to another.
+		/// </summary>
+		public static double Convert(double value, UnitTypeEnum from, UnitTypeEnum to)
+		{
+			return new Unit(value, from).Convert(to);
+		}
+
+		/// <summary>
 		/// Units per inch. Document units are those of the parent element and have no fixed size.
 		/// </summary>
 		private static double PerInch(UnitTypeEnum units)
