@@ -47,8 +47,8 @@ internal class SelectionController : CommandElement
         _pane = pane;
         _startGrip = new TouchGrip(false);
         _endGrip = new TouchGrip(true);
-        _startGrip.Attach(this);
-        _endGrip.Attach(this);
+        _startGrip.Parent = this;
+        _endGrip.Parent = this;
     }
 
     public override void Dispose()
@@ -64,12 +64,12 @@ internal class SelectionController : CommandElement
         if (tg != null)
         {
             _startGrip = null;
-            tg.Attach(null);
+            tg.Parent = null;
             tg.Dispose();
 
             tg = _endGrip;
             _endGrip = null;
-            tg.Attach(null);
+            tg.Parent = null;
             tg.Dispose();
         }
     }
@@ -123,7 +123,7 @@ internal class SelectionController : CommandElement
             if (_pane.SelectMouseMode)
                 return 4;
 
-            if (_pane.IsHoveringLink)
+            if (_pane.IsHyperlinkHovered)
                 return 1;
 
             if (_panViewer != null)
@@ -341,8 +341,8 @@ internal class SelectionController : CommandElement
         for (int i = items.Count - 1; i >= 0; i--)
         {
             OutlinePaneInitializer layoutItem = (OutlinePaneInitializer)items[i];
-            PageRenderer pageItem = (PageRenderer)layoutItem.Item;
-            if (pageItem.Visible && !pageItem.DisableHitTest)
+            PageRenderer pageItem = (PageRenderer)layoutItem.Child;
+            if (pageItem.IsVisible && !pageItem.DisableHitTest)
             {
                 float pageX = x - layoutItem.OffsetX;
                 float pageY = y - layoutItem.OffsetY;
@@ -374,7 +374,7 @@ internal class SelectionController : CommandElement
                     {
                         // determine that mouse has moved outside of content area
                         RectF contentRect;
-                        if (pane.TryGetElementBounds(this, true, out contentRect))
+                        if (pane.ComputeBounds(this, true, out contentRect))
                         {
                             // Auto-scroll by a fixed 10 units per move event while the pointer is
                             // outside the content. The horizontal step is mirrored for
@@ -420,19 +420,19 @@ internal class SelectionController : CommandElement
                         ClickHitInfo moveInfo = ClickHitInfo.Create(this, pageItem, info);
                         if (moveInfo != null)
                         {
-                            pane.ExtendSelection(moveInfo);
+                            pane.ExtendSelectionDrag(moveInfo);
                         }
                         info.Handled = true;
                     }
-                    else if (pane.IsHoveringLink)
+                    else if (pane.IsHyperlinkHovered)
                     {
-                        ClickHitInfo pressedInfo = pane.PressedHitInfo;
+                        ClickHitInfo pressedInfo = pane.DragStartHit;
                         // Moving beyond the double-click tolerance turns a link press into a drag,
                         // dropping the highlight so the release will not follow the link.
                         if (Math.Abs(info.X - pressedInfo.offsetX) > DoubleClickTolerance.DoubleClickHalfWidth ||
                             Math.Abs(info.Y - pressedInfo.offsetY) > DoubleClickTolerance.DoubleClickHalfHeight)
                         {
-                            pane.ClearLinkHighlight();
+                            pane.ClearHover();
                         }
                     }
                     else if (_panViewer != null)
@@ -469,7 +469,7 @@ internal class SelectionController : CommandElement
                         else
                         {
                             pane.ClearSelection();
-                            pane.PressedHitInfo = pressInfo;
+                            pane.DragStartHit = pressInfo;
                         }
                         info.Handled = true;
                     }
@@ -482,12 +482,12 @@ internal class SelectionController : CommandElement
                             HandleTouch(pane, pageItem, info);
                         }
 
-                        if (pane.IsHoveringLink)
+                        if (pane.IsHyperlinkHovered)
                         {
                             ClickHitInfo linkInfo = ClickHitInfo.Create(this, pageItem, info);
                             if (linkInfo != null)
                             {
-                                pane.PressedHitInfo = linkInfo;
+                                pane.DragStartHit = linkInfo;
                             }
                             info.Handled = true;
                         }
@@ -512,7 +512,7 @@ internal class SelectionController : CommandElement
                 {
                     if (pane.SelectMouseMode && !info.IsReleaseAction)
                     {
-                        pane.EndFrame();
+                        ((IGraphicsContext)pane).EndFrame();
                         info.Handled = true;
                     }
                     else if (_panViewer != null)
@@ -530,7 +530,7 @@ internal class SelectionController : CommandElement
                     HandleTouch(pane, pageItem, info);
                 }
 
-                if (!pane.IsHoveringLink)
+                if (!pane.IsHyperlinkHovered)
                 {
                     if (info.IsPressAction || info.IsReleaseAction && pane.HasSelection)
                     {
@@ -560,14 +560,14 @@ internal class SelectionController : CommandElement
                 }
                 else if (info.LeftPressed)
                 {
-                    if (pane.IsHoveringLink)
+                    if (pane.IsHyperlinkHovered)
                     {
                         ClickHitInfo clickInfo = ClickHitInfo.Create(this, pageItem, info);
                         if (clickInfo != null)
                         {
                             // A link is followed only when press and release hit the same area,
                             // which stops a drag from one link to another.
-                            if (pane.PressedHitInfo != null && clickInfo.hitInfo.IsSameArea(pane.PressedHitInfo.hitInfo))
+                            if (pane.DragStartHit != null && clickInfo.hitInfo.IsSameArea(pane.DragStartHit.hitInfo))
                             {
                                 C1Hyperlink link = clickInfo.hitInfo.Hyperlink;
                                 if (link != null)
@@ -587,11 +587,11 @@ internal class SelectionController : CommandElement
                             clickInfo = ClickHitInfo.Create(this, pageItem, info);
                             if (clickInfo != null)
                             {
-                                pane.HighlightLink(clickInfo.hitInfo);
+                                pane.ProcessHover(clickInfo.hitInfo);
                             }
                             else
                             {
-                                pane.ClearLinkHighlight();
+                                pane.ClearHover();
                             }
                             info.Handled = true;
                         }
@@ -610,7 +610,7 @@ internal class SelectionController : CommandElement
                             if (wordInfo != null)
                             {
                                 pane.SelectWordAt(wordInfo);
-                                if (pane.CurrentSelectionRange != null)
+                                if (pane.CurrentSelection != null)
                                 {
                                     _selectionStart = pageItem.Page;
                                     _selectionEnd = pageItem.Page;
@@ -696,7 +696,7 @@ internal class SelectionController : CommandElement
                         _endPoint = tp;
                     }
 
-                    viewerPane.CurrentSelectionRange = range;
+                    viewerPane.CurrentSelection = range;
                 }
             }
         }
@@ -706,7 +706,7 @@ internal class SelectionController : CommandElement
     {
         C1FlexViewerPane pane = (C1FlexViewerPane)Host;
 
-        BeldaTorRange range = pane.CurrentSelectionRange;
+        BeldaTorRange range = pane.CurrentSelection;
 
         BeldaTorTextPosition sp = null, ep = null;
         if (range != null)
@@ -879,12 +879,12 @@ internal class SelectionController : CommandElement
             ClickHitInfo hitInfo = ClickHitInfo.Create(this, pageItem, info);
             if (hitInfo == null || pane.IsBusyOrSetting || !pane.HasPages)
             {
-                pane.ClearLinkHighlight();
+                pane.ClearHover();
                 return;
             }
 
             SetToolTip(hitInfo.hitInfo.ToolTip);
-            pane.HighlightLink(hitInfo.hitInfo);
+            pane.ProcessHover(hitInfo.hitInfo);
         }
     }
 }

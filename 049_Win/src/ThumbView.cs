@@ -18,7 +18,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
         var padding = viewerPane.ThumbPadding;
         // The sizes are copied from the pane at construction. Later changes need SetPreviewSize
         // and SetPageNumberSize to be called.
-        this.Padding.SetLTRB(padding.Left, padding.Top, padding.Right, padding.Bottom);
+        this.Padding.SetEach(padding.Left, padding.Top, padding.Right, padding.Bottom);
         this.Spacing = viewerPane.ThumbPageNumSpacing;
 
         PageNumberBox2 pageNumLayout = new PageNumberBox2(this);

@@ -604,7 +604,7 @@ namespace C1.Win.FlexViewer
                     this.thumbAreaPadding = value;
                     // The padding is copied into the scroll viewer's own padding object. The
                     // property is not replaced.
-                    this.thumbArea.Padding.Set(value.Left, value.Top, value.Right, value.Bottom);
+                    this.thumbArea.Padding.SetEach(value.Left, value.Top, value.Right, value.Bottom);
                     OnPropertyChanged("ThumbAreaPadding");
                 }
             }
@@ -715,7 +715,7 @@ namespace C1.Win.FlexViewer
             this.thumbArea.ZoomEnabled = false;
             this.thumbArea.OffsetChanged += OnThumbAreaOffsetChanged;
             this.thumbArea.ExtentChanged += OnThumbAreaExtentChanged;
-            this.thumbArea.Padding.Set(this.thumbAreaPadding.Left, this.thumbAreaPadding.Top, this.thumbAreaPadding.Right, this.thumbAreaPadding.Bottom);
+            this.thumbArea.Padding.SetEach(this.thumbAreaPadding.Left, this.thumbAreaPadding.Top, this.thumbAreaPadding.Right, this.thumbAreaPadding.Bottom);
             // The scroll viewer is placed into the host's layout cell 1, 6.
             host.AddAt(this.thumbArea, 1, 6);
             this.thumbGrid = new ThumbnailSelector(this);
