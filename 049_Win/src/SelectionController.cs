@@ -307,7 +307,7 @@ internal class SelectionController : CommandElement
 
     internal override ViewElement HitTest(float x, float y)
     {
-        if (!this.IsVisible || this.DisableHitTest)
+        if (!this.IsVisible || !this.IsArranged)
             return null;
 
         // Grips take priority over the page content under them, but only if their page is laid
@@ -342,7 +342,7 @@ internal class SelectionController : CommandElement
         {
             OutlinePaneInitializer layoutItem = (OutlinePaneInitializer)items[i];
             PageRenderer pageItem = (PageRenderer)layoutItem.Child;
-            if (pageItem.IsVisible && !pageItem.DisableHitTest)
+            if (pageItem.IsVisible && pageItem.IsArranged)
             {
                 float pageX = x - layoutItem.OffsetX;
                 float pageY = y - layoutItem.OffsetY;
@@ -451,7 +451,7 @@ internal class SelectionController : CommandElement
             // start of selection
             case InputAction.Press:
                 // Focus is taken on every press, so keyboard commands reach this element.
-                this.CaptureFocus();
+                this.Focus();
 
                 if (info.LeftPressed)
                 {

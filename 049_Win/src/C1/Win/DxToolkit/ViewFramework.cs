@@ -495,6 +495,19 @@ internal abstract partial class ViewElement : IDisposable
 	}
 
 	/// <summary>
+	/// Makes the element the host's focused element, which its keyboard commands then go to.
+	/// </summary>
+	internal void Focus()
+	{
+		IGraphicsContext host = Host;
+		if (host != null)
+		{
+			host.ScaleRect = this;
+			host.OffsetRect = this;
+		}
+	}
+
+	/// <summary>
 	/// Drawing and hit-test layer among siblings (higher lies above).
 	/// </summary>
 	internal virtual int LayerOrder

@@ -708,7 +708,7 @@ namespace C1.Win.FlexViewer
       }
     }
 
-    internal bool UpdateTooltip()
+    internal bool ShowSelectionMenu()
     {
       return ContextMenuPopup != null;
     }
