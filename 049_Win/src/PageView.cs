@@ -137,7 +137,7 @@ internal class PageView : IDisposable
 
   /// <summary>
   /// In paginated mode the size goes through the rotation-aware path. Otherwise it is copied
-  /// straight to the layout, with no rotation and no call to layout.b.
+  /// straight to the layout, with no rotation and no call to layout.InvalidateArrange.
   /// </summary>
   internal void ApplyLayout()
   {
@@ -147,8 +147,8 @@ internal class PageView : IDisposable
     {
       if (this.layout == null)
         return;
-      this.layout.az = this.pageHeight;
-      this.layout.ay = this.pageWidth;
+      this.layout.DesiredHeight = this.pageHeight;
+      this.layout.DesiredWidth = this.pageWidth;
     }
   }
 
@@ -162,16 +162,16 @@ internal class PageView : IDisposable
     {
       case FlexViewerRotateView.NoRotation:
       case FlexViewerRotateView.Rotation180:
-        layout.az = this.pageHeight;
-        layout.ay = this.pageWidth;
+        layout.DesiredHeight = this.pageHeight;
+        layout.DesiredWidth = this.pageWidth;
         break;
       case FlexViewerRotateView.Rotation90Clockwise:
       case FlexViewerRotateView.Rotation90CounterClockwise:
-        layout.az = this.pageWidth;
-        layout.ay = this.pageHeight;
+        layout.DesiredHeight = this.pageWidth;
+        layout.DesiredWidth = this.pageHeight;
         break;
     }
-    layout.b();
+    layout.InvalidateArrange();
   }
 
   /// <summary>
@@ -274,7 +274,7 @@ internal class PageView : IDisposable
       {
         _ = ((IGraphicsContext) this.viewer).Cache;
         TextLayout1 textLayout = this.CreateLoadingLayout();
-        ((TextFormat) textLayout).SetReadingDirection(this.layout.aw ? C1.Util.DX.DirectWrite.ReadingDirection.RightToLeft : C1.Util.DX.DirectWrite.ReadingDirection.LeftToRight);
+        ((TextFormat) textLayout).SetReadingDirection(this.layout.IsRightToLeft ? C1.Util.DX.DirectWrite.ReadingDirection.RightToLeft : C1.Util.DX.DirectWrite.ReadingDirection.LeftToRight);
         SolidColorBrush solidColorBrush = context.DefaultBrush;
         ColorF colorF = new ColorF(this.viewer.LoadingPageForeColor);
         // The DefaultBrush is shared, so its color is overwritten here for the text.
@@ -336,7 +336,7 @@ internal class PageView : IDisposable
     textFormat.Dispose();
     ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetTextAlignment(C1.Util.DX.DirectWrite.TextAlignment.Center);
     ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetParagraphAlignment(C1.Util.DX.DirectWrite.ParagraphAlignment.Center);
-    ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetReadingDirection(this.layout.aw ? C1.Util.DX.DirectWrite.ReadingDirection.RightToLeft : C1.Util.DX.DirectWrite.ReadingDirection.LeftToRight);
+    ((C1.Util.DX.DirectWrite.TextFormat) textLayout).SetReadingDirection(this.layout.IsRightToLeft ? C1.Util.DX.DirectWrite.ReadingDirection.RightToLeft : C1.Util.DX.DirectWrite.ReadingDirection.LeftToRight);
     return textLayout;
   }
 

@@ -51,6 +51,33 @@ namespace C1.Win.BeldaTor
 		}
 
 		/// <summary>
+		/// The page when the generated document holds it, else null.
+		/// </summary>
+		public C1Page GetLoadedPage(int pageIndex)
+		{
+			return _document != null && pageIndex >= 0 && pageIndex < _document.Pages.Count ? _document.Pages[pageIndex] : null;
+		}
+
+		/// <summary>
+		/// Asks for a page that is not loaded yet; this source makes all its pages in
+		/// <see cref="Generate"/>, so none is left to load.
+		/// </summary>
+		public void GetPageAsync(int pageIndex)
+		{
+		}
+
+		/// <summary>
+		/// Gets whether the source has been disposed.
+		/// </summary>
+		public bool IsDisposed { get; private set; }
+
+		protected override void Dispose(bool disposing)
+		{
+			IsDisposed = true;
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
 		/// Makes the document and lays it out on pages.
 		/// </summary>
 		public void Generate()
