@@ -510,7 +510,7 @@ namespace C1.Win.FlexViewer
       {
         // prepare to view paginated document
         pageView.BackgroundColor = new ColorF(PageAreaBackColor);
-        pageView.Mode = DisplayMode.Wide;
+        pageView.HorizontalAlignment = DisplayMode.Wide;
       }
       else
       {
@@ -884,7 +884,7 @@ namespace C1.Win.FlexViewer
       {
         primaryHost.IsEnabled = true;
         primaryHost.Maximum = activePageView.ExtentHeight;
-        primaryHost.ViewportSize = activePageView.VerticalViewExtent;
+        primaryHost.ViewportSize = activePageView.ViewportHeight;
         primaryHost.LargeChange = activePageView.VerticalPageStep;
         primaryHost.Value = activePageView.VerticalOffset;
       }
@@ -897,7 +897,7 @@ namespace C1.Win.FlexViewer
       {
         horizontalScroller.IsEnabled = true;
         horizontalScroller.Maximum = activePageView.ExtentWidth;
-        horizontalScroller.ViewportSize = activePageView.HorizontalViewExtent;
+        horizontalScroller.ViewportSize = activePageView.ViewportWidth;
         horizontalScroller.LargeChange = activePageView.HorizontalPageStep;
         horizontalScroller.Value = activePageView.HorizontalOffset;
       }

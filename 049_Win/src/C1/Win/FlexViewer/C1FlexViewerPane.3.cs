@@ -761,7 +761,7 @@ namespace C1.Win.FlexViewer
 			if (Paginated == true)
 			{
 				pageView.BackgroundColor = new ColorF(PageAreaBackColor);
-				pageView.Alignment = DisplayMode.Wide;
+				pageView.HorizontalAlignment = DisplayMode.Wide;
 			}
 			else
 			{
@@ -789,13 +789,13 @@ namespace C1.Win.FlexViewer
 			switch (contentAlignment)
 			{
 				case FlexViewerContentAlignment.Near:
-					pageView.Alignment = DisplayMode.Normal;
+					pageView.HorizontalAlignment = DisplayMode.Normal;
 					break;
 				case FlexViewerContentAlignment.Far:
-					pageView.Alignment = DisplayMode.Compact;
+					pageView.HorizontalAlignment = DisplayMode.Compact;
 					break;
 				case FlexViewerContentAlignment.Center:
-					pageView.Alignment = DisplayMode.Wide;
+					pageView.HorizontalAlignment = DisplayMode.Wide;
 					break;
 			}
 		}
@@ -1341,8 +1341,8 @@ namespace C1.Win.FlexViewer
                     float y = rc.Top + viewer.ContentOriginY;
 
                     // Convert screen space to page space
-                    x = viewer.HorizontalScrollPosition + linkOverpanSize.Width - x / viewer.PageToScreenRatio;
-                    y = viewer.InputSource + linkOverpanSize.Height - y / viewer.PageToScreenRatio;
+                    x = viewer.HorizontalScrollPosition + linkOverpanSize.Width - x / viewer.ZoomFactor;
+                    y = viewer.InputSource + linkOverpanSize.Height - y / viewer.ZoomFactor;
 
                     // Adapt to rotation
                     float xAbs, yAbs;

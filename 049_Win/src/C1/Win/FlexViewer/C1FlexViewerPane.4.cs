@@ -196,7 +196,7 @@ namespace C1.Win.FlexViewer
 			}
 
 			var ph = pageView;
-			float zoomFactor = ph.EffectiveZoom;
+			float zoomFactor = ph.ZoomFactor;
 
 			PageRenderer pv = (PageRenderer)((ElementBase)((ElementContainer)documentView).Elements[pgidx - this.currentPage]).Child;
 			RectF pr;

@@ -460,7 +460,7 @@ namespace C1.Win.FlexViewer
 					// Otherwise PageFillColor owns it.
 					if (this.Paginated)
 					{
-						this.pageView.AreaFillColor = new ColorF(value);
+						this.pageView.BackgroundColor = new ColorF(value);
 					}
 					this.OnPropertyChanged("PageAreaBackColor");
 				}
@@ -511,7 +511,7 @@ namespace C1.Win.FlexViewer
 					// page fill is the view's fill.
 					if (!this.Paginated)
 					{
-						this.pageView.AreaFillColor = new ColorF(value);
+						this.pageView.BackgroundColor = new ColorF(value);
 					}
 					this.OnPropertyChanged("PageFillColor");
 					// In thumbnail view only the thumbnail hot item is refreshed and the document
@@ -815,7 +815,7 @@ namespace C1.Win.FlexViewer
 					this.outlineAreaBackColor = value;
 					// The outline area's fill is pushed directly, so this does not depend on
 					// InvalidateArrange.
-					this.outlineArea.AreaFillColor = new ColorF(value);
+					this.outlineArea.BackgroundColor = new ColorF(value);
 					this.OnPropertyChanged("OutlineAreaBackColor");
 				}
 			}

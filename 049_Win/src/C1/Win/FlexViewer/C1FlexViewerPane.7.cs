@@ -865,8 +865,8 @@ namespace C1.Win.FlexViewer
             System.Threading.Monitor.Enter(syncLock);
             try
             {
-                var viewWidth = this.thumbArea.ViewWidth;
-                var viewHeight = this.thumbArea.ViewHeight;
+                var viewWidth = this.thumbArea.ViewportWidth;
+                var viewHeight = this.thumbArea.ViewportHeight;
                 // The bound is fixed before the loop. Re-enqueued items therefore cannot extend
                 // the walk, and each item is checked only once.
                 for (int last = this.renderQueue.Count - 1, i = 0; i <= last; i++)
