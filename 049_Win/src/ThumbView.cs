@@ -120,7 +120,7 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                 case InputAction.Press:
                     // The panel takes focus on any press, not only on a left press. Only a left
                     // press sets the pressed state and marks the event handled.
-                    Select();
+                    Focus();
                     if (ctx.LeftPressed == true)
                     {
                         IsPressed = true;
@@ -223,9 +223,9 @@ internal class ThumbnailPanel2 : ViewerPanelBase
 
     internal override void DrawBackground(float x, float y, RectF rcClip)
     {
-        // The mask tests the hot and pressed states together. The background is drawn only when
+        // The hot and pressed states are tested together. The background is drawn only when
         // one of those is set or this is the selected page.
-        bool hotOrPressed = HasState(0x280000u);
+        bool hotOrPressed = IsHovered || IsPressed;
         if (hotOrPressed == false && IsCurrentPage == false)
             return;
 
@@ -358,8 +358,8 @@ internal class ThumbnailPanel2 : ViewerPanelBase
                     _textLayout = TextLayout1.Create(factory,
                                                     (_thumbView.ViewData.PageIndex + 1).ToString(culture),
                                                     tf,
-                                                    this.ContentWidth,
-                                                    this.ContentHeight);
+                                                    this.ActualWidth,
+                                                    this.ActualHeight);
                     _textLayout.SetTextAlignment(TextAlignment.Center);
                     _textLayout.SetParagraphAlignment(ParagraphAlignment.Center);
 
@@ -626,7 +626,7 @@ internal class ThumbnailSelector : ElementPanelBase
                 if (_viewer.SplitterFocused != null)
                     _viewer.SplitterFocused.Pressed = false;
 
-                InvalidateContent();
+                Invalidate();
             }
         }
     }
@@ -720,7 +720,7 @@ internal class ThumbnailSelector : ElementPanelBase
                 if (_viewer.OutlinePanelVisible == false)
                     break;
 
-                _viewer.OutlineRenderer.Select();
+                _viewer.OutlineRenderer.Focus();
                 ctx.Suppressed = true;
                 break;
 
@@ -1097,7 +1097,7 @@ internal class ThumbnailSelector : ElementPanelBase
         // A press anywhere in the selector gives it focus before the base class handles the event.
         if (ctx.Target == InputAction.Press)
         {
-            Select();
+            Focus();
         }
 
         base.HandlePointerInput(ctx);
