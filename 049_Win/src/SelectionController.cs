@@ -47,8 +47,8 @@ internal class SelectionController : CommandElement
         _pane = pane;
         _startGrip = new TouchGrip(false);
         _endGrip = new TouchGrip(true);
-        _startGrip.Attach(this);
-        _endGrip.Attach(this);
+        _startGrip.Parent = this;
+        _endGrip.Parent = this;
     }
 
     public override void Dispose()
@@ -64,12 +64,12 @@ internal class SelectionController : CommandElement
         if (tg != null)
         {
             _startGrip = null;
-            tg.Attach(null);
+            tg.Parent = null;
             tg.Dispose();
 
             tg = _endGrip;
             _endGrip = null;
-            tg.Attach(null);
+            tg.Parent = null;
             tg.Dispose();
         }
     }
@@ -104,7 +104,7 @@ internal class SelectionController : CommandElement
         get { return true; }
     }
 
-    internal override bool AcceptsPointer
+    internal override bool IsPressable
     {
         get { return true; }
     }
@@ -123,7 +123,7 @@ internal class SelectionController : CommandElement
             if (_pane.SelectMouseMode)
                 return 4;
 
-            if (_pane.IsHoveringLink)
+            if (_pane.IsHyperlinkHovered)
                 return 1;
 
             if (_panViewer != null)
@@ -307,7 +307,7 @@ internal class SelectionController : CommandElement
 
     internal override ViewElement HitTest(float x, float y)
     {
-        if (!this.IsVisible || this.DisableHitTest)
+        if (!this.IsVisible || !this.IsArranged)
             return null;
 
         // Grips take priority over the page content under them, but only if their page is laid
@@ -316,7 +316,7 @@ internal class SelectionController : CommandElement
         {
             if (_selectionStart.Layout != null)
             {
-                if (_startGrip.BoundsRect.Contains(x, y))
+                if (_startGrip.LayoutRect.Contains(x, y))
                 {
                     return _startGrip;
                 }
@@ -324,7 +324,7 @@ internal class SelectionController : CommandElement
 
             if (_selectionEnd.Layout != null)
             {
-                if (_endGrip.BoundsRect.Contains(x, y))
+                if (_endGrip.LayoutRect.Contains(x, y))
                 {
                     return _endGrip;
                 }
@@ -341,12 +341,12 @@ internal class SelectionController : CommandElement
         for (int i = items.Count - 1; i >= 0; i--)
         {
             OutlinePaneInitializer layoutItem = (OutlinePaneInitializer)items[i];
-            PageRenderer pageItem = (PageRenderer)layoutItem.Item;
-            if (pageItem.Visible && !pageItem.DisableHitTest)
+            PageRenderer pageItem = (PageRenderer)layoutItem.Child;
+            if (pageItem.IsVisible && pageItem.IsArranged)
             {
-                float pageX = x - layoutItem.Left;
-                float pageY = y - layoutItem.Top;
-                if (pageItem.BoundsRect.Contains(pageX, pageY))
+                float pageX = x - layoutItem.OffsetX;
+                float pageY = y - layoutItem.OffsetY;
+                if (pageItem.LayoutRect.Contains(pageX, pageY))
                     return pageItem;
             }
         }
@@ -374,7 +374,7 @@ internal class SelectionController : CommandElement
                     {
                         // determine that mouse has moved outside of content area
                         RectF contentRect;
-                        if (pane.TryGetElementBounds(this, true, out contentRect))
+                        if (pane.ComputeBounds(this, true, out contentRect))
                         {
                             // Auto-scroll by a fixed 10 units per move event while the pointer is
                             // outside the content. The horizontal step is mirrored for
@@ -420,19 +420,19 @@ internal class SelectionController : CommandElement
                         ClickHitInfo moveInfo = ClickHitInfo.Create(this, pageItem, info);
                         if (moveInfo != null)
                         {
-                            pane.ExtendSelection(moveInfo);
+                            pane.ExtendSelectionDrag(moveInfo);
                         }
                         info.Handled = true;
                     }
-                    else if (pane.IsHoveringLink)
+                    else if (pane.IsHyperlinkHovered)
                     {
-                        ClickHitInfo pressedInfo = pane.PressedHitInfo;
+                        ClickHitInfo pressedInfo = pane.DragStartHit;
                         // Moving beyond the double-click tolerance turns a link press into a drag,
                         // dropping the highlight so the release will not follow the link.
                         if (Math.Abs(info.X - pressedInfo.offsetX) > DoubleClickTolerance.DoubleClickHalfWidth ||
                             Math.Abs(info.Y - pressedInfo.offsetY) > DoubleClickTolerance.DoubleClickHalfHeight)
                         {
-                            pane.ClearLinkHighlight();
+                            pane.ClearHover();
                         }
                     }
                     else if (_panViewer != null)
@@ -451,7 +451,7 @@ internal class SelectionController : CommandElement
             // start of selection
             case InputAction.Press:
                 // Focus is taken on every press, so keyboard commands reach this element.
-                this.CaptureFocus();
+                this.Focus();
 
                 if (info.LeftPressed)
                 {
@@ -469,7 +469,7 @@ internal class SelectionController : CommandElement
                         else
                         {
                             pane.ClearSelection();
-                            pane.PressedHitInfo = pressInfo;
+                            pane.DragStartHit = pressInfo;
                         }
                         info.Handled = true;
                     }
@@ -482,12 +482,12 @@ internal class SelectionController : CommandElement
                             HandleTouch(pane, pageItem, info);
                         }
 
-                        if (pane.IsHoveringLink)
+                        if (pane.IsHyperlinkHovered)
                         {
                             ClickHitInfo linkInfo = ClickHitInfo.Create(this, pageItem, info);
                             if (linkInfo != null)
                             {
-                                pane.PressedHitInfo = linkInfo;
+                                pane.DragStartHit = linkInfo;
                             }
                             info.Handled = true;
                         }
@@ -512,7 +512,7 @@ internal class SelectionController : CommandElement
                 {
                     if (pane.SelectMouseMode && !info.IsReleaseAction)
                     {
-                        pane.EndFrame();
+                        ((IGraphicsContext)pane).EndFrame();
                         info.Handled = true;
                     }
                     else if (_panViewer != null)
@@ -530,7 +530,7 @@ internal class SelectionController : CommandElement
                     HandleTouch(pane, pageItem, info);
                 }
 
-                if (!pane.IsHoveringLink)
+                if (!pane.IsHyperlinkHovered)
                 {
                     if (info.IsPressAction || info.IsReleaseAction && pane.HasSelection)
                     {
@@ -538,7 +538,7 @@ internal class SelectionController : CommandElement
                         {
                             // The zoom is stored so a zoom gesture ending after the menu opened
                             // does not also open the context menu on Click.
-                            _menuZoomScale = ZoomScale;
+                            _menuZoomScale = Scale;
                             info.MiddleButtonState = true;
                         }
                     }
@@ -550,7 +550,7 @@ internal class SelectionController : CommandElement
                 // context menu
                 if (info.RightPressed)
                 {
-                    if (!info.IsReleaseAction || _menuZoomScale == ZoomScale)
+                    if (!info.IsReleaseAction || _menuZoomScale == Scale)
                     {
                         System.Drawing.Point screenPoint = new System.Drawing.Point(info.X, info.Y);
                         screenPoint = pane.PointToScreen(screenPoint);
@@ -560,14 +560,14 @@ internal class SelectionController : CommandElement
                 }
                 else if (info.LeftPressed)
                 {
-                    if (pane.IsHoveringLink)
+                    if (pane.IsHyperlinkHovered)
                     {
                         ClickHitInfo clickInfo = ClickHitInfo.Create(this, pageItem, info);
                         if (clickInfo != null)
                         {
                             // A link is followed only when press and release hit the same area,
                             // which stops a drag from one link to another.
-                            if (pane.PressedHitInfo != null && clickInfo.hitInfo.IsSameArea(pane.PressedHitInfo.hitInfo))
+                            if (pane.DragStartHit != null && clickInfo.hitInfo.IsSameArea(pane.DragStartHit.hitInfo))
                             {
                                 C1Hyperlink link = clickInfo.hitInfo.Hyperlink;
                                 if (link != null)
@@ -587,11 +587,11 @@ internal class SelectionController : CommandElement
                             clickInfo = ClickHitInfo.Create(this, pageItem, info);
                             if (clickInfo != null)
                             {
-                                pane.HighlightLink(clickInfo.hitInfo);
+                                pane.ProcessHover(clickInfo.hitInfo);
                             }
                             else
                             {
-                                pane.ClearLinkHighlight();
+                                pane.ClearHover();
                             }
                             info.Handled = true;
                         }
@@ -610,7 +610,7 @@ internal class SelectionController : CommandElement
                             if (wordInfo != null)
                             {
                                 pane.SelectWordAt(wordInfo);
-                                if (pane.CurrentSelectionRange != null)
+                                if (pane.CurrentSelection != null)
                                 {
                                     _selectionStart = pageItem.Page;
                                     _selectionEnd = pageItem.Page;
@@ -661,8 +661,8 @@ internal class SelectionController : CommandElement
     internal void UpdateSelection(bool endSelection, float x, float y)
     {
         // The incoming point is in the parent's coordinates and is made relative to this element.
-        x -= Left;
-        y -= Top;
+        x -= OffsetX;
+        y -= OffsetY;
 
         RectF contentRect;
         PageRenderer pageItem = FindPageAt(x, y);
@@ -671,15 +671,15 @@ internal class SelectionController : CommandElement
             PageView page = pageItem.Page;
 
             // calculate mouse x/y point in page coordinates
-            x = (x - contentRect.Left) / ZoomScale - (float)_gripOffsetX;
-            y = (y - contentRect.Top) / ZoomScale - (float)_gripOffsetY;
+            x = (x - contentRect.Left) / Scale - (float)_gripOffsetX;
+            y = (y - contentRect.Top) / Scale - (float)_gripOffsetY;
 
             // get text position of the mouse
             BeldaTorTextPosition tp = page.HitTest(x, y).TextPosition;
 
             if (tp != null)
             {
-                C1FlexViewerPane viewerPane = (C1FlexViewerPane)Owner;
+                C1FlexViewerPane viewerPane = (C1FlexViewerPane)Host;
                 // The dragged end takes the new position and the other end keeps its stored point.
                 // A null range leaves the selection unchanged.
                 BeldaTorRange range = viewerPane.DocumentSource.GetDocumentRange(!endSelection ? tp : _startPoint, !endSelection ? _endPoint : tp, viewerPane.DxGraphics);
@@ -696,7 +696,7 @@ internal class SelectionController : CommandElement
                         _endPoint = tp;
                     }
 
-                    viewerPane.CurrentSelectionRange = range;
+                    viewerPane.CurrentSelection = range;
                 }
             }
         }
@@ -704,9 +704,9 @@ internal class SelectionController : CommandElement
 
     private void AdjustGrips()
     {
-        C1FlexViewerPane pane = (C1FlexViewerPane)Owner;
+        C1FlexViewerPane pane = (C1FlexViewerPane)Host;
 
-        BeldaTorRange range = pane.CurrentSelectionRange;
+        BeldaTorRange range = pane.CurrentSelection;
 
         BeldaTorTextPosition sp = null, ep = null;
         if (range != null)
@@ -786,7 +786,7 @@ internal class SelectionController : CommandElement
             endTop = Unit.Convert(endTop, unit, UnitTypeEnum.Dip);
         }
 
-        float zoomScale = ZoomScale;
+        float zoomScale = Scale;
         float width = GripWidth * DisplayScale.Factor;
 
         RectF rect;
@@ -794,7 +794,7 @@ internal class SelectionController : CommandElement
         // adjust start grip bounds
         if (!_moveStart && _selectionStart.Layout != null && this.GetBoundsIn(_selectionStart.Layout, false, out rect))
         {
-            rect.Offset(Left, Top);
+            rect.Offset(OffsetX, OffsetY);
 
             switch (pane.EffectiveRotateView)
             {
@@ -821,7 +821,7 @@ internal class SelectionController : CommandElement
 
             // A grip is two widths wide, centered on the caret, and hangs two widths below the
             // caret point.
-            _startGrip.BoundsRect = new RectF
+            _startGrip.LayoutRect = new RectF
             {
                 Left = (float)startLeft - width,
                 Top = (float)startTop,
@@ -835,7 +835,7 @@ internal class SelectionController : CommandElement
         // adjust end grip bounds
         if (!_moveEnd && _selectionEnd.Layout != null && this.GetBoundsIn(_selectionEnd.Layout, false, out rect))
         {
-            rect.Offset(Left, Top);
+            rect.Offset(OffsetX, OffsetY);
 
             switch (pane.EffectiveRotateView)
             {
@@ -858,7 +858,7 @@ internal class SelectionController : CommandElement
             endLeft = endLeft * zoomScale + rect.Left;
             endTop = endTop * zoomScale + rect.Top;
 
-            _endGrip.BoundsRect = new RectF
+            _endGrip.LayoutRect = new RectF
             {
                 Left = (float)endLeft - width,
                 Top = (float)endTop,
@@ -879,12 +879,12 @@ internal class SelectionController : CommandElement
             ClickHitInfo hitInfo = ClickHitInfo.Create(this, pageItem, info);
             if (hitInfo == null || pane.IsBusyOrSetting || !pane.HasPages)
             {
-                pane.ClearLinkHighlight();
+                pane.ClearHover();
                 return;
             }
 
             SetToolTip(hitInfo.hitInfo.ToolTip);
-            pane.HighlightLink(hitInfo.hitInfo);
+            pane.ProcessHover(hitInfo.hitInfo);
         }
     }
 }
