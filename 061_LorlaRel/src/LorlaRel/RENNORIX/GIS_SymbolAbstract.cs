@@ -1204,6 +1204,38 @@ namespace LorlaRel.RENNORIX
     {
         internal DRAROVEL_Bitmap   FBitmap;
 
+        /// <summary>
+        /// Picture symbol read from the file _name.
+        /// </summary>
+        /// <param name="_name">symbol name (file path)</param>
+        public DRAROVEL_SymbolPicture( string _name )
+            : this( _name, null )
+        {
+        }
+
+        /// <summary>
+        /// Picture symbol read from _stream, or from the file _name when no stream is given. Its
+        /// native size is the picture's size in pixels.
+        /// </summary>
+        /// <param name="_name">symbol name (file path)</param>
+        /// <param name="_stream">stream with the picture or null</param>
+        public DRAROVEL_SymbolPicture( string _name, System.IO.Stream _stream )
+            : base( _name )
+        {
+            FBitmap = new DRAROVEL_Bitmap();
+            if ( _stream != null )
+                FBitmap.LoadFromStream( _stream );
+            else
+                FBitmap.LoadFromFile( _name );
+
+            FIsFileBased  = true;
+            FNativeWidth  = FBitmap.Width;
+            FNativeHeight = FBitmap.Height;
+            FNativeSize   = Max( FNativeWidth, FNativeHeight );
+            if ( FNativeSize == 0 )
+                FNativeSize = 1;
+        }
+
         #region private
             /// <summary>
             ///   Get width of symbol;
