@@ -15,7 +15,6 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_ViewerWndHelper : DRAROVEL_GestureHelper
     {
-        private const int UPDATE_DELAY = 250;      // ms from the last request to the update run
 
         private readonly IGIS_Viewer FViewer;
         private readonly DRAROVEL_ViewerWndHelperRunEvent FOnRun;
@@ -35,6 +34,11 @@ namespace LorlaRel.RENNORIX
         /// Scale is kept on resize by the window (it copies its KeepScale here).
         /// </summary>
         public bool KeepScale;
+
+        /// <summary>
+        /// Milliseconds from the last update request to the update run (the viewer's DelayedUpdate).
+        /// </summary>
+        public uint DelayedTime = 250;
 
         public DRAROVEL_ViewerWndHelper(IGIS_Viewer _viewer,
                                         DRAROVEL_ViewerWndHelperRunEvent _run,
@@ -197,13 +201,13 @@ namespace LorlaRel.RENNORIX
         /// Zooms the displayed extent by _zoom (above 1 zooms in) around the screen point, which
         /// keeps its map position.
         /// </summary>
-        public void DoZoom(int _x, int _y, double _zoom, bool _animate, bool _final)
+        public void DoZoom(double _x, double _y, double _zoom, bool _animate, bool _final)
         {
             if (_zoom <= 0)
                 return;
             UpdateCancel();
             FGestureState.GestureCnt++;
-            DRAROVEL_Point p = ScreenToMap(new Point(_x, _y));
+            DRAROVEL_Point p = ScreenToMapEx(new DRAROVEL_Point(_x, _y));
             FActualExtent = new DRAROVEL_Extent(p.X - (p.X - FActualExtent.XMin) / _zoom,
                                                 p.Y - (p.Y - FActualExtent.YMin) / _zoom,
                                                 p.X + (FActualExtent.XMax - p.X) / _zoom,
@@ -245,9 +249,9 @@ namespace LorlaRel.RENNORIX
             lock (FLock)
             {
                 if (FTimer == null)
-                    FTimer = new Timer(_ => run(), null, UPDATE_DELAY, Timeout.Infinite);
+                    FTimer = new Timer(_ => run(), null, (int)DelayedTime, Timeout.Infinite);
                 else
-                    FTimer.Change(UPDATE_DELAY, Timeout.Infinite);
+                    FTimer.Change((int)DelayedTime, Timeout.Infinite);
             }
         }
 

@@ -152,18 +152,18 @@ namespace LorlaRel.RENNORIX.WinForms
 			{
 				// The engine colour is held as a uint ARGB value. It is cast to int for
 				// System.Drawing, and the bit pattern is kept, so alpha 0xFF gives a negative int.
-				return Color.FromArgb( (int)FViewer.SelectionGisColor.ARGB );
+				return Color.FromArgb( (int)fGIS_IView.SelectionGisColor.ARGB );
 			}
 
 			internal void fset_SelectionColor( Color _value )
 			{
 				// The cast back to uint keeps the ARGB bits unchanged.
-				FViewer.SelectionGisColor = DRAROVEL_Color.FromARGB( (uint)_value.ToArgb() );
+				fGIS_IView.SelectionGisColor = DRAROVEL_Color.FromARGB( (uint)_value.ToArgb() );
 			}
 
 			internal Color fget_ColorWnd()
 			{
-				return LorlaRel.RTL.__Global.WinFormsColor( FViewer.Color );
+				return LorlaRel.RTL.__Global.WinFormsColor( fGIS_IView.Color );
 			}
 
 			internal void fset_ColorWnd( Color _value )
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				// The panel's own BackColor and the engine colour are set together, so the area
 				// around the map matches it.
 				base.BackColor = _value;
-				FViewer.Color = LorlaRel.RTL.__Global.GISColor( _value );
+				fGIS_IView.Color = LorlaRel.RTL.__Global.GISColor( _value );
 				// Update is forced only when the colour actually changes, so repeated sets of the
 				// same colour cost nothing.
 				if ( _value != FLastBackColor )
@@ -183,142 +183,142 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			internal void fadd_BusyEvent( DRAROVEL_BusyEvent _value )
 			{
-				FViewer.BusyEvent += _value;
+				fGIS_IView.BusyEvent += _value;
 			}
 
 			internal void fremove_BusyEvent( DRAROVEL_BusyEvent _value )
 			{
-				FViewer.BusyEvent -= _value;
+				fGIS_IView.BusyEvent -= _value;
 			}
 
 			internal void fadd_HelpEvent( DRAROVEL_HelpEvent _value )
 			{
-				FViewer.HelpEvent += _value;
+				fGIS_IView.HelpEvent += _value;
 			}
 
 			internal void fremove_HelpEvent( DRAROVEL_HelpEvent _value )
 			{
-				FViewer.HelpEvent -= _value;
+				fGIS_IView.HelpEvent -= _value;
 			}
 
 			internal void fadd_EditorSnapPointEvent( DRAROVEL_EditorSnapPointEvent _value )
 			{
-				FViewer.EditorSnapPointEvent += _value;
+				fGIS_IView.EditorSnapPointEvent += _value;
 			}
 
 			internal void fremove_EditorSnapPointEvent( DRAROVEL_EditorSnapPointEvent _value )
 			{
-				FViewer.EditorSnapPointEvent -= _value;
+				fGIS_IView.EditorSnapPointEvent -= _value;
 			}
 
 			internal void fadd_EditorPointChangeEvent( DRAROVEL_EditorPointChangeEvent _value )
 			{
-				FViewer.EditorPointChangeEvent += _value;
+				fGIS_IView.EditorPointChangeEvent += _value;
 			}
 
 			internal void fremove_EditorPointChangeEvent( DRAROVEL_EditorPointChangeEvent _value )
 			{
-				FViewer.EditorPointChangeEvent -= _value;
+				fGIS_IView.EditorPointChangeEvent -= _value;
 			}
 
 			internal void fadd_EditorPointMoveEvent( DRAROVEL_EditorPointMoveEvent _value )
 			{
-				FViewer.EditorPointMoveEvent += _value;
+				fGIS_IView.EditorPointMoveEvent += _value;
 			}
 
 			internal void fremove_EditorPointMoveEvent( DRAROVEL_EditorPointMoveEvent _value )
 			{
-				FViewer.EditorPointMoveEvent -= _value;
+				fGIS_IView.EditorPointMoveEvent -= _value;
 			}
 
 			internal void fadd_ExtentChangeEvent( System.EventHandler _value )
 			{
-				FViewer.ExtentChangeEvent += _value;
+				fGIS_IView.ExtentChangeEvent += _value;
 			}
 
 			internal void fremove_ExtentChangeEvent( System.EventHandler _value )
 			{
-				FViewer.ExtentChangeEvent -= _value;
+				fGIS_IView.ExtentChangeEvent -= _value;
 			}
 
 			internal void fadd_LayerAddEvent( DRAROVEL_LayerEvent _value )
 			{
-				FViewer.LayerAddEvent += _value;
+				fGIS_IView.LayerAddEvent += _value;
 			}
 
 			internal void fremove_LayerAddEvent( DRAROVEL_LayerEvent _value )
 			{
-				FViewer.LayerAddEvent -= _value;
+				fGIS_IView.LayerAddEvent -= _value;
 			}
 
 			internal void fadd_LayerDeleteEvent( DRAROVEL_LayerEvent _value )
 			{
-				FViewer.LayerDeleteEvent += _value;
+				fGIS_IView.LayerDeleteEvent += _value;
 			}
 
 			internal void fremove_LayerDeleteEvent( DRAROVEL_LayerEvent _value )
 			{
-				FViewer.LayerDeleteEvent -= _value;
+				fGIS_IView.LayerDeleteEvent -= _value;
 			}
 
 			internal void fadd_PaintExceptionEvent( DRAROVEL_PaintExceptionEvent _value )
 			{
-				FViewer.PaintExceptionEvent += _value;
+				fGIS_IView.PaintExceptionEvent += _value;
 			}
 
 			internal void fremove_PaintExceptionEvent( DRAROVEL_PaintExceptionEvent _value )
 			{
-				FViewer.PaintExceptionEvent -= _value;
+				fGIS_IView.PaintExceptionEvent -= _value;
 			}
 
 			internal void fadd_PasswordEvent( DRAROVEL_TemplateProducerEvent _value )
 			{
-				FViewer.PasswordEvent += _value;
+				fGIS_IView.PasswordEvent += _value;
 			}
 
 			internal void fremove_PasswordEvent( DRAROVEL_TemplateProducerEvent _value )
 			{
-				FViewer.PasswordEvent -= _value;
+				fGIS_IView.PasswordEvent -= _value;
 			}
 
 			internal void fadd_ProjectCloseEvent( System.EventHandler _value )
 			{
-				FViewer.ProjectCloseEvent += _value;
+				fGIS_IView.ProjectCloseEvent += _value;
 			}
 
 			internal void fremove_ProjectCloseEvent( System.EventHandler _value )
 			{
-				FViewer.ProjectCloseEvent -= _value;
+				fGIS_IView.ProjectCloseEvent -= _value;
 			}
 
 			internal void fadd_ProjectOpenEvent( System.EventHandler _value )
 			{
-				FViewer.ProjectOpenEvent += _value;
+				fGIS_IView.ProjectOpenEvent += _value;
 			}
 
 			internal void fremove_ProjectOpenEvent( System.EventHandler _value )
 			{
-				FViewer.ProjectOpenEvent -= _value;
+				fGIS_IView.ProjectOpenEvent -= _value;
 			}
 
 			internal void fadd_VisibleExtentChangeEvent( System.EventHandler _value )
 			{
-				FViewer.VisibleExtentChangeEvent += _value;
+				fGIS_IView.VisibleExtentChangeEvent += _value;
 			}
 
 			internal void fremove_VisibleExtentChangeEvent( System.EventHandler _value )
 			{
-				FViewer.VisibleExtentChangeEvent -= _value;
+				fGIS_IView.VisibleExtentChangeEvent -= _value;
 			}
 
 			internal void fadd_ZoomChangeEvent( System.EventHandler _value )
 			{
-				FViewer.ZoomChangeEvent += _value;
+				fGIS_IView.ZoomChangeEvent += _value;
 			}
 
 			internal void fremove_ZoomChangeEvent( System.EventHandler _value )
 			{
-				FViewer.ZoomChangeEvent -= _value;
+				fGIS_IView.ZoomChangeEvent -= _value;
 			}
 		#endregion //internal
 
@@ -326,7 +326,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Color"/>
 		internal DRAROVEL_Color fget_Color()
 		{
-			return FViewer.Color;
+			return fGIS_IView.Color;
 		}
 
 		DRAROVEL_Color
@@ -338,7 +338,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Color"/>
 		internal void fset_Color( DRAROVEL_Color value )
 		{
-			FViewer.Color = value;
+			fGIS_IView.Color = value;
 		}
 
 		void
@@ -350,7 +350,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Copyright"/>
 		internal string fget_Copyright()
 		{
-			return FViewer.Copyright;
+			return fGIS_IView.Copyright;
 		}
 
 		string
@@ -362,7 +362,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CS"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem fget_CS()
 		{
-			return FViewer.CS;
+			return fGIS_IView.CS;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem
@@ -374,7 +374,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CS"/>
 		internal void fset_CS( LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem value )
 		{
-			FViewer.CS = value;
+			fGIS_IView.CS = value;
 		}
 
 		void
@@ -386,7 +386,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CustomData"/>
 		internal LorlaRel.RTL.TStringList fget_CustomData()
 		{
-			return FViewer.CustomData;
+			return fGIS_IView.CustomData;
 		}
 
 		LorlaRel.RTL.TStringList
@@ -398,7 +398,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CustomPPI"/>
 		internal int fget_CustomPPI()
 		{
-			return FViewer.CustomPPI;
+			return fGIS_IView.CustomPPI;
 		}
 
 		int
@@ -410,7 +410,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.CustomPPI"/>
 		internal void fset_CustomPPI( int value )
 		{
-			FViewer.CustomPPI = value;
+			fGIS_IView.CustomPPI = value;
 		}
 
 		void
@@ -422,7 +422,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Editor"/>
 		internal LorlaRel.RENNORIX.IGIS_Editor fget_Editor()
 		{
-			return FViewer.Editor;
+			return fGIS_IView.Editor;
 		}
 
 		LorlaRel.RENNORIX.IGIS_Editor
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			// Only DRAROVEL_Editor instances are accepted. Any other IGIS_Editor, or null, is ignored,
 			// and the current editor is kept.
 			if ( value is DRAROVEL_Editor )
-				FViewer.Editor = ( value as DRAROVEL_Editor ) as IGIS_Editor;
+				fGIS_IView.Editor = ( value as DRAROVEL_Editor ) as IGIS_Editor;
 		}
 
 		void
@@ -449,7 +449,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Extent"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_Extent()
 		{
-			return FViewer.Extent;
+			return fGIS_IView.Extent;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Extent
@@ -461,7 +461,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FileCopyrights"/>
 		internal string fget_FileCopyrights()
 		{
-			return FViewer.FileCopyrights;
+			return fGIS_IView.FileCopyrights;
 		}
 
 		string
@@ -473,7 +473,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FontScale"/>
 		internal int fget_FontScale()
 		{
-			return FViewer.FontScale;
+			return fGIS_IView.FontScale;
 		}
 
 		int
@@ -485,7 +485,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FontScale"/>
 		internal void fset_FontScale( int value )
 		{
-			FViewer.FontScale = value;
+			fGIS_IView.FontScale = value;
 		}
 
 		void
@@ -497,7 +497,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.FullDrawExtent"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_FullDrawExtent()
 		{
-			return FViewer.FullDrawExtent;
+			return fGIS_IView.FullDrawExtent;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Extent
@@ -509,7 +509,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Hierarchy"/>
 		internal LorlaRel.RENNORIX.IGIS_HierarchyManager fget_Hierarchy()
 		{
-			return FViewer.Hierarchy;
+			return fGIS_IView.Hierarchy;
 		}
 
 		LorlaRel.RENNORIX.IGIS_HierarchyManager
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IncrementalPaint"/>
 		internal bool fget_IncrementalPaint()
 		{
-			return FViewer.IncrementalPaint;
+			return fGIS_IView.IncrementalPaint;
 		}
 
 		bool
@@ -533,7 +533,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IncrementalPaint"/>
 		internal void fset_IncrementalPaint( bool value )
 		{
-			FViewer.IncrementalPaint = value;
+			fGIS_IView.IncrementalPaint = value;
 		}
 
 		void
@@ -545,7 +545,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TiledPaint"/>
 		internal bool fget_TiledPaint()
 		{
-			return FViewer.TiledPaint;
+			return fGIS_IView.TiledPaint;
 		}
 
 		bool
@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			// Setting the current value does nothing. This also stops a second tiler being
 			// created, or a null tiler being disposed.
-			if ( value == FViewer.TiledPaint ) return;
+			if ( value == fGIS_IView.TiledPaint ) return;
 			if ( value )
 			{
 				var context = new Internal.DRAROVEL_TilerContext();
@@ -567,7 +567,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					// The tiler is built with a factor of 4 over a fresh context. The context is
 					// disposed in the finally block whether or not construction succeeds.
-					FTiler = new DRAROVEL_TilerHelper( this as IGIS_Viewer, context, 4 );
+					fTilerHelper = new DRAROVEL_TilerHelper( this as IGIS_Viewer, context, 4 );
 					// The tiler extent starts as "no world" and the state as Repaint, so the first
 					// paint after enabling tiles renders every tile.
 					FTilerExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
@@ -581,12 +581,12 @@ namespace LorlaRel.RENNORIX.WinForms
 			}
 			else
 			{
-				FTiler.DRAROVEL_InternalObjectDisposal();
-				FTiler = null ;
+				fTilerHelper.DRAROVEL_InternalObjectDisposal();
+				fTilerHelper = null ;
 			}
 			// The engine flag is set only after the tiler exists or has been released, and then
 			// the whole map is repainted in the new painting style.
-			FViewer.TiledPaint = value;
+			fGIS_IView.TiledPaint = value;
 			InvalidateWholeMap();
 		}
 
@@ -599,7 +599,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.InPaint"/>
 		internal bool fget_InPaint()
 		{
-			return FViewer.InPaint;
+			return fGIS_IView.InPaint;
 		}
 
 		bool
@@ -611,7 +611,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsBusy"/>
 		internal bool fget_IsBusy()
 		{
-			return FViewer.IsBusy;
+			return fGIS_IView.IsBusy;
 		}
 
 		bool
@@ -623,7 +623,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsEmpty"/>
 		internal bool fget_IsEmpty()
 		{
-			return FViewer.IsEmpty;
+			return fGIS_IView.IsEmpty;
 		}
 
 		bool
@@ -635,7 +635,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsLocked"/>
 		internal bool fget_IsLocked()
 		{
-			return FViewer.IsLocked;
+			return fGIS_IView.IsLocked;
 		}
 
 		bool
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.IsTopmost"/>
 		internal bool fget_IsTopmost()
 		{
-			return FViewer.IsTopmost;
+			return fGIS_IView.IsTopmost;
 		}
 
 		bool
@@ -659,7 +659,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Items"/>
 		internal LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> fget_Items()
 		{
-			return FViewer.Items;
+			return fGIS_IView.Items;
 		}
 
 		LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_LayerAbstract>
@@ -671,7 +671,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.LabelsReg"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract fget_LabelsReg()
 		{
-			return FViewer.LabelsReg;
+			return fGIS_IView.LabelsReg;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_LabelsAreaAbstract
@@ -683,7 +683,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Level"/>
 		internal double fget_Level()
 		{
-			return FViewer.Level;
+			return fGIS_IView.Level;
 		}
 
 		double
@@ -695,7 +695,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Level"/>
 		internal void fset_Level( double value )
 		{
-			FViewer.Level = value;
+			fGIS_IView.Level = value;
 		}
 
 		void
@@ -707,7 +707,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MultiUserMode"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_MultiUser fget_MultiUserMode()
 		{
-			return FViewer.MultiUserMode;
+			return fGIS_IView.MultiUserMode;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_MultiUser
@@ -719,7 +719,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MultiUserMode"/>
 		internal void fset_MultiUserMode( LorlaRel.RENNORIX.DRAROVEL_MultiUser value )
 		{
-			FViewer.MultiUserMode = value;
+			fGIS_IView.MultiUserMode = value;
 		}
 
 		void
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.OverlappedExtentMargin"/>
 		internal int fget_OverlappedExtentMargin()
 		{
-			return FViewer.OverlappedExtentMargin;
+			return fGIS_IView.OverlappedExtentMargin;
 		}
 
 		int
@@ -743,7 +743,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.OverlappedExtentMargin"/>
 		internal void fset_OverlappedExtentMargin( int value )
 		{
-			FViewer.OverlappedExtentMargin = value;
+			fGIS_IView.OverlappedExtentMargin = value;
 		}
 
 		void
@@ -755,7 +755,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.PPI"/>
 		internal int fget_PPI()
 		{
-			return FViewer.PPI;
+			return fGIS_IView.PPI;
 		}
 
 		int
@@ -767,7 +767,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.DelayedUpdate"/>
 		internal int fget_DelayedUpdate()
 		{
-			return FViewer.DelayedUpdate;
+			return fGIS_IView.DelayedUpdate;
 		}
 
 		int
@@ -779,10 +779,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.DelayedUpdate"/>
 		internal void fset_DelayedUpdate( int value )
 		{
-			FViewer.DelayedUpdate = value;
+			fGIS_IView.DelayedUpdate = value;
 			// The zoom controller takes its delay as a uint. It is read back from the engine, so
 			// it follows any adjustment the engine made to the value.
-			FZoomController.DelayedTime = (uint)FViewer.DelayedUpdate;
+			fWndHelper.DelayedTime = (uint)fGIS_IView.DelayedUpdate;
 		}
 
 		void
@@ -794,7 +794,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProgressiveUpdate"/>
 		internal int fget_ProgressiveUpdate()
 		{
-			return FViewer.ProgressiveUpdate;
+			return fGIS_IView.ProgressiveUpdate;
 		}
 
 		int
@@ -806,7 +806,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProgressiveUpdate"/>
 		internal void fset_ProgressiveUpdate( int value )
 		{
-			FViewer.ProgressiveUpdate = value;
+			fGIS_IView.ProgressiveUpdate = value;
 		}
 
 		void
@@ -818,7 +818,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProjectFile"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract fget_ProjectFile()
 		{
-			return FViewer.ProjectFile;
+			return fGIS_IView.ProjectFile;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract
@@ -830,7 +830,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProjectFile"/>
 		internal void fset_ProjectFile( LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract value )
 		{
-			FViewer.ProjectFile = value;
+			fGIS_IView.ProjectFile = value;
 		}
 
 		void
@@ -842,7 +842,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ProjectName"/>
 		internal string fget_ProjectName()
 		{
-			return FViewer.ProjectName;
+			return fGIS_IView.ProjectName;
 		}
 
 		string
@@ -854,7 +854,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedDrag"/>
 		internal bool fget_RestrictedDrag()
 		{
-			return FViewer.RestrictedDrag;
+			return fGIS_IView.RestrictedDrag;
 		}
 
 		bool
@@ -866,7 +866,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedDrag"/>
 		internal void fset_RestrictedDrag( bool value )
 		{
-			FViewer.RestrictedDrag = value;
+			fGIS_IView.RestrictedDrag = value;
 		}
 
 		void
@@ -878,7 +878,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedExtent"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_RestrictedExtent()
 		{
-			return FViewer.RestrictedExtent;
+			return fGIS_IView.RestrictedExtent;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Extent
@@ -890,7 +890,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RestrictedExtent"/>
 		internal void fset_RestrictedExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
 		{
-			FViewer.RestrictedExtent = value;
+			fGIS_IView.RestrictedExtent = value;
 		}
 
 		void
@@ -902,7 +902,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationAngle"/>
 		internal double fget_RotationAngle()
 		{
-			return FViewer.RotationAngle;
+			return fGIS_IView.RotationAngle;
 		}
 
 		double
@@ -914,7 +914,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationAngle"/>
 		internal void fset_RotationAngle( double value )
 		{
-			FViewer.RotationAngle = value;
+			fGIS_IView.RotationAngle = value;
 		}
 
 		void
@@ -926,7 +926,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationPoint"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Point fget_RotationPoint()
 		{
-			return FViewer.RotationPoint;
+			return fGIS_IView.RotationPoint;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Point
@@ -938,7 +938,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.RotationPoint"/>
 		internal void fset_RotationPoint( LorlaRel.RENNORIX.DRAROVEL_Point value )
 		{
-			FViewer.RotationPoint = value;
+			fGIS_IView.RotationPoint = value;
 		}
 
 		void
@@ -950,7 +950,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsFloat"/>
 		internal double fget_ScaleAsFloat()
 		{
-			return FViewer.ScaleAsFloat;
+			return fGIS_IView.ScaleAsFloat;
 		}
 
 		double
@@ -962,7 +962,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsFloat"/>
 		internal void fset_ScaleAsFloat( double value )
 		{
-			FViewer.ScaleAsFloat = value;
+			fGIS_IView.ScaleAsFloat = value;
 		}
 
 		void
@@ -974,7 +974,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsText"/>
 		internal string fget_ScaleAsText()
 		{
-			return FViewer.ScaleAsText;
+			return fGIS_IView.ScaleAsText;
 		}
 
 		string
@@ -986,7 +986,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ScaleAsText"/>
 		internal void fset_ScaleAsText( string value )
 		{
-			FViewer.ScaleAsText = value;
+			fGIS_IView.ScaleAsText = value;
 		}
 
 		void
@@ -998,7 +998,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionGisColor"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Color fget_SelectionGisColor()
 		{
-			return FViewer.SelectionGisColor;
+			return fGIS_IView.SelectionGisColor;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Color
@@ -1010,7 +1010,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionGisColor"/>
 		internal void fset_SelectionGisColor( LorlaRel.RENNORIX.DRAROVEL_Color value )
 		{
-			FViewer.SelectionGisColor = value;
+			fGIS_IView.SelectionGisColor = value;
 		}
 
 		void
@@ -1022,7 +1022,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionOutlineOnly"/>
 		internal bool fget_SelectionOutlineOnly()
 		{
-			return FViewer.SelectionOutlineOnly;
+			return fGIS_IView.SelectionOutlineOnly;
 		}
 
 		bool
@@ -1034,7 +1034,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionOutlineOnly"/>
 		internal void fset_SelectionOutlineOnly( bool value )
 		{
-			FViewer.SelectionOutlineOnly = value;
+			fGIS_IView.SelectionOutlineOnly = value;
 		}
 
 		void
@@ -1046,7 +1046,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionTransparency"/>
 		internal int fget_SelectionTransparency()
 		{
-			return FViewer.SelectionTransparency;
+			return fGIS_IView.SelectionTransparency;
 		}
 
 		int
@@ -1058,7 +1058,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionTransparency"/>
 		internal void fset_SelectionTransparency( int value )
 		{
-			FViewer.SelectionTransparency = value;
+			fGIS_IView.SelectionTransparency = value;
 		}
 
 		void
@@ -1070,7 +1070,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionWidth"/>
 		internal int fget_SelectionWidth()
 		{
-			return FViewer.SelectionWidth;
+			return fGIS_IView.SelectionWidth;
 		}
 
 		int
@@ -1082,7 +1082,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SelectionWidth"/>
 		internal void fset_SelectionWidth( int value )
 		{
-			FViewer.SelectionWidth = value;
+			fGIS_IView.SelectionWidth = value;
 		}
 
 		void
@@ -1094,7 +1094,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.SystemPPI"/>
 		internal int fget_SystemPPI()
 		{
-			return FViewer.SystemPPI;
+			return fGIS_IView.SystemPPI;
 		}
 
 		int
@@ -1106,7 +1106,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryScaleInternal"/>
 		internal double fget_TemporaryScaleInternal()
 		{
-			return FViewer.TemporaryScaleInternal;
+			return fGIS_IView.TemporaryScaleInternal;
 		}
 
 		double
@@ -1118,7 +1118,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryScaleInternal"/>
 		internal void fset_TemporaryScaleInternal( double value )
 		{
-			FViewer.TemporaryScaleInternal = value;
+			fGIS_IView.TemporaryScaleInternal = value;
 		}
 
 		void
@@ -1130,7 +1130,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryVisibleExtent"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_TemporaryVisibleExtent()
 		{
-			return FViewer.TemporaryVisibleExtent;
+			return fGIS_IView.TemporaryVisibleExtent;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Extent
@@ -1142,7 +1142,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.TemporaryVisibleExtent"/>
 		internal void fset_TemporaryVisibleExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
 		{
-			FViewer.TemporaryVisibleExtent = value;
+			fGIS_IView.TemporaryVisibleExtent = value;
 		}
 
 		void
@@ -1154,7 +1154,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ViewerParent"/>
 		internal LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParent()
 		{
-			return FViewer.ViewerParent;
+			return fGIS_IView.ViewerParent;
 		}
 
 		LorlaRel.RENNORIX.IGIS_ViewerParent
@@ -1166,7 +1166,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ViewerParentRoot"/>
 		internal LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParentRoot()
 		{
-			return FViewer.ViewerParentRoot;
+			return fGIS_IView.ViewerParentRoot;
 		}
 
 		LorlaRel.RENNORIX.IGIS_ViewerParent
@@ -1178,7 +1178,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Viewport"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Point fget_Viewport()
 		{
-			return FViewer.Viewport;
+			return fGIS_IView.Viewport;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Point
@@ -1190,7 +1190,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Viewport"/>
 		internal void fset_Viewport( LorlaRel.RENNORIX.DRAROVEL_Point value )
 		{
-			FViewer.Viewport = value;
+			fGIS_IView.Viewport = value;
 		}
 
 		void
@@ -1202,7 +1202,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.VisibleExtent"/>
 		internal LorlaRel.RENNORIX.DRAROVEL_Extent fget_VisibleExtent()
 		{
-			return FViewer.VisibleExtent;
+			return fGIS_IView.VisibleExtent;
 		}
 
 		LorlaRel.RENNORIX.DRAROVEL_Extent
@@ -1214,7 +1214,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.VisibleExtent"/>
 		internal void fset_VisibleExtent( LorlaRel.RENNORIX.DRAROVEL_Extent value )
 		{
-			FViewer.VisibleExtent = value;
+			fGIS_IView.VisibleExtent = value;
 		}
 
 		void
@@ -1226,7 +1226,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UponDestroy"/>
 		internal bool fget_UponDestroy()
 		{
-			return FViewer.UponDestroy;
+			return fGIS_IView.UponDestroy;
 		}
 
 		bool
@@ -1238,7 +1238,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseAnimations"/>
 		internal bool fget_UseAnimations()
 		{
-			return FViewer.UseAnimations;
+			return fGIS_IView.UseAnimations;
 		}
 
 		bool
@@ -1250,7 +1250,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseAnimations"/>
 		internal void fset_UseAnimations( bool value )
 		{
-			FViewer.UseAnimations = value;
+			fGIS_IView.UseAnimations = value;
 		}
 
 		void
@@ -1262,7 +1262,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseRTree"/>
 		internal bool fget_UseRTree()
 		{
-			return FViewer.UseRTree;
+			return fGIS_IView.UseRTree;
 		}
 
 		bool
@@ -1274,7 +1274,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.UseRTree"/>
 		internal void fset_UseRTree( bool value )
 		{
-			FViewer.UseRTree = value;
+			fGIS_IView.UseRTree = value;
 		}
 
 		void
@@ -1286,7 +1286,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.Zoom"/>
 		internal double fget_Zoom()
 		{
-			return FViewer.Zoom;
+			return fGIS_IView.Zoom;
 		}
 
 		double
@@ -1307,11 +1307,11 @@ namespace LorlaRel.RENNORIX.WinForms
 			// The zoom controller takes a relative factor around the screen position of the map
 			// centre. For example, a current zoom of 2 and a requested 4 gives a factor of 2 about
 			// the centre pixel. The engine zoom is then set to the absolute value.
-			var zoom = FViewer.Zoom ;
+			var zoom = fGIS_IView.Zoom ;
 			var pt   = MapToScreen( CenterPtg );
 
-			FZoomController.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
-			FViewer.Zoom = value;
+			fWndHelper.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
+			fGIS_IView.Zoom = value;
 		}
 
 		void
@@ -1323,7 +1323,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.ZoomEx"/>
 		internal double fget_ZoomEx()
 		{
-			return FViewer.ZoomEx;
+			return fGIS_IView.ZoomEx;
 		}
 
 		double
@@ -1343,11 +1343,11 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			// Same relative factor as for Zoom, but taken from ZoomEx. A current ZoomEx of 0.5 and
 			// a requested 1.5 gives a factor of 3.
-			var zoom = FViewer.ZoomEx ;
+			var zoom = fGIS_IView.ZoomEx ;
 			var pt   = MapToScreen( CenterPtg );
 
-			FZoomController.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
-			FViewer.ZoomEx = value;
+			fWndHelper.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
+			fGIS_IView.ZoomEx = value;
 		}
 
 		void
@@ -1359,7 +1359,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MasterViewer"/>
 		internal IGIS_Viewer fget_MasterViewer()
 		{
-			return FViewer.MasterViewer;
+			return fGIS_IView.MasterViewer;
 		}
 
 		IGIS_Viewer
@@ -1371,7 +1371,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="LorlaRel.RENNORIX.IGIS_Viewer.MasterViewer"/>
 		internal void fset_MasterViewer( IGIS_Viewer value )
 		{
-			FViewer.MasterViewer = value;
+			fGIS_IView.MasterViewer = value;
 		}
 
 		void
