@@ -69,7 +69,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				)
 			{
 				// The 3D mode is stored first because Apply3DMode and Update3DView read it.
-				FView3DMode = _value;
+				FViewer3DMode = _value;
 				Apply3DMode();
 				Update3DView();
 			}
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			internal DRAROVEL_RendererAbstract fget_Renderer(
 				)
 			{
-				return FRenderer;
+				return fRenderer;
 			}
 
 			internal void fset_Renderer(
@@ -103,20 +103,20 @@ namespace LorlaRel.RENNORIX.WinForms
 
 				// The old renderer is disposed before it is replaced, so this control owns the
 				// renderer passed in from here on.
-				FRenderer.DRAROVEL_InternalObjectDisposal();
-				FRenderer = _renderer ;
+				fRenderer.DRAROVEL_InternalObjectDisposal();
+				fRenderer = _renderer ;
 
 				// A SharpDX renderer paints straight to the window only when hardware painting is
 				// on. WinForms double buffering is turned off in that case so it does not draw
 				// over the DirectX output.
-				if ( ( FRenderer is LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX ) && FHardwarePaint )
+				if ( ( fRenderer is LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX ) && FHardwarePaint )
 				{
 					FDirectPaint = true;
 					FRendererPaint = false ;
 					this.DoubleBuffered = false ;
 				}
 				else
-				if ( FRenderer.OnPaintIsActive() )
+				if ( fRenderer.OnPaintIsActive() )
 				{
 					FDirectPaint = false ;
 					FRendererPaint = true;
