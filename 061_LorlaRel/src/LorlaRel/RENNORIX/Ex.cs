@@ -81,6 +81,15 @@ namespace LorlaRel.RENNORIX
 		public Int64[] Uids;
 	}
 
+	public static partial class __Global
+	{
+		/// <summary>Names of the registered dynamic aggregators (DRAROVEL_DynamicAggregatorFactory).</summary>
+		internal static TStringList FDynamicAggregators;
+
+		/// <summary>Registered dynamic aggregator classes by name.</summary>
+		internal static TDictionary<string, DRAROVEL_DynamicAggregatorAbstract.MetaClass> FDynamicAggregatorsClasses;
+	}
+
 	/// <summary>
 	/// <para>
 	///   DRAROVEL_DynamicAggregatorFactory is a factory class for a system aggregates.
