@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
 				System.Array.Resize(ref data.full_circle, 4 * data.pi2_points + 3);
 				data.pipoints = 2 * data.pi2_points;
 
-				src.RpPn(ref data);
+				DRAROVEL_Topology.RpPn(ref data);
 
 				parts_num = shp2.GetNumParts();
 
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX
 									data.polygon.Lock(DRAROVEL_Lock.Extent);
 									data.polygon.Reset();
 									data.polygon.AddPart();
-									src.PpP4(ref data, data.polygon);
+									DRAROVEL_Topology.PpP4(ref data, data.polygon);
 									data.polygon.Unlock();
 									shp_list.Add(data.polygon);
 									// The filled polygon now belongs to shp_list, so a fresh copy
@@ -194,7 +194,7 @@ namespace LorlaRel.RENNORIX
 									data.polygon.AddPart();
 									// When LpP9 reports no ring, the polygon is left locked and is
 									// reused for the next segment after Reset.
-									if (!src.LpP9(ref data)) {
+									if (!DRAROVEL_Topology.LpP9(ref data)) {
 										continue;
 									}
 									data.polygon.Unlock();
@@ -211,7 +211,7 @@ namespace LorlaRel.RENNORIX
 								data.polygon.Lock(DRAROVEL_Lock.Extent);
 								data.polygon.Reset();
 								data.polygon.AddPart();
-								src.PpP4(ref data, data.polygon);
+								DRAROVEL_Topology.PpP4(ref data, data.polygon);
 								data.polygon.Unlock();
 								shp_list.Add(data.polygon);
 								data.polygon = (DRAROVEL_ShapePolygon)data.polygon.CreateCopy();
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
 				// A final busy event with -1 values closes the progress reporting and passes the
 				// abort state.
 				if (apPi != null) {
-					apPi.Invoke(this, new LorlaRel.RTL.DRAROVEL_BusyEventArgs((long)-1, (long)(-1), LptL));
+					apPi.Invoke(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), LptL));
 				}
 			} finally {
 				// kpRF returns a working copy of the input, and that copy is freed on every exit
@@ -847,7 +847,7 @@ namespace LorlaRel.RENNORIX
 
 						// UpPU builds the offset line from the merged polygon into data.offshp,
 						// and that is returned.
-						src.UpPU(ref data);
+						DRAROVEL_Topology.UpPU(ref data);
 
 						Result = data.offshp;
 
@@ -870,7 +870,7 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if (src.apPi != null) {
-					src.apPi(this, new LorlaRel.RTL.DRAROVEL_BusyEventArgs((long)-1, (long)(-1), LptL));
+					src.apPi(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), LptL));
 				}
 			} finally {
 				object tmpVar_13 = data.ioshp;
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX
 				if (_de9im != src.IptV) {
 					src.IptV = _de9im;
 
-					src.Wptq = src.fpP0( _de9im );
+					src.Wptq = DRAROVEL_Topology.fpP0( _de9im );
 				}
 				lDE9IM = src.Wptq;
 			} // else
