@@ -755,7 +755,7 @@ namespace LorlaRel.RENNORIX
             result.LatLonBBox = myo.PVLC.LatLonBBox;
 
             if (myo.PVLC.BoundingBoxes.Count > 0)
-                result.CRSBBox = (myo.PVLC.BoundingBoxes[0] as Internal.WMSBoundingBox).Extent;
+                result.CRSBBox = (myo.PVLC.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
 
             result.Legend = myo.PVLC.LegendInfo.Url;
 
@@ -770,7 +770,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_WMSLayer FindLayer(string _name, DRAROVEL_CSCoordinateSystem _cs)
         {
             Internal.ory myo;
-            Internal.WMSLayerInfo lay;
+            global::Internal.WMSLayerInfo lay;
             int i, ok;
             DRAROVEL_Tokenizer part;
             DRAROVEL_WMSLayer result = null;
@@ -814,7 +814,7 @@ namespace LorlaRel.RENNORIX
                             // The boxes are paired with CRS entries by index, so the index is
                             // checked against the box count on its own.
                             if (ok < lay.BoundingBoxes.Count)
-                                result.CRSBBox = (lay.BoundingBoxes[ok] as Internal.WMSBoundingBox).Extent;
+                                result.CRSBBox = (lay.BoundingBoxes[ok] as global::Internal.WMSBoundingBox).Extent;
                         }
                     }
                     finally
@@ -828,7 +828,7 @@ namespace LorlaRel.RENNORIX
                         result.CRS = lay.CRSList[0];
 
                     if (lay.BoundingBoxes.Count > 0)
-                        result.CRSBBox = (lay.BoundingBoxes[0] as Internal.WMSBoundingBox).Extent;
+                        result.CRSBBox = (lay.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
                 }
 
                 result.LatLonBBox = lay.LatLonBBox;
@@ -1231,14 +1231,14 @@ namespace LorlaRel.RENNORIX
         internal void CopySubLayers(global::Internal.WMSLayerInfo _src, LorlaRel.RTL.TObjectList<object> _dst)
         {
             int i, j;
-            Internal.WMSLayerInfo lay;
+            global::Internal.WMSLayerInfo lay;
             DRAROVEL_WMSLayer obj;
 
             if (_src.SubLayers.Count > 0) {
                     i = 0;
                     if (i <= (_src.SubLayers.Count - 1))
                         do {
-                            lay = _src.SubLayers[i] as Internal.WMSLayerInfo;
+                            lay = _src.SubLayers[i] as global::Internal.WMSLayerInfo;
                             obj = null;
 
                             // A child with no styles adds no entry, and its own children are not
@@ -1262,9 +1262,9 @@ namespace LorlaRel.RENNORIX
                                                 obj.CRS = _src.CRSList[0];
 
                                             if (lay.BoundingBoxes.Count > 0)
-                                                obj.CRSBBox = (lay.BoundingBoxes[0] as Internal.WMSBoundingBox).Extent;
+                                                obj.CRSBBox = (lay.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
                                             else if (_src.BoundingBoxes.Count > 0)
-                                                obj.CRSBBox = (_src.BoundingBoxes[0] as Internal.WMSBoundingBox).Extent;
+                                                obj.CRSBBox = (_src.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
 
                                             // The entry is added before its remaining fields are
                                             // filled; the list holds the same object, so those

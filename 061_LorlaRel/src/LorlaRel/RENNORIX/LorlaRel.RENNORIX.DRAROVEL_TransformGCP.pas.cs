@@ -45,8 +45,8 @@ namespace LorlaRel.RENNORIX
     ) {
       // Every entry is added by AddPoint as a GCPPoint. An index outside the list makes the list
       // indexer throw.
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
-      return gcpPoint.Src ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
+      return gcpPoint.Source ;
     }
 
     protected internal virtual void fset_PointsSrc (
@@ -54,8 +54,8 @@ namespace LorlaRel.RENNORIX
       DRAROVEL_Point _value
     )
     {
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
-      gcpPoint.Src = _value ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
+      gcpPoint.Source = _value ;
       // Any edit to a point invalidates the prepared state, so subclasses must prepare again
       // before transforming.
       bPrepared = false ;
@@ -66,16 +66,16 @@ namespace LorlaRel.RENNORIX
       int _index
     )
     {
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
-      return gcpPoint.Dst ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
+      return gcpPoint.Target ;
     }
 
     protected internal virtual void fset_PointsDst (
       int _index,
       DRAROVEL_Point _value )
     {
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
-      gcpPoint.Dst = _value ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
+      gcpPoint.Target = _value ;
       bPrepared = false ;
       bModified = true ;
     }
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
       int _index
     )
     {
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
       return gcpPoint.Active ;
     }
     
@@ -93,7 +93,7 @@ namespace LorlaRel.RENNORIX
       bool _value
     )
     {
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
       gcpPoint.Active = _value ;
       bPrepared = false ;
       bModified = true ;
@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
         int _index
     )
     {
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
       return gcpPoint.Uid ;
     }
 
@@ -111,7 +111,7 @@ namespace LorlaRel.RENNORIX
       int _index,
       int _value )
     { 
-      Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as Internal.GCPPoint ;
+      global::Internal.GCPPoint gcpPoint = lstGCPPoints[_index] as global::Internal.GCPPoint ;
       gcpPoint.Uid = _value ;
       bPrepared = false ;
       bModified = true ;
@@ -200,9 +200,9 @@ namespace LorlaRel.RENNORIX
       int        _uid,
       bool       _active )
     {
-      Internal.GCPPoint gcpPoint = new Internal.GCPPoint();
-      gcpPoint.Src = _src ;
-      gcpPoint.Dst = _dst ;
+      global::Internal.GCPPoint gcpPoint = new global::Internal.GCPPoint();
+      gcpPoint.Source = _src ;
+      gcpPoint.Target = _dst ;
       gcpPoint.Uid = _uid ;
       gcpPoint.Active = _active ;
       // Uid values are not checked for uniqueness, so duplicates are allowed.

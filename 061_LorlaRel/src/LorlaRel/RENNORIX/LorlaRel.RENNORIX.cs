@@ -197,14 +197,14 @@ namespace LorlaRel.RENNORIX
             /// </summary>
             protected internal MetaClass() {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
             }
             /// <summary>
             /// Instance is assigned once, when the type is first used.
             /// </summary>
             static MetaClass() {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
                 Instance = new DRAROVEL_Shape.MetaClass();
             }
             /// <summary>

@@ -357,7 +357,7 @@ namespace LorlaRel.RENNORIX
 
                 cfg.WriteInteger("Order", ord_type, 0);
 
-                Internal.GCPPoint p;
+                global::Internal.GCPPoint p;
                 string bActive;
                 string skey;
                 int i;
@@ -365,7 +365,7 @@ namespace LorlaRel.RENNORIX
                 // under keys numbered from 1. This is the format LoadFromFile parses.
                 for (i = 0; i <= lstGCPPoints.Count - 1; i++)
                 {
-                    p = lstGCPPoints[i] as Internal.GCPPoint;
+                    p = lstGCPPoints[i] as global::Internal.GCPPoint;
                     bActive = __Global.ConstructParamBoolean(p.Active);
 
                     skey = LorlaRel.RTL.__Global.Format("Point%d", new object[] { i + 1 });
@@ -412,9 +412,9 @@ namespace LorlaRel.RENNORIX
 
         internal static global::Internal.GCPPoint getPoint(ref DRAROVEL_TransformPolynomial.TSolverData _data, int _idx)
         {
-            Internal.GCPPoint result;
+            global::Internal.GCPPoint result;
 
-            result = _data.owner.lstGCPPoints[_idx] as Internal.GCPPoint;
+            result = _data.owner.lstGCPPoints[_idx] as global::Internal.GCPPoint;
             return result;
         }
 

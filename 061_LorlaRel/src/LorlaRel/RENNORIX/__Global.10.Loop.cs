@@ -399,8 +399,8 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal static int CompareByScaleDesc(DRAROVEL_LayerAbstract a_1, DRAROVEL_LayerAbstract a_2)
         {
-            LorlaRel.RENNORIX.Internal.BKL l1 = (object)a_1 as LorlaRel.RENNORIX.Internal.BKL;
-            LorlaRel.RENNORIX.Internal.BKL l2 = (object)a_2 as LorlaRel.RENNORIX.Internal.BKL;
+            global::Internal.BKL l1 = (object)a_1 as global::Internal.BKL;
+            global::Internal.BKL l2 = (object)a_2 as global::Internal.BKL;
             int RTLTypeCheckTempVar33;
             if (l1.scaleX == l2.scaleX)
                 RTLTypeCheckTempVar33 = 0;

@@ -30,9 +30,9 @@ namespace LorlaRel.RENNORIX
             Double denominator ;
             Double r ;
 
-            var P  = new Internal.Vector3D(_lineA.X, _lineA.Y, _lineA.Z);
-            var P2 = new Internal.Vector3D(_lineB.X, _lineB.Y, _lineB.Z);
-            var P3 = new Internal.Vector3D(_ptg.X,   _ptg.Y,   _ptg.Z  );
+            var P  = new global::Internal.Vector3D(_lineA.X, _lineA.Y, _lineA.Z);
+            var P2 = new global::Internal.Vector3D(_lineB.X, _lineB.Y, _lineB.Z);
+            var P3 = new global::Internal.Vector3D(_ptg.X,   _ptg.Y,   _ptg.Z  );
 
             var  D21  = P2 - P;
             var  D31  = P3 - P;
