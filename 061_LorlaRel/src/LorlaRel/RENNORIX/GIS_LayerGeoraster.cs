@@ -37,8 +37,8 @@ namespace LorlaRel.RENNORIX
                    FExtent.YMax = -1.7e+308;
 
                     for (int i=0; i<=oGeoraster.RasterIdList.Count-1; i++) {
-                      Internal.DRAROVEL_LayerGeorasterSub raster_layer;
-                      raster_layer = new Internal.DRAROVEL_LayerGeorasterSub();
+                      global::Internal.DRAROVEL_LayerGeorasterSub raster_layer;
+                      raster_layer = new global::Internal.DRAROVEL_LayerGeorasterSub();
                       try
                       {
                         // oParentLayer must be set before setUp, because the sub-layer reads its
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
                       Object vem;
                        vem = raster_layer;
                        LorlaRel.RTL.__Global.FreeObject( ref vem );
-                       raster_layer = (Internal.DRAROVEL_LayerGeorasterSub)vem;
+                       raster_layer = (global::Internal.DRAROVEL_LayerGeorasterSub)vem;
                      }
                    }  
 
@@ -196,7 +196,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_LayerGeoraster layer = this;
 
-            Internal.DRAROVEL_LayerGeorasterSub raster_layer ;
+            global::Internal.DRAROVEL_LayerGeorasterSub raster_layer ;
             // An invisible layer returns false; otherwise the result is true even when no
             // sub-layer is drawn.
             bool result = layer.IsVisible(_extent);
@@ -208,7 +208,7 @@ namespace LorlaRel.RENNORIX
                 return result;
 
              for ( int i=0; i<=layer.SubLayers.Count-1; i++) {
-                raster_layer = (Object)layer.SubLayers[i] as Internal.DRAROVEL_LayerGeorasterSub;
+                raster_layer = (Object)layer.SubLayers[i] as global::Internal.DRAROVEL_LayerGeorasterSub;
                 raster_layer.FViewer = layer.Viewer;
                 if (!raster_layer.Active)
                 continue;
@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_LayerGeoraster layer = this;
 
-             Internal.DRAROVEL_LayerGeorasterSub    raster_layer ;
+             global::Internal.DRAROVEL_LayerGeorasterSub    raster_layer ;
              bool    visible_idx ;
                 bool result = false;
 
@@ -250,7 +250,7 @@ namespace LorlaRel.RENNORIX
                   return result  ;
 
                   for ( int i=0; i<=layer.SubLayers.Count-1; i++) {
-                    raster_layer = (Object)layer.SubLayers[i] as Internal.DRAROVEL_LayerGeorasterSub ;
+                    raster_layer = (Object)layer.SubLayers[i] as global::Internal.DRAROVEL_LayerGeorasterSub ;
                     raster_layer.FViewer= layer.Viewer;
                     if (!__Global.GisIsCommonExtent(layer.Viewer.Ref.VisibleExtent, raster_layer.ProjectedExtent))
                       continue ;
@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_LayerGeoraster layer = this;
 
-            Internal.DRAROVEL_LayerGeorasterSub    raster_layer ;
+            global::Internal.DRAROVEL_LayerGeorasterSub    raster_layer ;
             DRAROVEL_Point ptg ;
                 bool result = false;
 
@@ -297,7 +297,7 @@ namespace LorlaRel.RENNORIX
                   return result  ;
 
                  for ( int i=0; i<=layer.SubLayers.Count-1; i++) {
-                    raster_layer = (Object)layer.SubLayers[i] as Internal.DRAROVEL_LayerGeorasterSub ;
+                    raster_layer = (Object)layer.SubLayers[i] as global::Internal.DRAROVEL_LayerGeorasterSub ;
 
                     raster_layer.FViewer= layer.Viewer;
                     if ((layer.Viewer != null)&&
@@ -322,7 +322,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_LayerGeoraster layer = this;
 
-            Internal.DRAROVEL_LayerGeorasterSub    raster_layer ;
+            global::Internal.DRAROVEL_LayerGeorasterSub    raster_layer ;
             bool    visible_idx ;
                 bool result = false;
 
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX
                   return  result;
 
                    for ( int i=0; i<=layer.SubLayers.Count-1; i++) {
-                    raster_layer = (Object)layer.SubLayers[i] as Internal.DRAROVEL_LayerGeorasterSub ;
+                    raster_layer = (Object)layer.SubLayers[i] as global::Internal.DRAROVEL_LayerGeorasterSub ;
                     raster_layer.FViewer= layer.Viewer;
                     if (!__Global.GisIsCommonExtent(layer.Viewer.Ref.VisibleExtent, raster_layer.ProjectedExtent))
                       continue ;
@@ -1186,7 +1186,7 @@ namespace Internal
         #endregion GetBitmap
     public override DRAROVEL_Layer.MetaClass GetMetaClass()
         {
-            return Internal.DRAROVEL_LayerGeorasterSub.MetaClass.Instance;
+            return global::Internal.DRAROVEL_LayerGeorasterSub.MetaClass.Instance;
         }
 
 #region shadow
@@ -1215,7 +1215,7 @@ internal void PrepareShadowMap()
         
     public new class MetaClass : LorlaRel.RENNORIX.DRAROVEL_LayerGeoraster.MetaClass
         {
-            public static readonly Internal.DRAROVEL_LayerGeorasterSub.MetaClass Instance = new Internal.DRAROVEL_LayerGeorasterSub.MetaClass();
+            public static readonly global::Internal.DRAROVEL_LayerGeorasterSub.MetaClass Instance = new global::Internal.DRAROVEL_LayerGeorasterSub.MetaClass();
             
             static MetaClass()
             {
@@ -1228,12 +1228,12 @@ internal void PrepareShadowMap()
             
             public override System.Type ActualType()
             {
-                return typeof(Internal.DRAROVEL_LayerGeorasterSub);
+                return typeof(global::Internal.DRAROVEL_LayerGeorasterSub);
             }
             
             public override object @new()
             {
-                return new Internal.DRAROVEL_LayerGeorasterSub();
+                return new global::Internal.DRAROVEL_LayerGeorasterSub();
             }
         }
     }

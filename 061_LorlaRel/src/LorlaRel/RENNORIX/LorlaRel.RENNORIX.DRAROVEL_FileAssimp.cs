@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
             path = "assimp.dll" ;
             // LoadAssimpAction throws when the library cannot be loaded, so this false branch is
             // reached only if it returns false without throwing.
-            if( !Internal.GIS_AssimpDLL.LoadAssimpAction( path ) )
+            if( !global::Internal.GIS_AssimpDLL.LoadAssimpAction( path ) )
               return result ;
 
             result   = true ;
@@ -240,7 +240,7 @@ namespace LorlaRel.RENNORIX
 
                 Internal.GIS_AiString strExtensions = default( Internal.GIS_AiString ) ;
 
-                Internal.GIS_AssimpDLL.GetExtensionList( ref strExtensions );
+                global::Internal.GIS_AssimpDLL.GetExtensionList( ref strExtensions );
 
                 // Only the first length bytes are valid, so the copy stops at the native length.
                 var data = new byte[strExtensions.length] ;

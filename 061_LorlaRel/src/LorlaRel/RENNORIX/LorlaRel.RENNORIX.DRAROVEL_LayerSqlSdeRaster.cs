@@ -512,23 +512,23 @@ namespace LorlaRel.RENNORIX
     )
     {
       // Each ID constant is the index of its command; ID_END equals the highest ID, 15.
-      initializeCommandList( Internal.SdeRasterConsts.ID_END ) ;
+      initializeCommandList( global::Internal.SdeRasterConsts.ID_END ) ;
 
-      FSQLCommands[ Internal.SdeRasterConsts.ID_CHECK_TABLE            ] = Internal.SdeRasterConsts.SQL_CHECK_TABLE ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_RASTER_COLUMN   ] = Internal.SdeRasterConsts.SQL_SELECT_RASTER_COLUMN ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_RASTER_COLUMNS  ] = Internal.SdeRasterConsts.SQL_SELECT_RASTER_COLUMNS ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_RASTER_BANDS    ] = Internal.SdeRasterConsts.SQL_SELECT_RASTER_BANDS ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_RASTERS         ] = Internal.SdeRasterConsts.SQL_SELECT_RASTERS ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_AUX             ] = Internal.SdeRasterConsts.SQL_SELECT_AUX ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_BLOCK           ] = Internal.SdeRasterConsts.SQL_SELECT_BLOCK ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_SPATIAL_REF     ] = Internal.SdeRasterConsts.SQL_SELECT_SPATIAL_REF ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_SELECT_TABLE           ] = Internal.SdeRasterConsts.SQL_SELECT_TABLE ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_DATABASE_FILTER        ] = Internal.SdeRasterConsts.SQL_DATABASE_FILTER ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_DATABASE_FILTER2       ] = Internal.SdeRasterConsts.SQL_DATABASE_FILTER2 ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_TABLE_RAS              ] = Internal.SdeRasterConsts.TABLE_RAS ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_TABLE_BND              ] = Internal.SdeRasterConsts.TABLE_BND ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_TABLE_BLK              ] = Internal.SdeRasterConsts.TABLE_BLK ;
-      FSQLCommands[ Internal.SdeRasterConsts.ID_TABLE_AUX              ] = Internal.SdeRasterConsts.TABLE_AUX ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_CHECK_TABLE            ] = global::Internal.SdeRasterConsts.SQL_CHECK_TABLE ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_RASTER_COLUMN   ] = global::Internal.SdeRasterConsts.SQL_SELECT_RASTER_COLUMN ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_RASTER_COLUMNS  ] = global::Internal.SdeRasterConsts.SQL_SELECT_RASTER_COLUMNS ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_RASTER_BANDS    ] = global::Internal.SdeRasterConsts.SQL_SELECT_RASTER_BANDS ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_RASTERS         ] = global::Internal.SdeRasterConsts.SQL_SELECT_RASTERS ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_AUX             ] = global::Internal.SdeRasterConsts.SQL_SELECT_AUX ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_BLOCK           ] = global::Internal.SdeRasterConsts.SQL_SELECT_BLOCK ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_SPATIAL_REF     ] = global::Internal.SdeRasterConsts.SQL_SELECT_SPATIAL_REF ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_SELECT_TABLE           ] = global::Internal.SdeRasterConsts.SQL_SELECT_TABLE ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_DATABASE_FILTER        ] = global::Internal.SdeRasterConsts.SQL_DATABASE_FILTER ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_DATABASE_FILTER2       ] = global::Internal.SdeRasterConsts.SQL_DATABASE_FILTER2 ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_TABLE_RAS              ] = global::Internal.SdeRasterConsts.TABLE_RAS ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_TABLE_BND              ] = global::Internal.SdeRasterConsts.TABLE_BND ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_TABLE_BLK              ] = global::Internal.SdeRasterConsts.TABLE_BLK ;
+      FSQLCommands[ global::Internal.SdeRasterConsts.ID_TABLE_AUX              ] = global::Internal.SdeRasterConsts.TABLE_AUX ;
 
       finalizeCommandList() ;
     }
