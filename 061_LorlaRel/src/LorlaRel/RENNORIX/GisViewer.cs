@@ -42,6 +42,24 @@ namespace LorlaRel.RENNORIX {
 		}
 
 		/// <summary>
+		///   Create the exception as above, raised because of _inner.
+		/// </summary>
+		/// <param name="_message">message or resource text</param>
+		/// <param name="_ref">reference text, e.g. a file path</param>
+		/// <param name="_code">reference code</param>
+		/// <param name="_inner">exception that caused this one</param>
+		public EGIS_Exception( String _message, String _ref, int _code, Exception _inner )
+			: base( LorlaRel.RTL.__Global.Format( _message, new object[] { _ref, _code } ), _inner ) {
+			RefString = _ref;
+			RefCode = _code;
+			int i = 0;
+			while ( ( _message != null ) && ( i < _message.Length ) && char.IsDigit( _message[i] ) )
+				i++;
+			if ( i > 0 )
+				int.TryParse( _message.Substring( 0, i ), out ErrNo );
+		}
+
+		/// <summary>
 		///   Create the exception with no message.
 		/// </summary>
 		public EGIS_Exception() {

@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             // Fields are read from the shape, with no lookup callback.
-            string rv = ExpandLabelInternal( _text,  _shp, null );
+            string rv = ExpandLabelExpression( _text,  _shp, null );
             return rv;
         }
 
@@ -428,7 +428,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             // No shape is given, so every field value comes from the callback.
-            string rv = ExpandLabelInternal( _text, null, _getfield  );
+            string rv = ExpandLabelExpression( _text, null, _getfield  );
             return rv;
         }
 

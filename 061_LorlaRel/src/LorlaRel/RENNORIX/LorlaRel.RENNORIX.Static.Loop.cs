@@ -167,7 +167,7 @@ namespace LorlaRel.RENNORIX
                     query = new DRAROVEL_SqlQuery() ;
                   query.Prepare( sql.ToString() ) ;
                   sql.Clear();
-                  value = query.ParseAsFloat( _shp, NaN ) ;
+                  value = query.ParseAsFloat( _shp, NaN, 0 ) ;
                   // This marks the value as already known, so the field or statistic lookup below
                   // is skipped for this placeholder.
                   done  = true ;
