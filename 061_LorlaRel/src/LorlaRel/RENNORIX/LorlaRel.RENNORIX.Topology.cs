@@ -20,7 +20,7 @@ namespace LorlaRel.RENNORIX
 			try
 			{
 				if (context._shape.ShapeType != DRAROVEL_ShapeType.Arc && !(context._shape.ShapeType == DRAROVEL_ShapeType.Polygon) && !(context._shape.ShapeType == DRAROVEL_ShapeType.MultiPoint) || context._arc.ShapeType != DRAROVEL_ShapeType.Arc)
-					throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_WRONGSHAPE));
+					throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_WRONGSHAPE), "", 0);
 				// The bounding boxes not overlapping means the arc cannot touch the shape, so the
 				// answer is a single copy of the input.
 				if (context._arc.GetPartSize(0) < 2 || context._arc.Extent.XMin > context._shape.Extent.XMax || context._arc.Extent.XMax < context._shape.Extent.XMin || context._arc.Extent.YMin > context._shape.Extent.YMax || context._arc.Extent.YMax < context._shape.Extent.YMin)
@@ -667,7 +667,7 @@ namespace LorlaRel.RENNORIX
 					// Editing the shape in place needs it to be editable, so a mapped shape raises
 					// an exception.
 					if (_shp.IsMapped)
-						throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_NOEDITABLE));
+						throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_NOEDITABLE), "", 0);
 					if (__Global.GisLockLessThan(_shp.LockLevel, DRAROVEL_Lock.Projection))
 						jptb.Lock(DRAROVEL_Lock.Extent);
 					shp.hptZ(ref jptb);
@@ -818,7 +818,7 @@ namespace LorlaRel.RENNORIX
 					resShp.Free();
 					resShp = null;
 				}
-				throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_TOPOLOGY_EMPTYAFTERFIX));
+				throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_TOPOLOGY_EMPTYAFTERFIX), "", 0);
 			}
 			return result;
 		}
