@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX
                 layer.aggregatedAttributes.Add(_attr);
                 _shape.Layer = layer;
                 _shape.TagPointer = _attr;
-                _shape.Tag = 32916184;
+                _shape.Tag = (System.IntPtr)32916184;
                 _shape.FUid = 16777215 + uidCounter;
                 uidCounter++;
             }
