@@ -137,9 +137,9 @@ namespace LorlaRel.RENNORIX
             var band = new DRAROVEL_PixelBand() ;
             band.content = _content          ;
             band.coding = _coding            ;
-            band.skipBefore = _skip_before   ;
-            band.validBits = _valid_bits     ;
-            band.skipAfter = _skip_after     ;
+            band.sbc = _skip_before   ;
+            band.vpx = _valid_bits     ;
+            band.sac = _skip_after     ;
             bands.Add( band ) ;
         }
 
@@ -771,7 +771,7 @@ namespace LorlaRel.RENNORIX
                 }
 
                 // -1 means no distance along a line. Only arc walking sets FMValue.
-                pixelitem.FMValue = -1 ;
+                pixelitem.distance = -1 ;
                 if( sprepared ) {
                     if(( msTypeOrg == DRAROVEL_ShapeType.Point ) || ( msTypeOrg == DRAROVEL_ShapeType.MultiPoint ) ) {
                         if( firsttime ) {
@@ -802,8 +802,8 @@ namespace LorlaRel.RENNORIX
                             // Snaps the point to its pixel centre. Example: pixel 10, XMin 0, pn.X
                             // 3 gives X = 35. Y counts downward from YMax.
                             pt.X = dataAll[0].PixelSize.X * pn.X + dataAll[0].PixelSize.X / 2 +
-                                    dataAll[0].FExtent.XMin ;
-                            pt.Y = dataAll[0].FExtent.YMax -
+                                    dataAll[0].extent.XMin ;
+                            pt.Y = dataAll[0].extent.YMax -
                                    (dataAll[0].PixelSize.Y * pn.Y + dataAll[0].PixelSize.Y / 2) ;
                     
                             col = pn.X;
@@ -850,13 +850,13 @@ namespace LorlaRel.RENNORIX
                             }
                 
                             pt.X = dataAll[0].PixelSize.X * pn.X + dataAll[0].PixelSize.X / 2 +
-                                dataAll[0].FExtent.XMin ;
-                            pt.Y = dataAll[0].FExtent.YMax -
+                                dataAll[0].extent.XMin ;
+                            pt.Y = dataAll[0].extent.YMax -
                                 (dataAll[0].PixelSize.Y * pn.Y + dataAll[0].PixelSize.Y / 2) ;
                 
                             col = pn.X ;
                             row = pn.Y ;
-                            pixelitem.FMValue = distance;
+                            pixelitem.distance = distance;
                 
                             found = true ;
                         }
@@ -890,7 +890,7 @@ namespace LorlaRel.RENNORIX
                 // Bottom.
                 if( row <= Math.Abs(dataAll[0].Bounds.Bottom ) ) {
                     pixelitem.FSource = dataAll[0].FSource ;
-                    pixelitem.FCenter = dataAll[0].RasterToMap( LorlaRel.RTL.__Global.Point( col, row ), null ) ;
+                    pixelitem.center = dataAll[0].RasterToMap( LorlaRel.RTL.__Global.Point( col, row ), null ) ;
                     pt = dataAll[0].RasterToMap( LorlaRel.RTL.__Global.Point( col, row ), null ) ;
     
                     if( topology != null ) {
@@ -919,7 +919,7 @@ namespace LorlaRel.RENNORIX
                         else {
                             // The point is added to the same reusable shape on each test rather
                             // than replacing the previous one.
-                            spoint.AddPoint( pixelitem.FCenter ) ;
+                            spoint.AddPoint( pixelitem.center ) ;
     
                             if( !topology.Relate( ms, spoint, de9im ) ) {
                                 fit = true ; continue;
@@ -936,14 +936,14 @@ namespace LorlaRel.RENNORIX
             }
                 
             if( found ) {
-                pixelitem.FCenter = pt ;
+                pixelitem.center = pt ;
                 // ex holds the footprint only when topology ran. Otherwise it is the empty extent
                 // created at the start of the call.
                 if( fatpixel ) {
-                    pixelitem.FExtent = ex ;
+                    pixelitem.extent = ex ;
                 }
                 else
-                    pixelitem.FExtent = __Global.GisExtent(
+                    pixelitem.extent = __Global.GisExtent(
                         pt.X - dataAll[0].PixelSize.X / 2,   pt.Y -dataAll[0].PixelSize.Y / 2,
                         pt.X + dataAll[0].PixelSize.X / 2, pt.Y + dataAll[0].PixelSize.Y / 2
                     );
