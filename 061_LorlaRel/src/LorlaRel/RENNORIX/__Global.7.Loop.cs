@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
                         // result depends on this match. The key and value below are still copied
                         // into the iterator even when the match fails.
                         bool found = _iter.Iter.CurrentObj.Name == _key ;
-                        _iter.key = (String)_iter.Iter.CurrentObj.WpBl ;
+                        _iter.key = (String)_iter.Iter.CurrentObj.Name ;
                         _iter.val = _iter.Iter.CurrentObj.Value ;
                         return found ;
                     }
@@ -189,13 +189,13 @@ namespace LorlaRel.RENNORIX
                         if ( iterator.val != null ) {
                             // Number and Integer are separate JSON types and come back as double
                             // and integer. The value's type is not converted to fit the caller.
-                            switch ( iterator.val.Jp8g ) {
+                            switch ( iterator.val.JSONType ) {
                                 // A JSON null gives NullVar, which is different from the
                                 // Unassigned used for a missing key or an unhandled type.
                                 case DRAROVEL_JSONType.Null    : return LorlaRel.RTL.__Global.NullVar() ; 
-                                case DRAROVEL_JSONType.Bool    : return iterator.val.AsBoolean() ; 
-                                case DRAROVEL_JSONType.Number  : return iterator.val.AsDouble() ;
-                                case DRAROVEL_JSONType.Integer : return iterator.val.AsInteger() ; 
+                                case DRAROVEL_JSONType.Boolean    : return iterator.val.AsBoolean() ; 
+                                case DRAROVEL_JSONType.Double  : return iterator.val.AsDouble() ;
+                                case DRAROVEL_JSONType.Int : return iterator.val.AsInteger() ; 
                                 case DRAROVEL_JSONType.String  : return iterator.val.AsString() ; 
                                 // Object and array values, and any type not listed, give
                                 // Unassigned instead of a nested object.
@@ -227,9 +227,9 @@ namespace LorlaRel.RENNORIX
                 _iter.Iter.Next() ;
                 DRAROVEL_JSONItem item = (DRAROVEL_JSONItem)_iter.Iter.GetIter() ;
                 if ( item != null ) {
-                    // The key is taken from WpBl and cast to String, the same way as in the keyed
+                    // The key is taken from Name and cast to String, the same way as in the keyed
                     // search.
-                    _iter.key = (String)( item.WpBl ) ;
+                    _iter.key = (String)( item.Name ) ;
                     _iter.val = item.Value ;
                     return true ;
                 }
@@ -267,7 +267,7 @@ namespace LorlaRel.RENNORIX
                 // A null object reports the Null type, so a missing value and an explicit JSON
                 // null look the same here.
                 if ( _obj != null )
-                    return _obj.Jp8g ;
+                    return _obj.JSONType ;
                 return DRAROVEL_JSONType.Null ;
             }
 
