@@ -153,4 +153,22 @@ namespace LorlaRel.RENNORIX
             }
         }
     }
+
+    public static partial class __Global
+    {
+        private static int FTemporaryEPSG = 7000000 - 1;
+
+        /// <summary>
+        ///   The code an item is listed under. A negative code (-1) asks for a new temporary code:
+        ///   each such call hands out the next one from 7000000 up, which reports as "TMP:". Any
+        ///   other code stands as given.
+        /// </summary>
+        internal static int El(int _epsg)
+        {
+            if (_epsg >= 0)
+                return _epsg;
+
+            return System.Threading.Interlocked.Increment(ref FTemporaryEPSG);
+        }
+    }
 }

@@ -211,6 +211,17 @@ namespace LorlaRel.RENNORIX
             return res;
         }
 
+        /// <summary>
+        ///   Lists _wkt under the code _epsg.
+        /// </summary>
+        public DRAROVEL_CSAbstract Add(
+            int _epsg,
+            string _wkt
+        )
+        {
+            return Add(new DRAROVEL_CSAbstract(_epsg, _wkt));
+        }
+
         public virtual DRAROVEL_CSAbstract Fix(
             DRAROVEL_CSAbstract _obj
         )
@@ -408,7 +419,7 @@ namespace LorlaRel.RENNORIX
             {
                 z = _s[i];
                 set = __Global.PrepareCharSet(
-                   "09"
+                   new string[] { "09" }
                 );
                 if (__Global.InCharSet(z, set))
                     num = new string(z, 1) + num;

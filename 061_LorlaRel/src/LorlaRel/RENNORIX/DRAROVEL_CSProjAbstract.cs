@@ -93,6 +93,12 @@ namespace LorlaRel.RENNORIX
 
 		internal bool FValiditySet;
 
+		/// <summary>
+		///   False when datumChanged found the parameters unusable (FError 101); the projection
+		///   then answers every point with the 1.7e+308 pair. datumChanged sets it again.
+		/// </summary>
+		internal bool FIsValid;
+
 		internal bool FInitialized;
 
 		internal bool FNoLongitudeAdjust;
@@ -1497,6 +1503,7 @@ namespace LorlaRel.RENNORIX
 		protected internal virtual void datumChanged()
 		{
 			DRAROVEL_CSProjAbstract me = this;
+			FIsValid = true;
 			FEllipsoid   = FDatum.Ellipsoid;
 			FSemiMajor   = me.Ellipsoid.SemiMajor;
 			FEccentricitySq   = me.Ellipsoid.EcntrMajor;
@@ -1516,6 +1523,30 @@ namespace LorlaRel.RENNORIX
 			FY0 = FParameters.FalseNorthing;
 			FParametersChanged = false;
 			FInitialized = true;
+		}
+
+		/// <summary>
+		///   0.01 degree in radians: how far the usual validity extents stop short of 180 and 90
+		///   degrees (PI - SPAN_DELTA is the 3.141418120664594 most projections give).
+		/// </summary>
+		protected internal const double SPAN_DELTA = Math.PI / 18000;
+
+		/// <summary>
+		///   Tolerance under which a value counts as rounding noise (the 1e-7 the projections use).
+		/// </summary>
+		protected internal const double LOOSE_EPSILON = 1e-7;
+
+		/// <summary>
+		///   Arc sine that takes arguments rounded just past -1 or 1 as -1 or 1 (giving -PI/2 or
+		///   PI/2) instead of NaN.
+		/// </summary>
+		protected internal static double aasin( double _v )
+		{
+			if ( _v >= 1 )
+				return LorlaRel.RTL.__Global.HALFPI;
+			if ( _v <= -1 )
+				return -LorlaRel.RTL.__Global.HALFPI;
+			return Math.Asin( _v );
 		}
 
 		protected internal void projectPre( DRAROVEL_Point3D _coords, ref double _lp_lam, ref double _lp_phi )

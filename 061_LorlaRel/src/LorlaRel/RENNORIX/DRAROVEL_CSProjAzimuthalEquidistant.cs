@@ -217,12 +217,12 @@ namespace LorlaRel.RENNORIX
                         // cosine component instead, to avoid dividing by zero.
                         if (Math.Abs(azi_) < 1e-10)
                         {
-                            rho = asini((fCosAlpha * tmp1 - fSinAlpha * coslam *
+                            rho = aasin((fCosAlpha * tmp1 - fSinAlpha * coslam *
                                     tmp2) / tmp4);
                         }
                         else
                         {
-                            rho = asini(Math.Sin(lam) * tmp2 / azi_);
+                            rho = aasin(Math.Sin(lam) * tmp2 / azi_);
                         }
                         tmp1 = fC * tmp4;
                         t = tmp1 * tmp1;
@@ -351,8 +351,8 @@ namespace LorlaRel.RENNORIX
                     tmp2 = tmp1 * (1 - tmp1 * tmp1 * (t * (1 + t) / 6 + tmp5 *
                            (1 + 3 * t) * tmp1 / 24));
                     tmp4 = 1 - tmp2 * tmp2 * (t / 2 + tmp5 * tmp2 / 6);
-                    psi = asini(fSinAlpha * Math.Cos(tmp2) + tmp3 * Math.Sin(tmp2));
-                    pp = asini(Math.Sin(azi_) * Math.Sin(tmp2) / Math.Cos(psi));
+                    psi = aasin(fSinAlpha * Math.Cos(tmp2) + tmp3 * Math.Sin(tmp2));
+                    pp = aasin(Math.Sin(azi_) * Math.Sin(tmp2) / Math.Cos(psi));
                     t = Math.Abs(psi);
                     if (t < 1e-10)
                     {
@@ -425,13 +425,13 @@ namespace LorlaRel.RENNORIX
 
                     if (fM == 2)
                     {
-                        lat = asini(y * sinz / tmp4);
+                        lat = aasin(y * sinz / tmp4);
                         x *= sinz;
                         y = cosz * tmp4;
                     }
                     else
                     {
-                        lat = asini(cosz * fSinAlpha + y * sinz * fCosAlpha / tmp4);
+                        lat = aasin(cosz * fSinAlpha + y * sinz * fCosAlpha / tmp4);
                         y = (cosz - fSinAlpha * Math.Sin(lat)) * tmp4;
                         x = x * sinz * fCosAlpha;
                     }

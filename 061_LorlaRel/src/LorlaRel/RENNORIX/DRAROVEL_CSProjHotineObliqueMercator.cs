@@ -53,7 +53,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		internal DRAROVEL_CSProjAbstract twoPoint;
 		/// <summary>
-		///   Initialize datum dependent parameters. Requires Before call:FEllipsoid,FParameter; After return:DRAROVEL_CSProjAbstract.d5RB
+		///   Initialize datum dependent parameters. Requires Before call:FEllipsoid,FParameter; After return:DRAROVEL_CSProjAbstract.FIsValid
 		/// </summary>
 		protected internal override void datumChanged() {
 			var p = this;

@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		internal bool useAzimuth;
 		/// <summary>
-		///   Initialize datum dependent parameters. Requires Before call:FEllipsoid,FParameter; After return:DRAROVEL_CSProjAbstract.d5RB
+		///   Initialize datum dependent parameters. Requires Before call:FEllipsoid,FParameter; After return:DRAROVEL_CSProjAbstract.FIsValid
 		/// </summary>
 		protected internal override void datumChanged() {
 
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
 				  LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.Abs( latPoint2 ) - LorlaRel.RTL.__Global.HALFPI ) <= LorlaRel.RTL.__Global.EPS10 )
 			{
 				FError = 101;
-				d5RB = false;
+				FIsValid = false;
 				return;
 			}
 
@@ -264,7 +264,7 @@ namespace LorlaRel.RENNORIX
 			double latitude = 0.0;
 
 			p.projectPre( _coords, ref longitude, ref latitude );
-			if ( !d5RB )
+			if ( !FIsValid )
 			{
 				p.projectPost( ref _coords, 1.7e+308, 1.7e+308 );
 				return;

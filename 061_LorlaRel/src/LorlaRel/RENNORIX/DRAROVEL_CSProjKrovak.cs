@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX {
 			// projection is flagged invalid (error 101) and left without FRo0.
 			if ( FPseudoParallel == 0 ) {
 				FError = 101;
-				d5RB = false;
+				FIsValid = false;
 				return;
 			}
 
@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX {
 			double lat = 0.0;
 
 			projectPre( _coords, ref lon, ref lat );
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 );
 				return ;
 			}
@@ -779,7 +779,7 @@ namespace LorlaRel.RENNORIX {
 			double lat = 0.0;
 
 			projectPre( _coords, ref lon, ref lat );
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 );
 				return ;
 			}

@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
         if (LorlaRel.RTL.__Global.Abs(phi1 + phi2) < 1e-10) 
         {
           FError = 101;
-          d5RB = false;
+          FIsValid = false;
           return ;
         }
         LorlaRel.RTL.__Global.SinCos(phi1, ref s, ref c);
@@ -135,7 +135,7 @@ namespace LorlaRel.RENNORIX
 
       projectPre(_coords, ref lam, ref phi);
 
-      if (!d5RB)
+      if (!FIsValid)
       { 
         projectPost(ref _coords, 1.7e+308, 1.7e+308);
         return;

@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		internal double[] coefTpsi;
 		/// <summary>
-		///   Initialize datum dependent parameters. Requires Before call:FEllipsoid,FParameter; After return:DRAROVEL_CSProjAbstract.d5RB
+		///   Initialize datum dependent parameters. Requires Before call:FEllipsoid,FParameter; After return:DRAROVEL_CSProjAbstract.FIsValid
 		/// </summary>
 		protected internal override void datumChanged() {
 			base.datumChanged();
@@ -159,7 +159,7 @@ namespace LorlaRel.RENNORIX
 			p.projectPre( _coords, ref y, ref x );
 			// When datumChanged has flagged the parameters as unusable, 1.7e+308 is written back
 			// as the failure marker instead of a projected point.
-			if ( !d5RB )
+			if ( !FIsValid )
 			{
 				p.projectPost( ref _coords, 1.7e+308, 1.7e+308 );
 				return;

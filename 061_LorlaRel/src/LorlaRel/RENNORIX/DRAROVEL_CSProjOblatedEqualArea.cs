@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
 			// invalid values set error 101 and disable projecting.
 			if ( ! ( xScale <= 0d ) ? yScale <= 0d : true )  {
 				FError = 101 ;
-				d5RB = false ;
+				FIsValid = false ;
 				return  ;
 			}
 			// FLat0 is used as the latitude of origin for the azimuthal distance and direction.
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX
 			double lon = 0d ;
 			double lat = 0d ;
 			self.projectPre( _coords, ref lon, ref lat ) ;
-			if ( ! d5RB )  {
+			if ( ! FIsValid )  {
 				self.projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return  ;
 			}

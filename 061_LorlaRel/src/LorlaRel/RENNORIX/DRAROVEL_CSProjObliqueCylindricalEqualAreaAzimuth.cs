@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX
 			double x ;
 			double temp = 0d ;
 			self.projectPre( _coords, ref lon, ref lat ) ;
-			if ( ! d5RB )  {
+			if ( ! FIsValid )  {
 				self.projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return  ;
 			}

@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX
 
             projectPre(_coords, ref dh, ref dz);
 
-            if (!d5RB)
+            if (!FIsValid)
             {
                 // When the check fails, both outputs become 1.7e308 instead of projected values.
                 projectPost(ref _coords, 1.7e308, 1.7e308);

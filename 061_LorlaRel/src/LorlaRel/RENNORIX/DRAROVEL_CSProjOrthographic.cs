@@ -113,9 +113,9 @@ namespace LorlaRel.RENNORIX
 
             projectPre(_coords, ref lam, ref phi);
 
-            // When d5RB is false the point is returned as 1.7e+308 in both axes, the same marker
+            // When FIsValid is false the point is returned as 1.7e+308 in both axes, the same marker
             // used for points outside the boundary.
-            if (!d5RB)
+            if (!FIsValid)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308);
                 return;

@@ -80,7 +80,7 @@ namespace LorlaRel.RENNORIX
 
             projectPre(_coords, ref lam, ref phi);
 
-            if (!d5RB)
+            if (!FIsValid)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308);
                 return;

@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_CSProjVanDerGrinten_I(int  _epsg, string _wkt) : base(_epsg, _wkt)
         {
             FSubtype                      = DRAROVEL_CSProjType.Miscellaneous;
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical            = false;
             FIsRevertible                 = true ;
             FIsEllipsoid                  = false;
@@ -100,7 +100,7 @@ namespace LorlaRel.RENNORIX
             // path ends in projectPost. The 1.7E+308 pair marks a point that could not be
             // projected.
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }
@@ -353,7 +353,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_CSProjVanDerGrinten_II(int  _epsg, string _wkt) : base(_epsg, _wkt)
         {
             FSubtype                      = DRAROVEL_CSProjType.Miscellaneous;
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical            = false;
             // No inverse is provided, so the class is flagged as non-revertible.
             FIsRevertible                 = false ;
@@ -380,7 +380,7 @@ namespace LorlaRel.RENNORIX
             double x1 = 0, y1 = 0 ;
 
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }
@@ -508,7 +508,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_CSProjVanDerGrinten_III(int  _epsg, string _wkt) : base(_epsg, _wkt)
         {
             FSubtype                      = DRAROVEL_CSProjType.Miscellaneous;
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical            = false;
             FIsRevertible                 = false ;
             FIsEllipsoid                  = false;
@@ -605,7 +605,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_CSProjVanDerGrinten_IV(int  _epsg, string _wkt) : base(_epsg, _wkt)
         {
             FSubtype                      = DRAROVEL_CSProjType.Miscellaneous;
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical            = false;
             FIsRevertible                 = false ;
             FIsEllipsoid                  = false;
@@ -631,7 +631,7 @@ namespace LorlaRel.RENNORIX
             double x1 = 0, y1 = 0 ;
 
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }
@@ -759,7 +759,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_CSProjWagner_II(int  _epsg, string _wkt) : base(_epsg, _wkt)
         {
             FSubtype                      = DRAROVEL_CSProjType.Pseudocylindrical;
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical            = false;
             FIsRevertible                 = true ;
             FIsEllipsoid                  = false;
@@ -782,14 +782,14 @@ namespace LorlaRel.RENNORIX
             double x1 = 0, y1 = 0;
 
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }
 
             // Latitude is replaced by an auxiliary angle before x and y are formed. Both lines
             // below use the replaced value, not the geographic latitude.
-            y1             = O5RD( (0.88022) * LorlaRel.RTL.__Global.Sin( 0.8855 * y1 ) );
+            y1             = aasin( (0.88022) * LorlaRel.RTL.__Global.Sin( 0.8855 * y1 ) );
             double x = ( 0.92483 ) * x1 * LorlaRel.RTL.__Global.Cos( y1 );
             double y = ( 1.387250 ) * y1;
 
@@ -811,7 +811,7 @@ namespace LorlaRel.RENNORIX
             lon            = x1 / ((0.924830) * LorlaRel.RTL.__Global.Cos(lat));
             // The auxiliary angle is converted back to latitude last, because lon above used the
             // auxiliary value. unprojectPost receives longitude first here.
-            lat            = O5RD( ( LorlaRel.RTL.__Global.Sin( lat ) / (0.88022) ) ) / 0.8855;
+            lat            = aasin( ( LorlaRel.RTL.__Global.Sin( lat ) / (0.88022) ) ) / 0.8855;
 
             unprojectPost( ref _coords, lon, lat ) ;
         }
@@ -899,7 +899,7 @@ namespace LorlaRel.RENNORIX
         {
             FSubtype                      = DRAROVEL_CSProjType.Pseudocylindrical;
             // A standard parallel is required because FCx is derived from it.
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING + PRM_STANDARDPARALLEL1;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing + DRAROVEL_CSProjParametersSet.StandardParallel_1;
             FIsPureCylindrical            = false;
             FIsRevertible                 = true ;
             FIsEllipsoid                  = false;
@@ -922,7 +922,7 @@ namespace LorlaRel.RENNORIX
             double x1 = 0, y1 = 0 ;
 
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }
@@ -1026,7 +1026,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_CSProjWagner_VII(int  _epsg, string _wkt) : base(_epsg, _wkt)
         {
             FSubtype                      = DRAROVEL_CSProjType.Pseudoazimuthal;
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical            = false;
             FIsRevertible                 = false ;
             FIsEllipsoid                  = false;
@@ -1054,7 +1054,7 @@ namespace LorlaRel.RENNORIX
             double x;
 
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }
@@ -1160,7 +1160,7 @@ namespace LorlaRel.RENNORIX
         {
             FSubtype                      = DRAROVEL_CSProjType.Pseudocylindrical;
             // A standard parallel is required because FCosLat1 is derived from it.
-            FParametersSet                = PRM_CENTRALMERIDIAN + PRM_FALSEEASTING + PRM_FALSENORTHING + PRM_STANDARDPARALLEL1;
+            FParametersSet                = DRAROVEL_CSProjParametersSet.CentralMeridian + DRAROVEL_CSProjParametersSet.FalseEasting + DRAROVEL_CSProjParametersSet.FalseNorthing + DRAROVEL_CSProjParametersSet.StandardParallel_1;
             FIsPureCylindrical            = false;
             FIsRevertible                 = true ;
             FIsEllipsoid                  = false;
@@ -1183,7 +1183,7 @@ namespace LorlaRel.RENNORIX
             double x1 = 0, y1 = 0 ;
 
             projectPre( _coords, ref x1, ref y1 ) ;
-            if ( !d5RB ) {
+            if ( !FIsValid ) {
                 projectPost( ref _coords, 1.7E+308, 1.7E+308 ) ;
                 return ;
             }

@@ -40,7 +40,7 @@ namespace LorlaRel.RENNORIX
 			self.projectPre( _coords, ref lon, ref lat ) ;
 			// When the projection is not usable, the point is returned as 1.7e+308 in both axes as
 			// a marker.
-			if ( ! d5RB )  {
+			if ( ! FIsValid )  {
 				self.projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return  ;
 			}

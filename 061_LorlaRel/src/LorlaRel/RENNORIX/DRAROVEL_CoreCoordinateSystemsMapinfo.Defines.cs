@@ -9,6 +9,11 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_CSMapinfoProjectionsMap : DRAROVEL_CSAbstractList
     {
+        // Several keys share one code, so codes are not unique here; keys are.
+        public DRAROVEL_CSMapinfoProjectionsMap() : base(null, false, true)
+        {
+        }
+
         public override void Init()
         {
 
@@ -70,6 +75,11 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_CSMapinfoDatumsMap : DRAROVEL_CSAbstractList
     {
+        // Several keys share one code, so codes are not unique here; keys are.
+        public DRAROVEL_CSMapinfoDatumsMap() : base(null, false, true)
+        {
+        }
+
         public override void Init()
         {
             Add(4201, "1");
@@ -279,6 +289,11 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_CSMapinfoUnitsMap : DRAROVEL_CSAbstractList
     {
+        // Several keys share one code, so codes are not unique here; keys are.
+        public DRAROVEL_CSMapinfoUnitsMap() : base(null, false, true)
+        {
+        }
+
         public override void Init()
         {
             Add(9036, "km");
@@ -303,6 +318,11 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_CSMapinfoUnits2Map : DRAROVEL_CSAbstractList
     {
+        // Several keys share one code, so codes are not unique here; keys are.
+        public DRAROVEL_CSMapinfoUnits2Map() : base(null, false, true)
+        {
+        }
+
         public override void Init()
         {
             Add( 9036,"1" );
@@ -328,6 +348,11 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_CSMapinfoEllipsoidMap : DRAROVEL_CSAbstractList
     {
+        // Several keys share one code, so codes are not unique here; keys are.
+        public DRAROVEL_CSMapinfoEllipsoidMap() : base(null, false, true)
+        {
+        }
+
         public override void Init()
         {
             Add(7019, "0");
