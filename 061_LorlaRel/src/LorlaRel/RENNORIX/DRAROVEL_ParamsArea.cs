@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
 				try
 				{
 					__Global.StrToPatternOrSymbol(
-						lock_cfg, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_pattern, true
+						oCfgBkp, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_pattern, true
 					) ;
 
 					self.Symbol     = tmp_symbol   ;
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
 				try
 				{
 					__Global.StrToPenOrSymbol(
-						lock_cfg, this,
+						oCfgBkp, this,
 						_value, ref tmp_symbol, ref tmp_style, ref FOutlineStyleField,
 						true
 					) ;
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
 				try
 				{
 					__Global.StrToPatternOrSymbol(
-						lock_cfg, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_outlinePattern,
+						oCfgBkp, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_outlinePattern,
 						false
 					) ;
 
@@ -672,10 +672,10 @@ namespace LorlaRel.RENNORIX
 				string tmp_string = null ;
 				DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
 
-					// lock_cfg is visible to the pattern and outline style parsers while loading;
+					// oCfgBkp is visible to the pattern and outline style parsers while loading;
 					// it is cleared again at the end, so it is non-null only during
 					// LoadFromConfig.
-					lock_cfg = _cfg as DRAROVEL_Config ;
+					oCfgBkp = _cfg as DRAROVEL_Config ;
 
 				// Binary project configs store typed values plus separate "...Ex" keys for field
 				// bindings, while text configs store one string per setting that may hold either a
@@ -898,7 +898,7 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 				}
 
-					lock_cfg = null ;
+					oCfgBkp = null ;
 			}
 
 			/// <inheritdoc />

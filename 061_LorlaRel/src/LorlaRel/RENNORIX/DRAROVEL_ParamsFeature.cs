@@ -248,7 +248,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Bitmap bitmap_ = fThis.Bitmap ;
 			DRAROVEL_BrushStyle pattern_ = fThis.Pattern ;
 			try {
-			   __Global.gV7( l57F ,  _value ,  ref symbol_ ,  ref bitmap_ ,  ref pattern_ ,  false ) ;
+			   __Global.gV7( oCfgBkp ,  _value ,  ref symbol_ ,  ref bitmap_ ,  ref pattern_ ,  false ) ;
 			   // The bitmap setter makes its own copy, so the parsed bitmap is freed afterwards
 			   // unless it is the very object now held.
 			   fThis.Bitmap = bitmap_ ;
@@ -324,7 +324,7 @@ namespace LorlaRel.RENNORIX
 			try {
 			   // The parse may bind the style to a field instead of giving a fixed style; the
 			   // stored text is then kept so it reads back unchanged.
-			   __Global.YV9 ( l57F ,  this ,  _value ,  ref symbol_ ,  ref outlinestyle_ ,  ref FOutlineStyleField ,  false ) ;
+			   __Global.YV9 ( oCfgBkp ,  this ,  _value ,  ref symbol_ ,  ref outlinestyle_ ,  ref FOutlineStyleField ,  false ) ;
 			   if( FOutlineStyleField == null ) fThis.OutlineStyle = outlinestyle_ ;
 			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOutlineStyleAsText != _value ) {
@@ -564,7 +564,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Bitmap outlinebitmap_ = fThis.OutlineBitmap ;
 			DRAROVEL_BrushStyle outlinepattern_ = fThis.OutlinePattern ;
 			try {
-			   __Global.gV7( l57F ,  _value ,  ref symbol_ ,  ref outlinebitmap_ ,  ref outlinepattern_ ,  false ) ;
+			   __Global.gV7( oCfgBkp ,  _value ,  ref symbol_ ,  ref outlinebitmap_ ,  ref outlinepattern_ ,  false ) ;
 			   fThis.OutlineBitmap = outlinebitmap_ ;
 			   if( outlinebitmap_ != null && outlinebitmap_ != fThis.OutlineBitmap ) {
 			      object obj_ = outlinebitmap_ ;

@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
           try
           {
              __Global.EvaluateSmartStyle(
-               currentConfig,
+               oCfgBkp,
                this, _value,
                ref sym, ref sty, ref linestyleEx, true
              );
@@ -444,9 +444,9 @@ namespace LorlaRel.RENNORIX
           string fld = null;
 
           var cfg = _cfg as DRAROVEL_Config;
-          // currentConfig is visible to __setStyleAsText during loading and is reset to null at
+          // oCfgBkp is visible to __setStyleAsText during loading and is reset to null at
           // the end.
-          currentConfig = _cfg as DRAROVEL_Config;
+          oCfgBkp = _cfg as DRAROVEL_Config;
           // Typed format: each fixed value is read first and then its field binding, and the
           // binding read also restores the matching text field.
           if ( __Global.CfgLoad820( _cfg ) )
@@ -608,7 +608,7 @@ namespace LorlaRel.RENNORIX
 
           // Clearing the config after loading stops later style parsing from seeing a config that
           // may no longer be valid.
-          currentConfig = null;
+          oCfgBkp = null;
         }
 
         /// <inheritdoc/>

@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
 
         /// <summary>
         /// Symbol and style are parsed together because one text can name either a built-in style
-        /// or a symbol. l57F is passed in and is non-null only while LoadFromConfig is running.
+        /// or a symbol. oCfgBkp is passed in and is non-null only while LoadFromConfig is running.
         /// </summary>
         internal void fset_StyleAsText (string a)
         {
@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX
             {
                 // Style is assigned before Symbol. Each assignment goes through its own setter, so
                 // each can raise its own Touch.
-                __Global.OVM(  l57F, a, ref symbol, ref style, true ) ;
+                __Global.OVM(  oCfgBkp, a, ref symbol, ref style, true ) ;
                 obj.Style = style ;
                 obj.Symbol = symbol ;
             }
@@ -314,24 +314,24 @@ namespace LorlaRel.RENNORIX
             // These are the defaults that SaveToConfig compares against when this is the root
             // marker. Changing a value here changes which entries get written. For example, a size
             // of 100 is not saved while it equals the default.
-            R5FD = -1;
+            FSmartSize = -1;
             FStyle = DRAROVEL_MarkerStyle.Box ;
             FSize = 100 ;
             FSizeAsText = "" ;
-            G5Fv = DRAROVEL_Color.Red ;
-            r5FU = DRAROVEL_BrushStyle.Solid ;
+            FColor = DRAROVEL_Color.Red ;
+            FPattern = DRAROVEL_BrushStyle.Solid ;
             FSymbol = null ;
             FSymbolRotate = 0.0 ;
             FSymbolRotateAsText = "" ;
-            q5F0 = DRAROVEL_PenStyle.Solid ;
-            z5F3 = "" ;
-            l5F8 = 0 ;
-            M5FB = "" ;
-            b5Fe = DRAROVEL_Color.Gray ;
-            e5FQ = DRAROVEL_Color.Crazy ;
-            i5vb = DRAROVEL_BrushStyle.Solid ;
-            M5v5 = 0 ;
-            A5vp = "" ;
+            FOutlineStyle = DRAROVEL_PenStyle.Solid ;
+            FOutlineStyleAsText = "" ;
+            FOutlineWidth = 0 ;
+            FOutlineWidthAsText = "" ;
+            FOutlineColor = DRAROVEL_Color.Gray ;
+            FOutlineBackcolor = DRAROVEL_Color.Crazy ;
+            FOutlinePattern = DRAROVEL_BrushStyle.Solid ;
+            FOffsetX = 0 ;
+            FOffsetXAsText = "" ;
         }
 
         /// <summary>
@@ -416,9 +416,9 @@ namespace LorlaRel.RENNORIX
 
             DRAROVEL_ParamsMarker obj = this ;
             DRAROVEL_Config CFG = _cfg as DRAROVEL_Config ;
-            // l57F is kept only while loading, so that StyleAsText parsing can see this config. It
+            // oCfgBkp is kept only while loading, so that StyleAsText parsing can see this config. It
             // is reset to null at the end of the method.
-            l57F      = _cfg as DRAROVEL_Config ;
+            oCfgBkp      = _cfg as DRAROVEL_Config ;
 
             // The kVx and JVl checks are separate ifs, not if/else, so a config that satisfies
             // both is read twice, with the second block reading later.
@@ -432,8 +432,8 @@ namespace LorlaRel.RENNORIX
                 obj.Color = CFG.ReadColor ( "Marker.Color", obj.Color ) ;
                 // k is a shared scratch string. The text output for color bindings is discarded,
                 // unlike size and rotation, which keep theirs.
-                DRAROVEL_ParamsField.readFromConfig ( this, ref  M5Fs, _cfg, "Marker.ColorEx", M5Fs, ref k ) ;
-                __Global.cVC( _cfg, O5Fo, "Marker.Bitmap", obj.Bitmap ) ;
+                DRAROVEL_ParamsField.readFromConfig ( this, ref  FColorField, _cfg, "Marker.ColorEx", FColorField, ref k ) ;
+                __Global.cVC( _cfg, FBitmap, "Marker.Bitmap", obj.Bitmap ) ;
                 obj.Pattern = CFG.ReadPattern ( "Marker.Pattern", obj.Pattern ) ;
                 obj.Symbol = CFG.ReadSymbol ( "Marker.Symbol", obj.Symbol ) ;
                 // SymbolRotate comes before SymbolRotateEx for the same reason as Size.
@@ -441,37 +441,37 @@ namespace LorlaRel.RENNORIX
                 DRAROVEL_ParamsField.readFromConfig ( this, ref  FSymbolRotateEx, _cfg, "Marker.SymbolRotateEx", FSymbolRotateEx, ref FSymbolRotateAsText ) ;
                 obj.OutlineStyle = CFG.ReadPen ( "Marker.OutlineStyle", obj.OutlineStyle ) ;
                 obj.OutlineWidth = CFG.ReadInteger ( "Marker.OutlineWidth", obj.OutlineWidth ) ;
-                DRAROVEL_ParamsField.readFromConfig ( this, ref  v5Fi, _cfg, "Marker.OutlineWidthEx", v5Fi, ref M5FB ) ;
+                DRAROVEL_ParamsField.readFromConfig ( this, ref  FOutlineWidthField, _cfg, "Marker.OutlineWidthEx", FOutlineWidthField, ref FOutlineWidthAsText ) ;
                 obj.OffsetX = CFG.ReadInteger ( "Marker.OffsetX", obj.OffsetX ) ;
-                DRAROVEL_ParamsField.readFromConfig ( this, ref  o5vV, _cfg, "Marker.OffsetXEx", o5vV, ref A5vp ) ;
+                DRAROVEL_ParamsField.readFromConfig ( this, ref  FOffsetXField, _cfg, "Marker.OffsetXEx", FOffsetXField, ref FOffsetXAsText ) ;
                 obj.OffsetY = CFG.ReadInteger ( "Marker.OffsetY", obj.OffsetY ) ;
-                DRAROVEL_ParamsField.readFromConfig ( this, ref  g5vT, _cfg, "Marker.OffsetYEx", g5vT, ref I5vN ) ;
+                DRAROVEL_ParamsField.readFromConfig ( this, ref  FOffsetYField, _cfg, "Marker.OffsetYEx", FOffsetYField, ref FOffsetYAsText ) ;
                 obj.OffsetPosition = CFG.ReadOffsetPosition ( "Marker.OffsetPosition", obj.OffsetPosition ) ;
                 obj.OutlineColor = CFG.ReadColor ( "Marker.OutlineColor", obj.OutlineColor ) ;
-                DRAROVEL_ParamsField.readFromConfig ( this, ref  A5FK, _cfg, "Marker.OutlineColorEx", A5FK, ref k ) ;
-                __Global.cVC( _cfg, f5FJ, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
+                DRAROVEL_ParamsField.readFromConfig ( this, ref  FOutlineColorField, _cfg, "Marker.OutlineColorEx", FOutlineColorField, ref k ) ;
+                __Global.cVC( _cfg, FOutlineBitmap, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
                 obj.OutlinePattern = CFG.ReadPattern ( "Marker.OutlinePattern", obj.OutlinePattern ) ;
                 obj.SmartSize = CFG.ReadInteger ( "Marker.SmartSize", obj.SmartSize ) ;
-                // The current binding's D574 is the fallback, so a missing key keeps the existing
+                // The current binding's field name is the fallback, so a missing key keeps the existing
                 // field name.
-                if ( K5FF  != null )
-                    p = CFG.ReadString ( "Marker.FSmartSizeField.Field", K5FF.D574 ) ;
+                if ( FSmartSizeField  != null )
+                    p = CFG.ReadString ( "Marker.FSmartSizeField.Field", FSmartSizeField.Field ) ;
                 else
                     p = CFG.ReadString ( "Marker.FSmartSizeField.Field", ""  ) ;
 
                 // The old SmartSize binding is always freed, so an empty field name leaves
                 // SmartSize with no binding.
-                object field = K5FF ;
+                object field = FSmartSizeField ;
                 LorlaRel.RTL.__Global.FreeObject( ref field ) ;
-                K5FF = (DRAROVEL_ParamsField) field ;
+                FSmartSizeField = (DRAROVEL_ParamsField) field ;
                 if (!LorlaRel.RTL.__Global.IsStringEmpty ( p  ))
                 {
                     // A binding rebuilt from config is always non-scalable with factor 1.
                     // SaveToConfig writes only bindings of exactly this shape.
-                    K5FF = new DRAROVEL_ParamsField( this  )  ;
-                    K5FF.Field    = p ;
-                    K5FF.Scalable = false ;
-                    K5FF.Factor   = 1 ;
+                    FSmartSizeField = new DRAROVEL_ParamsField( this  )  ;
+                    FSmartSizeField.Field    = p ;
+                    FSmartSizeField.Scalable = false ;
+                    FSmartSizeField.Factor   = 1 ;
                 }
 
                 obj.ShowLegend = CFG.ReadBoolean ( "Marker.ShowLegend", obj.ShowLegend ) ;
@@ -482,7 +482,7 @@ namespace LorlaRel.RENNORIX
                 obj.StyleAsText = CFG.ReadString ( "Marker.Style", obj.StyleAsText ) ;
                 obj.SizeAsText = CFG.ReadString ( "Marker.Size", obj.SizeAsText ) ;
                 obj.ColorAsText = CFG.ReadString ( "Marker.Color", obj.ColorAsText ) ;
-                __Global.cVC( _cfg, O5Fo, "Marker.Bitmap", obj.Bitmap ) ;
+                __Global.cVC( _cfg, FBitmap, "Marker.Bitmap", obj.Bitmap ) ;
                 obj.PatternAsText = CFG.ReadString ( "Marker.Pattern", obj.PatternAsText ) ;
                 obj.Symbol = CFG.ReadSymbol ( "Marker.Symbol", obj.Symbol ) ;
                 obj.SymbolRotateAsText = CFG.ReadString ( "Marker.SymbolRotate", obj.SymbolRotateAsText ) ;
@@ -492,12 +492,12 @@ namespace LorlaRel.RENNORIX
                 obj.OffsetYAsText = CFG.ReadString ( "Marker.OffsetY", obj.OffsetYAsText ) ;
                 obj.OffsetPosition = CFG.ReadOffsetPosition ( "Marker.OffsetPosition", obj.OffsetPosition ) ;
                 obj.OutlineColorAsText = CFG.ReadString ( "Marker.OutlineColor", obj.OutlineColorAsText ) ;
-                __Global.cVC( _cfg, f5FJ, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
+                __Global.cVC( _cfg, FOutlineBitmap, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
                 obj.OutlinePatternAsText = CFG.ReadString ( "Marker.OutlinePattern", obj.OutlinePatternAsText ) ;
                 obj.SmartSizeAsText = CFG.ReadString ( "Marker.SmartSize", obj.SmartSizeAsText ) ;
                 obj.ShowLegend = CFG.ReadBoolean ( "Marker.ShowLegend", obj.ShowLegend ) ;
             }
-            l57F      = null ;
+            oCfgBkp      = null ;
         }
         /// <inheritdoc/>
         /// <remarks>
@@ -538,7 +538,7 @@ namespace LorlaRel.RENNORIX
                     CFG.WriteInteger ( "Marker.Size", __Global.TVZ(obj.Size ), def.Size ) ;
                     DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.SizeEx", FSizeEx ) ;
                     CFG.WriteColor ( "Marker.Color", obj.Color, def.Color ) ;
-                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.ColorEx", M5Fs ) ;
+                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.ColorEx", FColorField ) ;
                     CFG.WriteBitmap ( "Marker.Bitmap", obj.Bitmap, def.Bitmap ) ;
                     CFG.WritePattern ( "Marker.Pattern", obj.Pattern, def.Pattern ) ;
                     CFG.WriteSymbol ( "Marker.Symbol", obj.Symbol, def.Symbol ) ;
@@ -546,26 +546,26 @@ namespace LorlaRel.RENNORIX
                     DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.SymbolRotateEx", FSymbolRotateEx ) ;
                     CFG.WritePen ( "Marker.OutlineStyle", obj.OutlineStyle, def.OutlineStyle ) ;
                     CFG.WriteInteger ( "Marker.OutlineWidth", __Global.TVZ(obj.OutlineWidth ), def.OutlineWidth ) ;
-                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OutlineWidthEx", v5Fi ) ;
+                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OutlineWidthEx", FOutlineWidthField ) ;
                     CFG.WriteInteger ( "Marker.OffsetX", __Global.TVZ(obj.OffsetX ), def.OffsetX ) ;
-                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OffsetXEx", o5vV ) ;
+                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OffsetXEx", FOffsetXField ) ;
                     CFG.WriteInteger ( "Marker.OffsetY", __Global.TVZ(obj.OffsetY ), def.OffsetY ) ;
-                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OffsetYEx", g5vT ) ;
+                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OffsetYEx", FOffsetYField ) ;
                     CFG.WriteOffsetPosition ( "Marker.OffsetPosition", obj.OffsetPosition, def.OffsetPosition ) ;
                     CFG.WriteColor ( "Marker.OutlineColor", obj.OutlineColor, def.OutlineColor ) ;
-                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OutlineColorEx", A5FK ) ;
+                    DRAROVEL_ParamsField.writeToConfig ( _cfg, "Marker.OutlineColorEx", FOutlineColorField ) ;
                     CFG.WriteBitmap ( "Marker.OutlineBitmap", obj.OutlineBitmap, def.OutlineBitmap ) ;
                     CFG.WritePattern ( "Marker.OutlinePattern", obj.OutlinePattern, def.OutlinePattern ) ;
                     CFG.WriteInteger ( "Marker.SmartSize", __Global.TVZ(obj.SmartSize ), def.SmartSize ) ;
                     // A SmartSize binding that is scalable or has a factor other than 1 is not
                     // saved at all, because LoadFromConfig can only recreate the non-scalable,
                     // factor 1 shape.
-                    if ( ( K5FF != null ) &&
-                         ( K5FF.Scalable == false ) &&
-                         ( K5FF.Factor== 1 )
+                    if ( ( FSmartSizeField != null ) &&
+                         ( FSmartSizeField.Scalable == false ) &&
+                         ( FSmartSizeField.Factor== 1 )
                        )
                     {
-                        CFG.WriteString ( "Marker.FSmartSizeField.Field", K5FF.Field, "" ) ;
+                        CFG.WriteString ( "Marker.FSmartSizeField.Field", FSmartSizeField.Field, "" ) ;
                     }
 
                     CFG.WriteBoolean ( "Marker.ShowLegend", obj.ShowLegend, def.ShowLegend ) ;

@@ -743,7 +743,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsPixel p = this;
 
-			DRAROVEL_Config cfg = _cfg as DRAROVEL_Config; l57F = _cfg as DRAROVEL_Config;
+			DRAROVEL_Config cfg = _cfg as DRAROVEL_Config; oCfgBkp = _cfg as DRAROVEL_Config;
 
 			// With a version of zero or less, nothing is read and every setting keeps its current
 			// value.
@@ -796,8 +796,8 @@ namespace LorlaRel.RENNORIX
 				cfg.ReadZone("Pixel.FullRGBMapZone", p.FullRGBMapZones);
 				cfg.ReadZone("Pixel.AltitudeMapZone", p.AltitudeMapZones);
 			}
-			// l57F refers to the configuration only for the duration of this call.
-			l57F = null;
+			// oCfgBkp refers to the configuration only for the duration of this call.
+			oCfgBkp = null;
 		}
 
 		/// inherited jdoc

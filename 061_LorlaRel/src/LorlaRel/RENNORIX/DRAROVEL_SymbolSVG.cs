@@ -101,16 +101,16 @@ namespace LorlaRel.RENNORIX
 			else
 				( (DRAROVEL_FileSVG)upST ).Load( "", _stream );
 			
-			// Each extent is clamped to at least 1, so ratio is never zero and a degenerate view
+			// Each extent is clamped to at least 1, so FNativeSize is never zero and a degenerate view
 			// box still yields a usable scale.
 			float wrld_w = (float)Math.Max( Math.Abs( ( (DRAROVEL_FileSVG)upST ).SVGViewBox.Right  - ( (DRAROVEL_FileSVG)upST ).SVGViewBox.Left   ), 1 );
 			float wrld_h = (float)Math.Max( Math.Abs( ( (DRAROVEL_FileSVG)upST ).SVGViewBox.Top    - ( (DRAROVEL_FileSVG)upST ).SVGViewBox.Bottom ), 1 );
 
-			worldHeight = wrld_h;
-			worldWidth  = wrld_w;
+			FNativeHeight = wrld_h;
+			FNativeWidth  = wrld_w;
 
-			ratio      = Math.Max( worldHeight, worldWidth );
-			if ( ratio == 0 ) ratio = 1f;
+			FNativeSize      = Math.Max( FNativeHeight, FNativeWidth );
+			if ( FNativeSize == 0 ) FNativeSize = 1f;
 		}
 		/// <summary>
 		/// Places the label anchor at a corner, edge or centre of the symbol, then shifts it by
@@ -136,48 +136,48 @@ namespace LorlaRel.RENNORIX
 				switch ( _position )
 				{
 					case DRAROVEL_LabelPosition.UpLeft       : 
-													pt = LorlaRel.RTL.__Global.Point( -hh, -wv );
+													FOffset = LorlaRel.RTL.__Global.Point( -hh, -wv );
 													break;
 					case DRAROVEL_LabelPosition.UpCenter     : 
-													pt = LorlaRel.RTL.__Global.Point(    0, -wv );
+													FOffset = LorlaRel.RTL.__Global.Point(    0, -wv );
 													break;
 					case DRAROVEL_LabelPosition.UpRight      : 
-													pt = LorlaRel.RTL.__Global.Point(  hh, -wv );
+													FOffset = LorlaRel.RTL.__Global.Point(  hh, -wv );
 													break;
 					case DRAROVEL_LabelPosition.MiddleLeft   : 
-													pt = LorlaRel.RTL.__Global.Point( -hh, 0);
+													FOffset = LorlaRel.RTL.__Global.Point( -hh, 0);
 													break;
 					case DRAROVEL_LabelPosition.MiddleCenter : 
-													pt = LorlaRel.RTL.__Global.Point(   0, 0);
+													FOffset = LorlaRel.RTL.__Global.Point(   0, 0);
 													break;
 					case DRAROVEL_LabelPosition.MiddleRight  : 
-													pt = LorlaRel.RTL.__Global.Point(   hh, 0);
+													FOffset = LorlaRel.RTL.__Global.Point(   hh, 0);
 													break;
 					case DRAROVEL_LabelPosition.DownLeft     : 
-													pt = LorlaRel.RTL.__Global.Point(  -hh,  wv);
+													FOffset = LorlaRel.RTL.__Global.Point(  -hh,  wv);
 													break;
 					case DRAROVEL_LabelPosition.DownCenter   : 
-													pt = LorlaRel.RTL.__Global.Point(   0,  wv);
+													FOffset = LorlaRel.RTL.__Global.Point(   0,  wv);
 													break;
 					case DRAROVEL_LabelPosition.DownRight    : 
-						                            pt = LorlaRel.RTL.__Global.Point(   hh,  wv);
+						                            FOffset = LorlaRel.RTL.__Global.Point(   hh,  wv);
 													break;
 				}	
 
 				if ( w != 0 )
-					pt = LorlaRel.RTL.__Global.Point( (int)( pt.X + LorlaRel.RTL.__Global.RoundS( offset.X * w / 100 ) ), pt.Y );
+					FOffset = LorlaRel.RTL.__Global.Point( (int)( FOffset.X + LorlaRel.RTL.__Global.RoundS( FCenter.X * w / 100 ) ), FOffset.Y );
 				
 				if ( w != 0 )
-					pt = LorlaRel.RTL.__Global.Point( pt.X, (int)( pt.Y + LorlaRel.RTL.__Global.RoundS( offset.Y * w / 100 ) ) );
+					FOffset = LorlaRel.RTL.__Global.Point( FOffset.X, (int)( FOffset.Y + LorlaRel.RTL.__Global.RoundS( FCenter.Y * w / 100 ) ) );
 
 			}
 			else
 			{
 				// Icon symbols always anchor at the centre and take no offset.
-				pt = LorlaRel.RTL.__Global.Point( 0, 0 );
+				FOffset = LorlaRel.RTL.__Global.Point( 0, 0 );
 			}
 
-			pt = LorlaRel.RTL.__Global.Point( toPixelI( pt.X ), toPixelI( pt.Y ) );
+			FOffset = LorlaRel.RTL.__Global.Point( toPixelI( FOffset.X ), toPixelI( FOffset.Y ) );
 		}
 
 		// Supplemental symbol creation
@@ -209,12 +209,12 @@ namespace LorlaRel.RENNORIX
 			float wmax = Math.Max( wr.Right - wr.Left, wr.Bottom - wr.Top );
 			
 			// Distance of the SVG centre point from the view box centre; with Left 0, Right 100,
-			// centre X 30 this gives 20, and offset.X becomes 20 percent of the larger extent.
+			// centre X 30 this gives 20, and FCenter.X becomes 20 percent of the larger extent.
 			wd = ( wr.Right - wr.Left )/2 - (wc.X - wr.Left);
 			ww = ( wr.Bottom - wr.Top )/2 - (wc.Y - wr.Top);
 		
-			offset.X = wd/wmax * 100;
-			offset.Y = ww/wmax * 100;
+			FCenter.X = wd/wmax * 100;
+			FCenter.Y = ww/wmax * 100;
 
 			realWidth  = getRealSymWidth();
 			realHeight = getRealSymHeight();
@@ -248,7 +248,7 @@ namespace LorlaRel.RENNORIX
 			// Nothing is drawn below a scale of one.
 			if (Scale < 1d)
 				return;
-			( (DRAROVEL_FileSVG)upST ).Draw( upR as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.Point( _x, _y ), pt, Width, Height, activeColor,
+			( (DRAROVEL_FileSVG)upST ).Draw( upR as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.Point( _x, _y ), FOffset, Width, Height, activeColor,
 											activeSize, activeAngle, activeOutlineColor, Transparency );
 		}
 
@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (Scale < 1d)
 				return;
-			( (DRAROVEL_FileSVG)upST ).Draw( upR as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.PointF( _x, _y ), LorlaRel.RTL.__Global.PointF( pt.X, pt.Y ), Width, Height, activeColor,
+			( (DRAROVEL_FileSVG)upST ).Draw( upR as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.PointF( _x, _y ), LorlaRel.RTL.__Global.PointF( FOffset.X, FOffset.Y ), Width, Height, activeColor,
 											activeSize, activeAngle, activeOutlineColor, Transparency );
 		}
 
