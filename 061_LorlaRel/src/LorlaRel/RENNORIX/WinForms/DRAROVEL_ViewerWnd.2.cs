@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 				// The old renderer is disposed before it is replaced, so this control owns the
 				// renderer passed in from here on.
-				fRenderer.DRAROVEL_InternalObjectDisposal();
+				LorlaRel.RTL.__Global.FreeObjectNotNil( fRenderer );
 				fRenderer = _renderer ;
 
 				// A SharpDX renderer paints straight to the window only when hardware painting is
@@ -134,10 +134,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				// renderer would draw into another renderer's surfaces.
 				FPaintCache.Clear();
 
-				FBackBitmap.DRAROVEL_InternalObjectDisposal();
+				LorlaRel.RTL.__Global.FreeObjectNotNil( FBackBitmap );
 				FBackBitmap = null;
 
-				FOverlayBitmap.DRAROVEL_InternalObjectDisposal();
+				LorlaRel.RTL.__Global.FreeObjectNotNil( FOverlayBitmap );
 				FOverlayBitmap = null;
 				FRendererContext = null ;
 				FRendererTarget = null;
@@ -575,13 +575,13 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally
 				{
-					context.DRAROVEL_InternalObjectDisposal();
+					LorlaRel.RTL.__Global.FreeObjectNotNil( context );
 					context = null;
 				}
 			}
 			else
 			{
-				fTilerHelper.DRAROVEL_InternalObjectDisposal();
+				LorlaRel.RTL.__Global.FreeObjectNotNil( fTilerHelper );
 				fTilerHelper = null ;
 			}
 			// The engine flag is set only after the tiler exists or has been released, and then
@@ -1426,7 +1426,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					if ( !FViewer3D.InitialRedraw( __Global.GisCommonExtent( VisibleExtent, Extent ), !IsLocked ) )
 					{
 						HourglassRelease();
-						FViewer3D.DRAROVEL_InternalObjectDisposal() ;
+						LorlaRel.RTL.__Global.FreeObjectNotNil( FViewer3D ) ;
 						FViewer3D = null;
 						throw new EGIS_Exception( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_3D_FAIL ),
 												  "InitD3D", 1 );
@@ -1449,7 +1449,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// the area last seen in 3D.
 					var ext = __Global.GisExtent( FViewer3D.VisibleExtent3D.XMin, FViewer3D.VisibleExtent3D.YMin,
 												  FViewer3D.VisibleExtent3D.XMax, FViewer3D.VisibleExtent3D.YMax );
-					FViewer3D.DRAROVEL_InternalObjectDisposal();
+					LorlaRel.RTL.__Global.FreeObjectNotNil( FViewer3D );
 					FViewer3D = null;
 
 					// Double buffering comes back only when neither direct painting nor renderer

@@ -136,6 +136,10 @@ namespace LorlaRel.RENNORIX.WinForms
         internal object dx_frameWic;
         internal object dx_converterWic;
         internal object dx_WicLock;
+        internal DRAROVEL_Bitmap FBackBitmap;
+        internal DRAROVEL_Bitmap FOverlayBitmap;
+        internal DRAROVEL_RendererContext FRendererContext;
+        internal object FRendererTarget;
         internal bool tilerHlpLocked;
         internal bool forcedGestureDrag;
         internal MouseButtons FMouseDragMouseDown;
