@@ -6,7 +6,7 @@ namespace LorlaRel.RENNORIX.PVL
 {
     public partial class DRAROVEL_ValueValidator
       :
-        IGIS_ValueValidator
+        LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator
     {
         internal double m_MinVAl ;
         internal double m_MaxVAl ;
@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX.PVL
 {
     public partial class DRAROVEL_ValueValidator
       :
-        IGIS_ValueValidator
+        LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator
     {
         /// <summary>
         /// Changing a bound re-runs Valid, so the font updates at once against the last typed
@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX.PVL
               double     _value
           ){ m_MinVAl = _value; Valid(); }
 
-        void PVL.IGIS_ValueValidator.fset_MinVal(
+        void LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fset_MinVal(
         double _value
         ) { fset_MinVal(_value); }
 
@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX.PVL
           double fget_MinVal(
           ) { double result = m_MinVAl; return result; }
 
-        double PVL.IGIS_ValueValidator.fget_MinVal(
+        double LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fget_MinVal(
         ) { return fget_MinVal(); }
 
         protected internal virtual
@@ -50,7 +50,7 @@ namespace LorlaRel.RENNORIX.PVL
               double     _value
           ){ m_MaxVAl = _value; Valid(); }
 
-        void PVL.IGIS_ValueValidator.fset_MaxVal(
+        void LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fset_MaxVal(
         double _value
         ) { fset_MaxVal(_value); }
 
@@ -58,14 +58,14 @@ namespace LorlaRel.RENNORIX.PVL
           double fget_MaxVal(
           ) { double result = m_MaxVAl;  return result; }
 
-        double PVL.IGIS_ValueValidator.fget_MaxVal(
+        double LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fget_MaxVal(
         ) { return fget_MaxVal(); }
 
         protected internal
           double fget_Value(
           ) { double result = m_Value; return result; }
 
-        double PVL.IGIS_ValueValidator.fget_Value(
+        double LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fget_Value(
         ) { return fget_Value(); }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace LorlaRel.RENNORIX.PVL
                     setText( prepareValue( _value ) );
         }
 
-        void PVL.IGIS_ValueValidator.fset_Value(
+        void LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fset_Value(
         double _value
         ) { fset_Value(_value); }
 
@@ -91,7 +91,7 @@ namespace LorlaRel.RENNORIX.PVL
               int _value
          ){ m_Prec = _value; invalidate(); }
 
-        void PVL.IGIS_ValueValidator.fset_Precision(
+        void LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fset_Precision(
         int _value
         ) { fset_Precision(_value); }
 
@@ -99,7 +99,7 @@ namespace LorlaRel.RENNORIX.PVL
           int fget_Precision(
           ) { int result = m_Prec; return result; }
 
-        int PVL.IGIS_ValueValidator.fget_Precision(
+        int LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator.fget_Precision(
         ) { return fget_Precision(); }
 
         protected internal virtual
@@ -223,7 +223,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     public partial class DRAROVEL_ValueValidator
       :
-        IGIS_ValueValidator
+        LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator
                {
           /// <summary>
           /// Defaults: range 0..100, no decimals, validation mode off.
