@@ -40,3 +40,23 @@ namespace Tests.Gis
         }
     }
 }
+
+namespace Tests.Gis
+{
+    public class ValueValidatorEditHelperTests
+    {
+        [Fact]
+        public void TextBoxEditsAreValidatedAsTheyAreTyped()
+        {
+            using (var box = new System.Windows.Forms.TextBox())
+            {
+                var helper = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ValueValidatorEditHelper(box) { MaxVal = 10 };
+                box.Text = "12";
+                Assert.Equal(System.Drawing.Color.Red, box.ForeColor);
+                box.Text = "5";
+                Assert.NotEqual(System.Drawing.Color.Red, box.ForeColor);
+                Assert.Equal(5.0, helper.Value);
+            }
+        }
+    }
+}
