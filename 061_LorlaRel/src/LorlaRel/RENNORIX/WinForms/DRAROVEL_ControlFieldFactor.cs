@@ -2,6 +2,7 @@ using System;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
+using LorlaRel.RENNORIX.PVL;
 
 namespace LorlaRel.RENNORIX.WinForms
 {
