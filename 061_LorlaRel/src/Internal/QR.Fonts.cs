@@ -464,7 +464,7 @@ namespace Internal
 
 							sectionIndex++;
 
-							LpsZ.Add( LorlaRel.RENNORIX.__Global.ETe( section.GpMB ), section );
+							LpsZ.Add( LorlaRel.RENNORIX.__Global.SectionKindFromName( section.GpMB ), section );
 						}
 						else
 						{

@@ -155,11 +155,11 @@ namespace Internal
 					var dll_sdo = (DLL_FIELD_SDO)Marshal.PtrToStructure(Marshal.ReadIntPtr(p1), typeof(DLL_FIELD_SDO));
 					// Each row gets its own element info and ordinate collection objects, created
 					// in the owner's environment. SetRecordGeometry later trims and refills them.
-					__Global.CheckOCI(__Global.OCIObjectNew(
+					__Global.CheckOciError(__Global.OCIObjectNew(
 						FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, FOwner.FOwner.FevaluateSvcCtx,
 						247, FOwner.FOwner.FSdoElemInfoTdo, 0, 10, 0, ref dll_sdo.ELEM_INFO
 					  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
-					__Global.CheckOCI(__Global.OCIObjectNew(
+					__Global.CheckOciError(__Global.OCIObjectNew(
 						FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, FOwner.FOwner.FevaluateSvcCtx,
 						247, FOwner.FOwner.FSdoOrdinatesTdo, 0, 10, 0, ref dll_sdo.COORDS
 					  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
@@ -190,7 +190,7 @@ namespace Internal
 							{
 								IntPtr p1 = FTable + I * FItemLen;
 								IntPtr p2 = new IntPtr(0);
-								__Global.CheckOCI(
+								__Global.CheckOciError(
 									__Global.OCIDescriptorAlloc(
 										FOwner.FOwner.FevaluateEnv, ref p2,
 										50u, 0, 0
@@ -398,7 +398,7 @@ namespace Internal
 			Int64 tmp_val = aValue;
 			// The value is converted into OCI number form in place rather than stored as raw Int64
 			// bits. GetRecordInt64 reverses this.
-			__Global.CheckOCI(__Global.OCINumberFromInt(
+			__Global.CheckOciError(__Global.OCINumberFromInt(
 				FOwner.FevaluateError, ref tmp_val, 8u, 2u, p1
 			  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 			
@@ -549,7 +549,7 @@ namespace Internal
 			{
 				dll_sdo_worker.SridInd = 0;
 				tmp_l = _shp.Srid;
-				__Global.CheckOCI(__Global.OCINumberFromInt(
+				__Global.CheckOciError(__Global.OCINumberFromInt(
 					FOwner.FevaluateError, ref tmp_l, 4u, 2u, __Global.ArrayAddress(dll_sdo.SDO_SRID.data_ptr, 0)
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 			}
@@ -563,11 +563,11 @@ namespace Internal
 				dll_sdo_worker.ElemInfoInd = -1;
 				dll_sdo_worker.CoordsInd = -1;
 				tmp_val = _shp.Point.X;
-				__Global.CheckOCI(__Global.OCINumberFromReal(
+				__Global.CheckOciError(__Global.OCINumberFromReal(
 					FOwner.FevaluateError, ref tmp_val, 8u, __Global.ArrayAddress(dll_sdo.SDO_POINT.X.data_ptr, 0)
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				tmp_val = _shp.Point.Y;
-				__Global.CheckOCI(__Global.OCINumberFromReal(
+				__Global.CheckOciError(__Global.OCINumberFromReal(
 					FOwner.FevaluateError, ref tmp_val, 8u, __Global.ArrayAddress(dll_sdo.SDO_POINT.Y.data_ptr, 0)
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				
@@ -578,7 +578,7 @@ namespace Internal
 				else
 				{
 					tmp_val = _shp.Point.Z;
-					__Global.CheckOCI(__Global.OCINumberFromReal(
+					__Global.CheckOciError(__Global.OCINumberFromReal(
 						FOwner.FevaluateError, ref tmp_val, 8u, __Global.ArrayAddress(dll_sdo.SDO_POINT.Z.data_ptr, 0)
 					  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 					dll_sdo_worker.PointInd.ZInd = 0;
@@ -591,17 +591,17 @@ namespace Internal
 				dll_sdo_worker.CoordsInd = 0;
 				// Both collections are trimmed to empty before appending. Otherwise a reused row
 				// would keep the previous geometry's entries ahead of the new ones.
-				__Global.CheckOCI(__Global.OCICollSize(
+				__Global.CheckOciError(__Global.OCICollSize(
 					FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, dll_sdo.ELEM_INFO, ref tmp_dim
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
-				__Global.CheckOCI(__Global.OCICollTrim(
+				__Global.CheckOciError(__Global.OCICollTrim(
 					FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, tmp_dim, dll_sdo.ELEM_INFO
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				
-				__Global.CheckOCI(__Global.OCICollSize(
+				__Global.CheckOciError(__Global.OCICollSize(
 					FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, dll_sdo.COORDS, ref tmp_dim
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
-				__Global.CheckOCI(__Global.OCICollTrim(
+				__Global.CheckOciError(__Global.OCICollTrim(
 					FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, tmp_dim, dll_sdo.COORDS
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				
@@ -612,11 +612,11 @@ namespace Internal
 				for (lIdx = 0; lIdx <= lC; lIdx++)
 				{
 					tmp_l = _shp.ElemInfo[lIdx];
-					__Global.CheckOCI(__Global.OCINumberFromInt(
+					__Global.CheckOciError(__Global.OCINumberFromInt(
 						FOwner.FOwner.FevaluateError, ref tmp_l, 4u, 2u,
 						__Global.ArrayAddress(elem_info.data_ptr, 0)
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
-					__Global.CheckOCI(__Global.OCICollAppend(
+					__Global.CheckOciError(__Global.OCICollAppend(
 						FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, __Global.ArrayAddress(elem_info.data_ptr, 0), 0, dll_sdo.ELEM_INFO
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				}
@@ -628,17 +628,17 @@ namespace Internal
 					tmp_val = _shp.Coords[lIdx];
 					// The elem_info buffer is reused here as scratch space for each ordinate,
 					// since each value is converted into it just before it is appended.
-					__Global.CheckOCI(__Global.OCINumberFromReal(
+					__Global.CheckOciError(__Global.OCINumberFromReal(
 						FOwner.FOwner.FevaluateError, ref tmp_val, 8u, __Global.ArrayAddress(elem_info.data_ptr, 0)
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
-					__Global.CheckOCI(__Global.OCICollAppend(
+					__Global.CheckOciError(__Global.OCICollAppend(
 						FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, __Global.ArrayAddress(elem_info.data_ptr, 0), 0, dll_sdo.COORDS
 				  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				}
 			}
 	
 			tmp_l = _shp.GType;
-			__Global.CheckOCI(__Global.OCINumberFromInt(
+			__Global.CheckOciError(__Global.OCINumberFromInt(
 				FOwner.FOwner.FevaluateError, ref tmp_l, 4u, 2u, __Global.ArrayAddress(dll_sdo.GTYPE.data_ptr, 0)
 			  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 			// PtrToStructure returned copies, so both structs must be written back or the
@@ -671,14 +671,14 @@ namespace Internal
 			Int32 _ptr = 0;
 
 			_lp = Marshal.ReadIntPtr(FTable + aIndex * FItemLen);
-			__Global.CheckOCI(__Global.OCILobIsTemporary(FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, _lp, ref _ptr),
+			__Global.CheckOciError(__Global.OCILobIsTemporary(FOwner.FOwner.FevaluateEnv, FOwner.FOwner.FevaluateError, _lp, ref _ptr),
 				FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 			// Only temporary LOBs are written. For any other locator, this call does nothing.
 			if (_ptr != 0)
 			{
 				// The LOB is trimmed to zero first so a shorter new value does not leave old bytes
 				// at the end.
-				__Global.CheckOCI(__Global.OCILobTrim(FOwner.FOwner.FevaluateSvcCtx, FOwner.FevaluateError, _lp, 0u),
+				__Global.CheckOciError(__Global.OCILobTrim(FOwner.FOwner.FevaluateSvcCtx, FOwner.FevaluateError, _lp, 0u),
 					FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				// LOB offsets are 1-based.
 				_offset = 1;
@@ -688,7 +688,7 @@ namespace Internal
 				// A null or empty array leaves the LOB trimmed and empty.
 				if (_len > 0)
 				{
-					__Global.CheckOCI(__Global.OCILobWrite(FOwner.FOwner.FevaluateSvcCtx, FOwner.FevaluateError, _lp, ref _olen,
+					__Global.CheckOciError(__Global.OCILobWrite(FOwner.FOwner.FevaluateSvcCtx, FOwner.FevaluateError, _lp, ref _olen,
 						_offset, __Global.ArrayAddress(FTableAs[aIndex], 0), _len, 0, 0, 0, 0, 1),
 						FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 				}
@@ -751,7 +751,7 @@ namespace Internal
 		{
 			IntPtr p1 = FTable + aIndex * FItemLen;
 			Int64 Result = 0;
-			__Global.CheckOCI(__Global.OCINumberToInt(
+			__Global.CheckOciError(__Global.OCINumberToInt(
 				FOwner.FevaluateError, p1, 8u, 2u, ref Result
 			  ), FOwner.FevaluateError, FOwner.FOwner.FEvaluateUTF16);
 			return Result;
