@@ -351,20 +351,20 @@ namespace LorlaRel.RENNORIX {
 
     /// <summary>
     /// Copy-on-write: when the parent section has a shape, the first change clones this chart into
-    /// section.FChart and links the clone back to the section. Later calls return that same clone.
+    /// section.oChart and links the clone back to the section. Later calls return that same clone.
     /// Without a shape the object edits itself.
     /// </summary>
     internal override DRAROVEL_ParamsVector CreateNew()
     {
-      if ( FParent != null &&
-           ( FParent as DRAROVEL_ParamsSectionVector ).FShape != null
+      if ( Parent != null &&
+           ( Parent as DRAROVEL_ParamsSectionVector ).FShape != null
          ) {
-        DRAROVEL_ParamsSectionVector section = getParentSection() ;
-        if ( section.FChart == null ) {
-          section.FChart = CreateCopy() as DRAROVEL_ParamsChart ;
-          section.FChart.Parent = section ;
+        DRAROVEL_ParamsSectionVector section = Parent as DRAROVEL_ParamsSectionVector ;
+        if ( section.oChart == null ) {
+          section.oChart = CreateCopy() as DRAROVEL_ParamsChart ;
+          section.oChart.Parent = section ;
         }
-        return section.FChart ;
+        return section.oChart ;
       }
       return this ;
     }
