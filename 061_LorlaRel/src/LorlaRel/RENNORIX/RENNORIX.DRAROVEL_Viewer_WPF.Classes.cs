@@ -217,12 +217,12 @@ namespace LorlaRel.RENNORIX
     /// <inheritdoc/>
     public override void Unlock()
     {
-      if ( FLockLevel == DRAROVEL_Lock.None )
+      if ( FLock == DRAROVEL_Lock.None )
         return;
 
       // An Internal2 lock only clears the modified flag and returns early, so the lock level stays
       // Internal2 and neither the layer extent nor the index is updated here.
-      if ( FLockLevel == DRAROVEL_Lock.Internal2 )
+      if ( FLock == DRAROVEL_Lock.Internal2 )
       {
         FModifiedInLock = false;
         return;
@@ -244,7 +244,7 @@ namespace LorlaRel.RENNORIX
         {
           // The layer extent is widened only for lock levels below Internal; the index is updated
           // for any lock level that reaches this point.
-          if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Internal ) )
+          if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Internal ) )
             Layer.Extent3D = __Global.GisMaxExtent3D( Layer.Extent3D, Extent3D );
 
           UpdateIndex();
@@ -252,7 +252,7 @@ namespace LorlaRel.RENNORIX
       }
       finally
       {
-        FLockLevel = DRAROVEL_Lock.None;
+        FLock = DRAROVEL_Lock.None;
         FModifiedInLock = false;
       }
     }
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
         DRAROVEL_Point P = _ptg;
         // Input arrives in map coordinates. Below Projection lock it is unprojected to layer
         // coordinates before storage, and GetPoint reverses this when reading.
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Unproject_Ref( ref P );
 
         FPoints.WriteDouble(  0, P.X );
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
 
         // The layer extent and index are updated immediately only when the shape is not locked;
         // under a lock this is left to Unlock.
-        if ( ( FLockLevel == DRAROVEL_Lock.None ) && ( Layer != null ) )
+        if ( ( FLock == DRAROVEL_Lock.None ) && ( Layer != null ) )
         {
           Layer.Extent = __Global.GisMaxExtent( Layer.Extent, R );
           UpdateIndex();
@@ -306,7 +306,7 @@ namespace LorlaRel.RENNORIX
          makeEditable();
         DRAROVEL_Extent3D R;
         DRAROVEL_Point3D P = _ptg;
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Unproject3D_Ref( ref P );
         // Storage layout is X at 0 and Y at 8, then Z, then M, each 8 bytes. Z is present only for
         // XYZ and XYZM; M moves to 16 when Z is absent. For XYZM: X 0, Y 8, Z 16, M 24, giving 32
@@ -351,7 +351,7 @@ namespace LorlaRel.RENNORIX
           FPointsMMax = 0;
         }
 
-        if ( ( FLockLevel == DRAROVEL_Lock.None ) && ( Layer != null ) )
+        if ( ( FLock == DRAROVEL_Lock.None ) && ( Layer != null ) )
         {
           Layer.Extent3D = __Global.GisMaxExtent3D( Layer.Extent3D, R );
           UpdateIndex();
@@ -403,7 +403,7 @@ namespace LorlaRel.RENNORIX
         Result.X = FPoints.ReadDouble(  0);
         Result.Y = FPoints.ReadDouble(  8);
 
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Project_Ref( ref Result );
       }
 
@@ -431,7 +431,7 @@ namespace LorlaRel.RENNORIX
         P.X = FPoints.ReadDouble(  0);
         P.Y = FPoints.ReadDouble(  8);
 
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Project_Ref( ref P );
 
         _x = P.X;
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX
         }
         else
           Result.M = 0;
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Project3D_Ref( ref Result );
       }
       else
@@ -474,14 +474,14 @@ namespace LorlaRel.RENNORIX
         // Lock is forced to Projection while reading the 2D point so GetPoint returns raw layer
         // coordinates; projection is then applied once below by Project3D_Ref. Without this the
         // point would be projected twice.
-        DRAROVEL_Lock oldLock = FLockLevel;
-        FLockLevel = DRAROVEL_Lock.Projection;
+        DRAROVEL_Lock oldLock = FLock;
+        FLock = DRAROVEL_Lock.Projection;
         Result = __Global.GisPoint3DFrom2D( GetPoint( _part, _pos ) );
         // The saved lock level must be restored before the projection check, otherwise the check
         // would see Projection and never project.
-        FLockLevel = oldLock;
+        FLock = oldLock;
 
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Project3D_Ref( ref Result );
       }
 
@@ -749,7 +749,7 @@ namespace LorlaRel.RENNORIX
       {
         DRAROVEL_Extent R;
         DRAROVEL_Point P = _ptg;
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Unproject_Ref( ref P );
 
         FPoints.WriteDouble(  0, P.X );
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX
         R.YMin = P.Y;
         R.YMax = P.Y;
 
-        if ( ( FLockLevel == DRAROVEL_Lock.None ) && ( Layer != null ) )
+        if ( ( FLock == DRAROVEL_Lock.None ) && ( Layer != null ) )
         {
           Layer.Extent = __Global.GisMaxExtent( Layer.Extent, R );
           UpdateIndex();
@@ -782,7 +782,7 @@ namespace LorlaRel.RENNORIX
       {
         DRAROVEL_Extent3D R;
         DRAROVEL_Point3D P = _ptg;
-        if ( __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
+        if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
           Layer.Unproject3D_Ref( ref P );
 
         int offset = 8;
@@ -823,7 +823,7 @@ namespace LorlaRel.RENNORIX
           FPointsMMax = 0;
         }
 
-        if ( ( FLockLevel == DRAROVEL_Lock.None ) && ( Layer != null ) )
+        if ( ( FLock == DRAROVEL_Lock.None ) && ( Layer != null ) )
         {
           Layer.Extent3D = __Global.GisMaxExtent3D( Layer.Extent3D, R );
           UpdateIndex();
