@@ -97,17 +97,17 @@ namespace LorlaRel.RENNORIX
                 int position = manager.get_Position(manager.Count - 1);
                 if (position == -1)
                 {
-                    fParent.Busy.EndEvent();
+                    fParent.FBusyEventManager.EndEvent();
                 }
                 else if (position == 0)
                 {
                     // The nested task's name, end position and sender are carried over to the
                     // pipeline's own busy indicator.
-                    fParent.Busy.StartEvent(manager.get_Name(manager.Count - 1), manager[manager.Count - 1], manager.get_Sender(manager.Count - 1));
+                    fParent.FBusyEventManager.StartEvent(manager.get_Name(manager.Count - 1), manager[manager.Count - 1], manager.get_Sender(manager.Count - 1));
                 }
                 else
                 {
-                    fParent.Busy.PushEvent();
+                    fParent.FBusyEventManager.PushEvent();
                 }
             }
             else
@@ -116,15 +116,15 @@ namespace LorlaRel.RENNORIX
                 // caption.
                 if (_event == -1)
                 {
-                    fParent.Busy.EndEvent();
+                    fParent.FBusyEventManager.EndEvent();
                 }
                 else if (_event == 0)
                 {
-                    fParent.Busy.StartEvent("Executing...", _endPos, _sender);
+                    fParent.FBusyEventManager.StartEvent("Executing...", _endPos, _sender);
                 }
                 else
                 {
-                    fParent.Busy.PushEvent();
+                    fParent.FBusyEventManager.PushEvent();
                 }
             }
         }
