@@ -483,24 +483,24 @@ namespace LorlaRel.RENNORIX
                 try {
                     // CSS colours are parsed from text. All other formats first read the value as
                     // a 64-bit integer and cast it to uint, so bits above 32 are dropped.
-                    if ( field.j57a == "CSS" ) {
+                    if ( field.sType == "CSS" ) {
                         result = DRAROVEL_Color.FromString( LorlaRel.RTL.__Global.VarToString(obj) ) ;
                     }
                     else {
                         num = (uint)( LorlaRel.RTL.__Global.StrToInt64( LorlaRel.RTL.__Global.VarToString(obj) ) ) ;
-                        if ( field.j57a == "ABGR" ) {
+                        if ( field.sType == "ABGR" ) {
                             result = DRAROVEL_Color.FromABGR( num ) ;
                         }
                         else
-                            if ( field.j57a == GIS_PARAMTXT_TYPE_ARGB ) {
+                            if ( field.sType == GIS_PARAMTXT_TYPE_ARGB ) {
                                 result = DRAROVEL_Color.FromARGB( num ) ;
                             }
                             else
-                                if ( field.j57a == "BGR" ) {
+                                if ( field.sType == "BGR" ) {
                                     result = DRAROVEL_Color.FromBGR( num ) ;
                                 }
                                 else
-                                    if ( field.j57a == GIS_COLORSPACE_RGB ) {
+                                    if ( field.sType == GIS_COLORSPACE_RGB ) {
                                         result = DRAROVEL_Color.FromRGB( num ) ;
                                     }
                                     else {

@@ -410,10 +410,10 @@ namespace LorlaRel.RENNORIX
       if ( ( field != null ) && ( !LorlaRel.RTL.__Global.IsStringEmpty( field.Field ) ) )
       {
         // The unit is appended as a third token only when set. sVv reads it back through FVw.
-        if ( field.j57a == "" )
+        if ( field.sType == "" )
           return "FIELD:" + field.Field;
         else
-          return "FIELD:" + field.Field + ':' + field.j57a;
+          return "FIELD:" + field.Field + ':' + field.sType;
       }
       else if ( color.ARGB == DRAROVEL_Color.RenderColor.ARGB )
         return GIS_PARAMTXT_TYPE_RENDERER;
@@ -468,7 +468,7 @@ namespace LorlaRel.RENNORIX
         if ( field == null )
           field = new DRAROVEL_ParamsField( prms );
         field.Field = svalue;
-        field.j57a = funit;
+        field.sType = funit;
       }
       else
         LorlaRel.RTL.__Global.Abort();
