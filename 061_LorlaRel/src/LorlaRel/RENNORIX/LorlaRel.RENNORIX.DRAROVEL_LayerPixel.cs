@@ -1538,7 +1538,7 @@ internal static double complex_nextDouble(ref DRAROVEL_LayerPixel.ReaderContext 
             return
             v;
         }
-internal static float cubicInterpolate(ref DRAROVEL_LayerPixel.ResampleContext _this, float val)
+internal static float cubicInterpolate(ref DRAROVEL_LayerPixel.ScaleContext _this, float val)
 		{
 			float absVal;
 
@@ -1556,7 +1556,7 @@ internal static float cubicInterpolate(ref DRAROVEL_LayerPixel.ResampleContext _
             else
 			  return 0;
 		}
-internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
+internal static void cubicQR(ref DRAROVEL_LayerPixel.ScaleContext _this)
        {
            int x;
 
@@ -1566,7 +1566,7 @@ internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
              // skips; values already marked are left as they are.
              if (_this.buf[ x ] != -99999f )
              {
-              if ( _this.buf[ x ] == _this.me.FNoDataValue )
+              if ( _this.buf[ x ] == _this.self.FNoDataValue )
               {
                _this.buf[ x ] = -99999f;
               }
@@ -1581,33 +1581,33 @@ internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
                _this.buf[ x ] = -99999f;
               }
               else
-              if ( _this.buf[ x ] < _this.me.FMinThresholdZ )
+              if ( _this.buf[ x ] < _this.self.FMinThresholdZ )
               {
                // When the threshold still equals the known minimum, a lower value widens both of
                // them and the stored parameter instead of being dropped.
-               if ( _this.me.FMinThresholdZ == _this.me.FMinZ )
+               if ( _this.self.FMinThresholdZ == _this.self.FMinZ )
                {
-                _this.me.FMinZ = _this.buf[ x ];
-                _this.me.FMinThresholdZ = _this.me.FMinZ;
-                _this.me.Params.Pixel.MinHeightThreshold = _this.me.FMinZ;
+                _this.self.FMinZ = _this.buf[ x ];
+                _this.self.FMinThresholdZ = _this.self.FMinZ;
+                _this.self.Params.Pixel.MinHeightThreshold = _this.self.FMinZ;
                }
                else
-               if ( ( _this.me.FMinThresholdZ - _this.buf[ x ] ) > 1e-05 )
+               if ( ( _this.self.FMinThresholdZ - _this.buf[ x ] ) > 1e-05 )
                {
                  _this.buf[ x ] = -99999f;
                }
               }
               else
-              if ( _this.buf[ x ] > _this.me.FMaxThresholdZ )
+              if ( _this.buf[ x ] > _this.self.FMaxThresholdZ )
               {
-               if ( _this.me.FMaxThresholdZ == _this.me.FMaxZ )
+               if ( _this.self.FMaxThresholdZ == _this.self.FMaxZ )
                {
-                _this.me.FMaxZ = _this.buf[ x ];
-                _this.me.FMaxThresholdZ = _this.me.FMaxZ;
-                _this.me.Params.Pixel.MaxHeightThreshold = _this.me.FMaxZ;
+                _this.self.FMaxZ = _this.buf[ x ];
+                _this.self.FMaxThresholdZ = _this.self.FMaxZ;
+                _this.self.Params.Pixel.MaxHeightThreshold = _this.self.FMaxZ;
                }
                else
-               if( ( _this.buf[ x ] - _this.me.FMaxThresholdZ ) > 1e-05 )
+               if( ( _this.buf[ x ] - _this.self.FMaxThresholdZ ) > 1e-05 )
                {
                 _this.buf[ x ] = -99999f;
                }
@@ -1616,7 +1616,7 @@ internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
              }
            }
        }
-internal static float cubicYP(ref DRAROVEL_LayerPixel.ResampleContext _this, int count, Internal.CubicWeight[] cubpix, float[] buf)
+internal static float cubicYP(ref DRAROVEL_LayerPixel.ScaleContext _this, int count, Internal.CubicWeight[] cubpix, float[] buf)
       {
           int j;
           float res = 0;
@@ -1655,7 +1655,7 @@ internal static float cubicYP(ref DRAROVEL_LayerPixel.ResampleContext _this, int
          else
            return -99999f;
       }
-internal static void filterShiftX(ref DRAROVEL_LayerPixel.ResampleContext _this, float[][] src, float[][] dst, int offsetX, int offsetY)
+internal static void filterShiftX(ref DRAROVEL_LayerPixel.ScaleContext _this, float[][] src, float[][] dst, int offsetX, int offsetY)
        {
            float f, fnorm;
            float scalePixX, scalePixY;
@@ -1859,7 +1859,7 @@ internal static void filterShiftX(ref DRAROVEL_LayerPixel.ResampleContext _this,
          }
 
         }
-internal static void filterShiftY(ref DRAROVEL_LayerPixel.ResampleContext _this, float[] src, float[] dst, int offset)
+internal static void filterShiftY(ref DRAROVEL_LayerPixel.ScaleContext _this, float[] src, float[] dst, int offset)
       {
           float f, scalePixX;
           int i, j;
@@ -1873,7 +1873,7 @@ internal static void filterShiftY(ref DRAROVEL_LayerPixel.ResampleContext _this,
           Internal.CubicWeightList[] b = null;
 
           // Scales below 0.1 / scaledWidth return at once, leaving dst untouched.
-          if (_this.scalePixX < 0.1 / _this.me.scaledWidth)
+          if (_this.scalePixX < 0.1 / _this.self.scaledWidth)
              return;
 
           iw = _this.iwidth;
