@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX
             // or band buffer, writes the data back, drops one use of that entry and frees the
             // lock; the caller's reference is always set to what is left, so it comes back null
             // once the lock has been freed.
-            DRAROVEL_LayerPixel.UnlockContext context = default(DRAROVEL_LayerPixel.UnlockContext);
+            DRAROVEL_LayerPixel.LockContext context = default(DRAROVEL_LayerPixel.LockContext);
             DRAROVEL_LayerPixel layer;
             int n;
             int index;
@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
             // Working through a context copy lets the outer finally hand the final state of the
             // lock back to the caller even when an exception leaves the inner block.
             context._lock = _lock;
-            context.me = this;
+            context.self = this;
             try
             {
                 // A null lock is a no-op, so unlocking twice, as in a try/finally pattern, does

@@ -34,8 +34,8 @@ namespace LorlaRel.RENNORIX
 		protected internal virtual bool getGridData( DRAROVEL_Extent _extent, float[][] _grid )
 		{
 			DRAROVEL_LayerPixel self = this;
-			DRAROVEL_LayerPixel.SnJ ctx = new DRAROVEL_LayerPixel.SnJ() ;
-			ctx.hl = this;
+			DRAROVEL_LayerPixel.ScaleContext ctx = new DRAROVEL_LayerPixel.ScaleContext() ;
+			ctx.self = this;
 			int srcIdx, inHeight, gridWidth, gridHeight;
 			double outCellX, outCellY, firstCellX, firstCellY, cellX, cellY;
 			int startCol, startRow, offsetX, offsetY;
@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX
 						getNativeLineGrayGrid( ctx.buf, row, startCol, ctx.iwidth );
 					else
 						getNativeLine( ctx.buf, row, startCol, ctx.iwidth );
-					C5f1( ref ctx );
+					cubicQR( ref ctx );
 					row++;
 					for( col = 0 ; col <= ctx.owidth - 1 ; col++ )
 						if( ctx.buf[ col ] != -99999 ) {
@@ -458,7 +458,7 @@ namespace LorlaRel.RENNORIX
 							getNativeLineGrayGrid( ctx.buf, row, startCol, ctx.iwidth );
 						else
 							getNativeLine( ctx.buf, row, startCol, ctx.iwidth );
-						C5f1( ref ctx );
+						cubicQR( ref ctx );
 						lastRow = row;
 					}
 					else {
@@ -509,7 +509,7 @@ namespace LorlaRel.RENNORIX
 				ctx.buf = null;
 			}
 			else {
-				// 2D resampling branch: a tile of source cells is read into tmpGrid, then u5fO
+				// 2D resampling branch: a tile of source cells is read into tmpGrid, then filterShiftX
 				// scales it. The offsets are how many output pixels of the first cell fall before
 				// the request edge.
 				ctx.scalePixX = (float)( cellX / outCellX );
@@ -571,7 +571,7 @@ namespace LorlaRel.RENNORIX
 						else
 							getNativeLine( ctx.buf, row, startCol, ctx.iwidth );
 
-						C5f1( ref ctx );
+						cubicQR( ref ctx );
 						lastRow = row;
 					}
 					else {
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
 								_grid[line][col] = tmpGrid[line][col];
 				}
 				else
-					u5fO( ref ctx, tmpGrid, _grid, offsetX, offsetY );
+					filterShiftX( ref ctx, tmpGrid, _grid, offsetX, offsetY );
 
 				// tmpGrid is not used after this point.
 				tmpGrid = null;
