@@ -185,7 +185,7 @@ namespace Internal {
 		protected internal void releaseTransaction() {
 			// The transaction attribute is cleared on the service context before the handle is
 			// freed, so the context never refers to a freed transaction.
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.ybG(
 					serviceHandle ,
 					OCI_HTYPE_SVCCTX ,
@@ -219,7 +219,7 @@ namespace Internal {
 			int length = 0 ;
 			nint name = LorlaRel.RENNORIX.__Global.HVl( aName, ref length, unicode ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.Gba(
 						serviceHandle ,
 						errorHandle ,
@@ -240,7 +240,7 @@ namespace Internal {
 			// One pointer-sized slot is reused for both attribute outputs.
 			pTemp = Marshal.AllocHGlobal( IntPtr.Size ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						describeHandle ,
 						OCI_HTYPE_DESCRIBE ,
@@ -254,7 +254,7 @@ namespace Internal {
 				// The parameter handle belongs to describeHandle and stays valid only until the
 				// next describe on that handle.
 				paramHandle = Marshal.ReadIntPtr( pTemp ) ;
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						paramHandle ,
 						OCI_DTYPE_PARAM ,
@@ -272,7 +272,7 @@ namespace Internal {
 
 			pTemp = Marshal.AllocHGlobal( IntPtr.Size ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.kbF(
 						envHandle ,
 						errorHandle ,
@@ -343,7 +343,7 @@ namespace Internal {
 			initEnvironment() ;
 
 			// allocate OCI handles
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				 LorlaRel.RENNORIX.__Global.KbE(
 					envHandle ,
 					ref  serviceHandle ,
@@ -353,7 +353,7 @@ namespace Internal {
 				), errorHandle, unicode 
 			) ;
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				 LorlaRel.RENNORIX.__Global.KbE(
 					envHandle ,
 					ref  serviceHandle ,
@@ -363,7 +363,7 @@ namespace Internal {
 				), errorHandle, unicode 
 			) ;
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.KbE(
 					envHandle ,
 					ref  serverHandle ,
@@ -373,7 +373,7 @@ namespace Internal {
 				), errorHandle, unicode 
 			) ;
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.KbE(
 					envHandle ,
 					ref  sessionHandle ,
@@ -386,7 +386,7 @@ namespace Internal {
 			// attach to the server
 			pPassword = LorlaRel.RENNORIX.__Global.HVl( Server, ref length, unicode ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.sbh(
 						serverHandle ,
 						errorHandle ,
@@ -403,7 +403,7 @@ namespace Internal {
 			// set authorization
 			pPassword = LorlaRel.RENNORIX.__Global.HVl( User, ref length, unicode ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.ybG(
 						sessionHandle ,
 						OCI_HTYPE_SESSION ,
@@ -420,7 +420,7 @@ namespace Internal {
 
 			pPassword = LorlaRel.RENNORIX.__Global.HVl( Password, ref length, unicode ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.ybG(
 						sessionHandle ,
 						OCI_HTYPE_SESSION ,
@@ -437,7 +437,7 @@ namespace Internal {
 
 			// The server handle is attached to the service context before the session begins,
 			// because beginning the session needs it.
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.ybG(
 					serviceHandle ,
 					OCI_HTYPE_SVCCTX ,
@@ -457,7 +457,7 @@ namespace Internal {
 				credentials = OCI_CRED_EXT ;
 			}
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.xbo(
 					serviceHandle ,
 					errorHandle ,
@@ -469,7 +469,7 @@ namespace Internal {
 
 			// The session is stored on the service context after it begins, so later calls through
 			// serviceHandle run in it.
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.ybG(
 					serviceHandle ,
 					OCI_HTYPE_SVCCTX ,
@@ -490,7 +490,7 @@ namespace Internal {
 				// A zero 16-bit terminator makes the buffer read as an empty string, in either
 				// charset, if nothing is written into it.
 				Marshal.WriteInt16( pPassword, 0 ) ;
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					 LorlaRel.RENNORIX.__Global.Qb8(
 						serviceHandle ,
 						errorHandle ,
@@ -508,7 +508,7 @@ namespace Internal {
 			// SetSchema runs its own statement through Query and does not need describeHandle.
 			SetSchema( Schema ) ;
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				 LorlaRel.RENNORIX.__Global.KbE(
 					envHandle ,
 					ref  describeHandle ,
@@ -543,7 +543,7 @@ namespace Internal {
 				if ( serviceHandle != 0 ) {
 					// The session is ended before the server is detached, and the handles are
 					// freed only after both steps.
-					LorlaRel.RENNORIX.__Global.BVH( 
+					LorlaRel.RENNORIX.__Global.CheckOciError( 
 						 LorlaRel.RENNORIX.__Global.TbR(
 							serviceHandle ,
 							errorHandle ,
@@ -554,7 +554,7 @@ namespace Internal {
 				}
 
 				if ( serverHandle != 0 ) {
-					LorlaRel.RENNORIX.__Global.BVH( 
+					LorlaRel.RENNORIX.__Global.CheckOciError( 
 						 LorlaRel.RENNORIX.__Global.Ybn(
 							serverHandle ,
 							errorHandle ,
@@ -625,7 +625,7 @@ namespace Internal {
 			int length = 0 ;
 			nint pName = LorlaRel.RENNORIX.__Global.HVl( aName, ref length, unicode ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.Gba(
 						serviceHandle ,
 						errorHandle ,
@@ -644,7 +644,7 @@ namespace Internal {
 
 			pTemp = Marshal.AllocHGlobal( IntPtr.Size ) ;
 			try {
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						describeHandle ,
 						OCI_HTYPE_DESCRIBE ,
@@ -656,7 +656,7 @@ namespace Internal {
 				) ;
 				pInfo = Marshal.ReadIntPtr( pTemp ) ;
 				// number of columns
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						pInfo ,
 						OCI_DTYPE_PARAM ,
@@ -669,7 +669,7 @@ namespace Internal {
 				// The count is read as 32 bits and kept as 16; for example, 5 columns give 5.
 				oColumnCount = (UInt16)Marshal.ReadInt32( pTemp ) ;
 				// list of columns
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						pInfo ,
 						OCI_DTYPE_PARAM ,
@@ -737,7 +737,7 @@ namespace Internal {
 				try
 				{
 					// get attribute OCI_ATTR_NAME
-					LorlaRel.RENNORIX.__Global.BVH( 
+					LorlaRel.RENNORIX.__Global.CheckOciError( 
 						LorlaRel.RENNORIX.__Global.lbD(
 							pDescribe ,
 							OCI_DTYPE_PARAM ,
@@ -765,7 +765,7 @@ namespace Internal {
 				}
 
 				// get attribute OCI_ATTR_DATA_TYPE
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						pDescribe ,
 						OCI_DTYPE_PARAM ,
@@ -778,7 +778,7 @@ namespace Internal {
 				dataType = (UInt16) Marshal.ReadInt32( pTemp ) ;
 
 				// get attribute OCI_ATTR_DATA_SIZE
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						pDescribe ,
 						OCI_DTYPE_PARAM ,
@@ -797,7 +797,7 @@ namespace Internal {
 					pLength = Marshal.AllocHGlobal( sizeof( Int32 ) ) ;
 					try
 					{
-						LorlaRel.RENNORIX.__Global.BVH( 
+						LorlaRel.RENNORIX.__Global.CheckOciError( 
 							LorlaRel.RENNORIX.__Global.lbD(
 								pDescribe ,
 								OCI_DTYPE_PARAM ,
@@ -822,7 +822,7 @@ namespace Internal {
 					pLength = Marshal.AllocHGlobal( sizeof( Int32 ) ) ;
 					try
 					{
-						LorlaRel.RENNORIX.__Global.BVH( 
+						LorlaRel.RENNORIX.__Global.CheckOciError( 
 							LorlaRel.RENNORIX.__Global.lbD(
 								pDescribe ,
 								OCI_DTYPE_PARAM ,
@@ -884,7 +884,7 @@ namespace Internal {
 					}
 					break ;
 				case SQLT_NUM :
-					LorlaRel.RENNORIX.__Global.BVH( 
+					LorlaRel.RENNORIX.__Global.CheckOciError( 
 						LorlaRel.RENNORIX.__Global.lbD(
 							pDescribe ,
 							OCI_DTYPE_PARAM ,
@@ -896,7 +896,7 @@ namespace Internal {
 					) ;
 					precision = (ushort)Marshal.ReadInt32( pTemp ) ;
 
-					LorlaRel.RENNORIX.__Global.BVH( 
+					LorlaRel.RENNORIX.__Global.CheckOciError( 
 						LorlaRel.RENNORIX.__Global.lbD(
 							pDescribe ,
 							OCI_DTYPE_PARAM ,
@@ -1042,7 +1042,7 @@ namespace Internal {
 				case SQLT_INTERVAL_YM :
 				case SQLT_INTERVAL_DS :
 				case SQLT_TIMESTAMP_LTZ :
-					LorlaRel.RENNORIX.__Global.BVH( 
+					LorlaRel.RENNORIX.__Global.CheckOciError( 
 						LorlaRel.RENNORIX.__Global.lbD(
 							pDescribe ,
 							OCI_DTYPE_PARAM ,
@@ -1094,7 +1094,7 @@ namespace Internal {
 				}
 			
 				// get attribute OCI_ATTR_IS_NULL
-				LorlaRel.RENNORIX.__Global.BVH( 
+				LorlaRel.RENNORIX.__Global.CheckOciError( 
 					LorlaRel.RENNORIX.__Global.lbD(
 						pDescribe ,
 						OCI_DTYPE_PARAM ,
@@ -1147,7 +1147,7 @@ namespace Internal {
 				try {
 					jLj query = Query( "ALTER SESSION SET CURRENT_SCHEMA = " + aName ) ;
 					try {
-						LorlaRel.RENNORIX.__Global.BVH( query.iNk1( 1 ), query.LNkz, unicode ) ;
+						LorlaRel.RENNORIX.__Global.CheckOciError( query.iNk1( 1 ), query.LNkz, unicode ) ;
 					}
 					finally {
 						object obj = query ;
@@ -1164,7 +1164,7 @@ namespace Internal {
 		public void StartTransaction() {
 			// Each call allocates a fresh transaction handle. CommitTransaction or
 			// AbortTransaction releases it.
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.KbE(
 					envHandle ,
 					ref  transactionHandle ,
@@ -1174,7 +1174,7 @@ namespace Internal {
 				), errorHandle, unicode 
 			) ;
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.ybG(
 					serviceHandle ,
 					OCI_HTYPE_SVCCTX ,
@@ -1184,7 +1184,7 @@ namespace Internal {
 				), errorHandle, unicode 
 			) ;
 
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.QVA(
 					serviceHandle ,
 					errorHandle , 
@@ -1198,7 +1198,7 @@ namespace Internal {
 
 		// Commit Oracle transaction.
 		public void CommitTransaction() {
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.KVb(
 					serviceHandle ,
 					errorHandle ,
@@ -1214,7 +1214,7 @@ namespace Internal {
 
 		// Abort Oracle transaction.
 		public void AbortTransaction() {
-			LorlaRel.RENNORIX.__Global.BVH( 
+			LorlaRel.RENNORIX.__Global.CheckOciError( 
 				LorlaRel.RENNORIX.__Global.kVg(
 					serviceHandle ,
 					errorHandle ,
