@@ -1562,7 +1562,7 @@ namespace Internal {
                         }
                     }
                     // sort
-                    _list.Sort(LorlaRel.RENNORIX.__Global.PVx);
+                    _list.Sort(LorlaRel.RENNORIX.__Global.CompareLayersByTag);
                 }
             } finally {
                 object tmp = baseMap;
