@@ -532,7 +532,7 @@ namespace Internal
                     // sizes before use.
                     if ((band.nAAt == 1) || (band.nAAt == 4))
                     {
-                        LorlaRel.RENNORIX.__Global.HVE(blockDataSize, blockBufferSize, ref band.yAAN, band.nAAt);
+                        LorlaRel.RENNORIX.__Global.ExpandPixelBits(blockDataSize, blockBufferSize, ref band.yAAN, band.nAAt);
                     }
 
                     // Grid blocks are converted from the byte buffer into per-cell floats with
