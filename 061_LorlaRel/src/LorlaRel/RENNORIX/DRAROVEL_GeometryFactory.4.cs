@@ -915,33 +915,33 @@ namespace LorlaRel.RENNORIX
 
       /// <summary>
       /// Writes one vertex as space-separated numbers, in the order X Y, then Z, then M, as the
-      /// shape's dimension requires. d is the precision handed to r5yx.
+      /// shape's dimension requires. d is the precision handed to doubleToString.
       /// </summary>
       internal static void AppendWktPoint( ref VersionedTextBuilderState ctx, int  i, int  j ) {
          DRAROVEL_Point pt;
          DRAROVEL_Point3D pt3;
          int d ;
-         d = I5yf();
+         d = getDoubleToStringPrecision();
          switch ( ctx._shp.Dimension ) {
             case DRAROVEL_DimensionType.XY :
                pt = ctx._shp.GetPoint( i, j );
-               ctx.sb.Append( RTL.__Global.Format( "%s %s",r5yx( pt.X, d ), r5yx( pt.Y, d ) ) );
+               ctx.sb.Append( RTL.__Global.Format( "%s %s",doubleToString( pt.X, d ), doubleToString( pt.Y, d ) ) );
                break;
             case DRAROVEL_DimensionType.XYZ :
                pt3 = ctx._shp.GetPoint3D( i, j );
-               ctx.sb.Append( RTL.__Global.Format( "%s %s %s", r5yx( pt3.X, d ), r5yx( pt3.Y, d ), r5yx( pt3.Z, d ) ) );
+               ctx.sb.Append( RTL.__Global.Format( "%s %s %s", doubleToString( pt3.X, d ), doubleToString( pt3.Y, d ), doubleToString( pt3.Z, d ) ) );
             break;
             case DRAROVEL_DimensionType.XYM :
                pt3 = ctx._shp.GetPoint3D( i, j );
-               ctx.sb.Append( RTL.__Global.Format( "%s %s %s", r5yx( pt3.X, d ), r5yx( pt3.Y, d ), r5yx( pt3.M, d ) ) );
+               ctx.sb.Append( RTL.__Global.Format( "%s %s %s", doubleToString( pt3.X, d ), doubleToString( pt3.Y, d ), doubleToString( pt3.M, d ) ) );
                break;
             case DRAROVEL_DimensionType.XYZM :
                pt3 = ctx._shp.GetPoint3D( i, j );
-               ctx.sb.Append( RTL.__Global.Format( "%s %s %s %s", r5yx( pt3.X, d ), r5yx( pt3.Y, d ), r5yx( pt3.Z, d ), r5yx( pt3.M, d ) ) );
+               ctx.sb.Append( RTL.__Global.Format( "%s %s %s %s", doubleToString( pt3.X, d ), doubleToString( pt3.Y, d ), doubleToString( pt3.Z, d ), doubleToString( pt3.M, d ) ) );
             break;
             default :
                pt = ctx._shp.GetPoint( i, j ) ;
-               ctx.sb.Append( RTL.__Global.Format( "%s %s", r5yx( pt.X, d ), r5yx( pt.Y, d ) ) );
+               ctx.sb.Append( RTL.__Global.Format( "%s %s", doubleToString( pt.X, d ), doubleToString( pt.Y, d ) ) );
             break;
          }
       }

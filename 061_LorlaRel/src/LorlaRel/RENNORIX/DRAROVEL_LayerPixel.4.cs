@@ -864,10 +864,10 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     // prepare DRAROVEL_LayerPixelLock class
-                    lck.extLock = _ext;
-                    lck.pixSize = GisPoint(_pixelsize, _pixelsize);
+                    lck.extent = _ext;
+                    lck.cs_cell_size = GisPoint(_pixelsize, _pixelsize);
                     // current mapping
-                    lck.CS = CS;
+                    lck.cs = CS;
                     rct = lck.MapToRasterRect(_ext, CS);
                     ret = rct.Width * rct.Height;
                 }
@@ -1370,28 +1370,28 @@ namespace LorlaRel.RENNORIX
                 else
                     iy = rct.Bottom;
 
-                el.extLock = outBitmap.FExtent;
-                el.rectLock = Rect(rct.Left,
+                el.extent = outBitmap.FExtent;
+                el.bounds = Rect(rct.Left,
                                    rct.Top,
                                    ix - 1,
                                    iy - 1);
-                el.pixSize = GisPoint(nx, ny);
+                el.cs_cell_size = GisPoint(nx, ny);
                 // A lock on the layer itself is always writable, even when a read-only lock was
                 // requested.
-                el.isWritable = _writable || (outBitmap == this);
-                el.CS = this.CS;
-                el.band = fromBand;
+                el.writable = _writable || (outBitmap == this);
+                el.cs = this.CS;
+                el.bandno = fromBand;
                 FIsGridImage = wasGridImage;
 
                 if (FIsGridImage)
                 {
-                    el.grid = outBitmap.oGrid;
+                    el.grd = outBitmap.oGrid;
                 }
                 else
-                    el.bitmap = outBitmap.oBitmap;
+                    el.bmap = outBitmap.oBitmap;
                     
                 if (fromBand != 0)
-                    el.bandGrid = outBitmap.oBand;
+                    el.band = outBitmap.oBand;
             }
             finally
             {
@@ -1613,7 +1613,7 @@ namespace LorlaRel.RENNORIX
             // prepare DRAROVEL_LayerPixelLock class
             el.bitmap_width = loc;
             el.bitmap_height = cnt;
-            el.extLock = extd;
+            el.extent = extd;
             if (rct.Right > el.bitmap_width)
                 ix = el.bitmap_width;
             else
@@ -1623,18 +1623,18 @@ namespace LorlaRel.RENNORIX
             else
                 iy = rct.Bottom;
 
-            el.rectLock = Rect(rct.Left,
+            el.bounds = Rect(rct.Left,
                                rct.Top,
                                ix - 1,
                                iy - 1);
-            el.pixSize = GisPoint(nx, ny);
-            el.isWritable = _writable;
-            el.CS = l.CS;
+            el.cs_cell_size = GisPoint(nx, ny);
+            el.writable = _writable;
+            el.cs = l.CS;
             
-            el.grid = this.oGrid;
-            el.bitmap = this.oBitmap;
+            el.grd = this.oGrid;
+            el.bmap = this.oBitmap;
 
-            el.isTile = true;
+            el.tiled = true;
             el.tile_info.Level = _tilelevel;
             el.tile_info.Row = _tilerow;
             el.tile_info.Column = _tilecolumn;

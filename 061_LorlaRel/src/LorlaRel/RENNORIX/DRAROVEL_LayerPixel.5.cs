@@ -700,53 +700,53 @@ namespace LorlaRel.RENNORIX
             internal static void recalculateMinMaxZ(ref DRAROVEL_LayerPixel.LockContext ctx)
             {
                 var initialized=(Boolean)(false);
-                var firstLine=ctx._lock.m5fw[0];
+                var firstLine=ctx._lock.grd[0];
                 var width=(Int32)(firstLine!=null?firstLine.Length:0);
                 int left,right;
                 // A lock buffer spanning the full layer width is addressed in layer columns, so
-                // only the s5fM columns are scanned, up to R5fs - 1. Otherwise columns 0 to R5fs -
+                // only the bounds columns are scanned, up to bitmap_width - 1. Otherwise columns 0 to bitmap_width -
                 // 1 are scanned.
                 if(width==ctx.self.FBitWidth)
                 {
-                    left=ctx._lock.s5fM.Left;
-                    if(ctx._lock.s5fM.Right<ctx._lock.R5fs){right=ctx._lock.s5fM.Right;}else {right=ctx._lock.R5fs-1;}
-                }else {left=0;right=ctx._lock.R5fs-1;}
-                var lines=ctx._lock.m5fw;
+                    left=ctx._lock.bounds.Left;
+                    if(ctx._lock.bounds.Right<ctx._lock.bitmap_width){right=ctx._lock.bounds.Right;}else {right=ctx._lock.bitmap_width-1;}
+                }else {left=0;right=ctx._lock.bitmap_width-1;}
+                var lines=ctx._lock.grd;
                 var height=(Int32)(lines!=null?lines.Length:0);
                 int top,bottom;
-                // Rows follow the same rule, with I5fg as the limit.
+                // Rows follow the same rule, with bitmap_height as the limit.
                 if(height==ctx.self.FBitHeight)
                 {
-                    top=ctx._lock.s5fM.Top;
-                    if(ctx._lock.s5fM.Bottom<ctx._lock.I5fg){bottom=ctx._lock.s5fM.Bottom;}else {bottom=ctx._lock.I5fg-1;}
-                }else {top=0;bottom=ctx._lock.I5fg-1;}
+                    top=ctx._lock.bounds.Top;
+                    if(ctx._lock.bounds.Bottom<ctx._lock.bitmap_height){bottom=ctx._lock.bounds.Bottom;}else {bottom=ctx._lock.bitmap_height-1;}
+                }else {top=0;bottom=ctx._lock.bitmap_height-1;}
                 for(var row=top;row<=bottom;row++)
                 {
                     for(var col=left;col<=right;col++)
                     {
                         // Only NoDataValue is excluded here; -99999 is not.
-                        if(ctx._lock.m5fw[row][col]!=ctx.self.NoDataValue)
+                        if(ctx._lock.grd[row][col]!=ctx.self.NoDataValue)
                         {
                             // The first valid value is tested against both bounds. After that, a
                             // new minimum is not also tested against the maximum. The existing
                             // FMinZ and FMaxZ are only widened.
                             if(!initialized)
                             {
-                                if(ctx._lock.m5fw[row][col]<ctx.self.FMinZ)
+                                if(ctx._lock.grd[row][col]<ctx.self.FMinZ)
                                 {
-                                    ctx.self.FMinZ=ctx._lock.m5fw[row][col];
+                                    ctx.self.FMinZ=ctx._lock.grd[row][col];
                                 }
-                                if(ctx._lock.m5fw[row][col]>ctx.self.FMaxZ)
+                                if(ctx._lock.grd[row][col]>ctx.self.FMaxZ)
                                 {
-                                    ctx.self.FMaxZ=ctx._lock.m5fw[row][col];
+                                    ctx.self.FMaxZ=ctx._lock.grd[row][col];
                                 }
                                 initialized=true;
-                            }else {if(ctx._lock.m5fw[row][col]<ctx.self.FMinZ)
+                            }else {if(ctx._lock.grd[row][col]<ctx.self.FMinZ)
                                 {
-                                    ctx.self.FMinZ=ctx._lock.m5fw[row][col];
-                                }else {if(ctx._lock.m5fw[row][col]>ctx.self.FMaxZ)
+                                    ctx.self.FMinZ=ctx._lock.grd[row][col];
+                                }else {if(ctx._lock.grd[row][col]>ctx.self.FMaxZ)
                                 {
-                                    ctx.self.FMaxZ=ctx._lock.m5fw[row][col];
+                                    ctx.self.FMaxZ=ctx._lock.grd[row][col];
                                 }}}
                         }
                     }
