@@ -266,13 +266,14 @@ namespace LorlaRel.RENNORIX
 			if ( _layer != null ) layer = _layer ;
 			// _ptr is applied after the source copy, so it overrides any buffers taken from
 			// _source.
-			if ( _ptr != null ) self . assignPtr ( _ptr ) ;
+			if ( _ptr != null ) self . mapToBuffer ( _ptr ) ;
 			FIsMapped = mapped ;
 			FUid = uid ;
 			FLayer = layer ;
 			FIsEmpty = checkIsEmpty (  ) ;
-			// afterRecreate runs only for shapes that are non-empty and own their buffers.
-			if ( ( self . IsEmpty == false ) && ( self . IsMapped == false ) ) self . afterRecreate (  ) ;
+			// Buffers taken from _source are views of its memory; a non-empty shape that is not mapped
+			// takes private copies of them.
+			if ( ( self . IsEmpty == false ) && ( self . IsMapped == false ) ) self . copyMappedBuffers (  ) ;
 			if ( ( ( _source != null ) && ( _source . FParams != null ) ) ) {
 				FParams = new DRAROVEL_ParamsSectionVector (  ) ;
 				FParams . Assign ( _source . FParams ) ;
@@ -416,6 +417,23 @@ namespace LorlaRel.RENNORIX
 			finally { FLock = oldLock ; }
 		}
 		/// <summary>
+		/// Raises GIS_RS_ERR_NOEDITABLE for a shape that may not be changed (see IsEditable; a shape
+		/// read from a layer is made editable through MakeEditable).
+		/// </summary>
+		internal void checkEditable (  )
+		{
+			if ( ! IsEditable ) throw new EGIS_Exception ( __Global . _rsrc ( __Global . GIS_RS_ERR_NOEDITABLE ) , "" , 0 ) ;
+		}
+		/// <summary>
+		/// Before a change: a mapped shape takes private copies of its buffers, and every buffer
+		/// gets room for one more element.
+		/// </summary>
+		internal void makeEditable (  )
+		{
+			makeUnmapped (  ) ;
+			ensureCapacity (  ) ;
+		}
+		/// <summary>
 		/// A lock can only be raised or kept; a lower level is ignored. Raising it clears the
 		/// pending-change flag.
 		/// </summary>
@@ -435,16 +453,16 @@ namespace LorlaRel.RENNORIX
 		public virtual void Unlock (  )
 		{
 			DRAROVEL_Shape self = this ;
-			DRAROVEL_Shape . T_ExtentRecalc rec ;
+			DRAROVEL_Shape . ExtentContext rec ;
 			DRAROVEL_Lock oldLock ;
 			DRAROVEL_Extent oldExt ;
 			DRAROVEL_Extent3D ext3D ;
-			rec = new DRAROVEL_Shape . T_ExtentRecalc (  ) ;
-			rec . Owner = this ;
+			rec = new DRAROVEL_Shape . ExtentContext (  ) ;
+			rec . shape = this ;
 			if ( FLock == DRAROVEL_Lock . None ) return ;
 			self . checkEditable (  ) ;
 			if ( FLock == DRAROVEL_Lock . Internal2 ) {
-				if ( FLockChanged ) recalcExtent ( ref rec ) ;
+				if ( FLockChanged ) recalculateExtent3D ( ref rec ) ;
 				FLockChanged = false ;
 				return ;
 			}
@@ -455,12 +473,12 @@ namespace LorlaRel.RENNORIX
 						if ( ! self . IsEmpty ) {
 							FLock = DRAROVEL_Lock . Projection ;
 							// The old extent must be read from the parts header before
-							// recalcExtent overwrites it.
+							// recalculateExtent3D overwrites it.
 							oldExt . XMin = FParts . ReadDouble ( 0 ) ;
 							oldExt . YMin = FParts . ReadDouble ( 8 ) ;
 							oldExt . XMax = FParts . ReadDouble ( 16 ) ;
 							oldExt . YMax = FParts . ReadDouble ( 24 ) ;
-							recalcExtent ( ref rec ) ;
+							recalculateExtent3D ( ref rec ) ;
 							if ( self . Layer != null ) {
 								ext3D = __Global . GisExtent3D ( rec . ext . XMin , rec . ext . YMin , FPointsZMin , FPointsMMin , rec . ext . XMax , rec . ext . YMax , FPointsZMax , FPointsMMax ) ;
 								if ( ( __Global . GisIsSameExtent ( rec . ext , oldExt ) == false ) && ( self . Uid > 0 ) ) {
@@ -538,7 +556,7 @@ namespace LorlaRel.RENNORIX
 			self . makeEditable (  ) ;
 			FIsFixed = false ;
 			if ( self . IsEmpty ) {
-				self . growParts (  ) ;
+				self . ensureCapacity (  ) ;
 				FParts . WriteInt32 ( 36 , 0 ) ;
 				FParts . WriteInt32 ( 32 , 1 ) ;
 				FParts . WriteInt32 ( 40 , 0 ) ;
@@ -554,7 +572,7 @@ namespace LorlaRel.RENNORIX
 				if ( FPartTypes != null ) FPartTypes . WriteInt32 ( 0 , 5 ) ;
 			}
 			else if ( GetPartSize ( GetNumParts (  ) - 1 ) > 0 ) {
-				self . growParts (  ) ;
+				self . ensureCapacity (  ) ;
 				FParts . Inc ( 32 ) ;
 				// The new part's start index is the current total point count.
 				FParts . WriteInt32 ( 40 + ( GetNumParts (  ) - 1 ) * 4 , GetNumPoints (  ) ) ;

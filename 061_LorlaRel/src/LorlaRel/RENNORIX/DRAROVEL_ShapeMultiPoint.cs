@@ -40,9 +40,9 @@ namespace LorlaRel.RENNORIX
             // The copy keeps this shape's Uid and Layer, and source and layer are linked before
             // any point is added.
             result = new DRAROVEL_ShapeMultiPoint( null, null, false, Uid, Layer );
-            fset_ShapeSource( this, result )   ;
+            copyMappedFields( this, result )   ;
 
-            fset_ShapeLayer( this, result )   ;
+            copyParams( this, result )   ;
 
             // The lock is held while points are added and released just before return, so each
             // AddPoint call runs under that lock mode.
@@ -65,9 +65,9 @@ namespace LorlaRel.RENNORIX
           if( IsInsideExtent( _extent, DRAROVEL_InsideType.Partial ) )
           {
             result = new DRAROVEL_ShapeMultiPoint( null, null, false, Uid, Layer ) ;
-            fset_ShapeSource( this, result )   ;
+            copyMappedFields( this, result )   ;
 
-            fset_ShapeLayer( this, result )   ;
+            copyParams( this, result )   ;
 
             if ( _lockInternal2 )
               result.Lock(DRAROVEL_Lock.Internal2);
@@ -115,9 +115,9 @@ namespace LorlaRel.RENNORIX
           if ( IsInsideExtent( _extent, DRAROVEL_InsideType.Full ) )
           {
             result = new DRAROVEL_ShapeMultiPoint( null, null, false, Uid, Layer, Dimension ) ;
-            fset_ShapeSource( this, result )   ;
+            copyMappedFields( this, result )   ;
 
-            fset_ShapeLayer( this, result )   ;
+            copyParams( this, result )   ;
 
             if ( _lockInternal2 )
               result.Lock(DRAROVEL_Lock.Internal2);
@@ -137,9 +137,9 @@ namespace LorlaRel.RENNORIX
           if( IsInsideExtent( _extent, DRAROVEL_InsideType.Partial ) )
           {
             result = new DRAROVEL_ShapeMultiPoint( null, null, false, Uid, Layer, Dimension ) ;
-            fset_ShapeSource( this, result )   ;
+            copyMappedFields( this, result )   ;
 
-            fset_ShapeLayer( this, result )   ;
+            copyParams( this, result )   ;
 
             if ( _lockInternal2 )
               result.Lock(DRAROVEL_Lock.Internal2);

@@ -26,7 +26,7 @@ namespace LorlaRel.RENNORIX {
 			if (IsInsideExtent(_w._extent, DRAROVEL_InsideType.Full)) {
 				result = new DRAROVEL_ShapePolygon(null, null, false, _shp.Uid, _shp.Layer);
 				_shp.copyParams(this, result);
-				_shp.copyAttributes(this, result);
+				_shp.copyMappedFields(this, result);
 				if (_lockInternal2) result.Lock(DRAROVEL_Lock.Internal2);
 				else result.Lock(DRAROVEL_Lock.Internal);
 				for (part = 0; part <= GetNumParts() - 1; part++) {
@@ -40,7 +40,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			_w.res = new DRAROVEL_ShapePolygon(null, null, false, _shp.Uid, _shp.Layer);
 			_shp.copyParams(this, _w.res);
-			_shp.copyAttributes(this, _w.res);
+			_shp.copyMappedFields(this, _w.res);
 			if (_lockInternal2) _w.res.Lock(DRAROVEL_Lock.Internal2);
 			else _w.res.Lock(DRAROVEL_Lock.Internal);
 			_w.tot_s2area = 0;
@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX {
 			if (IsInsideExtent(_w._extent, DRAROVEL_InsideType.Full)) {
 				result = new DRAROVEL_ShapePolygon(null, null, false, _shp.Uid, _shp.Layer, _shp.Dimension);
 				_shp.copyParams(this, result);
-				_shp.copyAttributes(this, result);
+				_shp.copyMappedFields(this, result);
 				if (_lockInternal2) result.Lock(DRAROVEL_Lock.Internal2);
 				else result.Lock(DRAROVEL_Lock.Internal);
 				for (part = 0; part <= GetNumParts() - 1; part++) {
@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			_w.res = new DRAROVEL_ShapePolygon(null, null, false, _shp.Uid, _shp.Layer, _shp.Dimension);
 			_shp.copyParams(this, _w.res);
-			_shp.copyAttributes(this, _w.res);
+			_shp.copyMappedFields(this, _w.res);
 			if (_lockInternal2) _w.res.Lock(DRAROVEL_Lock.Internal2);
 			else _w.res.Lock(DRAROVEL_Lock.Internal);
 			_w.tot_s2area = 0;
