@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				bck = default(TYg) ;
 
-				if (_e.uk.zTXl.IsEmpty)
+				if (_e.uk.fGIS_IView.IsEmpty)
 					return ;
 
 				// Background work must finish before the bitmap is locked and the layer state is
@@ -29,10 +29,10 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				_e.uk.rTXh.LockBitmap();
 
-				bool tmp_ip = _e.uk.zTXl.IncrementalPaint;
+				bool tmp_ip = _e.uk.fGIS_IView.IncrementalPaint;
 				// Incremental painting stays off for the whole off-screen render and is restored
 				// in the outer finally, even when drawing throws.
-				_e.uk.zTXl.IncrementalPaint = false;
+				_e.uk.fGIS_IView.IncrementalPaint = false;
 
 				DRAROVEL_RendererContext rdxbck = new DRAROVEL_RendererContext();
 				try {
@@ -50,25 +50,25 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 					// The renderer can hold only one context at a time, so any live context is
 					// released before each CreateContext below.
-					_e.uk.HTXk.ReleaseContext();
+					_e.uk.fRenderer.ReleaseContext();
 
 					// The before/after hooks run only for a full paint; a partial paint draws just
 					// the map content.
 					if (_e._full && _e.uk.FOnBeforePaintRenderer != null) {
-						_e.uk.HTXk.CreateContext(
-						  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+						_e.uk.fRenderer.CreateContext(
+						  _e.uk as IGIS_ViewerParent, _e.uk.fGIS_IView as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
 						  _e.uk.PPI, _e.uk.FontScale
 						);
 						try {
-							_e.uk.HTXk.PrepareDraw();
-							_e.uk.zTXl.BeginPaintInternal();
-							_e.uk.HTXk.PaintExtra(_e.uk, null, _e.uk.FOnBeforePaintRenderer);
+							_e.uk.fRenderer.PrepareDraw();
+							_e.uk.fGIS_IView.BeginPaintInternal();
+							_e.uk.fRenderer.PaintExtra(_e.uk, null, _e.uk.FOnBeforePaintRenderer);
 						}
 						finally {
-							_e.uk.zTXl.EndPaintInternal();
-							_e.uk.HTXk.AfterDraw() ;
+							_e.uk.fGIS_IView.EndPaintInternal();
+							_e.uk.fRenderer.AfterDraw() ;
 						}
-						_e.uk.HTXk.ReleaseContext();
+						_e.uk.fRenderer.ReleaseContext();
 					}
 
 					if (_e._full && _e.uk.FOnBeforePaint != null) {
@@ -80,23 +80,23 @@ namespace LorlaRel.RENNORIX.WinForms {
 							_e.grph.Dispose();
 						}
 					}
-					_e.uk.HTXk.CreateContext(
-					  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+					_e.uk.fRenderer.CreateContext(
+					  _e.uk as IGIS_ViewerParent, _e.uk.fGIS_IView as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
 					  _e.uk.PPI, _e.uk.FontScale
 					);
 					// Label registration is reset before drawing so labels from an earlier pass do
 					// not block placement in this one.
 					try{
-						_e.uk.zTXl.LabelsReg.Reset();
-						_e.uk.HTXk.PrepareDraw() ;
-						_e.uk.zTXl.BeginPaintInternal();
+						_e.uk.fGIS_IView.LabelsReg.Reset();
+						_e.uk.fRenderer.PrepareDraw() ;
+						_e.uk.fGIS_IView.BeginPaintInternal();
 
-						_e.uk.Draw(_e.uk.HTXk, DRAROVEL_DrawMode.All);
+						_e.uk.Draw(_e.uk.fRenderer, DRAROVEL_DrawMode.All);
 					}
 					finally{
-						_e.uk.zTXl.EndPaintInternal();
-						_e.uk.HTXk.AfterDraw() ;
-						_e.uk.HTXk.ReleaseContext() ;
+						_e.uk.fGIS_IView.EndPaintInternal();
+						_e.uk.fRenderer.AfterDraw() ;
+						_e.uk.fRenderer.ReleaseContext() ;
 
 						// Overlays are blended in a fixed order: selection (with its own
 						// transparency), then charts, then labels. Labels therefore end up on top
@@ -105,9 +105,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 						try{
 							if (rdxbck.Selection != null) {
 								if (rdxbck.Selection is DRAROVEL_Bitmap)
-									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, (rdxbck.Selection as DRAROVEL_Bitmap).NativeBitmap as Bitmap, _e.uk.zTXl.SelectionTransparency);
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, (rdxbck.Selection as DRAROVEL_Bitmap).NativeBitmap as Bitmap, _e.uk.fGIS_IView.SelectionTransparency);
 								else
-									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, rdxbck.Selection as Bitmap, _e.uk.zTXl.SelectionTransparency);
+									LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(_e.grph, rdxbck.Selection as Bitmap, _e.uk.fGIS_IView.SelectionTransparency);
 							}
 							if (rdxbck.Charts != null) {
 								if (rdxbck.Charts is DRAROVEL_Bitmap)
@@ -129,20 +129,20 @@ namespace LorlaRel.RENNORIX.WinForms {
 						// Extra painting uses a fresh context because the Draw context was
 						// released in the finally above.
 						if (_e._full && _e.uk.FOnPaintExtra != null) {
-							_e.uk.HTXk.CreateContext(
-							  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+							_e.uk.fRenderer.CreateContext(
+							  _e.uk as IGIS_ViewerParent, _e.uk.fGIS_IView as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
 							  _e.uk.PPI, _e.uk.FontScale
 							);
 							try {
-								_e.uk.HTXk.PrepareDraw();
-								_e.uk.zTXl.BeginPaintInternal();
-								_e.uk.HTXk.PaintExtra(_e.uk, null, _e.uk.FOnPaintExtra);
+								_e.uk.fRenderer.PrepareDraw();
+								_e.uk.fGIS_IView.BeginPaintInternal();
+								_e.uk.fRenderer.PaintExtra(_e.uk, null, _e.uk.FOnPaintExtra);
 							}
 							finally {
-								_e.uk.zTXl.EndPaintInternal();
-								_e.uk.HTXk.AfterDraw() ;
+								_e.uk.fGIS_IView.EndPaintInternal();
+								_e.uk.fRenderer.AfterDraw() ;
 							}
-							_e.uk.HTXk.ReleaseContext();
+							_e.uk.fRenderer.ReleaseContext();
 						}
 
 						if (_e._full && _e.uk.FOnAfterPaint != null) {
@@ -156,20 +156,20 @@ namespace LorlaRel.RENNORIX.WinForms {
 						}
 
 						if (_e._full && _e.uk.FOnAfterPaintRenderer != null) {
-							_e.uk.HTXk.CreateContext(
-							  _e.uk as IGIS_ViewerParent, _e.uk.zTXl as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
+							_e.uk.fRenderer.CreateContext(
+							  _e.uk as IGIS_ViewerParent, _e.uk.fGIS_IView as IGIS_Viewer, rdxbck, LorlaRel.RTL.__Global.Point(0, 0), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Width), (int)LorlaRel.RTL.__Global.RoundS(_e.bmp.Height),
 							  _e.uk.PPI, _e.uk.FontScale
 							);
 							try {
-								_e.uk.HTXk.PrepareDraw();
-								_e.uk.zTXl.BeginPaintInternal();
-								_e.uk.HTXk.PaintExtra(_e.uk, null, _e.uk.FOnAfterPaintRenderer);
+								_e.uk.fRenderer.PrepareDraw();
+								_e.uk.fGIS_IView.BeginPaintInternal();
+								_e.uk.fRenderer.PaintExtra(_e.uk, null, _e.uk.FOnAfterPaintRenderer);
 							}
 							finally {
-								_e.uk.zTXl.EndPaintInternal();
-								_e.uk.HTXk.AfterDraw();
+								_e.uk.fGIS_IView.EndPaintInternal();
+								_e.uk.fRenderer.AfterDraw();
 							}
-							_e.uk.HTXk.ReleaseContext();
+							_e.uk.fRenderer.ReleaseContext();
 						}
 					}
 				}
@@ -182,7 +182,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 					restoreBackup(ref _e, ref bck);
 
-					_e.uk.zTXl.IncrementalPaint = tmp_ip;
+					_e.uk.fGIS_IView.IncrementalPaint = tmp_ip;
 
 					_e.uk.rTXh.UnlockBitmap();
 				}
@@ -202,15 +202,15 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// The store is sized to the current layer count, with one flag per layer in the
 				// same order.
-				Array.Resize(ref _bck.basemap_store, _e.uk.zTXl.Items.Count);
+				Array.Resize(ref _bck.basemap_store, _e.uk.fGIS_IView.Items.Count);
 
-				for (i = 0; i < _e.uk.zTXl.Items.Count; i++)
+				for (i = 0; i < _e.uk.fGIS_IView.Items.Count; i++)
 				{
-					_bck.basemap_store[i] = (_e.uk.zTXl.Items[i] as DRAROVEL_Layer).Basemap;
+					_bck.basemap_store[i] = (_e.uk.fGIS_IView.Items[i] as DRAROVEL_Layer).Basemap;
 					// Only layers that had Basemap set are touched. Other layers keep whatever
 					// value they have.
 					if (_bck.basemap_store[i])
-						(_e.uk.zTXl.Items[i] as DRAROVEL_Layer).Basemap = false;
+						(_e.uk.fGIS_IView.Items[i] as DRAROVEL_Layer).Basemap = false;
 				}
 			}
 
@@ -231,12 +231,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 				if (_bck.basemap_store == null)
 					return ;
 
-				for (i = 0; i < _e.uk.zTXl.Items.Count; i++)
+				for (i = 0; i < _e.uk.fGIS_IView.Items.Count; i++)
 				{
 					// Only flags that were true are written back. Flags that were false were never
 					// changed.
 					if (_bck.basemap_store[i])
-						(_e.uk.zTXl.Items[i] as DRAROVEL_Layer).Basemap = _bck.basemap_store[i];
+						(_e.uk.fGIS_IView.Items[i] as DRAROVEL_Layer).Basemap = _bck.basemap_store[i];
 				}
 			}
 
@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 					if (_e.uq.XTRV.BaseMap == null)
 						_e.uq.XTRV.AssignBaseMap(null, true);
 					else
-						_e.uq.HTXk.ViewerClearBitmap(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap);
+						_e.uq.fRenderer.ViewerClearBitmap(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap);
 				}
 
 				// When topmost labels are on top they get a separate surface; otherwise they are
@@ -524,33 +524,33 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				try
 				{
-					_e.uq.HTXk.ReleaseContext();
-					_e.uq.HTXk.CreateContext(
-					  _e.uq as IGIS_ViewerParent, _e.uq.zTXl as IGIS_Viewer, _e.uq.XTRV, LorlaRel.RTL.__Global.Point(0, 0), _e.uq.Width, _e.uq.Height,
+					_e.uq.fRenderer.ReleaseContext();
+					_e.uq.fRenderer.CreateContext(
+					  _e.uq as IGIS_ViewerParent, _e.uq.fGIS_IView as IGIS_Viewer, _e.uq.XTRV, LorlaRel.RTL.__Global.Point(0, 0), _e.uq.Width, _e.uq.Height,
 					  _e.uq.PPI, _e.uq.FontScale
 					);
 
 					try
 					{
-						_e.uq.zTXl.LabelsReg.Reset();
-						_e.uq.HTXk.PrepareDraw();
-						_e.uq.zTXl.BeginPaintInternal();
+						_e.uq.fGIS_IView.LabelsReg.Reset();
+						_e.uq.fRenderer.PrepareDraw();
+						_e.uq.fGIS_IView.BeginPaintInternal();
 						if (_e.uq.FOnBeforeUpdate != null)
-							_e.uq.FOnBeforeUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.HTXk, DRAROVEL_DrawMode.Top));
+							_e.uq.FOnBeforeUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.fRenderer, DRAROVEL_DrawMode.Top));
 
 						if (_e.uq.FOnUpdate != null)
-							_e.uq.FOnUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.HTXk, DRAROVEL_DrawMode.Top));
+							_e.uq.FOnUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.fRenderer, DRAROVEL_DrawMode.Top));
 						else
-							_e.uq.Draw(_e.uq.HTXk, DRAROVEL_DrawMode.Top);
+							_e.uq.Draw(_e.uq.fRenderer, DRAROVEL_DrawMode.Top);
 					}
 					finally
 					{
 						// The after-update handler runs even if drawing throws, and so does the
 						// end of painting.
 						if (_e.uq.FOnAfterUpdate != null)
-							_e.uq.FOnAfterUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.HTXk, DRAROVEL_DrawMode.Top));
-						_e.uq.zTXl.EndPaintInternal();
-						_e.uq.HTXk.AfterDraw();
+							_e.uq.FOnAfterUpdate(_e.uq, new DRAROVEL_RendererEventArgs(_e.uq.fRenderer, DRAROVEL_DrawMode.Top));
+						_e.uq.fGIS_IView.EndPaintInternal();
+						_e.uq.fRenderer.AfterDraw();
 						// True only on the GDI path, where the caller still has to copy the base
 						// map to the window.
 						result = !_e.nativeCanvas;
@@ -597,7 +597,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				pt = default(Point);
 
-				if (!_gesture.ul.QTXZ.GestureActive())
+				if (!_gesture.ul.fWndHelper.GestureActive())
 					return;
 
 				dx = 0;
@@ -616,7 +616,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 					}
 				}
 
-				_gesture.ul.QTXZ.GestureCancelLongTap();
+				_gesture.ul.fWndHelper.GestureCancelLongTap();
 
 				// Int32.MinValue marks that there is no previous point yet, so the first event
 				// only records positions.
@@ -631,7 +631,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 						);
 					} else {
 						if (dx != 0 || dy != 0) {
-							_gesture.ul.QTXZ.DoDrag(
+							_gesture.ul.fWndHelper.DoDrag(
 								LorlaRel.RTL.__Global.RoundS(dx * _gesture.ul.ControlCanvasScale()),
 								LorlaRel.RTL.__Global.RoundS(dy * _gesture.ul.ControlCanvasScale())
 							);
@@ -641,7 +641,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 						// 120 over 100 gives 1.44. A factor of exactly 1 skips the zoom.
 						d_v = LorlaRel.RTL.__Global.Power((double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8, 2);
 						if (d_v != 1) {
-							_gesture.ul.QTXZ.DoZoom(
+							_gesture.ul.fWndHelper.DoZoom(
 								LorlaRel.RTL.__Global.RoundS(pt.X * _gesture.ul.ControlCanvasScale()),
 								LorlaRel.RTL.__Global.RoundS(pt.Y * _gesture.ul.ControlCanvasScale()),
 								d_v,
@@ -668,7 +668,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				pt = default(Point);
 
-				if (!_gesture.ul.QTXZ.GestureActive())
+				if (!_gesture.ul.fWndHelper.GestureActive())
 					return;
 
 				pt.X = (int)_gesture.gi.ptsLocation.x;
@@ -699,7 +699,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 						}
 					}
 					else {
-						_gesture.ul.QTXZ.DoDrag(
+						_gesture.ul.fWndHelper.DoDrag(
 							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.X - pt.X) * _gesture.ul.ControlCanvasScale()),
 							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.Y - pt.Y) * _gesture.ul.ControlCanvasScale())
 						);
@@ -718,7 +718,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				pt = default(Point);
 
-				_gesture.ul.QTXZ.UpdateCancel();
+				_gesture.ul.fWndHelper.UpdateCancel();
 
 				pt.X = (int)_gesture.gi.ptsLocation.x;
 				pt.Y = (int)_gesture.gi.ptsLocation.y;
@@ -726,23 +726,23 @@ namespace LorlaRel.RENNORIX.WinForms {
 				_gesture.ul.UTS3(pt.X, pt.Y);
 				_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
 
-				_gesture.ul.QTXZ.GestureBegin();
+				_gesture.ul.fWndHelper.GestureBegin();
 				if (_gesture.ul.View3D)
 					_gesture.ul.kTRl.GestureBegin();
 			}
 
 			internal static void PointerUp(ref dY6 _gesture) {
-				if (_gesture.ul.QTXZ.GestureActive()){
+				if (_gesture.ul.fWndHelper.GestureActive()){
 					// The 3D gesture ends before the 2D one. Only 2D runs the fit animation and
 					// delayed update.
 					if (_gesture.ul.View3D) {
 						_gesture.ul.kTRl.GestureEnd();
 					}
 
-					_gesture.ul.QTXZ.GestureEnd( true ) ;
+					_gesture.ul.fWndHelper.GestureEnd( true ) ;
 					if (!_gesture.ul.View3D) {
-						_gesture.ul.QTXZ.FitScreenAnimation();
-						_gesture.ul.QTXZ.UpdateDelayed();
+						_gesture.ul.fWndHelper.FitScreenAnimation();
+						_gesture.ul.fWndHelper.UpdateDelayed();
 					}
 				}
 			}

@@ -67,23 +67,23 @@ namespace LorlaRel.RENNORIX.WinForms
                 ) {
                     // The background is drawn first, so an empty viewer still shows the viewer
                     // color.
-                    dbl.uq.HTXk.ViewerDrawBackground(
+                    dbl.uq.fRenderer.ViewerDrawBackground(
                         dbl.wndCanvas,
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
-                        dbl.uq.zTXl.Color
+                        dbl.uq.fGIS_IView.Color
                     ) ;
 
                     // Starts at 0, so an early return or an exception before either path finishes
                     // notifies no subscribers.
                     dbl.nsid = 0 ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaintRenderer
                     ) ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaint
@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         // bitmap check passes, the bitmap matches the canvas size exactly, and no
                         // progress bitmap is pending. Any mismatch falls back to stretching the
                         // last cached image.
-                        if(    !dbl.uq.QTXZ. IsScaled()
+                        if(    !dbl.uq.fWndHelper. IsScaled()
                             &&  TTXu( ref dbl, dbl.uq.bTXz )
                             &&  dbl.uq.bTXz.Width  == dbl.uq.ControlCanvasWidth ()
                             &&  dbl.uq.bTXz.Height == dbl.uq.ControlCanvasHeight()
@@ -131,17 +131,17 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.zTXe = new DRAROVEL_Bitmap(
                                             dbl.uq.ControlCanvasWidth (),
                                             dbl.uq.ControlCanvasHeight(),
-                                            dbl.uq.HTXk.BitmapFactory
+                                            dbl.uq.fRenderer.BitmapFactory
                                         ) ;
                                     }
 
-                                    dbl.cnv = dbl.uq.HTXk.ViewerCreateTemporaryPaint(
+                                    dbl.cnv = dbl.uq.fRenderer.ViewerCreateTemporaryPaint(
                                         dbl.uq.ControlCanvasWidth (),
                                         dbl.uq.ControlCanvasHeight(),
                                         TTXt( ref dbl )
                                     ) ;
 
-                                    dbl.uq.HTXk.ViewerBeginDrawOnTemporaryPaint(
+                                    dbl.uq.fRenderer.ViewerBeginDrawOnTemporaryPaint(
                                         dbl.cnv,
                                         DRAROVEL_Color.None
                                     ) ;
@@ -190,10 +190,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                             dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
                                         }
 
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.basemapBmp,
                                             dbl.cnv,
-                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                 dbl.uq.rTXh.Extent,
                                                 dbl.uq.rTXh.Bitmap.Width,
                                                 dbl.uq.rTXh.Bitmap.Height,
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 // The main layer bitmap is blended over the basemap at full
                                 // opacity, so the basemap stays underneath.
-                                dbl.uq.HTXk.ViewerBlendBitmaps(
+                                dbl.uq.fRenderer.ViewerBlendBitmaps(
                                     dbl.uq.bTXz,
                                     dbl.cnv,
                                     100,
@@ -245,17 +245,17 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // what.
                                 if(    dbl.uq.sTRp.Selection != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.sTRp.Selection,
                                         dbl.cnv,
-                                        dbl.uq.zTXl.SelectionTransparency,
+                                        dbl.uq.fGIS_IView.SelectionTransparency,
                                         true
                                     ) ;
                                 }
 
                                 if(    dbl.uq.sTRp.Charts    != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.sTRp.Charts,
                                         dbl.cnv,
                                         100,
@@ -268,17 +268,17 @@ namespace LorlaRel.RENNORIX.WinForms
                                 if(    !dbl.uq.FTR4
                                     && dbl.uq.sTRp.Labels  != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                         dbl.uq.sTRp.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.zTXl.IsTopmost
+                                if(    dbl.uq.fGIS_IView.IsTopmost
                                     && eTXd( ref dbl )
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.XTRV.BaseMap,
                                         dbl.cnv,
                                         100,
@@ -286,11 +286,11 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) ;
                                 }
 
-                                if(    dbl.uq.zTXl.IsTopmost
+                                if(    dbl.uq.fGIS_IView.IsTopmost
                                     && !dbl.uq.FTR4
                                     && dbl.uq.XTRV.Labels  != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                         dbl.uq.XTRV.Labels,
                                         dbl.cnv,
                                         true
@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 if(    dbl.uq.RTRq . BaseMap != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.RTRq . BaseMap,
                                         dbl.cnv,
                                         dbl.uq.WTRN ,
@@ -307,9 +307,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) ;
                                 }
 
-                                dbl.uq.HTXk.RenderEditor( dbl.cnv ) ;
+                                dbl.uq.fRenderer.RenderEditor( dbl.cnv ) ;
 
-                                dbl.uq.HTXk.PaintExtra(
+                                dbl.uq.fRenderer.PaintExtra(
                                     dbl.uq as IGIS_ViewerWnd,
                                     dbl.cnv,
                                     dbl.uq.FOnPaintExtra
@@ -319,17 +319,17 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // skipped above.
                                 if( dbl.uq.FTR4 ) {
                                     if( dbl.uq.sTRp.Labels != null) {
-                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                        dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                             dbl.uq.sTRp.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
                                         && dbl.uq.XTRV.Labels  != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                        dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                             dbl.uq.XTRV.Labels,
                                             dbl.cnv,
                                             true
@@ -342,12 +342,12 @@ namespace LorlaRel.RENNORIX.WinForms
                             // onto the window. It is then freed, and zTXe becomes the bitmap the
                             // fallback path redraws.
                             if( dbl.uq.YTRh ) {
-                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
-                                dbl.uq.HTXk.ViewerFlushToFullCache(
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
+                                dbl.uq.fRenderer.ViewerFlushToFullCache(
                                     ref dbl.cnv,
                                     dbl.uq.zTXe
                                 );
-                                dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                                dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                     dbl.wndCanvas,
                                     dbl.uq.ControlCanvasWidth(),
                                     dbl.uq.ControlCanvasHeight(),
@@ -360,7 +360,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.ControlCanvasHeight()
                                     )
                                 );
-                                dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
+                                dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
                                 dbl.uq.bTXQ = dbl.uq.zTXe ;
                             }
 
@@ -402,10 +402,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
                                     }
 
-                                    dbl.uq.HTXk.ViewerStretchBitmapFastEx(
+                                    dbl.uq.fRenderer.ViewerStretchBitmapFastEx(
                                         dbl.basemapBmp,
                                         dbl.wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                             dbl.uq.rTXh.Extent,
                                             dbl.uq.rTXh.Bitmap.Width,
                                             dbl.uq.rTXh.Bitmap.Height,
@@ -424,7 +424,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 dbl.uq.rTXh.Request(
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight(),
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.RotationPoint,
                                     dbl.uq.RotationAngle
                                 ) ;
@@ -437,22 +437,22 @@ namespace LorlaRel.RENNORIX.WinForms
                             if( TTXu( ref dbl, dbl.uq.TTXK ) ) {
                                 // UTRn chooses which cached bitmap sits under the progress bitmap.
                                 if( dbl.uq.UTRn ) {
-                                    dbl.uq.HTXk.ViewerDrawCacheEx(
+                                    dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.bTXQ,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
+                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.mTRw
                                     ) ;
                                 }  else {
-                                    dbl.uq.HTXk.ViewerDrawCacheEx(
+                                    dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.bTXz,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
+                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.mTRw
                                     ) ;
                                 }
 
-                                dbl.uq.HTXk.ViewerDrawProgressBitmapEx(
+                                dbl.uq.fRenderer.ViewerDrawProgressBitmapEx(
                                     dbl.uq.TTXK,
                                     dbl.wndCanvas,
                                     LorlaRel.RTL.__Global.Rect( 0, 0,
@@ -460,10 +460,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                     dbl.uq.ControlCanvasHeight() )
                                 );
                             } else {
-                                dbl.uq.HTXk.ViewerDrawCacheEx(
+                                dbl.uq.fRenderer.ViewerDrawCacheEx(
                                     dbl.uq.bTXQ,
                                     dbl. wndCanvas,
-                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                                 );
                             }
 
@@ -473,20 +473,20 @@ namespace LorlaRel.RENNORIX.WinForms
                         // Reset on every exit path, so a forced bTXz redraw never carries over to
                         // the next paint.
                         dbl.uq.ATRb = false ;
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             dbl.uq.FOnAfterPaint
                         ) ;
 
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             dbl.uq.FOnAfterPaintRenderer
                         ) ;
 
                         if( dbl.uq.Graticule.Enabled) {
-                            dbl.uq.HTXk.PaintExtra(
+                            dbl.uq.fRenderer.PaintExtra(
                                 dbl.uq as IGIS_ViewerWnd,
                                 dbl.wndCanvas,
                                 new DRAROVEL_RendererEvent( dbl.uq.fTOV )
@@ -530,11 +530,11 @@ namespace LorlaRel.RENNORIX.WinForms
                         dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
                     }
 
-                    dbl.uq.HTXk.ViewerDrawBackground(
+                    dbl.uq.fRenderer.ViewerDrawBackground(
                         dbl.wndCanvas,
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
-                        dbl.uq.zTXl.Color
+                        dbl.uq.fGIS_IView.Color
                     ) ;
 
                     // Returns after the background is drawn. No hooks run and nothing is notified
@@ -543,9 +543,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     dbl.nsid = 0 ;
 
-                    dbl.uq.HTXk.Setup(
+                    dbl.uq.fRenderer.Setup(
                         dbl.uq as IGIS_ViewerParent,
-                        dbl.uq.zTXl as IGIS_Viewer,
+                        dbl.uq.fGIS_IView as IGIS_Viewer,
                         LorlaRel.RTL.__Global.Point( 0, 0 ),
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
@@ -553,14 +553,14 @@ namespace LorlaRel.RENNORIX.WinForms
                         dbl.uq.FontScale
                     ) ;
 
-                    dbl.uq.HTXk.PrepareDraw() ;
+                    dbl.uq.fRenderer.PrepareDraw() ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaintRenderer
                     ) ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaint
@@ -568,10 +568,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     // The direct path requires no zoom or scale, no progress bitmap, and an
                     // original rect exactly the size of the canvas.
-                    if(    !dbl.uq.QTXZ. IsScaled()
+                    if(    !dbl.uq.fWndHelper. IsScaled()
                         && dbl.uq. TTXK    == null
-                        && dbl.uq.QTXZ.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
-                        && dbl.uq.QTXZ.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
+                        && dbl.uq.fWndHelper.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
+                        && dbl.uq.fWndHelper.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
                     ) {
                         // The context is released in the finally block whatever happens during
                         // drawing.
@@ -588,17 +588,17 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // The previous frame's temporary paint is freed before a fresh one of
                             // the current size is created.
-                            dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
+                            dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
 
-                            dbl.uq.ITXi = dbl.uq.HTXk . ViewerCreateTemporaryPaint(
+                            dbl.uq.ITXi = dbl.uq.fRenderer . ViewerCreateTemporaryPaint(
                                 dbl.uq.ControlCanvasWidth(),
                                 dbl.uq.ControlCanvasHeight(),
                                 dbl.paintCanvas
                             ) ;
 
-                            dbl.uq.HTXk . ViewerBeginDrawOnTemporaryPaint(
+                            dbl.uq.fRenderer . ViewerBeginDrawOnTemporaryPaint(
                                 dbl.uq.ITXi,
-                                dbl.uq.zTXl.Color
+                                dbl.uq.fGIS_IView.Color
                             ) ;
 
                             try {
@@ -617,11 +617,11 @@ namespace LorlaRel.RENNORIX.WinForms
                                                 ( dbl.uq.VisibleExtent.XMax - dbl.uq.VisibleExtent.XMin ) ;
                                 double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
                                                 /
-                                                ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+                                                ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
                                 var tile = dbl.uq.oTXw . GetScope(
                                     dbl.uq.aTXn,
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -646,10 +646,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     try {
                                                         if( tile_info.Subtiles[i].Bitmap == null ) continue ;
 
-                                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                             tile_info.Subtiles[i].Bitmap,
                                                             dbl.wndCanvas,
-                                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                                 tile_info.Extent,
                                                                 dbl.uq.oTXw.TileSize,
                                                                 dbl.uq.oTXw.TileSize,
@@ -669,7 +669,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 tile = dbl.uq.oTXw . GetScope(
                                     dbl.uq.VisibleExtent,
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -707,10 +707,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                                         scaled = false ;
                                                     }
 
-                                                    dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                    dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                         tile_info.Subtiles[i].Bitmap,
                                                         dbl.wndCanvas,
-                                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                             tile_info.Extent,
                                                             dbl.uq.oTXw.TileSize,
                                                             dbl.uq.oTXw.TileSize,
@@ -775,28 +775,28 @@ namespace LorlaRel.RENNORIX.WinForms
                                 ) {
                                     dbl.uq.aTXn = dbl.uq.VisibleExtent ;
                                     dbl.uq.oTXw. RequestRepaint() ;
-                                } else if( dbl.uq.QTXZ.PendingUpdate ) {
-                                    dbl.uq.QTXZ.UpdateDelayed() ;
+                                } else if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                    dbl.uq.fWndHelper.UpdateDelayed() ;
                                 }
 
 
-                                if( !dbl.uq.zTXl.IsEmpty ) {
+                                if( !dbl.uq.fGIS_IView.IsEmpty ) {
 
                                     if(    dbl.uq.lTR5                 != null
                                         && dbl.uq.lTR5.Selection       != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.lTR5.Selection,
                                             dbl.uq. ITXi,
                                             xTXA(ref dbl, ctx),
-                                            dbl.uq.zTXl.SelectionTransparency
+                                            dbl.uq.fGIS_IView.SelectionTransparency
                                         ) ;
                                     }
 
                                     if(    dbl.uq.lTR5                 != null
                                         && dbl.uq.lTR5 .Charts         != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.lTR5.Charts,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
@@ -809,29 +809,29 @@ namespace LorlaRel.RENNORIX.WinForms
                                         && dbl.uq.lTR5 .Labels         != null
                                         && RTXH(ref dbl, ctx) < 4L
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.lTR5.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
                                         && eTXd( ref dbl )
                                         && ctx != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.XTRV.BaseMap,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                 }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
                                         && dbl.uq.XTRV.Labels  != null
                                         && !dbl.uq.FTR4
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.XTRV.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
@@ -844,7 +844,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     if(    dbl.uq.RTRq . BaseMap != null
                                         && yTXr(ref dbl, ctx)
                                     ) {
-                                        dbl.uq.HTXk.ViewerBlendBitmaps(
+                                        dbl.uq.fRenderer.ViewerBlendBitmaps(
                                             dbl.uq.RTRq . BaseMap,
                                             dbl.wndCanvas,
                                             dbl.uq.WTRN,
@@ -858,9 +858,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     if( scaled ) {
                                         if( dbl.uq.oTXw.Suspend( false ) ) {
                                             try{
-                                                dbl.uq.HTXk.RenderEditor( dbl.uq.ITXi ) ;
+                                                dbl.uq.fRenderer.RenderEditor( dbl.uq.ITXi ) ;
 
-                                                dbl.uq.HTXk.PaintExtra(
+                                                dbl.uq.fRenderer.PaintExtra(
                                                     dbl.uq as IGIS_ViewerWnd,
                                                     dbl.uq.ITXi,
                                                     dbl.uq.FOnPaintExtra
@@ -873,13 +873,13 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                     // With FTR4 set, labels go after the editor and extra paint,
                                     // so they end up on top.
-                                    if(    !dbl.uq.zTXl.IsEmpty
+                                    if(    !dbl.uq.fGIS_IView.IsEmpty
                                         && dbl.uq.FTR4
                                     ) {
                                         if(    dbl.uq.lTR5           != null
                                             && dbl.uq.lTR5 .Labels   != null
                                         ) {
-                                            dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                 dbl.uq.lTR5.Labels,
                                                 dbl.uq. ITXi,
                                                 xTXA(ref dbl, ctx)
@@ -887,10 +887,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                         }
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
                                         && dbl.uq.XTRV.Labels  != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.XTRV.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
@@ -900,10 +900,10 @@ namespace LorlaRel.RENNORIX.WinForms
                             } finally {
                                 // The temporary paint is always ended, even if an overlay throws,
                                 // before it is flushed to the window.
-                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
                             }
 
-                            dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                            dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                 dbl.wndCanvas,
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight(),
@@ -934,29 +934,29 @@ namespace LorlaRel.RENNORIX.WinForms
                         // When the original rect differs from the canvas, tile scope is computed
                         // for the original size, rounded. For example, a width of 799.6 becomes
                         // 800.
-                        if( dbl.uq.QTXZ.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
-                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Width );
+                        if( dbl.uq.fWndHelper.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
+                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.fWndHelper.OriginalRect.Width );
                             scaled = true ;
                         }
 
-                        if( dbl.uq.QTXZ.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
-                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Height );
+                        if( dbl.uq.fWndHelper.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
+                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.fWndHelper.OriginalRect.Height );
                             scaled = true ;
                         }
 
                         var tile = dbl.uq.oTXw . GetScope(
                             dbl.uq.aTXn,
-                            dbl.uq.QTXZ.ActualExtent(),
+                            dbl.uq.fWndHelper.ActualExtent(),
                             forced_width,
                             forced_height
                         );
 
                         double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
                                     /
-                                 ( dbl.uq.QTXZ.ActualExtent().XMax - dbl.uq.QTXZ.ActualExtent().XMin ) ;
+                                 ( dbl.uq.fWndHelper.ActualExtent().XMax - dbl.uq.fWndHelper.ActualExtent().XMin ) ;
                         double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
                                     /
-                                 ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+                                 ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
                         // Cached tiles are stretched only while resizing or zooming.
                         if(     scaled
@@ -980,11 +980,11 @@ namespace LorlaRel.RENNORIX.WinForms
                                             try {
                                                 if( tile_info.Subtiles[i].Bitmap == null) continue ;
 
-                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
                                                         dbl.uq.oTXw.TileSize,
                                                         dbl.uq.oTXw.TileSize,
@@ -1005,13 +1005,13 @@ namespace LorlaRel.RENNORIX.WinForms
                         // During a resize, only delayed updates are flushed. No tiles are
                         // requested until the size settles.
                         if( scaled ) { // handle resize
-                            if( dbl.uq.QTXZ.PendingUpdate ) {
-                                dbl.uq.QTXZ.UpdateDelayed() ;
+                            if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
                         } else {
-                            if(    dbl.uq.QTXZ.DesiredExtent.XMin != 0 ) {
+                            if(    dbl.uq.fWndHelper.DesiredExtent.XMin != 0 ) {
                                 dbl.uq.oTXw.Request(
-                                    dbl.uq.QTXZ.DesiredExtent,
+                                    dbl.uq.fWndHelper.DesiredExtent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -1019,8 +1019,8 @@ namespace LorlaRel.RENNORIX.WinForms
                             // The scope uses the actual extent on both sides, so tiles are drawn
                             // at the current scale.
                             tile = dbl.uq.oTXw . GetScope(
-                                dbl.uq.QTXZ.ActualExtent () ,
-                                dbl.uq.QTXZ.ActualExtent (),
+                                dbl.uq.fWndHelper.ActualExtent () ,
+                                dbl.uq.fWndHelper.ActualExtent (),
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight()
                             ) ;
@@ -1052,11 +1052,11 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     scaled = false ;
                                                 }
 
-                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
                                                         dbl.uq.oTXw.TileSize,
                                                         dbl.uq.oTXw.TileSize,
@@ -1075,9 +1075,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // A complete frame becomes the previous extent for the next zoom.
                             if( scaled ) {
-                                dbl.uq.aTXn = dbl.uq.QTXZ.ActualExtent () ;
-                            } else if( dbl.uq.QTXZ.PendingUpdate ) {
-                                dbl.uq.QTXZ.UpdateDelayed() ;
+                                dbl.uq.aTXn = dbl.uq.fWndHelper.ActualExtent () ;
+                            } else if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
 
                             // Tiles are requested for the scope only when they are missing and
@@ -1096,32 +1096,32 @@ namespace LorlaRel.RENNORIX.WinForms
 
                         // The temporary paint from the last direct paint is reused here, stretched
                         // to the scaled rect.
-                        dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                        dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                             dbl.wndCanvas,
                             dbl.uq.ControlCanvasWidth (),
                             dbl.uq.ControlCanvasHeight(),
                             dbl.uq.ITXi,
-                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                         );
 
                         dbl.nsid = 6 ;
                     }
 
                     dbl.uq.ATRb = false ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnAfterPaint
                     ) ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnAfterPaintRenderer
                     ) ;
 
                     if( dbl.uq.Graticule.Enabled) {
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             new DRAROVEL_RendererEvent( dbl.uq.fTOV )
@@ -1145,7 +1145,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     if(    JTRr
                         || xTRo
                         || lTRH
-                        || QTXZ.GestureActive()
+                        || fWndHelper.GestureActive()
                     ) {
                         return ;
                     }
@@ -1191,7 +1191,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         Viewer3D.UpdateWholeMap();
                         NotifySubscribers( 1, this ) ;
                     } else {
-                        QTXZ.UpdateImmediate();
+                        fWndHelper.UpdateImmediate();
                     }
                 }
             #endregion Update

@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
 		public void Delete( String _name )
 		{
-			zTXl.Delete( _name ) ;
+			fGIS_IView.Delete( _name ) ;
 		}
 
 		/// <summary>
@@ -34,13 +34,13 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </summary>
 		public void AddHierarchy()
 		{
-			zTXl.AddHierarchy() ;
+			fGIS_IView.AddHierarchy() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Draw"/>
 		public void Draw( Object _renderer , DRAROVEL_DrawMode _mode )
 		{
-			zTXl.Draw( _renderer , _mode ) ;
+			fGIS_IView.Draw( _renderer , _mode ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.GetGrid"/>
@@ -48,13 +48,13 @@ namespace LorlaRel.RENNORIX.WinForms
 							 Single [][] _grid
 						   )
 		{
-			return zTXl.GetGrid( _extent, _grid ) ;
+			return fGIS_IView.GetGrid( _extent, _grid ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RevertAll"/>
 		public void RevertAll()
 		{
-			zTXl.RevertAll() ;
+			fGIS_IView.RevertAll() ;
 		}
 
 		// SaveProject
@@ -70,13 +70,13 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// if a system error occurred.</exception>
 		public void SaveProject()
 		{
-			zTXl.SaveProject() ;
+			fGIS_IView.SaveProject() ;
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectTEB"]/*'/>
 		public void SaveProject(bool _relativepath)
 		{
-			zTXl.SaveProject(_relativepath );
+			fGIS_IView.SaveProject(_relativepath );
 		}
 
 		// SaveProjectAs
@@ -93,68 +93,68 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <param name="_path">project path</param>
 		public void SaveProjectAs( System.String _path )
 		{
-			zTXl.SaveProjectAs( _path ) ;
+			fGIS_IView.SaveProjectAs( _path ) ;
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectAsTEX"]/*'/>
 		public void SaveProjectAs( System.String _path , bool _relativepath )
 		{
-			zTXl.SaveProjectAs( _path , _relativepath );
+			fGIS_IView.SaveProjectAs( _path , _relativepath );
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectAsExTE"]/*'/>
 		public void SaveProjectAsEx( DRAROVEL_ConfigAbstract _configFile, System.String _path )
 		{
-			zTXl.SaveProjectAsEx( _configFile, _path );
+			fGIS_IView.SaveProjectAsEx( _configFile, _path );
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectAsExEX"]/*'/>
 		public void SaveProjectAsEx( DRAROVEL_ConfigAbstract _configFile, System.String _path, bool _relativepath )
 		{
-			zTXl.SaveProjectAsEx( _configFile, _path , _relativepath );
+			fGIS_IView.SaveProjectAsEx( _configFile, _path , _relativepath );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SaveData"/>
 		public void SaveData()
 		{
-			zTXl.SaveData() ;
+			fGIS_IView.SaveData() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SaveAll"/>
 		public void SaveAll()
 		{
-			zTXl.SaveAll() ;
+			fGIS_IView.SaveAll() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MustSave"/>
 		public bool MustSave()
 		{
-			return zTXl.MustSave() ;
+			return fGIS_IView.MustSave() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MarkModified"/>
 		public void MarkModified()
 		{
-			zTXl.MarkModified();
+			fGIS_IView.MarkModified();
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RecalcExtent"/>
 		public void RecalcExtent()
 		{
-			zTXl.RecalcExtent() ;
+			fGIS_IView.RecalcExtent() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Reposition"/>
 		public void Reposition()
 		{
-			zTXl.Reposition() ;
+			fGIS_IView.Reposition() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateExtent(DRAROVEL_Extent)"/>
 		[global::System.Obsolete]
 		public void InvalidateExtent( DRAROVEL_Extent _extent )
 		{
-			zTXl.InvalidateExtent(_extent) ;
+			fGIS_IView.InvalidateExtent(_extent) ;
 		}
 
 		/// <summary>
@@ -176,43 +176,43 @@ namespace LorlaRel.RENNORIX.WinForms
 									  bool        _deep
 									)
 		{
-			zTXl.InvalidateExtent( _extent, _deep ) ;
+			fGIS_IView.InvalidateExtent( _extent, _deep ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateWholeMap"/>
 		public void InvalidateWholeMap()
 		{
-			zTXl.InvalidateWholeMap() ;
+			fGIS_IView.InvalidateWholeMap() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateTopmost"/>
 		public void InvalidateTopmost()
 		{
-			zTXl.InvalidateTopmost() ;
+			fGIS_IView.InvalidateTopmost() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateBasemap"/>
 		public void InvalidateBasemap()
 		{
-			zTXl.InvalidateBasemap() ;
+			fGIS_IView.InvalidateBasemap() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateSelection"/>
 		public void InvalidateSelection()
 		{
-			zTXl.InvalidateSelection() ;
+			fGIS_IView.InvalidateSelection() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateEditor"/>
 		public void InvalidateEditor( bool _final )
 		{
-			zTXl.InvalidateEditor( _final ) ;
+			fGIS_IView.InvalidateEditor( _final ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.FullExtentZoom"/>
 		public double FullExtentZoom()
 		{
-			return zTXl.FullExtentZoom() ;
+			return fGIS_IView.FullExtentZoom() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.FullExtent"/>
@@ -221,8 +221,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			// Full extent is applied only when the paint can be synchronized. The animation state
 			// is reset before the engine changes its extent.
 			if (!SynchronizePaint(true)) return;
-			QTXZ.DoFullExtent() ;
-			zTXl.FullExtent() ;
+			fWndHelper.DoFullExtent() ;
+			fGIS_IView.FullExtent() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Locate(DRAROVEL_Point, double)"/>
@@ -230,7 +230,7 @@ namespace LorlaRel.RENNORIX.WinForms
 										   Double     _prec
 										 )
 		{
-			return zTXl.Locate( _ptg, _prec ) ;
+			return fGIS_IView.Locate( _ptg, _prec ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Locate(DRAROVEL_Point, double, bool)"/>
@@ -239,7 +239,7 @@ namespace LorlaRel.RENNORIX.WinForms
 										   Boolean    _visible
 										 )
 		{
-			return zTXl.Locate( _ptg, _prec, _visible ) ;
+			return fGIS_IView.Locate( _ptg, _prec, _visible ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Locate(System.Drawing.Point, int)"/>
@@ -250,7 +250,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			if ( View3D )
 			  return Viewer3D.Locate( _pt, _prec );
 			else
-			  return zTXl.Locate( _pt, _prec ) ;
+			  return fGIS_IView.Locate( _pt, _prec ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.LocateEx"/>
@@ -259,7 +259,7 @@ namespace LorlaRel.RENNORIX.WinForms
 										Boolean    _visible
 									  )
 		{
-			return zTXl.LocateEx( _ptg, _prec, _visible ) ;
+			return fGIS_IView.LocateEx( _ptg, _prec, _visible ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreen(DRAROVEL_Point)"/>
@@ -269,91 +269,91 @@ namespace LorlaRel.RENNORIX.WinForms
 			// the engine's parent and the viewer is neither painting nor locked. Otherwise the
 			// engine's own transform is used, so results stay consistent with the frame being
 			// drawn.
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreen( _ptg ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreen( _ptg ) ;
 			else
-			 return zTXl.MapToScreen( _ptg ) ;
+			 return fGIS_IView.MapToScreen( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreen3D"/>
 		public System.Drawing.Point MapToScreen3D   ( DRAROVEL_Point3D _ptg )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreen3D( _ptg ) ; 
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreen3D( _ptg ) ; 
 			else
-			 return zTXl.MapToScreen3D( _ptg ) ;
+			 return fGIS_IView.MapToScreen3D( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMap(System.Drawing.Point)"/>
 		public DRAROVEL_Point        ScreenToMap    ( System.Drawing.Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMap( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMap( _pt ) ;
 			else
-			 return zTXl.ScreenToMap( _pt ) ;
+			 return fGIS_IView.ScreenToMap( _pt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMap3D"/>
 		public DRAROVEL_Point3D      ScreenToMap3D  ( System.Drawing.Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMap3D( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMap3D( _pt ) ;
 			else
-			 return zTXl.ScreenToMap3D( _pt );
+			 return fGIS_IView.ScreenToMap3D( _pt );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreenEx"/>
 		public DRAROVEL_Point MapToScreenEx( DRAROVEL_Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreenEx( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreenEx( _pt ) ;
 			else
-			 return zTXl.MapToScreenEx( _pt ) ;
+			 return fGIS_IView.MapToScreenEx( _pt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMapEx(DRAROVEL_Point)"/>
 		public DRAROVEL_Point ScreenToMapEx ( DRAROVEL_Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMapEx( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMapEx( _pt ) ;
 			else
-			 return zTXl.ScreenToMapEx( _pt ) ;
+			 return fGIS_IView.ScreenToMapEx( _pt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreenRect"/>
 		public System.Drawing.Rectangle MapToScreenRect ( DRAROVEL_Extent _rct )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreenRect( _rct ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreenRect( _rct ) ;
 			else
-			 return zTXl.MapToScreenRect( _rct ) ;
+			 return fGIS_IView.MapToScreenRect( _rct ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMapRect"/>
 		public DRAROVEL_Extent ScreenToMapRect ( System.Drawing.Rectangle _rct )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMapRect( _rct ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMapRect( _rct ) ;
 			else
-			 return zTXl.ScreenToMapRect( _rct ) ;
+			 return fGIS_IView.ScreenToMapRect( _rct ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.PixelsToTwips"/>
 		public int PixelsToTwips ( int _size )
 		{
-			return  zTXl.PixelsToTwips( _size ) ;
+			return  fGIS_IView.PixelsToTwips( _size ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.TwipsToPixels"/>
 		public int TwipsToPixels ( int _size )
 		{
-			return  zTXl.TwipsToPixels( _size );
+			return  fGIS_IView.TwipsToPixels( _size );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.TwipsToPoints"/>
 		public int TwipsToPoints ( int _size )
 		{
-			return zTXl.TwipsToPoints( _size );
+			return fGIS_IView.TwipsToPoints( _size );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MoveViewport(ref int, ref int)"/>
@@ -362,11 +362,11 @@ namespace LorlaRel.RENNORIX.WinForms
            // In 2D the drag goes through the animated viewport: the screen is refitted and a
            // delayed update is scheduled, instead of moving the engine directly.
            if ( View3D )
-              zTXl.MoveViewport( ref _dx, ref _dy ) ;
+              fGIS_IView.MoveViewport( ref _dx, ref _dy ) ;
            else {
-		     QTXZ.DoDrag ( _dx, _dy ) ;
-		     QTXZ.FitScreenAnimation() ;                // FP#141
-		     QTXZ.UpdateDelayed() ;
+		     fWndHelper.DoDrag ( _dx, _dy ) ;
+		     fWndHelper.FitScreenAnimation() ;                // FP#141
+		     fWndHelper.UpdateDelayed() ;
 	       }
 		}
 
@@ -374,104 +374,104 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void MoveViewportEx ( ref Double _dx, ref Double _dy )
 		{
            if ( View3D )
-             zTXl.MoveViewportEx( ref _dx, ref _dy ) ;
+             fGIS_IView.MoveViewportEx( ref _dx, ref _dy ) ;
            else {
              // Map units are converted to pixels by multiplying by Zoom and truncating. For
              // example, dx 2.7 at Zoom 10 drags 27 px. Fractions below one pixel are lost.
-             QTXZ.DoDrag (LorlaRel.RTL.__Global.TruncS(_dx * Zoom),  LorlaRel.RTL.__Global.TruncS(_dy * Zoom)) ;
-		     QTXZ.FitScreenAnimation() ;                // FP#141
-		     QTXZ.UpdateDelayed() ;
+             fWndHelper.DoDrag (LorlaRel.RTL.__Global.TruncS(_dx * Zoom),  LorlaRel.RTL.__Global.TruncS(_dy * Zoom)) ;
+		     fWndHelper.FitScreenAnimation() ;                // FP#141
+		     fWndHelper.UpdateDelayed() ;
            }
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetViewport"/>
 		public void SetViewport ( ref Double _x, ref Double _y )
 		{
-			zTXl.SetViewport( ref _x, ref _y );
+			fGIS_IView.SetViewport( ref _x, ref _y );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.CenterViewport"/>
 		public void CenterViewport( DRAROVEL_Point _ptg )
 		{
-			zTXl.CenterViewport( _ptg ) ;
+			fGIS_IView.CenterViewport( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetCSByWKT"/>
 		public void SetCSByWKT      ( string _wkt )
 		{
-			zTXl.SetCSByWKT( _wkt ) ;
+			fGIS_IView.SetCSByWKT( _wkt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetCSByEPSG"/>
 		public void SetCSByEPSG     ( Int32  _epsg )
 		{
-			zTXl.SetCSByEPSG( _epsg ) ;
+			fGIS_IView.SetCSByEPSG( _epsg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetCSByWKTFile"/>
 		public void SetCSByWKTFile  ( string _path )
 		{
-			zTXl.SetCSByWKTFile( _path ) ;
+			fGIS_IView.SetCSByWKTFile( _path ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedPoint"/>
 		public DRAROVEL_Point RotatedPoint( DRAROVEL_Point _ptg )
 		{
-			return zTXl.RotatedPoint( _ptg ) ;
+			return fGIS_IView.RotatedPoint( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedPoint"/>
 		public DRAROVEL_Point UnrotatedPoint( DRAROVEL_Point _ptg )
 		{
-			return zTXl.UnrotatedPoint( _ptg ) ;
+			return fGIS_IView.UnrotatedPoint( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedPoint3D(DRAROVEL_Point3D)"/>
 		public DRAROVEL_Point3D RotatedPoint3D( DRAROVEL_Point3D _ptg )
 		{
-			return zTXl.RotatedPoint3D( _ptg ) ;
+			return fGIS_IView.RotatedPoint3D( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedPoint3D_ref"/>
 		public void RotatedPoint3D_ref( ref DRAROVEL_Point3D _ptg )
 		{
-			zTXl.RotatedPoint3D_ref( ref _ptg ) ;
+			fGIS_IView.RotatedPoint3D_ref( ref _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedPoint3D(DRAROVEL_Point3D)"/>
 		public DRAROVEL_Point3D UnrotatedPoint3D( DRAROVEL_Point3D _ptg )
 		{
-			return zTXl.UnrotatedPoint3D( _ptg ) ;
+			return fGIS_IView.UnrotatedPoint3D( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedPoint3D_ref"/>
 		public void UnrotatedPoint3D_ref( ref DRAROVEL_Point3D _ptg )
 		{
-			zTXl.UnrotatedPoint3D_ref( ref _ptg ) ;
+			fGIS_IView.UnrotatedPoint3D_ref( ref _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedExtent(DRAROVEL_Extent)"/>
 		public DRAROVEL_Extent RotatedExtent(DRAROVEL_Extent _extent)
 		{
-			return zTXl.RotatedExtent( _extent );
+			return fGIS_IView.RotatedExtent( _extent );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedExtent(DRAROVEL_Extent)"/>
 		public DRAROVEL_Extent UnrotatedExtent(DRAROVEL_Extent _extent)
 		{
-			return zTXl.UnrotatedExtent( _extent ) ;
+			return fGIS_IView.UnrotatedExtent( _extent ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.GetRenderContext"/>
 		public object GetRenderContext()
 		{
-			return zTXl.GetRenderContext() ;
+			return fGIS_IView.GetRenderContext() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForBackgroundProcesses"/>
 		public void WaitForBackgroundProcesses()
 		{
-			zTXl.WaitForBackgroundProcesses();
+			fGIS_IView.WaitForBackgroundProcesses();
 
 			// The background renderer is waited on only in non-tiled mode, because tiled painting
 			// does not use rTXh.
@@ -482,7 +482,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForNotBusy"/>
 		public void WaitForNotBusy(object _sender, DRAROVEL_WaitForNotBusyProc _proc)
 		{
-			zTXl.WaitForNotBusy(_sender, _proc);
+			fGIS_IView.WaitForNotBusy(_sender, _proc);
 		}
 
 		#endregion // DRAROVEL_IViewerWnd
@@ -497,7 +497,7 @@ namespace LorlaRel.RENNORIX.WinForms
             {
             	double dx = _dx;
             	double dy = _dy;
-            	zTXl.MoveViewportEx(ref dx,ref dy);
+            	fGIS_IView.MoveViewportEx(ref dx,ref dy);
             	ControlUpdateWholeMap();
             }
         }
@@ -577,7 +577,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						// Clearing to the map color happens even when no layers exist, so an empty
 						// viewer still yields a uniformly filled texture rather than stale pixels.
-						graphics.Clear(System.Drawing.Color.FromArgb((int)zTXl.Color.ARGB)) ;
+						graphics.Clear(System.Drawing.Color.FromArgb((int)fGIS_IView.Color.ARGB)) ;
 					}
 					finally
 					{
@@ -598,9 +598,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 						 // Any context left from an earlier render is dropped first, so the
 						 // renderer targets this bitmap with its own size and PPI.
-						 HTXk.ReleaseContext();
-						 HTXk.CreateContext (
-						   this as IGIS_ViewerParent, this.zTXl as IGIS_Viewer,
+						 fRenderer.ReleaseContext();
+						 fRenderer.CreateContext (
+						   this as IGIS_ViewerParent, this.fGIS_IView as IGIS_Viewer,
 						   context,
 						   new System.Drawing.Point(0,0),
 						   (int)LorlaRel.RTL.__Global.RoundS(res.Width), (int)LorlaRel.RTL.__Global.RoundS(res.Height) ,
@@ -609,36 +609,36 @@ namespace LorlaRel.RENNORIX.WinForms
 						 try {
 						   // The label registry is reset so labels placed in a previous render do
 						   // not block label placement in this texture.
-						   this.zTXl.LabelsReg.Reset();
+						   this.fGIS_IView.LabelsReg.Reset();
 
-						   HTXk.PrepareDraw();
+						   fRenderer.PrepareDraw();
 
-						   zTXl.BeginPaintInternal();
+						   fGIS_IView.BeginPaintInternal();
 						   // For a single layer, the layer's transparency is locked on the
 						   // renderer around its Paint, and UnlockTransparent always runs. A paint
 						   // exception is rethrown only when NotifyPaintException returns false.
 						   if ( _layer != null ) {
 							DRAROVEL_Layer lv = _layer as DRAROVEL_Layer;
-							HTXk.LockTransparent(lv.Transparency);
+							fRenderer.LockTransparent(lv.Transparency);
 							try {
 						 	 	try {
-									lv.Renderer = HTXk;
+									lv.Renderer = fRenderer;
 									lv.Paint();
 						 	 	}
 						 	 	catch (Exception exc) {
 									if (!NotifyPaintException(lv.Name, exc)) throw;
 						 	 	}
 						 	} finally {
-						 	 	HTXk.UnlockTransparent();
+						 	 	fRenderer.UnlockTransparent();
 						 	}
-						   } else zTXl.Draw( HTXk, DRAROVEL_DrawMode.AllExcept3D ) ;
+						   } else fGIS_IView.Draw( fRenderer, DRAROVEL_DrawMode.AllExcept3D ) ;
 						 }
 						 finally
 						 {
 							 // EndPaintInternal and AfterDraw run even when drawing fails, pairing
 							 // with BeginPaintInternal and PrepareDraw above.
-							 zTXl.EndPaintInternal();
-							 HTXk.AfterDraw() ;
+							 fGIS_IView.EndPaintInternal();
+							 fRenderer.AfterDraw() ;
 
 							 // and back to 'cache'
 
@@ -650,10 +650,10 @@ namespace LorlaRel.RENNORIX.WinForms
 							 	if (context.Selection is DRAROVEL_Bitmap) {
 							 		LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(graphics,
 							 											   (context.Selection as DRAROVEL_Bitmap).NativeBitmap as System.Drawing.Bitmap, 
-								   										   zTXl.SelectionTransparency);
+								   										   fGIS_IView.SelectionTransparency);
 								}
 								else {
-							 		LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(graphics, context.Selection as System.Drawing.Bitmap, zTXl.SelectionTransparency);
+							 		LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(graphics, context.Selection as System.Drawing.Bitmap, fGIS_IView.SelectionTransparency);
 								}
 							 }
 
@@ -694,7 +694,7 @@ namespace LorlaRel.RENNORIX.WinForms
 							System.Object obj = context;
 							LorlaRel.RTL.__Global.FreeObject( ref obj );
 							context = (DRAROVEL_RendererContext)obj ;
-							HTXk.ReleaseContext();
+							fRenderer.ReleaseContext();
 						 }
 					}
 				}
@@ -791,7 +791,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public object ControlRenderer()
 		{
-			return HTXk;
+			return fRenderer;
 		}
 
 		public void ControlRepaint()
@@ -854,7 +854,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void ControlUpdateSelection()
 		{
 			if ( JTRr || xTRo ||    // FB#32
-					lTRH || QTXZ.GestureActive()
+					lTRH || fWndHelper.GestureActive()
 										 ) return;
 
 			if ( oTXw != null )
@@ -872,9 +872,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			  // If the animated viewport no longer matches the visible extent, a delayed full
 			  // update is scheduled instead, because the selection would be drawn for a stale
 			  // extent.
-			  if ( !LorlaRel.RENNORIX.__Global.GisIsSameExtent( QTXZ.ActualExtent(), VisibleExtent ) )
+			  if ( !LorlaRel.RENNORIX.__Global.GisIsSameExtent( fWndHelper.ActualExtent(), VisibleExtent ) )
 			  {
-				QTXZ.UpdateDelayed() ;
+				fWndHelper.UpdateDelayed() ;
 
 				return ;
 			  }
@@ -912,9 +912,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 					  context.AssignSelection( null, true );
 
-					  HTXk.ReleaseContext();
-					  HTXk.CreateContext(
-						 this as IGIS_ViewerParent, this.zTXl as IGIS_Viewer,
+					  fRenderer.ReleaseContext();
+					  fRenderer.CreateContext(
+						 this as IGIS_ViewerParent, this.fGIS_IView as IGIS_Viewer,
 						 context,
 						 LorlaRel.RTL.__Global.Point( 0, 0 ),
 						 Width, Height,
@@ -922,15 +922,15 @@ namespace LorlaRel.RENNORIX.WinForms
 					   );
 					  try
 					  {
-						 HTXk.PrepareDraw();
+						 fRenderer.PrepareDraw();
 
-						 zTXl.BeginPaintInternal();
-						 Draw( HTXk, DRAROVEL_DrawMode.OnlySelectedAllExceptTop );
+						 fGIS_IView.BeginPaintInternal();
+						 Draw( fRenderer, DRAROVEL_DrawMode.OnlySelectedAllExceptTop );
 					  }
 					  finally
 					  {
-						 zTXl.EndPaintInternal() ;
-						 HTXk.AfterDraw() ;
+						 fGIS_IView.EndPaintInternal() ;
+						 fRenderer.AfterDraw() ;
 					  }
 					} finally {
 					}
@@ -962,7 +962,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void ControlUpdateTopmost()
 		{
 			if ( JTRr || xTRo ||
-					lTRH || QTXZ.GestureActive() )
+					lTRH || fWndHelper.GestureActive() )
 		 		 return;
 
 			if ( View3D )
@@ -971,12 +971,12 @@ namespace LorlaRel.RENNORIX.WinForms
 			{
 				// A delayed update is scheduled only when both extents are non-empty, they differ,
 				// and no update is already pending. Otherwise a plain repaint is enough.
-				if ( !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( QTXZ.ActualExtent() ) &&
+				if ( !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( fWndHelper.ActualExtent() ) &&
 					 !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( VisibleExtent ) &&
-					 !LorlaRel.RENNORIX.__Global.GisIsSameExtent( QTXZ.ActualExtent(), VisibleExtent) &&
-					 !QTXZ.UpdatePending()
+					 !LorlaRel.RENNORIX.__Global.GisIsSameExtent( fWndHelper.ActualExtent(), VisibleExtent) &&
+					 !fWndHelper.UpdatePending()
 				   )
-				  QTXZ.UpdateDelayed() ;
+				  fWndHelper.UpdateDelayed() ;
 				else
 				  ControlRepaint();
 			}
@@ -985,7 +985,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void ControlUpdateBasemap()
 		{
 			if ( JTRr || xTRo ||
-					lTRH || QTXZ.GestureActive()
+					lTRH || fWndHelper.GestureActive()
 				 ) return;
 
 			if ( View3D ) {
@@ -1013,16 +1013,16 @@ namespace LorlaRel.RENNORIX.WinForms
 				delegate {
 				  // Extents are compared after truncation to whole map units, so sub-unit
 				  // differences count as equal and cause no update.
-				  if ((__Global.Trunc(zTXl.FInternal.FActualExtent.TopLeft().X) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.TopLeft().X)) &&
-				  	  (__Global.Trunc(zTXl.FInternal.FActualExtent.TopLeft().Y) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
-					  (__Global.Trunc(zTXl.FInternal.FActualExtent.BottomRight().X) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.BottomRight().X)) &&
-					  (__Global.Trunc(zTXl.FInternal.FActualExtent.BottomRight().Y) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.BottomRight().Y))
+				  if ((__Global.Trunc(fGIS_IView.FInternal.FActualExtent.TopLeft().X) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().X)) &&
+				  	  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.TopLeft().Y) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
+					  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.BottomRight().X) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().X)) &&
+					  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.BottomRight().Y) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().Y))
 				  	)
 				  	return;
 				// Resetting the actual extent to the unrotated extent and cancelling the animation
 				// makes the next paint use the committed extent.
-				zTXl.FInternal.FActualExtent = zTXl.FInternal.FUnrotatedExtent ;
-				QTXZ.UpdateCancel() ;
+				fGIS_IView.FInternal.FActualExtent = fGIS_IView.FInternal.FUnrotatedExtent ;
+				fWndHelper.UpdateCancel() ;
 			}
 			) ;
 
@@ -1030,19 +1030,19 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public System.Object GetViewer()
 		{
-			return zTXl ;
+			return fGIS_IView ;
 		}
 
 		/// <summary>
 		/// Swaps in a new engine and returns the previous one. The new viewer is reparented to this
-		/// control. A value that is not a DRAROVEL_Viewer leaves zTXl null, and the ReParent call then
+		/// control. A value that is not a DRAROVEL_Viewer leaves fGIS_IView null, and the ReParent call then
 		/// throws.
 		/// </summary>
 		public System.Object SetViewer(System.Object _viewer)
 		{
-			Object res = zTXl ;
-			zTXl = ( _viewer as DRAROVEL_Viewer ) ;
-			zTXl.ReParent( this as IGIS_ViewerParent ) ;
+			Object res = fGIS_IView ;
+			fGIS_IView = ( _viewer as DRAROVEL_Viewer ) ;
+			fGIS_IView.ReParent( this as IGIS_ViewerParent ) ;
 			return res ;
 		}
 
@@ -1170,7 +1170,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			manager = new DRAROVEL_PrintManager();
 			try {
-				manager.Print(this.zTXl as IGIS_Viewer, prn);
+				manager.Print(this.fGIS_IView as IGIS_Viewer, prn);
 			} finally {
 				Object obj = manager;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
@@ -1199,9 +1199,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			else {
 				// The pending animation is cancelled before zooming, so the zoom starts from the
 				// current viewport rather than from an unfinished target.
-				QTXZ.UpdateCancel() ;
-				QTXZ.DoZoom( _x,  _y, _zm, true, true ) ;
-				QTXZ.UpdateDelayed() ;
+				fWndHelper.UpdateCancel() ;
+				fWndHelper.DoZoom( _x,  _y, _zm, true, true ) ;
+				fWndHelper.UpdateDelayed() ;
 			}
 		}
 
@@ -1220,7 +1220,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				Graphics canvas ;
 				canvas = Graphics.FromImage( res ) ;
 				try {
-				  canvas.Clear(LorlaRel.RTL.__Global.WinFormsColor(zTXl.Color)) ;
+				  canvas.Clear(LorlaRel.RTL.__Global.WinFormsColor(fGIS_IView.Color)) ;
 
 				  DRAROVEL_Bitmap tmp;
 				  tmp = new DRAROVEL_Bitmap( bTXQ ) ;

@@ -55,7 +55,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     int I; ;
                     // The active renderer is kept in r so the finally block can put it back after
                     // the temporary one is freed.
-                    var r = ur.HTXk ;
+                    var r = ur.fRenderer ;
                     try {
                         if ( ur.DTX7 ) {
                             ur.RTRq.AssignDrawContext( ur.tTXv,
@@ -77,11 +77,11 @@ namespace LorlaRel.RENNORIX.WinForms
                             // the same renderer type is created. The flash draws into this new
                             // instance, sized to the full control at the current PPI and font
                             // scale.
-                            ur.HTXk.ReleaseContext();
-                            ur.HTXk = ur.HTXk.CreateInstance();
+                            ur.fRenderer.ReleaseContext();
+                            ur.fRenderer = ur.fRenderer.CreateInstance();
 
-                            ur.HTXk.CreateContext(ur as IGIS_ViewerParent,
-                                ur.zTXl as IGIS_Viewer,ur.RTRq, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
+                            ur.fRenderer.CreateContext(ur as IGIS_ViewerParent,
+                                ur.fGIS_IView as IGIS_Viewer,ur.RTRq, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
                                 ur.FontScale);
                             
                             
@@ -89,17 +89,17 @@ namespace LorlaRel.RENNORIX.WinForms
                             {
                                 // The labels register is reset so labels placed in an earlier
                                 // paint do not block labels in the flash pass.
-                                ur.zTXl.LabelsReg.Reset();
-                                ur.HTXk.PrepareDraw();
-                                ur.zTXl.BeginPaintInternal();
-                                ur.Draw(ur.HTXk,DRAROVEL_DrawMode.Flash);
+                                ur.fGIS_IView.LabelsReg.Reset();
+                                ur.fRenderer.PrepareDraw();
+                                ur.fGIS_IView.BeginPaintInternal();
+                                ur.Draw(ur.fRenderer,DRAROVEL_DrawMode.Flash);
                             }
                             finally
                             {
                                 // EndPaintInternal and AfterDraw run even if Draw throws, which
                                 // keeps BeginPaintInternal and PrepareDraw paired.
-                                ur.zTXl.EndPaintInternal();
-                                ur.HTXk.AfterDraw();
+                                ur.fGIS_IView.EndPaintInternal();
+                                ur.fRenderer.AfterDraw();
                             }
 
                             // FTRO stays true only while the flash loop runs, and the finally
@@ -137,16 +137,16 @@ namespace LorlaRel.RENNORIX.WinForms
                         // renderer is freed. Only after that is the saved renderer r put back and
                         // its context restored.
                         ur.zTRS = false ;
-                        ur.HTXk.ReleaseContext() ;
+                        ur.fRenderer.ReleaseContext() ;
                         ur.RTRq.Clear() ;
                         ;
-                        var obj = (object)ur.HTXk;
+                        var obj = (object)ur.fRenderer;
                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                        ur.HTXk = (DRAROVEL_RendererAbstract)obj;
-                        // This overwrites whatever FreeObject left in HTXk, so HTXk ends up as the
+                        ur.fRenderer = (DRAROVEL_RendererAbstract)obj;
+                        // This overwrites whatever FreeObject left in fRenderer, so fRenderer ends up as the
                         // renderer that was active before the flash.
-                        ur.HTXk = (DRAROVEL_RendererAbstract)r ;
-                        ur.HTXk.RestoreContext() ;
+                        ur.fRenderer = (DRAROVEL_RendererAbstract)r ;
+                        ur.fRenderer.RestoreContext() ;
                         // The final repaint draws the normal view with the original renderer once
                         // the flash is done.
                         ur.ControlRepaint() ;
