@@ -491,42 +491,42 @@ namespace LorlaRel.RENNORIX.WinForms {
 				if (_e.nativeCanvas)
 				{
 					if (_e.uq.TiledPaint)
-						_e.uq.XTRV.AssignDrawContext(_e.uq.tTXv, _e.uq.ITXi, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.tTXv, _e.uq.ITXi, null);
 					else
-						_e.uq.XTRV.AssignDrawContext(_e.uq.tTXv, _e.cnv, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.tTXv, _e.cnv, null);
 				}
 				else
 				{
-					if (_e.uq.XTRV.BaseMap != null)
+					if (_e.uq.FRenderContext.BaseMap != null)
 					{
 						// A base map that is not a DRAROVEL_Bitmap, or whose size differs from the
 						// control's, is discarded and recreated at the current size.
 						if (
-							!(_e.uq.XTRV.BaseMap is DRAROVEL_Bitmap) ||
-							(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap).Width != _e.uq.Width ||
-							(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap).Height != _e.uq.Height
+							!(_e.uq.FRenderContext.BaseMap is DRAROVEL_Bitmap) ||
+							(_e.uq.FRenderContext.BaseMap as DRAROVEL_Bitmap).Width != _e.uq.Width ||
+							(_e.uq.FRenderContext.BaseMap as DRAROVEL_Bitmap).Height != _e.uq.Height
 						)
-							_e.uq.XTRV.Clear();
+							_e.uq.FRenderContext.Clear();
 					}
 
-					if (_e.uq.XTRV.BaseMap == null)
-						_e.uq.XTRV.AssignBaseMap(null, true);
+					if (_e.uq.FRenderContext.BaseMap == null)
+						_e.uq.FRenderContext.AssignBaseMap(null, true);
 					else
-						_e.uq.fRenderer.ViewerClearBitmap(_e.uq.XTRV.BaseMap as DRAROVEL_Bitmap);
+						_e.uq.fRenderer.ViewerClearBitmap(_e.uq.FRenderContext.BaseMap as DRAROVEL_Bitmap);
 				}
 
 				// When topmost labels are on top they get a separate surface; otherwise they are
 				// drawn into the base map.
 				if (_e.uq.VTR9)
-					_e.uq.XTRV.AssignLabels(null, true);
+					_e.uq.FRenderContext.AssignLabels(null, true);
 				else
-					_e.uq.XTRV.AssignLabels(null, false);
+					_e.uq.FRenderContext.AssignLabels(null, false);
 
 				try
 				{
 					_e.uq.fRenderer.ReleaseContext();
 					_e.uq.fRenderer.CreateContext(
-					  _e.uq as IGIS_ViewerParent, _e.uq.fGIS_IView as IGIS_Viewer, _e.uq.XTRV, LorlaRel.RTL.__Global.Point(0, 0), _e.uq.Width, _e.uq.Height,
+					  _e.uq as IGIS_ViewerParent, _e.uq.fGIS_IView as IGIS_Viewer, _e.uq.FRenderContext, LorlaRel.RTL.__Global.Point(0, 0), _e.uq.Width, _e.uq.Height,
 					  _e.uq.PPI, _e.uq.FontScale
 					);
 
@@ -558,7 +558,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				}
 				finally
 				{
-					_e.uq.XTRV.ClearDrawContext();
+					_e.uq.FRenderContext.ClearDrawContext();
 
 					_e.uq.zTRS = false;
 				}

@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     && eTXd( ref dbl )
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendBitmaps(
-                                        dbl.uq.XTRV.BaseMap,
+                                        dbl.uq.FRenderContext.BaseMap,
                                         dbl.cnv,
                                         100,
                                         true
@@ -288,10 +288,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 if(    dbl.uq.fGIS_IView.IsTopmost
                                     && !dbl.uq.FTR4
-                                    && dbl.uq.XTRV.Labels  != null
+                                    && dbl.uq.FRenderContext.Labels  != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
-                                        dbl.uq.XTRV.Labels,
+                                        dbl.uq.FRenderContext.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
@@ -327,10 +327,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
 
                                     if(    dbl.uq.fGIS_IView.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                        && dbl.uq.FRenderContext.Labels  != null
                                     ) {
                                         dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
-                                            dbl.uq.XTRV.Labels,
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
@@ -821,18 +821,18 @@ namespace LorlaRel.RENNORIX.WinForms
                                         && ctx != null
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.BaseMap,
+                                            dbl.uq.FRenderContext.BaseMap,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                 }
 
                                     if(    dbl.uq.fGIS_IView.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                        && dbl.uq.FRenderContext.Labels  != null
                                         && !dbl.uq.FTR4
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.Labels,
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
@@ -888,10 +888,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
 
                                     if(    dbl.uq.fGIS_IView.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                        && dbl.uq.FRenderContext.Labels  != null
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.Labels,
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
