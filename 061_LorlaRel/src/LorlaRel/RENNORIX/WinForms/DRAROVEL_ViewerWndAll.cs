@@ -303,22 +303,22 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// Three paint paths: the Direct2D target, the alternate native surface, or plain
 				// GDI through the WM_PAINT Graphics. Only the GDI path has no basemap cache.
-				if (_e.uq.DTX7) {
-					if (_e.uq.QTXU == null) {
+				if (_e.uq.FDoubleBuffered) {
+					if (_e.uq.windowRenderTarget == null) {
 						// With no render target, paint is reported as not prepared and nothing
 						// starts drawing.
 						result = false;
 						return result;
 					}
 
-					_e.uq.QTXU.BeginDraw();
-					_e.wndCanvas = _e.uq.QTXU;
-					_e.paintCanvas = _e.uq.QTXU;
+					_e.uq.windowRenderTarget.BeginDraw();
+					_e.wndCanvas = _e.uq.windowRenderTarget;
+					_e.paintCanvas = _e.uq.windowRenderTarget;
 					_e.nativeCanvas = _e.uq.wTXD;
 					_e.basemapCache = true;
 					// Ratio of DIP size to pixel size. For example, 500 DIPs over 1000 pixels
 					// gives 0.5.
-					_e.rct_scale = _e.uq.QTXU.Size.Width / _e.uq.QTXU.PixelSize.Width;
+					_e.rct_scale = _e.uq.windowRenderTarget.Size.Width / _e.uq.windowRenderTarget.PixelSize.Width;
 				} else if (_e.uq.WTX2) {
 					_e.uq.uTOP();
 					if (!_e.uq.MTOo()) {
@@ -344,8 +344,8 @@ namespace LorlaRel.RENNORIX.WinForms {
 			{
 				object canvas ;
 
-				if (_e.uq.DTX7){
-					canvas = _e.uq.QTXU;
+				if (_e.uq.FDoubleBuffered){
+					canvas = _e.uq.windowRenderTarget;
 				}
 				else{
 					canvas = _e.uq.zTXe;
@@ -355,8 +355,8 @@ namespace LorlaRel.RENNORIX.WinForms {
 			}
 
 			internal static void finish_paint(ref uYI _e){
-				if (_e.uq.DTX7)
-					_e.uq.QTXU.EndDraw();
+				if (_e.uq.FDoubleBuffered)
+					_e.uq.windowRenderTarget.EndDraw();
 				if (_e.uq.WTX2){
 					_e.uq.LTOr(_e._e.Graphics);
 					_e.uq.ATOt(false);
@@ -491,9 +491,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 				if (_e.nativeCanvas)
 				{
 					if (_e.uq.TiledPaint)
-						_e.uq.FRenderContext.AssignDrawContext(_e.uq.tTXv, _e.uq.ITXi, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.uq.ITXi, null);
 					else
-						_e.uq.FRenderContext.AssignDrawContext(_e.uq.tTXv, _e.cnv, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.cnv, null);
 				}
 				else
 				{

@@ -866,7 +866,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			      return;
 			  }
 
-			  if ( DTX7 && ( QTXU is null ) )
+			  if ( FDoubleBuffered && ( windowRenderTarget is null ) )
 				 return ;
 
 			  // If the animated viewport no longer matches the visible extent, a delayed full
@@ -905,8 +905,8 @@ namespace LorlaRel.RENNORIX.WinForms
 					}
 
 					try {
-					  if ( DTX7 )
-						 context.AssignDrawContext( tTXv, null, QTXU);
+					  if ( FDoubleBuffered )
+						 context.AssignDrawContext( factoryWindows, null, windowRenderTarget);
 					  else if ( WTX2 )
 						 context.AssignDrawContext( null, null, YTXB);
 

@@ -43,9 +43,9 @@ namespace LorlaRel.RENNORIX.WinForms
                 if ( ur.oTXw != null )
                     ur.oTXw.Suspend( true ) ;
                 try {
-                    // In the DTX7 mode the flash needs QTXU as its draw target; with no target
+                    // In the FDoubleBuffered mode the flash needs windowRenderTarget as its draw target; with no target
                     // there is nothing to draw on.
-                    if ( ur.DTX7 && ur.QTXU is null )
+                    if ( ur.FDoubleBuffered && ur.windowRenderTarget is null )
                         return ;
                     // zTRS guards against re-entry. Application.DoEvents below can dispatch a
                     // message that calls this method again while a flash is still running.
@@ -57,10 +57,10 @@ namespace LorlaRel.RENNORIX.WinForms
                     // the temporary one is freed.
                     var r = ur.fRenderer ;
                     try {
-                        if ( ur.DTX7 ) {
-                            ur.RTRq.AssignDrawContext( ur.tTXv,
+                        if ( ur.FDoubleBuffered ) {
+                            ur.RTRq.AssignDrawContext( ur.factoryWindows,
                                                     null,
-                                                    ur.QTXU
+                                                    ur.windowRenderTarget
                                                    ) ;
                         } else if ( ur.WTX2 ) {
                             ur.RTRq.AssignDrawContext( null,
