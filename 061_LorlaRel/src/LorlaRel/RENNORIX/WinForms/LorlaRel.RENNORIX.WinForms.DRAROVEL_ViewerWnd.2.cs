@@ -526,7 +526,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     // When TideUp returns true, the tiler state is reset so all tiles are
                     // requested again.
-                    if( dbl.uq.oTXw.TideUp() ) {
+                    if( dbl.uq.fTilerHelper.TideUp() ) {
                         dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
                     }
 
@@ -575,7 +575,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     ) {
                         // The context is released in the finally block whatever happens during
                         // drawing.
-                        DRAROVEL_TilerContext ctx = dbl.uq.oTXw.GetContext() ;
+                        DRAROVEL_TilerContext ctx = dbl.uq.fTilerHelper.GetContext() ;
                         try {
 
                             // A null context leaves lTR5 null, and every overlay below checks for
@@ -619,7 +619,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                 /
                                                 ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
-                                var tile = dbl.uq.oTXw . GetScope(
+                                var tile = dbl.uq.fTilerHelper . GetScope(
                                     dbl.uq.aTXn,
                                     dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
@@ -632,7 +632,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 if( LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001 ) {
                                     for( l=tile.Left; l<=tile.Right; l++ ) {
                                         for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                            DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                            DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                                 tile.Scale,
                                                 l,
                                                 t,
@@ -651,8 +651,8 @@ namespace LorlaRel.RENNORIX.WinForms
                                                             dbl.wndCanvas,
                                                             rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                                 tile_info.Extent,
-                                                                dbl.uq.oTXw.TileSize,
-                                                                dbl.uq.oTXw.TileSize,
+                                                                dbl.uq.fTilerHelper.TileSize,
+                                                                dbl.uq.fTilerHelper.TileSize,
                                                                 1.0f
                                                             ) )
                                                         );
@@ -667,7 +667,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
                                 }
 
-                                tile = dbl.uq.oTXw . GetScope(
+                                tile = dbl.uq.fTilerHelper . GetScope(
                                     dbl.uq.VisibleExtent,
                                     dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
@@ -680,7 +680,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 for( l=tile.Left; l<=tile.Right; l++ ) {
                                     for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                        DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                        DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                             tile.Scale,
                                             l,
                                             t,
@@ -712,8 +712,8 @@ namespace LorlaRel.RENNORIX.WinForms
                                                         dbl.wndCanvas,
                                                         rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                             tile_info.Extent,
-                                                            dbl.uq.oTXw.TileSize,
-                                                            dbl.uq.oTXw.TileSize,
+                                                            dbl.uq.fTilerHelper.TileSize,
+                                                            dbl.uq.fTilerHelper.TileSize,
                                                             1.0f
                                                         ) )
                                                     );
@@ -735,7 +735,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateAll   :
                                                                     if( !scaled ) {
-                                                                        dbl.uq.oTXw.Request(
+                                                                        dbl.uq.fTilerHelper.Request(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
@@ -743,7 +743,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                                                         dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateLabels ;
                                                                     } else {
-                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                        dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
@@ -754,7 +754,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateLabels:
                                                                     if( scaled ) {
-                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                        dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
@@ -774,7 +774,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
                                 ) {
                                     dbl.uq.aTXn = dbl.uq.VisibleExtent ;
-                                    dbl.uq.oTXw. RequestRepaint() ;
+                                    dbl.uq.fTilerHelper. RequestRepaint() ;
                                 } else if( dbl.uq.fWndHelper.PendingUpdate ) {
                                     dbl.uq.fWndHelper.UpdateDelayed() ;
                                 }
@@ -856,7 +856,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     // frame. The tiler is suspended meanwhile, and Continue always
                                     // runs if Suspend succeeded.
                                     if( scaled ) {
-                                        if( dbl.uq.oTXw.Suspend( false ) ) {
+                                        if( dbl.uq.fTilerHelper.Suspend( false ) ) {
                                             try{
                                                 dbl.uq.fRenderer.RenderEditor( dbl.uq.ITXi ) ;
 
@@ -866,7 +866,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     dbl.uq.FOnPaintExtra
                                                 ) ;
                                             } finally {
-                                                dbl.uq.oTXw.Continue() ;
+                                                dbl.uq.fTilerHelper.Continue() ;
                                             }
                                         }
                                     }
@@ -917,7 +917,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             ) ;
 
                         } finally {
-                            dbl.uq.oTXw.ReleaseContext() ;
+                            dbl.uq.fTilerHelper.ReleaseContext() ;
                         }
 
                         dbl.nsid = 7 ;
@@ -944,7 +944,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             scaled = true ;
                         }
 
-                        var tile = dbl.uq.oTXw . GetScope(
+                        var tile = dbl.uq.fTilerHelper . GetScope(
                             dbl.uq.aTXn,
                             dbl.uq.fWndHelper.ActualExtent(),
                             forced_width,
@@ -966,7 +966,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         ) {
                             for( l=tile.Left; l<=tile.Right; l++ ) {
                                 for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                         tile.Scale,
                                         l,
                                         t,
@@ -986,8 +986,8 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                         dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
-                                                        dbl.uq.oTXw.TileSize,
-                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
                                                         1.0f
                                                     ) )
                                                 );
@@ -1010,7 +1010,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             }
                         } else {
                             if(    dbl.uq.fWndHelper.DesiredExtent.XMin != 0 ) {
-                                dbl.uq.oTXw.Request(
+                                dbl.uq.fTilerHelper.Request(
                                     dbl.uq.fWndHelper.DesiredExtent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
@@ -1018,7 +1018,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             }
                             // The scope uses the actual extent on both sides, so tiles are drawn
                             // at the current scale.
-                            tile = dbl.uq.oTXw . GetScope(
+                            tile = dbl.uq.fTilerHelper . GetScope(
                                 dbl.uq.fWndHelper.ActualExtent () ,
                                 dbl.uq.fWndHelper.ActualExtent (),
                                 dbl.uq.ControlCanvasWidth (),
@@ -1029,7 +1029,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             for( l=tile.Left; l<=tile.Right; l++ ) {
                                 for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                         tile.Scale,
                                         l,
                                         t,
@@ -1058,8 +1058,8 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                         dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
-                                                        dbl.uq.oTXw.TileSize,
-                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
                                                         1.0f
                                                     ) )
                                                 );
@@ -1086,7 +1086,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) < 0.001
                                 && LorlaRel.RTL.__Global.Abs( zoom_y - 1.0 ) < 0.001
                             ) {
-                                dbl.uq.oTXw. Request(
+                                dbl.uq.fTilerHelper. Request(
                                     tile.Extent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
@@ -1150,8 +1150,8 @@ namespace LorlaRel.RENNORIX.WinForms
                         return ;
                     }
 
-                    if( oTXw != null ) {
-                        oTXw.ClearCache() ;
+                    if( fTilerHelper != null ) {
+                        fTilerHelper.ClearCache() ;
                     }
 
                     // If any layer cannot paint in tiles, tiled drawing is turned off and GTX9

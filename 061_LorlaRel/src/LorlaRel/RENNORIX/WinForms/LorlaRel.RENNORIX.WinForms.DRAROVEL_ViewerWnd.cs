@@ -504,12 +504,12 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlExtentChanged()
 		{
-			// aTXn is reset to no-world before oTXw recalculates its extent. When that extent
-			// changed, oTXw's contents are cleared.
-			if ( oTXw != null ) {
+			// aTXn is reset to no-world before fTilerHelper recalculates its extent. When that extent
+			// changed, fTilerHelper's contents are cleared.
+			if ( fTilerHelper != null ) {
 				aTXn = LorlaRel.RENNORIX.__Global.GisNoWorld();
-				if ( oTXw.UpdateExtent() )
-					oTXw.ClearAll() ;
+				if ( fTilerHelper.UpdateExtent() )
+					fTilerHelper.ClearAll() ;
 			}
 		}
 
@@ -848,7 +848,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		/// <summary>
 		/// Redraws only the selection layer. It is skipped while any of the guard flags is set or a
-		/// gesture is active. oTXw is suspended for the duration and resumed in the outer finally,
+		/// gesture is active. fTilerHelper is suspended for the duration and resumed in the outer finally,
 		/// including on the early returns below.
 		/// </summary>
 		public void ControlUpdateSelection()
@@ -857,8 +857,8 @@ namespace LorlaRel.RENNORIX.WinForms
 					lTRH || fWndHelper.GestureActive()
 										 ) return;
 
-			if ( oTXw != null )
-			 oTXw.Suspend( true );
+			if ( fTilerHelper != null )
+			 fTilerHelper.Suspend( true );
 			try
 			{
 			  if ( View3D ) {
@@ -942,8 +942,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 			}
 			finally {
-				if ( oTXw != null )
-		  			oTXw.Continue();
+				if ( fTilerHelper != null )
+		  			fTilerHelper.Continue();
 			}
 		}
 

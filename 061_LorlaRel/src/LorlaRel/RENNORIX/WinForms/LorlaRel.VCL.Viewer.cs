@@ -38,10 +38,10 @@ namespace LorlaRel.RENNORIX.WinForms
                 if ( ur.View3D )
                     return ;
 
-                // oTXw is paused for the whole flash and resumed in the outer finally, even on an
+                // fTilerHelper is paused for the whole flash and resumed in the outer finally, even on an
                 // early return.
-                if ( ur.oTXw != null )
-                    ur.oTXw.Suspend( true ) ;
+                if ( ur.fTilerHelper != null )
+                    ur.fTilerHelper.Suspend( true ) ;
                 try {
                     // In the FDoubleBuffered mode the flash needs windowRenderTarget as its draw target; with no target
                     // there is nothing to draw on.
@@ -152,9 +152,9 @@ namespace LorlaRel.RENNORIX.WinForms
                         ur.ControlRepaint() ;
                     }
                 } finally {
-                    // oTXw is checked again, so a null there never throws.
-                    if ( ur.oTXw != null )
-                        ur.oTXw.Continue() ;
+                    // fTilerHelper is checked again, so a null there never throws.
+                    if ( ur.fTilerHelper != null )
+                        ur.fTilerHelper.Continue() ;
                 }
             }
         }
