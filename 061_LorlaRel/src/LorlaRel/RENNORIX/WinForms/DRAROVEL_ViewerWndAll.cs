@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 					canvas = _e.uq.windowRenderTarget;
 				}
 				else{
-					canvas = _e.uq.zTXe;
+					canvas = _e.uq.windowBitmap;
 				}
 
 				return canvas;
@@ -481,12 +481,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 			{
 				bool result = false;
 
-				// Reentrancy guard: a paint already in progress blocks this one unless FTRO is
+				// Reentrancy guard: a paint already in progress blocks this one unless flashInProgress is
 				// set. The flag is cleared in the outer finally.
-				if (_e.uq.zTRS && !_e.uq.FTRO)
+				if (_e.uq.paintInProgress && !_e.uq.flashInProgress)
 					return result;
 
-				_e.uq.zTRS = true;
+				_e.uq.paintInProgress = true;
 
 				if (_e.nativeCanvas)
 				{
@@ -560,7 +560,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				{
 					_e.uq.FRenderContext.ClearDrawContext();
 
-					_e.uq.zTRS = false;
+					_e.uq.paintInProgress = false;
 				}
 
 				return result;

@@ -106,29 +106,29 @@ namespace LorlaRel.RENNORIX.WinForms
                         ) {
                          {
                                 // When YTRh is set, drawing goes to a temporary paint that is
-                                // later flushed into zTXe and the window. Otherwise it draws
+                                // later flushed into windowBitmap and the window. Otherwise it draws
                                 // straight onto the window canvas.
                                 if( dbl.uq.YTRh ) {
 
                                     // A cache bitmap of the wrong size is released so it can be
                                     // recreated below at the current canvas size.
-                                    if( dbl.uq.zTXe != null) {
-                                        if(    dbl.uq.zTXe.Width  != dbl.uq.ControlCanvasWidth()
-                                            || dbl.uq.zTXe.Height != dbl.uq.ControlCanvasHeight()
+                                    if( dbl.uq.windowBitmap != null) {
+                                        if(    dbl.uq.windowBitmap.Width  != dbl.uq.ControlCanvasWidth()
+                                            || dbl.uq.windowBitmap.Height != dbl.uq.ControlCanvasHeight()
                                         ) {
                                             // FreeObject takes an object by ref, so the field goes
                                             // through a local and is written back with whatever
                                             // FreeObject left in it.
-                                            object obj = dbl.uq.zTXe ;
+                                            object obj = dbl.uq.windowBitmap ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.zTXe = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.uq.windowBitmap = ( DRAROVEL_Bitmap )obj ;
                                         }
                                     }
 
                                     // Runs both on first use and right after a size change
                                     // released the old bitmap.
-                                    if( dbl.uq.zTXe == null ) {
-                                        dbl.uq.zTXe = new DRAROVEL_Bitmap(
+                                    if( dbl.uq.windowBitmap == null ) {
+                                        dbl.uq.windowBitmap = new DRAROVEL_Bitmap(
                                             dbl.uq.ControlCanvasWidth (),
                                             dbl.uq.ControlCanvasHeight(),
                                             dbl.uq.fRenderer.BitmapFactory
@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 ) ;
 
                                 // Remembers which bitmap the fallback path should redraw.
-                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
                             }
 
                             // Overlays are skipped while InPaint is set.
@@ -338,21 +338,21 @@ namespace LorlaRel.RENNORIX.WinForms
                                 }
                             }
 
-                            // The temporary paint must be ended before it is flushed into zTXe and
-                            // onto the window. It is then freed, and zTXe becomes the bitmap the
+                            // The temporary paint must be ended before it is flushed into windowBitmap and
+                            // onto the window. It is then freed, and windowBitmap becomes the bitmap the
                             // fallback path redraws.
                             if( dbl.uq.YTRh ) {
                                 dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
                                 dbl.uq.fRenderer.ViewerFlushToFullCache(
                                     ref dbl.cnv,
-                                    dbl.uq.zTXe
+                                    dbl.uq.windowBitmap
                                 );
                                 dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                     dbl.wndCanvas,
                                     dbl.uq.ControlCanvasWidth(),
                                     dbl.uq.ControlCanvasHeight(),
                                     dbl.cnv,
-                                    dbl.uq.zTXe,
+                                    dbl.uq.windowBitmap,
                                     LorlaRel.RTL.__Global.Rect(
                                         0,
                                         0,
@@ -361,17 +361,17 @@ namespace LorlaRel.RENNORIX.WinForms
                                     )
                                 );
                                 dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
-                                dbl.uq.bTXQ = dbl.uq.zTXe ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.windowBitmap ;
                             }
 
                             dbl.nsid = 7 ;
                         } else {
 
-                            // When ATRb is set, the fallback redraws bTXz instead of the previous
-                            // cached bitmap. ATRb is cleared in the finally block, so this applies
+                            // When redrawLayerBitmap is set, the fallback redraws bTXz instead of the previous
+                            // cached bitmap. redrawLayerBitmap is cleared in the finally block, so this applies
                             // to one paint only.
-                            if( dbl.uq.ATRb ) {
-                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                            if( dbl.uq.redrawLayerBitmap ) {
+                                dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
                             }
 
                             dbl.uq.rTXh.LockBitmap() ;
@@ -438,7 +438,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // UTRn chooses which cached bitmap sits under the progress bitmap.
                                 if( dbl.uq.UTRn ) {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
-                                        dbl.uq.bTXQ,
+                                        dbl.uq.lastDrawnBitmap,
                                         dbl. wndCanvas,
                                         rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.mTRw
@@ -461,7 +461,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 );
                             } else {
                                 dbl.uq.fRenderer.ViewerDrawCacheEx(
-                                    dbl.uq.bTXQ,
+                                    dbl.uq.lastDrawnBitmap,
                                     dbl. wndCanvas,
                                     rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                                 );
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     } finally {
                         // Reset on every exit path, so a forced bTXz redraw never carries over to
                         // the next paint.
-                        dbl.uq.ATRb = false ;
+                        dbl.uq.redrawLayerBitmap = false ;
                         dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 /// <summary>
                 /// Paints one frame from the tiler. When the view is unscaled and matches the
-                /// canvas size, it draws tiles from the previous extent (aTXn), then the current
+                /// canvas size, it draws tiles from the previous extent (previousTiledExtent), then the current
                 /// ones, then overlays on a temporary paint. Otherwise it stretches cached tiles to
                 /// fit the scaled view.
                 /// </summary>
@@ -604,23 +604,23 @@ namespace LorlaRel.RENNORIX.WinForms
                             try {
                                 // On the first paint there is no previous extent, so the visible
                                 // extent is used and zoom becomes 1.
-                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.aTXn )
+                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.previousTiledExtent )
                                 ) {
-                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
+                                    dbl.uq.previousTiledExtent = dbl.uq.VisibleExtent ;
                                 }
 
                                 // zoom is the ratio of the previous width to the current width.
                                 // For example, 200 over 100 gives 2.0 after zooming in. Within
                                 // 0.001 of 1.0 counts as no zoom.
-                                double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                                double zoom_x = ( dbl.uq.previousTiledExtent.XMax - dbl.uq.previousTiledExtent.XMin )
                                                 /
                                                 ( dbl.uq.VisibleExtent.XMax - dbl.uq.VisibleExtent.XMin ) ;
-                                double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                double zoom_y = ( dbl.uq.previousTiledExtent.YMax - dbl.uq.previousTiledExtent.YMin )
                                                 /
                                                 ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
                                 var tile = dbl.uq.fTilerHelper . GetScope(
-                                    dbl.uq.aTXn,
+                                    dbl.uq.previousTiledExtent,
                                     dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
@@ -773,7 +773,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     scaled
                                     && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
                                 ) {
-                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
+                                    dbl.uq.previousTiledExtent = dbl.uq.VisibleExtent ;
                                     dbl.uq.fTilerHelper. RequestRepaint() ;
                                 } else if( dbl.uq.fWndHelper.PendingUpdate ) {
                                     dbl.uq.fWndHelper.UpdateDelayed() ;
@@ -945,16 +945,16 @@ namespace LorlaRel.RENNORIX.WinForms
                         }
 
                         var tile = dbl.uq.fTilerHelper . GetScope(
-                            dbl.uq.aTXn,
+                            dbl.uq.previousTiledExtent,
                             dbl.uq.fWndHelper.ActualExtent(),
                             forced_width,
                             forced_height
                         );
 
-                        double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                        double zoom_x = ( dbl.uq.previousTiledExtent.XMax - dbl.uq.previousTiledExtent.XMin )
                                     /
                                  ( dbl.uq.fWndHelper.ActualExtent().XMax - dbl.uq.fWndHelper.ActualExtent().XMin ) ;
-                        double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                        double zoom_y = ( dbl.uq.previousTiledExtent.YMax - dbl.uq.previousTiledExtent.YMin )
                                     /
                                  ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
@@ -1075,7 +1075,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // A complete frame becomes the previous extent for the next zoom.
                             if( scaled ) {
-                                dbl.uq.aTXn = dbl.uq.fWndHelper.ActualExtent () ;
+                                dbl.uq.previousTiledExtent = dbl.uq.fWndHelper.ActualExtent () ;
                             } else if( dbl.uq.fWndHelper.PendingUpdate ) {
                                 dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
@@ -1107,7 +1107,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         dbl.nsid = 6 ;
                     }
 
-                    dbl.uq.ATRb = false ;
+                    dbl.uq.redrawLayerBitmap = false ;
                     dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,

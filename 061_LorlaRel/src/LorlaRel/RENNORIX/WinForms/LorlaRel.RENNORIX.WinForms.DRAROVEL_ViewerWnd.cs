@@ -20,6 +20,19 @@ namespace LorlaRel.RENNORIX.WinForms
 	                                    , IGIS_ViewerParent
 	                                    , IGIS_ViewerWnd
 	{
+		// State this half uses and no other part declared (its obfuscated names are in the
+		// history): the paint and flash re-entry guards, the canvas size a texture draw sets
+		// (0 = the client size), the extent the previous tiles were drawn for, and the bitmaps
+		// the window paint composes into and falls back to.
+		internal bool paintInProgress;
+		internal bool flashInProgress;
+		internal int canvasWidthOverride;
+		internal int canvasHeightOverride;
+		internal DRAROVEL_Extent previousTiledExtent;
+		internal bool redrawLayerBitmap;
+		internal DRAROVEL_Bitmap lastDrawnBitmap;
+		internal DRAROVEL_Bitmap windowBitmap;
+
 		#region DRAROVEL_IViewerWnd
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
@@ -504,10 +517,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlExtentChanged()
 		{
-			// aTXn is reset to no-world before fTilerHelper recalculates its extent. When that extent
+			// previousTiledExtent is reset to no-world before fTilerHelper recalculates its extent. When that extent
 			// changed, fTilerHelper's contents are cleared.
 			if ( fTilerHelper != null ) {
-				aTXn = LorlaRel.RENNORIX.__Global.GisNoWorld();
+				previousTiledExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
 				if ( fTilerHelper.UpdateExtent() )
 					fTilerHelper.ClearAll() ;
 			}
@@ -515,7 +528,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public int ControlCanvasHeight()
 		{
-			return (gTXf  != 0 ? gTXf  : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Height ) ) ;
+			return (canvasHeightOverride  != 0 ? canvasHeightOverride  : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Height ) ) ;
 		}
 
 		public Single ControlCanvasScale()
@@ -525,12 +538,12 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public int ControlCanvasWidth()
 		{
-			return (XTXC != 0 ? XTXC : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Width ) ) ;
+			return (canvasWidthOverride != 0 ? canvasWidthOverride : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Width ) ) ;
 		}
 
 		public void ControlClose()
 		{
-			bTXQ = null ;
+			lastDrawnBitmap = null ;
 		}
 
 		public void ControlDrawTexture(Object _bmp, DRAROVEL_Extent _extent, Int32 _ppi)
@@ -561,12 +574,12 @@ namespace LorlaRel.RENNORIX.WinForms
 				try
 				{
 					res = ( _bmp as DRAROVEL_Bitmap ).NativeBitmap as System.Drawing.Bitmap ;
-					// While XTXC and gTXf are nonzero, ControlCanvasWidth and ControlCanvasHeight
+					// While canvasWidthOverride and canvasHeightOverride are nonzero, ControlCanvasWidth and ControlCanvasHeight
 					// report the bitmap size instead of the client rectangle. With a 1024x768
 					// texture, the canvas reads 1024x768 until the finally resets both fields to
 					// 0.
-					XTXC = res.Width ;
-					gTXf  = res.Height ;
+					canvasWidthOverride = res.Width ;
+					canvasHeightOverride  = res.Height ;
 					// Restricted dragging is switched off before VisibleExtent is set, which lets
 					// _extent be applied as given. Setting the extent first could let the
 					// restriction alter it.
@@ -700,8 +713,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally
 				{
-					XTXC = 0 ;
-					gTXf  = 0 ;
+					canvasWidthOverride = 0 ;
+					canvasHeightOverride  = 0 ;
 					VisibleExtent = vise ;
 					RestrictedDrag = rd ;
 				}
@@ -879,11 +892,11 @@ namespace LorlaRel.RENNORIX.WinForms
 				return ;
 			  }
 
-			  // zTRS guards against reentrancy. The same flag is used by PrintBmp, so a selection
+			  // paintInProgress guards against reentrancy. The same flag is used by PrintBmp, so a selection
 			  // update and a bitmap print never run at once.
-			  if ( zTRS ) return ;  // VT#38
+			  if ( paintInProgress ) return ;  // VT#38
 
-				zTRS = true ;
+				paintInProgress = true ;
 				try {
 					DRAROVEL_RendererContext context = default(DRAROVEL_RendererContext);
 					// In tiled mode the selection can only be drawn when a tiled context exists.
@@ -938,7 +951,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally
 				{
-					zTRS = false ;
+					paintInProgress = false ;
 				}
 			}
 			finally {
@@ -1057,10 +1070,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			// Returns without drawing when a selection update or another print is in progress. In
 			// that case _bmp is left untouched and may still be null.
-			if ( zTRS )
+			if ( paintInProgress )
 			  return ;
 
-			zTRS = true ;
+			paintInProgress = true ;
 			try {
 				DRAROVEL_Bitmap bitmap;
 				if (_bmp != null)
@@ -1072,7 +1085,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				uTOq( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
 				if (_bmp == null) _bmp = bitmap;
 			} finally {
-				zTRS = false ;
+				paintInProgress = false ;
 			}
 		}
 
@@ -1113,10 +1126,10 @@ namespace LorlaRel.RENNORIX.WinForms
 									   DRAROVEL_Extent _extent, ref double _scale, bool _full
 									 )
 		{
-			if ( zTRS )
+			if ( paintInProgress )
 			  return ;
 
-			zTRS = true ;
+			paintInProgress = true ;
 			try {
 
 				System.Drawing.Bitmap bitmap;
@@ -1128,7 +1141,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				 uTOq( bitmap , _extent, ref _scale, _full ) ;
 				 if (_bmp == null) _bmp = bitmap;
 			} finally {
-				zTRS = false ;
+				paintInProgress = false ;
 			}
 
 		}
@@ -1209,12 +1222,12 @@ namespace LorlaRel.RENNORIX.WinForms
 		public System.Drawing.Bitmap GetCacheBitmap()
 		{
 			System.Drawing.Bitmap res = null ;
-			if ( bTXQ != null )
+			if ( lastDrawnBitmap != null )
 			{
 				// Returns a premultiplied 32-bit copy of the cache, composited over the map color,
 				// or null when there is no cache. The caller owns the returned bitmap.
-				res = new System.Drawing.Bitmap( bTXQ.Width,
-									   bTXQ.Height ,
+				res = new System.Drawing.Bitmap( lastDrawnBitmap.Width,
+									   lastDrawnBitmap.Height ,
 									   System.Drawing.Imaging.PixelFormat.Format32bppPArgb
 									 ) ;
 				Graphics canvas ;
@@ -1223,7 +1236,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				  canvas.Clear(LorlaRel.RTL.__Global.WinFormsColor(fGIS_IView.Color)) ;
 
 				  DRAROVEL_Bitmap tmp;
-				  tmp = new DRAROVEL_Bitmap( bTXQ ) ;
+				  tmp = new DRAROVEL_Bitmap( lastDrawnBitmap ) ;
 				  try
 				  {
                      LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(canvas, tmp.NativeBitmap as System.Drawing.Bitmap, 100);

@@ -47,11 +47,11 @@ namespace LorlaRel.RENNORIX.WinForms
                     // there is nothing to draw on.
                     if ( ur.FDoubleBuffered && ur.windowRenderTarget is null )
                         return ;
-                    // zTRS guards against re-entry. Application.DoEvents below can dispatch a
+                    // paintInProgress guards against re-entry. Application.DoEvents below can dispatch a
                     // message that calls this method again while a flash is still running.
-                    if ( ur.zTRS )
+                    if ( ur.paintInProgress )
                         return ;
-                    ur.zTRS = true ;
+                    ur.paintInProgress = true ;
                     int I; ;
                     // The active renderer is kept in r so the finally block can put it back after
                     // the temporary one is freed.
@@ -102,9 +102,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                 ur.fRenderer.AfterDraw();
                             }
 
-                            // FTRO stays true only while the flash loop runs, and the finally
+                            // flashInProgress stays true only while the flash loop runs, and the finally
                             // clears it even if a repaint throws.
-                            ur.FTRO = true ;
+                            ur.flashInProgress = true ;
                             try {
                                 // Each pass shows the selection, pumps messages so the repaint
                                 // reaches the screen, waits, hides it and pumps again. The wait
@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         LorlaRel.RTL.__Global.Sleep( _delay ) ;
                                 }
                             } finally {
-                                ur.FTRO = false ;
+                                ur.flashInProgress = false ;
                             }
                         } finally {
                         }
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         // renderer's context and RTRq are then released, and the temporary
                         // renderer is freed. Only after that is the saved renderer r put back and
                         // its context restored.
-                        ur.zTRS = false ;
+                        ur.paintInProgress = false ;
                         ur.fRenderer.ReleaseContext() ;
                         ur.RTRq.Clear() ;
                         ;
