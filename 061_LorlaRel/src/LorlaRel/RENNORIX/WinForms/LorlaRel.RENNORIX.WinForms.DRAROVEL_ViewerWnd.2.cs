@@ -67,23 +67,23 @@ namespace LorlaRel.RENNORIX.WinForms
                 ) {
                     // The background is drawn first, so an empty viewer still shows the viewer
                     // color.
-                    dbl.uq.HTXk.ViewerDrawBackground(
+                    dbl.uq.fRenderer.ViewerDrawBackground(
                         dbl.wndCanvas,
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
-                        dbl.uq.zTXl.Color
+                        dbl.uq.fGIS_IView.Color
                     ) ;
 
                     // Starts at 0, so an early return or an exception before either path finishes
                     // notifies no subscribers.
                     dbl.nsid = 0 ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaintRenderer
                     ) ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaint
@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         // bitmap check passes, the bitmap matches the canvas size exactly, and no
                         // progress bitmap is pending. Any mismatch falls back to stretching the
                         // last cached image.
-                        if(    !dbl.uq.QTXZ. IsScaled()
+                        if(    !dbl.uq.fWndHelper. IsScaled()
                             &&  TTXu( ref dbl, dbl.uq.bTXz )
                             &&  dbl.uq.bTXz.Width  == dbl.uq.ControlCanvasWidth ()
                             &&  dbl.uq.bTXz.Height == dbl.uq.ControlCanvasHeight()
@@ -106,42 +106,42 @@ namespace LorlaRel.RENNORIX.WinForms
                         ) {
                          {
                                 // When YTRh is set, drawing goes to a temporary paint that is
-                                // later flushed into zTXe and the window. Otherwise it draws
+                                // later flushed into windowBitmap and the window. Otherwise it draws
                                 // straight onto the window canvas.
                                 if( dbl.uq.YTRh ) {
 
                                     // A cache bitmap of the wrong size is released so it can be
                                     // recreated below at the current canvas size.
-                                    if( dbl.uq.zTXe != null) {
-                                        if(    dbl.uq.zTXe.Width  != dbl.uq.ControlCanvasWidth()
-                                            || dbl.uq.zTXe.Height != dbl.uq.ControlCanvasHeight()
+                                    if( dbl.uq.windowBitmap != null) {
+                                        if(    dbl.uq.windowBitmap.Width  != dbl.uq.ControlCanvasWidth()
+                                            || dbl.uq.windowBitmap.Height != dbl.uq.ControlCanvasHeight()
                                         ) {
                                             // FreeObject takes an object by ref, so the field goes
                                             // through a local and is written back with whatever
                                             // FreeObject left in it.
-                                            object obj = dbl.uq.zTXe ;
+                                            object obj = dbl.uq.windowBitmap ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.zTXe = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.uq.windowBitmap = ( DRAROVEL_Bitmap )obj ;
                                         }
                                     }
 
                                     // Runs both on first use and right after a size change
                                     // released the old bitmap.
-                                    if( dbl.uq.zTXe == null ) {
-                                        dbl.uq.zTXe = new DRAROVEL_Bitmap(
+                                    if( dbl.uq.windowBitmap == null ) {
+                                        dbl.uq.windowBitmap = new DRAROVEL_Bitmap(
                                             dbl.uq.ControlCanvasWidth (),
                                             dbl.uq.ControlCanvasHeight(),
-                                            dbl.uq.HTXk.BitmapFactory
+                                            dbl.uq.fRenderer.BitmapFactory
                                         ) ;
                                     }
 
-                                    dbl.cnv = dbl.uq.HTXk.ViewerCreateTemporaryPaint(
+                                    dbl.cnv = dbl.uq.fRenderer.ViewerCreateTemporaryPaint(
                                         dbl.uq.ControlCanvasWidth (),
                                         dbl.uq.ControlCanvasHeight(),
                                         TTXt( ref dbl )
                                     ) ;
 
-                                    dbl.uq.HTXk.ViewerBeginDrawOnTemporaryPaint(
+                                    dbl.uq.fRenderer.ViewerBeginDrawOnTemporaryPaint(
                                         dbl.cnv,
                                         DRAROVEL_Color.None
                                     ) ;
@@ -190,10 +190,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                             dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
                                         }
 
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.basemapBmp,
                                             dbl.cnv,
-                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                 dbl.uq.rTXh.Extent,
                                                 dbl.uq.rTXh.Bitmap.Width,
                                                 dbl.uq.rTXh.Bitmap.Height,
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 // The main layer bitmap is blended over the basemap at full
                                 // opacity, so the basemap stays underneath.
-                                dbl.uq.HTXk.ViewerBlendBitmaps(
+                                dbl.uq.fRenderer.ViewerBlendBitmaps(
                                     dbl.uq.bTXz,
                                     dbl.cnv,
                                     100,
@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 ) ;
 
                                 // Remembers which bitmap the fallback path should redraw.
-                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
                             }
 
                             // Overlays are skipped while InPaint is set.
@@ -245,17 +245,17 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // what.
                                 if(    dbl.uq.sTRp.Selection != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.sTRp.Selection,
                                         dbl.cnv,
-                                        dbl.uq.zTXl.SelectionTransparency,
+                                        dbl.uq.fGIS_IView.SelectionTransparency,
                                         true
                                     ) ;
                                 }
 
                                 if(    dbl.uq.sTRp.Charts    != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.sTRp.Charts,
                                         dbl.cnv,
                                         100,
@@ -268,30 +268,30 @@ namespace LorlaRel.RENNORIX.WinForms
                                 if(    !dbl.uq.FTR4
                                     && dbl.uq.sTRp.Labels  != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                         dbl.uq.sTRp.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.zTXl.IsTopmost
+                                if(    dbl.uq.fGIS_IView.IsTopmost
                                     && eTXd( ref dbl )
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
-                                        dbl.uq.XTRV.BaseMap,
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                        dbl.uq.FRenderContext.BaseMap,
                                         dbl.cnv,
                                         100,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.zTXl.IsTopmost
+                                if(    dbl.uq.fGIS_IView.IsTopmost
                                     && !dbl.uq.FTR4
-                                    && dbl.uq.XTRV.Labels  != null
+                                    && dbl.uq.FRenderContext.Labels  != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
-                                        dbl.uq.XTRV.Labels,
+                                    dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
+                                        dbl.uq.FRenderContext.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 if(    dbl.uq.RTRq . BaseMap != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.RTRq . BaseMap,
                                         dbl.cnv,
                                         dbl.uq.WTRN ,
@@ -307,9 +307,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) ;
                                 }
 
-                                dbl.uq.HTXk.RenderEditor( dbl.cnv ) ;
+                                dbl.uq.fRenderer.RenderEditor( dbl.cnv ) ;
 
-                                dbl.uq.HTXk.PaintExtra(
+                                dbl.uq.fRenderer.PaintExtra(
                                     dbl.uq as IGIS_ViewerWnd,
                                     dbl.cnv,
                                     dbl.uq.FOnPaintExtra
@@ -319,18 +319,18 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // skipped above.
                                 if( dbl.uq.FTR4 ) {
                                     if( dbl.uq.sTRp.Labels != null) {
-                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
+                                        dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                             dbl.uq.sTRp.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
+                                        && dbl.uq.FRenderContext.Labels  != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
-                                            dbl.uq.XTRV.Labels,
+                                        dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
@@ -338,21 +338,21 @@ namespace LorlaRel.RENNORIX.WinForms
                                 }
                             }
 
-                            // The temporary paint must be ended before it is flushed into zTXe and
-                            // onto the window. It is then freed, and zTXe becomes the bitmap the
+                            // The temporary paint must be ended before it is flushed into windowBitmap and
+                            // onto the window. It is then freed, and windowBitmap becomes the bitmap the
                             // fallback path redraws.
                             if( dbl.uq.YTRh ) {
-                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
-                                dbl.uq.HTXk.ViewerFlushToFullCache(
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
+                                dbl.uq.fRenderer.ViewerFlushToFullCache(
                                     ref dbl.cnv,
-                                    dbl.uq.zTXe
+                                    dbl.uq.windowBitmap
                                 );
-                                dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                                dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                     dbl.wndCanvas,
                                     dbl.uq.ControlCanvasWidth(),
                                     dbl.uq.ControlCanvasHeight(),
                                     dbl.cnv,
-                                    dbl.uq.zTXe,
+                                    dbl.uq.windowBitmap,
                                     LorlaRel.RTL.__Global.Rect(
                                         0,
                                         0,
@@ -360,18 +360,18 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.ControlCanvasHeight()
                                     )
                                 );
-                                dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
-                                dbl.uq.bTXQ = dbl.uq.zTXe ;
+                                dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.windowBitmap ;
                             }
 
                             dbl.nsid = 7 ;
                         } else {
 
-                            // When ATRb is set, the fallback redraws bTXz instead of the previous
-                            // cached bitmap. ATRb is cleared in the finally block, so this applies
+                            // When redrawLayerBitmap is set, the fallback redraws bTXz instead of the previous
+                            // cached bitmap. redrawLayerBitmap is cleared in the finally block, so this applies
                             // to one paint only.
-                            if( dbl.uq.ATRb ) {
-                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                            if( dbl.uq.redrawLayerBitmap ) {
+                                dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
                             }
 
                             dbl.uq.rTXh.LockBitmap() ;
@@ -402,10 +402,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
                                     }
 
-                                    dbl.uq.HTXk.ViewerStretchBitmapFastEx(
+                                    dbl.uq.fRenderer.ViewerStretchBitmapFastEx(
                                         dbl.basemapBmp,
                                         dbl.wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                             dbl.uq.rTXh.Extent,
                                             dbl.uq.rTXh.Bitmap.Width,
                                             dbl.uq.rTXh.Bitmap.Height,
@@ -424,7 +424,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 dbl.uq.rTXh.Request(
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight(),
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.RotationPoint,
                                     dbl.uq.RotationAngle
                                 ) ;
@@ -437,22 +437,22 @@ namespace LorlaRel.RENNORIX.WinForms
                             if( TTXu( ref dbl, dbl.uq.TTXK ) ) {
                                 // UTRn chooses which cached bitmap sits under the progress bitmap.
                                 if( dbl.uq.UTRn ) {
-                                    dbl.uq.HTXk.ViewerDrawCacheEx(
-                                        dbl.uq.bTXQ,
+                                    dbl.uq.fRenderer.ViewerDrawCacheEx(
+                                        dbl.uq.lastDrawnBitmap,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
+                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.mTRw
                                     ) ;
                                 }  else {
-                                    dbl.uq.HTXk.ViewerDrawCacheEx(
+                                    dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.bTXz,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
+                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.mTRw
                                     ) ;
                                 }
 
-                                dbl.uq.HTXk.ViewerDrawProgressBitmapEx(
+                                dbl.uq.fRenderer.ViewerDrawProgressBitmapEx(
                                     dbl.uq.TTXK,
                                     dbl.wndCanvas,
                                     LorlaRel.RTL.__Global.Rect( 0, 0,
@@ -460,10 +460,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                     dbl.uq.ControlCanvasHeight() )
                                 );
                             } else {
-                                dbl.uq.HTXk.ViewerDrawCacheEx(
-                                    dbl.uq.bTXQ,
+                                dbl.uq.fRenderer.ViewerDrawCacheEx(
+                                    dbl.uq.lastDrawnBitmap,
                                     dbl. wndCanvas,
-                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                                 );
                             }
 
@@ -472,21 +472,21 @@ namespace LorlaRel.RENNORIX.WinForms
                     } finally {
                         // Reset on every exit path, so a forced bTXz redraw never carries over to
                         // the next paint.
-                        dbl.uq.ATRb = false ;
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.redrawLayerBitmap = false ;
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             dbl.uq.FOnAfterPaint
                         ) ;
 
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             dbl.uq.FOnAfterPaintRenderer
                         ) ;
 
                         if( dbl.uq.Graticule.Enabled) {
-                            dbl.uq.HTXk.PaintExtra(
+                            dbl.uq.fRenderer.PaintExtra(
                                 dbl.uq as IGIS_ViewerWnd,
                                 dbl.wndCanvas,
                                 new DRAROVEL_RendererEvent( dbl.uq.fTOV )
@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 /// <summary>
                 /// Paints one frame from the tiler. When the view is unscaled and matches the
-                /// canvas size, it draws tiles from the previous extent (aTXn), then the current
+                /// canvas size, it draws tiles from the previous extent (previousTiledExtent), then the current
                 /// ones, then overlays on a temporary paint. Otherwise it stretches cached tiles to
                 /// fit the scaled view.
                 /// </summary>
@@ -526,15 +526,15 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     // When TideUp returns true, the tiler state is reset so all tiles are
                     // requested again.
-                    if( dbl.uq.oTXw.TideUp() ) {
+                    if( dbl.uq.fTilerHelper.TideUp() ) {
                         dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
                     }
 
-                    dbl.uq.HTXk.ViewerDrawBackground(
+                    dbl.uq.fRenderer.ViewerDrawBackground(
                         dbl.wndCanvas,
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
-                        dbl.uq.zTXl.Color
+                        dbl.uq.fGIS_IView.Color
                     ) ;
 
                     // Returns after the background is drawn. No hooks run and nothing is notified
@@ -543,9 +543,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     dbl.nsid = 0 ;
 
-                    dbl.uq.HTXk.Setup(
+                    dbl.uq.fRenderer.Setup(
                         dbl.uq as IGIS_ViewerParent,
-                        dbl.uq.zTXl as IGIS_Viewer,
+                        dbl.uq.fGIS_IView as IGIS_Viewer,
                         LorlaRel.RTL.__Global.Point( 0, 0 ),
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
@@ -553,14 +553,14 @@ namespace LorlaRel.RENNORIX.WinForms
                         dbl.uq.FontScale
                     ) ;
 
-                    dbl.uq.HTXk.PrepareDraw() ;
+                    dbl.uq.fRenderer.PrepareDraw() ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaintRenderer
                     ) ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaint
@@ -568,14 +568,14 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     // The direct path requires no zoom or scale, no progress bitmap, and an
                     // original rect exactly the size of the canvas.
-                    if(    !dbl.uq.QTXZ. IsScaled()
+                    if(    !dbl.uq.fWndHelper. IsScaled()
                         && dbl.uq. TTXK    == null
-                        && dbl.uq.QTXZ.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
-                        && dbl.uq.QTXZ.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
+                        && dbl.uq.fWndHelper.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
+                        && dbl.uq.fWndHelper.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
                     ) {
                         // The context is released in the finally block whatever happens during
                         // drawing.
-                        DRAROVEL_TilerContext ctx = dbl.uq.oTXw.GetContext() ;
+                        DRAROVEL_TilerContext ctx = dbl.uq.fTilerHelper.GetContext() ;
                         try {
 
                             // A null context leaves lTR5 null, and every overlay below checks for
@@ -588,40 +588,40 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // The previous frame's temporary paint is freed before a fresh one of
                             // the current size is created.
-                            dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
+                            dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
 
-                            dbl.uq.ITXi = dbl.uq.HTXk . ViewerCreateTemporaryPaint(
+                            dbl.uq.ITXi = dbl.uq.fRenderer . ViewerCreateTemporaryPaint(
                                 dbl.uq.ControlCanvasWidth(),
                                 dbl.uq.ControlCanvasHeight(),
                                 dbl.paintCanvas
                             ) ;
 
-                            dbl.uq.HTXk . ViewerBeginDrawOnTemporaryPaint(
+                            dbl.uq.fRenderer . ViewerBeginDrawOnTemporaryPaint(
                                 dbl.uq.ITXi,
-                                dbl.uq.zTXl.Color
+                                dbl.uq.fGIS_IView.Color
                             ) ;
 
                             try {
                                 // On the first paint there is no previous extent, so the visible
                                 // extent is used and zoom becomes 1.
-                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.aTXn )
+                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.previousTiledExtent )
                                 ) {
-                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
+                                    dbl.uq.previousTiledExtent = dbl.uq.VisibleExtent ;
                                 }
 
                                 // zoom is the ratio of the previous width to the current width.
                                 // For example, 200 over 100 gives 2.0 after zooming in. Within
                                 // 0.001 of 1.0 counts as no zoom.
-                                double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                                double zoom_x = ( dbl.uq.previousTiledExtent.XMax - dbl.uq.previousTiledExtent.XMin )
                                                 /
                                                 ( dbl.uq.VisibleExtent.XMax - dbl.uq.VisibleExtent.XMin ) ;
-                                double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                double zoom_y = ( dbl.uq.previousTiledExtent.YMax - dbl.uq.previousTiledExtent.YMin )
                                                 /
-                                                ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+                                                ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
-                                var tile = dbl.uq.oTXw . GetScope(
-                                    dbl.uq.aTXn,
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                var tile = dbl.uq.fTilerHelper . GetScope(
+                                    dbl.uq.previousTiledExtent,
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -632,7 +632,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 if( LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001 ) {
                                     for( l=tile.Left; l<=tile.Right; l++ ) {
                                         for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                            DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                            DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                                 tile.Scale,
                                                 l,
                                                 t,
@@ -646,13 +646,13 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     try {
                                                         if( tile_info.Subtiles[i].Bitmap == null ) continue ;
 
-                                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                             tile_info.Subtiles[i].Bitmap,
                                                             dbl.wndCanvas,
-                                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                                 tile_info.Extent,
-                                                                dbl.uq.oTXw.TileSize,
-                                                                dbl.uq.oTXw.TileSize,
+                                                                dbl.uq.fTilerHelper.TileSize,
+                                                                dbl.uq.fTilerHelper.TileSize,
                                                                 1.0f
                                                             ) )
                                                         );
@@ -667,9 +667,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
                                 }
 
-                                tile = dbl.uq.oTXw . GetScope(
+                                tile = dbl.uq.fTilerHelper . GetScope(
                                     dbl.uq.VisibleExtent,
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -680,7 +680,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 for( l=tile.Left; l<=tile.Right; l++ ) {
                                     for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                        DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                        DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                             tile.Scale,
                                             l,
                                             t,
@@ -707,13 +707,13 @@ namespace LorlaRel.RENNORIX.WinForms
                                                         scaled = false ;
                                                     }
 
-                                                    dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                    dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                         tile_info.Subtiles[i].Bitmap,
                                                         dbl.wndCanvas,
-                                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                             tile_info.Extent,
-                                                            dbl.uq.oTXw.TileSize,
-                                                            dbl.uq.oTXw.TileSize,
+                                                            dbl.uq.fTilerHelper.TileSize,
+                                                            dbl.uq.fTilerHelper.TileSize,
                                                             1.0f
                                                         ) )
                                                     );
@@ -735,7 +735,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateAll   :
                                                                     if( !scaled ) {
-                                                                        dbl.uq.oTXw.Request(
+                                                                        dbl.uq.fTilerHelper.Request(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
@@ -743,7 +743,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                                                         dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateLabels ;
                                                                     } else {
-                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                        dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
@@ -754,7 +754,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateLabels:
                                                                     if( scaled ) {
-                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                        dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
@@ -773,30 +773,30 @@ namespace LorlaRel.RENNORIX.WinForms
                                     scaled
                                     && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
                                 ) {
-                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
-                                    dbl.uq.oTXw. RequestRepaint() ;
-                                } else if( dbl.uq.QTXZ.PendingUpdate ) {
-                                    dbl.uq.QTXZ.UpdateDelayed() ;
+                                    dbl.uq.previousTiledExtent = dbl.uq.VisibleExtent ;
+                                    dbl.uq.fTilerHelper. RequestRepaint() ;
+                                } else if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                    dbl.uq.fWndHelper.UpdateDelayed() ;
                                 }
 
 
-                                if( !dbl.uq.zTXl.IsEmpty ) {
+                                if( !dbl.uq.fGIS_IView.IsEmpty ) {
 
                                     if(    dbl.uq.lTR5                 != null
                                         && dbl.uq.lTR5.Selection       != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.lTR5.Selection,
                                             dbl.uq. ITXi,
                                             xTXA(ref dbl, ctx),
-                                            dbl.uq.zTXl.SelectionTransparency
+                                            dbl.uq.fGIS_IView.SelectionTransparency
                                         ) ;
                                     }
 
                                     if(    dbl.uq.lTR5                 != null
                                         && dbl.uq.lTR5 .Charts         != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.lTR5.Charts,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
@@ -809,30 +809,30 @@ namespace LorlaRel.RENNORIX.WinForms
                                         && dbl.uq.lTR5 .Labels         != null
                                         && RTXH(ref dbl, ctx) < 4L
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.lTR5.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
                                         && eTXd( ref dbl )
                                         && ctx != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.BaseMap,
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.FRenderContext.BaseMap,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                 }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
+                                        && dbl.uq.FRenderContext.Labels  != null
                                         && !dbl.uq.FTR4
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.Labels,
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
@@ -844,7 +844,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     if(    dbl.uq.RTRq . BaseMap != null
                                         && yTXr(ref dbl, ctx)
                                     ) {
-                                        dbl.uq.HTXk.ViewerBlendBitmaps(
+                                        dbl.uq.fRenderer.ViewerBlendBitmaps(
                                             dbl.uq.RTRq . BaseMap,
                                             dbl.wndCanvas,
                                             dbl.uq.WTRN,
@@ -856,30 +856,30 @@ namespace LorlaRel.RENNORIX.WinForms
                                     // frame. The tiler is suspended meanwhile, and Continue always
                                     // runs if Suspend succeeded.
                                     if( scaled ) {
-                                        if( dbl.uq.oTXw.Suspend( false ) ) {
+                                        if( dbl.uq.fTilerHelper.Suspend( false ) ) {
                                             try{
-                                                dbl.uq.HTXk.RenderEditor( dbl.uq.ITXi ) ;
+                                                dbl.uq.fRenderer.RenderEditor( dbl.uq.ITXi ) ;
 
-                                                dbl.uq.HTXk.PaintExtra(
+                                                dbl.uq.fRenderer.PaintExtra(
                                                     dbl.uq as IGIS_ViewerWnd,
                                                     dbl.uq.ITXi,
                                                     dbl.uq.FOnPaintExtra
                                                 ) ;
                                             } finally {
-                                                dbl.uq.oTXw.Continue() ;
+                                                dbl.uq.fTilerHelper.Continue() ;
                                             }
                                         }
                                     }
 
                                     // With FTR4 set, labels go after the editor and extra paint,
                                     // so they end up on top.
-                                    if(    !dbl.uq.zTXl.IsEmpty
+                                    if(    !dbl.uq.fGIS_IView.IsEmpty
                                         && dbl.uq.FTR4
                                     ) {
                                         if(    dbl.uq.lTR5           != null
                                             && dbl.uq.lTR5 .Labels   != null
                                         ) {
-                                            dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                            dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                 dbl.uq.lTR5.Labels,
                                                 dbl.uq. ITXi,
                                                 xTXA(ref dbl, ctx)
@@ -887,11 +887,11 @@ namespace LorlaRel.RENNORIX.WinForms
                                         }
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
+                                        && dbl.uq.FRenderContext.Labels  != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.Labels,
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.uq.ITXi,
                                             xTXA(ref dbl, ctx)
                                         ) ;
@@ -900,10 +900,10 @@ namespace LorlaRel.RENNORIX.WinForms
                             } finally {
                                 // The temporary paint is always ended, even if an overlay throws,
                                 // before it is flushed to the window.
-                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
                             }
 
-                            dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                            dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                 dbl.wndCanvas,
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight(),
@@ -917,7 +917,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             ) ;
 
                         } finally {
-                            dbl.uq.oTXw.ReleaseContext() ;
+                            dbl.uq.fTilerHelper.ReleaseContext() ;
                         }
 
                         dbl.nsid = 7 ;
@@ -934,29 +934,29 @@ namespace LorlaRel.RENNORIX.WinForms
                         // When the original rect differs from the canvas, tile scope is computed
                         // for the original size, rounded. For example, a width of 799.6 becomes
                         // 800.
-                        if( dbl.uq.QTXZ.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
-                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Width );
+                        if( dbl.uq.fWndHelper.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
+                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.fWndHelper.OriginalRect.Width );
                             scaled = true ;
                         }
 
-                        if( dbl.uq.QTXZ.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
-                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Height );
+                        if( dbl.uq.fWndHelper.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
+                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.fWndHelper.OriginalRect.Height );
                             scaled = true ;
                         }
 
-                        var tile = dbl.uq.oTXw . GetScope(
-                            dbl.uq.aTXn,
-                            dbl.uq.QTXZ.ActualExtent(),
+                        var tile = dbl.uq.fTilerHelper . GetScope(
+                            dbl.uq.previousTiledExtent,
+                            dbl.uq.fWndHelper.ActualExtent(),
                             forced_width,
                             forced_height
                         );
 
-                        double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                        double zoom_x = ( dbl.uq.previousTiledExtent.XMax - dbl.uq.previousTiledExtent.XMin )
                                     /
-                                 ( dbl.uq.QTXZ.ActualExtent().XMax - dbl.uq.QTXZ.ActualExtent().XMin ) ;
-                        double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                 ( dbl.uq.fWndHelper.ActualExtent().XMax - dbl.uq.fWndHelper.ActualExtent().XMin ) ;
+                        double zoom_y = ( dbl.uq.previousTiledExtent.YMax - dbl.uq.previousTiledExtent.YMin )
                                     /
-                                 ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+                                 ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
                         // Cached tiles are stretched only while resizing or zooming.
                         if(     scaled
@@ -966,7 +966,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         ) {
                             for( l=tile.Left; l<=tile.Right; l++ ) {
                                 for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                         tile.Scale,
                                         l,
                                         t,
@@ -980,14 +980,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                             try {
                                                 if( tile_info.Subtiles[i].Bitmap == null) continue ;
 
-                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
-                                                        dbl.uq.oTXw.TileSize,
-                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
                                                         1.0f
                                                     ) )
                                                 );
@@ -1005,22 +1005,22 @@ namespace LorlaRel.RENNORIX.WinForms
                         // During a resize, only delayed updates are flushed. No tiles are
                         // requested until the size settles.
                         if( scaled ) { // handle resize
-                            if( dbl.uq.QTXZ.PendingUpdate ) {
-                                dbl.uq.QTXZ.UpdateDelayed() ;
+                            if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
                         } else {
-                            if(    dbl.uq.QTXZ.DesiredExtent.XMin != 0 ) {
-                                dbl.uq.oTXw.Request(
-                                    dbl.uq.QTXZ.DesiredExtent,
+                            if(    dbl.uq.fWndHelper.DesiredExtent.XMin != 0 ) {
+                                dbl.uq.fTilerHelper.Request(
+                                    dbl.uq.fWndHelper.DesiredExtent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
                             }
                             // The scope uses the actual extent on both sides, so tiles are drawn
                             // at the current scale.
-                            tile = dbl.uq.oTXw . GetScope(
-                                dbl.uq.QTXZ.ActualExtent () ,
-                                dbl.uq.QTXZ.ActualExtent (),
+                            tile = dbl.uq.fTilerHelper . GetScope(
+                                dbl.uq.fWndHelper.ActualExtent () ,
+                                dbl.uq.fWndHelper.ActualExtent (),
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight()
                             ) ;
@@ -1029,7 +1029,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             for( l=tile.Left; l<=tile.Right; l++ ) {
                                 for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                         tile.Scale,
                                         l,
                                         t,
@@ -1052,14 +1052,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     scaled = false ;
                                                 }
 
-                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
-                                                        dbl.uq.oTXw.TileSize,
-                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
                                                         1.0f
                                                     ) )
                                                 );
@@ -1075,9 +1075,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // A complete frame becomes the previous extent for the next zoom.
                             if( scaled ) {
-                                dbl.uq.aTXn = dbl.uq.QTXZ.ActualExtent () ;
-                            } else if( dbl.uq.QTXZ.PendingUpdate ) {
-                                dbl.uq.QTXZ.UpdateDelayed() ;
+                                dbl.uq.previousTiledExtent = dbl.uq.fWndHelper.ActualExtent () ;
+                            } else if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
 
                             // Tiles are requested for the scope only when they are missing and
@@ -1086,7 +1086,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) < 0.001
                                 && LorlaRel.RTL.__Global.Abs( zoom_y - 1.0 ) < 0.001
                             ) {
-                                dbl.uq.oTXw. Request(
+                                dbl.uq.fTilerHelper. Request(
                                     tile.Extent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
@@ -1096,32 +1096,32 @@ namespace LorlaRel.RENNORIX.WinForms
 
                         // The temporary paint from the last direct paint is reused here, stretched
                         // to the scaled rect.
-                        dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                        dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                             dbl.wndCanvas,
                             dbl.uq.ControlCanvasWidth (),
                             dbl.uq.ControlCanvasHeight(),
                             dbl.uq.ITXi,
-                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                         );
 
                         dbl.nsid = 6 ;
                     }
 
-                    dbl.uq.ATRb = false ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.redrawLayerBitmap = false ;
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnAfterPaint
                     ) ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnAfterPaintRenderer
                     ) ;
 
                     if( dbl.uq.Graticule.Enabled) {
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             new DRAROVEL_RendererEvent( dbl.uq.fTOV )
@@ -1145,13 +1145,13 @@ namespace LorlaRel.RENNORIX.WinForms
                     if(    JTRr
                         || xTRo
                         || lTRH
-                        || QTXZ.GestureActive()
+                        || fWndHelper.GestureActive()
                     ) {
                         return ;
                     }
 
-                    if( oTXw != null ) {
-                        oTXw.ClearCache() ;
+                    if( fTilerHelper != null ) {
+                        fTilerHelper.ClearCache() ;
                     }
 
                     // If any layer cannot paint in tiles, tiled drawing is turned off and GTX9
@@ -1191,7 +1191,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         Viewer3D.UpdateWholeMap();
                         NotifySubscribers( 1, this ) ;
                     } else {
-                        QTXZ.UpdateImmediate();
+                        fWndHelper.UpdateImmediate();
                     }
                 }
             #endregion Update

@@ -38,29 +38,29 @@ namespace LorlaRel.RENNORIX.WinForms
                 if ( ur.View3D )
                     return ;
 
-                // oTXw is paused for the whole flash and resumed in the outer finally, even on an
+                // fTilerHelper is paused for the whole flash and resumed in the outer finally, even on an
                 // early return.
-                if ( ur.oTXw != null )
-                    ur.oTXw.Suspend( true ) ;
+                if ( ur.fTilerHelper != null )
+                    ur.fTilerHelper.Suspend( true ) ;
                 try {
-                    // In the DTX7 mode the flash needs QTXU as its draw target; with no target
+                    // In the FDoubleBuffered mode the flash needs windowRenderTarget as its draw target; with no target
                     // there is nothing to draw on.
-                    if ( ur.DTX7 && ur.QTXU is null )
+                    if ( ur.FDoubleBuffered && ur.windowRenderTarget is null )
                         return ;
-                    // zTRS guards against re-entry. Application.DoEvents below can dispatch a
+                    // paintInProgress guards against re-entry. Application.DoEvents below can dispatch a
                     // message that calls this method again while a flash is still running.
-                    if ( ur.zTRS )
+                    if ( ur.paintInProgress )
                         return ;
-                    ur.zTRS = true ;
+                    ur.paintInProgress = true ;
                     int I; ;
                     // The active renderer is kept in r so the finally block can put it back after
                     // the temporary one is freed.
-                    var r = ur.HTXk ;
+                    var r = ur.fRenderer ;
                     try {
-                        if ( ur.DTX7 ) {
-                            ur.RTRq.AssignDrawContext( ur.tTXv,
+                        if ( ur.FDoubleBuffered ) {
+                            ur.RTRq.AssignDrawContext( ur.factoryWindows,
                                                     null,
-                                                    ur.QTXU
+                                                    ur.windowRenderTarget
                                                    ) ;
                         } else if ( ur.WTX2 ) {
                             ur.RTRq.AssignDrawContext( null,
@@ -77,11 +77,11 @@ namespace LorlaRel.RENNORIX.WinForms
                             // the same renderer type is created. The flash draws into this new
                             // instance, sized to the full control at the current PPI and font
                             // scale.
-                            ur.HTXk.ReleaseContext();
-                            ur.HTXk = ur.HTXk.CreateInstance();
+                            ur.fRenderer.ReleaseContext();
+                            ur.fRenderer = ur.fRenderer.CreateInstance();
 
-                            ur.HTXk.CreateContext(ur as IGIS_ViewerParent,
-                                ur.zTXl as IGIS_Viewer,ur.RTRq, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
+                            ur.fRenderer.CreateContext(ur as IGIS_ViewerParent,
+                                ur.fGIS_IView as IGIS_Viewer,ur.RTRq, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
                                 ur.FontScale);
                             
                             
@@ -89,22 +89,22 @@ namespace LorlaRel.RENNORIX.WinForms
                             {
                                 // The labels register is reset so labels placed in an earlier
                                 // paint do not block labels in the flash pass.
-                                ur.zTXl.LabelsReg.Reset();
-                                ur.HTXk.PrepareDraw();
-                                ur.zTXl.BeginPaintInternal();
-                                ur.Draw(ur.HTXk,DRAROVEL_DrawMode.Flash);
+                                ur.fGIS_IView.LabelsReg.Reset();
+                                ur.fRenderer.PrepareDraw();
+                                ur.fGIS_IView.BeginPaintInternal();
+                                ur.Draw(ur.fRenderer,DRAROVEL_DrawMode.Flash);
                             }
                             finally
                             {
                                 // EndPaintInternal and AfterDraw run even if Draw throws, which
                                 // keeps BeginPaintInternal and PrepareDraw paired.
-                                ur.zTXl.EndPaintInternal();
-                                ur.HTXk.AfterDraw();
+                                ur.fGIS_IView.EndPaintInternal();
+                                ur.fRenderer.AfterDraw();
                             }
 
-                            // FTRO stays true only while the flash loop runs, and the finally
+                            // flashInProgress stays true only while the flash loop runs, and the finally
                             // clears it even if a repaint throws.
-                            ur.FTRO = true ;
+                            ur.flashInProgress = true ;
                             try {
                                 // Each pass shows the selection, pumps messages so the repaint
                                 // reaches the screen, waits, hides it and pumps again. The wait
@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         LorlaRel.RTL.__Global.Sleep( _delay ) ;
                                 }
                             } finally {
-                                ur.FTRO = false ;
+                                ur.flashInProgress = false ;
                             }
                         } finally {
                         }
@@ -136,25 +136,25 @@ namespace LorlaRel.RENNORIX.WinForms
                         // renderer's context and RTRq are then released, and the temporary
                         // renderer is freed. Only after that is the saved renderer r put back and
                         // its context restored.
-                        ur.zTRS = false ;
-                        ur.HTXk.ReleaseContext() ;
+                        ur.paintInProgress = false ;
+                        ur.fRenderer.ReleaseContext() ;
                         ur.RTRq.Clear() ;
                         ;
-                        var obj = (object)ur.HTXk;
+                        var obj = (object)ur.fRenderer;
                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                        ur.HTXk = (DRAROVEL_RendererAbstract)obj;
-                        // This overwrites whatever FreeObject left in HTXk, so HTXk ends up as the
+                        ur.fRenderer = (DRAROVEL_RendererAbstract)obj;
+                        // This overwrites whatever FreeObject left in fRenderer, so fRenderer ends up as the
                         // renderer that was active before the flash.
-                        ur.HTXk = (DRAROVEL_RendererAbstract)r ;
-                        ur.HTXk.RestoreContext() ;
+                        ur.fRenderer = (DRAROVEL_RendererAbstract)r ;
+                        ur.fRenderer.RestoreContext() ;
                         // The final repaint draws the normal view with the original renderer once
                         // the flash is done.
                         ur.ControlRepaint() ;
                     }
                 } finally {
-                    // oTXw is checked again, so a null there never throws.
-                    if ( ur.oTXw != null )
-                        ur.oTXw.Continue() ;
+                    // fTilerHelper is checked again, so a null there never throws.
+                    if ( ur.fTilerHelper != null )
+                        ur.fTilerHelper.Continue() ;
                 }
             }
         }
