@@ -147,25 +147,25 @@ namespace LorlaRel.RENNORIX
                             // Buffer kinds are tried in a fixed order, grid, then bitmap, then
                             // band; a lock holding a grid is never matched by its bitmap or band,
                             // even when those are set too.
-                            if (context._lock.oGrd != null)
+                            if (context._lock.grd != null)
                             {
-                                if (context._lock.oGrd == layer.oGrid)
+                                if (context._lock.grd == layer.oGrid)
                                 {
                                     index = n;
                                     break;
                                 }
                             }
                             else
-                            if (context._lock.oBit != null)
+                            if (context._lock.bmap != null)
                             {
-                                if (context._lock.oBit == layer.oBitmap)
+                                if (context._lock.bmap == layer.oBitmap)
                                 {
                                     index = n;
                                     break;
                                 }
                             }
                             else
-                            if ((context._lock.oBnd != null) && (context._lock.oBnd == layer.oBand))
+                            if ((context._lock.band != null) && (context._lock.band == layer.oBand))
                             {
                                 index = n;
                                 break;
@@ -193,16 +193,16 @@ namespace LorlaRel.RENNORIX
                             if (oGrid != null)
                             {
                                 // put back to model
-                                if (context._lock.oGrd != oGrid)
-                                    PutGrid(context._lock.Bnd, layer.oGrid);
+                                if (context._lock.grd != oGrid)
+                                    PutGrid(context._lock.extent, layer.oGrid);
                             }
                             else
                             if (oBitmap != null)
                             {
                                 // The window bounds are inclusive, so a window from column 10 to
                                 // 19 is 19 - 10 + 1 = 10 pixels wide.
-                                wdth = context._lock.wextent.Right - context._lock.wextent.Left + 1;
-                                hgth = context._lock.wextent.Bottom - context._lock.wextent.Top + 1;
+                                wdth = context._lock.bounds.Right - context._lock.bounds.Left + 1;
+                                hgth = context._lock.bounds.Bottom - context._lock.bounds.Top + 1;
                                 if (layer.oGrid != null)
                                 {
                                     n = wdth * hgth;
@@ -211,8 +211,8 @@ namespace LorlaRel.RENNORIX
                                     // write-back.
                                     Array.Resize<int>(ref pwr, n);
 
-                                    getBitmapData(context._lock.Bnd, layer.oBitmap, wdth, hgth);
-                                    this.putBitmapRawData(context._lock.Bnd, pwr, wdth, hgth);
+                                    getBitmapData(context._lock.extent, layer.oBitmap, wdth, hgth);
+                                    this.putBitmapRawData(context._lock.extent, pwr, wdth, hgth);
 
                                     pwr = null;
                                 }
@@ -221,32 +221,32 @@ namespace LorlaRel.RENNORIX
                                     // This path passes extent_width rather than the width computed
                                     // from the window, so the two must agree for the rows to line
                                     // up.
-                                    this.putBitmapRawData(context._lock.Bnd, layer.oBitmap, context._lock.extent_width, hgth);
+                                    this.putBitmapRawData(context._lock.extent, layer.oBitmap, context._lock.bitmap_width, hgth);
                                 }
                             }
                             else
                             if (IsGridImage)
                             {
                                 // put back to model
-                                PutGrid(context._lock.Bnd, layer.oGrid);
+                                PutGrid(context._lock.extent, layer.oGrid);
                             }
                             else
                             {
-                                wdth = context._lock.wextent.Right - context._lock.wextent.Left + 1;
-                                hgth = context._lock.wextent.Bottom - context._lock.wextent.Top + 1;
+                                wdth = context._lock.bounds.Right - context._lock.bounds.Left + 1;
+                                hgth = context._lock.bounds.Bottom - context._lock.bounds.Top + 1;
                                 if (layer.oGrid != null)
                                 {
                                     n = wdth * hgth;
                                     Array.Resize<int>(ref pwr, n);
 
-                                    this.getBitmapData(context._lock.Bnd, layer.oBitmap, wdth, hgth);
-                                    this.putBitmapRawData(context._lock.Bnd, pwr, wdth, hgth);
+                                    this.getBitmapData(context._lock.extent, layer.oBitmap, wdth, hgth);
+                                    this.putBitmapRawData(context._lock.extent, pwr, wdth, hgth);
 
                                     pwr = null;
                                 }
                                 else
                                 {
-                                    this.putBitmapRawData(context._lock.Bnd, layer.oBitmap, context._lock.extent_width, hgth);
+                                    this.putBitmapRawData(context._lock.extent, layer.oBitmap, context._lock.bitmap_width, hgth);
                                 }
                             }
                         }
