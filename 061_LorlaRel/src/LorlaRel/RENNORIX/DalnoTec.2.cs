@@ -104,12 +104,12 @@ namespace LorlaRel.RENNORIX
 
         internal string fget_Path(
         ) {
-            return oParent.ANOZ.Path ;
+            return oParent.Layer.Path ;
         }
 
         internal string fget_Name(
         ) {
-            return oParent.ANOZ.Name ;
+            return oParent.Layer.Name ;
         }
 
         internal string fget_Caption(
@@ -437,22 +437,22 @@ namespace LorlaRel.RENNORIX
 
         protected internal void readAll (
         ) {
-           FCaption = oParent.ANOZ.Caption ;
-           FCS = oParent.ANOZ.CS ;
-           FBasemap = oParent.ANOZ.Basemap ;
-           FCachedPaint = oParent.ANOZ.CachedPaint ;
-           if(oParent.ANOZ is DRAROVEL_LayerVector) {
-               FIgnoreShapeParams = ((DRAROVEL_LayerVector)oParent.ANOZ).IgnoreShapeParams;
+           FCaption = oParent.Layer.Caption ;
+           FCS = oParent.Layer.CS ;
+           FBasemap = oParent.Layer.Basemap ;
+           FCachedPaint = oParent.Layer.CachedPaint ;
+           if(oParent.Layer is DRAROVEL_LayerVector) {
+               FIgnoreShapeParams = ((DRAROVEL_LayerVector)oParent.Layer).IgnoreShapeParams;
            }
-           if(oParent.ANOZ is DRAROVEL_LayerVector) {
-               FMultipassRendering = ((DRAROVEL_LayerVector)oParent.ANOZ).MultipassRendering;
+           if(oParent.Layer is DRAROVEL_LayerVector) {
+               FMultipassRendering = ((DRAROVEL_LayerVector)oParent.Layer).MultipassRendering;
            }
-           FTransparency = oParent.ANOZ.Transparency ;
-           FAddition = oParent.ANOZ.Addition ;
-           FComments = oParent.ANOZ.Comments ;
-           FCodePage = oParent.ANOZ.CodePage ;
-           if(oParent.ANOZ is DRAROVEL_LayerVector) {
-               DRAROVEL_LayerVector lv = (DRAROVEL_LayerVector)oParent.ANOZ;
+           FTransparency = oParent.Layer.Transparency ;
+           FAddition = oParent.Layer.Addition ;
+           FComments = oParent.Layer.Comments ;
+           FCodePage = oParent.Layer.CodePage ;
+           if(oParent.Layer is DRAROVEL_LayerVector) {
+               DRAROVEL_LayerVector lv = (DRAROVEL_LayerVector)oParent.Layer;
                FScope = lv.Scope ;
                DRAROVEL_DynamicAggregatorAbstract lvd = lv.DynamicAggregator ;
                if( lvd != null  ) {
@@ -465,16 +465,16 @@ namespace LorlaRel.RENNORIX
                   FAggregationThreshold = 0 ;
                }
            }
-           else if(oParent.ANOZ is DRAROVEL_LayerPixel) {
-               FHeightMin = ((DRAROVEL_LayerPixel)oParent.ANOZ).MinHeight;
-               FHeightMax = ((DRAROVEL_LayerPixel)oParent.ANOZ).MaxHeight;
-               switch( ((DRAROVEL_LayerPixel)oParent.ANOZ).Interpretation ) {
+           else if(oParent.Layer is DRAROVEL_LayerPixel) {
+               FHeightMin = ((DRAROVEL_LayerPixel)oParent.Layer).MinHeight;
+               FHeightMax = ((DRAROVEL_LayerPixel)oParent.Layer).MaxHeight;
+               switch( ((DRAROVEL_LayerPixel)oParent.Layer).Interpretation ) {
                    case DRAROVEL_LayerPixelInterpretation.Default : FInterpretation = 0; break;
                    case DRAROVEL_LayerPixelInterpretation.Pixel : FInterpretation = 1; break;
                    case DRAROVEL_LayerPixelInterpretation.Grid : FInterpretation = 2; break;
                }
            }
-           FUseConfig = oParent.ANOZ.UseConfig ;
+           FUseConfig = oParent.Layer.UseConfig ;
         }
 
         public override void  SectionRead(
@@ -497,22 +497,22 @@ namespace LorlaRel.RENNORIX
         public override void  Write(
         ) {
             base.Write();
-                oParent.ANOZ.Caption = FCaption;
-                oParent.ANOZ.CS = FCS;
-                oParent.ANOZ.Basemap = FBasemap;
-                oParent.ANOZ.CachedPaint = FCachedPaint;
-                if( oParent.ANOZ is DRAROVEL_LayerVector) {
-                    ((DRAROVEL_LayerVector)oParent.ANOZ).IgnoreShapeParams = FIgnoreShapeParams;
+                oParent.Layer.Caption = FCaption;
+                oParent.Layer.CS = FCS;
+                oParent.Layer.Basemap = FBasemap;
+                oParent.Layer.CachedPaint = FCachedPaint;
+                if( oParent.Layer is DRAROVEL_LayerVector) {
+                    ((DRAROVEL_LayerVector)oParent.Layer).IgnoreShapeParams = FIgnoreShapeParams;
                 }
-                if(oParent.ANOZ is DRAROVEL_LayerVector) {
-                    ((DRAROVEL_LayerVector)oParent.ANOZ).MultipassRendering = FMultipassRendering;
+                if(oParent.Layer is DRAROVEL_LayerVector) {
+                    ((DRAROVEL_LayerVector)oParent.Layer).MultipassRendering = FMultipassRendering;
                 }
-                oParent.ANOZ.Transparency = FTransparency;
-                oParent.ANOZ.Addition = FAddition;
-                oParent.ANOZ.Comments = FComments;
-                oParent.ANOZ.CodePage = FCodePage;
-                if(oParent.ANOZ is DRAROVEL_LayerVector) {
-                    DRAROVEL_LayerVector lv = (DRAROVEL_LayerVector)oParent.ANOZ;
+                oParent.Layer.Transparency = FTransparency;
+                oParent.Layer.Addition = FAddition;
+                oParent.Layer.Comments = FComments;
+                oParent.Layer.CodePage = FCodePage;
+                if(oParent.Layer is DRAROVEL_LayerVector) {
+                    DRAROVEL_LayerVector lv = (DRAROVEL_LayerVector)oParent.Layer;
                     lv.Scope = FScope;
                     bool lAssign = true;
                     if( lv.DynamicAggregator != null ) {
@@ -529,16 +529,16 @@ namespace LorlaRel.RENNORIX
                         lv.DynamicAggregator.Threshold = FAggregationThreshold;
                     }
                 }
-                else if(oParent.ANOZ is DRAROVEL_LayerPixel) {
-                    ((DRAROVEL_LayerPixel)oParent.ANOZ).MinHeight = FHeightMin;
-                    ((DRAROVEL_LayerPixel)oParent.ANOZ).MaxHeight = FHeightMax;
+                else if(oParent.Layer is DRAROVEL_LayerPixel) {
+                    ((DRAROVEL_LayerPixel)oParent.Layer).MinHeight = FHeightMin;
+                    ((DRAROVEL_LayerPixel)oParent.Layer).MaxHeight = FHeightMax;
                     switch( FInterpretation ) {
-                        case 0 : ((DRAROVEL_LayerPixel)oParent.ANOZ).Interpretation = DRAROVEL_LayerPixelInterpretation.Default; break;
-                        case 1 : ((DRAROVEL_LayerPixel)oParent.ANOZ).Interpretation = DRAROVEL_LayerPixelInterpretation.Pixel; break;
-                        case 2 : ((DRAROVEL_LayerPixel)oParent.ANOZ).Interpretation = DRAROVEL_LayerPixelInterpretation.Grid; break;
+                        case 0 : ((DRAROVEL_LayerPixel)oParent.Layer).Interpretation = DRAROVEL_LayerPixelInterpretation.Default; break;
+                        case 1 : ((DRAROVEL_LayerPixel)oParent.Layer).Interpretation = DRAROVEL_LayerPixelInterpretation.Pixel; break;
+                        case 2 : ((DRAROVEL_LayerPixel)oParent.Layer).Interpretation = DRAROVEL_LayerPixelInterpretation.Grid; break;
                     }
                 }
-                oParent.ANOZ.UseConfig = FUseConfig;
+                oParent.Layer.UseConfig = FUseConfig;
         }
 
         public void Read()
