@@ -428,15 +428,15 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_InsideType _itype
 		) {
 			DRAROVEL_Shape me = this;
-			InsideExtentContext inst ;
+			ShapeExtentContext inst ;
 			DRAROVEL_Point pt;
 			DRAROVEL_Extent Extent;
 			Int32  i, j;
 
-			// The context carries the extent and the owner so isExtentCrossingEdges can use both.
-			inst = new InsideExtentContext() ;
+			// The context carries the extent and the owner so isExtentRelated can use both.
+			inst = new ShapeExtentContext() ;
 			inst._extent = _extent ;
-			inst.owner = this ;
+			inst.shape = this ;
 
 			if (me.IsEmpty) {
 				return false ;
@@ -464,7 +464,7 @@ namespace LorlaRel.RENNORIX
 			}
 
 			switch (_itype) {
-				case DRAROVEL_InsideType.Strictest : // each point is inside
+				case DRAROVEL_InsideType.Full : // each point is inside
 					if ((Extent.XMin >= inst._extent.XMin) &&
 						(Extent.YMin >= inst._extent.YMin) &&
 						(Extent.XMax <= inst._extent.XMax) &&
@@ -487,7 +487,7 @@ namespace LorlaRel.RENNORIX
 						Result = true ;
 					}
 					break;
-				case DRAROVEL_InsideType.Relaxed : // any point is inside
+				case DRAROVEL_InsideType.Partial : // any point is inside
 					// Relaxed needs strict overlap, so boxes that meet only along an edge return
 					// false before any vertex is tested.
 					if ((Extent.XMin < inst._extent.XMax) &&
@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX
 							// No vertex lies inside, but an arc or polygon edge can still pass
 							// through the extent. Only those shape types check their edges.
 							if ((me.ShapeType == DRAROVEL_ShapeType.Arc) || (me.ShapeType == DRAROVEL_ShapeType.Polygon)) {
-								Result = isExtentCrossingEdges( ref inst ) ;
+								Result = isExtentRelated( ref inst ) ;
 							}
 						}
 					}
@@ -978,7 +978,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Shape shp = null;
 
 			inst = new SimplifyContext() ;
-			inst.owner = this ;
+			inst.shape = this ;
 			inst._tolerance = _tolerance ;
 
 			switch (me.ShapeType) {

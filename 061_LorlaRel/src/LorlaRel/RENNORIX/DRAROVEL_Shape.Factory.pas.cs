@@ -24,10 +24,10 @@ namespace LorlaRel.RENNORIX
                 state.vr_off = 0;
                 // The first byte is the byte-order marker. The value 1 selects little-endian for
                 // every later multi-byte read, including the type word on the next line.
-                state.le = i5yl(ref state) == 1;
-                // The type word must be read after the byte order is known, because z5yh depends
+                state.le = GisWkbReadByte(ref state) == 1;
+                // The type word must be read after the byte order is known, because GisWkbReadUInt32 depends
                 // on state.le.
-                state.wkbtype = z5yh(ref state);
+                state.wkbtype = GisWkbReadUInt32(ref state);
                 state.ewkb = false;
                 state.hasz = false;
                 state.hasm = false;
@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
                 // SRID flag is set. Every other combination leaves srid at 0 and ewkb false.
                 if ((state.wkbtype & 536870911u) == 7u && (state.wkbtype & 536870912u) == 536870912u) {
                     state.ewkb = true;
-                    state.srid = (int)z5yh(ref state);
+                    state.srid = (int)GisWkbReadUInt32(ref state);
                 }
                 // Masking to the low 29 bits happens when Z, M or the SRID flag is present. A
                 // plain ISO type such as 1001 has none of these bits and passes through untouched,

@@ -43,7 +43,7 @@ namespace LorlaRel.RENNORIX
       {
         result = new DRAROVEL_ShapeMultiPatch(null, null, false, p.Uid, p.Layer)
         ;
-        p._copy_fields(this, result);
+        p.copyMappedFields(this, result);
         p._copy_level(this, result);
         __Global.__GisFastCastShStd(this, result as DRAROVEL_ShapeMultiPatch);
         if (_lockInternal2)
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
         // The dimension is passed on so Z/M survive the copy.
         result = new DRAROVEL_ShapeMultiPatch(null, null, false, p.Uid, p.Layer, p.Dimension)
         ;
-        p._copy_fields(this, result);
+        p.copyMappedFields(this, result);
         p._copy_level(this, result);
         __Global.__GisFastCastShStd(this, result as DRAROVEL_ShapeMultiPatch);
         if (_lockInternal2)
