@@ -186,10 +186,10 @@ namespace LorlaRel.RENNORIX
             float radius1, radius2;
             float startAngle, endAngle, sweep, step;
             int count;
-            float sinRot = 0f;
-            float cosRot = 0f;
-            float sinA = 0f;
-            float cosA = 0f;
+            double sinRot = 0;
+            double cosRot = 0;
+            double sinA = 0;
+            double cosA = 0;
 
             // Rotation is the angle of the first axis end relative to the centre. For the axes
             // that doCircle and doArcCtr pass, it is atan2(0, radius) = 0.
@@ -812,6 +812,25 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Creates the symbol from the CGM file _name.
+        /// </summary>
+        public DRAROVEL_SymbolCGM(string _name)
+            : this(_name, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates the symbol named _name from _stream (from the file _name when _stream is null);
+        /// the primitives are parsed into the cache at once, which also sets the native size.
+        /// </summary>
+        public DRAROVEL_SymbolCGM(string _name, System.IO.Stream _stream)
+            : base(_name)
+        {
+            FIsFileBased = true;
+            parse(_stream);
+        }
+
+        /// <summary>
         /// Loads the symbol from its file.
         /// </summary>
         internal void load()
@@ -857,6 +876,7 @@ namespace LorlaRel.RENNORIX
             try
             {
                 memory = new DRAROVEL_MemoryStream();
+                primitive = new T_SymbolCgmPrimitive();
                 // Pre-filling with 33 means a file shorter than five bytes matches neither the
                 // binary test nor the clear-text test, and is rejected.
                 System.Array.Resize<byte>(ref check.sentinel, 5);
@@ -917,8 +937,8 @@ namespace LorlaRel.RENNORIX
                     processCommand(readCommand());
                 }
 
-                (primitive as Internal.T_CGMPrimitive).Kind = 0;
-                (primitive as Internal.T_CGMPrimitive).SaveGeometry(memory);
+                (primitive as T_SymbolCgmPrimitive).Kind = 0;
+                (primitive as T_SymbolCgmPrimitive).Write(memory);
             }
             finally
             {
@@ -1048,14 +1068,14 @@ namespace LorlaRel.RENNORIX
             // all points are written. Attributes are captured here, so later attribute commands
             // affect only later primitives.
             headerPosition = (int)memory.Position;
-            Internal.T_CGMPrimitive header = primitive as Internal.T_CGMPrimitive;
+            T_SymbolCgmPrimitive header = primitive as T_SymbolCgmPrimitive;
             header.Kind = 1;
             header.BrushColor = brushColor.ARGB;
             header.BrushStyle = brushStyle;
-            header.LineColor = lineColor.ARGB;
-            header.LineWidth = lineWidth;
-            header.LineStyle = DRAROVEL_PenStyle.Solid;
-            (primitive as Internal.T_CGMPrimitive).SaveGeometry(memory);
+            header.PenColor = lineColor.ARGB;
+            header.PenWidth = lineWidth;
+            header.PenStyle = DRAROVEL_PenStyle.Solid;
+            (primitive as T_SymbolCgmPrimitive).Write(memory);
         }
 
         /// <summary>
@@ -1064,24 +1084,24 @@ namespace LorlaRel.RENNORIX
         internal void beginArea()
         {
             headerPosition = (int)memory.Position;
-            Internal.T_CGMPrimitive header = primitive as Internal.T_CGMPrimitive;
+            T_SymbolCgmPrimitive header = primitive as T_SymbolCgmPrimitive;
             // Areas are outlined with the edge attributes rather than the line ones, and a hidden
             // edge becomes a clear pen.
             header.Kind = 2;
             header.BrushColor = brushColor.ARGB;
             header.BrushStyle = brushStyle;
-            header.LineColor = edgeColor.ARGB;
-            header.LineWidth = edgeWidth;
+            header.PenColor = edgeColor.ARGB;
+            header.PenWidth = edgeWidth;
             if (edgeVisible)
             {
-                header.LineStyle = DRAROVEL_PenStyle.Solid;
+                header.PenStyle = DRAROVEL_PenStyle.Solid;
             }
             else
             {
-                header.LineStyle = DRAROVEL_PenStyle.Clear;
+                header.PenStyle = DRAROVEL_PenStyle.Clear;
             }
 
-            (primitive as Internal.T_CGMPrimitive).SaveGeometry(memory);
+            (primitive as T_SymbolCgmPrimitive).Write(memory);
         }
 
         /// <summary>
@@ -1094,8 +1114,8 @@ namespace LorlaRel.RENNORIX
             // writing the same number of bytes as it did in beginLine or beginArea. The position
             // then returns to the end so the next primitive appends.
             memory.Position = headerPosition;
-            (primitive as Internal.T_CGMPrimitive).PointCount = _count;
-            (primitive as Internal.T_CGMPrimitive).SaveGeometry(memory);
+            (primitive as T_SymbolCgmPrimitive).Points = _count;
+            (primitive as T_SymbolCgmPrimitive).Write(memory);
             memory.Position = LorlaRel.RTL.TStreamExtender.Size(memory);
         }
 
@@ -1275,9 +1295,9 @@ namespace LorlaRel.RENNORIX
             // Width and height are at least 1.
             float width = LorlaRel.RTL.__Global.Max(LorlaRel.RTL.__Global.Abs(extent.Right - extent.Left), 1);
             float height = LorlaRel.RTL.__Global.Max(LorlaRel.RTL.__Global.Abs(extent.Top - extent.Bottom), 1);
-            FHeight = height;
-            FWidth = width;
-            FNativeSize = LorlaRel.RTL.__Global.Max(FHeight, FWidth);
+            FNativeHeight = height;
+            FNativeWidth = width;
+            FNativeSize = LorlaRel.RTL.__Global.Max(FNativeHeight, FNativeWidth);
             if (FNativeSize == 0f)
             {
                 FNativeSize = 1f;
@@ -1643,33 +1663,33 @@ namespace LorlaRel.RENNORIX
                 switch (_position)
                 {
                     case DRAROVEL_LabelPosition.UpLeft:
-                        // FPosition is shifted so the chosen extent edge sits on the anchor; for
+                        // FOffset is shifted so the chosen extent edge sits on the anchor; for
                         // example, UpLeft moves by -Right and -Bottom.
-                        FPosition = LorlaRel.RTL.__Global.Point(-extent.Right, -extent.Bottom);
+                        FOffset = LorlaRel.RTL.__Global.Point(-extent.Right, -extent.Bottom);
                         break;
                     case DRAROVEL_LabelPosition.UpCenter:
-                        FPosition = LorlaRel.RTL.__Global.Point(0, -extent.Bottom);
+                        FOffset = LorlaRel.RTL.__Global.Point(0, -extent.Bottom);
                         break;
                     case DRAROVEL_LabelPosition.UpRight:
-                        FPosition = LorlaRel.RTL.__Global.Point(-extent.Left, -extent.Bottom);
+                        FOffset = LorlaRel.RTL.__Global.Point(-extent.Left, -extent.Bottom);
                         break;
                     case DRAROVEL_LabelPosition.MiddleLeft:
-                        FPosition = LorlaRel.RTL.__Global.Point(-extent.Right, 0);
+                        FOffset = LorlaRel.RTL.__Global.Point(-extent.Right, 0);
                         break;
                     case DRAROVEL_LabelPosition.MiddleCenter:
-                        FPosition = LorlaRel.RTL.__Global.Point(0, 0);
+                        FOffset = LorlaRel.RTL.__Global.Point(0, 0);
                         break;
                     case DRAROVEL_LabelPosition.MiddleRight:
-                        FPosition = LorlaRel.RTL.__Global.Point(-extent.Left, 0);
+                        FOffset = LorlaRel.RTL.__Global.Point(-extent.Left, 0);
                         break;
                     case DRAROVEL_LabelPosition.DownLeft:
-                        FPosition = LorlaRel.RTL.__Global.Point(-extent.Right, -extent.Top);
+                        FOffset = LorlaRel.RTL.__Global.Point(-extent.Right, -extent.Top);
                         break;
                     case DRAROVEL_LabelPosition.DownCenter:
-                        FPosition = LorlaRel.RTL.__Global.Point(0, -extent.Top);
+                        FOffset = LorlaRel.RTL.__Global.Point(0, -extent.Top);
                         break;
                     case DRAROVEL_LabelPosition.DownRight:
-                        FPosition = LorlaRel.RTL.__Global.Point(-extent.Left, -extent.Top);
+                        FOffset = LorlaRel.RTL.__Global.Point(-extent.Left, -extent.Top);
                         break;
                 }
 
@@ -1677,22 +1697,22 @@ namespace LorlaRel.RENNORIX
                 {
                     // Offsets are percentages of size, so 10 percent of 1000 adds 100. The shift
                     // is skipped when size is 0.
-                    FPosition = LorlaRel.RTL.__Global.Point((int)(FPosition.X + LorlaRel.RTL.__Global.RoundS(FOffsetPercent.X * size / 100d)), FPosition.Y);
+                    FOffset = LorlaRel.RTL.__Global.Point((int)(FOffset.X + LorlaRel.RTL.__Global.RoundS(FCenter.X * size / 100d)), FOffset.Y);
                 }
 
                 if (size != 0)
                 {
-                    FPosition = LorlaRel.RTL.__Global.Point(FPosition.X, (int)(FPosition.Y + LorlaRel.RTL.__Global.RoundS(FOffsetPercent.Y * size / 100d)));
+                    FOffset = LorlaRel.RTL.__Global.Point(FOffset.X, (int)(FOffset.Y + LorlaRel.RTL.__Global.RoundS(FCenter.Y * size / 100d)));
                 }
             }
             else
             {
                 // Auto-centring moves the extent centre onto the position.
-                FPosition = LorlaRel.RTL.__Global.Point(FPosition.X - ((extent.Right + extent.Left) / 2), FPosition.Y + ((extent.Bottom + extent.Top) / 2));
+                FOffset = LorlaRel.RTL.__Global.Point(FOffset.X - ((extent.Right + extent.Left) / 2), FOffset.Y + ((extent.Bottom + extent.Top) / 2));
             }
 
             // The position is kept in extent units until here, then converted to pixels.
-            FPosition = LorlaRel.RTL.__Global.Point(toPixelI(FPosition.X), toPixelI(FPosition.Y));
+            FOffset = LorlaRel.RTL.__Global.Point(toPixelI(FOffset.X), toPixelI(FOffset.Y));
         }
 
         /// <inheritdoc/>
@@ -1733,7 +1753,7 @@ namespace LorlaRel.RENNORIX
                 return;
             }
 
-            DRAROVEL_RendererAbstract renderer = FRendererContext as DRAROVEL_RendererAbstract;
+            DRAROVEL_RendererAbstract renderer = FRenderer as DRAROVEL_RendererAbstract;
             // Any exception silently stops drawing of the remaining primitives.
             try
             {
@@ -1746,8 +1766,8 @@ namespace LorlaRel.RENNORIX
                 memory.Position = 0L;
                 for (;;)
                 {
-                    (primitive as Internal.T_CGMPrimitive).ReadGeometry(memory);
-                    Internal.T_CGMPrimitive header = primitive as Internal.T_CGMPrimitive;
+                    (primitive as T_SymbolCgmPrimitive).Read(memory);
+                    T_SymbolCgmPrimitive header = primitive as T_SymbolCgmPrimitive;
                     // A Kind of 0 marks the terminator written at the end of parse.
                     if (header.Kind == 0)
                     {
@@ -1756,28 +1776,28 @@ namespace LorlaRel.RENNORIX
 
                     renderer.CanvasBrush.Color = realizeColor1(DRAROVEL_Color.FromARGB(header.BrushColor));
                     renderer.CanvasBrush.Style = header.BrushStyle;
-                    renderer.CanvasPen.Width = LorlaRel.RTL.__Global.Max(1, toPixelI(header.LineWidth));
-                    renderer.CanvasPen.Style = header.LineStyle;
+                    renderer.CanvasPen.Width = LorlaRel.RTL.__Global.Max(1, toPixelI(header.PenWidth));
+                    renderer.CanvasPen.Style = header.PenStyle;
                     // A visible pen takes the line colour through realizeColor2. With a clear
                     // brush, that colour is then replaced by the one from realizeColor1.
                     if (renderer.CanvasPen.Style != DRAROVEL_PenStyle.Clear)
                     {
-                        renderer.CanvasPen.Color = realizeColor2(DRAROVEL_Color.FromARGB(header.LineColor));
+                        renderer.CanvasPen.Color = realizeColor2(DRAROVEL_Color.FromARGB(header.PenColor));
                     }
 
                     if (renderer.CanvasBrush.Style == DRAROVEL_BrushStyle.Clear)
                     {
-                        renderer.CanvasPen.Color = realizeColor1(DRAROVEL_Color.FromARGB(header.LineColor));
+                        renderer.CanvasPen.Color = realizeColor1(DRAROVEL_Color.FromARGB(header.PenColor));
                     }
 
                     int length = points != null ? points.Length : 0;
                     // The buffer only grows and is reused across primitives and draws.
-                    if (header.PointCount > length - 1)
+                    if (header.Points > length - 1)
                     {
-                        System.Array.Resize<System.Drawing.PointF>(ref points, header.PointCount);
+                        System.Array.Resize<System.Drawing.PointF>(ref points, header.Points);
                     }
 
-                    for (int i = 0; i < header.PointCount; i++)
+                    for (int i = 0; i < header.Points; i++)
                     {
                         memory.ReadInteger(ref x);
                         memory.ReadInteger(ref y);
@@ -1785,17 +1805,17 @@ namespace LorlaRel.RENNORIX
                         pt.Y = y;
                         points[i] = scaleAndRotate(pt);
                         // Scaled points are moved to the draw position plus the label offset.
-                        points[i].X = points[i].X + _x + FPosition.X;
-                        points[i].Y = points[i].Y + _y + FPosition.Y;
+                        points[i].X = points[i].X + _x + FOffset.X;
+                        points[i].Y = points[i].Y + _y + FOffset.Y;
                     }
 
                     System.Array.Resize<int>(ref parts, 1);
-                    parts[0] = header.PointCount;
+                    parts[0] = header.Points;
                     if (header.Kind == 1)
                     {
                         // A line whose ends meet is drawn as a polygon, so the header's brush
                         // applies to it.
-                        if (points[0].X == points[header.PointCount - 1].X && points[0].Y == points[header.PointCount - 1].Y)
+                        if (points[0].X == points[header.Points - 1].X && points[0].Y == points[header.Points - 1].Y)
                         {
                             renderer.CanvasDrawPolygon(points, parts);
                         }
