@@ -580,13 +580,13 @@ namespace LorlaRel.RENNORIX.WinForms {
 				}
 				try
 				{
-					if (_ctx.uo.YTXB == null)
-						_ctx.uo.YTXB = new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_OpenGLConnection(_ctx.uo.Handle) ;
+					if (_ctx.uo.glControl == null)
+						_ctx.uo.glControl = new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_OpenGLConnection(_ctx.uo.Handle) ;
 				}
 				catch (System.Exception)
 				{
 					// A failed OpenGL connection is not fatal; the field is left null.
-					_ctx.uo.YTXB = null ;
+					_ctx.uo.glControl = null ;
 				}
 			}
 

@@ -527,7 +527,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     // When TideUp returns true, the tiler state is reset so all tiles are
                     // requested again.
                     if( dbl.uq.fTilerHelper.TideUp() ) {
-                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
+                        dbl.uq.FTilerState = DRAROVEL_TilerState.UpdateAll ;
                     }
 
                     dbl.uq.fRenderer.ViewerDrawBackground(
@@ -730,7 +730,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // Tiler state steps: UpdateAll asks for tiles, or only labels if
                                 // all are present. UpdateLabels waits until all tiles are present
                                 // before asking for labels. Repaint and NotDone do nothing here.
-                                switch( dbl.uq.aTX4 ) {
+                                switch( dbl.uq.FTilerState ) {
                                     case DRAROVEL_TilerState.NotDone     :
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateAll   :
@@ -741,7 +741,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                             dbl.uq.ControlCanvasHeight()
                                                                         ) ;
 
-                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateLabels ;
+                                                                        dbl.uq.FTilerState = DRAROVEL_TilerState.UpdateLabels ;
                                                                     } else {
                                                                         dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
@@ -749,7 +749,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                             dbl.uq.ControlCanvasHeight()
                                                                         ) ;
 
-                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.Repaint ;
+                                                                        dbl.uq.FTilerState = DRAROVEL_TilerState.Repaint ;
                                                                     }
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateLabels:
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                                             dbl.uq.ControlCanvasHeight()
                                                                         ) ;
 
-                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.Repaint ;
+                                                                        dbl.uq.FTilerState = DRAROVEL_TilerState.Repaint ;
                                                                     }
                                                                     break ;
                                 }
@@ -924,7 +924,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     } else {
                         // Any scaled or mismatched paint resets the tiler to request all tiles on
                         // the next direct paint.
-                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
+                        dbl.uq.FTilerState = DRAROVEL_TilerState.UpdateAll ;
 
                         forced_width  = dbl.uq.ControlCanvasWidth () ;
                         forced_height = dbl.uq.ControlCanvasHeight() ;

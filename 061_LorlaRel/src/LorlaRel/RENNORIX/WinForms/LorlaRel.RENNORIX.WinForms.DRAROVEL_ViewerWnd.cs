@@ -921,7 +921,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					  if ( FDoubleBuffered )
 						 context.AssignDrawContext( factoryWindows, null, windowRenderTarget);
 					  else if ( WTX2 )
-						 context.AssignDrawContext( null, null, YTXB);
+						 context.AssignDrawContext( null, null, glControl);
 
 					  context.AssignSelection( null, true );
 

@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         } else if ( ur.WTX2 ) {
                             ur.RTRq.AssignDrawContext( null,
                                                     null,
-                                                    ur.YTXB
+                                                    ur.glControl
                                                    ) ;
                         }
 
