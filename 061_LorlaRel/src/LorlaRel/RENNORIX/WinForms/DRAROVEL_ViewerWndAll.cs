@@ -292,14 +292,14 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// Paint options are reread from metadata on every paint, so changes take effect on
 				// the next repaint.
-				_e.uq.YTRh = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.NavigateFeedback.FullCache", true);
-				_e.uq.mTRw = LorlaRel.RENNORIX.__Global.GisMetadataAsInteger("DRAROVEL_ViewerWnd.Paint.Progressive.Transparency", 60);
+				_e.uq.navigateFeedbackFullCache = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.NavigateFeedback.FullCache", true);
+				_e.uq.progressiveTransparency = LorlaRel.RENNORIX.__Global.GisMetadataAsInteger("DRAROVEL_ViewerWnd.Paint.Progressive.Transparency", 60);
 				// Transparency is clamped to 0..100. For example, 150 becomes 100 and -5 becomes
 				// 0.
-				_e.uq.mTRw = LorlaRel.RTL.__Global.Min(100, LorlaRel.RTL.__Global.Max(0, _e.uq.mTRw));
-				_e.uq.UTRn = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Progressive.FullCache", true);
-				_e.uq.FTR4 = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.LabelsOnTop", false);
-				_e.uq.VTR9 = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Topmost.LabelsOnTop", false);
+				_e.uq.progressiveTransparency = LorlaRel.RTL.__Global.Min(100, LorlaRel.RTL.__Global.Max(0, _e.uq.progressiveTransparency));
+				_e.uq.progressiveFullCache = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Progressive.FullCache", true);
+				_e.uq.labelsOnTop = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.LabelsOnTop", false);
+				_e.uq.topmostLabelsOnTop = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Topmost.LabelsOnTop", false);
 
 				// Three paint paths: the Direct2D target, the alternate native surface, or plain
 				// GDI through the WM_PAINT Graphics. Only the GDI path has no basemap cache.
@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// When topmost labels are on top they get a separate surface; otherwise they are
 				// drawn into the base map.
-				if (_e.uq.VTR9)
+				if (_e.uq.topmostLabelsOnTop)
 					_e.uq.FRenderContext.AssignLabels(null, true);
 				else
 					_e.uq.FRenderContext.AssignLabels(null, false);

@@ -105,10 +105,10 @@ namespace LorlaRel.RENNORIX.WinForms
                             &&  dbl.uq. TTXK  == null
                         ) {
                          {
-                                // When YTRh is set, drawing goes to a temporary paint that is
+                                // When navigateFeedbackFullCache is set, drawing goes to a temporary paint that is
                                 // later flushed into windowBitmap and the window. Otherwise it draws
                                 // straight onto the window canvas.
-                                if( dbl.uq.YTRh ) {
+                                if( dbl.uq.navigateFeedbackFullCache ) {
 
                                     // A cache bitmap of the wrong size is released so it can be
                                     // recreated below at the current canvas size.
@@ -263,9 +263,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) ;
                                 }
 
-                                // When FTR4 is set, labels are drawn later, after the editor and
+                                // When labelsOnTop is set, labels are drawn later, after the editor and
                                 // extra paint, so they sit on top of them.
-                                if(    !dbl.uq.FTR4
+                                if(    !dbl.uq.labelsOnTop
                                     && dbl.uq.sTRp.Labels  != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
@@ -287,7 +287,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 }
 
                                 if(    dbl.uq.fGIS_IView.IsTopmost
-                                    && !dbl.uq.FTR4
+                                    && !dbl.uq.labelsOnTop
                                     && dbl.uq.FRenderContext.Labels  != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
@@ -315,9 +315,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     dbl.uq.FOnPaintExtra
                                 ) ;
 
-                                // Places the labels last when FTR4 is set. This matches the labels
+                                // Places the labels last when labelsOnTop is set. This matches the labels
                                 // skipped above.
-                                if( dbl.uq.FTR4 ) {
+                                if( dbl.uq.labelsOnTop ) {
                                     if( dbl.uq.sTRp.Labels != null) {
                                         dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
                                             dbl.uq.sTRp.Labels,
@@ -341,7 +341,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             // The temporary paint must be ended before it is flushed into windowBitmap and
                             // onto the window. It is then freed, and windowBitmap becomes the bitmap the
                             // fallback path redraws.
-                            if( dbl.uq.YTRh ) {
+                            if( dbl.uq.navigateFeedbackFullCache ) {
                                 dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
                                 dbl.uq.fRenderer.ViewerFlushToFullCache(
                                     ref dbl.cnv,
@@ -435,20 +435,20 @@ namespace LorlaRel.RENNORIX.WinForms
                             // While a progress bitmap exists, the cached frame is drawn first and
                             // the progress bitmap is drawn over the whole canvas.
                             if( TTXu( ref dbl, dbl.uq.TTXK ) ) {
-                                // UTRn chooses which cached bitmap sits under the progress bitmap.
-                                if( dbl.uq.UTRn ) {
+                                // progressiveFullCache chooses which cached bitmap sits under the progress bitmap.
+                                if( dbl.uq.progressiveFullCache ) {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.lastDrawnBitmap,
                                         dbl. wndCanvas,
                                         rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
-                                        dbl.uq.mTRw
+                                        dbl.uq.progressiveTransparency
                                     ) ;
                                 }  else {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.bTXz,
                                         dbl. wndCanvas,
                                         rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
-                                        dbl.uq.mTRw
+                                        dbl.uq.progressiveTransparency
                                     ) ;
                                 }
 
@@ -804,7 +804,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
 
                                     // Labels are drawn here only while RTXH returns less than 4.
-                                    if(    !dbl.uq.FTR4
+                                    if(    !dbl.uq.labelsOnTop
                                         && dbl.uq.lTR5                 != null
                                         && dbl.uq.lTR5 .Labels         != null
                                         && RTXH(ref dbl, ctx) < 4L
@@ -829,7 +829,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                     if(    dbl.uq.fGIS_IView.IsTopmost
                                         && dbl.uq.FRenderContext.Labels  != null
-                                        && !dbl.uq.FTR4
+                                        && !dbl.uq.labelsOnTop
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.Labels,
@@ -871,10 +871,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                         }
                                     }
 
-                                    // With FTR4 set, labels go after the editor and extra paint,
+                                    // With labelsOnTop set, labels go after the editor and extra paint,
                                     // so they end up on top.
                                     if(    !dbl.uq.fGIS_IView.IsEmpty
-                                        && dbl.uq.FTR4
+                                        && dbl.uq.labelsOnTop
                                     ) {
                                         if(    dbl.uq.lTR5           != null
                                             && dbl.uq.lTR5 .Labels   != null

@@ -33,6 +33,15 @@ namespace LorlaRel.RENNORIX.WinForms
 		internal DRAROVEL_Bitmap lastDrawnBitmap;
 		internal DRAROVEL_Bitmap windowBitmap;
 
+		// The paint settings read from the metadata DRAROVEL_ViewerWnd.Paint.* (NavigateFeedback.
+		// FullCache, Progressive.FullCache, Progressive.Transparency, LabelsOnTop,
+		// Topmost.LabelsOnTop).
+		internal bool navigateFeedbackFullCache;
+		internal bool progressiveFullCache;
+		internal int progressiveTransparency;
+		internal bool labelsOnTop;
+		internal bool topmostLabelsOnTop;
+
 		#region DRAROVEL_IViewerWnd
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
