@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				// switched.
 				_e.uk.WaitForBackgroundProcesses();
 
-				_e.uk.rTXh.LockBitmap();
+				_e.uk.FBasemaphelper.LockBitmap();
 
 				bool tmp_ip = _e.uk.fGIS_IView.IncrementalPaint;
 				// Incremental painting stays off for the whole off-screen render and is restored
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 					_e.uk.fGIS_IView.IncrementalPaint = tmp_ip;
 
-					_e.uk.rTXh.UnlockBitmap();
+					_e.uk.FBasemaphelper.UnlockBitmap();
 				}
 			}
 

@@ -152,14 +152,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // The basemap bitmap stays locked while it is read and a new one
                                 // is requested. The finally block always unlocks it, even if
                                 // stretching throws.
-                                dbl.uq.rTXh.LockBitmap() ;
+                                dbl.uq.FBasemaphelper.LockBitmap() ;
                                 try {
 
 
                                     // The basemap is drawn only when it is active, its bitmap
                                     // passes the check, and the visible extent is not empty.
-                                    if(    dbl.uq.rTXh.Active()
-                                        && TTXu( ref dbl, dbl.uq.rTXh.Bitmap )
+                                    if(    dbl.uq.FBasemaphelper.Active()
+                                        && TTXu( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
                                         && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
                                     ) {
                                         // With caching on, a private copy of the basemap is kept.
@@ -168,35 +168,35 @@ namespace LorlaRel.RENNORIX.WinForms
                                         // between two paints, the copy is reused.
                                         if( dbl.basemapCache ) {
 
-                                            if(    ( dbl.uq.rTXh.Hash != dbl.uq.oTRc )
-                                                || ( dbl.uq.kTRT == null )
+                                            if(    ( dbl.uq.FBasemaphelper.Hash != dbl.uq.basemapCopyHash )
+                                                || ( dbl.uq.basemapCopy == null )
                                             ) {
-                                                object obj = dbl.uq.kTRT ;
+                                                object obj = dbl.uq.basemapCopy ;
                                                 LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                                dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                                dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
                                                 // Copying the bitmap lets drawing go on after the
                                                 // lock is released.
-                                                dbl.uq.kTRT = new DRAROVEL_Bitmap( dbl.uq.rTXh.Bitmap ) ;
-                                                dbl.uq.oTRc = dbl.uq.rTXh.Hash ;
+                                                dbl.uq.basemapCopy = new DRAROVEL_Bitmap( dbl.uq.FBasemaphelper.Bitmap ) ;
+                                                dbl.uq.basemapCopyHash = dbl.uq.FBasemaphelper.Hash ;
                                             }
 
-                                            dbl.basemapBmp = dbl.uq.kTRT ;
+                                            dbl.basemapBmp = dbl.uq.basemapCopy ;
                                         } else {
                                             // With caching off, any old copy is released and the
                                             // live basemap bitmap is drawn directly.
-                                            object obj = dbl.uq.kTRT ;
+                                            object obj = dbl.uq.basemapCopy ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                            dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
+                                            dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.basemapBmp = dbl.uq.FBasemaphelper.Bitmap ;
                                         }
 
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.basemapBmp,
                                             dbl.cnv,
                                             rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
-                                                dbl.uq.rTXh.Extent,
-                                                dbl.uq.rTXh.Bitmap.Width,
-                                                dbl.uq.rTXh.Bitmap.Height,
+                                                dbl.uq.FBasemaphelper.Extent,
+                                                dbl.uq.FBasemaphelper.Bitmap.Width,
+                                                dbl.uq.FBasemaphelper.Bitmap.Height,
                                                 dbl.rct_scale
                                             ) )
                                         );
@@ -204,15 +204,15 @@ namespace LorlaRel.RENNORIX.WinForms
                                         // Clearing the stored hash to Guid.Empty, together with
                                         // the null copy, forces a rebuild the next time a basemap
                                         // is available.
-                                        object obj = dbl.uq.kTRT ;
+                                        object obj = dbl.uq.basemapCopy ;
                                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                        dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                        dbl.uq.oTRc = System.Guid.Empty ;
+                                        dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                        dbl.uq.basemapCopyHash = System.Guid.Empty ;
                                     }
 
                                     // Asks for the basemap for the current view. Its result is
                                     // drawn on a later paint.
-                                    dbl.uq.rTXh.Request(
+                                    dbl.uq.FBasemaphelper.Request(
                                         dbl.uq.ControlCanvasWidth (),
                                         dbl.uq.ControlCanvasHeight(),
                                         dbl.uq.VisibleExtent,
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.RotationAngle
                                     ) ;
                                 } finally {
-                                    dbl.uq.rTXh.UnlockBitmap() ;
+                                    dbl.uq.FBasemaphelper.UnlockBitmap() ;
                                 }
 
                                 // The main layer bitmap is blended over the basemap at full
@@ -374,54 +374,54 @@ namespace LorlaRel.RENNORIX.WinForms
                                 dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
                             }
 
-                            dbl.uq.rTXh.LockBitmap() ;
+                            dbl.uq.FBasemaphelper.LockBitmap() ;
                             try {
                                 // Same basemap handling as the full path, but the basemap is
                                 // stretched directly onto the window canvas.
-                                if(    dbl.uq.rTXh.Active()
-                                    && TTXu( ref dbl, dbl.uq.rTXh.Bitmap )
+                                if(    dbl.uq.FBasemaphelper.Active()
+                                    && TTXu( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
                                     && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
                                 ) {
                                     if( dbl.basemapCache ) {
 
-                                        if(    ( dbl.uq.rTXh.Hash != dbl.uq.oTRc)
-                                            || ( dbl.uq.kTRT == null )
+                                        if(    ( dbl.uq.FBasemaphelper.Hash != dbl.uq.basemapCopyHash)
+                                            || ( dbl.uq.basemapCopy == null )
                                         ) {
-                                            object obj = dbl.uq.kTRT ;
+                                            object obj = dbl.uq.basemapCopy ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                            dbl.uq.kTRT = new DRAROVEL_Bitmap( dbl.uq.rTXh.Bitmap ) ;
-                                            dbl.uq.oTRc = dbl.uq.rTXh.Hash ;
+                                            dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.uq.basemapCopy = new DRAROVEL_Bitmap( dbl.uq.FBasemaphelper.Bitmap ) ;
+                                            dbl.uq.basemapCopyHash = dbl.uq.FBasemaphelper.Hash ;
                                         }
 
-                                        dbl.basemapBmp = dbl.uq.kTRT ;
+                                        dbl.basemapBmp = dbl.uq.basemapCopy ;
                                     } else {
-                                        object obj = dbl.uq.kTRT ;
+                                        object obj = dbl.uq.basemapCopy ;
                                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                        dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                        dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
+                                        dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                        dbl.basemapBmp = dbl.uq.FBasemaphelper.Bitmap ;
                                     }
 
                                     dbl.uq.fRenderer.ViewerStretchBitmapFastEx(
                                         dbl.basemapBmp,
                                         dbl.wndCanvas,
                                         rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
-                                            dbl.uq.rTXh.Extent,
-                                            dbl.uq.rTXh.Bitmap.Width,
-                                            dbl.uq.rTXh.Bitmap.Height,
+                                            dbl.uq.FBasemaphelper.Extent,
+                                            dbl.uq.FBasemaphelper.Bitmap.Width,
+                                            dbl.uq.FBasemaphelper.Bitmap.Height,
                                             dbl.rct_scale
                                         ) )
                                     );
                                 } else {
-                                    object obj = dbl.uq.kTRT ;
+                                    object obj = dbl.uq.basemapCopy ;
                                     LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                    dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                    dbl.uq.oTRc = System.Guid.Empty ;
+                                    dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                    dbl.uq.basemapCopyHash = System.Guid.Empty ;
                                 }
 
                                 // The request here uses the actual (scaled) extent, not the
                                 // visible extent.
-                                dbl.uq.rTXh.Request(
+                                dbl.uq.FBasemaphelper.Request(
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight(),
                                     dbl.uq.fWndHelper.ActualExtent (),
@@ -429,7 +429,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     dbl.uq.RotationAngle
                                 ) ;
                             } finally {
-                                dbl.uq.rTXh.UnlockBitmap() ;
+                                dbl.uq.FBasemaphelper.UnlockBitmap() ;
                             }
 
                             // While a progress bitmap exists, the cached frame is drawn first and
@@ -1154,10 +1154,10 @@ namespace LorlaRel.RENNORIX.WinForms
                         fTilerHelper.ClearCache() ;
                     }
 
-                    // If any layer cannot paint in tiles, tiled drawing is turned off and GTX9
+                    // If any layer cannot paint in tiles, tiled drawing is turned off and tiledPaintSuspended
                     // remembers it. Once every layer supports tiles again, it is turned back on.
                     // Each switch returns at once, before the map is updated.
-                    if( TiledPaint || GTX9 ) // layers detection
+                    if( TiledPaint || tiledPaintSuspended ) // layers detection
                     {
                         bool st = true ;
                         var lyrs = Items;
@@ -1173,13 +1173,13 @@ namespace LorlaRel.RENNORIX.WinForms
                         }
 
                         if( st ) {
-                            if( GTX9 ) {
-                                GTX9 = false ;
+                            if( tiledPaintSuspended ) {
+                                tiledPaintSuspended = false ;
                                 TiledPaint = true ;
                                 return ;
                             }
                         } else if( TiledPaint ) {
-                            GTX9 = true ;
+                            tiledPaintSuspended = true ;
                             TiledPaint = false ;
                             return ;
                         }

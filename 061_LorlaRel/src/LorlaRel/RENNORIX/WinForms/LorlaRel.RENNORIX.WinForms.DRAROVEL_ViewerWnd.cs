@@ -42,6 +42,13 @@ namespace LorlaRel.RENNORIX.WinForms
 		internal bool labelsOnTop;
 		internal bool topmostLabelsOnTop;
 
+		// The private copy of the basemap helper's bitmap kept while the basemap cache is on,
+		// and the basemap hash it was copied at (Guid.Empty forces a new copy).
+		internal DRAROVEL_Bitmap basemapCopy;
+		internal Guid basemapCopyHash;
+		// Set while tiled drawing is off because a layer cannot paint in tiles.
+		internal bool tiledPaintSuspended;
+
 		#region DRAROVEL_IViewerWnd
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
@@ -496,9 +503,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			fGIS_IView.WaitForBackgroundProcesses();
 
 			// The background renderer is waited on only in non-tiled mode, because tiled painting
-			// does not use rTXh.
+			// does not use FBasemaphelper.
 			if (!TiledPaint)
-			  rTXh.WaitFor();
+			  FBasemaphelper.WaitFor();
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForNotBusy"/>
@@ -1018,7 +1025,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				else
 				{
-		    		rTXh.Reset();
+		    		FBasemaphelper.Reset();
 				}
 			}
 		}
