@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				if (_e.nativeCanvas)
 				{
 					if (_e.uq.TiledPaint)
-						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.uq.ITXi, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.uq.temporaryPaint, null);
 					else
 						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.cnv, null);
 				}

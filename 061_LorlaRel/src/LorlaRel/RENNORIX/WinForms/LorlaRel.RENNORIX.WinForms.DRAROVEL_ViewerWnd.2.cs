@@ -243,20 +243,20 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // labels, topmost basemap, topmost labels, the RTRq basemap,
                                 // editor, then extra paint. Changing the order changes what covers
                                 // what.
-                                if(    dbl.uq.sTRp.Selection != null
+                                if(    dbl.uq.FRenderContextThread.Selection != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendBitmaps(
-                                        dbl.uq.sTRp.Selection,
+                                        dbl.uq.FRenderContextThread.Selection,
                                         dbl.cnv,
                                         dbl.uq.fGIS_IView.SelectionTransparency,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.sTRp.Charts    != null
+                                if(    dbl.uq.FRenderContextThread.Charts    != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendBitmaps(
-                                        dbl.uq.sTRp.Charts,
+                                        dbl.uq.FRenderContextThread.Charts,
                                         dbl.cnv,
                                         100,
                                         true
@@ -266,10 +266,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // When labelsOnTop is set, labels are drawn later, after the editor and
                                 // extra paint, so they sit on top of them.
                                 if(    !dbl.uq.labelsOnTop
-                                    && dbl.uq.sTRp.Labels  != null
+                                    && dbl.uq.FRenderContextThread.Labels  != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
-                                        dbl.uq.sTRp.Labels,
+                                        dbl.uq.FRenderContextThread.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
@@ -318,9 +318,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // Places the labels last when labelsOnTop is set. This matches the labels
                                 // skipped above.
                                 if( dbl.uq.labelsOnTop ) {
-                                    if( dbl.uq.sTRp.Labels != null) {
+                                    if( dbl.uq.FRenderContextThread.Labels != null) {
                                         dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
-                                            dbl.uq.sTRp.Labels,
+                                            dbl.uq.FRenderContextThread.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
@@ -578,26 +578,26 @@ namespace LorlaRel.RENNORIX.WinForms
                         DRAROVEL_TilerContext ctx = dbl.uq.fTilerHelper.GetContext() ;
                         try {
 
-                            // A null context leaves lTR5 null, and every overlay below checks for
+                            // A null context leaves tiledContext null, and every overlay below checks for
                             // that.
                             if( ctx == null ) {
-                                dbl.uq.lTR5 = null ;
+                                dbl.uq.tiledContext = null ;
                             } else {
-                                dbl.uq.lTR5 = ctx.Context ;
+                                dbl.uq.tiledContext = ctx.Context ;
                             }
 
                             // The previous frame's temporary paint is freed before a fresh one of
                             // the current size is created.
-                            dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
+                            dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.uq.temporaryPaint ) ;
 
-                            dbl.uq.ITXi = dbl.uq.fRenderer . ViewerCreateTemporaryPaint(
+                            dbl.uq.temporaryPaint = dbl.uq.fRenderer . ViewerCreateTemporaryPaint(
                                 dbl.uq.ControlCanvasWidth(),
                                 dbl.uq.ControlCanvasHeight(),
                                 dbl.paintCanvas
                             ) ;
 
                             dbl.uq.fRenderer . ViewerBeginDrawOnTemporaryPaint(
-                                dbl.uq.ITXi,
+                                dbl.uq.temporaryPaint,
                                 dbl.uq.fGIS_IView.Color
                             ) ;
 
@@ -782,36 +782,36 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 if( !dbl.uq.fGIS_IView.IsEmpty ) {
 
-                                    if(    dbl.uq.lTR5                 != null
-                                        && dbl.uq.lTR5.Selection       != null
+                                    if(    dbl.uq.tiledContext                 != null
+                                        && dbl.uq.tiledContext.Selection       != null
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                            dbl.uq.lTR5.Selection,
-                                            dbl.uq. ITXi,
+                                            dbl.uq.tiledContext.Selection,
+                                            dbl.uq. temporaryPaint,
                                             xTXA(ref dbl, ctx),
                                             dbl.uq.fGIS_IView.SelectionTransparency
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.lTR5                 != null
-                                        && dbl.uq.lTR5 .Charts         != null
+                                    if(    dbl.uq.tiledContext                 != null
+                                        && dbl.uq.tiledContext .Charts         != null
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                            dbl.uq.lTR5.Charts,
-                                            dbl.uq.ITXi,
+                                            dbl.uq.tiledContext.Charts,
+                                            dbl.uq.temporaryPaint,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                     }
 
                                     // Labels are drawn here only while RTXH returns less than 4.
                                     if(    !dbl.uq.labelsOnTop
-                                        && dbl.uq.lTR5                 != null
-                                        && dbl.uq.lTR5 .Labels         != null
+                                        && dbl.uq.tiledContext                 != null
+                                        && dbl.uq.tiledContext .Labels         != null
                                         && RTXH(ref dbl, ctx) < 4L
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                            dbl.uq.lTR5.Labels,
-                                            dbl.uq.ITXi,
+                                            dbl.uq.tiledContext.Labels,
+                                            dbl.uq.temporaryPaint,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                     }
@@ -822,7 +822,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.BaseMap,
-                                            dbl.uq.ITXi,
+                                            dbl.uq.temporaryPaint,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                 }
@@ -833,7 +833,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.Labels,
-                                            dbl.uq.ITXi,
+                                            dbl.uq.temporaryPaint,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                     }
@@ -858,11 +858,11 @@ namespace LorlaRel.RENNORIX.WinForms
                                     if( scaled ) {
                                         if( dbl.uq.fTilerHelper.Suspend( false ) ) {
                                             try{
-                                                dbl.uq.fRenderer.RenderEditor( dbl.uq.ITXi ) ;
+                                                dbl.uq.fRenderer.RenderEditor( dbl.uq.temporaryPaint ) ;
 
                                                 dbl.uq.fRenderer.PaintExtra(
                                                     dbl.uq as IGIS_ViewerWnd,
-                                                    dbl.uq.ITXi,
+                                                    dbl.uq.temporaryPaint,
                                                     dbl.uq.FOnPaintExtra
                                                 ) ;
                                             } finally {
@@ -876,12 +876,12 @@ namespace LorlaRel.RENNORIX.WinForms
                                     if(    !dbl.uq.fGIS_IView.IsEmpty
                                         && dbl.uq.labelsOnTop
                                     ) {
-                                        if(    dbl.uq.lTR5           != null
-                                            && dbl.uq.lTR5 .Labels   != null
+                                        if(    dbl.uq.tiledContext           != null
+                                            && dbl.uq.tiledContext .Labels   != null
                                         ) {
                                             dbl.uq.fRenderer.ViewerStretchBitmapFast(
-                                                dbl.uq.lTR5.Labels,
-                                                dbl.uq. ITXi,
+                                                dbl.uq.tiledContext.Labels,
+                                                dbl.uq. temporaryPaint,
                                                 xTXA(ref dbl, ctx)
                                             ) ;
                                         }
@@ -892,7 +892,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.Labels,
-                                            dbl.uq.ITXi,
+                                            dbl.uq.temporaryPaint,
                                             xTXA(ref dbl, ctx)
                                         ) ;
                                     }
@@ -900,14 +900,14 @@ namespace LorlaRel.RENNORIX.WinForms
                             } finally {
                                 // The temporary paint is always ended, even if an overlay throws,
                                 // before it is flushed to the window.
-                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.uq.temporaryPaint ) ;
                             }
 
                             dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                 dbl.wndCanvas,
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight(),
-                                dbl.uq.ITXi,
+                                dbl.uq.temporaryPaint,
                                 LorlaRel.RTL.__Global.Rect(
                                     0,
                                     0,
@@ -1100,7 +1100,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             dbl.wndCanvas,
                             dbl.uq.ControlCanvasWidth (),
                             dbl.uq.ControlCanvasHeight(),
-                            dbl.uq.ITXi,
+                            dbl.uq.temporaryPaint,
                             rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                         );
 

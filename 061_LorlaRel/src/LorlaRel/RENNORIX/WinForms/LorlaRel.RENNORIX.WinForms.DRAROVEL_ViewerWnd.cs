@@ -48,6 +48,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		internal Guid basemapCopyHash;
 		// Set while tiled drawing is off because a layer cannot paint in tiles.
 		internal bool tiledPaintSuspended;
+		// The renderer context of the tiler's current tile set (null without one), and the
+		// renderer's temporary paint the window paint draws into before flushing it.
+		internal DRAROVEL_RendererContext tiledContext;
+		internal object temporaryPaint;
 
 		#region DRAROVEL_IViewerWnd
 
@@ -872,7 +876,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			if ( InvokeRequired ) return ;
 
-			sTRp.DoProgressiveUpdate() ;
+			FRenderContextThread.DoProgressiveUpdate() ;
 		}
 
 		/// <summary>
@@ -919,9 +923,9 @@ namespace LorlaRel.RENNORIX.WinForms
 					// Without one the update is skipped.
 					if (TiledPaint)
 					{
-					if (lTR5 != null)
+					if (tiledContext != null)
 						{
-					        context = lTR5;
+					        context = tiledContext;
 						}
 					else
 					        {
@@ -930,7 +934,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					}
 					else
 					{
-					       context = sTRp;
+					       context = FRenderContextThread;
 					}
 
 					try {
