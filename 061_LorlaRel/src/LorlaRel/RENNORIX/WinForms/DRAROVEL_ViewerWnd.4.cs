@@ -509,8 +509,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         public Cursor CursorForDrag {
             // Before the cursors are loaded this returns whatever was assigned, possibly null;
             // loading replaces null or default with the built-in drag cursor.
-            get { return eTRL; }
-            set { eTRL = value; }
+            get { return dragCursor; }
+            set { dragCursor = value; }
         }
 
         /// <summary>
@@ -519,8 +519,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForEdit {
-            get { return qTRJ; }
-            set { qTRJ = value; }
+            get { return editCursor; }
+            set { editCursor = value; }
         }
 
         /// <summary>
@@ -529,8 +529,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForSelect {
-            get { return xTRA; }
-            set { xTRA = value; }
+            get { return selectcursor; }
+            set { selectcursor = value; }
         }
 
         /// <summary>
@@ -539,8 +539,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForUserDefined {
-            get { return cTRd; }
-            set { cTRd = value; }
+            get { return userCursor; }
+            set { userCursor = value; }
         }
 
         /// <summary>
@@ -549,8 +549,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForZoom {
-            get { return GTR6; }
-            set { GTR6 = value; }
+            get { return zoomCursor; }
+            set { zoomCursor = value; }
         }
 
         /// <summary>
@@ -559,8 +559,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForZoomEx {
-            get { return kTRu; }
-            set { kTRu = value; }
+            get { return zoomExCursor; }
+            set { zoomExCursor = value; }
         }
 
         /// <summary>
@@ -569,8 +569,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForCameraPosition {
-            get { return STRy; }
-            set { STRy = value; }
+            get { return camerapostioncursor; }
+            set { camerapostioncursor = value; }
         }
 
         /// <summary>
@@ -579,8 +579,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForCameraRotation {
-            get { return cTRG; }
-            set { cTRG = value; }
+            get { return camerarotatecursor; }
+            set { camerarotatecursor = value; }
         }
 
         /// <summary>
@@ -589,8 +589,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForCameraXYZ {
-            get { return cTRW; }
-            set { cTRW = value; }
+            get { return cameraxyzcursor; }
+            set { cameraxyzcursor = value; }
         }
 
         /// <summary>
@@ -599,8 +599,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForCameraXY {
-            get { return DTRE; }
-            set { DTRE = value; }
+            get { return cameraxycursor; }
+            set { cameraxycursor = value; }
         }
 
         /// <summary>
@@ -609,8 +609,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForCameraZoom {
-            get { return BTRY; }
-            set { BTRY = value; }
+            get { return camerazoomcursor; }
+            set { camerazoomcursor = value; }
         }
 
         /// <summary>
@@ -619,8 +619,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorForSunPosition {
-            get { return XTRI; }
-            set { XTRI = value; }
+            get { return sunpositioncursor; }
+            set { sunpositioncursor = value; }
         }
 
         /// <summary>
@@ -629,8 +629,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         /// </summary>
         [DefaultValue( typeof( Cursor ), "Default" )]
         public Cursor CursorFor3DSelect {
-            get { return FTRC; }
-            set { FTRC = value; }
+            get { return select3dcursor; }
+            set { select3dcursor = value; }
         }
 
         /// <summary>
@@ -1338,35 +1338,35 @@ namespace LorlaRel.RENNORIX.WinForms {
             // This check reads the CursorForDrag property while the others read fields directly;
             // the property getter returns the same field, so the result is the same.
             if ( isDefaultCursor( ref _context, viewer.CursorForDrag ) )
-              viewer.eTRL = viewer.FTRi ;
+              viewer.dragCursor = viewer.FTRi ;
             // Only a null or default cursor is replaced, which keeps a cursor the user assigned
             // before loading. Each pair below follows this rule for one mode.
-            if ( isDefaultCursor( ref _context, viewer.xTRA ) )
-              viewer.xTRA = viewer.lTRe ;
-            if ( isDefaultCursor( ref _context, viewer.GTR6 ) )
-              viewer.GTR6 = viewer.lTRQ ;
-            if ( isDefaultCursor( ref _context, viewer.kTRu ) )
-              viewer.kTRu = viewer.hTRK ;
-            if ( isDefaultCursor( ref _context, viewer.qTRJ ) )
-              viewer.qTRJ = viewer.nTRz ;
-            if ( isDefaultCursor( ref _context, viewer.cTRd ) )
-              viewer.cTRd = viewer.XTPb ;
-            if ( isDefaultCursor( ref _context, viewer.STRy ) )
-              viewer.STRy = viewer.yTP5 ;
-            if ( isDefaultCursor( ref _context, viewer.cTRG ) )
-              viewer.cTRG = viewer.eTPp ;
-            if ( isDefaultCursor( ref _context, viewer.cTRW ) )
-              viewer.cTRW = viewer.RTPV ;
-            if ( isDefaultCursor( ref _context, viewer.DTRE ) )
-              viewer.DTRE = viewer.ETPq ;
-            if ( isDefaultCursor( ref _context, viewer.BTRY ) )
-              viewer.BTRY = viewer.ETPN ;
-            if ( isDefaultCursor( ref _context, viewer.XTRI ) )
-              viewer.XTRI = viewer.iTPT ;
+            if ( isDefaultCursor( ref _context, viewer.selectcursor ) )
+              viewer.selectcursor = viewer.lTRe ;
+            if ( isDefaultCursor( ref _context, viewer.zoomCursor ) )
+              viewer.zoomCursor = viewer.lTRQ ;
+            if ( isDefaultCursor( ref _context, viewer.zoomExCursor ) )
+              viewer.zoomExCursor = viewer.hTRK ;
+            if ( isDefaultCursor( ref _context, viewer.editCursor ) )
+              viewer.editCursor = viewer.nTRz ;
+            if ( isDefaultCursor( ref _context, viewer.userCursor ) )
+              viewer.userCursor = viewer.XTPb ;
+            if ( isDefaultCursor( ref _context, viewer.camerapostioncursor ) )
+              viewer.camerapostioncursor = viewer.yTP5 ;
+            if ( isDefaultCursor( ref _context, viewer.camerarotatecursor ) )
+              viewer.camerarotatecursor = viewer.eTPp ;
+            if ( isDefaultCursor( ref _context, viewer.cameraxyzcursor ) )
+              viewer.cameraxyzcursor = viewer.RTPV ;
+            if ( isDefaultCursor( ref _context, viewer.cameraxycursor ) )
+              viewer.cameraxycursor = viewer.ETPq ;
+            if ( isDefaultCursor( ref _context, viewer.camerazoomcursor ) )
+              viewer.camerazoomcursor = viewer.ETPN ;
+            if ( isDefaultCursor( ref _context, viewer.sunpositioncursor ) )
+              viewer.sunpositioncursor = viewer.iTPT ;
             // The 3D select cursor falls back to the same "HANDPNT" image as the select and user
             // defined modes.
-            if ( isDefaultCursor( ref _context, viewer.FTRC ) )
-              viewer.FTRC = viewer.lTPc ;
+            if ( isDefaultCursor( ref _context, viewer.select3dcursor ) )
+              viewer.select3dcursor = viewer.lTPc ;
         }
     }
 }

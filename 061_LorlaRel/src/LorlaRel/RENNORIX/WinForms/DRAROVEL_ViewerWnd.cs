@@ -159,6 +159,9 @@ namespace LorlaRel.RENNORIX.WinForms
         internal Cursor sunpositioncursor;
         internal Cursor rotatecursor;
         internal Cursor xyzcursor;
+        internal Cursor cameraxycursor;
+        internal Cursor selectcursor;
+        internal Cursor select3dcursor;
         internal bool fLocateUserDebug;
         internal System.Drawing.Color FWallpaper;
         internal IGIS_Viewer3D IView3D;
