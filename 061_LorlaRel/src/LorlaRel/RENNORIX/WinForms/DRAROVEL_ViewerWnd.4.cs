@@ -1321,52 +1321,52 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             // "HANDZOOM" is loaded twice and "HANDPNT" three times, so each mode gets its own
             // Cursor instance even where the images match.
-            viewer.FTRi = loadCursor( ref _context, "HANDGRAB" ) ;
-            viewer.lTRe = loadCursor( ref _context, "HANDPNT"  ) ;
-            viewer.lTRQ = loadCursor( ref _context, "HANDZOOM" ) ;
-            viewer.hTRK = loadCursor( ref _context, "HANDZOOM" ) ;
-            viewer.nTRz = loadCursor( ref _context, "HANDEDIT" ) ;
-            viewer.XTPb = loadCursor( ref _context, "HANDPNT"  ) ;
-            viewer.yTP5 = loadCursor( ref _context, "CAMPOS"   ) ;
-            viewer.eTPp = loadCursor( ref _context, "CAMROT"   ) ;
-            viewer.RTPV = loadCursor( ref _context, "CAMXYZ"   ) ;
-            viewer.ETPq = loadCursor( ref _context, "CAMXY"    ) ;
-            viewer.ETPN = loadCursor( ref _context, "CAMZOOM"  ) ;
-            viewer.iTPT = loadCursor( ref _context, "SUNPOS"   ) ;
-            viewer.lTPc = loadCursor( ref _context, "HANDPNT"  ) ;
+            viewer.defaultDragCursor = loadCursor( ref _context, "HANDGRAB" ) ;
+            viewer.defaultSelectCursor = loadCursor( ref _context, "HANDPNT"  ) ;
+            viewer.defaultZoomCursor = loadCursor( ref _context, "HANDZOOM" ) ;
+            viewer.defaultZoomExCursor = loadCursor( ref _context, "HANDZOOM" ) ;
+            viewer.defaultEditCursor = loadCursor( ref _context, "HANDEDIT" ) ;
+            viewer.defaultUserCursor = loadCursor( ref _context, "HANDPNT"  ) ;
+            viewer.defaultCameraPositionCursor = loadCursor( ref _context, "CAMPOS"   ) ;
+            viewer.defaultCameraRotationCursor = loadCursor( ref _context, "CAMROT"   ) ;
+            viewer.defaultCameraXYZCursor = loadCursor( ref _context, "CAMXYZ"   ) ;
+            viewer.defaultCameraXYCursor = loadCursor( ref _context, "CAMXY"    ) ;
+            viewer.defaultCameraZoomCursor = loadCursor( ref _context, "CAMZOOM"  ) ;
+            viewer.defaultSunPositionCursor = loadCursor( ref _context, "SUNPOS"   ) ;
+            viewer.default3DSelectCursor = loadCursor( ref _context, "HANDPNT"  ) ;
 
             // This check reads the CursorForDrag property while the others read fields directly;
             // the property getter returns the same field, so the result is the same.
             if ( isDefaultCursor( ref _context, viewer.CursorForDrag ) )
-              viewer.dragCursor = viewer.FTRi ;
+              viewer.dragCursor = viewer.defaultDragCursor ;
             // Only a null or default cursor is replaced, which keeps a cursor the user assigned
             // before loading. Each pair below follows this rule for one mode.
             if ( isDefaultCursor( ref _context, viewer.selectcursor ) )
-              viewer.selectcursor = viewer.lTRe ;
+              viewer.selectcursor = viewer.defaultSelectCursor ;
             if ( isDefaultCursor( ref _context, viewer.zoomCursor ) )
-              viewer.zoomCursor = viewer.lTRQ ;
+              viewer.zoomCursor = viewer.defaultZoomCursor ;
             if ( isDefaultCursor( ref _context, viewer.zoomExCursor ) )
-              viewer.zoomExCursor = viewer.hTRK ;
+              viewer.zoomExCursor = viewer.defaultZoomExCursor ;
             if ( isDefaultCursor( ref _context, viewer.editCursor ) )
-              viewer.editCursor = viewer.nTRz ;
+              viewer.editCursor = viewer.defaultEditCursor ;
             if ( isDefaultCursor( ref _context, viewer.userCursor ) )
-              viewer.userCursor = viewer.XTPb ;
+              viewer.userCursor = viewer.defaultUserCursor ;
             if ( isDefaultCursor( ref _context, viewer.camerapostioncursor ) )
-              viewer.camerapostioncursor = viewer.yTP5 ;
+              viewer.camerapostioncursor = viewer.defaultCameraPositionCursor ;
             if ( isDefaultCursor( ref _context, viewer.camerarotatecursor ) )
-              viewer.camerarotatecursor = viewer.eTPp ;
+              viewer.camerarotatecursor = viewer.defaultCameraRotationCursor ;
             if ( isDefaultCursor( ref _context, viewer.cameraxyzcursor ) )
-              viewer.cameraxyzcursor = viewer.RTPV ;
+              viewer.cameraxyzcursor = viewer.defaultCameraXYZCursor ;
             if ( isDefaultCursor( ref _context, viewer.cameraxycursor ) )
-              viewer.cameraxycursor = viewer.ETPq ;
+              viewer.cameraxycursor = viewer.defaultCameraXYCursor ;
             if ( isDefaultCursor( ref _context, viewer.camerazoomcursor ) )
-              viewer.camerazoomcursor = viewer.ETPN ;
+              viewer.camerazoomcursor = viewer.defaultCameraZoomCursor ;
             if ( isDefaultCursor( ref _context, viewer.sunpositioncursor ) )
-              viewer.sunpositioncursor = viewer.iTPT ;
+              viewer.sunpositioncursor = viewer.defaultSunPositionCursor ;
             // The 3D select cursor falls back to the same "HANDPNT" image as the select and user
             // defined modes.
             if ( isDefaultCursor( ref _context, viewer.select3dcursor ) )
-              viewer.select3dcursor = viewer.lTPc ;
+              viewer.select3dcursor = viewer.default3DSelectCursor ;
         }
     }
 }

@@ -162,6 +162,20 @@ namespace LorlaRel.RENNORIX.WinForms
         internal Cursor cameraxycursor;
         internal Cursor selectcursor;
         internal Cursor select3dcursor;
+        // The cursors loaded from the library's cursor resources, which replace any CursorFor* still null or default.
+        internal Cursor defaultDragCursor;
+        internal Cursor defaultSelectCursor;
+        internal Cursor defaultZoomCursor;
+        internal Cursor defaultZoomExCursor;
+        internal Cursor defaultEditCursor;
+        internal Cursor defaultUserCursor;
+        internal Cursor defaultCameraPositionCursor;
+        internal Cursor defaultCameraRotationCursor;
+        internal Cursor defaultCameraXYZCursor;
+        internal Cursor defaultCameraXYCursor;
+        internal Cursor defaultCameraZoomCursor;
+        internal Cursor defaultSunPositionCursor;
+        internal Cursor default3DSelectCursor;
         internal bool fLocateUserDebug;
         internal System.Drawing.Color FWallpaper;
         internal IGIS_Viewer3D IView3D;
