@@ -607,12 +607,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 				pt.Y = (int)_gesture.gi.ptsLocation.y;
 				pt = _gesture.ul.PointToClient(pt);
 
-				if (_gesture.ul.FTR3.X != pt.X || _gesture.ul.FTR3.Y != pt.Y) {
+				if (_gesture.ul.gestureLastPoint.X != pt.X || _gesture.ul.gestureLastPoint.Y != pt.Y) {
 					// Touch points outside the canvas give zero movement. The canvas size is
 					// divided by the scale because points are in client units.
 					if (pt.X >= 0 && !(pt.Y < 0) && pt.X <= (double)_gesture.ul.ControlCanvasWidth() / _gesture.ul.ControlCanvasScale() && pt.Y <= (double)_gesture.ul.ControlCanvasHeight() / _gesture.ul.ControlCanvasScale()) {
-						dx = _gesture.ul.FTR3.X - pt.X;
-						dy = _gesture.ul.FTR3.Y - pt.Y;
+						dx = _gesture.ul.gestureLastPoint.X - pt.X;
+						dy = _gesture.ul.gestureLastPoint.Y - pt.Y;
 					}
 				}
 
@@ -620,11 +620,11 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// Int32.MinValue marks that there is no previous point yet, so the first event
 				// only records positions.
-				if (!(_gesture.ul.qTRm.X == Int32.MinValue || _gesture.ul.qTRm.Y == Int32.MinValue)) {
+				if (!(_gesture.ul.gesturePreviousPoint.X == Int32.MinValue || _gesture.ul.gesturePreviousPoint.Y == Int32.MinValue)) {
 					if (_gesture.ul.View3D) {
 						// In 3D the distance ratio to the last gesture argument is passed as is.
-						d_v = (double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8;
-						_gesture.ul.kTRl.DoGesture(
+						d_v = (double)(uint)_gesture.gi.ullArguments / _gesture.ul.gestureLastArgument;
+						_gesture.ul.FViewer3D.DoGesture(
 							(short)dx, (short)dy, (short)pt.X, (short)pt.Y,
 							d_v,
 							0, 0, 0
@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 						// In 2D the zoom factor is the square of the distance ratio. For example,
 						// 120 over 100 gives 1.44. A factor of exactly 1 skips the zoom.
-						d_v = LorlaRel.RTL.__Global.Power((double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8, 2);
+						d_v = LorlaRel.RTL.__Global.Power((double)(uint)_gesture.gi.ullArguments / _gesture.ul.gestureLastArgument, 2);
 						if (d_v != 1) {
 							_gesture.ul.fWndHelper.DoZoom(
 								LorlaRel.RTL.__Global.RoundS(pt.X * _gesture.ul.ControlCanvasScale()),
@@ -651,16 +651,16 @@ namespace LorlaRel.RENNORIX.WinForms {
 					}
 
 					// The current argument becomes the base for the next ratio.
-					_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
+					_gesture.ul.gestureLastArgument = (int)_gesture.gi.ullArguments;
 				}
 
-				_gesture.ul.qTRm.X = _gesture.ul.FTR3.X;
-				_gesture.ul.qTRm.Y = _gesture.ul.FTR3.Y;
+				_gesture.ul.gesturePreviousPoint.X = _gesture.ul.gestureLastPoint.X;
+				_gesture.ul.gesturePreviousPoint.Y = _gesture.ul.gestureLastPoint.Y;
 
 				// The anchor moves by the applied delta, so the next event measures only new
 				// movement.
-				_gesture.ul.FTR3.X = _gesture.ul.FTR3.X - dx;
-				_gesture.ul.FTR3.Y = _gesture.ul.FTR3.Y - dy;
+				_gesture.ul.gestureLastPoint.X = _gesture.ul.gestureLastPoint.X - dx;
+				_gesture.ul.gestureLastPoint.Y = _gesture.ul.gestureLastPoint.Y - dy;
 			}
 
 			internal static void GesturesEnd(ref dY6 _gesture) {
@@ -680,37 +680,37 @@ namespace LorlaRel.RENNORIX.WinForms {
 				if (!(pt.X >= 0 && !(pt.Y < 0) && pt.X <= (double)_gesture.ul.ControlCanvasWidth() / _gesture.ul.ControlCanvasScale() && pt.Y <= (double)_gesture.ul.ControlCanvasHeight() / _gesture.ul.ControlCanvasScale()))
 					return;
 
-				if (!(_gesture.ul.qTRm.X == Int32.MinValue || _gesture.ul.qTRm.Y == Int32.MinValue)) {
+				if (!(_gesture.ul.gesturePreviousPoint.X == Int32.MinValue || _gesture.ul.gesturePreviousPoint.Y == Int32.MinValue)) {
 					if (_gesture.ul.View3D) {
 						// In 3D an argument of 0 means a pan delta; otherwise the delta is passed
 						// as a rotation.
 						if (_gesture.gi.ullArguments == 0) {
-							_gesture.ul.kTRl.DoGesture(
-								(short)(_gesture.ul.FTR3.X - pt.X), (short)(_gesture.ul.FTR3.Y - pt.Y),
+							_gesture.ul.FViewer3D.DoGesture(
+								(short)(_gesture.ul.gestureLastPoint.X - pt.X), (short)(_gesture.ul.gestureLastPoint.Y - pt.Y),
 								0, 0,
 								1,
 								0, 0, 0);
 						} else {
-							_gesture.ul.kTRl.DoGesture(
+							_gesture.ul.FViewer3D.DoGesture(
 								0, 0, 0, 0,
 								1,
-								(short)(pt.X - _gesture.ul.FTR3.X), (short)(pt.Y - _gesture.ul.FTR3.Y), 1
+								(short)(pt.X - _gesture.ul.gestureLastPoint.X), (short)(pt.Y - _gesture.ul.gestureLastPoint.Y), 1
 							);
 						}
 					}
 					else {
 						_gesture.ul.fWndHelper.DoDrag(
-							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.X - pt.X) * _gesture.ul.ControlCanvasScale()),
-							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.Y - pt.Y) * _gesture.ul.ControlCanvasScale())
+							LorlaRel.RTL.__Global.RoundS((_gesture.ul.gestureLastPoint.X - pt.X) * _gesture.ul.ControlCanvasScale()),
+							LorlaRel.RTL.__Global.RoundS((_gesture.ul.gestureLastPoint.Y - pt.Y) * _gesture.ul.ControlCanvasScale())
 						);
 					}
 				}
 
-				_gesture.ul.qTRm.X = _gesture.ul.FTR3.X;
-				_gesture.ul.qTRm.Y = _gesture.ul.FTR3.Y;
+				_gesture.ul.gesturePreviousPoint.X = _gesture.ul.gestureLastPoint.X;
+				_gesture.ul.gesturePreviousPoint.Y = _gesture.ul.gestureLastPoint.Y;
 
-				_gesture.ul.FTR3.X = pt.X;
-				_gesture.ul.FTR3.Y = pt.Y;
+				_gesture.ul.gestureLastPoint.X = pt.X;
+				_gesture.ul.gestureLastPoint.Y = pt.Y;
 			}
 
 			internal static void GesturesBegin(ref dY6 _gesture) {
@@ -724,11 +724,11 @@ namespace LorlaRel.RENNORIX.WinForms {
 				pt.Y = (int)_gesture.gi.ptsLocation.y;
 				pt = _gesture.ul.PointToClient(pt);
 				_gesture.ul.UTS3(pt.X, pt.Y);
-				_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
+				_gesture.ul.gestureLastArgument = (int)_gesture.gi.ullArguments;
 
 				_gesture.ul.fWndHelper.GestureBegin();
 				if (_gesture.ul.View3D)
-					_gesture.ul.kTRl.GestureBegin();
+					_gesture.ul.FViewer3D.GestureBegin();
 			}
 
 			internal static void PointerUp(ref dY6 _gesture) {
@@ -736,7 +736,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 					// The 3D gesture ends before the 2D one. Only 2D runs the fit animation and
 					// delayed update.
 					if (_gesture.ul.View3D) {
-						_gesture.ul.kTRl.GestureEnd();
+						_gesture.ul.FViewer3D.GestureEnd();
 					}
 
 					_gesture.ul.fWndHelper.GestureEnd( true ) ;

@@ -240,7 +240,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             if(    !dbl.uq.InPaint
                             ) {
                                 // Overlays are blended in a fixed order: selection, charts,
-                                // labels, topmost basemap, topmost labels, the RTRq basemap,
+                                // labels, topmost basemap, topmost labels, the flashContext basemap,
                                 // editor, then extra paint. Changing the order changes what covers
                                 // what.
                                 if(    dbl.uq.FRenderContextThread.Selection != null
@@ -297,12 +297,12 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) ;
                                 }
 
-                                if(    dbl.uq.RTRq . BaseMap != null
+                                if(    dbl.uq.flashContext . BaseMap != null
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendBitmaps(
-                                        dbl.uq.RTRq . BaseMap,
+                                        dbl.uq.flashContext . BaseMap,
                                         dbl.cnv,
-                                        dbl.uq.WTRN ,
+                                        dbl.uq.flashSelectionTransparency ,
                                         true
                                     ) ;
                                 }
@@ -838,16 +838,16 @@ namespace LorlaRel.RENNORIX.WinForms
                                         ) ;
                                     }
 
-                                    // The RTRq basemap goes onto the window canvas, not the
+                                    // The flashContext basemap goes onto the window canvas, not the
                                     // temporary paint, so the flush of the temporary paint can
                                     // cover it.
-                                    if(    dbl.uq.RTRq . BaseMap != null
+                                    if(    dbl.uq.flashContext . BaseMap != null
                                         && yTXr(ref dbl, ctx)
                                     ) {
                                         dbl.uq.fRenderer.ViewerBlendBitmaps(
-                                            dbl.uq.RTRq . BaseMap,
+                                            dbl.uq.flashContext . BaseMap,
                                             dbl.wndCanvas,
-                                            dbl.uq.WTRN,
+                                            dbl.uq.flashSelectionTransparency,
                                             true
                                         ) ;
                                     }

@@ -52,6 +52,16 @@ namespace LorlaRel.RENNORIX.WinForms
 		// renderer's temporary paint the window paint draws into before flushing it.
 		internal DRAROVEL_RendererContext tiledContext;
 		internal object temporaryPaint;
+		// The flash draws the selection into its own context; the window paint blends that
+		// context's base map at flashSelectionTransparency (the selection transparency while
+		// the flash shows it, 0 while hidden).
+		internal DRAROVEL_RendererContext flashContext;
+		internal int flashSelectionTransparency;
+		// Touch gestures: the last and the previous touch point (Int32.MinValue = none yet) and
+		// the last gesture argument, which the next zoom step is measured against.
+		internal System.Drawing.Point gestureLastPoint;
+		internal System.Drawing.Point gesturePreviousPoint;
+		internal int gestureLastArgument;
 
 		#region DRAROVEL_IViewerWnd
 

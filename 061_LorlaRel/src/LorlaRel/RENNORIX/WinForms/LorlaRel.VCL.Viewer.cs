@@ -58,20 +58,20 @@ namespace LorlaRel.RENNORIX.WinForms
                     var r = ur.fRenderer ;
                     try {
                         if ( ur.FDoubleBuffered ) {
-                            ur.RTRq.AssignDrawContext( ur.factoryWindows,
+                            ur.flashContext.AssignDrawContext( ur.factoryWindows,
                                                     null,
                                                     ur.windowRenderTarget
                                                    ) ;
                         } else if ( ur.WTX2 ) {
-                            ur.RTRq.AssignDrawContext( null,
+                            ur.flashContext.AssignDrawContext( null,
                                                     null,
                                                     ur.glControl
                                                    ) ;
                         }
 
-                        // The base map is detached from RTRq, so the flash draw does not repaint
+                        // The base map is detached from flashContext, so the flash draw does not repaint
                         // it.
-                        ur.RTRq.AssignBaseMap( null,true ) ;
+                        ur.flashContext.AssignBaseMap( null,true ) ;
                         try {
                             // The current renderer's context is released before a new instance of
                             // the same renderer type is created. The flash draws into this new
@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             ur.fRenderer = ur.fRenderer.CreateInstance();
 
                             ur.fRenderer.CreateContext(ur as IGIS_ViewerParent,
-                                ur.fGIS_IView as IGIS_Viewer,ur.RTRq, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
+                                ur.fGIS_IView as IGIS_Viewer,ur.flashContext, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
                                 ur.FontScale);
                             
                             
@@ -114,12 +114,12 @@ namespace LorlaRel.RENNORIX.WinForms
                                 for ( I = 1 ; I <= _times ; I ++ ) {
                                     System.Windows.Forms.Application
                                           .DoEvents() ;
-                                    ur.WTRN = ur.SelectionTransparency ;
+                                    ur.flashSelectionTransparency = ur.SelectionTransparency ;
                                     ur.ControlRepaint() ;
                                     System.Windows.Forms.Application
                                           .DoEvents() ;
                                     LorlaRel.RTL.__Global.Sleep( _delay ) ;
-                                    ur.WTRN = 0 ;
+                                    ur.flashSelectionTransparency = 0 ;
                                     ur.ControlRepaint() ;
                                     System.Windows.Forms.Application
                                           .DoEvents() ;
@@ -133,12 +133,12 @@ namespace LorlaRel.RENNORIX.WinForms
                         }
                     } finally {
                         // Cleanup order matters. The re-entry flag is cleared first. The temporary
-                        // renderer's context and RTRq are then released, and the temporary
+                        // renderer's context and flashContext are then released, and the temporary
                         // renderer is freed. Only after that is the saved renderer r put back and
                         // its context restored.
                         ur.paintInProgress = false ;
                         ur.fRenderer.ReleaseContext() ;
-                        ur.RTRq.Clear() ;
+                        ur.flashContext.Clear() ;
                         ;
                         var obj = (object)ur.fRenderer;
                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
