@@ -319,13 +319,13 @@ namespace LorlaRel.RENNORIX.WinForms {
 					// Ratio of DIP size to pixel size. For example, 500 DIPs over 1000 pixels
 					// gives 0.5.
 					_e.rct_scale = _e.uq.windowRenderTarget.Size.Width / _e.uq.windowRenderTarget.PixelSize.Width;
-				} else if (_e.uq.WTX2) {
-					_e.uq.uTOP();
-					if (!_e.uq.MTOo()) {
+				} else if (_e.uq.isSrendering) {
+					_e.uq.SkPrepareCanvas();
+					if (!_e.uq.SkBeforeDrawing()) {
 						result = false;
 						return result;
 					}
-					_e.wndCanvas = _e.uq.aTX8;
+					_e.wndCanvas = _e.uq.cnvsSurface;
 					_e.paintCanvas = null;
 					_e.nativeCanvas = _e.uq.zTXF;
 					_e.basemapCache = true;
@@ -357,9 +357,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 			internal static void finish_paint(ref uYI _e){
 				if (_e.uq.FDoubleBuffered)
 					_e.uq.windowRenderTarget.EndDraw();
-				if (_e.uq.WTX2){
-					_e.uq.LTOr(_e._e.Graphics);
-					_e.uq.ATOt(false);
+				if (_e.uq.isSrendering){
+					_e.uq.SkAfterDrawing(_e._e.Graphics);
+					_e.uq.FreeBitmap(false);
 				}
 			}
 			internal static bool __sameExtent(ref uYI _e, DRAROVEL_TilerContext _tile) {

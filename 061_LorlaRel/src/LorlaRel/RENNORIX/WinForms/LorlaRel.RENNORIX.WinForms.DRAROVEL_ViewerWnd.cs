@@ -950,7 +950,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					try {
 					  if ( FDoubleBuffered )
 						 context.AssignDrawContext( factoryWindows, null, windowRenderTarget);
-					  else if ( WTX2 )
+					  else if ( isSrendering )
 						 context.AssignDrawContext( null, null, glControl);
 
 					  context.AssignSelection( null, true );

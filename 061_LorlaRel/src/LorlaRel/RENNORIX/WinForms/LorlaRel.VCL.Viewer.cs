@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     null,
                                                     ur.windowRenderTarget
                                                    ) ;
-                        } else if ( ur.WTX2 ) {
+                        } else if ( ur.isSrendering ) {
                             ur.flashContext.AssignDrawContext( null,
                                                     null,
                                                     ur.glControl
