@@ -99,7 +99,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         // progress bitmap is pending. Any mismatch falls back to stretching the
                         // last cached image.
                         if(    !dbl.uq.fWndHelper. IsScaled()
-                            &&  TTXu( ref dbl, dbl.uq.bTXz )
+                            &&  __bmpValid( ref dbl, dbl.uq.bTXz )
                             &&  dbl.uq.bTXz.Width  == dbl.uq.ControlCanvasWidth ()
                             &&  dbl.uq.bTXz.Height == dbl.uq.ControlCanvasHeight()
                             &&  dbl.uq. TTXK  == null
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     dbl.cnv = dbl.uq.fRenderer.ViewerCreateTemporaryPaint(
                                         dbl.uq.ControlCanvasWidth (),
                                         dbl.uq.ControlCanvasHeight(),
-                                        TTXt( ref dbl )
+                                        get_paintCanvas( ref dbl )
                                     ) ;
 
                                     dbl.uq.fRenderer.ViewerBeginDrawOnTemporaryPaint(
@@ -159,7 +159,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     // The basemap is drawn only when it is active, its bitmap
                                     // passes the check, and the visible extent is not empty.
                                     if(    dbl.uq.FBasemaphelper.Active()
-                                        && TTXu( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
+                                        && __bmpValid( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
                                         && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
                                     ) {
                                         // With caching on, a private copy of the basemap is kept.
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.basemapBmp,
                                             dbl.cnv,
-                                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                            __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                 dbl.uq.FBasemaphelper.Extent,
                                                 dbl.uq.FBasemaphelper.Bitmap.Width,
                                                 dbl.uq.FBasemaphelper.Bitmap.Height,
@@ -379,7 +379,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // Same basemap handling as the full path, but the basemap is
                                 // stretched directly onto the window canvas.
                                 if(    dbl.uq.FBasemaphelper.Active()
-                                    && TTXu( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
+                                    && __bmpValid( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
                                     && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
                                 ) {
                                     if( dbl.basemapCache ) {
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     dbl.uq.fRenderer.ViewerStretchBitmapFastEx(
                                         dbl.basemapBmp,
                                         dbl.wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                             dbl.uq.FBasemaphelper.Extent,
                                             dbl.uq.FBasemaphelper.Bitmap.Width,
                                             dbl.uq.FBasemaphelper.Bitmap.Height,
@@ -434,20 +434,20 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // While a progress bitmap exists, the cached frame is drawn first and
                             // the progress bitmap is drawn over the whole canvas.
-                            if( TTXu( ref dbl, dbl.uq.TTXK ) ) {
+                            if( __bmpValid( ref dbl, dbl.uq.TTXK ) ) {
                                 // progressiveFullCache chooses which cached bitmap sits under the progress bitmap.
                                 if( dbl.uq.progressiveFullCache ) {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.lastDrawnBitmap,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
+                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.progressiveTransparency
                                     ) ;
                                 }  else {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
                                         dbl.uq.bTXz,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
+                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.progressiveTransparency
                                     ) ;
                                 }
@@ -463,7 +463,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 dbl.uq.fRenderer.ViewerDrawCacheEx(
                                     dbl.uq.lastDrawnBitmap,
                                     dbl. wndCanvas,
-                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
+                                    __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                                 );
                             }
 
@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                             tile_info.Subtiles[i].Bitmap,
                                                             dbl.wndCanvas,
-                                                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                            __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                                 tile_info.Extent,
                                                                 dbl.uq.fTilerHelper.TileSize,
                                                                 dbl.uq.fTilerHelper.TileSize,
@@ -710,7 +710,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                         tile_info.Subtiles[i].Bitmap,
                                                         dbl.wndCanvas,
-                                                        rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                             tile_info.Extent,
                                                             dbl.uq.fTilerHelper.TileSize,
                                                             dbl.uq.fTilerHelper.TileSize,
@@ -788,7 +788,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.tiledContext.Selection,
                                             dbl.uq. temporaryPaint,
-                                            xTXA(ref dbl, ctx),
+                                            __scaledRect(ref dbl, ctx),
                                             dbl.uq.fGIS_IView.SelectionTransparency
                                         ) ;
                                     }
@@ -799,20 +799,20 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.tiledContext.Charts,
                                             dbl.uq.temporaryPaint,
-                                            xTXA(ref dbl, ctx)
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
 
-                                    // Labels are drawn here only while RTXH returns less than 4.
+                                    // Labels are drawn here only while __scaleFactor returns less than 4.
                                     if(    !dbl.uq.labelsOnTop
                                         && dbl.uq.tiledContext                 != null
                                         && dbl.uq.tiledContext .Labels         != null
-                                        && RTXH(ref dbl, ctx) < 4L
+                                        && __scaleFactor(ref dbl, ctx) < 4L
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.tiledContext.Labels,
                                             dbl.uq.temporaryPaint,
-                                            xTXA(ref dbl, ctx)
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
 
@@ -823,7 +823,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.BaseMap,
                                             dbl.uq.temporaryPaint,
-                                            xTXA(ref dbl, ctx)
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                 }
 
@@ -834,7 +834,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.Labels,
                                             dbl.uq.temporaryPaint,
-                                            xTXA(ref dbl, ctx)
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
 
@@ -842,7 +842,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     // temporary paint, so the flush of the temporary paint can
                                     // cover it.
                                     if(    dbl.uq.flashContext . BaseMap != null
-                                        && yTXr(ref dbl, ctx)
+                                        && __sameExtent(ref dbl, ctx)
                                     ) {
                                         dbl.uq.fRenderer.ViewerBlendBitmaps(
                                             dbl.uq.flashContext . BaseMap,
@@ -882,7 +882,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                             dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                 dbl.uq.tiledContext.Labels,
                                                 dbl.uq. temporaryPaint,
-                                                xTXA(ref dbl, ctx)
+                                                __scaledRect(ref dbl, ctx)
                                             ) ;
                                         }
                                     }
@@ -893,7 +893,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.uq.FRenderContext.Labels,
                                             dbl.uq.temporaryPaint,
-                                            xTXA(ref dbl, ctx)
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
                                 }
@@ -983,7 +983,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                 dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                    __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                         dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
                                                         dbl.uq.fTilerHelper.TileSize,
@@ -1055,7 +1055,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                                 dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                    __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                         dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
                                                         dbl.uq.fTilerHelper.TileSize,
@@ -1101,7 +1101,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             dbl.uq.ControlCanvasWidth (),
                             dbl.uq.ControlCanvasHeight(),
                             dbl.uq.temporaryPaint,
-                            rTXJ( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
+                            __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                         );
 
                         dbl.nsid = 6 ;
