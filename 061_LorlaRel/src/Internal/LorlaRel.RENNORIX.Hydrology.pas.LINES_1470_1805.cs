@@ -9,7 +9,7 @@ namespace Internal {
 	using LorlaRel.RENNORIX;
 
 	/// <summary>
-	/// Traces streams and basins over flow-direction grids held in KFx wrappers, reporting progress
+	/// Traces streams and basins over flow-direction grids held in HydrologyGrid wrappers, reporting progress
 	/// through jDv; every long loop returns early when PushEvent reports cancellation.
 	/// </summary>
 	internal class HydrologyStreamProcessor : pFO {
@@ -18,15 +18,15 @@ namespace Internal {
 		/// cell value, and appends the same value to _values so the ids list matches the queued
 		/// outlets.
 		/// </summary>
-		public void GridOutlets ( TQueue<DRAROVEL_Point3DInt> _outlets, KFx _grid , TList<int> _values ) {
+		public void GridOutlets ( TQueue<DRAROVEL_Point3DInt> _outlets, HydrologyGrid _grid , TList<int> _values ) {
 			int row, lastRow ;
 			int value = 0 ;
-			lastRow = _grid.Faj() - 1;
+			lastRow = _grid.Height - 1;
 			row = 0;
 			if (row <= lastRow) do {
-				for( int col = 0, lastCol = _grid.pam() - 1; col <= lastCol; col++ ) {
+				for( int col = 0, lastCol = _grid.Width - 1; col <= lastCol; col++ ) {
 					// WaR returning true skips the cell, so only cells it rejects become outlets.
-					if(_grid.WaR(row, col, ref value))
+					if(_grid.IsNoData(row, col, ref value))
 						continue;
 
 					_outlets.Enqueue(LorlaRel.RENNORIX.__Global.GisPoint3DInt(col, row, value));
@@ -43,8 +43,8 @@ namespace Internal {
           /// </summary>
           public void AccurateStreamsToVectorExec(
             TQueue<DRAROVEL_Point3DInt> _outlets,
-            KFx _flowDir,
-            KFx _stream,
+            HydrologyGrid _flowDir,
+            HydrologyGrid _stream,
             DRAROVEL_LayerVector _streamsVec,
             string _orderField,
             int _threshold)
@@ -83,7 +83,7 @@ namespace Internal {
                   int row = outlet.Y;
                   // The trace order is read from the stream grid here, unlike StreamOrderExec,
                   // which takes it from the outlet's Z.
-                  int order = ctx._streamLockEx.maf(row, col);
+                  int order = ctx._streamLockEx.GetInt(row, col);
                   TraceStream(ref ctx, row, col, order, points, _threshold, visits );
                }
             }
@@ -106,9 +106,9 @@ namespace Internal {
           /// </summary>
           public void StreamOrderExec(
             TQueue<DRAROVEL_Point3DInt> _outlets,
-            KFx _flowDir,
-            KFx _flowAcc,
-            KFx _stream,
+            HydrologyGrid _flowDir,
+            HydrologyGrid _flowAcc,
+            HydrologyGrid _stream,
             int _threshold,
             MFI _method)
          { // procedure StreamOrderExec
@@ -154,13 +154,13 @@ namespace Internal {
           /// </summary>
           public void StreamBasinRasterExec(
             TQueue<DRAROVEL_Point3DInt> _outlets,
-            KFx _flowDir,
-            KFx _basins,
+            HydrologyGrid _flowDir,
+            HydrologyGrid _basins,
             TDictionary<int, int> _basinSizes)
          { // procedure StreamBasinRasterExec
             
             // Progress total is the cell count of the grid, not the outlet count.
-            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_DELINEATE), _flowDir.Faj() * _flowDir.pam(), null );
+            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_DELINEATE), _flowDir.Height * _flowDir.Width, null );
 
             try
             {
@@ -174,7 +174,7 @@ namespace Internal {
                   int col = cell.X;
                   int row = cell.Y;
                   int basinId = cell.Z;
-                  _basins.haS(row, col, basinId);
+                  _basins.SetInt(row, col, basinId);
 
                   // Directions 0 to 7 cover the eight neighbours; Kew[dir] is the flow code a
                   // neighbour must hold to drain back into this cell.
@@ -188,9 +188,9 @@ namespace Internal {
                      bool flowsIn;
                      int value = 0;
                      bool match = false;
-                     if(!_flowDir.Yah(nextRow, nextCol)) 
+                     if(!_flowDir.IsInside(nextRow, nextCol)) 
                         flowsIn = match;
-                     else if(_flowDir.WaR(nextRow, nextCol, ref value)) 
+                     else if(_flowDir.IsNoData(nextRow, nextCol, ref value)) 
                         flowsIn = match;
                      else
                      {
@@ -202,24 +202,24 @@ namespace Internal {
                      {
                         // A neighbour not yet labelled is claimed and queued; the size grows only
                         // for ids already in _basinSizes.
-                        if (_basins.laG(nextRow, nextCol))
+                        if (_basins.IsNoData(nextRow, nextCol))
                         {
                            int size = 0;
                            if(_basinSizes.TryGetValue(basinId, out size))
                               _basinSizes.AddOrSetValue(basinId, size + 1);
                            _outlets.Enqueue(LorlaRel.RENNORIX.__Global.GisPoint3DInt(nextCol, nextRow, basinId));
-                           _basins.haS(nextRow, nextCol, basinId);
+                           _basins.SetInt(nextRow, nextCol, basinId);
                         }  
                         else
                         {
                            // An already labelled neighbour is taken over without being queued
                            // again, so one cell leaves the old basin's count and the new basin
                            // gains no count for it.
-                           int otherId = _basins.maf(nextRow, nextCol);
+                           int otherId = _basins.GetInt(nextRow, nextCol);
                            int size = 0;
                            if(_basinSizes.TryGetValue(otherId, out size))
                               _basinSizes.AddOrSetValue(otherId, size - 1);
-                           _basins.haS(nextRow, nextCol, basinId);
+                           _basins.SetInt(nextRow, nextCol, basinId);
                         }		
                      }
                   }
@@ -236,7 +236,7 @@ namespace Internal {
           /// reaches a neighbour that flows straight back; with _ids given, each outlet gets a
           /// running id 0, 1, 2 and so on, otherwise every outlet carries 1.
           /// </summary>
-          public void StreamOutlets(TQueue<DRAROVEL_Point3DInt> _outlets, KFx _flowDir, TList<int> _ids)
+          public void StreamOutlets(TQueue<DRAROVEL_Point3DInt> _outlets, HydrologyGrid _flowDir, TList<int> _ids)
          { // procedure StreamOutlets
             int row , col ;
             int nextDir = 0 ;
@@ -245,24 +245,24 @@ namespace Internal {
             bool storeIds;
 
             storeIds = _ids != null;
-            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_OUTLETS), _flowDir.Faj(), null );
+            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_OUTLETS), _flowDir.Height, null );
 
             try
             {
                int cnt = 0;
-               int lastRow = _flowDir.Faj() - 1;
+               int lastRow = _flowDir.Height - 1;
                row = 0;
                if (row <= lastRow)
                   do
                   {
                      if( jDv.PushEvent() ) return ;
 
-                     int lastCol = _flowDir.pam() - 1;
+                     int lastCol = _flowDir.Width - 1;
                      col = 0;
                      if (col <= lastCol)
                         do
                         {
-                           if(_flowDir.WaR(row, col, ref dir))
+                           if(_flowDir.IsNoData(row, col, ref dir))
                               continue;
                            
                            // A negative side means the direction maps to no neighbour, so the cell
@@ -275,9 +275,9 @@ namespace Internal {
                               int nextRow = row + LorlaRel.RENNORIX.__Global.qek[side];
 
                               bool flowsOn;
-                              if(!_flowDir.Yah(nextRow, nextCol))
+                              if(!_flowDir.IsInside(nextRow, nextCol))
                                  flowsOn = false;
-                              else if(_flowDir.WaR(nextRow, nextCol, ref nextDir))
+                              else if(_flowDir.IsNoData(nextRow, nextCol, ref nextDir))
                                  flowsOn = false;
                               else
                                  flowsOn = nextDir != LorlaRel.RENNORIX.__Global.Kew[side];
@@ -310,7 +310,7 @@ namespace Internal {
           /// Renumbers basins no smaller than _minSize to labels 0, 1, 2 in _ids order, calls MaF
           /// on every other labelled cell, and returns how many labels were kept.
           /// </summary>
-          public int StreamBasinRasterLabel( KFx _basins, TDictionary<int, int> _basinSizes, TList<int> _ids, int _minSize )
+          public int StreamBasinRasterLabel( HydrologyGrid _basins, TDictionary<int, int> _basinSizes, TList<int> _ids, int _minSize )
          { // function StreamBasinRasterLabel
             int label , col , row ;
             int basinId = 0 ;
@@ -335,11 +335,11 @@ namespace Internal {
                      label++;
                   }
 
-               jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_LABEL), _basins.Faj(), null );
+               jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_LABEL), _basins.Height, null );
 
                try
                {
-                  int lastRow = _basins.Faj() - 1;
+                  int lastRow = _basins.Height - 1;
                   row = 0;
                   if (row <= lastRow)
                      do
@@ -348,19 +348,19 @@ namespace Internal {
                         // the scan finishes.
                         if( jDv.PushEvent() ) return count ;
 
-                        int lastCol = _basins.pam() - 1;
+                        int lastCol = _basins.Width - 1;
                         col = 0;
                         if (col <= lastCol)
                            do
                            {
-                              if(!_basins.WaR(row, col, ref basinId))
+                              if(!_basins.IsNoData(row, col, ref basinId))
                               {
                                  // label is reused as the out value, but by now the renumbering
                                  // loop above is finished.
                                  if(labels.TryGetValue(basinId, out label))
-                                    _basins.haS(row, col, label);
+                                    _basins.SetInt(row, col, label);
                                  else
-                                    _basins.MaF(row, col);
+                                    _basins.SetNoData(row, col);
                               }
                            }
                            while (++col <= lastCol);
@@ -418,8 +418,8 @@ namespace Internal {
             TDictionary<int, int> basinSizes ;
             TList<int> ids ;
             DRAROVEL_LayerPixelLock flowDirLock, basinsLock , outletsLock = null ;
-            KFx flowDirEx, basinsEx;
-            KFx outletsEx = null ;
+            HydrologyGrid flowDirEx, basinsEx;
+            HydrologyGrid outletsEx = null ;
             int steps ;
             string caption ;
 
@@ -435,8 +435,8 @@ namespace Internal {
             // The basins grid is locked writable over the flow-direction extent, not _extent, so
             // both grids line up cell for cell.
             basinsLock = _basins.LockPixels(_flowDir.Extent, _flowDir.CS, true);
-            flowDirEx = new KFx( flowDirLock );
-            basinsEx = new KFx( basinsLock );
+            flowDirEx = new HydrologyGrid( flowDirLock );
+            basinsEx = new HydrologyGrid( basinsLock );
 
             if(noOutlets)
             {
@@ -446,7 +446,7 @@ namespace Internal {
             else
             {
                outletsLock = _outletsLayer.LockPixels(_flowDir.Extent, _flowDir.CS, false);
-               outletsEx = new KFx( outletsLock );
+               outletsEx = new HydrologyGrid( outletsLock );
                steps = 2;
                caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN);
             }
@@ -488,7 +488,7 @@ namespace Internal {
                {
                   p = outletsEx;
                   LorlaRel.RTL.__Global.FreeObject( ref p );
-                  outletsEx = (KFx)p;
+                  outletsEx = (HydrologyGrid)p;
                   _outletsLayer.UnlockPixels( ref outletsLock );
                }
 
@@ -500,12 +500,12 @@ namespace Internal {
                basinSizes = (TDictionary<int, int>)p;
                p = basinsEx;
                LorlaRel.RTL.__Global.FreeObject( ref p );
-               basinsEx = (KFx)p;
+               basinsEx = (HydrologyGrid)p;
                p = flowDirEx;
                LorlaRel.RTL.__Global.FreeObject( ref p );
-               flowDirEx = (KFx)p;
+               flowDirEx = (HydrologyGrid)p;
 
-               // Unlock only after the KFx wrappers over these locks are freed.
+               // Unlock only after the HydrologyGrid wrappers over these locks are freed.
                _flowDir.UnlockPixels( ref flowDirLock );
                _basins.UnlockPixels( ref basinsLock );
 
@@ -535,8 +535,8 @@ namespace Internal {
             // coincide.
             DRAROVEL_LayerPixelLock flowDirLock = _flowDir.LockPixels(_extent, _flowDir.CS, false);
             DRAROVEL_LayerPixelLock streamLock = _stream.LockPixels(_extent, _flowDir.CS, false);
-            KFx flowDirEx = new KFx(flowDirLock);
-            KFx streamEx = new KFx(streamLock);
+            HydrologyGrid flowDirEx = new HydrologyGrid(flowDirLock);
+            HydrologyGrid streamEx = new HydrologyGrid(streamLock);
             outlets = new TQueue<DRAROVEL_Point3DInt>();
 
             try
@@ -555,10 +555,10 @@ namespace Internal {
                outlets = (TQueue<DRAROVEL_Point3DInt>)obj;
                obj = flowDirEx;
                LorlaRel.RTL.__Global.FreeObject(ref obj);
-               flowDirEx = (KFx)obj;
+               flowDirEx = (HydrologyGrid)obj;
                obj = streamEx;
                LorlaRel.RTL.__Global.FreeObject(ref obj);
-               streamEx = (KFx)obj;
+               streamEx = (HydrologyGrid)obj;
 
                _flowDir.UnlockPixels(ref flowDirLock);
                _stream.UnlockPixels(ref streamLock);
@@ -567,7 +567,7 @@ namespace Internal {
          } // procedure StreamToVector
 
           public void StreamOrder(
-             KFx _flowDir, KFx _flowAcc, KFx _stream, int _threshold, MFI _method)
+             HydrologyGrid _flowDir, HydrologyGrid _flowAcc, HydrologyGrid _stream, int _threshold, MFI _method)
          { // procedure StreamOrder
             HydrologyStreamProcessor self = this ;
             jDv.StartEvent(
@@ -596,9 +596,9 @@ namespace Internal {
           /// others get one more.
           /// </summary>
           public void StreamOrderELF(
-            KFx _flowDir,
-            KFx _flowAcc,
-            KFx _stream,
+            HydrologyGrid _flowDir,
+            HydrologyGrid _flowAcc,
+            HydrologyGrid _stream,
             int _threshold)
          { // procedure StreamOrderELF
             HydrologyStreamProcessor self = this;
@@ -610,9 +610,9 @@ namespace Internal {
           /// or more branches add one.
           /// </summary>
           public void StreamOrderS3(
-			  KFx _flowDir,
-              KFx _flowAcc,
-              KFx _stream,
+			  HydrologyGrid _flowDir,
+              HydrologyGrid _flowAcc,
+              HydrologyGrid _stream,
               int _threshold)
          { // procedure StreamOrderS3
             HydrologyStreamProcessor self = this;
@@ -683,9 +683,9 @@ namespace Internal {
                bool flowsIn;
                int value = 0;
                bool match = false;
-               if(!_ctx._flowdirLockEx.Yah(y, x)) 
+               if(!_ctx._flowdirLockEx.IsInside(y, x)) 
                   flowsIn = match;
-               else if(_ctx._flowdirLockEx.WaR(y, x, ref value)) 
+               else if(_ctx._flowdirLockEx.IsNoData(y, x, ref value)) 
                   flowsIn = match;
                else
                {
@@ -696,7 +696,7 @@ namespace Internal {
                if (!flowsIn)
                   continue;
                
-               order = _ctx._streamLockEx.maf(y, x);
+               order = _ctx._streamLockEx.GetInt(y, x);
                if (order < _threshold)
                   continue;
                
@@ -815,11 +815,11 @@ namespace Internal {
          } // procedure TraceStream
          internal struct StreamTraceContext
          {
-            public KFx _flowdirLockEx;
+            public HydrologyGrid _flowdirLockEx;
             public DRAROVEL_LayerVector _streamsVec;
             public string _orderField;
             public HydrologyStreamProcessor owner;
-            public KFx _streamLockEx;
+            public HydrologyGrid _streamLockEx;
             public int last_r;
             public int last_c;
             public TQueue<DRAROVEL_Point3DInt> _outlets;
@@ -853,9 +853,9 @@ namespace Internal {
                bool flowsIn;
                int value = 0;
                bool match = false;
-               if(!_ctx._flowDirLockEx.Yah(row, col)) 
+               if(!_ctx._flowDirLockEx.IsInside(row, col)) 
                   flowsIn = match;
-               else if(_ctx._flowDirLockEx.WaR(row, col, ref value)) 
+               else if(_ctx._flowDirLockEx.IsNoData(row, col, ref value)) 
                   flowsIn = match;
                else
                {
@@ -866,7 +866,7 @@ namespace Internal {
                if (!flowsIn)
                   continue;
                
-               acc = _ctx._flowAccLockEx.maf(row, col);
+               acc = _ctx._flowAccLockEx.GetInt(row, col);
                if (acc < _threshold)
                   continue;
                
@@ -896,7 +896,7 @@ namespace Internal {
             // the limit too early.
             _depth = _depth + 1;//only used to prevent stack overflow
 
-            _ctx._streamLockEx.Dac(_row, _col, _order);
+            _ctx._streamLockEx.SetInt(_row, _col, _order);
 
             TList<int> dirs = HydrologyStreamProcessor.FindFlowDirNeighbour(ref _ctx, _row, _col, _threshold, _useMaxAccumulation, ref mainIndex);
             try
@@ -951,9 +951,9 @@ namespace Internal {
 		 internal struct GridStreamContext
            {
 			public HydrologyStreamProcessor owner;
-            public KFx _flowDirLockEx;
-            public KFx _flowAccLockEx;
-            public KFx _streamLockEx;
+            public HydrologyGrid _flowDirLockEx;
+            public HydrologyGrid _flowAccLockEx;
+            public HydrologyGrid _streamLockEx;
             public TQueue<DRAROVEL_Point3DInt> outlets_q;
            }
       }

@@ -15,14 +15,14 @@ namespace Internal {
     /// Builds the inflow count per cell. Cells below the threshold get the -99999 marker and never
     /// receive or pass on inflow.
     /// </summary>
-    internal int[][] PFX(KFx directionGrid, KFx accumulationGrid = null, int threshold = 0, kFG mode = (kFG)0)
+    internal int[][] PFX(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid = null, int threshold = 0, kFG mode = (kFG)0)
     {
       int[][] result = default (int[][]);
       oFo self = this;
       int direction, col, row, nextCol, nextRow;
       bool useThreshold, checkOpposite;
-      int rows = directionGrid.Faj();
-      int cols = directionGrid.pam();
+      int rows = directionGrid.Height;
+      int cols = directionGrid.Width;
       var index = 0;
       var existing = 0;
       existing = 0;
@@ -45,29 +45,29 @@ namespace Internal {
       useThreshold = accumulationGrid != null && threshold > 0;
       // Mode bits 1 and 2 (magnitude and order) turn on the check for opposing directions.
       checkOpposite = !((1 << (int)mode & 6) == 0);
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), directionGrid.Faj());
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), directionGrid.Height);
       try {
-        rows = directionGrid.Faj() - 1;
+        rows = directionGrid.Height - 1;
         row = 0;
         if (row <= rows) {
           do {
             if (jDv.PushEvent()) {
               return result;
             }
-            cols = directionGrid.pam() - 1;
+            cols = directionGrid.Width - 1;
             col = 0;
             if (col <= cols) {
               do {
-                if (directionGrid.laG(row, col)) {
+                if (directionGrid.IsNoData(row, col)) {
                   continue;
                 }
-                if (useThreshold && accumulationGrid.maf(row, col) < threshold) {
+                if (useThreshold && accumulationGrid.GetInt(row, col) < threshold) {
                   result[row][col] = -99999;
                   continue;
                 }
                 nextRow = row;
                 nextCol = col;
-                direction = directionGrid.maf(row, col);
+                direction = directionGrid.GetInt(row, col);
                 // A neighbour already marked -99999 gains no inflow; a cell marked later can still
                 // keep counts it got earlier in the scan.
                 if (self.EF3(ref nextRow, ref nextCol, direction, directionGrid, checkOpposite) ? !(result[nextRow][nextCol] == -99999) : false) {
@@ -91,7 +91,7 @@ namespace Internal {
     /// for a step off the grid or onto no-data, and, when checked, when the target points straight
     /// back.
     /// </summary>
-    internal bool EF3(ref int row, ref int col, int direction, KFx grid, bool checkOpposite = false)
+    internal bool EF3(ref int row, ref int col, int direction, HydrologyGrid grid, bool checkOpposite = false)
     {
       var value = 0; var result = false; int code = direction;
       switch (code)
@@ -135,10 +135,10 @@ namespace Internal {
         default:
           return result;
       }
-      if (!grid.Yah(row, col)) {
+      if (!grid.IsInside(row, col)) {
         return result;
       }
-      if (grid.WaR(row, col, ref value)) {
+      if (grid.IsNoData(row, col, ref value)) {
         return result;
       }
       if (checkOpposite ? value == JFD.s85(direction) : false) {
@@ -153,7 +153,7 @@ namespace Internal {
     /// and lowers the next cell's pending inflow; the walk stops at a cell that still waits on
     /// other branches, so a junction is passed only by the last branch to arrive.
     /// </summary>
-    internal void WFK(KFx directionGrid, KFx outGrid, int[][] inflows, kFG mode, bool checkOpposite)
+    internal void WFK(HydrologyGrid directionGrid, HydrologyGrid outGrid, int[][] inflows, kFG mode, bool checkOpposite)
     {
       oFo self = this;
       AccumulationState state;
@@ -161,10 +161,10 @@ namespace Internal {
       AccumulationState empty = new AccumulationState();
       state = empty;
       state._outLockEx = outGrid;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), directionGrid.Faj());
+      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), directionGrid.Height);
       try {
         {
-          int lastRow = directionGrid.Faj() - 1;
+          int lastRow = directionGrid.Height - 1;
           row = 0;
           if (row <= lastRow) {
             do {
@@ -172,17 +172,17 @@ namespace Internal {
                 return;
               }
               {
-                int lastCol = directionGrid.pam() - 1;
+                int lastCol = directionGrid.Width - 1;
                 col = 0;
                 if (col <= lastCol) {
                   do {
-                    if (directionGrid.laG(row, col)) {
-                      state._outLockEx.MaF(row, col);
+                    if (directionGrid.IsNoData(row, col)) {
+                      state._outLockEx.SetNoData(row, col);
                     }
                     else {
                       state.nidp = inflows[row][col];
                       if ((1 << (int)mode & 6) == 0 ? false : state.nidp == -99999) {
-                        state._outLockEx.MaF(row, col);
+                        state._outLockEx.SetNoData(row, col);
                       }
                       else {
                         if (state.nidp != 0) {
@@ -199,7 +199,7 @@ namespace Internal {
                         do {
                           state.nidp = inflows[state.rn][state.cn];
                           if ((1 << (int)mode & 6) == 0 ? false : state.nidp == -99999) {
-                            state._outLockEx.MaF(state.rn, state.cn);
+                            state._outLockEx.SetNoData(state.rn, state.cn);
                             break;
                           }
                           kFG kind = mode; switch ((int)kind){ case 0:{ AccumulateCount(ref state); break; } case 1:{ AccumulateMagnitude(ref state); break; } case 2:{ AccumulateOrder(ref state); break; }}
@@ -213,7 +213,7 @@ namespace Internal {
                             }
                             break;
                           }
-                          direction = directionGrid.maf(state.rn, state.cn);
+                          direction = directionGrid.GetInt(state.rn, state.cn);
                         }
                         while (self.EF3(ref state.rn, ref state.cn, direction, directionGrid, checkOpposite));
                       }
@@ -239,7 +239,7 @@ namespace Internal {
       __Global.__InitUnit();
     }
 
-    public void nF0(KFx directionGrid, KFx outGrid)
+    public void nF0(HydrologyGrid directionGrid, HydrologyGrid outGrid)
     {
       oFo self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
@@ -250,7 +250,7 @@ namespace Internal {
         }
         // The output must start at zero, because the accumulate routines add to what is already
         // stored.
-        outGrid.can(0);
+        outGrid.Fill(0);
         self.WFK(directionGrid, outGrid, inflows, 0, false);
       }
       finally {
@@ -258,7 +258,7 @@ namespace Internal {
       }
     }
 
-    public void aF6(KFx directionGrid, KFx accumulationGrid, KFx outGrid, int threshold)
+    public void aF6(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
       oFo self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
@@ -267,7 +267,7 @@ namespace Internal {
         if (jDv.Aborted) {
           return;
         }
-        outGrid.can(0);
+        outGrid.Fill(0);
         self.WFK(directionGrid, outGrid, inflows, (kFG)1, true);
       }
       finally {
@@ -275,7 +275,7 @@ namespace Internal {
       }
     }
 
-    public void KFl(KFx directionGrid, KFx accumulationGrid, KFx outGrid, int threshold)
+    public void KFl(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
       oFo self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
@@ -284,7 +284,7 @@ namespace Internal {
         if (jDv.Aborted) {
           return;
         }
-        outGrid.can(0);
+        outGrid.Fill(0);
         self.WFK(directionGrid, outGrid, inflows, (kFG)2, true);
       }
       finally {
@@ -301,9 +301,9 @@ namespace Internal {
 
     internal static void AccumulateCount(ref AccumulationState state)
     {
-      state.current_acc = state._outLockEx.maf(state.rn, state.cn);
+      state.current_acc = state._outLockEx.GetInt(state.rn, state.cn);
       state.current_acc = state.current_acc + state.acc_cells_count;
-      state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       // The next cell receives this cell's total plus one for the cell itself; for example totals
       // 0, 1, 2 along a three-cell line.
       state.acc_cells_count = state.current_acc + 1;
@@ -311,9 +311,9 @@ namespace Internal {
 
     internal static void AccumulateMagnitude(ref AccumulationState state)
     {
-      state.current_acc = state._outLockEx.maf(state.rn, state.cn);
+      state.current_acc = state._outLockEx.GetInt(state.rn, state.cn);
       state.current_acc = state.current_acc + state.acc_cells_count;
-      state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       // Only the final branch at a confluence carries the merged magnitude further downstream.
       if (state.nidp == -1) {
         state.acc_cells_count = state.current_acc;
@@ -327,7 +327,7 @@ namespace Internal {
     /// </summary>
     internal static void AccumulateOrder(ref AccumulationState state)
     {
-      state.current_acc = state._outLockEx.maf(state.rn, state.cn);
+      state.current_acc = state._outLockEx.GetInt(state.rn, state.cn);
       if (state.current_acc >= 0) {
         state.order_factor = 1;
       }
@@ -359,14 +359,14 @@ namespace Internal {
         // At cells still waiting on other branches, the order is added rather than merged.
         state.current_acc = state.current_acc + state.acc_cells_count;
       }
-      state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+      state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       if (state.current_acc < 0) {
-        state._outLockEx.Dac(state.rn, state.cn, state.current_acc);
+        state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       }
     }
     internal struct AccumulationState {
       public int current_acc;
-      public KFx _outLockEx;
+      public HydrologyGrid _outLockEx;
       public int rn;
       public int cn;
       public int acc_cells_count;

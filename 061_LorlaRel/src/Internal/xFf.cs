@@ -19,7 +19,7 @@ namespace Internal {
     public const int vFV = 4096;
     private bool resolveFlats;
     private bool directionMode;
-    public void SDU(KFx demGrid, KFx outGrid)
+    public void SDU(HydrologyGrid demGrid, HydrologyGrid outGrid)
     {
       MFH flatResolver = new MFH();
       try {
@@ -38,7 +38,7 @@ namespace Internal {
     /// with no usable neighbour goes back to the queue, so the loop ends only once every cell
     /// resolves or the user aborts.
     /// </summary>
-    public void KDO(KFx demGrid, KFx outGrid, TQueue<Point> cells, float[][] values)
+    public void KDO(HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> cells, float[][] values)
     {
       Point cell;
       int col, row, neighborCol, neighborRow, index, cellDirection, candidateCount, direction;
@@ -55,19 +55,19 @@ namespace Internal {
           bestValue = -1.7e+308;
           candidateCount = 0;
           direction = 0;
-          elevation = demGrid.Oar(row, col);
+          elevation = demGrid[row, col];
           {
             index = 0; var stop = (7);
             if (index <= stop)
               do {
                 neighborCol = col + LorlaRel.RENNORIX.__Global.aey[index];
                 neighborRow = row + LorlaRel.RENNORIX.__Global.qek[index];
-                cellDirection = LorlaRel.RTL.__Global.RoundS(outGrid.Oar(row, col));
+                cellDirection = LorlaRel.RTL.__Global.RoundS(outGrid[row, col]);
                 // Skips the neighbour the cell's current direction points back from.
                 if (JFD.l8L(index) == JFD.s85(cellDirection)) {
                   continue;
                 }
-                neighborElevation = demGrid.Oar(neighborRow, neighborCol);
+                neighborElevation = demGrid[neighborRow, neighborCol];
                 // An equal-elevation neighbour ends the scan at once and takes priority over any
                 // value comparison.
                 if (LorlaRel.RENNORIX.__Global.GisIsSameValue(neighborElevation, elevation, 1.0000000116860974e-07)) {
@@ -103,7 +103,7 @@ namespace Internal {
             cells.Enqueue(cell);
           }
           else {
-            outGrid.haS(row, col, direction);
+            outGrid.SetInt(row, col, direction);
             values[row][col] = (float)bestValue;
             if (jDv.PushEvent()) {
               return;
@@ -122,7 +122,7 @@ namespace Internal {
     /// which keeps the stack bounded; the caller resumes from there. Returns false if a no-data
     /// cell is reached.
     /// </summary>
-    public bool pDz(KFx grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
+    public bool pDz(HydrologyGrid grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
     {
       xFf self = this;
       int neighborCol, neighborRow, index;
@@ -142,7 +142,7 @@ namespace Internal {
       }
       visited.Add(key, 1);
       depth = depth + 1;
-      if (grid.WaR(row, col, ref value)) {
+      if (grid.IsNoData(row, col, ref value)) {
         result = false;
         depth = depth - 1;
         return result;
@@ -207,7 +207,7 @@ namespace Internal {
     /// Groups the queued flat cells into sink regions and gives each region a fresh sinkId. Regions
     /// that touch no-data have every visited cell cleared instead.
     /// </summary>
-    public void iFi(KFx outGrid, TQueue<Point> cells, ref int sinkId)
+    public void iFi(HydrologyGrid outGrid, TQueue<Point> cells, ref int sinkId)
     {
       xFf self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
@@ -291,7 +291,7 @@ namespace Internal {
     /// Handles border cells on the edges of the whole area. Inner tile edges are skipped because
     /// the one-cell overlap is computed as interior cells in the neighbouring tile.
     /// </summary>
-    public void wFt(KFx demGrid, KFx outGrid, pF5 tiler, TQueue<Point> undefinedCells, ref int sinkId)
+    public void wFt(HydrologyGrid demGrid, HydrologyGrid outGrid, pF5 tiler, TQueue<Point> undefinedCells, ref int sinkId)
     {
       xFf.BorderContext context = new xFf.BorderContext();
       context.owner = this;
@@ -311,10 +311,10 @@ namespace Internal {
           firstRow = 1;
         }
         if (tile.Bottom == area.Bottom) {
-          lastRow = context._demLockEx.Faj() - 1;
+          lastRow = context._demLockEx.Height - 1;
         }
         else {
-          lastRow = context._demLockEx.Faj() - 2;
+          lastRow = context._demLockEx.Height - 2;
         }
         if (tile.Left == area.Left) {
           col = 0;
@@ -330,7 +330,7 @@ namespace Internal {
           }
         }
         if (tile.Right == area.Right) {
-          col = context._demLockEx.pam() - 1;
+          col = context._demLockEx.Width - 1;
           {
             row = firstRow; var stop = (lastRow);
             if (row <= stop)
@@ -347,10 +347,10 @@ namespace Internal {
           firstCol = 1;
         }
         if (tile.Right == area.Right) {
-          lastCol = context._demLockEx.pam() - 1;
+          lastCol = context._demLockEx.Width - 1;
         }
         else {
-          lastCol = context._demLockEx.pam() - 2;
+          lastCol = context._demLockEx.Width - 2;
         }
         if (tile.Top == area.Top) {
           row = 0;
@@ -364,7 +364,7 @@ namespace Internal {
           }
         }
         if (tile.Bottom == area.Bottom) {
-          row = context._demLockEx.Faj() - 1;
+          row = context._demLockEx.Height - 1;
           {
             col = firstCol; var stop = (lastCol);
             if (col <= stop)
@@ -386,7 +386,7 @@ namespace Internal {
     /// Writes the dictionary values as cell values, or, when clear is set, marks those cells as
     /// no-data.
     /// </summary>
-    public void fFW(KFx grid, TDictionary<ulong, int> cells, bool clear = false)
+    public void fFW(HydrologyGrid grid, TDictionary<ulong, int> cells, bool clear = false)
     {
       if (cells != null) {
         int col, row;
@@ -396,10 +396,10 @@ namespace Internal {
           col = point.X;
           row = point.Y;
           if (clear) {
-            grid.MaF(row, col);
+            grid.SetNoData(row, col);
           }
           else {
-            grid.haS(row, col, pair.Value);
+            grid.SetInt(row, col, pair.Value);
           }
         }
       }
@@ -410,7 +410,7 @@ namespace Internal {
     /// so a drop of 2 gives 2 straight and about 1.414 diagonally. Returns true for no-data cells
     /// and for a single non-negative steepest neighbour.
     /// </summary>
-    public bool hFN(int row, int col, bool border, KFx demGrid, KFx outGrid, TQueue<Point> undefinedCells, ref int sinkId)
+    public bool hFN(int row, int col, bool border, HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> undefinedCells, ref int sinkId)
     {
       double[] distances = new double[]{1.0, 1.414, 1.0, 1.414, 1.0, 1.414, 1.0, 1.414};
       int neighborRow, neighborCol, index, maxCount, directionSum, edgeDirection, direction;
@@ -418,13 +418,13 @@ namespace Internal {
       double distance, slope, maxSlope;
       bool touchesEdge;
       var result = false;
-      if (demGrid.gao(row, col, out elevation)) {
-        outGrid.MaF(row, col);
+      if (demGrid.IsNoData(row, col, out elevation)) {
+        outGrid.SetNoData(row, col);
         result = true;
         return result;
       }
       if (!directionMode) {
-        outGrid.MaF(row, col);
+        outGrid.SetNoData(row, col);
       }
       maxSlope = -1.7e+308;
       directionSum = 0;
@@ -440,11 +440,11 @@ namespace Internal {
             neighborRow = row + LorlaRel.RENNORIX.__Global.qek[index];
             // On area borders, an out-of-grid neighbour or a no-data neighbour counts as an edge
             // outlet.
-            if (border && !demGrid.Yah(neighborRow, neighborCol)) {
+            if (border && !demGrid.IsInside(neighborRow, neighborCol)) {
               touchesEdge = true;
               edgeDirection = JFD.l8L(index);
             }
-            else if (demGrid.gao(neighborRow, neighborCol, out neighborElevation)) {
+            else if (demGrid.IsNoData(neighborRow, neighborCol, out neighborElevation)) {
               touchesEdge = true;
               edgeDirection = JFD.l8L(index);
             }
@@ -480,39 +480,39 @@ namespace Internal {
           // A cell touching an edge drains out through it unless exactly one neighbour is strictly
           // downhill.
           if (!(maxCount != 1 ? false : maxSlope > 0)) {
-            outGrid.haS(row, col, edgeDirection);
+            outGrid.SetInt(row, col, edgeDirection);
             return result;
           }
         }
         if (maxCount == 1) {
-          outGrid.haS(row, col, directionSum);
+          outGrid.SetInt(row, col, directionSum);
           if (directionSum >= 0) {
             result = true;
           }
         }
         else
           if (maxCount == 0) {
-            outGrid.haS(row, col, 0);
+            outGrid.SetInt(row, col, 0);
           }
           else
             if (LorlaRel.RENNORIX.__Global.GisIsSameValue(maxSlope, 0, 1e-12)) {
-              outGrid.haS(row, col, directionSum);
+              outGrid.SetInt(row, col, directionSum);
               if (resolveFlats) {
                 undefinedCells.Enqueue(LorlaRel.RTL.__Global.Point(col, row));
               }
             }
             else {
-              outGrid.haS(row, col, direction);
+              outGrid.SetInt(row, col, direction);
             }
       }
       else
         if (touchesEdge ? false : direction < -1e-12) {
-          outGrid.haS(row, col, sinkId);
+          outGrid.SetInt(row, col, sinkId);
           ++sinkId;
         }
         else
           if (LorlaRel.RENNORIX.__Global.GisIsSameValue(maxSlope, 0, 1e-12)) {
-            outGrid.haS(row, col, directionSum);
+            outGrid.SetInt(row, col, directionSum);
             undefinedCells.Enqueue(LorlaRel.RTL.__Global.Point(col, row));
           }
       return result;
@@ -541,7 +541,7 @@ namespace Internal {
       outputLayer.MinHeight = 3.4e+38f;
       outputLayer.MaxHeight = -3.4e+38f;
       LorlaRel.RENNORIX.DRAROVEL_LayerPixelLock demLock, outLock;
-      KFx demGrid, outGrid;
+      HydrologyGrid demGrid, outGrid;
       int row, col, sinkId, stepCount;
       TQueue<Point> undefinedCells;
       int tileIndex, tileCount;
@@ -560,8 +560,8 @@ namespace Internal {
           tile = tiler.qat();
           demLock = demLayer.LockPixels(tile, false);
           outLock = outputLayer.LockPixels(tile, true);
-          demGrid = new KFx(demLock);
-          outGrid = new KFx(outLock);
+          demGrid = new HydrologyGrid(demLock);
+          outGrid = new HydrologyGrid(outLock);
           if (!resolveFlats ? !directionMode : true) {
             stepCount = 2;
             undefinedCells.Clear();
@@ -571,10 +571,10 @@ namespace Internal {
           }
           jDv.StartEvent(LorlaRel.RTL.__Global.Format(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_TILING_TILEIOFN), tileIndex, tileCount), stepCount);
           try {
-            jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Faj() - 2);
+            jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Height - 2);
             try {
               self.wFt(demGrid, outGrid, tiler, undefinedCells, ref sinkId);
-              lastRow = demGrid.Faj() - 2;
+              lastRow = demGrid.Height - 2;
               {
                 row = 1;
                 if (row <= lastRow) {
@@ -582,7 +582,7 @@ namespace Internal {
                     if (jDv.PushEvent()) {
                       return;
                     }
-                    lastCol = demGrid.pam() - 2;
+                    lastCol = demGrid.Width - 2;
                     {
                       col = 1;
                       if (col <= lastCol) {
@@ -616,10 +616,10 @@ namespace Internal {
           finally {
             obj = demGrid;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            demGrid = (KFx)obj;
+            demGrid = (HydrologyGrid)obj;
             obj = outGrid;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            outGrid = (KFx)obj;
+            outGrid = (HydrologyGrid)obj;
             demLayer.UnlockPixels(ref demLock);
             outputLayer.UnlockPixels(ref outLock);
             jDv.EndEvent();
@@ -647,13 +647,13 @@ namespace Internal {
         return;
       }
       if (context.owner.directionMode) {
-        context._outLockEx.haS(row, col, direction);
+        context._outLockEx.SetInt(row, col, direction);
       }
     }
     internal struct BorderContext {
       public xFf owner;
-      public KFx _demLockEx;
-      public KFx _outLockEx;
+      public HydrologyGrid _demLockEx;
+      public HydrologyGrid _outLockEx;
       public TQueue<Point> _undefinedCells;
       public int _sinkId;
     }
