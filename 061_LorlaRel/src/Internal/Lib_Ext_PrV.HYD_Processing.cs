@@ -30,9 +30,9 @@ namespace Internal
     internal struct BorderContext
     {
       public FlowDirectionSpecialist owner;
-      public iV6
+      public HydrologyGrid
         _demLockEx;
-      public iV6
+      public HydrologyGrid
         _outLockEx;
       public RT.TQueue<Point>
         _undefinedCells;
@@ -84,7 +84,7 @@ namespace Internal
     /// Gives a direction to the cells on those tile edges that lie on the full grid edge. Interior
     /// cells are handled by the row and column loops in CalculateFlowDirection.
     /// </summary>
-    public void ProcessBorders(iV6 demLock, iV6 outLock, tVl tiles, RT.TQueue<Point> undefinedCells, ref int sinkId)
+    public void ProcessBorders(HydrologyGrid demLock, HydrologyGrid outLock, tVl tiles, RT.TQueue<Point> undefinedCells, ref int sinkId)
     {
       BorderContext
           ctx;
@@ -111,11 +111,11 @@ namespace Internal
         }
         if (tile.Bottom == full.Bottom)
         {
-          lastRow = ctx._demLockEx.xBh() - 1;
+          lastRow = ctx._demLockEx.Height - 1;
         }
         else
         {
-          lastRow = ctx._demLockEx.xBh() - 2;
+          lastRow = ctx._demLockEx.Height - 2;
         }
         if (tile.Left == full.Left)
         {
@@ -129,7 +129,7 @@ namespace Internal
         }
         if (tile.Right == full.Right)
         {
-          col = ctx._demLockEx.eBb() - 1;
+          col = ctx._demLockEx.Width - 1;
           for (row = firstRow; row <= lastRow; row++)
           {
             // 1 is the east code, so unresolved cells drain off the right edge.
@@ -146,11 +146,11 @@ namespace Internal
         }
         if (tile.Right == full.Right)
         {
-          lastCol = ctx._demLockEx.eBb() - 1;
+          lastCol = ctx._demLockEx.Width - 1;
         }
         else
         {
-          lastCol = ctx._demLockEx.eBb() - 2;
+          lastCol = ctx._demLockEx.Width - 2;
         }
         if (tile.Top == full.Top)
         {
@@ -163,7 +163,7 @@ namespace Internal
         }
         if (tile.Bottom == full.Bottom)
         {
-          row = ctx._demLockEx.xBh() - 1;
+          row = ctx._demLockEx.Height - 1;
           for (col = firstCol; col <= lastCol; col++)
           {
             // 4 is the south code, used for the bottom edge. Corner cells are visited by both a
@@ -184,7 +184,7 @@ namespace Internal
     /// Groups queued flat cells into closed basins. Each set of cells whose flow never reaches a
     /// stop cell gets one new sink id. Sets that do reach one are cleared.
     /// </summary>
-    public void ResolveUndefined(iV6 outLock, RT.TQueue<Point> undefinedCells, ref int sinkId)
+    public void ResolveUndefined(HydrologyGrid outLock, RT.TQueue<Point> undefinedCells, ref int sinkId)
     {
       FlowDirectionSpecialist self = this;
       hf6.StartEvent(DK.__Global._rsrc(DK.__Global.GIS_RS_BUSY_PROCESSING_CELLS), undefinedCells.Count, null);
@@ -247,7 +247,7 @@ namespace Internal
       }
     }
 
-    public void ResolveFlats(iV6 demLock, iV6 outLock)
+    public void ResolveFlats(HydrologyGrid demLock, HydrologyGrid outLock)
     {
       cVv resolver = new cVv();
       try
@@ -268,7 +268,7 @@ namespace Internal
     /// east (1) and south (4) give 5. Returns true when the cell is no-data, or in DEM mode when
     /// exactly one neighbour wins with a slope that is not negative.
     /// </summary>
-    public bool ComputeCellDirection(int row, int col, bool border, iV6 demLock, iV6 outLock,
+    public bool ComputeCellDirection(int row, int col, bool border, HydrologyGrid demLock, HydrologyGrid outLock,
       RT.TQueue<Point> undefinedCells, ref int sinkId)
     {
       // Diagonal steps, the odd entries, cover about √2 times the distance, so their drop is
@@ -283,15 +283,15 @@ namespace Internal
         atBorder;
       bool result = false;
       // A no-data cell is cleared and counts as handled, so the border caller leaves it alone.
-      if (demLock.cBV(row, col, out height))
+      if (demLock.IsNoData(row, col, out height))
       {
-        outLock.aBa(row, col);
+        outLock.SetNoData(row, col);
         result = true;
         return result;
       }
       if (!demMode)
       {
-        outLock.aBa(row, col);
+        outLock.SetNoData(row, col);
       }
       // Starts below any real slope, so the first valid neighbour always wins.
       maxSlope = -1.7e+308;
@@ -306,13 +306,13 @@ namespace Internal
         nRow = row + DK.__Global.DR_NEIGHBOR[dir];
         // On border cells a neighbour outside the lock, or a no-data neighbour, marks the cell as
         // draining outward toward that neighbour's code.
-        if (border && !demLock.cBd(nRow, nCol))
+        if (border && !demLock.IsInside(nRow, nCol))
         {
           atBorder = true;
           borderDir = sVK.sUj(dir);
           continue;
         }
-        if (demLock.cBV(nRow, nCol, out neighborHeight))
+        if (demLock.IsNoData(nRow, nCol, out neighborHeight))
         {
           atBorder = true;
           borderDir = sVK.sUj(dir);
@@ -352,13 +352,13 @@ namespace Internal
           // A border cell keeps its outward code unless there is one clear downhill neighbour.
           if (!((count == 1) && ((maxSlope > 0))))
           {
-            outLock.XB5(row, col, borderDir);
+            outLock.SetInt(row, col, borderDir);
             return result;
           }
         }
         if (count == 1)
         {
-          outLock.XB5(row, col, sum);
+          outLock.SetInt(row, col, sum);
           if (sum >= 0)
           {
             result = true;
@@ -366,11 +366,11 @@ namespace Internal
         }
         else if (count == 0)
         {
-          outLock.XB5(row, col, 0);
+          outLock.SetInt(row, col, 0);
         }
         else if (RT.__Global.SameValue(maxSlope, 0, 1e-12))
         {
-          outLock.XB5(row, col, sum);
+          outLock.SetInt(row, col, sum);
           if (processUndefinedCells)
           {
             undefinedCells.Enqueue(RT.__Global.Point(col, row));
@@ -378,17 +378,17 @@ namespace Internal
         }
         else
         {
-          outLock.XB5(row, col, lastDir);
+          outLock.SetInt(row, col, lastDir);
         }
       }
       else if (!atBorder && (lastDir < -1e-12))
       {
-        outLock.XB5(row, col, sinkId);
+        outLock.SetInt(row, col, sinkId);
         sinkId = sinkId + 1;
       }
       else if (RT.__Global.SameValue(maxSlope, 0, 1e-12))
       {
-        outLock.XB5(row, col, sum);
+        outLock.SetInt(row, col, sum);
         undefinedCells.Enqueue(RT.__Global.Point(col, row));
       }
       return result;
@@ -399,7 +399,7 @@ namespace Internal
     /// Neighbours marked -99999 are skipped. A cell with no usable neighbour goes back to the end
     /// of the queue to wait until its neighbours are filled.
     /// </summary>
-    public void ProcessQueuedCells(iV6 demLock, iV6 outLock, RT.TQueue<Point> cells, float[][] values)
+    public void ProcessQueuedCells(HydrologyGrid demLock, HydrologyGrid outLock, RT.TQueue<Point> cells, float[][] values)
     {
       Point cell;
       int col, row, dir, nRow, count, current, nCol, best;
@@ -418,18 +418,18 @@ namespace Internal
           maxValue = -1.7e+308;
           count = 0;
           best = 0;
-          height = demLock.hBZ(row, col);
+          height = demLock[row, col];
           for (dir = 0; dir <= 7; dir++)
           {
             nCol = col + DK.__Global.DC_NEIGHBOR[dir];
             nRow = row + DK.__Global.DR_NEIGHBOR[dir];
-            current = (int)RT.__Global.RoundS(outLock.hBZ(row, col));
+            current = (int)RT.__Global.RoundS(outLock[row, col]);
             // Skips the neighbour whose code matches sVK.mUz of the cell's current value.
             if (sVK.sUj(dir) == sVK.mUz(current))
             {
               continue;
             }
-            neighborHeight = demLock.hBZ(nRow, nCol);
+            neighborHeight = demLock[nRow, nCol];
             // A neighbour at the same height within 1e-5 wins at once with a value of 0.
             if (RT.__Global.SameValue((double)neighborHeight, (double)height, 1e-5f))
             {
@@ -464,7 +464,7 @@ namespace Internal
           }
           else
           {
-            outLock.XB5(row, col, best);
+            outLock.SetInt(row, col, best);
             values[row][col] = (float)maxValue;
             if (hf6.PushEvent())
             {
@@ -485,7 +485,7 @@ namespace Internal
     /// flags is reached. Cells already in `visited` count as fine, which ends cycles among flat
     /// cells.
     /// </summary>
-    public bool CollectSinkCells(iV6 outLock, RT.TList<Point> cells, RT.TDictionary<ulong, int> visited, int row, int col)
+    public bool CollectSinkCells(HydrologyGrid outLock, RT.TList<Point> cells, RT.TDictionary<ulong, int> visited, int row, int col)
     {
       FlowDirectionSpecialist self = this;
       int nCol, nRow, i, dir;
@@ -498,7 +498,7 @@ namespace Internal
       }
       // Marked before recursing, so loops between flat neighbours end.
       visited.Add(self.xfl(row, col), 1);
-      if (outLock.wB3(row, col, ref value))
+      if (outLock.IsNoData(row, col, ref value))
       {
         result = false;
         return result;
@@ -528,7 +528,7 @@ namespace Internal
     /// Writes each stored value to its cell, or clears the cell when `clear` is true. Keys are
     /// decoded with NfR, which must be the inverse of xfl.
     /// </summary>
-    public void ApplyCells(iV6 outLock, RT.TDictionary<ulong, int> cells, bool clear = false)
+    public void ApplyCells(HydrologyGrid outLock, RT.TDictionary<ulong, int> cells, bool clear = false)
     {
       FlowDirectionSpecialist self = this;
       if (cells != null)
@@ -542,11 +542,11 @@ namespace Internal
           row = pt.Y;
           if (clear)
           {
-            outLock.aBa(row, col);
+            outLock.SetNoData(row, col);
           }
           else
           {
-            outLock.XB5(row, col, kvp.Value);
+            outLock.SetInt(row, col, kvp.Value);
           }
         }
       }
@@ -602,7 +602,7 @@ namespace Internal
         -3.4e+38f;
       DRAROVEL_LayerPixelLock demLockEx;
       DRAROVEL_LayerPixelLock outputLockEx;
-      iV6 demLock, outputLock;
+      HydrologyGrid demLock, outputLock;
       int row, col, sinkId, steps, lastRow, lastCol;
       RT.TQueue<Point> undefinedCells;
       int tileNo, tileCount;
@@ -623,8 +623,8 @@ namespace Internal
           demLockEx = demLayer.LockPixels(tileRect, false);
           outputLockEx = outputLayer.LockPixels(tileRect,
             true);
-          demLock = new iV6(demLockEx);
-          outputLock = new iV6(outputLockEx);
+          demLock = new HydrologyGrid(demLockEx);
+          outputLock = new HydrologyGrid(outputLockEx);
           // A second step is counted only when undefined cells may need resolving. The queue is
           // cleared per tile, so flats are resolved inside one tile.
           if (processUndefinedCells || !demMode)
@@ -642,20 +642,20 @@ namespace Internal
           try
           {
             hf6.StartEvent(DK.__Global._rsrc(DK.__Global
-              .GIS_RS_BUSY_PROCESSING_CELLS), demLock.xBh() - 2, null);
+              .GIS_RS_BUSY_PROCESSING_CELLS), demLock.Height - 2, null);
             try
             {
               // Borders go first. They share the sinkId counter with the interior loop, so ids
               // stay unique across the whole grid.
               self.ProcessBorders(demLock, outputLock, tiles, undefinedCells, ref sinkId);
-              lastRow = demLock.xBh() - 2;
+              lastRow = demLock.Height - 2;
               for (row = 1; row <= lastRow; row++)
               {
                 if (hf6.PushEvent())
                 {
                   return;
                 }
-                lastCol = demLock.eBb() - 2;
+                lastCol = demLock.Width - 2;
                 for (col = 1; col <= lastCol; col++)
                 {
                   self.ComputeCellDirection(row, col, false, demLock, outputLock,
@@ -688,9 +688,9 @@ namespace Internal
           finally
           {
             object obj = demLock;
-            RT.__Global.FreeObject(ref obj);demLock = (iV6)obj;
+            RT.__Global.FreeObject(ref obj);demLock = (HydrologyGrid)obj;
             obj = outputLock;
-            RT.__Global.FreeObject(ref obj);outputLock = (iV6)obj;
+            RT.__Global.FreeObject(ref obj);outputLock = (HydrologyGrid)obj;
             demLayer.UnlockPixels(ref demLockEx);
             outputLayer.UnlockPixels(ref outputLockEx);
             hf6.EndEvent();
@@ -722,7 +722,7 @@ namespace Internal
       }
       if (ctx.owner.demMode)
       {
-        ctx._outLockEx.XB5(row, col, direction);
+        ctx._outLockEx.SetInt(row, col, direction);
       }
     }
     #endregion STATIC INTERNAL
@@ -746,7 +746,7 @@ namespace Internal
     {
       public int
         current_acc;
-      public iV6
+      public HydrologyGrid
         _outLockEx;
       public int rn;
       public int cn;
@@ -760,14 +760,14 @@ namespace Internal
     /// `limit` get -99999 and are never counted into, which cuts their streams off. Pass `weights`
     /// together with a positive limit to enable that cut.
     /// </summary>
-    internal int[][] CountInflows(iV6 flowDir, iV6 weights = null, int limit = 0, PVT mode = PVT.Count)
+    internal int[][] CountInflows(HydrologyGrid flowDir, HydrologyGrid weights = null, int limit = 0, PVT mode = PVT.Count)
     {
       int[][] result = default;
       InverseFlowSpecialist self = this;
       int dir, col, row, nRow, nCol;
       bool useLimit, checkReverse;
-      int rows = flowDir.xBh();
-      int cols = flowDir.eBb();
+      int rows = flowDir.Height;
+      int cols = flowDir.Width;
       int i;
       Array.Resize<int[]>(ref result, rows);
       for (i = 0; i < rows; i++)
@@ -779,31 +779,31 @@ namespace Internal
       // points straight back.
       checkReverse = ((1 << (int)mode & AccumulationFlags) != 0);
       hf6.StartEvent(DK.__Global._rsrc(DK.__Global
-        .GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), flowDir.xBh(), null);
+        .GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), flowDir.Height, null);
       try
       {
-        rows = flowDir.xBh();
+        rows = flowDir.Height;
         for (row = 0; row < rows; row++)
         {
           if (hf6.PushEvent())
           {
             return result;
           }
-          cols = flowDir.eBb();
+          cols = flowDir.Width;
           for (col = 0; col < cols; col++)
           {
-            if (flowDir.KBp(row, col))
+            if (flowDir.IsNoData(row, col))
             {
               continue;
             }
-            if (useLimit && (weights.bBu(row, col) < limit))
+            if (useLimit && (weights.GetInt(row, col) < limit))
             {
               result[row][col] = -99999;
               continue;
             }
             nRow = row;
             nCol = col;
-            dir = flowDir.bBu(row, col);
+            dir = flowDir.GetInt(row, col);
             // A target already marked -99999 keeps that mark rather than being counted.
             if (self.MoveDownstream(ref nRow, ref nCol, dir, flowDir, checkReverse) && (result[nRow][nCol] != -99999))
             {
@@ -826,7 +826,7 @@ namespace Internal
     /// mask, moves nothing and returns false. On a false result the row and column may already have
     /// moved.
     /// </summary>
-    internal bool MoveDownstream(ref int row, ref int col, int direction, iV6 flowDir, bool checkReverse = false)
+    internal bool MoveDownstream(ref int row, ref int col, int direction, HydrologyGrid flowDir, bool checkReverse = false)
     {
       int value = 0;
       bool result = false;
@@ -855,11 +855,11 @@ namespace Internal
           row = row - 1;break;
         default: return result;
       }
-      if (!flowDir.cBd(row, col))
+      if (!flowDir.IsInside(row, col))
       {
         return result;
       }
-      if (flowDir.wB3(row, col, ref value))
+      if (flowDir.IsNoData(row, col, ref value))
       {
         return result;
       }
@@ -877,7 +877,7 @@ namespace Internal
     /// to arrive carries on. For example, a junction with 3 inflows stops the first two walks,
     /// dropping its count to 2 and then 1. The third walk passes through.
     /// </summary>
-    internal void Accumulate(iV6 flowDir, iV6 output, int[][] inflows, PVT mode, bool checkReverse)
+    internal void Accumulate(HydrologyGrid flowDir, HydrologyGrid output, int[][] inflows, PVT mode, bool checkReverse)
     {
       InverseFlowSpecialist
           self = this;
@@ -887,22 +887,22 @@ namespace Internal
       state = new AccumulationState();
       state._outLockEx = output;
       hf6.StartEvent(DK.__Global._rsrc(DK.__Global
-        .GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), flowDir.xBh(), null);
+        .GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), flowDir.Height, null);
       try
       {
-        int lastRow = flowDir.xBh() - 1;
+        int lastRow = flowDir.Height - 1;
         for (row = 0; row <= lastRow; row++)
         {
           if (hf6.PushEvent())
           {
             return;
           }
-          int lastCol = flowDir.eBb() - 1;
+          int lastCol = flowDir.Width - 1;
           for (col = 0; col <= lastCol; col++)
           {
-            if (flowDir.KBp(row, col))
+            if (flowDir.IsNoData(row, col))
             {
-              state._outLockEx.aBa(row, col);
+              state._outLockEx.SetNoData(row, col);
               continue;
             }
             state.nidp = inflows[row][col];
@@ -911,7 +911,7 @@ namespace Internal
             if (((1 << (int)mode & AccumulationFlags) != 0)
                 && (state.nidp == -99999))
             {
-              state._outLockEx.aBa(row, col);
+              state._outLockEx.SetNoData(row, col);
               continue;
             }
             if (state.nidp != 0)
@@ -936,7 +936,7 @@ namespace Internal
               if (((1 << (int)mode & AccumulationFlags) != 0)
                   && (state.nidp == -99999))
               {
-                state._outLockEx.aBa(state.rn, state.cn);
+                state._outLockEx.SetNoData(state.rn, state.cn);
                 break;
               }
               switch (mode)
@@ -961,7 +961,7 @@ namespace Internal
                 }
                 break;
               }
-              dir = flowDir.bBu(state.rn, state.cn);
+              dir = flowDir.GetInt(state.rn, state.cn);
             } while (self.MoveDownstream(ref state.rn, ref state.cn, dir, flowDir, checkReverse));
           }
         }
@@ -994,7 +994,7 @@ namespace Internal
     /// <param name="flowCount">
     ///   output layer - without weights
     /// </param>
-    public void FlowCount(iV6 flowDir, iV6 flowCount)
+    public void FlowCount(HydrologyGrid flowDir, HydrologyGrid flowCount)
     {
       InverseFlowSpecialist self = this;
       hf6.StartEvent(DK.__Global._rsrc(DK.__Global
@@ -1007,7 +1007,7 @@ namespace Internal
           return;
         }
         // Output starts at 0, because each step adds to the value already stored.
-        flowCount.tB8(0);
+        flowCount.Fill(0);
         self.Accumulate(flowDir, flowCount, inflows, PVT.Count, false);
       }
       finally
@@ -1031,7 +1031,7 @@ namespace Internal
     /// <param name="pixelLimit">
     ///   limit for process
     /// </param>
-    public void FlowAccumulation(iV6 flowDir, iV6 flowRaster, iV6 flowAccumulation, int pixelLimit)
+    public void FlowAccumulation(HydrologyGrid flowDir, HydrologyGrid flowRaster, HydrologyGrid flowAccumulation, int pixelLimit)
     {
       InverseFlowSpecialist self = this;
       hf6.StartEvent(DK.__Global._rsrc(DK.__Global
@@ -1043,7 +1043,7 @@ namespace Internal
         {
           return;
         }
-        flowAccumulation.tB8(0);
+        flowAccumulation.Fill(0);
         self.Accumulate(flowDir, flowAccumulation, inflows, PVT.Weighted, true);
       }
       finally
@@ -1052,7 +1052,7 @@ namespace Internal
       }
     }
 
-    public void FlowOrder(iV6 flowDir, iV6 flowRaster, iV6 flowOrder, int pixelLimit)
+    public void FlowOrder(HydrologyGrid flowDir, HydrologyGrid flowRaster, HydrologyGrid flowOrder, int pixelLimit)
     {
       InverseFlowSpecialist self = this;
       hf6.StartEvent(DK.__Global._rsrc(DK.__Global
@@ -1064,7 +1064,7 @@ namespace Internal
         {
           return;
         }
-        flowOrder.tB8(0);
+        flowOrder.Fill(0);
         self.Accumulate(flowDir, flowOrder, inflows, PVT.Order, true);
       }
       finally
@@ -1089,9 +1089,9 @@ namespace Internal
     /// </summary>
     internal static void AccumulateCount(ref AccumulationState state)
     {
-      state.current_acc = state._outLockEx.bBu(state.rn, state.cn);
+      state.current_acc = state._outLockEx.GetInt(state.rn, state.cn);
       state.current_acc = state.current_acc + state.acc_cells_count;
-      state._outLockEx.aB2(state.rn, state.cn, state.current_acc);
+      state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       state.acc_cells_count = state.current_acc + 1;
     }
 
@@ -1101,9 +1101,9 @@ namespace Internal
     /// </summary>
     internal static void AccumulateWeighted(ref AccumulationState state)
     {
-      state.current_acc = state._outLockEx.bBu(state.rn, state.cn);
+      state.current_acc = state._outLockEx.GetInt(state.rn, state.cn);
       state.current_acc = state.current_acc + state.acc_cells_count;
-      state._outLockEx.aB2(state.rn, state.cn, state.current_acc);
+      state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       if (state.nidp == -1)
       {
         state.acc_cells_count = state.current_acc;
@@ -1117,7 +1117,7 @@ namespace Internal
     /// </summary>
     internal static void AccumulateOrder(ref AccumulationState state)
     {
-      state.current_acc = state._outLockEx.bBu(state.rn, state.cn);
+      state.current_acc = state._outLockEx.GetInt(state.rn, state.cn);
       if (state.current_acc >= 0)
       {
         state.order_factor = 1;
@@ -1162,10 +1162,10 @@ namespace Internal
       {
         state.current_acc = state.current_acc + state.acc_cells_count;
       }
-      state._outLockEx.aB2(state.rn, state.cn, state.current_acc);
+      state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       if (state.current_acc < 0)
       {
-        state._outLockEx.aB2(state.rn, state.cn, state.current_acc);
+        state._outLockEx.SetInt(state.rn, state.cn, state.current_acc);
       }
     }
     #endregion STATIC INTERNAL
