@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX
             // or band buffer, writes the data back, drops one use of that entry and frees the
             // lock; the caller's reference is always set to what is left, so it comes back null
             // once the lock has been freed.
-            DRAROVEL_LayerPixel.UnlockContext context = default(DRAROVEL_LayerPixel.UnlockContext);
+            DRAROVEL_LayerPixel.LockContext context = default(DRAROVEL_LayerPixel.LockContext);
             DRAROVEL_LayerPixel layer;
             int n;
             int index;
@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
             // Working through a context copy lets the outer finally hand the final state of the
             // lock back to the caller even when an exception leaves the inner block.
             context._lock = _lock;
-            context.me = this;
+            context.self = this;
             try
             {
                 // A null lock is a no-op, so unlocking twice, as in a try/finally pattern, does
@@ -147,25 +147,25 @@ namespace LorlaRel.RENNORIX
                             // Buffer kinds are tried in a fixed order, grid, then bitmap, then
                             // band; a lock holding a grid is never matched by its bitmap or band,
                             // even when those are set too.
-                            if (context._lock.oGrd != null)
+                            if (context._lock.grd != null)
                             {
-                                if (context._lock.oGrd == layer.oGrid)
+                                if (context._lock.grd == layer.oGrid)
                                 {
                                     index = n;
                                     break;
                                 }
                             }
                             else
-                            if (context._lock.oBit != null)
+                            if (context._lock.bmap != null)
                             {
-                                if (context._lock.oBit == layer.oBitmap)
+                                if (context._lock.bmap == layer.oBitmap)
                                 {
                                     index = n;
                                     break;
                                 }
                             }
                             else
-                            if ((context._lock.oBnd != null) && (context._lock.oBnd == layer.oBand))
+                            if ((context._lock.band != null) && (context._lock.band == layer.oBand))
                             {
                                 index = n;
                                 break;
@@ -193,16 +193,16 @@ namespace LorlaRel.RENNORIX
                             if (oGrid != null)
                             {
                                 // put back to model
-                                if (context._lock.oGrd != oGrid)
-                                    PutGrid(context._lock.Bnd, layer.oGrid);
+                                if (context._lock.grd != oGrid)
+                                    PutGrid(context._lock.extent, layer.oGrid);
                             }
                             else
                             if (oBitmap != null)
                             {
                                 // The window bounds are inclusive, so a window from column 10 to
                                 // 19 is 19 - 10 + 1 = 10 pixels wide.
-                                wdth = context._lock.wextent.Right - context._lock.wextent.Left + 1;
-                                hgth = context._lock.wextent.Bottom - context._lock.wextent.Top + 1;
+                                wdth = context._lock.bounds.Right - context._lock.bounds.Left + 1;
+                                hgth = context._lock.bounds.Bottom - context._lock.bounds.Top + 1;
                                 if (layer.oGrid != null)
                                 {
                                     n = wdth * hgth;
@@ -211,8 +211,8 @@ namespace LorlaRel.RENNORIX
                                     // write-back.
                                     Array.Resize<int>(ref pwr, n);
 
-                                    getBitmapData(context._lock.Bnd, layer.oBitmap, wdth, hgth);
-                                    this.putBitmapRawData(context._lock.Bnd, pwr, wdth, hgth);
+                                    getBitmapData(context._lock.extent, layer.oBitmap, wdth, hgth);
+                                    this.putBitmapRawData(context._lock.extent, pwr, wdth, hgth);
 
                                     pwr = null;
                                 }
@@ -221,32 +221,32 @@ namespace LorlaRel.RENNORIX
                                     // This path passes extent_width rather than the width computed
                                     // from the window, so the two must agree for the rows to line
                                     // up.
-                                    this.putBitmapRawData(context._lock.Bnd, layer.oBitmap, context._lock.extent_width, hgth);
+                                    this.putBitmapRawData(context._lock.extent, layer.oBitmap, context._lock.bitmap_width, hgth);
                                 }
                             }
                             else
                             if (IsGridImage)
                             {
                                 // put back to model
-                                PutGrid(context._lock.Bnd, layer.oGrid);
+                                PutGrid(context._lock.extent, layer.oGrid);
                             }
                             else
                             {
-                                wdth = context._lock.wextent.Right - context._lock.wextent.Left + 1;
-                                hgth = context._lock.wextent.Bottom - context._lock.wextent.Top + 1;
+                                wdth = context._lock.bounds.Right - context._lock.bounds.Left + 1;
+                                hgth = context._lock.bounds.Bottom - context._lock.bounds.Top + 1;
                                 if (layer.oGrid != null)
                                 {
                                     n = wdth * hgth;
                                     Array.Resize<int>(ref pwr, n);
 
-                                    this.getBitmapData(context._lock.Bnd, layer.oBitmap, wdth, hgth);
-                                    this.putBitmapRawData(context._lock.Bnd, pwr, wdth, hgth);
+                                    this.getBitmapData(context._lock.extent, layer.oBitmap, wdth, hgth);
+                                    this.putBitmapRawData(context._lock.extent, pwr, wdth, hgth);
 
                                     pwr = null;
                                 }
                                 else
                                 {
-                                    this.putBitmapRawData(context._lock.Bnd, layer.oBitmap, context._lock.extent_width, hgth);
+                                    this.putBitmapRawData(context._lock.extent, layer.oBitmap, context._lock.bitmap_width, hgth);
                                 }
                             }
                         }
@@ -1538,7 +1538,7 @@ internal static double complex_nextDouble(ref DRAROVEL_LayerPixel.ReaderContext 
             return
             v;
         }
-internal static float cubicInterpolate(ref DRAROVEL_LayerPixel.ResampleContext _this, float val)
+internal static float cubicInterpolate(ref DRAROVEL_LayerPixel.ScaleContext _this, float val)
 		{
 			float absVal;
 
@@ -1556,7 +1556,7 @@ internal static float cubicInterpolate(ref DRAROVEL_LayerPixel.ResampleContext _
             else
 			  return 0;
 		}
-internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
+internal static void cubicQR(ref DRAROVEL_LayerPixel.ScaleContext _this)
        {
            int x;
 
@@ -1566,7 +1566,7 @@ internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
              // skips; values already marked are left as they are.
              if (_this.buf[ x ] != -99999f )
              {
-              if ( _this.buf[ x ] == _this.me.FNoDataValue )
+              if ( _this.buf[ x ] == _this.self.FNoDataValue )
               {
                _this.buf[ x ] = -99999f;
               }
@@ -1581,33 +1581,33 @@ internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
                _this.buf[ x ] = -99999f;
               }
               else
-              if ( _this.buf[ x ] < _this.me.FMinThresholdZ )
+              if ( _this.buf[ x ] < _this.self.FMinThresholdZ )
               {
                // When the threshold still equals the known minimum, a lower value widens both of
                // them and the stored parameter instead of being dropped.
-               if ( _this.me.FMinThresholdZ == _this.me.FMinZ )
+               if ( _this.self.FMinThresholdZ == _this.self.FMinZ )
                {
-                _this.me.FMinZ = _this.buf[ x ];
-                _this.me.FMinThresholdZ = _this.me.FMinZ;
-                _this.me.Params.Pixel.MinHeightThreshold = _this.me.FMinZ;
+                _this.self.FMinZ = _this.buf[ x ];
+                _this.self.FMinThresholdZ = _this.self.FMinZ;
+                _this.self.Params.Pixel.MinHeightThreshold = _this.self.FMinZ;
                }
                else
-               if ( ( _this.me.FMinThresholdZ - _this.buf[ x ] ) > 1e-05 )
+               if ( ( _this.self.FMinThresholdZ - _this.buf[ x ] ) > 1e-05 )
                {
                  _this.buf[ x ] = -99999f;
                }
               }
               else
-              if ( _this.buf[ x ] > _this.me.FMaxThresholdZ )
+              if ( _this.buf[ x ] > _this.self.FMaxThresholdZ )
               {
-               if ( _this.me.FMaxThresholdZ == _this.me.FMaxZ )
+               if ( _this.self.FMaxThresholdZ == _this.self.FMaxZ )
                {
-                _this.me.FMaxZ = _this.buf[ x ];
-                _this.me.FMaxThresholdZ = _this.me.FMaxZ;
-                _this.me.Params.Pixel.MaxHeightThreshold = _this.me.FMaxZ;
+                _this.self.FMaxZ = _this.buf[ x ];
+                _this.self.FMaxThresholdZ = _this.self.FMaxZ;
+                _this.self.Params.Pixel.MaxHeightThreshold = _this.self.FMaxZ;
                }
                else
-               if( ( _this.buf[ x ] - _this.me.FMaxThresholdZ ) > 1e-05 )
+               if( ( _this.buf[ x ] - _this.self.FMaxThresholdZ ) > 1e-05 )
                {
                 _this.buf[ x ] = -99999f;
                }
@@ -1616,7 +1616,7 @@ internal static void cubicQR(ref DRAROVEL_LayerPixel.ResampleContext _this)
              }
            }
        }
-internal static float cubicYP(ref DRAROVEL_LayerPixel.ResampleContext _this, int count, Internal.CubicWeight[] cubpix, float[] buf)
+internal static float cubicYP(ref DRAROVEL_LayerPixel.ScaleContext _this, int count, Internal.CubicWeight[] cubpix, float[] buf)
       {
           int j;
           float res = 0;
@@ -1655,7 +1655,7 @@ internal static float cubicYP(ref DRAROVEL_LayerPixel.ResampleContext _this, int
          else
            return -99999f;
       }
-internal static void filterShiftX(ref DRAROVEL_LayerPixel.ResampleContext _this, float[][] src, float[][] dst, int offsetX, int offsetY)
+internal static void filterShiftX(ref DRAROVEL_LayerPixel.ScaleContext _this, float[][] src, float[][] dst, int offsetX, int offsetY)
        {
            float f, fnorm;
            float scalePixX, scalePixY;
@@ -1859,7 +1859,7 @@ internal static void filterShiftX(ref DRAROVEL_LayerPixel.ResampleContext _this,
          }
 
         }
-internal static void filterShiftY(ref DRAROVEL_LayerPixel.ResampleContext _this, float[] src, float[] dst, int offset)
+internal static void filterShiftY(ref DRAROVEL_LayerPixel.ScaleContext _this, float[] src, float[] dst, int offset)
       {
           float f, scalePixX;
           int i, j;
@@ -1873,7 +1873,7 @@ internal static void filterShiftY(ref DRAROVEL_LayerPixel.ResampleContext _this,
           Internal.CubicWeightList[] b = null;
 
           // Scales below 0.1 / scaledWidth return at once, leaving dst untouched.
-          if (_this.scalePixX < 0.1 / _this.me.scaledWidth)
+          if (_this.scalePixX < 0.1 / _this.self.scaledWidth)
              return;
 
           iw = _this.iwidth;
