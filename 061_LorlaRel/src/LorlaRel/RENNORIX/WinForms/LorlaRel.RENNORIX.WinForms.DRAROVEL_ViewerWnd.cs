@@ -33,6 +33,36 @@ namespace LorlaRel.RENNORIX.WinForms
 		internal DRAROVEL_Bitmap lastDrawnBitmap;
 		internal DRAROVEL_Bitmap windowBitmap;
 
+		// The paint settings read from the metadata DRAROVEL_ViewerWnd.Paint.* (NavigateFeedback.
+		// FullCache, Progressive.FullCache, Progressive.Transparency, LabelsOnTop,
+		// Topmost.LabelsOnTop).
+		internal bool navigateFeedbackFullCache;
+		internal bool progressiveFullCache;
+		internal int progressiveTransparency;
+		internal bool labelsOnTop;
+		internal bool topmostLabelsOnTop;
+
+		// The private copy of the basemap helper's bitmap kept while the basemap cache is on,
+		// and the basemap hash it was copied at (Guid.Empty forces a new copy).
+		internal DRAROVEL_Bitmap basemapCopy;
+		internal Guid basemapCopyHash;
+		// Set while tiled drawing is off because a layer cannot paint in tiles.
+		internal bool tiledPaintSuspended;
+		// The renderer context of the tiler's current tile set (null without one), and the
+		// renderer's temporary paint the window paint draws into before flushing it.
+		internal DRAROVEL_RendererContext tiledContext;
+		internal object temporaryPaint;
+		// The flash draws the selection into its own context; the window paint blends that
+		// context's base map at flashSelectionTransparency (the selection transparency while
+		// the flash shows it, 0 while hidden).
+		internal DRAROVEL_RendererContext flashContext;
+		internal int flashSelectionTransparency;
+		// Touch gestures: the last and the previous touch point (Int32.MinValue = none yet) and
+		// the last gesture argument, which the next zoom step is measured against.
+		internal System.Drawing.Point gestureLastPoint;
+		internal System.Drawing.Point gesturePreviousPoint;
+		internal int gestureLastArgument;
+
 		#region DRAROVEL_IViewerWnd
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
@@ -487,9 +517,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			fGIS_IView.WaitForBackgroundProcesses();
 
 			// The background renderer is waited on only in non-tiled mode, because tiled painting
-			// does not use rTXh.
+			// does not use FBasemaphelper.
 			if (!TiledPaint)
-			  rTXh.WaitFor();
+			  FBasemaphelper.WaitFor();
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForNotBusy"/>
@@ -856,7 +886,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			if ( InvokeRequired ) return ;
 
-			sTRp.DoProgressiveUpdate() ;
+			FRenderContextThread.DoProgressiveUpdate() ;
 		}
 
 		/// <summary>
@@ -903,9 +933,9 @@ namespace LorlaRel.RENNORIX.WinForms
 					// Without one the update is skipped.
 					if (TiledPaint)
 					{
-					if (lTR5 != null)
+					if (tiledContext != null)
 						{
-					        context = lTR5;
+					        context = tiledContext;
 						}
 					else
 					        {
@@ -914,14 +944,14 @@ namespace LorlaRel.RENNORIX.WinForms
 					}
 					else
 					{
-					       context = sTRp;
+					       context = FRenderContextThread;
 					}
 
 					try {
 					  if ( FDoubleBuffered )
 						 context.AssignDrawContext( factoryWindows, null, windowRenderTarget);
-					  else if ( WTX2 )
-						 context.AssignDrawContext( null, null, YTXB);
+					  else if ( isSrendering )
+						 context.AssignDrawContext( null, null, glControl);
 
 					  context.AssignSelection( null, true );
 
@@ -1009,7 +1039,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				else
 				{
-		    		rTXh.Reset();
+		    		FBasemaphelper.Reset();
 				}
 			}
 		}
