@@ -2355,7 +2355,7 @@ namespace LorlaRel.RENNORIX
 
         internal static void
             y5hx(
-                ref anH __this
+                ref PartPointIteratorC __this
             )
         {
             int p;
@@ -2364,7 +2364,7 @@ namespace LorlaRel.RENNORIX
 
             // The point count is refreshed before shifting, so the loop covers every point now in
             // the buffer.
-            __this.numpoints = __this.ib.GetNumPoints();
+            __this.numpoints = __this.shape.GetNumPoints();
 
             prt_off = 0;
             // Moves every point from the insertion index to the end up one 16-byte slot (X then
@@ -2376,10 +2376,10 @@ namespace LorlaRel.RENNORIX
                 // Each XY point takes 16 bytes, so point p-1 starts at (p-1)*16 and its copy is
                 // written 16 bytes further on.
                 prt_off = (p - 1) * 16;
-                pt.X = __this.ib.FPoints.ReadDouble(prt_off); prt_off += 8;
-                pt.Y = __this.ib.FPoints.ReadDouble(prt_off); prt_off += 8;
-                __this.ib.FPoints.WriteDouble(prt_off, pt.X); prt_off += 8;
-                __this.ib.FPoints.WriteDouble(prt_off, pt.Y);
+                pt.X = __this.shape.FPoints.ReadDouble(prt_off); prt_off += 8;
+                pt.Y = __this.shape.FPoints.ReadDouble(prt_off); prt_off += 8;
+                __this.shape.FPoints.WriteDouble(prt_off, pt.X); prt_off += 8;
+                __this.shape.FPoints.WriteDouble(prt_off, pt.Y);
             }
 
             // Each part after the one being edited has its start index raised by one so it still
@@ -2388,7 +2388,7 @@ namespace LorlaRel.RENNORIX
             for (p = __this.maxpart; p >= __this._part + 1; p--)
             {
                 // Part p's offset sits at byte 40 + p*4; for example, part 3 is at byte 52.
-                __this.ib.FParts.Inc(40 + p * 4);
+                __this.shape.FParts.Inc(40 + p * 4);
             }
         }
 
@@ -2399,7 +2399,7 @@ namespace LorlaRel.RENNORIX
 
         internal static void
             r5hl(
-                ref mn7 __this
+                ref PartPointIteratorD __this
             )
         {
             int p;
@@ -2407,46 +2407,46 @@ namespace LorlaRel.RENNORIX
             int prt_off;
             double val;
 
-            __this.numpoints = __this.ic.GetNumPoints();
+            __this.numpoints = __this.shape.GetNumPoints();
 
             prt_off = 0;
             // Same backward shift as in y5hx, applied to the XY array. Z and M must be shifted
             // over the same index range to stay aligned with their XY points.
             for (p = __this.numpoints; p >= __this.partoff + __this.ipos + 1; p--)
             {
-                prt_off = (p - 1) * 16; pt.X = __this.ic.FPoints.ReadDouble(prt_off); prt_off += 8;
-                pt.Y = __this.ic.FPoints.ReadDouble(prt_off); prt_off += 8;
-                __this.ic.FPoints.WriteDouble(prt_off, pt.X); prt_off += 8;
-                __this.ic.FPoints.WriteDouble(prt_off, pt.Y);
+                prt_off = (p - 1) * 16; pt.X = __this.shape.FPoints.ReadDouble(prt_off); prt_off += 8;
+                pt.Y = __this.shape.FPoints.ReadDouble(prt_off); prt_off += 8;
+                __this.shape.FPoints.WriteDouble(prt_off, pt.X); prt_off += 8;
+                __this.shape.FPoints.WriteDouble(prt_off, pt.Y);
             }
 
             // Z values exist only for XYZ and XYZM, so other dimensions have no Z buffer to shift.
-            if ((__this.ic.FDimension == DRAROVEL_DimensionType.XYZ) || (__this.ic.FDimension == DRAROVEL_DimensionType.XYZM))
+            if ((__this.shape.FDimension == DRAROVEL_DimensionType.XYZ) || (__this.shape.FDimension == DRAROVEL_DimensionType.XYZM))
             {
                 for (p = __this.numpoints; p >= __this.partoff + __this.ipos + 1; p--)
                 {
                     // Z and M store one 8-byte double per point, so the stride here is 8, not 16.
                     prt_off = (p - 1) * 8;
-                    val = __this.ic.FPointsZ.ReadDouble(prt_off); prt_off += 8;
-                    __this.ic.FPointsZ.WriteDouble(prt_off, val);
+                    val = __this.shape.FPointsZ.ReadDouble(prt_off); prt_off += 8;
+                    __this.shape.FPointsZ.WriteDouble(prt_off, val);
                 }
             }
 
 
             // M values exist only for XYM and XYZM.
-            if ((__this.ic.FDimension == DRAROVEL_DimensionType.XYM) || (__this.ic.FDimension == DRAROVEL_DimensionType.XYZM))
+            if ((__this.shape.FDimension == DRAROVEL_DimensionType.XYM) || (__this.shape.FDimension == DRAROVEL_DimensionType.XYZM))
             {
                 for (p = __this.numpoints; p >= __this.partoff + __this.ipos + 1; p--)
                 {
-                    prt_off = (p - 1) * 8; val = __this.ic.FPointsM.ReadDouble(prt_off); prt_off += 8;
-                    __this.ic.FPointsM.WriteDouble(prt_off, val);
+                    prt_off = (p - 1) * 8; val = __this.shape.FPointsM.ReadDouble(prt_off); prt_off += 8;
+                    __this.shape.FPointsM.WriteDouble(prt_off, val);
                 }
             }
 
             // Part offsets are raised last, once every coordinate array has been shifted.
             for (p = __this.maxpart; p >= __this._part + 1; p--)
             {
-                __this.ic.FParts.Inc(40 + p * 4);
+                __this.shape.FParts.Inc(40 + p * 4);
             }
         }
 #endregion

@@ -1044,7 +1044,7 @@ namespace LorlaRel.RENNORIX
 			e5hr() ;
 
 			if ( FLock == DRAROVEL_Lock.None )
-				oK2B( _ptg ) ;
+				setExtentByPoint3D( _ptg ) ;
 
 			int partWordOff = getPartOffset( _part ) ;
 			FPoints.WriteDouble( ( partWordOff + pos ) * 16    , _ptg.X ) ;
@@ -1069,8 +1069,8 @@ namespace LorlaRel.RENNORIX
 		/// <param name="_ptg">Point.</param>
 		internal virtual void insertPoint( int _part, int _pos, DRAROVEL_Point _ptg )
 		{
-			DRAROVEL_Shape.anH l_var = default(DRAROVEL_Shape.anH) ;
-			l_var.ib = this ;
+			DRAROVEL_Shape.PartPointIteratorC l_var = default(DRAROVEL_Shape.PartPointIteratorC) ;
+			l_var.shape = this ;
 			l_var._part = _part ;
 			int partSize = GetPartSize( l_var._part ) ;
 			if ( _pos < 0 )
@@ -1107,8 +1107,8 @@ namespace LorlaRel.RENNORIX
 		/// <param name="_ptg">Point.</param>
 		internal virtual void insertPoint3D( int _part, int _pos, DRAROVEL_Point3D _ptg )
 		{
-			DRAROVEL_Shape.mn7 l_var = default(DRAROVEL_Shape.mn7) ;
-			l_var.ic = this ;
+			DRAROVEL_Shape.PartPointIteratorD l_var = default(DRAROVEL_Shape.PartPointIteratorD) ;
+			l_var.shape = this ;
 			l_var._part = _part ;
 			int partSize = GetPartSize( l_var._part ) ;
 			if ( _pos < 0 )
@@ -1119,7 +1119,7 @@ namespace LorlaRel.RENNORIX
 			e5hr() ;
 			l_var.maxpart = GetNumParts() - 1 ;
 			if ( FLock == DRAROVEL_Lock.None )
-				oK2B( _ptg ) ;
+				setExtentByPoint3D( _ptg ) ;
 
 			l_var.partoff = getPartOffset( l_var._part ) ;
 			if ( ( l_var._part != l_var.maxpart ) || ( l_var.ipos != partSize ) )
@@ -1146,8 +1146,8 @@ namespace LorlaRel.RENNORIX
 		/// <param name="_pos">Position; negative means the last point.</param>
 		internal virtual void deletePoint( int _part, int _pos )
 		{
-			DRAROVEL_Shape.gnY l_var = default(DRAROVEL_Shape.gnY) ;
-			l_var.ie = this ;
+			DRAROVEL_Shape.PartPointIteratorA l_var = default(DRAROVEL_Shape.PartPointIteratorA) ;
+			l_var.shape = this ;
 			l_var._part = _part ;
 			// Deleting from an empty shape does nothing. No part or point lookup is attempted.
 			if ( FIsEmpty )
@@ -1165,7 +1165,7 @@ namespace LorlaRel.RENNORIX
 			// Points are moved only when removing something other than the final point of the last
 			// part.
 			if ( ( l_var._part != l_var.maxpart ) || ( l_var.ipos != partSize - 1 ) )
-				r5hk( ref l_var ) ;
+				deletePointShift( ref l_var ) ;
 
 			// Any position up to the last index decrements the point count at offset 36. When it
 			// reaches zero the shape is flagged empty.
@@ -1184,8 +1184,8 @@ namespace LorlaRel.RENNORIX
 		/// <param name="_pos">Position; negative means the last point.</param>
 		internal virtual void deletePoint3D( int _part, int _pos )
 		{
-			DRAROVEL_Shape.inQ l_var = default(DRAROVEL_Shape.inQ) ;
-			l_var.ig = this ;
+			DRAROVEL_Shape.PartPointIteratorB l_var = default(DRAROVEL_Shape.PartPointIteratorB) ;
+			l_var.shape = this ;
 			l_var._part = _part ;
 			if ( FIsEmpty )
 				return ;
@@ -1200,7 +1200,7 @@ namespace LorlaRel.RENNORIX
 			l_var.partoff = getPartOffset( l_var._part ) ;
 
 			if ( ( l_var._part != l_var.maxpart ) || ( l_var.ipos != partSize - 1 ) )
-				t5hZ( ref l_var ) ;
+				deletePointShift3D( ref l_var ) ;
 
 			if ( ( _pos < 0 ) || ( _pos <= partSize - 1 ) )
 			{
@@ -1247,7 +1247,7 @@ namespace LorlaRel.RENNORIX
 		{
 			// This runs only inside a Lock/Unlock bracket, and only for shapes built by adding
 			// points, not mapped ones. The lock is switched to Projection while running so the
-			// inserted closing point does not update the extent through setExtentByPoint or oK2B.
+			// inserted closing point does not update the extent through setExtentByPoint or setExtentByPoint3D.
 			if ( FLock == DRAROVEL_Lock.None )
 				return ;
 
@@ -1315,15 +1315,15 @@ namespace LorlaRel.RENNORIX
 		{
 			// The join cursor state on the layer persists between calls, so rows are scanned
 			// forward from the last position instead of from the start. Matching relies on both
-			// the joined source and the shape order being sorted by key, which is how z5hh
+			// the joined source and the shape order being sorted by key, which is how compareJoinValues
 			// comparisons decide to stop or rewind.
-			DRAROVEL_Shape.Knm l_var = default(DRAROVEL_Shape.Knm) ;
+			DRAROVEL_Shape.DataReaderContext l_var = default(DRAROVEL_Shape.DataReaderContext) ;
 			bool resValue ;
 			bool rUpdated ;
 			long tmSourceID ;
 			int i ;
 
-			l_var.ih = this ;
+			l_var.shape = this ;
 			resValue = true ;
 			l_var.beof = true ;
 			l_var.f_uid = Unassigned() ;
@@ -1384,11 +1384,11 @@ namespace LorlaRel.RENNORIX
 						l_var.p_uid = layer.getBindedField( this, layer.JoinCursor.Primary, _cursor ) ;
 
 						if ( layer.JoinCursor.Reset )
-							a5hw( ref l_var, true ) ;
+							resetJoin( ref l_var, true ) ;
 						// A positive comparison of the previous key against the current key means
 						// the keys went backwards, so the scan is rewound before searching.
-						if ( z5hh( ref l_var, layer.JoinCursor.Prev, l_var.p_uid ) > 0 )
-							a5hw( ref l_var, false ) ;
+						if ( compareJoinValues( ref l_var, layer.JoinCursor.Prev, l_var.p_uid ) > 0 )
+							resetJoin( ref l_var, false ) ;
 
 						// beof stays true unless the loop stops on a row whose key is not below
 						// the primary key. A drained source, or a key that overshoots, is reported
@@ -1398,7 +1398,7 @@ namespace LorlaRel.RENNORIX
 							l_var.beof = false ;
 							l_var.f_uid = __Global.ConvertNETFieldCP( l_var.dr, layer.JoinCursor.ForeignRowNET, layer.JoinCodePage ) ;
 
-							if ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
+							if ( compareJoinValues( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
 								break ;
 
 							l_var.dr.Read() ;
@@ -1408,7 +1408,7 @@ namespace LorlaRel.RENNORIX
 
 						// A match needs an exact key comparison of zero. A greater foreign key
 						// means the primary key is missing from the sorted source.
-						if ( l_var.beof || ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) != 0 ) )
+						if ( l_var.beof || ( compareJoinValues( ref l_var, l_var.f_uid, l_var.p_uid ) != 0 ) )
 						{
 							resValue = false ;
 							layer.JoinCursor.LastUid = -1 ;
@@ -1435,9 +1435,9 @@ namespace LorlaRel.RENNORIX
 						l_var.p_uid = layer.getBindedField( this, layer.JoinCursor.Primary, _cursor ) ;
 
 						if ( layer.JoinCursor.Reset )
-							a5hw( ref l_var, true ) ;
-						if ( z5hh( ref l_var, layer.JoinCursor.Prev, l_var.p_uid ) > 0 )
-							a5hw( ref l_var, false ) ;
+							resetJoin( ref l_var, true ) ;
+						if ( compareJoinValues( ref l_var, layer.JoinCursor.Prev, l_var.p_uid ) > 0 )
+							resetJoin( ref l_var, false ) ;
 
 						// RowNET is the persisted row index into the DataTable. Reaching
 						// Rows.Count ends the scan with beof still true.
@@ -1448,7 +1448,7 @@ namespace LorlaRel.RENNORIX
 							                                          layer.JoinCursor.ForeignColNET,
 							                                          layer.JoinCodePage ) ;
 
-							if ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
+							if ( compareJoinValues( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
 								break ;
 
 							layer.JoinCursor.RowNET = layer.JoinCursor.RowNET + 1 ;
@@ -1456,7 +1456,7 @@ namespace LorlaRel.RENNORIX
 						}
 						layer.JoinCursor.Prev = l_var.p_uid ;
 
-						if ( l_var.beof || ( z5hh( ref l_var, l_var.f_uid, l_var.p_uid ) != 0 ) )
+						if ( l_var.beof || ( compareJoinValues( ref l_var, l_var.f_uid, l_var.p_uid ) != 0 ) )
 						{
 							resValue = false ;
 							layer.JoinCursor.LastUid = -1 ;
