@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX
             k5wX = true;
             if (_geometryChanged)
                 FGeometryChanged = true;
-            if (shape.Layer != null && __Global.GisLockLessThan(E5wO, DRAROVEL_Lock.Internal) && FIsEditable)
+            if (shape.Layer != null && __Global.GisLockLessThan(FLock, DRAROVEL_Lock.Internal) && FIsEditable)
             {
                 shape.Layer.FIsModified = true;
                 if (_geometryChanged && shape.Layer.FOnShapeGeometryChange != null)

@@ -1377,7 +1377,7 @@ namespace LorlaRel.RENNORIX
                 bool _returnnewobj
             )
             {
-                ong t;
+                DRAROVEL_Shape.TransformMatrix3D t;
                 DRAROVEL_Shape a;
                 DRAROVEL_Shape shape;
                 int j;
@@ -1388,7 +1388,7 @@ namespace LorlaRel.RENNORIX
 
                 // The coefficients are copied into a single structure so each vertex transform
                 // gets them by reference instead of as twelve arguments.
-                t = default(ong);
+                t = default(DRAROVEL_Shape.TransformMatrix3D);
                 t._origin = _origin;
                 t._m11 = _m11;
                 t._m21 = _m21;
@@ -1441,7 +1441,7 @@ namespace LorlaRel.RENNORIX
                                     {
                                         // Every vertex goes through the 3D form. Parts and vertex
                                         // order are kept; only the coordinates change.
-                                        shape.AddPoint3D(w5w1(ref t, a.GetPoint3D(i, k)));
+                                        shape.AddPoint3D(TransformPoint3D(ref t, a.GetPoint3D(i, k)));
                                         k++;
                                     } while (k != n);
                                 }
@@ -1554,7 +1554,7 @@ namespace LorlaRel.RENNORIX
 
                 // The extent is locked only when the caller has no lock already, so the Unlock in
                 // finally never releases a caller's lock.
-                lck = (E5wO == DRAROVEL_Lock.None);
+                lck = (FLock == DRAROVEL_Lock.None);
                 if (lck)
                 {
                     Lock(DRAROVEL_Lock.Extent);
@@ -1900,7 +1900,7 @@ namespace LorlaRel.RENNORIX
                     {
                         // DRAROVEL_Lock.None means no lock is held; StrokeArc checks this to decide
                         // whether it must lock.
-                        return E5wO;
+                        return FLock;
                     }
                 }
                 #endregion

@@ -1120,7 +1120,7 @@ namespace LorlaRel.RENNORIX
 
 	     // The change event fires only below the internal lock level and only when a handler is
 	     // set.
-	     if( ( Layer != null )  && GisLockLessThan( E5wO, DRAROVEL_Lock.Internal ) && ( Layer.FOnShapeFieldChange != null ) ) {
+	     if( ( Layer != null )  && GisLockLessThan( FLock, DRAROVEL_Lock.Internal ) && ( Layer.FOnShapeFieldChange != null ) ) {
 	         Layer.FOnShapeFieldChange( Layer, new DRAROVEL_ShapeFieldChangeEventArgs( this, index ) ) ;
 	     }
 	 }
