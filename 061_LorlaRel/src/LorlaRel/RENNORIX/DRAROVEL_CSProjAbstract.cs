@@ -1081,6 +1081,15 @@ namespace LorlaRel.RENNORIX
 			FParametersChanged = true;
 		}
 
+		/// <summary>
+		///   Validity over the whole world about the central meridian, stopping SPAN_DELTA short
+		///   of 180 and 90 degrees (the extent most world projections set).
+		/// </summary>
+		protected internal void fullExtent()
+		{
+			set_Validity( FParameters.CentralMeridian, Math.PI - SPAN_DELTA, 0, LorlaRel.RTL.__Global.HALFPI - SPAN_DELTA );
+		}
+
 		protected internal void set_Validity( 
 			double _origin_x, 
 			double _zone_x, 

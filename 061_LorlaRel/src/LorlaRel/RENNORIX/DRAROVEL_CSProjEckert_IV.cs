@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
                     t = 0.0 ;
 
                     projectPre( _coords, ref l, ref t ) ;
-                    if( !FProjectable )
+                    if( !FIsValid )
                     {
                         projectPost( ref _coords, 1.7e308, 1.7e308 ) ;
                         return ;

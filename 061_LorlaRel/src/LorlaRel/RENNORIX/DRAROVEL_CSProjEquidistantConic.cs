@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
                 internal double     FLat1 ;
                 internal double     FLat2 ;
                 /// <summary>
-                /// FSDSR is the cone radius at FStandardParallel. The y output is measured from it,
+                /// FSDSR is the cone radius at FLat0. The y output is measured from it,
                 /// so the origin latitude maps to y = 0 when l = 0.
                 /// </summary>
                 internal double     FSDSR ;
@@ -38,6 +38,64 @@ namespace LorlaRel.RENNORIX
             #endregion // internal variable
 
             #region protected procedures
+                /// <summary>
+                ///   Coefficients of the meridian arc series for eccentricity _e (the series the
+                ///   transverse Mercator builds its en from).
+                /// </summary>
+                internal static double[] eqEnf( double _e )
+                {
+                    double es = _e * _e ;
+                    double t ;
+                    double[] en = new double[5] ;
+                    en[0] = 1.0 - es * ( 0.25 + es * ( 0.046875 + es * ( 0.01953125 + es * 0.01068115234375 ) ) ) ;
+                    en[1] = es * ( 0.75 - es * ( 0.046875 + es * ( 0.01953125 + es * 0.01068115234375 ) ) ) ;
+                    t = es * es ;
+                    en[2] = t * ( 0.46875 - es * ( 0.01302083333333333333 + es * 0.00712076822916666666 ) ) ;
+                    t *= es ;
+                    en[3] = t * ( 0.36458333333333333333 - es * 0.00569661458333333333 ) ;
+                    en[4] = t * es * 0.3076171875 ;
+                    return en ;
+                }
+
+                /// <summary>
+                ///   Meridian arc length on the unit ellipsoid at _phi, given its sine and cosine.
+                /// </summary>
+                internal static double eqDmlf( double _phi, double _sphi, double _cphi, double[] _en )
+                {
+                    _cphi *= _sphi ;
+                    _sphi *= _sphi ;
+                    return _en[0] * _phi - _cphi * ( _en[1] + _sphi * ( _en[2] + _sphi * ( _en[3] + _sphi * _en[4] ) ) ) ;
+                }
+
+                /// <summary>
+                ///   Radius of the parallel on the unit ellipsoid: cos / sqrt(1 - e^2 sin^2).
+                /// </summary>
+                internal static double eqRhf( double _sphi, double _cphi, double _e )
+                {
+                    return _cphi / Math.Sqrt( 1.0 - _e * _e * _sphi * _sphi ) ;
+                }
+
+                /// <summary>
+                ///   Latitude whose meridian arc is _arg (inverse of eqDmlf); 1.7e308 when the
+                ///   iteration does not settle.
+                /// </summary>
+                internal static double eqPhifv( double _arg, double _e, double[] _en )
+                {
+                    double es = _e * _e ;
+                    double k = 1.0 / ( 1.0 - es ) ;
+                    double phi = _arg ;
+                    for ( int i = 0 ; i < 10 ; i++ )
+                    {
+                        double s = Math.Sin( phi ) ;
+                        double t = 1.0 - es * s * s ;
+                        t = ( eqDmlf( phi, s, Math.Cos( phi ), _en ) - _arg ) * ( t * Math.Sqrt( t ) ) * k ;
+                        phi -= t ;
+                        if ( Math.Abs( t ) < 1e-11 )
+                            return phi ;
+                    }
+                    return 1.7e308 ;
+                }
+
                 /// <inheritdoc/>
                 protected internal override void datumChanged()
                 {
@@ -55,7 +113,7 @@ namespace LorlaRel.RENNORIX
                     if( Math.Abs( FLat1 + FLat2 ) < 1.0e-10 )
                     {
                         FError = 101 ;
-                        FProjectable = false ;
+                        FIsValid = false ;
                         return ;
                     }
 
@@ -90,7 +148,7 @@ namespace LorlaRel.RENNORIX
                         // The apex distance is chosen so that the radius at FLat1 equals rh1 /
                         // FCosR.
                         FSDMF = m1 + ( rh1 / FCosR ) ;
-                        FSDSR = FSDMF - eqDmlf( FStandardParallel, Math.Sin( FStandardParallel ), Math.Cos( FStandardParallel ),
+                        FSDSR = FSDMF - eqDmlf( FLat0, Math.Sin( FLat0 ), Math.Cos( FLat0 ),
                                                                                  FEn
                                              ) ;
                     }
@@ -106,7 +164,7 @@ namespace LorlaRel.RENNORIX
                         // On a sphere, latitude itself serves as arc length. For example, FLat1 =
                         // 0 with FCosR = 1 gives FSDMF = 1.
                         FSDMF = FLat1 + ( Math.Cos( FLat1 ) / FCosR ) ;
-                        FSDSR = FSDMF - FStandardParallel ;
+                        FSDSR = FSDMF - FLat0 ;
                     }
 
                     fullExtent() ;
@@ -163,7 +221,7 @@ namespace LorlaRel.RENNORIX
                     t = 0.0 ;
 
                     projectPre( _coords, ref l, ref t ) ;
-                    if( !FProjectable )
+                    if( !FIsValid )
                     {
                         projectPost( ref _coords, 1.7e308, 1.7e308 ) ;
                         return ;

@@ -94,11 +94,11 @@ namespace LorlaRel.RENNORIX
 				self.projectPost( ref _coords, x, y ) ;
 				return  ;
 			}
-			// Sine of half the angular distance; the inverse undoes it with dist = 2 * O5RD(0.5 *
+			// Sine of half the angular distance; the inverse undoes it with dist = 2 * aasin(0.5 *
 			// hypot).
 			halfSin = LorlaRel.RTL.__Global.Sin( 0.5 * dist ) ;
-			m = self.O5RD( halfSin * LorlaRel.RTL.__Global.Sin( azimuth ) ) ;
-			n = self.O5RD( halfSin * LorlaRel.RTL.__Global.Cos( azimuth ) * LorlaRel.RTL.__Global.Cos( m ) / LorlaRel.RTL.__Global.Cos( m * twoRecipX ) ) ;
+			m = aasin( halfSin * LorlaRel.RTL.__Global.Sin( azimuth ) ) ;
+			n = aasin( halfSin * LorlaRel.RTL.__Global.Cos( azimuth ) * LorlaRel.RTL.__Global.Cos( m ) / LorlaRel.RTL.__Global.Cos( m * twoRecipX ) ) ;
 			y = yScale * LorlaRel.RTL.__Global.Sin( n * twoRecipY ) ;
 			x = xScale * LorlaRel.RTL.__Global.Sin( m * twoRecipX ) * LorlaRel.RTL.__Global.Cos( n ) / LorlaRel.RTL.__Global.Cos( n * twoRecipY ) ;
 			self.projectPost( ref _coords, x, y ) ;
@@ -113,15 +113,15 @@ namespace LorlaRel.RENNORIX
 			double y = 0d ;
 			self.unprojectPre( _coords, ref x, ref y ) ;
 			// Runs the forward steps in reverse order: n from y first, because m depends on n.
-			n = halfY * self.O5RD( y * recipY ) ;
-			m = halfX * self.O5RD( x * recipX * LorlaRel.RTL.__Global.Cos( n * twoRecipY ) / LorlaRel.RTL.__Global.Cos( n ) ) ;
+			n = halfY * aasin( y * recipY ) ;
+			m = halfX * aasin( x * recipX * LorlaRel.RTL.__Global.Cos( n * twoRecipY ) / LorlaRel.RTL.__Global.Cos( n ) ) ;
 			xp = 2d * LorlaRel.RTL.__Global.Sin( m ) ;
 			yp = 2d * LorlaRel.RTL.__Global.Sin( n ) * LorlaRel.RTL.__Global.Cos( m * twoRecipX ) / LorlaRel.RTL.__Global.Cos( m ) ;
 			azimuth = self.i5Rv( xp, yp ) - rotation ;
 			cosAz = LorlaRel.RTL.__Global.Cos( azimuth ) ;
-			dist = 2d * self.O5RD( 0.5 * LorlaRel.RTL.__Global.Hypot( xp, yp ) ) ;
+			dist = 2d * aasin( 0.5 * LorlaRel.RTL.__Global.Hypot( xp, yp ) ) ;
 			LorlaRel.RTL.__Global.SinCos( dist, ref sinDist, ref cosDist ) ;
-			lat = self.O5RD( sinLat0 * cosDist + cosLat0 * sinDist * cosAz ) ;
+			lat = aasin( sinLat0 * cosDist + cosLat0 * sinDist * cosAz ) ;
 			lon = self.i5Rv( sinDist * LorlaRel.RTL.__Global.Sin( azimuth ), cosLat0 * cosDist - sinLat0 * sinDist * cosAz ) ;
 			self.unprojectPost( ref _coords, lon, lat ) ;
 		}

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
                     if( FCosB1 < 0 )
                     {
                         FError = 101 ;
-                        FProjectable = false ;
+                        FIsValid = false ;
                         return ;
                     }
 
@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
                     t = 0.0 ;
 
                     projectPre( _coords, ref l, ref t ) ;
-                    if( !FProjectable )
+                    if( !FIsValid )
                     {
                         // 1.7e308 in both coordinates is the marker this file writes for a point
                         // that cannot be projected.

@@ -236,7 +236,7 @@ using LorlaRel . RTL ;
 
           projectPre ( _coords , ref x_orig , ref y_orig );
 
-          if ( !FPreValid )
+          if ( !FIsValid )
           {
             // When the pre-step rejects the point, a value near the double maximum is written as
             // the "no result" marker. The same marker is used in every projection below.
@@ -256,7 +256,7 @@ using LorlaRel . RTL ;
           if (LorlaRel.RTL.__Global . Abs ( y_orig ) < 1e-10)
           {
             t = x + x ;
-            y = - FPhi0 ;
+            y = - FLat0 ;
           }
           else
           {
@@ -267,7 +267,7 @@ using LorlaRel . RTL ;
             t = LorlaRel.RTL.__Global . Sin ( x ) * y ;
             // This is the polyconic northing: latitude minus origin latitude, plus (1 - cos A) *
             // cot(latitude), where A is the doubled angle found just above.
-            y = y_orig - FPhi0
+            y = y_orig - FLat0
                 + ( 1 - LorlaRel.RTL.__Global . Cos ( x ) ) * y ;
           }
           projectPost ( ref _coords, t , y );
@@ -419,7 +419,7 @@ using LorlaRel . RTL ;
 
           projectPre ( _coords , ref x_orig , ref y_orig );
 
-          if ( !FPreValid )
+          if ( !FIsValid )
           {
             projectPost ( ref _coords, 1.7e+308, 1.7e+308 );
             return;
@@ -984,7 +984,7 @@ using LorlaRel . RTL ;
           double p_x = 0 , p_y = 0 ;
 
           projectPre ( _coords , ref p_x , ref p_y );
-          if ( !FPreValid )
+          if ( !FIsValid )
           {
             projectPost ( ref _coords, 1.7e+308, 1.7e+308 );
             return;
@@ -1158,7 +1158,7 @@ using LorlaRel . RTL ;
           double y = 0 , x_orig = 0 , y_orig = 0 ;
 
           projectPre ( _coords , ref x_orig , ref y_orig );
-          if ( !FPreValid )
+          if ( !FIsValid )
           {
             projectPost ( ref _coords, 1.7e+308, 1.7e+308 );
             return;
@@ -1168,7 +1168,7 @@ using LorlaRel . RTL ;
           // The easting is divided by the scale factor and the northing is multiplied by it, which
           // keeps the map equal-area for any scale factor.
           x = C1 * cosphi * LorlaRel.RTL.__Global . Sin ( x_orig );
-          y = FK0 * ( LorlaRel.RTL.__Global . ArcTan2 ( LorlaRel.RTL.__Global . Tan ( y_orig ) , LorlaRel.RTL.__Global . Cos ( x_orig ) ) - FPhi0 );
+          y = FK0 * ( LorlaRel.RTL.__Global . ArcTan2 ( LorlaRel.RTL.__Global . Tan ( y_orig ) , LorlaRel.RTL.__Global . Cos ( x_orig ) ) - FLat0 );
           projectPost ( ref _coords, x, y );
         }
         #endregion Project3D_Ref
@@ -1185,7 +1185,7 @@ using LorlaRel . RTL ;
           unprojectPre ( _coords , ref x_orig , ref y_orig );
           // Inverse of the forward step: the northing is divided by the scale factor, the origin
           // latitude is added back, and the easting is multiplied by the scale factor.
-          y_orig = y_orig * C1 + FPhi0 ;
+          y_orig = y_orig * C1 + FLat0 ;
           x_orig *= FK0 ;
           // If the scaled easting is outside [-1, 1], the square root gives NaN, and that NaN is
           // passed on to the output.
@@ -1352,7 +1352,7 @@ using LorlaRel . RTL ;
           double x_orig = 0 , y_orig = 0 ;
 
           projectPre ( _coords , ref x_orig , ref y_orig );
-          if ( !FPreValid )
+          if ( !FIsValid )
           {
             projectPost ( ref _coords, 1.7e+308, 1.7e+308 );
             return;
