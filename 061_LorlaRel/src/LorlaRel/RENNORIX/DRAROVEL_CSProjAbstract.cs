@@ -1546,6 +1546,65 @@ namespace LorlaRel.RENNORIX
 		protected internal const double LOOSE_EPSILON = 1e-7;
 
 		/// <summary>
+		///   q of the authalic latitude for sin(phi) on an ellipsoid of eccentricity _e
+		///   (2 sin(phi) on a sphere).
+		/// </summary>
+		protected internal static double qsfnz( double _sinphi, double _e, double _one_es )
+		{
+			if ( _e < 1e-7 )
+				return _sinphi + _sinphi;
+			double con = _e * _sinphi;
+			return _one_es * ( _sinphi / ( 1.0 - con * con ) - ( 0.5 / _e ) * Math.Log( ( 1.0 - con ) / ( 1.0 + con ) ) );
+		}
+
+		/// <summary>
+		///   Radius of the parallel on the unit ellipsoid: cos(phi) / sqrt(1 - e^2 sin^2(phi)).
+		/// </summary>
+		protected internal static double msfnz( double _sinphi, double _cosphi, double _es )
+		{
+			return _cosphi / Math.Sqrt( 1.0 - _es * _sinphi * _sinphi );
+		}
+
+		/// <summary>
+		///   Coefficients of the series from authalic to geodetic latitude for e^2 = _es.
+		/// </summary>
+		protected internal static double[] avp( double _es )
+		{
+			double[] apa = new double[3];
+			double t = _es * _es;
+			apa[0] = _es * 0.33333333333333333333 + t * 0.17222222222222222222;
+			apa[1] = t * 0.06388888888888888888;
+			t *= _es;
+			apa[0] += t * 0.10257936507936507936;
+			apa[1] += t * 0.06640211640211640211;
+			apa[2] = t * 0.01641501294219154443;
+			return apa;
+		}
+
+		/// <summary>
+		///   Latitude whose q (see qsfnz) is _qs, by iteration; 1.7e308 when it does not settle.
+		/// </summary>
+		protected internal static double auth( double _qs, double _e, double _one_es )
+		{
+			double phi = aasin( 0.5 * _qs );
+			if ( _e < 1e-7 )
+				return phi;
+			for ( int i = 0; i < 15; i++ )
+			{
+				double sinpi = Math.Sin( phi );
+				double cospi = Math.Cos( phi );
+				double con = _e * sinpi;
+				double com = 1.0 - con * con;
+				double dphi = 0.5 * com * com / cospi *
+					( _qs / _one_es - sinpi / com + 0.5 / _e * Math.Log( ( 1.0 - con ) / ( 1.0 + con ) ) );
+				phi += dphi;
+				if ( Math.Abs( dphi ) <= 1e-10 )
+					return phi;
+			}
+			return 1.7e308;
+		}
+
+		/// <summary>
 		///   Arc sine that takes arguments rounded just past -1 or 1 as -1 or 1 (giving -PI/2 or
 		///   PI/2) instead of NaN.
 		/// </summary>

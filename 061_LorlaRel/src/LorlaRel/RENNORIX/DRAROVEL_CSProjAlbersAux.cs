@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX
             if (Math.Abs(fPhi1 + fPhi2) < 1.0e-10)
             {
                 FError = 101;
-                DateIsValid = false;
+                FIsValid = false;
                 return;
             }
 
@@ -110,7 +110,12 @@ namespace LorlaRel.RENNORIX
         ) : base(_epsg, _wkt)
         {
             FSubtype = DRAROVEL_CSProjType.Conical;
-            FParametersSet = Param.Param_Stdp;
+            FParametersSet = DRAROVEL_CSProjParametersSet.CentralMeridian
+                           | DRAROVEL_CSProjParametersSet.LatitudeOfOrigin
+                           | DRAROVEL_CSProjParametersSet.FalseEasting
+                           | DRAROVEL_CSProjParametersSet.FalseNorthing
+                           | DRAROVEL_CSProjParametersSet.StandardParallel_1
+                           | DRAROVEL_CSProjParametersSet.StandardParallel_2;
             FIsPureCylindrical = false;
             FIsRevertible = true;
             FIsEllipsoid = true;
@@ -147,7 +152,7 @@ namespace LorlaRel.RENNORIX
             double rho;
             projectPre(_coords, ref lam, ref phi);
 
-            if (!DateIsValid)
+            if (!FIsValid)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308);
             }
@@ -226,11 +231,11 @@ namespace LorlaRel.RENNORIX
                     }
                     else if (arg < 0)
                     {
-                        phi = -DRAROVEL_CSProjAbstract.HalfPI;
+                        phi = -LorlaRel.RTL.__Global.HALFPI;
                     }
                     else
                     {
-                        phi = DRAROVEL_CSProjAbstract.HalfPI;
+                        phi = LorlaRel.RTL.__Global.HALFPI;
                     }
                 }
                 else
@@ -241,9 +246,9 @@ namespace LorlaRel.RENNORIX
                     if (Math.Abs(arg) <= 1)
                         phi = RTL.__Global.ArcSin(arg);
                     else if (arg < 0)
-                        phi = -DRAROVEL_CSProjAbstract.HalfPI;
+                        phi = -LorlaRel.RTL.__Global.HALFPI;
                     else
-                        phi = DRAROVEL_CSProjAbstract.HalfPI;
+                        phi = LorlaRel.RTL.__Global.HALFPI;
                 }
                 lam = Math.Atan2(xx, yy) / fN;
             }
@@ -253,11 +258,11 @@ namespace LorlaRel.RENNORIX
                 lam = 0;
                 if (fN > 0)
                 {
-                    phi = DRAROVEL_CSProjAbstract.HalfPI;
+                    phi = LorlaRel.RTL.__Global.HALFPI;
                 }
                 else
                 {
-                    phi = -DRAROVEL_CSProjAbstract.HalfPI;
+                    phi = -LorlaRel.RTL.__Global.HALFPI;
                 }
             }
 
@@ -352,7 +357,12 @@ namespace LorlaRel.RENNORIX
         ) : base(_epsg, _wkt)
         {
             FSubtype = DRAROVEL_CSProjType.Conical;
-            FParametersSet = Param.Param_Stdp;
+            FParametersSet = DRAROVEL_CSProjParametersSet.CentralMeridian
+                           | DRAROVEL_CSProjParametersSet.LatitudeOfOrigin
+                           | DRAROVEL_CSProjParametersSet.FalseEasting
+                           | DRAROVEL_CSProjParametersSet.FalseNorthing
+                           | DRAROVEL_CSProjParametersSet.StandardParallel_1
+                           | DRAROVEL_CSProjParametersSet.StandardParallel_2;
             FIsPureCylindrical = false;
             FIsRevertible = true;
             FIsEllipsoid = true;
