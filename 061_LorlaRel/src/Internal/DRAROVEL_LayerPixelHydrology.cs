@@ -87,17 +87,17 @@ namespace Internal
     }
 
     /// <summary>
-    /// Seeds the fill. Cells for which xZ8 holds on the DEM get Yhb on the output. A non-xZ8 cell
-    /// with any neighbour outside the grid or flagged by xZ8 keeps its own elevation and is queued
+    /// Seeds the fill. Cells for which IsNoData holds on the DEM get SetNoData on the output. A non-NoData cell
+    /// with any neighbour outside the grid or flagged by IsNoData keeps its own elevation and is queued
     /// as a drainage outlet. Every other cell starts at 3.4e+38, effectively +infinity, so
     /// FillSinks can only lower it.
     /// </summary>
-    internal void InitBorders( OZm dem, OZm filled,
+    internal void InitBorders( HydrologyGrid dem, HydrologyGrid filled,
       TQueue<System.Drawing.Point> queue )
     {
       lhE.StartEvent(
         LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL_STAGE1,
-        dem.whP() * filled.ghX(),
+        dem.Height * filled.Width,
         null );
       try
       {
@@ -108,14 +108,14 @@ namespace Internal
         int dir;
         float elevation;
         bool border;
-        for( row = 0; row < dem.whP() ; row++ )
+        for( row = 0; row < dem.Height ; row++ )
         {
-          for( col = 0; col < dem.ghX(); col++)
+          for( col = 0; col < dem.Width; col++)
           {
             if( lhE.PushEvent()) return;
-            if( dem.xZ8( row, col ) )
+            if( dem.IsNoData( row, col ) )
             {
-              filled.Yhb( row, col );
+              filled.SetNoData( row, col );
             }
             else
             {
@@ -126,7 +126,7 @@ namespace Internal
                 neighbourRow = row + LorlaRel.RENNORIX.__Global.ISi[ dir ];
                 // Neighbours are checked for grid membership first, so cells on the raster edge
                 // always count as border cells.
-                if( ( !dem.wZm( neighbourRow, neighbourCol) ) || dem.xZ8( neighbourRow, neighbourCol ) )
+                if( ( !dem.IsInside( neighbourRow, neighbourCol) ) || dem.IsNoData( neighbourRow, neighbourCol ) )
                 {
                   border = true;
                   break;
@@ -134,17 +134,13 @@ namespace Internal
               }
               if( border )
               {
-                elevation = dem.Kh5( row, col );
-                filled.Ahp( row, col, elevation );
+                elevation = dem[row, col];
+                filled[row, col] = elevation;
                 queue.Enqueue( LorlaRel.RTL.__Global.Point( col, row ) );
               }
               else
               {
-                filled.Ahp(
-                  row,
-                  col,
-                  3.4e+38f
-                );
+                filled[row, col] = 3.4e+38f;
               }
             }
           }
@@ -156,7 +152,7 @@ namespace Internal
       }
     }
 
-    internal void FillSinks( OZm dem, OZm filled,
+    internal void FillSinks( HydrologyGrid dem, HydrologyGrid filled,
       TQueue<System.Drawing.Point> queue )
     {
       int depth;
@@ -173,8 +169,8 @@ namespace Internal
       try
       {
         InitScanOrder(
-          dem.whP(),
-          dem.ghX()
+          dem.Height,
+          dem.Width
         );
 
         InitSlopeIncrements( applySlope );
@@ -208,8 +204,8 @@ namespace Internal
         lhE.StartEvent(
           LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL_SECTION1,
           LorlaRel.RTL.__Global.RoundS(
-            LorlaRel.RTL.__Global.Power( dem.whP()
-              * dem.ghX(),
+            LorlaRel.RTL.__Global.Power( dem.Height
+              * dem.Width,
             1.2 )
           ),
           null
@@ -236,10 +232,10 @@ namespace Internal
               changed = false;
               do
               {
-                current=filled.Kh5( row, col );
-                // Skips cells for which xZB returns true, and cells already down to their source
+                current=filled[row, col];
+                // Skips cells for which IsNoData returns true, and cells already down to their source
                 // elevation, since a filled value never goes below the original surface.
-                if (dem.xZB(row, col, out elevation) || current <= elevation) continue;
+                if (dem.IsNoData(row, col, out elevation) || current <= elevation) continue;
                 if (lhE.PushEvent())
                 {
                   return;
@@ -247,7 +243,7 @@ namespace Internal
                 for (dir = 0; dir <= 7; dir++)
                 {
                     wZY.hZo(row, col, dir, ref neighbourRow, ref neighbourCol);
-                    if (filled.xZB(neighbourRow, neighbourCol, out neighbour))
+                    if (filled.IsNoData(neighbourRow, neighbourCol, out neighbour))
                         continue;
                     // If the original elevation already clears this neighbour by the minimum rise,
                     // the cell can drain at its own height. It is reset to that height, and
@@ -255,7 +251,7 @@ namespace Internal
                     if (elevation >= neighbour + slopeIncrement[dir])
                     {
                         current = elevation;
-                        filled.Ahp(row, col, current);
+                        filled[row, col] = current;
                         changed = true;
                         RaiseFrom(row, col, dem, filled, ref depth);
                         break;
@@ -267,12 +263,12 @@ namespace Internal
                     if (current > neighbour + slopeIncrement[dir])
                     {
                         current = neighbour + slopeIncrement[dir];
-                        filled.Ahp(row, col, current);
+                        filled[row, col] = current;
                         changed = true;
                     }
                 }
               }
-              while (NextScanCell(ref row, ref col, scan, dem.whP(), dem.ghX()));
+              while (NextScanCell(ref row, ref col, scan, dem.Height, dem.Width));
 
               // Sticky OR: one changed scan is enough to force another full round of eight scans.
               // The loop stops only after a round changes nothing.
@@ -301,7 +297,7 @@ namespace Internal
     /// revisiting cells.
     /// </summary>
     internal void RaiseFrom( int
-      row, int col, OZm dem, OZm filled, ref int depth )
+      row, int col, HydrologyGrid dem, HydrologyGrid filled, ref int depth )
     {
       // The counter is shared through ref across the whole fill and is decremented on every exit,
       // so it measures nesting depth, not the total number of calls.
@@ -319,14 +315,14 @@ namespace Internal
         {
           neighbourRow = row + LorlaRel.RENNORIX.__Global.ISi[ dir ];
           neighbourCol = col + LorlaRel.RENNORIX.__Global.ySB[ dir ];
-          if( !dem.wZm( neighbourRow , neighbourCol ) ) continue;
-          if( dem.xZB(neighbourRow, neighbourCol, out elevation) ) continue;
-          current=filled.Kh5( neighbourRow, neighbourCol );
+          if( !dem.IsInside( neighbourRow , neighbourCol ) ) continue;
+          if( dem.IsNoData(neighbourRow, neighbourCol, out elevation) ) continue;
+          current=filled[neighbourRow, neighbourCol];
           if( ( LorlaRel.RENNORIX.__Global.GisIsSameValue( current, elevation, 1.0000000116860974E-07 ) ) ) continue;
-          cellFilled=filled.Kh5( row, col );
+          cellFilled=filled[row, col];
           if (elevation < cellFilled + slopeIncrement[dir]) continue;
           current = elevation;
-          filled.Ahp( neighbourRow, neighbourCol, current );
+          filled[neighbourRow, neighbourCol] = current;
           RaiseFrom(neighbourRow, neighbourCol, dem, filled, ref depth);
         }
       }
@@ -399,10 +395,10 @@ namespace Internal
             extent, source.CS, true
           );
 
-      OZm dem=
-        new OZm( sourceLock );
-      OZm filled=
-        new OZm( targetLock );
+      HydrologyGrid dem=
+        new HydrologyGrid( sourceLock );
+      HydrologyGrid filled=
+        new HydrologyGrid( targetLock );
       TQueue<System.Drawing.Point> queue=
         new TQueue<System.Drawing.Point>();
 
@@ -486,7 +482,7 @@ namespace Internal
 }
 namespace Internal {
     /// <summary>
-    /// Resolves flat areas, meaning cells where aZi is false and HasNoFlow holds, by building an
+    /// Resolves flat areas, meaning cells where IsNoData is false and HasNoFlow holds, by building an
     /// integer gradient over each flat. The result either sets flow directions or raises elevations
     /// slightly.
     /// </summary>
@@ -499,8 +495,8 @@ namespace Internal {
         /// reallocates every row. Returns early with no gradient if there are no low edges, because
         /// then no flat has an outlet.
         /// </summary>
-        internal void BuildFlatGradients( OZm dem,
-          OZm dirs, ref int[][] gradient, ref int[][] labels)
+        internal void BuildFlatGradients( HydrologyGrid dem,
+          HydrologyGrid dirs, ref int[][] gradient, ref int[][] labels)
         {
           int
             labelCount ;
@@ -514,8 +510,8 @@ namespace Internal {
                  new TQueue<System.Drawing.Point>();
           try
           {
-            int rows =dem.whP();
-            int cols=dem.ghX();
+            int rows =dem.Height;
+            int cols=dem.Width;
             int row= 0;
             int oldRows = 0;
 
@@ -623,7 +619,7 @@ namespace Internal {
         /// </summary>
         internal int LabelFlats(
             TQueue<System.Drawing.Point> lowEdges, ref
-            int[][] labels, OZm dem )
+            int[][] labels, HydrologyGrid dem )
         {
           int label;
           int result= 0;
@@ -676,8 +672,8 @@ namespace Internal {
         /// </summary>
         internal void FindFlatEdges( TQueue
           <System.Drawing.Point> highEdges,TQueue
-        <System.Drawing.Point> lowEdges, OZm
-          dem, OZm dirs)
+        <System.Drawing.Point> lowEdges, HydrologyGrid
+          dem, HydrologyGrid dirs)
         {
           int dir, col, row;
           int neighbourCol = 0;
@@ -687,7 +683,7 @@ namespace Internal {
 
           lhE.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_EDGES,
-            dem.whP(),
+            dem.Height,
             null
           );
           try
@@ -704,24 +700,22 @@ namespace Internal {
               col++
               )
               {
-                if( dirs.aZi( row, col,
+                if( dirs.IsNoData( row, col,
                   ref cellDir) ) continue;
-                elevation=dem.Kh5(
-                  row, col );
+                elevation=dem[row, col];
                 for( dir=0; dir <= 7;
                   dir++ )
                 {
                   wZY.hZo( row, col,
                     dir, ref neighbourRow, ref neighbourCol );
-                  if( !dirs.wZm( neighbourRow, neighbourCol) )
+                  if( !dirs.IsInside( neighbourRow, neighbourCol) )
                   continue;
 
-                  if( dirs.aZi( neighbourRow,
+                  if( dirs.IsNoData( neighbourRow,
                     neighbourCol, ref neighbourDir)
                   ) continue;
 
-                  neighbourElevation=dem.Kh5(
-                    neighbourRow, neighbourCol );
+                  neighbourElevation=dem[neighbourRow, neighbourCol];
                   if(
                     !HasNoFlow( cellDir )
                     &&
@@ -765,7 +759,7 @@ namespace Internal {
         /// </summary>
         internal void LabelFlat(
             System.Drawing.Point start, int label,
-          OZm dem, int[][] labels )
+          HydrologyGrid dem, int[][] labels )
         {
           int dir, col, row;
           int neighbourRow = 0;
@@ -780,8 +774,7 @@ namespace Internal {
           try
           {
              queue.Enqueue( start );
-            flatElevation=dem.Kh5( start.Y,
-              start.X );
+            flatElevation=dem[start.Y, start.X];
             while( !wZY.cZA( queue ) )
             {
               cell=
@@ -790,8 +783,7 @@ namespace Internal {
               row=cell.Y;
               if(
                 !( LorlaRel.RENNORIX.__Global.GisIsSameValue(
-                  dem.Kh5( row,
-                  col), flatElevation,
+                  dem[row, col], flatElevation,
                 1.0000000116860974E-07)
               )
               )
@@ -815,7 +807,7 @@ namespace Internal {
                   wZY.hZo(
                     row, col, dir, ref neighbourRow,
                     ref neighbourCol );
-                if( dem.wZm( neighbourRow, neighbourCol ) )
+                if( dem.IsInside( neighbourRow, neighbourCol ) )
                 {
                   queue.Enqueue(
                     LorlaRel.RTL.__Global.Point( neighbourCol,
@@ -840,7 +832,7 @@ namespace Internal {
         /// </summary>
         internal void GradientAwayFromHigher(
             TQueue<System.Drawing.Point> highEdges,
-              int[] flatHeight, int[][] labels, int[][] gradient, OZm dirs )
+              int[] flatHeight, int[][] labels, int[][] gradient, HydrologyGrid dirs )
         {
           int dir, col, row;
           int neighbourCol = 0;
@@ -892,12 +884,12 @@ namespace Internal {
                     dir, ref neighbourRow,
                   ref neighbourCol );
                   if(
-                  ( dirs.wZm(
+                  ( dirs.IsInside(
                     neighbourRow, neighbourCol )
                   )&& ( labels[ neighbourRow ][ neighbourCol ]
                   == labels[
                     row ][ col ] )&&
-                  ( HasNoFlow( dirs.Yhq(
+                  ( HasNoFlow( dirs.GetInt(
                     neighbourRow, neighbourCol ) ) )
                   )
                   {
@@ -923,7 +915,7 @@ namespace Internal {
         /// </summary>
         internal void GradientTowardsLower(
               TQueue<System.Drawing.Point> lowEdges,
-            int[] flatHeight , int[][] labels, int[][] gradient, OZm dirs )
+            int[] flatHeight , int[][] labels, int[][] gradient, HydrologyGrid dirs )
         {
           int dir, row, col;
           int neighbourCol = 0 ;
@@ -940,9 +932,9 @@ namespace Internal {
           {
             System.Drawing.Point
             cell;
-            for (row = 0; row <= dirs.whP() - 1; row++)
+            for (row = 0; row <= dirs.Height - 1; row++)
             {
-              for (col = 0; col <= dirs.ghX() - 1; col++)
+              for (col = 0; col <= dirs.Width - 1; col++)
                 gradient[row][col] = gradient[row][col] * -1;
             }
             lowEdges.Enqueue(marker);  
@@ -986,7 +978,7 @@ namespace Internal {
                   wZY.hZo( row, col,
                     dir, ref neighbourRow,
                   ref neighbourCol );
-                  if( ( dirs.wZm( neighbourRow, neighbourCol
+                  if( ( dirs.IsInside( neighbourRow, neighbourCol
                     )
                     )
                     &&
@@ -994,7 +986,7 @@ namespace Internal {
                       labels[ row ][ col ] )
                     &&
                     (
-                    HasNoFlow( dirs.Yhq(
+                    HasNoFlow( dirs.GetInt(
                     neighbourRow, neighbourCol ) ) )
                   )
                   {
@@ -1018,7 +1010,7 @@ namespace Internal {
         /// starts at 0. If no neighbour is lower, bestDir stays 0 and dZr(0) is written.
         /// </summary>
         internal void AssignFlatDirections(
-           int[][] gradient, OZm dirs, int[][] labels
+           int[][] gradient, HydrologyGrid dirs, int[][] labels
         )
         {
           int row, col;
@@ -1031,22 +1023,22 @@ namespace Internal {
           int bestDir;
           lhE.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_ALTER,
-            dirs.whP(),
+            dirs.Height,
             null );
           try
           {
             for(
               row=0;
-              row <= dirs.whP() - 1;
+              row <= dirs.Height - 1;
               row++ )
             {
               if( lhE.PushEvent() ) return;
               for(
                 col=0;
-                col <= dirs.ghX() - 1;
+                col <= dirs.Width - 1;
                 col++ )
               {
-                if( dirs.aZi( row, col,
+                if( dirs.IsNoData( row, col,
                   ref cellDir) ) continue;
                 if(
                   !HasNoFlow( cellDir )
@@ -1067,7 +1059,7 @@ namespace Internal {
                     col,
                     dir, ref neighbourRow, ref
                   neighbourCol );
-                  if( !dirs.wZm( neighbourRow, neighbourCol)
+                  if( !dirs.IsInside( neighbourRow, neighbourCol)
                     )
                   {
                     continue;
@@ -1101,10 +1093,7 @@ namespace Internal {
                     bestDir=dir;
                   }
                 }
-                dirs.Ahp(
-                  row, col,
-                  wZY.dZr( bestDir )
-                );
+                dirs[row, col] = wZY.dZr( bestDir );
               }
             }
           }
@@ -1118,12 +1107,12 @@ namespace Internal {
         /// Copies the DEM to output and adds gradient * 0.001 on labelled cells only, so flats gain
         /// a small slope toward their outlets without changing the rest of the surface.
         /// </summary>
-        internal void AlterElevations( OZm
-          dem, int[][] gradient, int[][] labels, OZm output)
+        internal void AlterElevations( HydrologyGrid
+          dem, int[][] gradient, int[][] labels, HydrologyGrid output)
         {
           lhE.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_ALTER,
-            dem.whP(),
+            dem.Height,
             null );
           try
           {
@@ -1132,18 +1121,17 @@ namespace Internal {
             float elevation;
             for(
               row=0;
-              row <= dem.whP() - 1;
+              row <= dem.Height - 1;
               row++
             )
             {
               if( lhE.PushEvent() ) return;
               for(
                 col=0;
-                col <= dem.ghX() - 1;
+                col <= dem.Width - 1;
                 col++)
               {
-                elevation= dem.Kh5( row,
-                col );
+                elevation= dem[row, col];
                 if( labels[ row ][ col ]>0
                   )
                 {
@@ -1151,8 +1139,7 @@ namespace Internal {
                   elevation+(gradient[ row ][
                     col ] * 0.001));
                 }
-                output.Ahp( row,
-                col, elevation );
+                output[row, col] = elevation;
               }
             }
           }
@@ -1179,8 +1166,8 @@ namespace Internal {
         /// Writes adjusted elevations when an output grid is given, and otherwise rewrites the
         /// directions in place.
         /// </summary>
-        internal void ResolveFlats( OZm dem, OZm
-          dirs, OZm output )
+        internal void ResolveFlats( HydrologyGrid dem, HydrologyGrid
+          dirs, HydrologyGrid output )
         {
           int[][] gradient = null;
           int[][] labels = null;
@@ -1255,14 +1242,14 @@ namespace Internal {
             );
 
 
-          OZm
+          HydrologyGrid
             outputGrid,
             demGrid =
-            new OZm( demLock );
+            new HydrologyGrid( demLock );
 
-          OZm
+          HydrologyGrid
             dirsGrid =
-            new OZm( dirsLock );
+            new HydrologyGrid( dirsLock );
           if( output != null
           )
           {
@@ -1276,7 +1263,7 @@ namespace Internal {
               demLock.CS,
               true
             );
-            outputGrid=new OZm(
+            outputGrid=new HydrologyGrid(
           outputLock
             );
           }
@@ -1404,12 +1391,12 @@ namespace Internal {
                 extent, source.CS, true
               );
 
-          OZm
+          HydrologyGrid
             sourceGrid=
-              new OZm( sourceLock );
-          OZm
+              new HydrologyGrid( sourceLock );
+          HydrologyGrid
             targetGrid=
-              new OZm( targetLock );
+              new HydrologyGrid( targetLock );
 
           cZT
             accumulation= new cZT(

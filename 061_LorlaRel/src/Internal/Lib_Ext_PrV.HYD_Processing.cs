@@ -229,7 +229,7 @@ namespace Internal
           }
           else
           {
-            // The walk reached a cell that wB3 flags, so every cell it touched is cleared instead.
+            // The walk reached a cell that IsNoData flags, so every cell it touched is cleared instead.
             self.ApplyCells(outLock, visited, true);
           }
         }
@@ -481,7 +481,7 @@ namespace Internal
 
     /// <summary>
     /// Depth-first walk along every bit of each cell's mask. Cells go into `cells` after their
-    /// downstream cells, so the list holds each set once. Returns false as soon as a cell that wB3
+    /// downstream cells, so the list holds each set once. Returns false as soon as a cell that IsNoData
     /// flags is reached. Cells already in `visited` count as fine, which ends cycles among flat
     /// cells.
     /// </summary>
@@ -821,7 +821,7 @@ namespace Internal
 
     /// <summary>
     /// Moves row and col one step along a single-bit code. The step is kept only when it stays
-    /// inside the lock, lands on a cell that wB3 does not flag, and, if `checkReverse` is set, does
+    /// inside the lock, lands on a cell that IsNoData does not flag, and, if `checkReverse` is set, does
     /// not point back along the code given by sVK.mUz. An unknown code, such as a combined flat
     /// mask, moves nothing and returns false. On a false result the row and column may already have
     /// moved.

@@ -14,7 +14,7 @@ namespace Internal {
 	/// </summary>
 	internal class HydrologyStreamProcessor : pFO {
 		/// <summary>
-		/// Queues every cell of the outlet grid for which WaR returns false, tagging each with its
+		/// Queues every cell of the outlet grid for which IsNoData returns false, tagging each with its
 		/// cell value, and appends the same value to _values so the ids list matches the queued
 		/// outlets.
 		/// </summary>
@@ -25,7 +25,7 @@ namespace Internal {
 			row = 0;
 			if (row <= lastRow) do {
 				for( int col = 0, lastCol = _grid.Width - 1; col <= lastCol; col++ ) {
-					// WaR returning true skips the cell, so only cells it rejects become outlets.
+					// IsNoData returning true skips the cell, so only cells it rejects become outlets.
 					if(_grid.IsNoData(row, col, ref value))
 						continue;
 
@@ -232,7 +232,7 @@ namespace Internal {
          } // procedure StreamBasinRasterExec
 
           /// <summary>
-          /// Takes as outlets the cells whose flow leaves the grid, reaches a cell WaR rejects, or
+          /// Takes as outlets the cells whose flow leaves the grid, reaches a cell IsNoData rejects, or
           /// reaches a neighbour that flows straight back; with _ids given, each outlet gets a
           /// running id 0, 1, 2 and so on, otherwise every outlet carries 1.
           /// </summary>
@@ -307,7 +307,7 @@ namespace Internal {
          } // procedure StreamOutlets
 
           /// <summary>
-          /// Renumbers basins no smaller than _minSize to labels 0, 1, 2 in _ids order, calls MaF
+          /// Renumbers basins no smaller than _minSize to labels 0, 1, 2 in _ids order, calls SetNoData
           /// on every other labelled cell, and returns how many labels were kept.
           /// </summary>
           public int StreamBasinRasterLabel( HydrologyGrid _basins, TDictionary<int, int> _basinSizes, TList<int> _ids, int _minSize )
