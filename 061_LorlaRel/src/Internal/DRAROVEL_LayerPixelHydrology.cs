@@ -9,7 +9,7 @@ using LorlaRel.RENNORIX;
 
 namespace Internal
 {
-    internal class CZO : xZF
+    internal class CZO : HydrologyOperation
     {
         /// <summary>
         /// Cap on the RaiseFrom nesting depth; once exceeded, a call returns without visiting
@@ -443,7 +443,7 @@ namespace Internal
 }
 namespace Internal
 {
-    internal class vZs : xZF
+    internal class vZs : HydrologyOperation
     {
         public vZs()
         {
@@ -486,7 +486,7 @@ namespace Internal {
     /// integer gradient over each flat. The result either sets flow directions or raises elevations
     /// slightly.
     /// </summary>
-    internal class MZc : xZF
+    internal class MZc : HydrologyOperation
     {
 
         /// <summary>
@@ -690,13 +690,13 @@ namespace Internal {
           {
             float elevation;
             float neighbourElevation;
-            for( row=0; row < dem.YhL;
+            for( row=0; row < dem.Height;
               row++
             )
             {
               if( lhE.PushEvent() ) return;
               for(
-                col=0; col < dem.ahA;
+                col=0; col < dem.Width;
               col++
               )
               {
@@ -1300,7 +1300,7 @@ namespace Internal {
         }
     }
 
-    internal class LZ4 : xZF
+    internal class LZ4 : HydrologyOperation
     {
       private bool resolveFlat;
 
@@ -1356,7 +1356,7 @@ namespace Internal {
       }
     }
 
-    internal class uZM : xZF
+    internal class uZM : HydrologyOperation
     {
         public uZM()
         {
@@ -1422,7 +1422,7 @@ namespace Internal {
         }
     }
 
-    internal class TZB : xZF
+    internal class TZB : HydrologyOperation
     {
         public TZB()
         {
