@@ -493,7 +493,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public DRAROVEL_Graticule Graticule {
             // Returns the graticule object held in a field; this property has no setter.
             get {
-                return uTXM ;
+                return fGraticule ;
             }
         }
 

@@ -489,7 +489,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             dbl.uq.fRenderer.PaintExtra(
                                 dbl.uq as IGIS_ViewerWnd,
                                 dbl.wndCanvas,
-                                new DRAROVEL_RendererEvent( dbl.uq.fTOV )
+                                new DRAROVEL_RendererEvent( dbl.uq.GraticuleDraw )
                             ) ;
                         }
 
@@ -1124,7 +1124,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
-                            new DRAROVEL_RendererEvent( dbl.uq.fTOV )
+                            new DRAROVEL_RendererEvent( dbl.uq.GraticuleDraw )
                         );
                     }
 
