@@ -854,7 +854,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlSet3DMode(DRAROVEL_Viewer3DMode _mode)
 		{
-			iTOG( _mode );
+			fset_View3DMode( _mode );
 		}
 
 		/// <summary>
