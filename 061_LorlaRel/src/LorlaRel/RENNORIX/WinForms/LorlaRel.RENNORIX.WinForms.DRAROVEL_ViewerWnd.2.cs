@@ -99,10 +99,10 @@ namespace LorlaRel.RENNORIX.WinForms
                         // progress bitmap is pending. Any mismatch falls back to stretching the
                         // last cached image.
                         if(    !dbl.uq.fWndHelper. IsScaled()
-                            &&  __bmpValid( ref dbl, dbl.uq.bTXz )
-                            &&  dbl.uq.bTXz.Width  == dbl.uq.ControlCanvasWidth ()
-                            &&  dbl.uq.bTXz.Height == dbl.uq.ControlCanvasHeight()
-                            &&  dbl.uq. TTXK  == null
+                            &&  __bmpValid( ref dbl, dbl.uq.iptrTmpBitmap )
+                            &&  dbl.uq.iptrTmpBitmap.Width  == dbl.uq.ControlCanvasWidth ()
+                            &&  dbl.uq.iptrTmpBitmap.Height == dbl.uq.ControlCanvasHeight()
+                            &&  dbl.uq. iptrTilerBitmap  == null
                         ) {
                          {
                                 // When navigateFeedbackFullCache is set, drawing goes to a temporary paint that is
@@ -226,14 +226,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // The main layer bitmap is blended over the basemap at full
                                 // opacity, so the basemap stays underneath.
                                 dbl.uq.fRenderer.ViewerBlendBitmaps(
-                                    dbl.uq.bTXz,
+                                    dbl.uq.iptrTmpBitmap,
                                     dbl.cnv,
                                     100,
                                     true
                                 ) ;
 
                                 // Remembers which bitmap the fallback path should redraw.
-                                dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.iptrTmpBitmap ;
                             }
 
                             // Overlays are skipped while InPaint is set.
@@ -367,11 +367,11 @@ namespace LorlaRel.RENNORIX.WinForms
                             dbl.nsid = 7 ;
                         } else {
 
-                            // When redrawLayerBitmap is set, the fallback redraws bTXz instead of the previous
+                            // When redrawLayerBitmap is set, the fallback redraws iptrTmpBitmap instead of the previous
                             // cached bitmap. redrawLayerBitmap is cleared in the finally block, so this applies
                             // to one paint only.
                             if( dbl.uq.redrawLayerBitmap ) {
-                                dbl.uq.lastDrawnBitmap = dbl.uq.bTXz ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.iptrTmpBitmap ;
                             }
 
                             dbl.uq.FBasemaphelper.LockBitmap() ;
@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // While a progress bitmap exists, the cached frame is drawn first and
                             // the progress bitmap is drawn over the whole canvas.
-                            if( __bmpValid( ref dbl, dbl.uq.TTXK ) ) {
+                            if( __bmpValid( ref dbl, dbl.uq.iptrTilerBitmap ) ) {
                                 // progressiveFullCache chooses which cached bitmap sits under the progress bitmap.
                                 if( dbl.uq.progressiveFullCache ) {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
@@ -445,7 +445,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     ) ;
                                 }  else {
                                     dbl.uq.fRenderer.ViewerDrawCacheEx(
-                                        dbl.uq.bTXz,
+                                        dbl.uq.iptrTmpBitmap,
                                         dbl. wndCanvas,
                                         __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
                                         dbl.uq.progressiveTransparency
@@ -453,7 +453,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 }
 
                                 dbl.uq.fRenderer.ViewerDrawProgressBitmapEx(
-                                    dbl.uq.TTXK,
+                                    dbl.uq.iptrTilerBitmap,
                                     dbl.wndCanvas,
                                     LorlaRel.RTL.__Global.Rect( 0, 0,
                                     dbl.uq.ControlCanvasWidth(),
@@ -470,7 +470,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             dbl.nsid = 6 ;
                         }
                     } finally {
-                        // Reset on every exit path, so a forced bTXz redraw never carries over to
+                        // Reset on every exit path, so a forced iptrTmpBitmap redraw never carries over to
                         // the next paint.
                         dbl.uq.redrawLayerBitmap = false ;
                         dbl.uq.fRenderer.PaintExtra(
@@ -569,7 +569,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     // The direct path requires no zoom or scale, no progress bitmap, and an
                     // original rect exactly the size of the canvas.
                     if(    !dbl.uq.fWndHelper. IsScaled()
-                        && dbl.uq. TTXK    == null
+                        && dbl.uq. iptrTilerBitmap    == null
                         && dbl.uq.fWndHelper.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
                         && dbl.uq.fWndHelper.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
                     ) {
