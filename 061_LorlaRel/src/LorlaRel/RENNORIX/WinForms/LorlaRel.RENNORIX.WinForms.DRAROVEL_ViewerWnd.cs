@@ -62,6 +62,18 @@ namespace LorlaRel.RENNORIX.WinForms
 		internal System.Drawing.Point gestureLastPoint;
 		internal System.Drawing.Point gesturePreviousPoint;
 		internal int gestureLastArgument;
+		// AutoCenter (default false): ControlAutoCenterViewport moves the viewport only while set.
+		internal bool autoCenter;
+
+		internal bool fget_AutoCenter()
+		{
+			return autoCenter;
+		}
+
+		internal void fset_AutoCenter(bool _value)
+		{
+			autoCenter = _value;
+		}
 
 		#region DRAROVEL_IViewerWnd
 
@@ -534,9 +546,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlAutoCenterViewport(double _dx, double _dy)
 		{
-            // Auto-centering happens only when vTRf is set. Copies are used because MoveViewportEx
+            // Auto-centering happens only when autoCenter is set. Copies are used because MoveViewportEx
             // may change its ref arguments, and the caller's values must stay as passed.
-            if (vTRf)
+            if (autoCenter)
             {
             	double dx = _dx;
             	double dy = _dy;
