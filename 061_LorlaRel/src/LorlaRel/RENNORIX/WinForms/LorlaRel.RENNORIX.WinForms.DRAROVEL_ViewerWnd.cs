@@ -1124,7 +1124,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				 bitmap = new DRAROVEL_Bitmap(Width, Height);
 
 				double scale = 0.0 ;
-				uTOq( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
+				FullRepaint( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
 				if (_bmp == null) _bmp = bitmap;
 			} finally {
 				paintInProgress = false ;
@@ -1180,7 +1180,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				else
 				 bitmap = new System.Drawing.Bitmap(Width, Height);
 
-				 uTOq( bitmap , _extent, ref _scale, _full ) ;
+				 FullRepaint( bitmap , _extent, ref _scale, _full ) ;
 				 if (_bmp == null) _bmp = bitmap;
 			} finally {
 				paintInProgress = false ;
