@@ -1582,6 +1582,33 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
+		///   t of the conformal latitude for phi: tan((PI/2 - phi)/2) / ((1 - e sin)/(1 + e sin))^(e/2).
+		/// </summary>
+		protected internal static double tsfnz( double _phi, double _sinphi, double _e )
+		{
+			double con = _e * _sinphi;
+			con = Math.Pow( ( 1.0 - con ) / ( 1.0 + con ), 0.5 * _e );
+			return Math.Tan( 0.5 * ( LorlaRel.RTL.__Global.HALFPI - _phi ) ) / con;
+		}
+
+		/// <summary>
+		///   Latitude whose t (see tsfnz) is _ts, by iteration; 1.7e308 when it does not settle.
+		/// </summary>
+		protected internal static double phi2z( double _ts, double _e )
+		{
+			double phi = LorlaRel.RTL.__Global.HALFPI - 2.0 * Math.Atan( _ts );
+			for ( int i = 0; i < 15; i++ )
+			{
+				double con = _e * Math.Sin( phi );
+				double dphi = LorlaRel.RTL.__Global.HALFPI - 2.0 * Math.Atan( _ts * Math.Pow( ( 1.0 - con ) / ( 1.0 + con ), 0.5 * _e ) ) - phi;
+				phi += dphi;
+				if ( Math.Abs( dphi ) <= 1e-10 )
+					return phi;
+			}
+			return 1.7e308;
+		}
+
+		/// <summary>
 		///   Latitude whose q (see qsfnz) is _qs, by iteration; 1.7e308 when it does not settle.
 		/// </summary>
 		protected internal static double auth( double _qs, double _e, double _one_es )

@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
 		internal double gamma0;
 		internal double arB;
 		/// <summary>
-		/// Exponent applied to the K5R7 term, or 1 on a sphere.
+		/// Exponent applied to the tsfnz term, or 1 on a sphere.
 		/// </summary>
 		internal double bConst;
 		/// <summary>
@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
 			}
 
 			if( FEccentricitySq > 0 )
-				com = LorlaRel.RTL.__Global.Sqrt(H5P5);
+				com = LorlaRel.RTL.__Global.Sqrt(FOneEs);
 			else
 				com = 1.0f;
 
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX
 				if ( FEccentricitySq != 0 ) {
 					con = 1.0 - FEccentricitySq * D*D;
 					bConst = cosphi*cosphi;
-					bConst = LorlaRel.RTL.__Global.Sqrt( 1.0 + FEccentricitySq *bConst*bConst/H5P5 );
+					bConst = LorlaRel.RTL.__Global.Sqrt( 1.0 + FEccentricitySq *bConst*bConst/FOneEs );
 					arB = bConst*FK0*com/con;
 					temp = bConst*com/(cosphi*LorlaRel.RTL.__Global.Sqrt(con));
 				} else {
@@ -156,7 +156,7 @@ namespace LorlaRel.RENNORIX
 				q += temp;
 				eConst = q;
 				if ( FEccentricitySq != 0 )
-					eConst *= LorlaRel.RTL.__Global.Power( p.K5R7( FLat0, D, FEccentricity ), bConst );
+					eConst *= LorlaRel.RTL.__Global.Power( tsfnz( FLat0, D, FEccentricity ), bConst );
 				else
 					eConst *= Math.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - FLat0) );
 			}
@@ -169,12 +169,12 @@ namespace LorlaRel.RENNORIX
 			}
 			if( useAzimuth ) {
 				gamma0 = LorlaRel.RTL.__Global.ArcSin( LorlaRel.RTL.__Global.Sin( alpha ) / temp );
-				S5PV = lonC - LorlaRel.RTL.__Global.ArcSin( 0.5 * (q - 1.0 / q) * Math.Tan( gamma0 ) ) / bConst;
+				FLon0 = lonC - LorlaRel.RTL.__Global.ArcSin( 0.5 * (q - 1.0 / q) * Math.Tan( gamma0 ) ) / bConst;
 			} else {
 				double lamp, lam1;
 				if ( FEccentricitySq != 0 ) {
-					lamp = LorlaRel.RTL.__Global.Power( p.K5R7( latPoint1, LorlaRel.RTL.__Global.Sin( latPoint1 ), FEccentricity ), bConst );
-					lam1 = LorlaRel.RTL.__Global.Power( p.K5R7( latPoint2, LorlaRel.RTL.__Global.Sin( latPoint2 ), FEccentricity ), bConst );
+					lamp = LorlaRel.RTL.__Global.Power( tsfnz( latPoint1, LorlaRel.RTL.__Global.Sin( latPoint1 ), FEccentricity ), bConst );
+					lam1 = LorlaRel.RTL.__Global.Power( tsfnz( latPoint2, LorlaRel.RTL.__Global.Sin( latPoint2 ), FEccentricity ), bConst );
 				} else {
 					lamp = LorlaRel.RTL.__Global.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - latPoint1) );
 					lam1 = LorlaRel.RTL.__Global.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - latPoint2) );
@@ -191,8 +191,8 @@ namespace LorlaRel.RENNORIX
 				else
 				if ( t > (LorlaRel.RTL.__Global.PI) )
 					lonPoint2 += LorlaRel.RTL.__Global.TWOPI ;
-				S5PV = p.h5R4(0.5*(lonPoint1 + lonPoint2) - LorlaRel.RTL.__Global.ArcTan(com*LorlaRel.RTL.__Global.Tan(5.0*bConst*(lonPoint1 - lonPoint2))/D)/ bConst);
-				gamma0 = LorlaRel.RTL.__Global.ArcTan( 2.0 * LorlaRel.RTL.__Global.Sin( bConst * p.h5R4( lonPoint1 - S5PV ) ) / ( q - 1.0 / q ) );
+				FLon0 = p.adjustLongitude(0.5*(lonPoint1 + lonPoint2) - LorlaRel.RTL.__Global.ArcTan(com*LorlaRel.RTL.__Global.Tan(5.0*bConst*(lonPoint1 - lonPoint2))/D)/ bConst);
+				gamma0 = LorlaRel.RTL.__Global.ArcTan( 2.0 * LorlaRel.RTL.__Global.Sin( bConst * p.adjustLongitude( lonPoint1 - FLon0 ) ) / ( q - 1.0 / q ) );
 				alpha = LorlaRel.RTL.__Global.ArcSin( temp * LorlaRel.RTL.__Global.Sin( gamma0 ) );
 			}
 
@@ -209,7 +209,7 @@ namespace LorlaRel.RENNORIX
 
 			// The valid area is 59.99 degrees around the centre, clipped to the range -89.99 to
 			// 89.99 degrees of latitude.
-			p.set_Validity(S5PV, LorlaRel.RTL.__Global.DegToRad(59.99), FLat0, LorlaRel.RTL.__Global.DegToRad(59.99), LorlaRel.RTL.__Global.DegToRad(-89.99), LorlaRel.RTL.__Global.DegToRad(89.99));
+			p.set_Validity(FLon0, LorlaRel.RTL.__Global.DegToRad(59.99), FLat0, LorlaRel.RTL.__Global.DegToRad(59.99), LorlaRel.RTL.__Global.DegToRad(-89.99), LorlaRel.RTL.__Global.DegToRad(89.99));
 		}
 
 		#region constructors
@@ -282,7 +282,7 @@ namespace LorlaRel.RENNORIX
 				di = arB * latitude / bConst;
 			} else {
 				if ( FEccentricitySq != 0 )
-					k = eConst / LorlaRel.RTL.__Global.Power( p.K5R7( latitude, LorlaRel.RTL.__Global.Sin( latitude ), FEccentricity ), bConst );
+					k = eConst / LorlaRel.RTL.__Global.Power( tsfnz( latitude, LorlaRel.RTL.__Global.Sin( latitude ), FEccentricity ), bConst );
 				else
 					k = eConst / LorlaRel.RTL.__Global.Tan( 0.5 * (LorlaRel.RTL.__Global.HALFPI - latitude) );
 				c = .5 * (k - 1.0 / k);
@@ -351,7 +351,7 @@ namespace LorlaRel.RENNORIX
 			} else {
 				longitude = eConst / LorlaRel.RTL.__Global.Sqrt( ( 1.0 + temp ) / ( 1.0 - temp ) );
 				if ( FEccentricitySq != 0 ) {
-					longitude = p.l5RU( LorlaRel.RTL.__Global.Power( longitude, 1.0 / bConst ), FEccentricity );
+					longitude = phi2z( LorlaRel.RTL.__Global.Power( longitude, 1.0 / bConst ), FEccentricity );
 					// An overflowing iterative result is treated as a failure rather than returned
 					// as a coordinate.
 					if( longitude > 3.4e+38 ) {

@@ -272,11 +272,11 @@ namespace LorlaRel.RENNORIX {
 					x = _coords.X ;
 					y = _coords.Y ;
 				}
-				// The false easting and northing (d5PN, q5PT) are removed by hand here because the
+				// The false easting and northing (FX0, FY0) are removed by hand here because the
 				// correction is centred on KROVAK_X0 / KROVAK_Y0 in raw projected metres;
 				// unprojectPre then removes them again from the corrected coordinates.
-				dx0 = x - d5PN - KROVAK_X0;
-				dy0 = y - q5PT - KROVAK_Y0;
+				dx0 = x - FX0 - KROVAK_X0;
+				dy0 = y - FY0 - KROVAK_Y0;
 
 				dx2 = dx0 * dx0;
 				dy2 = dy0 * dy0;

@@ -50,16 +50,16 @@ namespace LorlaRel.RENNORIX
         { /* ellipsoid */
           FEccentricity = Math.Sqrt(FEccentricitySq);
 
-          ml1 = p5Ra(s, c, FEccentricitySq);
-          m2 = K5R7(phi1, s, FEccentricity);
+          ml1 = msfnz(s, c, FEccentricitySq);
+          m2 = tsfnz(phi1, s, FEccentricity);
           if (secant)
           {      /* secant cone */
             
             s = Math.Sin(phi2);
             // With two parallels, n is the log ratio of the m values divided by the log ratio of
             // the t values at the two parallels.
-            coneN = Math.Log(ml1 / p5Ra(s, Math.Cos(phi2), FEccentricitySq));
-            coneN /= Math.Log(m2 / K5R7(phi2, s, FEccentricity));
+            coneN = Math.Log(ml1 / msfnz(s, Math.Cos(phi2), FEccentricitySq));
+            coneN /= Math.Log(m2 / tsfnz(phi2, s, FEccentricity));
           }
           rho0 = ml1 * Math.Pow(m2, -coneN) / coneN;
           coneC = rho0;
@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX
           }
           else
           {
-            rho0 *= Math.Pow(K5R7(FLat0, Math.Sin(FLat0), FEccentricity), coneN);
+            rho0 *= Math.Pow(tsfnz(FLat0, Math.Sin(FLat0), FEccentricity), coneN);
           }
         }
         else
@@ -155,7 +155,7 @@ namespace LorlaRel.RENNORIX
       }
       else
       {
-        rh = FEccentricitySq != 0.0 ? coneC * Math.Pow(K5R7(phi, Math.Sin(phi), FEccentricity), coneN) : coneC * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * phi), -coneN);
+        rh = FEccentricitySq != 0.0 ? coneC * Math.Pow(tsfnz(phi, Math.Sin(phi), FEccentricity), coneN) : coneC * Math.Pow(Math.Tan(Math.PI / 4.0 + 0.5 * phi), -coneN);
       }
       lam *= coneN;
       double x = xSign * FK0 * (rh * Math.Sin(lam)) ;
@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
       // forward projection.
       if (xSign < 0.0)
       {
-          _coords.X = -_coords.X + 2 * d5PN;
+          _coords.X = -_coords.X + 2 * FX0;
       }
 
       unprojectPre(_coords, ref __oPar1, ref __oPar2);
@@ -196,8 +196,8 @@ namespace LorlaRel.RENNORIX
         }
         if (FEccentricitySq != 0.0)
         {
-          lam = l5RU(Math.Pow(rh / coneC, 1.0/coneN), FEccentricity);
-          // l5RU gives a huge value when it cannot converge; that is reported as error 100.
+          lam = phi2z(Math.Pow(rh / coneC, 1.0/coneN), FEccentricity);
+          // phi2z gives a huge value when it cannot converge; that is reported as error 100.
           if (lam > 3.4e+38)
           {
             FError = 100;
