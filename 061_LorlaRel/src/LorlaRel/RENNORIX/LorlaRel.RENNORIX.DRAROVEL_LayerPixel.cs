@@ -124,13 +124,13 @@ namespace LorlaRel.RENNORIX
 
                 try
                 {
-                    // Read-only locks are tracked in U5fl and writable ones in s5fx; the finally
+                    // Read-only locks are tracked in readableLocks and writable ones in writableLocks; the finally
                     // block must decrement in the same list that was searched here.
                     if (!context._lock.Writable)
-                        lstack = U5fl;
+                        lstack = readableLocks;
                     else
                     {
-                        lstack = s5fx;
+                        lstack = writableLocks;
                         // Only writable locks call ResetSerial on k5fY, so a read-only unlock
                         // leaves that state untouched.
                         if (k5fY != null)
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
                         if (isBuilt == true)
                         {
                             // The assigned flag records that a write-back path was taken; only
-                            // then may a writable entry be removed from s5fx below.
+                            // then may a writable entry be removed from writableLocks below.
                             assigned = true;
 
                             if (oGrid != null)
@@ -261,19 +261,19 @@ namespace LorlaRel.RENNORIX
                     {
                         lstack[index].lockUsingNo--;
 
-                        if (lstack == U5fl)
+                        if (lstack == readableLocks)
                         {
                             // An entry is deleted only when its last user unlocks, and the list
-                            // itself is freed once empty, so code reading U5fl or s5fx later must
+                            // itself is freed once empty, so code reading readableLocks or writableLocks later must
                             // allow for null.
-                            if (U5fl[index].lockUsingNo == 0)
+                            if (readableLocks[index].lockUsingNo == 0)
                             {
-                                U5fl.Delete(index);
-                                if (U5fl.Count == 0)
+                                readableLocks.Delete(index);
+                                if (readableLocks.Count == 0)
                                 {
-                                    obj = U5fl;
+                                    obj = readableLocks;
                                     LorlaRel.RTL.__Global.FreeObject(ref obj);
-                                    U5fl = (TObjectList<DRAROVEL_LayerPixel>)obj;
+                                    readableLocks = (TObjectList<DRAROVEL_LayerPixel>)obj;
                                 }
                             }
                         }
@@ -282,14 +282,14 @@ namespace LorlaRel.RENNORIX
                         {
                             // Writable entries are removed only after a completed write-back;
                             // otherwise the entry stays with its lowered count.
-                            if (s5fx[index].lockUsingNo == 0)
+                            if (writableLocks[index].lockUsingNo == 0)
                             {
-                                s5fx.Delete(index);
-                                if (s5fx.Count == 0)
+                                writableLocks.Delete(index);
+                                if (writableLocks.Count == 0)
                                 {
-                                    obj = s5fx;
+                                    obj = writableLocks;
                                     LorlaRel.RTL.__Global.FreeObject(ref obj);
-                                    s5fx = (TObjectList<DRAROVEL_LayerPixel>)obj;
+                                    writableLocks = (TObjectList<DRAROVEL_LayerPixel>)obj;
                                 }
                             }
                         }
@@ -1049,13 +1049,13 @@ namespace LorlaRel.RENNORIX
 
             // Both lock registries are freed outright, dropping every tracked lock entry whatever
             // its use count.
-            obj = s5fx;
+            obj = writableLocks;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            s5fx = (TObjectList<DRAROVEL_LayerPixel>)obj;
+            writableLocks = (TObjectList<DRAROVEL_LayerPixel>)obj;
 
-            obj = U5fl;
+            obj = readableLocks;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            U5fl = (TObjectList<DRAROVEL_LayerPixel>)obj;
+            readableLocks = (TObjectList<DRAROVEL_LayerPixel>)obj;
         }
         #endregion // public
 

@@ -600,11 +600,11 @@ namespace LorlaRel.RENNORIX
 
 			// Only sub-layers with the same fromBand are merged. They write over this layer's
 			// values wherever they have data.
-			if( s5fx != null ) {
-				for( col = 0 ; col <= s5fx.Count - 1 ; col++ ) {
-					if( fromBand == s5fx[col].fromBand ) {
-						s5fx[col].FAntialias = FAntialias;
-						s5fx[col].getGridData( _extent, _grid );
+			if( writableLocks != null ) {
+				for( col = 0 ; col <= writableLocks.Count - 1 ; col++ ) {
+					if( fromBand == writableLocks[col].fromBand ) {
+						writableLocks[col].FAntialias = FAntialias;
+						writableLocks[col].getGridData( _extent, _grid );
 					}
 				}
 			}
@@ -972,19 +972,19 @@ namespace LorlaRel.RENNORIX
 			lineBuf = null;
 
 			// Sub-layers are drawn on top only when their coordinate system has the same EPSG
-			// code. J5fk is used only when s5fx is null.
-			if( s5fx != null ) {
-				for( col = 0 ; col <= s5fx.Count - 1; col ++ ) {
+			// code. pixelLocks is used only when writableLocks is null.
+			if( writableLocks != null ) {
+				for( col = 0 ; col <= writableLocks.Count - 1; col ++ ) {
 					if(
-						( s5fx[col].CS != null ) && ( self.CS != null ) &&
-						( s5fx[col].CS.EPSG == self.CS.EPSG )
+						( writableLocks[col].CS != null ) && ( self.CS != null ) &&
+						( writableLocks[col].CS.EPSG == self.CS.EPSG )
 					)
-						s5fx[col].getBitmapData( _extent, _bitmap, _width, _height );
+						writableLocks[col].getBitmapData( _extent, _bitmap, _width, _height );
 				}
 			}
-			else if( J5fk != null ) {
-				for( col = 0 ; col <= J5fk.Count - 1; col ++ ) {
-					J5fk[col].getBitmapData( _extent, _bitmap, _width, _height );
+			else if( pixelLocks != null ) {
+				for( col = 0 ; col <= pixelLocks.Count - 1; col ++ ) {
+					pixelLocks[col].getBitmapData( _extent, _bitmap, _width, _height );
 				}
 			}
 

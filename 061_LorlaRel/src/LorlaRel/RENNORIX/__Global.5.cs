@@ -52,6 +52,54 @@ namespace LorlaRel.RENNORIX
         public const string GIS_INI_PARAM_3DLAYER_DEM            = "Dem"         ;
         public const string GIS_INI_PARAM_3DLAYER_SHAPES         = "Shapes"      ;
 
+        // Keywords of the colour, marker, font-style, alignment, chart, dormant and multi-user
+        // values (matched case-insensitively by ParamEquals), in the form of the keywords above.
+        public const string GIS_INI_MULTIUSER_MODE_MULTI             = "MULTI"       ;
+        public const string GIS_INI_MULTIUSER_MODE_SINGLE            = "SINGLE"      ;
+
+        public const string GIS_INI_PARAM_ALIGNMENT_CENTER           = "CENTER"      ;
+        public const string GIS_INI_PARAM_ALIGNMENT_FOLLOW           = "FOLLOW"      ;
+        public const string GIS_INI_PARAM_ALIGNMENT_LEFTJUSTIFY      = "LEFTJUSTIFY" ;
+        public const string GIS_INI_PARAM_ALIGNMENT_RIGHTJUSTIFY     = "RIGHTJUSTIFY";
+        public const string GIS_INI_PARAM_ALIGNMENT_SINGLE           = "SINGLE"      ;
+
+        public const string GIS_INI_PARAM_CHART_BAR                  = "BAR"         ;
+        public const string GIS_INI_PARAM_CHART_PIE                  = "PIE"         ;
+
+        public const string GIS_INI_PARAM_COLOR_AQUA                 = "AQUA"        ;
+        public const string GIS_INI_PARAM_COLOR_BLACK                = "BLACK"       ;
+        public const string GIS_INI_PARAM_COLOR_BLUE                 = "BLUE"        ;
+        public const string GIS_INI_PARAM_COLOR_FUCHSIA              = "FUCHSIA"     ;
+        public const string GIS_INI_PARAM_COLOR_GRAY                 = "GRAY"        ;
+        public const string GIS_INI_PARAM_COLOR_GREEN                = "GREEN"       ;
+        public const string GIS_INI_PARAM_COLOR_LIME                 = "LIME"        ;
+        public const string GIS_INI_PARAM_COLOR_MAROON               = "MAROON"      ;
+        public const string GIS_INI_PARAM_COLOR_NAVY                 = "NAVY"        ;
+        public const string GIS_INI_PARAM_COLOR_OLIVE                = "OLIVE"       ;
+        public const string GIS_INI_PARAM_COLOR_PURPLE               = "PURPLE"      ;
+        public const string GIS_INI_PARAM_COLOR_RED                  = "RED"         ;
+        public const string GIS_INI_PARAM_COLOR_SILVER               = "SILVER"      ;
+        public const string GIS_INI_PARAM_COLOR_TEAL                 = "TEAL"        ;
+        public const string GIS_INI_PARAM_COLOR_WHITE                = "WHITE"       ;
+        public const string GIS_INI_PARAM_COLOR_YELLOW               = "YELLOW"      ;
+
+        public const string GIS_INI_PARAM_DORMANT_AGRESSIVE          = "AGRESSIVE"   ;
+        public const string GIS_INI_PARAM_DORMANT_OFF                = "OFF"         ;
+        public const string GIS_INI_PARAM_DORMANT_STANDARD           = "STANDARD"    ;
+
+        public const string GIS_INI_PARAM_FONTSTYLE_BOLD             = "BOLD"        ;
+        public const string GIS_INI_PARAM_FONTSTYLE_ITALIC           = "ITALIC"      ;
+        public const string GIS_INI_PARAM_FONTSTYLE_NORMAL           = "NORMAL"      ;
+        public const string GIS_INI_PARAM_FONTSTYLE_STRIKEOUT        = "STRIKEOUT"   ;
+        public const string GIS_INI_PARAM_FONTSTYLE_UNDERLINE        = "UNDERLINE"   ;
+
+        public const string GIS_INI_PARAM_MARKER_TRIANGLEDOWN        = "TRIANGLEDOWN";
+        public const string GIS_INI_PARAM_MARKER_TRIANGLELEFT        = "TRIANGLELEFT";
+        public const string GIS_INI_PARAM_MARKER_TRIANGLERIGHT       = "TRIANGLERIGHT";
+        public const string GIS_INI_PARAM_MARKER_TRIANGLEUP          = "TRIANGLEUP"  ;
+
+        public const string GIS_INI_PARAM_RENDER                     = "RENDER"      ;
+
         /// <summary>
         /// Construct parameters.
         /// </summary>
