@@ -277,7 +277,7 @@ namespace LorlaRel.RENNORIX
         var _this = this ;
         // The read goes through nqq with the current Shape and fpositionex, not fposition alone,
         // so it can differ from the last value set.
-        var result = __Global.nqq( _this.Shape, fposition, fpositionex ) ;
+        var result = __Global.GetFieldPosition( _this.Shape, fposition, fpositionex ) ;
         return result;
       }
 
@@ -325,7 +325,7 @@ namespace LorlaRel.RENNORIX
       internal double fget_Rotate()
       {
         var _this = this ;
-        var result = __Global.mqp( _this.Shape, frotate, frotateex ) ;
+        var result = __Global.GetFieldAngle( _this.Shape, frotate, frotateex ) ;
         return result;
       }
 
@@ -358,7 +358,7 @@ namespace LorlaRel.RENNORIX
       internal int fget_FontSize()
       {
         var _this = this ;
-        var result = __Global.sqb( _this.Shape, ffontsize, ffontsizeex ) ;
+        var result = __Global.GetFieldSize( _this.Shape, ffontsize, ffontsizeex ) ;
         return result;
       }
 
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
       internal DRAROVEL_Color fget_FontColor()
       {
         var _this = this ;
-        var result = __Global.QqV( _this.Shape, ffontcolor, ffontcolorex ) ;
+        var result = __Global.GetFieldColor( _this.Shape, ffontcolor, ffontcolorex ) ;
         return result;
       }
 
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_FontSizeAsText()
       {
         var _this = this ;
-        var result = __Global.nV3( ffontsizetext, _this.FontSize, ffontsizeex ) ;
+        var result = __Global.ConstructParamSize( ffontsizetext, _this.FontSize, ffontsizeex ) ;
         return result;
       }
 
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
         int value = _this.FontSize;
         try
         {
-          __Global.FVm( this, a, ref value, ref ffontsizeex) ;
+          __Global.ParseParamSize( this, a, ref value, ref ffontsizeex) ;
           // FontSize is assigned even when an expression was parsed; the size setter does not free
           // ffontsizeex.
           _this.FontSize = value;
@@ -492,7 +492,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_HeightAsText()
       {
         var _this = this ;
-        var result = __Global.nV3( fheighttext, _this.Height, null ) ;
+        var result = __Global.ConstructParamSize( fheighttext, _this.Height, null ) ;
         return result;
       }
 
@@ -503,7 +503,7 @@ namespace LorlaRel.RENNORIX
         try
         {
           // Height and width text have no field expression; XV8 parses only into the integer.
-          __Global.XV8( this, a, ref value) ;
+          __Global.ParseParamSizeOnly( this, a, ref value) ;
           _this.Height = value;
           var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fheighttext != a )
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_WidthAsText()
       {
         var _this = this ;
-        var result = __Global.nV3( fwidthtext, _this.Width, null ) ;
+        var result = __Global.ConstructParamSize( fwidthtext, _this.Width, null ) ;
         return result;
       }
 
@@ -531,7 +531,7 @@ namespace LorlaRel.RENNORIX
         int value = _this.Width;
         try
         {
-          __Global.XV8( this, a, ref value) ;
+          __Global.ParseParamSizeOnly( this, a, ref value) ;
           _this.Width = value;
           var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fwidthtext != a )
@@ -549,7 +549,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_RotateAsText()
       {
         var _this = this ;
-        var result = __Global.zVe( _this.Rotate, frotatetext, frotateex ) ;
+        var result = __Global.ConstructParamAngle( _this.Rotate, frotatetext, frotateex ) ;
         return result;
       }
 
@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX
         double value = _this.Rotate;
         try
         {
-          __Global.JVQ( this, a, ref value, ref frotateex) ;
+          __Global.ParseParamAngle( this, a, ref value, ref frotateex) ;
           // As with colour, assigning Rotate would free the freshly parsed frotateex, so it only
           // happens when no expression came out.
           if (( frotateex == null )) _this.Rotate = value;

@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
       try
       {
         name = _command.Split(new char[] { ' ' })[0];
-        DRAROVEL_PipelineOperationAbstract.MetaClass meta = __Global.PipelineOperations.Get(name);
+        DRAROVEL_PipelineOperationAbstract.MetaClass meta = __Global.PipelineOperations().Get(name);
         if (meta == null)
         {
           doLogError(LorlaRel.RTL.__Global.Format("Line %d: Unknown \"%s\" operation",

@@ -464,7 +464,7 @@ namespace LorlaRel.RENNORIX {
       FConfig = _cfg as DRAROVEL_Config ;
       // Version 1 stores the size as an integer, while version 2 stores its text form. The text
       // form can carry more than a plain number.
-      if ( __Global.isConfigVersion1( _cfg ) ) {
+      if ( __Global.kVx( _cfg ) ) {
         Style      = cfg.ReadChart  ( "Chart.Style"     , Style      ) ;
         Size       = cfg.ReadInteger( "Chart.Size"      , Size       ) ;
         Values     = cfg.ReadString ( "Chart.Values"    , Values     ) ;
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX {
         Legend     = cfg.ReadString ( "Chart.Legend"    , Legend     ) ;
         ShowLegend = cfg.ReadBoolean( "Chart.ShowLegend", ShowLegend ) ;
       }
-      if ( __Global.isConfigVersion2( _cfg ) ) {
+      if ( __Global.JVl( _cfg ) ) {
         Style      = cfg.ReadChart  ( "Chart.Style"     , Style      ) ;
         SizeAsText = cfg.ReadString ( "Chart.Size"      , SizeAsText ) ;
         Values     = cfg.ReadString ( "Chart.Values"    , Values     ) ;
@@ -502,15 +502,15 @@ namespace LorlaRel.RENNORIX {
 
       try {
         DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
-        if ( __Global.isConfigVersion1( _cfg ) ) {
+        if ( __Global.kVx( _cfg ) ) {
           cfg.WriteChart  ( "Chart.Style"     , Style, def.Style ) ;
-          cfg.WriteInteger( "Chart.Size"      , __Global.paramSizeToConfig( Size ), def.Size ) ;
+          cfg.WriteInteger( "Chart.Size"      , __Global.TVZ( Size ), def.Size ) ;
           cfg.WriteString ( "Chart.Values"    , Values, def.Values ) ;
           cfg.WriteString ( "Chart.Colors"    , Colors, def.Colors ) ;
           cfg.WriteString ( "Chart.Legend"    , Legend, def.Legend ) ;
           cfg.WriteBoolean( "Chart.ShowLegend", ShowLegend, def.ShowLegend ) ;
         }
-        if ( __Global.isConfigVersion2( _cfg ) ) {
+        if ( __Global.JVl( _cfg ) ) {
           cfg.WriteChart  ( "Chart.Style"     , Style, def.Style ) ;
           cfg.WriteString ( "Chart.Size"      , SizeAsText, def.SizeAsText ) ;
           cfg.WriteString ( "Chart.Values"    , Values, def.Values ) ;
@@ -774,7 +774,7 @@ namespace LorlaRel.RENNORIX {
 
     internal double fget_FalseZ()
     {
-      return __Global.evalParamFloat( Shape, FFalseZ, FFalseZEx ) ;
+      return __Global.GetFieldFloat( Shape, FFalseZ, FFalseZEx ) ;
     }
 
     /// <summary>
@@ -920,14 +920,14 @@ namespace LorlaRel.RENNORIX {
         MaxScale = cfg.ReadFloat  ( "MaxScale", MaxScale ) ;
         Legend   = cfg.ReadString ( "Legend"  , Legend   ) ;
       }
-      if ( __Global.isConfigVersion1( _cfg ) ) {
+      if ( __Global.kVx( _cfg ) ) {
         NormalizedZ = cfg.ReadNormalized( "NormalizedZ", NormalizedZ ) ;
         ScaleZ      = cfg.ReadFloat     ( "ScaleZ"     , ScaleZ      ) ;
         FalseZ      = cfg.ReadFloat     ( "FalseZ"     , FalseZ      ) ;
         DRAROVEL_ParamsField.readFromConfig( this, ref FFalseZEx, _cfg, "FalseZEx",
                                          FFalseZEx, ref FFalseZAsText ) ;
       }
-      if ( __Global.isConfigVersion2( _cfg ) ) {
+      if ( __Global.JVl( _cfg ) ) {
         NormalizedZ  = cfg.ReadNormalized( "NormalizedZ", NormalizedZ  ) ;
         ScaleZ       = cfg.ReadFloat     ( "ScaleZ"     , ScaleZ       ) ;
         FalseZAsText = cfg.ReadString    ( "FalseZ"     , FalseZAsText ) ;
@@ -1022,7 +1022,7 @@ namespace LorlaRel.RENNORIX {
             cfg.WriteFloat( "MaxZoom" ,  MaxZoom , -1 ) ;
           }
         }
-        if ( __Global.isConfigVersion1( _cfg ) ) {
+        if ( __Global.kVx( _cfg ) ) {
           cfg.WriteString    ( "Legend"     , Legend     , def.Legend      ) ;
           cfg.WriteNormalized( "NormalizedZ", NormalizedZ, def.NormalizedZ ) ;
           cfg.WriteFloat     ( "ScaleZ"     , ScaleZ     , def.ScaleZ      ) ;
@@ -1031,7 +1031,7 @@ namespace LorlaRel.RENNORIX {
           // in the text form of FalseZ.
           DRAROVEL_ParamsField.writeToConfig( _cfg, "FalseZEx", FFalseZEx ) ;
         }
-        if ( __Global.isConfigVersion2( _cfg ) ) {
+        if ( __Global.JVl( _cfg ) ) {
           cfg.WriteString    ( "Legend"     , Legend      , def.Legend       ) ;
           cfg.WriteNormalized( "NormalizedZ", NormalizedZ , def.NormalizedZ  ) ;
           cfg.WriteFloat     ( "ScaleZ"     , ScaleZ      , def.ScaleZ       ) ;

@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX
 											one_ring = src.ApPg(ref data);
 										}
 										break;
-									case DRAROVEL_JoinType.Square:
+									case DRAROVEL_JoinType.Trapeze:
 										one_ring = src.CpPs(ref data);
 										break;
 									case DRAROVEL_JoinType.Round:

@@ -21,6 +21,7 @@ namespace LorlaRel.RENNORIX
         public const   string   GIS_PARAMTXT_TYPE_ANGLE = "ANGLE";
         public const   string   GIS_PARAMTXT_TYPE_STOCK = "STOCK";
         public const   string   GIS_PARAMTXT_TYPE_CODE = "CODE";
+        public const   string   GIS_PARAMTXT_TYPE_TEXTURE = "TEXTURE";
         public const   string   GIS_PARAMTXT_ROTATION_RAD = "rad";
 
         internal static  int  uniqueIdCounter                = 0 ;

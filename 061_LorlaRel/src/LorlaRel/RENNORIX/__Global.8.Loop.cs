@@ -539,11 +539,13 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// Automatically registers pipeline into TDK
     /// </summary>
-    internal static void vVd()
+    internal static void EnsurePipelineRegistered()
     {
-      if ( tSz ) return;
-      tSz = SelfInvokeClassMethod( "Unit_", "SelfRegisterPipeline" );
+      if ( isSelfPipelineRegistred ) return;
+      isSelfPipelineRegistred = SelfInvokeClassMethod( "Unit_", "SelfRegisterPipeline" );
     }
+
+    internal static bool isSelfPipelineRegistred;
 
     /// <summary>
     /// Checks if version is 10 or earlier. Works also for 11 editions.
@@ -569,6 +571,16 @@ namespace LorlaRel.RENNORIX
       // Integer division keeps only the major part, so every version from 11000 to 11999 matches.
       result = ( cfg as DRAROVEL_Config ).Version / 1000 == 11;
       return result;
+    }
+
+    /// <summary>
+    /// Checks if version is one of the known ones (10 or earlier, or 11).
+    /// </summary>
+    /// <param name="cfg">configuration handle</param>
+    /// <returns>True if kVx or JVl holds</returns>
+    internal static bool isConfigAnyVersion(DRAROVEL_ConfigAbstract cfg)
+    {
+      return kVx( cfg ) || JVl( cfg );
     }
 
     /// <summary>
