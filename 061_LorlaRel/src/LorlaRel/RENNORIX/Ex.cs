@@ -811,14 +811,14 @@ namespace LorlaRel.RENNORIX
 			// update and the index update.
 			if (FLock == DRAROVEL_Lock.Internal2)
 			{
-				FModified = false;
+				FLockChanged = false;
 				return;
 			}
 			try
 			{
 				// These early returns still pass through the finally block, so the lock and the
 				// modified flag are reset on every path.
-				if (!FModified)
+				if (!FLockChanged)
 					return;
 				if (_this.IsMapped)
 					return;
@@ -839,7 +839,7 @@ namespace LorlaRel.RENNORIX
 			finally
 			{
 				FLock = DRAROVEL_Lock.None;
-				FModified = false;
+				FLockChanged = false;
 			}
 		}
 

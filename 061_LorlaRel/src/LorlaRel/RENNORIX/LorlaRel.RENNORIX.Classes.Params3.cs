@@ -604,9 +604,9 @@ namespace LorlaRel.RENNORIX
         DRAROVEL_SymbolAbstract value = null ;
         try
         {
-          // l57F holds the config only during LoadFromConfig. It gives the shield parser its
+          // oCfgBkp holds the config only during LoadFromConfig. It gives the shield parser its
           // lookup context and is null at other times.
-          __Global.KV2( l57F, a, ref value) ;
+          __Global.KV2( oCfgBkp, a, ref value) ;
            _this.Shield = value ;
         }
         catch( Exception )
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX
         var pc = _cfg as DRAROVEL_Config;
         // Set before reading so ShieldAsText can resolve symbols. It is cleared at the end of
         // loading.
-        l57F = _cfg as DRAROVEL_Config;
+        oCfgBkp = _cfg as DRAROVEL_Config;
         // This first format stores typed values and separate ...Ex keys for field-driven
         // expressions.
         if ( __Global.kVx( _cfg ) )
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX
           _this.ColorAsText = pc.ReadString( "Label.Color", _this.ColorAsText );
           __Global.cVC( _cfg, readBitmapEvent, "Label.Bitmap", _this.Bitmap );
           _this.PatternAsText = pc.ReadString( "Label.Pattern", _this.PatternAsText );
-          // Shield parsing needs l57F, which is still set at this point.
+          // Shield parsing needs oCfgBkp, which is still set at this point.
           _this.ShieldAsText = pc.ReadString( "Label.Shield", _this.ShieldAsText ) ;
           _this.OutlineStyleAsText = pc.ReadString( "Label.OutlineStyle", _this.OutlineStyleAsText );
           _this.OutlineWidthAsText = pc.ReadString( "Label.OutlineWidth", _this.OutlineWidthAsText );
@@ -774,7 +774,7 @@ namespace LorlaRel.RENNORIX
           _this.ShowLegend = pc.ReadBoolean( "Label.ShowLegend", _this.ShowLegend ) ;
         }
         // The config reference is not kept after loading.
-        l57F = null ;
+        oCfgBkp = null ;
       }
 
       /// <inheritdoc/>

@@ -461,7 +461,7 @@ namespace LorlaRel.RENNORIX {
     {
       DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
 
-      FConfig = _cfg as DRAROVEL_Config ;
+      oCfgBkp = _cfg as DRAROVEL_Config ;
       // Version 1 stores the size as an integer, while version 2 stores its text form. The text
       // form can carry more than a plain number.
       if ( __Global.kVx( _cfg ) ) {
@@ -480,9 +480,9 @@ namespace LorlaRel.RENNORIX {
         Legend     = cfg.ReadString ( "Chart.Legend"    , Legend     ) ;
         ShowLegend = cfg.ReadBoolean( "Chart.ShowLegend", ShowLegend ) ;
       }
-      // FConfig is set only while reading, which makes the config available to the setters called
+      // oCfgBkp is set only while reading, which makes the config available to the setters called
       // during the load.
-      FConfig = null ;
+      oCfgBkp = null ;
     }
 
     /// <summary>
@@ -908,7 +908,7 @@ namespace LorlaRel.RENNORIX {
       double      tmp ;
       DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
 
-      FConfig = _cfg as DRAROVEL_Config ;
+      oCfgBkp = _cfg as DRAROVEL_Config ;
       if ( __Global.isConfigAnyVersion( _cfg ) ) {
         Style    = cfg.ReadString ( "Style"   , Style    ) ;
         Visible  = cfg.ReadBoolean( "Visible" , Visible  ) ;
@@ -932,7 +932,7 @@ namespace LorlaRel.RENNORIX {
         ScaleZ       = cfg.ReadFloat     ( "ScaleZ"     , ScaleZ       ) ;
         FalseZAsText = cfg.ReadString    ( "FalseZ"     , FalseZAsText ) ;
       }
-      FConfig = null ;
+      oCfgBkp = null ;
 
       // Very large stored maximum scales, above 1e+30, are normalised to the 1.7e+308 marker for
       // "no limit".
@@ -975,10 +975,10 @@ namespace LorlaRel.RENNORIX {
       // The first section in the list serves as the reference for defaults. The first section
       // itself, or one without a list, is compared with a fresh instance, which is freed
       // afterwards.
-      if ( FList == null || FList[0] == this )
+      if ( oOwner == null || oOwner.getItem( 0 ) == this )
         def = new DRAROVEL_ParamsSection() ;
       else
-        def = FList[0] ;
+        def = oOwner.getItem( 0 ) ;
 
       try {
         DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
@@ -1039,7 +1039,7 @@ namespace LorlaRel.RENNORIX {
         }
       }
       finally {
-        if ( FList == null || FList[0] == this ) {
+        if ( oOwner == null || oOwner.getItem( 0 ) == this ) {
           object obj = def ;
           LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         }

@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_Shape shape = this;
             FIsModified = true;
-            k5wX = true;
+            FLockChanged = true;
             if (_geometryChanged)
                 FGeometryChanged = true;
             if (shape.Layer != null && __Global.GisLockLessThan(FLock, DRAROVEL_Lock.Internal) && FIsEditable)

@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
       // Internal2 and neither the layer extent nor the index is updated here.
       if ( FLock == DRAROVEL_Lock.Internal2 )
       {
-        FModifiedInLock = false;
+        FLockChanged = false;
         return;
       }
 
@@ -232,7 +232,7 @@ namespace LorlaRel.RENNORIX
       // early returns for unmodified, mapped or empty shapes.
       try
       {
-        if ( !FModifiedInLock ) return;
+        if ( !FLockChanged ) return;
 
         if ( IsMapped )
           return;
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         FLock = DRAROVEL_Lock.None;
-        FModifiedInLock = false;
+        FLockChanged = false;
       }
     }
 

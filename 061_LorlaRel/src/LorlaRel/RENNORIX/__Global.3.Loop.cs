@@ -536,7 +536,7 @@ namespace LorlaRel.RENNORIX
           int        _prec ,
           bool        _leading
         ) {
-            string result = EncodeAngle( _val ,
+            string result = FormatAngleText( _val ,
                                0 ,
                                _spaces ,
                                _prec ,
@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX
           int        _prec ,
           bool        _leading
         ) {
-            string result = EncodeAngle( _val ,
+            string result = FormatAngleText( _val ,
                                2 ,
                                _spaces ,
                                _prec ,
@@ -566,7 +566,7 @@ namespace LorlaRel.RENNORIX
           int        _prec ,
           bool        _leading
         ) {
-            string result = EncodeAngle( _val ,
+            string result = FormatAngleText( _val ,
                                1 ,
                                _spaces ,
                                _prec ,
