@@ -1582,6 +1582,63 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
+		///   Coefficients of the meridian arc series for e^2 = _es.
+		/// </summary>
+		protected internal static double[] enfn( double _es )
+		{
+			double t;
+			double[] en = new double[5];
+			en[0] = 1.0 - _es * ( 0.25 + _es * ( 0.046875 + _es * ( 0.01953125 + _es * 0.01068115234375 ) ) );
+			en[1] = _es * ( 0.75 - _es * ( 0.046875 + _es * ( 0.01953125 + _es * 0.01068115234375 ) ) );
+			t = _es * _es;
+			en[2] = t * ( 0.46875 - _es * ( 0.01302083333333333333 + _es * 0.00712076822916666666 ) );
+			t *= _es;
+			en[3] = t * ( 0.36458333333333333333 - _es * 0.00569661458333333333 );
+			en[4] = t * _es * 0.3076171875;
+			return en;
+		}
+
+		/// <summary>
+		///   Meridian arc length on the unit ellipsoid at _phi, given its sine and cosine and the
+		///   coefficients from enfn.
+		/// </summary>
+		protected internal static double mlfn( double _phi, double _sphi, double _cphi, double[] _en )
+		{
+			_cphi *= _sphi;
+			_sphi *= _sphi;
+			return _en[0] * _phi - _cphi * ( _en[1] + _sphi * ( _en[2] + _sphi * ( _en[3] + _sphi * _en[4] ) ) );
+		}
+
+		/// <summary>
+		///   Latitude whose meridian arc is _arg (inverse of mlfn); 1.7e308 when the iteration does
+		///   not settle.
+		/// </summary>
+		protected internal static double invMlfn( double _arg, double _es, double[] _en )
+		{
+			double k = 1.0 / ( 1.0 - _es );
+			double phi = _arg;
+			for ( int i = 0; i < 10; i++ )
+			{
+				double s = Math.Sin( phi );
+				double t = 1.0 - _es * s * s;
+				t = ( mlfn( phi, s, Math.Cos( phi ), _en ) - _arg ) * ( t * Math.Sqrt( t ) ) * k;
+				phi -= t;
+				if ( Math.Abs( t ) < 1e-11 )
+					return phi;
+			}
+			return 1.7e308;
+		}
+
+		/// <summary>
+		///   Geodetic latitude from the authalic latitude _beta, with the series from avp.
+		/// </summary>
+		protected internal static double authlat( double _beta, double[] _apa )
+		{
+			double t = _beta + _beta;
+			return _beta + _apa[0] * Math.Sin( t ) + _apa[1] * Math.Sin( t + t ) + _apa[2] * Math.Sin( t + t + t );
+		}
+
+		/// <summary>
 		///   t of the conformal latitude for phi: tan((PI/2 - phi)/2) / ((1 - e sin)/(1 + e sin))^(e/2).
 		/// </summary>
 		protected internal static double tsfnz( double _phi, double _sinphi, double _e )

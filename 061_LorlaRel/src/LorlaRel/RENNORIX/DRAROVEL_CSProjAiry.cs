@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
 
             projectPre(_coords, ref lam, ref phi);
 
-            if (!DateIsValid)
+            if (!FIsValid)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308);
                 return;

@@ -127,7 +127,10 @@ namespace LorlaRel.RENNORIX
         ) : base(_epsg, _wkt)
         {
             FSubtype = DRAROVEL_CSProjType.Azimuthal;
-            FParametersSet = Param.Param_Phi1;
+            FParametersSet = DRAROVEL_CSProjParametersSet.CentralMeridian
+                           | DRAROVEL_CSProjParametersSet.LatitudeOfOrigin
+                           | DRAROVEL_CSProjParametersSet.FalseEasting
+                           | DRAROVEL_CSProjParametersSet.FalseNorthing;
             FIsPureCylindrical = false;
             FIsRevertible = true;
             FIsEllipsoid = true;
@@ -172,7 +175,7 @@ namespace LorlaRel.RENNORIX
 
             projectPre(_coords, ref lam, ref phi);
 
-            if (!DateIsValid)
+            if (!FIsValid)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308);
                 return;

@@ -127,16 +127,16 @@ namespace LorlaRel.RENNORIX
 
                     unprojectPre( _coords, ref x, ref y ) ;
 
-                    // eqAdjlatv keeps the argument inside the sine's range before t is recovered.
+                    // aasin keeps the argument inside the sine's range before t is recovered.
                     // For example, y = 1.3265004281770023 gives t = pi/2.
-                    t = eqAdjlatv( y / 1.3265004281770023 ) ;
+                    t = aasin( y / 1.3265004281770023 ) ;
                     r = Math.Cos( t ) ;
                     // Longitude must be recovered before line 888 replaces t with the geographic
                     // latitude.
                     l = x / ( 0.42223820031577120149 * ( 1 + r ) ) ;
                     // This evaluates the forward equation at t and divides by its constant to get
                     // sin(latitude) back.
-                    t = eqAdjlatv( ( t + Math.Sin( t ) * ( r + 2 ) ) / 3.5707963267948966 ) ;
+                    t = aasin( ( t + Math.Sin( t ) * ( r + 2 ) ) / 3.5707963267948966 ) ;
 
                     unprojectPost( ref _coords, l, t ) ;
                 }

@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX
                 /// </summary>
                 internal double     FCosR  ;
                 /// <summary>
-                /// Meridional-arc coefficients from eqEnf. They are used only on the ellipsoidal
+                /// Meridional-arc coefficients from enfn. They are used only on the ellipsoidal
                 /// path.
                 /// </summary>
                 internal double   [] FEn ;
@@ -38,65 +38,6 @@ namespace LorlaRel.RENNORIX
             #endregion // internal variable
 
             #region protected procedures
-                /// <summary>
-                ///   Coefficients of the meridian arc series for eccentricity _e (the series the
-                ///   transverse Mercator builds its en from).
-                /// </summary>
-                internal static double[] eqEnf( double _e )
-                {
-                    double es = _e * _e ;
-                    double t ;
-                    double[] en = new double[5] ;
-                    en[0] = 1.0 - es * ( 0.25 + es * ( 0.046875 + es * ( 0.01953125 + es * 0.01068115234375 ) ) ) ;
-                    en[1] = es * ( 0.75 - es * ( 0.046875 + es * ( 0.01953125 + es * 0.01068115234375 ) ) ) ;
-                    t = es * es ;
-                    en[2] = t * ( 0.46875 - es * ( 0.01302083333333333333 + es * 0.00712076822916666666 ) ) ;
-                    t *= es ;
-                    en[3] = t * ( 0.36458333333333333333 - es * 0.00569661458333333333 ) ;
-                    en[4] = t * es * 0.3076171875 ;
-                    return en ;
-                }
-
-                /// <summary>
-                ///   Meridian arc length on the unit ellipsoid at _phi, given its sine and cosine.
-                /// </summary>
-                internal static double eqDmlf( double _phi, double _sphi, double _cphi, double[] _en )
-                {
-                    _cphi *= _sphi ;
-                    _sphi *= _sphi ;
-                    return _en[0] * _phi - _cphi * ( _en[1] + _sphi * ( _en[2] + _sphi * ( _en[3] + _sphi * _en[4] ) ) ) ;
-                }
-
-                /// <summary>
-                ///   Radius of the parallel on the unit ellipsoid: cos / sqrt(1 - e^2 sin^2).
-                /// </summary>
-                internal static double eqRhf( double _sphi, double _cphi, double _e )
-                {
-                    return _cphi / Math.Sqrt( 1.0 - _e * _e * _sphi * _sphi ) ;
-                }
-
-                /// <summary>
-                ///   Latitude whose meridian arc is _arg (inverse of eqDmlf); 1.7e308 when the
-                ///   iteration does not settle.
-                /// </summary>
-                internal static double eqPhifv( double _arg, double _e, double[] _en )
-                {
-                    double es = _e * _e ;
-                    double k = 1.0 / ( 1.0 - es ) ;
-                    double phi = _arg ;
-                    for ( int i = 0 ; i < 10 ; i++ )
-                    {
-                        double s = Math.Sin( phi ) ;
-                        double t = 1.0 - es * s * s ;
-                        t = ( eqDmlf( phi, s, Math.Cos( phi ), _en ) - _arg ) * ( t * Math.Sqrt( t ) ) * k ;
-                        phi -= t ;
-                        if ( Math.Abs( t ) < 1e-11 )
-                            return phi ;
-                    }
-                    return 1.7e308 ;
-                }
-
-                /// <inheritdoc/>
                 protected internal override void datumChanged()
                 {
                     double sinPhi,cosPhi ;
@@ -117,9 +58,9 @@ namespace LorlaRel.RENNORIX
                         return ;
                     }
 
-                    // The coefficients are built before any eqDmlf call below, because those calls
+                    // The coefficients are built before any mlfn call below, because those calls
                     // read FEn.
-                    FEn = eqEnf( FEccentricity ) ;
+                    FEn = enfn( FEccentricitySq ) ;
                     LorlaRel.RTL.__Global.SinCos( FLat1, ref sinPhi, ref cosPhi ) ;
                     // With a single parallel, or two equal ones, the cone constant is the sine of
                     // that parallel. For example, a parallel of 30 degrees gives 0.5.
@@ -134,13 +75,13 @@ namespace LorlaRel.RENNORIX
 
                         // sinPhi and cosPhi still belong to FLat1 here. Line 200 overwrites them
                         // for FLat2, so the FLat1 values must be used first.
-                        m1 = eqDmlf( FLat1, sinPhi, cosPhi, FEn ) ;
-                        rh1 = eqRhf( sinPhi, cosPhi, FEccentricity ) ;
+                        m1 = mlfn( FLat1, sinPhi, cosPhi, FEn ) ;
+                        rh1 = msfnz( sinPhi, cosPhi, FEccentricitySq ) ;
                         if( rj )
                         {
                             LorlaRel.RTL.__Global.SinCos( FLat2, ref sinPhi, ref cosPhi ) ;
-                            m2 = eqDmlf( FLat2, sinPhi, cosPhi, FEn ) ;
-                            rh2 = eqRhf( sinPhi, cosPhi, FEccentricity ) ;
+                            m2 = mlfn( FLat2, sinPhi, cosPhi, FEn ) ;
+                            rh2 = msfnz( sinPhi, cosPhi, FEccentricitySq ) ;
                             // The secant cone constant is the change in radius divided by the
                             // change in arc length between the two parallels.
                             FCosR = ( rh1 - rh2 ) / ( m2 - m1 ) ;
@@ -148,7 +89,7 @@ namespace LorlaRel.RENNORIX
                         // The apex distance is chosen so that the radius at FLat1 equals rh1 /
                         // FCosR.
                         FSDMF = m1 + ( rh1 / FCosR ) ;
-                        FSDSR = FSDMF - eqDmlf( FLat0, Math.Sin( FLat0 ), Math.Cos( FLat0 ),
+                        FSDSR = FSDMF - mlfn( FLat0, Math.Sin( FLat0 ), Math.Cos( FLat0 ),
                                                                                  FEn
                                              ) ;
                     }
@@ -231,7 +172,7 @@ namespace LorlaRel.RENNORIX
                     if( FEccentricity != 0.0 )
                     {
                         // The radius shrinks as the meridional arc of t grows toward the apex.
-                        rho = FSDMF - eqDmlf( t, Math.Sin( t ), Math.Cos( t ), FEn ) ;
+                        rho = FSDMF - mlfn( t, Math.Sin( t ), Math.Cos( t ), FEn ) ;
                     }
                     else
                     {
@@ -282,9 +223,9 @@ namespace LorlaRel.RENNORIX
                         t = FSDMF - r ;
                         if( FEccentricity != 0.0 )
                         {
-                            // eqPhifv inverts the meridional arc back to latitude. A value above
+                            // invMlfn inverts the meridional arc back to latitude. A value above
                             // 3.4e38 signals that it could not.
-                            t = eqPhifv( t, FEccentricity, FEn ) ;
+                            t = invMlfn( t, FEccentricitySq, FEn ) ;
                         }
                         // Dividing by FCosR undoes the forward scaling of longitude.
                         l = Math.Atan2( x, y ) / FCosR ;
@@ -304,7 +245,7 @@ namespace LorlaRel.RENNORIX
                         }
                     }
 
-                    // This check also covers a failed eqPhifv result, which is passed on as the
+                    // This check also covers a failed invMlfn result, which is passed on as the
                     // unprojectable marker.
                     if( t > 3.4e38 )
                     {

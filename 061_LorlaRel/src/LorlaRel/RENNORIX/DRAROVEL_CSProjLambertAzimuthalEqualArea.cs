@@ -60,11 +60,11 @@ namespace LorlaRel.RENNORIX
       if (FEccentricitySq != 0.0)
       {         /* ellipsoid */
         FEccentricity = Math.Sqrt(FEccentricitySq);
-        // qp is I5Rw evaluated at sin 90 degrees, the pole value that every later q is compared
+        // qp is qsfnz evaluated at sin 90 degrees, the pole value that every later q is compared
         // against.
-        qp = I5Rw(RP, FEccentricity, H5P5);
+        qp = qsfnz(RP, FEccentricity, FOneEs);
         mmf = 0.5 / (1.0 - FEccentricitySq );
-        apa = S5Rs(FEccentricitySq);
+        apa = avp(FEccentricitySq);
         switch (mode)
         {
           case 0:
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
 
             t = Math.Sin(FLat0);
             // sinb1 is the authalic-latitude sine of the origin, q at the origin divided by qp.
-            sinb1 = I5Rw(t, FEccentricity, H5P5) / qp;
+            sinb1 = qsfnz(t, FEccentricity, FOneEs) / qp;
             cosb1 = Math.Sqrt(1.0 - sinb1 * sinb1);
             dd = Math.Cos(FLat0) / (Math.Sqrt(1.0 - FEccentricitySq * t * t) *
                 rq * cosb1);
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
       {
         LorlaRel.RTL.__Global.SinCos(lam, ref sinlam, ref coslam);
         sinphi = Math.Sin(phi);
-        q = I5Rw(sinphi, FEccentricity, H5P5);
+        q = qsfnz(sinphi, FEccentricity, FOneEs);
         if (mode == 3 || mode == 2)
         {
           sinb = q / qp;
@@ -412,9 +412,9 @@ namespace LorlaRel.RENNORIX
         }
 
         __oPar2 = Math.Atan2(eX, eY);
-        // phi here is the sine of the authalic latitude; W5Rg with the apa series turns it back
+        // phi here is the sine of the authalic latitude; authlat with the apa series turns it back
         // into a geodetic latitude.
-        __oPar1 = W5Rg(Math.Asin(phi), apa);
+        __oPar1 = authlat(Math.Asin(phi), apa);
       }
 
 

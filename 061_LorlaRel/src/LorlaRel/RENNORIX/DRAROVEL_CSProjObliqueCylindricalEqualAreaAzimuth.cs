@@ -45,12 +45,12 @@ namespace LorlaRel.RENNORIX
 			}
 			// Derived from the pole longitude, so it must run before SinCos replaces that angle
 			// with its sine.
-			S5PV = sinPoleLon + 1.5707963267948966 ;
+			FLon0 = sinPoleLon + 1.5707963267948966 ;
 			// Overwrites the angles with their sine and cosine in place; later code reads them as
 			// sin and cos only.
 			LorlaRel.RTL.__Global.SinCos( sinPoleLat, ref sinPoleLat, ref cosPoleLat ) ;
 			LorlaRel.RTL.__Global.SinCos( sinPoleLon, ref sinPoleLon, ref cosPoleLon ) ;
-			self.set_Validity( S5PV, 1.570621793869697, 0d, 1.570621793869697 ) ;
+			self.set_Validity( FLon0, 1.570621793869697, 0d, 1.570621793869697 ) ;
 		}
 		public DRAROVEL_CSProjObliqueCylindricalEqualAreaAzimuth( int _epsg, string _wkt ) : base( _epsg, _wkt )  {
 			

@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
             // A latitude of origin within 1e-10 of ±π/2 is treated as a pole, so the oblique
             // formulas are never used with cosph0 near zero.
             if (
-                LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(FLat0) - __Global.PI_2) <= 1e-10
+                LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(FLat0) - LorlaRel.RTL.__Global.HALFPI) <= 1e-10
             )
             {
                 if (FLat0 < 0)
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 
                     // A point more than π/2 in latitude from the pole (plus 1e-10) is behind the
                     // globe.
-                    if (LorlaRel.RTL.__Global.Abs(phi - FLat0) > (__Global.PI_2 + (1e-10)))
+                    if (LorlaRel.RTL.__Global.Abs(phi - FLat0) > (LorlaRel.RTL.__Global.HALFPI + (1e-10)))
                     {
                         FError = 100; // outside of projection boundary
                         projectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -250,9 +250,9 @@ namespace LorlaRel.RENNORIX
                         if (LorlaRel.RTL.__Global.Abs(phi) >= 1)
                         {
                             if (phi < 0)
-                                phi = -__Global.PI_2;
+                                phi = -LorlaRel.RTL.__Global.HALFPI;
                             else
-                                phi = __Global.PI_2;
+                                phi = LorlaRel.RTL.__Global.HALFPI;
                         }
                         else
                             phi = LorlaRel.RTL.__Global.ArcSin(phi);
@@ -267,9 +267,9 @@ namespace LorlaRel.RENNORIX
                     if (x == 0)
                         lam = 0;
                     else if (x < 0)
-                        lam = -(__Global.PI_2);
+                        lam = -(LorlaRel.RTL.__Global.HALFPI);
                     else
-                        lam = (__Global.PI_2);
+                        lam = (LorlaRel.RTL.__Global.HALFPI);
                 }
                 else
                     lam = LorlaRel.RTL.__Global.ArcTan2(x, y);

@@ -19,8 +19,8 @@ namespace LorlaRel.RENNORIX
             // zero the sphere formulas are used and ml0 is just the negated origin latitude.
             if (FEccentricitySq != 0)
             {
-                en = N5R9(FEccentricitySq);
-                ml0 = H5Rj(FLat0, LorlaRel.RTL.__Global.Sin(FLat0), LorlaRel.RTL.__Global.Cos(FLat0), en);
+                en = enfn(FEccentricitySq);
+                ml0 = mlfn(FLat0, LorlaRel.RTL.__Global.Sin(FLat0), LorlaRel.RTL.__Global.Cos(FLat0), en);
             }            
             else
             {
@@ -101,14 +101,14 @@ namespace LorlaRel.RENNORIX
                 // Dividing by sinph is safe because the equator was handled above; ml is forced to
                 // 0 where cos is near zero, at the poles.
                 if (LorlaRel.RTL.__Global.Abs(cosph) > (1e-10))
-                    ml = p5Ra(sinph, cosph, FEccentricitySq) / sinph;
+                    ml = msfnz(sinph, cosph, FEccentricitySq) / sinph;
                 else
                     ml = 0;
                 // Scales the longitude by the sine of latitude to give the angle around the cone;
                 // vx and vy use the scaled value.
                 lam *= sinph;
                 vx = ml * LorlaRel.RTL.__Global.Sin(lam);
-                vy = H5Rj(phi, sinph, cosph, en) - ml0 + ml * (1 - LorlaRel.RTL.__Global.Cos(lam));
+                vy = mlfn(phi, sinph, cosph, en) - ml0 + ml * (1 - LorlaRel.RTL.__Global.Cos(lam));
             }
             else if (LorlaRel.RTL.__Global.Abs(phi) <= (1e-10))
             {
@@ -175,9 +175,9 @@ namespace LorlaRel.RENNORIX
                         }
                         tmp_r = LorlaRel.RTL.__Global.Sqrt(1.0 - FEccentricitySq * s2s * s2s);
                         B = s2s * tmp_r / sc;
-                        mlp = H5Rj(lp, s2s, sc, en);
+                        mlp = mlfn(lp, s2s, sc, en);
                         C = mlp * mlp + ml;
-                        tmp_r = H5P5 / (tmp_r * tmp_r * tmp_r);
+                        tmp_r = FOneEs / (tmp_r * tmp_r * tmp_r);
                         dphi = (mlp + mlp + B * C - 2 * phi * (B * mlp + 1)) / (FEccentricitySq * E * (C - 2 * phi * mlp) / B + 2 * (phi - mlp) * (B * tmp_r - 1 / E) - tmp_r - tmp_r);
                         lp += dphi;
                         if (LorlaRel.RTL.__Global.Abs(dphi) <= (1e-12))

@@ -36,13 +36,13 @@ namespace LorlaRel.RENNORIX
                 protected internal override void datumChanged()
                 {
                     base.datumChanged() ;
-                    // The override of FEcc must come before eqEnf and the FEcc test, so both see
+                    // The override of FEcc must come before enfn and the FEcc test, so both see
                     // the spherical case.
                     if( FIsSin )
                     {
                         FEccentricity = 0.0 ;
                     }
-                    FEn = eqEnf( FEccentricity ) ;
+                    FEn = enfn( FEccentricity * FEccentricity ) ;
                     if( FEccentricity == 0.0 )
                     {
                         // With the defaults FNP = 0 and FM = 1, this gives FR = 1 and FC = 1.
@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
                     if( FEccentricity != 0.0 )
                     {
                         LorlaRel.RTL.__Global.SinCos( t, ref sVar, ref sVar2 ) ;
-                        y = eqDmlf( t, sVar, sVar2, FEn ) ;
+                        y = mlfn( t, sVar, sVar2, FEn ) ;
                         // On the ellipsoid, x is longitude times the parallel radius, cos(t) /
                         // sqrt(1 - FEcc·sin²(t)).
                         x = l * sVar2 / ( Math.Sqrt( 1.0 - FEccentricity * sVar * sVar ) ) ;
@@ -125,9 +125,9 @@ namespace LorlaRel.RENNORIX
                         {
                             if( FM != 1.0 )
                             {
-                                // eqAdjlatv brings FM·sin(t) back to a latitude. When FM is 1, t
+                                // aasin brings FM·sin(t) back to a latitude. When FM is 1, t
                                 // is left unchanged.
-                                t = eqAdjlatv( FM * Math.Sin( t ) ) ;
+                                t = aasin( FM * Math.Sin( t ) ) ;
                             }
                         }
                         else
@@ -179,8 +179,8 @@ namespace LorlaRel.RENNORIX
 
                     if( FEccentricity != 0.0 )
                     {
-                        t = eqPhifv( y, FEccentricity, FEn ) ;
-                        // A value above 3.4e38 from eqPhifv means the arc could not be inverted.
+                        t = invMlfn( y, FEccentricity * FEccentricity, FEn ) ;
+                        // A value above 3.4e38 from invMlfn means the arc could not be inverted.
                         if( t > 3.4e38 )
                         {
                             unprojectPost( ref _coords, 1.7e308, 1.7e308 ) ;
@@ -217,13 +217,13 @@ namespace LorlaRel.RENNORIX
                         {
                             // This inverts the relation solved by the Newton loop in the forward
                             // direction.
-                            t = eqAdjlatv( ( FNP * y + Math.Sin( y ) ) / FM ) ;
+                            t = aasin( ( FNP * y + Math.Sin( y ) ) / FM ) ;
                         }
                         else
                         {
                             if( FM != 1.0 )
                             {
-                                t = eqAdjlatv( Math.Sin( y ) / FM ) ;
+                                t = aasin( Math.Sin( y ) / FM ) ;
                             }
                             else
                             {

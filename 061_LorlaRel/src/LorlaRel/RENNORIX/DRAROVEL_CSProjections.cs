@@ -955,7 +955,7 @@ using LorlaRel . RTL ;
           FDescription          = "" ;
           // Eccentricity is forced to zero so that the spherical formulas below apply whatever
           // ellipsoid the datum has.
-          FEs                   = 0 ;
+          FEccentricitySq                   = 0 ;
           datumChanged (  );
         }
         #endregion Constructor
@@ -1275,7 +1275,7 @@ using LorlaRel . RTL ;
           base . datumChanged (  );
           // Eccentricity is reset on every datum change, not only in the constructor, because the
           // base call may restore the datum's eccentricity.
-          FEs = 0 ;
+          FEccentricitySq = 0 ;
           C4  = FParameters . Custom1 ;
           C3  = FParameters . Custom2 ;
           sq  = FParameters . Custom3 ;
