@@ -76,13 +76,13 @@ namespace LorlaRel.RENNORIX
         {
             FSubtype = DRAROVEL_CSProjType.Azimuthal;
             FParametersSet = (1 << Convert.ToInt32(
-                    LorlaRel.RTL.DRAROVEL_CSProjectedCSParameter.CentralMeridian))
+                    DRAROVEL_CSProjParameter.CentralMeridian))
             | (1 << Convert.ToInt32(
-                    LorlaRel.RTL.DRAROVEL_CSProjectedCSParameter.LatitudeOfOrigin))
+                    DRAROVEL_CSProjParameter.LatitudeOfOrigin))
             | (1 << Convert.ToInt32(
-                    LorlaRel.RTL.DRAROVEL_CSProjectedCSParameter.FalseEasting))
+                    DRAROVEL_CSProjParameter.FalseEasting))
             | (1 << Convert.ToInt32(
-                    LorlaRel.RTL.DRAROVEL_CSProjectedCSParameter.FalseNorthing));
+                    DRAROVEL_CSProjParameter.FalseNorthing));
             FIsPureCylindrical = false;
             FIsRevertible = true;
             FIsEllipsoid = false;
