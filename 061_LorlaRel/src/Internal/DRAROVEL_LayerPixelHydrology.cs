@@ -95,7 +95,7 @@ namespace Internal
     internal void InitBorders( HydrologyGrid dem, HydrologyGrid filled,
       TQueue<System.Drawing.Point> queue )
     {
-      lhE.StartEvent(
+      FBusyManager.StartEvent(
         LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL_STAGE1,
         dem.Height * filled.Width,
         null );
@@ -112,7 +112,7 @@ namespace Internal
         {
           for( col = 0; col < dem.Width; col++)
           {
-            if( lhE.PushEvent()) return;
+            if( FBusyManager.PushEvent()) return;
             if( dem.IsNoData( row, col ) )
             {
               filled.SetNoData( row, col );
@@ -148,7 +148,7 @@ namespace Internal
       }
       finally
       {
-        lhE.EndEvent();
+        FBusyManager.EndEvent();
       }
     }
 
@@ -163,7 +163,7 @@ namespace Internal
       int neighbourRow= 0;
       int neighbourCol= 0;
 
-      lhE.StartEvent(
+      FBusyManager.StartEvent(
         LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL_STAGE2, 2, null
       );
       try
@@ -175,7 +175,7 @@ namespace Internal
 
         InitSlopeIncrements( applySlope );
 
-        lhE.StartEvent(
+        FBusyManager.StartEvent(
           LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL_SECTION1,
           queue.Count,
           null
@@ -185,7 +185,7 @@ namespace Internal
            depth= 0;
           while(!wZY.cZA(queue))
           {
-            if( lhE.PushEvent()) return;
+            if( FBusyManager.PushEvent()) return;
             System.Drawing.Point
               cell = queue.Dequeue();
             col = cell.X;
@@ -196,12 +196,12 @@ namespace Internal
         }
         finally
         {
-          lhE.EndEvent();
+          FBusyManager.EndEvent();
         }
 
         // The step count here is only a rough estimate for progress reporting, (rows*cols)^1.2
         // rounded. It does not limit the number of passes.
-        lhE.StartEvent(
+        FBusyManager.StartEvent(
           LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL_SECTION1,
           LorlaRel.RTL.__Global.RoundS(
             LorlaRel.RTL.__Global.Power( dem.Height
@@ -236,7 +236,7 @@ namespace Internal
                 // Skips cells for which IsNoData returns true, and cells already down to their source
                 // elevation, since a filled value never goes below the original surface.
                 if (dem.IsNoData(row, col, out elevation) || current <= elevation) continue;
-                if (lhE.PushEvent())
+                if (FBusyManager.PushEvent())
                 {
                   return;
                 }
@@ -279,12 +279,12 @@ namespace Internal
         }
         finally
         {
-          lhE.EndEvent();
+          FBusyManager.EndEvent();
         }
       }
       finally
       {
-        lhE.EndEvent();
+        FBusyManager.EndEvent();
       }
     }
 
@@ -402,7 +402,7 @@ namespace Internal
       TQueue<System.Drawing.Point> queue=
         new TQueue<System.Drawing.Point>();
 
-      lhE.StartEvent(
+      FBusyManager.StartEvent(
         LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FILL,
         2,
         null
@@ -410,9 +410,9 @@ namespace Internal
       try
       {
         InitBorders( dem, filled, queue );
-        if( lhE.Aborted ) return;
+        if( FBusyManager.Aborted ) return;
         FillSinks( dem, filled, queue );
-        if( lhE.Aborted ) return;
+        if( FBusyManager.Aborted ) return;
       }
       finally
       {
@@ -424,7 +424,7 @@ namespace Internal
         LorlaRel.RTL.__Global.FreeObject( ref obj );
         source.UnlockPixels( ref sourceLock );
         target.UnlockPixels( ref targetLock );
-        lhE.EndEvent();
+        FBusyManager.EndEvent();
       }
     }
 
@@ -454,18 +454,18 @@ namespace Internal
         public void bhF( DRAROVEL_LayerPixel source,
           DRAROVEL_Extent extent, DRAROVEL_LayerPixel target )
         {
-          ShW(
+          checkLayers(
               source, target
           );
 
-          hZW
-            filler= new hZW(
-              lhE
-              , WZI.Hyd_Fill
+          xFf
+            filler= new xFf(
+              FBusyManager
+              , zF6.Fill
             );
           try
           {
-            filler.SwI(
+            filler.VFA(
               source,
               extent,
               target,
@@ -553,12 +553,12 @@ namespace Internal {
             }
 
             FindFlatEdges( highEdges, lowEdges, dem, dirs);
-            if( lhE.Aborted) return;
+            if( FBusyManager.Aborted) return;
 
             if ( lowEdges.Count == 0 ) return ;
             labelCount = LabelFlats( lowEdges, ref labels,
             dem );
-            if( lhE.Aborted) return;
+            if( FBusyManager.Aborted) return;
             if( highEdges != null )
             {
               foreach(
@@ -596,11 +596,11 @@ namespace Internal {
 
             GradientAwayFromHigher( highEdges, flatHeight, labels, gradient
             ,dirs );
-            if( lhE.Aborted) return;
+            if( FBusyManager.Aborted) return;
 
             GradientTowardsLower( lowEdges, flatHeight, labels, gradient
             ,dirs );
-            if( lhE.Aborted) return;
+            if( FBusyManager.Aborted) return;
           }
           finally
           {
@@ -624,7 +624,7 @@ namespace Internal {
           int label;
           int result= 0;
                
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_LABELS,
             lowEdges.Count,
             null
@@ -639,7 +639,7 @@ namespace Internal {
                 lowEdges
               )
               {
-                if( lhE.PushEvent() ) return result;
+                if( FBusyManager.PushEvent() ) return result;
                 if( labels[ cell.Y ][ cell.X ]
                   == 0
                 )
@@ -653,7 +653,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
           result= label;
           return result;
@@ -681,7 +681,7 @@ namespace Internal {
           int cellDir = 0;
           int neighbourDir = 0;
 
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_EDGES,
             dem.Height,
             null
@@ -694,7 +694,7 @@ namespace Internal {
               row++
             )
             {
-              if( lhE.PushEvent() ) return;
+              if( FBusyManager.PushEvent() ) return;
               for(
                 col=0; col < dem.Width;
               col++
@@ -748,7 +748,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
         }
 
@@ -841,7 +841,7 @@ namespace Internal {
           System.Drawing.Point marker =
             LorlaRel.RTL.__Global.Point(
                   -1, -1);
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_HIGHER,
             highEdges.Count+1,
             null);
@@ -850,7 +850,7 @@ namespace Internal {
             highEdges.Enqueue( marker ) ;
             while( highEdges.Count > 1 )
             {
-              if( lhE.PushEvent() ) return;
+              if( FBusyManager.PushEvent() ) return;
               System.Drawing.Point
                 cell =
                  highEdges.Dequeue();
@@ -903,7 +903,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
         }
 
@@ -924,7 +924,7 @@ namespace Internal {
           System.Drawing.Point marker =
             LorlaRel.RTL.__Global.Point(-1, -1);
 
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_LOWER,
             lowEdges.Count+1,
             null);
@@ -940,7 +940,7 @@ namespace Internal {
             lowEdges.Enqueue(marker);  
             while( lowEdges.Count > 1 )
             {
-              if( lhE.PushEvent() ) return;
+              if( FBusyManager.PushEvent() ) return;
               cell = lowEdges.Dequeue();
               col = cell.X;
               row = cell.Y;
@@ -1000,7 +1000,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
         }
 
@@ -1021,7 +1021,7 @@ namespace Internal {
           int neighbourGradient;
           int dir;
           int bestDir;
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_ALTER,
             dirs.Height,
             null );
@@ -1032,7 +1032,7 @@ namespace Internal {
               row <= dirs.Height - 1;
               row++ )
             {
-              if( lhE.PushEvent() ) return;
+              if( FBusyManager.PushEvent() ) return;
               for(
                 col=0;
                 col <= dirs.Width - 1;
@@ -1099,7 +1099,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
         }
 
@@ -1110,7 +1110,7 @@ namespace Internal {
         internal void AlterElevations( HydrologyGrid
           dem, int[][] gradient, int[][] labels, HydrologyGrid output)
         {
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT_ALTER,
             dem.Height,
             null );
@@ -1125,7 +1125,7 @@ namespace Internal {
               row++
             )
             {
-              if( lhE.PushEvent() ) return;
+              if( FBusyManager.PushEvent() ) return;
               for(
                 col=0;
                 col <= dem.Width - 1;
@@ -1145,7 +1145,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
         }
 
@@ -1172,7 +1172,7 @@ namespace Internal {
           int[][] gradient = null;
           int[][] labels = null;
 
-          lhE.StartEvent(
+          FBusyManager.StartEvent(
             LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_FLAT,
             5,
             null
@@ -1182,7 +1182,7 @@ namespace Internal {
             BuildFlatGradients(
               dem, dirs,
               ref gradient, ref labels );
-            if( lhE.Aborted )
+            if( FBusyManager.Aborted )
             {
               return;
             }
@@ -1200,7 +1200,7 @@ namespace Internal {
           }
           finally
           {
-            lhE.EndEvent();
+            FBusyManager.EndEvent();
           }
         }
 
@@ -1223,7 +1223,7 @@ namespace Internal {
           DRAROVEL_LayerPixelLock
             outputLock = null;
 
-          ShW( dem, dirs );
+          checkLayers( dem, dirs );
           dem.Open();
           dirs.Open();
 
@@ -1253,7 +1253,7 @@ namespace Internal {
           if( output != null
           )
           {
-            ShW( dem, output );
+            checkLayers( dem, output );
             output.Open();
             output.MinHeight= 3.4e+38f;
             output.MaxHeight= -3.4e+38f;
@@ -1318,18 +1318,18 @@ namespace Internal {
           source, DRAROVEL_Extent extent,
         DRAROVEL_LayerPixel target )
       {
-        ShW(
+        checkLayers(
               source, target
           );
 
-        hZW
-          flow= new hZW(
-            lhE
-            , WZI.Hyd_D8
+        xFf
+          flow= new xFf(
+            FBusyManager
+            , zF6.D8
           );
         try
         {
-          flow.SwI(
+          flow.VFA(
             source,
             extent,
             target,
@@ -1372,7 +1372,7 @@ namespace Internal {
           source, DRAROVEL_Extent extent, DRAROVEL_LayerPixel
           target )
         {
-          ShW(
+          checkLayers(
               source, target
           );
           source.Open();
@@ -1398,13 +1398,13 @@ namespace Internal {
             targetGrid=
               new HydrologyGrid( targetLock );
 
-          cZT
-            accumulation= new cZT(
-            lhE
+          oFo
+            accumulation= new oFo(
+            FBusyManager
           );
           try
           {
-            accumulation.bwn(
+            accumulation.nF0(
               sourceGrid, targetGrid
             );
           }
@@ -1428,7 +1428,7 @@ namespace Internal {
         {
           avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
           cc6.VTki();
-          jhY= 0;
+          FThreshold= 0;
         }
 
         /// <summary>
@@ -1438,13 +1438,13 @@ namespace Internal {
           source, DRAROVEL_Extent extent, DRAROVEL_LayerPixel
           target )
         {
-          ShW(
+          checkLayers(
               source, target
           );
 
           xZt
             streams= new xZt(
-            lhE
+            FBusyManager
           );
           try
           {
@@ -1466,11 +1466,11 @@ namespace Internal {
         {
           get
           {
-            return jhY;
+            return FThreshold;
           }
           set
           {
-            jhY= value;
+            FThreshold= value;
           }
         }
     }

@@ -84,7 +84,7 @@ namespace Internal
     /// Gives a direction to the cells on those tile edges that lie on the full grid edge. Interior
     /// cells are handled by the row and column loops in CalculateFlowDirection.
     /// </summary>
-    public void ProcessBorders(HydrologyGrid demLock, HydrologyGrid outLock, tVl tiles, RT.TQueue<Point> undefinedCells, ref int sinkId)
+    public void ProcessBorders(HydrologyGrid demLock, HydrologyGrid outLock, TileIterator tiles, RT.TQueue<Point> undefinedCells, ref int sinkId)
     {
       BorderContext
           ctx;
@@ -97,8 +97,8 @@ namespace Internal
       try
       {
         int col, row, firstCol, lastCol, firstRow, lastRow;
-        Rectangle tile = tiles.yBy();
-        Rectangle full = tiles.ABG();
+        Rectangle tile = tiles.CurrentTile();
+        Rectangle full = tiles.GetArea();
         // On an edge that is not a grid edge, the outermost row or column is left out here. The
         // interior loop also skips it, so that line gets no direction from this tile.
         if (tile.Top == 0)
@@ -607,7 +607,7 @@ namespace Internal
       RT.TQueue<Point> undefinedCells;
       int tileNo, tileCount;
       Rectangle tileRect;
-      tVl tiles = new tVl(demLayer, demExtent, 4096, 1);
+      TileIterator tiles = new TileIterator(demLayer, demExtent, 4096, 1);
       tileCount = tiles.Count;
       hf6.StartEvent(DK.__Global._rsrc(
         DK.__Global.GIS_RS_BUSY_HYDROLOGY_DIRECTIONS), tileCount, null);
@@ -616,10 +616,10 @@ namespace Internal
       {
         tileNo = 0;
         sinkId = 0;
-        while (tiles.pB7())
+        while (tiles.Next())
         {
           tileNo++;
-          tileRect = tiles.yBy();
+          tileRect = tiles.CurrentTile();
           demLockEx = demLayer.LockPixels(tileRect, false);
           outputLockEx = outputLayer.LockPixels(tileRect,
             true);
@@ -702,7 +702,7 @@ namespace Internal
         object obj = undefinedCells;
         RT.__Global.FreeObject(ref obj);undefinedCells = (RT.TQueue<Point>)obj;
         obj = tiles;
-        RT.__Global.FreeObject(ref obj);tiles = (tVl)obj;
+        RT.__Global.FreeObject(ref obj);tiles = (TileIterator)obj;
         hf6.EndEvent();
       }
     }

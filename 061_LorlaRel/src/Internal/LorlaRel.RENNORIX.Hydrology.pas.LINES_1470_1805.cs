@@ -119,8 +119,8 @@ namespace Internal {
             ctx._flowAccLockEx = _flowAcc;
             ctx._streamLockEx = _stream;
             ctx.outlets_q = _outlets;
-            // Reset so cells the trace never reaches keep the value za8 leaves.
-            ctx._streamLockEx.za8();
+            // Reset so cells the trace never reaches keep the value Clear leaves.
+            ctx._streamLockEx.Clear();
             bool useMaxAccumulation = _method == MFI.AP;
             
             jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_UPSTREAM), ctx.outlets_q.Count, null );
@@ -164,7 +164,7 @@ namespace Internal {
 
             try
             {
-               _basins.za8();
+               _basins.Clear();
 
                while (!JFD.X8U(_outlets))
                {
@@ -636,9 +636,9 @@ namespace Internal {
                DRAROVEL_Shape shp ;
                DRAROVEL_Point pixelSize;
                			
-               pixelSize = _ctx._flowdirLockEx.HaP();
-               xmin = _ctx._flowdirLockEx.xaB().Extent.XMin;
-               ymax = _ctx._flowdirLockEx.xaB().Extent.YMax;
+               pixelSize = _ctx._flowdirLockEx.PixelSize;
+               xmin = _ctx._flowdirLockEx.Lock.Extent.XMin;
+               ymax = _ctx._flowdirLockEx.Lock.Extent.YMax;
                shp = _ctx._streamsVec.CreateShape(DRAROVEL_ShapeType.Arc);
                shp.Lock(DRAROVEL_Lock.Projection);
                shp.AddPart();

@@ -15,7 +15,7 @@ namespace Internal {
     /// Builds the inflow count per cell. Cells below the threshold get the -99999 marker and never
     /// receive or pass on inflow.
     /// </summary>
-    internal int[][] PFX(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid = null, int threshold = 0, kFG mode = (kFG)0)
+    internal int[][] PFX(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid = null, int threshold = 0, PVT mode = (PVT)0)
     {
       int[][] result = default (int[][]);
       oFo self = this;
@@ -153,7 +153,7 @@ namespace Internal {
     /// and lowers the next cell's pending inflow; the walk stops at a cell that still waits on
     /// other branches, so a junction is passed only by the last branch to arrive.
     /// </summary>
-    internal void WFK(HydrologyGrid directionGrid, HydrologyGrid outGrid, int[][] inflows, kFG mode, bool checkOpposite)
+    internal void WFK(HydrologyGrid directionGrid, HydrologyGrid outGrid, int[][] inflows, PVT mode, bool checkOpposite)
     {
       oFo self = this;
       AccumulationState state;
@@ -190,7 +190,7 @@ namespace Internal {
                         }
                         state.rn = row;
                         state.cn = col;
-                        if (mode ==  (kFG)0) {
+                        if (mode ==  (PVT)0) {
                           state.acc_cells_count = 0;
                         }
                         else {
@@ -202,7 +202,7 @@ namespace Internal {
                             state._outLockEx.SetNoData(state.rn, state.cn);
                             break;
                           }
-                          kFG kind = mode; switch ((int)kind){ case 0:{ AccumulateCount(ref state); break; } case 1:{ AccumulateMagnitude(ref state); break; } case 2:{ AccumulateOrder(ref state); break; }}
+                          PVT kind = mode; switch ((int)kind){ case 0:{ AccumulateCount(ref state); break; } case 1:{ AccumulateMagnitude(ref state); break; } case 2:{ AccumulateOrder(ref state); break; }}
                           if (state.nidp >= 2) {
                             state.nidp = state.nidp - 1;
                             inflows[state.rn][state.cn] = state.nidp;
@@ -263,12 +263,12 @@ namespace Internal {
       oFo self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
-        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (kFG)1);
+        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)1);
         if (jDv.Aborted) {
           return;
         }
         outGrid.Fill(0);
-        self.WFK(directionGrid, outGrid, inflows, (kFG)1, true);
+        self.WFK(directionGrid, outGrid, inflows, (PVT)1, true);
       }
       finally {
         jDv.EndEvent();
@@ -280,12 +280,12 @@ namespace Internal {
       oFo self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
-        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (kFG)2);
+        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)2);
         if (jDv.Aborted) {
           return;
         }
         outGrid.Fill(0);
-        self.WFK(directionGrid, outGrid, inflows, (kFG)2, true);
+        self.WFK(directionGrid, outGrid, inflows, (PVT)2, true);
       }
       finally {
         jDv.EndEvent();

@@ -291,7 +291,7 @@ namespace Internal {
     /// Handles border cells on the edges of the whole area. Inner tile edges are skipped because
     /// the one-cell overlap is computed as interior cells in the neighbouring tile.
     /// </summary>
-    public void wFt(HydrologyGrid demGrid, HydrologyGrid outGrid, pF5 tiler, TQueue<Point> undefinedCells, ref int sinkId)
+    public void wFt(HydrologyGrid demGrid, HydrologyGrid outGrid, TileIterator tiler, TQueue<Point> undefinedCells, ref int sinkId)
     {
       xFf.BorderContext context = new xFf.BorderContext();
       context.owner = this;
@@ -301,8 +301,8 @@ namespace Internal {
       context._sinkId = sinkId;
       try {
         int col, row, firstCol, lastCol, firstRow, lastRow;
-        Rectangle tile = tiler.qat();
-        Rectangle area = tiler.Qa3();
+        Rectangle tile = tiler.CurrentTile();
+        Rectangle area = tiler.GetArea();
         if (tile.Top == 0) {
           firstRow = 0;
         }
@@ -546,7 +546,7 @@ namespace Internal {
       TQueue<Point> undefinedCells;
       int tileIndex, tileCount;
       Rectangle tile;
-      pF5 tiler = new pF5(demLayer, extent, vFV, 1);
+      TileIterator tiler = new TileIterator(demLayer, extent, vFV, 1);
       tileCount = tiler.Count;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DIRECTIONS), tileCount);
       undefinedCells = new TQueue<Point>();
@@ -555,9 +555,9 @@ namespace Internal {
       try {
         tileIndex = 0;
         sinkId = 0;
-        while (tiler.caW()) {
+        while (tiler.Next()) {
           ++tileIndex;
-          tile = tiler.qat();
+          tile = tiler.CurrentTile();
           demLock = demLayer.LockPixels(tile, false);
           outLock = outputLayer.LockPixels(tile, true);
           demGrid = new HydrologyGrid(demLock);
@@ -632,7 +632,7 @@ namespace Internal {
         undefinedCells = (TQueue<Point>)obj;
         obj = tiler;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        tiler = (pF5)obj;
+        tiler = (TileIterator)obj;
         jDv.EndEvent();
       }
     }
