@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				// switched.
 				_e.uk.WaitForBackgroundProcesses();
 
-				_e.uk.rTXh.LockBitmap();
+				_e.uk.FBasemaphelper.LockBitmap();
 
 				bool tmp_ip = _e.uk.fGIS_IView.IncrementalPaint;
 				// Incremental painting stays off for the whole off-screen render and is restored
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 					_e.uk.fGIS_IView.IncrementalPaint = tmp_ip;
 
-					_e.uk.rTXh.UnlockBitmap();
+					_e.uk.FBasemaphelper.UnlockBitmap();
 				}
 			}
 
@@ -292,40 +292,40 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// Paint options are reread from metadata on every paint, so changes take effect on
 				// the next repaint.
-				_e.uq.YTRh = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.NavigateFeedback.FullCache", true);
-				_e.uq.mTRw = LorlaRel.RENNORIX.__Global.GisMetadataAsInteger("DRAROVEL_ViewerWnd.Paint.Progressive.Transparency", 60);
+				_e.uq.navigateFeedbackFullCache = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.NavigateFeedback.FullCache", true);
+				_e.uq.progressiveTransparency = LorlaRel.RENNORIX.__Global.GisMetadataAsInteger("DRAROVEL_ViewerWnd.Paint.Progressive.Transparency", 60);
 				// Transparency is clamped to 0..100. For example, 150 becomes 100 and -5 becomes
 				// 0.
-				_e.uq.mTRw = LorlaRel.RTL.__Global.Min(100, LorlaRel.RTL.__Global.Max(0, _e.uq.mTRw));
-				_e.uq.UTRn = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Progressive.FullCache", true);
-				_e.uq.FTR4 = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.LabelsOnTop", false);
-				_e.uq.VTR9 = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Topmost.LabelsOnTop", false);
+				_e.uq.progressiveTransparency = LorlaRel.RTL.__Global.Min(100, LorlaRel.RTL.__Global.Max(0, _e.uq.progressiveTransparency));
+				_e.uq.progressiveFullCache = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Progressive.FullCache", true);
+				_e.uq.labelsOnTop = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.LabelsOnTop", false);
+				_e.uq.topmostLabelsOnTop = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_ViewerWnd.Paint.Topmost.LabelsOnTop", false);
 
 				// Three paint paths: the Direct2D target, the alternate native surface, or plain
 				// GDI through the WM_PAINT Graphics. Only the GDI path has no basemap cache.
-				if (_e.uq.DTX7) {
-					if (_e.uq.QTXU == null) {
+				if (_e.uq.FDoubleBuffered) {
+					if (_e.uq.windowRenderTarget == null) {
 						// With no render target, paint is reported as not prepared and nothing
 						// starts drawing.
 						result = false;
 						return result;
 					}
 
-					_e.uq.QTXU.BeginDraw();
-					_e.wndCanvas = _e.uq.QTXU;
-					_e.paintCanvas = _e.uq.QTXU;
+					_e.uq.windowRenderTarget.BeginDraw();
+					_e.wndCanvas = _e.uq.windowRenderTarget;
+					_e.paintCanvas = _e.uq.windowRenderTarget;
 					_e.nativeCanvas = _e.uq.wTXD;
 					_e.basemapCache = true;
 					// Ratio of DIP size to pixel size. For example, 500 DIPs over 1000 pixels
 					// gives 0.5.
-					_e.rct_scale = _e.uq.QTXU.Size.Width / _e.uq.QTXU.PixelSize.Width;
-				} else if (_e.uq.WTX2) {
-					_e.uq.uTOP();
-					if (!_e.uq.MTOo()) {
+					_e.rct_scale = _e.uq.windowRenderTarget.Size.Width / _e.uq.windowRenderTarget.PixelSize.Width;
+				} else if (_e.uq.isSrendering) {
+					_e.uq.SkPrepareCanvas();
+					if (!_e.uq.SkBeforeDrawing()) {
 						result = false;
 						return result;
 					}
-					_e.wndCanvas = _e.uq.aTX8;
+					_e.wndCanvas = _e.uq.cnvsSurface;
 					_e.paintCanvas = null;
 					_e.nativeCanvas = _e.uq.zTXF;
 					_e.basemapCache = true;
@@ -344,22 +344,22 @@ namespace LorlaRel.RENNORIX.WinForms {
 			{
 				object canvas ;
 
-				if (_e.uq.DTX7){
-					canvas = _e.uq.QTXU;
+				if (_e.uq.FDoubleBuffered){
+					canvas = _e.uq.windowRenderTarget;
 				}
 				else{
-					canvas = _e.uq.zTXe;
+					canvas = _e.uq.windowBitmap;
 				}
 
 				return canvas;
 			}
 
 			internal static void finish_paint(ref uYI _e){
-				if (_e.uq.DTX7)
-					_e.uq.QTXU.EndDraw();
-				if (_e.uq.WTX2){
-					_e.uq.LTOr(_e._e.Graphics);
-					_e.uq.ATOt(false);
+				if (_e.uq.FDoubleBuffered)
+					_e.uq.windowRenderTarget.EndDraw();
+				if (_e.uq.isSrendering){
+					_e.uq.SkAfterDrawing(_e._e.Graphics);
+					_e.uq.FreeBitmap(false);
 				}
 			}
 			internal static bool __sameExtent(ref uYI _e, DRAROVEL_TilerContext _tile) {
@@ -481,19 +481,19 @@ namespace LorlaRel.RENNORIX.WinForms {
 			{
 				bool result = false;
 
-				// Reentrancy guard: a paint already in progress blocks this one unless FTRO is
+				// Reentrancy guard: a paint already in progress blocks this one unless flashInProgress is
 				// set. The flag is cleared in the outer finally.
-				if (_e.uq.zTRS && !_e.uq.FTRO)
+				if (_e.uq.paintInProgress && !_e.uq.flashInProgress)
 					return result;
 
-				_e.uq.zTRS = true;
+				_e.uq.paintInProgress = true;
 
 				if (_e.nativeCanvas)
 				{
 					if (_e.uq.TiledPaint)
-						_e.uq.FRenderContext.AssignDrawContext(_e.uq.tTXv, _e.uq.ITXi, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.uq.temporaryPaint, null);
 					else
-						_e.uq.FRenderContext.AssignDrawContext(_e.uq.tTXv, _e.cnv, null);
+						_e.uq.FRenderContext.AssignDrawContext(_e.uq.factoryWindows, _e.cnv, null);
 				}
 				else
 				{
@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// When topmost labels are on top they get a separate surface; otherwise they are
 				// drawn into the base map.
-				if (_e.uq.VTR9)
+				if (_e.uq.topmostLabelsOnTop)
 					_e.uq.FRenderContext.AssignLabels(null, true);
 				else
 					_e.uq.FRenderContext.AssignLabels(null, false);
@@ -560,7 +560,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				{
 					_e.uq.FRenderContext.ClearDrawContext();
 
-					_e.uq.zTRS = false;
+					_e.uq.paintInProgress = false;
 				}
 
 				return result;
@@ -580,13 +580,13 @@ namespace LorlaRel.RENNORIX.WinForms {
 				}
 				try
 				{
-					if (_ctx.uo.YTXB == null)
-						_ctx.uo.YTXB = new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_OpenGLConnection(_ctx.uo.Handle) ;
+					if (_ctx.uo.glControl == null)
+						_ctx.uo.glControl = new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_OpenGLConnection(_ctx.uo.Handle) ;
 				}
 				catch (System.Exception)
 				{
 					// A failed OpenGL connection is not fatal; the field is left null.
-					_ctx.uo.YTXB = null ;
+					_ctx.uo.glControl = null ;
 				}
 			}
 
@@ -607,12 +607,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 				pt.Y = (int)_gesture.gi.ptsLocation.y;
 				pt = _gesture.ul.PointToClient(pt);
 
-				if (_gesture.ul.FTR3.X != pt.X || _gesture.ul.FTR3.Y != pt.Y) {
+				if (_gesture.ul.gestureLastPoint.X != pt.X || _gesture.ul.gestureLastPoint.Y != pt.Y) {
 					// Touch points outside the canvas give zero movement. The canvas size is
 					// divided by the scale because points are in client units.
 					if (pt.X >= 0 && !(pt.Y < 0) && pt.X <= (double)_gesture.ul.ControlCanvasWidth() / _gesture.ul.ControlCanvasScale() && pt.Y <= (double)_gesture.ul.ControlCanvasHeight() / _gesture.ul.ControlCanvasScale()) {
-						dx = _gesture.ul.FTR3.X - pt.X;
-						dy = _gesture.ul.FTR3.Y - pt.Y;
+						dx = _gesture.ul.gestureLastPoint.X - pt.X;
+						dy = _gesture.ul.gestureLastPoint.Y - pt.Y;
 					}
 				}
 
@@ -620,11 +620,11 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 				// Int32.MinValue marks that there is no previous point yet, so the first event
 				// only records positions.
-				if (!(_gesture.ul.qTRm.X == Int32.MinValue || _gesture.ul.qTRm.Y == Int32.MinValue)) {
+				if (!(_gesture.ul.gesturePreviousPoint.X == Int32.MinValue || _gesture.ul.gesturePreviousPoint.Y == Int32.MinValue)) {
 					if (_gesture.ul.View3D) {
 						// In 3D the distance ratio to the last gesture argument is passed as is.
-						d_v = (double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8;
-						_gesture.ul.kTRl.DoGesture(
+						d_v = (double)(uint)_gesture.gi.ullArguments / _gesture.ul.gestureLastArgument;
+						_gesture.ul.FViewer3D.DoGesture(
 							(short)dx, (short)dy, (short)pt.X, (short)pt.Y,
 							d_v,
 							0, 0, 0
@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 						// In 2D the zoom factor is the square of the distance ratio. For example,
 						// 120 over 100 gives 1.44. A factor of exactly 1 skips the zoom.
-						d_v = LorlaRel.RTL.__Global.Power((double)(uint)_gesture.gi.ullArguments / _gesture.ul.oTR8, 2);
+						d_v = LorlaRel.RTL.__Global.Power((double)(uint)_gesture.gi.ullArguments / _gesture.ul.gestureLastArgument, 2);
 						if (d_v != 1) {
 							_gesture.ul.fWndHelper.DoZoom(
 								LorlaRel.RTL.__Global.RoundS(pt.X * _gesture.ul.ControlCanvasScale()),
@@ -651,16 +651,16 @@ namespace LorlaRel.RENNORIX.WinForms {
 					}
 
 					// The current argument becomes the base for the next ratio.
-					_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
+					_gesture.ul.gestureLastArgument = (int)_gesture.gi.ullArguments;
 				}
 
-				_gesture.ul.qTRm.X = _gesture.ul.FTR3.X;
-				_gesture.ul.qTRm.Y = _gesture.ul.FTR3.Y;
+				_gesture.ul.gesturePreviousPoint.X = _gesture.ul.gestureLastPoint.X;
+				_gesture.ul.gesturePreviousPoint.Y = _gesture.ul.gestureLastPoint.Y;
 
 				// The anchor moves by the applied delta, so the next event measures only new
 				// movement.
-				_gesture.ul.FTR3.X = _gesture.ul.FTR3.X - dx;
-				_gesture.ul.FTR3.Y = _gesture.ul.FTR3.Y - dy;
+				_gesture.ul.gestureLastPoint.X = _gesture.ul.gestureLastPoint.X - dx;
+				_gesture.ul.gestureLastPoint.Y = _gesture.ul.gestureLastPoint.Y - dy;
 			}
 
 			internal static void GesturesEnd(ref dY6 _gesture) {
@@ -680,37 +680,37 @@ namespace LorlaRel.RENNORIX.WinForms {
 				if (!(pt.X >= 0 && !(pt.Y < 0) && pt.X <= (double)_gesture.ul.ControlCanvasWidth() / _gesture.ul.ControlCanvasScale() && pt.Y <= (double)_gesture.ul.ControlCanvasHeight() / _gesture.ul.ControlCanvasScale()))
 					return;
 
-				if (!(_gesture.ul.qTRm.X == Int32.MinValue || _gesture.ul.qTRm.Y == Int32.MinValue)) {
+				if (!(_gesture.ul.gesturePreviousPoint.X == Int32.MinValue || _gesture.ul.gesturePreviousPoint.Y == Int32.MinValue)) {
 					if (_gesture.ul.View3D) {
 						// In 3D an argument of 0 means a pan delta; otherwise the delta is passed
 						// as a rotation.
 						if (_gesture.gi.ullArguments == 0) {
-							_gesture.ul.kTRl.DoGesture(
-								(short)(_gesture.ul.FTR3.X - pt.X), (short)(_gesture.ul.FTR3.Y - pt.Y),
+							_gesture.ul.FViewer3D.DoGesture(
+								(short)(_gesture.ul.gestureLastPoint.X - pt.X), (short)(_gesture.ul.gestureLastPoint.Y - pt.Y),
 								0, 0,
 								1,
 								0, 0, 0);
 						} else {
-							_gesture.ul.kTRl.DoGesture(
+							_gesture.ul.FViewer3D.DoGesture(
 								0, 0, 0, 0,
 								1,
-								(short)(pt.X - _gesture.ul.FTR3.X), (short)(pt.Y - _gesture.ul.FTR3.Y), 1
+								(short)(pt.X - _gesture.ul.gestureLastPoint.X), (short)(pt.Y - _gesture.ul.gestureLastPoint.Y), 1
 							);
 						}
 					}
 					else {
 						_gesture.ul.fWndHelper.DoDrag(
-							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.X - pt.X) * _gesture.ul.ControlCanvasScale()),
-							LorlaRel.RTL.__Global.RoundS((_gesture.ul.FTR3.Y - pt.Y) * _gesture.ul.ControlCanvasScale())
+							LorlaRel.RTL.__Global.RoundS((_gesture.ul.gestureLastPoint.X - pt.X) * _gesture.ul.ControlCanvasScale()),
+							LorlaRel.RTL.__Global.RoundS((_gesture.ul.gestureLastPoint.Y - pt.Y) * _gesture.ul.ControlCanvasScale())
 						);
 					}
 				}
 
-				_gesture.ul.qTRm.X = _gesture.ul.FTR3.X;
-				_gesture.ul.qTRm.Y = _gesture.ul.FTR3.Y;
+				_gesture.ul.gesturePreviousPoint.X = _gesture.ul.gestureLastPoint.X;
+				_gesture.ul.gesturePreviousPoint.Y = _gesture.ul.gestureLastPoint.Y;
 
-				_gesture.ul.FTR3.X = pt.X;
-				_gesture.ul.FTR3.Y = pt.Y;
+				_gesture.ul.gestureLastPoint.X = pt.X;
+				_gesture.ul.gestureLastPoint.Y = pt.Y;
 			}
 
 			internal static void GesturesBegin(ref dY6 _gesture) {
@@ -724,11 +724,11 @@ namespace LorlaRel.RENNORIX.WinForms {
 				pt.Y = (int)_gesture.gi.ptsLocation.y;
 				pt = _gesture.ul.PointToClient(pt);
 				_gesture.ul.UTS3(pt.X, pt.Y);
-				_gesture.ul.oTR8 = (int)_gesture.gi.ullArguments;
+				_gesture.ul.gestureLastArgument = (int)_gesture.gi.ullArguments;
 
 				_gesture.ul.fWndHelper.GestureBegin();
 				if (_gesture.ul.View3D)
-					_gesture.ul.kTRl.GestureBegin();
+					_gesture.ul.FViewer3D.GestureBegin();
 			}
 
 			internal static void PointerUp(ref dY6 _gesture) {
@@ -736,7 +736,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 					// The 3D gesture ends before the 2D one. Only 2D runs the fit animation and
 					// delayed update.
 					if (_gesture.ul.View3D) {
-						_gesture.ul.kTRl.GestureEnd();
+						_gesture.ul.FViewer3D.GestureEnd();
 					}
 
 					_gesture.ul.fWndHelper.GestureEnd( true ) ;
