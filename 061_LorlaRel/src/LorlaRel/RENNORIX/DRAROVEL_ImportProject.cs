@@ -1672,13 +1672,13 @@ namespace LorlaRel.RENNORIX
 
             symbol = ini.ReadString( section, "SYMBOL", "" ) ;
             aep.j = -1 ;
+            arsymbol[cnt].parts = new String[11] ;
             for ( k = 1 ; k <= 10 ; k++ )
             {
               aep.j++ ;
               while ( aep.j < LorlaRel.RTL.__Global.StringLast( symbol ) )
               {
                 aep.j++ ;
-                arsymbol[cnt].parts = new String[11] ;
                 arsymbol[cnt].parts[k] = arsymbol[cnt].parts[k] + new String( symbol[aep.j - 1], 1 ) ;
                 if ( symbol[aep.j] == '^' )
                   break ;
