@@ -183,7 +183,7 @@ namespace Internal
         try
         {
            depth= 0;
-          while(!wZY.cZA(queue))
+          while(!HydrologyUtils.IsQueueEmpty(queue))
           {
             if( FBusyManager.PushEvent()) return;
             System.Drawing.Point
@@ -242,7 +242,7 @@ namespace Internal
                 }
                 for (dir = 0; dir <= 7; dir++)
                 {
-                    wZY.hZo(row, col, dir, ref neighbourRow, ref neighbourCol);
+                    HydrologyUtils.NeighbourCell(row, col, dir, ref neighbourRow, ref neighbourCol);
                     if (filled.IsNoData(neighbourRow, neighbourCol, out neighbour))
                         continue;
                     // If the original elevation already clears this neighbour by the minimum rise,
@@ -582,7 +582,7 @@ namespace Internal {
             if( labeledHighEdges.Count < highEdges.Count )
             {
               highEdges.Clear();
-              while(!wZY.cZA( labeledHighEdges) )
+              while(!HydrologyUtils.IsQueueEmpty( labeledHighEdges) )
               {
                 highEdges.Enqueue(
                   labeledHighEdges.Dequeue()
@@ -706,7 +706,7 @@ namespace Internal {
                 for( dir=0; dir <= 7;
                   dir++ )
                 {
-                  wZY.hZo( row, col,
+                  HydrologyUtils.NeighbourCell( row, col,
                     dir, ref neighbourRow, ref neighbourCol );
                   if( !dirs.IsInside( neighbourRow, neighbourCol) )
                   continue;
@@ -775,7 +775,7 @@ namespace Internal {
           {
              queue.Enqueue( start );
             flatElevation=dem[start.Y, start.X];
-            while( !wZY.cZA( queue ) )
+            while( !HydrologyUtils.IsQueueEmpty( queue ) )
             {
               cell=
                 queue.Dequeue();
@@ -804,7 +804,7 @@ namespace Internal {
                 dir++
               )
               {
-                  wZY.hZo(
+                  HydrologyUtils.NeighbourCell(
                     row, col, dir, ref neighbourRow,
                     ref neighbourCol );
                 if( dem.IsInside( neighbourRow, neighbourCol ) )
@@ -879,7 +879,7 @@ namespace Internal {
                   dir++
                 )
                 {
-                  wZY.hZo( row
+                  HydrologyUtils.NeighbourCell( row
                     , col,
                     dir, ref neighbourRow,
                   ref neighbourCol );
@@ -975,7 +975,7 @@ namespace Internal {
                   7; dir
                   ++)
                 {
-                  wZY.hZo( row, col,
+                  HydrologyUtils.NeighbourCell( row, col,
                     dir, ref neighbourRow,
                   ref neighbourCol );
                   if( ( dirs.IsInside( neighbourRow, neighbourCol
@@ -1055,7 +1055,7 @@ namespace Internal {
                   dir++
                 )
                 {
-                  wZY.hZo( row,
+                  HydrologyUtils.NeighbourCell( row,
                     col,
                     dir, ref neighbourRow, ref
                   neighbourCol );
@@ -1093,7 +1093,7 @@ namespace Internal {
                     bestDir=dir;
                   }
                 }
-                dirs[row, col] = wZY.dZr( bestDir );
+                dirs[row, col] = HydrologyUtils.NeighbourCode( bestDir );
               }
             }
           }
@@ -1157,7 +1157,7 @@ namespace Internal {
           bool
             result;
           result=(( dir < 0 )
-              || !( wZY.jZR(dir) )
+              || !( HydrologyUtils.IsPowerOfTwo(dir) )
           );
           return result;
         }

@@ -72,7 +72,7 @@ namespace Internal {
             try
             {
                // loop through the list outlets while it is not empty
-               while (!JFD.X8U(ctx._outlets))
+               while (!HydrologyUtils.IsQueueEmpty(ctx._outlets))
                {
                   // Cancelling returns at once; the finally block still frees the buffers and
                   // closes the event.
@@ -127,7 +127,7 @@ namespace Internal {
 
             try 
             {
-               while (!JFD.X8U(ctx.outlets_q))
+               while (!HydrologyUtils.IsQueueEmpty(ctx.outlets_q))
                {
                   if( jDv.PushEvent() ) return ;
 
@@ -166,7 +166,7 @@ namespace Internal {
             {
                _basins.Clear();
 
-               while (!JFD.X8U(_outlets))
+               while (!HydrologyUtils.IsQueueEmpty(_outlets))
                {
                   if( jDv.PushEvent() ) return ;
 
@@ -183,7 +183,7 @@ namespace Internal {
                   {
                      int nextRow = 0;
                      int nextCol = 0;
-                     JFD.R8P(row, col, dir, ref nextRow, ref nextCol );
+                     HydrologyUtils.NeighbourCell(row, col, dir, ref nextRow, ref nextCol );
 
                      bool flowsIn;
                      int value = 0;
@@ -267,12 +267,12 @@ namespace Internal {
                            
                            // A negative side means the direction maps to no neighbour, so the cell
                            // is always an outlet.
-                           int side = JFD.C8j(dir);
+                           int side = HydrologyUtils.NeighbourIndex(dir);
 
                            if (side >= 0 )
                            {
-                              int nextCol = col + LorlaRel.RENNORIX.__Global.aey[side];
-                              int nextRow = row + LorlaRel.RENNORIX.__Global.qek[side];
+                              int nextCol = col + LorlaRel.RENNORIX.__Global.ySB[side];
+                              int nextRow = row + LorlaRel.RENNORIX.__Global.ISi[side];
 
                               bool flowsOn;
                               if(!_flowDir.IsInside(nextRow, nextCol))
@@ -677,8 +677,8 @@ namespace Internal {
             for( int dir = 0; dir <= lastDir; dir++ )
             {
 
-               int x = _col + LorlaRel.RENNORIX.__Global.aey[dir];
-               int y = _row + LorlaRel.RENNORIX.__Global.qek[dir];
+               int x = _col + LorlaRel.RENNORIX.__Global.ySB[dir];
+               int y = _row + LorlaRel.RENNORIX.__Global.ISi[dir];
                 
                bool flowsIn;
                int value = 0;
@@ -782,7 +782,7 @@ namespace Internal {
                            _points.Add(LorlaRel.RTL.__Global.Point(_col, _row));
                            _points.Add(LorlaRel.RTL.__Global.Point(col, row));
                            HydrologyStreamProcessor.StoreFinalData(ref _ctx, order, _points);
-                           key = JFD.q8m(_row, _col);
+                           key = HydrologyUtils.CellKey(_row, _col);
 
                            DRAROVEL_Point3DInt next = LorlaRel.RENNORIX.__Global.GisPoint3DInt(col, row, order);
                            int visitCount = 0;
@@ -847,8 +847,8 @@ namespace Internal {
             for( int dir = 0; dir <= lastDir; dir++ )
             {
 
-               int col = _col + LorlaRel.RENNORIX.__Global.aey[dir];
-               int row = _row + LorlaRel.RENNORIX.__Global.qek[dir];
+               int col = _col + LorlaRel.RENNORIX.__Global.ySB[dir];
+               int row = _row + LorlaRel.RENNORIX.__Global.ISi[dir];
                
                bool flowsIn;
                int value = 0;
@@ -917,8 +917,8 @@ namespace Internal {
                if (i <= last)
                   do
                   {
-                     col = _col + LorlaRel.RENNORIX.__Global.aey[dirs[i]];
-                     row = _row + LorlaRel.RENNORIX.__Global.qek[dirs[i]]; 
+                     col = _col + LorlaRel.RENNORIX.__Global.ySB[dirs[i]];
+                     row = _row + LorlaRel.RENNORIX.__Global.ISi[dirs[i]]; 
 
                      if (_useMaxAccumulation)
                      {

@@ -174,6 +174,23 @@ namespace Internal
         /// <summary>
         ///   Default constructor.
         /// </summary>
+        /// <summary>
+        /// Key of a cell for the dictionaries of visited and pending cells: the row in the high
+        /// and the column in the low 32 bits.
+        /// </summary>
+        public static ulong CellKey( int _row, int _col )
+        {
+            return ( (ulong)(uint)_row << 32 ) | (uint)_col;
+        }
+
+        /// <summary>
+        /// Cell of a key made by CellKey, as a point with the column in X and the row in Y.
+        /// </summary>
+        public static Point KeyCell( ulong _key )
+        {
+            return new Point( (int)(uint)( _key & 0xFFFFFFFFUL ), (int)(uint)( _key >> 32 ) );
+        }
+
         public HydrologyUtils(
           )
             : base()

@@ -247,13 +247,13 @@ namespace Internal
 			if (!_target.IsGridImage)
 				throw new EGIS_Exception( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_BADPARAM ), _target.Name, 0 );
 
-			// Layers must share a coordinate system, and the value from JFD.n82 must match on X;
+			// Layers must share a coordinate system, and the value from HydrologyUtils.PixelSize must match on X;
 			// the exception's last argument (0, 1 or 2) tells which check failed.
 			if (_target.CS.EPSG != _source.CS.EPSG)
 				throw new EGIS_Exception( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_BADPARAM ), _target.Name, 1 );
 
-			DRAROVEL_Point targetPoint = JFD.n82( _target );
-			if (targetPoint.X != JFD.n82( _source ).X)
+			DRAROVEL_Point targetPoint = HydrologyUtils.PixelSize( _target );
+			if (targetPoint.X != HydrologyUtils.PixelSize( _source ).X)
 				throw new EGIS_Exception( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_BADPARAM ), _target.Name, 2 );
 		}
 	}
@@ -345,7 +345,7 @@ namespace Internal
 					return;
 				// With no low edges, no flat has an outlet to drain toward, so the mask and labels
 				// are left all zero.
-				if (JFD.V8v( lowEdges ))
+				if (HydrologyUtils.IsQueueEmpty( lowEdges ))
 					return;
 
 				labelCount = labelFlats( lowEdges, ref _labels, _dem );
@@ -360,7 +360,7 @@ namespace Internal
 				if (filtered.Count < highEdges.Count)
 				{
 					highEdges.Clear();
-					while (!JFD.V8v( filtered ))
+					while (!HydrologyUtils.IsQueueEmpty( filtered ))
 					{
 						highEdges.Enqueue( filtered.Dequeue() );
 					}
@@ -459,9 +459,9 @@ namespace Internal
 					var lastDir = 7;
 					for (n = 0; n <= lastDir; n++) 
 					{
-						// Direction index n runs from 0 to 7; JFD.R8P gives the neighbor's
+						// Direction index n runs from 0 to 7; HydrologyUtils.NeighbourCell gives the neighbor's
 						// coordinates for that index.
-						JFD.R8P( row, col, n, ref nbRow, ref nbCol );
+						HydrologyUtils.NeighbourCell( row, col, n, ref nbRow, ref nbCol );
 						if (!_flowDir.IsInside( nbRow, nbCol )) continue;
 						if (_flowDir.IsNoData( nbRow, nbCol, ref nbDir )) continue;
 						neighborHeight = _dem[nbRow, nbCol];
@@ -502,7 +502,7 @@ namespace Internal
 			try {
 			queue.Enqueue( _start );
 			height = _dem[_start.Y, _start.X];
-			while (!JFD.V8v( queue ))
+			while (!HydrologyUtils.IsQueueEmpty( queue ))
 			{
 				pt = queue.Dequeue();
 
@@ -514,7 +514,7 @@ namespace Internal
 				var lastDir = 7;
 				for (n = 0; n <= lastDir; n++) 
 				{
-					JFD.R8P( row, col, n, ref nbRow, ref nbCol );
+					HydrologyUtils.NeighbourCell( row, col, n, ref nbRow, ref nbCol );
 					if (_dem.IsInside( nbRow, nbCol ))
 						queue.Enqueue( LorlaRel.RTL.__Global.Point( nbCol, nbRow ) );
 				}
@@ -564,7 +564,7 @@ namespace Internal
 					var lastDir = 7;
 					for (n = 0; n <= lastDir; n++) 
 					{
-						JFD.R8P( row, col, n, ref nbRow, ref nbCol );
+						HydrologyUtils.NeighbourCell( row, col, n, ref nbRow, ref nbCol );
 						if (_flowDir.IsInside( nbRow, nbCol ) && _labels[nbRow][nbCol] == _labels[row][col] && hasNoFlow( _flowDir.GetInt( nbRow, nbCol ) ))
 							_highEdges.Enqueue( LorlaRel.RTL.__Global.Point( nbCol, nbRow ) );
 					}
@@ -621,7 +621,7 @@ namespace Internal
 					var lastDir = 7;
 					for (n = 0; n <= lastDir; n++) 
 					{
-						JFD.R8P( row, col, n, ref nbRow, ref nbCol );
+						HydrologyUtils.NeighbourCell( row, col, n, ref nbRow, ref nbCol );
 						if (_flowDir.IsInside( nbRow, nbCol ) && _labels[nbRow][nbCol] == _labels[row][col] && hasNoFlow( _flowDir.GetInt( nbRow, nbCol ) ))
 							_lowEdges.Enqueue( LorlaRel.RTL.__Global.Point( nbCol, nbRow ) );
 					}
@@ -663,7 +663,7 @@ namespace Internal
 					var lastDir = 7;
 					for (int n = 0; n <= lastDir; n++) 
 					{
-						JFD.R8P( row, col, n, ref nbRow, ref nbCol );
+						HydrologyUtils.NeighbourCell( row, col, n, ref nbRow, ref nbCol );
 						if (!_flowDir.IsInside( nbRow, nbCol )) continue;
 						if (_labels[nbRow][nbCol] != _labels[row][col]) continue;
 						var val2 = _flatMask[nbRow][nbCol];
@@ -676,7 +676,7 @@ namespace Internal
 						}
 					}
 
-					_flowDir[row, col] = JFD.l8L( bestDir );
+					_flowDir[row, col] = HydrologyUtils.NeighbourCode( bestDir );
 				}
 			}
 		}
@@ -720,8 +720,8 @@ namespace Internal
 			int _direction
 		)
 		{
-			// A negative code, or one that JFD.c8Z rejects, means the cell has no defined outflow.
-			bool result = _direction < 0 || !JFD.c8Z( _direction );
+			// A negative code, or one that HydrologyUtils.IsPowerOfTwo rejects, means the cell has no defined outflow.
+			bool result = _direction < 0 || !HydrologyUtils.IsPowerOfTwo( _direction );
 			return result;
 		}
 

@@ -141,7 +141,7 @@ namespace Internal {
       if (grid.IsNoData(row, col, ref value)) {
         return result;
       }
-      if (checkOpposite ? value == JFD.s85(direction) : false) {
+      if (checkOpposite ? value == HydrologyUtils.InverseCode(direction) : false) {
         return result;
       }
       result = true;

@@ -60,11 +60,11 @@ namespace Internal {
             index = 0; var stop = (7);
             if (index <= stop)
               do {
-                neighborCol = col + LorlaRel.RENNORIX.__Global.aey[index];
-                neighborRow = row + LorlaRel.RENNORIX.__Global.qek[index];
+                neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[index];
+                neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[index];
                 cellDirection = LorlaRel.RTL.__Global.RoundS(outGrid[row, col]);
                 // Skips the neighbour the cell's current direction points back from.
-                if (JFD.l8L(index) == JFD.s85(cellDirection)) {
+                if (HydrologyUtils.NeighbourCode(index) == HydrologyUtils.InverseCode(cellDirection)) {
                   continue;
                 }
                 neighborElevation = demGrid[neighborRow, neighborCol];
@@ -73,7 +73,7 @@ namespace Internal {
                 if (LorlaRel.RENNORIX.__Global.GisIsSameValue(neighborElevation, elevation, 1.0000000116860974e-07)) {
                   candidateCount = 1;
                   bestValue = 0;
-                  direction = JFD.l8L(index);
+                  direction = HydrologyUtils.NeighbourCode(index);
                   break;
                 }
                 neighborValue = values[neighborRow][neighborCol];
@@ -132,7 +132,7 @@ namespace Internal {
       var value = 0;
       var result = true;
       // Visited cells are skipped, so cycles and shared branches are walked only once.
-      key = JFD.q8m(row, col);
+      key = HydrologyUtils.CellKey(row, col);
       if (visited.ContainsKey(key)) {
         return result;
       }
@@ -150,13 +150,13 @@ namespace Internal {
       flags = self.xFd(value);
       if (flags != null) {
         for (index = 0; index < flags.Length; index += 1) {
-          dirIndex = JFD.C8j(flags[index]);
+          dirIndex = HydrologyUtils.NeighbourIndex(flags[index]);
           // An unknown direction bit stops the walk but still counts as success.
           if (dirIndex < 0) {
             return result;
           }
-          neighborCol = col + LorlaRel.RENNORIX.__Global.aey[dirIndex];
-          neighborRow = row + LorlaRel.RENNORIX.__Global.qek[dirIndex];
+          neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[dirIndex];
+          neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[dirIndex];
           result = self.pDz(grid, pending, cells, visited, neighborRow, neighborCol, ref depth);
           if (!result) {
             depth = depth - 1;
@@ -229,7 +229,7 @@ namespace Internal {
           cell = cells.Dequeue();
           col = cell.X;
           row = cell.Y;
-          key = JFD.q8m(row, col);
+          key = HydrologyUtils.CellKey(row, col);
           // A cell already absorbed into an earlier region is skipped.
           if (assigned.ContainsKey(key)) {
             continue;
@@ -243,7 +243,7 @@ namespace Internal {
             // Takes any pending key; the order does not matter because visited persists for the
             // whole region.
             key = System.Linq.Enumerable.ToArray(pending.Keys)[0];
-            cell = JFD.k8J(key);
+            cell = HydrologyUtils.KeyCell(key);
             col = cell.X;
             row = cell.Y;
             pending.Remove(key);
@@ -257,7 +257,7 @@ namespace Internal {
               foreach (Point point in region) {
                 col = point.X;
                 row = point.Y;
-                assigned.AddOrSetValue(JFD.q8m(row, col), sinkId);
+                assigned.AddOrSetValue(HydrologyUtils.CellKey(row, col), sinkId);
               }
             }
             ++sinkId;
@@ -392,7 +392,7 @@ namespace Internal {
         int col, row;
         Point point;
         foreach (KeyValuePair<ulong, int> pair in cells) {
-          point = JFD.k8J(pair.Key);
+          point = HydrologyUtils.KeyCell(pair.Key);
           col = point.X;
           row = point.Y;
           if (clear) {
@@ -436,17 +436,17 @@ namespace Internal {
         index = 0; var stop = (7);
         if (index <= stop)
           do {
-            neighborCol = col + LorlaRel.RENNORIX.__Global.aey[index];
-            neighborRow = row + LorlaRel.RENNORIX.__Global.qek[index];
+            neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[index];
+            neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[index];
             // On area borders, an out-of-grid neighbour or a no-data neighbour counts as an edge
             // outlet.
             if (border && !demGrid.IsInside(neighborRow, neighborCol)) {
               touchesEdge = true;
-              edgeDirection = JFD.l8L(index);
+              edgeDirection = HydrologyUtils.NeighbourCode(index);
             }
             else if (demGrid.IsNoData(neighborRow, neighborCol, out neighborElevation)) {
               touchesEdge = true;
-              edgeDirection = JFD.l8L(index);
+              edgeDirection = HydrologyUtils.NeighbourCode(index);
             }
             else {
               distance = distances[index];
@@ -464,7 +464,7 @@ namespace Internal {
                 else {
                   continue;
                 }
-              direction = JFD.l8L(index);
+              direction = HydrologyUtils.NeighbourCode(index);
               if (maxSlope < -1e-12) {
                 // Negative codes mark directions where all neighbours are uphill.
                 direction = -direction;
@@ -601,7 +601,7 @@ namespace Internal {
               jDv.EndEvent();
             }
             // Skips the resolution step when there are no undefined cells.
-            if (JFD.V8v(undefinedCells)) {
+            if (HydrologyUtils.IsQueueEmpty(undefinedCells)) {
               continue;
             }
             if (directionMode) {
