@@ -1432,7 +1432,7 @@ namespace Internal {
         }
 
         /// <summary>
-        /// Stream extraction. Threshold, initially 0, is passed to AwU unchanged.
+        /// Stream extraction. Threshold, initially 0, is passed to StreamBasin unchanged.
         /// </summary>
         public void HwV( DRAROVEL_LayerPixel
           source, DRAROVEL_Extent extent, DRAROVEL_LayerPixel
@@ -1442,13 +1442,13 @@ namespace Internal {
               source, target
           );
 
-          xZt
-            streams= new xZt(
+          HydrologyStreamProcessor
+            streams= new HydrologyStreamProcessor(
             FBusyManager
           );
           try
           {
-            streams.AwU(
+            streams.StreamBasin(
               source,
               extent,
               target,

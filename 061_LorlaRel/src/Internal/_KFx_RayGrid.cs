@@ -849,12 +849,12 @@ namespace Internal
 		)
 		{
 			checkLayers( _dem, _output ); 
-			var tool = new HFp ( FBusyManager );
+			var tool = new HydrologyStreamProcessor ( FBusyManager );
 			try {
-				tool.AFq( _dem, _extent, _output, Threshold );
+				tool.StreamBasin( _dem, _extent, _output, Threshold );
 			}
 			finally {
-				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HFp)__o; 
+				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HydrologyStreamProcessor)__o; 
 			}
 		}
 
@@ -922,12 +922,12 @@ namespace Internal
 		{
 			checkLayers( _dem, _outlets ); 
 			checkLayers( _dem, _output ); 
-			var tool = new HFp ( FBusyManager );
+			var tool = new HydrologyStreamProcessor ( FBusyManager );
 			try {
-				tool.oFw( _dem, _outlets, _extent, _output, 0 ); 
+				tool.StreamBasin( _dem, _outlets, _extent, _output, 0 ); 
 			}
 			finally {
-				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HFp)__o; 
+				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HydrologyStreamProcessor)__o; 
 			}
 		}
 	}
@@ -948,12 +948,12 @@ namespace Internal
 		)
 		{
 			checkLayers( _dem, _grid ); 
-			var tool = new HFp ( FBusyManager );
+			var tool = new HydrologyStreamProcessor ( FBusyManager );
 			try {
-				tool.BFE( _dem, _grid, _extent, _output, _field, Threshold ); 
+				tool.StreamToVector( _dem, _grid, _extent, _output, _field, Threshold ); 
 			}
 			finally {
-				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HFp)__o; 
+				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HydrologyStreamProcessor)__o; 
 			}
 		}
 
