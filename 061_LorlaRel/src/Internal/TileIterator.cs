@@ -112,7 +112,7 @@ internal class TileIterator
     this.extent = extent;
     this.tileSize = tileSize;
     this.margin = margin;
-    this.pixelSize = PixelUtils.PixelSize(this.layer);
+    this.pixelSize = HydrologyUtils.PixelSize(this.layer);
     // Step must stay positive, so tileSize has to exceed twice the margin or computeGrid divides
     // by zero.
     this.overlap = 2 * this.margin;

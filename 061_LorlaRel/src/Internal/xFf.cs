@@ -21,15 +21,15 @@ namespace Internal {
     private bool directionMode;
     public void SDU(HydrologyGrid demGrid, HydrologyGrid outGrid)
     {
-      MFH flatResolver = new MFH();
+      HydrologyFlats flatResolver = new HydrologyFlats();
       try {
-        flatResolver.yDA = jDv;
-        flatResolver.DDn(demGrid, outGrid, null);
+        flatResolver.FBusyManager = jDv;
+        flatResolver.processFlats(demGrid, outGrid, null);
       }
       finally {
         object obj = flatResolver;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        flatResolver = (MFH)obj;
+        flatResolver = (HydrologyFlats)obj;
       }
     }
 
