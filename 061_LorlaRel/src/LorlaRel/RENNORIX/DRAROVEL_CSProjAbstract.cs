@@ -1081,6 +1081,15 @@ namespace LorlaRel.RENNORIX
 			FParametersChanged = true;
 		}
 
+		/// <summary>
+		///   Validity over the whole world about the central meridian, stopping SPAN_DELTA short
+		///   of 180 and 90 degrees (the extent most world projections set).
+		/// </summary>
+		protected internal void fullExtent()
+		{
+			set_Validity( FParameters.CentralMeridian, Math.PI - SPAN_DELTA, 0, LorlaRel.RTL.__Global.HALFPI - SPAN_DELTA );
+		}
+
 		protected internal void set_Validity( 
 			double _origin_x, 
 			double _zone_x, 
@@ -1535,6 +1544,149 @@ namespace LorlaRel.RENNORIX
 		///   Tolerance under which a value counts as rounding noise (the 1e-7 the projections use).
 		/// </summary>
 		protected internal const double LOOSE_EPSILON = 1e-7;
+
+		/// <summary>
+		///   q of the authalic latitude for sin(phi) on an ellipsoid of eccentricity _e
+		///   (2 sin(phi) on a sphere).
+		/// </summary>
+		protected internal static double qsfnz( double _sinphi, double _e, double _one_es )
+		{
+			if ( _e < 1e-7 )
+				return _sinphi + _sinphi;
+			double con = _e * _sinphi;
+			return _one_es * ( _sinphi / ( 1.0 - con * con ) - ( 0.5 / _e ) * Math.Log( ( 1.0 - con ) / ( 1.0 + con ) ) );
+		}
+
+		/// <summary>
+		///   Radius of the parallel on the unit ellipsoid: cos(phi) / sqrt(1 - e^2 sin^2(phi)).
+		/// </summary>
+		protected internal static double msfnz( double _sinphi, double _cosphi, double _es )
+		{
+			return _cosphi / Math.Sqrt( 1.0 - _es * _sinphi * _sinphi );
+		}
+
+		/// <summary>
+		///   Coefficients of the series from authalic to geodetic latitude for e^2 = _es.
+		/// </summary>
+		protected internal static double[] avp( double _es )
+		{
+			double[] apa = new double[3];
+			double t = _es * _es;
+			apa[0] = _es * 0.33333333333333333333 + t * 0.17222222222222222222;
+			apa[1] = t * 0.06388888888888888888;
+			t *= _es;
+			apa[0] += t * 0.10257936507936507936;
+			apa[1] += t * 0.06640211640211640211;
+			apa[2] = t * 0.01641501294219154443;
+			return apa;
+		}
+
+		/// <summary>
+		///   Coefficients of the meridian arc series for e^2 = _es.
+		/// </summary>
+		protected internal static double[] enfn( double _es )
+		{
+			double t;
+			double[] en = new double[5];
+			en[0] = 1.0 - _es * ( 0.25 + _es * ( 0.046875 + _es * ( 0.01953125 + _es * 0.01068115234375 ) ) );
+			en[1] = _es * ( 0.75 - _es * ( 0.046875 + _es * ( 0.01953125 + _es * 0.01068115234375 ) ) );
+			t = _es * _es;
+			en[2] = t * ( 0.46875 - _es * ( 0.01302083333333333333 + _es * 0.00712076822916666666 ) );
+			t *= _es;
+			en[3] = t * ( 0.36458333333333333333 - _es * 0.00569661458333333333 );
+			en[4] = t * _es * 0.3076171875;
+			return en;
+		}
+
+		/// <summary>
+		///   Meridian arc length on the unit ellipsoid at _phi, given its sine and cosine and the
+		///   coefficients from enfn.
+		/// </summary>
+		protected internal static double mlfn( double _phi, double _sphi, double _cphi, double[] _en )
+		{
+			_cphi *= _sphi;
+			_sphi *= _sphi;
+			return _en[0] * _phi - _cphi * ( _en[1] + _sphi * ( _en[2] + _sphi * ( _en[3] + _sphi * _en[4] ) ) );
+		}
+
+		/// <summary>
+		///   Latitude whose meridian arc is _arg (inverse of mlfn); 1.7e308 when the iteration does
+		///   not settle.
+		/// </summary>
+		protected internal static double invMlfn( double _arg, double _es, double[] _en )
+		{
+			double k = 1.0 / ( 1.0 - _es );
+			double phi = _arg;
+			for ( int i = 0; i < 10; i++ )
+			{
+				double s = Math.Sin( phi );
+				double t = 1.0 - _es * s * s;
+				t = ( mlfn( phi, s, Math.Cos( phi ), _en ) - _arg ) * ( t * Math.Sqrt( t ) ) * k;
+				phi -= t;
+				if ( Math.Abs( t ) < 1e-11 )
+					return phi;
+			}
+			return 1.7e308;
+		}
+
+		/// <summary>
+		///   Geodetic latitude from the authalic latitude _beta, with the series from avp.
+		/// </summary>
+		protected internal static double authlat( double _beta, double[] _apa )
+		{
+			double t = _beta + _beta;
+			return _beta + _apa[0] * Math.Sin( t ) + _apa[1] * Math.Sin( t + t ) + _apa[2] * Math.Sin( t + t + t );
+		}
+
+		/// <summary>
+		///   t of the conformal latitude for phi: tan((PI/2 - phi)/2) / ((1 - e sin)/(1 + e sin))^(e/2).
+		/// </summary>
+		protected internal static double tsfnz( double _phi, double _sinphi, double _e )
+		{
+			double con = _e * _sinphi;
+			con = Math.Pow( ( 1.0 - con ) / ( 1.0 + con ), 0.5 * _e );
+			return Math.Tan( 0.5 * ( LorlaRel.RTL.__Global.HALFPI - _phi ) ) / con;
+		}
+
+		/// <summary>
+		///   Latitude whose t (see tsfnz) is _ts, by iteration; 1.7e308 when it does not settle.
+		/// </summary>
+		protected internal static double phi2z( double _ts, double _e )
+		{
+			double phi = LorlaRel.RTL.__Global.HALFPI - 2.0 * Math.Atan( _ts );
+			for ( int i = 0; i < 15; i++ )
+			{
+				double con = _e * Math.Sin( phi );
+				double dphi = LorlaRel.RTL.__Global.HALFPI - 2.0 * Math.Atan( _ts * Math.Pow( ( 1.0 - con ) / ( 1.0 + con ), 0.5 * _e ) ) - phi;
+				phi += dphi;
+				if ( Math.Abs( dphi ) <= 1e-10 )
+					return phi;
+			}
+			return 1.7e308;
+		}
+
+		/// <summary>
+		///   Latitude whose q (see qsfnz) is _qs, by iteration; 1.7e308 when it does not settle.
+		/// </summary>
+		protected internal static double auth( double _qs, double _e, double _one_es )
+		{
+			double phi = aasin( 0.5 * _qs );
+			if ( _e < 1e-7 )
+				return phi;
+			for ( int i = 0; i < 15; i++ )
+			{
+				double sinpi = Math.Sin( phi );
+				double cospi = Math.Cos( phi );
+				double con = _e * sinpi;
+				double com = 1.0 - con * con;
+				double dphi = 0.5 * com * com / cospi *
+					( _qs / _one_es - sinpi / com + 0.5 / _e * Math.Log( ( 1.0 - con ) / ( 1.0 + con ) ) );
+				phi += dphi;
+				if ( Math.Abs( dphi ) <= 1e-10 )
+					return phi;
+			}
+			return 1.7e308;
+		}
 
 		/// <summary>
 		///   Arc sine that takes arguments rounded just past -1 or 1 as -1 or 1 (giving -PI/2 or

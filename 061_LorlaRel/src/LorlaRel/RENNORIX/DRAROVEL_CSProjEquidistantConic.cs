@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
                 internal double     FLat1 ;
                 internal double     FLat2 ;
                 /// <summary>
-                /// FSDSR is the cone radius at FStandardParallel. The y output is measured from it,
+                /// FSDSR is the cone radius at FLat0. The y output is measured from it,
                 /// so the origin latitude maps to y = 0 when l = 0.
                 /// </summary>
                 internal double     FSDSR ;
@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX
                 /// </summary>
                 internal double     FCosR  ;
                 /// <summary>
-                /// Meridional-arc coefficients from eqEnf. They are used only on the ellipsoidal
+                /// Meridional-arc coefficients from enfn. They are used only on the ellipsoidal
                 /// path.
                 /// </summary>
                 internal double   [] FEn ;
@@ -38,7 +38,6 @@ namespace LorlaRel.RENNORIX
             #endregion // internal variable
 
             #region protected procedures
-                /// <inheritdoc/>
                 protected internal override void datumChanged()
                 {
                     double sinPhi,cosPhi ;
@@ -55,13 +54,13 @@ namespace LorlaRel.RENNORIX
                     if( Math.Abs( FLat1 + FLat2 ) < 1.0e-10 )
                     {
                         FError = 101 ;
-                        FProjectable = false ;
+                        FIsValid = false ;
                         return ;
                     }
 
-                    // The coefficients are built before any eqDmlf call below, because those calls
+                    // The coefficients are built before any mlfn call below, because those calls
                     // read FEn.
-                    FEn = eqEnf( FEccentricity ) ;
+                    FEn = enfn( FEccentricitySq ) ;
                     LorlaRel.RTL.__Global.SinCos( FLat1, ref sinPhi, ref cosPhi ) ;
                     // With a single parallel, or two equal ones, the cone constant is the sine of
                     // that parallel. For example, a parallel of 30 degrees gives 0.5.
@@ -76,13 +75,13 @@ namespace LorlaRel.RENNORIX
 
                         // sinPhi and cosPhi still belong to FLat1 here. Line 200 overwrites them
                         // for FLat2, so the FLat1 values must be used first.
-                        m1 = eqDmlf( FLat1, sinPhi, cosPhi, FEn ) ;
-                        rh1 = eqRhf( sinPhi, cosPhi, FEccentricity ) ;
+                        m1 = mlfn( FLat1, sinPhi, cosPhi, FEn ) ;
+                        rh1 = msfnz( sinPhi, cosPhi, FEccentricitySq ) ;
                         if( rj )
                         {
                             LorlaRel.RTL.__Global.SinCos( FLat2, ref sinPhi, ref cosPhi ) ;
-                            m2 = eqDmlf( FLat2, sinPhi, cosPhi, FEn ) ;
-                            rh2 = eqRhf( sinPhi, cosPhi, FEccentricity ) ;
+                            m2 = mlfn( FLat2, sinPhi, cosPhi, FEn ) ;
+                            rh2 = msfnz( sinPhi, cosPhi, FEccentricitySq ) ;
                             // The secant cone constant is the change in radius divided by the
                             // change in arc length between the two parallels.
                             FCosR = ( rh1 - rh2 ) / ( m2 - m1 ) ;
@@ -90,7 +89,7 @@ namespace LorlaRel.RENNORIX
                         // The apex distance is chosen so that the radius at FLat1 equals rh1 /
                         // FCosR.
                         FSDMF = m1 + ( rh1 / FCosR ) ;
-                        FSDSR = FSDMF - eqDmlf( FStandardParallel, Math.Sin( FStandardParallel ), Math.Cos( FStandardParallel ),
+                        FSDSR = FSDMF - mlfn( FLat0, Math.Sin( FLat0 ), Math.Cos( FLat0 ),
                                                                                  FEn
                                              ) ;
                     }
@@ -106,7 +105,7 @@ namespace LorlaRel.RENNORIX
                         // On a sphere, latitude itself serves as arc length. For example, FLat1 =
                         // 0 with FCosR = 1 gives FSDMF = 1.
                         FSDMF = FLat1 + ( Math.Cos( FLat1 ) / FCosR ) ;
-                        FSDSR = FSDMF - FStandardParallel ;
+                        FSDSR = FSDMF - FLat0 ;
                     }
 
                     fullExtent() ;
@@ -163,7 +162,7 @@ namespace LorlaRel.RENNORIX
                     t = 0.0 ;
 
                     projectPre( _coords, ref l, ref t ) ;
-                    if( !FProjectable )
+                    if( !FIsValid )
                     {
                         projectPost( ref _coords, 1.7e308, 1.7e308 ) ;
                         return ;
@@ -173,7 +172,7 @@ namespace LorlaRel.RENNORIX
                     if( FEccentricity != 0.0 )
                     {
                         // The radius shrinks as the meridional arc of t grows toward the apex.
-                        rho = FSDMF - eqDmlf( t, Math.Sin( t ), Math.Cos( t ), FEn ) ;
+                        rho = FSDMF - mlfn( t, Math.Sin( t ), Math.Cos( t ), FEn ) ;
                     }
                     else
                     {
@@ -224,9 +223,9 @@ namespace LorlaRel.RENNORIX
                         t = FSDMF - r ;
                         if( FEccentricity != 0.0 )
                         {
-                            // eqPhifv inverts the meridional arc back to latitude. A value above
+                            // invMlfn inverts the meridional arc back to latitude. A value above
                             // 3.4e38 signals that it could not.
-                            t = eqPhifv( t, FEccentricity, FEn ) ;
+                            t = invMlfn( t, FEccentricitySq, FEn ) ;
                         }
                         // Dividing by FCosR undoes the forward scaling of longitude.
                         l = Math.Atan2( x, y ) / FCosR ;
@@ -246,7 +245,7 @@ namespace LorlaRel.RENNORIX
                         }
                     }
 
-                    // This check also covers a failed eqPhifv result, which is passed on as the
+                    // This check also covers a failed invMlfn result, which is passed on as the
                     // unprojectable marker.
                     if( t > 3.4e38 )
                     {

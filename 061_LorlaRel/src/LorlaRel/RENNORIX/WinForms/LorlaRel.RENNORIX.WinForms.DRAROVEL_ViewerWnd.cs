@@ -20,6 +20,61 @@ namespace LorlaRel.RENNORIX.WinForms
 	                                    , IGIS_ViewerParent
 	                                    , IGIS_ViewerWnd
 	{
+		// State this half uses and no other part declared (its obfuscated names are in the
+		// history): the paint and flash re-entry guards, the canvas size a texture draw sets
+		// (0 = the client size), the extent the previous tiles were drawn for, and the bitmaps
+		// the window paint composes into and falls back to.
+		internal bool paintInProgress;
+		internal bool flashInProgress;
+		internal int canvasWidthOverride;
+		internal int canvasHeightOverride;
+		internal DRAROVEL_Extent previousTiledExtent;
+		internal bool redrawLayerBitmap;
+		internal DRAROVEL_Bitmap lastDrawnBitmap;
+		internal DRAROVEL_Bitmap windowBitmap;
+
+		// The paint settings read from the metadata DRAROVEL_ViewerWnd.Paint.* (NavigateFeedback.
+		// FullCache, Progressive.FullCache, Progressive.Transparency, LabelsOnTop,
+		// Topmost.LabelsOnTop).
+		internal bool navigateFeedbackFullCache;
+		internal bool progressiveFullCache;
+		internal int progressiveTransparency;
+		internal bool labelsOnTop;
+		internal bool topmostLabelsOnTop;
+
+		// The private copy of the basemap helper's bitmap kept while the basemap cache is on,
+		// and the basemap hash it was copied at (Guid.Empty forces a new copy).
+		internal DRAROVEL_Bitmap basemapCopy;
+		internal Guid basemapCopyHash;
+		// Set while tiled drawing is off because a layer cannot paint in tiles.
+		internal bool tiledPaintSuspended;
+		// The renderer context of the tiler's current tile set (null without one), and the
+		// renderer's temporary paint the window paint draws into before flushing it.
+		internal DRAROVEL_RendererContext tiledContext;
+		internal object temporaryPaint;
+		// The flash draws the selection into its own context; the window paint blends that
+		// context's base map at flashSelectionTransparency (the selection transparency while
+		// the flash shows it, 0 while hidden).
+		internal DRAROVEL_RendererContext flashContext;
+		internal int flashSelectionTransparency;
+		// Touch gestures: the last and the previous touch point (Int32.MinValue = none yet) and
+		// the last gesture argument, which the next zoom step is measured against.
+		internal System.Drawing.Point gestureLastPoint;
+		internal System.Drawing.Point gesturePreviousPoint;
+		internal int gestureLastArgument;
+		// AutoCenter (default false): ControlAutoCenterViewport moves the viewport only while set.
+		internal bool autoCenter;
+
+		internal bool fget_AutoCenter()
+		{
+			return autoCenter;
+		}
+
+		internal void fset_AutoCenter(bool _value)
+		{
+			autoCenter = _value;
+		}
+
 		#region DRAROVEL_IViewerWnd
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
@@ -474,9 +529,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			fGIS_IView.WaitForBackgroundProcesses();
 
 			// The background renderer is waited on only in non-tiled mode, because tiled painting
-			// does not use rTXh.
+			// does not use FBasemaphelper.
 			if (!TiledPaint)
-			  rTXh.WaitFor();
+			  FBasemaphelper.WaitFor();
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForNotBusy"/>
@@ -491,9 +546,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlAutoCenterViewport(double _dx, double _dy)
 		{
-            // Auto-centering happens only when vTRf is set. Copies are used because MoveViewportEx
+            // Auto-centering happens only when autoCenter is set. Copies are used because MoveViewportEx
             // may change its ref arguments, and the caller's values must stay as passed.
-            if (vTRf)
+            if (autoCenter)
             {
             	double dx = _dx;
             	double dy = _dy;
@@ -504,10 +559,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlExtentChanged()
 		{
-			// aTXn is reset to no-world before fTilerHelper recalculates its extent. When that extent
+			// previousTiledExtent is reset to no-world before fTilerHelper recalculates its extent. When that extent
 			// changed, fTilerHelper's contents are cleared.
 			if ( fTilerHelper != null ) {
-				aTXn = LorlaRel.RENNORIX.__Global.GisNoWorld();
+				previousTiledExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
 				if ( fTilerHelper.UpdateExtent() )
 					fTilerHelper.ClearAll() ;
 			}
@@ -515,7 +570,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public int ControlCanvasHeight()
 		{
-			return (gTXf  != 0 ? gTXf  : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Height ) ) ;
+			return (canvasHeightOverride  != 0 ? canvasHeightOverride  : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Height ) ) ;
 		}
 
 		public Single ControlCanvasScale()
@@ -525,12 +580,12 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public int ControlCanvasWidth()
 		{
-			return (XTXC != 0 ? XTXC : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Width ) ) ;
+			return (canvasWidthOverride != 0 ? canvasWidthOverride : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Width ) ) ;
 		}
 
 		public void ControlClose()
 		{
-			bTXQ = null ;
+			lastDrawnBitmap = null ;
 		}
 
 		public void ControlDrawTexture(Object _bmp, DRAROVEL_Extent _extent, Int32 _ppi)
@@ -561,12 +616,12 @@ namespace LorlaRel.RENNORIX.WinForms
 				try
 				{
 					res = ( _bmp as DRAROVEL_Bitmap ).NativeBitmap as System.Drawing.Bitmap ;
-					// While XTXC and gTXf are nonzero, ControlCanvasWidth and ControlCanvasHeight
+					// While canvasWidthOverride and canvasHeightOverride are nonzero, ControlCanvasWidth and ControlCanvasHeight
 					// report the bitmap size instead of the client rectangle. With a 1024x768
 					// texture, the canvas reads 1024x768 until the finally resets both fields to
 					// 0.
-					XTXC = res.Width ;
-					gTXf  = res.Height ;
+					canvasWidthOverride = res.Width ;
+					canvasHeightOverride  = res.Height ;
 					// Restricted dragging is switched off before VisibleExtent is set, which lets
 					// _extent be applied as given. Setting the extent first could let the
 					// restriction alter it.
@@ -700,8 +755,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally
 				{
-					XTXC = 0 ;
-					gTXf  = 0 ;
+					canvasWidthOverride = 0 ;
+					canvasHeightOverride  = 0 ;
 					VisibleExtent = vise ;
 					RestrictedDrag = rd ;
 				}
@@ -811,7 +866,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlSet3DMode(DRAROVEL_Viewer3DMode _mode)
 		{
-			iTOG( _mode );
+			fset_View3DMode( _mode );
 		}
 
 		/// <summary>
@@ -843,7 +898,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			if ( InvokeRequired ) return ;
 
-			sTRp.DoProgressiveUpdate() ;
+			FRenderContextThread.DoProgressiveUpdate() ;
 		}
 
 		/// <summary>
@@ -879,20 +934,20 @@ namespace LorlaRel.RENNORIX.WinForms
 				return ;
 			  }
 
-			  // zTRS guards against reentrancy. The same flag is used by PrintBmp, so a selection
+			  // paintInProgress guards against reentrancy. The same flag is used by PrintBmp, so a selection
 			  // update and a bitmap print never run at once.
-			  if ( zTRS ) return ;  // VT#38
+			  if ( paintInProgress ) return ;  // VT#38
 
-				zTRS = true ;
+				paintInProgress = true ;
 				try {
 					DRAROVEL_RendererContext context = default(DRAROVEL_RendererContext);
 					// In tiled mode the selection can only be drawn when a tiled context exists.
 					// Without one the update is skipped.
 					if (TiledPaint)
 					{
-					if (lTR5 != null)
+					if (tiledContext != null)
 						{
-					        context = lTR5;
+					        context = tiledContext;
 						}
 					else
 					        {
@@ -901,14 +956,14 @@ namespace LorlaRel.RENNORIX.WinForms
 					}
 					else
 					{
-					       context = sTRp;
+					       context = FRenderContextThread;
 					}
 
 					try {
 					  if ( FDoubleBuffered )
 						 context.AssignDrawContext( factoryWindows, null, windowRenderTarget);
-					  else if ( WTX2 )
-						 context.AssignDrawContext( null, null, YTXB);
+					  else if ( isSrendering )
+						 context.AssignDrawContext( null, null, glControl);
 
 					  context.AssignSelection( null, true );
 
@@ -938,7 +993,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally
 				{
-					zTRS = false ;
+					paintInProgress = false ;
 				}
 			}
 			finally {
@@ -996,7 +1051,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				else
 				{
-		    		rTXh.Reset();
+		    		FBasemaphelper.Reset();
 				}
 			}
 		}
@@ -1057,10 +1112,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			// Returns without drawing when a selection update or another print is in progress. In
 			// that case _bmp is left untouched and may still be null.
-			if ( zTRS )
+			if ( paintInProgress )
 			  return ;
 
-			zTRS = true ;
+			paintInProgress = true ;
 			try {
 				DRAROVEL_Bitmap bitmap;
 				if (_bmp != null)
@@ -1069,10 +1124,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				 bitmap = new DRAROVEL_Bitmap(Width, Height);
 
 				double scale = 0.0 ;
-				uTOq( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
+				FullRepaint( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
 				if (_bmp == null) _bmp = bitmap;
 			} finally {
-				zTRS = false ;
+				paintInProgress = false ;
 			}
 		}
 
@@ -1113,10 +1168,10 @@ namespace LorlaRel.RENNORIX.WinForms
 									   DRAROVEL_Extent _extent, ref double _scale, bool _full
 									 )
 		{
-			if ( zTRS )
+			if ( paintInProgress )
 			  return ;
 
-			zTRS = true ;
+			paintInProgress = true ;
 			try {
 
 				System.Drawing.Bitmap bitmap;
@@ -1125,10 +1180,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				else
 				 bitmap = new System.Drawing.Bitmap(Width, Height);
 
-				 uTOq( bitmap , _extent, ref _scale, _full ) ;
+				 FullRepaint( bitmap , _extent, ref _scale, _full ) ;
 				 if (_bmp == null) _bmp = bitmap;
 			} finally {
-				zTRS = false ;
+				paintInProgress = false ;
 			}
 
 		}
@@ -1209,12 +1264,12 @@ namespace LorlaRel.RENNORIX.WinForms
 		public System.Drawing.Bitmap GetCacheBitmap()
 		{
 			System.Drawing.Bitmap res = null ;
-			if ( bTXQ != null )
+			if ( lastDrawnBitmap != null )
 			{
 				// Returns a premultiplied 32-bit copy of the cache, composited over the map color,
 				// or null when there is no cache. The caller owns the returned bitmap.
-				res = new System.Drawing.Bitmap( bTXQ.Width,
-									   bTXQ.Height ,
+				res = new System.Drawing.Bitmap( lastDrawnBitmap.Width,
+									   lastDrawnBitmap.Height ,
 									   System.Drawing.Imaging.PixelFormat.Format32bppPArgb
 									 ) ;
 				Graphics canvas ;
@@ -1223,7 +1278,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				  canvas.Clear(LorlaRel.RTL.__Global.WinFormsColor(fGIS_IView.Color)) ;
 
 				  DRAROVEL_Bitmap tmp;
-				  tmp = new DRAROVEL_Bitmap( bTXQ ) ;
+				  tmp = new DRAROVEL_Bitmap( lastDrawnBitmap ) ;
 				  try
 				  {
                      LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(canvas, tmp.NativeBitmap as System.Drawing.Bitmap, 100);

@@ -47,31 +47,31 @@ namespace LorlaRel.RENNORIX.WinForms
                     // there is nothing to draw on.
                     if ( ur.FDoubleBuffered && ur.windowRenderTarget is null )
                         return ;
-                    // zTRS guards against re-entry. Application.DoEvents below can dispatch a
+                    // paintInProgress guards against re-entry. Application.DoEvents below can dispatch a
                     // message that calls this method again while a flash is still running.
-                    if ( ur.zTRS )
+                    if ( ur.paintInProgress )
                         return ;
-                    ur.zTRS = true ;
+                    ur.paintInProgress = true ;
                     int I; ;
                     // The active renderer is kept in r so the finally block can put it back after
                     // the temporary one is freed.
                     var r = ur.fRenderer ;
                     try {
                         if ( ur.FDoubleBuffered ) {
-                            ur.RTRq.AssignDrawContext( ur.factoryWindows,
+                            ur.flashContext.AssignDrawContext( ur.factoryWindows,
                                                     null,
                                                     ur.windowRenderTarget
                                                    ) ;
-                        } else if ( ur.WTX2 ) {
-                            ur.RTRq.AssignDrawContext( null,
+                        } else if ( ur.isSrendering ) {
+                            ur.flashContext.AssignDrawContext( null,
                                                     null,
-                                                    ur.YTXB
+                                                    ur.glControl
                                                    ) ;
                         }
 
-                        // The base map is detached from RTRq, so the flash draw does not repaint
+                        // The base map is detached from flashContext, so the flash draw does not repaint
                         // it.
-                        ur.RTRq.AssignBaseMap( null,true ) ;
+                        ur.flashContext.AssignBaseMap( null,true ) ;
                         try {
                             // The current renderer's context is released before a new instance of
                             // the same renderer type is created. The flash draws into this new
@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX.WinForms
                             ur.fRenderer = ur.fRenderer.CreateInstance();
 
                             ur.fRenderer.CreateContext(ur as IGIS_ViewerParent,
-                                ur.fGIS_IView as IGIS_Viewer,ur.RTRq, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
+                                ur.fGIS_IView as IGIS_Viewer,ur.flashContext, LorlaRel.RTL.__Global.Point( 0, 0 ),ur.Width, ur.Height,ur.PPI,
                                 ur.FontScale);
                             
                             
@@ -102,9 +102,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                 ur.fRenderer.AfterDraw();
                             }
 
-                            // FTRO stays true only while the flash loop runs, and the finally
+                            // flashInProgress stays true only while the flash loop runs, and the finally
                             // clears it even if a repaint throws.
-                            ur.FTRO = true ;
+                            ur.flashInProgress = true ;
                             try {
                                 // Each pass shows the selection, pumps messages so the repaint
                                 // reaches the screen, waits, hides it and pumps again. The wait
@@ -114,12 +114,12 @@ namespace LorlaRel.RENNORIX.WinForms
                                 for ( I = 1 ; I <= _times ; I ++ ) {
                                     System.Windows.Forms.Application
                                           .DoEvents() ;
-                                    ur.WTRN = ur.SelectionTransparency ;
+                                    ur.flashSelectionTransparency = ur.SelectionTransparency ;
                                     ur.ControlRepaint() ;
                                     System.Windows.Forms.Application
                                           .DoEvents() ;
                                     LorlaRel.RTL.__Global.Sleep( _delay ) ;
-                                    ur.WTRN = 0 ;
+                                    ur.flashSelectionTransparency = 0 ;
                                     ur.ControlRepaint() ;
                                     System.Windows.Forms.Application
                                           .DoEvents() ;
@@ -127,18 +127,18 @@ namespace LorlaRel.RENNORIX.WinForms
                                         LorlaRel.RTL.__Global.Sleep( _delay ) ;
                                 }
                             } finally {
-                                ur.FTRO = false ;
+                                ur.flashInProgress = false ;
                             }
                         } finally {
                         }
                     } finally {
                         // Cleanup order matters. The re-entry flag is cleared first. The temporary
-                        // renderer's context and RTRq are then released, and the temporary
+                        // renderer's context and flashContext are then released, and the temporary
                         // renderer is freed. Only after that is the saved renderer r put back and
                         // its context restored.
-                        ur.zTRS = false ;
+                        ur.paintInProgress = false ;
                         ur.fRenderer.ReleaseContext() ;
-                        ur.RTRq.Clear() ;
+                        ur.flashContext.Clear() ;
                         ;
                         var obj = (object)ur.fRenderer;
                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
