@@ -72,7 +72,7 @@ namespace Internal {
             try
             {
                // loop through the list outlets while it is not empty
-               while (!JFD.X8U(ctx._outlets))
+               while (!HydrologyUtils.IsQueueEmpty(ctx._outlets))
                {
                   // Cancelling returns at once; the finally block still frees the buffers and
                   // closes the event.
@@ -119,15 +119,15 @@ namespace Internal {
             ctx._flowAccLockEx = _flowAcc;
             ctx._streamLockEx = _stream;
             ctx.outlets_q = _outlets;
-            // Reset so cells the trace never reaches keep the value za8 leaves.
-            ctx._streamLockEx.za8();
+            // Reset so cells the trace never reaches keep the value Clear leaves.
+            ctx._streamLockEx.Clear();
             bool useMaxAccumulation = _method == MFI.AP;
             
             jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_UPSTREAM), ctx.outlets_q.Count, null );
 
             try 
             {
-               while (!JFD.X8U(ctx.outlets_q))
+               while (!HydrologyUtils.IsQueueEmpty(ctx.outlets_q))
                {
                   if( jDv.PushEvent() ) return ;
 
@@ -164,9 +164,9 @@ namespace Internal {
 
             try
             {
-               _basins.za8();
+               _basins.Clear();
 
-               while (!JFD.X8U(_outlets))
+               while (!HydrologyUtils.IsQueueEmpty(_outlets))
                {
                   if( jDv.PushEvent() ) return ;
 
@@ -183,7 +183,7 @@ namespace Internal {
                   {
                      int nextRow = 0;
                      int nextCol = 0;
-                     JFD.R8P(row, col, dir, ref nextRow, ref nextCol );
+                     HydrologyUtils.NeighbourCell(row, col, dir, ref nextRow, ref nextCol );
 
                      bool flowsIn;
                      int value = 0;
@@ -267,12 +267,12 @@ namespace Internal {
                            
                            // A negative side means the direction maps to no neighbour, so the cell
                            // is always an outlet.
-                           int side = JFD.C8j(dir);
+                           int side = HydrologyUtils.NeighbourIndex(dir);
 
                            if (side >= 0 )
                            {
-                              int nextCol = col + LorlaRel.RENNORIX.__Global.aey[side];
-                              int nextRow = row + LorlaRel.RENNORIX.__Global.qek[side];
+                              int nextCol = col + LorlaRel.RENNORIX.__Global.ySB[side];
+                              int nextRow = row + LorlaRel.RENNORIX.__Global.ISi[side];
 
                               bool flowsOn;
                               if(!_flowDir.IsInside(nextRow, nextCol))
@@ -636,9 +636,9 @@ namespace Internal {
                DRAROVEL_Shape shp ;
                DRAROVEL_Point pixelSize;
                			
-               pixelSize = _ctx._flowdirLockEx.HaP();
-               xmin = _ctx._flowdirLockEx.xaB().Extent.XMin;
-               ymax = _ctx._flowdirLockEx.xaB().Extent.YMax;
+               pixelSize = _ctx._flowdirLockEx.PixelSize;
+               xmin = _ctx._flowdirLockEx.Lock.Extent.XMin;
+               ymax = _ctx._flowdirLockEx.Lock.Extent.YMax;
                shp = _ctx._streamsVec.CreateShape(DRAROVEL_ShapeType.Arc);
                shp.Lock(DRAROVEL_Lock.Projection);
                shp.AddPart();
@@ -677,8 +677,8 @@ namespace Internal {
             for( int dir = 0; dir <= lastDir; dir++ )
             {
 
-               int x = _col + LorlaRel.RENNORIX.__Global.aey[dir];
-               int y = _row + LorlaRel.RENNORIX.__Global.qek[dir];
+               int x = _col + LorlaRel.RENNORIX.__Global.ySB[dir];
+               int y = _row + LorlaRel.RENNORIX.__Global.ISi[dir];
                 
                bool flowsIn;
                int value = 0;
@@ -782,7 +782,7 @@ namespace Internal {
                            _points.Add(LorlaRel.RTL.__Global.Point(_col, _row));
                            _points.Add(LorlaRel.RTL.__Global.Point(col, row));
                            HydrologyStreamProcessor.StoreFinalData(ref _ctx, order, _points);
-                           key = JFD.q8m(_row, _col);
+                           key = HydrologyUtils.CellKey(_row, _col);
 
                            DRAROVEL_Point3DInt next = LorlaRel.RENNORIX.__Global.GisPoint3DInt(col, row, order);
                            int visitCount = 0;
@@ -847,8 +847,8 @@ namespace Internal {
             for( int dir = 0; dir <= lastDir; dir++ )
             {
 
-               int col = _col + LorlaRel.RENNORIX.__Global.aey[dir];
-               int row = _row + LorlaRel.RENNORIX.__Global.qek[dir];
+               int col = _col + LorlaRel.RENNORIX.__Global.ySB[dir];
+               int row = _row + LorlaRel.RENNORIX.__Global.ISi[dir];
                
                bool flowsIn;
                int value = 0;
@@ -917,8 +917,8 @@ namespace Internal {
                if (i <= last)
                   do
                   {
-                     col = _col + LorlaRel.RENNORIX.__Global.aey[dirs[i]];
-                     row = _row + LorlaRel.RENNORIX.__Global.qek[dirs[i]]; 
+                     col = _col + LorlaRel.RENNORIX.__Global.ySB[dirs[i]];
+                     row = _row + LorlaRel.RENNORIX.__Global.ISi[dirs[i]]; 
 
                      if (_useMaxAccumulation)
                      {
