@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
         FColor          = DRAROVEL_Color.Yellow      ;
         FPattern        = DRAROVEL_BrushStyle.Clear ;
         FOutlineStyle   = DRAROVEL_PenStyle.Clear;
-        z5F3            = "";
+        FOutlineStyleAsText = "";
         FOutlineWidth   = 1;
         FOutlineWidthAsText = "";
         FOutlineColor   = DRAROVEL_Color.Black;
@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX
         if (( ffont == null ))
         {
           ffont = new DRAROVEL_ParamsLabelFont();
-          ffont.N5sk = this;
+          ffont.FParent = this;
         }
         return ffont;
       }
@@ -627,8 +627,8 @@ namespace LorlaRel.RENNORIX
       {
         var _this = this ;
         DRAROVEL_ParamsVector result;
-        if (!( _vector == null ) &&
-          !( (_vector as DRAROVEL_ParamsSectionVector).feditinglayer == null )) 
+        if (!( owner == null ) &&
+          !( (owner as DRAROVEL_ParamsSectionVector).feditinglayer == null )) 
         {
           var w = _this.v575() ;
           if ( ( w.labeledit == null ) )
@@ -645,6 +645,17 @@ namespace LorlaRel.RENNORIX
     #endregion Clone
 
     #region Load/SaveConfig
+
+      // Setters that __Global.cVC hands the bitmaps read from a configuration to.
+      internal void readBitmapEvent( DRAROVEL_Bitmap _bitmap )
+      {
+        Bitmap = _bitmap ;
+      }
+
+      internal void readOutlineBitmapEvent( DRAROVEL_Bitmap _bitmap )
+      {
+        OutlineBitmap = _bitmap ;
+      }
 
       /// <inheritdoc/>
       public override void LoadFromConfig( DRAROVEL_ConfigAbstract _cfg)

@@ -1008,7 +1008,7 @@ namespace LorlaRel.RENNORIX
 			else
 				pos = _pos ;
 
-			e5hr() ;
+			makeEditable() ;
 
 			// The extent is updated per point only when unlocked. Under a lock it is left to be
 			// settled later.
@@ -1041,7 +1041,7 @@ namespace LorlaRel.RENNORIX
 			else
 				pos = _pos ;
 
-			e5hr() ;
+			makeEditable() ;
 
 			if ( FLock == DRAROVEL_Lock.None )
 				setExtentByPoint3D( _ptg ) ;
@@ -1078,7 +1078,7 @@ namespace LorlaRel.RENNORIX
 			else
 				l_var.ipos = _pos ;
 
-			e5hr() ;
+			makeEditable() ;
 			l_var.maxpart = GetNumParts() - 1 ;
 			if ( FLock == DRAROVEL_Lock.None )
 				setExtentByPoint( _ptg ) ;
@@ -1116,7 +1116,7 @@ namespace LorlaRel.RENNORIX
 			else
 				l_var.ipos = _pos ;
 
-			e5hr() ;
+			makeEditable() ;
 			l_var.maxpart = GetNumParts() - 1 ;
 			if ( FLock == DRAROVEL_Lock.None )
 				setExtentByPoint3D( _ptg ) ;

@@ -85,8 +85,8 @@ namespace LorlaRel.RENNORIX
       {
         Result = new DRAROVEL_ShapePoint( null, null, false, Uid, Layer );
 
-        CopyAttributesTo( this, Result );
-        CopyParamsTo    ( this, Result );
+        copyMappedFields( this, Result );
+        copyParams      ( this, Result );
         // The copy is built under a lock so that AddPoint does not widen the layer extent or touch
         // the index during construction.
         if ( _lockInternal2 )
@@ -114,8 +114,8 @@ namespace LorlaRel.RENNORIX
         // Unlike the 2D variant, this passes Dimension so the copy allocates room for Z and M.
         Result = new DRAROVEL_ShapePoint( null, null, false, Uid, Layer, Dimension );
 
-        CopyAttributesTo( this, Result );
-        CopyParamsTo    ( this, Result );
+        copyMappedFields( this, Result );
+        copyParams      ( this, Result );
         if ( _lockInternal2 )
             Result.Lock( DRAROVEL_Lock.Internal2 );
         else
