@@ -36,7 +36,7 @@ namespace LorlaRel.RENNORIX
 			// FreeObject takes an object by reference, so the field passes through a local and is
 			// written back afterwards.
 			object _dummy1 = fPixel;
-			__Global.FreeObject( ref _dummy1 );
+			LorlaRel.RTL.__Global.FreeObject( ref _dummy1 );
 			fPixel = (DRAROVEL_ParamsPixel)_dummy1;
 			base.doDestroy();
 		}
@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
 				// is never freed.
 				if ( _src != _source ) {
 					object _dummy2 = _src;
-					__Global.FreeObject( ref _dummy2 );
+					LorlaRel.RTL.__Global.FreeObject( ref _dummy2 );
 					_src = (TPersistent)_dummy2 ;
 				}
 			}

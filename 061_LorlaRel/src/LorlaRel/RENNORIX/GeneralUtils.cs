@@ -47,6 +47,14 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
+		/// Exchanges the red and blue channels (RGB and BGR order); alpha and green stay.
+		/// </summary>
+		private static void swapcolor(ref DRAROVEL_Color _color)
+		{
+			_color = DRAROVEL_Color.FromARGB(_color.A, _color.B, _color.G, _color.R);
+		}
+
+		/// <summary>
 		/// A colour written with ':' is swapped only for BGR lists; one starting with '$' or a
 		/// digit is swapped only for RGB lists; any other form is always swapped.
 		/// </summary>

@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX
             // added.
             int pos = 0;
 
-            if( !FindItem( _obj.UID, ref pos ) )
+            if( !FindItem( _obj.ObjectId, ref pos ) )
                 Insert(pos, _obj);
         }
 
@@ -62,9 +62,9 @@ namespace LorlaRel.RENNORIX
                 // Midpoint of l and h; for l 4 and h 9 this probes index 6.
                 _ipos = (h + l) / 2;
                 // Every item is assumed to be a DRAROVEL_NetworkObject; any other type gives null here
-                // and the UID read throws.
+                // and the ObjectId read throws.
                 var obj = (this[_ipos] as DRAROVEL_NetworkObject);
-                uint uiX = obj.UID ;
+                uint uiX = obj.ObjectId ;
                 if (uiX < _id)
                 {
                     l = _ipos + 1;
