@@ -1421,7 +1421,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Bitmap factory.
         /// </summary>
-        public DRAROVEL_BitmapFactory BitmapFactory { get { return a5fh; } set { a5fh = value; } }
+        public DRAROVEL_BitmapFactory BitmapFactory { get { return bitmapFactory; } set { bitmapFactory = value; } }
 
         /// <inheritdoc cref="DRAROVEL_ParamsSectionPixel.GridOperationEvent"/>
         /// <example>

@@ -626,7 +626,7 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// When either string passes oSU, the two are compared by the integer oSU writes out (0 for
+        /// When either string reads as an integer (TryStrToInt), the two are compared by that integer (0 for
         /// one that fails); only when both fail are they compared as text.
         /// </summary>
         internal static int CompareStringItems(Object v1, Object v2)
@@ -635,8 +635,8 @@ namespace LorlaRel.RENNORIX
             string v2FString = (v2 as T_stringsItem).FString;
             int w1 = 0;
             int w2 = 0;
-            bool isValidStringItem1 = oSU(v1FString, ref w1);
-            bool isValidStringItem2 = oSU(v2FString, ref w2);
+            bool isValidStringItem1 = LorlaRel.RTL.__Global.TryStrToInt(v1FString, ref w1);
+            bool isValidStringItem2 = LorlaRel.RTL.__Global.TryStrToInt(v2FString, ref w2);
 
             if (isValidStringItem1 || isValidStringItem2)
             {

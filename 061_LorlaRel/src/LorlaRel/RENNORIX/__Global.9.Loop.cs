@@ -69,10 +69,10 @@ namespace LorlaRel.RENNORIX
         /// <param name="inNode">node to be cleared</param>
         internal static void Oqa(DRAROVEL_NetworkNode inNode)
         {
-            inNode.VMS = 0; 
-            inNode.KMO = GIS_MAX_DOUBLE;
-            inNode.dMX = GIS_MAX_DOUBLE;
-            inNode.fMR = DRAROVEL_NetworkCandidate.Not;
+            inNode.FCurrentLink = 0; 
+            inNode.FCurrentCost = GIS_MAX_DOUBLE;
+            inNode.FHeuristicCost = GIS_MAX_DOUBLE;
+            inNode.FCurrentState = DRAROVEL_NetworkCandidate.Not;
         }
 
         /// <summary>
