@@ -270,45 +270,45 @@ namespace LorlaRel.RENNORIX
       DRAROVEL_ShapeMultiPatch oSource,
       DRAROVEL_ShapeMultiPatch oTarget)
     {
-      if (oTarget.B5wD == null)
-        oTarget.B5wD = new DRAROVEL_Materials();
+      if (oTarget.__ml == null)
+        oTarget.__ml = new DRAROVEL_Materials();
 
-      if (oTarget.Y5wa == null)
-        oTarget.Y5wa = new DRAROVEL_Textures();
+      if (oTarget.__tm == null)
+        oTarget.__tm = new DRAROVEL_Textures();
 
-      if (oTarget.v5wj == null)
-        oTarget.v5wj = new DRAROVEL_Normals();
+      if (oTarget.__nm == null)
+        oTarget.__nm = new DRAROVEL_Normals();
 
-      if (oTarget.o5wF == null)
-        oTarget.o5wF = new DRAROVEL_PartDescriptors();
+      if (oTarget.__pd == null)
+        oTarget.__pd = new DRAROVEL_PartDescriptors();
 
       if (oSource.HasMaterials)
       {
-        oTarget.B5wD.Assign(oSource.Materials);
-        oTarget.A5w2 = true;
+        oTarget.__ml.Assign(oSource.Materials);
+        oTarget.__materials = true;
       }
 
       if (oSource.HasTextures)
       {
-        oTarget.Y5wa.Assign(oSource.Textures);
-        oTarget.W5w7 = true;
+        oTarget.__tm.Assign(oSource.Textures);
+        oTarget.__textures = true;
       }
 
       if (oSource.HasNormals)
       {
-        oTarget.v5wj.Assign(oSource.Normals);
-        oTarget.a5wM = true;
+        oTarget.__nm.Assign(oSource.Normals);
+        oTarget.__normals = true;
       }
 
       if (oSource.HasPartDescriptors)
       {
-        oTarget.o5wF.Assign(oSource.PartDescriptors);
+        oTarget.__pd.Assign(oSource.PartDescriptors);
         oTarget.HasPartDescriptors = true;
       }
 
       if (oSource.HasVertexColors)
       {
-        oTarget.c5ws.Assign(oSource.VertexColors);
+        oTarget.__vc.Assign(oSource.VertexColors);
         oTarget.HasVertexColors = true;
       }
     }

@@ -285,7 +285,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
                         statistic = dStatisticResults[statisticName];
                         // The progress threshold is turned off on each result, so every step is
                         // reported through the forwarding handler.
-                        statistic.bBusyEvent.UseProgressThreshold = false;
+                        statistic.XBusyEvent.UseProgressThreshold = false;
                         result = statistic.Calculate();
                         if (result)
                         {
