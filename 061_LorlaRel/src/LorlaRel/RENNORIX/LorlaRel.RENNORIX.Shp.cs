@@ -748,6 +748,14 @@ namespace LorlaRel.RENNORIX
                                               bool      _rule        ) {
 	     return GetFieldEx( _name, 0, _rule ) ;
 	 }
+	 // Field name that GetFieldEx and SetField look up.
+	 internal struct Enc {
+	     public string _name ;
+	 }
+	 // True when the looked-up name is the given special field (names compare case-insensitively).
+	 internal static bool MatchFieldName( ref Enc _enc, string _field ) {
+	     return CompareText( _enc._name, _field ) == 0 ;
+	 }
 	 /* <summary>
 				 * Returns value of a specified attribute.
 				 * </summary>
@@ -913,7 +921,7 @@ namespace LorlaRel.RENNORIX
 				 */
 	 public void SetField(        string    _name        ,
                                    object    _val          ) {
-	     var enc = default( SetEnc ) ;
+	     var enc = default( Enc ) ;
 	     enc._name = _name ;
 	     Object res      ;
 	     int    index    ;

@@ -239,6 +239,38 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Name being checked by GisNormalizedSQLName and its first character.
+        /// </summary>
+        internal struct SqlNameState
+        {
+            internal string tmpname ;
+            internal char   c ;
+        }
+
+        /// <summary>
+        /// A regular SQL name is a letter followed by letters, digits and underscores (the SQL
+        /// standard's regular identifier); a name already delimited by double quotes or square
+        /// brackets counts as regular too.
+        /// </summary>
+        internal static bool IsRegularSQLName( ref SqlNameState state )
+        {
+            string name = state.tmpname ;
+            int last = name.Length - 1 ;
+            if ( state.c == '"' )
+              return ( last > 0 ) && ( name[ last ] == '"' ) ;
+            if ( state.c == '[' )
+              return ( last > 0 ) && ( name[ last ] == ']' ) ;
+            for ( int i = 1 ; i <= last ; i++ )
+            {
+              char ch = name[ i ] ;
+              if ( !( ( ch >= 'A' && ch <= 'Z' ) || ( ch >= 'a' && ch <= 'z' ) ||
+                      ( ch >= '0' && ch <= '9' ) || ( ch == '_' ) ) )
+                return false ;
+            }
+            return true ;
+        }
+
+        /// <summary>
         /// Returns the trimmed name as it is when it is a regular SQL name; otherwise it is wrapped
         /// in square brackets. Empty or blank input returns an empty string.
         /// </summary>
@@ -724,7 +756,7 @@ namespace LorlaRel.RENNORIX
         public static bool GisIsMetricSystem (
           )
           { bool result ;
-            result = Global.IsMetricSystem();
+            result = System.Globalization.RegionInfo.CurrentRegion.IsMetric;
             return result ;
           }
 
