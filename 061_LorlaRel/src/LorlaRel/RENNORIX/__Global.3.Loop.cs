@@ -608,6 +608,48 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Splits angle text as FormatAngleText writes it (e.g. "12° 34' 56.7\" N", "-12:34:56") into
+        /// up to three numbers - degrees, minutes, seconds - separated by anything else than digits
+        /// and the decimal point. The sign is a leading '+' or '-', or a letter before or after the
+        /// numbers (returned upper-cased), else ' '. A fourth number or a second sign raises.
+        /// </summary>
+        internal static void DecodeStrToAngle( string _txt, ref double _deg, ref double _min,
+                                               ref double _sec, ref char _sign )
+        {
+          double[] parts = new double[ 3 ] ;
+          int count = 0 ;
+          int i = 0 ;
+          _sign = ' ' ;
+          while ( i < _txt.Length )
+          {
+            char ch = _txt[ i ] ;
+            if ( ( ch >= '0' && ch <= '9' ) || ch == '.' )
+            {
+              int start = i ;
+              while ( i < _txt.Length && ( ( _txt[ i ] >= '0' && _txt[ i ] <= '9' ) || _txt[ i ] == '.' ) )
+                i++ ;
+              if ( count == 3 )
+                throw new FormatException( _txt ) ;
+              parts[ count++ ] = double.Parse( _txt.Substring( start, i - start ),
+                                               System.Globalization.CultureInfo.InvariantCulture ) ;
+              continue ;
+            }
+            if ( ch == '+' || ch == '-' || char.IsLetter( ch ) )
+            {
+              if ( _sign != ' ' )
+                throw new FormatException( _txt ) ;
+              _sign = char.ToUpperInvariant( ch ) ;
+            }
+            i++ ;
+          }
+          if ( count == 0 )
+            throw new FormatException( _txt ) ;
+          _deg = parts[ 0 ] ;
+          _min = parts[ 1 ] ;
+          _sec = parts[ 2 ] ;
+        }
+
+        /// <summary>
         /// Parses text to an angle in radians; any parse failure, unknown sign character or
         /// out-of-range value is rethrown as a single invalid-coordinate exception carrying the
         /// original text.
