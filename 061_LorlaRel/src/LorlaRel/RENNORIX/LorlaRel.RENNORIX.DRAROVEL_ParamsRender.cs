@@ -878,9 +878,9 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsVector vv ;
 
-			if ( this.layerPtr != null && ( ( DRAROVEL_ParamsSectionVector )this.layerPtr ).NextParams != null )
+			if ( this.owner != null && ( ( DRAROVEL_ParamsSectionVector )this.owner ).NextParams != null )
 			{
-				var tpar = LorlaRel.RENNORIX.DRAROVEL_Utils.As<DRAROVEL_ParamsSectionVector>(this.layerPtr);
+				var tpar = this.owner as DRAROVEL_ParamsSectionVector;
 				// The clone is made only once per section, so repeated setter calls all hit the
 				// same copy.
 				if ( tpar.match == null )
@@ -1047,8 +1047,8 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsRender lpar = this ;
 
 			DRAROVEL_Config config = _cfg as DRAROVEL_Config;
-			// iniFile refers to the config only while loading and is cleared at the end.
-			iniFile = _cfg as DRAROVEL_Config;
+			// oCfgBkp refers to the config only while loading and is cleared at the end.
+			oCfgBkp = _cfg as DRAROVEL_Config;
 
 			if ( DRAROVEL_ConfigUtils.IsProject( _cfg ) )
 			{
@@ -1099,7 +1099,7 @@ namespace LorlaRel.RENNORIX
                 lpar.ColorRamp = config.ReadColorRamp("Render.ColorRamp", lpar.ColorRamp);
 			}
 			
-			iniFile = null ;
+			oCfgBkp = null ;
 		}
 
 		/// <summary>

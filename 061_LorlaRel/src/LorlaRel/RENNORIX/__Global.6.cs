@@ -24,6 +24,10 @@ namespace LorlaRel.RENNORIX
         // This variable is not used in a multithreaded environment.
         // (Not a problem!)
         internal static System.Boolean isSelfRendererRegistred;
+
+        // Default of a new coordinate system's IgnoreVertCS; the metadata entry
+        // DRAROVEL_CSCoordinateSystem.IgnoreVertCS sets it.
+        internal static System.Boolean IGNORE_VERTCS;
         #region Properties
 
         #endregion
