@@ -883,19 +883,19 @@ namespace LorlaRel.RENNORIX
 			// of 0 to 500 gives 5e-5. An empty range (min above max) uses 1e-7.
 			if (FMinZ > FMaxZ)
 			{
-				p5fI = 1e-7f;
+				FZTolerance = 1e-7f;
 			}
 			else if (FMinZ == 0)
 			{
-				p5fI = (float)(LorlaRel.RTL.__Global.Abs(FMaxZ) * 1.000000011686097E-7);
+				FZTolerance = (float)(LorlaRel.RTL.__Global.Abs(FMaxZ) * 1.000000011686097E-7);
 			}
 			else if (FMaxZ == 0)
 			{
-				p5fI = (float)(LorlaRel.RTL.__Global.Abs(FMinZ) * 1.000000011686097E-7);
+				FZTolerance = (float)(LorlaRel.RTL.__Global.Abs(FMinZ) * 1.000000011686097E-7);
 			}
 			else
 			{
-				p5fI = (float)(LorlaRel.RTL.__Global.Min(LorlaRel.RTL.__Global.Abs(FMinZ), LorlaRel.RTL.__Global.Abs(FMaxZ)) * 1.000000011686097E-7);
+				FZTolerance = (float)(LorlaRel.RTL.__Global.Min(LorlaRel.RTL.__Global.Abs(FMinZ), LorlaRel.RTL.__Global.Abs(FMaxZ)) * 1.000000011686097E-7);
 			}
 		}
 

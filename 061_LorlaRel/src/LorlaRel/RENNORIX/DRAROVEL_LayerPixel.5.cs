@@ -246,7 +246,7 @@ namespace LorlaRel.RENNORIX
                     minVal=ctx.self.altitudeZones[mid].MinVal;
                     maxVal=ctx.self.altitudeZones[mid].MaxVal;
                     // unchanged value
-                    if(__Global.GisIsSameValue(minVal,maxVal,ctx.self.p5fI)&&__Global.GisIsSameValue(minVal,val,ctx.self.p5fI)){below=false;above=false;break;}
+                    if(__Global.GisIsSameValue(minVal,maxVal,ctx.self.FZTolerance)&&__Global.GisIsSameValue(minVal,val,ctx.self.FZTolerance)){below=false;above=false;break;}
                     // The search needs zones sorted ascending and not overlapping. Each zone runs
                     // from MinVal inclusive to MaxVal exclusive.
                     below=val<minVal;above=val>=maxVal;
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
                 DRAROVEL_Color res;
                 // The top of the last zone counts as inside it, so the maximum value still gets a
                 // colour.
-                if((!below&&!above)||(__Global.GisIsSameValue(val,maxVal,ctx.self.p5fI)&&(mid==last)))
+                if((!below&&!above)||(__Global.GisIsSameValue(val,maxVal,ctx.self.FZTolerance)&&(mid==last)))
                 {
                     // The matched index goes back to the caller as the next hint. When no zone
                     // matches and the loop ran, idx ends as -1.

@@ -25,6 +25,11 @@ namespace LorlaRel.RENNORIX
         protected internal DRAROVEL_ShapePolygon FCuttingPolygon;
         protected internal float FMinZ;
         protected internal float FMaxZ;
+        /// <summary>
+        ///   Tolerance for comparing Z values of the grid: about 1e-7 of the Z range's smaller
+        ///   non-zero bound (set where FMinZ and FMaxZ are settled).
+        /// </summary>
+        internal float FZTolerance;
         protected internal float FMinThresholdZ;
         protected internal float FMaxThresholdZ;
         protected internal bool FIsGridImage;
