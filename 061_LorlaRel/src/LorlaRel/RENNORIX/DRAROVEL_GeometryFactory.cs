@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
         /// </returns>
         public static DRAROVEL_Shape GisCreateShapeFromShapeEx(DRAROVEL_Bytes _ptr)
         {
-            LorlaRel.RTL.DRAROVEL_Material LMaterial = default(LorlaRel.RTL.DRAROVEL_Material);
+            DRAROVEL_Material LMaterial = default(DRAROVEL_Material);
 
             ShapeTypeInfo      lvar;
             double   lx;
@@ -98,15 +98,15 @@ namespace LorlaRel.RENNORIX
             if ( lvar.shapetype == 0 )
                 return res;
 
-            lvar.hasZ = R5WT( ref lvar, 0x80000000 );
-            lvar.hasM = R5WT( ref lvar, 0x40000000 );
+            lvar.hasZ = HasShapeTypeFlag( ref lvar, 0x80000000 );
+            lvar.hasM = HasShapeTypeFlag( ref lvar, 0x40000000 );
 
             if ( ( lvar.shapetype == 1 ) || ( lvar.shapetype == 21 ) || ( lvar.shapetype == 11 ) ||
                  ( lvar.shapetype == 9 ) || ( (lvar.shapetype & 0xFF) == 52 ))
             {
                 lvar.hasZ = lvar.hasZ || ( lvar.shapetype == 11  ) || ( lvar.shapetype == 9 );
                 lvar.hasM = lvar.hasM || ( lvar.shapetype == 21  ) || ( lvar.shapetype == 11 );
-                res = new DRAROVEL_ShapePoint( x5Wc( ref lvar ) );
+                res = new DRAROVEL_ShapePoint( GetDimensionType( ref lvar ) );
 
                 res.Lock( DRAROVEL_Lock.Internal );
                 res.AddPart();
@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX
                 lvar.hasZ = lvar.hasZ || ( lvar.shapetype == 18 ) || ( lvar.shapetype == 20 );
                 lvar.hasM = lvar.hasM || ( lvar.shapetype == 28 ) || ( lvar.shapetype == 18 );
                 res =
-                   new DRAROVEL_ShapeMultiPoint( x5Wc( ref lvar ) );
+                   new DRAROVEL_ShapeMultiPoint( GetDimensionType( ref lvar ) );
 
                 res.Lock( DRAROVEL_Lock.Internal );
                 res.AddPart();
@@ -190,18 +190,18 @@ namespace LorlaRel.RENNORIX
                 lvar.hasM = lvar.hasM ||
                             ( lvar.shapetype == 23 ) || ( lvar.shapetype == 13 ) ||
                             ( lvar.shapetype == 25 ) || ( lvar.shapetype == 15 );
-                r = R5WT( ref lvar, 0x20000000 );
+                r = HasShapeTypeFlag( ref lvar, 0x20000000 );
 
                 if ( ( lvar.shapetype == 3 ) || ( lvar.shapetype == 23 ) ||
                      ( lvar.shapetype == 13 ) || ( lvar.shapetype == 10 ) ||
                       ((lvar.shapetype & 0xFF) == 50 ))
                     res = new DRAROVEL_ShapeArc(
-                               x5Wc( ref lvar )
+                               GetDimensionType( ref lvar )
                               );
 
                 else
                     res = new DRAROVEL_ShapePolygon(
-                               x5Wc( ref lvar )
+                               GetDimensionType( ref lvar )
                               );
 
                 res.Lock( DRAROVEL_Lock.Internal );
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
                                   {
                                     p = __Global.GisPoint( curvetab[cid].i5W0, curvetab[cid].c5W3 );
                                     radx = __Global.GisPoint2Point( lastp, p );
-                                    E5WO( ref lvar,
+                                    StrokeArcSegment( ref lvar,
                                           res, lastp,
                                           __Global.GisPoint( lx, ly ),
                                           __Global.GisPoint( curvetab[cid].i5W0, curvetab[cid].c5W3 ),
@@ -411,7 +411,7 @@ namespace LorlaRel.RENNORIX
                                   cps[3] = __Global.GisPoint(lx, ly);
 
                                   for (t=0.1; t <= 1.0; t+= 0.1)
-                                      res.AddPoint(W5WS( ref lvar, t, cps ));
+                                      res.AddPoint(BezierPoint( ref lvar, t, cps ));
                                 break;
 
                                 case 5: //EllipticArc
@@ -452,13 +452,13 @@ namespace LorlaRel.RENNORIX
             {
                 lvar.hasZ = lvar.hasZ || ( lvar.shapetype == 32 ) || ( lvar.shapetype == 31 );
                 lvar.hasM = lvar.hasM || ( lvar.shapetype == 31 );
-                m = R5WT( ref lvar, 0x10000000 );
-                w = R5WT( ref lvar, 0x8000000);
-                z = R5WT( ref lvar, 0x4000000);
-                r = R5WT( ref lvar, 0x1000000);
+                m = HasShapeTypeFlag( ref lvar, 0x10000000 );
+                w = HasShapeTypeFlag( ref lvar, 0x8000000);
+                z = HasShapeTypeFlag( ref lvar, 0x4000000);
+                r = HasShapeTypeFlag( ref lvar, 0x1000000);
 
                 res = new DRAROVEL_ShapeMultiPatch(
-                           x5Wc( ref lvar )
+                           GetDimensionType( ref lvar )
                           );
                 res.Lock( DRAROVEL_Lock.Internal );
 
