@@ -575,7 +575,7 @@ namespace LorlaRel.RENNORIX
                                   _ptr.ReadInt32( 44 + ( i * 4 ) );
                      pointidx = _ptr.ReadInt32(44 + (i * 4));
 
-                     res.SetPartType( i, (RTL.DRAROVEL_PartType)(_ptr.ReadInt32( partidx + ( i * 4 ) ) & 0xF) );
+                     res.SetPartType( i, (DRAROVEL_PartType)(_ptr.ReadInt32( partidx + ( i * 4 ) ) & 0xF) );
                      ((DRAROVEL_ShapeMultiPatch)res).PartDescriptors[i] =
                             __Global.GisPartDescriptor( (int)( _ptr.ReadInt32( partidx + ( i * 4 ) ) & 0xF),
                                                         (int)( (_ptr.ReadInt32( partidx + ( i * 4 ) ) >> 4) & 0x3F),
