@@ -101,12 +101,12 @@ namespace LorlaRel.RENNORIX {
           // list, and only then does the parent section itself count as the root. The result is
           // null if there is no parent and the list is empty.
           if (
-              parent != null && (parent as DRAROVEL_ParamsSection).A572
-              != null && (parent as DRAROVEL_ParamsSection).A572.Count > 0
+              parent != null && (parent as DRAROVEL_ParamsSection).oOwner
+              != null && (parent as DRAROVEL_ParamsSection).oOwner.Count > 0
           ){
-            result = (parent as DRAROVEL_ParamsSection).A572[ 0 ];
-          } else if ( A572 != null && A572.Count > 0 ) {
-            result = A572[ 0 ];
+            result = (parent as DRAROVEL_ParamsSection).oOwner[ 0 ];
+          } else if ( oOwner != null && oOwner.Count > 0 ) {
+            result = oOwner[ 0 ];
           } else {
             result = parent as DRAROVEL_ParamsSection ;
           }
