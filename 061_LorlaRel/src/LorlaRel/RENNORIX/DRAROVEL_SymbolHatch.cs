@@ -26,7 +26,7 @@ namespace LorlaRel.RENNORIX
 		protected internal override int getSymSize( )
 		{
 			int res;
-			res = (int)( LorlaRel.RTL.__Global.RoundS( Scale ) );
+			res = (int)( LorlaRel.RTL.__Global.RoundS( FScale ) );
 			return res;
 		}
 
@@ -128,7 +128,7 @@ namespace LorlaRel.RENNORIX
 			int i;
 			int len;
 			DRAROVEL_RendererAbstract s = _renderer as DRAROVEL_RendererAbstract;
-			s.CanvasPen.Color = activeOutlineColor;
+			s.CanvasPen.Color = FColor2;
 			s.CanvasPen.Style  = DRAROVEL_PenStyle.Solid;
 			s.CanvasPen.Width  = Math.Max( 1, activeOutlineWidth );
 
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 		{
 			int i;
 			for ( i = 0; i <= ( hpattern == null ? 0 : ((Array)hpattern).Length ) - 1; i ++ )
-				drawPattern( upR, LorlaRel.RTL.__Global.RectF( 0, 0, _x, _y ), hpattern[i].Angle + LorlaRel.RTL.__Global.RadToDeg(angle), activeSize, hpattern[i].Base, hpattern[i].Offset, hpattern[i].Dash  );
+				drawPattern( FRenderer, LorlaRel.RTL.__Global.RectF( 0, 0, _x, _y ), hpattern[i].Angle + LorlaRel.RTL.__Global.RadToDeg(FAngle), activeSize, hpattern[i].Base, hpattern[i].Offset, hpattern[i].Dash  );
 			
 		}
 
@@ -373,7 +373,7 @@ namespace LorlaRel.RENNORIX
 			state._sym = _sym;
 			state.rct = LorlaRel.RTL.__Global.Rect( 0, 0, _viewer.ViewerParent.ControlCanvasWidth( ), _viewer.ViewerParent.ControlCanvasHeight( ) );
 
-			LorlaRel.RTL.__Global.SinCos( (float)_sym.angle, ref sin, ref cos );
+			LorlaRel.RTL.__Global.SinCos( (float)_sym.FAngle, ref sin, ref cos );
 
 			szeX = cos * _sym.getRealSymWidth( );
 			szeY = sin * _sym.getRealSymHeight( );
@@ -401,7 +401,7 @@ namespace LorlaRel.RENNORIX
 					state.y = k * sin + _drawbuf[j].Y;
 					if ( linePointInRect( ref state ) )
 					{
-						_sym.prepareRotate( (float)(angle_radian + _sym.angle), false );
+						_sym.prepareRotate( (float)(angle_radian + _sym.FAngle), false );
 						_sym.Draw( state.x, state.y );
 					}
 					c2 = c2 + c1;
@@ -440,7 +440,7 @@ namespace LorlaRel.RENNORIX
 			state.last_pos = 0;
 			id = 0;
 			state.pt1 = __Global.GisPoint( _drawbuf[0].X, _drawbuf[0].Y );
-			rc = _sym.activeOutlineColor;
+			rc = _sym.FColor2;
 
 			int[] a = ( _sym as DRAROVEL_SymbolLine ).lnPattern;
 

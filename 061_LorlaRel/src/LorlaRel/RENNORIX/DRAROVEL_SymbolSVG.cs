@@ -246,19 +246,19 @@ namespace LorlaRel.RENNORIX
 		public override void Draw(int _x, int _y)
 		{
 			// Nothing is drawn below a scale of one.
-			if (Scale < 1d)
+			if (FScale < 1d)
 				return;
-			( (DRAROVEL_FileSVG)upST ).Draw( upR as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.Point( _x, _y ), FOffset, Width, Height, activeColor,
-											activeSize, activeAngle, activeOutlineColor, Transparency );
+			( (DRAROVEL_FileSVG)upST ).Draw( FRenderer as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.Point( _x, _y ), FOffset, Width, Height, FColor1,
+											activeSize, FAngle, FColor2, Transparency );
 		}
 
 		/// <inheritdoc/>
 		public override void Draw(float _x, float _y)
 		{
-			if (Scale < 1d)
+			if (FScale < 1d)
 				return;
-			( (DRAROVEL_FileSVG)upST ).Draw( upR as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.PointF( _x, _y ), LorlaRel.RTL.__Global.PointF( FOffset.X, FOffset.Y ), Width, Height, activeColor,
-											activeSize, activeAngle, activeOutlineColor, Transparency );
+			( (DRAROVEL_FileSVG)upST ).Draw( FRenderer as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.PointF( _x, _y ), LorlaRel.RTL.__Global.PointF( FOffset.X, FOffset.Y ), Width, Height, FColor1,
+											activeSize, FAngle, FColor2, Transparency );
 		}
 
 		#endregion public methods
