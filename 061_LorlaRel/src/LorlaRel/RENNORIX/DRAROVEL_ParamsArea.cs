@@ -946,12 +946,12 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 
 					cfg.WriteInteger( "Area.SymbolSize",
-									 __Global.ToInt32( root.SymbolSize ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.SymbolSize ),
 									 def.SymbolSize
 								   ) ;
 
 					cfg.WriteInteger( "Area.SymbolGap",
-									 __Global.ToInt32( root.SymbolGap ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.SymbolGap ),
 									 def.SymbolGap
 								   ) ;
 
@@ -970,21 +970,21 @@ namespace LorlaRel.RENNORIX
 					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineStyleEx", FOutlineStyleField ) ;
 
 					cfg.WriteInteger ( "Area.OutlineWidth",
-									 __Global.ToInt32( root.OutlineWidth ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OutlineWidth ),
 									 def.OutlineWidth
 								   ) ;
 
 					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineWidthEx", FOutlineWidthField ) ;
 
 					cfg.WriteInteger ( "Area.OffsetX",
-									 __Global.ToInt32( root.OffsetX ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OffsetX ),
 									 def.OffsetX
 								   ) ;
 
 					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetXEx", FOffsetXField ) ;
 
 					cfg.WriteInteger ( "Area.OffsetY",
-									 __Global.ToInt32( root.OffsetY ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OffsetY ),
 									 def.OffsetY
 								   ) ;
 
@@ -1018,7 +1018,7 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 
 					cfg.WriteInteger( "Area.OutlineGap",
-									 __Global.ToInt32( root.OutlineSymbolGap ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OutlineSymbolGap ),
 									 def.OutlineSymbolGap
 								   ) ;
 
@@ -1028,7 +1028,7 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 
 					cfg.WriteInteger ( "Area.SmartSize",
-									 __Global.ToInt32( root.SmartSize ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.SmartSize ),
 									 def.SmartSize
 								   ) ;
 

@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.StyleEx", linestyleEx );
                  cfg.WriteInteger ( "Line.Width",
-                                    __Global.ToInteger( prms.Width ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.Width ),
                                     line.Width
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.WidthEx", widthEx );
@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
                                     line.Symbol
                                   );
                  cfg.WriteInteger ( "Line.SymbolGap",
-                                    __Global.ToInteger( prms.SymbolGap ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.SymbolGap ),
                                     line.SymbolGap
                                   );
                  cfg.WriteFloat   ( "Line.SymbolRotate",
@@ -675,17 +675,17 @@ namespace LorlaRel.RENNORIX
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineStyleEx", FOutlineStyleField );
                  cfg.WriteInteger ( "Line.OutlineWidth",
-                                    __Global.ToInteger( prms.OutlineWidth ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.OutlineWidth ),
                                     line.OutlineWidth
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineWidthEx", FOutlineWidthField );
                  cfg.WriteInteger ( "Line.OffsetX",
-                                    __Global.ToInteger( prms.OffsetX ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.OffsetX ),
                                     line.OffsetX
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetXEx", FOffsetXField );
                  cfg.WriteInteger ( "Line.OffsetY",
-                                    __Global.ToInteger( prms.OffsetY ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.OffsetY ),
                                     line.OffsetY
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetYEx", FOffsetYField );
@@ -707,7 +707,7 @@ namespace LorlaRel.RENNORIX
                                     line.OutlinePattern
                                   );
                  cfg.WriteInteger ( "Line.SmartSize",
-                                    __Global.ToInteger( prms.SmartSize ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.SmartSize ),
                                     line.SmartSize
                                   );
                  // The field name is written only for the form that LoadFromConfig rebuilds:
