@@ -805,6 +805,24 @@ namespace LorlaRel.RENNORIX
             return res ;
         }
         /// <summary>
+        /// Read a little-endian uint 32bit from object pointer+(beginbyte)
+        /// </summary>
+        internal static UInt32 GisWkbReadUInt32Le( ref WkbReaderState _info )
+        {
+            var buffer = new byte[4] ;
+            __Global.GisWkbReadBytes(_info._wkb, ref _info.vr_off, ref buffer, (uint)buffer.Length) ;
+            return (UInt32)( buffer[0] | ( buffer[1] << 8 ) | ( buffer[2] << 16 ) | ( buffer[3] << 24 ) ) ;
+        }
+        /// <summary>
+        /// Read a big-endian uint 32bit from object pointer+(beginbyte)
+        /// </summary>
+        internal static UInt32 GisWkbReadUInt32NotLe( ref WkbReaderState _info )
+        {
+            var buffer = new byte[4] ;
+            __Global.GisWkbReadBytes(_info._wkb, ref _info.vr_off, ref buffer, (uint)buffer.Length) ;
+            return (UInt32)( ( buffer[0] << 24 ) | ( buffer[1] << 16 ) | ( buffer[2] << 8 ) | buffer[3] ) ;
+        }
+        /// <summary>
         /// Read value type double 64bit from object pointer+(beginbyte)
         /// </summary>
         /// <param name="_info"></param>
@@ -1318,6 +1336,18 @@ namespace LorlaRel.RENNORIX
                 _stream.AddPoint3D(_ptg1);
                 _stream.AddPoint3D(_ptg3);
             }
+        }
+    }
+
+    public static partial class __Global
+    {
+        /// <summary>
+        /// Copies _count bytes of _src from offset _off into _dst and moves _off past them.
+        /// </summary>
+        internal static void GisWkbReadBytes( byte[] _src, ref int _off, ref byte[] _dst, uint _count )
+        {
+            System.Array.Copy( _src, _off, _dst, 0, (int)_count ) ;
+            _off += (int)_count ;
         }
     }
 }
