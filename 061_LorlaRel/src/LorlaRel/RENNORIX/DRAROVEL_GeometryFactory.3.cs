@@ -805,6 +805,72 @@ namespace LorlaRel.RENNORIX
             return res ;
         }
         /// <summary>
+        /// The three points an arc or circle is fitted through.
+        /// </summary>
+        internal struct CIRCLE_POINTS
+        {
+            public DRAROVEL_Point p1 ;
+            public DRAROVEL_Point p2 ;
+            public DRAROVEL_Point p3 ;
+        }
+
+        /// <summary>
+        /// The three points an arc or circle is fitted through, with Z and M.
+        /// </summary>
+        internal struct CIRCLE_POINTS3D
+        {
+            public DRAROVEL_Point3D p1 ;
+            public DRAROVEL_Point3D p2 ;
+            public DRAROVEL_Point3D p3 ;
+        }
+
+        /// <summary>
+        /// Exchanges two of the points (_a and _b are fields of _pts).
+        /// </summary>
+        internal static void swapPoints( ref CIRCLE_POINTS _pts, ref DRAROVEL_Point _a, ref DRAROVEL_Point _b )
+        {
+            DRAROVEL_Point t = _a ;
+            _a = _b ;
+            _b = t ;
+        }
+
+        /// <summary>
+        /// Exchanges two of the points (_a and _b are fields of _pts).
+        /// </summary>
+        internal static void swapPoints3D( ref CIRCLE_POINTS3D _pts, ref DRAROVEL_Point3D _a, ref DRAROVEL_Point3D _b )
+        {
+            DRAROVEL_Point3D t = _a ;
+            _a = _b ;
+            _b = t ;
+        }
+
+        /// <summary>
+        /// Radius of the circle through the three points: the product of the side lengths over
+        /// twice the area of the triangle they span.
+        /// </summary>
+        internal static double circleRadius( ref CIRCLE_POINTS _pts )
+        {
+            return circumRadius( _pts.p1.X, _pts.p1.Y, _pts.p2.X, _pts.p2.Y, _pts.p3.X, _pts.p3.Y ) ;
+        }
+
+        /// <summary>
+        /// Radius of the circle through the three points, in XY.
+        /// </summary>
+        internal static double circleRadius3D( ref CIRCLE_POINTS3D _pts )
+        {
+            return circumRadius( _pts.p1.X, _pts.p1.Y, _pts.p2.X, _pts.p2.Y, _pts.p3.X, _pts.p3.Y ) ;
+        }
+
+        internal static double circumRadius( double _x1, double _y1, double _x2, double _y2, double _x3, double _y3 )
+        {
+            double a = Math.Sqrt( ( _x2 - _x3 ) * ( _x2 - _x3 ) + ( _y2 - _y3 ) * ( _y2 - _y3 ) ) ;
+            double b = Math.Sqrt( ( _x1 - _x3 ) * ( _x1 - _x3 ) + ( _y1 - _y3 ) * ( _y1 - _y3 ) ) ;
+            double c = Math.Sqrt( ( _x1 - _x2 ) * ( _x1 - _x2 ) + ( _y1 - _y2 ) * ( _y1 - _y2 ) ) ;
+            double area2 = Math.Abs( ( _x2 - _x1 ) * ( _y3 - _y1 ) - ( _x3 - _x1 ) * ( _y2 - _y1 ) ) ;
+            return a * b * c / ( 2 * area2 ) ;
+        }
+
+        /// <summary>
         /// Read a little-endian uint 32bit from object pointer+(beginbyte)
         /// </summary>
         internal static UInt32 GisWkbReadUInt32Le( ref WkbReaderState _info )
