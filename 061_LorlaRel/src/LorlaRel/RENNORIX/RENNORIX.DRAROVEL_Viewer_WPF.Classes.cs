@@ -85,8 +85,8 @@ namespace LorlaRel.RENNORIX
       {
         Result = new DRAROVEL_ShapePoint( null, null, false, Uid, Layer );
 
-        CopyAttributesTo( this, Result );
-        CopyParamsTo    ( this, Result );
+        copyMappedFields( this, Result );
+        copyParams      ( this, Result );
         // The copy is built under a lock so that AddPoint does not widen the layer extent or touch
         // the index during construction.
         if ( _lockInternal2 )
@@ -114,8 +114,8 @@ namespace LorlaRel.RENNORIX
         // Unlike the 2D variant, this passes Dimension so the copy allocates room for Z and M.
         Result = new DRAROVEL_ShapePoint( null, null, false, Uid, Layer, Dimension );
 
-        CopyAttributesTo( this, Result );
-        CopyParamsTo    ( this, Result );
+        copyMappedFields( this, Result );
+        copyParams      ( this, Result );
         if ( _lockInternal2 )
             Result.Lock( DRAROVEL_Lock.Internal2 );
         else
@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
       // Internal2 and neither the layer extent nor the index is updated here.
       if ( FLock == DRAROVEL_Lock.Internal2 )
       {
-        FModifiedInLock = false;
+        FLockChanged = false;
         return;
       }
 
@@ -232,7 +232,7 @@ namespace LorlaRel.RENNORIX
       // early returns for unmodified, mapped or empty shapes.
       try
       {
-        if ( !FModifiedInLock ) return;
+        if ( !FLockChanged ) return;
 
         if ( IsMapped )
           return;
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         FLock = DRAROVEL_Lock.None;
-        FModifiedInLock = false;
+        FLockChanged = false;
       }
     }
 
