@@ -221,7 +221,7 @@ namespace LorlaRel.RENNORIX
 				as DRAROVEL_DynamicAggregatorAbstract;
 			// The instance takes the name it was requested under, so a class registered under two
 			// names reports whichever name created it.
-			res.FName = _name;
+			res.name = _name;
 			res.useConfig = false;
 			return res;
 		}
@@ -353,8 +353,8 @@ namespace LorlaRel.RENNORIX
 			if (IsInsideExtent(_extent, DRAROVEL_InsideType.Full))
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				// The lock is held while sub-shapes are added, so AddShape does not widen the
 				// layer extent for the clipped result.
 				if (_lockInternal2)
@@ -375,8 +375,8 @@ namespace LorlaRel.RENNORIX
 			else
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				if (_lockInternal2)
 					oRes.Lock(DRAROVEL_Lock.Internal2);
 				else
@@ -404,8 +404,8 @@ namespace LorlaRel.RENNORIX
 			if (IsInsideExtent(_extent, DRAROVEL_InsideType.Full))
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				if (_lockInternal2)
 					oRes.Lock(DRAROVEL_Lock.Internal2);
 				else
@@ -422,8 +422,8 @@ namespace LorlaRel.RENNORIX
 			else
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				if (_lockInternal2)
 					oRes.Lock(DRAROVEL_Lock.Internal2);
 				else
