@@ -19,6 +19,14 @@ namespace LorlaRel.RENNORIX
     public const int Unicode_YiSyllables = 89 ;
 
     public const string GIS_INI_LAYERSQL_CONNECTOR_LIBPQ = "LIBPQ";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_ADO = "ADO";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_ADO64 = "ADO64";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_ADONET = "ADONET";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_DBX = "DBX";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_FIREDAC = "FIREDAC";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_JDBC = "JDBC";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_OCI = "OCI";
+    public const string GIS_INI_LAYERSQL_CONNECTOR_SQLITE = "SQLITE";
 
     public const double NaN = double.NaN ;
     public const int CADRG_RGBMBITMAP_DIMSIZE = 1536 ;

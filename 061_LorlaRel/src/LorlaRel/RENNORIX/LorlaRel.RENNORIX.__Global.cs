@@ -30,6 +30,9 @@ namespace LorlaRel.RENNORIX {
         /// <summary>SQL Layer storage parameter name.</summary>
         public const string GIS_INI_LAYERSQL_STORAGE = "Storage";
 
+        /// <summary>SQL Layer database parameter name.</summary>
+        public const string GIS_INI_LAYERSQL_DATABASE = "Database";
+
         // Creation Options (CGM_BIN_COLRMODE)
         public const int CGM_BIN_COLRMODE = 202;
         #endregion

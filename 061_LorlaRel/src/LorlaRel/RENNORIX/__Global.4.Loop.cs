@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
 			public static string ReplaceSQLToken(string _command, string _token_src, string _token_dst)
 			{
 				string result = "";
-				var _SqlSupport = new ReplaceSQLTokenState();
+				var _SqlSupport = new __Global.ua();
 				_SqlSupport._command = _command;
 				_SqlSupport._token_src = _token_src;
 				_SqlSupport._token_dst = _token_dst;
@@ -25,49 +25,49 @@ namespace LorlaRel.RENNORIX
 				{
 					_SqlSupport.query_pos = 0;
 
-					// One pass over the command. Each Parse helper reads the rest of its token
+					// One pass over the command. Each helper reads its whole token
 					// from the shared state and writes to res, so the first character alone
 					// decides which kind of token is read.
-					while (!ReplaceSQLToken_IsEnd(ref _SqlSupport))
+					while (!ReplaceIsEnd(ref _SqlSupport))
 					{
-						// read character
+						// look at the next character; the helper below reads the whole token
 
-						_SqlSupport.c = ReplaceSQLToken_ReadChar(ref _SqlSupport);
+						_SqlSupport.c = ReplacePeek(ref _SqlSupport);
 
 						// check kind of characters in next token
 						if (_SqlSupport.c == ' ')
 						{
-							ReplaceSQLToken_ParseOther(ref _SqlSupport);
+							ReplaceCopyChar(ref _SqlSupport);
 						}
 						else if (_SqlSupport.c >= 128)
 						{
-							ReplaceSQLToken_ParseName(ref _SqlSupport);
+							ReplaceIdentifier(ref _SqlSupport);
 						}
 						else if (((_SqlSupport.c >= 'A') && (_SqlSupport.c <= 'Z')) ||
 							((_SqlSupport.c >= 'a') && (_SqlSupport.c <= 'z')) ||
 								_SqlSupport.c == '"' || _SqlSupport.c == '[')
 						{
-							ReplaceSQLToken_ParseName(ref _SqlSupport);
+							ReplaceIdentifier(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ ":", "." }))
 						{
-							ReplaceSQLToken_ParseParam(ref _SqlSupport);
+							ReplaceCopyChar(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "'" }))
 						{
-							ReplaceSQLToken_ParseString(ref _SqlSupport);
+							ReplaceString(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "<", ">", "=", "+", "-", "*", "/" }))
 						{
-							ReplaceSQLToken_ParseOperator(ref _SqlSupport);
+							ReplaceOperator(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "(", ")" }))
 						{
-							ReplaceSQLToken_ParseBracket(ref _SqlSupport);
+							ReplaceCopySymbol(ref _SqlSupport);
 						}
 						else
 						{
-							ReplaceSQLToken_ParseOther(ref _SqlSupport);
+							ReplaceCopyChar(ref _SqlSupport);
 						}
 					}
 
@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX
 			public static string ExpandSQLMacros(string _command, TStringList _lst)
 			{
 				string result = "";
-				var _SqlSupport = new ExpandSQLMacrosState();
+				var _SqlSupport = new __Global.R8();
 				_SqlSupport._command = _command;
 				_SqlSupport._lst = _lst;
 
@@ -98,50 +98,50 @@ namespace LorlaRel.RENNORIX
 				{
 					_SqlSupport.query_pos = 0;
 
-					while (!ExpandSQLMacros_IsEnd(ref _SqlSupport))
+					while (!MacroIsEnd(ref _SqlSupport))
 					{
-						// read character
+						// look at the next character; the helper below reads the whole token
 
-						_SqlSupport.c = ExpandSQLMacros_ReadChar(ref _SqlSupport);
+						_SqlSupport.c = MacroPeek(ref _SqlSupport);
 
 						// check kind of characters in next token
 						if (_SqlSupport.c == ' ')
 						{
-							ExpandSQLMacros_ParseOther(ref _SqlSupport);
+							MacroCopyChar(ref _SqlSupport);
 						}
 						else if (_SqlSupport.c >= 128)
 						{
-							ExpandSQLMacros_ParseName(ref _SqlSupport);
+							MacroIdentifier(ref _SqlSupport);
 						}
 						else if (((_SqlSupport.c >= 'A') && (_SqlSupport.c <= 'Z')) ||
 							((_SqlSupport.c >= 'a') && (_SqlSupport.c <= 'z')) ||
 								_SqlSupport.c == '"' || _SqlSupport.c == '[')
 						{
-							ExpandSQLMacros_ParseName(ref _SqlSupport);
+							MacroIdentifier(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "$" }))
 						{
-							ExpandSQLMacros_ParseMacro(ref _SqlSupport);
+							MacroFunction(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ ":", "." }))
 						{
-							ExpandSQLMacros_ParseParam(ref _SqlSupport);
+							MacroCopyChar(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "'" }))
 						{
-							ExpandSQLMacros_ParseString(ref _SqlSupport);
+							MacroString(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "<", ">", "=", "+", "-", "*", "/" }))
 						{
-							ExpandSQLMacros_ParseOperator(ref _SqlSupport);
+							MacroOperator(ref _SqlSupport);
 						}
 						else if (InCharSet(_SqlSupport.c, new string[]{ "(", ")" }))
 						{
-							ExpandSQLMacros_ParseBracket(ref _SqlSupport);
+							MacroCopySymbol(ref _SqlSupport);
 						}
 						else
 						{
-							ExpandSQLMacros_ParseOther(ref _SqlSupport);
+							MacroCopyChar(ref _SqlSupport);
 						}
 					}
 
@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
 			public static bool TestSQLTokens(string _command, string _tokens)
 			{
 				bool result = false;
-				var _SqlSupport = new TestSQLTokensState();
+				var _SqlSupport = new __Global.tE();
 				_SqlSupport._command = _command;
 				{ // var block
 					_SqlSupport.res = false;
@@ -176,46 +176,46 @@ namespace LorlaRel.RENNORIX
 
 						// The loop stops as soon as a parser sets res, so the rest of the command
 						// is not read.
-						while (!TestSQLTokens_IsEnd(ref _SqlSupport) && !result)
+						while (!SearchIsEnd(ref _SqlSupport) && !result)
 						{
-							// read character
+							// look at the next character; the helper below reads the whole token
 
-							_SqlSupport.c = TestSQLTokens_ReadChar(ref _SqlSupport);
+							_SqlSupport.c = SearchPeek(ref _SqlSupport);
 
 							// check kind of characters in next token
 							if (_SqlSupport.c == ' ')
 							{
-								TestSQLTokens_ParseOther(ref _SqlSupport);
+								SearchCopyChar(ref _SqlSupport);
 							}
 							else if (_SqlSupport.c >= 128)
 							{
-								TestSQLTokens_ParseName(ref _SqlSupport);
+								SearchIdentifier(ref _SqlSupport);
 							}
 							else if (((_SqlSupport.c >= 'A') && (_SqlSupport.c <= 'Z')) ||
 								((_SqlSupport.c >= 'a') && (_SqlSupport.c <= 'z')) ||
 								_SqlSupport.c == '"' || _SqlSupport.c == '[')
 							{
-								TestSQLTokens_ParseName(ref _SqlSupport);
+								SearchIdentifier(ref _SqlSupport);
 							}
 							else if (InCharSet(_SqlSupport.c, new string[]{ ":", "." }))
 							{
-								TestSQLTokens_ParseParam(ref _SqlSupport);
+								SearchCopyChar(ref _SqlSupport);
 							}
 							else if (InCharSet(_SqlSupport.c, new string[]{ "'" }))
 							{
-								TestSQLTokens_ParseString(ref _SqlSupport);
+								SearchString(ref _SqlSupport);
 							}
 							else if (InCharSet(_SqlSupport.c, new string[]{ "<", ">", "=", "+", "-", "*", "/" }))
 							{
-								TestSQLTokens_ParseOperator(ref _SqlSupport);
+								SearchOperator(ref _SqlSupport);
 							}
 							else if (InCharSet(_SqlSupport.c, new string[]{ "(", ")" }))
 							{
-								TestSQLTokens_ParseBracket(ref _SqlSupport);
+								SearchCopySymbol(ref _SqlSupport);
 							}
 							else
 							{
-								TestSQLTokens_ParseOther(ref _SqlSupport);
+								SearchCopyChar(ref _SqlSupport);
 							}
 
 							if (_SqlSupport.res)
