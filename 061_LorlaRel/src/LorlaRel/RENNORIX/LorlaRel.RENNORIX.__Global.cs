@@ -33,6 +33,11 @@ namespace LorlaRel.RENNORIX {
         /// <summary>SQL Layer database parameter name.</summary>
         public const string GIS_INI_LAYERSQL_DATABASE = "Database";
 
+        /// <summary>Extensions of the SQL layer, pixel store and layer definition files.</summary>
+        public const string GIS_TTKLS_EXT = ".ttkls";
+        public const string GIS_TTKPS_EXT = ".ttkps";
+        public const string GIS_TTKLAYER_EXT = ".ttklayer";
+
         // Creation Options (CGM_BIN_COLRMODE)
         public const int CGM_BIN_COLRMODE = 202;
         #endregion
