@@ -838,6 +838,21 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Segment ends of distanceToGreatCircleSegment; lrgx and lrgy tell which end (1 or 2) has
+        /// the larger X and the larger Y.
+        /// </summary>
+        internal struct GreatCircleSegment
+        {
+            internal DRAROVEL_Point p1, p2;
+            internal int lrgx, lrgy;
+
+            internal DRAROVEL_Point EndWithLargerX() { return lrgx == 1 ? p1 : p2; }
+            internal DRAROVEL_Point EndWithSmallerX() { return lrgx == 1 ? p2 : p1; }
+            internal DRAROVEL_Point EndWithLargerY() { return lrgy == 1 ? p1 : p2; }
+            internal DRAROVEL_Point EndWithSmallerY() { return lrgy == 1 ? p2 : p1; }
+        }
+
+        /// <summary>
         /// Finds the nearest point on the great circle through start and end, working in radians.
         /// If unbounded, that point is returned. Otherwise, a foot point outside the segment's
         /// bounding box is moved to a segment end or box edge, and the distance returned is in
@@ -846,7 +861,7 @@ namespace LorlaRel.RENNORIX
         internal double distanceToGreatCircleSegment(DRAROVEL_Point _ptg, DRAROVEL_Point _start, DRAROVEL_Point _end, bool _unbounded, out DRAROVEL_Point _nearest)
         {
             DRAROVEL_Shape shape = this;
-            unO segment;
+            GreatCircleSegment segment;
             DRAROVEL_Point ptg;
             double sinX1 = 0.0, cosX1 = 0.0, sinY1 = 0.0, cosY1 = 0.0, sinX2 = 0.0, cosX2 = 0.0, sinY2 = 0.0, cosY2 = 0.0;
             double tanY1, tanY2, cx, cy, cz, px, py, pz;
@@ -856,7 +871,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Point cross1 = default(DRAROVEL_Point), cross2 = default(DRAROVEL_Point);
             double distStart, distEnd;
             DRAROVEL_Point nearest;
-            segment = default(unO);
+            segment = default(GreatCircleSegment);
             ptg = _ptg;
             segment.p1 = _start;
             segment.p2 = _end;
@@ -924,9 +939,9 @@ namespace LorlaRel.RENNORIX
                 if (cross1.Y >= Math.Min(segment.p1.Y, segment.p2.Y) && cross1.Y <= Math.Max(segment.p1.Y, segment.p2.Y))
                     nearest = cross1;
                 else if (cross1.Y > Math.Max(segment.p1.Y, segment.p2.Y))
-                    nearest = S5hj(ref segment);
+                    nearest = segment.EndWithLargerY();
                 else
-                    nearest = F5hM(ref segment);
+                    nearest = segment.EndWithSmallerY();
                 _nearest = nearest;
                 result = shape.geodesicDistance(ptg, nearest);
             }
@@ -935,9 +950,9 @@ namespace LorlaRel.RENNORIX
                 if (cross1.X >= Math.Min(segment.p1.X, segment.p2.X) && cross1.X <= Math.Max(segment.p1.X, segment.p2.X))
                     nearest = cross1;
                 else if (cross1.X > Math.Max(segment.p1.X, segment.p2.X))
-                    nearest = Y5h4(ref segment);
+                    nearest = segment.EndWithLargerX();
                 else
-                    nearest = F5h9(ref segment);
+                    nearest = segment.EndWithSmallerX();
                 _nearest = nearest;
                 result = shape.geodesicDistance(ptg, nearest);
             }

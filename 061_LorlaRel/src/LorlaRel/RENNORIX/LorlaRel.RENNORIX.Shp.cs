@@ -1214,7 +1214,7 @@ namespace LorlaRel.RENNORIX
 				 * </returns>
 				 */
 	 public virtual string GetLabel(        ) {
-	     string result = GetLabelInternal();
+	     string result = getLabel();
 	     return result;
 	 }
 	 /* <summary>
@@ -1240,7 +1240,7 @@ namespace LorlaRel.RENNORIX
 
 	         state   = 0;
 	         parenth = 0;
-	         label = GetLabelInternal();
+	         label = getLabel();
 
 	         int para_tmpvar_0 = StringLast( label );
 	         for( int i = 0 ; i <= para_tmpvar_0 ; i++)
