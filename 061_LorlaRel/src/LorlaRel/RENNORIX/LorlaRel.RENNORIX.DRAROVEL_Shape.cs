@@ -456,23 +456,48 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// State of getLabelFromFormat: the shape, the text built so far, and the format and field
+        /// name of the "&lt;fmt:name&gt;" placeholder being read.
+        /// </summary>
+        internal struct LabelFormatState
+        {
+            internal DRAROVEL_Shape shape;
+            internal System.Text.StringBuilder res, fmt, lname;
+        }
+
+        /// <summary>
+        /// Appends the value of the placeholder's field, formatted with its format (RTL Format)
+        /// when one is given; a null or empty value appends nothing.
+        /// </summary>
+        internal static void appendFormattedField(ref LabelFormatState state)
+        {
+            object value = state.shape.GetFieldEx(state.lname.ToString());
+            if (LorlaRel.RTL.__Global.VarIsNull(value) || LorlaRel.RTL.__Global.VarIsEmpty(value))
+                return;
+            if (state.fmt.Length == 0)
+                state.res.Append(LorlaRel.RTL.__Global.VarToString(value));
+            else
+                state.res.Append(LorlaRel.RTL.__Global.Format(state.fmt.ToString(), value));
+        }
+
+        /// <summary>
         /// Builds label text from a template. A template that does not start with ':' is treated as
         /// a field name, and its value alone is returned. After ':', a backslash escapes the next
         /// character, and "\n" or "\r" becomes &lt;BR&gt;. "&lt;fmt:name&gt;" inserts a formatted
-        /// field through Q5hn.
+        /// field through appendFormattedField.
         /// </summary>
         internal string getLabelFromFormat()
         {
             DRAROVEL_Shape shape = this;
-            DnF state;
+            LabelFormatState state;
             string format;
             int index;
             char ch;
             int mode;
             object value;
             bool done = false;
-            state = default(DnF);
-            state.ii = this;
+            state = default(LabelFormatState);
+            state.shape = this;
             string result = "";
             DRAROVEL_ParamsLabel labels = shape.Params.Labels;
             // If no Value template is set, the Field setting is parsed instead. A non-colon first
@@ -576,7 +601,7 @@ namespace LorlaRel.RENNORIX
                                         case ' ':break;
                                         case '>':
                                             {
-                                                Q5hn(ref state);
+                                                appendFormattedField(ref state);
                                                 // The buffers are cleared so the next placeholder
                                                 // starts empty.
                                                 state.fmt.Length = 0;
