@@ -1578,11 +1578,11 @@ namespace LorlaRel.RENNORIX
                         // sweep comes out in the range the reduction gives for positive input.
                         // Example: start 0, stop π/2 gives π/2 + 4π, which reduces to π/2. A
                         // negative difference uses -4π so the sweep keeps its clockwise sign.
-                        dt = E5wS((_stop - _start) + (4 * Math.PI), 2 * Math.PI);
+                        dt = ((_stop - _start) + (4 * Math.PI)) % (2 * Math.PI);
                     }
                     else
                     {
-                        dt = E5wS((_stop - _start) - (4 * Math.PI), 2 * Math.PI);
+                        dt = ((_stop - _start) - (4 * Math.PI)) % (2 * Math.PI);
                     }
                     // When stop and start differ by a whole multiple of 2π, the reduction gives 0;
                     // that case is treated as a full circle rather than an empty arc.
