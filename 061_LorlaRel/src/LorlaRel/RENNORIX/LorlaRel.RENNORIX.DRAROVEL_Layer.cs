@@ -957,6 +957,15 @@ namespace LorlaRel.RENNORIX
         {
             FParentLayer = _value;
         }
+
+        /// <summary>
+        /// Links a layer that draws on behalf of another (a tile or fetched image) to that layer;
+        /// sets the field directly, past the overridable ParentLayer setter.
+        /// </summary>
+        internal void AssignedParentLayerInternal(DRAROVEL_Layer _value)
+        {
+            FParentLayer = _value;
+        }
         #endregion
 
         #region CS
