@@ -1264,7 +1264,7 @@ namespace LorlaRel.RENNORIX
 											oNodeIdx.WriteCardinal( ssz );
 											oNodeData.WriteDouble(_node.Pos.X);
 											oNodeData.WriteDouble(_node.Pos.Y);
-											oNodeData.WriteShortInt(_node.Level);
+											oNodeData.WriteByte((byte)_node.Level, 1);
 
 											// A link count above 65535 is cut short by the ushort
 											// cast, while every link id is still written after it.
@@ -1563,7 +1563,7 @@ namespace LorlaRel.RENNORIX
 						 string _text
 					  )
 		{
-			byte[] temp = LorlaRel.RTL.__Global.ConvertAnsiString( _text ) ;
+			byte[] temp = System.Text.Encoding.GetEncoding( 1252 ).GetBytes( _text ?? "" ) ;
 			_frame._strm.Write(temp, ( temp != null ) ? temp.Length : 0 ) ;
 			temp = null ;
 		}
