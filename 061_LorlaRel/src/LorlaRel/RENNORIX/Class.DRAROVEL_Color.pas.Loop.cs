@@ -112,7 +112,7 @@ namespace LorlaRel.RENNORIX
 
 			// Anything without a functional prefix, such as hex or named colors, is handled by
 			// this last general parse.
-			if ( __Global.VNS( _value, ref color ) )
+			if ( parseColorText( _value, ref color ) )
 				return color ; 
 
 			// Unparseable text throws EGIS_Exception; the return below is reached only if that
@@ -121,6 +121,39 @@ namespace LorlaRel.RENNORIX
            return color ;
         }
 
+
+		/// <summary>
+		///   The general forms of FromString: '#' + 'RRGGBB' (opaque) or 'AARRGGBB', an ARGB
+		///   number (decimal, $hex or 0x hex) or an HTML colour name.
+		/// </summary>
+		internal static bool parseColorText(string _value, ref DRAROVEL_Color _color)
+		{
+			string txt = _value.Trim() ;
+			if ( txt.StartsWith( "#" ) )
+			{
+				uint argb ;
+				if ( !uint.TryParse( txt.Substring( 1 ), System.Globalization.NumberStyles.AllowHexSpecifier,
+				                     System.Globalization.CultureInfo.InvariantCulture, out argb ) )
+					return false ;
+				if ( txt.Length == 7 )
+					argb |= 0xFF000000 ;
+				else if ( txt.Length != 9 )
+					return false ;
+				_color = FromARGB( argb ) ;
+				return true ;
+			}
+			long num = 0 ;
+			if ( LorlaRel.RTL.__Global.TryStrToInt64( txt, ref num ) && num >= 0 && num <= uint.MaxValue )
+			{
+				_color = FromARGB( (uint)num ) ;
+				return true ;
+			}
+			System.Drawing.Color named = System.Drawing.Color.FromName( txt ) ;
+			if ( !named.IsKnownColor )
+				return false ;
+			_color = FromARGB( (uint)named.ToArgb() ) ;
+			return true ;
+		}
 
 		internal static void raiseWrongValue(string _value)
         {
