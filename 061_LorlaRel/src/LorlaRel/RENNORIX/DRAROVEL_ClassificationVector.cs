@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
 		#region Internal
 
 			/// <summary>
-			/// Upper bound on class count, returned by QKfY.
+			/// Upper bound on class count, returned by getDefaultNumClasses.
 			/// </summary>
 			internal const int
 								MAX_CLASSES        = 256         ,
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 				return res ;
 			}
 
-			internal override bool VKfw (
+			internal override bool classify (
 										  DRAROVEL_ParamsList    _params,
 									 bool           _discreteRamp
 			) {
@@ -410,7 +410,7 @@ namespace LorlaRel.RENNORIX
 				return res ;
 			}
 
-			internal override void bKfF (
+			internal override void calculateKMeansSpatial (
 					 )
 			{
 				DRAROVEL_ClassificationVector self=this ;
@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
 				// The same field name is read by prepareData and is later created, if absent, and
 				// filled with cluster numbers by applyClusters.
 				zde  = "KMEANS_ID" ;
-				// Clearing the id field keeps VKfw from tagging shapes with class numbers.
+				// Clearing the id field keeps classify from tagging shapes with class numbers.
 				FClassIdField    = "" ;
 				points  = prepareData( ref data ) ;
 				if ( self.Bdd( points,ref clusters ) ) {
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			internal override int QKfY (
+			internal override int getDefaultNumClasses (
 					 )
 			{
 				int res        ;
@@ -763,7 +763,7 @@ namespace LorlaRel.RENNORIX
 			internal const int MAX_CLASSES = 256 ;
 			internal const char DEFAULT_BAND = '1' ;
 
-			internal override bool VKfw (
+			internal override bool classify (
 										  DRAROVEL_ParamsList    _params,
 									 bool           _discreteRamp
 			)
@@ -881,12 +881,12 @@ namespace LorlaRel.RENNORIX
 			/// <summary>
 			/// Pixel classification has no clustering step.
 			/// </summary>
-			internal override void bKfF (
+			internal override void calculateKMeansSpatial (
 					 )
 			{
 			}
 
-			internal override int QKfY (
+			internal override int getDefaultNumClasses (
 					 )
 			{
 				int res        ;
