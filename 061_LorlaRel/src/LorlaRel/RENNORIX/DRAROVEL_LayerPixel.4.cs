@@ -828,7 +828,7 @@ namespace LorlaRel.RENNORIX
             // estimate is 0 when a cached writable lock already covers the request.
             if ((oBitmap == null) && (oGrid == null))
             {
-                if (s5fx == null)
+                if (writableLocks == null)
                 {
                     loc = (int)RoundS((_ext.XMax - _ext.XMin) / ps);
                     cnt = (int)RoundS((_ext.YMax - _ext.YMin) / ps);
@@ -1098,9 +1098,9 @@ namespace LorlaRel.RENNORIX
                 // Writable and read-only locks keep separate caches, so a read-only copy is never
                 // handed out for writing.
                 if (_writable)
-                    bts = s5fx;
+                    bts = writableLocks;
                 else
-                    bts = U5fl;
+                    bts = readableLocks;
 
                 forViewer = false;
 
@@ -1405,9 +1405,9 @@ namespace LorlaRel.RENNORIX
                     {
                         outBitmap.lockUsingNo += 1;
                         if (_writable)
-                            s5fx = bts;
+                            writableLocks = bts;
                         else
-                            U5fl = bts;
+                            readableLocks = bts;
                     }
             }
             return el;
