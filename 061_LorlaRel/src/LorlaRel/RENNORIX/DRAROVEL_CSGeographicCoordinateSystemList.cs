@@ -229,7 +229,7 @@ namespace LorlaRel.RENNORIX
        var l_cs = this ;
      // Reads the metadata flag, keeping the current value as the default, before the list is
      // rebuilt.
-     __Global.jOo = __Global.GisMetadataAsBoolean("DRAROVEL_CSCoordinateSystem.IgnoreVertCS", __Global.jOo);
+     __Global.IGNORE_VERTCS = __Global.GisMetadataAsBoolean("DRAROVEL_CSCoordinateSystem.IgnoreVertCS", __Global.IGNORE_VERTCS);
               l_cs.Clear() ;
               initEpsg( this ) ;
               initAliases( this ) ;

@@ -448,7 +448,7 @@ namespace LorlaRel.RENNORIX
           if( ( _layer.Viewer != null ) && ( _layer.Viewer.Ref.ProjectFile != null ) )
             result = GetFileDir( _layer.Viewer.Ref.ProjectName );
         }
-        else if( !IsStringEmpty( _layer.Path ) && SafeFileExists( _layer.Path ) )
+        else if( !IsStringEmpty( _layer.Path ) && LorlaRel.RENNORIX.__Global.SafeFileExists( _layer.Path ) )
         {
           result = GetFilePath( GetPathAbsolute( "", _layer.Path ) );
         }

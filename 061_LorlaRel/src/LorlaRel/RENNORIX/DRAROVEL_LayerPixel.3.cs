@@ -323,6 +323,70 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Fills _buffer from _offset with the ARGB pixels of line _linenr, from column _pixStart.
+        /// A built layer copies them from its own bitmap; otherwise the 24-bit line of getLine is
+        /// taken and each pixel is made opaque. Returns the pixels delivered, clipped to the row.
+        /// </summary>
+        protected internal virtual int getLinePixels(   int[] _buffer,
+                                            int _offset,
+                                            int _linenr,
+                                            int _pixStart,
+                                            int _pixCount
+                                          )
+        {
+            int cnt = 0 ;
+
+            if ( oBitmap != null )
+            {
+                if ( _linenr < FBitHeight )
+                {
+                    cnt = System.Math.Min( _pixCount, FBitWidth - _pixStart ) ;
+                    if ( cnt > 0 )
+                        System.Array.Copy( oBitmap, _linenr * FBitWidth + _pixStart, _buffer, _offset, cnt ) ;
+                    else
+                        cnt = 0 ;
+                }
+            }
+            else
+            {
+                byte[] line = new byte[ 3 * _pixCount ] ;
+                cnt = getLine( line, 0, _linenr, 3 * _pixStart, 3 * _pixCount ) / 3 ;
+                for ( int i = 0 ; i < cnt ; i++ )
+                    _buffer[ _offset + i ] = unchecked( (int)0xFF000000 ) | ( line[ 3 * i + 2 ] << 16 ) |
+                                             ( line[ 3 * i + 1 ] << 8 ) | line[ 3 * i ] ;
+            }
+
+            return cnt ;
+        }
+
+        /// <summary>
+        /// Applies the band order of bandsMap to an ARGB bitmap: output band k (0 red, 1 green,
+        /// 2 blue, 3 alpha) takes the pixel's band bandsMap[k]. An unused colour band (negative)
+        /// turns black; an unused alpha band keeps the pixel's alpha.
+        /// </summary>
+        protected internal void finalARGBMap( int[] _bitmap, int _width, int _height )
+        {
+            int[] src = new int[ 4 ] ;
+            int count = System.Math.Min( _bitmap.Length, _width * _height ) ;
+
+            for ( int i = 0 ; i < count ; i++ )
+            {
+                int p = _bitmap[ i ] ;
+                src[ 0 ] = ( p >> 16 ) & 0xFF ;
+                src[ 1 ] = ( p >> 8  ) & 0xFF ;
+                src[ 2 ] =   p         & 0xFF ;
+                src[ 3 ] = ( p >> 24 ) & 0xFF ;
+
+                int r = ( bandsMap[ 0 ] >= 0 && bandsMap[ 0 ] < 4 ) ? src[ bandsMap[ 0 ] ] : 0 ;
+                int g = ( bandsMap[ 1 ] >= 0 && bandsMap[ 1 ] < 4 ) ? src[ bandsMap[ 1 ] ] : 0 ;
+                int b = ( bandsMap[ 2 ] >= 0 && bandsMap[ 2 ] < 4 ) ? src[ bandsMap[ 2 ] ] : 0 ;
+                int a = ( bandsMap[ 3 ] >= 0 && bandsMap[ 3 ] < 4 ) ? src[ bandsMap[ 3 ] ] : src[ 3 ] ;
+
+                _bitmap[ i ] = ( a << 24 ) | ( r << 16 ) | ( g << 8 ) | b ;
+            }
+        }
+
+        /// <summary>
         /// Non-virtual copy of getLine's default behaviour, so callers get it even when getLine is
         /// overridden.
         /// </summary>

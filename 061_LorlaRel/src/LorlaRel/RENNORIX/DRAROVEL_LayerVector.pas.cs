@@ -180,6 +180,14 @@ namespace LorlaRel.RENNORIX
         internal TObjectList<object> FAuxObjects ;
 
         /// <summary>
+        /// Shapes made by the dynamic aggregator, ordered by Uid, and the attribute objects it
+        /// attached to them; aggregatedShapeType is the shape type the aggregator produces.
+        /// </summary>
+        internal DRAROVEL_ShapeList aggregatedShapes ;
+        internal TObjectList<object> aggregatedAttributes ;
+        internal DRAROVEL_ShapeType aggregatedShapeType ;
+
+        /// <summary>
         /// Additional shape types supported dynamically.
         /// </summary>
         internal DRAROVEL_ShapeType FSupportedShapesDynamic ;
@@ -3704,6 +3712,37 @@ namespace LorlaRel.RENNORIX
             return Result ;
         }
 
+        /// <summary>
+        /// Same search as getEditedPos, over aggregatedShapes; _pos is the found or insert position.
+        /// </summary>
+        internal bool findAggregatedShape(
+                    long _uid ,
+                    ref int _pos
+        )
+        {
+            int L, H ;
+            _pos = 0;
+            L = 0;
+            H = aggregatedShapes.Count - 1;
+            while( L <= H )
+            {
+                _pos = ( H + L ) / 2;
+                long u = aggregatedShapes[_pos].Uid;
+                if ( u < _uid )
+                {
+                    _pos = _pos + 1;
+                    L = _pos ;
+                }
+                else if ( u > _uid )
+                {
+                    H = _pos - 1;
+                }
+                else
+                    return true;
+            }
+            return false;
+        }
+
         private int findCandidate(
                                   int _cursor,
                                   DRAROVEL_Shape _shp
@@ -3797,6 +3836,12 @@ namespace LorlaRel.RENNORIX
             FEditedItems.Free();
             FEditedItems =  null;
 
+            aggregatedShapes.Free();
+            aggregatedShapes =  null;
+
+            aggregatedAttributes.Free();
+            aggregatedAttributes =  null;
+
             FAuxObjects.Free();
             FAuxObjects =  null;
 
@@ -3883,6 +3928,8 @@ namespace LorlaRel.RENNORIX
             FParamsListSaved = null ;
             FEditedItems = new DRAROVEL_ShapeList( true ) ;
             FAuxObjects = new TObjectList<object>( true ) ;
+            aggregatedShapes = new DRAROVEL_ShapeList( true ) ;
+            aggregatedAttributes = new TObjectList<object>( true ) ;
 
             #region Default DBAse fields
                 DRAROVEL_FieldInfo fld ;
@@ -5821,7 +5868,7 @@ namespace LorlaRel.RENNORIX
               // The aggregator is prepared for the viewer's temporary visible extent when one is
               // set, otherwise for the drawn extent, using the cursor 0 draw query.
               if ( FDynamicAggregator != null ) {
-                 FDynamicAggregator.W5ZU();
+                 FDynamicAggregator.startPreparing();
                  if ( ( lv.Viewer != null )
                          && !( __Global.GisIsNoWorld( lv.Viewer.Ref.TemporaryVisibleExtent ) ) ) {
                      e = lv.Viewer.Ref.TemporaryVisibleExtent ;
@@ -5832,7 +5879,7 @@ namespace LorlaRel.RENNORIX
                        e,
                        cursorState[0].curDrawQuery
                     ) ;
-                 FDynamicAggregator.B5Z0();
+                 FDynamicAggregator.endPreparing();
               }
 
               // Labels and charts are processed when a handler exists. Below, any shape with
@@ -6055,7 +6102,7 @@ namespace LorlaRel.RENNORIX
                   // cursorFinish and the aggregator call also run after an exception, which is
                   // then wrapped with code 103.
                   cursorFinish(0);
-                  if ( FDynamicAggregator != null) FDynamicAggregator.W5ZU();
+                  if ( FDynamicAggregator != null) FDynamicAggregator.startPreparing();
               }
            }
            catch( Exception e1 ) {

@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 
 			/// <summary>
 			/// Returns the object that writes must go to. Without an active lock it is this object.
-			/// With a lock it is the section's lockArea, created lazily on first write as a copy of
+			/// With a lock it is the section's oArea, created lazily on first write as a copy of
 			/// this object and parented to the lock section, so later writes reuse the same copy.
 			/// </summary>
 			internal override DRAROVEL_ParamsVector CreateNew(
@@ -511,21 +511,21 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_ParamsArea self = this ;
 
 				if (
-					( paramsSection != null ) &&
-					( ( ( DRAROVEL_ParamsSectionVector )paramsSection ).paramsLock != null )
+					( owner != null ) &&
+					( ( ( DRAROVEL_ParamsSectionVector )owner ).FShape != null )
 				)
 				{
-					DRAROVEL_ParamsSectionVector lock_pending =  self.GetLockSection() ;
+					DRAROVEL_ParamsSectionVector lock_pending =  ( ( DRAROVEL_ParamsSectionVector )owner ).getLocalParams() ;
 
-					if ( lock_pending.lockArea == null )
+					if ( lock_pending.oArea == null )
 					{
 						// The copy is taken from this object at the moment of the first write, so
 						// it starts from the current layer settings.
-						lock_pending.lockArea = ( DRAROVEL_ParamsArea )this.CreateCopy() ;
-						lock_pending.lockArea.Parent = lock_pending ;
+						lock_pending.oArea = ( DRAROVEL_ParamsArea )this.CreateCopy() ;
+						lock_pending.oArea.Parent = lock_pending ;
 					}
 
-					return lock_pending.lockArea ;
+					return lock_pending.oArea ;
 				}
 				else
 				{

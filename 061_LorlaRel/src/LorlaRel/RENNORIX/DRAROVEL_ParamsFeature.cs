@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX
 		internal string fget_SmartSizeAsText()
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
-			string result_ = __Global.nV3 ( FSmartSizeAsText ,  fThis.SmartSize ,  FSmartSizeField ) ;
+			string result_ = __Global.ConstructParamSize ( FSmartSizeAsText ,  fThis.SmartSize ,  FSmartSizeField ) ;
 			return result_ ;
 		}
 		internal void fset_SmartSizeAsText ( string a )
@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
 			// unchanged.
 			int count_ = fThis.SmartSize ;
 			try {
-			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FSmartSizeField ) ;
+			   __Global.ParseParamSize ( this ,  a ,  ref count_ ,  ref FSmartSizeField ) ;
 			   // The number is stored only when the text does not bind to a field; a bound field
 			   // supplies the value instead.
 			   if( FSmartSizeField == null ) fThis.SmartSize = count_ ;
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsFeature fThis = this ;
 			// The colour can come from a field bound to the current Shape, so the result may
 			// differ from shape to shape.
-			DRAROVEL_Color result_ = __Global.QqV( fThis.Shape ,  FColor ,  FColorField ) ;
+			DRAROVEL_Color result_ = __Global.GetFieldColor( fThis.Shape ,  FColor ,  FColorField ) ;
 			return result_ ;
 		}
 		internal void fset_Color ( DRAROVEL_Color a )
@@ -369,7 +369,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsFeature fThis = this ;
 			// Width is resolved per shape through its field binding. The units are the same as for
 			// SmartSize: points if positive, pixels if negative, and -268435455 hides the line.
-			int result_ = __Global.sqb( fThis.Shape ,  FOutlineWidth ,  FOutlineWidthField ) ;
+			int result_ = __Global.GetFieldSize( fThis.Shape ,  FOutlineWidth ,  FOutlineWidthField ) ;
 			return result_ ;
 		}
 		internal void fset_OutlineWidth( int a )
@@ -386,7 +386,7 @@ namespace LorlaRel.RENNORIX
 		internal string fget_OutlineWidthAsText()
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
-			string result_ = __Global.nV3 ( FOutlineWidthAsText ,  fThis.OutlineWidth ,  FOutlineWidthField ) ;
+			string result_ = __Global.ConstructParamSize ( FOutlineWidthAsText ,  fThis.OutlineWidth ,  FOutlineWidthField ) ;
 			return result_ ;
 		}
 		internal void fset_OutlineWidthAsText ( string a )
@@ -395,7 +395,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsFeature params_ ;
 			int count_ = fThis.OutlineWidth ;
 			try {
-			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FOutlineWidthField ) ;
+			   __Global.ParseParamSize ( this ,  a ,  ref count_ ,  ref FOutlineWidthField ) ;
 			   if( FOutlineWidthField == null ) fThis.OutlineWidth = count_ ;
 			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOutlineWidthAsText != a ) {
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 		internal DRAROVEL_Color fget_OutlineColor()
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
-			DRAROVEL_Color result_ = __Global.QqV( fThis.Shape ,  FOutlineColor ,  FOutlineColorField ) ;
+			DRAROVEL_Color result_ = __Global.GetFieldColor( fThis.Shape ,  FOutlineColor ,  FOutlineColorField ) ;
 			return result_ ;
 		}
 		internal void fset_OutlineColor( DRAROVEL_Color a )
@@ -609,7 +609,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsFeature fThis = this ;
 			// The offset is resolved per shape. Positive values are points and negative values are
 			// screen pixels.
-			int result_ = __Global.sqb( fThis.Shape ,  FOffsetX ,  FOffsetXField ) ;
+			int result_ = __Global.GetFieldSize( fThis.Shape ,  FOffsetX ,  FOffsetXField ) ;
 			return result_ ;
 		}
 		internal void fset_OffsetX( int a )
@@ -626,7 +626,7 @@ namespace LorlaRel.RENNORIX
 		internal string fget_OffsetXAsText()
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
-			string result_ = __Global.nV3 ( FOffsetXAsText ,  fThis.OffsetX ,  FOffsetXField ) ;
+			string result_ = __Global.ConstructParamSize ( FOffsetXAsText ,  fThis.OffsetX ,  FOffsetXField ) ;
 			return result_ ;
 		}
 		internal void fset_OffsetXAsText ( string a )
@@ -635,7 +635,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsFeature params_ ;
 			int count_ = fThis.OffsetX ;
 			try {
-			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FOffsetXField ) ;
+			   __Global.ParseParamSize ( this ,  a ,  ref count_ ,  ref FOffsetXField ) ;
 			   if( FOffsetXField == null ) fThis.OffsetX = count_ ;
 			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOffsetXAsText != a ) {
@@ -677,7 +677,7 @@ namespace LorlaRel.RENNORIX
 		internal int fget_OffsetY()
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
-			int result_ = __Global.sqb( fThis.Shape ,  FOffsetY ,  FOffsetYField ) ;
+			int result_ = __Global.GetFieldSize( fThis.Shape ,  FOffsetY ,  FOffsetYField ) ;
 			return result_ ;
 		}
 		internal void fset_OffsetY( int a )
@@ -694,7 +694,7 @@ namespace LorlaRel.RENNORIX
 		internal string fget_OffsetYAsText()
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
-			string result_ = __Global.nV3 ( FOffsetYAsText ,  fThis.OffsetY ,  FOffsetYField ) ;
+			string result_ = __Global.ConstructParamSize ( FOffsetYAsText ,  fThis.OffsetY ,  FOffsetYField ) ;
 			return result_ ;
 		}
 		internal void fset_OffsetYAsText ( string a )
@@ -703,7 +703,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsFeature params_ ;
 			int count_ = fThis.OffsetY ;
 			try {
-			   __Global.FVm ( this ,  a ,  ref count_ ,  ref FOffsetYField ) ;
+			   __Global.ParseParamSize ( this ,  a ,  ref count_ ,  ref FOffsetYField ) ;
 			   if( FOffsetYField == null ) fThis.OffsetY = count_ ;
 			   params_ = ( DRAROVEL_ParamsFeature ) CreateNew() ;
 			   if( params_.FOffsetYAsText != a ) {

@@ -80,7 +80,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ParamsMarker obj ;
             int result;
             obj = this;
-            result = __Global.sqb ( obj.Shape, FSize, FSizeEx  );
+            result = __Global.GetFieldSize ( obj.Shape, FSize, FSizeEx  );
         return result;
         }
 
@@ -140,7 +140,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ParamsMarker obj ;
             string result;
             obj = this;
-            result = __Global.nV3 ( FSizeAsText, obj.Size, FSizeEx  );
+            result = __Global.ConstructParamSize ( FSizeAsText, obj.Size, FSizeEx  );
         return result;
         }
 
@@ -156,7 +156,7 @@ namespace LorlaRel.RENNORIX
             int size = obj.Size ;
             try
             {
-                __Global.FVm(  this, a, ref size, ref FSizeEx ) ;
+                __Global.ParseParamSize(  this, a, ref size, ref FSizeEx ) ;
                 // The parsed number is applied only when no binding resulted. Going through the
                 // Size setter frees any binding, so calling it while FSizeEx is set would throw
                 // away the binding that was just parsed.
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ParamsMarker obj ;
             string result;
             obj = this;
-            result = __Global.zVe ( obj.SymbolRotate, FSymbolRotateAsText, FSymbolRotateEx  );
+            result = __Global.ConstructParamAngle ( obj.SymbolRotate, FSymbolRotateAsText, FSymbolRotateEx  );
         return result;
         }
 
@@ -199,7 +199,7 @@ namespace LorlaRel.RENNORIX
                 // Parsing follows the same rule as the size text: a binding in FSymbolRotateEx
                 // takes precedence and the number is applied only without one. Unlike the size
                 // setter, this one never updates FSymbolRotateAsText on this itself.
-                __Global.JVQ(  this, a, ref rotate, ref FSymbolRotateEx ) ;
+                __Global.ParseParamAngle(  this, a, ref rotate, ref FSymbolRotateEx ) ;
                 if ( FSymbolRotateEx == null )
                     obj.SymbolRotate = rotate ;
 
@@ -218,7 +218,7 @@ namespace LorlaRel.RENNORIX
 #endregion
         /// <summary>
         /// Setters write to the object returned here, not always to this. When owner and its FShape
-        /// are both set, the first call creates a copy, stores it in the section's V57y and parents
+        /// are both set, the first call creates a copy, stores it in the section's oMarker and parents
         /// it to the section. Later calls reuse that copy. Getters read from this, so a write made
         /// through this method can differ from what the getters then return.
         /// </summary>
@@ -230,15 +230,15 @@ namespace LorlaRel.RENNORIX
                  ( ( owner as DRAROVEL_ParamsSectionVector ).FShape != null )
                )
             {
-                section = self.v575();
-                if ( section.V57y == null )
+                section = ( owner as DRAROVEL_ParamsSectionVector ).getLocalParams();
+                if ( section.oMarker == null )
                 {
                     // The copy is made only once per section. Later edits keep going to the same
-                    // V57y until something clears it.
-                    section.V57y = self.CreateCopy() as DRAROVEL_ParamsMarker ;
-                    section.V57y.Parent = section;
+                    // oMarker until something clears it.
+                    section.oMarker = self.CreateCopy() as DRAROVEL_ParamsMarker ;
+                    section.oMarker.Parent = section;
                 }
-                result = section.V57y ;
+                result = section.oMarker ;
             }
             else
                 result = this;

@@ -125,6 +125,83 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Add a shape UID with its extent. The item goes to the leaf whose extent grows least;
+        /// a leaf that fills up is split.
+        /// </summary>
+        /// <param name="_ext">extent of the shape</param>
+        /// <param name="_uid">UID of the shape</param>
+        public void Insert( DRAROVEL_Extent _ext, Int64 _uid )
+        {
+            var itm = new DRAROVEL_RTreeItem();
+            itm.Extent = _ext;
+            itm.Uid = (int)_uid;
+
+            doUpdate();
+            var g = new DRAROVEL_RTreePage();
+            readPage( ref g, tHeader.Root );
+            while( !g.IsLeaf && g.Count > 0 )
+            {
+                int best = 0;
+                double bestGrow = double.MaxValue, bestArea = double.MaxValue;
+                for( int i = 0; i < g.Count; i++ )
+                {
+                    var e = g.get_Extent( i );
+                    var m = GisMaxExtent( e, _ext );
+                    double area = ( e.XMax - e.XMin ) * ( e.YMax - e.YMin );
+                    double grow = ( m.XMax - m.XMin ) * ( m.YMax - m.YMin ) - area;
+                    if( grow < bestGrow || ( grow == bestGrow && area < bestArea ) )
+                    {
+                        best = i; bestGrow = grow; bestArea = area;
+                    }
+                }
+                g.stack.Push( (int)g.Page );
+                readPage( ref g, g.get_Item( best ).Uid );
+            }
+            // a fresh page holds no type yet: an empty page is a leaf
+            if( g.Count == 0 )
+                g.pghdr.PageType = 2;
+
+            g.InsertOnPos( itm, g.Count );
+            tHeader.ItemCount = tHeader.ItemCount + 1;
+            headerChanged = true;
+
+            if( g.IsFull )
+                splitPage( itm, ref g );
+            else
+            {
+                writePage( ref g );
+                updateTree( ref g );
+            }
+            g.Dispose();
+        }
+
+        /// <summary>
+        /// Remove a shape UID stored under given extent.
+        /// </summary>
+        /// <param name="_ext">extent under which the UID was inserted</param>
+        /// <param name="_uid">UID of the shape</param>
+        /// <returns>true if the item was found and removed</returns>
+        public bool Delete( DRAROVEL_Extent _ext, Int64 _uid )
+        {
+            var itm = new DRAROVEL_RTreeItem();
+            itm.Extent = _ext;
+            itm.Uid = (int)_uid;
+
+            var g = new DRAROVEL_RTreePage();
+            readPage( ref g, tHeader.Root );
+            bool res = findLeaf( ref g, itm );
+            if( res )
+            {
+                doUpdate();
+                deletePage( ref g, itm );
+                tHeader.ItemCount = tHeader.ItemCount - 1;
+                headerChanged = true;
+            }
+            g.Dispose();
+            return res;
+        }
+
+        /// <summary>
         /// Erase all content 
         /// </summary>
         public void Clear()
@@ -140,7 +217,7 @@ namespace LorlaRel.RENNORIX
             stream?.Dispose();
             stream = null;
             cleanupStack();
-            if( SafeFileExists(fPath) && !DeleteFile(fPath) )
+            if( LorlaRel.RENNORIX.__Global.SafeFileExists(fPath) && !DeleteFile(fPath) )
                 fPath = "";
             doOpen();
         }
@@ -324,7 +401,7 @@ namespace LorlaRel.RENNORIX
 
             if( !IsStringEmpty( fPath ) )
             {
-                if (SafeFileExists(fPath))
+                if (LorlaRel.RENNORIX.__Global.SafeFileExists(fPath))
                 {
                     fAge = GisFileAge(fPath);
 
@@ -644,6 +721,31 @@ namespace LorlaRel.RENNORIX
             updateTree(ref _pg);
         }
 
+        /// <summary>
+        /// Descends from the page in _pg to the leaf that holds the UID of _item, visiting only
+        /// pages whose extent meets the item's; _pg.stack keeps the path of parent pages.
+        /// </summary>
+        internal bool findLeaf( ref DRAROVEL_RTreePage _pg, DRAROVEL_RTreeItem _item )
+        {
+            if( _pg.IsLeaf || _pg.Count == 0 )
+                return _pg.FindUid( _item ) >= 0;
+
+            int self = (int)_pg.Page;
+            for( int i = 0; i < _pg.Count; i++ )
+            {
+                var child = _pg.get_Item( i );
+                if( !GisIsCommonExtent( child.Extent, _item.Extent ) )
+                    continue;
+                _pg.stack.Push( self );
+                readPage( ref _pg, child.Uid );
+                if( findLeaf( ref _pg, _item ) )
+                    return true;
+                _pg.stack.Pop();
+                readPage( ref _pg, self );
+            }
+            return false;
+        }
+
         internal void cleanupStack()
         {
             if (cursorState == null)
@@ -652,7 +754,7 @@ namespace LorlaRel.RENNORIX
             for (int i = 0, cnt = cursorState.Length; i != cnt; ++i)
             
                 {
-                    cursorState[i].searchStack?.Dispose();
+                    cursorState[i].searchStack?.Clear();
                     cursorState[i].searchStack = null;
                     cursorState[i].searchPage?.Dispose();
                     cursorState[i].searchPage = null;
@@ -714,7 +816,7 @@ namespace LorlaRel.RENNORIX
             int cntToUpdate = (cursorState == null) ? 0 : cursorState.Length;
 
             Array.Resize(ref cursorState, LorlaRel.RTL.__Global.Max(cntToUpdate, _cursor + 1));
-            cursorState[_cursor].searchStack?.Dispose();
+            cursorState[_cursor].searchStack?.Clear();
             cursorState[_cursor].searchStack = new DRAROVEL_Stack<int>();
             cursorState[_cursor].searchPage?.Dispose();
             cursorState[_cursor].searchPage = new DRAROVEL_RTreePage();
@@ -740,7 +842,7 @@ namespace LorlaRel.RENNORIX
             stream = null;
             cleanupStack();
             cursorState = null;
-            if ((tHeader.Committed != 73) && (!IsStringEmpty(fPath)) && (SafeFileExists(fPath)))
+            if ((tHeader.Committed != 73) && (!IsStringEmpty(fPath)) && (LorlaRel.RENNORIX.__Global.SafeFileExists(fPath)))
                 DeleteFile(fPath);
             base.doDestroy();
         }

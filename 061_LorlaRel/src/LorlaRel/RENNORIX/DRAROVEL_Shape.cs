@@ -425,6 +425,24 @@ namespace LorlaRel.RENNORIX
 			if ( ! IsEditable ) throw new EGIS_Exception ( __Global . _rsrc ( __Global . GIS_RS_ERR_NOEDITABLE ) , "" , 0 ) ;
 		}
 		/// <summary>
+		/// Returns the form of this shape that may be changed: an editable shape is returned as is.
+		/// For a shape read from a layer it is the layer's edited copy, made on the first call
+		/// with the same uid and layer and kept in the layer's edited list, ordered by uid, where
+		/// the layer's enumeration and getEdited find it.
+		/// </summary>
+		public DRAROVEL_Shape MakeEditable (  )
+		{
+			if ( IsEditable ) return this ;
+			DRAROVEL_LayerVector layer = Layer ;
+			int pos = 0 ;
+			if ( layer . getEditedPos ( Uid , ref pos ) ) return layer . FEditedItems [ pos ] ;
+			DRAROVEL_Shape result = (DRAROVEL_Shape) GetMetaClass ( ) . @new ( this , (DRAROVEL_Bytes) null , false , Uid , layer , FDimension ) ;
+			result . makeEditable (  ) ;
+			result . FIsEditable = true ;
+			layer . FEditedItems . Insert ( pos , result ) ;
+			return result ;
+		}
+		/// <summary>
 		/// Before a change: a mapped shape takes private copies of its buffers, and every buffer
 		/// gets room for one more element.
 		/// </summary>
