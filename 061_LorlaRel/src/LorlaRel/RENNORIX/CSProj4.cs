@@ -294,9 +294,9 @@ namespace LorlaRel.RENNORIX {
 			Double lam_p = default(  Double );
 			Double phi_p = default(  Double );
 			this.projectPre(  _coords, ref lam_p, ref phi_p);
-			// When d5RB is false, the point is written as 1.7e+308 on both axes instead of being
+			// When FIsValid is false, the point is written as 1.7e+308 on both axes instead of being
 			// projected; callers see this huge value, not an exception.
-			if( !this.d5RB ){
+			if( !this.FIsValid ){
 				this.projectPost(  ref _coords, 1.7e+308, 1.7e+308);
 			} else {
 				// k = FCp * sin(phi) is the target of the auxiliary-angle equation. For Mollweide,
@@ -333,17 +333,17 @@ namespace LorlaRel.RENNORIX {
 			Double theta, lam_p = default(  Double );
 			Double phi_p = default(  Double );
 			this.unprojectPre(  _coords, ref lam_p, ref phi_p);
-			// O5RD is applied to the ratio before it is used as an angle. The same is done below
+			// aasin is applied to the ratio before it is used as an angle. The same is done below
 			// for the latitude, so values slightly out of range from rounding are treated the same
 			// way in both places.
-			theta = this.O5RD(  (  phi_p / this.FCy ));
+			theta = this.aasin(  (  phi_p / this.FCy ));
 			// Longitude is divided by FCx * cos(theta), so at theta = +/-pi/2 the divisor is zero
 			// and the pole row maps to no single longitude.
 			Double lam = ( lam_p / ( this.FCx * LorlaRel.RTL.__Global.Cos(theta) ) );
 			// The inverse works on twice the auxiliary angle, matching the doubled form solved in
 			// Project3D_Ref.
 			theta = (  theta + theta );
-			theta = this.O5RD(  ( (theta + LorlaRel.RTL.__Global.Sin(theta)) / this.FCp ));
+			theta = this.aasin(  ( (theta + LorlaRel.RTL.__Global.Sin(theta)) / this.FCp ));
 			this.unprojectPost( ref _coords, lam, theta);
 		}
 		public class MetaClass : DRAROVEL_CSProjAbstract.MetaClass{

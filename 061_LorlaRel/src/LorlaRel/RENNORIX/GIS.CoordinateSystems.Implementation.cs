@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX
 
         /// <summary>
         /// Recomputes every series coefficient from the Custom1 and Custom2 parameters; on an
-        /// out-of-range value it sets FError to 101, clears d5RB and leaves the Q_ fields as they
+        /// out-of-range value it sets FError to 101, clears FIsValid and leaves the Q_ fields as they
         /// were, so Project3D_Ref then returns the 1.7e308 sentinel.
         /// </summary>
         internal override protected void datumChanged()
@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
             if (( land <= 0 ) || ( land > 5 ))
             {
                 FError = 101;
-                d5RB = false;
+                FIsValid = false;
                 return;
             }
 
@@ -61,7 +61,7 @@ namespace LorlaRel.RENNORIX
             if (( path <= 0 ) || ( path > pmax ))
             {
                 FError = 101;
-                d5RB = false;
+                FIsValid = false;
                 return;
             }
             Double lsat;
@@ -209,7 +209,7 @@ namespace LorlaRel.RENNORIX
             c = Q_sa;
             // An invalid land or path leaves the coefficients unset; 1.7e308 is the sentinel
             // returned for points that cannot be projected.
-            if (!d5RB)
+            if (!FIsValid)
             { // one of the input parameter is wrong 
                 projectPost(ref _coords, 1.7e308, 1.7e308);
 
@@ -278,7 +278,7 @@ namespace LorlaRel.RENNORIX
                 temp1 = RTLGlobal.Cos(y);
                 temp2 = H5P5 * Q_ca * s - Q_sa * temp1 * RTLGlobal.Sin(lam);
                 temp2 = temp2 / RTLGlobal.Sqrt(1.0 - O5Rz * s * s);
-                at = O5RD(temp2);
+                at = aasin(temp2);
                 t = RTLGlobal.Ln(RTLGlobal.Tan((Math.PI / 4.0) + 0.5 * at));
                 p = RTLGlobal.Sin(lamtp);
                 az = p * p;
@@ -376,7 +376,7 @@ namespace LorlaRel.RENNORIX
             // With Q_sa near zero the general formula would divide by about zero, so latitude
             // comes from the closed form instead.
             if (RTLGlobal.Abs(Q_sa) < 1.0E-7)
-                c = O5RD(c / RTLGlobal.Sqrt(H5P5 * H5P5 + O5Rz * ( c * c )));
+                c = aasin(c / RTLGlobal.Sqrt(H5P5 * H5P5 + O5Rz * ( c * c )));
             else
                 c = RTLGlobal.ArcTan((RTLGlobal.Tan(p) * RTLGlobal.Cos(slm) - Q_ca * RTLGlobal.Sin(slm)) / (H5P5 * Q_sa));
 

@@ -35,8 +35,8 @@ namespace LorlaRel.RENNORIX
                 // duplicate code is rejected, replaced or appended is decided by base.Add, not by
                 // this method.
                 var aArea = new DRAROVEL_CSArea( _epsg, _name ) ;
-                aArea.Extent = __Global.GisExtent( -180, -90, 190, 90 ) ;
-                aArea.Name = _name ;
+                aArea.FBounds = __Global.GisExtent( -180, -90, 190, 90 ) ;
+                aArea.FDescription = _name ;
                 // The same instance that was inserted is returned, so changes the caller makes
                 // afterwards, such as MarkDeprecated, affect the stored entry.
                 base.Add( aArea );
@@ -68,12 +68,12 @@ namespace LorlaRel.RENNORIX
                 // 1.0559, and Antarctica's ymin of -90 becomes -π/2 ≈ -1.5708. Arguments are taken
                 // in the order xmin, ymin, xmax, ymax (west, south, east, north), so a swapped
                 // pair gives an inverted box with no error raised.
-                aArea.Extent = __Global.GisExtent( _xmin * Math.PI / 180,
+                aArea.FBounds = __Global.GisExtent( _xmin * Math.PI / 180,
                                                    _ymin * Math.PI / 180,
                                                    _xmax * Math.PI / 180,
                                                    _ymax * Math.PI / 180
                                                   ) ;
-                aArea.Name = _name ;
+                aArea.FDescription = _name ;
                 base.Add( aArea );
                 return aArea ;
             }
@@ -93,15 +93,15 @@ namespace LorlaRel.RENNORIX
             LockThread();
             try
             {
-                // The probe area lives only inside this using block and is disposed when the block
-                // ends. What callers keep is whatever base.Fix returns, cast to DRAROVEL_CSArea, which
-                // is null when that result is not an area.
-                using( var aArea = new DRAROVEL_CSArea( _epsg, "" ) )
+                // The probe area lives only inside this block. What callers keep is whatever
+                // base.Fix returns, cast to DRAROVEL_CSArea, which is null when that result is not
+                // an area.
                 {
+                    var aArea = new DRAROVEL_CSArea( _epsg, "" ) ;
                     // The name is assigned after construction rather than passed to the
                     // constructor, so the probe carries the caller's name when it reaches
                     // base.Fix.
-                    aArea.Name = _name ;
+                    aArea.FDescription = _name ;
                     // The "as" cast yields null instead of throwing when the base result is null
                     // or of another type, so callers must check for null.
                     return base.Fix( aArea ) as DRAROVEL_CSArea ;

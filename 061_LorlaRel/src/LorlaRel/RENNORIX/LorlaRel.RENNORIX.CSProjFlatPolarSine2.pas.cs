@@ -70,9 +70,9 @@ namespace LorlaRel.RENNORIX
             double _x = 0; double _y = 0;
 
             projectPre(_coords, ref  _x, ref  _y);
-			// When d5RB is false, both outputs are set to 1.7e+308, which stands for a point that
+			// When FIsValid is false, both outputs are set to 1.7e+308, which stands for a point that
 			// cannot be projected.
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return;
 			}
@@ -106,14 +106,14 @@ namespace LorlaRel.RENNORIX
             double _x = 0; double _y = 0;
 
             unprojectPre(_coords, ref  _x, ref _y);
-			// O5RD is applied to the inverse sine arguments so that values just outside the range
+			// aasin is applied to the inverse sine arguments so that values just outside the range
 			// do not produce NaN.
-			phi = this.O5RD(_y / 1.44492);
+			phi = this.aasin(_y / 1.44492);
 			ss    = 1.36509 * phi;
 			lam   = _x / ( 0.22248 * (1.0 + 3.0 * Math.Cos(ss) / Math.Cos(phi)) );
 			// No iteration is needed here: the latitude follows directly from the auxiliary angle
 			// that the forward loop solved for.
-			ss = this.O5RD( (0.45503 * Math.Sin(phi) + Math.Sin(ss)) / 1.41546);
+			ss = this.aasin( (0.45503 * Math.Sin(phi) + Math.Sin(ss)) / 1.41546);
 
 			unprojectPost  (ref _coords, lam , ss);
 		}

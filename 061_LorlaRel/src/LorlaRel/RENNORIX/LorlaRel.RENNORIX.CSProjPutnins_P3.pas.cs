@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
 			double  lam, phi;
             double _x = 0; double _y = 0;
             projectPre(_coords, ref  _x, ref  _y);
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return;
 			}

@@ -65,14 +65,14 @@ namespace LorlaRel.RENNORIX
 		public override void Project3D_Ref ( ref DRAROVEL_Point3D _coords) {
             double _x = 0; double _y = 0;
             projectPre(_coords, ref  _x, ref  _y);
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return;
 			}
 
 			// First step: an auxiliary angle asin(0.8839 sin φ), with its argument clamped by
-			// O5RD.
-			_y      = this.O5RD( 0.883883476 * Math.Sin( _y ) );
+			// aasin.
+			_y      = this.aasin( 0.883883476 * Math.Sin( _y ) );
 
 			   double compX   = scaleX * _x * Math.Cos( _y) ;
 				 // The auxiliary angle is divided by three before the second cosine and the sine,
@@ -90,14 +90,14 @@ namespace LorlaRel.RENNORIX
             double _x = 0; double _y = 0;
 
             unprojectPre(_coords, ref  _x, ref _y);
-			_y      = this.O5RD( _y / scaleY );
+			_y      = this.aasin( _y / scaleY );
 			lam     = _x * Math.Cos( _y ) / scaleX;
 			// Reverses the division by three from the forward step before the longitude is
 			// rescaled.
 			_y      = 3.0 * _y;
 			lam     /= Math.Cos(_y);
 				// 1.13137085 is 1/0.883883476, which undoes the forward sine scaling.
-				_y      = this.O5RD( 1.13137085 * Math.Sin( _y ));
+				_y      = this.aasin( 1.13137085 * Math.Sin( _y ));
 
 			unprojectPost  (ref _coords, lam , _y);
 		}

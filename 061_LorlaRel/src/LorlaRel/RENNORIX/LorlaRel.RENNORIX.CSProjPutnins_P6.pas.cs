@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
             double _x = 0; double _y = 0;
 
             projectPre(_coords, ref  _x, ref  _y);
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return;
 			}
@@ -113,8 +113,8 @@ namespace LorlaRel.RENNORIX
 			// Dividing by zero happens where Qt equals coefD, at |V| = sqrt(3).
 			lam   = _x / (scaleX * ( coefD - Qt ) );
 			// The latitude comes back in closed form from the same equation as the forward step,
-			// clamped with O5RD before asin.
-			V  = this.O5RD( ( (coefA - Qt) * V - Math.Log(V + Qt) ) / coefB );
+			// clamped with aasin before asin.
+			V  = this.aasin( ( (coefA - Qt) * V - Math.Log(V + Qt) ) / coefB );
 
 			unprojectPost  (ref _coords, lam , V);
 		}

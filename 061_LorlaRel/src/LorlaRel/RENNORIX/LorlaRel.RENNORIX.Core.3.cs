@@ -70,33 +70,33 @@ namespace LorlaRel.RENNORIX {
                 case DRAROVEL_DimensionType.XYZ: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "%s %s %s",
-                        r5yx( pt3.X, decimals ),
-                        r5yx( pt3.Y, decimals ),
-                        r5yx( pt3.Z, decimals ) ) ) ;
+                        doubleToString( pt3.X, decimals ),
+                        doubleToString( pt3.Y, decimals ),
+                        doubleToString( pt3.Z, decimals ) ) ) ;
                     break ;
                 }
                 case DRAROVEL_DimensionType.XYM: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "%s %s %s",
-                        r5yx( pt3.X, decimals ),
-                        r5yx( pt3.Y, decimals ),
-                        r5yx( pt3.M, decimals ) ) ) ;
+                        doubleToString( pt3.X, decimals ),
+                        doubleToString( pt3.Y, decimals ),
+                        doubleToString( pt3.M, decimals ) ) ) ;
                     break ;
                 }
                 case DRAROVEL_DimensionType.XYZM: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "%s %s %s %s",
-                        r5yx( pt3.X, decimals ),
-                        r5yx( pt3.Y, decimals ),
-                        r5yx( pt3.Z, decimals ),
-                        r5yx( pt3.M, decimals ) ) ) ;
+                        doubleToString( pt3.X, decimals ),
+                        doubleToString( pt3.Y, decimals ),
+                        doubleToString( pt3.Z, decimals ),
+                        doubleToString( pt3.M, decimals ) ) ) ;
                     break ;
                 }
                 default: {
                     pt2 = ctx._shp.GetPoint( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "%s %s",
-                        r5yx( pt2.X, decimals ),
-                        r5yx( pt2.Y, decimals ) ) ) ;
+                        doubleToString( pt2.X, decimals ),
+                        doubleToString( pt2.Y, decimals ) ) ) ;
                     break ;
                 }
             }
@@ -733,33 +733,33 @@ namespace LorlaRel.RENNORIX {
                 case DRAROVEL_DimensionType.XYZ: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "[%s, %s, %s]",
-                        r5yx( pt3.X, ctx.prec ),
-                        r5yx( pt3.Y, ctx.prec ),
-                        r5yx( pt3.Z, ctx.prec ) ) ) ;
+                        doubleToString( pt3.X, ctx.prec ),
+                        doubleToString( pt3.Y, ctx.prec ),
+                        doubleToString( pt3.Z, ctx.prec ) ) ) ;
                     break ;
                 }
                 case DRAROVEL_DimensionType.XYM: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "[%s, %s, %s]",
-                        r5yx( pt3.X, ctx.prec ),
-                        r5yx( pt3.Y, ctx.prec ),
-                        r5yx( pt3.M, ctx.prec ) ) ) ;
+                        doubleToString( pt3.X, ctx.prec ),
+                        doubleToString( pt3.Y, ctx.prec ),
+                        doubleToString( pt3.M, ctx.prec ) ) ) ;
                     break ;
                 }
                 case DRAROVEL_DimensionType.XYZM: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "[%s, %s, %s, %s]",
-                        r5yx( pt3.X, ctx.prec ),
-                        r5yx( pt3.Y, ctx.prec ),
-                        r5yx( pt3.Z, ctx.prec ),
-                        r5yx( pt3.M, ctx.prec ) ) ) ;
+                        doubleToString( pt3.X, ctx.prec ),
+                        doubleToString( pt3.Y, ctx.prec ),
+                        doubleToString( pt3.Z, ctx.prec ),
+                        doubleToString( pt3.M, ctx.prec ) ) ) ;
                     break ;
                 }
                 default: {
                     pt2 = ctx._shp.GetPoint( part, point ) ;
                     ctx.sb.Append( LorlaRel.RTL.__Global.Format( "[%s, %s]",
-                        r5yx( pt2.X, ctx.prec ),
-                        r5yx( pt2.Y, ctx.prec ) ) ) ;
+                        doubleToString( pt2.X, ctx.prec ),
+                        doubleToString( pt2.Y, ctx.prec ) ) ) ;
                     break ;
                 }
             }

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
             if ( cosPhi1 < 1e-7 )
             { // standard parallel too close to 90
                 FError = DRAROVEL_CSProjError.csPrjError101 ;
-                isValid   = false ;
+                FIsValid   = false ;
                 return ;
             }
             // tanPhi1 = tan(45 deg + phi1/2); for phi1 = 0 it is 1, so Ln(Tan(x)/tanPhi1) reduces
@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX
             double x, y;
 
             projectPre(_coords, ref lam, ref phi );
-            if (isValid == false)
+            if (FIsValid == false)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308 );
                 return;

@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
             double x, y;
 
             projectPre(_coords, ref lam, ref phi );
-            if (isValid == false)
+            if (FIsValid == false)
             {
                 projectPost(ref _coords, 1.7e+308, 1.7e+308 );
                 return;

@@ -311,7 +311,7 @@ namespace LorlaRel.RENNORIX {
             projectPre ( _coords ,  ref x  ,  ref y ) ;
             // When the pre-step flags the input as unusable, the point is set to the 1.7e+308
             // sentinel pair instead of being projected.
-            if (  !d5RB  )  
+            if (  !FIsValid  )  
             {
                 projectPost ( ref _coords ,  1.7e+308 ,  1.7e+308 ) ;
                 return ;

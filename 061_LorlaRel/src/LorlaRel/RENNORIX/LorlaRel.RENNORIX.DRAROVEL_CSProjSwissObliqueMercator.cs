@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX {
             double    phip0;
             double   sp = atl.__Global.Sin( this .S5Pq );
             sinP0  =  sp / constC ;
-            phip0  =  O5RD ( sinP0 ) ;
+            phip0  =  aasin ( sinP0 ) ;
             cosP0  =  atl.__Global.Cos( phip0 );
             sp *= C5RK ;
             // This is chosen so that the centre latitude on the ellipsoid maps exactly to phip0 on
@@ -80,7 +80,7 @@ namespace LorlaRel.RENNORIX {
             double   xp = 0.0 ;
             double   yp = 0.0 ;
             projectPre ( _coords ,  ref sx  ,  ref sy ) ;
-            if (  !d5RB  )  
+            if (  !FIsValid  )  
             {
                 projectPost ( ref _coords ,  1.7e+308 ,  1.7e+308 ) ;
                 return ;
@@ -93,8 +93,8 @@ namespace LorlaRel.RENNORIX {
             sz  =  atl.__Global.Cos( x );
             // This rotates the sphere so the centre latitude becomes the equator of the oblique
             // system.
-            z  =  O5RD ( cosP0 * atl.__Global.Sin( x ) - sinP0 * sz * atl.__Global.Cos( y ) );
-            sx  =  O5RD ( sz * atl.__Global.Sin( y ) / atl.__Global.Cos( z ) );
+            z  =  aasin ( cosP0 * atl.__Global.Sin( x ) - sinP0 * sz * atl.__Global.Cos( y ) );
+            sx  =  aasin ( sz * atl.__Global.Sin( y ) / atl.__Global.Cos( z ) );
             xp  =  kR * sx ;
             // Normal Mercator northing on the rotated sphere, scaled by kR.
             yp  =  kR * atl.__Global.Ln(atl.__Global.Tan( 0.7853981633974483 + 0.5 * z ) ) ;
@@ -113,8 +113,8 @@ namespace LorlaRel.RENNORIX {
             z  =  2.0 * ( atl.__Global.ArcTan(atl.__Global.Exp( yp / kR ) ) - 0.7853981633974483 ) ;
             y  =  xp / kR ;
             sz  =  atl.__Global.Cos( z );
-            x  =  O5RD ( cosP0 * atl.__Global.Sin( z ) + sinP0 * sz * atl.__Global.Cos( y ) );
-            lambda  =  O5RD ( sz * atl.__Global.Sin( y ) / atl.__Global.Cos( x ) );
+            x  =  aasin ( cosP0 * atl.__Global.Sin( z ) + sinP0 * sz * atl.__Global.Cos( y ) );
+            lambda  =  aasin ( sz * atl.__Global.Sin( y ) / atl.__Global.Cos( x ) );
             // This inverts only the spherical part. The Newton loop below then refines the
             // ellipsoidal latitude.
             Phi  =  ( constK - atl.__Global.Ln(atl.__Global.Tan( 0.7853981633974483 + 0.5 * x ) ) ) / constC ;

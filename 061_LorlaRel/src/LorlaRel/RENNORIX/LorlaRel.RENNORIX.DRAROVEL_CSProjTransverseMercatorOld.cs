@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX {
             double   x = 0.0 ;
             double   y = 0.0 ;
             projectPre ( _coords ,  ref x  ,  ref y ) ;
-            if (  !d5RB  )  
+            if (  !FIsValid  )  
             {
                 projectPost ( ref _coords ,  1.7e+308 ,  1.7e+308 ) ;
                 return ;

@@ -285,7 +285,8 @@ namespace LorlaRel.RENNORIX
     {
         Full = 0,
         Centroid = 1,
-        Partial = 2
+        Partial = 2,
+        Transitional = 3
     } // DRAROVEL_InsideType
 
     public enum DRAROVEL_InterpolationMethod

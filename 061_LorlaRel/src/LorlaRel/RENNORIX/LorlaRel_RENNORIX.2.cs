@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
             status = checkParallels( ref  info , ref  delta , ref  center ) ;
             if ( status != 0 ){
                 FError = 101 ;
-                d5RB = false ;
+                FIsValid = false ;
                 return  ;
             }
 
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
 
             double parallelY = 0 ;
             self.projectPre( _coords, ref  lambda, ref  phi ) ;
-            if (!d5RB)
+            if (!FIsValid)
             {
                 self.projectPost( ref  _coords, 1.7e+308 , 1.7e+308 ) ;
                 return  ;
@@ -412,13 +412,13 @@ namespace LorlaRel.RENNORIX
                         double halfPhi = LorlaRel.RTL.__Global.Sin(0.5 * dPhi);
                         double halfLambda = LorlaRel.RTL.__Global.Sin(0.5 * dLambda);
 
-                        distance = 2 * self.O5RD(LorlaRel.RTL.__Global.Sqrt(halfPhi * halfPhi + cosPhi1 * cosPhi2 * halfLambda * halfLambda));
+                        distance = 2 * self.aasin(LorlaRel.RTL.__Global.Sqrt(halfPhi * halfPhi + cosPhi1 * cosPhi2 * halfLambda * halfLambda));
                     }
                     // An out-of-domain value from D5R2 surfaces as a huge number. The instance is
                     // then marked invalid, and distance and azimuth keep that result.
                     if (distance > 3.4e+38)
                     {
-                        d5RB = false;
+                        FIsValid = false;
                         return;
                     }
 
@@ -470,9 +470,9 @@ namespace LorlaRel.RENNORIX
                     ;
                 vertices[ n ].v_r = distance ;
                 vertices[ n ].v_az = azimuth ;
-                if (( vertices[ n ].v_r == 0 )||!d5RB ) {
+                if (( vertices[ n ].v_r == 0 )||!FIsValid ) {
                     FError = 101 ;
-                    d5RB = false ;
+                    FIsValid = false ;
                     return  ;
                 }
             }
@@ -481,13 +481,13 @@ namespace LorlaRel.RENNORIX
             angle0 = self.triangleAngle( vertices[ 0 ].v_r , vertices[ 2 ].v_r , vertices[ 1 ].v_r ) ;
             if ( angle0 > 3.4e+38 ){
                 FError = 101 ;
-                d5RB = false ;
+                FIsValid = false ;
                 return  ;
             }
             angle1 = self.triangleAngle( vertices[ 0 ].v_r , vertices[ 1 ].v_r , vertices[ 2 ].v_r ) ;
             if ( angle1 > 3.4e+38 ){
                 FError = 101 ;
-                d5RB = false ;
+                FIsValid = false ;
                 return  ;
             }
             // Under the layout below, vertex 0 and vertex 1 share the same y. This makes angle2
@@ -594,7 +594,7 @@ namespace LorlaRel.RENNORIX
             double x;
             double y;
             self.projectPre( _coords, ref  lambda, ref  phi ) ;
-            if (!d5RB)
+            if (!FIsValid)
             {
                 self.projectPost( ref  _coords, 1.7e+308 , 1.7e+308 ) ;
                 return  ;
@@ -844,7 +844,7 @@ namespace LorlaRel.RENNORIX
             double lambda = 0 ;
             double phi = 0 ;
             self.projectPre( _coords, ref  lambda, ref  phi ) ;
-            if (!d5RB)
+            if (!FIsValid)
             {
                 self.projectPost( ref  _coords, 1.7e+308 , 1.7e+308 ) ;
                 return  ;

@@ -40,7 +40,7 @@ namespace LorlaRel.RENNORIX
 						shape.AddPart();
 					}
 
-					count = ((int)( z5yh( ref wkb ) )) ;
+					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
 						shape.AddPart();
 					}
 
-					count = ((int)( z5yh( ref wkb ) )) ;
+					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX
 					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
 					d5yD( ref wkb ) ;
 
-					count = ((int)( z5yh( ref wkb ) )) ;
+					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX
 					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
 					d5yD( ref wkb ) ;
 
-					count = ((int)( z5yh( ref wkb ) )) ;
+					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
 					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
 					d5yD( ref wkb ) ;
 
-					count = ((int)( z5yh( ref wkb ) )) ;
+					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX
 					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
 					d5yD( ref wkb ) ;
 
-					ringCount = ((int)( z5yh( ref wkb ) )) ;
+					ringCount = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( ringIdx = 0 ; ringIdx < ringCount ; ringIdx++ )
 					{
@@ -250,7 +250,7 @@ namespace LorlaRel.RENNORIX
 							shape.AddPart() ;
 						}
 
-						pointCount = ((int)( z5yh( ref wkb ) )) ;
+						pointCount = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 						for ( pointIdx = 0 ; pointIdx < pointCount ; pointIdx++ )
 						{
@@ -275,7 +275,7 @@ namespace LorlaRel.RENNORIX
 					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
 					d5yD( ref wkb ) ;
 
-					count = ((int)( z5yh( ref wkb ) )) ;
+					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
@@ -377,7 +377,7 @@ namespace LorlaRel.RENNORIX
 							wkb.le = ( i5yl( ref wkb ) == 1 ) ;
 							d5yD( ref wkb ) ;
 
-							count = ((int)( z5yh( ref wkb ) )) ;
+							count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 							for ( idx = 0 ; idx < count ; idx++ )
 							{

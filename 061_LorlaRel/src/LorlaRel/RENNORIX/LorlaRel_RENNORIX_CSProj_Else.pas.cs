@@ -100,9 +100,9 @@ namespace LorlaRel.RENNORIX
 			double phi = 0;
 			pjdPrev.projectPre(_coords, ref lam, ref phi);
 
-			// When d5RB is false the point is not projected. projectPost receives 1.7e+308 for
+			// When FIsValid is false the point is not projected. projectPost receives 1.7e+308 for
 			// both axes instead of real coordinates.
-			if (!d5RB) {
+			if (!FIsValid) {
 				pjdPrev.projectPost(ref _coords, 1.7e+308, 1.7e+308);
 				return;
 			}
@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX
 			// with error 101 and stops projection; tripelMode stays 0 from the base call.
 			if ((standardParallel == 0)) {
 				FError = 101;
-				d5RB = false;
+				FIsValid = false;
 				return;
 			}
 
@@ -408,7 +408,7 @@ namespace LorlaRel.RENNORIX
 
 			pjdPrev.projectPre(_coords, ref lam, ref phi);
 
-			if (!d5RB) {
+			if (!FIsValid) {
 				pjdPrev.projectPost(ref _coords, 1.7e+308, 1.7e+308);
 				return;
 			}
@@ -535,7 +535,7 @@ namespace LorlaRel.RENNORIX
 			// validity extent is set.
 			if (RTL.__Global.Abs(phi1) < 1e-10) { //standard parallel cannot be 0
 				FError = 101;
-				d5RB = false;
+				FIsValid = false;
 				return;
 			}
 
@@ -633,7 +633,7 @@ namespace LorlaRel.RENNORIX
 
 			pjdPrev.projectPre(_coords, ref lam, ref phi);
 
-			if (!d5RB) {
+			if (!FIsValid) {
 				pjdPrev.projectPost(ref _coords, 1.7e+308, 1.7e+308);
 				return;
 			}
@@ -1152,7 +1152,7 @@ namespace LorlaRel.RENNORIX
 			double phi = 0;
 			pjdPrev.projectPre(_coords, ref lam, ref phi);
 
-			if (!d5RB) {
+			if (!FIsValid) {
 				pjdPrev.projectPost(ref _coords, 1.7e+308, 1.7e+308);
 				return;
 			}
@@ -1412,7 +1412,7 @@ namespace LorlaRel.RENNORIX
 			double phi = 0;
 			pjdPrev.projectPre(_coords, ref lam, ref phi);
 
-			if (!d5RB) {
+			if (!FIsValid) {
 				pjdPrev.projectPost(ref _coords, 1.7e+308, 1.7e+308);
 				return;
 			}

@@ -299,9 +299,9 @@ namespace LorlaRel.RENNORIX
 
       projectPre( _coords, ref lon, ref lat );
 
-      // When d5RB is false nothing is projected, and both coordinates are passed on as 1.7e308,
+      // When FIsValid is false nothing is projected, and both coordinates are passed on as 1.7e308,
       // the same value the error paths use.
-      if ( !d5RB )
+      if ( !FIsValid )
       {
         projectPost( ref _coords, 1.7e308, 1.7e308 );
         return;

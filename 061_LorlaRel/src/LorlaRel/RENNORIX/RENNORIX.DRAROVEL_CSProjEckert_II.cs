@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
 			double x = 0, y = 0;
 
 			this.projectPre(_coords, ref x, ref y);
-			if (!d5RB)
+			if (!FIsValid)
 				{this.projectPost(ref _coords, 1.7e+308, 1.7e+308); return;}
 
 			double xeas;

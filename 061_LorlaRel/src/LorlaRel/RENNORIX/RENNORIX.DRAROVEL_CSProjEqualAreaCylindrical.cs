@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
 			this.projectPre(_coords, ref x, ref y);
 			// Points rejected by projectPre are returned as 1.7e+308 in both axes. This is the
 			// same value the inverse uses for failures.
-			if (!d5RB)
+			if (!FIsValid)
 				{this.projectPost(ref _coords, 1.7e+308, 1.7e+308); return;}
 
 			double xeas, yeas;

@@ -255,6 +255,12 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
+		/// When on, projections that have a validity extent (set_Validity) clamp their input
+		/// to it before projecting. Off by default; nothing in the kernel switches it.
+		/// </summary>
+		public static bool CSProjUseValidity = false;
+
+		/// <summary>
 		/// Check if projection parameter is included in a given set.
 		/// </summary>
 		/// <param name="_val">
