@@ -617,7 +617,7 @@ namespace LorlaRel.RENNORIX
 		    bool interleave = false;
 		    String Result = "[";
 
-		    if ((LorlaRel.RTL.DRAROVEL_FontStyle.Bold) == (_style & LorlaRel.RTL.DRAROVEL_FontStyle.Bold))
+		    if ((LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold) == (_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold))
 		    { 
 			    // The style names come from resources, so the resulting text is localised rather
 			    // than fixed English.
@@ -625,7 +625,7 @@ namespace LorlaRel.RENNORIX
 			    interleave = true;
 		    }
 
-		    if ((LorlaRel.RTL.DRAROVEL_FontStyle.Italic) == (_style & LorlaRel.RTL.DRAROVEL_FontStyle.Italic))
+		    if ((LorlaRel.RENNORIX.DRAROVEL_FontStyle.Italic) == (_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Italic))
 		    {
 			    if (interleave)
 				    Result += ",";
@@ -633,7 +633,7 @@ namespace LorlaRel.RENNORIX
 			    interleave = true;
 			}
 
-			if ((LorlaRel.RTL.DRAROVEL_FontStyle.Underline) == (_style & LorlaRel.RTL.DRAROVEL_FontStyle.Underline))
+			if ((LorlaRel.RENNORIX.DRAROVEL_FontStyle.Underline) == (_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Underline))
 			{
 				if (interleave)
 					Result += ",";
@@ -641,7 +641,7 @@ namespace LorlaRel.RENNORIX
 				interleave = true;
 			}
 
-		    if	((LorlaRel.RTL.DRAROVEL_FontStyle.StrikeOut) == (_style & LorlaRel.RTL.DRAROVEL_FontStyle.StrikeOut))
+		    if	((LorlaRel.RENNORIX.DRAROVEL_FontStyle.StrikeOut) == (_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.StrikeOut))
 		    {
 				if 	(interleave)
 					Result += ",";
