@@ -19,17 +19,17 @@ namespace Internal {
     public const int vFV = 4096;
     private bool resolveFlats;
     private bool directionMode;
-    public void SDU(KFx demGrid, KFx outGrid)
+    public void SDU(HydrologyGrid demGrid, HydrologyGrid outGrid)
     {
-      MFH flatResolver = new MFH();
+      HydrologyFlats flatResolver = new HydrologyFlats();
       try {
-        flatResolver.yDA = jDv;
-        flatResolver.DDn(demGrid, outGrid, null);
+        flatResolver.FBusyManager = jDv;
+        flatResolver.processFlats(demGrid, outGrid, null);
       }
       finally {
         object obj = flatResolver;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        flatResolver = (MFH)obj;
+        flatResolver = (HydrologyFlats)obj;
       }
     }
 
@@ -38,7 +38,7 @@ namespace Internal {
     /// with no usable neighbour goes back to the queue, so the loop ends only once every cell
     /// resolves or the user aborts.
     /// </summary>
-    public void KDO(KFx demGrid, KFx outGrid, TQueue<Point> cells, float[][] values)
+    public void KDO(HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> cells, float[][] values)
     {
       Point cell;
       int col, row, neighborCol, neighborRow, index, cellDirection, candidateCount, direction;
@@ -55,25 +55,25 @@ namespace Internal {
           bestValue = -1.7e+308;
           candidateCount = 0;
           direction = 0;
-          elevation = demGrid.Oar(row, col);
+          elevation = demGrid[row, col];
           {
             index = 0; var stop = (7);
             if (index <= stop)
               do {
-                neighborCol = col + LorlaRel.RENNORIX.__Global.aey[index];
-                neighborRow = row + LorlaRel.RENNORIX.__Global.qek[index];
-                cellDirection = LorlaRel.RTL.__Global.RoundS(outGrid.Oar(row, col));
+                neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[index];
+                neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[index];
+                cellDirection = LorlaRel.RTL.__Global.RoundS(outGrid[row, col]);
                 // Skips the neighbour the cell's current direction points back from.
-                if (JFD.l8L(index) == JFD.s85(cellDirection)) {
+                if (HydrologyUtils.NeighbourCode(index) == HydrologyUtils.InverseCode(cellDirection)) {
                   continue;
                 }
-                neighborElevation = demGrid.Oar(neighborRow, neighborCol);
+                neighborElevation = demGrid[neighborRow, neighborCol];
                 // An equal-elevation neighbour ends the scan at once and takes priority over any
                 // value comparison.
                 if (LorlaRel.RENNORIX.__Global.GisIsSameValue(neighborElevation, elevation, 1.0000000116860974e-07)) {
                   candidateCount = 1;
                   bestValue = 0;
-                  direction = JFD.l8L(index);
+                  direction = HydrologyUtils.NeighbourCode(index);
                   break;
                 }
                 neighborValue = values[neighborRow][neighborCol];
@@ -103,7 +103,7 @@ namespace Internal {
             cells.Enqueue(cell);
           }
           else {
-            outGrid.haS(row, col, direction);
+            outGrid.SetInt(row, col, direction);
             values[row][col] = (float)bestValue;
             if (jDv.PushEvent()) {
               return;
@@ -122,7 +122,7 @@ namespace Internal {
     /// which keeps the stack bounded; the caller resumes from there. Returns false if a no-data
     /// cell is reached.
     /// </summary>
-    public bool pDz(KFx grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
+    public bool pDz(HydrologyGrid grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
     {
       xFf self = this;
       int neighborCol, neighborRow, index;
@@ -132,7 +132,7 @@ namespace Internal {
       var value = 0;
       var result = true;
       // Visited cells are skipped, so cycles and shared branches are walked only once.
-      key = JFD.q8m(row, col);
+      key = HydrologyUtils.CellKey(row, col);
       if (visited.ContainsKey(key)) {
         return result;
       }
@@ -142,7 +142,7 @@ namespace Internal {
       }
       visited.Add(key, 1);
       depth = depth + 1;
-      if (grid.WaR(row, col, ref value)) {
+      if (grid.IsNoData(row, col, ref value)) {
         result = false;
         depth = depth - 1;
         return result;
@@ -150,13 +150,13 @@ namespace Internal {
       flags = self.xFd(value);
       if (flags != null) {
         for (index = 0; index < flags.Length; index += 1) {
-          dirIndex = JFD.C8j(flags[index]);
+          dirIndex = HydrologyUtils.NeighbourIndex(flags[index]);
           // An unknown direction bit stops the walk but still counts as success.
           if (dirIndex < 0) {
             return result;
           }
-          neighborCol = col + LorlaRel.RENNORIX.__Global.aey[dirIndex];
-          neighborRow = row + LorlaRel.RENNORIX.__Global.qek[dirIndex];
+          neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[dirIndex];
+          neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[dirIndex];
           result = self.pDz(grid, pending, cells, visited, neighborRow, neighborCol, ref depth);
           if (!result) {
             depth = depth - 1;
@@ -207,7 +207,7 @@ namespace Internal {
     /// Groups the queued flat cells into sink regions and gives each region a fresh sinkId. Regions
     /// that touch no-data have every visited cell cleared instead.
     /// </summary>
-    public void iFi(KFx outGrid, TQueue<Point> cells, ref int sinkId)
+    public void iFi(HydrologyGrid outGrid, TQueue<Point> cells, ref int sinkId)
     {
       xFf self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
@@ -229,7 +229,7 @@ namespace Internal {
           cell = cells.Dequeue();
           col = cell.X;
           row = cell.Y;
-          key = JFD.q8m(row, col);
+          key = HydrologyUtils.CellKey(row, col);
           // A cell already absorbed into an earlier region is skipped.
           if (assigned.ContainsKey(key)) {
             continue;
@@ -243,7 +243,7 @@ namespace Internal {
             // Takes any pending key; the order does not matter because visited persists for the
             // whole region.
             key = System.Linq.Enumerable.ToArray(pending.Keys)[0];
-            cell = JFD.k8J(key);
+            cell = HydrologyUtils.KeyCell(key);
             col = cell.X;
             row = cell.Y;
             pending.Remove(key);
@@ -257,7 +257,7 @@ namespace Internal {
               foreach (Point point in region) {
                 col = point.X;
                 row = point.Y;
-                assigned.AddOrSetValue(JFD.q8m(row, col), sinkId);
+                assigned.AddOrSetValue(HydrologyUtils.CellKey(row, col), sinkId);
               }
             }
             ++sinkId;
@@ -291,7 +291,7 @@ namespace Internal {
     /// Handles border cells on the edges of the whole area. Inner tile edges are skipped because
     /// the one-cell overlap is computed as interior cells in the neighbouring tile.
     /// </summary>
-    public void wFt(KFx demGrid, KFx outGrid, pF5 tiler, TQueue<Point> undefinedCells, ref int sinkId)
+    public void wFt(HydrologyGrid demGrid, HydrologyGrid outGrid, TileIterator tiler, TQueue<Point> undefinedCells, ref int sinkId)
     {
       xFf.BorderContext context = new xFf.BorderContext();
       context.owner = this;
@@ -301,8 +301,8 @@ namespace Internal {
       context._sinkId = sinkId;
       try {
         int col, row, firstCol, lastCol, firstRow, lastRow;
-        Rectangle tile = tiler.qat();
-        Rectangle area = tiler.Qa3();
+        Rectangle tile = tiler.CurrentTile();
+        Rectangle area = tiler.GetArea();
         if (tile.Top == 0) {
           firstRow = 0;
         }
@@ -311,10 +311,10 @@ namespace Internal {
           firstRow = 1;
         }
         if (tile.Bottom == area.Bottom) {
-          lastRow = context._demLockEx.Faj() - 1;
+          lastRow = context._demLockEx.Height - 1;
         }
         else {
-          lastRow = context._demLockEx.Faj() - 2;
+          lastRow = context._demLockEx.Height - 2;
         }
         if (tile.Left == area.Left) {
           col = 0;
@@ -330,7 +330,7 @@ namespace Internal {
           }
         }
         if (tile.Right == area.Right) {
-          col = context._demLockEx.pam() - 1;
+          col = context._demLockEx.Width - 1;
           {
             row = firstRow; var stop = (lastRow);
             if (row <= stop)
@@ -347,10 +347,10 @@ namespace Internal {
           firstCol = 1;
         }
         if (tile.Right == area.Right) {
-          lastCol = context._demLockEx.pam() - 1;
+          lastCol = context._demLockEx.Width - 1;
         }
         else {
-          lastCol = context._demLockEx.pam() - 2;
+          lastCol = context._demLockEx.Width - 2;
         }
         if (tile.Top == area.Top) {
           row = 0;
@@ -364,7 +364,7 @@ namespace Internal {
           }
         }
         if (tile.Bottom == area.Bottom) {
-          row = context._demLockEx.Faj() - 1;
+          row = context._demLockEx.Height - 1;
           {
             col = firstCol; var stop = (lastCol);
             if (col <= stop)
@@ -386,20 +386,20 @@ namespace Internal {
     /// Writes the dictionary values as cell values, or, when clear is set, marks those cells as
     /// no-data.
     /// </summary>
-    public void fFW(KFx grid, TDictionary<ulong, int> cells, bool clear = false)
+    public void fFW(HydrologyGrid grid, TDictionary<ulong, int> cells, bool clear = false)
     {
       if (cells != null) {
         int col, row;
         Point point;
         foreach (KeyValuePair<ulong, int> pair in cells) {
-          point = JFD.k8J(pair.Key);
+          point = HydrologyUtils.KeyCell(pair.Key);
           col = point.X;
           row = point.Y;
           if (clear) {
-            grid.MaF(row, col);
+            grid.SetNoData(row, col);
           }
           else {
-            grid.haS(row, col, pair.Value);
+            grid.SetInt(row, col, pair.Value);
           }
         }
       }
@@ -410,7 +410,7 @@ namespace Internal {
     /// so a drop of 2 gives 2 straight and about 1.414 diagonally. Returns true for no-data cells
     /// and for a single non-negative steepest neighbour.
     /// </summary>
-    public bool hFN(int row, int col, bool border, KFx demGrid, KFx outGrid, TQueue<Point> undefinedCells, ref int sinkId)
+    public bool hFN(int row, int col, bool border, HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> undefinedCells, ref int sinkId)
     {
       double[] distances = new double[]{1.0, 1.414, 1.0, 1.414, 1.0, 1.414, 1.0, 1.414};
       int neighborRow, neighborCol, index, maxCount, directionSum, edgeDirection, direction;
@@ -418,13 +418,13 @@ namespace Internal {
       double distance, slope, maxSlope;
       bool touchesEdge;
       var result = false;
-      if (demGrid.gao(row, col, out elevation)) {
-        outGrid.MaF(row, col);
+      if (demGrid.IsNoData(row, col, out elevation)) {
+        outGrid.SetNoData(row, col);
         result = true;
         return result;
       }
       if (!directionMode) {
-        outGrid.MaF(row, col);
+        outGrid.SetNoData(row, col);
       }
       maxSlope = -1.7e+308;
       directionSum = 0;
@@ -436,17 +436,17 @@ namespace Internal {
         index = 0; var stop = (7);
         if (index <= stop)
           do {
-            neighborCol = col + LorlaRel.RENNORIX.__Global.aey[index];
-            neighborRow = row + LorlaRel.RENNORIX.__Global.qek[index];
+            neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[index];
+            neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[index];
             // On area borders, an out-of-grid neighbour or a no-data neighbour counts as an edge
             // outlet.
-            if (border && !demGrid.Yah(neighborRow, neighborCol)) {
+            if (border && !demGrid.IsInside(neighborRow, neighborCol)) {
               touchesEdge = true;
-              edgeDirection = JFD.l8L(index);
+              edgeDirection = HydrologyUtils.NeighbourCode(index);
             }
-            else if (demGrid.gao(neighborRow, neighborCol, out neighborElevation)) {
+            else if (demGrid.IsNoData(neighborRow, neighborCol, out neighborElevation)) {
               touchesEdge = true;
-              edgeDirection = JFD.l8L(index);
+              edgeDirection = HydrologyUtils.NeighbourCode(index);
             }
             else {
               distance = distances[index];
@@ -464,7 +464,7 @@ namespace Internal {
                 else {
                   continue;
                 }
-              direction = JFD.l8L(index);
+              direction = HydrologyUtils.NeighbourCode(index);
               if (maxSlope < -1e-12) {
                 // Negative codes mark directions where all neighbours are uphill.
                 direction = -direction;
@@ -480,39 +480,39 @@ namespace Internal {
           // A cell touching an edge drains out through it unless exactly one neighbour is strictly
           // downhill.
           if (!(maxCount != 1 ? false : maxSlope > 0)) {
-            outGrid.haS(row, col, edgeDirection);
+            outGrid.SetInt(row, col, edgeDirection);
             return result;
           }
         }
         if (maxCount == 1) {
-          outGrid.haS(row, col, directionSum);
+          outGrid.SetInt(row, col, directionSum);
           if (directionSum >= 0) {
             result = true;
           }
         }
         else
           if (maxCount == 0) {
-            outGrid.haS(row, col, 0);
+            outGrid.SetInt(row, col, 0);
           }
           else
             if (LorlaRel.RENNORIX.__Global.GisIsSameValue(maxSlope, 0, 1e-12)) {
-              outGrid.haS(row, col, directionSum);
+              outGrid.SetInt(row, col, directionSum);
               if (resolveFlats) {
                 undefinedCells.Enqueue(LorlaRel.RTL.__Global.Point(col, row));
               }
             }
             else {
-              outGrid.haS(row, col, direction);
+              outGrid.SetInt(row, col, direction);
             }
       }
       else
         if (touchesEdge ? false : direction < -1e-12) {
-          outGrid.haS(row, col, sinkId);
+          outGrid.SetInt(row, col, sinkId);
           ++sinkId;
         }
         else
           if (LorlaRel.RENNORIX.__Global.GisIsSameValue(maxSlope, 0, 1e-12)) {
-            outGrid.haS(row, col, directionSum);
+            outGrid.SetInt(row, col, directionSum);
             undefinedCells.Enqueue(LorlaRel.RTL.__Global.Point(col, row));
           }
       return result;
@@ -541,12 +541,12 @@ namespace Internal {
       outputLayer.MinHeight = 3.4e+38f;
       outputLayer.MaxHeight = -3.4e+38f;
       LorlaRel.RENNORIX.DRAROVEL_LayerPixelLock demLock, outLock;
-      KFx demGrid, outGrid;
+      HydrologyGrid demGrid, outGrid;
       int row, col, sinkId, stepCount;
       TQueue<Point> undefinedCells;
       int tileIndex, tileCount;
       Rectangle tile;
-      pF5 tiler = new pF5(demLayer, extent, vFV, 1);
+      TileIterator tiler = new TileIterator(demLayer, extent, vFV, 1);
       tileCount = tiler.Count;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DIRECTIONS), tileCount);
       undefinedCells = new TQueue<Point>();
@@ -555,13 +555,13 @@ namespace Internal {
       try {
         tileIndex = 0;
         sinkId = 0;
-        while (tiler.caW()) {
+        while (tiler.Next()) {
           ++tileIndex;
-          tile = tiler.qat();
+          tile = tiler.CurrentTile();
           demLock = demLayer.LockPixels(tile, false);
           outLock = outputLayer.LockPixels(tile, true);
-          demGrid = new KFx(demLock);
-          outGrid = new KFx(outLock);
+          demGrid = new HydrologyGrid(demLock);
+          outGrid = new HydrologyGrid(outLock);
           if (!resolveFlats ? !directionMode : true) {
             stepCount = 2;
             undefinedCells.Clear();
@@ -571,10 +571,10 @@ namespace Internal {
           }
           jDv.StartEvent(LorlaRel.RTL.__Global.Format(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_TILING_TILEIOFN), tileIndex, tileCount), stepCount);
           try {
-            jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Faj() - 2);
+            jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Height - 2);
             try {
               self.wFt(demGrid, outGrid, tiler, undefinedCells, ref sinkId);
-              lastRow = demGrid.Faj() - 2;
+              lastRow = demGrid.Height - 2;
               {
                 row = 1;
                 if (row <= lastRow) {
@@ -582,7 +582,7 @@ namespace Internal {
                     if (jDv.PushEvent()) {
                       return;
                     }
-                    lastCol = demGrid.pam() - 2;
+                    lastCol = demGrid.Width - 2;
                     {
                       col = 1;
                       if (col <= lastCol) {
@@ -601,7 +601,7 @@ namespace Internal {
               jDv.EndEvent();
             }
             // Skips the resolution step when there are no undefined cells.
-            if (JFD.V8v(undefinedCells)) {
+            if (HydrologyUtils.IsQueueEmpty(undefinedCells)) {
               continue;
             }
             if (directionMode) {
@@ -616,10 +616,10 @@ namespace Internal {
           finally {
             obj = demGrid;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            demGrid = (KFx)obj;
+            demGrid = (HydrologyGrid)obj;
             obj = outGrid;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            outGrid = (KFx)obj;
+            outGrid = (HydrologyGrid)obj;
             demLayer.UnlockPixels(ref demLock);
             outputLayer.UnlockPixels(ref outLock);
             jDv.EndEvent();
@@ -632,7 +632,7 @@ namespace Internal {
         undefinedCells = (TQueue<Point>)obj;
         obj = tiler;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        tiler = (pF5)obj;
+        tiler = (TileIterator)obj;
         jDv.EndEvent();
       }
     }
@@ -647,13 +647,13 @@ namespace Internal {
         return;
       }
       if (context.owner.directionMode) {
-        context._outLockEx.haS(row, col, direction);
+        context._outLockEx.SetInt(row, col, direction);
       }
     }
     internal struct BorderContext {
       public xFf owner;
-      public KFx _demLockEx;
-      public KFx _outLockEx;
+      public HydrologyGrid _demLockEx;
+      public HydrologyGrid _outLockEx;
       public TQueue<Point> _undefinedCells;
       public int _sinkId;
     }

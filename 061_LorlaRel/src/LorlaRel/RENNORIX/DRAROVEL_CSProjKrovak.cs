@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX {
 			// projection is flagged invalid (error 101) and left without FRo0.
 			if ( FPseudoParallel == 0 ) {
 				FError = 101;
-				d5RB = false;
+				FIsValid = false;
 				return;
 			}
 
@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX {
 			double lat = 0.0;
 
 			projectPre( _coords, ref lon, ref lat );
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 );
 				return ;
 			}
@@ -272,11 +272,11 @@ namespace LorlaRel.RENNORIX {
 					x = _coords.X ;
 					y = _coords.Y ;
 				}
-				// The false easting and northing (d5PN, q5PT) are removed by hand here because the
+				// The false easting and northing (FX0, FY0) are removed by hand here because the
 				// correction is centred on KROVAK_X0 / KROVAK_Y0 in raw projected metres;
 				// unprojectPre then removes them again from the corrected coordinates.
-				dx0 = x - d5PN - KROVAK_X0;
-				dy0 = y - q5PT - KROVAK_Y0;
+				dx0 = x - FX0 - KROVAK_X0;
+				dy0 = y - FY0 - KROVAK_Y0;
 
 				dx2 = dx0 * dx0;
 				dy2 = dy0 * dy0;
@@ -779,7 +779,7 @@ namespace LorlaRel.RENNORIX {
 			double lat = 0.0;
 
 			projectPre( _coords, ref lon, ref lat );
-			if ( !d5RB ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 );
 				return ;
 			}

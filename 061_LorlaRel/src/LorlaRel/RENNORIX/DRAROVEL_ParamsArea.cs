@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
 				try
 				{
 					__Global.StrToPatternOrSymbol(
-						lock_cfg, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_pattern, true
+						oCfgBkp, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_pattern, true
 					) ;
 
 					self.Symbol     = tmp_symbol   ;
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
 				try
 				{
 					__Global.StrToPenOrSymbol(
-						lock_cfg, this,
+						oCfgBkp, this,
 						_value, ref tmp_symbol, ref tmp_style, ref FOutlineStyleField,
 						true
 					) ;
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
 				try
 				{
 					__Global.StrToPatternOrSymbol(
-						lock_cfg, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_outlinePattern,
+						oCfgBkp, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_outlinePattern,
 						false
 					) ;
 
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 
 			/// <summary>
 			/// Returns the object that writes must go to. Without an active lock it is this object.
-			/// With a lock it is the section's lockArea, created lazily on first write as a copy of
+			/// With a lock it is the section's oArea, created lazily on first write as a copy of
 			/// this object and parented to the lock section, so later writes reuse the same copy.
 			/// </summary>
 			internal override DRAROVEL_ParamsVector CreateNew(
@@ -511,21 +511,21 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_ParamsArea self = this ;
 
 				if (
-					( paramsSection != null ) &&
-					( ( ( DRAROVEL_ParamsSectionVector )paramsSection ).paramsLock != null )
+					( owner != null ) &&
+					( ( ( DRAROVEL_ParamsSectionVector )owner ).FShape != null )
 				)
 				{
-					DRAROVEL_ParamsSectionVector lock_pending =  self.GetLockSection() ;
+					DRAROVEL_ParamsSectionVector lock_pending =  ( ( DRAROVEL_ParamsSectionVector )owner ).getLocalParams() ;
 
-					if ( lock_pending.lockArea == null )
+					if ( lock_pending.oArea == null )
 					{
 						// The copy is taken from this object at the moment of the first write, so
 						// it starts from the current layer settings.
-						lock_pending.lockArea = ( DRAROVEL_ParamsArea )this.CreateCopy() ;
-						lock_pending.lockArea.Parent = lock_pending ;
+						lock_pending.oArea = ( DRAROVEL_ParamsArea )this.CreateCopy() ;
+						lock_pending.oArea.Parent = lock_pending ;
 					}
 
-					return lock_pending.lockArea ;
+					return lock_pending.oArea ;
 				}
 				else
 				{
@@ -672,10 +672,10 @@ namespace LorlaRel.RENNORIX
 				string tmp_string = null ;
 				DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
 
-					// lock_cfg is visible to the pattern and outline style parsers while loading;
+					// oCfgBkp is visible to the pattern and outline style parsers while loading;
 					// it is cleared again at the end, so it is non-null only during
 					// LoadFromConfig.
-					lock_cfg = _cfg as DRAROVEL_Config ;
+					oCfgBkp = _cfg as DRAROVEL_Config ;
 
 				// Binary project configs store typed values plus separate "...Ex" keys for field
 				// bindings, while text configs store one string per setting that may hold either a
@@ -898,7 +898,7 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 				}
 
-					lock_cfg = null ;
+					oCfgBkp = null ;
 			}
 
 			/// <inheritdoc />
@@ -946,12 +946,12 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 
 					cfg.WriteInteger( "Area.SymbolSize",
-									 __Global.ToInt32( root.SymbolSize ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.SymbolSize ),
 									 def.SymbolSize
 								   ) ;
 
 					cfg.WriteInteger( "Area.SymbolGap",
-									 __Global.ToInt32( root.SymbolGap ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.SymbolGap ),
 									 def.SymbolGap
 								   ) ;
 
@@ -970,21 +970,21 @@ namespace LorlaRel.RENNORIX
 					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineStyleEx", FOutlineStyleField ) ;
 
 					cfg.WriteInteger ( "Area.OutlineWidth",
-									 __Global.ToInt32( root.OutlineWidth ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OutlineWidth ),
 									 def.OutlineWidth
 								   ) ;
 
 					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OutlineWidthEx", FOutlineWidthField ) ;
 
 					cfg.WriteInteger ( "Area.OffsetX",
-									 __Global.ToInt32( root.OffsetX ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OffsetX ),
 									 def.OffsetX
 								   ) ;
 
 					DRAROVEL_ParamsField.writeToConfig( _cfg, "Area.OffsetXEx", FOffsetXField ) ;
 
 					cfg.WriteInteger ( "Area.OffsetY",
-									 __Global.ToInt32( root.OffsetY ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OffsetY ),
 									 def.OffsetY
 								   ) ;
 
@@ -1018,7 +1018,7 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 
 					cfg.WriteInteger( "Area.OutlineGap",
-									 __Global.ToInt32( root.OutlineSymbolGap ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.OutlineSymbolGap ),
 									 def.OutlineSymbolGap
 								   ) ;
 
@@ -1028,7 +1028,7 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 
 					cfg.WriteInteger ( "Area.SmartSize",
-									 __Global.ToInt32( root.SmartSize ),
+									 LorlaRel.RTL.__Global.VarToInt32( root.SmartSize ),
 									 def.SmartSize
 								   ) ;
 

@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
           try
           {
              __Global.EvaluateSmartStyle(
-               currentConfig,
+               oCfgBkp,
                this, _value,
                ref sym, ref sty, ref linestyleEx, true
              );
@@ -444,9 +444,9 @@ namespace LorlaRel.RENNORIX
           string fld = null;
 
           var cfg = _cfg as DRAROVEL_Config;
-          // currentConfig is visible to __setStyleAsText during loading and is reset to null at
+          // oCfgBkp is visible to __setStyleAsText during loading and is reset to null at
           // the end.
-          currentConfig = _cfg as DRAROVEL_Config;
+          oCfgBkp = _cfg as DRAROVEL_Config;
           // Typed format: each fixed value is read first and then its field binding, and the
           // binding read also restores the matching text field.
           if ( __Global.CfgLoad820( _cfg ) )
@@ -608,7 +608,7 @@ namespace LorlaRel.RENNORIX
 
           // Clearing the config after loading stops later style parsing from seeing a config that
           // may no longer be valid.
-          currentConfig = null;
+          oCfgBkp = null;
         }
 
         /// <inheritdoc/>
@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.StyleEx", linestyleEx );
                  cfg.WriteInteger ( "Line.Width",
-                                    __Global.ToInteger( prms.Width ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.Width ),
                                     line.Width
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.WidthEx", widthEx );
@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
                                     line.Symbol
                                   );
                  cfg.WriteInteger ( "Line.SymbolGap",
-                                    __Global.ToInteger( prms.SymbolGap ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.SymbolGap ),
                                     line.SymbolGap
                                   );
                  cfg.WriteFloat   ( "Line.SymbolRotate",
@@ -675,17 +675,17 @@ namespace LorlaRel.RENNORIX
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineStyleEx", FOutlineStyleField );
                  cfg.WriteInteger ( "Line.OutlineWidth",
-                                    __Global.ToInteger( prms.OutlineWidth ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.OutlineWidth ),
                                     line.OutlineWidth
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OutlineWidthEx", FOutlineWidthField );
                  cfg.WriteInteger ( "Line.OffsetX",
-                                    __Global.ToInteger( prms.OffsetX ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.OffsetX ),
                                     line.OffsetX
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetXEx", FOffsetXField );
                  cfg.WriteInteger ( "Line.OffsetY",
-                                    __Global.ToInteger( prms.OffsetY ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.OffsetY ),
                                     line.OffsetY
                                   );
                  DRAROVEL_ParamsField.writeToConfig( _cfg, "Line.OffsetYEx", FOffsetYField );
@@ -707,7 +707,7 @@ namespace LorlaRel.RENNORIX
                                     line.OutlinePattern
                                   );
                  cfg.WriteInteger ( "Line.SmartSize",
-                                    __Global.ToInteger( prms.SmartSize ),
+                                    LorlaRel.RTL.__Global.VarToInt32( prms.SmartSize ),
                                     line.SmartSize
                                   );
                  // The field name is written only for the form that LoadFromConfig rebuilds:

@@ -81,6 +81,15 @@ namespace LorlaRel.RENNORIX
 		public Int64[] Uids;
 	}
 
+	public static partial class __Global
+	{
+		/// <summary>Names of the registered dynamic aggregators (DRAROVEL_DynamicAggregatorFactory).</summary>
+		internal static TStringList FDynamicAggregators;
+
+		/// <summary>Registered dynamic aggregator classes by name.</summary>
+		internal static TDictionary<string, DRAROVEL_DynamicAggregatorAbstract.MetaClass> FDynamicAggregatorsClasses;
+	}
+
 	/// <summary>
 	/// <para>
 	///   DRAROVEL_DynamicAggregatorFactory is a factory class for a system aggregates.
@@ -212,7 +221,7 @@ namespace LorlaRel.RENNORIX
 				as DRAROVEL_DynamicAggregatorAbstract;
 			// The instance takes the name it was requested under, so a class registered under two
 			// names reports whichever name created it.
-			res.FName = _name;
+			res.name = _name;
 			res.useConfig = false;
 			return res;
 		}
@@ -344,8 +353,8 @@ namespace LorlaRel.RENNORIX
 			if (IsInsideExtent(_extent, DRAROVEL_InsideType.Full))
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				// The lock is held while sub-shapes are added, so AddShape does not widen the
 				// layer extent for the clipped result.
 				if (_lockInternal2)
@@ -366,8 +375,8 @@ namespace LorlaRel.RENNORIX
 			else
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				if (_lockInternal2)
 					oRes.Lock(DRAROVEL_Lock.Internal2);
 				else
@@ -395,8 +404,8 @@ namespace LorlaRel.RENNORIX
 			if (IsInsideExtent(_extent, DRAROVEL_InsideType.Full))
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				if (_lockInternal2)
 					oRes.Lock(DRAROVEL_Lock.Internal2);
 				else
@@ -413,8 +422,8 @@ namespace LorlaRel.RENNORIX
 			else
 			{
 				oRes = new DRAROVEL_ShapeComplex(null, null, false, _this.Uid, _this.Layer);
-				_this.assignInternals(this, oRes);
-				_this.assignInternals2(this, oRes);
+				_this.copyMappedFields(this, oRes);
+				_this.copyParams(this, oRes);
 				if (_lockInternal2)
 					oRes.Lock(DRAROVEL_Lock.Internal2);
 				else
@@ -802,14 +811,14 @@ namespace LorlaRel.RENNORIX
 			// update and the index update.
 			if (FLock == DRAROVEL_Lock.Internal2)
 			{
-				FModified = false;
+				FLockChanged = false;
 				return;
 			}
 			try
 			{
 				// These early returns still pass through the finally block, so the lock and the
 				// modified flag are reset on every path.
-				if (!FModified)
+				if (!FLockChanged)
 					return;
 				if (_this.IsMapped)
 					return;
@@ -830,7 +839,7 @@ namespace LorlaRel.RENNORIX
 			finally
 			{
 				FLock = DRAROVEL_Lock.None;
-				FModified = false;
+				FLockChanged = false;
 			}
 		}
 

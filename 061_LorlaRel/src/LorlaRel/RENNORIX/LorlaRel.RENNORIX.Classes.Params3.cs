@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
         FColor          = DRAROVEL_Color.Yellow      ;
         FPattern        = DRAROVEL_BrushStyle.Clear ;
         FOutlineStyle   = DRAROVEL_PenStyle.Clear;
-        z5F3            = "";
+        FOutlineStyleAsText = "";
         FOutlineWidth   = 1;
         FOutlineWidthAsText = "";
         FOutlineColor   = DRAROVEL_Color.Black;
@@ -277,7 +277,7 @@ namespace LorlaRel.RENNORIX
         var _this = this ;
         // The read goes through nqq with the current Shape and fpositionex, not fposition alone,
         // so it can differ from the last value set.
-        var result = __Global.nqq( _this.Shape, fposition, fpositionex ) ;
+        var result = __Global.GetFieldPosition( _this.Shape, fposition, fpositionex ) ;
         return result;
       }
 
@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX
         if (( ffont == null ))
         {
           ffont = new DRAROVEL_ParamsLabelFont();
-          ffont.N5sk = this;
+          ffont.FParent = this;
         }
         return ffont;
       }
@@ -325,7 +325,7 @@ namespace LorlaRel.RENNORIX
       internal double fget_Rotate()
       {
         var _this = this ;
-        var result = __Global.mqp( _this.Shape, frotate, frotateex ) ;
+        var result = __Global.GetFieldAngle( _this.Shape, frotate, frotateex ) ;
         return result;
       }
 
@@ -358,7 +358,7 @@ namespace LorlaRel.RENNORIX
       internal int fget_FontSize()
       {
         var _this = this ;
-        var result = __Global.sqb( _this.Shape, ffontsize, ffontsizeex ) ;
+        var result = __Global.GetFieldSize( _this.Shape, ffontsize, ffontsizeex ) ;
         return result;
       }
 
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
       internal DRAROVEL_Color fget_FontColor()
       {
         var _this = this ;
-        var result = __Global.QqV( _this.Shape, ffontcolor, ffontcolorex ) ;
+        var result = __Global.GetFieldColor( _this.Shape, ffontcolor, ffontcolorex ) ;
         return result;
       }
 
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_FontSizeAsText()
       {
         var _this = this ;
-        var result = __Global.nV3( ffontsizetext, _this.FontSize, ffontsizeex ) ;
+        var result = __Global.ConstructParamSize( ffontsizetext, _this.FontSize, ffontsizeex ) ;
         return result;
       }
 
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
         int value = _this.FontSize;
         try
         {
-          __Global.FVm( this, a, ref value, ref ffontsizeex) ;
+          __Global.ParseParamSize( this, a, ref value, ref ffontsizeex) ;
           // FontSize is assigned even when an expression was parsed; the size setter does not free
           // ffontsizeex.
           _this.FontSize = value;
@@ -492,7 +492,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_HeightAsText()
       {
         var _this = this ;
-        var result = __Global.nV3( fheighttext, _this.Height, null ) ;
+        var result = __Global.ConstructParamSize( fheighttext, _this.Height, null ) ;
         return result;
       }
 
@@ -503,7 +503,7 @@ namespace LorlaRel.RENNORIX
         try
         {
           // Height and width text have no field expression; XV8 parses only into the integer.
-          __Global.XV8( this, a, ref value) ;
+          __Global.ParseParamSizeOnly( this, a, ref value) ;
           _this.Height = value;
           var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fheighttext != a )
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_WidthAsText()
       {
         var _this = this ;
-        var result = __Global.nV3( fwidthtext, _this.Width, null ) ;
+        var result = __Global.ConstructParamSize( fwidthtext, _this.Width, null ) ;
         return result;
       }
 
@@ -531,7 +531,7 @@ namespace LorlaRel.RENNORIX
         int value = _this.Width;
         try
         {
-          __Global.XV8( this, a, ref value) ;
+          __Global.ParseParamSizeOnly( this, a, ref value) ;
           _this.Width = value;
           var _that = CreateNew() as DRAROVEL_ParamsLabel;
           if ( _that.fwidthtext != a )
@@ -549,7 +549,7 @@ namespace LorlaRel.RENNORIX
       internal string fget_RotateAsText()
       {
         var _this = this ;
-        var result = __Global.zVe( _this.Rotate, frotatetext, frotateex ) ;
+        var result = __Global.ConstructParamAngle( _this.Rotate, frotatetext, frotateex ) ;
         return result;
       }
 
@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX
         double value = _this.Rotate;
         try
         {
-          __Global.JVQ( this, a, ref value, ref frotateex) ;
+          __Global.ParseParamAngle( this, a, ref value, ref frotateex) ;
           // As with colour, assigning Rotate would free the freshly parsed frotateex, so it only
           // happens when no expression came out.
           if (( frotateex == null )) _this.Rotate = value;
@@ -604,9 +604,9 @@ namespace LorlaRel.RENNORIX
         DRAROVEL_SymbolAbstract value = null ;
         try
         {
-          // l57F holds the config only during LoadFromConfig. It gives the shield parser its
+          // oCfgBkp holds the config only during LoadFromConfig. It gives the shield parser its
           // lookup context and is null at other times.
-          __Global.KV2( l57F, a, ref value) ;
+          __Global.KV2( oCfgBkp, a, ref value) ;
            _this.Shield = value ;
         }
         catch( Exception )
@@ -627,8 +627,8 @@ namespace LorlaRel.RENNORIX
       {
         var _this = this ;
         DRAROVEL_ParamsVector result;
-        if (!( _vector == null ) &&
-          !( (_vector as DRAROVEL_ParamsSectionVector).feditinglayer == null )) 
+        if (!( owner == null ) &&
+          !( (owner as DRAROVEL_ParamsSectionVector).feditinglayer == null )) 
         {
           var w = _this.v575() ;
           if ( ( w.labeledit == null ) )
@@ -646,6 +646,17 @@ namespace LorlaRel.RENNORIX
 
     #region Load/SaveConfig
 
+      // Setters that __Global.cVC hands the bitmaps read from a configuration to.
+      internal void readBitmapEvent( DRAROVEL_Bitmap _bitmap )
+      {
+        Bitmap = _bitmap ;
+      }
+
+      internal void readOutlineBitmapEvent( DRAROVEL_Bitmap _bitmap )
+      {
+        OutlineBitmap = _bitmap ;
+      }
+
       /// <inheritdoc/>
       public override void LoadFromConfig( DRAROVEL_ConfigAbstract _cfg)
       {
@@ -656,7 +667,7 @@ namespace LorlaRel.RENNORIX
         var pc = _cfg as DRAROVEL_Config;
         // Set before reading so ShieldAsText can resolve symbols. It is cleared at the end of
         // loading.
-        l57F = _cfg as DRAROVEL_Config;
+        oCfgBkp = _cfg as DRAROVEL_Config;
         // This first format stores typed values and separate ...Ex keys for field-driven
         // expressions.
         if ( __Global.kVx( _cfg ) )
@@ -760,7 +771,7 @@ namespace LorlaRel.RENNORIX
           _this.ColorAsText = pc.ReadString( "Label.Color", _this.ColorAsText );
           __Global.cVC( _cfg, readBitmapEvent, "Label.Bitmap", _this.Bitmap );
           _this.PatternAsText = pc.ReadString( "Label.Pattern", _this.PatternAsText );
-          // Shield parsing needs l57F, which is still set at this point.
+          // Shield parsing needs oCfgBkp, which is still set at this point.
           _this.ShieldAsText = pc.ReadString( "Label.Shield", _this.ShieldAsText ) ;
           _this.OutlineStyleAsText = pc.ReadString( "Label.OutlineStyle", _this.OutlineStyleAsText );
           _this.OutlineWidthAsText = pc.ReadString( "Label.OutlineWidth", _this.OutlineWidthAsText );
@@ -774,7 +785,7 @@ namespace LorlaRel.RENNORIX
           _this.ShowLegend = pc.ReadBoolean( "Label.ShowLegend", _this.ShowLegend ) ;
         }
         // The config reference is not kept after loading.
-        l57F = null ;
+        oCfgBkp = null ;
       }
 
       /// <inheritdoc/>

@@ -351,20 +351,20 @@ namespace LorlaRel.RENNORIX {
 
     /// <summary>
     /// Copy-on-write: when the parent section has a shape, the first change clones this chart into
-    /// section.FChart and links the clone back to the section. Later calls return that same clone.
+    /// section.oChart and links the clone back to the section. Later calls return that same clone.
     /// Without a shape the object edits itself.
     /// </summary>
     internal override DRAROVEL_ParamsVector CreateNew()
     {
-      if ( FParent != null &&
-           ( FParent as DRAROVEL_ParamsSectionVector ).FShape != null
+      if ( Parent != null &&
+           ( Parent as DRAROVEL_ParamsSectionVector ).FShape != null
          ) {
-        DRAROVEL_ParamsSectionVector section = getParentSection() ;
-        if ( section.FChart == null ) {
-          section.FChart = CreateCopy() as DRAROVEL_ParamsChart ;
-          section.FChart.Parent = section ;
+        DRAROVEL_ParamsSectionVector section = Parent as DRAROVEL_ParamsSectionVector ;
+        if ( section.oChart == null ) {
+          section.oChart = CreateCopy() as DRAROVEL_ParamsChart ;
+          section.oChart.Parent = section ;
         }
-        return section.FChart ;
+        return section.oChart ;
       }
       return this ;
     }
@@ -461,10 +461,10 @@ namespace LorlaRel.RENNORIX {
     {
       DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
 
-      FConfig = _cfg as DRAROVEL_Config ;
+      oCfgBkp = _cfg as DRAROVEL_Config ;
       // Version 1 stores the size as an integer, while version 2 stores its text form. The text
       // form can carry more than a plain number.
-      if ( __Global.isConfigVersion1( _cfg ) ) {
+      if ( __Global.kVx( _cfg ) ) {
         Style      = cfg.ReadChart  ( "Chart.Style"     , Style      ) ;
         Size       = cfg.ReadInteger( "Chart.Size"      , Size       ) ;
         Values     = cfg.ReadString ( "Chart.Values"    , Values     ) ;
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX {
         Legend     = cfg.ReadString ( "Chart.Legend"    , Legend     ) ;
         ShowLegend = cfg.ReadBoolean( "Chart.ShowLegend", ShowLegend ) ;
       }
-      if ( __Global.isConfigVersion2( _cfg ) ) {
+      if ( __Global.JVl( _cfg ) ) {
         Style      = cfg.ReadChart  ( "Chart.Style"     , Style      ) ;
         SizeAsText = cfg.ReadString ( "Chart.Size"      , SizeAsText ) ;
         Values     = cfg.ReadString ( "Chart.Values"    , Values     ) ;
@@ -480,9 +480,9 @@ namespace LorlaRel.RENNORIX {
         Legend     = cfg.ReadString ( "Chart.Legend"    , Legend     ) ;
         ShowLegend = cfg.ReadBoolean( "Chart.ShowLegend", ShowLegend ) ;
       }
-      // FConfig is set only while reading, which makes the config available to the setters called
+      // oCfgBkp is set only while reading, which makes the config available to the setters called
       // during the load.
-      FConfig = null ;
+      oCfgBkp = null ;
     }
 
     /// <summary>
@@ -502,15 +502,15 @@ namespace LorlaRel.RENNORIX {
 
       try {
         DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
-        if ( __Global.isConfigVersion1( _cfg ) ) {
+        if ( __Global.kVx( _cfg ) ) {
           cfg.WriteChart  ( "Chart.Style"     , Style, def.Style ) ;
-          cfg.WriteInteger( "Chart.Size"      , __Global.paramSizeToConfig( Size ), def.Size ) ;
+          cfg.WriteInteger( "Chart.Size"      , __Global.TVZ( Size ), def.Size ) ;
           cfg.WriteString ( "Chart.Values"    , Values, def.Values ) ;
           cfg.WriteString ( "Chart.Colors"    , Colors, def.Colors ) ;
           cfg.WriteString ( "Chart.Legend"    , Legend, def.Legend ) ;
           cfg.WriteBoolean( "Chart.ShowLegend", ShowLegend, def.ShowLegend ) ;
         }
-        if ( __Global.isConfigVersion2( _cfg ) ) {
+        if ( __Global.JVl( _cfg ) ) {
           cfg.WriteChart  ( "Chart.Style"     , Style, def.Style ) ;
           cfg.WriteString ( "Chart.Size"      , SizeAsText, def.SizeAsText ) ;
           cfg.WriteString ( "Chart.Values"    , Values, def.Values ) ;
@@ -774,7 +774,7 @@ namespace LorlaRel.RENNORIX {
 
     internal double fget_FalseZ()
     {
-      return __Global.evalParamFloat( Shape, FFalseZ, FFalseZEx ) ;
+      return __Global.GetFieldFloat( Shape, FFalseZ, FFalseZEx ) ;
     }
 
     /// <summary>
@@ -908,7 +908,7 @@ namespace LorlaRel.RENNORIX {
       double      tmp ;
       DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
 
-      FConfig = _cfg as DRAROVEL_Config ;
+      oCfgBkp = _cfg as DRAROVEL_Config ;
       if ( __Global.isConfigAnyVersion( _cfg ) ) {
         Style    = cfg.ReadString ( "Style"   , Style    ) ;
         Visible  = cfg.ReadBoolean( "Visible" , Visible  ) ;
@@ -920,19 +920,19 @@ namespace LorlaRel.RENNORIX {
         MaxScale = cfg.ReadFloat  ( "MaxScale", MaxScale ) ;
         Legend   = cfg.ReadString ( "Legend"  , Legend   ) ;
       }
-      if ( __Global.isConfigVersion1( _cfg ) ) {
+      if ( __Global.kVx( _cfg ) ) {
         NormalizedZ = cfg.ReadNormalized( "NormalizedZ", NormalizedZ ) ;
         ScaleZ      = cfg.ReadFloat     ( "ScaleZ"     , ScaleZ      ) ;
         FalseZ      = cfg.ReadFloat     ( "FalseZ"     , FalseZ      ) ;
         DRAROVEL_ParamsField.readFromConfig( this, ref FFalseZEx, _cfg, "FalseZEx",
                                          FFalseZEx, ref FFalseZAsText ) ;
       }
-      if ( __Global.isConfigVersion2( _cfg ) ) {
+      if ( __Global.JVl( _cfg ) ) {
         NormalizedZ  = cfg.ReadNormalized( "NormalizedZ", NormalizedZ  ) ;
         ScaleZ       = cfg.ReadFloat     ( "ScaleZ"     , ScaleZ       ) ;
         FalseZAsText = cfg.ReadString    ( "FalseZ"     , FalseZAsText ) ;
       }
-      FConfig = null ;
+      oCfgBkp = null ;
 
       // Very large stored maximum scales, above 1e+30, are normalised to the 1.7e+308 marker for
       // "no limit".
@@ -975,10 +975,10 @@ namespace LorlaRel.RENNORIX {
       // The first section in the list serves as the reference for defaults. The first section
       // itself, or one without a list, is compared with a fresh instance, which is freed
       // afterwards.
-      if ( FList == null || FList[0] == this )
+      if ( oOwner == null || oOwner.getItem( 0 ) == this )
         def = new DRAROVEL_ParamsSection() ;
       else
-        def = FList[0] ;
+        def = oOwner.getItem( 0 ) ;
 
       try {
         DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
@@ -1022,7 +1022,7 @@ namespace LorlaRel.RENNORIX {
             cfg.WriteFloat( "MaxZoom" ,  MaxZoom , -1 ) ;
           }
         }
-        if ( __Global.isConfigVersion1( _cfg ) ) {
+        if ( __Global.kVx( _cfg ) ) {
           cfg.WriteString    ( "Legend"     , Legend     , def.Legend      ) ;
           cfg.WriteNormalized( "NormalizedZ", NormalizedZ, def.NormalizedZ ) ;
           cfg.WriteFloat     ( "ScaleZ"     , ScaleZ     , def.ScaleZ      ) ;
@@ -1031,7 +1031,7 @@ namespace LorlaRel.RENNORIX {
           // in the text form of FalseZ.
           DRAROVEL_ParamsField.writeToConfig( _cfg, "FalseZEx", FFalseZEx ) ;
         }
-        if ( __Global.isConfigVersion2( _cfg ) ) {
+        if ( __Global.JVl( _cfg ) ) {
           cfg.WriteString    ( "Legend"     , Legend      , def.Legend       ) ;
           cfg.WriteNormalized( "NormalizedZ", NormalizedZ , def.NormalizedZ  ) ;
           cfg.WriteFloat     ( "ScaleZ"     , ScaleZ      , def.ScaleZ       ) ;
@@ -1039,7 +1039,7 @@ namespace LorlaRel.RENNORIX {
         }
       }
       finally {
-        if ( FList == null || FList[0] == this ) {
+        if ( oOwner == null || oOwner.getItem( 0 ) == this ) {
           object obj = def ;
           LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         }

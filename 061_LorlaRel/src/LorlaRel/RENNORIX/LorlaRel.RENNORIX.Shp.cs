@@ -748,6 +748,14 @@ namespace LorlaRel.RENNORIX
                                               bool      _rule        ) {
 	     return GetFieldEx( _name, 0, _rule ) ;
 	 }
+	 // Field name that GetFieldEx and SetField look up.
+	 internal struct Enc {
+	     public string _name ;
+	 }
+	 // True when the looked-up name is the given special field (names compare case-insensitively).
+	 internal static bool MatchFieldName( ref Enc _enc, string _field ) {
+	     return CompareText( _enc._name, _field ) == 0 ;
+	 }
 	 /* <summary>
 				 * Returns value of a specified attribute.
 				 * </summary>
@@ -913,7 +921,7 @@ namespace LorlaRel.RENNORIX
 				 */
 	 public void SetField(        string    _name        ,
                                    object    _val          ) {
-	     var enc = default( SetEnc ) ;
+	     var enc = default( Enc ) ;
 	     enc._name = _name ;
 	     Object res      ;
 	     int    index    ;
@@ -1120,7 +1128,7 @@ namespace LorlaRel.RENNORIX
 
 	     // The change event fires only below the internal lock level and only when a handler is
 	     // set.
-	     if( ( Layer != null )  && GisLockLessThan( E5wO, DRAROVEL_Lock.Internal ) && ( Layer.FOnShapeFieldChange != null ) ) {
+	     if( ( Layer != null )  && GisLockLessThan( FLock, DRAROVEL_Lock.Internal ) && ( Layer.FOnShapeFieldChange != null ) ) {
 	         Layer.FOnShapeFieldChange( Layer, new DRAROVEL_ShapeFieldChangeEventArgs( this, index ) ) ;
 	     }
 	 }
@@ -1206,7 +1214,7 @@ namespace LorlaRel.RENNORIX
 				 * </returns>
 				 */
 	 public virtual string GetLabel(        ) {
-	     string result = GetLabelInternal();
+	     string result = getLabel();
 	     return result;
 	 }
 	 /* <summary>
@@ -1232,7 +1240,7 @@ namespace LorlaRel.RENNORIX
 
 	         state   = 0;
 	         parenth = 0;
-	         label = GetLabelInternal();
+	         label = getLabel();
 
 	         int para_tmpvar_0 = StringLast( label );
 	         for( int i = 0 ; i <= para_tmpvar_0 ; i++)

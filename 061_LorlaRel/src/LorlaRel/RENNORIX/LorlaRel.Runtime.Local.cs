@@ -34,8 +34,8 @@ namespace LorlaRel.RENNORIX
 		protected internal virtual bool getGridData( DRAROVEL_Extent _extent, float[][] _grid )
 		{
 			DRAROVEL_LayerPixel self = this;
-			DRAROVEL_LayerPixel.SnJ ctx = new DRAROVEL_LayerPixel.SnJ() ;
-			ctx.hl = this;
+			DRAROVEL_LayerPixel.ScaleContext ctx = new DRAROVEL_LayerPixel.ScaleContext() ;
+			ctx.self = this;
 			int srcIdx, inHeight, gridWidth, gridHeight;
 			double outCellX, outCellY, firstCellX, firstCellY, cellX, cellY;
 			int startCol, startRow, offsetX, offsetY;
@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX
 						getNativeLineGrayGrid( ctx.buf, row, startCol, ctx.iwidth );
 					else
 						getNativeLine( ctx.buf, row, startCol, ctx.iwidth );
-					C5f1( ref ctx );
+					cubicQR( ref ctx );
 					row++;
 					for( col = 0 ; col <= ctx.owidth - 1 ; col++ )
 						if( ctx.buf[ col ] != -99999 ) {
@@ -458,7 +458,7 @@ namespace LorlaRel.RENNORIX
 							getNativeLineGrayGrid( ctx.buf, row, startCol, ctx.iwidth );
 						else
 							getNativeLine( ctx.buf, row, startCol, ctx.iwidth );
-						C5f1( ref ctx );
+						cubicQR( ref ctx );
 						lastRow = row;
 					}
 					else {
@@ -509,7 +509,7 @@ namespace LorlaRel.RENNORIX
 				ctx.buf = null;
 			}
 			else {
-				// 2D resampling branch: a tile of source cells is read into tmpGrid, then u5fO
+				// 2D resampling branch: a tile of source cells is read into tmpGrid, then filterShiftX
 				// scales it. The offsets are how many output pixels of the first cell fall before
 				// the request edge.
 				ctx.scalePixX = (float)( cellX / outCellX );
@@ -571,7 +571,7 @@ namespace LorlaRel.RENNORIX
 						else
 							getNativeLine( ctx.buf, row, startCol, ctx.iwidth );
 
-						C5f1( ref ctx );
+						cubicQR( ref ctx );
 						lastRow = row;
 					}
 					else {
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
 								_grid[line][col] = tmpGrid[line][col];
 				}
 				else
-					u5fO( ref ctx, tmpGrid, _grid, offsetX, offsetY );
+					filterShiftX( ref ctx, tmpGrid, _grid, offsetX, offsetY );
 
 				// tmpGrid is not used after this point.
 				tmpGrid = null;
@@ -600,11 +600,11 @@ namespace LorlaRel.RENNORIX
 
 			// Only sub-layers with the same fromBand are merged. They write over this layer's
 			// values wherever they have data.
-			if( s5fx != null ) {
-				for( col = 0 ; col <= s5fx.Count - 1 ; col++ ) {
-					if( fromBand == s5fx[col].fromBand ) {
-						s5fx[col].FAntialias = FAntialias;
-						s5fx[col].getGridData( _extent, _grid );
+			if( writableLocks != null ) {
+				for( col = 0 ; col <= writableLocks.Count - 1 ; col++ ) {
+					if( fromBand == writableLocks[col].fromBand ) {
+						writableLocks[col].FAntialias = FAntialias;
+						writableLocks[col].getGridData( _extent, _grid );
 					}
 				}
 			}
@@ -972,19 +972,19 @@ namespace LorlaRel.RENNORIX
 			lineBuf = null;
 
 			// Sub-layers are drawn on top only when their coordinate system has the same EPSG
-			// code. J5fk is used only when s5fx is null.
-			if( s5fx != null ) {
-				for( col = 0 ; col <= s5fx.Count - 1; col ++ ) {
+			// code. pixelLocks is used only when writableLocks is null.
+			if( writableLocks != null ) {
+				for( col = 0 ; col <= writableLocks.Count - 1; col ++ ) {
 					if(
-						( s5fx[col].CS != null ) && ( self.CS != null ) &&
-						( s5fx[col].CS.EPSG == self.CS.EPSG )
+						( writableLocks[col].CS != null ) && ( self.CS != null ) &&
+						( writableLocks[col].CS.EPSG == self.CS.EPSG )
 					)
-						s5fx[col].getBitmapData( _extent, _bitmap, _width, _height );
+						writableLocks[col].getBitmapData( _extent, _bitmap, _width, _height );
 				}
 			}
-			else if( J5fk != null ) {
-				for( col = 0 ; col <= J5fk.Count - 1; col ++ ) {
-					J5fk[col].getBitmapData( _extent, _bitmap, _width, _height );
+			else if( pixelLocks != null ) {
+				for( col = 0 ; col <= pixelLocks.Count - 1; col ++ ) {
+					pixelLocks[col].getBitmapData( _extent, _bitmap, _width, _height );
 				}
 			}
 

@@ -399,8 +399,8 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal static int CompareByScaleDesc(DRAROVEL_LayerAbstract a_1, DRAROVEL_LayerAbstract a_2)
         {
-            LorlaRel.RENNORIX.Internal.BKL l1 = (object)a_1 as LorlaRel.RENNORIX.Internal.BKL;
-            LorlaRel.RENNORIX.Internal.BKL l2 = (object)a_2 as LorlaRel.RENNORIX.Internal.BKL;
+            global::Internal.BKL l1 = (object)a_1 as global::Internal.BKL;
+            global::Internal.BKL l2 = (object)a_2 as global::Internal.BKL;
             int RTLTypeCheckTempVar33;
             if (l1.scaleX == l2.scaleX)
                 RTLTypeCheckTempVar33 = 0;
@@ -626,7 +626,7 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// When either string passes oSU, the two are compared by the integer oSU writes out (0 for
+        /// When either string reads as an integer (TryStrToInt), the two are compared by that integer (0 for
         /// one that fails); only when both fail are they compared as text.
         /// </summary>
         internal static int CompareStringItems(Object v1, Object v2)
@@ -635,8 +635,8 @@ namespace LorlaRel.RENNORIX
             string v2FString = (v2 as T_stringsItem).FString;
             int w1 = 0;
             int w2 = 0;
-            bool isValidStringItem1 = oSU(v1FString, ref w1);
-            bool isValidStringItem2 = oSU(v2FString, ref w2);
+            bool isValidStringItem1 = LorlaRel.RTL.__Global.TryStrToInt(v1FString, ref w1);
+            bool isValidStringItem2 = LorlaRel.RTL.__Global.TryStrToInt(v2FString, ref w2);
 
             if (isValidStringItem1 || isValidStringItem2)
             {

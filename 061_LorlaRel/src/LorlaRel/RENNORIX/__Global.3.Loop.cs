@@ -239,6 +239,38 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Name being checked by GisNormalizedSQLName and its first character.
+        /// </summary>
+        internal struct SqlNameState
+        {
+            internal string tmpname ;
+            internal char   c ;
+        }
+
+        /// <summary>
+        /// A regular SQL name is a letter followed by letters, digits and underscores (the SQL
+        /// standard's regular identifier); a name already delimited by double quotes or square
+        /// brackets counts as regular too.
+        /// </summary>
+        internal static bool IsRegularSQLName( ref SqlNameState state )
+        {
+            string name = state.tmpname ;
+            int last = name.Length - 1 ;
+            if ( state.c == '"' )
+              return ( last > 0 ) && ( name[ last ] == '"' ) ;
+            if ( state.c == '[' )
+              return ( last > 0 ) && ( name[ last ] == ']' ) ;
+            for ( int i = 1 ; i <= last ; i++ )
+            {
+              char ch = name[ i ] ;
+              if ( !( ( ch >= 'A' && ch <= 'Z' ) || ( ch >= 'a' && ch <= 'z' ) ||
+                      ( ch >= '0' && ch <= '9' ) || ( ch == '_' ) ) )
+                return false ;
+            }
+            return true ;
+        }
+
+        /// <summary>
         /// Returns the trimmed name as it is when it is a regular SQL name; otherwise it is wrapped
         /// in square brackets. Empty or blank input returns an empty string.
         /// </summary>
@@ -536,7 +568,7 @@ namespace LorlaRel.RENNORIX
           int        _prec ,
           bool        _leading
         ) {
-            string result = EncodeAngle( _val ,
+            string result = FormatAngleText( _val ,
                                0 ,
                                _spaces ,
                                _prec ,
@@ -551,7 +583,7 @@ namespace LorlaRel.RENNORIX
           int        _prec ,
           bool        _leading
         ) {
-            string result = EncodeAngle( _val ,
+            string result = FormatAngleText( _val ,
                                2 ,
                                _spaces ,
                                _prec ,
@@ -566,13 +598,55 @@ namespace LorlaRel.RENNORIX
           int        _prec ,
           bool        _leading
         ) {
-            string result = EncodeAngle( _val ,
+            string result = FormatAngleText( _val ,
                                1 ,
                                _spaces ,
                                _prec ,
                                _leading
                              ) ;
           return result ;
+        }
+
+        /// <summary>
+        /// Splits angle text as FormatAngleText writes it (e.g. "12° 34' 56.7\" N", "-12:34:56") into
+        /// up to three numbers - degrees, minutes, seconds - separated by anything else than digits
+        /// and the decimal point. The sign is a leading '+' or '-', or a letter before or after the
+        /// numbers (returned upper-cased), else ' '. A fourth number or a second sign raises.
+        /// </summary>
+        internal static void DecodeStrToAngle( string _txt, ref double _deg, ref double _min,
+                                               ref double _sec, ref char _sign )
+        {
+          double[] parts = new double[ 3 ] ;
+          int count = 0 ;
+          int i = 0 ;
+          _sign = ' ' ;
+          while ( i < _txt.Length )
+          {
+            char ch = _txt[ i ] ;
+            if ( ( ch >= '0' && ch <= '9' ) || ch == '.' )
+            {
+              int start = i ;
+              while ( i < _txt.Length && ( ( _txt[ i ] >= '0' && _txt[ i ] <= '9' ) || _txt[ i ] == '.' ) )
+                i++ ;
+              if ( count == 3 )
+                throw new FormatException( _txt ) ;
+              parts[ count++ ] = double.Parse( _txt.Substring( start, i - start ),
+                                               System.Globalization.CultureInfo.InvariantCulture ) ;
+              continue ;
+            }
+            if ( ch == '+' || ch == '-' || char.IsLetter( ch ) )
+            {
+              if ( _sign != ' ' )
+                throw new FormatException( _txt ) ;
+              _sign = char.ToUpperInvariant( ch ) ;
+            }
+            i++ ;
+          }
+          if ( count == 0 )
+            throw new FormatException( _txt ) ;
+          _deg = parts[ 0 ] ;
+          _min = parts[ 1 ] ;
+          _sec = parts[ 2 ] ;
         }
 
         /// <summary>
@@ -724,7 +798,7 @@ namespace LorlaRel.RENNORIX
         public static bool GisIsMetricSystem (
           )
           { bool result ;
-            result = Global.IsMetricSystem();
+            result = System.Globalization.RegionInfo.CurrentRegion.IsMetric;
             return result ;
           }
 

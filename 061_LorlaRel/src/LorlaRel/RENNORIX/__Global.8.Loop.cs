@@ -410,10 +410,10 @@ namespace LorlaRel.RENNORIX
       if ( ( field != null ) && ( !LorlaRel.RTL.__Global.IsStringEmpty( field.Field ) ) )
       {
         // The unit is appended as a third token only when set. sVv reads it back through FVw.
-        if ( field.j57a == "" )
+        if ( field.sType == "" )
           return "FIELD:" + field.Field;
         else
-          return "FIELD:" + field.Field + ':' + field.j57a;
+          return "FIELD:" + field.Field + ':' + field.sType;
       }
       else if ( color.ARGB == DRAROVEL_Color.RenderColor.ARGB )
         return GIS_PARAMTXT_TYPE_RENDERER;
@@ -468,7 +468,7 @@ namespace LorlaRel.RENNORIX
         if ( field == null )
           field = new DRAROVEL_ParamsField( prms );
         field.Field = svalue;
-        field.j57a = funit;
+        field.sType = funit;
       }
       else
         LorlaRel.RTL.__Global.Abort();
@@ -539,11 +539,13 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// Automatically registers pipeline into TDK
     /// </summary>
-    internal static void vVd()
+    internal static void EnsurePipelineRegistered()
     {
-      if ( tSz ) return;
-      tSz = SelfInvokeClassMethod( "Unit_", "SelfRegisterPipeline" );
+      if ( isSelfPipelineRegistred ) return;
+      isSelfPipelineRegistred = SelfInvokeClassMethod( "Unit_", "SelfRegisterPipeline" );
     }
+
+    internal static bool isSelfPipelineRegistred;
 
     /// <summary>
     /// Checks if version is 10 or earlier. Works also for 11 editions.
@@ -569,6 +571,16 @@ namespace LorlaRel.RENNORIX
       // Integer division keeps only the major part, so every version from 11000 to 11999 matches.
       result = ( cfg as DRAROVEL_Config ).Version / 1000 == 11;
       return result;
+    }
+
+    /// <summary>
+    /// Checks if version is one of the known ones (10 or earlier, or 11).
+    /// </summary>
+    /// <param name="cfg">configuration handle</param>
+    /// <returns>True if kVx or JVl holds</returns>
+    internal static bool isConfigAnyVersion(DRAROVEL_ConfigAbstract cfg)
+    {
+      return kVx( cfg ) || JVl( cfg );
     }
 
     /// <summary>

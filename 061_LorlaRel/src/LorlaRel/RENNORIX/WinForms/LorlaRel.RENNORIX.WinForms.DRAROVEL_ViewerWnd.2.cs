@@ -67,23 +67,23 @@ namespace LorlaRel.RENNORIX.WinForms
                 ) {
                     // The background is drawn first, so an empty viewer still shows the viewer
                     // color.
-                    dbl.uq.HTXk.ViewerDrawBackground(
+                    dbl.uq.fRenderer.ViewerDrawBackground(
                         dbl.wndCanvas,
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
-                        dbl.uq.zTXl.Color
+                        dbl.uq.fGIS_IView.Color
                     ) ;
 
                     // Starts at 0, so an early return or an exception before either path finishes
                     // notifies no subscribers.
                     dbl.nsid = 0 ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaintRenderer
                     ) ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaint
@@ -98,50 +98,50 @@ namespace LorlaRel.RENNORIX.WinForms
                         // bitmap check passes, the bitmap matches the canvas size exactly, and no
                         // progress bitmap is pending. Any mismatch falls back to stretching the
                         // last cached image.
-                        if(    !dbl.uq.QTXZ. IsScaled()
-                            &&  TTXu( ref dbl, dbl.uq.bTXz )
-                            &&  dbl.uq.bTXz.Width  == dbl.uq.ControlCanvasWidth ()
-                            &&  dbl.uq.bTXz.Height == dbl.uq.ControlCanvasHeight()
-                            &&  dbl.uq. TTXK  == null
+                        if(    !dbl.uq.fWndHelper. IsScaled()
+                            &&  __bmpValid( ref dbl, dbl.uq.iptrTmpBitmap )
+                            &&  dbl.uq.iptrTmpBitmap.Width  == dbl.uq.ControlCanvasWidth ()
+                            &&  dbl.uq.iptrTmpBitmap.Height == dbl.uq.ControlCanvasHeight()
+                            &&  dbl.uq. iptrTilerBitmap  == null
                         ) {
                          {
-                                // When YTRh is set, drawing goes to a temporary paint that is
-                                // later flushed into zTXe and the window. Otherwise it draws
+                                // When navigateFeedbackFullCache is set, drawing goes to a temporary paint that is
+                                // later flushed into windowBitmap and the window. Otherwise it draws
                                 // straight onto the window canvas.
-                                if( dbl.uq.YTRh ) {
+                                if( dbl.uq.navigateFeedbackFullCache ) {
 
                                     // A cache bitmap of the wrong size is released so it can be
                                     // recreated below at the current canvas size.
-                                    if( dbl.uq.zTXe != null) {
-                                        if(    dbl.uq.zTXe.Width  != dbl.uq.ControlCanvasWidth()
-                                            || dbl.uq.zTXe.Height != dbl.uq.ControlCanvasHeight()
+                                    if( dbl.uq.windowBitmap != null) {
+                                        if(    dbl.uq.windowBitmap.Width  != dbl.uq.ControlCanvasWidth()
+                                            || dbl.uq.windowBitmap.Height != dbl.uq.ControlCanvasHeight()
                                         ) {
                                             // FreeObject takes an object by ref, so the field goes
                                             // through a local and is written back with whatever
                                             // FreeObject left in it.
-                                            object obj = dbl.uq.zTXe ;
+                                            object obj = dbl.uq.windowBitmap ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.zTXe = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.uq.windowBitmap = ( DRAROVEL_Bitmap )obj ;
                                         }
                                     }
 
                                     // Runs both on first use and right after a size change
                                     // released the old bitmap.
-                                    if( dbl.uq.zTXe == null ) {
-                                        dbl.uq.zTXe = new DRAROVEL_Bitmap(
+                                    if( dbl.uq.windowBitmap == null ) {
+                                        dbl.uq.windowBitmap = new DRAROVEL_Bitmap(
                                             dbl.uq.ControlCanvasWidth (),
                                             dbl.uq.ControlCanvasHeight(),
-                                            dbl.uq.HTXk.BitmapFactory
+                                            dbl.uq.fRenderer.BitmapFactory
                                         ) ;
                                     }
 
-                                    dbl.cnv = dbl.uq.HTXk.ViewerCreateTemporaryPaint(
+                                    dbl.cnv = dbl.uq.fRenderer.ViewerCreateTemporaryPaint(
                                         dbl.uq.ControlCanvasWidth (),
                                         dbl.uq.ControlCanvasHeight(),
-                                        TTXt( ref dbl )
+                                        get_paintCanvas( ref dbl )
                                     ) ;
 
-                                    dbl.uq.HTXk.ViewerBeginDrawOnTemporaryPaint(
+                                    dbl.uq.fRenderer.ViewerBeginDrawOnTemporaryPaint(
                                         dbl.cnv,
                                         DRAROVEL_Color.None
                                     ) ;
@@ -152,14 +152,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // The basemap bitmap stays locked while it is read and a new one
                                 // is requested. The finally block always unlocks it, even if
                                 // stretching throws.
-                                dbl.uq.rTXh.LockBitmap() ;
+                                dbl.uq.FBasemaphelper.LockBitmap() ;
                                 try {
 
 
                                     // The basemap is drawn only when it is active, its bitmap
                                     // passes the check, and the visible extent is not empty.
-                                    if(    dbl.uq.rTXh.Active()
-                                        && TTXu( ref dbl, dbl.uq.rTXh.Bitmap )
+                                    if(    dbl.uq.FBasemaphelper.Active()
+                                        && __bmpValid( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
                                         && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
                                     ) {
                                         // With caching on, a private copy of the basemap is kept.
@@ -168,35 +168,35 @@ namespace LorlaRel.RENNORIX.WinForms
                                         // between two paints, the copy is reused.
                                         if( dbl.basemapCache ) {
 
-                                            if(    ( dbl.uq.rTXh.Hash != dbl.uq.oTRc )
-                                                || ( dbl.uq.kTRT == null )
+                                            if(    ( dbl.uq.FBasemaphelper.Hash != dbl.uq.basemapCopyHash )
+                                                || ( dbl.uq.basemapCopy == null )
                                             ) {
-                                                object obj = dbl.uq.kTRT ;
+                                                object obj = dbl.uq.basemapCopy ;
                                                 LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                                dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
+                                                dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
                                                 // Copying the bitmap lets drawing go on after the
                                                 // lock is released.
-                                                dbl.uq.kTRT = new DRAROVEL_Bitmap( dbl.uq.rTXh.Bitmap ) ;
-                                                dbl.uq.oTRc = dbl.uq.rTXh.Hash ;
+                                                dbl.uq.basemapCopy = new DRAROVEL_Bitmap( dbl.uq.FBasemaphelper.Bitmap ) ;
+                                                dbl.uq.basemapCopyHash = dbl.uq.FBasemaphelper.Hash ;
                                             }
 
-                                            dbl.basemapBmp = dbl.uq.kTRT ;
+                                            dbl.basemapBmp = dbl.uq.basemapCopy ;
                                         } else {
                                             // With caching off, any old copy is released and the
                                             // live basemap bitmap is drawn directly.
-                                            object obj = dbl.uq.kTRT ;
+                                            object obj = dbl.uq.basemapCopy ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                            dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
+                                            dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.basemapBmp = dbl.uq.FBasemaphelper.Bitmap ;
                                         }
 
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                             dbl.basemapBmp,
                                             dbl.cnv,
-                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                dbl.uq.rTXh.Extent,
-                                                dbl.uq.rTXh.Bitmap.Width,
-                                                dbl.uq.rTXh.Bitmap.Height,
+                                            __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                dbl.uq.FBasemaphelper.Extent,
+                                                dbl.uq.FBasemaphelper.Bitmap.Width,
+                                                dbl.uq.FBasemaphelper.Bitmap.Height,
                                                 dbl.rct_scale
                                             ) )
                                         );
@@ -204,15 +204,15 @@ namespace LorlaRel.RENNORIX.WinForms
                                         // Clearing the stored hash to Guid.Empty, together with
                                         // the null copy, forces a rebuild the next time a basemap
                                         // is available.
-                                        object obj = dbl.uq.kTRT ;
+                                        object obj = dbl.uq.basemapCopy ;
                                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                        dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                        dbl.uq.oTRc = System.Guid.Empty ;
+                                        dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                        dbl.uq.basemapCopyHash = System.Guid.Empty ;
                                     }
 
                                     // Asks for the basemap for the current view. Its result is
                                     // drawn on a later paint.
-                                    dbl.uq.rTXh.Request(
+                                    dbl.uq.FBasemaphelper.Request(
                                         dbl.uq.ControlCanvasWidth (),
                                         dbl.uq.ControlCanvasHeight(),
                                         dbl.uq.VisibleExtent,
@@ -220,117 +220,117 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.RotationAngle
                                     ) ;
                                 } finally {
-                                    dbl.uq.rTXh.UnlockBitmap() ;
+                                    dbl.uq.FBasemaphelper.UnlockBitmap() ;
                                 }
 
                                 // The main layer bitmap is blended over the basemap at full
                                 // opacity, so the basemap stays underneath.
-                                dbl.uq.HTXk.ViewerBlendBitmaps(
-                                    dbl.uq.bTXz,
+                                dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                    dbl.uq.iptrTmpBitmap,
                                     dbl.cnv,
                                     100,
                                     true
                                 ) ;
 
                                 // Remembers which bitmap the fallback path should redraw.
-                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.iptrTmpBitmap ;
                             }
 
                             // Overlays are skipped while InPaint is set.
                             if(    !dbl.uq.InPaint
                             ) {
                                 // Overlays are blended in a fixed order: selection, charts,
-                                // labels, topmost basemap, topmost labels, the RTRq basemap,
+                                // labels, topmost basemap, topmost labels, the flashContext basemap,
                                 // editor, then extra paint. Changing the order changes what covers
                                 // what.
-                                if(    dbl.uq.sTRp.Selection != null
+                                if(    dbl.uq.FRenderContextThread.Selection != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
-                                        dbl.uq.sTRp.Selection,
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                        dbl.uq.FRenderContextThread.Selection,
                                         dbl.cnv,
-                                        dbl.uq.zTXl.SelectionTransparency,
+                                        dbl.uq.fGIS_IView.SelectionTransparency,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.sTRp.Charts    != null
+                                if(    dbl.uq.FRenderContextThread.Charts    != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
-                                        dbl.uq.sTRp.Charts,
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                        dbl.uq.FRenderContextThread.Charts,
                                         dbl.cnv,
                                         100,
                                         true
                                     ) ;
                                 }
 
-                                // When FTR4 is set, labels are drawn later, after the editor and
+                                // When labelsOnTop is set, labels are drawn later, after the editor and
                                 // extra paint, so they sit on top of them.
-                                if(    !dbl.uq.FTR4
-                                    && dbl.uq.sTRp.Labels  != null
+                                if(    !dbl.uq.labelsOnTop
+                                    && dbl.uq.FRenderContextThread.Labels  != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
-                                        dbl.uq.sTRp.Labels,
+                                    dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
+                                        dbl.uq.FRenderContextThread.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.zTXl.IsTopmost
+                                if(    dbl.uq.fGIS_IView.IsTopmost
                                     && eTXd( ref dbl )
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
-                                        dbl.uq.XTRV.BaseMap,
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                        dbl.uq.FRenderContext.BaseMap,
                                         dbl.cnv,
                                         100,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.zTXl.IsTopmost
-                                    && !dbl.uq.FTR4
-                                    && dbl.uq.XTRV.Labels  != null
+                                if(    dbl.uq.fGIS_IView.IsTopmost
+                                    && !dbl.uq.labelsOnTop
+                                    && dbl.uq.FRenderContext.Labels  != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendLabelBitmaps(
-                                        dbl.uq.XTRV.Labels,
+                                    dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
+                                        dbl.uq.FRenderContext.Labels,
                                         dbl.cnv,
                                         true
                                     ) ;
                                 }
 
-                                if(    dbl.uq.RTRq . BaseMap != null
+                                if(    dbl.uq.flashContext . BaseMap != null
                                 ) {
-                                    dbl.uq.HTXk.ViewerBlendBitmaps(
-                                        dbl.uq.RTRq . BaseMap,
+                                    dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                        dbl.uq.flashContext . BaseMap,
                                         dbl.cnv,
-                                        dbl.uq.WTRN ,
+                                        dbl.uq.flashSelectionTransparency ,
                                         true
                                     ) ;
                                 }
 
-                                dbl.uq.HTXk.RenderEditor( dbl.cnv ) ;
+                                dbl.uq.fRenderer.RenderEditor( dbl.cnv ) ;
 
-                                dbl.uq.HTXk.PaintExtra(
+                                dbl.uq.fRenderer.PaintExtra(
                                     dbl.uq as IGIS_ViewerWnd,
                                     dbl.cnv,
                                     dbl.uq.FOnPaintExtra
                                 ) ;
 
-                                // Places the labels last when FTR4 is set. This matches the labels
+                                // Places the labels last when labelsOnTop is set. This matches the labels
                                 // skipped above.
-                                if( dbl.uq.FTR4 ) {
-                                    if( dbl.uq.sTRp.Labels != null) {
-                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
-                                            dbl.uq.sTRp.Labels,
+                                if( dbl.uq.labelsOnTop ) {
+                                    if( dbl.uq.FRenderContextThread.Labels != null) {
+                                        dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
+                                            dbl.uq.FRenderContextThread.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
+                                        && dbl.uq.FRenderContext.Labels  != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerBlendLabelBitmaps(
-                                            dbl.uq.XTRV.Labels,
+                                        dbl.uq.fRenderer.ViewerBlendLabelBitmaps(
+                                            dbl.uq.FRenderContext.Labels,
                                             dbl.cnv,
                                             true
                                         ) ;
@@ -338,21 +338,21 @@ namespace LorlaRel.RENNORIX.WinForms
                                 }
                             }
 
-                            // The temporary paint must be ended before it is flushed into zTXe and
-                            // onto the window. It is then freed, and zTXe becomes the bitmap the
+                            // The temporary paint must be ended before it is flushed into windowBitmap and
+                            // onto the window. It is then freed, and windowBitmap becomes the bitmap the
                             // fallback path redraws.
-                            if( dbl.uq.YTRh ) {
-                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
-                                dbl.uq.HTXk.ViewerFlushToFullCache(
+                            if( dbl.uq.navigateFeedbackFullCache ) {
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.cnv ) ;
+                                dbl.uq.fRenderer.ViewerFlushToFullCache(
                                     ref dbl.cnv,
-                                    dbl.uq.zTXe
+                                    dbl.uq.windowBitmap
                                 );
-                                dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                                dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                     dbl.wndCanvas,
                                     dbl.uq.ControlCanvasWidth(),
                                     dbl.uq.ControlCanvasHeight(),
                                     dbl.cnv,
-                                    dbl.uq.zTXe,
+                                    dbl.uq.windowBitmap,
                                     LorlaRel.RTL.__Global.Rect(
                                         0,
                                         0,
@@ -360,136 +360,136 @@ namespace LorlaRel.RENNORIX.WinForms
                                         dbl.uq.ControlCanvasHeight()
                                     )
                                 );
-                                dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
-                                dbl.uq.bTXQ = dbl.uq.zTXe ;
+                                dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.cnv ) ;
+                                dbl.uq.lastDrawnBitmap = dbl.uq.windowBitmap ;
                             }
 
                             dbl.nsid = 7 ;
                         } else {
 
-                            // When ATRb is set, the fallback redraws bTXz instead of the previous
-                            // cached bitmap. ATRb is cleared in the finally block, so this applies
+                            // When redrawLayerBitmap is set, the fallback redraws iptrTmpBitmap instead of the previous
+                            // cached bitmap. redrawLayerBitmap is cleared in the finally block, so this applies
                             // to one paint only.
-                            if( dbl.uq.ATRb ) {
-                                dbl.uq.bTXQ = dbl.uq.bTXz ;
+                            if( dbl.uq.redrawLayerBitmap ) {
+                                dbl.uq.lastDrawnBitmap = dbl.uq.iptrTmpBitmap ;
                             }
 
-                            dbl.uq.rTXh.LockBitmap() ;
+                            dbl.uq.FBasemaphelper.LockBitmap() ;
                             try {
                                 // Same basemap handling as the full path, but the basemap is
                                 // stretched directly onto the window canvas.
-                                if(    dbl.uq.rTXh.Active()
-                                    && TTXu( ref dbl, dbl.uq.rTXh.Bitmap )
+                                if(    dbl.uq.FBasemaphelper.Active()
+                                    && __bmpValid( ref dbl, dbl.uq.FBasemaphelper.Bitmap )
                                     && !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( dbl.uq.VisibleExtent )
                                 ) {
                                     if( dbl.basemapCache ) {
 
-                                        if(    ( dbl.uq.rTXh.Hash != dbl.uq.oTRc)
-                                            || ( dbl.uq.kTRT == null )
+                                        if(    ( dbl.uq.FBasemaphelper.Hash != dbl.uq.basemapCopyHash)
+                                            || ( dbl.uq.basemapCopy == null )
                                         ) {
-                                            object obj = dbl.uq.kTRT ;
+                                            object obj = dbl.uq.basemapCopy ;
                                             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                            dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                            dbl.uq.kTRT = new DRAROVEL_Bitmap( dbl.uq.rTXh.Bitmap ) ;
-                                            dbl.uq.oTRc = dbl.uq.rTXh.Hash ;
+                                            dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                            dbl.uq.basemapCopy = new DRAROVEL_Bitmap( dbl.uq.FBasemaphelper.Bitmap ) ;
+                                            dbl.uq.basemapCopyHash = dbl.uq.FBasemaphelper.Hash ;
                                         }
 
-                                        dbl.basemapBmp = dbl.uq.kTRT ;
+                                        dbl.basemapBmp = dbl.uq.basemapCopy ;
                                     } else {
-                                        object obj = dbl.uq.kTRT ;
+                                        object obj = dbl.uq.basemapCopy ;
                                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                        dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                        dbl.basemapBmp = dbl.uq.rTXh.Bitmap ;
+                                        dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                        dbl.basemapBmp = dbl.uq.FBasemaphelper.Bitmap ;
                                     }
 
-                                    dbl.uq.HTXk.ViewerStretchBitmapFastEx(
+                                    dbl.uq.fRenderer.ViewerStretchBitmapFastEx(
                                         dbl.basemapBmp,
                                         dbl.wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                            dbl.uq.rTXh.Extent,
-                                            dbl.uq.rTXh.Bitmap.Width,
-                                            dbl.uq.rTXh.Bitmap.Height,
+                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                            dbl.uq.FBasemaphelper.Extent,
+                                            dbl.uq.FBasemaphelper.Bitmap.Width,
+                                            dbl.uq.FBasemaphelper.Bitmap.Height,
                                             dbl.rct_scale
                                         ) )
                                     );
                                 } else {
-                                    object obj = dbl.uq.kTRT ;
+                                    object obj = dbl.uq.basemapCopy ;
                                     LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-                                    dbl.uq.kTRT = ( DRAROVEL_Bitmap )obj ;
-                                    dbl.uq.oTRc = System.Guid.Empty ;
+                                    dbl.uq.basemapCopy = ( DRAROVEL_Bitmap )obj ;
+                                    dbl.uq.basemapCopyHash = System.Guid.Empty ;
                                 }
 
                                 // The request here uses the actual (scaled) extent, not the
                                 // visible extent.
-                                dbl.uq.rTXh.Request(
+                                dbl.uq.FBasemaphelper.Request(
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight(),
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.RotationPoint,
                                     dbl.uq.RotationAngle
                                 ) ;
                             } finally {
-                                dbl.uq.rTXh.UnlockBitmap() ;
+                                dbl.uq.FBasemaphelper.UnlockBitmap() ;
                             }
 
                             // While a progress bitmap exists, the cached frame is drawn first and
                             // the progress bitmap is drawn over the whole canvas.
-                            if( TTXu( ref dbl, dbl.uq.TTXK ) ) {
-                                // UTRn chooses which cached bitmap sits under the progress bitmap.
-                                if( dbl.uq.UTRn ) {
-                                    dbl.uq.HTXk.ViewerDrawCacheEx(
-                                        dbl.uq.bTXQ,
+                            if( __bmpValid( ref dbl, dbl.uq.iptrTilerBitmap ) ) {
+                                // progressiveFullCache chooses which cached bitmap sits under the progress bitmap.
+                                if( dbl.uq.progressiveFullCache ) {
+                                    dbl.uq.fRenderer.ViewerDrawCacheEx(
+                                        dbl.uq.lastDrawnBitmap,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
-                                        dbl.uq.mTRw
+                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
+                                        dbl.uq.progressiveTransparency
                                     ) ;
                                 }  else {
-                                    dbl.uq.HTXk.ViewerDrawCacheEx(
-                                        dbl.uq.bTXz,
+                                    dbl.uq.fRenderer.ViewerDrawCacheEx(
+                                        dbl.uq.iptrTmpBitmap,
                                         dbl. wndCanvas,
-                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) ),
-                                        dbl.uq.mTRw
+                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) ),
+                                        dbl.uq.progressiveTransparency
                                     ) ;
                                 }
 
-                                dbl.uq.HTXk.ViewerDrawProgressBitmapEx(
-                                    dbl.uq.TTXK,
+                                dbl.uq.fRenderer.ViewerDrawProgressBitmapEx(
+                                    dbl.uq.iptrTilerBitmap,
                                     dbl.wndCanvas,
                                     LorlaRel.RTL.__Global.Rect( 0, 0,
                                     dbl.uq.ControlCanvasWidth(),
                                     dbl.uq.ControlCanvasHeight() )
                                 );
                             } else {
-                                dbl.uq.HTXk.ViewerDrawCacheEx(
-                                    dbl.uq.bTXQ,
+                                dbl.uq.fRenderer.ViewerDrawCacheEx(
+                                    dbl.uq.lastDrawnBitmap,
                                     dbl. wndCanvas,
-                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                                    __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                                 );
                             }
 
                             dbl.nsid = 6 ;
                         }
                     } finally {
-                        // Reset on every exit path, so a forced bTXz redraw never carries over to
+                        // Reset on every exit path, so a forced iptrTmpBitmap redraw never carries over to
                         // the next paint.
-                        dbl.uq.ATRb = false ;
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.redrawLayerBitmap = false ;
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             dbl.uq.FOnAfterPaint
                         ) ;
 
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
                             dbl.uq.FOnAfterPaintRenderer
                         ) ;
 
                         if( dbl.uq.Graticule.Enabled) {
-                            dbl.uq.HTXk.PaintExtra(
+                            dbl.uq.fRenderer.PaintExtra(
                                 dbl.uq as IGIS_ViewerWnd,
                                 dbl.wndCanvas,
-                                new DRAROVEL_RendererEvent( dbl.uq.fTOV )
+                                new DRAROVEL_RendererEvent( dbl.uq.GraticuleDraw )
                             ) ;
                         }
 
@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 /// <summary>
                 /// Paints one frame from the tiler. When the view is unscaled and matches the
-                /// canvas size, it draws tiles from the previous extent (aTXn), then the current
+                /// canvas size, it draws tiles from the previous extent (previousTiledExtent), then the current
                 /// ones, then overlays on a temporary paint. Otherwise it stretches cached tiles to
                 /// fit the scaled view.
                 /// </summary>
@@ -526,15 +526,15 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     // When TideUp returns true, the tiler state is reset so all tiles are
                     // requested again.
-                    if( dbl.uq.oTXw.TideUp() ) {
-                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
+                    if( dbl.uq.fTilerHelper.TideUp() ) {
+                        dbl.uq.FTilerState = DRAROVEL_TilerState.UpdateAll ;
                     }
 
-                    dbl.uq.HTXk.ViewerDrawBackground(
+                    dbl.uq.fRenderer.ViewerDrawBackground(
                         dbl.wndCanvas,
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
-                        dbl.uq.zTXl.Color
+                        dbl.uq.fGIS_IView.Color
                     ) ;
 
                     // Returns after the background is drawn. No hooks run and nothing is notified
@@ -543,9 +543,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     dbl.nsid = 0 ;
 
-                    dbl.uq.HTXk.Setup(
+                    dbl.uq.fRenderer.Setup(
                         dbl.uq as IGIS_ViewerParent,
-                        dbl.uq.zTXl as IGIS_Viewer,
+                        dbl.uq.fGIS_IView as IGIS_Viewer,
                         LorlaRel.RTL.__Global.Point( 0, 0 ),
                         dbl.uq.ControlCanvasWidth (),
                         dbl.uq.ControlCanvasHeight(),
@@ -553,14 +553,14 @@ namespace LorlaRel.RENNORIX.WinForms
                         dbl.uq.FontScale
                     ) ;
 
-                    dbl.uq.HTXk.PrepareDraw() ;
+                    dbl.uq.fRenderer.PrepareDraw() ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaintRenderer
                     ) ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnBeforePaint
@@ -568,60 +568,60 @@ namespace LorlaRel.RENNORIX.WinForms
 
                     // The direct path requires no zoom or scale, no progress bitmap, and an
                     // original rect exactly the size of the canvas.
-                    if(    !dbl.uq.QTXZ. IsScaled()
-                        && dbl.uq. TTXK    == null
-                        && dbl.uq.QTXZ.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
-                        && dbl.uq.QTXZ.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
+                    if(    !dbl.uq.fWndHelper. IsScaled()
+                        && dbl.uq. iptrTilerBitmap    == null
+                        && dbl.uq.fWndHelper.OriginalRect.Width  == dbl.uq.ControlCanvasWidth ()
+                        && dbl.uq.fWndHelper.OriginalRect.Height == dbl.uq.ControlCanvasHeight()
                     ) {
                         // The context is released in the finally block whatever happens during
                         // drawing.
-                        DRAROVEL_TilerContext ctx = dbl.uq.oTXw.GetContext() ;
+                        DRAROVEL_TilerContext ctx = dbl.uq.fTilerHelper.GetContext() ;
                         try {
 
-                            // A null context leaves lTR5 null, and every overlay below checks for
+                            // A null context leaves tiledContext null, and every overlay below checks for
                             // that.
                             if( ctx == null ) {
-                                dbl.uq.lTR5 = null ;
+                                dbl.uq.tiledContext = null ;
                             } else {
-                                dbl.uq.lTR5 = ctx.Context ;
+                                dbl.uq.tiledContext = ctx.Context ;
                             }
 
                             // The previous frame's temporary paint is freed before a fresh one of
                             // the current size is created.
-                            dbl.uq.HTXk.ViewerFreeTemporaryPaint( ref dbl.uq.ITXi ) ;
+                            dbl.uq.fRenderer.ViewerFreeTemporaryPaint( ref dbl.uq.temporaryPaint ) ;
 
-                            dbl.uq.ITXi = dbl.uq.HTXk . ViewerCreateTemporaryPaint(
+                            dbl.uq.temporaryPaint = dbl.uq.fRenderer . ViewerCreateTemporaryPaint(
                                 dbl.uq.ControlCanvasWidth(),
                                 dbl.uq.ControlCanvasHeight(),
                                 dbl.paintCanvas
                             ) ;
 
-                            dbl.uq.HTXk . ViewerBeginDrawOnTemporaryPaint(
-                                dbl.uq.ITXi,
-                                dbl.uq.zTXl.Color
+                            dbl.uq.fRenderer . ViewerBeginDrawOnTemporaryPaint(
+                                dbl.uq.temporaryPaint,
+                                dbl.uq.fGIS_IView.Color
                             ) ;
 
                             try {
                                 // On the first paint there is no previous extent, so the visible
                                 // extent is used and zoom becomes 1.
-                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.aTXn )
+                                if(    LorlaRel.RENNORIX.__Global.GisIsNoWorld( dbl.uq.previousTiledExtent )
                                 ) {
-                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
+                                    dbl.uq.previousTiledExtent = dbl.uq.VisibleExtent ;
                                 }
 
                                 // zoom is the ratio of the previous width to the current width.
                                 // For example, 200 over 100 gives 2.0 after zooming in. Within
                                 // 0.001 of 1.0 counts as no zoom.
-                                double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                                double zoom_x = ( dbl.uq.previousTiledExtent.XMax - dbl.uq.previousTiledExtent.XMin )
                                                 /
                                                 ( dbl.uq.VisibleExtent.XMax - dbl.uq.VisibleExtent.XMin ) ;
-                                double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                double zoom_y = ( dbl.uq.previousTiledExtent.YMax - dbl.uq.previousTiledExtent.YMin )
                                                 /
-                                                ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+                                                ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
-                                var tile = dbl.uq.oTXw . GetScope(
-                                    dbl.uq.aTXn,
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                var tile = dbl.uq.fTilerHelper . GetScope(
+                                    dbl.uq.previousTiledExtent,
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -632,7 +632,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 if( LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001 ) {
                                     for( l=tile.Left; l<=tile.Right; l++ ) {
                                         for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                            DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                            DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                                 tile.Scale,
                                                 l,
                                                 t,
@@ -646,13 +646,13 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     try {
                                                         if( tile_info.Subtiles[i].Bitmap == null ) continue ;
 
-                                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                             tile_info.Subtiles[i].Bitmap,
                                                             dbl.wndCanvas,
-                                                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                            __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                                 tile_info.Extent,
-                                                                dbl.uq.oTXw.TileSize,
-                                                                dbl.uq.oTXw.TileSize,
+                                                                dbl.uq.fTilerHelper.TileSize,
+                                                                dbl.uq.fTilerHelper.TileSize,
                                                                 1.0f
                                                             ) )
                                                         );
@@ -667,9 +667,9 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
                                 }
 
-                                tile = dbl.uq.oTXw . GetScope(
+                                tile = dbl.uq.fTilerHelper . GetScope(
                                     dbl.uq.VisibleExtent,
-                                    dbl.uq.QTXZ.ActualExtent (),
+                                    dbl.uq.fWndHelper.ActualExtent (),
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
@@ -680,7 +680,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                                 for( l=tile.Left; l<=tile.Right; l++ ) {
                                     for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                        DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                        DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                             tile.Scale,
                                             l,
                                             t,
@@ -707,13 +707,13 @@ namespace LorlaRel.RENNORIX.WinForms
                                                         scaled = false ;
                                                     }
 
-                                                    dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                    dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                         tile_info.Subtiles[i].Bitmap,
                                                         dbl.wndCanvas,
-                                                        rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
+                                                        __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
                                                             tile_info.Extent,
-                                                            dbl.uq.oTXw.TileSize,
-                                                            dbl.uq.oTXw.TileSize,
+                                                            dbl.uq.fTilerHelper.TileSize,
+                                                            dbl.uq.fTilerHelper.TileSize,
                                                             1.0f
                                                         ) )
                                                     );
@@ -730,37 +730,37 @@ namespace LorlaRel.RENNORIX.WinForms
                                 // Tiler state steps: UpdateAll asks for tiles, or only labels if
                                 // all are present. UpdateLabels waits until all tiles are present
                                 // before asking for labels. Repaint and NotDone do nothing here.
-                                switch( dbl.uq.aTX4 ) {
+                                switch( dbl.uq.FTilerState ) {
                                     case DRAROVEL_TilerState.NotDone     :
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateAll   :
                                                                     if( !scaled ) {
-                                                                        dbl.uq.oTXw.Request(
+                                                                        dbl.uq.fTilerHelper.Request(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
                                                                         ) ;
 
-                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateLabels ;
+                                                                        dbl.uq.FTilerState = DRAROVEL_TilerState.UpdateLabels ;
                                                                     } else {
-                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                        dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
                                                                         ) ;
 
-                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.Repaint ;
+                                                                        dbl.uq.FTilerState = DRAROVEL_TilerState.Repaint ;
                                                                     }
                                                                     break ;
                                     case DRAROVEL_TilerState.UpdateLabels:
                                                                     if( scaled ) {
-                                                                        dbl.uq.oTXw.RequestLabels(
+                                                                        dbl.uq.fTilerHelper.RequestLabels(
                                                                             dbl.uq.VisibleExtent,
                                                                             dbl.uq.ControlCanvasWidth (),
                                                                             dbl.uq.ControlCanvasHeight()
                                                                         ) ;
 
-                                                                        dbl.uq.aTX4 = DRAROVEL_TilerState.Repaint ;
+                                                                        dbl.uq.FTilerState = DRAROVEL_TilerState.Repaint ;
                                                                     }
                                                                     break ;
                                 }
@@ -773,81 +773,81 @@ namespace LorlaRel.RENNORIX.WinForms
                                     scaled
                                     && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) > 0.001
                                 ) {
-                                    dbl.uq.aTXn = dbl.uq.VisibleExtent ;
-                                    dbl.uq.oTXw. RequestRepaint() ;
-                                } else if( dbl.uq.QTXZ.PendingUpdate ) {
-                                    dbl.uq.QTXZ.UpdateDelayed() ;
+                                    dbl.uq.previousTiledExtent = dbl.uq.VisibleExtent ;
+                                    dbl.uq.fTilerHelper. RequestRepaint() ;
+                                } else if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                    dbl.uq.fWndHelper.UpdateDelayed() ;
                                 }
 
 
-                                if( !dbl.uq.zTXl.IsEmpty ) {
+                                if( !dbl.uq.fGIS_IView.IsEmpty ) {
 
-                                    if(    dbl.uq.lTR5                 != null
-                                        && dbl.uq.lTR5.Selection       != null
+                                    if(    dbl.uq.tiledContext                 != null
+                                        && dbl.uq.tiledContext.Selection       != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.lTR5.Selection,
-                                            dbl.uq. ITXi,
-                                            xTXA(ref dbl, ctx),
-                                            dbl.uq.zTXl.SelectionTransparency
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.tiledContext.Selection,
+                                            dbl.uq. temporaryPaint,
+                                            __scaledRect(ref dbl, ctx),
+                                            dbl.uq.fGIS_IView.SelectionTransparency
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.lTR5                 != null
-                                        && dbl.uq.lTR5 .Charts         != null
+                                    if(    dbl.uq.tiledContext                 != null
+                                        && dbl.uq.tiledContext .Charts         != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.lTR5.Charts,
-                                            dbl.uq.ITXi,
-                                            xTXA(ref dbl, ctx)
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.tiledContext.Charts,
+                                            dbl.uq.temporaryPaint,
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
 
-                                    // Labels are drawn here only while RTXH returns less than 4.
-                                    if(    !dbl.uq.FTR4
-                                        && dbl.uq.lTR5                 != null
-                                        && dbl.uq.lTR5 .Labels         != null
-                                        && RTXH(ref dbl, ctx) < 4L
+                                    // Labels are drawn here only while __scaleFactor returns less than 4.
+                                    if(    !dbl.uq.labelsOnTop
+                                        && dbl.uq.tiledContext                 != null
+                                        && dbl.uq.tiledContext .Labels         != null
+                                        && __scaleFactor(ref dbl, ctx) < 4L
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.lTR5.Labels,
-                                            dbl.uq.ITXi,
-                                            xTXA(ref dbl, ctx)
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.tiledContext.Labels,
+                                            dbl.uq.temporaryPaint,
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
                                         && eTXd( ref dbl )
                                         && ctx != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.BaseMap,
-                                            dbl.uq.ITXi,
-                                            xTXA(ref dbl, ctx)
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.FRenderContext.BaseMap,
+                                            dbl.uq.temporaryPaint,
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                 }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
-                                        && !dbl.uq.FTR4
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
+                                        && dbl.uq.FRenderContext.Labels  != null
+                                        && !dbl.uq.labelsOnTop
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.Labels,
-                                            dbl.uq.ITXi,
-                                            xTXA(ref dbl, ctx)
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.FRenderContext.Labels,
+                                            dbl.uq.temporaryPaint,
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
 
-                                    // The RTRq basemap goes onto the window canvas, not the
+                                    // The flashContext basemap goes onto the window canvas, not the
                                     // temporary paint, so the flush of the temporary paint can
                                     // cover it.
-                                    if(    dbl.uq.RTRq . BaseMap != null
-                                        && yTXr(ref dbl, ctx)
+                                    if(    dbl.uq.flashContext . BaseMap != null
+                                        && __sameExtent(ref dbl, ctx)
                                     ) {
-                                        dbl.uq.HTXk.ViewerBlendBitmaps(
-                                            dbl.uq.RTRq . BaseMap,
+                                        dbl.uq.fRenderer.ViewerBlendBitmaps(
+                                            dbl.uq.flashContext . BaseMap,
                                             dbl.wndCanvas,
-                                            dbl.uq.WTRN,
+                                            dbl.uq.flashSelectionTransparency,
                                             true
                                         ) ;
                                     }
@@ -856,58 +856,58 @@ namespace LorlaRel.RENNORIX.WinForms
                                     // frame. The tiler is suspended meanwhile, and Continue always
                                     // runs if Suspend succeeded.
                                     if( scaled ) {
-                                        if( dbl.uq.oTXw.Suspend( false ) ) {
+                                        if( dbl.uq.fTilerHelper.Suspend( false ) ) {
                                             try{
-                                                dbl.uq.HTXk.RenderEditor( dbl.uq.ITXi ) ;
+                                                dbl.uq.fRenderer.RenderEditor( dbl.uq.temporaryPaint ) ;
 
-                                                dbl.uq.HTXk.PaintExtra(
+                                                dbl.uq.fRenderer.PaintExtra(
                                                     dbl.uq as IGIS_ViewerWnd,
-                                                    dbl.uq.ITXi,
+                                                    dbl.uq.temporaryPaint,
                                                     dbl.uq.FOnPaintExtra
                                                 ) ;
                                             } finally {
-                                                dbl.uq.oTXw.Continue() ;
+                                                dbl.uq.fTilerHelper.Continue() ;
                                             }
                                         }
                                     }
 
-                                    // With FTR4 set, labels go after the editor and extra paint,
+                                    // With labelsOnTop set, labels go after the editor and extra paint,
                                     // so they end up on top.
-                                    if(    !dbl.uq.zTXl.IsEmpty
-                                        && dbl.uq.FTR4
+                                    if(    !dbl.uq.fGIS_IView.IsEmpty
+                                        && dbl.uq.labelsOnTop
                                     ) {
-                                        if(    dbl.uq.lTR5           != null
-                                            && dbl.uq.lTR5 .Labels   != null
+                                        if(    dbl.uq.tiledContext           != null
+                                            && dbl.uq.tiledContext .Labels   != null
                                         ) {
-                                            dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                                dbl.uq.lTR5.Labels,
-                                                dbl.uq. ITXi,
-                                                xTXA(ref dbl, ctx)
+                                            dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                                dbl.uq.tiledContext.Labels,
+                                                dbl.uq. temporaryPaint,
+                                                __scaledRect(ref dbl, ctx)
                                             ) ;
                                         }
                                     }
 
-                                    if(    dbl.uq.zTXl.IsTopmost
-                                        && dbl.uq.XTRV.Labels  != null
+                                    if(    dbl.uq.fGIS_IView.IsTopmost
+                                        && dbl.uq.FRenderContext.Labels  != null
                                     ) {
-                                        dbl.uq.HTXk.ViewerStretchBitmapFast(
-                                            dbl.uq.XTRV.Labels,
-                                            dbl.uq.ITXi,
-                                            xTXA(ref dbl, ctx)
+                                        dbl.uq.fRenderer.ViewerStretchBitmapFast(
+                                            dbl.uq.FRenderContext.Labels,
+                                            dbl.uq.temporaryPaint,
+                                            __scaledRect(ref dbl, ctx)
                                         ) ;
                                     }
                                 }
                             } finally {
                                 // The temporary paint is always ended, even if an overlay throws,
                                 // before it is flushed to the window.
-                                dbl.uq.HTXk.ViewerEndDrawOnTemporaryPaint( dbl.uq.ITXi ) ;
+                                dbl.uq.fRenderer.ViewerEndDrawOnTemporaryPaint( dbl.uq.temporaryPaint ) ;
                             }
 
-                            dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                            dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                                 dbl.wndCanvas,
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight(),
-                                dbl.uq.ITXi,
+                                dbl.uq.temporaryPaint,
                                 LorlaRel.RTL.__Global.Rect(
                                     0,
                                     0,
@@ -917,14 +917,14 @@ namespace LorlaRel.RENNORIX.WinForms
                             ) ;
 
                         } finally {
-                            dbl.uq.oTXw.ReleaseContext() ;
+                            dbl.uq.fTilerHelper.ReleaseContext() ;
                         }
 
                         dbl.nsid = 7 ;
                     } else {
                         // Any scaled or mismatched paint resets the tiler to request all tiles on
                         // the next direct paint.
-                        dbl.uq.aTX4 = DRAROVEL_TilerState.UpdateAll ;
+                        dbl.uq.FTilerState = DRAROVEL_TilerState.UpdateAll ;
 
                         forced_width  = dbl.uq.ControlCanvasWidth () ;
                         forced_height = dbl.uq.ControlCanvasHeight() ;
@@ -934,29 +934,29 @@ namespace LorlaRel.RENNORIX.WinForms
                         // When the original rect differs from the canvas, tile scope is computed
                         // for the original size, rounded. For example, a width of 799.6 becomes
                         // 800.
-                        if( dbl.uq.QTXZ.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
-                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Width );
+                        if( dbl.uq.fWndHelper.OriginalRect.Width != dbl.uq.ControlCanvasWidth() ) {
+                            forced_width = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.fWndHelper.OriginalRect.Width );
                             scaled = true ;
                         }
 
-                        if( dbl.uq.QTXZ.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
-                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.QTXZ.OriginalRect.Height );
+                        if( dbl.uq.fWndHelper.OriginalRect.Height != dbl.uq.ControlCanvasHeight() ) {
+                            forced_height = ( int )LorlaRel.RTL.__Global.RoundS( dbl.uq.fWndHelper.OriginalRect.Height );
                             scaled = true ;
                         }
 
-                        var tile = dbl.uq.oTXw . GetScope(
-                            dbl.uq.aTXn,
-                            dbl.uq.QTXZ.ActualExtent(),
+                        var tile = dbl.uq.fTilerHelper . GetScope(
+                            dbl.uq.previousTiledExtent,
+                            dbl.uq.fWndHelper.ActualExtent(),
                             forced_width,
                             forced_height
                         );
 
-                        double zoom_x = ( dbl.uq.aTXn.XMax - dbl.uq.aTXn.XMin )
+                        double zoom_x = ( dbl.uq.previousTiledExtent.XMax - dbl.uq.previousTiledExtent.XMin )
                                     /
-                                 ( dbl.uq.QTXZ.ActualExtent().XMax - dbl.uq.QTXZ.ActualExtent().XMin ) ;
-                        double zoom_y = ( dbl.uq.aTXn.YMax - dbl.uq.aTXn.YMin )
+                                 ( dbl.uq.fWndHelper.ActualExtent().XMax - dbl.uq.fWndHelper.ActualExtent().XMin ) ;
+                        double zoom_y = ( dbl.uq.previousTiledExtent.YMax - dbl.uq.previousTiledExtent.YMin )
                                     /
-                                 ( dbl.uq.QTXZ.ActualExtent().YMax - dbl.uq.QTXZ.ActualExtent().YMin ) ;
+                                 ( dbl.uq.fWndHelper.ActualExtent().YMax - dbl.uq.fWndHelper.ActualExtent().YMin ) ;
 
                         // Cached tiles are stretched only while resizing or zooming.
                         if(     scaled
@@ -966,7 +966,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         ) {
                             for( l=tile.Left; l<=tile.Right; l++ ) {
                                 for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                         tile.Scale,
                                         l,
                                         t,
@@ -980,14 +980,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                             try {
                                                 if( tile_info.Subtiles[i].Bitmap == null) continue ;
 
-                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                    __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
-                                                        dbl.uq.oTXw.TileSize,
-                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
                                                         1.0f
                                                     ) )
                                                 );
@@ -1005,22 +1005,22 @@ namespace LorlaRel.RENNORIX.WinForms
                         // During a resize, only delayed updates are flushed. No tiles are
                         // requested until the size settles.
                         if( scaled ) { // handle resize
-                            if( dbl.uq.QTXZ.PendingUpdate ) {
-                                dbl.uq.QTXZ.UpdateDelayed() ;
+                            if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
                         } else {
-                            if(    dbl.uq.QTXZ.DesiredExtent.XMin != 0 ) {
-                                dbl.uq.oTXw.Request(
-                                    dbl.uq.QTXZ.DesiredExtent,
+                            if(    dbl.uq.fWndHelper.DesiredExtent.XMin != 0 ) {
+                                dbl.uq.fTilerHelper.Request(
+                                    dbl.uq.fWndHelper.DesiredExtent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
                                 ) ;
                             }
                             // The scope uses the actual extent on both sides, so tiles are drawn
                             // at the current scale.
-                            tile = dbl.uq.oTXw . GetScope(
-                                dbl.uq.QTXZ.ActualExtent () ,
-                                dbl.uq.QTXZ.ActualExtent (),
+                            tile = dbl.uq.fTilerHelper . GetScope(
+                                dbl.uq.fWndHelper.ActualExtent () ,
+                                dbl.uq.fWndHelper.ActualExtent (),
                                 dbl.uq.ControlCanvasWidth (),
                                 dbl.uq.ControlCanvasHeight()
                             ) ;
@@ -1029,7 +1029,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             for( l=tile.Left; l<=tile.Right; l++ ) {
                                 for( t=tile.Top; t<=tile.Bottom; t++ ) {
-                                    DRAROVEL_TilerTile tile_info = dbl.uq.oTXw . LockTile(
+                                    DRAROVEL_TilerTile tile_info = dbl.uq.fTilerHelper . LockTile(
                                         tile.Scale,
                                         l,
                                         t,
@@ -1052,14 +1052,14 @@ namespace LorlaRel.RENNORIX.WinForms
                                                     scaled = false ;
                                                 }
 
-                                                dbl.uq.HTXk.ViewerStretchBitmapFast(
+                                                dbl.uq.fRenderer.ViewerStretchBitmapFast(
                                                     tile_info.Subtiles[i].Bitmap,
                                                     dbl.wndCanvas,
-                                                    rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect(
-                                                        dbl.uq.QTXZ.ActualExtent (),
+                                                    __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect(
+                                                        dbl.uq.fWndHelper.ActualExtent (),
                                                         tile_info.Extent,
-                                                        dbl.uq.oTXw.TileSize,
-                                                        dbl.uq.oTXw.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
+                                                        dbl.uq.fTilerHelper.TileSize,
                                                         1.0f
                                                     ) )
                                                 );
@@ -1075,9 +1075,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
                             // A complete frame becomes the previous extent for the next zoom.
                             if( scaled ) {
-                                dbl.uq.aTXn = dbl.uq.QTXZ.ActualExtent () ;
-                            } else if( dbl.uq.QTXZ.PendingUpdate ) {
-                                dbl.uq.QTXZ.UpdateDelayed() ;
+                                dbl.uq.previousTiledExtent = dbl.uq.fWndHelper.ActualExtent () ;
+                            } else if( dbl.uq.fWndHelper.PendingUpdate ) {
+                                dbl.uq.fWndHelper.UpdateDelayed() ;
                             }
 
                             // Tiles are requested for the scope only when they are missing and
@@ -1086,7 +1086,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 && LorlaRel.RTL.__Global.Abs( zoom_x - 1.0 ) < 0.001
                                 && LorlaRel.RTL.__Global.Abs( zoom_y - 1.0 ) < 0.001
                             ) {
-                                dbl.uq.oTXw. Request(
+                                dbl.uq.fTilerHelper. Request(
                                     tile.Extent,
                                     dbl.uq.ControlCanvasWidth (),
                                     dbl.uq.ControlCanvasHeight()
@@ -1096,35 +1096,35 @@ namespace LorlaRel.RENNORIX.WinForms
 
                         // The temporary paint from the last direct paint is reused here, stretched
                         // to the scaled rect.
-                        dbl.uq.HTXk.ViewerFlushTemporaryPaint(
+                        dbl.uq.fRenderer.ViewerFlushTemporaryPaint(
                             dbl.wndCanvas,
                             dbl.uq.ControlCanvasWidth (),
                             dbl.uq.ControlCanvasHeight(),
-                            dbl.uq.ITXi,
-                            rTXJ( ref dbl, dbl.uq.QTXZ.ScaledRect( 1.0f ) )
+                            dbl.uq.temporaryPaint,
+                            __RectangleFromRectF( ref dbl, dbl.uq.fWndHelper.ScaledRect( 1.0f ) )
                         );
 
                         dbl.nsid = 6 ;
                     }
 
-                    dbl.uq.ATRb = false ;
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.redrawLayerBitmap = false ;
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnAfterPaint
                     ) ;
 
-                    dbl.uq.HTXk.PaintExtra(
+                    dbl.uq.fRenderer.PaintExtra(
                         dbl.uq as IGIS_ViewerWnd,
                         dbl.wndCanvas,
                         dbl.uq.FOnAfterPaintRenderer
                     ) ;
 
                     if( dbl.uq.Graticule.Enabled) {
-                        dbl.uq.HTXk.PaintExtra(
+                        dbl.uq.fRenderer.PaintExtra(
                             dbl.uq as IGIS_ViewerWnd,
                             dbl.wndCanvas,
-                            new DRAROVEL_RendererEvent( dbl.uq.fTOV )
+                            new DRAROVEL_RendererEvent( dbl.uq.GraticuleDraw )
                         );
                     }
 
@@ -1145,19 +1145,19 @@ namespace LorlaRel.RENNORIX.WinForms
                     if(    JTRr
                         || xTRo
                         || lTRH
-                        || QTXZ.GestureActive()
+                        || fWndHelper.GestureActive()
                     ) {
                         return ;
                     }
 
-                    if( oTXw != null ) {
-                        oTXw.ClearCache() ;
+                    if( fTilerHelper != null ) {
+                        fTilerHelper.ClearCache() ;
                     }
 
-                    // If any layer cannot paint in tiles, tiled drawing is turned off and GTX9
+                    // If any layer cannot paint in tiles, tiled drawing is turned off and tiledPaintSuspended
                     // remembers it. Once every layer supports tiles again, it is turned back on.
                     // Each switch returns at once, before the map is updated.
-                    if( TiledPaint || GTX9 ) // layers detection
+                    if( TiledPaint || tiledPaintSuspended ) // layers detection
                     {
                         bool st = true ;
                         var lyrs = Items;
@@ -1173,13 +1173,13 @@ namespace LorlaRel.RENNORIX.WinForms
                         }
 
                         if( st ) {
-                            if( GTX9 ) {
-                                GTX9 = false ;
+                            if( tiledPaintSuspended ) {
+                                tiledPaintSuspended = false ;
                                 TiledPaint = true ;
                                 return ;
                             }
                         } else if( TiledPaint ) {
-                            GTX9 = true ;
+                            tiledPaintSuspended = true ;
                             TiledPaint = false ;
                             return ;
                         }
@@ -1191,7 +1191,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         Viewer3D.UpdateWholeMap();
                         NotifySubscribers( 1, this ) ;
                     } else {
-                        QTXZ.UpdateImmediate();
+                        fWndHelper.UpdateImmediate();
                     }
                 }
             #endregion Update

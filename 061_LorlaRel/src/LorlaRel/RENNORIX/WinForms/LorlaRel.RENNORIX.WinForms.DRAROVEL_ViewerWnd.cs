@@ -20,12 +20,67 @@ namespace LorlaRel.RENNORIX.WinForms
 	                                    , IGIS_ViewerParent
 	                                    , IGIS_ViewerWnd
 	{
+		// State this half uses and no other part declared (its obfuscated names are in the
+		// history): the paint and flash re-entry guards, the canvas size a texture draw sets
+		// (0 = the client size), the extent the previous tiles were drawn for, and the bitmaps
+		// the window paint composes into and falls back to.
+		internal bool paintInProgress;
+		internal bool flashInProgress;
+		internal int canvasWidthOverride;
+		internal int canvasHeightOverride;
+		internal DRAROVEL_Extent previousTiledExtent;
+		internal bool redrawLayerBitmap;
+		internal DRAROVEL_Bitmap lastDrawnBitmap;
+		internal DRAROVEL_Bitmap windowBitmap;
+
+		// The paint settings read from the metadata DRAROVEL_ViewerWnd.Paint.* (NavigateFeedback.
+		// FullCache, Progressive.FullCache, Progressive.Transparency, LabelsOnTop,
+		// Topmost.LabelsOnTop).
+		internal bool navigateFeedbackFullCache;
+		internal bool progressiveFullCache;
+		internal int progressiveTransparency;
+		internal bool labelsOnTop;
+		internal bool topmostLabelsOnTop;
+
+		// The private copy of the basemap helper's bitmap kept while the basemap cache is on,
+		// and the basemap hash it was copied at (Guid.Empty forces a new copy).
+		internal DRAROVEL_Bitmap basemapCopy;
+		internal Guid basemapCopyHash;
+		// Set while tiled drawing is off because a layer cannot paint in tiles.
+		internal bool tiledPaintSuspended;
+		// The renderer context of the tiler's current tile set (null without one), and the
+		// renderer's temporary paint the window paint draws into before flushing it.
+		internal DRAROVEL_RendererContext tiledContext;
+		internal object temporaryPaint;
+		// The flash draws the selection into its own context; the window paint blends that
+		// context's base map at flashSelectionTransparency (the selection transparency while
+		// the flash shows it, 0 while hidden).
+		internal DRAROVEL_RendererContext flashContext;
+		internal int flashSelectionTransparency;
+		// Touch gestures: the last and the previous touch point (Int32.MinValue = none yet) and
+		// the last gesture argument, which the next zoom step is measured against.
+		internal System.Drawing.Point gestureLastPoint;
+		internal System.Drawing.Point gesturePreviousPoint;
+		internal int gestureLastArgument;
+		// AutoCenter (default false): ControlAutoCenterViewport moves the viewport only while set.
+		internal bool autoCenter;
+
+		internal bool fget_AutoCenter()
+		{
+			return autoCenter;
+		}
+
+		internal void fset_AutoCenter(bool _value)
+		{
+			autoCenter = _value;
+		}
+
 		#region DRAROVEL_IViewerWnd
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Delete"/>
 		public void Delete( String _name )
 		{
-			zTXl.Delete( _name ) ;
+			fGIS_IView.Delete( _name ) ;
 		}
 
 		/// <summary>
@@ -34,13 +89,13 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </summary>
 		public void AddHierarchy()
 		{
-			zTXl.AddHierarchy() ;
+			fGIS_IView.AddHierarchy() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Draw"/>
 		public void Draw( Object _renderer , DRAROVEL_DrawMode _mode )
 		{
-			zTXl.Draw( _renderer , _mode ) ;
+			fGIS_IView.Draw( _renderer , _mode ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.GetGrid"/>
@@ -48,13 +103,13 @@ namespace LorlaRel.RENNORIX.WinForms
 							 Single [][] _grid
 						   )
 		{
-			return zTXl.GetGrid( _extent, _grid ) ;
+			return fGIS_IView.GetGrid( _extent, _grid ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RevertAll"/>
 		public void RevertAll()
 		{
-			zTXl.RevertAll() ;
+			fGIS_IView.RevertAll() ;
 		}
 
 		// SaveProject
@@ -70,13 +125,13 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// if a system error occurred.</exception>
 		public void SaveProject()
 		{
-			zTXl.SaveProject() ;
+			fGIS_IView.SaveProject() ;
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectTEB"]/*'/>
 		public void SaveProject(bool _relativepath)
 		{
-			zTXl.SaveProject(_relativepath );
+			fGIS_IView.SaveProject(_relativepath );
 		}
 
 		// SaveProjectAs
@@ -93,68 +148,68 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <param name="_path">project path</param>
 		public void SaveProjectAs( System.String _path )
 		{
-			zTXl.SaveProjectAs( _path ) ;
+			fGIS_IView.SaveProjectAs( _path ) ;
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectAsTEX"]/*'/>
 		public void SaveProjectAs( System.String _path , bool _relativepath )
 		{
-			zTXl.SaveProjectAs( _path , _relativepath );
+			fGIS_IView.SaveProjectAs( _path , _relativepath );
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectAsExTE"]/*'/>
 		public void SaveProjectAsEx( DRAROVEL_ConfigAbstract _configFile, System.String _path )
 		{
-			zTXl.SaveProjectAsEx( _configFile, _path );
+			fGIS_IView.SaveProjectAsEx( _configFile, _path );
 		}
 
 		/// <include file='LorlaRel.RENNORIX.CS.DRAROVEL_Viewer.xml' path='LorlaRel/Viewer/member[@name="SaveProjectAsExEX"]/*'/>
 		public void SaveProjectAsEx( DRAROVEL_ConfigAbstract _configFile, System.String _path, bool _relativepath )
 		{
-			zTXl.SaveProjectAsEx( _configFile, _path , _relativepath );
+			fGIS_IView.SaveProjectAsEx( _configFile, _path , _relativepath );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SaveData"/>
 		public void SaveData()
 		{
-			zTXl.SaveData() ;
+			fGIS_IView.SaveData() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SaveAll"/>
 		public void SaveAll()
 		{
-			zTXl.SaveAll() ;
+			fGIS_IView.SaveAll() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MustSave"/>
 		public bool MustSave()
 		{
-			return zTXl.MustSave() ;
+			return fGIS_IView.MustSave() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MarkModified"/>
 		public void MarkModified()
 		{
-			zTXl.MarkModified();
+			fGIS_IView.MarkModified();
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RecalcExtent"/>
 		public void RecalcExtent()
 		{
-			zTXl.RecalcExtent() ;
+			fGIS_IView.RecalcExtent() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Reposition"/>
 		public void Reposition()
 		{
-			zTXl.Reposition() ;
+			fGIS_IView.Reposition() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateExtent(DRAROVEL_Extent)"/>
 		[global::System.Obsolete]
 		public void InvalidateExtent( DRAROVEL_Extent _extent )
 		{
-			zTXl.InvalidateExtent(_extent) ;
+			fGIS_IView.InvalidateExtent(_extent) ;
 		}
 
 		/// <summary>
@@ -176,43 +231,43 @@ namespace LorlaRel.RENNORIX.WinForms
 									  bool        _deep
 									)
 		{
-			zTXl.InvalidateExtent( _extent, _deep ) ;
+			fGIS_IView.InvalidateExtent( _extent, _deep ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateWholeMap"/>
 		public void InvalidateWholeMap()
 		{
-			zTXl.InvalidateWholeMap() ;
+			fGIS_IView.InvalidateWholeMap() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateTopmost"/>
 		public void InvalidateTopmost()
 		{
-			zTXl.InvalidateTopmost() ;
+			fGIS_IView.InvalidateTopmost() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateBasemap"/>
 		public void InvalidateBasemap()
 		{
-			zTXl.InvalidateBasemap() ;
+			fGIS_IView.InvalidateBasemap() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateSelection"/>
 		public void InvalidateSelection()
 		{
-			zTXl.InvalidateSelection() ;
+			fGIS_IView.InvalidateSelection() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.InvalidateEditor"/>
 		public void InvalidateEditor( bool _final )
 		{
-			zTXl.InvalidateEditor( _final ) ;
+			fGIS_IView.InvalidateEditor( _final ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.FullExtentZoom"/>
 		public double FullExtentZoom()
 		{
-			return zTXl.FullExtentZoom() ;
+			return fGIS_IView.FullExtentZoom() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.FullExtent"/>
@@ -221,8 +276,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			// Full extent is applied only when the paint can be synchronized. The animation state
 			// is reset before the engine changes its extent.
 			if (!SynchronizePaint(true)) return;
-			QTXZ.DoFullExtent() ;
-			zTXl.FullExtent() ;
+			fWndHelper.DoFullExtent() ;
+			fGIS_IView.FullExtent() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Locate(DRAROVEL_Point, double)"/>
@@ -230,7 +285,7 @@ namespace LorlaRel.RENNORIX.WinForms
 										   Double     _prec
 										 )
 		{
-			return zTXl.Locate( _ptg, _prec ) ;
+			return fGIS_IView.Locate( _ptg, _prec ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Locate(DRAROVEL_Point, double, bool)"/>
@@ -239,7 +294,7 @@ namespace LorlaRel.RENNORIX.WinForms
 										   Boolean    _visible
 										 )
 		{
-			return zTXl.Locate( _ptg, _prec, _visible ) ;
+			return fGIS_IView.Locate( _ptg, _prec, _visible ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.Locate(System.Drawing.Point, int)"/>
@@ -250,7 +305,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			if ( View3D )
 			  return Viewer3D.Locate( _pt, _prec );
 			else
-			  return zTXl.Locate( _pt, _prec ) ;
+			  return fGIS_IView.Locate( _pt, _prec ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.LocateEx"/>
@@ -259,7 +314,7 @@ namespace LorlaRel.RENNORIX.WinForms
 										Boolean    _visible
 									  )
 		{
-			return zTXl.LocateEx( _ptg, _prec, _visible ) ;
+			return fGIS_IView.LocateEx( _ptg, _prec, _visible ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreen(DRAROVEL_Point)"/>
@@ -269,91 +324,91 @@ namespace LorlaRel.RENNORIX.WinForms
 			// the engine's parent and the viewer is neither painting nor locked. Otherwise the
 			// engine's own transform is used, so results stay consistent with the frame being
 			// drawn.
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreen( _ptg ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreen( _ptg ) ;
 			else
-			 return zTXl.MapToScreen( _ptg ) ;
+			 return fGIS_IView.MapToScreen( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreen3D"/>
 		public System.Drawing.Point MapToScreen3D   ( DRAROVEL_Point3D _ptg )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreen3D( _ptg ) ; 
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreen3D( _ptg ) ; 
 			else
-			 return zTXl.MapToScreen3D( _ptg ) ;
+			 return fGIS_IView.MapToScreen3D( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMap(System.Drawing.Point)"/>
 		public DRAROVEL_Point        ScreenToMap    ( System.Drawing.Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMap( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMap( _pt ) ;
 			else
-			 return zTXl.ScreenToMap( _pt ) ;
+			 return fGIS_IView.ScreenToMap( _pt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMap3D"/>
 		public DRAROVEL_Point3D      ScreenToMap3D  ( System.Drawing.Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMap3D( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMap3D( _pt ) ;
 			else
-			 return zTXl.ScreenToMap3D( _pt );
+			 return fGIS_IView.ScreenToMap3D( _pt );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreenEx"/>
 		public DRAROVEL_Point MapToScreenEx( DRAROVEL_Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreenEx( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreenEx( _pt ) ;
 			else
-			 return zTXl.MapToScreenEx( _pt ) ;
+			 return fGIS_IView.MapToScreenEx( _pt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMapEx(DRAROVEL_Point)"/>
 		public DRAROVEL_Point ScreenToMapEx ( DRAROVEL_Point _pt )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMapEx( _pt ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMapEx( _pt ) ;
 			else
-			 return zTXl.ScreenToMapEx( _pt ) ;
+			 return fGIS_IView.ScreenToMapEx( _pt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MapToScreenRect"/>
 		public System.Drawing.Rectangle MapToScreenRect ( DRAROVEL_Extent _rct )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.MapToScreenRect( _rct ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.MapToScreenRect( _rct ) ;
 			else
-			 return zTXl.MapToScreenRect( _rct ) ;
+			 return fGIS_IView.MapToScreenRect( _rct ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.ScreenToMapRect"/>
 		public DRAROVEL_Extent ScreenToMapRect ( System.Drawing.Rectangle _rct )
 		{
-			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, zTXl.Parent) && !(InPaint) && !(IsLocked) )
-			 return QTXZ.ScreenToMapRect( _rct ) ;
+			if ( LorlaRel.RENNORIX.__Global.IsSameType(this, fGIS_IView.Parent) && !(InPaint) && !(IsLocked) )
+			 return fWndHelper.ScreenToMapRect( _rct ) ;
 			else
-			 return zTXl.ScreenToMapRect( _rct ) ;
+			 return fGIS_IView.ScreenToMapRect( _rct ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.PixelsToTwips"/>
 		public int PixelsToTwips ( int _size )
 		{
-			return  zTXl.PixelsToTwips( _size ) ;
+			return  fGIS_IView.PixelsToTwips( _size ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.TwipsToPixels"/>
 		public int TwipsToPixels ( int _size )
 		{
-			return  zTXl.TwipsToPixels( _size );
+			return  fGIS_IView.TwipsToPixels( _size );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.TwipsToPoints"/>
 		public int TwipsToPoints ( int _size )
 		{
-			return zTXl.TwipsToPoints( _size );
+			return fGIS_IView.TwipsToPoints( _size );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.MoveViewport(ref int, ref int)"/>
@@ -362,11 +417,11 @@ namespace LorlaRel.RENNORIX.WinForms
            // In 2D the drag goes through the animated viewport: the screen is refitted and a
            // delayed update is scheduled, instead of moving the engine directly.
            if ( View3D )
-              zTXl.MoveViewport( ref _dx, ref _dy ) ;
+              fGIS_IView.MoveViewport( ref _dx, ref _dy ) ;
            else {
-		     QTXZ.DoDrag ( _dx, _dy ) ;
-		     QTXZ.FitScreenAnimation() ;                // FP#141
-		     QTXZ.UpdateDelayed() ;
+		     fWndHelper.DoDrag ( _dx, _dy ) ;
+		     fWndHelper.FitScreenAnimation() ;                // FP#141
+		     fWndHelper.UpdateDelayed() ;
 	       }
 		}
 
@@ -374,115 +429,115 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void MoveViewportEx ( ref Double _dx, ref Double _dy )
 		{
            if ( View3D )
-             zTXl.MoveViewportEx( ref _dx, ref _dy ) ;
+             fGIS_IView.MoveViewportEx( ref _dx, ref _dy ) ;
            else {
              // Map units are converted to pixels by multiplying by Zoom and truncating. For
              // example, dx 2.7 at Zoom 10 drags 27 px. Fractions below one pixel are lost.
-             QTXZ.DoDrag (LorlaRel.RTL.__Global.TruncS(_dx * Zoom),  LorlaRel.RTL.__Global.TruncS(_dy * Zoom)) ;
-		     QTXZ.FitScreenAnimation() ;                // FP#141
-		     QTXZ.UpdateDelayed() ;
+             fWndHelper.DoDrag (LorlaRel.RTL.__Global.TruncS(_dx * Zoom),  LorlaRel.RTL.__Global.TruncS(_dy * Zoom)) ;
+		     fWndHelper.FitScreenAnimation() ;                // FP#141
+		     fWndHelper.UpdateDelayed() ;
            }
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetViewport"/>
 		public void SetViewport ( ref Double _x, ref Double _y )
 		{
-			zTXl.SetViewport( ref _x, ref _y );
+			fGIS_IView.SetViewport( ref _x, ref _y );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.CenterViewport"/>
 		public void CenterViewport( DRAROVEL_Point _ptg )
 		{
-			zTXl.CenterViewport( _ptg ) ;
+			fGIS_IView.CenterViewport( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetCSByWKT"/>
 		public void SetCSByWKT      ( string _wkt )
 		{
-			zTXl.SetCSByWKT( _wkt ) ;
+			fGIS_IView.SetCSByWKT( _wkt ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetCSByEPSG"/>
 		public void SetCSByEPSG     ( Int32  _epsg )
 		{
-			zTXl.SetCSByEPSG( _epsg ) ;
+			fGIS_IView.SetCSByEPSG( _epsg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.SetCSByWKTFile"/>
 		public void SetCSByWKTFile  ( string _path )
 		{
-			zTXl.SetCSByWKTFile( _path ) ;
+			fGIS_IView.SetCSByWKTFile( _path ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedPoint"/>
 		public DRAROVEL_Point RotatedPoint( DRAROVEL_Point _ptg )
 		{
-			return zTXl.RotatedPoint( _ptg ) ;
+			return fGIS_IView.RotatedPoint( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedPoint"/>
 		public DRAROVEL_Point UnrotatedPoint( DRAROVEL_Point _ptg )
 		{
-			return zTXl.UnrotatedPoint( _ptg ) ;
+			return fGIS_IView.UnrotatedPoint( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedPoint3D(DRAROVEL_Point3D)"/>
 		public DRAROVEL_Point3D RotatedPoint3D( DRAROVEL_Point3D _ptg )
 		{
-			return zTXl.RotatedPoint3D( _ptg ) ;
+			return fGIS_IView.RotatedPoint3D( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedPoint3D_ref"/>
 		public void RotatedPoint3D_ref( ref DRAROVEL_Point3D _ptg )
 		{
-			zTXl.RotatedPoint3D_ref( ref _ptg ) ;
+			fGIS_IView.RotatedPoint3D_ref( ref _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedPoint3D(DRAROVEL_Point3D)"/>
 		public DRAROVEL_Point3D UnrotatedPoint3D( DRAROVEL_Point3D _ptg )
 		{
-			return zTXl.UnrotatedPoint3D( _ptg ) ;
+			return fGIS_IView.UnrotatedPoint3D( _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedPoint3D_ref"/>
 		public void UnrotatedPoint3D_ref( ref DRAROVEL_Point3D _ptg )
 		{
-			zTXl.UnrotatedPoint3D_ref( ref _ptg ) ;
+			fGIS_IView.UnrotatedPoint3D_ref( ref _ptg ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.RotatedExtent(DRAROVEL_Extent)"/>
 		public DRAROVEL_Extent RotatedExtent(DRAROVEL_Extent _extent)
 		{
-			return zTXl.RotatedExtent( _extent );
+			return fGIS_IView.RotatedExtent( _extent );
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.UnrotatedExtent(DRAROVEL_Extent)"/>
 		public DRAROVEL_Extent UnrotatedExtent(DRAROVEL_Extent _extent)
 		{
-			return zTXl.UnrotatedExtent( _extent ) ;
+			return fGIS_IView.UnrotatedExtent( _extent ) ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.GetRenderContext"/>
 		public object GetRenderContext()
 		{
-			return zTXl.GetRenderContext() ;
+			return fGIS_IView.GetRenderContext() ;
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForBackgroundProcesses"/>
 		public void WaitForBackgroundProcesses()
 		{
-			zTXl.WaitForBackgroundProcesses();
+			fGIS_IView.WaitForBackgroundProcesses();
 
 			// The background renderer is waited on only in non-tiled mode, because tiled painting
-			// does not use rTXh.
+			// does not use FBasemaphelper.
 			if (!TiledPaint)
-			  rTXh.WaitFor();
+			  FBasemaphelper.WaitFor();
 		}
 
 		/// <inheritdoc cref="DRAROVEL_Viewer.WaitForNotBusy"/>
 		public void WaitForNotBusy(object _sender, DRAROVEL_WaitForNotBusyProc _proc)
 		{
-			zTXl.WaitForNotBusy(_sender, _proc);
+			fGIS_IView.WaitForNotBusy(_sender, _proc);
 		}
 
 		#endregion // DRAROVEL_IViewerWnd
@@ -491,31 +546,31 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlAutoCenterViewport(double _dx, double _dy)
 		{
-            // Auto-centering happens only when vTRf is set. Copies are used because MoveViewportEx
+            // Auto-centering happens only when autoCenter is set. Copies are used because MoveViewportEx
             // may change its ref arguments, and the caller's values must stay as passed.
-            if (vTRf)
+            if (autoCenter)
             {
             	double dx = _dx;
             	double dy = _dy;
-            	zTXl.MoveViewportEx(ref dx,ref dy);
+            	fGIS_IView.MoveViewportEx(ref dx,ref dy);
             	ControlUpdateWholeMap();
             }
         }
 
 		public void ControlExtentChanged()
 		{
-			// aTXn is reset to no-world before oTXw recalculates its extent. When that extent
-			// changed, oTXw's contents are cleared.
-			if ( oTXw != null ) {
-				aTXn = LorlaRel.RENNORIX.__Global.GisNoWorld();
-				if ( oTXw.UpdateExtent() )
-					oTXw.ClearAll() ;
+			// previousTiledExtent is reset to no-world before fTilerHelper recalculates its extent. When that extent
+			// changed, fTilerHelper's contents are cleared.
+			if ( fTilerHelper != null ) {
+				previousTiledExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
+				if ( fTilerHelper.UpdateExtent() )
+					fTilerHelper.ClearAll() ;
 			}
 		}
 
 		public int ControlCanvasHeight()
 		{
-			return (gTXf  != 0 ? gTXf  : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Height ) ) ;
+			return (canvasHeightOverride  != 0 ? canvasHeightOverride  : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Height ) ) ;
 		}
 
 		public Single ControlCanvasScale()
@@ -525,12 +580,12 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public int ControlCanvasWidth()
 		{
-			return (XTXC != 0 ? XTXC : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Width ) ) ;
+			return (canvasWidthOverride != 0 ? canvasWidthOverride : (int)LorlaRel.RTL.__Global.RoundS( ClientRectangle.Width ) ) ;
 		}
 
 		public void ControlClose()
 		{
-			bTXQ = null ;
+			lastDrawnBitmap = null ;
 		}
 
 		public void ControlDrawTexture(Object _bmp, DRAROVEL_Extent _extent, Int32 _ppi)
@@ -561,12 +616,12 @@ namespace LorlaRel.RENNORIX.WinForms
 				try
 				{
 					res = ( _bmp as DRAROVEL_Bitmap ).NativeBitmap as System.Drawing.Bitmap ;
-					// While XTXC and gTXf are nonzero, ControlCanvasWidth and ControlCanvasHeight
+					// While canvasWidthOverride and canvasHeightOverride are nonzero, ControlCanvasWidth and ControlCanvasHeight
 					// report the bitmap size instead of the client rectangle. With a 1024x768
 					// texture, the canvas reads 1024x768 until the finally resets both fields to
 					// 0.
-					XTXC = res.Width ;
-					gTXf  = res.Height ;
+					canvasWidthOverride = res.Width ;
+					canvasHeightOverride  = res.Height ;
 					// Restricted dragging is switched off before VisibleExtent is set, which lets
 					// _extent be applied as given. Setting the extent first could let the
 					// restriction alter it.
@@ -577,7 +632,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						// Clearing to the map color happens even when no layers exist, so an empty
 						// viewer still yields a uniformly filled texture rather than stale pixels.
-						graphics.Clear(System.Drawing.Color.FromArgb((int)zTXl.Color.ARGB)) ;
+						graphics.Clear(System.Drawing.Color.FromArgb((int)fGIS_IView.Color.ARGB)) ;
 					}
 					finally
 					{
@@ -598,9 +653,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 						 // Any context left from an earlier render is dropped first, so the
 						 // renderer targets this bitmap with its own size and PPI.
-						 HTXk.ReleaseContext();
-						 HTXk.CreateContext (
-						   this as IGIS_ViewerParent, this.zTXl as IGIS_Viewer,
+						 fRenderer.ReleaseContext();
+						 fRenderer.CreateContext (
+						   this as IGIS_ViewerParent, this.fGIS_IView as IGIS_Viewer,
 						   context,
 						   new System.Drawing.Point(0,0),
 						   (int)LorlaRel.RTL.__Global.RoundS(res.Width), (int)LorlaRel.RTL.__Global.RoundS(res.Height) ,
@@ -609,36 +664,36 @@ namespace LorlaRel.RENNORIX.WinForms
 						 try {
 						   // The label registry is reset so labels placed in a previous render do
 						   // not block label placement in this texture.
-						   this.zTXl.LabelsReg.Reset();
+						   this.fGIS_IView.LabelsReg.Reset();
 
-						   HTXk.PrepareDraw();
+						   fRenderer.PrepareDraw();
 
-						   zTXl.BeginPaintInternal();
+						   fGIS_IView.BeginPaintInternal();
 						   // For a single layer, the layer's transparency is locked on the
 						   // renderer around its Paint, and UnlockTransparent always runs. A paint
 						   // exception is rethrown only when NotifyPaintException returns false.
 						   if ( _layer != null ) {
 							DRAROVEL_Layer lv = _layer as DRAROVEL_Layer;
-							HTXk.LockTransparent(lv.Transparency);
+							fRenderer.LockTransparent(lv.Transparency);
 							try {
 						 	 	try {
-									lv.Renderer = HTXk;
+									lv.Renderer = fRenderer;
 									lv.Paint();
 						 	 	}
 						 	 	catch (Exception exc) {
 									if (!NotifyPaintException(lv.Name, exc)) throw;
 						 	 	}
 						 	} finally {
-						 	 	HTXk.UnlockTransparent();
+						 	 	fRenderer.UnlockTransparent();
 						 	}
-						   } else zTXl.Draw( HTXk, DRAROVEL_DrawMode.AllExcept3D ) ;
+						   } else fGIS_IView.Draw( fRenderer, DRAROVEL_DrawMode.AllExcept3D ) ;
 						 }
 						 finally
 						 {
 							 // EndPaintInternal and AfterDraw run even when drawing fails, pairing
 							 // with BeginPaintInternal and PrepareDraw above.
-							 zTXl.EndPaintInternal();
-							 HTXk.AfterDraw() ;
+							 fGIS_IView.EndPaintInternal();
+							 fRenderer.AfterDraw() ;
 
 							 // and back to 'cache'
 
@@ -650,10 +705,10 @@ namespace LorlaRel.RENNORIX.WinForms
 							 	if (context.Selection is DRAROVEL_Bitmap) {
 							 		LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(graphics,
 							 											   (context.Selection as DRAROVEL_Bitmap).NativeBitmap as System.Drawing.Bitmap, 
-								   										   zTXl.SelectionTransparency);
+								   										   fGIS_IView.SelectionTransparency);
 								}
 								else {
-							 		LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(graphics, context.Selection as System.Drawing.Bitmap, zTXl.SelectionTransparency);
+							 		LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(graphics, context.Selection as System.Drawing.Bitmap, fGIS_IView.SelectionTransparency);
 								}
 							 }
 
@@ -694,14 +749,14 @@ namespace LorlaRel.RENNORIX.WinForms
 							System.Object obj = context;
 							LorlaRel.RTL.__Global.FreeObject( ref obj );
 							context = (DRAROVEL_RendererContext)obj ;
-							HTXk.ReleaseContext();
+							fRenderer.ReleaseContext();
 						 }
 					}
 				}
 				finally
 				{
-					XTXC = 0 ;
-					gTXf  = 0 ;
+					canvasWidthOverride = 0 ;
+					canvasHeightOverride  = 0 ;
 					VisibleExtent = vise ;
 					RestrictedDrag = rd ;
 				}
@@ -791,7 +846,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public object ControlRenderer()
 		{
-			return HTXk;
+			return fRenderer;
 		}
 
 		public void ControlRepaint()
@@ -811,7 +866,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlSet3DMode(DRAROVEL_Viewer3DMode _mode)
 		{
-			iTOG( _mode );
+			fset_View3DMode( _mode );
 		}
 
 		/// <summary>
@@ -843,22 +898,22 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			if ( InvokeRequired ) return ;
 
-			sTRp.DoProgressiveUpdate() ;
+			FRenderContextThread.DoProgressiveUpdate() ;
 		}
 
 		/// <summary>
 		/// Redraws only the selection layer. It is skipped while any of the guard flags is set or a
-		/// gesture is active. oTXw is suspended for the duration and resumed in the outer finally,
+		/// gesture is active. fTilerHelper is suspended for the duration and resumed in the outer finally,
 		/// including on the early returns below.
 		/// </summary>
 		public void ControlUpdateSelection()
 		{
 			if ( JTRr || xTRo ||    // FB#32
-					lTRH || QTXZ.GestureActive()
+					lTRH || fWndHelper.GestureActive()
 										 ) return;
 
-			if ( oTXw != null )
-			 oTXw.Suspend( true );
+			if ( fTilerHelper != null )
+			 fTilerHelper.Suspend( true );
 			try
 			{
 			  if ( View3D ) {
@@ -866,33 +921,33 @@ namespace LorlaRel.RENNORIX.WinForms
 			      return;
 			  }
 
-			  if ( DTX7 && ( QTXU is null ) )
+			  if ( FDoubleBuffered && ( windowRenderTarget is null ) )
 				 return ;
 
 			  // If the animated viewport no longer matches the visible extent, a delayed full
 			  // update is scheduled instead, because the selection would be drawn for a stale
 			  // extent.
-			  if ( !LorlaRel.RENNORIX.__Global.GisIsSameExtent( QTXZ.ActualExtent(), VisibleExtent ) )
+			  if ( !LorlaRel.RENNORIX.__Global.GisIsSameExtent( fWndHelper.ActualExtent(), VisibleExtent ) )
 			  {
-				QTXZ.UpdateDelayed() ;
+				fWndHelper.UpdateDelayed() ;
 
 				return ;
 			  }
 
-			  // zTRS guards against reentrancy. The same flag is used by PrintBmp, so a selection
+			  // paintInProgress guards against reentrancy. The same flag is used by PrintBmp, so a selection
 			  // update and a bitmap print never run at once.
-			  if ( zTRS ) return ;  // VT#38
+			  if ( paintInProgress ) return ;  // VT#38
 
-				zTRS = true ;
+				paintInProgress = true ;
 				try {
 					DRAROVEL_RendererContext context = default(DRAROVEL_RendererContext);
 					// In tiled mode the selection can only be drawn when a tiled context exists.
 					// Without one the update is skipped.
 					if (TiledPaint)
 					{
-					if (lTR5 != null)
+					if (tiledContext != null)
 						{
-					        context = lTR5;
+					        context = tiledContext;
 						}
 					else
 					        {
@@ -901,20 +956,20 @@ namespace LorlaRel.RENNORIX.WinForms
 					}
 					else
 					{
-					       context = sTRp;
+					       context = FRenderContextThread;
 					}
 
 					try {
-					  if ( DTX7 )
-						 context.AssignDrawContext( tTXv, null, QTXU);
-					  else if ( WTX2 )
-						 context.AssignDrawContext( null, null, YTXB);
+					  if ( FDoubleBuffered )
+						 context.AssignDrawContext( factoryWindows, null, windowRenderTarget);
+					  else if ( isSrendering )
+						 context.AssignDrawContext( null, null, glControl);
 
 					  context.AssignSelection( null, true );
 
-					  HTXk.ReleaseContext();
-					  HTXk.CreateContext(
-						 this as IGIS_ViewerParent, this.zTXl as IGIS_Viewer,
+					  fRenderer.ReleaseContext();
+					  fRenderer.CreateContext(
+						 this as IGIS_ViewerParent, this.fGIS_IView as IGIS_Viewer,
 						 context,
 						 LorlaRel.RTL.__Global.Point( 0, 0 ),
 						 Width, Height,
@@ -922,15 +977,15 @@ namespace LorlaRel.RENNORIX.WinForms
 					   );
 					  try
 					  {
-						 HTXk.PrepareDraw();
+						 fRenderer.PrepareDraw();
 
-						 zTXl.BeginPaintInternal();
-						 Draw( HTXk, DRAROVEL_DrawMode.OnlySelectedAllExceptTop );
+						 fGIS_IView.BeginPaintInternal();
+						 Draw( fRenderer, DRAROVEL_DrawMode.OnlySelectedAllExceptTop );
 					  }
 					  finally
 					  {
-						 zTXl.EndPaintInternal() ;
-						 HTXk.AfterDraw() ;
+						 fGIS_IView.EndPaintInternal() ;
+						 fRenderer.AfterDraw() ;
 					  }
 					} finally {
 					}
@@ -938,12 +993,12 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally
 				{
-					zTRS = false ;
+					paintInProgress = false ;
 				}
 			}
 			finally {
-				if ( oTXw != null )
-		  			oTXw.Continue();
+				if ( fTilerHelper != null )
+		  			fTilerHelper.Continue();
 			}
 		}
 
@@ -962,7 +1017,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void ControlUpdateTopmost()
 		{
 			if ( JTRr || xTRo ||
-					lTRH || QTXZ.GestureActive() )
+					lTRH || fWndHelper.GestureActive() )
 		 		 return;
 
 			if ( View3D )
@@ -971,12 +1026,12 @@ namespace LorlaRel.RENNORIX.WinForms
 			{
 				// A delayed update is scheduled only when both extents are non-empty, they differ,
 				// and no update is already pending. Otherwise a plain repaint is enough.
-				if ( !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( QTXZ.ActualExtent() ) &&
+				if ( !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( fWndHelper.ActualExtent() ) &&
 					 !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( VisibleExtent ) &&
-					 !LorlaRel.RENNORIX.__Global.GisIsSameExtent( QTXZ.ActualExtent(), VisibleExtent) &&
-					 !QTXZ.UpdatePending()
+					 !LorlaRel.RENNORIX.__Global.GisIsSameExtent( fWndHelper.ActualExtent(), VisibleExtent) &&
+					 !fWndHelper.UpdatePending()
 				   )
-				  QTXZ.UpdateDelayed() ;
+				  fWndHelper.UpdateDelayed() ;
 				else
 				  ControlRepaint();
 			}
@@ -985,7 +1040,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public void ControlUpdateBasemap()
 		{
 			if ( JTRr || xTRo ||
-					lTRH || QTXZ.GestureActive()
+					lTRH || fWndHelper.GestureActive()
 				 ) return;
 
 			if ( View3D ) {
@@ -996,7 +1051,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				else
 				{
-		    		rTXh.Reset();
+		    		FBasemaphelper.Reset();
 				}
 			}
 		}
@@ -1013,16 +1068,16 @@ namespace LorlaRel.RENNORIX.WinForms
 				delegate {
 				  // Extents are compared after truncation to whole map units, so sub-unit
 				  // differences count as equal and cause no update.
-				  if ((__Global.Trunc(zTXl.FInternal.FActualExtent.TopLeft().X) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.TopLeft().X)) &&
-				  	  (__Global.Trunc(zTXl.FInternal.FActualExtent.TopLeft().Y) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
-					  (__Global.Trunc(zTXl.FInternal.FActualExtent.BottomRight().X) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.BottomRight().X)) &&
-					  (__Global.Trunc(zTXl.FInternal.FActualExtent.BottomRight().Y) == __Global.Trunc( zTXl.FInternal.FUnrotatedExtent.BottomRight().Y))
+				  if ((__Global.Trunc(fGIS_IView.FInternal.FActualExtent.TopLeft().X) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().X)) &&
+				  	  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.TopLeft().Y) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
+					  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.BottomRight().X) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().X)) &&
+					  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.BottomRight().Y) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().Y))
 				  	)
 				  	return;
 				// Resetting the actual extent to the unrotated extent and cancelling the animation
 				// makes the next paint use the committed extent.
-				zTXl.FInternal.FActualExtent = zTXl.FInternal.FUnrotatedExtent ;
-				QTXZ.UpdateCancel() ;
+				fGIS_IView.FInternal.FActualExtent = fGIS_IView.FInternal.FUnrotatedExtent ;
+				fWndHelper.UpdateCancel() ;
 			}
 			) ;
 
@@ -1030,19 +1085,19 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public System.Object GetViewer()
 		{
-			return zTXl ;
+			return fGIS_IView ;
 		}
 
 		/// <summary>
 		/// Swaps in a new engine and returns the previous one. The new viewer is reparented to this
-		/// control. A value that is not a DRAROVEL_Viewer leaves zTXl null, and the ReParent call then
+		/// control. A value that is not a DRAROVEL_Viewer leaves fGIS_IView null, and the ReParent call then
 		/// throws.
 		/// </summary>
 		public System.Object SetViewer(System.Object _viewer)
 		{
-			Object res = zTXl ;
-			zTXl = ( _viewer as DRAROVEL_Viewer ) ;
-			zTXl.ReParent( this as IGIS_ViewerParent ) ;
+			Object res = fGIS_IView ;
+			fGIS_IView = ( _viewer as DRAROVEL_Viewer ) ;
+			fGIS_IView.ReParent( this as IGIS_ViewerParent ) ;
 			return res ;
 		}
 
@@ -1057,10 +1112,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			// Returns without drawing when a selection update or another print is in progress. In
 			// that case _bmp is left untouched and may still be null.
-			if ( zTRS )
+			if ( paintInProgress )
 			  return ;
 
-			zTRS = true ;
+			paintInProgress = true ;
 			try {
 				DRAROVEL_Bitmap bitmap;
 				if (_bmp != null)
@@ -1069,10 +1124,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				 bitmap = new DRAROVEL_Bitmap(Width, Height);
 
 				double scale = 0.0 ;
-				uTOq( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
+				FullRepaint( bitmap.NativeBitmap as System.Drawing.Bitmap , VisibleExtent, ref scale, _full ) ;
 				if (_bmp == null) _bmp = bitmap;
 			} finally {
-				zTRS = false ;
+				paintInProgress = false ;
 			}
 		}
 
@@ -1113,10 +1168,10 @@ namespace LorlaRel.RENNORIX.WinForms
 									   DRAROVEL_Extent _extent, ref double _scale, bool _full
 									 )
 		{
-			if ( zTRS )
+			if ( paintInProgress )
 			  return ;
 
-			zTRS = true ;
+			paintInProgress = true ;
 			try {
 
 				System.Drawing.Bitmap bitmap;
@@ -1125,10 +1180,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				else
 				 bitmap = new System.Drawing.Bitmap(Width, Height);
 
-				 uTOq( bitmap , _extent, ref _scale, _full ) ;
+				 FullRepaint( bitmap , _extent, ref _scale, _full ) ;
 				 if (_bmp == null) _bmp = bitmap;
 			} finally {
-				zTRS = false ;
+				paintInProgress = false ;
 			}
 
 		}
@@ -1170,7 +1225,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			manager = new DRAROVEL_PrintManager();
 			try {
-				manager.Print(this.zTXl as IGIS_Viewer, prn);
+				manager.Print(this.fGIS_IView as IGIS_Viewer, prn);
 			} finally {
 				Object obj = manager;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
@@ -1199,9 +1254,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			else {
 				// The pending animation is cancelled before zooming, so the zoom starts from the
 				// current viewport rather than from an unfinished target.
-				QTXZ.UpdateCancel() ;
-				QTXZ.DoZoom( _x,  _y, _zm, true, true ) ;
-				QTXZ.UpdateDelayed() ;
+				fWndHelper.UpdateCancel() ;
+				fWndHelper.DoZoom( _x,  _y, _zm, true, true ) ;
+				fWndHelper.UpdateDelayed() ;
 			}
 		}
 
@@ -1209,21 +1264,21 @@ namespace LorlaRel.RENNORIX.WinForms
 		public System.Drawing.Bitmap GetCacheBitmap()
 		{
 			System.Drawing.Bitmap res = null ;
-			if ( bTXQ != null )
+			if ( lastDrawnBitmap != null )
 			{
 				// Returns a premultiplied 32-bit copy of the cache, composited over the map color,
 				// or null when there is no cache. The caller owns the returned bitmap.
-				res = new System.Drawing.Bitmap( bTXQ.Width,
-									   bTXQ.Height ,
+				res = new System.Drawing.Bitmap( lastDrawnBitmap.Width,
+									   lastDrawnBitmap.Height ,
 									   System.Drawing.Imaging.PixelFormat.Format32bppPArgb
 									 ) ;
 				Graphics canvas ;
 				canvas = Graphics.FromImage( res ) ;
 				try {
-				  canvas.Clear(LorlaRel.RTL.__Global.WinFormsColor(zTXl.Color)) ;
+				  canvas.Clear(LorlaRel.RTL.__Global.WinFormsColor(fGIS_IView.Color)) ;
 
 				  DRAROVEL_Bitmap tmp;
-				  tmp = new DRAROVEL_Bitmap( bTXQ ) ;
+				  tmp = new DRAROVEL_Bitmap( lastDrawnBitmap ) ;
 				  try
 				  {
                      LorlaRel.RTL.__Global.DrawRendererTransparentBitmap(canvas, tmp.NativeBitmap as System.Drawing.Bitmap, 100);
