@@ -5,6 +5,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.DALUtils;
 
 using DALRINOR.Common.Extensions.PCL;
+using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 

@@ -77,7 +77,7 @@ namespace VELVATEC.Roadsoft.Core
                 string sql = @"DELETE FROM dbo.UserSessions WHERE SessionID=@SessionID;
 INSERT INTO dbo.UserSessions SELECT @SessionID, @UserID, @Workstation, @WindowsUserID, GETDATE();
 UPDATE dbo.UserInfo SET LastLogin=GETDATE() WHERE ID=@UserID;";
-                DAL.Inline.ExecuteNonQuery(_ConnectionProvider, sql, new object[] { "@SessionID", _UserInfo.SessionID, "@UserID", _UserInfo.ID, "@Workstation", _WorkstationName, "@WindowsUserID", _WindowsUserID });
+                VELVATEC.Common.DB.DALUtils.DAL.Inline.ExecuteNonQuery(_ConnectionProvider, sql, new object[] { "@SessionID", _UserInfo.SessionID, "@UserID", _UserInfo.ID, "@Workstation", _WorkstationName, "@WindowsUserID", _WindowsUserID });
             }
             catch (Exception ex)
             {
@@ -98,7 +98,7 @@ UPDATE dbo.UserInfo SET LastLogin=GETDATE() WHERE ID=@UserID;";
 FROM dbo.UserSessions s INNER JOIN dbo.UserInfo u ON s.UserID=u.ID
 WHERE u.ID <> @excludeID";
 
-            return DAL.Inline.GetDataTable(_ConnectionProvider, sql, new object[] { "@excludeID", _UserInfo.ID });
+            return VELVATEC.Common.DB.DALUtils.DAL.Inline.GetDataTable(_ConnectionProvider, sql, new object[] { "@excludeID", _UserInfo.ID });
         }
 
 
@@ -112,7 +112,7 @@ WHERE u.ID <> @excludeID";
             }
 
             string sql = @"DELETE FROM dbo.UserSessions WHERE SessionID=@SessionID";
-            DAL.Inline.ExecuteNonQuery(_ConnectionProvider, sql, new object[] { "@SessionID", _UserInfo.SessionID });
+            VELVATEC.Common.DB.DALUtils.DAL.Inline.ExecuteNonQuery(_ConnectionProvider, sql, new object[] { "@SessionID", _UserInfo.SessionID });
         }
 
         #endregion
@@ -140,13 +140,13 @@ WHERE u.ID <> @excludeID";
             // gives -3 and is removed, while one two days ago gives -2 and is kept.
             string sql = @"DELETE FROM dbo.UserSessions WHERE DATEDIFF(day,getdate(),LastLogin) < -2;
 DELETE FROM dbo.UserSessions WHERE SessionID=@SessionID;";
-            DAL.Inline.ExecuteNonQuery(connectionProvider, sql, new object[] { "@SessionID", userInfo.SessionID });
+            VELVATEC.Common.DB.DALUtils.DAL.Inline.ExecuteNonQuery(connectionProvider, sql, new object[] { "@SessionID", userInfo.SessionID });
 
             // Both the workstation and the Windows account must differ from this process's values.
             // A row on another machine under the same Windows account is therefore not reported as
             // a duplicate.
             sql = "SELECT Workstation AS Computer, WindowsUserID AS WindowsUser FROM dbo.UserSessions WHERE UserID=@UserID AND Workstation<>@Workstation AND WindowsUserID<>@WindowsUserID";
-            return DAL.Inline.GetDataTable(connectionProvider, sql, new object[] { "@UserID", userInfo.ID, "@Workstation", workstation, "@WindowsUserID", windowsUserID });
+            return VELVATEC.Common.DB.DALUtils.DAL.Inline.GetDataTable(connectionProvider, sql, new object[] { "@UserID", userInfo.ID, "@Workstation", workstation, "@WindowsUserID", windowsUserID });
         }
 
         #endregion

@@ -5,6 +5,7 @@ using System.IO;
 using System.Collections.Generic;
 
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.PCL.Security;
 using DALRINOR.Roadsoft.Shared.PCL;
 
