@@ -100,6 +100,18 @@ namespace DALRINOR.SmartPropertyGrid
             AppendInstances(grid, parent, properties, ref id);
         }
 
+        /// <summary>
+        /// Appends one property of the target (with its child rows) under the parent, as BuildFromModel does
+        /// for each of a model's properties, and gives back its row (null where the target has no such property).
+        /// </summary>
+        public static PropertyEnumerator AppendChildToGrid(this PropertyGrid grid, PropertyEnumerator parent, PropertyMetaData meta, object target)
+        {
+            int id = grid.AllProperties().Select(p => p.Id).DefaultIfEmpty(0).Max() + 1;
+            int first = id;
+            AppendMetaData(grid, parent, meta, target, true, ref id);
+            return id == first ? null : grid.FindProperty(first);
+        }
+
         private static void AppendInstances(PropertyGrid grid, PropertyEnumerator parent, IEnumerable<PropertyInstanceBase> properties, ref int id)
         {
             foreach (var instance in properties ?? Enumerable.Empty<PropertyInstanceBase>())

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage;
