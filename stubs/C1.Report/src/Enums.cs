@@ -11,7 +11,6 @@ namespace C1.Report
     /// <summary>How a report field's border or line is drawn.</summary>
     public enum BorderStyleEnum
     {
-        Solid,
-        Dot
+        Solid
     }
 }
