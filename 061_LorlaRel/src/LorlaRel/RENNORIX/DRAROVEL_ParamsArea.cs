@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
 				
 				// The rotation may be bound to a field: with symbolRotateEx set, the value comes
 				// from the current Shape, otherwise symbolRotate is returned.
-				return __Global.ReadValue(
+				return __Global.GetFieldAngle(
 							  self.Shape, symbolRotate, symbolRotateEx
 							   ) ;
 			}
@@ -156,10 +156,10 @@ namespace LorlaRel.RENNORIX
 			)
 			{
 				DRAROVEL_ParamsArea self = this ;
-				// A fill symbol takes priority in the text form; patternEx and Pattern are used
+				// A fill symbol takes priority in the text form; Bitmap and Pattern are used
 				// only when no symbol is set.
-				return __Global.PatternToStrOrSymbol(
-						self.symbol, patternEx, self.Pattern
+				return __Global.aVa(
+						self.symbol, self.Bitmap, self.Pattern
 					   ) ;
 			}
 
@@ -173,7 +173,7 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_BrushStyle tmp_pattern   = self.Pattern ;
 				try
 				{
-					__Global.StrToPatternOrSymbol(
+					__Global.gV7(
 						oCfgBkp, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_pattern, true
 					) ;
 
@@ -205,7 +205,7 @@ namespace LorlaRel.RENNORIX
 			)
 			{
 				DRAROVEL_ParamsArea self = this ;
-				return __Global.PenToStrOrSymbol(
+				return __Global.YV4(
 						self.OutlineSymbol, FOutlineStyleAsText, self.OutlineStyle, FOutlineStyleField
 					   ) ;
 			}
@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_PenStyle tmp_style        = self.OutlineStyle                ;
 				try
 				{
-					__Global.StrToPenOrSymbol(
+					__Global.YV9(
 						oCfgBkp, this,
 						_value, ref tmp_symbol, ref tmp_style, ref FOutlineStyleField,
 						true
@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_ParamsArea d = this ;
 				// The outline pattern has no symbol form, so null is passed, and the parser below
 				// is called with false and always starts from a null symbol.
-				return __Global.PatternToStrOrSymbol( null, outlinePatternEx, d.OutlinePattern ) ;
+				return __Global.aVa( null, d.OutlineBitmap, d.OutlinePattern ) ;
 			}
 
 			internal override void fset_OutlinePatternAsText(
@@ -270,7 +270,7 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_BrushStyle tmp_outlinePattern = self.OutlinePattern ;
 				try
 				{
-					__Global.StrToPatternOrSymbol(
+					__Global.gV7(
 						oCfgBkp, _value, ref tmp_symbol, ref tmp_bitmap, ref tmp_outlinePattern,
 						false
 					) ;
@@ -305,7 +305,7 @@ namespace LorlaRel.RENNORIX
 			{
 				get {
 						DRAROVEL_ParamsArea self = this ;
-						return __Global.IntToParamStr(
+						return __Global.ConstructParamSize(
 						  self.symbolSizeEx, self.SymbolSize, null
 						 ) ;
 					}
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 						int tmp_int                = self.SymbolSize ;
 						try
 						{
-							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
+							__Global.ParseParamSizeOnly( this, value, ref tmp_int ) ;
 							self.SymbolSize = tmp_int ;
 
 							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
@@ -342,7 +342,7 @@ namespace LorlaRel.RENNORIX
 			{
 				get {
 						DRAROVEL_ParamsArea self = this ;
-						return __Global.IntToParamStr(
+						return __Global.ConstructParamSize(
 						  self.symbolGapEx, self.SymbolGap, null
 						 ) ;
 					}
@@ -352,7 +352,7 @@ namespace LorlaRel.RENNORIX
 						int tmp_int                = self.SymbolGap ;
 						try
 						{
-							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
+							__Global.ParseParamSizeOnly( this, value, ref tmp_int ) ;
 							self.SymbolGap = tmp_int ;
 
 							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
@@ -379,7 +379,7 @@ namespace LorlaRel.RENNORIX
 			{
 				get {
 						DRAROVEL_ParamsArea self = this ;
-						return __Global.FloatToParamStr(
+						return __Global.ConstructParamAngle(
 						  self.SymbolRotate, self.symbolRotateAsText, self.symbolRotateEx
 						 ) ;
 					}
@@ -389,7 +389,7 @@ namespace LorlaRel.RENNORIX
 						double tmp_double          = self.SymbolRotate ;
 						try
 						{
-							__Global.ParamStrToFloatEx(
+							__Global.ParseParamAngle(
 							  this, value, ref tmp_double, ref symbolRotateEx
 							 ) ;
 							// A non-null symbolRotateEx means the text named a field rather than a
@@ -424,7 +424,7 @@ namespace LorlaRel.RENNORIX
 			{
 				get {
 						DRAROVEL_ParamsArea self = this ;
-						return __Global.IntToParamStr(
+						return __Global.ConstructParamSize(
 						  self.outlineSymbolGapEx, self.OutlineSymbolGap, null
 						 ) ;
 					}
@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX
 						int tmp_int                = self.OutlineSymbolGap ;
 						try
 						{
-							__Global.ParamStrToInt( this, value, ref tmp_int ) ;
+							__Global.ParseParamSizeOnly( this, value, ref tmp_int ) ;
 							self.OutlineSymbolGap = tmp_int ;
 
 							lock_pending         = ( DRAROVEL_ParamsArea )this.CreateNew() ;
@@ -464,7 +464,7 @@ namespace LorlaRel.RENNORIX
 						// The outline rotation text is kept as a plain string, never a field
 						// binding, so null is passed as the field, and the setter uses the
 						// non-field parser.
-						return __Global.FloatToParamStr(
+						return __Global.ConstructParamAngle(
 						  self.OutlineSymbolRotate, self.outlineSymbolRotateEx, null
 						 ) ;
 					}
@@ -474,7 +474,7 @@ namespace LorlaRel.RENNORIX
 						double tmp_double          = self.OutlineSymbolRotate ;
 						try
 						{
-							__Global.ParamStrToFloat(
+							__Global.ParseParamAngleOnly(
 							  this, value, ref tmp_double
 							 ) ;
 							self.OutlineSymbolRotate = tmp_double ;
@@ -499,6 +499,17 @@ namespace LorlaRel.RENNORIX
 			#endregion
 
 			#region helper function
+
+			// Setters that __Global.cVC hands the bitmaps read from a configuration to.
+			internal void hdl_Area_Bitmap( DRAROVEL_Bitmap _bitmap )
+			{
+				Bitmap = _bitmap ;
+			}
+
+			internal void hdl_Area_OutlineBitmap( DRAROVEL_Bitmap _bitmap )
+			{
+				OutlineBitmap = _bitmap ;
+			}
 
 			/// <summary>
 			/// Returns the object that writes must go to. Without an active lock it is this object.
@@ -680,7 +691,7 @@ namespace LorlaRel.RENNORIX
 				// Binary project configs store typed values plus separate "...Ex" keys for field
 				// bindings, while text configs store one string per setting that may hold either a
 				// literal or a field expression; the two branches mirror that difference.
-				if( __Global.IsFMTConfig( _cfg ) )
+				if( __Global.kVx( _cfg ) )
 				{
 					root.Color                   = cfg.ReadColor ( "Area.Color",
 																	root.Color
@@ -690,7 +701,7 @@ namespace LorlaRel.RENNORIX
 						this, ref FColorField, _cfg, "Area.ColorEx", FColorField, ref tmp_string
 					) ;
 
-					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_Bitmap ),
+					__Global.cVC( _cfg, hdl_Area_Bitmap,
 									   "Area.Bitmap",
 									   root.Bitmap ) ;
 
@@ -762,7 +773,7 @@ namespace LorlaRel.RENNORIX
 						this, ref FOutlineColorField, _cfg, "Area.OutlineColorEx", FOutlineColorField, ref tmp_string
 					) ;
 
-					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_OutlineBitmap ),
+					__Global.cVC( _cfg, hdl_Area_OutlineBitmap,
 									   "Area.OutlineBitmap",
 									   root.OutlineBitmap ) ;
 
@@ -815,13 +826,13 @@ namespace LorlaRel.RENNORIX
 																  ) ;
 				}
 
-				if( __Global.IsIniConfig( _cfg ) )
+				if( __Global.JVl( _cfg ) )
 				{
 					root.ColorAsText             = cfg.ReadString ( "Area.Color",
 																	root.ColorAsText
 																  ) ;
 
-					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_Bitmap ),
+					__Global.cVC( _cfg, hdl_Area_Bitmap,
 									   "Area.Bitmap",
 									   root.Bitmap ) ;
 
@@ -869,7 +880,7 @@ namespace LorlaRel.RENNORIX
 																	root.OutlineColorAsText
 																  ) ;
 
-					__Global.SetHDL( _cfg, new  Internal.pReadHDL( hdl_Area_OutlineBitmap ),
+					__Global.cVC( _cfg, hdl_Area_OutlineBitmap,
 									   "Area.OutlineBitmap",
 									   root.OutlineBitmap ) ;
 
@@ -921,7 +932,7 @@ namespace LorlaRel.RENNORIX
 			try
 			{
 				DRAROVEL_Config cfg = _cfg as DRAROVEL_Config ;
-				if( __Global.IsFMTConfig( _cfg ) )
+				if( __Global.kVx( _cfg ) )
 				{
 					cfg.WriteColor ( "Area.Color",
 									 root.Color,
@@ -1049,7 +1060,7 @@ namespace LorlaRel.RENNORIX
 								   ) ;
 				}
 
-				if( __Global.IsIniConfig( _cfg ) )
+				if( __Global.JVl( _cfg ) )
 				{
 					cfg.WriteString ( "Area.Color",
 									 root.ColorAsText,

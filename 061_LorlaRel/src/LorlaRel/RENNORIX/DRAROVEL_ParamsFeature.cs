@@ -295,7 +295,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsFeature fThis = this ;
 			// Like the colour, the style may come from a field bound to the current Shape.
-			DRAROVEL_PenStyle result_ = __Global.UqN( fThis.Shape ,  FOutlineStyle ,  FOutlineStyleField ) ;
+			DRAROVEL_PenStyle result_ = __Global.GetFieldPen( fThis.Shape ,  FOutlineStyle ,  FOutlineStyleField ) ;
 			return result_ ;
 		}
 		internal void fset_OutlineStyle( DRAROVEL_PenStyle a )

@@ -55,7 +55,7 @@ namespace LorlaRel.RENNORIX
         internal DRAROVEL_PenStyle __getStyle()
         {
           var prms = this;
-          return __Global.EvaluateStyle(
+          return __Global.GetFieldPen(
                    Shape, prms.linestyle, prms.linestyleEx
                  );
         }
@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
         internal double __getSymbolRotate()
         {
           var prms = this;
-          return __Global.EvaluateRotate(
+          return __Global.GetFieldAngle(
                   Shape, prms.symbolrotate, prms.symbolrotateEx
                  );
         }
@@ -112,7 +112,7 @@ namespace LorlaRel.RENNORIX
         internal string __getStyleAsText()
         {
            var prms = this;
-           return __Global.EvaluateStyleAsText( Symbol,
+           return __Global.YV4( Symbol,
                     linestyleString, Style, linestyleEx
                   );
         }
@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
           var sty = Style;
           try
           {
-             __Global.EvaluateSmartStyle(
+             __Global.YV9(
                oCfgBkp,
                this, _value,
                ref sym, ref sty, ref linestyleEx, true
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
         internal int __getWidth()
         {
           var prms = this;
-          return __Global.EvaluateWidth(
+          return __Global.GetFieldSize(
                    Shape, prms.width, prms.widthEx
                  );
         }
@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX
         internal string __getWidthAsText()
         {
            var prms = this;
-           return __Global.EvaluateIntAsText(
+           return __Global.ConstructParamSize(
                     widthString, prms.Width, widthEx
                   );
         }
@@ -202,7 +202,7 @@ namespace LorlaRel.RENNORIX
           int val = prms.Width;
           try
           {
-               __Global.EvaluateInt(
+               __Global.ParseParamSize(
                  this, _value, ref val, ref widthEx
                );
                // A bound width skips the Width setter, because setWidth would free widthEx and
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX
         internal string __getSymbolGapAsText()
         {
            var prms = this;
-           return __Global.EvaluateIntAsText(
+           return __Global.ConstructParamSize(
                     symbolgapString, symbolgap, null
                   );
         }
@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX
           int val = prms.SymbolGap;
           try
           {
-               __Global.EvaluateInt(
+               __Global.ParseParamSizeOnly(
                  this, _value, ref val
                );
                // setSymbolGap clears symbolgapString, so this must come before the text assignment
@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX
         internal string __getSymbolRotateAsText()
         {
            var prms = this;
-           return __Global.EvaluateFloatAsText( prms.SymbolRotate,
+           return __Global.ConstructParamAngle( prms.SymbolRotate,
                                                 symbolrotateString,
                                                 symbolrotateEx
                                                );
@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX
           double val = prms.SymbolRotate;
           try
           {
-               __Global.EvaluateFloat(
+               __Global.ParseParamAngle(
                  this, _value, ref val, ref symbolrotateEx
                );
                // Calling the SymbolRotate setter here would free symbolrotateEx, which the parse
@@ -306,21 +306,21 @@ namespace LorlaRel.RENNORIX
           DRAROVEL_ParamsVector result = this;
 
           DRAROVEL_ParamsSectionVector lb_section;
-          if ( ( prms.Custom != null ) && ( ( ( DRAROVEL_ParamsSectionVector ) prms.Custom ).sectionValue != null ) )
+          if ( ( prms.owner != null ) && ( ( ( DRAROVEL_ParamsSectionVector ) prms.owner ).FShape != null ) )
           {
-            lb_section = prms.getValueSection();
+            lb_section = ( ( DRAROVEL_ParamsSectionVector ) prms.owner ).getLocalParams();
             // The copy is made lazily on first write, so value sections that are only read never
             // get a copy of their own.
-            if ( lb_section.custom == null )
+            if ( lb_section.oLine == null )
             {
                 // The copy starts as a clone of this object, so settings not yet changed in the
                 // value section keep their inherited values.
-                lb_section.custom = ( DRAROVEL_ParamsLine ) prms.CreateCopy();
+                lb_section.oLine = ( DRAROVEL_ParamsLine ) prms.CreateCopy();
                 // The copy is re-parented to the value section so that later lookups such as
                 // GetRoot start from that section.
-                lb_section.custom.Parent = lb_section;
+                lb_section.oLine.Parent = lb_section;
             }
-            result = lb_section.custom ;
+            result = lb_section.oLine ;
           }
 
           return result;
@@ -400,26 +400,26 @@ namespace LorlaRel.RENNORIX
         {
             linestyle            = DRAROVEL_PenStyle.Solid       ;
             linestyleString      = ""                        ;
-            color                = DRAROVEL_Color.Black          ;
+            FColor               = DRAROVEL_Color.Black          ;
             width                = 1                         ;
             widthString          = ""                        ;
-            brushstyle           = DRAROVEL_BrushStyle.Solid     ;
+            FPattern             = DRAROVEL_BrushStyle.Solid     ;
             symbol               = null                      ;
             symbolgap            = 0                         ;
             symbolrotate         = 0d                        ;
             symbolrotateString   = ""                        ;
-            outlinestyle         = DRAROVEL_PenStyle.Solid       ;
+            FOutlineStyle        = DRAROVEL_PenStyle.Solid       ;
             FOutlineStyleAsText   = ""                        ;
-            outlinewidth         = 0                         ;
+            FOutlineWidth        = 0                         ;
             FOutlineWidthAsText   = ""                        ;
-            outlinecolor         = DRAROVEL_Color.Gray           ;
+            FOutlineColor        = DRAROVEL_Color.Gray           ;
             outlinetransparency  = DRAROVEL_Color.Crazy          ;
-            outlinebrushstyle    = DRAROVEL_BrushStyle.Solid     ;
-            offsetx              = 0                         ;
+            FOutlinePattern      = DRAROVEL_BrushStyle.Solid     ;
+            FOffsetX             = 0                         ;
             FOffsetXAsText        = ""                        ;
-            offsety              = 0                         ;
+            FOffsetY             = 0                         ;
             FOffsetYAsText        = ""                        ;
-            offsetposition       = DRAROVEL_OffsetPosition.DownRight;
+            FOffsetPosition      = DRAROVEL_OffsetPosition.DownRight;
             // An internal index of -1 marks this instance as not yet placed in a list.
             internalIndex        = -1                        ;
         }

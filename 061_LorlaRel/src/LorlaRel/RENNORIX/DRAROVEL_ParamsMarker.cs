@@ -47,7 +47,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_ParamsMarker obj ;
             double result;
             obj = this;
-            result = __Global.mqp ( obj.Shape, FSymbolRotate, FSymbolRotateEx  );
+            result = __Global.GetFieldAngle ( obj.Shape, FSymbolRotate, FSymbolRotateEx  );
         return result;
         }
 
@@ -216,6 +216,17 @@ namespace LorlaRel.RENNORIX
             }
         }
 #endregion
+        // Setters that __Global.cVC hands the bitmaps read from a configuration to.
+        internal void readBitmapEvent( DRAROVEL_Bitmap _bitmap )
+        {
+            Bitmap = _bitmap ;
+        }
+
+        internal void readOutlineBitmapEvent( DRAROVEL_Bitmap _bitmap )
+        {
+            OutlineBitmap = _bitmap ;
+        }
+
         /// <summary>
         /// Setters write to the object returned here, not always to this. When owner and its FShape
         /// are both set, the first call creates a copy, stores it in the section's oMarker and parents
@@ -433,7 +444,7 @@ namespace LorlaRel.RENNORIX
                 // k is a shared scratch string. The text output for color bindings is discarded,
                 // unlike size and rotation, which keep theirs.
                 DRAROVEL_ParamsField.readFromConfig ( this, ref  FColorField, _cfg, "Marker.ColorEx", FColorField, ref k ) ;
-                __Global.cVC( _cfg, FBitmap, "Marker.Bitmap", obj.Bitmap ) ;
+                __Global.cVC( _cfg, readBitmapEvent, "Marker.Bitmap", obj.Bitmap ) ;
                 obj.Pattern = CFG.ReadPattern ( "Marker.Pattern", obj.Pattern ) ;
                 obj.Symbol = CFG.ReadSymbol ( "Marker.Symbol", obj.Symbol ) ;
                 // SymbolRotate comes before SymbolRotateEx for the same reason as Size.
@@ -449,7 +460,7 @@ namespace LorlaRel.RENNORIX
                 obj.OffsetPosition = CFG.ReadOffsetPosition ( "Marker.OffsetPosition", obj.OffsetPosition ) ;
                 obj.OutlineColor = CFG.ReadColor ( "Marker.OutlineColor", obj.OutlineColor ) ;
                 DRAROVEL_ParamsField.readFromConfig ( this, ref  FOutlineColorField, _cfg, "Marker.OutlineColorEx", FOutlineColorField, ref k ) ;
-                __Global.cVC( _cfg, FOutlineBitmap, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
+                __Global.cVC( _cfg, readOutlineBitmapEvent, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
                 obj.OutlinePattern = CFG.ReadPattern ( "Marker.OutlinePattern", obj.OutlinePattern ) ;
                 obj.SmartSize = CFG.ReadInteger ( "Marker.SmartSize", obj.SmartSize ) ;
                 // The current binding's field name is the fallback, so a missing key keeps the existing
@@ -482,7 +493,7 @@ namespace LorlaRel.RENNORIX
                 obj.StyleAsText = CFG.ReadString ( "Marker.Style", obj.StyleAsText ) ;
                 obj.SizeAsText = CFG.ReadString ( "Marker.Size", obj.SizeAsText ) ;
                 obj.ColorAsText = CFG.ReadString ( "Marker.Color", obj.ColorAsText ) ;
-                __Global.cVC( _cfg, FBitmap, "Marker.Bitmap", obj.Bitmap ) ;
+                __Global.cVC( _cfg, readBitmapEvent, "Marker.Bitmap", obj.Bitmap ) ;
                 obj.PatternAsText = CFG.ReadString ( "Marker.Pattern", obj.PatternAsText ) ;
                 obj.Symbol = CFG.ReadSymbol ( "Marker.Symbol", obj.Symbol ) ;
                 obj.SymbolRotateAsText = CFG.ReadString ( "Marker.SymbolRotate", obj.SymbolRotateAsText ) ;
@@ -492,7 +503,7 @@ namespace LorlaRel.RENNORIX
                 obj.OffsetYAsText = CFG.ReadString ( "Marker.OffsetY", obj.OffsetYAsText ) ;
                 obj.OffsetPosition = CFG.ReadOffsetPosition ( "Marker.OffsetPosition", obj.OffsetPosition ) ;
                 obj.OutlineColorAsText = CFG.ReadString ( "Marker.OutlineColor", obj.OutlineColorAsText ) ;
-                __Global.cVC( _cfg, FOutlineBitmap, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
+                __Global.cVC( _cfg, readOutlineBitmapEvent, "Marker.OutlineBitmap", obj.OutlineBitmap ) ;
                 obj.OutlinePatternAsText = CFG.ReadString ( "Marker.OutlinePattern", obj.OutlinePatternAsText ) ;
                 obj.SmartSizeAsText = CFG.ReadString ( "Marker.SmartSize", obj.SmartSizeAsText ) ;
                 obj.ShowLegend = CFG.ReadBoolean ( "Marker.ShowLegend", obj.ShowLegend ) ;

@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal double fget_FalseM()
         {
-            return __Global.GetNumericValue( Shape, dFalseM, oFalseField );
+            return __Global.GetFieldFloat( Shape, dFalseM, oFalseField );
         }
 
         /// <summary>
@@ -293,7 +293,7 @@ namespace LorlaRel.RENNORIX
             var obj = getLocalParams();
             double tmp = obj.FalseZ;
             try {
-                __Global.GetNumericParam( this, _value, ref tmp, ref obj.FFalseZEx ) ;
+                __Global.ParseParamFloatSize( this, _value, ref tmp, ref obj.FFalseZEx ) ;
                 obj.FalseZ = tmp;
                 obj.FFalseZAsText = _value;
             }
@@ -304,7 +304,7 @@ namespace LorlaRel.RENNORIX
 
         internal string fget_FalseMAsText()
         {
-            return __Global.GetTextParam( sFalseM, FalseM, oFalseField );
+            return __Global.ConstructParamFloatSize( sFalseM, FalseM, oFalseField );
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
             var obj = getLocalParams();
             double tmp = obj.FalseM;
             try {
-                __Global.GetNumericParam( this, _value, ref tmp, ref obj.oFalseField ) ;
+                __Global.ParseParamFloatSize( this, _value, ref tmp, ref obj.oFalseField ) ;
                 obj.FalseM = tmp;
                 obj.sFalseM = _value;
             }
