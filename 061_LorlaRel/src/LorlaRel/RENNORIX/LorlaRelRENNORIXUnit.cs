@@ -471,11 +471,16 @@ namespace LorlaRel.RENNORIX
         TextLabelsAsPoints = 4
     } // DRAROVEL_LayerSaveOptions
 
+    /// <summary>
+    /// Bits of DRAROVEL_Layer.SubType (layers OR them into FSubType; IsPersistent tests bit 1,
+    /// IsExportable bit 2, the vector auto-style bit 4).
+    /// </summary>
+    [Flags]
     public enum DRAROVEL_LayerSubType
     {
-        Persistent = 0,
-        Exportable = 1,
-        InMemory = 2
+        Persistent = 1,
+        Exportable = 2,
+        InMemory = 4
     } // DRAROVEL_LayerSubType
 
     public enum DRAROVEL_LayerTiledMode
