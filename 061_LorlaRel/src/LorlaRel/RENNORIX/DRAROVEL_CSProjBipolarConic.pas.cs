@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
 
 			// Points outside the validity window come back as 1.7e+308 in both axes, the marker
 			// for an unprojectable point.
-			if ( !isValidated ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return ;
 			}

@@ -69,7 +69,7 @@ namespace LorlaRel.RENNORIX
 			double p0 = 0;
 			projectPre( _coords, ref l0, ref p0 ) ;
 
-			if ( !isValidated ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return ;
 			}

@@ -67,7 +67,7 @@ namespace LorlaRel.RENNORIX
 			double p = 0;
 			projectPre( _coords, ref l, ref p ) ;
 
-			if ( !isValidated ) {
+			if ( !FIsValid ) {
 				projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 				return ;
 			}

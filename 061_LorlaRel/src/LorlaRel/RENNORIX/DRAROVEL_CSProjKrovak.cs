@@ -204,11 +204,11 @@ namespace LorlaRel.RENNORIX {
 			// FRotation and XYPlaneRotation to zero, so a rotation put on a modified instance has
 			// no effect on forward projection but is still applied in Unproject3D_Ref.
 			if ( FModified ) {
-				// Multiplying by X5RQ brings the conic coordinates into the unit the polynomial
-				// constants were fitted for; the result is divided back by X5RQ after the
+				// Multiplying by FSemiMajor brings the conic coordinates into the unit the polynomial
+				// constants were fitted for; the result is divided back by FSemiMajor after the
 				// correction is subtracted.
-				x_m = xp * X5RQ;
-				y_m = yp * X5RQ;
+				x_m = xp * FSemiMajor;
+				y_m = yp * FSemiMajor;
 				dx0 = x_m - KROVAK_X0;
 				dy0 = y_m - KROVAK_Y0;
 				dx2 = dx0 * dx0;
@@ -218,8 +218,8 @@ namespace LorlaRel.RENNORIX {
 				// lines must change together and match the copies in Unproject3D_Ref.
 				cor_x = KROVAK_C1 + KROVAK_C3 * dx0 - KROVAK_C4 * dy0 - 2 * KROVAK_C6 * dx0 * dy0 + KROVAK_C5 * (dx2 - dy2) + KROVAK_C7 * dx0 * (dx2 - 3 * dy2) - KROVAK_C8 * dy0 * (3 * dx2 - dy2) + 4 * KROVAK_C9 * dx0 * dy0 * (dx2 - dy2) + KROVAK_C10 * (dx2 * dx2 + dy2 * dy2 - 6 * dx2 * dy2);
 				cor_y = KROVAK_C2 + KROVAK_C3 * dy0 + KROVAK_C4 * dx0 + 2 * KROVAK_C5 * dx0 * dy0 + KROVAK_C6 * (dx2 - dy2) + KROVAK_C8 * dx0 * (dx2 - 3 * dy2) + KROVAK_C7 * dy0 * (3 * dx2 - dy2) - 4 * KROVAK_C10 * dx0 * dy0 * (dx2 - dy2) + KROVAK_C9 * (dx2 * dx2 + dy2 * dy2 - 6 * dx2 * dy2);
-				y = (y_m - cor_y) / X5RQ;
-				x = (x_m - cor_x) / X5RQ;
+				y = (y_m - cor_y) / FSemiMajor;
+				x = (x_m - cor_x) / FSemiMajor;
 			} else {
 				y = yp * FCosRotation + xp * FSinRotation;
 				x = xp * FCosRotation - yp * FSinRotation;

@@ -48,7 +48,7 @@ namespace LorlaRel.RENNORIX
 		#endregion
 
 		/// <summary>
-		/// Six complex coefficients of the series, filled by datumChanged; Y5R0 and B5R3 both read
+		/// Six complex coefficients of the series, filled by datumChanged; complexPolynomial and complexPolynomialWithDerivative both read
 		/// from it.
 		/// </summary>
 		internal DRAROVEL_Complex[] coefB;
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
 			c.r = c.r * x;
 			c.i = y;
 
-			c = p.Y5R0( c, coefB );
+			c = p.complexPolynomial( c, coefB );
 
 			latitude = c.i;
 			longitude = c.r;
@@ -206,10 +206,10 @@ namespace LorlaRel.RENNORIX
 
 			c.r= longitude; c.i = latitude;
 			// Newton iteration with at most 20 steps. Each step divides the residual by the
-			// derivative t returned by B5R3 and stops once |f.r| + |f.i| <= 1e-10.
+			// derivative t returned by complexPolynomialWithDerivative and stops once |f.r| + |f.i| <= 1e-10.
 			for( n=20; n > 0; ) { /* Newton-Raphson */
 				n--;
-				d = p.B5R3(c, coefB, ref t);
+				d = p.complexPolynomialWithDerivative(c, coefB, ref t);
 
 				/* make difference of complexes */
 				d.r -= longitude; d.i -= latitude;

@@ -86,8 +86,8 @@ namespace LorlaRel.RENNORIX
 			LorlaRel.RTL.__Global.SinCos( lon, ref sinLon, ref cosLon ) ;
 			// Azimuth from the origin to the point, plus the plane rotation; the inverse subtracts
 			// the same rotation.
-			azimuth = self.i5Rv( cosLat * LorlaRel.RTL.__Global.Sin( lon ), cosLat0 * sinLon - sinLat0 * cosLat * cosLon ) + rotation ;
-			dist = self.D5R2( sinLat0 * sinLon + cosLat0 * cosLat * cosLon ) ;
+			azimuth = self.safeArcTan2( cosLat * LorlaRel.RTL.__Global.Sin( lon ), cosLat0 * sinLon - sinLat0 * cosLat * cosLon ) + rotation ;
+			dist = self.safeArcCos( sinLat0 * sinLon + cosLat0 * cosLat * cosLon ) ;
 			// An oversized distance means the point cannot be mapped, so the (0, 0) set above is
 			// returned.
 			if ( dist > 3.4e+38 )  {
@@ -117,12 +117,12 @@ namespace LorlaRel.RENNORIX
 			m = halfX * aasin( x * recipX * LorlaRel.RTL.__Global.Cos( n * twoRecipY ) / LorlaRel.RTL.__Global.Cos( n ) ) ;
 			xp = 2d * LorlaRel.RTL.__Global.Sin( m ) ;
 			yp = 2d * LorlaRel.RTL.__Global.Sin( n ) * LorlaRel.RTL.__Global.Cos( m * twoRecipX ) / LorlaRel.RTL.__Global.Cos( m ) ;
-			azimuth = self.i5Rv( xp, yp ) - rotation ;
+			azimuth = self.safeArcTan2( xp, yp ) - rotation ;
 			cosAz = LorlaRel.RTL.__Global.Cos( azimuth ) ;
 			dist = 2d * aasin( 0.5 * LorlaRel.RTL.__Global.Hypot( xp, yp ) ) ;
 			LorlaRel.RTL.__Global.SinCos( dist, ref sinDist, ref cosDist ) ;
 			lat = aasin( sinLat0 * cosDist + cosLat0 * sinDist * cosAz ) ;
-			lon = self.i5Rv( sinDist * LorlaRel.RTL.__Global.Sin( azimuth ), cosLat0 * cosDist - sinLat0 * sinDist * cosAz ) ;
+			lon = self.safeArcTan2( sinDist * LorlaRel.RTL.__Global.Sin( azimuth ), cosLat0 * cosDist - sinLat0 * sinDist * cosAz ) ;
 			self.unprojectPost( ref _coords, lon, lat ) ;
 		}
 		public override LorlaRel.RENNORIX.DRAROVEL_CSProjAbstract.MetaClass GetMetaClass()  {
