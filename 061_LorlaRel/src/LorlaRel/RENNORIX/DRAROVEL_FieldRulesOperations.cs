@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
             else if (mode == "")
                 eMode = DRAROVEL_FieldValueCheckMode.OnEdit;
             else
-                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), mode);
+                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), mode, 0);
 
             // These names must stay in step with the switch in fldx_SaveValueCheck; a formula
             // missing from either side makes a save or load throw.
@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
             else if (formula == "DateGE")
                 eFormula = DRAROVEL_FieldValueCheckFormula.DateGE;
             else
-                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), formula);
+                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), formula, 0);
 
             // Every ValueCheck element adds one check, so loading into rules that already hold
             // checks appends rather than replaces.
@@ -347,7 +347,7 @@ namespace LorlaRel.RENNORIX
             else if (mode == "")
                 eMode = DRAROVEL_FieldValuesMode.Edit;
             else
-                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), mode);
+                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), mode, 0);
 
             _parent.Mode = eMode;
         }
@@ -399,7 +399,7 @@ namespace LorlaRel.RENNORIX
                 object obj = field;
                 FreeObject(ref obj);
                 throw new EGIS_Exception(_rsrc(GIS_RS_ERR_FIELDNOEXIST),
-                                  name);
+                                  name, 0);
             }
 
             // Any rule already attached to the field is freed and replaced, so a file that lists
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
                     formula = "DateGE";
                     break;
                 default:
-                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), "ValueCheck");
+                throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), "ValueCheck", 0);
             }
             // Mode is never written, so a reload reads every check as OnEdit, the default for a
             // missing Mode.
@@ -651,7 +651,7 @@ namespace LorlaRel.RENNORIX
                     mode = "";
                     break;
                 default:
-                    throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), "Values");
+                    throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), "Values", 0);
             }
             if (!IsStringEmpty(mode))
             {
