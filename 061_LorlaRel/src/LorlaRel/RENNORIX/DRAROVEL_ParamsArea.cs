@@ -500,6 +500,9 @@ namespace LorlaRel.RENNORIX
 
 			#region helper function
 
+			// Set to -1 by the constructor; no other code in the tree reads it.
+			internal int innerDpi ;
+
 			// Setters that __Global.cVC hands the bitmaps read from a configuration to.
 			internal void hdl_Area_Bitmap( DRAROVEL_Bitmap _bitmap )
 			{
@@ -627,8 +630,8 @@ namespace LorlaRel.RENNORIX
 							// outline; symbol size and gap both start at 120, outline symbol gap
 							// at 0, and the offsets at 0 toward DownRight.
 							innerDpi               = -1 ;
-							colorDef               = DRAROVEL_Color.Silver ;
-							patternDef             = DRAROVEL_BrushStyle.Solid ;
+							FColor               = DRAROVEL_Color.Silver ;
+							FPattern             = DRAROVEL_BrushStyle.Solid ;
 							//--
 							symbol                = null              ;
 							symbolSize            = 120               ;
@@ -636,25 +639,25 @@ namespace LorlaRel.RENNORIX
 							symbolRotate          = 0.0               ;
 							symbolRotateAsText    = ""                ;
 							//--
-							outlineStyleDef        = DRAROVEL_PenStyle.Solid ;
+							FOutlineStyle        = DRAROVEL_PenStyle.Solid ;
 							FOutlineStyleAsText     = ""                ;
-							outlineWidthDef        = 1                 ;
+							FOutlineWidth        = 1                 ;
 							FOutlineWidthAsText     = ""                ;
-							outlineColorDef        = DRAROVEL_Color.Gray ;
+							FOutlineColor        = DRAROVEL_Color.Gray ;
 							// The outline back colour starts as DRAROVEL_Color.Crazy, the same value
-							// the constructor sets for outlineBackColorDef.
-							outlineBackColorDef    = DRAROVEL_Color.Crazy ;
-							outlinePatternDef      = DRAROVEL_BrushStyle.Solid ;
+							// the constructor sets for FOutlineBackcolor.
+							FOutlineBackcolor    = DRAROVEL_Color.Crazy ;
+							FOutlinePattern      = DRAROVEL_BrushStyle.Solid ;
 							//--
 							outlineSymbol          = null              ;
 							outlineSymbolGap       = 0                 ;
 							outlineSymbolRotate    = 0.0               ;
 							//--
-							offsetX                = 0                 ;
+							FOffsetX                = 0                 ;
 							FOffsetXAsText          = ""                ;
-							offsetY                = 0                 ;
+							FOffsetY                = 0                 ;
 							FOffsetYAsText          = ""                ;
-							offsetPosition         = 	DRAROVEL_OffsetPosition.DownRight;
+							FOffsetPosition         = 	DRAROVEL_OffsetPosition.DownRight;
 
 			}
 							#endregion //-- .ctor
@@ -801,7 +804,7 @@ namespace LorlaRel.RENNORIX
 					// the key keeps an existing binding.
 					if ( FSmartSizeField != null )
 						field = cfg.ReadString( "Area.FSmartSizeField.Field",
-							                    FSmartSizeField.FField
+							                    FSmartSizeField.Field
 						                      ) ;
 					else
 						field = cfg.ReadString( "Area.FSmartSizeField.Field",

@@ -392,6 +392,20 @@ namespace LorlaRel.RENNORIX
             base.doDestroy();
         }
 
+        // Place of this instance in a list; -1 until it is placed there.
+        internal int internalIndex ;
+
+        // Setters that __Global.cVC hands the bitmaps read from a configuration to.
+        internal void loadBitmap( DRAROVEL_Bitmap _bitmap )
+        {
+            Bitmap = _bitmap ;
+        }
+
+        internal void loadOBitmap( DRAROVEL_Bitmap _bitmap )
+        {
+            OutlineBitmap = _bitmap ;
+        }
+
         /// <summary>
         /// Defaults: solid black line of width 1, no symbol, gap 0, rotation 0, and every text form
         /// empty, so the fixed values apply.
@@ -413,7 +427,7 @@ namespace LorlaRel.RENNORIX
             FOutlineWidth        = 0                         ;
             FOutlineWidthAsText   = ""                        ;
             FOutlineColor        = DRAROVEL_Color.Gray           ;
-            outlinetransparency  = DRAROVEL_Color.Crazy          ;
+            FOutlineBackcolor    = DRAROVEL_Color.Crazy          ;
             FOutlinePattern      = DRAROVEL_BrushStyle.Solid     ;
             FOffsetX             = 0                         ;
             FOffsetXAsText        = ""                        ;
@@ -449,7 +463,7 @@ namespace LorlaRel.RENNORIX
           oCfgBkp = _cfg as DRAROVEL_Config;
           // Typed format: each fixed value is read first and then its field binding, and the
           // binding read also restores the matching text field.
-          if ( __Global.CfgLoad820( _cfg ) )
+          if ( __Global.kVx( _cfg ) )
           {
               // Assigning Style through the setter frees linestyleEx, so the binding is read
               // afterwards. Reversing the order would drop a loaded binding.
@@ -467,8 +481,8 @@ namespace LorlaRel.RENNORIX
               // Only the binding is kept for colors. The text passed out lands in the local fld,
               // which is discarded.
               DRAROVEL_ParamsField.readFromConfig( this, ref FColorField, _cfg, "Line.ColorEx", FColorField, ref fld );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadBitmap ),
+              __Global.cVC ( cfg,
+                                            loadBitmap,
                                             "Line.Bitmap",
                                             prms.Bitmap
                                            );
@@ -497,8 +511,8 @@ namespace LorlaRel.RENNORIX
                         cfg.ReadColor   ( "Line.OutlineColor",
                                            prms.OutlineColor       );
               DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineColorField, _cfg, "Line.OutlineColorEx", FOutlineColorField, ref fld );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadOBitmap ),
+              __Global.cVC ( cfg,
+                                            loadOBitmap,
                                             "Line.OutlineBitmap",
                                              OutlineBitmap
                                            );
@@ -557,7 +571,7 @@ namespace LorlaRel.RENNORIX
 
           // Text format: each setting is read as its text form and parsed by the AsText setters.
           // When both formats apply, these reads run last and override the typed values above.
-          if ( __Global.CfgLoad810(_cfg) )
+          if ( __Global.JVl(_cfg) )
           {
               prms.StyleAsText               = cfg.ReadString   ( "Line.Style"             ,
                                        prms.StyleAsText             );
@@ -565,8 +579,8 @@ namespace LorlaRel.RENNORIX
                                        prms.WidthAsText             );
               prms.ColorAsText               = cfg.ReadString   ( "Line.Color"             ,
                                        prms.ColorAsText             );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadBitmap ),
+              __Global.cVC ( cfg,
+                                            loadBitmap,
                                             "Line.Bitmap",
                                              prms.Bitmap
                                            );
@@ -590,8 +604,8 @@ namespace LorlaRel.RENNORIX
                                        prms.OffsetYAsText            );
               prms.OffsetPosition            = cfg.ReadOffsetPosition( "Line.OffsetPosition",
                                               prms.OffsetPosition          );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadOBitmap ),
+              __Global.cVC ( cfg,
+                                            loadOBitmap,
                                             "Line.OutlineBitmap",
                                              OutlineBitmap
                                            );
@@ -631,7 +645,7 @@ namespace LorlaRel.RENNORIX
           var cfg = _cfg as DRAROVEL_Config;
           // Typed format writes each fixed value and then its binding, in the same key order that
           // LoadFromConfig reads.
-          if ( __Global.CfgSave820( _cfg ) )
+          if ( __Global.kVx( _cfg ) )
           {
                  cfg.WritePen     ( "Line.Style",
                                     prms.Style,
@@ -728,7 +742,7 @@ namespace LorlaRel.RENNORIX
 
           // The text format saves each setting as its AsText form, so field expressions are kept
           // as text.
-          if ( __Global.CfgSave810(_cfg) )
+          if ( __Global.JVl(_cfg) )
           {
                  cfg.WriteStyle    ( "Line.Style"               ,
                                   prms.StyleAsText            ,
