@@ -1901,7 +1901,7 @@ namespace LorlaRel.RENNORIX
                 // Virtual fields are computed by the shape. An empty answer falls through to the
                 // other sources rather than being returned.
                 if ( _field >= 100000 ) {
-                   Result = shp.n5hf(
+                   Result = shp.GetVirtualField(
                              _field,
                              cs_epsg
                        );
@@ -1939,10 +1939,10 @@ namespace LorlaRel.RENNORIX
                    }
                 }
                 else {
-                    // Join columns are read only when n5hR returns true for the shape. For a
+                    // Join columns are read only when locateJoinRecord returns true for the shape. For a
                     // DataTable the value comes from whichever row JoinCursor.RowNET currently names.
                     virt_idx = _field - 10000;
-                    if ( shp.n5hR() ) {
+                    if ( shp.locateJoinRecord() ) {
                        fldjoin = false;
                        if ( ( !( fldjoin ) && ( JoinNET != null ) ) ) {
                            fldjoin = true;
@@ -3623,7 +3623,7 @@ namespace LorlaRel.RENNORIX
            shp.FIsEditable = true ;
            Items.Add( shp ) ;
            shp.AddToIndex(  ) ;
-           shp.n5hH( false ) ;
+           shp.setModified( false ) ;
 
            return shp;
         }
@@ -5016,7 +5016,7 @@ namespace LorlaRel.RENNORIX
             Result.FIsEditable = true ;
             stored_this.Items.Add( Result ) ;
             Result.AddToIndex(  ) ;
-            Result.n5hH( false ) ;
+            Result.setModified( false ) ;
             // The layer extent only ever grows here, and empty shapes leave it unchanged.
             if ( !( Result.IsEmpty )
                && !( __Global.GisIsSameExtent( Result.Extent, stored_this.Extent ) )

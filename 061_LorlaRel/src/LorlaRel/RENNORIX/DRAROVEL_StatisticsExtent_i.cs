@@ -156,6 +156,32 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Requests the given function only.
+        /// </summary>
+        public DRAROVEL_StatisticalFunctions(DRAROVEL_StatisticalFunction _function) : this(false)
+        {
+            switch (_function)
+            {
+                case DRAROVEL_StatisticalFunction.Average : Average = true; break;
+                case DRAROVEL_StatisticalFunction.Count : Count = true; break;
+                case DRAROVEL_StatisticalFunction.CountMissings : CountMissings = true; break;
+                case DRAROVEL_StatisticalFunction.Max : Max = true; break;
+                case DRAROVEL_StatisticalFunction.Majority : Majority = true; break;
+                case DRAROVEL_StatisticalFunction.Median : Median = true; break;
+                case DRAROVEL_StatisticalFunction.Min : Min = true; break;
+                case DRAROVEL_StatisticalFunction.Minority : Minority = true; break;
+                case DRAROVEL_StatisticalFunction.Percentile : Percentile = true; break;
+                case DRAROVEL_StatisticalFunction.Range : Range = true; break;
+                case DRAROVEL_StatisticalFunction.StandardDeviation : StandardDeviation = true; break;
+                case DRAROVEL_StatisticalFunction.Sum : Sum = true; break;
+                case DRAROVEL_StatisticalFunction.Variance : Variance = true; break;
+                case DRAROVEL_StatisticalFunction.Variety : Variety = true; break;
+                case DRAROVEL_StatisticalFunction.Unique : Unique = true; break;
+                case DRAROVEL_StatisticalFunction.Sample : Sample = true; break;
+            }
+        }
+
+        /// <summary>
         /// DRAROVEL_StatisticalFunctions constructor.
         /// </summary>
         /// <param name="_calculate">evaluated value</param>
@@ -480,7 +506,7 @@ namespace LorlaRel.RENNORIX
 
                 case DRAROVEL_VariantType.DateTime:
                     String result;
-                    LorlaRel.RTL.__Global.DateTimeToString(out result, "ddddd", LorlaRel.RTL.__Global.VarToDateTime(value));
+                    result = LorlaRel.RTL.__Global.DateTimeToString("ddddd", LorlaRel.RTL.__Global.VarToDateTime(value));
                     return result;
 
                 default:
