@@ -59,16 +59,16 @@ namespace LorlaRel.RENNORIX {
 	public class DRAROVEL_CSProjGS48 : DRAROVEL_CSProjMillerOblatedStereographic{
 		protected internal override void datumChanged(){
 			base.datumChanged(  );
-			// This is always spherical: O5Rz is forced to zero and the radius is fixed at 6370997
+			// This is always spherical: FEccentricitySq is forced to zero and the radius is fixed at 6370997
 			// m whatever the datum says. y5Pb is its reciprocal, about 1.5696e-7.
-			O5Rz = 0;
+			FEccentricitySq = 0;
 			X5RQ = 6370997;
 			y5Pb =(  1 / X5RQ );
-			H5P5 = 0;
-			c5Pp = 0;
+			FOneEs = 0;
+			FRecipOneEs = 0;
 			// The sine and cosine of the origin latitude are cached after the radius is reset,
 			// because base.datumChanged runs first and could leave other values.
-			var T = S5Pq;
+			var T = FLat0;
 			LorlaRel.RTL.__Global.SinCos(T, ref J5tI, ref F5tY);
 			this.set_Validity(FParameters.CentralMeridian,0.785223630472249, FParameters.LatitudeOfOrigin,0.785223630472249);
 		}
@@ -118,13 +118,13 @@ namespace LorlaRel.RENNORIX {
 			// base.datumChanged may leave a different length.
 			System.Array.Resize( ref X5tE, 10 );
 			Double slca, psi;
-			// A nonzero O5Rz after base.datumChanged selects the ellipsoidal coefficient set. That
-			// branch also overwrites the radius and O5Rz itself, so the datum's own ellipsoid
+			// A nonzero FEccentricitySq after base.datumChanged selects the ellipsoidal coefficient set. That
+			// branch also overwrites the radius and FEccentricitySq itself, so the datum's own ellipsoid
 			// values are replaced here.
-			if( O5Rz !=0.0 ){
+			if( FEccentricitySq !=0.0 ){
 				X5RQ = 6378206.4;
-				O5Rz = 0.00676866;
-				C5RK = LorlaRel.RTL.__Global.Sqrt(O5Rz);
+				FEccentricitySq = 0.00676866;
+				FEccentricity = LorlaRel.RTL.__Global.Sqrt(FEccentricitySq);
 				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9827497, 0 );
 				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0210669, 0.0053804 );
 				X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.1031415, -0.0571664 );
@@ -137,8 +137,8 @@ namespace LorlaRel.RENNORIX {
 				X5tE[9] = LorlaRel.RTL.__Global.mT8( -0.0210072, 0.0834037 );
 				// slca = e * sin(lat0) feeds the conformal latitude of the origin. The result psi,
 				// not the geodetic latitude, is what supplies J5tI and F5tY below.
-				slca = C5RK * LorlaRel.RTL.__Global.Sin(S5Pq);
-				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + S5Pq) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (C5RK * 0.5))) - 1.5707963267948966;
+				slca = FEccentricity * LorlaRel.RTL.__Global.Sin(FLat0);
+				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + FLat0) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (FEccentricity * 0.5))) - 1.5707963267948966;
 			} else {
 				X5RQ = 6370997;
 				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.984299, 0 );
@@ -153,10 +153,10 @@ namespace LorlaRel.RENNORIX {
 				X5tE[9] = LorlaRel.RTL.__Global.mT8( -0.0225161, 0.0853673 );
 				// On the sphere the conformal latitude equals the geodetic one, so the origin
 				// latitude is used as given.
-				psi = S5Pq;
+				psi = FLat0;
 			} 
-			H5P5 = 0;
-			c5Pp = H5P5;
+			FOneEs = 0;
+			FRecipOneEs = FOneEs;
 			LorlaRel.RTL.__Global.SinCos(psi, ref J5tI, ref F5tY);
 			this.set_Validity(FParameters.CentralMeridian,0.610690705272816, FParameters.LatitudeOfOrigin,0.610690705272816);
 		}
@@ -198,18 +198,18 @@ namespace LorlaRel.RENNORIX {
 			// slots hold is left as it is.
 			System.Array.Resize( ref X5tE, 10 );
 			Double slca, psi;
-			if( O5Rz !=0.0 ){
+			if( FEccentricitySq !=0.0 ){
 				X5RQ = 6378206.4;
-				O5Rz = 0.00676866;
-				C5RK = LorlaRel.RTL.__Global.Sqrt(O5Rz);
+				FEccentricitySq = 0.00676866;
+				FEccentricity = LorlaRel.RTL.__Global.Sqrt(FEccentricitySq);
 				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9945303, 0 );
 				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0052083, -0.0027404 );
 				X5tE[2] = LorlaRel.RTL.__Global.mT8( 0.0072721, 0.0048181 );
 				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0151089, -0.1932526 );
 				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0642675, -0.1381226 );
 				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.3582802, -0.2884586 );
-				slca = C5RK * LorlaRel.RTL.__Global.Sin(S5Pq);
-				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + S5Pq) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (C5RK * 0.5))) - 1.5707963267948966;
+				slca = FEccentricity * LorlaRel.RTL.__Global.Sin(FLat0);
+				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + FLat0) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (FEccentricity * 0.5))) - 1.5707963267948966;
 			} else {
 				X5RQ = 6370997;
 				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9972523, 0 );
@@ -218,10 +218,10 @@ namespace LorlaRel.RENNORIX {
 				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0153783, -0.1968253 );
 				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0636871, -0.1408027 );
 				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.3660976, -0.2937382 );
-				psi = S5Pq;
+				psi = FLat0;
 			} 
-			H5P5 = 0;
-			c5Pp = H5P5;
+			FOneEs = 0;
+			FRecipOneEs = FOneEs;
 			LorlaRel.RTL.__Global.SinCos(psi, ref J5tI, ref F5tY);
 			this.set_Validity(FParameters.CentralMeridian,0.3488913174736665, FParameters.LatitudeOfOrigin,0.3488913174736665, -1.570621793869697,1.570621793869697);
 		}
@@ -336,14 +336,14 @@ namespace LorlaRel.RENNORIX {
 			// aasin is applied to the ratio before it is used as an angle. The same is done below
 			// for the latitude, so values slightly out of range from rounding are treated the same
 			// way in both places.
-			theta = this.aasin(  (  phi_p / this.FCy ));
+			theta = aasin(  (  phi_p / this.FCy ));
 			// Longitude is divided by FCx * cos(theta), so at theta = +/-pi/2 the divisor is zero
 			// and the pole row maps to no single longitude.
 			Double lam = ( lam_p / ( this.FCx * LorlaRel.RTL.__Global.Cos(theta) ) );
 			// The inverse works on twice the auxiliary angle, matching the doubled form solved in
 			// Project3D_Ref.
 			theta = (  theta + theta );
-			theta = this.aasin(  ( (theta + LorlaRel.RTL.__Global.Sin(theta)) / this.FCp ));
+			theta = aasin(  ( (theta + LorlaRel.RTL.__Global.Sin(theta)) / this.FCp ));
 			this.unprojectPost( ref _coords, lam, theta);
 		}
 		public class MetaClass : DRAROVEL_CSProjAbstract.MetaClass{

@@ -67,15 +67,15 @@ namespace LorlaRel.RENNORIX
             Double lsat;
             if (land <= 3)
             {
-                // S5PV falls linearly with the path number; for path 150 in the first group it is
+                // FLon0 falls linearly with the path number; for path 150 in the first group it is
                 // 2.2492058 - 0.0250326 * 150, about -1.505.
-                S5PV = 2.2492058070450924 - 0.025032610785576042 * path;
+                FLon0 = 2.2492058070450924 - 0.025032610785576042 * path;
                 Q_p22 = 103.2669323;
                 lsat = 1.729481662386221;
             }
             else
             {
-                S5PV = 2.2567107228286685 - 0.026966460545835135 * path;
+                FLon0 = 2.2567107228286685 - 0.026966460545835135 * path;
                 Q_p22 = 98.8841202;
                 lsat = 1.7139133254584316;
             }
@@ -89,15 +89,15 @@ namespace LorlaRel.RENNORIX
                 Q_ca = 1.0E-10;
 
             Double ct, ct2sp;
-            ct = O5Rz * Q_ca * Q_ca;
-            ct2sp = O5Rz * Q_sa * Q_sa;
+            ct = FEccentricitySq * Q_ca * Q_ca;
+            ct2sp = FEccentricitySq * Q_sa * Q_sa;
 
-            Q_w = ( 1.0 - ct ) * c5Pp;
+            Q_w = ( 1.0 - ct ) * FRecipOneEs;
             Q_w = Q_w * Q_w - 1.0;
-            Q_q = ct2sp * c5Pp;
-            Q_t = ct2sp * ( 2.0 - O5Rz ) * c5Pp * c5Pp;
-            Q_u = ct * c5Pp;
-            Q_xj = H5P5 * H5P5 * H5P5;
+            Q_q = ct2sp * FRecipOneEs;
+            Q_t = ct2sp * ( 2.0 - FEccentricitySq ) * FRecipOneEs * FRecipOneEs;
+            Q_u = ct * FRecipOneEs;
+            Q_xj = FOneEs * FOneEs * FOneEs;
             Q_rlm = 1.6341348883592068;
             Q_rlm2 = Q_rlm + 2.0 * Math.PI;
 
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
                     // Nudges lam off a zero cosine so the division below stays finite.
                     if (RTLGlobal.Abs(temp1) < 1.0E-7)
                         lam = lam - 1.0E-7;
-                    temp2 = ((H5P5 * sax) * c + RTLGlobal.Sin(lam) * Q_ca) / temp1;
+                    temp2 = ((FOneEs * sax) * c + RTLGlobal.Sin(lam) * Q_ca) / temp1;
                     lamtp = RTLGlobal.ArcTan(temp2) + sqqs;
                     if (RTLGlobal.Abs(RTLGlobal.Abs(lamt) - RTLGlobal.Abs(lamtp)) < 1.0E-7)
                         break;
@@ -276,8 +276,8 @@ namespace LorlaRel.RENNORIX
             {
                 s = RTLGlobal.Sin(y);
                 temp1 = RTLGlobal.Cos(y);
-                temp2 = H5P5 * Q_ca * s - Q_sa * temp1 * RTLGlobal.Sin(lam);
-                temp2 = temp2 / RTLGlobal.Sqrt(1.0 - O5Rz * s * s);
+                temp2 = FOneEs * Q_ca * s - Q_sa * temp1 * RTLGlobal.Sin(lam);
+                temp2 = temp2 / RTLGlobal.Sqrt(1.0 - FEccentricitySq * s * s);
                 at = aasin(temp2);
                 t = RTLGlobal.Ln(RTLGlobal.Tan((Math.PI / 4.0) + 0.5 * at));
                 p = RTLGlobal.Sin(lamtp);
@@ -356,7 +356,7 @@ namespace LorlaRel.RENNORIX
 
             c = RTLGlobal.Sin(q);
             temp = c * c;
-            slm = RTLGlobal.ArcTan((1.0 - temp * c5Pp) * RTLGlobal.Tan(p) * Q_ca - c * Q_sa * RTLGlobal.Sqrt((1.0 + Q_q * az) * (1.0 - temp) - temp * Q_u) / RTLGlobal.Cos(p)) / (1.0 - temp * (1.0 + Q_u));
+            slm = RTLGlobal.ArcTan((1.0 - temp * FRecipOneEs) * RTLGlobal.Tan(p) * Q_ca - c * Q_sa * RTLGlobal.Sqrt((1.0 + Q_q * az) * (1.0 - temp) - temp * Q_u) / RTLGlobal.Cos(p)) / (1.0 - temp * (1.0 + Q_u));
 
             // t and az hold only the signs of slm and Cos(p); where cosine is negative, the ArcTan
             // result is shifted by pi in the direction of its sign.
@@ -376,9 +376,9 @@ namespace LorlaRel.RENNORIX
             // With Q_sa near zero the general formula would divide by about zero, so latitude
             // comes from the closed form instead.
             if (RTLGlobal.Abs(Q_sa) < 1.0E-7)
-                c = aasin(c / RTLGlobal.Sqrt(H5P5 * H5P5 + O5Rz * ( c * c )));
+                c = aasin(c / RTLGlobal.Sqrt(FOneEs * FOneEs + FEccentricitySq * ( c * c )));
             else
-                c = RTLGlobal.ArcTan((RTLGlobal.Tan(p) * RTLGlobal.Cos(slm) - Q_ca * RTLGlobal.Sin(slm)) / (H5P5 * Q_sa));
+                c = RTLGlobal.ArcTan((RTLGlobal.Tan(p) * RTLGlobal.Cos(slm) - Q_ca * RTLGlobal.Sin(slm)) / (FOneEs * Q_sa));
 
             unprojectPost(ref _coords, temp, c);
 

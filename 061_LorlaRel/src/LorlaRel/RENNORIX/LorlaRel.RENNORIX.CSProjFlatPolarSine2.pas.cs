@@ -108,12 +108,12 @@ namespace LorlaRel.RENNORIX
             unprojectPre(_coords, ref  _x, ref _y);
 			// aasin is applied to the inverse sine arguments so that values just outside the range
 			// do not produce NaN.
-			phi = this.aasin(_y / 1.44492);
+			phi = aasin(_y / 1.44492);
 			ss    = 1.36509 * phi;
 			lam   = _x / ( 0.22248 * (1.0 + 3.0 * Math.Cos(ss) / Math.Cos(phi)) );
 			// No iteration is needed here: the latitude follows directly from the auxiliary angle
 			// that the forward loop solved for.
-			ss = this.aasin( (0.45503 * Math.Sin(phi) + Math.Sin(ss)) / 1.41546);
+			ss = aasin( (0.45503 * Math.Sin(phi) + Math.Sin(ss)) / 1.41546);
 
 			unprojectPost  (ref _coords, lam , ss);
 		}

@@ -104,11 +104,11 @@ namespace LorlaRel.RENNORIX
 
             unprojectPre(_coords, ref  _x, ref _y);
 
-			phi    = this.aasin(_y / 1.71848);
+			phi    = aasin(_y / 1.71848);
 			ct     = Math.Cos(phi);
 			// At the pole line, where ct = 0.5, this divides by zero.
 			lam    = _x / (1.8949 * (ct - 0.5));
-			phi    = this.aasin( (phi + Math.Sin(phi) * (ct - 1.0)) / 0.6141848493043784);
+			phi    = aasin( (phi + Math.Sin(phi) * (ct - 1.0)) / 0.6141848493043784);
 
 			unprojectPost  (ref _coords, lam , phi);
 		}

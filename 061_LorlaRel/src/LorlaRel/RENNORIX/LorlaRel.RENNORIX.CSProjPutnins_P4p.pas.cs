@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
 
 			// First step: an auxiliary angle asin(0.8839 sin φ), with its argument clamped by
 			// aasin.
-			_y      = this.aasin( 0.883883476 * Math.Sin( _y ) );
+			_y      = aasin( 0.883883476 * Math.Sin( _y ) );
 
 			   double compX   = scaleX * _x * Math.Cos( _y) ;
 				 // The auxiliary angle is divided by three before the second cosine and the sine,
@@ -90,14 +90,14 @@ namespace LorlaRel.RENNORIX
             double _x = 0; double _y = 0;
 
             unprojectPre(_coords, ref  _x, ref _y);
-			_y      = this.aasin( _y / scaleY );
+			_y      = aasin( _y / scaleY );
 			lam     = _x * Math.Cos( _y ) / scaleX;
 			// Reverses the division by three from the forward step before the longitude is
 			// rescaled.
 			_y      = 3.0 * _y;
 			lam     /= Math.Cos(_y);
 				// 1.13137085 is 1/0.883883476, which undoes the forward sine scaling.
-				_y      = this.aasin( 1.13137085 * Math.Sin( _y ));
+				_y      = aasin( 1.13137085 * Math.Sin( _y ));
 
 			unprojectPost  (ref _coords, lam , _y);
 		}

@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
 			lam   = _x / (scaleX * ( coefD - Qt ) );
 			// The latitude comes back in closed form from the same equation as the forward step,
 			// clamped with aasin before asin.
-			V  = this.aasin( ( (coefA - Qt) * V - Math.Log(V + Qt) ) / coefB );
+			V  = aasin( ( (coefA - Qt) * V - Math.Log(V + Qt) ) / coefB );
 
 			unprojectPost  (ref _coords, lam , V);
 		}

@@ -28,13 +28,13 @@ namespace LorlaRel.RENNORIX
             // the projection invalid and skips the validity setup.
             if ( cosPhi1 < 1e-7 )
             { // standard parallel too close to 90
-                FError = DRAROVEL_CSProjError.csPrjError101 ;
+                FError = 101 ;
                 FIsValid   = false ;
                 return ;
             }
             // tanPhi1 = tan(45 deg + phi1/2); for phi1 = 0 it is 1, so Ln(Tan(x)/tanPhi1) reduces
             // to the Mercator-style term.
-            tanPhi1   = LorlaRel.RTL.__Global.Tan(M.PI_4 + .5 * phi1);
+            tanPhi1   = LorlaRel.RTL.__Global.Tan(( LorlaRel.RTL.__Global.PI / 4 ) + .5 * phi1);
             set_Validity(FParameters.CentralMeridian ,
                          3.141418120664594,
                          0,
@@ -95,10 +95,10 @@ namespace LorlaRel.RENNORIX
                 x  = lam * cosPhi1;
             else
             {
-                x  = M.PI_4 + .5 * phi;
+                x  = ( LorlaRel.RTL.__Global.PI / 4 ) + .5 * phi;
                 // Tan is 0 or infinite near these angles (the poles), so x is forced to 0 instead
                 // of taking Ln of 0 or infinity.
-                if ( LorlaRel.RTL.__Global.Abs(x) < 1e-7 || LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(x) - M.PI_half) < 1e-7  )
+                if ( LorlaRel.RTL.__Global.Abs(x) < 1e-7 || LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(x) - LorlaRel.RTL.__Global.HALFPI) < 1e-7  )
                     x    = 0;
                 else
                     x = lam * y / LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(x) / tanPhi1);
@@ -124,8 +124,8 @@ namespace LorlaRel.RENNORIX
                 lam  = x / cosPhi1;
             else
             {
-                lam= M.PI_4 + .5 * phi;
-                if ( LorlaRel.RTL.__Global.Abs(lam) < 1e-7 || LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(lam) - M.PI_half) < 1e-7  )
+                lam= ( LorlaRel.RTL.__Global.PI / 4 ) + .5 * phi;
+                if ( LorlaRel.RTL.__Global.Abs(lam) < 1e-7 || LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.Abs(lam) - LorlaRel.RTL.__Global.HALFPI) < 1e-7  )
                     lam    = 0;
                 else
                     lam= x * LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(lam) / tanPhi1) / y;

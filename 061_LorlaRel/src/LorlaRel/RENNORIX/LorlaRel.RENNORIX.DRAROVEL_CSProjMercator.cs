@@ -157,7 +157,7 @@ namespace LorlaRel.RENNORIX
                 // error and sentinel coordinates.
                 if ( System.Math.Abs(phi) > M.PI_half || LorlaRel.RTL.__Global.Abs(System.Math.Abs(phi) - M.PI_half) <= 1e-10 )
                 {
-                    FError = DRAROVEL_CSProjError.csPrjError100;
+                    FError = 100;
                     projectPost(ref _coords, 1.7e+308, 1.7e+308 );
                     return;
                 }
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
             {
                 if ( LorlaRel.RTL.__Global.Abs(System.Math.Abs(phi) - M.PI_half) <= 1e-7 )
                 {
-                    FError = DRAROVEL_CSProjError.csPrjError100;
+                    FError = 100;
 
                     projectPost(ref _coords, 1.7e+308, 1.7e+308 );
                     return ;
@@ -196,7 +196,7 @@ namespace LorlaRel.RENNORIX
                 phi  = phi2(LorlaRel.RTL.__Global.Exp(-y / k0), eccentricity);
                 if (phi > 3.4e+38 )
                 {
-                    FError = DRAROVEL_CSProjError.csPrjError100;
+                    FError = 100;
                     unprojectPost(ref _coords, 1.7e+308, 1.7e+308 );
                     return;
                 }

@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
             x           = lam;
             // Miller: y = 1.25 * ln(tan(45 deg + 0.4*phi)). Scaling phi by 0.8 keeps the poles
             // finite: at 90 deg y = 1.25*ln(tan 81 deg), about 2.303.
-            y           = LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(M.PI_4 + phi * .4 ))* 1.25;
+            y           = LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(( LorlaRel.RTL.__Global.PI / 4 ) + phi * .4 ))* 1.25;
             projectPost(ref _coords, x, y );
         }
 
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
 
             lam         = x;
             // Exact inverse of the forward formula: phi = 2.5*(atan(exp(0.8*y)) - 45 deg).
-            phi         = 2.5 * (LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Exp(0.8 * y)) - M.PI_4);
+            phi         = 2.5 * (LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Exp(0.8 * y)) - ( LorlaRel.RTL.__Global.PI / 4 ));
             unprojectPost(ref _coords, lam, phi );
         }
 

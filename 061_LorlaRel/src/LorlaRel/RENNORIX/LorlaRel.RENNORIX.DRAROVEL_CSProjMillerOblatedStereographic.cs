@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                FError = DRAROVEL_CSProjError.csPrjError100;
+                FError = 100;
                 unprojectPost(ref _coords, 1.7e+308, 1.7e+308 );
                 return;
             }

@@ -21,26 +21,26 @@ namespace LorlaRel.RENNORIX {
             base.datumChanged ();
             // These must be set before the constants below are computed, because each constant
             // uses them.
-            this .S5PV  =  FParameters .LongitudeOfCenter ;
-            this .S5Pq  =  FParameters .LatitudeOfCenter ;
-            this .F5Pc  =  FParameters .ScaleFactor ;
-            halfE  =  0.5 * C5RK ;
-            double   temp = atl.__Global.Cos( this .S5Pq );
+            this .FLon0  =  FParameters .LongitudeOfCenter ;
+            this .FLat0  =  FParameters .LatitudeOfCenter ;
+            this .FK0  =  FParameters .ScaleFactor ;
+            halfE  =  0.5 * FEccentricity ;
+            double   temp = atl.__Global.Cos( this .FLat0 );
             temp *= temp ;
             // constC is the longitude-scaling exponent between the ellipsoid and the sphere. It
             // depends on cos^4 of the centre latitude.
-            constC  =  atl.__Global.Sqrt( 1.0 + O5Rz * temp * temp * c5Pp ) ;
+            constC  =  atl.__Global.Sqrt( 1.0 + FEccentricitySq * temp * temp * FRecipOneEs ) ;
             double    phip0;
-            double   sp = atl.__Global.Sin( this .S5Pq );
+            double   sp = atl.__Global.Sin( this .FLat0 );
             sinP0  =  sp / constC ;
             phip0  =  aasin ( sinP0 ) ;
             cosP0  =  atl.__Global.Cos( phip0 );
-            sp *= C5RK ;
+            sp *= FEccentricity ;
             // This is chosen so that the centre latitude on the ellipsoid maps exactly to phip0 on
             // the sphere.
-            constK  =  atl.__Global.Ln( atl.__Global.Tan( 0.7853981633974483 + 0.5 * phip0 ) ) - constC * ( atl.__Global.Ln( atl.__Global.Tan( 0.7853981633974483 + 0.5 * this .S5Pq ) ) - halfE * atl.__Global.Ln( ( 1.0 + sp ) / ( 1.0 - sp ) ) ) ;
-            // sp was scaled by C5RK two lines above, so 1 - sp*sp uses that scaled sine here.
-            kR  =  this .F5Pc * atl.__Global.Sqrt( H5P5 ) / ( 1.0 - sp * sp ) ;
+            constK  =  atl.__Global.Ln( atl.__Global.Tan( 0.7853981633974483 + 0.5 * phip0 ) ) - constC * ( atl.__Global.Ln( atl.__Global.Tan( 0.7853981633974483 + 0.5 * this .FLat0 ) ) - halfE * atl.__Global.Ln( ( 1.0 + sp ) / ( 1.0 - sp ) ) ) ;
+            // sp was scaled by FEccentricity two lines above, so 1 - sp*sp uses that scaled sine here.
+            kR  =  this .FK0 * atl.__Global.Sqrt( FOneEs ) / ( 1.0 - sp * sp ) ;
             // Longitude is valid within about 45 degrees of the centre. Latitude is valid just
             // inside the poles.
             set_Validity ( FParameters .LongitudeOfCenter ,  0.7852236304722490 ,  FParameters .LatitudeOfCenter ,  0.7852236304722490 ,  -1.5706217938696970 ,  1.5706217938696970 ) ;
@@ -85,7 +85,7 @@ namespace LorlaRel.RENNORIX {
                 projectPost ( ref _coords ,  1.7e+308 ,  1.7e+308 ) ;
                 return ;
             }
-            sz  =  C5RK * atl.__Global.Sin( sy );
+            sz  =  FEccentricity * atl.__Global.Sin( sy );
             // This gives the latitude on the sphere through the ellipsoid-to-sphere mapping, using
             // constK as the offset.
             x  =  2.0 * atl.__Global.ArcTan(atl.__Global.Exp( constC * ( atl.__Global.Ln( atl.__Global.Tan( 0.7853981633974483 + 0.5 * sy ) ) - halfE * atl.__Global.Ln( ( 1.0 + sz ) / ( 1.0 - sz ) ) ) + constK ) ) - 1.5707963267948966 ;
@@ -124,8 +124,8 @@ namespace LorlaRel.RENNORIX {
             while ( i > 0 )  
             {
                 -- i ;
-                sz  =  C5RK * atl.__Global.Sin( x );
-                delta  =  ( Phi + atl.__Global.Ln(atl.__Global.Tan( 0.7853981633974483 + 0.5 * x ) ) - halfE * atl.__Global.Ln( ( 1.0 + sz ) / ( 1.0 - sz ) ) ) * ( 1.0 - sz * sz ) * atl.__Global.Cos( x ) * c5Pp ;
+                sz  =  FEccentricity * atl.__Global.Sin( x );
+                delta  =  ( Phi + atl.__Global.Ln(atl.__Global.Tan( 0.7853981633974483 + 0.5 * x ) ) - halfE * atl.__Global.Ln( ( 1.0 + sz ) / ( 1.0 - sz ) ) ) * ( 1.0 - sz * sz ) * atl.__Global.Cos( x ) * FRecipOneEs ;
                 x  -=  delta ;
                 if ( atl.__Global.Abs( delta ) < 1E-10 )   break ;
             }

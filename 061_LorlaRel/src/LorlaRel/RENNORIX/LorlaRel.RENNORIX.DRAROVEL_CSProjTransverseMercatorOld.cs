@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX {
 
     /// <summary>
     /// A transverse Mercator with two branches. The ellipsoid branch uses series expansions. The
-    /// sphere branch, taken when O5Rz is 0, uses closed formulas.
+    /// sphere branch, taken when FEccentricitySq is 0, uses closed formulas.
     /// </summary>
     public class DRAROVEL_CSProjTransverseMercatorOld :  kau.DRAROVEL_CSProjAbstract {
         internal  double esp ;
@@ -15,20 +15,20 @@ namespace LorlaRel.RENNORIX {
         internal  double [ /* dynamic */ ] en ;
         protected internal  override void datumChanged() {
             base.datumChanged ();
-            this .F5Pc  =  FParameters .ScaleFactor ;
-            en  =  N5R9 ( O5Rz ) ;
-            // A zero O5Rz selects the sphere branch. There, esp and ml0 hold the scale and half
+            this .FK0  =  FParameters .ScaleFactor ;
+            en  =  enfn ( FEccentricitySq ) ;
+            // A zero FEccentricitySq selects the sphere branch. There, esp and ml0 hold the scale and half
             // the scale rather than ellipsoid terms.
-            if (  ! ( O5Rz == 0.0 )  )  
+            if (  ! ( FEccentricitySq == 0.0 )  )  
             {
                 // Meridian arc length at the origin latitude. It is subtracted so that northing is
                 // measured from that latitude.
-                ml0  =  H5Rj ( S5Pq ,  atl.__Global.Sin( S5Pq ),  atl.__Global.Cos( S5Pq ) ,  en ) ;
-                esp  =  O5Rz / ( 1.0 - O5Rz ) ;
+                ml0  =  mlfn ( FLat0 ,  atl.__Global.Sin( FLat0 ),  atl.__Global.Cos( FLat0 ) ,  en ) ;
+                esp  =  FEccentricitySq / ( 1.0 - FEccentricitySq ) ;
             }
             else  
             {
-                esp  =  F5Pc ;
+                esp  =  FK0 ;
                 ml0  =  0.5 * esp ;
             }
             set_Validity ( FParameters .CentralMeridian ,  1.3960888686702642 ,  -3.141418120664594 ,  3.141418120664594 ,  0.0 ,  1.5706217938696970 ,  -1.5706217938696970 ,  1.5706217938696970 ) ;
@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX {
                 projectPost ( ref _coords ,  1.7e+308 ,  1.7e+308 ) ;
                 return ;
             }
-            if (  ! ( O5Rz == 0.0 )  )  
+            if (  ! ( FEccentricitySq == 0.0 )  )  
             {
                 atl.__Global.SinCos( y ,  ref sin_value  ,  ref cos_value );
                 // Near the poles the cosine is close to zero. The tangent is then taken as 0 to
@@ -80,10 +80,10 @@ namespace LorlaRel.RENNORIX {
                 sin_cos  *=  sin_cos ;
                 al  =  cos_value * x ;
                 als  =  al * al ;
-                al  /=  atl.__Global.Sqrt(1.0 - O5Rz * sin_value * sin_value ) ;
+                al  /=  atl.__Global.Sqrt(1.0 - FEccentricitySq * sin_value * sin_value ) ;
                 eta2  =  esp * cos_value * cos_value ;
-                xp  =  F5Pc * al * ( 1.0 + 0.16666666666666666 * als * ( 1.0 - sin_cos + eta2 + 0.05 * als * ( 5.0 + sin_cos * ( sin_cos - 18.0 ) + eta2 * ( 14.0 - 58.0 * sin_cos ) + 0.023809523809523808 * als * ( 61.0 + sin_cos * ( sin_cos * ( 179.0 - sin_cos ) - 479.0 ) ) ) ) );
-                yp  =  F5Pc * ( H5Rj ( y ,  sin_value ,  cos_value ,  en ) - ml0 + sin_value * al * x * 0.5 * ( 1.0 + 0.08333333333333333 * als * ( 5.0 - sin_cos + eta2 * ( 9.0 + 4.0 * eta2 ) + 0.03333333333333333 * als * ( 61.0 + sin_cos * ( sin_cos - 58.0 ) + eta2 * ( 270.0 - 330.0 * sin_cos ) + 0.017857142857142856 * als * ( 1385.0 + sin_cos * ( sin_cos * ( 543.0 - sin_cos ) - 3111.0 ) ) ) ) ) );
+                xp  =  FK0 * al * ( 1.0 + 0.16666666666666666 * als * ( 1.0 - sin_cos + eta2 + 0.05 * als * ( 5.0 + sin_cos * ( sin_cos - 18.0 ) + eta2 * ( 14.0 - 58.0 * sin_cos ) + 0.023809523809523808 * als * ( 61.0 + sin_cos * ( sin_cos * ( 179.0 - sin_cos ) - 479.0 ) ) ) ) );
+                yp  =  FK0 * ( mlfn ( y ,  sin_value ,  cos_value ,  en ) - ml0 + sin_value * al * x * 0.5 * ( 1.0 + 0.08333333333333333 * als * ( 5.0 - sin_cos + eta2 * ( 9.0 + 4.0 * eta2 ) + 0.03333333333333333 * als * ( 61.0 + sin_cos * ( sin_cos - 58.0 ) + eta2 * ( 270.0 - 330.0 * sin_cos ) + 0.017857142857142856 * als * ( 1385.0 + sin_cos * ( sin_cos * ( 543.0 - sin_cos ) - 3111.0 ) ) ) ) ) );
             }
             else  
             {
@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX {
                     yp  =  atl.__Global.ArcCos( yp );
                 if ( y < 0.0 )  
                     yp  =  - yp ;
-                yp  =  esp * ( yp - S5Pq );
+                yp  =  esp * ( yp - FLat0 );
             }
             projectPost ( ref _coords ,  xp  ,  yp ) ;
         }
@@ -132,9 +132,9 @@ namespace LorlaRel.RENNORIX {
             double   xp = 0.0 ;
             double   yp = 0.0 ;
             unprojectPre ( _coords ,  ref xp  ,  ref yp ) ;
-            if (  ! ( O5Rz == 0.0 )  )  
+            if (  ! ( FEccentricitySq == 0.0 )  )  
             {
-                rn  =  T5RM ( ml0 + yp / F5Pc ,  O5Rz ,  en );
+                rn  =  invMlfn ( ml0 + yp / FK0 ,  FEccentricitySq ,  en );
                 // A result above 3.4e+38 from the inverse arc function is treated as failure, and
                 // the point becomes the sentinel.
                 if ( rn > 3.4e+38 )  
@@ -159,12 +159,12 @@ namespace LorlaRel.RENNORIX {
                     else  
                         sin_cos  =  0.0 ;
                     cosphi  =  esp * cos_value * cos_value ;
-                    con  =  1 - O5Rz * sin_value * sin_value ;
-                    xs  =  xp * atl.__Global.Sqrt( con ) / F5Pc ;
+                    con  =  1 - FEccentricitySq * sin_value * sin_value ;
+                    xs  =  xp * atl.__Global.Sqrt( con ) / FK0 ;
                     con  *=  sin_cos ;
                     sin_cos  *=  sin_cos ;
                     sro  =  xs * xs ;
-                    rn  -=  con * sro / ( 1.0 - O5Rz ) * 0.5 * ( 1.0 - sro * 0.08333333333333333 * ( 5.0 + sin_cos * ( 3.0 - 9.0 * cosphi ) + cosphi * ( 1.0 - 4.0 * cosphi ) - sro * 0.03333333333333333 * ( 61.0 + sin_cos * ( 90.0 - 252.0 * cosphi + 45.0 * sin_cos ) + 46.0 * cosphi - sro * 0.017857142857142856 * ( 1385.0 + sin_cos * ( 3633.0 + sin_cos * ( 4095.0 + 1574.0 * sin_cos ) ) ) ) ) );
+                    rn  -=  con * sro / ( 1.0 - FEccentricitySq ) * 0.5 * ( 1.0 - sro * 0.08333333333333333 * ( 5.0 + sin_cos * ( 3.0 - 9.0 * cosphi ) + cosphi * ( 1.0 - 4.0 * cosphi ) - sro * 0.03333333333333333 * ( 61.0 + sin_cos * ( 90.0 - 252.0 * cosphi + 45.0 * sin_cos ) + 46.0 * cosphi - sro * 0.017857142857142856 * ( 1385.0 + sin_cos * ( 3633.0 + sin_cos * ( 4095.0 + 1574.0 * sin_cos ) ) ) ) ) );
                     lambda  =  xs * ( 1 - sro * 0.16666666666666666 * ( 1.0 + 2.0 * sin_cos + cosphi - sro * 0.05 * ( 5.0 + sin_cos * ( 28.0 + 24.0 * sin_cos + 8.0 * cosphi ) + 6.0 * cosphi - sro * 0.023809523809523808 * ( 61.0 + sin_cos * ( 662.0 + sin_cos * ( 1320.0 + 720.0 * sin_cos ) ) ) ) ) ) / cos_value ;
                 }
             }
@@ -172,7 +172,7 @@ namespace LorlaRel.RENNORIX {
             {
                 ro  =  atl.__Global.Exp( xp / esp );
                 r0  =  0.5 * ( ro - 1 / ro );
-                ro  =  atl.__Global.Cos( S5Pq + yp / esp );
+                ro  =  atl.__Global.Cos( FLat0 + yp / esp );
                 rn  =  atl.__Global.ArcSin( atl.__Global.Sqrt( ( 1.0 - ro * ro ) / ( 1.0 + r0 * r0 ) ) );
                 if ( yp < 0.0 )  
                     rn  =  - rn ;

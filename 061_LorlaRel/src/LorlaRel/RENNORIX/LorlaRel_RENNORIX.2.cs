@@ -50,14 +50,14 @@ namespace LorlaRel.RENNORIX
                     }  else  {
                         double xa , ya , xb , yb , xc , slope , intercept , meridianDist ;
                         double sinPhi = LorlaRel.RTL.__Global.Sin( phi ) ;
-                        meridianDist = self.H5Rj( phi , sinPhi , LorlaRel.RTL.__Global.Cos( phi ) , meridianCoefficients ) ;
+                        meridianDist = mlfn( phi , sinPhi , LorlaRel.RTL.__Global.Cos( phi ) , meridianCoefficients ) ;
                         xa = xBase + xSlope * meridianDist ;
                         ya = yBase + ySlope * meridianDist ;
                         double angle ;
                         // Radius of the cone tangent along this parallel, the normal radius times
                         // cot(phi). It tends to infinity near the equator, which is why phi == 0
                         // takes the straight-line branch above.
-                        double radius = 1 / ( LorlaRel.RTL.__Global.Tan( phi ) * LorlaRel.RTL.__Global.Sqrt( 1 - O5Rz * sinPhi * sinPhi ) ) ;
+                        double radius = 1 / ( LorlaRel.RTL.__Global.Tan( phi ) * LorlaRel.RTL.__Global.Sqrt( 1 - FEccentricitySq * sinPhi * sinPhi ) ) ;
                         // Abs keeps Sqrt defined when rounding leaves xa slightly beyond radius.
                         // The sign is then flipped for southern latitudes so the circle centre
                         // falls on the correct side.
@@ -170,12 +170,12 @@ namespace LorlaRel.RENNORIX
                 x2 = lambda1 ;
             }
 
-            meridianCoefficients =  self.N5R9( O5Rz ) ;
+            meridianCoefficients =  enfn( FEccentricitySq ) ;
             double spanX ;
             double spanY;
             double topY;
-            double meridian1 = self.H5Rj( phi1 , sinPhi1 , LorlaRel.RTL.__Global.Cos( phi1 ) , meridianCoefficients ) ;
-            double meridian2 = self.H5Rj( phi2 , sinPhi2 , LorlaRel.RTL.__Global.Cos( phi2 ) , meridianCoefficients ) ;
+            double meridian1 = mlfn( phi1 , sinPhi1 , LorlaRel.RTL.__Global.Cos( phi1 ) , meridianCoefficients ) ;
+            double meridian2 = mlfn( phi2 , sinPhi2 , LorlaRel.RTL.__Global.Cos( phi2 ) , meridianCoefficients ) ;
             spanY = meridian2 - meridian1 ;
             spanX = x2 - x1 ;
             // Places the upper parallel's meridian point so that its straight-line distance from
@@ -360,12 +360,12 @@ namespace LorlaRel.RENNORIX
 
             /// <summary>
             /// Computes the point where the lambda1 meridian crosses this parallel's cone circle,
-            /// with y measured from the circle's lowest point. The owner's O5Rz and lambda1 must
+            /// with y measured from the circle's lowest point. The owner's FEccentricitySq and lambda1 must
             /// already be set.
             /// </summary>
             internal static  void parallelGeometry( ref  TParallelInfo info , ref  double phi , ref  double x , ref  double y , ref  double sinPhi , ref  double radius ) {
                 sinPhi = LorlaRel.RTL.__Global.Sin( phi ) ;
-                radius = 1 / ( LorlaRel.RTL.__Global.Tan( phi ) * LorlaRel.RTL.__Global.Sqrt( 1 - info.owner.O5Rz * sinPhi * sinPhi ) ) ;
+                radius = 1 / ( LorlaRel.RTL.__Global.Tan( phi ) * LorlaRel.RTL.__Global.Sqrt( 1 - info.owner.FEccentricitySq * sinPhi * sinPhi ) ) ;
                 double angle = info.owner.lambda1 * sinPhi ;
                 y = radius * ( 1 - LorlaRel.RTL.__Global.Cos( angle ) ) ;
                 x = radius * LorlaRel.RTL.__Global.Sin( angle ) ;
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX
                         double halfPhi = LorlaRel.RTL.__Global.Sin(0.5 * dPhi);
                         double halfLambda = LorlaRel.RTL.__Global.Sin(0.5 * dLambda);
 
-                        distance = 2 * self.aasin(LorlaRel.RTL.__Global.Sqrt(halfPhi * halfPhi + cosPhi1 * cosPhi2 * halfLambda * halfLambda));
+                        distance = 2 * aasin(LorlaRel.RTL.__Global.Sqrt(halfPhi * halfPhi + cosPhi1 * cosPhi2 * halfLambda * halfLambda));
                     }
                     // An out-of-domain value from D5R2 surfaces as a huge number. The instance is
                     // then marked invalid, and distance and azimuth keep that result.
@@ -451,7 +451,7 @@ namespace LorlaRel.RENNORIX
             {
                 // Vertex longitudes are made relative to the central meridian and wrapped, so
                 // later longitude differences stay consistent with projectPre's lambda.
-                vertices[ n ].lam = self.h5R4( vertices[ n ].lam - S5PV ) ;
+                vertices[ n ].lam = self.adjustLongitude( vertices[ n ].lam - FLon0 ) ;
                 vertices[ n ].cosphi = LorlaRel.RTL.__Global.Cos( vertices[ n ].phi ) ;
                 vertices[ n ].sinphi = LorlaRel.RTL.__Global.Sin( vertices[ n ].phi ) ;
             }
@@ -614,7 +614,7 @@ namespace LorlaRel.RENNORIX
                 // position. Without this, pointAngle would divide by a zero distance.
                 if ( vectors[ m ].I5AH == 0 )
                     break ;
-                vectors[ m ].H5AA = self.h5R4( vectors[ m ].H5AA - vertices[ m ].v_az ) ;
+                vectors[ m ].H5AA = self.adjustLongitude( vectors[ m ].H5AA - vertices[ m ].v_az ) ;
             }
 
 
@@ -722,30 +722,30 @@ namespace LorlaRel.RENNORIX
         protected internal override void datumChanged(  ){
             DRAROVEL_CSProjLabordeMadagaskar self = this ;
             base.datumChanged(  ) ;
-            q5PT = FParameters.ScaleFactor ;
+            FY0 = FParameters.ScaleFactor ;
             double azimuth = FParameters.Azimuth ;
             rectify = 1 ;
-            double sinPhi0 = LorlaRel.RTL.__Global.Sin(S5Pq);
+            double sinPhi0 = LorlaRel.RTL.__Global.Sin(FLat0);
             double rho,  nu;
-            double work = 1 - O5Rz * sinPhi0 * sinPhi0;
+            double work = 1 - FEccentricitySq * sinPhi0 * sinPhi0;
             nu = 1 / LorlaRel.RTL.__Global.Sqrt(work);
-            rho = H5P5 * nu / work;
-            // Gaussian sphere radius sqrt(nu*rho) at the origin latitude, scaled by F5Pc. The
+            rho = FOneEs * nu / work;
+            // Gaussian sphere radius sqrt(nu*rho) at the origin latitude, scaled by FK0. The
             // conformal latitude and exponent below make the ellipsoid-to-sphere map exact in
-            // scale at S5Pq.
-            radiusScaled = F5Pc * LorlaRel.RTL.__Global.Sqrt(nu * rho);
+            // scale at FLat0.
+            radiusScaled = FK0 * LorlaRel.RTL.__Global.Sqrt(nu * rho);
             sphereLat0 = LorlaRel.RTL.__Global.ArcTan(
-                LorlaRel.RTL.__Global.Sqrt(rho / nu) * LorlaRel.RTL.__Global.Tan(S5Pq)
+                LorlaRel.RTL.__Global.Sqrt(rho / nu) * LorlaRel.RTL.__Global.Tan(FLat0)
                 );
             exponent = sinPhi0 / LorlaRel.RTL.__Global.Sin( sphereLat0 ) ;
-            work = C5RK * sinPhi0;
-            // Chosen so that the conformal latitude of S5Pq comes out as exactly sphereLat0 in the
+            work = FEccentricity * sinPhi0;
+            // Chosen so that the conformal latitude of FLat0 comes out as exactly sphereLat0 in the
             // forward formula. Changing the exponent without also changing this shifts every y
             // value.
-            constant = 0.5 * C5RK * exponent *
+            constant = 0.5 * FEccentricity * exponent *
                 LorlaRel.RTL.__Global.Ln((1 + work) / (1 - work)) +
                 -exponent * LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(0.7853981633974483 +
-                0.5 * S5Pq)) +
+                0.5 * FLat0)) +
                 LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(0.7853981633974483 + 0.5 * sphereLat0)) ;
             // The coefficients rotate the grid by the azimuth through a complex-cubic correction,
             // with A = (1 - cos 2az)/(12R²) and B = sin 2az/(12R²). C and D are the fifth-order
@@ -852,8 +852,8 @@ namespace LorlaRel.RENNORIX
 
             partA = exponent * LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(0.7853981633974483 +
             0.5 * phi));
-            square = C5RK * LorlaRel.RTL.__Global.Sin(phi);
-            partB = 0.5 * C5RK * exponent * LorlaRel.RTL.__Global.Ln((1 + square) / (1 - square));
+            square = FEccentricity * LorlaRel.RTL.__Global.Sin(phi);
+            partB = 0.5 * FEccentricity * exponent * LorlaRel.RTL.__Global.Ln((1 + square) / (1 - square));
             sphereLat = 2 * (LorlaRel.RTL.__Global.ArcTan(
                 LorlaRel.RTL.__Global.Exp(partA - partB + constant)) - 0.7853981633974483);
             deltaLat = sphereLat - sphereLat0;
@@ -942,7 +942,7 @@ namespace LorlaRel.RENNORIX
             sphereLat = sphereLat0 + y / radiusScaled;
             // The first guess moves the origin latitude by the same offset as the spherical
             // latitude, so the start is close to the conformal-to-geodetic mapping.
-            phi = sphereLat + S5Pq - sphereLat0;
+            phi = sphereLat + FLat0 - sphereLat0;
 
 
             // This runs at most 21 passes, and exits early once a correction falls below 1e-7
@@ -954,9 +954,9 @@ namespace LorlaRel.RENNORIX
                 0.5 * phi));
 
                 eSinPhi = LorlaRel.RTL.__Global.Sin(phi);
-                eSinPhi = self.C5RK * eSinPhi;
+                eSinPhi = self.FEccentricity * eSinPhi;
 
-                cubicIm = 0.5 * self.C5RK * self.exponent * LorlaRel.RTL.__Global.Ln((1 + eSinPhi) / (1 - eSinPhi));
+                cubicIm = 0.5 * self.FEccentricity * self.exponent * LorlaRel.RTL.__Global.Ln((1 + eSinPhi) / (1 - eSinPhi));
                 work = sphereLat - 2 * (LorlaRel.RTL.__Global.ArcTan(
                     LorlaRel.RTL.__Global.Exp(cubicRe - cubicIm + self.constant)) - 0.7853981633974483);
 
@@ -968,18 +968,18 @@ namespace LorlaRel.RENNORIX
             } while( iteration >= 0 ) ;
 
             eSinPhi = LorlaRel.RTL.__Global.Sin(phi);
-            eSinPhi = self.C5RK * eSinPhi;
+            eSinPhi = self.FEccentricity * eSinPhi;
             work = 1 - eSinPhi * eSinPhi;
 
             // Meridian radius of curvature at phi. It scales the latitude series terms that
             // follow.
-            rho = self.H5P5 / (work * LorlaRel.RTL.__Global.Sqrt(work));
+            rho = self.FOneEs / (work * LorlaRel.RTL.__Global.Sqrt(work));
 
             work = LorlaRel.RTL.__Global.Tan(sphereLat);
             tanSq = work * work;
             radiusSq = self.radiusScaled * self.radiusScaled;
 
-            scale = rho * self.F5Pc * self.radiusScaled;
+            scale = rho * self.FK0 * self.radiusScaled;
             coefN = work / (2 * scale);
             coefO = (5 + 3 * tanSq) * work / (24 * scale * radiusSq);
 

@@ -502,8 +502,8 @@ namespace LorlaRel.RENNORIX
 		internal double am1;
 		internal double m1;
 		/// <summary>
-		/// Holds the array returned by N5R9(O5Rz). It is set only when O5Rz is nonzero and is used
-		/// by H5Rj and T5RM in the ellipsoid branches.
+		/// Holds the array returned by enfn(FEccentricitySq). It is set only when FEccentricitySq is nonzero and is used
+		/// by mlfn and invMlfn in the ellipsoid branches.
 		/// </summary>
 		internal double[] en;
 		/// <summary>
@@ -539,15 +539,15 @@ namespace LorlaRel.RENNORIX
 				return;
 			}
 
-			// When O5Rz is nonzero, am1 first receives the sine of phi1 and temp the cosine. m1 is
+			// When FEccentricitySq is nonzero, am1 first receives the sine of phi1 and temp the cosine. m1 is
 			// computed from them, and only then is am1 overwritten with the cotangent-like radius.
-			// Reordering these lines would feed the wrong value into H5Rj.
-			if ((O5Rz != 0)) {
-				en = pjdPrev.N5R9(O5Rz);
+			// Reordering these lines would feed the wrong value into mlfn.
+			if ((FEccentricitySq != 0)) {
+				en = enfn(FEccentricitySq);
 				RTL.__Global.SinCos(phi1, ref am1,
 					ref temp);
-				m1 = pjdPrev.H5Rj(phi1, am1, temp,en);
-				am1 = temp / (RTL.__Global.Sqrt(1 - O5Rz * am1 *
+				m1 = mlfn(phi1, am1, temp,en);
+				am1 = temp / (RTL.__Global.Sqrt(1 - FEccentricitySq * am1 *
 						am1
 					) *
 					am1
@@ -638,11 +638,11 @@ namespace LorlaRel.RENNORIX
 				return;
 			}
 
-			if ((O5Rz != 0)) {
+			if ((FEccentricitySq != 0)) {
 				RTL.__Global.SinCos(phi, ref sinphi, ref cosphi);
 				rh = pjdPrev .am1 + pjdPrev .m1 -
-					pjdPrev .H5Rj(phi, sinphi, cosphi, pjdPrev .en);
-				sinphi = cosphi * lam / (rh * RTL.__Global.Sqrt(1 - O5Rz * sinphi *
+					mlfn(phi, sinphi, cosphi, pjdPrev .en);
+				sinphi = cosphi * lam / (rh * RTL.__Global.Sqrt(1 - FEccentricitySq * sinphi *
 						sinphi
 					)
 				);
@@ -692,25 +692,25 @@ namespace LorlaRel.RENNORIX
 			double lam = 0;
 			double phi = 0;
 
-			// For south orientation the input is mirrored about (d5PN, q5PT) before unprojectPre.
+			// For south orientation the input is mirrored about (FX0, FY0) before unprojectPre.
 			// This undoes the sign flip applied to both axes in Project3D_Ref, so the formulas
 			// below stay the same for both orientations.
 			if ((pjdPrev .orientation < 0)) {
-				_coords.X = -_coords.X + 2 * pjdPrev .d5PN;
-				_coords.Y = -_coords.Y + 2 * pjdPrev .q5PT;
+				_coords.X = -_coords.X + 2 * pjdPrev .FX0;
+				_coords.Y = -_coords.Y + 2 * pjdPrev .FY0;
 			}
 
 			pjdPrev.unprojectPre(_coords, ref lam, ref phi);
 
-			if ((O5Rz != 0)) {
+			if ((FEccentricitySq != 0)) {
 				phi = pjdPrev .am1 - phi;
 				h = RTL.__Global.Hypot(lam, phi);
-				ph = pjdPrev.T5RM(
+				ph = invMlfn(
 					pjdPrev .am1 + pjdPrev .m1 - h,
-					O5Rz,
+					FEccentricitySq,
 					pjdPrev .en
 				);
-				// A result above 3.4e+38 from T5RM is treated as a failure signal. The point is
+				// A result above 3.4e+38 from invMlfn is treated as a failure signal. The point is
 				// returned as 1.7e+308 on both axes.
 				if (ph > 3.4e+38) {
 					pjdPrev.unprojectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -724,7 +724,7 @@ namespace LorlaRel.RENNORIX
 				if ((c < 1.5707963267948966
 					)) {
 					c = RTL.__Global.Sin(ph);
-					lam = h * RTL.__Global.ArcTan2(lam, phi) * RTL.__Global.Sqrt(1 - O5Rz *
+					lam = h * RTL.__Global.ArcTan2(lam, phi) * RTL.__Global.Sqrt(1 - FEccentricitySq *
 							c * c
 						) /
 						RTL.__Global.Cos(ph);
@@ -1071,12 +1071,12 @@ namespace LorlaRel.RENNORIX
 
 			base .datumChanged ();
 
-			if ((O5Rz != 0)) {
-				en = pjdPrev.N5R9(O5Rz);
-				// m0 is the meridian distance at the latitude held in S5Pq. It is precomputed only
-				// for a nonzero O5Rz; on the sphere it is never read.
-				m0 = pjdPrev.H5Rj(S5Pq, RTL.__Global.Sin(S5Pq
-				), RTL.__Global.Cos(S5Pq), en);
+			if ((FEccentricitySq != 0)) {
+				en = enfn(FEccentricitySq);
+				// m0 is the meridian distance at the latitude held in FLat0. It is precomputed only
+				// for a nonzero FEccentricitySq; on the sphere it is never read.
+				m0 = mlfn(FLat0, RTL.__Global.Sin(FLat0
+				), RTL.__Global.Cos(FLat0), en);
 			}
 
 			pjdPrev.set_Validity(
@@ -1157,22 +1157,22 @@ namespace LorlaRel.RENNORIX
 				return;
 			}
 
-			if ((O5Rz != 0)) {
+			if ((FEccentricitySq != 0)) {
 				RTL.__Global.SinCos(phi, ref t, ref d);
-				ca = pjdPrev.H5Rj(phi, t, d, en);
-				t = 1 / RTL.__Global.Sqrt(1 - O5Rz * t * t
+				ca = mlfn(phi, t, d, en);
+				t = 1 / RTL.__Global.Sqrt(1 - FEccentricitySq * t * t
 				);
 				ba = RTL.__Global.Tan(phi);
 				n = ba * ba;
 				m = lam * d;
 				// d becomes e²cos²phi / (1 - e²), the second-eccentricity term. At this point d
 				// still holds cos(phi) from SinCos.
-				d = d * O5Rz * d / (1 - O5Rz
+				d = d * FEccentricitySq * d / (1 - FEccentricitySq
 				);
 				x = m * m;
 				// Series terms use 1/24 and, in the next step, 1/6 and 1/120. ca keeps the
 				// meridian arc minus m0 plus the latitude correction. ba takes the easting series.
-				// t is 1 / sqrt(1 - O5Rz * sin²phi).
+				// t is 1 / sqrt(1 - FEccentricitySq * sin²phi).
 				ca -= pjdPrev .m0 - t * ba * x * (
 					0.5 + (5 - n + 6 * d) * x * 0.041666666666666664
 				);
@@ -1189,10 +1189,10 @@ namespace LorlaRel.RENNORIX
 					lam
 				)
 				);
-				// Subtracting S5Pq makes the northing relative to the value held in S5Pq. The
+				// Subtracting FLat0 makes the northing relative to the value held in FLat0. The
 				// matching Unproject adds it back before inverting.
 				ca = RTL.__Global.ArcTan2(RTL.__Global.Tan(phi), RTL.__Global.Cos(m)) -
-					pjdPrev.S5Pq;
+					pjdPrev.FLat0;
 			}
 
 			pjdPrev.projectPost(ref _coords, ba, ca);
@@ -1220,13 +1220,13 @@ namespace LorlaRel.RENNORIX
 			double phi = 0;
 			pjdPrev.unprojectPre(_coords, ref lam, ref phi);
 
-			if ((O5Rz != 0)) {
-				r = pjdPrev.T5RM(
+			if ((FEccentricitySq != 0)) {
+				r = invMlfn(
 					pjdPrev .m0 + phi,
-					O5Rz,
+					FEccentricitySq,
 					pjdPrev .en
 				);
-				// Same convention as in Bonne: a T5RM result above 3.4e+38 means the inverse
+				// Same convention as in Bonne: a invMlfn result above 3.4e+38 means the inverse
 				// failed, and the point is returned as 1.7e+308.
 				if (r > 3.4e+38 ) {
 					pjdPrev.unprojectPost(ref _coords, 1.7e+308, 1.7e+308);
@@ -1238,10 +1238,10 @@ namespace LorlaRel.RENNORIX
 				sn = RTL.__Global.Sin(r);
 				// h first holds 1/(1 - e² sin²r). sn then becomes its square root, and h is
 				// rescaled by (1 - e²) * sn. The order of these reassignments is load-bearing.
-				h = 1 / (1 - O5Rz * sn * sn
+				h = 1 / (1 - FEccentricitySq * sn * sn
 				);
 				sn = RTL.__Global.Sqrt(h);
-				h = h * (1 - O5Rz
+				h = h * (1 - FEccentricitySq
 				) * sn;
 				b = lam / sn;
 				x = b * b;
@@ -1258,7 +1258,7 @@ namespace LorlaRel.RENNORIX
 				) /
 					RTL.__Global.Cos(r);
 			} else {
-				b = phi + pjdPrev .S5Pq;
+				b = phi + pjdPrev .FLat0;
 				phi = RTL.__Global.ArcSin(RTL.__Global.Sin(b) *
 						RTL.__Global.Cos(lam)
 					);

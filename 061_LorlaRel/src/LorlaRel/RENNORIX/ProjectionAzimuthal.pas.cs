@@ -79,15 +79,15 @@ namespace LorlaRel.RENNORIX
 
       base.datumChanged();
 
-      F5Pc = FParameters.ScaleFactor;
+      FK0 = FParameters.ScaleFactor;
       latTrueScale = FParameters.StandardParallel_1;
-      // The variant is chosen from |S5Pq| with a 1e-10 tolerance. Within that of π/2 it is polar:
-      // 0 when S5Pq ≥ 0, 1 when negative. Above 1e-10 it is oblique (3), otherwise equatorial (2).
-      // Examples: S5Pq = −π/2 gives 1, 0.5 gives 3, 0 gives 2.
-      t = Math.Abs(S5Pq);
+      // The variant is chosen from |FLat0| with a 1e-10 tolerance. Within that of π/2 it is polar:
+      // 0 when FLat0 ≥ 0, 1 when negative. Above 1e-10 it is oblique (3), otherwise equatorial (2).
+      // Examples: FLat0 = −π/2 gives 1, 0.5 gives 3, 0 gives 2.
+      t = Math.Abs(FLat0);
       if ( Math.Abs(t - (0.5 * Math.PI)) < 1.0e-10 )
       {
-        if ( S5Pq < 0 )
+        if ( FLat0 < 0 )
         {
           projVariant = 1;
         }
@@ -108,20 +108,20 @@ namespace LorlaRel.RENNORIX
 
       // Only the magnitude is used; the pole side comes from projVariant.
       latTrueScale = Math.Abs(latTrueScale);
-      if ( O5Rz != 0 )
+      if ( FEccentricitySq != 0 )
       {
         switch ( projVariant )
         {
           case 2:
           case 3:
             {
-              t = Math.Sin(S5Pq);
+              t = Math.Sin(FLat0);
 
-              var tt = 2.0 * Math.Atan(ssfn( S5Pq, t, C5RK )) - ( 0.5 * Math.PI );
+              var tt = 2.0 * Math.Atan(ssfn( FLat0, t, FEccentricity )) - ( 0.5 * Math.PI );
               // t must still be the plain sine when it is handed to ssfn above. It is scaled by
-              // C5RK only now, for the sqrt(1 − C5RK² sin²) term.
-              t *= C5RK;
-              akm1 = 2.0 * F5Pc * Math.Cos(S5Pq) / Math.Sqrt(1.0 - (t * t));
+              // FEccentricity only now, for the sqrt(1 − FEccentricity² sin²) term.
+              t *= FEccentricity;
+              akm1 = 2.0 * FK0 * Math.Cos(FLat0) / Math.Sqrt(1.0 - (t * t));
               LorlaRel.RTL.__Global.SinCos( tt, ref sinX1, ref cosX1 );
             }
 
@@ -131,27 +131,27 @@ namespace LorlaRel.RENNORIX
             {
               LorlaRel.RTL.__Global.SinCos(latTrueScale, ref sinx, ref cosx);
               // The offset is recomputed only when it is already nonzero, so it stays zero unless
-              // it is seeded before this method runs. Its value is cos(t) / sqrt(1 − C5RK²
+              // it is seeded before this method runs. Its value is cos(t) / sqrt(1 − FEccentricity²
               // sin²(t)), with t = latTrueScale.
               if ( polarOffset != 0 )
               {
-                polarOffset = cosx / Math.Sqrt(1.0 - (C5RK * C5RK * sinx * sinx));
+                polarOffset = cosx / Math.Sqrt(1.0 - (FEccentricity * FEccentricity * sinx * sinx));
               }
 
-              // With true scale at the pole, akm1 = 2·F5Pc / sqrt((1+e)^(1+e)·(1−e)^(1−e)), where
-              // e = C5RK. For e = 0 the root is 1 and akm1 = 2·F5Pc.
+              // With true scale at the pole, akm1 = 2·FK0 / sqrt((1+e)^(1+e)·(1−e)^(1−e)), where
+              // e = FEccentricity. For e = 0 the root is 1 and akm1 = 2·FK0.
               if ( Math.Abs(latTrueScale - (0.5 * Math.PI)) < 1.0e-10 )
               {
-                akm1 = 2.0 * F5Pc / Math.Sqrt(
-                                              LorlaRel.RTL.__Global.Power(1.0 + C5RK, 1.0 + C5RK) *
-                                                LorlaRel.RTL.__Global.Power(1.0 - C5RK, 1.0 - C5RK)
+                akm1 = 2.0 * FK0 / Math.Sqrt(
+                                              LorlaRel.RTL.__Global.Power(1.0 + FEccentricity, 1.0 + FEccentricity) *
+                                                LorlaRel.RTL.__Global.Power(1.0 - FEccentricity, 1.0 - FEccentricity)
                                              );
               }
               else
               {
                 double sinphi = sinx;
-                akm1 = (cosx / K5R7(latTrueScale, sinphi, C5RK));
-                sinphi *= C5RK;
+                akm1 = (cosx / tsfnz(latTrueScale, sinphi, FEccentricity));
+                sinphi *= FEccentricity;
                 akm1 /= Math.Sqrt(1.0 - (sinphi * sinphi));
               }
             }
@@ -164,19 +164,19 @@ namespace LorlaRel.RENNORIX
         switch ( projVariant )
         {
           case 2:
-            akm1 = 2.0 * F5Pc;
+            akm1 = 2.0 * FK0;
             break;
           case 3:
-            // The spherical oblique case uses S5Pq itself rather than a conformal latitude. The
+            // The spherical oblique case uses FLat0 itself rather than a conformal latitude. The
             // equatorial case leaves sinX1 and cosX1 unchanged, since the spherical formulas for
             // it never read them.
-            LorlaRel.RTL.__Global.SinCos( S5Pq, ref sinX1, ref cosX1 );
-            akm1 = 2.0 * F5Pc;
+            LorlaRel.RTL.__Global.SinCos( FLat0, ref sinX1, ref cosX1 );
+            akm1 = 2.0 * FK0;
             break;
           case 0:
           case 1:
             // The cos/tan form divides by tan(π/4 − t/2), which is zero at t = π/2, so the pole
-            // case falls back to 2·F5Pc. Example: t = 60° gives 0.5 / tan(15°) ≈ 0.5 / 0.2679 ≈
+            // case falls back to 2·FK0. Example: t = 60° gives 0.5 / tan(15°) ≈ 0.5 / 0.2679 ≈
             // 1.866.
             if ( Math.Abs(latTrueScale - (0.5 * Math.PI)) >= 1.0e-10 )
             {
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-              akm1 = 2.0 * F5Pc;
+              akm1 = 2.0 * FK0;
             }
 
             break;
@@ -307,7 +307,7 @@ namespace LorlaRel.RENNORIX
         return;
       }
 
-      if ( O5Rz != 0 )
+      if ( FEccentricitySq != 0 )
       {
         LorlaRel.RTL.__Global.SinCos( lon, ref sinlam, ref coslam );
         sinphi = Math.Sin(lat);
@@ -316,8 +316,8 @@ namespace LorlaRel.RENNORIX
 
         if ( ( projVariant == 3 ) || ( projVariant == 2 ) )
         {
-          // With C5RK = 0, ssfn is tan(π/4 + φ/2), so this returns φ unchanged.
-          lat = 2.0 * Math.Atan(ssfn( lat, sinphi, C5RK )) - ( Math.PI * 0.5 );
+          // With FEccentricity = 0, ssfn is tan(π/4 + φ/2), so this returns φ unchanged.
+          lat = 2.0 * Math.Atan(ssfn( lat, sinphi, FEccentricity )) - ( Math.PI * 0.5 );
           // SinCos fills the sine first, so mucos holds the sine of the conformal latitude and
           // cosphi its cosine. From here on, lat is the conformal latitude, not the input
           // latitude.
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX
               sinphi = -sinphi;
             }
 
-            x = akm1 * K5R7(lat, sinphi, C5RK);
+            x = akm1 * tsfnz(lat, sinphi, FEccentricity);
             // polarOffset is zero unless it was seeded, and when nonzero it shifts every northing
             // by that amount.
             Y0 = -( x * coslam + polarOffset );
@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX
 
       unprojectPre( _coords, ref lon, ref lat );
 
-      if ( O5Rz != 0 )
+      if ( FEccentricitySq != 0 )
       {
         // ellipsoidal
 
@@ -488,7 +488,7 @@ namespace LorlaRel.RENNORIX
           lon *= sinx;
           lat = rho * cosX1 * cosx - (lat * sinX1 * sinx);
           i = 0.5 * Math.PI;
-          h = 0.5 * C5RK;
+          h = 0.5 * FEccentricity;
         }
         else
         {
@@ -503,19 +503,19 @@ namespace LorlaRel.RENNORIX
           cosz = -rho / akm1;
           sinz = 0.5 * Math.PI - (2.0 * Math.Atan(cosz));
           i = -0.5 * Math.PI;
-          h = -0.5 * C5RK;
+          h = -0.5 * FEccentricity;
         }
 
         double xx = 0.0;
         n = 8;
         // Fixed-point iteration for the geodetic latitude, starting from sinz. Equatorial and
-        // oblique use h = C5RK/2 and i = π/2, the inverse of the ssfn factor; polar uses the
+        // oblique use h = FEccentricity/2 and i = π/2, the inverse of the ssfn factor; polar uses the
         // negated pair. The loop stops when two passes differ by less than 1e-10 and runs at most
         // eight passes.
         while ( n > 0 )
         {
           --n;
-          sinx = C5RK * Math.Sin(sinz);
+          sinx = FEccentricity * Math.Sin(sinz);
           xx = 2.0 * Math.Atan(cosz * Math.Pow((1.0 + sinx) / (1.0 - sinx), h)) - i;
           if ( Math.Abs(sinz - xx) < 1e-10 )
           {
@@ -592,10 +592,10 @@ namespace LorlaRel.RENNORIX
 
             break;
           case 3:
-            // At the centre the latitude is S5Pq itself.
+            // At the centre the latitude is FLat0 itself.
             if ( Math.Abs(h) <= 1e-10 )
             {
-              X0 = S5Pq;
+              X0 = FLat0;
             }
             else
             {
@@ -622,7 +622,7 @@ namespace LorlaRel.RENNORIX
 
             if ( Math.Abs(h) <= 1e-10 )
             {
-              X0 = S5Pq;
+              X0 = FLat0;
             }
             else if ( projVariant == 1 )
             {
@@ -1290,7 +1290,7 @@ namespace LorlaRel.RENNORIX
       }
 
       FParameters.CentralMeridian = 0.0;
-      // StandardParallel_1 = π/2 below sends the base into its pole branch. With C5RK = 0 either
+      // StandardParallel_1 = π/2 below sends the base into its pole branch. With FEccentricity = 0 either
       // branch then gives akm1 = 2 × 0.994 = 1.988.
       FParameters.ScaleFactor = 0.994;
       FParameters.FalseEasting = 2000000.0;

@@ -43,7 +43,7 @@ namespace LorlaRel.RENNORIX
 			FDescription = "";
 
 			// The base constructor already ran datumChanged with the earlier standard parallel.
-			// After fixing it at 30° it must run again, or F5Pc would still hold the old cosine.
+			// After fixing it at 30° it must run again, or FK0 would still hold the old cosine.
 			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(30.0);
 			datumChanged();
 		}

@@ -27,24 +27,24 @@ namespace LorlaRel.RENNORIX
         {
             base.datumChanged();
             var phi0 = FParameters.StandardParallel_1;
-            F5Pc = (LorlaRel.RTL.__Global.Cos(phi0));
+            FK0 = (LorlaRel.RTL.__Global.Cos(phi0));
             // A negative cosine means the standard parallel lies beyond ±90°. Error 101 is set and
             // the remaining setup is skipped, leaving the fields as they were.
-            if(F5Pc < 0.0)
+            if(FK0 < 0.0)
             {
                 FError = 101;
                 return;
             }
             phi0 = 0.0;
-            // These fields are filled only when O5Rz is nonzero, so the inverse reads qp and
+            // These fields are filled only when FEccentricitySq is nonzero, so the inverse reads qp and
             // authalicCoeffs only on that same branch.
-            if (O5Rz != 0.0)
+            if (FEccentricitySq != 0.0)
             {
                 phi0 = LorlaRel.RTL.__Global.Sin(phi0);
-                F5Pc /= LorlaRel.RTL.__Global.Sqrt(1.0 - O5Rz * phi0 * phi0);
-                C5RK = LorlaRel.RTL.__Global.Sqrt(O5Rz);
-                authalicCoeffs = this.S5Rs(O5Rz);
-                qp = this.I5Rw(1.0, C5RK, H5P5);
+                FK0 /= LorlaRel.RTL.__Global.Sqrt(1.0 - FEccentricitySq * phi0 * phi0);
+                FEccentricity = LorlaRel.RTL.__Global.Sqrt(FEccentricitySq);
+                authalicCoeffs = avp(FEccentricitySq);
+                qp = qsfnz(1.0, FEccentricity, FOneEs);
             };
             // The validity area is the central meridian ±3.14142 rad in longitude and ±1.57062 rad
             // in latitude, slightly inside ±π and ±π/2.
@@ -107,17 +107,17 @@ namespace LorlaRel.RENNORIX
 				{this.projectPost(ref _coords, 1.7e+308, 1.7e+308); return;}
 
 			double xeas, yeas;
-			if (O5Rz != 0.0)
+			if (FEccentricitySq != 0.0)
 			{
-				xeas = F5Pc * x;
-				yeas = 0.5 * this.I5Rw(LorlaRel.RTL.__Global.Sin(y), C5RK, H5P5) / F5Pc;
+				xeas = FK0 * x;
+				yeas = 0.5 * qsfnz(LorlaRel.RTL.__Global.Sin(y), FEccentricity, FOneEs) / FK0;
 			}
 			else
 			{
-				xeas = F5Pc * x;
-				// On the sphere, y = sin(lat) / F5Pc. For example, lat 90° with F5Pc = 1 gives y =
-				// 1, so |y·F5Pc| never exceeds 1 for valid input.
-				yeas = LorlaRel.RTL.__Global.Sin(y) / F5Pc;
+				xeas = FK0 * x;
+				// On the sphere, y = sin(lat) / FK0. For example, lat 90° with FK0 = 1 gives y =
+				// 1, so |y·FK0| never exceeds 1 for valid input.
+				yeas = LorlaRel.RTL.__Global.Sin(y) / FK0;
 			}
 			this.projectPost(ref _coords, xeas, yeas);
 
@@ -134,15 +134,15 @@ namespace LorlaRel.RENNORIX
 			double lam, phi, tmp;
 			double x = 0, y = 0;
 			this.unprojectPre(_coords, ref x, ref y);
-			// Undoes the division by F5Pc made in the forward step, so the value checked below is
+			// Undoes the division by FK0 made in the forward step, so the value checked below is
 			// in the range ±1.
-			y *= F5Pc;
+			y *= FK0;
 			phi = LorlaRel.RTL.__Global.Abs(y);
 			// A 1e-7 tolerance lets rounding just past the pole through. Anything larger sets
 			// error 100 and returns the 1.7e+308 pair.
 			if (phi - 1.0e-7 <= 1.0)
 			{
-				if (O5Rz != 0.0)
+				if (FEccentricitySq != 0.0)
 				{
 					tmp = 2d*y/qp;
 					// The scaled value must stay within arcsine range. Out-of-range input sets
@@ -151,8 +151,8 @@ namespace LorlaRel.RENNORIX
 						FError = 100;
 						this.unprojectPost(ref _coords, 1.7e+308, 1.7e+308); return;
 					}
-					phi = this.W5Rg(LorlaRel.RTL.__Global.ArcSin(tmp), authalicCoeffs);
-					lam = x / F5Pc;
+					phi = authlat(LorlaRel.RTL.__Global.ArcSin(tmp), authalicCoeffs);
+					lam = x / FK0;
 				}
 				else
 				{
@@ -167,7 +167,7 @@ namespace LorlaRel.RENNORIX
 					}
 					else
 						phi = LorlaRel.RTL.__Global.ArcSin(y);
-					lam = x / F5Pc;
+					lam = x / FK0;
 				}
 			}
 			else

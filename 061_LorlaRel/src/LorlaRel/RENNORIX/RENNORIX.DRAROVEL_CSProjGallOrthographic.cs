@@ -44,7 +44,7 @@ namespace LorlaRel.RENNORIX
 			FDescription = "";
 
 			// Fixes the standard parallel at 45°. datumChanged has to run again because the base
-			// constructor computed F5Pc from the previous value.
+			// constructor computed FK0 from the previous value.
 			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(45.0);
 			datumChanged();
 		}
