@@ -13,5 +13,6 @@ namespace LorlaRel.RENNORIX
     public const int FalseNorthing      = 1 << (int)DRAROVEL_CSProjParameter.FalseNorthing ;
     public const int StandardParallel_1 = 1 << (int)DRAROVEL_CSProjParameter.StandardParallel_1 ;
     public const int StandardParallel_2 = 1 << (int)DRAROVEL_CSProjParameter.StandardParallel_2 ;
+    public const int ScaleFactor        = 1 << (int)DRAROVEL_CSProjParameter.ScaleFactor ;
   }
 }

@@ -59,39 +59,39 @@ namespace LorlaRel.RENNORIX
                     FEllipsoid = __Global.CSEllipsoidList()
                                        .Prepare(-1, "", user_r_maj, ts);
 
-                    majorAxis    = Ellipsoid.SemiMajor  ;
-                    eccentricitySquared  = Ellipsoid.EcntrMajor  ;
-                    eccentricity = LorlaRel.RTL.__Global.Sqrt(eccentricitySquared) ;
-                    ra    = 1.0 / majorAxis   ;
+                    FSemiMajor    = Ellipsoid.SemiMajor  ;
+                    FEccentricitySq  = Ellipsoid.EcntrMajor  ;
+                    FEccentricity = LorlaRel.RTL.__Global.Sqrt(FEccentricitySq) ;
+                    FRecipSemiMajor    = 1.0 / FSemiMajor   ;
 
                     // The 1 - e^2 terms are refreshed only for a non-sphere; for a sphere they
                     // keep their earlier values.
-                    if ( System.Math.Abs(eccentricitySquared) > 1e-7 )
+                    if ( System.Math.Abs(FEccentricitySq) > 1e-7 )
                     { // e != 0
-                        oneMinusEs   = 1.0 - eccentricitySquared;
-                        inverseOneMinusEs    = 1.0 / oneMinusEs;
+                        FOneEs   = 1.0 - FEccentricitySq;
+                        FRecipOneEs    = 1.0 / FOneEs;
                     }
                 }
             }
 
 
 
-            // A nonzero standard parallel sets k0 to the parallel's scale: cos(phi) on a sphere,
+            // A nonzero standard parallel sets FK0 to the parallel's scale: cos(phi) on a sphere,
             // cos(60 deg) = 0.5 at 60 deg.
             double phi_ref = System.Math.Abs(FParameters.StandardParallel_1);
 
             if ( phi_ref != 0.0 )
             {
-                if (eccentricitySquared != 0.0 )
-                    k0  = msfn(LorlaRel.RTL.__Global.Sin(phi_ref), LorlaRel.RTL.__Global.Cos(phi_ref), eccentricitySquared);
+                if (FEccentricitySq != 0.0 )
+                    FK0  = msfnz(LorlaRel.RTL.__Global.Sin(phi_ref), LorlaRel.RTL.__Global.Cos(phi_ref), FEccentricitySq);
                 else // sphere
-                    k0 = (LorlaRel.RTL.__Global.Cos (phi_ref) );
+                    FK0 = (LorlaRel.RTL.__Global.Cos (phi_ref) );
             }
 
             // A scale factor other than 1 (in magnitude) overrides the value derived from the
             // parallel.
             if ( System.Math.Abs( FParameters.ScaleFactor  ) !=1.0 )
-                k0    =FParameters.ScaleFactor ;
+                FK0    =FParameters.ScaleFactor ;
 
             set_Validity(FParameters.CentralMeridian ,
                          3.141418120664594,
@@ -151,22 +151,22 @@ namespace LorlaRel.RENNORIX
                 return;
             }
 
-            if ( eccentricitySquared != 0)  /* ellipsoid */
+            if ( FEccentricitySq != 0)  /* ellipsoid */
             {
                 // Poles map to infinite y; latitudes at or beyond 90 degrees are rejected with an
                 // error and sentinel coordinates.
-                if ( System.Math.Abs(phi) > M.PI_half || LorlaRel.RTL.__Global.Abs(System.Math.Abs(phi) - M.PI_half) <= 1e-10 )
+                if ( System.Math.Abs(phi) > LorlaRel.RTL.__Global.HALFPI || LorlaRel.RTL.__Global.Abs(System.Math.Abs(phi) - LorlaRel.RTL.__Global.HALFPI) <= 1e-10 )
                 {
                     FError = 100;
                     projectPost(ref _coords, 1.7e+308, 1.7e+308 );
                     return;
                 }
-                x  = k0 * lam;
-                y  = -k0 * LorlaRel.RTL.__Global.Ln(tsfn(phi, LorlaRel.RTL.__Global.Sin(phi) ,eccentricity));
+                x  = FK0 * lam;
+                y  = -FK0 * LorlaRel.RTL.__Global.Ln(tsfnz(phi, LorlaRel.RTL.__Global.Sin(phi) ,FEccentricity));
             }
             else    /* sphere */
             {
-                if ( LorlaRel.RTL.__Global.Abs(System.Math.Abs(phi) - M.PI_half) <= 1e-7 )
+                if ( LorlaRel.RTL.__Global.Abs(System.Math.Abs(phi) - LorlaRel.RTL.__Global.HALFPI) <= 1e-7 )
                 {
                     FError = 100;
 
@@ -174,8 +174,8 @@ namespace LorlaRel.RENNORIX
                     return ;
                 }
 
-                x  = k0 * lam;
-                y  = k0 * LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(M.PI_4 + .5 * phi));
+                x  = FK0 * lam;
+                y  = FK0 * LorlaRel.RTL.__Global.Ln(LorlaRel.RTL.__Global.Tan(( LorlaRel.RTL.__Global.PI / 4 ) + .5 * phi));
             }
             projectPost(ref _coords, x, y );
         }
@@ -189,24 +189,24 @@ namespace LorlaRel.RENNORIX
             double y = 0;
 
             unprojectPre(_coords, ref x, ref y );
-            if ( eccentricitySquared != 0)
+            if ( FEccentricitySq != 0)
             { /* ellipsoid */
                 // phi2 inverts the isometric latitude; a result above 3.4e+38 is taken as a
                 // failure and yields sentinel output.
-                phi  = phi2(LorlaRel.RTL.__Global.Exp(-y / k0), eccentricity);
+                phi  = phi2z(LorlaRel.RTL.__Global.Exp(-y / FK0), FEccentricity);
                 if (phi > 3.4e+38 )
                 {
                     FError = 100;
                     unprojectPost(ref _coords, 1.7e+308, 1.7e+308 );
                     return;
                 }
-                lam  = x / k0;
+                lam  = x / FK0;
             }
             else
             { /* sphere */
-                // Spherical inverse: phi = 90 deg - 2*atan(exp(-y/k0)); y = 0 gives 0.
-                phi  = M.PI_half - 2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Exp(-y / k0));
-                lam  = x / k0;
+                // Spherical inverse: phi = 90 deg - 2*atan(exp(-y/FK0)); y = 0 gives 0.
+                phi  = LorlaRel.RTL.__Global.HALFPI - 2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Exp(-y / FK0));
+                lam  = x / FK0;
             }
 
             unprojectPost(ref _coords, lam, phi );

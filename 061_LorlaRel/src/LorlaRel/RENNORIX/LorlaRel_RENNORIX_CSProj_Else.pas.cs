@@ -40,7 +40,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjAitof(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.Pseudoazimuthal;
 			// Winkel Tripel adds bit 2 to this set, for its standard parallel.
@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -228,7 +228,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjWinkelTripel(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.Pseudoazimuthal;
 			FParametersSet = (int )(1|2|4|8|16);
@@ -289,7 +289,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -345,7 +345,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjAugust(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.Miscellaneous;
 			FParametersSet = (int )(1|2|4|8);
@@ -458,7 +458,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -573,7 +573,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjBonne(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.Conical;
 			FParametersSet = (int )(1|4|8|16);
@@ -791,7 +791,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -877,7 +877,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjBonneSouthOriented(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 		}
 
@@ -893,7 +893,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -958,7 +958,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjWerner(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.Conical;
 			FParametersSet = (int )(1|4|8);
@@ -1019,7 +1019,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -1093,7 +1093,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjCassini(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.CylindricalTransverse;
 			FParametersSet = (int )(1|2|4|8);
@@ -1295,7 +1295,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 
@@ -1358,7 +1358,7 @@ namespace LorlaRel.RENNORIX
 		/// _epsg : EPSG code of coordinate system
 		/// _wkt : WKT string of coordinate system
 		public DRAROVEL_CSProjCentralCylindrical(int _epsg, string _wkt) : base (_epsg, _wkt) {
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 
 			FSubtype = DRAROVEL_CSProjType.Cylindrical;
 			FParametersSet = (int )(1|4|8);
@@ -1483,7 +1483,7 @@ namespace LorlaRel.RENNORIX
 			/// Constructor.
 			/// 
 			protected internal MetaClass() {
-				Internal.cc6.VTki();
+				global::Internal.cc6.VTki();
 			}
 
 			/// 

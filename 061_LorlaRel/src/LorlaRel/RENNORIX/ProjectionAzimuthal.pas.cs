@@ -254,12 +254,12 @@ namespace LorlaRel.RENNORIX
       FSubtype = DRAROVEL_CSProjType.Azimuthal;
 
       FParametersSet =
-        DRAROVEL_CSProjAbstractParamsSet.CENTRAL_MERIDIAN |
-        DRAROVEL_CSProjAbstractParamsSet.LATITUDE_OF_ORIGIN |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_EASTING |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_NORTHING |
-        DRAROVEL_CSProjAbstractParamsSet.STANDARD_PARALLEL_1 |
-        DRAROVEL_CSProjAbstractParamsSet.SCALE_FACTOR;
+        DRAROVEL_CSProjParametersSet.CentralMeridian |
+        DRAROVEL_CSProjParametersSet.LatitudeOfOrigin |
+        DRAROVEL_CSProjParametersSet.FalseEasting |
+        DRAROVEL_CSProjParametersSet.FalseNorthing |
+        DRAROVEL_CSProjParametersSet.StandardParallel_1 |
+        DRAROVEL_CSProjParametersSet.ScaleFactor;
 
       FIsPureCylindrical = false;
       FIsRevertible = true;
@@ -790,11 +790,11 @@ namespace LorlaRel.RENNORIX
       FSubtype = DRAROVEL_CSProjType.Azimuthal;
 
       FParametersSet =
-        DRAROVEL_CSProjAbstractParamsSet.CENTRAL_MERIDIAN |
-        DRAROVEL_CSProjAbstractParamsSet.LATITUDE_OF_ORIGIN |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_EASTING |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_NORTHING |
-        DRAROVEL_CSProjAbstractParamsSet.SCALE_FACTOR;
+        DRAROVEL_CSProjParametersSet.CentralMeridian |
+        DRAROVEL_CSProjParametersSet.LatitudeOfOrigin |
+        DRAROVEL_CSProjParametersSet.FalseEasting |
+        DRAROVEL_CSProjParametersSet.FalseNorthing |
+        DRAROVEL_CSProjParametersSet.ScaleFactor;
 
       FIsPureCylindrical = false;
       FIsRevertible = true;
@@ -951,10 +951,10 @@ namespace LorlaRel.RENNORIX
       FSubtype = DRAROVEL_CSProjType.Azimuthal;
 
       FParametersSet =
-        DRAROVEL_CSProjAbstractParamsSet.CENTRAL_MERIDIAN |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_EASTING |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_NORTHING |
-        DRAROVEL_CSProjAbstractParamsSet.STANDARD_PARALLEL_1;
+        DRAROVEL_CSProjParametersSet.CentralMeridian |
+        DRAROVEL_CSProjParametersSet.FalseEasting |
+        DRAROVEL_CSProjParametersSet.FalseNorthing |
+        DRAROVEL_CSProjParametersSet.StandardParallel_1;
 
       FIsPureCylindrical = false;
       FIsRevertible = true;
@@ -1114,10 +1114,10 @@ namespace LorlaRel.RENNORIX
       FSubtype = DRAROVEL_CSProjType.Azimuthal;
 
       FParametersSet =
-        DRAROVEL_CSProjAbstractParamsSet.CENTRAL_MERIDIAN |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_EASTING |
-        DRAROVEL_CSProjAbstractParamsSet.FALSE_NORTHING |
-        DRAROVEL_CSProjAbstractParamsSet.STANDARD_PARALLEL_1;
+        DRAROVEL_CSProjParametersSet.CentralMeridian |
+        DRAROVEL_CSProjParametersSet.FalseEasting |
+        DRAROVEL_CSProjParametersSet.FalseNorthing |
+        DRAROVEL_CSProjParametersSet.StandardParallel_1;
 
       FIsPureCylindrical = false;
       FIsRevertible = true;
@@ -1270,7 +1270,7 @@ namespace LorlaRel.RENNORIX
       FSubtype = DRAROVEL_CSProjType.Azimuthal;
 
       FParametersSet =
-        DRAROVEL_CSProjAbstractParamsSet.LATITUDE_OF_ORIGIN;
+        DRAROVEL_CSProjParametersSet.LatitudeOfOrigin;
 
       FIsPureCylindrical = false;
       FIsRevertible = true;
