@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             double x = 0.0, y = 0.0 ;
 
             projectPre( _coords, ref x, ref y ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                  projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                 return ;
             }
@@ -94,9 +94,9 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     if( y < 0.0 )
-                        y = -DRAROVEL_CSProjConstants.HALFPI ;
+                        y = -LorlaRel.RTL.__Global.HALFPI ;
                     else
-                        y = DRAROVEL_CSProjConstants.HALFPI ;
+                        y = LorlaRel.RTL.__Global.HALFPI ;
                 }
             }
             else
@@ -116,9 +116,9 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     if( y < 0.0 )
-                        y = -DRAROVEL_CSProjConstants.HALFPI ;
+                        y = -LorlaRel.RTL.__Global.HALFPI ;
                     else
-                        y = DRAROVEL_CSProjConstants.HALFPI ;
+                        y = LorlaRel.RTL.__Global.HALFPI ;
                 }
             }
             else

@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
             double x0 = 0.0, y0 = 0.0 ;
 
             projectPre( _coords, ref x0, ref y0 ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                  projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                 return ;
             }
@@ -105,12 +105,12 @@ namespace LorlaRel.RENNORIX
                 if( temp < 0.0 )
                 {
                     k = -1.0 ;
-                    temp = -DRAROVEL_CSProjConstants.PI ;
+                    temp = -LorlaRel.RTL.__Global.PI ;
                 }
                 else
                 {
                     k = 1.0 ;
-                    temp = DRAROVEL_CSProjConstants.PI ;
+                    temp = LorlaRel.RTL.__Global.PI ;
                 }
             }
             else
@@ -131,11 +131,11 @@ namespace LorlaRel.RENNORIX
 
                 if( temp < 0.0 )
                 {
-                    temp = -DRAROVEL_CSProjConstants.HALFPI ;
+                    temp = -LorlaRel.RTL.__Global.HALFPI ;
                 }
                 else
                 {
-                    temp = DRAROVEL_CSProjConstants.HALFPI;
+                    temp = LorlaRel.RTL.__Global.HALFPI;
                 }
             }
             else

@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             double x = 0.0, y = 0.0 ;
 
             projectPre( _coords, ref x, ref y ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                  projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                 return ;
             }

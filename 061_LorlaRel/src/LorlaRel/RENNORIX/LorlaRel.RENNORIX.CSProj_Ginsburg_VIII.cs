@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             double tanphor, cosphor, xx ;
 
             projectPre( _coords, ref x, ref y ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                  // An out-of-range input gives the 1.7e+308 sentinel pair instead of map
                  // coordinates.
                  projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;

@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
             double XC, YC ;
 
             projectPre( _coords, ref x, ref y ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                 projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                 return ;
             }

@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
             double x0 = 0.0, y0 = 0.0 ;
 
             projectPre( _coords, ref x0, ref y0 ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                  projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                 return ;
             }
@@ -109,9 +109,9 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     if( y > 0.0 )
-                        y = DRAROVEL_CSProjConstants.HALFPI ;
+                        y = LorlaRel.RTL.__Global.HALFPI ;
                     else
-                        y = -DRAROVEL_CSProjConstants.HALFPI ;
+                        y = -LorlaRel.RTL.__Global.HALFPI ;
                 }
             }
             else
@@ -133,9 +133,9 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     if( y > 0.0 )
-                        y = DRAROVEL_CSProjConstants.HALFPI ;
+                        y = LorlaRel.RTL.__Global.HALFPI ;
                     else
-                        y = -DRAROVEL_CSProjConstants.HALFPI ;
+                        y = -LorlaRel.RTL.__Global.HALFPI ;
                 }
             }
             else

@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX
             M5Hp = FParameters.Custom1 ;
             if( M5Hp <= 0.0 ) {
                 FError = 101 ;
-                Validity = false ;
+                FIsValid = false ;
                 return ;
             }
             M5Hp = 1.0 / M5Hp ;
@@ -36,7 +36,7 @@ namespace LorlaRel.RENNORIX
             temp = Sin( temp ) ;
             if( Abs( Abs( temp ) - 1.0 ) < 1e-10 ) {
                 FError = 101 ;
-                Validity = false ;
+                FIsValid = false ;
                 return ;
             }
             M5Hq = Power( ( 1.0 - temp ) / ( 1.0 + temp ), d5HV ) ;
@@ -87,12 +87,12 @@ namespace LorlaRel.RENNORIX
             double XC, YC ;
 
             projectPre( _coords, ref x, ref y ) ;
-            if( !Validity ) {
+            if( !FIsValid ) {
                 projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                 return ;
             }
 
-            if( Abs( Abs( y ) - DRAROVEL_CSProjConstants.HALFPI ) < 1e-10 )
+            if( Abs( Abs( y ) - LorlaRel.RTL.__Global.HALFPI ) < 1e-10 )
             {
                 YC = 0.0 ;
                 if( y < 0.0 )

@@ -59,22 +59,22 @@ namespace LorlaRel.RENNORIX
 						coneConstant = LorlaRel.RTL.__Global.Sin( centerParallel ) ;
 						cosphi = LorlaRel.RTL.__Global.Cos(delta_Ph) ;
 						rhoCenter = ( coneConstant / cosphi ) + ( cosphi / coneConstant ) ;
-						rhoOrigin = LorlaRel.RTL.__Global.Sqrt( ( rhoCenter - 2 * LorlaRel.RTL.__Global.Sin( Lat0 ) ) / coneConstant ) ;
+						rhoOrigin = LorlaRel.RTL.__Global.Sqrt( ( rhoCenter - 2 * LorlaRel.RTL.__Global.Sin( FLat0 ) ) / coneConstant ) ;
 						break ;
 					case 1: // Murdoch 1
 						rhoCenter = LorlaRel.RTL.__Global.Sin( delta_Ph ) / ( delta_Ph * LorlaRel.RTL.__Global.Tan( centerParallel ) ) + centerParallel ;
-						rhoOrigin = rhoCenter - Lat0 ;
+						rhoOrigin = rhoCenter - FLat0 ;
 						coneConstant = LorlaRel.RTL.__Global.Sin( centerParallel ) ;
 						break ;
 					case 2: // Murdioch 2
 						cosphi = LorlaRel.RTL.__Global.Sqrt( LorlaRel.RTL.__Global.Cos( delta_Ph ) ) ;
 						rhoCenter = cosphi / LorlaRel.RTL.__Global.Tan( centerParallel ) ;
-						rhoOrigin = rhoCenter + LorlaRel.RTL.__Global.Tan( centerParallel - Lat0 ) ;
+						rhoOrigin = rhoCenter + LorlaRel.RTL.__Global.Tan( centerParallel - FLat0 ) ;
 						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) * cosphi ;
 						break ;
 					case 3: // Murdoch 3
 						rhoCenter = delta_Ph / ( LorlaRel.RTL.__Global.Tan( centerParallel ) * LorlaRel.RTL.__Global.Tan(delta_Ph) ) + centerParallel ;
-						rhoOrigin = rhoCenter - Lat0 ;
+						rhoOrigin = rhoCenter - FLat0 ;
 						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) * LorlaRel.RTL.__Global.Sin(delta_Ph) * LorlaRel.RTL.__Global.Tan(delta_Ph) / (delta_Ph * delta_Ph ) ;
 						break ;
 					case 0: // Euler
@@ -84,15 +84,15 @@ namespace LorlaRel.RENNORIX
 						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) * LorlaRel.RTL.__Global.Sin(delta_Ph) / delta_Ph ;
 						delta_Ph *= 0.5 ;
 						rhoCenter = delta_Ph / ( LorlaRel.RTL.__Global.Tan(delta_Ph) * LorlaRel.RTL.__Global.Tan(centerParallel) ) + centerParallel ;
-						rhoOrigin = rhoCenter - Lat0 ;
+						rhoOrigin = rhoCenter - FLat0 ;
 						break ;
 					case 4: // Perspective 
 						coneConstant = LorlaRel.RTL.__Global.Sin(centerParallel) ;
 						cosDelta = LorlaRel.RTL.__Global.Cos(delta_Ph) ;
 						cotCenter = 1 / LorlaRel.RTL.__Global.Tan(centerParallel) ;
-						// sinphi holds Lat0 minus the centre parallel, not a sine. Its tangent is
+						// sinphi holds FLat0 minus the centre parallel, not a sine. Its tangent is
 						// unbounded at 90°, so such an origin marks the projection invalid.
-						if ( LorlaRel.RTL.__Global.Abs( sinphi = Lat0 - centerParallel) - 1e-10 >= half_pi ) {
+						if ( LorlaRel.RTL.__Global.Abs( sinphi = FLat0 - centerParallel) - 1e-10 >= half_pi ) {
 							FError  = 101 ;
 							FIsValid = false ;
 							return ;
@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
 						cosphi = LorlaRel.RTL.__Global.Tan(delta_Ph) ;
 						coneConstant = cosphi * LorlaRel.RTL.__Global.Sin(centerParallel) / delta_Ph ;
 						rhoCenter = delta_Ph / ( cosphi * LorlaRel.RTL.__Global.Tan(centerParallel) ) + centerParallel ;
-						rhoOrigin = rhoCenter - Lat0 ;
+						rhoOrigin = rhoCenter - FLat0 ;
 						break ;
 				}
 				// Validity is keyed to the mean parallel. Both branches pass the same ranges.

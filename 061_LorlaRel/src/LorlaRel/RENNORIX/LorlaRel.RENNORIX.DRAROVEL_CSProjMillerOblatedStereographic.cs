@@ -31,16 +31,16 @@ namespace LorlaRel.RENNORIX
 
             // On an ellipsoid the origin latitude is converted to conformal latitude; on a sphere
             // it is used as is.
-            if ( eccentricitySquared != 0)
+            if ( FEccentricitySq != 0)
             {
-                esphi  = eccentricity * LorlaRel.RTL.__Global.Sin(phi0);
+                esphi  = FEccentricity * LorlaRel.RTL.__Global.Sin(FLat0);
                 // The float literals are widened to double, so 2.0f, .5f and 1.0f give the same
                 // values as their double forms.
-                chio   = 2.0f * LorlaRel.RTL.__Global.ArcTan( LorlaRel.RTL.__Global.Tan((System.Math.PI/2 + phi0) * .5f) *
-                         LorlaRel.RTL.__Global.Power((1.0f - esphi) / (1.0f + esphi), eccentricity / 2.0f)) - System.Math.PI/2;
+                chio   = 2.0f * LorlaRel.RTL.__Global.ArcTan( LorlaRel.RTL.__Global.Tan((System.Math.PI/2 + FLat0) * .5f) *
+                         LorlaRel.RTL.__Global.Power((1.0f - esphi) / (1.0f + esphi), FEccentricity / 2.0f)) - System.Math.PI/2;
             }
             else
-                chio   = phi0;
+                chio   = FLat0;
 
             LorlaRel.RTL.__Global.SinCos(chio ,ref sinChi0 ,ref cosChi0);
 
@@ -116,11 +116,11 @@ namespace LorlaRel.RENNORIX
 
             LorlaRel.RTL.__Global.SinCos(lam ,ref sinlam ,ref coslam );
 
-            esphi  = eccentricity * LorlaRel.RTL.__Global.Sin(phi);
+            esphi  = FEccentricity * LorlaRel.RTL.__Global.Sin(phi);
             // Converts phi to conformal latitude; with zero eccentricity the Power term is 1 and
             // chio equals phi.
-            chio   =  2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((M.PI_half + phi) * .5) *
-                      LorlaRel.RTL.__Global.Power((1.0 - esphi) / (1.0 + esphi), eccentricity * .5)) - M.PI_half;
+            chio   =  2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((LorlaRel.RTL.__Global.HALFPI + phi) * .5) *
+                      LorlaRel.RTL.__Global.Power((1.0 - esphi) / (1.0 + esphi), FEccentricity * .5)) - LorlaRel.RTL.__Global.HALFPI;
 
             LorlaRel.RTL.__Global.SinCos (chio ,ref schio ,ref cchio );
             // Oblique stereographic from the conformal origin; the denominator is 0 only at the
@@ -178,12 +178,12 @@ namespace LorlaRel.RENNORIX
                 rh      = LorlaRel.RTL.__Global.Hypot(zp.r,zp.i)                                     ;
                 chi     = 2.0 * LorlaRel.RTL.__Global.ArcTan(rh * .5)                                ;
                 LorlaRel.RTL.__Global.SinCos(chi ,ref sinchi ,ref coschi )                               ;
-                lam     = lam0;
+                lam     = FLon0;
                 // At the centre rh is 0 and the azimuth is undefined, so the origin itself is
                 // returned.
                 if ( LorlaRel.RTL.__Global.Abs(rh) <= 1e-10 )
                 {
-                    phi = phi0;
+                    phi = FLat0;
                     unprojectPost(ref _coords, lam, phi );
                     return;
                 }
@@ -196,9 +196,9 @@ namespace LorlaRel.RENNORIX
                 {
                     --less_it;
 
-                    esphi   = eccentricity * LorlaRel.RTL.__Global.Sin(t);
-                    cosc    = 2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((M.PI_half + phi) * .5f) *
-                              LorlaRel.RTL.__Global.Power((1.0 + esphi) / (1.0 - esphi), eccentricity * .5f)) - M.PI_half - t;
+                    esphi   = FEccentricity * LorlaRel.RTL.__Global.Sin(t);
+                    cosc    = 2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((LorlaRel.RTL.__Global.HALFPI + phi) * .5f) *
+                              LorlaRel.RTL.__Global.Power((1.0 + esphi) / (1.0 - esphi), FEccentricity * .5f)) - LorlaRel.RTL.__Global.HALFPI - t;
                     t     += cosc;
                 }
                 while ( LorlaRel.RTL.__Global.Abs(cosc) > 1e-10 && less_it != 0);

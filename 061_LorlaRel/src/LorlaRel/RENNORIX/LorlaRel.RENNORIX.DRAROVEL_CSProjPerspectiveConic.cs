@@ -40,7 +40,7 @@ namespace LorlaRel.RENNORIX
 			// 1.303.
 			FParameters.StandardParallel_1 = LorlaRel.RTL.__Global.DegToRad(  29.5 ) ;
 			FParameters.StandardParallel_2 = LorlaRel.RTL.__Global.DegToRad(  45.5 ) ;
-			// projCase must be set before the call below. If Lat0 lies 90° or more from the centre
+			// projCase must be set before the call below. If FLat0 lies 90° or more from the centre
 			// parallel, that call sets FError 101 and marks the projection invalid.
 			projCase = 4 ;
 			datumChanged();
