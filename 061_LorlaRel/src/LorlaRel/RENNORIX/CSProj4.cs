@@ -27,10 +27,10 @@ namespace LorlaRel.RENNORIX {
 			this.FParameters.CentralMeridian = LorlaRel.RTL.__Global.DegToRad( -165 );
 			this.FParameters.LatitudeOfOrigin = LorlaRel.RTL.__Global.DegToRad( -10 );
 			// Three coefficients; the middle one is zero so that the last keeps index 2.
-			System.Array.Resize( ref X5tE, 3 );
-			X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.721316, 0 );
-			X5tE[1] = LorlaRel.RTL.__Global.mT8( 0, 0 );
-			X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.0088162, -0.00617325 );
+			System.Array.Resize( ref coefficients, 3 );
+			coefficients[0] = LorlaRel.RTL.__Global.mT8( 0.721316, 0 );
+			coefficients[1] = LorlaRel.RTL.__Global.mT8( 0, 0 );
+			coefficients[2] = LorlaRel.RTL.__Global.mT8( -0.0088162, -0.00617325 );
 			// datumChanged runs last, after the coefficients, the central meridian and the origin
 			// latitude are set. Its validity area and cached values depend on them.
 			this.datumChanged();
@@ -60,16 +60,16 @@ namespace LorlaRel.RENNORIX {
 		protected internal override void datumChanged(){
 			base.datumChanged(  );
 			// This is always spherical: FEccentricitySq is forced to zero and the radius is fixed at 6370997
-			// m whatever the datum says. y5Pb is its reciprocal, about 1.5696e-7.
+			// m whatever the datum says. FRecipSemiMajor is its reciprocal, about 1.5696e-7.
 			FEccentricitySq = 0;
-			X5RQ = 6370997;
-			y5Pb =(  1 / X5RQ );
+			FSemiMajor = 6370997;
+			FRecipSemiMajor =(  1 / FSemiMajor );
 			FOneEs = 0;
 			FRecipOneEs = 0;
 			// The sine and cosine of the origin latitude are cached after the radius is reset,
 			// because base.datumChanged runs first and could leave other values.
 			var T = FLat0;
-			LorlaRel.RTL.__Global.SinCos(T, ref J5tI, ref F5tY);
+			LorlaRel.RTL.__Global.SinCos(T, ref sinChi0, ref cosChi0);
 			this.set_Validity(FParameters.CentralMeridian,0.785223630472249, FParameters.LatitudeOfOrigin,0.785223630472249);
 		}
 		public DRAROVEL_CSProjGS48(int _epsg, String _wkt):base(  _epsg, _wkt){
@@ -84,12 +84,12 @@ namespace LorlaRel.RENNORIX {
 			this.FParameters.LatitudeOfOrigin = LorlaRel.RTL.__Global.DegToRad( 39 );
 			// Five complex coefficients are used; the zero pairs at indexes 1 and 3 are still
 			// needed so that each coefficient keeps its position.
-			System.Array.Resize( ref X5tE, 5 );
-			X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.98879, 0 );
-			X5tE[1] = LorlaRel.RTL.__Global.mT8( 0, 0 );
-			X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.050909, 0 );
-			X5tE[3] = LorlaRel.RTL.__Global.mT8( 0, 0 );
-			X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.075528, 0 );
+			System.Array.Resize( ref coefficients, 5 );
+			coefficients[0] = LorlaRel.RTL.__Global.mT8( 0.98879, 0 );
+			coefficients[1] = LorlaRel.RTL.__Global.mT8( 0, 0 );
+			coefficients[2] = LorlaRel.RTL.__Global.mT8( -0.050909, 0 );
+			coefficients[3] = LorlaRel.RTL.__Global.mT8( 0, 0 );
+			coefficients[4] = LorlaRel.RTL.__Global.mT8( 0.075528, 0 );
 			this.datumChanged();
 		}
 		public override DRAROVEL_CSProjAbstract CreateCopy(  ){
@@ -116,48 +116,48 @@ namespace LorlaRel.RENNORIX {
 			base.datumChanged(  );
 			// The array is resized to ten entries before either branch fills it, since
 			// base.datumChanged may leave a different length.
-			System.Array.Resize( ref X5tE, 10 );
+			System.Array.Resize( ref coefficients, 10 );
 			Double slca, psi;
 			// A nonzero FEccentricitySq after base.datumChanged selects the ellipsoidal coefficient set. That
 			// branch also overwrites the radius and FEccentricitySq itself, so the datum's own ellipsoid
 			// values are replaced here.
 			if( FEccentricitySq !=0.0 ){
-				X5RQ = 6378206.4;
+				FSemiMajor = 6378206.4;
 				FEccentricitySq = 0.00676866;
 				FEccentricity = LorlaRel.RTL.__Global.Sqrt(FEccentricitySq);
-				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9827497, 0 );
-				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0210669, 0.0053804 );
-				X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.1031415, -0.0571664 );
-				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0323337, -0.0322847 );
-				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0502303, 0.1211983 );
-				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.0251805, 0.0895678 );
-				X5tE[6] = LorlaRel.RTL.__Global.mT8( -0.0012315, -0.1416121 );
-				X5tE[7] = LorlaRel.RTL.__Global.mT8( 0.0072202, -0.1317091 );
-				X5tE[8] = LorlaRel.RTL.__Global.mT8( -0.0194029, 0.0759677 );
-				X5tE[9] = LorlaRel.RTL.__Global.mT8( -0.0210072, 0.0834037 );
+				coefficients[0] = LorlaRel.RTL.__Global.mT8( 0.9827497, 0 );
+				coefficients[1] = LorlaRel.RTL.__Global.mT8( 0.0210669, 0.0053804 );
+				coefficients[2] = LorlaRel.RTL.__Global.mT8( -0.1031415, -0.0571664 );
+				coefficients[3] = LorlaRel.RTL.__Global.mT8( -0.0323337, -0.0322847 );
+				coefficients[4] = LorlaRel.RTL.__Global.mT8( 0.0502303, 0.1211983 );
+				coefficients[5] = LorlaRel.RTL.__Global.mT8( 0.0251805, 0.0895678 );
+				coefficients[6] = LorlaRel.RTL.__Global.mT8( -0.0012315, -0.1416121 );
+				coefficients[7] = LorlaRel.RTL.__Global.mT8( 0.0072202, -0.1317091 );
+				coefficients[8] = LorlaRel.RTL.__Global.mT8( -0.0194029, 0.0759677 );
+				coefficients[9] = LorlaRel.RTL.__Global.mT8( -0.0210072, 0.0834037 );
 				// slca = e * sin(lat0) feeds the conformal latitude of the origin. The result psi,
-				// not the geodetic latitude, is what supplies J5tI and F5tY below.
+				// not the geodetic latitude, is what supplies sinChi0 and cosChi0 below.
 				slca = FEccentricity * LorlaRel.RTL.__Global.Sin(FLat0);
 				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + FLat0) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (FEccentricity * 0.5))) - 1.5707963267948966;
 			} else {
-				X5RQ = 6370997;
-				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.984299, 0 );
-				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0211642, 0.0037608 );
-				X5tE[2] = LorlaRel.RTL.__Global.mT8( -0.1036018, -0.0575102 );
-				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0329095, -0.0320119 );
-				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0499471, 0.1223335 );
-				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.026046, 0.0899805 );
-				X5tE[6] = LorlaRel.RTL.__Global.mT8( 0.0007388, -0.1435792 );
-				X5tE[7] = LorlaRel.RTL.__Global.mT8( 0.0075848, -0.1334108 );
-				X5tE[8] = LorlaRel.RTL.__Global.mT8( -0.0216473, 0.0776645 );
-				X5tE[9] = LorlaRel.RTL.__Global.mT8( -0.0225161, 0.0853673 );
+				FSemiMajor = 6370997;
+				coefficients[0] = LorlaRel.RTL.__Global.mT8( 0.984299, 0 );
+				coefficients[1] = LorlaRel.RTL.__Global.mT8( 0.0211642, 0.0037608 );
+				coefficients[2] = LorlaRel.RTL.__Global.mT8( -0.1036018, -0.0575102 );
+				coefficients[3] = LorlaRel.RTL.__Global.mT8( -0.0329095, -0.0320119 );
+				coefficients[4] = LorlaRel.RTL.__Global.mT8( 0.0499471, 0.1223335 );
+				coefficients[5] = LorlaRel.RTL.__Global.mT8( 0.026046, 0.0899805 );
+				coefficients[6] = LorlaRel.RTL.__Global.mT8( 0.0007388, -0.1435792 );
+				coefficients[7] = LorlaRel.RTL.__Global.mT8( 0.0075848, -0.1334108 );
+				coefficients[8] = LorlaRel.RTL.__Global.mT8( -0.0216473, 0.0776645 );
+				coefficients[9] = LorlaRel.RTL.__Global.mT8( -0.0225161, 0.0853673 );
 				// On the sphere the conformal latitude equals the geodetic one, so the origin
 				// latitude is used as given.
 				psi = FLat0;
 			} 
 			FOneEs = 0;
 			FRecipOneEs = FOneEs;
-			LorlaRel.RTL.__Global.SinCos(psi, ref J5tI, ref F5tY);
+			LorlaRel.RTL.__Global.SinCos(psi, ref sinChi0, ref cosChi0);
 			this.set_Validity(FParameters.CentralMeridian,0.610690705272816, FParameters.LatitudeOfOrigin,0.610690705272816);
 		}
 		public DRAROVEL_CSProjGS50(int _epsg, String _wkt):base(  _epsg, _wkt){
@@ -196,33 +196,33 @@ namespace LorlaRel.RENNORIX {
 			base.datumChanged(  );
 			// Ten slots are allocated, but only six are filled here. Whatever the remaining four
 			// slots hold is left as it is.
-			System.Array.Resize( ref X5tE, 10 );
+			System.Array.Resize( ref coefficients, 10 );
 			Double slca, psi;
 			if( FEccentricitySq !=0.0 ){
-				X5RQ = 6378206.4;
+				FSemiMajor = 6378206.4;
 				FEccentricitySq = 0.00676866;
 				FEccentricity = LorlaRel.RTL.__Global.Sqrt(FEccentricitySq);
-				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9945303, 0 );
-				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0052083, -0.0027404 );
-				X5tE[2] = LorlaRel.RTL.__Global.mT8( 0.0072721, 0.0048181 );
-				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0151089, -0.1932526 );
-				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0642675, -0.1381226 );
-				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.3582802, -0.2884586 );
+				coefficients[0] = LorlaRel.RTL.__Global.mT8( 0.9945303, 0 );
+				coefficients[1] = LorlaRel.RTL.__Global.mT8( 0.0052083, -0.0027404 );
+				coefficients[2] = LorlaRel.RTL.__Global.mT8( 0.0072721, 0.0048181 );
+				coefficients[3] = LorlaRel.RTL.__Global.mT8( -0.0151089, -0.1932526 );
+				coefficients[4] = LorlaRel.RTL.__Global.mT8( 0.0642675, -0.1381226 );
+				coefficients[5] = LorlaRel.RTL.__Global.mT8( 0.3582802, -0.2884586 );
 				slca = FEccentricity * LorlaRel.RTL.__Global.Sin(FLat0);
 				psi = 2 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((1.5707963267948966 + FLat0) * 0.5) * LorlaRel.RTL.__Global.Power(((1 - slca) / (1 + slca)) , (FEccentricity * 0.5))) - 1.5707963267948966;
 			} else {
-				X5RQ = 6370997;
-				X5tE[0] = LorlaRel.RTL.__Global.mT8( 0.9972523, 0 );
-				X5tE[1] = LorlaRel.RTL.__Global.mT8( 0.0052513, -0.0041175 );
-				X5tE[2] = LorlaRel.RTL.__Global.mT8( 0.0074606, 0.0048125 );
-				X5tE[3] = LorlaRel.RTL.__Global.mT8( -0.0153783, -0.1968253 );
-				X5tE[4] = LorlaRel.RTL.__Global.mT8( 0.0636871, -0.1408027 );
-				X5tE[5] = LorlaRel.RTL.__Global.mT8( 0.3660976, -0.2937382 );
+				FSemiMajor = 6370997;
+				coefficients[0] = LorlaRel.RTL.__Global.mT8( 0.9972523, 0 );
+				coefficients[1] = LorlaRel.RTL.__Global.mT8( 0.0052513, -0.0041175 );
+				coefficients[2] = LorlaRel.RTL.__Global.mT8( 0.0074606, 0.0048125 );
+				coefficients[3] = LorlaRel.RTL.__Global.mT8( -0.0153783, -0.1968253 );
+				coefficients[4] = LorlaRel.RTL.__Global.mT8( 0.0636871, -0.1408027 );
+				coefficients[5] = LorlaRel.RTL.__Global.mT8( 0.3660976, -0.2937382 );
 				psi = FLat0;
 			} 
 			FOneEs = 0;
 			FRecipOneEs = FOneEs;
-			LorlaRel.RTL.__Global.SinCos(psi, ref J5tI, ref F5tY);
+			LorlaRel.RTL.__Global.SinCos(psi, ref sinChi0, ref cosChi0);
 			this.set_Validity(FParameters.CentralMeridian,0.3488913174736665, FParameters.LatitudeOfOrigin,0.3488913174736665, -1.570621793869697,1.570621793869697);
 		}
 		public DRAROVEL_CSProjModifiedStererographicsForAlaska(int _epsg, String _wkt):base(  _epsg, _wkt){

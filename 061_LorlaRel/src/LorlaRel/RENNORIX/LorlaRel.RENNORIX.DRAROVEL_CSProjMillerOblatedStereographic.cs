@@ -20,6 +20,54 @@ namespace LorlaRel.RENNORIX
         internal double cosChi0 ;
         internal double sinChi0 ;
 
+        /// <summary>
+        /// Complex polynomial z*(C[0] + z*(C[1] + ... + z*C[n-1])) by Horner's rule, n being the
+        /// number of coefficients.
+        /// </summary>
+        internal static DRAROVEL_Complex zpoly1( DRAROVEL_Complex _z, DRAROVEL_Complex[] _c )
+        {
+            DRAROVEL_Complex a = _c[ _c.Length - 1 ] ;
+            double t ;
+            for ( int k = _c.Length - 2 ; k >= 0 ; k-- )
+            {
+                t   = a.r ;
+                a.r = _c[ k ].r + _z.r * t   - _z.i * a.i ;
+                a.i = _c[ k ].i + _z.r * a.i + _z.i * t ;
+            }
+            t   = a.r ;
+            a.r = _z.r * t   - _z.i * a.i ;
+            a.i = _z.r * a.i + _z.i * t ;
+            return a ;
+        }
+
+        /// <summary>
+        /// Same polynomial as zpoly1; _der receives its derivative C[0] + 2*C[1]*z + ... (the
+        /// Newton step of the inverse divides by it).
+        /// </summary>
+        internal static DRAROVEL_Complex zpolyd1( DRAROVEL_Complex _z, DRAROVEL_Complex[] _c, ref DRAROVEL_Complex _der )
+        {
+            DRAROVEL_Complex a = _c[ _c.Length - 1 ] ;
+            DRAROVEL_Complex b = default( DRAROVEL_Complex ) ;
+            double t ;
+            for ( int k = _c.Length - 2 ; k >= 0 ; k-- )
+            {
+                t   = b.r ;
+                b.r = a.r + _z.r * t   - _z.i * b.i ;
+                b.i = a.i + _z.r * b.i + _z.i * t ;
+                t   = a.r ;
+                a.r = _c[ k ].r + _z.r * t   - _z.i * a.i ;
+                a.i = _c[ k ].i + _z.r * a.i + _z.i * t ;
+            }
+            t   = b.r ;
+            b.r = a.r + _z.r * t   - _z.i * b.i ;
+            b.i = a.i + _z.r * b.i + _z.i * t ;
+            t   = a.r ;
+            a.r = _z.r * t   - _z.i * a.i ;
+            a.i = _z.r * a.i + _z.i * t ;
+            _der = b ;
+            return a ;
+        }
+
         #endregion
 
         #region protected
