@@ -55,7 +55,7 @@ namespace LorlaRel.RENNORIX
         internal DRAROVEL_PenStyle __getStyle()
         {
           var prms = this;
-          return __Global.EvaluateStyle(
+          return __Global.GetFieldPen(
                    Shape, prms.linestyle, prms.linestyleEx
                  );
         }
@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
         internal double __getSymbolRotate()
         {
           var prms = this;
-          return __Global.EvaluateRotate(
+          return __Global.GetFieldAngle(
                   Shape, prms.symbolrotate, prms.symbolrotateEx
                  );
         }
@@ -112,7 +112,7 @@ namespace LorlaRel.RENNORIX
         internal string __getStyleAsText()
         {
            var prms = this;
-           return __Global.EvaluateStyleAsText( Symbol,
+           return __Global.YV4( Symbol,
                     linestyleString, Style, linestyleEx
                   );
         }
@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
           var sty = Style;
           try
           {
-             __Global.EvaluateSmartStyle(
+             __Global.YV9(
                oCfgBkp,
                this, _value,
                ref sym, ref sty, ref linestyleEx, true
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
         internal int __getWidth()
         {
           var prms = this;
-          return __Global.EvaluateWidth(
+          return __Global.GetFieldSize(
                    Shape, prms.width, prms.widthEx
                  );
         }
@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX
         internal string __getWidthAsText()
         {
            var prms = this;
-           return __Global.EvaluateIntAsText(
+           return __Global.ConstructParamSize(
                     widthString, prms.Width, widthEx
                   );
         }
@@ -202,7 +202,7 @@ namespace LorlaRel.RENNORIX
           int val = prms.Width;
           try
           {
-               __Global.EvaluateInt(
+               __Global.ParseParamSize(
                  this, _value, ref val, ref widthEx
                );
                // A bound width skips the Width setter, because setWidth would free widthEx and
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX
         internal string __getSymbolGapAsText()
         {
            var prms = this;
-           return __Global.EvaluateIntAsText(
+           return __Global.ConstructParamSize(
                     symbolgapString, symbolgap, null
                   );
         }
@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX
           int val = prms.SymbolGap;
           try
           {
-               __Global.EvaluateInt(
+               __Global.ParseParamSizeOnly(
                  this, _value, ref val
                );
                // setSymbolGap clears symbolgapString, so this must come before the text assignment
@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX
         internal string __getSymbolRotateAsText()
         {
            var prms = this;
-           return __Global.EvaluateFloatAsText( prms.SymbolRotate,
+           return __Global.ConstructParamAngle( prms.SymbolRotate,
                                                 symbolrotateString,
                                                 symbolrotateEx
                                                );
@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX
           double val = prms.SymbolRotate;
           try
           {
-               __Global.EvaluateFloat(
+               __Global.ParseParamAngle(
                  this, _value, ref val, ref symbolrotateEx
                );
                // Calling the SymbolRotate setter here would free symbolrotateEx, which the parse
@@ -306,21 +306,21 @@ namespace LorlaRel.RENNORIX
           DRAROVEL_ParamsVector result = this;
 
           DRAROVEL_ParamsSectionVector lb_section;
-          if ( ( prms.Custom != null ) && ( ( ( DRAROVEL_ParamsSectionVector ) prms.Custom ).sectionValue != null ) )
+          if ( ( prms.owner != null ) && ( ( ( DRAROVEL_ParamsSectionVector ) prms.owner ).FShape != null ) )
           {
-            lb_section = prms.getValueSection();
+            lb_section = ( ( DRAROVEL_ParamsSectionVector ) prms.owner ).getLocalParams();
             // The copy is made lazily on first write, so value sections that are only read never
             // get a copy of their own.
-            if ( lb_section.custom == null )
+            if ( lb_section.oLine == null )
             {
                 // The copy starts as a clone of this object, so settings not yet changed in the
                 // value section keep their inherited values.
-                lb_section.custom = ( DRAROVEL_ParamsLine ) prms.CreateCopy();
+                lb_section.oLine = ( DRAROVEL_ParamsLine ) prms.CreateCopy();
                 // The copy is re-parented to the value section so that later lookups such as
                 // GetRoot start from that section.
-                lb_section.custom.Parent = lb_section;
+                lb_section.oLine.Parent = lb_section;
             }
-            result = lb_section.custom ;
+            result = lb_section.oLine ;
           }
 
           return result;
@@ -392,6 +392,20 @@ namespace LorlaRel.RENNORIX
             base.doDestroy();
         }
 
+        // Place of this instance in a list; -1 until it is placed there.
+        internal int internalIndex ;
+
+        // Setters that __Global.cVC hands the bitmaps read from a configuration to.
+        internal void loadBitmap( DRAROVEL_Bitmap _bitmap )
+        {
+            Bitmap = _bitmap ;
+        }
+
+        internal void loadOBitmap( DRAROVEL_Bitmap _bitmap )
+        {
+            OutlineBitmap = _bitmap ;
+        }
+
         /// <summary>
         /// Defaults: solid black line of width 1, no symbol, gap 0, rotation 0, and every text form
         /// empty, so the fixed values apply.
@@ -400,26 +414,26 @@ namespace LorlaRel.RENNORIX
         {
             linestyle            = DRAROVEL_PenStyle.Solid       ;
             linestyleString      = ""                        ;
-            color                = DRAROVEL_Color.Black          ;
+            FColor               = DRAROVEL_Color.Black          ;
             width                = 1                         ;
             widthString          = ""                        ;
-            brushstyle           = DRAROVEL_BrushStyle.Solid     ;
+            FPattern             = DRAROVEL_BrushStyle.Solid     ;
             symbol               = null                      ;
             symbolgap            = 0                         ;
             symbolrotate         = 0d                        ;
             symbolrotateString   = ""                        ;
-            outlinestyle         = DRAROVEL_PenStyle.Solid       ;
+            FOutlineStyle        = DRAROVEL_PenStyle.Solid       ;
             FOutlineStyleAsText   = ""                        ;
-            outlinewidth         = 0                         ;
+            FOutlineWidth        = 0                         ;
             FOutlineWidthAsText   = ""                        ;
-            outlinecolor         = DRAROVEL_Color.Gray           ;
-            outlinetransparency  = DRAROVEL_Color.Crazy          ;
-            outlinebrushstyle    = DRAROVEL_BrushStyle.Solid     ;
-            offsetx              = 0                         ;
+            FOutlineColor        = DRAROVEL_Color.Gray           ;
+            FOutlineBackcolor    = DRAROVEL_Color.Crazy          ;
+            FOutlinePattern      = DRAROVEL_BrushStyle.Solid     ;
+            FOffsetX             = 0                         ;
             FOffsetXAsText        = ""                        ;
-            offsety              = 0                         ;
+            FOffsetY             = 0                         ;
             FOffsetYAsText        = ""                        ;
-            offsetposition       = DRAROVEL_OffsetPosition.DownRight;
+            FOffsetPosition      = DRAROVEL_OffsetPosition.DownRight;
             // An internal index of -1 marks this instance as not yet placed in a list.
             internalIndex        = -1                        ;
         }
@@ -449,7 +463,7 @@ namespace LorlaRel.RENNORIX
           oCfgBkp = _cfg as DRAROVEL_Config;
           // Typed format: each fixed value is read first and then its field binding, and the
           // binding read also restores the matching text field.
-          if ( __Global.CfgLoad820( _cfg ) )
+          if ( __Global.kVx( _cfg ) )
           {
               // Assigning Style through the setter frees linestyleEx, so the binding is read
               // afterwards. Reversing the order would drop a loaded binding.
@@ -467,8 +481,8 @@ namespace LorlaRel.RENNORIX
               // Only the binding is kept for colors. The text passed out lands in the local fld,
               // which is discarded.
               DRAROVEL_ParamsField.readFromConfig( this, ref FColorField, _cfg, "Line.ColorEx", FColorField, ref fld );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadBitmap ),
+              __Global.cVC ( cfg,
+                                            loadBitmap,
                                             "Line.Bitmap",
                                             prms.Bitmap
                                            );
@@ -497,8 +511,8 @@ namespace LorlaRel.RENNORIX
                         cfg.ReadColor   ( "Line.OutlineColor",
                                            prms.OutlineColor       );
               DRAROVEL_ParamsField.readFromConfig( this, ref FOutlineColorField, _cfg, "Line.OutlineColorEx", FOutlineColorField, ref fld );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadOBitmap ),
+              __Global.cVC ( cfg,
+                                            loadOBitmap,
                                             "Line.OutlineBitmap",
                                              OutlineBitmap
                                            );
@@ -557,7 +571,7 @@ namespace LorlaRel.RENNORIX
 
           // Text format: each setting is read as its text form and parsed by the AsText setters.
           // When both formats apply, these reads run last and override the typed values above.
-          if ( __Global.CfgLoad810(_cfg) )
+          if ( __Global.JVl(_cfg) )
           {
               prms.StyleAsText               = cfg.ReadString   ( "Line.Style"             ,
                                        prms.StyleAsText             );
@@ -565,8 +579,8 @@ namespace LorlaRel.RENNORIX
                                        prms.WidthAsText             );
               prms.ColorAsText               = cfg.ReadString   ( "Line.Color"             ,
                                        prms.ColorAsText             );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadBitmap ),
+              __Global.cVC ( cfg,
+                                            loadBitmap,
                                             "Line.Bitmap",
                                              prms.Bitmap
                                            );
@@ -590,8 +604,8 @@ namespace LorlaRel.RENNORIX
                                        prms.OffsetYAsText            );
               prms.OffsetPosition            = cfg.ReadOffsetPosition( "Line.OffsetPosition",
                                               prms.OffsetPosition          );
-              __Global.CfgReadBitmapInfo ( cfg,
-                                            new GisLoadBitmapInfo( loadOBitmap ),
+              __Global.cVC ( cfg,
+                                            loadOBitmap,
                                             "Line.OutlineBitmap",
                                              OutlineBitmap
                                            );
@@ -631,7 +645,7 @@ namespace LorlaRel.RENNORIX
           var cfg = _cfg as DRAROVEL_Config;
           // Typed format writes each fixed value and then its binding, in the same key order that
           // LoadFromConfig reads.
-          if ( __Global.CfgSave820( _cfg ) )
+          if ( __Global.kVx( _cfg ) )
           {
                  cfg.WritePen     ( "Line.Style",
                                     prms.Style,
@@ -728,7 +742,7 @@ namespace LorlaRel.RENNORIX
 
           // The text format saves each setting as its AsText form, so field expressions are kept
           // as text.
-          if ( __Global.CfgSave810(_cfg) )
+          if ( __Global.JVl(_cfg) )
           {
                  cfg.WriteStyle    ( "Line.Style"               ,
                                   prms.StyleAsText            ,
