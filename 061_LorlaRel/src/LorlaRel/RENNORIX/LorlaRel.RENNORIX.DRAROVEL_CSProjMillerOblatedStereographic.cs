@@ -20,6 +20,54 @@ namespace LorlaRel.RENNORIX
         internal double cosChi0 ;
         internal double sinChi0 ;
 
+        /// <summary>
+        /// Complex polynomial z*(C[0] + z*(C[1] + ... + z*C[n-1])) by Horner's rule, n being the
+        /// number of coefficients.
+        /// </summary>
+        internal static DRAROVEL_Complex zpoly1( DRAROVEL_Complex _z, DRAROVEL_Complex[] _c )
+        {
+            DRAROVEL_Complex a = _c[ _c.Length - 1 ] ;
+            double t ;
+            for ( int k = _c.Length - 2 ; k >= 0 ; k-- )
+            {
+                t   = a.r ;
+                a.r = _c[ k ].r + _z.r * t   - _z.i * a.i ;
+                a.i = _c[ k ].i + _z.r * a.i + _z.i * t ;
+            }
+            t   = a.r ;
+            a.r = _z.r * t   - _z.i * a.i ;
+            a.i = _z.r * a.i + _z.i * t ;
+            return a ;
+        }
+
+        /// <summary>
+        /// Same polynomial as zpoly1; _der receives its derivative C[0] + 2*C[1]*z + ... (the
+        /// Newton step of the inverse divides by it).
+        /// </summary>
+        internal static DRAROVEL_Complex zpolyd1( DRAROVEL_Complex _z, DRAROVEL_Complex[] _c, ref DRAROVEL_Complex _der )
+        {
+            DRAROVEL_Complex a = _c[ _c.Length - 1 ] ;
+            DRAROVEL_Complex b = default( DRAROVEL_Complex ) ;
+            double t ;
+            for ( int k = _c.Length - 2 ; k >= 0 ; k-- )
+            {
+                t   = b.r ;
+                b.r = a.r + _z.r * t   - _z.i * b.i ;
+                b.i = a.i + _z.r * b.i + _z.i * t ;
+                t   = a.r ;
+                a.r = _c[ k ].r + _z.r * t   - _z.i * a.i ;
+                a.i = _c[ k ].i + _z.r * a.i + _z.i * t ;
+            }
+            t   = b.r ;
+            b.r = a.r + _z.r * t   - _z.i * b.i ;
+            b.i = a.i + _z.r * b.i + _z.i * t ;
+            t   = a.r ;
+            a.r = _z.r * t   - _z.i * a.i ;
+            a.i = _z.r * a.i + _z.i * t ;
+            _der = b ;
+            return a ;
+        }
+
         #endregion
 
         #region protected
@@ -31,16 +79,16 @@ namespace LorlaRel.RENNORIX
 
             // On an ellipsoid the origin latitude is converted to conformal latitude; on a sphere
             // it is used as is.
-            if ( eccentricitySquared != 0)
+            if ( FEccentricitySq != 0)
             {
-                esphi  = eccentricity * LorlaRel.RTL.__Global.Sin(phi0);
+                esphi  = FEccentricity * LorlaRel.RTL.__Global.Sin(FLat0);
                 // The float literals are widened to double, so 2.0f, .5f and 1.0f give the same
                 // values as their double forms.
-                chio   = 2.0f * LorlaRel.RTL.__Global.ArcTan( LorlaRel.RTL.__Global.Tan((System.Math.PI/2 + phi0) * .5f) *
-                         LorlaRel.RTL.__Global.Power((1.0f - esphi) / (1.0f + esphi), eccentricity / 2.0f)) - System.Math.PI/2;
+                chio   = 2.0f * LorlaRel.RTL.__Global.ArcTan( LorlaRel.RTL.__Global.Tan((System.Math.PI/2 + FLat0) * .5f) *
+                         LorlaRel.RTL.__Global.Power((1.0f - esphi) / (1.0f + esphi), FEccentricity / 2.0f)) - System.Math.PI/2;
             }
             else
-                chio   = phi0;
+                chio   = FLat0;
 
             LorlaRel.RTL.__Global.SinCos(chio ,ref sinChi0 ,ref cosChi0);
 
@@ -116,11 +164,11 @@ namespace LorlaRel.RENNORIX
 
             LorlaRel.RTL.__Global.SinCos(lam ,ref sinlam ,ref coslam );
 
-            esphi  = eccentricity * LorlaRel.RTL.__Global.Sin(phi);
+            esphi  = FEccentricity * LorlaRel.RTL.__Global.Sin(phi);
             // Converts phi to conformal latitude; with zero eccentricity the Power term is 1 and
             // chio equals phi.
-            chio   =  2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((M.PI_half + phi) * .5) *
-                      LorlaRel.RTL.__Global.Power((1.0 - esphi) / (1.0 + esphi), eccentricity * .5)) - M.PI_half;
+            chio   =  2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((LorlaRel.RTL.__Global.HALFPI + phi) * .5) *
+                      LorlaRel.RTL.__Global.Power((1.0 - esphi) / (1.0 + esphi), FEccentricity * .5)) - LorlaRel.RTL.__Global.HALFPI;
 
             LorlaRel.RTL.__Global.SinCos (chio ,ref schio ,ref cchio );
             // Oblique stereographic from the conformal origin; the denominator is 0 only at the
@@ -178,12 +226,12 @@ namespace LorlaRel.RENNORIX
                 rh      = LorlaRel.RTL.__Global.Hypot(zp.r,zp.i)                                     ;
                 chi     = 2.0 * LorlaRel.RTL.__Global.ArcTan(rh * .5)                                ;
                 LorlaRel.RTL.__Global.SinCos(chi ,ref sinchi ,ref coschi )                               ;
-                lam     = lam0;
+                lam     = FLon0;
                 // At the centre rh is 0 and the azimuth is undefined, so the origin itself is
                 // returned.
                 if ( LorlaRel.RTL.__Global.Abs(rh) <= 1e-10 )
                 {
-                    phi = phi0;
+                    phi = FLat0;
                     unprojectPost(ref _coords, lam, phi );
                     return;
                 }
@@ -196,9 +244,9 @@ namespace LorlaRel.RENNORIX
                 {
                     --less_it;
 
-                    esphi   = eccentricity * LorlaRel.RTL.__Global.Sin(t);
-                    cosc    = 2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((M.PI_half + phi) * .5f) *
-                              LorlaRel.RTL.__Global.Power((1.0 + esphi) / (1.0 - esphi), eccentricity * .5f)) - M.PI_half - t;
+                    esphi   = FEccentricity * LorlaRel.RTL.__Global.Sin(t);
+                    cosc    = 2.0 * LorlaRel.RTL.__Global.ArcTan(LorlaRel.RTL.__Global.Tan((LorlaRel.RTL.__Global.HALFPI + phi) * .5f) *
+                              LorlaRel.RTL.__Global.Power((1.0 + esphi) / (1.0 - esphi), FEccentricity * .5f)) - LorlaRel.RTL.__Global.HALFPI - t;
                     t     += cosc;
                 }
                 while ( LorlaRel.RTL.__Global.Abs(cosc) > 1e-10 && less_it != 0);
@@ -213,7 +261,7 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                FError = DRAROVEL_CSProjError.csPrjError100;
+                FError = 100;
                 unprojectPost(ref _coords, 1.7e+308, 1.7e+308 );
                 return;
             }
