@@ -711,7 +711,7 @@ internal class SelectionController : CommandElement
         BeldaTorTextPosition sp = null, ep = null;
         if (range != null)
         {
-            range.GetPositions(ref sp, ref ep);
+            range.GetPositions(out sp, out ep);
         }
 
         if (sp == null || ep == null)

@@ -67,7 +67,7 @@ namespace C1.Util.DX.Direct2D
     }
 
     /// <summary>Draws into a GDI+ bitmap or window surface (the render target of this stand-in).</summary>
-    public partial class DeviceContext : ComObject
+    public partial class DeviceContext : RenderTarget
     {
         private Bitmap1 target;
         private Graphics drawing;
@@ -266,7 +266,25 @@ namespace C1.Util.DX.Direct2D
         }
     }
 
-    public partial class SolidColorBrush : ComObject
+    /// <summary>What a shape is painted with; only the solid colour brush below is made here.</summary>
+    public abstract class Brush : ComObject
+    {
+    }
+
+    /// <summary>The brush's opacity and transform; the stand-in keeps neither (brushes are solid and opaque).</summary>
+    public struct BrushProperties
+    {
+    }
+
+    /// <summary>A surface that draws shapes; the device context is the only one made here.</summary>
+    public abstract class RenderTarget : ComObject
+    {
+        public abstract void FillRectangle(RectF rect, Brush brush);
+
+        public abstract void DrawLine(Point2F point0, Point2F point1, Brush brush, float strokeWidth = 1f, object strokeStyle = null);
+    }
+
+    public partial class SolidColorBrush : Brush
     {
         internal SolidColorBrush(ColorF color)
         {

@@ -28,6 +28,15 @@ namespace C1.Util.DX
             return new Matrix3x2 { M11 = scale, M22 = scale };
         }
 
+        /// <summary>A turn by the angle in degrees about the origin (clockwise on a screen, where y runs down).</summary>
+        public static Matrix3x2 Rotation(float angle)
+        {
+            double radians = angle * Math.PI / 180.0;
+            float cos = (float)Math.Cos(radians);
+            float sin = (float)Math.Sin(radians);
+            return new Matrix3x2 { M11 = cos, M12 = sin, M21 = -sin, M22 = cos };
+        }
+
         public static Matrix3x2 Translation(float x, float y)
         {
             return new Matrix3x2 { M11 = 1f, M22 = 1f, M31 = x, M32 = y };
@@ -85,6 +94,13 @@ namespace C1.Util.DX
         public float X { get; set; }
 
         public float Y { get; set; }
+
+        public float DistanceSquared(Point2F other)
+        {
+            float dx = other.X - X;
+            float dy = other.Y - Y;
+            return dx * dx + dy * dy;
+        }
     }
 }
 
@@ -130,11 +146,11 @@ namespace C1.Util.DX.Direct2D
             Clear(color ?? new ColorF(0f, 0f, 0f, 0f));
         }
 
-        public void FillRectangle(RectF rect, SolidColorBrush brush)
+        public override void FillRectangle(RectF rect, Brush brush)
         {
             if (Drawing != null)
             {
-                using (var fill = new SolidBrush(ToGdi(brush.Color)))
+                using (var fill = new SolidBrush(ToGdi(((SolidColorBrush)brush).Color)))
                 {
                     Drawing.FillRectangle(fill, rect.Left, rect.Top, rect.Width, rect.Height);
                 }

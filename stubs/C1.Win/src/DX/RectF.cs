@@ -61,6 +61,32 @@ namespace C1.Util.DX
             get { return Width > 0 && Height > 0; }
         }
 
+        public Point2F Center
+        {
+            get { return new Point2F((Left + Right) / 2f, (Top + Bottom) / 2f); }
+        }
+
+        /// <summary>Widens each side by dx and dy (narrows it when they are negative).</summary>
+        public void Inflate(float dx, float dy)
+        {
+            Left -= dx;
+            Right += dx;
+            Top -= dy;
+            Bottom += dy;
+        }
+
+        public C1.Win.Interop.Rect ToRect()
+        {
+            return new C1.Win.Interop.Rect(Left, Top, Width, Height);
+        }
+
+        /// <summary>A copy of the rectangle moved by dx and dy.</summary>
+        public static RectF Offset(RectF rect, float dx, float dy)
+        {
+            rect.Offset(dx, dy);
+            return rect;
+        }
+
         public void Offset(float dx, float dy)
         {
             Left += dx;

@@ -67,11 +67,11 @@ namespace C1.Util.DX.Direct2D
         }
 
         /// <summary>Draws a line; the stroke style is not kept (solid lines only).</summary>
-        public void DrawLine(Point2F point0, Point2F point1, SolidColorBrush brush, float strokeWidth = 1f, object strokeStyle = null)
+        public override void DrawLine(Point2F point0, Point2F point1, Brush brush, float strokeWidth = 1f, object strokeStyle = null)
         {
             if (Drawing != null)
             {
-                using (var pen = new Pen(ToGdi(brush.Color), strokeWidth))
+                using (var pen = new Pen(ToGdi(((SolidColorBrush)brush).Color), strokeWidth))
                 {
                     Drawing.DrawLine(pen, point0.X, point0.Y, point1.X, point1.Y);
                 }

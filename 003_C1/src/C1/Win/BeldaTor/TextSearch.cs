@@ -40,6 +40,16 @@ namespace C1.Win.BeldaTor
 		public abstract object GetFragmentRange(RenderFragment fragment);
 
 		public abstract string GetText();
+
+		/// <summary>
+		/// The two positions the range was made from (in the order they were given), or nulls for a
+		/// range that was not made from two positions.
+		/// </summary>
+		public virtual void GetPositions(out BeldaTorTextPosition start, out BeldaTorTextPosition end)
+		{
+			start = null;
+			end = null;
+		}
 	}
 
 	/// <summary>

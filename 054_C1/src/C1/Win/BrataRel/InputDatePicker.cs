@@ -96,6 +96,31 @@ namespace C1.Win.BrataRel
 			set { this.Element.FormatString = value; }
 		}
 
+		/// <summary>
+		/// The standard format of the date: it sets <see cref="CustomFormat"/> to the culture's pattern
+		/// (empty for the short date); Custom keeps the custom format.
+		/// </summary>
+		[C1Category("Appearance")]
+		[DefaultValue(InputDateFormat.ShortDate)]
+		public InputDateFormat StandardFormat
+		{
+			get { return _standardFormat; }
+			set
+			{
+				_standardFormat = value;
+				System.Globalization.DateTimeFormatInfo info = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;
+				switch (value)
+				{
+					case InputDateFormat.ShortDate: this.CustomFormat = string.Empty; break;
+					case InputDateFormat.LongDate: this.CustomFormat = info.LongDatePattern; break;
+					case InputDateFormat.MonthDay: this.CustomFormat = info.MonthDayPattern; break;
+					case InputDateFormat.YearMonth: this.CustomFormat = info.YearMonthPattern; break;
+				}
+			}
+		}
+
+		private InputDateFormat _standardFormat = InputDateFormat.ShortDate;
+
 		/// <summary>Whether the date can't be typed or picked.</summary>
 		[C1Category("Behavior")]
 		[DefaultValue(false)]

@@ -142,6 +142,26 @@ namespace C1.Win.BrataRel
 			set { _standardFormat = value; }
 		}
 
+		/// <summary>Whether the box holds no number (its text is empty); setting it empties the box or shows the value.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public bool ValueIsNull
+		{
+			get { return this.Text.Trim().Length == 0; }
+			set
+			{
+				if (value == this.ValueIsNull)
+					return;
+				if (value)
+				{
+					this.Text = string.Empty;
+					OnValueChanged();
+				}
+				else
+					this.Value = this.Value;
+			}
+		}
+
 		/// <summary>
 		/// The number is the bound value.
 		/// </summary>
@@ -190,6 +210,7 @@ namespace C1.Win.BrataRel
 				case InputNumberFormat.FixedPoint: return value.ToString("F", NumberFormat);
 				case InputNumberFormat.Number: return value.ToString("N", NumberFormat);
 				case InputNumberFormat.Percent: return (value * 100m).ToString("0.##", NumberFormat) + NumberFormat.PercentSymbol;
+				case InputNumberFormat.Integer: return decimal.Truncate(value).ToString("0", NumberFormat);
 				case InputNumberFormat.Hexadecimal: return ((long)decimal.Truncate(value)).ToString("X");
 				default: return value.ToString("G", NumberFormat);
 			}

@@ -103,6 +103,17 @@ namespace C1.Win.BrataRel
 			set { this.Checked = value != null && value != DBNull.Value && Convert.ToBoolean(value); }
 		}
 
+		/// <summary>The name of the button's group: only the buttons of the collection with the same name make its group.</summary>
+		[C1Category("Behavior")]
+		[DefaultValue("")]
+		public string GroupName
+		{
+			get { return _groupName; }
+			set { _groupName = value ?? string.Empty; }
+		}
+
+		private string _groupName = string.Empty;
+
 		/// <summary>Occurs when <see cref="Checked"/> changes.</summary>
 		public event EventHandler CheckedChanged;
 
@@ -142,7 +153,7 @@ namespace C1.Win.BrataRel
 				foreach (InputComponent component in items)
 				{
 					InputRadioButton radio = component as InputRadioButton;
-					if (radio != null)
+					if (radio != null && radio.GroupName == this.GroupName)
 						_children.Add(radio);
 				}
 			}

@@ -123,6 +123,17 @@ namespace C1.Win.BrataRel
 		}
 
 		/// <summary>
+		/// Whether a multiline box breaks its lines at the box's edge.
+		/// </summary>
+		[C1Category("Behavior")]
+		[DefaultValue(true)]
+		public bool WordWrap
+		{
+			get { return this.TextBox.WordWrap; }
+			set { this.TextBox.WordWrap = value; }
+		}
+
+		/// <summary>
 		/// Whether ENTER adds a new line in a multiline box instead of committing the value.
 		/// </summary>
 		[C1Category("Behavior")]

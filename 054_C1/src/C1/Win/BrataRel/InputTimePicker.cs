@@ -87,6 +87,27 @@ namespace C1.Win.BrataRel
 			set { this.TimeElement.CustomFormat = value; }
 		}
 
+		/// <summary>
+		/// The standard format of the time: it sets <see cref="CustomFormat"/> to the culture's pattern
+		/// (empty for the long time); Custom keeps the custom format.
+		/// </summary>
+		[C1Category("Appearance")]
+		[DefaultValue(InputTimeFormat.LongTime)]
+		public InputTimeFormat StandardFormat
+		{
+			get { return _standardFormat; }
+			set
+			{
+				_standardFormat = value;
+				if (value == InputTimeFormat.LongTime)
+					this.CustomFormat = string.Empty;
+				else if (value == InputTimeFormat.ShortTime)
+					this.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+			}
+		}
+
+		private InputTimeFormat _standardFormat = InputTimeFormat.LongTime;
+
 		/// <summary>Whether the time can't be typed or spun.</summary>
 		[C1Category("Behavior")]
 		[DefaultValue(false)]

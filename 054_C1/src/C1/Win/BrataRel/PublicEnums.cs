@@ -165,6 +165,7 @@ namespace C1.Win.BrataRel
         Percent,
         Hexadecimal,
         Custom,
+        Integer,
     }
 
     public enum InputTimeFormat

@@ -12,10 +12,17 @@ namespace C1.Win.BeldaTor
 	internal sealed class BeldaTorDocumentRange : BeldaTorRange
 	{
 		readonly List<KeyValuePair<RenderTextFragment, C1TextRange>> _pieces;
+		BeldaTorTextPosition _start, _end;
 
 		BeldaTorDocumentRange(List<KeyValuePair<RenderTextFragment, C1TextRange>> pieces)
 		{
 			_pieces = pieces;
+		}
+
+		public override void GetPositions(out BeldaTorTextPosition start, out BeldaTorTextPosition end)
+		{
+			start = _start;
+			end = _end;
 		}
 
 		public override object GetFragmentRange(RenderFragment fragment)
@@ -96,7 +103,7 @@ namespace C1.Win.BeldaTor
 				int to = i == ib ? pb.Index + 1 : fragments[i].GetText().Length;
 				pieces.Add(new KeyValuePair<RenderTextFragment, C1TextRange>(fragments[i], new C1TextRange(from, to - from)));
 			}
-			return new BeldaTorDocumentRange(pieces);
+			return new BeldaTorDocumentRange(pieces) { _start = a, _end = b };
 		}
 
 		/// <summary>
