@@ -6,6 +6,8 @@ using C1.Util.DX.Direct2D;
 using C1.Util.DX.DirectWrite;
 using C1.Win.FlexViewer;
 using C1.Win.Touch;
+using AlphaMode = C1.Util.DX.DXGI.AlphaMode;
+using BitmapInterpolationMode = C1.Util.DX.WIC.BitmapInterpolationMode;
 
 internal class ThumbnailPanel2 : ViewerPanelBase
 {

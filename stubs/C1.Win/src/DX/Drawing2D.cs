@@ -169,6 +169,13 @@ namespace C1.Util.DX.Direct2D
             }
         }
 
+        /// <summary>Draws the whole bitmap into the destination.</summary>
+        public void DrawBitmap(Bitmap1 bitmap, RectF destination, float opacity, WIC.BitmapInterpolationMode interpolation)
+        {
+            if (bitmap != null && bitmap.Image != null)
+                DrawBitmap(bitmap, destination, opacity, interpolation, new RectF(bitmap.Image.Width, bitmap.Image.Height));
+        }
+
         public void DrawBitmap(Bitmap1 bitmap, RectF destination, float opacity, WIC.BitmapInterpolationMode interpolation, RectF source)
         {
             if (Drawing != null && bitmap != null && bitmap.Image != null)

@@ -67,6 +67,18 @@ internal class ElementCollection : IEnumerable<ViewElement>
 		_owner.InvalidateArrange();
 	}
 
+	/// <summary>
+	/// Empties the collection, disposing the elements when asked.
+	/// </summary>
+	internal void Reset(bool dispose)
+	{
+		List<ViewElement> old = new List<ViewElement>(_items);
+		Clear();
+		if (dispose)
+			foreach (ViewElement element in old)
+				element.Dispose();
+	}
+
 	internal int IndexOf(ViewElement element)
 	{
 		return _items.IndexOf(element);

@@ -323,6 +323,11 @@ internal abstract partial class ViewElement : IDisposable
 		get { return _layoutRect.Right; }
 	}
 
+	internal float Bottom
+	{
+		get { return _layoutRect.Bottom; }
+	}
+
 	internal void SetOffsetX(float x)
 	{
 		_layoutRect.X = x;

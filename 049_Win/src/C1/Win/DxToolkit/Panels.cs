@@ -1,0 +1,238 @@
+using System;
+using C1.Util.DX;
+
+/// <summary>
+/// A panel that stacks its linked elements from top to bottom inside its padding, kept apart by
+/// the spacing; the panel is as wide as its widest element. Derived panels draw a background
+/// under the elements.
+/// </summary>
+internal abstract class ViewerPanelBase : ViewElement
+{
+	private readonly ElementCollection _links;
+
+	protected ViewerPanelBase()
+	{
+		_links = new ElementCollection(this);
+	}
+
+	/// <summary>
+	/// The elements of the panel, in layout order.
+	/// </summary>
+	internal ElementCollection Links
+	{
+		get { return _links; }
+	}
+
+	/// <summary>
+	/// The gap between two elements.
+	/// </summary>
+	internal float Spacing { get; set; }
+
+	/// <summary>
+	/// Draws under the elements; the panel's rectangle starts at (x, y).
+	/// </summary>
+	internal virtual void DrawBackground(float x, float y, RectF clip)
+	{
+	}
+
+	internal override void AttachToHost(IGraphicsContext host)
+	{
+		base.AttachToHost(host);
+		foreach (ViewElement element in _links)
+			element.AttachToHost(host);
+	}
+
+	internal override void ArrangeContent(ref float width, ref float height, float scale)
+	{
+		if (SkipArrange(ref width, ref height, scale))
+			return;
+		ClearStateFlags(2u);
+		ArrangeLinks(ref width, ref height, scale);
+	}
+
+	/// <summary>
+	/// Places the elements; a size of 0 is free and becomes the size the elements take.
+	/// </summary>
+	internal virtual void ArrangeLinks(ref float width, ref float height, float scale)
+	{
+		float top = Padding.Top;
+		float widest = 0f;
+		bool first = true;
+		foreach (ViewElement element in _links)
+		{
+			if (element.IsCollapsed)
+				continue;
+			if (!first)
+				top += Spacing;
+			first = false;
+			float w = 0f, h = 0f;
+			element.IsUnconstrained = true;
+			element.ArrangeContent(ref w, ref h, scale);
+			element.LayoutRect = new RectF(Padding.Left, top, w, h);
+			top += h;
+			widest = Math.Max(widest, w);
+		}
+		if (width == 0f)
+			width = widest + Padding.Left + Padding.Right;
+		if (height == 0f)
+			height = top + Padding.Bottom;
+	}
+
+	internal override void ApplyScale(float scale)
+	{
+		if (HasStateFlags(2u))
+		{
+			float width = LayoutRect.Width;
+			float height = LayoutRect.Height;
+			ArrangeContent(ref width, ref height, scale);
+			return;
+		}
+		foreach (ViewElement element in _links)
+			if (!element.IsCollapsed)
+				element.ApplyScale(scale);
+	}
+
+	internal override void DrawContent(float left, float top, RectF clip)
+	{
+		DrawBackground(left, top, clip);
+		foreach (ViewElement element in _links)
+		{
+			if (element.IsCollapsed)
+				continue;
+			RectF rect = element.LayoutRect;
+			rect.Offset(left, top);
+			RectF room = clip;
+			room.IntersectFast(ref rect);
+			if (!room.HasSpace)
+				continue;
+			if (element.NeedsPrepare)
+				element.Prepare(rect.Left, rect.Top, room);
+			element.DrawContent(rect.Left, rect.Top, room);
+			if (element.HasOverlay)
+				element.DrawOverlay(rect.Left, rect.Top, room);
+		}
+	}
+
+	/// <summary>
+	/// The topmost element under the point, else this panel.
+	/// </summary>
+	internal override ViewElement HitTest(float x, float y)
+	{
+		if (base.HitTest(x, y) == null)
+			return null;
+		for (int i = _links.Count - 1; i >= 0; i--)
+		{
+			ViewElement element = _links[i];
+			if (element.IsCollapsed)
+				continue;
+			ViewElement hit = element.HitTest(x - LayoutRect.Left, y - LayoutRect.Top);
+			if (hit != null)
+				return hit;
+		}
+		return this;
+	}
+
+	internal override void ResetTiles()
+	{
+		foreach (ViewElement element in _links)
+			element.ResetTiles();
+	}
+
+	internal override void ReleaseResources()
+	{
+		foreach (ViewElement element in _links)
+			element.ReleaseResources();
+	}
+
+	internal override void OnEnabledChanged(bool enabled)
+	{
+		foreach (ViewElement element in _links)
+			element.OnEnabledChanged(enabled);
+	}
+
+	public override void Dispose()
+	{
+		foreach (ViewElement element in _links)
+			element.Dispose();
+	}
+}
+
+/// <summary>
+/// A panel of like items that wraps them: in ascending order the items run left to right in rows
+/// as wide as the panel, in descending order top to bottom in columns as high as the panel.
+/// </summary>
+internal abstract class ElementPanelBase : ViewerPanelBase
+{
+	private System.Windows.Forms.SortOrder _order = System.Windows.Forms.SortOrder.Ascending;
+
+	/// <summary>
+	/// The items of the panel (its links).
+	/// </summary>
+	internal ElementCollection Items
+	{
+		get { return Links; }
+	}
+
+	/// <summary>
+	/// Ascending: rows that wrap downwards; descending: columns that wrap to the right.
+	/// </summary>
+	internal System.Windows.Forms.SortOrder Order
+	{
+		get { return _order; }
+		set
+		{
+			if (_order == value)
+				return;
+			_order = value;
+			InvalidateArrange();
+		}
+	}
+
+	/// <summary>
+	/// Draws the panel again (its items keep their places).
+	/// </summary>
+	internal void Redraw()
+	{
+		Invalidate();
+	}
+
+	internal override void ArrangeLinks(ref float width, ref float height, float scale)
+	{
+		bool rows = _order != System.Windows.Forms.SortOrder.Descending;
+		// The room along the wrapping direction; a free size holds one line of all the items.
+		float room = rows ? width - Padding.Left - Padding.Right : height - Padding.Top - Padding.Bottom;
+		float along = 0f, across = 0f, line = 0f, far = 0f;
+		bool lineEmpty = true;
+		foreach (ViewElement element in Links)
+		{
+			if (element.IsCollapsed)
+				continue;
+			float w = 0f, h = 0f;
+			element.IsUnconstrained = true;
+			element.ArrangeContent(ref w, ref h, scale);
+			float size = rows ? w : h;
+			float depth = rows ? h : w;
+			if (!lineEmpty && room > 0f && along + Spacing + size > room)
+			{
+				across += line + Spacing;
+				along = 0f;
+				line = 0f;
+				lineEmpty = true;
+			}
+			if (!lineEmpty)
+				along += Spacing;
+			element.LayoutRect = rows
+				? new RectF(Padding.Left + along, Padding.Top + across, w, h)
+				: new RectF(Padding.Left + across, Padding.Top + along, w, h);
+			along += size;
+			far = Math.Max(far, along);
+			line = Math.Max(line, depth);
+			lineEmpty = false;
+		}
+		float used = across + line;
+		if (width == 0f)
+			width = (rows ? far : used) + Padding.Left + Padding.Right;
+		if (height == 0f)
+			height = (rows ? used : far) + Padding.Top + Padding.Bottom;
+	}
+}
