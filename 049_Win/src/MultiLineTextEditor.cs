@@ -502,7 +502,7 @@ internal class DateTimeEditor : ParameterEditor
 		{
 			System.DateTime value = (System.DateTime)parameter.Value;
 			this.datePicker.Value = value.Date;
-			this.timePicker.Value = value.TimeOfDay;
+			this.timePicker.Value = System.DateTime.Today.Add(value.TimeOfDay);
 			hasValue = true;
 		}
 		if (!hasValue)
@@ -523,7 +523,7 @@ internal class DateTimeEditor : ParameterEditor
 		if (!this.timePicker.ValueIsNull)
 		{
 			// An empty time means midnight on the chosen date.
-			value = value.Add(this.timePicker.Value);
+			value = value.Add(this.timePicker.Value.TimeOfDay);
 		}
 		parameter.Value = value;
 	}
@@ -890,7 +890,7 @@ internal class TimeEditor : ParameterEditor
 		if (parameter.Value is System.DateTime)
 		{
 			this.dateValue = (System.DateTime)parameter.Value;
-			this.timePicker.Value = this.dateValue.TimeOfDay;
+			this.timePicker.Value = System.DateTime.Today.Add(this.dateValue.TimeOfDay);
 			hasValue = true;
 		}
 		if (!hasValue)
@@ -904,7 +904,7 @@ internal class TimeEditor : ParameterEditor
 	{
 		if (!this.timePicker.ValueIsNull)
 		{
-			parameter.Value = this.dateValue.Date.Add(this.timePicker.Value);
+			parameter.Value = this.dateValue.Date.Add(this.timePicker.Value.TimeOfDay);
 			return;
 		}
 		parameter.Value = null;
@@ -941,16 +941,16 @@ internal class ClickHitInfo
 	private ClickHitInfo(PageRenderer renderer, MouseInputEventArgs e, float x, float y)
 	{
 		this.pane = renderer;
-		float scale = renderer.at;
+		float scale = renderer.Scale;
 		// Page coordinates are the control offset divided by the renderer scale.
-		hitInfo = renderer.Page.g(x / scale, y / scale);
+		hitInfo = renderer.Page.HitTest(x / scale, y / scale);
 		this.offsetX = e.X;
 		this.offsetY = e.Y;
 	}
 	internal static ClickHitInfo Create(SelectionController controller, PageRenderer renderer, MouseInputEventArgs e)
 	{
 		C1.Util.DX.RectF bounds;
-		if (renderer != null && controller.g(renderer, false, out bounds))
+		if (renderer != null && controller.GetBoundsIn(renderer, false, out bounds))
 		{
 			// Returns null when there is no renderer or the controller gives no bounds for it.
 			return new ClickHitInfo(renderer, e, e.HorizontalScale - bounds.X, e.VerticalScale - bounds.Y);

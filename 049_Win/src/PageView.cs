@@ -131,7 +131,7 @@ internal class PageView : IDisposable
     }
     this.ApplyLayout();
     if (this.viewer.ThumbViewActive)
-      this.viewer.ThumbGrid.b();
+      this.viewer.ThumbGrid.Relayout();
     return true;
   }
 

@@ -29,6 +29,14 @@ internal abstract class ViewerPanelBase : ViewElement
 	internal float Spacing { get; set; }
 
 	/// <summary>
+	/// Lays the elements out again (after their sizes changed).
+	/// </summary>
+	internal void Relayout()
+	{
+		InvalidateArrange();
+	}
+
+	/// <summary>
 	/// Draws under the elements; the panel's rectangle starts at (x, y).
 	/// </summary>
 	internal virtual void DrawBackground(float x, float y, RectF clip)
