@@ -85,6 +85,7 @@ namespace C1.Win.BeldaTor
 			IsBusy = true;
 			try
 			{
+				Dirty = false;
 				OnLongOperation(new LongOperationEventArgs(0, false));
 				BeldaTor doc = CreateDocument();
 				if (PageSettings != null)
@@ -105,7 +106,69 @@ namespace C1.Win.BeldaTor
 		/// Gets or sets the page size and margins that the generated document is laid out with; null
 		/// keeps the document's own.
 		/// </summary>
-		public C1PageSettings PageSettings { get; set; }
+		public C1PageSettings PageSettings
+		{
+			get { return _pageSettings; }
+			set
+			{
+				_pageSettings = value;
+				Dirty = true;
+			}
+		}
+
+		C1PageSettings _pageSettings;
+
+		/// <summary>
+		/// Gets whether the document must be generated again to show a change made since it was
+		/// generated (for now, of <see cref="PageSettings"/>).
+		/// </summary>
+		public bool Dirty { get; protected set; }
+
+		/// <summary>
+		/// Generates the document on a thread of the pool; <see cref="GenerateCompleted"/> reports
+		/// the end and the error, if any.
+		/// </summary>
+		public void GenerateAsync()
+		{
+			System.Threading.ThreadPool.QueueUserWorkItem(state =>
+			{
+				Exception error = null;
+				try
+				{
+					Generate();
+				}
+				catch (Exception ex)
+				{
+					error = ex;
+				}
+				GenerateCompleted?.Invoke(this, new AsyncCompletedEventArgs(error, false, null));
+			});
+		}
+
+		/// <summary>
+		/// Occurs when a generation started by <see cref="GenerateAsync"/> has ended.
+		/// </summary>
+		public event AsyncCompletedEventHandler GenerateCompleted;
+
+		/// <summary>
+		/// Occurs when a document action has been executed.
+		/// </summary>
+		public event EventHandler<ExecuteActionCompletedEventArgs> ExecuteActionCompleted;
+
+		/// <summary>
+		/// Occurs when an export has ended.
+		/// </summary>
+		public event EventHandler<ExportCompletedEventArgs> ExportCompleted;
+
+		protected virtual void OnExecuteActionCompleted(ExecuteActionCompletedEventArgs e)
+		{
+			ExecuteActionCompleted?.Invoke(this, e);
+		}
+
+		protected virtual void OnExportCompleted(ExportCompletedEventArgs e)
+		{
+			ExportCompleted?.Invoke(this, e);
+		}
 
 		/// <summary>
 		/// Gets or sets whether the document is shown page by page; this source lays it out on pages
@@ -126,7 +189,32 @@ namespace C1.Win.BeldaTor
 		/// <summary>
 		/// Gets whether the document is being generated.
 		/// </summary>
-		public bool IsBusy { get; private set; }
+		public bool IsBusy
+		{
+			get { return _busy; }
+			private set
+			{
+				if (_busy == value)
+					return;
+				_busy = value;
+				BusyStateChanged?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		bool _busy;
+
+		/// <summary>
+		/// Gets what the source is busy with.
+		/// </summary>
+		public BeldaTorSourceBusyState BusyState
+		{
+			get { return _busy ? BeldaTorSourceBusyState.Generating : BeldaTorSourceBusyState.None; }
+		}
+
+		/// <summary>
+		/// Occurs when <see cref="BusyState"/> changes.
+		/// </summary>
+		public event EventHandler BusyStateChanged;
 
 		/// <summary>
 		/// Occurs when pages of the document have been made.
@@ -188,6 +276,15 @@ namespace C1.Win.BeldaTor
 		/// Makes the document of this source.
 		/// </summary>
 		protected abstract BeldaTor CreateDocument();
+	}
+
+	/// <summary>
+	/// What a source is busy with.
+	/// </summary>
+	public enum BeldaTorSourceBusyState
+	{
+		None,
+		Generating,
 	}
 
 	/// <summary>
