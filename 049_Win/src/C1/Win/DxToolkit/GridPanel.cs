@@ -67,6 +67,11 @@ internal class ElementCollection : IEnumerable<ViewElement>
 		_owner.InvalidateArrange();
 	}
 
+	internal void Clear(bool dispose)
+	{
+		Reset(dispose);
+	}
+
 	/// <summary>
 	/// Empties the collection, disposing the elements when asked.
 	/// </summary>
@@ -163,6 +168,30 @@ internal class CommandElement : ViewElement
 	{
 		_cells.Clear();
 		_children.Clear();
+	}
+
+	/// <summary>
+	/// Places a child that was added through <see cref="Children"/> in a cell.
+	/// </summary>
+	internal void AssignPanelTo(ViewElement element, int row, int column)
+	{
+		_cells[element] = new Cell { Row = row, Column = column };
+		InvalidateArrange();
+	}
+
+	/// <summary>
+	/// Forgets the cells of the elements that are no longer children and the sizes of the rows
+	/// and columns, before the children are placed again.
+	/// </summary>
+	internal void ResetLayout()
+	{
+		foreach (ViewElement element in new List<ViewElement>(_cells.Keys))
+			if (_children.IndexOf(element) < 0)
+				_cells.Remove(element);
+		_columnWidths.Clear();
+		_rowHeights.Clear();
+		_collapsedColumns.Clear();
+		InvalidateArrange();
 	}
 
 	/// <summary>

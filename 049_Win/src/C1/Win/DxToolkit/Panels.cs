@@ -166,12 +166,21 @@ internal abstract class ViewerPanelBase : ViewElement
 }
 
 /// <summary>
+/// The direction in which an item panel wraps its items.
+/// </summary>
+internal enum SortOrder
+{
+	Ascending,
+	Descending,
+}
+
+/// <summary>
 /// A panel of like items that wraps them: in ascending order the items run left to right in rows
 /// as wide as the panel, in descending order top to bottom in columns as high as the panel.
 /// </summary>
 internal abstract class ElementPanelBase : ViewerPanelBase
 {
-	private System.Windows.Forms.SortOrder _order = System.Windows.Forms.SortOrder.Ascending;
+	private SortOrder _order = SortOrder.Ascending;
 
 	/// <summary>
 	/// The items of the panel (its links).
@@ -184,7 +193,7 @@ internal abstract class ElementPanelBase : ViewerPanelBase
 	/// <summary>
 	/// Ascending: rows that wrap downwards; descending: columns that wrap to the right.
 	/// </summary>
-	internal System.Windows.Forms.SortOrder Order
+	internal SortOrder Order
 	{
 		get { return _order; }
 		set
@@ -206,7 +215,7 @@ internal abstract class ElementPanelBase : ViewerPanelBase
 
 	internal override void ArrangeLinks(ref float width, ref float height, float scale)
 	{
-		bool rows = _order != System.Windows.Forms.SortOrder.Descending;
+		bool rows = _order != SortOrder.Descending;
 		// The room along the wrapping direction; a free size holds one line of all the items.
 		float room = rows ? width - Padding.Left - Padding.Right : height - Padding.Top - Padding.Bottom;
 		float along = 0f, across = 0f, line = 0f, far = 0f;

@@ -770,10 +770,10 @@ namespace C1.Win.FlexViewer
 			}
 			pageView.UseTileCache = true;
 
-			pageView.OffsetChanged += new EventHandler(OnPageViewOffsetChanged);
-			pageView.ExtentChanged += new EventHandler(OnPageViewExtentChanged);
-			pageView.ZoomChanged += new EventHandler(OnPageViewZoomChanged);
-			pageView.ZoomLimitsChanged += new EventHandler(OnPageViewZoomLimitsChanged);
+			pageView.OffsetChanged += new EventHandler(SyncSelectionSettings);
+			pageView.ExtentChanged += new EventHandler(SyncViewSettings);
+			pageView.ZoomChanged += new EventHandler(OnZoomFactorChanged);
+			pageView.ZoomLimitsChanged += new EventHandler(OnMinMaxZoomChanged);
 			pageView.Margins.SetMargins(areaPadding.Left, areaPadding.Top, areaPadding.Right, areaPadding.Bottom);
 			m.AddAt(pageView, 1, 6);
 			documentView = new SelectionController(this);

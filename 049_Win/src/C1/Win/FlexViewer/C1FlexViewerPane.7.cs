@@ -713,8 +713,8 @@ namespace C1.Win.FlexViewer
             this.thumbArea.UseTileCache = true;
             this.thumbArea.IsVisible = false;
             this.thumbArea.ZoomEnabled = false;
-            this.thumbArea.OffsetChanged += OnThumbAreaOffsetChanged;
-            this.thumbArea.ExtentChanged += OnThumbAreaExtentChanged;
+            this.thumbArea.OffsetChanged += SyncSelectionSettings;
+            this.thumbArea.ExtentChanged += SyncViewSettings;
             this.thumbArea.Padding.SetEach(this.thumbAreaPadding.Left, this.thumbAreaPadding.Top, this.thumbAreaPadding.Right, this.thumbAreaPadding.Bottom);
             // The scroll viewer is placed into the host's layout cell 1, 6.
             host.AddAt(this.thumbArea, 1, 6);

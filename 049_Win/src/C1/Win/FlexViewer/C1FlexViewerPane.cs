@@ -156,6 +156,12 @@ namespace C1.Win.FlexViewer
         private int splitterSize = 6;
         private int pageCount;
         private int currentPage2;
+        // The page that a search limited to the selection started on (-1: none).
+        private int _limitedSearchPageIndex = -1;
+        // The source generates on its own thread and reports back through Invoke.
+        private bool _asyncGenerate = true;
+        // The pages are loaded each time the page count reaches a multiple of this.
+        private int _pageIncrement = 1;
         private List<PageDestination> backwardHistory = new List<PageDestination>();
         private List<PageDestination> forwardHistory = new List<PageDestination>();
         private PageDestination pendingLocation;
