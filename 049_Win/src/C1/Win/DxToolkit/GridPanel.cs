@@ -67,11 +67,6 @@ internal class ElementCollection : IEnumerable<ViewElement>
 		_owner.InvalidateArrange();
 	}
 
-	internal void Clear(bool dispose)
-	{
-		Reset(dispose);
-	}
-
 	/// <summary>
 	/// Empties the collection, disposing the elements when asked.
 	/// </summary>
@@ -101,12 +96,30 @@ internal class ElementCollection : IEnumerable<ViewElement>
 }
 
 /// <summary>
+/// An element with a list of child elements (the grid and item panels).
+/// </summary>
+internal abstract class ElementContainer : ViewElement
+{
+	private readonly ElementCollection _elements;
+
+	protected ElementContainer()
+	{
+		_elements = new ElementCollection(this);
+	}
+
+	internal ElementCollection Elements
+	{
+		get { return _elements; }
+	}
+}
+
+/// <summary>
 /// A panel that lays its children out in a grid: each child sits in a cell (row, column) and may
 /// span several. A row or column is sized to its content (auto), to a fixed size, or shares the
 /// room left (a size of -1: star); a collapsed column takes no room and hides its children. Rows
 /// and columns that take room are kept apart by the spacings.
 /// </summary>
-internal class CommandElement : ViewElement
+internal class CommandElement : ElementContainer
 {
 	private const float Star = -1f;
 
@@ -127,7 +140,7 @@ internal class CommandElement : ViewElement
 
 	internal CommandElement()
 	{
-		_children = new ElementCollection(this);
+		_children = Elements;
 	}
 
 	internal ElementCollection Children

@@ -6,13 +6,13 @@ using C1.Util.DX;
 /// the spacing; the panel is as wide as its widest element. Derived panels draw a background
 /// under the elements.
 /// </summary>
-internal abstract class ViewerPanelBase : ViewElement
+internal abstract class ViewerPanelBase : ElementContainer
 {
 	private readonly ElementCollection _links;
 
 	protected ViewerPanelBase()
 	{
-		_links = new ElementCollection(this);
+		_links = Elements;
 	}
 
 	/// <summary>

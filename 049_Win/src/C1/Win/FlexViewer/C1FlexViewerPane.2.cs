@@ -422,7 +422,7 @@ namespace C1.Win.FlexViewer
       pageView.SetScrollPositions(0f, 0f);
       pendingLocation = null;
 
-      documentView.Elements.Flush(true);
+      documentView.Elements.Reset(true);
       documentView.Clear();
       documentView.UpdateLayout();
 
@@ -544,7 +544,7 @@ namespace C1.Win.FlexViewer
         {
           ResetPageStates(elements);
         }
-        elements.Flush(true);
+        elements.Reset(true);
         scrollOffset = 0f;
         lastRequestedLocation = null;
       }

@@ -912,7 +912,7 @@ namespace C1.Win.FlexViewer
             panels = documentView.Children;
             if (all || panels.Count == 0 || currentPage != firstOld || lastPageIndex < lastOld)
             {
-                panels.Clear(true);
+                panels.Reset(true);
                 for (int i = currentPage; i <= lastPageIndex; i++)
                     panels.Add(new OutlinePaneInitializer(pageList[i]));
 
@@ -1045,7 +1045,7 @@ namespace C1.Win.FlexViewer
             panels = documentView.Children;
             if (all || panels.Count == 0 || visibleItemCount != oldCount)
             {
-                panels.Clear(true);
+                panels.Reset(true);
                 documentView.ResetLayout();
                 for (int i = 0; i <= maxColumn; i++)
                     documentView.SetColumnWidth(i, -1f);

@@ -1005,10 +1005,10 @@ namespace C1.Win.FlexViewer
 						// padding 10 gives width 2.0 and height 1.0, so the zoom is 1.0. In
 						// continuous mode each page's height is checked instead of the whole
 						// document's.
-						float zFactor = ((ViewElement)mv).LayoutWidth / (((ViewElement)documentView).LayoutWidth + ((ElementBase)mv).Padding.HorizontalSum);
+						float zFactor = ((ViewElement)mv).ActualWidth / (((ViewElement)documentView).ActualWidth + ((ElementBase)mv).Padding.HorizontalSum);
 						if (!this.continuousMode)
 						{
-							float zFactor1 = ((ViewElement)mv).LayoutHeight / (((ViewElement)documentView).LayoutHeight + ((ElementBase)mv).Padding.VerticalSum);
+							float zFactor1 = ((ViewElement)mv).ActualHeight / (((ViewElement)documentView).ActualHeight + ((ElementBase)mv).Padding.VerticalSum);
 							if (zFactor > zFactor1) zFactor = zFactor1;
 						}
 						else
@@ -1018,7 +1018,7 @@ namespace C1.Win.FlexViewer
 								var p = pgs[i];
 								if (!p.IsEmpty)
 								{
-									float zFactor1 = ((ViewElement)mv).LayoutHeight / (p.LayoutHeight + ((ElementBase)mv).Padding.VerticalSum);
+									float zFactor1 = ((ViewElement)mv).ActualHeight / (p.ActualHeight + ((ElementBase)mv).Padding.VerticalSum);
 									if (zFactor > zFactor1) zFactor = zFactor1;
 								}
 							}
@@ -1032,7 +1032,7 @@ namespace C1.Win.FlexViewer
 				{
 					var mv = pageView;
 					this.isSearching = true;
-					zoomChanged = mv.SetZoomFactor(((ViewElement)mv).LayoutWidth / (((ViewElement)documentView).LayoutWidth + ((ElementBase)mv).Padding.HorizontalSum));
+					zoomChanged = mv.SetZoomFactor(((ViewElement)mv).ActualWidth / (((ViewElement)documentView).ActualWidth + ((ElementBase)mv).Padding.HorizontalSum));
 					this.isSearching = false;
 				}
 
