@@ -17,9 +17,7 @@ namespace Tests.Reports
 			{
 				if (Fail)
 					throw new InvalidOperationException("no data");
-				var doc = new BeldaTor();
-				doc.Body.Children.Add(new RenderParagraph("one line"));
-				return doc;
+				return new BeldaTor();
 			}
 		}
 
