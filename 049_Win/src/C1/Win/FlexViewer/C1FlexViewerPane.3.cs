@@ -83,7 +83,7 @@ namespace C1.Win.FlexViewer
 							pageList[i].ApplyRotatedLayout();
 						int w = thumbPreviewSize.Width;
 						int h = thumbPreviewSize.Height;
-						panels = thumbGrid.Children;
+						panels = thumbGrid.Items;
 						for (int index = 0; index < panels.Count; index++)
 							((ThumbnailPanel2)panels[index]).SetPreviewSize(w, h);
 
@@ -148,7 +148,7 @@ namespace C1.Win.FlexViewer
                 if (scrollBarVisibility != value)
                 {
                     scrollBarVisibility = value;
-                    ApplyScrollBars((CommandElement)RootContainer.Child);
+                    ApplyScrollBars((CommandElement)RootLayer.Child);
                     OnPropertyChanged("ScrollBars");
                 }
             }
@@ -171,7 +171,7 @@ namespace C1.Win.FlexViewer
                 if (outerPadding != value)
                 {
                     outerPadding = value;
-                    RootContainer.Margins.SetMargins(value.Left, value.Top, value.Right, value.Bottom);
+                    RootLayer.Padding.SetEach(value.Left, value.Top, value.Right, value.Bottom);
                     OnPropertyChanged("Padding");
                 }
             }
@@ -212,7 +212,7 @@ namespace C1.Win.FlexViewer
                 if (outerGap != value)
                 {
                     outerGap = value;
-                    CommandElement m = (CommandElement)RootContainer.Child;
+                    CommandElement m = (CommandElement)RootLayer.Child;
                     m.VerticalSpacing = value;
                     m.HorizontalSpacing = value;
                     OnPropertyChanged("OuterSpacing");
@@ -237,7 +237,7 @@ namespace C1.Win.FlexViewer
                 if (splitterSize != value)
                 {
                     splitterSize = value;
-                    CommandElement p = (CommandElement)RootContainer.Child;
+                    CommandElement p = (CommandElement)RootLayer.Child;
                     if (OutlinePanelVisible)
                     {
                         if (OutlinePanelAlignment == FlexViewerPanelAlignment.Near)
@@ -631,7 +631,7 @@ namespace C1.Win.FlexViewer
                 if (areaPadding != value)
                 {
                     areaPadding = value;
-                    pageView.Margins.SetMargins(value.Left, value.Top, value.Right, value.Bottom);
+                    pageView.Padding.SetEach(value.Left, value.Top, value.Right, value.Bottom);
                     OnPropertyChanged("PageAreaPadding");
                 }
             }
@@ -731,8 +731,8 @@ namespace C1.Win.FlexViewer
             horizontalScroller.Focusable = false;
             horizontalScroller.ValueChanged += new EventHandler<SizeChangeEventArgs>(OnScrollYChanged);
 
-            LayoutContainer client = RootContainer;
-            client.Margins.SetMargins(outerPadding.Left, outerPadding.Top, outerPadding.Right, outerPadding.Bottom);
+            LayoutContainer client = RootLayer;
+            client.Padding.SetEach(outerPadding.Left, outerPadding.Top, outerPadding.Right, outerPadding.Bottom);
             CommandElement m = new CommandElement();
             client.Child = m;
             m.HorizontalSpacing = outerGap;
@@ -774,7 +774,7 @@ namespace C1.Win.FlexViewer
 			pageView.ExtentChanged += new EventHandler(SyncViewSettings);
 			pageView.ZoomChanged += new EventHandler(OnZoomFactorChanged);
 			pageView.ZoomLimitsChanged += new EventHandler(OnMinMaxZoomChanged);
-			pageView.Margins.SetMargins(areaPadding.Left, areaPadding.Top, areaPadding.Right, areaPadding.Bottom);
+			pageView.Padding.SetEach(areaPadding.Left, areaPadding.Top, areaPadding.Right, areaPadding.Bottom);
 			m.AddAt(pageView, 1, 6);
 			documentView = new SelectionController(this);
 			documentView.VerticalSpacing = pageGap.Height;
