@@ -646,6 +646,11 @@ namespace C1.Win.DxToolkit
 		}
 
 		internal LayoutContainer RootLayer { get { return this.root; } }
+
+		/// <summary>
+		/// Whether the control draws through Direct2D (else it paints through GDI+ only).
+		/// </summary>
+		internal bool IsDxSupported { get { return this.isD2dEnabled; } }
 		internal ViewElement HoverTarget { get { return this.hoverElement; } }
 		internal ViewElement PressedTarget { get { return this.pressedElement; } }
 		internal ViewElement FocusTarget { get { return this.focusElement; } }
