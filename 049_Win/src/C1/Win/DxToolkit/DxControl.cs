@@ -1992,11 +1992,19 @@ namespace C1.Win.DxToolkit
 
 		protected override void OnMouseLeave(EventArgs e)
 		{
+			this.ClearHotElement();
+			base.OnMouseLeave(e);
+		}
+
+		/// <summary>
+		/// The element under the pointer is shown as not hovered any more.
+		/// </summary>
+		internal void ClearHotElement()
+		{
 			if (this.hoverElement != null)
 			{
 				this.hoverElement.IsHovered = false;
 			}
-			base.OnMouseLeave(e);
 		}
 
 		protected override void OnMouseWheel(MouseEventArgs e)
