@@ -1333,11 +1333,11 @@ namespace C1.Win.FlexViewer
                 if (locIdx < 0)
                     return null;
                 RectF rc;
-                PageRenderer border = (PageRenderer)documentView.Children[locIdx].Child;
+                PageRenderer border = (PageRenderer)((ElementBase)documentView.Children[locIdx]).Child;
 
-                if (documentView.GetView(border, false, out rc))
+                if (documentView.GetBoundsIn(border, false, out rc))
                 {
-                    float x = documentView.IsRightToLeft ? documentView.ContentWidth - rc.Right + viewer.LayoutHelper : rc.Left + viewer.ContentOriginX;
+                    float x = documentView.IsRightToLeft ? documentView.ActualWidth - rc.Right + viewer.LayoutHelper : rc.Left + viewer.ContentOriginX;
                     float y = rc.Top + viewer.ContentOriginY;
 
                     // Convert screen space to page space
