@@ -488,7 +488,7 @@ namespace C1.Win.FlexViewer
                         this.primaryHost.ScrollTarget = documentView;
                         this.horizontalScroller.ScrollTarget = documentView;
                         this.pendingLocation = this.lastRequestedLocation;
-                        this.documentView.Activate();
+                        this.documentView.Focus();
                     }
                     else
                     {
@@ -513,7 +513,7 @@ namespace C1.Win.FlexViewer
                         // recorded as the last page shown.
                         this.thumbGrid.SelectedThumbnailIndex = currentPage2;
                         this.lastPageIndex2 = this.currentPage2;
-                        this.thumbGrid.Activate();
+                        this.thumbGrid.Focus();
                     }
 
                     OnPropertyChanged("ThumbViewActive");
@@ -635,7 +635,7 @@ namespace C1.Win.FlexViewer
                     // to read the stored value when they are created.
                     for (var i = 0; i < items.Count; i++)
                     {
-                        ((ThumbnailPanel2)items[i]).ContentPadding.Set(value.Left, value.Top, value.Right, value.Bottom);
+                        ((ThumbnailPanel2)items[i]).Padding.SetEach(value.Left, value.Top, value.Right, value.Bottom);
                     }
 
                     OnPropertyChanged("ThumbPadding");
@@ -698,7 +698,7 @@ namespace C1.Win.FlexViewer
                     var items = this.thumbGrid.Items;
                     for (var i = 0; i < items.Count; i++)
                     {
-                        ((ThumbnailPanel2)items[i]).PageNumberSpacing = value;
+                        ((ThumbnailPanel2)items[i]).Spacing = value;
                     }
 
                     OnPropertyChanged("ThumbPageNumSpacing");
@@ -876,7 +876,7 @@ namespace C1.Win.FlexViewer
                     // A thumbnail counts as visible when its bounds overlap the view rectangle (0,
                     // 0, ViewWidth, ViewHeight) on both axes. Bounds that only touch an edge do
                     // not count.
-                    if (this.thumbArea.TryGetBounds(thumbnail.PagePreviewItem, false, out bounds) && bounds.Bottom > 0 && bounds.Y < viewHeight && bounds.Right > 0 && bounds.X < viewWidth)
+                    if (this.thumbArea.GetBoundsIn(thumbnail.PagePreviewItem, false, out bounds) && bounds.Bottom > 0 && bounds.Y < viewHeight && bounds.Right > 0 && bounds.X < viewWidth)
                     {
                         break;
                     }
