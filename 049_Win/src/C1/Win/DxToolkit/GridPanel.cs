@@ -67,6 +67,18 @@ internal class ElementCollection : IEnumerable<ViewElement>
 		_owner.InvalidateArrange();
 	}
 
+	/// <summary>
+	/// Empties the collection, disposing the elements when asked.
+	/// </summary>
+	internal void Reset(bool dispose)
+	{
+		List<ViewElement> old = new List<ViewElement>(_items);
+		Clear();
+		if (dispose)
+			foreach (ViewElement element in old)
+				element.Dispose();
+	}
+
 	internal int IndexOf(ViewElement element)
 	{
 		return _items.IndexOf(element);
@@ -84,12 +96,30 @@ internal class ElementCollection : IEnumerable<ViewElement>
 }
 
 /// <summary>
+/// An element with a list of child elements (the grid and item panels).
+/// </summary>
+internal abstract class ElementContainer : ViewElement
+{
+	private readonly ElementCollection _elements;
+
+	protected ElementContainer()
+	{
+		_elements = new ElementCollection(this);
+	}
+
+	internal ElementCollection Elements
+	{
+		get { return _elements; }
+	}
+}
+
+/// <summary>
 /// A panel that lays its children out in a grid: each child sits in a cell (row, column) and may
 /// span several. A row or column is sized to its content (auto), to a fixed size, or shares the
 /// room left (a size of -1: star); a collapsed column takes no room and hides its children. Rows
 /// and columns that take room are kept apart by the spacings.
 /// </summary>
-internal class CommandElement : ViewElement
+internal class CommandElement : ElementContainer
 {
 	private const float Star = -1f;
 
@@ -110,7 +140,7 @@ internal class CommandElement : ViewElement
 
 	internal CommandElement()
 	{
-		_children = new ElementCollection(this);
+		_children = Elements;
 	}
 
 	internal ElementCollection Children
@@ -151,6 +181,30 @@ internal class CommandElement : ViewElement
 	{
 		_cells.Clear();
 		_children.Clear();
+	}
+
+	/// <summary>
+	/// Places a child that was added through <see cref="Children"/> in a cell.
+	/// </summary>
+	internal void AssignPanelTo(ViewElement element, int row, int column)
+	{
+		_cells[element] = new Cell { Row = row, Column = column };
+		InvalidateArrange();
+	}
+
+	/// <summary>
+	/// Forgets the cells of the elements that are no longer children and the sizes of the rows
+	/// and columns, before the children are placed again.
+	/// </summary>
+	internal void ResetLayout()
+	{
+		foreach (ViewElement element in new List<ViewElement>(_cells.Keys))
+			if (_children.IndexOf(element) < 0)
+				_cells.Remove(element);
+		_columnWidths.Clear();
+		_rowHeights.Clear();
+		_collapsedColumns.Clear();
+		InvalidateArrange();
 	}
 
 	/// <summary>

@@ -83,7 +83,7 @@ namespace C1.Win.FlexViewer
 							pageList[i].ApplyRotatedLayout();
 						int w = thumbPreviewSize.Width;
 						int h = thumbPreviewSize.Height;
-						panels = thumbGrid.Children;
+						panels = thumbGrid.Items;
 						for (int index = 0; index < panels.Count; index++)
 							((ThumbnailPanel2)panels[index]).SetPreviewSize(w, h);
 
@@ -148,7 +148,7 @@ namespace C1.Win.FlexViewer
                 if (scrollBarVisibility != value)
                 {
                     scrollBarVisibility = value;
-                    ApplyScrollBars((CommandElement)RootContainer.Child);
+                    ApplyScrollBars((CommandElement)RootLayer.Child);
                     OnPropertyChanged("ScrollBars");
                 }
             }
@@ -171,7 +171,7 @@ namespace C1.Win.FlexViewer
                 if (outerPadding != value)
                 {
                     outerPadding = value;
-                    RootContainer.Margins.SetMargins(value.Left, value.Top, value.Right, value.Bottom);
+                    RootLayer.Padding.SetEach(value.Left, value.Top, value.Right, value.Bottom);
                     OnPropertyChanged("Padding");
                 }
             }
@@ -212,7 +212,7 @@ namespace C1.Win.FlexViewer
                 if (outerGap != value)
                 {
                     outerGap = value;
-                    CommandElement m = (CommandElement)RootContainer.Child;
+                    CommandElement m = (CommandElement)RootLayer.Child;
                     m.VerticalSpacing = value;
                     m.HorizontalSpacing = value;
                     OnPropertyChanged("OuterSpacing");
@@ -237,7 +237,7 @@ namespace C1.Win.FlexViewer
                 if (splitterSize != value)
                 {
                     splitterSize = value;
-                    CommandElement p = (CommandElement)RootContainer.Child;
+                    CommandElement p = (CommandElement)RootLayer.Child;
                     if (OutlinePanelVisible)
                     {
                         if (OutlinePanelAlignment == FlexViewerPanelAlignment.Near)
@@ -631,7 +631,7 @@ namespace C1.Win.FlexViewer
                 if (areaPadding != value)
                 {
                     areaPadding = value;
-                    pageView.Margins.SetMargins(value.Left, value.Top, value.Right, value.Bottom);
+                    pageView.Padding.SetEach(value.Left, value.Top, value.Right, value.Bottom);
                     OnPropertyChanged("PageAreaPadding");
                 }
             }
@@ -731,8 +731,8 @@ namespace C1.Win.FlexViewer
             horizontalScroller.Focusable = false;
             horizontalScroller.ValueChanged += new EventHandler<SizeChangeEventArgs>(OnScrollYChanged);
 
-            LayoutContainer client = RootContainer;
-            client.Margins.SetMargins(outerPadding.Left, outerPadding.Top, outerPadding.Right, outerPadding.Bottom);
+            LayoutContainer client = RootLayer;
+            client.Padding.SetEach(outerPadding.Left, outerPadding.Top, outerPadding.Right, outerPadding.Bottom);
             CommandElement m = new CommandElement();
             client.Child = m;
             m.HorizontalSpacing = outerGap;
@@ -770,11 +770,11 @@ namespace C1.Win.FlexViewer
 			}
 			pageView.UseTileCache = true;
 
-			pageView.OffsetChanged += new EventHandler(OnPageViewOffsetChanged);
-			pageView.ExtentChanged += new EventHandler(OnPageViewExtentChanged);
-			pageView.ZoomChanged += new EventHandler(OnPageViewZoomChanged);
-			pageView.ZoomLimitsChanged += new EventHandler(OnPageViewZoomLimitsChanged);
-			pageView.Margins.SetMargins(areaPadding.Left, areaPadding.Top, areaPadding.Right, areaPadding.Bottom);
+			pageView.OffsetChanged += new EventHandler(SyncSelectionSettings);
+			pageView.ExtentChanged += new EventHandler(SyncViewSettings);
+			pageView.ZoomChanged += new EventHandler(OnZoomFactorChanged);
+			pageView.ZoomLimitsChanged += new EventHandler(OnMinMaxZoomChanged);
+			pageView.Padding.SetEach(areaPadding.Left, areaPadding.Top, areaPadding.Right, areaPadding.Bottom);
 			m.AddAt(pageView, 1, 6);
 			documentView = new SelectionController(this);
 			documentView.VerticalSpacing = pageGap.Height;
@@ -912,7 +912,7 @@ namespace C1.Win.FlexViewer
             panels = documentView.Children;
             if (all || panels.Count == 0 || currentPage != firstOld || lastPageIndex < lastOld)
             {
-                panels.Clear(true);
+                panels.Reset(true);
                 for (int i = currentPage; i <= lastPageIndex; i++)
                     panels.Add(new OutlinePaneInitializer(pageList[i]));
 
@@ -1045,7 +1045,7 @@ namespace C1.Win.FlexViewer
             panels = documentView.Children;
             if (all || panels.Count == 0 || visibleItemCount != oldCount)
             {
-                panels.Clear(true);
+                panels.Reset(true);
                 documentView.ResetLayout();
                 for (int i = 0; i <= maxColumn; i++)
                     documentView.SetColumnWidth(i, -1f);
@@ -1333,11 +1333,11 @@ namespace C1.Win.FlexViewer
                 if (locIdx < 0)
                     return null;
                 RectF rc;
-                PageRenderer border = (PageRenderer)documentView.Children[locIdx].Child;
+                PageRenderer border = (PageRenderer)((ElementBase)documentView.Children[locIdx]).Child;
 
-                if (documentView.GetView(border, false, out rc))
+                if (documentView.GetBoundsIn(border, false, out rc))
                 {
-                    float x = documentView.IsRightToLeft ? documentView.ContentWidth - rc.Right + viewer.LayoutHelper : rc.Left + viewer.ContentOriginX;
+                    float x = documentView.IsRightToLeft ? documentView.ActualWidth - rc.Right + viewer.LayoutHelper : rc.Left + viewer.ContentOriginX;
                     float y = rc.Top + viewer.ContentOriginY;
 
                     // Convert screen space to page space
