@@ -35,7 +35,6 @@ namespace DALRINOR.Common.PCL
 
 		public string Label { get; set; }
 		public string PropertyName { get; }
-		public string Description { get; }
 		public ViewType ViewType { get; }
 		public float Position { get; }
 		public double ColumnSpan { get; }
@@ -150,6 +149,10 @@ namespace DALRINOR.Common.PCL
 		public bool ReadonlyDefault { get; set; }
 		/// <summary>Whether the user may edit the list of choices.</summary>
 		public bool PickerEditable { get; set; }
+		/// <summary>The property's place among its type's ([Display(Order)], else [View] Order).</summary>
+		public int Order { get; set; }
+		/// <summary>The property's [Description] (a run-time property's description).</summary>
+		public string Description { get; set; }
 		/// <summary>Properties shown under this one, such as commands.</summary>
 		public ObservableCollection<PropertyMetaData> ChildNodes { get; } = new ObservableCollection<PropertyMetaData>();
 	}
@@ -222,7 +225,9 @@ namespace DALRINOR.Common.PCL
 				list.Properties.Add(new PropertyMetaData(p.Info.DisplayName(), p.Info.Name, p.View?.Type ?? ViewType.Default)
 				{
 					IsRequired = p.Info.GetCustomAttribute<RequiredAttribute>() != null,
-					ReadonlyDefault = p.Info.IsReadOnly()
+					ReadonlyDefault = p.Info.IsReadOnly(),
+					Order = p.Info.Order(),
+					Description = p.Info.Description()
 				});
 			}
 

@@ -35,6 +35,10 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public static int ExecuteNonQuery(IDBConnectionProvider provider, string procedureName, params object[] args) =>
 			Inline.WithConnection(provider, conn => ExecuteNonQuery(conn, procedureName, args));
 
+		/// <summary>As the provider overload; newConnection is accepted for the callers that pass it, a provider always gives a new connection.</summary>
+		public static int ExecuteNonQuery(IDBConnectionProvider provider, bool newConnection, string procedureName, params object[] args) =>
+			ExecuteNonQuery(provider, procedureName, args);
+
 		public static int ExecuteNonQuery(DbConnection connection, string procedureName, params object[] args) => Run(connection, null, procedureName, Inline.DefaultTimeout, args, cmd => cmd.ExecuteNonQuery());
 
 		public static int ExecuteNonQuery(DbTransaction transaction, string procedureName, params object[] args) => Run(transaction.Connection, transaction, procedureName, Inline.DefaultTimeout, args, cmd => cmd.ExecuteNonQuery());
@@ -60,12 +64,20 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public static object GetScalar(IDBConnectionProvider provider, string procedureName, params object[] args) =>
 			Inline.WithConnection(provider, conn => GetScalar(conn, procedureName, args));
 
+		/// <summary>As the provider overload; newConnection is accepted for the callers that pass it, a provider always gives a new connection.</summary>
+		public static object GetScalar(IDBConnectionProvider provider, bool newConnection, string procedureName, params object[] args) =>
+			GetScalar(provider, procedureName, args);
+
 		public static object GetScalar(DbConnection connection, string procedureName, params object[] args) => Run(connection, null, procedureName, Inline.DefaultTimeout, args, cmd => cmd.ExecuteScalar());
 
 		public static object GetScalar(DbTransaction transaction, string procedureName, params object[] args) => Run(transaction.Connection, transaction, procedureName, Inline.DefaultTimeout, args, cmd => cmd.ExecuteScalar());
 
 		public static DataTable GetDataTable(IDBConnectionProvider provider, string procedureName, params object[] args) =>
 			Inline.WithConnection(provider, conn => GetDataTable(conn, procedureName, args));
+
+		/// <summary>As the provider overload; newConnection is accepted for the callers that pass it, a provider always gives a new connection.</summary>
+		public static DataTable GetDataTable(IDBConnectionProvider provider, bool newConnection, string procedureName, params object[] args) =>
+			GetDataTable(provider, procedureName, args);
 
 		public static DataTable GetDataTable(DbConnection connection, string procedureName, params object[] args) => Inline.Fill(connection, null, procedureName, args, Proc);
 
