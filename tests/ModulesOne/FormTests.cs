@@ -15,6 +15,9 @@ namespace Tests.ModulesOne
 		{
 			public ICurveDAL Curve => this;
 			public ICurveDetailDAL CurveDetail => null;
+			public IAliasDAL Alias => null;
+			public IURCISampleDAL URCISample => null;
+			public IURCISampleDataDAL URCISampleData => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }

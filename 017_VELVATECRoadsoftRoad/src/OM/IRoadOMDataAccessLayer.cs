@@ -7,5 +7,8 @@ namespace VELVATEC.Roadsoft.Road.OM
     {
         ICurveDAL Curve { get; }
         ICurveDetailDAL CurveDetail { get; }
+        IAliasDAL Alias { get; }
+        IURCISampleDAL URCISample { get; }
+        IURCISampleDataDAL URCISampleData { get; }
     }
 }
