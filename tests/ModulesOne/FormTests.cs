@@ -18,6 +18,7 @@ namespace Tests.ModulesOne
 			public IAliasDAL Alias => null;
 			public IURCISampleDAL URCISample => null;
 			public IURCISampleDataDAL URCISampleData => null;
+			public IRoutineMaintenanceDAL RoutineMaintenance => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }

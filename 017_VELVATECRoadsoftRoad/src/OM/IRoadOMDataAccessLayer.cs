@@ -10,5 +10,6 @@ namespace VELVATEC.Roadsoft.Road.OM
         IAliasDAL Alias { get; }
         IURCISampleDAL URCISample { get; }
         IURCISampleDataDAL URCISampleData { get; }
+        IRoutineMaintenanceDAL RoutineMaintenance { get; }
     }
 }
