@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.BeldaTor;
 using C1.Win.BeldaTor.Util;
+using C1.Util.Licensing;
 
 namespace C1.Win.FlexViewer
 {
@@ -12,7 +13,8 @@ namespace C1.Win.FlexViewer
     /// scrolling area.
     /// </summary>
     [ToolboxItem(true)]
-    public class C1FlexViewer : ScrollableControl
+    [Designer(typeof(Design.FlexViewerDesigner))]
+    public class C1FlexViewer : ScrollableControl, ISupportInitialize
     {
         internal const int PageGap = 10;
 
@@ -48,6 +50,22 @@ namespace C1.Win.FlexViewer
                 }
                 UpdateScrollSize();
             }
+        }
+
+        void ISupportInitialize.BeginInit()
+        {
+            SuspendLayout();
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+            ResumeLayout();
+        }
+
+        // show actual about box on request
+        internal void ShowAboutBox()
+        {
+            ProviderInfo.ShowAboutBox(this);
         }
 
         private void OnPageCountChanged(object sender, EventArgs e)
