@@ -76,6 +76,18 @@ internal class ComponentImageFloatie : FloatieForm
 		}
 	}
 
+	/// <summary>Makes the floatie topmost again (after a modal dialog opened from it).</summary>
+	internal void SetTopMost()
+	{
+		TopMost = true;
+	}
+
+	/// <summary>Lets a modal dialog opened from the floatie come above it.</summary>
+	internal void HideTopMost()
+	{
+		TopMost = false;
+	}
+
 	protected override void PopulateProperties()
 	{
 		_preview.Image = _property != null ? (Image)_property.GetValue(targetComponent) : null;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using C1.Framework;
 using System.Drawing;
 using System.Collections.Generic;
+using C1.Win.Ribbon;
 
 /// <summary>
 /// Shows an icon set's entries as removable buttons, then "new" buttons for the preset sizes 16, 20

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 using C1.Framework;
+using C1.Win.Ribbon;
 using C1.Win.Ribbon.Localization;
 using System;
 using System.Drawing;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using C1.Framework;
+using C1.Win.Ribbon;
 
 /// <summary>
 /// Design-time panel listing the icons of an icon set; edits go to private copies held in Icons,

@@ -14,8 +14,8 @@ using System.Windows.Forms;
 		{
 			_source = source;
 			
-			PrimaryText = _source.d;
-			SecondaryText = _source.b;
+			PrimaryText = _source.SizeText;
+			SecondaryText = _source.Label;
 			ButtonElement element = new ButtonElement() { HitTestable = true };
 			IconElement icon = IconElement.CreateElement(RemoveIcon);
 			//384714 MellaRa Scale is set incorrect for property grid on Windows source code
@@ -31,7 +31,7 @@ using System.Windows.Forms;
 			// The base constructor already put a placeholder icon here; clearing first keeps only
 			// the entry's icon.
 			IconColumn.Children.Clear();
-			Icon = IconElement.CreateElement(_source.a);
+			Icon = IconElement.CreateElement(_source.Icon);
 			IconColumn.Children.Add(Icon);
 		}
 		#endregion

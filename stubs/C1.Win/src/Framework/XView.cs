@@ -9,7 +9,7 @@ using C1.Win.C1SuperTooltip;
 
 namespace C1.Framework
 {
-    /// <summary>Which sides of a view's root element follow the view's size.</summary>
+    /// <summary>Which sides of a view's root element follow the view's size (Element: the view takes the element's size).</summary>
     [Flags]
     public enum AutoSizeElement
     {
@@ -17,6 +17,7 @@ namespace C1.Framework
         Width = 1,
         Height = 2,
         Both = Width | Height,
+        Element = 4,
     }
 
     public class XView : Control
@@ -213,7 +214,7 @@ namespace C1.Framework
                     _element.Location = new Point(area.X - _scroll.X, area.Y - _scroll.Y);
                     _element.AlignChildren(g);
                 }
-                if (AutoSize)
+                if (AutoSize || (AutoSizeElement & AutoSizeElement.Element) != 0)
                     Size = new Size(_element.Width + 2 * BorderWidth + Padding.Horizontal, _element.Height + 2 * BorderWidth + Padding.Vertical);
             }
             finally

@@ -27,5 +27,14 @@ namespace C1.Win.Ribbon
       }
       return (icon == null ? null : icon.Clone()) as C1Icon;
     }
+
+    /// <summary>
+    /// The icon that the icon chooser edits in place of the given one: a copy, so a cancelled
+    /// chooser leaves the given icon as it was. Null gives null.
+    /// </summary>
+    public static C1Icon GetMappedIcon(C1Icon icon)
+    {
+      return CloneIcon(icon);
+    }
   }
 }
