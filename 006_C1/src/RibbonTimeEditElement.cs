@@ -14,15 +14,15 @@ using C1.Win.Ribbon;
 ///////////////////////////////////////////////////////////////////////////
 // time input element
 
-internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTipItem, IFocusableRibbonItem
+internal class RibbonTimeEditElement : XRibbonElement, IMnemonicElement, IKeyTipItem, IFocusableRibbonItem
 {
 	private LabelElement label;
 	private TextBoxElement2 textBoxElement;
 	private ComboPanelElement comboPanel;
 	private ComboTextPanel2 textPanel;
 	private DockPanel spinPanel;
-	private SpinButtonElement spinUpButton;
-	private SpinButtonElement spinDownButton;
+	private RepeatButton spinUpButton;
+	private RepeatButton spinDownButton;
 	private RowPanel spinUpArrow;
 	private RowPanel spinDownArrow;
 	private XView tooltipView;
@@ -54,8 +54,8 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		label = new LabelElement(null);
 		textBoxElement = new TextBoxElement2(this);
 		spinPanel = new SpinPanelElement(this);
-		spinUpButton = new SpinButtonElement(this, "More");
-		spinDownButton = new SpinButtonElement(this, "Less");
+		spinUpButton = new RepeatButton(this, "More");
+		spinDownButton = new RepeatButton(this, "Less");
 		spinUpArrow = new RowPanel();
 		spinDownArrow = new RowPanel();
 		spinPanel.AddChild(spinUpButton, DockStyle.Top);
@@ -65,7 +65,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		textPanel = new ComboTextPanel2(this);
 		textPanel.Children.Add(textBoxElement);
 		textPanel.Children.Add(spinPanel);
-		textBoxElement.TextWidth = 70;
+		textBoxElement.EditWidth = 70;
 		comboPanel = new ComboPanelElement(this);
 		comboPanel.Children.Add(textPanel);
 
@@ -101,20 +101,20 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 	bool IMnemonicElement.HandleMnemonic()
 	{
-		textBoxElement.Activate();
+		textBoxElement.FocusTextBox();
 		return true;
 	}
 	string IKeyTipItem.GetKeyTipText()
 	{
-		return this.GetDisplayText();
+		return this.GetAccessibleHelp();
 	}
 	Point IKeyTipItem.ComputeKeyTipLocation(Size cs, Rectangle rcSb)
 	{
-		return this.GetPopupPosInt(cs, rcSb);
+		return this.ComputeDropDownLocation(cs, rcSb);
 	}
 	IKeyTipContainer IKeyTipItem.GetKeyTipContainer()
 	{
-		textBoxElement.Activate();
+		textBoxElement.FocusTextBox();
 		return null;
 	}
 
@@ -123,11 +123,11 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		get { return this.itemKey; }
 		set { this.itemKey = value; }
 	}
-	internal override String GetItemKey()
+	internal override String GetTooltipCaption()
 	{
 		return this.itemKey;
 	}
-	internal override String GetLabelText()
+	internal override String GetFallbackText()
 	{
 		return Label;
 	}
@@ -172,14 +172,14 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				{
 					if (this.tooltipView.ShowToolTips)
 					{
-						this.tooltipView.EffectiveTooltip.SetToolTipInt(this.TextBox, null);
+						this.tooltipView.EffectiveTooltip.SetToolTip(this.TextBox, null);
 					}
 					this.tooltipView = null;
 				}
 
 				if (view != null && view.ShowToolTips)
 				{
-					view.EffectiveTooltip.SetToolTipInt(this.TextBox, value);
+					view.EffectiveTooltip.SetToolTip(this.TextBox, value);
 
 					if (!String.IsNullOrEmpty(value))
 					{
@@ -202,7 +202,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			{
 				label.Text = value;
 				label.Visible = value.Length > 0;
-				InvalidateLayout();
+				RefreshStyles();
 			}
 		}
 	}
@@ -218,7 +218,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				// units again.
 				this.labelWidth = value;
 				label.Width = RibbonItem.LogicalToDeviceUnits(value);
-				InvalidateMeasure();
+				RefreshIfVisible();
 			}
 		}
 	}
@@ -230,7 +230,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			if (this.labelIndent != value)
 			{
 				this.labelIndent = value;
-				InvalidateMeasure();
+				RefreshIfVisible();
 			}
 		}
 	}
@@ -242,19 +242,19 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			if (this.textAlignment != value)
 			{
 				this.textAlignment = value;
-				InvalidateLayout();
+				RefreshStyles();
 			}
 		}
 	}
 	internal int TextBoxWidth
 	{
-		get { return textBoxElement.TextWidth; }
+		get { return textBoxElement.EditWidth; }
 		set
 		{
-			if (textBoxElement.TextWidth != value)
+			if (textBoxElement.EditWidth != value)
 			{
-				textBoxElement.TextWidth = value;
-				InvalidateMeasure();
+				textBoxElement.EditWidth = value;
+				RefreshIfVisible();
 			}
 		}
 	}
@@ -281,7 +281,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		{
 			// While editing, this reports the uncommitted state, so clearing the box counts as
 			// null before the value is committed.
-			if (!this.IsEditBoxModeActive)
+			if (!this.IsSizeRefreshing)
 			{
 				return this.isNull;
 			}
@@ -302,7 +302,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		set
 		{
 			timeFormat = value;
-			// During initialization the segments are not rebuilt; RebuildSilently is expected to
+			// During initialization the segments are not rebuilt; OnBeforeLayout is expected to
 			// do it afterwards.
 			if (!RibbonItem.Initializing)
 			{
@@ -340,7 +340,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		SpinButtonClickEventArgs e = new SpinButtonClickEventArgs(1);
 		TimePicker.OnSpinButtonClick(e);
 		// A handler of the spin event can take over the step by setting Handled.
-		if (!e.Handled && InputStarted(this.TextBox))
+		if (!e.Handled && TryFocusTextBox(this.TextBox))
 		{
 			IncrementField();
 		}
@@ -350,7 +350,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 	{
 		SpinButtonClickEventArgs e = new SpinButtonClickEventArgs(-1);
 		TimePicker.OnSpinButtonClick(e);
-		if (!e.Handled && InputStarted(this.TextBox))
+		if (!e.Handled && TryFocusTextBox(this.TextBox))
 		{
 			DecrementField();
 		}
@@ -378,12 +378,12 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 	///////////////////////////////////////////////////////////////////////////
 
-	internal override Element PreferredParentGroup
+	internal override Element SelfElement
 	{
 		get { return comboPanel; }
 	}
 
-	internal override void RefreshStateVisual(bool invalidate)
+	internal override void OnEnabledChanged(bool invalidate)
 	{
 		if (textBoxElement != null)
 		{
@@ -394,26 +394,26 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		}
 	}
 
-	internal override bool ApplySizing(GroupSizing sizing, XStyleSet style)
+	internal override bool CanFitInSize(GroupSizing sizing, XStyleSet style)
 	{
 		// Full layout shows the label. The collapsed small size hides it and puts the label text
 		// into an automatic tooltip instead.
-		bool isFull = ((sizing & GroupSizing.SmallToCG) == 0 || this.DisplayMode != 0);
+		bool isFull = ((sizing & GroupSizing.SmallToCG) == 0 || this.SupportedSizing != 0);
 
 		label.Visible = isFull && Label.Length > 0;
 
 		if (isFull)
 		{
-			if (IsAutoToolTip)
+			if (IsVerticalOverflow)
 			{
 				this.ToolTip = String.Empty;
-				IsAutoToolTip = false;
+				IsVerticalOverflow = false;
 			}
 		}
-		else if(IsAutoToolTip || this.ToolTip.Length == 0)
+		else if(IsVerticalOverflow || this.ToolTip.Length == 0)
 		{
 			this.ToolTip = UiHelpers.RemoveAccelerators(Label);
-			IsAutoToolTip = true;
+			IsVerticalOverflow = true;
 		}
 
 		Style psBox = comboPanel.Style;
@@ -455,13 +455,13 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			case "QatButtonImage":
 			case "QatButtonImageFlip":
 
-				if (this.IsInActiveCaption)
+				if (this.IsInTopOrBelowQat)
 				{
 					ds.ForeColor = rcsMain[StyleColor.FormActiveTitleText];
 				}
 				else
 				{
-					ds.ForeColor = rcsMain[(this.IsQatRootButton) ? StyleColor.FormControlText : StyleColor.FormItemText];
+					ds.ForeColor = rcsMain[(this.IsInQatPopup) ? StyleColor.FormControlText : StyleColor.FormItemText];
 				}
 
 				return true;
@@ -524,7 +524,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 			case "QatText":
 				{
-					if (this.IsInActiveCaption)
+					if (this.IsInTopOrBelowQat)
 					{
 						e.ForeColor = rcsMain[this.IsEnabled ? StyleColor.FormActiveTitleText : StyleColor.FormActiveTitleDisabledText];
 					}
@@ -551,14 +551,14 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 						ds.BorderBrush = rcsMain.GetBrush(StyleColor.BoxDisabledBorder);
 						ds.BackBrushProvider = rcsMain.CreateProvider(StyleColor.BoxDisabledBackground);
 					}
-					else if (this.IsEditBoxModeActive &&
-							 (!this.IsHostedInButton || this.IsHot))
+					else if (this.IsSizeRefreshing &&
+							 (!this.IsInGalleryLayout || this.IsHot))
 					{
 						ds.Border = RibbonItem.LogicalToDeviceUnits(rsMain.FlagSet[StyleFlag.BoxBoldBorder] ? 2 : 1);
 						ds.BorderBrush = rcsMain.GetBrush(StyleColor.BoxFocusedBorder);
 						ds.BackBrushProvider = rcsMain.CreateProvider(StyleColor.BoxBackground);
 					}
-					else if (this.comboPanel.IsHot && !this.IsEditBoxModeActive)
+					else if (this.comboPanel.IsHot && !this.IsSizeRefreshing)
 					{
 						ds.BorderBrush = rcsMain.GetBrush(StyleColor.BoxHotBorder);
 						ds.BackBrushProvider = rcsMain.CreateProvider(StyleColor.BoxBackground);
@@ -594,8 +594,8 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 				if (this.spinPanel.IsEnabled && this.spinPanel.IsHot)
 				{
-					if (this.IsEditBoxModeActive &&
-						!this.IsHostedInButton &&
+					if (this.IsSizeRefreshing &&
+						!this.IsInGalleryLayout &&
 						rsMain.FlagSet[StyleFlag.BoxBoldBorder])
 					{
 						ds.Border = RibbonItem.LogicalToDeviceUnits(0, 1, 1, 1);
@@ -628,8 +628,8 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 					ds.BackBrushProvider = rcsMain.CreateProvider(StyleColor.BoxBackground);
 				}
 
-				if (this.IsEditBoxModeActive &&
-					!this.IsHostedInButton &&
+				if (this.IsSizeRefreshing &&
+					!this.IsInGalleryLayout &&
 					rsMain.FlagSet[StyleFlag.BoxBoldBorder])
 				{
 					ds.Border = RibbonItem.LogicalToDeviceUnits(0, 1, 1, 0);
@@ -658,8 +658,8 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 					ds.BackBrushProvider = rcsMain.CreateProvider(StyleColor.BoxBackground);
 				}
 
-				if (this.IsEditBoxModeActive &&
-					!this.IsHostedInButton &&
+				if (this.IsSizeRefreshing &&
+					!this.IsInGalleryLayout &&
 					rsMain.FlagSet[StyleFlag.BoxBoldBorder])
 				{
 					ds.Border = RibbonItem.LogicalToDeviceUnits(0, 0, 1, 1);
@@ -693,7 +693,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		}
 	}
 
-	internal override void ApplyStyleSet(XStyleSet styleSet)
+	internal override void ApplyStyle2(XStyleSet styleSet)
 	{
 		RibbonStyle ss = styleSet.RibbonStyle;
 
@@ -721,7 +721,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		this.spinDownArrow.Size = this.spinDownArrow.Style.Inflate(ss.GlyphSet.GetSize(StyleGlyph.SmallArrowDown));
 
 		int iHeight = RibbonItem.LogicalToDeviceUnits(20);
-		bool isQatMirror = this.IsQatMirror;
+		bool isInGroup = this.IsInGroup;
 
 		// image button stuff
 
@@ -729,9 +729,9 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 		// Items hidden in the simplified ribbon take no width, and the rest of the layout is
 		// skipped.
-		if (this.IsSimplified && !this.IsVisibleInSimplified)
+		if (this.IsCollapsedToPopup && !this.IsRefreshSuppressed)
 		{
-			if (this.IsHostedInButton)
+			if (this.IsInGalleryLayout)
 			{
 				UnhostFromButton();
 			}
@@ -741,9 +741,9 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		}
 		else
 		{
-			if (this.IsQatDropDownItem)
+			if (this.IsInTopOrBottomToolBar)
 			{
-				if (this.IsHostedInButton)
+				if (this.IsInGalleryLayout)
 				{
 					UnhostFromButton();
 				}
@@ -755,13 +755,13 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				this.label.Style = styleSet[XQatStyles.QatText];
 				this.label.Height = this.label.Style.InflateHeight(styleSet.TextHeight);
 
-				this.ImageElement.Style = styleSet[this.IsRootButton ? XQatStyles.QatButtonForQatRoot : XQatStyles.QatButtonForInnerItem];
+				this.ImageElement.Style = styleSet[this.IsHotGroup ? XQatStyles.QatButtonForQatRoot : XQatStyles.QatButtonForInnerItem];
 
-				this.UpdateLayout();
+				this.OnLayoutInvalidated();
 			}
-			else if (this.IsInMorePane)
+			else if (this.IsInsideApplicationPanel)
 			{
-				if (!this.IsHostedInButton)
+				if (!this.IsInGalleryLayout)
 				{
 					HostIntoButton();
 				}
@@ -777,15 +777,15 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				this.ButtonHost.Visible = true;
 				this.ButtonHost.Style = styleSet[XMenuStyles.MenuImageCell];
 				this.ButtonHost.Size = this.ButtonHost.Style.Inflate(az, az);
-				this.ImageElement.Style = styleSet[this.IsRootButton ? XCommonStyles.ButtonForMenuItem : XCommonStyles.ButtonForMenuInnerItem];
+				this.ImageElement.Style = styleSet[this.IsHotGroup ? XCommonStyles.ButtonForMenuItem : XCommonStyles.ButtonForMenuInnerItem];
 
-				this.UpdateLayout();
+				this.OnLayoutInvalidated();
 			}
-			else if (isQatMirror || IsInConfigToolbar)
+			else if (isInGroup || IsInToolBarOrConfig)
 			{
-				if (!IsConfigItem && this.IsSimplified)
+				if (!IsInConfigToolBar && this.IsCollapsedToPopup)
 				{
-					if (this.IsHostedInButton)
+					if (this.IsInGalleryLayout)
 					{
 						this.UnhostFromButton();
 					}
@@ -796,24 +796,24 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 					iHeight = RibbonItem.LogicalToDeviceUnits(ss.ConstSet[StyleConst.MediumItemHeight]);
 
-					if (this.IsSimplified)
+					if (this.IsCollapsedToPopup)
 					{
 						iHeight -= 2 * this.RibbonItem.LogicalToDeviceUnits(ss.ConstSet[StyleConst.SimplifiedEditPadding]);
 
 					}
 					this.label.Height = this.label.Style.InflateHeight(styleSet.TextHeight);
-					this.ImageElement.Style = styleSet[this.IsRootButton ? XCommonStyles.ButtonForMenuItem : XCommonStyles.ButtonForMenuInnerItem];
+					this.ImageElement.Style = styleSet[this.IsHotGroup ? XCommonStyles.ButtonForMenuItem : XCommonStyles.ButtonForMenuInnerItem];
 
-					this.TrimToBand();
+					this.ApplySimplifiedLayout();
 				}
 				else
 				{
-					if (this.IsHostedInButton)
+					if (this.IsInGalleryLayout)
 					{
 						this.UnhostFromButton();
 					}
 
-					if (IsConfigItem)
+					if (IsInConfigToolBar)
 					{
 						UpdateImages(ss, StyleImagePalette.FormItem);
 						this.label.Style = styleSet[XCommonStyles.ConfigText];
@@ -827,14 +827,14 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 					iHeight = RibbonItem.LogicalToDeviceUnits(ss.ConstSet[StyleConst.SmallItemHeight]);
 
 					this.label.Height = this.label.Style.InflateHeight(styleSet.TextHeight);
-					this.ImageElement.Style = styleSet[this.IsRootButton ? XCommonStyles.ButtonForMenuItem : XCommonStyles.ButtonForMenuInnerItem];
+					this.ImageElement.Style = styleSet[this.IsHotGroup ? XCommonStyles.ButtonForMenuItem : XCommonStyles.ButtonForMenuInnerItem];
 
-					this.UpdateLayout();
+					this.OnLayoutInvalidated();
 				}
 			}
-			else if (this.IsInStatusBar)
+			else if (this.IsFollowedByStatusBar)
 			{
-				if (this.IsHostedInButton)
+				if (this.IsInGalleryLayout)
 				{
 					this.UnhostFromButton();
 				}
@@ -845,7 +845,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 				C1StatusBar sb = this.RibbonItem.RibbonControl as C1StatusBar;
 
-				if(sb != null && sb.ShowAccessKeys)
+				if(sb != null && sb.ShowHotKeys)
 				{
 					this.label.Style = styleSet[XCommonStyles.OuterTextWithHotKey];
 				}
@@ -855,13 +855,13 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				}
 
 				this.label.Height = this.label.Style.InflateHeight(styleSet.TextHeight);
-				this.ImageElement.Style = styleSet[this.IsRootButton ? XCommonStyles.ButtonForStatusBar : XCommonStyles.ButtonForStatusBarInner];
+				this.ImageElement.Style = styleSet[this.IsHotGroup ? XCommonStyles.ButtonForStatusBar : XCommonStyles.ButtonForStatusBarInner];
 
-				this.UpdateLayout();
+				this.OnLayoutInvalidated();
 			}
 			else if (this.IsHostedInQAT)
 			{
-				if (IsHostedInButton)
+				if (IsInGalleryLayout)
 				{
 					this.UnhostFromButton();
 				}
@@ -873,17 +873,17 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				this.ImageElement.Visible = false;
 				this.label.Visible = false;
 
-				if (this.IsAutoToolTip || this.ToolTip.Length == 0)
+				if (this.IsVerticalOverflow || this.ToolTip.Length == 0)
 				{
 					this.ToolTip = UiHelpers.RemoveAccelerators(Label);
-					IsAutoToolTip = true;
+					IsVerticalOverflow = true;
 				}
 			}
 		}
 
 		this.Height = iHeight;
 
-		if (this.IsInMorePane)
+		if (this.IsInsideApplicationPanel)
 		{
 			this.Style = styleSet[XComboEditStyles.MorePaneComboBox];
 			// The more-pane style adds its own padding and margins around the fixed item height.
@@ -896,8 +896,8 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 		ps = styleSet[XComboEditStyles.UpDownOuterPanel];
 
-		// The mirror gets its own copy because ApplySizing below changes the panel margins.
-		if (isQatMirror)
+		// An item in a group gets its own copy because CanFitInSize below changes the panel margins.
+		if (isInGroup)
 		{
 			ps = ps.Clone();
 		}
@@ -922,9 +922,9 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		this.spinDownButton.Height = iHeight >> 1;
 		this.spinDownButton.Style = styleSet[XComboEditStyles.SpinDownButton];
 
-		if (isQatMirror)
+		if (isInGroup)
 		{
-			ApplySizing(this.CurrentSizing, styleSet);
+			CanFitInSize(this.GroupSizingMode, styleSet);
 		}
 	}
 
@@ -943,7 +943,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		return xv.GetBounds(this.textBoxElement);
 	}
 
-	internal override void FocusAndSelectAll()
+	internal override void OnDragDropEnded()
 	{
 		if (this.IsEnabled)
 		{
@@ -952,7 +952,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				this.TextBox.Focus();
 			}
 
-			PendingSelectAll = false;
+			IsHorizontalOverflow = false;
 
 			this.TextBox.SelectAll();
 		}
@@ -962,10 +962,10 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 	{
 		base.OnStateChanged(flags);
 
-		// == binds tighter than ^, so this is IsHot XOR "Mouse is among the changed flags".
-		if (this.IsHot ^ (flags & ElementFlags.Mouse) == ElementFlags.Mouse)
+		// == binds tighter than ^, so this is IsHot XOR "Hot is among the changed flags".
+		if (this.IsHot ^ (flags & ElementFlags.Hot) == ElementFlags.Hot)
 		{
-			FlushTooltip();
+			UpdateHotState();
 		}
 	}
 
@@ -979,7 +979,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			return true;
 		}
 
-		if (this.IsEditBoxModeActive && this.timeState.hasPendingEdit && (k == Keys.Enter || k == Keys.Escape))
+		if (this.IsSizeRefreshing && this.timeState.hasPendingEdit && (k == Keys.Enter || k == Keys.Escape))
 		{
 			return true;
 		}
@@ -987,13 +987,13 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		return base.IsInputKey(k);
 	}
 
-	internal override void RebuildSilently()
+	internal override void OnBeforeLayout()
 	{
-		// EditUpdating stops the rebuild from raising the text-changed notice.
-		bool saveEditUpdating = this.EditUpdating;
-			this.EditUpdating = true;
+		// IsImageScaled stops the rebuild from raising the text-changed notice.
+		bool saveEditUpdating = this.IsImageScaled;
+			this.IsImageScaled = true;
 		this.FormatChanged();
-		this.EditUpdating = saveEditUpdating;
+		this.IsImageScaled = saveEditUpdating;
 	}
 
 	protected override void RescaleConstantsForDpi(int x, int y)
@@ -1024,7 +1024,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		this.Children.Add(this.label);
 		this.Children.Add(this.comboPanel);
 		this.ButtonHost.Children.Add(this.ImageElement);
-		this.IsHostedInButton = true;
+		this.IsInGalleryLayout = true;
 	}
 
 	private void UnhostFromButton()
@@ -1035,7 +1035,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		this.Children.Add(this.ImageElement);
 		this.Children.Add(this.label);
 		this.Children.Add(this.comboPanel);
-		this.IsHostedInButton = false;
+		this.IsInGalleryLayout = false;
 	}
 
 	private RibbonTimePicker TimePicker
@@ -1177,13 +1177,13 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		// does not re-enter TextBox_TextChanged and parse our own output.
 		if (this.Text != eb)
 		{
-			bool saveIgnore = this.IgnoreEditBoxEvents;
+			bool saveIgnore = this.IsStyleRefreshing;
 
-				this.IgnoreEditBoxEvents = true;
+				this.IsStyleRefreshing = true;
 			this.TextBox.Text = eb;
-			this.IgnoreEditBoxEvents = saveIgnore;
+			this.IsStyleRefreshing = saveIgnore;
 
-			if (!this.EditUpdating)
+			if (!this.IsImageScaled)
 			{
 				this.TimePicker.OnTextChanged(this);
 			}
@@ -1518,19 +1518,19 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 	/// </summary>
 	private void TextBox_TextChanged(Object sender, EventArgs e)
 	{
-		if (!this.IgnoreEditBoxEvents)
+		if (!this.IsStyleRefreshing)
 		{
 			String text = this.TextBox.Text;
 
 			if (text.Length == 0)
 			{
-				if (this.IsEditBoxModeActive)
+				if (this.IsSizeRefreshing)
 				{
 					this.CommitInternal(false);
 					this.timeState.isNull = true;
 					this.timeState.hasPendingEdit = true;
 
-					if (!this.EditUpdating)
+					if (!this.IsImageScaled)
 					{
 						this.TimePicker.OnTextChanged(this);
 					}
@@ -1550,7 +1550,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				{
 					// Outside edit mode the value is applied at once. In edit mode it stays
 					// pending until Enter or focus loss.
-					if (!this.IsEditBoxModeActive)
+					if (!this.IsSizeRefreshing)
 					{
 						this.TimePicker.Value = dt.TimeOfDay;
 					}
@@ -1560,7 +1560,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 						this.timeState.Load(dt, false);
 						this.timeState.hasPendingEdit = true;
 
-						if (!this.EditUpdating)
+						if (!this.IsImageScaled)
 						{
 							this.TimePicker.OnTextChanged(this);
 						}
@@ -1591,14 +1591,14 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 				case Keys.Return:
 				{
 					this.CommitInternal(true);
-					this.ExitEditMode();
+					this.RaiseClicked();
 
 					if (this.timeState.hasPendingEdit)
 					{
 						this.CommitIfChanged();
 					}
 
-					this.ReturnFocus(this.TextBox);
+					this.MoveFocusFromTextBox(this.TextBox);
 
 					e.Handled = true;
 					break;
@@ -1617,8 +1617,8 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 						this.TimePicker.OnCanceled();
 					}
 
-					this.ReturnFocus(this.TextBox);
-					this.ExitEditMode();
+					this.MoveFocusFromTextBox(this.TextBox);
+					this.RaiseClicked();
 
 					e.Handled = true;
 					break;
@@ -1812,21 +1812,21 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 	private void TextBox_GotFocus(Object sender, EventArgs e)
 	{
-		// IsActivating guards against re-entry while focus handling runs. A text box with no
+		// IsDrawingSuppressed guards against re-entry while focus handling runs. A text box with no
 		// parent is not yet shown.
-		if (this.IsActivating || this.TextBox.Parent == null)
+		if (this.IsDrawingSuppressed || this.TextBox.Parent == null)
 		{
 			return;
 		}
 
-		this.IsActivating = true;
-		this.IsEditBoxModeActive = true;
-		this.RefreshStateVisual(true);
+		this.IsDrawingSuppressed = true;
+		this.IsSizeRefreshing = true;
+		this.OnEnabledChanged(true);
 		this.TimePicker.OnGotFocus();
 
-		if (this.SuppressSelectAll)
+		if (this.IsFocusingProgrammatically)
 		{
-			PendingSelectAll = false;
+			IsHorizontalOverflow = false;
 		}
 		else if (!UiHelpers.IsLeftButtonOver(this.TextBox))
 		{
@@ -1834,10 +1834,10 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		}
 		else
 		{
-			this.PendingSelectAll = true;
+			this.IsHorizontalOverflow = true;
 		}
 
-		this.IsActivating = false;
+		this.IsDrawingSuppressed = false;
 	}
 
 	private void TextBox_LostFocus(Object sender, EventArgs e)
@@ -1852,10 +1852,10 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 		this.TextBox.Select(0, 0);
 
-		if (this.IsEditBoxModeActive)
+		if (this.IsSizeRefreshing)
 		{
-			this.IsEditBoxModeActive = false;
-			this.RefreshStateVisual(true);
+			this.IsSizeRefreshing = false;
+			this.OnEnabledChanged(true);
 			this.TimePicker.OnLostFocus();
 		}
 	}
@@ -1868,7 +1868,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		{
 			this.mouseDown = true;
 
-			if (!this.PendingSelectAll)
+			if (!this.IsHorizontalOverflow)
 			{
 				// A double click drops field editing and selects the whole text, filling in the
 				// current time first if the field was empty.
@@ -1899,7 +1899,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 		{
 			this.mouseDown = false;
 
-			if (this.PendingSelectAll || this.doubleClicked)
+			if (this.IsHorizontalOverflow || this.doubleClicked)
 			{
 				this.TextBox.SelectAll();
 				doubleClicked = false;
@@ -1910,7 +1910,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			}
 		}
 
-		PendingSelectAll = false;
+		IsHorizontalOverflow = false;
 	}
 
 	private void TextBox_ParentChanged(Object sender, EventArgs e)
@@ -1922,7 +1922,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 			{
 				if (tooltipView.ShowToolTips)
 				{
-					tooltipView.EffectiveTooltip.SetToolTipInt(this.TextBox, null);
+					tooltipView.EffectiveTooltip.SetToolTip(this.TextBox, null);
 				}
 				tooltipView = null;
 			}
@@ -1931,7 +1931,7 @@ internal class RibbonTimeEditElement : RibbonEditItem, IMnemonicElement, IKeyTip
 
 			if(view != null && view.ShowToolTips)
 			{
-				view.EffectiveTooltip.SetToolTipInt(this.TextBox, this.ToolTip);
+				view.EffectiveTooltip.SetToolTip(this.TextBox, this.ToolTip);
 				tooltipView = view;
 			}
 		}

@@ -32,13 +32,25 @@ namespace Tests.ControlBase
             Assert.Equal(50m, box.Value);
         }
 
-        // A time typed into a time picker changes the time of day and keeps the date.
+        // Digits typed into a time picker's fields on a ribbon group become its value on Enter.
         [Fact]
-        public void TimePickerTakesTypedTimeOnItsDate()
+        public void TimePickerOnARibbonTakesTheTypedTime()
         {
-            var picker = new RibbonTimePicker { Value = new DateTime(2020, 5, 6, 1, 2, 0) };
-            picker.Text = new DateTime(2000, 1, 1, 14, 30, 0).ToString("t", CultureInfo.CurrentCulture);
-            Assert.Equal(new DateTime(2020, 5, 6, 14, 30, 0), picker.Value);
+            var group = new RibbonGroup { Text = "Time" };
+            var picker = new RibbonTimePicker { Format = "HH:mm", Value = new TimeSpan(1, 2, 0) };
+            group.Items.Add(picker);
+            int changes = 0;
+            picker.ValueChanged += (o, e) => changes++;
+            object element = typeof(RibbonItem).GetProperty("XRibbonElement", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(picker);
+            var box = (TextBox)element.GetType().GetProperty("TextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(element);
+            Assert.Equal("01:02", box.Text);
+            foreach (char c in "1430")
+                typeof(TextBox).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyPressEventArgs(c) });
+            Assert.Equal(new TimeSpan(1, 2, 0), picker.Value);
+            typeof(TextBox).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
+            Assert.Equal(new TimeSpan(14, 30, 0), picker.Value);
+            Assert.Equal("14:30", box.Text);
+            Assert.Equal(1, changes);
         }
 
         // A progress bar keeps its value between its minimum and maximum, also when the range shrinks.

@@ -4,7 +4,7 @@ using C1.Framework;
 namespace C1.Win.Ribbon
 {
     /// <summary>
-    /// The edit box of a ribbon combo box or date picker: a hosted text box as wide as the item's edit width.
+    /// The edit box of a ribbon combo box, date picker or time picker: a hosted text box as wide as the item's edit width.
     /// </summary>
     internal class TextBoxElement2 : TextBoxElement
     {
@@ -48,6 +48,9 @@ namespace C1.Win.Ribbon
             set { TextBox.MaxLength = value; }
         }
 
+        /// <summary>The format the box's text is kept in, as its owner names it.</summary>
+        internal string Mask { get; set; }
+
         internal void FocusTextBox()
         {
             if (TextBox.CanFocus)
@@ -81,6 +84,24 @@ namespace C1.Win.Ribbon
     internal class ComboPanelElement : RowPanel
     {
         internal ComboPanelElement(XRibbonElement owner)
+        {
+            Owner = owner;
+            HitTestable = true;
+        }
+
+        internal XRibbonElement Owner { get; private set; }
+
+        public override void OnMouseEnter(System.EventArgs e)
+        {
+            base.OnMouseEnter(e);
+            IsHot = true;
+        }
+    }
+
+    /// <summary>The panel of an edit item's spin buttons (up on top, down below); it lights under the pointer.</summary>
+    internal class SpinPanelElement : DockPanel
+    {
+        internal SpinPanelElement(XRibbonElement owner)
         {
             Owner = owner;
             HitTestable = true;

@@ -84,7 +84,9 @@ namespace C1.Win.Ribbon
         internal override void UpdateElement()
         {
             base.UpdateElement();
-            ((RibbonEditBoxElement)XRibbonElement).UpdateFromItem();
+            RibbonEditBoxElement box = XRibbonElement as RibbonEditBoxElement;
+            if (box != null)
+                box.UpdateFromItem();
         }
     }
 
@@ -205,26 +207,61 @@ namespace C1.Win.Ribbon
         }
     }
 
-    /// <summary>An edit box for a time of day.</summary>
+    /// <summary>An edit box for a time of day, with spin buttons that step its hour, minute or second.</summary>
     public class RibbonTimePicker : RibbonEditBoxBase
     {
-        private DateTime _value = DateTime.Today;
+        private TimeSpan _value;
+        private bool _valueIsNull;
         private string _format = "t";
 
         /// <summary>Occurs when the time changes.</summary>
         public event EventHandler ValueChanged;
 
-        /// <summary>Gets or sets the time (its date part is kept as given).</summary>
-        public DateTime Value
+        /// <summary>Occurs when an edit of the time is dropped (Escape): the box shows the value again.</summary>
+        public event EventHandler EditCanceled;
+
+        /// <summary>Occurs when a spin button is clicked; a handler that sets Handled takes over the step.</summary>
+        public event EventHandler<SpinButtonClickEventArgs> SpinButtonClick;
+
+        /// <summary>Occurs when the edit box takes the focus.</summary>
+        public event EventHandler GotFocus;
+
+        /// <summary>Occurs when the edit box loses the focus.</summary>
+        public event EventHandler LostFocus;
+
+        /// <summary>Occurs when a key is pressed in the edit box.</summary>
+        public event KeyEventHandler KeyDown;
+
+        /// <summary>Occurs when a character is typed in the edit box.</summary>
+        public event KeyPressEventHandler KeyPress;
+
+        /// <summary>Occurs when a key is released in the edit box.</summary>
+        public event KeyEventHandler KeyUp;
+
+        /// <summary>Gets or sets the time of day.</summary>
+        public TimeSpan Value
         {
             get { return _value; }
             set
             {
-                if (_value == value)
-                    return;
-                _value = value;
-                OnChanged(false);
-                ValueChanged?.Invoke(this, EventArgs.Empty);
+                bool changed = _valueIsNull || _value != value;
+                UpdateValue(false, DateTime.MinValue + value);
+                if (changed)
+                    OnChanged();
+            }
+        }
+
+        /// <summary>Gets or sets whether the box holds no time.</summary>
+        [DefaultValue(false)]
+        public bool ValueIsNull
+        {
+            get { return _valueIsNull; }
+            set
+            {
+                bool changed = _valueIsNull != value;
+                UpdateValue(value, DateTime.MinValue + _value);
+                if (changed)
+                    OnChanged();
             }
         }
 
@@ -233,10 +270,14 @@ namespace C1.Win.Ribbon
         public string Format
         {
             get { return _format; }
-            set { _format = string.IsNullOrEmpty(value) ? "t" : value; OnChanged(false); }
+            set
+            {
+                _format = string.IsNullOrEmpty(value) ? "t" : value;
+                InvalidateFormat();
+            }
         }
 
-        /// <summary>Gets the time as the box shows it.</summary>
+        /// <summary>Gets the time as the box shows it; a time set here becomes the value.</summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public override string Text
         {
@@ -246,7 +287,7 @@ namespace C1.Win.Ribbon
 
         internal override string DisplayText
         {
-            get { return _value.ToString(_format, CultureInfo.CurrentCulture); }
+            get { return _valueIsNull ? string.Empty : (DateTime.MinValue + _value).ToString(_format, CultureInfo.CurrentCulture); }
         }
 
         internal override bool ParseText(string text)
@@ -254,9 +295,99 @@ namespace C1.Win.Ribbon
             DateTime t;
             if (!DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.NoCurrentDateDefault, out t))
                 return false;
-            Value = _value.Date + t.TimeOfDay;
+            Value = t.TimeOfDay;
             return true;
         }
+
+        /// <summary>The elements that show the item (its own and its toolbar copies).</summary>
+        private System.Collections.Generic.IEnumerable<RibbonTimeEditElement> Elements
+        {
+            get
+            {
+                if (!HasElement)
+                    yield break;
+                foreach (XRibbonElement element in SharedItem.SyncElements)
+                {
+                    RibbonTimeEditElement box = element as RibbonTimeEditElement;
+                    if (box != null)
+                        yield return box;
+                }
+            }
+        }
+
+        /// <summary>Takes the time an element committed (or none); every element shows it.</summary>
+        internal void UpdateValue(bool isNull, DateTime value)
+        {
+            _valueIsNull = isNull;
+            _value = value.TimeOfDay;
+            foreach (RibbonTimeEditElement box in Elements)
+                box.SetValue(DateTime.MinValue + _value, isNull);
+        }
+
+        /// <summary>The other elements of the item show the text the source element shows while it is edited.</summary>
+        internal void OnTextChanged(RibbonTimeEditElement source)
+        {
+            foreach (RibbonTimeEditElement box in Elements)
+            {
+                if (box != source && box.TextBox.Text != source.Text)
+                    box.TextBox.Text = source.Text;
+            }
+        }
+
+        /// <summary>An element rebuilds its fields: each element takes the item's format.</summary>
+        internal void InvalidateFormat()
+        {
+            foreach (RibbonTimeEditElement box in Elements)
+            {
+                if (box.TimeFormat != _format)
+                    box.TimeFormat = _format;
+            }
+        }
+
+        internal void OnChanged() { ValueChanged?.Invoke(this, EventArgs.Empty); }
+        internal void OnCanceled() { EditCanceled?.Invoke(this, EventArgs.Empty); }
+        internal void OnSpinButtonClick(SpinButtonClickEventArgs e) { SpinButtonClick?.Invoke(this, e); }
+        internal void OnGotFocus() { GotFocus?.Invoke(this, EventArgs.Empty); }
+        internal void OnLostFocus() { LostFocus?.Invoke(this, EventArgs.Empty); }
+        internal void OnKeyDown(KeyEventArgs e) { KeyDown?.Invoke(this, e); }
+        internal void OnKeyPress(KeyPressEventArgs e) { KeyPress?.Invoke(this, e); }
+        internal void OnKeyUp(KeyEventArgs e) { KeyUp?.Invoke(this, e); }
+
+        internal override Element CreateElement()
+        {
+            RibbonTimeEditElement box = new RibbonTimeEditElement(this);
+            box.TimeFormat = _format;
+            box.SetValue(DateTime.MinValue + _value, _valueIsNull);
+            return box;
+        }
+
+        /// <summary>Hands the label, the alignment and the width of the edit box to the elements.</summary>
+        internal override void UpdateElement()
+        {
+            base.UpdateElement();
+            foreach (RibbonTimeEditElement box in Elements)
+            {
+                box.Label = Label;
+                box.TextAlignment = TextAlign;
+                if (TextAreaWidth > 0)
+                    box.TextBoxWidth = TextAreaWidth;
+            }
+        }
+    }
+
+    /// <summary>Tells which way a spin button steps (+1 up, -1 down); a handler that sets Handled takes over the step.</summary>
+    public class SpinButtonClickEventArgs : EventArgs
+    {
+        public SpinButtonClickEventArgs(int delta)
+        {
+            Delta = delta;
+        }
+
+        /// <summary>Gets the step: +1 for the up button, -1 for the down button.</summary>
+        public int Delta { get; private set; }
+
+        /// <summary>Gets or sets whether the handler did the step itself.</summary>
+        public bool Handled { get; set; }
     }
 
     /// <summary>A bar that shows how far a job has come, between Minimum and Maximum.</summary>
