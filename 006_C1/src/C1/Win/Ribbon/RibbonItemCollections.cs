@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
 
 namespace C1.Win.Ribbon
@@ -94,6 +95,18 @@ namespace C1.Win.Ribbon
         /// moves a part from one place to another).
         /// </summary>
         internal bool HoldQatItems { get; set; }
+
+        /// <summary>Gets the ribbon the list's owner is on, or null.</summary>
+        internal MellaRa Ribbon
+        {
+            get { return _owner != null ? _owner.RibbonControl as MellaRa : null; }
+        }
+
+        /// <summary>Gets a copy of the parts, in order.</summary>
+        internal ArrayList GetInnerList()
+        {
+            return new ArrayList(this);
+        }
 
         /// <summary>Gets the index of this very part (not of an equal one), or -1.</summary>
         internal int IndexOfRef(T item)
@@ -199,6 +212,12 @@ namespace C1.Win.Ribbon
         internal RibbonGroupCollection(IRibbonItem owner)
             : base(owner)
         {
+        }
+
+        /// <summary>Gets the tab that holds the groups, or null.</summary>
+        internal RibbonTab Tab
+        {
+            get { return Owner as RibbonTab; }
         }
 
         internal override void TakeOffQat(RibbonGroup group)

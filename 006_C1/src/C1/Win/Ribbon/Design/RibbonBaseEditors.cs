@@ -129,9 +129,9 @@ namespace C1.Win.Ribbon.Design
                         // Walks up while the parent is a RibbonItem. The walk stops at the first
                         // parent whose Items (or LeftPaneItems) list does not hold the child, or
                         // that exposes neither property.
-                        while(ri.Parent is RibbonItem)
+                        while(ri.ItemOwner is RibbonItem)
                         {
-                            RibbonItem pn = (RibbonItem)ri.Parent;
+                            RibbonItem pn = (RibbonItem)ri.ItemOwner;
                             RibbonItemCollectionBase pnItems = pn.GetItems(ItemListType.Items);
                             PropertyDescriptor propDesc = null;
                             if (pnItems != null && pnItems.Contains(ri))

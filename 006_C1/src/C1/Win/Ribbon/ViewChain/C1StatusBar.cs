@@ -129,6 +129,16 @@ namespace C1.Win.Ribbon
             return list == ItemListType.Items ? _left : list == ItemListType.RightPaneItems ? _right : null;
         }
 
+        string IRibbonItem.GetEditorCaption(ItemListType list)
+        {
+            return CollectionEditorInfo.GetCaption(this, list);
+        }
+
+        System.Type[] IRibbonItem.GetEditorNewItemTypes(ItemListType list)
+        {
+            return CollectionEditorInfo.ItemTypes;
+        }
+
         ElementList IRibbonItem.GetElements(ItemListType list)
         {
             return list == ItemListType.Items ? XStatusBar.LeftPaneArea.Children

@@ -84,6 +84,12 @@ namespace C1.Win.Ribbon
             return list == ItemListType.Items ? _items : list == ItemListType.ExtraItems ? _menuItems : null;
         }
 
+        /// <summary>The gallery's items are gallery items; its menu takes the other items.</summary>
+        internal override Type[] GetEditorNewItemTypes(ItemListType list)
+        {
+            return list == ItemListType.Items ? new[] { typeof(RibbonGalleryItem) } : base.GetEditorNewItemTypes(list);
+        }
+
         internal override ElementList GetElements(ItemListType list)
         {
             return list == ItemListType.Items ? XRibbonGallery.ItemElements

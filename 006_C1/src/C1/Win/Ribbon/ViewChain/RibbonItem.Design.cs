@@ -11,6 +11,43 @@ namespace C1.Win.Ribbon
     {
         /// <summary>The element that shows the item (for a control, its root element).</summary>
         Element ThisElement { get; }
+
+        /// <summary>The caption of the designer's collection editor for one of the item's child lists.</summary>
+        string GetEditorCaption(ItemListType list);
+
+        /// <summary>The kinds of item the designer's collection editor adds to one of the item's child lists.</summary>
+        Type[] GetEditorNewItemTypes(ItemListType list);
+    }
+
+    /// <summary>What the designer's collection editors show for a list of ribbon items.</summary>
+    internal static class CollectionEditorInfo
+    {
+        /// <summary>The kinds of item the designers add to a group, a menu, a toolbar or a pane.</summary>
+        internal static readonly Type[] ItemTypes =
+        {
+            typeof(RibbonButton), typeof(RibbonCheckBox), typeof(RibbonRadioButton), typeof(RibbonColorPicker),
+            typeof(RibbonComboBox), typeof(RibbonDatePicker), typeof(RibbonFontComboBox), typeof(RibbonGallery),
+            typeof(RibbonLabel), typeof(RibbonMenu), typeof(RibbonNumericBox), typeof(RibbonProgressBar),
+            typeof(RibbonSeparator), typeof(RibbonSplitButton), typeof(RibbonTextBox), typeof(RibbonTimePicker),
+            typeof(RibbonToggleButton), typeof(RibbonTrackBar),
+        };
+
+        /// <summary>"Owner.List Collection Editor": the owner's name (or text) and the name of the property that holds the list.</summary>
+        internal static string GetCaption(IRibbonItem owner, ItemListType list)
+        {
+            RibbonItemCollectionBase items = owner.GetItems(list);
+            string listName = list.ToString();
+            foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(owner))
+            {
+                if (items != null && typeof(RibbonItemCollectionBase).IsAssignableFrom(pd.PropertyType) && pd.GetValue(owner) == items)
+                {
+                    listName = pd.Name;
+                    break;
+                }
+            }
+            string ownerName = string.IsNullOrEmpty(owner.Name) ? owner.TextLabel : owner.Name;
+            return string.IsNullOrEmpty(ownerName) ? listName + " Collection Editor" : ownerName + "." + listName + " Collection Editor";
+        }
     }
 
     public abstract partial class RibbonItem
@@ -26,6 +63,34 @@ namespace C1.Win.Ribbon
         internal IRibbonItem ItemOwner
         {
             get { return ((IRibbonItem)this).Owner; }
+        }
+
+        /// <summary>Gets the control the item is on (the ribbon or the status bar), as its designer reaches it, or null.</summary>
+        internal IRibbonControl RibbonControl
+        {
+            get { return ((IRibbonItem)this).RibbonControl; }
+        }
+
+        /// <summary>The item's line in a designer's collection editor: its text (empty: the editor shows its name and kind).</summary>
+        internal virtual string GetCollectionEditorDisplayText()
+        {
+            return ((IRibbonItem)this).TextLabel;
+        }
+
+        string IRibbonItem.GetEditorCaption(ItemListType list)
+        {
+            return CollectionEditorInfo.GetCaption(this, list);
+        }
+
+        Type[] IRibbonItem.GetEditorNewItemTypes(ItemListType list)
+        {
+            return GetEditorNewItemTypes(list);
+        }
+
+        /// <summary>The kinds of item the designer's collection editor adds to one of the item's child lists.</summary>
+        internal virtual Type[] GetEditorNewItemTypes(ItemListType list)
+        {
+            return CollectionEditorInfo.ItemTypes;
         }
 
         /// <summary>Gets or sets the item's description.</summary>

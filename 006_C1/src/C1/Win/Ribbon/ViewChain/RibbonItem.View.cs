@@ -73,10 +73,18 @@ namespace C1.Win.Ribbon
 
     public abstract partial class RibbonItemCollectionBase
     {
-        /// <summary>Gets a copy of the items, in order.</summary>
-        internal ArrayList GetInnerList()
+        /// <summary>Gets which of its owner's lists this is (its items where the owner doesn't name it).</summary>
+        internal ItemListType ListType
         {
-            return new ArrayList(this);
+            get
+            {
+                foreach (ItemListType list in new[] { ItemListType.RightPaneItems, ItemListType.ExtraItems })
+                {
+                    if (Owner != null && Owner.GetItems(list) == this)
+                        return list;
+                }
+                return ItemListType.Items;
+            }
         }
 
         /// <summary>Whether the list holds the item (an element knows its item as an <see cref="IRibbonItem"/>).</summary>
@@ -142,6 +150,16 @@ namespace C1.Win.Ribbon
         RibbonItemCollectionBase IRibbonItem.GetItems(ItemListType list)
         {
             return null;
+        }
+
+        string IRibbonItem.GetEditorCaption(ItemListType list)
+        {
+            return CollectionEditorInfo.GetCaption(this, list);
+        }
+
+        System.Type[] IRibbonItem.GetEditorNewItemTypes(ItemListType list)
+        {
+            return CollectionEditorInfo.ItemTypes;
         }
 
         ElementList IRibbonItem.GetElements(ItemListType list)
