@@ -624,9 +624,9 @@ internal class ThumbnailSelector : ElementPanelBase
                 if (value >= 0)
                     _viewer.ThumbArea.ScrollIntoView(Links[value], _viewer.LinkOverpan.Width, _viewer.LinkOverpan.Height, -1f, -1f);
 
-                // Moving the selection releases any splitter still shown as pressed.
-                if (_viewer.SplitterFocused != null)
-                    _viewer.SplitterFocused.Pressed = false;
+                // Moving the selection clears the hover highlight of the element under the pointer.
+                if (_viewer.HoverTarget != null)
+                    _viewer.HoverTarget.IsHovered = false;
 
                 Invalidate();
             }

@@ -39,6 +39,16 @@ namespace C1.Win.Interop
         }
 
         public static readonly Size Empty = new Size();
+
+        public static explicit operator Size(System.Drawing.SizeF size)
+        {
+            return new Size(size.Width, size.Height);
+        }
+
+        public static explicit operator Size(System.Drawing.Size size)
+        {
+            return new Size(size.Width, size.Height);
+        }
     }
 
     public struct Rect

@@ -6,6 +6,14 @@ using System.IO.Compression;
 
 namespace C1.Zip
 {
+	/// <summary>
+	/// A zip archive. The viewer names the type only to load this assembly with it; no member is
+	/// called.
+	/// </summary>
+	public class C1ZipFile
+	{
+	}
+
 	/// <summary>Compression level of the zlib streams.</summary>
 	public enum CompressionLevelEnum
 	{

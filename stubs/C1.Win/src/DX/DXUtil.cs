@@ -153,6 +153,14 @@ namespace C1.Util.DX.Storage
             Stream = stream;
         }
 
+        /// <summary>Wraps a native COM stream (its pointer); it has no .NET stream.</summary>
+        public ComStream(IntPtr nativePointer)
+        {
+            NativePointer = nativePointer;
+        }
+
         public System.IO.Stream Stream { get; private set; }
+
+        public IntPtr NativePointer { get; private set; }
     }
 }

@@ -45,6 +45,8 @@ namespace C1.Util.DX
         public static readonly ColorF Black = new ColorF(0f, 0f, 0f, 1f);
         public static readonly ColorF White = new ColorF(1f, 1f, 1f, 1f);
         public static readonly ColorF Red = new ColorF(1f, 0f, 0f, 1f);
+        public static readonly ColorF LightBlue = new ColorF(173 / 255f, 216 / 255f, 230 / 255f, 1f);
+        public static readonly ColorF SkyBlue = new ColorF(135 / 255f, 206 / 255f, 235 / 255f, 1f);
 
         public float R, G, B, A;
 

@@ -155,7 +155,7 @@ namespace C1.Win.BeldaTor
 			}
 
 			switch (printOptions.PageScaling) {
-				case PageScaling.ActualSize:
+				case PageScaling.FitToPaper:
 				case PageScaling.FitToPrintableArea: {
 						SizeF originalImageSize = imageSize;
 						double widthScale = pageSize.Width / imageSize.Width;

@@ -59,6 +59,14 @@ namespace C1.Win.BeldaTor
 		}
 
 		/// <summary>
+		/// Converts a length in pixels of the given resolution (dots per inch) to a unit.
+		/// </summary>
+		public static double Convert(double value, float dpi, UnitTypeEnum to)
+		{
+			return value / dpi * PerInch(to);
+		}
+
+		/// <summary>
 		/// Units per inch. Document units are those of the parent element and have no fixed size.
 		/// </summary>
 		private static double PerInch(UnitTypeEnum units)

@@ -3,7 +3,7 @@ namespace C1.Win.BeldaTor
     /// <summary>
     /// Small helpers shared by the BeldaTor classes.
     /// </summary>
-    internal static class Utils
+    public static class Utils
     {
         public static bool GetFlag(int flags, int flag)
         {

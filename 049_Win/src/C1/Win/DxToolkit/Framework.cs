@@ -14,7 +14,7 @@ namespace C1.Win.FlexViewer
 /// An element of a view, laid out by its owner: a change to its size or padding makes it lay out
 /// again before the next drawing (see ViewFramework.cs).
 /// </summary>
-internal abstract partial class ViewElement
+internal partial class ViewElement
 {
 }
 
@@ -163,6 +163,22 @@ internal abstract partial class ContextItem
 	internal IGraphicsContext Context
 	{
 		get { return Batcher != null ? Batcher.Context : null; }
+	}
+
+	/// <summary>
+	/// Opens a batch of changes: the redraws they ask for are made once, at the matching
+	/// <see cref="EndUpdate"/>.
+	/// </summary>
+	internal void BeginUpdate()
+	{
+		if (Batcher != null)
+			Batcher.BeginBatch();
+	}
+
+	internal void EndUpdate()
+	{
+		if (Batcher != null)
+			Batcher.EndBatch();
 	}
 
 	/// <summary>

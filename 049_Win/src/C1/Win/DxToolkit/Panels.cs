@@ -29,6 +29,12 @@ internal abstract class ViewerPanelBase : ElementContainer
 	internal float Spacing { get; set; }
 
 	/// <summary>
+	/// Single: one element a line, as wide as the panel (when the panel's width is given);
+	/// Multiple: each element takes its own size.
+	/// </summary>
+	internal ItemSelectionMode ItemMode { get; set; }
+
+	/// <summary>
 	/// Lays the elements out again (after their sizes changed).
 	/// </summary>
 	internal void Relayout()
@@ -37,7 +43,7 @@ internal abstract class ViewerPanelBase : ElementContainer
 	}
 
 	/// <summary>
-	/// Draws under the elements; the panel's rectangle starts at (x, y).
+	/// Draws under the elements; (x, y) is the origin of the panel's parent, as in DrawContent.
 	/// </summary>
 	internal virtual void DrawBackground(float x, float y, RectF clip)
 	{
@@ -74,6 +80,8 @@ internal abstract class ViewerPanelBase : ElementContainer
 				top += Spacing;
 			first = false;
 			float w = 0f, h = 0f;
+			if (ItemMode == ItemSelectionMode.Single && width > 0f)
+				w = Math.Max(0f, width - Padding.Left - Padding.Right);
 			element.IsUnconstrained = true;
 			element.ArrangeContent(ref w, ref h, scale);
 			element.LayoutRect = new RectF(Padding.Left, top, w, h);
@@ -103,21 +111,24 @@ internal abstract class ViewerPanelBase : ElementContainer
 	internal override void DrawContent(float left, float top, RectF clip)
 	{
 		DrawBackground(left, top, clip);
+		// The elements' rectangles are in the panel, whose own rectangle starts at (left, top).
+		RectF own = LayoutRect;
+		own.Offset(left, top);
 		foreach (ViewElement element in _links)
 		{
 			if (element.IsCollapsed)
 				continue;
 			RectF rect = element.LayoutRect;
-			rect.Offset(left, top);
+			rect.Offset(own.Left, own.Top);
 			RectF room = clip;
 			room.IntersectFast(ref rect);
 			if (!room.HasSpace)
 				continue;
 			if (element.NeedsPrepare)
-				element.Prepare(rect.Left, rect.Top, room);
-			element.DrawContent(rect.Left, rect.Top, room);
+				element.Prepare(own.Left, own.Top, room);
+			element.DrawContent(own.Left, own.Top, room);
 			if (element.HasOverlay)
-				element.DrawOverlay(rect.Left, rect.Top, room);
+				element.DrawOverlay(own.Left, own.Top, room);
 		}
 	}
 
@@ -163,6 +174,15 @@ internal abstract class ViewerPanelBase : ElementContainer
 		foreach (ViewElement element in _links)
 			element.Dispose();
 	}
+}
+
+/// <summary>
+/// How many elements a line of a stacking panel holds.
+/// </summary>
+internal enum ItemSelectionMode
+{
+	Multiple,
+	Single,
 }
 
 /// <summary>
@@ -251,5 +271,112 @@ internal abstract class ElementPanelBase : ViewerPanelBase
 			width = (rows ? far : used) + Padding.Left + Padding.Right;
 		if (height == 0f)
 			height = (rows ? used : far) + Padding.Top + Padding.Bottom;
+	}
+}
+
+/// <summary>
+/// An element that draws its own content and holds child elements placed at one of its edges
+/// (start, end or centre across, at the top); the children are laid out in their own size.
+/// </summary>
+internal abstract class ItemElement : ElementContainer
+{
+	private readonly System.Collections.Generic.Dictionary<ViewElement, DisplayMode> _placements = new System.Collections.Generic.Dictionary<ViewElement, DisplayMode>();
+
+	/// <summary>
+	/// Adds a child placed at the start (Normal), the end (Compact) or the centre (Wide) of the
+	/// element; Full stretches it over the element's width.
+	/// </summary>
+	internal void AddChild(ViewElement element, DisplayMode placement)
+	{
+		_placements[element] = placement;
+		Elements.Add(element);
+	}
+
+	internal override void AttachToHost(IGraphicsContext host)
+	{
+		base.AttachToHost(host);
+		foreach (ViewElement element in Elements)
+			element.AttachToHost(host);
+	}
+
+	internal override void ArrangeContent(ref float width, ref float height, float scale)
+	{
+		if (SkipArrange(ref width, ref height, scale))
+			return;
+		ClearStateFlags(2u);
+		float widest = 0f, highest = 0f;
+		foreach (ViewElement element in Elements)
+		{
+			float w = 0f, h = 0f;
+			element.IsUnconstrained = true;
+			element.ArrangeContent(ref w, ref h, scale);
+			element.LayoutRect = new RectF(w, h);
+			widest = Math.Max(widest, w);
+			highest = Math.Max(highest, h);
+		}
+		if (width == 0f)
+			width = widest;
+		if (height == 0f)
+			height = highest;
+		foreach (ViewElement element in Elements)
+		{
+			if (element.IsCollapsed)
+				continue;
+			float w = element.LayoutRect.Width, h = element.LayoutRect.Height, x;
+			switch (MathHelper.Mirror(_placements[element], IsRightToLeft))
+			{
+				case DisplayMode.Compact:
+					x = width - w;
+					break;
+				case DisplayMode.Wide:
+					x = (width - w) / 2f;
+					break;
+				case DisplayMode.Full:
+					x = 0f;
+					w = width;
+					break;
+				default:
+					x = 0f;
+					break;
+			}
+			element.LayoutRect = new RectF(x, 0f, w, h);
+		}
+	}
+
+	internal override void DrawContent(float left, float top, RectF clip)
+	{
+		RectF rect = LayoutRect;
+		rect.Offset(left, top);
+		foreach (ViewElement element in Elements)
+			if (!element.IsCollapsed)
+				element.DrawContent(rect.Left, rect.Top, clip);
+	}
+
+	/// <summary>
+	/// The child under the point, else this element.
+	/// </summary>
+	internal override ViewElement HitTest(float x, float y)
+	{
+		if (base.HitTest(x, y) == null)
+			return null;
+		foreach (ViewElement element in Elements)
+		{
+			ViewElement hit = element.HitTest(x - LayoutRect.Left, y - LayoutRect.Top);
+			if (hit != null)
+				return hit;
+		}
+		return this;
+	}
+
+	internal override void ReleaseResources()
+	{
+		foreach (ViewElement element in Elements)
+			element.ReleaseResources();
+	}
+
+	public override void Dispose()
+	{
+		foreach (ViewElement element in Elements)
+			element.Dispose();
 	}
 }

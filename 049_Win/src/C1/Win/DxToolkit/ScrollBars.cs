@@ -62,9 +62,18 @@ internal abstract class ScrollBarElement : ViewElement
 
 	internal event EventHandler<SizeChangeEventArgs> ValueChanged;
 
-	internal ColorF TrackColor { get; set; } = new ColorF(0.94f, 0.94f, 0.94f, 1f);
+	/// <summary>
+	/// The colours of the host's scroll bar theme (see <see cref="ThemeStyling.ThemeApplier"/>).
+	/// </summary>
+	internal ColorF TrackColor
+	{
+		get { return ThemeStyling.ThemeApplier.For(Host).TrackColor; }
+	}
 
-	internal ColorF ThumbColor { get; set; } = new ColorF(0.76f, 0.76f, 0.76f, 1f);
+	internal ColorF ThumbColor
+	{
+		get { return ThemeStyling.ThemeApplier.For(Host).ThumbColor; }
+	}
 
 	protected abstract bool IsVertical { get; }
 
@@ -176,5 +185,67 @@ internal class HorizontalScrollController : ScrollBarElement
 	protected override bool IsVertical
 	{
 		get { return false; }
+	}
+}
+
+/// <summary>
+/// The theming of the scroll bars of a host.
+/// </summary>
+internal static class ThemeStyling
+{
+	/// <summary>
+	/// The track and thumb colours that the scroll bars of a host draw with: the defaults, or
+	/// those of the theme applied last.
+	/// </summary>
+	internal sealed class ThemeApplier : ContextItem
+	{
+		private const string ThemePath = "BaseThemeProperties\\ScrollBars";
+		private static readonly System.Drawing.Color DefaultTrack = System.Drawing.Color.FromArgb(240, 240, 240);
+		private static readonly System.Drawing.Color DefaultThumb = System.Drawing.Color.FromArgb(194, 194, 194);
+
+		private ColorF _trackColor = new ColorF(DefaultTrack);
+		private ColorF _thumbColor = new ColorF(DefaultThumb);
+
+		internal ColorF TrackColor
+		{
+			get { return _trackColor; }
+		}
+
+		internal ColorF ThumbColor
+		{
+			get { return _thumbColor; }
+		}
+
+		/// <summary>
+		/// The host's applier, made on first use.
+		/// </summary>
+		internal static ThemeApplier For(IGraphicsContext host)
+		{
+			return (ThemeApplier)host.StrokeStyleSettings.GetOrAddItem("DxScrollBar", () => new ThemeApplier());
+		}
+
+		/// <summary>
+		/// Goes back to the default colours.
+		/// </summary>
+		internal void Reset()
+		{
+			SetColors(DefaultTrack, DefaultThumb);
+		}
+
+		/// <summary>
+		/// Takes the colours the theme gives its scroll bars (the defaults where it gives none).
+		/// </summary>
+		internal void Apply(ThemeReader theme)
+		{
+			SetColors(theme.GetColor(ThemePath + "\\Background", DefaultTrack), theme.GetColor(ThemePath + "\\Thumb", DefaultThumb));
+		}
+
+		private void SetColors(System.Drawing.Color track, System.Drawing.Color thumb)
+		{
+			_trackColor = new ColorF(track);
+			_thumbColor = new ColorF(thumb);
+			if (Batcher != null)
+				Batcher.RequestRedraw(RedrawKind.Redraw);
+		}
 	}
 }

@@ -77,7 +77,7 @@ internal interface IImageEffect
 /// <summary>
 /// The layout, input and drawing members of a view element that the elements override.
 /// </summary>
-internal abstract partial class ViewElement
+internal partial class ViewElement
 {
 	internal virtual bool HandlesScrollInput
 	{
@@ -160,10 +160,17 @@ internal abstract partial class ViewElement
 	}
 
 	/// <summary>
-	/// Lays the element out in the given size (0 where the size is free), giving back its size.
+	/// Lays the element out in the given size (0 where the size is free), giving back its size;
+	/// a plain element takes the size it is given, where free the size it asks for (scaled).
 	/// </summary>
 	internal virtual void ArrangeContent(ref float width, ref float height, float scale)
 	{
+		if (SkipArrange(ref width, ref height, scale))
+			return;
+		if (width == 0f && !IsAutoWidth)
+			width = DesiredWidth * scale;
+		if (height == 0f && !IsAutoHeight)
+			height = DesiredHeight * scale;
 	}
 
 	internal virtual void ApplyScale(float scale)
@@ -244,7 +251,7 @@ internal static class MathHelper
 /// The tree, layout, state and input routing of view elements. LayoutRect is the element's
 /// rectangle in its parent; drawing and hit testing take the parent's origin.
 /// </summary>
-internal abstract partial class ViewElement : IDisposable
+internal partial class ViewElement : IDisposable
 {
 	private ViewElement _parent;
 	private C1.Util.DX.RectF _layoutRect;
@@ -554,6 +561,21 @@ internal abstract partial class ViewElement : IDisposable
 				}
 			}
 			Invalidate();
+		}
+	}
+
+	/// <summary>
+	/// The pointer is over the element or over one of its children.
+	/// </summary>
+	internal bool IsHot
+	{
+		get
+		{
+			IGraphicsContext host = Host;
+			for (ViewElement element = host != null ? host.ClipRect : null; element != null; element = element.Parent)
+				if (element == this)
+					return true;
+			return false;
 		}
 	}
 
@@ -919,6 +941,11 @@ internal interface IColorEffect : IImageEffect
 	C1.Util.DX.ColorF TopRightColor { get; set; }
 
 	/// <summary>
+	/// The third colour of the glyph (the foreground of glyphs drawn in three colours).
+	/// </summary>
+	C1.Util.DX.ColorF BottomLeftColor { get; set; }
+
+	/// <summary>
 	/// Makes the effect's image from the input of the effect object.
 	/// </summary>
 	void ApplyEffect(Effect effect);
@@ -937,6 +964,8 @@ internal class PanSpotEffectType : IColorEffect, IDisposable
 	public ColorF TopLeftColor { get; set; }
 
 	public ColorF TopRightColor { get; set; }
+
+	public ColorF BottomLeftColor { get; set; }
 
 	public float Width
 	{
@@ -972,9 +1001,19 @@ internal class PanSpotEffectType : IColorEffect, IDisposable
 			}
 		}
 		Dispose();
+		if (Mirrored)
+			image.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
 		float dpiX, dpiY;
 		input.GetDpi(out dpiX, out dpiY);
 		_image = Bitmap.FromGdi(image, dpiX, dpiY);
+	}
+
+	/// <summary>
+	/// Whether the image is turned left to right (for right-to-left layout).
+	/// </summary>
+	protected virtual bool Mirrored
+	{
+		get { return false; }
 	}
 
 	public void Dispose()
@@ -984,5 +1023,17 @@ internal class PanSpotEffectType : IColorEffect, IDisposable
 			_image.Dispose();
 			_image = null;
 		}
+	}
+}
+
+/// <summary>
+/// The glyph effect of right-to-left layout: the colouring of <see cref="PanSpotEffectType"/>,
+/// with the image turned left to right.
+/// </summary>
+internal class ReverseEffect : PanSpotEffectType
+{
+	protected override bool Mirrored
+	{
+		get { return true; }
 	}
 }

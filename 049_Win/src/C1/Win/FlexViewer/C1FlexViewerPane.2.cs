@@ -424,7 +424,7 @@ namespace C1.Win.FlexViewer
 
       documentView.Elements.Reset(true);
       documentView.Clear();
-      documentView.UpdateLayout();
+      documentView.ResetLayout();
 
       // The page views are disposed and the list is kept, so LoadPages can refill it from index 0.
       if (pageList != null)
@@ -534,11 +534,11 @@ namespace C1.Win.FlexViewer
       }
 
       // make sure all delayed updates are done
-      if (thumbArea.RenderFragments != null)
+      if (thumbArea.Child != null)
       {
         // Clearing RenderFragments marks the thumbnails as flushed. The block runs once until they
         // are built again.
-        thumbArea.RenderFragments = null;
+        thumbArea.Child = null;
         ElementCollection elements = thumbGrid.Elements;
         if (refresh)
         {
@@ -557,12 +557,12 @@ namespace C1.Win.FlexViewer
         outlineArea.SetScrollPositions(0f, 0f);
         OutlinePanelVisible = false;
       }
-      if (outlineArea.RenderFragments != null)
+      if (outlineArea.Child != null)
       {
-        outlinePresenter.RenderedSelectionNode = -1;
+        outlinePresenter.SelectedIndex = -1;
         isZoomAnimating = false;
-        outlineArea.RenderFragments = null;
-        outlinePresenter.Reset();
+        outlineArea.Child = null;
+        outlinePresenter.ReleaseItems();
         outlinePresenter.Elements.Clear();
       }
     }
@@ -1109,7 +1109,7 @@ namespace C1.Win.FlexViewer
         }
         if (range != null)
         {
-          documentView.Flush();
+          documentView.ClearSelectionState();
           this.CurrentSelection = range;
         }
       }
@@ -1148,7 +1148,7 @@ namespace C1.Win.FlexViewer
       if (hasPages && selectionRange != null)
       {
         selectionRange = null;
-        documentView.Flush();
+        documentView.ClearSelectionState();
         documentView.Invalidate();
 
         OnPropertyChanged("HasSelection");
@@ -1184,7 +1184,7 @@ namespace C1.Win.FlexViewer
         textSearchManager.Reset();
         bool selectionChanged = selectionRange != null;
         selectionRange = null;
-        documentView.Flush();
+        documentView.ClearSelectionState();
         isExporting = false;
         documentView.Invalidate();
         if (selectionChanged)

@@ -802,7 +802,7 @@ namespace C1.Win.FlexViewer
 
 		private void ApplyScrollBars(CommandElement m)
 		{
-			if (!ScrollBarsEnabled)
+			if (!IsDxSupported)
 			{
 				primaryHost.IsVisible = false;
 				horizontalScroller.IsVisible = false;

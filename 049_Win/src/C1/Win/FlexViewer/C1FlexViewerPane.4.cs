@@ -202,7 +202,7 @@ namespace C1.Win.FlexViewer
 			RectF pr;
 			// The page element has no bounds yet, so the scroll is retried from ApplyLayout after
 			// the next layout pass.
-			if (!this.documentView.TryGetPageBounds(pv, false, out pr))
+			if (!this.documentView.GetBoundsIn(pv, false, out pr))
 			{
 				this.pendingLocation = pos;
 				return;
@@ -341,7 +341,7 @@ namespace C1.Win.FlexViewer
 			while (currentVis <= lastVis)
 			{
 				int pp = (currentVis + lastVis) / 2;
-				if (items[pp].Top + vyTop < vyBottom) currentVis = pp + 1;
+				if (items[pp].OffsetY + vyTop < vyBottom) currentVis = pp + 1;
 				else lastVis = pp - 1;
 			}
 			vis2 = lastVis;
@@ -731,26 +731,26 @@ namespace C1.Win.FlexViewer
 			outlineArea = new DxScrollViewer();
 			outlineArea.BackgroundColor = new ColorF(OutlineAreaBackColor);
 			outlineArea.UseTileCache = false;
-			((ElementBase)outlineArea).DisplayMode = DisplayMode.Full;
+			outlineArea.HorizontalAlignment = DisplayMode.Full;
 			outlineArea.IsVisible = false;
 			outlineArea.ZoomEnabled = false;
 			outlineArea.OffsetChanged += new EventHandler(this.HandleOutlineAreaScrolled);
 			outlineArea.ExtentChanged += new EventHandler(this.HandleOutlineAreaResized);
 			bool isNear = outlinePanelAlignmentValue == FlexViewerPanelAlignment.Near;
-			ps.Add(outlineArea, 0, isNear ? 2 : 9);
+			ps.AddAt(outlineArea, 0, isNear ? 2 : 9);
 			ps.SetSpan(outlineArea, 3, 1);
 
 			outlinePresenter = new OutlineSelection(this);
 			((ViewerPanelBase)outlinePresenter).ItemMode = ItemSelectionMode.Single;
-			outlinePresenter.DisplayMode = DisplayMode.Full;
+			outlinePresenter.HorizontalAlignment = DisplayMode.Full;
 			outlineTree.ScrollTarget = outlinePresenter;
-			ps.Add(outlineTree, 0, isNear ? 3 : 10);
+			ps.AddAt(outlineTree, 0, isNear ? 3 : 10);
 			ps.SetSpan(outlineTree, 3, 1);
 
 			// Draggable border area to resize the outline panel
 			outlineSplitter = new PanelSplitter(false);
 			outlineSplitter.IsVisible = false;
-			ps.Add(outlineSplitter, 0, isNear ? 4 : 8);
+			ps.AddAt(outlineSplitter, 0, isNear ? 4 : 8);
 			ps.SetSpan(outlineSplitter, 3, 1);
 		}
 
@@ -1016,7 +1016,7 @@ namespace C1.Win.FlexViewer
 							for (int i = 0; i < pgs.Count; i++)
 							{
 								var p = pgs[i];
-								if (!p.IsEmpty)
+								if (!p.IsCollapsed)
 								{
 									float zFactor1 = ((ViewElement)mv).ActualHeight / (p.ActualHeight + ((ElementBase)mv).Padding.VerticalSum);
 									if (zFactor > zFactor1) zFactor = zFactor1;
@@ -1060,7 +1060,7 @@ namespace C1.Win.FlexViewer
 				}
 				if (activeZoomDialog != null)
 				{
-					activeZoomDialog.UpdatePosition();
+					activeZoomDialog.SyncFromViewer();
 				}
 			}
 			// for ThumbView

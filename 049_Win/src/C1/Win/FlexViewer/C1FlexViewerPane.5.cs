@@ -22,22 +22,22 @@ namespace C1.Win.FlexViewer
         private void BuildParameterPanel(CommandElement element)
         {
             customControls = new List<ParameterEditor>();
-            inputPanel = new BrataRel();
+            inputPanel = new C1.Win.BrataRel.BrataRel();
             inputPanel.Visible = false;
             inputPanel.LayoutCompleted += this.OnInputPanelLayoutCompleted;
             inputPanel.FontChanged += this.OnInputPanelFontChanged;
             Controls.Add(inputPanel);
             paramSplitter = new PanelSplitter(true);
-            paramSplitter.bv = false;
+            paramSplitter.IsVisible = false;
             bool isNear = panelAlignment == FlexViewerPanelAlignment.Near;
             // The splitter and parameter panel swap columns depending on alignment: near alignment
             // puts the panel in column 0 and the splitter in column 1.
-            element.a(paramSplitter, 0, isNear ? 1 : ActionSave);
-            element.e(paramSplitter, 3, 1);
+            element.AddAt(paramSplitter, 0, isNear ? 1 : ActionSave);
+            element.SetSpan(paramSplitter, 3, 1);
             paramPanel = new ViewElement();
-            paramPanel.bv = false;
-            element.a(paramPanel, 0, isNear ? 0 : ActionSearch);
-            element.e(paramPanel, 3, 1);
+            paramPanel.IsVisible = false;
+            element.AddAt(paramPanel, 0, isNear ? 0 : ActionSearch);
+            element.SetSpan(paramPanel, 3, 1);
         }
         private void OnInputPanelFontChanged(object sender, EventArgs e)
         {
@@ -188,7 +188,7 @@ namespace C1.Win.FlexViewer
                 }
                 if (allCommitted)
                 {
-                    BrataRel panel = inputPanel;
+                    C1.Win.BrataRel.BrataRel panel = inputPanel;
                     InputComponent focused = panel.FocusedComponent;
                     // The panel is disabled during document-level validation, and focus is put
                     // back afterwards, because disabling the panel drops keyboard focus.
@@ -261,7 +261,7 @@ namespace C1.Win.FlexViewer
             // Parameters are not applied while the document source is busy.
             if (!documentSource.IsBusy && this.ValidateParameters(null))
             {
-                this.g();
+                this.WaitRenderTask();
                 Focus();
             }
         }
@@ -303,8 +303,8 @@ namespace C1.Win.FlexViewer
                     }
                     if (!found)
                     {
-                        double width = documentSettings.Width.Value;
-                        double height = documentSettings.Height.Value;
+                        double width = documentSettings.Width;
+                        double height = documentSettings.Height;
                         bool landscape = documentSettings.Landscape;
                         // When no printer paper matches, the orientation flag is made to agree
                         // with the document's actual width and height. Width and height are
@@ -331,7 +331,7 @@ namespace C1.Win.FlexViewer
                     documentSource.PageSettings = documentSettings;
                     OnPropertyChanged("PageSettings");
                     // Regenerates the document so the new page settings take effect.
-                    this.g();
+                    this.WaitRenderTask();
                 }
             }
         }
@@ -504,7 +504,7 @@ namespace C1.Win.FlexViewer
             IGraphicsContext context = this;
             // XPS export needs the Direct2D 1.1 print control. When it is unavailable, a warning
             // is shown unless the control has already been disposed.
-            if (!qa)
+            if (!IsDxSupported)
             {
                 if (!IsDisposed)
                 {
@@ -901,25 +901,25 @@ namespace C1.Win.FlexViewer
         public void ThemeChanged(object theme)
         {
             inputPanel.ThemeChanged(theme);
-            ThemeStyling.ThemeApplier applier = (ThemeStyling.ThemeApplier)((IGraphicsContext)this).StrokeStyleSettings.f("DxScrollBar", () =>
+            ThemeStyling.ThemeApplier applier = (ThemeStyling.ThemeApplier)((IGraphicsContext)this).StrokeStyleSettings.GetOrAddItem("DxScrollBar", () =>
                 new ThemeStyling.ThemeApplier()
             );
             // A null theme restores every default color and resets the scroll bar styling.
             if (theme == null)
             {
                 this.ResetAllThemeColors();
-                applier.c();
+                applier.Reset();
                 return;
             }
             ThemeReader reader = new ThemeReader(theme);
             this.ApplyStyleSettings(reader);
-            applier.d(reader);
+            applier.Apply(reader);
         }
         private void ResetAllThemeColors()
         {
             // Color resets are batched between these calls. The finally block ensures the batch is
             // closed even if a reset throws.
-            paneService.a();
+            paneService.BeginUpdate();
             try
             {
                 LoadingPageFont = null;
@@ -967,7 +967,7 @@ namespace C1.Win.FlexViewer
             }
             finally
             {
-                paneService.b();
+                paneService.EndUpdate();
             }
         }
         #endregion

@@ -506,7 +506,7 @@ namespace C1.Win.FlexViewer
 					this.pageFillColor = value;
 					// Thumbnail page states are reset, because thumbnails rendered with the old
 					// fill would otherwise stay as they are.
-					this.ResetPageStates(this.thumbGrid.Items);
+					ResetPageStates(this.thumbGrid.Items);
 					// This is the mirror of PageAreaBackColor: when the view is not paginated, the
 					// page fill is the view's fill.
 					if (!this.Paginated)
@@ -518,7 +518,7 @@ namespace C1.Win.FlexViewer
 					// view is not invalidated. In document view the document is repainted instead.
 					if (this.ThumbViewActive)
 					{
-						this.thumbGrid.ResetHotItem();
+						this.thumbGrid.Redraw();
 						return;
 					}
 					this.documentView.Invalidate();

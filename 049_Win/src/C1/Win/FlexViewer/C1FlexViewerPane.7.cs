@@ -781,7 +781,7 @@ namespace C1.Win.FlexViewer
         {
             this.renderQueue = new System.Collections.Generic.Queue<ThumbnailPanel2>();
             this.queuedPageIds = new System.Collections.Generic.HashSet<int>();
-            this.redrawTimer.Tick += OnRedrawTick;
+            this.refreshTimer.Tick += OnRedrawTick;
         }
 
         /// <summary>
@@ -808,7 +808,7 @@ namespace C1.Win.FlexViewer
                 this.queuedPageIds.Clear();
             }
 
-            CancelWork();
+            base.WaitRenderTask();
             this.isRenderCancelled = false;
         }
 
@@ -847,7 +847,7 @@ namespace C1.Win.FlexViewer
 
             if (count > 0)
             {
-                StartWork();
+                base.StartRenderTask();
             }
         }
 
@@ -915,7 +915,7 @@ namespace C1.Win.FlexViewer
 
             // Rendering happens outside the lock, so EnqueueRender is not blocked while a page
             // renders.
-            thumbnail.PagePreviewItem.Render();
+            thumbnail.PagePreviewItem.RenderPreviewBitmap();
             System.Threading.Monitor.Enter(syncLock);
             try
             {

@@ -394,7 +394,7 @@ namespace C1.Win.FlexViewer
             customCursors = new CustomCursors();
             // The PaneService is looked up under PaneKey and created by the factory only when none
             // is registered yet, so panes that share the same settings object share one service.
-            paneService = (PaneService)((IGraphicsContext)this).StrokeStyleSettings.f(PaneKey, () => new PaneService());
+            paneService = (PaneService)((IGraphicsContext)this).StrokeStyleSettings.GetOrAddItem(PaneKey, () => new PaneService());
             refreshTimer = new System.Windows.Forms.Timer();
             // The refresh timer ticks every 300 ms and is started at construction, before any
             // document is assigned; Dispose releases it.
@@ -402,7 +402,7 @@ namespace C1.Win.FlexViewer
             refreshTimer.Start();
 
             CreateLayout();
-            af();
+            ResetAllThemeColors();
         }
         /// <summary>
         /// Cleans up the object being destroyed.
@@ -413,7 +413,7 @@ namespace C1.Win.FlexViewer
             if (disposing)
             {
                 refreshTimer.Dispose();
-                e();
+                ResizeSwapChainBuffers();
             }
             base.Dispose(disposing);
         }
@@ -437,7 +437,7 @@ namespace C1.Win.FlexViewer
             // handle exists; otherwise OnHandleCreated performs it.
             if (documentSource != null && IsHandleCreated)
             {
-                f();
+                StartRenderTask();
             }
         }
         #endregion
@@ -628,7 +628,7 @@ namespace C1.Win.FlexViewer
             {
                 using (ZoomDialog dlg = new ZoomDialog())
                 {
-                    dlg.a(this, zoomDialogStrings);
+                    dlg.SetupFor(this, zoomDialogStrings);
                     // activeZoomDialog refers to the dialog only while it is modal and is cleared
                     // before the dialog is disposed.
                     activeZoomDialog = dlg;
@@ -901,7 +901,7 @@ namespace C1.Win.FlexViewer
                     paginatedOverridden = true;
                     if (!value)
                     {
-                        u(true);
+                        ClearThumbnailView(true);
                     }
                 }
                 else
@@ -923,8 +923,8 @@ namespace C1.Win.FlexViewer
                         if (!documentSource.IsBusy)
                         {
                             documentSource.Paginated = value;
-                            t();
-                            g();
+                            ApplyPaginatedMode();
+                            WaitRenderTask();
                         }
                         else
                         {
@@ -1042,13 +1042,13 @@ namespace C1.Win.FlexViewer
             // during that time.
             if (!Busy && CanGenerate)
             {
-                g();
+                WaitRenderTask();
             }
         }
 
         private void ApplyDocumentSource(BeldaTorSource target)
         {
-            e();
+            ResizeSwapChainBuffers();
             documentSource = target;
             // The current page context is kept as the pending location for the new source and then
             // cleared, so the position is carried across the swap only once.
@@ -1058,7 +1058,7 @@ namespace C1.Win.FlexViewer
             // the designer; OnHandleCreated and EndInit pick it up later.
             if (target != null && IsHandleCreated && !this.IsInitializing && !this.DesignMode)
             {
-                f();
+                StartRenderTask();
             }
             OnPropertyChanged("DocumentSource");
         }
@@ -1069,7 +1069,7 @@ namespace C1.Win.FlexViewer
             base.OnHandleCreated(e);
             if (documentSource != null && !this.IsInitializing && !this.DesignMode)
             {
-                f();
+                StartRenderTask();
             }
         }
 
@@ -1079,7 +1079,7 @@ namespace C1.Win.FlexViewer
             // Navigation history is dropped when the handle goes away because the page
             // destinations no longer match a live layout.
             ClearHistory();
-            this.e();
+            this.ResizeSwapChainBuffers();
             base.OnHandleDestroyed(e);
         }
     }

@@ -190,7 +190,7 @@ internal static class PrintHelpers
         /// Returns an empty string when the locale value can't be read. Callers that index the
         /// result, such as IsMetricLocale, then throw on the empty string.
         /// </summary>
-        internal static string GetLocaleString(uint locale, uint type)
+        internal static unsafe string GetLocaleString(uint locale, uint type)
         {
             // The first call passes a null buffer and zero length, so it returns the required
             // length in characters, including the terminating null.
@@ -304,7 +304,7 @@ internal class OutlineExpandButton : ViewElement
         public OutlineExpandButton(OutlineItem owner)
         {
             this.item = owner;
-            this.d = false;
+            this.IsDown = false;
         }
 
         internal override bool CanFocus
@@ -344,10 +344,10 @@ internal class OutlineExpandButton : ViewElement
             switch (args.Target)
             {
                 case InputAction.Press:
-                    this.item.d();
+                    this.item.Focus();
                     if ((args.LeftPressed || args.RightPressed) && args.IsMoveAction)
                     {
-                        this.h = true;
+                        this.IsPressed = true;
                         args.Handled = true;
                     }
                     break;
@@ -355,7 +355,7 @@ internal class OutlineExpandButton : ViewElement
                 case InputAction.Release:
                     if ((args.LeftPressed || args.RightPressed) && args.IsMoveAction)
                     {
-                        this.h = false;
+                        this.IsPressed = false;
                         args.Handled = true;
                     }
                     break;
@@ -369,16 +369,16 @@ internal class OutlineExpandButton : ViewElement
                 case InputAction.DoubleClick:
                     if (args.LeftPressed)
                     {
-                        OutlineSelection outline = (OutlineSelection)this.item.b;
+                        OutlineSelection outline = (OutlineSelection)this.item.Parent;
                         if (this.item.IsExpanded)
                         {
                             // A left click toggles only the direct children and keeps the expanded
                             // state they already had.
-                            this.item.CollapseChildren(outline.e);
+                            this.item.CollapseChildren(outline.Links);
                         }
                         else
                         {
-                            this.item.ExpandChildren(outline.e);
+                            this.item.ExpandChildren(outline.Links);
                         }
                         args.Handled = true;
                     }
@@ -386,15 +386,15 @@ internal class OutlineExpandButton : ViewElement
                     {
                         if (args.RightPressed)
                         {
-                            OutlineSelection outline2 = (OutlineSelection)this.item.b;
+                            OutlineSelection outline2 = (OutlineSelection)this.item.Parent;
                             if (this.item.IsExpanded)
                             {
                                 // A right click toggles the whole subtree under this item.
-                                this.item.CollapseDescendants(outline2.e);
+                                this.item.CollapseDescendants(outline2.Links);
                             }
                             else
                             {
-                                this.item.ExpandDescendants(outline2.e);
+                                this.item.ExpandDescendants(outline2.Links);
                             }
                             args.Handled = true;
                         }
@@ -406,11 +406,11 @@ internal class OutlineExpandButton : ViewElement
 
         internal override void ArrangeContent(ref float width, ref float height, float scale)
         {
-            if (!this.m(ref width, ref height, scale))
+            if (!this.SkipArrange(ref width, ref height, scale))
             {
                 // When no size is set, the button is the glyph size plus 4 units of padding on
                 // each side, scaled. A 16-unit glyph at scale 1.5 gives 36.
-                IImageEffect viewerMetrics = ((C1FlexViewerPane)this.a).GetPaneService()[C1FlexViewerPane.StyleEffect.OutlineButtonExpandNormal];
+                IImageEffect viewerMetrics = ((C1FlexViewerPane)this.Host).GetPaneService()[C1FlexViewerPane.StyleEffect.OutlineButtonExpandNormal];
                 if (width == 0f)
                 {
                     width = (viewerMetrics.Width + 8f) * scale;
@@ -424,22 +424,22 @@ internal class OutlineExpandButton : ViewElement
 
         internal override void DrawContent(float offsetX, float offsetY, RectF clip)
         {
-            RectF clipRect = this.bs;
+            RectF clipRect = this.LayoutRect;
             clipRect.Offset(offsetX, offsetY);
             clip.IntersectFast(ref clipRect);
             if (clip.HasSpace)
             {
-                IGraphicsContext parent = this.a;
+                IGraphicsContext parent = this.Host;
                 DeviceContext renderTarget = parent.DeviceContext;
                 SolidColorBrush solidBrush = parent.DefaultBrush;
                 C1FlexViewerPane.PaneService viewerMetrics = ((C1FlexViewerPane)parent).GetPaneService();
                 // The rectangle is brought back to unscaled units, because
                 // OutlineItem.DrawContent has already set the scale transform before it calls
                 // this method.
-                clipRect.Scale(1f / this.at);
+                clipRect.Scale(1f / this.Scale);
                 // Pressed takes priority over hot, and hot over normal. A collapse glyph is used
                 // while the item is expanded, and an expand glyph while it is collapsed.
-                IImageEffect styleMetrics = this.item.IsExpanded ? (this.h ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapsePressed] : (this.e ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapseHot] : viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapseNormal])) : (this.h ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandPressed] : (this.e ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandHot] : viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandNormal]));
+                IImageEffect styleMetrics = this.item.IsExpanded ? (this.IsPressed ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapsePressed] : (this.IsHovered ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapseHot] : viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonCollapseNormal])) : (this.IsPressed ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandPressed] : (this.IsHovered ? viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandHot] : viewerMetrics[C1FlexViewerPane.StyleEffect.OutlineButtonExpandNormal]));
 
                 // The 4-unit offset matches the padding added in ArrangeContent.
                 renderTarget.DrawImage(
@@ -455,7 +455,7 @@ internal class OutlineExpandButton : ViewElement
 /// One heading in the flat outline list. Tree structure comes only from Level and from the item's
 /// position in the list, so index must equal its position in the owner's element collection.
 /// </summary>
-internal class OutlineItem : am
+internal class OutlineItem : ItemElement
     {
         private string linkText;
         private C1.Win.BeldaTor.C1LinkTargetBase linkTarget;
@@ -478,7 +478,7 @@ internal class OutlineItem : am
             if (hasChildren)
             {
                 this.expandButton = new OutlineExpandButton(this);
-                this.a(this.expandButton, ExportFormat.Bmp);
+                this.AddChild(this.expandButton, DisplayMode.Compact);
             }
         }
 
@@ -530,19 +530,19 @@ internal class OutlineItem : am
         {
             get
             {
-                if (!this.bv)
+                if (!this.IsVisible)
                 {
                     return false;
                 }
-                OutlineSelection outline = this.b as OutlineSelection;
+                OutlineSelection outline = this.Parent as OutlineSelection;
                 return ((outline != null)
                             && (outline.SelectedIndex == this.index));
             }
             set
             {
-                if (this.bv)
+                if (this.IsVisible)
                 {
-                    OutlineSelection outline = this.b as OutlineSelection;
+                    OutlineSelection outline = this.Parent as OutlineSelection;
                     if (value && (outline != null))
                     {
                         outline.SelectedIndex = this.index;
@@ -567,7 +567,7 @@ internal class OutlineItem : am
                 OutlineItem childItem = (OutlineItem)items[i];
                 if (childItem.Level == num)
                 {
-                    childItem.bv = true;
+                    childItem.IsVisible = true;
                     if (childItem.HasChildren && childItem.IsExpanded)
                     {
                         childItem.ExpandChildren(items);
@@ -595,7 +595,7 @@ internal class OutlineItem : am
                 OutlineItem childItem = (OutlineItem)items[i];
                 if (childItem.Level == num)
                 {
-                    childItem.bv = true;
+                    childItem.IsVisible = true;
                     if (childItem.HasChildren)
                     {
                         childItem.ExpandDescendants(items);
@@ -624,7 +624,7 @@ internal class OutlineItem : am
                 {
                     break;
                 }
-                childItem.bv = false;
+                childItem.IsVisible = false;
             }
         }
 
@@ -641,7 +641,7 @@ internal class OutlineItem : am
                 OutlineItem childItem = (OutlineItem)items[i];
                 if (childItem.Level == num)
                 {
-                    childItem.bv = false;
+                    childItem.IsVisible = false;
                     if (childItem.HasChildren)
                     {
                         childItem.CollapseDescendants(items);
@@ -676,7 +676,7 @@ internal class OutlineItem : am
             {
                 this.textLayout = null;
                 resource.Dispose();
-                this.l();
+                this.InvalidateArrange();
             }
         }
 
@@ -721,7 +721,7 @@ internal class OutlineItem : am
             }
             else
             {
-                this.d();
+                this.Focus();
                 if ((args.LeftPressed || args.RightPressed) && args.IsMoveAction)
                 {
                     this.IsSelected = true;
@@ -733,7 +733,7 @@ internal class OutlineItem : am
 
         internal void Activate()
         {
-            var scrollView = (C1FlexViewerPane)this.a;
+            var scrollView = (C1FlexViewerPane)this.Host;
             var args = new OutlineClickedEventArgs(this.linkTarget);
             scrollView.OnOutlineClicked(args);
             if (!args.Cancel)
@@ -748,10 +748,10 @@ internal class OutlineItem : am
             // Only in that case is the text wrapped and measured.
             bool horzMeasureOnly = height == 0f && width > 0;
             base.ArrangeContent(ref width, ref height, scale);
-            C1FlexViewerPane pane = this.a as C1FlexViewerPane;
+            C1FlexViewerPane pane = this.Host as C1FlexViewerPane;
             if (this.textLayout != null && pane != null)
             {
-                this.textLayout.SetReadingDirection(this.aw ? ReadingDirection.RightToLeft : ReadingDirection.LeftToRight);
+                this.textLayout.SetReadingDirection(this.IsRightToLeft ? ReadingDirection.RightToLeft : ReadingDirection.LeftToRight);
                 if (horzMeasureOnly)
                 {
                     float maxWidth = width;
@@ -759,7 +759,7 @@ internal class OutlineItem : am
                     {
                         // The text gives up the button's width, less 4 units (scaled) of shared
                         // padding.
-                        maxWidth -= this.expandButton.bp;
+                        maxWidth -= this.expandButton.ActualWidth;
                         maxWidth += scale * 4;
                     }
                     // Wrapping width in unscaled units, never below 16, so very narrow panes still
@@ -778,18 +778,18 @@ internal class OutlineItem : am
 
         internal override void DrawContent(float offsetX, float offsetY, RectF clip)
         {
-            RectF clipRect = this.bs;
+            RectF clipRect = this.LayoutRect;
             clipRect.Offset(offsetX, offsetY);
             clip.IntersectFast(ref clipRect);
             if (clip.HasSpace)
             {
-                IGraphicsContext parent = this.a;
+                IGraphicsContext parent = this.Host;
                 C1FlexViewerPane pane = (C1FlexViewerPane)parent;
-                bool reversed = this.aw;
+                bool reversed = this.IsRightToLeft;
                 RectF r = clipRect;
                 Color foreColor = Color.Empty;
                 Color backColor = Color.Empty;
-                if (this.f)
+                if (this.IsHot)
                 {
                     if (this.IsSelected)
                     {
@@ -830,14 +830,14 @@ internal class OutlineItem : am
                     {
                         // The button sits at the trailing edge: on the right for left-to-right
                         // text, on the left for right-to-left.
-                        clipRect.Right -= this.expandButton.bp;
+                        clipRect.Right -= this.expandButton.ActualWidth;
                     }
                     else
                     {
-                        clipRect.Left += this.expandButton.bp;
+                        clipRect.Left += this.expandButton.ActualWidth;
                     }
                 }
-                float scale = this.at;
+                float scale = this.Scale;
                 // From here on drawing is in unscaled units. The identity transform and the clip
                 // are restored at the end, after the button has been drawn.
                 renderTarget.Transform = Matrix3x2.Scale(scale);
@@ -919,22 +919,22 @@ internal class OutlineSelection : ViewerPanelBase
             {
                 // Values past the end are clamped to the last item. Negative values clear the
                 // selection without scrolling.
-                value = Math.Min(value, this.e.Count - 1);
+                value = Math.Min(value, this.Links.Count - 1);
                 if (this.selectedIndex != value)
                 {
                     this.selectedIndex = value;
                     if (value >= 0)
                     {
                         // Scrolls the selected item into view in the outline area.
-                        this.pane.OutlineArea.e(
-                                this.e[value],
+                        this.pane.OutlineArea.ScrollIntoView(
+                                this.Links[value],
                                 0f, 15f, -1f, -1f);
                     }
-                    if (this.pane.bt != null)
+                    if (this.pane.HoverTarget != null)
                     {
-                        this.pane.bt.e = false;
+                        this.pane.HoverTarget.IsHovered = false;
                     }
-                    base.b();
+                    base.Invalidate();
                 }
             }
         }
@@ -948,12 +948,12 @@ internal class OutlineSelection : ViewerPanelBase
             if (this.layoutsReady)
             {
                 this.layoutsReady = false;
-                ElementCollection items = this.e;
+                ElementCollection items = this.Links;
                 for (int i = 0; i < items.Count; i++)
                 {
                     ((OutlineItem)items[i]).ReleaseTextLayout();
                 }
-                this.l();
+                this.InvalidateArrange();
             }
         }
 
@@ -966,7 +966,7 @@ internal class OutlineSelection : ViewerPanelBase
         {
             if (this.layoutsReady)
             {
-                ElementCollection items = this.e;
+                ElementCollection items = this.Links;
                 for (int i = 0; i < items.Count; i++)
                 {
                     OutlineItem item = (OutlineItem)items[i];
@@ -981,7 +981,7 @@ internal class OutlineSelection : ViewerPanelBase
                     }
                     item.SetIndent((item.Level - 1) * this.pane.OutlineIndentStep + this.pane.OutlineIndent_1);
                 }
-                this.l();
+                this.InvalidateArrange();
             }
         }
 
@@ -1017,27 +1017,27 @@ internal class OutlineSelection : ViewerPanelBase
         {
             switch (args.KeyWithModifiers)
             {
-                case CommandId.x:
-                case CommandId.l:
-                case CommandId.i:
-                case CommandId.ad:
-                case CommandId.ae:
-                case CommandId.af:
-                case CommandId.ag:
-                case CommandId.ah:
-                case CommandId.ai:
-                case CommandId.aj:
-                case CommandId.ak:
-                case CommandId.b | CommandId.e | CommandId.ac | CommandId.fk:
-                case CommandId.b | CommandId.c | CommandId.e | CommandId.ac | CommandId.fk:
+                case CommandId.Escape:
+                case CommandId.Enter:
+                case CommandId.Tab:
+                case CommandId.PageUp:
+                case CommandId.PageDown:
+                case CommandId.End:
+                case CommandId.Home:
+                case CommandId.Left:
+                case CommandId.Up:
+                case CommandId.Right:
+                case CommandId.Down:
+                case CommandId.Left | CommandId.Shift:
+                case CommandId.Right | CommandId.Shift:
                     args.Suppressed = true;
                     return;
 
-                case CommandId.bg | CommandId.fl:
+                case CommandId.E | CommandId.Control:
                     args.Suppressed = true;
                     return;
 
-                case CommandId.bv | CommandId.fl:
+                case CommandId.T | CommandId.Control:
                     if (this.pane.CanShowThumbnails)
                     {
                         args.Suppressed = true;
@@ -1051,17 +1051,17 @@ internal class OutlineSelection : ViewerPanelBase
             CommandId key = args.KeyWithModifiers;
             switch (key)
             {
-                case CommandId.i:
+                case CommandId.Tab:
                     this.pane.FocusActivePanel(false);
                     args.Suppressed = true;
                     return;
 
-                case CommandId.l:
+                case CommandId.Enter:
                     {
                         if (this.SelectedIndex >= 0)
                         {
-                            OutlineItem node = (OutlineItem)this.e[this.SelectedIndex];
-                            if (node.bv)
+                            OutlineItem node = (OutlineItem)this.Links[this.SelectedIndex];
+                            if (node.IsVisible)
                             {
                                 node.Activate();
                             }
@@ -1069,19 +1069,19 @@ internal class OutlineSelection : ViewerPanelBase
                         args.Suppressed = true;
                         return;
                     }
-                case CommandId.x:
+                case CommandId.Escape:
                     this.pane.ShowOutlines = false;
                     args.Suppressed = true;
                     return;
 
-                case CommandId.y:
-                case CommandId.z:
-                case CommandId.aa:
-                case CommandId.ab:
-                case CommandId.ac:
+                case CommandId.ConvertCode:
+                case CommandId.NonConvertCode:
+                case CommandId.AcceptCode:
+                case CommandId.ModeChangeRequest:
+                case CommandId.Space:
                     return;
 
-                case CommandId.ad:
+                case CommandId.PageUp:
                     if (this.SelectedIndex <= 0)
                     {
                         this.SelectedIndex = 0;
@@ -1092,14 +1092,14 @@ internal class OutlineSelection : ViewerPanelBase
                         // more than one viewport height above the current one, and falls back to
                         // the first item.
                         int newId = this.SelectedIndex;
-                        float fromY = this.e[newId].bo;
-                        float step = this.pane.OutlineArea.bq;
+                        float fromY = this.Links[newId].OffsetY;
+                        float step = this.pane.OutlineArea.VerticalPageStep;
                         --newId;
                         for (; newId >= 0; --newId)
                         {
-                            ViewElement node2 = this.e[newId];
-                            if (node2.bv
-                                && (fromY - node2.bm) > step)
+                            ViewElement node2 = this.Links[newId];
+                            if (node2.IsVisible
+                                && (fromY - node2.Bottom) > step)
                             {
                                 break;
                             }
@@ -1113,7 +1113,7 @@ internal class OutlineSelection : ViewerPanelBase
                     args.Suppressed = true;
                     return;
 
-                case CommandId.ae:
+                case CommandId.PageDown:
                     if (this.SelectedIndex < 0)
                     {
                         this.SelectedIndex = 0;
@@ -1123,26 +1123,26 @@ internal class OutlineSelection : ViewerPanelBase
                         // Page-down style move. If nothing lies a full viewport below, the
                         // selection goes to the last visible item.
                         int newId = this.SelectedIndex;
-                        float fromY = this.e[newId].bm;
-                        float step = this.pane.OutlineArea.bq;
+                        float fromY = this.Links[newId].Bottom;
+                        float step = this.pane.OutlineArea.VerticalPageStep;
                         ++newId;
-                        for (; newId < this.e.Count; ++newId)
+                        for (; newId < this.Links.Count; ++newId)
                         {
-                            ViewElement node2 = this.e[newId];
-                            if (node2.bv
-                                && (node2.bo - fromY) > step)
+                            ViewElement node2 = this.Links[newId];
+                            if (node2.IsVisible
+                                && (node2.OffsetY - fromY) > step)
                             {
                                 break;
                             }
                         }
-                        if (newId >= this.e.Count)
+                        if (newId >= this.Links.Count)
                         {
-                            newId = this.e.Count - 1;
+                            newId = this.Links.Count - 1;
                             // Stops at index 0 even when it is hidden, so an empty or fully hidden
                             // tail still leads to a valid index.
                             for (; newId > 0; --newId)
                             {
-                                if (this.e[newId].bv)
+                                if (this.Links[newId].IsVisible)
                                 {
                                     break;
                                 }
@@ -1157,14 +1157,14 @@ internal class OutlineSelection : ViewerPanelBase
                     args.Suppressed = true;
                     return;
 
-                case CommandId.af:
+                case CommandId.End:
                     {
                         // Moves to the last visible item. It falls back to index 0, and to -1 only
                         // when the list is empty.
-                        int newId = this.e.Count - 1;
+                        int newId = this.Links.Count - 1;
                         for (; newId > 0; --newId)
                         {
-                            if (this.e[newId].bv)
+                            if (this.Links[newId].IsVisible)
                             {
                                 break;
                             }
@@ -1173,26 +1173,26 @@ internal class OutlineSelection : ViewerPanelBase
                         args.Suppressed = true;
                         return;
                     }
-                case CommandId.ag:
+                case CommandId.Home:
                     this.SelectedIndex = 0;
                     args.Suppressed = true;
                     return;
 
-                case CommandId.ah:
-                case CommandId.aj:
+                case CommandId.Left:
+                case CommandId.Right:
                     {
                         if (this.SelectedIndex >= 0)
                         {
-                            OutlineItem node = (OutlineItem)this.e[this.SelectedIndex];
+                            OutlineItem node = (OutlineItem)this.Links[this.SelectedIndex];
                             if (node.HasChildren)
                             {
                                 if (!node.IsExpanded)
                                 {
-                                    node.ExpandChildren(this.e);
+                                    node.ExpandChildren(this.Links);
                                 }
                                 else
                                 {
-                                    node.CollapseChildren(this.e);
+                                    node.CollapseChildren(this.Links);
                                 }
                             }
                         }
@@ -1200,7 +1200,7 @@ internal class OutlineSelection : ViewerPanelBase
                         return;
                     }
 
-                case CommandId.ak:
+                case CommandId.Down:
                     if (this.SelectedIndex < 0)
                     {
                         this.SelectedIndex = 0;
@@ -1208,19 +1208,19 @@ internal class OutlineSelection : ViewerPanelBase
                     else
                     {
                         int newId = this.SelectedIndex + 1;
-                        for (; newId < this.e.Count; ++newId)
+                        for (; newId < this.Links.Count; ++newId)
                         {
-                            if (this.e[newId].bv)
+                            if (this.Links[newId].IsVisible)
                             {
                                 break;
                             }
                         }
-                        if (newId >= this.e.Count)
+                        if (newId >= this.Links.Count)
                         {
-                            newId = this.e.Count - 1;
+                            newId = this.Links.Count - 1;
                             for (; newId > 0; --newId)
                             {
-                                if (this.e[newId].bv)
+                                if (this.Links[newId].IsVisible)
                                 {
                                     break;
                                 }
@@ -1235,7 +1235,7 @@ internal class OutlineSelection : ViewerPanelBase
                     args.Suppressed = true;
                     return;
 
-                case CommandId.ai:
+                case CommandId.Up:
                     {
                         if (this.SelectedIndex <= 0)
                         {
@@ -1248,7 +1248,7 @@ internal class OutlineSelection : ViewerPanelBase
                             int newId = this.SelectedIndex - 1;
                             for (; newId > 0; --newId)
                             {
-                                if (this.e[newId].bv)
+                                if (this.Links[newId].IsVisible)
                                 {
                                     break;
                                 }
@@ -1258,21 +1258,21 @@ internal class OutlineSelection : ViewerPanelBase
                         args.Suppressed = true;
                         return;
                     }
-                case CommandId.b | CommandId.e | CommandId.ac | CommandId.fk:
-                case CommandId.b | CommandId.c | CommandId.e | CommandId.ac | CommandId.fk:
+                case CommandId.Left | CommandId.Shift:
+                case CommandId.Right | CommandId.Shift:
                     {
                         if (this.SelectedIndex >= 0)
                         {
-                            OutlineItem node = (OutlineItem)this.e[this.SelectedIndex];
+                            OutlineItem node = (OutlineItem)this.Links[this.SelectedIndex];
                             if (node.HasChildren)
                             {
                                 if (!node.IsExpanded)
                                 {
-                                    node.ExpandDescendants(this.e);
+                                    node.ExpandDescendants(this.Links);
                                 }
                                 else
                                 {
-                                    node.CollapseDescendants(this.e);
+                                    node.CollapseDescendants(this.Links);
                                 }
                             }
                         }
@@ -1280,7 +1280,7 @@ internal class OutlineSelection : ViewerPanelBase
                         return;
                     }
 
-                case CommandId.bv | CommandId.fl:
+                case CommandId.T | CommandId.Control:
                     if (!this.pane.CanShowThumbnails)
                     {
                         return;
@@ -1294,7 +1294,7 @@ internal class OutlineSelection : ViewerPanelBase
                     args.Suppressed = true;
                     return;
 
-                case CommandId.bg | CommandId.fl:
+                case CommandId.E | CommandId.Control:
                     this.pane.ShowOutlines = false;
                     args.Suppressed = true;
                     return;
@@ -1305,14 +1305,14 @@ internal class OutlineSelection : ViewerPanelBase
         {
             if (args.Target == InputAction.Press)
             {
-                this.d();
+                this.Focus();
             }
             base.HandlePointerInput(args);
         }
 
         internal override void ArrangeContent(ref float width, ref float height, float scale)
         {
-            ElementCollection items = this.e;
+            ElementCollection items = this.Links;
             // Text layouts are built once per item set, until ReleaseItems or Dispose clears the
             // flag.
             if ((!this.layoutsReady) && items.Count > 0)
@@ -1366,7 +1366,7 @@ internal class OutlineSelection : ViewerPanelBase
                 textTextFormat.Dispose();
                 this.layoutsReady = true;
             }
-            base.PrepareLayouts(ref width, ref height, scale);
+            base.ArrangeContent(ref width, ref height, scale);
         }
     }
 
@@ -1374,10 +1374,10 @@ internal class OutlinePaneInitializer : ElementBase
     {
         public OutlinePaneInitializer(PageView page)
         {
-            this.d = DisplayMode.Wide;
-            this.h = DisplayMode.Normal;
+            this.HorizontalAlignment = DisplayMode.Wide;
+            this.VerticalAlignment = DisplayMode.Normal;
             PageRenderer manager = new PageRenderer(page);
             page.ApplyLayout();
-            this.a = manager;
+            this.Child = manager;
         }
     }

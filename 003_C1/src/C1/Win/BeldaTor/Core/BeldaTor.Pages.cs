@@ -74,6 +74,26 @@ namespace C1.Win.BeldaTor
 			}
 		}
 
+		/// <summary>
+		/// The page and bounds of the first fragment made by the object or one of its children on
+		/// the generated pages, or null when it has none.
+		/// </summary>
+		public C1BookmarkPosition FindPosition(RenderObject ro)
+		{
+			foreach (C1Page page in _pages)
+			{
+				foreach (RenderFragment f in page.Fragments)
+				{
+					for (RenderObject owner = f.RenderObject; owner != null; owner = owner.Parent)
+					{
+						if (owner == ro)
+							return new C1BookmarkPosition(page.PageIndex, f.Bounds);
+					}
+				}
+			}
+			return null;
+		}
+
 		static double Place(C1Page page, GraphicsHolder gh, RenderObject ro, double x, double y, double width)
 		{
 			if (ro == null)

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Imaging;
+using C1.Win.BeldaTor.Export;
 
 namespace C1.Win.BeldaTor
 {
@@ -39,10 +42,128 @@ namespace C1.Win.BeldaTor
 		public event EventHandler PageCountChanged;
 
 		/// <summary>
-		/// Checks the parameters' values; the base source has no rule to check them by.
+		/// Checks the parameters' values and gives the errors found; the base source has no rule to
+		/// check them by, so it finds none.
 		/// </summary>
-		public virtual void ValidateParameters()
+		public virtual List<ParameterValidationError> ValidateParameters()
 		{
+			return new List<ParameterValidationError>();
+		}
+
+		/// <summary>
+		/// Gets whether the document can be generated now (the source is neither disposed nor
+		/// generating).
+		/// </summary>
+		public virtual bool IsGenerateAllowed()
+		{
+			return !IsDisposed && !IsBusy;
+		}
+
+		/// <summary>
+		/// Where a link target leads in the generated document: a page target gives its page and
+		/// bounds, a bookmark the first fragment of the render object of that name; null when the
+		/// place is not on a page.
+		/// </summary>
+		public C1BookmarkPosition GetLinkTargetPosition(C1LinkTargetBase linkTarget)
+		{
+			var page = linkTarget as C1LinkTargetPage;
+			if (page != null)
+				return page.PageIndex >= 0 && page.PageIndex < PageCount ? new C1BookmarkPosition(page.PageIndex, page.PageBounds) : null;
+			var bookmark = linkTarget as C1LinkTarget;
+			if (bookmark != null && bookmark.Bookmark != null && _document != null)
+			{
+				RenderObject ro = _document.FindRenderObject(bookmark.Bookmark);
+				return ro != null ? _document.FindPosition(ro) : null;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Runs a document action of a hyperlink and gives the place to show afterwards (null to
+		/// stay). The base source has no actions to run.
+		/// </summary>
+		public virtual C1BookmarkPosition ExecuteAction(BeldaTorAction action)
+		{
+			throw new NotSupportedException();
+		}
+
+		/// <summary>
+		/// Gets the context (the document shown, for sources that switch between documents) to
+		/// come back to later; the base source shows one document and has none.
+		/// </summary>
+		public virtual BeldaTorSourceContext GetContext()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Goes back to a context got from <see cref="GetContext"/>; the base source has only its
+		/// one document.
+		/// </summary>
+		public virtual void SetContext(BeldaTorSourceContext context)
+		{
+		}
+
+		/// <summary>
+		/// Gets the print options the viewer starts from.
+		/// </summary>
+		public C1PrintOptions DefaultPrintOptions { get { return _defaultPrintOptions; } }
+
+		readonly C1PrintOptions _defaultPrintOptions = new C1PrintOptions();
+
+		/// <summary>
+		/// Reports the progress of a long operation (0 to 1); false when a handler asked to cancel.
+		/// </summary>
+		public bool OnLongOperation(double complete, bool canCancel)
+		{
+			var e = new LongOperationEventArgs(complete, canCancel);
+			OnLongOperation(e);
+			return !(canCancel && e.Cancel);
+		}
+
+		/// <summary>
+		/// Draws a generated page into a new metafile, which the caller disposes.
+		/// </summary>
+		public void GetPageMetafile(int pageIndex, out Metafile metafile, out bool dispose)
+		{
+			C1Page page = GetLoadedPage(pageIndex);
+			metafile = page != null ? page.ToMetafile() : null;
+			dispose = metafile != null;
+		}
+
+		/// <summary>
+		/// Gets the formats the generated document can be exported to.
+		/// </summary>
+		public virtual ExportProvider[] SupportedExportProviders { get { return ExportProvider.ImageProviders; } }
+
+		/// <summary>
+		/// Exports the generated document through the filter.
+		/// </summary>
+		public void Export(ExportFilter filter)
+		{
+			if (_document == null)
+				throw new InvalidOperationException();
+			filter.Run(_document);
+		}
+
+		volatile bool _asyncActive, _cancelRequested;
+
+		/// <summary>
+		/// Gets whether a generation started by <see cref="GenerateAsync"/> is running.
+		/// </summary>
+		public bool IsAsyncOperationActive()
+		{
+			return _asyncActive;
+		}
+
+		/// <summary>
+		/// Asks the running asynchronous generation to stop: <see cref="GenerateCompleted"/> reports
+		/// it as cancelled.
+		/// </summary>
+		public void CancelAsync()
+		{
+			if (_asyncActive)
+				_cancelRequested = true;
 		}
 
 		public C1Page GetPage(int pageIndex)
@@ -130,6 +251,8 @@ namespace C1.Win.BeldaTor
 		/// </summary>
 		public void GenerateAsync()
 		{
+			_cancelRequested = false;
+			_asyncActive = true;
 			System.Threading.ThreadPool.QueueUserWorkItem(state =>
 			{
 				Exception error = null;
@@ -141,7 +264,10 @@ namespace C1.Win.BeldaTor
 				{
 					error = ex;
 				}
-				GenerateCompleted?.Invoke(this, new AsyncCompletedEventArgs(error, false, null));
+				bool cancelled = _cancelRequested;
+				_asyncActive = false;
+				_cancelRequested = false;
+				GenerateCompleted?.Invoke(this, new AsyncCompletedEventArgs(error, cancelled, null));
 			});
 		}
 

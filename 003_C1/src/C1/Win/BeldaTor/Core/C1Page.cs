@@ -202,6 +202,33 @@ namespace C1.Win.BeldaTor
 		}
 
 		/// <summary>
+		/// Draws the page on white into a new metafile as large as the page.
+		/// </summary>
+		public System.Drawing.Imaging.Metafile ToMetafile()
+		{
+			using (var screen = new Bitmap(1, 1))
+			using (Graphics reference = Graphics.FromImage(screen))
+			{
+				IntPtr hdc = reference.GetHdc();
+				System.Drawing.Imaging.Metafile metafile;
+				try
+				{
+					metafile = new System.Drawing.Imaging.Metafile(hdc, new RectangleF(0, 0, (float)PageWidth, (float)PageHeight), System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+				}
+				finally
+				{
+					reference.ReleaseHdc(hdc);
+				}
+				using (Graphics g = Graphics.FromImage(metafile))
+				{
+					g.PageUnit = GraphicsUnit.Pixel;
+					Draw(new C1Graphics(g), new Point(), null, null, DrawAttrs.Whiten);
+				}
+				return metafile;
+			}
+		}
+
+		/// <summary>
 		/// Draws the page on a white bitmap, scaled from document units (1/96 inch) to the dpi.
 		/// </summary>
 		public Bitmap ToImage(float dpi)

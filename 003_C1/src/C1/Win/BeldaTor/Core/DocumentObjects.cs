@@ -130,6 +130,28 @@ namespace C1.Win.BeldaTor
 
 		public string Caption { get; set; }
 		public RenderObject Target { get; set; }
+
+		readonly OutlineNodeCollection _children = new OutlineNodeCollection();
+
+		/// <summary>
+		/// Gets the nodes under this one.
+		/// </summary>
+		public OutlineNodeCollection Children { get { return _children; } }
+
+		public bool HasChildren { get { return _children.Count > 0; } }
+
+		/// <summary>
+		/// Gets the place of the target on the generated pages (its first fragment), or null while
+		/// the target has no fragment on a page.
+		/// </summary>
+		public C1LinkTargetBase LinkTarget
+		{
+			get
+			{
+				C1BookmarkPosition position = Target != null && Target.Document != null ? Target.Document.FindPosition(Target) : null;
+				return position != null ? new C1LinkTargetPage(null, position.PageIndex, position.PageBounds) : null;
+			}
+		}
 	}
 
 	/// <summary>
@@ -151,6 +173,52 @@ namespace C1.Win.BeldaTor
 		public double TopMargin { get; set; } = 96;
 		public double RightMargin { get; set; } = 96;
 		public double BottomMargin { get; set; } = 96;
+
+		/// <summary>
+		/// Gets whether the page is wider than it is high.
+		/// </summary>
+		public bool Landscape { get { return Width > Height; } }
+
+		/// <summary>
+		/// The page size and margins as printer page settings (in hundredths of an inch) for the
+		/// printer.
+		/// </summary>
+		public System.Drawing.Printing.PageSettings ToPageSettings(System.Drawing.Printing.PrinterSettings printerSettings)
+		{
+			var result = new System.Drawing.Printing.PageSettings(printerSettings);
+			bool landscape = Landscape;
+			result.Landscape = landscape;
+			int width = ToHundredths(landscape ? Height : Width);
+			int height = ToHundredths(landscape ? Width : Height);
+			result.PaperSize = new System.Drawing.Printing.PaperSize("Custom", width, height);
+			result.Margins = new System.Drawing.Printing.Margins(ToHundredths(LeftMargin), ToHundredths(RightMargin), ToHundredths(TopMargin), ToHundredths(BottomMargin));
+			return result;
+		}
+
+		/// <summary>
+		/// Takes the page size and margins of printer page settings.
+		/// </summary>
+		public void AssignFrom(System.Drawing.Printing.PageSettings source)
+		{
+			double width = FromHundredths(source.PaperSize.Width);
+			double height = FromHundredths(source.PaperSize.Height);
+			Width = source.Landscape ? height : width;
+			Height = source.Landscape ? width : height;
+			LeftMargin = FromHundredths(source.Margins.Left);
+			TopMargin = FromHundredths(source.Margins.Top);
+			RightMargin = FromHundredths(source.Margins.Right);
+			BottomMargin = FromHundredths(source.Margins.Bottom);
+		}
+
+		static int ToHundredths(double value)
+		{
+			return (int)Math.Round(value * 100 / 96);
+		}
+
+		static double FromHundredths(int value)
+		{
+			return value * 96 / 100.0;
+		}
 
 		public object Clone()
 		{

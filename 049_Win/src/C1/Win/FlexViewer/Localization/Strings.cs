@@ -53,6 +53,11 @@ namespace C1.Win.FlexViewer.Localization
                 get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Loading page {0}..."); }
             }
 
+            public static string PaneIsBusy
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "The viewer is busy."); }
+            }
+
             public static string PrintJobNameFmt
             {
                 get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "{0}"); }
@@ -71,6 +76,11 @@ namespace C1.Win.FlexViewer.Localization
             public static string RequiresWindows7PlatformUpdate
             {
                 get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Direct2D 1.1 is not available. On Windows 7 it requires the Platform Update."); }
+            }
+
+            public static string XpsExportRequiresDirect2D11
+            {
+                get { return StringsManager.GetString(MethodBase.GetCurrentMethod(), "Export to XPS requires Direct2D 1.1, which is not available on this machine."); }
             }
 
             public static string Searching
