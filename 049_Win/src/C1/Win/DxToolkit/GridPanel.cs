@@ -272,6 +272,15 @@ internal class CommandElement : ElementContainer
 		return !element.IsCollapsed && !_collapsedColumns.Contains(_cells[element].Column);
 	}
 
+	/// <summary>
+	/// Whether the child is laid out: it is visible and its column takes room (a child that is not
+	/// laid out is left collapsed).
+	/// </summary>
+	private bool IsPlaced(ViewElement element)
+	{
+		return element.IsVisible && !_collapsedColumns.Contains(_cells[element].Column);
+	}
+
 	internal override void AttachToHost(IGraphicsContext host)
 	{
 		base.AttachToHost(host);
@@ -305,7 +314,7 @@ internal class CommandElement : ElementContainer
 		foreach (ViewElement element in _children)
 		{
 			Cell cell = _cells[element];
-			if (!IsShown(element))
+			if (!IsPlaced(element))
 				continue;
 			bool autoColumn = cell.ColumnSpan == 1 && !_columnWidths.ContainsKey(cell.Column);
 			bool autoRow = cell.RowSpan == 1 && !_rowHeights.ContainsKey(cell.Row);
@@ -330,8 +339,11 @@ internal class CommandElement : ElementContainer
 
 		foreach (ViewElement element in _children)
 		{
-			if (!IsShown(element))
+			if (!IsPlaced(element))
+			{
+				element.ResetArrange();
 				continue;
+			}
 			Cell cell = _cells[element];
 			float left = _columnStarts[cell.Column];
 			float top = _rowStarts[cell.Row];
@@ -436,21 +448,24 @@ internal class CommandElement : ElementContainer
 
 	internal override void DrawContent(float left, float top, RectF clip)
 	{
+		// The children's rectangles are in the panel, whose own rectangle starts at (left, top).
+		RectF own = LayoutRect;
+		own.Offset(left, top);
 		foreach (ViewElement element in _children)
 		{
 			if (!IsShown(element))
 				continue;
 			RectF rect = element.LayoutRect;
-			rect.Offset(left, top);
+			rect.Offset(own.Left, own.Top);
 			RectF room = clip;
 			room.IntersectFast(ref rect);
 			if (!room.HasSpace)
 				continue;
 			if (element.NeedsPrepare)
-				element.Prepare(rect.Left, rect.Top, room);
-			element.DrawContent(rect.Left, rect.Top, room);
+				element.Prepare(own.Left, own.Top, room);
+			element.DrawContent(own.Left, own.Top, room);
 			if (element.HasOverlay)
-				element.DrawOverlay(rect.Left, rect.Top, room);
+				element.DrawOverlay(own.Left, own.Top, room);
 		}
 	}
 

@@ -74,8 +74,11 @@ internal abstract class ViewerPanelBase : ElementContainer
 		bool first = true;
 		foreach (ViewElement element in _links)
 		{
-			if (element.IsCollapsed)
+			if (!element.IsVisible)
+			{
+				element.ResetArrange();
 				continue;
+			}
 			if (!first)
 				top += Spacing;
 			first = false;
@@ -242,8 +245,11 @@ internal abstract class ElementPanelBase : ViewerPanelBase
 		bool lineEmpty = true;
 		foreach (ViewElement element in Links)
 		{
-			if (element.IsCollapsed)
+			if (!element.IsVisible)
+			{
+				element.ResetArrange();
 				continue;
+			}
 			float w = 0f, h = 0f;
 			element.IsUnconstrained = true;
 			element.ArrangeContent(ref w, ref h, scale);
