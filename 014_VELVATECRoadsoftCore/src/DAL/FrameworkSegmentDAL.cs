@@ -6,11 +6,15 @@ using DALRINOR.Common.WinForms.BindingLists;
 
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
+using DALRINOR.Roadsoft.Shared.PCL;
 using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core.DAL
 {
+    // Inside this namespace the name DAL would find the namespace itself.
+    using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
+
     /// <summary>
     /// Summary description for FrameworkSegmentDAL.
     /// </summary>	

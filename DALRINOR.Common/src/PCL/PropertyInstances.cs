@@ -22,7 +22,6 @@ namespace DALRINOR.Common.PCL
 			IEnumerable<ValidationAttribute> attributes, double columnSpan = 1)
 			: base(label, propertyName, viewType)
 		{
-			Label = label;
 			PropertyName = propertyName;
 			Description = description;
 			ViewType = viewType;
@@ -33,7 +32,6 @@ namespace DALRINOR.Common.PCL
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		public string Label { get; set; }
 		public string PropertyName { get; }
 		public ViewType ViewType { get; }
 		public float Position { get; }
@@ -134,12 +132,15 @@ namespace DALRINOR.Common.PCL
 		public PropertyMetaData(string name, string property, ViewType editor = ViewType.Default)
 		{
 			Name = name;
+			Label = name;
 			Property = property;
 			Editor = editor;
 		}
 
 		/// <summary>The name shown (a run-time property's label).</summary>
 		public string Name { get; }
+		/// <summary>The label the property's row shows; its name until set otherwise.</summary>
+		public string Label { get; set; }
 		/// <summary>The model property's name.</summary>
 		public string Property { get; }
 		/// <summary>The kind of editor the property is shown with.</summary>

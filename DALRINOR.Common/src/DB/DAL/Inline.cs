@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.Common;
 using Utils = DALRINOR.Common.DB.PCL.DALUtils.Inline;
 
@@ -33,6 +34,15 @@ namespace DALRINOR.Common.DB.PCL
 		}
 
 		public IDBConnectionProvider ConnectionProvider { get; }
+
+		/// <summary>
+		/// Runs the command on a new connection of the provider: SQL text, or a procedure's name when the type is
+		/// StoredProcedure. Returns the rows affected.
+		/// </summary>
+		public static int ExecuteNonQuery(IDBConnectionProvider connectionProvider, string commandText, CommandType commandType) =>
+			commandType == CommandType.StoredProcedure
+				? DALUtils.Procs.ExecuteNonQuery(connectionProvider, commandText)
+				: Utils.ExecuteNonQuery(connectionProvider, commandText);
 
 		/// <summary>As ExecuteDbTransaction, returning what the work returns.</summary>
 		public static T ExecuteDbTransaction<T>(Func<DbTransaction, T> work, IDBConnectionProvider connectionProvider, DbTransaction outerTransaction = null)

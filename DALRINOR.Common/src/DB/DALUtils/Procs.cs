@@ -129,6 +129,9 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 
 		public abstract class Procs : global::DALRINOR.Common.DB.PCL.DALUtils.Procs { }
 
+		/// <summary>The rows that sql reads.</summary>
+		public static System.Data.DataTable GetDataTable(IDBConnectionProvider provider, string sql, params object[] args) => Inline.GetDataTable(provider, sql, args);
+
 		/// <summary>The first row that sql reads, or null.</summary>
 		public static System.Data.DataRow GetDataRow(IDBConnectionProvider provider, string sql, params object[] args) => Inline.GetDataRow(provider, sql, args);
 	}

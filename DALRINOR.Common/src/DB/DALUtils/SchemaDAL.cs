@@ -17,8 +17,6 @@ namespace DALRINOR.Common.PCL
 	/// </summary>
 	public interface ICTTSettings
 	{
-		bool IsInitialized { get; }
-		void Initialize();
 		T GetCustomSetting<T>(string key, T def);
 		void SetCustomSetting<T>(string key, T value);
 	}
