@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.Collections;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.UpdatePackage;
 using System;
