@@ -19,6 +19,8 @@ namespace Tests.ModulesOne
 			public IURCISampleDAL URCISample => null;
 			public IURCISampleDataDAL URCISampleData => null;
 			public IRoutineMaintenanceDAL RoutineMaintenance => null;
+			public IIBRDAL IBR => null;
+			public IIBRPresetDAL IBRPreset => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }

@@ -11,5 +11,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         IURCISampleDAL URCISample { get; }
         IURCISampleDataDAL URCISampleData { get; }
         IRoutineMaintenanceDAL RoutineMaintenance { get; }
+        IIBRDAL IBR { get; }
+        IIBRPresetDAL IBRPreset { get; }
     }
 }
