@@ -21,6 +21,8 @@ namespace Tests.ModulesOne
 			public IRoutineMaintenanceDAL RoutineMaintenance => null;
 			public IIBRDAL IBR => null;
 			public IIBRPresetDAL IBRPreset => null;
+			public IADTDAL ADT => null;
+			public ILDCRatingDAL LDCRating => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }

@@ -13,5 +13,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         IRoutineMaintenanceDAL RoutineMaintenance { get; }
         IIBRDAL IBR { get; }
         IIBRPresetDAL IBRPreset { get; }
+        IADTDAL ADT { get; }
+        ILDCRatingDAL LDCRating { get; }
     }
 }
