@@ -36,7 +36,7 @@ namespace DALRINOR.WinForms.Controls
         }
 
         /// <summary>A read-only look: whole rows selected, no row headers, no adding or deleting rows, columns filling the width.</summary>
-        public static void SetDataGridViewDefaults(DataGridView grid)
+        public static void SetDataGridViewDefaults(this DataGridView grid)
         {
             SetCommonGridDefaults(grid);
             grid.AllowUserToResizeColumns = false;
