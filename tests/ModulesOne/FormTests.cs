@@ -1,8 +1,10 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Roadsoft.Crash.JALLETEC;
+using VELVATEC.Roadsoft.Road;
 using VELVATEC.Roadsoft.Road.Curve;
 using VELVATEC.Roadsoft.Road.OM;
 using Xunit;
@@ -63,6 +65,40 @@ namespace Tests.ModulesOne
 				Assert.Equal(DialogResult.OK, form.DialogResult);
 				Assert.Equal(7, form.CurveID);
 				Assert.Equal("Concrete", form.CurveName);
+			}
+		}
+
+		// The planner's field search takes the text literally: a % matches a percent sign, a quote a quote.
+		[Fact]
+		public void PlannerFieldSearchTakesWildcardsLiterally()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("UserID", typeof(int));
+			table.Columns.Add("IsSelected", typeof(bool));
+			table.Columns.Add("Field Name", typeof(string));
+			table.Columns.Add("Field Description", typeof(string));
+			table.Columns.Add("SortOrder", typeof(int));
+			table.Rows.Add(1, true, "PASER", "Share rated 50%", 0);
+			table.Rows.Add(1, false, "Cost", "Cost of 50 feet", 1);
+			table.Rows.Add(1, false, "Owner's name", "Who owns it", 2);
+			using (PlannerGridFieldsForm form = new PlannerGridFieldsForm(table))
+			{
+				form.Show();
+				DataView view = Field<DataView>(form, "_FieldsDataView");
+				Control search = Field<Control>(form, "_SearchTextBox");
+				MethodInfo run = typeof(PlannerGridFieldsForm).GetMethod("_SearchTextBox_Search", BindingFlags.Instance | BindingFlags.NonPublic);
+
+				search.Text = "50%";
+				run.Invoke(form, new object[] { search, EventArgs.Empty });
+				Assert.Equal("PASER", Assert.Single(view.Cast<DataRowView>())["Field Name"]);
+
+				search.Text = "owner's";
+				run.Invoke(form, new object[] { search, EventArgs.Empty });
+				Assert.Equal("Owner's name", Assert.Single(view.Cast<DataRowView>())["Field Name"]);
+
+				search.Text = "  ";
+				run.Invoke(form, new object[] { search, EventArgs.Empty });
+				Assert.Equal(3, view.Count);
 			}
 		}
 
