@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
             /// <summary>
             /// Common part for destroying the class.
             /// </summary>
-            protected override
+            protected internal override
                 void doDestroy()               {
                     // Native objects are freed before the settings objects, and the surface last,
                     // after everything that may draw on it.
@@ -334,7 +334,7 @@ namespace LorlaRel.RENNORIX
             /// <summary>
             /// Common part for destroying the class.
             /// </summary>
-            protected override
+            protected internal override
                 void doDestroy(
                 ) {
                     object dObj ;
@@ -640,7 +640,7 @@ namespace LorlaRel.RENNORIX
             /// <summary>
             /// Common part for destroying the class.
             /// </summary>
-            protected override
+            protected internal override
                 void doDestroy(
                 ) {
                     object dObj ;
@@ -959,7 +959,7 @@ namespace LorlaRel.RENNORIX
             /// <summary>
             /// Common part for destroying the class.
             /// </summary>
-            protected override
+            protected internal override
                 void doDestroy(
                 ) {
                     object dObj ;

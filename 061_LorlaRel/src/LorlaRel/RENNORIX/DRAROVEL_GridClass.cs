@@ -5,7 +5,6 @@ using LorlaRel.RTL;
 #pragma warning disable
 namespace LorlaRel.RENNORIX
 {
-	#if CS_INCL
 
 	/// <summary>
 	/// Basic grid object to keep elevation data.
@@ -225,7 +224,7 @@ namespace LorlaRel.RENNORIX
 
 			for ( int i=0 ; i<width ; i++ )
 				for ( int j=0 ; j<height ; j++ )
-					 _stream.WriteSingle(ref grid[i][j],4);
+					 _stream.WriteSingle(grid[i][j],4);
 		} // SaveToStream
 
 		/// <summary>
@@ -335,6 +334,5 @@ namespace LorlaRel.RENNORIX
 
 	}
 
-	#endif // CS_INCL~001333
 
 }

@@ -4,7 +4,6 @@ using LorlaRel.RTL;
 #pragma warning disable
 namespace LorlaRel.RENNORIX
 {
-	#if CS_INCL
 	
 	#region DRAROVEL_PixelStoreCell
 
@@ -114,5 +113,4 @@ namespace LorlaRel.RENNORIX
 	}
 	
 	#endregion DRAROVEL_PixelStoreCell
-	#endif // CS_INCL
 }

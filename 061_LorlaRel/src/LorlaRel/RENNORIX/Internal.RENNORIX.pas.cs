@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX {
 		/// <summary>
 		///   Free unmanaged resources assigned to object.
 		/// </summary>
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			base.doDestroy();
 		}
@@ -321,7 +321,7 @@ namespace LorlaRel.RENNORIX {
 		/// <summary>
 		///   Free unmanaged resources assigned to object.
 		/// </summary>
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			base.doDestroy();
 		}
@@ -533,7 +533,7 @@ namespace LorlaRel.RENNORIX {
 			}
 		}
 
-		protected override void doDestroy(  )
+		protected internal override void doDestroy(  )
 		{
 			// FreeObject takes an object by ref, so a local copy is passed and the result is
 			// written back into fList.

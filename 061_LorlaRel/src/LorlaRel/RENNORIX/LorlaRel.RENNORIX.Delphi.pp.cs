@@ -760,6 +760,7 @@ namespace LorlaRel.RENNORIX
 		}
 	}
 }
+#if SECOND_COPY // second copy of Internal.PatrolReader and its thread, built from src/Internal/FileBundle.cs
 namespace Internal
 {
 	/// <summary>
@@ -1005,6 +1006,7 @@ namespace Internal
 		}
 	}
 }
+#endif
 namespace LorlaRel.RENNORIX
 {
 	public class DRAROVEL_StringFormat

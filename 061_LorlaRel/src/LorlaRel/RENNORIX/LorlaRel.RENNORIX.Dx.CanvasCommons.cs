@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
         internal bool usePen;
         internal bool useBrush;
 
-        protected override void doDestroy()
+        protected internal override void doDestroy()
         {
             RTL.__Global.FreeObject(ref DxFont);
             RTL.__Global.FreeObject(ref DxBrush);

@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
     /// Collects statistics for all registered bands and returns true when the user aborted through
     /// the busy event.
     /// </summary>
-    internal override bool lKLS
+    internal override bool MakeCalculation
       (
       )
     {
@@ -277,7 +277,7 @@ namespace LorlaRel.RENNORIX
       return aborted;
     }
 
-    internal override object aKLU
+    internal override object GetIgnoreValue
       (
       )
     {
@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX
     }
 
     // Returns maximum number of rows.
-    internal override int JKLA
+    internal override int GetFastStatisticsSize
       (
       )
     {
@@ -297,13 +297,13 @@ namespace LorlaRel.RENNORIX
        ;
     }
 
-    internal override LorlaRel.RENNORIX.DRAROVEL_FieldType BKL8
+    internal override LorlaRel.RENNORIX.DRAROVEL_FieldType VerifyField
       (
         string _name
       )
     {
       DRAROVEL_FieldType fieldType = default( DRAROVEL_FieldType );
-      if ( !kKLe(_name, ref fieldType))
+      if ( !CheckField(_name, ref fieldType))
         throw new LorlaRel.RENNORIX.EGIS_Exception(
           __Global._rsrc(
             __Global.GIS_RS_ERR_BADPIXELBAND
@@ -319,7 +319,7 @@ namespace LorlaRel.RENNORIX
     /// Every accepted band reports Float; the name must be a native band number, a grid name on a
     /// grid layer, or a colour channel on a colour layer.
     /// </summary>
-    internal override bool kKLe
+    internal override bool CheckField
       (
         string _name,
         ref  DRAROVEL_FieldType _type

@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
 	{
 		private T_dxBrushCacheBitmap[] FBitmaps ;
 
-        protected override void doDestroy()
+        protected internal override void doDestroy()
         {
             for (int _i = 0; _i <= 6-1; _i++)
             {
@@ -291,7 +291,7 @@ namespace LorlaRel.RENNORIX
             ((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = SharpDX.Direct2D1.ExtendMode.Wrap;
         }
 
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
             DXBrush.Dispose();
 		}
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 		
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			var tmp = (Object)FBrushControl;
 			LorlaRel.RTL.__Global.FreeObject( ref tmp);
@@ -516,7 +516,7 @@ namespace LorlaRel.RENNORIX
 			if((DRAROVEL_FontStyle.Bold & _fst) != 0) this.DXFontWeight = FontWeight.Bold;
 			if((DRAROVEL_FontStyle.Italic & _fst) != 0) this.DXFontStyle = SharpDX.DirectWrite.FontStyle.Italic;
 		}
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			var tmp = (Object)FBrushControl;
 			LorlaRel.RTL.__Global.FreeObject( ref tmp ) ;
