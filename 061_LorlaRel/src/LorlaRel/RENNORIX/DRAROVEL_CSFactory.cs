@@ -134,10 +134,10 @@ namespace LorlaRel.RENNORIX
 		{
 			_res = null;
 			_report = "";
-			Internal.KLk parser ;
+			T_Parser parser ;
 			Int32 epsg = 0 ;
 			try {
-			parser = new Internal.KLk();
+			parser = new T_Parser();
 			try
 			{
 				String s = Trim( _wkt );
@@ -258,15 +258,15 @@ namespace LorlaRel.RENNORIX
 							
 					if ( _res == null ) 
 					{ 
-						parser.L5XR( s ); 
+						parser.Parse( s ); 
 
 						// A positive projected code takes priority; a geographic code is used only
-						// when the parsed text has an empty V5O2.
-						if (parser.y5XA.j5OF > 0)
-							_res = __Global.CSProjectedCoordinateSystemList().ByEPSG( parser.y5XA.j5OF );
+						// when the parsed text has no projected part (empty WKT).
+						if (parser.Projcs.EPSG > 0)
+							_res = __Global.CSProjectedCoordinateSystemList().ByEPSG( parser.Projcs.EPSG );
 						else
-							if (IsStringEmpty(parser.y5XA.V5O2))
-								_res = __Global.CSGeographicCoordinateSystemList().ByEPSG( parser.i5XH.I5O4 ); 
+							if (IsStringEmpty(parser.Projcs.WKT))
+								_res = __Global.CSGeographicCoordinateSystemList().ByEPSG( parser.Geogcs.EPSG ); 
 					} 
 							
 					if ( _res != null ) 

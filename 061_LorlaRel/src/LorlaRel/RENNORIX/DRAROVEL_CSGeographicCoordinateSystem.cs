@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
             // parameter.
             FReversedCoordinates = _reversed;
             FAreaEPSG = _area;
-            FIgnoreVertCS = __Global.DefaultIgnoreVertCS;
+            FIgnoreVertCS = __Global.IGNORE_VERTCS;
 
             // The datum, prime meridian and units are resolved by EPSG code. Any unknown code
             // throws, so a constructed instance always holds all three.

@@ -85,6 +85,16 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
+		// The field-initializer steps that both constructors run; the class declares no fields of
+		// its own, so there is nothing to set here.
+		private void __fConstruct()
+		{
+		}
+
+		private void __fInitialize()
+		{
+		}
+
 		/// <summary>
 		///   Constructor; assign properties with default values.
 		/// </summary>

@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX
             }
             status += _stream.WriteInteger ( t );
             status += _stream.WriteInteger ( Points );
-            status += _stream.WriteByte    ( Visible );
+            status += _stream.WriteByte    ( Visible, 1 );
             return status;
         }
 

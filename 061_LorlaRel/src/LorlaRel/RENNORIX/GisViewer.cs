@@ -79,5 +79,15 @@ namespace LorlaRel.RENNORIX {
 		///   Message from exception.
 		/// </summary>
 		public String ExceptionMessage;
+
+		/// <summary>
+		///   Create the exception for a layer whose paint raised _exception.
+		/// </summary>
+		/// <param name="_layer">name of the layer</param>
+		/// <param name="_exception">exception raised during the paint</param>
+		public EGIS_PaintException( String _layer, Exception _exception ) {
+			Layer = _layer;
+			ExceptionMessage = _exception.Message;
+		}
 	}
 }

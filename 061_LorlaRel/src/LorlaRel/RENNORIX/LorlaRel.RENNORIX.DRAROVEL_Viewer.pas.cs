@@ -2390,7 +2390,7 @@ namespace LorlaRel.RENNORIX
         wktl = new TStringList();
         try
         {
-          if (!SafeFileExists(_path))
+          if (!__Global.SafeFileExists(_path))
             CS = null;
           else
           {
@@ -2583,7 +2583,7 @@ namespace LorlaRel.RENNORIX
       // path, then the default resource text.
       if ( IsStringEmpty( layer.Name ) )
       {
-        if ( !IsServerPath( layer.Path ) && SafeFileExists( layer.Path ) )
+        if ( !IsServerPath( layer.Path ) && __Global.SafeFileExists( layer.Path ) )
           wL_name = GetFileNameNoExt( layer.Path );
         else
         {
@@ -3407,11 +3407,11 @@ namespace LorlaRel.RENNORIX
        else
          td.visext = TemporaryVisibleExtent ;
 
-       // Each case walks a range of Items. Topmost modes cover indices 0..start_top, Basemap modes
+       // Each case walks a range of Items. Top modes cover indices 0..start_top, AllExceptTop modes
        // cover start_top+1 to the end, and the others cover all layers.
        switch ( _mode )
        {
-        case DRAROVEL_DrawMode.Normal :
+        case DRAROVEL_DrawMode.All :
           for ( i = 0; i < Items.Count; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3449,7 +3449,7 @@ namespace LorlaRel.RENNORIX
           }
           break;
 
-        case DRAROVEL_DrawMode.Topmost :
+        case DRAROVEL_DrawMode.Top :
           for ( i = 0; i <= start_top; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3483,7 +3483,7 @@ namespace LorlaRel.RENNORIX
           }
           break;
 
-        case DRAROVEL_DrawMode.Basemap :
+        case DRAROVEL_DrawMode.AllExceptTop :
           for ( i = start_top + 1; i < Items.Count; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3517,7 +3517,7 @@ namespace LorlaRel.RENNORIX
           }
           break;
 
-        case DRAROVEL_DrawMode.NormalSelect :
+        case DRAROVEL_DrawMode.OnlySelectedAll :
           for ( i = 0; i < Items.Count; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3543,7 +3543,7 @@ namespace LorlaRel.RENNORIX
           }
           break;
 
-        case DRAROVEL_DrawMode.TopmostSelect :
+        case DRAROVEL_DrawMode.OnlySelectedTop :
           for ( i = 0; i <= start_top; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3572,7 +3572,7 @@ namespace LorlaRel.RENNORIX
           }
           break;
 
-        case DRAROVEL_DrawMode.BasemapSelect :
+        case DRAROVEL_DrawMode.OnlySelectedAllExceptTop :
           for ( i = start_top + 1; i < Items.Count; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3624,7 +3624,7 @@ namespace LorlaRel.RENNORIX
           }
           break;
 
-        case DRAROVEL_DrawMode.Text3D :
+        case DRAROVEL_DrawMode.AllExcept3D :
           for ( i = 0; i < Items.Count; i++ )
           {
             td.la = Items[i] as DRAROVEL_Layer ;
@@ -3740,7 +3740,7 @@ namespace LorlaRel.RENNORIX
                ( CompareText( GetFileExt( FProjectName ), ".ttkgp" ) == 0 ) && bUpgradable )
           {
             var old = FProjectName;
-            saveProjectInternal( GetPathNoExt( FProjectName ) + ".ttkproject" , _relativepath, true, true );
+            saveProjectInternal( __Global.GetPathNoExt( FProjectName ) + ".ttkproject" , _relativepath, true, true );
             RenameFile( old, old + ".old" );
           }
           else
@@ -5889,6 +5889,38 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Extent VisibleExtent;
     };
 #endregion lastPaint
+#region oldState
+    /// <summary>
+    /// Paint state kept by StorePaintState and put back by RestorePaintState.
+    /// </summary>
+    internal class OldState {
+      public DRAROVEL_Extent VisibleExtent;
+      public int PPI;
+      public DRAROVEL_Point CenterPtg;
+    };
+#endregion oldState
+#region waitForNotBusy
+    /// <summary>
+    /// Thread started by WaitForNotBusy: it waits until the viewer is no longer busy, then runs
+    /// the procedure with the given sender.
+    /// </summary>
+    internal class Thread_WaitForNotBusy : TThread {
+      public DRAROVEL_WaitForNotBusyProc proc;
+      public DRAROVEL_Viewer viewer;
+      public object Sender;
+
+      public Thread_WaitForNotBusy( bool _createSuspended ) : base( _createSuspended ) {
+      }
+
+      protected internal override void Execute() {
+        while ( viewer.IsBusy ) {
+          if ( Terminated ) return;
+          LorlaRel.RTL.__Global.Sleep( 10 );
+        }
+        proc( Sender );
+      }
+    };
+#endregion waitForNotBusy
 #region oldProperties
     public struct T_oldProperties {
       public bool Modified;
