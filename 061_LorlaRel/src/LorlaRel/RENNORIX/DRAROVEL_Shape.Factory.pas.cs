@@ -64,11 +64,11 @@ namespace LorlaRel.RENNORIX
                     // 3002, the ISO code for a ZM line.
                     state.wkbtype = state.wkbtype + 2000u;
                 }
-                // The offset goes back to 0 because s5Gb parses the whole buffer from its first
+                // The offset goes back to 0 because readGeometry parses the whole buffer from its first
                 // byte, header included. The byte order and type read above only seed the state.
                 state.vr_off = 0;
                 try {
-                    return s5Gb(ref state);
+                    return readGeometry(ref state);
                 } catch (System.Exception) {
                     // Any failure inside the body parser becomes one EGIS_Exception. It carries
                     // the byte offset reached, so the caller can see how far the parse got.
@@ -222,7 +222,7 @@ namespace LorlaRel.RENNORIX
             /// </exception>
             public static DRAROVEL_Shape GisCreateShapeFromEWKT(string _ewkt, DRAROVEL_Shape _source, DRAROVEL_Bytes _ptr, bool _mapped, long _uid, DRAROVEL_LayerVector _layer)
             {
-                // WKT and EWKT share this entry. The flag starts false and is left to v5G6 to set
+                // WKT and EWKT share this entry. The flag starts false and is left to ParseGeometry to set
                 // when it meets EWKT content.
                 DRAROVEL_GeometryFactory.WktReaderState state, empty;
                 empty = default(DRAROVEL_GeometryFactory.WktReaderState);
@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
                     if (state.ilen == 0) {
                         return null;
                     } else {
-                        return v5G6(ref state);
+                        return ParseGeometry(ref state);
                     }
                 } catch (System.Exception) {
                     // Parser failures are rethrown as one EGIS_Exception. Its position argument is
@@ -535,7 +535,7 @@ namespace LorlaRel.RENNORIX
                     // The type code is read only to choose the shape class. The offset is then
                     // rewound on the next line so that each per-type reader re-reads the record
                     // from its start.
-                    state.gdoType = i5Gx(ref state);
+                    state.gdoType = ReadGdoHeader(ref state);
                     state.vr_off = start;
                     // Each known code builds a shape of the matching class, always with XYZ
                     // dimension. An unknown code throws an EGIS_Exception that carries the code
@@ -549,44 +549,44 @@ namespace LorlaRel.RENNORIX
                             // afterwards. Every branch must keep this Lock/Unlock pairing, or the
                             // shape is left locked.
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            f5Gj(ref state);
+                            ParseGdoPoint(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65473:
                             state.res = new DRAROVEL_ShapeArc(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            G5Ga(ref state);
+                            ParseGdoLine(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65474:
                             state.res = new DRAROVEL_ShapeArc(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            Y5G7(ref state);
+                            ParseGdoPolyline(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65475:
                             state.res = new DRAROVEL_ShapePolygon(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            d5GD(ref state);
+                            ParseGdoPolylineNewPart(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65477:
                             state.res = new DRAROVEL_ShapePolygon(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            P5GU(ref state);
+                            ReadGdoBoundary(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65478:
-                            // In the collection case l5Gg creates and locks state.res itself, so
+                            // In the collection case ReadGdoCollection creates and locks state.res itself, so
                             // it may still be null here. That is why Unlock is guarded only in
                             // this branch.
                             state.collection = true;
-                            l5Gg(ref state);
+                            ReadGdoCollection(ref state);
                             if (state.res != null) {
                                 state.res.Unlock();
                             }
@@ -594,21 +594,21 @@ namespace LorlaRel.RENNORIX
                         case 65479:
                             state.res = new DRAROVEL_ShapePolygon(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            H5G2(ref state);
+                            ParseGdoRectangle(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65480:
                             state.res = new DRAROVEL_ShapePoint(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            f5Gj(ref state);
+                            ParseGdoPoint(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65481:
                             state.res = new DRAROVEL_ShapePoint(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            f5Gj(ref state);
+                            ParseGdoPoint(ref state);
 
                             state.res.Unlock();
                             break;
@@ -617,21 +617,21 @@ namespace LorlaRel.RENNORIX
                             // This branch alone locks with DRAROVEL_Lock.Extent instead of
                             // DRAROVEL_Lock.Internal. Unlock is still paired the same way.
                             state.res.Lock(DRAROVEL_Lock.Extent);
-                            s5GM(ref state);
+                            ParseGdoArc(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65483:
                             state.res = new DRAROVEL_ShapeArc(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            u5Gv(ref state);
+                            ReadGdoCompositePolyline(ref state);
 
                             state.res.Unlock();
                             break;
                         case 65484:
                             state.res = new DRAROVEL_ShapePolygon(state._source, state._ptr, state._mapped, state._uid, state._layer, DRAROVEL_DimensionType.XYZ);
                             state.res.Lock(DRAROVEL_Lock.Internal);
-                            E5Gs(ref state);
+                            ReadGdoCompositePolygon(ref state);
 
                             state.res.Unlock();
                             break;
@@ -742,9 +742,9 @@ namespace LorlaRel.RENNORIX
                     // shape. The tokenizer itself is freed in the finally on every path.
                     json = tokenizer.Parse(_json);
                     if (json != null) {
-                        // The parsed JSON tree is released once v5GK has built the shape, so the
+                        // The parsed JSON tree is released once ParseJsonGeometry has built the shape, so the
                         // shape must not keep references into it.
-                        result = v5GK(ref state, json);
+                        result = ParseJsonGeometry(ref state, json);
                         obj = json;
                         LorlaRel.RTL.__Global.FreeObject(ref obj);
                         json = (DRAROVEL_JSONObject)obj;
@@ -833,12 +833,12 @@ namespace LorlaRel.RENNORIX
                         // namespace prefix, so input written with "gml:" tags but no declaration
                         // of its own still loads.
                         doc.LoadFromXML(LorlaRel.RTL.__Global.Format("<ttkGML xmlns:gml=\"http://www.opengis.net/gml\">%s</ttkGML>", new object[] { _gml }));
-                        // The dimension counters start at 0 before the recursive reader g5WN runs.
+                        // The dimension counters start at 0 before the recursive reader ParseGmlGeometry runs.
                         state.gdim = 0;
                         state.ldim = 0;
                         // Only the first child of the wrapper is converted. Any later sibling
                         // geometries in the fragment are ignored.
-                        return g5WN(ref state, doc.DocumentElement.ChildNodes.First());
+                        return ParseGmlGeometry(ref state, doc.DocumentElement.ChildNodes.First());
                     } catch (System.Exception ex) {
                         // Load and conversion errors become one EGIS_Exception with position 0.
                         // The original exception is kept as the inner exception.

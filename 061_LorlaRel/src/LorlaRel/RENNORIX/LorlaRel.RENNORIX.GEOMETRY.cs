@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
             return;
             bool firstPart = true;
             bool nested = false;
-            G5Gq( ref parser );
+            openBracket( ref parser );
             while ( parser.ipos < parser.ilen )
             {
                 if ( firstPart )
@@ -23,20 +23,20 @@ namespace LorlaRel.RENNORIX
                 // Once a wrapped point is seen, nested stays true for the rest of the list.
                 if ( parser._ewkt[ parser.ipos ]  ==  '(' )
                 {
-                    G5Gq( ref parser );
+                    openBracket( ref parser );
                     nested = true;
                 }
-                N5Go( ref parser, ref shape );
+                parsePoint( ref parser, ref shape );
                 // In the bare form ')' closes the whole list. In the wrapped form it closes one
                 // point, and the next character (a comma or the outer ')') is skipped too.
                 if ( parser._ewkt[ parser.ipos ]  ==  ')' )
                 {
                     parser.ipos = (int)((int)(parser.ipos) + 1);
-                    A5G5( ref parser );
+                    skipWhitespace( ref parser );
                     if ( nested )
                     {
                         parser.ipos = (int)((int)(parser.ipos) + 1);
-                        A5G5( ref parser );
+                        skipWhitespace( ref parser );
                     }
                     else
                     {
@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     parser.ipos = (int)((int)(parser.ipos) + 1);
-                    A5G5( ref parser );
+                    skipWhitespace( ref parser );
                 }
             }
             return;
@@ -60,18 +60,18 @@ namespace LorlaRel.RENNORIX
         {
             if ( parser.bempty )
             return;
-            G5Gq( ref parser );
+            openBracket( ref parser );
             while ( parser.ipos < parser.ilen )
             {
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 if ( parser._ewkt[ parser.ipos ]  ==  ')' )
                 {
                     parser.ipos = (int)((int)(parser.ipos) + 1);
-                    A5G5( ref parser );
+                    skipWhitespace( ref parser );
                     break;
                 }
                 parser.ipos = (int)((int)(parser.ipos) + 1);
-                A5G5( ref parser );
+                skipWhitespace( ref parser );
             }
             return;
         }
@@ -84,34 +84,34 @@ namespace LorlaRel.RENNORIX
         internal static DRAROVEL_Shape ParseGeometry( ref WktReaderState parser )
         {
             int header = 0;
-            I5GT( ref parser, ref header );
+            readHeader( ref parser, ref header );
             DRAROVEL_Shape shape;
             if ( parser.sname == "POINT" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePoint( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POINTZ" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePoint( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZ );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POINTM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePoint( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POINTZM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePoint( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTIPOINT" )
@@ -147,91 +147,91 @@ namespace LorlaRel.RENNORIX
                 // LINEARRING is parsed exactly like LINESTRING, into an arc shape.
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "LINESTRING" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "LINESTRINGZ" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZ );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "LINESTRINGM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "LINESTRINGZM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                y5Gr( ref parser, ref shape );
+                parsePointList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTILINESTRING" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTILINESTRINGZ" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZ );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTILINESTRINGM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTILINESTRINGZM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POLYGON" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePolygon( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POLYGONZ" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePolygon( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZ );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POLYGONM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePolygon( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "POLYGONZM" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePolygon( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer, DRAROVEL_DimensionType.XYZM );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                p5GH( ref parser, ref shape );
+                parsePartList( ref parser, ref shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTIPOLYGON" )
@@ -270,7 +270,7 @@ namespace LorlaRel.RENNORIX
                 shape.Lock( DRAROVEL_Lock.Internal );
                 if ( !parser.bempty )
                 {
-                    G5Gq( ref parser );
+                    openBracket( ref parser );
                     while ( parser.ipos < parser.ilen )
                     {
                         // Members are parsed recursively, so collections may nest.
@@ -286,11 +286,11 @@ namespace LorlaRel.RENNORIX
                         if ( parser._ewkt[ parser.ipos ]  ==  ')' )
                         {
                             parser.ipos = (int)((int)(parser.ipos) + 1);
-                            A5G5( ref parser );
+                            skipWhitespace( ref parser );
                             break;
                         }
                         parser.ipos = (int)((int)(parser.ipos) + 1);
-                        A5G5( ref parser );
+                        skipWhitespace( ref parser );
                     }
                 }
                 shape.Unlock(  );
@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX
                 shape.Lock( DRAROVEL_Lock.Internal );
                 if ( !parser.bempty )
                 {
-                    G5Gq( ref parser );
+                    openBracket( ref parser );
                     while ( parser.ipos < parser.ilen )
                     {
                         parser.part = (DRAROVEL_Shape)ParseGeometry( ref parser );
@@ -313,11 +313,11 @@ namespace LorlaRel.RENNORIX
                         if ( parser._ewkt[ parser.ipos ]  ==  ')' )
                         {
                             parser.ipos = (int)((int)(parser.ipos) + 1);
-                            A5G5( ref parser );
+                            skipWhitespace( ref parser );
                             break;
                         }
                         parser.ipos = (int)((int)(parser.ipos) + 1);
-                        A5G5( ref parser );
+                        skipWhitespace( ref parser );
                     }
                 }
                 shape.Unlock(  );
@@ -328,7 +328,7 @@ namespace LorlaRel.RENNORIX
                 shape.Lock( DRAROVEL_Lock.Internal );
                 if ( !parser.bempty )
                 {
-                    G5Gq( ref parser );
+                    openBracket( ref parser );
                     while ( parser.ipos < parser.ilen )
                     {
                         parser.part = (DRAROVEL_Shape)ParseGeometry( ref parser );
@@ -338,11 +338,11 @@ namespace LorlaRel.RENNORIX
                         if ( parser._ewkt[ parser.ipos ]  ==  ')' )
                         {
                             parser.ipos = (int)((int)(parser.ipos) + 1);
-                            A5G5( ref parser );
+                            skipWhitespace( ref parser );
                             break;
                         }
                         parser.ipos = (int)((int)(parser.ipos) + 1);
-                        A5G5( ref parser );
+                        skipWhitespace( ref parser );
                     }
                 }
                 shape.Unlock(  );
@@ -353,7 +353,7 @@ namespace LorlaRel.RENNORIX
                 shape.Lock( DRAROVEL_Lock.Internal );
                 if ( !parser.bempty )
                 {
-                    G5Gq( ref parser );
+                    openBracket( ref parser );
                     while ( parser.ipos < parser.ilen )
                     {
                         parser.part = (DRAROVEL_Shape)ParseGeometry( ref parser );
@@ -363,11 +363,11 @@ namespace LorlaRel.RENNORIX
                         if ( parser._ewkt[ parser.ipos ]  ==  ')' )
                         {
                             parser.ipos = (int)((int)(parser.ipos) + 1);
-                            A5G5( ref parser );
+                            skipWhitespace( ref parser );
                             break;
                         }
                         parser.ipos = (int)((int)(parser.ipos) + 1);
-                        A5G5( ref parser );
+                        skipWhitespace( ref parser );
                     }
                 }
                 shape.Unlock(  );
@@ -378,7 +378,7 @@ namespace LorlaRel.RENNORIX
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
                 shape.AddPart(  );
-                K5GX( ref parser, shape );
+                parseCircularString( ref parser, shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "COMPOUNDCURVE" )
@@ -386,28 +386,28 @@ namespace LorlaRel.RENNORIX
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
                 shape.AddPart(  );
-                X5GP( ref parser, shape );
+                parseCompoundCurve( ref parser, shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "CURVEPOLYGON" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePolygon( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                c5Gt( ref parser, shape );
+                parseCurvePolygon( ref parser, shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTICURVE" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapeArc( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                c5Gt( ref parser, shape );
+                parseCurvePolygon( ref parser, shape );
                 shape.Unlock(  );
             }
             else if ( parser.sname == "MULTISURFACE" )
             {
                 shape = (DRAROVEL_Shape)new DRAROVEL_ShapePolygon( parser._source, parser._ptr, parser._mapped, parser._uid, parser._layer );
                 shape.Lock( DRAROVEL_Lock.Internal );
-                c5Gt( ref parser, shape );
+                parseCurvePolygon( ref parser, shape );
                 shape.Unlock(  );
             }
             else
@@ -443,9 +443,9 @@ namespace LorlaRel.RENNORIX
         {
             ushort result;
             if ( reader.le )
-            result = (ushort)(O5Gd( ref reader ));
+            result = (ushort)(ReadWordLE( ref reader ));
             else
-            result = (ushort)(N5Gy( ref reader ));
+            result = (ushort)(ReadWordBE( ref reader ));
             return result;
         }
 
@@ -453,9 +453,45 @@ namespace LorlaRel.RENNORIX
         {
             uint result;
             if ( reader.le )
-            result = (uint)(j5GW( ref reader ));
+            result = (uint)(ReadDWordLE( ref reader ));
             else
-            result = (uint)(q5GE( ref reader ));
+            result = (uint)(ReadDWordBE( ref reader ));
+            return result;
+        }
+
+        // Words and double words in the reader byte order; the big-endian forms reverse the bytes
+        // before conversion, as ReadDoubleBE does.
+        internal static ushort ReadWordLE( ref GdoReaderState reader )
+        {
+            byte[] buffer = new byte[ 2 ];
+            LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, 2 );
+            ushort result = (ushort)(System.BitConverter.ToUInt16( buffer, 0 ));
+            return result;
+        }
+
+        internal static ushort ReadWordBE( ref GdoReaderState reader )
+        {
+            byte[] buffer = new byte[ 2 ];
+            LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, 2 );
+            System.Array.Reverse( buffer );
+            ushort result = (ushort)(System.BitConverter.ToUInt16( buffer, 0 ));
+            return result;
+        }
+
+        internal static uint ReadDWordLE( ref GdoReaderState reader )
+        {
+            byte[] buffer = new byte[ 4 ];
+            LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, 4 );
+            uint result = (uint)(System.BitConverter.ToUInt32( buffer, 0 ));
+            return result;
+        }
+
+        internal static uint ReadDWordBE( ref GdoReaderState reader )
+        {
+            byte[] buffer = new byte[ 4 ];
+            LorlaRel.RENNORIX.__Global.Rqv( reader.vr, ref reader.vr_off, ref buffer, 4 );
+            System.Array.Reverse( buffer );
+            uint result = (uint)(System.BitConverter.ToUInt32( buffer, 0 ));
             return result;
         }
 

@@ -48,18 +48,18 @@ namespace LorlaRel.RENNORIX
             // recurses back here. This check throws InsufficientExecutionStackException on very
             // deep input instead of overflowing the stack.
             RuntimeHelpers.EnsureSufficientExecutionStack();
-            int size = (int)b5GY(ref ctx);
+            int size = (int)ReadDWord(ref ctx);
             // The start offset is saved so the type can be peeked and the position rewound. Each
             // handler below then reads the record from its own beginning, type field included.
             int offset = ctx.vr_off;
-            ctx.gdoType = i5Gx(ref ctx);
+            ctx.gdoType = ReadGdoHeader(ref ctx);
             ctx.vr_off = offset;
             // Inside a collection, the first member's type picks the shape class for the whole
             // result. Clearing the flag makes later members add parts to that same shape instead
             // of replacing it.
             if (ctx.collection)
             {
-                switch (ctx.gdoType)
+                switch ((uint)ctx.gdoType)
                 {
                     // Type codes in one group share a shape class. 0xFFC6 (collection) creates no
                     // shape of its own, so a nested collection's members still feed the shape
@@ -112,21 +112,21 @@ namespace LorlaRel.RENNORIX
             }
             // Codes not listed here read nothing. The record is still skipped by its declared size
             // below.
-            switch (ctx.gdoType)
+            switch ((uint)ctx.gdoType)
             {
                 case 0xFFC0U:
                 case 0xFFC8U:
                 case 0xFFC9U:
-                    f5Gj(ref ctx);
+                    ParseGdoPoint(ref ctx);
                     break;
                 case 0xFFC1U:
-                    G5Ga(ref ctx);
+                    ParseGdoLine(ref ctx);
                     break;
                 case 0xFFC2U:
-                    Y5G7(ref ctx);
+                    ParseGdoPolyline(ref ctx);
                     break;
                 case 0xFFC3U:
-                    d5GD(ref ctx);
+                    ParseGdoPolylineNewPart(ref ctx);
                     break;
                 case 0xFFC5U:
                     ReadGdoBoundary(ref ctx);
@@ -135,10 +135,10 @@ namespace LorlaRel.RENNORIX
                     ReadGdoCollection(ref ctx);
                     break;
                 case 0xFFC7U:
-                    H5G2(ref ctx);
+                    ParseGdoRectangle(ref ctx);
                     break;
                 case 0xFFCAU:
-                    s5GM(ref ctx);
+                    ParseGdoArc(ref ctx);
                     break;
                 case 0xFFCBU:
                     ReadGdoCompositePolyline(ref ctx);
@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
             // begins at start plus size. This holds whether the handler consumed less, more or
             // nothing, so unknown or partly read records do not shift the stream.
             ctx.vr_off = offset;
-            s5Gu(ref ctx, ref ctx.vr_off, (uint)size);
+            Skip(ref ctx, ref ctx.vr_off, (uint)size);
         }
 
         /// <summary>
@@ -161,11 +161,11 @@ namespace LorlaRel.RENNORIX
         internal static void ReadGdoCompositePolyline(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
-            ctx.gdoType = i5Gx(ref ctx);
+            ctx.gdoType = ReadGdoHeader(ref ctx);
             // multiParts is set for all members and cleared when they are done, including when the
             // count is zero.
             ctx.multiParts = true;
-            int count = (int)b5GY(ref ctx);
+            int count = (int)ReadDWord(ref ctx);
             int last = count - 1;
             for (int i = 0; i <= last; i++)
             {
@@ -182,9 +182,9 @@ namespace LorlaRel.RENNORIX
         internal static void ReadGdoCompositePolygon(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
-            ctx.gdoType = i5Gx(ref ctx);
+            ctx.gdoType = ReadGdoHeader(ref ctx);
             ctx.res.AddPart();
-            int count = (int)b5GY(ref ctx);
+            int count = (int)ReadDWord(ref ctx);
             int last = count - 1;
             for (int i = 0; i <= last; i++)
             {
@@ -198,8 +198,8 @@ namespace LorlaRel.RENNORIX
         internal static void ReadGdoCollection(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
-            ctx.gdoType = i5Gx(ref ctx);
-            int count = (int)b5GY(ref ctx);
+            ctx.gdoType = ReadGdoHeader(ref ctx);
+            int count = (int)ReadDWord(ref ctx);
             // Multi-part mode is used only inside a collection and only with two or more members.
             // A single member is read in whatever mode the caller left in place.
             if ((ctx.collection) && (count > 1))
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
         internal static void ReadGdoBoundary(ref DRAROVEL_GeometryFactory.GdoReaderState ctx)
         {
             ctx.le = true;
-            ctx.gdoType = i5Gx(ref ctx);
+            ctx.gdoType = ReadGdoHeader(ref ctx);
             for (int i = 1; i <= 2; i++)
             {
                 ReadGdoGeometry(ref ctx);

@@ -32,8 +32,8 @@ namespace LorlaRel.RENNORIX
 
 					// Byte order flag: 1 means little endian. It must be set before the type and
 					// counts are read.
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					if ( addPart )
 					{
@@ -46,11 +46,11 @@ namespace LorlaRel.RENNORIX
 					{
 						if ( wkb.wkbdim == 0 )
 						{
-							points.Add( r5yj( ref wkb ) ) ;
+							points.Add( GisWkbRead2D( ref wkb ) ) ;
 						}
 						else
 						{
-							points3D.Add( r5y7( ref wkb ) ) ;
+							points3D.Add( GisWkbRead3D( ref wkb ) ) ;
 						}
 					}
 
@@ -64,14 +64,14 @@ namespace LorlaRel.RENNORIX
 							p1 = points[ idx ] ;
 							p2 = points[ idx + 1 ] ;
 							p3 = points[ idx + 2 ] ;
-							J5y0( ref wkb, p1, p2, p3, shape ) ;
+							GisWkbBuildCircularString( ref wkb, p1, p2, p3, shape ) ;
 						}
 						else
 						{
 							q1 = points3D[ idx ] ;
 							q2 = points3D[ idx + 1 ] ;
 							q3 = points3D[ idx + 2 ] ;
-							c5y3( ref wkb, q1, q2, q3, shape ) ;
+							GisWkbBuildCircularString3D( ref wkb, q1, q2, q3, shape ) ;
 						}
 					}
 				}
@@ -82,8 +82,8 @@ namespace LorlaRel.RENNORIX
 				{
 					int  idx, count ;
 
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					if ( addPart )
 					{
@@ -94,8 +94,8 @@ namespace LorlaRel.RENNORIX
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
-						wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-						d5yD( ref wkb ) ;
+						wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+						GisWkbReadDetailed( ref wkb ) ;
 						// Step back over the 5-byte sub-geometry header just read (1 byte order +
 						// 4 byte type) so the called reader can read it again itself. It only
 						// peeks at the byte order and type to choose a branch.
@@ -111,7 +111,7 @@ namespace LorlaRel.RENNORIX
 							// addPart is passed on here, so when it is true each member of the
 							// compound curve starts a new part. The caller in readGeometry passes
 							// false, so all members go into one part there.
-							D5yF( ref wkb, shape, addPart ) ;
+							GisWkbReadArray( ref wkb, shape, addPart ) ;
 						}
 						else if (
 							( wkb.wkbtype == 8u    ) ||
@@ -131,8 +131,8 @@ namespace LorlaRel.RENNORIX
 				{
 					int  idx, count ;
 
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
@@ -143,8 +143,8 @@ namespace LorlaRel.RENNORIX
 							shape.AddPart();
 						}
 
-						wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-						d5yD( ref wkb ) ;
+						wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+						GisWkbReadDetailed( ref wkb ) ;
 						wkb.vr_off = wkb.vr_off - 5 ;
 
 						if (
@@ -154,7 +154,7 @@ namespace LorlaRel.RENNORIX
 							( wkb.wkbtype == 3002u )
 						)
 						{
-							D5yF( ref wkb, shape, false ) ;
+							GisWkbReadArray( ref wkb, shape, false ) ;
 						}
 						else if (
 							( wkb.wkbtype == 8u    ) ||
@@ -183,15 +183,15 @@ namespace LorlaRel.RENNORIX
 				{
 					int  idx, count ;
 
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
-						wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-						d5yD( ref wkb ) ;
+						wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+						GisWkbReadDetailed( ref wkb ) ;
 						wkb.vr_off = wkb.vr_off - 5 ;
 
 						if (
@@ -201,7 +201,7 @@ namespace LorlaRel.RENNORIX
 							( wkb.wkbtype == 3003u )
 						)
 						{
-							f5yv( ref wkb, shape ) ;
+							GisWkbReadArrayOrientation( ref wkb, shape ) ;
 						}
 						else if (
 							( wkb.wkbtype == 10u   ) ||
@@ -221,14 +221,14 @@ namespace LorlaRel.RENNORIX
 				{
 					int  idx, count ;
 
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 					for ( idx = 0 ; idx < count ; idx++ )
 					{
-						f5yv( ref wkb, shape );
+						GisWkbReadArrayOrientation( ref wkb, shape );
 					}
 				}
 
@@ -238,8 +238,8 @@ namespace LorlaRel.RENNORIX
 				{
 					int  pointIdx, ringIdx, ringCount, pointCount ;
 
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					ringCount = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
@@ -256,11 +256,11 @@ namespace LorlaRel.RENNORIX
 						{
 							if ( wkb.wkbdim == 0 )
 							{
-								shape.AddPoint( r5yj( ref wkb ) ) ;
+								shape.AddPoint( GisWkbRead2D( ref wkb ) ) ;
 							}
 							else
 							{
-								shape.AddPoint3D( r5y7( ref wkb ) ) ;
+								shape.AddPoint3D( GisWkbRead3D( ref wkb ) ) ;
 							}
 						}
 					}
@@ -272,8 +272,8 @@ namespace LorlaRel.RENNORIX
 				{
 					int  idx, count ;
 
-					wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-					d5yD( ref wkb ) ;
+					wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+					GisWkbReadDetailed( ref wkb ) ;
 
 					count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
@@ -336,37 +336,37 @@ namespace LorlaRel.RENNORIX
 						case 1 :
 							shp = new DRAROVEL_ShapePoint( wkb._source, wkb._ptr, wkb._mapped, wkb._uid, wkb._layer, dimensionFromCode( ref wkb, wkb.wkbdim ) );
 							shp.Lock( DRAROVEL_Lock.Internal );
-							I5y2( ref wkb, shp ) ;
+							GisWkbRead2D( ref wkb, shp ) ;
 							shp.Unlock() ;
 							break;
 						case 2 :
 							shp = new DRAROVEL_ShapeArc( wkb._source, wkb._ptr, wkb._mapped, wkb._uid, wkb._layer, dimensionFromCode( ref wkb, wkb.wkbdim ) );
 							shp.Lock( DRAROVEL_Lock.Internal );
-							D5yF( ref wkb, shp, true ) ;
+							GisWkbReadArray( ref wkb, shp, true ) ;
 							shp.Unlock() ;
 							break;
 						case 3 :
 							shp = new DRAROVEL_ShapePolygon( wkb._source, wkb._ptr, wkb._mapped, wkb._uid, wkb._layer, dimensionFromCode( ref wkb, wkb.wkbdim ) );
 							shp.Lock( DRAROVEL_Lock.Internal );
-							f5yv( ref wkb, shp ) ;
+							GisWkbReadArrayOrientation( ref wkb, shp ) ;
 							shp.Unlock() ;
 							break;
 						case 4 :
 							shp = new DRAROVEL_ShapeMultiPoint( wkb._source, wkb._ptr, wkb._mapped, wkb._uid, wkb._layer, dimensionFromCode( ref wkb, wkb.wkbdim ) );
 							shp.Lock( DRAROVEL_Lock.Internal );
-							D5ys( ref wkb, shp ) ;
+							GisWkbReadMultiPoint( ref wkb, shp ) ;
 							shp.Unlock() ;
 							break;
 						case 5 :
 							shp = new DRAROVEL_ShapeArc( wkb._source, wkb._ptr, wkb._mapped, wkb._uid, wkb._layer, dimensionFromCode( ref wkb, wkb.wkbdim ) );
 							shp.Lock( DRAROVEL_Lock.Internal );
-							j5yg( ref wkb, shp ) ;
+							GisWkbReadMultiLineString( ref wkb, shp ) ;
 							shp.Unlock() ;
 							break;
 						case 6 :
 							shp = new DRAROVEL_ShapePolygon( wkb._source, wkb._ptr, wkb._mapped, wkb._uid, wkb._layer, dimensionFromCode( ref wkb, wkb.wkbdim ) );
 							shp.Lock( DRAROVEL_Lock.Internal );
-							W5yU( ref wkb, shp ) ;
+							GisWkbReadMultiPolygon( ref wkb, shp ) ;
 							shp.Unlock() ;
 							break;
 						case 7 :
@@ -374,15 +374,15 @@ namespace LorlaRel.RENNORIX
 							shp.Lock( DRAROVEL_Lock.Internal );
 							// Collection header; each member is then read recursively with its own
 							// full header, after the 5 bytes are stepped back over.
-							wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-							d5yD( ref wkb ) ;
+							wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+							GisWkbReadDetailed( ref wkb ) ;
 
 							count = ((int)( GisWkbReadUInt32( ref wkb ) )) ;
 
 							for ( idx = 0 ; idx < count ; idx++ )
 							{
-								wkb.le = ( i5yl( ref wkb ) == 1 ) ;
-								d5yD( ref wkb ) ;
+								wkb.le = ( GisWkbReadByte( ref wkb ) == 1 ) ;
+								GisWkbReadDetailed( ref wkb ) ;
 								wkb.vr_off = wkb.vr_off - 5 ;
 
 								( shp as DRAROVEL_ShapeComplex ).AddShape( readGeometry( ref wkb ) ) ;
