@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
                   child = node.ChildNodes.FindNode( "exterior" ) ;
                fnchild = child.ChildNodes.FindNode( "LinearRing" ) ;
                if ( fnchild != null )
-                  state.ldim = b5Wb( ref state, fnchild, currshape ) ;
+                  state.ldim = ReadXmlCoordinates( ref state, fnchild, currshape ) ;
                else {
                   // With no LinearRing under the boundary, its first child is parsed as a geometry
                   // in its own right, for example a Ring. The result is appended to the part
@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
                      currshape.AddPart() ;// next part
                      fnchild = child.ChildNodes.FindNode( "LinearRing" ) ;
                      if ( fnchild != null )
-                        state.ldim = b5Wb( ref state, fnchild, currshape ) ;
+                        state.ldim = ReadXmlCoordinates( ref state, fnchild, currshape ) ;
                      else {
                         shape = ParseGmlGeometry( ref state, child.ChildNodes.First() ) ;
                         if ( shape != null ) {
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
                currshape.Lock( DRAROVEL_Lock.Internal ) ;
 
                currshape.AddPart();
-               state.ldim = b5Wb( ref state, node, currshape ) ;
+               state.ldim = ReadXmlCoordinates( ref state, node, currshape ) ;
 
                currshape.Unlock();
             }
@@ -188,11 +188,11 @@ namespace LorlaRel.RENNORIX
                currshape.Lock( DRAROVEL_Lock.Internal ) ;
 
                currshape.AddPart();
-               state.ldim = b5Wb( ref state, node, currshape ) ;
+               state.ldim = ReadXmlCoordinates( ref state, node, currshape ) ;
                   
                // The arc points are read into the part first and then passed on as a whole, so the
                // order of these two calls matters.
-               w5W5( ref state, currshape ) ;
+               StrokeArcFrom3Points( ref state, currshape ) ;
 
                currshape.Unlock();
             }
@@ -202,7 +202,7 @@ namespace LorlaRel.RENNORIX
                currshape.Lock( DRAROVEL_Lock.Internal ) ;
 
                currshape.AddPart();
-               state.ldim = b5Wb( ref state, node, currshape ) ;
+               state.ldim = ReadXmlCoordinates( ref state, node, currshape ) ;
 
                currshape.Unlock();
             }
@@ -212,11 +212,11 @@ namespace LorlaRel.RENNORIX
                currshape.Lock( DRAROVEL_Lock.Internal ) ;
 
                currshape.AddPart();
-               state.ldim = b5Wb( ref state, node, currshape ) ;
+               state.ldim = ReadXmlCoordinates( ref state, node, currshape ) ;
                
                // The box's corner points must already be in the part before this call, which works
                // on currshape as filled.
-               o5Wp( ref state, currshape ) ;
+               EnvelopeToPolygon( ref state, currshape ) ;
 
                currshape.Unlock();
             }
@@ -278,13 +278,13 @@ namespace LorlaRel.RENNORIX
                      fnchild = child.ChildNodes.FindNode( "Point" ) ;
                      // A pointMember makes one part per point. For pointMembers, every child adds
                      // a part, but only Point children are read into it.
-                     state.ldim = b5Wb( ref state, fnchild, currshape ) ;
+                     state.ldim = ReadXmlCoordinates( ref state, fnchild, currshape ) ;
                   }
                   else if ( child.LocalName == "pointMembers" ) {
-                     foreach ( IXMLNode co in child.ChildNodes) {
+                     for ( int co_i = 0; co_i < child.ChildNodes.Count; co_i++ ) { IXMLNode co = child.ChildNodes[ co_i ];
                         currshape.AddPart();
                         if ( co.LocalName == "Point" )
-                           state.ldim = b5Wb( ref state, co, currshape ) ;
+                           state.ldim = ReadXmlCoordinates( ref state, co, currshape ) ;
                      }
                   }
                }
@@ -301,10 +301,10 @@ namespace LorlaRel.RENNORIX
                { 
                   child = node.ChildNodes[i];
                   if ( child.LocalName == "lineStringMember" ) {
-                     foreach ( IXMLNode co in child.ChildNodes) {
+                     for ( int co_i = 0; co_i < child.ChildNodes.Count; co_i++ ) { IXMLNode co = child.ChildNodes[ co_i ];
                         currshape.AddPart();
                         if ( co.LocalName == "LineString" )
-                           state.ldim = b5Wb( ref state, co, currshape ) ;
+                           state.ldim = ReadXmlCoordinates( ref state, co, currshape ) ;
                      }
                   }
                }
@@ -324,7 +324,7 @@ namespace LorlaRel.RENNORIX
                { 
                   child = node.ChildNodes[i];
                   if ( child.LocalName == "curveMember" || child.LocalName == "curveMembers" ) {
-                     foreach ( IXMLNode co in child.ChildNodes) {
+                     for ( int co_i = 0; co_i < child.ChildNodes.Count; co_i++ ) { IXMLNode co = child.ChildNodes[ co_i ];
                         shape = ParseGmlGeometry( ref state, co );
                         if ( shape != null ) {
                            currshape.AppendGeometry( shape );
@@ -354,9 +354,9 @@ namespace LorlaRel.RENNORIX
                      if ( subchild.LocalName == "LineStringSegment" || subchild.LocalName == "Arc" || subchild.LocalName == "Circle" ) {
                         shape = ParseGmlGeometry( ref state, subchild ) ;
                         if ( shape != null ) {
-                           // Curve segments are combined with A5Wq instead of AppendGeometry, in
+                           // Curve segments are combined with AppendShapeParts instead of AppendGeometry, in
                            // the order they appear under segments.
-                           A5Wq( ref state, currshape, shape ) ;
+                           AppendShapeParts( ref state, currshape, shape ) ;
                            object v = shape ;
                            RTL.__Global.FreeObject( ref v);
                            shape = (DRAROVEL_Shape)v;
@@ -378,7 +378,7 @@ namespace LorlaRel.RENNORIX
                { 
                   child = node.ChildNodes[i];
                   if ( child.LocalName == "geometryMember" ) {
-                     foreach ( IXMLNode co in child.ChildNodes) {
+                     for ( int co_i = 0; co_i < child.ChildNodes.Count; co_i++ ) { IXMLNode co = child.ChildNodes[ co_i ];
                         shape = ParseGmlGeometry( ref state, co ) ;
                         // Here the parsed shape is handed to AddShape and is not freed afterwards,
                         // unlike the other branches, which copy the shape and free it.
@@ -403,10 +403,10 @@ namespace LorlaRel.RENNORIX
                { 
                   child = node.ChildNodes[i];
                   if ( child != null && child.LocalName == "curveMember" ) {
-                     foreach ( IXMLNode co in child.ChildNodes) {
+                     for ( int co_i = 0; co_i < child.ChildNodes.Count; co_i++ ) { IXMLNode co = child.ChildNodes[ co_i ];
                         shape = ParseGmlGeometry( ref state, co );
                         if ( shape != null ) {
-                           A5Wq( ref state, currshape , shape );
+                           AppendShapeParts( ref state, currshape , shape );
                            object v = shape ;
                            RTL.__Global.FreeObject( ref v);
                            shape = (DRAROVEL_Shape)v;
@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX
          currshape.Lock( DRAROVEL_Lock.Internal ) ;
 
          currshape.AddPart();
-         state.ldim = b5Wb( ref state, node, currshape ) ;
+         state.ldim = ReadXmlCoordinates( ref state, node, currshape ) ;
 
          currshape.Unlock() ;
             }
@@ -591,7 +591,7 @@ namespace LorlaRel.RENNORIX
          currshape.Lock( DRAROVEL_Lock.Internal ) ;
 
          currshape.AddPart();
-         state.ldim = b5Wb( ref state, node, currshape ) ;
+         state.ldim = ReadXmlCoordinates( ref state, node, currshape ) ;
 
          currshape.Unlock() ;
             }
@@ -602,22 +602,22 @@ namespace LorlaRel.RENNORIX
             if ( currshape != null ) {
                switch ( currshape.ShapeType ) {
                   case DRAROVEL_ShapeType.Point      :
-                     result = new DRAROVEL_ShapePoint(state._source, state._ptr, state._mapped, state._uid, state._layer, s5WV( ref state, state.ldim) ); break;
+                     result = new DRAROVEL_ShapePoint(state._source, state._ptr, state._mapped, state._uid, state._layer, DimensionFromCount( ref state, state.ldim) ); break;
 
                   case DRAROVEL_ShapeType.MultiPoint :
-                     result = new DRAROVEL_ShapeMultiPoint(state._source, state._ptr, state._mapped, state._uid, state._layer, s5WV( ref state, state.ldim) ); break;
+                     result = new DRAROVEL_ShapeMultiPoint(state._source, state._ptr, state._mapped, state._uid, state._layer, DimensionFromCount( ref state, state.ldim) ); break;
 
                   case DRAROVEL_ShapeType.Arc        :
-                     result = new DRAROVEL_ShapeArc(state._source, state._ptr, state._mapped, state._uid, state._layer, s5WV( ref state, state.ldim) ); break;
+                     result = new DRAROVEL_ShapeArc(state._source, state._ptr, state._mapped, state._uid, state._layer, DimensionFromCount( ref state, state.ldim) ); break;
 
                   case DRAROVEL_ShapeType.Polygon    :
-                     result = new DRAROVEL_ShapePolygon(state._source, state._ptr, state._mapped, state._uid, state._layer, s5WV( ref state, state.ldim) ); break;
+                     result = new DRAROVEL_ShapePolygon(state._source, state._ptr, state._mapped, state._uid, state._layer, DimensionFromCount( ref state, state.ldim) ); break;
 
                   case DRAROVEL_ShapeType.Complex    :
-                     result = new DRAROVEL_ShapeComplex(state._source, state._ptr, state._mapped, state._uid, state._layer, s5WV( ref state, state.ldim) ); break;
+                     result = new DRAROVEL_ShapeComplex(state._source, state._ptr, state._mapped, state._uid, state._layer, DimensionFromCount( ref state, state.ldim) ); break;
 
                   case DRAROVEL_ShapeType.MultiPatch :
-                     result = new DRAROVEL_ShapeMultiPatch(state._source, state._ptr, state._mapped, state._uid, state._layer, s5WV( ref state, state.ldim) ); break;
+                     result = new DRAROVEL_ShapeMultiPatch(state._source, state._ptr, state._mapped, state._uid, state._layer, DimensionFromCount( ref state, state.ldim) ); break;
                }
                   
                // The geometry is copied into the narrower-dimension result first. Only then is the

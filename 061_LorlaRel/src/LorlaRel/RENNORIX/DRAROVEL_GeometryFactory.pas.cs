@@ -41,7 +41,7 @@ namespace LorlaRel.RENNORIX {
 			string sl = "" ;
 			#region body
 
-				int precision = decimalPrecision( ) ;
+				int precision = getDoubleToStringPrecision( ) ;
 
 				// Every coordinate read happens between Lock and the Unlock in the finally block,
 				// so the shape is unlocked even when a read throws.
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX {
                                         var __lv1 = _shp.GetPoint( 0, 0 ) ;
                                         // Only the first vertex of part 0 is written. For example,
                                         // X=1.5 and Y=2 give "POINT(1.5 2)", with digits from
-                                        // decimalPrecision.
+                                        // getDoubleToStringPrecision.
                                         sl += LorlaRel.RTL.__Global.Format("(%s %s)", LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv1.X,precision), LorlaRel.RTL.__Global.DotFloatToStrPrec(__lv1.Y,precision))     ;
                                     }
 						break ;
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX {
 					return sl;
 
 				DRAROVEL_Point3D ptg;
-			    int precision = decimalPrecision( ) ;
+			    int precision = getDoubleToStringPrecision( ) ;
 				string bratetor ;
 				_shp.Lock( DRAROVEL_Lock.Projection ) ;
 				try
@@ -658,7 +658,7 @@ namespace LorlaRel.RENNORIX {
 					return sl;
 
 				DRAROVEL_Point3D ptg;
-			    int precision = decimalPrecision( ) ;
+			    int precision = getDoubleToStringPrecision( ) ;
 
 				ptg = _shp.GetPoint3D( 0, 0 );
 
@@ -727,7 +727,7 @@ namespace LorlaRel.RENNORIX {
 				if( _shp==null)
 					return sl;
 
-				int precision = decimalPrecision( ) ;
+				int precision = getDoubleToStringPrecision( ) ;
 
 				_shp.Lock( DRAROVEL_Lock.Projection ) ;
 				try
@@ -907,7 +907,7 @@ namespace LorlaRel.RENNORIX {
 			
 				DRAROVEL_Point ptg;
 				int ssz;
-			    int precision = decimalPrecision( ) ;
+			    int precision = getDoubleToStringPrecision( ) ;
 
 				_shp.Lock( DRAROVEL_Lock.Projection ) ;
 				try

@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX {
        /// outer ring followed by its holes, because counting stops at the first later ring that is
        /// not inside. When ring is out of range, holes keeps its previous value.
        /// </summary>
-       internal static void s5WA( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, uint ring, ref uint holes ){
+       internal static void GmlCountHoles( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, uint ring, ref uint holes ){
             // rings is unsigned, so with rings 0 the subtraction wraps to its maximum and this
             // guard does not reject ring 0.
             if( ring > ctx.rings - 1  ) {
@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX {
                 if( i == ring ) {
                     continue;
                 }
-                if( S5WH( ref ctx , ( int )( ring ), ( int )( i ) ) ) {
+                if( GmlIsHole( ref ctx , ( int )( ring ), ( int )( i ) ) ) {
                     holes = holes + 1;
                 }
                 else {
@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX {
        /// Counts polygons by grouping rings. Each ring that is not inside the current outer ring
        /// starts a new polygon. For example, rings [outer, hole, outer] give 2.
        /// </summary>
-       internal static void J5WL( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, ref uint polygons ){
+       internal static void GmlCountPolygons( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, ref uint polygons ){
             polygons = 0;
             uint outer = 0;
             bool isNew = true;
@@ -48,12 +48,12 @@ namespace LorlaRel.RENNORIX {
                     polygons = polygons + 1;
                     isNew = false;
                 }
-                else if( S5WH( ref ctx , ( int )( outer ), ( int )( i ) ) ) {
+                else if( GmlIsHole( ref ctx , ( int )( outer ), ( int )( i ) ) ) {
                 }
                 // Whether the next ring starts a polygon is decided here, one step ahead, so the
                 // next pass knows to reset outer before testing anything against it.
                 if( i < ctx.rings - 1 ) {
-                    isNew = !S5WH( ref ctx , ( int )( outer ), ( int )( i + 1 ) );
+                    isNew = !GmlIsHole( ref ctx , ( int )( outer ), ( int )( i + 1 ) );
                 }
             }
        }
@@ -62,10 +62,10 @@ namespace LorlaRel.RENNORIX {
        /// Appends one GML position as values separated by spaces. For XYM, the third value written
        /// is M.
        /// </summary>
-       internal static void T5W6( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, int part, int point ){
+       internal static void GmlWritePoint( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, int part, int point ){
             DRAROVEL_Point pt2 ;
             DRAROVEL_Point3D pt3 ;
-            int decimals = I5yf(  ) ;
+            int decimals = getDoubleToStringPrecision(  ) ;
             switch( ctx._shp.Dimension ) {
                 case DRAROVEL_DimensionType.XYZ: {
                     pt3 = ctx._shp.GetPoint3D( part, point ) ;
@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX {
        /// Fills the single %s in fmt with the srsDimension attribute. Only Z and ZM add it, so XYM
        /// is written with three values per position but no attribute.
        /// </summary>
-       internal static string G5Wu( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, string fmt ){
+       internal static string GmlPosListTag( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, string fmt ){
             string result = "" ;
             switch( ctx._shp.Dimension ) {
                 case DRAROVEL_DimensionType.XYZ: {
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX {
        /// Writes the shape as one gml:Polygon. Part 0 is always the exterior and every later part
        /// is an interior, with no containment test. An empty shape appends nothing at all.
        /// </summary>
-       internal static void y5WJ( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx ){
+       internal static void GmlWriteSingle( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx ){
             int part ;
             int lastPart ;
             int lastPoint ;
@@ -149,10 +149,10 @@ namespace LorlaRel.RENNORIX {
                 else {
                     ctx.sb.Append( "<gml:interior>" ) ;
                 }
-                ctx.sb.Append( "<gml:LinearRing>" + G5Wu( ref ctx , "<gml:posList%s>" ) ) ;
+                ctx.sb.Append( "<gml:LinearRing>" + GmlPosListTag( ref ctx , "<gml:posList%s>" ) ) ;
                 lastPoint = ctx._shp.GetPartSize( part ) - 1 ;
                 for( int i = 0 ; i <= lastPoint ; i++ ) {
-                    T5W6( ref ctx , part, i ) ;
+                    GmlWritePoint( ref ctx , part, i ) ;
                     // Positions are separated by one space with no trailing space, so the closing
                     // tag follows the last value directly.
                     if( i != lastPoint ) {
@@ -177,7 +177,7 @@ namespace LorlaRel.RENNORIX {
        /// points is inside outerPart, and the first outside point ends the test. An inner ring with
        /// no points returns false.
        /// </summary>
-       internal static bool d5Wd( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int outerPart, int innerPart ){
+       internal static bool EwkbIsHole( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int outerPart, int innerPart ){
             int i ;
             int count ;
             int prev ;
@@ -229,9 +229,64 @@ namespace LorlaRel.RENNORIX {
        }
 
        /// <summary>
-       /// Same hole count as s5WA, but it uses the EWKB context and its containment test.
+       /// The same ring-in-ring test as EwkbIsHole, on the shape of the text builder context (used by GmlCountHoles
+       /// and GmlCountPolygons).
        /// </summary>
-       internal static void y5Wy( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, uint ring, ref uint holes ){
+       internal static bool GmlIsHole( ref DRAROVEL_GeometryFactory.ShapeTextBuilderState ctx, int outerPart, int innerPart ){
+            int i ;
+            int count ;
+            int prev ;
+            int crossings ;
+            int lastPoint ;
+            int j ;
+            DRAROVEL_Point ptA ;
+            DRAROVEL_Point ptB ;
+            DRAROVEL_Point pt ;
+            bool inside = false ;
+            lastPoint = ctx._shp.GetPartSize( innerPart ) - 1 ;
+            for( j = 0 ; j <= lastPoint ; j++ ) {
+                pt = ctx._shp.GetPoint( innerPart, j ) ;
+                DRAROVEL_Extent ext = ctx._shp.Extent ;
+                // When the whole shape extent is a single point, every point coincides with it, so
+                // the ring is treated as inside without casting.
+                if( ext.XMax == ext.XMin && ext.YMax == ext.YMin && pt.X == ext.XMin && pt.Y == ext.YMin ) {
+                    inside = true ;
+                    return inside ;
+                }
+                count = ctx._shp.GetPartSize( outerPart ) ;
+                prev = count - 1 ;
+                crossings = 0 ;
+                for( i = 0 ; i <= count - 1 ; i++ ) {
+                    ptA = ctx._shp.GetPoint( outerPart, i ) ;
+                    ptB = ctx._shp.GetPoint( outerPart, prev ) ;
+                    prev = i ;
+                    try {
+                        // The half-open Y range counts an edge once when the ray passes exactly
+                        // through a shared vertex. It also rules out horizontal edges, so the
+                        // division runs only when ptB.Y differs from ptA.Y.
+                        if( ( ( ( ptA.Y <= pt.Y ) && ( pt.Y < ptB.Y ) ) || ( ( ptB.Y <= pt.Y ) && ( pt.Y < ptA.Y ) ) ) && ( pt.X < ( ptB.X - ptA.X ) * ( pt.Y - ptA.Y ) / ( ptB.Y - ptA.Y ) + ptA.X ) ) {
+                            crossings++;
+                        }
+                    }
+                    catch( System.Exception ) {
+                    }
+                }
+                // An odd number of crossings to the left of pt means pt lies inside the outer
+                // ring.
+                if( crossings % 2 == 1 ) {
+                    inside = true ;
+                }
+                if( !inside ) {
+                    break ;
+                }
+            }
+            return inside ;
+       }
+
+       /// <summary>
+       /// Same hole count as GmlCountHoles, but it uses the EWKB context and its containment test.
+       /// </summary>
+       internal static void EwkbCountHoles( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, uint ring, ref uint holes ){
             if( ring > ctx.rings - 1  ) {
                 return ;
             }
@@ -241,7 +296,7 @@ namespace LorlaRel.RENNORIX {
                 if( i == ring ) {
                     continue;
                 }
-                if( d5Wd( ref ctx , ( int )( ring ), ( int )( i ) ) ) {
+                if( EwkbIsHole( ref ctx , ( int )( ring ), ( int )( i ) ) ) {
                     holes = holes + 1;
                 }
                 else {
@@ -304,7 +359,7 @@ namespace LorlaRel.RENNORIX {
        /// Sizes a multi-polygon. The 9-byte outer header is 1 byte order + 4 type + 4 count, and an
        /// SRID adds 4 bytes, giving 13. Each polygon then repeats its own header before its rings.
        /// </summary>
-       internal static void T5WW( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, ref uint polygons, ref uint size ){
+       internal static void EwkbCountPolygons( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, ref uint polygons, ref uint size ){
             uint i ;
             uint outer ;
             uint last ;
@@ -335,12 +390,12 @@ namespace LorlaRel.RENNORIX {
                 else {
                     // A ring that is neither a new outer ring nor inside the current one adds no
                     // bytes.
-                    if( d5Wd( ref ctx , ( int )( outer ), ( int )( i ) ) ) {
+                    if( EwkbIsHole( ref ctx , ( int )( outer ), ( int )( i ) ) ) {
                         size = size + E5WG( ref ctx , ( int )( i ) ) ;
                     }
                 }
                 if( i < ctx.rings - 1 ) {
-                    isNew = !d5Wd( ref ctx , ( int )( outer ), ( int )( i + 1 ) ) ;
+                    isNew = !EwkbIsHole( ref ctx , ( int )( outer ), ( int )( i + 1 ) ) ;
                 }
             }
        }
@@ -349,7 +404,7 @@ namespace LorlaRel.RENNORIX {
        /// Writes one point with BitConverter, so its byte order is the machine's. Only the four
        /// plain type codes write anything; any other ctx.wkbtype value writes no bytes.
        /// </summary>
-       internal static void G5WE( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int part, int point ){
+       internal static void EwkbWritePoint( ref DRAROVEL_GeometryFactory.WkbWriterState ctx, int part, int point ){
             DRAROVEL_Point pt2 ;
             DRAROVEL_Point3D pt3 ;
             if( ctx.wkbtype == 3 ){
@@ -388,7 +443,7 @@ namespace LorlaRel.RENNORIX {
        /// Builds a single-polygon EWKB into a byte array sized exactly from the rings. For example,
        /// two XY rings of 5 points with no SRID take 9 + 2 * (4 + 80) = 177 bytes.
        /// </summary>
-       internal static void B5WY( ref DRAROVEL_GeometryFactory.WkbWriterState ctx ){
+       internal static void EwkbWriteSingle( ref DRAROVEL_GeometryFactory.WkbWriterState ctx ){
             int last ;
             int point ;
             int lastPart ;
@@ -459,13 +514,13 @@ namespace LorlaRel.RENNORIX {
                     if( !__Global.Dq3( ctx._shp, i ) ) {
                         last = ( int )( ctx.points - 1 ) ;
                         for( point = 0 ; point <= last ; point++ ) {
-                            G5WE( ref ctx , i, point ) ;
+                            EwkbWritePoint( ref ctx , i, point ) ;
                         }
                     }
                     else {
                         last = ( int )ctx.points - 1 ;
                         for( point = last ; point >= 0 ; point-- ) {
-                            G5WE( ref ctx , i, point ) ;
+                            EwkbWritePoint( ref ctx , i, point ) ;
                         }
                     }
                 }
@@ -473,13 +528,13 @@ namespace LorlaRel.RENNORIX {
                     if( __Global.Dq3( ctx._shp, i ) ) {
                         last = ( int )( ctx.points - 1 ) ;
                         for( point = 0 ; point <= last ; point++ ) {
-                            G5WE( ref ctx , i, point ) ;
+                            EwkbWritePoint( ref ctx , i, point ) ;
                         }
                     }
                     else {
                         last = ( int )ctx.points - 1 ;
                         for( point = last ; point >= 0 ; point-- ) {
-                            G5WE( ref ctx , i, point ) ;
+                            EwkbWritePoint( ref ctx , i, point ) ;
                         }
                     }
                 }
@@ -509,7 +564,7 @@ namespace LorlaRel.RENNORIX {
        }
 
        /// <summary>
-       /// Same ray-casting containment test as d5Wd, but it reads ctx.shp of this context rather
+       /// Same ray-casting containment test as EwkbIsHole, but it reads ctx.shp of this context rather
        /// than ctx._shp.
        /// </summary>
        internal static bool y5Wf( ref DRAROVEL_GeometryFactory.PolygonRingState ctx, int outerPart, int innerPart ){
@@ -701,7 +756,7 @@ namespace LorlaRel.RENNORIX {
        }
 
        /// <summary>
-       /// Counts polygon groups for GeoJSON in the same way as J5WL.
+       /// Counts polygon groups for GeoJSON in the same way as GmlCountPolygons.
        /// </summary>
        internal static void M5Wh( ref DRAROVEL_GeometryFactory.PrecisionTextBuilderState ctx, ref uint polygons ){
             polygons = 0;
@@ -936,7 +991,7 @@ namespace LorlaRel.RENNORIX {
        /// <summary>
        /// Containment test with strict Y bounds on both ends of each edge. An edge is skipped when
        /// the point's Y equals either of its endpoints' Y, so points level with a vertex count
-       /// fewer crossings than in d5Wd.
+       /// fewer crossings than in EwkbIsHole.
        /// </summary>
        internal static bool i5W2( ref DRAROVEL_GeometryFactory.ShapeRingState ctx, int outerPart, int innerPart ){
             int i ;

@@ -397,7 +397,7 @@ namespace LorlaRel.RENNORIX
 
         // The precision is read once before building, and e5Ww uses it through ctx for every
         // coordinate.
-        ctx.prec = I5yf() ;
+        ctx.prec = getDoubleToStringPrecision() ;
         ctx.sb = new StringBuilder();
 
         ctx._shp.Lock( DRAROVEL_Lock.Projection ) ;

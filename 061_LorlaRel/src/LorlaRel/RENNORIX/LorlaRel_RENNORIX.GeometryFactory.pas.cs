@@ -51,17 +51,17 @@ namespace LorlaRel.RENNORIX {
             try {
                 // The order is fixed: the parts table first, then the XY points, then the Z block,
                 // then the M block. Readers of this layout depend on that sequence.
-                __Global.WriteBuffer( ref binary, ref offset, _shp.Parts,  (uint)_shp.PartsSize  ) ;
-                __Global.WriteBuffer( ref binary, ref offset, _shp.Points, (uint)_shp.PointsSize ) ;
+                __Global.CqD( ref binary, ref offset, _shp.Parts,  (uint)_shp.PartsSize  ) ;
+                __Global.CqD( ref binary, ref offset, _shp.Points, (uint)_shp.PointsSize ) ;
                 if( _shp.Dimension == DRAROVEL_DimensionType.XYZ ||
                     _shp.Dimension == DRAROVEL_DimensionType.XYZM )
                 {
                     double value;
                     value = _shp.PointsZMin;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
                     value = _shp.PointsZMax;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
-                    __Global.WriteBuffer( ref binary, ref offset, _shp.PointsZ, ((uint)_shp.PointsZSize) ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, _shp.PointsZ, ((uint)_shp.PointsZSize) ) ;
                 }
 
                 if( _shp.Dimension == DRAROVEL_DimensionType.XYM ||
@@ -69,10 +69,10 @@ namespace LorlaRel.RENNORIX {
                 {
                     double value;
                     value = _shp.PointsMMin;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
                     value = _shp.PointsMMax;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
-                    __Global.WriteBuffer( ref binary, ref offset, _shp.PointsM, ((uint)_shp.PointsMSize) ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, _shp.PointsM, ((uint)_shp.PointsMSize) ) ;
                 }
                 else {
                     // An XYZ shape has no measures, but it still gets an M block of zero min, zero
@@ -82,10 +82,10 @@ namespace LorlaRel.RENNORIX {
                     {
                         double value;
                         value = 0D;
-                        __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                        __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
                         value = 0D;
-                        __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
-                        __Global.WriteZeroBuffer( ref binary, ref offset, ((uint)_shp.PointsZSize) ) ;
+                        __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                        __Global.DqF( ref binary, ref offset, ((uint)_shp.PointsZSize) ) ;
                     }
                 }
             }
@@ -208,7 +208,7 @@ namespace LorlaRel.RENNORIX {
             if (_shp == null)
                 return null;
 
-            EwktState state = default(EwktState);
+            VersionedTextBuilderState state = default(VersionedTextBuilderState);
             state._shp = _shp;
             state._ver = _ver;
             string result;
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX {
             if (_shp.IsEmpty)
                 return null;
 
-            GmlState state = default(GmlState);
+            ShapeTextBuilderState state = default(ShapeTextBuilderState);
             state._shp = _shp;
             string result;
 
@@ -574,7 +574,7 @@ namespace LorlaRel.RENNORIX {
         public static void GisExportPolygonToEWKB(DRAROVEL_Shape _shp,   int _srid,   bool _multi, ref object _ewkb ) {
             if( _shp == null ) return;
 
-            EwkbState state = default(EwkbState);
+            WkbWriterState state = default(WkbWriterState);
             state._shp  = _shp;
             state._ewkb = _ewkb;
 
@@ -631,20 +631,20 @@ namespace LorlaRel.RENNORIX {
                         // by 3 for the header and lowered by 3 again below for the member
                         // polygons.
                         state.wkbtype += 3;
-                        __Global.WriteBuffer( ref state.vr, ref state.vr_off, state.byteOrder,                           1U                      ) ;
+                        __Global.CqD( ref state.vr, ref state.vr_off, state.byteOrder,                           1U                      ) ;
                         if( state.srid > 0) {
                             // 0x20000000 is the EWKB flag meaning an SRID follows the type. It is
                             // cleared straight after the header, so member polygons carry no SRID
                             // of their own.
                             state.wkbtype |= 0x20000000;
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.wkbtype),  4U ) ;
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.srid),     4U ) ;
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(sum),            4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.wkbtype),  4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.srid),     4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(sum),            4U ) ;
                             state.wkbtype &= 0x1FFFFFFF;
                         }
                         else {
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.wkbtype),  4U ) ;
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(sum),            4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.wkbtype),  4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(sum),            4U ) ;
                         }
 
                         // For an empty shape only the header is written, and the rest of the
@@ -670,9 +670,9 @@ namespace LorlaRel.RENNORIX {
                             // it keeps counting holes only.
                             size++;
 
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, state.byteOrder,                           1U                      ) ;
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.wkbtype),  4U ) ;
-                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(size),           4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, state.byteOrder,                           1U                      ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.wkbtype),  4U ) ;
+                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(size),           4U ) ;
 
                             size--;
 
@@ -682,7 +682,7 @@ namespace LorlaRel.RENNORIX {
                                     if (k == first)
                                     {
                                         state.points = (uint)_shp.GetPartSize((int)(k));
-                                        __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
+                                        __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
 
                                         // Outer rings are always written counterclockwise, so a
                                         // clockwise ring is emitted backwards. Holes below use the
@@ -708,7 +708,7 @@ namespace LorlaRel.RENNORIX {
                                         // at all, not even a point count.
                                         if( EwkbIsHole( ref state, (int)(first), (int)(k) ) ) {
                                             state.points = (uint)_shp.GetPartSize((int)(k));
-                                            __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
+                                            __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
 
                                             if (__Global.IsPartClockwise(_shp, (int)(k)))
                                             {
@@ -730,7 +730,7 @@ namespace LorlaRel.RENNORIX {
                             }
                             else {
                                 state.points = (uint)_shp.GetPartSize((int)(first));
-                                __Global.WriteBuffer( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
+                                __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
 
                                 if (!__Global.IsPartClockwise(_shp, (int)(first)))
                                 {
@@ -860,17 +860,17 @@ namespace LorlaRel.RENNORIX {
             try {
                 // The order is fixed: the parts table first, then the XY points, then the Z block,
                 // then the M block. Readers of this layout depend on that sequence.
-                __Global.WriteBuffer( ref binary, ref offset, _shp.Parts,  (uint)_shp.PartsSize  ) ;
-                __Global.WriteBuffer( ref binary, ref offset, _shp.Points, (uint)_shp.PointsSize ) ;
+                __Global.CqD( ref binary, ref offset, _shp.Parts,  (uint)_shp.PartsSize  ) ;
+                __Global.CqD( ref binary, ref offset, _shp.Points, (uint)_shp.PointsSize ) ;
                 if( _shp.Dimension == DRAROVEL_DimensionType.XYZ ||
                     _shp.Dimension == DRAROVEL_DimensionType.XYZM )
                 {
                     double value;
                     value = _shp.PointsZMin;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
                     value = _shp.PointsZMax;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
-                    __Global.WriteBuffer( ref binary, ref offset, _shp.PointsZ, (uint)_shp.PointsZSize ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, _shp.PointsZ, (uint)_shp.PointsZSize ) ;
                 }
 
                 if( _shp.Dimension == DRAROVEL_DimensionType.XYM ||
@@ -878,10 +878,10 @@ namespace LorlaRel.RENNORIX {
                 {
                     double value;
                     value = _shp.PointsMMin;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
                     value = _shp.PointsMMax;
-                    __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
-                    __Global.WriteBuffer( ref binary, ref offset, _shp.PointsM, ((uint)_shp.PointsMSize) ) ;
+                    __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                    __Global.CqD( ref binary, ref offset, _shp.PointsM, ((uint)_shp.PointsMSize) ) ;
                 }
                 else {
                     // An XYZ shape has no measures, but it still gets an M block of zero min, zero
@@ -891,10 +891,10 @@ namespace LorlaRel.RENNORIX {
                     {
                         double value;
                         value = 0D;
-                        __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                        __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
                         value = 0D;
-                        __Global.WriteBuffer( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
-                        __Global.WriteZeroBuffer( ref binary, ref offset, ((uint)_shp.PointsZSize) ) ;
+                        __Global.CqD( ref binary, ref offset, System.BitConverter.GetBytes( value ), 8u ) ;
+                        __Global.DqF( ref binary, ref offset, ((uint)_shp.PointsZSize) ) ;
                     }
                 }
             }
