@@ -1007,8 +1007,8 @@ namespace LorlaRel.RENNORIX
 	             case DRAROVEL_FieldType.Number : {
 	                 try {
 	                     switch( VarTypeEx( res ) ) {
-	                         case VarType.VtString   :
-	                         case VarType.VtWideString : {
+	                         case LorlaRel.RTL.__Global.varString   :
+	                         case LorlaRel.RTL.__Global.varOleStr : {
 	                             if( VarToString( res ).Length == 0 ) {
 	                                 // An empty string stored to a numeric field becomes 0.
 	                                 res = 0 ;
@@ -1042,8 +1042,8 @@ namespace LorlaRel.RENNORIX
 	             case DRAROVEL_FieldType.Float : {
 	                 try {
 	                     switch( VarTypeEx( res ) ) {
-	                         case VarType.VtString   :
-	                         case VarType.VtWideString : {
+	                         case LorlaRel.RTL.__Global.varString   :
+	                         case LorlaRel.RTL.__Global.varOleStr : {
 	                             if( VarToString( res ).Length == 0 ) {
 	                                 res = 0 ;
 	                             }
@@ -1060,8 +1060,8 @@ namespace LorlaRel.RENNORIX
 	             } break ;
 	             case DRAROVEL_FieldType.Boolean : {
 	                 switch( VarTypeEx( res ) ) {
-	                     case VarType.VtString   :
-	                     case VarType.VtWideString : {
+	                     case LorlaRel.RTL.__Global.varString   :
+	                     case LorlaRel.RTL.__Global.varOleStr : {
 	                         // char is allowed
 	                         if( ( res as string ).Length < 1 ) {
 	                             res = '0' ;
@@ -1100,8 +1100,8 @@ namespace LorlaRel.RENNORIX
 	             case DRAROVEL_FieldType.Date : {
 	                 try {
 	                     switch( VarTypeEx( res ) ) {
-	                         case VarType.VtString   :
-	                         case VarType.VtWideString : {
+	                         case LorlaRel.RTL.__Global.varString   :
+	                         case LorlaRel.RTL.__Global.varOleStr : {
 	                             if( ( res as String ).Length < 1 ) {
 	                                 // An empty date string is replaced with 1899-12-31 before
 	                                 // being converted with variant type 17.
@@ -1109,7 +1109,7 @@ namespace LorlaRel.RENNORIX
 	                             }
 	                             mappedFields[index] = VarAsType( res, 17 );
 	                         } break ;
-	                         case VarType.VtDateTime : {
+	                         case LorlaRel.RTL.__Global.varDate : {
 	                             mappedFields[index] = VarToDateTime( res ) ;
 	                         } break ;
 	                         default : {

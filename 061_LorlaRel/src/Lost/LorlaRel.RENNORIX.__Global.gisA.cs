@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace LorlaRel.RENNORIX
+{
+  public static partial class __Global
+  {
+    /// <summary>
+    /// Codepage named by the codepage file (.cpg) of a shape file: "UTF-8", or a number such as
+    /// "1252" or "ANSI 1252". _default when the file is missing or names no codepage.
+    /// </summary>
+    /// <param name="_path">path of the .cpg file</param>
+    /// <param name="_default">codepage kept when none is read</param>
+    internal static int XNP( string _path, int _default )
+    {
+      if ( !SafeFileExists( _path ) )
+        return _default ;
+
+      string txt = File.ReadAllText( _path ).Trim().ToUpperInvariant() ;
+      if ( txt == "UTF-8" || txt == "UTF8" )
+        return 65001 ;
+
+      StringBuilder digits = new StringBuilder() ;
+      foreach ( char c in txt )
+      {
+        if ( char.IsDigit( c ) )
+          digits.Append( c ) ;
+        else if ( digits.Length > 0 )
+          break ;
+      }
+      int cp ;
+      if ( digits.Length > 0 && int.TryParse( digits.ToString(), out cp ) && cp > 0 )
+        return cp ;
+      return _default ;
+    }
+
+    /// <summary>
+    /// Writes the codepage file (.cpg) of a shape file: "UTF-8" for 65001, else the codepage
+    /// number. Nothing is written for a codepage of 0 or less.
+    /// </summary>
+    /// <param name="_path">path of the .cpg file</param>
+    /// <param name="_codepage">codepage to be written</param>
+    internal static void qNt( string _path, int _codepage )
+    {
+      if ( _codepage <= 0 )
+        return ;
+
+      File.WriteAllText( _path, _codepage == 65001 ? "UTF-8" : _codepage.ToString() ) ;
+    }
+  }
+}
