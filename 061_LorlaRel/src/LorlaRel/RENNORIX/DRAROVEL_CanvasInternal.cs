@@ -79,17 +79,17 @@ namespace LorlaRel.RENNORIX
                     // Native objects are freed before the settings objects, and the surface last,
                     // after everything that may draw on it.
                     object dObj ;
-                    dObj = GdiFont ; __Global.FreeObject( ref dObj ) ; GdiFont = dObj    ;
-                    dObj = GdiBrush; __Global.FreeObject( ref dObj ) ; GdiBrush = dObj   ;
-                    dObj = GdiPen;   __Global.FreeObject( ref dObj ) ; GdiPen = dObj     ;
-                    dObj = Font ;    __Global.FreeObject( ref dObj ) ; Font = (DRAROVEL_Font)dObj ;
-                    dObj = Brush;    __Global.FreeObject( ref dObj ) ; Brush = (DRAROVEL_Brush)dObj ;
-                    dObj = Pen  ;    __Global.FreeObject( ref dObj ) ; Pen = (DRAROVEL_Pen)dObj ;
+                    dObj = GdiFont ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; GdiFont = dObj    ;
+                    dObj = GdiBrush; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; GdiBrush = dObj   ;
+                    dObj = GdiPen;   LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; GdiPen = dObj     ;
+                    dObj = Font ;    LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; Font = (DRAROVEL_Font)dObj ;
+                    dObj = Brush;    LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; Brush = (DRAROVEL_Brush)dObj ;
+                    dObj = Pen  ;    LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; Pen = (DRAROVEL_Pen)dObj ;
 
                     // The surface is freed only when this object created it from a bitmap; a
                     // Graphics passed in stays owned by the caller.
                     if (needsCanvasFree) {
-                        dObj = Canvas  ;      __Global.FreeObject(ref dObj) ; Canvas = (Graphics)dObj;
+                        dObj = Canvas  ;      LorlaRel.RTL.__Global.FreeObject(ref dObj) ; Canvas = (Graphics)dObj;
                     }
 
                     baseMap = null;
@@ -338,7 +338,7 @@ namespace LorlaRel.RENNORIX
                 void doDestroy(
                 ) {
                     object dObj ;
-                    dObj = fToolPen; __Global.FreeObject(ref dObj) ; fToolPen = (Pen)dObj ;
+                    dObj = fToolPen; LorlaRel.RTL.__Global.FreeObject(ref dObj) ; fToolPen = (Pen)dObj ;
                     base.doDestroy() ;
                 }
 
@@ -377,7 +377,7 @@ namespace LorlaRel.RENNORIX
                     oldToolPen = fToolPen;
                     MakeToolPen();
                     if( oldToolPen != null ) {
-                         dObj = oldToolPen; __Global.FreeObject( ref dObj ) ; oldToolPen = (Pen)dObj ;
+                         dObj = oldToolPen; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; oldToolPen = (Pen)dObj ;
                     }
                 }
                 Pen result = fToolPen;
@@ -485,7 +485,7 @@ namespace LorlaRel.RENNORIX
                     } finally {
                         // The pen keeps its own copy of the brush settings, so the temporary brush
                         // is freed straight after the pen is made.
-                        dObj = b ; __Global.FreeObject( ref dObj ) ; b = (Brush)dObj ;
+                        dObj = b ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; b = (Brush)dObj ;
                     }
                 }
                 else {
@@ -531,7 +531,7 @@ namespace LorlaRel.RENNORIX
                         try {
                             fToolPen = new Pen( b, fWidth ) ;
                         } finally {
-                            dObj = b ; __Global.FreeObject( ref dObj ) ; b = (Brush)dObj ;
+                            dObj = b ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; b = (Brush)dObj ;
                         }
                     }
                     else {
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX
                 void doDestroy(
                 ) {
                     object dObj ;
-                    dObj = fBrush; __Global.FreeObject(ref dObj) ; fBrush = (Brush)dObj ;
+                    dObj = fBrush; LorlaRel.RTL.__Global.FreeObject(ref dObj) ; fBrush = (Brush)dObj ;
                     fBitmap = null;
                     base.doDestroy() ;
                 }
@@ -682,7 +682,7 @@ namespace LorlaRel.RENNORIX
                     previousBrush = fBrush;
                     MakeBrush();
                     if( previousBrush != null ) {
-                        dObj = previousBrush ; __Global.FreeObject( ref dObj ) ; previousBrush = (Brush)dObj ;
+                        dObj = previousBrush ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; previousBrush = (Brush)dObj ;
                     }
                 }
                 Brush result = fBrush ;
@@ -963,7 +963,7 @@ namespace LorlaRel.RENNORIX
                 void doDestroy(
                 ) {
                     object dObj ;
-                    dObj = fRealFont; __Global.FreeObject(ref dObj) ; fRealFont = (Font)dObj ;
+                    dObj = fRealFont; LorlaRel.RTL.__Global.FreeObject(ref dObj) ; fRealFont = (Font)dObj ;
                     base.doDestroy() ;
                 }
             #endregion
@@ -1027,7 +1027,7 @@ namespace LorlaRel.RENNORIX
                 }
                 object dObj ;
                 if( oldFont != null ) {
-                    dObj = oldFont ; __Global.FreeObject( ref dObj ) ; oldFont = (Font)dObj ;
+                    dObj = oldFont ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; oldFont = (Font)dObj ;
                 }
                 Font result = fRealFont ;
                 fChanged = false;
@@ -1151,16 +1151,16 @@ namespace LorlaRel.RENNORIX
                                 fs = FontStyle.Bold | FontStyle.Italic;
                                 this.Style = DRAROVEL_FontStyle.Bold | DRAROVEL_FontStyle.Italic;
                             }
-                            dObj = fRealFont ; __Global.FreeObject(ref dObj) ; fRealFont = (Font)dObj ;
+                            dObj = fRealFont ; LorlaRel.RTL.__Global.FreeObject(ref dObj) ; fRealFont = (Font)dObj ;
                             fRealFont = new Font(this.Name, - LorlaRel.RTL.__Global.MulDiv(fCharHeight, 72, fPixelsPerInch) * _factor, fs, GraphicsUnit.Point );
                         }
                         finally
                         {
-                            dObj = ff ; __Global.FreeObject( ref dObj ) ; ff = (FontFamily)dObj ;
+                            dObj = ff ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; ff = (FontFamily)dObj ;
                         }
                     }
                     else {
-                        dObj = ff ; __Global.FreeObject( ref dObj ) ; ff = (FontFamily)dObj ;
+                        dObj = ff ; LorlaRel.RTL.__Global.FreeObject( ref dObj ) ; ff = (FontFamily)dObj ;
                         throw;
                     }
                 }

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
         {
             int res;
 
-            res = S5TN.GetLayersCount();
+            res = FXmlFile.GetLayersCount();
 
             return res;
         }
@@ -20,10 +20,10 @@ namespace LorlaRel.RENNORIX
         {
             string res;
 
-            // Layer indexes passed in are one-based, while S5TN positions are zero-based, so index
+            // Layer indexes passed in are one-based, while FXmlFile positions are zero-based, so index
             // 1 selects the first stored layer.
-            S5TN.SetLayer(_index - 1);
-            res = __Global.ParamString(S5TN.ReadAttribute("Name", ""), "");
+            FXmlFile.SetLayer(_index - 1);
+            res = __Global.ParamString(FXmlFile.ReadAttribute("Name", ""), "");
 
             return res;
         }
@@ -33,8 +33,8 @@ namespace LorlaRel.RENNORIX
         {
             string res;
 
-            S5TN.SetLayer(_index - 1);
-            res = __Global.ParamString(S5TN.ReadAttribute("Path", ""), "");
+            FXmlFile.SetLayer(_index - 1);
+            res = __Global.ParamString(FXmlFile.ReadAttribute("Path", ""), "");
 
             return res;
         }
@@ -44,10 +44,10 @@ namespace LorlaRel.RENNORIX
         {
             string res;
 
-            S5TN.SetLayer(_index - 1);
+            FXmlFile.SetLayer(_index - 1);
             // Without a "Config" entry, the layer's own path from this file is used as its config
             // location.
-            res = S5TN.ReadString("Config", this.get_PrjLayerPath(_index));
+            res = FXmlFile.ReadString("Config", this.get_PrjLayerPath(_index));
 
             return res;
         }
@@ -81,13 +81,13 @@ namespace LorlaRel.RENNORIX
                 foreach (DRAROVEL_Layer item in _layer.SubLayers)
                 {
                     l = (item as DRAROVEL_Layer);
-                    S5TN.AddSubLayer(
+                    FXmlFile.AddSubLayer(
                        __Global.ConstructParamString(l.Name),
                        __Global.ConstructParamString(
                           RelativePath(l.Path)
                        )
                     );
-                    S5TN.SetSubLayer(l.Name);
+                    FXmlFile.SetSubLayer(l.Name);
                     writeSubLayers(l);
                 };
         }
@@ -99,11 +99,11 @@ namespace LorlaRel.RENNORIX
             // Clearing Section and recreating the sections ensures that Viewer, Layers and
             // Hierarchy exist before the layer list is rebuilt from scratch.
             Section = "";
-            S5TN.AddSection("Viewer");
-            S5TN.AddSection("Layers");
-            S5TN.AddSection("Hierarchy");
+            FXmlFile.AddSection("Viewer");
+            FXmlFile.AddSection("Layers");
+            FXmlFile.AddSection("Hierarchy");
 
-            S5TN.ClearLayers();
+            FXmlFile.ClearLayers();
 
             DRAROVEL_Layer l;
             for (int i = 0; i <= _viewer.Items.Count - 1; i++)
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX
 
                 // PathWithDriver is stored, not Path, so the driver can be chosen again on load;
                 // both name and path go through ConstructParamString.
-                S5TN.AddLayer(
+                FXmlFile.AddLayer(
                    __Global.ConstructParamString(l.Name),
                    __Global.ConstructParamString(
                       RelativePath(l.PathWithDriver)
@@ -143,14 +143,14 @@ namespace LorlaRel.RENNORIX
             int i;
             IXMLNode n;
 
-            n = S5TN.AddGroup(
+            n = FXmlFile.AddGroup(
                _parent,
                _item
             );
 
             if (_item.LayersCount > 0)
                 for (i = 0; i <= _item.LayersCount - 1; i++)
-                    S5TN.AddGroupLayer((_item.get_Layers(i) as DRAROVEL_Layer).Name);
+                    FXmlFile.AddGroupLayer((_item.get_Layers(i) as DRAROVEL_Layer).Name);
 
             for (i = 0; i <= _item.GroupsCount - 1; i++)
                 writeHierarchyGroup(n, _item[i]);
@@ -161,7 +161,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             // Groups are cleared first, so the stored hierarchy is replaced, not appended to.
-            S5TN.ClearGroups();
+            FXmlFile.ClearGroups();
             for (int i = 0; i <= _viewer.Hierarchy.GroupsCount - 1; i++)
                 writeHierarchyGroup(
                    null,
@@ -176,8 +176,8 @@ namespace LorlaRel.RENNORIX
             object res;
 
             // The returned object is the hierarchy XML node that SetHierarchy leaves active.
-            S5TN.SetHierarchy();
-            res = S5TN.ActiveNode;
+            FXmlFile.SetHierarchy();
+            res = FXmlFile.ActiveNode;
 
             return res;
         }

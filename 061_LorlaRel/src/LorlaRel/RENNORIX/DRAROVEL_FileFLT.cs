@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
 				finally
 				{
 					object obj = strings ;
-					__Global.FreeObject( ref obj ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					strings = (TStringList)obj ;
 				}
 

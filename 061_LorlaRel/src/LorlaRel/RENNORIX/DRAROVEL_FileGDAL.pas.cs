@@ -181,7 +181,7 @@ namespace LorlaRel.RENNORIX
           finally
           {
             object pDriver = driver;
-            __Global.FreeObject( ref pDriver );
+            LorlaRel.RTL.__Global.FreeObject( ref pDriver );
             driver = (DRAROVEL_LibraryGDALDriver)pDriver;
           }
         } // for
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         object pDrivers = drivers;
-        __Global.FreeObject( ref pDrivers );
+        LorlaRel.RTL.__Global.FreeObject( ref pDrivers );
         drivers = (DRAROVEL_LibraryGDALDriver)pDrivers;
       }
 
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         object ptkn = tkn;
-        __Global.FreeObject( ref ptkn );
+        LorlaRel.RTL.__Global.FreeObject( ref ptkn );
         tkn = (DRAROVEL_Tokenizer)ptkn;
       }
 
@@ -347,20 +347,20 @@ namespace LorlaRel.RENNORIX
     {
       // The dataset is freed before the library that owns its native handle.
       object pds = ds;
-      __Global.FreeObject( ref pds );
+      LorlaRel.RTL.__Global.FreeObject( ref pds );
       ds = (object)pds;
 
 
       object pGDAL = GDAL;
-      __Global.FreeObject( ref pGDAL );
+      LorlaRel.RTL.__Global.FreeObject( ref pGDAL );
       GDAL = (object)pGDAL;
 
       object pbGridMap = bGridMap;
-      __Global.FreeObject( ref pbGridMap );
+      LorlaRel.RTL.__Global.FreeObject( ref pbGridMap );
       bGridMap = (DRAROVEL_Bitmap)pbGridMap;
 
       object ppCreationOptions = pCreationOptions;
-      __Global.FreeObject( ref ppCreationOptions );
+      LorlaRel.RTL.__Global.FreeObject( ref ppCreationOptions );
       pCreationOptions = (TStrings)ppCreationOptions;
 
       base.doDestroy();
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
                 // The parent dataset is freed before the subdataset is opened, so ds never keeps
                 // two native handles at once. If no entry matches, the parent dataset stays open.
                 object pds = ds;
-                __Global.FreeObject( ref pds );
+                LorlaRel.RTL.__Global.FreeObject( ref pds );
                 ds = (object)pds;
                 ds = new DRAROVEL_LibraryGDALDataset( pTemp.get_ValueFromIndex( i ), 0,
                                                   GDAL as DRAROVEL_LibraryGDAL );
@@ -606,7 +606,7 @@ namespace LorlaRel.RENNORIX
         finally
         {
           object pa4 = pTemp;
-          __Global.FreeObject( ref pa4 );
+          LorlaRel.RTL.__Global.FreeObject( ref pa4 );
           pTemp = (TStrings)pa4;
         }
       }
@@ -681,7 +681,7 @@ namespace LorlaRel.RENNORIX
         finally
         {
           object pa5 = driver;
-          __Global.FreeObject( ref pa5 );
+          LorlaRel.RTL.__Global.FreeObject( ref pa5 );
           driver = (DRAROVEL_LibraryGDALDriver)pa5;
         }
       }
@@ -1232,7 +1232,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         object pGDAL = GDAL;
-        __Global.FreeObject( ref pGDAL );
+        LorlaRel.RTL.__Global.FreeObject( ref pGDAL );
         GDAL = (object)pGDAL;
       }
 
@@ -1291,7 +1291,7 @@ namespace LorlaRel.RENNORIX
           finally
           {
             object pDriver = driver;
-            __Global.FreeObject( ref pDriver );
+            LorlaRel.RTL.__Global.FreeObject( ref pDriver );
             driver = (DRAROVEL_LibraryGDALDriver)pDriver;
           }
         } // for
@@ -1299,7 +1299,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         object pDrivers = drivers;
-        __Global.FreeObject( ref pDrivers );
+        LorlaRel.RTL.__Global.FreeObject( ref pDrivers );
         drivers = (DRAROVEL_LibraryGDALDriver)pDrivers;
       }
 
@@ -1459,7 +1459,7 @@ namespace LorlaRel.RENNORIX
       {
         DRAROVEL_LibraryGDAL.CSLDestroy( options );
         object pDriver = driver;
-        __Global.FreeObject( ref pDriver );
+        LorlaRel.RTL.__Global.FreeObject( ref pDriver );
         driver = (DRAROVEL_LibraryGDALDriver)pDriver;
       }
     }

@@ -183,7 +183,7 @@ namespace  LorlaRel.RENNORIX
                             _i_p1 ++;
                         } while ( _i_p1 != _i_p2 ) ;
                     } }
-                    } finally {_params = (LorlaRel.RTL.TStringList)_params.FreeObject();}
+                    } finally {LorlaRel.RTL.__Global.FreeObject( ref _params );}
 
                     // The after-change event fires only after every command has been expanded.
                     if ( FOnAfterDialectChange != null )
@@ -225,7 +225,7 @@ namespace  LorlaRel.RENNORIX
                                 _i_p1 ++;
                             } while ( _i_p1 != _i_p2 ) ;
                         } }
-                        } finally {_temp = (LorlaRel.RTL.TStringList)_temp.FreeObject();}
+                        } finally {LorlaRel.RTL.__Global.FreeObject( ref _temp );}
                     }
 
                     // Placeholders in the merged parameter text are expanded here with
@@ -312,10 +312,10 @@ namespace  LorlaRel.RENNORIX
         {
            // All four lists are released before base cleanup, and each field is reassigned from
            // FreeObject.
-           FSQLParameters   = (LorlaRel.RTL.TStringList)FSQLParameters.FreeObject();
-           FSQLDialectList  = (LorlaRel.RTL.TStringList)FSQLDialectList.FreeObject();
-           FSQLCommands     = (LorlaRel.RTL.TStringList)FSQLCommands.FreeObject();
-           FSQLParametersEx = (LorlaRel.RTL.TStringList)FSQLParametersEx.FreeObject();
+           LorlaRel.RTL.__Global.FreeObject( ref FSQLParameters );
+           LorlaRel.RTL.__Global.FreeObject( ref FSQLDialectList );
+           LorlaRel.RTL.__Global.FreeObject( ref FSQLCommands );
+           LorlaRel.RTL.__Global.FreeObject( ref FSQLParametersEx );
 
            base.doDestroy();
         }

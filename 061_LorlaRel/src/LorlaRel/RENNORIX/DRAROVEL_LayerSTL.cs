@@ -171,12 +171,12 @@ namespace LorlaRel.RENNORIX
               {
                 // A cancelled export deletes the temporary file, so the existing target and its
                 // backup stay as they were.
-                au_stl.shape_file                 = __Global.FreeObject( au_stl.shape_file );
+                au_stl.shape_file                 = LorlaRel.RTL.__Global.FreeObject( au_stl.shape_file );
                 LorlaRel.RTL.__Global.DeleteFile( __Global.GetTemporaryName( Path ) );
               }
               else
               {
-                au_stl.shape_file                 = __Global.FreeObject( au_stl.shape_file );
+                au_stl.shape_file                 = LorlaRel.RTL.__Global.FreeObject( au_stl.shape_file );
                 // Any old backup is removed first so the rename of the current file to the backup
                 // name does not clash with it.
                 LorlaRel.RTL.__Global.DeleteFile( __Global.GetBackupName( Path ) ) ;
@@ -522,12 +522,12 @@ namespace LorlaRel.RENNORIX
             }
             finally
             {
-              ctx.tkn = __Global.FreeObject( ctx.tkn ) ;
+              ctx.tkn = LorlaRel.RTL.__Global.FreeObject( ctx.tkn ) ;
             }
           }
           finally
           {
-            ctx.lst = __Global.FreeObject( ctx.lst ) ;
+            ctx.lst = LorlaRel.RTL.__Global.FreeObject( ctx.lst ) ;
           }
           ctx.err = false;
         }
@@ -596,7 +596,7 @@ namespace LorlaRel.RENNORIX
           }
           finally
           {
-            ctx.strm = __Global.FreeObject( ctx.strm ) ;
+            ctx.strm = LorlaRel.RTL.__Global.FreeObject( ctx.strm ) ;
           }
         }
 
@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX
           }
           finally
           {
-            mesh = __Global.FreeObject( mesh );
+            mesh = LorlaRel.RTL.__Global.FreeObject( mesh );
           }
         }
         #endregion //Private

@@ -54,10 +54,10 @@ namespace LorlaRel.RENNORIX
 			// The shape owns points and labelBitmap and frees both here. FreeObject takes an
 			// object by ref, hence the temporary and the cast back.
 			object _v = points ;
-			__Global.FreeObject(ref  _v) ;
+			LorlaRel.RTL.__Global.FreeObject(ref  _v) ;
 			points = (DRAROVEL_Point3DList)(_v) ;
 			_v = labelBitmap ;
-			__Global.FreeObject(ref  _v) ;
+			LorlaRel.RTL.__Global.FreeObject(ref  _v) ;
 			labelBitmap = (DRAROVEL_Bitmap)(_v) ;
 			base.doDestroy();
 		}

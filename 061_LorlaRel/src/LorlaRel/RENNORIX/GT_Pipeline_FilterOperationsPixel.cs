@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
             finally
             {
                 obj = fltr ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             }
 
             // Runs only after the filter has finished and been freed, so the base step sees the
@@ -267,7 +267,7 @@ namespace LorlaRel.RENNORIX
             finally
             {
                 obj = fltr ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             }
 
             // Called after the noise is written and the filter released.
@@ -403,7 +403,7 @@ namespace LorlaRel.RENNORIX
             finally
             {
                 obj = fltr ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             }
 
             // Called after the filter has run and been released.

@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX {
 			// no pattern to align. For example, Origin (5,3) shifts the pattern 5 px right and 3
 			// px down, so adjacent shapes keep their tiles in step.
 			if ((result != null) && ((prBitmap != null) || ((prPattern != DRAROVEL_BrushStyle.Solid) && (prPattern != DRAROVEL_BrushStyle.Clear)))) {
-				result.DXBrush.Transform = SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
+				result.DXBrush.Transform = global::SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
 			}
 			return result;
 		}
@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX {
 			var result = new T_dxBrush(_canvas.Target, _cache, prColor, prStyle, prBitmap);
 			// Same rule as T_Pen.SelectPen: only bitmap or hatched patterns are shifted by Origin.
 			if ((prBitmap != null) || ((prStyle != DRAROVEL_BrushStyle.Solid) && (prStyle != DRAROVEL_BrushStyle.Clear))) {
-				result.DXBrush.Transform = SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
+				result.DXBrush.Transform = global::SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
 			}
 			return result;
 		}

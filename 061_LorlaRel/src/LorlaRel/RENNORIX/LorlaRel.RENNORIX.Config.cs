@@ -49,7 +49,7 @@ namespace LorlaRel.RENNORIX
 				{
 					// Layer sections are probed as 1, 2, 3, ... up to 999999; the count stops at
 					// the first number whose "Path" is empty, so a gap hides every layer after it.
-					text = E5NQ.ReadString("LorlaRel Layer" + LorlaRel.RTL.__Global.IntToStr(result), "Path", "");
+					text = FIni.ReadString("LorlaRel Layer" + LorlaRel.RTL.__Global.IntToStr(result), "Path", "");
 					if (LorlaRel.RTL.__Global.IsStringEmpty(text))
 					{
 						return result2;
@@ -64,18 +64,18 @@ namespace LorlaRel.RENNORIX
 
 		protected internal override string fget_PrjLayerName(int _index)
 		{
-			return __Global.ParamString(E5NQ.ReadString(getSectionName(_index, 0), "Name", ""), "");
+			return __Global.ParamString(FIni.ReadString(getSectionName(_index, 0), "Name", ""), "");
 		}
 
 		protected internal override string fget_PrjLayerPath(int _index)
 		{
-			return __Global.ParamString(E5NQ.ReadString(getSectionName(_index, 0), "Path", ""), "");
+			return __Global.ParamString(FIni.ReadString(getSectionName(_index, 0), "Path", ""), "");
 		}
 
 		protected internal override string fget_PrjLayerConfig(int _index)
 		{
 			// Config falls back to the layer's Path when the key is absent.
-			return E5NQ.ReadString(getSectionName(_index, 0), "Config", fget_PrjLayerPath(_index));
+			return FIni.ReadString(getSectionName(_index, 0), "Config", fget_PrjLayerPath(_index));
 		}
 
 		protected internal override bool fget_IsProject()
@@ -148,8 +148,8 @@ namespace LorlaRel.RENNORIX
 			{
 				// The section names are read once before any writes, so sections added during the
 				// loop are not visited again.
-				E5NQ.ReadSections(tStringList2);
-				E5NQ.ReadSectionValues("LorlaRel", tStringList3);
+				FIni.ReadSections(tStringList2);
+				FIni.ReadSectionValues("LorlaRel", tStringList3);
 				tStringList.Append(LorlaRel.RTL.__Global.Format("[%s]", new object[] { "LorlaRel" }));
 				tStringList.AddStrings(tStringList3);
 				int num = 0;
@@ -222,10 +222,10 @@ namespace LorlaRel.RENNORIX
 												// numbered and sublayer sections are only copied.
 												if (text == text5)
 												{
-													E5NQ.WriteString(getSectionName(num6, 0), "Name", __Global.ConstructParamString(draroVel_Layer.Name));
+													FIni.WriteString(getSectionName(num6, 0), "Name", __Global.ConstructParamString(draroVel_Layer.Name));
 													if (WriteFull || !LorlaRel.RTL.__Global.IsStringEmpty(draroVel_Layer.Path))
 													{
-														E5NQ.WriteString(getSectionName(num6, 0), "Path", __Global.ConstructParamString(RelativePath(draroVel_Layer.PathWithDriver)));
+														FIni.WriteString(getSectionName(num6, 0), "Path", __Global.ConstructParamString(RelativePath(draroVel_Layer.PathWithDriver)));
 													}
 													if (draroVel_Layer.SubLayers != null)
 													{
@@ -252,7 +252,7 @@ namespace LorlaRel.RENNORIX
 												// Layer3 2", text is "LORLAREL LAYER3", the first 15
 												// characters are cut off, and " 2" is added to
 												// "LorlaRel Layer1" when num2 is 1.
-												E5NQ.ReadSectionValues(tStringList2[num8], tStringList3);
+												FIni.ReadSectionValues(tStringList2[num8], tStringList3);
 												string draroVel_Config = "[%s%s]";
 												object[] obj =
 													new object[2]
@@ -300,7 +300,7 @@ namespace LorlaRel.RENNORIX
 																text10 = LorlaRel.RTL.__Global.Format("%s", new object[] { getSubSectionName(num2, num17, 0) });
 																if (tStringList2.IndexOf(text10) == -1)
 																{
-																	E5NQ.ReadSectionValues(text10, tStringList3);
+																	FIni.ReadSectionValues(text10, tStringList3);
 																	text10 = LorlaRel.RTL.__Global.Format("[%s]", new object[] { getSubSectionName(num2, num17, 0) });
 																	tStringList.Append(text10);
 																	tStringList.AddStrings(tStringList3);
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX
 							// layer sections.
 							if (LorlaRel.RTL.__Global.Pos(text, LorlaRel.RTL.__Global.UpperCase(LorlaRel.RTL.__Global.Trim(tStringList2[num19]))) != 0)
 							{
-								E5NQ.ReadSectionValues(tStringList2[num19], tStringList3);
+								FIni.ReadSectionValues(tStringList2[num19], tStringList3);
 								text10 = LorlaRel.RTL.__Global.Format("[%s]", new object[] { tStringList2[num19] });
 								tStringList.Append(text10);
 								tStringList.AddStrings(tStringList3);
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX
 					tStringList.AddStrings(tStringList3);
 				}
 				// The whole file is replaced at once, so any section not appended above is lost.
-				E5NQ.SetStrings(tStringList);
+				FIni.SetStrings(tStringList);
 			}
 			finally
 			{

@@ -353,7 +353,7 @@ namespace LorlaRel.RENNORIX
 			{
 				mult = 0.5 * ( -dTurn - cameraPositionEx.X );
 				double mult2 = 0.5 * ( dFly - cameraPositionEx.Y );
-				SharpDX.Vector3 _output ;
+				global::SharpDX.Vector3 _output ;
 				double _t;
 				DRAROVEL_Point tmpPnt ;
 
@@ -528,7 +528,7 @@ namespace LorlaRel.RENNORIX
 			_out.Y = _in1.Y - _in2.Y ;
 			_out.Z = _in1.Z - _in2.Z ;
 
-			SharpDX.Vector3 result = _out;
+			global::SharpDX.Vector3 result = _out;
 			return result;
 		}
 
@@ -544,7 +544,7 @@ namespace LorlaRel.RENNORIX
 			_out.Y = _in1.Z * _in2.X - _in1.X * _in2.Z;
 			_out.Z = _in1.X * _in2.Y - _in1.Y * _in2.X;
 
-			SharpDX.Vector3 result = _out;
+			global::SharpDX.Vector3 result = _out;
 			return result ;
 		}
 
@@ -554,18 +554,18 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		protected internal bool intersectTriRay( global::SharpDX.Vector3 _v0, global::SharpDX.Vector3 _v1, global::SharpDX.Vector3 _v2, global::SharpDX.Vector3 _orig, global::SharpDX.Vector3 _dir, out float _u, out float _v, out float _d )
 		{
-			SharpDX.Vector3 edge1;
-			SharpDX.Vector3 edge2;
-			SharpDX.Vector3 pvec;
+			global::SharpDX.Vector3 edge1;
+			global::SharpDX.Vector3 edge2;
+			global::SharpDX.Vector3 pvec;
 			float det;
-			SharpDX.Vector3 tvec;
-			SharpDX.Vector3 qvec;
+			global::SharpDX.Vector3 tvec;
+			global::SharpDX.Vector3 qvec;
 			float inv_det;
-			edge1 = new SharpDX.Vector3();
-			edge2 = new SharpDX.Vector3();
-			pvec = new SharpDX.Vector3();
-			tvec = new SharpDX.Vector3();
-			qvec = new SharpDX.Vector3();
+			edge1 = new global::SharpDX.Vector3();
+			edge2 = new global::SharpDX.Vector3();
+			pvec = new global::SharpDX.Vector3();
+			tvec = new global::SharpDX.Vector3();
+			qvec = new global::SharpDX.Vector3();
 			_u = 0 ;
 			_v = 0 ;
 			_d = 0 ;
@@ -611,8 +611,8 @@ namespace LorlaRel.RENNORIX
 		protected internal bool intersectLinePlane( global::SharpDX.Vector3 _p1, global::SharpDX.Vector3 _p2, global::SharpDX.Vector3 _pa, global::SharpDX.Vector3 _pb, global::SharpDX.Vector3 _pc,
 			out global::SharpDX.Vector3 _p, out double _t )
 		{
-			SharpDX.Vector3 result = new SharpDX.Vector3();
-			SharpDX.Vector3 pn = new SharpDX.Vector3();
+			global::SharpDX.Vector3 result = new global::SharpDX.Vector3();
+			global::SharpDX.Vector3 pn = new global::SharpDX.Vector3();
 
 			//calculate the plane's normal
 			pn.X =   ( _pb.Y - _pa.Y ) * ( _pc.Z - _pa.Z ) - ( _pb.Z - _pa.Z ) * ( _pc.Y - _pa.Y ) ;
@@ -1028,9 +1028,9 @@ namespace LorlaRel.RENNORIX
 
 		protected internal global::SharpDX.Vector3 getGrdP( int _col, int _row )
 		{
-			SharpDX.Vector3 result;
+			global::SharpDX.Vector3 result;
 
-			SharpDX.Vector3 tmp = new SharpDX.Vector3();
+			global::SharpDX.Vector3 tmp = new global::SharpDX.Vector3();
 			tmp.X = (float)xValue(_col);
 			tmp.Y = (float)yValue(_row);
 			tmp.Z = zValue(_col, _row);

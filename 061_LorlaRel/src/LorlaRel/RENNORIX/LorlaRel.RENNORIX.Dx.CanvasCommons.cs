@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX
         {
             Texture = _texture;
             Surface = Texture.AsSurface();
-            Target = new SharpDX.Direct2D1.RenderTarget(_factory, Surface, _properties);
+            Target = new global::SharpDX.Direct2D1.RenderTarget(_factory, Surface, _properties);
             Pen = new DRAROVEL_Pen();
             Brush = new DRAROVEL_Brush();
             Font = new DRAROVEL_Font();

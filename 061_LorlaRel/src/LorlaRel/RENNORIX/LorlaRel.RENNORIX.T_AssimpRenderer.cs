@@ -409,7 +409,7 @@ namespace LorlaRel.RENNORIX
             finally
             {
               object obj = bitmap;
-              __Global.FreeObject (ref obj) ;
+              LorlaRel.RTL.__Global.FreeObject (ref obj) ;
               bitmap = obj as DRAROVEL_Bitmap;
             }
           }
@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX
           finally
           {
             object obj = bitmap;
-            __Global.FreeObject (ref obj) ;
+            LorlaRel.RTL.__Global.FreeObject (ref obj) ;
             bitmap = obj as DRAROVEL_Bitmap;
           }
         }

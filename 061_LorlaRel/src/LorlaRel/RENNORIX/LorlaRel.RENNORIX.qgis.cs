@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = symbol;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									symbol = (T_symbol)obj;
 								}
 							}
@@ -93,7 +93,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = category;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									category = (T_category)obj;
 								}
 							}
@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = symbol;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									symbol = (T_symbol)obj;
 								}
 							}
@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = range;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									range = (T_range)obj;
 								}
 							}
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = symbol;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									symbol = (T_symbol)obj;
 								}
 							}
@@ -188,7 +188,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = rule;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									rule = (T_rule)obj;
 								}
 							}
@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
 								catch (Exception)
 								{
 									object obj = symbol;
-									__Global.FreeObject(ref obj);
+									LorlaRel.RTL.__Global.FreeObject(ref obj);
 									symbol = (T_symbol)obj;
 								}
 							}
@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX
 						catch (Exception)
 						{
 							object obj = symbol;
-							__Global.FreeObject(ref obj);
+							LorlaRel.RTL.__Global.FreeObject(ref obj);
 							symbol = (T_symbol)obj;
 						}
 					}
@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
 						catch (Exception)
 						{
 							object obj = symbol;
-							__Global.FreeObject(ref obj);
+							LorlaRel.RTL.__Global.FreeObject(ref obj);
 							symbol = (T_symbol)obj;
 						}
 					}
@@ -572,7 +572,7 @@ namespace LorlaRel.RENNORIX
 						catch (System.Exception)
 						{
 							object obj = colorramp;
-							__Global.FreeObject(ref obj);
+							LorlaRel.RTL.__Global.FreeObject(ref obj);
 							colorramp = (T_colorramp)obj;
 						}
 					}

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
 
 {
     Object __o1 = (Object)oLst;
-    __Global.FreeObject(ref __o1);
+    LorlaRel.RTL.__Global.FreeObject(ref __o1);
     oLst = (TStringList)__o1;
 };
 
@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX
             int         idx     = 0;
             T_textureHelperItemDX item;
             String      ret     = "";
-            SharpDX.Direct3D9.Texture  tex;
+            global::SharpDX.Direct3D9.Texture  tex;
 
             if (_bmp == null)
                 return ret;
@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
         {
             int idx = 0;
             T_textureHelperItemDX item;
-            SharpDX.Direct3D9.Texture ret = null;
+            global::SharpDX.Direct3D9.Texture ret = null;
             if (oLst.Find(_hash, ref idx))
             {
                 item = oLst.get_Objects(idx) as T_textureHelperItemDX;
@@ -111,7 +111,7 @@ namespace LorlaRel.RENNORIX
                 item = oLst.get_Objects(i) as T_textureHelperItemDX;
 {
     Object __o1 = (Object)item;
-    __Global.FreeObject(ref __o1);
+    LorlaRel.RTL.__Global.FreeObject(ref __o1);
     item = (T_textureHelperItemDX)__o1;
 };
             }

@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX
 {
     Object __o1 = (Object)oTexture;
     __Global.ReleaseInterface(ref __o1);
-    oTexture = (SharpDX.Direct3D9.Texture)__o1;
+    oTexture = (global::SharpDX.Direct3D9.Texture)__o1;
 };
 
             base.doDestroy();

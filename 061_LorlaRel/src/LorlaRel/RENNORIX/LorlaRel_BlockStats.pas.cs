@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
 		{
 			// The list is released through a local object, and the field receives whatever
 			// FreeObject leaves in that reference.
-			Object tmpSortedValues = sortedValues ; __Global.FreeObject( ref tmpSortedValues ); sortedValues = (TList<float>)tmpSortedValues ;
+			Object tmpSortedValues = sortedValues ; LorlaRel.RTL.__Global.FreeObject( ref tmpSortedValues ); sortedValues = (TList<float>)tmpSortedValues ;
 			base.doDestroy() ;
 		}
 
@@ -1010,7 +1010,7 @@ namespace LorlaRel.RENNORIX
 		/// <inheritdoc/>
 		protected internal override void doDestroy (  )
 		{
-			Object tmpSortedValues = sortedValues ; __Global.FreeObject( ref tmpSortedValues ); sortedValues = (TList<float>)tmpSortedValues ;
+			Object tmpSortedValues = sortedValues ; LorlaRel.RTL.__Global.FreeObject( ref tmpSortedValues ); sortedValues = (TList<float>)tmpSortedValues ;
 			base.doDestroy() ;
 		}
 	}//endclass DRAROVEL_PixelFilterMedian
@@ -1122,7 +1122,7 @@ namespace LorlaRel.RENNORIX
 		/// <inheritdoc/>
 		protected internal override void doDestroy (  )
 		{
-			Object tmpSortedValues = sortedValues ; __Global.FreeObject( ref tmpSortedValues ); sortedValues = (TList<float>)tmpSortedValues ;
+			Object tmpSortedValues = sortedValues ; LorlaRel.RTL.__Global.FreeObject( ref tmpSortedValues ); sortedValues = (TList<float>)tmpSortedValues ;
 			base.doDestroy() ;
 		}
 

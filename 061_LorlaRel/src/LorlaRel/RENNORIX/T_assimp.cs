@@ -516,13 +516,13 @@ namespace LorlaRel.RENNORIX
             // written back with whatever FreeObject leaves there. Parent is a back-reference and
             // is not freed here.
             object obj = Children;
-            __Global.FreeObject(ref obj);
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
             Children = (TObjectList<T_ANode>)obj;
             obj = MeshIndices;
-            __Global.FreeObject(ref obj);
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
             MeshIndices = (TList<uint>)obj;
             obj = MetaData;
-            __Global.FreeObject(ref obj);
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
             MetaData = (T_Metadata)obj;
             base.doDestroy();
         }
@@ -589,7 +589,7 @@ namespace LorlaRel.RENNORIX
         protected internal override void doDestroy()
         {
             object obj = Weights;
-            __Global.FreeObject(ref obj);
+            LorlaRel.RTL.__Global.FreeObject(ref obj);
             Weights = (TList<T_aiVertexWeight>)obj;
             base.doDestroy();
         }

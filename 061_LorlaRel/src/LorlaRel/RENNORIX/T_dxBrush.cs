@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX
 								  DRAROVEL_BrushStyle _bst,
 								  DRAROVEL_Bitmap _bmp )
 		{
-			SharpDX.Direct2D1.Bitmap bmp;
+			global::SharpDX.Direct2D1.Bitmap bmp;
             T_dxColor clr;
 
 			// A raster bitmap takes precedence over colour and style.
@@ -251,14 +251,14 @@ namespace LorlaRel.RENNORIX
 				{
 					case DRAROVEL_BrushStyle.Solid:
                         clr = new T_dxColor( _clr );
-						DXBrush = new SharpDX.Direct2D1.SolidColorBrush(_tgt,
+						DXBrush = new global::SharpDX.Direct2D1.SolidColorBrush(_tgt,
                                                                         clr.DXColor4);
 						break;
 								
 					// Clear still yields a brush, fully transparent, so callers need no null case.
 					case DRAROVEL_BrushStyle.Clear:
-						DXBrush = new SharpDX.Direct2D1.SolidColorBrush(_tgt, 
-                                                                        new SharpDX.Color4(0.0f,0.0f,0.0f,0.0f));
+						DXBrush = new global::SharpDX.Direct2D1.SolidColorBrush(_tgt, 
+                                                                        new global::SharpDX.Color4(0.0f,0.0f,0.0f,0.0f));
 						break;
 								
 					// Hatch styles use a cached tile, repeated in both directions by Wrap.
@@ -269,11 +269,11 @@ namespace LorlaRel.RENNORIX
                                               _bst );
 
 						// native bitmap shared with native brush class
-						using(SharpDX.Direct2D1.Bitmap lBmp = bmp)
-                            DXBrush = new SharpDX.Direct2D1.BitmapBrush(_tgt, lBmp);
+						using(global::SharpDX.Direct2D1.Bitmap lBmp = bmp)
+                            DXBrush = new global::SharpDX.Direct2D1.BitmapBrush(_tgt, lBmp);
 
-						((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeX = SharpDX.Direct2D1.ExtendMode.Wrap;
-						((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = SharpDX.Direct2D1.ExtendMode.Wrap;
+						((global::SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeX = global::SharpDX.Direct2D1.ExtendMode.Wrap;
+						((global::SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = global::SharpDX.Direct2D1.ExtendMode.Wrap;
 						break;
 				}
 			}
@@ -284,11 +284,11 @@ namespace LorlaRel.RENNORIX
         }
         private void BitmapFromRaster(DRAROVEL_Bitmap _bmp, RenderTarget _tgt)
         {
-            using (SharpDX.Direct2D1.Bitmap lBmp = T_dxUtilities.BitmapToBitmap(_tgt, _bmp.NativeBitmap as System.Drawing.Bitmap))
-                DXBrush = new SharpDX.Direct2D1.BitmapBrush(_tgt, lBmp);
+            using (global::SharpDX.Direct2D1.Bitmap lBmp = T_dxUtilities.BitmapToBitmap(_tgt, _bmp.NativeBitmap as System.Drawing.Bitmap))
+                DXBrush = new global::SharpDX.Direct2D1.BitmapBrush(_tgt, lBmp);
 
-            ((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeX = SharpDX.Direct2D1.ExtendMode.Wrap;
-            ((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = SharpDX.Direct2D1.ExtendMode.Wrap;
+            ((global::SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeX = global::SharpDX.Direct2D1.ExtendMode.Wrap;
+            ((global::SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = global::SharpDX.Direct2D1.ExtendMode.Wrap;
         }
 
 		protected internal override void doDestroy()
@@ -315,10 +315,10 @@ namespace LorlaRel.RENNORIX
 		public T_dxBrush( RenderTarget _tgt,
 						   global::SharpDX.Direct2D1.Bitmap _bmp )
 		{
-            DXBrush = new SharpDX.Direct2D1.BitmapBrush(_tgt, _bmp);
+            DXBrush = new global::SharpDX.Direct2D1.BitmapBrush(_tgt, _bmp);
 
-			((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeX = SharpDX.Direct2D1.ExtendMode.Wrap;
-			((SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = SharpDX.Direct2D1.ExtendMode.Wrap;
+			((global::SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeX = global::SharpDX.Direct2D1.ExtendMode.Wrap;
+			((global::SharpDX.Direct2D1.BitmapBrush)DXBrush).ExtendModeY = global::SharpDX.Direct2D1.ExtendMode.Wrap;
 		}
 	
         public global::SharpDX.Direct2D1.Brush DXBrush;
@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX
 
 			StrokeStyleProperties strokeProp = new StrokeStyleProperties();
 			
-			SharpDX.Direct2D1.Factory _factory;
+			global::SharpDX.Direct2D1.Factory _factory;
 
 			FBrushControl = new T_dxBrush(_tgt, _bhc, _clr, _bst, _bmp);
 			DXBrush = FBrushControl.DXBrush;
@@ -379,27 +379,27 @@ namespace LorlaRel.RENNORIX
 			switch(_join)
 			{
 				case DRAROVEL_LineJoin.Bevel:
-					strokeProp.LineJoin = SharpDX.Direct2D1.LineJoin.Bevel;
+					strokeProp.LineJoin = global::SharpDX.Direct2D1.LineJoin.Bevel;
 					break;
 				case DRAROVEL_LineJoin.Miter:
-					strokeProp.LineJoin = SharpDX.Direct2D1.LineJoin.Miter;
+					strokeProp.LineJoin = global::SharpDX.Direct2D1.LineJoin.Miter;
 					break;
 				case DRAROVEL_LineJoin.Round:
-					strokeProp.LineJoin = SharpDX.Direct2D1.LineJoin.Round;
+					strokeProp.LineJoin = global::SharpDX.Direct2D1.LineJoin.Round;
 					break;
 				default:
-					strokeProp.LineJoin = SharpDX.Direct2D1.LineJoin.Round;
+					strokeProp.LineJoin = global::SharpDX.Direct2D1.LineJoin.Round;
 					break;
 			}
 
 			if( _pst == DRAROVEL_PenStyle.Solid)
             {
-				strokeProp.DashStyle = SharpDX.Direct2D1.DashStyle.Solid;
+				strokeProp.DashStyle = global::SharpDX.Direct2D1.DashStyle.Solid;
 
 				_factory = _tgt.Factory;
                 using (_factory)
                 
-                	DXStrokeStyle = new SharpDX.Direct2D1.StrokeStyle(_factory, strokeProp);
+                	DXStrokeStyle = new global::SharpDX.Direct2D1.StrokeStyle(_factory, strokeProp);
 			}
 			else
 			{
@@ -444,11 +444,11 @@ namespace LorlaRel.RENNORIX
 
 				}
 
-				strokeProp.DashStyle = SharpDX.Direct2D1.DashStyle.Custom;
+				strokeProp.DashStyle = global::SharpDX.Direct2D1.DashStyle.Custom;
 
 				_factory = _tgt.Factory;
 				using (_factory)
-					DXStrokeStyle = new SharpDX.Direct2D1.StrokeStyle(_factory, strokeProp, _buffer);
+					DXStrokeStyle = new global::SharpDX.Direct2D1.StrokeStyle(_factory, strokeProp, _buffer);
 			}
 		}
 		
@@ -510,11 +510,11 @@ namespace LorlaRel.RENNORIX
 			this.Name = _fnm;
 			this.Size = _siz;
 			this.DXFontWeight = FontWeight.Normal;
-			this.DXFontStyle = SharpDX.DirectWrite.FontStyle.Normal;
+			this.DXFontStyle = global::SharpDX.DirectWrite.FontStyle.Normal;
 
 			// Only Bold and Italic are read; other style flags have no effect here.
 			if((DRAROVEL_FontStyle.Bold & _fst) != 0) this.DXFontWeight = FontWeight.Bold;
-			if((DRAROVEL_FontStyle.Italic & _fst) != 0) this.DXFontStyle = SharpDX.DirectWrite.FontStyle.Italic;
+			if((DRAROVEL_FontStyle.Italic & _fst) != 0) this.DXFontStyle = global::SharpDX.DirectWrite.FontStyle.Italic;
 		}
 		protected internal override void doDestroy()
 		{

@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
             this.A = _clr.A;
             // Each byte from 0 to 255 maps to 0..1, e.g. 128 becomes about 0.502. The bytes feed
             // hatch tiles and Color4 feeds solid brushes.
-            this.DXColor4 = new SharpDX.Color4((float)(this.R / 255.0), (float)(this.G / 255.0), (float)(this.B / 255.0), (float)(this.A / 255.0));
+            this.DXColor4 = new global::SharpDX.Color4((float)(this.R / 255.0), (float)(this.G / 255.0), (float)(this.B / 255.0), (float)(this.A / 255.0));
         }
 
         public DRAROVEL_Color GISColor;

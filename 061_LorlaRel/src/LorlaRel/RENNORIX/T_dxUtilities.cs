@@ -17,13 +17,13 @@ namespace LorlaRel.RENNORIX
 		{
 			using(var device = source.Device)
 			{
-				var texture2DDescription = new SharpDX.Direct3D10.Texture2DDescription
+				var texture2DDescription = new global::SharpDX.Direct3D10.Texture2DDescription
 				{
-					Usage = SharpDX.Direct3D10.ResourceUsage.Staging,
-					BindFlags = SharpDX.Direct3D10.BindFlags.None,
-					CpuAccessFlags = SharpDX.Direct3D10.CpuAccessFlags.Read,
+					Usage = global::SharpDX.Direct3D10.ResourceUsage.Staging,
+					BindFlags = global::SharpDX.Direct3D10.BindFlags.None,
+					CpuAccessFlags = global::SharpDX.Direct3D10.CpuAccessFlags.Read,
 					Format = Format.B8G8R8A8_UNorm,
-					OptionFlags = SharpDX.Direct3D10.ResourceOptionFlags.None,
+					OptionFlags = global::SharpDX.Direct3D10.ResourceOptionFlags.None,
 					ArraySize = source.Description.ArraySize,
 					Width = source.Description.Width,
 					Height = source.Description.Height,
@@ -31,7 +31,7 @@ namespace LorlaRel.RENNORIX
 					SampleDescription = source.Description.SampleDescription
 				};
 
-				SharpDX.Direct3D10.Texture2D clone = new SharpDX.Direct3D10.Texture2D(device, texture2DDescription);
+				global::SharpDX.Direct3D10.Texture2D clone = new global::SharpDX.Direct3D10.Texture2D(device, texture2DDescription);
 				device.CopyResource(source, clone);
 				return clone;
 			}
@@ -43,9 +43,9 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public static void Texture2DAsBitmap(global::SharpDX.Direct3D10.Texture2D _texture, System.Drawing.Bitmap _bmp)
 		{
-			SharpDX.Direct3D10.Texture2D lTexture = CloneStagingTexture2D(_texture);
-			SharpDX.DXGI.Surface lSurface = lTexture.AsSurface();
-			SharpDX.DataRectangle data = lSurface.Map(SharpDX.DXGI.MapFlags.Read);
+			global::SharpDX.Direct3D10.Texture2D lTexture = CloneStagingTexture2D(_texture);
+			global::SharpDX.DXGI.Surface lSurface = lTexture.AsSurface();
+			global::SharpDX.DataRectangle data = lSurface.Map(global::SharpDX.DXGI.MapFlags.Read);
 
 			int height = _texture.Description.Height;
 			int pixelDataSize = height * data.Pitch;
@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX
 				bmp32 = (Bitmap)tmp;
 			}
 
-            SharpDX.Direct2D1.Bitmap res = CreateBitmap(_target, LorlaRel.RTL.__Global.Point(_bmp.Width, _bmp.Height), bits, false);
+            global::SharpDX.Direct2D1.Bitmap res = CreateBitmap(_target, LorlaRel.RTL.__Global.Point(_bmp.Width, _bmp.Height), bits, false);
             System.Array.Resize<byte>(ref bits, 0);
 			return res;	
 		}
@@ -122,11 +122,11 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public static global::SharpDX.Direct2D1.Bitmap CreateBitmap( global::SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Point _size )
 		{
-			SharpDX.Direct2D1.BitmapProperties bmp_prop = new SharpDX.Direct2D1.BitmapProperties(new SharpDX.Direct2D1.PixelFormat( SharpDX.DXGI.Format.B8G8R8A8_UNorm,
-                                                                                                                            SharpDX.Direct2D1.AlphaMode.Premultiplied));
+			global::SharpDX.Direct2D1.BitmapProperties bmp_prop = new global::SharpDX.Direct2D1.BitmapProperties(new global::SharpDX.Direct2D1.PixelFormat( global::SharpDX.DXGI.Format.B8G8R8A8_UNorm,
+                                                                                                                            global::SharpDX.Direct2D1.AlphaMode.Premultiplied));
 			
-			return new SharpDX.Direct2D1.Bitmap(_target,
-				                                new SharpDX.Size2(Convert.ToInt32(_size.X), Convert.ToInt32(_size.Y)),
+			return new global::SharpDX.Direct2D1.Bitmap(_target,
+				                                new global::SharpDX.Size2(Convert.ToInt32(_size.X), Convert.ToInt32(_size.Y)),
 				                                bmp_prop);
 		}
     }

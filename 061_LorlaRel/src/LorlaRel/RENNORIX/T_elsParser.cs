@@ -426,7 +426,7 @@ namespace LorlaRel.RENNORIX
                     // FreeObject takes a ref to object, so the builder goes through obj and the
                     // result is cast back.
                     obj = ctx.sb;
-                    __Global.FreeObject(ref obj);
+                    LorlaRel.RTL.__Global.FreeObject(ref obj);
                     ctx.sb = (StringBuilder)obj;
                 }
                 return ctx.res;
@@ -608,10 +608,10 @@ namespace LorlaRel.RENNORIX
             finally
             {
                 obj = sbres;
-                __Global.FreeObject(ref obj);
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
                 sbres = (StringBuilder)obj;
                 obj = sb;
-                __Global.FreeObject(ref obj);
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
                 sb = (StringBuilder)obj;
             }
             return res;
@@ -780,10 +780,10 @@ namespace LorlaRel.RENNORIX
             finally
             {
                 obj = sbres;
-                __Global.FreeObject(ref obj);
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
                 sbres = (StringBuilder)obj;
                 obj = sb;
-                __Global.FreeObject(ref obj);
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
                 sb = (StringBuilder)obj;
             }
             return res;

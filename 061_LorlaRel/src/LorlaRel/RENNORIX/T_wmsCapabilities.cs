@@ -291,7 +291,7 @@ namespace LorlaRel.RENNORIX
 						// empty extent.
 						if ( __Global.GisIsNoWorld( newBoundingBox.boundingBox ) ) {
 							Object tmp_o2 = newBoundingBox;
-							__Global.FreeObject( ref tmp_o2 );
+							LorlaRel.RTL.__Global.FreeObject( ref tmp_o2 );
 							newBoundingBox = (T_wmsBoundingBox) tmp_o2;
 						}
 						else
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 						}
 						finally {
 							Object tmp_o3 = stk;
-							__Global.FreeObject( ref tmp_o3 );
+							LorlaRel.RTL.__Global.FreeObject( ref tmp_o3 );
 							stk = (DRAROVEL_Tokenizer) tmp_o3;
 						}
 					}
@@ -432,37 +432,37 @@ namespace LorlaRel.RENNORIX
 		protected internal override void  doDestroy()
 		{
 			Object tmp_o = oImageFormats;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oImageFormats = (TStringList) tmp_o;
 			tmp_o = oFeaFormat;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oFeaFormat = (TStringList) tmp_o;
 			tmp_o = oLayersHierarchy;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oLayersHierarchy = (T_wmsLayer) tmp_o;
 			tmp_o = oQueryableLayers;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oQueryableLayers = (TStringList) tmp_o;
 			tmp_o = oAllLayers;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oAllLayers = (TStringList) tmp_o;
 			tmp_o = oAllLayersCaptions;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oAllLayersCaptions = (TStringList) tmp_o;
 			tmp_o = oGetMapMethods;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oGetMapMethods = (TStringList) tmp_o;
 			tmp_o = oGetFeatureMethods;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oGetFeatureMethods = (TStringList) tmp_o;
 			tmp_o = oPredefinedLayers;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oPredefinedLayers = (TStringList) tmp_o;
 			tmp_o = oAllSRS;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			oAllSRS = (TStringList) tmp_o;
 			tmp_o = xDoc;
-			__Global.FreeObject( ref tmp_o );
+			LorlaRel.RTL.__Global.FreeObject( ref tmp_o );
 			xDoc = (IXMLDocument) tmp_o;
 
 			base.doDestroy();
@@ -700,7 +700,7 @@ namespace LorlaRel.RENNORIX
 				}
 				finally {
 					Object tmp_o4 = stk;
-					__Global.FreeObject( ref tmp_o4 );
+					LorlaRel.RTL.__Global.FreeObject( ref tmp_o4 );
 					stk = (DRAROVEL_Tokenizer) tmp_o4;
 				}
 			}
@@ -786,7 +786,7 @@ namespace LorlaRel.RENNORIX
 			finally {
 				// The stream has been read into xDoc by this point and is always released.
 				Object tmp_o5 = resp.Stream;
-				__Global.FreeObject( ref tmp_o5 );
+				LorlaRel.RTL.__Global.FreeObject( ref tmp_o5 );
 				resp.Stream = (Stream) tmp_o5;
 			}
 		}
@@ -1296,10 +1296,10 @@ try {
 	}
 } finally {
 	Object tmp_o1 = p1;
-	__Global.FreeObject(ref tmp_o1);
+	LorlaRel.RTL.__Global.FreeObject(ref tmp_o1);
 	p1 = (TStringList)tmp_o1;
 	Object tmp_o2 = q1;
-	__Global.FreeObject(ref tmp_o2);
+	LorlaRel.RTL.__Global.FreeObject(ref tmp_o2);
 	q1 = (TStringList)tmp_o2;
 }
 } } }

@@ -38,7 +38,7 @@ namespace LorlaRel.RENNORIX
       finally
       {
         object obj = lck ;
-        __Global.FreeObject( ref obj ) ;
+        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         lck = ( DRAROVEL_ThreadClass )obj ;
       }
     }

@@ -23,11 +23,11 @@ namespace LorlaRel.RENNORIX
                                              DRAROVEL_Bitmap inBitmap)
         {
             int[] input = null;
-            SharpDX.DataRectangle lr;
-            SharpDX.Rectangle lockRect;
+            global::SharpDX.DataRectangle lr;
+            global::SharpDX.Rectangle lockRect;
 
             DRAROVEL_Color col = new DRAROVEL_Color();
-            SharpDX.Direct3D9.Texture rv;
+            global::SharpDX.Direct3D9.Texture rv;
 
             // A null device, or a bitmap larger than the max texture size in either dimension,
             // yields null. Every other failure path returns whatever texture was created, possibly
@@ -42,13 +42,13 @@ namespace LorlaRel.RENNORIX
                 // Passing 0 levels together with AutoGenerateMipMap lets the device build the mip
                 // chain from level 0, so only level 0 is filled here.
                 if (IDirect3DDevice9Extender.CreateTexture(inDevice, inBitmap.Width, inBitmap.Height, 0,
-                    SharpDX.Direct3D9.Usage.AutoGenerateMipMap, SharpDX.Direct3D9.Format.A8R8G8B8, SharpDX.Direct3D9.Pool.Managed,
-                    out rv, null) != SharpDX.Result.Ok.Code) return rv;
+                    global::SharpDX.Direct3D9.Usage.AutoGenerateMipMap, global::SharpDX.Direct3D9.Format.A8R8G8B8, global::SharpDX.Direct3D9.Pool.Managed,
+                    out rv, null) != global::SharpDX.Result.Ok.Code) return rv;
 
-                lockRect = new SharpDX.Rectangle(0, 0, inBitmap.Width, inBitmap.Height);
+                lockRect = new global::SharpDX.Rectangle(0, 0, inBitmap.Width, inBitmap.Height);
                 // Discard tells the driver the previous contents of the level need not be kept,
                 // because the whole rectangle is overwritten.
-                if (IDirect3DTexture9Extender.LockRect(rv, 0, out lr, lockRect, SharpDX.Direct3D9.LockFlags.Discard) != SharpDX.Result.Ok.Code) return rv;
+                if (IDirect3DTexture9Extender.LockRect(rv, 0, out lr, lockRect, global::SharpDX.Direct3D9.LockFlags.Discard) != global::SharpDX.Result.Ok.Code) return rv;
                 Marshal.Copy(input, 0, lr.DataPointer, inBitmap.Width * inBitmap.Height);
                 col.ARGB = (uint)input[0];
                 IDirect3DTexture9Extender.UnlockRect(rv, 0);
@@ -335,9 +335,9 @@ namespace LorlaRel.RENNORIX
                                          global::SharpDX.Mathematics.Interop.RawVector3 inTarget,
                                          global::SharpDX.Mathematics.Interop.RawVector3 inUp )
         {
-            SharpDX.Mathematics.Interop.RawVector3 leftDirection ;
-            SharpDX.Mathematics.Interop.RawVector3 upVector      ;
-            SharpDX.Mathematics.Interop.RawVector3 forwardDirection;
+            global::SharpDX.Mathematics.Interop.RawVector3 leftDirection ;
+            global::SharpDX.Mathematics.Interop.RawVector3 upVector      ;
+            global::SharpDX.Mathematics.Interop.RawVector3 forwardDirection;
 
             xqr(out forwardDirection, inTarget, inEye);
             NqL(out forwardDirection, forwardDirection);
@@ -388,12 +388,12 @@ namespace LorlaRel.RENNORIX
                                                                  global::SharpDX.Matrix inView                           ,
                                                                  global::SharpDX.Matrix inWorld                           )
         {
-            SharpDX.Matrix _internalResult0;
+            global::SharpDX.Matrix _internalResult0;
             oqy(out _internalResult0, inWorld, inView);
-            SharpDX.Matrix _internalResult1;
+            global::SharpDX.Matrix _internalResult1;
             oqy(out _internalResult1, _internalResult0, inProjection);
 
-            SharpDX.Mathematics.Interop.RawVector3 _internalResult;
+            global::SharpDX.Mathematics.Interop.RawVector3 _internalResult;
             gqI(out _internalResult, inVector, _internalResult1);
 
             _result.X = (float)(inViewport.X + (1.0 + _internalResult.X) * inViewport.Width / 2.0);
@@ -415,14 +415,14 @@ namespace LorlaRel.RENNORIX
                                                                  global::SharpDX.Matrix inView                           ,
                                                                  global::SharpDX.Matrix inWorld                           )
         {
-            SharpDX.Matrix _internalResult0;
+            global::SharpDX.Matrix _internalResult0;
             oqy(out _internalResult0, inWorld, inView);
-            SharpDX.Matrix _internalResult1;
+            global::SharpDX.Matrix _internalResult1;
             oqy(out _internalResult1, _internalResult0, inProjection);
-            SharpDX.Matrix _internalResult2;
+            global::SharpDX.Matrix _internalResult2;
             aqG(out _internalResult2, null, _internalResult1);
 
-            SharpDX.Mathematics.Interop.RawVector3 inVector ;
+            global::SharpDX.Mathematics.Interop.RawVector3 inVector ;
             // The exact reverse of the pixel mapping in the projection method. Example: pixel x
             // 400 on an 800-wide viewport gives 0.
             inVector.X = (float)(2.0 * (inSource.X - inViewport.X) / inViewport.Width - 1.0);
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
                                         global::SharpDX.Mathematics.Interop.RawVector3 inPoint,
                                         global::SharpDX.Mathematics.Interop.RawVector3 inNormal  )
         {
-            _result = new SharpDX.Plane(inNormal.X, inNormal.Y, inNormal.Z, -eqA(inPoint, inNormal));
+            _result = new global::SharpDX.Plane(inNormal.X, inNormal.Y, inNormal.Z, -eqA(inPoint, inNormal));
             return _result;
         }
 
@@ -456,8 +456,8 @@ namespace LorlaRel.RENNORIX
                                                                  global::SharpDX.Mathematics.Interop.RawVector3 inStart ,
                                                                  global::SharpDX.Mathematics.Interop.RawVector3 inEnd   )
         {
-            SharpDX.Mathematics.Interop.RawVector3 diff ;
-            SharpDX.Mathematics.Interop.RawVector3 planeNormal;
+            global::SharpDX.Mathematics.Interop.RawVector3 diff ;
+            global::SharpDX.Mathematics.Interop.RawVector3 planeNormal;
 
             planeNormal.X = inPlane.Normal.X;
             planeNormal.Y = inPlane.Normal.Y;
@@ -471,7 +471,7 @@ namespace LorlaRel.RENNORIX
 
             if (LorlaRel.RTL.__Global.Abs(numerator) < 0.0001)
             {
-                _result = new SharpDX.Mathematics.Interop.RawVector3();
+                _result = new global::SharpDX.Mathematics.Interop.RawVector3();
                 return _result;
             }
 
@@ -502,10 +502,10 @@ namespace LorlaRel.RENNORIX
                                 out float out2                                       ,
                                 out float outDistance                                )
         {
-            SharpDX.Mathematics.Interop.RawVector3 inV ;
-            SharpDX.Mathematics.Interop.RawVector3 inU ;
+            global::SharpDX.Mathematics.Interop.RawVector3 inV ;
+            global::SharpDX.Mathematics.Interop.RawVector3 inU ;
 
-            SharpDX.Mathematics.Interop.RawVector3 lpV ;
+            global::SharpDX.Mathematics.Interop.RawVector3 lpV ;
             out1 = 0;
             out2 = 0;
             outDistance = 0;
@@ -517,8 +517,8 @@ namespace LorlaRel.RENNORIX
 
             float areaOP2   ;
 
-            SharpDX.Mathematics.Interop.RawVector3 inT;
-            SharpDX.Mathematics.Interop.RawVector3 qp ;
+            global::SharpDX.Mathematics.Interop.RawVector3 inT;
+            global::SharpDX.Mathematics.Interop.RawVector3 qp ;
 
             // Determinant near zero means the ray is parallel to the triangle plane, or the
             // triangle is degenerate.
@@ -610,7 +610,7 @@ namespace LorlaRel.RENNORIX
             }
             // The temporary bitmap and stream are released here. The texture holds its own copy,
             // so only the texture must be disposed by the caller.
-            SharpDX.Direct3D9.Texture rv = Dq9(inDevice, bitmap);
+            global::SharpDX.Direct3D9.Texture rv = Dq9(inDevice, bitmap);
             bitmap.Dispose(); bitmap = null;
             stream.Dispose(); stream = null;
             return rv;

@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
                                           global::SharpDX.Vector4 inVector       ,
                                           global::SharpDX.Matrix inMatrix         )
         {
-            SharpDX.Vector4 tmp;
+            global::SharpDX.Vector4 tmp;
             tmp.X = inVector.X * inMatrix.M11 + inVector.Y * inMatrix.M12 + inVector.Z * inMatrix.M13 + inVector.W * inMatrix.M14;
             tmp.Y = inVector.X * inMatrix.M21 + inVector.Y * inMatrix.M22 + inVector.Z * inMatrix.M23 + inVector.W * inMatrix.M24;
             tmp.Z = inVector.X * inMatrix.M31 + inVector.Y * inMatrix.M32 + inVector.Z * inMatrix.M33 + inVector.W * inMatrix.M34;
@@ -191,8 +191,8 @@ namespace LorlaRel.RENNORIX
                                 out float out2                                   ,
                                 out float outDistance                            )
         {
-            SharpDX.Matrix mat2    ;
-            SharpDX.Vector4 vec     ;
+            global::SharpDX.Matrix mat2    ;
+            global::SharpDX.Vector4 vec     ;
             bool rv = false;
             out1 = 0;
             out2 = 0;
@@ -238,7 +238,7 @@ namespace LorlaRel.RENNORIX
                                             float inY,
                                             float inZ )
         {
-            SharpDX.Vector3 rv = new SharpDX.Vector3(inX, inY, inZ);
+            global::SharpDX.Vector3 rv = new global::SharpDX.Vector3(inX, inY, inZ);
 
             return rv;
         }
@@ -246,7 +246,7 @@ namespace LorlaRel.RENNORIX
                                                                  float inY,
                                                                  float inZ )
         {
-            SharpDX.Mathematics.Interop.RawVector3 rv;
+            global::SharpDX.Mathematics.Interop.RawVector3 rv;
             rv.X = inX;
             rv.Y = inY;
             rv.Z = inZ;
@@ -262,19 +262,19 @@ namespace LorlaRel.RENNORIX
                                              global::SharpDX.Direct3D9.Device inDevice,
                                              DRAROVEL_Material inMaterial)
         {
-            SharpDX.DataRectangle lr;
-            SharpDX.Rectangle lockRect;
+            global::SharpDX.DataRectangle lr;
+            global::SharpDX.Rectangle lockRect;
 
-            SharpDX.Direct3D9.Texture rv;
+            global::SharpDX.Direct3D9.Texture rv;
 
             if ((inDevice == null) || (inMaterial.Width > wSm) || (inMaterial.Height > wSm)) return null;
 
             if(IDirect3DDevice9Extender.CreateTexture(inDevice, inMaterial.Width, inMaterial.Height, 0,
-                                SharpDX.Direct3D9.Usage.AutoGenerateMipMap, SharpDX.Direct3D9.Format.A8R8G8B8, SharpDX.Direct3D9.Pool.Managed,
-                                out rv, null) != SharpDX.Result.Ok.Code) return rv;
+                                global::SharpDX.Direct3D9.Usage.AutoGenerateMipMap, global::SharpDX.Direct3D9.Format.A8R8G8B8, global::SharpDX.Direct3D9.Pool.Managed,
+                                out rv, null) != global::SharpDX.Result.Ok.Code) return rv;
 
-            lockRect = new SharpDX.Rectangle(0, 0, inMaterial.Width, inMaterial.Height);
-            if (IDirect3DTexture9Extender.LockRect(rv, 0, out lr, lockRect, SharpDX.Direct3D9.LockFlags.Discard) != SharpDX.Result.Ok.Code) return rv;
+            lockRect = new global::SharpDX.Rectangle(0, 0, inMaterial.Width, inMaterial.Height);
+            if (IDirect3DTexture9Extender.LockRect(rv, 0, out lr, lockRect, global::SharpDX.Direct3D9.LockFlags.Discard) != global::SharpDX.Result.Ok.Code) return rv;
             Marshal.Copy(inMaterial.Buffer, 0, lr.DataPointer, inMaterial.Width * inMaterial.Height * 4);
             IDirect3DTexture9Extender.UnlockRect(rv, 0);
             return rv;

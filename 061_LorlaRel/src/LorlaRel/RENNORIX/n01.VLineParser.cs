@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX {
 			} finally {
 				// Frees the builder after ToString has already produced the returned string.
 				object obj = res;
-				__Global.FreeObject(ref obj);
+				LorlaRel.RTL.__Global.FreeObject(ref obj);
 			}
 		}
 
