@@ -85,7 +85,7 @@ namespace LorlaRel.RENNORIX {
             }
             finally
             {
-                FreeObject( lst );
+                FreeObject( ref lst );
             }
 
             // Templates such as password tokens are resolved through passwordCallBack after the
@@ -341,7 +341,7 @@ namespace LorlaRel.RENNORIX {
                 // was parsed.
                 if ( !IsStringEmpty( strName ) )
                     FTable = strName;
-                FreeObject( tkn );
+                FreeObject( ref tkn );
             }
         }
 
@@ -549,14 +549,14 @@ namespace LorlaRel.RENNORIX {
         /// </summary>
         protected internal override void doDestroy()
         {
-            FreeObject( FSQLParameters );
-            FreeObject( FSQLDialectList );
-            FreeObject( FSQLCommands );
-            FreeObject( oBitmap );
-            FreeObject( oGrid );
-            FreeObject( oResampleCell );
-            FreeObject( oCellRegister );
-            FreeObject( oPasswordList );
+            FreeObject( ref FSQLParameters );
+            FreeObject( ref FSQLDialectList );
+            FreeObject( ref FSQLCommands );
+            FreeObject( ref oBitmap );
+            FreeObject( ref oGrid );
+            FreeObject( ref oResampleCell );
+            FreeObject( ref oCellRegister );
+            FreeObject( ref oPasswordList );
 
             base.doDestroy();
         }
@@ -815,8 +815,8 @@ namespace LorlaRel.RENNORIX {
             }
             finally
             {
-                FreeObject( writer );
-                FreeObject( writer_aliases );
+                FreeObject( ref writer );
+                FreeObject( ref writer_aliases );
             }
         }
         /// <summary>
@@ -956,7 +956,7 @@ namespace LorlaRel.RENNORIX {
                                 }
                                 else
                                 {
-                                    FreeObject( oBitmap );
+                                    FreeObject( ref oBitmap );
                                     oBitmap = new DRAROVEL_Bitmap( CellSize, CellSize );
                                 }
                             }
@@ -1015,7 +1015,7 @@ namespace LorlaRel.RENNORIX {
                     {
                         if ( ( oBitmap.Width != CellSize ) || ( oBitmap.Height != CellSize ) )
                         {
-                            FreeObject( oBitmap );
+                            FreeObject( ref oBitmap );
                             oBitmap = new DRAROVEL_Bitmap( CellSize, CellSize );
                         }
                     }
@@ -1349,7 +1349,7 @@ namespace LorlaRel.RENNORIX {
             }
             finally
             {
-                FreeObject( values );
+                FreeObject( ref values );
             }
 
             if ( FAfterDialectChangeEvent != null )
@@ -1536,7 +1536,7 @@ namespace LorlaRel.RENNORIX {
                 }
                 finally
                 {
-                    FreeObject( obj );
+                    FreeObject( ref obj );
                 }
             }
             else
@@ -2026,7 +2026,7 @@ namespace LorlaRel.RENNORIX {
                     if ( TStreamExtender.Size( blob ) > 0 )
                         sqlTableSetCell( getCmd( N_FIELD_CELL ), blob );
 
-                    FreeObject( blob );
+                    FreeObject( ref blob );
                 }
             }
             finally
@@ -2224,7 +2224,7 @@ namespace LorlaRel.RENNORIX {
             }
             finally
             {
-                FreeObject( b );
+                FreeObject( ref b );
             }
         }
 
@@ -2275,7 +2275,7 @@ namespace LorlaRel.RENNORIX {
             }
             finally
             {
-                FreeObject( b );
+                FreeObject( ref b );
             }
         }
 

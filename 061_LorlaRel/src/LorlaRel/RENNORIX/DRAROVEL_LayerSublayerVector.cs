@@ -20,7 +20,7 @@ namespace LorlaRel.RENNORIX
 			string r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Path;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Path;
 			}
 			else
 			{
@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Path = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Path = _value;
 			}
 			else
 			{
@@ -44,7 +44,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_CSCoordinateSystem r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).CS;
+				r = ((DRAROVEL_Layer)this.ParentLayer).CS;
 			}
 			else
 			{
@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).CS = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).CS = _value;
 			}
 			else
 			{
@@ -154,7 +154,7 @@ namespace LorlaRel.RENNORIX
 			System.IO.Stream r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Stream;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Stream;
 			}
 			else
 			{
@@ -166,7 +166,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Stream = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Stream = _value;
 			}
 			else
 			{
@@ -232,7 +232,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Basemap;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Basemap;
 			}
 			else
 			{
@@ -244,7 +244,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Basemap = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Basemap = _value;
 			}
 			else
 			{
@@ -256,7 +256,7 @@ namespace LorlaRel.RENNORIX
 			string r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).FileInfo;
+				r = ((DRAROVEL_Layer)this.ParentLayer).FileInfo;
 			}
 			else
 			{
@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX
 			string r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Comments;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Comments;
 			}
 			else
 			{
@@ -281,7 +281,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Comments = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Comments = _value;
 			}
 			else
 			{
@@ -293,7 +293,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).IsLocked;
+				r = ((DRAROVEL_Layer)this.ParentLayer).IsLocked;
 			}
 			else
 			{
@@ -306,7 +306,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).IsOpened;
+				r = ((DRAROVEL_Layer)this.ParentLayer).IsOpened;
 			}
 			else
 			{
@@ -319,7 +319,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).DirectMode;
+				r = ((DRAROVEL_Layer)this.ParentLayer).DirectMode;
 			}
 			else
 			{
@@ -332,7 +332,7 @@ namespace LorlaRel.RENNORIX
 			System.DateTime r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Age;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Age;
 			}
 			else
 			{
@@ -345,7 +345,7 @@ namespace LorlaRel.RENNORIX
 			int r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).SubType;
+				r = ((DRAROVEL_Layer)this.ParentLayer).SubType;
 			}
 			else
 			{
@@ -367,7 +367,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Viewer = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Viewer = _value;
 			}
 			base.fset_Viewer((DRAROVEL_ViewerRef)(_value));
 		}
@@ -376,7 +376,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ConfigAbstract r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).ConfigFile;
+				r = ((DRAROVEL_Layer)this.ParentLayer).ConfigFile;
 			}
 			else
 			{
@@ -389,7 +389,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Extent r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Extent;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Extent;
 			}
 			else
 			{
@@ -407,7 +407,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Extent = __Global.GisMaxExtent(((DRAROVEL_LayerAbstract)(this.ParentLayer)).Extent, (DRAROVEL_Extent)(_value));
+				((DRAROVEL_Layer)(this.ParentLayer)).Extent = __Global.GisMaxExtent(((DRAROVEL_Layer)(this.ParentLayer)).Extent, (DRAROVEL_Extent)(_value));
 			}
 			else
 			{
@@ -419,7 +419,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Extent r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).ProjectedExtent;
+				r = ((DRAROVEL_Layer)this.ParentLayer).ProjectedExtent;
 			}
 			else
 			{
@@ -436,7 +436,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).ProjectedExtent = __Global.GisMaxExtent(((DRAROVEL_LayerAbstract)(this.ParentLayer)).ProjectedExtent, (DRAROVEL_Extent)(_value));
+				((DRAROVEL_Layer)(this.ParentLayer)).ProjectedExtent = __Global.GisMaxExtent(((DRAROVEL_Layer)(this.ParentLayer)).ProjectedExtent, (DRAROVEL_Extent)(_value));
 			}
 			else
 			{
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).HideFromLegend;
+				r = ((DRAROVEL_Layer)this.ParentLayer).HideFromLegend;
 			}
 			else
 			{
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).HideFromLegend = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).HideFromLegend = _value;
 			}
 			else
 			{
@@ -488,7 +488,7 @@ namespace LorlaRel.RENNORIX
 			int r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).ZOrder;
+				r = ((DRAROVEL_Layer)this.ParentLayer).ZOrder;
 			}
 			else
 			{
@@ -500,7 +500,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).ZOrder = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).ZOrder = _value;
 			}
 			else
 			{
@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX
 			int r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).ZOrderEx;
+				r = ((DRAROVEL_Layer)this.ParentLayer).ZOrderEx;
 			}
 			else
 			{
@@ -524,7 +524,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).ZOrderEx = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).ZOrderEx = _value;
 			}
 			else
 			{
@@ -536,7 +536,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).UseConfig;
+				r = ((DRAROVEL_Layer)this.ParentLayer).UseConfig;
 			}
 			else
 			{
@@ -548,7 +548,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).UseConfig = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).UseConfig = _value;
 			}
 			else
 			{
@@ -565,7 +565,7 @@ namespace LorlaRel.RENNORIX
 			string r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Path;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Path;
 			}
 			else
 			{
@@ -577,7 +577,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).ConfigName = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).ConfigName = _value;
 			}
 			else
 			{
@@ -589,7 +589,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).CachedPaint;
+				r = ((DRAROVEL_Layer)this.ParentLayer).CachedPaint;
 			}
 			else
 			{
@@ -601,7 +601,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).CachedPaint = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).CachedPaint = _value;
 			}
 			else
 			{
@@ -613,7 +613,7 @@ namespace LorlaRel.RENNORIX
 			int r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Transparency;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Transparency;
 			}
 			else
 			{
@@ -625,7 +625,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Transparency = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Transparency = _value;
 			}
 			else
 			{
@@ -637,7 +637,7 @@ namespace LorlaRel.RENNORIX
 			int r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Addition;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Addition;
 			}
 			else
 			{
@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Addition = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Addition = _value;
 			}
 			else
 			{
@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
 			LorlaRel.RENNORIX.DRAROVEL_LayerDormantMode r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).DormantMode;
+				r = ((DRAROVEL_Layer)this.ParentLayer).DormantMode;
 			}
 			else
 			{
@@ -673,7 +673,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).DormantMode = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).DormantMode = _value;
 			}
 			else
 			{
@@ -685,7 +685,7 @@ namespace LorlaRel.RENNORIX
 			int r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).CodePage;
+				r = ((DRAROVEL_Layer)this.ParentLayer).CodePage;
 			}
 			else
 			{
@@ -697,7 +697,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).CodePage = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).CodePage = _value;
 			}
 			else
 			{
@@ -733,7 +733,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_MultiUser r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).MultiUserMode;
+				r = ((DRAROVEL_Layer)this.ParentLayer).MultiUserMode;
 			}
 			else
 			{
@@ -745,7 +745,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).MultiUserMode = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).MultiUserMode = _value;
 			}
 			else
 			{
@@ -757,7 +757,7 @@ namespace LorlaRel.RENNORIX
 			bool r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).IsReadOnly;
+				r = ((DRAROVEL_Layer)this.ParentLayer).IsReadOnly;
 			}
 			else
 			{
@@ -775,7 +775,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsSection r;
 			if ((this.ParentLayer != null) && this.useParentParams)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Params;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Params;
 			}
 			else
 			{
@@ -792,7 +792,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if ((this.ParentLayer != null) && this.useParentParams)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Params = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Params = _value;
 			}
 			else
 			{
@@ -808,7 +808,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_ParamsList r;
 			if ((this.ParentLayer != null) && this.useParentParams)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).ParamsList;
+				r = ((DRAROVEL_Layer)this.ParentLayer).ParamsList;
 			}
 			else
 			{
@@ -821,7 +821,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Transform r;
 			if (this.ParentLayer != null)
 			{
-				r = ((DRAROVEL_LayerAbstract)this.ParentLayer).Transform;
+				r = ((DRAROVEL_Layer)this.ParentLayer).Transform;
 			}
 			else
 			{
@@ -833,7 +833,7 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Transform = _value;
+				((DRAROVEL_Layer)(this.ParentLayer)).Transform = _value;
 			}
 			else
 			{
@@ -970,42 +970,42 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Open();
+				((DRAROVEL_Layer)(this.ParentLayer)).Open();
 			}
 		}
 		public override void Move(int _step)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Move((int)(_step));
+				((DRAROVEL_Layer)(this.ParentLayer)).Move((int)(_step));
 			}
 		}
 		public override void MoveEx(int _step)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).MoveEx((int)(_step));
+				((DRAROVEL_Layer)(this.ParentLayer)).MoveEx((int)(_step));
 			}
 		}
 		public override void ReadConfig()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).ReadConfig();
+				((DRAROVEL_Layer)(this.ParentLayer)).ReadConfig();
 			}
 		}
 		public override void RereadConfig()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).RereadConfig();
+				((DRAROVEL_Layer)(this.ParentLayer)).RereadConfig();
 			}
 		}
 		public override void WriteConfig()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).WriteConfig();
+				((DRAROVEL_Layer)(this.ParentLayer)).WriteConfig();
 			}
 		}
 		public override void BindSqlQueryInternal(DRAROVEL_SqlQuery _sqlquery)
@@ -1024,7 +1024,7 @@ namespace LorlaRel.RENNORIX
 			bool result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).DrawEx(_extent);
+				result = ((DRAROVEL_Layer)this.ParentLayer).DrawEx(_extent);
 			}
 			else
 			{
@@ -1043,14 +1043,14 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).SaveData();
+				((DRAROVEL_Layer)(this.ParentLayer)).SaveData();
 			}
 		}
 		public override void SaveAll()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).SaveAll();
+				((DRAROVEL_Layer)(this.ParentLayer)).SaveAll();
 			}
 		}
 		/// <summary>
@@ -1061,7 +1061,7 @@ namespace LorlaRel.RENNORIX
 			bool result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).MustSave();
+				result = ((DRAROVEL_Layer)this.ParentLayer).MustSave();
 			}
 			else
 			{
@@ -1073,28 +1073,28 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).RecalcExtent();
+				((DRAROVEL_Layer)(this.ParentLayer)).RecalcExtent();
 			}
 		}
 		public override void RecalcProjectedExtent()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).RecalcProjectedExtent();
+				((DRAROVEL_Layer)(this.ParentLayer)).RecalcProjectedExtent();
 			}
 		}
 		public override void Lock()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Lock();
+				((DRAROVEL_Layer)(this.ParentLayer)).Lock();
 			}
 		}
 		public override void Unlock()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Unlock();
+				((DRAROVEL_Layer)(this.ParentLayer)).Unlock();
 			}
 		}
 		/// <summary>
@@ -1105,28 +1105,28 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Project_Ref(ref _ptg);
+				((DRAROVEL_Layer)(this.ParentLayer)).Project_Ref(ref _ptg);
 			}
 		}
 		public override void Unproject_Ref(ref DRAROVEL_Point _ptg)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Unproject_Ref(ref _ptg);
+				((DRAROVEL_Layer)(this.ParentLayer)).Unproject_Ref(ref _ptg);
 			}
 		}
 		public override void Project3D_Ref(ref DRAROVEL_Point3D _ptg)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Project3D_Ref(ref _ptg);
+				((DRAROVEL_Layer)(this.ParentLayer)).Project3D_Ref(ref _ptg);
 			}
 		}
 		public override void Unproject3D_Ref(ref DRAROVEL_Point3D _ptg)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Unproject3D_Ref(ref _ptg);
+				((DRAROVEL_Layer)(this.ParentLayer)).Unproject3D_Ref(ref _ptg);
 			}
 		}
 		/// <summary>
@@ -1138,7 +1138,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Point result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).Project(_ptg);
+				result = ((DRAROVEL_Layer)this.ParentLayer).Project(_ptg);
 			}
 			else
 			{
@@ -1155,7 +1155,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Point3D result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).Project3D(_ptg);
+				result = ((DRAROVEL_Layer)this.ParentLayer).Project3D(_ptg);
 			}
 			else
 			{
@@ -1171,7 +1171,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Point result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).Unproject(_ptg);
+				result = ((DRAROVEL_Layer)this.ParentLayer).Unproject(_ptg);
 			}
 			else
 			{
@@ -1187,7 +1187,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Point3D result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).Unproject3D(_ptg);
+				result = ((DRAROVEL_Layer)this.ParentLayer).Unproject3D(_ptg);
 			}
 			else
 			{
@@ -1199,14 +1199,14 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Alive();
+				((DRAROVEL_Layer)(this.ParentLayer)).Alive();
 			}
 		}
 		public override void Dormant()
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).Dormant();
+				((DRAROVEL_Layer)(this.ParentLayer)).Dormant();
 			}
 		}
 		/// <summary>
@@ -1217,7 +1217,7 @@ namespace LorlaRel.RENNORIX
 			bool result;
 			if (this.ParentLayer != null)
 			{
-				result = ((DRAROVEL_LayerAbstract)this.ParentLayer).PreRecognize((string)(_path), ref _new_path);
+				result = ((DRAROVEL_Layer)this.ParentLayer).PreRecognize((string)(_path), ref _new_path);
 			}
 			else
 			{
@@ -1233,21 +1233,21 @@ namespace LorlaRel.RENNORIX
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).SetCSByWKT((System.String)(_wkt));
+				((DRAROVEL_Layer)(this.ParentLayer)).SetCSByWKT((System.String)(_wkt));
 			}
 		}
 		public override void SetCSByEPSG(int _epsg)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).SetCSByEPSG((int)(_epsg));
+				((DRAROVEL_Layer)(this.ParentLayer)).SetCSByEPSG((int)(_epsg));
 			}
 		}
 		public override void SetCSByWKTFile(System.String _path)
 		{
 			if (this.ParentLayer != null)
 			{
-				((DRAROVEL_LayerAbstract)(this.ParentLayer)).SetCSByWKTFile((System.String)(_path));
+				((DRAROVEL_Layer)(this.ParentLayer)).SetCSByWKTFile((System.String)(_path));
 			}
 		}
 		public bool UseParentParams

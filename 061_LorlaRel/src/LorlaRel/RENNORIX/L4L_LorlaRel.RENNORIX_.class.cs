@@ -322,7 +322,7 @@ namespace LorlaRel.RENNORIX
              if ( !IsStringEmpty(str) )
 	          switch ( FFormula )
              {
-                  case DRAROVEL_FieldValueCheckFormula.MatchCase:
+                  case DRAROVEL_FieldValueCheckFormula.Regex:
                      {
 			                  // The content is wrapped in ^ and $, so the pattern must match the
 			                  // whole text. The regex is built on every call. An invalid pattern
@@ -331,56 +331,56 @@ namespace LorlaRel.RENNORIX
                            result = r.IsMatch(str);
                   }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.MatchFunction:
+                  case DRAROVEL_FieldValueCheckFormula.Expression:
                   {
                      // With no callback, the check passes.
                      if ( FCallback != null )
                           result = FCallback(str);
                   }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextEqual :
+                  case DRAROVEL_FieldValueCheckFormula.StringEQ :
                     // Text comparisons are ordinal, by character code. Example: "Z" sorts before
                     // "a".
                     result = ( string.CompareOrdinal( str, FContent ) == 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextNotEqual :
+                  case DRAROVEL_FieldValueCheckFormula.StringNE :
                     result = ( string.CompareOrdinal( str, FContent ) != 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextLess :
+                  case DRAROVEL_FieldValueCheckFormula.StringLT :
                     result = ( string.CompareOrdinal( str, FContent ) < 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextLessEqual :
+                  case DRAROVEL_FieldValueCheckFormula.StringLE :
                     result = ( string.CompareOrdinal( str, FContent ) <= 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextGreater :
+                  case DRAROVEL_FieldValueCheckFormula.StringGT :
                     result = ( string.CompareOrdinal( str, FContent) > 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextGreaterEqual :
+                  case DRAROVEL_FieldValueCheckFormula.StringGE :
                     result = ( string.CompareOrdinal( str, FContent ) >= 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextEqualIgnoreCase :
+                  case DRAROVEL_FieldValueCheckFormula.TextEQ :
                     // These cases use CompareText for the case-insensitive forms of the same six
                     // relations.
                     result = ( CompareText( str, FContent ) == 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextNotEqualIgnoreCase :
+                  case DRAROVEL_FieldValueCheckFormula.TextNE :
                     result = ( CompareText( str, FContent ) != 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextLessIgnoreCase :
+                  case DRAROVEL_FieldValueCheckFormula.TextLT :
                     result = ( CompareText( str, FContent ) < 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextLessEqualIgnoreCase :
+                  case DRAROVEL_FieldValueCheckFormula.TextLE :
                     result = ( CompareText( str, FContent ) <= 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextGreaterIgnoreCase :
+                  case DRAROVEL_FieldValueCheckFormula.TextGT :
                     result = ( CompareText( str, FContent ) > 0 ) ? true : false ;
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.TextGreaterEqualIgnoreCase :
+                  case DRAROVEL_FieldValueCheckFormula.TextGE :
                     result = ( CompareText( str, FContent ) >= 0 ) ? true : false ;
                   break ;
                   // This case only tests that StrToFloat accepts the text; the parsed number is
                   // discarded.
-                  case DRAROVEL_FieldValueCheckFormula.CanConvertToFloat :
+                  case DRAROVEL_FieldValueCheckFormula.NumberRequired :
                      try
                      {
                         StrToFloat( str );
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                      }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.NumericEqual :
+                  case DRAROVEL_FieldValueCheckFormula.NumberEQ :
                     // Any parse failure of either the value or FContent makes the numeric check
                     // fail rather than throw.
                     try
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                     }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.NumericNotEqual :
+                  case DRAROVEL_FieldValueCheckFormula.NumberNE :
                      try
                      {
                         dist1   = StrToFloat( str );
@@ -418,7 +418,7 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                      }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.NumericLess :
+                  case DRAROVEL_FieldValueCheckFormula.NumberLT :
                      try
                      {
                         dist1   = StrToFloat( str );
@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                      }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.NumericLessEqual :
+                  case DRAROVEL_FieldValueCheckFormula.NumberLE :
                      try
                      {
                         dist1   = StrToFloat( str );
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                      }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.NumericGreater :
+                  case DRAROVEL_FieldValueCheckFormula.NumberGT :
                     
                     try
                     {
@@ -455,7 +455,7 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                     }
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.NumericGreaterEqual :
+                  case DRAROVEL_FieldValueCheckFormula.NumberGE :
                      try
                      {
                         dist1   = StrToFloat( str );
@@ -467,35 +467,25 @@ namespace LorlaRel.RENNORIX
                         result = false ;
                      }	                         
                   break ;
-                  // The date, alias, value and geometry formulas have empty cases, so they always
+                  // The date formulas have empty cases, and the list formulas and DateRequired none, so they always
                   // pass here.
-                  case DRAROVEL_FieldValueCheckFormula.DateTimeEqual :
+                  case DRAROVEL_FieldValueCheckFormula.DateEQ :
                      // do nothing
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.DateTimeNotEqual :
+                  case DRAROVEL_FieldValueCheckFormula.DateNE :
                      // do nothing
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.DateTimeLess :
+                  case DRAROVEL_FieldValueCheckFormula.DateLT :
                      // do nothing
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.DateTimeLessEqual :
+                  case DRAROVEL_FieldValueCheckFormula.DateLE :
                      // do nothing
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.DateTimeGreater :
+                  case DRAROVEL_FieldValueCheckFormula.DateGT :
                      // do nothing
                   break ;
-                  case DRAROVEL_FieldValueCheckFormula.DateTimeGreaterEqual :
+                  case DRAROVEL_FieldValueCheckFormula.DateGE :
                      // do nothing
-                  break ;
-                  case DRAROVEL_FieldValueCheckFormula.MatchAlias :
-                  break ;
-                  case DRAROVEL_FieldValueCheckFormula.MatchValue :
-                  break ;
-                  case DRAROVEL_FieldValueCheckFormula.GeometryAvoidSelfIntersecting :
-                  break ;
-                  case DRAROVEL_FieldValueCheckFormula.GeometryAvoidSensitiveAreas :
-                  break ;
-                  case DRAROVEL_FieldValueCheckFormula.GeometryMustBeInsideSensitiveArea :
                   break ;
              }
           }
