@@ -1066,7 +1066,7 @@ namespace LorlaRel.RENNORIX
 
 			o = null ;
 			inst = new ReprojectContext() ;
-			inst.owner = this ;
+			inst.shape = this ;
 			inst.f = _factor ;
 			// A negative factor is clamped to 0. f1 is the factor plus one, for example 3 gives 4.
 			if (inst.f < 0) {
@@ -1110,7 +1110,7 @@ namespace LorlaRel.RENNORIX
 								// copied unchanged, since it is too short to smooth as a closed
 								// ring.
 								if (inst.siz <= 3) {
-									smoothCopyPart(ref inst, i);
+									copyPart(ref inst, i);
 								}
 								else {
 									smoothClosedPart(ref inst, i);
@@ -1128,7 +1128,7 @@ namespace LorlaRel.RENNORIX
 								}
 
 								if (inst.siz <= 2) {
-									smoothCopyPart(ref inst, i);
+									copyPart(ref inst, i);
 								}
 								else {
 									inst.p0 = GetPoint3D(i, 0);

@@ -9,6 +9,15 @@ namespace LorlaRel.RENNORIX
 		internal bool FLockChanged ;
 
 		/// <summary>
+		/// Bearing of the vector (_dx, _dy), clockwise from the Y axis: sin of it goes to X and cos to Y,
+		/// as the point is placed from it.
+		/// </summary>
+		private static double calcBearing ( double _dx , double _dy )
+		{
+			return System . Math . Atan2 ( _dx , _dy ) ;
+		}
+
+		/// <summary>
 		/// Maps a virtual field id to a computed attribute. An empty shape yields 0 for coordinate,
 		/// extent, Z/M and centroid values. An unknown id returns the unassigned value. When _cs is
 		/// true, area and length come from AreaCS/LengthCS instead of Area/Length.

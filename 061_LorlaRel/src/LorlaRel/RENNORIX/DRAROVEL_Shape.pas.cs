@@ -328,7 +328,7 @@ namespace LorlaRel.RENNORIX
               ctx.res.Append(LorlaRel.RTL.__Global.Format( ( "%"  )   + ( _fmt  )  , new Object[]{( _value as string  )  }  )  ) ;
               break ;
             case LorlaRel.RTL.__Global.varDate :
-              LorlaRel.RTL.__Global.DateTimeToString( out _date , _fmt ,LorlaRel.RTL.__Global.VarToDateTime( _value)) ;
+              _date = LorlaRel.RTL.__Global.DateTimeToString( _fmt ,LorlaRel.RTL.__Global.VarToDateTime( _value)) ;
               ctx.res.Append( _date  ) ;
               break ;
             case LorlaRel.RTL.__Global.varString :

@@ -44,7 +44,7 @@ namespace LorlaRel.RENNORIX
         result = new DRAROVEL_ShapeMultiPatch(null, null, false, p.Uid, p.Layer)
         ;
         p.copyMappedFields(this, result);
-        p._copy_level(this, result);
+        p.copyParams(this, result);
         __Global.__GisFastCastShStd(this, result as DRAROVEL_ShapeMultiPatch);
         if (_lockInternal2)
           result.Lock(DRAROVEL_Lock.Internal2);
@@ -77,8 +77,8 @@ namespace LorlaRel.RENNORIX
       }
       _L.res = new DRAROVEL_ShapeMultiPatch(null, null, false, p.Uid, p.Layer)
       ;
-      p._copy_fields(this, _L.res);
-      p._copy_level(this, _L.res);
+      p.copyMappedFields(this, _L.res);
+      p.copyParams(this, _L.res);
       __Global.__GisFastCastShStd(this, _L.res as DRAROVEL_ShapeMultiPatch);
       if (_lockInternal2)
         _L.res.Lock(DRAROVEL_Lock.Internal2);
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX
         result = new DRAROVEL_ShapeMultiPatch(null, null, false, p.Uid, p.Layer, p.Dimension)
         ;
         p.copyMappedFields(this, result);
-        p._copy_level(this, result);
+        p.copyParams(this, result);
         __Global.__GisFastCastShStd(this, result as DRAROVEL_ShapeMultiPatch);
         if (_lockInternal2)
           result.Lock(DRAROVEL_Lock.Internal2);
@@ -215,8 +215,8 @@ namespace LorlaRel.RENNORIX
       }
       _L.res = new DRAROVEL_ShapeMultiPatch(null, null, false, p.Uid, p.Layer, p.Dimension)
       ;
-      p._copy_fields(this, _L.res);
-      p._copy_level(this, _L.res);
+      p.copyMappedFields(this, _L.res);
+      p.copyParams(this, _L.res);
       __Global.__GisFastCastShStd(this, _L.res as DRAROVEL_ShapeMultiPatch);
       if (_lockInternal2)
         _L.res.Lock(DRAROVEL_Lock.Internal2);

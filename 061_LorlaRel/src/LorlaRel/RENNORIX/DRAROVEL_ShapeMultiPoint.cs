@@ -326,7 +326,7 @@ namespace LorlaRel.RENNORIX
           else
           {
             makeEditable() ;
-            ensureLock()   ;
+            ensureCapacity()   ;
             FIsFixed = false   ;
 
             var ptg_ = _ptg ;
@@ -352,7 +352,7 @@ namespace LorlaRel.RENNORIX
             FParts.Inc( 32 ) ; // increase the number of points
 
             FIsEmpty = false   ;
-            invokeClearCache( true ) ;
+            setModified( true ) ;
 
           }
         }
@@ -363,7 +363,7 @@ namespace LorlaRel.RENNORIX
           if( FShape3D )
           {
             makeEditable()   ;
-            ensureLock()     ;
+            ensureCapacity()     ;
             FIsFixed = false   ;
 
             var ptg_ = _ptg ;
@@ -396,7 +396,7 @@ namespace LorlaRel.RENNORIX
 
             FParts.Inc( 32 ) ; // increase the number of points
             FIsEmpty = false    ;
-            invokeClearCache( true ) ;
+            setModified( true ) ;
           }
           else
           {
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX
           // is kept, and calling AddPart again adds no new part.
           if ( IsEmpty )
           {
-            ensureLock()   ;
+            ensureCapacity()   ;
 
             // reset
             FParts.WriteInt32( 32, 0 ) ; // number of points
@@ -425,7 +425,7 @@ namespace LorlaRel.RENNORIX
             FParts.WriteDouble( 24, 0 ) ; // extent hi y
           }
 
-          invokeClearCache( true ) ;
+          setModified( true ) ;
         }
 
         /// <inheritdoc/>
@@ -927,7 +927,7 @@ namespace LorlaRel.RENNORIX
 
             FIsEmpty = false   ;
 
-            invokeClearCache( true ) ;
+            setModified( true ) ;
           }
         }
 
@@ -969,7 +969,7 @@ namespace LorlaRel.RENNORIX
               }
 
               FIsEmpty = false    ;
-              invokeClearCache( true ) ;
+              setModified( true ) ;
           }
           else
           {
