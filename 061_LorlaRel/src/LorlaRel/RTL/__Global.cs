@@ -1122,11 +1122,42 @@ namespace LorlaRel.RTL
                 g.Clear(Color.Transparent);
         }
 
-        /// <summary>Draws a transparent bitmap into the rectangle.</summary>
-        public static void DrawRendererTransparentBitmap(Graphics _graphics, Bitmap _bitmap, Rectangle _rect)
+        /// <summary>
+        /// Draws a bitmap at the origin of the graphics, with the given opacity in percent (100 is
+        /// opaque).
+        /// </summary>
+        public static void DrawRendererTransparentBitmap(Graphics _graphics, Bitmap _bitmap, int _transparency)
         {
-            if (_graphics != null && _bitmap != null)
-                _graphics.DrawImage(_bitmap, _rect);
+            if (_graphics == null || _bitmap == null)
+                return;
+            DrawRendererTransparentBitmap(_graphics, _bitmap,
+                new RectangleF(0, 0, _bitmap.Width, _bitmap.Height),
+                new RectangleF(0, 0, _bitmap.Width, _bitmap.Height),
+                _transparency);
+        }
+
+        /// <summary>
+        /// Draws the source part of a bitmap into the destination rectangle, with the given opacity
+        /// in percent (100 is opaque).
+        /// </summary>
+        public static void DrawRendererTransparentBitmap(Graphics _graphics, Bitmap _bitmap, RectangleF _dest, RectangleF _src, int _transparency)
+        {
+            if (_graphics == null || _bitmap == null)
+                return;
+            if (_transparency >= 100)
+            {
+                _graphics.DrawImage(_bitmap, _dest, _src, GraphicsUnit.Pixel);
+                return;
+            }
+            System.Drawing.Imaging.ColorMatrix cm = new System.Drawing.Imaging.ColorMatrix();
+            cm.Matrix33 = Math.Max(0, _transparency) / 100f;
+            using (System.Drawing.Imaging.ImageAttributes ia = new System.Drawing.Imaging.ImageAttributes())
+            {
+                ia.SetColorMatrix(cm);
+                _graphics.DrawImage(_bitmap,
+                    new PointF[] { new PointF(_dest.Left, _dest.Top), new PointF(_dest.Right, _dest.Top), new PointF(_dest.Left, _dest.Bottom) },
+                    _src, GraphicsUnit.Pixel, ia);
+            }
         }
 
         #endregion

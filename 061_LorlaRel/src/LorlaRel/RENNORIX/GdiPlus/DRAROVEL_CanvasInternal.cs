@@ -9,64 +9,64 @@ public class DRAROVEL_CanvasInternal : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	internal bool ownsGraphics;
 	internal void initObjects()
 	{
-		pen = new DRAROVEL_Pen();
-		brush = new DRAROVEL_Brush();
-		font = new DRAROVEL_Font();
-		auxObject1 = new Internal.OPt();
-		auxObject2 = new Internal.BP0();
-		// Must run after graphics is assigned: the helper is sized from the horizontal DPI rounded
-		// to a whole number, so every constructor sets graphics before calling initObjects.
-		dpiObject = new Internal.QPX((int)LorlaRel.RTL.__Global.TruncS(System.Math.Round((double)graphics.DpiX, 0)));
-		clipRegion = null;
-		transform = null;
-		// Starts fully opaque; clipping and transform start unset.
-		transparency = 100;
-		settingA = true;
-		settingB = true;
+		m_pen = new DRAROVEL_Pen();
+		m_brush = new DRAROVEL_Brush();
+		m_font = new DRAROVEL_Font();
+		m_penobject = new T_Pen();
+		m_brushobject = new T_Brush();
+		// Must run after m_graphics is assigned: the font object takes the horizontal DPI rounded
+		// to a whole number, so every constructor sets m_graphics before calling initObjects.
+		m_fontobject = new T_Font((int)LorlaRel.RTL.__Global.TruncS(System.Math.Round((double)m_graphics.DpiX, 0)));
+		m_region = null;
+		wasTM = null;
+		// Starts fully opaque; clipping and the saved transform start unset.
+		m_transparency = 100;
+		m_penused = true;
+		m_brushused = true;
 	}
-	internal System.Drawing.Graphics graphics;
-	internal DRAROVEL_Pen pen;
-	internal DRAROVEL_Brush brush;
-	internal DRAROVEL_Font font;
-	internal object auxObject1;
-	internal object auxObject2;
-	internal object dpiObject;
-	internal System.Drawing.Region clipRegion;
-	internal System.Drawing.Drawing2D.Matrix transform;
-	internal int transparency;
-	internal bool settingA;
-	internal bool settingB;
+	internal System.Drawing.Graphics m_graphics;
+	internal DRAROVEL_Pen m_pen;
+	internal DRAROVEL_Brush m_brush;
+	internal DRAROVEL_Font m_font;
+	internal object m_penobject;
+	internal object m_brushobject;
+	internal object m_fontobject;
+	internal System.Drawing.Region m_region;
+	internal System.Drawing.Drawing2D.Matrix wasTM;
+	internal int m_transparency;
+	internal bool m_penused;
+	internal bool m_brushused;
 	/// <summary>
 	/// Frees owned objects in reverse order of creation, then lets the base class finish.
 	/// </summary>
 	protected override internal void doDestroy()
 	{
 		object tmpObj;
-		tmpObj = dpiObject;
+		tmpObj = m_fontobject;
 		RTL.__Global.FreeObject(ref tmpObj);
-		dpiObject = (object)tmpObj;
-		tmpObj = auxObject2;
+		m_fontobject = (object)tmpObj;
+		tmpObj = m_brushobject;
 		RTL.__Global.FreeObject(ref tmpObj);
-		auxObject2 = (object)tmpObj;
-		tmpObj = auxObject1;
+		m_brushobject = (object)tmpObj;
+		tmpObj = m_penobject;
 		RTL.__Global.FreeObject(ref tmpObj);
-		auxObject1 = (object)tmpObj;
-		tmpObj = font;
+		m_penobject = (object)tmpObj;
+		tmpObj = m_font;
 		RTL.__Global.FreeObject(ref tmpObj);
-		font = (DRAROVEL_Font)tmpObj;
-		tmpObj = brush;
+		m_font = (DRAROVEL_Font)tmpObj;
+		tmpObj = m_brush;
 		RTL.__Global.FreeObject(ref tmpObj);
-		brush = (DRAROVEL_Brush)tmpObj;
-		tmpObj = pen;
+		m_brush = (DRAROVEL_Brush)tmpObj;
+		tmpObj = m_pen;
 		RTL.__Global.FreeObject(ref tmpObj);
-		pen = (DRAROVEL_Pen)tmpObj;
+		m_pen = (DRAROVEL_Pen)tmpObj;
 		// Graphics passed in by the caller stays theirs; only the one made from the image in the
 		// second constructor is freed here.
 		if (ownsGraphics)
 		{
-			tmpObj = graphics;
+			tmpObj = m_graphics;
 			RTL.__Global.FreeObject(ref tmpObj);
-			graphics = (System.Drawing.Graphics)tmpObj;
+			m_graphics = (System.Drawing.Graphics)tmpObj;
 		}
 		// The image is only dropped, never freed, since the caller still owns it.
 		basemap = null;
@@ -76,7 +76,7 @@ public class DRAROVEL_CanvasInternal : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		global::Internal.cc6.VTki();
 		basemap = null;
-		graphics = _canvas;
+		m_graphics = _canvas;
 		ownsGraphics = false;
 		initObjects();
 	}
@@ -84,7 +84,7 @@ public class DRAROVEL_CanvasInternal : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		global::Internal.cc6.VTki();
 		basemap = _basemap;
-		graphics = System.Drawing.Graphics.FromImage(basemap);
+		m_graphics = System.Drawing.Graphics.FromImage(basemap);
 		ownsGraphics = true;
 		initObjects();
 	}

@@ -478,40 +478,40 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             // The pen object is created on first use and then reconfigured on every call, so each
             // draw must set every pen property it relies on.
             if (_canvas.m_penobject is null) {
-              _canvas.m_penobject = new Internal.GdiPlusPen();
+              _canvas.m_penobject = new T_Pen();
             }
 
             // A width of 0 always gives a Clear pen, whatever style is asked for.
             if (_width == 0) {
-              (_canvas.m_penobject as  Internal.GdiPlusPen).Style = DRAROVEL_PenStyle.Clear;
+              (_canvas.m_penobject as  T_Pen).Style = DRAROVEL_PenStyle.Clear;
             } else {
-              (_canvas.m_penobject as  Internal.GdiPlusPen).Style = _style;
+              (_canvas.m_penobject as  T_Pen).Style = _style;
             }
 
             // A non-empty bitmap takes precedence over the pattern.
             if (!DRAROVEL_Bitmap.IsNilOrEmpty(_bitmap)) {
-              (_canvas.m_penobject as Internal.GdiPlusPen).Bitmap = _bitmap;
+              (_canvas.m_penobject as T_Pen).Bitmap = _bitmap;
             }
             else {
-              (_canvas.m_penobject as  Internal.GdiPlusPen).Bitmap = null;
-              (_canvas.m_penobject as Internal.GdiPlusPen).
-                SetBrush(_pattern);
+              (_canvas.m_penobject as  T_Pen).Bitmap = null;
+              (_canvas.m_penobject as T_Pen).
+                Pattern = _pattern;
             }
 
-            (_canvas.m_penobject as  Internal.GdiPlusPen).Width = _width;
+            (_canvas.m_penobject as  T_Pen).Width = _width;
 
             // A colour equal to DRAROVEL_Color.RenderColor by ARGB becomes DRAROVEL_Color.None.
             if (   _color.ARGB == DRAROVEL_Color.RenderColor.ARGB ) {
-              (_canvas.m_penobject as Internal.GdiPlusPen).Color = DRAROVEL_Color.None;
+              (_canvas.m_penobject as T_Pen).Color = DRAROVEL_Color.None;
             } else
-              (_canvas.m_penobject as Internal.GdiPlusPen).Color = _color;
+              (_canvas.m_penobject as T_Pen).Color = _color;
 
-            (_canvas.m_penobject as  Internal.GdiPlusPen).SetCap(_cap);
-            (_canvas.m_penobject as  Internal.GdiPlusPen).SetJoin(_join);
-            (_canvas.m_penobject as  Internal.GdiPlusPen).SetDash(_dash);
+            (_canvas.m_penobject as  T_Pen).LineCap = _cap;
+            (_canvas.m_penobject as  T_Pen).LineJoin = _join;
+            (_canvas.m_penobject as  T_Pen).SetDash(_dash);
             (_canvas.m_penobject as
-              Internal.GdiPlusPen).SetMappingOffset(getOffset());
-            (_canvas.m_penobject as  Internal.GdiPlusPen).PPI = PPI;
+              T_Pen).BitmapOrigin = getOffset();
+            (_canvas.m_penobject as  T_Pen).PPI = PPI;
           }
 
           /// <summary>
@@ -526,24 +526,24 @@ namespace LorlaRel.RENNORIX.GdiPlus {
               DRAROVEL_BrushStyle        _pattern
           ) {
             if (!DRAROVEL_Bitmap.IsNilOrEmpty(_bitmap)) {
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Bitmap = _bitmap;
+              (_canvas.m_brushobject as T_Brush).Bitmap = _bitmap;
               (_canvas.m_brushobject as
-                Internal.GdiPlusBrush).Style = DRAROVEL_BrushStyle.Solid;
+                T_Brush).Style = DRAROVEL_BrushStyle.Solid;
             }
             else {
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Bitmap = null;
+              (_canvas.m_brushobject as T_Brush).Bitmap = null;
               (_canvas.m_brushobject as
-                Internal.GdiPlusBrush).Style = _pattern;
+                T_Brush).Style = _pattern;
             }
 
             if (   _color.ARGB == DRAROVEL_Color.RenderColor.ARGB ) {
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Color = DRAROVEL_Color.None;
+              (_canvas.m_brushobject as T_Brush).Color = DRAROVEL_Color.None;
             } else
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Color = _color;
+              (_canvas.m_brushobject as T_Brush).Color = _color;
 
             (_canvas.m_brushobject as
-              Internal.GdiPlusBrush).SetMappingOffset(getOffset());
-            (_canvas.m_brushobject as Internal.GdiPlusBrush).PPI = PPI;
+              T_Brush).BitmapOrigin = getOffset();
+            (_canvas.m_brushobject as T_Brush).PPI = PPI;
           }
 
           /// <summary>
@@ -568,14 +568,14 @@ namespace LorlaRel.RENNORIX.GdiPlus {
               style = style | DRAROVEL_FontStyle.StrikeOut ;
 
             if(_canvas.m_fontobject is null)
-              _canvas.m_fontobject = new Internal.GdiPlusFont() ;
+              _canvas.m_fontobject = new T_Font() ;
 
-            (_canvas.m_fontobject as Internal.GdiPlusFont).Name = _name;
-            (_canvas.m_fontobject as Internal.GdiPlusFont).Size =
+            (_canvas.m_fontobject as T_Font).Name = _name;
+            (_canvas.m_fontobject as T_Font).Size =
                 (int)LorlaRel.RTL.__Global.Max( 1L, LorlaRel.RTL.__Global.RoundS(
                   (double)( _size * PPI )/(double)_canvas.m_graphics.DpiX * FontScale/100.0 ));
-            (_canvas.m_fontobject as Internal.GdiPlusFont).Style = style;
-            (_canvas.m_fontobject as Internal.GdiPlusFont).Color = _color;
+            (_canvas.m_fontobject as T_Font).Style = style;
+            (_canvas.m_fontobject as T_Font).Color = _color;
           }
 
           internal void drawRect(
@@ -608,8 +608,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (_canvas.m_brushused  ) {
               brush = (_canvas.m_brushobject as
-                     Internal.GdiPlusBrush).GetBrush(
-                                      line_pen as Internal.GDIPenObject
+                     T_Brush).SelectBrush(
+                                      line_pen as T_BrushCache
                                      ) ;
               if (brush is not null) {
                 _canvas.m_graphics.FillRectangle(
@@ -622,7 +622,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (_canvas.m_penused  )  {
               pen = (_canvas.m_penobject as
-                  Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+                  T_Pen).SelectPen(line_pen as T_BrushCache);
               if (pen is not null) {
                 if (   (width == 0)
                         && (height == 0)
@@ -673,7 +673,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             if (_canvas.m_brushused  ) {
               System.Drawing.Brush brush =
                 (_canvas.m_brushobject as
-                  Internal.GdiPlusBrush).GetBrush(line_pen as Internal.GDIPenObject) ;
+                  T_Brush).SelectBrush(line_pen as T_BrushCache) ;
               if (brush is not null) {
                 _canvas.m_graphics.FillEllipse(
                   brush,
@@ -684,7 +684,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             }
             if (_canvas.m_penused  )  {
               pen = (_canvas.m_penobject as
-                Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+                T_Pen).SelectPen(line_pen as T_BrushCache);
               if (pen is not null) {
                 _canvas.m_graphics.DrawEllipse(
                        pen,
@@ -711,8 +711,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (canvas.m_brushused  ) {
               brush =
-                (canvas.m_brushobject as Internal.GdiPlusBrush).GetBrush(
-                  line_pen as Internal.GDIPenObject
+                (canvas.m_brushobject as T_Brush).SelectBrush(
+                  line_pen as T_BrushCache
                 );
               if (brush is not null) {
                 canvas.m_graphics.FillPolygon(brush, _points) ;
@@ -721,7 +721,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (canvas.m_penused  )  {
               pen = ( canvas.m_penobject as
-                 Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+                 T_Pen).SelectPen(line_pen as T_BrushCache);
               if (pen is not null) {
                 canvas.m_graphics.DrawPolygon(pen, _points) ;
               }
@@ -747,8 +747,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (canvas.m_brushused  ) {
               brush =
-                (canvas.m_brushobject as Internal.GdiPlusBrush).GetBrush(
-                  line_pen as Internal.GDIPenObject
+                (canvas.m_brushobject as T_Brush).SelectBrush(
+                  line_pen as T_BrushCache
                 );
               if (brush is not null) {
                 canvas.m_graphics.FillPolygon(brush, pts) ;
@@ -757,7 +757,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (canvas.m_penused  )  {
               pen = ( canvas.m_penobject as
-                 Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+                 T_Pen).SelectPen(line_pen as T_BrushCache);
               if (pen is not null) {
                 canvas.m_graphics.DrawPolygon(pen, pts) ;
               }
@@ -778,8 +778,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (_canvas.m_brushused  ) {
               brush =
-                (_canvas.m_brushobject as Internal.GdiPlusBrush).GetBrush(
-                  line_pen as Internal.GDIPenObject
+                (_canvas.m_brushobject as T_Brush).SelectBrush(
+                  line_pen as T_BrushCache
                 );
               if (brush is not null) {
                 _canvas.m_graphics.FillPolygon(brush, _points) ;
@@ -788,7 +788,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (_canvas.m_penused  )  {
               pen = ( _canvas.m_penobject as
-                 Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+                 T_Pen).SelectPen(line_pen as T_BrushCache);
               if (pen is not null) {
                 _canvas.m_graphics.DrawPolygon(pen, _points) ;
               }
@@ -816,8 +816,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (_canvas.m_brushused  ) {
               brush =
-                (_canvas.m_brushobject as Internal.GdiPlusBrush).GetBrush(
-                  line_pen as Internal.GDIPenObject
+                (_canvas.m_brushobject as T_Brush).SelectBrush(
+                  line_pen as T_BrushCache
                 );
               if (brush is not null) {
                 _canvas.m_graphics.FillPolygon(brush, pts) ;
@@ -826,7 +826,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
             if (_canvas.m_penused  )  {
               pen = ( _canvas.m_penobject as
-                 Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+                 T_Pen).SelectPen(line_pen as T_BrushCache);
               if (pen is not null) {
                 _canvas.m_graphics.DrawPolygon(pen, pts) ;
               }
@@ -851,13 +851,13 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
               // The pen width is saved because the fill pass zeroes it, and the outline stroke in
               // the finally block needs the original width back.
-              var ow = (_canvas.m_penobject as  Internal.GdiPlusPen).Width;
+              var ow = (_canvas.m_penobject as  T_Pen).Width;
 
               try{
               // A Clear brush skips the fill entirely; the per-part outline below is still drawn.
               if ((_canvas.m_brushobject as
-                         Internal.GdiPlusBrush).Style!= DRAROVEL_BrushStyle.Clear) {
-                (_canvas.m_penobject as  Internal.GdiPlusPen).Width = 0;
+                         T_Brush).Style!= DRAROVEL_BrushStyle.Clear) {
+                (_canvas.m_penobject as  T_Pen).Width = 0;
                 P = 0;
                 for( i=0; i<=_count-1; i++ )  P+=_parts[i];
                 P = P + _count - 1;
@@ -881,7 +881,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
               }
               }
               finally {
-                (_canvas.m_penobject as  Internal.GdiPlusPen).Width = ow;
+                (_canvas.m_penobject as  T_Pen).Width = ow;
                 // The outline is stroked part by part with the original width, even after an
                 // exception in the fill pass. drawGDIPolyline returns at once when the canvas pen
                 // is off, and that is how callers suppress this stroke.
@@ -898,12 +898,12 @@ namespace LorlaRel.RENNORIX.GdiPlus {
               int              i, P;
               PointF[] pts = null ;
 
-              var ow = (_canvas.m_penobject as  Internal.GdiPlusPen).Width;
+              var ow = (_canvas.m_penobject as  T_Pen).Width;
 
               try{
               if ((_canvas.m_brushobject as
-                         Internal.GdiPlusBrush).Style!= DRAROVEL_BrushStyle.Clear) {
-                (_canvas.m_penobject as  Internal.GdiPlusPen).Width = 0;
+                         T_Brush).Style!= DRAROVEL_BrushStyle.Clear) {
+                (_canvas.m_penobject as  T_Pen).Width = 0;
                 P = 0;
                 for( i=0; i<=_count-1; i++ )  P+=_parts[i];
                 P = P + _count - 1;
@@ -927,7 +927,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
               }
               }
               finally{
-                (_canvas.m_penobject as  Internal.GdiPlusPen).Width = ow;
+                (_canvas.m_penobject as  T_Pen).Width = ow;
                 drawGDIPolyline(_points, _parts, _count, _canvas);
               }
           }
@@ -943,7 +943,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             PointF[] pts = null ;
             float offset ;
 
-            pen = (_canvas.m_penobject as Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+            pen = (_canvas.m_penobject as T_Pen).SelectPen(line_pen as T_BrushCache);
             if (pen is not null) {
               // An even pen width shifts the points by half a pixel and an odd width does not, so
               // the line's edges fall on pixel boundaries. A 2 px line at y 5 is drawn at 5.5.
@@ -985,12 +985,12 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             // colour. This path overwrites the canvas brush's bitmap, colour and style, so later
             // fills must set the brush again.
             if ((_count == 2) && (_points[0].X == _points[1].X) && (_points[0].Y == _points[1].Y)) {
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Bitmap = null;
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Color =
-                (_canvas.m_penobject as Internal.GdiPlusPen).Color;
-              (_canvas.m_brushobject as Internal.GdiPlusBrush).Style = DRAROVEL_BrushStyle.Solid;
-              brush = (_canvas.m_brushobject as Internal.GdiPlusBrush).GetBrush(
-                        line_pen as Internal.GDIPenObject);
+              (_canvas.m_brushobject as T_Brush).Bitmap = null;
+              (_canvas.m_brushobject as T_Brush).Color =
+                (_canvas.m_penobject as T_Pen).Color;
+              (_canvas.m_brushobject as T_Brush).Style = DRAROVEL_BrushStyle.Solid;
+              brush = (_canvas.m_brushobject as T_Brush).SelectBrush(
+                        line_pen as T_BrushCache);
               if (brush is not null) {
                 _canvas.m_graphics.FillRectangle(brush, _points[0].X, _points[0].Y, 1, 1);
               }
@@ -1027,7 +1027,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             if (_count == 0) return ;
             if (!_canvas.m_penused) return ;
 
-            pen = (_canvas.m_penobject as Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+            pen = (_canvas.m_penobject as T_Pen).SelectPen(line_pen as T_BrushCache);
             if (pen is null) return ;
 
             // Same half-pixel rule as drawLine: odd widths are drawn on whole coordinates, other
@@ -1072,7 +1072,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             if (_count == 0) return ;
             if (!_canvas.m_penused) return ;
 
-            pen = (_canvas.m_penobject as Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+            pen = (_canvas.m_penobject as T_Pen).SelectPen(line_pen as T_BrushCache);
             if (pen is null) return ;
 
             partIndex = 0;
@@ -1098,9 +1098,9 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             System.Drawing.Brush brush;
             System.Drawing.StringFormat sf;
 
-            font = (_canvas.m_fontobject as Internal.GdiPlusFont).GetFont(1f);
+            font = (_canvas.m_fontobject as T_Font).SelectFont(1f);
             brush = (_canvas.m_brushobject as
-                       Internal.GdiPlusBrush).GetBrush(line_pen as Internal.GDIPenObject) ;
+                       T_Brush).SelectBrush(line_pen as T_BrushCache) ;
 
             sf = System.Drawing.StringFormat.GenericTypographic;
             _canvas.m_graphics.DrawString(s, font, brush, x, y, sf);
@@ -1621,7 +1621,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                   drawEditorPoint(px - size + 1, py - size + 1, px + size - 1, py + size - 1) ;
 
                   if (LorlaRel.RTL.__Global.Abs(last_txt_x - px) + LorlaRel.RTL.__Global.Abs(py - last_txt_y) >=
-                      2 * LorlaRel.RTL.__Global.Abs((canvas_helpers.m_fontobject as Internal.GdiPlusFont).Height)) {
+                      2 * LorlaRel.RTL.__Global.Abs((canvas_helpers.m_fontobject as T_Font).Height)) {
                     last_txt_x = px ;
                     last_txt_y = py ;
                     if (Viewer.Editor.ShowPointsNumbers) {
@@ -2358,7 +2358,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                 encodeY(ref _m, 64)
                 );
               break ;
-            case DRAROVEL_MarkerStyle.Ellipse :
+            case DRAROVEL_MarkerStyle.Circle :
               drawEllipse(encodeX(ref _m, -64),
                 encodeY(ref _m, -64),
                 encodeX(ref _m, 64),
@@ -2382,7 +2382,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                 }
               );
               break ;
-            case DRAROVEL_MarkerStyle.XCross :
+            case DRAROVEL_MarkerStyle.DiagCross :
               drawGDIPolygon(new Point[]{
                   encodePoint(ref _m, -56, 34),
                   encodePoint(ref _m, -34, 56),
@@ -2453,7 +2453,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                 encodeY(ref _m, 64)
                 );
               break ;
-            case DRAROVEL_MarkerStyle.Ellipse :
+            case DRAROVEL_MarkerStyle.Circle :
               drawEllipse(encodeX(ref _m, -64),
                 encodeY(ref _m, -64),
                 encodeX(ref _m, 64),
@@ -2475,7 +2475,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                 2
               );
               break ;
-            case DRAROVEL_MarkerStyle.XCross :
+            case DRAROVEL_MarkerStyle.DiagCross :
               drawGDIPolyline(new Point[]{
                   encodePoint(ref _m, -56, 56),
                   encodePoint(ref _m, 56, -56),
@@ -3749,7 +3749,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             color = DRAROVEL_Color.Red ;
 
           fillBrush(canvas_helpers, color, null,
-                    (canvas_helpers.m_brushobject as Internal.GdiPlusBrush).Style) ;
+                    (canvas_helpers.m_brushobject as T_Brush).Style) ;
         }
 
         internal void drawEditorPoint(int _x1, int _y1, int _x2, int _y2) {
@@ -4659,7 +4659,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                 sf.Alignment = StringAlignment.Near;
 
                 f = (canvas.m_fontobject as
-                       Internal.GdiPlusFont).GetFont(1f) ;
+                       T_Font).SelectFont(1f) ;
                 try {
                   tres = canvas.m_graphics.MeasureString(
                     _text,
@@ -4860,10 +4860,10 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             int startAngle = (int)(LorlaRel.RTL.__Global.RoundS(_angle_0 * 180 / Math.PI) - 90);
             int sweepAngle = (int)LorlaRel.RTL.__Global.RoundS((_angle_1 - _angle_0) * 180 / Math.PI);
 
-            pen = (canvas.m_penobject as Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+            pen = (canvas.m_penobject as T_Pen).SelectPen(line_pen as T_BrushCache);
             brush =
               (canvas.m_brushobject as
-              Internal.GdiPlusBrush).GetBrush(line_pen as Internal.GDIPenObject);
+              T_Brush).SelectBrush(line_pen as T_BrushCache);
 
             if (brush is not null) {
               canvas.m_graphics.FillPie(brush, topLeft.X, topLeft.Y,
@@ -4918,7 +4918,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             startAngle = (float)LorlaRel.RTL.__Global.RadToDeg(radStart);
             sweepAngle = (float)LorlaRel.RTL.__Global.RadToDeg(radSweep);
             pen = (canvas.m_penobject as
-            Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+            T_Pen).SelectPen(line_pen as T_BrushCache);
 
            if (pen is not null) {
             canvas.m_graphics.DrawArc(pen, _x, _y, _width, _height, startAngle, sweepAngle);
@@ -4933,7 +4933,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                     DRAROVEL_LineCap.Round, DRAROVEL_LineJoin.Round, canvas.m_pen.Width
                   );
 
-            Pen pen = (canvas.m_penobject as Internal.GdiPlusPen).GetPen(line_pen as Internal.GDIPenObject);
+            Pen pen = (canvas.m_penobject as T_Pen).SelectPen(line_pen as T_BrushCache);
 
             if  (pen is not null) {
               // The sweep is negated, so a positive _sweepAngle draws counterclockwise on screen.
@@ -5230,8 +5230,8 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
         LorlaRel.RENNORIX.__Global.SelfRegisterRenderers();
 
-        // line_pen is passed to every GetPen and GetBrush call and is freed in doDestroy.
-        line_pen = new Internal.GDIPenObject();
+        // line_pen is passed to every SelectPen and SelectBrush call and is freed in doDestroy.
+        line_pen = new T_BrushCache();
         in_render_helpers = false;
         is_flashed = false;
         in_paint_extra = false;
