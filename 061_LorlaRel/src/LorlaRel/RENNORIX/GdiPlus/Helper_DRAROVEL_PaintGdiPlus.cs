@@ -14,8 +14,10 @@ namespace LorlaRel.RENNORIX.GdiPlus
                 // registered.
                 new System.Drawing.Bitmap( 1, 1 );
 
-                __Global.BitmapFactoryGdiPlus = new LorlaRel.RTL.DRAROVEL_BitmapFactoryCLR( 1 );
-                LorlaRel.RENNORIX.__Global.RegisterBitmapFactory( __Global.BitmapFactoryGdiPlus );
+                __Global.oBitmapFactoryGdiPlus = new LorlaRel.RTL.DRAROVEL_BitmapFactoryCLR();
+                LorlaRel.RENNORIX.__Global.RegisterBitmapFactory(
+                  LorlaRel.RTL.DRAROVEL_BitmapFactoryCLR.MetaClass.Instance.ActualType().Name,
+                  LorlaRel.RTL.DRAROVEL_BitmapFactoryCLR.MetaClass.Instance );
             }
             catch (Exception)
             {
