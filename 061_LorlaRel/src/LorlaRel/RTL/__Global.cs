@@ -1180,6 +1180,54 @@ namespace LorlaRel.RTL
             }
         }
 
+        [DllImport("user32.dll", EntryPoint = "GetMessageExtraInfo")]
+        private static extern IntPtr GetMessageExtraInfoW();
+
+        /// <summary>Extra information of the last message read (zero where there is no window system).</summary>
+        public static IntPtr GetMessageExtraInfo()
+        {
+            try
+            {
+                return GetMessageExtraInfoW();
+            }
+            catch (Exception)
+            {
+                return IntPtr.Zero;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "SetGestureConfig")]
+        private static extern bool SetGestureConfigW(IntPtr _wnd, uint _reserved, uint _ids, [In] GESTURECONFIG[] _config, uint _size);
+
+        /// <summary>Configures the gesture messages a window gets (false where there is no window system).</summary>
+        public static bool SetGestureConfig(IntPtr _wnd, uint _reserved, uint _ids, GESTURECONFIG[] _config, uint _size)
+        {
+            try
+            {
+                return SetGestureConfigW(_wnd, _reserved, _ids, _config, _size);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "GetGestureInfo")]
+        private static extern bool GetGestureInfoW(IntPtr _gestureInfo, ref GESTUREINFO _info);
+
+        /// <summary>Reads the gesture information of a WM_GESTURE message (false where there is no window system).</summary>
+        public static bool GetGestureInfo(IntPtr _gestureInfo, ref GESTUREINFO _info)
+        {
+            try
+            {
+                return GetGestureInfoW(_gestureInfo, ref _info);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
         [DllImport("kernel32.dll", EntryPoint = "GetProcAddress", CharSet = CharSet.Ansi)]
         private static extern IntPtr GetProcAddressW(IntPtr _module, string _name);
 

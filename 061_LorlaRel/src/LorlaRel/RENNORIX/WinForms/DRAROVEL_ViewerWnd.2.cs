@@ -28,7 +28,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			internal DRAROVEL_ViewerMode fget_Mode(
 					)
 			{
-				return FMode;
+				return fMode;
 			}
 
 			internal void fset_Mode(
@@ -37,8 +37,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			{
 				// Records whether the control was in Edit mode before the switch. The editor is
 				// repainted below if editing was left while no edit is open.
-				var changed = ( FMode == DRAROVEL_ViewerMode.Edit );
-				FMode = _value;
+				var changed = ( fMode == DRAROVEL_ViewerMode.Edit );
+				fMode = _value;
 				// The old mode's interaction state and mouse flags are reset before the new cursor
 				// is chosen. This stops a drag or zoom begun in the old mode from carrying into
 				// the new one.
@@ -49,7 +49,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				this.UpdateModeCursor();
 				// The editor reacts to input only while the control is in Edit mode, so this must
 				// follow the mode change.
-				Editor.ViewerEnabled = ( FMode == DRAROVEL_ViewerMode.Edit );
+				Editor.ViewerEnabled = ( fMode == DRAROVEL_ViewerMode.Edit );
 				// Subscribers are notified after the cursor and editor are updated, so a handler
 				// that reads Mode or Editor sees a consistent state.
 				if ( FOnModeChange != null )
@@ -59,7 +59,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				// open edit, or Edit mode is now active with snap tracking shown on a snap layer.
 				// Without the repaint, the old editor overlay or tracking markers stay on screen.
 				changed = !Editor.InEdit && changed ||
-						  ( FMode == DRAROVEL_ViewerMode.Edit ) && Editor.ShowTracking && Editor.SnapLayer != null;
+						  ( fMode == DRAROVEL_ViewerMode.Edit ) && Editor.ShowTracking && Editor.SnapLayer != null;
 				if ( changed )
 					InvalidateEditor( true );
 			}
@@ -77,14 +77,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			internal MouseButtons fget_ModeMouseButton(
 				)
 			{
-				return FModeMouseButton;
+				return button;
 			}
 
 			internal void fset_ModeMouseButton(
 					MouseButtons _value
 				)
 			{
-				FModeMouseButton = _value;
+				button = _value;
 			}
 
 			internal DRAROVEL_RendererAbstract fget_Renderer(
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			{
 				// The engine colour is held as a uint ARGB value. It is cast to int for
 				// System.Drawing, and the bit pattern is kept, so alpha 0xFF gives a negative int.
-				return Color.FromArgb( (int)fGIS_IView.SelectionGisColor.ARGB );
+				return System.Drawing.Color.FromArgb( (int)fGIS_IView.SelectionGisColor.ARGB );
 			}
 
 			internal void fset_SelectionColor( Color _value )
@@ -1413,7 +1413,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					FModeBefore3D = Mode ;
 					// The 3D view opens on the overlap of the visible extent and the full extent,
 					// and is editable only when the viewer is not locked.
-					FViewer3D = new DRAROVEL_Viewer3DDirectX( Handle, this, __Global.GisCommonExtent( VisibleExtent, Extent ),
+					FViewer3D = new DRAROVEL_Viewer3DDirectX( Handle, this, LorlaRel.RENNORIX.__Global.GisCommonExtent( VisibleExtent, Extent ),
 													 !IsLocked ) as IGIS_Viewer3D ;
 					// The DirectX view draws to the window handle, so WinForms double buffering
 					// must be off.
@@ -1423,7 +1423,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// If the first 3D draw fails, the hourglass is released and the 3D viewer is
 					// disposed and cleared before the exception is thrown. After the failure,
 					// View3D reads false again.
-					if ( !FViewer3D.InitialRedraw( __Global.GisCommonExtent( VisibleExtent, Extent ), !IsLocked ) )
+					if ( !FViewer3D.InitialRedraw( LorlaRel.RENNORIX.__Global.GisCommonExtent( VisibleExtent, Extent ), !IsLocked ) )
 					{
 						HourglassRelease();
 						LorlaRel.RTL.__Global.FreeObjectNotNil( FViewer3D ) ;
@@ -1447,7 +1447,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 					// The 3D visible extent is copied before disposal, so the 2D map reopens on
 					// the area last seen in 3D.
-					var ext = __Global.GisExtent( FViewer3D.VisibleExtent3D.XMin, FViewer3D.VisibleExtent3D.YMin,
+					var ext = LorlaRel.RENNORIX.__Global.GisExtent( FViewer3D.VisibleExtent3D.XMin, FViewer3D.VisibleExtent3D.YMin,
 												  FViewer3D.VisibleExtent3D.XMax, FViewer3D.VisibleExtent3D.YMax );
 					LorlaRel.RTL.__Global.FreeObjectNotNil( FViewer3D );
 					FViewer3D = null;

@@ -136,8 +136,8 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             // Modes not listed, such as Select, start no drag and leave all drag flags as they
             // were.
-            switch ( mode ) {
-                case DRAROVEL_ViewerMode.Pan:
+            switch ( fMode ) {
+                case DRAROVEL_ViewerMode.Drag:
                     zoomDragging = true;
                     ChangeCursor3Helper( x, y );
                     break;
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                     ChangeCursor3Helper( x, y );
                     break;
 
-                case DRAROVEL_ViewerMode.ZoomIn:
+                case DRAROVEL_ViewerMode.ZoomEx:
                     zoomWindowDragging = true;
                     ChangeCursor3Helper( x, y );
                     break;
@@ -273,8 +273,8 @@ namespace LorlaRel.RENNORIX.WinForms {
             // Every path in the switch, including the returns, reaches the base handler through
             // the finally.
             try {
-                switch ( mode ) {
-                    case DRAROVEL_ViewerMode.Pan:
+                switch ( fMode ) {
+                    case DRAROVEL_ViewerMode.Drag:
                         if ( !zoomDragging )
                             return;
 
@@ -340,7 +340,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                         break;
 
-                    case DRAROVEL_ViewerMode.ZoomIn:
+                    case DRAROVEL_ViewerMode.ZoomEx:
                         if ( !zoomWindowDragging )
                             return;
 
@@ -487,7 +487,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 // Drag state is finished only for the configured button; other buttons go straight
                 // to the gesture calls below.
                 if ( _e.Button == button ) {
-                    switch ( mode ) {
+                    switch ( fMode ) {
                         case DRAROVEL_ViewerMode.Select:
                             // mouse double click
                             if ( onDblClk )
@@ -496,7 +496,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                             break;
 
-                        case DRAROVEL_ViewerMode.Pan:
+                        case DRAROVEL_ViewerMode.Drag:
                             // A return here skips GestureMouseUp and GestureEnd, so a release with
                             // no drag in progress does not end a gesture.
                             if ( !zoomDragging )
@@ -533,7 +533,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                             break;
 
-                        case DRAROVEL_ViewerMode.ZoomIn:
+                        case DRAROVEL_ViewerMode.ZoomEx:
                             if ( !zoomWindowDragging )
                                 return;
 
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                         if ( OnPaintWnd3When( ref s ) ) {
                             // The bitmap cache is optimized only when a paint is actually going to
                             // happen.
-                            renderer.OptimizeBitmapCache();
+                            fRenderer.OptimizeBitmapCache();
                             // Non-tiled paint and tiled paint take separate routes; the same
                             // choice decides the InPaint guards in the mouse handlers.
                             if ( !TiledPaint ) {
@@ -786,13 +786,13 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             InitializationThreadID = 0;
 
-            __Global.SelfLocalizeStrings();
+            LorlaRel.RENNORIX.__Global.SelfLocalizeStrings();
 
 
             // Process-wide factories are set only when not already present, so the first control
             // created decides them for all later ones.
-            if ( __Global.NativeBitmapFactory == null ) {
-                __Global.NativeBitmapFactory = DRAROVEL_Utils.GisBitmapFactoryUniversal();
+            if ( LorlaRel.RENNORIX.__Global.NativeBitmapFactory == null ) {
+                LorlaRel.RENNORIX.__Global.NativeBitmapFactory = DRAROVEL_Utils.GisBitmapFactoryUniversal();
             }
 
             if ( LorlaRel.RTL.__Global.TimerHelper == null ) {
@@ -803,7 +803,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             paintOperationStackLevel = 0;
 
             // The inner viewer is created before any call that reaches it.
-            fGIS_IView = new LorlaRel.RENNORIX.DRAROVEL_Viewer( this as LorlaRel.RTL.IGIS_ViewerParent );
+            fGIS_IView = new LorlaRel.RENNORIX.DRAROVEL_Viewer( this as LorlaRel.RENNORIX.IGIS_ViewerParent );
             // The property is set to true and then to false, so both setters run; the final value
             // is false.
             IncrementalPaint = true;
@@ -816,19 +816,19 @@ namespace LorlaRel.RENNORIX.WinForms {
             paintBufferTemp = null;
 
             // renderer related
-            RendererContext = new DRAROVEL_RendererContext();
+            FRendererContext = new DRAROVEL_RendererContext();
             rtcDrawControls = new DRAROVEL_RendererContext();
             rtcProjMarker = new DRAROVEL_RendererContext();
 
-            __Global.SelfRegisterRenderers();
+            LorlaRel.RENNORIX.__Global.SelfRegisterRenderers();
 
-            renderer = null;
+            fRenderer = null;
 
             // Feature Flags
 
-            useSharpDXBitmapCache = __Global.GisMetadataAsBoolean( "DRAROVEL_ViewerWnd.Paint.SharpDX.Full", true );
+            useSharpDXBitmapCache = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean( "DRAROVEL_ViewerWnd.Paint.SharpDX.Full", true );
             // Both SharpDX flags come from metadata and default to true.
-            useSharpDXSWRenderTarget = __Global.GisMetadataAsBoolean(
+            useSharpDXSWRenderTarget = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean(
                 "DRAROVEL_ViewerWnd.Paint.SharpDX.RenderTargetType.Software", true
             );
 
@@ -839,36 +839,36 @@ namespace LorlaRel.RENNORIX.WinForms {
             try {
                 // SkiaSharp is tried first, then SharpDX, then the WinForms renderer; a renderer
                 // that throws on creation is unregistered so later controls do not try it again.
-                if ( __Global.RendererManager().IsRegistered( "DRAROVEL_RendererSkiaSharp" ) ) {
-                    renderer = createRendererSkiaSharp();
+                if ( LorlaRel.RENNORIX.__Global.RendererManager().IsRegistered( "DRAROVEL_RendererSkiaSharp" ) ) {
+                    fRenderer = createRendererSkiaSharp();
                     isSrendering = true;
                     isDXrendering = false;
                 }
             } catch ( System.Exception ) {
-                __Global.RendererManager().Remove( "DRAROVEL_RendererSkiaSharp" );
-                renderer = null;
+                LorlaRel.RENNORIX.__Global.RendererManager().Remove( "DRAROVEL_RendererSkiaSharp" );
+                fRenderer = null;
             }
 
-            if ( renderer == null ) {
+            if ( fRenderer == null ) {
                 try {
-                    if ( __Global.RendererManager().IsRegistered( "DRAROVEL_RendererSharpDX" ) ) {
-                        renderer = createRendererSharpDX();
+                    if ( LorlaRel.RENNORIX.__Global.RendererManager().IsRegistered( "DRAROVEL_RendererSharpDX" ) ) {
+                        fRenderer = createRendererSharpDX();
                         // SharpDX drawing counts as DX rendering only when the full bitmap cache
                         // flag is on.
                         isDXrendering = useSharpDXBitmapCache;
                         isSrendering = false;
                     }
                 } catch ( System.Exception ) {
-                    __Global.RendererManager().Remove( "DRAROVEL_RendererSharpDX" );
-                    renderer = null;
+                    LorlaRel.RENNORIX.__Global.RendererManager().Remove( "DRAROVEL_RendererSharpDX" );
+                    fRenderer = null;
                 }
             }
 
 
             // The WinForms fallback clears every SharpDX and SkiaSharp flag, so later code takes
             // the GDI path.
-            if ( renderer == null ) {
-                renderer = new DRAROVEL_RendererWinForms();
+            if ( fRenderer == null ) {
+                fRenderer = new DRAROVEL_RendererWinForms();
                 useSharpDXBitmapCache = false;
                 isDXrendering = false;
                 useSharpDXApproxText = false;
@@ -978,7 +978,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             FWaitCursor = System.Windows.Forms.Cursors.Default;
             FCutPolygonCursor = System.Windows.Forms.Cursors.Default;
 
-            mode = DRAROVEL_ViewerMode.Select;
+            fMode = DRAROVEL_ViewerMode.Select;
 
             wheelZoomRatio = 75;
 
@@ -1032,19 +1032,19 @@ namespace LorlaRel.RENNORIX.WinForms {
                     FViewer3D = ( IGIS_Viewer3D )o;
                 }
 
-                if ( cursorPanning != null ) { o = cursorPanning; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorPanning = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorZooming != null ) { o = cursorZooming; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorZooming = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorZoomingCenter != null ) { o = cursorZoomingCenter; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorZoomingCenter = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorZoomingIn != null ) { o = cursorZoomingIn; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorZoomingIn = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorZoomingOut != null ) { o = cursorZoomingOut; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorZoomingOut = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorHelp != null ) { o = cursorHelp; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorHelp = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorMeasuring != null ) { o = cursorMeasuring; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorMeasuring = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorInfo != null ) { o = cursorInfo; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorInfo = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorEditing != null ) { o = cursorEditing; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorEditing = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorQuestion != null ) { o = cursorQuestion; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorQuestion = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorExporting != null ) { o = cursorExporting; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorExporting = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorWait != null ) { o = cursorWait; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorWait = ( System.Windows.Forms.Cursor )o; };
-                if ( cursorCutPolygon != null ) { o = cursorCutPolygon; LorlaRel.RTL.__Global.FreeObject( ref o ); cursorCutPolygon = ( System.Windows.Forms.Cursor )o; };
+                if ( FPanningCursor != null ) { o = FPanningCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FPanningCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FZoomingCursor != null ) { o = FZoomingCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FZoomingCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FZoomingCenterCursor != null ) { o = FZoomingCenterCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FZoomingCenterCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FZoomingInCursor != null ) { o = FZoomingInCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FZoomingInCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FZoomingOutCursor != null ) { o = FZoomingOutCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FZoomingOutCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FHelpCursor != null ) { o = FHelpCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FHelpCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FMeasuringCursor != null ) { o = FMeasuringCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FMeasuringCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FInfoCursor != null ) { o = FInfoCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FInfoCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FEditingCursor != null ) { o = FEditingCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FEditingCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FQuestionCursor != null ) { o = FQuestionCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FQuestionCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FExportingCursor != null ) { o = FExportingCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FExportingCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FWaitCursor != null ) { o = FWaitCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FWaitCursor = ( System.Windows.Forms.Cursor )o; };
+                if ( FCutPolygonCursor != null ) { o = FCutPolygonCursor; LorlaRel.RTL.__Global.FreeObject( ref o ); FCutPolygonCursor = ( System.Windows.Forms.Cursor )o; };
                 o = FAfterPaintLayer; LorlaRel.RTL.__Global.FreeObject( ref o ); FAfterPaintLayer = ( object )o;
 
                 o = paintBufferCached; LorlaRel.RTL.__Global.FreeObject( ref o ); paintBufferCached = ( DRAROVEL_Bitmap )o;
@@ -1054,7 +1054,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                 o = dx_factory; LorlaRel.RTL.__Global.FreeObject( ref o ); dx_factory = ( global::SharpDX.Direct2D1.Factory )o;
 
-                o = RendererContext; LorlaRel.RTL.__Global.FreeObject( ref o ); RendererContext = ( DRAROVEL_RendererContext )o;
+                o = FRendererContext; LorlaRel.RTL.__Global.FreeObject( ref o ); FRendererContext = ( DRAROVEL_RendererContext )o;
                 o = rtcDrawControls; LorlaRel.RTL.__Global.FreeObject( ref o ); rtcDrawControls = ( DRAROVEL_RendererContext )o;
                 o = rtcProjMarker; LorlaRel.RTL.__Global.FreeObject( ref o ); rtcProjMarker = ( DRAROVEL_RendererContext )o;
 
@@ -1073,7 +1073,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 o = paintBuffer; LorlaRel.RTL.__Global.FreeObject( ref o ); paintBuffer = ( DRAROVEL_Bitmap )o;
 
                 // The renderer is freed last, after all buffers and contexts that may use it.
-                o = renderer; LorlaRel.RTL.__Global.FreeObject( ref o ); renderer = ( DRAROVEL_RendererAbstract )o;
+                o = fRenderer; LorlaRel.RTL.__Global.FreeObject( ref o ); fRenderer = ( DRAROVEL_RendererAbstract )o;
             }
 
             base.Dispose( _disposing );
@@ -1318,7 +1318,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   BusyEvent procedure
         /// </returns>
         public global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent AssignedBusyEvent() {
-            LorlaRel.RTL.DRAROVEL_BusyEvent ret = fGIS_IView.AssignedBusyEvent();
+            LorlaRel.RENNORIX.DRAROVEL_BusyEvent ret = fGIS_IView.AssignedBusyEvent();
             return ret;
         }
 
@@ -1329,7 +1329,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         ///   HelpEvent procedure
         /// </returns>
         public global::LorlaRel.RENNORIX.DRAROVEL_HelpEvent AssignedHelpEvent() {
-            LorlaRel.RTL.DRAROVEL_HelpEvent ret = fGIS_IView.AssignedHelpEvent();
+            LorlaRel.RENNORIX.DRAROVEL_HelpEvent ret = fGIS_IView.AssignedHelpEvent();
             return ret;
         }
 
@@ -1418,7 +1418,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public global::LorlaRel.RENNORIX.IGIS_ViewerParent ReParent(
             global::LorlaRel.RENNORIX.IGIS_ViewerParent _parent
         ) {
-            LorlaRel.RTL.IGIS_ViewerParent ret = fGIS_IView.ReParent( _parent );
+            LorlaRel.RENNORIX.IGIS_ViewerParent ret = fGIS_IView.ReParent( _parent );
             return ret;
         }
 

@@ -960,8 +960,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         public Color BackColor {
             // This property hides the BackColor of the base Panel and routes it through the
             // accessor pair instead of the control's own storage.
-            get { return fget_BackColor () ; }
-            set { fset_BackColor( value ) ; }
+            get { return fget_ColorWnd () ; }
+            set { fset_ColorWnd( value ) ; }
         }
             
         /// <summary>
@@ -972,8 +972,8 @@ namespace LorlaRel.RENNORIX.WinForms {
         public BorderStyle BorderStyle {
             // Border style is stored in a plain field; nothing here applies it to the window when
             // it changes.
-            get { return fF1unwefYK ; }
-            set { fF1unwefYK = value ; }
+            get { return borderStyle ; }
+            set { borderStyle = value ; }
         }
 
         #endregion BackColor property

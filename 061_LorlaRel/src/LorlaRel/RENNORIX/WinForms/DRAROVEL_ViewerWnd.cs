@@ -77,6 +77,8 @@ namespace LorlaRel.RENNORIX.WinForms
         internal DRAROVEL_Viewer3DMode FViewer3DMode;
         internal IGIS_Viewer3D FViewer3D;
         internal System.Windows.Forms.Cursor FWaitCursor;
+        internal System.Windows.Forms.Cursor UTP1;
+        internal int FMinZoomSize;
         internal System.Windows.Forms.Cursor FPanningCursor;
         internal System.Windows.Forms.Cursor FZoomingCursor;
         internal System.Windows.Forms.Cursor FZoomingInCursor;

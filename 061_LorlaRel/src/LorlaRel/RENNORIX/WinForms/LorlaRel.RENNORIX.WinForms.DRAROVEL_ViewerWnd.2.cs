@@ -1138,13 +1138,13 @@ namespace LorlaRel.RENNORIX.WinForms
             #region Update
 
                 /// <summary>
-                /// Refreshes the map, unless JTRr, xTRo or lTRH is set or a gesture is active.
+                /// Refreshes the map, unless zoomDragging, zoomWindowDragging or FEditingDragging is set or a gesture is active.
                 /// </summary>
                 internal void doUpdate()
                 {
-                    if(    JTRr
-                        || xTRo
-                        || lTRH
+                    if(    zoomDragging
+                        || zoomWindowDragging
+                        || FEditingDragging
                         || fWndHelper.GestureActive()
                     ) {
                         return ;

@@ -908,8 +908,8 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </summary>
 		public void ControlUpdateSelection()
 		{
-			if ( JTRr || xTRo ||    // FB#32
-					lTRH || fWndHelper.GestureActive()
+			if ( zoomDragging || zoomWindowDragging ||    // FB#32
+					FEditingDragging || fWndHelper.GestureActive()
 										 ) return;
 
 			if ( fTilerHelper != null )
@@ -1016,8 +1016,8 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlUpdateTopmost()
 		{
-			if ( JTRr || xTRo ||
-					lTRH || fWndHelper.GestureActive() )
+			if ( zoomDragging || zoomWindowDragging ||
+					FEditingDragging || fWndHelper.GestureActive() )
 		 		 return;
 
 			if ( View3D )
@@ -1039,8 +1039,8 @@ namespace LorlaRel.RENNORIX.WinForms
 
 		public void ControlUpdateBasemap()
 		{
-			if ( JTRr || xTRo ||
-					lTRH || fWndHelper.GestureActive()
+			if ( zoomDragging || zoomWindowDragging ||
+					FEditingDragging || fWndHelper.GestureActive()
 				 ) return;
 
 			if ( View3D ) {
@@ -1068,10 +1068,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				delegate {
 				  // Extents are compared after truncation to whole map units, so sub-unit
 				  // differences count as equal and cause no update.
-				  if ((__Global.Trunc(fGIS_IView.FInternal.FActualExtent.TopLeft().X) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().X)) &&
-				  	  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.TopLeft().Y) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
-					  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.BottomRight().X) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().X)) &&
-					  (__Global.Trunc(fGIS_IView.FInternal.FActualExtent.BottomRight().Y) == __Global.Trunc( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().Y))
+				  if ((LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.TopLeft().X) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().X)) &&
+				  	  (LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.TopLeft().Y) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
+					  (LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.BottomRight().X) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().X)) &&
+					  (LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.BottomRight().Y) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().Y))
 				  	)
 				  	return;
 				// Resetting the actual extent to the unrotated extent and cancelling the animation
