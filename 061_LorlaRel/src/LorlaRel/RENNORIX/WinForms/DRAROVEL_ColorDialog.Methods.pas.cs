@@ -659,12 +659,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 		}
 
 		/// <summary>
-		/// VTVy scales design pixel sizes for the current display. The height set here is replaced
+		/// ppiFix scales design pixel sizes for the current display. The height set here is replaced
 		/// later in doAfterInitForm.
 		/// </summary>
 		protected internal override void initForm()
 		{
-			this.ClientSize = new System.Drawing.Size(this.VTVy(390), this.VTVy(314));
+			this.ClientSize = new System.Drawing.Size(this.ppiFix(390), this.ppiFix(314));
 
 			this.ActiveControl = (System.Windows.Forms.Control)btnOK;
 			this.Name  = "DRAROVEL_ColorDialog";
@@ -754,79 +754,79 @@ namespace LorlaRel.RENNORIX.WinForms {
 			Controls.Add( (System.Windows.Forms.Control)rbnPalette1 ) ;
 			Controls.Add( pnlPalette ) ;
 
-			btnExpand.Height = VTVy( 24 );
-			btnExpand.Top = this.ClientRectangle.Height - btnExpand.Height - VTVy( 8 ) ;
+			btnExpand.Height = ppiFix( 24 );
+			btnExpand.Top = this.ClientRectangle.Height - btnExpand.Height - ppiFix( 8 ) ;
 			btnExpand.Anchor = AnchorStyles4;
-			__Global.PlaceControl(RightToLeft, null, btnExpand, -VTVy(8), VTVy(24));
+			__Global.PlaceControl(RightToLeft, null, btnExpand, -ppiFix(8), ppiFix(24));
 
 			btnExpand.Text = new string((char)62, 1);
 			btnExpand.TabIndex = 3;
 			btnExpand.Click += doExpandClick;
 
-			btnCancel.Height = VTVy( 24 );
-			btnCancel.Top = this.ClientRectangle.Height - btnCancel.Height - VTVy( 8 ) ;
-			__Global.PlaceControl(RightToLeft, btnExpand, btnCancel, -VTVy(8), VTVy(80));
+			btnCancel.Height = ppiFix( 24 );
+			btnCancel.Top = this.ClientRectangle.Height - btnCancel.Height - ppiFix( 8 ) ;
+			__Global.PlaceControl(RightToLeft, btnExpand, btnCancel, -ppiFix(8), ppiFix(80));
 			btnCancel.TabIndex = 2;
 
-			btnOK.Height = VTVy( 24 );
-			btnOK.Top = this.ClientRectangle.Height - btnOK.Height - VTVy( 8 ) ;
-			__Global.PlaceControl(RightToLeft, btnCancel, btnOK, -VTVy(8), VTVy(80));
+			btnOK.Height = ppiFix( 24 );
+			btnOK.Top = this.ClientRectangle.Height - btnOK.Height - ppiFix( 8 ) ;
+			__Global.PlaceControl(RightToLeft, btnCancel, btnOK, -ppiFix(8), ppiFix(80));
 			btnOK.TabIndex = 1;
 
-			btnHelp.Height = VTVy( 24 );
-			btnHelp.Top = this.ClientRectangle.Height - btnHelp.Height - VTVy( 8 ) ;
-			__Global.PlaceControl(RightToLeft, null, btnHelp, VTVy(8), VTVy(80));
+			btnHelp.Height = ppiFix( 24 );
+			btnHelp.Top = this.ClientRectangle.Height - btnHelp.Height - ppiFix( 8 ) ;
+			__Global.PlaceControl(RightToLeft, null, btnHelp, ppiFix(8), ppiFix(80));
 			btnHelp.TabIndex = 0;
 			btnHelp.Visible = UTVW != null ;
 
-			pos = VTVy( 8 ) ;
+			pos = ppiFix( 8 ) ;
 
 			pnlWheel.Anchor = AnchorStyles1;
 			pnlWheel.Top = pos ;
-			pnlWheel.Height = VTVy(202);
-			__Global.PlaceControl(RightToLeft, null, pnlWheel, VTVy(8), VTVy(202));
+			pnlWheel.Height = ppiFix(202);
+			__Global.PlaceControl(RightToLeft, null, pnlWheel, ppiFix(8), ppiFix(202));
 			pnlWheel.TabStop = false;
 			(pnlWheel as Internal.V77).LNaV += doWheelChange;
-			pos = pos + pnlWheel.Height + VTVy( 8 ) ;
+			pos = pos + pnlWheel.Height + ppiFix( 8 ) ;
 
 			pnlBrightness.Top = pos ;
 			pnlBrightness.Anchor = AnchorStyles1;
-			pnlBrightness.Height = VTVy(24);
-			__Global.PlaceControl(RightToLeft, null, pnlBrightness, VTVy(8), pnlWheel.Width);
+			pnlBrightness.Height = ppiFix(24);
+			__Global.PlaceControl(RightToLeft, null, pnlBrightness, ppiFix(8), pnlWheel.Width);
 			pnlBrightness.TabStop = false;
 			(pnlBrightness as Internal.f7Q).xNak += doBrightnessChange;
 
-			pos = pos + pnlBrightness.Height + VTVy( 8 ) ;
+			pos = pos + pnlBrightness.Height + ppiFix( 8 ) ;
 
 			pnlAlpha.Anchor = AnchorStyles1;
 			pnlAlpha.Top = pos ;
-			pnlAlpha.Height = VTVy(24);
-			__Global.PlaceControl(RightToLeft, null, pnlAlpha, VTVy(8), pnlWheel.Width);
+			pnlAlpha.Height = ppiFix(24);
+			__Global.PlaceControl(RightToLeft, null, pnlAlpha, ppiFix(8), pnlWheel.Width);
 			(pnlAlpha as Internal.f7Q).Alpha = true;
 			pnlAlpha.TabStop = false;
 			(pnlAlpha as Internal.f7Q).xNak += doAlphaChange;
 			// The text column starts again at the top, beside the wheel, and not below the
 			// sliders.
-			pos = pnlWheel.Top + VTVy( 10 ) ;
+			pos = pnlWheel.Top + ppiFix( 10 ) ;
 
 			lblPreview.Anchor = AnchorStyles1;
 			lblPreview.Top = pos ;
 			lblPreview.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PREVIEW );
 			lblPreview.Size = lblPreview.PreferredSize;
-			__Global.PlaceControl(RightToLeft, pnlWheel, lblPreview, VTVy(16), lblPreview.Width);
-			pos = pos + lblPreview.Height + VTVy( 2 ) ;
+			__Global.PlaceControl(RightToLeft, pnlWheel, lblPreview, ppiFix(16), lblPreview.Width);
+			pos = pos + lblPreview.Height + ppiFix( 2 ) ;
 
 			cpPreview.Anchor = AnchorStyles1;
 			cpPreview.Top = pos ;
-			cpPreview.Height = VTVy(50);
-			__Global.PlaceControl(RightToLeft, pnlWheel, cpPreview, VTVy(16), VTVy(150));
+			cpPreview.Height = ppiFix(50);
+			__Global.PlaceControl(RightToLeft, pnlWheel, cpPreview, ppiFix(16), ppiFix(150));
 			cpPreview.TabStop = false;
 			cpPreview.Dialog = false;
-			pos = pos + cpPreview.Height + VTVy( 8 ) ;
+			pos = pos + cpPreview.Height + ppiFix( 8 ) ;
 
 			txtAlpha.Anchor = AnchorStyles1;
 			txtAlpha.Top = pos ;
-			__Global.PlaceControl(RightToLeft, pnlWheel, txtAlpha, VTVy(82), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, pnlWheel, txtAlpha, ppiFix(82), ppiFix(fieldW));
 
 			txtAlpha.TextChanged += doAlphaTextChange;
 
@@ -836,12 +836,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblAlpha.Size = lblAlpha.PreferredSize;
 			__Global.AlignVertically(lblAlpha, txtAlpha);
 
-			__Global.PlaceControl(RightToLeft, pnlWheel, lblAlpha, VTVy(16), VTVy(64-1));
-			pos = pos + txtAlpha.Height + VTVy( 6 ) ;
+			__Global.PlaceControl(RightToLeft, pnlWheel, lblAlpha, ppiFix(16), ppiFix(64-1));
+			pos = pos + txtAlpha.Height + ppiFix( 6 ) ;
 
 			txtRed.Anchor = AnchorStyles1;
 			txtRed.Top = pos ;
-			__Global.PlaceControl(RightToLeft, pnlWheel, txtRed, VTVy(82), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, pnlWheel, txtRed, ppiFix(82), ppiFix(fieldW));
 
 			txtRed.TextChanged += doRedChange;
 
@@ -851,12 +851,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblRed.Size = lblRed.PreferredSize;
 			__Global.AlignVertically(lblRed, txtRed);
 
-			__Global.PlaceControl(RightToLeft, pnlWheel, lblRed, VTVy(16), VTVy(64-1));
-			pos = pos + txtRed.Height + VTVy( 6 ) ;
+			__Global.PlaceControl(RightToLeft, pnlWheel, lblRed, ppiFix(16), ppiFix(64-1));
+			pos = pos + txtRed.Height + ppiFix( 6 ) ;
 
 			txtGreen.Anchor = AnchorStyles1;
 			txtGreen.Top = pos ;
-			__Global.PlaceControl(RightToLeft, pnlWheel, txtGreen, VTVy(82), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, pnlWheel, txtGreen, ppiFix(82), ppiFix(fieldW));
 
 			txtGreen.TextChanged += doGreenChange;
 
@@ -866,12 +866,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblGreen.Size = lblGreen.PreferredSize;
 			__Global.AlignVertically(lblGreen, txtGreen);
 
-			__Global.PlaceControl(RightToLeft, pnlWheel, lblGreen, VTVy(16), VTVy(64-1));
-			pos = pos + txtGreen.Height + VTVy( 6 ) ;
+			__Global.PlaceControl(RightToLeft, pnlWheel, lblGreen, ppiFix(16), ppiFix(64-1));
+			pos = pos + txtGreen.Height + ppiFix( 6 ) ;
 
 			txtBlue.Anchor = AnchorStyles1;
 			txtBlue.Top = pos ;
-			__Global.PlaceControl(RightToLeft, pnlWheel, txtBlue, VTVy(82), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, pnlWheel, txtBlue, ppiFix(82), ppiFix(fieldW));
 
 			txtBlue.TextChanged += doBlueChange;
 
@@ -881,15 +881,15 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblBlue.Size = lblBlue.PreferredSize;
 			__Global.AlignVertically(lblBlue, txtBlue);
 
-			__Global.PlaceControl(RightToLeft, pnlWheel, lblBlue, VTVy(16), VTVy(64-1));
+			__Global.PlaceControl(RightToLeft, pnlWheel, lblBlue, ppiFix(16), ppiFix(64-1));
 
 			// The HSL column begins on the row of red, one row below alpha, so hue, saturation and
 			// lightness line up with red, green and blue.
-			pos = txtAlpha.Top + txtAlpha.Height + VTVy( 6 ) ;
+			pos = txtAlpha.Top + txtAlpha.Height + ppiFix( 6 ) ;
 
 			txtHue.Anchor = AnchorStyles1;
 			txtHue.Top = pos ;
-			__Global.PlaceControl(RightToLeft, txtRed, txtHue, VTVy(50+1), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, txtRed, txtHue, ppiFix(50+1), ppiFix(fieldW));
 
 			txtHue.TextChanged += doHueChange;
 
@@ -899,12 +899,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblHue.Size = lblHue.PreferredSize;
 			__Global.AlignVertically(lblHue, txtHue);
 
-			__Global.PlaceControl(RightToLeft, txtRed, lblHue, VTVy(6-1), VTVy(43));
-			pos = pos + txtHue.Height + VTVy( 6 ) ;
+			__Global.PlaceControl(RightToLeft, txtRed, lblHue, ppiFix(6-1), ppiFix(43));
+			pos = pos + txtHue.Height + ppiFix( 6 ) ;
 
 			txtSat.Anchor = AnchorStyles1;
 			txtSat.Top = pos ;
-			__Global.PlaceControl(RightToLeft, txtRed, txtSat, VTVy(50+1), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, txtRed, txtSat, ppiFix(50+1), ppiFix(fieldW));
 
 			txtSat.TextChanged += doSatChange;
 
@@ -914,12 +914,12 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblSat.Size = lblSat.PreferredSize;
 			__Global.AlignVertically(lblSat, txtSat);
 
-			__Global.PlaceControl(RightToLeft, txtRed, lblSat, VTVy(6-1), VTVy(43));
-			pos = pos + txtSat.Height + VTVy( 6 ) ;
+			__Global.PlaceControl(RightToLeft, txtRed, lblSat, ppiFix(6-1), ppiFix(43));
+			pos = pos + txtSat.Height + ppiFix( 6 ) ;
 
 			txtLum.Anchor = AnchorStyles1;
 			txtLum.Top = pos ;
-			__Global.PlaceControl(RightToLeft, txtRed, txtLum, VTVy(50+1), VTVy(fieldW));
+			__Global.PlaceControl(RightToLeft, txtRed, txtLum, ppiFix(50+1), ppiFix(fieldW));
 
 			txtLum.TextChanged += doLumChange;
 
@@ -929,17 +929,17 @@ namespace LorlaRel.RENNORIX.WinForms {
 			lblLum.Size = lblLum.PreferredSize;
 			__Global.AlignVertically(lblLum, txtLum);
 
-			__Global.PlaceControl(RightToLeft, txtRed, lblLum, VTVy(6-1), VTVy(43));
-			pos = pos + txtLum.Height + VTVy( 6 ) ;
+			__Global.PlaceControl(RightToLeft, txtRed, lblLum, ppiFix(6-1), ppiFix(43));
+			pos = pos + txtLum.Height + ppiFix( 6 ) ;
 
 		    txtHex.Anchor = AnchorStyles1;
 		    txtHex.Top = pos;
 			// The hex box spans both columns. Which box marks the outer edge depends on the layout
 			// direction.
 			if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
-				__Global.PlaceControl(RightToLeft, pnlWheel, txtHex, VTVy(82), __Global.RightBottomCorner(txtBlue).X - txtLum.Left);
+				__Global.PlaceControl(RightToLeft, pnlWheel, txtHex, ppiFix(82), __Global.RightBottomCorner(txtBlue).X - txtLum.Left);
 			else
-				__Global.PlaceControl(RightToLeft, pnlWheel, txtHex, VTVy(82), __Global.RightBottomCorner(txtLum).X - txtBlue.Left);
+				__Global.PlaceControl(RightToLeft, pnlWheel, txtHex, ppiFix(82), __Global.RightBottomCorner(txtLum).X - txtBlue.Left);
 			txtHex.TextChanged += doHexChange;
 
 		    lblHex.Anchor = AnchorStyles1;
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 		    lblHex.Size = lblHex.PreferredSize;
 			__Global.AlignVertically(lblHex, txtHex);
 
-			__Global.PlaceControl(RightToLeft, pnlWheel, lblHex, VTVy(16), VTVy(64-1));
+			__Global.PlaceControl(RightToLeft, pnlWheel, lblHex, ppiFix(16), ppiFix(64-1));
 
 			// The preview is widened to the full width of the text columns. This has to happen
 			// after the hex box is placed.
@@ -973,7 +973,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			rbnPalette1.Top = pos ;
 			rbnPalette1.Text = new string((char)49, 1);
 			rbnPalette1.Size = rbnPalette1.PreferredSize;
-			__Global.PlaceControl(RightToLeft, cpPreview, rbnPalette1, VTVy(16), VTVy(30));
+			__Global.PlaceControl(RightToLeft, cpPreview, rbnPalette1, ppiFix(16), ppiFix(30));
 
 			rbnPalette1.Checked = true;
 			rbnPalette1.Click += doPalette1Click;
@@ -982,20 +982,20 @@ namespace LorlaRel.RENNORIX.WinForms {
 			rbnPalette2.Top = pos ;
 			rbnPalette2.Text = new string((char)50, 1);
 			rbnPalette2.Size = rbnPalette2.PreferredSize;
-			__Global.PlaceControl(RightToLeft, rbnPalette1, rbnPalette2, VTVy(1), VTVy(30));
+			__Global.PlaceControl(RightToLeft, rbnPalette1, rbnPalette2, ppiFix(1), ppiFix(30));
 
 			rbnPalette2.Checked = false;
 			rbnPalette2.Click += doPalette2Click;
 
-			pos = pos + rbnPalette1.Height + VTVy( 4 ) ;
+			pos = pos + rbnPalette1.Height + ppiFix( 4 ) ;
 
 			pnlPalette.Anchor = AnchorStyles1;
 			pnlPalette.Top = pos ;
 			// The palette is stretched down to the bottom of the alpha slider, so it ends level
 			// with the left column.
 			pnlPalette.Height = pnlAlpha.Top + pnlAlpha.Height - pnlPalette.Top;
-			__Global.PlaceControl(RightToLeft, cpPreview, pnlPalette, VTVy(16), VTVy(160-5));
-			(pnlPalette as Internal.a7m).DNaF( VTVy(17), VTVy(17) );
+			__Global.PlaceControl(RightToLeft, cpPreview, pnlPalette, ppiFix(16), ppiFix(160-5));
+			(pnlPalette as Internal.a7m).DNaF( ppiFix(17), ppiFix(17) );
 			(pnlPalette as Internal.a7m).wNam += doPaletteClick;
 			pnlPalette.Visible = false;
 			pnlPalette.TabStop = false;
@@ -1004,13 +1004,13 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 			// These widths must be computed after every control is placed, because they add up the
 			// actual control widths. The dialog starts narrow because the palette starts hidden.
-			iNarrowWidth = VTVy(8) + pnlWheel.Width + VTVy(82) + txtHex.Width + VTVy(16);
-			iWideWidth = iNarrowWidth + pnlPalette.Width + VTVy(8);
+			iNarrowWidth = ppiFix(8) + pnlWheel.Width + ppiFix(82) + txtHex.Width + ppiFix(16);
+			iWideWidth = iNarrowWidth + pnlPalette.Width + ppiFix(8);
 		}
 
 		protected internal override void doAfterInitForm()
 		{
-			this.ClientSize = new System.Drawing.Size(this.iNarrowWidth, pnlAlpha.Top + pnlAlpha.Height + VTVy(8) + btnOK.Height + VTVy(8) );
+			this.ClientSize = new System.Drawing.Size(this.iNarrowWidth, pnlAlpha.Top + pnlAlpha.Height + ppiFix(8) + btnOK.Height + ppiFix(8) );
 
 		}
 

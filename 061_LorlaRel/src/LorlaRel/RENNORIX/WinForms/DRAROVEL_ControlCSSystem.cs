@@ -211,7 +211,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <inheritdoc/>
 		protected internal override void initForm()
 		{
-			ClientSize = new System.Drawing.Size(VTVy(426), VTVy(158));
+			ClientSize = new System.Drawing.Size(ppiFix(426), ppiFix(158));
 			Name = "DRAROVEL_ControlCSSystem";
 			Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CS_DLG);
 		}
@@ -237,62 +237,62 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			// innerHgt is the running top edge used to stack the rows downward: option, combo with
 			// its button, then a gap of six scaled units before the next option.
-			int innerHgt = VTVy(8);
+			int innerHgt = ppiFix(8);
 
 			rbProj.Location = new System.Drawing.Point(rbProj.Location.X, innerHgt);
 			rbProj.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CS_PROJCS);
 			rbProj.Size = rbProj.PreferredSize;
-			__Global.PlaceControl (this.RightToLeft, null, rbProj, VTVy(8), VTVy(376));
+			__Global.PlaceControl (this.RightToLeft, null, rbProj, ppiFix(8), ppiFix(376));
 			rbProj.TabIndex = 0;
 			rbProj.Checked = true;
 			rbProj.Click += radioHelper_CheckedChanged_Proj;
 			innerHgt += rbProj.Height;
 
 			cbProj.Location = new System.Drawing.Point(cbProj.Location.X, innerHgt);
-			__Global.PlaceControl (this.RightToLeft, null, cbProj, VTVy(8) + VTVy(16), VTVy(360));
+			__Global.PlaceControl (this.RightToLeft, null, cbProj, ppiFix(8) + ppiFix(16), ppiFix(360));
 			cbProj.TabIndex = 1;
 			cbProj.Text = "";
-			cbProj.DropDownHeight = VTVy(110);
+			cbProj.DropDownHeight = ppiFix(110);
 
 			btnProjSetup.Location = new System.Drawing.Point(btnProjSetup.Location.X, innerHgt);
 			// The setup button takes the combo's height so the two line up on one row;
 			// PlaceControl then positions it beside the combo.
 			btnProjSetup.Size = new Size(btnProjSetup.Size.Width, cbProj.Height);
 
-			__Global.PlaceControl (this.RightToLeft, cbProj, btnProjSetup, VTVy(6), btnProjSetup.Size.Height + VTVy(2));
+			__Global.PlaceControl (this.RightToLeft, cbProj, btnProjSetup, ppiFix(6), btnProjSetup.Size.Height + ppiFix(2));
 			btnProjSetup.TabIndex = 2;
 			btnProjSetup.Text = "...";
 			btnProjSetup.Click += comboHelper_Click_Proj;
 
-			innerHgt = innerHgt + cbProj.Height + VTVy(6);
+			innerHgt = innerHgt + cbProj.Height + ppiFix(6);
 
 			rbGeog.Location = new System.Drawing.Point(rbGeog.Location.X, innerHgt);
 			rbGeog.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CS_GEOGCS);
 			rbGeog.Size = rbGeog.PreferredSize;
-			__Global.PlaceControl (this.RightToLeft, null, rbGeog, VTVy(8), VTVy(376));
+			__Global.PlaceControl (this.RightToLeft, null, rbGeog, ppiFix(8), ppiFix(376));
 			rbGeog.TabIndex = 3;
 			rbGeog.Click += radioHelper_CheckedChanged_Geog;
 			innerHgt += rbGeog.Height;
 
 			cbGeog.Location = new System.Drawing.Point(cbGeog.Location.X, innerHgt);
-			__Global.PlaceControl (this.RightToLeft, null, cbGeog, VTVy(8) + VTVy(16), VTVy(360));
+			__Global.PlaceControl (this.RightToLeft, null, cbGeog, ppiFix(8) + ppiFix(16), ppiFix(360));
 			cbGeog.TabIndex = 4;
 			cbGeog.Text = "";
-			cbGeog.DropDownHeight = VTVy(110);
+			cbGeog.DropDownHeight = ppiFix(110);
 
 			btnGeogSetup.Location = new System.Drawing.Point(btnGeogSetup.Location.X, innerHgt);
 			btnGeogSetup.Size = new Size(btnGeogSetup.Size.Width, cbGeog.Height);
-			__Global.PlaceControl (this.RightToLeft, cbGeog, btnGeogSetup, VTVy(6), btnGeogSetup.Size.Height + VTVy(2));
+			__Global.PlaceControl (this.RightToLeft, cbGeog, btnGeogSetup, ppiFix(6), btnGeogSetup.Size.Height + ppiFix(2));
 			btnGeogSetup.TabIndex = 5;
 			btnGeogSetup.Text = "...";
 			btnGeogSetup.Click += comboHelper_Click;
 
-			innerHgt = innerHgt + cbGeog.Height + VTVy(6);
+			innerHgt = innerHgt + cbGeog.Height + ppiFix(6);
 
 			rbUnknown.Location = new System.Drawing.Point(rbUnknown.Location.X, innerHgt);
 			rbUnknown.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CS_UNKNOWN);
 			rbUnknown.Size = rbUnknown.PreferredSize;
-			__Global.PlaceControl (this.RightToLeft, null, rbUnknown, VTVy(8), VTVy(376));
+			__Global.PlaceControl (this.RightToLeft, null, rbUnknown, ppiFix(8), ppiFix(376));
 			rbUnknown.TabIndex = 6;
 			rbUnknown.Click += radioHelper_CheckedChanged_Unknown;
 
@@ -316,7 +316,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			var cSize = ClientSize;
 			// The height is recomputed after layout, so it depends on where the last option ended
 			// plus room for the button row, not on the initial 158 units.
-			cSize.Height = rbUnknown.Location.Y + rbUnknown.Height + VTVy(16) + btnCancel.Height + VTVy(8);
+			cSize.Height = rbUnknown.Location.Y + rbUnknown.Height + ppiFix(16) + btnCancel.Height + ppiFix(8);
 			ClientSize = cSize;
 		}
 

@@ -451,16 +451,16 @@ namespace LorlaRel.RENNORIX.WinForms
             bool toggle ;
 
             // tupside is the offset from a label to its edit box. tdownside is the full row
-            // height. For example, with a 13-pixel label, a 20-pixel edit box, and VTVy returning
+            // height. For example, with a 13-pixel label, a 20-pixel edit box, and ppiFix returning
             // its argument: tupside = 15 and tdownside = 20 + 15 + 6 = 41.
-            tupside = lblProjcsCentralMeridian.Height + VTVy(2) ;
-            tdownside = edtProjcsCentralMeridian.Height + tupside + VTVy(6) ;
+            tupside = lblProjcsCentralMeridian.Height + ppiFix(2) ;
+            tdownside = edtProjcsCentralMeridian.Height + tupside + ppiFix(6) ;
 
             // The scroll position is reset before any Top is assigned. Tops inside a scrolled
             // panel are relative to the visible area, so assigning them while scrolled would
             // offset every row.
             pnlScrollBox.VerticalScroll.Value = 0;
-            top = VTVy(5) ;
+            top = ppiFix(5) ;
             toggle = false;
 
             if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.CentralMeridian )  > 0 )
@@ -776,10 +776,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
             // The scroll range is set to the height used plus a bottom margin when the rows
             // overflow the panel. Otherwise it is set to the height used.
-            if ( ( top + VTVy( 5 ) ) > pnlScrollBox.Height )
+            if ( ( top + ppiFix( 5 ) ) > pnlScrollBox.Height )
             {
                 pnlScrollBox.VerticalScroll.Minimum = 0;
-                pnlScrollBox.VerticalScroll.Maximum = top + VTVy(5);
+                pnlScrollBox.VerticalScroll.Maximum = top + ppiFix(5);
             } else {
                 pnlScrollBox.VerticalScroll.Minimum = 0;
                 pnlScrollBox.VerticalScroll.Maximum = top ;
@@ -1232,7 +1232,7 @@ namespace LorlaRel.RENNORIX.WinForms
         {
             AcceptButton = btnOK;
             ActiveControl = btnOK;
-            ClientSize = new System.Drawing.Size(VTVy(385), VTVy(402));
+            ClientSize = new System.Drawing.Size(ppiFix(385), ppiFix(402));
             Name = "DRAROVEL_ControlCSSystemSetup";
             Text = _rsrc(GIS_RS_CSSETUP_DLG);
         }
@@ -1324,7 +1324,7 @@ namespace LorlaRel.RENNORIX.WinForms
             this.pagMain.Controls.Add(this.tabWkt);
             this.pagMain.Location = new System.Drawing.Point(8, 8);
             this.pagMain.SelectedIndex = 0;
-            this.pagMain.Size = new System.Drawing.Size(VTVy(369), VTVy(353));
+            this.pagMain.Size = new System.Drawing.Size(ppiFix(369), ppiFix(353));
             this.pagMain.TabIndex = 0;
 
             // 
@@ -1338,73 +1338,73 @@ namespace LorlaRel.RENNORIX.WinForms
             this.tabGeocs.Controls.Add(this.lblGeocsDatum);
             this.tabGeocs.Controls.Add(this.edtGeocsName);
             this.tabGeocs.Location = new System.Drawing.Point(4, 22);
-            this.tabGeocs.Size = new System.Drawing.Size(VTVy(361), VTVy(330));
+            this.tabGeocs.Size = new System.Drawing.Size(ppiFix(361), ppiFix(330));
             this.tabGeocs.TabIndex = 0;
             this.tabGeocs.Text = _rsrc(GIS_RS_CSSETUP_GEOGCS);
 
             // The geographic tab is stacked top-down. top carries each control's bottom edge plus
             // spacing to the next control.
-            int top = VTVy(3) ;
+            int top = ppiFix(3) ;
 
             // edtGeocsName
             edtGeocsName.Location = new System.Drawing.Point( edtGeocsName.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , edtGeocsName, VTVy(3), -1);
+                                   , edtGeocsName, ppiFix(3), -1);
             this.edtGeocsName.TabIndex = 0;
             this.edtGeocsName.Text = "edtGeocsName";
-            top += this.edtGeocsName.Height + VTVy(12) ;
+            top += this.edtGeocsName.Height + ppiFix(12) ;
 
             // lblGeocsDatum
             lblGeocsDatum.Location = new System.Drawing.Point( lblGeocsDatum.Location.X, top );
             this.lblGeocsDatum.Text = _rsrc(GIS_RS_CSSETUP_DATUM);
             this.lblGeocsDatum.Size = this.lblGeocsDatum.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblGeocsDatum, VTVy(3), -1);
+                                   , lblGeocsDatum, ppiFix(3), -1);
             this.lblGeocsDatum.TabIndex = 1;
-            top += this.lblGeocsDatum.Height + VTVy(2) ;
+            top += this.lblGeocsDatum.Height + ppiFix(2) ;
 
             // cmbGeocsDatum
             cmbGeocsDatum.Location = new System.Drawing.Point( cmbGeocsDatum.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , cmbGeocsDatum, VTVy(3), -1);
+                                   , cmbGeocsDatum, ppiFix(3), -1);
             this.cmbGeocsDatum.TabIndex = 2;
-            this.cmbGeocsDatum.DropDownHeight = VTVy(110);
+            this.cmbGeocsDatum.DropDownHeight = ppiFix(110);
             this.cmbGeocsDatum.TextChanged += new System.EventHandler(doGeocsChange );
-            top += this.cmbGeocsDatum.Height + VTVy(16) ;
+            top += this.cmbGeocsDatum.Height + ppiFix(16) ;
 
             // lblGeocsPrimem
             lblGeocsPrimem.Location = new System.Drawing.Point( lblGeocsPrimem.Location.X, top );
             this.lblGeocsPrimem.Text = _rsrc(GIS_RS_CSSETUP_PRIME_MERIDIAN);
             this.lblGeocsPrimem.Size = this.lblGeocsPrimem.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblGeocsPrimem, VTVy(3), VTVy(164));
+                                   , lblGeocsPrimem, ppiFix(3), ppiFix(164));
             this.lblGeocsPrimem.TabIndex = 3;
-            top += this.lblGeocsPrimem.Height + VTVy(2) ;
+            top += this.lblGeocsPrimem.Height + ppiFix(2) ;
 
             // cmbGeocsPrimem
             cmbGeocsPrimem.Location = new System.Drawing.Point( cmbGeocsPrimem.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , cmbGeocsPrimem, VTVy(3), VTVy(164));
+                                   , cmbGeocsPrimem, ppiFix(3), ppiFix(164));
             this.cmbGeocsPrimem.TabIndex = 4;
-            this.cmbGeocsPrimem.DropDownHeight = VTVy(110);
+            this.cmbGeocsPrimem.DropDownHeight = ppiFix(110);
             this.cmbGeocsPrimem.TextChanged += new System.EventHandler(doGeocsChange );
-            top += this.cmbGeocsPrimem.Height + VTVy(16) ;
+            top += this.cmbGeocsPrimem.Height + ppiFix(16) ;
 
             // lblGeocsUnit
             lblGeocsUnit.Location = new System.Drawing.Point( lblGeocsUnit.Location.X, top );
             this.lblGeocsUnit.Text = _rsrc(GIS_RS_CSSETUP_UNIT);
             this.lblGeocsUnit.Size = this.lblGeocsUnit.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblGeocsUnit, VTVy(3), VTVy(164));
+                                   , lblGeocsUnit, ppiFix(3), ppiFix(164));
             this.lblGeocsUnit.TabIndex = 5;
-            top += this.lblGeocsUnit.Height + VTVy(2) ;
+            top += this.lblGeocsUnit.Height + ppiFix(2) ;
 
             // cmbGeocsUnit
             cmbGeocsUnit.Location = new System.Drawing.Point( cmbGeocsUnit.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , cmbGeocsUnit, VTVy(3), VTVy(164));
+                                   , cmbGeocsUnit, ppiFix(3), ppiFix(164));
             this.cmbGeocsUnit.TabIndex = 6;
-            this.cmbGeocsUnit.DropDownHeight = VTVy(110);
+            this.cmbGeocsUnit.DropDownHeight = ppiFix(110);
             this.cmbGeocsUnit.TextChanged += new System.EventHandler(doGeocsChange );
 
 
@@ -1421,39 +1421,39 @@ namespace LorlaRel.RENNORIX.WinForms
             this.tabProjcs.Controls.Add( this.lblProjcsUnit );
             this.tabProjcs.Controls.Add( this.edtProjcsName );
             this.tabProjcs.Location = new System.Drawing.Point(4, 22);
-            this.tabProjcs.Size = new System.Drawing.Size(VTVy(361), VTVy(330));
+            this.tabProjcs.Size = new System.Drawing.Size(ppiFix(361), ppiFix(330));
             this.tabProjcs.TabIndex = 0;
             this.tabProjcs.Text = _rsrc(GIS_RS_CSSETUP_PROJCS);
 
-            top = VTVy(3) ;
+            top = ppiFix(3) ;
 
             // edtProjcsName
             edtProjcsName.Location = new System.Drawing.Point( edtProjcsName.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , edtProjcsName, VTVy(3), -1);
+                                   , edtProjcsName, ppiFix(3), -1);
             this.edtProjcsName.TabIndex = 0;
             this.edtProjcsName.Text = "edtProjcsName";
-            top += this.edtProjcsName.Height + VTVy(14) ;
+            top += this.edtProjcsName.Height + ppiFix(14) ;
 
             // lblProjcsProj
             lblProjcsProj.Location = new System.Drawing.Point( lblProjcsProj.Location.X, top );
             this.lblProjcsProj.Text = _rsrc(GIS_RS_CSSETUP_PROJECTION);
             this.lblProjcsProj.Size = this.lblProjcsProj.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsProj, VTVy(3), -1);
+                                   , lblProjcsProj, ppiFix(3), -1);
             this.lblProjcsProj.TabIndex = 1;
-            top += this.lblProjcsProj.Height + VTVy(2) ;
+            top += this.lblProjcsProj.Height + ppiFix(2) ;
 
             // cmbProjcsProj
             cmbProjcsProj.Location = new System.Drawing.Point( cmbProjcsProj.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , cmbProjcsProj, VTVy(3), -1);
+                                   , cmbProjcsProj, ppiFix(3), -1);
             this.cmbProjcsProj.TabIndex = 2;
-            this.cmbProjcsProj.DropDownHeight = VTVy(110);
+            this.cmbProjcsProj.DropDownHeight = ppiFix(110);
             // This handler may fire before projList exists. cmbProjcsProjChange handles that case
             // by reading the sender.
             this.cmbProjcsProj.TextChanged += new System.EventHandler(cmbProjcsProjChange ) ;
-            top += this.cmbProjcsProj.Height + VTVy(10) ;
+            top += this.cmbProjcsProj.Height + ppiFix(10) ;
 
             // 
             // pnlScrollBox
@@ -1521,20 +1521,20 @@ namespace LorlaRel.RENNORIX.WinForms
                 this.pnlScrollBox.Controls.Add( this.edtProjcsCentralMeridian );
                 this.pnlScrollBox.Controls.Add( this.lblProjcsCentralMeridian );
 
-            this.pnlScrollBox.Location = new System.Drawing.Point( VTVy(3), top );
-            this.pnlScrollBox.Size = new System.Drawing.Size( VTVy(355), VTVy(143) ) ;
+            this.pnlScrollBox.Location = new System.Drawing.Point( ppiFix(3), top );
+            this.pnlScrollBox.Size = new System.Drawing.Size( ppiFix(355), ppiFix(143) ) ;
             this.pnlScrollBox.TabIndex = 3 ;
 
             // Positions inside the scroll panel restart at its top. cmbProjcsProjChange recomputes
             // them later for each projection.
-            top = VTVy(5) ;
+            top = ppiFix(5) ;
 
             // lblProjcsCentralMeridian
             this.lblProjcsCentralMeridian.Location = new System.Drawing.Point( this.lblProjcsCentralMeridian.Location.X, top );
             this.lblProjcsCentralMeridian.Text = _rsrc(GIS_RS_CSSETUP_CENTRAL_MERIDIAN);
             this.lblProjcsCentralMeridian.Size = this.lblProjcsCentralMeridian.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsCentralMeridian, VTVy(10), VTVy(150));
+                                   , lblProjcsCentralMeridian, ppiFix(10), ppiFix(150));
             this.lblProjcsCentralMeridian.TabIndex = 0;
 
             // lblProjcsLatitudeOfOrigin
@@ -1542,33 +1542,33 @@ namespace LorlaRel.RENNORIX.WinForms
             this.lblProjcsLatitudeOfOrigin.Text = _rsrc(GIS_RS_CSSETUP_LATITUDE_OF_ORIGIN);
             this.lblProjcsLatitudeOfOrigin.Size = this.lblProjcsLatitudeOfOrigin.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsLatitudeOfOrigin, VTVy(170), VTVy(150));
+                                   , lblProjcsLatitudeOfOrigin, ppiFix(170), ppiFix(150));
             this.lblProjcsLatitudeOfOrigin.TabIndex = 2;
 
-            top += this.lblProjcsCentralMeridian.Height + VTVy(2) ;
+            top += this.lblProjcsCentralMeridian.Height + ppiFix(2) ;
 
             // edtProjcsCentralMeridian
             this.edtProjcsCentralMeridian.Location = new System.Drawing.Point(this.edtProjcsCentralMeridian.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsCentralMeridian, VTVy(10), VTVy(150));
+                                   , this.edtProjcsCentralMeridian, ppiFix(10), ppiFix(150));
             this.edtProjcsCentralMeridian.TabIndex = 1;
             this.edtProjcsCentralMeridian.Text = "";
 
             // edtProjcsLatitudeOfOrigin
             this.edtProjcsLatitudeOfOrigin.Location = new System.Drawing.Point( this.edtProjcsLatitudeOfOrigin.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsLatitudeOfOrigin, VTVy(170), VTVy(150));
+                                   , this.edtProjcsLatitudeOfOrigin, ppiFix(170), ppiFix(150));
             this.edtProjcsLatitudeOfOrigin.TabIndex = 3;
             this.edtProjcsLatitudeOfOrigin.Text = "";
 
-            top += this.edtProjcsCentralMeridian.Height + VTVy(5) ;
+            top += this.edtProjcsCentralMeridian.Height + ppiFix(5) ;
 
             // lblProjcsFalseEasting
             this.lblProjcsFalseEasting.Location = new System.Drawing.Point( this.lblProjcsFalseEasting.Location.X, top );
             this.lblProjcsFalseEasting.Text = _rsrc(GIS_RS_CSSETUP_FALSE_EASTING);
             this.lblProjcsFalseEasting.Size = this.lblProjcsFalseEasting.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsFalseEasting, VTVy(10), VTVy(150));
+                                   , lblProjcsFalseEasting, ppiFix(10), ppiFix(150));
             this.lblProjcsFalseEasting.TabIndex = 4;
 
             // lblProjcsFalseNorthing
@@ -1576,33 +1576,33 @@ namespace LorlaRel.RENNORIX.WinForms
             this.lblProjcsFalseNorthing.Text = _rsrc(GIS_RS_CSSETUP_FALSE_NORTHING);
             this.lblProjcsFalseNorthing.Size = this.lblProjcsFalseNorthing.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsFalseNorthing, VTVy(170), VTVy(150));
+                                   , lblProjcsFalseNorthing, ppiFix(170), ppiFix(150));
             this.lblProjcsFalseNorthing.TabIndex = 6;
 
-            top += this.lblProjcsFalseEasting.Height + VTVy(2) ;
+            top += this.lblProjcsFalseEasting.Height + ppiFix(2) ;
 
             // edtProjcsFalseEasting
             this.edtProjcsFalseEasting.Location = new System.Drawing.Point( this.edtProjcsFalseEasting.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsFalseEasting, VTVy(10), VTVy(150));
+                                   , this.edtProjcsFalseEasting, ppiFix(10), ppiFix(150));
             this.edtProjcsFalseEasting.TabIndex = 5;
             this.edtProjcsFalseEasting.Text = "";
 
             // edtProjcsFalseNorthing
             this.edtProjcsFalseNorthing.Location = new System.Drawing.Point( this.edtProjcsFalseNorthing.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsFalseNorthing, VTVy(170), VTVy(150));
+                                   , this.edtProjcsFalseNorthing, ppiFix(170), ppiFix(150));
             this.edtProjcsFalseNorthing.TabIndex = 7;
             this.edtProjcsFalseNorthing.Text = "";
 
-            top += this.edtProjcsFalseEasting.Height + VTVy(5) ;
+            top += this.edtProjcsFalseEasting.Height + ppiFix(5) ;
 
             // lblProjcsStandardParallel_1
             this.lblProjcsStandardParallel_1.Location = new System.Drawing.Point( this.lblProjcsStandardParallel_1.Location.X, top );
             this.lblProjcsStandardParallel_1.Text = _rsrc(GIS_RS_CSSETUP_STANDARD_PARELLEL_1);
             this.lblProjcsStandardParallel_1.Size = this.lblProjcsStandardParallel_1.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsStandardParallel_1, VTVy(10), VTVy(150));
+                                   , lblProjcsStandardParallel_1, ppiFix(10), ppiFix(150));
             this.lblProjcsStandardParallel_1.TabIndex = 8;
 
             // lblProjcsStandardParallel_2
@@ -1610,33 +1610,33 @@ namespace LorlaRel.RENNORIX.WinForms
             this.lblProjcsStandardParallel_2.Text = _rsrc(GIS_RS_CSSETUP_STANDARD_PARALLEL_2);
             this.lblProjcsStandardParallel_2.Size = this.lblProjcsStandardParallel_2.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsStandardParallel_2, VTVy(170), VTVy(150));
+                                   , lblProjcsStandardParallel_2, ppiFix(170), ppiFix(150));
             this.lblProjcsStandardParallel_2.TabIndex = 10;
 
-            top += this.lblProjcsStandardParallel_1.Height + VTVy(2) ;
+            top += this.lblProjcsStandardParallel_1.Height + ppiFix(2) ;
 
             // edtProjcsStandardParallel_1
             this.edtProjcsStandardParallel_1.Location = new System.Drawing.Point( this.edtProjcsStandardParallel_1.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsStandardParallel_1, VTVy(10), VTVy(150));
+                                   , this.edtProjcsStandardParallel_1, ppiFix(10), ppiFix(150));
             this.edtProjcsStandardParallel_1.TabIndex = 9;
             this.edtProjcsStandardParallel_1.Text = "";
 
             // edtProjcsStandardParallel_2
             this.edtProjcsStandardParallel_2.Location = new System.Drawing.Point( this.edtProjcsStandardParallel_2.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsStandardParallel_2, VTVy(170), VTVy(150));
+                                   , this.edtProjcsStandardParallel_2, ppiFix(170), ppiFix(150));
             this.edtProjcsStandardParallel_2.TabIndex = 11;
             this.edtProjcsStandardParallel_2.Text = "";
 
-            top += this.edtProjcsStandardParallel_1.Height + VTVy(5) ;
+            top += this.edtProjcsStandardParallel_1.Height + ppiFix(5) ;
 
             // lblProjcsPseudoStandardParallel_1
             this.lblProjcsPseudoStandardParallel_1.Location = new System.Drawing.Point( this.lblProjcsPseudoStandardParallel_1.Location.X, top );
             this.lblProjcsPseudoStandardParallel_1.Text = _rsrc(GIS_RS_CSSETUP_PSEUDO_STANDARD_PARALLEL_1);
             this.lblProjcsPseudoStandardParallel_1.Size = this.lblProjcsPseudoStandardParallel_1.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsPseudoStandardParallel_1, VTVy(10), VTVy(150));
+                                   , lblProjcsPseudoStandardParallel_1, ppiFix(10), ppiFix(150));
             this.lblProjcsPseudoStandardParallel_1.TabIndex = 12;
 
             // lblProjcsZone
@@ -1644,33 +1644,33 @@ namespace LorlaRel.RENNORIX.WinForms
             this.lblProjcsZone.Text = _rsrc(GIS_RS_CSSETUP_ZONE);
             this.lblProjcsZone.Size = this.lblProjcsZone.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsZone, VTVy(170), VTVy(150));
+                                   , lblProjcsZone, ppiFix(170), ppiFix(150));
             this.lblProjcsZone.TabIndex = 14;
 
-            top += this.lblProjcsPseudoStandardParallel_1.Height + VTVy(2) ;
+            top += this.lblProjcsPseudoStandardParallel_1.Height + ppiFix(2) ;
 
             // edtProjcsPseudoStandardParallel_1
             this.edtProjcsPseudoStandardParallel_1.Location = new System.Drawing.Point( this.edtProjcsPseudoStandardParallel_1.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsPseudoStandardParallel_1, VTVy(10), VTVy(150));
+                                   , this.edtProjcsPseudoStandardParallel_1, ppiFix(10), ppiFix(150));
             this.edtProjcsPseudoStandardParallel_1.TabIndex = 13;
             this.edtProjcsPseudoStandardParallel_1.Text = "";
 
             // edtProjcsZone
             this.edtProjcsZone.Location = new System.Drawing.Point( this.edtProjcsZone.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsZone, VTVy(170), VTVy(150));
+                                   , this.edtProjcsZone, ppiFix(170), ppiFix(150));
             this.edtProjcsZone.TabIndex = 15;
             this.edtProjcsZone.Text = "";
 
-            top += this.edtProjcsPseudoStandardParallel_1.Height + VTVy(5) ;
+            top += this.edtProjcsPseudoStandardParallel_1.Height + ppiFix(5) ;
 
             // lblProjcsScaleFactor
             this.lblProjcsScaleFactor.Location = new System.Drawing.Point( this.lblProjcsScaleFactor.Location.X, top );
             this.lblProjcsScaleFactor.Text = _rsrc(GIS_RS_CSSETUP_SCALE_FACTOR);
             this.lblProjcsScaleFactor.Size = this.lblProjcsScaleFactor.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsScaleFactor, VTVy(10), VTVy(150));
+                                   , lblProjcsScaleFactor, ppiFix(10), ppiFix(150));
             this.lblProjcsScaleFactor.TabIndex = 16;
 
             // lblProjcsAzimuth
@@ -1678,33 +1678,33 @@ namespace LorlaRel.RENNORIX.WinForms
             this.lblProjcsAzimuth.Text = _rsrc(GIS_RS_CSSETUP_AZIMUTH);
             this.lblProjcsAzimuth.Size = this.lblProjcsAzimuth.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsAzimuth, VTVy(170), VTVy(150));
+                                   , lblProjcsAzimuth, ppiFix(170), ppiFix(150));
             this.lblProjcsAzimuth.TabIndex = 18;
 
-            top += this.lblProjcsScaleFactor.Height + VTVy(2) ;
+            top += this.lblProjcsScaleFactor.Height + ppiFix(2) ;
 
             // edtProjcsScaleFactor
             this.edtProjcsScaleFactor.Location = new System.Drawing.Point( this.edtProjcsScaleFactor.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsScaleFactor, VTVy(10), VTVy(150));
+                                   , this.edtProjcsScaleFactor, ppiFix(10), ppiFix(150));
             this.edtProjcsScaleFactor.TabIndex = 17;
             this.edtProjcsScaleFactor.Text = "";
 
             // edtProjcsAzimuth
             this.edtProjcsAzimuth.Location = new System.Drawing.Point( this.edtProjcsAzimuth.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , this.edtProjcsAzimuth, VTVy(170), VTVy(150));
+                                   , this.edtProjcsAzimuth, ppiFix(170), ppiFix(150));
             this.edtProjcsAzimuth.TabIndex = 19;
             this.edtProjcsAzimuth.Text = "";
 
-            top += this.edtProjcsScaleFactor.Height + VTVy(5) ;
+            top += this.edtProjcsScaleFactor.Height + ppiFix(5) ;
 
                 // lblProjcsLongitudeOfCenter
                 this.lblProjcsLongitudeOfCenter.Location = new System.Drawing.Point( this.lblProjcsLongitudeOfCenter.Location.X, top );
                 this.lblProjcsLongitudeOfCenter.Text = _rsrc(GIS_RS_CSSETUP_LONGITUDE_OF_CENTER);
                 this.lblProjcsLongitudeOfCenter.Size = this.lblProjcsLongitudeOfCenter.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsLongitudeOfCenter, VTVy(10), VTVy(150));
+                                       , lblProjcsLongitudeOfCenter, ppiFix(10), ppiFix(150));
                 this.lblProjcsLongitudeOfCenter.TabIndex = 20;
 
                 // lblProjcsLatitudeOfCenter
@@ -1712,33 +1712,33 @@ namespace LorlaRel.RENNORIX.WinForms
                 this.lblProjcsLatitudeOfCenter.Text = _rsrc(GIS_RS_CSSETUP_LATITUDE_OF_CENTER);
                 this.lblProjcsLatitudeOfCenter.Size = this.lblProjcsLatitudeOfCenter.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsLatitudeOfCenter, VTVy(170), VTVy(150));
+                                       , lblProjcsLatitudeOfCenter, ppiFix(170), ppiFix(150));
                 this.lblProjcsLatitudeOfCenter.TabIndex = 22;
 
-                top += this.lblProjcsLongitudeOfCenter.Height + VTVy(2) ;
+                top += this.lblProjcsLongitudeOfCenter.Height + ppiFix(2) ;
 
                 // edtProjcsLongitudeOfCenter
                 this.edtProjcsLongitudeOfCenter.Location = new System.Drawing.Point( this.edtProjcsLongitudeOfCenter.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsLongitudeOfCenter, VTVy(10), VTVy(150));
+                                       , this.edtProjcsLongitudeOfCenter, ppiFix(10), ppiFix(150));
                 this.edtProjcsLongitudeOfCenter.TabIndex = 21;
                 this.edtProjcsLongitudeOfCenter.Text = "";
 
                 // edtProjcsLatitudeOfCenter
                 this.edtProjcsLatitudeOfCenter.Location = new System.Drawing.Point( this.edtProjcsLatitudeOfCenter.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsLatitudeOfCenter, VTVy(170), VTVy(150));
+                                       , this.edtProjcsLatitudeOfCenter, ppiFix(170), ppiFix(150));
                 this.edtProjcsLatitudeOfCenter.TabIndex = 23;
                 this.edtProjcsLatitudeOfCenter.Text = "";
 
-                top += this.edtProjcsLatitudeOfCenter.Height + VTVy(5) ;
+                top += this.edtProjcsLatitudeOfCenter.Height + ppiFix(5) ;
 
                 // lblProjcsLongitudeOfPoint_1
                 this.lblProjcsLongitudeOfPoint_1.Location = new System.Drawing.Point( this.lblProjcsLongitudeOfPoint_1.Location.X, top );
                 this.lblProjcsLongitudeOfPoint_1.Text = _rsrc(GIS_RS_CSSETUP_LONGITUDE_OF_POINT_1);
                 this.lblProjcsLongitudeOfPoint_1.Size = this.lblProjcsLongitudeOfPoint_1.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsLongitudeOfPoint_1, VTVy(10), VTVy(150));
+                                       , lblProjcsLongitudeOfPoint_1, ppiFix(10), ppiFix(150));
                 this.lblProjcsLongitudeOfPoint_1.TabIndex = 24;
 
                 // lblProjcsLatitudeOfPoint_1
@@ -1746,33 +1746,33 @@ namespace LorlaRel.RENNORIX.WinForms
                 this.lblProjcsLatitudeOfPoint_1.Text = _rsrc(GIS_RS_CSSETUP_LATITUDE_OF_POINT_1);
                 this.lblProjcsLatitudeOfPoint_1.Size = this.lblProjcsLatitudeOfPoint_1.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsLatitudeOfPoint_1, VTVy(170), VTVy(150));
+                                       , lblProjcsLatitudeOfPoint_1, ppiFix(170), ppiFix(150));
                 this.lblProjcsLatitudeOfPoint_1.TabIndex = 26;
 
-                top += this.lblProjcsLongitudeOfPoint_1.Height + VTVy(2) ;
+                top += this.lblProjcsLongitudeOfPoint_1.Height + ppiFix(2) ;
 
                 // edtProjcsLongitudeOfPoint_1
                 this.edtProjcsLongitudeOfPoint_1.Location = new System.Drawing.Point( this.edtProjcsLongitudeOfPoint_1.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsLongitudeOfPoint_1, VTVy(10), VTVy(150));
+                                       , this.edtProjcsLongitudeOfPoint_1, ppiFix(10), ppiFix(150));
                 this.edtProjcsLongitudeOfPoint_1.TabIndex = 25;
                 this.edtProjcsLongitudeOfPoint_1.Text = "";
 
                 // edtProjcsLatitudeOfPoint_1
                 this.edtProjcsLatitudeOfPoint_1.Location = new System.Drawing.Point( this.edtProjcsLatitudeOfPoint_1.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsLatitudeOfPoint_1, VTVy(170), VTVy(150));
+                                       , this.edtProjcsLatitudeOfPoint_1, ppiFix(170), ppiFix(150));
                 this.edtProjcsLatitudeOfPoint_1.TabIndex = 27;
                 this.edtProjcsLatitudeOfPoint_1.Text = "";
 
-                top += this.edtProjcsLongitudeOfPoint_1.Height + VTVy(5) ;
+                top += this.edtProjcsLongitudeOfPoint_1.Height + ppiFix(5) ;
 
                 // lblProjcsLongitudeOfPoint_2
                 this.lblProjcsLongitudeOfPoint_2.Location = new System.Drawing.Point( this.lblProjcsLongitudeOfPoint_2.Location.X, top );
                 this.lblProjcsLongitudeOfPoint_2.Text = _rsrc(GIS_RS_CSSETUP_LONGITUDE_OF_POINT_2);
                 this.lblProjcsLongitudeOfPoint_2.Size = this.lblProjcsLongitudeOfPoint_2.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsLongitudeOfPoint_2, VTVy(10), VTVy(150));
+                                       , lblProjcsLongitudeOfPoint_2, ppiFix(10), ppiFix(150));
                 this.lblProjcsLongitudeOfPoint_2.TabIndex = 28;
 
                 // lblProjcsLatitudeOfPoint_2
@@ -1780,33 +1780,33 @@ namespace LorlaRel.RENNORIX.WinForms
                 this.lblProjcsLatitudeOfPoint_2.Text = _rsrc(GIS_RS_CSSETUP_LATITUDE_OF_POINT_2);
                 this.lblProjcsLatitudeOfPoint_2.Size = this.lblProjcsLatitudeOfPoint_2.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsLatitudeOfPoint_2, VTVy(170), VTVy(150));
+                                       , lblProjcsLatitudeOfPoint_2, ppiFix(170), ppiFix(150));
                 this.lblProjcsLatitudeOfPoint_2.TabIndex = 30;
 
-                top += this.lblProjcsLongitudeOfPoint_2.Height + VTVy(2) ;
+                top += this.lblProjcsLongitudeOfPoint_2.Height + ppiFix(2) ;
 
                 // edtProjcsLongitudeOfPoint_2
                 this.edtProjcsLongitudeOfPoint_2.Location = new System.Drawing.Point( this.edtProjcsLongitudeOfPoint_2.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsLongitudeOfPoint_2, VTVy(10), VTVy(150));
+                                       , this.edtProjcsLongitudeOfPoint_2, ppiFix(10), ppiFix(150));
                 this.edtProjcsLongitudeOfPoint_2.TabIndex = 29;
                 this.edtProjcsLongitudeOfPoint_2.Text = "";
 
                 // edtProjcsLatitudeOfPoint_2
                 this.edtProjcsLatitudeOfPoint_2.Location = new System.Drawing.Point( this.edtProjcsLatitudeOfPoint_2.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsLatitudeOfPoint_2, VTVy(170), VTVy(150));
+                                       , this.edtProjcsLatitudeOfPoint_2, ppiFix(170), ppiFix(150));
                 this.edtProjcsLatitudeOfPoint_2.TabIndex = 31;
                 this.edtProjcsLatitudeOfPoint_2.Text = "";
 
-                top += this.edtProjcsLongitudeOfPoint_2.Height + VTVy(5) ;
+                top += this.edtProjcsLongitudeOfPoint_2.Height + ppiFix(5) ;
 
                 // lblProjcsXScale
                 this.lblProjcsXScale.Location = new System.Drawing.Point( this.lblProjcsXScale.Location.X, top );
                 this.lblProjcsXScale.Text = _rsrc(GIS_RS_CSSETUP_X_SCALE);
                 this.lblProjcsXScale.Size = this.lblProjcsXScale.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsXScale, VTVy(10), VTVy(150));
+                                       , lblProjcsXScale, ppiFix(10), ppiFix(150));
                 this.lblProjcsXScale.TabIndex = 32;
 
                 // lblProjcsYScale
@@ -1814,119 +1814,119 @@ namespace LorlaRel.RENNORIX.WinForms
                 this.lblProjcsYScale.Text = _rsrc(GIS_RS_CSSETUP_Y_SCALE);
                 this.lblProjcsYScale.Size = this.lblProjcsYScale.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsYScale, VTVy(170), VTVy(150));
+                                       , lblProjcsYScale, ppiFix(170), ppiFix(150));
                 this.lblProjcsYScale.TabIndex = 34;
 
-                top += this.lblProjcsXScale.Height + VTVy(2) ;
+                top += this.lblProjcsXScale.Height + ppiFix(2) ;
 
                 // edtProjcsXScale
                 this.edtProjcsXScale.Location = new System.Drawing.Point( this.edtProjcsXScale.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsXScale, VTVy(10), VTVy(150));
+                                       , this.edtProjcsXScale, ppiFix(10), ppiFix(150));
                 this.edtProjcsXScale.TabIndex = 33;
                 this.edtProjcsXScale.Text = "";
 
                 // edtProjcsYScale
                 this.edtProjcsYScale.Location = new System.Drawing.Point( this.edtProjcsYScale.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsYScale, VTVy(170), VTVy(150));
+                                       , this.edtProjcsYScale, ppiFix(170), ppiFix(150));
                 this.edtProjcsYScale.TabIndex = 35;
                 this.edtProjcsYScale.Text = "";
 
-                top += this.edtProjcsXScale.Height + VTVy(5) ;
+                top += this.edtProjcsXScale.Height + ppiFix(5) ;
 
                 // lblProjcsXYPlaneRotation
                 this.lblProjcsXYPlaneRotation.Location = new System.Drawing.Point( this.lblProjcsXYPlaneRotation.Location.X, top );
                 this.lblProjcsXYPlaneRotation.Text = _rsrc(GIS_RS_CSSETUP_XY_PLANE_ROTATION);
                 this.lblProjcsXYPlaneRotation.Size = this.lblProjcsXYPlaneRotation.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsXYPlaneRotation, VTVy(10), VTVy(150));
+                                       , lblProjcsXYPlaneRotation, ppiFix(10), ppiFix(150));
                 this.lblProjcsXYPlaneRotation.TabIndex = 36;
 
-                top += this.lblProjcsXYPlaneRotation.Height + VTVy(2) ;
+                top += this.lblProjcsXYPlaneRotation.Height + ppiFix(2) ;
 
                 // edtProjcsXYPlaneRotation
                 this.edtProjcsXYPlaneRotation.Location = new System.Drawing.Point( this.edtProjcsXYPlaneRotation.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsXYPlaneRotation, VTVy(10), VTVy(150));
+                                       , this.edtProjcsXYPlaneRotation, ppiFix(10), ppiFix(150));
                 this.edtProjcsXYPlaneRotation.TabIndex = 37;
                 this.edtProjcsXYPlaneRotation.Text = "";
 
-                top += this.edtProjcsXYPlaneRotation.Height + VTVy(5) ;
+                top += this.edtProjcsXYPlaneRotation.Height + ppiFix(5) ;
 
                 // lblProjcsCentralParallel
                 this.lblProjcsCentralParallel.Location = new System.Drawing.Point( this.lblProjcsCentralParallel.Location.X, top );
                 this.lblProjcsCentralParallel.Text = _rsrc(GIS_RS_CSSETUP_CENTRAL_PARALLEL);
                 this.lblProjcsCentralParallel.Size = this.lblProjcsCentralParallel.PreferredSize;
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , lblProjcsCentralParallel, VTVy(10), VTVy(150));
+                                       , lblProjcsCentralParallel, ppiFix(10), ppiFix(150));
                 this.lblProjcsCentralParallel.TabIndex = 38;
 
-                top += this.lblProjcsCentralParallel.Height + VTVy(2) ;
+                top += this.lblProjcsCentralParallel.Height + ppiFix(2) ;
 
                 // edtProjcsCentralParallel
                 this.edtProjcsCentralParallel.Location = new System.Drawing.Point( this.edtProjcsCentralParallel.Location.X, top );
                 __Global.PlaceControl( this.RightToLeft, null
-                                       , this.edtProjcsCentralParallel, VTVy(10), VTVy(150));
+                                       , this.edtProjcsCentralParallel, ppiFix(10), ppiFix(150));
                 this.edtProjcsCentralParallel.TabIndex = 39;
                 this.edtProjcsCentralParallel.Text = "";
 
             // The controls below the panel continue from the panel's bottom edge, not from the
             // last parameter row.
-            top = this.pnlScrollBox.Location.Y + this.pnlScrollBox.Height + VTVy(9);
+            top = this.pnlScrollBox.Location.Y + this.pnlScrollBox.Height + ppiFix(9);
 
             // lblProjcsUnit
             lblProjcsUnit.Location = new System.Drawing.Point( lblProjcsUnit.Location.X, top );
             this.lblProjcsUnit.Text = _rsrc(GIS_RS_CSSETUP_UNIT);
             this.lblProjcsUnit.Size = this.lblProjcsUnit.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblProjcsUnit, VTVy(3), VTVy(325));
+                                   , lblProjcsUnit, ppiFix(3), ppiFix(325));
             this.lblProjcsUnit.TabIndex = 4;
-            top += this.lblProjcsUnit.Height + VTVy(2) ;
+            top += this.lblProjcsUnit.Height + ppiFix(2) ;
 
             // cmbProjcsUnit
             cmbProjcsUnit.Location = new System.Drawing.Point( cmbProjcsUnit.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , cmbProjcsUnit, VTVy(3), VTVy(325));
+                                   , cmbProjcsUnit, ppiFix(3), ppiFix(325));
             this.cmbProjcsUnit.TabIndex = 5;
-            this.cmbProjcsUnit.DropDownHeight = VTVy(110);
+            this.cmbProjcsUnit.DropDownHeight = ppiFix(110);
             this.cmbProjcsUnit.TextChanged += new System.EventHandler(doProjcsChange ) ;
-            top += this.cmbProjcsUnit.Height + VTVy(14) ;
+            top += this.cmbProjcsUnit.Height + ppiFix(14) ;
 
             // lblGeocs
             lblGeocs.Location = new System.Drawing.Point( lblGeocs.Location.X, top );
             this.lblGeocs.Text = _rsrc(GIS_RS_CSSETUP_GEOGCS);
             this.lblGeocs.Size = this.lblGeocs.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , lblGeocs, VTVy(3), VTVy(325));
+                                   , lblGeocs, ppiFix(3), ppiFix(325));
             this.lblGeocs.TabIndex = 6;
-            top += this.lblGeocs.Height + VTVy(2) ;
+            top += this.lblGeocs.Height + ppiFix(2) ;
 
             // cmbGeocs
             cmbGeocs.Location = new System.Drawing.Point( cmbGeocs.Location.X, top );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , cmbGeocs, VTVy(3), VTVy(325));
+                                   , cmbGeocs, ppiFix(3), ppiFix(325));
             this.cmbGeocs.TabIndex = 7;
-            this.cmbGeocs.DropDownHeight = VTVy(110);
+            this.cmbGeocs.DropDownHeight = ppiFix(110);
             this.cmbGeocs.TextChanged += new System.EventHandler(doProjcsChange ) ;
 
 
             // btnGeocs
             btnGeocs.Location = new System.Drawing.Point( btnGeocs.Location.X, top );
             btnGeocs.Size = new System.Drawing.Size( btnGeocs.Size.Width, cmbGeocs.Size.Height );
-            __Global.PlaceControl( this.RightToLeft, cmbGeocs, btnGeocs, VTVy(6), VTVy(24));
+            __Global.PlaceControl( this.RightToLeft, cmbGeocs, btnGeocs, ppiFix(6), ppiFix(24));
             this.btnGeocs.TabIndex = 8;
             this.btnGeocs.Text = "...";
             this.btnGeocs.Click += new System.EventHandler(this.btnGeocsClick);
 
-            top += this.cmbGeocs.Size.Height + VTVy(3) ;
+            top += this.cmbGeocs.Size.Height + ppiFix(3) ;
 
             // If the projected tab's content extends past the available page height, the overflow
             // is added to the heights of the page control and the tab. Otherwise nothing is added.
             // For example, with content reaching 360 and space of 353 - 22 - 5 = 326, both grow by
             // 34.
-            if ( top > this.pagMain.Height - this.tabProjcs.Location.Y - VTVy(5) )
-                top = top - ( this.pagMain.Height - this.tabProjcs.Location.Y - VTVy(5) ) ;
+            if ( top > this.pagMain.Height - this.tabProjcs.Location.Y - ppiFix(5) )
+                top = top - ( this.pagMain.Height - this.tabProjcs.Location.Y - ppiFix(5) ) ;
             else
                 top = 0 ;
 
@@ -1942,37 +1942,37 @@ namespace LorlaRel.RENNORIX.WinForms
             this.tabWkt.Controls.Add( this.btnOpenWkt );
             this.tabWkt.Controls.Add( this.memWkt );
             this.tabWkt.Location = new System.Drawing.Point(4, 22);
-            this.tabWkt.Size = new System.Drawing.Size(VTVy(361), VTVy(330));
+            this.tabWkt.Size = new System.Drawing.Size(ppiFix(361), ppiFix(330));
             this.tabWkt.TabIndex = 0;
             this.tabWkt.Text = _rsrc(GIS_RS_CSSETUP_PROJCS_WKT);
 
             // chkPretty
-            this.chkPretty.Location = new System.Drawing.Point( this.chkPretty.Location.X, VTVy(10) );
+            this.chkPretty.Location = new System.Drawing.Point( this.chkPretty.Location.X, ppiFix(10) );
             this.chkPretty.Text = _rsrc(GIS_RS_CSSETUP_PRETTY_WKT);
             this.chkPretty.Size = this.chkPretty.PreferredSize;
             __Global.PlaceControl( this.RightToLeft, null
-                                   , chkPretty, VTVy(3), VTVy(182));
+                                   , chkPretty, ppiFix(3), ppiFix(182));
             this.chkPretty.TabIndex = 0;
             this.chkPretty.Click += new System.EventHandler(this.chkPrettyClick);
 
             // btnSaveWkt
-            this.btnSaveWkt.Location = new System.Drawing.Point( this.btnSaveWkt.Location.X, VTVy(10) - VTVy(3) );
-            this.btnSaveWkt.Size = new System.Drawing.Size( this.btnSaveWkt.Size.Width, VTVy(21) );
+            this.btnSaveWkt.Location = new System.Drawing.Point( this.btnSaveWkt.Location.X, ppiFix(10) - ppiFix(3) );
+            this.btnSaveWkt.Size = new System.Drawing.Size( this.btnSaveWkt.Size.Width, ppiFix(21) );
             __Global.PlaceControl( this.RightToLeft, null
-                                   , btnSaveWkt, - VTVy(3), VTVy(75));
+                                   , btnSaveWkt, - ppiFix(3), ppiFix(75));
             this.btnSaveWkt.TabIndex = 2;
             this.btnSaveWkt.Text = _rsrc(GIS_RS_CSSETUP_EXPORT);
             this.btnSaveWkt.Click += new System.EventHandler(this.btnSaveWktClick);
 
             // btnOpenWkt
-            this.btnOpenWkt.Location = new System.Drawing.Point( this.btnOpenWkt.Location.X, VTVy(10) - VTVy(3) );
-            this.btnOpenWkt.Size = new System.Drawing.Size( this.btnOpenWkt.Size.Width, VTVy(21) );
-            __Global.PlaceControl( this.RightToLeft, this.btnSaveWkt, btnOpenWkt, - VTVy(3), VTVy(75));
+            this.btnOpenWkt.Location = new System.Drawing.Point( this.btnOpenWkt.Location.X, ppiFix(10) - ppiFix(3) );
+            this.btnOpenWkt.Size = new System.Drawing.Size( this.btnOpenWkt.Size.Width, ppiFix(21) );
+            __Global.PlaceControl( this.RightToLeft, this.btnSaveWkt, btnOpenWkt, - ppiFix(3), ppiFix(75));
             this.btnOpenWkt.TabIndex = 1;
             this.btnOpenWkt.Text = _rsrc(GIS_RS_CSSETUP_IMPORT);
             this.btnOpenWkt.Click += new System.EventHandler(this.btnOpenWktClick);
 
-            top = btnSaveWkt.Location.Y + btnSaveWkt.Height + VTVy(8);
+            top = btnSaveWkt.Location.Y + btnSaveWkt.Height + ppiFix(8);
 
             // memWkt
             this.memWkt.Multiline = true;
@@ -1981,9 +1981,9 @@ namespace LorlaRel.RENNORIX.WinForms
             this.memWkt.ReadOnly = true;
             this.memWkt.ScrollBars = ScrollBars.Vertical ;
             this.memWkt.Location = new System.Drawing.Point( this.memWkt.Location.X, top );
-            this.memWkt.Size = new System.Drawing.Size( this.memWkt.Size.Width, VTVy(286));
+            this.memWkt.Size = new System.Drawing.Size( this.memWkt.Size.Width, ppiFix(286));
             __Global.PlaceControl( this.RightToLeft, null
-                                   , memWkt, VTVy(3), -1);
+                                   , memWkt, ppiFix(3), -1);
             this.memWkt.TabIndex = 3;
             this.memWkt.Text = "";
             this.memWkt.TextChanged += new System.EventHandler(memWktChange);
@@ -2085,10 +2085,10 @@ namespace LorlaRel.RENNORIX.WinForms
         {
             // The client height is fitted to the page control, which initControls may have
             // enlarged, plus the button row and 8-unit margins.
-            ClientSize = new System.Drawing.Size(ClientRectangle.Width, VTVy(8) +
-                                                pagMain.Height + VTVy(8) +
+            ClientSize = new System.Drawing.Size(ClientRectangle.Width, ppiFix(8) +
+                                                pagMain.Height + ppiFix(8) +
                                                 btnCancel.Height +
-                                                VTVy(8));
+                                                ppiFix(8));
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX.WinForms
             DRAROVEL_ControlFieldFactor self = this;
 
                 self.ClientSize = new System.Drawing.Size(
-                self.ScaleByDpi(280), self.ScaleByDpi(150));
+                self.ppiFix(280), self.ppiFix(150));
             self.ActiveControl = this.btnOK;
             self.Name = "DRAROVEL_ControlFieldFactor";
             Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_FIELDFACTOR);
@@ -57,9 +57,9 @@ namespace LorlaRel.RENNORIX.WinForms
             self.Controls.Add(edtFactor);
             self.Controls.Add(cmbUnits);
 
-            // All offsets go through ScaleByDpi, so the layout keeps its proportions on high-DPI
+            // All offsets go through ppiFix, so the layout keeps its proportions on high-DPI
             // screens.
-            int top = self.ScaleByDpi(8);
+            int top = self.ppiFix(8);
 
             lblFields.Top = top;
             lblFields.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_FIELDFACTOR_FIELD);
@@ -67,34 +67,34 @@ namespace LorlaRel.RENNORIX.WinForms
             // width.
             lblFields.Size = lblFields.PreferredSize;
             __Global.PlaceControl(RightToLeft, null,
-                                   lblFields, self.ScaleByDpi(8), -1
+                                   lblFields, self.ppiFix(8), -1
                                   );
 
             // The next row starts below the label plus a 2-pixel gap, e.g. 8 + label height + 2 at
             // 96 DPI.
-            top = top + lblFields.Height + self.ScaleByDpi(2);
+            top = top + lblFields.Height + self.ppiFix(2);
 
             cmbFields.Top = top;
             __Global.PlaceControl(RightToLeft, null,
-                                   cmbFields, self.ScaleByDpi(8), -1
+                                   cmbFields, self.ppiFix(8), -1
                                   );
             // DropDownList stops free typing, so only names supplied through FillFields can be
             // chosen.
             cmbFields.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            cmbFields.DropDownHeight = self.ScaleByDpi(105);
+            cmbFields.DropDownHeight = self.ppiFix(105);
             // With Sorted on, the combo orders the names itself, so the order of the list passed
             // to FillFields is not kept.
             cmbFields.Sorted = true;
             cmbFields.TabIndex = 0;
 
             // A larger 10-pixel gap separates the field group from the factor and units group.
-            top = top + cmbFields.Height + self.ScaleByDpi(10);
+            top = top + cmbFields.Height + self.ppiFix(10);
 
             lblFactor.Top = top;
             lblFactor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_FIELDFACTOR_FACTOR);
             lblFactor.Size = lblFactor.PreferredSize;
             __Global.PlaceControl(RightToLeft, null,
-                                  lblFactor, self.ScaleByDpi(8), self.ScaleByDpi(115)
+                                  lblFactor, self.ppiFix(8), self.ppiFix(115)
                                  );
 
             // The units label shares its Top with the factor label and is placed relative to
@@ -103,16 +103,16 @@ namespace LorlaRel.RENNORIX.WinForms
             lblUnits.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_FIELDFACTOR_UNITS);
             lblUnits.Size = lblUnits.PreferredSize;
             __Global.PlaceControl(RightToLeft, lblFactor,
-                                   lblUnits, self.ScaleByDpi(6), self.ScaleByDpi(144)
+                                   lblUnits, self.ppiFix(6), self.ppiFix(144)
                                   );
 
             // The row height comes from lblFactor alone, on the assumption that both labels share
             // one line.
-            top = top + lblFactor.Height + self.ScaleByDpi(2);
+            top = top + lblFactor.Height + self.ppiFix(2);
 
             edtFactor.Top = top;
             __Global.PlaceControl(RightToLeft, null,
-                                   edtFactor, self.ScaleByDpi(8), self.ScaleByDpi(115)
+                                   edtFactor, self.ppiFix(8), self.ppiFix(115)
                                   );
             edtFactor.TabIndex = 1;
             // The default factor of 1 leaves values unscaled if the user does not change it.
@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX.WinForms
             // placed first.
             cmbUnits.Top = top;
             __Global.PlaceControl(RightToLeft, edtFactor,
-                                   cmbUnits, self.ScaleByDpi(6), self.ScaleByDpi(144)
+                                   cmbUnits, self.ppiFix(6), self.ppiFix(144)
                                   );
             cmbUnits.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             cmbUnits.TabIndex = 2;

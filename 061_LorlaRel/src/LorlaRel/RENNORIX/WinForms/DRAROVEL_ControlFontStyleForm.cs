@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX.WinForms {
     ///   Initializes Form components.
     /// </summary>
     protected internal override void initForm() {
-      Size         = new System.Drawing.Size(this.VTVy(307), this.VTVy(127));
+      Size         = new System.Drawing.Size(this.ppiFix(307), this.ppiFix(127));
       Name         = "DRAROVEL_ControlPrintTemplateFontStyle";
       Text         = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_FONTSTYLE);
     }
@@ -106,10 +106,10 @@ namespace LorlaRel.RENNORIX.WinForms {
       int left;
       int leftU;
 
-      // All offsets go through VTVy so the fixed pixel layout follows the form's scaling.
-      top   = this.VTVy(12);
-      left  = this.VTVy(16);
-      leftU = this.VTVy(136);
+      // All offsets go through ppiFix so the fixed pixel layout follows the form's scaling.
+      top   = this.ppiFix(12);
+      left  = this.ppiFix(16);
+      leftU = this.ppiFix(136);
 
       // Size to content
       chkBold.Top            = top;
@@ -130,7 +130,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
       // The second row starts below Bold's height plus a small scaled gap; Bold alone sets the row
       // height.
-      top     = top + chkBold.Height + this.VTVy(4);
+      top     = top + chkBold.Height + this.ppiFix(4);
 
       // Size to content
       chkItalic.Top          = top;

@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX.WinForms
             /// <inheritdoc/> 
             protected internal override void initForm()
             {
-                this.ClientSize = new System.Drawing.Size( WKcT( 282 ), WKcT( 282 ) ) ;
+                this.ClientSize = new System.Drawing.Size( ppiFix( 282 ), ppiFix( 282 ) ) ;
                 this.ActiveControl = btnOK ;
                 this.Name = "DRAROVEL_ControlLegendFNT";
                 Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT );
@@ -317,21 +317,21 @@ namespace LorlaRel.RENNORIX.WinForms
                 frmMain.Controls.Add( lblFonts );
 
                 // lblFonts
-                yLoc = frmMain.WKcT( 8 );
+                yLoc = frmMain.ppiFix( 8 );
                 lblFonts.Location = new System.Drawing.Point( lblFonts.Location.X, yLoc ) ;
                 lblFonts.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_LBLFONT );
                 lblFonts.Size = lblFonts.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, lblFonts, frmMain.WKcT( 8 ), -1 ) ;
+                __Global.PlaceControl( RightToLeft, null, lblFonts, frmMain.ppiFix( 8 ), -1 ) ;
 
                 lblFonts.TabIndex = 7;
             
                 // cmbFonts
-                yLoc += lblFonts.Size.Height + frmMain.WKcT( 2 ) ;
+                yLoc += lblFonts.Size.Height + frmMain.ppiFix( 2 ) ;
                 cmbFonts.Location = new System.Drawing.Point( cmbFonts.Location.X, yLoc );
-                __Global.PlaceControl( RightToLeft, null, cmbFonts, frmMain.WKcT( 8 ), -1 ) ;
+                __Global.PlaceControl( RightToLeft, null, cmbFonts, frmMain.ppiFix( 8 ), -1 ) ;
             
                 cmbFonts.TabIndex = 8;
-                cmbFonts.DropDownHeight = frmMain.WKcT( 110 );
+                cmbFonts.DropDownHeight = frmMain.ppiFix( 110 );
                 // DropDownList keeps the choice limited to the listed fonts.
                 cmbFonts.DropDownStyle = ComboBoxStyle.DropDownList;
                 fillFonts();
@@ -340,12 +340,12 @@ namespace LorlaRel.RENNORIX.WinForms
                 cmbFonts.SelectedIndexChanged += new System.EventHandler(cmbFonts_SelectedIndexChanged);
 
                 // chkBold
-                yLoc += cmbFonts.Size.Height + frmMain.WKcT( 8 ) ;
+                yLoc += cmbFonts.Size.Height + frmMain.ppiFix( 8 ) ;
                 chkBold.Font = new System.Drawing.Font( chkBold.Font.Name, chkBold.Font.Size, System.Drawing.FontStyle.Bold );
                 chkBold.Location = new System.Drawing.Point( chkBold.Location.X, yLoc ) ;
                 chkBold.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CHKBOLD );
                 chkBold.Size = chkBold.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, chkBold, frmMain.WKcT( 8 ), frmMain.WKcT(70) ) ;
+                __Global.PlaceControl( RightToLeft, null, chkBold, frmMain.ppiFix( 8 ), frmMain.ppiFix(70) ) ;
                 chkBold.TabIndex = 9;
                 chkBold.CheckedChanged += new System.EventHandler(actStyleExecute);
 
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 chkItalic.Font = new System.Drawing.Font( chkItalic.Font.Name , chkItalic.Font.Size, System.Drawing.FontStyle.Italic ) ;
                 chkItalic.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CHKITALIC );
                 chkItalic.Size = chkItalic.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, chkItalic, frmMain.WKcT( 73 ), frmMain.WKcT( 70 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, chkItalic, frmMain.ppiFix( 73 ), frmMain.ppiFix( 70 ) ) ;
 
                 chkItalic.TabIndex = 10;
                 chkItalic.CheckedChanged += new System.EventHandler(actStyleExecute);
@@ -364,7 +364,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 chkStrikeout.Font = new System.Drawing.Font( chkStrikeout.Font.Name , chkStrikeout.Font.Size, System.Drawing.FontStyle.Strikeout ) ;
                 chkStrikeout.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_STRIKEOUT );
                 chkStrikeout.Size = chkStrikeout.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, chkStrikeout, frmMain.WKcT( 138 ), frmMain.WKcT( 70 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, chkStrikeout, frmMain.ppiFix( 138 ), frmMain.ppiFix( 70 ) ) ;
                 chkStrikeout.TabIndex = 11;
                 chkStrikeout.CheckedChanged += new System.EventHandler(actStyleExecute);
 
@@ -373,22 +373,22 @@ namespace LorlaRel.RENNORIX.WinForms
                 chkUnderline.Location = new System.Drawing.Point( chkUnderline.Location.X, yLoc ) ;
                 chkUnderline.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CHKUNDERLINE );
                 chkUnderline.Size = chkUnderline.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, chkUnderline, frmMain.WKcT( 203 ), frmMain.WKcT( 70 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, chkUnderline, frmMain.ppiFix( 203 ), frmMain.ppiFix( 70 ) ) ;
 
                 chkUnderline.TabIndex = 12;
                 chkUnderline.CheckedChanged += new System.EventHandler(actStyleExecute);
 
                 // lblChar
-                yLoc += chkBold.Size.Height + frmMain.WKcT( 31 ) ;
+                yLoc += chkBold.Size.Height + frmMain.ppiFix( 31 ) ;
                 lblChar.Location = new System.Drawing.Point( lblChar.Location.X, yLoc ) ;
                 lblChar.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_LETTER );
                 lblChar.Size = lblChar.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, lblChar, frmMain.WKcT( 8 ), frmMain.WKcT( 45 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, lblChar, frmMain.ppiFix( 8 ), frmMain.ppiFix( 45 ) ) ;
                 lblChar.TabIndex = 13;
 
                 // edtChar
-                edtChar.Location = new System.Drawing.Point( edtChar.Location.X, yLoc - frmMain.WKcT( 3 ) ) ;
-                __Global.PlaceControl( RightToLeft, null, edtChar, frmMain.WKcT( 60 ), frmMain.WKcT( 40 ) ) ;
+                edtChar.Location = new System.Drawing.Point( edtChar.Location.X, yLoc - frmMain.ppiFix( 3 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, edtChar, frmMain.ppiFix( 60 ), frmMain.ppiFix( 40 ) ) ;
                 edtChar.TabIndex = 0;
                 edtChar.Text = "";
                 edtChar.GotFocus += new System.EventHandler(edtChar_GotFocus);
@@ -396,11 +396,11 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtChar.TextChanged += new System.EventHandler(edtChar_TextChanged);
 
                 // lblCode
-                yLoc += lblChar.Size.Height + frmMain.WKcT( 25 ) ;
+                yLoc += lblChar.Size.Height + frmMain.ppiFix( 25 ) ;
                 lblCode.Location = new System.Drawing.Point( lblCode.Location.X, yLoc ) ;
                 lblCode.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CODE );
                 lblCode.Size = lblCode.PreferredSize ;
-                __Global.PlaceControl( RightToLeft, null, lblCode, frmMain.WKcT( 8 ), lblCode.Width ) ;
+                __Global.PlaceControl( RightToLeft, null, lblCode, frmMain.ppiFix( 8 ), lblCode.Width ) ;
                 // The width is reset to PreferredSize after PlaceControl, keeping the width that
                 // fits the text while the height stays as placed.
                 lblCode.Size = new Size( lblCode.PreferredSize.Width, lblCode.Size.Height ) ;
@@ -408,8 +408,8 @@ namespace LorlaRel.RENNORIX.WinForms
                 lblCode.TabIndex = 1;
 
                 // edtUnicode
-                edtUnicode.Location = new System.Drawing.Point( edtUnicode.Location.X, yLoc - frmMain.WKcT( 3 ) ) ;
-                __Global.PlaceControl( RightToLeft, null, edtUnicode, frmMain.WKcT( 60 ), frmMain.WKcT( 40 ) ) ;
+                edtUnicode.Location = new System.Drawing.Point( edtUnicode.Location.X, yLoc - frmMain.ppiFix( 3 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, edtUnicode, frmMain.ppiFix( 60 ), frmMain.ppiFix( 40 ) ) ;
                 edtUnicode.TabIndex = 3;
                 edtUnicode.Text = "";
                 edtUnicode.Enter += new System.EventHandler(edtUnicode_Enter);
@@ -422,18 +422,18 @@ namespace LorlaRel.RENNORIX.WinForms
                 lblUnicode.Size = lblUnicode.PreferredSize ;
                 // The "U+" label is placed so that its right edge ends 3 units past x = 60, where
                 // edtUnicode starts, placing the prefix directly before the code.
-                __Global.PlaceControl( RightToLeft, null, lblUnicode, frmMain.WKcT( 60 ) - ( lblUnicode.Width - frmMain.WKcT( 3 ) ), lblUnicode.Width ) ;
+                __Global.PlaceControl( RightToLeft, null, lblUnicode, frmMain.ppiFix( 60 ) - ( lblUnicode.Width - frmMain.ppiFix( 3 ) ), lblUnicode.Width ) ;
                 lblUnicode.Size = new Size( lblUnicode.PreferredSize.Width, lblUnicode.Size.Height );
             
                 lblUnicode.TabIndex = 2;
 
                 // pnlPreview
-                yLoc = chkBold.Location.Y + chkBold.Size.Height + frmMain.WKcT( 8 ) ; 
+                yLoc = chkBold.Location.Y + chkBold.Size.Height + frmMain.ppiFix( 8 ) ; 
                 pnlPreview.BorderStyle = BorderStyle.FixedSingle;
                 pnlPreview.Controls.Add( lblPreview ) ;
                 pnlPreview.Location = new System.Drawing.Point( pnlPreview.Location.X, yLoc ) ;
-                pnlPreview.Size = new Size( pnlPreview.Size.Width, frmMain.WKcT( 153 ) ) ;
-                __Global.PlaceControl( RightToLeft, null, pnlPreview, -frmMain.WKcT( 8 ), frmMain.WKcT( 162 ) ) ;
+                pnlPreview.Size = new Size( pnlPreview.Size.Width, frmMain.ppiFix( 153 ) ) ;
+                __Global.PlaceControl( RightToLeft, null, pnlPreview, -frmMain.ppiFix( 8 ), frmMain.ppiFix( 162 ) ) ;
                 pnlPreview.Name = "pnlPreview";
 
                 pnlPreview.TabIndex = 4;

@@ -1826,7 +1826,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </summary>
 		protected internal override void initForm()
 		{
-			this.ClientSize = new System.Drawing.Size(pa48(734), (pa48(411)));
+			this.ClientSize = new System.Drawing.Size(ppiFix(734), (ppiFix(411)));
 			// Makes OK the active control at start.
 			this.ActiveControl = btnOK;
 			this.Name = "DRAROVEL_ControlLegendVectorWiz";
@@ -1921,44 +1921,44 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.pnlFormula.Controls.Add(this.lblFormula);
 			this.pnlFormula.Controls.Add(this.rdbLimitedScan);
 			this.pnlFormula.Controls.Add(this.rdbFullScan);
-			this.pnlFormula.Location = new System.Drawing.Point((pa48(8)), (pa48(8)));
-			this.pnlFormula.Size = new System.Drawing.Size((pa48(353)), (pa48(176)));
+			this.pnlFormula.Location = new System.Drawing.Point((ppiFix(8)), (ppiFix(8)));
+			this.pnlFormula.Size = new System.Drawing.Size((ppiFix(353)), (ppiFix(176)));
 			this.pnlFormula.Name = "pnlFormula";
 			this.pnlFormula.TabIndex = 1;
 
 			// lblFormula
 			//
-			var tmpTop = pa48(16);
+			var tmpTop = ppiFix(16);
 			lblFormula.Top = tmpTop;
 			lblFormula.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_FORMULA ) ;
 			lblFormula.Size = lblFormula.PreferredSize;
-			__Global.PlaceControl(this.RightToLeft, null, lblFormula, pa48(8), -1);
+			__Global.PlaceControl(this.RightToLeft, null, lblFormula, ppiFix(8), -1);
 			lblFormula.TabIndex = 0;
 			// cmbFormula
 			//
-			tmpTop=tmpTop+lblFormula.Height+pa48(2);
+			tmpTop=tmpTop+lblFormula.Height+ppiFix(2);
 			cmbFormula.Top = tmpTop;
-			__Global.PlaceControl(this.RightToLeft, null, cmbFormula, pa48(8), -1);
+			__Global.PlaceControl(this.RightToLeft, null, cmbFormula, ppiFix(8), -1);
 			// The drop-down shows eight items.
 			cmbFormula.DropDownHeight = 8 * cmbFormula.ItemHeight  ;
 			cmbFormula.TabIndex = 1;
 			cmbFormula.TextChanged += new System.EventHandler(this.actListUpdate);
 			// rdbLimitedScan
 			//
-			tmpTop=tmpTop+cmbFormula.Size.Height+pa48(16);
+			tmpTop=tmpTop+cmbFormula.Size.Height+ppiFix(16);
 			rdbLimitedScan.Top = tmpTop;
 			rdbLimitedScan.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBLIMITSCAN ) ;
 			rdbLimitedScan.Size = rdbLimitedScan.PreferredSize;
-			__Global.PlaceControl(this.RightToLeft, null, rdbLimitedScan, pa48(8), -1);
+			__Global.PlaceControl(this.RightToLeft, null, rdbLimitedScan, ppiFix(8), -1);
 			rdbLimitedScan.TabIndex = 1;
 			rdbLimitedScan.Checked = true;
 			// rdbFullScan
 			//
-			tmpTop=tmpTop+rdbLimitedScan.Size.Height+pa48(2);
+			tmpTop=tmpTop+rdbLimitedScan.Size.Height+ppiFix(2);
 			rdbFullScan.Top = tmpTop;
 			rdbFullScan.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBFULLSCAN ) ;
 			rdbFullScan.Size = rdbFullScan.PreferredSize;
-			__Global.PlaceControl(this.RightToLeft, null, rdbFullScan, pa48(8), -1);
+			__Global.PlaceControl(this.RightToLeft, null, rdbFullScan, ppiFix(8), -1);
 			rdbFullScan.TabIndex = 2;
 			var tmpBottom = rdbFullScan.Top + rdbFullScan.Size.Height;
 
@@ -1975,34 +1975,34 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.pnlAnalyze.Controls.Add(this.memAnalyzeUnique);
 			this.pnlAnalyze.Controls.Add(this.lblAnalyzeUnique);
 			this.pnlAnalyze.Controls.Add(this.rdbAnalyzeUnique);
-			this.pnlAnalyze.Location = new System.Drawing.Point((pa48(370)), (pa48(8)));
-			this.pnlAnalyze.Size = new System.Drawing.Size((pa48(353)), (pa48(176)));
+			this.pnlAnalyze.Location = new System.Drawing.Point((ppiFix(370)), (ppiFix(8)));
+			this.pnlAnalyze.Size = new System.Drawing.Size((ppiFix(353)), (ppiFix(176)));
 			this.pnlAnalyze.Name = "pnlAnalyze";
 			this.pnlAnalyze.TabIndex = 2;
 
 		   // rdbAnalyzeUnique
 		   //
-		   tmpTop=pa48(8);
+		   tmpTop=ppiFix(8);
 		   rdbAnalyzeUnique.Top = tmpTop;
 		   rdbAnalyzeUnique.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBUNIQUE ) ;
 		   rdbAnalyzeUnique.Size = rdbAnalyzeUnique.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbAnalyzeUnique, pa48(16), pa48(161));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbAnalyzeUnique, ppiFix(16), ppiFix(161));
 		   rdbAnalyzeUnique.TabIndex = 0;
 		   rdbAnalyzeUnique.Click += new System.EventHandler(this.actListUpdate);
 		   // lblAnalyzeUnique
 		   //
-		   tmpTop=tmpTop+rdbAnalyzeUnique.Height+pa48(7);
+		   tmpTop=tmpTop+rdbAnalyzeUnique.Height+ppiFix(7);
 		   lblAnalyzeUnique.Top = tmpTop;
 		   lblAnalyzeUnique.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_LBLUNIQUE ) ;
 		   lblAnalyzeUnique.Size = lblAnalyzeUnique.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblAnalyzeUnique, pa48(16), pa48(81));
+		   __Global.PlaceControl(this.RightToLeft, null, lblAnalyzeUnique, ppiFix(16), ppiFix(81));
 		   lblAnalyzeUnique.TabIndex = 1;
 		   // memAnalyzeUnique
 		   //
-		   tmpTop = tmpTop + lblAnalyzeUnique.Height + pa48(2);
+		   tmpTop = tmpTop + lblAnalyzeUnique.Height + ppiFix(2);
 		   memAnalyzeUnique.Top = tmpTop;
-		   memAnalyzeUnique.Size = new System.Drawing.Size(memAnalyzeUnique.Size.Width, (pa48(113)));
-		   __Global.PlaceControl(this.RightToLeft, null, memAnalyzeUnique, pa48(16), pa48(153));
+		   memAnalyzeUnique.Size = new System.Drawing.Size(memAnalyzeUnique.Size.Width, (ppiFix(113)));
+		   __Global.PlaceControl(this.RightToLeft, null, memAnalyzeUnique, ppiFix(16), ppiFix(153));
 		   memAnalyzeUnique.Multiline = true;
 		   memAnalyzeUnique.ReadOnly = true;
 		   memAnalyzeUnique.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
@@ -2010,63 +2010,63 @@ namespace LorlaRel.RENNORIX.WinForms
 		   memAnalyzeUnique.Text = "";
 		   // rdbAnalyzeContinous
 		   //
-		   tmpTop=pa48(8);
+		   tmpTop=ppiFix(8);
 		   rdbAnalyzeContinous.Top = tmpTop;
 		   rdbAnalyzeContinous.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBCONTINOUS ) ;
 		   rdbAnalyzeContinous.Size = rdbAnalyzeContinous.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbAnalyzeContinous, pa48(184), pa48(161));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbAnalyzeContinous, ppiFix(184), ppiFix(161));
 		   rdbAnalyzeContinous.TabIndex = 3;
 		   rdbAnalyzeContinous.Click += new System.EventHandler(this.actListUpdate);
 		   // lblAnalyzeMin
 		   //
-		   tmpTop=tmpTop+rdbAnalyzeContinous.Height+pa48(7);
+		   tmpTop=tmpTop+rdbAnalyzeContinous.Height+ppiFix(7);
 		   lblAnalyzeMin.Top = tmpTop;
 		   lblAnalyzeMin.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_LBLMIN ) ;
 		   lblAnalyzeMin.Size = lblAnalyzeMin.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblAnalyzeMin, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, lblAnalyzeMin, ppiFix(184), ppiFix(153));
 		   lblAnalyzeMin.TabIndex = 4;
 		   // edtAnalyzeMin
 		   //
-		   tmpTop = tmpTop + lblAnalyzeMin.Height + pa48(2);
+		   tmpTop = tmpTop + lblAnalyzeMin.Height + ppiFix(2);
 		   edtAnalyzeMin.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, edtAnalyzeMin, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, edtAnalyzeMin, ppiFix(184), ppiFix(153));
 		   edtAnalyzeMin.TabIndex = 5;
 		   // lblAnalyzeMax
 			//
-		   tmpTop = tmpTop + edtAnalyzeMin.Height + pa48(3);
+		   tmpTop = tmpTop + edtAnalyzeMin.Height + ppiFix(3);
 		   lblAnalyzeMax.Top = tmpTop;
 		   lblAnalyzeMax.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_LBLMAX ) ;
 		   lblAnalyzeMax.Size = lblAnalyzeMax.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblAnalyzeMax, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, lblAnalyzeMax, ppiFix(184), ppiFix(153));
 		   lblAnalyzeMax.TabIndex = 6;
 		   // edtAnalyzeMax
 		   //
-		   tmpTop = tmpTop + lblAnalyzeMax.Height + pa48(2);
+		   tmpTop = tmpTop + lblAnalyzeMax.Height + ppiFix(2);
 		   edtAnalyzeMax.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, edtAnalyzeMax, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, edtAnalyzeMax, ppiFix(184), ppiFix(153));
 		   edtAnalyzeMax.TabIndex = 7;
 		   // chkAnalyzeAvg
 		   //
-		   tmpTop = tmpTop + edtAnalyzeMax.Height + pa48(3);
+		   tmpTop = tmpTop + edtAnalyzeMax.Height + ppiFix(3);
 		   chkAnalyzeAvg.Top = tmpTop;
 		   chkAnalyzeAvg.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_CHKAVG ) ;
 		   chkAnalyzeAvg.Size = chkAnalyzeAvg.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, chkAnalyzeAvg, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, chkAnalyzeAvg, ppiFix(184), ppiFix(153));
 		   chkAnalyzeAvg.TabIndex = 8;
 		   chkAnalyzeAvg.CheckedChanged += new System.EventHandler(this.actListUpdate);
 		   // edtAnalyzeAvg
 		   //
-		   tmpTop = tmpTop + chkAnalyzeAvg.Height + pa48(1);
+		   tmpTop = tmpTop + chkAnalyzeAvg.Height + ppiFix(1);
 		   edtAnalyzeAvg.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, edtAnalyzeAvg, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, edtAnalyzeAvg, ppiFix(184), ppiFix(153));
 		   edtAnalyzeAvg.TabIndex = 9;
 		   // chkAnalyzeLog
 		   //
-		   tmpTop = tmpTop + edtAnalyzeAvg.Height + pa48(3);
+		   tmpTop = tmpTop + edtAnalyzeAvg.Height + ppiFix(3);
 		   chkAnalyzeLog.Top = tmpTop;
 		   chkAnalyzeLog.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_CHKLOG ) ;
 		   chkAnalyzeLog.Size = chkAnalyzeLog.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, chkAnalyzeLog, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, chkAnalyzeLog, ppiFix(184), ppiFix(153));
 		   chkAnalyzeLog.TabIndex = 10;
 		   chkAnalyzeLog.CheckedChanged += new System.EventHandler(this.actListUpdate);
 
@@ -2082,18 +2082,18 @@ namespace LorlaRel.RENNORIX.WinForms
 		   this.pnlRender.Controls.Add(this.grpRenderValue);
 		   this.pnlRender.Controls.Add(this.grpRenderFeature);
 		   this.pnlRender.Controls.Add(this.chkStyleShowLegend);
-		   this.pnlRender.Location = new System.Drawing.Point((pa48(370)), (pa48(191)));
+		   this.pnlRender.Location = new System.Drawing.Point((ppiFix(370)), (ppiFix(191)));
 		   this.pnlRender.Name = "pnlRender";
-		   this.pnlRender.Size = new System.Drawing.Size((pa48(353)), (pa48(176)));
+		   this.pnlRender.Size = new System.Drawing.Size((ppiFix(353)), (ppiFix(176)));
 		   this.pnlRender.TabIndex = 3;
 
 		   // grpRenderFeature
 		   this.grpRenderFeature.Controls.Add(this.rdbRenderArea);
 		   this.grpRenderFeature.Controls.Add(this.rdbRenderLine);
 		   this.grpRenderFeature.Controls.Add(this.rdbRenderMarker);
-		   this.grpRenderFeature.Top = pa48(8);
-		   this.grpRenderFeature.Size = new System.Drawing.Size(this.grpRenderFeature.Width, (pa48(121)));
-		   __Global.PlaceControl(this.RightToLeft, null, grpRenderFeature, pa48(16), pa48(153));
+		   this.grpRenderFeature.Top = ppiFix(8);
+		   this.grpRenderFeature.Size = new System.Drawing.Size(this.grpRenderFeature.Width, (ppiFix(121)));
+		   __Global.PlaceControl(this.RightToLeft, null, grpRenderFeature, ppiFix(16), ppiFix(153));
 		   this.grpRenderFeature.Name = "grpRenderFeature";
 		   this.grpRenderFeature.TabIndex = 0;
 		   this.grpRenderFeature.TabStop = false;
@@ -2101,32 +2101,32 @@ namespace LorlaRel.RENNORIX.WinForms
 		   //
 		   // rdbRenderMarker
 		   //
-		   tmpTop=pa48(24);
+		   tmpTop=ppiFix(24);
 		   rdbRenderMarker.Top = tmpTop;
 		   rdbRenderMarker.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBMARKER ) ;
 		   rdbRenderMarker.Size = rdbRenderMarker.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderMarker, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderMarker, ppiFix(8), ppiFix(137));
 		   rdbRenderMarker.TabIndex = 0;
 		   rdbRenderMarker.Click += new System.EventHandler(this.actListUpdate);
 		   // rdbRenderLine
 		   //
-		   tmpTop=tmpTop+rdbRenderMarker.Height+pa48(7);
+		   tmpTop=tmpTop+rdbRenderMarker.Height+ppiFix(7);
 		   rdbRenderLine.Top = tmpTop;
 		   rdbRenderLine.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBLINE ) ;
 		   rdbRenderLine.Size = rdbRenderLine.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderLine, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderLine, ppiFix(8), ppiFix(137));
 		   rdbRenderLine.TabIndex = 1;
 		   rdbRenderLine.Click += new System.EventHandler(this.actListUpdate);
 		   // rdbRenderArea
 		   //
-		   tmpTop=tmpTop+rdbRenderLine.Height+pa48(7);
+		   tmpTop=tmpTop+rdbRenderLine.Height+ppiFix(7);
 		   rdbRenderArea.Top = tmpTop;
 		   rdbRenderArea.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RDBAREA ) ;
 		   rdbRenderArea.Size = rdbRenderArea.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderArea, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderArea, ppiFix(8), ppiFix(137));
 		   rdbRenderArea.TabIndex = 2;
 		   rdbRenderArea.Click += new System.EventHandler(this.actListUpdate);
-		   tmpTop=tmpTop+rdbRenderArea.Height+pa48(3);
+		   tmpTop=tmpTop+rdbRenderArea.Height+ppiFix(3);
 		   if ( tmpTop>grpRenderFeature.Height )
 			   grpRenderFeature.Height=tmpTop;
 
@@ -2137,9 +2137,9 @@ namespace LorlaRel.RENNORIX.WinForms
 		   this.grpRenderValue.Controls.Add(this.rdbRenderOutlineWidth);
 		   this.grpRenderValue.Controls.Add(this.rdbRenderColor);
 		   this.grpRenderValue.Controls.Add(this.rdbRenderSize);
-		   this.grpRenderValue.Top = pa48(8);
+		   this.grpRenderValue.Top = ppiFix(8);
 		   this.grpRenderValue.Size = new System.Drawing.Size(this.grpRenderValue.Width, grpRenderFeature.Height);
-		   __Global.PlaceControl(this.RightToLeft, null, grpRenderValue, pa48(184), pa48(153));
+		   __Global.PlaceControl(this.RightToLeft, null, grpRenderValue, ppiFix(184), ppiFix(153));
 		   this.grpRenderValue.Name = "grpRenderValue";
 		   this.grpRenderValue.TabIndex = 1;
 		   this.grpRenderValue.TabStop = false;
@@ -2147,43 +2147,43 @@ namespace LorlaRel.RENNORIX.WinForms
 		  //
 		  // rdbRenderSize
 		  //
-		   tmpTop=pa48(24);
+		   tmpTop=ppiFix(24);
 		   rdbRenderSize.Top = tmpTop;
 		   rdbRenderSize.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RBDSIZE ) ;
 		   rdbRenderSize.Size = rdbRenderSize.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderSize, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderSize, ppiFix(8), ppiFix(137));
 		   rdbRenderSize.TabIndex = 0;
 		   rdbRenderSize.Click += new System.EventHandler(this.actListUpdate);
 		  // rdbRenderColor
 		   //
-		   tmpTop=tmpTop+rdbRenderSize.Height+pa48(7);
+		   tmpTop=tmpTop+rdbRenderSize.Height+ppiFix(7);
 		   rdbRenderColor.Checked = true;
 		   rdbRenderColor.Top = tmpTop;
 		   rdbRenderColor.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RBDCOLOR ) ;
 		   rdbRenderColor.Size = rdbRenderColor.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderColor, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderColor, ppiFix(8), ppiFix(137));
 		   rdbRenderColor.TabIndex = 1;
 		   rdbRenderColor.TabStop = true;
 		   rdbRenderColor.Click += new System.EventHandler(this.actListUpdate);
 		   // rdbRenderOutlineWidth
 		   //
-		   tmpTop=tmpTop+rdbRenderColor.Height+pa48(7);
+		   tmpTop=tmpTop+rdbRenderColor.Height+ppiFix(7);
 		   rdbRenderOutlineWidth.Top = tmpTop;
 		   rdbRenderOutlineWidth.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_OUTLINEWIDTH ) ;
 		   rdbRenderOutlineWidth.Size = rdbRenderOutlineWidth.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderOutlineWidth, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderOutlineWidth, ppiFix(8), ppiFix(137));
 		   rdbRenderOutlineWidth.TabIndex = 2;
 		   rdbRenderOutlineWidth.Click += new System.EventHandler(this.actListUpdate);
 		   // rdbRenderOutlineColor
 		   //
-		   tmpTop=tmpTop+rdbRenderOutlineWidth.Height+pa48(7);
+		   tmpTop=tmpTop+rdbRenderOutlineWidth.Height+ppiFix(7);
 		   rdbRenderOutlineColor.Top = tmpTop;
 		   rdbRenderOutlineColor.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_OUTLINECOLOR ) ;
 		   rdbRenderOutlineColor.Size = rdbRenderOutlineColor.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderOutlineColor, pa48(8), pa48(137));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbRenderOutlineColor, ppiFix(8), ppiFix(137));
 		   rdbRenderOutlineColor.TabIndex = 3;
 		   rdbRenderOutlineColor.Click += new System.EventHandler(this.actListUpdate);
-		   tmpTop=tmpTop+rdbRenderOutlineColor.Height+pa48(3);
+		   tmpTop=tmpTop+rdbRenderOutlineColor.Height+ppiFix(3);
 		   if ( tmpTop>grpRenderFeature.Height )
 		   {
 			   grpRenderFeature.Height=tmpTop;
@@ -2192,10 +2192,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		   //
 		   // chkStyleShowLegend
 		   //
-		   this.chkStyleShowLegend.Top = grpRenderValue.Top + grpRenderValue.Height + pa48(16);
+		   this.chkStyleShowLegend.Top = grpRenderValue.Top + grpRenderValue.Height + ppiFix(16);
 		   this.chkStyleShowLegend.Text = Global._rsrc( Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND );
 		   this.chkStyleShowLegend.Size = chkStyleShowLegend.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, chkStyleShowLegend, pa48(16), -1);
+		   __Global.PlaceControl(this.RightToLeft, null, chkStyleShowLegend, ppiFix(16), -1);
 		   this.chkStyleShowLegend.TabIndex = 5;
 		   this.chkStyleShowLegend.Checked = true;
 		   this.chkStyleShowLegend.Click += new System.EventHandler(this.actListUpdate);
@@ -2205,25 +2205,25 @@ namespace LorlaRel.RENNORIX.WinForms
 		   this.pnlChoose.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		   this.pnlChoose.Controls.Add(this.rdbChooseSimple);
 		   this.pnlChoose.Controls.Add(this.rdbChooseAdvanced);
-		   this.pnlChoose.Location = new System.Drawing.Point((pa48(8)), (pa48(8)));
-		   this.pnlChoose.Size = new System.Drawing.Size((pa48(353)), (pa48(176)));
+		   this.pnlChoose.Location = new System.Drawing.Point((ppiFix(8)), (ppiFix(8)));
+		   this.pnlChoose.Size = new System.Drawing.Size((ppiFix(353)), (ppiFix(176)));
 		   this.pnlChoose.Name = "pnlChoose";
 		   this.pnlChoose.TabIndex = 1;
 
 		   // rdbChooseSimple
-		   this.rdbChooseSimple.Top = pa48(70);
+		   this.rdbChooseSimple.Top = ppiFix(70);
 		   this.rdbChooseSimple.Text = Global._rsrc(Global.GIS_RS_LEGEND_WIZARD_CLASSIFY_SIMPLE);
 		   rdbChooseSimple.Size = rdbChooseAdvanced.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbChooseSimple, pa48(100), -1);
+		   __Global.PlaceControl(this.RightToLeft, null, rdbChooseSimple, ppiFix(100), -1);
 		   rdbChooseSimple.TabIndex = 1;
 		   rdbChooseSimple.Checked = true;
 		   this.rdbChooseSimple.AutoSize = true;
 
 		   // rdbChooseAdvanced
-		   this.rdbChooseAdvanced.Top = pa48(95);
+		   this.rdbChooseAdvanced.Top = ppiFix(95);
 		   this.rdbChooseAdvanced.Text = Global._rsrc(Global.GIS_RS_LEGEND_WIZARD_CLASSIFY_ADVANCED) ;
 		   rdbChooseAdvanced.Size = rdbChooseAdvanced.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbChooseAdvanced, pa48(100), -1);
+		   __Global.PlaceControl(this.RightToLeft, null, rdbChooseAdvanced, ppiFix(100), -1);
 		   rdbChooseAdvanced.TabIndex = 1;
 		   rdbChooseAdvanced.Checked = false;
 		   this.rdbChooseAdvanced.AutoSize = true;
@@ -2239,39 +2239,39 @@ namespace LorlaRel.RENNORIX.WinForms
 		   this.pnlFormulaAdvanced.Controls.Add(this.cmbClassesAdvanced);
 		   this.pnlFormulaAdvanced.Controls.Add(this.lblIntervalAdvanced);
 		   this.pnlFormulaAdvanced.Controls.Add(this.cmbIntervalAdvanced);
-		   this.pnlFormulaAdvanced.Location = new System.Drawing.Point((pa48(8)), (pa48(8)));
-		   this.pnlFormulaAdvanced.Size = new System.Drawing.Size((pa48(353)), (pa48(176)));
+		   this.pnlFormulaAdvanced.Location = new System.Drawing.Point((ppiFix(8)), (ppiFix(8)));
+		   this.pnlFormulaAdvanced.Size = new System.Drawing.Size((ppiFix(353)), (ppiFix(176)));
 		   this.pnlFormulaAdvanced.Name = "pnlFormulaAdvanced";
 		   this.pnlFormulaAdvanced.TabIndex = 1;
 
 		   //'Field combo
-		   tmpTop=pa48(16);
+		   tmpTop=ppiFix(16);
 		   this.lblFormulaAdvanced.Top = tmpTop;
 		   this.lblFormulaAdvanced.Text = Global._rsrc(Global.GIS_RS_FIELDFACTOR_FIELD) ;
 		   lblFormulaAdvanced.Size = lblFormulaAdvanced.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblFormulaAdvanced, pa48(8), -1);
+		   __Global.PlaceControl(this.RightToLeft, null, lblFormulaAdvanced, ppiFix(8), -1);
 		   // cmbFormulaAdvanced
 		   //
-		   tmpTop= tmpTop + lblFormulaAdvanced.Size.Height + pa48(2);
+		   tmpTop= tmpTop + lblFormulaAdvanced.Size.Height + ppiFix(2);
 		   this.cmbFormulaAdvanced.Top = tmpTop;
 		   this.cmbFormulaAdvanced.TabIndex = 0;
 		   this.cmbFormulaAdvanced.DropDownHeight = 8 * cmbFormulaAdvanced.ItemHeight  ;
 		   this.cmbFormulaAdvanced.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList ;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbFormulaAdvanced, pa48(8), -1);
+		   __Global.PlaceControl(this.RightToLeft, null, cmbFormulaAdvanced, ppiFix(8), -1);
 		   this.cmbFormulaAdvanced.SelectedIndexChanged += new System.EventHandler(this.actListUpdate);
 
 		   //'multi mode combo list'
-		   tmpTop=pa48(62);
+		   tmpTop=ppiFix(62);
 		   this.lblMethodAdvanced.Top = tmpTop;;
 		   lblMethodAdvanced.Size = lblMethodAdvanced.PreferredSize;
 		   lblMethodAdvanced.Text = Global._rsrc(Global.GIS_RS_LEGEND_WIZARD_CLASSIFY_METHOD) ;
-		   __Global.PlaceControl(this.RightToLeft, null, lblMethodAdvanced, pa48(8), pa48(75));
+		   __Global.PlaceControl(this.RightToLeft, null, lblMethodAdvanced, ppiFix(8), ppiFix(75));
 			   this.lblMethodAdvanced.AutoSize = true;
 
-		   tmpTop= tmpTop + lblMethodAdvanced.Size.Height+pa48(2);
+		   tmpTop= tmpTop + lblMethodAdvanced.Size.Height+ppiFix(2);
 		   this.cmbMethodAdvanced.Top = tmpTop;
 		   this.cmbMethodAdvanced.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbMethodAdvanced, pa48(8), pa48(160));
+		   __Global.PlaceControl(this.RightToLeft, null, cmbMethodAdvanced, ppiFix(8), ppiFix(160));
 		   this.cmbMethodAdvanced.TabIndex = 0;
 		   this.cmbMethodAdvanced.Items.Add(Global._rsrc(Global.GIS_RS_CLASSIFY_METHOD_DI));
 		   this.cmbMethodAdvanced.Items.Add(Global._rsrc(Global.GIS_RS_CLASSIFY_METHOD_EI));
@@ -2288,16 +2288,16 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.cmbMethodAdvanced.SelectedIndexChanged += new System.EventHandler(this.actListUpdate);
 
 		   //'combo'list'
-		   tmpTop=pa48(62);
+		   tmpTop=ppiFix(62);
 		   this.lblClassesAdvanced.Top = tmpTop;
 		   this.lblClassesAdvanced.Text = Global._rsrc(Global.GIS_RS_LEGEND_WIZARD_CLASSIFY_CLASSES) ;
-		   __Global.PlaceControl(this.RightToLeft, null, lblClassesAdvanced, pa48(182), pa48(75));
+		   __Global.PlaceControl(this.RightToLeft, null, lblClassesAdvanced, ppiFix(182), ppiFix(75));
 		   this.lblClassesAdvanced.AutoSize = true;
 
-		   tmpTop= tmpTop + lblClassesAdvanced.Size.Height+pa48(2);
+		   tmpTop= tmpTop + lblClassesAdvanced.Size.Height+ppiFix(2);
 		   this.cmbClassesAdvanced.Top = tmpTop;
 		   this.cmbClassesAdvanced.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbClassesAdvanced, pa48(182), pa48(75));
+		   __Global.PlaceControl(this.RightToLeft, null, cmbClassesAdvanced, ppiFix(182), ppiFix(75));
 		   this.cmbClassesAdvanced.TabIndex = 1;
 		   // Offers 1 to 9 classes. Index 4, which is 5 classes, is the default.
 		   for (int i = 1; i <= 9; i++)
@@ -2306,15 +2306,15 @@ namespace LorlaRel.RENNORIX.WinForms
 		   this.cmbClassesAdvanced.SelectedIndexChanged += new System.EventHandler(this.actListUpdate);
 
 		   //'combo'list'
-		   tmpTop=pa48(62);
+		   tmpTop=ppiFix(62);
 		   this.lblIntervalAdvanced.Top = tmpTop;
 		   this.lblIntervalAdvanced.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_CLASSIFY_INTERVAL ) ;
-		   __Global.PlaceControl(this.RightToLeft, null, lblIntervalAdvanced, pa48(270), pa48(75));
+		   __Global.PlaceControl(this.RightToLeft, null, lblIntervalAdvanced, ppiFix(270), ppiFix(75));
 		   this.lblIntervalAdvanced.AutoSize = true;
 
-		   tmpTop= tmpTop + lblIntervalAdvanced.Size.Height+pa48(2);
+		   tmpTop= tmpTop + lblIntervalAdvanced.Size.Height+ppiFix(2);
 		   this.cmbIntervalAdvanced.Top = tmpTop;
-			   __Global.PlaceControl(this.RightToLeft, null, cmbIntervalAdvanced, pa48(270), pa48(75));
+			   __Global.PlaceControl(this.RightToLeft, null, cmbIntervalAdvanced, ppiFix(270), ppiFix(75));
 			   this.cmbIntervalAdvanced.TabIndex = 2;
 			   // This is the default defined interval. It is also the fallback value stored in
 			   // Tag.
@@ -2340,99 +2340,99 @@ namespace LorlaRel.RENNORIX.WinForms
 		   this.pnlStyleParams.Controls.Add(this.chkReverseRamp);
 		   this.pnlStyleParams.Controls.Add(this.chkStyleDiscrete);
 		   this.pnlStyleParams.Controls.Add(this.chkShowAllRamps);
-		   this.pnlStyleParams.Location = new System.Drawing.Point((pa48(8)), (pa48(8)));
-		   this.pnlStyleParams.Size = new System.Drawing.Size((pa48(353)), (pa48(176)));
+		   this.pnlStyleParams.Location = new System.Drawing.Point((ppiFix(8)), (ppiFix(8)));
+		   this.pnlStyleParams.Size = new System.Drawing.Size((ppiFix(353)), (ppiFix(176)));
 		   this.pnlStyleParams.Name = "pnlStyleParams";
 		   this.pnlStyleParams.TabIndex = 1;
 
 		   // rdbStyleSize
-		   this.rdbStyleSize.Top = pa48(30);
+		   this.rdbStyleSize.Top = ppiFix(30);
 		   this.rdbStyleSize.Text = Global._rsrc( Global.GIS_RS_LEGEND_PRM_SIZE ) ;
 		   rdbStyleSize.Size = rdbStyleSize.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbStyleSize, pa48(8), pa48(90));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbStyleSize, ppiFix(8), ppiFix(90));
 		   rdbStyleSize.TabIndex = 1;
 		   rdbStyleSize.Checked = true;
 		   // lblStyleSizeStart
 		   //
-		   tmpTop=pa48(16);
+		   tmpTop=ppiFix(16);
 		   this.lblStyleSizeStart.Top = tmpTop;
 		   this.lblStyleSizeStart.Text = Global._rsrc( Global.GIS_RS_LEGEND_PRM_STARTSIZE ) ;
 		   lblStyleSizeStart.Size = lblStyleSizeStart.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblStyleSizeStart, pa48(100), pa48(120));
+		   __Global.PlaceControl(this.RightToLeft, null, lblStyleSizeStart, ppiFix(100), ppiFix(120));
 		   // cmbStyleSizeStart
 		   //
-		   tmpTop=tmpTop+lblStyleSizeStart.Size.Height+pa48(2);
+		   tmpTop=tmpTop+lblStyleSizeStart.Size.Height+ppiFix(2);
 		   this.cmbStyleSizeStart.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleSizeStart, pa48(100), pa48(100));
+		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleSizeStart, ppiFix(100), ppiFix(100));
 		   cmbStyleSizeStart.Fill(true, false, true, true);
 		   cmbStyleSizeStart.CustomEvent += new DRAROVEL_ComboBoxHelperCustomEvent(onCombo);
 		   // lblStyleSizeEnd
 		   //
-		   tmpTop=pa48(16);
+		   tmpTop=ppiFix(16);
 		   this.lblStyleSizeEnd.Top = tmpTop;
 		   this.lblStyleSizeEnd.Text = Global._rsrc( Global.GIS_RS_LEGEND_PRM_ENDSIZE ) ;
 		   lblStyleSizeEnd.Size = lblStyleSizeEnd.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblStyleSizeEnd, pa48(230), pa48(120));
+		   __Global.PlaceControl(this.RightToLeft, null, lblStyleSizeEnd, ppiFix(230), ppiFix(120));
 		   // cmbStyleSizeEnd
 		   //
-		   tmpTop=tmpTop+lblStyleSizeEnd.Size.Height+pa48(2);
+		   tmpTop=tmpTop+lblStyleSizeEnd.Size.Height+ppiFix(2);
 		   this.cmbStyleSizeEnd.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleSizeEnd, pa48(230), pa48(100));
+		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleSizeEnd, ppiFix(230), ppiFix(100));
 		   cmbStyleSizeEnd.Fill(true, false, true, true);
 		   cmbStyleSizeEnd.CustomEvent += new DRAROVEL_ComboBoxHelperCustomEvent(onCombo);
 		   // rdbStyleColorRange
-		   this.rdbStyleColorRange.Top = pa48(76);
+		   this.rdbStyleColorRange.Top = ppiFix(76);
 		   this.rdbStyleColorRange.Text = Global._rsrc(Global.GIS_RS_LEGEND_PRM_COLOR) ;
 		   rdbStyleColorRange.Size = rdbStyleColorRange.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbStyleColorRange, pa48(8), pa48(90));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbStyleColorRange, ppiFix(8), ppiFix(90));
 		   rdbStyleColorRange.TabIndex = 1;
 		   rdbStyleColorRange.Click += new System.EventHandler(this.actListUpdate);
 		   //
 		   // lblStyleColorStart
 		   //
-		   tmpTop=pa48(60);
+		   tmpTop=ppiFix(60);
 		   this.lblStyleColorStart.Top = tmpTop;
 		   this.lblStyleColorStart.Text = Global._rsrc( Global.GIS_RS_LEGEND_PRM_STARTCOLOR ) ;
 		   lblStyleColorStart.Size = lblStyleColorStart.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblStyleColorStart, pa48(100), pa48(121));
+		   __Global.PlaceControl(this.RightToLeft, null, lblStyleColorStart, ppiFix(100), ppiFix(121));
 		   // cmbStyleColorStart
 		   //
-		   tmpTop=tmpTop+lblStyleColorStart.Size.Height+pa48(2);
+		   tmpTop=tmpTop+lblStyleColorStart.Size.Height+ppiFix(2);
 		   this.cmbStyleColorStart.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleColorStart, pa48(100), pa48(100));
+		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleColorStart, ppiFix(100), ppiFix(100));
 		   cmbStyleColorStart.Fill(true, true);
 		   cmbStyleColorStart.CustomEvent += new DRAROVEL_ComboBoxHelperCustomEvent(onColorCombo);
 		   // lblStyleColorEnd
 		   //
-		   tmpTop=pa48(60);
+		   tmpTop=ppiFix(60);
 		   this.lblStyleColorEnd.Top = tmpTop;
 		   this.lblStyleColorEnd.Text = Global._rsrc( Global.GIS_RS_LEGEND_PRM_ENDCOLOR ) ;
 		   lblStyleColorEnd.Size = lblStyleColorEnd.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, lblStyleColorEnd, pa48(230), pa48(121));
+		   __Global.PlaceControl(this.RightToLeft, null, lblStyleColorEnd, ppiFix(230), ppiFix(121));
 		   // cmbStyleColorEnd
 		   //
-		   tmpTop=tmpTop+lblStyleColorEnd.Size.Height+pa48(2);
+		   tmpTop=tmpTop+lblStyleColorEnd.Size.Height+ppiFix(2);
 		   this.cmbStyleColorEnd.Top = tmpTop;
-		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleColorEnd, pa48(230), pa48(100));
+		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleColorEnd, ppiFix(230), ppiFix(100));
 		   cmbStyleColorEnd.Fill(true, true);
 		   cmbStyleColorEnd.CustomEvent += new DRAROVEL_ComboBoxHelperCustomEvent(onColorCombo);
 		   // rdbStyleColorRamp
-		   this.rdbStyleColorRamp.Top = pa48(119);
+		   this.rdbStyleColorRamp.Top = ppiFix(119);
 		   this.rdbStyleColorRamp.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RAMPS ) ;
 		   rdbStyleColorRamp.Size = rdbStyleColorRamp.PreferredSize;
-		   __Global.PlaceControl(this.RightToLeft, null, rdbStyleColorRamp, pa48(8), pa48(90));
+		   __Global.PlaceControl(this.RightToLeft, null, rdbStyleColorRamp, ppiFix(8), ppiFix(90));
 		   rdbStyleColorRamp.TabIndex = 1;
 		   rdbStyleColorRamp.Click += new System.EventHandler(this.actListUpdate);
 		   rdbStyleColorRamp.Checked = false;
 
 		   // cmbStyleRampList
 		   //
-		   this.cmbStyleRampList.Top = pa48(119);
-		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleRampList, pa48(100), pa48(230));
+		   this.cmbStyleRampList.Top = ppiFix(119);
+		   __Global.PlaceControl(this.RightToLeft, null, cmbStyleRampList, ppiFix(100), ppiFix(230));
 		   this.cmbStyleRampList.TabIndex = 5;
 		   // chkReverseRamp
-		   this.chkReverseRamp.Top = pa48(145);
-		   __Global.PlaceControl(this.RightToLeft, null, chkReverseRamp, pa48(100),pa48(90));
+		   this.chkReverseRamp.Top = ppiFix(145);
+		   __Global.PlaceControl(this.RightToLeft, null, chkReverseRamp, ppiFix(100),ppiFix(90));
 		   this.chkReverseRamp.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RAMP_REVERSE ) ;
 		   this.chkReverseRamp.Checked = false;
 		   this.chkReverseRamp.Click += new System.EventHandler(this.actReverseClick);
@@ -2440,15 +2440,15 @@ namespace LorlaRel.RENNORIX.WinForms
 		   //
 		   // chkStyleDiscrete
 		   //
-		   this.chkStyleDiscrete.Top = pa48(145);
-		   __Global.PlaceControl(this.RightToLeft, null, chkStyleDiscrete, pa48(191), pa48(90));
+		   this.chkStyleDiscrete.Top = ppiFix(145);
+		   __Global.PlaceControl(this.RightToLeft, null, chkStyleDiscrete, ppiFix(191), ppiFix(90));
 		   this.chkStyleDiscrete.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RAMP_DISCRETE ) ;
 		   this.chkStyleDiscrete.Click += new System.EventHandler(this.actDiscreteClick);
 		   this.chkStyleDiscrete.AutoEllipsis = true;
 		   // chkShowAllRamps
 		   //
-		   this.chkShowAllRamps.Top = pa48(145);
-		   __Global.PlaceControl(this.RightToLeft, null, chkShowAllRamps, pa48(282), pa48(90));
+		   this.chkShowAllRamps.Top = ppiFix(145);
+		   __Global.PlaceControl(this.RightToLeft, null, chkShowAllRamps, ppiFix(282), ppiFix(90));
 		   this.chkShowAllRamps.Text = Global._rsrc( Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWALL ) ;
 		   this.chkShowAllRamps.Click += new System.EventHandler(this.actShowAllClick);
 		   chkShowAllRamps.AutoEllipsis = true;
@@ -2485,8 +2485,8 @@ namespace LorlaRel.RENNORIX.WinForms
 		   // The Next button matches the Cancel button's height and sits to its side. The side
 		   // depends on RightToLeft.
 		   this.btnNextPage.Size = new System.Drawing.Size(btnNextPage.Size.Width, btnCancel.Height);
-		   this.btnNextPage.Location = new System.Drawing.Point(btnNextPage.Location.X, ClientRectangle.Height - btnNextPage.Height - pa48(8));
-			   __Global.PlaceControl(this.RightToLeft, btnCancel, btnNextPage, -pa48(8), btnCancel.Width);
+		   this.btnNextPage.Location = new System.Drawing.Point(btnNextPage.Location.X, ClientRectangle.Height - btnNextPage.Height - ppiFix(8));
+			   __Global.PlaceControl(this.RightToLeft, btnCancel, btnNextPage, -ppiFix(8), btnCancel.Width);
 		   this.btnNextPage.Name = "btnNextPage";
 		   this.btnNextPage.TabIndex = 6;
 		   this.btnNextPage.Text = Global._rsrc( Global.GIS_RS_BTN_NEXT ) ;
@@ -2499,8 +2499,8 @@ namespace LorlaRel.RENNORIX.WinForms
 		   else
 			   this.btnPreviousPage.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 		   this.btnPreviousPage.Size = new System.Drawing.Size(btnPreviousPage.Size.Width, btnCancel.Height);
-		   this.btnPreviousPage.Location = new System.Drawing.Point(btnPreviousPage.Location.X, ClientRectangle.Height - btnPreviousPage.Height - pa48(8));
-			   __Global.PlaceControl(this.RightToLeft, btnNextPage, btnPreviousPage, -pa48(8), btnCancel.Width);
+		   this.btnPreviousPage.Location = new System.Drawing.Point(btnPreviousPage.Location.X, ClientRectangle.Height - btnPreviousPage.Height - ppiFix(8));
+			   __Global.PlaceControl(this.RightToLeft, btnNextPage, btnPreviousPage, -ppiFix(8), btnCancel.Width);
 		   this.btnPreviousPage.Name = "btnPreviousPage";
 		   this.btnPreviousPage.TabIndex = 5;
 		   this.btnPreviousPage.Text = Global._rsrc(Global.GIS_RS_BTN_PREVIOUS) ;
@@ -2767,7 +2767,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.btnOK .Left = this.btnNextPage.Left;
 			this.btnOK .Top = this.btnNextPage.Top;
 			// The client size wraps one panel, plus margins and the button row.
-			ClientSize = new System.Drawing.Size(pnlFormula.Left+pnlFormula.Width+pnlFormula.Left, pnlFormula .Top+ pnlFormula.Height+pa48(8)+btnCancel.Height+pa48(8));
+			ClientSize = new System.Drawing.Size(pnlFormula.Left+pnlFormula.Width+pnlFormula.Left, pnlFormula .Top+ pnlFormula.Height+ppiFix(8)+btnCancel.Height+ppiFix(8));
 
 			// Sets the enabled states for the first page before the dialog is shown.
 			this.actListUpdate(null, new System.EventArgs());

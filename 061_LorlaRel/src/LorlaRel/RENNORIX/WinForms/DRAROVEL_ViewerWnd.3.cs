@@ -58,7 +58,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             int x = _e.X;
             int y = _e.Y;
 
-            DRAROVEL_PointerMode pmode = PointerModeHelper();
+            DRAROVEL_PointerMode pmode = GetPointerMode();
 
             // 3D view handles the press itself and always returns, so none of the 2D drag flags
             // below are set while View3D is true.
@@ -190,7 +190,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             int x = _e.X;
             int y = _e.Y;
 
-            DRAROVEL_PointerMode pmode = PointerModeHelper();
+            DRAROVEL_PointerMode pmode = GetPointerMode();
 
             fWndHelper.GestureMouseMove(
                 ( ( System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift )
@@ -444,7 +444,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 int x = _e.X;
                 int y = _e.Y;
 
-                DRAROVEL_PointerMode pmode = PointerModeHelper();
+                DRAROVEL_PointerMode pmode = GetPointerMode();
 
 
                 // 3D handles the release and always returns before the 2D drag handling.
@@ -919,8 +919,8 @@ namespace LorlaRel.RENNORIX.WinForms {
 
             // Handle events are hooked so handle-bound resources follow the window handle
             // lifetime.
-            HandleCreated += doHandleCreated;
-            HandleDestroyed += doHandleDestroyed;
+            HandleCreated += HandleCreatedEvent;
+            HandleDestroyed += HandleDestroyedEvent;
 
 
             // The gesture helper needs the inner viewer, so it is created after it.

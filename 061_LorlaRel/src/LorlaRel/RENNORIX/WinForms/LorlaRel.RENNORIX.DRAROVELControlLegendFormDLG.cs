@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			pnlLeft.BackColor = SystemColors.Window;
 			pnlLeft.RightToLeft = l_rtl;
-			pnlLeft.Width =  l_pnlLeft.scaleByPpi(130);
+			pnlLeft.Width =  l_pnlLeft.ppiFix(130);
 			if (l_rtl == RightToLeft.Yes)
 			{
 				pnlLeft.Dock = DockStyle.Right;
@@ -99,12 +99,12 @@ namespace LorlaRel.RENNORIX.WinForms
 				pnlLeft.Dock = DockStyle.Left;
 				pnlLeft.Left = 0;
 			}
-			pnlLeft.Height = l_pnlLeft.ClientRectangle.Height - l_pnlLeft.scaleByPpi(32);
+			pnlLeft.Height = l_pnlLeft.ClientRectangle.Height - l_pnlLeft.ppiFix(32);
 			pnlLeft.Name = "pnlLeft";
 			pnlLeft.TabIndex = 1;
 
 			splitterLeft.RightToLeft = l_rtl;
-			splitterLeft.Size = new Size(l_pnlLeft.scaleByPpi(3), l_pnlLeft.scaleByPpi(412));
+			splitterLeft.Size = new Size(l_pnlLeft.ppiFix(3), l_pnlLeft.ppiFix(412));
 			if (l_rtl == RightToLeft.Yes)
 			{
 				splitterLeft.Dock = DockStyle.Right;
@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			pnlLeft.Controls.Add(gisPreviewI);
 			pnlLeft.Controls.Add(pnlButtons2);
 
-			top = l_pnlLeft.scaleByPpi(25);
+			top = l_pnlLeft.ppiFix(25);
 
 			tvwList.Dock = DockStyle.Fill;
 			tvwList.Location = new Point(0, top);
@@ -160,7 +160,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			tvwList.ShowPlusMinus = true;
 			tvwList.ShowRootLines = false;
 			tvwList.ShowLines = false;
-			tvwList.Indent = l_pnlLeft.scaleByPpi(12);
+			tvwList.Indent = l_pnlLeft.ppiFix(12);
 			tvwList.TabIndex = 2;
 			tvwList.BorderStyle = BorderStyle.None;
 			tvwList.HideSelection = false;
@@ -177,37 +177,37 @@ namespace LorlaRel.RENNORIX.WinForms
 			pnlButtonsG.Name = "pnlButtons";
 			pnlButtonsG.Size = new System.Drawing.Size(pnlLeft.ClientRectangle.Width, top);
 
-			btnListAdd.Top = l_pnlLeft.scaleByPpi(0);
-			btnListAdd.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, null, btnListAdd, 0, l_pnlLeft.scaleByPpi(25));
+			btnListAdd.Top = l_pnlLeft.ppiFix(0);
+			btnListAdd.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, null, btnListAdd, 0, l_pnlLeft.ppiFix(25));
 			btnListAdd.Click += btnListAddClick;
 			btnListAdd.ImageList = maliBig;
 			btnListAdd.ImageIndex = (int)DRAROVEL_LegendFormImages.ADD;
 
-			btnListDel.Top = l_pnlLeft.scaleByPpi(0);
-			btnListDel.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, btnListAdd, btnListDel, l_pnlLeft.scaleByPpi(1), l_pnlLeft.scaleByPpi(25));
+			btnListDel.Top = l_pnlLeft.ppiFix(0);
+			btnListDel.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, btnListAdd, btnListDel, l_pnlLeft.ppiFix(1), l_pnlLeft.ppiFix(25));
 			btnListDel.Click += btnListDelClick;
 			btnListDel.ImageList = maliBig;
 			btnListDel.ImageIndex = (int)DRAROVEL_LegendFormImages.DELETE;
 
-			btnListClear.Top = l_pnlLeft.scaleByPpi(0);
-			btnListClear.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, btnListDel, btnListClear, l_pnlLeft.scaleByPpi(1), l_pnlLeft.scaleByPpi(25));
+			btnListClear.Top = l_pnlLeft.ppiFix(0);
+			btnListClear.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, btnListDel, btnListClear, l_pnlLeft.ppiFix(1), l_pnlLeft.ppiFix(25));
 			btnListClear.Click += btnListClearClick;
 			btnListClear.ImageList = maliBig;
 			btnListClear.ImageIndex = (int)DRAROVEL_LegendFormImages.CLEAR;
 
-			btnListDn.Top = l_pnlLeft.scaleByPpi(0);
-			btnListDn.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, btnListClear, btnListDn, l_pnlLeft.scaleByPpi(1), l_pnlLeft.scaleByPpi(25));
+			btnListDn.Top = l_pnlLeft.ppiFix(0);
+			btnListDn.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, btnListClear, btnListDn, l_pnlLeft.ppiFix(1), l_pnlLeft.ppiFix(25));
 			btnListDn.Click += btnListDnClick;
 			btnListDn.ImageList = maliBig;
 			btnListDn.ImageIndex = (int)DRAROVEL_LegendFormImages.DN;
 
-			btnListUp.Top = l_pnlLeft.scaleByPpi(0);
-			btnListUp.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, btnListDn, btnListUp, l_pnlLeft.scaleByPpi(1), l_pnlLeft.scaleByPpi(25));
+			btnListUp.Top = l_pnlLeft.ppiFix(0);
+			btnListUp.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, btnListDn, btnListUp, l_pnlLeft.ppiFix(1), l_pnlLeft.ppiFix(25));
 			btnListUp.Click += btnListUpClick;
 			btnListUp.ImageList = maliBig;
 			btnListUp.ImageIndex = (int)DRAROVEL_LegendFormImages.UP;
@@ -264,16 +264,16 @@ namespace LorlaRel.RENNORIX.WinForms
 			pnlButtons2.Name = "pnlButtons2";
 			pnlButtons2.Size = new Size(pnlLeft.ClientRectangle.Width, top);
 
-			btnListOpen.Top = l_pnlLeft.scaleByPpi(0);
-			btnListOpen.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, null, btnListOpen, 0, l_pnlLeft.scaleByPpi(25));
+			btnListOpen.Top = l_pnlLeft.ppiFix(0);
+			btnListOpen.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, null, btnListOpen, 0, l_pnlLeft.ppiFix(25));
 			btnListOpen.Click += btnListOpenClick;
 			btnListOpen.ImageList = maliBig;
 			btnListOpen.ImageIndex = (int)DRAROVEL_LegendFormImages.OPEN;
 
-			btnListSave.Top = l_pnlLeft.scaleByPpi(0);
-			btnListSave.Height = l_pnlLeft.scaleByPpi(25);
-			__Global.PlaceControl(l_rtl, btnListOpen, btnListSave, l_pnlLeft.scaleByPpi(1), l_pnlLeft.scaleByPpi(25));
+			btnListSave.Top = l_pnlLeft.ppiFix(0);
+			btnListSave.Height = l_pnlLeft.ppiFix(25);
+			__Global.PlaceControl(l_rtl, btnListOpen, btnListSave, l_pnlLeft.ppiFix(1), l_pnlLeft.ppiFix(25));
 			btnListSave.Click += btnListSaveClick;
 			btnListSave.ImageList = maliBig;
 			btnListSave.ImageIndex = (int)DRAROVEL_LegendFormImages.SAVE;
@@ -297,14 +297,14 @@ namespace LorlaRel.RENNORIX.WinForms
 				if (this.RightToLeft == RightToLeft.Yes)
 				{
 					pnlRight.Location = new Point(0, 0);
-					pnlRight.Size = new Size(l_pnlRight.scaleByPpi(433), l_pnlRight.scaleByPpi(489));
+					pnlRight.Size = new Size(l_pnlRight.ppiFix(433), l_pnlRight.ppiFix(489));
 				}
 				else
 				{
 					pnlRight.Left = pnlLeft.Width;
 					pnlRight.Top = 0;
 					pnlRight.Width = l_pnlRight.ClientRectangle.Width - pnlLeft.Width;
-					pnlRight.Height = l_pnlRight.ClientRectangle.Height - l_pnlRight.scaleByPpi(50);
+					pnlRight.Height = l_pnlRight.ClientRectangle.Height - l_pnlRight.ppiFix(50);
 				}
 				pnlRight.Dock = DockStyle.Fill;
 				pnlRight.Name = "pnlRight";
@@ -333,7 +333,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				pnlSections.Name = "pnlSections";
 		
 				pnlTop.Dock = DockStyle.Top;
-				pnlTop.Height = l_pnlRight.scaleByPpi(18);
+				pnlTop.Height = l_pnlRight.ppiFix(18);
 				pnlTop.Visible = false;
 				pnlTop.BorderStyle = BorderStyle.None;
 
@@ -342,7 +342,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				pnlTop.SuspendLayout();
 				
 				pnlTop.Controls.Add(lblTop);
-				lblTop.Top = l_pnlRight.scaleByPpi(4);
+				lblTop.Top = l_pnlRight.ppiFix(4);
 				lblTop.Dock = DockStyle.Fill;
 				lblTop.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 				pnlTop.ResumeLayout(false);
@@ -1587,7 +1587,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		
 			pnlButtons1.Dock = DockStyle.Bottom;
 			pnlButtons1.RightToLeft = this.RightToLeft;
-			pnlButtons1.Size = new Size(l_pnlLeft.scaleByPpi(535), l_pnlLeft.scaleByPpi(40));
+			pnlButtons1.Size = new Size(l_pnlLeft.ppiFix(535), l_pnlLeft.ppiFix(40));
 			pnlButtons1.TabIndex = 0;
 
 			AnchorStyles al, ar;
@@ -1603,40 +1603,40 @@ namespace LorlaRel.RENNORIX.WinForms
 				ar = (AnchorStyles.Bottom | AnchorStyles.Right);
 			}
 			//wizard
-			btnWizard.Height = l_pnlLeft.scaleByPpi(24);
-			btnWizard.Top = pnlButtons1.Height - btnWizard.Height - l_pnlLeft.scaleByPpi(8);
+			btnWizard.Height = l_pnlLeft.ppiFix(24);
+			btnWizard.Top = pnlButtons1.Height - btnWizard.Height - l_pnlLeft.ppiFix(8);
 			btnWizard.Anchor = al;
 			btnWizard.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BTN_WIZARD);
 			btnWizard.TabIndex = 0;
 			btnWizard.Click += btnWizardClick;
 			pnlButtons1.Controls.Add(btnWizard);
-			__Global.PlaceControl(this.RightToLeft, null, btnWizard, l_pnlLeft.scaleByPpi(8), l_pnlLeft.scaleByPpi(80));
+			__Global.PlaceControl(this.RightToLeft, null, btnWizard, l_pnlLeft.ppiFix(8), l_pnlLeft.ppiFix(80));
 
 			//help
 			pnlButtons1.Controls.Add(btnHelp);
-			btnHelp.Top = pnlButtons1.Height - btnHelp.Height - l_pnlLeft.scaleByPpi(8);
+			btnHelp.Top = pnlButtons1.Height - btnHelp.Height - l_pnlLeft.ppiFix(8);
 			btnHelp.TabIndex = 1;
-			__Global.PlaceControl(this.RightToLeft, btnWizard, btnHelp, l_pnlLeft.scaleByPpi(8), l_pnlLeft.scaleByPpi(80));
+			__Global.PlaceControl(this.RightToLeft, btnWizard, btnHelp, l_pnlLeft.ppiFix(8), l_pnlLeft.ppiFix(80));
 			btnHelp.Visible = HelpEvent != null;
 
-			btnApply.Height = l_pnlLeft.scaleByPpi(24);
-			btnApply.Top = pnlButtons1.Height - btnApply.Height - l_pnlLeft.scaleByPpi(8);
+			btnApply.Height = l_pnlLeft.ppiFix(24);
+			btnApply.Top = pnlButtons1.Height - btnApply.Height - l_pnlLeft.ppiFix(8);
 			btnApply.Anchor = ar;
 			btnApply.TabIndex = 4;
 			btnApply.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BTN_APPLY);
 			btnApply.Click += btnApplyClick;
 			pnlButtons1.Controls.Add(btnApply);
-			__Global.PlaceControl(this.RightToLeft, null, btnApply, -l_pnlLeft.scaleByPpi(8), l_pnlLeft.scaleByPpi(80));
+			__Global.PlaceControl(this.RightToLeft, null, btnApply, -l_pnlLeft.ppiFix(8), l_pnlLeft.ppiFix(80));
 
 			pnlButtons1.Controls.Add(btnCancel);
-			btnCancel.Top = pnlButtons1.Height - btnCancel.Height - l_pnlLeft.scaleByPpi(8);
+			btnCancel.Top = pnlButtons1.Height - btnCancel.Height - l_pnlLeft.ppiFix(8);
 			btnCancel.TabIndex = 3;
-			__Global.PlaceControl(this.RightToLeft, btnApply, btnCancel, -l_pnlLeft.scaleByPpi(8), l_pnlLeft.scaleByPpi(80));
+			__Global.PlaceControl(this.RightToLeft, btnApply, btnCancel, -l_pnlLeft.ppiFix(8), l_pnlLeft.ppiFix(80));
 
 			pnlButtons1.Controls.Add(btnOK);
-			btnOK.Top = pnlButtons1.Height - btnOK.Height - l_pnlLeft.scaleByPpi(8);
+			btnOK.Top = pnlButtons1.Height - btnOK.Height - l_pnlLeft.ppiFix(8);
 			btnOK.TabIndex = 2;
-			__Global.PlaceControl(this.RightToLeft, btnCancel, btnOK, -l_pnlLeft.scaleByPpi(8), l_pnlLeft.scaleByPpi(80));
+			__Global.PlaceControl(this.RightToLeft, btnCancel, btnOK, -l_pnlLeft.ppiFix(8), l_pnlLeft.ppiFix(80));
 		
 			pnlButtons1.ResumeLayout(false);
 		}
@@ -1647,7 +1647,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			Text = "DRAROVEL_ControlLegendForm";
 			l_LegendForm.Name = "DRAROVEL_ControlLegendForm";
-			l_LegendForm.Size = new Size(l_LegendForm.scaleByPpi(566), l_LegendForm.scaleByPpi(529));
+			l_LegendForm.Size = new Size(l_LegendForm.ppiFix(566), l_LegendForm.ppiFix(529));
 		}
 		
 		protected internal override void initControls()
@@ -1743,7 +1743,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			// The image lists are scaled to the form's PPI; a factor of 96 to 96 leaves them
 			// unchanged.
-			LorlaRel.RTL.__Global.GisScaleImageList(maliSmall, maliBig, LegendForm.scaleByPpi(96), 96);
+			LorlaRel.RTL.__Global.GisScaleImageList(maliSmall, maliBig, LegendForm.ppiFix(96), 96);
 
 			LegendForm.ResumeLayout(false);
 			

@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX.WinForms
     protected internal override void initForm()
   		{
   			DRAROVEL_ControlAttributesForm _cntrl = this ;
-  			ClientSize = new System.Drawing.Size(_cntrl.VTVy(307),_cntrl.VTVy(88));
+  			ClientSize = new System.Drawing.Size(_cntrl.ppiFix(307),_cntrl.ppiFix(88));
   			ActiveControl = btnOK;
   			Name = "DRAROVEL_ControlAttributesForm";
 			}
@@ -233,35 +233,35 @@ namespace LorlaRel.RENNORIX.WinForms
     this.Controls.Add(this.edtWidth);
     this.Controls.Add(this.edtDecimal);
 
-    this.lblName.Top = _cntrl.VTVy(8);
+    this.lblName.Top = _cntrl.ppiFix(8);
     this.lblName.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ATTRIBUTES_DLG_LBLNAME); // Name
     this.lblName.Size = this.lblName.PreferredSize;
-    __Global.PlaceControl(RightToLeft, null, this.lblName, _cntrl.VTVy(8), _cntrl.VTVy(38));
+    __Global.PlaceControl(RightToLeft, null, this.lblName, _cntrl.ppiFix(8), _cntrl.ppiFix(38));
 
-    this.lblType.Top = _cntrl.VTVy(8);
+    this.lblType.Top = _cntrl.ppiFix(8);
     this.lblType.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ATTRIBUTES_DLG_LBLTYPE); // Type
     this.lblType.Size = this.lblType.PreferredSize;
-    __Global.PlaceControl(RightToLeft, null, this.lblType, _cntrl.VTVy(128), _cntrl.VTVy(34));
+    __Global.PlaceControl(RightToLeft, null, this.lblType, _cntrl.ppiFix(128), _cntrl.ppiFix(34));
 
-    this.lblWidth.Top = _cntrl.VTVy(8);
+    this.lblWidth.Top = _cntrl.ppiFix(8);
     this.lblWidth.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ATTRIBUTES_DLG_LBLWIDTH); // Width
     this.lblWidth.Size = this.lblWidth.PreferredSize;
-    __Global.PlaceControl(RightToLeft, null, this.lblWidth, _cntrl.VTVy(200), _cntrl.VTVy(38));
+    __Global.PlaceControl(RightToLeft, null, this.lblWidth, _cntrl.ppiFix(200), _cntrl.ppiFix(38));
 
-    this.lblDecimal.Top = _cntrl.VTVy(8);
+    this.lblDecimal.Top = _cntrl.ppiFix(8);
     this.lblDecimal.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ATTRIBUTES_DLG_LBLDECIMAL); // Decimal
     this.lblDecimal.Size = this.lblDecimal.PreferredSize;
-    __Global.PlaceControl(RightToLeft, null, this.lblDecimal, _cntrl.VTVy(248), _cntrl.VTVy(48));
+    __Global.PlaceControl(RightToLeft, null, this.lblDecimal, _cntrl.ppiFix(248), _cntrl.ppiFix(48));
 
-    this.edtName.Top = _cntrl.VTVy(24);
-    __Global.PlaceControl(RightToLeft, null, this.edtName, _cntrl.VTVy(8), _cntrl.VTVy(121));
+    this.edtName.Top = _cntrl.ppiFix(24);
+    __Global.PlaceControl(RightToLeft, null, this.edtName, _cntrl.ppiFix(8), _cntrl.ppiFix(121));
     this.edtName.TabIndex = 0;
     this.edtName.TextChanged += new System.EventHandler(doControlChange);
 
-    this.cmbType.Top = _cntrl.VTVy(24);
-    __Global.PlaceControl(RightToLeft, null, this.cmbType, _cntrl.VTVy(128), _cntrl.VTVy(73));
+    this.cmbType.Top = _cntrl.ppiFix(24);
+    __Global.PlaceControl(RightToLeft, null, this.cmbType, _cntrl.ppiFix(128), _cntrl.ppiFix(73));
     this.cmbType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-    this.cmbType.DropDownHeight = _cntrl.VTVy(105);
+    this.cmbType.DropDownHeight = _cntrl.ppiFix(105);
     this.cmbType.TabIndex = 1;
     // Items must stay in DRAROVEL_FieldType order, because the selected index is cast straight to the
     // enum.
@@ -272,8 +272,8 @@ namespace LorlaRel.RENNORIX.WinForms
     this.cmbType.Items.Add(LorlaRel.RENNORIX.__Global.GIS_RS_ATTRIBUTES_DLG_CMBTYPE_DATE);
     this.cmbType.SelectedIndexChanged += new System.EventHandler(doControlChange);
 
-    this.edtWidth.Top = _cntrl.VTVy(24);
-    __Global.PlaceControl(RightToLeft, null, this.edtWidth, _cntrl.VTVy(200), _cntrl.VTVy(49));
+    this.edtWidth.Top = _cntrl.ppiFix(24);
+    __Global.PlaceControl(RightToLeft, null, this.edtWidth, _cntrl.ppiFix(200), _cntrl.ppiFix(49));
     this.edtWidth.TabIndex = 2;
     this.edtWidth.TextChanged += new System.EventHandler(doControlChange);
 
@@ -284,8 +284,8 @@ namespace LorlaRel.RENNORIX.WinForms
     // for each type.
     this.vvlWidth.Precision = 0;
 
-    this.edtDecimal.Top = _cntrl.VTVy(24);
-    __Global.PlaceControl(RightToLeft, null, this.edtDecimal, _cntrl.VTVy(248), _cntrl.VTVy(49));
+    this.edtDecimal.Top = _cntrl.ppiFix(24);
+    __Global.PlaceControl(RightToLeft, null, this.edtDecimal, _cntrl.ppiFix(248), _cntrl.ppiFix(49));
     this.edtDecimal.TabIndex = 3;
     this.edtDecimal.TextChanged += new System.EventHandler(doControlChange);
 

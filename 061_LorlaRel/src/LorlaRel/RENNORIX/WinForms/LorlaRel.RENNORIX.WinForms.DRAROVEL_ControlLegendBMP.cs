@@ -167,7 +167,7 @@ namespace LorlaRel.RENNORIX.WinForms
        protected internal override void initForm(
 	      )
        {
-			this.ClientSize = new System.Drawing.Size( WKcT( 260 ), WKcT( 212 ) );
+			this.ClientSize = new System.Drawing.Size( ppiFix( 260 ), ppiFix( 212 ) );
 			// OK has the initial focus.
 			this.ActiveControl = btnOK;
 			this.Name = "DRAROVEL_ControlLegendBMP" ;
@@ -199,14 +199,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			var pnt = this.btnSelectFile.Location ;
 			// Only Y and Height are set directly. The horizontal placement goes through
 			// PlaceControl with RightToLeft.
-			pnt.Y = WKcT( 8 ) ;
+			pnt.Y = ppiFix( 8 ) ;
 			this.btnSelectFile.Location = pnt ;
 
 			var sz = this.btnSelectFile.Size ;
-			sz.Height = WKcT( 25 ) ;
+			sz.Height = ppiFix( 25 ) ;
 			this.btnSelectFile.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.btnSelectFile, WKcT ( 8 ), WKcT( 75 ) ) ;
+			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.btnSelectFile, ppiFix ( 8 ), ppiFix( 75 ) ) ;
 			
 			this.btnSelectFile.TabIndex     = 0 ;
 			this.btnSelectFile.Text		    = global::LorlaRel.RENNORIX.__Global._rsrc( global::LorlaRel.RENNORIX.__Global.GIS_RS_BTN_SELECT );
@@ -220,14 +220,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.pnlMain.Controls.Add( this.imgBitmap ) ;
 
 			pnt = pnlMain.Location ;
-			pnt.Y = WKcT( 8 ) ;
+			pnt.Y = ppiFix( 8 ) ;
 			this.pnlMain.Location = pnt ;
 
 			sz = this.pnlMain.Size ;
-			sz.Height = WKcT( 153 ) ;
+			sz.Height = ppiFix( 153 ) ;
 			this.pnlMain.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.pnlMain, WKcT ( 90 ), WKcT( 162 ) ) ;
+			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.pnlMain, ppiFix ( 90 ), ppiFix( 162 ) ) ;
 			// A 1-pixel padding keeps the Fill-docked children inside the FixedSingle border.
 			this.pnlMain.Padding = new System.Windows.Forms.Padding( 1 ) ;
 			this.pnlMain.TabIndex = 1 ;
@@ -237,14 +237,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.pnlText.Dock = System.Windows.Forms.DockStyle.Fill ;
 
 			pnt = this.pnlText.Location ;
-			pnt.Y = WKcT( 1 ) ;
+			pnt.Y = ppiFix( 1 ) ;
 			this.pnlText.Location = pnt ;
 
 			sz = this.pnlText.Size ;
-			sz.Height = WKcT( 135 ) ;
+			sz.Height = ppiFix( 135 ) ;
 			this.pnlText.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.pnlText, WKcT ( 1 ), -1 ) ;
+			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.pnlText, ppiFix ( 1 ), -1 ) ;
 
 			this.pnlText.TabIndex = 1 ;
 			this.pnlText.Text = global::LorlaRel.RENNORIX.__Global._rsrc( global::LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_NONE );
@@ -255,14 +255,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.imgBitmap.Name = "imgBitmap" ;
 			
 			pnt = this.imgBitmap.Location ;
-			pnt.Y = WKcT( 1 ) ;
+			pnt.Y = ppiFix( 1 ) ;
 			this.imgBitmap.Location = pnt ;
 
 			sz = this.imgBitmap.Size ;
-			sz.Height = WKcT( 135 ) ;
+			sz.Height = ppiFix( 135 ) ;
 			this.imgBitmap.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null,  this.imgBitmap, WKcT ( 1 ), -1 ) ;
+			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null,  this.imgBitmap, ppiFix ( 1 ), -1 ) ;
 			this.imgBitmap.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
 			this.imgBitmap.TabIndex = 0 ;
 			this.imgBitmap.TabStop = false ;
@@ -278,9 +278,9 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.btnHelp.Visible = ( AKcb != null );
 
 			if ( this.RightToLeft  == System.Windows.Forms.RightToLeft.Yes )
-				global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.btnHelp, WKcT( 8 ), this.Width - btnOK.Left - btnOK.Width - 2 * WKcT( 8 ) ) ;
+				global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.btnHelp, ppiFix( 8 ), this.Width - btnOK.Left - btnOK.Width - 2 * ppiFix( 8 ) ) ;
 			else
-				this.btnHelp.Width          = this.btnOK.Left - 2 * WKcT( 8 ) ;
+				this.btnHelp.Width          = this.btnOK.Left - 2 * ppiFix( 8 ) ;
 
 			this.pnlMain.ResumeLayout( false ) ; 
 

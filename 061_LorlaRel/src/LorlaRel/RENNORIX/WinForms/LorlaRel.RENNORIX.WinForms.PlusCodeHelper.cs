@@ -775,8 +775,8 @@ namespace LorlaRel.RENNORIX.WinForms
 
             string s2 = cb.Items[ _e.Index ].ToString();
 
-            System.Drawing.Rectangle rr = LorlaRel.RTL.__Global.Rect( _e.Bounds.Left, _e.Bounds.Top + self.VTVy( 1 ), _e.Bounds.Right,
-                         _e.Bounds.Bottom - self.VTVy( 1 ) );
+            System.Drawing.Rectangle rr = LorlaRel.RTL.__Global.Rect( _e.Bounds.Left, _e.Bounds.Top + self.ppiFix( 1 ), _e.Bounds.Right,
+                         _e.Bounds.Bottom - self.ppiFix( 1 ) );
             _e.Graphics.DrawString( s2, _e.Font, new System.Drawing.SolidBrush( _e.ForeColor ), rr, s );
         }
 
@@ -802,19 +802,19 @@ namespace LorlaRel.RENNORIX.WinForms
             // The text rectangle is moved past the icon with a 1-unit and 3-unit gap on the near
             // side, and the same amount is taken from the far side, so the text never overlaps the
             // icon in either reading direction.
-            System.Drawing.Rectangle rr = LorlaRel.RTL.__Global.Rect( _e.Bounds.Left + self.VTVy( 1 ) + bmp.Width + self.VTVy( 3 ),
-                         _e.Bounds.Top + self.VTVy( 1 ), _e.Bounds.Right - self.VTVy( 1 ) - bmp.Width - self.VTVy( 3 ),
-                         _e.Bounds.Bottom - self.VTVy( 1 ) );
+            System.Drawing.Rectangle rr = LorlaRel.RTL.__Global.Rect( _e.Bounds.Left + self.ppiFix( 1 ) + bmp.Width + self.ppiFix( 3 ),
+                         _e.Bounds.Top + self.ppiFix( 1 ), _e.Bounds.Right - self.ppiFix( 1 ) - bmp.Width - self.ppiFix( 3 ),
+                         _e.Bounds.Bottom - self.ppiFix( 1 ) );
             _e.Graphics.DrawString( s3, _e.Font, new System.Drawing.SolidBrush( _e.ForeColor ), rr, s );
 
             if (  this.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
             {
-                _e.Graphics.DrawImage( bmp, _e.Bounds.Right - self.VTVy( 1 ) - bmp.Width, _e.Bounds.Top + self.VTVy( 1 )
+                _e.Graphics.DrawImage( bmp, _e.Bounds.Right - self.ppiFix( 1 ) - bmp.Width, _e.Bounds.Top + self.ppiFix( 1 )
                                    );
             }
             else
             {
-                _e.Graphics.DrawImage( bmp, _e.Bounds.Left + self.VTVy( 1 ), _e.Bounds.Top + self.VTVy( 1 ) );
+                _e.Graphics.DrawImage( bmp, _e.Bounds.Left + self.ppiFix( 1 ), _e.Bounds.Top + self.ppiFix( 1 ) );
             }
         }
 
@@ -836,7 +836,7 @@ namespace LorlaRel.RENNORIX.WinForms
         {
             DRAROVEL_ControlPrintPositionForm self = this;
 
-            self.Size = new System.Drawing.Size( self.VTVy( 308 ), self.VTVy( 125 ) );
+            self.Size = new System.Drawing.Size( self.ppiFix( 308 ), self.ppiFix( 125 ) );
             self.Name = "DRAROVEL_ControlPrintTemplatePosition";
 
             // MaxValue is only stored here. Nothing in this form reads it.
@@ -862,27 +862,27 @@ namespace LorlaRel.RENNORIX.WinForms
             self.Controls.Add( cmbUnit );
             self.Controls.Add( cmbAnchor );
 
-            lblValue.Top = VTVy( 8 );
+            lblValue.Top = ppiFix( 8 );
             lblValue.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_VALUE);
             lblValue.Size = lblValue.PreferredSize;
-            __Global.PlaceControl(RightToLeft, null, lblValue, self.VTVy( 8 ), self.VTVy( 85 ) );
+            __Global.PlaceControl(RightToLeft, null, lblValue, self.ppiFix( 8 ), self.ppiFix( 85 ) );
 
-            lblUnit.Top = VTVy( 8 );
+            lblUnit.Top = ppiFix( 8 );
             lblUnit.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_UNIT);
             lblUnit.Size = lblUnit.PreferredSize;
-            __Global.PlaceControl(RightToLeft, null, lblUnit, self.VTVy( 95 ), self.VTVy( 74 ) );
+            __Global.PlaceControl(RightToLeft, null, lblUnit, self.ppiFix( 95 ), self.ppiFix( 74 ) );
 
-            lblAnchor.Top = VTVy( 8 );
+            lblAnchor.Top = ppiFix( 8 );
             lblAnchor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR);
             lblAnchor.Size = lblAnchor.PreferredSize;
-            __Global.PlaceControl(RightToLeft, null, lblAnchor, self.VTVy( 171 ), self.VTVy( 114 ) );
+            __Global.PlaceControl(RightToLeft, null, lblAnchor, self.ppiFix( 171 ), self.ppiFix( 114 ) );
 
-            edtValue.Top = VTVy( 24 );
-            __Global.PlaceControl(RightToLeft, null, edtValue, self.VTVy( 8 ), self.VTVy( 85 ) );
+            edtValue.Top = ppiFix( 24 );
+            __Global.PlaceControl(RightToLeft, null, edtValue, self.ppiFix( 8 ), self.ppiFix( 85 ) );
             vvValue = new DRAROVEL_ValueValidatorEditHelper( edtValue ) as IGIS_ValueValidator ;
 
-            cmbUnit.Top = VTVy( 24 );
-            __Global.PlaceControl(RightToLeft, null, cmbUnit, self.VTVy( 95 ), self.VTVy( 74 ) );
+            cmbUnit.Top = ppiFix( 24 );
+            __Global.PlaceControl(RightToLeft, null, cmbUnit, self.ppiFix( 95 ), self.ppiFix( 74 ) );
             cmbUnit.DropDownStyle = System.Windows.Forms.ComboBoxStyle .DropDownList;
             cmbUnit.BeginUpdate();
             cmbUnit.Items.Add("cm");
@@ -898,8 +898,8 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbUnit.DrawMode = System.Windows.Forms.DrawMode .OwnerDrawFixed;
             cmbUnit.DrawItem += new System.Windows.Forms.DrawItemEventHandler(doUnitDrawItem);
 
-            cmbAnchor.Top = VTVy( 24 );
-            __Global.PlaceControl(RightToLeft, null, cmbAnchor, self.VTVy( 171 ), self.VTVy( 114 ) );
+            cmbAnchor.Top = ppiFix( 24 );
+            __Global.PlaceControl(RightToLeft, null, cmbAnchor, self.ppiFix( 171 ), self.ppiFix( 114 ) );
             cmbAnchor.DropDownStyle = System.Windows.Forms.ComboBoxStyle .DropDownList;
             cmbAnchor.SelectedIndexChanged += new System.EventHandler(doAnchorChange);
             cmbAnchor.DrawMode = System.Windows.Forms.DrawMode .OwnerDrawFixed;

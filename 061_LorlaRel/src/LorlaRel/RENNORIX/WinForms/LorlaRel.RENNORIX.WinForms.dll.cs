@@ -710,7 +710,7 @@ namespace LorlaRel.RENNORIX.WinForms
           if (workTemplate.get_GIS_Legend(idx) is DRAROVEL_ControlLegend) {
             DRAROVEL_ControlLegend legend = workTemplate.get_GIS_Legend(idx) as DRAROVEL_ControlLegend;
             if (viewers != null && viewers[idx] != null)
-              legend.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / VTVy(96);
+              legend.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / ppiFix(96);
             try {
               legend.CompactView = element.CompactView;
               legend.DrawIconStyle = element.DrawIconStyle;
@@ -725,7 +725,7 @@ namespace LorlaRel.RENNORIX.WinForms
           if (workTemplate.get_GIS_Legend(idx) is LorlaRel.RENNORIX.WPF.DRAROVEL_ControlLegend) {
             LorlaRel.RENNORIX.WPF.DRAROVEL_ControlLegend legend = workTemplate.get_GIS_Legend(idx) as LorlaRel.RENNORIX.WPF.DRAROVEL_ControlLegend;
             if (viewers != null && viewers[idx] != null)
-              legend.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / VTVy(96);
+              legend.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / ppiFix(96);
             try {
               legend.CompactView = element.CompactView;
               legend.DrawIconStyle = element.DrawIconStyle;
@@ -745,7 +745,7 @@ namespace LorlaRel.RENNORIX.WinForms
           if (workTemplate.get_GIS_Scale(idx) is DRAROVEL_ControlScale) {
             DRAROVEL_ControlScale scale = workTemplate.get_GIS_Scale(idx) as DRAROVEL_ControlScale;
             if (viewers != null && viewers[idx] != null)
-              scale.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / VTVy(96);
+              scale.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / ppiFix(96);
             try {
               scale.Dividers = element.Dividers;
               scale.DividerColor1 = LorlaRel.RTL.__Global.WinFormsColor(element.DividerColor1);
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX.WinForms
           if (workTemplate.get_GIS_Scale(idx) is LorlaRel.RENNORIX.WPF.DRAROVEL_ControlScale) {
             LorlaRel.RENNORIX.WPF.DRAROVEL_ControlScale scale = workTemplate.get_GIS_Scale(idx) as LorlaRel.RENNORIX.WPF.DRAROVEL_ControlScale;
             if (viewers != null && viewers[idx] != null)
-              scale.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / VTVy(96);
+              scale.GIS_Viewer.TemporaryScaleInternal = viewers[idx].ScaleAsFloat * currentPrinter.PPI / ppiFix(96);
             try {
               scale.Dividers = element.Dividers;
               scale.DividerColor1 = new System.Windows.Media.SolidColorBrush(LorlaRel.RTL.__Global.WPFColor(element.DividerColor1));
@@ -992,10 +992,10 @@ namespace LorlaRel.RENNORIX.WinForms
               workTemplate[i].ScaleAsFloat = workTemplate.get_GIS_ViewerScale(i);
             try {
               // The PPI handed to the export is screen PPI scaled by the ratio of the viewer's own
-              // scale to the forced template scale. Example: VTVy(96)=96, own scale 0.002,
+              // scale to the forced template scale. Example: ppiFix(96)=96, own scale 0.002,
               // template scale 0.001 gives 192.
               buildLayer(ref ctx, workTemplate[i], workTemplate.get_GIS_ViewerExtent(i), width, height,
-                         (int)LorlaRel.RTL.__Global.RoundS(VTVy(96) * scale / workTemplate[i].ScaleAsFloat));
+                         (int)LorlaRel.RTL.__Global.RoundS(ppiFix(96) * scale / workTemplate[i].ScaleAsFloat));
             } catch (Exception) {
             }
           } finally {
@@ -2230,11 +2230,11 @@ namespace LorlaRel.RENNORIX.WinForms
     {
       ((Form)this).Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER);
       Name = "DRAROVEL_ControlPrintTemplateDesignerForm";
-      Size = new Size(VTVy(896), VTVy(803));
+      Size = new Size(ppiFix(896), ppiFix(803));
       MaximizeBox = true;
       StartPosition = FormStartPosition.CenterScreen;
       KeyPreview = true;
-      ((Form)this).MinimumSize = new Size(0, VTVy(460));
+      ((Form)this).MinimumSize = new Size(0, ppiFix(460));
       FormClosing += new FormClosingEventHandler(doFormClosing);
     }
 
@@ -2342,7 +2342,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // top panel
       pnlTop.BorderStyle = BorderStyle.None;
       pnlTop.Dock = DockStyle.Top;
-      pnlTop.Height = VTVy(25);
+      pnlTop.Height = ppiFix(25);
       pnlTop.TabIndex = 1;
       pnlTop.Controls.Add(cmbPrinters);
       pnlTop.Controls.Add(chkLandscape);
@@ -2355,31 +2355,31 @@ namespace LorlaRel.RENNORIX.WinForms
       pnlTop.Controls.Add(btnMoveBack);
       pnlTop.Controls.Add(btnDelete);
 
-      cmbPrinters.Top = VTVy(3);
-      __Global.PlaceControl(this.RightToLeft, null, cmbPrinters, VTVy(8), VTVy(180));
+      cmbPrinters.Top = ppiFix(3);
+      __Global.PlaceControl(this.RightToLeft, null, cmbPrinters, ppiFix(8), ppiFix(180));
       cmbPrinters.Anchor = anchorTopLeading;
       cmbPrinters.DropDownStyle = ComboBoxStyle.DropDownList;
       cmbPrinters.MaxDropDownItems = 10;
       cmbPrinters.DropDownHeight = 108;
       cmbPrinters.SelectedIndexChanged += new EventHandler(doPrinterChange);
 
-      chkLandscape.Top = VTVy(3);
-      __Global.PlaceControl(this.RightToLeft, cmbPrinters, chkLandscape, VTVy(15), VTVy(80));
+      chkLandscape.Top = ppiFix(3);
+      __Global.PlaceControl(this.RightToLeft, cmbPrinters, chkLandscape, ppiFix(15), ppiFix(80));
       chkLandscape.Anchor = anchorTopLeading;
       chkLandscape.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_LANDSCAPE);
       chkLandscape.Checked = false;
       chkLandscape.Click += new EventHandler(doLandscapeClick);
 
-      chkWireframe.Top = VTVy(3);
-      __Global.PlaceControl(this.RightToLeft, chkLandscape, chkWireframe, VTVy(5), VTVy(95));
+      chkWireframe.Top = ppiFix(3);
+      __Global.PlaceControl(this.RightToLeft, chkLandscape, chkWireframe, ppiFix(5), ppiFix(95));
       chkWireframe.Anchor = anchorTopLeading;
       chkWireframe.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_WIREFRAME);
       chkWireframe.Checked = false;
       chkWireframe.Click += new EventHandler(doWireframeClick);
 
-      btnPreview.Top = cmbPrinters.Top - VTVy(1);
-      btnPreview.Height = cmbPrinters.Height + VTVy(1);
-      __Global.PlaceControl(this.RightToLeft, chkWireframe, btnPreview, VTVy(10), VTVy(100));
+      btnPreview.Top = cmbPrinters.Top - ppiFix(1);
+      btnPreview.Height = cmbPrinters.Height + ppiFix(1);
+      __Global.PlaceControl(this.RightToLeft, chkWireframe, btnPreview, ppiFix(10), ppiFix(100));
       btnPreview.Anchor = anchorTopLeading;
       btnPreview.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_PREVIEW);
       // Preview is shown while the button is held down, and the model view comes back on release.
@@ -2388,44 +2388,44 @@ namespace LorlaRel.RENNORIX.WinForms
 
       lblProgress.Top = chkWireframe.Top;
       lblProgress.Text = "";
-      __Global.PlaceControl(this.RightToLeft, btnPreview, lblProgress, VTVy(20), VTVy(100));
+      __Global.PlaceControl(this.RightToLeft, btnPreview, lblProgress, ppiFix(20), ppiFix(100));
       lblProgress.Anchor = anchorTopLeading;
 
-      btnMoveUp.Top = VTVy(3);
-      btnMoveUp.Height = VTVy(buttonSize);
-      __Global.PlaceControl(this.RightToLeft, null, btnMoveUp, VTVy(-(panelWidth - buttonSize)), VTVy(buttonSize));
+      btnMoveUp.Top = ppiFix(3);
+      btnMoveUp.Height = ppiFix(buttonSize);
+      __Global.PlaceControl(this.RightToLeft, null, btnMoveUp, ppiFix(-(panelWidth - buttonSize)), ppiFix(buttonSize));
       btnMoveUp.Anchor = anchorTopTrailing;
       btnMoveUp.ImageList = imlIcons;
       btnMoveUp.ImageIndex = 1;
       btnMoveUp.Click += new EventHandler(doMoveUpClick);
 
-      btnMoveDown.Top = VTVy(3);
-      btnMoveDown.Height = VTVy(buttonSize);
-      __Global.PlaceControl(this.RightToLeft, null, btnMoveDown, VTVy(-(panelWidth - 2 * buttonSize)), VTVy(buttonSize));
+      btnMoveDown.Top = ppiFix(3);
+      btnMoveDown.Height = ppiFix(buttonSize);
+      __Global.PlaceControl(this.RightToLeft, null, btnMoveDown, ppiFix(-(panelWidth - 2 * buttonSize)), ppiFix(buttonSize));
       btnMoveDown.Anchor = anchorTopTrailing;
       btnMoveDown.ImageList = imlIcons;
       btnMoveDown.ImageIndex = 0;
       btnMoveDown.Click += new EventHandler(doMoveDownClick);
 
-      btnMoveFront.Top = VTVy(3);
-      btnMoveFront.Height = VTVy(buttonSize);
-      __Global.PlaceControl(this.RightToLeft, null, btnMoveFront, VTVy(-(panelWidth - 3 * buttonSize)), VTVy(buttonSize));
+      btnMoveFront.Top = ppiFix(3);
+      btnMoveFront.Height = ppiFix(buttonSize);
+      __Global.PlaceControl(this.RightToLeft, null, btnMoveFront, ppiFix(-(panelWidth - 3 * buttonSize)), ppiFix(buttonSize));
       btnMoveFront.Anchor = anchorTopTrailing;
       btnMoveFront.ImageList = imlIcons;
       btnMoveFront.ImageIndex = 2;
       btnMoveFront.Click += new EventHandler(doMoveFrontClick);
 
-      btnMoveBack.Top = VTVy(3);
-      btnMoveBack.Height = VTVy(buttonSize);
-      __Global.PlaceControl(this.RightToLeft, null, btnMoveBack, VTVy(-(panelWidth - 4 * buttonSize)), VTVy(buttonSize));
+      btnMoveBack.Top = ppiFix(3);
+      btnMoveBack.Height = ppiFix(buttonSize);
+      __Global.PlaceControl(this.RightToLeft, null, btnMoveBack, ppiFix(-(panelWidth - 4 * buttonSize)), ppiFix(buttonSize));
       btnMoveBack.Anchor = anchorTopTrailing;
       btnMoveBack.ImageList = imlIcons;
       btnMoveBack.ImageIndex = 3;
       btnMoveBack.Click += new EventHandler(doMoveBackClick);
 
-      btnDelete.Top = VTVy(3);
-      btnDelete.Height = VTVy(buttonSize);
-      __Global.PlaceControl(this.RightToLeft, null, btnDelete, VTVy(-(panelWidth - 5 * buttonSize)), VTVy(buttonSize));
+      btnDelete.Top = ppiFix(3);
+      btnDelete.Height = ppiFix(buttonSize);
+      __Global.PlaceControl(this.RightToLeft, null, btnDelete, ppiFix(-(panelWidth - 5 * buttonSize)), ppiFix(buttonSize));
       btnDelete.Anchor = anchorTopTrailing;
       btnDelete.ImageList = imlIcons;
       btnDelete.ImageIndex = 4;
@@ -2440,7 +2440,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // bottom panel
       pnlButtons.BorderStyle = BorderStyle.None;
       pnlButtons.Dock = DockStyle.Bottom;
-      pnlButtons.Height = VTVy(40);
+      pnlButtons.Height = ppiFix(40);
       pnlButtons.TabIndex = 0;
       pnlButtons.Controls.Add(btnHelp);
       pnlButtons.Controls.Add(btnNew);
@@ -2449,22 +2449,22 @@ namespace LorlaRel.RENNORIX.WinForms
       pnlButtons.Controls.Add(btnOK);
       pnlButtons.Controls.Add(btnCancel);
 
-      btnHelp.Top = pnlButtons.Height - btnHelp.Height - VTVy(8);
-      __Global.PlaceControl(this.RightToLeft, null, btnHelp, VTVy(8), VTVy(80));
+      btnHelp.Top = pnlButtons.Height - btnHelp.Height - ppiFix(8);
+      __Global.PlaceControl(this.RightToLeft, null, btnHelp, ppiFix(8), ppiFix(80));
       btnHelp.Anchor = anchorBottomLeading;
 
-      btnCancel.Top = pnlButtons.Height - btnCancel.Height - VTVy(8);
-      __Global.PlaceControl(this.RightToLeft, null, btnCancel, VTVy(-8), VTVy(80));
+      btnCancel.Top = pnlButtons.Height - btnCancel.Height - ppiFix(8);
+      __Global.PlaceControl(this.RightToLeft, null, btnCancel, ppiFix(-8), ppiFix(80));
       btnCancel.Anchor = anchorBottomTrailing;
 
-      btnOK.Top = pnlButtons.Height - btnOK.Height - VTVy(8);
-      __Global.PlaceControl(this.RightToLeft, btnCancel, btnOK, VTVy(-8), VTVy(80));
+      btnOK.Top = pnlButtons.Height - btnOK.Height - ppiFix(8);
+      __Global.PlaceControl(this.RightToLeft, btnCancel, btnOK, ppiFix(-8), ppiFix(80));
       btnOK.Anchor = anchorBottomTrailing;
 
       btnSaveAs.Height = btnOK.Height;
-      btnSaveAs.Top = pnlButtons.Height - btnSaveAs.Height - VTVy(8);
+      btnSaveAs.Top = pnlButtons.Height - btnSaveAs.Height - ppiFix(8);
       btnSaveAs.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_SAVEAS);
-      __Global.PlaceControl(this.RightToLeft, btnOK, btnSaveAs, VTVy(-16), VTVy(80));
+      __Global.PlaceControl(this.RightToLeft, btnOK, btnSaveAs, ppiFix(-16), ppiFix(80));
       btnSaveAs.Anchor = anchorBottomTrailing;
       btnSaveAs.Click += new EventHandler(doSaveAsClick);
 
@@ -2474,9 +2474,9 @@ namespace LorlaRel.RENNORIX.WinForms
       dlgSave.OverwritePrompt = true;
 
       btnOpen.Height = btnOK.Height;
-      btnOpen.Top = pnlButtons.Height - btnOpen.Height - VTVy(8);
+      btnOpen.Top = pnlButtons.Height - btnOpen.Height - ppiFix(8);
       btnOpen.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_OPEN);
-      __Global.PlaceControl(this.RightToLeft, btnSaveAs, btnOpen, VTVy(-8), VTVy(80));
+      __Global.PlaceControl(this.RightToLeft, btnSaveAs, btnOpen, ppiFix(-8), ppiFix(80));
       btnOpen.Anchor = anchorBottomTrailing;
       btnOpen.Click += new EventHandler(doOpenClick);
 
@@ -2484,9 +2484,9 @@ namespace LorlaRel.RENNORIX.WinForms
       dlgOpen.Filter = LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_FILTER_OPEN);
 
       btnNew.Height = btnOK.Height;
-      btnNew.Top = pnlButtons.Height - btnNew.Height - VTVy(8);
+      btnNew.Top = pnlButtons.Height - btnNew.Height - ppiFix(8);
       btnNew.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_NEW);
-      __Global.PlaceControl(this.RightToLeft, btnOpen, btnNew, VTVy(-8), VTVy(80));
+      __Global.PlaceControl(this.RightToLeft, btnOpen, btnNew, ppiFix(-8), ppiFix(80));
       btnNew.Anchor = anchorBottomTrailing;
       btnNew.Click += new EventHandler(doNewClick);
 
@@ -2500,7 +2500,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // right panel
       pnlRight.RightToLeft = this.RightToLeft;
       pnlRight.Top = pnlTop.Height;
-      pnlRight.Width = VTVy(panelWidth);
+      pnlRight.Width = ppiFix(panelWidth);
       if (this.RightToLeft == System.Windows.Forms.RightToLeft.Yes) {
         pnlRight.Dock = DockStyle.Left;
         pnlRight.Left = 0;
@@ -2515,7 +2515,7 @@ namespace LorlaRel.RENNORIX.WinForms
       pnlRight.Controls.Add(pnlRightMargin);
       pnlRight.Resize += new EventHandler(doRightPanelResize);
 
-      pnlRightMargin.Width = VTVy(panelWidth - toolsWidth);
+      pnlRightMargin.Width = ppiFix(panelWidth - toolsWidth);
       if (this.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
         pnlRightMargin.Dock = DockStyle.Left;
       else
@@ -2538,26 +2538,26 @@ namespace LorlaRel.RENNORIX.WinForms
         splitter.Dock = DockStyle.Right;
         splitter.Left = 0;
       }
-      splitter.MinSize = VTVy(195);
+      splitter.MinSize = ppiFix(195);
       splitter.SplitterMoved += new SplitterEventHandler(doSplitterMoved);
 
       // structure
-      pnlStructure.Height = VTVy(148);
+      pnlStructure.Height = ppiFix(148);
       pnlStructure.Dock = DockStyle.Top;
-      pnlStructure.MinimumSize = new Size(0, VTVy(100));
+      pnlStructure.MinimumSize = new Size(0, ppiFix(100));
       pnlStructure.BorderStyle = BorderStyle.None;
       pnlStructure.Controls.Add(tvStructure);
       pnlStructure.Controls.Add(pnlStructureHeader);
 
-      pnlStructureHeader.Size = new Size(VTVy(toolsWidth), VTVy(18));
+      pnlStructureHeader.Size = new Size(ppiFix(toolsWidth), ppiFix(18));
       pnlStructureHeader.Dock = DockStyle.Top;
       pnlStructureHeader.BorderStyle = BorderStyle.None;
       pnlStructureHeader.Controls.Add(lblStructure);
 
       lblStructure.RightToLeft = this.RightToLeft;
-      lblStructure.Top = VTVy(3);
+      lblStructure.Top = ppiFix(3);
       lblStructure.Size = lblStructure.PreferredSize;
-      __Global.PlaceControl(this.RightToLeft, null, lblStructure, 0, VTVy(toolsWidth));
+      __Global.PlaceControl(this.RightToLeft, null, lblStructure, 0, ppiFix(toolsWidth));
       lblStructure.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_STRUCTURE);
 
       tvStructure.Dock = DockStyle.Fill;
@@ -2571,15 +2571,15 @@ namespace LorlaRel.RENNORIX.WinForms
       tvStructure.AfterSelect += new TreeViewEventHandler(doStructureAfterSelect);
 
       // object inspector
-      pnlInspector.Top = VTVy(148);
-      pnlInspector.Height = VTVy(335);
+      pnlInspector.Top = ppiFix(148);
+      pnlInspector.Height = ppiFix(335);
       pnlInspector.Dock = DockStyle.Fill;
       pnlInspector.BorderStyle = BorderStyle.None;
       pnlInspector.Controls.Add(inspector);
       pnlInspector.Controls.Add(pnlInspectorHeader);
 
       pnlInspectorHeader.Top = 0;
-      pnlInspectorHeader.Size = new Size(VTVy(toolsWidth), VTVy(73));
+      pnlInspectorHeader.Size = new Size(ppiFix(toolsWidth), ppiFix(73));
       pnlInspectorHeader.Dock = DockStyle.Top;
       pnlInspectorHeader.BorderStyle = BorderStyle.None;
       pnlInspectorHeader.Controls.Add(cmbSnap);
@@ -2587,30 +2587,30 @@ namespace LorlaRel.RENNORIX.WinForms
       pnlInspectorHeader.Controls.Add(cmbElements);
       pnlInspectorHeader.Controls.Add(lblInspector);
 
-      lblInspector.Top = VTVy(6);
+      lblInspector.Top = ppiFix(6);
       lblInspector.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_OBJECTINSPECTOR);
       lblInspector.Size = lblInspector.PreferredSize;
-      __Global.PlaceControl(this.RightToLeft, null, lblInspector, 0, VTVy(toolsWidth));
+      __Global.PlaceControl(this.RightToLeft, null, lblInspector, 0, ppiFix(toolsWidth));
 
-      snapWidth = VTVy(90);
+      snapWidth = ppiFix(90);
       lblSnap.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_OBJECTINSPECTOR_SNAP);
       lblSnap.Size = lblSnap.PreferredSize;
       __Global.PlaceControl(this.RightToLeft, null, lblSnap, 0, snapWidth);
 
-      cmbSnap.Top = VTVy(22);
-      __Global.PlaceControl(this.RightToLeft, null, cmbSnap, snapWidth, VTVy(toolsWidth) - snapWidth - 1);
+      cmbSnap.Top = ppiFix(22);
+      __Global.PlaceControl(this.RightToLeft, null, cmbSnap, snapWidth, ppiFix(toolsWidth) - snapWidth - 1);
       lblSnap.Top = cmbSnap.Top + (cmbSnap.Height - lblSnap.Height) / 2;
       cmbSnap.FillSnap();
       cmbSnap.SelectedIndexChanged += new EventHandler(doSnapChange);
       cmbSnap.CustomEvent += new DRAROVEL_ComboBoxHelperCustomEvent(doSnapCustom);
 
-      cmbElements.Top = VTVy(49);
-      __Global.PlaceControl(this.RightToLeft, null, cmbElements, 0, VTVy(toolsWidth));
+      cmbElements.Top = ppiFix(49);
+      __Global.PlaceControl(this.RightToLeft, null, cmbElements, 0, ppiFix(toolsWidth));
       cmbElements.DropDownStyle = ComboBoxStyle.DropDownList;
       cmbElements.TabStop = false;
       cmbElements.SelectedIndexChanged += new EventHandler(doElementChange);
 
-      inspector.Top = VTVy(73);
+      inspector.Top = ppiFix(73);
       inspector.Dock = DockStyle.Fill;
       inspector.BorderStyle = BorderStyle.None;
       inspector.InitEvent += new T_ElementEvent(doInspectorInit);
@@ -2623,28 +2623,28 @@ namespace LorlaRel.RENNORIX.WinForms
       inspector.TabStop = false;
 
       // tool palette
-      pnlPalette.Top = VTVy(505);
-      pnlPalette.Height = VTVy(217);
+      pnlPalette.Top = ppiFix(505);
+      pnlPalette.Height = ppiFix(217);
       pnlPalette.Dock = DockStyle.Bottom;
       pnlPalette.BorderStyle = BorderStyle.None;
       pnlPalette.Controls.Add(tvPalette);
       pnlPalette.Controls.Add(pnlPaletteHeader);
       pnlPalette.Controls.Add(pnlPaletteFooter);
 
-      pnlPaletteHeader.Size = new Size(VTVy(toolsWidth), VTVy(22));
+      pnlPaletteHeader.Size = new Size(ppiFix(toolsWidth), ppiFix(22));
       pnlPaletteHeader.Dock = DockStyle.Top;
       pnlPaletteHeader.BorderStyle = BorderStyle.None;
       pnlPaletteHeader.Controls.Add(lblPalette);
 
-      lblPalette.Top = VTVy(6);
-      __Global.PlaceControl(this.RightToLeft, null, lblPalette, 0, VTVy(toolsWidth));
+      lblPalette.Top = ppiFix(6);
+      __Global.PlaceControl(this.RightToLeft, null, lblPalette, 0, ppiFix(toolsWidth));
       lblPalette.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_TOOLPALETTE);
 
-      pnlPaletteFooter.Height = VTVy(4);
+      pnlPaletteFooter.Height = ppiFix(4);
       pnlPaletteFooter.Dock = DockStyle.Bottom;
       pnlPaletteFooter.BorderStyle = BorderStyle.None;
 
-      tvPalette.Top = VTVy(22);
+      tvPalette.Top = ppiFix(22);
       tvPalette.Dock = DockStyle.Fill;
       if (this.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
         tvPalette.RightToLeftLayout = true;
@@ -2748,7 +2748,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
       // The minimum page width is the sum of the top-bar controls and the gaps between them, so
       // they never overlap.
-      pnlPages.MinimumSize = new Size(VTVy(8) + cmbPrinters.Width + VTVy(15) + chkLandscape.Width + VTVy(10) + chkWireframe.Width + VTVy(10) + btnPreview.Width + VTVy(10), 0);
+      pnlPages.MinimumSize = new Size(ppiFix(8) + cmbPrinters.Width + ppiFix(15) + chkLandscape.Width + ppiFix(10) + chkWireframe.Width + ppiFix(10) + btnPreview.Width + ppiFix(10), 0);
       doRightPanelResize(this, new EventArgs());
       ActiveControl = btnOK;
     }
@@ -2835,7 +2835,7 @@ namespace LorlaRel.RENNORIX.WinForms
       DialogResult result;
       try {
         btnHelp.Visible = UTVW != null;
-        LorlaRel.RTL.__Global.GisScaleImageList(imlSource, imlIcons, VTVy(96), 96);
+        LorlaRel.RTL.__Global.GisScaleImageList(imlSource, imlIcons, ppiFix(96), 96);
         saveResult = DialogResult.Cancel;
         result = ShowDialog();
         if (result == DialogResult.Cancel)
