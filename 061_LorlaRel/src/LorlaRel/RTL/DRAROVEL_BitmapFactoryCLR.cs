@@ -119,7 +119,7 @@ namespace LorlaRel.RTL {
             // A base name that exists but lacks the key yields null, which is reported as a
             // toolkit error carrying the requested name.
             if (bmp == null)
-                throw new LorlaRel.RENNORIX.EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_FILEMAPPING), _name, 0);
+                throw new LorlaRel.RENNORIX.EGIS_Exception(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_FILEMAPPING), _name, 0);
 
             // The resource object goes through the same path as a caller-supplied bitmap, so the
             // result's Master is set there.

@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX.PVL
 			defMinHeight   = 280;
 			defMinWidth    = 380;
 
-			Caption        = __Global._rsrc(__Global.GIS_RS_COLOR_CONTROL_COLOR);
+			Caption        = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_COLOR);
 			ClientHeight   = defMinHeight;
 			ClientWidth    = defMinWidth;
 			Name           = "DRAROVEL_ControlColor";
@@ -172,7 +172,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorValue            = new DRAROVEL_PvlLabel(Context);
 				lblColorValue.Place( colorWheel.Width, 0, null, Context.HMargin, colorWheel, 0 );
-				lblColorValue.Caption    = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_VALUE );
+				lblColorValue.Caption    = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_VALUE );
 
 				clrValue                 = new DRAROVEL_PvlColorBar(Context);
 				clrValue.Place( colorWheel.Width, (int)(RTL.__Global.RoundS(20    ) *1  ), null, Context.HMargin, lblColorValue, 0 );
@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorAlpha            = new DRAROVEL_PvlLabel(Context);
 				lblColorAlpha.Place( colorWheel.Width, 0, null, Context.HMargin, clrValue, 0 );
-				lblColorAlpha.Caption    = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA );
+				lblColorAlpha.Caption    = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA );
 
 				clrAlpha                 = new DRAROVEL_PvlColorBar(Context);
 				clrAlpha.Place( colorWheel.Width, (int)(RTL.__Global.RoundS(20    ) *1  ), null, Context.HMargin, lblColorAlpha, 0 );
@@ -191,7 +191,7 @@ namespace LorlaRel.RENNORIX.PVL
 				// The right-hand column is anchored to the right of the colour wheel, 5 VSpace
 				// away, and aligned to the wheel's top plus HMargin.
 				lblColorPriviewLeft.Place( 60    , 0    , colorWheel, 5  * Context.VSpace, null, (colorWheel.Top +  Context.HMargin));
-				lblColorPriviewLeft.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PREVIEW );
+				lblColorPriviewLeft.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PREVIEW );
 
 				pnlColorPriview          = new DRAROVEL_PvlColorPreview(Context);
 				pnlColorPriview.Place( 125-lblColorPriviewLeft.Width, 22    , lblColorPriviewLeft, 0, null, (colorWheel.Top +  Context.HMargin));
@@ -203,7 +203,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorPriviewRight     = new DRAROVEL_PvlLabel(Context);
 				lblColorPriviewRight.Place( lblColorPriviewLeft.Width, 0, colorWheel, 5  * Context.VSpace, null, (lblColorPriviewLeft.Top + lblColorPriviewLeft.Height) );
-				lblColorPriviewRight.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CURRENT );
+				lblColorPriviewRight.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CURRENT );
 
 				pnlColorPriviewEdit      = new DRAROVEL_PvlColorPreview(Context);
 				pnlColorPriviewEdit.Place( pnlColorPriview.Width, 22    , lblColorPriviewRight, 0, null, (lblColorPriviewLeft.Top + lblColorPriviewLeft.Height));
@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorPriviewEdit      = new DRAROVEL_PvlLabel(Context);
 				lblColorPriviewEdit.Place( lblColorPriviewLeft.Width, 0, colorWheel, 5  * Context.VSpace, pnlColorPriviewEdit, 0);
-				lblColorPriviewEdit.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HEX );
+				lblColorPriviewEdit.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HEX );
 
 				edtColorPriviewEdit      = new DRAROVEL_PvlEdit(Context);
 				// Width is chosen so the hex edit ends at the same right edge as the preview box
@@ -225,20 +225,20 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorType               = new DRAROVEL_PvlLabel(Context);
 				lblColorType.Place( 125    , 0    , colorWheel, 5  * Context.VSpace, edtColorPriviewEdit, 0);
-				lblColorType.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_TYPE );
+				lblColorType.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_TYPE );
 
 				cmbColorType                  = new DRAROVEL_PvlComboBox(Context);
 				cmbColorType.Place( lblColorType.Width, 0, colorWheel, 5  * Context.VSpace, lblColorType, 0);
-				cmbColorType.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_RGB   ) );
-				cmbColorType.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSL   ) );
-				cmbColorType.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSV   ) );
-				cmbColorType.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CMYK  ) );
-				cmbColorType.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HCL   ) );
+				cmbColorType.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_RGB   ) );
+				cmbColorType.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL   ) );
+				cmbColorType.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV   ) );
+				cmbColorType.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK  ) );
+				cmbColorType.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL   ) );
 				cmbColorType.OnChange         = new DRAROVEL_PvlEvent                     ( this.cmbColorTypeChange );
 
 				lblColorAlpha1                = new DRAROVEL_PvlLabel(Context);
 				lblColorAlpha1.Place( 80    , 0    , colorWheel, 5  * Context.VSpace, cmbColorType, 0);
-				lblColorAlpha1.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA );
+				lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA );
 
 				edtColorAlpha                 = new DRAROVEL_PvlEdit(Context);
 				// Width is chosen so the alpha edit also ends at the preview box's right edge,
@@ -273,7 +273,7 @@ namespace LorlaRel.RENNORIX.PVL
 				// the alpha caption.
 				lblColorRGB_R                 = new DRAROVEL_PvlLabel(pnlRGB.Context);
 				lblColorRGB_R.Place( lblColorAlpha1.Width, 0, null, 0, null, 0);
-				lblColorRGB_R.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_RED );
+				lblColorRGB_R.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_RED );
 
 				edtColorRGB_R                 = new DRAROVEL_PvlEdit(pnlRGB.Context);
 				edtColorRGB_R.Place( cmbColorType.Width-lblColorRGB_R.Width-pnlRGB.Context.VSpace, 0    , lblColorRGB_R, pnlRGB.Context.VSpace, null, 0);
@@ -283,7 +283,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorRGB_G                 = new DRAROVEL_PvlLabel(pnlRGB.Context);
 				lblColorRGB_G.Place( lblColorAlpha1.Width, 0, null, 0, edtColorRGB_R, 0);
-				lblColorRGB_G.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_GREEN );
+				lblColorRGB_G.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_GREEN );
 
 				edtColorRGB_G                 = new DRAROVEL_PvlEdit(pnlRGB.Context);
 				edtColorRGB_G.Place( cmbColorType.Width-lblColorRGB_G.Width-pnlRGB.Context.VSpace, 0    , lblColorRGB_G, pnlRGB.Context.VSpace, edtColorRGB_R, 0);
@@ -293,7 +293,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorRGB_B                 = new DRAROVEL_PvlLabel(pnlRGB.Context);
 				lblColorRGB_B.Place( lblColorAlpha1.Width, 0, null, 0, edtColorRGB_G, 0);
-				lblColorRGB_B.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_BLUE );
+				lblColorRGB_B.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_BLUE );
 
 				edtColorRGB_B                 = new DRAROVEL_PvlEdit(pnlRGB.Context);
 				edtColorRGB_B.Place( cmbColorType.Width-lblColorRGB_B.Width-pnlRGB.Context.VSpace, 0    , lblColorRGB_B, pnlRGB.Context.VSpace, edtColorRGB_G, 0);
@@ -311,7 +311,7 @@ namespace LorlaRel.RENNORIX.PVL
 				// start out in pnlHSV's context.
 				lblColorHSL_H                 = new DRAROVEL_PvlLabel(pnlHSV.Context);
 				lblColorHSL_H.Place( lblColorAlpha1.Width, 0, null, 0, null, 0);
-				lblColorHSL_H.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HUE ) + " (°)";
+				lblColorHSL_H.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HUE ) + " (°)";
 
 				edtColorHSL_H                 = new DRAROVEL_PvlEdit(pnlHSV.Context);
 				edtColorHSL_H.Place( cmbColorType.Width-lblColorHSL_H.Width-pnlHSV.Context.VSpace, 0    , lblColorHSL_H, pnlHSV.Context.VSpace, null, 0);
@@ -321,7 +321,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorHSL_S                 = new DRAROVEL_PvlLabel(pnlHSV.Context);
 				lblColorHSL_S.Place( lblColorAlpha1.Width, 0, null, 0, edtColorHSL_H, 0);
-				lblColorHSL_S.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_SAT ) + " (%)";
+				lblColorHSL_S.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_SAT ) + " (%)";
 
 				edtColorHSL_S                 = new DRAROVEL_PvlEdit(pnlHSV.Context);
 				edtColorHSL_S.Place( cmbColorType.Width-lblColorHSL_H.Width-pnlHSV.Context.VSpace, 0    , lblColorHSL_S, pnlHSV.Context.VSpace, edtColorHSL_H, 0);
@@ -331,7 +331,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorHSL_L                 = new DRAROVEL_PvlLabel(pnlHSL.Context);
 				lblColorHSL_L.Place( lblColorAlpha1.Width, 0, null, 0, edtColorHSL_S, 0);
-				lblColorHSL_L.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_LIGHTNESS ) + " (%)";
+				lblColorHSL_L.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_LIGHTNESS ) + " (%)";
 
 				edtColorHSL_L                 = new DRAROVEL_PvlEdit(pnlHSL.Context);
 				edtColorHSL_L.Place( cmbColorType.Width-lblColorHSL_H.Width-pnlHSL.Context.VSpace, 0    , lblColorHSL_L, pnlHSL.Context.VSpace, edtColorHSL_S, 0);
@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX.PVL
 				// The HSV value edit sits in the row below saturation, the same row the HSL
 				// lightness edit occupies in its own panel.
 				lblColorHSV_V.Place( lblColorAlpha1.Width, 0, null, 0, edtColorHSL_S, 0);
-				lblColorHSV_V.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_VALUE ) + " (%)";
+				lblColorHSV_V.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_VALUE ) + " (%)";
 
 				edtColorHSV_V                 = new DRAROVEL_PvlEdit(pnlHSV.Context);
 				edtColorHSV_V.Place( cmbColorType.Width-lblColorHSL_H.Width-pnlHSV.Context.VSpace, 0    , lblColorHSL_L, pnlHSV.Context.VSpace, edtColorHSL_S, 0);
@@ -358,7 +358,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorCMYK_C                = new DRAROVEL_PvlLabel(pnlCMYK.Context);
 				lblColorCMYK_C.Place( lblColorAlpha1.Width, 0, null, 0, null, 0);
-				lblColorCMYK_C.Caption        = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CYAN ) + " (%)";
+				lblColorCMYK_C.Caption        = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CYAN ) + " (%)";
 
 				edtColorCMYK_C                = new DRAROVEL_PvlEdit(pnlCMYK.Context);
 				edtColorCMYK_C.Place( cmbColorType.Width-lblColorCMYK_C.Width-pnlCMYK.Context.VSpace, 0    , lblColorCMYK_C, pnlCMYK.Context.VSpace, null, 0);
@@ -368,7 +368,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorCMYK_M                = new DRAROVEL_PvlLabel(pnlCMYK.Context);
 				lblColorCMYK_M.Place( lblColorAlpha1.Width, 0, null, 0, edtColorCMYK_C, 0);
-				lblColorCMYK_M.Caption        = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_MAGENTA ) + " (%)";
+				lblColorCMYK_M.Caption        = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_MAGENTA ) + " (%)";
 
 				edtColorCMYK_M                = new DRAROVEL_PvlEdit(pnlCMYK.Context);
 				edtColorCMYK_M.Place( cmbColorType.Width-lblColorCMYK_C.Width-pnlCMYK.Context.VSpace, 0    , lblColorCMYK_M, pnlCMYK.Context.VSpace, edtColorCMYK_C, 0);
@@ -379,7 +379,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorCMYK_Y                = new DRAROVEL_PvlLabel(pnlCMYK.Context);
 				lblColorCMYK_Y.Place( lblColorAlpha1.Width, 0, null, 0, edtColorCMYK_M, 0);
-				lblColorCMYK_Y.Caption        = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_YELLOW ) + " (%)";
+				lblColorCMYK_Y.Caption        = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_YELLOW ) + " (%)";
 
 				edtColorCMYK_Y                = new DRAROVEL_PvlEdit(pnlCMYK.Context);
 				edtColorCMYK_Y.Place( cmbColorType.Width-lblColorCMYK_C.Width-pnlCMYK.Context.VSpace, 0    , lblColorCMYK_Y, pnlCMYK.Context.VSpace, edtColorCMYK_M, 0);
@@ -389,7 +389,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorCMYK_K                = new DRAROVEL_PvlLabel(pnlCMYK.Context);
 				lblColorCMYK_K.Place( lblColorAlpha1.Width, 0, null, 0, edtColorCMYK_Y, 0);
-				lblColorCMYK_K.Caption        = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_KEY ) + " (%)";
+				lblColorCMYK_K.Caption        = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_KEY ) + " (%)";
 
 				edtColorCMYK_K                = new DRAROVEL_PvlEdit(pnlCMYK.Context);
 				edtColorCMYK_K.Place( cmbColorType.Width-lblColorCMYK_C.Width-pnlCMYK.Context.VSpace, 0    , lblColorCMYK_K, pnlCMYK.Context.VSpace, edtColorCMYK_Y, 0);
@@ -403,7 +403,7 @@ namespace LorlaRel.RENNORIX.PVL
 				// rather than at the top of the panel.
 				lblColorHCL_C                 = new DRAROVEL_PvlLabel(pnlHCL.Context);
 				lblColorHCL_C.Place( lblColorAlpha1.Width, 0, null, 0, edtColorHSL_H, 0);
-				lblColorHCL_C.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CHROMA + " (°)" );
+				lblColorHCL_C.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CHROMA + " (°)" );
 
 				edtColorHCL_C                 = new DRAROVEL_PvlEdit(pnlHCL.Context);
 				edtColorHCL_C.Place( cmbColorType.Width-lblColorHCL_C.Width-pnlHCL.Context.VSpace, 0    , lblColorHSL_H, pnlHCL.Context.HSpace, edtColorHSL_H, 0);
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 				lblColorHCL_L                 = new DRAROVEL_PvlLabel(pnlHCL.Context);
 				lblColorHCL_L.Place( lblColorHCL_C.Width, 0, null, 0, edtColorHCL_C, 0);
-				lblColorHCL_L.Caption         = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_LUM + " (%)" );
+				lblColorHCL_L.Caption         = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_LUM + " (%)" );
 
 				edtColorHCL_L                 = new DRAROVEL_PvlEdit(pnlHCL.Context);
 				edtColorHCL_L.Place( edtColorHCL_C.Width, 0    , lblColorHCL_L, pnlHCL.Context.HSpace, edtColorHCL_C, 0);
@@ -428,13 +428,13 @@ namespace LorlaRel.RENNORIX.PVL
 				// Combo width fits 11 swatch columns: 11 * (PREVIEW_SIZE + HMargin/2). With
 				// PREVIEW_SIZE 17 and HMargin 8, that is 11 * 21 = 231, before scaling.
 				cmbColorPalette.Place( (int)(RTL.__Global.RoundS( 11 * ( PREVIEW_SIZE + ( Context.HMargin / 2.0 ) ) ) ), 0    , pnlColorPriview, 5  * Context.VSpace, null, Context.HMargin);
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_STANDARD ) );
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_SEQUENTIAL_1 ) );
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_SEQUENTIAL_2 ) );
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_SEQUENTIAL_3 ) );
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_DIVERGING   ) );
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_QUALITATIVE ) );
-				cmbColorPalette.ItemsAdd(          __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_PALETTE_COLORBLIND   ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_STANDARD ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_SEQUENTIAL_1 ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_SEQUENTIAL_2 ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_SEQUENTIAL_3 ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_DIVERGING   ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_QUALITATIVE ) );
+				cmbColorPalette.ItemsAdd(          LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_PALETTE_COLORBLIND   ) );
 
 
 				pnlPreview                   = new DRAROVEL_PvlPanel(Context);
@@ -1578,7 +1578,7 @@ namespace LorlaRel.RENNORIX.PVL
 						pnlCMYK.Visible        = false;
 						pnlHCL.Visible         = false;
 
-						lblColorAlpha1.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA);
+						lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA);
 
 						// Coming from a percent mode, percent is converted to a byte. Example: 50
 						// gives 127.5, rounded, and the result is capped at 255. A non-integer
@@ -1604,8 +1604,8 @@ namespace LorlaRel.RENNORIX.PVL
 						// Alpha is converted only when coming from a mode that is not
 						// percent-based (RGB). Moving between HSL, HSV, CMYK and HCL keeps the
 						// percent value as it is. Example: byte 128 gives 50.2, shown as 50.
-						if ( !( __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CMYK ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
-							lblColorAlpha1.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
+						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
+							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
 							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(RTL.__Global.Min((i / 255.0) * 100.0, 100)));
 						}
@@ -1623,8 +1623,8 @@ namespace LorlaRel.RENNORIX.PVL
 						lblColorHSL_S.Context  = pnlHSV.Context;
 						edtColorHSL_S.Context  = pnlHSV.Context;
 
-						if ( !( __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CMYK ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
-							lblColorAlpha1.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
+						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
+							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
 							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(( RTL.__Global.Min(i / 255.0 * 100, 100) )));
 						}
@@ -1637,8 +1637,8 @@ namespace LorlaRel.RENNORIX.PVL
 						pnlCMYK.Visible        = true;
 						pnlHCL.Visible         = false;
 
-						if ( !( __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
-							lblColorAlpha1.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
+						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
+							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
 							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(RTL.__Global.Min(i / 255.0 * 100, 100)));
 						}
@@ -1654,8 +1654,8 @@ namespace LorlaRel.RENNORIX.PVL
 						lblColorHSL_H.Context  = pnlHCL.Context;
 						edtColorHSL_H.Context  = pnlHCL.Context;
 
-						if ( !( __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_CMYK ) ) ) {
-							lblColorAlpha1.Caption = __Global._rsrcna( __Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
+						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK ) ) ) {
+							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
 							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(RTL.__Global.Min(i / 255.0 * 100, 100)));
 						}

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 		protected internal override void DoInitForm()
 		{
-			Caption = __Global._rsrc(__Global.GIS_RS_CUSTOMSIZE);
+			Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CUSTOMSIZE);
 			ClientHeight = 104;
 			ClientWidth = 275;
 			Name = "DRAROVEL_ControlSizeForm";
@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				top
 			);
-			lblValue.Caption = __Global._rsrc(__Global.GIS_RS_CUSTOMSIZE_VALUE);
+			lblValue.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CUSTOMSIZE_VALUE);
 
 			lblUnits = new DRAROVEL_PvlLabel(Context);
 			// Negative width stretches the label to the right margin instead of fixing its size,
@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				top
 			);
-			lblUnits.Caption = __Global._rsrc(__Global.GIS_RS_CUSTOMSIZE_UNITS);
+			lblUnits.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_CUSTOMSIZE_UNITS);
 
 			// Second row sits one label height plus line spacing below the first.
 			top = top + lblValue.Height + Context.LSpace;

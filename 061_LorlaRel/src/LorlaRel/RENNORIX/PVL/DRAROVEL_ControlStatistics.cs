@@ -69,7 +69,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 			if (_args.Pos == 100)
 			{
-				lblMessage.Caption = __Global._rsrcna(__Global.GIS_RS_BTN_DONE);
+				lblMessage.Caption = LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_BTN_DONE);
 			}
 
 			// Both positions -1 mark the end of the run, when cancelling no longer makes sense.
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX.PVL
 		protected internal override
 		void DoInitForm()
 		{
-			Caption = __Global._rsrcna(__Global.GIS_RS_STATISTICS_DLG_FORM_NAME);
+			Caption = LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_STATISTICS_DLG_FORM_NAME);
 			ClientHeight = 100;
 			ClientWidth = 350;
 			Name = "DRAROVEL_ControlStatistics";
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				Context.VMargin
 			);
-			btnFillScan.Caption = __Global._rsrc(__Global.GIS_RS_STATISTICS_DLG_FAST_SCAN);
+			btnFillScan.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_STATISTICS_DLG_FAST_SCAN);
 
 			btnFullScan = new DRAROVEL_PvlRadioButton(Context);
 			btnFullScan.Group = stScanGroup;
@@ -158,7 +158,7 @@ namespace LorlaRel.RENNORIX.PVL
 				btnFillScan,
 				0
 			);
-			btnFullScan.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_WIZARD_RDBFULLSCAN);
+			btnFullScan.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RDBFULLSCAN);
 
 			// Placed left of Cancel in OK's slot, since OK is hidden until a calculation finishes.
 			btnCalculate = new DRAROVEL_PvlButton(Context);

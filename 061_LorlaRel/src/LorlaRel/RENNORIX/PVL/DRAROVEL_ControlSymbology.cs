@@ -160,11 +160,11 @@ namespace LorlaRel.RENNORIX.PVL
 			string name = getFileName(_filename);
 			if (cbxUseTransparency.Checked)
 				loadSymbol(
-					__Global.SymbolList().Prepare(name + "?TRUE")
+					LorlaRel.RENNORIX.__Global.SymbolList().Prepare(name + "?TRUE")
 				);
 			else
 				loadSymbol(
-					__Global.SymbolList().Prepare(name)
+					LorlaRel.RENNORIX.__Global.SymbolList().Prepare(name)
 				);
 
 			CalculateImage();
@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX.PVL
 		protected internal override
 		void DoInitForm()
 		{
-			Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL);
+			Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL);
 			ClientHeight = 231;
 			ClientWidth = 260;
 			Name = "DRAROVEL_ControlSymbology";
@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				top
 			);
-			btnSymbol.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL_LIB);
+			btnSymbol.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL_LIB);
 			btnSymbol.OnClick = doBtnSymbolClick;
 			btnSymbol.TabOrder = 0;
 
@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				top
 			);
-			btnFile.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL_FILE);
+			btnFile.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL_FILE);
 			btnFile.OnClick = doBtnFileClick;
 			btnFile.TabOrder = 1;
 
@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				top
 			);
-			btnSymbolChar.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL_FONT);
+			btnSymbolChar.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL_FONT);
 			btnSymbolChar.OnClick = doSymbolClick;
 			btnSymbolChar.TabOrder = 2;
 
@@ -234,7 +234,7 @@ namespace LorlaRel.RENNORIX.PVL
 				top
 			);
 			imgView.Border = true;
-			imgView.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_NONE);
+			imgView.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_NONE);
 			imgView.TabOrder = 3;
 
 			top = top + imgView.Height + Context.VSpace;
@@ -246,7 +246,7 @@ namespace LorlaRel.RENNORIX.PVL
 				null,
 				top
 			);
-			cbxUseTransparency.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL_TRANSPARENT);
+			cbxUseTransparency.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL_TRANSPARENT);
 			cbxUseTransparency.OnClick = doCbxUseTransparencyClick;
 			cbxUseTransparency.TabOrder = 4;
 
@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX.PVL
 			this.OnHelpEvent = _onhelp;
 			BtnHelp.Visible = (OnHelpEvent != null);
 			loadSymbol(
-				__Global.SymbolList().Prepare(_name)
+				LorlaRel.RENNORIX.__Global.SymbolList().Prepare(_name)
 			);
 			CalculateImage();
 
@@ -313,9 +313,9 @@ namespace LorlaRel.RENNORIX.PVL
 			// OnlySVG must be set before Execute; it narrows the file filter and hides the font
 			// picker.
 			if (_svg_only)
-				openSymbol.Filter = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL_FILTER_SVG);
+				openSymbol.Filter = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL_FILTER_SVG);
 			else
-				openSymbol.Filter = __Global._rsrc(__Global.GIS_RS_LEGEND_DLGSYMBOL_FILTER);
+				openSymbol.Filter = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGSYMBOL_FILTER);
 
 			btnSymbolChar.Visible = !_svg_only;
 

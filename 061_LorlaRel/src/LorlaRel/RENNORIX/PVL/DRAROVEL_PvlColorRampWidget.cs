@@ -77,22 +77,22 @@ namespace LorlaRel.RENNORIX.PVL
 		        cbRamp      = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorRampComboBox( pnlCfg.Context );
 
 		        chkDiscrete = new DRAROVEL_PvlCheckBox(pnlCfg.Context);
-		        chkDiscrete.Caption = __Global._rsrcna( __Global.GIS_RS_LEGEND_WIZARD_RAMP_DISCRETE );
+		        chkDiscrete.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RAMP_DISCRETE );
 		        chkDiscrete.Visible = true;
 		        chkDiscrete.Checked = cbRamp.Mode == DRAROVEL_ColorMapMode.Discrete;
 
 		        chkReverse = new DRAROVEL_PvlCheckBox(pnlCfg.Context);
-		        chkReverse.Caption = __Global._rsrcna( __Global.GIS_RS_LEGEND_WIZARD_RAMP_REVERSE );
+		        chkReverse.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RAMP_REVERSE );
 		        chkReverse.Visible = true;
 		        chkReverse.Checked = cbRamp.Reverse;
 
 		        chkShowAll = new DRAROVEL_PvlCheckBox(pnlCfg.Context);
-		        chkShowAll.Caption = __Global._rsrcna( __Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWALL );
+		        chkShowAll.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWALL );
 		        chkShowAll.Visible = true;
 		        chkShowAll.Checked = cbRamp.ColorSchemas == DRAROVEL_ColorSchema.None;
 
 		        chkShowNames = new DRAROVEL_PvlCheckBox(pnlCfg.Context);
-		        chkShowNames.Caption = __Global._rsrcna( __Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWNAMES );
+		        chkShowNames.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWNAMES );
 		        chkShowNames.Visible = true;
 		        chkShowNames.Checked = cbRamp.ShowNames;
 		    }

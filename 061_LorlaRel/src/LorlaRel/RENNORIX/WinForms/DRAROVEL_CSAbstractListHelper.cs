@@ -63,16 +63,16 @@ namespace LorlaRel.RENNORIX.WinForms {
           }
           else {
             // With no area extent set, no coordinate system is filtered out by area.
-            if (__Global.GisIsNoWorld(FAreaExtent)) return mcont;
+            if (LorlaRel.RENNORIX.__Global.GisIsNoWorld(FAreaExtent)) return mcont;
             // AreaEPSG 1 hides systems that have no area assigned.
             if (mcs.AreaEPSG == 0 && AreaEPSG == 1)
               mcont = true;
             else if (mcs.AreaEPSG > 0) {
-              ma = __Global.CSAreaList().ByEPSG(mcs.AreaEPSG);
+              ma = LorlaRel.RENNORIX.__Global.CSAreaList().ByEPSG(mcs.AreaEPSG);
               if (ma != null) {
                 // A system is hidden when the set extent does not contain its area bounds; unknown
                 // area codes are kept.
-                if (!__Global.GisIsContainExtent(FAreaExtent, ma.Bounds)) mcont = true;
+                if (!LorlaRel.RENNORIX.__Global.GisIsContainExtent(FAreaExtent, ma.Bounds)) mcont = true;
               }
             }
           }
@@ -209,7 +209,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
       FShowUnitsLinear  = true;
       FShowUnitsAngular = true;
-      FAreaExtent = __Global.GisNoWorld();
+      FAreaExtent = LorlaRel.RENNORIX.__Global.GisNoWorld();
       FAreaEPSG = 0;
 
       FComboBox = _combobox;

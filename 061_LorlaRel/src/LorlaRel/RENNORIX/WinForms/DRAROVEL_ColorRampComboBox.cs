@@ -58,7 +58,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			// Items are filled from the filtered ramp list, so the item index must be mapped back
 			// to the full list through fIndexes.
 			var index = fIndexes[_e.Index];
-			var colSch = __Global.GisColorRampList()[index];
+			var colSch = LorlaRel.RENNORIX.__Global.GisColorRampList()[index];
 
 			if (colSch.Map != null)
 				colSchemes = colSch.Map.Length;
@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 // Measured once from the first drawn item; the cached width stays until it is
                 // reset, and Fill never resets it.
                 for (var i = 0; i < this.Items.Count; i++)
-                    fNamesMaxWidth = (int)RTL.__Global.Max(fNamesMaxWidth, RTL.__Global.RoundS(_e.Graphics.MeasureString(__Global.GisColorRampList()[fIndexes[i]].Name, _e.Font).Width));
+                    fNamesMaxWidth = (int)RTL.__Global.Max(fNamesMaxWidth, RTL.__Global.RoundS(_e.Graphics.MeasureString(LorlaRel.RENNORIX.__Global.GisColorRampList()[fIndexes[i]].Name, _e.Font).Width));
             }
 
 			_e.Graphics.FillRectangle(new SolidBrush(_e.BackColor), _e.Bounds);
@@ -111,7 +111,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			else
 				oStringFmt.Alignment = StringAlignment.Near;
 
-			var name = __Global.GisColorRampList()[index].Name;
+			var name = LorlaRel.RENNORIX.__Global.GisColorRampList()[index].Name;
 			// The name is vertically centered using the height of "Ay", which covers both ascender
 			// and descender.
 			var colRect = new RectangleF(
@@ -242,9 +242,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			// The count is read before Init, so when the list starts empty this pass adds no
 			// ramps.
-			var colSchemes = __Global.GisColorRampList().Count;
+			var colSchemes = LorlaRel.RENNORIX.__Global.GisColorRampList().Count;
 			if (colSchemes == 0)
-				__Global.GisColorRampList().Init();
+				LorlaRel.RENNORIX.__Global.GisColorRampList().Init();
 			
 			//fill all
 			ffRamps = new TObjectList<object>(true);
@@ -254,7 +254,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				// Only ramps whose MapType shares a flag with fSchema are shown; this filter must
 				// match the one in the item loop so bitmaps, items and fIndexes stay aligned by
 				// position.
-				if ((__Global.GisColorRampList()[i].MapType & fSchema) == DRAROVEL_ColorSchema.None)
+				if ((LorlaRel.RENNORIX.__Global.GisColorRampList()[i].MapType & fSchema) == DRAROVEL_ColorSchema.None)
 					continue;
 
 				// Previews are as wide as the control, one pixel high; DrawItemEvent stretches
@@ -263,7 +263,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				var graphics = Graphics.FromImage(bxm);
 
 				//get real color map
-				fcm = __Global.GisColorRampList()[i].RealizeColorMap(self.Mode, 0, this.fReverse);
+				fcm = LorlaRel.RENNORIX.__Global.GisColorRampList()[i].RealizeColorMap(self.Mode, 0, this.fReverse);
 
 				var colCount = (fcm != null) ? fcm.Length : 0;
 				for (var j = 0; j <= colCount - 2; j++)
@@ -297,10 +297,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
 				for (var i = 0; i <= colSchemes - 1; i++)
 				{
-					if ((__Global.GisColorRampList()[i].MapType & fSchema) == DRAROVEL_ColorSchema.None)
+					if ((LorlaRel.RENNORIX.__Global.GisColorRampList()[i].MapType & fSchema) == DRAROVEL_ColorSchema.None)
 						continue;
 
-					var index = self.Items.Add(__Global.GisColorRampList()[i].Name);
+					var index = self.Items.Add(LorlaRel.RENNORIX.__Global.GisColorRampList()[i].Name);
 					fIndexes[index] = i;
 				}
 			}
@@ -314,10 +314,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			var self = this;
 			// Returns null when nothing is selected.
-			if ((SelectedIndex >= 0) && (SelectedIndex < __Global.GisColorRampList().Count))
+			if ((SelectedIndex >= 0) && (SelectedIndex < LorlaRel.RENNORIX.__Global.GisColorRampList().Count))
 			{
 				var index = fIndexes[SelectedIndex];
-				var fcm = __Global.GisColorRampList()[index].RealizeColorMap(self.Mode, _subClass, fReverse);
+				var fcm = LorlaRel.RENNORIX.__Global.GisColorRampList()[index].RealizeColorMap(self.Mode, _subClass, fReverse);
 				return fcm;
 			}
 			else

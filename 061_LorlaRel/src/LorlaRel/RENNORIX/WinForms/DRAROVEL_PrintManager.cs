@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX.WinForms
       prm.owner = this ;
 
       if ( FWindow != null ) {
-        prm.old_extent = __Global.GisCommonExtent( FWindow.Extent, FWindow.VisibleExtent ) ;
+        prm.old_extent = LorlaRel.RENNORIX.__Global.GisCommonExtent( FWindow.Extent, FWindow.VisibleExtent ) ;
         // The viewer's paint state and IncrementalPaint flag are saved here and restored in the
         // finally block, so the on-screen view looks the same after printing. Incremental painting
         // stays off while the page renders.
@@ -671,14 +671,14 @@ namespace LorlaRel.RENNORIX.WinForms
 
         // The temporary visible extent covers the whole printed map unless FTemporaryVisibleExtent
         // was set. It is restored from old_temp in the finally block when _print is true.
-        if ( __Global.GisIsNoWorld( FTemporaryVisibleExtent ) )
+        if ( LorlaRel.RENNORIX.__Global.GisIsNoWorld( FTemporaryVisibleExtent ) )
           prm._viewer.TemporaryVisibleExtent = full_ext ;
         else
           prm._viewer.TemporaryVisibleExtent = FTemporaryVisibleExtent ;
 
-        prm.metPaintTopmostLabelsOnTop = __Global.GisMetadataAsBoolean(
+        prm.metPaintTopmostLabelsOnTop = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean(
                                            "DRAROVEL_ViewerWnd.Paint.Topmost.LabelsOnTop", false ) ;
-        prm.metPaintLabelsOnTop = __Global.GisMetadataAsBoolean(
+        prm.metPaintLabelsOnTop = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean(
                                     "DRAROVEL_ViewerWnd.Paint.LabelsOnTop", false ) ;
 
         // Tile counts round up so the last column and row cover the remainder. Example: width 2500
@@ -1052,7 +1052,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // The print is dropped without error when the viewer has no world extent or is painting.
       // Background processes are waited on before anything is drawn.
       if ( _viewer != null ) {
-        if ( __Global.GisIsNoWorld( _viewer.Extent ) ) // early check
+        if ( LorlaRel.RENNORIX.__Global.GisIsNoWorld( _viewer.Extent ) ) // early check
           return;
 
         if( _viewer.InPaint )
@@ -1115,7 +1115,7 @@ namespace LorlaRel.RENNORIX.WinForms
           if ( IsStringEmpty( FTGISPrinter.Title ) )
             FTGISPrinter.Title = Application.ProductName ;
           if ( IsStringEmpty( FTGISPrinter.Title ) )
-            FTGISPrinter.Title = __Global.GetFileName( Application.ExecutablePath ) ;
+            FTGISPrinter.Title = LorlaRel.RENNORIX.__Global.GetFileName( Application.ExecutablePath ) ;
 
           // Page numbering starts at 1 when the printer has no page number yet.
           if ( FTGISPrinter.PageNumber == 0 )
@@ -1187,7 +1187,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // returns early outside a page event, with no world extent, or with no viewer, leaving
       // _scale unchanged.
       DRAROVEL_Extent rect = new DRAROVEL_Extent() ;
-      if ( __Global.GisIsNoWorld( _extent ) )
+      if ( LorlaRel.RENNORIX.__Global.GisIsNoWorld( _extent ) )
         return;
 
       if ( _viewer == null )
@@ -1220,7 +1220,7 @@ namespace LorlaRel.RENNORIX.WinForms
       ref DRAROVEL_Extent _rextent
     )
     {
-      if ( __Global.GisIsNoWorld( _extent ) )
+      if ( LorlaRel.RENNORIX.__Global.GisIsNoWorld( _extent ) )
         return;
 
       if ( _viewer == null )
@@ -1554,21 +1554,21 @@ namespace LorlaRel.RENNORIX.WinForms
         // current value. The old settings are restored in the outer finally block.
         try {
           if ( legend != null ) {
-            legend.CompactView   = __Global.ParamBoolean( _compactView, legend.CompactView ) ;
-            legend.DrawIconStyle = __Global.ParamLegendIconStyle( _iconStyle, legend.DrawIconStyle ) ;
-            legend.ReverseOrder  = __Global.ParamBoolean( _reverseOrder, legend.ReverseOrder ) ;
-            legend.Font          = new Font( __Global.ParamString( _font, legend.Font.Name ),
-                                             (float)__Global.ParamFloat( _fontSize, legend.Font.Size ) ) ;
-            legend.ForeColor     = WinFormsColor( __Global.ParamColor( _fontColor,
+            legend.CompactView   = LorlaRel.RENNORIX.__Global.ParamBoolean( _compactView, legend.CompactView ) ;
+            legend.DrawIconStyle = LorlaRel.RENNORIX.__Global.ParamLegendIconStyle( _iconStyle, legend.DrawIconStyle ) ;
+            legend.ReverseOrder  = LorlaRel.RENNORIX.__Global.ParamBoolean( _reverseOrder, legend.ReverseOrder ) ;
+            legend.Font          = new Font( LorlaRel.RENNORIX.__Global.ParamString( _font, legend.Font.Name ),
+                                             (float)LorlaRel.RENNORIX.__Global.ParamFloat( _fontSize, legend.Font.Size ) ) ;
+            legend.ForeColor     = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _fontColor,
                                                                        GISColor( legend.ForeColor ) ) ) ;
           }
           else {
-            wpf_legend.CompactView   = __Global.ParamBoolean( _compactView, wpf_legend.CompactView ) ;
-            wpf_legend.DrawIconStyle = __Global.ParamLegendIconStyle( _iconStyle, wpf_legend.DrawIconStyle ) ;
-            wpf_legend.ReverseOrder  = __Global.ParamBoolean( _reverseOrder, wpf_legend.ReverseOrder ) ;
-            wpf_legend.API.Font      = new Font( __Global.ParamString( _font, wpf_legend.API.Font.Name ),
-                                                 (float)__Global.ParamFloat( _fontSize, wpf_legend.API.Font.Size ) ) ;
-            wpf_legend.API.ForeColor = WinFormsColor( __Global.ParamColor( _fontColor,
+            wpf_legend.CompactView   = LorlaRel.RENNORIX.__Global.ParamBoolean( _compactView, wpf_legend.CompactView ) ;
+            wpf_legend.DrawIconStyle = LorlaRel.RENNORIX.__Global.ParamLegendIconStyle( _iconStyle, wpf_legend.DrawIconStyle ) ;
+            wpf_legend.ReverseOrder  = LorlaRel.RENNORIX.__Global.ParamBoolean( _reverseOrder, wpf_legend.ReverseOrder ) ;
+            wpf_legend.API.Font      = new Font( LorlaRel.RENNORIX.__Global.ParamString( _font, wpf_legend.API.Font.Name ),
+                                                 (float)LorlaRel.RENNORIX.__Global.ParamFloat( _fontSize, wpf_legend.API.Font.Size ) ) ;
+            wpf_legend.API.ForeColor = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _fontColor,
                                                                            GISColor( wpf_legend.API.ForeColor ) ) ) ;
           }
 
@@ -1674,29 +1674,29 @@ namespace LorlaRel.RENNORIX.WinForms
         // objects.
         try {
           if ( scale != null ) {
-            scale.Dividers      = __Global.ParamInteger( _dividers, scale.Dividers ) ;
-            scale.DividerColor1 = WinFormsColor( __Global.ParamColor( _dividerColor1,
+            scale.Dividers      = LorlaRel.RENNORIX.__Global.ParamInteger( _dividers, scale.Dividers ) ;
+            scale.DividerColor1 = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _dividerColor1,
                                                                       GISColor( scale.DividerColor1 ) ) ) ;
-            scale.DividerColor2 = WinFormsColor( __Global.ParamColor( _dividerColor2,
+            scale.DividerColor2 = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _dividerColor2,
                                                                       GISColor( scale.DividerColor2 ) ) ) ;
-            scale.Font          = new Font( __Global.ParamString( _font, scale.Font.Name ),
-                                            (float)__Global.ParamFloat( _fontSize, scale.Font.Size ) ) ;
-            scale.ForeColor     = WinFormsColor( __Global.ParamColor( _fontColor,
+            scale.Font          = new Font( LorlaRel.RENNORIX.__Global.ParamString( _font, scale.Font.Name ),
+                                            (float)LorlaRel.RENNORIX.__Global.ParamFloat( _fontSize, scale.Font.Size ) ) ;
+            scale.ForeColor     = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _fontColor,
                                                                       GISColor( scale.ForeColor ) ) ) ;
           }
           else {
-            wpf_scale.Dividers      = __Global.ParamInteger( _dividers, wpf_scale.Dividers ) ;
+            wpf_scale.Dividers      = LorlaRel.RENNORIX.__Global.ParamInteger( _dividers, wpf_scale.Dividers ) ;
             wpf_scale.DividerColor1 = new System.Windows.Media.SolidColorBrush(
-                                        WPFColor( __Global.ParamColor( _dividerColor1,
+                                        WPFColor( LorlaRel.RENNORIX.__Global.ParamColor( _dividerColor1,
                                                                        GISColor( wpf_scale.DividerColor1.Color ) ) ) ) ;
             wpf_scale.DividerColor2 = new System.Windows.Media.SolidColorBrush(
-                                        WPFColor( __Global.ParamColor( _dividerColor2,
+                                        WPFColor( LorlaRel.RENNORIX.__Global.ParamColor( _dividerColor2,
                                                                        GISColor( wpf_scale.DividerColor2.Color ) ) ) ) ;
             wpf_scale.FontFamily    = new System.Windows.Media.FontFamily(
-                                        __Global.ParamString( _font, wpf_scale.FontFamily.Source ) ) ;
-            wpf_scale.FontSize      = __Global.ParamFloat( _fontSize, wpf_scale.FontSize ) ;
+                                        LorlaRel.RENNORIX.__Global.ParamString( _font, wpf_scale.FontFamily.Source ) ) ;
+            wpf_scale.FontSize      = LorlaRel.RENNORIX.__Global.ParamFloat( _fontSize, wpf_scale.FontSize ) ;
             wpf_scale.Foreground    = new System.Windows.Media.SolidColorBrush(
-                                        WPFColor( __Global.ParamColor( _fontColor,
+                                        WPFColor( LorlaRel.RENNORIX.__Global.ParamColor( _fontColor,
                                                                        GISColor( wpf_scale.Foreground.Color ) ) ) ) ;
           }
 
@@ -1810,20 +1810,20 @@ namespace LorlaRel.RENNORIX.WinForms
         // after drawing.
         try {
           if ( arrow != null ) {
-            arrow.Style  = __Global.ParamNorthArrowStyle( _style, arrow.Style ) ;
-            arrow.Color1 = WinFormsColor( __Global.ParamColor( _color1, GISColor( arrow.Color1 ) ) ) ;
-            arrow.Color2 = WinFormsColor( __Global.ParamColor( _color2, GISColor( arrow.Color2 ) ) ) ;
-            arrow.Path   = __Global.ParamString( _path, arrow.Path ) ;
+            arrow.Style  = LorlaRel.RENNORIX.__Global.ParamNorthArrowStyle( _style, arrow.Style ) ;
+            arrow.Color1 = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _color1, GISColor( arrow.Color1 ) ) ) ;
+            arrow.Color2 = WinFormsColor( LorlaRel.RENNORIX.__Global.ParamColor( _color2, GISColor( arrow.Color2 ) ) ) ;
+            arrow.Path   = LorlaRel.RENNORIX.__Global.ParamString( _path, arrow.Path ) ;
           }
           else {
-            wpf_arrow.SymbolStyle = __Global.ParamNorthArrowStyle( _style, wpf_arrow.SymbolStyle ) ;
+            wpf_arrow.SymbolStyle = LorlaRel.RENNORIX.__Global.ParamNorthArrowStyle( _style, wpf_arrow.SymbolStyle ) ;
             wpf_arrow.Color1      = new System.Windows.Media.SolidColorBrush(
-                                      WPFColor( __Global.ParamColor( _color1,
+                                      WPFColor( LorlaRel.RENNORIX.__Global.ParamColor( _color1,
                                                                      GISColor( wpf_arrow.Color1.Color ) ) ) ) ;
             wpf_arrow.Color2      = new System.Windows.Media.SolidColorBrush(
-                                      WPFColor( __Global.ParamColor( _color2,
+                                      WPFColor( LorlaRel.RENNORIX.__Global.ParamColor( _color2,
                                                                      GISColor( wpf_arrow.Color2.Color ) ) ) ) ;
-            wpf_arrow.Path        = __Global.ParamString( _path, wpf_arrow.Path ) ;
+            wpf_arrow.Path        = LorlaRel.RENNORIX.__Global.ParamString( _path, wpf_arrow.Path ) ;
           }
 
           if ( arrow != null ) {
@@ -1911,7 +1911,7 @@ namespace LorlaRel.RENNORIX.WinForms
           if ( prm._graphic == null ) {
             // Extension matching ignores case. Icons and metafiles are drawn directly, and any
             // other path is loaded as a symbol.
-            ext = UpperCase( __Global.GetFileExt( _path ) ) ;
+            ext = UpperCase( LorlaRel.RENNORIX.__Global.GetFileExt( _path ) ) ;
 
             if ( ext == ".ICO" ) {
               icon = new Icon( _path ) ;
@@ -1955,13 +1955,13 @@ namespace LorlaRel.RENNORIX.WinForms
             else {
               // The symbol is loaded only for this print and then removed from the shared symbol
               // list.
-              prm.sym = __Global.SymbolList().Prepare( _path ) ;
+              prm.sym = LorlaRel.RENNORIX.__Global.SymbolList().Prepare( _path ) ;
               if ( prm.sym != null ) {
                 try {
                   drawGraphicBitmap( ref prm ) ;
                 }
                 finally {
-                  __Global.SymbolList().InternalDelete( _path ) ;
+                  LorlaRel.RENNORIX.__Global.SymbolList().InternalDelete( _path ) ;
                 }
               }
             }

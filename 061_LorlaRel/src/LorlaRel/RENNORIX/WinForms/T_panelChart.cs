@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX.WinForms
       self.Panel.Controls.Add(ckbLegend);
       // Placed under the values group, so it must run after initValues has set gpbValues height.
       ckbLegend.Top = gpbValues.Top + gpbValues.Height + self.ppiFix(8);
-      ckbLegend.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND );
+      ckbLegend.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND );
       ckbLegend.Size = ckbLegend.PreferredSize;
       __Global.PlaceControl( rtl, null, ckbLegend,    self.ppiFix( 16), self.ppiFix(182) );
       if ( rtl == RightToLeft.Yes ) {
@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX.WinForms
       else {
         gpbChart.Anchor = AnchorStyles.Top | AnchorStyles.Left;
       }
-      gpbChart.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_TAB_CHART );
+      gpbChart.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_TAB_CHART );
 
       lblStyle = new System.Windows.Forms.Label();
       lblMinVal = new System.Windows.Forms.Label();
@@ -149,17 +149,17 @@ namespace LorlaRel.RENNORIX.WinForms
 
       h = self.ppiFix( 24 );
       lblStyle.Top = h;
-      lblStyle.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_STYLE );
+      lblStyle.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_STYLE );
       lblStyle.Size = lblStyle.PreferredSize;
       __Global.PlaceControl( rtl, null, lblStyle,       self.ppiFix( 16), lblStyle.Width );
 
       lblMinVal.Top = h;
-      lblMinVal.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_MINIMUM );
+      lblMinVal.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_MINIMUM );
       lblMinVal.Size = lblMinVal.PreferredSize;
       __Global.PlaceControl( rtl, null, lblMinVal,       self.ppiFix(136), lblMinVal.Width );
 
       lblMaxVal.Top = h;
-      lblMaxVal.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_MAXIMUM );
+      lblMaxVal.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_MAXIMUM );
       lblMaxVal.Size = lblMaxVal.PreferredSize;
       __Global.PlaceControl( rtl, null, lblMaxVal,       self.ppiFix(256), lblMaxVal.Width );
 
@@ -172,8 +172,8 @@ namespace LorlaRel.RENNORIX.WinForms
       // used by Read, Write and styleChange.
       cmbStyle.DropDownStyle = ComboBoxStyle.DropDownList;
       cmbStyle.BeginUpdate();
-      cmbStyle.Items.Add( __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_CHART_PIE ) );
-      cmbStyle.Items.Add( __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_CHART_BAR ) );
+      cmbStyle.Items.Add( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHART_PIE ) );
+      cmbStyle.Items.Add( LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHART_BAR ) );
       cmbStyle.SelectedIndex = 0;
       cmbStyle.EndUpdate();
       // The handler is attached after the initial SelectedIndex is set, so building the list
@@ -188,7 +188,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
       h = h + cmbStyle.Height + self.ppiFix(8);
       lblSize.Top = h;
-      lblSize.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_SIZE );
+      lblSize.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SIZE );
       lblSize.Size = lblSize.PreferredSize;
       __Global.PlaceControl( rtl, null, lblSize,       self.ppiFix( 16), lblSize.Width );
 
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX.WinForms
       else {
         gpbValues.Anchor = AnchorStyles.Top | AnchorStyles.Left;
       }
-      gpbValues.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_VALUES );
+      gpbValues.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_VALUES );
 
       lblValue = new System.Windows.Forms.Label ();
       lblLegend = new System.Windows.Forms.Label();
@@ -301,12 +301,12 @@ namespace LorlaRel.RENNORIX.WinForms
 
       h = self.ppiFix( 24 );
       lblValue.Top = h;
-      lblValue.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_VALUES );
+      lblValue.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_VALUES );
       lblValue.Size = lblValue.PreferredSize;
       __Global.PlaceControl( rtl, null, lblValue,       self.ppiFix( 32), lblValue.Width );
 
       lblLegend.Top = h;
-      lblLegend.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_LEGENDS );
+      lblLegend.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_LEGENDS );
       lblLegend.Size = lblLegend.PreferredSize;
       __Global.PlaceControl( rtl, null, lblLegend,       self.ppiFix(202), lblLegend.Width );
 
@@ -497,7 +497,7 @@ namespace LorlaRel.RENNORIX.WinForms
     ) {
       var self = this;
       base.init(  );
-      self.ItemText = __Global._rsrc( __Global.GIS_RS_LEGEND_PAG_CHART );
+      self.ItemText = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_CHART );
 
       // The callback is attached before controls exist. Events raised while building controls go
       // through doCallback, which reaches mvc and these panel handlers.

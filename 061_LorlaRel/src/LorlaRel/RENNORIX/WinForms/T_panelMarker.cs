@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX.WinForms
             Panel.Controls.Add( ckbLegend ) ;
             // Requires initOutline to have run; its group box sets this vertical position.
             ckbLegend.Top = gpbOutline.Top + gpbOutline.Height + ppiFix( 8 ) ;
-            ckbLegend.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND ) ;
+            ckbLegend.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND ) ;
             ckbLegend.Size = ckbLegend.PreferredSize ;
             __Global.PlaceControl( oRTL, null, ckbLegend, ppiFix( 16 ), ppiFix( 182 ) ) ;
             if( oRTL == RightToLeft.Yes )
@@ -87,7 +87,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 gpbMarker.Anchor = AnchorStyles.Top | AnchorStyles.Right ;
             else
                 gpbMarker.Anchor = AnchorStyles.Top | AnchorStyles.Left ;
-            gpbMarker.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_TAB_MARKER ) ;
+            gpbMarker.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_TAB_MARKER ) ;
 
             lblStyle = new Label() ;
                lblColor = new Label() ;
@@ -118,15 +118,15 @@ namespace LorlaRel.RENNORIX.WinForms
             // height of the row's pattern or rotation combo.
             iTop = ppiFix( 24 ) ;
             lblStyle.Top = iTop ;
-            lblStyle.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_STYLE ) ;
+            lblStyle.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_STYLE ) ;
             lblStyle.Size = lblStyle.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblStyle, ppiFix( 16 ), lblStyle.Width ) ;
             lblColor.Top = iTop ;
-            lblColor.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_COLOR ) ;
+            lblColor.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR ) ;
             lblColor.Size = lblColor.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblColor, ppiFix( 136 ), lblColor.Width ) ;
             lblPattern.Top = iTop ;
-            lblPattern.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_PATTERN ) ;
+            lblPattern.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_PATTERN ) ;
             lblPattern.Size = lblPattern.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblPattern, ppiFix( 256 ), lblPattern.Width ) ;
             iTop = iTop + lblStyle.Height  + ppiFix( 2 ) ;
@@ -151,15 +151,15 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbPattern.GetBitmapEvent       += new DRAROVEL_ComboBoxHelperGetBitmapEvent( doGetBitmapAreaFill ) ;
             iTop = iTop + cmbPattern.Height + ppiFix( 16 ) ;
             lblSize.Top = iTop ;
-            lblSize.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_SIZE ) ;
+            lblSize.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SIZE ) ;
             lblSize.Size = lblSize.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblSize, ppiFix( 16 ), lblSize.Width ) ;
             lblSymbolRotate.Top = iTop ;
-            lblSymbolRotate.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_SYMBOLROTATE ) ;
+            lblSymbolRotate.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SYMBOLROTATE ) ;
             lblSymbolRotate.Size = lblSymbolRotate.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblSymbolRotate, ppiFix( 136 ), lblSymbolRotate.Width ) ;
             lblSSSize.Top = iTop ;
-            lblSSSize.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_SMART_SIZE ) ;
+            lblSSSize.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SMART_SIZE ) ;
             lblSSSize.Size = lblSSSize.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblSSSize, ppiFix( 256 ), lblSSSize.Width ) ;
             iTop = iTop + lblSize.Height  + ppiFix( 2 ) ;
@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 gpbOutline.Anchor = AnchorStyles.Top | AnchorStyles.Right ;
             else
                 gpbOutline.Anchor = AnchorStyles.Top | AnchorStyles.Left ;
-            gpbOutline.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_TAB_OUTLINE ) ;
+            gpbOutline.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_TAB_OUTLINE ) ;
 
             lblOStyle = new Label() ;
                lblOColor = new Label() ;
@@ -227,15 +227,15 @@ namespace LorlaRel.RENNORIX.WinForms
             gpbOutline.Controls.Add(            cmbOWidth       ) ;
             iTop = ppiFix( 24 ) ;
             lblOStyle.Top = iTop ;
-            lblOStyle.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_STYLE ) ;
+            lblOStyle.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_STYLE ) ;
             lblOStyle.Size = lblOStyle.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblOStyle, ppiFix( 16 ), lblOStyle.Width ) ;
             lblOColor.Top = iTop ;
-            lblOColor.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_COLOR ) ;
+            lblOColor.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR ) ;
             lblOColor.Size = lblOColor.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblOColor, ppiFix( 136 ), lblOColor.Width ) ;
             lblOPattern.Top = iTop ;
-            lblOPattern.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_PATTERN ) ;
+            lblOPattern.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_PATTERN ) ;
             lblOPattern.Size = lblOPattern.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblOPattern, ppiFix( 256 ), lblOPattern.Width ) ;
             iTop = iTop + lblOStyle.Height + ppiFix( 2 ) ;
@@ -260,7 +260,7 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbOPattern.GetBitmapEvent       += new DRAROVEL_ComboBoxHelperGetBitmapEvent( doGetBitmapAreaFill ) ;
             iTop = iTop + cmbOPattern.Height + ppiFix( 16 ) ;
             lblOWidth.Top = iTop ;
-            lblOWidth.Text = __Global._rsrc( __Global.GIS_RS_LEGEND_PRM_WIDTH ) ;
+            lblOWidth.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_WIDTH ) ;
             lblOWidth.Size = lblOWidth.PreferredSize ;
             __Global.PlaceControl( oRTL, null, lblOWidth, ppiFix( 16 ), lblOWidth.Width ) ;
             iTop = iTop + lblOWidth.Height + ppiFix( 2 ) ;
@@ -283,7 +283,7 @@ namespace LorlaRel.RENNORIX.WinForms
         {
             base.init();
 
-            ItemText = __Global._rsrc( __Global.GIS_RS_LEGEND_PAG_MARKER ) ;
+            ItemText = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_MARKER ) ;
             mvc = oParentWindow.MVC.Marker ;
             mvc.Callback = new DRAROVEL_ControlLegendCallbackEvent( doCallback ) ;
             initMarker() ;

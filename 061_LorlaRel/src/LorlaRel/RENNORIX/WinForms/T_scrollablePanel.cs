@@ -66,7 +66,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// boxes as they were entered.
 					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
 					{
-						res = __Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
+						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
 				}
 				finally
@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// handler.
 					if( dlgFactor.Execute(null) == DRAROVEL_TriState.Accepted )
 					{
-						res = __Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
+						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
 				}
 				finally
@@ -150,7 +150,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Angular);
 					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted)
 					{
-						res = __Global.ConstructNumberAsText(
+						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(
 							dlgFactor.cmbFields.Text,
 							dlgFactor.edtFactor.Text,
 							dlgFactor.cmbUnits.Text
@@ -199,7 +199,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						if( dlgSymbol.Symbol != null )
 						{
-							res = __Global.ConstructParamAsText("SYMBOL", dlgSymbol.Symbol.Name, "");
+							res = LorlaRel.RENNORIX.__Global.ConstructParamAsText("SYMBOL", dlgSymbol.Symbol.Name, "");
 						}
 					}
 				}
@@ -218,7 +218,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						if( dlgBitmap.Bitmap != null )
 						{
-							res = __Global.ConstructParamAsText("TEXTURE", dlgBitmap.Bitmap.Path, "");
+							res = LorlaRel.RENNORIX.__Global.ConstructParamAsText("TEXTURE", dlgBitmap.Bitmap.Path, "");
 						}
 					}
 				}
@@ -236,7 +236,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// The sender must be a DRAROVEL_PenStyleComboBox; any other sender makes the cast
 					// null and throws here. The current value seeds the editor only when it
 					// already holds a CODE entry.
-					__Global.SplitParamAsText((_sender as DRAROVEL_PenStyleComboBox).Value, ref ovkind, ref ovval, ref _extra2);
+					LorlaRel.RENNORIX.__Global.SplitParamAsText((_sender as DRAROVEL_PenStyleComboBox).Value, ref ovkind, ref ovval, ref _extra2);
 					if( ovkind == "CODE" )
 					{
 						_extra = ovval;
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					}
 					if( dlgCode.Execute(_extra, oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
 					{
-						res = __Global.ConstructParamAsText("CODE", "" + dlgCode.Symbol, "");
+						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText("CODE", "" + dlgCode.Symbol, "");
 					}
 				}
 				finally
@@ -265,7 +265,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
 					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
 					{
-						res = __Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
+						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
 				}
 				finally
@@ -292,7 +292,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						// A colour taken from a field stores only the field name; the factor and
 						// unit entered in the dialog are ignored.
-						res = __Global.ConstructParamAsText(
+						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText(
 							"FIELD",
 							dlgFactor.cmbFields.Text,
 							""
@@ -314,7 +314,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// is not passed to it.
 					if( dlg.Execute(DRAROVEL_Color.White, oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
 					{
-						res = __Global.ConstructParamAsText(
+						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText(
 							"ARGB",
 							DRAROVEL_RTL.__Global.IntToHex(((int)dlg.AlphaColor.ARGB),2),
 							""
@@ -354,10 +354,10 @@ namespace LorlaRel.RENNORIX.WinForms
 				shp.AddPart();
 				// The first and last points sit one unit above the bottom edge, so the polygon
 				// spans from -h/2+1 to h/2; e.g. h = 16 gives y from -7 to 8.
-				shp.AddPoint(__Global.GisPoint(-w/2.0, (-h/2.0)+1));
-				shp.AddPoint(__Global.GisPoint(-w/2.0, h/2.0));
-				shp.AddPoint(__Global.GisPoint(w/2.0, h/2.0));
-				shp.AddPoint(__Global.GisPoint(w/2.0, (-h/2.0)+1));
+				shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(-w/2.0, (-h/2.0)+1));
+				shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(-w/2.0, h/2.0));
+				shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(w/2.0, h/2.0));
+				shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(w/2.0, (-h/2.0)+1));
 				shp.Unlock();
 
 				shp.Params.Area.OutlineWidth = 0;
@@ -389,12 +389,12 @@ namespace LorlaRel.RENNORIX.WinForms
 					lbl = lv.CreateShape(DRAROVEL_ShapeType.Point);
 					lbl.Lock(DRAROVEL_Lock.Extent);
 					lbl.AddPart();
-					lbl.AddPoint(__Global.GisPoint(0, 0));
+					lbl.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(0, 0));
 					lbl.Unlock();
 
 					if (shp.Params.Area.Pattern == DRAROVEL_BrushStyle.Clear)
 					{
-						lbl.Params.Labels.Value = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_BRUSH_TRANSPARENT);
+						lbl.Params.Labels.Value = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BRUSH_TRANSPARENT);
 					}
 					else
 					{
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX.WinForms
 						// the label stays readable over it.
 						shp.Params.Area.OutlineWidth=1;
 						shp.Params.Area.Pattern = DRAROVEL_BrushStyle.Clear;
-						lbl.Params.Labels.Value = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_BRUSH_SOLID);
+						lbl.Params.Labels.Value = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BRUSH_SOLID);
 					}
 					lbl.Params.Labels.Position = DRAROVEL_LabelPosition.Center;
 					lbl.Params.Labels.FontName = _e.Font.Name;
@@ -465,13 +465,13 @@ namespace LorlaRel.RENNORIX.WinForms
 				// half-width on both sides, leaving a margin.
 				if ((shp.Params.Line.Symbol != null) && !noStipple)
 				{
-					shp.AddPoint(__Global.GisPoint((-w/2.0) *0.7, 0));
-					shp.AddPoint(__Global.GisPoint(w/2.0, 0));
+					shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint((-w/2.0) *0.7, 0));
+					shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(w/2.0, 0));
 				}
 				else
 				{
-					shp.AddPoint(__Global.GisPoint((-w/2.0) *0.7, 0));
-					shp.AddPoint(__Global.GisPoint((w/2.0) *0.7, 0));
+					shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint((-w/2.0) *0.7, 0));
+					shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint((w/2.0) *0.7, 0));
 				}
 				shp.Unlock();
 
@@ -492,10 +492,10 @@ namespace LorlaRel.RENNORIX.WinForms
 					lbl = lv.CreateShape(DRAROVEL_ShapeType.Point);
 					lbl.Lock(DRAROVEL_Lock.Extent);
 					lbl.AddPart();
-					lbl.AddPoint(__Global.GisPoint(0, 0));
+					lbl.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(0, 0));
 					lbl.Unlock();
 
-					lbl.Params.Labels.Value = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_BRUSH_CLEAR);
+					lbl.Params.Labels.Value = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BRUSH_CLEAR);
 					lbl.Params.Labels.Position = DRAROVEL_LabelPosition.Center;
 					lbl.Params.Labels.FontName = _e.Font.Name;
 					lbl.Params.Labels.FontSize = DRAROVEL_ParamsLabelFont.PtToFontSize((int)DRAROVEL_RTL.__Global.RoundS(_e.Font.Size));
@@ -506,7 +506,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				// The visible extent is set explicitly to half the row height around the line, so
 				// that a zero-height arc still gets a usable extent and the line stays vertically
 				// centred.
-				map.VisibleExtent = __Global.GisExtent(-w / 2.0, -h / 4.0, w / 2.0, h / 4.0);
+				map.VisibleExtent = LorlaRel.RENNORIX.__Global.GisExtent(-w / 2.0, -h / 4.0, w / 2.0, h / 4.0);
 				map.Draw();
 				DRAROVEL_Bitmap bmp = new DRAROVEL_Bitmap();
 				bmp.LoadFromBitmap(map.Bitmap, _e.Value);
@@ -542,11 +542,11 @@ namespace LorlaRel.RENNORIX.WinForms
 				map.Add(lv);
 				// The layer extent is fixed to the whole preview so that FullExtent centres the
 				// single point and does not collapse to zero size.
-				lv.Extent = __Global.GisExtent(-w / 2.0, -h / 2.0, w / 2.0, h / 2.0);
+				lv.Extent = LorlaRel.RENNORIX.__Global.GisExtent(-w / 2.0, -h / 2.0, w / 2.0, h / 2.0);
 				shp = lv.CreateShape(DRAROVEL_ShapeType.Point);
 				shp.Lock(DRAROVEL_Lock.Extent);
 				shp.AddPart();
-				shp.AddPoint(__Global.GisPoint(0, 0));
+				shp.AddPoint(LorlaRel.RENNORIX.__Global.GisPoint(0, 0));
 				shp.Unlock();
 				map.FullExtent();
 				// The style is applied after the extent is fixed, so the marker size does not
