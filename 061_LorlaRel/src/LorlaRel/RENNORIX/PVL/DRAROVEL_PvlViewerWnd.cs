@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     internal global::LorlaRel.RENNORIX.IGIS_Viewer3D fget_Viewer3D(
     ) {
-      LorlaRel.RTL.IGIS_Viewer3D retValue;
+      LorlaRel.RENNORIX.IGIS_Viewer3D retValue;
 
       retValue = PlatformPvlViewerWnd.fget_Viewer3D(
       );
@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_BigExtent(
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.fget_BigExtent(
       );
@@ -292,7 +292,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_Center(
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.fget_Center(
       );
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_CenterPtg(
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.fget_CenterPtg(
       );
@@ -338,7 +338,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Color fget_Color(
     ) {
-      LorlaRel.RTL.DRAROVEL_Color retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Color retValue;
 
       retValue = PlatformViewer.fget_Color(
       );
@@ -374,7 +374,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem fget_CS(
     ) {
-      LorlaRel.RTL.DRAROVEL_CSCoordinateSystem retValue;
+      LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem retValue;
 
       retValue = PlatformViewer.fget_CS(
       );
@@ -443,7 +443,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.IGIS_Editor fget_Editor(
     ) {
-      LorlaRel.RTL.IGIS_Editor retValue;
+      LorlaRel.RENNORIX.IGIS_Editor retValue;
 
       retValue = PlatformViewer.fget_Editor(
       );
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_Extent(
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.fget_Extent(
       );
@@ -515,7 +515,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_FullDrawExtent(
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.fget_FullDrawExtent(
       );
@@ -528,7 +528,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     protected internal global::LorlaRel.RENNORIX.IGIS_HierarchyManager fget_Hierarchy(
     ) {
-      LorlaRel.RTL.IGIS_HierarchyManager retValue;
+      LorlaRel.RENNORIX.IGIS_HierarchyManager retValue;
 
       retValue = PlatformViewer.fget_Hierarchy(
       );
@@ -652,7 +652,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     protected internal LorlaRel.RTL.TObjectList<global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> fget_Items(
     ) {
-      LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_LayerAbstract> retValue;
+      LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_LayerAbstract> retValue;
 
       retValue = PlatformViewer.fget_Items(
       );
@@ -705,7 +705,7 @@ namespace LorlaRel.RENNORIX.PVL
     /// </summary>
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_ViewerMode fget_Mode(
     ) {
-      LorlaRel.RTL.DRAROVEL_ViewerMode retValue;
+      LorlaRel.RENNORIX.DRAROVEL_ViewerMode retValue;
 
       retValue = PlatformPvlViewerWnd.fget_Mode(
       );
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_MultiUser fget_MultiUserMode(
     ) {
-      LorlaRel.RTL.DRAROVEL_MultiUser retValue;
+      LorlaRel.RENNORIX.DRAROVEL_MultiUser retValue;
 
       retValue = PlatformViewer.fget_MultiUserMode(
       );
@@ -826,7 +826,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract fget_ProjectFile(
     ) {
-      LorlaRel.RTL.DRAROVEL_ConfigAbstract retValue;
+      LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract retValue;
 
       retValue = PlatformViewer.fget_ProjectFile(
       );
@@ -885,7 +885,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_RestrictedExtent(
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.fget_RestrictedExtent(
       );
@@ -931,7 +931,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_RotationPoint(
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.fget_RotationPoint(
       );
@@ -1000,7 +1000,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Color fget_SelectionGisColor(
     ) {
-      LorlaRel.RTL.DRAROVEL_Color retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Color retValue;
 
       retValue = PlatformViewer.fget_SelectionGisColor(
       );
@@ -1164,7 +1164,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParent(
     ) {
-      LorlaRel.RTL.IGIS_ViewerParent retValue;
+      LorlaRel.RENNORIX.IGIS_ViewerParent retValue;
 
       retValue = PlatformViewer.fget_ViewerParent(
       );
@@ -1177,7 +1177,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     protected internal global::LorlaRel.RENNORIX.IGIS_ViewerParent fget_ViewerParentRoot(
     ) {
-      LorlaRel.RTL.IGIS_ViewerParent retValue;
+      LorlaRel.RENNORIX.IGIS_ViewerParent retValue;
 
       retValue = PlatformViewer.fget_ViewerParentRoot(
       );
@@ -1190,7 +1190,7 @@ namespace LorlaRel.RENNORIX.PVL
 
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Point fget_Viewport(
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.fget_Viewport(
       );
@@ -1213,7 +1213,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_VisibleExtent(
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.fget_VisibleExtent(
       );
@@ -1282,7 +1282,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.IGIS_Viewer fget_MasterViewer(
     ) {
-      LorlaRel.RTL.IGIS_Viewer retValue;
+      LorlaRel.RENNORIX.IGIS_Viewer retValue;
 
       retValue = PlatformViewer.fget_MasterViewer(
       );
@@ -1328,7 +1328,7 @@ namespace LorlaRel.RENNORIX.PVL
     );
     protected internal global::LorlaRel.RENNORIX.DRAROVEL_Extent fget_TemporaryVisibleExtent(
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.fget_TemporaryVisibleExtent(
       );
@@ -1354,7 +1354,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_BusyEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_BusyEvent fget_BusyEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_BusyEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_BusyEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_BusyEvent(
       );
@@ -1380,7 +1380,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_ExtentChangeEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_ExtentChangeEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_ExtentChangeEvent(
       );
@@ -1406,7 +1406,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_VisibleExtentChangeEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_VisibleExtentChangeEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_VisibleExtentChangeEvent(
       );
@@ -1432,7 +1432,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_ZoomChangeEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_ZoomChangeEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_ZoomChangeEvent(
       );
@@ -1458,7 +1458,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_BeforePaintEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent fget_BeforePaintEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PaintEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_PaintEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_BeforePaintEvent(
       );
@@ -1484,7 +1484,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_AfterPaintEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_PaintEvent fget_AfterPaintEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PaintEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_PaintEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_AfterPaintEvent(
       );
@@ -1510,7 +1510,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_BeforePaintRendererEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_BeforePaintRendererEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_RendererEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_BeforePaintRendererEvent(
       );
@@ -1536,7 +1536,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_AfterPaintRendererEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_AfterPaintRendererEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_RendererEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_AfterPaintRendererEvent(
       );
@@ -1562,7 +1562,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_PaintExtraEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_PaintExtraEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_RendererEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_PaintExtraEvent(
       );
@@ -1588,7 +1588,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_BeforeUpdateEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_BeforeUpdateEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_RendererEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_BeforeUpdateEvent(
       );
@@ -1614,7 +1614,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_AfterUpdateEvent
     internal global::LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_AfterUpdateEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_RendererEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_RendererEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_AfterUpdateEvent(
       );
@@ -1640,7 +1640,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_ModeChangeEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_ModeChangeEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_ModeChangeEvent(
       );
@@ -1666,7 +1666,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_EditorChangeEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent fget_EditorChangeEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_EditorChangeEvent(
       );
@@ -1692,7 +1692,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_TapSimpleEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent fget_TapSimpleEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_TapSimpleEvent(
       );
@@ -1718,7 +1718,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_TapLongEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent fget_TapLongEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_TapLongEvent(
       );
@@ -1744,7 +1744,7 @@ namespace LorlaRel.RENNORIX.PVL
     #region A_TapDoubleEvent
     internal global::LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent fget_TapDoubleEvent(
     ) {
-      LorlaRel.RTL.DRAROVEL_PvlMouseEvent retValue;
+      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlMouseEvent retValue;
 
       retValue = PlatformPvlViewerWnd.fget_TapDoubleEvent(
       );
@@ -1944,7 +1944,7 @@ namespace LorlaRel.RENNORIX.PVL
       // Always returns null and never reads the platform viewer, so a caller cannot learn which
       // busy handler is assigned through this method. Use BusyEvent or fget_BusyEvent to read the
       // handler actually held by the platform object.
-      LorlaRel.RTL.DRAROVEL_BusyEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_BusyEvent retValue;
 
       retValue = null;
 
@@ -1956,7 +1956,7 @@ namespace LorlaRel.RENNORIX.PVL
     ) {
       // Always returns null without consulting the platform viewer, so nothing here reports an
       // assigned help handler.
-      LorlaRel.RTL.DRAROVEL_HelpEvent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_HelpEvent retValue;
 
       retValue = null;
 
@@ -2026,7 +2026,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.IGIS_ViewerParent ReParent(
       global::LorlaRel.RENNORIX.IGIS_ViewerParent _parent
     ) {
-      LorlaRel.RTL.IGIS_ViewerParent retValue;
+      LorlaRel.RENNORIX.IGIS_ViewerParent retValue;
 
       retValue = PlatformViewer.ReParent(_parent);
 
@@ -2037,7 +2037,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.IGIS_Viewer AttachLayer(
       global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract _layer
     ) {
-      LorlaRel.RTL.IGIS_Viewer retValue;
+      LorlaRel.RENNORIX.IGIS_Viewer retValue;
 
       // The platform viewer's own result is not kept. AttachLayer always returns null from this
       // control, whatever the platform side attached or returned.
@@ -2118,7 +2118,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_LayerAbstract Get(
       string _name
     ) {
-      LorlaRel.RTL.DRAROVEL_LayerAbstract retValue;
+      LorlaRel.RENNORIX.DRAROVEL_LayerAbstract retValue;
 
       retValue = PlatformViewer.Get(_name);
 
@@ -2333,7 +2333,7 @@ namespace LorlaRel.RENNORIX.PVL
       global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg,
       double _prec
     ) {
-      LorlaRel.RTL.DRAROVEL_ShapeAbstract retValue;
+      LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract retValue;
 
       retValue = PlatformViewer.Locate(_ptg,_prec);
 
@@ -2346,7 +2346,7 @@ namespace LorlaRel.RENNORIX.PVL
       double _prec,
       bool _visible
     ) {
-      LorlaRel.RTL.DRAROVEL_ShapeAbstract retValue;
+      LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract retValue;
 
       retValue = PlatformViewer.Locate(_ptg,_prec,_visible);
 
@@ -2358,7 +2358,7 @@ namespace LorlaRel.RENNORIX.PVL
       System.Drawing.Point _pt,
       int _prec
     ) {
-      LorlaRel.RTL.DRAROVEL_ShapeAbstract retValue;
+      LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract retValue;
 
       retValue = PlatformViewer.Locate(_pt,_prec);
 
@@ -2371,7 +2371,7 @@ namespace LorlaRel.RENNORIX.PVL
       double _prec,
       bool _visible
     ) {
-      LorlaRel.RTL.TObjectList<LorlaRel.RTL.DRAROVEL_ShapeAbstract> retValue;
+      LorlaRel.RTL.TObjectList<LorlaRel.RENNORIX.DRAROVEL_ShapeAbstract> retValue;
 
       retValue = PlatformViewer.LocateEx(_ptg,_prec,_visible);
 
@@ -2404,7 +2404,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point ScreenToMap(
       System.Drawing.Point _pt
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.ScreenToMap(_pt);
 
@@ -2415,7 +2415,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point3D ScreenToMap3D(
       System.Drawing.Point _pt
     ) {
-      LorlaRel.RTL.DRAROVEL_Point3D retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point3D retValue;
 
       retValue = PlatformViewer.ScreenToMap3D(_pt);
 
@@ -2426,7 +2426,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point MapToScreenEx(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _pt
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.MapToScreenEx(_pt);
 
@@ -2437,7 +2437,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point ScreenToMapEx(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _pt
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.ScreenToMapEx(_pt);
 
@@ -2459,7 +2459,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Extent ScreenToMapRect(
       System.Drawing.Rectangle _rct
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.ScreenToMapRect(_rct);
 
@@ -2557,7 +2557,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point RotatedPoint(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.RotatedPoint(_ptg);
 
@@ -2568,7 +2568,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point UnrotatedPoint(
       global::LorlaRel.RENNORIX.DRAROVEL_Point _ptg
     ) {
-      LorlaRel.RTL.DRAROVEL_Point retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point retValue;
 
       retValue = PlatformViewer.UnrotatedPoint(_ptg);
 
@@ -2579,7 +2579,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point3D RotatedPoint3D(
       global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
-      LorlaRel.RTL.DRAROVEL_Point3D retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point3D retValue;
 
       retValue = PlatformViewer.RotatedPoint3D(_ptg);
 
@@ -2597,7 +2597,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Point3D UnrotatedPoint3D(
       global::LorlaRel.RENNORIX.DRAROVEL_Point3D _ptg
     ) {
-      LorlaRel.RTL.DRAROVEL_Point3D retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Point3D retValue;
 
       retValue = PlatformViewer.UnrotatedPoint3D(_ptg);
 
@@ -2615,7 +2615,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Extent RotatedExtent(
       global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.RotatedExtent(_extent);
 
@@ -2626,7 +2626,7 @@ namespace LorlaRel.RENNORIX.PVL
     public global::LorlaRel.RENNORIX.DRAROVEL_Extent UnrotatedExtent(
       global::LorlaRel.RENNORIX.DRAROVEL_Extent _extent
     ) {
-      LorlaRel.RTL.DRAROVEL_Extent retValue;
+      LorlaRel.RENNORIX.DRAROVEL_Extent retValue;
 
       retValue = PlatformViewer.UnrotatedExtent(_extent);
 

@@ -345,8 +345,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				/// </summary>
 				public event DRAROVEL_LayerEvent LayerParamsChangeEvent
 				{
-					add { layerParamsChangeEvent += value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
-					remove { layerParamsChangeEvent -= value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
+					add { layerParamsChangeEvent += value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
+					remove { layerParamsChangeEvent -= value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
 				}
 
 				internal void doLayerParamsChange(
@@ -370,8 +370,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				/// </summary>
 				public event DRAROVEL_LayerEvent LayerActiveChangeEvent
 				{
-					add { layerActiveChangeEvent += value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
-					remove { layerActiveChangeEvent -= value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
+					add { layerActiveChangeEvent += value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
+					remove { layerActiveChangeEvent -= value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
 				}
 
 				internal void doLayerActiveChange(
@@ -392,8 +392,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				/// </summary>
 				public event DRAROVEL_LayerEvent LayerSelectEvent
 				{
-					add { layerSelectEvent += value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
-					remove { layerSelectEvent -= value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
+					add { layerSelectEvent += value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
+					remove { layerSelectEvent -= value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
 				}
 
 				internal void doLayerSelect(
@@ -414,8 +414,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				/// </summary>
 				public event DRAROVEL_HierarchyGroupEvent GroupActiveChangeEvent
 				{
-					add { groupActiveChangeEvent += value as LorlaRel.RENNORIX.WinForms.DRAROVEL_HierarchyGroupEvent ; }
-					remove { groupActiveChangeEvent -= value as LorlaRel.RENNORIX.WinForms.DRAROVEL_HierarchyGroupEvent ; }
+					add { groupActiveChangeEvent += value as LorlaRel.RENNORIX.DRAROVEL_HierarchyGroupEvent ; }
+					remove { groupActiveChangeEvent -= value as LorlaRel.RENNORIX.DRAROVEL_HierarchyGroupEvent ; }
 				}
 
 				internal void doGroupActiveChange(
@@ -436,8 +436,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				/// </summary>
 				public event DRAROVEL_HierarchyGroupEvent GroupSelectEvent
 				{
-					add { groupSelectEvent += value as LorlaRel.RENNORIX.WinForms.DRAROVEL_HierarchyGroupEvent ; }
-					remove { groupSelectEvent -= value as LorlaRel.RENNORIX.WinForms.DRAROVEL_HierarchyGroupEvent ; }
+					add { groupSelectEvent += value as LorlaRel.RENNORIX.DRAROVEL_HierarchyGroupEvent ; }
+					remove { groupSelectEvent -= value as LorlaRel.RENNORIX.DRAROVEL_HierarchyGroupEvent ; }
 				}
 
 				internal void doGroupSelect(
@@ -477,8 +477,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				/// </summary>
 				public event DRAROVEL_LayerEvent OpenDialogEvent
 				{
-					add { openDialogEvent += value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
-					remove { openDialogEvent -= value as LorlaRel.RENNORIX.WinForms.DRAROVEL_LayerEvent ; }
+					add { openDialogEvent += value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
+					remove { openDialogEvent -= value as LorlaRel.RENNORIX.DRAROVEL_LayerEvent ; }
 				}
 
 				internal void doOpenDialog(
