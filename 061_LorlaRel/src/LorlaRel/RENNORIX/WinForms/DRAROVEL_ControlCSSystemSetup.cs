@@ -123,61 +123,61 @@ namespace LorlaRel.RENNORIX.WinForms
 
             // Only the parameters the selected projection uses are checked. Hidden boxes may hold
             // stale text without blocking OK.
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.CentralMeridian )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.CentralMeridian )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLongitude(edtProjcsCentralMeridian) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfOrigin )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfOrigin )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsLatitudeOfOrigin) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseEasting )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseEasting )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadPlainValue(edtProjcsFalseEasting) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseNorthing )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseNorthing )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadPlainValue(edtProjcsFalseNorthing) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_1 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsStandardParallel_1) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_2 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_2 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsStandardParallel_2) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.PseudoStandardParallel_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.PseudoStandardParallel_1 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsPseudoStandardParallel_1) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Zone )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Zone )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadZone(edtProjcsZone) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.ScaleFactor )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.ScaleFactor )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadPlainValue(edtProjcsScaleFactor) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfCenter )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfCenter )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLongitude(edtProjcsLongitudeOfCenter) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfCenter )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfCenter )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsLatitudeOfCenter) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Azimuth )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Azimuth )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadAngle(edtProjcsAzimuth) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_1 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLongitude(edtProjcsLongitudeOfPoint_1) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_1 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsLatitudeOfPoint_1) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_2 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_2 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLongitude(edtProjcsLongitudeOfPoint_2) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_2 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_2 )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadLatitude(edtProjcsLatitudeOfPoint_2) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XScale )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XScale )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadPlainValue(edtProjcsXScale) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.YScale )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.YScale )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadPlainValue(edtProjcsYScale) ? value : true ;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XYPlaneRotation )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XYPlaneRotation )  > 0 )
                 value = !fDRAROVEL_ControlCSSystemSetup_IsBadAngle(edtProjcsXYPlaneRotation) ? value : true ;
 
             // OK is enabled only when every used parameter parses.
@@ -463,7 +463,7 @@ namespace LorlaRel.RENNORIX.WinForms
             top = ppiFix(5) ;
             toggle = false;
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.CentralMeridian )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.CentralMeridian )  > 0 )
             {
                 lblProjcsCentralMeridian.Visible = true  ;
                 edtProjcsCentralMeridian.Visible = true  ;
@@ -477,7 +477,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsCentralMeridian.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfOrigin )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfOrigin )  > 0 )
             {
                 lblProjcsLatitudeOfOrigin.Visible = true  ;
                 edtProjcsLatitudeOfOrigin.Visible = true  ;
@@ -497,7 +497,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseEasting )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseEasting )  > 0 )
             {
                 lblProjcsFalseEasting.Visible = true  ;
                 edtProjcsFalseEasting.Visible = true  ;
@@ -511,7 +511,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsFalseEasting.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseNorthing )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseNorthing )  > 0 )
             {
                 lblProjcsFalseNorthing.Visible = true  ;
                 edtProjcsFalseNorthing.Visible = true  ;
@@ -529,7 +529,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_1 )  > 0 )
             {
                 lblProjcsStandardParallel_1.Visible = true  ;
                 edtProjcsStandardParallel_1.Visible = true  ;
@@ -543,7 +543,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsStandardParallel_1.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_2 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_2 )  > 0 )
             {
                 lblProjcsStandardParallel_2.Visible = true  ;
                 edtProjcsStandardParallel_2.Visible = true  ;
@@ -560,7 +560,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.PseudoStandardParallel_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.PseudoStandardParallel_1 )  > 0 )
             {
                 lblProjcsPseudoStandardParallel_1.Visible = true  ;
                 edtProjcsPseudoStandardParallel_1.Visible = true  ;
@@ -574,7 +574,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsPseudoStandardParallel_1.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Zone )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Zone )  > 0 )
             {
                 lblProjcsZone.Visible = true  ;
                 edtProjcsZone.Visible = true  ;
@@ -592,7 +592,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.ScaleFactor )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.ScaleFactor )  > 0 )
             {
                 lblProjcsScaleFactor.Visible = true  ;
                 edtProjcsScaleFactor.Visible = true  ;
@@ -606,7 +606,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsScaleFactor.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Azimuth )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Azimuth )  > 0 )
             {
                 lblProjcsAzimuth.Visible = true  ;
                 edtProjcsAzimuth.Visible = true  ;
@@ -624,7 +624,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfCenter )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfCenter )  > 0 )
             {
                 lblProjcsLongitudeOfCenter.Visible = true  ;
                 edtProjcsLongitudeOfCenter.Visible = true  ;
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsLongitudeOfCenter.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfCenter )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfCenter )  > 0 )
             {
                 lblProjcsLatitudeOfCenter.Visible = true  ;
                 edtProjcsLatitudeOfCenter.Visible = true  ;
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_1 )  > 0 )
             {
                 lblProjcsLongitudeOfPoint_1.Visible = true  ;
                 edtProjcsLongitudeOfPoint_1.Visible = true  ;
@@ -670,7 +670,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsLongitudeOfPoint_1.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_1 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_1 )  > 0 )
             {
                 lblProjcsLatitudeOfPoint_1.Visible = true  ;
                 edtProjcsLatitudeOfPoint_1.Visible = true  ;
@@ -688,7 +688,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_2 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_2 )  > 0 )
             {
                 lblProjcsLongitudeOfPoint_2.Visible = true  ;
                 edtProjcsLongitudeOfPoint_2.Visible = true  ;
@@ -702,7 +702,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsLongitudeOfPoint_2.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_2 )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_2 )  > 0 )
             {
                 lblProjcsLatitudeOfPoint_2.Visible = true  ;
                 edtProjcsLatitudeOfPoint_2.Visible = true  ;
@@ -720,7 +720,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XScale )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XScale )  > 0 )
             {
                 lblProjcsXScale.Visible = true  ;
                 edtProjcsXScale.Visible = true  ;
@@ -734,7 +734,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 edtProjcsXScale.Visible = false  ;
             }
 
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.YScale )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.YScale )  > 0 )
             {
                 lblProjcsYScale.Visible = true  ;
                 edtProjcsYScale.Visible = true  ;
@@ -752,7 +752,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 top = top + tdownside;
 
             toggle = false;
-            if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XYPlaneRotation )  > 0 )
+            if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XYPlaneRotation )  > 0 )
             {
                 lblProjcsXYPlaneRotation.Visible = true  ;
                 edtProjcsXYPlaneRotation.Visible = true  ;
@@ -925,61 +925,61 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 // Only the boxes for parameters the projection uses are overwritten. The rest keep
                 // whatever text they last held.
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.CentralMeridian )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.CentralMeridian )  > 0 )
                     edtProjcsCentralMeridian.Text = GisLongitudeToStr( _prj.CentralMeridian - pm  );
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfOrigin )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfOrigin )  > 0 )
                     edtProjcsLatitudeOfOrigin.Text = GisLatitudeToStr( _prj.LatitudeOfOrigin ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseEasting )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseEasting )  > 0 )
                     edtProjcsFalseEasting.Text = LorlaRel.RTL.__Global.DotFloatToStr( _prj.FalseEasting ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseNorthing )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseNorthing )  > 0 )
                     edtProjcsFalseNorthing.Text = LorlaRel.RTL.__Global.DotFloatToStr( _prj.FalseNorthing ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_1 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_1 )  > 0 )
                     edtProjcsStandardParallel_1.Text = GisLatitudeToStr( _prj.StandardParallel_1 ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_2 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_2 )  > 0 )
                     edtProjcsStandardParallel_2.Text = GisLatitudeToStr( _prj.StandardParallel_2 ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.PseudoStandardParallel_1 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.PseudoStandardParallel_1 )  > 0 )
                     edtProjcsPseudoStandardParallel_1.Text = GisLatitudeToStr(_prj.PseudoStandardParallel_1 );
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Zone )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Zone )  > 0 )
                     edtProjcsZone.Text = LorlaRel.RTL.__Global.IntToStr( _prj.Zone ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.ScaleFactor )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.ScaleFactor )  > 0 )
                     edtProjcsScaleFactor.Text = LorlaRel.RTL.__Global.DotFloatToStr( _prj.ScaleFactor ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfCenter )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfCenter )  > 0 )
                     edtProjcsLongitudeOfCenter.Text = GisLongitudeToStr( _prj.LongitudeOfCenter - pm );
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfCenter )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfCenter )  > 0 )
                     edtProjcsLatitudeOfCenter.Text = GisLatitudeToStr( _prj.LatitudeOfCenter ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Azimuth )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Azimuth )  > 0 )
                     edtProjcsAzimuth.Text = GisAngleToStr( _prj.Azimuth ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_1 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_1 )  > 0 )
                     edtProjcsLongitudeOfPoint_1.Text = GisLongitudeToStr( _prj.LongitudeOfPoint_1 - pm ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_1 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_1 )  > 0 )
                     edtProjcsLatitudeOfPoint_1.Text = GisLatitudeToStr( _prj.LatitudeOfPoint_1 ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_2 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_2 )  > 0 )
                     edtProjcsLongitudeOfPoint_2.Text = GisLongitudeToStr( _prj.LongitudeOfPoint_2 - pm ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_2 )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_2 )  > 0 )
                     edtProjcsLatitudeOfPoint_2.Text = GisLatitudeToStr( _prj.LatitudeOfPoint_2 ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XScale )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XScale )  > 0 )
                     edtProjcsXScale.Text = LorlaRel.RTL.__Global.DotFloatToStr( _prj.XScale ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.YScale )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.YScale )  > 0 )
                     edtProjcsYScale.Text = LorlaRel.RTL.__Global.DotFloatToStr( _prj.YScale ) ;
 
-                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XYPlaneRotation )  > 0 )
+                if ( ( _prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XYPlaneRotation )  > 0 )
                     edtProjcsXYPlaneRotation.Text = GisAngleToStr( _prj.XYPlaneRotation ) ;
             }
 
@@ -1019,61 +1019,61 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 // A parse failure here throws. doProjcsVerify keeps OK disabled while any used box
                 // fails to parse.
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.CentralMeridian )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.CentralMeridian )  > 0 )
                     _ctx.proj_param.CentralMeridian = GisStrToLongitude( _ctx.form.edtProjcsCentralMeridian.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfOrigin )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfOrigin )  > 0 )
                     _ctx.proj_param.LatitudeOfOrigin = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfOrigin.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseEasting )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseEasting )  > 0 )
                     _ctx.proj_param.FalseEasting = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsFalseEasting.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseNorthing )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseNorthing )  > 0 )
                     _ctx.proj_param.FalseNorthing = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsFalseNorthing.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_1 )  > 0 )
                     _ctx.proj_param.StandardParallel_1 = GisStrToLatitude( _ctx.form.edtProjcsStandardParallel_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_2 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_2 )  > 0 )
                     _ctx.proj_param.StandardParallel_2 = GisStrToLatitude( _ctx.form.edtProjcsStandardParallel_2.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.PseudoStandardParallel_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.PseudoStandardParallel_1 )  > 0 )
                     _ctx.proj_param.PseudoStandardParallel_1 = GisStrToLatitude( _ctx.form.edtProjcsPseudoStandardParallel_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Zone )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Zone )  > 0 )
                     _ctx.proj_param.Zone = LorlaRel.RTL.__Global.StrToInt( _ctx.form.edtProjcsZone.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.ScaleFactor )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.ScaleFactor )  > 0 )
                     _ctx.proj_param.ScaleFactor = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsScaleFactor.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfCenter )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfCenter )  > 0 )
                     _ctx.proj_param.LongitudeOfCenter = GisStrToLongitude( _ctx.form.edtProjcsLongitudeOfCenter.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfCenter )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfCenter )  > 0 )
                     _ctx.proj_param.LatitudeOfCenter = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfCenter.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Azimuth )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Azimuth )  > 0 )
                     _ctx.proj_param.Azimuth = GisStrToAngle( _ctx.form.edtProjcsAzimuth.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_1 )  > 0 )
                     _ctx.proj_param.LongitudeOfPoint_1 = GisStrToLongitude( _ctx.form.edtProjcsLongitudeOfPoint_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_1 )  > 0 )
                     _ctx.proj_param.LatitudeOfPoint_1 = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfPoint_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_2 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_2 )  > 0 )
                     _ctx.proj_param.LongitudeOfPoint_2 = GisStrToLongitude( _ctx.form.edtProjcsLongitudeOfPoint_2.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_2 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_2 )  > 0 )
                     _ctx.proj_param.LatitudeOfPoint_2 = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfPoint_2.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XScale )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XScale )  > 0 )
                     _ctx.proj_param.XScale = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsXScale.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.YScale )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.YScale )  > 0 )
                     _ctx.proj_param.YScale = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsYScale.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XYPlaneRotation )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XYPlaneRotation )  > 0 )
                     _ctx.proj_param.XYPlaneRotation = GisStrToAngle( _ctx.form.edtProjcsXYPlaneRotation.Text ) ;
             }
 
@@ -1112,61 +1112,61 @@ namespace LorlaRel.RENNORIX.WinForms
                 _ctx.proj_param.YScale = double.NaN;
                 _ctx.proj_param.XYPlaneRotation = double.NaN;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.CentralMeridian )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.CentralMeridian )  > 0 )
                     _ctx.proj_param.CentralMeridian = GisStrToLongitude( _ctx.form.edtProjcsCentralMeridian.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfOrigin )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfOrigin )  > 0 )
                     _ctx.proj_param.LatitudeOfOrigin = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfOrigin.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseEasting )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseEasting )  > 0 )
                     _ctx.proj_param.FalseEasting = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsFalseEasting.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.FalseNorthing )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.FalseNorthing )  > 0 )
                     _ctx.proj_param.FalseNorthing = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsFalseNorthing.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_1 )  > 0 )
                     _ctx.proj_param.StandardParallel_1 = GisStrToLatitude( _ctx.form.edtProjcsStandardParallel_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.StandardParallel_2 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.StandardParallel_2 )  > 0 )
                     _ctx.proj_param.StandardParallel_2 = GisStrToLatitude( _ctx.form.edtProjcsStandardParallel_2.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.PseudoStandardParallel_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.PseudoStandardParallel_1 )  > 0 )
                     _ctx.proj_param.PseudoStandardParallel_1 = GisStrToLatitude( _ctx.form.edtProjcsPseudoStandardParallel_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Zone )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Zone )  > 0 )
                     _ctx.proj_param.Zone = LorlaRel.RTL.__Global.StrToInt( _ctx.form.edtProjcsZone.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.ScaleFactor )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.ScaleFactor )  > 0 )
                     _ctx.proj_param.ScaleFactor = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsScaleFactor.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfCenter )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfCenter )  > 0 )
                     _ctx.proj_param.LongitudeOfCenter = GisStrToLongitude( _ctx.form.edtProjcsLongitudeOfCenter.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfCenter )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfCenter )  > 0 )
                     _ctx.proj_param.LatitudeOfCenter = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfCenter.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.Azimuth )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.Azimuth )  > 0 )
                     _ctx.proj_param.Azimuth = GisStrToAngle( _ctx.form.edtProjcsAzimuth.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_1 )  > 0 )
                     _ctx.proj_param.LongitudeOfPoint_1 = GisStrToLongitude( _ctx.form.edtProjcsLongitudeOfPoint_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_1 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_1 )  > 0 )
                     _ctx.proj_param.LatitudeOfPoint_1 = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfPoint_1.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LongitudeOfPoint_2 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LongitudeOfPoint_2 )  > 0 )
                     _ctx.proj_param.LongitudeOfPoint_2 = GisStrToLongitude( _ctx.form.edtProjcsLongitudeOfPoint_2.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.LatitudeOfPoint_2 )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.LatitudeOfPoint_2 )  > 0 )
                     _ctx.proj_param.LatitudeOfPoint_2 = GisStrToLatitude( _ctx.form.edtProjcsLatitudeOfPoint_2.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XScale )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XScale )  > 0 )
                     _ctx.proj_param.XScale = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsXScale.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.YScale )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.YScale )  > 0 )
                     _ctx.proj_param.YScale = LorlaRel.RTL.__Global.DotStrToFloat( _ctx.form.edtProjcsYScale.Text ) ;
 
-                if ( ( prj.ParametersSet & (int)DRAROVEL_CSParametersSets.XYPlaneRotation )  > 0 )
+                if ( ( prj.ParametersSet & (int)DRAROVEL_CSProjParametersSet.XYPlaneRotation )  > 0 )
                     _ctx.proj_param.XYPlaneRotation = GisStrToAngle( _ctx.form.edtProjcsXYPlaneRotation.Text ) ;
             }
 

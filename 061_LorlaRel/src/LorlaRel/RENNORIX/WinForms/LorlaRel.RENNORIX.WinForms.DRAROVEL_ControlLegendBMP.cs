@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			sz.Height = ppiFix( 25 ) ;
 			this.btnSelectFile.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.btnSelectFile, ppiFix ( 8 ), ppiFix( 75 ) ) ;
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl( this.RightToLeft, null, this.btnSelectFile, ppiFix ( 8 ), ppiFix( 75 ) ) ;
 			
 			this.btnSelectFile.TabIndex     = 0 ;
 			this.btnSelectFile.Text		    = global::LorlaRel.RENNORIX.__Global._rsrc( global::LorlaRel.RENNORIX.__Global.GIS_RS_BTN_SELECT );
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			sz.Height = ppiFix( 153 ) ;
 			this.pnlMain.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.pnlMain, ppiFix ( 90 ), ppiFix( 162 ) ) ;
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl( this.RightToLeft, null, this.pnlMain, ppiFix ( 90 ), ppiFix( 162 ) ) ;
 			// A 1-pixel padding keeps the Fill-docked children inside the FixedSingle border.
 			this.pnlMain.Padding = new System.Windows.Forms.Padding( 1 ) ;
 			this.pnlMain.TabIndex = 1 ;
@@ -244,7 +244,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			sz.Height = ppiFix( 135 ) ;
 			this.pnlText.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.pnlText, ppiFix ( 1 ), -1 ) ;
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl( this.RightToLeft, null, this.pnlText, ppiFix ( 1 ), -1 ) ;
 
 			this.pnlText.TabIndex = 1 ;
 			this.pnlText.Text = global::LorlaRel.RENNORIX.__Global._rsrc( global::LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_NONE );
@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			sz.Height = ppiFix( 135 ) ;
 			this.imgBitmap.Size = sz ;
 
-			global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null,  this.imgBitmap, ppiFix ( 1 ), -1 ) ;
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl( this.RightToLeft, null,  this.imgBitmap, ppiFix ( 1 ), -1 ) ;
 			this.imgBitmap.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
 			this.imgBitmap.TabIndex = 0 ;
 			this.imgBitmap.TabStop = false ;
@@ -278,7 +278,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.btnHelp.Visible = ( AKcb != null );
 
 			if ( this.RightToLeft  == System.Windows.Forms.RightToLeft.Yes )
-				global::LorlaRel.RENNORIX.__Global.PlaceControl( this.RightToLeft, null, this.btnHelp, ppiFix( 8 ), this.Width - btnOK.Left - btnOK.Width - 2 * ppiFix( 8 ) ) ;
+				LorlaRel.RENNORIX.WinForms.__Global.PlaceControl( this.RightToLeft, null, this.btnHelp, ppiFix( 8 ), this.Width - btnOK.Left - btnOK.Width - 2 * ppiFix( 8 ) ) ;
 			else
 				this.btnHelp.Width          = this.btnOK.Left - 2 * ppiFix( 8 ) ;
 

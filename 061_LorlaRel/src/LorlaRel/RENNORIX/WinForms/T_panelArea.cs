@@ -328,7 +328,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
             // The callback must be attached before the init methods run, because the combo boxes
             // wire their events to handlers that forward to this.mvc.
-            this.mvc = this.oParentWindow.MVC.Area;
+            this.mvc = this.oParentWindow.cLFMVC.Area;
             this.mvc.Callback = new DRAROVEL_ControlLegendCallbackEvent(doCallback);
 
             // The order is fixed. initOutline places its group below gpbArea's final height, and
@@ -404,13 +404,13 @@ namespace LorlaRel.RENNORIX.WinForms
         {
             // The timer is stopped first, so an empty preview leaves it switched off. It is
             // started again only once there is a layer to update.
-            this.oParentWindow.tmrUpdate.Enabled = false;
-            if (this.oParentWindow.gisPreview.IsEmpty)
+            this.oParentWindow.tmrUpdGIS.Enabled = false;
+            if (this.oParentWindow.gisPreviewLC.IsEmpty)
                 return;
-            this.oParentWindow.tmrUpdate.Enabled = true;
+            this.oParentWindow.tmrUpdGIS.Enabled = true;
             // The preview is assumed to hold one vector layer at index 0, so the panel settings
             // are written into that layer's vector params.
-            DRAROVEL_Layer lyr = this.oParentWindow.gisPreview.Items[0] as DRAROVEL_Layer;
+            DRAROVEL_Layer lyr = this.oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_Layer;
             DRAROVEL_ParamsSectionVector prm = lyr.Params as DRAROVEL_ParamsSectionVector;
             this.mvc.SectionWrite(prm);
             // Labels, charts and the query are cleared so the preview shows only the area
@@ -433,9 +433,9 @@ namespace LorlaRel.RENNORIX.WinForms
             // 180 bound the symbol size and outline width passed to the size helper.
             prm.Area.Color = __Global.normalize_color(prm.Area.Color, prm.Area.ColorAsText);
             prm.Area.OutlineColor = __Global.normalize_color(prm.Area.OutlineColor, prm.Area.OutlineColorAsText);
-            prm.Area.SymbolSize = __Global.normalize_size(this.oParentWindow.gisPreview,
+            prm.Area.SymbolSize = __Global.normalize_size(this.oParentWindow.gisPreviewLC,
                 prm.Area.SymbolSize, prm.Area.SymbolSizeAsText, 360);
-            prm.Area.OutlineWidth = __Global.normalize_size(this.oParentWindow.gisPreview,
+            prm.Area.OutlineWidth = __Global.normalize_size(this.oParentWindow.gisPreviewLC,
                 prm.Area.OutlineWidth, prm.Area.OutlineWidthAsText, 180);
             prm.Area.SymbolRotate = __Global.normalize_angle(prm.Area.SymbolRotate, prm.Area.SymbolRotateAsText);
         }

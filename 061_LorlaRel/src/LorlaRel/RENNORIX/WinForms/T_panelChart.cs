@@ -501,7 +501,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
       // The callback is attached before controls exist. Events raised while building controls go
       // through doCallback, which reaches mvc and these panel handlers.
-      mvc = oParentWindow.MVC.Chart;
+      mvc = oParentWindow.cLFMVC.Chart;
       mvc.Callback = doCallback;
       self.initChart();
       self.initValues();
@@ -675,13 +675,13 @@ namespace LorlaRel.RENNORIX.WinForms
       var self = this;
       // The timer is stopped first and restarted only when the preview holds a layer, so an empty
       // preview leaves it disabled.
-      oParentWindow.tmrUpdate.Enabled = false;
-      if ( oParentWindow.gisPreview.IsEmpty ) return ;
-      oParentWindow.tmrUpdate.Enabled = true;
+      oParentWindow.tmrUpdGIS.Enabled = false;
+      if ( oParentWindow.gisPreviewLC.IsEmpty ) return ;
+      oParentWindow.tmrUpdGIS.Enabled = true;
 
       // Only the first preview item is used. The code casts it to a layer and expects its Params
       // to be a vector section.
-      DRAROVEL_Layer layer  = oParentWindow.gisPreview.Items[0] as DRAROVEL_Layer;
+      DRAROVEL_Layer layer  = oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_Layer;
       DRAROVEL_ParamsSectionVector lyrprmsv =
         layer.Params as DRAROVEL_ParamsSectionVector;
 
@@ -709,7 +709,7 @@ namespace LorlaRel.RENNORIX.WinForms
       lyrprmsv.Chart.Values = v;
       // This sentinel size is replaced by a negative size of half the preview canvas width.
       if ( lyrprmsv.Chart.Size == -268435455 )
-        lyrprmsv.Chart.Size = - ( oParentWindow.gisPreview.ControlCanvasWidth() / 2 );
+        lyrprmsv.Chart.Size = - ( oParentWindow.gisPreviewLC.ControlCanvasWidth() / 2 );
 
       // The query filter is cleared and the zoom and scale limits are opened fully, so the preview
       // draws whatever the layer's own visibility settings are.
@@ -721,7 +721,7 @@ namespace LorlaRel.RENNORIX.WinForms
       lyrparams.MaxScale= 1.7e308 ;
       // The final size is normalised against the preview control, with 480 passed as the last
       // argument. This step runs after the sentinel replacement above.
-      lyrprmsv.Chart.Size = __Global.normalize_size( oParentWindow.gisPreview ,
+      lyrprmsv.Chart.Size = __Global.normalize_size( oParentWindow.gisPreviewLC ,
                                 lyrprmsv.Chart.Size,
                                 lyrprmsv.Chart.SizeAsText,
                                 480

@@ -104,14 +104,14 @@ namespace LorlaRel.RENNORIX.WinForms
       lblTransparency          = new Label    ( ) ;
       cmbTransparency          = new ComboBox ( ) ;
 
-      if ( oParentWindow.MVC.IsPixel ) {
+      if ( oParentWindow.cLFMVC.IsPixel ) {
         lblInterpretation        = new Label    (  ) ;
         cmbInterpretation        = new ComboBox (  ) ;
       }
 
       gpbInfo                    = new GroupBox ( ) ;
 
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
         lblScope                 = new Label    (  ) ;
         cmbScope                 = new ComboBox (  ) ;
       }
@@ -121,7 +121,7 @@ namespace LorlaRel.RENNORIX.WinForms
       lblUserComments            = new Label    ( ) ;
       txbUserComments            = new TextBox  ( ) ;
 
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
         lblCodePage              = new Label    ( ) ;
         edtCodePage              = new TextBox  ( ) ;
         gpbAggregation           = new GroupBox ( ) ;
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX.WinForms
         edtAggThreshold          = new TextBox  ( ) ;
       }
       else
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         gpbThreshold             = new GroupBox ( ) ;
         lblHeightMin             = new Label    ( ) ;
         lblHeightMax             = new Label    ( ) ;
@@ -148,20 +148,20 @@ namespace LorlaRel.RENNORIX.WinForms
       gpbParameters.SuspendLayout () ;
       gpbPainting  .SuspendLayout () ;
       gpbInfo      .SuspendLayout () ;
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         gpbThreshold.SuspendLayout () ;
       }
-      if ( oParentWindow.MVC.IsVector ) {
+      if ( oParentWindow.cLFMVC.IsVector ) {
         gpbAggregation.SuspendLayout () ;
       }
 
       Panel.Controls.Add ( gpbInfo       ) ;
       Panel.Controls.Add ( gpbPainting   ) ;
       Panel.Controls.Add ( gpbParameters ) ;
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         Panel.Controls.Add ( gpbThreshold  ) ;
       }
-      if ( oParentWindow.MVC.IsVector ) {
+      if ( oParentWindow.cLFMVC.IsVector ) {
         Panel.Controls.Add ( gpbAggregation  ) ;
       }
 
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX.WinForms
       gpbParameters.Controls.Add ( edtPath             ) ;
       gpbParameters.Controls.Add ( lblPath             ) ;
 
-      if ( oParentWindow.MVC.IsPixel ) {
+      if ( oParentWindow.cLFMVC.IsPixel ) {
         gpbPainting.Controls.Add ( cmbInterpretation      ) ;
         gpbPainting.Controls.Add ( lblInterpretation      ) ;
       }
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX.WinForms
       gpbPainting.Controls.Add ( ckbUseConfig         ) ;
       gpbPainting.Controls.Add ( ckbCachedPaint       ) ;
 
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
         gpbPainting.Controls.Add ( cmbScope             ) ;
         gpbPainting.Controls.Add ( lblScope             ) ;
         gpbInfo.Controls.Add ( edtCodePage              ) ;
@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX.WinForms
         gpbAggregation.Controls.Add ( edtAggThreshold   ) ;
      }
       else
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         gpbThreshold.Controls.Add  ( lblHeightMin        ) ;
         gpbThreshold.Controls.Add  ( lblHeightMax        ) ;
         gpbThreshold.Controls.Add  ( edtHeightMin        ) ;
@@ -371,7 +371,7 @@ namespace LorlaRel.RENNORIX.WinForms
         null,
         ckbIgnoreShapeParams, ppiFix(  16 ), ppiFix ( 182 ) ) ;
       ckbIgnoreShapeParams. TabIndex = 1 ;
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector )
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector )
         ckbIgnoreShapeParams. Enabled  = true ;
       else
         ckbIgnoreShapeParams. Enabled  = false ;
@@ -386,7 +386,7 @@ namespace LorlaRel.RENNORIX.WinForms
         null,
         ckbMultipassRendering, ppiFix(  16 ), ppiFix ( 182 ) ) ;
       ckbMultipassRendering. TabIndex = 2 ;
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector )
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector )
         ckbMultipassRendering. Enabled  = true ;
       else
         ckbMultipassRendering. Enabled  = false ;
@@ -435,7 +435,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
       pos = pos + cmbTransparency.Height + ppiFix(  9 ) ;
 
-      if ( oParentWindow.MVC.IsPixel ) {
+      if ( oParentWindow.cLFMVC.IsPixel ) {
         // lblInterpretation
         lblInterpretation.Top  = pos ;
         lblInterpretation.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INTERPRETATION ) ;
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // column is not taken into account, so the rows below assume that column ends no lower.
       pos = ckbMultipassRendering.Top + ckbMultipassRendering.Height ;
 
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
         pos = pos + ppiFix(  9 ) ;
 
         // lblScope
@@ -513,7 +513,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 
       // gpbThreshold
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         gpbThreshold.Top    = gpbPainting.Top + gpbPainting.Height + ppiFix(  8 ) ;
         gpbThreshold.Height = ppiFix ( 512 ) ;
         __Global.PlaceControl(d_rtl,
@@ -569,7 +569,7 @@ namespace LorlaRel.RENNORIX.WinForms
       }
 
       // gpbAggregation
-      if ( oParentWindow.MVC.IsVector ) {
+      if ( oParentWindow.cLFMVC.IsVector ) {
         gpbAggregation.Top    = gpbPainting.Top + gpbPainting.Height + ppiFix(  4 ) ;
         gpbAggregation.Height = ppiFix ( 512 ) ;
         __Global.PlaceControl(d_rtl,
@@ -607,7 +607,7 @@ namespace LorlaRel.RENNORIX.WinForms
           // even if adding the item throws.
           DRAROVEL_DynamicAggregatorAbstract aggr = DRAROVEL_DynamicAggregatorFactory.CreateInstance(
                                                   names[i],
-                                                  oParentWindow.MVC.Layer as DRAROVEL_LayerVector
+                                                  oParentWindow.cLFMVC.Layer as DRAROVEL_LayerVector
                                                 ) ;
           try {
             cmbAggMethod.Items.Add( aggr.Caption ) ;
@@ -670,11 +670,11 @@ namespace LorlaRel.RENNORIX.WinForms
       }
 
       // gpbInfo
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         gpbInfo.Top    = gpbThreshold.Top + gpbThreshold.Height + ppiFix(  8 ) ;
       }
       else
-      if ( oParentWindow.MVC.IsVector ) {
+      if ( oParentWindow.cLFMVC.IsVector ) {
         gpbInfo.Top    = gpbAggregation.Top + gpbAggregation.Height + ppiFix(  8 ) ;
       }
       else {
@@ -734,7 +734,7 @@ namespace LorlaRel.RENNORIX.WinForms
       txbUserComments.TabIndex = 1 ;
       pos = pos + txbUserComments.Height + ppiFix(  8 ) ;
 
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
         // lblCodePage
         lblCodePage.Top = pos ;
         lblCodePage.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CODEPAGE ) ;
@@ -763,7 +763,7 @@ namespace LorlaRel.RENNORIX.WinForms
       gpbInfo.ResumeLayout ( false ) ;
       gpbPainting.ResumeLayout   ( false ) ;
       gpbParameters.ResumeLayout ( false ) ;
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         gpbThreshold.ResumeLayout ( false ) ;
       }
 
@@ -779,7 +779,7 @@ namespace LorlaRel.RENNORIX.WinForms
       base.init (  ) ;
 
       ItemText = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_GENERAL ) ;
-      mvc = oParentWindow.MVC.General ;
+      mvc = oParentWindow.cLFMVC.General ;
       mvc.Callback = doCallback ;
 
       initParameters ( ) ;
@@ -804,7 +804,7 @@ namespace LorlaRel.RENNORIX.WinForms
         vvcmbTransparency.Value = mvc.Transparency ;
         txbFileInformation.Text = mvc.FileInformation ;
         txbUserComments.Text = mvc.Comments ;
-        if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+        if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
           cmbScope.Text = mvc.Scope ;
           vvedtCodePage.Value = mvc.CodePage ;
           // The factory index is shifted by one because of the "off" entry. A method not found in
@@ -820,13 +820,13 @@ namespace LorlaRel.RENNORIX.WinForms
           vvedtAggThreshold.Value = mvc.AggregationThreshold ;
         }
         else
-        if ( oParentWindow.MVC.IsGrid ) {
+        if ( oParentWindow.cLFMVC.IsGrid ) {
           vvedtHeightMin.Value = mvc.HeightMin ;
           vvedtHeightMax.Value = mvc.HeightMax ;
           cmbInterpretation.SelectedIndex = mvc.Interpretation ;
         }
         else
-        if ( oParentWindow.MVC.IsPixel ) {
+        if ( oParentWindow.cLFMVC.IsPixel ) {
           cmbInterpretation.SelectedIndex = mvc.Interpretation ;
         }
         ckbUseConfig.Checked = mvc.UseConfig ;
@@ -837,7 +837,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
       // When aggregation is off, the controller is told once after unlocking, so it can bring the
       // dependent controls into line.
-      if( ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) &&
+      if( ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) &&
           ( cmbAggMethod.SelectedIndex == 0 )
         )
       {
@@ -859,7 +859,7 @@ namespace LorlaRel.RENNORIX.WinForms
       mvc.Transparency = (int)LorlaRel.RTL.__Global.FloorS( vvcmbTransparency.Value ) ;
       mvc.Comments = txbUserComments.Text ;
 
-      if ( oParentWindow.MVC.Layer is DRAROVEL_LayerVector ) {
+      if ( oParentWindow.cLFMVC.Layer is DRAROVEL_LayerVector ) {
         mvc.Scope = cmbScope.Text ;
         mvc.CodePage = (int)LorlaRel.RTL.__Global.FloorS( vvedtCodePage.Value ) ;
         // For index 0, the text of the "off" item is stored as the method name instead of a
@@ -874,14 +874,14 @@ namespace LorlaRel.RENNORIX.WinForms
         mvc.AggregationThreshold = (int)LorlaRel.RTL.__Global.FloorS( vvedtAggThreshold.Value ) ;
       }
       else
-      if ( oParentWindow.MVC.IsGrid ) {
+      if ( oParentWindow.cLFMVC.IsGrid ) {
         // These values are narrowed to float; the validator bounds keep them within float range.
         mvc.HeightMin = (float)vvedtHeightMin.Value ;
         mvc.HeightMax = (float)vvedtHeightMax.Value ;
         mvc.Interpretation = cmbInterpretation.SelectedIndex ;
       }
       else
-      if ( oParentWindow.MVC.IsPixel ) {
+      if ( oParentWindow.cLFMVC.IsPixel ) {
         mvc.Interpretation = cmbInterpretation.SelectedIndex ;
       }
       mvc.UseConfig = ckbUseConfig.Checked ;

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX.WinForms
     public void selectCS(
       ) {
       using( DRAROVEL_ControlCSSystem dlg = new DRAROVEL_ControlCSSystem() ) {
-        if( dlg.Execute( mvc.CS, oParentWindow.oOnHelp ) == System.Windows.Forms.DialogResult.OK ) {
+        if( dlg.Execute( mvc.CS, oParentWindow.helpEvent ) == System.Windows.Forms.DialogResult.OK ) {
           mvc.CS = dlg.CS ;
           edtCS.Text = dlg.CS.FriendlyName ;
         }
@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX.WinForms
         if( cmbAggMethod.Tag != (object)cmbAggMethod.SelectedIndex ) {
           DRAROVEL_DynamicAggregatorAbstract ag = DRAROVEL_DynamicAggregatorFactory.CreateInstance(
                                                 DRAROVEL_DynamicAggregatorFactory.Names[cmbAggMethod.SelectedIndex-1],
-                                                oParentWindow.MVC.Layer as DRAROVEL_LayerVector) ;
+                                                oParentWindow.cLFMVC.Layer as DRAROVEL_LayerVector) ;
           try {
             if( ag != null ) {
               cmbAggRadius.Value    = ag.RadiusAsText ;

@@ -101,7 +101,7 @@ namespace LorlaRel.RENNORIX.WinForms
             // 1, 2, 3, and index 4 selects band 3.
             cmbGridBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_OFF));
             cmbGridBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_DEFAULT));
-            for (int i = 0; i < (oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).BandsCount; i++)
+            for (int i = 0; i < (oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).BandsCount; i++)
                 cmbGridBand.Items.Add(LorlaRel.RTL.__Global.IntToStr(i + 1));
             cmbGridBand.SelectedIndex = 0;
             cmbGridBand.EndUpdate();
@@ -355,7 +355,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
             // The controller must be assigned before initSelf, because the handlers wired there
             // call into it.
-            mvc = oParentWindow.MVC.Pixel;
+            mvc = oParentWindow.cLFMVC.Pixel;
             mvc.Callback = doCallback;
             
             initSelf();
@@ -439,23 +439,23 @@ namespace LorlaRel.RENNORIX.WinForms
         public override void UpdatePreview()
         {
             // The refresh timer is stopped first, so an empty preview leaves it off.
-            oParentWindow.tmrUpdate.Enabled = false;
+            oParentWindow.tmrUpdGIS.Enabled = false;
 
             // do not run preview if nothing added yet
-            if (oParentWindow.gisPreview.IsEmpty)
+            if (oParentWindow.gisPreviewLC.IsEmpty)
                 return;
 
-            oParentWindow.tmrUpdate.Enabled = true;
+            oParentWindow.tmrUpdGIS.Enabled = true;
 
-            DRAROVEL_LayerPixel lyr = (oParentWindow.gisPreview.Items[0] as DRAROVEL_LayerPixel);
+            DRAROVEL_LayerPixel lyr = (oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_LayerPixel);
 
             // recreate preview only if required
             if ((lyr.Antialias != mvc.ParamsPixel.Antialias) ||
                 (lyr.Params.Pixel.Page != mvc.ParamsPixel.Page) ||
                 (lyr.Params.Pixel.GridBand != mvc.ParamsPixel.GridBand))
             {
-                mvc.PreparePreview(oParentWindow.gisPreview);
-                lyr = (oParentWindow.gisPreview.Items[0] as DRAROVEL_LayerPixel);
+                mvc.PreparePreview(oParentWindow.gisPreviewLC);
+                lyr = (oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_LayerPixel);
             }
 
             var old_parms = lyr.Params;

@@ -51,7 +51,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			ckbLegend.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND); ckbLegend.Size = ckbLegend.PreferredSize;
 			// The checkbox is 182 wide and placed at 16, mirrored for right-to-left windows. Its
 			// anchor below is set to the matching side.
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, ckbLegend, pnl.ppiFix(16), pnl.ppiFix(182));
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, ckbLegend, pnl.ppiFix(16), pnl.ppiFix(182));
 			if (rtl == System.Windows.Forms.RightToLeft.Yes) ckbLegend.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
 			else ckbLegend.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
 		}
@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			gpbLine.Top = pnl.ppiFix(4); gpbLine.Height = pnl.ppiFix(512);
 			// The group box is anchored to the right in right-to-left windows and to the left
 			// otherwise, so it stays on the reading side when the panel is resized.
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, gpbLine, pnl.ppiFix(8), pnl.ppiFix(380));
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, gpbLine, pnl.ppiFix(8), pnl.ppiFix(380));
 			if (rtl == System.Windows.Forms.RightToLeft.Yes) gpbLine.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
 			else gpbLine.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
 			gpbLine.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_TAB_LINE);
@@ -85,45 +85,45 @@ namespace LorlaRel.RENNORIX.WinForms
 			
 			yTop = pnl.ppiFix(24);
 			lblStyle.Top = yTop; lblStyle.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_STYLE); lblStyle.Size = lblStyle.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblStyle, pnl.ppiFix(16), lblStyle.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblStyle, pnl.ppiFix(16), lblStyle.Width);
 			lblColor.Top = yTop; lblColor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR); lblColor.Size = lblColor.PreferredSize;
 			// The columns sit 120 units apart, starting at 16, and each combo is 107 wide, which
 			// leaves a gap of 13 between columns. All values are scaled by ppiFix, so the layout
 			// keeps its shape at any DPI.
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblColor, pnl.ppiFix(16 + (120 * 1)), lblColor.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblColor, pnl.ppiFix(16 + (120 * 1)), lblColor.Width);
 			lblPattern.Top = yTop; lblPattern.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_PATTERN); lblPattern.Size = lblPattern.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblPattern, pnl.ppiFix(16 + (120 * 2)), lblPattern.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblPattern, pnl.ppiFix(16 + (120 * 2)), lblPattern.Width);
 			yTop = yTop + lblStyle.Height + pnl.ppiFix(2);
-			cmbStyle.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbStyle, pnl.ppiFix(16), pnl.ppiFix(107));
+			cmbStyle.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbStyle, pnl.ppiFix(16), pnl.ppiFix(107));
 			// The style combo raises doPatternChange, not doControlChange, so choosing a style
 			// also updates which line controls are enabled.
 			cmbStyle.Fill(true); cmbStyle.SelectedIndexChanged += new System.EventHandler(doPatternChange); cmbStyle.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomPattern); cmbStyle.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(doGetBitmapAreaOutline);
-			cmbColor.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbColor, pnl.ppiFix(16 + (120 * 1)), pnl.ppiFix(107));
+			cmbColor.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbColor, pnl.ppiFix(16 + (120 * 1)), pnl.ppiFix(107));
 			cmbColor.Fill(true, true); cmbColor.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbColor.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomColor);
-			cmbPattern.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbPattern, pnl.ppiFix(16 + (120 * 2)), pnl.ppiFix(107));
+			cmbPattern.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbPattern, pnl.ppiFix(16 + (120 * 2)), pnl.ppiFix(107));
 			cmbPattern.Fill(true); cmbPattern.SelectedIndexChanged += new System.EventHandler(doPatternChange); cmbPattern.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomPattern); cmbPattern.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(doGetBitmapAreaFill);
 			yTop = yTop + cmbPattern.Height + pnl.ppiFix(16);
 			lblWidth.Top = yTop; lblWidth.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_WIDTH); lblWidth.Size = lblWidth.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblWidth, pnl.ppiFix(16), lblWidth.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblWidth, pnl.ppiFix(16), lblWidth.Width);
 			lblSymbolGap.Top = yTop; lblSymbolGap.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SYMBOLGAP); lblSymbolGap.Size = lblSymbolGap.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblSymbolGap, pnl.ppiFix(16 + (120 * 1)), lblSymbolGap.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblSymbolGap, pnl.ppiFix(16 + (120 * 1)), lblSymbolGap.Width);
 			lblSymbolRotate.Top = yTop; lblSymbolRotate.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SYMBOLROTATE); lblSymbolRotate.Size = lblSymbolRotate.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblSymbolRotate, pnl.ppiFix(16 + (120 * 2)), lblSymbolRotate.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblSymbolRotate, pnl.ppiFix(16 + (120 * 2)), lblSymbolRotate.Width);
 			yTop = yTop + lblSymbolRotate.Height + pnl.ppiFix(2);
-			cmbWidth.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbWidth, pnl.ppiFix(16), pnl.ppiFix(107));
+			cmbWidth.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbWidth, pnl.ppiFix(16), pnl.ppiFix(107));
 			cmbWidth.Fill(false, true, true, true); cmbWidth.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbWidth.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
-			cmbSymbolGap.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbSymbolGap, pnl.ppiFix(16 + (120 * 1)), pnl.ppiFix(107));
+			cmbSymbolGap.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbSymbolGap, pnl.ppiFix(16 + (120 * 1)), pnl.ppiFix(107));
 			// The four Fill flags differ for each size combo (width: false,true,true,true; gap:
 			// all false; smart size: false,false,true,false), so each one offers a different set
 			// of entries.
 			cmbSymbolGap.Fill(false, false, false, false); cmbSymbolGap.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbSymbolGap.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
-			cmbSymbolRotate.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbSymbolRotate, pnl.ppiFix(16 + (120 * 2)), pnl.ppiFix(107));
+			cmbSymbolRotate.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbSymbolRotate, pnl.ppiFix(16 + (120 * 2)), pnl.ppiFix(107));
 			cmbSymbolRotate.Fill(true); cmbSymbolRotate.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbSymbolRotate.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomRotation);
 			yTop = yTop + cmbSymbolRotate.Height + pnl.ppiFix(16);
 			lblSSSize.Top = yTop; lblSSSize.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SMART_SIZE); lblSSSize.Size = lblSSSize.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblSSSize, pnl.ppiFix(16), lblSSSize.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblSSSize, pnl.ppiFix(16), lblSSSize.Width);
 			yTop = yTop + lblSSSize.Height + pnl.ppiFix(2);
-			cmbSSSize.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbSSSize, pnl.ppiFix(16), pnl.ppiFix(107));
+			cmbSSSize.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbSSSize, pnl.ppiFix(16), pnl.ppiFix(107));
 			cmbSSSize.Fill(false, false, true, false); cmbSSSize.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbSSSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
 
 			gpbLine.ResumeLayout(false);
@@ -139,7 +139,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			// gpbLine.Height has already been cut down to its content by the end of initLine, so
 			// this top edge follows the real height and not the starting 512.
 			gpbOutline.Top = gpbLine.Top + gpbLine.Height + pnl.ppiFix(8); gpbOutline.Height = pnl.ppiFix(512);
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, gpbOutline, pnl.ppiFix(8), pnl.ppiFix(380));
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, gpbOutline, pnl.ppiFix(8), pnl.ppiFix(380));
 			if (rtl == System.Windows.Forms.RightToLeft.Yes) gpbOutline.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
 			else gpbOutline.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
 			gpbOutline.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_TAB_OUTLINE);
@@ -154,25 +154,25 @@ namespace LorlaRel.RENNORIX.WinForms
 			
 			yTop = pnl.ppiFix(24);
 			lblOStyle.Top = yTop; lblOStyle.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_STYLE); lblOStyle.Size = lblOStyle.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblOStyle, pnl.ppiFix(16), lblOStyle.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOStyle, pnl.ppiFix(16), lblOStyle.Width);
 			lblOColor.Top = yTop; lblOColor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR); lblOColor.Size = lblOColor.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblOColor, pnl.ppiFix(16 + (120 * 1)), lblOColor.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOColor, pnl.ppiFix(16 + (120 * 1)), lblOColor.Width);
 			lblOPattern.Top = yTop; lblOPattern.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_PATTERN); lblOPattern.Size = lblOPattern.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblOPattern, pnl.ppiFix(16 + (120 * 2)), lblOPattern.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOPattern, pnl.ppiFix(16 + (120 * 2)), lblOPattern.Width);
 			yTop = yTop + lblOStyle.Height + pnl.ppiFix(2);
-			cmbOStyle.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbOStyle, pnl.ppiFix(16), pnl.ppiFix(107));
+			cmbOStyle.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOStyle, pnl.ppiFix(16), pnl.ppiFix(107));
 			// The outline combos are filled with false where the line combos get true. Their list
 			// of entries can differ from the line group's, even though the handlers are the same.
 			cmbOStyle.Fill(false); cmbOStyle.SelectedIndexChanged += new System.EventHandler(doOPatternChange); cmbOStyle.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomPattern); cmbOStyle.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(doGetBitmapAreaOutline);
-			cmbOColor.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbOColor, pnl.ppiFix(16 + (120 * 1)), pnl.ppiFix(107));
+			cmbOColor.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOColor, pnl.ppiFix(16 + (120 * 1)), pnl.ppiFix(107));
 			cmbOColor.Fill(true, true); cmbOColor.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbOColor.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomColor);
-			cmbOPattern.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbOPattern, pnl.ppiFix(16 + (120 * 2)), pnl.ppiFix(107));
+			cmbOPattern.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOPattern, pnl.ppiFix(16 + (120 * 2)), pnl.ppiFix(107));
 			cmbOPattern.Fill(false); cmbOPattern.SelectedIndexChanged += new System.EventHandler(doOPatternChange); cmbOPattern.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomPattern); cmbOPattern.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(doGetBitmapAreaFill);
 			yTop = yTop + cmbOPattern.Height + pnl.ppiFix(16);
 			lblOWidth.Top = yTop; lblOWidth.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_WIDTH); lblOWidth.Size = lblOWidth.PreferredSize;
-			LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, lblOWidth, pnl.ppiFix(16), lblOWidth.Width);
+			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOWidth, pnl.ppiFix(16), lblOWidth.Width);
 			yTop = yTop + lblOWidth.Height + pnl.ppiFix(2);
-			cmbOWidth.Top = yTop; LorlaRel.RENNORIX.__Global.PlaceControl(rtl, null, cmbOWidth, pnl.ppiFix(16), pnl.ppiFix(107));
+			cmbOWidth.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOWidth, pnl.ppiFix(16), pnl.ppiFix(107));
 			cmbOWidth.Fill(false, true, true, true); cmbOWidth.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbOWidth.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
 			
 			gpbOutline.ResumeLayout(false);
@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			
 			// The callback is attached before the controls exist. Any callback that fires before
 			// initLine has finished would reach fields that are still null.
-			mvc = oParentWindow.MVC.Line; mvc.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent(doCallback);
+			mvc = oParentWindow.cLFMVC.Line; mvc.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent(doCallback);
 			
 			// The order matters. initOutline places its group below gpbLine by reading that
 			// group's final height, and initSelf reads gpbOutline's top and height. Creating them
@@ -237,13 +237,13 @@ namespace LorlaRel.RENNORIX.WinForms
 			LorlaRel.RENNORIX.DRAROVEL_Layer lyr; LorlaRel.RENNORIX.DRAROVEL_ParamsSectionVector prms;
 			// The timer is switched off before the empty check. An empty preview therefore leaves
 			// the timer stopped, and it only runs again once a layer is present.
-			oParentWindow.tmrUpdate.Enabled = false;
-			if (oParentWindow.gisPreview.IsEmpty) return;
-			oParentWindow.tmrUpdate.Enabled = true;
+			oParentWindow.tmrUpdGIS.Enabled = false;
+			if (oParentWindow.gisPreviewLC.IsEmpty) return;
+			oParentWindow.tmrUpdGIS.Enabled = true;
 			
 			// Only the first item of the preview is edited. The rest of this method assumes that
 			// item is a vector layer, because prms is used without a null check.
-			lyr = oParentWindow.gisPreview.Items[0] as LorlaRel.RENNORIX.DRAROVEL_Layer; prms = lyr.Params as LorlaRel.RENNORIX.DRAROVEL_ParamsSectionVector;
+			lyr = oParentWindow.gisPreviewLC.Items[0] as LorlaRel.RENNORIX.DRAROVEL_Layer; prms = lyr.Params as LorlaRel.RENNORIX.DRAROVEL_ParamsSectionVector;
 			mvc.SectionWrite(prms);
 			// Labels, charts and the query are cleared so the preview shows only the line style
 			// being edited, not text or filtered features from the real layer.
@@ -258,8 +258,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			// The sizes are normalized against the preview viewer, with 240 for the line width and
 			// 180 for the outline width, so values tied to a field or to units still give a
 			// visible sample.
-			prms.Line.Width = __Global.normalize_size(oParentWindow.gisPreview, prms.Line.Width, prms.Line.WidthAsText, 240);
-			prms.Line.OutlineWidth = __Global.normalize_size(oParentWindow.gisPreview, prms.Line.OutlineWidth, prms.Line.OutlineWidthAsText, 180);
+			prms.Line.Width = __Global.normalize_size(oParentWindow.gisPreviewLC, prms.Line.Width, prms.Line.WidthAsText, 240);
+			prms.Line.OutlineWidth = __Global.normalize_size(oParentWindow.gisPreviewLC, prms.Line.OutlineWidth, prms.Line.OutlineWidthAsText, 180);
 			prms.Line.SymbolRotate = __Global.normalize_angle(prms.Line.SymbolRotate, prms.Line.SymbolRotateAsText);
 		}
 

@@ -284,7 +284,7 @@ namespace LorlaRel.RENNORIX.WinForms
             base.init();
 
             ItemText = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_MARKER ) ;
-            mvc = oParentWindow.MVC.Marker ;
+            mvc = oParentWindow.cLFMVC.Marker ;
             mvc.Callback = new DRAROVEL_ControlLegendCallbackEvent( doCallback ) ;
             initMarker() ;
             initOutline() ;
@@ -363,14 +363,14 @@ namespace LorlaRel.RENNORIX.WinForms
 
             // The timer is turned off first, so an empty preview leaves it off. It is turned back
             // on only once there is a layer to write into.
-            oParentWindow.tmrUpdate.Enabled = false ;
-            if( oParentWindow.gisPreview.IsEmpty )
+            oParentWindow.tmrUpdGIS.Enabled = false ;
+            if( oParentWindow.gisPreviewLC.IsEmpty )
                  return ;
 
-            oParentWindow.tmrUpdate.Enabled = true ;
+            oParentWindow.tmrUpdGIS.Enabled = true ;
             // This assumes the preview's first item is a layer with vector params. A non-vector
             // layer would give null here, and the next lines would throw.
-            layer = oParentWindow.gisPreview.Items[0] as DRAROVEL_Layer ;
+            layer = oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_Layer ;
             prm = layer.Params as DRAROVEL_ParamsSectionVector ;
             mvc.SectionWrite( prm ) ;
 
@@ -396,8 +396,8 @@ namespace LorlaRel.RENNORIX.WinForms
             // and 180) in the preview viewer's units.
             prm.Marker.Color = __Global.normalize_color( prm.Marker.Color, prm.Marker.ColorAsText ) ;
             prm.Marker.OutlineColor = __Global.normalize_color( prm.Marker.OutlineColor, prm.Marker.OutlineColorAsText );
-            prm.Marker.Size = __Global.normalize_size( oParentWindow.gisPreview, prm.Marker.Size, prm.Marker.SizeAsText, 480 ) ;
-            prm.Marker.OutlineWidth = __Global.normalize_size( oParentWindow.gisPreview, prm.Marker.OutlineWidth, prm.Marker.OutlineWidthAsText, 180 );
+            prm.Marker.Size = __Global.normalize_size( oParentWindow.gisPreviewLC, prm.Marker.Size, prm.Marker.SizeAsText, 480 ) ;
+            prm.Marker.OutlineWidth = __Global.normalize_size( oParentWindow.gisPreviewLC, prm.Marker.OutlineWidth, prm.Marker.OutlineWidthAsText, 180 );
             prm.Marker.SymbolRotate = __Global.normalize_angle( prm.Marker.SymbolRotate, prm.Marker.SymbolRotateAsText );
         }
 

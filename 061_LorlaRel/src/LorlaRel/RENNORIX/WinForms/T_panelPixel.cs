@@ -318,7 +318,7 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbRedBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_DEFAULT));
             // The band count comes from the layer being edited. The page assumes that layer is a
             // DRAROVEL_LayerPixel.
-            for (i = 0; i <= (oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
+            for (i = 0; i <= (oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
                 cmbRedBand.Items.Add(LorlaRel.RTL.__Global.IntToStr(i + 1));
             // The initial selection is made before the handler is attached, so building the list
             // does not fire doControlChange.
@@ -332,7 +332,7 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbGreenBand.BeginUpdate();
             cmbGreenBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_OFF));
             cmbGreenBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_DEFAULT));
-            for (i = 0; i <= (oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
+            for (i = 0; i <= (oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
                 cmbGreenBand.Items.Add(LorlaRel.RTL.__Global.IntToStr(i + 1));
             cmbGreenBand.SelectedIndex = 1;
             cmbGreenBand.EndUpdate();
@@ -344,7 +344,7 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbBlueBand.BeginUpdate();
             cmbBlueBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_OFF));
             cmbBlueBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_DEFAULT));
-            for (i = 0; i <= (oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
+            for (i = 0; i <= (oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
                 cmbBlueBand.Items.Add(LorlaRel.RTL.__Global.IntToStr(i + 1));
             cmbBlueBand.SelectedIndex = 1;
             cmbBlueBand.EndUpdate();
@@ -370,7 +370,7 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbAlphaBand.BeginUpdate();
             cmbAlphaBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_OFF));
             cmbAlphaBand.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_DEFAULT));
-            for (i = 0; i <= (oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
+            for (i = 0; i <= (oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).BandsCount - 1; i++)
                 cmbAlphaBand.Items.Add(LorlaRel.RTL.__Global.IntToStr(i + 1));
             // Alpha starts at "off", unlike the colour bands, which start at "default".
             cmbAlphaBand.SelectedIndex = 0;
@@ -383,9 +383,9 @@ namespace LorlaRel.RENNORIX.WinForms
             cmbPage.BeginUpdate();
             // Pages are listed 1-based. A layer with no pages leaves the list empty, and nothing
             // is selected.
-            for (i = 0; i <= (oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).PageCount - 1; i++)
+            for (i = 0; i <= (oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).PageCount - 1; i++)
                 cmbPage.Items.Add(LorlaRel.RTL.__Global.IntToStr(i + 1));
-            if ((oParentWindow.MVC.Layer as DRAROVEL_LayerPixel).PageCount > 0)
+            if ((oParentWindow.cLFMVC.Layer as DRAROVEL_LayerPixel).PageCount > 0)
                 cmbPage.SelectedIndex = 0;
             cmbPage.EndUpdate();
             cmbPage.SelectedIndexChanged +=
@@ -552,13 +552,13 @@ namespace LorlaRel.RENNORIX.WinForms
 
             T_panelPixel me = this;
 
-            // The base must be initialised before oParentWindow.MVC is read below.
+            // The base must be initialised before oParentWindow.cLFMVC is read below.
             base.init();
 
             me.ItemText =
                 LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_PIXEL);
 
-            mvc = oParentWindow.MVC.Pixel;
+            mvc = oParentWindow.cLFMVC.Pixel;
             // The callback is hooked before the controls exist. Nothing may trigger it until
             // initSelf has run.
             mvc.Callback =
@@ -675,20 +675,20 @@ namespace LorlaRel.RENNORIX.WinForms
 
             DRAROVEL_ParamsSectionPixel prm;
 
-            oParentWindow.tmrUpdate.Enabled = false;
+            oParentWindow.tmrUpdGIS.Enabled = false;
 
-            if (oParentWindow.gisPreview.IsEmpty)
+            if (oParentWindow.gisPreviewLC.IsEmpty)
                 return;
 
-            oParentWindow.tmrUpdate.Enabled = true;
+            oParentWindow.tmrUpdGIS.Enabled = true;
             DRAROVEL_LayerPixel ly =
-                (oParentWindow.gisPreview.Items[0] as DRAROVEL_LayerPixel);
+                (oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_LayerPixel);
             // A different page needs the layer reloaded. PreparePreview rebuilds the preview, so
             // the layer reference must be fetched again before it is used.
             if (ly.Params.Pixel.Page != mvc.ParamsPixel.Page)
             {
-                mvc.PreparePreview(oParentWindow.gisPreview);
-                ly = (oParentWindow.gisPreview.Items[0] as DRAROVEL_LayerPixel);
+                mvc.PreparePreview(oParentWindow.gisPreviewLC);
+                ly = (oParentWindow.gisPreviewLC.Items[0] as DRAROVEL_LayerPixel);
             }
             mvc.SectionWrite(ly.Params);
             prm = ly.Params;
@@ -950,11 +950,11 @@ namespace LorlaRel.RENNORIX.WinForms
 
             int oldsect;
 
-            oldsect = oParentWindow.MVC.SectionIndex;
-            oParentWindow.MVC.SectionIndex = -1;
-            oParentWindow.MVC.Pixel.SectionRead(false);
+            oldsect = oParentWindow.cLFMVC.SectionIndex;
+            oParentWindow.cLFMVC.SectionIndex = -1;
+            oParentWindow.cLFMVC.Pixel.SectionRead(false);
             Read();
-            oParentWindow.MVC.SectionIndex = oldsect;
+            oParentWindow.cLFMVC.SectionIndex = oldsect;
         } // readDefaultSection
 
         /// <summary>

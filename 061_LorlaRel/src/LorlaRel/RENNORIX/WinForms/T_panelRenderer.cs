@@ -519,7 +519,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			T_panelRenderer pnl = this;
 			base.init();
 			pnl.ItemText = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_RENDERER);
-			mvc = oParentWindow.MVC.Renderer;
+			mvc = oParentWindow.cLFMVC.Renderer;
 			// Registers doCallback as the receiver for mvc's notifications about expression and
 			// zone changes.
 			mvc.Callback = new DRAROVEL_ControlLegendCallbackEvent(this.doCallback);

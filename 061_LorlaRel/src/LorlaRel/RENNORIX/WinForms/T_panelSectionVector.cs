@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX.WinForms {
          // An empty legend gives a caption from the section resource plus a 1-based index. Section
          // index 0 shows the resource text followed by 1.
          if (RTL.__Global.IsStringEmpty( edtLegend.Text)) {
-            ItemText =RTL.__Global.Format ("%s %d",new object[]{LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION),oParentWindow.MVC.SectionIndex + 1 }); 
+            ItemText =RTL.__Global.Format ("%s %d",new object[]{LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION),oParentWindow.cLFMVC.SectionIndex + 1 }); 
          }
          else {
             ItemText =edtLegend. Text; 
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX.WinForms {
          // node is left unchanged.
          if (aNodeGroup.Level ==0 && aNodeSection.Level ==1) {
             if (RTL.__Global.IsStringEmpty( edtLegend.Text)) {
-               aNodeSection.Text =RTL.__Global.Format ("%s %d",new object[]{LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION),oParentWindow.MVC.SectionIndex + 1 }); 
+               aNodeSection.Text =RTL.__Global.Format ("%s %d",new object[]{LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION),oParentWindow.cLFMVC.SectionIndex + 1 }); 
             }
             else {
                aNodeSection.Text =edtLegend. Text; 

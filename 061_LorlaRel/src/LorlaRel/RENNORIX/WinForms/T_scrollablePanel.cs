@@ -60,11 +60,11 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgFactor = new DRAROVEL_ControlFieldFactor();
 				try
 				{
-					dlgFactor.FillFields(oParentWindow.MVC.FieldNames);
+					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Size);
 					// The result has the form field, factor and unit, built from the dialog's text
 					// boxes as they were entered.
-					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
@@ -83,7 +83,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				try
 				{
 					dlgSizes.FillUnits(false);
-					res = dlgSizes.Execute(oParentWindow.oOnHelp);
+					res = dlgSizes.Execute(oParentWindow.helpEvent);
 				}
 				finally
 				{
@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgFactor = new DRAROVEL_ControlFieldFactor();
 				try
 				{
-					dlgFactor.FillFields(oParentWindow.MVC.FieldNames);
+					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Measure);
 					// Unlike its sibling handlers, this field dialog is opened without the help
 					// handler.
@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					// The custom dialog here offers real-world measure units instead of screen
 					// size units.
 					dlgSizes.FillRealWorldUnits();
-					res = dlgSizes.Execute(oParentWindow.oOnHelp);
+					res = dlgSizes.Execute(oParentWindow.helpEvent);
 				}
 				finally
 				{
@@ -146,9 +146,9 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgFactor = new DRAROVEL_ControlFieldFactor();
 				try
 				{
-					dlgFactor.FillFields(oParentWindow.MVC.FieldNames);
+					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Angular);
-					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted)
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted)
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(
 							dlgFactor.cmbFields.Text,
@@ -170,7 +170,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					// Passing true selects angular units for the rotation value.
 					dlgSizes.FillUnits(true);
-					res = dlgSizes.Execute(oParentWindow.oOnHelp) ;
+					res = dlgSizes.Execute(oParentWindow.helpEvent) ;
 				}
 				finally
 				{
@@ -195,7 +195,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgSymbol = new DRAROVEL_ControlLegendSYM();
 				try
 				{
-					if( dlgSymbol.Execute("",oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlgSymbol.Execute("",oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						if( dlgSymbol.Symbol != null )
 						{
@@ -214,7 +214,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgBitmap = new DRAROVEL_ControlLegendBMP();
 				try
 				{
-					if( dlgBitmap.Execute("", oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlgBitmap.Execute("", oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						if( dlgBitmap.Bitmap != null )
 						{
@@ -245,7 +245,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						_extra = "";
 					}
-					if( dlgCode.Execute(_extra, oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlgCode.Execute(_extra, oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText("CODE", "" + dlgCode.Symbol, "");
 					}
@@ -261,9 +261,9 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgFactor = new DRAROVEL_ControlFieldFactor();
 				try
 				{
-					dlgFactor.FillFields(oParentWindow.MVC.FieldNames);
+					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
-					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
@@ -286,9 +286,9 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgFactor = new DRAROVEL_ControlFieldFactor();
 				try
 				{
-					dlgFactor.FillFields(oParentWindow.MVC.FieldNames);
+					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
-					if( dlgFactor.Execute(oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						// A colour taken from a field stores only the field name; the factor and
 						// unit entered in the dialog are ignored.
@@ -312,7 +312,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					// The colour dialog always opens on white; the current value of the combo box
 					// is not passed to it.
-					if( dlg.Execute(DRAROVEL_Color.White, oParentWindow.oOnHelp) == DRAROVEL_TriState.Accepted )
+					if( dlg.Execute(DRAROVEL_Color.White, oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText(
 							"ARGB",

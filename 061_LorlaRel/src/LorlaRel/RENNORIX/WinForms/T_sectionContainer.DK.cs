@@ -85,7 +85,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             // With all three present Count ends at 8, with only area it ends at 6 and the label
             // page sits at index 3, and with none it ends at 5. Look pages up with FindPanel
             // instead of a fixed index.
-            if( oParentWindow.MVC.HasMarker ) {
+            if( oParentWindow.cLFMVC.HasMarker ) {
                 pnl = new T_panelMarker(oParentWindow);
                 pnl.Left = 0;
                 pnl.Top = 0;
@@ -96,7 +96,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 lstFeatures.Add(pnl);
             }
 
-            if( oParentWindow.MVC.HasLine ) {
+            if( oParentWindow.cLFMVC.HasLine ) {
                 pnl = new T_panelLine(oParentWindow);
                 pnl.Left = 0;
                 pnl.Top = 0;
@@ -107,7 +107,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 lstFeatures.Add(pnl);
             }
 
-            if( oParentWindow.MVC.HasArea ) {
+            if( oParentWindow.cLFMVC.HasArea ) {
                 pnl = new T_panelArea(oParentWindow);
                 pnl.Left = 0;
                 pnl.Top = 0;
@@ -264,15 +264,15 @@ namespace LorlaRel.RENNORIX.WinForms {
             // The checks run in this order and each one returns, so a layer that reports more than
             // one kind gets only the first matching set of pages. When none of them is true, only
             // the general section page is built.
-            if( oParentWindow.MVC.IsVector ) {
+            if( oParentWindow.cLFMVC.IsVector ) {
                 initVector();
                 return;
             }
-            if( oParentWindow.MVC.IsGrid ) {
+            if( oParentWindow.cLFMVC.IsGrid ) {
                 initGrid();
                 return;
             }
-            if( oParentWindow.MVC.IsPixel ) {
+            if( oParentWindow.cLFMVC.IsPixel ) {
                 initPixel();
                 return;
             }
