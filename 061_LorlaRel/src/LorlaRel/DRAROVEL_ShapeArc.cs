@@ -849,7 +849,7 @@ namespace LorlaRel
                 // Below the Projection lock level, the layer unprojects the point before it is
                 // stored.
                 if (
-                __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null )
+                __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null )
                 )
                     Layer.Unproject_Ref( ref prj ) ;
                 int j = GetNumParts() - 1;
@@ -865,12 +865,12 @@ namespace LorlaRel
                     // lock is raised to Projection only for the comparison.
                     if ( GetPartSize( j ) == 2 ) {
                         DRAROVEL_Lock _old_lock;
-                        _old_lock = FLockLevel;
-                        FLockLevel = DRAROVEL_Lock.Projection;
+                        _old_lock = FLock;
+                        FLock = DRAROVEL_Lock.Projection;
                         if ( __Global.GisIsSamePoint( GetPoint( j, 0 ), GetPoint( j, 1 ) ) ) {
                             FParts.Dec(36) ;
                         }
-                        FLockLevel = _old_lock;
+                        FLock = _old_lock;
                     }
                     setPoint( j, -1, prj );
                 }
@@ -896,7 +896,7 @@ namespace LorlaRel
             try {
             DRAROVEL_Point3D prj = _ptg ;
             if (
-            __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null )
+            __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null )
             )
                 Layer.Unproject3D_Ref( ref prj ) ;
             int j = GetNumParts() - 1;
@@ -907,12 +907,12 @@ namespace LorlaRel
             else {
                 if ( GetPartSize( j ) == 2 ) {
                     DRAROVEL_Lock _old_lock;
-                    _old_lock = FLockLevel;
-                    FLockLevel = DRAROVEL_Lock.Projection;
+                    _old_lock = FLock;
+                    FLock = DRAROVEL_Lock.Projection;
                     if ( __Global.GisIsSamePoint3D( GetPoint3D( j, 0 ), GetPoint3D( j, 1 ) ) ) {
                         FParts.Dec(36) ;
                     }
-                    FLockLevel = _old_lock;
+                    FLock = _old_lock;
                 }
                 setPoint3D( j, -1, prj );
             }
@@ -995,10 +995,10 @@ namespace LorlaRel
 
                 #endregion helper vars
 
-                // Measures in the CS given by toCS. The nearest vertex is found first, or taken
+                // Measures in the CS given by projectToCS. The nearest vertex is found first, or taken
                 // from indexDist2PartCS when that is 0 or more. Only the segments touching that
-                // vertex are measured, and _proj is converted back with toGCS.
-                ptg_cs = toCS(_ptg);
+                // vertex are measured, and _proj is converted back with projectFromCS.
+                ptg_cs = projectToCS(_ptg);
 
                 i = 0;
                 dist = 1.7e+308;
@@ -1007,7 +1007,7 @@ namespace LorlaRel
                 {
                     for (int _idx2 = 0; _idx2 <= GetPartSize(_part) - 1; _idx2++)
                     {
-                        d = this.GisAdd2Distance(ptg_cs, toCS(GetPoint(_part, _idx2)));
+                        d = this.pointDistanceCS(ptg_cs, projectToCS(GetPoint(_part, _idx2)));
                         if (d < dist)
                         {
                             dist = d;
@@ -1019,7 +1019,7 @@ namespace LorlaRel
                 {
                     i = indexDist2PartCS;
                 }
-                pd2 = toCS(GetPoint(_part, i));
+                pd2 = projectToCS(GetPoint(_part, i));
 
                 if (GetPartSize(_part) == 1)
                 {
@@ -1029,8 +1029,8 @@ namespace LorlaRel
 
                 if (GetPartSize(_part) == 2)
                 {
-                    if (i == 0) { p1 = pd2; p2 = toCS(GetPoint(_part, 1)); }
-                    else { p1 = toCS(GetPoint(_part, 0)); p2 = pd2; }
+                    if (i == 0) { p1 = pd2; p2 = projectToCS(GetPoint(_part, 1)); }
+                    else { p1 = projectToCS(GetPoint(_part, 0)); p2 = pd2; }
 
                     // With identical endpoints, the distance is measured to the point rather than
                     // to a zero-length segment.
@@ -1040,8 +1040,8 @@ namespace LorlaRel
                         return this.pointDistanceCS(ptg_cs, pd2);
                     }
 
-                    d = this.GisAdd2Line(ptg_cs, p1, p2, false, out dpt);
-                    _proj = this.toGCS(dpt);
+                    d = this.lineDistanceCS(ptg_cs, p1, p2, false, out dpt);
+                    _proj = this.projectFromCS(dpt);
                     return d;
                 }
 
@@ -1051,12 +1051,12 @@ namespace LorlaRel
                 {
                     // left ending point
                     p1 = pd2;
-                    p2 = toCS(GetPoint(_part, 1));
+                    p2 = projectToCS(GetPoint(_part, 1));
                 }
                 else if (i == GetPartSize(_part) - 1)
                 {
                     // right ending point
-                    p1 = toCS(GetPoint(_part, GetPartSize(_part) - 2));
+                    p1 = projectToCS(GetPoint(_part, GetPartSize(_part) - 2));
                     p2 = pd2;
                 }
                 else
@@ -1069,18 +1069,18 @@ namespace LorlaRel
                 // the segment before the vertex wins.
                 if (first_pass)
                 {
-                    p1 = toCS(GetPoint(_part, i - 1));
-                    p2 = toCS(GetPoint(_part, i + 1));
-                    d1 = this.GisAdd2Line(ptg_cs, pd2, p2, false, out pp2);
-                    d2 = this.GisAdd2Line(ptg_cs, p1, pd2, false, out pp1);
+                    p1 = projectToCS(GetPoint(_part, i - 1));
+                    p2 = projectToCS(GetPoint(_part, i + 1));
+                    d1 = this.lineDistanceCS(ptg_cs, pd2, p2, false, out pp2);
+                    d2 = this.lineDistanceCS(ptg_cs, p1, pd2, false, out pp1);
                     if (d1 < d2) { dist = d1; dpt = pp2; }
                     else { dist = d2; dpt = pp1; }
                 }
 
                 if (!first_pass)
-                    dist = this.GisAdd2Line(ptg_cs, p1, p2, false, out dpt);
+                    dist = this.lineDistanceCS(ptg_cs, p1, p2, false, out dpt);
 
-                _proj = this.toGCS(dpt);
+                _proj = this.projectFromCS(dpt);
                 return dist;
             }
 
@@ -1095,9 +1095,9 @@ namespace LorlaRel
                 // is set to Internal so that Length and GetPointOnLine work on stored coordinates.
                 // The result is projected afterwards when the caller's lock would have projected
                 // it.
-                _old_lock = FLockLevel;
+                _old_lock = FLock;
                 try {
-                    FLockLevel = DRAROVEL_Lock.Internal;
+                    FLock = DRAROVEL_Lock.Internal;
                     res = GetPointOnLine(
                         Length() / 2,
                         0
@@ -1108,7 +1108,7 @@ namespace LorlaRel
                         Layer.Project_Ref( ref res ) ;
                 }
                 finally {
-                    FLockLevel = _old_lock;
+                    FLock = _old_lock;
                 }
                 return res;
             }
@@ -1218,10 +1218,10 @@ namespace LorlaRel
 
                 ellipsoid = geocs.Datum.Ellipsoid;
 
-                _old_lock = FLockLevel;
+                _old_lock = FLock;
                 // Without a transform the lock is raised to Projection, so vertices are read to
                 // match the Layer.CS chosen above. The lock is restored in finally.
-                if (!transform) FLockLevel = DRAROVEL_Lock.Projection;
+                if (!transform) FLock = DRAROVEL_Lock.Projection;
                 try {
                     part_count = GetNumParts() - 1;
                     for ( int i = 0; i <= part_count; i ++ ) {
@@ -1247,7 +1247,7 @@ namespace LorlaRel
                         }
                     }
                 } finally {
-                    FLockLevel = _old_lock;
+                    FLock = _old_lock;
                 }
 
                 return res;
@@ -1327,8 +1327,8 @@ namespace LorlaRel
 
                 res = 0.0;
                 
-                _old_lock = FLockLevel;
-                if ( !transform ) FLockLevel = DRAROVEL_Lock.Projection;
+                _old_lock = FLock;
+                if ( !transform ) FLock = DRAROVEL_Lock.Projection;
                 try {
                     s_pt = cs.ToWGS( GetPoint( _part, 0 ));
                     k = GetPartSize( _part ) - 1;
@@ -1346,7 +1346,7 @@ namespace LorlaRel
                         res = res + ellipsoid.Distance(e_pt, s_pt);
                     }
                 } finally {
-                    FLockLevel = _old_lock;
+                    FLock = _old_lock;
                 }
 
                 return res;
@@ -2045,7 +2045,7 @@ namespace LorlaRel
                 DRAROVEL_Point prj = _ptg ;
                 // Same unprojection rule as in AddPoint. The point replaces vertex _pos of _part.
                 if (
-                __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null )
+                __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null )
                 )
                     Layer.Unproject_Ref( ref prj ) ;
                 setPoint( _part, _pos, prj );
@@ -2070,7 +2070,7 @@ namespace LorlaRel
             try {
             DRAROVEL_Point3D prj = _ptg ;
             if (
-            __Global.GisLockLessThan( FLockLevel, DRAROVEL_Lock.Projection ) && ( Layer != null )
+            __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null )
             )
                 Layer.Unproject3D_Ref( ref prj ) ;
             setPoint3D( _part, _pos, prj );
