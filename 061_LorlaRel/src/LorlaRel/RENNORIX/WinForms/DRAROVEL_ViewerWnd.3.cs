@@ -312,7 +312,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                         // the previous rectangle is drawn again at the same spot before the new
                         // one.
                         if ( FFirstZoomPoint.X != int.MinValue ) {
-                            DrawDragRect( FFirstZoomPoint.X, FFirstZoomPoint.Y,
+                            invalidate( FFirstZoomPoint.X, FFirstZoomPoint.Y,
                                 FStartPosition.X - FFirstZoomPoint.X,
                                 FStartPosition.Y - FFirstZoomPoint.Y );
                             ChangeCursor3Helper( FStartPosition.X, FStartPosition.Y );
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                         System.Random rnd = new System.Random();
                         FRectangleColor = System.Drawing.Color.FromArgb( rnd.Next( 0x00FFFFFF ) );
 
-                        DrawDragRect( x, y,
+                        invalidate( x, y,
                             FStartPosition.X - x,
                             FStartPosition.Y - y );
                         // The point is stored after drawing so the next move can redraw this
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                             if ( FFirstZoomPoint.X != int.MinValue ) {
                                 // The previous trail is drawn again from the stored point before
                                 // the new one, as with the zoom rectangle.
-                                DrawDragTrail(
+                                invalidate_ex(
                                     FFirstZoomPoint.X,
                                     FFirstZoomPoint.Y,
                                     FStartPosition.X,
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                             rnd = new System.Random();
                             FRectangleColor = System.Drawing.Color.FromArgb( rnd.Next( 0x00FFFFFF ) );
 
-                            DrawDragTrail( x, y,
+                            invalidate_ex( x, y,
                                 FStartPosition.X,
                                 FStartPosition.Y );
                         }
@@ -753,16 +753,16 @@ namespace LorlaRel.RENNORIX.WinForms {
                 case 0x011A /*WM_GESTURENOTIFY*/:
                     {
                         if ( View3D )
-                            GestureNotify3D();
+                            GestureConfigure3D();
                         else
-                            GestureNotify();
+                            GestureConfigureDrag();
                         break;
                     }
                 case 0x0119 /*WM_GESTURE*/:
                     {
                         // A handled gesture message is consumed and does not reach the base
                         // procedure; an unhandled one does.
-                        if ( GestureHandle( ref _m ) )
+                        if ( DefWndProc( ref _m ) )
                             return;
                         break;
                     }

@@ -280,11 +280,11 @@ namespace LorlaRel.RENNORIX.WinForms {
 					h = LorlaRel.RTL.__Global.Abs(h);
 				}
 
-				Internal.IYT.YTPu(this, x, y, w, h, kTPS);
+				global::Internal.IYT.YTPu(this, x, y, w, h, FRectangleColor);
 			}
 
 			internal void invalidate_ex(int x, int y, int w, int h) {
-				Internal.IYT.NTPJ(this, x, y, w, h, kTPS);
+				global::Internal.IYT.NTPJ(this, x, y, w, h, FRectangleColor);
 			}
 
 			internal static bool prepare_paint(ref uYI _e){
