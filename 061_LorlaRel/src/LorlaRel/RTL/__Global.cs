@@ -1228,6 +1228,166 @@ namespace LorlaRel.RTL
             }
         }
 
+        [DllImport("user32.dll", EntryPoint = "SetScrollPos")]
+        private static extern int SetScrollPosW(IntPtr _wnd, int _bar, int _pos, bool _redraw);
+
+        /// <summary>Sets a scroll bar position (0 where there is no window system).</summary>
+        public static int SetScrollPos(IntPtr _wnd, int _bar, int _pos, bool _redraw)
+        {
+            try
+            {
+                return SetScrollPosW(_wnd, _bar, _pos, _redraw);
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "GetScrollPos")]
+        private static extern int GetScrollPosW(IntPtr _wnd, int _bar);
+
+        /// <summary>Position of a scroll bar (0 where there is no window system).</summary>
+        public static int GetScrollPos(IntPtr _wnd, int _bar)
+        {
+            try
+            {
+                return GetScrollPosW(_wnd, _bar);
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "SetScrollRange")]
+        private static extern bool SetScrollRangeW(IntPtr _wnd, int _bar, int _min, int _max, bool _redraw);
+
+        /// <summary>Sets the range of a scroll bar (false where there is no window system).</summary>
+        public static bool SetScrollRange(IntPtr _wnd, int _bar, int _min, int _max, bool _redraw)
+        {
+            try
+            {
+                return SetScrollRangeW(_wnd, _bar, _min, _max, _redraw);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "GetScrollRange")]
+        private static extern bool GetScrollRangeW(IntPtr _wnd, int _bar, out int _min, out int _max);
+
+        /// <summary>Range of a scroll bar (false, and the range left as it was, where there is no window system).</summary>
+        public static bool GetScrollRange(IntPtr _wnd, int _bar, ref int _min, ref int _max)
+        {
+            try
+            {
+                int min, max;
+                bool res = GetScrollRangeW(_wnd, _bar, out min, out max);
+                if (res)
+                {
+                    _min = min;
+                    _max = max;
+                }
+                return res;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "HideCaret")]
+        private static extern bool HideCaretW(IntPtr _wnd);
+
+        /// <summary>Hides the caret of a window (false where there is no window system).</summary>
+        public static bool HideCaret(IntPtr _wnd)
+        {
+            try
+            {
+                return HideCaretW(_wnd);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "RegisterTouchWindow")]
+        private static extern bool RegisterTouchWindowW(IntPtr _wnd, uint _flags);
+
+        /// <summary>Registers a window for touch messages (false where there is no window system).</summary>
+        public static bool RegisterTouchWindow(IntPtr _wnd, uint _flags)
+        {
+            try
+            {
+                return RegisterTouchWindowW(_wnd, _flags);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "UnregisterTouchWindow")]
+        private static extern bool UnregisterTouchWindowW(IntPtr _wnd);
+
+        /// <summary>Stops touch messages for a window (false where there is no window system).</summary>
+        public static bool UnregisterTouchWindow(IntPtr _wnd)
+        {
+            try
+            {
+                return UnregisterTouchWindowW(_wnd);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "GetTouchInputInfo")]
+        private static extern bool GetTouchInputInfoW(IntPtr _touchInput, int _inputs, ref TOUCHINPUT _info, int _size);
+
+        /// <summary>Reads the touch points of a WM_TOUCH message (false where there is no window system).</summary>
+        public static bool GetTouchInputInfo(IntPtr _touchInput, int _inputs, ref TOUCHINPUT _info, int _size)
+        {
+            try
+            {
+                return GetTouchInputInfoW(_touchInput, _inputs, ref _info, _size);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "CloseTouchInputHandle")]
+        private static extern bool CloseTouchInputHandleW(IntPtr _touchInput);
+
+        /// <summary>Releases the touch data of a WM_TOUCH message (false where there is no window system).</summary>
+        public static bool CloseTouchInputHandle(IntPtr _touchInput)
+        {
+            try
+            {
+                return CloseTouchInputHandleW(_touchInput);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Red part of a COLORREF (0x00BBGGRR).</summary>
+        public static byte GetRValue(uint _rgb) => (byte)(_rgb & 0xFF);
+
+        /// <summary>Green part of a COLORREF (0x00BBGGRR).</summary>
+        public static byte GetGValue(uint _rgb) => (byte)((_rgb >> 8) & 0xFF);
+
+        /// <summary>Blue part of a COLORREF (0x00BBGGRR).</summary>
+        public static byte GetBValue(uint _rgb) => (byte)((_rgb >> 16) & 0xFF);
+
         [DllImport("kernel32.dll", EntryPoint = "GetProcAddress", CharSet = CharSet.Ansi)]
         private static extern IntPtr GetProcAddressW(IntPtr _module, string _name);
 

@@ -190,11 +190,11 @@ namespace LorlaRel.RENNORIX.PVL
                     DRAROVEL_ShapeType tp;
                     // The current page picks the shape type passed to the wizard: marker gives
                     // points, line gives arcs, area gives polygons. Any other page gives Unknown.
-                    if (currentPanel is Internal.Pec)
+                    if (currentPanel is global::Internal.Pec)
                         tp = DRAROVEL_ShapeType.Point;
                     else if (currentPanel is Internal.QeM)
                         tp = DRAROVEL_ShapeType.Arc;
-                    else if (currentPanel is Internal.Ley)
+                    else if (currentPanel is global::Internal.Ley)
                         tp = DRAROVEL_ShapeType.Polygon;
                     else
                         tp = DRAROVEL_ShapeType.Unknown;
@@ -792,23 +792,23 @@ namespace LorlaRel.RENNORIX.PVL
                     layerLegendMVC.SectionIndex = parent.Index - 2;
 
                     if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_RENDERER)))
-                        currentPanel = new Internal.weF(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.weF(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_MARKER)))
-                        currentPanel = new Internal.Pec(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.Pec(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LINE)))
                         currentPanel = new Internal.QeM(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_AREA)))
-                        currentPanel = new Internal.Ley(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.Ley(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL)))
                         currentPanel = new Internal.pej(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_CHART)))
-                        currentPanel = new Internal.oeX(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.oeX(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_PIXEL)))
-                        currentPanel = new Internal.De7(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.De7(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_GRID)))
                         currentPanel = new Internal.hea(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_3D)))
-                        currentPanel = new Internal.Ueh(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.Ueh(scrollPanel.Context, this.layerLegendMVC, this);
 
                     stPrevParam = tn.Caption;
 

@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 if( cmbFonts.SelectedIndex < 0 )
                     return ;
 
-                Internal.FontListItem sItem = cmbFonts.Items[ cmbFonts.SelectedIndex ] as Internal.FontListItem ;
+                global::Internal.FontListItem sItem = cmbFonts.Items[ cmbFonts.SelectedIndex ] as global::Internal.FontListItem ;
                 // The preview uses a fixed 60-point size, with the style taken from the current
                 // checkbox state, so switching fonts keeps Bold, Italic and the other styles.
                 pnlPreview.Font = new System.Drawing.Font( sItem.Family, 60f, getCheckedFontStyle() ) ;
@@ -662,7 +662,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 // Each item wraps a FontFamily, and its ToString returns the family name. Execute
                 // relies on that name when it matches the symbol's font.
                 for( int i = 0  ; i <= ifp.Families.Length - 1; i++ )
-                    cmbFonts.Items.Add( new Internal.FontListItem( ifp.Families[i] ) ) ;
+                    cmbFonts.Items.Add( new global::Internal.FontListItem( ifp.Families[i] ) ) ;
 
                 // Sorting is turned on only when the extra collection exists. Setting Sorted sorts
                 // the installed fonts already added, and the later items are then inserted in
@@ -672,7 +672,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     cmbFonts.Sorted = true ;
 
                     for( int i = 0  ; i <= LorlaRel.RTL.__Global.FontCollection.Families.Length - 1; i++ )
-                        cmbFonts.Items.Add( new Internal.FontListItem( LorlaRel.RTL.__Global.FontCollection.Families[i] ) ) ;
+                        cmbFonts.Items.Add( new global::Internal.FontListItem( LorlaRel.RTL.__Global.FontCollection.Families[i] ) ) ;
                 }
 
                 cmbFonts.EndUpdate() ;
