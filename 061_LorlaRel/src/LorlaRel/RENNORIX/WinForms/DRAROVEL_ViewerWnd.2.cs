@@ -562,7 +562,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			if ( value == fGIS_IView.TiledPaint ) return;
 			if ( value )
 			{
-				var context = new Internal.DRAROVEL_TilerContext();
+				var context = new LorlaRel.RENNORIX.DRAROVEL_TilerContext();
 				try
 				{
 					// The tiler is built with a factor of 4 over a fresh context. The context is
