@@ -2167,6 +2167,26 @@ namespace LorlaRel.RENNORIX.GdiPlus {
           }
         }
 
+        /// <summary>
+        /// Draws the shape's chart through GisDrawChart, centred on the shape's point on surface,
+        /// which is also the origin labels keep their gap from. A chart with no size or no values
+        /// draws nothing.
+        /// </summary>
+        private void renderChartShape(
+          DRAROVEL_Shape _shp
+        ) {
+          if (_shp is null) return ;
+          DRAROVEL_ParamsChart prm = _shp.Params.Chart ;
+          if ((prm.Size == 0) || LorlaRel.RTL.__Global.IsStringEmpty(prm.Values)) return ;
+
+          DRAROVEL_Point pt = _shp.PointOnShape() ;
+          Point center = new Point(
+            (int)LorlaRel.RTL.__Global.RoundS((pt.X + FExtentX) * FZoom),
+            (int)LorlaRel.RTL.__Global.RoundS((-pt.Y + FExtentY) * FZoom)) ;
+          LorlaRel.RENNORIX.__Global.GisDrawChart(this, center, TwipsToPixels(prm.Size),
+                                                  prm.Style, prm.ValuesInternal, prm.ColorsInternal) ;
+        }
+
         /// <inheritdoc/>
         public override void RenderChart(
           object _shp
@@ -3603,6 +3623,183 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             LorlaRel.RTL.__Global.FreeObject(ref obj) ;
           }
           return new Rectangle() ;
+        }
+
+        /// <summary>
+        /// Tries one label position: the measured box ctx.rct is placed beside the origin (the gap
+        /// apart) at _pos, a layer label-position handler may move or resize it, and with the
+        /// allocator on its footprint (rotated when the label is) is reserved in the viewer's label
+        /// register in map units. Only a reserved, or not allocated, label is drawn: background,
+        /// outline and text. Returns false when the position is taken.
+        /// </summary>
+        private bool renderLabelAtPosition(
+          ref LabelContext        _ctx,
+          DRAROVEL_LabelPosition  _pos
+        ) {
+          int origin_x, origin_y ;
+          // A rotated canvas is already translated to the anchor, so shifts are computed from
+          // 0,0. Otherwise they are computed from the anchor itself.
+          if (_ctx.angle == 0) {
+            origin_x = _ctx.pt_origin_x ;
+            origin_y = _ctx.pt_origin_y ;
+          }
+          else {
+            origin_x = 0 ;
+            origin_y = 0 ;
+          }
+          Rectangle rct = _ctx.rct ;
+          int shift_x = 0 ;
+          int shift_y = 0 ;
+          switch (_pos) {
+            case DRAROVEL_LabelPosition.UpLeft :
+              shift_x = origin_x - rct.Right - _ctx.gap ;
+              shift_y = origin_y - rct.Bottom - _ctx.gap ;
+              break ;
+            case DRAROVEL_LabelPosition.UpCenter :
+              shift_x = origin_x - rct.Right / 2 ;
+              shift_y = origin_y - rct.Bottom - _ctx.gap ;
+              break ;
+            case DRAROVEL_LabelPosition.UpRight :
+              shift_x = origin_x + _ctx.gap ;
+              shift_y = origin_y - rct.Bottom - _ctx.gap ;
+              break ;
+            case DRAROVEL_LabelPosition.MiddleLeft :
+              shift_x = origin_x - rct.Right - _ctx.gap ;
+              shift_y = origin_y - rct.Bottom / 2 ;
+              break ;
+            case DRAROVEL_LabelPosition.MiddleCenter :
+              shift_x = origin_x - rct.Right / 2 ;
+              shift_y = origin_y - rct.Bottom / 2 ;
+              break ;
+            case DRAROVEL_LabelPosition.MiddleRight :
+              shift_x = origin_x + _ctx.gap ;
+              shift_y = origin_y - rct.Bottom / 2 ;
+              break ;
+            case DRAROVEL_LabelPosition.DownLeft :
+              shift_x = origin_x - rct.Right - _ctx.gap ;
+              shift_y = origin_y + _ctx.gap ;
+              break ;
+            case DRAROVEL_LabelPosition.DownCenter :
+              shift_x = origin_x - rct.Right / 2 ;
+              shift_y = origin_y + _ctx.gap ;
+              break ;
+            case DRAROVEL_LabelPosition.DownRight :
+              shift_x = origin_x + _ctx.gap ;
+              shift_y = origin_y + _ctx.gap ;
+              break ;
+          }
+
+          // A layer handler may move the label or resize its box; the values are read back in
+          // finally, so they apply even if the handler throws.
+          if (_ctx._shp.Layer.FOnLabelPos is not null) {
+            var args = new DRAROVEL_ShapePosEventArgs(_ctx._shp, _pos,
+                             new Point(shift_x, shift_y),
+                             new Rectangle(rct.Left, rct.Top, rct.Right - rct.Left, rct.Bottom - rct.Top)) ;
+            try {
+              _ctx._shp.Layer.FOnLabelPos(this, args) ;
+            } finally {
+              shift_x = args.Point.X ;
+              shift_y = args.Point.Y ;
+              rct = args.Rect ;
+              object obj = args ;
+              LorlaRel.RTL.__Global.FreeObject(ref obj) ;
+            }
+          }
+
+          int left   = rct.Left + shift_x ;
+          int top    = rct.Top + shift_y ;
+          int right  = rct.Right + shift_x ;
+          int bottom = rct.Bottom + shift_y ;
+
+          // The footprint in map units: for rotated labels the four corners are rotated about the
+          // anchor first, so the register checks the real rotated area.
+          DRAROVEL_Point pt_a, pt_b, pt_c, pt_d ;
+          if (_ctx.angle != 0) {
+            pt_a = labelCorner(ref _ctx, left  - origin_x, top    - origin_y) ;
+            pt_b = labelCorner(ref _ctx, left  - origin_x, bottom - origin_y) ;
+            pt_c = labelCorner(ref _ctx, right - origin_x, top    - origin_y) ;
+            pt_d = labelCorner(ref _ctx, right - origin_x, bottom - origin_y) ;
+          }
+          else {
+            // The screen bottom becomes the map minimum y because the axis is flipped.
+            double min_x = left / FZoom - FExtentX ;
+            double max_x = right / FZoom - FExtentX ;
+            double min_y = -bottom / FZoom + FExtentY ;
+            double max_y = -top / FZoom + FExtentY ;
+            pt_a = LorlaRel.RENNORIX.__Global.GisPoint(min_x, min_y) ;
+            pt_b = LorlaRel.RENNORIX.__Global.GisPoint(min_x, max_y) ;
+            pt_c = LorlaRel.RENNORIX.__Global.GisPoint(max_x, min_y) ;
+            pt_d = LorlaRel.RENNORIX.__Global.GisPoint(max_x, max_y) ;
+          }
+
+          if (_ctx.params_label.Allocator) {
+            // In tiled mode the duplicate check applies only to labels not yet registered for
+            // this shape, so a label split across tiles is not rejected.
+            if (FTiled && !Viewer.LabelsReg.IsAny(layerHash(ref _ctx), _ctx._shp.Uid)) {
+              if (!_ctx.params_label.Duplicates && Viewer.LabelsReg.IsDuplicated(_ctx.txt))
+                return false ;
+            }
+            // The 1.5 / FZoom margin is about 1.5 pixels in map units.
+            if (!Viewer.LabelsReg.AllocateEx(pt_a, pt_b, pt_c, pt_d,
+                                             layerHash(ref _ctx), _ctx._shp.Uid, 1.5 / FZoom))
+              return false ;
+          }
+
+          if (!_ctx._shp.Params.Labels.Duplicates)
+            Viewer.LabelsReg.AddDuplicated(_ctx.txt) ;
+
+          // The background box is padded by half the outline width plus em margins, two em
+          // horizontally and one vertically, on every side.
+          int padding = TwipsToPixels(_ctx.params_label.OutlineWidth) / 2 ;
+          int em_x = CanvasTextEm(2) ;
+          int em_y = CanvasTextEm(1) ;
+          bool fill = _ctx.params_label.Pattern != DRAROVEL_BrushStyle.Clear ;
+          bool frame = (_ctx.params_label.OutlineStyle != DRAROVEL_PenStyle.Clear) &&
+                       (_ctx.params_label.OutlineWidth != 0) ;
+          if (fill || frame) {
+            bool brushused = canvas.m_brushused ;
+            bool penused = canvas.m_penused ;
+            try {
+              if (fill)
+                fillBrush(canvas, _ctx.params_label.Color, _ctx.params_label.Bitmap,
+                          _ctx.params_label.Pattern) ;
+              if (frame)
+                fillPen(canvas, _ctx.params_label.OutlineColor, _ctx.params_label.OutlineStyle,
+                        _ctx.params_label.OutlineBitmap, _ctx.params_label.OutlinePattern,
+                        DRAROVEL_LineCap.Round, DRAROVEL_LineJoin.Round,
+                        TwipsToPixels(_ctx.params_label.OutlineWidth)) ;
+              canvas.m_brushused = fill ;
+              canvas.m_penused = frame ;
+              drawRect(left - padding - em_x, top - padding - em_y,
+                       right + padding + em_x, bottom + padding + em_y) ;
+            } finally {
+              canvas.m_brushused = brushused ;
+              canvas.m_penused = penused ;
+            }
+          }
+
+          // An outlined (haloed) text is used only when there is no background and the label
+          // colour differs from the font colour.
+          bool outline = (_ctx.params_label.Pattern == DRAROVEL_BrushStyle.Clear) &&
+                         DRAROVEL_Bitmap.IsNilOrEmpty(_ctx.params_label.Bitmap) &&
+                         (_ctx.params_label.Color.ARGB != _ctx.params_label.FontColor.ARGB) ;
+          drawHtmlLabel(ref _ctx, _ctx.txt, LorlaRel.RTL.__Global.Rect(left, top, right, bottom),
+                        outline, _ctx.label_alignment, 0, LorlaRel.RTL.__Global.Point(0, 0)) ;
+          return true ;
+        }
+
+        /// <summary>
+        /// Map point of a label corner given relative to the anchor: rotated by the label angle
+        /// (ctx.ssin, ctx.scos), moved back by the anchor and converted from screen to map units.
+        /// </summary>
+        private DRAROVEL_Point labelCorner(
+          ref LabelContext _ctx,
+          double           _rx,
+          double           _ry
+        ) {
+          double x = _rx * _ctx.scos - _ry * _ctx.ssin + _ctx.pt_origin_x ;
+          double y = _rx * _ctx.ssin + _ry * _ctx.scos + _ctx.pt_origin_y ;
+          return LorlaRel.RENNORIX.__Global.GisPoint(x / FZoom - FExtentX, -y / FZoom + FExtentY) ;
         }
 
         /// <summary>
