@@ -743,7 +743,7 @@ namespace LorlaRel.RENNORIX.PVL
         internal void updateIntervalControls()
         {
             string s;
-            double v;
+            double v = 0;
             s = cmbMethod[cmbMethod.ItemIndex];
             if (s != LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SD &&
                 s != LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SDC) {
@@ -764,7 +764,7 @@ namespace LorlaRel.RENNORIX.PVL
             }
             else if (s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SD ||
                 s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SDC) {
-                if (LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, out v)) {
+                if (LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, ref v)) {
                     // 2.5 is stored as 250. Precision beyond two decimals is lost.
                     cmbInterval.Tag = (IntPtr)LorlaRel.RTL.__Global.RoundS(v * 100);
                 }
@@ -962,7 +962,7 @@ namespace LorlaRel.RENNORIX.PVL
         {
             int cnt;
             string s;
-            double m;
+            double m = 0;
             cnt = a;
             if (rdbAdvanced.Checked) {
                 s = cmbMethod[cmbMethod.ItemIndex];
@@ -974,7 +974,7 @@ namespace LorlaRel.RENNORIX.PVL
                     cnt = 4;
                 }
                 else if (s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_DI
-                		&& LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, out m)) {
+                		&& LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, ref m)) {
                     // For example, heights from 100 to 600 with an interval of 120 give ceil(500 /
                     // 120) = 5 colours.
                     cnt = LorlaRel.RTL.__Global.CeilS((layer.MaxHeight - layer.MinHeight) / m);

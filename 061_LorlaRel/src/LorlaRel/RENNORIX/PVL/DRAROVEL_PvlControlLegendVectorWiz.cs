@@ -1935,8 +1935,8 @@ namespace LorlaRel.RENNORIX.PVL {
       else if( ( s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SD ) ||
                ( s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SDC ) )
       {
-        Double val ;
-        if( LorlaRel.RTL.__Global.TryStrToFloat( cmbInterval.Text, out val ) )
+        Double val = 0 ;
+        if( LorlaRel.RTL.__Global.TryStrToFloat( cmbInterval.Text, ref val ) )
           cmbInterval.Tag = (IntPtr)LorlaRel.RTL.__Global.RoundS( val * 100 ) ;
 
         if( cmbInterval.ItemsCount == 0 ) {

@@ -1280,7 +1280,7 @@ namespace Internal
 			string str;
 			Int32 exppos, comapos;
 			string sign, exponent;
-			Int32 expval;
+			Int32 expval = 0;
 			string[] @parts;
 			// The trimmed text is written back to the control, so leading and trailing spaces are
 			// removed from the box as a side effect of validating.
@@ -1316,7 +1316,7 @@ namespace Internal
 					sign = parts[0];
 					exponent = parts[1];
 
-					if (!LorlaRel.RTL.__Global.TryStrToInt(exponent, out expval)) {
+					if (!LorlaRel.RTL.__Global.TryStrToInt(exponent, ref expval)) {
 						// An exponent that TryStrToInt cannot read leaves result as true. The
 						// decimal count check is skipped and evaluation ends here.
 						return result;

@@ -65,9 +65,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 		/// </summary>
 		internal bool checkValue( string _valuestr, int _max, out int _ok )
 		{
-			int val;
+			int val = 0;
 			_ok = 0;
-			if( ! LorlaRel.RTL.__Global.TryStrToInt( _valuestr, out val ) )
+			if( ! LorlaRel.RTL.__Global.TryStrToInt( _valuestr, ref val ) )
 				return false;
 			if( ( val < 0 ) || ( val > _max ) )
 				return false;

@@ -33,13 +33,13 @@ namespace LorlaRel.RENNORIX.WinForms
                     // Stock values go to the top group. Any other non-empty value becomes a 'B'
                     // item in the Lru group.
                     if( stype == "STOCK" )
-                        return comboBoxHelper.PrepareItem( false, 's', 
+                        return DRAROVEL_ComboBoxHelper.PrepareItem( false, 's', 
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            e.Value, e.Value
                                                          );                                   
                     else {
                         if( !String.IsNullOrEmpty( e.Value ) )
-                            return comboBoxHelper.PrepareItem( false, 'B',
+                            return DRAROVEL_ComboBoxHelper.PrepareItem( false, 'B',
                                                                DRAROVEL_ComboBoxHelperPosition.Lru,
                                                                e.Value, e.Value
                                                              );
@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     // Any non-empty host result is accepted as a 'B' item without checking its
                     // type. An empty result gives "".
                     if( !String.IsNullOrEmpty( _value ) ) {
-                        result = comboBoxHelper.PrepareItem( false, 'B',
+                        result = DRAROVEL_ComboBoxHelper.PrepareItem( false, 'B',
                                                              DRAROVEL_ComboBoxHelperPosition.Lru,
                                                              _value, _value
                                                            ) ;
@@ -228,63 +228,63 @@ namespace LorlaRel.RENNORIX.WinForms
             comboBoxHelper.BeginFill( ) ;
             try {
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "SOLID", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "SOLID", "" )
                                                               )
                                   );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "TRANSPARENT", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "TRANSPARENT", "" )
                                                               )
                                  );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "HORIZONTAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "HORIZONTAL", "" )
                                                               )
                                  );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "VERTICAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "VERTICAL", "" )
                                                               )
                                  );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "FDIAGONAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "FDIAGONAL", "" )
                                                               )
                                  );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "BDIAGONAL", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "BDIAGONAL", "" )
                                                               )
                                 );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "CROSS", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "CROSS", "" )
                                                               )
                                 );
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( false, 's',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                                 DRAROVEL_ComboBoxHelperPosition.Top,
                                                                 "DIAGCROSS", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "DIAGCROSS", "" )
                                                               )
                                  );
                 // The texture entry is always offered. The symbol entry depends on _hasSymbol.
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( true, 'C',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( true, 'C',
                                                                 DRAROVEL_ComboBoxHelperPosition.Bottom,
                                                                 LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BITMAP ) + "...", "TEXTURE"
                                                               )
                                  );
                 if( _hasSymbol ) {
                 comboBoxHelper.SetItem(
-                                    comboBoxHelper.PrepareItem( true, 'C',
+                                    DRAROVEL_ComboBoxHelper.PrepareItem( true, 'C',
                                                                 DRAROVEL_ComboBoxHelperPosition.Bottom,
                                                                 LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SYMBOL ) + "...", "SYMBOL"
                                                               )

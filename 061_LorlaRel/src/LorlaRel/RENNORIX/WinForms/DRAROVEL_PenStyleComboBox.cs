@@ -34,20 +34,20 @@ namespace LorlaRel.RENNORIX.WinForms
                     // Stock values stay in the top group. Field and other non-empty values go to
                     // the Lru group as 'f' or 'S' items.
                     if( stype == "STOCK" ) {
-                        return comboBoxHelper.PrepareItem( false, 's',
+                        return DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            e.Value, e.Value
                                                          );
                     }    else
                     if( stype == "FIELD" ) {
-                        return comboBoxHelper.PrepareItem( false, 'f',
+                        return DRAROVEL_ComboBoxHelper.PrepareItem( false, 'f',
                                                            DRAROVEL_ComboBoxHelperPosition.Lru,
                                                            e.Value, e.Value
                                                          ) ;
                     } else {
                         // An empty value yields an empty string instead of an item.
                         if( !String.IsNullOrEmpty( e.Value ) )
-                            return comboBoxHelper.PrepareItem( false, 'S',
+                            return DRAROVEL_ComboBoxHelper.PrepareItem( false, 'S',
                                                                DRAROVEL_ComboBoxHelperPosition.Lru,
                                                                e.Value, e.Value
                                                              )  ;
@@ -77,13 +77,13 @@ namespace LorlaRel.RENNORIX.WinForms
                     if( stype == "SYMBOL" ||
                         stype == "CODE"
                       ) {
-                        result = comboBoxHelper.PrepareItem( false, 'S',
+                        result = DRAROVEL_ComboBoxHelper.PrepareItem( false, 'S',
                                                              DRAROVEL_ComboBoxHelperPosition.Lru,
                                                              _value, _value
                                                            ) ;
                     } else
                     if( stype == "FIELD" ) {
-                        result = comboBoxHelper.PrepareItem( false, 'f',
+                        result = DRAROVEL_ComboBoxHelper.PrepareItem( false, 'f',
                                                              DRAROVEL_ComboBoxHelperPosition.Lru,
                                                              _value, _value
                                                            ) ;
@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX.WinForms
             comboBoxHelper.BeginFill( );
             try {
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( false, 's',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            "SOLID", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "SOLID", "" )
 
@@ -277,34 +277,34 @@ namespace LorlaRel.RENNORIX.WinForms
                              ) ;
 
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( false, 's',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            "DASH", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "DASH", "" )
                                                          )
                              ) ;
 
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( false, 's',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            "DOT", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "DOT", "" )
                                                          )
                              ) ;
 
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( false, 's',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            "DASHDOT", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "DASHDOT", "" )
                                                          )
                              ) ;
 
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( false, 's',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            "DASHDOTDOT", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "DASHDOTDOT", "" )
                                                          )
                              ) ;
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( false, 's',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( false, 's',
                                                            DRAROVEL_ComboBoxHelperPosition.Top,
                                                            "CLEAR", LorlaRel.RENNORIX.__Global.ConstructParamAsText( "STOCK", "CLEAR", "" )
                                                         )
@@ -313,7 +313,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 // added.
                 if( _hasSymbol ) {
                             comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( true, 'C',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( true, 'C',
                                                            DRAROVEL_ComboBoxHelperPosition.Bottom,
                                                            "Editor...", "CODE"
                                                         )
@@ -321,14 +321,14 @@ namespace LorlaRel.RENNORIX.WinForms
                 }
                 if( _hasSymbol ) {
                     comboBoxHelper.SetItem(
-                                   comboBoxHelper.PrepareItem( true, 'C',
+                                   DRAROVEL_ComboBoxHelper.PrepareItem( true, 'C',
                                                                DRAROVEL_ComboBoxHelperPosition.Bottom,
                                                                LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SYMBOL ) + "...", "SYMBOL"
                                                              )
                                  ) ;
                 }
                 comboBoxHelper.SetItem(
-                               comboBoxHelper.PrepareItem( true, 'C',
+                               DRAROVEL_ComboBoxHelper.PrepareItem( true, 'C',
                                                            DRAROVEL_ComboBoxHelperPosition.Bottom,
                                                            LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_BYFIELD + "...", "FIELD"
                                                          )
