@@ -12,8 +12,8 @@ namespace Internal {
       internal TDictionary<DRAROVEL_SingleVector, int> vertexMap;
       internal MeshFace[] faces;
       internal int faceCount;
-      internal ypg[] vertices;
-      internal ypg[] corners;
+      internal T_FaceVertex[] vertices;
+      internal T_FaceVertex[] corners;
       internal int cornerCount;
       internal int vertexCount;
       protected internal override void doDestroy() {
@@ -64,13 +64,13 @@ namespace Internal {
       public void AddCorner(DRAROVEL_SingleVector _position, DRAROVEL_SingleVector _normal) {
          if (!vertexMap.ContainsKey(_position)) {
             vertexMap.Add(_position, vertexCount + 1);
-            vertices[vertexCount].TpXJ = _position;
-            vertices[vertexCount].upXd = _normal;
+            vertices[vertexCount].P = _position;
+            vertices[vertexCount].N = _normal;
             vertexCount++;
          }
 
-         corners[cornerCount].TpXJ = _position;
-         corners[cornerCount].upXd = _normal;
+         corners[cornerCount].P = _position;
+         corners[cornerCount].N = _normal;
          cornerCount++;
       }
 
@@ -103,7 +103,7 @@ namespace Internal {
             // takes the normal of its first corner.
             int tmp_ForLimit_3 = (cornerCount - (3));
             for (var i = (0); i <= tmp_ForLimit_3; i += 3)
-               _self.AddFace(corners[i].TpXJ, corners[i + 1].TpXJ, corners[i + 2].TpXJ, corners[i].upXd);
+               _self.AddFace(corners[i].P, corners[i + 1].P, corners[i + 2].P, corners[i].N);
          }
       }
    }

@@ -88,7 +88,7 @@ namespace  LorlaRel.RENNORIX
 		internal long dataPosition;
 
 		internal struct lKy {
-			public Internal.WKo dec_state;
+			public global::Internal.WKo dec_state;
 			public LorlaRel.RENNORIX.DRAROVEL_LayerGIF nh;
 			public Byte[] data;
 			public Byte[] decode_dat;
@@ -103,9 +103,9 @@ namespace  LorlaRel.RENNORIX
 		protected internal override  void setUp ( )
 		{
 			DRAROVEL_LayerGIF _gis = this ;
-			Internal.vK5 _header = new Internal.vK5();
-			Internal.GifScreenDescriptor _screen = new Internal.GifScreenDescriptor();
-			Internal.GifImageDescriptor _image = new Internal.GifImageDescriptor();
+			global::Internal.vK5 _header = new global::Internal.vK5();
+			global::Internal.GifScreenDescriptor _screen = new global::Internal.GifScreenDescriptor();
+			global::Internal.GifImageDescriptor _image = new global::Internal.GifImageDescriptor();
 			int _size ;
 			byte _r = (byte)0 ;
 			byte _g = (byte)0 ;
@@ -115,7 +115,7 @@ namespace  LorlaRel.RENNORIX
 			String _doc ;
 			String _ver ;
 			int    _i ;
-			Internal.GifGraphicControl _gce = new Internal.GifGraphicControl();
+			global::Internal.GifGraphicControl _gce = new global::Internal.GifGraphicControl();
 
 			try {
 				if( _gis.Stream != null ) {

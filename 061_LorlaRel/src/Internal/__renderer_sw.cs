@@ -12,7 +12,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
     internal class T_Pen
         : DRAROVEL_ObjectDisposable
     {
-        private fUD FPen = null ;
+        private LorlaRel.RENNORIX.SharpDX.T_dxPen FPen = null ;
         private LorlaRel.RENNORIX.DRAROVEL_Color FColor = LorlaRel.RENNORIX.DRAROVEL_Color.Black ;
         private int FWidth = 1 ;
         private LorlaRel.RENNORIX.DRAROVEL_PenStyle FStyle = LorlaRel.RENNORIX.DRAROVEL_PenStyle.Solid ;
@@ -109,7 +109,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
             ) {
                     Object obj = FPen ;
                     LorlaRel.RTL.__Global.FreeObject( ref obj );
-                    FPen = (fUD)obj;
+                    FPen = (LorlaRel.RENNORIX.SharpDX.T_dxPen)obj;
                 base.doDestroy() ;
             }
         #endregion
@@ -133,11 +133,11 @@ using LorlaRel.RENNORIX.SkiaSharp ;
         /// Returns the cached stroke, rebuilding it on first use or after a change. Returns null
         /// when style is Clear or width is 0, so callers must skip stroking on null.
         /// </summary>
-        public fUD GetPen(
+        public LorlaRel.RENNORIX.SharpDX.T_dxPen GetPen(
           LorlaRel.RENNORIX.SharpDX.T_CanvasEncapsulation _canvas,
-          aUm _context
+          LorlaRel.RENNORIX.SharpDX.T_dxBrushCache _context
         ) {
-            fUD result ;
+            LorlaRel.RENNORIX.SharpDX.T_dxPen result ;
                     Object obj;
             if ( FPen == null ? true : FChanged) {
                          // The old stroke is held in result and freed only after the replacement
@@ -147,7 +147,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                || ( FWidth == 0 ) )
                           FPen = null;
               else
-                          FPen = new fUD(
+                          FPen = new LorlaRel.RENNORIX.SharpDX.T_dxPen(
                             _canvas.Target,
                             _context,
                             FColor,
@@ -162,7 +162,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
 
                          obj = result;
                          LorlaRel.RTL.__Global.FreeObject( ref obj );
-                         result = (fUD)obj;
+                         result = (LorlaRel.RENNORIX.SharpDX.T_dxPen)obj;
             }
 
             // Pattern or bitmap strokes get the origin translation on every call, since Origin can
@@ -273,21 +273,21 @@ using LorlaRel.RENNORIX.SkiaSharp ;
     /// </summary>
     internal static class T_SkiaUtils {
         public static
-          SkiaSharp.SKColor ToSKColor(
+          global::SkiaSharp.SKColor ToSKColor(
               LorlaRel.RENNORIX.DRAROVEL_Color _color
           ) {
                     // Channels map one to one; SKColor takes alpha last.
-                    SkiaSharp.SKColor result = new SkiaSharp.SKColor( _color.R, _color.G, _color.B, _color.A );
+                    global::SkiaSharp.SKColor result = new global::SkiaSharp.SKColor( _color.R, _color.G, _color.B, _color.A );
                     return result;
         }
 
         public static
           void ClearBitmap(
-              SkiaSharp.SKBitmap _bitmap
+              global::SkiaSharp.SKBitmap _bitmap
           ) {
-                    using ( SkiaSharp.SKCanvas canvas = new SkiaSharp.SKCanvas( _bitmap ) ) {
+                    using ( global::SkiaSharp.SKCanvas canvas = new global::SkiaSharp.SKCanvas( _bitmap ) ) {
                               // Empty clears to fully transparent, not to black.
-                              canvas.Clear( SkiaSharp.SKColors.Empty ) ;
+                              canvas.Clear( global::SkiaSharp.SKColors.Empty ) ;
                     }
         }
 
@@ -297,17 +297,17 @@ using LorlaRel.RENNORIX.SkiaSharp ;
         /// </summary>
         public static
           void ResetPath(
-              ref SkiaSharp.SKPath _path
+              ref global::SkiaSharp.SKPath _path
           ) {
                     Object obj = _path;
                     LorlaRel.RTL.__Global.FreeObject( ref obj );
-                    _path = (SkiaSharp.SKPath)obj;
-                             _path = new SkiaSharp.SKPath();
+                    _path = (global::SkiaSharp.SKPath)obj;
+                             _path = new global::SkiaSharp.SKPath();
         }
 
         public static
           System.Drawing.Bitmap ToGdiBitmap(
-              SkiaSharp.SKBitmap _bitmap
+              global::SkiaSharp.SKBitmap _bitmap
           ) {
                     // The target is always 32-bit ARGB so its pixel layout matches a
                     // 4-byte-per-pixel source.
@@ -319,7 +319,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
 
         public static
           void CopyToGdiBitmap(
-              SkiaSharp.SKBitmap _source,
+              global::SkiaSharp.SKBitmap _source,
               System.Drawing.Bitmap _target
           ) {
                     System.Drawing.Imaging.BitmapData data = _target.LockBits( new System.Drawing.Rectangle( 0, 0, _target.Width, _target.Height ), System.Drawing.Imaging.ImageLockMode.WriteOnly, _target.PixelFormat );
@@ -330,17 +330,17 @@ using LorlaRel.RENNORIX.SkiaSharp ;
         }
 
         public static
-          SkiaSharp.SKBitmap FromGdiBitmap(
+          global::SkiaSharp.SKBitmap FromGdiBitmap(
               System.Drawing.Bitmap _bitmap
           ) {
-                    SkiaSharp.SKBitmap result;
+                    global::SkiaSharp.SKBitmap result;
                     System.Drawing.Imaging.BitmapData data;
                     IntPtr pixels;
                     System.IntPtr picturePtr;
                     byte[] bmpBytes = null;
                     // Created as unpremultiplied BGRA, matching the byte order of GDI+ 32-bit
                     // ARGB.
-                    result = new SkiaSharp.SKBitmap( _bitmap.Width, _bitmap.Height, SkiaSharp.SKColorType.Bgra8888, SkiaSharp.SKAlphaType.Unpremul );
+                    result = new global::SkiaSharp.SKBitmap( _bitmap.Width, _bitmap.Height, global::SkiaSharp.SKColorType.Bgra8888, global::SkiaSharp.SKAlphaType.Unpremul );
                     // Locked in the bitmap's own pixel format; the byte copy assumes it holds 4
                     // bytes per pixel with no row padding, or the image comes out scrambled.
                     data = _bitmap.LockBits( new System.Drawing.Rectangle( 0, 0, _bitmap.Width, _bitmap.Height ), System.Drawing.Imaging.ImageLockMode.ReadOnly, _bitmap.PixelFormat );
@@ -373,7 +373,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
     internal class T_Brush
         : DRAROVEL_ObjectDisposable
     {
-        public SkiaSharp.SKPaint SkPaint = null ;
+        public global::SkiaSharp.SKPaint SkPaint = null ;
         private LorlaRel.RENNORIX.DRAROVEL_BrushStyle FStyle = LorlaRel.RENNORIX.DRAROVEL_BrushStyle.Solid ;
         private LorlaRel.RENNORIX.DRAROVEL_Bitmap FBitmap = null ;
         private System.Drawing.Point FOrigin = new System.Drawing.Point( 0 , 0 ) ;
@@ -421,23 +421,23 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                     // Both the paint and any converted pattern bitmap are released.
                     Object obj = SkPaint;
                     LorlaRel.RTL.__Global.FreeObject( ref obj );
-                    SkPaint = (SkiaSharp.SKPaint)obj;
+                    SkPaint = (global::SkiaSharp.SKPaint)obj;
                              obj = SkPattern;
                              LorlaRel.RTL.__Global.FreeObject( ref obj );
-                             SkPattern = (SkiaSharp.SKBitmap)obj;
+                             SkPattern = (global::SkiaSharp.SKBitmap)obj;
                 base.doDestroy() ;
             }
         #endregion
 
-        public SkiaSharp.SKBitmap SkPattern = null ;
+        public global::SkiaSharp.SKBitmap SkPattern = null ;
         public T_Brush(
         ) : base() {
                          // Starts as an antialiased opaque white fill, matching the white default
                          // colour.
-                         SkPaint = new SkiaSharp.SKPaint() ;
+                         SkPaint = new global::SkiaSharp.SKPaint() ;
                          SkPaint.IsAntialias = true ;
-                         SkPaint.Style = SkiaSharp.SKPaintStyle.Fill ;
-                         SkPaint.Color = new SkiaSharp.SKColor( (byte)255 , (byte)255 , (byte)255 );
+                         SkPaint.Style = global::SkiaSharp.SKPaintStyle.Fill ;
+                         SkPaint.Color = new global::SkiaSharp.SKColor( (byte)255 , (byte)255 , (byte)255 );
                          FColor = LorlaRel.RENNORIX.DRAROVEL_Color.White ;
                          FStyle = LorlaRel.RENNORIX.DRAROVEL_BrushStyle.Solid ;
                          FBitmap = null  ;
@@ -460,7 +460,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
             internal static void doBitmap(
               ref T_BrushState _state
             ) {
-              SkiaSharp.SKCanvas _canvas  = _state._canvas.Canvas ;
+              global::SkiaSharp.SKCanvas _canvas  = _state._canvas.Canvas ;
               _state._canvas.skipFill = false ;
               _state._canvas.isBitmapFill = false;
               _state._brush.SkPaint.PathEffect = null;
@@ -477,9 +477,9 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                     _state._brush.SkPattern = null;
                  }
                  _state._brush.SkPattern = T_SkiaUtils.FromGdiBitmap( _state._brush.FBitmap.NativeBitmap  as System.Drawing.Bitmap) ;
-                 _state._brush.SkPaint.Shader = _state._brush.SkPattern.ToShader( SkiaSharp.SKShaderTileMode.Repeat, SkiaSharp.SKShaderTileMode.Repeat) ;
+                 _state._brush.SkPaint.Shader = _state._brush.SkPattern.ToShader( global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat) ;
                  // White paint colour lets the shader pixels show unchanged.
-                 _state._brush.SkPaint.Color = SkiaSharp.SKColors.White ;
+                 _state._brush.SkPaint.Color = global::SkiaSharp.SKColors.White ;
                  _state._canvas.isBitmapFill = true;
               }
               else
@@ -487,9 +487,9 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                  _state._canvas.skipFill = true;
               else
               if (_state._brush.FStyle != LorlaRel.RENNORIX.DRAROVEL_BrushStyle.Solid) {
-                 SkiaSharp.SKBitmap _pattern = _state._rnd.nWTk( _state._brush.FStyle, _state._brush.FColor );
-                 _state._brush.SkPaint.Shader = _pattern.ToShader( SkiaSharp.SKShaderTileMode.Repeat, SkiaSharp.SKShaderTileMode.Repeat) ;
-                 _state._brush.SkPaint.Color = SkiaSharp.SKColors.White ;
+                 global::SkiaSharp.SKBitmap _pattern = _state._rnd.nWTk( _state._brush.FStyle, _state._brush.FColor );
+                 _state._brush.SkPaint.Shader = _pattern.ToShader( global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat) ;
+                 _state._brush.SkPaint.Color = global::SkiaSharp.SKColors.White ;
                  _state._canvas.isBitmapFill = true;
               }
             }
@@ -512,7 +512,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
               if ( FChanged )
                 doBitmap( ref db );
              if (db._canvas.isBitmapFill)
-               SkPaint.ImageFilter = SkiaSharp.SKImageFilter.CreateOffset(get_Origin().X,get_Origin().Y);
+               SkPaint.ImageFilter = global::SkiaSharp.SKImageFilter.CreateOffset(get_Origin().X,get_Origin().Y);
              FChanged = false ;
         }
 
@@ -522,13 +522,13 @@ using LorlaRel.RENNORIX.SkiaSharp ;
         /// </summary>
         public void PreparePattern(
           LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation _canvas,
-          SkiaSharp.SKBitmap _pattern,
+          global::SkiaSharp.SKBitmap _pattern,
           System.Drawing.Point _origin
         ) {
             _canvas.skipFill = false;
-            SkPaint.Shader = _pattern.ToShader( SkiaSharp.SKShaderTileMode.Repeat, SkiaSharp.SKShaderTileMode.Repeat ) ;
-            SkPaint.ImageFilter = SkiaSharp.SKImageFilter.CreateOffset(_origin.X,_origin.Y);
-            SkPaint.Color = SkiaSharp.SKColors.White ;
+            SkPaint.Shader = _pattern.ToShader( global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat ) ;
+            SkPaint.ImageFilter = global::SkiaSharp.SKImageFilter.CreateOffset(_origin.X,_origin.Y);
+            SkPaint.Color = global::SkiaSharp.SKColors.White ;
             _canvas.isBitmapFill = true;
             FChanged = true ;
         }
@@ -578,8 +578,8 @@ using LorlaRel.RENNORIX.SkiaSharp ;
     internal class T_Font
         : DRAROVEL_ObjectDisposable
     {
-        public SkiaSharp.SKFont SkFont = null ;
-        public SkiaSharp.SKPaint SkPaint = null ;
+        public global::SkiaSharp.SKFont SkFont = null ;
+        public global::SkiaSharp.SKPaint SkPaint = null ;
         public System.Drawing.Font GdiFont = null ;
         private string FName = "Arial" ;
         private int FSize = 9 ;
@@ -631,7 +631,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
             ) {
                     Object obj = SkFont;
                     LorlaRel.RTL.__Global.FreeObject( ref obj );
-                    SkFont = (SkiaSharp.SKFont)obj;
+                    SkFont = (global::SkiaSharp.SKFont)obj;
                 base.doDestroy() ;
             }
         #endregion
@@ -640,13 +640,13 @@ using LorlaRel.RENNORIX.SkiaSharp ;
         ) : base() {
                          // Initial SkiaSharp size 13 differs from FSize 9; it is used until the
                          // first Prepare after a change.
-                         SkFont = new SkiaSharp.SKFont()        ;
-                         SkFont.Typeface = SkiaSharp.SKTypeface.FromFamilyName("Arial");
+                         SkFont = new global::SkiaSharp.SKFont()        ;
+                         SkFont.Typeface = global::SkiaSharp.SKTypeface.FromFamilyName("Arial");
                          SkFont.Size = 13 ; 
-                         SkPaint = new SkiaSharp.SKPaint( SkFont ) ;
+                         SkPaint = new global::SkiaSharp.SKPaint( SkFont ) ;
                          SkPaint.IsAntialias = true ;
-                         SkPaint.Style = SkiaSharp.SKPaintStyle.Fill ;
-                         SkPaint.Color = new SkiaSharp.SKColor( (byte)255 , (byte)255 , (byte)255 );
+                         SkPaint.Style = global::SkiaSharp.SKPaintStyle.Fill ;
+                         SkPaint.Color = new global::SkiaSharp.SKColor( (byte)255 , (byte)255 , (byte)255 );
                          FName = "Arial"  ;
                          FSize = 9  ;
                          LorlaRel.RENNORIX.DRAROVEL_FontStyle style ;
@@ -664,28 +664,28 @@ using LorlaRel.RENNORIX.SkiaSharp ;
         ) {
           // No rebuild when nothing changed since the last preparation.
           if ( !FChanged ) return ;
-          SkFont.Typeface = SkiaSharp.SKTypeface.FromFamilyName( get_Name() , SkiaSharp.SKFontStyle.Normal );
+          SkFont.Typeface = global::SkiaSharp.SKTypeface.FromFamilyName( get_Name() , global::SkiaSharp.SKFontStyle.Normal );
           // Style bits: 1 is bold, 2 is italic; both together give bold italic.
           if ( ( ( (int)this.Style & 1) != 0 && ( (int)this.Style & 2 ) != 0 ) )
-            SkFont.Typeface = SkiaSharp.SKTypeface.FromFamilyName( get_Name(), SkiaSharp.SKFontStyle.BoldItalic );
+            SkFont.Typeface = global::SkiaSharp.SKTypeface.FromFamilyName( get_Name(), global::SkiaSharp.SKFontStyle.BoldItalic );
           else
           if ( ( (int)this.Style & 1) != 0 )
-            SkFont.Typeface = SkiaSharp.SKTypeface.FromFamilyName( get_Name(), SkiaSharp.SKFontStyle.Bold );
+            SkFont.Typeface = global::SkiaSharp.SKTypeface.FromFamilyName( get_Name(), global::SkiaSharp.SKFontStyle.Bold );
           else
           if ( ( (int)this.Style & 2) != 0 )
-            SkFont.Typeface = SkiaSharp.SKTypeface.FromFamilyName( get_Name(), SkiaSharp.SKFontStyle.Italic );
+            SkFont.Typeface = global::SkiaSharp.SKTypeface.FromFamilyName( get_Name(), global::SkiaSharp.SKFontStyle.Italic );
 
           SkFont.Size = Size;
           // The old paint is freed before the new one is built from the updated font.
           Object obj = SkPaint;
           LorlaRel.RTL.__Global.FreeObject( ref obj );
-          SkPaint = (SkiaSharp.SKPaint)obj;
-               SkPaint = new SkiaSharp.SKPaint( SkFont ) ;
+          SkPaint = (global::SkiaSharp.SKPaint)obj;
+               SkPaint = new global::SkiaSharp.SKPaint( SkFont ) ;
                SkPaint.IsAntialias = true ;
-               SkPaint.Style = SkiaSharp.SKPaintStyle.Fill ;
+               SkPaint.Style = global::SkiaSharp.SKPaintStyle.Fill ;
                SkPaint.Color = T_SkiaUtils.ToSKColor( FColor );
                SkPaint.TextSize = Size;
-               SkPaint.TextEncoding = SkiaSharp.SKTextEncoding.Utf16;
+               SkPaint.TextEncoding = global::SkiaSharp.SKTextEncoding.Utf16;
           // The GDI+ font is one point smaller than Size; with Size 1 this requests 0, which GDI+
           // rejects.
           GdiFont = new System.Drawing.Font( get_Name() , Size - 1  ) ;
@@ -701,19 +701,19 @@ using LorlaRel.RENNORIX.SkiaSharp ;
           LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation _canvas,
           char _char
         ) {
-          SkiaSharp.SKFontStyle sts = SkiaSharp.SKFontStyle.Normal;
+          global::SkiaSharp.SKFontStyle sts = global::SkiaSharp.SKFontStyle.Normal;
           if ( ( ( (int)this.Style & 1) != 0 && ( (int)this.Style & 2 ) != 0 ) )
-            sts = SkiaSharp.SKFontStyle.BoldItalic;
+            sts = global::SkiaSharp.SKFontStyle.BoldItalic;
           else
           if ( ( (int)this.Style & 1) != 0 )
-            sts = SkiaSharp.SKFontStyle.Bold;
+            sts = global::SkiaSharp.SKFontStyle.Bold;
           else
           if ( ( (int)this.Style & 2) != 0 )
-            sts = SkiaSharp.SKFontStyle.Italic;
+            sts = global::SkiaSharp.SKFontStyle.Italic;
 
           // MatchCharacter may return null if no installed font covers the character, which is
           // then assigned as the typeface.
-          SkiaSharp.SKTypeface no = SkiaSharp.SKFontManager.Default.MatchCharacter( get_Name(), sts, null, (int)_char );
+          global::SkiaSharp.SKTypeface no = global::SkiaSharp.SKFontManager.Default.MatchCharacter( get_Name(), sts, null, (int)_char );
           if ( no != SkFont.Typeface )
             SkFont.Typeface = no;
           else if ( !FChanged ) return ;
@@ -721,13 +721,13 @@ using LorlaRel.RENNORIX.SkiaSharp ;
           Object obj = SkPaint;
 
           LorlaRel.RTL.__Global.FreeObject( ref obj );
-          SkPaint = (SkiaSharp.SKPaint)obj;
-               SkPaint = new SkiaSharp.SKPaint( SkFont ) ;
+          SkPaint = (global::SkiaSharp.SKPaint)obj;
+               SkPaint = new global::SkiaSharp.SKPaint( SkFont ) ;
                SkPaint.IsAntialias = true ;
-               SkPaint.Style = SkiaSharp.SKPaintStyle.Fill ;
+               SkPaint.Style = global::SkiaSharp.SKPaintStyle.Fill ;
                SkPaint.Color = T_SkiaUtils.ToSKColor( FColor );
                SkPaint.TextSize = Size;
-               SkPaint.TextEncoding = SkiaSharp.SKTextEncoding.Utf16;
+               SkPaint.TextEncoding = global::SkiaSharp.SKTextEncoding.Utf16;
           GdiFont = new System.Drawing.Font( get_Name() , Size - 1  ) ;
 
           FChanged = false ;

@@ -1,0 +1,12 @@
+namespace Internal
+{
+  /// <summary>
+  /// One edge reference of a GDF complex feature (YKS.cVf7), written from
+  /// DRAROVEL_LayerGDF's use: the edge id it names (YVfC) and its direction flag (EVff).
+  /// </summary>
+  internal struct OKX
+  {
+    internal string YVfC ;
+    internal int EVff ;
+  }
+}

@@ -1,0 +1,12 @@
+namespace Internal
+{
+  /// <summary>
+  /// One member of a GDF complex feature (fKq.MVfm), written from DRAROVEL_LayerGDF's use:
+  /// the member's kind (GVfF: point, line or area) and its id (fVfv).
+  /// </summary>
+  internal struct vKv
+  {
+    internal int GVfF ;
+    internal string fVfv ;
+  }
+}
