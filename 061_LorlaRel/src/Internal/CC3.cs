@@ -238,8 +238,8 @@ public class DRAROVEL_ParamsList : DRAROVEL_ObjectDisposable {
     int a )
   {
     var result = items[ a ] as DRAROVEL_ParamsSection ;
-    // Every read through the indexer clears G5Ub on the returned section before handing it out.
-    result.G5Ub = null ;
+    // Every read through the indexer clears FShape on the returned section before handing it out.
+    result.FShape = null ;
     return result ;
   }
   internal void setItem(
@@ -297,7 +297,7 @@ public class DRAROVEL_ParamsList : DRAROVEL_ObjectDisposable {
     {
       var _object = _params[i].CreateCopy(  ) ;
       // Each copy is pointed back at this list as its owner.
-      _object.A572 = this ;
+      _object.oOwner = this ;
       items.Add( _object as DRAROVEL_ParamsSection ) ;
     }
     a.Selected = 0 ;
@@ -307,7 +307,7 @@ public class DRAROVEL_ParamsList : DRAROVEL_ObjectDisposable {
   {
     var a = this ;
     items.Add( _params ) ;
-    _params.A572 = this ;
+    _params.oOwner = this ;
     a.Selected = 0 ;
   }
   public void Clear()
@@ -349,8 +349,8 @@ public class DRAROVEL_ParamsList : DRAROVEL_ObjectDisposable {
     var a = this ;
     // A new section is a copy of the defaults at index 0, so the list must not be empty here.
     var _object = ( items[0] as DRAROVEL_ParamsSection ).CreateCopy(  ) ;
-    _object.A572 = this ;
-    _object.j577 = LorlaRel.RENNORIX.__Global.WqT(  ) ;
+    _object.oOwner = this ;
+    _object.iSerial = LorlaRel.RENNORIX.__Global.GisSerialSkip(  ) ;
     items.Add( _object ) ;
     // The new section becomes the selected one, which LoadFromConfig relies on when it reads into
     // a[a.Selected].
@@ -714,7 +714,7 @@ public class DRAROVEL_ParamsVector : DRAROVEL_ParamsSpecific {
     public static readonly DRAROVEL_ParamsVector.MetaClass Instance = new DRAROVEL_ParamsVector.MetaClass(  ) ;
     protected internal MetaClass() : base()
     {
-      Internal.cc6.VTki(  ) ;
+      global::Internal.cc6.VTki(  ) ;
     }
     public override System.Type ActualType()
     {
@@ -758,32 +758,32 @@ public class DRAROVEL_ParamsVector : DRAROVEL_ParamsSpecific {
   internal DRAROVEL_ParamsSectionVector GetShapeParams()
   {
     TPersistent _this ;
-    // V57U is used when set; otherwise T57g is used.
-    if( V57U != null )
+    // parent is used when set; otherwise owner is used.
+    if( parent != null )
     {
-      _this = V57U as TPersistent ;
+      _this = parent as TPersistent ;
     }
     else
     {
-      _this = T57g as TPersistent ;
+      _this = owner as TPersistent ;
     }
     DRAROVEL_ParamsSectionVector result ;
     // When the owner is not a DRAROVEL_Shape there are no shape params, and null is returned.
-    if( ( _this != null ) && !( ( _this as DRAROVEL_ParamsSectionVector ).G5Ub is DRAROVEL_Shape ) )
+    if( ( _this != null ) && !( ( _this as DRAROVEL_ParamsSectionVector ).FShape is DRAROVEL_Shape ) )
     {
       result = null ;
     }
-    else if( ( _this != null ) && ( (_this as DRAROVEL_ParamsSectionVector).G5Ub as DRAROVEL_Shape ).LocalParams )
+    else if( ( _this != null ) && ( (_this as DRAROVEL_ParamsSectionVector).FShape as DRAROVEL_Shape ).LocalParams )
     {
-      result = ( (_this as DRAROVEL_ParamsSectionVector).G5Ub as DRAROVEL_Shape ).Params ;
+      result = ( (_this as DRAROVEL_ParamsSectionVector).FShape as DRAROVEL_Shape ).Params ;
     }
     else
     {
       // Otherwise a new section is created, linked to the shape and handed to it through
       // SetParamsInternal.
       result = new DRAROVEL_ParamsSectionVector(  ) ;
-      result.G5Ub = (_this as DRAROVEL_ParamsSectionVector).G5Ub as DRAROVEL_Shape ;
-      ((_this as DRAROVEL_ParamsSectionVector).G5Ub as DRAROVEL_Shape).SetParamsInternal(result);
+      result.FShape = (_this as DRAROVEL_ParamsSectionVector).FShape as DRAROVEL_Shape ;
+      ((_this as DRAROVEL_ParamsSectionVector).FShape as DRAROVEL_Shape).SetParamsInternal(result);
     }
     return result ;
   }
@@ -803,7 +803,7 @@ public class DRAROVEL_ParamsVector : DRAROVEL_ParamsSpecific {
   }
   public DRAROVEL_ParamsVector() : base()
   {
-    Internal.cc6.VTki(  ) ;
+    global::Internal.cc6.VTki(  ) ;
   }
 }
 }

@@ -13,6 +13,16 @@ namespace Internal
             public LorlaRel.RENNORIX.DRAROVEL_Color res;
         } // struct ParseState
 
+        /// <summary>
+        /// Swaps the red and blue channels of state.res, turning a colour read in one byte
+        /// order into the other; alpha and green stay.
+        /// </summary>
+        private static void orIl(ref ParseState _state)
+        {
+            LorlaRel.RENNORIX.DRAROVEL_Color c = _state.res;
+            _state.res = LorlaRel.RENNORIX.DRAROVEL_Color.FromARGB(c.A, c.B, c.G, c.R);
+        }
+
         private int FCount;
 
         private bool FIsRGB;

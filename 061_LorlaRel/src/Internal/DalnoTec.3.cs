@@ -300,20 +300,20 @@ namespace LorlaRel.RENNORIX {
             int tmp_ForLimit_13 = (workers != null ? workers.Length : 0) - (1);
             // All workers are told to stop first, so they wind down in parallel rather than one
             // after another.
-            for (var i = (0); i <= tmp_ForLimit_13; i++) ((BpI)workers[i]).Terminate();
+            for (var i = (0); i <= tmp_ForLimit_13; i++) ((TileRenderThread)workers[i]).Terminate();
          }
          {
             int tmp_ForLimit_14 = (workers != null ? workers.Length : 0) - (1);
             // Messages keep being pumped while waiting, because a worker may still be blocked on a
             // call that needs the UI thread to answer.
             for (var i = (0); i <= tmp_ForLimit_14; i++)
-               while (((BpI)workers[i]).dpRP)
+               while (((TileRenderThread)workers[i]).IsRunning)
                   ((IGIS_ViewerParent)viewer).ControlProcessMessages();
          }
          {
             int tmp_ForLimit_15 = (workers != null ? workers.Length : 0) - (1);
             for (var i = (0); i <= tmp_ForLimit_15; i++) {
-               ((BpI)workers[i]).OpR1();
+               ((TileRenderThread)workers[i]).ReleaseViewer();
 
                var worker = workers[i];
                LorlaRel.RTL.__Global.FreeObject(ref worker);
@@ -387,14 +387,14 @@ namespace LorlaRel.RENNORIX {
             for (var i = (0); i <= tmp_ForLimit_18; i++) {
                var created = _factory.CreateViewer();
 
-               workers[i] = new BpI(true);
-               ((BpI)workers[i]).XpRX = created;
-               ((BpI)workers[i]).kpRR = (IGIS_Viewer)created;
-               ((BpI)workers[i]).kpRR.MasterViewer = _wnd;
-               ((BpI)workers[i]).kpRR.RestrictedDrag = false;
-               ((BpI)workers[i]).kpRR.Items.OwnsObjects = false;
-               ((BpI)workers[i]).JpRS = this;
-               ((BpI)workers[i]).MpRO = i == (0) ? 999 : i - (1);
+               workers[i] = new TileRenderThread(true);
+               ((TileRenderThread)workers[i]).ViewerObject = created;
+               ((TileRenderThread)workers[i]).Viewer = (IGIS_Viewer)created;
+               ((TileRenderThread)workers[i]).Viewer.MasterViewer = _wnd;
+               ((TileRenderThread)workers[i]).Viewer.RestrictedDrag = false;
+               ((TileRenderThread)workers[i]).Viewer.Items.OwnsObjects = false;
+               ((TileRenderThread)workers[i]).Tiler = this;
+               ((TileRenderThread)workers[i]).Segment = i == (0) ? 999 : i - (1);
             }
          }
          // The grid extent must be set before the workers start, as they turn tile positions into
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX {
          UpdateExtent();
          {
             int tmp_ForLimit_19 = (workers != null ? workers.Length : 0) - (1);
-            for (var i = (0); i <= tmp_ForLimit_19; i++) ((BpI)workers[i]).Start();
+            for (var i = (0); i <= tmp_ForLimit_19; i++) ((TileRenderThread)workers[i]).Start();
          }
       }
 
@@ -787,7 +787,7 @@ namespace LorlaRel.RENNORIX {
          try {
             // A label request already being drawn by worker 0 is interrupted, since the new one
             // replaces it.
-            if (labelsBusy) ((BpI)workers[(0)]).kpRR.Interrupt();
+            if (labelsBusy) ((TileRenderThread)workers[(0)]).Viewer.Interrupt();
             {
                int tmp_ForLimit_53 = (requests.Count) - (1);
                // Only one label request is kept: older ones are removed before the new one is

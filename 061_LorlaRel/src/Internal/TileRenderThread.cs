@@ -7,7 +7,7 @@ using LorlaRel.RTL;
 namespace Internal
 {
 	/// <summary>
-	/// Worker that takes requests for its own Segment from Tiler.Ttxc and renders them into Viewer.
+	/// Worker that takes requests for its own Segment from Tiler.requests and renders them into Viewer.
 	/// Mode 0 renders one tile subtile and mode 1 renders the cached-layer image.
 	/// </summary>
 	internal class TileRenderThread : LorlaRel.RTL.TThread
@@ -38,43 +38,43 @@ namespace Internal
 			{
 				while (!Terminated)
 				{
-					Tiler.Wtxr.Enter();
+					Tiler.requestLock.Enter();
 					// Waits while the tiler reports nothing pending, or while a cached-layer
 					// render is in progress.
-					if ((Tiler.Rtx1 <= 0) || Tiler.ntxY)
+					if ((Tiler.requests.Count <= 0) || Tiler.labelsBusy)
 					{
-						Tiler.Wtxr.Leave();
+						Tiler.requestLock.Leave();
 						LorlaRel.RTL.__Global.Sleep(100);
 						continue;
 					}
 					request.Segment = -1;
 					last = -1;
-					limit = Tiler.Ttxc.Count - 1;
+					limit = Tiler.requests.Count - 1;
 					// Requests at the front marked Primary are searched first. If there are none,
 					// the whole queue is searched.
 					for (int idx = 0; idx <= limit; idx++)
 					{
-						if (Tiler.Ttxc[idx].Primary)
+						if (Tiler.requests[idx].Primary)
 							last = idx;
 						else
 							break;
 					}
 					if (last < 0)
-						last = Tiler.Ttxc.Count - 1;
+						last = Tiler.requests.Count - 1;
 					if (last < 0)
 						start = 0;
 					else
 						start = random.Next(last) / 2;
 					for (int idx = start; idx <= last; idx++)
 					{
-						if (Tiler.Ttxc[idx].Segment == Segment)
+						if (Tiler.requests[idx].Segment == Segment)
 						{
-							request = Tiler.Ttxc[idx];
-							Tiler.Ttxc.RemoveAt(idx);
+							request = Tiler.requests[idx];
+							Tiler.requests.RemoveAt(idx);
 							break;
 						}
 					}
-					Tiler.Wtxr.Leave();
+					Tiler.requestLock.Leave();
 					// No request for this segment was found, because Segment is still the -1 set
 					// above.
 					if (request.Segment < 0)
@@ -93,7 +93,7 @@ namespace Internal
 							// marked obsolete.
 							if ((tile.Subtiles[Segment].Bitmap != null) && !tile.Subtiles[Segment].Obsolate)
 								continue;
-							Tiler.Wtxr.Enter();
+							Tiler.requestLock.Enter();
 							try
 							{
 								Tiler.GetSegment(Segment, ref firstLayer, ref lastLayer);
@@ -105,27 +105,27 @@ namespace Internal
 									continue;
 								}
 								extent = tile.Extent;
-								Viewer.CS = Tiler.ltx4.CS;
-								Viewer.CustomPPI = Tiler.ltx4.PPI;
+								Viewer.CS = Tiler.viewer.CS;
+								Viewer.CustomPPI = Tiler.viewer.PPI;
 								lastCached = -1;
-								limit = Tiler.ltx4.Items.Count - 1;
+								limit = Tiler.viewer.Items.Count - 1;
 								for (int idx = 0; idx <= limit; idx++)
 								{
-									if ((Tiler.ltx4.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer).CachedPaint)
+									if ((Tiler.viewer.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer).CachedPaint)
 										lastCached = idx;
 								}
-								parent = Tiler.ltx4;
+								parent = Tiler.viewer;
 								// Only layers up to the last one with CachedPaint are drawn into
 								// tiles. Layers after it are left out of tile rendering.
 								limit = LorlaRel.RTL.__Global.Min(lastLayer, lastCached);
 								for (int idx = firstLayer; idx <= limit; idx++)
 								{
-									layer = Tiler.ltx4.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
+									layer = Tiler.viewer.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
 									// Skips a layer that currently belongs to a viewer other than
 									// the tiler's.
 									if (layer.Viewer.Ref.ViewerParent != parent)
 										continue;
-									Viewer.Add(Tiler.ltx4.Items[idx]);
+									Viewer.Add(Tiler.viewer.Items[idx]);
 									Viewer.AttachLayer(layer);
 									layer.TiledDrawMode = LorlaRel.RENNORIX.DRAROVEL_LayerTiledMode.Tiles;
 								}
@@ -136,15 +136,15 @@ namespace Internal
 								// after that call.
 								tempLayer = new LorlaRel.RENNORIX.DRAROVEL_LayerVector();
 								tempLayer.CS = Viewer.CS;
-								tempLayer.Extent = Tiler.ltx4.Extent;
+								tempLayer.Extent = Tiler.viewer.Extent;
 								Viewer.Add(tempLayer);
 								// Counts renders in progress. It is decremented after the layers
 								// are handed back.
-								Tiler.btxI = Tiler.btxI + 1;
+								Tiler.activeCount = Tiler.activeCount + 1;
 							}
 							finally
 							{
-								Tiler.Wtxr.Leave();
+								Tiler.requestLock.Leave();
 							}
 							// Rendering runs outside the tiler lock. Any exception is ignored, and
 							// the cleanup below still returns the layers to the tiler.
@@ -157,7 +157,7 @@ namespace Internal
 								obj = tempLayer;
 								LorlaRel.RTL.__Global.FreeObject(ref obj);
 								tempLayer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector) obj;
-								Viewer.OverlappedExtentMargin = Tiler.ltx4.TwipsToPixels(720);
+								Viewer.OverlappedExtentMargin = Tiler.viewer.TwipsToPixels(720);
 								// Setting a new visible extent triggers a redraw, so Draw is
 								// called directly only when the extent has not changed.
 								if (!LorlaRel.RENNORIX.__Global.GisIsSameExtent(Viewer.VisibleExtent, extent))
@@ -168,7 +168,7 @@ namespace Internal
 							catch (System.Exception)
 							{
 							}
-							Tiler.Wtxr.Enter();
+							Tiler.requestLock.Enter();
 							try
 							{
 								// An empty viewer leaves the old subtile bitmap in place.
@@ -181,19 +181,19 @@ namespace Internal
 										{
 											// The old bitmap is freed before the copy is made. If
 											// copying fails, the subtile is left without a bitmap.
-											obj = tile.Subtiles[request.Segment].ctxC;
+											obj = tile.Subtiles[request.Segment].bitmap;
 											LorlaRel.RTL.__Global.FreeObject(ref obj);
-											tile.Subtiles[request.Segment].ctxC = (LorlaRel.RENNORIX.DRAROVEL_Bitmap) obj;
+											tile.Subtiles[request.Segment].bitmap = (LorlaRel.RENNORIX.DRAROVEL_Bitmap) obj;
 											bitmap = new LorlaRel.RENNORIX.DRAROVEL_Bitmap();
 											bitmap.Assign(((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).GIS_Bitmap);
-											tile.Subtiles[request.Segment].ctxC = bitmap;
+											tile.Subtiles[request.Segment].bitmap = bitmap;
 											tile.Subtiles[request.Segment].etxu = false;
 										}
 										catch (System.Exception)
 										{
-											obj = tile.Subtiles[request.Segment].ctxC;
+											obj = tile.Subtiles[request.Segment].bitmap;
 											LorlaRel.RTL.__Global.FreeObject(ref obj);
-											tile.Subtiles[request.Segment].ctxC = (LorlaRel.RENNORIX.DRAROVEL_Bitmap) obj;
+											tile.Subtiles[request.Segment].bitmap = (LorlaRel.RENNORIX.DRAROVEL_Bitmap) obj;
 										}
 									}
 									finally
@@ -207,15 +207,15 @@ namespace Internal
 								for (int idx = 0; idx <= limit; idx++)
 								{
 									layer = Viewer.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
-									Tiler.ltx4.AttachLayer(layer);
+									Tiler.viewer.AttachLayer(layer);
 									layer.TiledDrawMode = LorlaRel.RENNORIX.DRAROVEL_LayerTiledMode.None;
 								}
 								Viewer.Close();
-								Tiler.btxI = Tiler.btxI - 1;
+								Tiler.activeCount = Tiler.activeCount - 1;
 							}
 							finally
 							{
-								Tiler.Wtxr.Leave();
+								Tiler.requestLock.Leave();
 							}
 						}
 						finally
@@ -225,38 +225,38 @@ namespace Internal
 					}
 					else if (request.Mode == 1)
 					{
-						Tiler.Wtxr.Enter();
+						Tiler.requestLock.Enter();
 						try
 						{
 							extent = request.Extent;
-							Viewer.CS = Tiler.ltx4.CS;
-							Viewer.CustomPPI = Tiler.ltx4.PPI;
-							parent = Tiler.ltx4;
+							Viewer.CS = Tiler.viewer.CS;
+							Viewer.CustomPPI = Tiler.viewer.PPI;
+							parent = Tiler.viewer;
 							requeued = false;
-							limit = Tiler.ltx4.Items.Count - 1;
+							limit = Tiler.viewer.Items.Count - 1;
 							for (int idx = 0; idx <= limit; idx++)
 							{
-								layer = Tiler.ltx4.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
+								layer = Tiler.viewer.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
 								if (!layer.CachedPaint)
 									continue;
 								// A cached layer is held by another viewer, so the request goes
 								// back on the queue to be tried on a later pass.
 								if (layer.Viewer.Ref.ViewerParent != parent)
 								{
-									Tiler.Ttxc.Add(request);
+									Tiler.requests.Add(request);
 									requeued = true;
 									break;
 								}
 							}
 							if (requeued)
 								continue;
-							limit = Tiler.ltx4.Items.Count - 1;
+							limit = Tiler.viewer.Items.Count - 1;
 							for (int idx = 0; idx <= limit; idx++)
 							{
-								layer = Tiler.ltx4.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
+								layer = Tiler.viewer.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
 								if (!layer.CachedPaint)
 									continue;
-								Viewer.Add(Tiler.ltx4.Items[idx]);
+								Viewer.Add(Tiler.viewer.Items[idx]);
 								Viewer.AttachLayer(layer);
 								layer.TiledDrawMode = LorlaRel.RENNORIX.DRAROVEL_LayerTiledMode.Complete;
 							}
@@ -264,16 +264,16 @@ namespace Internal
 								continue;
 							tempLayer = new LorlaRel.RENNORIX.DRAROVEL_LayerVector();
 							tempLayer.CS = Viewer.CS;
-							tempLayer.Extent = Tiler.ltx4.Extent;
+							tempLayer.Extent = Tiler.viewer.Extent;
 							Viewer.Add(tempLayer);
-							Tiler.btxI = Tiler.btxI + 1;
+							Tiler.activeCount = Tiler.activeCount + 1;
 							// Blocks further dequeuing in every worker until this cached render
 							// finishes and clears the flag below.
-							Tiler.ntxY = true;
+							Tiler.labelsBusy = true;
 						}
 						finally
 						{
-							Tiler.Wtxr.Leave();
+							Tiler.requestLock.Leave();
 						}
 						try
 						{
@@ -293,7 +293,7 @@ namespace Internal
 						catch (System.Exception)
 						{
 						}
-						Tiler.Wtxr.Enter();
+						Tiler.requestLock.Enter();
 						try
 						{
 							if (!Viewer.IsEmpty)
@@ -318,34 +318,34 @@ namespace Internal
 							for (int idx = 0; idx <= limit; idx++)
 							{
 								layer = Viewer.Items[idx] as LorlaRel.RENNORIX.DRAROVEL_Layer;
-								Tiler.ltx4.AttachLayer(layer);
+								Tiler.viewer.AttachLayer(layer);
 								layer.TiledDrawMode = LorlaRel.RENNORIX.DRAROVEL_LayerTiledMode.None;
 							}
 							Viewer.Close();
-							Tiler.btxI = Tiler.btxI - 1;
+							Tiler.activeCount = Tiler.activeCount - 1;
 							// Frees every stored context not marked qtxn before appending the new
 							// one.
-							for (int idx = Tiler.BtxB.Count - 1; idx >= 0; idx--)
+							for (int idx = Tiler.contexts.Count - 1; idx >= 0; idx--)
 							{
-								if (Tiler.BtxB[idx].qtxn)
+								if (Tiler.contexts[idx].inUse)
 									continue;
-								LorlaRel.RTL.__Global.FreeObjectNotNil(Tiler.BtxB[idx]);
-								Tiler.BtxB.RemoveAt(idx);
+								LorlaRel.RTL.__Global.FreeObjectNotNil(Tiler.contexts[idx]);
+								Tiler.contexts.RemoveAt(idx);
 							}
 							// If the render produced nothing, context may be null or may still
 							// hold the object from an earlier pass.
-							Tiler.BtxB.Add(context);
-							Tiler.ntxY = false;
+							Tiler.contexts.Add(context);
+							Tiler.labelsBusy = false;
 						}
 						finally
 						{
-							Tiler.Wtxr.Leave();
+							Tiler.requestLock.Leave();
 						}
 					}
 					else if (request.Mode == 2)
 					{
 					}
-					((LorlaRel.RENNORIX.IGIS_ViewerParent) Tiler.ltx4).ControlRepaint();
+					((LorlaRel.RENNORIX.IGIS_ViewerParent) Tiler.viewer).ControlRepaint();
 				}
 			}
 			finally

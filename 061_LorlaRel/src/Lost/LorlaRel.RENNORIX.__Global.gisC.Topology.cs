@@ -1,0 +1,24 @@
+namespace LorlaRel.RENNORIX
+{
+  public static partial class __Global
+  {
+    /// <summary>
+    /// Processing order of the parts of the topology structure HdZ: the largest part (by the
+    /// size of its doubled area tpom) first, so that each part is checked only against the
+    /// larger parts before it, the outer ring leading.
+    /// </summary>
+    internal static int Xd( global::Internal.FdE _a, global::Internal.FdE _b )
+    {
+      return System.Math.Abs( _b.tpom ).CompareTo( System.Math.Abs( _a.tpom ) ) ;
+    }
+
+    /// <summary>
+    /// Source order of the parts of HdZ: by the index each part got when it was added (Rpoe),
+    /// so that the list matches the source parts one to one again.
+    /// </summary>
+    internal static int zy( global::Internal.FdE _a, global::Internal.FdE _b )
+    {
+      return _a.Rpoe.CompareTo( _b.Rpoe ) ;
+    }
+  }
+}

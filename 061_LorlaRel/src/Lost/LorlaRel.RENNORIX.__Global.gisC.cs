@@ -1,0 +1,37 @@
+namespace LorlaRel.RENNORIX
+{
+  public static partial class __Global
+  {
+    private static int serialCounter ;
+
+    /// <summary>
+    /// Hands out the next serial of the global counter that DRAROVEL_ParamsAbstract starts its
+    /// serial from (and DRAROVEL_ParamsList gives to a new section). Serials are a thousand apart,
+    /// as Touch wraps a serial just below int.MaxValue - 1000, so the touches of one object do
+    /// not reach the next object's serial.
+    /// </summary>
+    public static int GisSerialSkip()
+    {
+      int result ;
+      lock ( typeof( __Global ) ) {
+        serialCounter += 1000 ;
+        if ( serialCounter > 2147482647 - 1000 )
+          serialCounter = 1000 ;
+        result = serialCounter ;
+      }
+      return result ;
+    }
+
+    /// <summary>
+    /// Order of UtilityPolygonize.sortInput: by X, then by Y, both rising, so equal points lie
+    /// next to each other and points of one X stand together.
+    /// </summary>
+    internal static int custom_sort( global::Internal.Node _a, global::Internal.Node _b )
+    {
+      int result = _a.point.X.CompareTo( _b.point.X ) ;
+      if ( result == 0 )
+        result = _a.point.Y.CompareTo( _b.point.Y ) ;
+      return result ;
+    }
+  }
+}
