@@ -276,7 +276,7 @@ public class DRAROVEL_ParamsList : DRAROVEL_ObjectDisposable {
   }
   public DRAROVEL_ParamsList() : base()
   {
-    Internal.cc6.VTki(  ) ;
+    global::Internal.cc6.VTki(  ) ;
     selected = 0 ;
     // The list is created with ownership off; items are freed by hand in doDestroy, Assign, Clear
     // and Delete.

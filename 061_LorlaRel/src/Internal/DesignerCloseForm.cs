@@ -48,8 +48,8 @@ namespace Internal
         {
 
             this.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER);
-            // Sizes pass through Wgrh so the form scales with DPI.
-            this.Size = new System.Drawing.Size(this.Wgrh (306), this.Wgrh (124));
+            // Sizes pass through ppiFix so the form scales with DPI.
+            this.Size = new System.Drawing.Size(this.ppiFix(306), this.ppiFix(124));
             this.Name = "T_CloseForm";
         }
 
@@ -63,22 +63,22 @@ namespace Internal
             this.Controls.Add(this.fakeControl1);
             this.Controls.Add(this.lazarusDontSave);
             this.Controls.Add(this.lazarusSave);
-            this.fakeControl1.Top = this.Wgrh(18);
+            this.fakeControl1.Top = this.ppiFix(18);
             this.fakeControl1.Size = this.fakeControl1.PreferredSize;
             // The label is placed after its size is set, since placement depends on its width.
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(this.RightToLeft, null, this.fakeControl1, this.Wgrh(25), this.Wgrh(100)); // Save changes?
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(this.RightToLeft, null, this.fakeControl1, this.ppiFix(25), this.ppiFix(100)); // Save changes?
             this.fakeControl1.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_CLOSE_SAVEQUERY);
             this.lazarusDontSave.Top = this.btnCancel.Top;
             this.lazarusDontSave.Height = this.btnCancel.Height;
             this.lazarusDontSave.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_CLOSE_DONTSAVE);
             // Don't Save sits to the side of the hidden-free Cancel button, and Save to the side
             // of Don't Save, each 8 scaled pixels apart and as wide as Cancel.
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(this.RightToLeft, this.btnCancel, this.lazarusDontSave, -this.Wgrh(8), this.btnCancel.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(this.RightToLeft, this.btnCancel, this.lazarusDontSave, -this.ppiFix(8), this.btnCancel.Width);
             this.lazarusDontSave.Click += new System.EventHandler(doDontSaveClick);
             this.lazarusSave.Top = this.btnCancel.Top;
             this.lazarusSave.Height = this.btnCancel.Height;
             this.lazarusSave.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_CLOSE_SAVE);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(this.RightToLeft, this.lazarusDontSave, this.lazarusSave, -this.Wgrh(8), this.btnCancel.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(this.RightToLeft, this.lazarusDontSave, this.lazarusSave, -this.ppiFix(8), this.btnCancel.Width);
             this.lazarusSave.Click += new System.EventHandler(doSaveClick);
             this.lazarusSave.TabIndex = 0;
             // Only Save, Don't Save and Cancel stay visible.

@@ -73,10 +73,10 @@ namespace Internal
 
             switch (brushStyle)
             {
-                case DRAROVEL_BrushStyle.Backwarddiagonal: i = 0; break;
+                case DRAROVEL_BrushStyle.BDiagonal: i = 0; break;
                 case DRAROVEL_BrushStyle.Cross: i = 1; break;
-                case DRAROVEL_BrushStyle.Diagcross: i = 2; break;
-                case DRAROVEL_BrushStyle.Forwarddiagonal: i = 3; break;
+                case DRAROVEL_BrushStyle.DiagCross: i = 2; break;
+                case DRAROVEL_BrushStyle.FDiagonal: i = 3; break;
                 case DRAROVEL_BrushStyle.Horizontal: i = 4; break;
                 case DRAROVEL_BrushStyle.Vertical: i = 5; break;
 
@@ -385,8 +385,8 @@ namespace Internal
                 case DRAROVEL_PenStyle.Solid: return DashStyle.Solid;
                 case DRAROVEL_PenStyle.Dash: return DashStyle.Dash;
                 case DRAROVEL_PenStyle.Dot: return DashStyle.Dot;
-                case DRAROVEL_PenStyle.Dashdot: return DashStyle.DashDot;
-                case DRAROVEL_PenStyle.Dashdotdot: return DashStyle.DashDotDot;
+                case DRAROVEL_PenStyle.DashDot: return DashStyle.DashDot;
+                case DRAROVEL_PenStyle.DashDotDot: return DashStyle.DashDotDot;
                 default: return DashStyle.Solid;
             }
         }

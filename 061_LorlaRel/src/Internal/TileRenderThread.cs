@@ -150,7 +150,7 @@ namespace Internal
 							// the cleanup below still returns the layers to the tiler.
 							try
 							{
-								Viewer.Color = LorlaRel.RENNORIX.DRAROVEL_Color.None;
+								Viewer.fset_Color(LorlaRel.RENNORIX.DRAROVEL_Color.None);
 								((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).SetSize(Tiler.TileSize, Tiler.TileSize);
 								Viewer.RecalcExtent();
 								Viewer.Delete(tempLayer.Name);
@@ -187,7 +187,7 @@ namespace Internal
 											bitmap = new LorlaRel.RENNORIX.DRAROVEL_Bitmap();
 											bitmap.Assign(((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).GIS_Bitmap);
 											tile.Subtiles[request.Segment].bitmap = bitmap;
-											tile.Subtiles[request.Segment].etxu = false;
+											tile.Subtiles[request.Segment].obsolete = false;
 										}
 										catch (System.Exception)
 										{
@@ -278,8 +278,8 @@ namespace Internal
 						try
 						{
 							((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).SetSize(request.Width, request.Height);
-							Viewer.Color = LorlaRel.RENNORIX.DRAROVEL_Color.None;
-							((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).KeepContextInternal = true;
+							Viewer.fset_Color(LorlaRel.RENNORIX.DRAROVEL_Color.None);
+							((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).fset_KeepContextInternal(true);
 							Viewer.RecalcExtent();
 							Viewer.Delete(tempLayer.Name);
 							obj = tempLayer;
@@ -307,8 +307,8 @@ namespace Internal
 									Tiler.CachedBmp = (LorlaRel.RENNORIX.DRAROVEL_Bitmap) obj;
 									Tiler.CachedBmp = bitmap;
 									context = new LorlaRel.RENNORIX.DRAROVEL_TilerContext();
-									context.ztxo = ((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).ContextInternal as LorlaRel.RENNORIX.DRAROVEL_RendererContext;
-									context.KtxR = extent;
+									context.context = ((LorlaRel.RENNORIX.IGIS_ViewerBmp) Viewer).fget_ContextInternal() as LorlaRel.RENNORIX.DRAROVEL_RendererContext;
+									context.extent = extent;
 								}
 								catch (System.Exception)
 								{

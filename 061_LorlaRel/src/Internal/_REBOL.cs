@@ -120,7 +120,9 @@ namespace  LorlaRel.RENNORIX
 			try {
 				if( _gis.Stream != null ) {
 					_gis.Stream.Position = 0 ;
-					fileStream = new DRAROVEL_BaseStream( _gis.Stream );
+					fileStream = new DRAROVEL_MemoryStream() ;
+					LorlaRel.RTL.TStreamExtender.CopyFrom( fileStream, _gis.Stream, LorlaRel.RTL.TStreamExtender.Size( _gis.Stream ) ) ;
+					fileStream.Position = 0 ;
 				}
 				else {
 					fileStream = new DRAROVEL_FileStream( _gis.Path, 32u ) ;
@@ -130,8 +132,8 @@ namespace  LorlaRel.RENNORIX
 					Array.Resize<byte>(ref _header.vVxY, 3) ;
 					fileStream.Read( _header.rVxE, 3 ) ;
 					fileStream.Read( _header.vVxY, 3 ) ;
-					_doc = __Global.ConvertAnsiString( _header.rVxE, 3 ) ;
-					_ver = __Global.ConvertAnsiString( _header.vVxY, 3 ) ;
+					_doc = LorlaRel.RTL.__Global.ConvertAnsiString( _header.rVxE, 3 ) ;
+					_ver = LorlaRel.RTL.__Global.ConvertAnsiString( _header.vVxY, 3 ) ;
 					if( ( _doc != "GIF" ) || ( ( _ver != "87a" ) && ( _ver != "89a" ) ) ) {
 						throw new EGIS_Exception( "This is not valid Graphics Interchange Format", _gis.Path, 0 ) ;
 					}
@@ -241,6 +243,92 @@ namespace  LorlaRel.RENNORIX
 				while( Result >= a.nh.BitHeight ) ;
 			}
 			return Result ;
+		}
+
+		/// <summary>
+		/// Starts the LZW decoder for the minimum code size b read before the image data: clear
+		/// code 2^b, end code 2^b + 1, codes of b + 1 bits, output from the first pixel. A size
+		/// outside 2..11 is not valid LZW data and gives false.
+		/// </summary>
+		internal static bool EVxT(ref DRAROVEL_LayerGIF.lKy a, byte b)
+		{
+			if( ( b < 2 ) || ( b > 11 ) )
+				return false ;
+			a.dec_state.yVxJ = b ;
+			a.dec_state.yVxd = b + 1 ;
+			a.dec_state.sVxy = 1 << b ;
+			a.dec_state.wVxG = a.dec_state.sVxy + 1 ;
+			a.dec_state.GVxW = a.dec_state.sVxy - 1 ;
+			a.dec_state.bVxo = 0 ;
+			a.dec_state.QVxr = 0 ;
+			a.dec_state.bitsUsed = 0 ;
+			a.dec_state.bVxH = 0 ;
+			a.dec_state.step = 8 ;
+			a.dec_state.pass = 0 ;
+			return true ;
+		}
+
+		/// <summary>
+		/// Reads the next code of the current code size from the data, least significant bits
+		/// first; QVxr moves to the next byte once all eight bits of a byte are used.
+		/// </summary>
+		internal static ushort SVx1(ref DRAROVEL_LayerGIF.lKy a)
+		{
+			int code = 0 ;
+			int n = 0 ;
+			while( ( n < a.dec_state.yVxd ) && ( a.dec_state.QVxr < a.dec_state.bVxo ) ) {
+				int take = Math.Min( 8 - a.dec_state.bitsUsed, a.dec_state.yVxd - n ) ;
+				code |= ( ( a.data[ a.dec_state.QVxr ] >> a.dec_state.bitsUsed ) & ( ( 1 << take ) - 1 ) ) << n ;
+				n += take ;
+				a.dec_state.bitsUsed += take ;
+				if( a.dec_state.bitsUsed == 8 ) {
+					a.dec_state.bitsUsed = 0 ;
+					a.dec_state.QVxr += 1 ;
+				}
+			}
+			return (ushort)code ;
+		}
+
+		/// <summary>
+		/// After a new table entry: once the next free code b reaches the limit c of the code
+		/// size, codes grow by a bit; at 12 bits the table is full, no entry is added any more and
+		/// d tells that a clear code must follow.
+		/// </summary>
+		internal static void tVxX(ref DRAROVEL_LayerGIF.lKy a, ref ushort b, ref ushort c, ref bool d)
+		{
+			if( (uint)b < (uint)c )
+				return ;
+			if( a.dec_state.yVxd < 12 ) {
+				a.dec_state.yVxd += 1 ;
+				c = (ushort)( 1 << a.dec_state.yVxd ) ;
+			}
+			else {
+				c = (ushort)( ( 1 << 12 ) - 1 ) ;
+				d = true ;
+			}
+		}
+
+		/// <summary>
+		/// Writes the decoded string (held backwards in decode_dat) to the pixel buffer from
+		/// pixel px on; at the end of a line the next line follows, in the four passes of QVxc for
+		/// an interlaced image. Pixels below the last line are dropped.
+		/// </summary>
+		internal static void hVxO(ref DRAROVEL_LayerGIF.lKy a)
+		{
+			int width = a.nh.FBitWidth ;
+			for( int i = a.sp - 1; i >= 0; i-- ) {
+				if( a.dec_state.bVxH < a.nh.FBitHeight )
+					a.nh.CVxR[ a.px ] = a.decode_dat[ i ] ;
+				a.px += 1 ;
+				if( a.px >= ( a.dec_state.bVxH + 1 ) * width ) {
+					if( a._interlaced )
+						a.dec_state.bVxH = QVxc( ref a, a.dec_state.bVxH, ref a.dec_state.step, ref a.dec_state.pass ) ;
+					else
+						a.dec_state.bVxH += 1 ;
+					a.px = a.dec_state.bVxH * width ;
+				}
+			}
+			a.sp = 0 ;
 		}
 
 		internal static void outputString(ref DRAROVEL_LayerGIF.lKy a, ref ushort b)
@@ -400,7 +488,9 @@ namespace  LorlaRel.RENNORIX
 
 			if( _lgif.Stream != null ) {
 					_lgif.Stream.Position = 0 ;
-					fileStream = new DRAROVEL_BaseStream( _lgif.Stream );
+					fileStream = new DRAROVEL_MemoryStream() ;
+					LorlaRel.RTL.TStreamExtender.CopyFrom( fileStream, _lgif.Stream, LorlaRel.RTL.TStreamExtender.Size( _lgif.Stream ) ) ;
+					fileStream.Position = 0 ;
 				}
 			else {
 					fileStream = new DRAROVEL_FileStream( _lgif.Path, 32u ) ;

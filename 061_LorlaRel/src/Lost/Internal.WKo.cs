@@ -4,7 +4,8 @@ namespace Internal
   /// State of the LZW decoder of DRAROVEL_LayerGIF (lKy.dec_state), written from its use:
   /// the minimum code size (yVxJ), the current code size (yVxd), the clear code (sVxy), the end
   /// code (wVxG), the highest literal code (GVxW), the count of data bytes read (bVxo), the
-  /// read position in them (QVxr) and the first line to decode (bVxH).
+  /// read position in them (QVxr, with bitsUsed bits of that byte taken) and the line being
+  /// written (bVxH, with step and pass of the interlace order).
   /// </summary>
   internal struct WKo
   {
@@ -15,6 +16,9 @@ namespace Internal
     internal int GVxW ;
     internal int bVxo ;
     internal int QVxr ;
+    internal int bitsUsed ;
     internal int bVxH ;
+    internal int step ;
+    internal int pass ;
   }
 }
