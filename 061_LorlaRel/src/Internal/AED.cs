@@ -11,8 +11,8 @@ using LorlaRel.RTL;
 		public static void ActivateControl()
 		{
 			// Assigns only when the control differs, which avoids needless focus changes.
-			if (LorlaRel.RENNORIX.WinForms.__Global.Settings.uWzW.ActiveControl != LorlaRel.RENNORIX.WinForms.__Global.Settings.KWzm)
-				LorlaRel.RENNORIX.WinForms.__Global.Settings.uWzW.ActiveControl = LorlaRel.RENNORIX.WinForms.__Global.Settings.KWzm;
+			if (LorlaRel.RENNORIX.WinForms.__Global.Settings.Source.ActiveControl != LorlaRel.RENNORIX.WinForms.__Global.Settings.Utils)
+				LorlaRel.RENNORIX.WinForms.__Global.Settings.Source.ActiveControl = LorlaRel.RENNORIX.WinForms.__Global.Settings.Utils;
 		}
 	}
 }
