@@ -12,8 +12,8 @@ namespace Internal {
       internal TDictionary<DRAROVEL_SingleVector, int> vertexMap;
       internal MeshFace[] faces;
       internal int faceCount;
-      internal ypg[] vertices;
-      internal ypg[] corners;
+      internal T_FaceVertex[] vertices;
+      internal T_FaceVertex[] corners;
       internal int cornerCount;
       internal int vertexCount;
       protected internal override void doDestroy() {
@@ -64,13 +64,13 @@ namespace Internal {
       public void AddCorner(DRAROVEL_SingleVector _position, DRAROVEL_SingleVector _normal) {
          if (!vertexMap.ContainsKey(_position)) {
             vertexMap.Add(_position, vertexCount + 1);
-            vertices[vertexCount].TpXJ = _position;
-            vertices[vertexCount].upXd = _normal;
+            vertices[vertexCount].P = _position;
+            vertices[vertexCount].N = _normal;
             vertexCount++;
          }
 
-         corners[cornerCount].TpXJ = _position;
-         corners[cornerCount].upXd = _normal;
+         corners[cornerCount].P = _position;
+         corners[cornerCount].N = _normal;
          cornerCount++;
       }
 
@@ -103,7 +103,7 @@ namespace Internal {
             // takes the normal of its first corner.
             int tmp_ForLimit_3 = (cornerCount - (3));
             for (var i = (0); i <= tmp_ForLimit_3; i += 3)
-               _self.AddFace(corners[i].TpXJ, corners[i + 1].TpXJ, corners[i + 2].TpXJ, corners[i].upXd);
+               _self.AddFace(corners[i].P, corners[i + 1].P, corners[i + 2].P, corners[i].N);
          }
       }
    }
@@ -300,20 +300,20 @@ namespace LorlaRel.RENNORIX {
             int tmp_ForLimit_13 = (workers != null ? workers.Length : 0) - (1);
             // All workers are told to stop first, so they wind down in parallel rather than one
             // after another.
-            for (var i = (0); i <= tmp_ForLimit_13; i++) ((BpI)workers[i]).Terminate();
+            for (var i = (0); i <= tmp_ForLimit_13; i++) ((TileRenderThread)workers[i]).Terminate();
          }
          {
             int tmp_ForLimit_14 = (workers != null ? workers.Length : 0) - (1);
             // Messages keep being pumped while waiting, because a worker may still be blocked on a
             // call that needs the UI thread to answer.
             for (var i = (0); i <= tmp_ForLimit_14; i++)
-               while (((BpI)workers[i]).dpRP)
+               while (((TileRenderThread)workers[i]).IsRunning)
                   ((IGIS_ViewerParent)viewer).ControlProcessMessages();
          }
          {
             int tmp_ForLimit_15 = (workers != null ? workers.Length : 0) - (1);
             for (var i = (0); i <= tmp_ForLimit_15; i++) {
-               ((BpI)workers[i]).OpR1();
+               ((TileRenderThread)workers[i]).ReleaseViewer();
 
                var worker = workers[i];
                LorlaRel.RTL.__Global.FreeObject(ref worker);
@@ -387,14 +387,14 @@ namespace LorlaRel.RENNORIX {
             for (var i = (0); i <= tmp_ForLimit_18; i++) {
                var created = _factory.CreateViewer();
 
-               workers[i] = new BpI(true);
-               ((BpI)workers[i]).XpRX = created;
-               ((BpI)workers[i]).kpRR = (IGIS_Viewer)created;
-               ((BpI)workers[i]).kpRR.MasterViewer = _wnd;
-               ((BpI)workers[i]).kpRR.RestrictedDrag = false;
-               ((BpI)workers[i]).kpRR.Items.OwnsObjects = false;
-               ((BpI)workers[i]).JpRS = this;
-               ((BpI)workers[i]).MpRO = i == (0) ? 999 : i - (1);
+               workers[i] = new TileRenderThread(true);
+               ((TileRenderThread)workers[i]).ViewerObject = created;
+               ((TileRenderThread)workers[i]).Viewer = (IGIS_Viewer)created;
+               ((TileRenderThread)workers[i]).Viewer.MasterViewer = _wnd;
+               ((TileRenderThread)workers[i]).Viewer.RestrictedDrag = false;
+               ((TileRenderThread)workers[i]).Viewer.Items.OwnsObjects = false;
+               ((TileRenderThread)workers[i]).Tiler = this;
+               ((TileRenderThread)workers[i]).Segment = i == (0) ? 999 : i - (1);
             }
          }
          // The grid extent must be set before the workers start, as they turn tile positions into
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX {
          UpdateExtent();
          {
             int tmp_ForLimit_19 = (workers != null ? workers.Length : 0) - (1);
-            for (var i = (0); i <= tmp_ForLimit_19; i++) ((BpI)workers[i]).Start();
+            for (var i = (0); i <= tmp_ForLimit_19; i++) ((TileRenderThread)workers[i]).Start();
          }
       }
 
@@ -787,7 +787,7 @@ namespace LorlaRel.RENNORIX {
          try {
             // A label request already being drawn by worker 0 is interrupted, since the new one
             // replaces it.
-            if (labelsBusy) ((BpI)workers[(0)]).kpRR.Interrupt();
+            if (labelsBusy) ((TileRenderThread)workers[(0)]).Viewer.Interrupt();
             {
                int tmp_ForLimit_53 = (requests.Count) - (1);
                // Only one label request is kept: older ones are removed before the new one is
