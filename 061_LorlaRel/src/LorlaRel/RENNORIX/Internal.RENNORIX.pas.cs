@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX {
 		/// <summary>
 		///   Free unmanaged resources assigned to object.
 		/// </summary>
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			base.doDestroy();
 		}
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX {
 			// no pattern to align. For example, Origin (5,3) shifts the pattern 5 px right and 3
 			// px down, so adjacent shapes keep their tiles in step.
 			if ((result != null) && ((prBitmap != null) || ((prPattern != DRAROVEL_BrushStyle.Solid) && (prPattern != DRAROVEL_BrushStyle.Clear)))) {
-				result.DXBrush.Transform = SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
+				result.DXBrush.Transform = global::SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
 			}
 			return result;
 		}
@@ -321,7 +321,7 @@ namespace LorlaRel.RENNORIX {
 		/// <summary>
 		///   Free unmanaged resources assigned to object.
 		/// </summary>
-		protected override void doDestroy()
+		protected internal override void doDestroy()
 		{
 			base.doDestroy();
 		}
@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX {
 			var result = new T_dxBrush(_canvas.Target, _cache, prColor, prStyle, prBitmap);
 			// Same rule as T_Pen.SelectPen: only bitmap or hatched patterns are shifted by Origin.
 			if ((prBitmap != null) || ((prStyle != DRAROVEL_BrushStyle.Solid) && (prStyle != DRAROVEL_BrushStyle.Clear))) {
-				result.DXBrush.Transform = SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
+				result.DXBrush.Transform = global::SharpDX.Matrix3x2.Translation(prOrigin.X, prOrigin.Y);
 			}
 			return result;
 		}
@@ -533,7 +533,7 @@ namespace LorlaRel.RENNORIX {
 			}
 		}
 
-		protected override void doDestroy(  )
+		protected internal override void doDestroy(  )
 		{
 			// FreeObject takes an object by ref, so a local copy is passed and the result is
 			// written back into fList.
