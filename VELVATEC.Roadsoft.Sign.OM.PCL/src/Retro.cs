@@ -1,0 +1,128 @@
+using System;
+
+namespace VELVATEC.Roadsoft.Sign.PCL.OM
+{
+    /// <summary>A blanket replacement group of signs (SIGN_RetroBlanketGroup).</summary>
+    public class RetroBlanketGroup
+    {
+        public RetroBlanketGroup() { }
+
+        public RetroBlanketGroup(int id, string description, short replacementYear, string memo)
+        {
+            ID = id;
+            Description = description;
+            ReplacementYear = replacementYear;
+            Memo = memo;
+        }
+
+        public int ID { get; set; }
+        public string Description { get; set; } = "";
+        public short ReplacementYear { get; set; }
+        public string Memo { get; set; } = "";
+    }
+
+    /// <summary>A control group of signs (SIGN_RetroControlGroup).</summary>
+    public class RetroControlGroup
+    {
+        public RetroControlGroup() { }
+
+        public RetroControlGroup(int id, string description, RetroCondition condition, string memo)
+        {
+            ID = id;
+            Description = description;
+            Condition = condition;
+            Memo = memo;
+        }
+
+        public int ID { get; set; }
+        public string Description { get; set; } = "";
+        public RetroCondition Condition { get; set; }
+        public string Memo { get; set; } = "";
+    }
+
+    /// <summary>A measured retroreflectivity reading of a sign (SIGN_RetroMeasurement).</summary>
+    public class RetroMeasurement
+    {
+        public RetroMeasurement() { }
+
+        public RetroMeasurement(int id, int retroID, DateTime date, short backgroundReading, short legendReading,
+            short aux1Reading, short aux2Reading, BackgroundColor backgroundColor, LegendColor legendColor,
+            LegendColor auxColor1, LegendColor auxColor2, string instrument, bool isFailed, string memo)
+        {
+            ID = id;
+            RetroID = retroID;
+            Date = date;
+            BackgroundReading = backgroundReading;
+            LegendReading = legendReading;
+            Aux1Reading = aux1Reading;
+            Aux2Reading = aux2Reading;
+            BackgroundColor = backgroundColor;
+            LegendColor = legendColor;
+            AuxColor1 = auxColor1;
+            AuxColor2 = auxColor2;
+            Instrument = instrument;
+            IsFailed = isFailed;
+            Memo = memo;
+        }
+
+        public int ID { get; set; }
+        public int RetroID { get; set; }
+        public DateTime Date { get; set; }
+        public short BackgroundReading { get; set; }
+        public short LegendReading { get; set; }
+        public short Aux1Reading { get; set; }
+        public short Aux2Reading { get; set; }
+        public string Instrument { get; set; } = "";
+        public string Memo { get; set; } = "";
+        public BackgroundColor BackgroundColor { get; set; }
+        public LegendColor LegendColor { get; set; }
+        public LegendColor AuxColor1 { get; set; }
+        public LegendColor AuxColor2 { get; set; }
+        public bool IsFailed { get; set; }
+    }
+
+    /// <summary>A visual retroreflectivity assessment of a sign (SIGN_RetroVisual).</summary>
+    public class RetroVisual
+    {
+        public RetroVisual() { }
+
+        public RetroVisual(int id, int retroID, RetroVisualProcedureType procedureType, DateTime date, RetroCondition condition,
+            string inspectors, bool sixtyYearsPlus, string vehicle, bool headlightsChecked, string memo)
+        {
+            ID = id;
+            RetroID = retroID;
+            ProcedureType = procedureType;
+            Date = date;
+            Condition = condition;
+            Inspectors = inspectors;
+            SixtyYearsPlus = sixtyYearsPlus;
+            Vehicle = vehicle;
+            HeadlightsChecked = headlightsChecked;
+            Memo = memo;
+        }
+
+        public int ID { get; set; }
+        public int RetroID { get; set; }
+        public DateTime Date { get; set; }
+        public RetroVisualProcedureType ProcedureType { get; set; }
+        public RetroCondition Condition { get; set; }
+        public string Inspectors { get; set; } = "";
+        public string Vehicle { get; set; } = "";
+        public bool SixtyYearsPlus { get; set; }
+        public bool HeadlightsChecked { get; set; }
+        public string Memo { get; set; } = "";
+    }
+
+    /// <summary>A sheeting product (SIGN_RetroProduct).</summary>
+    public class RetroProduct
+    {
+        public short ID { get; set; }
+        public RetroTypeLookupValue RetroType { get; set; }
+        public string Manufacturer { get; set; } = "";
+        public string BrandName { get; set; } = "";
+        public string SeriesNumber { get; set; } = "";
+        public short Warranty { get; set; }
+        public string CurrentLotNumber { get; set; } = "";
+        public string Memo { get; set; } = "";
+    }
+}
