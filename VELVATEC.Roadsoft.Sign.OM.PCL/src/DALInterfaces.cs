@@ -136,3 +136,76 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         DataTable GetLibraryImageItems();
     }
 }
+
+namespace VELVATEC.Roadsoft.Sign.PCL.OM
+{
+    /// <summary>The library codes and the priorities that follow from them.</summary>
+    public interface ISignLibraryItemDAL : IDAL
+    {
+        int CountOfSignsUsingCode(string mutcd);
+        void Delete(string mutcd);
+        short GetMaxFunctionalCategory(int supportID);
+        DataTable GetSignLibraryItem(string mutcd);
+        DataTable GetSupportIDs(string mutcd);
+        bool MutcdExists(string mutcd);
+        void Save(SignLibraryItem signLibraryItem, byte[] imageBytes);
+        void UpdateNightPriority(string mutcd);
+        void UpdateSignPriority(string mutcd);
+        void UpdateSupportPriority(int supportID, short maxFunctionalCategory);
+    }
+
+    /// <summary>The retroreflectivity management of a sign.</summary>
+    public interface ISignRetroDAL : IDAL
+    {
+        DataTable GetSignRetro(int supportID, int signID);
+        void Save(SignRetro signRetro);
+    }
+
+    /// <summary>The default values of new supports.</summary>
+    public interface ISupportDefaultDAL : IDAL
+    {
+        DataTable GetSupportDefault();
+        void Save(SupportDefault supportDefault);
+    }
+
+    /// <summary>The support record.</summary>
+    public interface ISupportDetailsDAL : IDAL
+    {
+        DataTable GetSupportDetails(int supportID);
+        void Save(SupportDetails supportDetails);
+        void UpdateForNewSign(int supportID);
+    }
+
+    /// <summary>Supports.</summary>
+    public interface ISupportDAL : IDAL
+    {
+        void ReorderSigns(int supportID);
+        void Delete(int supportID);
+        void Archive(int supportID);
+        DataTable GetLastInspectionID(int supportID, DbTransaction transaction);
+        short GetMaxFunctionCategory(int supportID);
+        DataTable GetSupport(int supportID);
+        DataTable GetSupports(int prno);
+        void UnArchive(int supportID);
+        void UpdateLastInspectionID(int inspectionID, int supportID, DbTransaction transaction);
+    }
+
+    /// <summary>Work orders.</summary>
+    public interface IWorkOrderDAL : IDAL
+    {
+        int Create(WorkOrder w);
+        void CreateAssets(System.Collections.Generic.IList<WorkOrderAsset> workOrderAssets, int id, int supportID);
+        void Delete(WorkOrder workOrder);
+        DataTable GetActiveWorkOrders();
+        DataTable GetWorkOrder(int id);
+        DataTable GetWorkOrders(int supportID);
+        void Save(WorkOrder workOrder);
+    }
+
+    /// <summary>The supports and signs of work orders.</summary>
+    public interface IWorkOrderAssetDAL : IDAL
+    {
+        DataTable GetPotentialWorkOrderAssets(int supportID);
+        DataTable GetWorkOrderAssets(int workOrderID, int supportID);
+    }
+}

@@ -20,5 +20,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         ISignDefaultDAL SignDefault { get; }
         ISignDetailsDAL SignDetails { get; }
         ISignLibraryDAL SignLibrary { get; }
+        ISignLibraryItemDAL SignLibraryItem { get; }
+        ISignRetroDAL SignRetro { get; }
+        ISupportDAL Support { get; }
+        ISupportDefaultDAL SupportDefault { get; }
+        ISupportDetailsDAL SupportDetails { get; }
+        IWorkOrderDAL WorkOrder { get; }
+        IWorkOrderAssetDAL WorkOrderAsset { get; }
     }
 }
