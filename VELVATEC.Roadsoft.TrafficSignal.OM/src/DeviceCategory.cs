@@ -1,0 +1,32 @@
+using System;
+
+namespace VELVATEC.Roadsoft.TrafficSignal.OM
+{
+    /// <summary>
+    /// A signal device and its category (zlkSIGNAL_Device), with which activities apply to it.
+    /// </summary>
+    public class DeviceCategory
+    {
+        public DeviceCategory(Int16 deviceID, string device, string category, string devAbbrev, string catAbbrev,
+                              bool lensApplies, bool dirFacesApplies, bool timingApplies)
+        {
+            DeviceID = deviceID;
+            Device = device;
+            Category = category;
+            DevAbbrev = devAbbrev;
+            CatAbbrev = catAbbrev;
+            LensApplies = lensApplies;
+            DirFacesApplies = dirFacesApplies;
+            TimingApplies = timingApplies;
+        }
+
+        public Int16 DeviceID { get; set; }
+        public string Device { get; set; }
+        public string DevAbbrev { get; set; }
+        public string Category { get; set; }
+        public string CatAbbrev { get; set; }
+        public bool LensApplies { get; set; }
+        public bool DirFacesApplies { get; set; }
+        public bool TimingApplies { get; set; }
+    }
+}
