@@ -1,0 +1,21 @@
+using System;
+using DALRINOR.Common.DB.PCL;
+using VELVATEC.Roadsoft.Shared.EnhancedLookup;
+
+namespace VELVATEC.Roadsoft.Guardrail.OM
+{
+    /// <summary>
+    /// Entry of zlkGRAIL_WorkType.
+    /// </summary>
+    public class WorkTypeLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkGRAIL_WorkType";
+
+        public WorkTypeLookupValue()
+        { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.WorkTypeLookup; } }
+
+        public override String Table { get { return TABLE; } }
+    }
+}
