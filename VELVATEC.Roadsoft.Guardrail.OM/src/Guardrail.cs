@@ -6,9 +6,8 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
     /// <summary>
     /// A guardrail's inventory (GRAIL).
     /// </summary>
-    public class Guardrail
+    public class Guardrail : GuardrailLocation
     {
-        public int ID { get; set; }
         public string UserGrailID { get; set; } = "";
         public decimal LengthCalculated { get; set; }
         public decimal LengthUser { get; set; }

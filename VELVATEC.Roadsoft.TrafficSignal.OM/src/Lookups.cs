@@ -13,10 +13,14 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
     public class Lookups : ILookupManager
     {
         private static ILookupManager _Instance;
+        private static DefaultLookup<ActivityLookupValue> _ActivityLookup;
         private static DefaultLookup<DirFacesLookupValue> _DirFacesLookup;
         private static DefaultLookup<LightStyleLookupValue> _LightStyleLookup;
         private static DefaultLookup<ManufacturerLookupValue> _ManufacturerLookup;
         private static DefaultLookup<UtilityCoLookupValue> _UtilityCoLookup;
+
+        public static DefaultLookup<ActivityLookupValue> ActivityLookup
+        { [DebuggerStepThrough] get { return _ActivityLookup ?? (_ActivityLookup = new DefaultLookup<ActivityLookupValue>(ActivityLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
 
         public static DefaultLookup<DirFacesLookupValue> DirFacesLookup
         { [DebuggerStepThrough] get { return _DirFacesLookup ?? (_DirFacesLookup = new DefaultLookup<DirFacesLookupValue>(DirFacesLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
@@ -41,7 +45,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
 
         public Object[] FindValuesByType(Type type)
         {
-            if (type == typeof(DirFacesLookupValue))
+            if (type == typeof(ActivityLookupValue))
+                return ActivityLookup.ToArray();
+            else if (type == typeof(DirFacesLookupValue))
                 return DirFacesLookup.ToArray();
             else if (type == typeof(LightStyleLookupValue))
                 return LightStyleLookup.ToArray();
@@ -57,6 +63,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         /// </summary>
         public static void RefreshLookups()
         {
+            if (_ActivityLookup != null)
+                _ActivityLookup.Refresh();
             if (_DirFacesLookup != null)
                 _DirFacesLookup.Refresh();
             if (_LightStyleLookup != null)
