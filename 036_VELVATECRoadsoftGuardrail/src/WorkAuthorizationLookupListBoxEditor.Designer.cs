@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.Search.Providers;
 namespace VELVATEC.Roadsoft.Guardrail
 {
     public class WorkAuthorizationLookupListBoxEditor : VELVATEC.Roadsoft.Shared.EnhancedLookup.EnhancedLookupListBoxEditor
