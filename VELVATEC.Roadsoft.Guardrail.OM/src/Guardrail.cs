@@ -4,7 +4,7 @@ using VELVATEC.Roadsoft.Shared.PCL;
 namespace VELVATEC.Roadsoft.Guardrail.OM
 {
     /// <summary>
-    /// A guardrail's inventory (GRAIL).
+    /// A guardrail's inventory (GRAIL) and its custom fields.
     /// </summary>
     public class Guardrail : GuardrailLocation
     {
@@ -37,5 +37,7 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public int ReflectorCount { get; set; }
         public string Description { get; set; } = "";
         public string Memo { get; set; } = "";
+
+        public GuardrailCustomFieldsAddOn CustomFields { get; set; }
     }
 }
