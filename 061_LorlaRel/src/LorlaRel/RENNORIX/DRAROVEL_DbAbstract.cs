@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX
              absPath = StringReplace( absPath,
                                       new string('\\',1),
                                       new string('/',1),
-                                      DefReplaceFlags( TReplaceFlag.rfReplaceAll )
+                                      DefReplaceFlags( new TReplaceFlag[]{ TReplaceFlag.rfReplaceAll } )
                                     );
            }
 

@@ -3247,7 +3247,7 @@ namespace LorlaRel.RENNORIX {
                 macroUpdateStart();
                 macroBeginBatchMode();
                 try {
-                    foreach (var stp in _layer.Loop(_extent, _scope,
+                    foreach (DRAROVEL_Shape stp in _layer.Loop(_extent, _scope,
                         _shape, _de9im
                         )) {
                         r = stp ;
@@ -3402,7 +3402,7 @@ namespace LorlaRel.RENNORIX {
                 macroUpdateStart();
                 try
                 {
-                    foreach( var stp in _layer.Loop(_extent,
+                    foreach( DRAROVEL_Shape stp in _layer.Loop(_extent,
                                                      _scope,
                                                      _shape, _de9im
                                                    ) ) {
