@@ -171,12 +171,12 @@ namespace LorlaRel.RENNORIX
               {
                 // A cancelled export deletes the temporary file, so the existing target and its
                 // backup stay as they were.
-                au_stl.shape_file                 = LorlaRel.RTL.__Global.FreeObject( au_stl.shape_file );
+                LorlaRel.RTL.__Global.FreeObject( ref au_stl.shape_file );
                 LorlaRel.RTL.__Global.DeleteFile( __Global.GetTemporaryName( Path ) );
               }
               else
               {
-                au_stl.shape_file                 = LorlaRel.RTL.__Global.FreeObject( au_stl.shape_file );
+                LorlaRel.RTL.__Global.FreeObject( ref au_stl.shape_file );
                 // Any old backup is removed first so the rename of the current file to the backup
                 // name does not clash with it.
                 LorlaRel.RTL.__Global.DeleteFile( __Global.GetBackupName( Path ) ) ;
@@ -522,12 +522,12 @@ namespace LorlaRel.RENNORIX
             }
             finally
             {
-              ctx.tkn = LorlaRel.RTL.__Global.FreeObject( ctx.tkn ) ;
+              LorlaRel.RTL.__Global.FreeObject( ref ctx.tkn );
             }
           }
           finally
           {
-            ctx.lst = LorlaRel.RTL.__Global.FreeObject( ctx.lst ) ;
+            LorlaRel.RTL.__Global.FreeObject( ref ctx.lst );
           }
           ctx.err = false;
         }
@@ -596,7 +596,7 @@ namespace LorlaRel.RENNORIX
           }
           finally
           {
-            ctx.strm = LorlaRel.RTL.__Global.FreeObject( ctx.strm ) ;
+            LorlaRel.RTL.__Global.FreeObject( ref ctx.strm );
           }
         }
 
@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX
           }
           finally
           {
-            mesh = LorlaRel.RTL.__Global.FreeObject( mesh );
+            LorlaRel.RTL.__Global.FreeObject( ref mesh );
           }
         }
         #endregion //Private

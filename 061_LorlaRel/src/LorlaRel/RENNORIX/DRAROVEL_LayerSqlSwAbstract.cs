@@ -313,7 +313,7 @@ namespace LorlaRel.RENNORIX
 
 				// The previous point of this cursor is freed before a new one is made, so each row
 				// owns a fresh shape object.
-				FreeObject( cursorSql[_cursor].currPoint ) ;
+				FreeObject( ref cursorSql[_cursor].currPoint );
 				cursorSql[_cursor].currPoint = null ;
 				cursorSql[_cursor].currPoint = new DRAROVEL_ShapePoint( null, null, false, uid, this ) ;
 				// The shape is locked while its parts are filled and unlocked afterwards.
@@ -684,7 +684,7 @@ namespace LorlaRel.RENNORIX
 					// This guarantees at least the uid column, even if building the list failed.
 					if( IsStringEmpty( columnsNames ) )
 						columnsNames = t.getCmd( 84 ) ;
-					FreeObject( lst ) ;
+					FreeObject( ref lst );
 					lst = null ;
 				}
 			}
@@ -747,7 +747,7 @@ namespace LorlaRel.RENNORIX
 			}
 			finally
 			{
-				FreeObject( tkn ) ;
+				FreeObject( ref tkn );
 				tkn = null ;
 			}
 		}
@@ -887,7 +887,7 @@ namespace LorlaRel.RENNORIX
 				}
 				finally
 				{
-					FreeObject( layer ) ;
+					FreeObject( ref layer );
 					layer = null ;
 				}
 			}
@@ -1027,7 +1027,7 @@ namespace LorlaRel.RENNORIX
 									// a separate copy is freed.
 									if( shp != newShp )
 									{
-										FreeObject( newShp ) ;
+										FreeObject( ref newShp );
 										newShp = null ;
 									}
 								}
@@ -1045,7 +1045,7 @@ namespace LorlaRel.RENNORIX
 					}
 					finally
 					{
-						FreeObject( e ) ;
+						FreeObject( ref e );
 						e = null ;
 					}
 				}
@@ -1195,7 +1195,7 @@ namespace LorlaRel.RENNORIX
                 {
                   if( shp != newShp )
                   {
-                    FreeObject( newShp ) ;
+                    FreeObject( ref newShp );
                     newShp = null ;
                   }
                 }
@@ -1211,7 +1211,7 @@ namespace LorlaRel.RENNORIX
           }
           finally
           {
-            FreeObject( e ) ;
+            FreeObject( ref e );
             e = null ;
           }
         }
@@ -1300,12 +1300,12 @@ namespace LorlaRel.RENNORIX
 							for( int i = 0 ; i < cmplx.ShapesCount ; i++ )
 								lst.Add( cmplx.GetShape( i ) ) ;
 							res = topology.UnionOnList( lst, false ) ;
-							FreeObject( lst ) ;
+							FreeObject( ref lst );
 							lst = null ;
 						}
 						finally
 						{
-							FreeObject( topology ) ;
+							FreeObject( ref topology );
 							topology = null ;
 						}
 					}
@@ -1461,7 +1461,7 @@ namespace LorlaRel.RENNORIX
       }
       finally
       {
-        FreeObject( lst );
+        FreeObject( ref lst );
         lst = null ;
       }
     }
@@ -1605,7 +1605,7 @@ namespace LorlaRel.RENNORIX
               }
             }
           }finally{
-            FreeObject( lst );
+            FreeObject( ref lst );
             lst = null ;
           }
 				}
@@ -3128,7 +3128,7 @@ namespace LorlaRel.RENNORIX
 			}
 			finally
 			{
-				FreeObject( nfl ) ;
+				FreeObject( ref nfl );
 				nfl = null ;
 			}
 
