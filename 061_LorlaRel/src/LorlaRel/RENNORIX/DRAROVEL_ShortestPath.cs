@@ -598,7 +598,7 @@ namespace LorlaRel.RENNORIX {
           ) {
             // Cost modifiers all start at 1, which means no scaling. The heuristic modifier starts
             // at 0, which makes distance() return 0 and turns the search into plain Dijkstra.
-            LorlaRel.RENNORIX.Internal.cc6.VTki() ;
+            global::Internal.cc6.VTki() ;
             FCostModifiers = new double[256];
             for ( int i = 0 ; i < 256 ; i ++ ) {
                 FCostModifiers[i] = 1;

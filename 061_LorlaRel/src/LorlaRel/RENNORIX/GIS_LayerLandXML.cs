@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX {
                       ) : base(
                               )
         {
-            Internal.cc6.VTki() ;
+            global::Internal.cc6.VTki() ;
 
             // Persistent and Importable mark the layer as one that can be saved and filled by
             // ImportLayer.
@@ -286,11 +286,11 @@ namespace LorlaRel.RENNORIX {
             /// <summary>Well-known singleton instance of this class</summary>
             public static readonly new MetaClass Instance ;
             protected internal MetaClass() {
-                Internal.cc6.VTki() ;
+                global::Internal.cc6.VTki() ;
             }
             static MetaClass()
             {
-                Internal.cc6.VTki() ;
+                global::Internal.cc6.VTki() ;
 
                 // The single shared instance is created in the static constructor, so it exists
                 // before any use of Instance.

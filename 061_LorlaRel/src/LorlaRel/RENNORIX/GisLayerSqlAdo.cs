@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public Unit_GisLayerSqlAdo()
         {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
         }
     }
 
@@ -60,7 +60,7 @@ namespace LorlaRel.RENNORIX
             /// </summary>
             static MetaClass() 
             {
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
                 Instance = new DRAROVEL_LayerSqlAdo.MetaClass();
             }
 
@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX
             protected internal MetaClass() 
                 :base() 
             {
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
             }
             /// <inheritdoc/>
             public override System.Type ActualType() 
@@ -367,7 +367,7 @@ namespace LorlaRel.RENNORIX
         /// <inheritdoc/>
         public DRAROVEL_LayerSqlAdo()
         {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             oGisDb = new DRAROVEL_DbAdo();
             this.canSkipField = true;
         }

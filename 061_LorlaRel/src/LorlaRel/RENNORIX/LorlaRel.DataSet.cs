@@ -539,7 +539,7 @@ namespace LorlaRel.RENNORIX
     internal Int64 getCurrentUid (
     )
     {
-      Internal.TRowInfo ro ;
+      global::Internal.TRowInfo ro ;
       Int64 res = 0 ;
 
       if ( !( layer is DRAROVEL_LayerVector ) ) return res ;
@@ -548,7 +548,7 @@ namespace LorlaRel.RENNORIX
 
       // currentRow indexes rowList, not Rows, so the two lists must stay the same length and
       // order.
-      ro = (Internal.TRowInfo)(rowList[ currentRow ]) ;
+      ro = (global::Internal.TRowInfo)(rowList[ currentRow ]) ;
 
       res = ro.Uid;
 
@@ -678,7 +678,7 @@ namespace LorlaRel.RENNORIX
           isLoading = true;
 
           DRAROVEL_Shape v ;
-          Internal.TRowInfo ro ;
+          global::Internal.TRowInfo ro ;
 
           DRAROVEL_LayerVectorEnumerator ls = new
               DRAROVEL_LayerVectorEnumerator(
@@ -699,7 +699,7 @@ namespace LorlaRel.RENNORIX
             {
               v = ls.GetCurrent();
 
-              ro = new Internal.TRowInfo( v.Uid ) ;
+              ro = new global::Internal.TRowInfo( v.Uid ) ;
               // rowList is filled in the same order as Rows, so index i in rowList and Rows[i]
               // refer to the same feature; getCurrentUid relies on this.
               rowList.Add( ro );
@@ -1440,7 +1440,7 @@ namespace LorlaRel.RENNORIX
         for (i = 0; i <= searchCount; i++) {
           // Only rows already loaded can be refreshed; an unknown uid returns at once and touches
           // nothing.
-          if ( ( rowList[i] as Internal.TRowInfo ).Uid == _uid ) {
+          if ( ( rowList[i] as global::Internal.TRowInfo ).Uid == _uid ) {
             currentRow = i;
             break;
           }

@@ -1659,7 +1659,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public DRAROVEL_SymbolLineEx(String _name) : base( _name)
 		{
-			Internal.cc6.VTki();
+			global::Internal.cc6.VTki();
 			script = _name;
 			scriptPos = 0;
 			while ( nextToken( ) )

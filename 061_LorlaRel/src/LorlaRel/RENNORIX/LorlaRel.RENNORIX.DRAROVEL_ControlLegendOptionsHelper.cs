@@ -99,7 +99,7 @@ namespace LorlaRel.RENNORIX {
 	    }
 
         public DRAROVEL_ControlLegendOptionsHelper() {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
         }
 
 

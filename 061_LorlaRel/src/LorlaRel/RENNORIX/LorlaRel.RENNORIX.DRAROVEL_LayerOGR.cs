@@ -1005,7 +1005,7 @@ return result;
     public DRAROVEL_LayerOGR() : base()
     {
     // These calls run before any field is set and are repeated in the MetaClass constructor.
-    avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi(); Internal.cc6.VTki();
+    avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi(); global::Internal.cc6.VTki();
       // Sets bit 1 of the subtype flags.
       FSubType |= 1 ; // TS
       FSQLPath = "" ;
@@ -1680,7 +1680,7 @@ return result;
       /// </summary>
       protected internal MetaClass() : base()
       {
-    avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi(); Internal.cc6.VTki();
+    avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi(); global::Internal.cc6.VTki();
       }
 
       /// <inheritdoc/>

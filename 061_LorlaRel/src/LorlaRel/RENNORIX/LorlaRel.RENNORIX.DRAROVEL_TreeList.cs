@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX {
         /// </summary>
         /// <param name="_slctd">List of selected nodes</param>
         public DRAROVEL_TreeList(LorlaRel.RTL.TList<DRAROVEL_TreeNode> _slctd) {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             Root = new LorlaRel.RTL.TList<DRAROVEL_TreeNode>();
             // This list is given to every root node created by AddChild; child nodes get it from
             // their parent.

@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX {
         /// Create tree node
         /// </summary>
         public DRAROVEL_TreeNode() {
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             FOwner = null;
             FParent = null;
             FItems = null;

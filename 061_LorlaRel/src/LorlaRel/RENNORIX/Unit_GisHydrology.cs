@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX
     public Unit_GisHydrology(
     )
     {
-      Internal.cc6.VTki();
+      global::Internal.cc6.VTki();
     }
   }
 }

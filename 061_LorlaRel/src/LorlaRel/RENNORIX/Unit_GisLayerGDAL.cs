@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX
         public Unit_GisLayerGDAL()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            LorlaRel.Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
         }
     }
 }

@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
         {
             // Runs the shared startup call that every constructor in these units makes before
             // doing anything else.
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
         }
     }
 }

@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX
         public Unit_GisLayerSqlMsSpatialAdo()
         {
             gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
         }
     }
 
@@ -40,14 +40,14 @@ namespace LorlaRel.RENNORIX
             static MetaClass()
             {
                 gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
                 Instance = new DRAROVEL_LayerSqlMsSpatialAdo.MetaClass();
             }
 
             protected internal MetaClass()
             {
                 gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-                Internal.cc6.VTki();
+                global::Internal.cc6.VTki();
             }
 
             public override System.Type ActualType()
@@ -345,7 +345,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_LayerSqlMsSpatialAdo()
         {
             gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
             oGisDb = new DRAROVEL_DbAdo();
             oTopology = new DRAROVEL_Topology();
         }

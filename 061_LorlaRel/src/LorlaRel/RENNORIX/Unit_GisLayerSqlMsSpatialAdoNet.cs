@@ -28,7 +28,7 @@ namespace LorlaRel.RENNORIX
         public Unit_GisLayerSqlMsSpatialAdoNet()
         {
             gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
-            Internal.cc6.VTki();
+            global::Internal.cc6.VTki();
         }
     }
 }
