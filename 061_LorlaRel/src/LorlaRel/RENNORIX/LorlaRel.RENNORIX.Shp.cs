@@ -802,7 +802,7 @@ namespace LorlaRel.RENNORIX
 	     }
 	     else if ( index >= 100000 ) {
 	         // mapped hidden fields
-	         result = GetHiddenField( index, isWKT ) ;
+	         result = GetVirtualField( index, isWKT ) ;
 	         if ( !VarIsEmpty ( result ) ) {
 	             return result ;
 	         }
@@ -826,7 +826,7 @@ namespace LorlaRel.RENNORIX
 	         try {
 	             // Unknown names are looked up in the joined table at the current cursor. Any
 	             // failure there is swallowed and yields Unassigned.
-	             if ( LocateJoin( _cursor ) ) {
+	             if ( locateJoinRecord( _cursor ) ) {
 	                 if ( IsStringEmpty( enc._name ) )
 	                 {
 	                     return result ;
