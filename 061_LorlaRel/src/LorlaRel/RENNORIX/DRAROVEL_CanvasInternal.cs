@@ -516,7 +516,7 @@ namespace LorlaRel.RENNORIX
                                 hs = HatchStyle.Cross ;
                                 break ;
                             }
-                            case DRAROVEL_BrushStyle.DiagonalCross       :  {
+                            case DRAROVEL_BrushStyle.DiagCross       :  {
                                 hs = HatchStyle.DiagonalCross ;
                                 break ;
                             }
@@ -792,7 +792,7 @@ namespace LorlaRel.RENNORIX
                     return;
                 }
 
-                if ( fStyle == DRAROVEL_BrushStyle.DiagonalCross )
+                if ( fStyle == DRAROVEL_BrushStyle.DiagCross )
                 {
                     fBrush = new HatchBrush(HatchStyle.DiagonalCross, LorlaRel.RTL.__Global.WinFormsColor( fColor ), System.Drawing.Color.Transparent);
                     return;
@@ -1002,7 +1002,7 @@ namespace LorlaRel.RENNORIX
                     if( ((int)_style & (int)System.Drawing.FontStyle.Strikeout) == (int)System.Drawing.FontStyle.Strikeout) 
                         newStyle = newStyle | DRAROVEL_FontStyle.StrikeOut;
                     if( ((int)_style & (int)System.Drawing.FontStyle.Underline) == (int)System.Drawing.FontStyle.Underline) 
-                        newStyle = newStyle | DRAROVEL_FontStyle.Underlined; 
+                        newStyle = newStyle | DRAROVEL_FontStyle.Underline; 
                     Style = newStyle;
 
                 }
@@ -1103,7 +1103,7 @@ namespace LorlaRel.RENNORIX
                 if ( ((int)DRAROVEL_FontStyle.Bold  & (int)fFP.Style  ) != 0 ) result = result |  FontStyle.Bold  ;
                 if ( ((int)DRAROVEL_FontStyle.Italic & (int)fFP.Style ) != 0 ) result = result |  FontStyle.Italic  ;
                 if ( ((int)DRAROVEL_FontStyle.StrikeOut & (int)fFP.Style)!= 0 ) result = result|  FontStyle.Strikeout  ;
-                if ( ((int)DRAROVEL_FontStyle.Underlined & (int)fFP.Style) != 0 ) result = result |  FontStyle.Underline ;
+                if ( ((int)DRAROVEL_FontStyle.Underline & (int)fFP.Style) != 0 ) result = result |  FontStyle.Underline ;
                 return result ;
             }
             private void MakeFont( float _factor )

@@ -434,9 +434,9 @@ namespace LorlaRel.RENNORIX
 						_buffer[5] = 1.0f;
 						break;
 
-					// A zero-length dash with flat caps draws nothing, so Null strokes stay
+					// A zero-length dash with flat caps draws nothing, so Clear strokes stay
 					// invisible.
-					case DRAROVEL_PenStyle.Null:
+					case DRAROVEL_PenStyle.Clear:
 						System.Array.Resize<float>(ref _buffer, 2);
 						_buffer[0] = 0f;
 						_buffer[1] = 1.0f;
