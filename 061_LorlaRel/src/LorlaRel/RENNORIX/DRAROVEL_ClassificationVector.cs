@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
 								else           ( marker.Color        ) = _color       ;
 								break ;
 
-							case DRAROVEL_ClassificationRenderType.OutlineSize  :
+							case DRAROVEL_ClassificationRenderType.OutlineWidth :
 								if ( noSize  ) ( marker.OutlineWidth ) = FMarkerOutlineWidth ;
 								else           ( marker.OutlineWidth ) = _size               ;
 								break ;
@@ -190,7 +190,7 @@ namespace LorlaRel.RENNORIX
 								else           ( line.Color        ) = _color     ;
 								break ;
 
-							case DRAROVEL_ClassificationRenderType.OutlineSize  :
+							case DRAROVEL_ClassificationRenderType.OutlineWidth :
 								if ( noSize  ) ( line.OutlineWidth ) = FLineOutlineWidth ;
 								else           ( line.OutlineWidth ) = _size             ;
 								break ;
@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
 								if ( !noColor ) ( area.Color        ) = _color ;
 								break ;
 
-							case DRAROVEL_ClassificationRenderType.OutlineSize  :
+							case DRAROVEL_ClassificationRenderType.OutlineWidth :
 								if ( noSize  ) ( area.OutlineWidth ) = FAreaOutlineWidth ;
 								else           ( area.OutlineWidth ) = _size             ;
 								break ;
@@ -239,7 +239,7 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_ClassificationVector self=this ;
 
 				double factor ;
-				factor = self.mdJ( _index, _count ) ;
+				factor = self.calculateColorIndex( _index, _count ) ;
 				int size   ;
 
 				// Linear blend between start and end size. Factor 0 gives FStartSize and factor 1
@@ -262,13 +262,13 @@ namespace LorlaRel.RENNORIX
 				string op, fieldName ;
 				string fmt, val ;
 
-				Internal.CNO cls = _classValue as Internal.CNO;
+				Internal.ClassBreak cls = _classValue as Internal.ClassBreak;
 
-				fieldName = __Global.GisNormalizedSQLName( zde ) ;
+				fieldName = __Global.GisNormalizedSQLName( fTarget ) ;
 
 				string res ;
-				if ( Nds  == DRAROVEL_ClassificationMethod.Unique ) {
-					if ( self.isStringField( zde ) ) {
+				if ( fMethod  == DRAROVEL_ClassificationMethod.Unique ) {
+					if ( self.isStringField( fTarget ) ) {
 						fmt = "%s = '%s'" ;
 						val = LorlaRel.RTL.__Global.VarToString( ( cls ).Unique  ) ;
 						// Single quotes are doubled so the value stays one SQL string literal,
@@ -293,7 +293,7 @@ namespace LorlaRel.RENNORIX
 					if ( _last ) {
 						op = "<=" ;
 					}
-					res = LorlaRel.RTL.__Global.Format( fmt, new object[] { fieldName, LorlaRel.RTL.__Global.DotFloatToStr( cls.Wys().X  ), fieldName, op, LorlaRel.RTL.__Global.DotFloatToStr( cls.Wys().Y  ) } ) ;
+					res = LorlaRel.RTL.__Global.Format( fmt, new object[] { fieldName, LorlaRel.RTL.__Global.DotFloatToStr( cls.GetClass().X  ), fieldName, op, LorlaRel.RTL.__Global.DotFloatToStr( cls.GetClass().Y  ) } ) ;
 				}
 
 				return res;
@@ -304,7 +304,7 @@ namespace LorlaRel.RENNORIX
 			) {
 				DRAROVEL_LayerVector         lv = (DRAROVEL_LayerVector)Layer ;
 				int                      fieldIndex   ;
-				fieldIndex = lv.FindField( zde ) ;
+				fieldIndex = lv.FindField( fTarget ) ;
 				bool res ;
 
 				// Field indices below 100000 address regular fields; indices from 100000 upward
@@ -344,7 +344,7 @@ namespace LorlaRel.RENNORIX
 				first = true;
 				// Unique classification fills the section left by Clear with an empty query and
 				// the "other" legend as a catch-all. Classes then start in added sections.
-				if ( Nds == DRAROVEL_ClassificationMethod.Unique ) {
+				if ( fMethod == DRAROVEL_ClassificationMethod.Unique ) {
 					query  = "";
 					legend = __Global.GIS_RS_LEGEND_OTHER;
 					color  = DRAROVEL_Color.None ;
@@ -353,7 +353,7 @@ namespace LorlaRel.RENNORIX
 					first = false;
 				}
 
-				int cnt = Adz.Count ;
+				int cnt = classBreaks.Count ;
 				// With no classes the result is false, though the unique catch-all section has
 				// already been written.
 				if ( cnt == 0 ) return res;
@@ -373,10 +373,10 @@ namespace LorlaRel.RENNORIX
 							_params.Add() ;
 						}
 
-						cls = Adz[idx] ;
-						// When UdW reports true for a class, no query, style or id is written for
+						cls = classBreaks[idx] ;
+						// When isClassEmpty reports true for a class, no query, style or id is written for
 						// it.
-						if ( self.UdW( cls ) )
+						if ( self.isClassEmpty( cls ) )
 						{
 						}
 						else
@@ -385,8 +385,8 @@ namespace LorlaRel.RENNORIX
 							// largest value falls into the final class instead of matching no
 							// query.
 							query  = self.buildQuery( cls, last ) ;
-							legend = self.Cdy( cls, first, last ) ;
-							color  = self.SdG( idx, cnt, _discreteRamp ) ;
+							legend = self.getClassLabel( cls, first, last ) ;
+							color  = self.getClassColor( idx, cnt, _discreteRamp ) ;
 							size   = self.computeSize( idx, cnt ) ;
 							self.setSectionParams ( _params, shpType, query, legend, color, size ) ;
 
@@ -395,7 +395,7 @@ namespace LorlaRel.RENNORIX
 							}
 
 							if (updateIds) {
-								// The id written is the class index in Adz. It is not the section
+								// The id written is the class index in classBreaks. It is not the section
 								// index, which is one higher for unique classification.
 								self.setClassId(query, idx);
 							}
@@ -425,11 +425,11 @@ namespace LorlaRel.RENNORIX
 				data.Owner   = this ;
 
 				clusters  = null ;
-				HdB = false ;
+				fShowLegend = false ;
 				data.Layer = (DRAROVEL_LayerVector)Layer ;
 				// The same field name is read by prepareData and is later created, if absent, and
 				// filled with cluster numbers by applyClusters.
-				zde  = "KMEANS_ID" ;
+				fTarget  = "KMEANS_ID" ;
 				// Clearing the id field keeps classify from tagging shapes with class numbers.
 				FClassIdField    = "" ;
 				points  = prepareData( ref data ) ;
@@ -438,7 +438,7 @@ namespace LorlaRel.RENNORIX
 				}
 				else
 				{
-					self.gdu( double.NaN, double.NaN, 0, 0 ) ;
+					self.addClass( double.NaN, double.NaN, 0, 0 ) ;
 				}
 			}
 
@@ -521,11 +521,11 @@ namespace LorlaRel.RENNORIX
 			public string Field
 			{
 			  get{
-				    return zde ;
+				    return fTarget ;
 			     }
 
 			  set{
-				    zde = value ;
+				    fTarget = value ;
 			     }
 			}
 
@@ -626,7 +626,7 @@ namespace LorlaRel.RENNORIX
 				// The row count comes from the last uid, and rows are filled in enumeration order.
 				// At most this many shapes may be enumerated.
 				int count = (int)_data.Layer.GetLastUid();
-				bool hasField = !LorlaRel.RTL.__Global.IsStringEmpty(_data.Owner.zde);
+				bool hasField = !LorlaRel.RTL.__Global.IsStringEmpty(_data.Owner.fTarget);
 
 				DRAROVEL_Point ptg ;
 				DRAROVEL_Shape shp ;
@@ -691,7 +691,7 @@ namespace LorlaRel.RENNORIX
 						arr[row][0] = ptg.X ;
 						arr[row][1] = ptg.Y ;
 						if ( hasField )
-							arr[row][2] = LorlaRel.RTL.__Global.VarToDouble( shp.GetField( _data.Owner.zde ) ) ;
+							arr[row][2] = LorlaRel.RTL.__Global.VarToDouble( shp.GetField( _data.Owner.fTarget ) ) ;
 						row ++ ;
 					}
 				}
@@ -704,8 +704,8 @@ namespace LorlaRel.RENNORIX
 					   int[] _clusters
 			)
 			{
-				if ( _data.Layer.FindField( _data.Owner.zde ) < 0 )
-					_data.Layer.AddField( _data.Owner.zde, DRAROVEL_FieldType.Number, 2, 0 ) ;
+				if ( _data.Layer.FindField( _data.Owner.fTarget ) < 0 )
+					_data.Layer.AddField( _data.Owner.fTarget, DRAROVEL_FieldType.Number, 2, 0 ) ;
 
 				int row = 0 ;
 				DRAROVEL_Shape shp ;
@@ -718,7 +718,7 @@ namespace LorlaRel.RENNORIX
 						// Cluster numbers are matched to shapes by position, so this loop must
 						// enumerate shapes in the same order as the loop in prepareData that built
 						// the rows, and `_clusters` needs at least one entry per enumerated shape.
-						shp.MakeEditable().SetField( _data.Owner.zde, _clusters[row] ) ;
+						shp.MakeEditable().SetField( _data.Owner.fTarget, _clusters[row] ) ;
 						row ++ ;
 					}
 				}
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX
 					hi = ( hi ) + 1 ;
 					do 
 					{
-						( (DRAROVEL_ClassificationVector)_data.Owner).gdu( cls, cls + 1, cls, 0 ) ;
+						( (DRAROVEL_ClassificationVector)_data.Owner).addClass( cls, cls + 1, cls, 0 ) ;
 						cls = ( cls ) + 1 ;
 					} while ( !( cls == ( hi ) ) );
 				}
@@ -782,7 +782,7 @@ namespace LorlaRel.RENNORIX
 
 				DRAROVEL_Color color ;
 
-				Internal.CNO cls ;
+				Internal.ClassBreak cls ;
 
 				DRAROVEL_ParamsSectionPixel    section     ;
 				double         minVal, maxVal ;
@@ -792,12 +792,12 @@ namespace LorlaRel.RENNORIX
 
 				// The value range is widened to the layer's height range so zones can cover all
 				// pixels.
-				jdQ = LorlaRel.RTL.__Global.Min(jdQ, ( double )( lp.MinHeight  ) ) ;
-				odK = LorlaRel.RTL.__Global.Max(odK, ( double )( lp.MaxHeight  ) ) ;
+				fMinimum = LorlaRel.RTL.__Global.Min(fMinimum, ( double )( lp.MinHeight  ) ) ;
+				fMaximum = LorlaRel.RTL.__Global.Max(fMaximum, ( double )( lp.MaxHeight  ) ) ;
 
-				maxVal = odK ;
+				maxVal = fMaximum ;
 
-				cnt = Adz.Count ;
+				cnt = classBreaks.Count ;
 				if ( cnt == 0 ) return res;
 
 				section = new DRAROVEL_ParamsSectionPixel();
@@ -829,24 +829,24 @@ namespace LorlaRel.RENNORIX
 						{
 							first = idx == 0 ;
 							last = idx == cnt - 1 ;
-							cls  = ( self.Adz[idx] ) as Internal.CNO ;
-							color = self.SdG( idx, cnt, _discreteRamp ) ;
-							legend = self.Cdy( cls, first, last ) ;
+							cls  = ( self.classBreaks[idx] ) as Internal.ClassBreak ;
+							color = self.getClassColor( idx, cnt, _discreteRamp ) ;
+							legend = self.getClassLabel( cls, first, last ) ;
 
-							if ( Nds == DRAROVEL_ClassificationMethod.Unique ) {
+							if ( fMethod == DRAROVEL_ClassificationMethod.Unique ) {
 								minVal = LorlaRel.RTL.__Global.VarToDouble( ( cls ).Unique  ) ;
 								maxVal = minVal ;
 								// For unique values, a gray "other" zone covers values below the
 								// first class. The 1e-12 tolerance avoids a zone of near-zero
 								// width.
-								if ( first && ( jdQ - minVal < -1e-012 ) ) {
-									zone = __Global.ConstructParamAltitudeMapZone( ( double )( jdQ ), ( double )( minVal ), DRAROVEL_Color.LightGray, __Global.GIS_RS_LEGEND_OTHER, false, 0 ) ;
+								if ( first && ( fMinimum - minVal < -1e-012 ) ) {
+									zone = __Global.ConstructParamAltitudeMapZone( ( double )( fMinimum ), ( double )( minVal ), DRAROVEL_Color.LightGray, __Global.GIS_RS_LEGEND_OTHER, false, 0 ) ;
 									section.Pixel.AltitudeMapZones.Add( zone ) ;
 								}
 							}
 							else {
-								minVal = ( cls ).Wys().X ;
-								maxVal = ( cls ).Wys().Y ;
+								minVal = ( cls ).GetClass().X ;
+								maxVal = ( cls ).GetClass().Y ;
 							}
 							zone = __Global.ConstructParamAltitudeMapZone( ( double )( minVal ), ( double )( maxVal ), color, legend, false, 0 ) ;
 							section.Pixel.AltitudeMapZones.Add( zone ) ;
@@ -856,11 +856,11 @@ namespace LorlaRel.RENNORIX
 					}
 					// Likewise, a gray "other" zone covers values above the last unique value.
 					// maxVal holds that last value here.
-					if ( ( Nds == DRAROVEL_ClassificationMethod.Unique ) && ( odK - maxVal > 1e-012 ) ) {
-						zone = __Global.ConstructParamAltitudeMapZone( ( double )( maxVal ), ( double )( odK ), DRAROVEL_Color.LightGray, __Global.GIS_RS_LEGEND_OTHER, false, 0 ) ;
+					if ( ( fMethod == DRAROVEL_ClassificationMethod.Unique ) && ( fMaximum - maxVal > 1e-012 ) ) {
+						zone = __Global.ConstructParamAltitudeMapZone( ( double )( maxVal ), ( double )( fMaximum ), DRAROVEL_Color.LightGray, __Global.GIS_RS_LEGEND_OTHER, false, 0 ) ;
 						section.Pixel.AltitudeMapZones.Add( zone ) ;
 					}
-					section.Pixel.ShowLegend = HdB ;
+					section.Pixel.ShowLegend = fShowLegend ;
 					_params.Clear() ;
 					// Clear leaves one section in the list, which receives the built pixel
 					// section.
@@ -914,7 +914,7 @@ namespace LorlaRel.RENNORIX
 				doCreate( _layer ) ;
 
 				// Band "1" is the default, matching DEFAULT_BAND.
-				zde = "1" ;
+				fTarget = "1" ;
 			}
 
 			/// <summary>
@@ -924,11 +924,11 @@ namespace LorlaRel.RENNORIX
 			public string Band
 			{
 			  get{
-				    return zde ;
+				    return fTarget ;
 			     }
 
 			  set{
-				    zde = value ;
+				    fTarget = value ;
 			     }
 			}
 
