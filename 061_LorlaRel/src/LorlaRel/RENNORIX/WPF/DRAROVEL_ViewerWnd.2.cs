@@ -954,5 +954,434 @@ namespace LorlaRel.RENNORIX.WPF
             public System.Windows.Point pt;
             public DRAROVEL_PointerMode pointer;
         }
+            #region IGIS_Viewer properties
+
+        /// <summary>
+        ///   Automatic style.
+        /// </summary>
+        public bool AutoStyle {
+            get { return fget_AutoStyle() ; }
+            set { fset_AutoStyle( value ) ; }
+        }
+
+        /// <summary>
+        ///   Big extent.
+        /// </summary>
+        public DRAROVEL_Extent BigExtent {
+            get { return fget_BigExtent() ; }
+        }
+
+        /// <summary>
+        ///   Big extent margin.
+        /// </summary>
+        public int BigExtentMargin {
+            get { return fget_BigExtentMargin() ; }
+            set { fset_BigExtentMargin( value ) ; }
+        }
+
+        /// <summary>
+        ///   Busy level.
+        /// </summary>
+        public int BusyLevel {
+            get { return fget_BusyLevel() ; }
+        }
+
+        /// <summary>
+        ///   Busy text.
+        /// </summary>
+        public String BusyText {
+            get { return fget_BusyText() ; }
+        }
+
+        /// <summary>
+        ///   Coordinate system.
+        /// </summary>
+        public DRAROVEL_CSCoordinateSystem CS {
+            get { return fget_CS() ; }
+            set { fset_CS( value ) ; }
+        }
+
+        /// <summary>
+        ///   Center of the view.
+        /// </summary>
+        public DRAROVEL_Point Center {
+            get { return fget_Center() ; }
+            set { fset_Center( value ) ; }
+        }
+
+        /// <summary>
+        ///   Center of the view.
+        /// </summary>
+        public DRAROVEL_Point CenterPtg {
+            get { return fget_CenterPtg() ; }
+            set { fset_CenterPtg( value ) ; }
+        }
+
+        /// <summary>
+        ///   Copyright.
+        /// </summary>
+        public String Copyright {
+            get { return fget_Copyright() ; }
+        }
+
+        /// <summary>
+        ///   Custom data.
+        /// </summary>
+        public TStringList CustomData {
+            get { return fget_CustomData() ; }
+        }
+
+        /// <summary>
+        ///   Custom PPI.
+        /// </summary>
+        public int CustomPPI {
+            get { return fget_CustomPPI() ; }
+            set { fset_CustomPPI( value ) ; }
+        }
+
+        /// <summary>
+        ///   Editor.
+        /// </summary>
+        public IGIS_Editor Editor {
+            get { return fget_Editor() ; }
+            set { fset_Editor( value ) ; }
+        }
+
+        /// <summary>
+        ///   Extent.
+        /// </summary>
+        public DRAROVEL_Extent Extent {
+            get { return fget_Extent() ; }
+        }
+
+        /// <summary>
+        ///   File copyrights.
+        /// </summary>
+        public String FileCopyrights {
+            get { return fget_FileCopyrights() ; }
+        }
+
+        /// <summary>
+        ///   Font scale.
+        /// </summary>
+        public int FontScale {
+            get { return fget_FontScale() ; }
+            set { fset_FontScale( value ) ; }
+        }
+
+        /// <summary>
+        ///   Full draw extent.
+        /// </summary>
+        public DRAROVEL_Extent FullDrawExtent {
+            get { return fget_FullDrawExtent() ; }
+        }
+
+        /// <summary>
+        ///   Hierarchy manager.
+        /// </summary>
+        public IGIS_HierarchyManager Hierarchy {
+            get { return fget_Hierarchy() ; }
+        }
+
+        /// <summary>
+        ///   True if painting is in progress.
+        /// </summary>
+        public bool InPaint {
+            get { return fget_InPaint() ; }
+        }
+
+        /// <summary>
+        ///   Incremental paint.
+        /// </summary>
+        public bool IncrementalPaint {
+            get { return fget_IncrementalPaint() ; }
+            set { fset_IncrementalPaint( value ) ; }
+        }
+
+        /// <summary>
+        ///   True if viewer is busy.
+        /// </summary>
+        public bool IsBusy {
+            get { return fget_IsBusy() ; }
+        }
+
+        /// <summary>
+        ///   True if viewer is empty.
+        /// </summary>
+        public bool IsEmpty {
+            get { return fget_IsEmpty() ; }
+        }
+
+        /// <summary>
+        ///   True if viewer is locked.
+        /// </summary>
+        public bool IsLocked {
+            get { return fget_IsLocked() ; }
+        }
+
+        /// <summary>
+        ///   True if topmost.
+        /// </summary>
+        public bool IsTopmost {
+            get { return fget_IsTopmost() ; }
+        }
+
+        /// <summary>
+        ///   Layers list.
+        /// </summary>
+        public TObjectList<DRAROVEL_LayerAbstract> Items {
+            get { return fget_Items() ; }
+        }
+
+        /// <summary>
+        ///   Labels region.
+        /// </summary>
+        public DRAROVEL_LabelsAreaAbstract LabelsReg {
+            get { return fget_LabelsReg() ; }
+        }
+
+        /// <summary>
+        ///   Level.
+        /// </summary>
+        public double Level {
+            get { return fget_Level() ; }
+            set { fset_Level( value ) ; }
+        }
+
+        /// <summary>
+        ///   Master viewer.
+        /// </summary>
+        public IGIS_Viewer MasterViewer {
+            get { return fget_MasterViewer() ; }
+            set { fset_MasterViewer( value ) ; }
+        }
+
+        /// <summary>
+        ///   Multi user mode.
+        /// </summary>
+        public DRAROVEL_MultiUser MultiUserMode {
+            get { return fget_MultiUserMode() ; }
+            set { fset_MultiUserMode( value ) ; }
+        }
+
+        /// <summary>
+        ///   Overlapped extent margin.
+        /// </summary>
+        public int OverlappedExtentMargin {
+            get { return fget_OverlappedExtentMargin() ; }
+            set { fset_OverlappedExtentMargin( value ) ; }
+        }
+
+        /// <summary>
+        ///   PPI.
+        /// </summary>
+        public int PPI {
+            get { return fget_PPI() ; }
+        }
+
+        /// <summary>
+        ///   Project file.
+        /// </summary>
+        public DRAROVEL_ConfigAbstract ProjectFile {
+            get { return fget_ProjectFile() ; }
+            set { fset_ProjectFile( value ) ; }
+        }
+
+        /// <summary>
+        ///   Project name.
+        /// </summary>
+        public String ProjectName {
+            get { return fget_ProjectName() ; }
+        }
+
+        /// <summary>
+        ///   Restricted drag.
+        /// </summary>
+        public bool RestrictedDrag {
+            get { return fget_RestrictedDrag() ; }
+            set { fset_RestrictedDrag( value ) ; }
+        }
+
+        /// <summary>
+        ///   Restricted extent.
+        /// </summary>
+        public DRAROVEL_Extent RestrictedExtent {
+            get { return fget_RestrictedExtent() ; }
+            set { fset_RestrictedExtent( value ) ; }
+        }
+
+        /// <summary>
+        ///   Rotation angle.
+        /// </summary>
+        public double RotationAngle {
+            get { return fget_RotationAngle() ; }
+            set { fset_RotationAngle( value ) ; }
+        }
+
+        /// <summary>
+        ///   Rotation point.
+        /// </summary>
+        public DRAROVEL_Point RotationPoint {
+            get { return fget_RotationPoint() ; }
+            set { fset_RotationPoint( value ) ; }
+        }
+
+        /// <summary>
+        ///   Scale as a number.
+        /// </summary>
+        public double ScaleAsFloat {
+            get { return fget_ScaleAsFloat() ; }
+            set { fset_ScaleAsFloat( value ) ; }
+        }
+
+        /// <summary>
+        ///   Scale as a text.
+        /// </summary>
+        public String ScaleAsText {
+            get { return fget_ScaleAsText() ; }
+            set { fset_ScaleAsText( value ) ; }
+        }
+
+        /// <summary>
+        ///   Selection color.
+        /// </summary>
+        public DRAROVEL_Color SelectionGisColor {
+            get { return fget_SelectionGisColor() ; }
+            set { fset_SelectionGisColor( value ) ; }
+        }
+
+        /// <summary>
+        ///   Selection outline only.
+        /// </summary>
+        public bool SelectionOutlineOnly {
+            get { return fget_SelectionOutlineOnly() ; }
+            set { fset_SelectionOutlineOnly( value ) ; }
+        }
+
+        /// <summary>
+        ///   Selection transparency.
+        /// </summary>
+        public int SelectionTransparency {
+            get { return fget_SelectionTransparency() ; }
+            set { fset_SelectionTransparency( value ) ; }
+        }
+
+        /// <summary>
+        ///   Selection width.
+        /// </summary>
+        public int SelectionWidth {
+            get { return fget_SelectionWidth() ; }
+            set { fset_SelectionWidth( value ) ; }
+        }
+
+        /// <summary>
+        ///   System PPI.
+        /// </summary>
+        public int SystemPPI {
+            get { return fget_SystemPPI() ; }
+        }
+
+        /// <summary>
+        ///   Temporary scale.
+        /// </summary>
+        public double TemporaryScaleInternal {
+            get { return fget_TemporaryScaleInternal() ; }
+            set { fset_TemporaryScaleInternal( value ) ; }
+        }
+
+        /// <summary>
+        ///   Temporary visible extent.
+        /// </summary>
+        public DRAROVEL_Extent TemporaryVisibleExtent {
+            get { return fget_TemporaryVisibleExtent() ; }
+            set { fset_TemporaryVisibleExtent( value ) ; }
+        }
+
+        /// <summary>
+        ///   Tiled paint.
+        /// </summary>
+        public bool TiledPaint {
+            get { return fget_TiledPaint() ; }
+            set { fset_TiledPaint( value ) ; }
+        }
+
+        /// <summary>
+        ///   True if viewer is being destroyed.
+        /// </summary>
+        public bool UponDestroy {
+            get { return fget_UponDestroy() ; }
+        }
+
+        /// <summary>
+        ///   Use RTree.
+        /// </summary>
+        public bool UseRTree {
+            get { return fget_UseRTree() ; }
+            set { fset_UseRTree( value ) ; }
+        }
+
+        /// <summary>
+        ///   Viewer parent.
+        /// </summary>
+        public IGIS_ViewerParent ViewerParent {
+            get { return fget_ViewerParent() ; }
+        }
+
+        /// <summary>
+        ///   Root viewer parent.
+        /// </summary>
+        public IGIS_ViewerParent ViewerParentRoot {
+            get { return fget_ViewerParentRoot() ; }
+        }
+
+        /// <summary>
+        ///   Viewport.
+        /// </summary>
+        public DRAROVEL_Point Viewport {
+            get { return fget_Viewport() ; }
+            set { fset_Viewport( value ) ; }
+        }
+
+        /// <summary>
+        ///   Visible extent.
+        /// </summary>
+        public DRAROVEL_Extent VisibleExtent {
+            get { return fget_VisibleExtent() ; }
+            set { fset_VisibleExtent( value ) ; }
+        }
+
+        /// <summary>
+        ///   Zoom.
+        /// </summary>
+        public double Zoom {
+            get { return fget_Zoom() ; }
+            set { fset_Zoom( value ) ; }
+        }
+
+        /// <summary>
+        ///   Zoom.
+        /// </summary>
+        public double ZoomEx {
+            get { return fget_ZoomEx() ; }
+            set { fset_ZoomEx( value ) ; }
+        }
+
+        /// <summary>
+        ///   3D viewer; may be null.
+        /// </summary>
+        public IGIS_Viewer3D Viewer3D {
+            get { return fget_Viewer3D() ; }
+            set { fset_Viewer3D( value ) ; }
+        }
+
+        /// <summary>
+        ///   True if the viewer shows the 3D view.
+        /// </summary>
+        public bool View3D {
+            get { return fget_View3D() ; }
+            set { fset_View3D( value ) ; }
+        }
+
+        #endregion IGIS_Viewer properties
     }
 }
