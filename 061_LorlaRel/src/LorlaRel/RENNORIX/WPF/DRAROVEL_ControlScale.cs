@@ -1109,7 +1109,7 @@ namespace LorlaRel.RENNORIX.WPF
         /// Associated viewer object.
         /// </summary>
         [Browsable(false)]
-            public LorlaRel.RENNORIX.DRAROVEL_ViewerWnd GIS_Viewer 	{ get { return viewer; } set { fset_GIS_Viewer( value ); } }
+            public LorlaRel.RENNORIX.WPF.DRAROVEL_ViewerWnd GIS_Viewer 	{ get { return viewer; } set { fset_GIS_Viewer( value ); } }
 
         /// <summary>
         /// Number of dividers.

@@ -13,7 +13,6 @@ using System.Runtime.CompilerServices ;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using global::Internal.WPF ;
 using LorlaRel.RENNORIX.WPF ;
 
 #region DRAROVEL_ViewerWnd
@@ -288,6 +287,31 @@ namespace LorlaRel.RENNORIX.WPF {
           // exception.
           bInitialized       = true ;
 
+        }
+
+        /// <summary>
+        /// Construction context: the routed events already registered for this type.
+        /// </summary>
+        internal struct TInitContext
+        {
+          public RoutedEvent[] events ;
+        }
+
+        /// <summary>
+        /// Finds the routed event with the given name among the ones the context holds; null if
+        /// none has that name.
+        /// </summary>
+        private RoutedEvent findRoutedEvent(
+          ref DRAROVEL_ViewerWnd.TInitContext _ctx,
+          string                          _name
+        )
+        {
+          if( _ctx.events == null )
+            return null ;
+          foreach( RoutedEvent e in _ctx.events )
+            if( e.Name == _name )
+              return e ;
+          return null ;
         }
 
         /// <summary>
