@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				FMouseDown = false;
 				FMouseDragging = false;
 				FMouseZooming = false;
-				this.UpdateModeCursor();
+				this.CheckCursor();
 				// The editor reacts to input only while the control is in Edit mode, so this must
 				// follow the mode change.
 				Editor.ViewerEnabled = ( fMode == DRAROVEL_ViewerMode.Edit );

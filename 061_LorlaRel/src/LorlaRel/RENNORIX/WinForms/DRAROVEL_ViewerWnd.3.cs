@@ -629,28 +629,28 @@ namespace LorlaRel.RENNORIX.WinForms {
                         return;
                     }
 
-                    OnPaintWnd3State s;
-                    s = new OnPaintWnd3State();
-                    s.ctl = this;
+                    uYI s;
+                    s = new uYI();
+                    s.uq = this;
                     s._e = _e;
 
                     try {
-                        if ( OnPaintWnd3When( ref s ) ) {
+                        if ( prepare_paint( ref s ) ) {
                             // The bitmap cache is optimized only when a paint is actually going to
                             // happen.
                             fRenderer.OptimizeBitmapCache();
                             // Non-tiled paint and tiled paint take separate routes; the same
                             // choice decides the InPaint guards in the mouse handlers.
                             if ( !TiledPaint ) {
-                                OnPaintWnd3GR( ref s );
+                                paintToCanvas( ref s );
                             } else {
-                                OnPaintWnd3GTF( ref s );
+                                paintTiledToCanvas( ref s );
                             }
                         }
                     } finally {
-                        // Cleanup and hourglass restart run even when the When check fails or the
+                        // finish_paint and the hourglass restart run even when prepare_paint fails or the
                         // pass throws, so paint state is released on every path.
-                        OnPaintWnd3Cleanup( ref s );
+                        finish_paint( ref s );
                         HourglassRestart();
                     }
                 } catch ( System.Exception e ) {
