@@ -742,11 +742,14 @@ namespace LorlaRel.RENNORIX.WinForms
                 {
                     this.ScaleAsFloat = _scale;
                 }
-                FullRepaintEx(ref lParent,
-                              lbmp,
-                              ref wgraph,
-                              _full
-                              );
+                // The off-screen render runs through the background painter stage.
+                KYe paint = new KYe();
+                paint.uk = lParent;
+                paint.bmp = lbmp;
+                paint.grph = wgraph;
+                paint._full = _full;
+                OnBackgroundPainter(ref paint);
+                wgraph = paint.grph;
                 _scale = this.ScaleAsFloat;
             }
             finally
@@ -905,6 +908,34 @@ namespace LorlaRel.RENNORIX.WinForms
             return retval;
         }
         #endregion GestureConfigure3D
+        #region Gesture steps
+        // A WM_GESTURE message's information is handed to the gesture steps together with this
+        // control.
+        internal void GestureBegin(ref LorlaRel.RTL.GESTUREINFO _gi)
+        {
+            dY6 g = new dY6();
+            g.ul = this;
+            g.gi = _gi;
+            GesturesBegin(ref g);
+        }
+
+        internal void GestureEnd(ref LorlaRel.RTL.GESTUREINFO _gi)
+        {
+            dY6 g = new dY6();
+            g.ul = this;
+            g.gi = _gi;
+            GesturesEnd(ref g);
+        }
+
+        internal void GesturePan(ref LorlaRel.RTL.GESTUREINFO _gi)
+        {
+            dY6 g = new dY6();
+            g.ul = this;
+            g.gi = _gi;
+            GesturesPan(ref g);
+        }
+        #endregion Gesture steps
+
         #region DefWndProc
         internal bool DefWndProc(ref System.Windows.Forms.Message m)
         {
