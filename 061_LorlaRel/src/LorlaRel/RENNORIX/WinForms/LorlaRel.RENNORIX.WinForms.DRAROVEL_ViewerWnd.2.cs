@@ -276,7 +276,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                 }
 
                                 if(    dbl.uq.fGIS_IView.IsTopmost
-                                    && eTXd( ref dbl )
+                                    && stageWmPaint( ref dbl )
                                 ) {
                                     dbl.uq.fRenderer.ViewerBlendBitmaps(
                                         dbl.uq.FRenderContext.BaseMap,
@@ -817,7 +817,7 @@ namespace LorlaRel.RENNORIX.WinForms
                                     }
 
                                     if(    dbl.uq.fGIS_IView.IsTopmost
-                                        && eTXd( ref dbl )
+                                        && stageWmPaint( ref dbl )
                                         && ctx != null
                                     ) {
                                         dbl.uq.fRenderer.ViewerStretchBitmapFast(
