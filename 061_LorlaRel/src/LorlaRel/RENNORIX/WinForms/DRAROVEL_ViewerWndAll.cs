@@ -723,7 +723,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				pt.X = (int)_gesture.gi.ptsLocation.x;
 				pt.Y = (int)_gesture.gi.ptsLocation.y;
 				pt = _gesture.ul.PointToClient(pt);
-				_gesture.ul.UTS3(pt.X, pt.Y);
+				_gesture.ul.SetDoubleClickPoint(pt.X, pt.Y);
 				_gesture.ul.gestureLastArgument = (int)_gesture.gi.ullArguments;
 
 				_gesture.ul.fWndHelper.GestureBegin();
