@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		protected override internal void doCreate( DRAROVEL_PvlContext _context ) {
 			// Clears the child context so fget_Context builds a fresh one on first use, not before
 			// the platform object exists.
-			context = null;
+			oOwnContext = null;
 			oPlatform = _context.oPlatform.CreateObject( this, "GroupBox" );
 		}
 
@@ -26,9 +26,9 @@ namespace LorlaRel.RENNORIX.PVL {
 		protected override internal void doDestroy() {
 			// FreeObject takes a ref object, so the field is copied out and written back, leaving
 			// context as returned by the call.
-			object obj = context;
+			object obj = oOwnContext;
 			LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-			context = (DRAROVEL_PvlContext)obj;
+			oOwnContext = (DRAROVEL_PvlContext)obj;
 
 			base.doDestroy();
 		}
@@ -162,8 +162,8 @@ namespace LorlaRel.RENNORIX.PVL {
 		/// </summary>
 		protected override internal PVL.DRAROVEL_PvlContext fget_Context() {
 
-			if ( context==null ) {
-				context = new PVL.DRAROVEL_PvlContext( this, base.fget_Context() );
+			if ( oOwnContext==null ) {
+				oOwnContext = new PVL.DRAROVEL_PvlContext( this, base.fget_Context() );
 
 				// Children get twice the outer vertical margin, rounded, e.g. 5 becomes 10, to
 				// clear the caption; the horizontal margin is copied unchanged.
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX.PVL {
 				context.HMargin = oContext.HMargin;
 			}
 
-			return context;
+			return oOwnContext;
 		}
 
 		string IGIS_PvlGroupBox.fget_Caption() {
