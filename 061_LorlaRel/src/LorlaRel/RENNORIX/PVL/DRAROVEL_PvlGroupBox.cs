@@ -167,8 +167,8 @@ namespace LorlaRel.RENNORIX.PVL {
 
 				// Children get twice the outer vertical margin, rounded, e.g. 5 becomes 10, to
 				// clear the caption; the horizontal margin is copied unchanged.
-				context.VMargin = (int)LorlaRel.RTL.__Global.RoundS( 2 * oContext.VMargin );
-				context.HMargin = oContext.HMargin;
+				oOwnContext.VMargin = (int)LorlaRel.RTL.__Global.RoundS( 2 * oContext.VMargin );
+				oOwnContext.HMargin = oContext.HMargin;
 			}
 
 			return oOwnContext;
