@@ -33,7 +33,7 @@ namespace Internal
 			state = 0 ;
 			// Reaching the end of Text inside any state yields Eof, so an unterminated string or
 			// keyword is dropped.
-			while (( Position <= global::LorlaRel.RTL.__Global.StringLast(Text) ) )
+			while (( Position <= Internal.LorlaRel.RTL.__Global.StringLast(Text) ) )
 			{
 				chr = Text[Position] ;
 				if( chr == '\u201C' || chr == '\u201D' )
@@ -194,7 +194,7 @@ namespace Internal
 								RESULT.piKM = QX2.Number ;
 								try
 								{
-									RESULT.HiKs = global::LorlaRel.RTL.__Global.DotStrToFloat(buffer.ToString()) ;
+									RESULT.HiKs = Internal.LorlaRel.RTL.__Global.DotStrToFloat(buffer.ToString()) ;
 								}catch( Exception )
 								{
 									RESULT.piKM = QX2.Error ;
@@ -242,7 +242,7 @@ namespace Internal
 							default :
 							{
 								Position ++ ;
-								buffer.Append( global::LorlaRel.RTL.__Global.UpCase(chr)) ;
+								buffer.Append( Internal.LorlaRel.RTL.__Global.UpCase(chr)) ;
 								break ;
 							}
 						} //switch
@@ -256,7 +256,7 @@ namespace Internal
 			}
 			finally{
 				object obj = buffer ;
-				global::LorlaRel.RTL.__Global.FreeObject( ref obj );
+				Internal.LorlaRel.RTL.__Global.FreeObject( ref obj );
 				buffer = (StringBuilder)obj;
 			}
 
@@ -276,21 +276,21 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Geogcs.OiKS = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Geogcs.OiKS = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseGeogcsAuthority () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "DATUM" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "DATUM" ) )
 					ParseDatum () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PRIMEM" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PRIMEM" ) )
 					ParsePrimem () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "UNIT" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "UNIT" ) )
 					ParseGeogcsUnit () ;
 					else
 					SkipNode () ;
@@ -300,14 +300,14 @@ namespace Internal
 				break ;
 			}
 			while (!( token.piKM == QX2.Eof ));
-			global::LorlaRel.RENNORIX.DRAROVEL_CSDatum datum = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSEllipsoid ellipsoid = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSPrimeMeridian primeMeridian = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSUnits units = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSGeographicCoordinateSystem gcs = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSDatum datum = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSEllipsoid ellipsoid = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSPrimeMeridian primeMeridian = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSUnits units = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSGeographicCoordinateSystem gcs = null ;
 			if (( Geogcs.eiK4 > 0 ))
 			{
-				gcs = global::LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().ByEPSG( Geogcs.eiK4 );
+				gcs = Internal.LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().ByEPSG( Geogcs.eiK4 );
 				if (( gcs != null ))
 				{
 					Geogcs.eiK4 = gcs.EPSG;
@@ -316,76 +316,76 @@ namespace Internal
 				}
 			}
 			if (( Geogcs.NiKY.eiKF > 0 ))
-			units = global::LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( Geogcs.NiKY.eiKF );
+			units = Internal.LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( Geogcs.NiKY.eiKF );
 			else
 			units = null ;
 			// With no usable unit name or a non-positive factor, angular unit 9102 is assumed.
 			if (( units == null ))
 			{
-				if (( global::LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.NiKY.wiKD ) || Geogcs.NiKY.piKr <= 0 ))
-				units = global::LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( 9102 );
+				if (( Internal.LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.NiKY.wiKD ) || Geogcs.NiKY.piKr <= 0 ))
+				units = Internal.LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( 9102 );
 				else
-				units = global::LorlaRel.RENNORIX.__Global.CSUnitsList().Prepare( Geogcs.NiKY.eiKF, Geogcs.NiKY.wiKD, "", global::LorlaRel.RENNORIX.DRAROVEL_CSUnitsType.Angular, Geogcs.NiKY.piKr );
+				units = Internal.LorlaRel.RENNORIX.__Global.CSUnitsList().Prepare( Geogcs.NiKY.eiKF, Geogcs.NiKY.wiKD, "", Internal.LorlaRel.RENNORIX.DRAROVEL_CSUnitsType.Angular, Geogcs.NiKY.piKr );
 			}
 			Geogcs.NiKY.eiKF = units.EPSG;
 			Geogcs.NiKY.wiKD = units.WKT;
 			Geogcs.NiKY.piKr = units.Factor;
-			ellipsoid = global::LorlaRel.RENNORIX.__Global.CSEllipsoidList().ByWKT( Geogcs.AiKI.liKR ) ;
+			ellipsoid = Internal.LorlaRel.RENNORIX.__Global.CSEllipsoidList().ByWKT( Geogcs.AiKI.liKR ) ;
 			// A name match is rejected unless the semi-major axis agrees within 0.001 and the
 			// inverse flattening within 0.00001, so a renamed ellipsoid with other figures is not
 			// taken from the catalogue.
 			if (( ellipsoid != null ))
 			{
-				if (( global::LorlaRel.RTL.__Global.Abs( ellipsoid.SemiMajor - Geogcs.AiKI.iiK8 ) > 0.001 ||
-				      global::LorlaRel.RTL.__Global.Abs( ellipsoid.InverseFlattering - Geogcs.AiKI.NiKa ) > 0.00001 ))
+				if (( Internal.LorlaRel.RTL.__Global.Abs( ellipsoid.SemiMajor - Geogcs.AiKI.iiK8 ) > 0.001 ||
+				      Internal.LorlaRel.RTL.__Global.Abs( ellipsoid.InverseFlattering - Geogcs.AiKI.NiKa ) > 0.00001 ))
 				ellipsoid = null ;
 			}
 			if (( ellipsoid == null ))
 			{
 				if (( Geogcs.AiKI.uiKn > 0 ))
-				ellipsoid = global::LorlaRel.RENNORIX.__Global.CSEllipsoidList().ByEPSG( Geogcs.AiKI.uiKn );
+				ellipsoid = Internal.LorlaRel.RENNORIX.__Global.CSEllipsoidList().ByEPSG( Geogcs.AiKI.uiKn );
 				else
 				ellipsoid = null ;
 			}
 			if (( ellipsoid == null ))
 			{
-				if (( global::LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.AiKI.liKR ) || Geogcs.AiKI.iiK8 <= 0 || Geogcs.AiKI.NiKa < 0 ))
+				if (( Internal.LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.AiKI.liKR ) || Geogcs.AiKI.iiK8 <= 0 || Geogcs.AiKI.NiKa < 0 ))
 				return ;
-				ellipsoid = global::LorlaRel.RENNORIX.__Global.CSEllipsoidList().Prepare( Geogcs.AiKI.uiKn, Geogcs.AiKI.liKR, Geogcs.AiKI.iiK8, Geogcs.AiKI.NiKa );
+				ellipsoid = Internal.LorlaRel.RENNORIX.__Global.CSEllipsoidList().Prepare( Geogcs.AiKI.uiKn, Geogcs.AiKI.liKR, Geogcs.AiKI.iiK8, Geogcs.AiKI.NiKa );
 			}
 			Geogcs.AiKI.uiKn = ellipsoid.EPSG;
 			Geogcs.AiKI.liKR = ellipsoid.WKT;
 			if (( Geogcs.siKc.aiKG > 0 ))
-			primeMeridian = global::LorlaRel.RENNORIX.__Global.CSPrimeMeridianList().ByEPSG( Geogcs.siKc.aiKG );
+			primeMeridian = Internal.LorlaRel.RENNORIX.__Global.CSPrimeMeridianList().ByEPSG( Geogcs.siKc.aiKG );
 			else
 			primeMeridian = null ;
 			if (( primeMeridian == null ))
 			{
-				if (( global::LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.siKc.ciKh ) ))
+				if (( Internal.LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.siKc.ciKh ) ))
 				return ;
 				// The prime meridian longitude is read in degrees and converted to radians only
 				// for a custom entry.
-				Geogcs.siKc.OiKo = global::LorlaRel.RTL.__Global.DegToRad( Geogcs.siKc.OiKo );
-				primeMeridian = global::LorlaRel.RENNORIX.__Global.CSPrimeMeridianList().Prepare( Geogcs.siKc.aiKG, Geogcs.siKc.ciKh, Geogcs.siKc.OiKo );
+				Geogcs.siKc.OiKo = Internal.LorlaRel.RTL.__Global.DegToRad( Geogcs.siKc.OiKo );
+				primeMeridian = Internal.LorlaRel.RENNORIX.__Global.CSPrimeMeridianList().Prepare( Geogcs.siKc.aiKG, Geogcs.siKc.ciKh, Geogcs.siKc.OiKo );
 			}
 			Geogcs.siKc.aiKG = primeMeridian.EPSG;
 			Geogcs.siKc.ciKh = primeMeridian.WKT;
 			if (( Geogcs.kiKf.YiKu > 0 ))
-			datum = global::LorlaRel.RENNORIX.__Global.CSDatumList().ByEPSG( Geogcs.kiKf.YiKu );
+			datum = Internal.LorlaRel.RENNORIX.__Global.CSDatumList().ByEPSG( Geogcs.kiKf.YiKu );
 			else
 			datum = null ;
 			if (( datum == null ))
 			{
 				// A custom datum needs the ellipsoid code resolved above, which is why the
 				// ellipsoid is settled first.
-				if (( global::LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.kiKf.yiKE ) || Geogcs.AiKI.uiKn <= 0 ))
+				if (( Internal.LorlaRel.RTL.__Global.IsStringEmpty( Geogcs.kiKf.yiKE ) || Geogcs.AiKI.uiKn <= 0 ))
 				return ;
 				// Seven-parameter shift values from TOWGS84 are passed only when that node held at
 				// least one number.
 				if (( Geogcs.kiKf.uiKC.WiKH ))
-				datum = global::LorlaRel.RENNORIX.__Global.CSDatumList().PrepareEx( Geogcs.kiKf.YiKu, Geogcs.kiKf.yiKE, Geogcs.AiKI.uiKn, 9606, -1, Geogcs.kiKf.uiKC.qiKp, Geogcs.kiKf.uiKC.hiK7, Geogcs.kiKf.uiKC.UiKx, Geogcs.kiKf.uiKC.yiKy, Geogcs.kiKf.uiKC.tiKk, Geogcs.kiKf.uiKC.siKq, Geogcs.kiKf.uiKC.RiKw, 0d, 0d, 0d );
+				datum = Internal.LorlaRel.RENNORIX.__Global.CSDatumList().PrepareEx( Geogcs.kiKf.YiKu, Geogcs.kiKf.yiKE, Geogcs.AiKI.uiKn, 9606, -1, Geogcs.kiKf.uiKC.qiKp, Geogcs.kiKf.uiKC.hiK7, Geogcs.kiKf.uiKC.UiKx, Geogcs.kiKf.uiKC.yiKy, Geogcs.kiKf.uiKC.tiKk, Geogcs.kiKf.uiKC.siKq, Geogcs.kiKf.uiKC.RiKw, 0d, 0d, 0d );
 				else
-				datum = global::LorlaRel.RENNORIX.__Global.CSDatumList().Prepare( Geogcs.kiKf.YiKu, Geogcs.kiKf.yiKE, Geogcs.AiKI.uiKn, -1 );
+				datum = Internal.LorlaRel.RENNORIX.__Global.CSDatumList().Prepare( Geogcs.kiKf.YiKu, Geogcs.kiKf.yiKE, Geogcs.AiKI.uiKn, -1 );
 			}
 			Geogcs.kiKf.YiKu = datum.EPSG;
 			Geogcs.kiKf.yiKE = datum.WKT;
@@ -393,7 +393,7 @@ namespace Internal
 			// with the datum.
 			Geogcs.AiKI.uiKn = datum.Ellipsoid.EPSG;
 			Geogcs.AiKI.liKR = datum.Ellipsoid.WKT;
-			gcs = global::LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().Prepare( Geogcs.eiK4, Geogcs.OiKS, Geogcs.kiKf.YiKu, Geogcs.siKc.aiKG, Geogcs.NiKY.eiKF );
+			gcs = Internal.LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().Prepare( Geogcs.eiK4, Geogcs.OiKS, Geogcs.kiKf.YiKu, Geogcs.siKc.aiKG, Geogcs.NiKY.eiKF );
 			Geogcs.eiK4 = gcs.EPSG;
 			Geogcs.OiKS = gcs.WKT;
 		}
@@ -406,11 +406,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Geogcs.eiK4 = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Geogcs.eiK4 = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -429,18 +429,18 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Geogcs.kiKf.yiKE = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Geogcs.kiKf.yiKE = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseDatumAuthority () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "SPHEROID" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "SPHEROID" ) )
 					ParseSpheroid () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "TOWGS84" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "TOWGS84" ) )
 					ParseToWgs84 () ;
 					else
 					SkipNode () ;
@@ -460,11 +460,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Geogcs.kiKf.YiKu = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Geogcs.kiKf.YiKu = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -488,22 +488,22 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Geogcs.AiKI.liKR = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Geogcs.AiKI.liKR = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 					token = NextToken () ;
 					if( token.piKM == QX2.Number )
-					Geogcs.AiKI.iiK8 = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					Geogcs.AiKI.iiK8 = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					else
-					global::LorlaRel.RTL.__Global.Abort() ;
+					Internal.LorlaRel.RTL.__Global.Abort() ;
 					token = NextToken () ;
 					if( token.piKM == QX2.Number )
-					Geogcs.AiKI.NiKa = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					Geogcs.AiKI.NiKa = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					else
-					global::LorlaRel.RTL.__Global.Abort() ;
+					Internal.LorlaRel.RTL.__Global.Abort() ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseSpheroidAuthority () ;
 					else
 					SkipNode () ;
@@ -523,11 +523,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Geogcs.AiKI.uiKn = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Geogcs.AiKI.uiKn = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -560,7 +560,7 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Number )
 				{
-					Double value = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					Double value = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					switch( count )
 					{
 						case (0) :
@@ -580,17 +580,17 @@ namespace Internal
 						}
 						case (3) :
 						{
-							Geogcs.kiKf.uiKC.yiKy = global::LorlaRel.RTL.__Global.DegToRad( value / 3600d );
+							Geogcs.kiKf.uiKC.yiKy = Internal.LorlaRel.RTL.__Global.DegToRad( value / 3600d );
 							break ;
 						}
 						case (4) :
 						{
-							Geogcs.kiKf.uiKC.tiKk = global::LorlaRel.RTL.__Global.DegToRad( value / 3600d );
+							Geogcs.kiKf.uiKC.tiKk = Internal.LorlaRel.RTL.__Global.DegToRad( value / 3600d );
 							break ;
 						}
 						case (5) :
 						{
-							Geogcs.kiKf.uiKC.siKq = global::LorlaRel.RTL.__Global.DegToRad( value / 3600d );
+							Geogcs.kiKf.uiKC.siKq = Internal.LorlaRel.RTL.__Global.DegToRad( value / 3600d );
 							break ;
 						}
 						case (6) :
@@ -604,7 +604,7 @@ namespace Internal
 				}
 				else
 				if( token.piKM == QX2.Error )
-				global::LorlaRel.RTL.__Global.Abort() ;
+				Internal.LorlaRel.RTL.__Global.Abort() ;
 				else
 				if( token.piKM == QX2.NodeEnd )
 				break ;
@@ -622,17 +622,17 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Geogcs.siKc.ciKh = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Geogcs.siKc.ciKh = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 					token = NextToken () ;
 					if( token.piKM == QX2.Number )
-					Geogcs.siKc.OiKo = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					Geogcs.siKc.OiKo = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					else
-					global::LorlaRel.RTL.__Global.Abort() ;
+					Internal.LorlaRel.RTL.__Global.Abort() ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParsePrimemAuthority () ;
 					else
 					SkipNode () ;
@@ -652,11 +652,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Geogcs.siKc.aiKG = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Geogcs.siKc.aiKG = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -675,17 +675,17 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Geogcs.NiKY.wiKD = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Geogcs.NiKY.wiKD = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 					token = NextToken () ;
 					if( token.piKM == QX2.Number )
-					Geogcs.NiKY.piKr = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					Geogcs.NiKY.piKr = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					else
-					global::LorlaRel.RTL.__Global.Abort() ;
+					Internal.LorlaRel.RTL.__Global.Abort() ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseGeogcsUnitAuthority () ;
 					else
 					SkipNode () ;
@@ -705,11 +705,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Geogcs.NiKY.eiKF = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Geogcs.NiKY.eiKF = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -731,10 +731,10 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PROJCS" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PROJCS" ) )
 					ParseProjcs () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "GEOGCS" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "GEOGCS" ) )
 					ParseGeogcs () ;
 					else
 					SkipNode () ;
@@ -754,24 +754,24 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Projcs.niKJ = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Projcs.niKJ = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseProjcsAuthority () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "GEOGCS" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "GEOGCS" ) )
 					ParseGeogcs () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PROJECTION" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PROJECTION" ) )
 					ParseProjection () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PARAMETER" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PARAMETER" ) )
 					ParseParameter () ;
 					else
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "UNIT" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "UNIT" ) )
 					ParseProjcsUnit () ;
 					else
 					SkipNode () ;
@@ -781,13 +781,13 @@ namespace Internal
 				break ;
 			}
 			while (!( token.piKM == QX2.Eof ));
-			global::LorlaRel.RENNORIX.DRAROVEL_CSUnits units = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSProjAbstract proj = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSGeographicCoordinateSystem gcs = null ;
-			global::LorlaRel.RENNORIX.DRAROVEL_CSProjectedCoordinateSystem pcs = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSUnits units = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSProjAbstract proj = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSGeographicCoordinateSystem gcs = null ;
+			Internal.LorlaRel.RENNORIX.DRAROVEL_CSProjectedCoordinateSystem pcs = null ;
 			if (( Projcs.ciKm > 0 ))
 			{
-				pcs = global::LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().ByEPSG( Projcs.ciKm );
+				pcs = Internal.LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().ByEPSG( Projcs.ciKm );
 				if (( pcs != null ))
 				{
 					Projcs.ciKm = pcs.EPSG;
@@ -796,22 +796,22 @@ namespace Internal
 				}
 			}
 			if (( Projcs.RiK2.eiKF > 0 ))
-			units = global::LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( Projcs.RiK2.eiKF );
+			units = Internal.LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( Projcs.RiK2.eiKF );
 			else
 			units = null ;
 			// With no usable linear unit, unit 9001 is assumed.
 			if (( units == null ))
 			{
-				if (( global::LorlaRel.RTL.__Global.IsStringEmpty( Projcs.RiK2.wiKD ) || Projcs.RiK2.piKr <= 0 ))
-				units = global::LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( 9001 );
+				if (( Internal.LorlaRel.RTL.__Global.IsStringEmpty( Projcs.RiK2.wiKD ) || Projcs.RiK2.piKr <= 0 ))
+				units = Internal.LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( 9001 );
 				else
-				units = global::LorlaRel.RENNORIX.__Global.CSUnitsList().Prepare( Projcs.RiK2.eiKF, Projcs.RiK2.wiKD, "", global::LorlaRel.RENNORIX.DRAROVEL_CSUnitsType.Linear, Projcs.RiK2.piKr );
+				units = Internal.LorlaRel.RENNORIX.__Global.CSUnitsList().Prepare( Projcs.RiK2.eiKF, Projcs.RiK2.wiKD, "", Internal.LorlaRel.RENNORIX.DRAROVEL_CSUnitsType.Linear, Projcs.RiK2.piKr );
 			}
 			Projcs.RiK2.eiKF = units.EPSG;
 			Projcs.RiK2.wiKD = units.WKT;
 			Projcs.RiK2.piKr = units.Factor;
 			Int32 projEpsg = Projcs.SiKZ.OiKB ;
-			proj = global::LorlaRel.RENNORIX.__Global.CSProjList().ByWKT( Projcs.SiKZ.SiK1 ) ;
+			proj = Internal.LorlaRel.RENNORIX.__Global.CSProjList().ByWKT( Projcs.SiKZ.SiK1 ) ;
 			if (( proj != null ))
 			{
 				Projcs.SiKZ.OiKB = proj.EPSG;
@@ -826,7 +826,7 @@ namespace Internal
 			{
 				if (!( projEpsg == 9815 && proj != null && proj.EPSG == 810132 ))
 				{
-					proj = global::LorlaRel.RENNORIX.__Global.CSProjList().ByEPSG( projEpsg );
+					proj = Internal.LorlaRel.RENNORIX.__Global.CSProjList().ByEPSG( projEpsg );
 					if (( proj != null ))
 					{
 						Projcs.SiKZ.OiKB = proj.EPSG;
@@ -841,7 +841,7 @@ namespace Internal
 			// factor.
 			if (( Geogcs.eiK4 == 0 ))
 			{
-				gcs = global::LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().ByEPSG( 4326 );
+				gcs = Internal.LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().ByEPSG( 4326 );
 				Geogcs.eiK4 = gcs.EPSG;
 				Geogcs.OiKS = gcs.WKT;
 				Geogcs.NiKY.eiKF = gcs.Units.EPSG;
@@ -861,43 +861,43 @@ namespace Internal
 			// projected unit factor; parameters not given (NaN) take the matched projection's
 			// defaults. Example: a central meridian of 15 with an angular factor of 0.0174532925
 			// becomes about 0.2618.
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.CentralMeridian ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.CentralMeridian ) ))
 			{
 				Projcs.EiKj.CentralMeridian = Projcs.EiKj.CentralMeridian * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.CentralMeridian = proj.Parameters.CentralMeridian;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfOrigin ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfOrigin ) ))
 			{
 				Projcs.EiKj.LatitudeOfOrigin = Projcs.EiKj.LatitudeOfOrigin * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LatitudeOfOrigin = proj.Parameters.LatitudeOfOrigin;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.FalseEasting ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.FalseEasting ) ))
 			{
 				Projcs.EiKj.FalseEasting = Projcs.EiKj.FalseEasting * Projcs.RiK2.piKr;
 			}
 			else
 			Projcs.EiKj.FalseEasting = proj.Parameters.FalseEasting;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.FalseNorthing ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.FalseNorthing ) ))
 			{
 				Projcs.EiKj.FalseNorthing = Projcs.EiKj.FalseNorthing * Projcs.RiK2.piKr;
 			}
 			else
 			Projcs.EiKj.FalseNorthing = proj.Parameters.FalseNorthing;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.StandardParallel_1 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.StandardParallel_1 ) ))
 			{
 				Projcs.EiKj.StandardParallel_1 = Projcs.EiKj.StandardParallel_1 * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.StandardParallel_1 = proj.Parameters.StandardParallel_1;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.StandardParallel_2 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.StandardParallel_2 ) ))
 			{
 				Projcs.EiKj.StandardParallel_2 = Projcs.EiKj.StandardParallel_2 * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.StandardParallel_2 = proj.Parameters.StandardParallel_2;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.PseudoStandardParallel_1 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.PseudoStandardParallel_1 ) ))
 			{
 				Projcs.EiKj.PseudoStandardParallel_1 = Projcs.EiKj.PseudoStandardParallel_1 * Geogcs.NiKY.piKr;
 			}
@@ -907,78 +907,78 @@ namespace Internal
 			// counts as "not given".
 			if (( Projcs.EiKj.Zone == 0 ))
 			Projcs.EiKj.Zone = proj.Parameters.Zone;
-			if (( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.ScaleFactor ) ))
+			if (( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.ScaleFactor ) ))
 			Projcs.EiKj.ScaleFactor = proj.Parameters.ScaleFactor;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfCenter ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfCenter ) ))
 			{
 				Projcs.EiKj.LongitudeOfCenter = Projcs.EiKj.LongitudeOfCenter * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LongitudeOfCenter = proj.Parameters.LongitudeOfCenter;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfCenter ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfCenter ) ))
 			{
 				Projcs.EiKj.LatitudeOfCenter = Projcs.EiKj.LatitudeOfCenter * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LatitudeOfCenter = proj.Parameters.LatitudeOfCenter;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.Azimuth ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.Azimuth ) ))
 			{
 				Projcs.EiKj.Azimuth = Projcs.EiKj.Azimuth * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.Azimuth = proj.Parameters.Azimuth;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfPoint_1 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfPoint_1 ) ))
 			{
 				Projcs.EiKj.LongitudeOfPoint_1 = Projcs.EiKj.LongitudeOfPoint_1 * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LongitudeOfPoint_1 = proj.Parameters.LongitudeOfPoint_1;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfPoint_1 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfPoint_1 ) ))
 			{
 				Projcs.EiKj.LatitudeOfPoint_1 = Projcs.EiKj.LatitudeOfPoint_1 * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LatitudeOfPoint_1 = proj.Parameters.LatitudeOfPoint_1;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfPoint_2 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfPoint_2 ) ))
 			{
 				Projcs.EiKj.LongitudeOfPoint_2 = Projcs.EiKj.LongitudeOfPoint_2 * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LongitudeOfPoint_2 = proj.Parameters.LongitudeOfPoint_2;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfPoint_2 ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfPoint_2 ) ))
 			{
 				Projcs.EiKj.LatitudeOfPoint_2 = Projcs.EiKj.LatitudeOfPoint_2 * Geogcs.NiKY.piKr;
 			}
 			else
 			Projcs.EiKj.LatitudeOfPoint_2 = proj.Parameters.LatitudeOfPoint_2;
-			if (( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.XScale ) ))
+			if (( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.XScale ) ))
 			Projcs.EiKj.XScale = proj.Parameters.XScale;
-			if (( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.YScale ) ))
+			if (( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.YScale ) ))
 			Projcs.EiKj.YScale = proj.Parameters.YScale;
-			if (!( global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.XYPlaneRotation ) ))
+			if (!( Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.XYPlaneRotation ) ))
 			{
 				Projcs.EiKj.XYPlaneRotation = Projcs.EiKj.XYPlaneRotation * Geogcs.NiKY.piKr;
 			}
 			else
-			if (( Projcs.SiKZ.OiKB == 9812 && !global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.Azimuth ) ))
+			if (( Projcs.SiKZ.OiKB == 9812 && !Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.Azimuth ) ))
 			Projcs.EiKj.XYPlaneRotation = Projcs.EiKj.Azimuth;
 			else
 			Projcs.EiKj.XYPlaneRotation = proj.XYPlaneRotation;
 			// When the text gives a longitude of center that the matched projection does not use
 			// but the projection does take a central meridian, the value is moved across so it is
 			// not lost. The same rule applies to latitude of center and latitude of origin below.
-			if (( !global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfCenter ) &&
+			if (( !Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LongitudeOfCenter ) &&
 			      Projcs.EiKj.LongitudeOfCenter != proj.Parameters.LongitudeOfCenter &&
-			      !global::LorlaRel.RENNORIX.__Global.InCSProjParameterSet( global::LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.LongitudeOfCenter, proj.ParametersSet ) &&
-			      global::LorlaRel.RENNORIX.__Global.InCSProjParameterSet( global::LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.CentralMeridian, proj.ParametersSet ) ))
+			      !Internal.LorlaRel.RENNORIX.__Global.InCSProjParameterSet( Internal.LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.LongitudeOfCenter, proj.ParametersSet ) &&
+			      Internal.LorlaRel.RENNORIX.__Global.InCSProjParameterSet( Internal.LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.CentralMeridian, proj.ParametersSet ) ))
 			{
 				Projcs.EiKj.CentralMeridian = Projcs.EiKj.LongitudeOfCenter;
 				Projcs.EiKj.LongitudeOfCenter = double.NaN ;
 			}
-			if (( !global::LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfCenter ) &&
+			if (( !Internal.LorlaRel.RTL.__Global.IsNan( Projcs.EiKj.LatitudeOfCenter ) &&
 			      Projcs.EiKj.LatitudeOfCenter != proj.Parameters.LatitudeOfCenter &&
-			      !global::LorlaRel.RENNORIX.__Global.InCSProjParameterSet( global::LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.LatitudeOfCenter, proj.ParametersSet ) &&
-			      global::LorlaRel.RENNORIX.__Global.InCSProjParameterSet( global::LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.LatitudeOfOrigin, proj.ParametersSet ) ))
+			      !Internal.LorlaRel.RENNORIX.__Global.InCSProjParameterSet( Internal.LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.LatitudeOfCenter, proj.ParametersSet ) &&
+			      Internal.LorlaRel.RENNORIX.__Global.InCSProjParameterSet( Internal.LorlaRel.RENNORIX.DRAROVEL_CSProjParameter.LatitudeOfOrigin, proj.ParametersSet ) ))
 			{
 				Projcs.EiKj.LatitudeOfOrigin = Projcs.EiKj.LatitudeOfCenter;
 				Projcs.EiKj.LatitudeOfCenter = double.NaN ;
@@ -986,9 +986,9 @@ namespace Internal
 			// A geographic code of 0 or less here means the geographic part did not resolve, so
 			// 4326 is used instead.
 			if (( Geogcs.eiK4 > 0 ))
-			pcs = global::LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().Prepare( Projcs.ciKm, Projcs.niKJ, Geogcs.eiK4, Projcs.RiK2.eiKF, Projcs.SiKZ.OiKB, Projcs.EiKj );
+			pcs = Internal.LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().Prepare( Projcs.ciKm, Projcs.niKJ, Geogcs.eiK4, Projcs.RiK2.eiKF, Projcs.SiKZ.OiKB, Projcs.EiKj );
 			else
-			pcs = global::LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().Prepare( Projcs.ciKm, Projcs.niKJ, 4326, Projcs.RiK2.eiKF, Projcs.SiKZ.OiKB, Projcs.EiKj );
+			pcs = Internal.LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().Prepare( Projcs.ciKm, Projcs.niKJ, 4326, Projcs.RiK2.eiKF, Projcs.SiKZ.OiKB, Projcs.EiKj );
 			Projcs.ciKm = pcs.EPSG;
 			Projcs.niKJ = pcs.WKT;
 		}
@@ -1001,11 +1001,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Projcs.ciKm = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Projcs.ciKm = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -1023,12 +1023,12 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Projcs.SiKZ.SiK1 = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Projcs.SiKZ.SiK1 = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseProjectionAuthority () ;
 					else
 					SkipNode () ;
@@ -1048,11 +1048,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Projcs.SiKZ.OiKB = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Projcs.SiKZ.OiKB = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -1076,17 +1076,17 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					paramName.name = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					paramName.name = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 					token = NextToken () ;
 					if( token.piKM == QX2.Number )
-					value = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					value = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					else
-					global::LorlaRel.RTL.__Global.Abort() ;
+					Internal.LorlaRel.RTL.__Global.Abort() ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseParameterAuthority () ;
 					else
 					SkipNode () ;
@@ -1118,7 +1118,7 @@ namespace Internal
 			Projcs.EiKj.PseudoStandardParallel_1 = value;
 			else
 			if (( SameName( ref paramName, "Zone") ))
-			Projcs.EiKj.Zone = (Int32)(global::LorlaRel.RTL.__Global.RoundS( value ));
+			Projcs.EiKj.Zone = (Int32)(Internal.LorlaRel.RTL.__Global.RoundS( value ));
 			else
 			if (( SameName( ref paramName, "Scale_Factor") ))
 			Projcs.EiKj.ScaleFactor = value;
@@ -1183,7 +1183,7 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 					}
@@ -1204,17 +1204,17 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					Projcs.RiK2.wiKD = global::LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
+					Projcs.RiK2.wiKD = Internal.LorlaRel.RTL.__Global.VarToString( token.HiKs ) ;
 					token = NextToken () ;
 					if( token.piKM == QX2.Number )
-					Projcs.RiK2.piKr = global::LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
+					Projcs.RiK2.piKr = Internal.LorlaRel.RTL.__Global.VarToDouble( token.HiKs ) ;
 					else
-					global::LorlaRel.RTL.__Global.Abort() ;
+					Internal.LorlaRel.RTL.__Global.Abort() ;
 				}
 				else
 				if( token.piKM == QX2.Node )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "AUTHORITY" ) )
 					ParseProjcsUnitAuthority () ;
 					else
 					SkipNode () ;
@@ -1234,11 +1234,11 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM == QX2.Text )
 				{
-					if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
+					if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "EPSG" ) )
 					{
 						token = NextToken () ;
 						if( token.piKM == QX2.Text || token.piKM == QX2.Number )
-						Projcs.RiK2.eiKF = global::LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
+						Projcs.RiK2.eiKF = Internal.LorlaRel.RTL.__Global.VarToInt32( token.HiKs ) ;
 					}
 				}
 				else
@@ -1327,13 +1327,13 @@ namespace Internal
 				token = NextToken () ;
 				if( token.piKM != QX2.Node )
 				return;
-				if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PROJCS" ) )
+				if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "PROJCS" ) )
 				ParseProjcs () ;
 				else
-				if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "GEOGCS" ) )
+				if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "GEOGCS" ) )
 				ParseGeogcs () ;
 				else
-				if( global::LorlaRel.RTL.__Global.VarEqual( token.HiKs , "COMPD_CS" ) )
+				if( Internal.LorlaRel.RTL.__Global.VarEqual( token.HiKs , "COMPD_CS" ) )
 				ParseCompdcs () ;
 				else
 				SkipNode () ;
@@ -1346,13 +1346,13 @@ namespace Internal
 		)
 		{
 			bool RESULT = default(bool) ;
-			RESULT = global::LorlaRel.RTL.__Global.CompareText( a.name, b ) == 0;
+			RESULT = Internal.LorlaRel.RTL.__Global.CompareText( a.name, b ) == 0;
 			return RESULT;
 		}
 		public WktCsParser (
 		)
 		{
-			global::avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
+			Internal.avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
 			Internal.mbd.rbKt();
 		}
 		internal struct ParameterName
