@@ -11,12 +11,4 @@ namespace LorlaRel.RENNORIX.Internal
     public TContributor[] W ;
   }
 
-  /// <summary>
-  /// One entry of TContributorList.
-  /// </summary>
-  internal struct TContributor
-  {
-    public int Pixel ;
-    public float weight ;
-  }
 }
