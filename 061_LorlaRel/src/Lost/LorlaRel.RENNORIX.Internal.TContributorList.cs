@@ -10,5 +10,4 @@ namespace LorlaRel.RENNORIX.Internal
     public int n ;
     public TContributor[] W ;
   }
-
 }
