@@ -166,14 +166,14 @@ namespace Internal
                {
                   // The stream is rewound because it was last left at its end by a save.
                   item.Stream.Position = 0 ;
-                  fParent.MATp.LoadFromStream( item.Stream ) ;
+                  fParent.oGrid.LoadFromStream( item.Stream ) ;
                }
                else
                {
-                  Object o1 = fParent.nATH; FreeObject( ref o1 ); fParent.nATH = (DRAROVEL_Bitmap)o1;
-                  fParent.nATH = new DRAROVEL_Bitmap() ;
+                  Object o1 = fParent.oBitmap; FreeObject( ref o1 ); fParent.oBitmap = (DRAROVEL_Bitmap)o1;
+                  fParent.oBitmap = new DRAROVEL_Bitmap() ;
                   item.Stream.Position = 0 ;
-                  fParent.nATH.LoadFromStream( item.Stream ) ;
+                  fParent.oBitmap.LoadFromStream( item.Stream ) ;
                }
                // A hit moves the item to the front, keeping the list ordered from most to least
                // recently used.
@@ -300,11 +300,11 @@ namespace Internal
          // parent.
          if( AArgs.Cache.fParent.IsGrid )
          {
-            AArgs.Cache.fParent.MATp.SaveToStream( A_item.Stream ) ;
+            AArgs.Cache.fParent.oGrid.SaveToStream( A_item.Stream ) ;
          }
          else
          {
-            AArgs.Cache.fParent.nATH.SaveToStream( A_item.Stream ) ;
+            AArgs.Cache.fParent.oBitmap.SaveToStream( A_item.Stream ) ;
          }
       }
       #endregion
