@@ -24,7 +24,7 @@ using VELVATEC.Roadsoft.Core.EntityMirroring;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk.Linq;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using static VELVATEC.Roadsoft.Core.CoreUtils;
 
 namespace VELVATEC.Roadsoft.Core

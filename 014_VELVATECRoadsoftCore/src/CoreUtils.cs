@@ -24,7 +24,7 @@ using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using LorlaRel.RENNORIX;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core {
     public static class CoreUtils {

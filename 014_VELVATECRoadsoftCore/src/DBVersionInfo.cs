@@ -555,7 +555,7 @@ namespace VELVATEC.Roadsoft.Core
         private void SetReadOnlyFlag(bool value)
         {
             // Sets the flag on every row of the version table.
-            DALUtils.ExecuteNonQuery(_ConnectionInfo, "UPDATE DBO.[DBVersion] SET ReadOnly=" + (value ? "1" : "0"));
+            DALUtils.Inline.ExecuteNonQuery(_ConnectionInfo, "UPDATE DBO.[DBVersion] SET ReadOnly=" + (value ? "1" : "0"));
         }
         public void UpdateRoadsoftDBStatus(RoadsoftDBStatus status)
         {

@@ -25,7 +25,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using VisualHint.SmartPropertyGrid;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
 using DALRINOR.Common.Extensions.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Sign.OM.PCL;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Entity.Storage;

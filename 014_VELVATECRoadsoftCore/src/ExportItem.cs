@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.WinForms;
 
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 
 namespace VELVATEC.Roadsoft.Core

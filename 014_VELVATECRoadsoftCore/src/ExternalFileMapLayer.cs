@@ -13,7 +13,7 @@ namespace VELVATEC.Roadsoft.Core {
     using System.Diagnostics;
     using System.IO;
     using LorlaRel.RENNORIX;
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
     using VELVATEC.Roadsoft.Shared;
     using VELVATEC.Tatuk;
     /// <summary>

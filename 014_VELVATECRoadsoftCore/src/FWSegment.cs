@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using DALRINOR.Common;
 using DALRINOR.Common.Extensions.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -1,7 +1,7 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using System.Linq;
 using System.Windows.Forms;

@@ -8,7 +8,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using System.Windows.Forms;

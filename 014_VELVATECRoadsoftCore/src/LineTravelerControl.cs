@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using DALRINOR.Common.Utils;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

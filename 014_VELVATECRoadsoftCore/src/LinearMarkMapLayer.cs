@@ -16,7 +16,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.Linq;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -13,7 +13,7 @@ using DALRINOR.Common.Extensions.PCL;
 using System.Data.SqlClient;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Entity.Storage.TSQL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using DALRINOR.DockPanelSuite;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using VELVATEC.Tatuk;

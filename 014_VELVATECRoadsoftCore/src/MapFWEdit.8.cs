@@ -22,7 +22,7 @@ using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 using LorlaRel.RENNORIX.Symbol;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Connect.PointStorage;
 using VELVATEC.Roadsoft.Sign.OM.PCL;
 using VELVATEC.Roadsoft.Shared;

@@ -5,7 +5,7 @@ using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core;

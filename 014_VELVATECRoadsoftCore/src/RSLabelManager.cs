@@ -6,7 +6,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

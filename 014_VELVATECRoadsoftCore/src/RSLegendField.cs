@@ -7,7 +7,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.MapComponent;
 using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Tatuk;
 
 namespace VELVATEC.Roadsoft.Core

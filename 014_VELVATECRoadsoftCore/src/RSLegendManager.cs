@@ -17,7 +17,7 @@ using DALRINOR.Common.WinForms;
 using DALRINOR.MapComponent;
 using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using ListSortDirection = System.ComponentModel.ListSortDirection;

@@ -14,7 +14,7 @@ namespace VELVATEC.Roadsoft.Core {
     using System.Runtime.InteropServices;
     using System.Runtime.Serialization;
     using LorlaRel.RENNORIX;
-    using static VELVATEC.Common.DB.DALUtils;
+    using VELVATEC.Common.DB.DALUtils;
     using VELVATEC.Roadsoft.Core.Filter;
     using VELVATEC.Roadsoft.Shared;
     using VELVATEC.Tatuk;

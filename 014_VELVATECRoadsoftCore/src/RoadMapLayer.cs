@@ -15,7 +15,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using static VELVATEC.Tatuk.Linq.LinqExtensionMethods;
 
 namespace VELVATEC.Roadsoft.Core {

@@ -9,7 +9,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using System.Xml.Serialization;
 using DALRINOR.Roadsoft.Shared.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.EntityMirroring;
 using VELVATEC.Roadsoft.Shared;
 

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core {

@@ -1,6 +1,6 @@
 using System.Data;
 using DALRINOR.Roadsoft.Shared.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core;
 

@@ -6,7 +6,7 @@ using System.Threading;
 
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core
 {

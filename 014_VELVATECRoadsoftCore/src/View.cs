@@ -15,7 +15,7 @@ using SmartPropertyGrid;
 using SmartPropertyGrid.PropertySpecs;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.EntityMirroring;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;

@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core

@@ -13,7 +13,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.DockPanelSuite.Contrib;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core

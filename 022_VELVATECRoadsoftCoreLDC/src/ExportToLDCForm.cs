@@ -31,7 +31,7 @@ using VELVATEC.Roadsoft.Core.Filter;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using VELVATEC.Roadsoft.Core.EntityMirroring;
 
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using static VELVATEC.Roadsoft.Shared.SharedUtils;
 
 namespace VELVATEC.Roadsoft.Core.LDC

@@ -27,7 +27,7 @@ using DALRINOR.WinForms.Controls;
 using Microsoft.SqlServer.MessageBox;
 using SmartPropertyGrid;
 using LorlaRel.RENNORIX;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.LDC;
 using VELVATEC.Roadsoft.Core.Plugins.Translation;

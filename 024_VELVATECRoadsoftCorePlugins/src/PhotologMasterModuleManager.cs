@@ -15,7 +15,7 @@ using DALRINOR.Common.WinForms;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.Plugins.Properties;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;

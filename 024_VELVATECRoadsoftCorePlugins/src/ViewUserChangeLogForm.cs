@@ -6,7 +6,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core.Plugins

@@ -19,7 +19,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 
 using LorlaRel.RENNORIX;
 
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Map.Forms;
 using VELVATEC.Roadsoft.Map.Properties;

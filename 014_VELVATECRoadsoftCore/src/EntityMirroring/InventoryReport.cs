@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 using DALRINOR.Roadsoft.Shared.PCL.Utilities;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {

@@ -5,7 +5,7 @@ using DALRINOR.Entity.Storage;
 using System;
 using System.Data;
 using System.Collections.Generic;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using System.Data.SqlClient;
 using DALRINOR.Roadsoft.Shared.Model;
 using DALRINOR.Roadsoft.Shared.Notifications;

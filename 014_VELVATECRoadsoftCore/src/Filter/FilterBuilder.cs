@@ -19,7 +19,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
 using VELVATEC.Roadsoft.Shared.OM;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core.Filter
 {

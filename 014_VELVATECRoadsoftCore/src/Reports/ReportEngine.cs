@@ -14,7 +14,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using C1.Win.FlexReport;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage.TSQL;
-using static VELVATEC.Common.DB.DALUtils;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.Filter;
 
 using VisualHint.SmartPropertyGrid;
