@@ -11,5 +11,9 @@ namespace VELVATEC.Roadsoft.Road.OM
         IURCISampleDAL URCISample { get; }
         IURCISampleDataDAL URCISampleData { get; }
         IRoutineMaintenanceDAL RoutineMaintenance { get; }
+        IIBRDAL IBR { get; }
+        IIBRPresetDAL IBRPreset { get; }
+        IADTDAL ADT { get; }
+        ILDCRatingDAL LDCRating { get; }
     }
 }
