@@ -49,7 +49,7 @@ namespace VELVATEC.Roadsoft.Culvert
                     {
                         // The new row starts with -1 for length, width and depth, which the grid
                         // validators accept as their lower bound, and 0 for the remaining columns.
-                        DALUtils.Inline.ExecuteNonQuery(DAL.OMDAL.ConnectionProvider, @"INSERT INTO CULV_StreamCrossingErosion (SurveyID, Location, Length, Width, Depth, IsReachingStream, MaterialEroded)
+                        DALUtils.Inline.ExecuteNonQuery(OM.PCL.DAL.OMDAL.ConnectionProvider, @"INSERT INTO CULV_StreamCrossingErosion (SurveyID, Location, Length, Width, Depth, IsReachingStream, MaterialEroded)
                           VALUES (@SurveyID, 0, -1, -1, -1, 0, 0) ", "@SurveyID", _Survey.ID);
                         // The list is reloaded and the grid rebuilt so the new or removed row
                         // shows up. Without this the grid would still point at the old records.
@@ -66,7 +66,7 @@ namespace VELVATEC.Roadsoft.Culvert
                         int ID = e.PropertyEnum.Property.Id;
                         // Also matching on SurveyID limits the delete to rows belonging to this
                         // survey.
-                        DALUtils.Inline.ExecuteNonQuery(DAL.OMDAL.ConnectionProvider, "DELETE FROM CULV_StreamCrossingErosion WHERE ID=@ID AND SurveyID=@SurveyID", "@ID", ID, "@SurveyID", _Survey.ID);
+                        DALUtils.Inline.ExecuteNonQuery(OM.PCL.DAL.OMDAL.ConnectionProvider, "DELETE FROM CULV_StreamCrossingErosion WHERE ID=@ID AND SurveyID=@SurveyID", "@ID", ID, "@SurveyID", _Survey.ID);
                         _Survey.PopulateErosionList();
                         PopulateData(_Survey, _Culvert);
                     }
@@ -114,8 +114,8 @@ namespace VELVATEC.Roadsoft.Culvert
                     prp = _SmartPropertyGrid.AppendProperty(locationsubcategory, Erosion.ID, "Is Reaching Stream?", Erosion, "IsReachingStream", "Is the eroded material reaching the stream?");
                     prp.Property.Value.ResetDisplayedValues(new string[] { "Yes", "No" });
                     prp = _SmartPropertyGrid.AppendProperty(locationsubcategory, Erosion.ID, "Material Eroded", Erosion, "MaterialEroded", "Indicate the soil type which best describes the eroded sediment.");
-                    var hPrp = _SmartPropertyGrid.AppendHyperLinkProperty(locationsubcategory, Erosion.ID, "Delete Erosion Location...", "");
-                    hPrp.Property.Tag = "Delete";
+                    var hPrpDelete = _SmartPropertyGrid.AppendHyperLinkProperty(locationsubcategory, Erosion.ID, "Delete Erosion Location...", "");
+                    hPrpDelete.Property.Tag = "Delete";
                     _SmartPropertyGrid.ExpandProperty(locationsubcategory, true);
                 }
 

@@ -6,7 +6,7 @@ using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Common.Utils;
-using VELVATEC.Roadsoft.Culvert.OM.PCL.DAL;
+using static VELVATEC.Roadsoft.Culvert.OM.PCL.DAL;
 using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Culvert

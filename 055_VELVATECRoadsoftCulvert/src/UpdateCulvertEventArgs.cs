@@ -1,8 +1,9 @@
 using System;
-using VELVATEC.Roadsoft.Culvert.OM.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert
 {
+    using VELVATEC.Roadsoft.Culvert.OM.PCL;
+
     /// <summary>
     /// Carries the culvert affected by an update to UpdateCulvertEventHandler subscribers.
     /// </summary>

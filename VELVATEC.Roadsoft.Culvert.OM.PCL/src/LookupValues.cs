@@ -1,0 +1,151 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace VELVATEC.Roadsoft.Culvert.OM.PCL
+{
+    /// <summary>
+    /// One waterway (CULV_Water: ID, Name).
+    /// </summary>
+    public class WaterwayLookupValue : LookupValue
+    {
+        public WaterwayLookupValue() { }
+        public WaterwayLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of CULV_Water, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class WaterwayLookup : Lookup<WaterwayLookupValue>
+    {
+        public WaterwayLookup() :
+            base("SELECT ID AS Code, Name AS Description FROM CULV_Water ORDER BY Name",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One entrance or exit structure code of zlkCULV_EndStructure.
+    /// </summary>
+    public class EndStructureLookupValue : LookupValue
+    {
+        public EndStructureLookupValue() { }
+        public EndStructureLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_EndStructure, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class EndStructureLookup : Lookup<EndStructureLookupValue>
+    {
+        public EndStructureLookup() :
+            base("SELECT Code, Description FROM zlkCULV_EndStructure ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One material subtype code of zlkCULV_MaterialSubType.
+    /// </summary>
+    public class MaterialSubtypeLookupValue : LookupValue
+    {
+        public MaterialSubtypeLookupValue() { }
+        public MaterialSubtypeLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_MaterialSubType, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class MaterialSubtypeLookup : Lookup<MaterialSubtypeLookupValue>
+    {
+        public MaterialSubtypeLookup() :
+            base("SELECT Code, Description FROM zlkCULV_MaterialSubType ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One shape code of zlkCULV_Shape.
+    /// </summary>
+    public class ShapeLookupValue : LookupValue
+    {
+        public ShapeLookupValue() { }
+        public ShapeLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_Shape, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class ShapeLookup : Lookup<ShapeLookupValue>
+    {
+        public ShapeLookup() :
+            base("SELECT Code, Description FROM zlkCULV_Shape ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One maintenance activity code of zlkCULV_Activity.
+    /// </summary>
+    public class ActivityLookupValue : LookupValue
+    {
+        public ActivityLookupValue() { }
+        public ActivityLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_Activity, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class ActivityLookup : Lookup<ActivityLookupValue>
+    {
+        public ActivityLookup() :
+            base("SELECT Code, Description FROM zlkCULV_Activity ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One activity type code of zlkCULV_ActivityType.
+    /// </summary>
+    public class ActivityTypeLookupValue : LookupValue
+    {
+        public ActivityTypeLookupValue() { }
+        public ActivityTypeLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_ActivityType, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class ActivityTypeLookup : Lookup<ActivityTypeLookupValue>
+    {
+        public ActivityTypeLookup() :
+            base("SELECT Code, Description FROM zlkCULV_ActivityType ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One work authorization code of zlkCULV_WorkAuthorization.
+    /// </summary>
+    public class WorkAuthorizationLookupValue : LookupValue
+    {
+        public WorkAuthorizationLookupValue() { }
+        public WorkAuthorizationLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_WorkAuthorization, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class WorkAuthorizationLookup : Lookup<WorkAuthorizationLookupValue>
+    {
+        public WorkAuthorizationLookup() :
+            base("SELECT Code, Description FROM zlkCULV_WorkAuthorization ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+}

@@ -1,0 +1,63 @@
+namespace VELVATEC.Roadsoft.Culvert.OM.PCL
+{
+    /// <summary>
+    /// Shared culvert lookups, each read on first access and reused; RefreshLookups drops them
+    /// so the next access reads them again.
+    /// </summary>
+    public static class Lookups
+    {
+        private static WaterwayLookup _WaterwayLookup;
+        private static EndStructureLookup _EndStructureLookup;
+        private static MaterialSubtypeLookup _MaterialSubtypeLookup;
+        private static ShapeLookup _ShapeLookup;
+        private static ActivityLookup _ActivityLookup;
+        private static ActivityTypeLookup _ActivityTypeLookup;
+        private static WorkAuthorizationLookup _WorkAuthorizationLookup;
+
+        public static WaterwayLookup WaterwayLookup
+        {
+            get { return _WaterwayLookup ?? (_WaterwayLookup = new WaterwayLookup()); }
+        }
+
+        public static EndStructureLookup EndStructureLookup
+        {
+            get { return _EndStructureLookup ?? (_EndStructureLookup = new EndStructureLookup()); }
+        }
+
+        public static MaterialSubtypeLookup MaterialSubtypeLookup
+        {
+            get { return _MaterialSubtypeLookup ?? (_MaterialSubtypeLookup = new MaterialSubtypeLookup()); }
+        }
+
+        public static ShapeLookup ShapeLookup
+        {
+            get { return _ShapeLookup ?? (_ShapeLookup = new ShapeLookup()); }
+        }
+
+        public static ActivityLookup ActivityLookup
+        {
+            get { return _ActivityLookup ?? (_ActivityLookup = new ActivityLookup()); }
+        }
+
+        public static ActivityTypeLookup ActivityTypeLookup
+        {
+            get { return _ActivityTypeLookup ?? (_ActivityTypeLookup = new ActivityTypeLookup()); }
+        }
+
+        public static WorkAuthorizationLookup WorkAuthorizationLookup
+        {
+            get { return _WorkAuthorizationLookup ?? (_WorkAuthorizationLookup = new WorkAuthorizationLookup()); }
+        }
+
+        public static void RefreshLookups()
+        {
+            _WaterwayLookup = null;
+            _EndStructureLookup = null;
+            _MaterialSubtypeLookup = null;
+            _ShapeLookup = null;
+            _ActivityLookup = null;
+            _ActivityTypeLookup = null;
+            _WorkAuthorizationLookup = null;
+        }
+    }
+}
