@@ -133,7 +133,7 @@ namespace VELVATEC.Roadsoft.Culvert
       catch (Exception ex) { DALRINOR.Common.Utils.CommonUtils.DisplayException(ex, this); }
     }
 
-    private void _CulvertDefault_PropertyChanged(object sender, PropertyChangedEventArgs e)
+    private void _CulvertDefault_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
       // Save is only ever enabled here. The shown code never disables it again after a save.
       try { _SaveButton.Enabled = true; }

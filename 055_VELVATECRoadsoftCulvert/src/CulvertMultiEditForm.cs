@@ -180,7 +180,7 @@ namespace VELVATEC.Roadsoft.Culvert
         /// enumerator inside that category's subtree, so it stops at RightBound instead of running
         /// into the next category.
         /// </summary>
-        private void DisableSmartPropertyGridChildren(PropertyEnumerator catEnum, PropertyGrid grid)
+        private void DisableSmartPropertyGridChildren(PropertyEnumerator catEnum, VisualHint.SmartPropertyGrid.PropertyGrid grid)
         {
             PropertyEnumerator propEnum = catEnum.Children;
             propEnum.RestrictedToThisLevelAndUnder = true;
