@@ -9,7 +9,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 using VELVATEC.Roadsoft.PointPMark.OM;
-using VELVATEC.Roadsoft.PointPMark.OM.DAL;
+using static VELVATEC.Roadsoft.PointPMark.OM.DAL;
 
 namespace VELVATEC.Roadsoft.PointPMark
 {
@@ -179,7 +179,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                 string fulltextsql = @"SELECT fea.UID, s.ID, s.PRNo FROM RSUser.TTK_PMarkP_FEA fea INNER JOIN dbo.PMARK_Point s ON fea.ID=s.ID
                            WHERE s.PRNO = @PRNo";
 
-                dtafeatures = DAL.Inline.GetDataTable(DAL.OMDAL.ConnectionProvider, fulltextsql, "@PRNo", prno);
+                dtafeatures = DAL.Inline.GetDataTable(OMDAL.ConnectionProvider, fulltextsql, "@PRNo", prno);
             }
             catch (Exception e)
             {

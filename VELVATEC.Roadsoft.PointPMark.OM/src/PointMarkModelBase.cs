@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+
+namespace VELVATEC.Roadsoft.PointPMark.OM
+{
+    /// <summary>
+    /// Change notification shared by the point marking models: a property raises PropertyChanged
+    /// only when its value really changes.
+    /// </summary>
+    public abstract class PointMarkModelBase : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected bool SetField<T>(ref T field, T value, string propertyName)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return false;
+            field = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace VELVATEC.Roadsoft.PointPMark.OM
+{
+    public class PointMarkOMException : Exception
+    {
+        public PointMarkOMException(string message) : base(message)
+        {
+        }
+    }
+}

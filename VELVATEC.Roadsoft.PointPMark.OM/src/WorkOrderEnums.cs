@@ -1,0 +1,22 @@
+using System.ComponentModel;
+
+namespace VELVATEC.Roadsoft.PointPMark.OM
+{
+    /// <summary>Status of a point marking work order.</summary>
+    public enum StatusWorkOrder
+    {
+        Open,
+        [Description("On Hold")]
+        OnHold,
+        Completed
+    }
+
+    /// <summary>Priority of a point marking work order.</summary>
+    public enum PriorityWorkOrder
+    {
+        Normal,
+        Urgent,
+        High,
+        Low
+    }
+}
