@@ -2,6 +2,7 @@ using System;
 using System.Data.Common;
 using System.Diagnostics;
 using System.Threading;
+using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Common.DB;
 
 namespace VELVATEC.Roadsoft.PointPMark

@@ -32,7 +32,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                 // DecrementConnectionUser needs the slot itself.
                 DALUtilsAsync.Semaphore.Release();
 				DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-				throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+				throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
 			}
 			DALUtilsAsync.Semaphore.Release();
 			DALUtilsAsync.DecrementConnectionUser();
@@ -55,7 +55,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 			{
                 DALUtilsAsync.Semaphore.Release();
 				DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-				throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+				throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
 			}
             DALUtilsAsync.Semaphore.Release();
 			DALUtilsAsync.DecrementConnectionUser();
@@ -78,7 +78,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 			{
                 DALUtilsAsync.Semaphore.Release();
 				DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-				throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+				throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
 			}
             DALUtilsAsync.Semaphore.Release();
 			DALUtilsAsync.DecrementConnectionUser();
@@ -97,7 +97,7 @@ namespace VELVATEC.Roadsoft.PointPMark
             {
                 DALUtilsAsync.Semaphore.Release();
                 DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-                throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+                throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
             }
             DALUtilsAsync.Semaphore.Release();
             DALUtilsAsync.DecrementConnectionUser();
@@ -120,7 +120,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 			{
                 DALUtilsAsync.Semaphore.Release();
 				DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-				throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+				throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
 			}
 			DALUtilsAsync.Semaphore.Release();
 			DALUtilsAsync.DecrementConnectionUser();
@@ -144,7 +144,7 @@ namespace VELVATEC.Roadsoft.PointPMark
             {
                 DALUtilsAsync.Semaphore.Release();
                 DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-                throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+                throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
             }
             DALUtilsAsync.Semaphore.Release();
             DALUtilsAsync.DecrementConnectionUser();

@@ -27,7 +27,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 			{
                 DALUtilsAsync.Semaphore.Release();
 				DALUtilsAsync.DecrementConnectionUser(); // Purposefully here - this is the other reason for using a semaphore
-				throw new Exception("Exception thrown from  " + typeof(VELVATEC.Common.DB.DALUtils).Name, exInner);
+				throw new Exception("Exception thrown from  " + nameof(VELVATEC.Common.DB.DALUtils), exInner);
 			}
 			DALUtilsAsync.Semaphore.Release();
 			DALUtilsAsync.DecrementConnectionUser();

@@ -5,6 +5,7 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
+using DALRINOR.Common.Utils;
 
 using DALRINOR.Roadsoft.Shared.PCL;
 
