@@ -135,7 +135,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
 
         public SortableBindingList<OM.Linear.DataCollect> Retrieve(FrameworkSegment fwseg)
         {
-            DataTable table = DALUtilsAsync.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_FWSEGID, new object[] { "@FWSegID", fwseg.ID });
+            DataTable table = DALUtilsAsync.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_FWSEGID, new object[] { "@FWSegID", fwseg.FWSegID });
             return PopulateList(table);
         }
 

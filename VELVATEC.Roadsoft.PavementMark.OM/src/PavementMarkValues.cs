@@ -1,0 +1,28 @@
+using DALRINOR.Common.DB.PCL;
+
+namespace VELVATEC.Roadsoft.PavementMark.OM
+{
+    /// <summary>Unit a marking width is stored in (tinyint code).</summary>
+    public enum WidthUnit : byte
+    {
+    }
+
+    /// <summary>Unit a marking offset is stored in (tinyint code).</summary>
+    public enum OffsetUnit : byte
+    {
+    }
+
+    /// <summary>A marking material code.</summary>
+    public class MaterialLookupValue : LookupValue
+    {
+        public MaterialLookupValue() { }
+        public MaterialLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>The side of the road an offset is measured from.</summary>
+    public class OffsetSideLookupValue : LookupValue
+    {
+        public OffsetSideLookupValue() { }
+        public OffsetSideLookupValue(int id, string desc) : base(id, desc) { }
+    }
+}
