@@ -49,4 +49,12 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
         SortableBindingList<DataCollect> Retrieve(DateTime start, DateTime end);
         void Update(DataCollect collect);
     }
+
+    public interface ILinearMarkDataManagerDAL : IDAL
+    {
+        int CreateShapeFromFrameworkShape(int uid, Segment segment);
+        void DeleteShape(int uid);
+        TempObjectsFromRS.PRSortableBindingList GetLinearMarkPRNoData();
+        int CreateShape(Segment seg);
+    }
 }
