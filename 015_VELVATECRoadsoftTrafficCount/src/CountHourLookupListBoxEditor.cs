@@ -8,6 +8,7 @@ using System.Windows.Forms.Design;
 
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
+using VELVATEC.Roadsoft.TrafficCount.OM;
 
 
 namespace VELVATEC.Roadsoft.TrafficCount

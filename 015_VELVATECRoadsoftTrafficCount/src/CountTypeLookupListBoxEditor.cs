@@ -4,6 +4,7 @@ using System.ComponentModel;
 using DALRINOR.Common.DB.PCL;
 
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
+using VELVATEC.Roadsoft.TrafficCount.OM;
 
 namespace VELVATEC.Roadsoft.TrafficCount
 {
