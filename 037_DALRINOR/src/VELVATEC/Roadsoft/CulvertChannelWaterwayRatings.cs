@@ -1,0 +1,10 @@
+namespace VELVATEC.Roadsoft
+{
+    /// <summary>
+    /// Culvert, channel and waterway condition rating, as the culvert and driveway records store it
+    /// (a small number, 0 for not rated). The callers show the codes; they name none of them here.
+    /// </summary>
+    public enum CulvertChannelWaterwayRatings : short
+    {
+    }
+}
