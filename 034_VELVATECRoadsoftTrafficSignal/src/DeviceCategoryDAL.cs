@@ -29,7 +29,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
             // database.
             return Procs.GetDataTable(this.ConnectionProvider, AlwaysUseFullDB: true,
                 storedProcName: "zlkSIGNAL_Device_Select",
-                inputParameters: "@Code", code);
+                inputParameters: new object[] { "@Code", code });
         }
 
         /// <summary>

@@ -75,9 +75,9 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public static DataTable GetDataTable(IDBConnectionProvider provider, string procedureName, params object[] args) =>
 			Inline.WithConnection(provider, conn => GetDataTable(conn, procedureName, args));
 
-		/// <summary>As the provider overload; newConnection is accepted for the callers that pass it, a provider always gives a new connection.</summary>
-		public static DataTable GetDataTable(IDBConnectionProvider provider, bool newConnection, string procedureName, params object[] args) =>
-			GetDataTable(provider, procedureName, args);
+		/// <summary>As the provider overload; AlwaysUseFullDB is accepted for the callers that pass it, a provider always gives a connection to its database.</summary>
+		public static DataTable GetDataTable(IDBConnectionProvider provider, bool AlwaysUseFullDB, string storedProcName, params object[] inputParameters) =>
+			GetDataTable(provider, storedProcName, inputParameters);
 
 		public static DataTable GetDataTable(DbConnection connection, string procedureName, params object[] args) => Inline.Fill(connection, null, procedureName, args, Proc);
 
