@@ -1,0 +1,18 @@
+using System;
+using System.Collections.ObjectModel;
+using VELVATEC.Roadsoft.Guardrail.OM;
+
+namespace VELVATEC.Roadsoft.Guardrail
+{
+    public partial class BeamDAL
+    {
+        /// <summary>
+        /// Beams are read with their guardrail and saved through Material, as posts are (PostDAL);
+        /// they have no activity list of their own.
+        /// </summary>
+        public ObservableCollection<Beam> LoadActivities(int assetID)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
