@@ -39,7 +39,7 @@ namespace VELVATEC.Roadsoft.Sign
 				{
 					thumb.Save(memStream, System.Drawing.Imaging.ImageFormat.Png);
 					memStream.Seek(0, SeekOrigin.Begin);
-					result = Image.FromStream(memStream);
+					result = System.Drawing.Image.FromStream(memStream);
 					// The source is disposed only after the new image has been read from the
 					// stream.
 					image.Dispose();
@@ -72,7 +72,7 @@ namespace VELVATEC.Roadsoft.Sign
 				{
 					using (MemoryStream memStream = new MemoryStream(image))
 					{
-						_CurrentDisplayImage = Image.FromStream(memStream);
+						_CurrentDisplayImage = System.Drawing.Image.FromStream(memStream);
 					}
 				}
 				else

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Threading;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
+using static VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Sign
 {
