@@ -14,6 +14,7 @@ using DALRINOR.Common.Utils;
 using VisualHint.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using DALRINOR.SmartPropertyGrid;
+using DALRINOR.Common.Extensions.PCL;
 
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace VELVATEC.Roadsoft.Guardrail.OM
 {
@@ -6,7 +7,7 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
     /// An inspection of a guardrail (GRAIL Inspection): its condition and the repair quantities
     /// it finds.
     /// </summary>
-    public class Inspection
+    public class Inspection : GuardrailActivity
     {
         public Inspection(int id, int guardrailID, DateTime inspectDate, string inspectors, GuardrailCondition condition,
                           int grailPriority, int beamLength, Unit flatUnit, int curvedBeamLength, Unit curvedUnit,
@@ -60,5 +61,16 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public string PoliceRptNum { get; set; }
         public string Memo { get; set; }
         public bool IsNew { get; set; }
+
+        /// <summary>The inspection with the record ID id among the guardrail's, or null.</summary>
+        public static Inspection GetInspection(int id, int grailID)
+        {
+            return DAL.OMDAL.Inspection.LoadActivities(grailID).FirstOrDefault(a => a.ID == id);
+        }
+
+        protected override void Save()
+        {
+            DAL.OMDAL.Inspection.Save(this);
+        }
     }
 }

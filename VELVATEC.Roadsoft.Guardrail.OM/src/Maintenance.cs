@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace VELVATEC.Roadsoft.Guardrail.OM
 {
@@ -6,7 +7,7 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
     /// A maintenance record of a guardrail: when, by whom, and the work's type, reason and
     /// authorization.
     /// </summary>
-    public class Maintenance
+    public class Maintenance : GuardrailActivity
     {
         public Maintenance(int id, int guardrailID, DateTime workDate, string crew, WorkTypeLookupValue workType,
                            WorkReasonLookupValue workReason, WorkAuthorizationLookupValue workAuth, string memo, bool isNew)
@@ -31,5 +32,16 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public WorkAuthorizationLookupValue WorkAuth { get; set; }
         public string Memo { get; set; }
         public bool IsNew { get; set; }
+
+        /// <summary>The maintenance with the record ID id among the guardrail's, or null.</summary>
+        public static Maintenance GetMaintenance(int id, int grailID)
+        {
+            return DAL.OMDAL.Maintenance.LoadActivities(grailID).FirstOrDefault(a => a.ID == id);
+        }
+
+        protected override void Save()
+        {
+            DAL.OMDAL.Maintenance.Save(this);
+        }
     }
 }

@@ -1,11 +1,12 @@
 using System;
+using System.Linq;
 
 namespace VELVATEC.Roadsoft.Guardrail.OM
 {
     /// <summary>
     /// A work order on a guardrail.
     /// </summary>
-    public class WorkOrder
+    public class WorkOrder : GuardrailActivity
     {
         public WorkOrder(int id, int guardrailID, string userWorkOrderID, ActivityLookupValue activity, DateTime dateEntered,
                          DateTime dateCompleted, short status, short priority, string descriptionShort, string description,
@@ -17,8 +18,8 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
             Activity = activity;
             DateEntered = dateEntered;
             DateCompleted = dateCompleted;
-            Status = status;
-            Priority = priority;
+            Status = (StatusWorkOrder)status;
+            Priority = (PriorityWorkOrder)priority;
             DescriptionShort = descriptionShort;
             Description = description;
             AuthorizedBy = authorizedBy;
@@ -33,13 +34,24 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public ActivityLookupValue Activity { get; set; }
         public DateTime DateEntered { get; set; }
         public DateTime DateCompleted { get; set; }
-        public short Status { get; set; }
-        public short Priority { get; set; }
+        public StatusWorkOrder Status { get; set; }
+        public PriorityWorkOrder Priority { get; set; }
         public string DescriptionShort { get; set; }
         public string Description { get; set; }
         public string AuthorizedBy { get; set; }
         public string AssignedTo { get; set; }
         public string Comments { get; set; }
         public bool IsUpdated { get; set; }
+
+        /// <summary>The work order with the record ID id among the guardrail's work orders, or null.</summary>
+        public static WorkOrder GetWorkOrder(int id, int grailID)
+        {
+            return DAL.OMDAL.WorkOrder.LoadActivities(grailID).FirstOrDefault(w => w.ID == id);
+        }
+
+        protected override void Save()
+        {
+            DAL.OMDAL.WorkOrder.Save(this);
+        }
     }
 }

@@ -190,6 +190,14 @@ namespace DALRINOR.Common.DB.PCL
 
 		public IDBConnectionProvider ConnectionProvider { get; }
 
+		/// <summary>The values in list order, as the array the grid's value lists take.</summary>
+		public T[] ToArray()
+		{
+			T[] values = new T[Count];
+			CopyTo(values, 0);
+			return values;
+		}
+
 		protected string SelectSql { get; }
 
 		public event EventHandler Refreshed;

@@ -76,7 +76,7 @@ namespace VisualHint.SmartPropertyGrid
         }
 
         /// <summary>Adds a further value to the row (a row may show several values, the first is Value).</summary>
-        public PropertyValue AddValue(string key, object container, string memberName, Attribute[] attributes)
+        public PropertyValue AddValue(string key, object container, string memberName, params Attribute[] attributes)
         {
             var value = new PropertyValue(container, memberName, attributes) { OwnerProperty = this };
             AdditionalValues[key] = value;

@@ -47,6 +47,9 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public static int ExecuteNonQueryWithOutput(IDBConnectionProvider provider, string procedureName, IEnumerable<IDbDataParameter> outputs, params object[] args) =>
 			Inline.WithConnection(provider, conn => ExecuteNonQueryWithOutput(conn, null, procedureName, outputs, args));
 
+		public static int ExecuteNonQueryWithOutput(DbConnection connection, string procedureName, IEnumerable<IDbDataParameter> outputs, params object[] args) =>
+			ExecuteNonQueryWithOutput(connection, null, procedureName, outputs, args);
+
 		public static int ExecuteNonQueryWithOutput(DbTransaction transaction, string procedureName, IEnumerable<IDbDataParameter> outputs, params object[] args) =>
 			ExecuteNonQueryWithOutput(transaction.Connection, transaction, procedureName, outputs, args);
 

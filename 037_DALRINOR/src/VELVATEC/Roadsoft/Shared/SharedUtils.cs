@@ -17,5 +17,13 @@ namespace VELVATEC.Roadsoft.Shared
         {
             return new XElement(rootName, ids.Select(id => new XElement(elementName, id))).ToString(SaveOptions.DisableFormatting);
         }
+
+        /// <summary>
+        /// True when the date fits a SQL Server smalldatetime column (1900-01-01 through 2079-06-06 23:59).
+        /// </summary>
+        public static bool IsValidSmallDateTime(System.DateTime value)
+        {
+            return value >= new System.DateTime(1900, 1, 1) && value <= new System.DateTime(2079, 6, 6, 23, 59, 0);
+        }
     }
 }
