@@ -31,6 +31,17 @@ namespace Tests.ModulesThree
 			Assert.Equal("R1-1", provider.Commands[1].Parameters["@MUTCD"].Value);
 		}
 
+		// A library image larger than 350 by 350 is shrunk to fit, keeping its shape: 700 by 350
+		// becomes 350 by 175.
+		[Fact]
+		public void LibraryImagesAreShrunkToFitKeepingTheirShape()
+		{
+			using (System.Drawing.Image resized = SignLibraryItemWindows.GetResizedImage(new System.Drawing.Bitmap(700, 350)))
+			{
+				Assert.Equal(new System.Drawing.Size(350, 175), resized.Size);
+			}
+		}
+
 		/// <summary>A provider whose commands are kept and whose queries answer with no rows.</summary>
 		private class RecordingProvider : IDBConnectionProvider
 		{
