@@ -24,6 +24,10 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public static int ExecuteNonQuery(IDBConnectionProvider provider, string sql, int timeout, params object[] args) =>
 			WithConnection(provider, conn => ExecuteNonQuery(conn, sql, timeout, args));
 
+		/// <summary>As the provider overload; newConnection is accepted for the callers that pass it, a provider always gives a new connection.</summary>
+		public static int ExecuteNonQuery(IDBConnectionProvider provider, bool newConnection, string sql, params object[] args) =>
+			ExecuteNonQuery(provider, sql, args);
+
 		public static int ExecuteNonQuery(DbConnection connection, string sql, params object[] args) => ExecuteNonQuery(connection, sql, DefaultTimeout, args);
 
 		public static int ExecuteNonQuery(DbConnection connection, string sql, int timeout, params object[] args)
