@@ -5,6 +5,11 @@ namespace LorlaRel.RENNORIX
     private static int serialCounter ;
 
     /// <summary>
+    /// The hidden string table that HVJ hands out, made on first use.
+    /// </summary>
+    private static global::Internal.G87 rOb ;
+
+    /// <summary>
     /// Hands out the next serial of the global counter that DRAROVEL_ParamsAbstract starts its
     /// serial from (and DRAROVEL_ParamsList gives to a new section). Serials are a thousand apart,
     /// as Touch wraps a serial just below int.MaxValue - 1000, so the touches of one object do
