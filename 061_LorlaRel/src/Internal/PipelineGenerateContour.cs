@@ -7,6 +7,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.Windows;
 using LorlaRel.RTL;
+using static LorlaRel.RTL.__Global;
 using System.Diagnostics.CodeAnalysis;
 using GisHelpers = LorlaRel.RENNORIX.__Global;
 using LorlaRel.RENNORIX;
@@ -243,7 +244,7 @@ namespace Internal
              }
          }
          finally {
-             FreeObject( d );
+             FreeObject( ref d );
          }
 
          contourmode = ParamAsString( ParamMode ) ;
@@ -283,7 +284,7 @@ namespace Internal
          finally {
              // The generator is freed even when Generate throws. base.Execute runs only on
              // success.
-             FreeObject( contour ) ;
+             FreeObject( ref contour ) ;
          }
          base.Execute();
       }                        

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Windows;
 using System.Reflection;
 using LorlaRel.RTL;
+using static LorlaRel.RTL.__Global;
 using System.Diagnostics.CodeAnalysis;
 using GisHelpers = LorlaRel.RENNORIX.__Global;
 using System.Xml.Serialization;
@@ -245,13 +246,13 @@ namespace Internal
                             }                            
                         }
                         finally {
-                            FreeObject( f );
+                            FreeObject( ref f );
                         }
                         r.MoveNext();
                     }
                 }
                 finally {
-                    FreeObject( r );
+                    FreeObject( ref r );
                 }
             }
 
@@ -288,7 +289,7 @@ namespace Internal
             // -99999 is used as a sentinel meaning "not given". If a user really passes -99999 as
             // the NoData value, it is treated as absent.
             double noDataValue = ParamAsFloat( ParamReclassNoDataValue, -99999 ) ;
-            noDataEnabled = GisIsSameValue( noDataValue, -99999 ) == false ;
+            noDataEnabled = GisHelpers.GisIsSameValue( noDataValue, -99999 ) == false ;
 
             // This call reads the parameter as a bool, whatever type it was registered with in
             // Initialize.
@@ -335,7 +336,7 @@ namespace Internal
             {
                 // rc is freed even if Generate throws. base.Execute runs only after a successful
                 // generation.
-                FreeObject( rc ) ;
+                FreeObject( ref rc ) ;
             }
 
             base.Execute() ;
