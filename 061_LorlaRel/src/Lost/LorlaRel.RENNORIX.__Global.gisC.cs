@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// The hidden string table that HVJ hands out, made on first use.
     /// </summary>
-    private static global::Internal.G87 rOb ;
+    private static LorlaRel.RENNORIX.Internal.G87 rOb ;
 
     /// <summary>
     /// Hands out the next serial of the global counter that DRAROVEL_ParamsAbstract starts its

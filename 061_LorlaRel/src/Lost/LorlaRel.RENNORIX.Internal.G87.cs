@@ -4,9 +4,7 @@
 // table and its decoder are lost from the tree and are not rebuilt here: nothing in this file
 // decodes anything or holds the plain text of a hidden string. Reading the table raises the
 // kernel's own error (EGIS_Exception), as the routines of __Global.HiddenStrings.cs do.
-using LorlaRel.RENNORIX;
-
-namespace Internal
+namespace LorlaRel.RENNORIX.Internal
 {
   /// <summary>
   /// Hidden string table read through __Global.HVJ().
