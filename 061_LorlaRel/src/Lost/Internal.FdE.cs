@@ -145,6 +145,59 @@ namespace Internal
       DpoQ = false ;
     }
 
+    /// <summary>
+    /// Tells how the line through vertex _line passes vertex _vertex of this ring (both at the
+    /// same place): T3 when the line arrives (from _line.Bprd) inside the ring's angle at _vertex,
+    /// or along one of its edges, and leaves (to _line.ypry) outside it; T2 for the other way
+    /// round; None otherwise. The inside of the angle follows the ring's turn (its signed area).
+    /// </summary>
+    internal LorlaRel.RENNORIX.Internal.gp5 opoM( adp _vertex, adp _line )
+    {
+      if ( ( _vertex == null ) || ( _line == null ) ) return LorlaRel.RENNORIX.Internal.gp5.None ;
+      var prev = _vertex.Bprd ;
+      var next = _vertex.ypry ;
+      var lin  = _line.Bprd ;
+      var lout = _line.ypry ;
+      if ( ( prev == null ) || ( next == null ) || ( (object)prev == (object)_vertex ) || ( (object)next == (object)_vertex ) ||
+           ( lin == null ) || ( lout == null ) || ( (object)lin == (object)_line ) || ( (object)lout == (object)_line ) )
+        return LorlaRel.RENNORIX.Internal.gp5.None ;
+
+      double area = 0 ;
+      for ( var i = 0; i < mpoB.Count; i++ )
+      {
+        var p = mpoB[ i ].LprP ;
+        var q = mpoB[ ( i + 1 ) % mpoB.Count ].LprP ;
+        area += p.X * q.Y - p.Y * q.X ;
+      }
+
+      var c = _vertex.LprP ;
+      var aPrev = direction( c, prev.LprP ) ;
+      var aNext = direction( c, next.LprP ) ;
+      // the inside of the angle runs counter-clockwise from the first to the second edge
+      var from = area >= 0 ? aNext : aPrev ;
+      var to   = area >= 0 ? aPrev : aNext ;
+      var span = turn( from, to ) ;
+      var inArrive = turn( from, direction( c, lin.LprP ) ) <= span ;
+      var inLeave  = turn( from, direction( c, lout.LprP ) ) <= span ;
+
+      if ( inArrive && !inLeave ) return LorlaRel.RENNORIX.Internal.gp5.T3 ;
+      if ( !inArrive && inLeave ) return LorlaRel.RENNORIX.Internal.gp5.T2 ;
+      return LorlaRel.RENNORIX.Internal.gp5.None ;
+    }
+
+    private static double direction( LorlaRel.RENNORIX.DRAROVEL_Point _from, LorlaRel.RENNORIX.DRAROVEL_Point _to )
+    {
+      return System.Math.Atan2( _to.Y - _from.Y, _to.X - _from.X ) ;
+    }
+
+    private static double turn( double _from, double _to )
+    {
+      var d = _to - _from ;
+      while ( d < 0 ) d += 2 * System.Math.PI ;
+      while ( d >= 2 * System.Math.PI ) d -= 2 * System.Math.PI ;
+      return d ;
+    }
+
     private DRAROVEL_Extent segmentExtent( int _i, double _tolerance )
     {
       var a = mpoB[ _i ].LprP ;

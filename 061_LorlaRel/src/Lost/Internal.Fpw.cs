@@ -6,17 +6,30 @@ namespace Internal
   /// 2 when it lies outside, 3 for a segment shared with the other shape and followed in the same
   /// direction (found through adp.sprc or DRAROVEL_Topology.FpR0; start meets start, end meets
   /// end), 4 for one shared in the opposite direction (adp.xpr1, DRAROVEL_Topology.ipR3). The
-  /// callers name the shared values after the pass that marks them.
+  /// callers name the shared values after the pass that marks them. The combining pass
+  /// (DRAROVEL_Topology.ipRd) names Inside CellUl and Outside Dangle: a union keeps Dangle and
+  /// CommonTopoNodeDD edges, an intersection CellUl and CommonTopoNodeDD, a difference the first
+  /// shape's Dangle and CommonTopoNodeEE and the second's CellUl and CommonTopoNodeEE, a
+  /// symmetrical difference Dangle forward and CellUl backward. The split by an arc
+  /// (DRAROVEL_Topology.ppPG/rpPW, run as a difference) names Inside TTT, Outside TW and the
+  /// shared values TX and TY: it keeps TW and TY (the values a difference keeps of the first
+  /// shape) and marks the arc's own ring TTT.
   /// </summary>
   internal enum Fpw
   {
     None = 0,
     UnknownTopoNode = 0,
     Inside = 1,
+    CellUl = 1,
+    TTT = 1,
     Outside = 2,
+    Dangle = 2,
+    TW = 2,
     Polygon = 3,
     CommonTopoNodeDD = 3,
+    TX = 3,
     Arc = 4,
-    CommonTopoNodeEE = 4
+    CommonTopoNodeEE = 4,
+    TY = 4
   }
 }

@@ -10,5 +10,7 @@ namespace Internal
     internal Ppz apoK ;
     /// <summary>Vertex of the node.</summary>
     internal adp Spoz ;
+    /// <summary>Direction of the node's edge away from the vertex, in radians, 0 to 2π.</summary>
+    internal double vprb ;
   }
 }
