@@ -12,8 +12,8 @@ namespace Internal
 		{
             // Puts focus back on the stored control in the stored form; assigning is skipped when
             // it is already active.
-            if (LorlaRel.RENNORIX.WinForms.__Global.Settings.Ag1k.ActiveControl != LorlaRel.RENNORIX.WinForms.__Global.Settings.cg1q)
-                LorlaRel.RENNORIX.WinForms.__Global.Settings.Ag1k.ActiveControl = LorlaRel.RENNORIX.WinForms.__Global.Settings.cg1q;
+            if (LorlaRel.RENNORIX.WinForms.__Global.Settings.Source.ActiveControl != LorlaRel.RENNORIX.WinForms.__Global.Settings.Utils)
+                LorlaRel.RENNORIX.WinForms.__Global.Settings.Source.ActiveControl = LorlaRel.RENNORIX.WinForms.__Global.Settings.Utils;
 		}
 	}
 }

@@ -475,10 +475,10 @@ internal class U_ButtonActiveInfoOnForm
 {
   public static void ActivateInfoButton()
   {
-      if( LorlaRel.RENNORIX.WinForms.__Global.Settings.Dhlw.ActiveControl != 
-        LorlaRel.RENNORIX.WinForms.__Global.Settings.shlT ) 
-        LorlaRel.RENNORIX.WinForms.__Global.Settings.Dhlw.ActiveControl  = 
-          LorlaRel.RENNORIX.WinForms.__Global.Settings.shlT;
+      if( LorlaRel.RENNORIX.WinForms.__Global.Settings.Source.ActiveControl != 
+        LorlaRel.RENNORIX.WinForms.__Global.Settings.Utils ) 
+        LorlaRel.RENNORIX.WinForms.__Global.Settings.Source.ActiveControl  = 
+          LorlaRel.RENNORIX.WinForms.__Global.Settings.Utils;
   }
 
   public U_ButtonActiveInfoOnForm()
