@@ -31,15 +31,15 @@ using System;
 
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table1_name;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
-                orM TABLE1 = self.GVto().eVRx(table);
+                orM TABLE1 = self.GVto().Open(table);
                 self.GVt5(TABLE1);
-                CrF TABLE1KEY = TABLE1.kVRA(table1_key);
+                CrF TABLE1KEY = TABLE1.FindColumn(table1_key);
 
                 string table_2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table2_name;
                 if (LorlaRel.RENNORIX.__Global.SafeFileExists(table_2)) {
-                    orM TABLE2 = self.GVto().eVRx(table_2);
+                    orM TABLE2 = self.GVto().Open(table_2);
                     self.GVt5(TABLE2);
-                    CrF TABLE2KEY = TABLE2.kVRA(table2_key);
+                    CrF TABLE2KEY = TABLE2.FindColumn(table2_key);
 
                     // check if relation already exists in relations catalog
                     bool lcontains = false;
@@ -136,7 +136,7 @@ using System;
                 orM RefTbl = new orM(fcsPath);
                 try // find all FEATURE names
                 {
-                    LorlaRel.RTL.TObjectList<object> rows = RefTbl.bVRt();
+                    LorlaRel.RTL.TObjectList<object> rows = RefTbl.ReadAll();
                     try {
                         int loopTo = rows.Count - 1;
                         for (

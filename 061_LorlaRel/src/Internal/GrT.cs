@@ -11,17 +11,17 @@ using System;
             VPFFeature feature
         ) {
             int cnd_id = feature.GetAttr("cnd_id").EVXu();
-            string path = Coverage.FVP1().kVtN();
+            string path = Coverage.GetFeatureClass().kVtN();
             string Path2 = path;
             // When "cnd" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "cnd")) {
                 string tile_id = feature.GetAttr("tile_id").BVXL();
-                Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.FVP1().Coverage.DVR3().AVPj(tile_id));
+                Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "cnd";
-            orM cndTbl = Coverage.FVP1().GVto().eVRx(table);
-            VPFFeature row = cndTbl.VVRo("id", cnd_id);
+            orM cndTbl = Coverage.GetFeatureClass().GVto().Open(table);
+            VPFFeature row = cndTbl.FindRecord("id", cnd_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinate").bVXG();
                 feature.AssignPointCoords(xy);

@@ -33,7 +33,7 @@ using System;
             orM RefTbl = new orM(coveragesPath);
             try // find all Coverages names
             {
-                LorlaRel.RTL.TObjectList<object> rows = RefTbl.bVRt();
+                LorlaRel.RTL.TObjectList<object> rows = RefTbl.ReadAll();
                 try {
                     int loopTo = rows.Count - 1;
                     for (
@@ -69,9 +69,9 @@ using System;
             Wre coverage
         ) {
             grg firstLayer = coverage[0];
-            orM TileRefClass = firstLayer.FVP1().BVtc()[0] as orM;
+            orM TileRefClass = firstLayer.GetFeatureClass().BVtc()[0] as orM;
 
-            LorlaRel.RTL.TObjectList<object> rows = TileRefClass.bVRt();
+            LorlaRel.RTL.TObjectList<object> rows = TileRefClass.ReadAll();
             try {
                 int loopTo = rows.Count - 1;
                 for (
@@ -108,14 +108,14 @@ using System;
                 i <= loopTo;
                 i++
             ) {
-                int loopTo1 = (coverages[i] as Wre).VVRg() - 1;
+                int loopTo1 = (coverages[i] as Wre).GetFeatureTypeCount() - 1;
                 for (
                     int j = 0;
                     j <= loopTo1;
                     j++
                 ) {
                     grg lyr = (coverages[i] as Wre)[j];
-                    if (lyr.iVPV() == featureName) {
+                    if (lyr.GetId() == featureName) {
                         Result = lyr;
                         found = true;
                         break;
@@ -202,8 +202,8 @@ using System;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(sFileLHT)) {
                 orM LibHdrTable = new orM(sFileLHT);
                 try {
-                    LibHdrTable.HVRr();
-                    VPFFeature RowLHT = LibHdrTable.wVRP();
+                    LibHdrTable.Rewind();
+                    VPFFeature RowLHT = LibHdrTable.ReadRecord();
                     try {
                         if (RowLHT.IsAttr("xmin")) {
                             xMin = RowLHT.GetAttr("xmin").zVXH();
@@ -264,7 +264,7 @@ using System;
                 i <= loopTo;
                 i++
             ) {
-                Result = Result + (coverages[i] as Wre).EVRM() + "\r\n";
+                Result = Result + (coverages[i] as Wre).Dump() + "\r\n";
             }
 
             return Result;
@@ -279,7 +279,7 @@ using System;
         ) {
             Krk self = this;
             grg lyr = self.bVPf(featureName);
-            (lyr.FVP1().BVtc()[0] as orM).HVRr();
+            (lyr.GetFeatureClass().BVtc()[0] as orM).Rewind();
 
             mr6 Result = new mr6(lyr);
             return Result;
@@ -301,12 +301,12 @@ using System;
                 i++
             ) {
                 if (LorlaRel.RTL.__Global.IsStringEmpty(vpfDatabase.Category)) {
-                    self[i].OVRj(
+                    self[i].Scan(
                         vpfDatabase,
                         ref lastVPF
                     );
                 } else if (self[i].Name == vpfDatabase.Category) {
-                    self[i].OVRj(
+                    self[i].Scan(
                         vpfDatabase,
                         ref lastVPF
                     );

@@ -11,18 +11,18 @@ using System;
             VPFFeature feature
         ) {
             int node_id = feature.GetAttr("end_id").EVXu();
-            string path = Coverage.FVP1().kVtN();
+            string path = Coverage.GetFeatureClass().kVtN();
 
             string Path2 = path;
             // When "end" is not in the coverage folder, the tiled layout is assumed, and the
             // folder comes from tile_id through the library's tile map.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "end")) {
                 string tile_id = feature.GetAttr("tile_id").BVXL();
-                Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.FVP1().Coverage.DVR3().AVPj(tile_id));
+                Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "end";
-            orM endCLASS = Coverage.FVP1().GVto().eVRx(table);
-            VPFFeature row = endCLASS.VVRo("id", node_id);
+            orM endCLASS = Coverage.GetFeatureClass().GVto().Open(table);
+            VPFFeature row = endCLASS.FindRecord("id", node_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinate").bVXG();
                 feature.AssignPointCoords(xy);

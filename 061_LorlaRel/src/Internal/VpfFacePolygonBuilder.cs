@@ -38,31 +38,31 @@ namespace Internal {
 			DRAROVEL_Point3D lastPoint = __Global.GisPoint3D(0, 0, 0, 0);
 			parts = null;
 			faceId = feature.GetAttr("fac_id").EVXu();
-			basePath = owner.FVP1().kVtN();
+			basePath = owner.GetFeatureClass().kVtN();
 			dirPath = basePath;
 			// When the base directory has no "fac" table, the tables are assumed to be under a
 			// tile subdirectory resolved from the feature's "tile_id".
 			if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac")) {
 				tileId = feature.GetAttr("tile_id").BVXL();
-				dirPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + LorlaRel.RTL.__Global.Trim(owner.FVP1().Coverage.DVR3().AVPj(tileId));
+				dirPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + LorlaRel.RTL.__Global.Trim(owner.GetFeatureClass().Coverage.GetBuilder().AVPj(tileId));
 			}
 			edgePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "edg";
-			edgeTable = owner.FVP1().GVto().eVRx(edgePath);
+			edgeTable = owner.GetFeatureClass().GVto().Open(edgePath);
 			facePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac";
-			faceTable = owner.FVP1().GVto().eVRx(facePath);
-			faceTable.HVRr();
+			faceTable = owner.GetFeatureClass().GVto().Open(facePath);
+			faceTable.Rewind();
 			ringPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "rng";
-			ringTable = owner.FVP1().GVto().eVRx(ringPath);
-			ringTable.HVRr();
+			ringTable = owner.GetFeatureClass().GVto().Open(ringPath);
+			ringTable.Rewind();
 			// A face record is used only if its "id" matches the requested face id; otherwise
 			// parts stays null and the feature gets no geometry.
-			faceTable.BVR6(faceId);
-			faceRecord = faceTable.wVRP();
+			faceTable.MoveTo(faceId);
+			faceRecord = faceTable.ReadRecord();
 			if (faceRecord != null) {
 				if (faceRecord.GetAttr("id").EVXu() == faceId) {
 					points = new DRAROVEL_Point3DList();
 					ringId = faceRecord.GetAttr("ring_ptr").EVXu();
-					ringRecord = ringTable.VVRo("id", ringId);
+					ringRecord = ringTable.FindRecord("id", ringId);
 					try {
 						startEdge = ringRecord.GetAttr("start_edge").EVXu();
 					}
@@ -75,7 +75,7 @@ namespace Internal {
 					// The loop ends when the next edge id is the start edge (set to 0 below) or is
 					// zero or negative.
 					while (edgeId > 0) {
-						edgeRecord = edgeTable.VVRo("id", edgeId);
+						edgeRecord = edgeTable.FindRecord("id", edgeId);
 						try {
 							leftFace = edgeRecord.GetAttr("left_face").AVXd().nVOe();
 							rightFace = edgeRecord.GetAttr("right_face").AVXd().nVOe();
@@ -98,10 +98,10 @@ namespace Internal {
 									lastNode = startNode;
 								}
 								else if (lastNode == -1) {
-									neighbourRecord = edgeTable.VVRo("id", leftEdge);
+									neighbourRecord = edgeTable.FindRecord("id", leftEdge);
 									leftStartNode = neighbourRecord.GetAttr("start_node").EVXu();
 									freeRecord(ref neighbourRecord);
-									neighbourRecord = edgeTable.VVRo("id", rightEdge);
+									neighbourRecord = edgeTable.FindRecord("id", rightEdge);
 									rightStartNode = neighbourRecord.GetAttr("start_node").EVXu();
 									freeRecord(ref neighbourRecord);
 									if (leftStartNode == endNode) {

@@ -158,7 +158,7 @@ namespace Internal
 		protected internal int DVOx()
 		{
 			vrY self = this;
-			int result = nr4.eVX0(self.VVOk(4))   ; 
+			int result = VPFUtils.BytesToInt32(self.VVOk(4))   ; 
 			return result;
 		}
 		/// <summary>
@@ -167,7 +167,7 @@ namespace Internal
 		protected internal double jVOl()
 		{
 			vrY self = this;
-			double result = nr4.IVXm(self.VVOk(4))   ; 
+			double result = VPFUtils.BytesToFloat32(self.VVOk(4))   ; 
 			return result;
 		}
 		protected internal byte[] VVOk(
@@ -179,9 +179,9 @@ namespace Internal
 			// Resizing a null array allocates a new array of _count bytes.
 			System.Array.Resize<byte> (ref result, _count);
 			self.gVOZ.ReadBytesCnt(result, _count);
-			// Bytes are reordered through nr4.kVXg only when the byte order is 'L'; any other
+			// Bytes are reordered through VPFUtils.ReverseBytes only when the byte order is 'L'; any other
 			// value leaves them as read.
-			if (self.YVO4 == ('L')) { result = nr4.kVXg(result); }
+			if (self.YVO4 == ('L')) { result = VPFUtils.ReverseBytes(result); }
 			return result;
 		}
 		protected internal override void doDestroy()
@@ -548,7 +548,7 @@ namespace Internal
 		{
 			CrF self = this;
 			int result = 0   ; 
-			if ((self.rVOD()) > -1) { result = (nr4.YVXi((self).CVOa()) * (self).rVOD()); }
+			if ((self.rVOD()) > -1) { result = (VPFUtils.TypeLength((self).CVOa()) * (self).rVOD()); }
 			else { result = -1; }
 			return result;
 		}

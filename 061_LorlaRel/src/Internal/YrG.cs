@@ -12,17 +12,17 @@ using System;
             VPFFeature feature
         ) {
             int txt_id = feature.GetAttr("txt_id").EVXu();
-            string path = Coverage.FVP1().kVtN();
+            string path = Coverage.GetFeatureClass().kVtN();
             string Path2 = path;
             // When "txt" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt")) {
                 string tile_id = feature.GetAttr("tile_id").BVXL();
-                Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.FVP1().Coverage.DVR3().AVPj(tile_id));
+                Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt";
-            orM txtTbl = Coverage.FVP1().GVto().eVRx(table);
-            VPFFeature row = txtTbl.VVRo("id", txt_id);
+            orM txtTbl = Coverage.GetFeatureClass().GVto().Open(table);
+            VPFFeature row = txtTbl.FindRecord("id", txt_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("shape_line").bVXG();
                 feature.AssignPointCoords(xy);

@@ -38,7 +38,7 @@ using System;
                     resultFeature.Merge(ref0[i] as VPFFeature);
                 }
 
-                layer.FVP1().vVtP().dKCC(layer, resultFeature);
+                layer.GetFeatureClass().vVtP().dKCC(layer, resultFeature);
             } finally {
                 // Only the list is freed here; its records have already been handed to
                 // resultFeature.
@@ -58,13 +58,13 @@ using System;
             VPFFeature feature
         ) {
             LorlaRel.RTL.TObjectList<object> Result = new LorlaRel.RTL.TObjectList<object>();
-            int loopTo = layer.FVP1().gVtS().Count - 1;
+            int loopTo = layer.GetFeatureClass().gVtS().Count - 1;
             for (
                 int i = 0;
                 i <= loopTo;
                 i++
             ) {
-                hrC rel = layer.FVP1().gVtS()[i] as hrC;
+                hrC rel = layer.GetFeatureClass().gVtS()[i] as hrC;
 
                 orM fceFrom = vVPL(rel.nVty);
                 orM fceTo = vVPL(rel.sVtG);
@@ -75,7 +75,7 @@ using System;
                         int featurePrimaryKey = fldPrimary.EVXu();
 
                         if (fceTo != fceClass) {
-                            VPFFeature tmpFeature = fceTo.VVRo(rel.sVtG.Name, featurePrimaryKey);
+                            VPFFeature tmpFeature = fceTo.FindRecord(rel.sVtG.Name, featurePrimaryKey);
                             if (tmpFeature != null) {
                                 Result.Add(tmpFeature);
                             }
@@ -94,15 +94,15 @@ using System;
             CrF field
         ) {
             orM Result = default;
-            int loopTo = layer.FVP1().BVtc().Count - 1;
+            int loopTo = layer.GetFeatureClass().BVtc().Count - 1;
             for (
                 int i = 0;
                 i <= loopTo;
                 i++
             ) {
-                orM item = layer.FVP1().BVtc()[i] as orM;
+                orM item = layer.GetFeatureClass().BVtc()[i] as orM;
                 if (item != null) {
-                    if (item.kVRA(field.Name) != null) {
+                    if (item.FindColumn(field.Name) != null) {
                         Result = item;
                         break;
                     }
@@ -151,12 +151,12 @@ using System;
         /// every row is read and skipped, so found ends up false.
         /// </summary>
         public bool oVPu() {
-            orM featureClass = layer.FVP1().BVtc()[0] as orM;
+            orM featureClass = layer.GetFeatureClass().BVtc()[0] as orM;
             found = false;
             currentFeature = null;
-            if (featureClass.iVRR())
+            if (featureClass.CanReadNext())
             {
-                currentFeature = featureClass.wVRP();
+                currentFeature = featureClass.ReadRecord();
             }
             try {
                 if (currentFeature == null) // last record read
@@ -165,7 +165,7 @@ using System;
                     return false;
                 }
 
-                if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.cVP5())) // if filtering required
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.GetValue())) // if filtering required
                 {
                     int fieldNo = 0;
                     Mrs fieldInfo = null;
@@ -176,7 +176,7 @@ using System;
                         fieldNo++;
                     }
 
-                    if ((fieldInfo != null) && (layer.cVP5() == LorlaRel.RTL.__Global.Trim(fieldInfo.BVXL()))) {
+                    if ((fieldInfo != null) && (layer.GetValue() == LorlaRel.RTL.__Global.Trim(fieldInfo.BVXL()))) {
                         aVPH(
                             featureClass,
                             currentFeature
@@ -199,8 +199,8 @@ using System;
         /// Rewinds the first feature class, so the next scan starts from its first row.
         /// </summary>
         public void uVPJ() {
-            orM featureClass = layer.FVP1().BVtc()[0] as orM;
-            featureClass.HVRr();
+            orM featureClass = layer.GetFeatureClass().BVtc()[0] as orM;
+            featureClass.Rewind();
         }
 
         /// <summary>

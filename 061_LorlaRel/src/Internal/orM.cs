@@ -100,7 +100,7 @@ namespace Internal
                 case 'D':
                     // Text and date columns are read as a byte run whose length is count times the
                     // per-character width for the type.
-                    long byteCount = (long)count * nr4.YVXi(colType);
+                    long byteCount = (long)count * VPFUtils.TypeLength(colType);
                     if (byteCount > 0)
                     {
                         // Checked before allocating so a corrupt count cannot trigger an oversized
@@ -115,7 +115,7 @@ namespace Internal
                     {
                         stream.ReadBytesCnt(bytes, size);
                         result = new Mrs(name,
-                                   LorlaRel.RTL.__Global.VarToString(nr4.qVXB(bytes, colType)),
+                                   LorlaRel.RTL.__Global.VarToString(VPFUtils.BytesToValue(bytes, colType)),
                                    DRAROVEL_FieldType.String);
                     }
                     else
@@ -227,13 +227,13 @@ namespace Internal
                 // a count prefix first; other sizes such as 0 are skipped without reading.
                 if (size > 0 || size == -2)
                 {
-                    result.vVXZ(ReadColumn(tableColumn.Name,
+                    result.Add_attr(ReadColumn(tableColumn.Name,
                                             tableColumn.CVOa(),
                                             tableColumn.rVOD()));
                 }
                 else if (size == -1)
                 {
-                    result.vVXZ(ReadVariableColumn(tableColumn.Name,
+                    result.Add_attr(ReadVariableColumn(tableColumn.Name,
                                             tableColumn.CVOa()));
                 }
             }
@@ -420,9 +420,9 @@ namespace Internal
             {
                 // Little-endian bytes are reversed because the integer conversion helper reads
                 // them in big-endian order.
-                buf = nr4.kVXg(buf);
+                buf = VPFUtils.ReverseBytes(buf);
             }
-            headerLength = nr4.eVX0(buf);
+            headerLength = VPFUtils.BytesToInt32(buf);
             if (ch != ';')
             {
                 throw new EGIS_Exception(
@@ -464,7 +464,7 @@ namespace Internal
 
         internal double readDouble()
         {
-            double result = nr4.OVX3(readBytes(8));
+            double result = VPFUtils.BytesToFloat64(readBytes(8));
             return result;
         }
 
@@ -486,7 +486,7 @@ namespace Internal
             double tmp;
             try
             {
-                tmp = nr4.IVXm(floatBuffer);
+                tmp = VPFUtils.BytesToFloat32(floatBuffer);
                 // NaN and conversion failures both read as 0, so bad values never stop record
                 // reading.
                 if (LorlaRel.RTL.__Global.IsNan(tmp))
@@ -570,7 +570,7 @@ namespace Internal
             int tmp;
             try
             {
-                tmp = nr4.eVX0(intBuffer);
+                tmp = VPFUtils.BytesToInt32(intBuffer);
                 if (LorlaRel.RTL.__Global.IsNan(tmp))
                 {
                     tmp = 0;
@@ -629,7 +629,7 @@ namespace Internal
             // Multi-byte values are reversed for little-endian files before big-endian conversion.
             if (byteOrder == 'L')
             {
-                buf = nr4.kVXg(buf);
+                buf = VPFUtils.ReverseBytes(buf);
             }
             byte[] result = buf;
             return result;
@@ -637,7 +637,7 @@ namespace Internal
 
         internal ushort readShort()
         {
-            ushort result = nr4.XVXU(readBytes(2));
+            ushort result = VPFUtils.BytesToUInt16(readBytes(2));
             return result;
         }
 

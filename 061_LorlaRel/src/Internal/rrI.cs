@@ -44,7 +44,7 @@ using System;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(latPath)) {
                 orM table = new orM(latPath);
                 try {
-                    LorlaRel.RTL.TObjectList<object> rows = table.bVRt();
+                    LorlaRel.RTL.TObjectList<object> rows = table.ReadAll();
                     try {
                         int loopTo = rows.Count - 1;
                         for (
