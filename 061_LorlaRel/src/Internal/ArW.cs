@@ -51,13 +51,13 @@ using System;
                     ) {
                         // The duplicate check compares against the reversed key pair, so a
                         // relation already stored the other way round is not added again.
-                        if ((self.gVtS()[i] as hrC).nVty.Name == TABLE2KEY.Name && (self.gVtS()[i] as hrC).sVtG.Name == TABLE1KEY.Name) {
+                        if ((self.gVtS()[i] as CrfPair).First.Name == TABLE2KEY.Name && (self.gVtS()[i] as CrfPair).Second.Name == TABLE1KEY.Name) {
                             lcontains = true;
                             break;
                         }
                     }
                     if (!lcontains) // add relation to relations catalog
-                    self.gVtS().Add(new hrC(TABLE1KEY, TABLE2KEY));
+                    self.gVtS().Add(new CrfPair(TABLE1KEY, TABLE2KEY));
                 }
                 // This runs even when table2's file is missing, so the reader can still be chosen
                 // from the name alone.
@@ -90,7 +90,7 @@ using System;
             if ((tableName == "edg")) {
                 self.geometryReader = new Pr3();
             } else if ((tableName == "fac")) {
-                self.geometryReader = new Yrt();
+                self.geometryReader = new VpfFacePolygonBuilder();
             } else if ((tableName == "cnd")) {
                 self.geometryReader = new GrT();
             } else if ((tableName == "end")) {

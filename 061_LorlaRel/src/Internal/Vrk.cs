@@ -148,7 +148,7 @@ namespace Internal
 		protected internal string RVOf()
 		{
 			string result = ""   ; 
-			if (__Global.StringEqual(BVOw, ("fcs"))) { result = ("fcz"); }
+			if (LorlaRel.RENNORIX.__Global.StringEqual(BVOw, ("fcs"))) { result = ("fcz"); }
 			else { result = LorlaRel.RTL.__Global.Copy(BVOw, (0), (BVOw).Length-(1))+"x"; }
 			return result;
 		}
@@ -238,18 +238,18 @@ namespace Internal
 		)
 		{
 			vrY self = this;
-			pr0 record;
+			FieldSizeEntry record;
 			// Variable-length records: the 8-byte index entry gives the absolute byte offset of
 			// the record.
 			if (self.fVOh.rKCQ() < 0)
 			{
-				// Casts to pr0 without checking; a null result fails at the next line.
-				record = self.GVOn.FKC2((int)(_index)) as pr0;
-				self.gVOZ.Position = (long)record.NVtW();
+				// Casts to FieldSizeEntry without checking; a null result fails at the next line.
+				record = self.GVOn.FKC2((int)(_index)) as FieldSizeEntry;
+				self.gVOZ.Position = (long)record.Field;
 				// Frees the index record once its offset has been copied into Position.
 				object obj = record;
 				LorlaRel.RTL.__Global.FreeObject(ref obj);
-				record = (pr0)(obj);
+				record = (FieldSizeEntry)(obj);
 			}
 			else { self.gVOZ.Position = (self.fVOh).GetLength()+(_index-1)*(self.fVOh).rKCQ(); }
 		}
@@ -312,7 +312,7 @@ namespace Internal
 			offset = self.DVOx();
 			length = self.DVOx();
 
-			result = new pr0(offset, length);
+			result = new FieldSizeEntry(offset, length);
 			return result;
 		}
 
@@ -577,7 +577,7 @@ namespace Internal
 		{
 			CrF self = this;
 			string result = ""   ; 
-			result = (((((self.Name)+("("))+(__Global.CharToStr((self).CVOa()))))+(")"));
+			result = (((((self.Name)+("("))+(LorlaRel.RENNORIX.__Global.CharToStr((self).CVOa()))))+(")"));
 			return result;
 		}
 		public string Name

@@ -64,18 +64,18 @@ using System;
                 i <= loopTo;
                 i++
             ) {
-                hrC rel = layer.GetFeatureClass().gVtS()[i] as hrC;
+                CrfPair rel = layer.GetFeatureClass().gVtS()[i] as CrfPair;
 
-                orM fceFrom = vVPL(rel.nVty);
-                orM fceTo = vVPL(rel.sVtG);
+                orM fceFrom = vVPL(rel.First);
+                orM fceTo = vVPL(rel.Second);
 
-                if ((fceFrom != null) && (fceTo != null) && (rel.nVty != null) && (rel.sVtG != null)) {
-                    Mrs fldPrimary = feature.GetAttr(rel.nVty.Name);
+                if ((fceFrom != null) && (fceTo != null) && (rel.First != null) && (rel.Second != null)) {
+                    Mrs fldPrimary = feature.GetAttr(rel.First.Name);
                     if (fldPrimary != null) {
                         int featurePrimaryKey = fldPrimary.EVXu();
 
                         if (fceTo != fceClass) {
-                            VPFFeature tmpFeature = fceTo.FindRecord(rel.sVtG.Name, featurePrimaryKey);
+                            VPFFeature tmpFeature = fceTo.FindRecord(rel.Second.Name, featurePrimaryKey);
                             if (tmpFeature != null) {
                                 Result.Add(tmpFeature);
                             }

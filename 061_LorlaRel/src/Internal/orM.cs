@@ -61,14 +61,14 @@ namespace Internal
                 long position;
                 // The index lookup takes an int, so record numbers above int range cannot be
                 // reached on variable length tables.
-                pr0 entry = (pr0)(variableIndex.FKC2((int)recordNo) as pr0);
-                position = (long)entry.NVtW();
+                FieldSizeEntry entry = (FieldSizeEntry)(variableIndex.FKC2((int)recordNo) as FieldSizeEntry);
+                position = (long)entry.Field;
                 // The index entry is only needed for its offset and is freed immediately after the
                 // stream is positioned.
                 stream.Position = position;
                 object obj = entry;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                entry = (pr0)obj;
+                entry = (FieldSizeEntry)obj;
             }
             else
             {

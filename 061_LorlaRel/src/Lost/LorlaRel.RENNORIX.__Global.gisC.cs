@@ -38,5 +38,21 @@ namespace LorlaRel.RENNORIX
         result = _a.point.Y.CompareTo( _b.point.Y ) ;
       return result ;
     }
+
+    /// <summary>
+    /// True when both texts are equal, character by character (case counts).
+    /// </summary>
+    internal static bool StringEqual( string _a, string _b )
+    {
+      return string.Equals( _a ?? "", _b ?? "", System.StringComparison.Ordinal ) ;
+    }
+
+    /// <summary>
+    /// The character as a text of length one.
+    /// </summary>
+    internal static string CharToStr( char _c )
+    {
+      return new string( _c, 1 ) ;
+    }
   }
 }
