@@ -216,7 +216,7 @@ namespace Internal
 				}
 				// Routes the filter's busy callbacks into this operation's DoBusyEvent while
 				// Execute runs.
-				_filter.Dvw = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+				_filter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
 				_filter.Execute();
 			} finally {
 				{
@@ -345,7 +345,7 @@ namespace Internal
 				_filter.DestinationLayer = _destination;
 				_filter.Band = _band;
 				_filter.ColorSpace = _cs;
-				_filter.Dvw = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+				_filter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
 				_filter.Execute();
 			} finally {
 				{
@@ -449,7 +449,7 @@ namespace Internal
 				_filter.Band = _band;
 				_filter.ColorSpace = _cs;
 				_filter.BlockSize = _block_size;
-				_filter.Dvw = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+				_filter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
 				_filter.Execute();
 			} finally {
 				{
@@ -551,7 +551,7 @@ namespace Internal
 				_filter.Band = _band;
 				_filter.ColorSpace = _cs;
 				_filter.BlockSize = _block_size;
-				_filter.Dvw = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+				_filter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
 				_filter.Execute();
 			} finally {
 				{
@@ -651,7 +651,7 @@ namespace Internal
 				_filter.Band = _band;
 				_filter.ColorSpace = _cs;
 				_filter.BlockSize = _block_size;
-				_filter.Dvw = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+				_filter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
 				_filter.Execute();
 			} finally {
 				{
@@ -751,7 +751,7 @@ namespace Internal
 				_filter.Band = _band;
 				_filter.ColorSpace = _cs;
 				_filter.BlockSize = _block_size;
-				_filter.Dvw = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+				_filter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
 				_filter.Execute();
 			} finally {
 				{

@@ -182,7 +182,7 @@ namespace Internal {
             finally {
                // Freed in finally so the tokenizer is released even if parsing throws.
                object obj = tokenizer ;
-               __Global.FreeObject( ref obj ) ;
+               LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             }
             
             text = self.ParamAsString(ParamMode) ;
@@ -210,7 +210,7 @@ namespace Internal {
                 generator.Smoothen = self.ParamAsBool(ParamSmoothen, false) ;
                 generator.SmoothFactor = self.ParamAsInt(ParamSmoothFactor, 5) ;
                 // Turns the progress threshold off so every busy notification reaches DoBusyEvent.
-                generator.BusyEventManager.UseProgressThreshold = false ;
+                generator.busyEventManager.UseProgressThreshold = false ;
                 generator.BusyEvent += new DRAROVEL_BusyEvent( DoBusyEvent ) ;
                 generator.Generate( source, destination, field ) ;
             }
@@ -218,7 +218,7 @@ namespace Internal {
                 // The generator is released even when Generate throws, and DoBusyEvent is attached
                 // only to this instance.
                 object obj = generator ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             }
             
             base.Execute() ;

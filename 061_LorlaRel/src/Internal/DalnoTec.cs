@@ -493,7 +493,7 @@ namespace Internal
 
                 // BusyEvent is hooked up before Generate so that progress is passed on to the
                 // pipeline while the map is built.
-                map.Kii4.UseProgressThreshold = false ;
+                map.oBusy.UseProgressThreshold = false ;
                 map.BusyEvent += DoBusyEvent ;
 
                 map.Generate();

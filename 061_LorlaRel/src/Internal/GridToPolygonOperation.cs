@@ -36,9 +36,9 @@ namespace Internal
                 converter.Tolerance = (float)this.ParamAsFloat(GridToPolygonOperation.ParamTolerance, 1);
                 converter.SplitShapes = this.ParamAsBool(GridToPolygonOperation.ParamSplitShapes, true);
                 converter.IgnoreNoData = this.ParamAsBool(GridToPolygonOperation.ParamIgnoreNoData, true);
-                // X5b2 is set to not use its progress threshold before the BusyEvent handler is
+                // The busy event manager is set to not use its progress threshold before the BusyEvent handler is
                 // attached.
-                converter.X5b2.UseProgressThreshold = false;
+                converter.busyEventManager.UseProgressThreshold = false;
                 converter.BusyEvent += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent(this.DoBusyEvent);
                 converter.Generate(source, destination, field);
             }

@@ -41,7 +41,7 @@ try {
  hillshade.Altitude = self.ParamAsFloat(PARAM_ALTITUDE, 45);
  hillshade.Extent = self.ParamAsExtent("Extent", source.Extent);
  // Progress is reported through the busy event rather than the generator's own threshold.
- hillshade.X8n.UseProgressThreshold = false;
+ hillshade.FBusyEventManager.UseProgressThreshold = false;
  hillshade.BusyEvent += new DRAROVEL_BusyEvent(self.DoBusyEvent);
  hillshade.Generate();
 } finally { object obj = hillshade; LorlaRel.RTL.__Global.FreeObject(ref obj); hillshade = (DRAROVEL_Hillshade) obj; }

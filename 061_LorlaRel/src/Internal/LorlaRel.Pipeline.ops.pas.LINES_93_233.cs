@@ -38,7 +38,7 @@ namespace Internal {
             try
             {
                // Progress thresholds are turned off so every busy event reaches the pipeline.
-               hydrology.A8B.UseProgressThreshold = false;
+               hydrology.busyEventManager.UseProgressThreshold = false;
 
                hydrology.BusyEvent += ( DoBusyEvent );
 

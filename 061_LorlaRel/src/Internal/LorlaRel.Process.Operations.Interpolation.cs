@@ -133,7 +133,7 @@ namespace Internal
                 pmConvertor.WindowSize = self.ParamAsInt(PARAM_WINDOW_SIZE, 3);
                 // Progress is reported on every step and routed to the pipeline's busy handler, so
                 // the pipeline can show progress and react to it.
-                pmConvertor.BusyEventManager.UseProgressThreshold = false;
+                pmConvertor.busyEventManager.UseProgressThreshold = false;
                 pmConvertor.BusyEvent += new DRAROVEL_BusyEvent(self.DoBusyEvent);
                 // The whole source layer extent is mapped onto the whole destination grid extent.
                 pmConvertor.Generate(
@@ -252,7 +252,7 @@ namespace Internal
                 // parameter to pick another.
                 pmConvertor.Semivariance = new DRAROVEL_SemivarianceGaussian();
 
-                pmConvertor.BusyEventManager.UseProgressThreshold = false;
+                pmConvertor.busyEventManager.UseProgressThreshold = false;
                 pmConvertor.BusyEvent += new DRAROVEL_BusyEvent(self.DoBusyEvent);
                 pmConvertor.Generate(
                     slVectorSource, slVectorSource.Extent,

@@ -80,7 +80,7 @@ namespace Internal {
             processor .Band = band ;
             processor .ColorSpace = colorSpace ;
             processor .BlockSize = blockSize ;
-            processor .Dvw = DoBusyEvent ;
+            processor .BusyEvent += DoBusyEvent ;
             processor .Execute () ;
             }
             finally {object __temp = processor ; __Global.FreeObject ( ref __temp ); processor = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterSum)__temp ;}
@@ -193,7 +193,7 @@ namespace Internal {
             processor .Band = band ;
             processor .ColorSpace = colorSpace ;
             processor .BlockSize = blockSize ;
-            processor .Dvw = DoBusyEvent ;
+            processor .BusyEvent += DoBusyEvent ;
             processor .Execute () ;
             }
             finally {object __temp = processor ; __Global.FreeObject ( ref __temp ); processor = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterUniqueCount)__temp ;}
@@ -325,7 +325,7 @@ namespace Internal {
             // receives the null left in customStructuringElement.
             if ( structuringElementType == LorlaRel.RENNORIX.DRAROVEL_PixelFilterStructuringElementType.Custom )
             processor .CustomStructuringElement = customStructuringElement ;
-            processor .Dvw = DoBusyEvent ;
+            processor .BusyEvent += DoBusyEvent ;
             processor .Execute () ;
             }
             finally {object __temp = processor ; __Global.FreeObject ( ref __temp ); processor = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterErosion)__temp ;}
@@ -450,7 +450,7 @@ namespace Internal {
             // The null custom grid is never handed to the filter for a built-in shape.
             if ( structuringElementType == LorlaRel.RENNORIX.DRAROVEL_PixelFilterStructuringElementType.Custom )
             processor .CustomStructuringElement = customStructuringElement ;
-            processor .Dvw = DoBusyEvent ;
+            processor .BusyEvent += DoBusyEvent ;
             processor .Execute () ;
             }
             finally {object __temp = processor ; __Global.FreeObject ( ref __temp ); processor = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterDilation)__temp ;}
@@ -575,7 +575,7 @@ namespace Internal {
             // filter for built-in shapes.
             if ( structuringElementType == LorlaRel.RENNORIX.DRAROVEL_PixelFilterStructuringElementType.Custom )
             processor .CustomStructuringElement = customStructuringElement ;
-            processor .Dvw = DoBusyEvent ;
+            processor .BusyEvent += DoBusyEvent ;
             processor .Execute () ;
             }
             finally {object __temp = processor ; __Global.FreeObject ( ref __temp ); processor = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterClosing)__temp ;}

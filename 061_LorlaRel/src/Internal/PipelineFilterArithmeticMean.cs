@@ -76,7 +76,7 @@ using LorlaRel.RTL;
                 filter.Band             = band ;
                 filter.ColorSpace       = color_space ;
                 filter.BlockSize        = block_size ;
-                filter.V7M              = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+                filter.BusyEvent              += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
                 filter.Execute() ;
             } finally {
                 // ref needs a variable of the exact parameter type, so the filter goes through an

@@ -79,7 +79,7 @@ using LorlaRel.RTL;
                 filter.ColorSpace       = color_space ;
                 filter.BlockSize        = block_size ;
                 filter.Order            = _alpha ;
-                filter.V7M              = new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
+                filter.BusyEvent              += new LorlaRel.RENNORIX.DRAROVEL_BusyEvent( this.DoBusyEvent ) ;
                 filter.Execute() ;
             } finally {
                 // ref needs the exact parameter type, so the filter goes through an object

@@ -275,7 +275,7 @@ namespace Internal
              // ParamAsInt returns a long. The range 1 to 100 from Initialize makes the cast to int
              // lossless.
              contour.SmoothFactor = (int)smfactor ;
-             contour.UseProgressThreshold = false ;
+             contour.busyEventManager.UseProgressThreshold = false ;
 
              contour.BusyEvent += DoBusyEvent ;
 

@@ -120,7 +120,7 @@ namespace Internal
                 fil.Band = band;
                 fil.ColorSpace = csp;
                 fil.Amount = ampt;
-                fil.c80 = DoBusyEvent;
+                fil.BusyEvent += DoBusyEvent;
                 fil.Execute();
             }
             finally

@@ -122,7 +122,7 @@ namespace Internal
                 fil.ColorSpace = csp;
                 fil.Threshold = thr;
                 // Passes the pipeline busy event on so the filter can report progress.
-                fil.c80 = DoBusyEvent;
+                fil.BusyEvent += DoBusyEvent;
                 fil.Execute();
             }
             finally

@@ -100,7 +100,7 @@ namespace Internal
                 op.Band = band;
                 op.ColorSpace = colorSpace;
                 op.Amount = threshold;
-                op.Dvw = new DRAROVEL_BusyEvent(DoBusyEvent);
+                op.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 op.Execute();
             }
             finally

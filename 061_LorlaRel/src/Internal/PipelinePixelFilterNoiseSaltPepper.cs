@@ -102,7 +102,7 @@ namespace Internal
                 op.ColorSpace = colorSpace;
                 op.Amount = threshold;
                 // Progress reports go through this step's DoBusyEvent.
-                op.Dvw = new DRAROVEL_BusyEvent(DoBusyEvent);
+                op.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 op.Execute();
             }
             finally

@@ -101,7 +101,7 @@ namespace Internal
                 op.Band = band;
                 op.ColorSpace = colorSpace;
                 op.Threshold = threshold;
-                op.Dvw = new DRAROVEL_BusyEvent(DoBusyEvent);
+                op.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 op.Execute();
             }
             finally

@@ -326,7 +326,7 @@ namespace Internal
 
                 // Progress is forwarded on every change through DoBusyEvent, not throttled by the
                 // generator's threshold.
-                rc.UseProgressThreshold = false ;
+                rc.busyEventMgr.UseProgressThreshold = false ;
 
                 rc.BusyEvent += DoBusyEvent ;
 

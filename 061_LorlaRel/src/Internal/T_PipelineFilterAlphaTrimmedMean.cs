@@ -83,7 +83,7 @@ namespace Internal
 				LFlt.BlockSize  = iBlockSize ;
 				LFlt.Alpha  = iAlpha ;
 		
-				LFlt.OnBusy +=  DoBusyEvent;
+				LFlt.BusyEvent +=  DoBusyEvent;
 				LFlt.Execute() ;
 			   }
 			   finally

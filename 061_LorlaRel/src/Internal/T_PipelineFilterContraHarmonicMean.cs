@@ -81,7 +81,7 @@ namespace Internal
 				LFlt.BlockSize  = iBlockSize ;
 				LFlt.Order  = iOrder ;
 		
-				LFlt.OnBusy +=  DoBusyEvent;
+				LFlt.BusyEvent +=  DoBusyEvent;
 				LFlt.Execute() ;
 			   }
 			   finally

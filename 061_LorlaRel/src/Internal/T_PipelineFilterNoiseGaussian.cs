@@ -82,7 +82,7 @@ namespace Internal
 				LFlt.ColorSpace  = eColorSpace ;
 				LFlt.Amount  = fAmount ;
 		
-				LFlt.OnBusy +=  DoBusyEvent;
+				LFlt.BusyEvent +=  DoBusyEvent;
 				LFlt.Execute() ;
 			   }
 			   finally

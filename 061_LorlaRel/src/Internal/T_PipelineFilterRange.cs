@@ -77,7 +77,7 @@ namespace Internal
 				LFlt.ColorSpace  = eColorSpace ;
 				LFlt.BlockSize  = iBlockSize ;
 		
-				LFlt.OnBusy +=  DoBusyEvent;
+				LFlt.BusyEvent +=  DoBusyEvent;
 				LFlt.Execute() ;
 			   }
 			   finally

@@ -73,7 +73,7 @@ namespace Internal
 				LFlt.Band  = iBand ;
 				LFlt.ColorSpace  = eColorSpace ;
 		
-				LFlt.OnBusy +=  DoBusyEvent;
+				LFlt.BusyEvent +=  DoBusyEvent;
 				LFlt.Execute() ;
 			   }
 			   finally
