@@ -54,5 +54,16 @@ namespace LorlaRel.RENNORIX
     {
       return new string( _c, 1 ) ;
     }
+
+    /// <summary>
+    /// The text _value written _count times in a row ("" for a count below one).
+    /// </summary>
+    internal static string StrRepeat( string _value, int _count )
+    {
+      var sb = new System.Text.StringBuilder() ;
+      for ( var i = 0; i < _count; i++ )
+        sb.Append( _value ) ;
+      return sb.ToString() ;
+    }
   }
 }
