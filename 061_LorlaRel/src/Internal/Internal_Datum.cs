@@ -342,7 +342,7 @@ namespace Internal {
             // try folder from metadata
             lFolder =
                 LorlaRel.RENNORIX.__Global.GetPathDirSep(
-                      LorlaRel.RENNORIX.__Global.GisMetadata()[ "DRAROVEL_CSTransformGridShift.Folder" ]
+                      LorlaRel.RENNORIX.__Global.GisMetadata().get_Values( "DRAROVEL_CSTransformGridShift.Folder" )
                     )
             ;
             if ( lFolder != "" )

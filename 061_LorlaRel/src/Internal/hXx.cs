@@ -10,10 +10,10 @@ namespace Internal
     /// <summary>
     /// Reader for grid shift files in the ttkgridshift format.
     /// </summary>
-    internal class hXx : tXe
+    internal class hXx : T_GridShift
     {
         /// <inheritdoc/>
-        protected internal override void emVD(DRAROVEL_BufferedStream _reader)
+        protected internal override void loadFromStream(DRAROVEL_BufferedStream _reader)
         {
             sbyte b;
             int i;
@@ -28,49 +28,49 @@ namespace Internal
                 // Subgrid records start after the 25-byte file header.
                 _reader.Position = 25;
 
-                tXe n = this;
+                T_GridShift n = this;
                 while (true)
                 {
-                        _reader.ReadDouble(ref n.Oi3L.XMin);
-                        _reader.ReadDouble(ref n.Oi3L.YMin);
-                        _reader.ReadDouble(ref n.Oi3L.XMax);
-                        _reader.ReadDouble(ref n.Oi3L.YMax);
-                        _reader.ReadDouble(ref n.Ni3z);
-                        _reader.ReadDouble(ref n.kiKd);
-                        _reader.ReadInteger(ref n.fi3v);
-                        _reader.ReadInteger(ref n.xi3U);
+                        _reader.ReadDouble(ref n.Extent.XMin);
+                        _reader.ReadDouble(ref n.Extent.YMin);
+                        _reader.ReadDouble(ref n.Extent.XMax);
+                        _reader.ReadDouble(ref n.Extent.YMax);
+                        _reader.ReadDouble(ref n.CellWidth);
+                        _reader.ReadDouble(ref n.CellHeight);
+                        _reader.ReadInteger(ref n.ColumnCount);
+                        _reader.ReadInteger(ref n.RowCount);
 
                         // Negative sizes, or a product over int.MaxValue, would make the cell
                         // count and array indexes overflow; the product is computed as long so the
                         // test itself cannot wrap.
-                        if (n.fi3v < 0 || n.xi3U < 0 || (long)n.fi3v * n.xi3U > int.MaxValue)
+                        if (n.ColumnCount < 0 || n.RowCount < 0 || (long)n.ColumnCount * n.RowCount > int.MaxValue)
                         {
                                 throw new EGIS_Exception(_rsrc(GIS_RS_ERR_FILEBADFORMAT), "ttkgs", 0);
                         }
 
-                        i = n.fi3v * n.xi3U;
-                        Array.Resize(ref n.xi3O, 0);
-                        for (int _y = 0; _y < n.xi3U; _y++)
+                        i = n.ColumnCount * n.RowCount;
+                        Array.Resize(ref n.Shifts, 0);
+                        for (int _y = 0; _y < n.RowCount; _y++)
                         {
                                 // Cells are stored row by row, so cell (_x, _y) lands at index _y
-                                // * fi3v + _x.
-                                var o = _y * n.fi3v;
-                                for (var _x = 0; _x < n.fi3v; _x++)
+                                // * ColumnCount + _x.
+                                var o = _y * n.ColumnCount;
+                                for (var _x = 0; _x < n.ColumnCount; _x++)
                                 {
                                         _reader.ReadSingle(ref f_x);
                                         _reader.ReadSingle(ref f_y);
-                                        if (o >= n.xi3O.Length)
+                                        if (o >= n.Shifts.Length)
                                         {
                                                 // Grows the buffer to double its length, at least
                                                 // 1024 and never past the cell count i, so a header
                                                 // that claims a huge grid cannot force one huge
                                                 // allocation before its data is actually read.
-                                                Array.Resize(ref n.xi3O, (int)Math.Min(i, Math.Max(1024L, 2L * n.xi3O.Length)));
+                                                Array.Resize(ref n.Shifts, (int)Math.Min(i, Math.Max(1024L, 2L * n.Shifts.Length)));
                                         }
                                         // Shifts are stored in arcseconds: dividing by 3600 gives
                                         // degrees and multiplying by pi/180 gives radians, so 3600
                                         // arcseconds becomes about 0.01745 radians.
-                                        n.xi3O[o] = GisPoint(f_x / 3600f * Math.PI / 180, f_y / 3600f * Math.PI / 180);
+                                        n.Shifts[o] = GisPoint(f_x / 3600f * Math.PI / 180, f_y / 3600f * Math.PI / 180);
                                         o++;
                                 }
                         }
@@ -90,10 +90,10 @@ namespace Internal
                                 break;
                         }
 
-                        // Each further subgrid hangs off the previous one through Mi35, so the
+                        // Each further subgrid hangs off the previous one through Next, so the
                         // grids form a linked list starting at this object.
-                        n.Mi35 = new hXx(null);
-                        n = n.Mi35;
+                        n.Next = new hXx(null);
+                        n = n.Next;
                 }
             }
             catch (Exception)
@@ -106,7 +106,7 @@ namespace Internal
             return DiKX(hXx.MetaClass.Instance, _stream);
         }
         /// <inheritdoc/>
-        public override tXe.MetaClass GetMetaClass()
+        public override T_GridShift.MetaClass GetMetaClass()
         {
             return hXx.MetaClass.Instance;
         }
@@ -114,7 +114,7 @@ namespace Internal
         public hXx(Stream _stream) : base(_stream)
         {
         }
-        public static bool DiKX(tXe.MetaClass _meta, Stream _stream)
+        public static bool DiKX(T_GridShift.MetaClass _meta, Stream _stream)
         {
             string s;
             long lastpos;
@@ -149,7 +149,7 @@ namespace Internal
         }/// <summary>
          /// Metaclass
          /// </summary>
-        public class MetaClass : tXe.MetaClass
+        public class MetaClass : T_GridShift.MetaClass
         {
             /// <summary>
             /// The singleton instance of the MetaClass class.
