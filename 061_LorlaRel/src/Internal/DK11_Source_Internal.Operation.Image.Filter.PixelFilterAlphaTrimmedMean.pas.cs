@@ -74,7 +74,7 @@ namespace Internal {
                 lPixelOps.ColorSpace = lSCColorSpace;
                 lPixelOps.BlockSize = lBlockSize;
                 lPixelOps.Alpha = lAlpha;
-                lPixelOps.OnBusy = new DRAROVEL_BusyEvent(DoBusyEvent);
+                lPixelOps.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 lPixelOps.Execute();
             }
             finally {

@@ -66,7 +66,7 @@ namespace Internal {
                 lPixelOps.Band = lBand;
                 lPixelOps.ColorSpace = lSCColorSpace;
                 lPixelOps.BlockSize = lBlockSize;
-                lPixelOps.OnBusy = new DRAROVEL_BusyEvent(DoBusyEvent);
+                lPixelOps.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 lPixelOps.Execute();
             }
             finally {

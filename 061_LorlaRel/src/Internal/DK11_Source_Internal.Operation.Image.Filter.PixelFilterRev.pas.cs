@@ -72,7 +72,7 @@ namespace Internal {
                 lPixelOps.ColorSpace = lSCColorSpace;
                 lPixelOps.BlockSize = lBlockSize;
                 lPixelOps.WeightMask = lWeightMask;
-                lPixelOps.OnBusy = new DRAROVEL_BusyEvent(DoBusyEvent);
+                lPixelOps.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 lPixelOps.Execute();
             }
             finally {

@@ -71,7 +71,7 @@ namespace Internal {
                 lPixelOps.ColorSpace = lSCColorSpace;
                 lPixelOps.BlockSize = lBlockSize;
                 lPixelOps.Order = lOrder;
-                lPixelOps.OnBusy = new DRAROVEL_BusyEvent(DoBusyEvent);
+                lPixelOps.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
                 lPixelOps.Execute();
             }
             finally {

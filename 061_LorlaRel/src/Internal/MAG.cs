@@ -28,23 +28,23 @@ namespace Internal
 		protected internal void ReportProgress()
 		{
 			this.totalCount++;
-			if (this.totalCount % 10000L == 0L && this.writer.zNbU != null)
+			if (this.totalCount % 10000L == 0L && this.writer.Viewer != null)
 			{
-				this.writer.zNbU.HourglassShake();
+				this.writer.Viewer.HourglassShake();
 			}
 			if (this.totalCount % 1000000L == 0L)
 			{
 				if (this.inNodes)
 				{
-					this.writer.MNbF(LorlaRel.RTL.__Global.Format(" processed %d", new Object[] { this.nodeCount }));
+					this.writer.statusPost(LorlaRel.RTL.__Global.Format(" processed %d", new Object[] { this.nodeCount }));
 				}
 				else if (this.inWays)
 				{
-					this.writer.MNbF(LorlaRel.RTL.__Global.Format(" processed %d", new Object[] { this.wayCount }));
+					this.writer.statusPost(LorlaRel.RTL.__Global.Format(" processed %d", new Object[] { this.wayCount }));
 				}
 				else if (this.inRelations)
 				{
-					this.writer.MNbF(LorlaRel.RTL.__Global.Format(" processed %d", new Object[] { this.relationCount }));
+					this.writer.statusPost(LorlaRel.RTL.__Global.Format(" processed %d", new Object[] { this.relationCount }));
 				}
 			}
 		}
@@ -69,10 +69,10 @@ namespace Internal
 			// Object type codes in the tag table are 0 for node, 1 for way and 2 for relation.
 			this.writer.YNb5 = 0;
 			this.writer.dNbj = id;
-			this.writer.UNbJ.sqlTableAppend(0, "INSERT INTO node(id, lat, lon, poi) VALUES(:id, :lat, :lon, :poi)");
-			this.writer.UNbJ.sqlTableSetField(0, "id", id, -1);
-			this.writer.UNbJ.sqlTableSetField(0, "lat", latitude, -1);
-			this.writer.UNbJ.sqlTableSetField(0, "lon", longitude, -1);
+			this.writer.DBase.sqlTableAppend(0, "INSERT INTO node(id, lat, lon, poi) VALUES(:id, :lat, :lon, :poi)");
+			this.writer.DBase.sqlTableSetField(0, "id", id, -1);
+			this.writer.DBase.sqlTableSetField(0, "lat", latitude, -1);
+			this.writer.DBase.sqlTableSetField(0, "lon", longitude, -1);
 			// A node counts as a POI if it has any tag key outside this metadata list. A node with
 			// no tags gets poi 0.
 			int poi = 0;
@@ -82,24 +82,24 @@ namespace Internal
 			{
 				string key = node.attrs[tagIndex].Key;
 				string value = node.attrs[tagIndex].Value;
-				this.writer.UNbJ.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
-				this.writer.UNbJ.sqlTableSetField(3, "object_id", this.writer.dNbj, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "object_type", this.writer.YNb5, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "key", key, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "val", value, -1);
-				this.writer.UNbJ.sqlTablePost(3);
+				this.writer.DBase.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
+				this.writer.DBase.sqlTableSetField(3, "object_id", this.writer.dNbj, -1);
+				this.writer.DBase.sqlTableSetField(3, "object_type", this.writer.YNb5, -1);
+				this.writer.DBase.sqlTableSetField(3, "key", key, -1);
+				this.writer.DBase.sqlTableSetField(3, "val", value, -1);
+				this.writer.DBase.sqlTablePost(3);
 				if (!(key == "created_by" || key == "converted_by" || key == "ele" || key == "source" || key == "time" || key == "attribution" || key == "note" || key == "fixme"))
 				{
 					poi = 1;
 				}
 				tagIndex++;
 			}
-			this.writer.UNbJ.sqlTableSetField(0, "poi", poi, -1);
-			this.writer.UNbJ.sqlTablePost(0);
+			this.writer.DBase.sqlTableSetField(0, "poi", poi, -1);
+			this.writer.DBase.sqlTablePost(0);
 			this.nodeCount++;
 			if (!this.inNodes)
 			{
-				this.writer.lNbr(" nodes");
+				this.writer.statusPostFast(" nodes");
 			}
 			this.inNodes = true;
 			this.ReportProgress();
@@ -113,22 +113,22 @@ namespace Internal
 			this.writer.YNb2 = 1L;
 			this.writer.dNbP = -1L;
 			this.writer.YNb5 = 1;
-			this.writer.UNbJ.sqlTableAppend(1, "INSERT INTO way (id, closed) VALUES (:id, :closed)");
-			this.writer.UNbJ.sqlTableSetField(1, "id", id, -1);
+			this.writer.DBase.sqlTableAppend(1, "INSERT INTO way (id, closed) VALUES (:id, :closed)");
+			this.writer.DBase.sqlTableSetField(1, "id", id, -1);
 			// The first way closes the node section: it reports the node total and moves to the
 			// next stage. This relies on the nodes-before-ways order.
 			if (this.inNodes)
 			{
-				this.writer.tNbS(this.nodeCount);
+				this.writer.statusPostFast(this.nodeCount);
 				eA9 target = this.writer;
-				int stage = target.sNbO + 1;
-				target.sNbO = stage;
-				this.writer.XNbD();
+				int stage = target.ProcessedSteps + 1;
+				target.ProcessedSteps = stage;
+				this.writer.statusPostUpdate();
 			}
 			this.inNodes = false;
 			if (!this.inWays)
 			{
-				this.writer.lNbr(" ways");
+				this.writer.statusPostFast(" ways");
 			}
 			this.inWays = true;
 			int lastRef = way.refs.Count - 1;
@@ -141,11 +141,11 @@ namespace Internal
 					this.writer.dNbP = nodeId;
 				}
 				this.writer.JNbL = nodeId;
-				this.writer.UNbJ.sqlTableAppend(4, "INSERT INTO way_member ( way_id, pos_id, node_id ) VALUES (:way_id, :pos_id, :node_id )");
-				this.writer.UNbJ.sqlTableSetField(4, "way_id", this.writer.dNbj, -1);
-				this.writer.UNbJ.sqlTableSetField(4, "pos_id", this.writer.YNb2, -1);
-				this.writer.UNbJ.sqlTableSetField(4, "node_id", nodeId, -1);
-				this.writer.UNbJ.sqlTablePost(4);
+				this.writer.DBase.sqlTableAppend(4, "INSERT INTO way_member ( way_id, pos_id, node_id ) VALUES (:way_id, :pos_id, :node_id )");
+				this.writer.DBase.sqlTableSetField(4, "way_id", this.writer.dNbj, -1);
+				this.writer.DBase.sqlTableSetField(4, "pos_id", this.writer.YNb2, -1);
+				this.writer.DBase.sqlTableSetField(4, "node_id", nodeId, -1);
+				this.writer.DBase.sqlTablePost(4);
 				this.writer.YNb2 += 1L;
 				refIndex++;
 			}
@@ -153,13 +153,13 @@ namespace Internal
 			// against the previous way's last node, so the result is not 0 by default.
 			if (this.writer.dNbP == this.writer.JNbL)
 			{
-				this.writer.UNbJ.sqlTableSetField(1, "closed", 1, -1);
+				this.writer.DBase.sqlTableSetField(1, "closed", 1, -1);
 			}
 			else
 			{
-				this.writer.UNbJ.sqlTableSetField(1, "closed", 0, -1);
+				this.writer.DBase.sqlTableSetField(1, "closed", 0, -1);
 			}
-			this.writer.UNbJ.sqlTablePost(1);
+			this.writer.DBase.sqlTablePost(1);
 			// Resets the marker so the next way records its own first node.
 			this.writer.dNbP = -1L;
 			this.wayCount++;
@@ -169,12 +169,12 @@ namespace Internal
 			{
 				string key = way.attrs[tagIndex].Key;
 				string value = way.attrs[tagIndex].Value;
-				this.writer.UNbJ.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
-				this.writer.UNbJ.sqlTableSetField(3, "object_id", this.writer.dNbj, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "object_type", this.writer.YNb5, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "key", key, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "val", value, -1);
-				this.writer.UNbJ.sqlTablePost(3);
+				this.writer.DBase.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
+				this.writer.DBase.sqlTableSetField(3, "object_id", this.writer.dNbj, -1);
+				this.writer.DBase.sqlTableSetField(3, "object_type", this.writer.YNb5, -1);
+				this.writer.DBase.sqlTableSetField(3, "key", key, -1);
+				this.writer.DBase.sqlTableSetField(3, "val", value, -1);
+				this.writer.DBase.sqlTablePost(3);
 				tagIndex++;
 			}
 			this.ReportProgress();
@@ -186,20 +186,20 @@ namespace Internal
 			this.writer.dNbj = id;
 			this.writer.YNb2 = 1L;
 			this.writer.YNb5 = 2;
-			this.writer.UNbJ.sqlTableAppend(2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)");
-			this.writer.UNbJ.sqlTableSetField(2, "id", id, -1);
+			this.writer.DBase.sqlTableAppend(2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)");
+			this.writer.DBase.sqlTableSetField(2, "id", id, -1);
 			if (this.inWays)
 			{
-				this.writer.tNbS(this.wayCount);
+				this.writer.statusPostFast(this.wayCount);
 				eA9 target = this.writer;
-				int stage = target.sNbO + 1;
-				target.sNbO = stage;
-				this.writer.XNbD();
+				int stage = target.ProcessedSteps + 1;
+				target.ProcessedSteps = stage;
+				this.writer.statusPostUpdate();
 			}
 			this.inWays = false;
 			if (!this.inRelations)
 			{
-				this.writer.lNbr(" relations");
+				this.writer.statusPostFast(" relations");
 			}
 			this.inRelations = true;
 			int lastMember = relation.members.Count - 1;
@@ -233,13 +233,13 @@ namespace Internal
 					}
 				}
 				string role = relation.members[memberIndex].role;
-				this.writer.UNbJ.sqlTableAppend(5, "INSERT INTO relation_member ( relation_id, pos_id, member_id, member_type, role ) VALUES (:relation_id, :pos_id, :member_id, :member_type, :role )");
-				this.writer.UNbJ.sqlTableSetField(5, "relation_id", this.writer.dNbj, -1);
-				this.writer.UNbJ.sqlTableSetField(5, "pos_id", this.writer.YNb2, -1);
-				this.writer.UNbJ.sqlTableSetField(5, "member_id", memberId, -1);
-				this.writer.UNbJ.sqlTableSetField(5, "member_type", memberType, -1);
-				this.writer.UNbJ.sqlTableSetField(5, "role", role, -1);
-				this.writer.UNbJ.sqlTablePost(5);
+				this.writer.DBase.sqlTableAppend(5, "INSERT INTO relation_member ( relation_id, pos_id, member_id, member_type, role ) VALUES (:relation_id, :pos_id, :member_id, :member_type, :role )");
+				this.writer.DBase.sqlTableSetField(5, "relation_id", this.writer.dNbj, -1);
+				this.writer.DBase.sqlTableSetField(5, "pos_id", this.writer.YNb2, -1);
+				this.writer.DBase.sqlTableSetField(5, "member_id", memberId, -1);
+				this.writer.DBase.sqlTableSetField(5, "member_type", memberType, -1);
+				this.writer.DBase.sqlTableSetField(5, "role", role, -1);
+				this.writer.DBase.sqlTablePost(5);
 				this.writer.YNb2 += 1L;
 				memberIndex++;
 			}
@@ -249,12 +249,12 @@ namespace Internal
 			{
 				string key = relation.attrs[tagIndex].Key;
 				string value = relation.attrs[tagIndex].Value;
-				this.writer.UNbJ.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
-				this.writer.UNbJ.sqlTableSetField(3, "object_id", this.writer.dNbj, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "object_type", this.writer.YNb5, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "key", key, -1);
-				this.writer.UNbJ.sqlTableSetField(3, "val", value, -1);
-				this.writer.UNbJ.sqlTablePost(3);
+				this.writer.DBase.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
+				this.writer.DBase.sqlTableSetField(3, "object_id", this.writer.dNbj, -1);
+				this.writer.DBase.sqlTableSetField(3, "object_type", this.writer.YNb5, -1);
+				this.writer.DBase.sqlTableSetField(3, "key", key, -1);
+				this.writer.DBase.sqlTableSetField(3, "val", value, -1);
+				this.writer.DBase.sqlTablePost(3);
 				// If a relation has no type tag, NNbv keeps the value from the previous relation,
 				// because it is never cleared.
 				if (this.writer.YNb5 == 2 && key == "type")
@@ -263,8 +263,8 @@ namespace Internal
 				}
 				tagIndex++;
 			}
-			this.writer.UNbJ.sqlTableSetField(2, "type", this.writer.NNbv, -1);
-			this.writer.UNbJ.sqlTablePost(2);
+			this.writer.DBase.sqlTableSetField(2, "type", this.writer.NNbv, -1);
+			this.writer.DBase.sqlTablePost(2);
 			this.relationCount++;
 			this.ReportProgress();
 		}

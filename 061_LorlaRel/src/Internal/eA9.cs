@@ -92,6 +92,18 @@ namespace Internal
         /// </summary>
         protected internal bAR osmBlacklist = null;
 
+        /// <summary>
+        /// State of the element that the OSM reader (MAG) is writing: its id, its kind (0 node,
+        /// 1 way, 2 relation), the position of the next way member, the first and the last node
+        /// of the way, and the relation's type.
+        /// </summary>
+        internal long   dNbj ;
+        internal int    YNb5 ;
+        internal long   YNb2 ;
+        internal long   dNbP ;
+        internal long   JNbL ;
+        internal String NNbv ;
+
 
         internal void statusStepParse( )
         {
