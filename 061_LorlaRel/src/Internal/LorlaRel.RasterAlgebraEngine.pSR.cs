@@ -21,7 +21,7 @@ namespace Internal
     private int FBand;
     private DRAROVEL_PixelFilterColorSpace FColorSpace;
     private DRAROVEL_Extent FExtent;
-    private DRAROVEL_RasterAlgebraOperationType FOperation;
+    private T_pixelOperationType FOperation;
     internal DRAROVEL_BusyEvent FBusyEvent;
 
     internal int getBand()
@@ -76,7 +76,7 @@ namespace Internal
       FColorSpace = DRAROVEL_PixelFilterColorSpace.HSL;
       // By default the work area is the whole world, so it is clipped only by the layers' extents.
       FExtent = __Global.GisWholeWorld();
-      FOperation = DRAROVEL_RasterAlgebraOperationType.Add;
+      FOperation = T_pixelOperationType.Add;
     }
 
     protected internal override void doDestroy()
@@ -267,19 +267,19 @@ namespace Internal
               // out as NaN or infinity, for example from dividing by zero, is written as it is.
               if ( ( val1 != src1.NoDataValue ) && ( val2 != src2.NoDataValue ) )
                 switch ( FOperation ) {
-                  case DRAROVEL_RasterAlgebraOperationType.Add      :
+                  case T_pixelOperationType.Add      :
                     t.val = val1 + val2;
                     break;
-                  case DRAROVEL_RasterAlgebraOperationType.Subtract :
+                  case T_pixelOperationType.Subtract :
                     t.val = val1 - val2;
                     break;
-                  case DRAROVEL_RasterAlgebraOperationType.Multiply :
+                  case T_pixelOperationType.Multiply :
                     t.val = val1 * val2;
                     break;
-                  case DRAROVEL_RasterAlgebraOperationType.Divide   :
+                  case T_pixelOperationType.Divide   :
                     t.val = val1 / val2;
                     break;
-                  case DRAROVEL_RasterAlgebraOperationType.Power    :
+                  case T_pixelOperationType.Power    :
                     t.val = (float)RTL.__Global.Power( val1, val2 );
                     break;
                 }
@@ -344,7 +344,7 @@ namespace Internal
       set { FColorSpace = value; }
     }
 
-    public DRAROVEL_RasterAlgebraOperationType Operation
+    public T_pixelOperationType Operation
     {
       get { return FOperation; }
       set { FOperation = value; }
