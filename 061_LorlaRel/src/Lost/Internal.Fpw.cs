@@ -13,7 +13,10 @@ namespace Internal
   /// symmetrical difference Dangle forward and CellUl backward. The split by an arc
   /// (DRAROVEL_Topology.ppPG/rpPW, run as a difference) names Inside TTT, Outside TW and the
   /// shared values TX and TY: it keeps TW and TY (the values a difference keeps of the first
-  /// shape) and marks the arc's own ring TTT.
+  /// shape) and marks the arc's own ring TTT. The overlay that cuts back the ends of the arc
+  /// (DRAROVEL_Topology.CATGIS_RENNORIX11_CrossingOverlay_Execute) goes on cutting past a crossing
+  /// while the segment leaving the first vertex (sNode) or reaching the last one (fNode) lies
+  /// outside the polygon.
   /// </summary>
   internal enum Fpw
   {
@@ -25,6 +28,8 @@ namespace Internal
     Outside = 2,
     Dangle = 2,
     TW = 2,
+    sNode = 2,
+    fNode = 2,
     Polygon = 3,
     CommonTopoNodeDD = 3,
     TX = 3,
