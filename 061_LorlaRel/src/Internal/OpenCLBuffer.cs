@@ -57,13 +57,13 @@ namespace Internal
 
             // The size is passed through long into IntPtr to match the native parameter; hostPtr
             // must fit the chosen flags, e.g. it must be non-null when a host-pointer flag is set.
-            this.BufferHandle = __Global.clCreateBuffer(context, memFlags, (System.IntPtr)(long)(ulong)size, hostPtr, out __Global.oclError);
+            this.BufferHandle = LorlaRel.RENNORIX.OpenCL.__Global.clCreateBuffer(context, memFlags, (System.IntPtr)(long)(ulong)size, hostPtr, out LorlaRel.RENNORIX.OpenCL.__Global.oclError);
         }
 
         #region protected
         protected internal override void doDestroy()
         {
-            __Global.oclError = __Global.clReleaseMemObject(BufferHandle);
+            LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clReleaseMemObject(BufferHandle);
 
             base.doDestroy();
         }

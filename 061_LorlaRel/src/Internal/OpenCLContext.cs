@@ -27,30 +27,30 @@ namespace Internal
         )
             : base()
         {
-            MOT device;
-            MOT[] devices = null;
-            device.e9V = deviceId;
+            LorlaRel.RENNORIX.Internal.DRAROVEL_OpenCLDeviceID device;
+            LorlaRel.RENNORIX.Internal.DRAROVEL_OpenCLDeviceID[] devices = null;
+            device.handle = deviceId;
 
             Array.Resize(ref devices, 1);
             devices[0] = device;
 
             // No properties or callback are given; the error is stored and the info query below
             // still runs.
-            this.ContextHandle = __Global.clCreateContext(null, 1, devices, null, (IntPtr)0, out __Global.oclError);
+            this.ContextHandle = LorlaRel.RENNORIX.OpenCL.__Global.clCreateContext(null, 1, devices, null, (IntPtr)0, out LorlaRel.RENNORIX.OpenCL.__Global.oclError);
 
             IntPtr buffer;
 
             // The device count is read through a 4-byte scratch block that is freed at once; the
             // value is read even if the query failed.
             buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(4);
-            __Global.oclError = __Global.clGetContextInfo(ContextHandle, CONTEXT_NUM_DEVICES, 4, buffer, out _);
+            LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clGetContextInfo(ContextHandle, CONTEXT_NUM_DEVICES, (IntPtr)4, buffer, out _);
             DeviceCount = ((UInt32)System.Runtime.InteropServices.Marshal.ReadInt32(buffer));
             System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
         }
         #region protected
         protected internal override void doDestroy()
         {
-            __Global.oclError = __Global.clReleaseContext(ContextHandle);
+            LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clReleaseContext(ContextHandle);
 
             base.doDestroy();
         }

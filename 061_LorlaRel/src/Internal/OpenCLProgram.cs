@@ -27,12 +27,12 @@ namespace Internal
         {
             var szarray = new String[1];
             szarray[0] = source;
-            ProgramHandle = __Global.clCreateProgramWithSource(context, 1, szarray, null, out __Global.oclError);
+            ProgramHandle = LorlaRel.RENNORIX.OpenCL.__Global.clCreateProgramWithSource(context, 1, szarray, null, out LorlaRel.RENNORIX.OpenCL.__Global.oclError);
             // An empty options string is passed as null, not as an empty native string.
             if (options != String.Empty)
-                __Global.oclError = __Global.clBuildProgram(ProgramHandle, 0, null, options, null, (IntPtr)0);
+                LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clBuildProgram(ProgramHandle, 0, null, options, null, (IntPtr)0);
             else
-                __Global.oclError = __Global.clBuildProgram(ProgramHandle, 0, null, null, null, (IntPtr)0);
+                LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clBuildProgram(ProgramHandle, 0, null, null, null, (IntPtr)0);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace Internal
             )
             : base()
         {
-            MOT[] devices = null;
+            LorlaRel.RENNORIX.Internal.DRAROVEL_OpenCLDeviceID[] devices = null;
             IntPtr[] sizes = null;
             IntPtr[] buffers = null;
             System.Runtime.InteropServices.GCHandle pinned;
@@ -63,7 +63,7 @@ namespace Internal
                 ++j
             )
             {
-                devices[j].e9V = binaries.GetDeviceIds()[j];
+                devices[j].handle = binaries.GetDeviceIds()[j];
                 sizes[j] = (IntPtr)(long)(ulong)binaries.GetBinarySizes()[j];
                 buffers[j] = System.Runtime.InteropServices.Marshal.AllocHGlobal((IntPtr)(long)(ulong)binaries.GetBinarySizes()[j]);
                 // Copies exactly the declared size, so each binary array must be at least that
@@ -75,7 +75,7 @@ namespace Internal
             // it.
             pinned = System.Runtime.InteropServices.GCHandle.Alloc(buffers, System.Runtime.InteropServices.GCHandleType.Pinned);
 
-            ProgramHandle = __Global.clCreateProgramWithBinary(context, binaries.GetDeviceCount(), devices, sizes, pinned.AddrOfPinnedObject(), (IntPtr)0, out __Global.oclError);
+            ProgramHandle = LorlaRel.RENNORIX.OpenCL.__Global.clCreateProgramWithBinary(context, binaries.GetDeviceCount(), devices, sizes, pinned.AddrOfPinnedObject(), (IntPtr)0, out LorlaRel.RENNORIX.OpenCL.__Global.oclError);
 
             // free pinned memory
             for (
@@ -90,15 +90,15 @@ namespace Internal
             pinned.Free();
 
             if (options != String.Empty)
-                __Global.oclError = __Global.clBuildProgram(ProgramHandle, binaries.GetDeviceCount(), devices, options, null, (IntPtr)0);
+                LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clBuildProgram(ProgramHandle, binaries.GetDeviceCount(), devices, options, null, (IntPtr)0);
             else
-                __Global.oclError = __Global.clBuildProgram(ProgramHandle, binaries.GetDeviceCount(), devices, null, null, (IntPtr)0);
+                LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clBuildProgram(ProgramHandle, binaries.GetDeviceCount(), devices, null, null, (IntPtr)0);
         }
 
         #region protected
         protected internal override void doDestroy()
         {
-            __Global.oclError = __Global.clReleaseProgram(ProgramHandle);
+            LorlaRel.RENNORIX.OpenCL.__Global.oclError = LorlaRel.RENNORIX.OpenCL.__Global.clReleaseProgram(ProgramHandle);
 
             base.doDestroy();
         }

@@ -112,11 +112,11 @@ namespace Internal {
       }
       // Routes the filter's progress through this step's busy handler so the pipeline can report
       // or interrupt the run.
-      operation.DHM = DoBusyEvent;
+      operation.BusyEvent += DoBusyEvent;
       operation.Execute(  );
     }
     finally
-      { object __temp_object = operation; __Global.FreeObject( ref __temp_object ); operation = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterDilation)__temp_object; }
+      { object __temp_object = operation; LorlaRel.RTL.__Global.FreeObject( ref __temp_object ); operation = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterDilation)__temp_object; }
     // The base Execute runs only after the filter has finished and been freed; an exception from
     // the filter skips it.
     base.Execute(  );
@@ -242,11 +242,11 @@ namespace Internal {
       if ( structuringElementTypeParam == DRAROVEL_PixelFilterStructuringElementType.Custom ) {
     operation.CustomStructuringElement = customStructuringElementParam;
       }
-      operation.DHM = DoBusyEvent;
+      operation.BusyEvent += DoBusyEvent;
       operation.Execute(  );
     }
     finally
-      { object __temp_object = operation; __Global.FreeObject( ref __temp_object ); operation = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterOpening)__temp_object; }
+      { object __temp_object = operation; LorlaRel.RTL.__Global.FreeObject( ref __temp_object ); operation = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterOpening)__temp_object; }
     base.Execute(  );
    }
 
@@ -365,11 +365,11 @@ namespace Internal {
       if ( structuringElementTypeParam == DRAROVEL_PixelFilterStructuringElementType.Custom ) {
     operation.CustomStructuringElement = customStructuringElementParam;
       }
-      operation.DHM = DoBusyEvent;
+      operation.BusyEvent += DoBusyEvent;
       operation.Execute(  );
     }
     finally
-      { object __temp_object = operation; __Global.FreeObject( ref __temp_object ); operation = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterClosing)__temp_object; }
+      { object __temp_object = operation; LorlaRel.RTL.__Global.FreeObject( ref __temp_object ); operation = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterClosing)__temp_object; }
     base.Execute(  );
    }
 
