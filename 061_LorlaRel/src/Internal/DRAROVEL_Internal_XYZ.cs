@@ -341,7 +341,7 @@ namespace Internal
                         {
                             // The url is split on ':' to build at most three path levels. The
                             // directory is created only once two levels are present.
-                            tk.Execute(url, ':');
+                            tk.Execute(url, new[]{ ':' });
                             if (tk.Result.Count > 0)
                                 diskFolder += new string(RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) + tk.Result[0];
                             if (tk.Result.Count > 1) {

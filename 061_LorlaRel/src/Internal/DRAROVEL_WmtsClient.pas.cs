@@ -758,13 +758,13 @@ namespace Internal
 						// Corners are split on a single space and applied only when exactly two
 						// tokens result; otherwise that corner keeps its GisNoWorld value, so a
 						// malformed corner leaves a half-set extent.
-						_tkn.Execute( GetNodeText( _l, "ows:LowerCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:LowerCorner" ), new[]{ ' ' } ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FWGS84BoundingBox.XMin = DotStrToFloat( _tkn.Result[ 0 ] );
 							FWGS84BoundingBox.YMin = DotStrToFloat( _tkn.Result[ 1 ] );
 						}
-						_tkn.Execute( GetNodeText( _l, "ows:UpperCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:UpperCorner" ), new[]{ ' ' } ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FWGS84BoundingBox.XMax = DotStrToFloat( _tkn.Result[ 0 ] );
@@ -773,7 +773,7 @@ namespace Internal
 					}
 					finally
 					{
-						_tkn.Dispose(); _tkn = null;
+						LorlaRel.RTL.__Global.FreeObject( ref _tkn );
 					}
 				}
 				else if ( _l.NodeName == "ows:BoundingBox" )
@@ -781,13 +781,13 @@ namespace Internal
 					DRAROVEL_Tokenizer _tkn = new DRAROVEL_Tokenizer();
 					try
 					{
-						_tkn.Execute( GetNodeText( _l, "ows:LowerCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:LowerCorner" ), new[]{ ' ' } ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FBoundingBox.XMin = DotStrToFloat( _tkn.Result[ 0 ] );
 							FBoundingBox.YMin = DotStrToFloat( _tkn.Result[ 1 ] );
 						}
-						_tkn.Execute( GetNodeText( _l, "ows:UpperCorner" ), ' ' ) ;
+						_tkn.Execute( GetNodeText( _l, "ows:UpperCorner" ), new[]{ ' ' } ) ;
 						if ( _tkn.Result.Count == 2 )
 						{
 							FBoundingBox.XMax = DotStrToFloat( _tkn.Result[ 0 ] );
@@ -796,7 +796,7 @@ namespace Internal
 					}
 					finally
 					{
-						_tkn.Dispose(); _tkn = null;
+						LorlaRel.RTL.__Global.FreeObject( ref _tkn );
 					}
 				}
 				else if ( _l.NodeName == "Style" )
@@ -1068,7 +1068,7 @@ namespace Internal
 					DRAROVEL_Tokenizer _tkn = new DRAROVEL_Tokenizer();
 					try
 					{
-						_tkn.Execute( _tm.Text, ' ' ) ;
+						_tkn.Execute( _tm.Text, new[]{ ' ' } ) ;
 						// A corner that does not split into exactly two values leaves the default
 						// point, which is not flagged as missing.
 						if ( _tkn.Result.Count == 2 )
@@ -1079,7 +1079,7 @@ namespace Internal
 					}
 					finally
 					{
-						_tkn.Dispose(); _tkn = null;
+						LorlaRel.RTL.__Global.FreeObject( ref _tkn );
 					}
 				}
 				else if ( _tm.NodeName == "TileWidth" )

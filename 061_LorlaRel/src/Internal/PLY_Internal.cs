@@ -349,7 +349,7 @@ namespace Internal
             PLY_Type type, lType;
             string name;
 
-            disassembler.Execute(line, (char)(32));
+            disassembler.Execute(line, new[]{ (char)(32) });
 
             // List syntax is "property list <lengthType> <itemType> <name>". Scalar syntax is
             // "property <type> <name>".
@@ -421,7 +421,7 @@ namespace Internal
             var one = this;
             PLY_DataFormat type;
 
-            disassembler.Execute(str, (char)(32));
+            disassembler.Execute(str, new[]{ (char)(32) });
 
             // The token after "format" selects ascii, little-endian or big-endian. The version
             // token is read but does not affect the result.
@@ -444,7 +444,7 @@ namespace Internal
         {
             var one = this;
 
-            disassembler.Execute(str, (char)(32));
+            disassembler.Execute(str, new[]{ (char)(32) });
 
             var name = disassembler.Result[1];
             // The header gives the number of records this element holds. That number is checked
@@ -547,7 +547,7 @@ namespace Internal
                 dd = RTL.__Global.Trim(comments[i]);
                 if ( RENNORIX.__Global.Ggv(dd, str))
                 {
-                    disassembler.Execute(dd, (char)(32));
+                    disassembler.Execute(dd, new[]{ (char)(32) });
                     if ( disassembler.Result.Count > 1 )
                         d = RTL.__Global.DotStrToFloat(disassembler.Result[1]);
                     break;
