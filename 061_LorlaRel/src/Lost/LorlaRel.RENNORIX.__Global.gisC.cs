@@ -65,5 +65,14 @@ namespace LorlaRel.RENNORIX
         sb.Append( _value ) ;
       return sb.ToString() ;
     }
+
+    /// <summary>
+    /// True when the text _text begins with _start (case counts); the PLY header reader
+    /// (PLY_Internal) tells its keyword lines apart with it.
+    /// </summary>
+    internal static bool Ggv( string _text, string _start )
+    {
+      return ( _text ?? "" ).StartsWith( _start ?? "", System.StringComparison.Ordinal ) ;
+    }
   }
 }
