@@ -125,7 +125,7 @@ namespace Internal
 		{
 			double d = RtlGlobal.Abs(_max - _min);
 			// A range equal to zero within accuracy gives precision 0, so the step is 1.
-			if (RtlGlobal.SameValue(d, 0d, accuracy))
+			if (RennorixGlobal.GisIsSameValue(d, 0d, accuracy))
 				precision = 0;
 			else
 			{
@@ -234,7 +234,7 @@ namespace Internal
 				t2 = roundValue(tx, 0);
 				// If truncation pulls the last upper bound below _maxval, it is rounded up one
 				// step so the legend covers the whole range.
-				if (isMax && !(RtlGlobal.SameValue(t2, _maxval, accuracy)))
+				if (isMax && !(RennorixGlobal.GisIsSameValue(t2, _maxval, accuracy)))
 					t2 = roundValue(tx, 1);
 				res = formatItem(frm, roundValue(mval, 0), t2, cc);
 				items.Add(res);
@@ -247,7 +247,7 @@ namespace Internal
 			double mval;
 			mval = roundValue(_maxval, 0);
 			// With _fract, the upper bound is rounded up when truncation would lose part of it.
-			if (_fract && !(RtlGlobal.SameValue(mval, _maxval, accuracy)))
+			if (_fract && !(RennorixGlobal.GisIsSameValue(mval, _maxval, accuracy)))
 				mval = roundValue(_maxval, 1);
 			res = formatItem(_frm, roundValue(_minval, 0), mval, _clr);
 			items.Add(res);
