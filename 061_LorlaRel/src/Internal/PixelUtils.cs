@@ -24,7 +24,7 @@ internal class PixelUtils
  if(idx<=last){
 	     last++;
 	     do{
-   if(code == LorlaRel.RENNORIX.__Global.feq[idx])
+   if(code == LorlaRel.RENNORIX.__Global.wSe[idx])
     result = idx;
 	    } while (!(++idx == last));
 	   }
@@ -47,15 +47,15 @@ internal class PixelUtils
   /// The direction must be 0..7; no range check is made.
   /// </summary>
   public static void Neighbour(int col, int row, int direction, ref int newCol, ref int newRow) {
- newRow = row + LorlaRel.RENNORIX.__Global.aey[direction];
- newCol = col + LorlaRel.RENNORIX.__Global.qek[direction];
+ newRow = row + LorlaRel.RENNORIX.__Global.ISi[direction];
+ newCol = col + LorlaRel.RENNORIX.__Global.ySB[direction];
   }
 
   public static int DirectionCode(int index) {
  int code;
  if(index < 0 || index > 7)
  return -1;
- code = LorlaRel.RENNORIX.__Global.feq[index];
+ code = LorlaRel.RENNORIX.__Global.wSe[index];
 	 return code;
   }
 

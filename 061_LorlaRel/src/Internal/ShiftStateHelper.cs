@@ -32,9 +32,9 @@ namespace Internal
 			// Only exactly two clicks set the double-click bit.
 			if (_e.Clicks == 2)
 				result |= 64;
-			if (LorlaRel.RENNORIX.PVL.__Global.YA2V() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Touch) 
+			if (LorlaRel.RENNORIX.PVL.__Global.GetPointerMode() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Touch) 
 			    result |= 128;
-			if (LorlaRel.RENNORIX.PVL.__Global.YA2V() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Pen) 
+			if (LorlaRel.RENNORIX.PVL.__Global.GetPointerMode() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Pen) 
 			    result |= 256;
 
 			return result;
@@ -66,9 +66,9 @@ namespace Internal
 			if ((_e.Buttons & System.Windows.Forms.MouseButtons.Middle) != 0)
 				result |= 32;
 
-			if (LorlaRel.RENNORIX.PVL.__Global.YA2V() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Touch) 
+			if (LorlaRel.RENNORIX.PVL.__Global.GetPointerMode() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Touch) 
 			    result |= 128;
-			if (LorlaRel.RENNORIX.PVL.__Global.YA2V() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Pen) 
+			if (LorlaRel.RENNORIX.PVL.__Global.GetPointerMode() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Pen) 
 			    result |= 256;
 
 			return result;
@@ -97,9 +97,9 @@ namespace Internal
             if (System.Windows.Input.MouseButton.Middle == _e.Button)
                 result |= 32;
 
-            if (LorlaRel.RENNORIX.PVL.__Global.YA2V() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Touch) 
+            if (LorlaRel.RENNORIX.PVL.__Global.GetPointerMode() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Touch) 
                 result |= 128;
-            if (LorlaRel.RENNORIX.PVL.__Global.YA2V() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Pen) 
+            if (LorlaRel.RENNORIX.PVL.__Global.GetPointerMode() == LorlaRel.RENNORIX.DRAROVEL_PointerMode.Pen) 
                 result |= 256;
 
             return result;
