@@ -31,15 +31,15 @@ using System;
 
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table1_name;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
-                orM TABLE1 = self.GVto().eVRx(table);
+                orM TABLE1 = self.GVto().Open(table);
                 self.GVt5(TABLE1);
-                CrF TABLE1KEY = TABLE1.kVRA(table1_key);
+                CrF TABLE1KEY = TABLE1.FindColumn(table1_key);
 
                 string table_2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table2_name;
                 if (LorlaRel.RENNORIX.__Global.SafeFileExists(table_2)) {
-                    orM TABLE2 = self.GVto().eVRx(table_2);
+                    orM TABLE2 = self.GVto().Open(table_2);
                     self.GVt5(TABLE2);
-                    CrF TABLE2KEY = TABLE2.kVRA(table2_key);
+                    CrF TABLE2KEY = TABLE2.FindColumn(table2_key);
 
                     // check if relation already exists in relations catalog
                     bool lcontains = false;
@@ -51,13 +51,13 @@ using System;
                     ) {
                         // The duplicate check compares against the reversed key pair, so a
                         // relation already stored the other way round is not added again.
-                        if ((self.gVtS()[i] as hrC).nVty.Name == TABLE2KEY.Name && (self.gVtS()[i] as hrC).sVtG.Name == TABLE1KEY.Name) {
+                        if ((self.gVtS()[i] as CrfPair).First.Name == TABLE2KEY.Name && (self.gVtS()[i] as CrfPair).Second.Name == TABLE1KEY.Name) {
                             lcontains = true;
                             break;
                         }
                     }
                     if (!lcontains) // add relation to relations catalog
-                    self.gVtS().Add(new hrC(TABLE1KEY, TABLE2KEY));
+                    self.gVtS().Add(new CrfPair(TABLE1KEY, TABLE2KEY));
                 }
                 // This runs even when table2's file is missing, so the reader can still be chosen
                 // from the name alone.
@@ -90,7 +90,7 @@ using System;
             if ((tableName == "edg")) {
                 self.geometryReader = new Pr3();
             } else if ((tableName == "fac")) {
-                self.geometryReader = new Yrt();
+                self.geometryReader = new VpfFacePolygonBuilder();
             } else if ((tableName == "cnd")) {
                 self.geometryReader = new GrT();
             } else if ((tableName == "end")) {
@@ -136,7 +136,7 @@ using System;
                 orM RefTbl = new orM(fcsPath);
                 try // find all FEATURE names
                 {
-                    LorlaRel.RTL.TObjectList<object> rows = RefTbl.bVRt();
+                    LorlaRel.RTL.TObjectList<object> rows = RefTbl.ReadAll();
                     try {
                         int loopTo = rows.Count - 1;
                         for (

@@ -7,6 +7,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.Windows;
 using LorlaRel.RTL;
+using static LorlaRel.RTL.__Global;
 using System.Diagnostics.CodeAnalysis;
 using GisHelpers = LorlaRel.RENNORIX.__Global;
 using LorlaRel.RENNORIX;
@@ -243,7 +244,7 @@ namespace Internal
              }
          }
          finally {
-             FreeObject( d );
+             FreeObject( ref d );
          }
 
          contourmode = ParamAsString( ParamMode ) ;
@@ -274,7 +275,7 @@ namespace Internal
              // ParamAsInt returns a long. The range 1 to 100 from Initialize makes the cast to int
              // lossless.
              contour.SmoothFactor = (int)smfactor ;
-             contour.UseProgressThreshold = false ;
+             contour.busyEventManager.UseProgressThreshold = false ;
 
              contour.BusyEvent += DoBusyEvent ;
 
@@ -283,7 +284,7 @@ namespace Internal
          finally {
              // The generator is freed even when Generate throws. base.Execute runs only on
              // success.
-             FreeObject( contour ) ;
+             FreeObject( ref contour ) ;
          }
          base.Execute();
       }                        

@@ -5,6 +5,11 @@ namespace LorlaRel.RENNORIX
     private static int serialCounter ;
 
     /// <summary>
+    /// The hidden string table that HVJ hands out, made on first use.
+    /// </summary>
+    private static LorlaRel.RENNORIX.Internal.G87 rOb ;
+
+    /// <summary>
     /// Hands out the next serial of the global counter that DRAROVEL_ParamsAbstract starts its
     /// serial from (and DRAROVEL_ParamsList gives to a new section). Serials are a thousand apart,
     /// as Touch wraps a serial just below int.MaxValue - 1000, so the touches of one object do
@@ -32,6 +37,42 @@ namespace LorlaRel.RENNORIX
       if ( result == 0 )
         result = _a.point.Y.CompareTo( _b.point.Y ) ;
       return result ;
+    }
+
+    /// <summary>
+    /// True when both texts are equal, character by character (case counts).
+    /// </summary>
+    internal static bool StringEqual( string _a, string _b )
+    {
+      return string.Equals( _a ?? "", _b ?? "", System.StringComparison.Ordinal ) ;
+    }
+
+    /// <summary>
+    /// The character as a text of length one.
+    /// </summary>
+    internal static string CharToStr( char _c )
+    {
+      return new string( _c, 1 ) ;
+    }
+
+    /// <summary>
+    /// The text _value written _count times in a row ("" for a count below one).
+    /// </summary>
+    internal static string StrRepeat( string _value, int _count )
+    {
+      var sb = new System.Text.StringBuilder() ;
+      for ( var i = 0; i < _count; i++ )
+        sb.Append( _value ) ;
+      return sb.ToString() ;
+    }
+
+    /// <summary>
+    /// True when the text _text begins with _start (case counts); the PLY header reader
+    /// (PLY_Internal) tells its keyword lines apart with it.
+    /// </summary>
+    internal static bool Ggv( string _text, string _start )
+    {
+      return ( _text ?? "" ).StartsWith( _start ?? "", System.StringComparison.Ordinal ) ;
     }
   }
 }
