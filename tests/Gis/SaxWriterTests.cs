@@ -12,8 +12,8 @@ namespace Tests.Gis
         public void WrittenXmlParsesBackWithEscapedValuesAndEmptyElements()
         {
             var stream = new MemoryStream();
-            var writer = new LorlaRel.RTL.XML.DRAROVEL_SAXWriter(stream);
-            var atts = new LorlaRel.RTL.XML.DRAROVEL_SAXAttributes();
+            var writer = new LorlaRel.XML.DRAROVEL_SAXWriter(stream);
+            var atts = new LorlaRel.XML.DRAROVEL_SAXAttributes();
             atts.AddAttribute("", "name", "name", "CDATA", "a<b&\"c\"");
 
             writer.StartDocument();

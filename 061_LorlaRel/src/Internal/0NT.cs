@@ -224,10 +224,10 @@ namespace Internal {
         }
     }
 
-    internal class OsmSaxHandler : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler {
+    internal class OsmSaxHandler : LorlaRel.XML.DRAROVEL_SAXContentHandler {
         internal LorlaRel.RENNORIX.DRAROVEL_LayerOSM osmLayer;
         internal OsmTagFilter tagFilter;
-        public override void StartElement(string uri, string localName, string qName, LorlaRel.RTL.XML.IVBSAXAttributes attributes) {
+        public override void StartElement(string uri, string localName, string qName, LorlaRel.XML.IVBSAXAttributes attributes) {
             base.StartElement(uri, localName, qName, attributes);
             // Only node and way start tags set NpQt. Children of a relation (member and tag) are
             // therefore handled only while NpQt is still true from an earlier element. It is
@@ -570,7 +570,7 @@ namespace Internal {
             base.Characters(text);
         }
 
-        public override void FatalError(LorlaRel.RTL.XML.ISAXLocator_ locator, string message, int code) {
+        public override void FatalError(LorlaRel.XML.ISAXLocator_ locator, string message, int code) {
             if (!LorlaRel.RTL.__Global.IsStringEmpty(message)) {
                 throw new LorlaRel.RENNORIX.EGIS_Exception(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_TXTFILESTRUCT) + "; " + message, sPath, locator.LineNumber);
             }

@@ -29,10 +29,10 @@ public WmtsStyle(
 /// and skipped.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
-    LorlaRel.RTL.XML.IXMLNode it ;
+    LorlaRel.XML.IXMLNode it ;
     Internal.WmtsLegendUrl tmp ;
     object obj ;
     int i,

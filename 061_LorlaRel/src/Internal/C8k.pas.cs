@@ -20,7 +20,7 @@ private string serviceTypeVersion   ;
 /// Reads the ServiceIdentification child elements. A null node leaves every field unset.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
     if ( node == null ) {

@@ -3,7 +3,7 @@ namespace Internal {
     /// Answers locator queries for the SAX parser by reading the position off the attached handler,
     /// and reports -1 while no handler is attached.
     /// </summary>
-    internal class SaxLocator : LorlaRel.RTL.XML.ISAXLocator_
+    internal class SaxLocator : LorlaRel.XML.ISAXLocator_
     {
         /// <summary>
         /// Column comes from the handler's MXuZ field; -1 means no position can be given.
@@ -51,7 +51,7 @@ namespace Internal {
         /// <summary>
         /// May stay null; every position query checks it before reading from it.
         /// </summary>
-        internal LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler Handler ;
+        internal LorlaRel.XML.DRAROVEL_SAXContentHandler Handler ;
         
         /// <summary>
         /// Out-parameter form of the column query, with the same -1 result when no handler is
@@ -92,7 +92,7 @@ namespace Internal {
     /// Reads only the XML declaration to pick a code page. Parsing stops at the declaration, the
     /// first element, or the first error, whichever comes first.
     /// </summary>
-    internal class XmlEncodingDetector : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+    internal class XmlEncodingDetector : LorlaRel.XML.DRAROVEL_SAXContentHandler
     {
         /// <summary>
         /// With no declaration, or an unlisted encoding name, CodePage stays 65001 (UTF-8).
@@ -110,7 +110,7 @@ namespace Internal {
         /// Reaching an element means no declaration came first, so the default code page stands and
         /// parsing stops.
         /// </summary>
-        public override void StartElement( string uri, string lName, string qName, LorlaRel.RTL.XML.IVBSAXAttributes attributes )
+        public override void StartElement( string uri, string lName, string qName, LorlaRel.XML.IVBSAXAttributes attributes )
         {
           this.bBreak = true ;
         }
@@ -161,12 +161,12 @@ namespace Internal {
         /// <summary>
         /// An error also ends detection, keeping whatever code page has been set so far.
         /// </summary>
-        public override void Error( LorlaRel.RTL.XML.ISAXLocator_ locator, string message, int code )
+        public override void Error( LorlaRel.XML.ISAXLocator_ locator, string message, int code )
         {
           this.bBreak = true ;
         }
         
-        public override void FatalError( LorlaRel.RTL.XML.ISAXLocator_ locator, string message, int code )
+        public override void FatalError( LorlaRel.XML.ISAXLocator_ locator, string message, int code )
         {
           this.bBreak = true ;
         }

@@ -119,7 +119,7 @@ namespace Internal
 				param.new_stats = LorlaRel.RENNORIX.DRAROVEL_StatisticsFactory.CreateStatistics(_layer);
 				try
 				{
-					var statDoc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+					var statDoc = new LorlaRel.XML.DRAROVEL_XMLDocument();
 					try
 					{
 						statDoc.LoadFromFile(param._path);
@@ -132,7 +132,7 @@ namespace Internal
 					{
 						var __o_statDoc = (Object)statDoc;
 						LorlaRel.RTL.__Global.FreeObject( ref __o_statDoc );
-						statDoc = (LorlaRel.RTL.XML.DRAROVEL_XMLDocument)__o_statDoc;
+						statDoc = (LorlaRel.XML.DRAROVEL_XMLDocument)__o_statDoc;
 					}
 				}
 				finally
@@ -157,11 +157,11 @@ namespace Internal
 			T_CacheStatWriteParam param = new T_CacheStatWriteParam();
 			if (!checkExt(_path, ".ttkstats", false)) return;
 			param.stats = _layer.Statistics;
-			LorlaRel.RTL.XML.DRAROVEL_XMLDocument statDoc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+			LorlaRel.XML.DRAROVEL_XMLDocument statDoc = new LorlaRel.XML.DRAROVEL_XMLDocument();
 			try
 			{
 				statDoc.Active = true;
-				LorlaRel.RTL.XML.IXMLNode rootNode = statDoc.AddChild(NODE_ROOT);
+				LorlaRel.XML.IXMLNode rootNode = statDoc.AddChild(NODE_ROOT);
 				// When nothing could be written, an existing file is deleted so a stale cache is
 				// not read back later.
 				if (writeStatistics( ref param, rootNode ))
@@ -176,7 +176,7 @@ namespace Internal
 			{
 				var __o_statDoc = (Object)statDoc;
 				LorlaRel.RTL.__Global.FreeObject( ref __o_statDoc );
-				statDoc = (LorlaRel.RTL.XML.DRAROVEL_XMLDocument)__o_statDoc;
+				statDoc = (LorlaRel.XML.DRAROVEL_XMLDocument)__o_statDoc;
 			}
 		}
 		#endregion CacheStatistics
@@ -206,7 +206,7 @@ namespace Internal
 				try
 				{
 					param.new_stats.Timestamp = LorlaRel.RENNORIX.__Global.GisFileAge(_path);
-					var statDoc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+					var statDoc = new LorlaRel.XML.DRAROVEL_XMLDocument();
 					try
 					{
 						statDoc.LoadFromFile(_path);
@@ -221,7 +221,7 @@ namespace Internal
 					{
 						var __o_statDoc = (Object)statDoc;
 						LorlaRel.RTL.__Global.FreeObject( ref __o_statDoc );
-						statDoc = (LorlaRel.RTL.XML.DRAROVEL_XMLDocument)__o_statDoc;
+						statDoc = (LorlaRel.XML.DRAROVEL_XMLDocument)__o_statDoc;
 					}
 				}
 				finally
@@ -247,11 +247,11 @@ namespace Internal
 			if (!checkExt(_path, ".ttkstats", false)) return;
 
 			param.stats = _layer.Statistics;
-			LorlaRel.RTL.XML.DRAROVEL_XMLDocument doc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+			LorlaRel.XML.DRAROVEL_XMLDocument doc = new LorlaRel.XML.DRAROVEL_XMLDocument();
 			try
 			{
 				doc.Active = true;
-				LorlaRel.RTL.XML.IXMLNode rootNode = doc.AddChild(NODE_PAM_DATASET);
+				LorlaRel.XML.IXMLNode rootNode = doc.AddChild(NODE_PAM_DATASET);
 				if (writeRasterBands( ref param, rootNode ))
 					doc.SaveToFile(_path);
 				else
@@ -264,12 +264,12 @@ namespace Internal
 			{
 				var __o_doc = (Object)doc;
 				LorlaRel.RTL.__Global.FreeObject(ref __o_doc);
-				doc = (LorlaRel.RTL.XML.DRAROVEL_XMLDocument)__o_doc;
+				doc = (LorlaRel.XML.DRAROVEL_XMLDocument)__o_doc;
 			}
 		}
 		#endregion ImagePamConverter
 
-		internal static Object[] readParams(ref T_CacheStatParam _param, LorlaRel.RTL.XML.IXMLNode node, LorlaRel.RENNORIX.DRAROVEL_StatisticalFunction functionname)
+		internal static Object[] readParams(ref T_CacheStatParam _param, LorlaRel.XML.IXMLNode node, LorlaRel.RENNORIX.DRAROVEL_StatisticalFunction functionname)
 				{
 					Object[] p = default;
 					int i;
@@ -404,7 +404,7 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool addValue(ref T_CacheStatParam _param, LorlaRel.RTL.XML.IXMLNode _node, String _name, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
+		internal static bool addValue(ref T_CacheStatParam _param, LorlaRel.XML.IXMLNode _node, String _name, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
 				{
 					bool r = true;
 					if (_name == "Average")
@@ -510,12 +510,12 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readStatisticsItems(ref T_CacheStatParam _param, LorlaRel.RTL.XML.IXMLNode _node, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
+		internal static bool readStatisticsItems(ref T_CacheStatParam _param, LorlaRel.XML.IXMLNode _node, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
 				{
 					int i;
 					String name;
-					LorlaRel.RTL.XML.IXMLNode node;
-					LorlaRel.RTL.XML.IXMLNodeList child_nodes;
+					LorlaRel.XML.IXMLNode node;
+					LorlaRel.XML.IXMLNodeList child_nodes;
 					bool attrvalb;
 					bool r = false;
 					child_nodes = _node.ChildNodes;
@@ -553,11 +553,11 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readStatisticsResults(ref T_CacheStatParam _param, LorlaRel.RTL.XML.IXMLNode _node)
+		internal static bool readStatisticsResults(ref T_CacheStatParam _param, LorlaRel.XML.IXMLNode _node)
 				{
 					LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult resultsstat;
-					LorlaRel.RTL.XML.IXMLNode node;
-					LorlaRel.RTL.XML.IXMLNodeList attribstatnodelist;
+					LorlaRel.XML.IXMLNode node;
+					LorlaRel.XML.IXMLNodeList attribstatnodelist;
 					LorlaRel.RENNORIX.DRAROVEL_FieldType fldType;
 					String attributename;
 					Object val;
@@ -611,10 +611,10 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readStatistics(ref T_CacheStatParam _param, LorlaRel.RTL.XML.IXMLNode _node)
+		internal static bool readStatistics(ref T_CacheStatParam _param, LorlaRel.XML.IXMLNode _node)
 				{
-					LorlaRel.RTL.XML.IXMLNodeList attribnodes;
-					LorlaRel.RTL.XML.IXMLNode layerNode;
+					LorlaRel.XML.IXMLNodeList attribnodes;
+					LorlaRel.XML.IXMLNode layerNode;
 					bool r = false;
 					attribnodes = _node.ChildNodes;
 					if (attribnodes.Count > 0)
@@ -654,7 +654,7 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readRasterMDI(ref T_ImgStatParam _param, LorlaRel.RTL.XML.IXMLNode _node, String _key, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
+		internal static bool readRasterMDI(ref T_ImgStatParam _param, LorlaRel.XML.IXMLNode _node, String _key, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
 				{
 					bool r = true;
 					if (_key == MDI_MAXIMUM)
@@ -686,12 +686,12 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readRasterMetadataItems(ref T_ImgStatParam _param, LorlaRel.RTL.XML.IXMLNode _node, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
+		internal static bool readRasterMetadataItems(ref T_ImgStatParam _param, LorlaRel.XML.IXMLNode _node, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
 				{
 					int i;
 					String name;
-					LorlaRel.RTL.XML.IXMLNode node;
-					LorlaRel.RTL.XML.IXMLNodeList child_nodes;
+					LorlaRel.XML.IXMLNode node;
+					LorlaRel.XML.IXMLNodeList child_nodes;
 					int confirmed;
 					bool r = false;
 					confirmed = 0;
@@ -718,12 +718,12 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readRasterMetadata(ref T_ImgStatParam _param, LorlaRel.RTL.XML.IXMLNode _node, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
+		internal static bool readRasterMetadata(ref T_ImgStatParam _param, LorlaRel.XML.IXMLNode _node, LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult _attr)
 				{
 					int i;
 					bool pass;
-					LorlaRel.RTL.XML.IXMLNode node;
-					LorlaRel.RTL.XML.IXMLNodeList child_nodes;
+					LorlaRel.XML.IXMLNode node;
+					LorlaRel.XML.IXMLNodeList child_nodes;
 					bool r = false;
 					pass = false;
 					child_nodes = _node.ChildNodes;
@@ -749,13 +749,13 @@ namespace Internal
 					return r;
 				}
 
-		internal static bool readRasterBands(ref T_ImgStatParam _param, LorlaRel.RTL.XML.IXMLNode _node)
+		internal static bool readRasterBands(ref T_ImgStatParam _param, LorlaRel.XML.IXMLNode _node)
 				{
 					int i;
 					String name;
 					LorlaRel.RENNORIX.DRAROVEL_StatisticsLayerResult resultsstat;
-					LorlaRel.RTL.XML.IXMLNodeList child_nodes;
-					LorlaRel.RTL.XML.IXMLNode node;
+					LorlaRel.XML.IXMLNodeList child_nodes;
+					LorlaRel.XML.IXMLNode node;
 					bool valb;
 					bool r = false;
 					child_nodes = _node.ChildNodes;

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using LorlaRel.RENNORIX;
 
 namespace Internal

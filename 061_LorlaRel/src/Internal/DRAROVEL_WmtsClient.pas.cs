@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using static LorlaRel.RTL.__Global;
 
 namespace Internal

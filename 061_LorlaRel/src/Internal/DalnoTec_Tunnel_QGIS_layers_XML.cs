@@ -4,7 +4,7 @@ namespace Internal
 	using System.Linq;
 	using System.Windows.Forms;
 	using System.Drawing;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 	using LorlaRel.RENNORIX;
 	using LorlaRel.RTL;
 
@@ -399,7 +399,7 @@ internal class tRule
   private String rule;
   private tLable settings;
 
-  public void ReadConfiguration( LorlaRel.RTL.XML.IXMLNode _node )
+  public void ReadConfiguration( LorlaRel.XML.IXMLNode _node )
   {
     // Nodes not named "rule" leave name, rule and settings null, and the caller still adds the
     // object to its list.
@@ -444,7 +444,7 @@ internal class tColorRampItem
   Read settings from xml element containing layer attribute configuration.
   @param _node xml node containing feature color ramp item setting
   */
-  public void ReadConfiguration( LorlaRel.RTL.XML.IXMLNode _node )
+  public void ReadConfiguration( LorlaRel.XML.IXMLNode _node )
   {
     value = LorlaRel.RTL.__Global.DotStrToFloat( LorlaRel.RTL.__Global.VarToString( _node[ "value" ] ) ) ;
     text  = LorlaRel.RTL.__Global.VarToString( _node[ "label" ] ) ;
@@ -518,18 +518,18 @@ internal class tColorRamp
   private String            type;
   private TObjectList<tColorRampItem> items;
 
-  public void ReadConfiguration( LorlaRel.RTL.XML.IXMLNode _node )
+  public void ReadConfiguration( LorlaRel.XML.IXMLNode _node )
   {
     // Without a colorrampshader child, items and type stay null, so callers must check Items for
     // null before use.
-    LorlaRel.RTL.XML.IXMLNode shader = _node.ChildNodes.FindNode( "colorrampshader" ) ;
+    LorlaRel.XML.IXMLNode shader = _node.ChildNodes.FindNode( "colorrampshader" ) ;
 
     if ( shader != null ) {
       // The list owns its items (true), so freeing the list frees the tColorRampItem objects too.
       items = new TObjectList<tColorRampItem>( true ) ;
       type = LorlaRel.RTL.__Global.VarToString( shader[ "colorRampType" ] ) ;
       for ( int i = 0; i < shader.ChildNodes.Count ; ++i ) {
-        LorlaRel.RTL.XML.IXMLNode colorRampItemNode = shader.ChildNodes[ i ];
+        LorlaRel.XML.IXMLNode colorRampItemNode = shader.ChildNodes[ i ];
         if ( colorRampItemNode.NodeName == "item" ) {
           tColorRampItem colorRampItem = new tColorRampItem() ;
           // An item whose parsing throws is freed and skipped, so Items holds only successfully
@@ -576,10 +576,10 @@ internal class tPipe
   private double           minValue;
   private double           maxValue;
 
-  public void ReadConfiguration( LorlaRel.RTL.XML.IXMLNode _node )
+  public void ReadConfiguration( LorlaRel.XML.IXMLNode _node )
   {
-    LorlaRel.RTL.XML.IXMLNode nxt ;
-    LorlaRel.RTL.XML.IXMLNode child;
+    LorlaRel.XML.IXMLNode nxt ;
+    LorlaRel.XML.IXMLNode child;
 
     for (int i = 0 ; i < _node.ChildNodes.Count ; ++i)
     {
@@ -786,7 +786,7 @@ internal class layerQGIS : layerBase
   }
 
 
-  public void ReadConfiguration( LorlaRel.RTL.XML.IXMLNode _node )
+  public void ReadConfiguration( LorlaRel.XML.IXMLNode _node )
   {
     // Scale limits are read only when the flag is exactly "1"; otherwise both are 0. The newer
     // minimumScale and maximumScale attributes take precedence over minScale and maxScale.
@@ -823,7 +823,7 @@ internal class layerQGIS : layerBase
 
     ReadSrs( _node.ChildNodes.FindNode( "srs" ) ) ;
 
-    LorlaRel.RTL.XML.IXMLNode xnode = _node.ChildNodes.FindNode( "renderer-v2" );
+    LorlaRel.XML.IXMLNode xnode = _node.ChildNodes.FindNode( "renderer-v2" );
     if( xnode != null )
     {
       style = new tStyle( LorlaRel.RTL.__Global.VarToString( xnode["type"] ) );
@@ -893,7 +893,7 @@ internal class layerQGIS : layerBase
       xnode = _node.ChildNodes.FindNode( "labeling" );
       if ( xnode!=null )
       {
-        LorlaRel.RTL.XML.IXMLNode snode = xnode.ChildNodes.FindNode("settings");
+        LorlaRel.XML.IXMLNode snode = xnode.ChildNodes.FindNode("settings");
         if(snode != null)  // Single simple label settings
         {
           labelSettings = new tLable();

@@ -19,7 +19,7 @@ private string individualName   ;
 /// leaves every field unset.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
     if ( node == null ) {

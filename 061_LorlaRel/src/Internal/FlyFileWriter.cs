@@ -3,7 +3,7 @@ using System;
 #endif
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using LorlaRel;
 namespace Internal {
    #pragma warning disable 1591

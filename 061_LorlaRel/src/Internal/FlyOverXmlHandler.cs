@@ -1,6 +1,6 @@
 namespace Internal
 {
-    internal class FlyOverXmlHandler : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+    internal class FlyOverXmlHandler : LorlaRel.XML.DRAROVEL_SAXContentHandler
     {
         private LorlaRel.RENNORIX.DRAROVEL_3DCamera currentCamera;
 
@@ -15,7 +15,7 @@ namespace Internal
         /// that tells Characters which field the next text fills. A child with an unknown name sets
         /// the element code to 0, so its text is ignored.
         /// </summary>
-        public override void StartElement(string uri, string localName, string qName, LorlaRel.RTL.XML.IVBSAXAttributes attributes)
+        public override void StartElement(string uri, string localName, string qName, LorlaRel.XML.IVBSAXAttributes attributes)
         {
             if (LorlaRel.RTL.__Global.CompareText(localName, "Settings") == 0)
             {

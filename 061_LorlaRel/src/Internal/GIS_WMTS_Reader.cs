@@ -3,7 +3,7 @@ namespace Internal {
   using System.Collections.Generic;
   using LorlaRel.RTL;
   using LorlaRel.RENNORIX;
-  using LorlaRel.RTL.XML;
+  using LorlaRel.XML;
 
 
 
@@ -12,10 +12,10 @@ namespace Internal {
   /// every section reader inherits them.
   /// </summary>
   internal class T_WMTSItem : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
-    protected internal string GetNodeText( LorlaRel.RTL.XML.IXMLNode _node,
+    protected internal string GetNodeText( LorlaRel.XML.IXMLNode _node,
                                      string _name
                                    ) {
-      LorlaRel.RTL.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI ;
       string result ;
 
       result = null ;
@@ -40,12 +40,12 @@ namespace Internal {
     }
 
 
-    protected internal object GetChildAttribute( LorlaRel.RTL.XML.IXMLNode _node,
+    protected internal object GetChildAttribute( LorlaRel.XML.IXMLNode _node,
                                      string _name,
                                      string _attr
                                    ) {
-      LorlaRel.RTL.XML.IXMLNode CI1 ;
-      LorlaRel.RTL.XML.IXMLNode CI2 ;
+      LorlaRel.XML.IXMLNode CI1 ;
+      LorlaRel.XML.IXMLNode CI2 ;
       object result ;
 
       // Starts unassigned, so a missing child or attribute stays distinct from an empty text.
@@ -70,10 +70,10 @@ namespace Internal {
     }
 
 
-    protected internal object GetAttribute( LorlaRel.RTL.XML.IXMLNode _node,
+    protected internal object GetAttribute( LorlaRel.XML.IXMLNode _node,
                                      string _attr
                                    ) {
-      LorlaRel.RTL.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI ;
       object result ;
 
       result = LorlaRel.RTL.__Global.Unassigned() ;
@@ -99,7 +99,7 @@ namespace Internal {
     private string FServiceType ;
     private string FServiceTypeVersion ;
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
@@ -139,7 +139,7 @@ namespace Internal {
     private string FProviderSite ;
     private string FIndividualName ;
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
@@ -185,16 +185,16 @@ namespace Internal {
       this.FOperations = new LorlaRel.RTL.TDictionary<string, global::LorlaRel.RTL.TList<Internal.T_WMTSOperationDCP>>( System.StringComparer.OrdinalIgnoreCase as System.Collections.Generic.IEqualityComparer<string> );
     }
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
 
       int i ;
       int j ;
-      LorlaRel.RTL.XML.IXMLNode CI ;
-      LorlaRel.RTL.XML.IXMLNode CI1 ;
-      LorlaRel.RTL.XML.IXMLNode CI2 ;
+      LorlaRel.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI1 ;
+      LorlaRel.XML.IXMLNode CI2 ;
       string name ;
       LorlaRel.RTL.TList<Internal.T_WMTSOperationDCP> list ;
       Internal.T_WMTSOperationDCP dcp ;
@@ -226,7 +226,7 @@ namespace Internal {
                 CI1 = CI2.ChildNodes[j];
                 // Only element children become entries, so text and comment nodes between the Get
                 // and Post elements are skipped.
-                if( CI1.NodeType == LorlaRel.RTL.XML.TNodeType.ntElement ) {
+                if( CI1.NodeType == LorlaRel.XML.TNodeType.ntElement ) {
 
                   // get value
                     dcp = new  Internal.T_WMTSOperationDCP() ;
@@ -283,12 +283,12 @@ namespace Internal {
       this.FValues = new LorlaRel.RTL.TStringList();
     }
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node ) {
+    public void Parse( LorlaRel.XML.IXMLNode _node ) {
       if( _node == null )
         return ;
 
       int i ;
-      LorlaRel.RTL.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI ;
       int count = _node.ChildNodes.Count - 1 ;
       i = 0;
       if( i <= count ) {
@@ -384,7 +384,7 @@ namespace Internal {
     /// There is no null guard here, unlike the other Parse methods. Numeric attributes that are
     /// absent go through the VarTo conversions of an unassigned value.
     /// </summary>
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       this.FFormat = LorlaRel.RTL.__Global.VarToString( this.GetAttribute( _node,
                                                   "format"
@@ -435,7 +435,7 @@ namespace Internal {
       this.FLegendURLs = new LorlaRel.RTL.TList<Internal.T_WMTSLegendURL>();
     }
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node ) {
+    public void Parse( LorlaRel.XML.IXMLNode _node ) {
       if( _node == null )
         return ;
 
@@ -444,7 +444,7 @@ namespace Internal {
       this.FIsDefault = LorlaRel.RTL.__Global.VarToString( this.GetAttribute( _node, "isDefault" ) ) == "true" ;
 
       int i ;
-      LorlaRel.RTL.XML.IXMLNode CI            ;
+      LorlaRel.XML.IXMLNode CI            ;
       Internal.T_WMTSLegendURL legend ;
       int count = _node.ChildNodes.Count - 1 ;
       i = 0;
@@ -518,13 +518,13 @@ namespace Internal {
     private int FMinTileCol ;
     private int FMaxTileCol ;
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
 
       int i ;
-      LorlaRel.RTL.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI ;
       int count = _node.ChildNodes.Count - 1 ;
       i = 0;
       if( i <= count ) {
@@ -588,13 +588,13 @@ namespace Internal {
       this.FTileMatrixLimits = new LorlaRel.RTL.TList<Internal.T_WMTSTileMatrixLimits>();
     }
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
 
       int i, j            ;
-      LorlaRel.RTL.XML.IXMLNode CI, CI2   ;
+      LorlaRel.XML.IXMLNode CI, CI2   ;
       Internal.T_WMTSTileMatrixLimits limits ;
       int count = _node.ChildNodes.Count - 1 ;
       i = 0;
@@ -680,13 +680,13 @@ namespace Internal {
       this.FBoundingBox = LorlaRel.RENNORIX.__Global.GisNoWorld();
     }
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
 
       int i            ;
-      LorlaRel.RTL.XML.IXMLNode CI               ;
+      LorlaRel.XML.IXMLNode CI               ;
       LorlaRel.RENNORIX.DRAROVEL_Tokenizer tokenizer ;
       Internal.T_WMTSStyle style ;
       T_WMTSDimension dimension ;
@@ -933,14 +933,14 @@ namespace Internal {
 
 
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
 
 
       int i ;
-      LorlaRel.RTL.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI ;
       LorlaRel.RENNORIX.DRAROVEL_Tokenizer tokenizer ;
       int count = _node.ChildNodes.Count - 1 ;
       i = 0;
@@ -1047,14 +1047,14 @@ namespace Internal {
       this.FTileMatrices = new LorlaRel.RTL.TList<Internal.T_WMTSTileMatrix>();
     }
 
-    public void Parse( LorlaRel.RTL.XML.IXMLNode _node
+    public void Parse( LorlaRel.XML.IXMLNode _node
                      ) {
       if( _node == null )
         return ;
 
 
       int i ;
-      LorlaRel.RTL.XML.IXMLNode CI ;
+      LorlaRel.XML.IXMLNode CI ;
       Internal.T_WMTSTileMatrix matrix ;
       int count = _node.ChildNodes.Count - 1 ;
       i = 0;

@@ -62,7 +62,7 @@ namespace Internal
 				}
 		}
 
-		public void LoadFromXml(LorlaRel.RTL.XML.IXMLNode node)
+		public void LoadFromXml(LorlaRel.XML.IXMLNode node)
 		{
 			// Scale limits are read only when the flag is exactly "1"; the longer attribute names
 			// win over minScale/maxScale, and otherwise both stay 0.
@@ -106,7 +106,7 @@ namespace Internal
 			ParseDataSource();
 			layerName = node.ChildNodes.FindNode("layername").Text;
 			itiB(node.ChildNodes.FindNode("srs"));
-			LorlaRel.RTL.XML.IXMLNode child = node.ChildNodes.FindNode("renderer-v2");
+			LorlaRel.XML.IXMLNode child = node.ChildNodes.FindNode("renderer-v2");
 			if (child != null)
 				{
 				style = new kdT(LorlaRel.RTL.__Global.VarToString(child["type"]));
@@ -176,7 +176,7 @@ namespace Internal
 				child = node.ChildNodes.FindNode("labeling");
 				if (child != null)
 					{
-					LorlaRel.RTL.XML.IXMLNode subNode = child.ChildNodes.FindNode("settings");
+					LorlaRel.XML.IXMLNode subNode = child.ChildNodes.FindNode("settings");
 					if (subNode != null)
 						{
 						labelSettings = new QgisLabelSettings();

@@ -41,7 +41,7 @@ namespace Internal
 			}
 		}
 
-		public void LoadFromXml(LorlaRel.RTL.XML.IXMLNode node)
+		public void LoadFromXml(LorlaRel.XML.IXMLNode node)
 		{
 			value = LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.VarToString(node["value"]));
 			label = LorlaRel.RTL.__Global.VarToString(node["label"]);

@@ -431,7 +431,7 @@ namespace Internal
     /// <summary>
     ///   File handler to expose xml contents.
     /// </summary>
-    internal class T_GmlSaxHandler : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+    internal class T_GmlSaxHandler : LorlaRel.XML.DRAROVEL_SAXContentHandler
     {
         private DRAROVEL_LayerGML oLayer;
 
@@ -440,7 +440,7 @@ namespace Internal
         /// attribute whose value begins with the GML namespace URI. _prefixed is set only in the
         /// first case.
         /// </summary>
-        internal bool IsGmlElement(string _name, LorlaRel.RTL.XML.IVBSAXAttributes _atts, ref bool _prefixed)
+        internal bool IsGmlElement(string _name, LorlaRel.XML.IVBSAXAttributes _atts, ref bool _prefixed)
         {
 
             _prefixed = false;
@@ -498,7 +498,7 @@ namespace Internal
                                 string namespaceURI,
                                 string localName,
                                 string qualifiedName,
-                                LorlaRel.RTL.XML.IVBSAXAttributes atts ) 
+                                LorlaRel.XML.IVBSAXAttributes atts ) 
         {
             var i = 0;
             base.StartElement(namespaceURI, localName, qualifiedName, atts);
@@ -1018,7 +1018,7 @@ namespace Internal
         ///Error code.
         ///</param>
         public override void FatalError(
-                                LorlaRel.RTL.XML.ISAXLocator_ spLocator,
+                                LorlaRel.XML.ISAXLocator_ spLocator,
                                 string errorMessage,
                                 int errorCode ) 
         {

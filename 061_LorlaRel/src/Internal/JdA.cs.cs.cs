@@ -23,13 +23,13 @@ namespace Internal
 			}
 		}
 
-		public void LoadFromXml(LorlaRel.RTL.XML.IXMLNode node)
+		public void LoadFromXml(LorlaRel.XML.IXMLNode node)
 		{
 			// A fresh dictionary replaces any earlier one on each load; only "maplayer" children
 			// are read, keyed by layer id.
 			layers = new LorlaRel.RTL.TDictionary<string, QgisMapLayer>();
 			QgisMapLayer layer;
-			LorlaRel.RTL.XML.IXMLNode child;
+			LorlaRel.XML.IXMLNode child;
 			int i;
 			int last = node.ChildNodes.Count-1;
 			i = 0;

@@ -37,12 +37,12 @@ namespace Internal {
         /// unknown elements are ignored, and repeated scalar elements overwrite earlier ones, the
         /// last one winning.
         /// </summary>
-        public void Parse( LorlaRel.RTL.XML.IXMLNode parent )  {
+        public void Parse( LorlaRel.XML.IXMLNode parent )  {
             if ( parent == null ) {
                 return;
             }
 
-            LorlaRel.RTL.XML.IXMLNode node;
+            LorlaRel.XML.IXMLNode node;
             DRAROVEL_Tokenizer tokenizer;
             WmtsStyle style;
             T_WMTSDimension dimension;
@@ -269,12 +269,12 @@ namespace Internal {
         /// Parses one TileMatrix element, a single zoom level; a number that fails to convert
         /// throws out of this method, and the caller then drops the whole level.
         /// </summary>
-        public void Parse( LorlaRel.RTL.XML.IXMLNode parent )  {
+        public void Parse( LorlaRel.XML.IXMLNode parent )  {
             if ( parent == null ) {
                 return;
             }
 
-            LorlaRel.RTL.XML.IXMLNode node;
+            LorlaRel.XML.IXMLNode node;
             DRAROVEL_Tokenizer tokenizer;
 
             for ( int i = 0; i <= parent.ChildNodes.Count - 1 ; i++ )  {
@@ -376,12 +376,12 @@ namespace Internal {
             FTileMatrix = new LorlaRel.RTL.TList<WMTSTileMatrix>();
         }
 
-        public void Parse( LorlaRel.RTL.XML.IXMLNode parent )  {
+        public void Parse( LorlaRel.XML.IXMLNode parent )  {
             if ( parent == null ) {
                 return;
             }
 
-            LorlaRel.RTL.XML.IXMLNode node;
+            LorlaRel.XML.IXMLNode node;
             WMTSTileMatrix matrix;
 
             for ( int i = 0; i <= parent.ChildNodes.Count - 1 ; i++ )  {
@@ -446,12 +446,12 @@ namespace Internal {
             FTileMatrixSet = new LorlaRel.RTL.TList<WMTSTileMatrixSet>();
         }
 
-        public void Parse( LorlaRel.RTL.XML.IXMLNode parent )  {
+        public void Parse( LorlaRel.XML.IXMLNode parent )  {
             if ( parent == null ) {
                 return;
             }
 
-            LorlaRel.RTL.XML.IXMLNode node;
+            LorlaRel.XML.IXMLNode node;
             WMTSLayer layer;
             WMTSTileMatrixSet matrixSet;
             object obj;
@@ -513,12 +513,12 @@ namespace Internal {
         /// Dispatches the top-level sections of a Capabilities root; any section that is absent
         /// keeps the empty object created in the constructor.
         /// </summary>
-        public void Parse( LorlaRel.RTL.XML.IXMLNode parent )  {
+        public void Parse( LorlaRel.XML.IXMLNode parent )  {
             if ( parent == null ) {
                 return;
             }
 
-            LorlaRel.RTL.XML.IXMLNode node;
+            LorlaRel.XML.IXMLNode node;
 
             for ( int i = 0; i <= parent.ChildNodes.Count - 1 ; i++ )  {
                 node = parent.ChildNodes[ i ];
@@ -557,7 +557,7 @@ namespace Internal {
     }
 
     internal class WMTSService     {
-        private LorlaRel.RTL.XML.IXMLDocument FDocument;
+        private LorlaRel.XML.IXMLDocument FDocument;
         private WMTSCapabilities FCapabilities;
         private string FUserAgent;
         private string FReferer;
@@ -597,10 +597,10 @@ namespace Internal {
         }
 
         public WMTSService()   {
-            this.FDocument = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument(  );
+            this.FDocument = new LorlaRel.XML.DRAROVEL_XMLDocument(  );
             // Whitespace is preserved so element text reaches the parsers exactly as sent by the
             // server.
-            this.FDocument.ParseOptions = LorlaRel.RTL.XML.TXMLParseOptions.xpoPreserveSpace;
+            this.FDocument.ParseOptions = LorlaRel.XML.TXMLParseOptions.xpoPreserveSpace;
             this.FCapabilities = new WMTSCapabilities(  );
         }
 
@@ -622,7 +622,7 @@ namespace Internal {
                     // this request.
                     response = LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetch(this.FProxyUrl + path, null, null, true, 40000, this.FUserAgent, this.FReferer, this.FUserName, this.FUserPass, true, this.FHeaders);
                     if ( response.Status == 200 )   {
-                        this.FDocument.LoadFromStream( response.Stream, LorlaRel.RTL.XML.TXMLEncodingType.xetUnknown );
+                        this.FDocument.LoadFromStream( response.Stream, LorlaRel.XML.TXMLEncodingType.xetUnknown );
                     } else {
                         this.FError = LorlaRel.RTL.__Global.Format( "%s (%d)", new object[]{ response.Headers, response.Status } );
                         return ;
@@ -633,7 +633,7 @@ namespace Internal {
                     response.Stream = (System.IO.Stream)obj;
                 }
             } else {
-                this.FDocument.LoadFromStream( xml, LorlaRel.RTL.XML.TXMLEncodingType.xetUnknown );
+                this.FDocument.LoadFromStream( xml, LorlaRel.XML.TXMLEncodingType.xetUnknown );
             }
 
             self.ParseDocument();
@@ -658,7 +658,7 @@ namespace Internal {
                         // If the fetch result is not a DRAROVEL_HttpResponseEx, response is null and
                         // this dereference throws inside the task.
                         if ( response.Status == 200 )   {
-                            self.FDocument.LoadFromStream( response.Stream, LorlaRel.RTL.XML.TXMLEncodingType.xetUnknown );
+                            self.FDocument.LoadFromStream( response.Stream, LorlaRel.XML.TXMLEncodingType.xetUnknown );
                         } else {
                             self.FError = LorlaRel.RTL.__Global.Format( "%s (%d)", new object[]{ response.Headers, response.Status } );
                             return res;
@@ -670,7 +670,7 @@ namespace Internal {
                         response.Stream = null;
                     }
                 } else {
-                    self.FDocument.LoadFromStream( xml, LorlaRel.RTL.XML.TXMLEncodingType.xetUnknown );
+                    self.FDocument.LoadFromStream( xml, LorlaRel.XML.TXMLEncodingType.xetUnknown );
                 }
 
                 self.ParseDocument();

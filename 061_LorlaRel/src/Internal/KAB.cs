@@ -1,7 +1,7 @@
 using System;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using LorlaRel.RENNORIX;
 using static LorlaRel.RTL.__Global;
 
@@ -15,7 +15,7 @@ namespace Internal
         /// <summary>
         /// Xml document.
         /// </summary>
-        private LorlaRel.RTL.XML.IXMLDocument xmlDoc;
+        private LorlaRel.XML.IXMLDocument xmlDoc;
 
         /// <summary>
         /// Result shape.
@@ -85,7 +85,7 @@ namespace Internal
         /// <summary>
         /// Sax writer (exporter).
         /// </summary>
-        private LorlaRel.RTL.XML.DRAROVEL_SAXWriter saxWriter;
+        private LorlaRel.XML.DRAROVEL_SAXWriter saxWriter;
 
         /// <summary>
         /// Extract XYZ from string.
@@ -1914,7 +1914,7 @@ namespace Internal
         /// <param name="_attr">
         /// Attributes
         /// </param>
-        internal void StartElement(string _name, LorlaRel.RTL.XML.IMXAttributes _attr)
+        internal void StartElement(string _name, LorlaRel.XML.IMXAttributes _attr)
         {
             saxWriter.StartElement("", "", _name, _attr);
         }
@@ -1933,7 +1933,7 @@ namespace Internal
         /// <summary>
         /// Add attribute to the list.
         /// </summary>
-        internal void AddAttribute(LorlaRel.RTL.XML.IMXAttributes _attr, string _name, string _value)
+        internal void AddAttribute(LorlaRel.XML.IMXAttributes _attr, string _name, string _value)
         {
             _attr.AddAttribute("", "", _name, "", _value);
         }
@@ -1941,7 +1941,7 @@ namespace Internal
         /// <summary>
         /// Set value of attribute at index.
         /// </summary>
-        internal void SetAttribute(LorlaRel.RTL.XML.IMXAttributes _attr, int _index, string _value)
+        internal void SetAttribute(LorlaRel.XML.IMXAttributes _attr, int _index, string _value)
         {
             _attr.SetValue(_index, _value);
         }
@@ -1960,7 +1960,7 @@ namespace Internal
             var self = this;
 
             ShapeWriteContext ctx;
-            LorlaRel.RTL.XML.IMXAttributes attr;
+            LorlaRel.XML.IMXAttributes attr;
             int parts, size, part, point;
             LorlaRel.RENNORIX.DRAROVEL_MultiPatchBuilder builder;
             LorlaRel.RENNORIX.DRAROVEL_SingleVector vertex;
@@ -1973,7 +1973,7 @@ namespace Internal
             v1 = 0;
             v2 = 0;
             v3 = 0;
-            attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            attr = new LorlaRel.XML.CoSAXAttributes();
             try
             {
                 parts = _shape.GetNumParts();
@@ -2276,7 +2276,7 @@ namespace Internal
             if (!hasCustomFields)
                 return;
 
-            LorlaRel.RTL.XML.IMXAttributes attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            LorlaRel.XML.IMXAttributes attr = new LorlaRel.XML.CoSAXAttributes();
             int i;
             string value;
             LorlaRel.RENNORIX.DRAROVEL_FieldInfo fi;
@@ -2339,7 +2339,7 @@ namespace Internal
         {
             var self = this;
 
-            LorlaRel.RTL.XML.IMXAttributes attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            LorlaRel.XML.IMXAttributes attr = new LorlaRel.XML.CoSAXAttributes();
             int type;
             bool metric, imperial;
             object obj;
@@ -2388,7 +2388,7 @@ namespace Internal
 
             this.StartElement("Units", null);
 
-            attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            attr = new LorlaRel.XML.CoSAXAttributes();
             try
             {
                 if (metric)
@@ -2446,7 +2446,7 @@ namespace Internal
 
             this.EndElement("Units");
 
-            attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            attr = new LorlaRel.XML.CoSAXAttributes();
             try
             {
                 self.AddAttribute(attr, "name", _src.Path);
@@ -2460,7 +2460,7 @@ namespace Internal
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
             }
 
-            attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            attr = new LorlaRel.XML.CoSAXAttributes();
             try
             {
                 self.AddAttribute(attr, "name", "LorlaRel Developer Kernel");
@@ -2477,7 +2477,7 @@ namespace Internal
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
             }
 
-            attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+            attr = new LorlaRel.XML.CoSAXAttributes();
             try
             {
                 // Underscores in the CS name are turned into spaces for display. The full WKT is
@@ -2640,7 +2640,7 @@ namespace Internal
 
             obj = this.xmlDoc;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            this.xmlDoc = (LorlaRel.RTL.XML.IXMLDocument)obj;
+            this.xmlDoc = (LorlaRel.XML.IXMLDocument)obj;
             base.doDestroy();
         }
 
@@ -2655,7 +2655,7 @@ namespace Internal
             // plan features.
             pntRefs = new LorlaRel.RTL.TDictionary<string, EAL>();
 
-            xmlDoc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+            xmlDoc = new LorlaRel.XML.DRAROVEL_XMLDocument();
             // Reading cannot work without a parser, so creation fails with a read error.
             if (xmlDoc == null)
                 throw new LorlaRel.RENNORIX.EGIS_Exception(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_FILEREAD), "MSXML parser", 0);
@@ -2784,7 +2784,7 @@ namespace Internal
                                                             LorlaRel.RENNORIX.__Global.GetTemporaryName(_layer.Path),
                                                             GetLastError());
                 }
-                saxWriter = new LorlaRel.RTL.XML.DRAROVEL_SAXWriter(fs);
+                saxWriter = new LorlaRel.XML.DRAROVEL_SAXWriter(fs);
                 saxWriter.SaveCompact = false;
                 saxWriter.StartDocument();
                 saxWriter._XMLDecl("1.0", "UTF-8", "");
@@ -2838,7 +2838,7 @@ namespace Internal
                     saxWriter.EndDocument();
                     object obj = saxWriter;
                     LorlaRel.RTL.__Global.FreeObject(ref obj);
-                    saxWriter = (LorlaRel.RTL.XML.DRAROVEL_SAXWriter)obj;
+                    saxWriter = (LorlaRel.XML.DRAROVEL_SAXWriter)obj;
                     obj = fs;
                     LorlaRel.RTL.__Global.FreeObject(ref obj);
                     fs = (LorlaRel.RENNORIX.DRAROVEL_FileStream)obj;
@@ -3053,7 +3053,7 @@ namespace Internal
                 if (owner.contentType == "Contours")
                 {
                     owner.StartElement("Surfaces", null);
-                    LorlaRel.RTL.XML.IMXAttributes attr = new LorlaRel.RTL.XML.CoSAXAttributes();
+                    LorlaRel.XML.IMXAttributes attr = new LorlaRel.XML.CoSAXAttributes();
                     try
                     {
                         owner.AddAttribute(attr, "name", _section.Layer.Name);

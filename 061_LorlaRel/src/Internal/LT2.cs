@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Drawing;
 using LorlaRel.RENNORIX;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using RTL = LorlaRel.RTL;
 using DRAROVEL_Object = LorlaRel.RTL.DRAROVEL_Object;
 

@@ -504,15 +504,15 @@ namespace Internal
     /// <summary>
     /// Content handler.
     /// </summary>
-    internal class XMLDocumentContentHandler : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler 
+    internal class XMLDocumentContentHandler : LorlaRel.XML.DRAROVEL_SAXContentHandler 
     {
-        private LorlaRel.RTL.XML.DRAROVEL_XMLDocument document;
+        private LorlaRel.XML.DRAROVEL_XMLDocument document;
         private global::LorlaRel.XML.DRAROVEL_XMLNode currentNode;
 
         /// <summary>
         /// Constructor.
         /// </summary>
-        public XMLDocumentContentHandler(LorlaRel.RTL.XML.DRAROVEL_XMLDocument aDocument)
+        public XMLDocumentContentHandler(LorlaRel.XML.DRAROVEL_XMLDocument aDocument)
         {
             document = aDocument;
             // Bit value 4 of ParseOptions selects preserving white space. It is read once here, so
@@ -533,11 +533,11 @@ namespace Internal
         {
         }
 
-        public override void StartElement(string uri, string localName, string name, LorlaRel.RTL.XML.IVBSAXAttributes atts)
+        public override void StartElement(string uri, string localName, string name, LorlaRel.XML.IVBSAXAttributes atts)
         {
             // The new node becomes current, so attributes and children attach to it. EndElement
             // steps back to its parent.
-            currentNode = currentNode.mtDR(uri, localName, name, LorlaRel.RTL.XML.TNodeType.ntElement, "");
+            currentNode = currentNode.mtDR(uri, localName, name, LorlaRel.XML.TNodeType.ntElement, "");
 
             for (int i = 0, stop = atts.Length - 1; i <= stop; i++ )
                 currentNode.TtDn(atts.GetURI(i), atts.GetLocalName(i), atts.GetQName(i), atts.GetType(i), atts.GetValue(i));
@@ -547,7 +547,7 @@ namespace Internal
         {
             // Relies on start and end events being balanced. An extra end event would leave
             // currentNode null or non-XML, and the next event would fail.
-            currentNode = currentNode.ParentNode as LorlaRel.RTL.XML.DRAROVEL_XMLNode ;
+            currentNode = currentNode.ParentNode as LorlaRel.XML.DRAROVEL_XMLNode ;
         }
 
         public override void Characters(string b)
@@ -569,18 +569,18 @@ namespace Internal
         {
             // Processing instructions are stored as child nodes of the current element, in
             // document order.
-            currentNode.mtDR("", target, target, LorlaRel.RTL.XML.TNodeType.ntProcessingInstr, data);
+            currentNode.mtDR("", target, target, LorlaRel.XML.TNodeType.ntProcessingInstr, data);
         }
 
         public override void FatalError(
-			LorlaRel.RTL.XML.ISAXLocator_ p0,
+			LorlaRel.XML.ISAXLocator_ p0,
 			string p1,
 			int p2
 		)
         {
             // Resets before throwing so no half-built tree remains in the document.
             document.Reset() ;
-            throw new LorlaRel.RTL.XML.EXMLDocError( p1);
+            throw new LorlaRel.XML.EXMLDocError( p1);
         }
 
         public override void _XMLDecl(string version, string encoding, string standalone)
@@ -592,23 +592,23 @@ namespace Internal
 
         public override void _DocType(string dt_name)
         {
-            currentNode.mtDR("", "#doctype", "#doctype", LorlaRel.RTL.XML.TNodeType.ntDocType, dt_name);
+            currentNode.mtDR("", "#doctype", "#doctype", LorlaRel.XML.TNodeType.ntDocType, dt_name);
         }
 
         public override void _Content(string b)
         {
             // Text is added as a separate #text node per event. Adjacent chunks are not merged.
-            currentNode.mtDR("", "#text", "#text", LorlaRel.RTL.XML.TNodeType.ntText, b);
+            currentNode.mtDR("", "#text", "#text", LorlaRel.XML.TNodeType.ntText, b);
         }
 
         public override void _Comment(string comment)
         {
-            currentNode.mtDR("", "#comment", "#comment", LorlaRel.RTL.XML.TNodeType.ntComment, comment);
+            currentNode.mtDR("", "#comment", "#comment", LorlaRel.XML.TNodeType.ntComment, comment);
         }
 
         public override void _CDATA(string c)
         {
-            currentNode.mtDR("", "#cdata-section", "#cdata-section", LorlaRel.RTL.XML.TNodeType.ntCData, c);
+            currentNode.mtDR("", "#cdata-section", "#cdata-section", LorlaRel.XML.TNodeType.ntCData, c);
         }
     }
 
@@ -711,7 +711,7 @@ namespace Internal
         /// <summary>
         /// Originally was attached directly to ContentHandler
         /// </summary>
-	    internal LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler ContentHandler;
+	    internal LorlaRel.XML.DRAROVEL_SAXContentHandler ContentHandler;
 
         /// <summary>
         /// Keep URI stack.
@@ -923,7 +923,7 @@ namespace Internal
     /// <summary>
     /// Content handler detecting the encoding of an XML file.
     /// </summary>
-    internal class XMLEncodingDetector : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler 
+    internal class XMLEncodingDetector : LorlaRel.XML.DRAROVEL_SAXContentHandler 
     {
         public int CodePage;
 
@@ -941,7 +941,7 @@ namespace Internal
             CodePage = 65001 ;
         }
 
-        public override void StartElement(string uri, string localName, string name, LorlaRel.RTL.XML.IVBSAXAttributes atts)
+        public override void StartElement(string uri, string localName, string name, LorlaRel.XML.IVBSAXAttributes atts)
         {
             // Reaching an element without a declaration means none exists, so the default code
             // page stands.
@@ -991,7 +991,7 @@ namespace Internal
         }
 
         public override void Error(
-            LorlaRel.RTL.XML.ISAXLocator_ p0,
+            LorlaRel.XML.ISAXLocator_ p0,
             string p1,
             int p2
         )
@@ -1002,7 +1002,7 @@ namespace Internal
         }
 
         public override void FatalError(
-		    LorlaRel.RTL.XML.ISAXLocator_ p0,
+		    LorlaRel.XML.ISAXLocator_ p0,
 		    string p1,
 		    int p2
         )

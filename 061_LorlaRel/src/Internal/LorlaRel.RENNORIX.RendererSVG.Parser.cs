@@ -2,11 +2,11 @@ using System;
 
 namespace Internal
 {
-    internal class SVGParserContentHandler : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+    internal class SVGParserContentHandler : LorlaRel.XML.DRAROVEL_SAXContentHandler
     {
         private RendererSVG owner;
 
-        public override void StartElement(string namespaceURI, string localName, string qName, LorlaRel.RTL.XML.IVBSAXAttributes atts)
+        public override void StartElement(string namespaceURI, string localName, string qName, LorlaRel.XML.IVBSAXAttributes atts)
         {
             base.StartElement(namespaceURI, localName, qName, atts);
             // The counter goes up before the depth test, so the defs element itself and everything
@@ -137,7 +137,7 @@ namespace Internal
             }
         }
 
-        public override void FatalError(LorlaRel.RTL.XML.ISAXLocator_ locator, string message, int hResult)
+        public override void FatalError(LorlaRel.XML.ISAXLocator_ locator, string message, int hResult)
         {
             // An error only throws when it carries a message; the message is appended to the
             // resource text for a bad file structure.

@@ -9,7 +9,7 @@ namespace Internal
 {
 	using LorlaRel.RTL;
 
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 
 	/// <summary>
 	/// Collects text pieces and joins them on demand; Count is kept alongside Items and GetText
@@ -76,7 +76,7 @@ namespace Internal
 	/// </summary>
 	internal class SAXElementStack
 	{
-		internal LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler handler;
+		internal LorlaRel.XML.DRAROVEL_SAXContentHandler handler;
 		internal List<String> elements;
 		internal List<SAXNamespaceMapping> mappings;
 		internal string getCurrentElement()
@@ -230,9 +230,9 @@ namespace Internal
 	/// Reports the position from handler; each value is -1 while no handler is attached. Public and
 	/// system ids are always empty.
 	/// </summary>
-	internal class SAXLocator : LorlaRel.RTL.XML.ISAXLocator_
+	internal class SAXLocator : LorlaRel.XML.ISAXLocator_
 	{
-		internal LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler handler;
+		internal LorlaRel.XML.DRAROVEL_SAXContentHandler handler;
 		protected internal override int fget_ColumnNumber()
 		{
 			int res;
@@ -308,7 +308,7 @@ namespace Internal
 	/// Content handler that reads only up to the XML declaration and maps its encoding name to a
 	/// code page.
 	/// </summary>
-	internal class SAXEncodingDetector : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+	internal class SAXEncodingDetector : LorlaRel.XML.DRAROVEL_SAXContentHandler
 	{
 		public int CodePage;
 		public SAXEncodingDetector()
@@ -319,7 +319,7 @@ namespace Internal
 			// listed.
 			CodePage = 65001;
 		}
-		public override void StartElement(string _uri,string _lname,string _qname,LorlaRel.RTL.XML.IVBSAXAttributes _attribs)
+		public override void StartElement(string _uri,string _lname,string _qname,LorlaRel.XML.IVBSAXAttributes _attribs)
 		{
 			// The first element ends detection, so a document without a declaration keeps the
 			// default.
@@ -410,12 +410,12 @@ namespace Internal
 			// Detection stops after the declaration whether or not the name was recognised.
 			bBreak = true;
 		}
-		public override void Error(LorlaRel.RTL.XML.ISAXLocator_ _locator,string _message,int _code)
+		public override void Error(LorlaRel.XML.ISAXLocator_ _locator,string _message,int _code)
 		{
 			// Parse errors also end detection, leaving the code page found so far.
 			bBreak = true;
 		}
-		public override void FatalError(LorlaRel.RTL.XML.ISAXLocator_ _locator,string _message,int _code)
+		public override void FatalError(LorlaRel.XML.ISAXLocator_ _locator,string _message,int _code)
 		{
 			bBreak = true;
 		}

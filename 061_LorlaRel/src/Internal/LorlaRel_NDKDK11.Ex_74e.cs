@@ -603,22 +603,22 @@ namespace Internal
 
       internal static class TempSaxLocator1
       {
-        public static LorlaRel.RTL.XML.ISAXLocator_ Value;
+        public static LorlaRel.XML.ISAXLocator_ Value;
       }
 
       internal static class TempSaxLocator2
       {
-        public static LorlaRel.RTL.XML.ISAXLocator_ Value;
+        public static LorlaRel.XML.ISAXLocator_ Value;
       }
 
       internal static class TempSaxErrorHandler1
       {
-        public static LorlaRel.RTL.XML.ISAXErrorHandler_ Value;
+        public static LorlaRel.XML.ISAXErrorHandler_ Value;
       }
 
       internal static class TempSaxErrorHandler2
       {
-        public static LorlaRel.RTL.XML.ISAXErrorHandler_ Value;
+        public static LorlaRel.XML.ISAXErrorHandler_ Value;
       }
 
       internal static class TempIntPtr

@@ -24,10 +24,10 @@ public WmtsTileMatrixSetLimits(
 /// one object. A limits entry that fails to parse is freed and skipped.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
-    LorlaRel.RTL.XML.IXMLNode it ;
+    LorlaRel.XML.IXMLNode it ;
     Internal.WmtsTileMatrixLimits tmp ;
     object obj ;
     int i,

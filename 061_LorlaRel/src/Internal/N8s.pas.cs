@@ -25,7 +25,7 @@ private int height    ;
 /// conversions yield.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
     format = LorlaRel.RTL.__Global.VarToString( GetAttribute(node, "format")   );

@@ -1,7 +1,7 @@
 namespace Internal
 {
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 	using LorlaRel.RENNORIX;
 
 	/// <summary>
@@ -13,7 +13,7 @@ namespace Internal
 		private GAH mapCanvas;
 		private UAY legend;
 
-		public void Load(LorlaRel.RTL.XML.IXMLNode node)
+		public void Load(LorlaRel.XML.IXMLNode node)
 		{
 			mapCanvas = new GAH();
 			mapCanvas.n53z(node.ChildNodes.FindNode("mapcanvas"));

@@ -3,7 +3,7 @@ namespace Internal
 	using System;
 
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 	using LorlaRel.RENNORIX;
 
 	/// <summary>
@@ -14,7 +14,7 @@ namespace Internal
 	{
 		private TDictionary<string, oA6> layers;
 
-		public void Load(LorlaRel.RTL.XML.IXMLNode node)
+		public void Load(LorlaRel.XML.IXMLNode node)
 		{
 			layers = new TDictionary<string, oA6>();
 			IXMLNode o;

@@ -243,10 +243,10 @@ namespace Internal
 		/// Fields not present in the node keep their previous values, so loading twice into one
 		/// instance merges settings.
 		/// </summary>
-		public void LoadFromXml(LorlaRel.RTL.XML.IXMLNode node)
+		public void LoadFromXml(LorlaRel.XML.IXMLNode node)
 		{
 	
-			LorlaRel.RTL.XML.IXMLNode child;
+			LorlaRel.XML.IXMLNode child;
 	
 			int i;
 	

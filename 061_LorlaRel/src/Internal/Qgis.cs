@@ -8,7 +8,7 @@ namespace Internal {
         private string name;
         private string layerId;
 
-        public void Parse(LorlaRel.RTL.XML.IXMLNode node) {
+        public void Parse(LorlaRel.XML.IXMLNode node) {
             drawingOrder = LorlaRel.RTL.__Global.VarToInt32(node["drawingOrder"]);
             open = LorlaRel.RTL.__Global.VarToBoolean(node["open"]);
             // Only the exact text "Qt::Checked" counts as visible; any other value, or a missing
@@ -17,7 +17,7 @@ namespace Internal {
             name = LorlaRel.RTL.__Global.VarToString(node["name"]);
             // The layer id comes from the first legendlayerfile inside the first filegroup. If
             // either element is missing, LayerId stays null.
-            LorlaRel.RTL.XML.IXMLNode child = node.ChildNodes.FindNode("filegroup");
+            LorlaRel.XML.IXMLNode child = node.ChildNodes.FindNode("filegroup");
             if (child == null) return;
             child = child.ChildNodes.FindNode("legendlayerfile");
             if (child == null) return;
@@ -139,7 +139,7 @@ namespace Internal {
             }
         }
 
-        public void Parse(LorlaRel.RTL.XML.IXMLNode node) {
+        public void Parse(LorlaRel.XML.IXMLNode node) {
             name = LorlaRel.RTL.__Global.VarToString(node["name"]);
             symbolType = LorlaRel.RTL.__Global.VarToString(node["type"]);
             // Must precede the child loop, because ParseColor scales every colour by this value. A
@@ -151,7 +151,7 @@ namespace Internal {
             // and "outline_style" and "style_border" both set outlineStyle. Several "layer"
             // children also overwrite one another, so the last one wins.
             for (int i = 0; i < node.ChildNodes.Count; i++) {
-                LorlaRel.RTL.XML.IXMLNode child = node.ChildNodes[i];
+                LorlaRel.XML.IXMLNode child = node.ChildNodes[i];
                 if (child.NodeName == "layer") {
                     for (int j = 0; j < child.ChildNodes.Count; j++) {
                         // Each child of a layer is read as a k/v pair. Keys not listed below are
@@ -258,7 +258,7 @@ namespace Internal {
         private string value;
         private string label;
 
-        public void Parse(LorlaRel.RTL.XML.IXMLNode node) {
+        public void Parse(LorlaRel.XML.IXMLNode node) {
             symbol = LorlaRel.RTL.__Global.VarToString(node["symbol"]);
             value = LorlaRel.RTL.__Global.VarToString(node["value"]);
             label = LorlaRel.RTL.__Global.VarToString(node["label"]);
@@ -277,7 +277,7 @@ namespace Internal {
         private string upper;
         private string label;
 
-        public void Parse(LorlaRel.RTL.XML.IXMLNode node) {
+        public void Parse(LorlaRel.XML.IXMLNode node) {
             symbol = LorlaRel.RTL.__Global.VarToString(node["symbol"]);
             lower = LorlaRel.RTL.__Global.VarToString(node["lower"]);
             upper = LorlaRel.RTL.__Global.VarToString(node["upper"]);
@@ -322,7 +322,7 @@ namespace Internal {
             rules = null;
         }
 
-        public void Parse(LorlaRel.RTL.XML.IXMLNode node) {
+        public void Parse(LorlaRel.XML.IXMLNode node) {
             maxScale = LorlaRel.RTL.__Global.VarToInt32(node["scalemaxdenom"]);
             filter = LorlaRel.RTL.__Global.VarToString(node["filter"]);
             // The "$area" token in the filter is rewritten to GIS_AREA. Every occurrence is
@@ -332,7 +332,7 @@ namespace Internal {
             minScale = LorlaRel.RTL.__Global.VarToInt32(node["scalemindenom"]);
             label = LorlaRel.RTL.__Global.VarToString(node["label"]);
             for (int i = 0; i < node.ChildNodes.Count; i++) {
-                LorlaRel.RTL.XML.IXMLNode child = node.ChildNodes[i];
+                LorlaRel.XML.IXMLNode child = node.ChildNodes[i];
                 if (child.NodeName == "rule") {
                     QgisRule rule = new QgisRule();
                     // A child that throws while parsing is discarded and the remaining siblings
@@ -425,8 +425,8 @@ namespace Internal {
             rules = new LorlaRel.RTL.TObjectList<QgisRule>(true);
         }
 
-        public void Parse(LorlaRel.RTL.XML.IXMLNode node) {
-            LorlaRel.RTL.XML.IXMLNode list, child;
+        public void Parse(LorlaRel.XML.IXMLNode node) {
+            LorlaRel.XML.IXMLNode list, child;
             object obj;
             // Node names other than the three handled below leave the renderer empty. An unknown
             // renderer type on a renderer-v2 node also leaves it empty.

@@ -1,8 +1,8 @@
 namespace Internal
 {
-	internal class TAM : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+	internal class TAM : LorlaRel.XML.DRAROVEL_SAXContentHandler
 	{
-		public override void StartElement(string uri, string localName, string qualifiedName, LorlaRel.RTL.XML.IVBSAXAttributes attributes)
+		public override void StartElement(string uri, string localName, string qualifiedName, LorlaRel.XML.IVBSAXAttributes attributes)
 		{
 			base.StartElement(uri, localName, qualifiedName, attributes);
 			// The DataType bit mask selects which element kinds become shapes: 0x01 waypoints,
@@ -156,7 +156,7 @@ namespace Internal
 		// <param name="code">
 		// error id
 		// </param>
-		public override void FatalError(LorlaRel.RTL.XML.ISAXLocator_ locator, string message, int code)
+		public override void FatalError(LorlaRel.XML.ISAXLocator_ locator, string message, int code)
 		{
 			// An empty message is ignored. Otherwise parsing stops with the file path and the
 			// locator's line number.

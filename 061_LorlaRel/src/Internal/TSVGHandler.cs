@@ -10,7 +10,7 @@ using LorlaRel.RTL;
 namespace Internal
 {
     internal class TSVGHandler
-        : LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler
+        : LorlaRel.XML.DRAROVEL_SAXContentHandler
     {
         internal LT2 Owner ;
 
@@ -25,7 +25,7 @@ namespace Internal
             String           _uri,
             String           _localName,
             String           _qName,
-            LorlaRel.RTL.XML.IVBSAXAttributes _attribs
+            LorlaRel.XML.IVBSAXAttributes _attribs
         )
         {
             base.StartElement( _uri, _localName, _qName, _attribs ) ;
@@ -152,7 +152,7 @@ namespace Internal
         }
 
         public override void FatalError(
-            LorlaRel.RTL.XML.ISAXLocator_   _locator,
+            LorlaRel.XML.ISAXLocator_   _locator,
             String          _messages,
             int             _code
         )

@@ -1,5 +1,5 @@
 using System ;
-using LorlaRel.RTL.XML ;
+using LorlaRel.XML ;
 using LorlaRel.RENNORIX ;
 using istr = LorlaRel.RTL.__Global ;
 

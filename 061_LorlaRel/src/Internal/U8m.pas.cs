@@ -24,10 +24,10 @@ private int maxTileCol    ;
 /// object.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
-    LorlaRel.RTL.XML.IXMLNode it ;
+    LorlaRel.XML.IXMLNode it ;
     int i,
        stop;
 

@@ -42,7 +42,7 @@ namespace Internal
 		/// <summary>
 		/// Only a node named "rule" is read; any other node leaves name, filter and settings null.
 		/// </summary>
-		public void LoadFromXml(LorlaRel.RTL.XML.IXMLNode node)
+		public void LoadFromXml(LorlaRel.XML.IXMLNode node)
 		{
 			if (node.NodeName == "rule")
 				{

@@ -39,7 +39,7 @@ namespace Internal
 			}
 		}
 
-		public void LoadFromXml(LorlaRel.RTL.XML.IXMLNode node)
+		public void LoadFromXml(LorlaRel.XML.IXMLNode node)
 		{
 			// Each part is rebuilt on every load; a missing section is passed on as a null node,
 			// and whether that is handled depends on the loader receiving it.

@@ -6,7 +6,7 @@ using System.Text;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using __Global = LorlaRel.RTL.__Global;
 
 namespace Internal {

@@ -1,4 +1,4 @@
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 
 namespace Internal
 {

@@ -1,6 +1,6 @@
 using System;
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 
 namespace Internal
 {

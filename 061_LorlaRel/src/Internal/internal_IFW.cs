@@ -2,7 +2,7 @@ namespace Internal
 {
     using System;
     using LorlaRel.RTL;
-    using LorlaRel.RTL.XML;
+    using LorlaRel.XML;
     using LorlaRel.RENNORIX;
     using static LorlaRel.RTL.__Global;
 

@@ -24,11 +24,11 @@ public WmtsOperationsMetadata(
 /// path fails and is skipped.
 /// </summary>
 public void Parse(
-      LorlaRel.RTL.XML.IXMLNode node
+      LorlaRel.XML.IXMLNode node
     )
 {
-    LorlaRel.RTL.XML.IXMLNode it ;
-    LorlaRel.RTL.XML.IXMLNode http ;
+    LorlaRel.XML.IXMLNode it ;
+    LorlaRel.XML.IXMLNode http ;
     string name ;
     LorlaRel.RTL.TList<Internal.WmtsOperationEndpoint >list ;
     Internal.WmtsOperationEndpoint tmp ;
@@ -54,7 +54,7 @@ public void Parse(
             stop_ = http.ChildNodes.Count - 1 ;
             for( k=0 ; k<=stop_ ; k++ ) {
                 it = http.ChildNodes[ k ] ;
-                if ( it.NodeType != LorlaRel.RTL.XML.TNodeType.ntElement ) {
+                if ( it.NodeType != LorlaRel.XML.TNodeType.ntElement ) {
                     continue;
                 }
                 tmp = new Internal.WmtsOperationEndpoint();

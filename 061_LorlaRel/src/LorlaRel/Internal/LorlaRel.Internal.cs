@@ -1,4 +1,4 @@
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using System;
 using System.Linq;
 using LorlaRel.RENNORIX;
@@ -13,7 +13,7 @@ namespace LorlaRel.Internal
         /// <summary>
         /// Reads the spatial reference id from the given node.
         /// </summary>
-        protected internal void readXML( LorlaRel.RTL.XML.IXMLNode srsLayer)
+        protected internal void readXML( LorlaRel.XML.IXMLNode srsLayer)
         {
 
             // -1 means no SRID was found. It is kept when the node has no spatialrefsys child or
@@ -53,10 +53,10 @@ namespace LorlaRel.Internal
 
         #endregion Params
 
-        private void readMapsettings(LorlaRel.RTL.XML.IXMLNode proj)
+        private void readMapsettings(LorlaRel.XML.IXMLNode proj)
         {
             int i;
-            LorlaRel.RTL.XML.IXMLNode ch;
+            LorlaRel.XML.IXMLNode ch;
             // If a bound is missing, it keeps its default. With all bounds missing the result is
             // the inverted extent from 1,1 to -1,-1.
             double dX = 1, dY = 1, dMaxX =-1, dMaxY = -1;
@@ -94,7 +94,7 @@ namespace LorlaRel.Internal
         /// <param name="proj">
         ///   The <see cref="IXMLNode"/> node
         /// </param>
-        public void ReadFromXML(LorlaRel.RTL.XML.IXMLNode proj)
+        public void ReadFromXML(LorlaRel.XML.IXMLNode proj)
         {
             // A missing units node throws here, and that aborts the whole load.
             units = proj.ChildNodes.FindNode("units").Text;
@@ -125,7 +125,7 @@ namespace LorlaRel.Internal
 
         #endregion Params
 
-        public void ReadFromXML(LorlaRel.RTL.XML.IXMLNode node)
+        public void ReadFromXML(LorlaRel.XML.IXMLNode node)
         {
             drawingOrder = LorlaRel.RTL.__Global.VarToInt32(node["drawingOrder"]);
             open = LorlaRel.RTL.__Global.VarToBoolean(node["open"]);
@@ -191,10 +191,10 @@ namespace LorlaRel.Internal
         /// <param name="node">
         ///   The <see cref="IXMLNode"/> node
         /// </param>
-        public void ReadFromXML(LorlaRel.RTL.XML.IXMLNode node)
+        public void ReadFromXML(LorlaRel.XML.IXMLNode node)
         {
             int i;
-            LorlaRel.RTL.XML.IXMLNode ch;
+            LorlaRel.XML.IXMLNode ch;
             __legendLayer layer;
 
             for (i = 0; i <= node.ChildNodes.Count - 1; ++i)

@@ -2,7 +2,7 @@ namespace LorlaRel.RENNORIX
 {
 	using System;
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 
 	/// <summary>
 	///   General class for all nonprojected Coordinate System.

@@ -2,7 +2,7 @@ namespace LorlaRel.RENNORIX
 {
     using LorlaRel.RTL;
     using Internal;
-    using LorlaRel.RTL.XML;
+    using LorlaRel.XML;
     using static LorlaRel.RTL.__Global;
     using static LorlaRel.RENNORIX.__Global;
 

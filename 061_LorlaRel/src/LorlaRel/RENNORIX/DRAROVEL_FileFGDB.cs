@@ -1076,8 +1076,8 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
    )
    {
       DRAROVEL_FileFGDB self = this;
-      LorlaRel.RTL.XML.IXMLDocument _catalog;
-      LorlaRel.RTL.XML.IXMLNode _xml, _xmlChild;
+      LorlaRel.XML.IXMLDocument _catalog;
+      LorlaRel.XML.IXMLNode _xml, _xmlChild;
       string layerPath, layerName;
       int i, count;
       bool isFeature;
@@ -1090,7 +1090,7 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
             if ( !self.fileLoad() )
                return result;
             self.OpenDatabase(_path,"");
-            _catalog = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+            _catalog = new LorlaRel.XML.DRAROVEL_XMLDocument();
 
             try
             {
@@ -1149,7 +1149,7 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
             {
             Object __o = _catalog ;
             LorlaRel.RTL.__Global.FreeObject( ref __o );
-            _catalog = (LorlaRel.RTL.XML.IXMLDocument)__o ;
+            _catalog = (LorlaRel.XML.IXMLDocument)__o ;
             // Runs on success and on failure, so the connection opened above is always released.
             self.CloseDatabase();
             }
@@ -1216,7 +1216,7 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
    /// Reads the first GeometryType node. Line and polyline both map to Arc, and any other or
    /// missing value gives Unknown.
    /// </summary>
-   internal static void ParseGeom( ref TLayerDef _def, LorlaRel.RTL.XML.IXMLNodeList _nodeList )
+   internal static void ParseGeom( ref TLayerDef _def, LorlaRel.XML.IXMLNodeList _nodeList )
    {
       string tioGeomType = null;
       for (int i = 0; i <= _nodeList.Count-1; i++)
@@ -1244,10 +1244,10 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
 
    }
    internal static void ParseFields(ref TLayerDef _def,
-                                          LorlaRel.RTL.XML.IXMLNode _xml
+                                          LorlaRel.XML.IXMLNode _xml
                                          )
    {
-      LorlaRel.RTL.XML.IXMLNode _xmlChild, _xmlNode;
+      LorlaRel.XML.IXMLNode _xmlChild, _xmlNode;
       for (int i = 0; i <= _xml.ChildNodes.Count-1; i++)
       {
             _xmlChild = _xml.ChildNodes[i];

@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
 	using System;
 	using System.Runtime.CompilerServices;
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 
 	/// <summary>
     ///   WFS Data access. For internal use only.
@@ -328,7 +328,7 @@ namespace LorlaRel.RENNORIX
 					// Only status 200 is parsed as XML. For any other status the body text is
 					// placed in the error message.
 					if ( http_response.Status == 200) {
-						FXmlDoc.LoadFromStream(http_response.Stream, LorlaRel.RTL.XML.TXMLEncodingType.xetUnknown);
+						FXmlDoc.LoadFromStream(http_response.Stream, LorlaRel.XML.TXMLEncodingType.xetUnknown);
 					}
 					else {
 						def_response = new TStringList(

@@ -6,9 +6,9 @@ using System.Collections.Generic ;
 
 
 using LorlaRel.RTL ;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using static LorlaRel.RTL.__Global ;
-using XMLDocument = LorlaRel.RTL.XML.DRAROVEL_XMLDocument ;
+using XMLDocument = LorlaRel.XML.DRAROVEL_XMLDocument ;
 
 namespace LorlaRel.RENNORIX
 {
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX
 			}
 			else if ( cfg.ConfigFormat == DRAROVEL_ConfigFormat.Xml )
 			{
-				parseGroups( (RTL.XML.IXMLNode)cfg.ReadHierarchyGroups() );
+				parseGroups( (global::LorlaRel.XML.IXMLNode)cfg.ReadHierarchyGroups() );
 			}
 		}
 
@@ -517,15 +517,15 @@ namespace LorlaRel.RENNORIX
 			return p >= 0 ;
 		}
 		
-		internal void parseGroups( RTL.XML.IXMLNode _root )
+		internal void parseGroups( global::LorlaRel.XML.IXMLNode _root )
 		{
 			if ( _root == null )
 			return ;
 			
-			RTL.XML.IXMLNode groups = _root.ChildNodes.FindNode("Groups" );
+			global::LorlaRel.XML.IXMLNode groups = _root.ChildNodes.FindNode("Groups" );
 			if ( groups != null )
 			{
-				RTL.XML.IXMLNode g;
+				global::LorlaRel.XML.IXMLNode g;
 				for( int i=0; i<groups.ChildNodes.Count; i++ )
 				{
 					g = groups.ChildNodes[i];
@@ -535,13 +535,13 @@ namespace LorlaRel.RENNORIX
 
 		}
 		
-		internal void parseGroup( RTL.XML.IXMLNode _rootElement  , IGIS_HierarchyGroup _current )
+		internal void parseGroup( global::LorlaRel.XML.IXMLNode _rootElement  , IGIS_HierarchyGroup _current )
 		{
 			if ( _rootElement == null )
 			return ;
 			
-			RTL.XML.IXMLNode node;
-			RTL.XML.IXMLNode lnode;
+			global::LorlaRel.XML.IXMLNode node;
+			global::LorlaRel.XML.IXMLNode lnode;
 			IGIS_HierarchyGroup g;
 			
 			if ( _current != null )

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using LorlaRel.Internal;
 using rtl = LorlaRel.RTL;
 using ttk = LorlaRel.RENNORIX;
@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX
         internal String schemaLocation;
         internal bool hasSchemaLocation;
         internal int schemaLoadCount;
-        internal LorlaRel.RTL.XML.DRAROVEL_SAXWriter saxWriter;
+        internal LorlaRel.XML.DRAROVEL_SAXWriter saxWriter;
         internal LorlaRel.RTL.TStringList elementStack;
         internal LorlaRel.RTL.TStringList flatFieldNames;
         internal int currentLevel;
@@ -1370,7 +1370,7 @@ namespace LorlaRel.RENNORIX
 
             try
             {
-                LorlaRel.RTL.XML.DRAROVEL_XMLDocument schemaDoc;
+                LorlaRel.XML.DRAROVEL_XMLDocument schemaDoc;
                 String xsdPath = me.getSchemaPath(_path);
                 if( hasSchemaLocation == true )
                 {
@@ -1399,12 +1399,12 @@ namespace LorlaRel.RENNORIX
                 if( LorlaRel.RENNORIX.__Global.SafeFileExists(xsdPath) == false )
                     return;
 
-                schemaDoc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+                schemaDoc = new LorlaRel.XML.DRAROVEL_XMLDocument();
                 
                 try
                 {
                     schemaDoc.LoadFromFile(xsdPath);
-                    LorlaRel.RTL.XML.IXMLNode xsdRoot = schemaDoc.DocumentElement;
+                    LorlaRel.XML.IXMLNode xsdRoot = schemaDoc.DocumentElement;
                     if( xsdRoot == null )
                         return;
 
@@ -1421,7 +1421,7 @@ namespace LorlaRel.RENNORIX
                 finally {
                     object tempVar_schemaDoc_ = schemaDoc;
                     LorlaRel.RTL.__Global.FreeObject(ref tempVar_schemaDoc_);
-                    schemaDoc = (( tempVar_schemaDoc_ as LorlaRel.RTL.XML.DRAROVEL_XMLDocument ));
+                    schemaDoc = (( tempVar_schemaDoc_ as LorlaRel.XML.DRAROVEL_XMLDocument ));
                 } //end of finally
             }
             catch(System.Exception )
@@ -1429,7 +1429,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal void parseSchema(LorlaRel.RTL.XML.IXMLNode _schemadef)
+        internal void parseSchema(LorlaRel.XML.IXMLNode _schemadef)
         {
             DRAROVEL_LayerGML me = this;
 
@@ -2087,7 +2087,7 @@ namespace LorlaRel.RENNORIX
             schemaLoadCount = 0;
             addedCount = 0;
             initialItemsCount = me.Items.Count;
-            LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler reader;
+            LorlaRel.XML.DRAROVEL_SAXContentHandler reader;
             String str;
 
             // Axis order setting: a metadata value wins over the layer config. "NE" means the
@@ -2230,7 +2230,7 @@ namespace LorlaRel.RENNORIX
                 Unlock();
                 object tempVar_reader_ = reader;
                 rtl.__Global.FreeObject(ref tempVar_reader_);
-                reader = (( tempVar_reader_ as LorlaRel.RTL.XML.DRAROVEL_SAXContentHandler ));
+                reader = (( tempVar_reader_ as LorlaRel.XML.DRAROVEL_SAXContentHandler ));
                 me.RaiseBusyRelease(this);
                 // Loading counts as unmodified, so a fresh open is not saved back.
                 FIsModified = false;
@@ -2384,7 +2384,7 @@ namespace LorlaRel.RENNORIX
                 {
                     throw new ttk.EGIS_Exception(ttk.__Global._rsrc(ttk.__Global.GIS_RS_ERR_FILEWRITE), LorlaRel.RENNORIX.__Global.GetTemporaryName(me.Path), LorlaRel.RTL.__Global.GetLastError());
                 }
-                saxWriter = new LorlaRel.RTL.XML.DRAROVEL_SAXWriter( s );
+                saxWriter = new LorlaRel.XML.DRAROVEL_SAXWriter( s );
                 saxWriter.SaveCompact = true;
                 saxWriter.StartDocument();
                 saxWriter._XMLDecl( "1.0", "UTF-8", "");
@@ -2501,7 +2501,7 @@ namespace LorlaRel.RENNORIX
                     saxWriter.EndDocument();
                     object tempVar_s_ = saxWriter;
                     LorlaRel.RTL.__Global.FreeObject(ref tempVar_s_);
-                    saxWriter = (( tempVar_s_ as LorlaRel.RTL.XML.DRAROVEL_SAXWriter ));
+                    saxWriter = (( tempVar_s_ as LorlaRel.XML.DRAROVEL_SAXWriter ));
                     tempVar_s_ = s;
                     LorlaRel.RTL.__Global.FreeObject(ref tempVar_s_);
                     s = (( tempVar_s_ as DRAROVEL_FileStream ));
@@ -2711,11 +2711,11 @@ namespace LorlaRel.RENNORIX
             
             try 
             {
-                LorlaRel.RTL.XML.DRAROVEL_XMLDocument schemaDoc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+                LorlaRel.XML.DRAROVEL_XMLDocument schemaDoc = new LorlaRel.XML.DRAROVEL_XMLDocument();
                 try
                 {
-                    schemaDoc.LoadFromStream(_stream, LorlaRel.RTL.XML.TXMLEncodingType.xetUnknown);
-                    LorlaRel.RTL.XML.IXMLNode xsdRoot = schemaDoc.DocumentElement;
+                    schemaDoc.LoadFromStream(_stream, LorlaRel.XML.TXMLEncodingType.xetUnknown);
+                    LorlaRel.XML.IXMLNode xsdRoot = schemaDoc.DocumentElement;
                     if( xsdRoot == null )
                         return;
 
@@ -2731,7 +2731,7 @@ namespace LorlaRel.RENNORIX
                 {
                     object tempVar_schemaDoc_ = schemaDoc;
                     LorlaRel.RTL.__Global.FreeObject(ref tempVar_schemaDoc_);
-                    schemaDoc = (tempVar_schemaDoc_ as LorlaRel.RTL.XML.DRAROVEL_XMLDocument );
+                    schemaDoc = (tempVar_schemaDoc_ as LorlaRel.XML.DRAROVEL_XMLDocument );
                 } //end of finally
             }
             catch(System.Exception )
@@ -3033,7 +3033,7 @@ namespace LorlaRel.RENNORIX
             try
             {
                 String group;
-                LorlaRel.RTL.XML.IXMLNode node;
+                LorlaRel.XML.IXMLNode node;
                 int i, k;
 
                 for( i = 0; i <= _context._schemadef.ChildNodes.Count - 1; i++ )
@@ -3090,7 +3090,7 @@ namespace LorlaRel.RENNORIX
             return result;
         }
 
-        internal static bool parseSchemaElement(ref TSchemaContext _context, LorlaRel.RTL.XML.IXMLNode _node)
+        internal static bool parseSchemaElement(ref TSchemaContext _context, LorlaRel.XML.IXMLNode _node)
         {
             Internal.UVa field = new Internal.UVa();
             String typeName;
@@ -3135,7 +3135,7 @@ namespace LorlaRel.RENNORIX
 
         internal static bool parseComplexTypes(ref TSchemaContext _context)
         {
-            LorlaRel.RTL.XML.IXMLNode node, child, sequence;
+            LorlaRel.XML.IXMLNode node, child, sequence;
             int i, k;
 
             for( i = 0; i <= _context._schemadef.ChildNodes.Count - 1; i++ )
@@ -3205,7 +3205,7 @@ namespace LorlaRel.RENNORIX
 
         internal struct TSchemaContext
         {
-            public LorlaRel.RTL.XML.IXMLNode _schemadef;
+            public LorlaRel.XML.IXMLNode _schemadef;
             public DRAROVEL_LayerGML layer;
         }
 

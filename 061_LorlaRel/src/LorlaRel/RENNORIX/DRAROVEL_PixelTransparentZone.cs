@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
     using System;
     using Internal;
     using LorlaRel.RTL;
-    using LorlaRel.RTL.XML;
+    using LorlaRel.XML;
     using static LorlaRel.RTL.__Global;
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using LorlaRel.RTL;
-    using LorlaRel.RTL.XML;
+    using LorlaRel.XML;
     using static LorlaRel.RTL.__Global;
 
     /// <summary>

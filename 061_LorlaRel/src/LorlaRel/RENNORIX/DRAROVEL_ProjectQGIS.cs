@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 using System.IO;
 
 

@@ -817,7 +817,7 @@ namespace LorlaRel.RENNORIX
             public static DRAROVEL_Shape GisCreateShapeFromGML(string _gml, DRAROVEL_Shape _source, DRAROVEL_Bytes _ptr, bool _mapped, long _uid, DRAROVEL_LayerVector _layer)
             {
                 DRAROVEL_GeometryFactory.DimensionReaderState state;
-                LorlaRel.RTL.XML.IXMLDocument doc;
+                LorlaRel.XML.IXMLDocument doc;
                 DRAROVEL_GeometryFactory.DimensionReaderState empty;
                 empty = default(DRAROVEL_GeometryFactory.DimensionReaderState);
                 state = empty;
@@ -826,7 +826,7 @@ namespace LorlaRel.RENNORIX
                 state._mapped = _mapped;
                 state._uid = _uid;
                 state._layer = _layer;
-                doc = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument();
+                doc = new LorlaRel.XML.DRAROVEL_XMLDocument();
                 try {
                     try {
                         // The fragment is wrapped in a root element that declares the gml
@@ -853,7 +853,7 @@ namespace LorlaRel.RENNORIX
                 } finally {
                     object obj = (object)doc;
                     LorlaRel.RTL.__Global.FreeObject(ref obj);
-                    doc = (LorlaRel.RTL.XML.IXMLDocument)obj;
+                    doc = (LorlaRel.XML.IXMLDocument)obj;
                 }
             }
     }

@@ -382,7 +382,7 @@ namespace LorlaRel.RENNORIX
         {
             // Output is always XML, whatever form the source template had, so saving an INI
             // template converts it.
-            LorlaRel.RTL.XML.DRAROVEL_XMLDocument XML_file = new LorlaRel.RTL.XML.DRAROVEL_XMLDocument ();
+            LorlaRel.XML.DRAROVEL_XMLDocument XML_file = new LorlaRel.XML.DRAROVEL_XMLDocument ();
             try
             {
                 var node = XML_file.AddChild("LorlaRel");
@@ -404,7 +404,7 @@ namespace LorlaRel.RENNORIX
             }
             finally
             {
-                { object __o = XML_file; LorlaRel.RTL.__Global.FreeObject(ref __o); XML_file = (LorlaRel.RTL.XML.DRAROVEL_XMLDocument)__o; }
+                { object __o = XML_file; LorlaRel.RTL.__Global.FreeObject(ref __o); XML_file = (LorlaRel.XML.DRAROVEL_XMLDocument)__o; }
             }
         }
 
@@ -564,7 +564,7 @@ namespace LorlaRel.RENNORIX
             public DRAROVEL_Extent[] extents;
             public DRAROVEL_TemplatePrintBuilder builder;
             public DRAROVEL_Tokenizer tkn;
-            public LorlaRel.RTL.XML.IXMLNode node;
+            public LorlaRel.XML.IXMLNode node;
             public bool is_xml;
             public DRAROVEL_PrintLayoutElement elm;
             public DRAROVEL_Config oConfig;

@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX
 	using System.Runtime.ConstrainedExecution;
 
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 
 	/// <summary>
 	///   Pixel section parameters.

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX {
   using System.Diagnostics.CodeAnalysis ;
 
   using LorlaRel.RTL ;
-  using LorlaRel.RTL.XML ;
+  using LorlaRel.XML ;
 
   #region DRAROVEL_IsochroneMap
 

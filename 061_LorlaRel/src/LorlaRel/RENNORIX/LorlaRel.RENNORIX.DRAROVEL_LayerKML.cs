@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX
   using System ;
 
   using LorlaRel.RTL ;
-  using LorlaRel.RTL.XML ;
+  using LorlaRel.XML ;
   using LorlaRel.RENNORIX ;
   using static LorlaRel.RTL.__Global ;
   using static LorlaRel.RENNORIX.__Global ;

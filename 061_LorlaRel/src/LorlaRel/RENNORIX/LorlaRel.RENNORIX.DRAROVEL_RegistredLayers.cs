@@ -4,7 +4,7 @@ namespace LorlaRel.RENNORIX
 	using System;
 
 	using LorlaRel.RTL;
-	using LorlaRel.RTL.XML;
+	using LorlaRel.XML;
 
 	/// <summary>
 	/// LorlaRel layer Registration helper.

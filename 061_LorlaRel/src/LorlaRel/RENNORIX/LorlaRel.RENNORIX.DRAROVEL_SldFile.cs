@@ -4,7 +4,7 @@ namespace LorlaRel.RENNORIX
     using System.Text;
     using LorlaRel.RENNORIX;
     using LorlaRel.RTL;
-    using LorlaRel.RTL.XML;
+    using LorlaRel.XML;
 
     /// <summary>
     /// Applies the rules of a map style description file to a layer. Construct with a file path,

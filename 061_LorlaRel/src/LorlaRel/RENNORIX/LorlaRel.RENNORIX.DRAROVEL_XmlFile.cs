@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 
 namespace LorlaRel.RENNORIX
 {

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Forms;
 
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 
 namespace LorlaRel.RENNORIX
 {

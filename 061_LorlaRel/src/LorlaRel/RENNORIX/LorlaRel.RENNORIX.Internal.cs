@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX
 
     using LorlaRel.RTL       ;
 
-    using LorlaRel.RTL.XML   ;
+    using LorlaRel.XML   ;
 
     using LorlaRel.RENNORIX       ;
 
