@@ -765,7 +765,7 @@ internal class LineSymbolParser
     }
 
     a.tmp = LorlaRel.RTL.__Global.Copy(a.tmp, 0, _l);
-    if (!LorlaRel.RTL.__Global.TryStrToInt(a.tmp, ref _i))
+    if (!LorlaRel.RTL.__Global.TryStrToInt(a.tmp, out _i))
       raiseError(ref a);
 
     a.anov++;

@@ -72,7 +72,7 @@ namespace LorlaRel.RTL
             string s = ReadString(_section, _ident, "");
             double d = 0;
             if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ||
-                __Global.TryStrToFloat(s, ref d))
+                __Global.TryStrToFloat(s, out d))
                 return d;
             return _default;
         }

@@ -411,7 +411,7 @@ namespace LorlaRel.RTL
         public static int StrToInt(string _value)
         {
             int res = 0;
-            if (!TryStrToInt(_value, ref res))
+            if (!TryStrToInt(_value, out res))
                 throw new FormatException(string.Format("'{0}' is not a valid integer value", _value));
             return res;
         }
@@ -420,13 +420,14 @@ namespace LorlaRel.RTL
         public static int StrToIntDef(string _value, int _default)
         {
             int res = 0;
-            return TryStrToInt(_value, ref res) ? res : _default;
+            return TryStrToInt(_value, out res) ? res : _default;
         }
 
         /// <summary>Integer from a decimal or $hex/0x string.</summary>
-        public static bool TryStrToInt(string _value, ref int _result)
+        public static bool TryStrToInt(string _value, out int _result)
         {
             long l = 0;
+            _result = 0;
             if (!TryStrToInt64(_value, ref l) || l < int.MinValue || l > int.MaxValue)
                 return false;
             _result = (int)l;
@@ -469,7 +470,7 @@ namespace LorlaRel.RTL
         }
 
         /// <summary>Number from a string in the current culture.</summary>
-        public static bool TryStrToFloat(string _value, ref double _result)
+        public static bool TryStrToFloat(string _value, out double _result)
         {
             return double.TryParse(_value, NumberStyles.Float, CultureInfo.CurrentCulture, out _result);
         }
@@ -979,7 +980,7 @@ namespace LorlaRel.RTL
         }
 
         /// <summary>Hour, minute, second and millisecond of a time.</summary>
-        public static void DecodeTime(DateTime _value, ref ushort _h, ref ushort _n, ref ushort _s, ref ushort _ms)
+        public static void DecodeTime(DateTime _value, out ushort _h, out ushort _n, out ushort _s, out ushort _ms)
         {
             _h = (ushort)_value.Hour;
             _n = (ushort)_value.Minute;

@@ -1785,7 +1785,7 @@ namespace LorlaRel.XML
             else if ( _state.tmp[0] == '#' ) 
             {
                 var t = Copy(_state.tmp, 1, ( _state.tmp != null ? _state.tmp.Length : 0 ) - 1 ) ;
-                if (TryStrToInt(t, ref _state.cer) )
+                if (TryStrToInt(t, out _state.cer) )
                     Result = new string( (char)_state.cer, 1 );
                 else
                 {

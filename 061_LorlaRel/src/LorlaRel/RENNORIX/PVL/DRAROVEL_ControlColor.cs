@@ -697,7 +697,7 @@ namespace LorlaRel.RENNORIX.PVL
 			res = 0;
 
 
-			if ( !RTL.__Global.TryStrToInt( value, ref l ) )
+			if ( !RTL.__Global.TryStrToInt( value, out l ) )
 				return result;
 
 			if ( ( l < 0 ) || ( l > max ) )
@@ -720,7 +720,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 			dotFloat = RTL.__Global.DotFloatToStr(RTL.__Global.DotStrToFloat(value));
 
-			if ( !RTL.__Global.TryStrToFloat( dotFloat, ref l ) ) 
+			if ( !RTL.__Global.TryStrToFloat( dotFloat, out l ) ) 
 				return result;
 			
 			if ( ( l < 0 ) || ( l > max ) ) 
@@ -1583,7 +1583,7 @@ namespace LorlaRel.RENNORIX.PVL
 						// Coming from a percent mode, percent is converted to a byte. Example: 50
 						// gives 127.5, rounded, and the result is capped at 255. A non-integer
 						// alpha aborts before __oldCmbText is updated.
-						if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, ref i ) ) return; // silent exit
+						if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 
 						edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.Min(RTL.__Global.RoundS(i * 255 / 100.0), 255));
 					break;
@@ -1606,7 +1606,7 @@ namespace LorlaRel.RENNORIX.PVL
 						// percent value as it is. Example: byte 128 gives 50.2, shown as 50.
 						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
 							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
-							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, ref i ) ) return; // silent exit
+							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(RTL.__Global.Min((i / 255.0) * 100.0, 100)));
 						}
 					break;
@@ -1625,7 +1625,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
 							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
-							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, ref i ) ) return; // silent exit
+							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(( RTL.__Global.Min(i / 255.0 * 100, 100) )));
 						}
 					break;
@@ -1639,7 +1639,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HCL ) ) ) {
 							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
-							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, ref i ) ) return; // silent exit
+							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(RTL.__Global.Min(i / 255.0 * 100, 100)));
 						}
 					break;
@@ -1656,7 +1656,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 						if ( !( __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSL ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_HSV ) || __oldCmbText == LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_CMYK ) ) ) {
 							lblColorAlpha1.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_COLOR_CONTROL_ALPHA ) + " (%)";
-							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, ref i ) ) return; // silent exit
+							if ( !RTL.__Global.TryStrToInt( edtColorAlpha.Text, out i ) ) return; // silent exit
 							edtColorAlpha.Text     = RTL.__Global.IntToStr(RTL.__Global.RoundS(RTL.__Global.Min(i / 255.0 * 100, 100)));
 						}
 					break;

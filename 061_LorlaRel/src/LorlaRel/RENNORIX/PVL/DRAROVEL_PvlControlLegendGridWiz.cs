@@ -764,7 +764,7 @@ namespace LorlaRel.RENNORIX.PVL
             }
             else if (s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SD ||
                 s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SDC) {
-                if (LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, ref v)) {
+                if (LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, out v)) {
                     // 2.5 is stored as 250. Precision beyond two decimals is lost.
                     cmbInterval.Tag = (IntPtr)LorlaRel.RTL.__Global.RoundS(v * 100);
                 }
@@ -974,7 +974,7 @@ namespace LorlaRel.RENNORIX.PVL
                     cnt = 4;
                 }
                 else if (s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_DI
-                		&& LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, ref m)) {
+                		&& LorlaRel.RTL.__Global.TryStrToFloat(cmbInterval.Text, out m)) {
                     // For example, heights from 100 to 600 with an interval of 120 give ceil(500 /
                     // 120) = 5 colours.
                     cnt = LorlaRel.RTL.__Global.CeilS((layer.MaxHeight - layer.MinHeight) / m);

@@ -1936,7 +1936,7 @@ namespace LorlaRel.RENNORIX.PVL {
                ( s == LorlaRel.RENNORIX.__Global.GIS_RS_CLASSIFY_METHOD_SDC ) )
       {
         Double val = 0 ;
-        if( LorlaRel.RTL.__Global.TryStrToFloat( cmbInterval.Text, ref val ) )
+        if( LorlaRel.RTL.__Global.TryStrToFloat( cmbInterval.Text, out val ) )
           cmbInterval.Tag = (IntPtr)LorlaRel.RTL.__Global.RoundS( val * 100 ) ;
 
         if( cmbInterval.ItemsCount == 0 ) {

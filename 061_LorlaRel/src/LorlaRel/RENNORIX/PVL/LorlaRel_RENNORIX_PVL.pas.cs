@@ -1316,7 +1316,7 @@ namespace Internal
 					sign = parts[0];
 					exponent = parts[1];
 
-					if (!LorlaRel.RTL.__Global.TryStrToInt(exponent, ref expval)) {
+					if (!LorlaRel.RTL.__Global.TryStrToInt(exponent, out expval)) {
 						// An exponent that TryStrToInt cannot read leaves result as true. The
 						// decimal count check is skipped and evaluation ends here.
 						return result;

@@ -67,7 +67,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 		{
 			int val = 0;
 			_ok = 0;
-			if( ! LorlaRel.RTL.__Global.TryStrToInt( _valuestr, ref val ) )
+			if( ! LorlaRel.RTL.__Global.TryStrToInt( _valuestr, out val ) )
 				return false;
 			if( ( val < 0 ) || ( val > _max ) )
 				return false;
