@@ -158,6 +158,7 @@ namespace LorlaRel.RTL
         public int WriteInteger(ref int _value, int _count) => writeRaw(BitConverter.GetBytes(_value), _count);
         public int WriteInt64(long _value, int _count = 8) => writeRaw(BitConverter.GetBytes(_value), _count);
         public int WriteSingle(float _value, int _count = 4) => writeRaw(BitConverter.GetBytes(_value), _count);
+        public int WriteSingle(ref float _value, int _count) => writeRaw(BitConverter.GetBytes(_value), _count);
         public int WriteDouble(double _value, int _count = 8) => writeRaw(BitConverter.GetBytes(_value), _count);
         public int WriteDouble(ref double _value, int _count) => writeRaw(BitConverter.GetBytes(_value), _count);
         public int WriteBoolean(bool _value, int _count = 1) => writeRaw(new[] { (byte)(_value ? 1 : 0) }, _count);
