@@ -132,14 +132,14 @@ namespace LorlaRel.RENNORIX.WinForms
 				// Cached paint data, bitmaps and the render context all belong to the old
 				// renderer. They are dropped and rebuilt by PrepareRenderer; otherwise the new
 				// renderer would draw into another renderer's surfaces.
-				FPaintCache.Clear();
+				FRenderContext.Clear();
 
 				LorlaRel.RTL.__Global.FreeObjectNotNil( FBackBitmap );
 				FBackBitmap = null;
 
 				LorlaRel.RTL.__Global.FreeObjectNotNil( FOverlayBitmap );
 				FOverlayBitmap = null;
-				FRendererContext = null ;
+				FRenderContext = null ;
 				FRendererTarget = null;
 				FRendererGuid = Guid.Empty;
 				ResetPaintBuffers( false );

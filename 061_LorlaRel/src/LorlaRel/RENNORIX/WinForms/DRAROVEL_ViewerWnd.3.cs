@@ -782,7 +782,7 @@ namespace LorlaRel.RENNORIX.WinForms {
         public DRAROVEL_ViewerWnd() {
             // Runtime setup and string localization come first, since the factories and renderers
             // below rely on them.
-            Internal.RtlInitializer.Initialize();
+            LorlaRel.RENNORIX.GisWindowsFormsUtils.Initialize();
 
             InitializationThreadID = 0;
 
@@ -816,7 +816,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             paintBufferTemp = null;
 
             // renderer related
-            FRendererContext = new DRAROVEL_RendererContext();
+            FRenderContext = new DRAROVEL_RendererContext();
             rtcDrawControls = new DRAROVEL_RendererContext();
             rtcProjMarker = new DRAROVEL_RendererContext();
 
@@ -1054,7 +1054,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
                 o = dx_factory; LorlaRel.RTL.__Global.FreeObject( ref o ); dx_factory = ( global::SharpDX.Direct2D1.Factory )o;
 
-                o = FRendererContext; LorlaRel.RTL.__Global.FreeObject( ref o ); FRendererContext = ( DRAROVEL_RendererContext )o;
+                o = FRenderContext; LorlaRel.RTL.__Global.FreeObject( ref o ); FRenderContext = ( DRAROVEL_RendererContext )o;
                 o = rtcDrawControls; LorlaRel.RTL.__Global.FreeObject( ref o ); rtcDrawControls = ( DRAROVEL_RendererContext )o;
                 o = rtcProjMarker; LorlaRel.RTL.__Global.FreeObject( ref o ); rtcProjMarker = ( DRAROVEL_RendererContext )o;
 

@@ -140,7 +140,6 @@ namespace LorlaRel.RENNORIX.WinForms
         internal object dx_WicLock;
         internal DRAROVEL_Bitmap FBackBitmap;
         internal DRAROVEL_Bitmap FOverlayBitmap;
-        internal DRAROVEL_RendererContext FRendererContext;
         internal object FRendererTarget;
         internal bool tilerHlpLocked;
         internal bool forcedGestureDrag;
