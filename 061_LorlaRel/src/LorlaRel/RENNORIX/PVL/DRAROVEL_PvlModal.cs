@@ -885,7 +885,7 @@ namespace LorlaRel.RENNORIX.PVL
                 // result is cast back. This lets whatever FreeObject leaves in the reference (for
                 // example null) reach newFormInstance.
                 object tmp = newFormInstance ;
-                __Global.FreeObject( ref tmp );
+                LorlaRel.RTL.__Global.FreeObject( ref tmp );
                 newFormInstance = (DRAROVEL_PvlModal)tmp ;
             }
             // The base teardown runs last, after the owned form has been released.

@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX.SharpDX {
             /// </summary>
             protected internal override void doDestroy() {
                 object obj = FBrush ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                 FBrush = ( T_dxBrush )obj ;
                 base.doDestroy();
             }
@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX.SharpDX {
                             FPPI
                 );
                     object obj = tmp ;
-                    __Global.FreeObject( ref obj ) ;
+                    LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                     tmp = ( T_dxBrush )obj ;
                 }
 

@@ -91,7 +91,7 @@ namespace LorlaRel.RENNORIX.SharpDX {
                 // The same ref-based release as in SelectPen. It runs before base.doDestroy so
                 // that the pen is freed while this object still exists.
                 object obj = FPen ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                 FPen = ( T_dxPen )obj ;
                 base.doDestroy();
             }
@@ -153,7 +153,7 @@ namespace LorlaRel.RENNORIX.SharpDX {
                     }
 
                     object obj = tmp ;
-                    __Global.FreeObject( ref obj ) ;
+                    LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                     tmp = ( T_dxPen )obj ;
                 }
 

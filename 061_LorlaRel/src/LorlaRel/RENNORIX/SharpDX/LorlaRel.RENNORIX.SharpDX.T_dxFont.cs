@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX.SharpDX {
                 // FreeObject takes an object by ref, so the brush goes through a local variable
                 // and the cleared value is copied back.
                 object obj = oBrush ;
-                __Global.FreeObject( ref obj ) ;
+                LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                 oBrush = ( T_dxBrush )obj ;
                 // DXBrush belongs to oBrush, so the reference is dropped together with it.
                 DXBrush = null ;

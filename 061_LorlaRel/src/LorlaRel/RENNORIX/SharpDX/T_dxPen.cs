@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX.SharpDX
       // FreeObject works on an object reference, so the field is round-tripped through obj and
       // written back.
       object obj = oBrush ;
-      __Global.FreeObject( ref obj ) ;
+      LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
       oBrush = (T_dxBrush)obj ;
       // The brush belonged to oBrush, which is already freed, so DXBrush is only cleared here and
       // not disposed.

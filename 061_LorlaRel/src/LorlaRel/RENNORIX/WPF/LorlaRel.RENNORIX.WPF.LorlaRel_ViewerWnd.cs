@@ -586,7 +586,7 @@ namespace LorlaRel.RENNORIX.WPF {
 	object tmp_ = xTWe;
 	// The previous renderer is freed before the new one is stored, so the viewer owns whichever
 	// renderer is set here.
-	__Global.FreeObject( ref tmp_ );
+	LorlaRel.RTL.__Global.FreeObject( ref tmp_ );
 	xTWe = (DRAROVEL_RendererAbstract)tmp_;
 	xTWe = _value;
 			}

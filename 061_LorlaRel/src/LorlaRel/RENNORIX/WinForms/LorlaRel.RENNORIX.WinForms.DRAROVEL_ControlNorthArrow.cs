@@ -185,7 +185,7 @@ namespace LorlaRel.RENNORIX.WinForms
         ) where T : class
         {
             Object obj = _obj ;
-            __Global.FreeObject( ref obj ) ;
+            LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
             // FreeObject may clear the reference; copying it back propagates that result to the
             // caller's variable.
             _obj = obj as T ;
