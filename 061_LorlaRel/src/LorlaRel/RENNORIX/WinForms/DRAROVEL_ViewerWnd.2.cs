@@ -562,11 +562,11 @@ namespace LorlaRel.RENNORIX.WinForms
 			if ( value == fGIS_IView.TiledPaint ) return;
 			if ( value )
 			{
-				var context = new LorlaRel.RENNORIX.DRAROVEL_TilerContext();
+				var context = new global::Internal.FQ1();
 				try
 				{
-					// The tiler is built with a factor of 4 over a fresh context. The context is
-					// disposed in the finally block whether or not construction succeeds.
+					// The tiler is built with 4 threads over a factory of WinForms bitmap viewers. The
+					// factory is released in the finally block whether or not construction succeeds.
 					fTilerHelper = new DRAROVEL_TilerHelper( this as IGIS_Viewer, context, 4 );
 					// The tiler extent starts as "no world" and the state as Repaint, so the first
 					// paint after enabling tiles renders every tile.
