@@ -192,5 +192,16 @@ namespace LorlaRel.RENNORIX.WinForms
                 dx_WicLock = null;
             }
         }
+
+        /// <summary>
+        /// State of the selection flash (pTPR): the viewer it flashes, the number of flashes and
+        /// the pause between them in milliseconds.
+        /// </summary>
+        internal sealed partial class fYW
+        {
+            internal DRAROVEL_ViewerWnd ur;
+            internal int _times;
+            internal int _delay;
+        }
     }
 }
