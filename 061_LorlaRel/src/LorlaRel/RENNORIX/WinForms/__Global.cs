@@ -322,21 +322,20 @@
                 double tmp;
                 switch (_src)
                 {
-                    case DRAROVEL_SpinEditUnits.Pixels:
+                    case DRAROVEL_SpinEditUnits.PX:
                         // Every unit is first converted to twips (1440 per inch); at 96 ppi one
                         // pixel is 15 twips.
                         tmp = _val * (1440.0 / default_ppi);
                     break;
-                    case DRAROVEL_SpinEditUnits.Centimeters:
+                    case DRAROVEL_SpinEditUnits.MM:
                         tmp = _val * (1440.0 / 2.54 / 10.0);
                     break;
-                    case DRAROVEL_SpinEditUnits.Millimeters:
-                        // This factor is 1000 times the centimetre factor, and the reverse
-                        // conversion below divides by the same 1000, so millimetres round-trip
-                        // consistently with each other.
+                    case DRAROVEL_SpinEditUnits.MScales:
+                        // Metres at map scale ("m*"): 1000 times the millimetre factor; the reverse
+                        // conversion below divides by the same 1000.
                         tmp = _val * (1440.0 / 2.54 / 10.0 * 1000.0);
                     break;
-                    case DRAROVEL_SpinEditUnits.Points:
+                    case DRAROVEL_SpinEditUnits.PT:
                         tmp = _val * (1440.0 / 72.0);
                     break;
                     default:
@@ -346,20 +345,20 @@
                 // now convert Twips to destination value
                 switch (_dst)
                 {
-                    case DRAROVEL_SpinEditUnits.Pixels:
+                    case DRAROVEL_SpinEditUnits.PX:
                         tmp = tmp / 1440.0 * default_ppi;
                     break;
-                    case DRAROVEL_SpinEditUnits.Centimeters:
+                    case DRAROVEL_SpinEditUnits.MM:
                         tmp = tmp / 1440.0 * 2.54 * 10.0;
                     break;
-                    case DRAROVEL_SpinEditUnits.Millimeters:
+                    case DRAROVEL_SpinEditUnits.MScales:
                         tmp = tmp / 1440.0 * 2.54 * 10.0 / 1000.0;
                     break;
-                    case DRAROVEL_SpinEditUnits.Points:
+                    case DRAROVEL_SpinEditUnits.PT:
                         tmp = tmp / 1440.0 * 72.0;
                     break;
                     default:
-                        // for DRAROVEL_SpinEditUnits.Twips do nothing
+                        // for DRAROVEL_SpinEditUnits.TWIPS do nothing
                         break;
                 }
                 return tmp;
