@@ -27,7 +27,7 @@ namespace LorlaRel
 
             /// <summary>
             /// Returns this line clipped to _extent as a new arc locked at Internal2 or Internal.
-            /// The new arc keeps the uid and layer and is filled through CopySilently. A line that
+            /// The new arc keeps the uid and layer and takes over the mapped fields and parameters. A line that
             /// lies fully inside is copied vertex by vertex without clipping.
             /// </summary>
             internal override DRAROVEL_Shape getIntersectInternal(
@@ -49,8 +49,8 @@ namespace LorlaRel
                 // Nothing needs clipping, so every part and vertex is copied unchanged.
                 if ( IsInsideExtent( state._extent, DRAROVEL_InsideType.Full ) ) {
                     res = new DRAROVEL_ShapeArc( null, null, false, Uid, Layer );
-                    AssignInternalBindedLayerData( this, res );
-                    CopySilently( this, res );
+                    copyMappedFields( this, res );
+                    copyParams( this, res );
                     if ( _lockInternal2 )
                         res.Lock( DRAROVEL_Lock.Internal2 );
                     else
@@ -67,8 +67,8 @@ namespace LorlaRel
                 }
 
                 state.res = new DRAROVEL_ShapeArc( null, null, false, Uid, Layer );
-                AssignInternalBindedLayerData( this, state.res );
-                CopySilently( this, state.res );
+                copyMappedFields( this, state.res );
+                copyParams( this, state.res );
                 if ( _lockInternal2 )
                     state.res.Lock( DRAROVEL_Lock.Internal2 );
                 else
@@ -156,8 +156,8 @@ namespace LorlaRel
 
                 if ( IsInsideExtent( state._extent, DRAROVEL_InsideType.Full ) ) {
                     res = new DRAROVEL_ShapeArc( null, null, false, Uid, Layer, Dimension );
-                    AssignInternalBindedLayerData( this, res );
-                    CopySilently( this, res );
+                    copyMappedFields( this, res );
+                    copyParams( this, res );
                     if ( _lockInternal2 )
                         res.Lock( DRAROVEL_Lock.Internal2 );
                     else
@@ -174,8 +174,8 @@ namespace LorlaRel
                 }
 
                 state.res = new DRAROVEL_ShapeArc( null, null, false, Uid, Layer, Dimension );
-                AssignInternalBindedLayerData( this, state.res );
-                CopySilently( this, state.res );
+                copyMappedFields( this, state.res );
+                copyParams( this, state.res );
                 if ( _lockInternal2 )
                     state.res.Lock( DRAROVEL_Lock.Internal2 );
                 else
