@@ -217,10 +217,11 @@ namespace LorlaRel.RENNORIX.SkiaSharp {
                                  DRAROVEL_PixelFormat _format,
                                  DRAROVEL_PixelSubFormat _subformat,
                                  int _compression) {
-      // _format is never read. Only the subformat picks the encoder. _compression is passed on as
-      // the JPEG quality, while PNG always uses 100. Any other subformat writes nothing.
+      // _format is never read. Only the subformat picks the encoder: None writes the image as it
+      // stands (ToStream), JPEG takes _compression as its quality, PNG always uses 100. Any other
+      // subformat writes nothing.
       switch (_subformat) {
-        case DRAROVEL_PixelSubFormat.Native:
+        case DRAROVEL_PixelSubFormat.None:
           ToStream(_stream);
           break;
         case DRAROVEL_PixelSubFormat.JPEG:
@@ -517,7 +518,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp {
       DRAROVEL_Shape nshape;
       DRAROVEL_Extent extent;
 
-      viewer = new DRAROVEL_ViewerBmp(Master);
+      viewer = new DRAROVEL_ViewerBmp(Master, (DRAROVEL_RendererAbstract)null);
       try {
         if (_ppi > 0) { viewer.CustomPPI = _ppi; }
 
@@ -590,7 +591,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp {
       DRAROVEL_LayerVector l;
       DRAROVEL_Shape shape;
       DRAROVEL_ViewerBmp viewer;
-      viewer = new DRAROVEL_ViewerBmp(Master);
+      viewer = new DRAROVEL_ViewerBmp(Master, (DRAROVEL_RendererAbstract)null);
       try {
         if (_ppi > 0) { viewer.CustomPPI = _ppi; }
 
@@ -635,7 +636,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp {
       DRAROVEL_Shape shape;
       DRAROVEL_ViewerBmp viewer;
 
-      viewer = new DRAROVEL_ViewerBmp(Master);
+      viewer = new DRAROVEL_ViewerBmp(Master, (DRAROVEL_RendererAbstract)null);
       try {
         // Unlike DrawSymbol, the PPI is applied even when it is 0 or negative.
         viewer.CustomPPI = _ppi;

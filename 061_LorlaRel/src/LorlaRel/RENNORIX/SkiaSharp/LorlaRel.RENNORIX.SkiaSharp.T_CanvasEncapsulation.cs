@@ -64,9 +64,9 @@ namespace LorlaRel.RENNORIX.SkiaSharp
       /// </summary>
       internal void initDefaults()
       {
-        Pen          = new LorlaRel.RTL.DRAROVEL_Pen();
-        Brush        = new LorlaRel.RTL.DRAROVEL_Brush();
-        Font         = new LorlaRel.RTL.DRAROVEL_Font();
+        Pen          = new global::LorlaRel.RENNORIX.DRAROVEL_Pen();
+        Brush        = new global::LorlaRel.RENNORIX.DRAROVEL_Brush();
+        Font         = new global::LorlaRel.RENNORIX.DRAROVEL_Font();
 
         // These Skia counterparts are kept as object and cast on every use, so they must hold
         // T_SkiaPen, T_SkiaBrush and T_SkiaFont.

@@ -903,15 +903,15 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				// The label angle follows the same rotation modes as marker symbols; the viewer
 				// rotation is added only where the mode allows.
 				switch (m._shp.Layer.LabelingMode) {
-					case DRAROVEL_LabelingMode.Rotated:
+					case 1: // rotated by field
 						if (m.params_label.RotateIndirect)
 							m.angle = m.params_label.Rotate + Viewer.RotationAngle;
 						break;
-					case DRAROVEL_LabelingMode.RotatedOne:
+					case 2: // rotated with an own angle
 						if ( m.params_label.RotateIndirect || (m.angle != 0) )
 							m.angle = m.params_label.Rotate + Viewer.RotationAngle;
 						break;
-					case DRAROVEL_LabelingMode.RotatedAll:
+					case 3: // always rotated
 						m.angle = m.params_label.Rotate + Viewer.RotationAngle;
 						break;
 				}
@@ -2135,7 +2135,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			finally {
 				bmp.UnlockPixels();
 			}
-			( rnd as DRAROVEL_RendererSkiaSharpCache ).Bitmap = bmp;
+			( rnd as DRAROVEL_RendererSkiaSharpCache ).bmp = bmp;
 			return rnd;
 		}
 
@@ -2153,7 +2153,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				drawOn = CanvasBitmap;
 
 			drawOn.DrawImage(
-			  ( _cache as DRAROVEL_RendererSkiaSharpCache ).Bitmap.GetData(BitmapFactory, null) as global::SkiaSharp.SKImage,
+			  ( _cache as DRAROVEL_RendererSkiaSharpCache ).bmp.GetData(BitmapFactory, null) as global::SkiaSharp.SKImage,
 			  new global::SkiaSharp.SKRect( 0, 0, _dst.Width, _dst.Height ),
 			  new global::SkiaSharp.SKRect( _dst.Left, _dst.Top, _dst.Right, _dst.Bottom )
 			);
@@ -3328,7 +3328,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			ref MarkerData a
 		) { // NOSONAR - avoid nesting warning
 			switch (a._style) {
-				case DRAROVEL_MarkerStyle.Square:
+				case DRAROVEL_MarkerStyle.Box:
 					a.path.AddRect(new global::SkiaSharp.SKRect(prepareX(ref a, -64), prepareY(ref a, -64), prepareX(ref a, 64), prepareY(ref a, 64)), global::SkiaSharp.SKPathDirection.Clockwise);
 					break;
 				case DRAROVEL_MarkerStyle.Circle:
@@ -3349,7 +3349,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					a.path.LineTo(preparePoint(ref a, -16,  16));
 					a.path.Close();
 					break;
-				case DRAROVEL_MarkerStyle.Cross45:
+				case DRAROVEL_MarkerStyle.DiagCross:
 					a.path.MoveTo(preparePoint(ref a, -56,  34));
 					a.path.LineTo(preparePoint(ref a, -34,  56));
 					a.path.LineTo(preparePoint(ref a,   0,  22));
@@ -3364,13 +3364,13 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					a.path.LineTo(preparePoint(ref a, -22,   0));
 					a.path.Close();
 					break;
-				case DRAROVEL_MarkerStyle.TriangleOnBase:
+				case DRAROVEL_MarkerStyle.TriangleUp:
 					a.path.MoveTo(preparePoint(ref a, -64, -64));
 					a.path.LineTo(preparePoint(ref a,   0,  64));
 					a.path.LineTo(preparePoint(ref a,  64, -64));
 					a.path.Close();
 					break;
-				case DRAROVEL_MarkerStyle.TriangleOnPeak:
+				case DRAROVEL_MarkerStyle.TriangleDown:
 					a.path.MoveTo(preparePoint(ref a, 0, -64));
 					a.path.LineTo(preparePoint(ref a, -64, 64));
 					a.path.LineTo(preparePoint(ref a, 64, 64));
@@ -3421,15 +3421,15 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					// set as indirect, RotatedOne when indirect or non-zero, and always for
 					// RotatedAll.
 					switch( a._shp.Layer.SymbolingMode ) {
-						case DRAROVEL_SymbolingMode.Rotated:
+						case 1: // rotated by field
 							if( a.params_marker.SymbolRotateIndirect )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedOne:
+						case 2: // rotated with an own angle
 							if( a.params_marker.SymbolRotateIndirect || ( a.angle != 0 ) )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedAll:
+						case 3: // always rotated
 							a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
 					}
@@ -3542,15 +3542,15 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				if( a.params_marker.Symbol != null ) {
 					a.angle = a.params_marker.SymbolRotate;
 					switch( a._shp.Layer.SymbolingMode ) {
-						case DRAROVEL_SymbolingMode.Rotated:
+						case 1: // rotated by field
 							if( a.params_marker.SymbolRotateIndirect )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedOne:
+						case 2: // rotated with an own angle
 							if( a.params_marker.SymbolRotateIndirect || ( a.angle != 0 ) )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedAll:
+						case 3: // always rotated
 							a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
 					}

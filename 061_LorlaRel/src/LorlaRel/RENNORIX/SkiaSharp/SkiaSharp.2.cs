@@ -356,7 +356,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
             }
             result = cachedDiagCross;
             break;
-          case DRAROVEL_BrushStyle.BDiag:
+          case DRAROVEL_BrushStyle.BDiagonal:
             w = 8;
             if( ( cachedBDiag == null ) || ( _color != cachedBDiagColor ) )
             {
@@ -380,7 +380,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
             }
             result = cachedBDiag;
             break;
-          case DRAROVEL_BrushStyle.FDiag:
+          case DRAROVEL_BrushStyle.FDiagonal:
             w = 8;
             if( ( cachedFDiag == null ) || ( _color != cachedFDiagColor ) )
             {
