@@ -2002,6 +2002,27 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			}
 		}
 
+		/// <summary>
+		/// Draws the shape's chart through GisDrawChart, centred on the shape's point on surface.
+		/// A chart with no size or no values draws nothing.
+		/// </summary>
+		internal void renderShapeChart(
+			DRAROVEL_Shape _shp
+		) {
+			if( _shp == null )
+				return;
+			DRAROVEL_ParamsChart prm = _shp.Params.Chart;
+			if( ( prm.Size == 0 ) || LorlaRel.RTL.__Global.IsStringEmpty( prm.Values ) )
+				return;
+
+			DRAROVEL_Point pt = _shp.PointOnShape();
+			Point center = new Point(
+				(int)LorlaRel.RTL.__Global.RoundS( ( pt.X + FExtentX ) * FZoom ),
+				(int)LorlaRel.RTL.__Global.RoundS( ( -pt.Y + FExtentY ) * FZoom ) );
+			LorlaRel.RENNORIX.__Global.GisDrawChart( this, center, TwipsToPixels( prm.Size ),
+			                                        prm.Style, prm.ValuesInternal, prm.ColorsInternal );
+		}
+
 		/// <inheritdoc/>
 		public override void RenderChart(
 			Object _shp
