@@ -4458,6 +4458,189 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			return result;
 		}
 
+		/// <summary>
+		/// Tries one label position: the measured box a.rct is placed beside the origin (a.gap
+		/// apart) at _pos, a layer label-position handler may move or resize it, and with the
+		/// allocator on its footprint (rotated when the label is) is reserved in the viewer's label
+		/// register in map units. Only a reserved, or not allocated, label is drawn: background,
+		/// outline and text. Returns false when the position is taken.
+		/// </summary>
+		internal static bool tryDrawLabel(
+			ref LabelData          a,
+			DRAROVEL_LabelPosition _pos
+		) {
+			int origin_x, origin_y;
+			// A rotated canvas is already moved to the anchor, so the shifts are computed from
+			// 0,0; otherwise from the anchor itself.
+			if( a.angle == 0 ) {
+				origin_x = a.pt_origin_x;
+				origin_y = a.pt_origin_y;
+			} else {
+				origin_x = 0;
+				origin_y = 0;
+			}
+			Rectangle rct = a.rct;
+			int shift_x = 0;
+			int shift_y = 0;
+			switch( _pos ) {
+				case DRAROVEL_LabelPosition.UpLeft:
+					shift_x = origin_x - rct.Right - a.gap;
+					shift_y = origin_y - rct.Bottom - a.gap;
+					break;
+				case DRAROVEL_LabelPosition.UpCenter:
+					shift_x = origin_x - rct.Right / 2;
+					shift_y = origin_y - rct.Bottom - a.gap;
+					break;
+				case DRAROVEL_LabelPosition.UpRight:
+					shift_x = origin_x + a.gap;
+					shift_y = origin_y - rct.Bottom - a.gap;
+					break;
+				case DRAROVEL_LabelPosition.MiddleLeft:
+					shift_x = origin_x - rct.Right - a.gap;
+					shift_y = origin_y - rct.Bottom / 2;
+					break;
+				case DRAROVEL_LabelPosition.MiddleCenter:
+					shift_x = origin_x - rct.Right / 2;
+					shift_y = origin_y - rct.Bottom / 2;
+					break;
+				case DRAROVEL_LabelPosition.MiddleRight:
+					shift_x = origin_x + a.gap;
+					shift_y = origin_y - rct.Bottom / 2;
+					break;
+				case DRAROVEL_LabelPosition.DownLeft:
+					shift_x = origin_x - rct.Right - a.gap;
+					shift_y = origin_y + a.gap;
+					break;
+				case DRAROVEL_LabelPosition.DownCenter:
+					shift_x = origin_x - rct.Right / 2;
+					shift_y = origin_y + a.gap;
+					break;
+				case DRAROVEL_LabelPosition.DownRight:
+					shift_x = origin_x + a.gap;
+					shift_y = origin_y + a.gap;
+					break;
+			}
+
+			// A layer handler may move the label or resize its box; the values are read back in
+			// finally, so they apply even if the handler throws.
+			if( a._shp.Layer.FOnLabelPos != null ) {
+				a.spargs = new DRAROVEL_ShapePosEventArgs( a._shp, _pos,
+				             new Point( shift_x, shift_y ),
+				             new Rectangle( rct.Left, rct.Top, rct.Right - rct.Left, rct.Bottom - rct.Top ) );
+				try {
+					a._shp.Layer.FOnLabelPos( a.renderer, a.spargs );
+				} finally {
+					shift_x = a.spargs.Point.X;
+					shift_y = a.spargs.Point.Y;
+					rct = a.spargs.Rect;
+					object obj = a.spargs;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					a.spargs = null;
+				}
+			}
+
+			int left   = rct.Left + shift_x;
+			int top    = rct.Top + shift_y;
+			int right  = rct.Right + shift_x;
+			int bottom = rct.Bottom + shift_y;
+
+			// The footprint in map units: a rotated label has its four corners rotated about the
+			// anchor first, so the register checks the real rotated area.
+			DRAROVEL_Point pt_a, pt_b, pt_c, pt_d;
+			double zoom = a.renderer.FZoom;
+			if( a.angle != 0 ) {
+				pt_a = labelCorner( ref a, left  - origin_x, top    - origin_y );
+				pt_b = labelCorner( ref a, left  - origin_x, bottom - origin_y );
+				pt_c = labelCorner( ref a, right - origin_x, top    - origin_y );
+				pt_d = labelCorner( ref a, right - origin_x, bottom - origin_y );
+			} else {
+				// The screen bottom becomes the map minimum y because the axis is flipped.
+				double min_x = left / zoom - a.renderer.FExtentX;
+				double max_x = right / zoom - a.renderer.FExtentX;
+				double min_y = -bottom / zoom + a.renderer.FExtentY;
+				double max_y = -top / zoom + a.renderer.FExtentY;
+				pt_a = LorlaRel.RENNORIX.__Global.GisPoint( min_x, min_y );
+				pt_b = LorlaRel.RENNORIX.__Global.GisPoint( min_x, max_y );
+				pt_c = LorlaRel.RENNORIX.__Global.GisPoint( max_x, min_y );
+				pt_d = LorlaRel.RENNORIX.__Global.GisPoint( max_x, max_y );
+			}
+
+			if( a.params_label.Allocator ) {
+				// In tiled mode the duplicate check applies only to labels not yet registered for
+				// this shape, so a label split across tiles is not rejected.
+				if( a.renderer.FTiled &&
+				    !a.renderer.Viewer.LabelsReg.IsAny( getLayerHash( ref a ), a._shp.Uid ) ) {
+					if( !a.params_label.Duplicates && a.renderer.Viewer.LabelsReg.IsDuplicated( a.txt ) )
+						return false;
+				}
+				// The 1.5 / zoom margin is about 1.5 pixels in map units.
+				if( !a.renderer.Viewer.LabelsReg.AllocateEx( pt_a, pt_b, pt_c, pt_d,
+				                                             getLayerHash( ref a ), a._shp.Uid, 1.5 / zoom ) )
+					return false;
+			}
+
+			if( !a._shp.Params.Labels.Duplicates )
+				a.renderer.Viewer.LabelsReg.AddDuplicated( a.txt );
+
+			// The background box is padded by half the outline width plus em margins, two em
+			// horizontally and one vertically, on every side.
+			int padding = a.renderer.TwipsToPixels( a.params_label.OutlineWidth ) / 2;
+			int em_x = a.renderer.CanvasTextEm( 2 );
+			int em_y = a.renderer.CanvasTextEm( 1 );
+			bool fill = a.params_label.Pattern != DRAROVEL_BrushStyle.Clear;
+			bool frame = ( a.params_label.OutlineStyle != DRAROVEL_PenStyle.Clear ) &&
+			             ( a.params_label.OutlineWidth != 0 );
+			if( fill || frame ) {
+				var pen   = a.renderer.CanvasPen;
+				var brush = a.renderer.CanvasBrush;
+				DRAROVEL_Color    old_brush_color = brush.Color;
+				DRAROVEL_BrushStyle old_brush_style = brush.Style;
+				DRAROVEL_Color    old_pen_color = pen.Color;
+				DRAROVEL_PenStyle old_pen_style = pen.Style;
+				int               old_pen_width = pen.Width;
+				try {
+					brush.Color = a.params_label.Color;
+					brush.Style = fill ? a.params_label.Pattern : DRAROVEL_BrushStyle.Clear;
+					pen.Color   = a.params_label.OutlineColor;
+					pen.Style   = frame ? a.params_label.OutlineStyle : DRAROVEL_PenStyle.Clear;
+					pen.Width   = a.renderer.TwipsToPixels( a.params_label.OutlineWidth );
+					a.renderer.CanvasDrawRectangle( Rectangle.FromLTRB(
+						left - padding - em_x, top - padding - em_y,
+						right + padding + em_x, bottom + padding + em_y ) );
+				} finally {
+					brush.Color = old_brush_color;
+					brush.Style = old_brush_style;
+					pen.Color   = old_pen_color;
+					pen.Style   = old_pen_style;
+					pen.Width   = old_pen_width;
+				}
+			}
+
+			// An outlined (haloed) text is used only when there is no background and the label
+			// colour differs from the font colour.
+			bool outline = ( a.params_label.Pattern == DRAROVEL_BrushStyle.Clear ) &&
+			               DRAROVEL_Bitmap.IsNilOrEmpty( a.params_label.Bitmap ) &&
+			               ( a.params_label.Color.ARGB != a.params_label.FontColor.ARGB );
+			drawHtmlLabel( ref a, a.txt, LorlaRel.RTL.__Global.Rect( left, top, right, bottom ),
+			               outline, a.label_alignment, 0, LorlaRel.RTL.__Global.Point( 0, 0 ) );
+			return true;
+		}
+
+		/// <summary>
+		/// Map point of a label corner given relative to the anchor: rotated by the label angle
+		/// (a.ssin, a.scos), moved back by the anchor and converted from screen to map units.
+		/// </summary>
+		internal static DRAROVEL_Point labelCorner(
+			ref LabelData a,
+			double        _rx,
+			double        _ry
+		) {
+			double x = _rx * a.scos - _ry * a.ssin + a.pt_origin_x;
+			double y = _rx * a.ssin + _ry * a.scos + a.pt_origin_y;
+			return LorlaRel.RENNORIX.__Global.GisPoint( x / a.renderer.FZoom - a.renderer.FExtentX,
+			                                            -y / a.renderer.FZoom + a.renderer.FExtentY );
+		}
+
 		internal static int getLayerHash(
 			ref LabelData a
 		) {
