@@ -529,8 +529,8 @@ namespace LorlaRel.RENNORIX.PVL
         {
             if ( CTPW != null )
                 CTPW( _sender ,
-                             Internal.UY3.TTPk( _e.Button ),
-                             Internal.nYG.DTPx( _e ),
+                             PvlMouseButtons.ToPvlMouseButton( _e.Button ),
+                             PvlShiftState.FromMouse( _e ),
                              _e.X,
                              _e.Y
                             ) ;
@@ -542,7 +542,7 @@ namespace LorlaRel.RENNORIX.PVL
         {
             if ( eTPE != null )
                 eTPE( _sender ,
-                             Internal.nYG.DTPx( _e ),
+                             PvlShiftState.FromMouse( _e ),
                              _e.X,
                              _e.Y
                             ) ;
@@ -554,8 +554,8 @@ namespace LorlaRel.RENNORIX.PVL
         {
             if ( lTPY != null )
                 lTPY( _sender ,
-                             Internal.UY3.TTPk( _e.Button ),
-                             Internal.nYG.DTPx( _e ),
+                             PvlMouseButtons.ToPvlMouseButton( _e.Button ),
+                             PvlShiftState.FromMouse( _e ),
                              _e.X,
                              _e.Y
                             ) ;
@@ -568,7 +568,7 @@ namespace LorlaRel.RENNORIX.PVL
             // The wheel handler may set handled, but the result is not passed back to WinForms.
             Boolean handled = false ;
             if ( xTPI != null )
-                xTPI( _sender , Internal.nYG.DTPx( _e ), _e.Delta, ref handled );
+                xTPI( _sender , PvlShiftState.FromMouse( _e ), _e.Delta, ref handled );
 
         }
         internal virtual void dKBH (
