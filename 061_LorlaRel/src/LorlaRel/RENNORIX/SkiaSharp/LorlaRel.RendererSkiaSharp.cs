@@ -903,15 +903,15 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				// The label angle follows the same rotation modes as marker symbols; the viewer
 				// rotation is added only where the mode allows.
 				switch (m._shp.Layer.LabelingMode) {
-					case DRAROVEL_LabelingMode.Rotated:
+					case 1: // rotated by field
 						if (m.params_label.RotateIndirect)
 							m.angle = m.params_label.Rotate + Viewer.RotationAngle;
 						break;
-					case DRAROVEL_LabelingMode.RotatedOne:
+					case 2: // rotated with an own angle
 						if ( m.params_label.RotateIndirect || (m.angle != 0) )
 							m.angle = m.params_label.Rotate + Viewer.RotationAngle;
 						break;
-					case DRAROVEL_LabelingMode.RotatedAll:
+					case 3: // always rotated
 						m.angle = m.params_label.Rotate + Viewer.RotationAngle;
 						break;
 				}
@@ -2002,6 +2002,27 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			}
 		}
 
+		/// <summary>
+		/// Draws the shape's chart through GisDrawChart, centred on the shape's point on surface.
+		/// A chart with no size or no values draws nothing.
+		/// </summary>
+		internal void renderShapeChart(
+			DRAROVEL_Shape _shp
+		) {
+			if( _shp == null )
+				return;
+			DRAROVEL_ParamsChart prm = _shp.Params.Chart;
+			if( ( prm.Size == 0 ) || LorlaRel.RTL.__Global.IsStringEmpty( prm.Values ) )
+				return;
+
+			DRAROVEL_Point pt = _shp.PointOnShape();
+			Point center = new Point(
+				(int)LorlaRel.RTL.__Global.RoundS( ( pt.X + FExtentX ) * FZoom ),
+				(int)LorlaRel.RTL.__Global.RoundS( ( -pt.Y + FExtentY ) * FZoom ) );
+			LorlaRel.RENNORIX.__Global.GisDrawChart( this, center, TwipsToPixels( prm.Size ),
+			                                        prm.Style, prm.ValuesInternal, prm.ColorsInternal );
+		}
+
 		/// <inheritdoc/>
 		public override void RenderChart(
 			Object _shp
@@ -2135,7 +2156,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			finally {
 				bmp.UnlockPixels();
 			}
-			( rnd as DRAROVEL_RendererSkiaSharpCache ).Bitmap = bmp;
+			( rnd as DRAROVEL_RendererSkiaSharpCache ).bmp = bmp;
 			return rnd;
 		}
 
@@ -2153,7 +2174,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				drawOn = CanvasBitmap;
 
 			drawOn.DrawImage(
-			  ( _cache as DRAROVEL_RendererSkiaSharpCache ).Bitmap.GetData(BitmapFactory, null) as global::SkiaSharp.SKImage,
+			  ( _cache as DRAROVEL_RendererSkiaSharpCache ).bmp.GetData(BitmapFactory, null) as global::SkiaSharp.SKImage,
 			  new global::SkiaSharp.SKRect( 0, 0, _dst.Width, _dst.Height ),
 			  new global::SkiaSharp.SKRect( _dst.Left, _dst.Top, _dst.Right, _dst.Bottom )
 			);
@@ -3328,7 +3349,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			ref MarkerData a
 		) { // NOSONAR - avoid nesting warning
 			switch (a._style) {
-				case DRAROVEL_MarkerStyle.Square:
+				case DRAROVEL_MarkerStyle.Box:
 					a.path.AddRect(new global::SkiaSharp.SKRect(prepareX(ref a, -64), prepareY(ref a, -64), prepareX(ref a, 64), prepareY(ref a, 64)), global::SkiaSharp.SKPathDirection.Clockwise);
 					break;
 				case DRAROVEL_MarkerStyle.Circle:
@@ -3349,7 +3370,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					a.path.LineTo(preparePoint(ref a, -16,  16));
 					a.path.Close();
 					break;
-				case DRAROVEL_MarkerStyle.Cross45:
+				case DRAROVEL_MarkerStyle.DiagCross:
 					a.path.MoveTo(preparePoint(ref a, -56,  34));
 					a.path.LineTo(preparePoint(ref a, -34,  56));
 					a.path.LineTo(preparePoint(ref a,   0,  22));
@@ -3364,13 +3385,13 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					a.path.LineTo(preparePoint(ref a, -22,   0));
 					a.path.Close();
 					break;
-				case DRAROVEL_MarkerStyle.TriangleOnBase:
+				case DRAROVEL_MarkerStyle.TriangleUp:
 					a.path.MoveTo(preparePoint(ref a, -64, -64));
 					a.path.LineTo(preparePoint(ref a,   0,  64));
 					a.path.LineTo(preparePoint(ref a,  64, -64));
 					a.path.Close();
 					break;
-				case DRAROVEL_MarkerStyle.TriangleOnPeak:
+				case DRAROVEL_MarkerStyle.TriangleDown:
 					a.path.MoveTo(preparePoint(ref a, 0, -64));
 					a.path.LineTo(preparePoint(ref a, -64, 64));
 					a.path.LineTo(preparePoint(ref a, 64, 64));
@@ -3421,15 +3442,15 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					// set as indirect, RotatedOne when indirect or non-zero, and always for
 					// RotatedAll.
 					switch( a._shp.Layer.SymbolingMode ) {
-						case DRAROVEL_SymbolingMode.Rotated:
+						case 1: // rotated by field
 							if( a.params_marker.SymbolRotateIndirect )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedOne:
+						case 2: // rotated with an own angle
 							if( a.params_marker.SymbolRotateIndirect || ( a.angle != 0 ) )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedAll:
+						case 3: // always rotated
 							a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
 					}
@@ -3542,15 +3563,15 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				if( a.params_marker.Symbol != null ) {
 					a.angle = a.params_marker.SymbolRotate;
 					switch( a._shp.Layer.SymbolingMode ) {
-						case DRAROVEL_SymbolingMode.Rotated:
+						case 1: // rotated by field
 							if( a.params_marker.SymbolRotateIndirect )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedOne:
+						case 2: // rotated with an own angle
 							if( a.params_marker.SymbolRotateIndirect || ( a.angle != 0 ) )
 								a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
-						case DRAROVEL_SymbolingMode.RotatedAll:
+						case 3: // always rotated
 							a.angle = a.angle + a.renderer.Viewer.RotationAngle;
 							break;
 					}
@@ -4435,6 +4456,189 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			}
 			Rectangle result = default;
 			return result;
+		}
+
+		/// <summary>
+		/// Tries one label position: the measured box a.rct is placed beside the origin (a.gap
+		/// apart) at _pos, a layer label-position handler may move or resize it, and with the
+		/// allocator on its footprint (rotated when the label is) is reserved in the viewer's label
+		/// register in map units. Only a reserved, or not allocated, label is drawn: background,
+		/// outline and text. Returns false when the position is taken.
+		/// </summary>
+		internal static bool tryDrawLabel(
+			ref LabelData          a,
+			DRAROVEL_LabelPosition _pos
+		) {
+			int origin_x, origin_y;
+			// A rotated canvas is already moved to the anchor, so the shifts are computed from
+			// 0,0; otherwise from the anchor itself.
+			if( a.angle == 0 ) {
+				origin_x = a.pt_origin_x;
+				origin_y = a.pt_origin_y;
+			} else {
+				origin_x = 0;
+				origin_y = 0;
+			}
+			Rectangle rct = a.rct;
+			int shift_x = 0;
+			int shift_y = 0;
+			switch( _pos ) {
+				case DRAROVEL_LabelPosition.UpLeft:
+					shift_x = origin_x - rct.Right - a.gap;
+					shift_y = origin_y - rct.Bottom - a.gap;
+					break;
+				case DRAROVEL_LabelPosition.UpCenter:
+					shift_x = origin_x - rct.Right / 2;
+					shift_y = origin_y - rct.Bottom - a.gap;
+					break;
+				case DRAROVEL_LabelPosition.UpRight:
+					shift_x = origin_x + a.gap;
+					shift_y = origin_y - rct.Bottom - a.gap;
+					break;
+				case DRAROVEL_LabelPosition.MiddleLeft:
+					shift_x = origin_x - rct.Right - a.gap;
+					shift_y = origin_y - rct.Bottom / 2;
+					break;
+				case DRAROVEL_LabelPosition.MiddleCenter:
+					shift_x = origin_x - rct.Right / 2;
+					shift_y = origin_y - rct.Bottom / 2;
+					break;
+				case DRAROVEL_LabelPosition.MiddleRight:
+					shift_x = origin_x + a.gap;
+					shift_y = origin_y - rct.Bottom / 2;
+					break;
+				case DRAROVEL_LabelPosition.DownLeft:
+					shift_x = origin_x - rct.Right - a.gap;
+					shift_y = origin_y + a.gap;
+					break;
+				case DRAROVEL_LabelPosition.DownCenter:
+					shift_x = origin_x - rct.Right / 2;
+					shift_y = origin_y + a.gap;
+					break;
+				case DRAROVEL_LabelPosition.DownRight:
+					shift_x = origin_x + a.gap;
+					shift_y = origin_y + a.gap;
+					break;
+			}
+
+			// A layer handler may move the label or resize its box; the values are read back in
+			// finally, so they apply even if the handler throws.
+			if( a._shp.Layer.FOnLabelPos != null ) {
+				a.spargs = new DRAROVEL_ShapePosEventArgs( a._shp, _pos,
+				             new Point( shift_x, shift_y ),
+				             new Rectangle( rct.Left, rct.Top, rct.Right - rct.Left, rct.Bottom - rct.Top ) );
+				try {
+					a._shp.Layer.FOnLabelPos( a.renderer, a.spargs );
+				} finally {
+					shift_x = a.spargs.Point.X;
+					shift_y = a.spargs.Point.Y;
+					rct = a.spargs.Rect;
+					object obj = a.spargs;
+					LorlaRel.RTL.__Global.FreeObject( ref obj );
+					a.spargs = null;
+				}
+			}
+
+			int left   = rct.Left + shift_x;
+			int top    = rct.Top + shift_y;
+			int right  = rct.Right + shift_x;
+			int bottom = rct.Bottom + shift_y;
+
+			// The footprint in map units: a rotated label has its four corners rotated about the
+			// anchor first, so the register checks the real rotated area.
+			DRAROVEL_Point pt_a, pt_b, pt_c, pt_d;
+			double zoom = a.renderer.FZoom;
+			if( a.angle != 0 ) {
+				pt_a = labelCorner( ref a, left  - origin_x, top    - origin_y );
+				pt_b = labelCorner( ref a, left  - origin_x, bottom - origin_y );
+				pt_c = labelCorner( ref a, right - origin_x, top    - origin_y );
+				pt_d = labelCorner( ref a, right - origin_x, bottom - origin_y );
+			} else {
+				// The screen bottom becomes the map minimum y because the axis is flipped.
+				double min_x = left / zoom - a.renderer.FExtentX;
+				double max_x = right / zoom - a.renderer.FExtentX;
+				double min_y = -bottom / zoom + a.renderer.FExtentY;
+				double max_y = -top / zoom + a.renderer.FExtentY;
+				pt_a = LorlaRel.RENNORIX.__Global.GisPoint( min_x, min_y );
+				pt_b = LorlaRel.RENNORIX.__Global.GisPoint( min_x, max_y );
+				pt_c = LorlaRel.RENNORIX.__Global.GisPoint( max_x, min_y );
+				pt_d = LorlaRel.RENNORIX.__Global.GisPoint( max_x, max_y );
+			}
+
+			if( a.params_label.Allocator ) {
+				// In tiled mode the duplicate check applies only to labels not yet registered for
+				// this shape, so a label split across tiles is not rejected.
+				if( a.renderer.FTiled &&
+				    !a.renderer.Viewer.LabelsReg.IsAny( getLayerHash( ref a ), a._shp.Uid ) ) {
+					if( !a.params_label.Duplicates && a.renderer.Viewer.LabelsReg.IsDuplicated( a.txt ) )
+						return false;
+				}
+				// The 1.5 / zoom margin is about 1.5 pixels in map units.
+				if( !a.renderer.Viewer.LabelsReg.AllocateEx( pt_a, pt_b, pt_c, pt_d,
+				                                             getLayerHash( ref a ), a._shp.Uid, 1.5 / zoom ) )
+					return false;
+			}
+
+			if( !a._shp.Params.Labels.Duplicates )
+				a.renderer.Viewer.LabelsReg.AddDuplicated( a.txt );
+
+			// The background box is padded by half the outline width plus em margins, two em
+			// horizontally and one vertically, on every side.
+			int padding = a.renderer.TwipsToPixels( a.params_label.OutlineWidth ) / 2;
+			int em_x = a.renderer.CanvasTextEm( 2 );
+			int em_y = a.renderer.CanvasTextEm( 1 );
+			bool fill = a.params_label.Pattern != DRAROVEL_BrushStyle.Clear;
+			bool frame = ( a.params_label.OutlineStyle != DRAROVEL_PenStyle.Clear ) &&
+			             ( a.params_label.OutlineWidth != 0 );
+			if( fill || frame ) {
+				var pen   = a.renderer.CanvasPen;
+				var brush = a.renderer.CanvasBrush;
+				DRAROVEL_Color    old_brush_color = brush.Color;
+				DRAROVEL_BrushStyle old_brush_style = brush.Style;
+				DRAROVEL_Color    old_pen_color = pen.Color;
+				DRAROVEL_PenStyle old_pen_style = pen.Style;
+				int               old_pen_width = pen.Width;
+				try {
+					brush.Color = a.params_label.Color;
+					brush.Style = fill ? a.params_label.Pattern : DRAROVEL_BrushStyle.Clear;
+					pen.Color   = a.params_label.OutlineColor;
+					pen.Style   = frame ? a.params_label.OutlineStyle : DRAROVEL_PenStyle.Clear;
+					pen.Width   = a.renderer.TwipsToPixels( a.params_label.OutlineWidth );
+					a.renderer.CanvasDrawRectangle( Rectangle.FromLTRB(
+						left - padding - em_x, top - padding - em_y,
+						right + padding + em_x, bottom + padding + em_y ) );
+				} finally {
+					brush.Color = old_brush_color;
+					brush.Style = old_brush_style;
+					pen.Color   = old_pen_color;
+					pen.Style   = old_pen_style;
+					pen.Width   = old_pen_width;
+				}
+			}
+
+			// An outlined (haloed) text is used only when there is no background and the label
+			// colour differs from the font colour.
+			bool outline = ( a.params_label.Pattern == DRAROVEL_BrushStyle.Clear ) &&
+			               DRAROVEL_Bitmap.IsNilOrEmpty( a.params_label.Bitmap ) &&
+			               ( a.params_label.Color.ARGB != a.params_label.FontColor.ARGB );
+			drawHtmlLabel( ref a, a.txt, LorlaRel.RTL.__Global.Rect( left, top, right, bottom ),
+			               outline, a.label_alignment, 0, LorlaRel.RTL.__Global.Point( 0, 0 ) );
+			return true;
+		}
+
+		/// <summary>
+		/// Map point of a label corner given relative to the anchor: rotated by the label angle
+		/// (a.ssin, a.scos), moved back by the anchor and converted from screen to map units.
+		/// </summary>
+		internal static DRAROVEL_Point labelCorner(
+			ref LabelData a,
+			double        _rx,
+			double        _ry
+		) {
+			double x = _rx * a.scos - _ry * a.ssin + a.pt_origin_x;
+			double y = _rx * a.ssin + _ry * a.scos + a.pt_origin_y;
+			return LorlaRel.RENNORIX.__Global.GisPoint( x / a.renderer.FZoom - a.renderer.FExtentX,
+			                                            -y / a.renderer.FZoom + a.renderer.FExtentY );
 		}
 
 		internal static int getLayerHash(
