@@ -91,6 +91,11 @@ namespace LorlaRel.RENNORIX
 
 		internal bool FParametersChanged;
 
+		/// <summary>
+		///   True while the projection runs on its default parameters.
+		/// </summary>
+		internal bool v_DefaultParameters;
+
 		internal bool FValiditySet;
 
 		/// <summary>

@@ -83,7 +83,7 @@ namespace LorlaRel.RENNORIX
         ) : base(_epsg, _wkt)
         {
             FSubtype = DRAROVEL_CSProjType.Azimuthal;
-            FParametersSet = Param.Param_Latp + Param.Param_Azim;
+            FParametersSet = DRAROVEL_CSProjParametersSet.LatitudeOfOrigin + DRAROVEL_CSProjParametersSet.Azimuth;
             FIsPureCylindrical = false;
             // Only the forward direction is provided, so the projection is marked not revertible
             // and sphere-only.

@@ -10,6 +10,8 @@ namespace LorlaRel.RENNORIX
 	///</summary>
 	public class DRAROVEL_CSProjBoggsEumorphic : DRAROVEL_CSProjAbstract
 	{
+		private double FAuxValue;
+
 		///<summary>
 		///  Datum/Spheroid changed event.
 		///</summary>

@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
 						// Longitude is shifted by 180 and latitude by 90 so both start at zero;
 						// for example 21.5 degrees east becomes 201.5. The value is then cut to
 						// five decimals so rounding cannot push it into the next cell.
-						lon     = LorlaRel.RTL.__Global.RadToDeg( ADMEpsg4326LonToGeoref(_coords.X) ) + 180.0;
+						lon     = LorlaRel.RTL.__Global.RadToDeg( adjustLongitude(_coords.X) ) + 180.0;
 						lat     = LorlaRel.RTL.__Global.RadToDeg( _coords.Y ) +  90.0;
 						lon     = (LorlaRel.RTL.__Global.TruncS(lon*100000.0))/100000.0 ;
 						lat     = (LorlaRel.RTL.__Global.TruncS(lat*100000.0))/100000.0;

@@ -60,11 +60,11 @@ using LorlaRel . RTL ;
           FDescription          = "" ;
           // These constants replace the parent's values and are read by the inherited formulas, so
           // they must be set before the datumChanged call below.
-          C1                    = 0.44329 ;
-          C2                    = 0.80404 ;
-          C3                    = 6 ;
-          C4                    = 5.61125 ;
-          C5                    = 3 ;
+          scaleX                = 0.44329 ;
+          scaleY                = 0.80404 ;
+          coefA                 = 6 ;
+          coefB                 = 5.61125 ;
+          coefD                 = 3 ;
           // Called last so that datumChanged sees the subtype, flags and constants above rather
           // than the values left by the base constructor.
           datumChanged (  );

@@ -15,6 +15,8 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public class DRAROVEL_CSProjGallStereographic : DRAROVEL_CSProjAbstract
     {
+        private const double SQRT2 = 1.41421356237309504880 ;
+
         override protected internal void datumChanged()
         {
             base.datumChanged() ;

@@ -19,8 +19,8 @@ namespace LorlaRel.RENNORIX
 				// The base setup runs first, so the two assignments below replace whatever
 				// validity area it derived.
 				base.datumChanged();
-				FValidityExtentWGS = FCenterValidity.ValidityExtentWGS ;
-				FValidityOriginWGS = FCenterValidity.ValidityOriginWGS ;
+				FValidityExtentWGS = subProjection.ValidityExtentWGS ;
+				FValidityOriginWGS = subProjection.ValidityOriginWGS ;
 			}
 #region Factory and constructors
 

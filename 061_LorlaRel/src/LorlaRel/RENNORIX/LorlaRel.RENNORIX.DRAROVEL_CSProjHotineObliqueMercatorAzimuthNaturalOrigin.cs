@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX
 						0,
 						""
 					) ;
-					( subProjection as DRAROVEL_CSProjHotineObliqueMercatorTwoPoint ).IsVariantB = true ;
+					( subProjection as DRAROVEL_CSProjHotineObliqueMercatorTwoPoint ).useAzimuth = true ;
 				}
 
 				// The sub-projection starts from its own defaults, so each parameter it needs must
@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX
 				    (this is DRAROVEL_CSProjHotineObliqueMercatorAzimuthNaturalOrigin )
 				)  
 				{
-                    ( subProjection as DRAROVEL_CSProjHotineObliqueMercatorTwoPoint ).LongitudeOfProjectionCenter = 0 ;
+                    ( subProjection as DRAROVEL_CSProjHotineObliqueMercatorTwoPoint ).lonC = 0 ;
                 }	
 					
 				// Validity extents come from the chosen variant and change when the variant
@@ -134,11 +134,13 @@ namespace LorlaRel.RENNORIX
                             )
 		   {
 			  FSubtype                    = DRAROVEL_CSProjType.CylindricalOblique ;
-			  FParametersSet              = DRAROVEL_CSProjParameters.Origin
-                                          | DRAROVEL_CSProjParameters.Scale
-                                          | DRAROVEL_CSProjParameters.Azimuth
-                                          | DRAROVEL_CSProjParameters.RectifiedGridAngle
-								          | DRAROVEL_CSProjParameters.FalseEastingNorthing;
+			  FParametersSet              = DRAROVEL_CSProjParametersSet.LongitudeOfCenter
+                                          | DRAROVEL_CSProjParametersSet.LatitudeOfCenter
+                                          | DRAROVEL_CSProjParametersSet.ScaleFactor
+                                          | DRAROVEL_CSProjParametersSet.Azimuth
+                                          | DRAROVEL_CSProjParametersSet.XYPlaneRotation
+								          | DRAROVEL_CSProjParametersSet.FalseEasting
+								          | DRAROVEL_CSProjParametersSet.FalseNorthing;
 			  FIsPureCylindrical          = false ;
 			  FIsRevertible               = true ;
 

@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
 
             // Must follow base.datumChanged so the base cannot overwrite it; -1 makes eastings
             // grow westward.
-            xAxisSign = -1.0;
+            xSign = -1.0;
         }
 
         #endregion

@@ -19,9 +19,9 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         override protected internal void datumChanged()
         {
-            k0 = FParameters.ScaleFactor;
+            FK0 = FParameters.ScaleFactor;
 
-            phi0                 = FParameters.LatitudeOfOrigin ;
+            double phi0          = FParameters.LatitudeOfOrigin ;
             // Both parallels must equal phi0 before base.datumChanged runs, since the base reads
             // them; setting them afterwards would leave the cone constants from stale values.
             FParameters.StandardParallel_1 = phi0;

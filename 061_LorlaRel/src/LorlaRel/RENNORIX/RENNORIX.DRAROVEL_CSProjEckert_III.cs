@@ -21,6 +21,14 @@ namespace LorlaRel.RENNORIX
         internal double    ca, cb;
         #endregion
 
+        /// <summary>
+        ///   Width term of the parallels: the square root of its argument.
+        /// </summary>
+        internal double H5RF(double _value)
+        {
+            return Math.Sqrt(_value);
+        }
+
         protected internal override void datumChanged()
         {
             base.datumChanged();
