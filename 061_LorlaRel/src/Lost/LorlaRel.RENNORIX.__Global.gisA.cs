@@ -48,5 +48,17 @@ namespace LorlaRel.RENNORIX
 
       File.WriteAllText( _path, _codepage == 65001 ? "UTF-8" : _codepage.ToString() ) ;
     }
+
+    /// <summary>
+    /// Value of a computed numeric field (area, length): the number, or Unassigned when it is
+    /// not a finite number.
+    /// </summary>
+    /// <param name="_value">computed value</param>
+    public static object GisNumericValue( double _value )
+    {
+      if ( double.IsNaN( _value ) || double.IsInfinity( _value ) )
+        return LorlaRel.RTL.__Global.Unassigned() ;
+      return _value ;
+    }
   }
 }

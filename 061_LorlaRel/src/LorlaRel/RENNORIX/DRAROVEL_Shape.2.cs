@@ -742,13 +742,13 @@ namespace LorlaRel.RENNORIX
 			// points are skipped, so the list can hold fewer items than GetNumParts.
 			DRAROVEL_ShapeList Result = new DRAROVEL_ShapeList( true ) ;
 
-			// This Lock/Unlock pair has no try/finally, so an exception from getPartAsShape leaves
+			// This Lock/Unlock pair has no try/finally, so an exception from copyPart leaves
 			// the shape locked.
 			Lock(DRAROVEL_Lock.Projection);
 			for (i = 0; i <= partCount - 1; i++) {
 				siz = GetPartSize(i);
 				if (siz > 0) {
-					me.getPartAsShape(i, false, ref shp);
+					me.copyPart(i, false, ref shp);
 					Result.Add(shp);
 				}
 			}

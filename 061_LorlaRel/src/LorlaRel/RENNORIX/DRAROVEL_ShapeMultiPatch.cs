@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX
         ;
         p.copyMappedFields(this, result);
         p.copyParams(this, result);
-        __Global.__GisFastCastShStd(this, result as DRAROVEL_ShapeMultiPatch);
+        __Global.CopyMultiPatchExtras(this, result as DRAROVEL_ShapeMultiPatch);
         if (_lockInternal2)
           result.Lock(DRAROVEL_Lock.Internal2);
         else
@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX
       ;
       p.copyMappedFields(this, _L.res);
       p.copyParams(this, _L.res);
-      __Global.__GisFastCastShStd(this, _L.res as DRAROVEL_ShapeMultiPatch);
+      __Global.CopyMultiPatchExtras(this, _L.res as DRAROVEL_ShapeMultiPatch);
       if (_lockInternal2)
         _L.res.Lock(DRAROVEL_Lock.Internal2);
       else
@@ -185,7 +185,7 @@ namespace LorlaRel.RENNORIX
         ;
         p.copyMappedFields(this, result);
         p.copyParams(this, result);
-        __Global.__GisFastCastShStd(this, result as DRAROVEL_ShapeMultiPatch);
+        __Global.CopyMultiPatchExtras(this, result as DRAROVEL_ShapeMultiPatch);
         if (_lockInternal2)
           result.Lock(DRAROVEL_Lock.Internal2);
         else
@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
       ;
       p.copyMappedFields(this, _L.res);
       p.copyParams(this, _L.res);
-      __Global.__GisFastCastShStd(this, _L.res as DRAROVEL_ShapeMultiPatch);
+      __Global.CopyMultiPatchExtras(this, _L.res as DRAROVEL_ShapeMultiPatch);
       if (_lockInternal2)
         _L.res.Lock(DRAROVEL_Lock.Internal2);
       else

@@ -93,8 +93,8 @@ namespace LorlaRel.RENNORIX
             if( IsInsideExtent( _extent, DRAROVEL_InsideType.Full ) )
             {
                 result = new DRAROVEL_ShapePointCloud( null, null, false, Uid, Layer, Dimension );
-                ensureSegments( this, result );
-                extractData( this, result );
+                copyParams( this, result );
+                copyMappedFields( this, result );
 
                 // Internal2 or Internal decides which lock the result holds until Unlock below.
                 if( _lockInternal2 )
@@ -130,8 +130,8 @@ namespace LorlaRel.RENNORIX
 
             // modified shape possible - collect points inside
             result = new DRAROVEL_ShapePointCloud( null, null, false, Uid, Layer, Dimension );
-            ensureSegments( this, result );
-            extractData( this, result );
+            copyParams( this, result );
+            copyMappedFields( this, result );
 
             if( _lockInternal2 )
                 result.Lock( DRAROVEL_Lock.Internal2 );

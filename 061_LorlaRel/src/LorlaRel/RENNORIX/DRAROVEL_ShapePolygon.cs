@@ -6,6 +6,24 @@ namespace LorlaRel.RENNORIX {
 	/// Polygon shape.
 	/// </summary>
 	public class DRAROVEL_ShapePolygon : DRAROVEL_Shape {
+		/// <summary>
+		/// True while the last part is open: it holds fewer than two points, or its last point is
+		/// not the copy of its first (a part built under a lock, closed only on Unlock).
+		/// </summary>
+		private bool in_edit {
+			get {
+				int part = GetNumParts() - 1;
+				if (part < 0 || GetPartSize(part) < 2) return true;
+				DRAROVEL_Lock orgLock = FLock;
+				FLock = DRAROVEL_Lock.Projection;
+				try {
+					return !__Global.GisIsSamePoint(GetPoint(part, 0), GetPoint(part, GetPartSize(part) - 1));
+				}
+				finally {
+					FLock = orgLock;
+				}
+			}
+		}
 		protected internal override int fget_SmartSize() {
 			DRAROVEL_ShapePolygon _shp = this;
 			int result = _shp.Params.Area.SmartSize;
@@ -1261,7 +1279,7 @@ namespace LorlaRel.RENNORIX {
 				}
 				finally
 				{
-					shp.checkZ(true);
+					shp.completeChange(true);
 				}
 			}
 		}
@@ -1276,7 +1294,7 @@ namespace LorlaRel.RENNORIX {
 				}
 				finally
 				{
-					shp.checkZ(true);
+					shp.completeChange(true);
 				}
 			}
 			else UpdatePoint(_part, _pos, __Global.GisPoint2DFrom3D(_ptg));
@@ -1288,7 +1306,7 @@ namespace LorlaRel.RENNORIX {
 				AddPoint3D( __Global.GisPoint3DFrom2D(_ptg) ) ;
 				return;
 			}
-			_shp.checkPart( ) ;
+			_shp.Modify( ) ;
 			FIsFixed = false;
 			try {
 				DRAROVEL_Point pt = _ptg ;
@@ -1324,14 +1342,14 @@ namespace LorlaRel.RENNORIX {
 			}
 			finally
 			{
-				_shp.checkZ( true );
+				_shp.completeChange( true );
 			}
 		}
 		/// <inheritdoc />
 		public override void AddPoint3D( DRAROVEL_Point3D _ptg ) {
 			DRAROVEL_ShapePolygon _shp = this;
 			if(FShape3D) {
-				_shp.checkPart( ) ;
+				_shp.Modify( ) ;
 				FIsFixed = false;
 				try {
 					DRAROVEL_Point3D pt = _ptg ;
@@ -1361,7 +1379,7 @@ namespace LorlaRel.RENNORIX {
 				}
 				finally
 				{
-					_shp.checkZ( true );
+					_shp.completeChange( true );
 				}
 				return;
 			}
