@@ -396,6 +396,16 @@ namespace LorlaRel.RENNORIX
         #endregion fields
 
         #region privateMethods
+                /// <summary>
+                /// Arc cosine; a value outside [-1, 1] gives the 1.7e+308 marker.
+                /// </summary>
+                internal double D5R2( double _v )
+                {
+                    if ( ( _v > 1 ) || ( _v < -1 ) )
+                        return 1.7e+308;
+                    return Math.Acos( _v );
+                }
+
                 internal void computeVector( double  dPhi, double  cosPhi1, double  sinPhi1, double  cosPhi2, double  sinPhi2, double  dLambda )
                 {
                      DRAROVEL_CSProjChamberlinTrimetric self = this ;
