@@ -639,10 +639,10 @@ namespace LorlaRel.RENNORIX
                 flags = 15;
                 System.Array.Resize<byte>( ref bytes, (int)(size) );
                 System.Buffer.BlockCopy( (System.Array)(reader.vr), (int)(reader.vr_off), (System.Array)(bytes), 0, (int)(size) );
-                // If the bytes pass IsTextUnicode with flags 15, they are decoded as UTF-16;
+                // If the bytes pass IsTextUnicode, they are decoded as UTF-16;
                 // otherwise they go through ConvertAnsiString. The result is trimmed in both
                 // cases.
-                if ( LorlaRel.RTL.__Global.IsTextUnicode( bytes, (int)(size), ref flags ) )
+                if ( LorlaRel.RTL.__Global.IsTextUnicode( bytes, (int)(size) ) )
                 {
                     text = (string)(System.Text.Encoding.Unicode.GetString( bytes, 0, (int)(size) ));
                 }
