@@ -39,6 +39,25 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Writes the X and Y of a point of the GDO blob (two 8-byte doubles) at _off and moves
+        /// _off past them.
+        /// </summary>
+        internal static void __GDO_MEMCPYPOINT( ref byte[] _dst, ref int _off, DRAROVEL_Point _value )
+        {
+            __GDO_MEMCPYDOUBLE32( ref _dst, ref _off, _value.X );
+            __GDO_MEMCPYDOUBLE32( ref _dst, ref _off, _value.Y );
+        }
+
+        /// <summary>
+        /// Writes _count zero bytes into the binary buffer _dst at _off and moves _off past them.
+        /// </summary>
+        internal static void __FILLCHAR( ref byte[] _dst, ref int _off, uint _count )
+        {
+            System.Array.Clear( _dst, _off, (int)_count );
+            _off += (int)_count;
+        }
+
+        /// <summary>
         /// Writes the multipoint as a raw byte array in this order: part table, XY points, then the
         /// Z block, then the M block. Each block is a min double, a max double and the values.
         /// Returns without touching _var when the shape is empty.
@@ -150,14 +169,14 @@ namespace LorlaRel.RENNORIX
             // count is the last index, so the loop runs count + 1 times. The comma is written only
             // between points, never after the last one.
             count = _shp.GetPartSize(0) - 1;
-            d = GisIntegerDecimalDigits();
+            d = getDoubleToStringPrecision();
             for (j = 0; j <= count; j++)
             {
                 ptg = _shp.GetPoint3D(0, (int)(j));
                 switch (_shp.Dimension)
                 {
                     case DRAROVEL_DimensionType.XY:
-                    case DRAROVEL_DimensionType.XYLow:
+                    case DRAROVEL_DimensionType.Unknown:
                         p_res += Format("[%s,%s]",
                                     new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.X, d),
                              LorlaRel.RTL.__Global.DotFloatToStrPrec(ptg.Y, d)});
@@ -210,7 +229,7 @@ namespace LorlaRel.RENNORIX
             if (_shp == null)
                 return result;
 
-            d = GisIntegerDecimalDigits();
+            d = getDoubleToStringPrecision();
 
             sb = new StringBuilder();
             // The shape stays locked for projection while its points are read. The lock is always
@@ -248,7 +267,7 @@ namespace LorlaRel.RENNORIX
                 switch (_shp.Dimension)
                 {
                     case DRAROVEL_DimensionType.XY:
-                    case DRAROVEL_DimensionType.XYLow:
+                    case DRAROVEL_DimensionType.Unknown:
                         // Plain XY gets neither a separator nor a tag, so no trailing space is
                         // left after the keyword.
                         result = Format(result, new object[]{ "", "" });
@@ -288,7 +307,7 @@ namespace LorlaRel.RENNORIX
                         switch (_shp.Dimension)
                         {
                             case DRAROVEL_DimensionType.XY:
-                            case DRAROVEL_DimensionType.XYLow:
+                            case DRAROVEL_DimensionType.Unknown:
                                 p = _shp.GetPoint(i, j);
                                 sb.Append(Format("%s %s",
                                             new object[]{ LorlaRel.RTL.__Global.DotFloatToStrPrec(p.X, d),
@@ -423,7 +442,7 @@ namespace LorlaRel.RENNORIX
             if (_shp.IsEmpty)
                 return result;
 
-            d = GisIntegerDecimalDigits();
+            d = getDoubleToStringPrecision();
             sb = new StringBuilder();
             _shp.Lock(DRAROVEL_Lock.Projection);
             try

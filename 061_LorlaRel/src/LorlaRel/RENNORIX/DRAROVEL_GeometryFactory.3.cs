@@ -85,7 +85,7 @@ namespace LorlaRel.RENNORIX
                                     // One point that cannot be projected aborts the whole shape
                                     // rather than producing a partial result.
                                     if ( !__Global.GisIsValidPtg3D( ptg ) )
-                                        throw new EGIS_Exception(__Global._rsrc( __Global.GIS_RS_ERR_PRJ_NOTSOLVABLE ));
+                                        throw new EGIS_Exception(__Global._rsrc( __Global.GIS_RS_ERR_PRJ_NOTSOLVABLE ), "", 0);
                                     res.AddPoint3D( ptg );
                               }
                         }
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
                                                         bool                _fixShape
                                                         )
         {
-            EDGES_INFO info = new EDGES_INFO();
+            ShapeResult info = new ShapeResult();
             DRAROVEL_Shape res = null;
             info.res = null;
 
@@ -202,7 +202,7 @@ namespace LorlaRel.RENNORIX
 
                     info.res.AddPart();
                     ++part;
-                    poartAdd(ref info, edge, false) ;
+                    z5Wj(ref info, edge, false) ;
                     used[e] = true;
                     q--;
 
@@ -211,7 +211,7 @@ namespace LorlaRel.RENNORIX
                     double dd = 0f;
                     // Grows the part until its last point meets its own first point within the
                     // tolerance (closed), no edges remain, or a pass finds no edge to attach.
-                    while ( !polePtInPart(ref info, info.res, 0, part, info.res, part, info.res.GetPartSize(part) - 1, ref dd) &&
+                    while ( !C5W9(ref info, info.res, part, 0, info.res, part, info.res.GetPartSize(part) - 1, ref dd) &&
                             (q > 0) &&
                             bb
                           )
@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX
                         int w = -1 ; // needed next
                         bool rev = false;
                         bb = false;
-                        // Reset each pass; polePtInPart receives mintol by reference, so a later
+                        // Reset each pass; C5W9 receives mintol by reference, so a later
                         // candidate must be closer than the best match so far.
                         mintol = _tolerance;
 
@@ -231,7 +231,7 @@ namespace LorlaRel.RENNORIX
                             DRAROVEL_ShapeArc edn = _edges[ed] as DRAROVEL_ShapeArc ;
 
                             if (
-                                polePtInPart (ref info,
+                                C5W9 (ref info,
                                               edn,
                                               0,
                                               0,
@@ -248,7 +248,7 @@ namespace LorlaRel.RENNORIX
                             // An edge whose end point meets the part's tail is added reversed; if
                             // both ends qualify, the later test wins.
                             if (
-                                polePtInPart (ref info,
+                                C5W9 (ref info,
                                               edn,
                                               0,
                                               edn.GetPartSize(0) - 1,
@@ -266,12 +266,12 @@ namespace LorlaRel.RENNORIX
                         if (w != -1)
                         {
                             DRAROVEL_ShapeArc edn = _edges[w] as DRAROVEL_ShapeArc ;
-                            poartAdd(ref info, edn, rev) ;
+                            z5Wj(ref info, edn, rev) ;
                             used[w] = true;
                             q--;
                             bb = true;
                         }
-                    } /// while (polePtInPart)
+                    } /// while (C5W9)
                     // Also reset between parts so each part searches with the full tolerance.
                     mintol = _tolerance;
                 }
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
            // difference never changes the arc's extent.
            if ( ok ) {
                // use 2D current GisPoints orientation algorithm
-               __Global.GisArcStartEndFromPoints( __Global.GisPoint2DFrom3D( _ptg1 ),
+               global::Internal.GeometryUtils.ArcAngles( __Global.GisPoint2DFrom3D( _ptg1 ),
                                                   __Global.GisPoint2DFrom3D( _ptg2 ),
                                                   __Global.GisPoint2DFrom3D( _ptg3 ),
                                                   __Global.GisPoint2DFrom3D( _center ),
@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX
 
             if ( ok ) {
                 // use current GisPoints orientation algorithm
-                __Global.GisArcStartEndFromPoints( _ptg1, _ptg2, _ptg3, _center, ref _start, ref _stop );
+                global::Internal.GeometryUtils.ArcAngles( _ptg1, _ptg2, _ptg3, _center, ref _start, ref _stop );
             }
             return ok;
         }
@@ -679,7 +679,7 @@ namespace LorlaRel.RENNORIX
                                                 )
         {
 
-            RING_INFO _info = new RING_INFO();
+            ShapeRingState _info = new ShapeRingState();
             _info._shp = _shp;
             int holes = 0;
             int adjacency  = 0;
@@ -704,8 +704,8 @@ namespace LorlaRel.RENNORIX
             for (int ir = 0; ir < _info.rings; ++ir)
             {
                 // Winding per ring: 1 for CW, -1 for CCW, as reported by
-                // GisPolyPartGetOrientation.
-                if (GisPolyPartGetOrientation (ref _info, ir))
+                // the ring's orientation (IsPartCounterClockwise).
+                if (!IsPartCounterClockwise (ref _info, ir))
                     _winding[ir] = 1; // CW
                 else
                     _winding[ir] = -1; // CCW
@@ -725,7 +725,7 @@ namespace LorlaRel.RENNORIX
                  * if not then assume different orietation and tag them as holes
                  * else tag them as outers
                  */
-                PolygonHoleCrossAdjacency(ref _info, ref adjacency) ;
+                R5Wv(ref _info, ref adjacency) ;
 
                 // An adjacency of 1 makes ring 0 the only outer ring and tags all other rings as
                 // holes, and the method returns false.
@@ -749,18 +749,18 @@ namespace LorlaRel.RENNORIX
                 // index first and holds its touching rings, which must sit directly after it.
                 for (int ring = 1; ring <= adjacency; ++ring)
                 {
-                    PolygonFindTouchedRings (ref _info, first, ref holes); // if holes==0 then all rings are outer
+                    a5WF (ref _info, first, ref holes); // if holes==0 then all rings are outer
                     if ( holes > 0 )
                     {
                         // The range is inclusive of first + holes, so a group covers holes + 1
-                        // rings. A ring for which PolygonIsHoleFromTouch is false keeps the 0 set
+                        // rings. A ring for which i5W2 is false keeps the 0 set
                         // by Array.Resize.
                         for (int holeOrouter = first; holeOrouter <= ( first + holes) ; ++holeOrouter)
                         {
                             if (holeOrouter == first) {
                               _parts[holeOrouter] = 0; // the same orientation as outer
                             }else{
-                              if (PolygonIsHoleFromTouch (ref _info, first, holeOrouter))
+                              if (i5W2 (ref _info, first, holeOrouter))
                                  _parts[holeOrouter] = 1; // holes
                             }
                         }
@@ -770,7 +770,7 @@ namespace LorlaRel.RENNORIX
                         _parts[first] = 0;
                     }
                     // Moves to the outer ring of the next group; this assumes
-                    // PolygonFindTouchedRings counts only rings stored right after first.
+                    // a5WF counts only rings stored right after first.
                     first += ( holes + 1);
                 } // for (int ring = 1; ring <= adjacency; ++ring)
             }

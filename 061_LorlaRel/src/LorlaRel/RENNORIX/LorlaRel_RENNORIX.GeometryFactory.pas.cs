@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX {
             // LineString form below.
             var parts = _shp.GetNumParts() - 1;
             var mpart = "";
-            var parm = GetPrecision();
+            var parm = getDoubleToStringPrecision();
 
             for (int j = 0, loopTo = parts; j <= loopTo; j++)
             {
@@ -131,25 +131,25 @@ namespace LorlaRel.RENNORIX {
                         case DRAROVEL_DimensionType.Unknown:
                         case DRAROVEL_DimensionType.XY:
                             {
-                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s]", new object[] { FormatFloat(point.X, parm), FormatFloat(point.Y, parm) });
+                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s]", new object[] { LorlaRel.RTL.__Global.DotFloatToStrPrec(point.X, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.Y, parm) });
                                 break;
                             }
 
                         case DRAROVEL_DimensionType.XYZ:
                             {
-                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s,%s]", new object[] { FormatFloat(point.X, parm), FormatFloat(point.Y, parm), FormatFloat(point.Z, parm) });
+                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s,%s]", new object[] { LorlaRel.RTL.__Global.DotFloatToStrPrec(point.X, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.Y, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.Z, parm) });
                                 break;
                             }
 
                         case DRAROVEL_DimensionType.XYM:
                             {
-                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s,%s]", new object[] { FormatFloat(point.X, parm), FormatFloat(point.Y, parm), FormatFloat(point.M, parm) });
+                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s,%s]", new object[] { LorlaRel.RTL.__Global.DotFloatToStrPrec(point.X, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.Y, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.M, parm) });
                                 break;
                             }
 
                         case DRAROVEL_DimensionType.XYZM:
                             {
-                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s,%s,%s]", new object[] { FormatFloat(point.X, parm), FormatFloat(point.Y, parm), FormatFloat(point.Z, parm), FormatFloat(point.M, parm) });
+                                part = part + LorlaRel.RTL.__Global.Format("[%s,%s,%s,%s]", new object[] { LorlaRel.RTL.__Global.DotFloatToStrPrec(point.X, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.Y, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.Z, parm), LorlaRel.RTL.__Global.DotFloatToStrPrec(point.M, parm) });
                                 break;
                             }
                     }
@@ -238,7 +238,7 @@ namespace LorlaRel.RENNORIX {
 
                 if (_shp.IsEmpty)
                 {
-                    sb.Append(EwktTag(ref state, "POLYGON%s%s EMPTY"));
+                    sb.Append(FormatWktTag(ref state, "POLYGON%s%s EMPTY"));
                 }
                 else
                 {
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX {
                     state.rings = (uint)_shp.GetNumParts();
                     if (state.rings == 1U)
                     {
-                        EwktWriteSingle(ref state);
+                        WritePolygonWkt(ref state);
                     }
                     else
                     {
@@ -260,21 +260,21 @@ namespace LorlaRel.RENNORIX {
                         // The rings are grouped into polygons, each an outer ring followed by its
                         // holes. If they form only one polygon, the single form is used even when
                         // there are holes.
-                        EwktCountPolygons(ref state, ref count);
+                        CountExteriorRings(ref state, ref count);
                         if (count == 1U)
                         {
-                            EwktWriteSingle(ref state);
+                            WritePolygonWkt(ref state);
                         }
                         else if (!_shp.IsEmpty)
                         {
-                            sb.Append(EwktTag(ref state, "MULTIPOLYGON%s%s("));
+                            sb.Append(FormatWktTag(ref state, "MULTIPOLYGON%s%s("));
                             first = 0;
                             // Polygons are walked in ring order. first indexes the outer ring of
                             // the current polygon, and size is the number of rings after it that
                             // belong to it.
                             for (i = 1; i <= count; i++)
                             {
-                                EwktCountHoles(ref state, first, ref size);
+                                CountContainedRings(ref state, first, ref size);
                                 if (size > 0)
                                 {
                                     sb.Append('(');
@@ -289,14 +289,14 @@ namespace LorlaRel.RENNORIX {
                                         uint j;
 
                                         // The first ring of each group is always written as the
-                                        // exterior. Later rings are written only when EwktIsHole
+                                        // exterior. Later rings are written only when IsRingInside
                                         // confirms them against that exterior.
                                         if (k == first)
                                         {
                                             del = (uint)_shp.GetPartSize((int)(k));
                                             for (j = 0; j <= del - 1; j++)
                                             {
-                                                EwktWritePoint(ref state, (int)(k), (int)(j));
+                                                AppendWktPoint(ref state, (int)(k), (int)(j));
                                                 if (j != del - 1)
                                                 {
                                                     sb.Append(',');
@@ -305,12 +305,12 @@ namespace LorlaRel.RENNORIX {
                                         }
                                         else
                                         {
-                                            if (EwktIsHole(ref state, (int)(first), (int)(k)))
+                                            if (IsRingInside(ref state, (int)(first), (int)(k)))
                                             {
                                                 del = (uint)_shp.GetPartSize((int)(k));
                                                 for (j = 0; j <= del - 1; j++)
                                                 {
-                                                    EwktWritePoint(ref state, (int)(k), (int)(j));
+                                                    AppendWktPoint(ref state, (int)(k), (int)(j));
                                                     if (j != del - 1)
                                                     {
                                                         sb.Append(',');
@@ -337,7 +337,7 @@ namespace LorlaRel.RENNORIX {
                                     del = (uint)_shp.GetPartSize((int)(first));
                                     for (j = 0; j <= del - 1; j++)
                                     {
-                                        EwktWritePoint(ref state, (int)(first), (int)(j));
+                                        AppendWktPoint(ref state, (int)(first), (int)(j));
                                         if (j != del - 1)
                                         {
                                             sb.Append(',');
@@ -577,6 +577,8 @@ namespace LorlaRel.RENNORIX {
             WkbWriterState state = default(WkbWriterState);
             state._shp  = _shp;
             state._ewkb = _ewkb;
+            ShapeRingState ringState = default(ShapeRingState);
+            ringState._shp = _shp;
 
             try {
                 // The byte-order array is created before any branch, because the multi-polygon
@@ -687,7 +689,7 @@ namespace LorlaRel.RENNORIX {
                                         // Outer rings are always written counterclockwise, so a
                                         // clockwise ring is emitted backwards. Holes below use the
                                         // opposite rule and are always written clockwise.
-                                        if (!__Global.IsPartClockwise(_shp, (int)(k)))
+                                        if (IsPartCounterClockwise(ref ringState, (int)(k)))
                                         {
                                             for (j = 0; j <= state.points - 1; j++)
                                             {
@@ -710,7 +712,7 @@ namespace LorlaRel.RENNORIX {
                                             state.points = (uint)_shp.GetPartSize((int)(k));
                                             __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
 
-                                            if (__Global.IsPartClockwise(_shp, (int)(k)))
+                                            if (!IsPartCounterClockwise(ref ringState, (int)(k)))
                                             {
                                                 for (j = 0; j <= state.points - 1; j++)
                                                 {
@@ -732,7 +734,7 @@ namespace LorlaRel.RENNORIX {
                                 state.points = (uint)_shp.GetPartSize((int)(first));
                                 __Global.CqD( ref state.vr, ref state.vr_off, System.BitConverter.GetBytes(state.points),  4U ) ;
 
-                                if (!__Global.IsPartClockwise(_shp, (int)(first)))
+                                if (IsPartCounterClockwise(ref ringState, (int)(first)))
                                 {
                                     for (j = 0; j <= state.points - 1; j++)
                                     {
