@@ -604,14 +604,14 @@ namespace LorlaRel.RENNORIX
 
           // The search compares relative distances in the current system. Only the winning point
           // is converted to an absolute distance at the end.
-          var pt = projectToCS( _ptg );
+          var pt = convertToWGS( _ptg );
           double d = 1.7e+308, r   = default( double ) ;  int mini=0;
           // A non-negative indexDist2PartCS skips the search and uses that point index directly.
           if (indexDist2PartCS < 0)
           {
             for (int i = 0; i <= GetPartSize(0) - 1; i++)
             {
-                r = approxDistanceCS(pt, projectToCS( GetPoint(0, i )));
+                r = sphericalDistance(pt, convertToWGS( GetPoint(0, i )));
                 if (r < d)
                 {
                     d = r;
@@ -622,10 +622,10 @@ namespace LorlaRel.RENNORIX
           else
               mini = indexDist2PartCS;
 
-          var ptg = projectToCS( GetPoint(0, mini) ) ;
+          var ptg = convertToWGS( GetPoint(0, mini) ) ;
           _proj = GetPoint( 0, mini ) ;
 
-          double result = pointDistanceCS(pt, ptg);
+          double result = geodesicDistance(pt, ptg);
 
           return result ;
         }

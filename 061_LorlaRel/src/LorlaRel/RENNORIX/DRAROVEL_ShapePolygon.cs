@@ -495,7 +495,7 @@ namespace LorlaRel.RENNORIX {
 		/// <inheritdoc />
 		public override double Distance2PartCS( DRAROVEL_Point _ptg, double _prec, int _part, ref DRAROVEL_Point _proj ) {
 			DRAROVEL_ShapePolygon shp = this;
-			DRAROVEL_Point pt = shp.projectToCS(_ptg);
+			DRAROVEL_Point pt = shp.convertToWGS(_ptg);
 			DRAROVEL_Point p, p1, p2, dpoint, p11, p22;
 			double dist, _dist=0, _dist2=0;
 			int i, index;
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX {
 			// nearest vertex in the projected CS is searched.
 			if (indexDist2PartCS < 0) {
 				for (i = 0; i <= shp.GetPartSize(_part) - 1; i++) {
-					_dist = shp.approxDistanceCS(pt , shp.projectToCS(shp.GetPoint(_part, i)));
+					_dist = shp.sphericalDistance(pt , shp.convertToWGS(shp.GetPoint(_part, i)));
 					if (_dist < dist) {
 						dist = _dist;
 						index = i;
@@ -515,47 +515,47 @@ namespace LorlaRel.RENNORIX {
 			else {
 				index = indexDist2PartCS;
 			}
-			p = shp.projectToCS(shp.GetPoint(_part, index));
+			p = shp.convertToWGS(shp.GetPoint(_part, index));
 
 			// A single-point part returns the distance to that point directly.
 			if (shp.GetPartSize(_part) == 1) {
 				_proj = shp.GetPoint(_part, index);
-				return shp.pointDistanceCS(pt, p);
+				return shp.geodesicDistance(pt, p);
 			}
 
 			if (shp.GetPartSize(_part) == 2) {
 				if (index == 0) {
 					p11 = p;
-					p22 = shp.projectToCS(shp.GetPoint(_part, 1));
+					p22 = shp.convertToWGS(shp.GetPoint(_part, 1));
 				}
 				else {
-					p11 = shp.projectToCS(shp.GetPoint(_part, 0));
+					p11 = shp.convertToWGS(shp.GetPoint(_part, 0));
 					p22 = p;
 				}
 				// Two coincident points are treated as one point; this avoids a zero-length
-				// segment in lineDistanceCS.
+				// segment in distanceToGreatCircleSegment.
 				if (p11.X == p22.X && p11.Y == p22.Y) {
 					_proj = shp.GetPoint(_part, index);
-					return shp.pointDistanceCS(pt, p);
+					return shp.geodesicDistance(pt, p);
 				}
-				dist = shp.lineDistanceCS(pt, p11, p22, false, out dpoint);
-				_proj = shp.projectFromCS(dpoint);
+				dist = shp.distanceToGreatCircleSegment(pt, p11, p22, false, out dpoint);
+				_proj = shp.convertFromWGS(dpoint);
 				return dist;
 			}
 
 			// Only the two edges that meet at the chosen vertex are tested. For vertex 0 the
 			// previous vertex is at size-2, because the last point repeats the first.
 			if (index == 0) {
-				p1 = shp.projectToCS(shp.GetPoint(_part, shp.GetPartSize(_part) - 2));
+				p1 = shp.convertToWGS(shp.GetPoint(_part, shp.GetPartSize(_part) - 2));
 			}
 			else {
-				p1 = shp.projectToCS(shp.GetPoint(_part, index - 1));
+				p1 = shp.convertToWGS(shp.GetPoint(_part, index - 1));
 			} 
-			p2 = shp.projectToCS(shp.GetPoint(_part, index + 1));		
-			_dist = shp.lineDistanceCS(pt, p, p2, false, out dpoint);
+			p2 = shp.convertToWGS(shp.GetPoint(_part, index + 1));		
+			_dist = shp.distanceToGreatCircleSegment(pt, p, p2, false, out dpoint);
 			// _proj holds the projection on the previous edge and is replaced only when the next
 			// edge is nearer.
-			_dist2 = shp.lineDistanceCS(pt, p1, p, false, out _proj);
+			_dist2 = shp.distanceToGreatCircleSegment(pt, p1, p, false, out _proj);
 			if (_dist < _dist2) {
 				dist = _dist;
 				_proj = dpoint;
@@ -563,7 +563,7 @@ namespace LorlaRel.RENNORIX {
 			else {
 				dist = _dist2;
 			}
-			_proj = shp.projectFromCS(_proj);
+			_proj = shp.convertFromWGS(_proj);
 			{
 				double result = dist;
 				return result;

@@ -427,15 +427,16 @@ namespace LorlaRel.RENNORIX
 	     if ( ( Layer == null ) || ( Layer.Renderer == null ) ) {
 	         return ;
 	     }
-	     // Rendering uses a rotated copy, and the shape itself is also passed as the source of
-	     // style and identity. The copy is always released in finally.
-	     DRAROVEL_Shape rotated = GetRotatedCopy( false );
+	     // Rendering uses the part of the shape in view (the shape itself when it lies fully
+	     // inside), and the shape itself is also passed as the source of style and identity. A
+	     // clipped copy is always released in finally.
+	     DRAROVEL_Shape rotated = getVisiblePart( false );
 	     if(rotated == null)
                 return ;
 	     try {
 	         ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderShape( rotated, this, false, _mode ) ;
 	     } finally {
-	         DisposeRotatedCopy( ref rotated ) ;
+	         freeIfNotSelf( ref rotated ) ;
 	     }
 	 }
 	 public void Draw( ) {
@@ -573,22 +574,22 @@ namespace LorlaRel.RENNORIX
 	     }
 	     DRAROVEL_LabelPosition pos = DRAROVEL_LabelPosition.Flow;
 	     DRAROVEL_LabelPosition shpParamPos = Params.Labels.Position;
-	     // Labels with the Flow position bit follow the geometry, so they are drawn from a rotated
-	     // copy. Other positions use the shape itself.
+	     // Labels with the Flow position bit follow the geometry, so they are drawn from the part
+	     // on the canvas. Other positions use the shape itself.
 	     bool isFlow = ( pos & shpParamPos ) != 0;
 	     if ( isFlow ) {
-	         rotated = GetRotatedCopy();
+	         rotated = getCanvasPart();
 	         try {
 	             if(rotated == null)
 	                 return ;
 	             ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderLabel( rotated ) ;
 	         } finally {
-	             DisposeRotatedCopy( ref rotated ) ;
+	             freeIfNotSelf( ref rotated ) ;
 	         }
 	     }
 	     else {
-	         // When NoOverlap reports true for the label anchor, this label is skipped.
-	         if ( NoOverlap( PointOnShape() ) )
+	         // When the label anchor lies far outside the canvas, this label is skipped.
+	         if ( isPointOutsideCanvas( PointOnShape() ) )
 	             return;
 
 	         ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderLabel( this ) ;
@@ -617,17 +618,17 @@ namespace LorlaRel.RENNORIX
 	     if ( isFlow ) {
 	         // This follows the same flow and non-flow split as DrawLabel(). _points receives the
 	         // label's bounding box from the renderer.
-	         rotated = GetRotatedCopy();
+	         rotated = getCanvasPart();
 	         try {
 	             if(rotated == null)
 	                 return ;
 	             ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderLabel( rotated, ref _points ) ;
 	         } finally {
-	             DisposeRotatedCopy( ref rotated ) ;
+	             freeIfNotSelf( ref rotated ) ;
 	         }
 	     }
 	     else {
-	         if ( NoOverlap( PointOnShape() ) )
+	         if ( isPointOutsideCanvas( PointOnShape() ) )
 	             return;
 
 	     ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderLabel( this, ref _points ) ;
@@ -651,19 +652,19 @@ namespace LorlaRel.RENNORIX
 	     DRAROVEL_LabelPosition shpParamPos = Params.Labels.Position;
 	     bool isFlow = ( pos & shpParamPos ) != 0;
 	     if ( isFlow ) {
-	         // Charts choose between a rotated copy and the shape itself using the label position
-	         // setting, not a chart setting.
-	         rotated = GetRotatedCopy();
+	         // Charts choose between the part on the canvas and the shape itself using the label
+	         // position setting, not a chart setting.
+	         rotated = getCanvasPart();
 	         try {
 	             if(rotated == null)
 	                 return ;
 	             ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderChart( rotated ) ;
 	         } finally {
-	             DisposeRotatedCopy( ref rotated ) ;
+	             freeIfNotSelf( ref rotated ) ;
 	         }
 	     }
 	     else {
-	         if ( NoOverlap( PointOnShape() ) )
+	         if ( isPointOutsideCanvas( PointOnShape() ) )
 	             return;
 
 	     ( Layer.Renderer as DRAROVEL_RendererAbstract ).RenderChart( this ) ;
