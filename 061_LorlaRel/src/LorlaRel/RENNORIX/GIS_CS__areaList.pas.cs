@@ -182,46 +182,45 @@ namespace LorlaRel.RENNORIX
               // of them add into the same list given as _cs.
               DRAROVEL_CSAreaList.rLl a = new DRAROVEL_CSAreaList.rLl() ;
               a._cs = _cs ;
-              // The loaders run strictly in numbered sequence. Splitting the tables into many
-              // small methods keeps each method body a manageable size, and the sequence fixes the
-              // insertion order of the entries.
+              // The loaders run strictly in this sequence, by the names of their first areas (the
+              // short last one at the end). Splitting the tables into many small methods keeps each
+              // method body a manageable size, and the sequence fixes the insertion order of the
+              // entries. Two of the table's chunks (200 areas) are in no file.
               DRAROVEL_CSAreaList.Load_1_1(ref a);
-              DRAROVEL_CSAreaList.Load_1_2(ref a);
-              DRAROVEL_CSAreaList.Load_1_3(ref a);
-              DRAROVEL_CSAreaList.Load_1_4(ref a);
-              DRAROVEL_CSAreaList.Load_1_5(ref a);
-              DRAROVEL_CSAreaList.Load_1_6(ref a);
-              DRAROVEL_CSAreaList.Load_1_7(ref a);
-              DRAROVEL_CSAreaList.Load_1_8(ref a);
-              DRAROVEL_CSAreaList.Load_1_9(ref a);
-              DRAROVEL_CSAreaList.Load_1_10(ref a);
-              DRAROVEL_CSAreaList.Load_1_11(ref a);
-              DRAROVEL_CSAreaList.Load_1_12(ref a);
-              DRAROVEL_CSAreaList.Load_1_13(ref a);
-              DRAROVEL_CSAreaList.Load_1_14(ref a);
-              DRAROVEL_CSAreaList.Load_1_15(ref a);
-              DRAROVEL_CSAreaList.Load_1_16(ref a);
-              DRAROVEL_CSAreaList.Load_1_17(ref a);
-              DRAROVEL_CSAreaList.Load_1_18(ref a);
-              DRAROVEL_CSAreaList.Load_1_19(ref a);
-              DRAROVEL_CSAreaList.Load_1_20(ref a);
-              DRAROVEL_CSAreaList.Load_1_21(ref a);
-              DRAROVEL_CSAreaList.Load_1_22(ref a);
-              DRAROVEL_CSAreaList.Load_1_23(ref a);
-              DRAROVEL_CSAreaList.Load_1_24(ref a);
-              DRAROVEL_CSAreaList.Load_1_25(ref a);
-              DRAROVEL_CSAreaList.Load_1_26(ref a);
-              DRAROVEL_CSAreaList.Load_1_27(ref a);
-              DRAROVEL_CSAreaList.Load_1_28(ref a);
-              DRAROVEL_CSAreaList.Load_1_29(ref a);
-              DRAROVEL_CSAreaList.Load_1_30(ref a);
-              DRAROVEL_CSAreaList.Load_1_31(ref a);
-              DRAROVEL_CSAreaList.Load_1_32(ref a);
-              DRAROVEL_CSAreaList.Load_1_33(ref a);
-              DRAROVEL_CSAreaList.Load_1_34(ref a);
-              DRAROVEL_CSAreaList.Load_1_35(ref a);
-              DRAROVEL_CSAreaList.Load_1_36(ref a);
-              DRAROVEL_CSAreaList.Load_1_37(ref a);
+              DRAROVEL_CSAreaList.P51i(ref a);
+              DRAROVEL_CSAreaList.b51d(ref a);
+              DRAROVEL_CSAreaList.F51y(ref a);
+              DRAROVEL_CSAreaList.f51G(ref a);
+              DRAROVEL_CSAreaList.F51W(ref a);
+              DRAROVEL_CSAreaList.u51E(ref a);
+              DRAROVEL_CSAreaList.P51Y(ref a);
+              DRAROVEL_CSAreaList.AddAreasColombiaToEgypt(ref a);
+              DRAROVEL_CSAreaList.AddAreasCubaToEthiopia(ref a);
+              DRAROVEL_CSAreaList.AddAreasEuropeFrance(ref a);
+              DRAROVEL_CSAreaList.AddAreasFinlandGermany(ref a);
+              DRAROVEL_CSAreaList.s51l(ref a);
+              DRAROVEL_CSAreaList.V51k(ref a);
+              DRAROVEL_CSAreaList.AddShortList211(ref a);
+              DRAROVEL_CSAreaList.AddShortList212(ref a);
+              DRAROVEL_CSAreaList.l51w(ref a);
+              DRAROVEL_CSAreaList.G514(ref a);
+              DRAROVEL_CSAreaList.T51n(ref a);
+              DRAROVEL_CSAreaList.N519(ref a);
+              DRAROVEL_CSAreaList.AddAreasNewZealandToNorway(ref a);
+              DRAROVEL_CSAreaList.AddAreasNewZealandToQatar(ref a);
+              DRAROVEL_CSAreaList.AddAreasPolandToSpain(ref a);
+              DRAROVEL_CSAreaList.F51D(ref a);
+              DRAROVEL_CSAreaList.V512(ref a);
+              DRAROVEL_CSAreaList.AddAreasSwedenToSlovenia(ref a);
+              DRAROVEL_CSAreaList.AddUsaAreasColoradoToIowa(ref a);
+              DRAROVEL_CSAreaList.AddUsaAreasIowaToNewMexico(ref a);
+              DRAROVEL_CSAreaList.AddAreasUsaNewMexicoToWisconsin(ref a);
+              DRAROVEL_CSAreaList.AddAreasUsaWashingtonToWorld(ref a);
+              DRAROVEL_CSAreaList.AddAreasVietnamWorldNorth(ref a);
+              DRAROVEL_CSAreaList.AddAreasWorldHemispheres(ref a);
+              DRAROVEL_CSAreaList.d51B(ref a);
+              DRAROVEL_CSAreaList.B518(ref a);
+              DRAROVEL_CSAreaList.f51e(ref a);
         }
 
         #endregion RC_A

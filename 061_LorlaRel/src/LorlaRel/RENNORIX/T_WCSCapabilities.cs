@@ -265,7 +265,7 @@ namespace LorlaRel.RENNORIX
 			T_WCSCapabilities self;
 			self = this ;
 			sLastUrl = _url ;
-			DRAROVEL_HttpResponse result; result = LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetch( self.ProxyUrl + _url,(object)(null), new DRAROVEL_BusyEvent( doBusy ), true, self.TimeOut , self.UserAgent , "" , _user , _pass );
+			DRAROVEL_HttpResponse result; result = LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetch( self.ProxyUrl + _url,(System.IO.Stream)(null), new DRAROVEL_BusyEvent( doBusy ), true, self.TimeOut , self.UserAgent , "" , _user , _pass );
 			if ( result.Stream != null ) {
 				iBytes = iBytes + LorlaRel.RTL.TStreamExtender.Size( result.Stream ) ;
 			}
