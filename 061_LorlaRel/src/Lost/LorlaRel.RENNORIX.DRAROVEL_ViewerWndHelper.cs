@@ -29,6 +29,7 @@ namespace LorlaRel.RENNORIX
         private bool FChanged;
         private Timer FTimer;
         private DRAROVEL_ViewerWndHelperRun FRun;
+        private DRAROVEL_Extent FDesiredExtent;
 
         /// <summary>
         /// Scale is kept on resize by the window (it copies its KeepScale here).
@@ -62,6 +63,31 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_Extent ActualExtent()
         {
             return FActualExtent;
+        }
+
+        /// <summary>
+        /// True while the displayed extent differs from the drawn one (the map is shown moved or
+        /// scaled).
+        /// </summary>
+        public bool IsScaled()
+        {
+            return !__Global.GisIsSameExtent(FOriginalExtent, FActualExtent);
+        }
+
+        /// <summary>
+        /// True while the displayed extent moved and is not drawn yet.
+        /// </summary>
+        public bool PendingUpdate
+        {
+            get { return FChanged; }
+        }
+
+        /// <summary>
+        /// Extent that the requested update will draw; all zero when no update is requested.
+        /// </summary>
+        public DRAROVEL_Extent DesiredExtent
+        {
+            get { lock (FLock) { return FDesiredExtent; } }
         }
 
         #region state
@@ -171,9 +197,53 @@ namespace LorlaRel.RENNORIX
                                       (int)Math.Round(r.Right * _scale), (int)Math.Round(r.Bottom * _scale));
         }
 
+        /// <summary>
+        /// Where a bitmap of _width x _height pixels that shows _extent lies on the screen for the
+        /// displayed extent; _scale scales the rectangle (1 for screen pixels).
+        /// </summary>
+        public Rectangle ScaledRect(DRAROVEL_Extent _extent, int _width, int _height, float _scale)
+        {
+            return ScaledRect(FActualExtent, _extent, _width, _height, _scale);
+        }
+
+        /// <summary>
+        /// As ScaledRect, for the displayed extent _actual.
+        /// </summary>
+        public Rectangle ScaledRect(DRAROVEL_Extent _actual, DRAROVEL_Extent _extent, int _width, int _height,
+                                    float _scale)
+        {
+            double res = FWidth > 0 ? (_actual.XMax - _actual.XMin) / FWidth : 1;
+            if (res == 0)
+                res = 1;
+            double l = (_extent.XMin - _actual.XMin) / res;
+            double t = (_actual.YMax - _extent.YMax) / res;
+            double r = (_extent.XMax - _actual.XMin) / res;
+            double b = (_actual.YMax - _extent.YMin) / res;
+            return Rectangle.FromLTRB((int)Math.Round(l * _scale), (int)Math.Round(t * _scale),
+                                      (int)Math.Round(r * _scale), (int)Math.Round(b * _scale));
+        }
+
         #endregion
 
         #region gestures
+
+        /// <summary>
+        /// A touch gesture starts: as a press, from the extent shown now.
+        /// </summary>
+        public void GestureBegin()
+        {
+            FGestureState.GestureCnt = 0;
+            FGestureActive = true;
+            doGestureStart();
+        }
+
+        /// <summary>
+        /// The running press moved on: it no longer ends as a long tap.
+        /// </summary>
+        public void GestureCancelLongTap()
+        {
+            FGestureState.DownTime = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
+        }
 
         /// <summary>
         /// A drag starts from the extent shown at the press.
@@ -248,6 +318,7 @@ namespace LorlaRel.RENNORIX
         {
             lock (FLock)
             {
+                FDesiredExtent = FActualExtent;
                 if (FTimer == null)
                     FTimer = new Timer(_ => run(), null, (int)DelayedTime, Timeout.Infinite);
                 else
@@ -268,6 +339,7 @@ namespace LorlaRel.RENNORIX
                 }
                 if (FRun != null)
                     FRun.Break();
+                FDesiredExtent = default(DRAROVEL_Extent);
                 r = new DRAROVEL_ViewerWndHelperRun(synchronize);
                 FRun = r;
             }
@@ -287,6 +359,29 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Runs the update now, in place of a pending one.
+        /// </summary>
+        public void UpdateImmediate()
+        {
+            lock (FLock)
+            {
+                FDesiredExtent = FActualExtent;
+            }
+            run();
+        }
+
+        /// <summary>
+        /// True while an update waits for its delay or runs.
+        /// </summary>
+        public bool UpdatePending()
+        {
+            lock (FLock)
+            {
+                return (FTimer != null) || (FRun != null);
+            }
+        }
+
+        /// <summary>
         /// Drops a pending update and breaks the running one.
         /// </summary>
         public void UpdateCancel()
@@ -302,6 +397,7 @@ namespace LorlaRel.RENNORIX
             bool res = false;
             lock (FLock)
             {
+                FDesiredExtent = default(DRAROVEL_Extent);
                 if (FTimer != null)
                 {
                     FTimer.Dispose();

@@ -1196,7 +1196,7 @@ namespace LorlaRel.RENNORIX
 
             int         k               ;
             int         j               ;
-            Internal.PixelReprojector lyr ;
+            global::Internal.GridReprojector lyr ;
 
             float       dbmn            = 0 ;
             float       dbmx            = 0 ;
@@ -1238,7 +1238,7 @@ namespace LorlaRel.RENNORIX
                 if( ( viewExt.XMin == viewExt.XMax )  ||  ( viewExt.YMin == viewExt.YMax )  )
                     return result ;
 
-                lyr = new Internal.PixelReprojector( this );
+                lyr = new global::Internal.GridReprojector( this );
 
                 try
                 {
@@ -1347,7 +1347,7 @@ namespace LorlaRel.RENNORIX
                         // The reprojector is freed even when reprojection throws.
                         object t2 = lyr;
                         LorlaRel.RTL.__Global.FreeObject( ref t2 );
-                        lyr = (LorlaRel.RENNORIX.Internal.PixelReprojector)t2;
+                        lyr = (global::Internal.GridReprojector)t2;
                     }
                 }
             }
@@ -1458,6 +1458,130 @@ namespace LorlaRel.RENNORIX
             result = new DRAROVEL_BufferedFileStream( _path, DRAROVEL_StreamMode.Read ) ;
 
             return result ;
+        }
+    
+        /// <summary>
+        /// Colour of a grid value: the altitude zones when set, else the colour ramp over the
+        /// height range, else grey from black (lowest) to white (highest); shaded when the grid is
+        /// shaded. The no-data value gives colorNoData.
+        /// </summary>
+        /// <param name="_val">grid value</param>
+        /// <returns>colour of the value</returns>
+        public DRAROVEL_Color GetColorRamp( double _val )
+        {
+            ColorContext ctx ;
+            DRAROVEL_Color res ;
+            double pos ;
+            int idx = -1 ;
+            int i ;
+
+            if ( _val == FNoDataValue )
+                return colorNoData ;
+
+            ctx.self = this ;
+            ctx._val = (float)_val ;
+
+            if ( useAltitudeZones )
+                return altitudeZonesColor( ref ctx, (float)_val, ref idx ) ;
+
+            // Position on the height range in percent, as the ramp indexes are.
+            if ( FMaxZ > FMinZ )
+                pos = ( _val - FMinZ ) / ( FMaxZ - FMinZ ) * 100 ;
+            else
+                pos = 0 ;
+            pos = LorlaRel.RTL.__Global.Max( 0d, LorlaRel.RTL.__Global.Min( 100d, pos ) ) ;
+
+            if ( useColorRamp && ( assignedColorRamp != null ) && ( assignedColorRamp.Length > 0 ) )
+            {
+                res = assignedColorRamp[ assignedColorRamp.Length - 1 ].RGB ;
+                for ( i = 0 ; i < assignedColorRamp.Length ; i++ )
+                {
+                    if ( pos > assignedColorRamp[ i ].Index )
+                        continue ;
+                    if ( i == 0 )
+                        res = assignedColorRamp[ 0 ].RGB ;
+                    else
+                        res = __Global.GradientColor( assignedColorRamp[ i - 1 ].RGB, assignedColorRamp[ i ].RGB,
+                                                      assignedColorRamp[ i - 1 ].Index, assignedColorRamp[ i ].Index,
+                                                      pos, DRAROVEL_ColorInterpolationMode.RGB, 1 ) ;
+                    break ;
+                }
+            }
+            else
+            {
+                byte g = (byte)LorlaRel.RTL.__Global.RoundS( pos * 255 / 100 ) ;
+                res = DRAROVEL_Color.FromRGB( g, g, g ) ;
+            }
+
+            if ( isShadow )
+                res = shadowColor( ref ctx, res ) ;
+
+            return res ;
+        }
+
+        /// <summary>
+        /// Reads the pixel at a map point: its colour, its native value(s) (one for a grid, three
+        /// bands for an image) and whether it is transparent (a grid no-data value).
+        /// </summary>
+        /// <param name="_ptg">point in the layer's units</param>
+        /// <param name="_rgbMapped">colour of the pixel</param>
+        /// <param name="_nativesVals">native values of the pixel</param>
+        /// <param name="_transparency">true if the pixel is transparent</param>
+        /// <returns>true if the point lies on the layer and the pixel could be read</returns>
+        public virtual bool Locate( DRAROVEL_Point _ptg,
+                                    ref DRAROVEL_Color _rgbMapped,
+                                    ref double[] _nativesVals,
+                                    ref bool _transparency
+                                  )
+        {
+            return LocateEx( _ptg, ref _rgbMapped, ref _nativesVals, ref _transparency, 0 ) ;
+        }
+
+        /// <summary>
+        /// As Locate; _pixelsize is the map size of a screen pixel, for layers that read from a
+        /// resolution level.
+        /// </summary>
+        /// <param name="_ptg">point in the layer's units</param>
+        /// <param name="_rgbMapped">colour of the pixel</param>
+        /// <param name="_nativesVals">native values of the pixel</param>
+        /// <param name="_transparency">true if the pixel is transparent</param>
+        /// <param name="_pixelsize">map size of a screen pixel</param>
+        /// <returns>true if the point lies on the layer and the pixel could be read</returns>
+        public virtual bool LocateEx( DRAROVEL_Point _ptg,
+                                      ref DRAROVEL_Color _rgbMapped,
+                                      ref double[] _nativesVals,
+                                      ref bool _transparency,
+                                      double _pixelsize
+                                    )
+        {
+            System.Drawing.Point pt ;
+            double[] vals ;
+
+            if ( ( _ptg.X < Extent.XMin ) || ( _ptg.X > Extent.XMax ) ||
+                 ( _ptg.Y < Extent.YMin ) || ( _ptg.Y > Extent.YMax ) )
+                return false ;
+
+            pt = MapToRaster( _ptg, null ) ;
+            if ( ( pt.X < 0 ) || ( pt.Y < 0 ) || ( pt.X >= FCellWidth ) || ( pt.Y >= FCellHeight ) )
+                return false ;
+
+            vals = new double[ IsGridImage ? 1 : 3 ] ;
+            if ( !getNativeValue( pt, vals ) )
+                return false ;
+
+            _nativesVals = vals ;
+            if ( IsGridImage )
+            {
+                _transparency = vals[ 0 ] == FNoDataValue ;
+                _rgbMapped = GetColorRamp( vals[ 0 ] ) ;
+            }
+            else
+            {
+                _transparency = false ;
+                _rgbMapped = DRAROVEL_Color.FromRGB( (byte)vals[ 0 ], (byte)vals[ 1 ], (byte)vals[ 2 ] ) ;
+            }
+
+            return true ;
         }
     }
 }

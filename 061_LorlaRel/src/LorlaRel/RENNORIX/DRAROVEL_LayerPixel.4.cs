@@ -80,14 +80,14 @@ namespace LorlaRel.RENNORIX
             {
                 // scaleX is a layer field, so a positive value left by an earlier call or by
                 // SetCurrentFileScale wins over the ratio of these two grids. Only a zero or
-                // negative value is replaced, for example 1000 source columns into 250 destination
-                // columns gives 4.
+                // negative value is replaced by destination over source, for example 1000 source
+                // columns into 250 destination columns gives 0.25.
                 if (scaleX <= 0)
-                    scaleX = (double)_ng.srcWidth / _ng.dstWidth;
+                    scaleX = (double)_ng.dstWidth / _ng.srcWidth;
                 _ng.scalex1 = (float)scaleX;
                 // The vertical scale is the horizontal scale corrected by the ratio of the two
-                // axis ratios. For 1000x500 into 250x250, the horizontal ratio is 4, the vertical
-                // ratio is 2, so scaley1 = 4 * (4 / 2) = 8.
+                // axis ratios. For 1000x500 into 250x250, the horizontal scale is 0.25, the axis
+                // ratios are 4 and 2, so scaley1 = 0.25 * (4 / 2) = 0.5.
                 _ng.scaley1 = (float)(_ng.scalex1 *
                                       ((double)_ng.srcWidth / _ng.dstWidth /
                                        ((double)_ng.srcHeight / _ng.dstHeight)
@@ -321,6 +321,79 @@ namespace LorlaRel.RENNORIX
             }
         }
 
+
+        /// <summary>
+        /// Working data of ScaleGrid: the grids, their sizes, the scales (destination over
+        /// source) and the line being filtered.
+        /// </summary>
+        internal struct TScaleGridData
+        {
+            public float[][] _srcGrid;
+            public float[][] _dstGrid;
+            public int _lstart;
+            public int _tstart;
+            public int srcWidth;
+            public int srcHeight;
+            public int dstWidth;
+            public int dstHeight;
+            public float scalex1;
+            public float scaley1;
+            public float weight;
+            public float[] currLine;
+        }
+
+        /// <summary>
+        /// Filters one output cell from currLine by its contributors; no-data cells do not
+        /// contribute. Gives the no-data value when only no-data cells contribute and -99999
+        /// when nothing contributes.
+        /// </summary>
+        internal float H_Project(ref TScaleGridData _ng, int _n, Internal.TContributor[] _w)
+        {
+            double sum = 0;
+            double wsum = 0;
+            bool nodata = false;
+            float v;
+
+            for (int i = 0; i < _n; i++)
+            {
+                v = _ng.currLine[_w[i].Pixel];
+                if ((v == FNoDataValue) || (v == -99999f))
+                {
+                    nodata = true;
+                    continue;
+                }
+                sum += v * _w[i].weight;
+                wsum += _w[i].weight;
+            }
+
+            if (wsum != 0)
+                return (float)(sum / wsum);
+            if (nodata)
+                return FNoDataValue;
+            return -99999f;
+        }
+
+        /// <summary>
+        /// ScaleGrid without antialiasing: each output cell takes the source cell it falls on.
+        /// </summary>
+        internal void SimpleStretch(ref TScaleGridData _ng)
+        {
+            int r, c;
+
+            for (int j = 0; j < _ng.dstHeight; j++)
+            {
+                r = (int)TruncS((j + _ng._tstart) / _ng.scaley1);
+                if (r >= _ng.srcHeight) r = _ng.srcHeight - 1;
+                if (r < 0) r = 0;
+                for (int i = 0; i < _ng.dstWidth; i++)
+                {
+                    c = (int)TruncS((i + _ng._lstart) / _ng.scalex1);
+                    if (c >= _ng.srcWidth) c = _ng.srcWidth - 1;
+                    if (c < 0) c = 0;
+                    _ng._dstGrid[j][i] = _ng._srcGrid[r][c];
+                }
+            }
+        }
 
         /*$DRAROVEL_LayerPixel.SetCurrentFileScale$*/
         /// <summary>
@@ -1111,7 +1184,7 @@ namespace LorlaRel.RENNORIX
                     // it is used as it is.
                     if (outCS.EPSG != CS.EPSG)
                     {
-                        Internal.TExtentProjector extent = new Internal.TExtentProjector(this);
+                        global::Internal.GridReprojector extent = new global::Internal.GridReprojector(this);
                         r = extent.ProjectExtent(FExtent);
                         object extentObj = extent;
                         FreeObject(ref extentObj);

@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
         internal int getVertexesCount(
             )
         {
-            int result = (fMesh as Internal.Hp6).NpXZ;
+            int result = (fMesh as T_MeshBuilder).numUnqPoints;
 
             return result;
         }
@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX
         internal int getFacesCount(
             )
         {
-            int result = (fMesh as Internal.Hp6).EpXf;
+            int result = (fMesh as T_MeshBuilder).numFaces;
 
             return result;
         }
@@ -43,7 +43,7 @@ namespace LorlaRel.RENNORIX
     {
         global::Internal.cc6.VTki();
 
-        fMesh = new Internal.Hp6();
+        fMesh = new T_MeshBuilder();
     }
 
     public void GetVertex(
@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX
     )
     {
         // No range check here; an index outside the vertex list fails in the array access.
-        _v = (fMesh as Internal.Hp6).npXx[_idx].TpXJ;
+        _v = (fMesh as T_MeshBuilder).unqPointList[_idx].P;
     }
 
     public void GetVertexNormal(
@@ -60,7 +60,7 @@ namespace LorlaRel.RENNORIX
         ref DRAROVEL_SingleVector _n
     )
     {
-        _n = (fMesh as Internal.Hp6).npXx[_idx].upXd;
+        _n = (fMesh as T_MeshBuilder).unqPointList[_idx].N;
     }
 
     public void GetFace(
@@ -71,9 +71,9 @@ namespace LorlaRel.RENNORIX
     )
     {
         // Each face holds three vertex indices, read from positions 0 to 2.
-        _f1 = (fMesh as Internal.Hp6).hpXC[_idx].ppX6[0];
-        _f2 = (fMesh as Internal.Hp6).hpXC[_idx].ppX6[1];
-        _f3 = (fMesh as Internal.Hp6).hpXC[_idx].ppX6[2];
+        _f1 = (fMesh as T_MeshBuilder).faceList[_idx].I[0];
+        _f2 = (fMesh as T_MeshBuilder).faceList[_idx].I[1];
+        _f3 = (fMesh as T_MeshBuilder).faceList[_idx].I[2];
     }
 
     public void GetFaceNormal(
@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX
         ref DRAROVEL_SingleVector _n
     )
     {
-        _n = (fMesh as Internal.Hp6).hpXC[_idx].mpXu;
+        _n = (fMesh as T_MeshBuilder).faceList[_idx].N;
     }
 
     public void BuildMesh(
@@ -107,7 +107,7 @@ namespace LorlaRel.RENNORIX
                 return;
 
             buildFromShape(ref param);
-            (fMesh as Internal.Hp6).JpXY();
+            (fMesh as T_MeshBuilder).BuildFaces();
         }
         finally
         {
@@ -209,9 +209,9 @@ namespace LorlaRel.RENNORIX
     {
           // Each corner gets its own call with the vertices rotated, so every corner uses its own
           // neighbours.
-          n0 = Internal.Hpk.ppX9(p1, p2, p3);
-          n1 = Internal.Hpk.ppX9(p2, p3, p1);
-          n2 = Internal.Hpk.ppX9(p3, p1, p2);
+          n0 = T_Vector3Utils.triangleNormal(p1, p2, p3);
+          n1 = T_Vector3Utils.triangleNormal(p2, p3, p1);
+          n2 = T_Vector3Utils.triangleNormal(p3, p1, p2);
 
           // Normals are negated unless _flip is true; the flag comes from the sign of the ring's
           // projected area.
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
          if( _ctx.tri.TrianglesCount == 0 )
             return;
 
-        (_ctx.ke.fMesh as Internal.Hp6).epXG(_ctx.tri.TrianglesCount);
+        (_ctx.ke.fMesh as T_MeshBuilder).Prepare(_ctx.tri.TrianglesCount);
 
         for( i = 0; i <= _ctx.tri.TrianglesCount - 1 ; i ++ )
         {
@@ -273,9 +273,9 @@ namespace LorlaRel.RENNORIX
 
 
             computeNormals( ref _ctx, p1, p2, p3, ref n1, ref n2, ref n3, _flip );
-            (_ctx.ke.fMesh as Internal.Hp6).bpXW( p1, n1 );
-            (_ctx.ke.fMesh as Internal.Hp6).bpXW( p2, n2 );
-            (_ctx.ke.fMesh as Internal.Hp6).bpXW( p3, n3 );
+            (_ctx.ke.fMesh as T_MeshBuilder).AddVertex( p1, n1 );
+            (_ctx.ke.fMesh as T_MeshBuilder).AddVertex( p2, n2 );
+            (_ctx.ke.fMesh as T_MeshBuilder).AddVertex( p3, n3 );
         }
     }
 

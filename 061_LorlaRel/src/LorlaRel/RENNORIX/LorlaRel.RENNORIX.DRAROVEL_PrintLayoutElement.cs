@@ -114,6 +114,24 @@ namespace LorlaRel.RENNORIX
 
         #endregion Properties
 
+        /// <summary>
+        /// Writes the element's index, name and location as attributes of _node, in the form the
+        /// template reader takes them back.
+        /// </summary>
+        /// <param name="_node">node of the element</param>
+        protected internal virtual void Write( LorlaRel.XML.IXMLNode _node )
+        {
+            _node[ "index" ] = LorlaRel.RTL.__Global.IntToStr( FIndex );
+            if ( !LorlaRel.RTL.__Global.IsStringEmpty( FName ) )
+                _node[ "name" ] = FName;
+            if ( FLocation == null )
+                return;
+            _node[ "left"   ] = FLocation.Left.AsTplText();
+            _node[ "right"  ] = FLocation.Right.AsTplText();
+            _node[ "top"    ] = FLocation.Top.AsTplText();
+            _node[ "bottom" ] = FLocation.Bottom.AsTplText();
+        }
+
         public virtual MetaClass GetMetaClass() 
         {
             return DRAROVEL_PrintLayoutElement.MetaClass.Instance;

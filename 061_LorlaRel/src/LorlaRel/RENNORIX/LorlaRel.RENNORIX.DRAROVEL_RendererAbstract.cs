@@ -1384,7 +1384,7 @@ namespace LorlaRel.RENNORIX
 			/// The class is abstract, so it cannot be created through its metaclass. A call always
 			/// throws.
 			/// </summary>
-			public object @new()
+			public virtual object @new()
 			{
 				throw new System.Exception("abstract method");
 			}

@@ -884,6 +884,93 @@ namespace LorlaRel.RENNORIX
 		}
 
 	    /// <summary>
+		///   Add a layer to Layers and make it the current and active node.
+		/// </summary>
+		/// <param name="_name">
+		///   layer name</param>
+		/// <param name="_path">
+		///   layer path</param>
+		public
+			void AddLayer(
+				 string _name ,
+				 string _path
+			)
+		{
+			IXMLNode layers = findOrAddNode( null, "Layers" ) ;
+			layerNode = layers.AddChild( "Layer", -1 ) ;
+			layerNode[ "Name" ] = _name ;
+			layerNode[ "Path" ] = _path ;
+			sublayerNode = null ;
+			activeNode = layerNode ;
+		}
+
+	    /// <summary>
+		///   Add a sublayer to Sublayers of the current layer and make it the current and active
+		///   node; nothing is added without a current layer.
+		/// </summary>
+		/// <param name="_name">
+		///   sublayer name</param>
+		/// <param name="_path">
+		///   sublayer path</param>
+		public
+			void AddSubLayer(
+				 string _name ,
+				 string _path
+			)
+		{
+			if( layerNode == null )
+				return ;
+			IXMLNode sublayers = findOrAddNode( layerNode, "Sublayers" ) ;
+			sublayerNode = sublayers.AddChild( "Sublayer", -1 ) ;
+			sublayerNode[ "Name" ] = _name ;
+			sublayerNode[ "Path" ] = _path ;
+			activeNode = sublayerNode ;
+		}
+
+	    /// <summary>
+		///   Add a hierarchy group under _parent (under Hierarchy/Groups when null) and make it the
+		///   current group.
+		/// </summary>
+		/// <param name="_parent">
+		///   node of the parent group or null</param>
+		/// <param name="_group">
+		///   group to be written</param>
+		/// <returns>
+	    ///   node of the new group</returns>
+		public
+			IXMLNode AddGroup(
+				 IXMLNode            _parent ,
+				 IGIS_HierarchyGroup _group
+			)
+		{
+			IXMLNode parent = _parent ;
+			if( parent == null )
+				parent = findOrAddNode( findOrAddNode( null, "Hierarchy" ), "Groups" ) ;
+			groupNode = parent.AddChild( "Group", -1 ) ;
+			groupNode[ "Name"      ] = _group.Name ;
+			groupNode[ "Caption"   ] = _group.Caption ;
+			groupNode[ "Collapsed" ] = _group.Collapsed ;
+			groupNode[ "Active"    ] = _group.Active ;
+			activeNode = groupNode ;
+			return groupNode ;
+		}
+
+	    /// <summary>
+		///   Add a layer by name to Layers of the current group.
+		/// </summary>
+		/// <param name="_name">
+		///   layer name</param>
+		public
+			void AddGroupLayer(
+				 string _name
+			)
+		{
+			IXMLNode layers = findOrAddNode( groupNode, "Layers" ) ;
+			IXMLNode node = layers.AddChild( "Layer", -1 ) ;
+			node[ "Name" ] = _name ;
+		}
+
+	    /// <summary>
 		///   Clear all layers.
 		/// </summary>
 		public

@@ -1275,7 +1275,8 @@ namespace LorlaRel.RENNORIX
     {
         Repaint = 0,
         UpdateAll = 1,
-        UpdateLabels = 2
+        UpdateLabels = 2,
+        NotDone = 3
     } // DRAROVEL_TilerState
 
     public enum DRAROVEL_TopologyCombineType

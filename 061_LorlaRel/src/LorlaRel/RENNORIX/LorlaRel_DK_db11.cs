@@ -83,6 +83,7 @@ namespace LorlaRel.RENNORIX
 		internal System.Drawing.Point     FBitmapOrigin ;
 		internal DRAROVEL_BrushStyle          FPattern     ;
 		internal int                      FPPI         ;
+		internal float[]                  FDash        ;
 
 		internal bool                     FChanged     ;
 
@@ -160,6 +161,22 @@ namespace LorlaRel.RENNORIX
 				FPattern = _value ;
 				FChanged = true ;
 			}
+		}
+
+		/// <summary>
+		/// Sets the dash pattern in pixels (a negative first entry starts the pattern with a gap);
+		/// null or empty leaves the dashes to the pen style. An equal pattern does not mark the pen
+		/// for rebuilding.
+		/// </summary>
+		public void SetDash( float[] _dash )
+		{
+			int len = _dash != null ? _dash.Length : 0 ;
+			bool eq = ( FDash != null ? FDash.Length : 0 ) == len ;
+			for ( int i = 0; eq && ( i < len ); i++ )
+				eq = FDash[ i ] == _dash[ i ] ;
+			if ( eq ) return ;
+			FDash = len > 0 ? (float[])_dash.Clone() : null ;
+			FChanged = true ;
 		}
 
 		internal System.Drawing.Drawing2D.DashStyle getDashStyle( )
@@ -301,6 +318,27 @@ namespace LorlaRel.RENNORIX
                 System.Array.Resize( ref rf, 2 );
                 rf[ 0 ] = 2;
                 rf[ 1 ] = 3;
+                frame.Owner.FPen.DashPattern = rf ;
+            }
+
+            if ( frame.Owner.FDash != null )
+            {
+                // GDI+ dashes are on/off pairs in pen widths and may not be zero: a leading gap
+                // becomes a hair-thin first dash, an odd count ends with a hair-thin gap.
+                float w = System.Math.Max( 1, frame.Owner.FWidth ) ;
+                System.Collections.Generic.List<float> dl = new System.Collections.Generic.List<float>() ;
+                for ( int i = 0; i < frame.Owner.FDash.Length; i++ )
+                {
+                    if ( ( i == 0 ) && ( frame.Owner.FDash[ i ] < 0 ) )
+                        dl.Add( 0 ) ;
+                    dl.Add( System.Math.Abs( frame.Owner.FDash[ i ] ) ) ;
+                }
+                if ( dl.Count % 2 == 1 )
+                    dl.Add( 0 ) ;
+                rf = new float[ dl.Count ] ;
+                for ( int i = 0; i < rf.Length; i++ )
+                    rf[ i ] = System.Math.Max( dl[ i ], 0.01f ) / w ;
+                frame.Owner.FPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom ;
                 frame.Owner.FPen.DashPattern = rf ;
             }
 
