@@ -1289,4 +1289,194 @@ namespace LorlaRel.RENNORIX
 
         #endregion
     }
+
+    /// <summary>
+    /// One word of an HTML label: its text, the font it was written in, its measured size and
+    /// its kind. A space (" ") may be merged or dropped, "\r" ends a row, "\x0001" (HR) is a
+    /// rule on a row of its own, "\x0002" (NBSP) is a space that is kept. State is 0 for spaces
+    /// and markers, 1 for left-to-right text and 2 for right-to-left text (__Global.MNo).
+    /// </summary>
+    internal class WordBuffer
+    {
+        internal DRAROVEL_RendererAbstract renderer;
+        internal string subst;
+        internal DRAROVEL_Font f_font;
+        internal Point xy;
+        internal bool isspace;
+        internal bool isnewline;
+        internal bool linebreak;
+        internal int State;
+
+        internal WordBuffer(DRAROVEL_RendererAbstract _renderer, string _word)
+        {
+            renderer = _renderer;
+            f_font = new DRAROVEL_Font();
+            f_font.Assign(_renderer.CanvasFont);
+
+            isspace = _word == " ";
+            isnewline = _word == "\r";
+            linebreak = _word == "\x0001";
+            State = 0;
+
+            if (isnewline || linebreak)
+                subst = "";
+            else if (_word == "\x0002")
+                subst = " ";
+            else
+            {
+                subst = _word;
+                if (!isspace)
+                    foreach (char c in _word)
+                    {
+                        if (c <= ' ')
+                            continue;
+                        State = __Global.MNo(c);
+                        break;
+                    }
+            }
+
+            // Markers and empty words take the height of the font and no width.
+            if (LorlaRel.RTL.__Global.IsStringEmpty(subst))
+                xy = new Point(0, _renderer.CanvasTextExtent("X").Y);
+            else
+                xy = _renderer.CanvasTextExtent(subst);
+        }
     }
+
+    /// <summary>
+    /// One row of an HTML label: its words, its top (y) and height, its width with spaces
+    /// (Width), the width of its words (countw) and the width it is aligned by (arrangex, from
+    /// the first to the last word that is not a space).
+    /// </summary>
+    internal class LineBuffer
+    {
+        internal System.Collections.Generic.List<WordBuffer> words =
+            new System.Collections.Generic.List<WordBuffer>();
+        internal int y;
+        internal int height;
+        internal int Width;
+        internal int countw;
+        internal int arrangex;
+        internal int offsetx;
+
+        internal bool hasWords()
+        {
+            foreach (WordBuffer w in words)
+                if (!w.isspace)
+                    return true;
+            return false;
+        }
+
+        internal bool checkIfEmpty()
+        {
+            return !hasWords();
+        }
+
+        internal void addWord(WordBuffer _word)
+        {
+            int first, last;
+
+            words.Add(_word);
+            Width += _word.xy.X;
+            if (!_word.isspace)
+                countw += _word.xy.X;
+            if (_word.xy.Y > height)
+                height = _word.xy.Y;
+
+            span(out first, out last);
+            arrangex = 0;
+            for (int i = first; i <= last; i++)
+                arrangex += words[i].xy.X;
+        }
+
+        // Words drawn: from the first to the last that is not a space.
+        private void span(out int _first, out int _last)
+        {
+            _first = 0;
+            while ((_first < words.Count) && words[_first].isspace)
+                _first++;
+            _last = words.Count - 1;
+            while ((_last >= _first) && words[_last].isspace)
+                _last--;
+        }
+
+        // The drawn words in visual order: runs of right-to-left words (with the spaces between
+        // them) are reversed.
+        private System.Collections.Generic.List<WordBuffer> visual()
+        {
+            int first, last, i, j, k;
+            var res = new System.Collections.Generic.List<WordBuffer>();
+
+            span(out first, out last);
+            for (i = first; i <= last; i++)
+                res.Add(words[i]);
+
+            i = 0;
+            while (i < res.Count)
+            {
+                if (res[i].State != 2)
+                {
+                    i++;
+                    continue;
+                }
+                j = i;
+                k = i;
+                while ((j < res.Count) && (res[j].State != 1))
+                {
+                    if (res[j].State == 2)
+                        k = j;
+                    j++;
+                }
+                res.Reverse(i, k - i + 1);
+                i = k + 1;
+            }
+            return res;
+        }
+
+        private void draw(int _x, int _y, int _xoff, int _w, bool _forced, DRAROVEL_Color _color)
+        {
+            int cx = _x + _xoff;
+            int top;
+
+            foreach (WordBuffer wb in visual())
+            {
+                top = _y + y + height - wb.xy.Y;
+                if (wb.linebreak)
+                {
+                    drawRule(_x, top + wb.xy.Y / 2, _w, wb, _forced, _color);
+                    continue;
+                }
+                if (wb.xy.X > 0)
+                    drawText(cx, top, wb, _forced, _color);
+                cx += wb.xy.X;
+            }
+        }
+
+        private void drawText(int _x, int _y, WordBuffer _wb, bool _forced, DRAROVEL_Color _color)
+        {
+            _wb.renderer.CanvasFont.Assign(_wb.f_font);
+            if (_forced)
+                _wb.renderer.CanvasFont.Color = _color;
+            _wb.renderer.CanvasDrawText(LorlaRel.RTL.__Global.Rect(_x, _y, _x + _wb.xy.X - 1, _y + _wb.xy.Y - 1),
+                                    _wb.subst);
+        }
+
+        private void drawRule(int _x, int _y, int _w, WordBuffer _wb, bool _forced, DRAROVEL_Color _color)
+        {
+            _wb.renderer.CanvasPen.Style = DRAROVEL_PenStyle.Solid;
+            _wb.renderer.CanvasPen.Width = 1;
+            _wb.renderer.CanvasPen.Color = _forced ? _color : _wb.f_font.Color;
+            _wb.renderer.CanvasDrawLine(_x, _y, _x + _w - 1, _y);
+        }
+
+        internal void rdrawS(int _x, int _y, int _xoff, int _w)
+        {
+            draw(_x, _y, _xoff, _w, false, DRAROVEL_Color.Black);
+        }
+
+        internal void rrdrawS(int _x, int _y, int _xoff, int _w, DRAROVEL_Color _color)
+        {
+            draw(_x, _y, _xoff, _w, true, _color);
+        }
+    }
+}
