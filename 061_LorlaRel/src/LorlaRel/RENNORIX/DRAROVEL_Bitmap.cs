@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
             {
                 x = (float)( x * Math.PI ) ;
 
-                return ( LorlaRel.RTL.__Global.Sin( x ) / x ) ;
+                return (float)( LorlaRel.RTL.__Global.Sin( x ) / x ) ;
             }
             else
                 return 1.0f ;

@@ -572,7 +572,7 @@ namespace LorlaRel.RENNORIX
 
                         // Both mode tries, in order, vertex, then intersection if enabled, then
                         // edge. Each later step runs only if the earlier ones did not snap.
-                        case DRAROVEL_EditorSnapType.Both:
+                        case DRAROVEL_EditorSnapType.PointOverLine:
                             res = edOpSnapToPoint( ref ctx, _ptg, tol, ref depth, ref snapped );
                             if ( edSnapToIntersection && !snapped )
                                 res = edOpSnapToIntersection( ref ctx, _ptg, tol, ref depth, ref snapped );
@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX
                                 res = edOpSnapToLine( ref ctx, _ptg, tol, ref depth, ref snapped );
                             break;
 
-                        case DRAROVEL_EditorSnapType.LineEnds:
+                        case DRAROVEL_EditorSnapType.EndPoint:
                             res = edOpSnapToLineEnds( ref ctx, _ptg, tol, ref depth, ref snapped );
                             break;
 

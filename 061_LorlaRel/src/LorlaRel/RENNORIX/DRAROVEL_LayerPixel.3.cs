@@ -567,7 +567,7 @@ namespace LorlaRel.RENNORIX
                 _dval = -_dval;
 
             if ( _dval < 3 )
-                res = sinc  ( _dval ) * sinc  ( _dval / 3 ) ;
+                res = DRAROVEL_Bitmap.sinc( _dval ) * DRAROVEL_Bitmap.sinc( _dval / 3 ) ;
             else
                 res = 0;
 

@@ -624,12 +624,12 @@ namespace LorlaRel.RENNORIX
                         FBandsCount = 1;
                         break;
                     }
-                case DRAROVEL_PixelFormat.Bit:
+                case DRAROVEL_PixelFormat.Bit1:
                     {
                         FBandsCount = 1;
                         break;
                     }
-                case DRAROVEL_PixelFormat.Nibble:
+                case DRAROVEL_PixelFormat.Bit4:
                     {
                         FBandsCount = 1;
                         break;
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX
                         FBandsCount = 4;
                         break;
                     }
-                case DRAROVEL_PixelFormat.Word:
+                case DRAROVEL_PixelFormat.Bit8:
                     {
                         FBandsCount = 1;
                         break;

@@ -3757,7 +3757,7 @@ namespace LorlaRel.RENNORIX {
 
             switch ( left.DormantMode) {
               case DRAROVEL_LayerDormantMode.Off: return 0;
-              case DRAROVEL_LayerDormantMode.Auto: return 1;
+              case DRAROVEL_LayerDormantMode.Standard: return 1;
               default : return 1;
             }
         }

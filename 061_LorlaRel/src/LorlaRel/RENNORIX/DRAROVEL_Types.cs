@@ -330,7 +330,9 @@ namespace LorlaRel.RENNORIX {
     StandardDeviation,
     StandardDeviationWithCentral,
     Unique,
-    Manual
+    Manual,
+    FisherJenksQuantile,
+    Percentile
   }
 
   /// <summary>

@@ -868,9 +868,9 @@ namespace LorlaRel.RENNORIX
 		#region internal methods
 
 		/// <summary>
-		/// Copy-on-write lookup. When this object belongs to a section that has a following section
-		/// (NextParams), edits must not reach the shared instance. The first write clones this
-		/// object into tpar.match and parents the clone to the section. Later writes reuse that
+		/// Copy-on-write lookup. When this object belongs to a section locked to a shape (FShape),
+		/// edits must not reach the shared instance. The first write clones this object into the
+		/// local section's oRender and parents the clone to that section. Later writes reuse that
 		/// clone. Otherwise edits go straight to this object.
 		/// </summary>
 		internal override DRAROVEL_ParamsVector CreateNew(
@@ -878,17 +878,17 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsVector vv ;
 
-			if ( this.owner != null && ( ( DRAROVEL_ParamsSectionVector )this.owner ).NextParams != null )
+			if ( this.owner != null && ( ( DRAROVEL_ParamsSectionVector )this.owner ).FShape != null )
 			{
-				var tpar = this.owner as DRAROVEL_ParamsSectionVector;
+				var tpar = ( ( DRAROVEL_ParamsSectionVector )this.owner ).getLocalParams();
 				// The clone is made only once per section, so repeated setter calls all hit the
 				// same copy.
-				if ( tpar.match == null )
+				if ( tpar.oRender == null )
 				{
-					tpar.match = (DRAROVEL_ParamsRender)this.CreateCopy() ;
-					tpar.match.Parent = tpar ;
+					tpar.oRender = (DRAROVEL_ParamsRender)this.CreateCopy() ;
+					tpar.oRender.Parent = tpar ;
 				}
-				vv = tpar.match ;
+				vv = tpar.oRender ;
 			}
 			else
 				vv = this ;
