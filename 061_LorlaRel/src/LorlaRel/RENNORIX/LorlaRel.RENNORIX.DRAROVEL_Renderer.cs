@@ -418,7 +418,7 @@ namespace LorlaRel.RENNORIX {
       FLegend              = "" ;
       FOutlineStyle        = DRAROVEL_PenStyle.Clear ;
       FOutlineWidthAsText  = "" ;
-      FOutlineColorAsText  = "" ;
+      FOutlineColorField   = null ;
       FOffsetX             = 0 ;
       FOffsetXAsText       = "" ;
       FOffsetY             = 0 ;
