@@ -365,7 +365,7 @@ namespace LorlaRel.RENNORIX
 			float szeX, szeY;
 			int j;
 			float angle_radian;
-			float sin = 0, cos = 0;
+			double sin = 0, cos = 0;
 			float c1, c2;
 			float k, dist;
 
@@ -375,8 +375,8 @@ namespace LorlaRel.RENNORIX
 
 			LorlaRel.RTL.__Global.SinCos( (float)_sym.FAngle, ref sin, ref cos );
 
-			szeX = cos * _sym.getRealSymWidth( );
-			szeY = sin * _sym.getRealSymHeight( );
+			szeX = (float)( cos * _sym.getRealSymWidth( ) );
+			szeY = (float)( sin * _sym.getRealSymHeight( ) );
 			// Marker spacing is the rotated symbol extent plus the outline, at least 2 pixels;
 			// markers sit at half spacing, then every full spacing.
 			c1 = (float)(Math.Max( Math.Abs( szeX ), Math.Abs( szeY ) ) - 0 + _sym.activeOutlineWidth);
@@ -397,8 +397,8 @@ namespace LorlaRel.RENNORIX
 						_drawbuf[j + 1].X - _drawbuf[j].X ); // [-pi..+pi]
 					LorlaRel.RTL.__Global.SinCos( angle_radian, ref sin, ref cos );
 					k = c2 - l;
-					state.x = k * cos + _drawbuf[j].X;
-					state.y = k * sin + _drawbuf[j].Y;
+					state.x = (float)( k * cos + _drawbuf[j].X );
+					state.y = (float)( k * sin + _drawbuf[j].Y );
 					if ( linePointInRect( ref state ) )
 					{
 						_sym.prepareRotate( (float)(angle_radian + _sym.FAngle), false );

@@ -863,7 +863,7 @@ namespace LorlaRel.RENNORIX
 				{
 					_prev = _curr ;
 					_curr = linePoints[ _idx ] ;
-					_len = LorlaRel.RTL.__Global.Sqrt( LorlaRel.RTL.__Global.Sqr( ( _curr.X - _prev.X )  ) + LorlaRel.RTL.__Global.Sqr( ( _curr.Y - _prev.Y )  )  )  ;
+					_len = (float)( LorlaRel.RTL.__Global.Sqrt( LorlaRel.RTL.__Global.Sqr( ( _curr.X - _prev.X )  ) + LorlaRel.RTL.__Global.Sqr( ( _curr.Y - _prev.Y )  )  ) ) ;
 					segments[ _idx ].w = _len ;
 					segments[ _idx ].w2 = totalLength ;
 					segments[ _idx ].tp = 0 ;
@@ -873,7 +873,7 @@ namespace LorlaRel.RENNORIX
 					// The angle points from the current vertex back to the previous one, that is
 					// against the walking direction; addOffsetPoint and addShapePoint rotate by a
 					// quarter and a half turn to make up for this.
-					_a2 = LorlaRel.RTL.__Global.ArcTan2( ( _prev.Y - _curr.Y )  , ( _prev.X - _curr.X )  )  ;
+					_a2 = (float)( LorlaRel.RTL.__Global.ArcTan2( ( _prev.Y - _curr.Y )  , ( _prev.X - _curr.X )  ) ) ;
 					segments[ _idx - 1 ].angle = _a2 ;
 					if ( _idx > 1 )
 					{
@@ -909,8 +909,8 @@ namespace LorlaRel.RENNORIX
 		{
 			System.Int32 _sz = 0;
 			System.Drawing.PointF _p = new System.Drawing.PointF();
-			System.Single _sin = 0;
-			System.Single _cos = 0;
+			double _sin = 0;
+			double _cos = 0;
 			_sin = 0 ;
 			_cos = 0 ;
 			_sz = ( drawPoints != null ) ? drawPoints.Length : 0 ;
@@ -927,8 +927,8 @@ namespace LorlaRel.RENNORIX
 		{
 			System.Int32 _sz = 0;
 			System.Drawing.PointF _p = new System.Drawing.PointF();
-			System.Single _sin = 0;
-			System.Single _cos = 0;
+			double _sin = 0;
+			double _cos = 0;
 			_sin = 0 ;
 			_cos = 0 ;
 			_sz = ( drawPoints != null ) ? drawPoints.Length : 0 ;
@@ -1501,7 +1501,7 @@ namespace LorlaRel.RENNORIX
 				{
 					_ddx = _buf[ _cnt2 ].X - _buf[ _cnt1 ].X ;
 					_ddy = _buf[ _cnt2 ].Y - _buf[ _cnt1 ].Y ;
-					_seglen = LorlaRel.RTL.__Global.Sqrt( _ddx * _ddx + _ddy * _ddy ) ;
+					_seglen = (float)( LorlaRel.RTL.__Global.Sqrt( _ddx * _ddx + _ddy * _ddy ) ) ;
 					if ( _seglen < 1e-14 )
 					{
 						_cnt2 ++ ;
@@ -1589,7 +1589,7 @@ namespace LorlaRel.RENNORIX
 						{
 							_ddx = _outbuf[ _cnt1 + 1 ].X - _outbuf[ _cnt1 ].X ;
 							_ddy = _outbuf[ _cnt1 + 1 ].Y - _outbuf[ _cnt1 ].Y ;
-							_seglen = LorlaRel.RTL.__Global.Sqrt( _ddx * _ddx + _ddy * _ddy ) ;
+							_seglen = (float)( LorlaRel.RTL.__Global.Sqrt( _ddx * _ddx + _ddy * _ddy ) ) ;
 							_ddx = _side * _ddx / _seglen ;
 							_ddy = _side * _ddy / _seglen ;
 							// When the crossing lies more than |side|*sqrt(2) past the first
@@ -1607,7 +1607,7 @@ namespace LorlaRel.RENNORIX
 								_end ++ ;
 								_ddx = _outbuf[ _cnt2 ].X - _outbuf[ _cnt2 + 1 ].X ;
 								_ddy = _outbuf[ _cnt2 ].Y - _outbuf[ _cnt2 + 1 ].Y ;
-								_seglen = LorlaRel.RTL.__Global.Sqrt( _ddx * _ddx + _ddy * _ddy ) ;
+								_seglen = (float)( LorlaRel.RTL.__Global.Sqrt( _ddx * _ddx + _ddy * _ddy ) ) ;
 								_ddx = (float)( _side * _ddx / ( _seglen * 1.414213 ) ) ;
 								_ddy = (float)( _side * _ddy / ( _seglen * 1.414213 ) ) ;
 								_outbuf[ _cnt2 ].X = _outbuf[ _cnt2 ].X + _sgn * LorlaRel.RTL.__Global.RoundS( _ddx ) ;
