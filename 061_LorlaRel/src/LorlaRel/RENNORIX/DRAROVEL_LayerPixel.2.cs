@@ -234,6 +234,58 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
+		// Serial of the pixel params that the altitude zone table was built from.
+		internal int j5fZ;
+		// Grid colours blend between altitude zones (GridSmoothColors).
+		internal bool u5fC;
+		// Altitude zone found last; the first guess for the next value, -1 for none.
+		internal int d5ff = -1;
+
+		// Values of a map zone string.
+		internal struct I9w
+		{
+			public DRAROVEL_LayerPixel hk;
+			public int[] iarr;
+		}
+
+		// Reads up to iarr.Length comma-separated integers of _zonestr into iarr; returns how
+		// many were read (reading stops at the first one that is not an integer).
+		internal static int J5fN(ref I9w _ctx, string _zonestr)
+		{
+			int cnt = 0;
+			int v;
+			DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer();
+			try
+			{
+				tkn.ExecuteEx(_zonestr, ',');
+				for (int i = 0; (i < tkn.Result.Count) && (cnt < _ctx.iarr.Length); i++)
+				{
+					if (!LorlaRel.RTL.__Global.TryStrToInt(LorlaRel.RTL.__Global.Trim(tkn.Result[i]), out v))
+						break;
+					_ctx.iarr[cnt] = v;
+					cnt++;
+				}
+			}
+			finally
+			{
+				object o = tkn;
+				LorlaRel.RTL.__Global.FreeObject(ref o);
+			}
+			return cnt;
+		}
+
+		// An open world file.
+		internal struct F9z
+		{
+			public DRAROVEL_BufferedFileStream f;
+		}
+
+		// Reads the next line of the world file as a number.
+		internal static double z5fT(ref F9z _ctx)
+		{
+			return LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.Trim(_ctx.f.ReadLine()));
+		}
+
 		protected internal bool getMapZoneVal(string _zonestr, ref DRAROVEL_MapZone _zone)
 		{
 			bool Result = false;

@@ -1472,7 +1472,6 @@ namespace LorlaRel.RENNORIX
             ColorContext ctx ;
             DRAROVEL_Color res ;
             double pos ;
-            int idx = -1 ;
             int i ;
 
             if ( _val == FNoDataValue )
@@ -1481,8 +1480,9 @@ namespace LorlaRel.RENNORIX
             ctx.self = this ;
             ctx._val = (float)_val ;
 
+            // d5ff keeps the zone found last as the first guess for the next value.
             if ( useAltitudeZones )
-                return altitudeZonesColor( ref ctx, (float)_val, ref idx ) ;
+                return altitudeZonesColor( ref ctx, (float)_val, ref d5ff ) ;
 
             // Position on the height range in percent, as the ramp indexes are.
             if ( FMaxZ > FMinZ )

@@ -131,10 +131,10 @@ namespace LorlaRel.RENNORIX
                     else
                     {
                         lstack = writableLocks;
-                        // Only writable locks call ResetSerial on k5fY, so a read-only unlock
-                        // leaves that state untouched.
-                        if (k5fY != null)
-                            k5fY.ResetSerial();
+                        // Only writable locks reset the serial of the parameter list, so a
+                        // read-only unlock leaves that state untouched.
+                        if (FParamsList != null)
+                            FParamsList.ResetSerial();
                     }
 
                     if (lstack != null)
