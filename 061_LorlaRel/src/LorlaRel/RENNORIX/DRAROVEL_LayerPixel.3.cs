@@ -100,7 +100,7 @@ namespace LorlaRel.RENNORIX
                             // Each int is written through BitConverter, so the bytes on disk
                             // follow the machine's byte order.
                             buf = System.BitConverter.GetBytes( _bitmap[ linepos + k ] );
-                            tempFileStream.Write( buf, ( buf ).Length );
+                            tempFileStream.Write( buf, 0, ( buf ).Length );
                         }
 
                         pos1 = pos1 + lineSize;
@@ -567,7 +567,7 @@ namespace LorlaRel.RENNORIX
                 _dval = -_dval;
 
             if ( _dval < 3 )
-                res = DRAROVEL_Bitmap.sinc( _dval ) * DRAROVEL_Bitmap.sinc( _dval / 3 ) ;
+                res = nyquistSinc( _dval ) * nyquistSinc( _dval / 3 ) ;
             else
                 res = 0;
 
@@ -732,7 +732,7 @@ namespace LorlaRel.RENNORIX
                 {
                     for ( i = 0 ; i < len ; i++ )
                     {
-                        _buffer[ i ] = lowBitValue( _rgbValues[ i ] );
+                        _buffer[ i ] = paletteIndex( _rgbValues[ i ] );
                     }
                 }
                 else
@@ -1517,6 +1517,22 @@ namespace LorlaRel.RENNORIX
                 res = shadowColor( ref ctx, res ) ;
 
             return res ;
+        }
+
+        /// <summary>
+        /// Reads _count native grid values of row _line from column _start into _buffer, which
+        /// is grown when it is too short.
+        /// </summary>
+        /// <param name="_buffer">values read</param>
+        /// <param name="_line">row number</param>
+        /// <param name="_start">first column</param>
+        /// <param name="_count">number of values</param>
+        /// <returns>number of values read</returns>
+        public int ReadGridLine( ref float[] _buffer, int _line, int _start, int _count )
+        {
+            if ( ( _buffer == null ) || ( _buffer.Length < _count ) )
+                System.Array.Resize<float>( ref _buffer, _count ) ;
+            return getNativeLine( _buffer, _line, _start, _count ) ;
         }
 
         /// <summary>

@@ -512,6 +512,33 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Turns the first _count ARGB pixels to grey with the luminance weights 0.299 R +
+        /// 0.587 G + 0.114 B; alpha is kept.
+        /// </summary>
+        /// <param name="_pix">
+        /// pixels buffer
+        /// </param>
+        /// <param name="_count">
+        /// number of pixels
+        /// </param>
+        protected internal void ARGB2Gray(Int32[] _pix, int _count)
+        {
+            int i;
+            int r, g, b, v;
+
+            for (i = 0; i < _count; ++i)
+            {
+                r = (_pix[i] & 0x00ff0000) >> 16;
+                g = (_pix[i] & 0x0000ff00) >> 8;
+                b = (_pix[i] & 0x000000ff);
+                v = (int)LorlaRel.RTL.__Global.RoundS(0.299 * r + 0.587 * g + 0.114 * b);
+                if (v > 255)
+                    v = 255;
+                _pix[i] = (_pix[i] & unchecked((int)0xff000000)) | (v << 16) | (v << 8) | v;
+            }
+        }
+
+        /// <summary>
         /// Making pixel assignment on ARGB table ougth to equal RGBMap table.
         /// </summary>
         /// <param name="_pix">

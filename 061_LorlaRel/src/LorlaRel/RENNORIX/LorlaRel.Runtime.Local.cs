@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 						}
 						else
 							offsetX = 0;
-						B5fX( ref ctx, ctx.buf, _grid[line], offsetX );
+						filterShiftY( ref ctx, ctx.buf, _grid[line], offsetX );
 					}
 					posY += outCellY;
 				}
