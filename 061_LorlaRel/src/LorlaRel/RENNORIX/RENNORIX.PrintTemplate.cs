@@ -5,7 +5,7 @@
 //=============================================================================
 using System;
 using LorlaRel.RTL;
-using LorlaRel.RTL.XML;
+using LorlaRel.XML;
 
 
 namespace LorlaRel.RENNORIX
