@@ -496,13 +496,13 @@ namespace LorlaRel.RENNORIX
                 // loads.
                 oCfgBkp = _cfg as DRAROVEL_Config;
 
-                if ( __Global.IsConfigSection( _cfg ) )
+                if ( __Global.isConfigAnyVersion( _cfg ) )
                     Query = ini.ReadString(
                                 "Query",
                                 Query
                               );
 
-                if ( __Global.IsConfigLayer( _cfg ) )
+                if ( __Global.kVx( _cfg ) )
                 {
                     // An absent or empty key leaves the flag true, so a later
                     // fset_GroundIfNotDefault may still replace the value read here.
@@ -537,7 +537,7 @@ namespace LorlaRel.RENNORIX
                     // field form wins over the plain FalseM read above.
                     DRAROVEL_ParamsField.readFromConfig(this, ref oFalseField, _cfg, "FalseMEx", oFalseField, ref sFalseM);
                 }
-                if (__Global.IsConfigProject(_cfg))
+                if (__Global.JVl(_cfg))
                 {
                     bGround = ini.ReadString(
                         "Ground", "") == "";
@@ -563,8 +563,8 @@ namespace LorlaRel.RENNORIX
                         ScaleM
                       );
                     
-                    // Project configs store FalseM as text, which may name a field, whereas layer
-                    // configs use a number plus FalseMEx.
+                    // Version 11 configs store FalseM as text, which may name a field, whereas
+                    // older configs use a number plus FalseMEx.
                     FalseMAsText = ini.ReadString(
                         "FalseM",
                         FalseMAsText
@@ -595,14 +595,14 @@ namespace LorlaRel.RENNORIX
 
                     DRAROVEL_Config ini = _cfg as DRAROVEL_Config;
 
-                    if ( __Global.IsConfigSection( _cfg ) )
+                    if ( __Global.isConfigAnyVersion( _cfg ) )
                         ini.WriteString(
                              "Query",
                              Query,
                              ""
                            );
 
-                    if (__Global.IsConfigLayer(_cfg))
+                    if (__Global.kVx(_cfg))
                     {
                         // OnDem is the constructor default, but it is written against AboveZero as
                         // the default so that it is still stored explicitly. For example, OnDem is
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX
                           );
                         DRAROVEL_ParamsField.writeToConfig(_cfg, "FalseMEx", oFalseField);
                     }
-                    if (__Global.IsConfigProject(_cfg))
+                    if (__Global.JVl(_cfg))
                     {
                         if (Ground == DRAROVEL_3DGroundType.OnDem)
                             ini.WriteGround(

@@ -1035,9 +1035,9 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Every key is read with the current value as its fallback, so a missing key leaves that
-		/// setting unchanged. Project files store plain numbers and colours. Legend files use the
-		/// text forms, which can keep the exact text written, and they also carry the interpolation
-		/// settings and colour ramp. Values go through the properties, so each change calls Touch()
+		/// setting unchanged. Older configs (kVx) store plain numbers and colours. Version 11
+		/// configs (JVl) use the text forms, which can keep the exact text written, and they also
+		/// carry the interpolation settings and colour ramp. Values go through the properties, so each change calls Touch()
 		/// on the target returned by CreateNew().
 		/// </summary>
 		public override void LoadFromConfig(
@@ -1050,7 +1050,7 @@ namespace LorlaRel.RENNORIX
 			// oCfgBkp refers to the config only while loading and is cleared at the end.
 			oCfgBkp = _cfg as DRAROVEL_Config;
 
-			if ( DRAROVEL_ConfigUtils.IsProject( _cfg ) )
+			if ( __Global.kVx( _cfg ) )
 			{
 				lpar.Expression = config.ReadString(       "Render.Expression", lpar.Expression );
 				lpar.Chart = config.ReadString(       "Render.Chart", lpar.Chart );
@@ -1073,7 +1073,7 @@ namespace LorlaRel.RENNORIX
 				lpar.Round = config.ReadInteger(       "Render.Round", lpar.Round );
 			}
 
-		if ( DRAROVEL_ConfigUtils.IsLegend( _cfg ) )
+		if ( __Global.JVl( _cfg ) )
 		{
 				lpar.Expression = config.ReadString(       "Render.Expression", lpar.Expression );
 				lpar.Chart = config.ReadString(       "Render.Chart", lpar.Chart );
@@ -1104,9 +1104,9 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Each value is written together with the matching value from a freshly built default
-		/// instance, which is freed in the finally block. Project and legend files use the same key
-		/// names but different value forms, and only legend files store the interpolation settings
-		/// and colour ramp.
+		/// instance, which is freed in the finally block. Older (typed) and version 11 (text)
+		/// configs use the same key names but different value forms, and only version 11 configs
+		/// store the interpolation settings and colour ramp.
 		/// </summary>
 		public override void SaveToConfig(
 			  LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _cfg
@@ -1119,7 +1119,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_Config config = _cfg as DRAROVEL_Config;
 
-				if ( DRAROVEL_ConfigUtils.IsProject( _cfg ) )
+				if ( __Global.kVx( _cfg ) )
 				{
 					config.WriteString(       "Render.Expression", lpar.Expression, dflt.Expression );
 					config.WriteString(       "Render.Chart", lpar.Chart, dflt.Chart );
@@ -1144,7 +1144,7 @@ namespace LorlaRel.RENNORIX
 					config.WriteInteger(       "Render.Round", lpar.Round, dflt.Round );
 				}
 
-		if ( DRAROVEL_ConfigUtils.IsLegend( _cfg ) )
+		if ( __Global.JVl( _cfg ) )
 		{
 				config.WriteString(       "Render.Expression", lpar.Expression, dflt.Expression );
 					config.WriteString(       "Render.Chart", lpar.Chart, dflt.Chart );
