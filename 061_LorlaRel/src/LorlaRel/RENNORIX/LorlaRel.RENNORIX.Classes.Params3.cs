@@ -65,6 +65,7 @@ namespace LorlaRel.RENNORIX
       internal DRAROVEL_ParamsField
                            frotateex          ;
       internal DRAROVEL_SymbolAbstract fshield    ;
+      internal int         fresolution        ;
     #endregion C#
 
     #region Constructors
@@ -619,24 +620,25 @@ namespace LorlaRel.RENNORIX
       #region Clone
 
       /// <summary>
-      /// Setters write through this. When the owning vector section has an editing layer, every
-      /// change goes into one working copy held in labeledit. That copy is created on first use and
-      /// parented to the same object. Otherwise the label itself is returned.
+      /// Setters write through this. When the owning vector section is locked to a shape
+      /// (FShape), every change goes into one working copy held in the local section's oLabels.
+      /// That copy is created on first use and parented to that section. Otherwise the label
+      /// itself is returned.
       /// </summary>
       internal override DRAROVEL_ParamsVector CreateNew()
       {
         var _this = this ;
         DRAROVEL_ParamsVector result;
         if (!( owner == null ) &&
-          !( (owner as DRAROVEL_ParamsSectionVector).feditinglayer == null )) 
+          !( (owner as DRAROVEL_ParamsSectionVector).FShape == null )) 
         {
-          var w = _this.v575() ;
-          if ( ( w.labeledit == null ) )
+          var w = (owner as DRAROVEL_ParamsSectionVector).getLocalParams() ;
+          if ( ( w.oLabels == null ) )
           {
-          w.labeledit = _this.CreateCopy() as DRAROVEL_ParamsLabel ;
-          w.labeledit.Parent = w;
+          w.oLabels = _this.CreateCopy() as DRAROVEL_ParamsLabel ;
+          w.oLabels.Parent = w;
           }
-          result = w.labeledit;
+          result = w.oLabels;
         }
         else
           result = this;

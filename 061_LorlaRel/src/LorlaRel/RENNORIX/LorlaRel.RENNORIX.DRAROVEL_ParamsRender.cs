@@ -1128,17 +1128,17 @@ namespace LorlaRel.RENNORIX
 					config.WriteInteger(       "Render.Zones", lpar.Zones, dflt.Zones );
 					config.WriteFloat(       "Render.MinValEx", lpar.MinValEx, 6.247998945834358e+08  );
 					config.WriteFloat(       "Render.MaxValEx", lpar.MaxValEx, 6.247998945834358e+08  );
-					config.WriteInteger(       "Render.ZonesEx", DRAROVEL_Utils.GisSignedDecToInt( lpar.ZonesEx ), dflt.ZonesEx );
-					// The sizes are passed through GisSignedDecToInt before they are written to
-					// project files.
-					config.WriteInteger(       "Render.SizeDefault", DRAROVEL_Utils.GisSignedDecToInt( lpar.SizeDefault ), dflt.SizeDefault );
+					config.WriteInteger(       "Render.ZonesEx", __Global.TVZ( lpar.ZonesEx ), dflt.ZonesEx );
+					// The sizes are passed through TVZ before they are written, as the marker
+					// sizes are.
+					config.WriteInteger(       "Render.SizeDefault", __Global.TVZ( lpar.SizeDefault ), dflt.SizeDefault );
 					config.WriteColor(       "Render.ColorDefault", lpar.ColorDefault, dflt.ColorDefault );
-					config.WriteInteger(       "Render.StartSize", DRAROVEL_Utils.GisSignedDecToInt( lpar.StartSize ), dflt.StartSize );
-					config.WriteInteger(       "Render.EndSize", DRAROVEL_Utils.GisSignedDecToInt( lpar.EndSize ), dflt.EndSize );
+					config.WriteInteger(       "Render.StartSize", __Global.TVZ( lpar.StartSize ), dflt.StartSize );
+					config.WriteInteger(       "Render.EndSize", __Global.TVZ( lpar.EndSize ), dflt.EndSize );
 					config.WriteColor(       "Render.StartColor", lpar.StartColor, dflt.StartColor );
 					config.WriteColor(       "Render.EndColor", lpar.EndColor, dflt.EndColor );
-					config.WriteInteger(       "Render.StartSizeEx", DRAROVEL_Utils.GisSignedDecToInt( lpar.StartSizeEx ), dflt.StartSizeEx );
-					config.WriteInteger(       "Render.EndSizeEx", DRAROVEL_Utils.GisSignedDecToInt( lpar.EndSizeEx ), dflt.EndSizeEx );
+					config.WriteInteger(       "Render.StartSizeEx", __Global.TVZ( lpar.StartSizeEx ), dflt.StartSizeEx );
+					config.WriteInteger(       "Render.EndSizeEx", __Global.TVZ( lpar.EndSizeEx ), dflt.EndSizeEx );
 					config.WriteColor(       "Render.StartColorEx", lpar.StartColorEx, dflt.StartColorEx );
 					config.WriteColor(       "Render.EndColorEx", lpar.EndColorEx, dflt.EndColorEx );
 					config.WriteInteger(       "Render.Round", lpar.Round, dflt.Round );
