@@ -473,9 +473,9 @@ namespace LorlaRel.RENNORIX
         /// <inheritdoc />
         public override void Assign(TPersistent _source )
         {
-            // When the line params report a template layer, the whole assign goes to that layer's
-            // params rather than to this set.
-            var src = this.Line.getTemplateLayerParams();
+            // When this set is locked to a shape, the whole assign goes to the shape's own params
+            // (getLocalParams, as every setter here does) rather than to this set.
+            var src = FShape != null ? getLocalParams() : null;
             if (src is not null)
                 src.t_assign(_source);
             else
