@@ -733,7 +733,7 @@ namespace LorlaRel.RENNORIX
 		{
 			for( int i=0; i<_group.groups.Count; i++ )
 			{
-				((DRAROVEL_HierarchyGroup)_group.groups[i]).isModified = isChanged;
+				((DRAROVEL_HierarchyGroup)_group.groups[i]).isChanged = isChanged;
 				setModified( (DRAROVEL_HierarchyGroup)_group.groups[i] );
 			}
 		}
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
 				{
 					res = (DRAROVEL_HierarchyGroup)groups[i] as IGIS_HierarchyGroup;
 				}
-				else res = ((DRAROVEL_HierarchyGroup)groups[i]).childFindGroup(_name);
+				else res = ((DRAROVEL_HierarchyGroup)groups[i]).group(_name);
 				
 
 				if ( res != null )

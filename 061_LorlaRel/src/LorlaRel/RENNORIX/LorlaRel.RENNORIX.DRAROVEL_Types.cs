@@ -237,9 +237,9 @@ namespace LorlaRel.RENNORIX
         /// <summary>Center M.</summary>
         GisCenterM = 524288,
         /// <summary>Centroid X.</summary>
-        GixCentroidX = 1048576,
+        GisCentroidX = 1048576,
         /// <summary>Centroid Y.</summary>
-        GixCentroidY = 2097152,
+        GisCentroidY = 2097152,
         /// <summary>Number of points.</summary>
         GisNumPoints = 4194304,
         /// <summary>Number of parts.</summary>
