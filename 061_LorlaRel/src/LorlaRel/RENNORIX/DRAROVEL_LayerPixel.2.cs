@@ -329,6 +329,45 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
+		/// <summary>
+		/// Default constructor: pixel parameter sections, the per-value tables (256 entries: histograms, colour
+		/// corrections, transparency flags, palettes) and the band map (4 entries) that the layer
+		/// fills and reads, and the "not known yet" states its code tests for: height range
+		/// reversed, grid band -1, no shading value, no-data -99999, no transparent colour (an
+		/// opaque one; alpha 0 marks a transparent colour).
+		/// </summary>
+		public DRAROVEL_LayerPixel() : base()
+		{
+			// Pixel layers keep pixel sections, as the vector layer keeps vector sections.
+			ParamsList.SetUp( new DRAROVEL_ParamsSectionPixel() );
+
+			bandsMap = new int[4];
+			hisRed = new int[256];
+			hisGreen = new int[256];
+			hisBlue = new int[256];
+			hisGray = new int[256];
+			corRGB = new int[256];
+			mapRGB = new int[256];
+			corFullRGB = new int[256];
+			mapGray2RGB = new int[256];
+			isCorFullRGBred = new long[256];
+			isCorFullRGBgreen = new long[256];
+			isCorFullRGBblue = new long[256];
+			redTransp = new long[256];
+			greenTransp = new long[256];
+			blueTransp = new long[256];
+			bitPalette = new DRAROVEL_Color[256];
+			paletteCpy = new DRAROVEL_Color[256];
+
+			FMinZ = 3.4e+38f;
+			FMaxZ = -3.4e+38f;
+			mmzgbn = -1;
+			FNoDataValue = -99999f;
+			prevShadowValue = Double.NaN;
+			prevShadowDelta = Double.NaN;
+			internalTransparentColor = DRAROVEL_Color.Black;
+		}
+
 		protected internal virtual void setUpInternal()
 		{
 			colorsNo = 256;
