@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX
             if(fSymbolStream != null) fSymbolStream.Dispose() ;
             fSymbolStream = null;
 
-            var binaryReader = new LorlaRel.RENNORIX.SysIO.BinaryReader (_source);
+            var binaryReader = new System.IO.BinaryReader (_source);
             try
             {
                 var ms = new MemoryStream();
