@@ -1538,6 +1538,11 @@ namespace LorlaRel.RENNORIX {
 		DRAROVEL_Point CenterPtg { get; set; }
 
 		/// <summary>
+		///   Background color of the view.
+		/// </summary>
+		DRAROVEL_Color Color { get; set; }
+
+		/// <summary>
 		///   Copyright.
 		/// </summary>
 		String Copyright { get; }

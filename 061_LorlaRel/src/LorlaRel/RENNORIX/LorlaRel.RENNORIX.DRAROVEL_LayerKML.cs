@@ -1309,7 +1309,7 @@ namespace LorlaRel.RENNORIX
       try {
         try {
           if ( !IsStringEmpty( Path ) ) {
-            if ( SafeFileExists( Path ) || IsServerPath( Path ) ) {
+            if ( LorlaRel.RENNORIX.__Global.SafeFileExists( Path ) || IsServerPath( Path ) ) {
               if ( UpperCase( GetFileExt( Path ) ) == ".KMZ" ) {
                 isKmz  = true ;
                 // Only the entry named after the layer with a .kml extension is read from the
@@ -1342,7 +1342,7 @@ namespace LorlaRel.RENNORIX
                                     exception.Message, Path, 0 ) ;
         }
 
-        if ( SafeFileExists( Path ) )
+        if ( LorlaRel.RENNORIX.__Global.SafeFileExists( Path ) )
           FAge = GisFileAge( Path ) ;
 
         FFileInfo = "Google Earth KML" ;
@@ -1444,7 +1444,7 @@ namespace LorlaRel.RENNORIX
       base.Build( _path, _extent, _type, _dim ) ;
       // The check runs after base.Build, so an existing file raises an error before anything is
       // written. The empty file is produced by saving this layer to itself.
-      if ( SafeFileExists( _path ) )
+      if ( LorlaRel.RENNORIX.__Global.SafeFileExists( _path ) )
         throw new EGIS_Exception( _rsrc( GIS_RS_ERR_FILEEXIST ), _path, 0 ) ;
 
       ImportLayer( this, GisWholeWorld(), DRAROVEL_ShapeType.Unknown, "", false );
