@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX {
   /// <summary>
   /// Set of events and properties required for any rendering class.
   /// </summary>
-  public interface IGIS_ViewerBmp {
+  public interface IGIS_ViewerBmp : IGIS_Viewer {
 
     #region accessors
     /// <summary>
