@@ -1046,13 +1046,13 @@ namespace LorlaRel.RENNORIX
                 case DRAROVEL_EditorMode.Default :
                     near = _nearest;
                     break;
-                case DRAROVEL_EditorMode.NearestActivePoint :
+                case DRAROVEL_EditorMode.Reversed :
                     near = !_nearest;
                     break;
                 case DRAROVEL_EditorMode.AfterActivePoint :
                     near = true;
                     break;
-                case DRAROVEL_EditorMode.BeforeActivePoint :
+                case DRAROVEL_EditorMode.NearestPoint :
                     near = false;
                     break;
                 default :
@@ -2111,7 +2111,7 @@ edSelectToleranceTouch = 285 ;
     edPointsStyle.PointsFont.Name = "Arial" ;
     edPointsStyle.PointsFont.Size = 7 ;
     edPointsStyle.PointsFont.Color = DRAROVEL_Color.Green ;
-    var c1 = default( LorlaRel.RTL.DRAROVEL_FontStyle ) ;
+    var c1 = default( DRAROVEL_FontStyle ) ;
     edPointsStyle.PointsFont.Style = c1 ;
     edPointsStyle.PointsBackground = DRAROVEL_Color.Green ;
     edPointsStyle.ActivePoints.BrushStyle = DRAROVEL_BrushStyle.Solid ;
@@ -2143,7 +2143,7 @@ edSelectToleranceTouch = 285 ;
     edEdgeLengthsStyle.Font.Name = "Arial" ;
     edEdgeLengthsStyle.Font.Size = 6 ;
     edEdgeLengthsStyle.Font.Color = DRAROVEL_Color.Black ;
-    var c2 = default( LorlaRel.RTL.DRAROVEL_FontStyle ) ;
+    var c2 = default( DRAROVEL_FontStyle ) ;
     edEdgeLengthsStyle.Font.Style = c2 ;
     edEdgeLengthsStyle.Background.BrushStyle = DRAROVEL_BrushStyle.Clear ;
     edEdgeLengthsStyle.Background.BrushColor = DRAROVEL_Color.Black ;
