@@ -395,6 +395,106 @@ namespace LorlaRel.RENNORIX
             }
         }
 
+        /// <summary>
+        /// Sets antialiasing of the layer (used for grid and tiled layers).
+        /// </summary>
+        /// <param name="_value">antialiasing on or off</param>
+        public void ApplyAntialiasSettings(bool _value)
+        {
+            fset_Antialias(_value);
+        }
+
+        /// <summary>
+        /// Imports the part _extent of _layer at the layer's own resolution, in its coordinate
+        /// system.
+        /// </summary>
+        /// <param name="_layer">source layer</param>
+        /// <param name="_extent">extent to import</param>
+        public void ImportLayer(DRAROVEL_LayerPixel _layer, DRAROVEL_Extent _extent)
+        {
+            if (_layer == null)
+                return;
+            ImportLayer(_layer, _extent, _layer.CS, 0, 0);
+        }
+
+        /// <summary>
+        /// Imports the part _extent of _layer, in _cs, as a grid when the source is a grid and as
+        /// an image otherwise.
+        /// </summary>
+        /// <param name="_layer">source layer</param>
+        /// <param name="_extent">extent to import</param>
+        /// <param name="_cs">coordinate system of the new image</param>
+        /// <param name="_width">width in pixels; 0 to follow the height or the source</param>
+        /// <param name="_height">height in pixels; 0 to follow the width or the source</param>
+        public void ImportLayer(DRAROVEL_LayerPixel _layer, DRAROVEL_Extent _extent,
+                                DRAROVEL_CSCoordinateSystem _cs, UInt32 _width, UInt32 _height)
+        {
+            if (_layer == null)
+                return;
+            if (_layer.IsGridImage)
+                ImportLayer(_layer, _extent, _cs, _width, _height,
+                            new DRAROVEL_LayerPixelSubFormat(DRAROVEL_PixelFormat.Custom, false,
+                                                             DRAROVEL_PixelSubFormat.GRID,
+                                                             DRAROVEL_CompressionType.None, 1));
+            else
+                ImportLayer(_layer, _extent, _cs, _width, _height, DefaultSubFormat);
+        }
+
+        /// <summary>
+        /// Builds this layer over _extent with _subformat and fills it from _layer. With no size
+        /// given, the pixel size of the source is kept; with one size given, the other follows
+        /// the extent's aspect ratio.
+        /// </summary>
+        /// <param name="_layer">source layer</param>
+        /// <param name="_extent">extent to import</param>
+        /// <param name="_cs">coordinate system of the new image</param>
+        /// <param name="_width">width in pixels</param>
+        /// <param name="_height">height in pixels</param>
+        /// <param name="_subformat">format of the new image</param>
+        public virtual void ImportLayer(DRAROVEL_LayerPixel _layer, DRAROVEL_Extent _extent,
+                                        DRAROVEL_CSCoordinateSystem _cs, UInt32 _width, UInt32 _height,
+                                        DRAROVEL_LayerPixelSubFormat _subformat)
+        {
+            DRAROVEL_LayerPixelLock lck;
+            bool grid;
+            int w, h;
+
+            if ((_layer == null) || GisIsNoWorld(_extent))
+                return;
+            if ((_extent.XMax <= _extent.XMin) || (_extent.YMax <= _extent.YMin))
+                return;
+
+            w = (int)_width;
+            h = (int)_height;
+            if ((w == 0) && (h == 0))
+            {
+                w = (int)RoundS((_extent.XMax - _extent.XMin) / (_layer.Extent.XMax - _layer.Extent.XMin) * _layer.BitWidth);
+                h = (int)RoundS((_extent.YMax - _extent.YMin) / (_layer.Extent.YMax - _layer.Extent.YMin) * _layer.BitHeight);
+            }
+            else if (w == 0)
+                w = (int)RoundS((_extent.XMax - _extent.XMin) / (_extent.YMax - _extent.YMin) * h);
+            else if (h == 0)
+                h = (int)RoundS((_extent.YMax - _extent.YMin) / (_extent.XMax - _extent.XMin) * w);
+            if (w < 1) w = 1;
+            if (h < 1) h = 1;
+
+            grid = _subformat.Subformat == DRAROVEL_PixelSubFormat.GRID;
+            Build(Path, grid, _cs, _extent, w, h, _subformat);
+
+            lck = LockPixels(_extent, _cs, true);
+            try
+            {
+                if (grid)
+                    _layer.GetGrid(_extent, lck.Grid);
+                else
+                    _layer.GetBitmap(_extent, lck.Bitmap, w, h);
+            }
+            finally
+            {
+                UnlockPixels(ref lck);
+            }
+        }
+
         /*$DRAROVEL_LayerPixel.SetCurrentFileScale$*/
         /// <summary>
         /// Set current file scale for internal use only.
