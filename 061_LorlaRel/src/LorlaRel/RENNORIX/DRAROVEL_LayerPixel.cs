@@ -737,6 +737,41 @@ namespace LorlaRel.RENNORIX
         /// <returns>
         /// Number of altitude zones.
         /// </returns>
+        /// <summary>
+        /// Altitude zone _index of the pixel parameters, read from its text "min,max,color,legend"
+        /// (any part may be missing: the full float range, black, an empty legend).
+        /// </summary>
+        /// <param name="_index">zone number, from 0 to AltitudeMapZonesCount - 1</param>
+        /// <returns>the zone</returns>
+        public DRAROVEL_AltitudeZone GetAltitudeMapZone(int _index)
+        {
+            DRAROVEL_AltitudeZone zone = new DRAROVEL_AltitudeZone();
+            DRAROVEL_Tokenizer z = new DRAROVEL_Tokenizer();
+
+            zone.MinVal = -3.4e+38f;
+            zone.MaxVal = 3.4e+38f;
+            zone.Color = DRAROVEL_Color.Black;
+            zone.Legend = "";
+            try
+            {
+                z.ExecuteEx(Params.Pixel.AltitudeMapZones[_index], ',');
+                if (z.Result.Count > 0)
+                    zone.MinVal = (float)LorlaRel.RTL.__Global.DotStrToFloat(z.Result[0]);
+                if (z.Result.Count > 1)
+                    zone.MaxVal = (float)LorlaRel.RTL.__Global.DotStrToFloat(z.Result[1]);
+                if (z.Result.Count > 2)
+                    zone.Color = __Global.ParamColor(z.Result[2], DRAROVEL_Color.Black);
+                if (z.Result.Count > 3)
+                    zone.Legend = z.Result[3];
+            }
+            finally
+            {
+                object obj = z;
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
+            }
+            return zone;
+        }
+
         protected internal int fget_AltitudeMapZonesCount()
         {
             DRAROVEL_LayerPixel self = this;
