@@ -274,6 +274,114 @@ namespace LorlaRel.RENNORIX
                     return (byte)v ;
         }
 
+        // Taps of one output pixel: source indexes and their normalized weights.
+        private static void scaleWeights(
+            int _in, int _out, DRAROVEL_ScalingFilter _filter, out int[][] _idx, out float[][] _w
+        )
+        {
+            double scale = (double)_out / _in;
+            double support = ( _filter == DRAROVEL_ScalingFilter.Lanczos3 ) ? 3.0 : 1.0;
+            // When shrinking, the kernel is stretched so that every source pixel contributes.
+            double fw = ( scale < 1 ) ? support / scale : support;
+
+            _idx = new int[_out][];
+            _w = new float[_out][];
+            for ( int i = 0; i < _out; i++ )
+            {
+                double center = ( i + 0.5 ) / scale - 0.5;
+                int left = (int)Math.Floor( center - fw );
+                int right = (int)Math.Ceiling( center + fw );
+                int n = right - left + 1;
+                int[] idx = new int[n];
+                float[] w = new float[n];
+                float sum = 0;
+                for ( int j = 0; j < n; j++ )
+                {
+                    float x = (float)( center - ( left + j ) );
+                    if ( scale < 1 )
+                        x = (float)( x * scale );
+                    w[j] = ( _filter == DRAROVEL_ScalingFilter.Lanczos3 ) ? Lanczos3Kernel( x ) : TriangleFilterKernel( x );
+                    sum += w[j];
+                    // Taps past the edges repeat the edge pixel.
+                    idx[j] = Math.Min( Math.Max( left + j, 0 ), _in - 1 );
+                }
+                if ( sum != 0 )
+                    for ( int j = 0; j < n; j++ )
+                        w[j] /= sum;
+                _idx[i] = idx;
+                _w[i] = w;
+            }
+        }
+
+        /// <summary>
+        ///   Resamples an ARGB image _src of _srcWidth x _srcHeight into _dst of _dstWidth x
+        ///   _dstHeight with the filter (Linear: triangle, Lanczos3): first every row to the new
+        ///   width, then every column to the new height.
+        /// </summary>
+        /// <param name="_src">source pixels, row by row</param>
+        /// <param name="_srcWidth">source width</param>
+        /// <param name="_srcHeight">source height</param>
+        /// <param name="_dst">destination pixels, row by row (allocated)</param>
+        /// <param name="_dstWidth">destination width</param>
+        /// <param name="_dstHeight">destination height</param>
+        /// <param name="_filter">scaling filter</param>
+        public static void ScaleBitmap(
+            int[] _src, int _srcWidth, int _srcHeight,
+            int[] _dst, int _dstWidth, int _dstHeight,
+            DRAROVEL_ScalingFilter _filter
+        )
+        {
+            ScaleParam prm = new ScaleParam();
+            int[][] idx;
+            float[][] w;
+            int[] tmp;
+            float a, r, g, b;
+            int px;
+
+            if ( ( _src == null ) || ( _dst == null ) ) return;
+            if ( ( _srcWidth <= 0 ) || ( _srcHeight <= 0 ) || ( _dstWidth <= 0 ) || ( _dstHeight <= 0 ) ) return;
+
+            tmp = new int[_dstWidth * _srcHeight];
+
+            scaleWeights( _srcWidth, _dstWidth, _filter, out idx, out w );
+            for ( int y = 0; y < _srcHeight; y++ )
+                for ( int x = 0; x < _dstWidth; x++ )
+                {
+                    a = 0; r = 0; g = 0; b = 0;
+                    for ( int k = 0; k < idx[x].Length; k++ )
+                    {
+                        px = _src[y * _srcWidth + idx[x][k]];
+                        a += ( ( px >> 24 ) & 0xFF ) * w[x][k];
+                        r += ( ( px >> 16 ) & 0xFF ) * w[x][k];
+                        g += ( ( px >> 8 ) & 0xFF ) * w[x][k];
+                        b += ( px & 0xFF ) * w[x][k];
+                    }
+                    tmp[y * _dstWidth + x] = ( CLAMP_255( ref prm, (int)Math.Round( a ) ) << 24 ) |
+                                             ( CLAMP_255( ref prm, (int)Math.Round( r ) ) << 16 ) |
+                                             ( CLAMP_255( ref prm, (int)Math.Round( g ) ) << 8 ) |
+                                               CLAMP_255( ref prm, (int)Math.Round( b ) );
+                }
+
+            scaleWeights( _srcHeight, _dstHeight, _filter, out idx, out w );
+            for ( int x = 0; x < _dstWidth; x++ )
+                for ( int y = 0; y < _dstHeight; y++ )
+                {
+                    a = 0; r = 0; g = 0; b = 0;
+                    for ( int k = 0; k < idx[y].Length; k++ )
+                    {
+                        px = tmp[idx[y][k] * _dstWidth + x];
+                        a += ( ( px >> 24 ) & 0xFF ) * w[y][k];
+                        r += ( ( px >> 16 ) & 0xFF ) * w[y][k];
+                        g += ( ( px >> 8 ) & 0xFF ) * w[y][k];
+                        b += ( px & 0xFF ) * w[y][k];
+                    }
+                    _dst[y * _dstWidth + x] = ( CLAMP_255( ref prm, (int)Math.Round( a ) ) << 24 ) |
+                                              ( CLAMP_255( ref prm, (int)Math.Round( r ) ) << 16 ) |
+                                              ( CLAMP_255( ref prm, (int)Math.Round( g ) ) << 8 ) |
+                                                CLAMP_255( ref prm, (int)Math.Round( b ) );
+                }
+        }
+
         /// <summary>
         ///   Destroy an instance.
         /// </summary>
