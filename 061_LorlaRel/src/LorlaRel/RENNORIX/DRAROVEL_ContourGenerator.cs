@@ -198,8 +198,8 @@ namespace LorlaRel.RENNORIX
                 {
                     case DRAROVEL_ContourGeneratorMode.Polylines        : return generatePolylines( _src, _dst, _dstfld ) ;
                     case DRAROVEL_ContourGeneratorMode.ClosedPolylines  : return generateClosedPolylines( _src, _dst, _dstfld ) ;
-                    case DRAROVEL_ContourGeneratorMode.Polygons         : return generatePolygons( _src, _dst, _dstfld, _dstfld_interval ) ;
-                    case DRAROVEL_ContourGeneratorMode.Polygons3D       : return generatePolygons3D( _src, _dst, _dstfld, _dstfld_interval ) ;
+                    case DRAROVEL_ContourGeneratorMode.OverlappingPolygons : return generatePolygons( _src, _dst, _dstfld, _dstfld_interval ) ;
+                    case DRAROVEL_ContourGeneratorMode.Polygons         : return generatePolygons3D( _src, _dst, _dstfld, _dstfld_interval ) ;
                     default                                         : return false ;
                 }
             }
@@ -1289,8 +1289,8 @@ namespace LorlaRel.RENNORIX
                 // unknown mode.
                 case DRAROVEL_ContourGeneratorMode.Polylines       : return 1 ;
                 case DRAROVEL_ContourGeneratorMode.ClosedPolylines : return 2 ;
-                case DRAROVEL_ContourGeneratorMode.Polygons        : return 3 ;
-                case DRAROVEL_ContourGeneratorMode.Polygons3D      : return 4 ;
+                case DRAROVEL_ContourGeneratorMode.OverlappingPolygons : return 3 ;
+                case DRAROVEL_ContourGeneratorMode.Polygons        : return 4 ;
                 default                                        : return 0 ;
             }
         }

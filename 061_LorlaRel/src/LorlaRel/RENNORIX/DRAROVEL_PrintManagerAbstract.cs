@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX
             LorlaRel.RENNORIX.DRAROVEL_PrintLayoutMap map;
             double t_scale;
             // This starts as an empty extent and is filled in by draw_map.
-            LorlaRel.RTL.DRAROVEL_Extent t_ext = new DRAROVEL_Extent(0, 0, 0, 0);
+            DRAROVEL_Extent t_ext = new DRAROVEL_Extent(0, 0, 0, 0);
 
             switch (_element.ElementType)
             {
@@ -298,7 +298,7 @@ namespace LorlaRel.RENNORIX
             LorlaRel.RENNORIX.DRAROVEL_PrintLayoutFrame _frame;
 
             double _scl;
-            LorlaRel.RTL.DRAROVEL_Extent t_ext = new DRAROVEL_Extent(0, 0, 0, 0);
+            DRAROVEL_Extent t_ext = new DRAROVEL_Extent(0, 0, 0, 0);
 
 
             switch (_element.ElementType)
