@@ -436,6 +436,284 @@ namespace LorlaRel.RENNORIX
                                       parP.Pixel.Contrast);
         }
 
+        // Bits of the transparency and full-RGB flag tables: bit 0 stays with the formats that set
+        // it themselves (value 0 of a grid), zones take bits 1 to 61, the transparent colour bit
+        // 62 and the per-value colour correction bit 63.
+        private const int ZONE_BITS = 61;
+        private const long TRANSPARENT_COLOR_BIT = 1L << 62;
+        private const long COLOR_VALUES_BIT = unchecked((long)0x8000000000000000UL);
+        private const long ZONE_MASK = 0x3FFFFFFFFFFFFFFEL;
+
+        /// <summary>
+        /// Prepares the transparency tables: for each transparent zone (bits 1 to 61) and for the
+        /// transparent colour (alpha 0) every red, green and blue value in its range is flagged,
+        /// so addTransparency clears the alpha of a pixel whose three values share a flag.
+        /// </summary>
+        protected internal void prepTransparent()
+        {
+            DRAROVEL_ParamsSectionPixel parP = Params;
+            int i, k, v;
+
+            for (v = 0; v < 256; v++)
+            {
+                redTransp[v] &= ~(ZONE_MASK | TRANSPARENT_COLOR_BIT);
+                greenTransp[v] &= ~(ZONE_MASK | TRANSPARENT_COLOR_BIT);
+                blueTransp[v] &= ~(ZONE_MASK | TRANSPARENT_COLOR_BIT);
+            }
+
+            k = 0;
+            for (i = 0; (i < parP.Pixel.TransparentZones.Count) && (k < ZONE_BITS); i++)
+            {
+                DRAROVEL_PixelTransparentZone zone = new DRAROVEL_PixelTransparentZone();
+                zone.FromString(parP.Pixel.TransparentZones[i]);
+                long bit = 1L << (k + 1);
+                for (v = Math.Min(zone.FromColorStart.R, zone.FromColorStop.R); v <= Math.Max(zone.FromColorStart.R, zone.FromColorStop.R); v++)
+                    redTransp[v] |= bit;
+                for (v = Math.Min(zone.FromColorStart.G, zone.FromColorStop.G); v <= Math.Max(zone.FromColorStart.G, zone.FromColorStop.G); v++)
+                    greenTransp[v] |= bit;
+                for (v = Math.Min(zone.FromColorStart.B, zone.FromColorStop.B); v <= Math.Max(zone.FromColorStart.B, zone.FromColorStop.B); v++)
+                    blueTransp[v] |= bit;
+                k++;
+            }
+
+            if (internalTransparentColor.A == 0)
+            {
+                redTransp[internalTransparentColor.R] |= TRANSPARENT_COLOR_BIT;
+                greenTransp[internalTransparentColor.G] |= TRANSPARENT_COLOR_BIT;
+                blueTransp[internalTransparentColor.B] |= TRANSPARENT_COLOR_BIT;
+            }
+        }
+
+        /// <summary>
+        /// Prepares the full-RGB map: each zone (bits 1 to 61) flags the red, green and blue
+        /// values of its colour range and maps them to its target colour; corFullRGB holds the
+        /// mapped red, green and blue of a value in their byte positions (identity elsewhere).
+        /// </summary>
+        protected internal void prepFullRGBMapTbl()
+        {
+            DRAROVEL_ParamsSectionPixel parP = Params;
+            int i, k, v;
+
+            for (v = 0; v < 256; v++)
+            {
+                corFullRGB[v] = (v << 16) | (v << 8) | v;
+                isCorFullRGBred[v] = 0;
+                isCorFullRGBgreen[v] = 0;
+                isCorFullRGBblue[v] = 0;
+            }
+
+            k = 0;
+            for (i = 0; (i < parP.Pixel.FullRGBMapZones.Count) && (k < ZONE_BITS); i++)
+            {
+                DRAROVEL_PixelColorZone zone = new DRAROVEL_PixelColorZone();
+                zone.FromString(parP.Pixel.FullRGBMapZones[i]);
+                long bit = 1L << (k + 1);
+                for (v = Math.Min(zone.FromColorStart.R, zone.FromColorStop.R); v <= Math.Max(zone.FromColorStart.R, zone.FromColorStop.R); v++)
+                {
+                    isCorFullRGBred[v] |= bit;
+                    corFullRGB[v] = (corFullRGB[v] & 0x0000FFFF) | (zone.ToColor.R << 16);
+                }
+                for (v = Math.Min(zone.FromColorStart.G, zone.FromColorStop.G); v <= Math.Max(zone.FromColorStart.G, zone.FromColorStop.G); v++)
+                {
+                    isCorFullRGBgreen[v] |= bit;
+                    corFullRGB[v] = (corFullRGB[v] & 0x00FF00FF) | (zone.ToColor.G << 8);
+                }
+                for (v = Math.Min(zone.FromColorStart.B, zone.FromColorStop.B); v <= Math.Max(zone.FromColorStart.B, zone.FromColorStop.B); v++)
+                {
+                    isCorFullRGBblue[v] |= bit;
+                    corFullRGB[v] = (corFullRGB[v] & 0x00FFFF00) | zone.ToColor.B;
+                }
+                k++;
+            }
+        }
+
+        /// <summary>
+        /// Prepares the per-value correction table corRGB: identity, or 255 - value when the
+        /// image is inverted.
+        /// </summary>
+        protected internal void prepCorTbl()
+        {
+            bool inv = Params.Pixel.Inversion;
+
+            for (int v = 0; v < 256; v++)
+                corRGB[v] = inv ? 255 - v : v;
+        }
+
+        /// <summary>
+        /// Prepares the grey map: each grey zone maps its value range to a colour gradient from
+        /// its start to its stop colour; other values stay grey.
+        /// </summary>
+        protected internal void prepGrayMapTbl()
+        {
+            DRAROVEL_ParamsSectionPixel parP = Params;
+            int i, v, lo, hi;
+
+            for (v = 0; v < 256; v++)
+                mapGray2RGB[v] = (v << 16) | (v << 8) | v;
+
+            for (i = 0; i < parP.Pixel.GrayMapZones.Count; i++)
+            {
+                DRAROVEL_PixelGrayZone zone = new DRAROVEL_PixelGrayZone();
+                zone.FromString(parP.Pixel.GrayMapZones[i]);
+                lo = (int)Math.Min(Math.Min(zone.FromValueStart, zone.FromValueStop), 255u);
+                hi = (int)Math.Min(Math.Max(zone.FromValueStart, zone.FromValueStop), 255u);
+                for (v = lo; v <= hi; v++)
+                {
+                    DRAROVEL_Color c = (hi == lo)
+                        ? zone.ToColorStart
+                        : __Global.GradientColor(zone.ToColorStart, zone.ToColorStop, lo, hi, v,
+                                                 DRAROVEL_ColorInterpolationMode.RGB, 1);
+                    mapGray2RGB[v] = (c.R << 16) | (c.G << 8) | c.B;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Histogram equalisation: the grey histogram's cumulative distribution spreads the
+        /// values over 0..255, applied before the per-value correction in corRGB.
+        /// </summary>
+        protected internal void histEqPav()
+        {
+            long total = 0;
+            long cdf = 0;
+            long cdfMin = -1;
+            int[] eq = new int[256];
+            int[] cor = new int[256];
+            int v;
+
+            for (v = 0; v < 256; v++)
+                total += hisGray[v];
+            if (total == 0)
+                return;
+
+            for (v = 0; v < 256; v++)
+            {
+                cdf += hisGray[v];
+                if ((cdfMin < 0) && (cdf > 0))
+                    cdfMin = cdf;
+                eq[v] = (total == cdfMin)
+                    ? v
+                    : (int)Math.Max(0, Math.Min(255, Math.Round(255.0 * (cdf - cdfMin) / (total - cdfMin))));
+            }
+
+            for (v = 0; v < 256; v++)
+                cor[v] = corRGB[eq[v]];
+            for (v = 0; v < 256; v++)
+                corRGB[v] = cor[v];
+        }
+
+        /// <summary>
+        /// Prepares the channel map mapRGB: red, green and blue zones map their value ranges
+        /// linearly onto their target ranges; the mapped red, green and blue of a value stand in
+        /// their byte positions (identity elsewhere).
+        /// </summary>
+        protected internal void prepColorMapTbl()
+        {
+            DRAROVEL_ParamsSectionPixel parP = Params;
+            int v;
+
+            for (v = 0; v < 256; v++)
+                mapRGB[v] = (v << 16) | (v << 8) | v;
+
+            applyChannelZones(parP.Pixel.RedMapZones, 16);
+            applyChannelZones(parP.Pixel.GreenMapZones, 8);
+            applyChannelZones(parP.Pixel.BlueMapZones, 0);
+        }
+
+        // Maps the values of each zone of _zones into the byte of mapRGB at _shift.
+        private void applyChannelZones(LorlaRel.RTL.TStringList _zones, int _shift)
+        {
+            int i, v, lo, hi, tlo, thi, t;
+
+            for (i = 0; i < _zones.Count; i++)
+            {
+                DRAROVEL_PixelChannelZone zone = new DRAROVEL_PixelChannelZone();
+                zone.FromString(_zones[i]);
+                lo = (int)Math.Min(zone.FromValueStart, 255u);
+                hi = (int)Math.Min(zone.FromValueStop, 255u);
+                tlo = (int)Math.Min(zone.ToValueStart, 255u);
+                thi = (int)Math.Min(zone.ToValueStop, 255u);
+                if (hi < lo)
+                {
+                    t = lo; lo = hi; hi = t;
+                    t = tlo; tlo = thi; thi = t;
+                }
+                for (v = lo; v <= hi; v++)
+                {
+                    t = (hi == lo) ? tlo : (int)Math.Round(tlo + (double)(thi - tlo) * (v - lo) / (hi - lo));
+                    mapRGB[v] = (mapRGB[v] & ~(0xFF << _shift)) | (t << _shift);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Applies the per-value correction corRGB to every channel and, for a grey image with a
+        /// grey map, the grey map; alpha is kept.
+        /// </summary>
+        /// <param name="_pix">pixels buffer</param>
+        /// <param name="_width">bitmap image width</param>
+        /// <param name="_height">bitmap image height</param>
+        protected internal void fullCorrection(Int32[] _pix, int _width, int _height)
+        {
+            int i, r, g, b, t;
+            int imgSize = _width * _height;
+            bool gray = makeGrayMap && (Params.Pixel.GrayScale || isGrayScaleImage);
+
+            for (i = 0; i < imgSize; ++i)
+            {
+                t = _pix[i] & unchecked((int)0xff000000);
+                r = corRGB[(_pix[i] >> 16) & 0xff];
+                g = corRGB[(_pix[i] >> 8) & 0xff];
+                b = corRGB[_pix[i] & 0xff];
+                if (gray)
+                    _pix[i] = t | mapGray2RGB[r];
+                else
+                    _pix[i] = t | (r << 16) | (g << 8) | b;
+            }
+        }
+
+        /// <summary>
+        /// Frame of the per-band colour correction.
+        /// </summary>
+        internal struct PixelMultBandFrame
+        {
+            public DRAROVEL_LayerPixel owner;
+        }
+
+        /// <summary>
+        /// Adds the red, green and blue shifts (percent of 255) and the contrast (percent, around
+        /// the middle value) to the full-RGB map and flags every value, so fullRGBCorrection
+        /// applies it to all pixels; values already mapped by a full-RGB zone are corrected from
+        /// their mapped value.
+        /// </summary>
+        internal static void applyPixelMultBand(ref PixelMultBandFrame _frame, int _red, int _green,
+                                                int _blue, int _contrast)
+        {
+            DRAROVEL_LayerPixel o = _frame.owner;
+            double c = (100.0 + _contrast) / 100.0;
+            int v, r, g, b;
+
+            for (v = 0; v < 256; v++)
+            {
+                r = (o.isCorFullRGBred[v] & ZONE_MASK) != 0 ? (o.corFullRGB[v] >> 16) & 0xff : v;
+                g = (o.isCorFullRGBgreen[v] & ZONE_MASK) != 0 ? (o.corFullRGB[v] >> 8) & 0xff : v;
+                b = (o.isCorFullRGBblue[v] & ZONE_MASK) != 0 ? o.corFullRGB[v] & 0xff : v;
+                r = multBandValue(r, _red, c);
+                g = multBandValue(g, _green, c);
+                b = multBandValue(b, _blue, c);
+                o.corFullRGB[v] = (r << 16) | (g << 8) | b;
+                o.isCorFullRGBred[v] |= COLOR_VALUES_BIT;
+                o.isCorFullRGBgreen[v] |= COLOR_VALUES_BIT;
+                o.isCorFullRGBblue[v] |= COLOR_VALUES_BIT;
+            }
+        }
+
+        private static int multBandValue(int _v, int _shift, double _contrast)
+        {
+            double d = (_v - 127.5) * _contrast + 127.5 + _shift * 255.0 / 100.0;
+            return (int)Math.Max(0, Math.Min(255, Math.Round(d)));
+        }
+
         /// <summary>
         /// Add transparency.
         /// </summary>
