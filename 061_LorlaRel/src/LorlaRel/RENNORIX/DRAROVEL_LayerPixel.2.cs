@@ -234,6 +234,58 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
+		// Serial of the pixel params that the altitude zone table was built from.
+		internal int j5fZ;
+		// Grid colours blend between altitude zones (GridSmoothColors).
+		internal bool u5fC;
+		// Altitude zone found last; the first guess for the next value, -1 for none.
+		internal int d5ff = -1;
+
+		// Values of a map zone string.
+		internal struct I9w
+		{
+			public DRAROVEL_LayerPixel hk;
+			public int[] iarr;
+		}
+
+		// Reads up to iarr.Length comma-separated integers of _zonestr into iarr; returns how
+		// many were read (reading stops at the first one that is not an integer).
+		internal static int J5fN(ref I9w _ctx, string _zonestr)
+		{
+			int cnt = 0;
+			int v;
+			DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer();
+			try
+			{
+				tkn.ExecuteEx(_zonestr, ',');
+				for (int i = 0; (i < tkn.Result.Count) && (cnt < _ctx.iarr.Length); i++)
+				{
+					if (!LorlaRel.RTL.__Global.TryStrToInt(LorlaRel.RTL.__Global.Trim(tkn.Result[i]), out v))
+						break;
+					_ctx.iarr[cnt] = v;
+					cnt++;
+				}
+			}
+			finally
+			{
+				object o = tkn;
+				LorlaRel.RTL.__Global.FreeObject(ref o);
+			}
+			return cnt;
+		}
+
+		// An open world file.
+		internal struct F9z
+		{
+			public DRAROVEL_BufferedFileStream f;
+		}
+
+		// Reads the next line of the world file as a number.
+		internal static double z5fT(ref F9z _ctx)
+		{
+			return LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.Trim(_ctx.f.ReadLine()));
+		}
+
 		protected internal bool getMapZoneVal(string _zonestr, ref DRAROVEL_MapZone _zone)
 		{
 			bool Result = false;
@@ -275,6 +327,45 @@ namespace LorlaRel.RENNORIX
 				b = 255 - bitPalette[i_].B;
 				bitPalette[i_] = DRAROVEL_Color.FromARGB((byte)a, (byte)r, (byte)g, (byte)b);
 			}
+		}
+
+		/// <summary>
+		/// Default constructor: pixel parameter sections, the per-value tables (256 entries: histograms, colour
+		/// corrections, transparency flags, palettes) and the band map (4 entries) that the layer
+		/// fills and reads, and the "not known yet" states its code tests for: height range
+		/// reversed, grid band -1, no shading value, no-data -99999, no transparent colour (an
+		/// opaque one; alpha 0 marks a transparent colour).
+		/// </summary>
+		public DRAROVEL_LayerPixel() : base()
+		{
+			// Pixel layers keep pixel sections, as the vector layer keeps vector sections.
+			ParamsList.SetUp( new DRAROVEL_ParamsSectionPixel() );
+
+			bandsMap = new int[4];
+			hisRed = new int[256];
+			hisGreen = new int[256];
+			hisBlue = new int[256];
+			hisGray = new int[256];
+			corRGB = new int[256];
+			mapRGB = new int[256];
+			corFullRGB = new int[256];
+			mapGray2RGB = new int[256];
+			isCorFullRGBred = new long[256];
+			isCorFullRGBgreen = new long[256];
+			isCorFullRGBblue = new long[256];
+			redTransp = new long[256];
+			greenTransp = new long[256];
+			blueTransp = new long[256];
+			bitPalette = new DRAROVEL_Color[256];
+			paletteCpy = new DRAROVEL_Color[256];
+
+			FMinZ = 3.4e+38f;
+			FMaxZ = -3.4e+38f;
+			mmzgbn = -1;
+			FNoDataValue = -99999f;
+			prevShadowValue = Double.NaN;
+			prevShadowDelta = Double.NaN;
+			internalTransparentColor = DRAROVEL_Color.Black;
 		}
 
 		protected internal virtual void setUpInternal()

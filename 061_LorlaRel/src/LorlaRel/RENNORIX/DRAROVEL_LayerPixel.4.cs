@@ -80,14 +80,14 @@ namespace LorlaRel.RENNORIX
             {
                 // scaleX is a layer field, so a positive value left by an earlier call or by
                 // SetCurrentFileScale wins over the ratio of these two grids. Only a zero or
-                // negative value is replaced, for example 1000 source columns into 250 destination
-                // columns gives 4.
+                // negative value is replaced by destination over source, for example 1000 source
+                // columns into 250 destination columns gives 0.25.
                 if (scaleX <= 0)
-                    scaleX = (double)_ng.srcWidth / _ng.dstWidth;
+                    scaleX = (double)_ng.dstWidth / _ng.srcWidth;
                 _ng.scalex1 = (float)scaleX;
                 // The vertical scale is the horizontal scale corrected by the ratio of the two
-                // axis ratios. For 1000x500 into 250x250, the horizontal ratio is 4, the vertical
-                // ratio is 2, so scaley1 = 4 * (4 / 2) = 8.
+                // axis ratios. For 1000x500 into 250x250, the horizontal scale is 0.25, the axis
+                // ratios are 4 and 2, so scaley1 = 0.25 * (4 / 2) = 0.5.
                 _ng.scaley1 = (float)(_ng.scalex1 *
                                       ((double)_ng.srcWidth / _ng.dstWidth /
                                        ((double)_ng.srcHeight / _ng.dstHeight)
@@ -322,6 +322,179 @@ namespace LorlaRel.RENNORIX
         }
 
 
+        /// <summary>
+        /// Working data of ScaleGrid: the grids, their sizes, the scales (destination over
+        /// source) and the line being filtered.
+        /// </summary>
+        internal struct TScaleGridData
+        {
+            public float[][] _srcGrid;
+            public float[][] _dstGrid;
+            public int _lstart;
+            public int _tstart;
+            public int srcWidth;
+            public int srcHeight;
+            public int dstWidth;
+            public int dstHeight;
+            public float scalex1;
+            public float scaley1;
+            public float weight;
+            public float[] currLine;
+        }
+
+        /// <summary>
+        /// Filters one output cell from currLine by its contributors; no-data cells do not
+        /// contribute. Gives the no-data value when only no-data cells contribute and -99999
+        /// when nothing contributes.
+        /// </summary>
+        internal float H_Project(ref TScaleGridData _ng, int _n, Internal.TContributor[] _w)
+        {
+            double sum = 0;
+            double wsum = 0;
+            bool nodata = false;
+            float v;
+
+            for (int i = 0; i < _n; i++)
+            {
+                v = _ng.currLine[_w[i].Pixel];
+                if ((v == FNoDataValue) || (v == -99999f))
+                {
+                    nodata = true;
+                    continue;
+                }
+                sum += v * _w[i].weight;
+                wsum += _w[i].weight;
+            }
+
+            if (wsum != 0)
+                return (float)(sum / wsum);
+            if (nodata)
+                return FNoDataValue;
+            return -99999f;
+        }
+
+        /// <summary>
+        /// ScaleGrid without antialiasing: each output cell takes the source cell it falls on.
+        /// </summary>
+        internal void SimpleStretch(ref TScaleGridData _ng)
+        {
+            int r, c;
+
+            for (int j = 0; j < _ng.dstHeight; j++)
+            {
+                r = (int)TruncS((j + _ng._tstart) / _ng.scaley1);
+                if (r >= _ng.srcHeight) r = _ng.srcHeight - 1;
+                if (r < 0) r = 0;
+                for (int i = 0; i < _ng.dstWidth; i++)
+                {
+                    c = (int)TruncS((i + _ng._lstart) / _ng.scalex1);
+                    if (c >= _ng.srcWidth) c = _ng.srcWidth - 1;
+                    if (c < 0) c = 0;
+                    _ng._dstGrid[j][i] = _ng._srcGrid[r][c];
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets antialiasing of the layer (used for grid and tiled layers).
+        /// </summary>
+        /// <param name="_value">antialiasing on or off</param>
+        public void ApplyAntialiasSettings(bool _value)
+        {
+            fset_Antialias(_value);
+        }
+
+        /// <summary>
+        /// Imports the part _extent of _layer at the layer's own resolution, in its coordinate
+        /// system.
+        /// </summary>
+        /// <param name="_layer">source layer</param>
+        /// <param name="_extent">extent to import</param>
+        public void ImportLayer(DRAROVEL_LayerPixel _layer, DRAROVEL_Extent _extent)
+        {
+            if (_layer == null)
+                return;
+            ImportLayer(_layer, _extent, _layer.CS, 0, 0);
+        }
+
+        /// <summary>
+        /// Imports the part _extent of _layer, in _cs, as a grid when the source is a grid and as
+        /// an image otherwise.
+        /// </summary>
+        /// <param name="_layer">source layer</param>
+        /// <param name="_extent">extent to import</param>
+        /// <param name="_cs">coordinate system of the new image</param>
+        /// <param name="_width">width in pixels; 0 to follow the height or the source</param>
+        /// <param name="_height">height in pixels; 0 to follow the width or the source</param>
+        public void ImportLayer(DRAROVEL_LayerPixel _layer, DRAROVEL_Extent _extent,
+                                DRAROVEL_CSCoordinateSystem _cs, UInt32 _width, UInt32 _height)
+        {
+            if (_layer == null)
+                return;
+            if (_layer.IsGridImage)
+                ImportLayer(_layer, _extent, _cs, _width, _height,
+                            new DRAROVEL_LayerPixelSubFormat(DRAROVEL_PixelFormat.Custom, false,
+                                                             DRAROVEL_PixelSubFormat.GRID,
+                                                             DRAROVEL_CompressionType.None, 1));
+            else
+                ImportLayer(_layer, _extent, _cs, _width, _height, DefaultSubFormat);
+        }
+
+        /// <summary>
+        /// Builds this layer over _extent with _subformat and fills it from _layer. With no size
+        /// given, the pixel size of the source is kept; with one size given, the other follows
+        /// the extent's aspect ratio.
+        /// </summary>
+        /// <param name="_layer">source layer</param>
+        /// <param name="_extent">extent to import</param>
+        /// <param name="_cs">coordinate system of the new image</param>
+        /// <param name="_width">width in pixels</param>
+        /// <param name="_height">height in pixels</param>
+        /// <param name="_subformat">format of the new image</param>
+        public virtual void ImportLayer(DRAROVEL_LayerPixel _layer, DRAROVEL_Extent _extent,
+                                        DRAROVEL_CSCoordinateSystem _cs, UInt32 _width, UInt32 _height,
+                                        DRAROVEL_LayerPixelSubFormat _subformat)
+        {
+            DRAROVEL_LayerPixelLock lck;
+            bool grid;
+            int w, h;
+
+            if ((_layer == null) || GisIsNoWorld(_extent))
+                return;
+            if ((_extent.XMax <= _extent.XMin) || (_extent.YMax <= _extent.YMin))
+                return;
+
+            w = (int)_width;
+            h = (int)_height;
+            if ((w == 0) && (h == 0))
+            {
+                w = (int)RoundS((_extent.XMax - _extent.XMin) / (_layer.Extent.XMax - _layer.Extent.XMin) * _layer.BitWidth);
+                h = (int)RoundS((_extent.YMax - _extent.YMin) / (_layer.Extent.YMax - _layer.Extent.YMin) * _layer.BitHeight);
+            }
+            else if (w == 0)
+                w = (int)RoundS((_extent.XMax - _extent.XMin) / (_extent.YMax - _extent.YMin) * h);
+            else if (h == 0)
+                h = (int)RoundS((_extent.YMax - _extent.YMin) / (_extent.XMax - _extent.XMin) * w);
+            if (w < 1) w = 1;
+            if (h < 1) h = 1;
+
+            grid = _subformat.Subformat == DRAROVEL_PixelSubFormat.GRID;
+            Build(Path, grid, _cs, _extent, w, h, _subformat);
+
+            lck = LockPixels(_extent, _cs, true);
+            try
+            {
+                if (grid)
+                    _layer.GetGrid(_extent, lck.Grid);
+                else
+                    _layer.GetBitmap(_extent, lck.Bitmap, w, h);
+            }
+            finally
+            {
+                UnlockPixels(ref lck);
+            }
+        }
+
         /*$DRAROVEL_LayerPixel.SetCurrentFileScale$*/
         /// <summary>
         /// Set current file scale for internal use only.
@@ -551,12 +724,12 @@ namespace LorlaRel.RENNORIX
                         FBandsCount = 1;
                         break;
                     }
-                case DRAROVEL_PixelFormat.Bit:
+                case DRAROVEL_PixelFormat.Bit1:
                     {
                         FBandsCount = 1;
                         break;
                     }
-                case DRAROVEL_PixelFormat.Nibble:
+                case DRAROVEL_PixelFormat.Bit4:
                     {
                         FBandsCount = 1;
                         break;
@@ -571,7 +744,7 @@ namespace LorlaRel.RENNORIX
                         FBandsCount = 4;
                         break;
                     }
-                case DRAROVEL_PixelFormat.Word:
+                case DRAROVEL_PixelFormat.Bit8:
                     {
                         FBandsCount = 1;
                         break;
@@ -1111,7 +1284,7 @@ namespace LorlaRel.RENNORIX
                     // it is used as it is.
                     if (outCS.EPSG != CS.EPSG)
                     {
-                        Internal.TExtentProjector extent = new Internal.TExtentProjector(this);
+                        global::Internal.GridReprojector extent = new global::Internal.GridReprojector(this);
                         r = extent.ProjectExtent(FExtent);
                         object extentObj = extent;
                         FreeObject(ref extentObj);

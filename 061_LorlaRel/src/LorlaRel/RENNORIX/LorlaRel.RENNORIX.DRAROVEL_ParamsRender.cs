@@ -868,9 +868,9 @@ namespace LorlaRel.RENNORIX
 		#region internal methods
 
 		/// <summary>
-		/// Copy-on-write lookup. When this object belongs to a section that has a following section
-		/// (NextParams), edits must not reach the shared instance. The first write clones this
-		/// object into tpar.match and parents the clone to the section. Later writes reuse that
+		/// Copy-on-write lookup. When this object belongs to a section locked to a shape (FShape),
+		/// edits must not reach the shared instance. The first write clones this object into the
+		/// local section's oRender and parents the clone to that section. Later writes reuse that
 		/// clone. Otherwise edits go straight to this object.
 		/// </summary>
 		internal override DRAROVEL_ParamsVector CreateNew(
@@ -878,17 +878,17 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_ParamsVector vv ;
 
-			if ( this.owner != null && ( ( DRAROVEL_ParamsSectionVector )this.owner ).NextParams != null )
+			if ( this.owner != null && ( ( DRAROVEL_ParamsSectionVector )this.owner ).FShape != null )
 			{
-				var tpar = this.owner as DRAROVEL_ParamsSectionVector;
+				var tpar = ( ( DRAROVEL_ParamsSectionVector )this.owner ).getLocalParams();
 				// The clone is made only once per section, so repeated setter calls all hit the
 				// same copy.
-				if ( tpar.match == null )
+				if ( tpar.oRender == null )
 				{
-					tpar.match = (DRAROVEL_ParamsRender)this.CreateCopy() ;
-					tpar.match.Parent = tpar ;
+					tpar.oRender = (DRAROVEL_ParamsRender)this.CreateCopy() ;
+					tpar.oRender.Parent = tpar ;
 				}
-				vv = tpar.match ;
+				vv = tpar.oRender ;
 			}
 			else
 				vv = this ;
@@ -1035,9 +1035,9 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Every key is read with the current value as its fallback, so a missing key leaves that
-		/// setting unchanged. Project files store plain numbers and colours. Legend files use the
-		/// text forms, which can keep the exact text written, and they also carry the interpolation
-		/// settings and colour ramp. Values go through the properties, so each change calls Touch()
+		/// setting unchanged. Older configs (kVx) store plain numbers and colours. Version 11
+		/// configs (JVl) use the text forms, which can keep the exact text written, and they also
+		/// carry the interpolation settings and colour ramp. Values go through the properties, so each change calls Touch()
 		/// on the target returned by CreateNew().
 		/// </summary>
 		public override void LoadFromConfig(
@@ -1050,7 +1050,7 @@ namespace LorlaRel.RENNORIX
 			// oCfgBkp refers to the config only while loading and is cleared at the end.
 			oCfgBkp = _cfg as DRAROVEL_Config;
 
-			if ( DRAROVEL_ConfigUtils.IsProject( _cfg ) )
+			if ( __Global.kVx( _cfg ) )
 			{
 				lpar.Expression = config.ReadString(       "Render.Expression", lpar.Expression );
 				lpar.Chart = config.ReadString(       "Render.Chart", lpar.Chart );
@@ -1073,7 +1073,7 @@ namespace LorlaRel.RENNORIX
 				lpar.Round = config.ReadInteger(       "Render.Round", lpar.Round );
 			}
 
-		if ( DRAROVEL_ConfigUtils.IsLegend( _cfg ) )
+		if ( __Global.JVl( _cfg ) )
 		{
 				lpar.Expression = config.ReadString(       "Render.Expression", lpar.Expression );
 				lpar.Chart = config.ReadString(       "Render.Chart", lpar.Chart );
@@ -1104,9 +1104,9 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Each value is written together with the matching value from a freshly built default
-		/// instance, which is freed in the finally block. Project and legend files use the same key
-		/// names but different value forms, and only legend files store the interpolation settings
-		/// and colour ramp.
+		/// instance, which is freed in the finally block. Older (typed) and version 11 (text)
+		/// configs use the same key names but different value forms, and only version 11 configs
+		/// store the interpolation settings and colour ramp.
 		/// </summary>
 		public override void SaveToConfig(
 			  LorlaRel.RENNORIX.DRAROVEL_ConfigAbstract _cfg
@@ -1119,7 +1119,7 @@ namespace LorlaRel.RENNORIX
 			{
 				DRAROVEL_Config config = _cfg as DRAROVEL_Config;
 
-				if ( DRAROVEL_ConfigUtils.IsProject( _cfg ) )
+				if ( __Global.kVx( _cfg ) )
 				{
 					config.WriteString(       "Render.Expression", lpar.Expression, dflt.Expression );
 					config.WriteString(       "Render.Chart", lpar.Chart, dflt.Chart );
@@ -1128,23 +1128,23 @@ namespace LorlaRel.RENNORIX
 					config.WriteInteger(       "Render.Zones", lpar.Zones, dflt.Zones );
 					config.WriteFloat(       "Render.MinValEx", lpar.MinValEx, 6.247998945834358e+08  );
 					config.WriteFloat(       "Render.MaxValEx", lpar.MaxValEx, 6.247998945834358e+08  );
-					config.WriteInteger(       "Render.ZonesEx", DRAROVEL_Utils.GisSignedDecToInt( lpar.ZonesEx ), dflt.ZonesEx );
-					// The sizes are passed through GisSignedDecToInt before they are written to
-					// project files.
-					config.WriteInteger(       "Render.SizeDefault", DRAROVEL_Utils.GisSignedDecToInt( lpar.SizeDefault ), dflt.SizeDefault );
+					config.WriteInteger(       "Render.ZonesEx", __Global.TVZ( lpar.ZonesEx ), dflt.ZonesEx );
+					// The sizes are passed through TVZ before they are written, as the marker
+					// sizes are.
+					config.WriteInteger(       "Render.SizeDefault", __Global.TVZ( lpar.SizeDefault ), dflt.SizeDefault );
 					config.WriteColor(       "Render.ColorDefault", lpar.ColorDefault, dflt.ColorDefault );
-					config.WriteInteger(       "Render.StartSize", DRAROVEL_Utils.GisSignedDecToInt( lpar.StartSize ), dflt.StartSize );
-					config.WriteInteger(       "Render.EndSize", DRAROVEL_Utils.GisSignedDecToInt( lpar.EndSize ), dflt.EndSize );
+					config.WriteInteger(       "Render.StartSize", __Global.TVZ( lpar.StartSize ), dflt.StartSize );
+					config.WriteInteger(       "Render.EndSize", __Global.TVZ( lpar.EndSize ), dflt.EndSize );
 					config.WriteColor(       "Render.StartColor", lpar.StartColor, dflt.StartColor );
 					config.WriteColor(       "Render.EndColor", lpar.EndColor, dflt.EndColor );
-					config.WriteInteger(       "Render.StartSizeEx", DRAROVEL_Utils.GisSignedDecToInt( lpar.StartSizeEx ), dflt.StartSizeEx );
-					config.WriteInteger(       "Render.EndSizeEx", DRAROVEL_Utils.GisSignedDecToInt( lpar.EndSizeEx ), dflt.EndSizeEx );
+					config.WriteInteger(       "Render.StartSizeEx", __Global.TVZ( lpar.StartSizeEx ), dflt.StartSizeEx );
+					config.WriteInteger(       "Render.EndSizeEx", __Global.TVZ( lpar.EndSizeEx ), dflt.EndSizeEx );
 					config.WriteColor(       "Render.StartColorEx", lpar.StartColorEx, dflt.StartColorEx );
 					config.WriteColor(       "Render.EndColorEx", lpar.EndColorEx, dflt.EndColorEx );
 					config.WriteInteger(       "Render.Round", lpar.Round, dflt.Round );
 				}
 
-		if ( DRAROVEL_ConfigUtils.IsLegend( _cfg ) )
+		if ( __Global.JVl( _cfg ) )
 		{
 				config.WriteString(       "Render.Expression", lpar.Expression, dflt.Expression );
 					config.WriteString(       "Render.Chart", lpar.Chart, dflt.Chart );
