@@ -102,6 +102,26 @@ namespace LorlaRel.RENNORIX.PVL
             // refreshed if the master changes later.
             oMaster.UpdateRightToLeft   ( _righttoleft                ) ;
         }
+
+        /// <summary>
+        /// Constructor, initialize context with the PPI, scale and direction of its master.
+        /// </summary>
+        /// <param name="_parent">context parent</param>
+        /// <param name="_context">master context</param>
+        public DRAROVEL_PvlContextWinForms( object _parent, DRAROVEL_PvlContext _context )
+        : this ( _parent, _context.PPI, _context.PPIFix, _context.CanvasScale, _context.RightToLeft, _context ) {
+        }
+
+        /// <summary>
+        /// Constructor, initialize context of a master created from another context; the master
+        /// already holds the settings copied from that context.
+        /// </summary>
+        /// <param name="_parent">context parent</param>
+        /// <param name="_context">master context</param>
+        /// <param name="_refcontext">context the master was created from</param>
+        public DRAROVEL_PvlContextWinForms( object _parent, DRAROVEL_PvlContext _context, DRAROVEL_PvlContext _refcontext )
+        : this ( _parent, _context ) {
+        }
         #region IGIS_PvlContext
 
         #region public properties
@@ -272,7 +292,7 @@ namespace LorlaRel.RENNORIX.PVL
 
             // The name is looked up in a registry dictionary. An unknown name returns null rather
             // than throwing, so callers must check the result.
-            if (__Global.uNEb.TryGetValue(_name, out CLRClass))
+            if (__Global.platformControls.TryGetValue(_name, out CLRClass))
             {
                 // The registered entry must be a DRAROVEL_PvlBaseWinForms.MetaClass. Any other type
                 // makes "as" yield null, and the following call then throws.
