@@ -1161,6 +1161,21 @@ namespace LorlaRel.RTL
             }
         }
 
+        /// <summary>GDI+ font style of a kernel font style (bold, italic, underline, strikeout).</summary>
+        public static FontStyle WinFormsFontStyle(LorlaRel.RENNORIX.DRAROVEL_FontStyle _style)
+        {
+            FontStyle res = FontStyle.Regular;
+            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Bold) != 0)
+                res |= FontStyle.Bold;
+            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Italic) != 0)
+                res |= FontStyle.Italic;
+            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.Underline) != 0)
+                res |= FontStyle.Underline;
+            if ((_style & LorlaRel.RENNORIX.DRAROVEL_FontStyle.StrikeOut) != 0)
+                res |= FontStyle.Strikeout;
+            return res;
+        }
+
         #endregion
 
         #region system
