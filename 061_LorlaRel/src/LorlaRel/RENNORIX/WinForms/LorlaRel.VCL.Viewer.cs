@@ -361,27 +361,27 @@ namespace LorlaRel.RENNORIX.PVL
             // implementation. A name must match the one the generic layer asks for, or that
             // control cannot be created on this platform.
             __Global.RegisterPVLPlatformControl("Label",
-                                               Internal.vY0.MetaClass.Instance);
+                                               global::Internal.PvlLabelWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("IconButton",
-                                               Internal.FY1.MetaClass.Instance);
+                                               global::Internal.PvlIconButtonWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Button",
                                                Internal.LYX.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ModalButton",
                                                Internal.WYj.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Edit",
-                                               Internal.iYS.MetaClass.Instance);
+                                               global::Internal.T_PvlEdit.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Memo",
-                                               Internal.pYv.MetaClass.Instance);
+                                               global::Internal.T_PvlMemo.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ListBox",
-                                               Internal.cQK.MetaClass.Instance);
+                                               global::Internal.PvlListBoxWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("SVGList",
-                                               Internal.yQV.MetaClass.Instance);
+                                               global::Internal.PvlSVGListWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorPreview",
-                                               Internal.uYq.MetaClass.Instance);
+                                               global::Internal.DRAROVEL_PvlColorPreview.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorWheel",
                                                Internal.VYR.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorBar",
-                                               Internal.zYo.MetaClass.Instance);
+                                               global::Internal.DRAROVEL_PvlColorBarWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("SizeComboBox",
                                                Internal.TYz.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorComboBox",
@@ -391,11 +391,11 @@ namespace LorlaRel.RENNORIX.PVL
             __Global.RegisterPVLPlatformControl("ColorRampComboBox",
                                                Internal.LQ8.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ComboBox",
-                                               Internal.yQE.MetaClass.Instance);
+                                               global::Internal.PvlComboBoxWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ComboEdit",
                                                Internal.bQL.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("SearchBox",
-                                               Internal.PQ9.MetaClass.Instance);
+                                               global::Internal.E5s.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("RadioButton",
                                                Internal.wQA.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("CheckBox",
@@ -405,11 +405,11 @@ namespace LorlaRel.RENNORIX.PVL
             __Global.RegisterPVLPlatformControl("PreviewPanel",
                                                Internal.jQh.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("GroupBox",
-                                               Internal.fQl.MetaClass.Instance);
+                                               DRAROVEL_PvlGroupBoxNative.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Tree",
-                                               Internal.YQb.MetaClass.Instance);
+                                               global::Internal.PvlTreeWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("TreeNode",
-                                               Internal.eQr.MetaClass.Instance);
+                                               global::Internal.PvlTreeNodeWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("TrackBar",
                                                Internal.mQD.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Canvas",
