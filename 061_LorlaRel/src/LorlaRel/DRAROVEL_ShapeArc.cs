@@ -995,10 +995,10 @@ namespace LorlaRel
 
                 #endregion helper vars
 
-                // Measures in the CS given by projectToCS. The nearest vertex is found first, or taken
+                // Measures in the CS given by convertToWGS. The nearest vertex is found first, or taken
                 // from indexDist2PartCS when that is 0 or more. Only the segments touching that
-                // vertex are measured, and _proj is converted back with projectFromCS.
-                ptg_cs = projectToCS(_ptg);
+                // vertex are measured, and _proj is converted back with convertFromWGS.
+                ptg_cs = convertToWGS(_ptg);
 
                 i = 0;
                 dist = 1.7e+308;
@@ -1007,7 +1007,7 @@ namespace LorlaRel
                 {
                     for (int _idx2 = 0; _idx2 <= GetPartSize(_part) - 1; _idx2++)
                     {
-                        d = this.pointDistanceCS(ptg_cs, projectToCS(GetPoint(_part, _idx2)));
+                        d = this.geodesicDistance(ptg_cs, convertToWGS(GetPoint(_part, _idx2)));
                         if (d < dist)
                         {
                             dist = d;
@@ -1019,29 +1019,29 @@ namespace LorlaRel
                 {
                     i = indexDist2PartCS;
                 }
-                pd2 = projectToCS(GetPoint(_part, i));
+                pd2 = convertToWGS(GetPoint(_part, i));
 
                 if (GetPartSize(_part) == 1)
                 {
                     _proj = GetPoint(_part, i);
-                    return this.pointDistanceCS(ptg_cs, pd2);
+                    return this.geodesicDistance(ptg_cs, pd2);
                 }
 
                 if (GetPartSize(_part) == 2)
                 {
-                    if (i == 0) { p1 = pd2; p2 = projectToCS(GetPoint(_part, 1)); }
-                    else { p1 = projectToCS(GetPoint(_part, 0)); p2 = pd2; }
+                    if (i == 0) { p1 = pd2; p2 = convertToWGS(GetPoint(_part, 1)); }
+                    else { p1 = convertToWGS(GetPoint(_part, 0)); p2 = pd2; }
 
                     // With identical endpoints, the distance is measured to the point rather than
                     // to a zero-length segment.
                     if (p1.X == p2.X && p1.Y == p2.Y)
                     {
                         _proj = GetPoint(_part, i);
-                        return this.pointDistanceCS(ptg_cs, pd2);
+                        return this.geodesicDistance(ptg_cs, pd2);
                     }
 
-                    d = this.lineDistanceCS(ptg_cs, p1, p2, false, out dpt);
-                    _proj = this.projectFromCS(dpt);
+                    d = this.distanceToGreatCircleSegment(ptg_cs, p1, p2, false, out dpt);
+                    _proj = this.convertFromWGS(dpt);
                     return d;
                 }
 
@@ -1051,12 +1051,12 @@ namespace LorlaRel
                 {
                     // left ending point
                     p1 = pd2;
-                    p2 = projectToCS(GetPoint(_part, 1));
+                    p2 = convertToWGS(GetPoint(_part, 1));
                 }
                 else if (i == GetPartSize(_part) - 1)
                 {
                     // right ending point
-                    p1 = projectToCS(GetPoint(_part, GetPartSize(_part) - 2));
+                    p1 = convertToWGS(GetPoint(_part, GetPartSize(_part) - 2));
                     p2 = pd2;
                 }
                 else
@@ -1069,18 +1069,18 @@ namespace LorlaRel
                 // the segment before the vertex wins.
                 if (first_pass)
                 {
-                    p1 = projectToCS(GetPoint(_part, i - 1));
-                    p2 = projectToCS(GetPoint(_part, i + 1));
-                    d1 = this.lineDistanceCS(ptg_cs, pd2, p2, false, out pp2);
-                    d2 = this.lineDistanceCS(ptg_cs, p1, pd2, false, out pp1);
+                    p1 = convertToWGS(GetPoint(_part, i - 1));
+                    p2 = convertToWGS(GetPoint(_part, i + 1));
+                    d1 = this.distanceToGreatCircleSegment(ptg_cs, pd2, p2, false, out pp2);
+                    d2 = this.distanceToGreatCircleSegment(ptg_cs, p1, pd2, false, out pp1);
                     if (d1 < d2) { dist = d1; dpt = pp2; }
                     else { dist = d2; dpt = pp1; }
                 }
 
                 if (!first_pass)
-                    dist = this.lineDistanceCS(ptg_cs, p1, p2, false, out dpt);
+                    dist = this.distanceToGreatCircleSegment(ptg_cs, p1, p2, false, out dpt);
 
-                _proj = this.projectFromCS(dpt);
+                _proj = this.convertFromWGS(dpt);
                 return dist;
             }
 
