@@ -5,42 +5,42 @@ using LorlaRel.RENNORIX;
 
 using SkiaSharp;
 
-namespace Internal
-{ // namespace Internal
+namespace LorlaRel.RENNORIX.Internal
+{ // namespace LorlaRel.RENNORIX.Internal
 
   /// <summary>
   /// Caches one dash effect per standard pen style, rebuilt only when the width asked for differs
   /// from the width used for the cached one.
   /// </summary>
-  internal class T_PenDashCache : LorlaRel.RTL.DRAROVEL_Object {
+  internal class T_PenExtensions : LorlaRel.RTL.DRAROVEL_Object {
     private int                    dashWidth ;
     private float[]                dashArray ;
-    private SkiaSharp.SKPathEffect dashEffect ;
+    private global::SkiaSharp.SKPathEffect dashEffect ;
     private int                    dotWidth ;
     private float[]                dotArray ;
-    private SkiaSharp.SKPathEffect dotEffect ;
+    private global::SkiaSharp.SKPathEffect dotEffect ;
     private int                    dashDotWidth ;
     private float[]                dashDotArray ;
-    private SkiaSharp.SKPathEffect dashDotEffect ;
+    private global::SkiaSharp.SKPathEffect dashDotEffect ;
     private int                    dashDotDotWidth ;
     private float[]                dashDotDotArray ;
-    private SkiaSharp.SKPathEffect dashDotDotEffect ;
+    private global::SkiaSharp.SKPathEffect dashDotDotEffect ;
     private float[]                customArray ;
-    private SkiaSharp.SKPathEffect customEffect ;
+    private global::SkiaSharp.SKPathEffect customEffect ;
 
     #region Constructor
 
-    public T_PenDashCache(                                                      ) {
+    public T_PenExtensions(                                                      ) {
         customArray = default( float[] ) ;
-        customEffect  = default( SkiaSharp.SKPathEffect ) ;
+        customEffect  = default( global::SkiaSharp.SKPathEffect ) ;
         dashDotDotArray = default( float[] ) ;
-        dashDotDotEffect  = default( SkiaSharp.SKPathEffect ) ;
+        dashDotDotEffect  = default( global::SkiaSharp.SKPathEffect ) ;
         dashDotArray = default( float[] ) ;
-        dashDotEffect  = default( SkiaSharp.SKPathEffect ) ;
+        dashDotEffect  = default( global::SkiaSharp.SKPathEffect ) ;
         dotArray = default( float[] ) ;
-        dotEffect  = default( SkiaSharp.SKPathEffect ) ;
+        dotEffect  = default( global::SkiaSharp.SKPathEffect ) ;
         dashArray = default( float[] ) ;
-        dashEffect  = default( SkiaSharp.SKPathEffect ) ;
+        dashEffect  = default( global::SkiaSharp.SKPathEffect ) ;
       // Widths start at Int32.MaxValue so the first request for any real width builds the effect.
       dashDotDotWidth = Int32.MaxValue ;
       dashDotWidth = Int32.MaxValue ;
@@ -52,7 +52,7 @@ namespace Internal
     /// Segment lengths scale with the pen width in a 3:1 dash-to-gap ratio; at width 2, Dash gives
     /// {6, 2} and DashDot gives {6, 2, 2, 2}.
     /// </summary>
-    public SkiaSharp.SKPathEffect GetPenDash( LorlaRel.RENNORIX.DRAROVEL_PenStyle _style, int _width ) {
+    public global::SkiaSharp.SKPathEffect createPathEffect( LorlaRel.RENNORIX.DRAROVEL_PenStyle _style, int _width ) {
       switch ( _style ) {
         case LorlaRel.RENNORIX.DRAROVEL_PenStyle.Dash :
                                   if ( dashArray == null ) {
@@ -65,7 +65,7 @@ System.Array.Resize<float>( ref dashArray, 2 ) ;
                                     dashArray[ 0 ] = (int)( 3 * _width ) ;
                                     dashArray[ 1 ] = (int)( 1 * _width ) ;
                                     dashEffect        =
-                                      SkiaSharp.SKPathEffect.CreateDash( dashArray, 0.0f ) ;
+                                      global::SkiaSharp.SKPathEffect.CreateDash( dashArray, 0.0f ) ;
                                   }
                                   return dashEffect ;
         case LorlaRel.RENNORIX.DRAROVEL_PenStyle.Dot :
@@ -76,7 +76,7 @@ System.Array.Resize<float>( ref dotArray, 2 ) ;
                                     dotArray[ 0 ] = (int)( 1 * _width ) ;
                                     dotArray[ 1 ] = (int)( 1 * _width ) ;
                                     dotEffect        =
-                                      SkiaSharp.SKPathEffect.CreateDash( dotArray, 0.0f ) ;
+                                      global::SkiaSharp.SKPathEffect.CreateDash( dotArray, 0.0f ) ;
                                   }
                                   return dotEffect ;
         case LorlaRel.RENNORIX.DRAROVEL_PenStyle.DashDot :
@@ -89,7 +89,7 @@ System.Array.Resize<float>( ref dashDotArray, 4 ) ;
                                     dashDotArray[ 2 ] = (int)( 1 * _width ) ;
                                     dashDotArray[ 3 ] = (int)( 1 * _width ) ;
                                     dashDotEffect        =
-                                      SkiaSharp.SKPathEffect.CreateDash( dashDotArray, 0.0f ) ;
+                                      global::SkiaSharp.SKPathEffect.CreateDash( dashDotArray, 0.0f ) ;
                                   }
                                   return dashDotEffect ;
         case LorlaRel.RENNORIX.DRAROVEL_PenStyle.DashDotDot :
@@ -104,7 +104,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                     dashDotDotArray[ 4 ] = (int)( 1 * _width ) ;
                                     dashDotDotArray[ 5 ] = (int)( 1 * _width ) ;
                                     dashDotDotEffect        =
-                                      SkiaSharp.SKPathEffect.CreateDash( dashDotDotArray, 0.0f ) ;
+                                      global::SkiaSharp.SKPathEffect.CreateDash( dashDotDotArray, 0.0f ) ;
                                   }
                                   return dashDotDotEffect ;
         // Solid, Clear and any other style return null, which leaves the stroke without a path
@@ -117,7 +117,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
     /// Builds a dash effect from a caller pattern whose entries may be negative; the width argument
     /// is not used, so the lengths are taken as given.
     /// </summary>
-    public SkiaSharp.SKPathEffect GetCustomDash( float[] _array, int _width ) {
+    public global::SkiaSharp.SKPathEffect createDashEffect( float[] _array, int _width ) {
       float[] array                 = default( float[] ) ;
       int     index                 = 0 ;
       bool    is_equal              = true ;
@@ -183,7 +183,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
           customArray[ i ] = _array[ i ];
         }
       }
-      customEffect = SkiaSharp.SKPathEffect.CreateDash( array, 0.0f );
+      customEffect = global::SkiaSharp.SKPathEffect.CreateDash( array, 0.0f );
       return customEffect ;
     }
   }
@@ -192,18 +192,18 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
   /// Holds one small hatch image per brush style, rebuilt only when the requested color differs
   /// from the one it was drawn in.
   /// </summary>
-  internal class T_BrushPatternCache : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
-    private SkiaSharp.SKImage      horizontalImage ;
+  internal class T_BrushExtensions : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
+    private global::SkiaSharp.SKImage      horizontalImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color horizontalColor ;
-    private SkiaSharp.SKImage      verticalImage ;
+    private global::SkiaSharp.SKImage      verticalImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color verticalColor ;
-    private SkiaSharp.SKImage      fdiagonalImage ;
+    private global::SkiaSharp.SKImage      fdiagonalImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color fdiagonalColor ;
-    private SkiaSharp.SKImage      bdiagonalImage ;
+    private global::SkiaSharp.SKImage      bdiagonalImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color bdiagonalColor ;
-    private SkiaSharp.SKImage      crossImage ;
+    private global::SkiaSharp.SKImage      crossImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color crossColor ;
-    private SkiaSharp.SKImage      diagCrossImage ;
+    private global::SkiaSharp.SKImage      diagCrossImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color diagCrossColor ;
 
     /// <summary>
@@ -212,31 +212,31 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
     protected internal override void doDestroy (
     ) {
       {
-        object obj = horizontalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; horizontalImage = ( SkiaSharp.SKImage )( obj );
+        object obj = horizontalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; horizontalImage = ( global::SkiaSharp.SKImage )( obj );
       }
       {
-        object obj = verticalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; verticalImage = ( SkiaSharp.SKImage )( obj );
+        object obj = verticalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; verticalImage = ( global::SkiaSharp.SKImage )( obj );
       }
       {
-        object obj = fdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; fdiagonalImage = ( SkiaSharp.SKImage )( obj );
+        object obj = fdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; fdiagonalImage = ( global::SkiaSharp.SKImage )( obj );
       }
       {
-        object obj = bdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bdiagonalImage = ( SkiaSharp.SKImage )( obj );
+        object obj = bdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bdiagonalImage = ( global::SkiaSharp.SKImage )( obj );
       }
       {
-        object obj = crossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; crossImage = ( SkiaSharp.SKImage )( obj );
+        object obj = crossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; crossImage = ( global::SkiaSharp.SKImage )( obj );
       }
       {
-        object obj = diagCrossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; diagCrossImage = ( SkiaSharp.SKImage )( obj );
+        object obj = diagCrossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; diagCrossImage = ( global::SkiaSharp.SKImage )( obj );
       }
       base.doDestroy();
     }
-    public SkiaSharp.SKImage GetPattern(
+    public global::SkiaSharp.SKImage createPattern(
       LorlaRel.RENNORIX.DRAROVEL_BrushStyle _style,
       LorlaRel.RENNORIX.DRAROVEL_Color      _color
     ) {
-      SkiaSharp.SKBitmap bitmap  = default( SkiaSharp.SKBitmap ) ;
-      SkiaSharp.SKColor  sk_clr  = default( SkiaSharp.SKColor ) ;
+      global::SkiaSharp.SKBitmap bitmap  = default( global::SkiaSharp.SKBitmap ) ;
+      global::SkiaSharp.SKColor  sk_clr  = default( global::SkiaSharp.SKColor ) ;
       int                i_end    = default( int ) ;
       int                j_end    = default( int ) ;
       int                i        = default( int ) ;
@@ -268,11 +268,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                  }
                      j++ ; } while (j != j_end );}
                      i++ ; } while (i != i_end );}{
-  object obj = horizontalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; horizontalImage = ( SkiaSharp.SKImage )( obj );}
+  object obj = horizontalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; horizontalImage = ( global::SkiaSharp.SKImage )( obj );}
 
-                             horizontalImage = SkiaSharp.SKImage.FromBitmap( bitmap );
+                             horizontalImage = global::SkiaSharp.SKImage.FromBitmap( bitmap );
                              {
-  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( SkiaSharp.SKBitmap )( obj );
+  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( global::SkiaSharp.SKBitmap )( obj );
   }
 
                                           }
@@ -298,11 +298,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                  }
                      j++ ; } while (j != j_end );}
                      i++ ; } while (i != i_end );}{
-  object obj = verticalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; verticalImage = ( SkiaSharp.SKImage )( obj );}
+  object obj = verticalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; verticalImage = ( global::SkiaSharp.SKImage )( obj );}
 
-                             verticalImage = SkiaSharp.SKImage.FromBitmap( bitmap );
+                             verticalImage = global::SkiaSharp.SKImage.FromBitmap( bitmap );
                              {
-  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( SkiaSharp.SKBitmap )( obj );
+  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( global::SkiaSharp.SKBitmap )( obj );
   }
 
                                           }
@@ -330,11 +330,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                  }
                      j++ ; } while (j != j_end );}
                      i++ ; } while (i != i_end );}{
-  object obj = fdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; fdiagonalImage = ( SkiaSharp.SKImage )( obj );}
+  object obj = fdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; fdiagonalImage = ( global::SkiaSharp.SKImage )( obj );}
 
-                             fdiagonalImage = SkiaSharp.SKImage.FromBitmap( bitmap );
+                             fdiagonalImage = global::SkiaSharp.SKImage.FromBitmap( bitmap );
                              {
-  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( SkiaSharp.SKBitmap )( obj );
+  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( global::SkiaSharp.SKBitmap )( obj );
   }
 
                                           }
@@ -362,11 +362,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                  }
                      j++ ; } while (j != j_end );}
                      i++ ; } while (i != i_end );}{
-  object obj = bdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bdiagonalImage = ( SkiaSharp.SKImage )( obj );}
+  object obj = bdiagonalImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bdiagonalImage = ( global::SkiaSharp.SKImage )( obj );}
 
-                             bdiagonalImage = SkiaSharp.SKImage.FromBitmap( bitmap );
+                             bdiagonalImage = global::SkiaSharp.SKImage.FromBitmap( bitmap );
                              {
-  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( SkiaSharp.SKBitmap )( obj );
+  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( global::SkiaSharp.SKBitmap )( obj );
   }
 
                                           }
@@ -392,11 +392,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                  }
                      j++ ; } while (j != j_end );}
                      i++ ; } while (i != i_end );}{
-  object obj = crossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; crossImage = ( SkiaSharp.SKImage )( obj );}
+  object obj = crossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; crossImage = ( global::SkiaSharp.SKImage )( obj );}
 
-                             crossImage = SkiaSharp.SKImage.FromBitmap( bitmap );
+                             crossImage = global::SkiaSharp.SKImage.FromBitmap( bitmap );
                              {
-  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( SkiaSharp.SKBitmap )( obj );
+  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( global::SkiaSharp.SKBitmap )( obj );
   }
 
                                           }
@@ -424,11 +424,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
                                  }
                      j++ ; } while (j != j_end );}
                      i++ ; } while (i != i_end );}{
-  object obj = diagCrossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; diagCrossImage = ( SkiaSharp.SKImage )( obj );}
+  object obj = diagCrossImage; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; diagCrossImage = ( global::SkiaSharp.SKImage )( obj );}
 
-                             diagCrossImage = SkiaSharp.SKImage.FromBitmap( bitmap );
+                             diagCrossImage = global::SkiaSharp.SKImage.FromBitmap( bitmap );
                              {
-  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( SkiaSharp.SKBitmap )( obj );
+  object obj = bitmap; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; bitmap = ( global::SkiaSharp.SKBitmap )( obj );
   }
 
                                           }
@@ -440,19 +440,19 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
           return null;
       }
     }
-    public T_BrushPatternCache(
+    public T_BrushExtensions(
     ) {
-        horizontalImage = default( SkiaSharp.SKImage ) ;
+        horizontalImage = default( global::SkiaSharp.SKImage ) ;
         horizontalColor = new LorlaRel.RENNORIX.DRAROVEL_Color() ;
-        verticalImage  = default( SkiaSharp.SKImage ) ;
+        verticalImage  = default( global::SkiaSharp.SKImage ) ;
         verticalColor = new LorlaRel.RENNORIX.DRAROVEL_Color() ;
-        fdiagonalImage = default( SkiaSharp.SKImage ) ;
+        fdiagonalImage = default( global::SkiaSharp.SKImage ) ;
         fdiagonalColor = new LorlaRel.RENNORIX.DRAROVEL_Color() ;
-        bdiagonalImage  = default( SkiaSharp.SKImage ) ;
+        bdiagonalImage  = default( global::SkiaSharp.SKImage ) ;
         bdiagonalColor = new LorlaRel.RENNORIX.DRAROVEL_Color() ;
-        crossImage  = default( SkiaSharp.SKImage ) ;
+        crossImage  = default( global::SkiaSharp.SKImage ) ;
         crossColor = new LorlaRel.RENNORIX.DRAROVEL_Color() ;
-        diagCrossImage = default( SkiaSharp.SKImage ) ;
+        diagCrossImage = default( global::SkiaSharp.SKImage ) ;
         diagCrossColor = new LorlaRel.RENNORIX.DRAROVEL_Color() ;
     }
     #region static routines
@@ -461,11 +461,11 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
     /// The pixels are cleared to transparent first, so only the hatch pixels set later are drawn
     /// and the rest of the fill shows through.
     /// </summary>
-    internal static SkiaSharp.SKBitmap createBitmap( int _dimension ) {
-      SkiaSharp.SKPixmap pixels   = default( SkiaSharp.SKPixmap ) ;
-      SkiaSharp.SKBitmap bitmap   = new SkiaSharp.SKBitmap( _dimension, _dimension, false ) ;
+    internal static global::SkiaSharp.SKBitmap createBitmap( int _dimension ) {
+      global::SkiaSharp.SKPixmap pixels   = default( global::SkiaSharp.SKPixmap ) ;
+      global::SkiaSharp.SKBitmap bitmap   = new global::SkiaSharp.SKBitmap( _dimension, _dimension, false ) ;
       pixels = bitmap.PeekPixels() ;
-      if ( pixels != null ) pixels.Erase( SkiaSharp.SKColors.Empty ) ;
+      if ( pixels != null ) pixels.Erase( global::SkiaSharp.SKColors.Empty ) ;
 
       return bitmap;
     }
@@ -477,9 +477,9 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
   /// state changed, and the paints are rebuilt in Prepare.
   /// </summary>
   internal class T_PenBrushSkia : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
-    public  SkiaSharp.SKPaint            StrokePaint ;
-    public  SkiaSharp.SKPaint            FillPaint ;
-    public  SkiaSharp.SKImage            PatternImage ;
+    public  global::SkiaSharp.SKPaint            StrokePaint ;
+    public  global::SkiaSharp.SKPaint            FillPaint ;
+    public  global::SkiaSharp.SKImage            PatternImage ;
     private LorlaRel.RENNORIX.DRAROVEL_Color      FColor ;
     private int                          FWidth ;
     private LorlaRel.RENNORIX.DRAROVEL_PenStyle   FStyle ;
@@ -559,27 +559,27 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
     protected internal override void doDestroy (
     ) {
       {
-        object obj = FillPaint; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; FillPaint = ( SkiaSharp.SKPaint )( obj );
+        object obj = FillPaint; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; FillPaint = ( global::SkiaSharp.SKPaint )( obj );
       }
       {
-        object obj = StrokePaint; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; StrokePaint = ( SkiaSharp.SKPaint )( obj );
+        object obj = StrokePaint; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; StrokePaint = ( global::SkiaSharp.SKPaint )( obj );
       }
       base.doDestroy();
     }
     public T_PenBrushSkia(
     ) {
-        StrokePaint     = default( SkiaSharp.SKPaint ) ;
-        FillPaint     = default( SkiaSharp.SKPaint ) ;
-        PatternImage = default( SkiaSharp.SKImage ) ;
-      StrokePaint                           = new SkiaSharp.SKPaint() ;
+        StrokePaint     = default( global::SkiaSharp.SKPaint ) ;
+        FillPaint     = default( global::SkiaSharp.SKPaint ) ;
+        PatternImage = default( global::SkiaSharp.SKImage ) ;
+      StrokePaint                           = new global::SkiaSharp.SKPaint() ;
       StrokePaint.IsAntialias      = true ;
-      StrokePaint.Style            = SkiaSharp.SKPaintStyle.Stroke ;
-      StrokePaint.Color            = new SkiaSharp.SKColor( 0, 0, 0 ) ;
+      StrokePaint.Style            = global::SkiaSharp.SKPaintStyle.Stroke ;
+      StrokePaint.Color            = new global::SkiaSharp.SKColor( 0, 0, 0 ) ;
       StrokePaint.StrokeWidth      = 1 ;
-      StrokePaint.StrokeCap        = SkiaSharp.SKStrokeCap.Round ;
-      StrokePaint.StrokeJoin       = SkiaSharp.SKStrokeJoin.Round ;
-      FillPaint            = new SkiaSharp.SKPaint() ;
-      FillPaint.Style      = SkiaSharp.SKPaintStyle.Fill ;
+      StrokePaint.StrokeCap        = global::SkiaSharp.SKStrokeCap.Round ;
+      StrokePaint.StrokeJoin       = global::SkiaSharp.SKStrokeJoin.Round ;
+      FillPaint            = new global::SkiaSharp.SKPaint() ;
+      FillPaint.Style      = global::SkiaSharp.SKPaintStyle.Fill ;
       FColor     = LorlaRel.RENNORIX.DRAROVEL_Color.Black;
       FWidth     = 1;
       FStyle    = LorlaRel.RENNORIX.DRAROVEL_PenStyle.Solid;
@@ -608,7 +608,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
       // The offset filter is applied on every call, even without a rebuild, because the shift is
       // set outside the change tracking.
       if ( local._canvas.isBitmapStroke ) {
-        FillPaint.ImageFilter = SkiaSharp.SKImageFilter.CreateOffset(
+        FillPaint.ImageFilter = global::SkiaSharp.SKImageFilter.CreateOffset(
           (float)( GetShift().X ), (float)( GetShift().Y ), null, null
         );
       }
@@ -756,7 +756,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
     /// previous fill setup carries over.
     /// </summary>
     internal static void updatePaints( ref T_UpdateContext a ) {
-      SkiaSharp.SKCanvas canvas = a._canvas.Canvas ;
+      global::SkiaSharp.SKCanvas canvas = a._canvas.Canvas ;
       a._canvas.skipStroke          = false ;
       a._canvas.isBitmapStroke  = false ;
       a.owner.FillPaint.Shader     = null ;
@@ -772,12 +772,12 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
         // The image is copied so that disposing PatternImage on the next rebuild does not affect
         // the bitmap's own data.
         a.owner.PatternImage = LorlaRel.RENNORIX.SkiaSharp.__Global.CopySKImage(
-          a.owner.FBitmap.GetData( LorlaRel.RENNORIX.SkiaSharp.__Global.BitmapFactorySkia, null ) as SkiaSharp.SKImage
+          a.owner.FBitmap.GetData( LorlaRel.RENNORIX.SkiaSharp.__Global.BitmapFactorySkia, null ) as global::SkiaSharp.SKImage
         );
         a.owner.FillPaint.Shader = a.owner.PatternImage.ToShader(
-          SkiaSharp.SKShaderTileMode.Repeat, SkiaSharp.SKShaderTileMode.Repeat
+          global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat
         );
-        a.owner.StrokePaint.Color = SkiaSharp.SKColors.White ;
+        a.owner.StrokePaint.Color = global::SkiaSharp.SKColors.White ;
         a._canvas.isBitmapStroke = true ;
       }
       else
@@ -786,12 +786,12 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
          ) {
         // The hatch image belongs to the renderer's cache and is not stored in PatternImage, so it
         // is not disposed here.
-        SkiaSharp.SKImage pattern =
-          a._rnd.GetBrushPattern ( a.owner.FPatternStyle, a.owner.FColor );
+        global::SkiaSharp.SKImage pattern =
+          a._rnd.getBrushPattern ( a.owner.FPatternStyle, a.owner.FColor );
         a.owner.FillPaint.Shader = pattern.ToShader(
-          SkiaSharp.SKShaderTileMode.Repeat, SkiaSharp.SKShaderTileMode.Repeat
+          global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat
         ) ;
-        a.owner.StrokePaint.Color = SkiaSharp.SKColors.White ;
+        a.owner.StrokePaint.Color = global::SkiaSharp.SKColors.White ;
         a._canvas.isBitmapStroke = true ;
       }
       // A Clear pen removes the dash effect and tells the canvas to skip the stroke entirely.
@@ -803,10 +803,10 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
         // A non-empty custom pattern overrides the pen style's standard dash.
         if ( a.owner.FDashPattern != null && a.owner.FDashPattern.Length > 0 )
           a.owner.StrokePaint.PathEffect =
-            a._rnd.GetCustomDash ( a.owner.FDashPattern, a.owner.FWidth ) ;
+            a._rnd.getDashPathEffect ( a.owner.FDashPattern, a.owner.FWidth ) ;
         else
           a.owner.StrokePaint.PathEffect =
-          a._rnd.GetPenDash( a.owner.FStyle, a.owner.FWidth ) ;
+          a._rnd.getPenPathEffect( a.owner.FStyle, a.owner.FWidth ) ;
       }
       a.owner.StrokePaint.StrokeWidth = a.owner.FWidth;
       // Cap style is honored only for solid pens; dashed pens always use butt caps, since round or
@@ -814,34 +814,34 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
       if ( a.owner.FStyle == LorlaRel.RENNORIX.DRAROVEL_PenStyle.Solid ) {
         switch ( a.owner.FCap ) {
           case  LorlaRel.RENNORIX.DRAROVEL_LineCap.Flat :
-            a.owner.StrokePaint.StrokeCap = SkiaSharp.SKStrokeCap.Butt;
+            a.owner.StrokePaint.StrokeCap = global::SkiaSharp.SKStrokeCap.Butt;
           break;
           case LorlaRel.RENNORIX.DRAROVEL_LineCap.Square :
-            a.owner.StrokePaint.StrokeCap = SkiaSharp.SKStrokeCap.Square;
+            a.owner.StrokePaint.StrokeCap = global::SkiaSharp.SKStrokeCap.Square;
           break;
           case LorlaRel.RENNORIX.DRAROVEL_LineCap.Round :
-            a.owner.StrokePaint.StrokeCap = SkiaSharp.SKStrokeCap.Round;
+            a.owner.StrokePaint.StrokeCap = global::SkiaSharp.SKStrokeCap.Round;
           break;
           default :
-            a.owner.StrokePaint.StrokeCap = SkiaSharp.SKStrokeCap.Round;
+            a.owner.StrokePaint.StrokeCap = global::SkiaSharp.SKStrokeCap.Round;
           break;
         }
       }
       else {
-        a.owner.StrokePaint.StrokeCap = SkiaSharp.SKStrokeCap.Butt;
+        a.owner.StrokePaint.StrokeCap = global::SkiaSharp.SKStrokeCap.Butt;
       }
       switch ( a.owner.FJoin ) {
         case LorlaRel.RENNORIX.DRAROVEL_LineJoin.Miter :
-          a.owner.StrokePaint.StrokeJoin = SkiaSharp.SKStrokeJoin.Miter;
+          a.owner.StrokePaint.StrokeJoin = global::SkiaSharp.SKStrokeJoin.Miter;
         break;
         case LorlaRel.RENNORIX.DRAROVEL_LineJoin.Bevel :
-          a.owner.StrokePaint.StrokeJoin = SkiaSharp.SKStrokeJoin.Bevel;
+          a.owner.StrokePaint.StrokeJoin = global::SkiaSharp.SKStrokeJoin.Bevel;
         break;
         case LorlaRel.RENNORIX.DRAROVEL_LineJoin.Round :
-          a.owner.StrokePaint.StrokeJoin = SkiaSharp.SKStrokeJoin.Round;
+          a.owner.StrokePaint.StrokeJoin = global::SkiaSharp.SKStrokeJoin.Round;
         break;
         default :
-          a.owner.StrokePaint.StrokeJoin = SkiaSharp.SKStrokeJoin.Round;
+          a.owner.StrokePaint.StrokeJoin = global::SkiaSharp.SKStrokeJoin.Round;
         break;
       }
     }

@@ -4,23 +4,23 @@ using System.Runtime.CompilerServices;
 
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.SkiaSharp;
-using T_CanvasEncapsulation = LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation;
 
-namespace Internal {
+namespace LorlaRel.RENNORIX.Internal {
 
-	using SkiaSharp;
+	using global::SkiaSharp;
+	using T_CanvasEncapsulation = global::LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation;
 
-	internal class SkiaPen : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
+	internal class T_SkiaPen : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct PenContext {
 			public LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation _canvas;
 
-			public SkiaPen pen;
+			public T_SkiaPen pen;
 
 			public LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_RendererSkiaSharp _rnd;
 		}
 
-		public SKPaint StrokePaint;
-		public SKPaint FillPaint;
+		public SKPaint Paint;
+		public SKPaint BitmapPaint;
 		public SKImage BitmapImage;
 		private LorlaRel.RENNORIX.DRAROVEL_Color fColor;
 		private int fWidth;
@@ -94,25 +94,25 @@ namespace Internal {
 		}
 
 		protected internal override void doDestroy() {
-			object obj = FillPaint;
+			object obj = BitmapPaint;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
-			FillPaint = (SKPaint)obj;
-			obj = StrokePaint;
+			BitmapPaint = (SKPaint)obj;
+			obj = Paint;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
-			StrokePaint = (SKPaint)obj;
+			Paint = (SKPaint)obj;
 			base.doDestroy();
 		}
 
-		public SkiaPen() {
-			StrokePaint = new SKPaint();
-			StrokePaint.IsAntialias = true;
-			StrokePaint.Style = SKPaintStyle.Stroke;
-			StrokePaint.Color = new SKColor(0, 0, 0);
-			StrokePaint.StrokeWidth = 1f;
-			StrokePaint.StrokeCap = SKStrokeCap.Round;
-			StrokePaint.StrokeJoin = SKStrokeJoin.Round;
-			FillPaint = new SKPaint();
-			FillPaint.Style = SKPaintStyle.Fill;
+		public T_SkiaPen() {
+			Paint = new SKPaint();
+			Paint.IsAntialias = true;
+			Paint.Style = SKPaintStyle.Stroke;
+			Paint.Color = new SKColor(0, 0, 0);
+			Paint.StrokeWidth = 1f;
+			Paint.StrokeCap = SKStrokeCap.Round;
+			Paint.StrokeJoin = SKStrokeJoin.Round;
+			BitmapPaint = new SKPaint();
+			BitmapPaint.Style = SKPaintStyle.Fill;
 			fColor = DRAROVEL_Color.Black;
 			fWidth = 1;
 			fStyle = DRAROVEL_PenStyle.Solid;
@@ -125,25 +125,25 @@ namespace Internal {
 			fChanged = false;
 		}
 
-		public void Apply(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas, LorlaRel.RENNORIX.DRAROVEL_Shape _shape) {
-			SkiaPen self = this;
+		public void prepareStrokeExtra(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas, LorlaRel.RENNORIX.DRAROVEL_Shape _shape) {
+			T_SkiaPen self = this;
 			PenContext ctx;
 			PenContext empty = default(PenContext);
 			ctx = empty;
 			ctx._canvas = _canvas;
 			ctx.pen = this;
 			ctx._rnd = _renderer;
-			// The paints are rebuilt only after a setter has changed a value, so repeated Apply
+			// The paints are rebuilt only after a setter has changed a value, so repeated prepareStrokeExtra
 			// calls with an unchanged pen cost little.
 			if (fChanged) {
 				UpdatePaint(ref ctx);
 			}
 
 			// The offset filter is rebuilt on every call, even when nothing changed, so moving the
-			// bitmap origin takes effect without marking the pen changed; set_BitmapOrigin never
+			// bitmap origin takes effect without marking the pen changed; setOrigin never
 			// sets fChanged.
 			if (ctx._canvas.isBitmapStroke) {
-				FillPaint.ImageFilter = SKImageFilter.CreateOffset(self.get_BitmapOrigin().X, (float)self.get_BitmapOrigin().Y, null, null);
+				BitmapPaint.ImageFilter = SKImageFilter.CreateOffset(self.get_BitmapOrigin().X, (float)self.get_BitmapOrigin().Y, null, null);
 			}
 
 			fChanged = false;
@@ -154,7 +154,7 @@ namespace Internal {
 				return fColor;
 			}
 			set {
-				SkiaPen self = this;
+				T_SkiaPen self = this;
 				self.fset_Color(value);
 			}
 		}
@@ -164,7 +164,7 @@ namespace Internal {
 				return fWidth;
 			}
 			set {
-				SkiaPen self = this;
+				T_SkiaPen self = this;
 				self.fset_Width(value);
 			}
 		}
@@ -174,7 +174,7 @@ namespace Internal {
 				return fStyle;
 			}
 			set {
-				SkiaPen self = this;
+				T_SkiaPen self = this;
 				self.fset_Style(value);
 			}
 		}
@@ -183,8 +183,8 @@ namespace Internal {
 		public DRAROVEL_LineCap get_LineCap() { return fLineCap; }
 
 		[SpecialName]
-		public void set_LineCap(DRAROVEL_LineCap _value) {
-			SkiaPen self = this;
+		public void setLineCap(DRAROVEL_LineCap _value) {
+			T_SkiaPen self = this;
 			self.fset_LineCap(_value);
 		}
 
@@ -192,8 +192,8 @@ namespace Internal {
 		public DRAROVEL_LineJoin get_LineJoin() { return fLineJoin; }
 
 		[SpecialName]
-		public void set_LineJoin(DRAROVEL_LineJoin _value) {
-			SkiaPen self = this;
+		public void setLineJoin(DRAROVEL_LineJoin _value) {
+			T_SkiaPen self = this;
 			self.fset_LineJoin(_value);
 		}
 
@@ -201,8 +201,8 @@ namespace Internal {
 		public float[] get_LineDash() { return fLineDash; }
 
 		[SpecialName]
-		public void set_LineDash(float[] _value) {
-			SkiaPen self = this;
+		public void setLineDash(float[] _value) {
+			T_SkiaPen self = this;
 			self.fset_LineDash(_value);
 		}
 
@@ -210,8 +210,8 @@ namespace Internal {
 		public DRAROVEL_BrushStyle get_Pattern() { return fPattern; }
 
 		[SpecialName]
-		public void set_Pattern(DRAROVEL_BrushStyle _value) {
-			SkiaPen self = this;
+		public void setPattern(DRAROVEL_BrushStyle _value) {
+			T_SkiaPen self = this;
 			self.fset_Pattern(_value);
 		}
 
@@ -220,7 +220,7 @@ namespace Internal {
 				return fBitmap;
 			}
 			set {
-				SkiaPen self = this;
+				T_SkiaPen self = this;
 				self.fset_Bitmap(value);
 			}
 		}
@@ -229,7 +229,7 @@ namespace Internal {
 		public System.Drawing.Point get_BitmapOrigin() { return fBitmapOrigin; }
 
 		[SpecialName]
-		public void set_BitmapOrigin(System.Drawing.Point _value) { fBitmapOrigin = _value; }
+		public void setOrigin(System.Drawing.Point _value) { fBitmapOrigin = _value; }
 
 		/// <summary>
 		/// Rebuilds the stroke and fill paints from the stored fields. It resets skipStroke and
@@ -239,37 +239,37 @@ namespace Internal {
 			SKCanvas canvas = _ctx._canvas.Canvas;
 			_ctx._canvas.skipStroke = false;
 			_ctx._canvas.isBitmapStroke = false;
-			_ctx.pen.FillPaint.Shader = null;
-			_ctx.pen.FillPaint.ImageFilter = null;
+			_ctx.pen.BitmapPaint.Shader = null;
+			_ctx.pen.BitmapPaint.ImageFilter = null;
 			// The previous bitmap copy is released before any branch runs, so a pen switched from
 			// a bitmap to a pattern or plain line frees its image.
 			if (_ctx.pen.BitmapImage != null) {
 				_ctx.pen.BitmapImage.Dispose();
 				_ctx.pen.BitmapImage = null;
 			}
-			_ctx.pen.StrokePaint.Color = LorlaRel.RENNORIX.SkiaSharp.__Global.SkiaColor(_ctx.pen.fColor);
+			_ctx.pen.Paint.Color = LorlaRel.RENNORIX.SkiaSharp.__Global.SkiaColor(_ctx.pen.fColor);
 			if (!DRAROVEL_Bitmap.IsNilOrEmpty(_ctx.pen.fBitmap)) {
 				// The image is copied so the shader keeps its own pixels, which are disposed here
 				// on the next rebuild.
 				_ctx.pen.BitmapImage = LorlaRel.RENNORIX.SkiaSharp.__Global.CopySKImage((_ctx.pen.fBitmap.GetData(LorlaRel.RENNORIX.SkiaSharp.__Global.BitmapFactorySkia(), null) as SKImage));
-				_ctx.pen.FillPaint.Shader = _ctx.pen.BitmapImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
+				_ctx.pen.BitmapPaint.Shader = _ctx.pen.BitmapImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
 				// With a shader on the fill paint the stroke colour is set to white, so the line
 				// colour does not tint the bitmap or pattern; isBitmapStroke tells the canvas to
 				// paint with the shader.
-				_ctx.pen.StrokePaint.Color = SKColors.White;
+				_ctx.pen.Paint.Color = SKColors.White;
 				_ctx._canvas.isBitmapStroke = true;
 			}
 			else if ((((_ctx.pen.fPattern != DRAROVEL_BrushStyle.Solid) && (_ctx.pen.fPattern != DRAROVEL_BrushStyle.Clear)))) {
-				SKImage patternImage = _ctx._rnd.ENJs(_ctx.pen.fPattern, _ctx.pen.fColor);
-				_ctx.pen.FillPaint.Shader = patternImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
-				_ctx.pen.StrokePaint.Color = SKColors.White;
+				SKImage patternImage = _ctx._rnd.getBrushPattern(_ctx.pen.fPattern, _ctx.pen.fColor);
+				_ctx.pen.BitmapPaint.Shader = patternImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
+				_ctx.pen.Paint.Color = SKColors.White;
 				_ctx._canvas.isBitmapStroke = true;
 			}
 
 			// A Clear pen keeps its other settings but sets skipStroke so nothing is stroked; the
 			// dash effect is dropped.
 			if (_ctx.pen.fStyle == DRAROVEL_PenStyle.Clear) {
-				_ctx.pen.StrokePaint.PathEffect = null;
+				_ctx.pen.Paint.PathEffect = null;
 				_ctx._canvas.skipStroke = true;
 			}
 			else {
@@ -285,69 +285,69 @@ namespace Internal {
 
 				// An explicit dash array takes precedence over the dash implied by the pen style.
 				if (dashCount > 0) {
-					_ctx.pen.StrokePaint.PathEffect = _ctx._rnd.GNJv(_ctx.pen.fLineDash, _ctx.pen.fWidth);
+					_ctx.pen.Paint.PathEffect = _ctx._rnd.getDashPathEffect(_ctx.pen.fLineDash, _ctx.pen.fWidth);
 				}
 				else {
-					_ctx.pen.StrokePaint.PathEffect = _ctx._rnd.vNJF(_ctx.pen.fStyle, _ctx.pen.fWidth);
+					_ctx.pen.Paint.PathEffect = _ctx._rnd.getPenPathEffect(_ctx.pen.fStyle, _ctx.pen.fWidth);
 				}
 			}
 
-			_ctx.pen.StrokePaint.StrokeWidth = _ctx.pen.fWidth;
+			_ctx.pen.Paint.StrokeWidth = _ctx.pen.fWidth;
 			// Only solid lines use the chosen cap; dashed and dotted lines always get butt caps,
 			// whatever fLineCap holds.
 			if (_ctx.pen.fStyle == DRAROVEL_PenStyle.Solid) {
 				switch (_ctx.pen.fLineCap) {
 					case DRAROVEL_LineCap.Flat:
-						_ctx.pen.StrokePaint.StrokeCap = SKStrokeCap.Butt;
+						_ctx.pen.Paint.StrokeCap = SKStrokeCap.Butt;
 						break;
 
 					case DRAROVEL_LineCap.Square:
-						_ctx.pen.StrokePaint.StrokeCap = SKStrokeCap.Square;
+						_ctx.pen.Paint.StrokeCap = SKStrokeCap.Square;
 						break;
 
 					case DRAROVEL_LineCap.Round:
-						_ctx.pen.StrokePaint.StrokeCap = SKStrokeCap.Round;
+						_ctx.pen.Paint.StrokeCap = SKStrokeCap.Round;
 						break;
 
 					default:
-						_ctx.pen.StrokePaint.StrokeCap = SKStrokeCap.Round;
+						_ctx.pen.Paint.StrokeCap = SKStrokeCap.Round;
 						break;
 				}
 			}
 			else {
-				_ctx.pen.StrokePaint.StrokeCap = SKStrokeCap.Butt;
+				_ctx.pen.Paint.StrokeCap = SKStrokeCap.Butt;
 			}
 
 			switch (_ctx.pen.fLineJoin) {
 				case DRAROVEL_LineJoin.Bevel:
-					_ctx.pen.StrokePaint.StrokeJoin = SKStrokeJoin.Bevel;
+					_ctx.pen.Paint.StrokeJoin = SKStrokeJoin.Bevel;
 					break;
 
 				case DRAROVEL_LineJoin.Miter:
-					_ctx.pen.StrokePaint.StrokeJoin = SKStrokeJoin.Miter;
+					_ctx.pen.Paint.StrokeJoin = SKStrokeJoin.Miter;
 					break;
 
 				case DRAROVEL_LineJoin.Round:
-					_ctx.pen.StrokePaint.StrokeJoin = SKStrokeJoin.Round;
+					_ctx.pen.Paint.StrokeJoin = SKStrokeJoin.Round;
 					break;
 
 				default:
-					_ctx.pen.StrokePaint.StrokeJoin = SKStrokeJoin.Round;
+					_ctx.pen.Paint.StrokeJoin = SKStrokeJoin.Round;
 					break;
 			}
 		}
 	}
 
-	internal class SkiaBrush : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
+	internal class T_SkiaBrush : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct BrushContext {
 			public LorlaRel.RENNORIX.SkiaSharp.T_CanvasEncapsulation _canvas;
 
-			public SkiaBrush brush;
+			public T_SkiaBrush brush;
 
 			public LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_RendererSkiaSharp _rnd;
 		}
 
-		public SKPaint FillPaint;
+		public SKPaint Paint;
 		public SKImage BitmapImage;
 		private LorlaRel.RENNORIX.DRAROVEL_Color fColor;
 		private LorlaRel.RENNORIX.DRAROVEL_BrushStyle fStyle;
@@ -376,20 +376,20 @@ namespace Internal {
 		}
 
 		protected internal override void doDestroy() {
-			object obj = FillPaint;
+			object obj = Paint;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
-			FillPaint = (SKPaint)obj;
+			Paint = (SKPaint)obj;
 			obj = BitmapImage;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
 			BitmapImage = (SKImage)obj;
 			base.doDestroy();
 		}
 
-		public SkiaBrush() {
-			FillPaint = new SKPaint();
-			FillPaint.IsAntialias = true;
-			FillPaint.Style = SKPaintStyle.Fill;
-			FillPaint.Color = new SKColor(255, 255, 255);
+		public T_SkiaBrush() {
+			Paint = new SKPaint();
+			Paint.IsAntialias = true;
+			Paint.Style = SKPaintStyle.Fill;
+			Paint.Color = new SKColor(255, 255, 255);
 			fColor = DRAROVEL_Color.White;
 			fStyle = DRAROVEL_BrushStyle.Solid;
 			fBitmap = null;
@@ -397,8 +397,8 @@ namespace Internal {
 			fChanged = false;
 		}
 
-		public void Apply(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas, LorlaRel.RENNORIX.DRAROVEL_Shape _shape) {
-			SkiaBrush self = this;
+		public void prepareFillExtra(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas, LorlaRel.RENNORIX.DRAROVEL_Shape _shape) {
+			T_SkiaBrush self = this;
 			BrushContext ctx;
 			BrushContext empty = default(BrushContext);
 			ctx = empty;
@@ -410,9 +410,9 @@ namespace Internal {
 			}
 
 			// As with the pen, the origin offset is reapplied on every call because
-			// set_BitmapOrigin does not mark the brush changed.
+			// setOrigin does not mark the brush changed.
 			if (ctx._canvas.isBitmapFill) {
-				FillPaint.ImageFilter = SKImageFilter.CreateOffset(self.get_BitmapOrigin().X, (float)self.get_BitmapOrigin().Y, null, null);
+				Paint.ImageFilter = SKImageFilter.CreateOffset(self.get_BitmapOrigin().X, (float)self.get_BitmapOrigin().Y, null, null);
 			}
 
 			fChanged = false;
@@ -420,13 +420,13 @@ namespace Internal {
 
 		/// <summary>
 		/// Fills with a caller-supplied image instead of the brush settings. fChanged is set so the
-		/// next Apply rebuilds the paint and drops this shader.
+		/// next prepareFillExtra rebuilds the paint and drops this shader.
 		/// </summary>
-		public void ApplyImage(T_CanvasEncapsulation _canvas, SKImage _image, System.Drawing.Point _origin) {
+		public void prepareImageFill(T_CanvasEncapsulation _canvas, SKImage _image, System.Drawing.Point _origin) {
 			_canvas.skipFill = false;
-			FillPaint.Shader = _image.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
-			FillPaint.ImageFilter = SKImageFilter.CreateOffset(_origin.X, _origin.Y, null, null);
-			FillPaint.Color = SKColors.White;
+			Paint.Shader = _image.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
+			Paint.ImageFilter = SKImageFilter.CreateOffset(_origin.X, _origin.Y, null, null);
+			Paint.Color = SKColors.White;
 			_canvas.isBitmapFill = true;
 			fChanged = true;
 		}
@@ -436,7 +436,7 @@ namespace Internal {
 				return fColor;
 			}
 			set {
-				SkiaBrush self = this;
+				T_SkiaBrush self = this;
 				self.fset_Color(value);
 			}
 		}
@@ -446,7 +446,7 @@ namespace Internal {
 				return fStyle;
 			}
 			set {
-				SkiaBrush self = this;
+				T_SkiaBrush self = this;
 				self.fset_Style(value);
 			}
 		}
@@ -456,7 +456,7 @@ namespace Internal {
 				return fBitmap;
 			}
 			set {
-				SkiaBrush self = this;
+				T_SkiaBrush self = this;
 				self.fset_Bitmap(value);
 			}
 		}
@@ -465,16 +465,16 @@ namespace Internal {
 		public System.Drawing.Point get_BitmapOrigin() { return fBitmapOrigin; }
 
 		[SpecialName]
-		public void set_BitmapOrigin(System.Drawing.Point _value) { fBitmapOrigin = _value; }
+		public void setOrigin(System.Drawing.Point _value) { fBitmapOrigin = _value; }
 
 		internal static void UpdatePaint(ref BrushContext _ctx) {
 			SKCanvas canvas = _ctx._canvas.Canvas;
 			_ctx._canvas.skipFill = false;
 			_ctx._canvas.isBitmapFill = false;
-			_ctx.brush.FillPaint.PathEffect = null;
-			_ctx.brush.FillPaint.Shader = null;
-			_ctx.brush.FillPaint.ImageFilter = null;
-			_ctx.brush.FillPaint.Color = LorlaRel.RENNORIX.SkiaSharp.__Global.SkiaColor(_ctx.brush.fColor);
+			_ctx.brush.Paint.PathEffect = null;
+			_ctx.brush.Paint.Shader = null;
+			_ctx.brush.Paint.ImageFilter = null;
+			_ctx.brush.Paint.Color = LorlaRel.RENNORIX.SkiaSharp.__Global.SkiaColor(_ctx.brush.fColor);
 			// A bitmap takes precedence over the style, so a Clear or hatched style is ignored
 			// while a non-empty bitmap is set.
 			if (!DRAROVEL_Bitmap.IsNilOrEmpty(_ctx.brush.fBitmap)) {
@@ -486,28 +486,28 @@ namespace Internal {
 				}
 
 				_ctx.brush.BitmapImage = LorlaRel.RENNORIX.SkiaSharp.__Global.CopySKImage((_ctx.brush.fBitmap.GetData(LorlaRel.RENNORIX.SkiaSharp.__Global.BitmapFactorySkia(), null) as SKImage));
-				_ctx.brush.FillPaint.Shader = _ctx.brush.BitmapImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
+				_ctx.brush.Paint.Shader = _ctx.brush.BitmapImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
 				// White keeps the bitmap colours unchanged, since the paint colour would otherwise
 				// tint the shader.
-				_ctx.brush.FillPaint.Color = SKColors.White;
+				_ctx.brush.Paint.Color = SKColors.White;
 				_ctx._canvas.isBitmapFill = true;
 			}
 			else if (_ctx.brush.fStyle == DRAROVEL_BrushStyle.Clear) {
 				_ctx._canvas.skipFill = true;
 			}
 			else if (_ctx.brush.fStyle != DRAROVEL_BrushStyle.Solid) {
-				SKImage patternImage = _ctx._rnd.ENJs(_ctx.brush.fStyle, _ctx.brush.fColor);
-				_ctx.brush.FillPaint.Shader = patternImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
-				_ctx.brush.FillPaint.Color = SKColors.White;
+				SKImage patternImage = _ctx._rnd.getBrushPattern(_ctx.brush.fStyle, _ctx.brush.fColor);
+				_ctx.brush.Paint.Shader = patternImage.ToShader(SKShaderTileMode.Repeat, SKShaderTileMode.Repeat);
+				_ctx.brush.Paint.Color = SKColors.White;
 				_ctx._canvas.isBitmapFill = true;
 			}
 
 		}
 	}
 
-	internal class SkiaFont : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
+	internal class T_SkiaFont : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 
-		public SKFont Font;
+		public SKFont NativeFont;
 		public SKPaint Paint;
 		private string fName;
 		private int fSize;
@@ -543,19 +543,19 @@ namespace Internal {
 		}
 
 		protected internal override void doDestroy() {
-			object obj = Font;
+			object obj = NativeFont;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
-			Font = (SKFont)obj;
+			NativeFont = (SKFont)obj;
 			base.doDestroy();
 		}
 
-		public SkiaFont() {
-			// The font starts at size 13 while fSize says 9; the two agree only after Apply runs
+		public T_SkiaFont() {
+			// The font starts at size 13 while fSize says 9; the two agree only after updateFontSmooth runs
 			// following a change.
-			Font = new SKFont();
-			Font.Typeface = SKTypeface.FromFamilyName("Arial", SKFontStyle.Normal);
-			Font.Size = 13f;
-			Paint = new SKPaint(Font);
+			NativeFont = new SKFont();
+			NativeFont.Typeface = SKTypeface.FromFamilyName("Arial", SKFontStyle.Normal);
+			NativeFont.Size = 13f;
+			Paint = new SKPaint(NativeFont);
 			Paint.IsAntialias = true;
 			Paint.Style = SKPaintStyle.Fill;
 			Paint.Color = new SKColor(255, 255, 255);
@@ -571,46 +571,46 @@ namespace Internal {
 		/// Shapers are cached process-wide by typeface handle, so each typeface gets one shaper
 		/// that is shared by every font object and never removed.
 		/// </summary>
-		public SkiaSharp.HarfBuzz.SKShaper GetShaper() {
+		public global::SkiaSharp.HarfBuzz.SKShaper GetShaper() {
 			if (LorlaRel.RENNORIX.SkiaSharp.__Global.oDictionary == null) {
-				LorlaRel.RENNORIX.SkiaSharp.__Global.oDictionary = new LorlaRel.RTL.TDictionary<System.IntPtr, SkiaSharp.HarfBuzz.SKShaper>();
+				LorlaRel.RENNORIX.SkiaSharp.__Global.oDictionary = new LorlaRel.RTL.TDictionary<System.IntPtr, global::SkiaSharp.HarfBuzz.SKShaper>();
 			}
 
-			SkiaSharp.HarfBuzz.SKShaper shaper;
+			global::SkiaSharp.HarfBuzz.SKShaper shaper;
 			if (!LorlaRel.RENNORIX.SkiaSharp.__Global.oDictionary.TryGetValue(Paint.Typeface.Handle, out shaper)) {
-				shaper = new SkiaSharp.HarfBuzz.SKShaper(Paint.Typeface);
+				shaper = new global::SkiaSharp.HarfBuzz.SKShaper(Paint.Typeface);
 				LorlaRel.RENNORIX.SkiaSharp.__Global.oDictionary.Add(Paint.Typeface.Handle, shaper);
 			}
 
 			return shaper;
 		}
 
-		public void Apply(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas) {
-			SkiaFont self = this;
+		public void updateFontSmooth(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas) {
+			T_SkiaFont self = this;
 			if (!fChanged) {
 				return;
 			}
 
 			// The normal typeface is set first and replaced only when bold or italic is requested;
 			// Bold together with Italic selects BoldItalic.
-			Font.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.Normal);
+			NativeFont.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.Normal);
 			if (((DRAROVEL_FontStyle.Bold & self.Style) != 0) && ((DRAROVEL_FontStyle.Italic & self.Style) != 0)) {
-				Font.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.BoldItalic);
+				NativeFont.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.BoldItalic);
 			}
 			else if (((DRAROVEL_FontStyle.Bold & self.Style) != 0)) {
-				Font.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.Bold);
+				NativeFont.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.Bold);
 			}
 			else if (((DRAROVEL_FontStyle.Italic & self.Style) != 0)) {
-				Font.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.Italic);
+				NativeFont.Typeface = SKTypeface.FromFamilyName(self.get_Name(), SKFontStyle.Italic);
 			}
 
-			Font.Size = self.Size;
+			NativeFont.Size = self.Size;
 			// The old paint is freed and recreated from the font so the text paint picks up the
 			// new typeface and size.
 			object obj = Paint;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
 			Paint = (SKPaint)obj;
-			Paint = new SKPaint(Font);
+			Paint = new SKPaint(NativeFont);
 			Paint.IsAntialias = true;
 			Paint.Style = SKPaintStyle.Fill;
 			Paint.Color = LorlaRel.RENNORIX.SkiaSharp.__Global.SkiaColor(fColor);
@@ -620,8 +620,8 @@ namespace Internal {
 			fChanged = false;
 		}
 
-		public void ApplyForChar(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas, char _char) {
-			SkiaFont self = this;
+		public void prepareCharInFont(DRAROVEL_RendererSkiaSharp _renderer, T_CanvasEncapsulation _canvas, char _char) {
+			T_SkiaFont self = this;
 			SKTypeface typeface;
 			SKFontStyle fontStyle = SKFontStyle.Normal;
 			if (((DRAROVEL_FontStyle.Bold & self.Style) != 0) && ((DRAROVEL_FontStyle.Italic & self.Style) != 0)) {
@@ -639,18 +639,18 @@ namespace Internal {
 			typeface = SKFontManager.Default.MatchCharacter(self.get_Name(), fontStyle, null, (int)_char);
 			// The paint is rebuilt when the matched typeface differs by reference or a setting has
 			// changed; otherwise the existing paint is reused.
-			if ((object)typeface != (object)Font.Typeface) {
-				Font.Typeface = typeface;
+			if ((object)typeface != (object)NativeFont.Typeface) {
+				NativeFont.Typeface = typeface;
 			}
 			else if (!fChanged) {
 				return;
 			}
 
-			Font.Size = self.Size;
+			NativeFont.Size = self.Size;
 			object obj = Paint;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);
 			Paint = (SKPaint)obj;
-			Paint = new SKPaint(Font);
+			Paint = new SKPaint(NativeFont);
 			Paint.IsAntialias = true;
 			Paint.Style = SKPaintStyle.Fill;
 			Paint.Color = LorlaRel.RENNORIX.SkiaSharp.__Global.SkiaColor(fColor);
@@ -663,8 +663,8 @@ namespace Internal {
 		public string get_Name() { return fName; }
 
 		[SpecialName]
-		public void set_Name(string _value) {
-			SkiaFont self = this;
+		public void setName(string _value) {
+			T_SkiaFont self = this;
 			self.fset_Name(_value);
 		}
 
@@ -673,7 +673,7 @@ namespace Internal {
 				return fSize;
 			}
 			set {
-				SkiaFont self = this;
+				T_SkiaFont self = this;
 				self.fset_Size(value);
 			}
 		}
@@ -683,7 +683,7 @@ namespace Internal {
 				return fStyle;
 			}
 			set {
-				SkiaFont self = this;
+				T_SkiaFont self = this;
 				self.fset_Style(value);
 			}
 		}
@@ -693,7 +693,7 @@ namespace Internal {
 				return fColor;
 			}
 			set {
-				SkiaFont self = this;
+				T_SkiaFont self = this;
 				self.fset_Color(value);
 			}
 		}
