@@ -600,7 +600,7 @@ namespace Internal {
             this.FDocument = new LorlaRel.XML.DRAROVEL_XMLDocument(  );
             // Whitespace is preserved so element text reaches the parsers exactly as sent by the
             // server.
-            this.FDocument.ParseOptions = LorlaRel.XML.TXMLParseOptions.xpoPreserveSpace;
+            this.FDocument.ParseOptions = 4;
             this.FCapabilities = new WMTSCapabilities(  );
         }
 
