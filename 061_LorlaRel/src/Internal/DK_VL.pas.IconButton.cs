@@ -22,7 +22,7 @@ namespace Internal
 			(oControl as CheckBox).Click += new System.EventHandler(dKBr);
 		}
 		
-		public override void DoRedraw()
+		protected internal override void DoRedraw()
 		{
 			// No list or no symbol at the index leaves the current image in place.
 			if (((DRAROVEL_PvlIconButton)oParent).IconsList == null)

@@ -13,6 +13,39 @@ namespace Internal {
    /// </summary>
    internal class PvlCheckBoxWinForms : DRAROVEL_PvlControlWinForms, IGIS_PvlCheckBox
    {
+      internal DRAROVEL_PvlEvent onChange ;
+
+      /// <summary>
+      /// The base click handler runs first, then OnChange is raised with the portable control
+      /// from Parent().
+      /// </summary>
+      internal override void dKBr( object _sender, EventArgs _e )
+      {
+         base.dKBr( _sender, _e ) ;
+         if ( onChange != null )
+            onChange( this.Parent() ) ;
+      }
+
+      protected internal DRAROVEL_PvlEvent fget_OnChange( )
+      {
+         return onChange ;
+      }
+
+      DRAROVEL_PvlEvent IGIS_PvlCheckBox.fget_OnChange( )
+      {
+         return fget_OnChange( ) ;
+      }
+
+      protected internal void fset_OnChange( DRAROVEL_PvlEvent _value )
+      {
+         onChange = _value ;
+      }
+
+      void IGIS_PvlCheckBox.fset_OnChange( DRAROVEL_PvlEvent _value )
+      {
+         fset_OnChange( _value ) ;
+      }
+
       
       /// <summary>
       /// The caption set here is only an initial value; callers replace it through fset_Caption.

@@ -1,5 +1,5 @@
 // Stand-in: entry hooks that the protected build inserted beside the obfuscator's runtime calls
-// (cc6.VTki, v4J.C3EQ, kQ2.HaEH, mbd.rbKt, UXQ.Whz0, wdr.Amo9, Lnx.NKhY: no arguments, no result). Their bodies are not in the tree; here they do nothing.
+// (cc6.VTki, v4J.C3EQ, kQ2.HaEH, mbd.rbKt, UXQ.Whz0, wdr.Amo9, Lnx.NKhY, zt_c.HVdx: no arguments, no result). Their bodies are not in the tree; here they do nothing.
 // They are not the licence check: DRAROVEL_LicenseManager stays in force.
 
 namespace Internal
@@ -65,5 +65,14 @@ namespace Internal
     {
         /// <summary>Hook; does nothing here.</summary>
         public static void NKhY() { }
+    }
+
+    /// <summary>
+    /// Stand-in for a protection entry hook.
+    /// </summary>
+    public static class zt_c
+    {
+        /// <summary>Hook; does nothing here.</summary>
+        public static void HVdx() { }
     }
 }
