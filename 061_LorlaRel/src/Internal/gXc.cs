@@ -50,7 +50,7 @@ namespace Internal
 
             if ( _color == DRAROVEL_Color.None )
             {
-                LorlaRel.RENNORIX.PVL.__Global.draw_color(
+                LorlaRel.RENNORIX.WinForms.__Global.draw_color(
                     e.Graphics,
                     LorlaRel.RTL.__Global.GISColor( BackColor ),
                     LorlaRel.RTL.__Global.Rect(0, 0, Width, Height),
@@ -60,7 +60,7 @@ namespace Internal
             }
             else
             {
-                LorlaRel.RENNORIX.PVL.__Global.draw_color(
+                LorlaRel.RENNORIX.WinForms.__Global.draw_color(
                     e.Graphics,
                     _color,
                     LorlaRel.RTL.__Global.Rect( 0, 0, Width, Height ),

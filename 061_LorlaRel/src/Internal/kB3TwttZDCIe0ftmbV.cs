@@ -342,11 +342,11 @@ namespace Internal
             }
             if (panelColor == LorlaRel.RENNORIX.DRAROVEL_Color.None)
             {
-                LorlaRel.RENNORIX.PVL.__Global.draw_color(e.Graphics, LorlaRel.RTL.__Global.GISColor(BackColor), LorlaRel.RTL.__Global.Rect(0, 0, panel.Width, panel.Height), drawMode, panel.Enabled);
+                LorlaRel.RENNORIX.WinForms.__Global.draw_color(e.Graphics, LorlaRel.RTL.__Global.GISColor(BackColor), LorlaRel.RTL.__Global.Rect(0, 0, panel.Width, panel.Height), drawMode, panel.Enabled);
             }
             else
             {
-                LorlaRel.RENNORIX.PVL.__Global.draw_color(e.Graphics, panelColor, LorlaRel.RTL.__Global.Rect(0, 0, panel.Width, panel.Height), drawMode, panel.Enabled);
+                LorlaRel.RENNORIX.WinForms.__Global.draw_color(e.Graphics, panelColor, LorlaRel.RTL.__Global.Rect(0, 0, panel.Width, panel.Height), drawMode, panel.Enabled);
                 // The grey outline is inset by one pixel so the right and bottom edges stay inside
                 // the client area.
                 e.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.FromArgb(100, 100, 100)), 0, 0, panel.Width - 1, panel.Height - 1);
