@@ -1614,7 +1614,7 @@ namespace Internal
 			FXmlDoc = new DRAROVEL_XMLDocument();
 			// Whitespace-only text nodes are dropped, so the ChildNodes loops in the reader
 			// classes mostly see elements.
-			FXmlDoc.ParseOptions = XMLParseOption.xpoIgnoreWhiteSpaces;
+			FXmlDoc.ParseOptions = 0;
 			FCapabilities = new DRAROVEL_WmtsClientCapabilities();
 		}
 
