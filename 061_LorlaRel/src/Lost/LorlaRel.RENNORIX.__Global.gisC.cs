@@ -74,5 +74,34 @@ namespace LorlaRel.RENNORIX
     {
       return ( _text ?? "" ).StartsWith( _start ?? "", System.StringComparison.Ordinal ) ;
     }
+
+    /// <summary>
+    /// Colour of a value between two colours, each of alpha, red, green and blue taken on the
+    /// straight line between its start and end value (the RGB zones of the altitude and legend
+    /// generators). The value is held within the range; an empty range gives the start colour.
+    /// For example, from black to white over 0..10, the value 5 gives mid grey (128, 128, 128).
+    /// </summary>
+    public static DRAROVEL_Color GradientColorARGB(
+      DRAROVEL_Color _startColor,
+      DRAROVEL_Color _endColor,
+      double _minValue,
+      double _maxValue,
+      double _value
+    )
+    {
+      double t = 0 ;
+      if ( _maxValue != _minValue )
+        t = ( _value - _minValue ) / ( _maxValue - _minValue ) ;
+      if ( t < 0 )
+        t = 0 ;
+      else if ( t > 1 )
+        t = 1 ;
+      return DRAROVEL_Color.FromARGB(
+        (byte)System.Math.Round( _startColor.A + ( _endColor.A - _startColor.A ) * t ),
+        (byte)System.Math.Round( _startColor.R + ( _endColor.R - _startColor.R ) * t ),
+        (byte)System.Math.Round( _startColor.G + ( _endColor.G - _startColor.G ) * t ),
+        (byte)System.Math.Round( _startColor.B + ( _endColor.B - _startColor.B ) * t )
+      ) ;
+    }
   }
 }
