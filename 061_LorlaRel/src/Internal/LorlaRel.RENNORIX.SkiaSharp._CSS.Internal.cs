@@ -772,7 +772,7 @@ System.Array.Resize<float>( ref dashDotDotArray, 6 ) ;
         // The image is copied so that disposing PatternImage on the next rebuild does not affect
         // the bitmap's own data.
         a.owner.PatternImage = LorlaRel.RENNORIX.SkiaSharp.__Global.CopySKImage(
-          a.owner.FBitmap.GetData( LorlaRel.RENNORIX.SkiaSharp.__Global.BitmapFactorySkia, null ) as global::SkiaSharp.SKImage
+          a.owner.FBitmap.GetData( LorlaRel.RENNORIX.SkiaSharp.__Global.BitmapFactorySkia(), null ) as global::SkiaSharp.SKImage
         );
         a.owner.FillPaint.Shader = a.owner.PatternImage.ToShader(
           global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat
