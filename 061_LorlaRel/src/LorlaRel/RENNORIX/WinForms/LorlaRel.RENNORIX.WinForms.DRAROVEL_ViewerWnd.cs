@@ -1068,15 +1068,15 @@ namespace LorlaRel.RENNORIX.WinForms
 				delegate {
 				  // Extents are compared after truncation to whole map units, so sub-unit
 				  // differences count as equal and cause no update.
-				  if ((LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.TopLeft().X) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().X)) &&
-				  	  (LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.TopLeft().Y) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.TopLeft().Y)) &&
-					  (LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.BottomRight().X) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().X)) &&
-					  (LorlaRel.RTL.__Global.TruncS(fGIS_IView.FInternal.FActualExtent.BottomRight().Y) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.FInternal.FUnrotatedExtent.BottomRight().Y))
+				  if ((LorlaRel.RTL.__Global.TruncS(fWndHelper.ActualExtent().XMin) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.VisibleExtent.XMin)) &&
+				  	  (LorlaRel.RTL.__Global.TruncS(fWndHelper.ActualExtent().YMax) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.VisibleExtent.YMax)) &&
+					  (LorlaRel.RTL.__Global.TruncS(fWndHelper.ActualExtent().XMax) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.VisibleExtent.XMax)) &&
+					  (LorlaRel.RTL.__Global.TruncS(fWndHelper.ActualExtent().YMin) == LorlaRel.RTL.__Global.TruncS( fGIS_IView.VisibleExtent.YMin))
 				  	)
 				  	return;
-				// Resetting the actual extent to the unrotated extent and cancelling the animation
-				// makes the next paint use the committed extent.
-				fGIS_IView.FInternal.FActualExtent = fGIS_IView.FInternal.FUnrotatedExtent ;
+				// Resetting the helper's actual extent to the viewer's visible extent and cancelling
+				// the animation makes the next paint use the committed extent.
+				fWndHelper.Reset( fGIS_IView.VisibleExtent, fWndHelper.OriginalRect.Width, fWndHelper.OriginalRect.Height ) ;
 				fWndHelper.UpdateCancel() ;
 			}
 			) ;
@@ -1441,7 +1441,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// <summary>
 		/// Control color.
 		/// </summary>
-		protected internal DRAROVEL_Color Color
+		public DRAROVEL_Color Color
 		{
 			get { return fget_Color() ;  }
 			set { fset_Color( value ) ;  }

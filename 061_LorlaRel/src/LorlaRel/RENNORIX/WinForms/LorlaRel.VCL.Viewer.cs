@@ -365,9 +365,9 @@ namespace LorlaRel.RENNORIX.PVL
             __Global.RegisterPVLPlatformControl("IconButton",
                                                global::Internal.PvlIconButtonWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Button",
-                                               Internal.LYX.MetaClass.Instance);
+                                               global::Internal.PvlLinkButtonWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ModalButton",
-                                               Internal.WYj.MetaClass.Instance);
+                                               global::Internal.PvlModalButtonWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Edit",
                                                global::Internal.T_PvlEdit.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Memo",
@@ -379,31 +379,31 @@ namespace LorlaRel.RENNORIX.PVL
             __Global.RegisterPVLPlatformControl("ColorPreview",
                                                global::Internal.DRAROVEL_PvlColorPreview.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorWheel",
-                                               Internal.VYR.MetaClass.Instance);
+                                               global::Internal.DRAROVEL_PvlColorWheel.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorBar",
                                                global::Internal.DRAROVEL_PvlColorBarWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("SizeComboBox",
-                                               Internal.TYz.MetaClass.Instance);
+                                               global::Internal.PvlParamSizeComboBox.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorComboBox",
-                                               Internal.bQN.MetaClass.Instance);
+                                               global::Internal.PvlColorComboBox.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("CustomBitmapComboBox",
-                                               Internal.XQu.MetaClass.Instance);
+                                               global::Internal.PvlCustomBitmapComboBox.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ColorRampComboBox",
-                                               Internal.LQ8.MetaClass.Instance);
+                                               global::Internal.DRAROVEL_PvlColorRampComboBoxWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ComboBox",
                                                global::Internal.PvlComboBoxWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("ComboEdit",
-                                               Internal.bQL.MetaClass.Instance);
+                                               global::Internal.PvlComboEditWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("SearchBox",
                                                global::Internal.E5s.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("RadioButton",
-                                               Internal.wQA.MetaClass.Instance);
+                                               DRAROVEL_PvlRadioButtonNative.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("CheckBox",
-                                               Internal.FQn.MetaClass.Instance);
+                                               global::Internal.PvlCheckBoxWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Panel",
-                                               Internal.xQp.MetaClass.Instance);
+                                               DRAROVEL_PvlPanelNative.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("PreviewPanel",
-                                               Internal.jQh.MetaClass.Instance);
+                                               DRAROVEL_PvlPreviewPanelNative.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("GroupBox",
                                                DRAROVEL_PvlGroupBoxNative.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Tree",
@@ -411,9 +411,9 @@ namespace LorlaRel.RENNORIX.PVL
             __Global.RegisterPVLPlatformControl("TreeNode",
                                                global::Internal.PvlTreeNodeWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("TrackBar",
-                                               Internal.mQD.MetaClass.Instance);
+                                               global::Internal.PvlTrackBarWinForms.MetaClass.Instance);
             __Global.RegisterPVLPlatformControl("Canvas",
-                                               Internal.TQd.MetaClass.Instance);
+                                               DRAROVEL_PvlCanvasNative.MetaClass.Instance);
         }
 
         public Unit_WinForms_GisPvl( ) {
