@@ -778,5 +778,13 @@ namespace LorlaRel.RTL
         {
             SortItems((_a, _b) => _compare(_a, _b));
         }
+
+        /// <summary>
+        /// Sorts the items with a compare function that gets two T_stringsItem.
+        /// </summary>
+        public void Sort(TListSortCompare _compare)
+        {
+            CustomSort(_compare);
+        }
     }
 }

@@ -398,6 +398,7 @@ namespace LorlaRel.RTL
         public static double StrToFloat(string _value) => double.Parse(_value, CultureInfo.CurrentCulture);
         public static byte[] BytesOf(string _value) => Encoding.UTF8.GetBytes(_value ?? "");
         public static string QuotedStr(string _value) => "'" + (_value ?? "").Replace("'", "''") + "'";
+        public static string QuotedStr(string _value, char _quote) => _quote + (_value ?? "").Replace(_quote.ToString(), new string(_quote, 2)) + _quote;
         public static bool HasStringWhiteSpace(string _value) => _value != null && _value.IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) >= 0;
 #pragma warning restore 1591
 
