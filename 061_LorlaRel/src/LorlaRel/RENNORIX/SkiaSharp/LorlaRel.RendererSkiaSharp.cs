@@ -2708,7 +2708,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			(CanvasBitmap.SkiaFont as Internal.T_SkiaFont).prepareCharInFont(this, CanvasBitmap, _text[0]);
 			ModifiedText = global::SkiaSharp.SKRect.Empty;
 			result.X = (int)LorlaRel.RTL.__Global.RoundS(CanvasBitmap.MeasureText(_text, ref ModifiedText));
-			Metrics = (CanvasBitmap.SkiaFont as Internal.T_SkiaFont).NativeFont.FontMetrics;
+			Metrics = (CanvasBitmap.SkiaFont as Internal.T_SkiaFont).NativeFont.Metrics;
 			// The height is |ascent| + descent from the font metrics, not the bounds of this text,
 			// so all strings in one font measure the same height.
 			result.Y = (int)LorlaRel.RTL.__Global.RoundS(LorlaRel.RTL.__Global.Abs((double)Metrics.Ascent) + Metrics.Descent);
@@ -2728,7 +2728,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 
 			useFont(CanvasBitmap, CanvasBitmap.Font.Name, CanvasBitmap.Font.Size, CanvasBitmap.Font.Style, CanvasBitmap.Font.Color);
 			(CanvasBitmap.SkiaFont as Internal.T_SkiaFont).prepareCharInFont(this, CanvasBitmap, _text[0]);
-			global::SkiaSharp.SKFontMetrics fontMetrics = (CanvasBitmap.SkiaFont as Internal.T_SkiaFont).NativeFont.FontMetrics;
+			global::SkiaSharp.SKFontMetrics fontMetrics = (CanvasBitmap.SkiaFont as Internal.T_SkiaFont).NativeFont.Metrics;
 			int newY = 0;
 			// The text is anchored on whichever metric has the larger fractional part: top minus
 			// ascent, or bottom minus descent. This picks which edge of the rectangle absorbs the
