@@ -179,8 +179,8 @@ namespace LorlaRel.RENNORIX.PVL
             // The first registered back-end whose Support accepts the parent becomes the peer, and
             // the return skips any later matches. If the registry is null or no back-end matches,
             // oPlatform stays null, and every accessor that forwards to it will then fail.
-            if (__Global.nNWK != null)
-            foreach ( DRAROVEL_PvlContextBase.MetaClass _nCTX in __Global.nNWK )
+            if (__Global.registeredContexts != null)
+            foreach ( DRAROVEL_PvlContextBase.MetaClass _nCTX in __Global.registeredContexts )
             {
               if(_nCTX.Support( _parent ))
               {
@@ -234,8 +234,8 @@ namespace LorlaRel.RENNORIX.PVL
             oGroups = new TDictionary<DRAROVEL_PvlRadioButton, String>();
             oPlatform = null;
 	        
-            if (__Global.nNWK != null)
-            foreach ( DRAROVEL_PvlContextBase.MetaClass _nCTX in __Global.nNWK )
+            if (__Global.registeredContexts != null)
+            foreach ( DRAROVEL_PvlContextBase.MetaClass _nCTX in __Global.registeredContexts )
             {
               // A null parent takes the first registered back-end without asking Support.
               if(_nCTX.Support( _parent ) ||
@@ -298,7 +298,7 @@ namespace LorlaRel.RENNORIX.PVL
 
             // hack because we may lost context object and not notify anybody
             if ( self.Parent != null )
-                self.Parent.oContext = null ;
+                self.Parent.oOwnContext = null ;
         }
 
         #region overloaded
@@ -354,11 +354,11 @@ namespace LorlaRel.RENNORIX.PVL
                                       DRAROVEL_PvlContextBase.MetaClass _context)
         {
             // The shared back-end registry is created on the first registration.
-            if (__Global.nNWK == null)
-                __Global.nNWK = new System.Collections.Generic.List<DRAROVEL_PvlContextBase.MetaClass>();
+            if (__Global.registeredContexts == null)
+                __Global.registeredContexts = new System.Collections.Generic.List<DRAROVEL_PvlContextBase.MetaClass>();
 
-            if ( __Global.nNWK != null )
-            foreach ( DRAROVEL_PvlContextBase.MetaClass _nCtx in __Global.nNWK )
+            if ( __Global.registeredContexts != null )
+            foreach ( DRAROVEL_PvlContextBase.MetaClass _nCtx in __Global.registeredContexts )
             {
                 // A MetaClass already present, compared by reference, is not added twice. The
                 // order of first registration therefore decides which back-end the constructors
@@ -366,7 +366,7 @@ namespace LorlaRel.RENNORIX.PVL
                 if ( _nCtx == _context )
                     return;
             }
-            __Global.nNWK.Add(_context);
+            __Global.registeredContexts.Add(_context);
         }
 
         /// <summary>
@@ -409,8 +409,8 @@ namespace LorlaRel.RENNORIX.PVL
             // The result stays null when nothing is registered, when no back-end supports the
             // context, or when the dialog type is not listed.
             DRAROVEL_PvlSystemForm rConstr = null;
-            if ( __Global.nNWK != null )
-                foreach (DRAROVEL_PvlContextBase.MetaClass _nCTX in __Global.nNWK)
+            if ( __Global.registeredContexts != null )
+                foreach (DRAROVEL_PvlContextBase.MetaClass _nCTX in __Global.registeredContexts)
                 {
                     // Only the first back-end supporting the context is used. The break ends the
                     // search even if that back-end produced nothing.

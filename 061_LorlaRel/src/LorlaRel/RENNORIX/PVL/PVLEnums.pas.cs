@@ -132,7 +132,11 @@ namespace LorlaRel.RENNORIX.PVL{
   public enum DRAROVEL_PvlMouseButton {
     Left,
     Right,
-    Middle
+    Middle,
+    /// <summary>
+    /// No single button (combined buttons or the extra buttons).
+    /// </summary>
+    None
   }; // DRAROVEL_PvlMouseButton
 
   /// <summary>

@@ -441,10 +441,10 @@ namespace LorlaRel.RENNORIX.PVL {
 
             // Enabling passes on only to children whose own flag is true, so a child disabled on
             // its own stays disabled. Disabling passes on to every child whatever its flag.
-            if( sNk8 != null ) {
+            if( oOwnContext != null ) {
                 if( _value ) {
-                    if( sNk8.oList != null ) {
-                        foreach( var oCtrl in sNk8.oList ) {
+                    if( oOwnContext.oList != null ) {
+                        foreach( var oCtrl in oOwnContext.oList ) {
                             // Each entry is cast to DRAROVEL_PvlControl; an entry of another type
                             // gives null and throws on the flag access.
                             if( ( oCtrl as DRAROVEL_PvlControl ).bEnabled )
@@ -453,8 +453,8 @@ namespace LorlaRel.RENNORIX.PVL {
                     }
                 }
                 else {
-                    if( sNk8.oList != null ) {
-                        foreach( DRAROVEL_PvlBase oCtrl in sNk8.oList ) {
+                    if( oOwnContext.oList != null ) {
+                        foreach( DRAROVEL_PvlBase oCtrl in oOwnContext.oList ) {
                             ( oCtrl as DRAROVEL_PvlControl ).PlatformControl.fset_Enabled( _value );
                         }
                     }

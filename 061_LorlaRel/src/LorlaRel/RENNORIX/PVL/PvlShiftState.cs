@@ -51,11 +51,11 @@ namespace LorlaRel.RENNORIX.PVL {
 
            // Touch and pen are read from the current pointer mode and are mutually exclusive, so
            // at most one of bits 128 and 256 is set.
-           if ( __Global.wNWi() == DRAROVEL_PointerMode.Touch ) {
+           if ( __Global.GetPointerMode() == DRAROVEL_PointerMode.Touch ) {
                res |= 128 ;
            }
 
-           if ( __Global.wNWi() == DRAROVEL_PointerMode.Pen ) {
+           if ( __Global.GetPointerMode() == DRAROVEL_PointerMode.Pen ) {
                res |= 256 ;
            }
 
@@ -92,11 +92,11 @@ namespace LorlaRel.RENNORIX.PVL {
                 res |= 32 ;
             }
 
-           if ( __Global.wNWi() == DRAROVEL_PointerMode.Touch ) {
+           if ( __Global.GetPointerMode() == DRAROVEL_PointerMode.Touch ) {
                res |= 128 ;
            }
 
-           if ( __Global.wNWi() == DRAROVEL_PointerMode.Pen ) {
+           if ( __Global.GetPointerMode() == DRAROVEL_PointerMode.Pen ) {
                res |= 256 ;
            }
 

@@ -102,7 +102,7 @@ namespace LorlaRel.RENNORIX.PVL
 					case DRAROVEL_PvlComboBoxHelperPosition.Top    : sb.Append( COMBO_HELPER_POS_TOP ) ;
 																		  break ;
 
-					case DRAROVEL_PvlComboBoxHelperPosition.MRU    : sb.Append( COMBO_HELPER_POS_LRU ) ;
+					case DRAROVEL_PvlComboBoxHelperPosition.Lru    : sb.Append( COMBO_HELPER_POS_LRU ) ;
 																		  break ;
 
 					case DRAROVEL_PvlComboBoxHelperPosition.Custom : sb.Append( COMBO_HELPER_POS_CUSTOM ) ;
@@ -193,19 +193,19 @@ namespace LorlaRel.RENNORIX.PVL
 		/// </summary>
 		static __Global()
 		{
-			RegisterPVLPlatformControl("Scale", Internal.DRAROVEL_PvlControlScaleWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("Legend", Internal.DRAROVEL_PvlControlLegendWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("Scale", global::Internal.PvlScaleWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("Legend", global::Internal.PvlControlLegendWinForms.MetaClass.Instance);
 			DRAROVEL_PvlContext.MetaClass.Instance.Register(DRAROVEL_PvlContextWinForms.MetaClass.Instance);
 			Unit_WinForms_GisPvl.SelfRegisterPvl();
 			RegisterPVLPlatformControl("PrintPreview", Internal.DRAROVEL_PvlControlPrintPreviewWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("Control3D", Internal.DRAROVEL_PvlControl3DWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("Control3D", global::Internal.PvlControl3DWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("NorthArrow", Internal.DRAROVEL_PvlControlNorthArrowWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("ViewerWnd", Internal.DRAROVEL_PvlViewerWndWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("ViewerBmp", Internal.DRAROVEL_PvlViewerBmpWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("Attributes", Internal.DRAROVEL_PvlControlAttributesWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("Form", Internal.DRAROVEL_PvlFormWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("ModalForm", Internal.DRAROVEL_PvlModalFormWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("ModalWizard", Internal.DRAROVEL_PvlModalWizardWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("ViewerBmp", global::Internal.PvlViewerBmpWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("Attributes", global::Internal.PvlControlAttributesWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("Form", global::Internal.FormWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("ModalForm", global::Internal.ModalFormWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("ModalWizard", global::Internal.ModalWizardWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Grid", Internal.DRAROVEL_PvlGridWinForms.MetaClass.Instance);
 		}
 

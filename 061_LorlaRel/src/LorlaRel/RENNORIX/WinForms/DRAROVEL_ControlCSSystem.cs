@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			DRAROVEL_ControlCSSystemSetup cssdlg = new DRAROVEL_ControlCSSystemSetup();
 			try
 			{
-				cssdlg.Execute(actualCS, Helper);
+				cssdlg.Execute(actualCS, helpEvent);
 				actualCS = cssdlg.CS;
 			}
 			finally
@@ -158,7 +158,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			DRAROVEL_ControlCSSystemSetup cssdlg = new DRAROVEL_ControlCSSystemSetup();
 			try
 			{
-				cssdlg.Execute(actualCS, Helper);
+				cssdlg.Execute(actualCS, helpEvent);
 				actualCS = cssdlg.CS;
 			}
 			finally
@@ -297,8 +297,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			rbUnknown.Click += radioHelper_CheckedChanged_Unknown;
 
 			btnHelp.TabIndex = 7;
-			// Help visibility is set again in Execute, because Helper is only supplied there.
-			btnHelp.Visible = Helper != null;
+			// Help visibility is set again in Execute, because helpEvent is only supplied there.
+			btnHelp.Visible = helpEvent != null;
 			btnCancel.TabIndex = 9;
 			btnOK.TabIndex = 8;
 			this.AcceptButton = btnOK as IButtonControl;
@@ -394,10 +394,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		/// </returns>
 		public DialogResult Execute( DRAROVEL_CSCoordinateSystem _cs, int _area_epsg, DRAROVEL_Extent _area_extent, DRAROVEL_HelpEvent _onhelp )
 		{
-			// Helper and the area filter are reset on every call, so reusing one dialog never
+			// helpEvent and the area filter are reset on every call, so reusing one dialog never
 			// keeps a previous call's help handler or area.
-			Helper = _onhelp;
-			btnHelp.Visible = Helper != null;
+			helpEvent = _onhelp;
+			btnHelp.Visible = helpEvent != null;
 			actualCS = _cs;
 			helperGCS.AreaEPSG = _area_epsg;
 			helperGCS.AreaExtent = _area_extent;

@@ -357,7 +357,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
             using (DRAROVEL_ControlCSSystemSetup dlg = new DRAROVEL_ControlCSSystemSetup())
             {
-                if( dlg.Execute( cs, UTVW ) == DialogResult.OK )
+                if( dlg.Execute( cs, helpEvent ) == DialogResult.OK )
                 {
                     cs = dlg.CS ;
 
@@ -2006,7 +2006,7 @@ namespace LorlaRel.RENNORIX.WinForms
             // Custom
             // 
 
-            this.btnHelp.Visible = (UTVW != null);
+            this.btnHelp.Visible = (helpEvent != null);
             this.btnHelp.TabIndex = 1;
             this.btnCancel.TabIndex = 3;
             this.btnOK.TabIndex = 2;
@@ -2151,10 +2151,10 @@ namespace LorlaRel.RENNORIX.WinForms
                                      DRAROVEL_HelpEvent _onhelp
                                    )
         {
-            UTVW = _onhelp ;
+            helpEvent = _onhelp ;
 
             // The help button is shown only when a help handler is supplied.
-            btnHelp.Visible = (UTVW != null);
+            btnHelp.Visible = (helpEvent != null);
 
             currentCS = _cs ;
 

@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX.WinForms
     public DRAROVEL_ViewerBmp(
       Bitmap _bitmap
     )
-      : base( _bitmap )
+      : base( _bitmap, null )
     { }
 
     /// <summary>
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX.WinForms
     public DRAROVEL_ViewerBmp(
       DRAROVEL_Bitmap _bitmap
     )
-      : base( _bitmap )
+      : base( _bitmap, null )
     { }
 
     /// <summary>
