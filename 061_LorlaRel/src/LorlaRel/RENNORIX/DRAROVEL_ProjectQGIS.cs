@@ -34,14 +34,14 @@ namespace LorlaRel.RENNORIX
             IXMLNode proj;
             IXMLDocument doc;
             __Project prj                  = new LorlaRel.RENNORIX.DRAROVEL_ProjectQgis.__Project();
-            Internal.mapObj map;
+            LorlaRel.Internal.mapObj map;
 
             string s, dir, ext;
             int i ;
             object obj;
             DRAROVEL_Layer layer;
             DRAROVEL_LayerPixel lp;
-            Internal.__legendLayer legend;
+            LorlaRel.Internal.__legendLayer legend;
             DRAROVEL_ParamsSectionPixel pixel;
             DRAROVEL_ColorMap[] colormaps = null;
 
@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX
 
                 proj = doc.DocumentElement;
 
-                map = new Internal.mapObj();
+                map = new LorlaRel.Internal.mapObj();
                 try
                 {
                     map.ReadFromXML(proj);
@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
                         {
                             legend = map.Legend.GetGroupsList()[i];
 
-                            Internal.__mapLayer mapLayer;
+                            LorlaRel.Internal.__mapLayer mapLayer;
                             // A legend entry with no matching map layer is skipped without raising
                             // any error.
                             if (!map.GetMap().Layers.TryGetValue(legend.GetLayerInLegend(),out mapLayer))
@@ -215,7 +215,7 @@ namespace LorlaRel.RENNORIX
                                             prj.lv.Params.Query = LorlaRel.RTL.__Global.Format("%s>=%s AND %s<=%s", new object[] { mapLayer.Style.GetClassAttribute(), range.GetLowerValue(),
                                                 mapLayer.Style.GetClassAttribute(), range.GetUpperValue() });
                                             prj.lv.Params.Legend = range.Label;
-                                            Internal.__Symbol symbol;
+                                            LorlaRel.Internal.__Symbol symbol;
                                             if (mapLayer.Style.GetSymbols().TryGetValue(range.Symbol, out symbol))
                                             {
                                                 prepareSymbol(ref prj, mapLayer.GeometryType(), symbol);
@@ -244,7 +244,7 @@ namespace LorlaRel.RENNORIX
                                                 prj.lv.Params.Area.ShowLegend = true;
 
 
-                                            Internal.__Symbol symbol;
+                                            LorlaRel.Internal.__Symbol symbol;
                                             if (mapLayer.Style.GetSymbols().TryGetValue(category.Symbol, out symbol))
                                             {
                                                 prepareSymbol(ref prj, mapLayer.GeometryType(), symbol);
@@ -283,7 +283,7 @@ namespace LorlaRel.RENNORIX
                                                     else if (mapLayer.GeometryType() == "Polygon")
                                                         prj.lv.Params.Area.ShowLegend = true;
 
-                                                    Internal.__Symbol symbol;
+                                                    LorlaRel.Internal.__Symbol symbol;
                                                     if (mapLayer.Style.GetSymbols().TryGetValue(rule.Symbol, out symbol))
                                                     {
                                                         prepareSymbol(ref prj, mapLayer.GeometryType(), symbol);
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
         /// Writes into whichever parameter section is current, so the caller decides the target by
         /// calling ParamsList.Add first. A null symbol is only valid with the "null" geometry type.
         /// </summary>
-        internal static void prepareSymbol(ref __Project prj, String geometryType, Internal.__Symbol symbol)
+        internal static void prepareSymbol(ref __Project prj, String geometryType, LorlaRel.Internal.__Symbol symbol)
         {           
             if (geometryType == "Point")
             {
@@ -498,7 +498,7 @@ namespace LorlaRel.RENNORIX
         /// When labeling is enabled, a new section is added that carries the labels and their own
         /// scale limits. Otherwise the settings are written to the current section.
         /// </summary>
-        internal static void assignLabeling(ref __Project prj, string fieldName, Internal.StLabelingLayer labeling)
+        internal static void assignLabeling(ref __Project prj, string fieldName, LorlaRel.Internal.StLabelingLayer labeling)
         {
             if (labeling == null)
                 return;
@@ -569,7 +569,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Each label class becomes its own visible section, filtered by the class expression.
         /// </summary>
-        internal static void assignClassLabeling(ref __Project prj, Internal.StClassLabelingLayer labelingClass)
+        internal static void assignClassLabeling(ref __Project prj, LorlaRel.Internal.StClassLabelingLayer labelingClass)
         {
             prj.lv.ParamsList.Add();
             prj.lv.Params.Visible = true ;

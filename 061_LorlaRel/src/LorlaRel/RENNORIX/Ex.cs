@@ -887,7 +887,7 @@ namespace LorlaRel.RENNORIX
 
 			FShapes.Add(_shp);
 			FIsEmpty = false;
-			_this.invalidateProjectedExtent(true);
+			_this.InvalidateCachedData(true);
 
 			// The layer extent only ever grows here; an empty sub-shape or one whose extent
 			// already equals the layer's leaves it unchanged.
@@ -917,7 +917,7 @@ namespace LorlaRel.RENNORIX
 			if (FShapes.Count == 0)
 				FIsEmpty = true;
 
-			_this.invalidateProjectedExtent(true);
+			_this.InvalidateCachedData(true);
 
 			// Uses GisMaxExtent, so deleting a sub-shape never shrinks the layer extent.
 			if ((_this.Layer != null) && (__Global.GisLockLessThan(FLock, DRAROVEL_Lock.Internal)) && !__Global.GisIsSameExtent(_this.Extent, _this.Layer.Extent))

@@ -265,7 +265,7 @@ namespace LorlaRel.RENNORIX
 				if ( header.flag_Dims == 0 ) {
 					geometry = LorlaRel.RTL.__Global.Copy( _buf, header.header_size, ((_buf != null) ? (_buf.Length) : (0)) - header.header_size ) ;
 
-					shp = DRAROVEL_GeometryFactory.GisCreateShapeFromWKB( geometry, null, null, false );
+					shp = DRAROVEL_GeometryFactory.GisCreateShapeFromWKB( geometry, null, null, false, -1, null );
 
 					try {
 						if (shp != null && !shp.IsEmpty ) {
@@ -307,7 +307,7 @@ namespace LorlaRel.RENNORIX
 				if ( ReadGpkg( _buf ) ) {
 					// Returns null when the header or extension cannot be read. Otherwise the
 					// result depends on the WKB parse.
-					Result = DRAROVEL_GeometryFactory.GisCreateShapeFromWKB( geometry, null, null, false );
+					Result = DRAROVEL_GeometryFactory.GisCreateShapeFromWKB( geometry, null, null, false, -1, null );
 				}
 				else
 					Result = null;
