@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
   using System.Security.Cryptography;
 
   using LorlaRel.RTL;
-  using Internal;
+  using global::Internal;
 
   #endregion
 
