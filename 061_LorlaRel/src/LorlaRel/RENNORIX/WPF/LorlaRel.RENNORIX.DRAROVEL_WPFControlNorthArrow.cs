@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX.WPF;
 
@@ -9,6 +10,11 @@ namespace LorlaRel.RENNORIX.WPF
     {
         private int fDegX;
         private int fDegY;
+        private SolidColorBrush fColor1 = new SolidColorBrush( Colors.Black );
+        private SolidColorBrush fColor2 = new SolidColorBrush( Colors.Black );
+        private DRAROVEL_ControlNorthArrowStyle fSymbolStyle = DRAROVEL_ControlNorthArrowStyle.Arrow1;
+        private string fPath = "";
+        private bool fGlow = true;
 
         static DRAROVEL_ControlNorthArrow()
         {
@@ -27,7 +33,30 @@ namespace LorlaRel.RENNORIX.WPF
         #endregion
 
         #region Properties
+        /// <summary>
+        /// Main colour of the symbol.
+        /// </summary>
+        public SolidColorBrush Color1 { get { return fColor1; } set { fColor1 = value; InvalidateVisual(); } }
 
+        /// <summary>
+        /// Second colour of the symbol.
+        /// </summary>
+        public SolidColorBrush Color2 { get { return fColor2; } set { fColor2 = value; InvalidateVisual(); } }
+
+        /// <summary>
+        /// Style of the built-in symbol.
+        /// </summary>
+        public DRAROVEL_ControlNorthArrowStyle SymbolStyle { get { return fSymbolStyle; } set { fSymbolStyle = value; InvalidateVisual(); } }
+
+        /// <summary>
+        /// Path of a symbol file used instead of the built-in symbol.
+        /// </summary>
+        public string Path { get { return fPath; } set { fPath = value; InvalidateVisual(); } }
+
+        /// <summary>
+        /// Glow around the symbol.
+        /// </summary>
+        public bool Glow { get { return fGlow; } set { fGlow = value; InvalidateVisual(); } }
         #endregion
     }
 }
