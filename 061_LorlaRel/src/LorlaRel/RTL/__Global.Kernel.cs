@@ -27,6 +27,12 @@ namespace LorlaRel.RTL
             return LorlaRel.RENNORIX.DRAROVEL_Color.FromARGB((uint)_color.ToArgb());
         }
 
+        /// <summary>Kernel colour of a WPF colour.</summary>
+        public static LorlaRel.RENNORIX.DRAROVEL_Color GISColor(System.Windows.Media.Color _color)
+        {
+            return LorlaRel.RENNORIX.DRAROVEL_Color.FromARGB(_color.A, _color.R, _color.G, _color.B);
+        }
+
         /// <summary>WinForms colour of a kernel colour.</summary>
         public static Color WinFormsColor(LorlaRel.RENNORIX.DRAROVEL_Color _color)
         {
