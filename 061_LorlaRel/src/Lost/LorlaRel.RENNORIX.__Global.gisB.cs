@@ -5,6 +5,12 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>
+    ///   True while the WPF controls are hosted by a designer; they set it in their
+    ///   constructors and then skip their run-time content.
+    /// </summary>
+    public static bool DesignMode ;
+
+    /// <summary>
     ///   Orders the lines of the hierarchy section ("Index&lt;n&gt;=path=layers") by their
     ///   index number, so Index10 follows Index9; lines without a number keep the text order.
     /// </summary>

@@ -215,11 +215,11 @@ namespace LorlaRel.RENNORIX.WPF {
                 button = System.Windows.Input.MouseButton.Left;
             }
             System.Windows.Input.ModifierKeys modifiers;
-            if (_e.ShiftState == System.Windows.Forms.Keys.Alt) {
+            if (_e.Shift == System.Windows.Forms.Keys.Alt) {
                 modifiers = System.Windows.Input.ModifierKeys.Alt;
-            } else if (_e.ShiftState == System.Windows.Forms.Keys.Control) {
+            } else if (_e.Shift == System.Windows.Forms.Keys.Control) {
                 modifiers = System.Windows.Input.ModifierKeys.Control;
-            } else if (_e.ShiftState == System.Windows.Forms.Keys.Shift) {
+            } else if (_e.Shift == System.Windows.Forms.Keys.Shift) {
                 modifiers = System.Windows.Input.ModifierKeys.Shift;
             } else {
                 modifiers = System.Windows.Input.ModifierKeys.None;
@@ -228,7 +228,7 @@ namespace LorlaRel.RENNORIX.WPF {
             return res;
         }
         public DRAROVEL_ControlLegend() {
-            Internal.LibraryInitializer.Initialize();
+            Internal.Initializer.Init();
             LorlaRel.RENNORIX.__Global.DesignMode = System.ComponentModel.DesignerProperties.GetIsInDesignMode((System.Windows.DependencyObject)this);
             try {
                 MouseDoubleClickAltRoutedEvent = System.Windows.EventManager.RegisterRoutedEvent("MouseDoubleClickAltEvent", System.Windows.RoutingStrategy.Bubble, typeof(HostMouseButtonEventHandler), typeof(DRAROVEL_ControlLegend));

@@ -1707,8 +1707,8 @@ namespace LorlaRel.RENNORIX.WinForms
 						OnTapSingle( new LorlaRel.RTL.DRAROVEL_TapEventArgs(
 													btns ,
 													shift ,
-													gestureHelper.GestureState.DownX ,
-													gestureHelper.GestureState.DownY
+													LorlaRel.RTL.__Global.RoundS( gestureHelper.GestureState.DownX ) ,
+													LorlaRel.RTL.__Global.RoundS( gestureHelper.GestureState.DownY )
 												)
 									) ;
 						break ;
@@ -1717,8 +1717,8 @@ namespace LorlaRel.RENNORIX.WinForms
 						OnTapDouble( new LorlaRel.RTL.DRAROVEL_TapEventArgs(
 													btns ,
 													shift ,
-													gestureHelper.GestureState.DownX ,
-													gestureHelper.GestureState.DownY
+													LorlaRel.RTL.__Global.RoundS( gestureHelper.GestureState.DownX ) ,
+													LorlaRel.RTL.__Global.RoundS( gestureHelper.GestureState.DownY )
 												)
 										) ;
 						break ;
@@ -1727,8 +1727,8 @@ namespace LorlaRel.RENNORIX.WinForms
 						OnTapLong( new LorlaRel.RTL.DRAROVEL_TapEventArgs(
 													   btns ,
 													   shift ,
-													   gestureHelper.GestureState.DownX ,
-													   gestureHelper.GestureState.DownY
+													   LorlaRel.RTL.__Global.RoundS( gestureHelper.GestureState.DownX ) ,
+													   LorlaRel.RTL.__Global.RoundS( gestureHelper.GestureState.DownY )
 												   )
 										 ) ;
 						break ;
