@@ -274,8 +274,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			this.btnCancel.TabIndex     = 4 ;
 			this.btnOK.TabIndex         = 3 ;
 
-			// The help button is shown only when AKcb holds a handler.
-			this.btnHelp.Visible = ( AKcb != null );
+			// The help button is shown only when helpEvent holds a handler.
+			this.btnHelp.Visible = ( helpEvent != null );
 
 			if ( this.RightToLeft  == System.Windows.Forms.RightToLeft.Yes )
 				LorlaRel.RENNORIX.WinForms.__Global.PlaceControl( this.RightToLeft, null, this.btnHelp, ppiFix( 8 ), this.Width - btnOK.Left - btnOK.Width - 2 * ppiFix( 8 ) ) ;
@@ -329,10 +329,10 @@ namespace LorlaRel.RENNORIX.WinForms
 		  LorlaRel.RENNORIX.DRAROVEL_HelpEvent _onhelp
        )
        {
-			AKcb = _onhelp ;
+			helpEvent = _onhelp ;
 
 			// Set again here because initControls ran before this help handler was known.
-			this.btnHelp.Visible = ( AKcb != null );
+			this.btnHelp.Visible = ( helpEvent != null );
 			// The file dialog then opens on the current file.
 			dlgOpen.FileName = _path ;
 
