@@ -187,12 +187,25 @@ namespace LorlaRel.RENNORIX
            !paramOrder.TryGetValue( int.Parse( projItem.WKT, CultureInfo.InvariantCulture ), out order ) )
         return nonEarth;
 
-      DRAROVEL_CSProjParameters p = proj.Parameters;
-      int set = proj.ParametersSet;
       StringBuilder sb = new StringBuilder();
       sb.Append( "CoordSys Earth Projection " ).Append( projItem.WKT ).Append( ", " ).Append( datum )
         .Append( ", \"" ).Append( unitItem.WKT ).Append( '"' );
-      foreach ( char c in order )
+      foreach ( double d in paramValues( pcs, order ) )
+        sb.Append( ", " ).Append( txt( d ) );
+      return sb.ToString();
+    }
+
+    /// <summary>
+    /// Values of the parameters named by _order (see paramOrder) for projected system _pcs, in
+    /// MapInfo units: angles in degrees, false easting and northing in the system's units.
+    /// </summary>
+    private static double[] paramValues( DRAROVEL_CSProjectedCoordinateSystem _pcs, string _order )
+    {
+      DRAROVEL_CSProjParameters p = _pcs.Projection.Parameters;
+      int set = _pcs.Projection.ParametersSet;
+      double[] res = new double[_order.Length];
+      int i = 0;
+      foreach ( char c in _order )
       {
         double d = 0;
         switch ( c )
@@ -211,15 +224,70 @@ namespace LorlaRel.RENNORIX
           case '2': d = LorlaRel.RTL.__Global.RadToDeg( p.StandardParallel_2 ); break;
           case 'Z': d = LorlaRel.RTL.__Global.RadToDeg( p.Azimuth ); break;
           case 'K': d = p.ScaleFactor; break;
-          case 'E': d = pcs.Units.FromBase( p.FalseEasting ); break;
-          case 'N': d = pcs.Units.FromBase( p.FalseNorthing ); break;
+          case 'E': d = _pcs.Units.FromBase( p.FalseEasting ); break;
+          case 'N': d = _pcs.Units.FromBase( p.FalseNorthing ); break;
           case 'R': d = 90; break;
         }
         if ( double.IsNaN( d ) )
           d = 0;
-        sb.Append( ", " ).Append( txt( d ) );
+        res[i++] = d;
       }
-      return sb.ToString();
+      return res;
+    }
+
+    /// <summary>
+    /// Projection header of coordinate system _cs as a MapInfo .MAP file holds it: datum number,
+    /// ellipsoid number, units number, projection type, parameters (in the order of paramOrder)
+    /// and the seven datum shift values (zero: the datum number names the datum). A system the
+    /// maps do not hold is written as non-earth (projection type 0) in metres.
+    /// </summary>
+    public static void ParseCs( DRAROVEL_CSCoordinateSystem _cs, ref int _datum, ref int _ellipsoid,
+      ref int _unitscode, ref int _envelope, ref double[] _params, ref double[] _matrix )
+    {
+      _datum = 0;
+      _ellipsoid = 0;
+      _unitscode = 7;
+      _envelope = 0;
+      _params = null;
+      _matrix = new double[7];
+
+      DRAROVEL_CSGeographicCoordinateSystem geo = null;
+      DRAROVEL_CSProjectedCoordinateSystem pcs = _cs as DRAROVEL_CSProjectedCoordinateSystem;
+      if ( pcs != null )
+        geo = pcs.Geocs;
+      else
+        geo = _cs as DRAROVEL_CSGeographicCoordinateSystem;
+      if ( geo == null )
+        return;
+
+      string order = "";
+      DRAROVEL_CSAbstract projItem = null;
+      DRAROVEL_CSAbstract unitItem = null;
+      if ( pcs != null )
+      {
+        projItem = __Global.CSMapinfoProjectionsMap().ByEPSG( pcs.Projection.EPSG );
+        unitItem = __Global.CSMapinfoUnits2Map().ByEPSG( pcs.Units.EPSG );
+        if ( projItem == null || unitItem == null ||
+             !paramOrder.TryGetValue( int.Parse( projItem.WKT, CultureInfo.InvariantCulture ), out order ) )
+          return;
+      }
+
+      DRAROVEL_CSAbstract datumItem = __Global.CSMapinfoDatumsMap().ByEPSG( geo.EPSG );
+      // WGS 84 stands for a datum the map does not hold.
+      _datum = datumItem != null ? int.Parse( datumItem.WKT, CultureInfo.InvariantCulture ) : 104;
+      DRAROVEL_CSAbstract ellItem = __Global.CSMapinfoEllipsoidMap().ByEPSG( geo.Datum.Ellipsoid.EPSG );
+      if ( ellItem != null )
+        _ellipsoid = int.Parse( ellItem.WKT, CultureInfo.InvariantCulture );
+
+      if ( pcs == null )
+      {
+        _envelope = 1;
+        _unitscode = 13;
+        return;
+      }
+      _envelope = int.Parse( projItem.WKT, CultureInfo.InvariantCulture );
+      _unitscode = int.Parse( unitItem.WKT, CultureInfo.InvariantCulture );
+      _params = paramValues( pcs, order );
     }
   }
 }

@@ -18,6 +18,17 @@ namespace LorlaRel.RENNORIX
   public class DRAROVEL_FileTAB
     : DRAROVEL_ObjectDisposable
   {
+    /// <summary>
+    /// File types returned by Prerecognize.
+    /// </summary>
+    public static class DRAROVEL_TABFileType
+    {
+      /// <summary>
+      /// MapInfo Raster image.
+      /// </summary>
+      public const Int32 RasterTAB = 3 ;
+    }
+
     #region Private
 
       internal struct ParseContext { public DRAROVEL_Tokenizer tkn; public DRAROVEL_FileTAB me; public int line_no; public string line; };

@@ -1,0 +1,133 @@
+// Stands in for the lost MapInfo .MAP writer GbT (the writer is lost as a whole engine).
+//
+// The TAB export (DRAROVEL_FileTAB.Write) creates it, opens it on the destination path, sets its
+// projection header and bounds, and hands every shape to it. Nothing of the writer stands in the
+// tree, so opening and every other member the export uses raise EGIS_Exception("MapInfo .MAP
+// writing is not available"): an export to TAB fails before any file is written.
+namespace Internal
+{
+  using System;
+
+  using LorlaRel.RENNORIX;
+
+  /// <summary>
+  /// MapInfo .MAP/.ID writer used by the TAB export. Plain stand-in: no member writes anything.
+  /// </summary>
+  internal class GbT
+  {
+    /// <summary>
+    /// Message of the error that every writing member raises.
+    /// </summary>
+    internal const String NOT_AVAILABLE = "MapInfo .MAP writing is not available" ;
+
+    /// <summary>
+    /// Source layer of the export.
+    /// </summary>
+    internal DRAROVEL_LayerVector fVqM ;
+
+    /// <summary>
+    /// Opens the .MAP/.ID pair for path _path. Always raises EGIS_Exception.
+    /// </summary>
+    internal void OpenEx( String _path )
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, _path, 0 ) ;
+    }
+
+    /// <summary>
+    /// Header of the open file (its projection block). Always raises EGIS_Exception.
+    /// </summary>
+    internal Header YVqD
+    {
+      get { throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ; }
+    }
+
+    /// <summary>
+    /// Sets the map bounds. Always raises EGIS_Exception.
+    /// </summary>
+    internal void rKCu( ref DRAROVEL_Extent _extent )
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+    }
+
+    /// <summary>
+    /// Builds the record writer for shape _shape. Always raises EGIS_Exception.
+    /// </summary>
+    internal Jbt CVci( DRAROVEL_Shape _shape )
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+    }
+
+    /// <summary>
+    /// Writes the record of _writer. Always raises EGIS_Exception.
+    /// </summary>
+    internal void yKCG( Jbt _writer )
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+    }
+
+    /// <summary>
+    /// Path of the written .MAP file. Always raises EGIS_Exception.
+    /// </summary>
+    internal String jVqn()
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+    }
+
+    /// <summary>
+    /// Path of the written .ID file. Always raises EGIS_Exception.
+    /// </summary>
+    internal String pVq9()
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+    }
+
+    /// <summary>
+    /// Closes the files. Always raises EGIS_Exception.
+    /// </summary>
+    internal void Close()
+    {
+      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+    }
+
+    /// <summary>
+    /// Header of the .MAP file: only the part the export sets.
+    /// </summary>
+    internal class Header
+    {
+      internal HeaderBlock iVVG ;
+    }
+
+    /// <summary>
+    /// Header block that holds the projection.
+    /// </summary>
+    internal class HeaderBlock
+    {
+      internal Projection BVTS ;
+    }
+
+    /// <summary>
+    /// Projection of the .MAP header as DRAROVEL_FileTAB.setMapCoordSys fills it.
+    /// </summary>
+    internal class Projection
+    {
+      /// <summary>Datum code.</summary>
+      internal Byte mVNv ;
+      /// <summary>Ellipsoid code.</summary>
+      internal UInt16 kVN0 ;
+      /// <summary>Units code.</summary>
+      internal Byte MVNg ;
+      /// <summary>Projection (envelope) code.</summary>
+      internal Byte aVNs ;
+      /// <summary>Projection parameters (six slots).</summary>
+      internal Double[] OVNU = new Double[6] ;
+      /// <summary>Datum shift X.</summary>
+      internal Double FVN3 ;
+      /// <summary>Datum shift Y.</summary>
+      internal Double KVNm ;
+      /// <summary>Datum shift Z.</summary>
+      internal Double FVN8 ;
+      /// <summary>Datum rotations, scale and prime meridian (five slots).</summary>
+      internal Double[] BVNB = new Double[5] ;
+    }
+  }
+}
