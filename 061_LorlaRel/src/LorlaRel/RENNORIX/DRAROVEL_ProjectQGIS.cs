@@ -34,14 +34,14 @@ namespace LorlaRel.RENNORIX
             IXMLNode proj;
             IXMLDocument doc;
             __Project prj                  = new LorlaRel.RENNORIX.DRAROVEL_ProjectQgis.__Project();
-            LorlaRel.Internal.mapObj map;
+            T_Qgis map;
 
             string s, dir, ext;
             int i ;
             object obj;
             DRAROVEL_Layer layer;
             DRAROVEL_LayerPixel lp;
-            LorlaRel.Internal.__legendLayer legend;
+            T_legendlayer legend;
             DRAROVEL_ParamsSectionPixel pixel;
             DRAROVEL_ColorMap[] colormaps = null;
 
@@ -70,10 +70,10 @@ namespace LorlaRel.RENNORIX
 
                 proj = doc.DocumentElement;
 
-                map = new LorlaRel.Internal.mapObj();
+                map = new T_Qgis();
                 try
                 {
-                    map.ReadFromXML(proj);
+                    map.readXML(proj);
 
                     s = "";
                     dir = __Global.GetFileDir(path);
@@ -84,14 +84,14 @@ namespace LorlaRel.RENNORIX
 
                         // Walks the legend from the end, so the viewer gets layers in reverse
                         // document order. This keeps the drawing order of the project.
-                        for (i = map.Legend.GetGroupsList().Count - 1; i >= 0; --i)
+                        for (i = map.Legend.LegendLayers.Count - 1; i >= 0; --i)
                         {
-                            legend = map.Legend.GetGroupsList()[i];
+                            legend = map.Legend.LegendLayers[i];
 
-                            LorlaRel.Internal.__mapLayer mapLayer;
+                            T_maplayer mapLayer;
                             // A legend entry with no matching map layer is skipped without raising
                             // any error.
-                            if (!map.GetMap().Layers.TryGetValue(legend.GetLayerInLegend(),out mapLayer))
+                            if (!map.ProjectLayers.Layers.TryGetValue(legend.LayerId,out mapLayer))
                                 continue;
                             // Relative data paths are resolved against the directory of the
                             // project file.
@@ -123,11 +123,11 @@ namespace LorlaRel.RENNORIX
                                 continue;
                             }
 
-                            layer.Active = legend.GetIsActive();
+                            layer.Active = legend.Checked;
                             layer.Transparency = mapLayer.Transparency;
                             layer.Collapsed = !legend.Open;
-                            if (!LorlaRel.RTL.__Global.IsStringEmpty(mapLayer.GetLayerName()))
-                                layer.Caption = mapLayer.GetLayerName();
+                            if (!LorlaRel.RTL.__Global.IsStringEmpty(mapLayer.LayerName))
+                                layer.Caption = mapLayer.LayerName;
                             if (!LorlaRel.RTL.__Global.IsStringEmpty(mapLayer.Scope) && (layer is DRAROVEL_LayerVector))
                                 (layer as DRAROVEL_LayerVector).Params.Query = mapLayer.Scope;
 
@@ -151,13 +151,13 @@ namespace LorlaRel.RENNORIX
                                 if (mapLayer.MaxScale > 0)
                                     prj.lv.Params.MinScale = 1 / mapLayer.MaxScale;
 
-                                if (mapLayer.IsLabeling())
+                                if (mapLayer.HasLabel)
                                 {
-                                    if (mapLayer.GetWholeLayer() != null)
+                                    if (mapLayer.LabelAttrs != null)
                                     {
                                         // Whole-layer labeling adds its own parameter section, so
                                         // the styling sections below are added after it.
-                                        assignLabeling(ref prj, mapLayer.GetFieldName(), mapLayer.GetWholeLayer());
+                                        assignLabeling(ref prj, mapLayer.LabelField, mapLayer.LabelAttrs);
                                        
                                     }
                                     else if (mapLayer.IsClassLabeling())
@@ -171,36 +171,36 @@ namespace LorlaRel.RENNORIX
                                     }
                                 }
 
-                                if (mapLayer.GeometryType() == "Point")
+                                if (mapLayer.Geometry == "Point")
                                     prj.lv.Params.Marker.ShowLegend = true;
-                                else if (mapLayer.GeometryType() == "Line")
+                                else if (mapLayer.Geometry == "Line")
                                     prj.lv.Params.Line.ShowLegend = true;
-                                else if (mapLayer.GeometryType() == "Polygon")
+                                else if (mapLayer.Geometry == "Polygon")
                                     prj.lv.Params.Area.ShowLegend = true;
 
 
                                 // Both spellings of the renderer name are accepted.
-                                if ((mapLayer.Style.RendererType() == "singleSymbol") || (mapLayer.Style.RendererType() == "singlesymbol"))
+                                if ((mapLayer.Style.StyleType == "singleSymbol") || (mapLayer.Style.StyleType == "singlesymbol"))
                                 {
-                                    var sym = mapLayer.Style.GetSymbols();
+                                    var sym = mapLayer.Style.Symbols;
                                     if (sym != null)
                                     {
-                                        foreach (var symbol in sym) prepareSymbol(ref prj, mapLayer.GeometryType(), symbol.Value);
+                                        foreach (var symbol in sym) prepareSymbol(ref prj, mapLayer.Geometry, symbol.Value);
 
                                     }
                                 }
-                                else if (mapLayer.Style.RendererType() == "nullSymbol")
+                                else if (mapLayer.Style.StyleType == "nullSymbol")
                                 {
                                     // A null symbol hides every geometry kind by zeroing its sizes
                                     // and clearing its patterns.
                                     prepareSymbol(ref prj, "null", null);
                                 }
-                                else if (mapLayer.Style.RendererType() == "graduatedSymbol")
+                                else if (mapLayer.Style.StyleType == "graduatedSymbol")
                                 {
                                     // The default section is hidden, so only features that match
                                     // one of the added class sections are drawn.
                                     prj.lv.Params.Visible = false;
-                                    var rng = mapLayer.Style.GetRanges();
+                                    var rng = mapLayer.Style.Ranges;
                                     if (rng != null)
                                         foreach (var range in rng)
                                         {
@@ -212,20 +212,20 @@ namespace LorlaRel.RENNORIX
                                             // The range is inclusive at both ends. A value lying
                                             // exactly on a shared boundary therefore matches two
                                             // adjacent classes.
-                                            prj.lv.Params.Query = LorlaRel.RTL.__Global.Format("%s>=%s AND %s<=%s", new object[] { mapLayer.Style.GetClassAttribute(), range.GetLowerValue(),
-                                                mapLayer.Style.GetClassAttribute(), range.GetUpperValue() });
+                                            prj.lv.Params.Query = LorlaRel.RTL.__Global.Format("%s>=%s AND %s<=%s", new object[] { mapLayer.Style.Attribute, range.Lower,
+                                                mapLayer.Style.Attribute, range.Upper });
                                             prj.lv.Params.Legend = range.Label;
-                                            LorlaRel.Internal.__Symbol symbol;
-                                            if (mapLayer.Style.GetSymbols().TryGetValue(range.Symbol, out symbol))
+                                            T_symbol symbol;
+                                            if (mapLayer.Style.Symbols.TryGetValue(range.Symbol, out symbol))
                                             {
-                                                prepareSymbol(ref prj, mapLayer.GeometryType(), symbol);
+                                                prepareSymbol(ref prj, mapLayer.Geometry, symbol);
                                             }
                                         }
                                 }
-                                else if (mapLayer.Style.RendererType() == "categorizedSymbol")
+                                else if (mapLayer.Style.StyleType == "categorizedSymbol")
                                 {
                                     prj.lv.Params.Visible = false;
-                                    var cat = mapLayer.Style.GetCategories();
+                                    var cat = mapLayer.Style.Categories;
                                     if (cat != null)
                                         foreach (var category in cat)
                                         {
@@ -234,34 +234,29 @@ namespace LorlaRel.RENNORIX
                                             // The category value is inserted between single quotes
                                             // without escaping. A value that contains a quote
                                             // would produce an invalid query.
-                                            prj.lv.Params.Query = LorlaRel.RTL.__Global.Format("%s='%s'", new object[] { mapLayer.Style.GetClassAttribute(), category.Value });
+                                            prj.lv.Params.Query = LorlaRel.RTL.__Global.Format("%s='%s'", new object[] { mapLayer.Style.Attribute, category.Value });
                                             prj.lv.Params.Legend = category.Label;
-                                            if (mapLayer.GeometryType() == "Point")
+                                            if (mapLayer.Geometry == "Point")
                                                 prj.lv.Params.Marker.ShowLegend = true;
-                                            else if (mapLayer.GeometryType() == "Line")
+                                            else if (mapLayer.Geometry == "Line")
                                                 prj.lv.Params.Line.ShowLegend = true;
-                                            else if (mapLayer.GeometryType() == "Polygon")
+                                            else if (mapLayer.Geometry == "Polygon")
                                                 prj.lv.Params.Area.ShowLegend = true;
 
 
-                                            LorlaRel.Internal.__Symbol symbol;
-                                            if (mapLayer.Style.GetSymbols().TryGetValue(category.Symbol, out symbol))
+                                            T_symbol symbol;
+                                            if (mapLayer.Style.Symbols.TryGetValue(category.Symbol, out symbol))
                                             {
-                                                prepareSymbol(ref prj, mapLayer.GeometryType(), symbol);
+                                                prepareSymbol(ref prj, mapLayer.Geometry, symbol);
                                             }
                                         }
                                 }
-                                else if (mapLayer.Style.RendererType() == "RuleRenderer")
+                                else if (mapLayer.Style.StyleType == "RuleRenderer")
                                 {
                                 prj.lv.Params.Visible = false;
-                                var rls = mapLayer.Style.GetRules();
-                                if (rls != null)
-                                    foreach (var drules in rls)
-                                    {
-                                        var nr = drules.GetRules();
-                                        try
-                                        {
-                                            if (nr != null)
+                                // The rules stand flat in the style, which owns them.
+                                var nr = mapLayer.Style.Rules;
+                                if (nr != null)
                                                 foreach (var rule in nr)
                                                 {
                                                     prj.lv.ParamsList.Add();
@@ -269,38 +264,29 @@ namespace LorlaRel.RENNORIX
                                                     // These are rule-level scale limits, converted by
                                                     // the same reciprocal rule as the layer-level
                                                     // limits.
-                                                    if (rule.GetMinScale() > 0)
-                                                        prj.lv.Params.MaxScale = 1.0 / rule.GetMinScale();
-                                                    if (rule.GetMaxScale() > 0)
-                                                        prj.lv.Params.MinScale = 1.0 / rule.GetMaxScale();
+                                                    if (rule.ScaleMin > 0)
+                                                        prj.lv.Params.MaxScale = 1.0 / rule.ScaleMin;
+                                                    if (rule.ScaleMax > 0)
+                                                        prj.lv.Params.MinScale = 1.0 / rule.ScaleMax;
                                                     if (!String.IsNullOrEmpty(rule.Filter))
                                                         prj.lv.Params.Query = rule.Filter;
                                                     prj.lv.Params.Legend = rule.Label;
-                                                    if (mapLayer.GeometryType() == "Point")
+                                                    if (mapLayer.Geometry == "Point")
                                                         prj.lv.Params.Marker.ShowLegend = true;
-                                                    else if (mapLayer.GeometryType() == "Line")
+                                                    else if (mapLayer.Geometry == "Line")
                                                         prj.lv.Params.Line.ShowLegend = true;
-                                                    else if (mapLayer.GeometryType() == "Polygon")
+                                                    else if (mapLayer.Geometry == "Polygon")
                                                         prj.lv.Params.Area.ShowLegend = true;
 
-                                                    LorlaRel.Internal.__Symbol symbol;
-                                                    if (mapLayer.Style.GetSymbols().TryGetValue(rule.Symbol, out symbol))
+                                                    T_symbol symbol;
+                                                    if (mapLayer.Style.Symbols.TryGetValue(rule.Symbol, out symbol))
                                                     {
-                                                        prepareSymbol(ref prj, mapLayer.GeometryType(), symbol);
+                                                        prepareSymbol(ref prj, mapLayer.Geometry, symbol);
                                                     }
                                                 }
-                                        }
-                                        finally
-                                        {
-                                            // The nested rule list is freed after each outer rule
-                                            // group, including when processing it throws.
-                                            obj = nr;
-                                            LorlaRel.RTL.__Global.FreeObject(ref obj);
-                                        }
-                                    }
                                 }
                             }
-                            else if ((mapLayer.GetGradientRenderer() != null) && (layer is DRAROVEL_LayerPixel))
+                            else if ((mapLayer.Raster != null) && (layer is DRAROVEL_LayerPixel))
                             {
                                 lp = layer as DRAROVEL_LayerPixel;
 
@@ -308,56 +294,56 @@ namespace LorlaRel.RENNORIX
 
                                 // Opacity from 0 to 1 becomes a percentage. For example, 0.75
                                 // gives 75.
-                                lp.Transparency = (int)LorlaRel.RTL.__Global.RoundS(mapLayer.GetGradientRenderer().Opacity * 100);
+                                lp.Transparency = (int)LorlaRel.RTL.__Global.RoundS(mapLayer.Raster.Opacity * 100);
 
-                                pixel.Pixel.AlphaBand = mapLayer.GetGradientRenderer().GetAlphaBand();
-                                pixel.Pixel.RedBand = mapLayer.GetGradientRenderer().Band();
-                                pixel.Pixel.GreenBand = mapLayer.GetGradientRenderer().GreenBand();
-                                pixel.Pixel.BlueBand = mapLayer.GetGradientRenderer().BlueBand();
-                                pixel.Pixel.Contrast = mapLayer.GetGradientRenderer().Contrast();
+                                pixel.Pixel.AlphaBand = mapLayer.Raster.AlphaBand;
+                                pixel.Pixel.RedBand = mapLayer.Raster.RedBand;
+                                pixel.Pixel.GreenBand = mapLayer.Raster.GreenBand;
+                                pixel.Pixel.BlueBand = mapLayer.Raster.BlueBand;
+                                pixel.Pixel.Contrast = mapLayer.Raster.Contrast;
                                 // Brightness is rescaled from the 0..255 range to a percentage.
                                 // For example, 51 gives 20.
-                                pixel.Pixel.Brightness = (int)LorlaRel.RTL.__Global.RoundS((mapLayer.GetGradientRenderer().Brightness()/255.0) * 100);
-                                pixel.Pixel.GrayScale = mapLayer.GetGradientRenderer().Grayscale();
-                                pixel.Pixel.Histogram = mapLayer.GetGradientRenderer().Histogram;
+                                pixel.Pixel.Brightness = (int)LorlaRel.RTL.__Global.RoundS((mapLayer.Raster.Brightness/255.0) * 100);
+                                pixel.Pixel.GrayScale = mapLayer.Raster.GrayScale;
+                                pixel.Pixel.Histogram = mapLayer.Raster.Histogram;
 
-                                if (mapLayer.GetGradientRenderer().getColorRampShader() != null)
+                                if (mapLayer.Raster.Shader != null)
                                 {
-                                    if (mapLayer.GetGradientRenderer().getColorRampShader().getColorRampType() == "INTERPOLATED")
+                                    if (mapLayer.Raster.Shader.ColorRampType == "INTERPOLATED")
                                     {
                                         // DRAROVEL_ColorMap is written to element-wise through the
                                         // array, so it has to be a value type that is filled in
                                         // place.
-                                        colormaps = new DRAROVEL_ColorMap[mapLayer.GetGradientRenderer().getColorRampShader().getColorMap().Count];
+                                        colormaps = new DRAROVEL_ColorMap[mapLayer.Raster.Shader.ColorRamps.Count];
 
-                                        for (i = 0; i <= mapLayer.GetGradientRenderer().getColorRampShader().getColorMap().Count - 1; ++i )
+                                        for (i = 0; i <= mapLayer.Raster.Shader.ColorRamps.Count - 1; ++i )
                                         {
-                                            var cl = mapLayer.GetGradientRenderer().getColorRampShader().getColorMap()[i];
+                                            var cl = mapLayer.Raster.Shader.ColorRamps[i];
                                             // The stop position is the percentage of the value
                                             // relative to the range width. For example, min 0, max
                                             // 200 and value 50 give 25. The minimum is not
                                             // subtracted from the value.
-                                            colormaps[i].Index = cl.Value / (mapLayer.GetGradientRenderer().MaxValue() - mapLayer.GetGradientRenderer().MinValue()) * 100;
+                                            colormaps[i].Index = cl.Value / (mapLayer.Raster.ClassMax - mapLayer.Raster.ClassMin) * 100;
                                             colormaps[i].RGB = cl.Color;
                                         }
 
-                                        lp.GenerateRampEx(mapLayer.GetGradientRenderer().MinValue(), mapLayer.GetGradientRenderer().MaxValue(), colormaps, null);
+                                        lp.GenerateRampEx(mapLayer.Raster.ClassMin, mapLayer.Raster.ClassMax, colormaps, null);
 
                                         pixel.Pixel.GridShadow = false;
                                     }
-                                    else if (mapLayer.GetGradientRenderer().getColorRampShader().getColorRampType() == "DISCRETE")
+                                    else if (mapLayer.Raster.Shader.ColorRampType == "DISCRETE")
                                     {
                                         pixel.Pixel.GridShadow = false;
                                         // Each colour stop opens a zone that reaches up to the
                                         // next stop. The final stop gets its own zone that runs up
                                         // to MaxValue. A map with a single entry adds no zones.
-                                        for (i = 0; i <= mapLayer.GetGradientRenderer().getColorRampShader().getColorMap().Count - 2; ++i)
+                                        for (i = 0; i <= mapLayer.Raster.Shader.ColorRamps.Count - 2; ++i)
                                         {
-                                            var cl = mapLayer.GetGradientRenderer().getColorRampShader().getColorMap()[i];
-                                            var cnext = mapLayer.GetGradientRenderer().getColorRampShader().getColorMap()[i+1];
+                                            var cl = mapLayer.Raster.Shader.ColorRamps[i];
+                                            var cnext = mapLayer.Raster.Shader.ColorRamps[i+1];
                                             pixel.Pixel.AltitudeMapZones.Add(__Global.ConstructParamAltitudeMapZone(cl.Value, cnext.Value, cl.Color, cl.Label, false, 0));
-                                            if (i == mapLayer.GetGradientRenderer().getColorRampShader().getColorMap().Count - 2)
-                                                pixel.Pixel.AltitudeMapZones.Add(__Global.ConstructParamAltitudeMapZone(cnext.Value, mapLayer.GetGradientRenderer().MaxValue(), cnext.Color, cnext.Label, false, 0));
+                                            if (i == mapLayer.Raster.Shader.ColorRamps.Count - 2)
+                                                pixel.Pixel.AltitudeMapZones.Add(__Global.ConstructParamAltitudeMapZone(cnext.Value, mapLayer.Raster.ClassMax, cnext.Color, cnext.Label, false, 0));
                                         }
 
 
@@ -372,9 +358,9 @@ namespace LorlaRel.RENNORIX
                         viewer.Lock();
                         try
                         {
-                            viewer.SetCSByEPSG(map.GetMapSettings().Srid);
+                            viewer.SetCSByEPSG(map.MapCanvas.Srid);
                             viewer.FullExtent();
-                            viewer.VisibleExtent = map.GetMapSettings().Extent;
+                            viewer.VisibleExtent = map.MapCanvas.Extent;
                         }
                         finally
                         {
@@ -454,33 +440,33 @@ namespace LorlaRel.RENNORIX
         /// Writes into whichever parameter section is current, so the caller decides the target by
         /// calling ParamsList.Add first. A null symbol is only valid with the "null" geometry type.
         /// </summary>
-        internal static void prepareSymbol(ref __Project prj, String geometryType, LorlaRel.Internal.__Symbol symbol)
+        internal static void prepareSymbol(ref __Project prj, String geometryType, T_symbol symbol)
         {           
             if (geometryType == "Point")
             {
-                prj.lv.Params.Marker.Color = symbol.GetFillColor();
-                prj.lv.Params.Marker.Style = symbolConvertStyle(ref prj, symbol.GetFillStyle());
-                prj.lv.Params.Marker.Size = intCSSToInt(ref prj, symbol.GetSizeUnit(), symbol.GetSizeValue());
-                prj.lv.Params.Marker.OutlineColor = symbol.GetBorderColor();
-                prj.lv.Params.Marker.OutlineStyle = symbol.GetBorderStyle();
-                prj.lv.Params.Marker.OutlineWidth = intCSSToInt(ref prj, symbol.GetBorderWidthUnit(), symbol.GetOutlineWidth());             
+                prj.lv.Params.Marker.Color = symbol.FillColor;
+                prj.lv.Params.Marker.Style = symbolConvertStyle(ref prj, symbol.PointSymbol);
+                prj.lv.Params.Marker.Size = intCSSToInt(ref prj, symbol.PointSizeUnit, symbol.PointSize);
+                prj.lv.Params.Marker.OutlineColor = symbol.OutlineColor;
+                prj.lv.Params.Marker.OutlineStyle = symbol.OutlineStyle;
+                prj.lv.Params.Marker.OutlineWidth = intCSSToInt(ref prj, symbol.OutlineWidthUnit, symbol.OutlineWidth);             
             }
             else if (geometryType == "Line")
             {
-                prj.lv.Params.Line.Color = symbol.GetFillColor();                
-                prj.lv.Params.Line.Width = intCSSToInt(ref prj, symbol.GetWidthUnit(), symbol.Width);               
-                prj.lv.Params.Line.OutlineColor = symbol.GetBorderColor();
-                prj.lv.Params.Line.OutlineWidth = intCSSToInt(ref prj, symbol.GetBorderWidthUnit(), symbol.GetOutlineWidth());
+                prj.lv.Params.Line.Color = symbol.FillColor;                
+                prj.lv.Params.Line.Width = intCSSToInt(ref prj, symbol.WidthUnit, symbol.Width);               
+                prj.lv.Params.Line.OutlineColor = symbol.OutlineColor;
+                prj.lv.Params.Line.OutlineWidth = intCSSToInt(ref prj, symbol.OutlineWidthUnit, symbol.OutlineWidth);
                 prj.lv.Params.Line.Style = symbol.Style;
-                prj.lv.Params.Line.OutlineStyle = symbol.GetBorderStyle();
+                prj.lv.Params.Line.OutlineStyle = symbol.OutlineStyle;
             }
             else if (geometryType == "Polygon")
             {
-                prj.lv.Params.Area.Pattern = symbol.GetFillPattern();
-                prj.lv.Params.Area.Color = symbol.GetFillColor();
-                prj.lv.Params.Area.OutlineColor = symbol.GetBorderColor();
-                prj.lv.Params.Area.OutlineStyle = symbol.GetBorderStyle();
-                prj.lv.Params.Area.OutlineWidth = intCSSToInt(ref prj, symbol.GetBorderWidthUnit(), symbol.GetOutlineWidth());
+                prj.lv.Params.Area.Pattern = symbol.FillPattern;
+                prj.lv.Params.Area.Color = symbol.FillColor;
+                prj.lv.Params.Area.OutlineColor = symbol.OutlineColor;
+                prj.lv.Params.Area.OutlineStyle = symbol.OutlineStyle;
+                prj.lv.Params.Area.OutlineWidth = intCSSToInt(ref prj, symbol.OutlineWidthUnit, symbol.OutlineWidth);
             }
             else if (geometryType == "null")
             {
@@ -498,19 +484,19 @@ namespace LorlaRel.RENNORIX
         /// When labeling is enabled, a new section is added that carries the labels and their own
         /// scale limits. Otherwise the settings are written to the current section.
         /// </summary>
-        internal static void assignLabeling(ref __Project prj, string fieldName, LorlaRel.Internal.StLabelingLayer labeling)
+        internal static void assignLabeling(ref __Project prj, string fieldName, T_labelattrs labeling)
         {
             if (labeling == null)
                 return;
 
-            if (labeling.IsEnabled())
+            if (labeling.Enabled)
             {
                 prj.lv.ParamsList.Add();
 
-                if (labeling.GetMinScale() > 0)
-                    prj.lv.Params.MaxScale = 1.0 / labeling.GetMinScale() ;
-                if (labeling.GetMaxScale() > 0)
-                    prj.lv.Params.MinScale = 1.0 / labeling.GetMaxScale() ;
+                if (labeling.ScaleMin > 0)
+                    prj.lv.Params.MaxScale = 1.0 / labeling.ScaleMin ;
+                if (labeling.ScaleMax > 0)
+                    prj.lv.Params.MinScale = 1.0 / labeling.ScaleMax ;
             }
 
             // An explicit field name overrides the one stored in the labeling settings.
@@ -522,9 +508,9 @@ namespace LorlaRel.RENNORIX
             prj.lv.Params.Labels.Allocator = !labeling.IsObstacleEnabled();
             // Only the placement codes 2 and 4 are mapped. Any other code leaves the alignment
             // unchanged.
-            if (labeling.getPlacement() == (short)2)
+            if (labeling.Placement == (short)2)
                 prj.lv.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
-            else if (labeling.getPlacement() == (short)4)
+            else if (labeling.Placement == (short)4)
                 prj.lv.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Single;
 
             if (labeling.IsBufferDraw())
@@ -545,9 +531,9 @@ namespace LorlaRel.RENNORIX
 
 	        // The quadrant offset is cast directly to the position enum, which relies on the two
 	        // sharing the same numbering.
-	        prj.lv.Params.Labels.Position = (DRAROVEL_LabelPosition)labeling.getQuadOffset();
+	        prj.lv.Params.Labels.Position = (DRAROVEL_LabelPosition)labeling.PlacementQuad;
             prj.lv.Params.Labels.Font.Color = labeling.Color;
-            prj.lv.Params.Labels.Font.Name = labeling.GetFontName() ;
+            prj.lv.Params.Labels.Font.Name = labeling.Family ;
             // This is the inverse of the millimetre conversion. Twips become millimetres, so 283
             // gives about 50.
             prj.lv.Params.Labels.Font.Size = (int)LorlaRel.RTL.__Global.RoundS((labeling.Size / 1440.0) * 2.54 * 10);
