@@ -10,7 +10,7 @@ namespace Internal
 	/// <summary>
 	/// Class responsible for sizes combo box.
 	/// </summary>
-	internal class PvlParamSizeComboBox : KYw, IGIS_PvlSizeComboBox
+	internal class PvlParamSizeComboBox : DRAROVEL_PvlCustomComboBoxWinForms, IGIS_PvlSizeComboBox
 	{
 		public PvlParamSizeComboBox( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent )
 			: base( _context, _parent )
@@ -35,7 +35,7 @@ namespace Internal
 
 		protected internal void onSelectionChanged( Object _sender, EventArgs _e )
 		{
-			mKk9( ( Object )this.oParent ) ;
+			doValueChange( ( Object )this.oParent ) ;
 		}
 
 		/// <summary>
@@ -43,7 +43,7 @@ namespace Internal
 		/// dialog, and an accepted result is turned into a new list item. Values with any other
 		/// header are not added.
 		/// </summary>
-		protected internal override void mKk9( Object _sender )
+		protected internal override void doValueChange( Object _sender )
 		{
 			string val ;
 			string header = null, desc = null, p = null ;
@@ -56,12 +56,12 @@ namespace Internal
 				frmf = new DRAROVEL_ControlFieldFactor( oContext.NativeParent ) ;
 				// This throws before the dialog is shown when no fields are available, so the
 				// by-field dialog never opens with an empty field list.
-				if ( ETt3 == null || ETt3.Count == 0 )
+				if ( FFields == null || FFields.Count == 0 )
 					throw new LorlaRel.RENNORIX.EGIS_Exception( RennorixGlobal._rsrcna( RennorixGlobal.GIS_RS_ERR_FIELDFACTOR_NOFIELDS ), "", 0 ) ;
 
 				// The unit list is restricted to size units, so the factor is interpreted as a
 				// size.
-				frmf.FillFields( ETt3 ) ;
+				frmf.FillFields( FFields ) ;
 				frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Size ) ;
 
 				frmf.		Execute    ( (_modal_result) =>
@@ -114,17 +114,17 @@ namespace Internal
 			else
 				val = "" ;
 
-			// The new entry goes in just ahead of the trailing action items, which DTt0 counts,
+			// The new entry goes in just ahead of the trailing action items, which FItemIndex counts,
 			// and becomes the selection. With six presets plus renderer, custom and field items
-			// (DTt0 = 3, Count = 9), it is inserted at index 6, Count becomes 10, and 10 - 1 - 3 =
+			// (FItemIndex = 3, Count = 9), it is inserted at index 6, Count becomes 10, and 10 - 1 - 3 =
 			// 6 selects it.
 			if ( !String.IsNullOrEmpty( val ) )
 			{
-				( ( ComboBox )oControl ).Items.Insert( ( ( ComboBox )oControl ).Items.Count - DTt0, val ) ;
-				( ( ComboBox )oControl ).SelectedIndex = ( ( ComboBox )oControl ).Items.Count - 1 - DTt0 ;
+				( ( ComboBox )oControl ).Items.Insert( ( ( ComboBox )oControl ).Items.Count - FItemIndex, val ) ;
+				( ( ComboBox )oControl ).SelectedIndex = ( ( ComboBox )oControl ).Items.Count - 1 - FItemIndex ;
 			}
 
-			base.mKk9( _sender ) ;
+			base.doValueChange( _sender ) ;
 		}
 
 		protected internal void onDrawItem ( Object _sender, DrawItemEventArgs _e )
@@ -221,12 +221,12 @@ namespace Internal
 				item = "" ;
 			}
 
-			// This uses the same placement as in mKk9: the value goes ahead of the DTt0 trailing
+			// This uses the same placement as in doValueChange: the value goes ahead of the FItemIndex trailing
 			// action items and is then selected.
 			if ( !String.IsNullOrEmpty( item ) )
 			{
-				( ( ComboBox )oControl ).Items.Insert( ( ( ComboBox )oControl ).Items.Count - DTt0, item ) ;
-				( ( ComboBox )oControl ).SelectedIndex = ( ( ComboBox )oControl ).Items.Count - 1 - DTt0 ;
+				( ( ComboBox )oControl ).Items.Insert( ( ( ComboBox )oControl ).Items.Count - FItemIndex, item ) ;
+				( ( ComboBox )oControl ).SelectedIndex = ( ( ComboBox )oControl ).Items.Count - 1 - FItemIndex ;
 			}
 		}
 
@@ -350,9 +350,9 @@ namespace Internal
 											false, 'r', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
 											RennorixGlobal.GIS_RS_GENERAL_BYRENDERER, "RENDERER"
 										  ) ) ;
-				// DTt0 counts the fixed items at the bottom of the list; mKk9 and fset_Value use
+				// FItemIndex counts the fixed items at the bottom of the list; doValueChange and fset_Value use
 				// it to insert new values above them.
-				DTt0++;
+				FItemIndex++;
 			}
 			( ( ComboBox )oControl ).Items.Add( __Global.PrepareComboBoxItem(
 											true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
@@ -360,14 +360,14 @@ namespace Internal
 										  ) ) ;
 			// The custom item is always appended, so every fill ends with at least one trailing
 			// action item that inserted values must stay in front of.
-			DTt0++;
+			FItemIndex++;
 			if ( _field )
 			{
 				( ( ComboBox )oControl ).Items.Add( __Global.PrepareComboBoxItem(
 											true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
 											RennorixGlobal.GIS_RS_GENERAL_BYFIELD + "...", "FIELD"
 										  ) ) ;
-				DTt0++;
+				FItemIndex++;
 			}
 			( ( ComboBox )oControl ).SelectedIndex = 0 ;
 			( ( ComboBox )oControl ).EndUpdate(  ) ;
@@ -401,7 +401,7 @@ namespace Internal
 					true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
 					RennorixGlobal.GIS_RS_GENERAL_CUSTOM + "...", "CUSTOM"
 				) ) ;
-			DTt0++;
+			FItemIndex++;
 
 			( ( ComboBox )oControl ).SelectedIndex = 0 ;
 			( ( ComboBox )oControl ).EndUpdate(  ) ;
@@ -425,7 +425,7 @@ namespace Internal
 					true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
 					RennorixGlobal.GIS_RS_GENERAL_CUSTOM + "...","CUSTOM"
 				) ) ;
-			DTt0++;
+			FItemIndex++;
 
 			if ( _field )
 			{
@@ -433,7 +433,7 @@ namespace Internal
 						true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom,
 						RennorixGlobal.GIS_RS_GENERAL_BYFIELD + "...", "FIELD"
 					) ) ;
-				DTt0++;
+				FItemIndex++;
 			}
 			( ( ComboBox )oControl ).SelectedIndex = 0 ;
 			( ( ComboBox )oControl ).EndUpdate(  ) ;
@@ -456,7 +456,7 @@ namespace Internal
 			return MetaClass.Instance ;
 		}
 
-		public class MetaClass : KYw.MetaClass
+		public class MetaClass : DRAROVEL_PvlCustomComboBoxWinForms.MetaClass
 		{
 			public static readonly MetaClass Instance ;
 

@@ -15,7 +15,7 @@ namespace Internal
 /// Control for selecting combo box with colors from the list, with option
 /// to open DRAROVEL_ControlColor.
 /// </summary>
-internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastValue;
+internal class PvlColorComboBox:DRAROVEL_PvlCustomComboBoxWinForms,IGIS_PvlColorComboBox{ private string lastValue;
     /// <inheritdoc />
 	protected internal override void doCreate(DRAROVEL_PvlContext _context)
 	{
@@ -32,7 +32,7 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 	}
 
     /// <inheritdoc />
-	protected internal override void mKk9( object _sender )
+	protected internal override void doValueChange( object _sender )
 	{
 		// val0 is set only by a dialog callback that got OK. Otherwise it stays null, the split
 		// yields no ARGB or FIELD type, val0 becomes "" and nothing is inserted.
@@ -40,14 +40,14 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 		if (this.fget_Value()=="FIELD") {
 			DRAROVEL_ControlFieldFactor frmf = new
 			DRAROVEL_ControlFieldFactor(this.oContext.NativeParent);
-			// Picking by field needs at least one field. A null or empty ETt3 throws before any
+			// Picking by field needs at least one field. A null or empty FFields throws before any
 			// dialog is shown.
-			if (this.ETt3 == null ? true : this.ETt3.Count == 0) {
+			if (this.FFields == null ? true : this.FFields.Count == 0) {
 				throw new EGIS_Exception(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_FIELDFACTOR_NOFIELDS), "", 0);
 			}
-			frmf.FillFields(this.ETt3);
+			frmf.FillFields(this.FFields);
 			frmf.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
-			frmf.FillFields(this.ETt3);
+			frmf.FillFields(this.FFields);
 			frmf.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
 			frmf.Execute( (_modal_result) =>{
 				if ( _modal_result != DRAROVEL_PvlModalResult.OK ) return;
@@ -86,9 +86,9 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 
 		if( ! LorlaRel.RTL.__Global.IsStringEmpty( val0 ) ) {
 			( oControl as ComboBox ).Items.Insert( ( oControl as
-			ComboBox).Items.Count - DTt0, val0);
+			ComboBox).Items.Count - FItemIndex, val0);
 			( oControl as ComboBox ).SelectedIndex = ( oControl as
-			ComboBox).Items.Count -1 - DTt0;
+			ComboBox).Items.Count -1 - FItemIndex;
 		}
 		// Remembered so the next custom pick starts from this selection rather than from the
 		// CUSTOM helper.
@@ -98,9 +98,9 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 
 	protected internal void doValueChanged( object sender, System.EventArgs e )
 	 {
-		// Setting SelectedIndex inside mKk9 raises this handler again. The nested call only acts
+		// Setting SelectedIndex inside doValueChange raises this handler again. The nested call only acts
 		// when the value is FIELD or CUSTOM.
-		mKk9( oParent );
+		doValueChange( oParent );
 	 }
 
 	protected internal void doDrawItem( object sender, System.Windows.Forms.DrawItemEventArgs e )
@@ -163,7 +163,7 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 		}
 		else
 		{
-		  LorlaRel.RENNORIX.PVL.__Global.uNWe( e.Graphics, DRAROVEL_Color.FromARGB (a,r,g,b), cr, 4, true);
+		  LorlaRel.RENNORIX.WinForms.__Global.draw_color( e.Graphics, DRAROVEL_Color.FromARGB (a,r,g,b), cr, 4, true);
 		  e.Graphics.DrawRectangle( new System.Drawing.Pen( e.ForeColor ), cr ) ;
 		}
 
@@ -253,7 +253,7 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 		LorlaRel.RENNORIX.__Global.SplitParamAsText( AValue, ref t, ref c, ref d );
 		if( t == "RENDERER" ) {
 		  // Renderer and ARGB values are built with Top placement, field values with Lru, the same
-		  // as field picks in mKk9.
+		  // as field picks in doValueChange.
 		  item = LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(false, 'r', DRAROVEL_PvlComboBoxHelperPosition.Top, c, AValue );
 		}  
 		else if( t == "ARGB" ) {
@@ -269,11 +269,11 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 		}
 		
 
-		// Same placement as in mKk9: the new item goes ahead of the DTt0 trailing helper entries
+		// Same placement as in doValueChange: the new item goes ahead of the FItemIndex trailing helper entries
 		// and is then selected.
 		if( ! LorlaRel.RTL.__Global.IsStringEmpty( item ) ) {
-		  ( oControl as ComboBox ).Items.Insert( ( oControl as ComboBox ).Items.Count - DTt0, item ) ;
-		  ( oControl as ComboBox ).SelectedIndex = ( oControl as ComboBox ).Items.Count - 1 - DTt0 ;
+		  ( oControl as ComboBox ).Items.Insert( ( oControl as ComboBox ).Items.Count - FItemIndex, item ) ;
+		  ( oControl as ComboBox ).SelectedIndex = ( oControl as ComboBox ).Items.Count - 1 - FItemIndex ;
 		}
 		// Re-read after the insert, so it reflects the item actually selected.
 		lastValue = this.fget_Value();
@@ -320,21 +320,21 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 		( oControl as ComboBox ).Items.Add(
 		 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(false, 'r', DRAROVEL_PvlComboBoxHelperPosition.Bottom, LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_BYRENDERER, "RENDERER")
 		 ) ;
-		 // Each helper appended after the swatches must raise DTt0, or later inserts would land
+		 // Each helper appended after the swatches must raise FItemIndex, or later inserts would land
 		 // among or after the helpers.
-		 DTt0 ++ ;
+		 FItemIndex ++ ;
 	  }
 	  ( oControl as ComboBox ).Items.Add(
 		LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom, LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_CUSTOM + "...", "CUSTOM")
 		) ;
-	  DTt0 ++ ;
+	  FItemIndex ++ ;
 
 	  // A true _select_custom adds the by-field entry, whose value is FIELD.
 	  if( _select_custom ) {
 		( oControl as ComboBox ).Items.Add(
 		 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(true, 'C', DRAROVEL_PvlComboBoxHelperPosition.Bottom, LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_BYFIELD + "...", "FIELD")
 		 ) ;
-		 DTt0 ++ ;
+		 FItemIndex ++ ;
 	  }
 	  ( oControl as ComboBox ).SelectedIndex = 0;
 	}
@@ -360,7 +360,7 @@ internal class PvlColorComboBox:KYw,IGIS_PvlColorComboBox{ private string lastVa
 	/// <summary>
 	///   Generic MetaClass.
 	/// </summary>
-	new public class MetaClass : KYw.MetaClass {
+	new public class MetaClass : DRAROVEL_PvlCustomComboBoxWinForms.MetaClass {
 	    public static readonly PvlColorComboBox.MetaClass Instance;
 
 	    protected internal MetaClass()

@@ -26,7 +26,7 @@ namespace Internal
     /// PVL CustomBitmap ComboBox.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(true)]
-    internal class PvlCustomBitmapComboBox : PvlComboBox,
+    internal class PvlCustomBitmapComboBox : DRAROVEL_PvlCustomComboBoxWinForms,
                                              IGIS_PvlCustomBitmapComboBox
     {
 
@@ -84,7 +84,7 @@ namespace Internal
             var frmb = default( DRAROVEL_ControlBitmap ); ;
             var frm = default( DRAROVEL_ControlFieldFactor ); ;
             string ln ;
-            DRAROVEL_LineSymbolEditor frmSymbol ;
+            LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor frmSymbol ;
 
             string bln  = null ;
             string pvl  = null ;
@@ -146,7 +146,7 @@ namespace Internal
             // code
             else if ( arr[2] == "CODE" )
             {
-                frmSymbol = new DRAROVEL_LineSymbolEditor( true ) ;
+                frmSymbol = new LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor( true ) ;
                 try
                 {
                     LorlaRel.RENNORIX.__Global.SplitParamAsText( ( sender as DRAROVEL_PvlCustomBitmapComboBox ).Value,
@@ -207,7 +207,7 @@ namespace Internal
                           res, res
                       ) ;
 
-                ( oControl as ComboBox ).Items.Insert( ( oControl as ComboBox ).Items.Count - ibottom_count,
+                ( oControl as ComboBox ).Items.Insert( ( oControl as ComboBox ).Items.Count - FItemIndex,
                                                        res
                                                      ) ;
 
@@ -303,7 +303,7 @@ namespace Internal
                               + ( e.ForeColor.ToArgb() ).ToString()
                               ;
 
-                        if( !LorlaRel.RENNORIX.PVL.__Global.caching.TryGetValue( key,  out bmp ) )
+                        if( !LorlaRel.RENNORIX.PVL.__Global.bitmapCache.TryGetValue( key,  out bmp ) )
                         {
                             bmp = oGetBitmapEvent( sender,
                                                    new DRAROVEL_PvlComboBoxHelperGetBitmapEventArgs(
@@ -314,7 +314,7 @@ namespace Internal
                                                        rect.Bottom - rect.Top + 1
                                                    ) ) ;
 
-                            LorlaRel.RENNORIX.PVL.__Global.caching.Add( key, bmp ) ;
+                            LorlaRel.RENNORIX.PVL.__Global.bitmapCache.Add( key, bmp ) ;
                         }
 
                         if( !DRAROVEL_Bitmap.IsNilOrEmpty( bmp ) )
@@ -340,7 +340,7 @@ namespace Internal
                                             EventArgs e
                                           )
         {
-            notifyParent( oParent ) ;
+            doValueChange( oParent ) ;
         }
 
         #endregion protected Internal
@@ -387,8 +387,8 @@ namespace Internal
 
             if ( !RTL.__Global.IsStringEmpty( res ) )
             {
-                ( oControl as ComboBox ).Items.Insert( ( oControl as ComboBox ).Items.Count - ibottom_count, res ) ;
-                ( oControl as ComboBox ).SelectedIndex = ( oControl as ComboBox ).Items.Count - 1 - ibottom_count ;
+                ( oControl as ComboBox ).Items.Insert( ( oControl as ComboBox ).Items.Count - FItemIndex, res ) ;
+                ( oControl as ComboBox ).SelectedIndex = ( oControl as ComboBox ).Items.Count - 1 - FItemIndex ;
             }
 
         }
@@ -521,7 +521,7 @@ namespace Internal
                 )
             ) ;
 
-            ibottom_count++ ;
+            FItemIndex++ ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                     true,
@@ -534,7 +534,7 @@ namespace Internal
             ) ;
             if ( showmore )
             {
-                ibottom_count++ ;
+                FItemIndex++ ;
                 (oControl as ComboBox).Items.Add(
                     LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                         true,
@@ -622,7 +622,7 @@ namespace Internal
             ) ;
             if( showmore )
             {
-                ibottom_count++ ;
+                FItemIndex++ ;
                 (oControl as ComboBox).Items.Add(
                     LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                         true,
@@ -634,7 +634,7 @@ namespace Internal
             }
             if ( showmore )
             {
-                ibottom_count++ ;
+                FItemIndex++ ;
                 (oControl as ComboBox).Items.Add(
                     LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                         true,
@@ -646,7 +646,7 @@ namespace Internal
                     )
                 ) ;
             }
-            ibottom_count++ ;
+            FItemIndex++ ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                     true,
@@ -753,7 +753,7 @@ namespace Internal
             ) ;
             if ( showmore )
             {
-                ibottom_count++ ;
+                FItemIndex++ ;
                 (oControl as ComboBox).Items.Add(
                     LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                         true,
@@ -781,7 +781,7 @@ namespace Internal
                     LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BRUSH_CLEAR, "nil"
                 )
             ) ;
-            ibottom_count++ ;
+            FItemIndex++ ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
                     true,
@@ -815,7 +815,7 @@ namespace Internal
         /// Metaclass.
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(true)]
-        public class MetaClass : PvlComboBox.MetaClass
+        public class MetaClass : DRAROVEL_PvlCustomComboBoxWinForms.MetaClass
         {
             /// <summary>
             /// Class instance.

@@ -550,14 +550,6 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
     {
     }
 
-    public DRAROVEL_PvlColorBarWinForms(
-              LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context
-              ,LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent
-              ,object _proxy
-              ) : base( _context, _parent, _proxy )
-    {
-    }
-
     public class MetaClass : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms.MetaClass
     {
       public new static readonly DRAROVEL_PvlColorBarWinForms.MetaClass Instance = new DRAROVEL_PvlColorBarWinForms.MetaClass();
@@ -577,14 +569,6 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
                                   )
       {
         return new DRAROVEL_PvlColorBarWinForms( _context, _parent );
-      }
-      public override object @new(
-                                  LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context
-                                  ,LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent
-                                  ,object _proxy
-                                  )
-      {
-        return new DRAROVEL_PvlColorBarWinForms( _context, _parent, _proxy );
       }
     }
   }

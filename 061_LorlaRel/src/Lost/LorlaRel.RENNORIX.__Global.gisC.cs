@@ -5,6 +5,12 @@ namespace LorlaRel.RENNORIX
     private static int serialCounter ;
 
     /// <summary>
+    /// Scale of the user interface on top of the screen's PPI fix (the colour bar and the
+    /// backstage icons multiply by it); nothing sets it, so it stays 1.
+    /// </summary>
+    public static double GUIScale = 1 ;
+
+    /// <summary>
     /// The hidden string table that HVJ hands out, made on first use.
     /// </summary>
     private static LorlaRel.RENNORIX.Internal.G87 rOb ;
