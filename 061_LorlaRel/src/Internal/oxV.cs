@@ -11,7 +11,6 @@ namespace Internal {
 	using LorlaRel.RENNORIX.PVL;
 	using LorlaRel.RTL;
 
-	using mbd=LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase.MetaClass;
 	/// <summary>
 	/// Windows Forms side of the grid: a panel holding a drawing canvas, two scroll bars, a text
 	/// editor and a drop-down. Layout, hit testing and scrolling go through oGrid in logical units,
@@ -36,25 +35,22 @@ namespace Internal {
 			public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent) {
 				return new oxV(_context, _parent);
 			}
-			public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, object _proxy) {
-				return new oxV(_context, _parent, _proxy);
-			}
 		}
 		DRAROVEL_PvlGrid oGrid;
 
 		DRAROVEL_StyleRendererWinForms oRenderer;
 
-		A5w oEditor;
+		CenteredTextBox oEditor;
 
-		t5v oComboBox;
+		System.Windows.Forms.ComboBox oComboBox;
 
 		string sLastValidText;
 
-		J5z oCanvas;
+		GridControl oCanvas;
 
-		p53 oHScrollBar;
+		BufferedHScrollBar oHScrollBar;
 
-		P50 oVScrollBar;
+		BufferedVScrollBar oVScrollBar;
 
 		bool bEditing;
 
@@ -67,34 +63,34 @@ namespace Internal {
 			((Panel)(oControl)).Resize += new System.EventHandler(this.doResize);
 			((Panel)(oControl)).VisibleChanged += new System.EventHandler(this.doResize);
 
-			oCanvas = new J5z();
+			oCanvas = new GridControl();
 			oCanvas.Parent = (Control)oControl;
-			oCanvas.Qg5Q = oGrid;
+			oCanvas.oGrid = oGrid;
 			oCanvas.MouseUp += new System.Windows.Forms.MouseEventHandler(this.doMouseUp);
 			oCanvas.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.doMouseWheel);
 
 			oRenderer = new DRAROVEL_StyleRendererWinForms(oCanvas);
 
-			oHScrollBar = new p53();
+			oHScrollBar = new BufferedHScrollBar();
 			oHScrollBar.Parent = (Control)oControl;
 			oHScrollBar.Visible = false;
 			oHScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(this.doScroll);
 
-			oVScrollBar = new P50();
+			oVScrollBar = new BufferedVScrollBar();
 			oVScrollBar.Parent = (Control)oControl;
 			oVScrollBar.Visible = false;
 			oVScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(this.doScroll);
 
 			oCanvas.KeyDown += new System.Windows.Forms.KeyEventHandler(this.doKeyDown);
 
-			oEditor = new A5w();
+			oEditor = new CenteredTextBox();
 			oEditor.Parent = (Control)oControl;
 			oEditor.Leave += new System.EventHandler(this.doValidateEditor);
 			oEditor.KeyUp += new System.Windows.Forms.KeyEventHandler(this.doEditorKeyUp);
 			oEditor.Visible = false;
 			oEditor.Leave += new System.EventHandler(this.doEditorLeave);
 
-			oComboBox = new t5v();
+			oComboBox = new System.Windows.Forms.ComboBox();
 			oComboBox.Parent = (Control)oControl;
 			oComboBox.Visible = false;
 
@@ -300,8 +296,8 @@ namespace Internal {
 			// A null table or a non-table value leaves the grid empty. BeginUpdate is not paired
 			// with EndUpdate on this path.
 			if (oDataTable == null) return;
-			oGrid.RowsHeader = DRAROVEL_PvlGridHeader.First;
-			oGrid.ColumnsHeader = DRAROVEL_PvlGridHeader.Auto;
+			oGrid.RowsHeader = DRAROVEL_PVlGridHeader.First;
+			oGrid.ColumnsHeader = DRAROVEL_PVlGridHeader.Auto;
 			for (int col=0, colTo=oDataTable.Columns.Count-1; col<=colTo; col++) {
 				DRAROVEL_PvlGridColumn column;
 				column = oGrid.AddColumn();
@@ -449,10 +445,10 @@ namespace Internal {
 							// An empty colour cell returns before anything is drawn on top of the
 							// background already filled.
 							if (LorlaRel.RTL.__Global.IsStringEmpty(sText)) return;
-							ulong argb;
+							ulong argb = 0;
 							// The text is read first as an unsigned ARGB number and otherwise as a
 							// colour name or string. Only the low 32 bits are kept.
-							if (!LorlaRel.RTL.__Global.TryStrToUInt64(sText, out argb)) {
+							if (!LorlaRel.RTL.__Global.TryStrToUInt64(sText, ref argb)) {
 								argb = DRAROVEL_Color.FromString(sText).ToARGB();
 							}
 							oBrush = new System.Drawing.SolidBrush(LorlaRel.RTL.__Global.WinFormsColor(DRAROVEL_Color.FromARGB((uint)(argb))));
@@ -489,8 +485,8 @@ namespace Internal {
 							oRenderer.DrawCheckBox(LorlaRel.RTL.__Global.UpperCase(_text).Equals(LorlaRel.RTL.__Global.UpperCase("True")), rCheck);
 						} else if (oGrid[_col].FieldType == DRAROVEL_PvlGridColumnType.Color) {
 							if (LorlaRel.RTL.__Global.IsStringEmpty(sText)) return;
-							ulong argb;
-							if (!LorlaRel.RTL.__Global.TryStrToUInt64(sText, out argb)) {
+							ulong argb = 0;
+							if (!LorlaRel.RTL.__Global.TryStrToUInt64(sText, ref argb)) {
 								argb = DRAROVEL_Color.FromString(sText).ToARGB();
 							}
 							oBrush = new System.Drawing.SolidBrush(LorlaRel.RTL.__Global.WinFormsColor(DRAROVEL_Color.FromARGB((uint)(argb))));
@@ -526,10 +522,10 @@ namespace Internal {
 						Rectangle rCheck;
 						rCheck = LorlaRel.RTL.__Global.Rect((int)(rCell.Left + LorlaRel.RTL.__Global.RoundS((rCell.Right - rCell.Left) / 2d - oRenderer.GetActualCheckBoxSize() / 2d)), (int)(rCell.Top + LorlaRel.RTL.__Global.RoundS((rCell.Bottom - rCell.Top) / 2d - oRenderer.GetActualCheckBoxSize() / 2d)), (int)(rCell.Left + LorlaRel.RTL.__Global.RoundS((rCell.Right - rCell.Left) / 2d - oRenderer.GetActualCheckBoxSize() / 2d) + oRenderer.GetActualCheckBoxSize()), (int)(rCell.Top + LorlaRel.RTL.__Global.RoundS((rCell.Bottom - rCell.Top) / 2d - oRenderer.GetActualCheckBoxSize() / 2d) + oRenderer.GetActualCheckBoxSize()));
 						oRenderer.DrawCheckBox(LorlaRel.RTL.__Global.UpperCase(_text).Equals(LorlaRel.RTL.__Global.UpperCase("True")), rCheck);
-					} else if (oGrid[_col].FieldType == DRAROVEL_PvlGridColumnType.Color && (_row != 1 || oGrid.ColumnsHeader != DRAROVEL_PvlGridHeader.First)) {
+					} else if (oGrid[_col].FieldType == DRAROVEL_PvlGridColumnType.Color && (_row != 1 || oGrid.ColumnsHeader != DRAROVEL_PVlGridHeader.First)) {
 						if (LorlaRel.RTL.__Global.IsStringEmpty(sText)) return;
-						ulong argb;
-						if (!LorlaRel.RTL.__Global.TryStrToUInt64(sText, out argb)) {
+						ulong argb = 0;
+						if (!LorlaRel.RTL.__Global.TryStrToUInt64(sText, ref argb)) {
 							argb = DRAROVEL_Color.FromString(sText).ToARGB();
 						}
 						oBrush = new System.Drawing.SolidBrush(LorlaRel.RTL.__Global.WinFormsColor(DRAROVEL_Color.FromARGB((uint)(argb))));
@@ -745,12 +741,6 @@ namespace Internal {
 
 		public oxV(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent)
 			:base(_context, _parent){
-			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
-			mbd.rbKt();
-		}
-
-		public oxV(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, object _proxy)
-			:base(_context, _parent, _proxy){
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
 			mbd.rbKt();
 		}
