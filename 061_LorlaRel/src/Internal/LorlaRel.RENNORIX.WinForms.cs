@@ -131,7 +131,7 @@ namespace Internal {
     private bool previous_enabled_ ;
     private int  previous_port_ ;
     private int  active_port_ ;
-    private HYE serial_event_ = null ;
+    private LorlaRel.RENNORIX.WinForms.T_comPortRXCharEvent serial_event_ = null ;
 
     /// <summary>
     /// Starts on COM1 at 4800 baud, closed. The DataReceived handler is attached once here and
@@ -205,12 +205,12 @@ namespace Internal {
     /// Subscribers are combined by hand into a single multicast delegate. This add and remove pair
     /// is not synchronized, so subscribing from several threads at once can lose a handler.
     /// </summary>
-    public event HYE SerialEvent {
+    public event LorlaRel.RENNORIX.WinForms.T_comPortRXCharEvent SerialEvent {
       add {
-        serial_event_ = System.Delegate.Combine( serial_event_, value ) as HYE ;
+        serial_event_ = System.Delegate.Combine( serial_event_, value ) as LorlaRel.RENNORIX.WinForms.T_comPortRXCharEvent ;
        }
       remove {
-        serial_event_ = System.Delegate.Remove( serial_event_ , value ) as HYE ;
+        serial_event_ = System.Delegate.Remove( serial_event_ , value ) as LorlaRel.RENNORIX.WinForms.T_comPortRXCharEvent ;
        }
     }
   }
@@ -234,7 +234,6 @@ namespace LorlaRel.RENNORIX.WinForms
   /// Component enabling looking at GIS layers and changing their legend. Usable
   /// only in WinForms.
   /// </summary>
-  [LorlaRel .RENNORIX .DllImport .LorlaRel_RENNORIX ("DRAROVEL_LegendViewerFactoryWinForms", "LorlaRel.RENNORIX.WinForms.DRAROVEL_LegendViewerFactoryWinForms", Version = 11)]
   public class DRAROVEL_LegendViewerFactoryWinForms
     : DRAROVEL_LegendViewerFactory
   {
@@ -263,7 +262,6 @@ namespace LorlaRel.RENNORIX.WinForms
   /// <summary>
   ///   GUI elements.
   /// </summary>
-  [LorlaRel .RENNORIX .DllImport .LorlaRel_RENNORIX ("DRAROVEL_StyleLayer", "LorlaRel.RENNORIX.WinForms.DRAROVEL_StyleLayer", Version = 11)]
   public class DRAROVEL_StyleLayer
   {
     public double ScaleFactor
@@ -487,7 +485,6 @@ namespace LorlaRel.RENNORIX.WinForms
   /// <remarks>
   /// Renderer have all internal properties visible for 'LegendVIewer'.
   /// </remarks>
-  [LorlaRel .RENNORIX .DllImport .LorlaRel_RENNORIX ("DRAROVEL_LegendRendererWinForms", "LorlaRel.RENNORIX.WinForms.DRAROVEL_LegendRendererWinForms", Version = 11)]
   public class DRAROVEL_LegendRendererWinForms
     : DRAROVEL_LegendRendererAbstract
   {
@@ -1154,6 +1151,8 @@ namespace LorlaRel.RENNORIX.WinForms
     internal System.Drawing.Font nFontGfx;
     internal System.Drawing.Graphics nGfx;
     internal System.Drawing.Bitmap nMemBitmap;
+    internal System.Drawing.Graphics nMemGraphics;
+    internal bool nFocusable;
     internal DRAROVEL_StyleLayer nUseStyle;
     internal bool nRTL;
     internal System.Drawing.Color nPen;
