@@ -31,11 +31,6 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();mbd.rbKt();}
                                      LorlaRel.RENNORIX.PVL.IGIS_PvlBase    _parent
                                     ) {
     return new PvlControlLegendWinForms( _context, _parent );    }
-        public override object @new( LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context,
-                                     LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent,
-                                     object                         _proxy
-                                    ) {
-    return new PvlControlLegendWinForms( _context, _parent, _proxy );    }
       }
 
       private LorlaRel.RENNORIX.DRAROVEL_LayerEvent    FLayerParamsChangeEvent ;
@@ -204,7 +199,7 @@ set {
             )
         {
             if ( FTapDoubleEvent != null )
-                FTapDoubleEvent( pv_Sender, z57.ugZm( _e.Buttons ) ,e5X.cgZB( _e ) , (float)_e.X, (float)_e.Y );
+                FTapDoubleEvent( pv_Sender, LorlaRel.RENNORIX.PVL.PvlMouseButtons.ToPvlMouseButton( _e.Buttons ) ,ShiftStateHelper.TapShiftState( _e ) , (float)_e.X, (float)_e.Y );
         }
       /// <summary>
       /// Same conversion as doTapDouble, raised for a long tap.
@@ -215,7 +210,7 @@ set {
             )
         {
             if ( FTapLongEvent != null )
-                FTapLongEvent( pv_Sender, z57.ugZm( _e.Buttons ) ,e5X.cgZB( _e ) , (float)_e.X, (float)_e.Y );
+                FTapLongEvent( pv_Sender, LorlaRel.RENNORIX.PVL.PvlMouseButtons.ToPvlMouseButton( _e.Buttons ) ,ShiftStateHelper.TapShiftState( _e ) , (float)_e.X, (float)_e.Y );
         }
       /// <summary>
       /// Same conversion as doTapDouble, raised for a single tap.
@@ -226,7 +221,7 @@ set {
             )
         {
             if ( FTapSimpleEvent != null )
-                FTapSimpleEvent( pv_Sender, z57.ugZm( _e.Buttons ) ,e5X.cgZB( _e ) , (float)_e.X, (float)_e.Y );
+                FTapSimpleEvent( pv_Sender, LorlaRel.RENNORIX.PVL.PvlMouseButtons.ToPvlMouseButton( _e.Buttons ) ,ShiftStateHelper.TapShiftState( _e ) , (float)_e.X, (float)_e.Y );
         }
       /// <summary>
       /// Frees the current native control before taking the new one. The local copy is needed
@@ -245,14 +240,6 @@ set {
         base.oControl = value;
 
       }
-      void LorlaRel.RENNORIX.PVL.IGIS_PvlControlLegend.fset_NativeControl(
-        object value
-      )
-      {
-         this.fset_NativeControl(
-                  value
-                 );
-}
       protected internal LorlaRel.RENNORIX.IGIS_Viewer fget_GIS_Viewer(
       ) {
   LorlaRel.RENNORIX.IGIS_Viewer retValue;
@@ -385,12 +372,6 @@ set {
 
   return retValue;
       }
-      LorlaRel.RTL.TList<LorlaRel.RENNORIX.IGIS_HierarchyGroup> LorlaRel.RENNORIX.PVL.IGIS_PvlControlLegend.fget_GIS_Groups(
-      )
-      {
-         return this.fget_GIS_Groups(
-                  );
-}
 
       protected internal void fset_GIS_Groups(
         LorlaRel.RTL.TList<LorlaRel.RENNORIX.IGIS_HierarchyGroup> value
@@ -399,14 +380,6 @@ set {
         ((LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlLegend)(oControl)).GIS_Groups = value;
 
       }
-      void LorlaRel.RENNORIX.PVL.IGIS_PvlControlLegend.fset_GIS_Groups(
-        LorlaRel.RTL.TList<LorlaRel.RENNORIX.IGIS_HierarchyGroup> value
-      )
-      {
-         this.fset_GIS_Groups(
-                  value
-                 );
-}
 
       protected internal LorlaRel.RENNORIX.DRAROVEL_ControlLegendMode fget_Mode(
       ) {
@@ -1256,14 +1229,6 @@ set {
         LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent
       )
         : base( _context, _parent  )
-      {
-avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();mbd.rbKt();      }
-      public PvlControlLegendWinForms(
-        LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context,
-        LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent,
-        object _proxy
-      )
-        : base( _context, _parent, _proxy  )
       {
 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();mbd.rbKt();      }
   }
