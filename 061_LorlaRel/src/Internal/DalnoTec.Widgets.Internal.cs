@@ -82,12 +82,6 @@ internal class DRAROVEL_PvlColorPreview : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlCont
       {
     }
  
-      public DRAROVEL_PvlColorPreview( LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context , LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent , object _proxy ) : base ( _context,
-     _parent ,
-	_proxy )
-
-      {
-    }
 
 public class MetaClass : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms.MetaClass {
         public static readonly Internal.DRAROVEL_PvlColorPreview.MetaClass Instance;
@@ -111,17 +105,6 @@ public class MetaClass : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms.MetaC
     );
   }
  
-  public override object @new(
-      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context ,
-      LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent ,
-      object _proxy
-    ) {
-    return new Internal.DRAROVEL_PvlColorPreview(
-      _context ,
-      _parent ,
-      _proxy
-    );
-  }
 }
 }
 
@@ -669,15 +652,6 @@ public class MetaClass : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms.MetaC
     {
     }
 
-    /// <summary>
-    /// Create a new instance of control with given proxy.
-    /// </summary>
-    public DRAROVEL_PvlColorWheel( LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context , LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent , object _proxy ) : base ( _context,
-     _parent ,
-	_proxy )
-
-    {
-    }
 
     /// <summary>
     /// Step 1 of the wheel table: green up.
@@ -774,16 +748,6 @@ public class MetaClass : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms.MetaC
          _parent);
     }
 
-    /// <inheritdoc/>
-    public override object @new(
-      LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context ,
-      LorlaRel.RENNORIX.PVL.IGIS_PvlBase _parent ,
-      object _proxy
-    ) {
-     return new Internal.DRAROVEL_PvlColorWheel( _context ,
-         _parent ,
-         _proxy);
-    }
 
     } // MetaClass
 
