@@ -12,13 +12,6 @@ IGIS_PvlSearchBox{public E5s
 LorlaRel.RENNORIX.PVL.IGIS_PvlBase parent): base(
 context,
 parent)
-{}public E5s
-(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext context,
-LorlaRel.RENNORIX.PVL.IGIS_PvlBase parent,
-System.Object proxy): base(
-context,
-parent,
-proxy)
 {}
 
 #region MetaClass
@@ -81,29 +74,6 @@ proxy)
 			return new E5s( _context, _parent ) ;
 		}
 
-		/// <summary>
-		///   New instance.
-		/// </summary>
-		/// <param name="_context">
-		///   context
-        /// </param>
-		/// <param name="_parent">
-		///   parent
-		/// </param>
-		/// <param name="_proxy">
-		///   proxy
-		/// </param>
-		/// <returns>
-		///   E5s instance
-		/// </returns>
-		public override Object @new(
-			DRAROVEL_PvlContext _context,
-			IGIS_PvlBase _parent,
-			Object         _proxy
-		) {
-			return new E5s( _context, _parent, _proxy ) ;
-		}
-
 		#endregion Methods
 	} // class E5s.MetaClass
 
@@ -113,7 +83,7 @@ proxy)
 		/// <summary>
 		/// Win32 combo box message that sets the minimum number of rows visible in the opened list.
 		/// </summary>
-		private const uint CB_SETMINVISIBLE = 0x1701;
+		private const int CB_SETMINVISIBLE = 0x1701;
 
 		private int P = 0;
 
@@ -502,16 +472,12 @@ protected internal void fset_DropDownParent(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBa
 	FDropDownParent = value ;
 }
 
-void LorlaRel.RENNORIX.PVL.IGIS_PvlSearchBox.fset_DropDownParent(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase p0)
-{fset_DropDownParent(p0);}
 
 /// <inheritdoc/>
 protected internal LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase fget_DropDownParent() 
 {LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase result__ = FDropDownParent;return result__;
 }
 
-LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase LorlaRel.RENNORIX.PVL.IGIS_PvlSearchBox.fget_DropDownParent()
-{return fget_DropDownParent();}
 
 /// <inheritdoc/>
 protected internal int fget_FontSize() 
