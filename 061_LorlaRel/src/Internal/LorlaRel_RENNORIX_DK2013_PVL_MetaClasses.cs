@@ -3,6 +3,7 @@ using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.PVL;
 using LorlaRel.RTL;
 namespace Internal {
+#if SECOND_COPY // second copy of PvlSVGListWinForms, built from src/Internal/Q5.cs (that one also raises OnChange)
 internal class PvlSVGListWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms, LorlaRel.RENNORIX.PVL.IGIS_PvlSVGList {
 private LorlaRel.RENNORIX.DRAROVEL_SymbolLibrarySVG oSymbolLibrary;
 private LorlaRel.RTL.TStringList oItems;
@@ -268,6 +269,8 @@ _parent);
 }
 }
 } // class
+#endif
+#if SECOND_COPY // second copy of PvlControl3DWinForms, built from src/Internal/PvlControl3DWinForms.cs (that one also frees the viewer wrapper and sets GIS_Viewer and RightToLeftFromTranslation itself)
 internal class PvlControl3DWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms,
 LorlaRel.RENNORIX.PVL.IGIS_PvlControl3D {
 private
@@ -538,6 +541,7 @@ _parent);
 }
 }
 } // class
+#endif
 internal class PvlControlAttributesWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControlWinForms,
 LorlaRel.RENNORIX.PVL.IGIS_PvlControlAttributes {
 protected internal override void

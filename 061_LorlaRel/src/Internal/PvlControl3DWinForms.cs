@@ -215,12 +215,9 @@ namespace Internal {
         public PvlControl3DWinForms( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent )
             : base( _context, _parent )
         {   }
-        public PvlControl3DWinForms( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, Object _proxy )
-            : base( _context, _parent, _proxy )
-        {   }
 
         /// <summary>
-        /// Factory the layer uses to create this adapter, with or without a proxy object.
+        /// Factory the layer uses to create this adapter.
         /// </summary>
         public new class MetaClass : DRAROVEL_PvlControlWinForms.MetaClass
         {
@@ -231,9 +228,6 @@ namespace Internal {
             }
             public override Object @new ( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent ) {
                 return new PvlControl3DWinForms(_context, _parent);
-            }
-            public override Object @new ( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, Object _proxy ) {
-                return new PvlControl3DWinForms(_context, _parent, _proxy);
             }
         }
     }

@@ -88,10 +88,6 @@ namespace Internal
             }
             return result;
         }
-        int IGIS_PvlTree.fget_SelectedIndex()
-        {
-            return fget_SelectedIndex();
-        }
 
         /// <inheritdoc/>
         protected internal void fset_Selected(
@@ -118,10 +114,6 @@ namespace Internal
             var result = true;
             return result;
         }
-        bool IGIS_PvlTree.fget_ReadOnly()
-        {
-            return fget_ReadOnly();
-        }
 
         /// <inheritdoc/>
         protected internal void fset_ReadOnly(
@@ -129,10 +121,6 @@ namespace Internal
         )
         {
 
-        }
-        void IGIS_PvlTree.fset_ReadOnly(bool value)
-        {
-            fset_ReadOnly(value);
         }
 
         /// <inheritdoc/>
@@ -209,26 +197,6 @@ namespace Internal
         }
 
         /// <summary>
-        /// Class constructor.
-        /// </summary>
-        /// <param name="context">
-        /// context for GDIDrawContext
-        /// </param>
-        /// <param name="parent">
-        /// parent object
-        /// </param>
-        /// <param name="proxy">
-        /// proxy object to be used
-        /// </param>
-        public PvlTreeWinForms(
-            DRAROVEL_PvlContext context,
-            IGIS_PvlBase parent,
-            object proxy
-        ) : base(context, parent, proxy)
-        {
-        }
-
-        /// <summary>
         /// Factory that lets the platform-neutral layer create this WinForms implementation through
         /// its shared MetaClass instance.
         /// </summary>
@@ -247,9 +215,6 @@ namespace Internal
 
                 public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent)
                 { return new PvlTreeWinForms(_context, _parent); }
-
-                public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent , object _proxy)
-                { return new PvlTreeWinForms(_context, _parent, _proxy); }
 
         }
     }
@@ -284,10 +249,6 @@ namespace Internal
             // node to be assigned first.
             var result = (oControl as System.Windows.Forms.TreeNode).Index;
             return result;
-        }
-        int IGIS_PvlTreeNode.fget_Index()
-        {
-            return fget_Index();
         }
 
         protected internal string fget_Caption()
@@ -394,6 +355,17 @@ namespace Internal
         }
 
         public void doDeleteNode(
+            DRAROVEL_PvlTreeNode _node
+        )
+        {
+            (_node.NativeControl as System.Windows.Forms.TreeNode).Remove();
+        }
+
+        /// <summary>
+        /// Takes the node's native node out of the tree (WinForms carries its child nodes with it);
+        /// the node keeps its native node, so it can be inserted again.
+        /// </summary>
+        public void doRemoveNode(
             DRAROVEL_PvlTreeNode _node
         )
         {
@@ -745,7 +717,7 @@ namespace Internal
         }
 
         /// <inheritdoc/>
-        public override void DoRedraw()
+        protected internal override void DoRedraw()
         {
 
         }
@@ -771,26 +743,6 @@ namespace Internal
         {
         }
 
-        /// <summary>
-        /// Class constructor.
-        /// </summary>
-        /// <param name="context">
-        /// context for GDIDrawContext
-        /// </param>
-        /// <param name="parent">
-        /// parent object
-        /// </param>
-        /// <param name="proxy">
-        /// proxy object to be used
-        /// </param>
-        public PvlSVGListWinForms(
-            DRAROVEL_PvlContext context,
-            IGIS_PvlBase parent,
-            object proxy
-        ) : base(context, parent, proxy)
-        {
-        }
-
         public class MetaClass : DRAROVEL_PvlControlWinForms.MetaClass
         {
                 public static readonly MetaClass Instance;
@@ -806,9 +758,6 @@ namespace Internal
 
                 public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent)
                 { return new PvlSVGListWinForms(_context, _parent); }
-
-                public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent , object _proxy)
-                { return new PvlSVGListWinForms(_context, _parent, _proxy); }
 
         }
 
