@@ -202,8 +202,8 @@ namespace Internal
         if ( fTapSimpleEvent != null )
         {
             fTapSimpleEvent( _sender,
-                             UY3.TTPk( _e.Buttons ),
-                             nYG.DTPl( _e ),
+                             LorlaRel.RENNORIX.PVL.PvlMouseButtons.ToPvlMouseButton( _e.Buttons ),
+                             ShiftStateHelper.TapShiftState( _e ),
                              ( float )_e.X,
                              ( float )_e.Y
                              );
@@ -218,8 +218,8 @@ namespace Internal
         if ( fTapLongEvent != null )
         {
             fTapLongEvent( _sender,
-                           UY3.TTPk( _e.Buttons ),
-                           nYG.DTPl( _e ),
+                           LorlaRel.RENNORIX.PVL.PvlMouseButtons.ToPvlMouseButton( _e.Buttons ),
+                           ShiftStateHelper.TapShiftState( _e ),
                            ( float )_e.X,
                            ( float )_e.Y
                            );
@@ -234,8 +234,8 @@ namespace Internal
         if ( fTapDoubleEvent != null )
         {
             fTapDoubleEvent( _sender,
-                             UY3.TTPk( _e.Buttons ),
-                             nYG.DTPl( _e ),
+                             LorlaRel.RENNORIX.PVL.PvlMouseButtons.ToPvlMouseButton( _e.Buttons ),
+                             ShiftStateHelper.TapShiftState( _e ),
                              ( float )_e.X,
                              ( float )_e.Y
                              );
