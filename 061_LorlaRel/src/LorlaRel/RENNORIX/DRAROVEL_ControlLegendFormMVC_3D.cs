@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         protected internal void readAll()
         {
-            FTreatLayerAs     = oParent.ANOZ.View3D.Mode ;
+            FTreatLayerAs     = oParent.layer.View3D.Mode ;
             for( int i = 0 ; i < oParent.SectionCount ; i++ ) {
                 // SectionRead depends on SectionIndex to pick the live section, so the index must
                 // be set before each call; it is left at the last section afterwards.
@@ -319,11 +319,11 @@ namespace LorlaRel.RENNORIX
             base.SectionRead( _blank ) ;
 
             DRAROVEL_ParamsSection ps ;
-            // A blank read, a missing current section, or XNOa set all fall back to wNOh.Params as
+            // A blank read, a missing current section, or restoringSection set all fall back to layer.Params as
             // the source of values.
             if( _blank )
                 ps = oParent.layer.Params ;
-            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+            else if( ( oParent.currentSection != null ) && !oParent.restoringSection )
                 ps = oParent.currentSection ;
             else
                 ps = oParent.layer.Params ;
@@ -430,9 +430,9 @@ namespace LorlaRel.RENNORIX
             base.Write() ;
 
             // Written once for the whole layer before the per-section loop.
-            oParent.ANOZ.View3D.Mode                 = FTreatLayerAs ;
+            oParent.layer.View3D.Mode                 = FTreatLayerAs ;
             for( int i = 0 ; i < oParent.SectionCount ; i++ ) {
-                // Setting SectionIndex selects which live section nNO4 refers to for the
+                // Setting SectionIndex selects which live section currentSection refers to for the
                 // assignments that follow.
                 oParent.SectionIndex        = i ;
 

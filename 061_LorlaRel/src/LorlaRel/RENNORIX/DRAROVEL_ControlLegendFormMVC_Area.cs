@@ -82,12 +82,12 @@ namespace LorlaRel.RENNORIX
 
             base.SectionRead( _blank ) ;
 
-            // Blank sections take the layer's own Params; otherwise nNO4 is used unless it is null
-            // or XNOa is set.
+            // Blank sections take the layer's own Params; otherwise currentSection is used unless it is null
+            // or restoringSection is set.
             if ( _blank )
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
             else
-            if ( oParent.currentSection != null && oParent.XNOa == false)
+            if ( oParent.currentSection != null && oParent.restoringSection == false)
                 section = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
 
             base.Write() ;
 
-            // Each pass sets SectionIndex so that nNO4 and the list entry refer to the same
+            // Each pass sets SectionIndex so that currentSection and the list entry refer to the same
             // section on every write.
             for ( i = 0 ; i <= ( oParent.SectionCount - 1 ) ; i ++  )
             {

@@ -92,12 +92,12 @@ namespace LorlaRel.RENNORIX
 
             base.SectionRead( _blank ) ;
 
-            // Blank reads take the layer's Params; otherwise nNO4 is used unless it is null or
-            // XNOa is set.
+            // Blank reads take the layer's Params; otherwise currentSection is used unless it is null or
+            // restoringSection is set.
             if ( _blank )
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
             else
-            if ( oParent.currentSection != null && oParent.XNOa == false)
+            if ( oParent.currentSection != null && oParent.restoringSection == false)
                 section = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;

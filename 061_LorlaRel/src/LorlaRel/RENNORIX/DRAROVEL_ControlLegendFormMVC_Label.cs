@@ -76,12 +76,12 @@ namespace LorlaRel.RENNORIX
 
             base.SectionRead( _blank ) ;
 
-            // Blank reads take the layer's Params; otherwise nNO4 is used unless it is null or
-            // XNOa is set.
+            // Blank reads take the layer's Params; otherwise currentSection is used unless it is null or
+            // restoringSection is set.
             if ( _blank )
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
             else
-            if ( oParent.currentSection != null && oParent.XNOa == false)
+            if ( oParent.currentSection != null && oParent.restoringSection == false)
                 section = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
@@ -144,7 +144,7 @@ namespace LorlaRel.RENNORIX
 
             base.Write() ;
 
-            // Sets SectionIndex on each pass so nNO4 and the list entry match.
+            // Sets SectionIndex on each pass so currentSection and the list entry match.
             for ( i = 0 ; i <= ( oParent.SectionCount - 1 ) ; i ++  )
             {
                 oParent.SectionIndex = i ;

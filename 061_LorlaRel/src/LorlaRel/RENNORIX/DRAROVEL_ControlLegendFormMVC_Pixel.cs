@@ -33,8 +33,8 @@ namespace LorlaRel.RENNORIX
 
             // When the layer is not a pixel layer, the limits fall back to about plus or minus
             // float max, 3.4e38, leaving the range open.
-            if ( oParent.ANOZ is DRAROVEL_LayerPixel)
-                result = ( oParent.ANOZ as DRAROVEL_LayerPixel).MinHeight;
+            if ( oParent.layer is DRAROVEL_LayerPixel)
+                result = ( oParent.layer as DRAROVEL_LayerPixel).MinHeight;
             else
                 result = -3.4e+38f;
             return result ;
@@ -46,8 +46,8 @@ namespace LorlaRel.RENNORIX
             float
                 result ;
 
-            if ( oParent.ANOZ is DRAROVEL_LayerPixel)
-                result = ( oParent.ANOZ as DRAROVEL_LayerPixel).MaxHeight;
+            if ( oParent.layer is DRAROVEL_LayerPixel)
+                result = ( oParent.layer as DRAROVEL_LayerPixel).MaxHeight;
             else
                 result = 3.4e+38f;
             return result ;
@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
             if ( _blank )
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionPixel ;
             else
-            if ( oParent.currentSection != null && oParent.XNOa == false)
+            if ( oParent.currentSection != null && oParent.restoringSection == false)
                 section = oParent.currentSection as DRAROVEL_ParamsSectionPixel ;
             else
                 section = oParent.layer.Params as DRAROVEL_ParamsSectionPixel ;
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
 
             base.Write() ;
 
-            // Each pass sets SectionIndex so nNO4 and the list entry match.
+            // Each pass sets SectionIndex so currentSection and the list entry match.
             for ( i = 0 ; i <= ( oParent.SectionCount - 1 ) ; i ++  )
             {
                 oParent.SectionIndex = i ;
@@ -205,7 +205,7 @@ namespace LorlaRel.RENNORIX
             // The preview is imported from the live layer, which must be a pixel layer, so its
             // settings are switched for a while and then put back.
             player
-                = oParent.ANOZ as DRAROVEL_LayerPixel ;
+                = oParent.layer as DRAROVEL_LayerPixel ;
             layer
                 = new DRAROVEL_LayerPixel() ;
 

@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
             // ps.Render throws.
             if( _blank )
                 ps = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;
-            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+            else if( ( oParent.currentSection != null ) && !oParent.restoringSection )
                 ps = oParent.currentSection as DRAROVEL_ParamsSectionVector ;
             else
                 ps = oParent.layer.Params as DRAROVEL_ParamsSectionVector ;

@@ -185,11 +185,11 @@ namespace LorlaRel.RENNORIX
             base.SectionRead( _blank ) ;
 
             DRAROVEL_ParamsSection ps ;
-            // A blank read, no current section, or XNOa set all take values from wNOh.Params
+            // A blank read, no current section, or restoringSection set all take values from layer.Params
             // instead of the live section.
             if( _blank )
                 ps = oParent.layer.Params ;
-            else if( ( oParent.currentSection != null ) && !oParent.XNOa )
+            else if( ( oParent.currentSection != null ) && !oParent.restoringSection )
                 ps = oParent.currentSection ;
             else
                 ps = oParent.layer.Params ;
@@ -265,7 +265,7 @@ namespace LorlaRel.RENNORIX
             base.Write() ;
 
             for( int i = 0 ; i < oParent.SectionCount ; i++ ){
-                // Setting SectionIndex makes nNO4 point at section i before its properties are
+                // Setting SectionIndex makes currentSection point at section i before its properties are
                 // assigned.
                 oParent.SectionIndex        = i ;
                 oParent.currentSection.Visible        = FVisible[i];

@@ -162,6 +162,106 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        /// Writes a grid of values back into the layer over _extent, the write side of
+        /// getGridData. The grid's cells are taken as the layer's own cells (as locks and tiles
+        /// hand them), row 0 at the top (YMax). With a temporary file the rows go into it
+        /// (writeGridToFile); otherwise into oGrid. The layer's value range is widened by the
+        /// values written.
+        /// </summary>
+        public virtual void PutGrid(   DRAROVEL_Extent _extent,
+                                       float[][]   _grid
+                                     )
+        {
+            DRAROVEL_LayerPixel.GridContext ctx = new DRAROVEL_LayerPixel.GridContext() ;
+            int fileRow, gridRow, fileCol, gridCol, ow, oh, row, col ;
+
+            if ( ( _grid == null ) || ( _grid.Length == 0 ) || ( _grid[0] == null ) )
+                return ;
+
+            ctx.self    = this ;
+            ctx._grid   = _grid ;
+            ctx.wgrid   = _grid ;
+            ctx._extent = _extent ;
+            ctx.oh      = _grid.Length ;
+            ctx.ow      = _grid[0].Length ;
+
+            updateMinMaxZ( ref ctx ) ;
+
+            if ( tempFileStream != null )
+            {
+                writeGridToFile( ref ctx ) ;
+                return ;
+            }
+
+            if ( oGrid == null )
+                return ;
+
+            // The same placement as writeGridToFile: grid rows and columns outside the layer
+            // are skipped, and nothing is written past the layer's right or bottom edge.
+            if ( FExtent.YMax >= _extent.YMax )
+            {
+                fileRow = (int)( LorlaRel.RTL.__Global.RoundS( ( FExtent.YMax - _extent.YMax ) / ( -scaleY ) ) ) ;
+                gridRow = 0 ;
+            }
+            else
+            {
+                fileRow = 0 ;
+                gridRow = (int)( LorlaRel.RTL.__Global.RoundS( ( _extent.YMax - FExtent.YMax ) / ( -scaleY ) ) ) ;
+            }
+            if ( _extent.XMin >= FExtent.XMin )
+            {
+                fileCol = (int)( LorlaRel.RTL.__Global.RoundS( ( _extent.XMin - FExtent.XMin ) / scaleX ) ) ;
+                gridCol = 0 ;
+            }
+            else
+            {
+                fileCol = 0 ;
+                gridCol = (int)( LorlaRel.RTL.__Global.RoundS( ( FExtent.XMin - _extent.XMin ) / scaleX ) ) ;
+            }
+
+            ow = ctx.ow - gridCol ;
+            oh = ctx.oh - gridRow ;
+            if ( ow + fileCol > oGrid[0].Length )
+                ow = oGrid[0].Length - fileCol ;
+            if ( oh + fileRow > oGrid.Length )
+                oh = oGrid.Length - fileRow ;
+
+            for ( row = 0 ; row < oh ; row++ )
+                for ( col = 0 ; col < ow ; col++ )
+                    oGrid[ fileRow + row ][ fileCol + col ] = _grid[ gridRow + row ][ gridCol + col ] ;
+        }
+
+        /// <summary>
+        /// Writes the layer's world file beside its file, named as setWorldFile looks for it
+        /// (".tif" gives ".tfw"): six lines of x pixel size, two rotation terms (0), negative y
+        /// pixel size, then the centre of the top-left pixel, as DRAROVEL_FilePixel writes them.
+        /// A layer without a file extension of three letters gets none.
+        /// </summary>
+        internal void writeWorldFile(   ref DRAROVEL_LayerPixel.LockContext _context
+                                               )
+        {
+            string ext = __Global.GetFileExt( this.Path ) ;
+            double scalex, scaley ;
+
+            if ( ( ext == null ) || ( ext.Length <= 3 ) )
+                return ;
+
+            scalex = ( FExtent.XMax - FExtent.XMin ) / FBitWidth ;
+            scaley = ( FExtent.YMax - FExtent.YMin ) / FBitHeight ;
+
+            System.IO.File.WriteAllText(
+                __Global.GetPathNoExt( this.Path ) + "." + ext[1] + ext[3] + "w",
+                LorlaRel.RTL.__Global.DotFloatToStr( scalex )                        + "\r\n" +
+                "0\r\n" +
+                "0\r\n" +
+                LorlaRel.RTL.__Global.DotFloatToStr( -scaley )                       + "\r\n" +
+                LorlaRel.RTL.__Global.DotFloatToStr( FExtent.XMin + 0.5 * scalex )   + "\r\n" +
+                LorlaRel.RTL.__Global.DotFloatToStr( FExtent.YMax - 0.5 * scaley )   + "\r\n",
+                System.Text.Encoding.ASCII
+            ) ;
+        }
+
+        /// <summary>
         /// Clears every pixel to 0, which is fully transparent black in ARGB. A null array is a
         /// no-op.
         /// </summary>

@@ -241,8 +241,8 @@ namespace LorlaRel.RENNORIX
 			// definition text.
 			path = _name.Substring(6);
 
-			realWidth = getRealSymWidth();
-			realHeight = getRealSymHeight();
+			FWidth = getRealSymWidth();
+			FHeight = getRealSymHeight();
 
 			fromString( path );
 		}
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 		{
 			int i;
 			for ( i = 0; i <= ( hpattern == null ? 0 : ((Array)hpattern).Length ) - 1; i ++ )
-				drawPattern( FRenderer, LorlaRel.RTL.__Global.RectF( 0, 0, _x, _y ), hpattern[i].Angle + LorlaRel.RTL.__Global.RadToDeg(FAngle), activeSize, hpattern[i].Base, hpattern[i].Offset, hpattern[i].Dash  );
+				drawPattern( FRenderer, LorlaRel.RTL.__Global.RectF( 0, 0, _x, _y ), hpattern[i].Angle + LorlaRel.RTL.__Global.RadToDeg(FAngle), FScale, hpattern[i].Base, hpattern[i].Offset, hpattern[i].Dash  );
 			
 		}
 

@@ -13,11 +13,43 @@ namespace LorlaRel.RENNORIX
 	public class DRAROVEL_SymbolSVG : DRAROVEL_SymbolAbstract
 	{
 		#region .ctor
+
+		/// <summary>
+		/// Creates a symbol from the SVG file _name.
+		/// </summary>
+		public DRAROVEL_SymbolSVG( string _name )
+			: this( _name, null )
+		{
+		}
+
+		/// <summary>
+		/// Creates a symbol from _stream, or from the SVG file _name when _stream is null.
+		/// </summary>
+		public DRAROVEL_SymbolSVG( string _name, Stream _stream )
+			: base( _name )
+		{
+			path = _name;
+			FIsFileBased = _stream == null;
+			if ( _stream != null )
+				autocreate( _stream );
+			else
+			{
+				useParameters = false;
+				iconSymbol    = false;
+				upST = new DRAROVEL_FileSVG( );
+				init( );
+				FWidth  = getRealSymWidth();
+				FHeight = getRealSymHeight();
+			}
+		}
+
 		#endregion .ctor
 
 		#region protected
 
 		internal object upST;
+		internal bool   useParameters;
+		internal bool   iconSymbol;
 
 		#endregion protected
 
@@ -216,8 +248,8 @@ namespace LorlaRel.RENNORIX
 			FCenter.X = wd/wmax * 100;
 			FCenter.Y = ww/wmax * 100;
 
-			realWidth  = getRealSymWidth();
-			realHeight = getRealSymHeight();
+			FWidth  = getRealSymWidth();
+			FHeight = getRealSymHeight();
 
 		}
 
@@ -248,8 +280,8 @@ namespace LorlaRel.RENNORIX
 			// Nothing is drawn below a scale of one.
 			if (FScale < 1d)
 				return;
-			( (DRAROVEL_FileSVG)upST ).Draw( FRenderer as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.Point( _x, _y ), FOffset, Width, Height, FColor1,
-											activeSize, FAngle, FColor2, Transparency );
+			( (DRAROVEL_FileSVG)upST ).Draw( FRenderer as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.Point( _x, _y ), FOffset,
+											FRotationSin, FRotationCos, FRotation, FScale, FScaleX, FColor1, FColor2 );
 		}
 
 		/// <inheritdoc/>
@@ -257,8 +289,8 @@ namespace LorlaRel.RENNORIX
 		{
 			if (FScale < 1d)
 				return;
-			( (DRAROVEL_FileSVG)upST ).Draw( FRenderer as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.PointF( _x, _y ), LorlaRel.RTL.__Global.PointF( FOffset.X, FOffset.Y ), Width, Height, FColor1,
-											activeSize, FAngle, FColor2, Transparency );
+			( (DRAROVEL_FileSVG)upST ).Draw( FRenderer as DRAROVEL_RendererAbstract, LorlaRel.RTL.__Global.PointF( _x, _y ), LorlaRel.RTL.__Global.PointF( FOffset.X, FOffset.Y ),
+											FRotationSin, FRotationCos, FRotation, FScale, FScaleX, FColor1, FColor2 );
 		}
 
 		#endregion public methods

@@ -40,6 +40,8 @@ namespace LorlaRel.RENNORIX
         internal int                   FGap                  ;
         internal DRAROVEL_LabelPosition    FPosition             ;
         internal Point                 FOffset               ;
+        internal string                path                  ; // source of the symbol: file path or definition text
+        internal int                   activeOutlineWidth    ; // outline (hatch line) width in pixels
 
         #region private
 

@@ -860,7 +860,7 @@ namespace LorlaRel.RENNORIX
             }
             w += _stream.WriteInteger( e );
             w += _stream.WriteInteger( FZOrder );
-            w += _stream.WriteByte( FTransparency );
+            w += _stream.WriteByte( FTransparency, 1 );
             return w;
         }
     }
