@@ -3,6 +3,14 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>
+    /// Ordinal of a SQL parser operator: the value an operator item of the compiled query holds.
+    /// </summary>
+    internal static int Ord_SqlOperator( T_SqlOperator _op )
+    {
+      return (int)_op ;
+    }
+
+    /// <summary>
     /// Writing direction group of a character, as HTML labels split their text runs by it:
     /// 2 for right-to-left scripts (Hebrew, Arabic, Syriac, Thaana, NKo and their presentation
     /// forms), 1 for any other character.

@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX
     {
     #region 562312937=0
         /// <summary>
-        /// Engine that prepares and evaluates the query text. Every member below casts it to LAz,
+        /// Engine that prepares and evaluates the query text. Every member below casts it to T_SqlParser,
         /// and it is freed in doDestroy.
         /// </summary>
         internal object fEngine;
@@ -65,8 +65,8 @@ namespace LorlaRel.RENNORIX
             global::Internal.cc6.VTki();
             lastLayer = null;
             // The engine is created once per query object. Every public method relies on it being
-            // non-null and of type LAz.
-            fEngine = new Internal.LAz();
+            // non-null and of type T_SqlParser.
+            fEngine = new T_SqlParser();
         }
         #endregion //562440204
         #region 562631434=11
@@ -85,12 +85,12 @@ namespace LorlaRel.RENNORIX
         /// </param>
         public void BindSqlQueryCallBack(DRAROVEL_SqlQueryBindFun _bind_fun, DRAROVEL_SqlQueryFieldBindFun _field_bind_fun, DRAROVEL_SqlQueryStatFun _stat_fun)
         {
-            (fEngine as Internal.LAz).Dp5Y = null;
-            (fEngine as Internal.LAz).Lp5I = _bind_fun;
+            (fEngine as T_SqlParser).getFieldFun = null;
+            (fEngine as T_SqlParser).getBindFun = _bind_fun;
 
-            (fEngine as Internal.LAz).Ap5C = _field_bind_fun;
+            (fEngine as T_SqlParser).getFieldBindFun = _field_bind_fun;
 
-            (fEngine as Internal.LAz).kp5f = _stat_fun;
+            (fEngine as T_SqlParser).getStatFun = _stat_fun;
         }
         #endregion //562631434
         #region 562757370=1
@@ -119,7 +119,7 @@ namespace LorlaRel.RENNORIX
             {
                 // The value returned here is the iterator that the Parse methods are expected to
                 // be used with.
-                return (fEngine as Internal.LAz).yp5T(fQueryText);
+                return (fEngine as T_SqlParser).Prepare(fQueryText);
             }
             catch (system.Exception)
             {
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public void RePrepare()
         {
-            (fEngine as Internal.LAz).Ep5c();
+            (fEngine as T_SqlParser).RePrepare();
         }
         #endregion //562929169
 
@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
             // does not clear it. The bind arguments are not used by this overload.
             if (_field_fun != null)
             {
-                (fEngine as Internal.LAz).Dp5Y = (_uid, _name) => _field_fun(_uid, _name);
+                (fEngine as T_SqlParser).getFieldFun = (_uid, _name) => _field_fun(_uid, _name);
             }
             // The field provider installed above stays on the engine after this call, so later
             // calls to the shape-only overloads still use it.
@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
 
                 // Evaluation errors, including errors from binding the layer, surface as
                 // EGIS_Exception, unlike the ParseAs variants, which return the default.
-                return (fEngine as Internal.LAz).Hp51(_shape, _cursor);
+                return (fEngine as T_SqlParser).Parse(_shape, _cursor);
             }
             catch (system.Exception)
             {
@@ -267,7 +267,7 @@ namespace LorlaRel.RENNORIX
             // bind arguments are ignored.
             if (_field_fun != null)
             {
-                (fEngine as Internal.LAz).Dp5Y = (_uid, _name) => _field_fun(_uid, _name);
+                (fEngine as T_SqlParser).getFieldFun = (_uid, _name) => _field_fun(_uid, _name);
             }
             return this.ParseAsBoolean(_shape, _default, _cursor);
         }
@@ -311,7 +311,7 @@ namespace LorlaRel.RENNORIX
                     }
                 }
 
-                object _temp_620 = (fEngine as Internal.LAz).Hp51(_shape, _cursor);
+                object _temp_620 = (fEngine as T_SqlParser).Parse(_shape, _cursor);
                 // Both an empty result and a null result map to _default. This covers an engine
                 // that yields no value as well as a null field.
                 if ((RTL.__Global.VarIsEmpty(_temp_620)) || (RTL.__Global.VarIsNull(_temp_620)))
@@ -368,7 +368,7 @@ namespace LorlaRel.RENNORIX
             // bind arguments are ignored.
             if (_field_fun != null)
             {
-                (fEngine as Internal.LAz).Dp5Y = (_uid, _name) => _field_fun(_uid, _name);
+                (fEngine as T_SqlParser).getFieldFun = (_uid, _name) => _field_fun(_uid, _name);
             }
             return this.ParseAsFloat(_shape, _default, _cursor);
         }
@@ -410,7 +410,7 @@ namespace LorlaRel.RENNORIX
                     }
                 }
 
-                object _temp_621 = (fEngine as Internal.LAz).Hp51(_shape, _cursor);
+                object _temp_621 = (fEngine as T_SqlParser).Parse(_shape, _cursor);
                 // Only null maps to _default here. An empty result goes on to VarToDouble; if that
                 // throws, the catch still returns _default.
                 if ((RTL.__Global.VarIsNull(_temp_621)))

@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX
        );
       var extent
        =  __Global.GisCommonExtent(
-        s.upVG ,
+        s.eExtent ,
         ctx.lp.Extent
        );
       var extentSize
@@ -155,7 +155,7 @@ namespace LorlaRel.RENNORIX
       {
         return aborted;
       }
-      ctx.ext_loop = s.upVG;
+      ctx.ext_loop = s.eExtent;
       // A pixel size of 0 makes the layer loop use its native resolution.
       ctx.px_size_loop = 0.0;
 
@@ -203,10 +203,10 @@ namespace LorlaRel.RENNORIX
       else // it's fast
       {
         // Small enough to read in full, so the results are marked as not sampled.
-        s.OpVy
+        s.bFastStatistics
          = false;
       }
-      s.YpVH(
+      s.RegisterStatistic(
         ratio
        );
       ctx.binded_bands_dct = BindBands(
@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX
         cellsCount = 2 * cellsCount;
       }
 
-      s.CpVu.StartEvent(
+      s.bBusyEvent.StartEvent(
         __Global._rsrc(
           __Global.GIS_RS_BUSY_STATISTICS_COLLECT
          ),
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
         object bands = ctx.binded_bands_dct;
         LorlaRel.RTL.__Global.FreeObject( ref bands ) ;
         ctx.binded_bands_dct = (LorlaRel.RTL.TDictionary<string,int>)bands;
-        s.CpVu.EndEvent();
+        s.bBusyEvent.EndEvent();
       }
 
       return aborted;
@@ -330,7 +330,7 @@ namespace LorlaRel.RENNORIX
 
       _type  = DRAROVEL_FieldType.Float;
 
-      ctx.lp = OpVJ as DRAROVEL_LayerPixel;
+      ctx.lp = fLayer as DRAROVEL_LayerPixel;
       if ( !(IsNativeBand(
         ref ctx ,
         _name
@@ -472,9 +472,9 @@ namespace LorlaRel.RENNORIX
       return
 
          base.LoadFromFile( _path ) ||
-         Internal.tpE.mpqG(
+         T_StatisticsIO.ReadAuxXml(
          _path ,
-        OpVJ as DRAROVEL_LayerPixel
+        fLayer as DRAROVEL_LayerPixel
        )
       ;
     }
@@ -490,7 +490,7 @@ namespace LorlaRel.RENNORIX
       {
         // The sidecar path is the layer path with ".aux.xml" appended.
         string auxPath = AuxFilePath(
-          (OpVJ as DRAROVEL_Layer).Path
+          (fLayer as DRAROVEL_Layer).Path
          );
         loaded = LoadFromFile(auxPath);
       }
@@ -684,7 +684,7 @@ namespace LorlaRel.RENNORIX
       // Tiles along the far edge are clipped to the statistics extent.
       DRAROVEL_Extent extent
         =  __Global.GisCommonExtent(
-        a.stats.upVG ,
+        a.stats.eExtent ,
         __Global.GisExtent(
           xmin ,
           ymin ,
@@ -711,7 +711,7 @@ namespace LorlaRel.RENNORIX
         = new LorlaRel.RTL.TDictionary<string, int>();
       a.need_mapped = false;
       a.need_native = false;
-      var keys = a.stats.epVC.Keys;
+      var keys = a.stats.dStatisticResults.Keys;
       if (keys != null)
       {
         var keysEnum = keys.GetEnumerator();
@@ -792,8 +792,8 @@ namespace LorlaRel.RENNORIX
         a.ext_loop ,
         a.px_size_loop ,
        false ,
-        a.stats.hpVW as DRAROVEL_Shape ,
-       a.stats.WpVE ,
+        a.stats.fShape as DRAROVEL_Shape ,
+       a.stats.sDe9im ,
         b ,
        false
       );
@@ -807,14 +807,14 @@ namespace LorlaRel.RENNORIX
             while (pixelsEnum.MoveNext())
             {
               var item = pixelsEnum.Current;
-              // Checked per pixel; on abort the result touched last gets eppr called before
+              // Checked per pixel; on abort the result touched last gets Complete called before
               // returning.
-              if (a.stats.CpVu.PushEvent())
+              if (a.stats.bBusyEvent.PushEvent())
               {
                 aborted = true;
                 if (result != null)
                 {
-                  result.eppr();
+                  result.Complete();
                 }
                 return aborted;
               }
@@ -822,7 +822,7 @@ namespace LorlaRel.RENNORIX
               result = null;
 
               // get all known bands
-              results = a.stats.epVC;
+              results = a.stats.dStatisticResults;
 
               if (results != null)
               {

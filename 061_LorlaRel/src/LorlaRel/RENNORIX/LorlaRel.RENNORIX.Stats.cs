@@ -1283,7 +1283,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
                     if ( bBusyEvent.PushEvent() ) {
                         result = true ;
                         if ( statistic!=null )
-                            statistic.SubmitData() ;
+                            statistic.Complete() ;
 
                         return result ;
                     }
