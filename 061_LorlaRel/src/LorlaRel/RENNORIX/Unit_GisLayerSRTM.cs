@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
         // them.
         base.setUp() ;
 
-        if ( SafeFileExists( Path ) )
+        if ( LorlaRel.RENNORIX.__Global.SafeFileExists( Path ) )
           FAge = GisFileAge( Path ) ;
 
         FFileInfo = Format(
