@@ -817,7 +817,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
             
             stat.Reset() ;
 
-            var result = DRAROVEL_StatisticsMethods.LoadFromFile( _path, fLayer as DRAROVEL_Layer ) ;
+            var result = T_StatisticsIO.ReadTtkStats( _path, fLayer as DRAROVEL_Layer ) ;
 
             return result ;
         } // LoadFromFile
@@ -943,7 +943,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
             if (__Global.IsServerPath( _path ))
                 return ;
 
-            DRAROVEL_StatisticsMethods.SaveToFile( _path, fLayer as DRAROVEL_Layer ) ;
+            T_StatisticsIO.SaveTtkStats( _path, fLayer as DRAROVEL_Layer ) ;
     } // SaveToFile
 
 
