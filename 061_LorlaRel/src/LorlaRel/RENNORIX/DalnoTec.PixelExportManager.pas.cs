@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 						bmp.LockPixels( ref sourceData );
 
 						var dataPos = lvl.plock.BitmapPos( 0, 1 );
-						var pixelScanWidth = lvl.plock.BitmapWidth;
+						var pixelScanWidth = lvl.plock.bitmap_width;
 
 						var Top = lvl.plock.Bounds.Top;
 						var Left = lvl.plock.Bounds.Left;
