@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
 			state.pt1 = __Global.GisPoint( _drawbuf[0].X, _drawbuf[0].Y );
 			rc = _sym.FColor2;
 
-			int[] a = ( _sym as DRAROVEL_SymbolLine ).lnPattern;
+			int[] a = ( _sym as DRAROVEL_SymbolLine ).patternValues;
 
 			if ( ( a != null ? a.Length : 0 ) >= 2 )
 			{

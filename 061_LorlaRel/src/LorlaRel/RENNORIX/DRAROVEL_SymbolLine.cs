@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
 		protected internal override Int32 getSymSize()
 		{
 
-			Int32 result = (int)( LorlaRel.RTL.__Global.RoundS( mpTl ) );
+			Int32 result = (int)( LorlaRel.RTL.__Global.RoundS( FPixelSize ) );
 
 			return result;
 		}
@@ -154,8 +154,8 @@ new string('T',1)
 			}
 
 			// Both are set to 1, the fixed width and height this symbol reports.
-			YpTL = getRealSymWidth( );
-			mpT6 = getRealSymHeight( );
+			FWidth = getRealSymWidth( );
+			FHeight = getRealSymHeight( );
 
 		}
 

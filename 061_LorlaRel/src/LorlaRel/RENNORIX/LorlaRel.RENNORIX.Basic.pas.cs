@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
 		protected internal override System.Int32 getSymSize()
 		{
 			System.Int32 retValue = 0;
-			retValue = (int)LorlaRel.RTL.__Global.RoundS( mpTl ) ;
+			retValue = (int)LorlaRel.RTL.__Global.RoundS( FPixelSize ) ;
 			return retValue ;
 		}
 
@@ -1095,7 +1095,7 @@ namespace LorlaRel.RENNORIX
 				return;
 			}
 			
-			_rd.rnd = mpTf as DRAROVEL_RendererAbstract ;
+			_rd.rnd = FRenderer as DRAROVEL_RendererAbstract ;
 			segmentIndex = 0 ;
 			_idx = 0 ;
 			_pcnt = 0 ;
@@ -1106,11 +1106,11 @@ namespace LorlaRel.RENNORIX
 			System.Single _val2 = 0;
 			System.Single _loopDist = 0;
 			System.Single _loopOffset = 0;
-			_rd.rnd.CanvasPen.Color = VpTh ;
+			_rd.rnd.CanvasPen.Color = FColor1 ;
 			_rd.rnd.CanvasPen.Width = 1 ;
-			_rd.rnd.CanvasBrush.Color = VpTh ;
+			_rd.rnd.CanvasBrush.Color = FColor1 ;
 			_rd.rnd.CanvasBrush.Style = DRAROVEL_BrushStyle.Solid ;
-			_rd.rnd.CanvasPen.Width = (int)LorlaRel.RTL.__Global.RoundS( mpTl ) ;
+			_rd.rnd.CanvasPen.Width = (int)LorlaRel.RTL.__Global.RoundS( FPixelSize ) ;
 			_rd.rnd.CanvasPen.LineCap = DRAROVEL_LineCap.Flat ;
 			_rd.rnd.CanvasPen.LineJoin = DRAROVEL_LineJoin.Round ;
 			_rd.rnd.CanvasPen.Style = DRAROVEL_PenStyle.Solid ;
@@ -1285,13 +1285,13 @@ namespace LorlaRel.RENNORIX
 						{
 							if ( _args[ 0 ].Value == 0 )
 							{
-								_rd.rnd.CanvasPen.Color = VpTh ;
-								_rd.rnd.CanvasBrush.Color = VpTh ;
+								_rd.rnd.CanvasPen.Color = FColor1 ;
+								_rd.rnd.CanvasBrush.Color = FColor1 ;
 							}
 							else
 							{
-								_rd.rnd.CanvasPen.Color = kpTw ;
-								_rd.rnd.CanvasBrush.Color = kpTw ;
+								_rd.rnd.CanvasPen.Color = FColor2 ;
+								_rd.rnd.CanvasBrush.Color = FColor2 ;
 							} 
 						}
 						
@@ -1640,7 +1640,7 @@ namespace LorlaRel.RENNORIX
 			posX = drawPoints[ _end - 1 ].X ;
 			posY = drawPoints[ _end - 1 ].Y ;
 			System.Array.Resize<System.Drawing.PointF>( ref drawPoints, _end ) ;
-			rnd = mpTf as DRAROVEL_RendererAbstract ;
+			rnd = FRenderer as DRAROVEL_RendererAbstract ;
 			rnd.CanvasDrawPolyLine(  drawPoints  ) ;
 		}
 
@@ -1757,8 +1757,8 @@ namespace LorlaRel.RENNORIX
 				}
 			}//while
 			
-			YpTL = getRealSymWidth();
-			mpT6 = getRealSymHeight();
+			FWidth = getRealSymWidth();
+			FHeight = getRealSymHeight();
 			
 		}
 		/// <inheritdoc/>
@@ -1768,7 +1768,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Turns a numeric argument into pixels by its unit suffix: none and X are scaled by 15
 		/// before twips-to-pixels, T is taken as twips, % is a share of the whole line length, W is
-		/// tenths of mpTl, S is a size scaled by PPI, P is raw pixels. For example 50% of a
+		/// tenths of FPixelSize, S is a size scaled by PPI, P is raw pixels. For example 50% of a
 		/// 200-pixel line is 100.
 		/// </summary>
 		internal static float toPixels( ref DRAROVEL_SymbolLineEx.TRenderContext _rd, T_Command _entry )
@@ -1780,7 +1780,7 @@ namespace LorlaRel.RENNORIX
 				case 22 :
 					// Magnitude and sign are converted separately so a negative value keeps its
 					// direction after integer rounding.
-					retValue = ( _rd.owner.mpTf as DRAROVEL_RendererAbstract ).TwipsToPixels( (int)LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.RoundS( 15.0 * _entry.Value ) ) ) * LorlaRel.RTL.__Global.Sign( _entry.Value ) ;
+					retValue = ( _rd.owner.FRenderer as DRAROVEL_RendererAbstract ).TwipsToPixels( (int)LorlaRel.RTL.__Global.Abs( LorlaRel.RTL.__Global.RoundS( 15.0 * _entry.Value ) ) ) * LorlaRel.RTL.__Global.Sign( _entry.Value ) ;
 					break;
 
 				case 21 :
@@ -1788,15 +1788,15 @@ namespace LorlaRel.RENNORIX
 					break;
 
 				case 23 :
-					retValue = (float)(( _rd.owner.mpTf as DRAROVEL_RendererAbstract ).TwipsToPixels( LorlaRel.RTL.__Global.Abs( _entry.Value ) ) * LorlaRel.RTL.__Global.Sign( _entry.Value )) ;
+					retValue = (float)(( _rd.owner.FRenderer as DRAROVEL_RendererAbstract ).TwipsToPixels( LorlaRel.RTL.__Global.Abs( _entry.Value ) ) * LorlaRel.RTL.__Global.Sign( _entry.Value )) ;
 					break;
 
 				case 24 :
-					retValue = (float)(LorlaRel.RTL.__Global.Abs( _entry.Value ) * _rd.owner.mpTl / 10.0 * LorlaRel.RTL.__Global.Sign( _entry.Value )) ;
+					retValue = (float)(LorlaRel.RTL.__Global.Abs( _entry.Value ) * _rd.owner.FPixelSize / 10.0 * LorlaRel.RTL.__Global.Sign( _entry.Value )) ;
 					break;
 
 				case 25 :
-					retValue = (float)(LorlaRel.RTL.__Global.Abs( _entry.Value ) * LorlaRel.RTL.__Global.Sqrt( LorlaRel.RTL.__Global.Max( 1.0, _rd.owner.mpTl * 96.0 / _rd.rnd.PPI - 2.0 ) ) * LorlaRel.RTL.__Global.Max( 1.0, _rd.owner.mpTl / 2.0 * 96.0 / _rd.rnd.PPI ) * _rd.rnd.PPI / 96.0 * LorlaRel.RTL.__Global.Sign( _entry.Value ) / 10.0) ;
+					retValue = (float)(LorlaRel.RTL.__Global.Abs( _entry.Value ) * LorlaRel.RTL.__Global.Sqrt( LorlaRel.RTL.__Global.Max( 1.0, _rd.owner.FPixelSize * 96.0 / _rd.rnd.PPI - 2.0 ) ) * LorlaRel.RTL.__Global.Max( 1.0, _rd.owner.FPixelSize / 2.0 * 96.0 / _rd.rnd.PPI ) * _rd.rnd.PPI / 96.0 * LorlaRel.RTL.__Global.Sign( _entry.Value ) / 10.0) ;
 					break;
 					
 				case 26 :
