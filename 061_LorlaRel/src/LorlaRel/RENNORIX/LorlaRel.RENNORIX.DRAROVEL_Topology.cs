@@ -534,7 +534,7 @@ namespace LorlaRel.RENNORIX
 				System.Array.Resize(ref data.full_circle, 4 * data.pi2_points + 3);
 				data.pipoints = 2 * data.pi2_points;
 
-				src.UpP7(ref data);
+				DRAROVEL_Topology.PrepareCircle(ref data);
 
 				data.num_parts = data.ioshp.GetNumParts();
 
@@ -630,22 +630,22 @@ namespace LorlaRel.RENNORIX
 								switch (jointype) {
 									case DRAROVEL_JoinType.Bevel:
 										// With bevel joins, the last segment of an open line uses
-										// ypP2, presumably to end the line without a join beyond
+										// MakeFlatSegment, to end the line without a join beyond
 										// its final vertex.
 										if ((data.point_no == data.max_points_idx) && (data.ioshp.ShapeType == DRAROVEL_ShapeType.Arc)) {
-											one_ring = src.ypP2(ref data);
+											one_ring = DRAROVEL_Topology.MakeFlatSegment(ref data);
 										} else {
-											one_ring = src.ApPg(ref data);
+											one_ring = DRAROVEL_Topology.MakeBevelSegment(ref data);
 										}
 										break;
 									case DRAROVEL_JoinType.Trapeze:
-										one_ring = src.CpPs(ref data);
+										one_ring = DRAROVEL_Topology.MakeTrimmedSegment(ref data);
 										break;
 									case DRAROVEL_JoinType.Round:
-										one_ring = src.UpPv(ref data);
+										one_ring = DRAROVEL_Topology.MakeRoundSegment(ref data);
 										break;
 									case DRAROVEL_JoinType.Miter:
-										one_ring = src.HpPF(ref data);
+										one_ring = DRAROVEL_Topology.MakeProlongedSegment(ref data);
 										break;
 								}
 
