@@ -10,6 +10,18 @@ namespace LorlaRel.RENNORIX
     {
         public DRAROVEL_Topology GIS_Topology;
 
+        /// <summary>
+        /// Orders hull points by X, then by Y, both ascending, so equal points sit side by side.
+        /// </summary>
+        internal static int ActivePointsCompare(T_activePoint _a, T_activePoint _b)
+        {
+            if (_a.P.X < _b.P.X) return -1;
+            if (_a.P.X > _b.P.X) return 1;
+            if (_a.P.Y < _b.P.Y) return -1;
+            if (_a.P.Y > _b.P.Y) return 1;
+            return 0;
+        }
+
         internal void doConvexHull(TList<T_activePoint> _nodes)
         {
             TList<T_activePoint> nodes = _nodes;
