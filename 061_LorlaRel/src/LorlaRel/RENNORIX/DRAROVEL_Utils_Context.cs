@@ -238,7 +238,7 @@ namespace LorlaRel.RENNORIX
         /// list of delimiters (chars or bytes.)
         /// </param>
         public void  Execute( string   _str,
-                                  char[] _delims
+                                  params char[] _delims
                                   )
         {DRAROVEL_Tokenizer _0=this;
 
