@@ -635,8 +635,8 @@ namespace LorlaRel.RENNORIX
             string v2FString = (v2 as T_stringsItem).FString;
             int w1 = 0;
             int w2 = 0;
-            bool isValidStringItem1 = LorlaRel.RTL.__Global.TryStrToInt(v1FString, ref w1);
-            bool isValidStringItem2 = LorlaRel.RTL.__Global.TryStrToInt(v2FString, ref w2);
+            bool isValidStringItem1 = LorlaRel.RTL.__Global.TryStrToInt(v1FString, out w1);
+            bool isValidStringItem2 = LorlaRel.RTL.__Global.TryStrToInt(v2FString, out w2);
 
             if (isValidStringItem1 || isValidStringItem2)
             {
