@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
         )
         { LorlaRel.RTL.TStringList         _sl = null ;
           string userPath, fileName ;
-          DRAROVEL_IniFile ini = null ;
+          LorlaRel.RTL.TIniFile ini = null ;
           LorlaRel.RTL.TRegistry reg = null ;
           string regKey ;
           uint accessFlags ;
@@ -208,7 +208,7 @@ namespace LorlaRel.RENNORIX
               }
 
               if ( dataDir == "" ) {
-                ini = new DRAROVEL_IniFile( System.Environment.GetEnvironmentVariable( "SystemRoot" ) + "\\" + GIS_CONFIG_FILE ) ;
+                ini = new LorlaRel.RTL.TIniFile( System.Environment.GetEnvironmentVariable( "SystemRoot" ) + "\\" + GIS_CONFIG_FILE ) ;
                 try {
                   dataDir = ini.ReadString( GIS_CONFIG_FILE_SAMPLES,
                                             GIS_CONFIG_FILE_DATADIR,
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
                 } finally {
                   obj = ini ;
                   Global.FreeObject( ref obj ) ;
-                  ini = obj as DRAROVEL_IniFile ;
+                  ini = obj as LorlaRel.RTL.TIniFile ;
                 }
               }
             }
