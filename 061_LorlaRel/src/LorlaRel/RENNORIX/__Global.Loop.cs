@@ -934,7 +934,7 @@ namespace LorlaRel.RENNORIX
 		/// </returns>
         public static bool GisDrawArcLabel(Object _original, Object _truncated, int _part, string _label, bool _tiled, bool _savePoints, ref System.Drawing.Point[] _points)
 		{
-			ArcLabelRenderer _worker;
+			T_arcLabel _worker;
 			int
 				pcount, newsize,
 				i ;
@@ -953,9 +953,9 @@ namespace LorlaRel.RENNORIX
 				}
 
 			// Both shapes are cast to DRAROVEL_ShapeArc; other shape types reach the renderer as null.
-			_worker = new ArcLabelRenderer ( _original as DRAROVEL_ShapeArc, _truncated as DRAROVEL_ShapeArc, _part, _label, _tiled, _savePoints ) ;
+			_worker = new T_arcLabel ( _original as DRAROVEL_ShapeArc, _truncated as DRAROVEL_ShapeArc, _part, _label, _tiled, _savePoints ) ;
 		  try {
-			result = _worker.Draw() ;
+			result = _worker.DrawLabel() ;
 			// New text-box points are appended after any points already in _points, so one array
 			// can collect the bounds of several labels. For example, 4 existing points plus 4 new
 			// ones give an array of 8 with the new ones at indices 4 to 7.
