@@ -668,7 +668,7 @@ namespace LorlaRel.RENNORIX
 
             switch (_colorSpace)
             {
-                case LorlaRel.RENNORIX.DRAROVEL_ColorInterpolationMode.HSV:
+                case LorlaRel.RENNORIX.DRAROVEL_ColorInterpolationMode.RGB:
                     result = GradientColorSimple(_startColor, _endColor, _minValue, _maxValue, v, _base);
                     break;
 
@@ -680,7 +680,7 @@ namespace LorlaRel.RENNORIX
                     result = GradientColorPolar(_startColor, _endColor, _minValue, _maxValue, v, _base, true);
                     break;
 
-                case LorlaRel.RENNORIX.DRAROVEL_ColorInterpolationMode.RGB:
+                case LorlaRel.RENNORIX.DRAROVEL_ColorInterpolationMode.None:
                     result = _startColor;
                     break;
 
