@@ -3,6 +3,12 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>
+    /// Font files of the private font collection (UsePrivateFontCollection), for renderers that
+    /// load fonts themselves; null until set.
+    /// </summary>
+    public static string[] CustomFontList ;
+
+    /// <summary>
     /// Ordinal of a SQL parser operator: the value an operator item of the compiled query holds.
     /// </summary>
     internal static int Ord_SqlOperator( T_SqlOperator _op )
