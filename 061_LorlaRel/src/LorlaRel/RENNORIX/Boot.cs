@@ -523,6 +523,14 @@ namespace LorlaRel.RENNORIX
 	///    of the MapInfo file format's 'map' file.
 	/// </summary>
 	public abstract class DRAROVEL_FileTAB_MAPInternal : DRAROVEL_BufferedFileStream {
+		/// <summary>
+		///   Opens the 'map' file _path: created for writing when _write, else for reading.
+		/// </summary>
+		public DRAROVEL_FileTAB_MAPInternal( String _path, bool _write )
+			: base( _path, _write ? DRAROVEL_StreamMode.Create : DRAROVEL_StreamMode.Read )
+		{
+		}
+
 		public ushort VersionNumber ;
 		public ushort BlockSize ;
 		public double Coord2DistUnits ;

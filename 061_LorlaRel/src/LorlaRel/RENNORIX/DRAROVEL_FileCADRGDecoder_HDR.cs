@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
 			MyFile = new DRAROVEL_FileStream(__Global.PathCADRG, FILE_OPEN_MODE);
 			lLocation = 0;
 			Array.Resize(ref lbA, 7);
-			MyFile.ReadBuffer(lbA, 7);
+			MyFile.ReadBuffer(ref lbA, 7);
 			lAnsi = LorlaRel.RTL.__Global.ConvertAnsiString(lbA);
 
 			if (lAnsi == "NITF02.")
@@ -395,7 +395,7 @@ namespace LorlaRel.RENNORIX
 			{
 				lLocation = 0;
 				Array.Resize(ref lbA, 7);
-				MyFile.ReadBuffer(lbA, 7);
+				MyFile.ReadBuffer(ref lbA, 7);
 				lAnsi = LorlaRel.RTL.__Global.ConvertAnsiString(lbA);
 				if (lAnsi == "NITF02.")
 				{
@@ -724,7 +724,7 @@ namespace LorlaRel.RENNORIX
 
 			lLocation = 0;
 			Array.Resize(ref lbA, 7);
-			MyFile.ReadBuffer(lbA, 7);
+			MyFile.ReadBuffer(ref lbA, 7);
 			if (LorlaRel.RTL.__Global.ConvertAnsiString(lbA) == "NITF02.")
 			{
 				MyFile.Seek(360, SeekOrigin.Begin);

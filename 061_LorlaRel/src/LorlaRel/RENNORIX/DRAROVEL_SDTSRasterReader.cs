@@ -591,6 +591,18 @@ namespace LorlaRel.RENNORIX
         }
 
 
+        protected internal int readIntegerBE()
+        {
+            DRAROVEL_FileSHPInternal oSelf = this;
+            byte[] a = new byte[4];
+
+            // The read side of writeIntegerBE: the most significant byte comes first.
+            oSelf.ReadBuffer(ref a, 4);
+
+            return (a[0] << 24) | (a[1] << 16) | (a[2] << 8) | a[3];
+        }
+
+
         protected internal int readIntegerLE()
         {
             int ___rtnValue = default;
@@ -615,7 +627,7 @@ namespace LorlaRel.RENNORIX
 
             byte[] temp = new byte[8];
 
-            oSelf.ReadBuffer(temp, 8);
+            oSelf.ReadBuffer(ref temp, 8);
 
 
             int ___stop = 3;
