@@ -1,0 +1,227 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
+
+namespace LorlaRel.RENNORIX.WPF
+{
+  /// <summary>
+  ///   Fields of the WPF map control that its parts read and none declares, named as the
+  ///   callers read them. Where a part reads under another name a field that the part with
+  ///   the internal properties holds (the viewer, its helpers, the renderers, the mode and
+  ///   the routed events), the name gives that field; the WinForms control, whose paint,
+  ///   re-parenting and 3D code does the same, shows which one.
+  /// </summary>
+  public partial class DRAROVEL_ViewerWnd
+  {
+    #region names of fields held by the part with the internal properties
+
+    // the viewer
+    internal DRAROVEL_Viewer VTWi { get { return FViewer ; } set { FViewer = value ; } }
+    internal DRAROVEL_Viewer oViewer { get { return FViewer ; } set { FViewer = value ; } }
+
+    // the window helper (visible extent over the last drawn map, gestures)
+    internal DRAROVEL_ViewerWndHelper ATWK { get { return FHelper ; } set { FHelper = value ; } }
+    internal DRAROVEL_ViewerWndHelper oHelper { get { return FHelper ; } set { FHelper = value ; } }
+
+    // the tiler (its update thread: suspended while re-parenting)
+    internal DRAROVEL_TilerHelper FTEb { get { return FTilerHelper ; } set { FTilerHelper = value ; } }
+    internal DRAROVEL_TilerHelper oUpdateThread { get { return FTilerHelper ; } set { FTilerHelper = value ; } }
+    internal DRAROVEL_TilerState HTEp { get { return FTilerState ; } set { FTilerState = value ; } }
+
+    // the renderer that draws the map and the WPF renderer that draws on the drawing context
+    internal DRAROVEL_RendererAbstract xTWe { get { return FRenderer ; } set { FRenderer = value ; } }
+    internal DRAROVEL_RendererAbstract oRenderer { get { return FRenderer ; } set { FRenderer = value ; } }
+    internal DRAROVEL_RendererWPF YTWQ { get { return FRendererWPF ; } set { FRendererWPF = value ; } }
+    internal DRAROVEL_RendererWPF oWpfRenderer { get { return FRendererWPF ; } set { FRendererWPF = value ; } }
+
+    // basemap and graticule
+    internal DRAROVEL_BasemapHelper oBasemapHelper { get { return FBasemapHelper ; } set { FBasemapHelper = value ; } }
+    internal DRAROVEL_GraticuleHelper oGraticuleHelper { get { return FGraticuleHelper ; } set { FGraticuleHelper = value ; } }
+    internal DRAROVEL_Graticule oGraticule { get { return FGraticule ; } set { FGraticule = value ; } }
+
+    // the 3D window and its viewer
+    internal LorlaRel.RENNORIX.WPF.DRAROVEL_ViewerWnd3D ITWB { get { return FViewerWnd3D ; } set { FViewerWnd3D = value ; } }
+    internal LorlaRel.RENNORIX.WPF.DRAROVEL_ViewerWnd3D oViewer3DHost { get { return FViewerWnd3D ; } set { FViewerWnd3D = value ; } }
+    internal IGIS_Viewer3D aTEa { get { return FViewer3D ; } set { FViewer3D = value ; } }
+    internal DRAROVEL_Viewer3DMode FTEG { get { return FMode3D ; } set { FMode3D = value ; } }
+
+    // mode, mode button, background colour, construction done
+    internal DRAROVEL_ViewerMode UTEy { get { return FMode ; } set { FMode = value ; } }
+    internal DRAROVEL_ViewerMode currentMode { get { return FMode ; } set { FMode = value ; } }
+    internal MouseButton YTEM { get { return FMouseButton ; } set { FMouseButton = value ; } }
+    internal MouseButton modeMouseButton { get { return FMouseButton ; } set { FMouseButton = value ; } }
+    internal System.Windows.Media.Color cTEd { get { return FBackgroundColor ; } set { FBackgroundColor = value ; } }
+    internal bool bInitialized { get { return FInitialized ; } set { FInitialized = value ; } }
+
+    #endregion
+
+    #region paint state
+
+    /// <summary>Temporary paint of the drawing in progress.</summary>
+    internal object BTEc ;
+    /// <summary>Context of the tiles being drawn.</summary>
+    internal DRAROVEL_RendererContext RTEP ;
+    /// <summary>Extent the tiles were drawn for last.</summary>
+    internal DRAROVEL_Extent QTE5 ;
+    /// <summary>Bitmap of a progressive drawing; the quick path needs none.</summary>
+    internal DRAROVEL_Bitmap tTEO ;
+    /// <summary>Renderer contexts created at set-up.</summary>
+    internal DRAROVEL_RendererContext OTEt ;
+    internal DRAROVEL_RendererContext XTEo ;
+    internal DRAROVEL_RendererContext rTEr ;
+    /// <summary>Transparency of the basemap blend.</summary>
+    internal int CTEH ;
+    /// <summary>Labels are held back and painted on top.</summary>
+    internal bool NTEF ;
+    /// <summary>Set while painting; cleared when the paint ends.</summary>
+    internal bool pTER ;
+    /// <summary>The overlay child (Internal.WQj).</summary>
+    internal object yTET ;
+    /// <summary>Viewer kept while the 3D window holds its own.</summary>
+    internal DRAROVEL_Viewer WTEA ;
+    /// <summary>Pixels per inch known at set-up.</summary>
+    internal int kTEi ;
+    internal int QTEe ;
+    internal int BTEJ ;
+    internal Rect aTE3 ;
+    internal Point TTEQ ;
+    internal Point VTEz ;
+    internal System.Drawing.Point HTEK ;
+
+    #endregion
+
+    #region pointer and gesture state
+
+    internal bool XTEm ;
+    internal bool ATEu ;
+    internal bool cTEL ;
+    internal bool STEY ;
+    internal bool LTEW ;
+    internal bool zTEE ;
+    internal bool WTY5 ;
+    /// <summary>Number of touch devices of the manipulation.</summary>
+    internal int vTE6 ;
+
+    #endregion
+
+    #region state cleared by the constructor
+
+    internal bool bStatus1 ;
+    internal bool bStatus2 ;
+    internal bool bStatus3 ;
+    internal bool bStatus4 ;
+    internal bool bStatus5 ;
+    internal bool bModeFlag ;
+    internal bool bUpdatePending ;
+    internal bool bUpdateThreadActive ;
+    internal object oPendingObject ;
+    internal object oExternalParent ;
+    internal Cursor cursor1 ;
+    internal Cursor cursor2 ;
+    internal Cursor cursor3 ;
+    internal Cursor cursor4 ;
+    internal Cursor cursor5 ;
+    internal Cursor cursor6 ;
+    internal Cursor cursor7 ;
+    internal Cursor cursor8 ;
+    internal Cursor cursor9 ;
+    internal Cursor cursor10 ;
+    internal Cursor cursor11 ;
+    internal Delegate handler01 ;
+    internal Delegate handler02 ;
+    internal Delegate handler03 ;
+    internal Delegate handler04 ;
+    internal Delegate handler05 ;
+    internal Delegate handler06 ;
+    internal Delegate handler07 ;
+    internal Delegate handler08 ;
+    internal Delegate handler09 ;
+    internal Delegate handler10 ;
+    internal Delegate handler11 ;
+    internal Delegate handler12 ;
+    internal Delegate handler13 ;
+    internal Delegate handler14 ;
+    internal Delegate handler15 ;
+    internal Delegate handler16 ;
+    internal Delegate handler17 ;
+    internal Delegate handler18 ;
+    internal Delegate handler19 ;
+    internal Delegate handler20 ;
+    internal Delegate handler21 ;
+    internal Delegate handler22 ;
+    internal Delegate handler23 ;
+    internal Delegate handler24 ;
+    internal Delegate handler25 ;
+
+    #endregion
+
+    #region routed events
+
+    // registered by the constructor; the rest stand in the part with the internal properties
+    internal static RoutedEvent evPassword ;
+    internal static RoutedEvent evProjectOpen ;
+    internal static RoutedEvent evProjectClose ;
+    internal static RoutedEvent evUpdate ;
+    internal static RoutedEvent evTapSimple { get { return evTapSingle ; } set { evTapSingle = value ; } }
+
+    // the names the add/remove and raise routines use, in the constructor's order
+    internal static RoutedEvent MTYo { get { return evPaintException ; } }
+    internal static RoutedEvent MTYr { get { return evExtentChange ; } }
+    internal static RoutedEvent ITYH { get { return evVisibleExtentChange ; } }
+    internal static RoutedEvent qTYA { get { return evZoomChange ; } }
+    internal static RoutedEvent FTYL { get { return evBusy ; } }
+    internal static RoutedEvent iTY6 { get { return evHelp ; } }
+    internal static RoutedEvent pTYu { get { return evLayerAdd ; } }
+    internal static RoutedEvent QTYJ { get { return evLayerDelete ; } }
+    internal static RoutedEvent hTYd { get { return evPassword ; } }
+    internal static RoutedEvent YTYy { get { return evProjectOpen ; } }
+    internal static RoutedEvent TTYG { get { return evProjectClose ; } }
+    internal static RoutedEvent gTYW { get { return evEditorSnapPoint ; } }
+    internal static RoutedEvent GTYE { get { return evEditorPointChange ; } }
+    internal static RoutedEvent xTYY { get { return evEditorPointMove ; } }
+    internal static RoutedEvent DTYa { get { return evBeforePaint ; } }
+    internal static RoutedEvent bTY7 { get { return evBeforePaintRenderer ; } }
+    internal static RoutedEvent DTYD { get { return evAfterPaint ; } }
+    internal static RoutedEvent xTY2 { get { return evAfterPaintRenderer ; } }
+    internal static RoutedEvent pTYF { get { return evBeforeUpdate ; } }
+    internal static RoutedEvent pTYv { get { return evAfterUpdate ; } }
+    internal static RoutedEvent kTYs { get { return evUpdate ; } }
+    internal static RoutedEvent ITYg { get { return evTapSingle ; } }
+    internal static RoutedEvent cTYU { get { return evTapDouble ; } }
+    internal static RoutedEvent TTY0 { get { return evTapLong ; } }
+    internal static RoutedEvent gTY3 { get { return evModeChange ; } }
+    internal static RoutedEvent kTYm { get { return evEditorChange ; } }
+    internal static RoutedEvent jTY8 { get { return evPaintExtra ; } }
+
+    // the handlers added; a raise routine raises its event only when one is set
+    internal DRAROVEL_PaintExceptionRoutedEventHandler yTYI ;
+    internal RoutedEventHandler YTYC ;
+    internal RoutedEventHandler OTYf ;
+    internal RoutedEventHandler yTYx ;
+    internal DRAROVEL_BusyRoutedEventHandler fTYl ;
+    internal DRAROVEL_HelpRoutedEventHandler fTYk ;
+    internal DRAROVEL_LayerRoutedEventHandler ETYZ ;
+    internal DRAROVEL_LayerRoutedEventHandler VTYh ;
+    internal DRAROVEL_TemplateProducerRoutedEventHandler STYw ;
+    internal RoutedEventHandler tTYn ;
+    internal RoutedEventHandler QTY4 ;
+    internal DRAROVEL_EditorSnapPointRoutedEventHandler hTY9 ;
+    internal DRAROVEL_EditorPointChangeRoutedEventHandler HTYj ;
+    internal DRAROVEL_EditorPointEditingRoutedEventHandler aTYM ;
+    internal DRAROVEL_PaintRoutedEventHandler MTYB ;
+    internal DRAROVEL_RendererRoutedEventHandler KTYi ;
+    internal DRAROVEL_PaintRoutedEventHandler qTYe ;
+    internal DRAROVEL_RendererRoutedEventHandler kTYQ ;
+    internal DRAROVEL_RendererRoutedEventHandler ITYK ;
+    internal DRAROVEL_RendererRoutedEventHandler OTYz ;
+    internal DRAROVEL_RendererRoutedEventHandler yTIb ;
+    internal DRAROVEL_TapRoutedEventHandler dTI5 ;
+    internal DRAROVEL_TapRoutedEventHandler hTIV ;
+    internal DRAROVEL_TapRoutedEventHandler GTIp ;
+    internal RoutedEventHandler aTIq ;
+    internal RoutedEventHandler TTIN ;
+    internal DRAROVEL_RendererRoutedEventHandler wTIT ;
+
+    #endregion
+  }
+}
