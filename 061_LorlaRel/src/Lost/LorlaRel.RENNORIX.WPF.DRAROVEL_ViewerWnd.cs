@@ -223,5 +223,350 @@ namespace LorlaRel.RENNORIX.WPF
     internal DRAROVEL_RendererRoutedEventHandler wTIT ;
 
     #endregion
+      #region IGIS_ViewerParent
+
+    // the same operations as the WinForms control's, on the fields above; calls from another
+    // thread go through the dispatcher where the WinForms control invokes, and are ignored
+    // where it ignores them
+
+    /// <summary>
+    ///   Cursor shown before the hourglass, restored by ControlHourglassHide.
+    /// </summary>
+    internal Cursor FCursorBeforeHourglass ;
+
+    /// <summary>
+    ///   The control has no AutoCenter option, so the viewport is never centred.
+    /// </summary>
+    public void ControlAutoCenterViewport( double _dx, double _dy )
+    {
+    }
+
+    public void ControlExtentChanged()
+    {
+      // QTE5 is reset to no-world before the tiler recalculates its extent; when that extent
+      // changed, the tiles are cleared.
+      if ( FTilerHelper != null ) {
+        QTE5 = LorlaRel.RENNORIX.__Global.GisNoWorld() ;
+        if ( FTilerHelper.UpdateExtent() )
+          FTilerHelper.ClearAll() ;
+      }
+    }
+
+    public int ControlCanvasHeight()
+    {
+      return (int)LorlaRel.RTL.__Global.RoundS( ActualHeight ) ;
+    }
+
+    public float ControlCanvasScale()
+    {
+      return 1 ;
+    }
+
+    public int ControlCanvasWidth()
+    {
+      return (int)LorlaRel.RTL.__Global.RoundS( ActualWidth ) ;
+    }
+
+    public void ControlClose()
+    {
+      tTEO = null ;
+    }
+
+    /// <summary>
+    ///   Blinks the control _times times: each cycle hides the cursor and repaints, then
+    ///   restores the cursor, repaints and sleeps _delay milliseconds.
+    /// </summary>
+    public void ControlFlash( int _times, int _delay )
+    {
+      Dispatcher.Invoke( new Action( delegate {
+        Cursor cursor = Mouse.OverrideCursor ;
+        try {
+          for ( int k = 0 ; k < _times ; k++ ) {
+            Mouse.OverrideCursor = Cursors.None ;
+            InvalidateVisual() ;
+            ControlProcessMessages() ;
+            System.Threading.Thread.Sleep( 0 ) ;
+
+            Mouse.OverrideCursor = cursor ;
+            InvalidateVisual() ;
+            ControlProcessMessages() ;
+            System.Threading.Thread.Sleep( _delay ) ;
+          }
+        }
+        finally {
+          Mouse.OverrideCursor = cursor ;
+        }
+      } ) ) ;
+    }
+
+    public void ControlHourglassHide()
+    {
+      if ( !Dispatcher.CheckAccess() ) return ;
+
+      this.Cursor = FCursorBeforeHourglass ;
+    }
+
+    public bool ControlHourglassShake()
+    {
+      bool result = false ;
+      if ( !Dispatcher.CheckAccess() ) return result ;
+
+      this.Cursor = Cursors.Wait ;
+      ControlProcessMessages() ;
+
+      return result ;
+    }
+
+    public void ControlHourglassShow()
+    {
+      if ( !Dispatcher.CheckAccess() ) return ;
+
+      FCursorBeforeHourglass = this.Cursor ;
+    }
+
+    /// <summary>
+    ///   Runs the pending dispatcher work: a nested frame that exitFrame ends once the
+    ///   queue is down to background priority.
+    /// </summary>
+    public void ControlProcessMessages()
+    {
+      if ( !Dispatcher.CheckAccess() ) return ;
+
+      System.Windows.Threading.DispatcherFrame frame = new System.Windows.Threading.DispatcherFrame() ;
+      Dispatcher.BeginInvoke( System.Windows.Threading.DispatcherPriority.Background,
+                              new System.Windows.Threading.DispatcherOperationCallback( exitFrame ),
+                              frame ) ;
+      System.Windows.Threading.Dispatcher.PushFrame( frame ) ;
+    }
+
+    public void ControlRaiseEditorChangeEvent( object _sender )
+    {
+      if ( TTIN != null ) RaiseEvent( new RoutedEventArgs( kTYm, _sender ) ) ;
+    }
+
+    public object ControlRenderer()
+    {
+      return FRenderer ;
+    }
+
+    public void ControlRepaint()
+    {
+      if ( View3D )
+        Viewer3D.ControlRepaint() ;
+      else
+        Dispatcher.Invoke( new Action( InvalidateVisual ) ) ;
+    }
+
+    public void ControlSet3DMode( DRAROVEL_Viewer3DMode _mode )
+    {
+      lTym( _mode ) ;
+    }
+
+    /// <summary>
+    ///   Average of the horizontal and vertical system PPI, rounded.
+    /// </summary>
+    public int ControlSystemPPI()
+    {
+      DpiScale dpi = System.Windows.Media.VisualTreeHelper.GetDpi( this ) ;
+      return (int)LorlaRel.RTL.__Global.RoundS( ( dpi.PixelsPerInchX + dpi.PixelsPerInchY ) / 2 ) ;
+    }
+
+    public int ControlPPI()
+    {
+      return PPI ;
+    }
+
+    public void ControlUpdateEditor( bool _final )
+    {
+      if ( _final )
+        ControlUpdateWholeMap() ;
+      else
+        ControlRepaint() ;
+    }
+
+    public void ControlUpdateProgressive()
+    {
+      if ( !Dispatcher.CheckAccess() ) return ;
+
+      FBasemapContext.DoProgressiveUpdate() ;
+    }
+
+    /// <summary>
+    ///   Redraws only the selection, over the context of the last paint; the tiler is
+    ///   suspended meanwhile.
+    /// </summary>
+    public void ControlUpdateSelection()
+    {
+      if ( ATWK.GestureActive() ) return ;
+
+      if ( FTilerHelper != null )
+        FTilerHelper.Suspend( true ) ;
+      try
+      {
+        if ( View3D ) {
+          Viewer3D.UpdateAllSelectedObjects() ;
+          return ;
+        }
+
+        // the selection of a stale extent is not drawn: a delayed full update follows
+        if ( !LorlaRel.RENNORIX.__Global.GisIsSameExtent( ATWK.ActualExtent(), VisibleExtent ) )
+        {
+          ATWK.UpdateDelayed() ;
+          return ;
+        }
+
+        if ( InPaint ) return ;
+
+        DRAROVEL_RendererContext context ;
+        if ( TiledPaint ) {
+          if ( RTEP == null ) return ;
+          context = RTEP ;
+        }
+        else
+          context = FBasemapContext ;
+
+        context.AssignSelection( null, true ) ;
+
+        FRenderer.ReleaseContext() ;
+        FRenderer.CreateContext( this as IGIS_ViewerParent,
+                                 FViewer as IGIS_Viewer,
+                                 context,
+                                 LorlaRel.RTL.__Global.Point( 0, 0 ),
+                                 ControlCanvasWidth(),
+                                 ControlCanvasHeight(),
+                                 PPI,
+                                 FontScale ) ;
+        try
+        {
+          FRenderer.PrepareDraw() ;
+          FViewer.BeginPaintInternal() ;
+          Draw( FRenderer, DRAROVEL_DrawMode.OnlySelectedAllExceptTop ) ;
+        }
+        finally
+        {
+          FViewer.EndPaintInternal() ;
+          FRenderer.AfterDraw() ;
+        }
+        ControlRepaint() ;
+      }
+      finally
+      {
+        if ( FTilerHelper != null )
+          FTilerHelper.Continue() ;
+      }
+    }
+
+    /// <summary>
+    ///   True only when the viewer is neither painting nor busy; with _interrupt a running
+    ///   paint is asked to stop first.
+    /// </summary>
+    public bool ControlUpdateSynchronize( bool _interrupt )
+    {
+      if ( InPaint && _interrupt ) Interrupt() ;
+
+      return !InPaint && !IsBusy ;
+    }
+
+    public void ControlUpdateTopmost()
+    {
+      if ( ATWK.GestureActive() ) return ;
+
+      if ( View3D )
+        Viewer3D.UpdateTopmost() ;
+      else
+      {
+        if ( !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( ATWK.ActualExtent() ) &&
+             !LorlaRel.RENNORIX.__Global.GisIsEmptyExtent( VisibleExtent ) &&
+             !LorlaRel.RENNORIX.__Global.GisIsSameExtent( ATWK.ActualExtent(), VisibleExtent ) &&
+             !ATWK.UpdatePending()
+           )
+          ATWK.UpdateDelayed() ;
+        else
+          ControlRepaint() ;
+      }
+    }
+
+    public void ControlUpdateBasemap()
+    {
+      if ( ATWK.GestureActive() ) return ;
+
+      if ( !View3D && !TiledPaint )
+        FBasemapHelper.Reset() ;
+    }
+
+    public void ControlUpdateWholeMap()
+    {
+      Dispatcher.Invoke( new Action( delegate {
+        // extents equal in whole map units need no update
+        if ( ( LorlaRel.RTL.__Global.TruncS( ATWK.ActualExtent().XMin ) == LorlaRel.RTL.__Global.TruncS( FViewer.VisibleExtent.XMin ) ) &&
+             ( LorlaRel.RTL.__Global.TruncS( ATWK.ActualExtent().YMax ) == LorlaRel.RTL.__Global.TruncS( FViewer.VisibleExtent.YMax ) ) &&
+             ( LorlaRel.RTL.__Global.TruncS( ATWK.ActualExtent().XMax ) == LorlaRel.RTL.__Global.TruncS( FViewer.VisibleExtent.XMax ) ) &&
+             ( LorlaRel.RTL.__Global.TruncS( ATWK.ActualExtent().YMin ) == LorlaRel.RTL.__Global.TruncS( FViewer.VisibleExtent.YMin ) )
+           )
+          return ;
+        ATWK.Reset( FViewer.VisibleExtent, ATWK.OriginalRect.Width, ATWK.OriginalRect.Height ) ;
+        ATWK.UpdateCancel() ;
+      } ) ) ;
+    }
+
+    public object GetViewer()
+    {
+      return FViewer ;
+    }
+
+    /// <summary>
+    ///   Swaps in a new viewer, re-parented to this control, and returns the previous one.
+    /// </summary>
+    public object SetViewer( object _viewer )
+    {
+      object res = FViewer ;
+      FViewer = _viewer as DRAROVEL_Viewer ;
+      FViewer.ReParent( this as IGIS_ViewerParent ) ;
+      return res ;
+    }
+
+    #endregion
+
+    #region IGIS_Viewer, IGIS_ViewerWnd
+
+    public DRAROVEL_Color Color
+    {
+      get { return fget_Color() ; }
+      set { fset_Color( value ) ; }
+    }
+
+    public System.Windows.Media.Color BackgroundColor
+    {
+      get { return FBackgroundColor ; }
+      set { jTGb( value ) ; }
+    }
+
+    public void WaitForBackgroundProcesses()
+    {
+      FViewer.WaitForBackgroundProcesses() ;
+
+      // tiled painting does not use the basemap helper
+      if ( !TiledPaint )
+        FBasemapHelper.WaitFor() ;
+    }
+
+    public void WaitForNotBusy( object _sender, DRAROVEL_WaitForNotBusyProc _proc )
+    {
+      FViewer.WaitForNotBusy( _sender, _proc ) ;
+    }
+
+    public void ZoomBy( double _zm, int _x, int _y )
+    {
+      if ( View3D )
+        Viewer3D.ZoomBy( _zm, _x, _y ) ;
+      else {
+        // the pending animation is cancelled first, so the zoom starts from the current viewport
+        ATWK.UpdateCancel() ;
+        ATWK.DoZoom( _x, _y, _zm, true, true ) ;
+        ATWK.UpdateDelayed() ;
+      }
+    }
+
+    #endregion
   }
 }
