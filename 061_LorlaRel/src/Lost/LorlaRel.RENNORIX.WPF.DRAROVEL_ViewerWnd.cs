@@ -223,7 +223,151 @@ namespace LorlaRel.RENNORIX.WPF
     internal DRAROVEL_RendererRoutedEventHandler wTIT ;
 
     #endregion
-      #region IGIS_ViewerParent
+      #region properties over the accessors and fields of the parts
+
+    public DRAROVEL_ViewerMode Mode
+    {
+      get { return kTy0() ; }
+      set { CTy3( value ) ; }
+    }
+
+    public bool KeepScale
+    {
+      get { return fget_KeepScale() ; }
+      set { fset_KeepScale( value ) ; }
+    }
+
+    public bool UseAnimations
+    {
+      get { return fget_UseAnimations() ; }
+      set { fset_UseAnimations( value ) ; }
+    }
+
+    public int DelayedUpdate
+    {
+      get { return fget_DelayedUpdate() ; }
+      set { fset_DelayedUpdate( value ) ; }
+    }
+
+    /// <summary>
+    ///   The graticule; it has no setter.
+    /// </summary>
+    public DRAROVEL_Graticule Graticule
+    {
+      get { return FGraticule ; }
+    }
+
+    /// <summary>
+    ///   User defined drag cursor.
+    /// </summary>
+    public Cursor CursorForDrag
+    {
+      get { return FCursorForDrag ; }
+      set { FCursorForDrag = value ; }
+    }
+
+    /// <summary>
+    ///   User defined select cursor.
+    /// </summary>
+    public Cursor CursorForSelect
+    {
+      get { return FCursorForSelect ; }
+      set { FCursorForSelect = value ; }
+    }
+
+    /// <summary>
+    ///   User defined zoom cursor.
+    /// </summary>
+    public Cursor CursorForZoom
+    {
+      get { return FCursorForZoom ; }
+      set { FCursorForZoom = value ; }
+    }
+
+    /// <summary>
+    ///   User defined zoom-ex cursor.
+    /// </summary>
+    public Cursor CursorForZoomEx
+    {
+      get { return FCursorForZoomEx ; }
+      set { FCursorForZoomEx = value ; }
+    }
+
+    /// <summary>
+    ///   User defined edit cursor.
+    /// </summary>
+    public Cursor CursorForEdit
+    {
+      get { return FCursorForEdit ; }
+      set { FCursorForEdit = value ; }
+    }
+
+    /// <summary>
+    ///   User defined user defined cursor.
+    /// </summary>
+    public Cursor CursorForUserDefined
+    {
+      get { return FCursorForUserDefined ; }
+      set { FCursorForUserDefined = value ; }
+    }
+
+    /// <summary>
+    ///   User defined camera position cursor.
+    /// </summary>
+    public Cursor CursorForCameraPosition
+    {
+      get { return FCursorForCameraPosition ; }
+      set { FCursorForCameraPosition = value ; }
+    }
+
+    /// <summary>
+    ///   User defined camera rotation cursor.
+    /// </summary>
+    public Cursor CursorForCameraRotation
+    {
+      get { return FCursorForCameraRotation ; }
+      set { FCursorForCameraRotation = value ; }
+    }
+
+    /// <summary>
+    ///   User defined camera XYZ cursor.
+    /// </summary>
+    public Cursor CursorForCameraXYZ
+    {
+      get { return FCursorForCameraXYZ ; }
+      set { FCursorForCameraXYZ = value ; }
+    }
+
+    /// <summary>
+    ///   User defined camera XY cursor.
+    /// </summary>
+    public Cursor CursorForCameraXY
+    {
+      get { return FCursorForCameraXY ; }
+      set { FCursorForCameraXY = value ; }
+    }
+
+    /// <summary>
+    ///   User defined camera zoom cursor.
+    /// </summary>
+    public Cursor CursorForCameraZoom
+    {
+      get { return FCursorForCameraZoom ; }
+      set { FCursorForCameraZoom = value ; }
+    }
+
+    /// <summary>
+    ///   User defined sun position cursor.
+    /// </summary>
+    public Cursor CursorForSunPosition
+    {
+      get { return FCursorForSunPosition ; }
+      set { FCursorForSunPosition = value ; }
+    }
+
+    #endregion
+
+    #region IGIS_ViewerParent
 
     // the same operations as the WinForms control's, on the fields above; calls from another
     // thread go through the dispatcher where the WinForms control invokes, and are ignored
