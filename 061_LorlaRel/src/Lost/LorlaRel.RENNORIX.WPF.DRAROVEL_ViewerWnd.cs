@@ -158,7 +158,8 @@ namespace LorlaRel.RENNORIX.WPF
     #region routed events
 
     // registered by the constructor; the rest stand in the part with the internal properties
-    internal static RoutedEvent evPassword ;
+    // (the password event is the one the template producer relay raises)
+    internal static RoutedEvent evPassword { get { return evTemplateProducer ; } set { evTemplateProducer = value ; } }
     internal static RoutedEvent evProjectOpen ;
     internal static RoutedEvent evProjectClose ;
     internal static RoutedEvent evUpdate ;
@@ -193,34 +194,54 @@ namespace LorlaRel.RENNORIX.WPF
     internal static RoutedEvent kTYm { get { return evEditorChange ; } }
     internal static RoutedEvent jTY8 { get { return evPaintExtra ; } }
 
-    // the handlers added; a raise routine raises its event only when one is set
-    internal DRAROVEL_PaintExceptionRoutedEventHandler yTYI ;
-    internal RoutedEventHandler YTYC ;
-    internal RoutedEventHandler OTYf ;
-    internal RoutedEventHandler yTYx ;
-    internal DRAROVEL_BusyRoutedEventHandler fTYl ;
-    internal DRAROVEL_HelpRoutedEventHandler fTYk ;
-    internal DRAROVEL_LayerRoutedEventHandler ETYZ ;
-    internal DRAROVEL_LayerRoutedEventHandler VTYh ;
-    internal DRAROVEL_TemplateProducerRoutedEventHandler STYw ;
+    // the handlers added, held where the relays of the viewer's events look for them; a relay
+    // raises its routed event only when one is set
+    internal DRAROVEL_PaintExceptionRoutedEventHandler yTYI { get { return hPaintException ; } set { hPaintException = value ; } }
+    internal RoutedEventHandler YTYC { get { return hExtentChange ; } set { hExtentChange = value ; } }
+    internal RoutedEventHandler OTYf { get { return hVisibleExtentChange ; } set { hVisibleExtentChange = value ; } }
+    internal RoutedEventHandler yTYx { get { return hZoomChange ; } set { hZoomChange = value ; } }
+    internal DRAROVEL_BusyRoutedEventHandler fTYl { get { return hBusy ; } set { hBusy = value ; } }
+    internal DRAROVEL_HelpRoutedEventHandler fTYk { get { return hHelp ; } set { hHelp = value ; } }
+    internal DRAROVEL_LayerRoutedEventHandler ETYZ { get { return hLayerAdd ; } set { hLayerAdd = value ; } }
+    internal DRAROVEL_LayerRoutedEventHandler VTYh { get { return hLayerDelete ; } set { hLayerDelete = value ; } }
+    internal DRAROVEL_TemplateProducerRoutedEventHandler STYw { get { return hTemplateProducer ; } set { hTemplateProducer = value ; } }
+    internal DRAROVEL_EditorSnapPointRoutedEventHandler hTY9 { get { return hEditorSnapPoint ; } set { hEditorSnapPoint = value ; } }
+    internal DRAROVEL_EditorPointChangeRoutedEventHandler HTYj { get { return hEditorPointChange ; } set { hEditorPointChange = value ; } }
+    internal DRAROVEL_EditorPointEditingRoutedEventHandler aTYM { get { return hEditorPointMove ; } set { hEditorPointMove = value ; } }
+    internal DRAROVEL_PaintRoutedEventHandler MTYB { get { return hBeforePaint ; } set { hBeforePaint = value ; } }
+    internal DRAROVEL_RendererRoutedEventHandler KTYi { get { return hBeforePaintRenderer ; } set { hBeforePaintRenderer = value ; } }
+    internal DRAROVEL_PaintRoutedEventHandler qTYe { get { return hAfterPaint ; } set { hAfterPaint = value ; } }
+    internal DRAROVEL_RendererRoutedEventHandler kTYQ { get { return hAfterPaintRenderer ; } set { hAfterPaintRenderer = value ; } }
+    internal DRAROVEL_RendererRoutedEventHandler ITYK { get { return hBeforeDrawRenderer ; } set { hBeforeDrawRenderer = value ; } }
+    internal DRAROVEL_RendererRoutedEventHandler OTYz { get { return hAfterDrawRenderer ; } set { hAfterDrawRenderer = value ; } }
+    internal DRAROVEL_RendererRoutedEventHandler yTIb { get { return hDrawRenderer ; } set { hDrawRenderer = value ; } }
+    internal DRAROVEL_TapRoutedEventHandler dTI5 { get { return hTapSingle ; } set { hTapSingle = value ; } }
+    internal DRAROVEL_TapRoutedEventHandler GTIp { get { return hTapDouble ; } set { hTapDouble = value ; } }
+    internal DRAROVEL_TapRoutedEventHandler hTIV { get { return hTapLong ; } set { hTapLong = value ; } }
+    internal RoutedEventHandler aTIq { get { return hModeChange ; } set { hModeChange = value ; } }
+    internal RoutedEventHandler TTIN { get { return hEditorChange ; } set { hEditorChange = value ; } }
+    internal DRAROVEL_RendererRoutedEventHandler wTIT { get { return hPaintExtra ; } set { hPaintExtra = value ; } }
+    // the project open/close handlers have no field in the other parts
     internal RoutedEventHandler tTYn ;
     internal RoutedEventHandler QTY4 ;
-    internal DRAROVEL_EditorSnapPointRoutedEventHandler hTY9 ;
-    internal DRAROVEL_EditorPointChangeRoutedEventHandler HTYj ;
-    internal DRAROVEL_EditorPointEditingRoutedEventHandler aTYM ;
-    internal DRAROVEL_PaintRoutedEventHandler MTYB ;
-    internal DRAROVEL_RendererRoutedEventHandler KTYi ;
-    internal DRAROVEL_PaintRoutedEventHandler qTYe ;
-    internal DRAROVEL_RendererRoutedEventHandler kTYQ ;
-    internal DRAROVEL_RendererRoutedEventHandler ITYK ;
-    internal DRAROVEL_RendererRoutedEventHandler OTYz ;
-    internal DRAROVEL_RendererRoutedEventHandler yTIb ;
-    internal DRAROVEL_TapRoutedEventHandler dTI5 ;
-    internal DRAROVEL_TapRoutedEventHandler hTIV ;
-    internal DRAROVEL_TapRoutedEventHandler GTIp ;
-    internal RoutedEventHandler aTIq ;
-    internal RoutedEventHandler TTIN ;
-    internal DRAROVEL_RendererRoutedEventHandler wTIT ;
+
+    /// <summary>
+    ///   Relays the viewer's project open event as the routed event, when a handler was added.
+    /// </summary>
+    internal void jTy9( Object sender, EventArgs e )
+    {
+      if ( tTYn != null )
+        RaiseEvent( new RoutedEventArgs( evProjectOpen ) ) ;
+    }
+
+    /// <summary>
+    ///   Relays the viewer's project close event as the routed event, when a handler was added.
+    /// </summary>
+    internal void vTyj( Object sender, EventArgs e )
+    {
+      if ( QTY4 != null )
+        RaiseEvent( new RoutedEventArgs( evProjectClose ) ) ;
+    }
 
     #endregion
       #region properties over the accessors and fields of the parts
@@ -485,7 +506,7 @@ namespace LorlaRel.RENNORIX.WPF
 
     public void ControlRaiseEditorChangeEvent( object _sender )
     {
-      if ( TTIN != null ) RaiseEvent( new RoutedEventArgs( kTYm, _sender ) ) ;
+      doEditorChange( _sender, EventArgs.Empty ) ;
     }
 
     public object ControlRenderer()

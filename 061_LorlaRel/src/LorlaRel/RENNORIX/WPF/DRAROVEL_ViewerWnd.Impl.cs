@@ -323,7 +323,7 @@ namespace LorlaRel.RENNORIX.WPF
       {
          // A new delegate for the same instance method compares equal, so the matching -= in the
          // remove method detaches it.
-         VTWi.PaintExceptionEvent += new DRAROVEL_PaintExceptionEvent(wTyf);
+         VTWi.PaintExceptionEvent += new DRAROVEL_PaintExceptionEvent(doPaintException);
          yTYI = _handler;
          this.AddHandler(MTYo, _handler) ;
       }
@@ -333,7 +333,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_PaintExceptionRoutedEventHandler _handler
                         )
       {
-         VTWi.PaintExceptionEvent -= new DRAROVEL_PaintExceptionEvent(wTyf);
+         VTWi.PaintExceptionEvent -= new DRAROVEL_PaintExceptionEvent(doPaintException);
          // The stored field is cleared to null even if other handlers remain on the routed event,
          // so later raising code treats the event as having no subscribers.
          yTYI = null;
@@ -345,7 +345,7 @@ namespace LorlaRel.RENNORIX.WPF
                          RoutedEventHandler _handler
                         )
       {
-         VTWi.ExtentChangeEvent += new EventHandler(OTyx);
+         VTWi.ExtentChangeEvent += new EventHandler(doExtentChange);
          YTYC = _handler;
          this.AddHandler(MTYr, _handler) ;
       }
@@ -355,7 +355,7 @@ namespace LorlaRel.RENNORIX.WPF
                          RoutedEventHandler _handler
                         )
       {
-         VTWi.ExtentChangeEvent -= new EventHandler(OTyx);
+         VTWi.ExtentChangeEvent -= new EventHandler(doExtentChange);
          YTYC = null;
          this.RemoveHandler(MTYr, _handler) ;
       }
@@ -365,7 +365,7 @@ namespace LorlaRel.RENNORIX.WPF
                          RoutedEventHandler _handler
                         )
       {
-         VTWi.VisibleExtentChangeEvent += new EventHandler(aTyl);
+         VTWi.VisibleExtentChangeEvent += new EventHandler(doVisibleExtentChange);
          OTYf = _handler;
          this.AddHandler(ITYH, _handler) ;
       }
@@ -375,7 +375,7 @@ namespace LorlaRel.RENNORIX.WPF
                          RoutedEventHandler _handler
                         )
       {
-         VTWi.VisibleExtentChangeEvent -= new EventHandler(aTyl);
+         VTWi.VisibleExtentChangeEvent -= new EventHandler(doVisibleExtentChange);
          OTYf = null;
          this.RemoveHandler(ITYH, _handler) ;
       }
@@ -385,7 +385,7 @@ namespace LorlaRel.RENNORIX.WPF
                          RoutedEventHandler _handler
                         )
       {
-         VTWi.ZoomChangeEvent += new EventHandler(bTyk);
+         VTWi.ZoomChangeEvent += new EventHandler(doZoomChange);
          yTYx = _handler;
          this.AddHandler(qTYA, _handler) ;
       }
@@ -395,7 +395,7 @@ namespace LorlaRel.RENNORIX.WPF
                          RoutedEventHandler _handler
                         )
       {
-         VTWi.ZoomChangeEvent -= new EventHandler(bTyk);
+         VTWi.ZoomChangeEvent -= new EventHandler(doZoomChange);
          yTYx = null;
          this.RemoveHandler(qTYA, _handler) ;
       }
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_BusyRoutedEventHandler _handler
                         )
       {
-         VTWi.BusyEvent += new DRAROVEL_BusyEvent(sTyZ);
+         VTWi.BusyEvent += new DRAROVEL_BusyEvent(doBusy);
          fTYl = _handler;
          this.AddHandler(FTYL, _handler) ;
       }
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_BusyRoutedEventHandler _handler
                         )
       {
-         VTWi.BusyEvent -= new DRAROVEL_BusyEvent(sTyZ);
+         VTWi.BusyEvent -= new DRAROVEL_BusyEvent(doBusy);
          fTYl = null;
          this.RemoveHandler(FTYL, _handler) ;
       }
@@ -425,7 +425,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_HelpRoutedEventHandler _handler
                         )
       {
-         VTWi.HelpEvent += new DRAROVEL_HelpEvent(lTyh);
+         VTWi.HelpEvent += new DRAROVEL_HelpEvent(doHelp);
          fTYk = _handler;
          this.AddHandler(iTY6, _handler) ;
       }
@@ -435,7 +435,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_HelpRoutedEventHandler _handler
                         )
       {
-         VTWi.HelpEvent -= new DRAROVEL_HelpEvent(lTyh);
+         VTWi.HelpEvent -= new DRAROVEL_HelpEvent(doHelp);
          fTYk = null;
          this.RemoveHandler(iTY6, _handler) ;
       }
@@ -445,7 +445,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_LayerRoutedEventHandler _handler
                         )
       {
-         VTWi.LayerAddEvent += new DRAROVEL_LayerEvent(nTyw);
+         VTWi.LayerAddEvent += new DRAROVEL_LayerEvent(doLayerAdd);
          ETYZ = _handler;
          this.AddHandler(pTYu, _handler) ;
       }
@@ -455,7 +455,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_LayerRoutedEventHandler _handler
                         )
       {
-         VTWi.LayerAddEvent -= new DRAROVEL_LayerEvent(nTyw);
+         VTWi.LayerAddEvent -= new DRAROVEL_LayerEvent(doLayerAdd);
          ETYZ = null;
          this.RemoveHandler(pTYu, _handler) ;
       }
@@ -465,7 +465,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_LayerRoutedEventHandler _handler
                         )
       {
-         VTWi.LayerDeleteEvent += new DRAROVEL_LayerEvent(CTyn);
+         VTWi.LayerDeleteEvent += new DRAROVEL_LayerEvent(doLayerDelete);
          VTYh = _handler;
          this.AddHandler(QTYJ, _handler) ;
       }
@@ -475,7 +475,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_LayerRoutedEventHandler _handler
                         )
       {
-         VTWi.LayerDeleteEvent -= new DRAROVEL_LayerEvent(CTyn);
+         VTWi.LayerDeleteEvent -= new DRAROVEL_LayerEvent(doLayerDelete);
          VTYh = null;
          this.RemoveHandler(QTYJ, _handler) ;
       }
@@ -485,7 +485,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_TemplateProducerRoutedEventHandler _handler
                         )
       {
-         VTWi.PasswordEvent += new DRAROVEL_TemplateProducerEvent(qTy4);
+         VTWi.PasswordEvent += new DRAROVEL_TemplateProducerEvent(doTemplateProducer);
          STYw = _handler;
          this.AddHandler(hTYd, _handler) ;
       }
@@ -495,7 +495,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_TemplateProducerRoutedEventHandler _handler
                         )
       {
-         VTWi.PasswordEvent -= new DRAROVEL_TemplateProducerEvent(qTy4);
+         VTWi.PasswordEvent -= new DRAROVEL_TemplateProducerEvent(doTemplateProducer);
          STYw = null;
          this.RemoveHandler(hTYd, _handler) ;
       }
@@ -545,7 +545,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_EditorSnapPointRoutedEventHandler _handler
                         )
       {
-         VTWi.EditorSnapPointEvent += new DRAROVEL_EditorSnapPointEvent(KTyM);
+         VTWi.EditorSnapPointEvent += new DRAROVEL_EditorSnapPointEvent(doEditorSnapPoint);
          hTY9 = _handler;
          this.AddHandler(gTYW, _handler) ;
       }
@@ -555,7 +555,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_EditorSnapPointRoutedEventHandler _handler
                         )
       {
-         VTWi.EditorSnapPointEvent -= new DRAROVEL_EditorSnapPointEvent(KTyM);
+         VTWi.EditorSnapPointEvent -= new DRAROVEL_EditorSnapPointEvent(doEditorSnapPoint);
          hTY9 = null;
          this.RemoveHandler(gTYW, _handler) ;
       }
@@ -565,7 +565,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_EditorPointChangeRoutedEventHandler _handler
                         )
       {
-         VTWi.EditorPointChangeEvent += new DRAROVEL_EditorPointChangeEvent(FTya);
+         VTWi.EditorPointChangeEvent += new DRAROVEL_EditorPointChangeEvent(doEditorPointChange);
          HTYj = _handler;
          this.AddHandler(GTYE, _handler) ;
       }
@@ -575,7 +575,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_EditorPointChangeRoutedEventHandler _handler
                         )
       {
-         VTWi.EditorPointChangeEvent -= new DRAROVEL_EditorPointChangeEvent(FTya);
+         VTWi.EditorPointChangeEvent -= new DRAROVEL_EditorPointChangeEvent(doEditorPointChange);
          HTYj = null;
          this.RemoveHandler(GTYE, _handler) ;
       }
@@ -585,7 +585,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_EditorPointEditingRoutedEventHandler _handler
                         )
       {
-         VTWi.EditorPointMoveEvent += new DRAROVEL_EditorPointMoveEvent(pTy7);
+         VTWi.EditorPointMoveEvent += new DRAROVEL_EditorPointMoveEvent(doEditorPointMove);
          aTYM = _handler;
          this.AddHandler(xTYY, _handler) ;
       }
@@ -595,7 +595,7 @@ namespace LorlaRel.RENNORIX.WPF
                          DRAROVEL_EditorPointEditingRoutedEventHandler _handler
                         )
       {
-         VTWi.EditorPointMoveEvent -= new DRAROVEL_EditorPointMoveEvent(pTy7);
+         VTWi.EditorPointMoveEvent -= new DRAROVEL_EditorPointMoveEvent(doEditorPointMove);
          aTYM = null;
          this.RemoveHandler(xTYY, _handler) ;
       }

@@ -523,12 +523,12 @@ namespace LorlaRel.RENNORIX.WPF
             FViewer.BeginPaintInternal();
 
             if ( hBeforeDrawRenderer != null )
-              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evBeforeDrawRenderer, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
+              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evBeforeUpdate, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
 
             // A DrawRenderer subscriber replaces the default drawing completely. Draw is called
             // only when no such handler is attached.
             if ( hDrawRenderer != null )
-              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evDrawRenderer, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
+              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evUpdate, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
             else
               Draw( FRenderer, DRAROVEL_DrawMode.AllExceptTop );
           }
@@ -537,7 +537,7 @@ namespace LorlaRel.RENNORIX.WPF
             // AfterDrawRenderer is raised even when drawing threw, so subscribers always see a
             // before/after pair once BeforeDrawRenderer has run.
             if ( hAfterDrawRenderer != null )
-              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evAfterDrawRenderer, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
+              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evAfterUpdate, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
 
             FViewer.EndPaintInternal();
             FRenderer.AfterDraw();
