@@ -244,7 +244,37 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     #endregion
-      #region properties over the accessors and fields of the parts
+      #region construction
+
+    /// <summary>
+    ///   A new SkiaSharp renderer, as the WinForms control builds it.
+    /// </summary>
+    internal DRAROVEL_RendererAbstract createSkiaRenderer( ref TInitContext _ctx )
+    {
+      return new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_RendererSkiaSharp() ;
+    }
+
+    /// <summary>
+    ///   A new SharpDX renderer, as the WinForms control builds it.
+    /// </summary>
+    internal DRAROVEL_RendererAbstract createSharpDXRenderer( ref TInitContext _ctx )
+    {
+      return new LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX() ;
+    }
+
+    /// <summary>
+    ///   Passes the 3D mode to the 3D viewer, if one is open.
+    /// </summary>
+    internal void NTyL()
+    {
+      IGIS_Viewer3D viewer = Viewer3D ;
+      if ( viewer != null )
+        viewer.Mode = FMode3D ;
+    }
+
+    #endregion
+
+    #region properties over the accessors and fields of the parts
 
     public DRAROVEL_ViewerMode Mode
     {

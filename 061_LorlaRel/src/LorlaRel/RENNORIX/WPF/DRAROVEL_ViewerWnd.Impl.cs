@@ -42,11 +42,11 @@ namespace LorlaRel.RENNORIX.WPF
          if ( View3D  ) return ;
          // The pointer kind is read once so the branches and the finally block report the same
          // Touch or Pen value.
-         pointer = dTyy() ;
+         pointer = getPointerMode() ;
 
          try
          {
-            if ( ITy6() )
+            if ( isManipulationAllowed() )
             {
                if ( Mode == DRAROVEL_ViewerMode.Edit )
                {

@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX.WPF {
         public DRAROVEL_ViewerWnd()
             : base()
         {
-          Internal.LibraryInit.Initialize();
+          Internal.Initializer.Init();
 
           // The init context is passed by reference to the renderer factories and to
           // obtainRoutedEvent, which share the routed event list stored in it.
@@ -112,9 +112,9 @@ namespace LorlaRel.RENNORIX.WPF {
           oWpfRenderer = new DRAROVEL_RendererWPF() ;
           oHelper = new DRAROVEL_ViewerWndHelper(
                         oViewer,
-                        new DRAROVEL_ViewerWndHelperRunEvent( helperRun ),
-                        new DRAROVEL_ViewerWndHelperSynchronizeEvent( helperSynchronize ),
-                        new DRAROVEL_ViewerWndHelperSimpleEvent( helperSimple )
+                        new DRAROVEL_ViewerWndHelperRunEvent( btHelper_Run ),
+                        new DRAROVEL_ViewerWndHelperSynchronizeEvent( btHelper_Return ),
+                        new DRAROVEL_ViewerWndHelperSimpleEvent( btHelper_Tap )
                         ) ;
 
           oBasemapHelper     = new DRAROVEL_BasemapHelper(
@@ -253,10 +253,10 @@ namespace LorlaRel.RENNORIX.WPF {
 
           // Input and size handlers are attached after renderers, helpers and events exist,
           // because they use those objects.
-          this.SizeChanged   += new SizeChangedEventHandler(doSizeChanged) ;
-          this.MouseDown     += new MouseButtonEventHandler(doMouseDown) ;
-          this.MouseMove     += new MouseEventHandler(doMouseMove) ;
-          this.MouseUp       += new MouseButtonEventHandler(doMouseUp) ;
+          this.SizeChanged   += new SizeChangedEventHandler(NTG5) ;
+          this.MouseDown     += new MouseButtonEventHandler(OTGp) ;
+          this.MouseMove     += new MouseEventHandler(aTGV) ;
+          this.MouseUp       += new MouseButtonEventHandler(BTGq) ;
           BackgroundColor    = System.Windows.SystemColors.WindowColor ;
           currentMode        = DRAROVEL_ViewerMode.Select ;
           modeMouseButton    = MouseButton.Left ;
@@ -275,14 +275,14 @@ namespace LorlaRel.RENNORIX.WPF {
           cursor11           = Cursors.Arrow ;
           cursor3            = Cursors.Arrow  ;
           cursor1            = Cursors.Arrow  ;
-          this.TouchDown     += new EventHandler<System.Windows.Input.TouchEventArgs>(doTouchDown) ;
-          this.TouchUp       += new EventHandler<System.Windows.Input.TouchEventArgs>(doTouchUp) ;
+          this.TouchDown     += new EventHandler<System.Windows.Input.TouchEventArgs>(rTGN) ;
+          this.TouchUp       += new EventHandler<System.Windows.Input.TouchEventArgs>(DTGT) ;
           // Manipulation state is initialised before the manipulation handlers are attached.
-          initManipulation();
-          this.ManipulationStarting    += new EventHandler<System.Windows.Input.ManipulationStartingEventArgs>(doManipulationStarting);
-          this.ManipulationStarted     += new EventHandler<System.Windows.Input.ManipulationStartedEventArgs> (doManipulationStarted);
-          this.ManipulationDelta       += new EventHandler<System.Windows.Input.ManipulationDeltaEventArgs>   (doManipulationDelta);
-          this.ManipulationCompleted   += new EventHandler<System.Windows.Input.ManipulationCompletedEventArgs>(doManipulationCompleted);
+          enableManipulation();
+          this.ManipulationStarting    += new EventHandler<System.Windows.Input.ManipulationStartingEventArgs>(BTGc);
+          this.ManipulationStarted     += new EventHandler<System.Windows.Input.ManipulationStartedEventArgs> (MTG1);
+          this.ManipulationDelta       += new EventHandler<System.Windows.Input.ManipulationDeltaEventArgs>   (TTGS);
+          this.ManipulationCompleted   += new EventHandler<System.Windows.Input.ManipulationCompletedEventArgs>(aTGO);
           // Set last, so bInitialized is true only once construction has completed without an
           // exception.
           bInitialized       = true ;

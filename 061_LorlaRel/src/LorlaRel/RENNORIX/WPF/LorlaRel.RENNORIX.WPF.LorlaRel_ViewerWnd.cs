@@ -540,13 +540,13 @@ namespace LorlaRel.RENNORIX.WPF {
 	// The old mode is captured first because the editor is invalidated below when editing ends.
 	bool wasEdit = UTEy == DRAROVEL_ViewerMode.Edit;
 	UTEy = _value;
-	self.vTyA();
+	self.assignCursor();
 	// Pending interaction flags are cleared on every mode change, so a drag that started in the
 	// old mode cannot continue in the new one.
 	LTEW = false;
 	zTEE = false;
 	STEY = false;
-	self.hTyY();
+	self.enableManipulation();
 	// The editor reacts to viewer input only while the mode is Edit.
 	self.Editor.ViewerEnabled = UTEy == DRAROVEL_ViewerMode.Edit;
 
@@ -563,7 +563,7 @@ namespace LorlaRel.RENNORIX.WPF {
 			DRAROVEL_ViewerWnd self = this;
 	FTEG = _value;
 	self.NTyL();
-	self.VTyI();
+	self.assignCursor3D();
 			}
 		internal System.Windows.Input.MouseButton rTy8()
 		{
@@ -670,7 +670,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		self.Visibility = System.Windows.Visibility.Hidden ;
 		ITWB.Visibility = System.Windows.Visibility.Visible ;
 
-		self.VTyI();
+		self.assignCursor3D();
 	}
 	else {
 		// On the way back, geometry is copied from the 3D window, which carries any resizing made
@@ -700,7 +700,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		finally {
 			self.Unlock();
 		}
-		self.hTyY();
+		self.enableManipulation();
 	}
 		   }
 		void IGIS_ViewerWnd.fset_View3D( bool _value )
@@ -787,7 +787,7 @@ namespace LorlaRel.RENNORIX.WPF {
 	}
 
 	ctx.pt = ctx._e.MouseDevice.GetPosition( this as System.Windows.IInputElement );
-	ctx.pointer = self.dTyy();
+	ctx.pointer = self.getPointerMode();
 
 	// A touch down already reported the gesture start when WTY5 is set, so it is not sent a second
 	// time here.
@@ -820,7 +820,7 @@ namespace LorlaRel.RENNORIX.WPF {
 	// trigger select or zoom.
 	if( ATWK.GestureActive() ) return ;
 
-	self.vTyA();
+	self.assignCursor();
 
 	// When the press cancelled a running update, it is used up by the cancel and starts no mode
 	// action.
@@ -855,10 +855,10 @@ namespace LorlaRel.RENNORIX.WPF {
 
 	if ( VTWi.IsEmpty ) return ;
 
-	self.vTyA();
+	self.assignCursor();
 	ctx.pt = _e.MouseDevice.GetPosition( this as System.Windows.IInputElement ) ;
 
-	DRAROVEL_PointerMode pointer = self.dTyy();
+	DRAROVEL_PointerMode pointer = self.getPointerMode();
 
 	ATWK.GestureMouseMove(
 		(Keyboard.Modifiers & System.Windows.Input.ModifierKeys.Shift) == System.Windows.Input.ModifierKeys.Shift,
@@ -923,7 +923,7 @@ namespace LorlaRel.RENNORIX.WPF {
 	if( VTWi.IsEmpty ) return ;
 
 	ctx.pt = _e.MouseDevice.GetPosition( this as System.Windows.IInputElement ) ;
-	DRAROVEL_PointerMode pointer = self.dTyy();
+	DRAROVEL_PointerMode pointer = self.getPointerMode();
 
 	// The same button filter as on press applies here, so a release of any other button neither
 	// runs a handler nor ends the gesture.
@@ -934,7 +934,7 @@ namespace LorlaRel.RENNORIX.WPF {
 	}
 	if( self.IsBusy ) return;
 
-	self.vTyA();
+	self.assignCursor();
 
 	switch (UTEy) {
 		case DRAROVEL_ViewerMode.None:
@@ -982,7 +982,7 @@ namespace LorlaRel.RENNORIX.WPF {
     if ( !self.IsManipulationEnabled ) {
 		WTY5 = true;
 		System.Windows.Point p = _e.GetTouchPoint( this as System.Windows.IInputElement ).Position ;
-	    DRAROVEL_PointerMode pointer = self.dTyy();
+	    DRAROVEL_PointerMode pointer = self.getPointerMode();
 		ATWK.GestureMouseDown(
 			(Keyboard.Modifiers & System.Windows.Input.ModifierKeys.Shift) == System.Windows.Input.ModifierKeys.Shift,
 			(Keyboard.Modifiers & System.Windows.Input.ModifierKeys.Alt) == System.Windows.Input.ModifierKeys.Alt,
@@ -1015,12 +1015,12 @@ namespace LorlaRel.RENNORIX.WPF {
     if ( VTWi.IsEmpty ) return ;
     // Touch manipulation is ignored in 3D mode, during painting, and on an empty map.
     if ( self.View3D ) return ;
-	if( !self.ITy6() )
+	if( !self.isManipulationAllowed() )
 		return ;
 
     System.Windows.Point p = _e.ManipulationOrigin;
 
-	DRAROVEL_PointerMode pointer = self.dTyy();
+	DRAROVEL_PointerMode pointer = self.getPointerMode();
 
 	ATWK.GestureMouseDown(
 		(Keyboard.Modifiers & System.Windows.Input.ModifierKeys.Shift) == System.Windows.Input.ModifierKeys.Shift,
@@ -1036,7 +1036,7 @@ namespace LorlaRel.RENNORIX.WPF {
 	ATWK.UpdateCancel();
 	cTEL = true;
 	// The number of manipulators at the start is stored in vTE6.
-	vTE6 = self.uTyC( _e.Manipulators ) ;
+	vTE6 = self.countManipulators( _e.Manipulators ) ;
 	_e.Handled = false;
 			}
 		internal void TTGS(object _sender, System.Windows.Input.ManipulationDeltaEventArgs _e)
@@ -1051,11 +1051,11 @@ namespace LorlaRel.RENNORIX.WPF {
     if ( self.View3D ) return ;
 
     ctx.pt = ctx._e.ManipulationOrigin ;
-	ctx.pointer = self.dTyy();
+	ctx.pointer = self.getPointerMode();
 
-	// When ITy6 fails in the middle of a manipulation, any active gesture is ended so it does not
+	// When isManipulationAllowed fails in the middle of a manipulation, any active gesture is ended so it does not
 	// stay open.
-	if( !self.ITy6() ) {
+	if( !self.isManipulationAllowed() ) {
 		if( ATWK.GestureActive() ) ATWK.GestureEnd( true );
 		return ;
 	}
@@ -1065,7 +1065,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		// The first delta after a start picks the handler: RTWf for one finger in Edit mode, fTWY
 		// otherwise. cTEL makes sure this choice is made only once.
 		if( cTEL ) {
-			touchDevices =  self.uTyC(ctx._e.Manipulators) ;
+			touchDevices =  self.countManipulators(ctx._e.Manipulators) ;
 			if( touchDevices == 1 ) RTWf( ref ctx );
 			else fTWY( ref ctx );
 			cTEL = false ;
@@ -1074,7 +1074,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		// multi-finger input is dropped.
 		if( STEY )
 		{
-			touchDevices =  self.uTyC(ctx._e.Manipulators) ;
+			touchDevices =  self.countManipulators(ctx._e.Manipulators) ;
 			if( touchDevices == 1 ) lTWC( ref ctx );
 		}
 		else
