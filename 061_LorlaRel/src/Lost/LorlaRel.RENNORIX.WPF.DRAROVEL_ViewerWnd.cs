@@ -247,22 +247,6 @@ namespace LorlaRel.RENNORIX.WPF
       #region construction
 
     /// <summary>
-    ///   A new SkiaSharp renderer, as the WinForms control builds it.
-    /// </summary>
-    internal DRAROVEL_RendererAbstract createSkiaRenderer( ref TInitContext _ctx )
-    {
-      return new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_RendererSkiaSharp() ;
-    }
-
-    /// <summary>
-    ///   A new SharpDX renderer, as the WinForms control builds it.
-    /// </summary>
-    internal DRAROVEL_RendererAbstract createSharpDXRenderer( ref TInitContext _ctx )
-    {
-      return new LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX() ;
-    }
-
-    /// <summary>
     ///   Passes the 3D mode to the 3D viewer, if one is open.
     /// </summary>
     internal void NTyL()

@@ -124,7 +124,7 @@ namespace LorlaRel.RENNORIX.WPF
                 vo.xTWe.PrepareDraw();
 
                 // trigger actions
-                GTWF( ref a, a._dc, vo.KTYi != null, new DRAROVEL_RendererEvent( vo.hTyD ) ) ;
+                GTWF( ref a, a._dc, vo.KTYi != null, new DRAROVEL_RendererEvent( vo.doBeforePaintRenderer ) ) ;
                 qTWv( ref a, a._dc, DTYa                                     ) ;
 
                 #region viewer canvas
@@ -468,7 +468,7 @@ namespace LorlaRel.RENNORIX.WPF
                                         try
                                         {
                                             vo.xTWe.RenderEditor( vo.BTEc ) ;
-                                            vo.xTWe.PaintExtra( vo, vo.BTEc, new DRAROVEL_RendererEvent( vo.cTyF ) ) ;
+                                            vo.xTWe.PaintExtra( vo, vo.BTEc, new DRAROVEL_RendererEvent( vo.doPaintExtra ) ) ;
                                         }
                                         finally
                                         {
@@ -806,13 +806,13 @@ namespace LorlaRel.RENNORIX.WPF
                     ref a                           ,
                     a._dc                           ,
                     vo.kTYQ != null                 ,
-                    new DRAROVEL_RendererEvent( vo.TTy2 )
+                    new DRAROVEL_RendererEvent( vo.doAfterPaintRenderer )
                 ) ;
 
                 GTWF( ref a                          ,
                       a._dc                          ,
                       vo.Graticule.Enabled           ,
-                      new DRAROVEL_RendererEvent( vo.pTyW )
+                      new DRAROVEL_RendererEvent( vo.DisplayCustomLayers_Draw )
                     ) ;
             }
         }

@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX.WPF {
 
           // The init context is passed by reference to the renderer factories and to
           // obtainRoutedEvent, which share the routed event list stored in it.
-          DRAROVEL_ViewerWnd.TInitContext ctx = default( DRAROVEL_ViewerWnd.TInitContext ) ;
+          DRAROVEL_ViewerWnd.hQ0 ctx = default( DRAROVEL_ViewerWnd.hQ0 ) ;
 
           // DesignMode is a process-wide flag; it is set before anything else that reads it,
           // including the event setup below.
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		  {
 			  if (LorlaRel.RENNORIX.__Global.RendererManager().IsRegistered("DRAROVEL_RendererSkiaSharp"))
 			  {
-				oRenderer = createSkiaRenderer( ref ctx ) ;
+				oRenderer = CreateRendererSkiaSharp( ref ctx ) ;
 			  }
 		  }
 		  catch( System.Exception )
@@ -91,7 +91,7 @@ namespace LorlaRel.RENNORIX.WPF {
 			{
 			   if (LorlaRel.RENNORIX.__Global.RendererManager().IsRegistered("DRAROVEL_RendererSharpDX"))
 			   {
-				 oRenderer = createSharpDXRenderer( ref ctx ) ;
+				 oRenderer = CreateRendererSharpDX( ref ctx ) ;
 			   }
 			}
 			catch( System.Exception )
@@ -290,42 +290,17 @@ namespace LorlaRel.RENNORIX.WPF {
         }
 
         /// <summary>
-        /// Construction context: the routed events already registered for this type.
-        /// </summary>
-        internal struct TInitContext
-        {
-          public RoutedEvent[] events ;
-        }
-
-        /// <summary>
-        /// Finds the routed event with the given name among the ones the context holds; null if
-        /// none has that name.
-        /// </summary>
-        private RoutedEvent findRoutedEvent(
-          ref DRAROVEL_ViewerWnd.TInitContext _ctx,
-          string                          _name
-        )
-        {
-          if( _ctx.events == null )
-            return null ;
-          foreach( RoutedEvent e in _ctx.events )
-            if( e.Name == _name )
-              return e ;
-          return null ;
-        }
-
-        /// <summary>
         /// Returns the routed event with the given name for this type, registering it with bubble
-        /// routing only when findRoutedEvent does not find it in the context. Constructing several
+        /// routing only when FindEvent does not find it in the context. Constructing several
         /// controls therefore reuses one RoutedEvent per name.
         /// </summary>
         private RoutedEvent obtainRoutedEvent(
-          ref DRAROVEL_ViewerWnd.TInitContext _ctx,
+          ref DRAROVEL_ViewerWnd.hQ0         _ctx,
           string                          _name,
           Type                            _handlerType
         )
         {
-          RoutedEvent res = findRoutedEvent( ref _ctx, _name ) ;
+          RoutedEvent res = FindEvent( ref _ctx, _name ) ;
           if( res == null )
             res = EventManager.RegisterRoutedEvent( _name,
                                                     RoutingStrategy.Bubble,
