@@ -1180,7 +1180,7 @@ namespace LorlaRel.RENNORIX.WPF
       {
           // The factory is only needed while the tiler helper is built. It is freed in finally,
           // even when construction fails.
-          Internal.FQ1 factory = new Internal.FQ1() ;
+          global::Internal.FQ1 factory = new global::Internal.FQ1() ;
           try
           {
             FTilerHelper = new DRAROVEL_TilerHelper( this as IGIS_Viewer, factory, 4 ) ;
