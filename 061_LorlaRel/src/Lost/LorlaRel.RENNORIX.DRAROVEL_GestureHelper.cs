@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
         }
 
         public void GestureMouseDown(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                     bool _middle, bool _touch, bool _pen, int _x, int _y)
+                                     bool _middle, bool _touch, bool _pen, double _x, double _y)
         {
             long t = now();
             // A second press soon after the first, near it, makes a double tap.
@@ -92,13 +92,13 @@ namespace LorlaRel.RENNORIX
         }
 
         public void GestureMouseDown(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                     bool _middle, int _x, int _y)
+                                     bool _middle, double _x, double _y)
         {
             GestureMouseDown(_shift, _alt, _ctrl, _left, _right, _middle, false, false, _x, _y);
         }
 
         public void GestureMouseMove(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                     bool _middle, bool _touch, bool _pen, int _x, int _y)
+                                     bool _middle, bool _touch, bool _pen, double _x, double _y)
         {
             if (!FGestureActive)
                 return;
@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
         }
 
         public void GestureMouseMove(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                     bool _middle, int _x, int _y)
+                                     bool _middle, double _x, double _y)
         {
             GestureMouseMove(_shift, _alt, _ctrl, _left, _right, _middle, false, false, _x, _y);
         }
@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
         /// A move reported by touch input.
         /// </summary>
         public void GestureMouseMoveEx(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                       bool _middle, int _x, int _y)
+                                       bool _middle, double _x, double _y)
         {
             GestureMouseMove(_shift, _alt, _ctrl, _left, _right, _middle, true, false, _x, _y);
         }
@@ -128,7 +128,7 @@ namespace LorlaRel.RENNORIX
         /// long enough is a long tap.
         /// </summary>
         public void GestureMouseUp(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                   bool _middle, bool _touch, bool _pen, int _x, int _y)
+                                   bool _middle, bool _touch, bool _pen, double _x, double _y)
         {
             if (!FGestureActive)
                 return;
@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
         }
 
         public void GestureMouseUp(bool _shift, bool _alt, bool _ctrl, bool _left, bool _right,
-                                   bool _middle, int _x, int _y)
+                                   bool _middle, double _x, double _y)
         {
             GestureMouseUp(_shift, _alt, _ctrl, _left, _right, _middle, false, false, _x, _y);
         }
