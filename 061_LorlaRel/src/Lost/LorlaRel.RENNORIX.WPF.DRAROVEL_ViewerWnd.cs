@@ -452,6 +452,22 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>
+    ///   Draws a texture; no action for this control: in 3D the viewer is handed to the 3D
+    ///   window (SetViewer), whose own control draws the textures.
+    /// </summary>
+    public void ControlDrawTexture( object _bmp, DRAROVEL_Extent _extent, int _ppi )
+    {
+    }
+
+    /// <summary>
+    ///   Draws a texture of a layer; no action for this control, as above.
+    /// </summary>
+    public void ControlDrawTexture( object _bmp, DRAROVEL_LayerAbstract _layer,
+                                    DRAROVEL_Extent _extent, int _ppi )
+    {
+    }
+
+    /// <summary>
     ///   Blinks the control _times times: each cycle hides the cursor and repaints, then
     ///   restores the cursor, repaints and sleeps _delay milliseconds.
     /// </summary>
