@@ -750,6 +750,54 @@ namespace LorlaRel.RENNORIX.WPF
       FViewer.WaitForNotBusy( _sender, _proc ) ;
     }
 
+    /// <summary>
+    ///   Prints the map on a new default printer document.
+    /// </summary>
+    public void Print()
+    {
+      System.Drawing.Printing.PrintDocument printer = new System.Drawing.Printing.PrintDocument() ;
+      try {
+        DRAROVEL_Printer prn = new DRAROVEL_Printer( printer ) ;
+        try {
+          Print( prn as IGIS_Printer ) ;
+        } finally {
+          Object obj = prn ;
+          LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+        }
+      } finally {
+        Object obj = printer ;
+        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      }
+    }
+
+    /// <summary>
+    ///   Prints the map through the print manager, as the WinForms control and the WPF print
+    ///   preview do. Skipped during a paint; a printer that is no DRAROVEL_Printer is ignored,
+    ///   a null one is passed on.
+    /// </summary>
+    public void Print( IGIS_Printer _printer )
+    {
+      if ( InPaint ) return ;
+
+      DRAROVEL_Printer prn ;
+      if ( _printer is null )
+        prn = null ;
+      else
+      {
+        if ( !( _printer is DRAROVEL_Printer ) )
+          return ;
+        prn = (DRAROVEL_Printer)_printer ;
+      }
+
+      LorlaRel.RENNORIX.WinForms.DRAROVEL_PrintManager manager = new LorlaRel.RENNORIX.WinForms.DRAROVEL_PrintManager() ;
+      try {
+        manager.Print( FViewer as IGIS_Viewer, prn ) ;
+      } finally {
+        Object obj = manager ;
+        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      }
+    }
+
     public void ZoomBy( double _zm, int _x, int _y )
     {
       if ( View3D )
