@@ -35,11 +35,11 @@ namespace LorlaRel.RENNORIX.WPF {
         public DRAROVEL_ViewerWnd()
             : base()
         {
-          Internal.LibraryInit.Initialize();
+          Internal.Initializer.Init();
 
           // The init context is passed by reference to the renderer factories and to
           // obtainRoutedEvent, which share the routed event list stored in it.
-          DRAROVEL_ViewerWnd.TInitContext ctx = default( DRAROVEL_ViewerWnd.TInitContext ) ;
+          DRAROVEL_ViewerWnd.hQ0 ctx = default( DRAROVEL_ViewerWnd.hQ0 ) ;
 
           // DesignMode is a process-wide flag; it is set before anything else that reads it,
           // including the event setup below.
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		  {
 			  if (LorlaRel.RENNORIX.__Global.RendererManager().IsRegistered("DRAROVEL_RendererSkiaSharp"))
 			  {
-				oRenderer = createSkiaRenderer( ref ctx ) ;
+				oRenderer = CreateRendererSkiaSharp( ref ctx ) ;
 			  }
 		  }
 		  catch( System.Exception )
@@ -91,7 +91,7 @@ namespace LorlaRel.RENNORIX.WPF {
 			{
 			   if (LorlaRel.RENNORIX.__Global.RendererManager().IsRegistered("DRAROVEL_RendererSharpDX"))
 			   {
-				 oRenderer = createSharpDXRenderer( ref ctx ) ;
+				 oRenderer = CreateRendererSharpDX( ref ctx ) ;
 			   }
 			}
 			catch( System.Exception )
@@ -112,9 +112,9 @@ namespace LorlaRel.RENNORIX.WPF {
           oWpfRenderer = new DRAROVEL_RendererWPF() ;
           oHelper = new DRAROVEL_ViewerWndHelper(
                         oViewer,
-                        new DRAROVEL_ViewerWndHelperRunEvent( helperRun ),
-                        new DRAROVEL_ViewerWndHelperSynchronizeEvent( helperSynchronize ),
-                        new DRAROVEL_ViewerWndHelperSimpleEvent( helperSimple )
+                        new DRAROVEL_ViewerWndHelperRunEvent( btHelper_Run ),
+                        new DRAROVEL_ViewerWndHelperSynchronizeEvent( btHelper_Return ),
+                        new DRAROVEL_ViewerWndHelperSimpleEvent( btHelper_Tap )
                         ) ;
 
           oBasemapHelper     = new DRAROVEL_BasemapHelper(
@@ -253,10 +253,10 @@ namespace LorlaRel.RENNORIX.WPF {
 
           // Input and size handlers are attached after renderers, helpers and events exist,
           // because they use those objects.
-          this.SizeChanged   += new SizeChangedEventHandler(doSizeChanged) ;
-          this.MouseDown     += new MouseButtonEventHandler(doMouseDown) ;
-          this.MouseMove     += new MouseEventHandler(doMouseMove) ;
-          this.MouseUp       += new MouseButtonEventHandler(doMouseUp) ;
+          this.SizeChanged   += new SizeChangedEventHandler(NTG5) ;
+          this.MouseDown     += new MouseButtonEventHandler(OTGp) ;
+          this.MouseMove     += new MouseEventHandler(aTGV) ;
+          this.MouseUp       += new MouseButtonEventHandler(BTGq) ;
           BackgroundColor    = System.Windows.SystemColors.WindowColor ;
           currentMode        = DRAROVEL_ViewerMode.Select ;
           modeMouseButton    = MouseButton.Left ;
@@ -275,14 +275,14 @@ namespace LorlaRel.RENNORIX.WPF {
           cursor11           = Cursors.Arrow ;
           cursor3            = Cursors.Arrow  ;
           cursor1            = Cursors.Arrow  ;
-          this.TouchDown     += new EventHandler<System.Windows.Input.TouchEventArgs>(doTouchDown) ;
-          this.TouchUp       += new EventHandler<System.Windows.Input.TouchEventArgs>(doTouchUp) ;
+          this.TouchDown     += new EventHandler<System.Windows.Input.TouchEventArgs>(rTGN) ;
+          this.TouchUp       += new EventHandler<System.Windows.Input.TouchEventArgs>(DTGT) ;
           // Manipulation state is initialised before the manipulation handlers are attached.
-          initManipulation();
-          this.ManipulationStarting    += new EventHandler<System.Windows.Input.ManipulationStartingEventArgs>(doManipulationStarting);
-          this.ManipulationStarted     += new EventHandler<System.Windows.Input.ManipulationStartedEventArgs> (doManipulationStarted);
-          this.ManipulationDelta       += new EventHandler<System.Windows.Input.ManipulationDeltaEventArgs>   (doManipulationDelta);
-          this.ManipulationCompleted   += new EventHandler<System.Windows.Input.ManipulationCompletedEventArgs>(doManipulationCompleted);
+          enableManipulation();
+          this.ManipulationStarting    += new EventHandler<System.Windows.Input.ManipulationStartingEventArgs>(BTGc);
+          this.ManipulationStarted     += new EventHandler<System.Windows.Input.ManipulationStartedEventArgs> (MTG1);
+          this.ManipulationDelta       += new EventHandler<System.Windows.Input.ManipulationDeltaEventArgs>   (TTGS);
+          this.ManipulationCompleted   += new EventHandler<System.Windows.Input.ManipulationCompletedEventArgs>(aTGO);
           // Set last, so bInitialized is true only once construction has completed without an
           // exception.
           bInitialized       = true ;
@@ -290,42 +290,17 @@ namespace LorlaRel.RENNORIX.WPF {
         }
 
         /// <summary>
-        /// Construction context: the routed events already registered for this type.
-        /// </summary>
-        internal struct TInitContext
-        {
-          public RoutedEvent[] events ;
-        }
-
-        /// <summary>
-        /// Finds the routed event with the given name among the ones the context holds; null if
-        /// none has that name.
-        /// </summary>
-        private RoutedEvent findRoutedEvent(
-          ref DRAROVEL_ViewerWnd.TInitContext _ctx,
-          string                          _name
-        )
-        {
-          if( _ctx.events == null )
-            return null ;
-          foreach( RoutedEvent e in _ctx.events )
-            if( e.Name == _name )
-              return e ;
-          return null ;
-        }
-
-        /// <summary>
         /// Returns the routed event with the given name for this type, registering it with bubble
-        /// routing only when findRoutedEvent does not find it in the context. Constructing several
+        /// routing only when FindEvent does not find it in the context. Constructing several
         /// controls therefore reuses one RoutedEvent per name.
         /// </summary>
         private RoutedEvent obtainRoutedEvent(
-          ref DRAROVEL_ViewerWnd.TInitContext _ctx,
+          ref DRAROVEL_ViewerWnd.hQ0         _ctx,
           string                          _name,
           Type                            _handlerType
         )
         {
-          RoutedEvent res = findRoutedEvent( ref _ctx, _name ) ;
+          RoutedEvent res = FindEvent( ref _ctx, _name ) ;
           if( res == null )
             res = EventManager.RegisterRoutedEvent( _name,
                                                     RoutingStrategy.Bubble,

@@ -523,12 +523,12 @@ namespace LorlaRel.RENNORIX.WPF
             FViewer.BeginPaintInternal();
 
             if ( hBeforeDrawRenderer != null )
-              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evBeforeDrawRenderer, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
+              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evBeforeUpdate, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
 
             // A DrawRenderer subscriber replaces the default drawing completely. Draw is called
             // only when no such handler is attached.
             if ( hDrawRenderer != null )
-              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evDrawRenderer, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
+              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evUpdate, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
             else
               Draw( FRenderer, DRAROVEL_DrawMode.AllExceptTop );
           }
@@ -537,7 +537,7 @@ namespace LorlaRel.RENNORIX.WPF
             // AfterDrawRenderer is raised even when drawing threw, so subscribers always see a
             // before/after pair once BeforeDrawRenderer has run.
             if ( hAfterDrawRenderer != null )
-              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evAfterDrawRenderer, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
+              RaiseEvent( new DRAROVEL_RendererRoutedEventArgs( evAfterUpdate, FRenderer, DRAROVEL_DrawMode.AllExceptTop ) );
 
             FViewer.EndPaintInternal();
             FRenderer.AfterDraw();
@@ -1180,7 +1180,7 @@ namespace LorlaRel.RENNORIX.WPF
       {
           // The factory is only needed while the tiler helper is built. It is freed in finally,
           // even when construction fails.
-          Internal.FQ1 factory = new Internal.FQ1() ;
+          global::Internal.FQ1 factory = new global::Internal.FQ1() ;
           try
           {
             FTilerHelper = new DRAROVEL_TilerHelper( this as IGIS_Viewer, factory, 4 ) ;
